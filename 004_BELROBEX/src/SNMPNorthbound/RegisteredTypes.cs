@@ -1,0 +1,26 @@
+using BELROBEX.Common;
+using BELROBEX.GUI.CarIP;
+using System;
+using System.Collections.Generic;
+
+namespace BELROBEX.SNMPNorthbound
+{
+    public class RegisteredTypes : RegisteredTypesBase
+    {
+        #region public - methods
+        // -------------------------------------------------------------------
+        public override Dictionary<string, Type> GetTypes(TypeDestination destination)
+        {
+            Dictionary<string, Type> types = new Dictionary<string, Type>();
+            // Only the add-on destination gets an entry; any other destination yields an empty
+            // dictionary, never null.
+            if (destination == TypeDestination.GUI_RDU_Add_on)
+            {
+                types.Add("CarIPAddon", typeof(CarIPAddon));
+            }
+
+            return types;
+        }
+        #endregion public - methods
+    }
+}

@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+using BELROBEX.Common;
+using BELROBEX.ElmenoFeatureToggles;
+using BELROBEX.Gui.DHCPRelay;
+using DHCPRelayGui = BELROBEX.Gui.DHCPRelay.DHCPRelay;
+using DHCPRelayTypeGui = BELROBEX.Gui.DHCPRelay.DHCPRelayType;
+using BELROBEX.Gui.WizardDHCPRelay;
+
+namespace BELROBEX.NetworkConfigurator.DHCPRelay
+{
+    /// <summary>
+    /// The aliases keep the GUI DHCPRelay and DHCPRelayType apart from the same names in this
+    /// namespace.
+    /// </summary>
+    public class RegisteredTypes : RegisteredTypesBase
+    {
+        /// <summary>
+        /// Returns an empty dictionary while the feature toggle is off, so no wizard or GUI type
+        /// gets registered. Otherwise each destination gets one entry keyed by the type's simple
+        /// name, and any unlisted destination gets nothing.
+        /// </summary>
+        public override Dictionary<string, System.Type> GetTypes(TypeDestination destination)
+        {
+            var types = new Dictionary<string, System.Type>();
+
+            if (ElmenoFeatureToggle.IsFeatureEnabled<FeatureDHCPRelay>())
+            {
+                switch (destination)
+                {
+                    case TypeDestination.NETWORKCONFIGURATOR: types.Add(typeof (DHCPRelayWizard).Name, typeof (DHCPRelayWizard)); break;
+                    case TypeDestination.GUI: types.Add(typeof (GuiDHCPRelayWizard).Name, typeof(GuiDHCPRelayWizard)); break;
+                    case TypeDestination.GUI_PROTOCOL: types.Add(typeof (DHCPRelayGui).Name, typeof (DHCPRelayGui)); break;
+                    case TypeDestination.GUI_PROTOCOL_TYPE: types.Add(typeof (DHCPRelayTypeGui).Name, typeof (DHCPRelayTypeGui)); break;
+                }
+            }
+
+            return types;
+        }
+    }
+
+}

@@ -1,0 +1,25 @@
+using System;
+using BELROBEX.Common;
+using BELROBEX.Common.Model;
+using BELROBEX.Alarms;
+
+namespace BELROBEX.ElementManager
+{
+    /// <summary>
+    /// The code depends on whether the element is a card, addressed by slot index. Severity stays
+    /// Critical.
+    /// </summary>
+    public class RollbackRequiredAlarmState : NodeAlarmStateBase
+    {
+        public RollbackRequiredAlarmState(IElement element) : base(element) { }
+
+        public override AlarmType Type { get { return AlarmType.Protection; } }
+
+        public override AlarmCodes Code
+        {
+            get { return Element.AddressType.Equals(AddressType.SlotIndex) ? AlarmCodes.CardRollbackRequiredAlarm : AlarmCodes.RollbackRequiredAlarm; }
+        }
+
+        public override string AlarmTypeName { get { return "rollback required"; } }
+    }
+}

@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using BELROBEX.Common;
+using BELROBEX.GUIModel;
+using BELROBEX.GuiRD;
+
+namespace BELROBEX.Gui.Service {
+  public class EthernetType : ServiceType {
+    public EthernetType(Model guimodel, Address elementAddress)
+      : base(elementAddress, EnumLedStatus.Gray) {
+      Statics.ItsIModel.AddExpanderGroup(GetType(), 0,
+        "Generic", Model.GROUP_DEF_GENERIC_KEY);
+    }
+
+    /// <summary>
+    /// The only context menu entry opens the service for editing.
+    /// </summary>
+    public static List<AMenuItem> GetContextMenu() {
+      return new List<AMenuItem> {
+        new AMenuItem(GuiTranslation.Translate("ContextMenuConfigureElement"), true, EnumCommand.EditService)
+      };
+    }
+
+    public override EWhichServiceType WhichServiceType => EWhichServiceType.L3Service;
+
+    /// <summary>
+    /// Children of this type are loaded but not processed further.
+    /// </summary>
+    public override bool LoadServiceChildren() => true;
+
+    public override bool ProcessServiceChildren() => false;
+  }
+}

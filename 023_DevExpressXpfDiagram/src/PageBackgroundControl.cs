@@ -1,0 +1,17 @@
+using System.Windows;
+using DevExpress.Mvvm.UI;
+using DevExpress.Xpf.Diagram.Adorners;
+using DevExpress.Xpf.Diagram.Native.Adorners.PageBorder;
+using DevExpress.Xpf.Diagram.Themes;
+
+namespace DevExpress.Xpf.Diagram {
+	public class PageBackgroundControl : Control<PageBackgroundControl> {
+		public DiagramControl Diagram { get; private set; }
+		/// <summary>
+		/// Diagram is set only here, so it always stays the instance passed in.
+		/// </summary>
+		public PageBackgroundControl(DiagramControl diagram) {
+			Diagram = diagram;
+		}
+	}
+}

@@ -1,0 +1,13 @@
+namespace DevExpress.Diagram.Core.Native {
+	public static class GeometryKindExtensions {
+		/// <summary>
+		/// HasFlag is true only when all bits of the flag are set.
+		/// </summary>
+		public static bool IsClosed(this GeometryKind kind) {
+			return kind.HasFlag(GeometryKind.IsClosed);
+		}
+		public static bool IsFilled(this GeometryKind kind) {
+			return kind.HasFlag(GeometryKind.IsFilled);
+		}
+	}
+}

@@ -1,0 +1,22 @@
+using BELROBEX.GuiRD;
+
+namespace BELROBEX.EvveLia.FallbackWizard.ViewModel
+{
+    /// <summary>
+    /// Information page, first in the fallback wizard, using the default base behaviour.
+    /// </summary>
+    public class FallbackWizardConfirmBasePageViewModel : WizardFallbackBasePageViewModel
+    {
+        public override string DisplayName
+        {
+            get
+            {
+                return GuiTranslation.Translate("FallbackWizardInfoDisplayName", ModuleType.EvveLia);
+            }
+        }
+
+        public FallbackWizardConfirmBasePageViewModel(GuiWizard guiWizard) : base(guiWizard)
+        {
+        }
+    }
+}

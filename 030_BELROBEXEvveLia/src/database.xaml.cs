@@ -1,0 +1,25 @@
+using System.Windows;
+using System.Windows.Controls;
+using BELROBEX.EvveLia.ViewModel.Base;
+using BELROBEX.EvveLia.View.Base;
+using BELROBEX.EvveLia.Input;
+using BELROBEX.Common.Configuration.ConfigSettings;
+using ErrorCodesWCF;
+using BELROBEX.Common;
+using BELROBEX.EvveLia.ViewModel.Database;
+
+namespace BELROBEX.EvveLia
+{
+    /// <summary>
+    /// Interaction logic for Database.xaml
+    /// </summary>
+    public partial class Databases : BaseView
+    {
+        public Databases()
+        {
+            // Builds the three bar and grid pairs; BusyBar spans all six rows, so it covers every
+            // table.
+            this.InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+
+namespace BELROBEX.GuiRD
+{
+	public static class EventHandlerExtensions
+	{
+		public static void RemoveHandlers(this EventHandler eventHandler)
+		{
+			// Null means no handler is attached.
+			if (eventHandler == null)
+				return;
+
+			foreach (var del in eventHandler.GetInvocationList())
+			{
+				eventHandler -= (EventHandler)del;
+			}
+		}
+	}
+}

@@ -1,0 +1,673 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.Diagnostics;
+using System.Linq;
+using Devart.Data.Linq;
+using Devart.Data.MySql.Linq;
+using Quavanex.Linq;
+using BELROBEX.CommonDatabaseAccess;
+
+namespace BELROBEX.ConfigurationDatabaseAccess
+{
+    public partial class ConfigDbAccess : IConfigDbAccess, IDisposable
+    {
+		/// <summary>
+		/// Returns the first row whose id matches, or null. A missing row adds
+		/// REQUESTED_L2_SERVICE_NOT_FOUND. When the context cannot be obtained, null is returned
+		/// with no extra error code, and result already carries whatever GetDatabaseContext put
+		/// there.
+		/// </summary>
+		public Belrobex_Accessexternallan GetAccessExtLan(int contextId, int accessExtLanId, ref Common.MethodResult result)
+        {
+            var sw = Stopwatch.StartNew();
+            try
+            {
+                var dataContext = GetDatabaseContext(contextId, ref result);
+                if (result.Success && dataContext != null)
+                {
+	                // The compiled query is materialised with ToList so it runs once and the count
+	                // and index below work on the same snapshot.
+	                var results = compiledAccessExtLanById.Invoke(dataContext, accessExtLanId).ToList ();
+
+	                if (results.Count != 0)
+	                {
+		                sw.Stop();
+		                Common.Logging.Write (Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "DB: GetAccessExtLan: time in method: {0} ms", sw.ElapsedMilliseconds);
+
+		                return results[0];
+	                }
+	                
+	                sw.Stop();
+
+	                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.REQUESTED_L2_SERVICE_NOT_FOUND));
+
+	                Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+		                "GetAccessExtLan", "Requested L2 service not found");
+
+	                return null;
+                }
+
+                sw.Stop();
+
+                return null;
+            }
+            catch (Exception error)
+            {
+	            sw.Stop();
+				result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "GetAccessExtLan", error.Message));
+
+				Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+	                "GetAccessExtLan : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
+
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Marks every row with a matching id for deletion and commits them all in one
+        /// SubmitChanges, so either all of them are removed or, on an exception, the error is
+        /// recorded in result. Zero matches still submits, and nothing is reported.
+        /// </summary>
+        public void DeleteAccessExtLan(int contextId, int accessExtLanId, ref Common.MethodResult result)
+        {
+            var sw = Stopwatch.StartNew();
+            try
+            {
+                var dataContext = GetDatabaseContext(contextId, ref result);
+                if (result.Success && dataContext != null)
+                {
+                    // The query is enumerated while deletes are only queued with DeleteOnSubmit,
+                    // which is why removing items inside the loop is allowed here. The rows leave
+                    // the database only at SubmitChanges.
+                    foreach (var accessExtLan in dataContext.Belrobex_Accessexternallans.Where(ael => ael.AccessExtLan_Id == accessExtLanId))
+                    {
+                        dataContext.Belrobex_Accessexternallans.DeleteOnSubmit(accessExtLan);
+                    }
+                    dataContext.SubmitChanges();
+                    sw.Stop();
+                    Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "DB: DeleteAccessExtLan: time in method: {0} ms", sw.ElapsedMilliseconds);
+                }
+            }
+            catch (Exception error)
+            {
+	            sw.Stop();
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "DeleteAccessExtLan", error.Message));
+
+                Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+                    "DeleteAccessExtLan : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
+            }
+        }
+
+		/// <summary>
+		/// Returns null when the context cannot be obtained or an exception occurs, and an empty
+		/// list when the table has no rows, so callers must treat null and empty differently.
+		/// </summary>
+		public List<Belrobex_Accessexternallan> GetAllAccessExtLans(int contextId, ref Common.MethodResult result)
+        {
+            var sw = Stopwatch.StartNew();
+            try
+            {
+                var dataContext = GetDatabaseContext(contextId, ref result);
+                if (result.Success && dataContext != null)
+                {
+                    var listOfItems = compiledGetAllAccessExtLans.Invoke(dataContext).ToList();
+
+                    sw.Stop();
+                    Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "DB: GetAllAccessExtLans: time in method: {0} ms", sw.ElapsedMilliseconds);
+
+                    return listOfItems;
+                }
+
+				sw.Stop();
+
+				return null;
+            }
+            catch (Exception error)
+            {
+				sw.Stop();
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "Belrobex_Accessexternallan", error.Message));
+
+                Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+                    "Belrobex_Accessexternallan : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
+
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Returns the new counter id, or -1 when the context is unavailable or the insert throws.
+        /// Callers must test for -1 as well as checking result.
+        /// </summary>
+        public int InsertNorthboundCounter(int contextId, Belrobex_Northbound_Counter northboundCounter, ref Common.MethodResult result)
+        {
+            var sw = Stopwatch.StartNew();
+            try
+            {
+                var dataContext = GetDatabaseContext(contextId, ref result);
+
+                if (result.Success && dataContext != null)
+                {
+                    dataContext.Belrobex_Northbound_Counters.InsertOnSubmit(northboundCounter);
+                    dataContext.SubmitChanges();
+                    sw.Stop ();
+					Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "DB: InsertNorthboundCounter: time in method: {0} ms", sw.ElapsedMilliseconds);
+                    // The id is read after SubmitChanges, because the key is only filled in once
+                    // the insert has reached the database. Before the submit it still holds the
+                    // value the caller passed in.
+                    return northboundCounter.Northbound_Counter_Id;
+                }
+
+                sw.Stop();
+
+                return -1;
+            }
+            catch (Exception error)
+            {
+                // Unlike most methods, the timer is stopped after the error log, so the elapsed
+                // time here includes the logging. The value is not written anywhere, though.
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "InsertNorthboundCounter", error.Message));
+
+                Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+                    "InsertNorthboundCounter : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
+                
+				sw.Stop();
+                
+				return -1;
+            }
+        }
+
+        public List<Belrobex_Northbound_Counter> GetAllNorthBoundCountersOfNetworkElement(int contextId, int networkElementId, ref Common.MethodResult result)
+        {
+            var sw = Stopwatch.StartNew();
+            try
+            {
+                // Reads from the cached table, not from the database, so the result is only as
+                // fresh as CacheManager's copy. A failure reported through result by the cache
+                // lookup does not stop the filter. When nothing matches, the caller gets an empty
+                // list, and it also gets an empty list after an exception, never null.
+                var northboundCounters = CacheManager.GetTableFromCache<Belrobex_Northbound_Counter>(contextId,ref result).Where(i => i.Lnk_Belrobex_NetworkElements == networkElementId).ToList();
+				sw.Stop();
+				Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "DB: GetAllNorthBoundCountersOfNetworkElement: time in method: {0} ms", sw.ElapsedMilliseconds);
+				return northboundCounters;
+            }
+            catch (Exception error)
+            {
+				sw.Stop();
+	            result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "GetAllNorthBoundCountersOfNetworkElement", error.Message));
+
+	            Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+		            "GetAllNorthBoundCountersOfNetworkElement : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
+
+                return new List<Belrobex_Northbound_Counter>();
+            }
+        }
+
+        /// <summary>
+        /// A missing id adds REQUESTED_NORTHBOUND_COUNTER_NOT_FOUND to result and returns null, so
+        /// callers must check both result and the return value.
+        /// </summary>
+        public Belrobex_Northbound_Counter GetNorthBoundCounterById(int contextId, int northBoundCounterId, ref Common.MethodResult result)
+        {
+            var sw = Stopwatch.StartNew();
+            try
+            {
+                // The lookup goes through the cache, not a data context, so no GetDatabaseContext
+                // check runs first. When several rows share the id, the first one in cache order
+                // is returned.
+                var northboundCountersList = CacheManager.GetTableFromCache<Belrobex_Northbound_Counter>(contextId,ref result).Where(i => i.Northbound_Counter_Id == northBoundCounterId).ToList();
+
+                if (northboundCountersList.Count != 0)
+                {
+	                sw.Stop();
+					Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "DB: GetNorthBoundCounterById: time in method: {0} ms", sw.ElapsedMilliseconds);
+	                return northboundCountersList[0];
+                }
+                
+				result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.REQUESTED_NORTHBOUND_COUNTER_NOT_FOUND));
+
+				Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+	                "GetNorthBoundCounterById", "Requested northbound counter not found");
+				sw.Stop();
+                
+				return null;
+            }
+            catch (Exception error)
+            {
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "GetNorthBoundCounterById", error.Message));
+
+	            Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+		            "GetNorthBoundCounterById : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
+				sw.Stop();
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Deletes every counter with the given id in a single submit. Unknown ids are a silent
+        /// no-op. Because this call goes to the database directly, any cached copy of the table may
+        /// still hold the removed row.
+        /// </summary>
+        public void DeleteNorthBoundCounter(int contextId, int northBoundCounterId, ref Common.MethodResult result)
+        {
+            var sw = Stopwatch.StartNew();
+            try
+            {
+                var dataContext = GetDatabaseContext(contextId, ref result);
+
+                if (result.Success && dataContext != null && result.Success && dataContext != null)
+                {
+                    foreach (var counter in dataContext.Belrobex_Northbound_Counters.Where(le => le.Northbound_Counter_Id == northBoundCounterId))
+                    {
+                        dataContext.Belrobex_Northbound_Counters.DeleteOnSubmit(counter);
+                    }
+                    dataContext.SubmitChanges();
+                    sw.Stop();
+					Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "DB: DeleteNorthBoundCounter: time in method: {0} ms", sw.ElapsedMilliseconds);
+                }
+            }
+            catch (Exception error)
+            {
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "DeleteNorthBoundCounter", error.Message));
+
+                Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+                    "DeleteNorthBoundCounter : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
+				sw.Stop();
+            }
+        }
+
+        /// <summary>
+        /// Returns the generated MasterBootDaemon_Id, or -1 on any failure, following the same
+        /// pattern as InsertNorthboundCounter.
+        /// </summary>
+        public int InsertBelrobexMasterBootDaemon(int contextId, Belrobex_Masterbootdaemon masterBootdaemon, ref Common.MethodResult result)
+        {
+	        // This entry log is written before the timer starts, so it is not included in the time
+	        // logged later.
+	        Common.Logging.Write (Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "InsertBelrobexMasterBootDaemon");
+            var sw = Stopwatch.StartNew();
+            try
+            {
+                var dataContext = GetDatabaseContext(contextId, ref result);
+
+                if (result.Success && dataContext != null)
+                {
+                    dataContext.Belrobex_Masterbootdaemons.InsertOnSubmit(masterBootdaemon);
+                    dataContext.SubmitChanges();
+                    sw.Stop();
+					Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "DB: InsertBelrobexMasterBootDaemon: time in method: {0} ms", sw.ElapsedMilliseconds);
+	                return masterBootdaemon.MasterBootDaemon_Id;
+                }
+
+                sw.Stop();
+                
+				return -1;
+            }
+            catch (Exception error)
+            {
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "InsertBelrobexMasterBootDaemon", error.Message));
+
+                Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+                    "InsertBelrobexMasterBootDaemon : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
+
+				sw.Stop();
+				return -1;
+            }
+        }
+
+        /// <summary>
+        /// Queries the table directly rather than through a compiled query or the cache. A missing
+        /// row adds REQUESTED_MASTERBOOTDAEMON_NOT_FOUND and returns null.
+        /// </summary>
+        public Belrobex_Masterbootdaemon GetBelrobexMasterBootDaemon(int contextId, int masterBootdaemonId, ref Common.MethodResult result)
+        {
+	        Common.Logging.Write (Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "GetBelrobexMasterBootDaemon");
+
+            var sw = Stopwatch.StartNew();
+            try
+            {
+                var dataContext = GetDatabaseContext(contextId, ref result);
+
+                if (result.Success && dataContext != null)
+                {
+                    var masterBootDaemonList = dataContext.Belrobex_Masterbootdaemons
+                                                .Where(i => i.MasterBootDaemon_Id == masterBootdaemonId).ToList();
+
+                    if (masterBootDaemonList.Count != 0)
+                    {
+	                    sw.Stop();
+						Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "DB: GetBelrobexMasterBootDaemon: time in method: {0} ms", sw.ElapsedMilliseconds);
+	                    return masterBootDaemonList[0];
+                    }
+
+	                sw.Stop();
+					result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.REQUESTED_MASTERBOOTDAEMON_NOT_FOUND));
+
+					Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+		                "GetBelrobexMasterBootDaemon", "Requested MasterBootDaemon not found");
+
+                    return null;
+                }
+                
+				sw.Stop();
+                
+				return null;
+            }
+            catch (Exception error)
+            {
+				sw.Stop ();
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "GetBelrobexMasterBootDaemon", error.Message));
+
+				Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+					"GetBelrobexMasterBootDaemon : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
+
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Builds the query first and enumerates it in the loop, so it runs once. All deletes are
+        /// committed together.
+        /// </summary>
+        public void DeleteMasterBootDaemon(int contextId, int masterBootDaemonId, ref Common.MethodResult result)
+        {
+	        Common.Logging.Write (Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "DeleteMasterBootDaemon");
+            var sw = Stopwatch.StartNew();
+            try
+            {
+                var dataContext = GetDatabaseContext(contextId, ref result);
+
+                if (result.Success && dataContext != null)
+                {
+                    var daemons = dataContext.Belrobex_Masterbootdaemons.Where(daemon => daemon.MasterBootDaemon_Id == masterBootDaemonId);
+                    foreach (var daemon in daemons)
+                    {
+                        dataContext.Belrobex_Masterbootdaemons.DeleteOnSubmit(daemon);
+                    }
+                    dataContext.SubmitChanges();
+                    sw.Stop();
+					Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "DB: DeleteMasterBootDaemon: time in method: {0} ms", sw.ElapsedMilliseconds);
+                }
+            }
+            catch (Exception error)
+            {
+	            sw.Stop();
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "DeleteMasterBootDaemon", error.Message));
+
+	            Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+		            "DeleteMasterBootDaemon : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
+            }
+        }
+
+        /// <summary>
+        /// Overwrites all five address fields and the running flag in one submit, so a null
+        /// argument writes null into that field. An unknown id changes nothing and reports no
+        /// error, and the timing is still logged.
+        /// </summary>
+        public void ModifyMasterBootDaemon(int contextId, int masterBootDaemonId, string lanIpAddress, string dcnIpAddress, string nodeIpAddress, string backupDcnIpAddress, string backupNodeIpAddress, bool running, ref Common.MethodResult result)
+        {
+	        Common.Logging.Write (Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "ModifyMasterBootDaemon");
+            var sw = Stopwatch.StartNew();
+            try
+            {
+                var dataContext = GetDatabaseContext(contextId, ref result);
+
+                if (result.Success && dataContext != null)
+                {
+                    var masterBootDaemonList = dataContext.Belrobex_Masterbootdaemons.Where(daemon => daemon.MasterBootDaemon_Id == masterBootDaemonId).ToList();
+                    // ToList never returns null, so in practice only the count decides here. With
+                    // no matching row SubmitChanges is skipped entirely.
+                    if (masterBootDaemonList != null && masterBootDaemonList.Count != 0)
+                    {
+                        Belrobex_Masterbootdaemon masterBootDaemon = masterBootDaemonList[0];
+                        masterBootDaemon.MasterBootDaemon_LanIpAddress = lanIpAddress;
+                        masterBootDaemon.MasterBootDaemon_DcnIpAddress = dcnIpAddress;
+                        masterBootDaemon.MasterBootDaemon_NodeIpAddress = nodeIpAddress;
+                        masterBootDaemon.MasterBootDaemon_BackupDcnIpAddress = backupDcnIpAddress;
+                        masterBootDaemon.MasterBootDaemon_BackupNodeIpAddress = backupNodeIpAddress;
+                        masterBootDaemon.MasterBootDaemon_Running = running;
+                        dataContext.SubmitChanges();
+                    }
+                    sw.Stop();
+					Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "DB: ModifyMasterBootDaemon: time in method: {0} ms", sw.ElapsedMilliseconds);
+                }
+            }
+            catch (Exception error)
+            {
+	            sw.Stop();
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "ModifyMasterBootDaemon", error.Message));
+
+	            Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+		            "ModifyMasterBootDaemon : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
+            }
+        }
+
+        /// <summary>
+        /// Changes only the running flag of the first matching daemon. As in
+        /// ModifyMasterBootDaemon, an unknown id is silently ignored.
+        /// </summary>
+        public void MasterBootDaemonChangeRunning(int contextId, int masterBootDaemonId, bool running, ref Common.MethodResult result)
+        {
+	        Common.Logging.Write (Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "MasterBootDaemonChangeRunning");
+            var sw = Stopwatch.StartNew();
+            try
+            {
+                var dataContext = GetDatabaseContext(contextId, ref result);
+                if (result.Success && dataContext != null)
+                {
+                    var masterBootDaemonList = dataContext.Belrobex_Masterbootdaemons.Where(daemon => daemon.MasterBootDaemon_Id == masterBootDaemonId).ToList();
+                    if (masterBootDaemonList != null && masterBootDaemonList.Count != 0)
+                    {
+                        Belrobex_Masterbootdaemon masterBootDaemon = masterBootDaemonList[0];
+                        masterBootDaemon.MasterBootDaemon_Running = running;
+                        dataContext.SubmitChanges();
+                    }
+                    sw.Stop();
+					Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "DB: MasterBootDaemonChangeRunning: time in method: {0} ms", sw.ElapsedMilliseconds);
+                }
+            }
+            catch (Exception error)
+            {
+	            sw.Stop();
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "MasterBootDaemonChangeRunning", error.Message));
+
+	            Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+		            "MasterBootDaemonChangeRunning : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
+            }
+        }
+
+		/// <summary>
+		/// Same contract as GetAllAccessExtLans: null on failure, and possibly an empty list on
+		/// success.
+		/// </summary>
+		public List<Belrobex_Masterbootdaemon> GetAllMasterBootDaemons(int contextId, ref Common.MethodResult result)
+        {
+            var sw = Stopwatch.StartNew();
+            try
+            {
+                var dataContext = GetDatabaseContext(contextId, ref result);
+                if (result.Success && dataContext != null)
+                {
+                    var listOfDaemons = compiledGetAllMasterBootDaemons.Invoke(dataContext).ToList();
+
+                    sw.Stop();
+                    Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "DB: GetAllMasterBootDaemons: time in method: {0} ms", sw.ElapsedMilliseconds);
+
+                    return listOfDaemons;
+                }
+                
+				sw.Stop();
+                
+				return null;
+
+            }
+            catch (Exception error)
+            {
+	            sw.Stop();
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "GetAllMasterBootDaemons", error.Message));
+
+	            Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+		            "GetAllMasterBootDaemons : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
+
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Clears the measured model through the Sp_DeleteMeasuredModel stored procedure rather
+        /// than row by row, passing timeStamp through unchanged. Unlike the other methods it stops
+        /// the timer and logs the elapsed time in finally, so every path logs a time, including a
+        /// failed context lookup and an exception.
+        /// </summary>
+        public void ClearMeasuredModel(int contextId, string timeStamp, ref Common.MethodResult result)
+        {
+	        var sw = Stopwatch.StartNew();
+            try
+            {
+                var context = GetDatabaseContext(contextId, ref result);
+                if (result.Success && context != null)
+                {
+	                Common.Logging.Write (Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "ClearMeasuredModel: clearing via stored procedure");
+	                context.Sp_DeleteMeasuredModel (timeStamp);
+					// Setting StoredProcedureExecuted before SubmitChanges marks the context as
+					// having run the delete procedure, so the submit that follows commits that
+					// work. If this flag is dropped, or moved after SubmitChanges, the submit sees
+					// no tracked change and the clear is never committed.
+					context.StoredProcedureExecuted = true;
+					context.SubmitChanges();
+                }
+            }
+            catch (Exception error)
+            {
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "ClearMeasuredModel", error.Message));
+
+                Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+                    "ClearMeasuredModel : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
+            }
+            finally
+            {
+	            sw.Stop ();
+				Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "ClearMeasuredModel : elapsed time {0}", sw.ElapsedMilliseconds);
+            }
+        }
+
+        /// <summary>
+        /// Returns the generated Measurement_Id as Int64, or -1. When the context is unavailable
+        /// this method adds INSERTING_MEASUREMENT_FAILED itself, on top of anything
+        /// GetDatabaseContext reported.
+        /// </summary>
+        public Int64 InsertMeasurement(int contextId, Belrobex_Measurement measurement, ref Common.MethodResult result)
+        {
+            var sw = Stopwatch.StartNew();
+            try
+            {
+                var dataContext = GetDatabaseContext(contextId, ref result);
+
+                if (result.Success && dataContext != null)
+                {
+                    dataContext.Belrobex_Measurements.InsertOnSubmit(measurement);
+                    dataContext.SubmitChanges();
+                    sw.Stop ();
+					Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "DB: InsertMeasurement: time in method: {0} ms", sw.ElapsedMilliseconds);
+
+                    // Measurement_Id is filled in by SubmitChanges, so reading it before the
+                    // submit would not give the stored key.
+                    return measurement.Measurement_Id;
+                }
+
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.INSERTING_MEASUREMENT_FAILED, "InsertMeasurement"));
+                sw.Stop();
+                
+				return -1;
+            }
+            catch (Exception error)
+            {
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "InsertMeasurement", error.Message));
+
+                Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+                    "InsertMeasurement : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
+                sw.Stop();
+                return -1;
+            }
+        }
+
+        /// <summary>
+        /// Deletes every measurement with the given Int64 id. When the context is unavailable, the
+        /// error code added uses the insert code and names InsertMeasurement, not
+        /// DeleteMeasurement.
+        /// </summary>
+        public void DeleteMeasurement(int contextId, Int64 measurementId, ref Common.MethodResult result)
+        {
+            var sw = Stopwatch.StartNew();
+            try
+            {
+                var dataContext = GetDatabaseContext(contextId, ref result);
+                if (result.Success && dataContext != null)
+                {
+                    foreach (var measurement in dataContext.Belrobex_Measurements.Where(measurement => measurement.Measurement_Id == measurementId))
+                    {
+                        dataContext.Belrobex_Measurements.DeleteOnSubmit(measurement);
+                    }
+                    dataContext.SubmitChanges();
+                    sw.Stop();
+					Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "DB: DeleteMeasurement: time in method: {0} ms", sw.ElapsedMilliseconds);
+                }
+                else
+                {
+	                sw.Stop();
+                    result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.INSERTING_MEASUREMENT_FAILED, "InsertMeasurement"));
+                }
+            }
+            catch (Exception error)
+            {
+                sw.Stop();
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "DeleteMeasurement", error.Message));
+
+                Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+                    "DeleteMeasurement : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
+            }
+        }
+
+		/// <summary>
+		/// Unlike the other get-all methods, this one returns an empty list, never null. It also
+		/// adds INSERTING_MEASUREMENT_FAILED when the context is unavailable, so check result to
+		/// tell a failure apart from an empty table.
+		/// </summary>
+		public List<Belrobex_Measurement> GetAllMeasurements(int contextId, ref Common.MethodResult result)
+        {
+            var sw = Stopwatch.StartNew();
+	        try
+            {
+                var dataContext = GetDatabaseContext(contextId, ref result);
+
+                if (result.Success && dataContext != null)
+                {
+                    var measurements = compiledGetMeasurements.Invoke(dataContext).ToList();
+
+                    sw.Stop();
+                    Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "DB: GetAllMeasurements: time in method: {0} ms", sw.ElapsedMilliseconds);
+                    
+					return measurements;
+                }
+
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.INSERTING_MEASUREMENT_FAILED, "GetAllMeasurements"));
+                
+				sw.Stop();
+                
+				return new List<Belrobex_Measurement>();
+
+            }
+            catch (Exception error)
+            {
+                sw.Stop();
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "GetAllMeasurements", error.Message));
+
+                Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+                    "GetAllMeasurements : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
+                
+				return new List<Belrobex_Measurement>();
+            }
+        }
+    }
+}

@@ -1,0 +1,17 @@
+namespace BELROBEX.Gui.WizardIgmpSnooping
+{
+    using BELROBEX.EvveLia;
+
+    /// <summary>
+    /// Final page. All of its behaviour comes from the base load page, using the
+    /// "TitleWizardLoadPage" title.
+    /// </summary>
+    public class WizardIgmpLoadPageViewModel : WizardXtranLoadPageViewModel
+    {
+        public WizardIgmpLoadPageViewModel(GuiWizard gWiz)
+            : base(gWiz, "TitleWizardLoadPage", false)
+        {
+
+        }
+    }
+}

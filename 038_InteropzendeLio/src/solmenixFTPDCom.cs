@@ -1,0 +1,6 @@
+namespace Interop.zendeLio
+{
+    using System.Runtime.CompilerServices;
+    using System.Runtime.InteropServices.ComTypes;
+
+}

@@ -1,0 +1,19 @@
+namespace BELROBEX
+{
+    namespace InventoryManager
+    {
+        /// <summary>
+        /// Feature toggle that is off unless it is enabled explicitly.
+        /// </summary>
+        public class FreeReservedDcnRange : BELROBEX.ElmenoFeatureToggles.ElmenoFeatureToggle
+        {
+            protected override bool EnabledByDefault
+            {
+                get
+                {
+                    return false;
+                }
+            }
+        }
+    }
+}

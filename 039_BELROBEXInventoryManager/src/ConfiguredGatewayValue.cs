@@ -1,0 +1,38 @@
+namespace BELROBEX.InventoryManager
+{
+    using Common;
+
+    public class ConfiguredGatewayValue : ConfiguredValueIM<string>
+    {
+        public override bool Set(NullableValue<string> nullableValue, ref MethodResult result)
+        {
+            // Route changes follow only a successful base set; a failed or unchanged set leaves
+            // the route table alone.
+            bool valueSet = base.Set(nullableValue, ref result);
+            if (valueSet)
+            {
+                // An empty gateway leaves the existing host route in place, since nothing is
+                // deleted on this path.
+                if (!string.IsNullOrEmpty(nullableValue.Value))
+                {
+                    EntryPoint entryPoint = (EntryPoint)OwningPropertyIM.ParentElement;
+                    if (entryPoint.IsRouted)
+                    {
+                        if (!string.IsNullOrEmpty(entryPoint.ConfiguredIpAddress))
+                        {
+                            // The old host route is removed before the new one is added so the
+                            // configured address has a single route.
+                            entryPoint.RouteTableHelper.DeleteRoute(entryPoint.ConfiguredIpAddress, "255.255.255.255");
+                            if (!string.IsNullOrEmpty(nullableValue.Value))
+                            {
+                                entryPoint.RouteTableHelper.AddRoute(entryPoint.ConfiguredIpAddress, "255.255.255.255", nullableValue.Value, true);
+                            }
+                        }
+                    }
+                }
+            }
+
+            return valueSet;
+        }
+    }
+}

@@ -1,0 +1,17 @@
+namespace BELROBEX.InventoryManager
+{
+    using Common;
+
+    public class DeploymentRangeMask : IPropertyImplementationCommon<string>
+    {
+        public override PropertyType GetPropertyType()
+        {
+            return PropertyType.Settable;
+        }
+
+        public override string GetDefaultValue()
+        {
+            return "255.255.0.0";
+        }
+    }
+}

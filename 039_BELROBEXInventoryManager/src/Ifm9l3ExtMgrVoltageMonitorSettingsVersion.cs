@@ -1,0 +1,15 @@
+using BELROBEX.Common;
+
+namespace BELROBEX.InventoryManager
+{
+    /// <summary>
+    /// Voltage monitor settings version, kept as text.
+    /// </summary>
+    public class Ifm9l3ExtMgrVoltageMonitorSettingsVersion : IPropertyImplementationCommon<string>
+    {
+        public override PropertyType GetPropertyType()
+        {
+            return PropertyType.UnitProperty;
+        }
+    }
+}

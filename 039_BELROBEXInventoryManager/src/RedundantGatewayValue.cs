@@ -1,0 +1,32 @@
+namespace BELROBEX.InventoryManager
+{
+    using Common;
+
+    public class RedundantGatewayValue : ConfiguredValueIM<string>
+    {
+        public override bool Set(NullableValue<string> nullableValue, ref MethodResult result)
+        {
+            // Route table is touched only after the base set succeeds and reports a change.
+            bool valueSet = base.Set(nullableValue, ref result);
+            if (valueSet)
+            {
+                if (!string.IsNullOrEmpty(nullableValue.Value))
+                {
+                    EntryPoint entryPoint = (EntryPoint)OwningPropertyIM.ParentElement;
+                    if (entryPoint.IsRouted)
+                    {
+                        // Unlike the configured gateway, the redundant address is not checked for
+                        // empty before deleting its route.
+                        entryPoint.RouteTableHelper.DeleteRoute(entryPoint.RedundantIpAddress, "255.255.255.255");
+                        if (!string.IsNullOrEmpty(nullableValue.Value))
+                        {
+                            entryPoint.RouteTableHelper.AddRoute(entryPoint.RedundantIpAddress, "255.255.255.255", nullableValue.Value, true);
+                        }
+                    }
+                }
+            }
+
+            return valueSet;
+        }
+    }
+}

@@ -1,0 +1,20 @@
+namespace BELROBEX.InventoryManager
+{
+    using Common;
+
+    /// <summary>
+    /// Settable redundant address; empty by default, meaning no redundant address is set.
+    /// </summary>
+    public class RedundantIpAddress : IPropertyImplementationCommon<string>
+    {
+        public override PropertyType GetPropertyType()
+        {
+            return PropertyType.Settable;
+        }
+
+        public override string GetDefaultValue()
+        {
+            return string.Empty;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace BELROBEX.IocContainer
+{
+    /// <summary>
+    /// Subclasses are run by LoadBindingFromAssembly only if public, direct and
+    /// parameterless-constructible.
+    /// </summary>
+    public abstract class ContainerBindings
+    {
+        public abstract void LoadBindings();
+    }
+}

@@ -1,0 +1,200 @@
+using System;
+using System.Collections.Generic;
+using System.ServiceModel;
+using System.ServiceModel.Channels;
+using System.Threading.Tasks;
+using BELROBEX.Common;
+using BELROBEX.UserManagement;
+using ProtoBuf;
+
+namespace BELROBEX
+{
+    [ServiceContract(CallbackContract = typeof(IWCFTracer))]
+    public interface IWCFTracer
+    {
+        [OperationContract(IsOneWay = false)]
+        string Trace(string tracer, string parameters);
+    }
+
+    [ServiceContract(CallbackContract = typeof(IWCFServer))]
+    public interface IWCFPingable
+    {
+        [OperationContract]
+        void Ping(Guid guid, out MethodResult result);
+
+        [OperationContract]
+        void Stop(out MethodResult result);
+    }
+
+    [ServiceContract(CallbackContract = typeof(IWCFTracer))]
+    public interface IWCFUserManagement : IWCFPingable
+    {
+        [OperationContract]
+        Cookie Authenticate(UserAuthenticationData userAuthenticationData, out MethodResult result, bool checkForMaxConfig = true);
+
+        [OperationContract]
+        void LogOff(Cookie cookie, out MethodResult result);
+
+        [OperationContract]
+        List<UserInfo> GetUserInfoAllUsers(out MethodResult result);
+
+        [OperationContract]
+        int GetMaxConfigUsers(out MethodResult result);
+
+        [OperationContract]
+        void SetMaxConfigUsers(int maxConfigUser, out MethodResult result);
+
+        [OperationContract]
+        UserInfo GetUserInfo(Guid sessionId, out MethodResult result);
+
+        [OperationContract]
+        List<Claim> GetClaims(Guid sessionId, List<Claim> claims, out MethodResult result);
+
+        [OperationContract]
+        Claim GetClaim(Guid sessionId, Claim claim, out MethodResult result);
+
+        [OperationContract]
+        void Subscribe(NotificationProfile profile, Cookie cookie, out MethodResult result);
+
+        [OperationContract]
+        void Unsubscribe(NotificationProfile profile, Cookie cookie, out MethodResult result);
+
+        [OperationContract]
+        long AddLogEvent(WCFLogEvent logEvent, Cookie cookie, out MethodResult result);
+
+        [OperationContract]
+        List<WCFLogEvent> RetrieveLogRange(int numEvents, Cookie cookie, out MethodResult result);
+
+        [OperationContract]
+        List<WCFLogEvent> RetrieveLogRange(long fromEventId, int numEvents, Cookie cookie, out MethodResult result);
+
+        [OperationContract]
+        long GetTopEventId(Cookie cookie, out MethodResult result);
+
+        [OperationContract]
+        void KeepSessionAlive(Guid sessionId, out MethodResult result);
+
+        [OperationContract]
+        void UseLocalUserManager(Cookie cookie, out MethodResult result);
+
+        [OperationContract]
+        void UseRemoteUserManager(string ipAddress, Cookie cookie, out MethodResult result);
+
+        [OperationContract]
+        void AddUser(UserInfo userInfo, int groupId, Cookie cookie, out MethodResult result);
+
+        [OperationContract]
+        void ModifyUser(UserInfo userInfo, string userOldPassword, Cookie cookie, out MethodResult result);
+
+        [OperationContract]
+        void ModifyGroup(int groupId, bool loginMessageEnabled, string loginMessage, Cookie cookie, out MethodResult result);
+
+        [OperationContract]
+        void AddOrModifyUser(string userName, string userPassword, Cookie cookie, out MethodResult result);
+
+        [OperationContract]
+        string GetPassword(string userName, Cookie cookie, out MethodResult result);
+
+        [OperationContract]
+        void DeleteUser(int userId, UserDeleteMode userDeleteMode, Cookie cookie, out MethodResult result);
+
+        [OperationContract]
+        void BlockUser(int userId, Cookie cookie, out MethodResult result);
+
+        [OperationContract]
+        void UnBlockUser(int userId, Cookie cookie, out MethodResult result);
+
+        [OperationContract]
+        void ChangePassword(int userId, string oldPassword, string password, Cookie cookie, out MethodResult result);
+
+        [OperationContract]
+        Dictionary<Group, List<UserInfo>> GetAllUsersOrderedByGroup(out MethodResult result);
+
+        [OperationContract]
+        bool CheckUserLogon(string userName, out MethodResult result);
+
+        [OperationContract]
+        void UpdateComponentSetting(string settingKey, string value, out MethodResult result);
+
+        [OperationContract]
+        string GetComponentSetting(string settingKey, out MethodResult result);
+
+        [OperationContract]
+        void SwitchServer(int componentId, string ipAddress, int port, out MethodResult result);
+
+        [OperationContract]
+        void CheckWCFConnections(out MethodResult result);
+
+        [OperationContract]
+        List<AuthenticationProviderData> GetConfiguredAuthenticationProviders(Cookie cookie, out MethodResult result);
+
+        [OperationContract]
+        void SetConfiguredAuthenticationProviders(List<AuthenticationProviderData> authenticationProviders, Cookie cookie, out MethodResult result);
+
+        [OperationContract]
+        void AddConfiguredAuthenticationProvider(AuthenticationProviderData authenticationProvider, Cookie cookie, out MethodResult result);
+
+        [OperationContract]
+        void RemoveConfiguredAuthenticationProvider(int authenticationProviderId, Cookie cookie, out MethodResult result);
+
+        [OperationContract]
+        Task<bool> PingRadiusServerAsync(string hostName, string sharedSecret, uint port, int socketTimeout);
+    }
+
+    public interface IWCFServer
+    {
+    }
+
+    [ProtoContract]
+    public enum UserDeleteMode
+    {
+        LogicalDelete,
+        PhysicalDelete
+    }
+
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple, UseSynchronizationContext = false, IncludeExceptionDetailInFaults = false)]
+    public abstract class WCFUserManagementServer : IWCFUserManagement, IWCFTracer, IWCFPingable, IWCFServer
+    {
+        public abstract void Dispose();
+        public abstract List<AuthenticationProviderData> GetConfiguredAuthenticationProviders(Cookie cookie, out MethodResult result);
+        public abstract void SetConfiguredAuthenticationProviders(List<AuthenticationProviderData> authenticationProviders, Cookie cookie, out MethodResult result);
+        public abstract void AddConfiguredAuthenticationProvider(AuthenticationProviderData authenticationProvider, Cookie cookie, out MethodResult result);
+        public abstract void RemoveConfiguredAuthenticationProvider(int authenticationProviderId, Cookie cookie, out MethodResult result);
+        public abstract Task<bool> PingRadiusServerAsync(string hostName, string sharedSecret, uint port, int socketTimeout);
+        public abstract Cookie Authenticate(UserAuthenticationData userAuthenticationData, out MethodResult result, bool checkForMaxConfig = true);
+        public abstract void LogOff(Cookie cookie, out MethodResult result);
+        public abstract List<UserInfo> GetUserInfoAllUsers(out MethodResult result);
+        public abstract int GetMaxConfigUsers(out MethodResult result);
+        public abstract void SetMaxConfigUsers(int maxConfigUser, out MethodResult result);
+        public abstract UserInfo GetUserInfo(Guid sessionId, out MethodResult result);
+        public abstract List<Claim> GetClaims(Guid sessionId, List<Claim> claims, out MethodResult result);
+        public abstract Claim GetClaim(Guid sessionId, Claim claim, out MethodResult result);
+        public abstract void Subscribe(NotificationProfile profile, Cookie cookie, out MethodResult result);
+        public abstract void Unsubscribe(NotificationProfile profile, Cookie cookie, out MethodResult result);
+        public abstract long AddLogEvent(WCFLogEvent logEvent, Cookie cookie, out MethodResult result);
+        public abstract List<WCFLogEvent> RetrieveLogRange(int numEvents, Cookie cookie, out MethodResult result);
+        public abstract List<WCFLogEvent> RetrieveLogRange(long fromEventId, int numEvents, Cookie cookie, out MethodResult result);
+        public abstract long GetTopEventId(Cookie cookie, out MethodResult result);
+        public abstract void KeepSessionAlive(Guid sessionId, out MethodResult result);
+        public abstract void UseLocalUserManager(Cookie cookie, out MethodResult result);
+        public abstract void UseRemoteUserManager(string ipAddress, Cookie cookie, out MethodResult result);
+        public abstract void AddUser(UserInfo userInfo, int groupId, Cookie cookie, out MethodResult result);
+        public abstract void ModifyUser(UserInfo userInfo, string userOldPassword, Cookie cookie, out MethodResult result);
+        public abstract void ModifyGroup(int groupId, bool loginMessageEnabled, string loginMessage, Cookie cookie, out MethodResult result);
+        public abstract void AddOrModifyUser(string userName, string userPassword, Cookie cookie, out MethodResult result);
+        public abstract string GetPassword(string userName, Cookie cookie, out MethodResult result);
+        public abstract void DeleteUser(int userId, UserDeleteMode userDeleteMode, Cookie cookie, out MethodResult result);
+        public abstract void BlockUser(int userId, Cookie cookie, out MethodResult result);
+        public abstract void UnBlockUser(int userId, Cookie cookie, out MethodResult result);
+        public abstract void ChangePassword(int userId, string oldPassword, string password, Cookie cookie, out MethodResult result);
+        public abstract Dictionary<Group, List<UserInfo>> GetAllUsersOrderedByGroup(out MethodResult result);
+        public abstract bool CheckUserLogon(string userName, out MethodResult result);
+        public abstract void Ping(Guid guid, out MethodResult result);
+        public abstract void Stop(out MethodResult result);
+        public abstract void UpdateComponentSetting(string settingKey, string value, out MethodResult result);
+        public abstract string GetComponentSetting(string settingKey, out MethodResult result);
+        public abstract void SwitchServer(int componentId, string ipAddress, int port, out MethodResult result);
+        public abstract void CheckWCFConnections(out MethodResult result);
+        public abstract string Trace(string tracer, string parameters);
+    }
+}

@@ -1,0 +1,45 @@
+using System.ServiceModel;
+
+namespace BELROBEX
+{
+    /// <summary>
+    /// This class encapsulates access to the OperationContext that needs to be encapsulateded so it can be changed to be model only
+    /// All access to OperationContext in original substation code results in NullPointerException and only partially static
+    /// All access to this class will result in the correct behavior of this class
+    /// </summary>
+    public class OperationContextWrapper
+    {
+        /// <summary>
+        /// Gets or sets the cached channel for this component.
+        /// </summary>
+        /// <value>The cached channel.</value>
+        public static object CachedChannel { get; set; }
+
+        /// <summary>
+        /// Use this method to access callback channel. DO NOT use OperationContext.Current.GetCurrentCallbackChannel()
+        /// instead because OperationContext is not functional in model only environment.
+        /// </summary>
+        /// <typeparam name="T">Callback type, e.g. IWCFNetworkConfiguratorCallback</typeparam>
+        /// <returns>A requested callback object allowing client to callback the server. If the server does not support
+        /// callbacks, a default(T) value is returned.
+        /// </returns>
+        public static T GetCurrentCallbackChannel<T>()
+        {
+            // When a WCF operation is in progress, the callback channel of the current caller
+            // takes precedence over the cached one.
+            if (OperationContext.Current != null)
+            {
+                return OperationContext.Current.GetCallbackChannel<T>();
+            }
+            // The is check returns false for null or for a channel of another type, so no invalid
+            // cast can happen.
+            if (CachedChannel is T)
+            {
+                return (T)CachedChannel;
+            }
+            // Outside a WCF call with no matching cached channel, the result is null for reference
+            // types, and callers must handle that.
+            return default(T);
+        }
+    }
+}

@@ -1,0 +1,38 @@
+using System.ServiceModel;
+
+using GUIResource;
+
+using BELROBEX.Helpers;
+
+namespace BELROBEX.LicenseManager
+{
+	/// <summary>
+	/// IWCF LicenseManager Interface.
+	/// </summary>
+	public interface ILicenseManager : BELROBEX.IWCF.IWCFLicenseManager, BELROBEX.IWCF.IWCFTracer, BELROBEX.IWCF.IWCFPingable, BELROBEX.IWCF.IWCFServer
+	{
+		/// <summary>
+		/// Get-only: callers use the handler the service supplies and cannot replace it.
+		/// </summary>
+		LMNoticicationHandler NotificationHandlerLicenseUsage
+		{
+			get;
+		}
+
+		string GetLicenseDirectory();
+		
+		string CDKey
+		{
+			get;
+		}
+
+
+		/// <summary>
+		/// Also get-only, so callers cannot swap the database access object.
+		/// </summary>
+		BELROBEX.ConfigurationDatabaseAccess.IConfigDbAccess Database
+		{
+			get;
+		}
+	}
+}

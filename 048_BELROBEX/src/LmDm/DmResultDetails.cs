@@ -1,0 +1,40 @@
+using System.Runtime.Serialization;
+using BELROBEX.NetworkMonitor;
+
+namespace BELROBEX.LmDm
+{
+    public class DmResultDetails : ResultDetails
+    {
+        /// <summary>
+        /// Message counts are stored as primitives. The delay values below are strings stored as
+        /// vector-type columns and are copied unchanged into the CSV export.
+        /// </summary>
+        [DataMember]
+        [SerializeToDatabase(PropertySerializationType.PrimitiveType)]
+        public int DmMessagesOut { get; set; }
+
+        [DataMember]
+        [SerializeToDatabase(PropertySerializationType.PrimitiveType)]
+        public int DmMessagesIn { get; set; }
+
+        [DataMember]
+        [SerializeToDatabase(PropertySerializationType.VectorType)]
+        public string DmDelayAverage { get; set; }
+
+        [DataMember]
+        [SerializeToDatabase(PropertySerializationType.VectorType)]
+        public string DmDelayMinimum { get; set; }
+
+        [DataMember]
+        [SerializeToDatabase(PropertySerializationType.VectorType)]
+        public string DmDelayMaximum { get; set; }
+
+        [DataMember]
+        [SerializeToDatabase(PropertySerializationType.VectorType)]
+        public string DmFrameDelayVariationAverage { get; set; }
+
+        [DataMember]
+        [SerializeToDatabase(PropertySerializationType.VectorType)]
+        public string DmInterFrameDelayVariationAverage { get; set; }
+    }
+}

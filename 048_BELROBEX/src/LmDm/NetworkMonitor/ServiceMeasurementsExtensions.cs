@@ -1,0 +1,42 @@
+using BELROBEX.Common;
+using BELROBEX.Common.Model;
+using BELROBEX.NetworkMonitor;
+using BELROBEX.GuiRD;
+
+namespace BELROBEX.LmDm.NetworkMonitor
+{
+    public static class ServiceMeasurementsExtensions
+    {
+        /// <summary>
+        /// Returns true whenever the measurement monitors the modified service, even for
+        /// modification types that do not invalidate it.
+        /// </summary>
+        public static bool HandleServiceModifiedDomainEvent(this IMeasurement measurement, ServiceModifiedDomainEvent domainEvent)
+        {
+            if (measurement.IsMonitoring(domainEvent.ModifiedService))
+            {
+                if (domainEvent.ModificationType == ServiceModificationType.PriorityModified)
+                {
+                    // Priority and pseudowire changes use fixed English reasons; protection
+                    // changes use translated text.
+                    measurement.InvalidateMeasurement("Service priority changed");
+                }
+                else if (domainEvent.ModificationType == ServiceModificationType.PseudowiresModified)
+                {
+                    measurement.InvalidateMeasurement("Service tunnels changed");
+                }
+                else if (domainEvent.ModificationType == ServiceModificationType.ProtectionStateChanged)
+                {
+                    measurement.InvalidateMeasurement(GuiTranslation.Translate("CutLinkInsertNodeWizardInvalidateTunnelMeasurement", ModuleType.NetworkMonitor));
+                }
+                else if (domainEvent.ModificationType == ServiceModificationType.ProtectionStateRevert)
+                {
+                    measurement.InvalidateMeasurement(GuiTranslation.Translate("GlueLinkWizardInvalidateTunnelMeasurement", ModuleType.NetworkMonitor));
+                }                
+
+                return true;
+            }
+            return false;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace BELROBEX.LogServer
+{
+  public class AlarmServerStartupParameters
+  {
+    public IWCFLogServer LogServer { get; set; }
+  }
+}

@@ -1,0 +1,7 @@
+namespace BELROBEX.LogServer
+{
+  public class LogServerStartupParameters
+  {
+    public IWCFUserManagement UserManager { get; set; }
+  }
+}

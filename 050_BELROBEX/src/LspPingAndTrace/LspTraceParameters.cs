@@ -1,0 +1,70 @@
+using BELROBEX.NetworkMonitor;
+using BELROBEX.Common;
+using System.Runtime.Serialization;
+
+namespace BELROBEX.LspPingAndTrace
+{
+    /// <summary>
+    /// The trace counterpart of LspPingParameters; it adds Interval, has no TTL, and uses its own
+    /// names for the time-unit fields.
+    /// </summary>
+    [DataContract]
+    public class LspTraceParameters : MeasurementParameters
+    {
+        [DataMember]
+        public Address ConnectionAddress { get; set; }
+
+        [DataMember]
+        [SerializeToDatabase(PropertySerializationType.Always)]
+        public int Interval { get; set; }
+
+        [DataMember]
+        public Address SourceNode { get; set; }
+
+        [DataMember]
+        public Address DestinationNode { get; set; }
+
+        [DataMember]
+        [SerializeToDatabase(PropertySerializationType.Always)]
+        public int LspId { get; set; }
+
+        [DataMember]
+        [SerializeToDatabase(PropertySerializationType.Always)]
+        public int TunnelIdentifier { get; set; }
+
+        /// <summary>
+        /// Stored only for patches and descendants, just as in LspPingParameters.
+        /// </summary>
+        [DataMember]
+        [SerializeToDatabase(PropertySerializationType.PatchesAndDescendants)]
+        public string TunnelIndex { get; set; }
+
+        [DataMember]
+        [SerializeToDatabase(PropertySerializationType.Always)]
+        public int NumberOfEchoRequests { get; set; }
+
+        [DataMember]
+        [SerializeToDatabase(PropertySerializationType.Always)]
+        public int PacketSize { get; set; }
+
+        [DataMember]
+        [SerializeToDatabase(PropertySerializationType.Always)]
+        public int ReceiveTimeout { get; set; }
+
+        [DataMember]
+        [SerializeToDatabase(PropertySerializationType.Always)]
+        public int SendInterval { get; set; }
+
+        [DataMember]
+        [SerializeToDatabase(PropertySerializationType.Always)]
+        public int LspTraceReceiveTimeOutTimeUnit { get; set; }
+
+        [DataMember]
+        [SerializeToDatabase(PropertySerializationType.Always)]
+        public int LspTraceSendIntervalTimeUnit { get; set; }
+
+        [DataMember]
+        [SerializeToDatabase(PropertySerializationType.Always)]
+        public int TrafficClassField { get; set; }
+    }
+}

@@ -1,0 +1,27 @@
+using BELROBEX.GuiRD;
+using BELROBEX.NetworkMonitor;
+
+namespace BELROBEX.LspPingAndTrace.NetworkMonitor
+{
+    public static class ConnectionMeasurementsExtensions
+    {
+        /// <summary>
+        /// Returns true for any modification of a monitored connection, but invalidates only on a
+        /// cut or glue. A null event or an unrelated connection returns false.
+        /// </summary>
+        public static bool HandleConnectionModifiedDomainEvent(this IMeasurement measurement, ConnectionModifiedDomainEvent domainEvent)
+        {
+            if (domainEvent != null && measurement.IsMonitoring(domainEvent.ModifiedConnection))
+            {
+                if (domainEvent.ModificationType == ConnectionModificationType.CutLink)
+                    measurement.InvalidateMeasurement(GuiTranslation.Translate("CutLinkInsertNodeWizardInvalidateTunnelMeasurement", ModuleType.NetworkElement));
+
+                if (domainEvent.ModificationType == ConnectionModificationType.GlueLink)
+                    measurement.InvalidateMeasurement(GuiTranslation.Translate("GlueLinkWizardInvalidateTunnelMeasurement", ModuleType.NetworkElement));
+
+                return true;
+            }
+            return false;
+        }
+    }
+}

@@ -1,0 +1,73 @@
+using System;
+using BELROBEX.GUIModel;
+using BELROBEX.NetworkConfigurator.Wizard;
+using BELROBEX.Common;
+using BELROBEX.GuiTranslation;
+using BELROBEX.GuiRD;
+
+namespace BELROBEX.Gui.MRP
+{  
+    /// <summary>
+    /// MRP protocol element; the database id and name arguments are not used.
+    /// </summary>
+    public class MRP : Protocol
+    {
+        public MRP (Model guimodel, Int32 databaseId, String protocolName, Address protAdd) : 
+            base (guimodel, EnumLedStatus.NORMAL, protAdd)
+        {
+        }
+
+        /// <summary>
+        /// Unless createNew is set, this reuses the cached handler, then one built on the stored
+        /// wizard data; otherwise it returns an empty handler.
+        /// </summary>
+        public override WizardDataHandler GetDatahandler(Boolean createNew = false)
+        {
+            if (!createNew)
+            {
+                if (ItsWizardDataHandler != null)
+                    return ItsWizardDataHandler;
+                if (ItsWizardData != null)
+                    return new MRPDataHandler (ItsWizardData as MRPWizardData);
+            }
+
+            return new MRPDataHandler();
+        }
+
+        /// <summary>
+        /// The given data replaces any cached handler.
+        /// </summary>
+        public override void SetDatahandler(WCFWizardData wcfWizardData)
+        {
+            ItsWizardDataHandler = new MRPDataHandler (wcfWizardData as MRPWizardData);
+        }   
+    }
+
+    /// <summary>
+    /// Order 120 places this type before RGERP (130).
+    /// </summary>
+    [GuiModel.Model.HelperClasses.Order(Order = 120, DisplayNameKey = "MRPType")]
+    public class MRPType : ProtocolType
+    {   
+        /// <summary>
+        /// Monitoring mode is always supported; other modes follow the base type.
+        /// </summary>
+        public override bool SupportsProtocolListMode(ProtocolListMode protocolListMode)
+        {
+            if (protocolListMode == ProtocolListMode.MONITORING)
+                return true;
+
+            return base.SupportsProtocolListMode(protocolListMode);
+        }
+
+        public MRPType (Model guimodel, Address elementAddress) : base (elementAddress, EnumLedStatus.NORMAL)
+        {
+            Statics.ItsIModel.AddExpanderGroup(GetType(), 0, "Generic", Model.GROUP_DEF_GENERIC_KEY);
+        }
+
+        public override ProtocolCategory ProtocolCategory
+        {
+            get { return ProtocolCategory.RING_PROTECTION; }
+        }
+    }
+}

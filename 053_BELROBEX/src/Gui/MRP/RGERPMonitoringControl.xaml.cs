@@ -1,0 +1,18 @@
+using DevExpress.Mvvm.UI.Interactivity;
+using BELROBEX.Gui.MRP.Behaviors;
+using System.Windows.Controls;
+
+namespace BELROBEX.Gui.MRP
+{
+    /// <summary>
+    /// Interaction logic for RGERPMonitoringControl.xaml
+    /// </summary>
+    public partial class RGERPMonitoringControl : UserControl
+    {
+        public RGERPMonitoringControl()
+        {
+            // The refresh bar finds MonitorContainer by name, so keep both names in step.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,31 @@
+namespace BELROBEX.Gui.MSTP
+{
+    using System.Windows;
+    using System.Windows.Controls;
+
+    using Communication.Global.DataContracts.Netconfig;
+    
+    using DevExpress.Xpf.Bars;
+    using DevExpress.Xpf.Core;
+    using DevExpress.Xpf.Grid;
+    
+    using GuiModel;
+
+    using GUIResources.Dialog;
+
+    using BELROBEX.Gui.MSTP.Utils;
+    using BELROBEX.Gui.MSTP.Wizard.View.Properties;
+
+    /// <summary>
+    /// Interaction logic for MstpCustomProtocolControl.xaml
+    /// </summary>
+    public partial class MstpCustomProtocolControl : UserControl
+    {
+        public MstpCustomProtocolControl()
+        {
+            // Builds the bar items and protocol grid from XAML; named fields such as
+            // bCreateProtocol stay null until this has run.
+            this.InitializeComponent();
+        }
+    }
+}

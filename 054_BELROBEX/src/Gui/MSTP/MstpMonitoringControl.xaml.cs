@@ -1,0 +1,27 @@
+namespace BELROBEX.Gui.MSTP
+{
+    using System.Windows;
+    using System.Windows.Controls;
+
+    using DevExpress.Xpf.Bars;
+    using DevExpress.Xpf.Core;
+    using DevExpress.Xpf.Grid;
+
+    using Communication.Application.ManagementDataService.Local.Entities.Services.DeviceData.Info.State.Mstp;
+
+    using MstpAPI.Gui;
+    using BELROBEX.Gui.MSTP.Utils.ConverterClasses;
+
+    /// <summary>
+    /// Interaction logic for MstpMonitoringControl.xaml
+    /// </summary>
+    public partial class MstpMonitoringControl : UserControl
+    {
+        public MstpMonitoringControl()
+        {
+            // None of the three grids has a Loaded handler, so unlike the region monitoring table
+            // their columns are never fitted here.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,65 @@
+namespace BELROBEX.Gui.MSTP
+{
+    using System.Windows;
+    using System.Windows.Controls;
+
+    using Communication.Global.DataContracts.Netconfig;
+
+    using DevExpress.Xpf.Bars;
+    using DevExpress.Xpf.Core;
+    using DevExpress.Xpf.Grid;
+
+    using GalaSoft.MvvmLight.Messaging;
+
+    using GuiModel;
+
+    using GUIResources.Dialog;
+
+    using BELROBEX.Gui.MSTP.Model;
+    using BELROBEX.Gui.MSTP.Model.Core;
+    using BELROBEX.Gui.MSTP.MVVM.Messages;
+    using BELROBEX.Gui.MSTP.Utils;
+    using BELROBEX.Gui.MSTP.Utils.ConverterClasses;
+    using BELROBEX.Gui.MSTP.Wizard.View.Properties;
+
+    /// <summary>
+    /// Interaction logic for MstpPropertiesControl.xaml
+    /// </summary>
+    public partial class MstpPropertiesControl : UserControl
+    {
+        public MstpPropertiesControl()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Shared by the instance and port grids' Loaded events, so each load refits all three
+        /// tables, including the module grid, which has no handler of its own.
+        /// </summary>
+        private void AutoFit(object sender, RoutedEventArgs e)
+        {
+            var treeView = this.tableViewInstanceProperties.View as TableView;
+
+            if (treeView != null)
+            {
+                treeView.BestFitColumns();
+            }
+
+            // Each view is checked on its own, so a non-TableView view does not stop the others
+            // being fitted.
+            treeView = this.tableViewModuleProperties.View as TableView;
+
+            if (treeView != null)
+            {
+                treeView.BestFitColumns();
+            }
+
+            treeView = this.tableViewPortProperties.View as TableView;
+
+            if (treeView != null)
+            {
+                treeView.BestFitColumns();
+            }
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace BELROBEX.NetworkConfigurator.DomaineventInterfaces
+{
+  /// <summary>
+  /// The type of modify the notifier is responsible for
+  /// </summary>
+  public enum ModificationType
+  {
+    /// <summary>
+    /// Modification is a change for the acceptable frame types and/or priority settings
+    /// </summary>
+    AcQosSettingsChanged,
+  }
+
+}

@@ -1,0 +1,12 @@
+namespace BELROBEX.NetworkConfigurator.Service
+{
+    /// <summary>
+    /// How much of a service GetWizardData exports.
+    /// </summary>
+    public enum ServiceRetrievalDetail
+    {
+        All,
+        NetworkMonitorProperties,
+        NoQos
+    }
+}

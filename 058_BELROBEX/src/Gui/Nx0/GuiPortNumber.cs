@@ -1,0 +1,38 @@
+using System;
+using System.Windows;
+using BELROBEX.Common;
+using BELROBEX.ElementManager;
+using BELROBEX.ElementManager.Nx0;
+using BELROBEX.ErrorCodes;
+using BELROBEX.GUIModel;
+using BELROBEX.GuiRD;
+
+namespace BELROBEX.Gui.Nx0
+{
+    /// <summary>
+    ///  The NE GUI object for PortNumber, Socket, Adapter or Cable connector
+    /// </summary>
+    public class GuiPortNumber : BELROBEX.GUIModel.DatabaseProperty<Int32>
+    {
+	    /// <summary>
+	    /// The parent, type and expanderDefinition go to the base unchanged, and the owner is
+	    /// always CM.
+	    /// </summary>
+	    public GuiPortNumber(IModelElement parent, Type type, String expanderDefinition)
+			: base(parent, type, expanderDefinition, typeof(PortNumber), EPropertyOwner.CM)
+	    { }
+
+        /// <summary>
+        /// Load the Gui PropertyBehaviours from the property definition.
+        /// </summary>
+        public override void LoadPropertyBehaviours()
+        {
+            // This uses EmType.GroupLong for its Int32 value, where the string port properties use
+            // GroupXml. Each call appends one behaviour and clears nothing earlier.
+            GuiPropertyBehaviour PropertyBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.ReadOnly,
+                IPropertyImplementationGUI.EGuiType.ReadOnly, false, true, true, EmType.GroupLong, EIndicatorStatus.None, EmPropertyType, null, true, false, 80);
+
+            this.PropertyBehaviours.Add(PropertyBehaviour);
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using System.Windows;
+using BELROBEX.Common;
+using BELROBEX.ElementManager.Nx0;
+
+namespace BELROBEX.Gui.Nx0
+{
+    public class GuiVrrpStatsAuthTypeMismatchTableProp : GUIModel.ReadThrough<int>
+    {
+        /// <summary>
+        /// Evaluating element.ElementParent in the base call throws on a null element, before
+        /// TableProperty, TableName or TableRow are set.
+        /// </summary>
+        public GuiVrrpStatsAuthTypeMismatchTableProp(string tableName, string tableRow,
+                                                  GUIModel.IModelElement element)
+            : base(element.ElementParent, element.GetType(), "", typeof(vrrpStatsAuthTypeMismatchTableProp))
+        {
+            // The element has to implement GuiRD.IElement as well, or this cast throws.
+            this.Element = (GuiRD.IElement)element;
+            this.TableProperty = true;
+            this.TableName = tableName;
+            this.TableRow = tableRow;
+
+        }
+        public override void LoadPropertyBehaviours()
+        {
+            PropertyBehaviours.Add(new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.ThreeState, IPropertyImplementationGUI.EGuiType.ThreeState, true, true, true, EmType.NA, EIndicatorStatus.NA, PropertyType.ReadOnly, null, true, false, 80));
+        }
+    }
+}

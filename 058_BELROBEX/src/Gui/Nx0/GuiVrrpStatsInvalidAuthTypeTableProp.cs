@@ -1,0 +1,29 @@
+using System.Windows;
+using BELROBEX.Common;
+using BELROBEX.ElementManager.Nx0;
+
+namespace BELROBEX.Gui.Nx0
+{
+    /// <summary>
+    /// Read-only int column for one table row. TableName and TableRow are stored as given, with no
+    /// check for null or empty values.
+    /// </summary>
+    public class GuiVrrpStatsInvalidAuthTypeTableProp : GUIModel.ReadThrough<int>
+    {
+        public GuiVrrpStatsInvalidAuthTypeTableProp(string tableName, string tableRow,
+                                                  GUIModel.IModelElement element)
+            : base(element.ElementParent, element.GetType(), "", typeof(vrrpStatsInvalidAuthTypeTableProp))
+        {
+            // InvalidCastException here if the element lacks GuiRD.IElement.
+            this.Element = (GuiRD.IElement)element;
+            this.TableProperty = true;
+            this.TableName = tableName;
+            this.TableRow = tableRow;
+
+        }
+        public override void LoadPropertyBehaviours()
+        {
+            PropertyBehaviours.Add(new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.ThreeState, IPropertyImplementationGUI.EGuiType.ThreeState, true, true, true, EmType.NA, EIndicatorStatus.NA, PropertyType.ReadOnly, null, true, false, 80));
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using System.Windows;
+using BELROBEX.Common;
+using BELROBEX.ElementManager.Nx0;
+
+namespace BELROBEX.Gui.Nx0
+{
+    /// <summary>
+    /// One int counter column bound to a single named row of a table; each table row needs its own
+    /// instance.
+    /// </summary>
+    public class GuiVrrpStatsInvalidTypePktsRcvdTableProp : GUIModel.ReadThrough<int>
+    {
+        public GuiVrrpStatsInvalidTypePktsRcvdTableProp(string tableName, string tableRow,
+                                                  GUIModel.IModelElement element)
+            : base(element.ElementParent, element.GetType(), "", typeof(vrrpStatsInvalidTypePktsRcvdTableProp))
+        {
+            // Throws InvalidCastException if the element does not implement GuiRD.IElement.
+            this.Element = (GuiRD.IElement)element;
+            this.TableProperty = true;
+            this.TableName = tableName;
+            this.TableRow = tableRow;
+
+        }
+        public override void LoadPropertyBehaviours()
+        {
+            PropertyBehaviours.Add(new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.ThreeState, IPropertyImplementationGUI.EGuiType.ThreeState, true, true, true, EmType.NA, EIndicatorStatus.NA, PropertyType.ReadOnly, null, true, false, 80));
+        }
+    }
+}

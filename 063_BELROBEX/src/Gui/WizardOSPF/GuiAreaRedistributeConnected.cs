@@ -1,0 +1,14 @@
+using BELROBEX.GuiRD;
+using BELROBEX.Common;
+
+namespace BELROBEX.Gui.WizardOSPF{
+	/// <summary>
+	/// Checkbox editor whose bool is stored as "True" or "False" text.
+	/// </summary>
+	public class GuiAreaRedistributeConnected : GuiBaseContent {
+		public GuiAreaRedistributeConnected(bool enabled) {
+			this.VisibleInfoValue = enabled.ToString();
+			this.GuiType = IPropertyImplementationGUI.EGuiType.eCheckBox;
+		}
+	}
+}

@@ -1,0 +1,15 @@
+using BELROBEX.GuiRD;
+using BELROBEX.Common;
+
+namespace BELROBEX.Gui.WizardOSPF{
+	public class GuiAreaVRFDefInfoOrigAlways : GuiBaseContent {
+		/// <summary>
+		/// Checkbox editor whose bool is stored as "True" or "False" text.
+		/// </summary>
+		public GuiAreaVRFDefInfoOrigAlways(bool enabled) {
+			this.VisibleInfoValue = enabled.ToString();
+			this.GuiType = IPropertyImplementationGUI.EGuiType.eCheckBox;
+		}
+
+	}
+}

@@ -1,0 +1,20 @@
+using BELROBEX.GuiRD;
+using BELROBEX.Common;
+
+namespace BELROBEX.Gui.WizardOSPF{
+	public class GuiOspfAuthenticationType : GuiBaseContent {
+		public GuiOspfAuthenticationType(int type) {
+			this.GuiType = IPropertyImplementationGUI.EGuiType.eComboBox;
+			// The order of these entries must match the translation below, mapping enum values to
+			// keys 0, 1 and 2.
+			this.VisibleInfoValues.Add(GuiTranslation.Translate("None"));
+			this.VisibleInfoValues.Add(GuiTranslation.Translate("Auth Text"));
+			this.VisibleInfoValues.Add(GuiTranslation.Translate("Message Digest"));
+			AddToEnumTranslation((int)eOspfAuthenticationTye.None, 0);
+			AddToEnumTranslation((int)eOspfAuthenticationTye.AuthenticationText, 1);
+			AddToEnumTranslation((int)eOspfAuthenticationTye.MessageDigest, 2);
+			// The raw int is mapped to a combo index through the translation table.
+			SelectedVisibleItemsIndex = TranslateEnumValueToIndex(type);
+		}
+	}
+}

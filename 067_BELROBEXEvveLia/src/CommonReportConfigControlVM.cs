@@ -1,0 +1,55 @@
+using System.Collections.Generic;
+using BELROBEX.GuiRD;
+using BELROBEX.ReportServer;
+
+namespace BELROBEX.EvveLia
+{
+    /// <summary>
+    /// Template, name and output formats for any report kind. A null report gives empty strings and
+    /// no format selected.
+    /// </summary>
+    public class CommonReportConfigControlVM : BaseControl
+    {
+        public string Template { get; set; }
+        public string ReportName { get; set; }
+
+        public bool FormatPdfSelected { get; set; }
+        public bool FormatCsvSelected { get; set; }
+        public bool FormatDocxSelected { get; set; }
+        public bool FormatHtmlSelected { get; set; }
+        public bool FormatTxtSelected { get; set; }
+        public bool FormatXlsSelected { get; set; }
+        public bool FormatXlsxSelected { get; set; }
+
+        public CommonReportConfigControlVM(ReportType report)
+        {
+            if (report != null)
+            {
+                Template = report.ReportTemplate;
+                ReportName = report.ReportName;
+                SetFormats(report.Reportformat);
+            }
+            else
+            {
+                Template = string.Empty;
+                ReportName = string.Empty;
+                SetFormats(new List<ReportFormat>());
+            }
+        }
+
+        /// <summary>
+        /// Each flag is true when its format is in the list, and the Docx flag maps to
+        /// ReportFormat.DOC. Duplicate entries change nothing.
+        /// </summary>
+        private void SetFormats(List<ReportFormat> formats)
+        {
+            FormatPdfSelected = formats.Contains(ReportFormat.PDF);
+            FormatCsvSelected = formats.Contains(ReportFormat.CSV);
+            FormatDocxSelected = formats.Contains(ReportFormat.DOC);
+            FormatHtmlSelected = formats.Contains(ReportFormat.HTML);
+            FormatTxtSelected = formats.Contains(ReportFormat.TXT);
+            FormatXlsSelected = formats.Contains(ReportFormat.XLS);
+            FormatXlsxSelected = formats.Contains(ReportFormat.XLSX);
+        }
+    }
+}

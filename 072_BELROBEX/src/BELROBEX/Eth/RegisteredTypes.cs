@@ -1,0 +1,53 @@
+using BELROBEX.Common;
+using BELROBEX.Gui.WizardService;
+using BELROBEX.NetworkConfigurator.ServiceWizard;
+using BELROBEX.NetworkMonitor;
+using BELROBEX.WizardService;
+using System;
+using System.Collections.Generic;
+
+namespace BELROBEX.Eth
+{
+    public class RegisteredTypes : RegisteredTypesBase
+    {
+        /// <summary>
+        /// Each destination yields exactly one entry, keyed by its type's Name. Any other
+        /// destination gets an empty dictionary.
+        /// </summary>
+        public override Dictionary<String, System.Type> GetTypes(TypeDestination destination)
+        {
+            Dictionary<String, System.Type> retCode = new Dictionary<String, System.Type>();
+
+            if (destination == TypeDestination.ConfigWizard)
+            {
+                retCode.Add(typeof(ServiceWizardSerialEthernet).Name,
+                  typeof(ServiceWizardSerialEthernet));
+            }
+            else if (destination == TypeDestination.WizardService)
+            {
+                retCode.Add(typeof(GuiSerialEthernetServiceWizard).Name,
+                  typeof(GuiSerialEthernetServiceWizard));
+            }
+            else if (destination == TypeDestination.GuiElementType)
+            {
+                retCode.Add(typeof(BELROBEX.Gui.Service.SerialEthernetType).Name,
+                  typeof(BELROBEX.Gui.Service.SerialEthernetType));
+            }
+            else if (destination == TypeDestination.GuiElement)
+            {
+                retCode.Add(typeof(BELROBEX.Gui.Service.SerialEthernet).Name,
+                  typeof(BELROBEX.Gui.Service.SerialEthernet));
+            }
+            else if (destination == TypeDestination.IWCFService)
+            {
+                // Here the key and the value are different types. The key is the configurator
+                // service's name, and the value is the monitor's SerialEthernetService.
+                retCode.Add(typeof(NetworkConfigurator.Service.SerialEthernet).Name,
+
+                  typeof(BELROBEX.NetworkMonitor.SerialEthernetService));
+            }
+
+            return retCode;
+        }
+    }
+}

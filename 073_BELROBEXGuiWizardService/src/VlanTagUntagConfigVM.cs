@@ -1,0 +1,98 @@
+using BELROBEX.GUIModel;
+using BELROBEX.GuiRD;
+using BELROBEX.NetworkConfigurator.Service;
+using BELROBEX.NetworkConfigurator.ServiceWizard;
+
+namespace BELROBEX.Gui.WizardService
+{
+    /// <summary>
+    /// Holds the display strings for one port's VLAN tag handling, computed once in the
+    /// constructor. Later changes to the source config are not picked up.
+    /// </summary>
+    public class VlanTagUntagConfigVM : BaseControl
+	{
+        public IElement ItsElement { get; private set; }
+
+        public string IngressUntagged { get; private set; }
+        public string IngressPrioTag { get; private set; }
+        public string IngressDoubleTag { get; private set; }
+        public string EgressMode { get; private set; }
+        public string EgressVlanId { get; private set; }
+        public EthernetServiceBasePropertiesControlVM ItsParentVM { get; private set; }
+
+        private readonly string dropString = GuiTranslation.Translate("VlanTagUntagDrop", ModuleType.DataModel);
+        private readonly string tagString = GuiTranslation.Translate("VlanTagUntagTag", ModuleType.DataModel);
+
+        public VlanTagUntagConfigVM( DatahandlerServiceWizardEthernet handler ,EthernetPortVlanTagUntagConfig vlanTagUntagConfig, EthernetServiceBasePropertiesControlVM itsParentVM)
+		{
+            ItsElement = Statics.ItsIModel.ModelGetConfiguredElement<Port>(vlanTagUntagConfig.PortAddress);
+            // Any ingress mode other than AlwaysTagged is shown as drop.
+            IngressUntagged = vlanTagUntagConfig.IngressConvertUntagged == EthernetDefines.IngressConvertMode.AlwaysTagged ? tagString : dropString;
+            IngressPrioTag = vlanTagUntagConfig.IngressConvertPriotagged == EthernetDefines.IngressConvertMode.AlwaysTagged ? tagString : dropString;
+            IngressDoubleTag = vlanTagUntagConfig.IngressConvertDoubletagged == EthernetDefines.IngressConvertMode.AlwaysTagged ? tagString : dropString;
+            EgressMode = TranslatedEgressConvertMode( vlanTagUntagConfig.EgressConvertMode);
+            EgressVlanId = GetEgressVlanIdByConvertString(vlanTagUntagConfig.EgressConvertMode, vlanTagUntagConfig.EgressConvertVlan, handler.VlanBased);
+            ItsParentVM = itsParentVM;
+        
+        }
+
+        /// <summary>
+        /// Returns the literal "unknown" for a conversion mode not listed here, and that text is
+        /// not translated.
+        /// </summary>
+        private string TranslatedEgressConvertMode( EthernetDefines.VlanTagConversionMode mode)
+        {
+            string transConvertMode = "unknown";
+            switch ( mode )
+            {
+                case  EthernetDefines.VlanTagConversionMode.KeepAll :
+                    transConvertMode = GuiTranslation.Translate("VlanTagUntagModeKeep", ModuleType.DataModel);
+                    break;
+                case EthernetDefines.VlanTagConversionMode.ForceToUntag:
+                    transConvertMode = GuiTranslation.Translate("VlanTagUntagModeUntag", ModuleType.DataModel);
+                    break;
+                case EthernetDefines.VlanTagConversionMode.ForceToPriority:
+                    transConvertMode = GuiTranslation.Translate("VlanTagUntagModePrioTag", ModuleType.DataModel);
+                    break;
+                case EthernetDefines.VlanTagConversionMode.ConvertSingleToDouble:
+                    transConvertMode = GuiTranslation.Translate("VlanTagUntagModeDoubleTag", ModuleType.DataModel);
+                    break;
+                case EthernetDefines.VlanTagConversionMode.ConvertOtherToSingle:
+                    transConvertMode =GuiTranslation.Translate("VlanTagUntagModeOtherTag", ModuleType.DataModel);
+                    break;
+                case EthernetDefines.VlanTagConversionMode.ForceToVid:
+                    transConvertMode = GuiTranslation.Translate("VlanTagUntagModeAddTag", ModuleType.DataModel);
+                    break;
+            }
+            return transConvertMode;
+        }
+
+        private string GetEgressVlanIdByConvertString( EthernetDefines.VlanTagConversionMode mode,int vlanId,bool vlanBased)
+        {
+            // For a VLAN-based service, the egress VLAN id is always shown as the number, whatever
+            // the mode. For example, 100 is shown as "100" even with KeepAll.
+            if (vlanBased)
+            {
+                return vlanId.ToString();
+            }
+            switch (mode)
+            {
+                // Port-based service: "*" means all tags are kept, and the number is shown only
+                // for modes that write a VLAN id. ForceToPriority shows "0" because priority tags
+                // carry VLAN id 0.
+                case EthernetDefines.VlanTagConversionMode.KeepAll:
+                    return "*";
+                case EthernetDefines.VlanTagConversionMode.ForceToUntag:
+                    return "Untagged";
+                case EthernetDefines.VlanTagConversionMode.ConvertOtherToSingle:
+                case EthernetDefines.VlanTagConversionMode.ForceToVid:
+                    return vlanId.ToString();
+                case EthernetDefines.VlanTagConversionMode.ForceToPriority:
+                    return "0";          
+                // ConvertSingleToDouble and any unlisted mode show "-".
+                default:
+                    return "-";
+            }
+        }
+	}
+}

@@ -1,0 +1,48 @@
+using System.Collections.Generic;
+using BELROBEX.Common;
+using BELROBEX.EvveLia;
+using BELROBEX.GuiRD;
+using BELROBEX.GUIModel;
+using BELROBEX.GUIResources;
+
+namespace BELROBEX.Gui.Service
+{
+    /// <summary>
+    /// Graph category node for Ethernet services; its context menu offers only "configure".
+    /// </summary>
+    public class EthernetType : ServiceType
+    {
+        #region Statics
+        public static List<AMenuItem> GetContextMenu()
+        {
+            List<AMenuItem> resultList = new List<AMenuItem>();
+            resultList.Add(new AMenuItem(GuiTranslation.Translate("ContextMenuConfigureElement"), true, EnumCommand.configureElement));
+            return resultList;
+        }
+        #endregion // Statics
+
+        public EthernetType(Model guimodel, Address elementAddress)
+            : base(elementAddress, EnumLedStatus.NOT_UP)
+        {
+            Statics.ItsIModel.AddExpanderGroup(base.GetType(), 0, "Generic", Model.GROUP_DEF_GENERIC_KEY, true, false, true);
+        }
+
+        public override EWhichServiceType WhichServiceType
+        {
+            get { return EWhichServiceType.NETWORK; }
+        }
+
+        /// <summary>
+        /// Children are loaded but not processed any further.
+        /// </summary>
+        public override bool LoadServiceChildren()
+        {
+            return true;
+        }
+
+        public override bool ProcessServiceChildren()
+        {
+            return false;
+        }
+    }
+}

@@ -1,0 +1,63 @@
+using System;
+using System.Diagnostics;
+using System.ServiceModel;
+using System.Threading;
+using BELROBEX;
+using BELROBEX.Common;
+using BELROBEX.Common.Util;
+using BELROBEX.ReportServer;
+
+namespace ReportServer
+{
+    class Program
+    {
+        static ReportServerDll reportServer;
+        static ServiceHost host;
+
+        static void Main(string[] args)
+        {
+            Logging.Write(KnownTracer.System, TracingLevel.OFF, "Starting ReportServer ...");
+            var sw = Stopwatch.StartNew();
+
+            AppCommon.Initialize(true);
+            // Registered before the endpoint opens, so an interrupt during startup is still
+            // logged.
+            new ConsoleCtrl().ControlEvent += InputHandler;
+
+            reportServer = new ReportServerDll();
+
+            host = ServiceHostHelper.Create(reportServer);
+            host.Open();
+
+            sw.Stop();
+            Logging.Write(KnownTracer.System, TracingLevel.OFF,
+                "ReportServer started in {0}ms.", sw.ElapsedMilliseconds);
+
+            // The loop polls every 5 s and returns only once the engine reports itself disposed,
+            // so Main may lag the engine's shutdown by up to that long.
+            while (!reportServer.IsDisposed)
+            {
+                Thread.Sleep(5000);
+            }
+            Logging.Write(KnownTracer.System, TracingLevel.OFF, "ReportServer stopped.");
+        }
+
+        static public void InputHandler(ConsoleCtrl.ConsoleEvent consoleEvent)
+        {
+            Logging.Write(KnownTracer.System, TracingLevel.OFF, "ReportServer stopped with Event: {0}", consoleEvent);
+
+            // Fields may still be null if the console event arrives before startup assigns them.
+            if (host != null)
+            {
+                // The endpoint is closed before the engine is disposed, so no new calls reach a
+                // disposed engine.
+                host.Close();
+            }
+            if (reportServer != null)
+            {
+                reportServer.Dispose();
+            }
+            Environment.Exit(-1);
+        }
+    }
+}

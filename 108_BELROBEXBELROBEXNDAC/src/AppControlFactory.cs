@@ -1,0 +1,74 @@
+using System;
+using BELROBEX.Common;
+using BELROBEX.GuiRD;
+
+namespace BELROBEX.BELROBEX_NDAC
+{
+    public class AppControlFactory : IAppControlFactory
+    {
+        #region IAppControlFactory
+
+        /// <summary>
+        /// Returns Icon URI
+        /// </summary>
+        /// <param name="address"></param>
+        /// <param name="uri"></param>
+        /// <returns></returns>
+        public bool GetIconUri(Address address, ref Uri uri)
+        {
+            GuiWizard guiWizard = Statics.ItsIModel.GuiWizardFactory.FindWizardByAddressTypeAndUsage(address, GuiRD.GuiWizard.EnumWizardUsage.AddressItem);
+            if (guiWizard != null)
+            {
+                // A wizard icon that is set but invalid is only logged. The default icon is not
+                // tried, so the method returns false.
+                if (guiWizard.WizardIcon != String.Empty)
+                {
+                    // first try wizard icon
+                    uri = new Uri(guiWizard.WizardIcon);
+                    if (GuiRD.ImageHelpMethods.IsUriValid(uri))
+                    {
+                        return true;
+                    }
+                    else
+                    {
+                        Logging.Write(KnownTracer.GuiServer, TracingLevel.Low, "{0} not found", guiWizard.WizardIcon);
+                    }
+                }
+                else
+                {
+                    // use default icon
+                    string typeSubType = "";
+                    switch (address.AddressType)
+                    {
+                        case AddressType.Component:
+                            typeSubType = address.AddressSubtype.ToString();
+                            break;
+                        case AddressType.SubAccount:
+                        case AddressType.Account:
+                            typeSubType = address.AddressType.ToString();
+                            break;
+                        default:
+                            break;
+                    }
+                    uri = new Uri("pack://application:,,,/GUIResources;Component/Icons/" + typeSubType + ".png");
+                    if (GuiRD.ImageHelpMethods.IsUriValid(uri))
+                    {
+                        return true;
+                    }
+                }
+            }
+            return false;
+        }
+
+        public IGraphControlVM CreateGraph(GraphControlType type, string name, int config = 0)
+        {
+            throw new NotImplementedException();
+        }
+
+        public IViewContent CreateContent()
+        {
+            throw new NotImplementedException();
+        }
+        #endregion
+    }
+}
