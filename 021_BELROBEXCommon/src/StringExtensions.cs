@@ -1,8 +1,6 @@
 using System;
 using System.Text;
 using System.Text.RegularExpressions;
-using BELROBEX.Common.Logger;
-using BELROBEX.Common.MethodReturn;
 
 namespace BELROBEX.Common
 {
@@ -224,7 +222,7 @@ namespace BELROBEX.Common
             if (inputString != outputString)
             {
                 // Logs at error level before returning true.
-                Logger.Logging.Write(BELROBEX.Common.Logger.KnownTracer.Common, TracingLevel.Error,string.Format("String contains extended Characters: {0}", inputString));
+                Logging.Write(KnownTracer.Common, TracingLevel.Error,string.Format("String contains extended Characters: {0}", inputString));
                 return true;
             }
 

@@ -1,5 +1,5 @@
 using BELROBEX.Common;
-using BELROBEX.Common.ErrorCode;
+using static BELROBEX.Common.ErrorCode;
 using ProtoBuf;
 using System.Linq;
 using System.Runtime.Serialization;
@@ -81,7 +81,7 @@ namespace BELROBEX
                 elementManager.GetPropertyValue(this.Address, new PropertyIdentifier(this.tableName, this.propertyNameToUseForCheck, this.rowIndex), Selection.UseCachedValue, cookie, out mr);
                 // Only the two "missing" codes skip the delete; any other probe error still tries
                 // the delete.
-                if (mr.Contains(ErrorDomain.General, RequestedEntryDoesNotExistCode) || mr.Contains(ErrorDomain.Communication, TableRowDoesNotExistCode))
+                if (mr.Contains(ErrorDomain.Common, RequestedEntryDoesNotExistCode) || mr.Contains(ErrorDomain.ElementManager, TableRowDoesNotExistCode))
                 {
                     result = MethodResult.OK;
                     return;

@@ -4,7 +4,6 @@ using System.Data;
 using System.IO;
 using System.ServiceModel;
 using BELROBEX.Common;
-using BELROBEX.Common.Log;
 using BELROBEX.Common.Model;
 using BELROBEX.Common.Property;
 using BELROBEX.UserFeedback;

@@ -1,7 +1,5 @@
 using BELROBEX.Common;
-using BELROBEX.Common.Modules;
 using BELROBEX.Common.Security;
-using BELROBEX.Common.Wizards;
 using BELROBEX.Scenarios;
 using System.Collections.Generic;
 using System.ServiceModel;

@@ -4,10 +4,7 @@ namespace BELROBEX
     using BELROBEX.Common;
     using BELROBEX.Common.Model;
     using BELROBEX.Links;
-    using BELROBEX.NC.CommunicationService;
-    using BELROBEX.NC.ModelService;
 using System.Collections.Generic;
-    using BELROBEX.NC.WCF;
 
     /// <summary>
     /// Describes the notification handler to send any and all property changes to all subscribers.

@@ -3,7 +3,6 @@ namespace BELROBEX
     using System.Runtime.Serialization;
 
     using BELROBEX.Common;
-    using BELROBEX.NC.WCF;
 
     /// <summary>
     /// Basic information about a service.

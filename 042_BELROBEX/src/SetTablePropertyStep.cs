@@ -1,5 +1,5 @@
 using BELROBEX.Common;
-using BELROBEX.Common.ErrorCode;
+using static BELROBEX.Common.ErrorCode;
 using ProtoBuf;
 using System.Runtime.Serialization;
 

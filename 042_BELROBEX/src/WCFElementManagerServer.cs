@@ -99,7 +99,7 @@ namespace BELROBEX
 
         public abstract List<string> GetPropertyTableNames(Address address, Cookie cookie, out MethodResult result);
 
-        public abstract List<Property.ExpertPropertyDescription> GetExpertPropertyNames(Category category,
+        public abstract List<Common.Property.ExpertPropertyDescription> GetExpertPropertyNames(Category category,
                                                                                         Cookie cookie,
                                                                                         out MethodResult result);
 

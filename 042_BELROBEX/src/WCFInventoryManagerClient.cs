@@ -5,7 +5,6 @@ using System.ServiceModel;
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
 using BELROBEX.UserFeedback;
-using BELROBEX.IWCFUtilities;
 
 namespace BELROBEX
 {

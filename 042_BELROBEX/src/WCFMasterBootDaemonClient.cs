@@ -1,7 +1,7 @@
 namespace BELROBEX
 {
     using Common;
-    using Util;
+    using Common.Util;
     using CodeGeneration.HelperClasses;
     using System;
     using System.ServiceModel;

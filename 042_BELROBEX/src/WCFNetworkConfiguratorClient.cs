@@ -6,7 +6,7 @@ namespace BELROBEX
 	using System.ServiceModel;
 	using System.ServiceModel.Channels;
 
-	using NCDefinitions;
+	using static NCDefinitions;
 	using BELROBEX.Common;
 	using BELROBEX.Common.Model;
 

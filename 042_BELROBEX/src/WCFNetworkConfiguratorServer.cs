@@ -8,8 +8,6 @@ namespace BELROBEX
     using BELROBEX.Common;
     using BELROBEX.Common.Model;
     using BELROBEX.Links;
-    using BELROBEX.NC.CommunicationService;
-    using BELROBEX.Services.Data;
     using BELROBEX.UserFeedback;
 
     /// <summary>

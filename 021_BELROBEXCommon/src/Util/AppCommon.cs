@@ -1,4 +1,3 @@
-using BELROBEX.Common.Resources.I18N;
 using BELROBEX.IocContainer;
 using System;
 using System.Collections.Generic;

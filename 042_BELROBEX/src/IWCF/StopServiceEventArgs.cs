@@ -1,4 +1,3 @@
-using ErrorCodes;
 using BELROBEX.DomainEvents;
 using System.Runtime.Serialization;
 

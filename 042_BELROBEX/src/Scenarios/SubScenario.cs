@@ -23,7 +23,7 @@ namespace BELROBEX.Scenarios
 
         [ProtoMember(2)]
         [DataMember]
-        private List<BELROBEX.Scenarios.ScenarioStep> steps;
+        private List<BELROBEX.ScenarioStep> steps;
 
         [ProtoMember(3)]
         [DataMember]
@@ -76,7 +76,7 @@ namespace BELROBEX.Scenarios
             this.action = action;
             this.involvedElement = involvedElement;
             InvolvedElementString = involvedElement.ToString();
-            steps = new List<BELROBEX.Scenarios.ScenarioStep>();
+            steps = new List<BELROBEX.ScenarioStep>();
             Guid = Guid.NewGuid();
         }
 
@@ -132,7 +132,7 @@ namespace BELROBEX.Scenarios
             }
         }
 
-        public ICollection<BELROBEX.Scenarios.ScenarioStep> Steps
+        public ICollection<BELROBEX.ScenarioStep> Steps
         {
             get { return steps; }
         }

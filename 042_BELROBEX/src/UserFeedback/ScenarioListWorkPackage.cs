@@ -10,7 +10,7 @@ namespace BELROBEX.UserFeedback
     /// </summary>
     public class ScenarioListWorkPackage : WorkPackage
     {
-        private List<BELROBEX.Scenarios.Scenario> scenarioList;
+        private List<BELROBEX.Scenario> scenarioList;
 
         /// <summary>
         /// Raised after Feedback has been recomputed, so handlers always see the aggregated totals
@@ -43,7 +43,7 @@ namespace BELROBEX.UserFeedback
         /// <param name="clientFeedback"></param>
         /// <param name="scenariosToMonitor"></param>
         /// <param name="sliceSizePercent"></param>
-        public ScenarioListWorkPackage(FeedbackData clientFeedback, ICollection<BELROBEX.Scenarios.Scenario> scenariosToMonitor, double sliceSizePercent = 0)
+        public ScenarioListWorkPackage(FeedbackData clientFeedback, ICollection<BELROBEX.Scenario> scenariosToMonitor, double sliceSizePercent = 0)
             : base(clientFeedback, sliceSizePercent)
         {
             // Initialize must run before forwardFeedback is set, but no handler can fire until the
@@ -58,24 +58,24 @@ namespace BELROBEX.UserFeedback
         /// </summary>
         /// <param name="scenariosToMonitor"></param>
         /// <param name="sliceSizePercent"></param>
-        public ScenarioListWorkPackage(ICollection<BELROBEX.Scenarios.Scenario> scenariosToMonitor, double sliceSizePercent = 0)
+        public ScenarioListWorkPackage(ICollection<BELROBEX.Scenario> scenariosToMonitor, double sliceSizePercent = 0)
             : base(new FeedbackData(), sliceSizePercent)
         {
             Initialize(scenariosToMonitor);
             this.forwardFeedback = false;
         }
 
-        private void Initialize(ICollection<BELROBEX.Scenarios.Scenario> scenariosToMonitor)
+        private void Initialize(ICollection<BELROBEX.Scenario> scenariosToMonitor)
         {
             // A copy is taken so later changes to the caller's collection do not alter what is
             // monitored.
-            scenarioList = new List<BELROBEX.Scenarios.Scenario>(scenariosToMonitor);
+            scenarioList = new List<BELROBEX.Scenario>(scenariosToMonitor);
             receivedFeedback = new FeedbackData();
 
             // Sum of the MaxProgress of every work item, which is effectively the total step count
             // across all scenarios.
             int maxProgress = 0;
-            foreach (BELROBEX.Scenarios.Scenario s in scenariosToMonitor)
+            foreach (BELROBEX.Scenario s in scenariosToMonitor)
             {
                 ScenarioWorkItem item = new ScenarioWorkItem(s, receivedFeedback);
                 AddWorkItem(item);
@@ -152,7 +152,7 @@ namespace BELROBEX.UserFeedback
                 int totalMaxProgress = 0;
                 int scenariosComplete = 0;
 
-                foreach (BELROBEX.Scenarios.Scenario s in MonitoredScenarios)
+                foreach (BELROBEX.Scenario s in MonitoredScenarios)
                 {
                     if (IsComplete(s))
                     {
@@ -199,7 +199,7 @@ namespace BELROBEX.UserFeedback
         /// Checks if a the progress value of a workitem equals its max progress value.
         /// If so the scenario is complete
         /// </summary>
-        public bool IsComplete(BELROBEX.Scenarios.Scenario scenario)
+        public bool IsComplete(BELROBEX.Scenario scenario)
         {
             bool isComplete = false;
 
@@ -219,7 +219,7 @@ namespace BELROBEX.UserFeedback
             get { return receivedFeedback; }
         }
 
-        public List<BELROBEX.Scenarios.Scenario> MonitoredScenarios
+        public List<BELROBEX.Scenario> MonitoredScenarios
         {
             get { return scenarioList; }
         }

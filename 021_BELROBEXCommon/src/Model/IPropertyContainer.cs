@@ -1,0 +1,9 @@
+namespace BELROBEX.Common.Model
+{
+    /// <summary>
+    /// Holds the properties of an element, by name.
+    /// </summary>
+    public interface IPropertyContainer
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System.Runtime.Serialization;
+
+namespace BELROBEX
+{
+    [DataContract]
+    public class LicenseStatus
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+using ProtoBuf;
+
+namespace BELROBEX
+{
+    [DataContract]
+    [ProtoContract]
+    public class Scenario
+    {
+    }
+}
