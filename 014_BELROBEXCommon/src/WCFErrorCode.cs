@@ -26,6 +26,9 @@ namespace BELROBEX.Common
         /// <summary>
         /// This code stays at 15 only while no member is added before it.
         /// </summary>
-        generalRSException
+        generalRSException,
+        generalSCHException,
+        generalGUIException,
+        generalWCFException
     }
 }

@@ -100,7 +100,7 @@ namespace BELROBEX
                 // The connection is closed after any failure, so the next call reconnects through
                 // Connect.
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.EXCEPTIONINSERVICE, "ScheduleMeasurement", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalSCHException, "ScheduleMeasurement", e.ToString()));
             }
         }
 
@@ -115,7 +115,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.EXCEPTIONINSERVICE, "UnScheduleMeasurement", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalSCHException, "UnScheduleMeasurement", e.ToString()));
             }
         }
         
@@ -130,7 +130,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.EXCEPTIONINSERVICE, "ScheduleAction", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalSCHException, "ScheduleAction", e.ToString()));
                 // -1 signals that no schedule id was obtained, next to the error in result.
                 return -1;
             }
@@ -147,7 +147,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.EXCEPTIONINSERVICE, "UnScheduleAction", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalSCHException, "UnScheduleAction", e.ToString()));
             }
         }
 
@@ -163,7 +163,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.EXCEPTIONINSERVICE, "RetrieveScheduledMeasurement", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalSCHException, "RetrieveScheduledMeasurement", e.ToString()));
             }
 
             // Null when the call threw.
@@ -181,7 +181,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.EXCEPTIONINSERVICE, "Stop", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalSCHException, "Stop", e.ToString()));
             }
         }
 
@@ -196,7 +196,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.EXCEPTIONINSERVICE, "UpdateComponentSetting", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalSCHException, "UpdateComponentSetting", e.ToString()));
             }
         }
 
@@ -211,7 +211,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.EXCEPTIONINSERVICE, "GetComponentSetting", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalSCHException, "GetComponentSetting", e.ToString()));
                 // An empty string on failure, so callers must check result to tell this apart from
                 // an empty setting.
                 return String.Empty;
@@ -229,7 +229,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.EXCEPTIONINSERVICE, "SwitchServer", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalSCHException, "SwitchServer", e.ToString()));
             }
         }
 
@@ -244,7 +244,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.EXCEPTIONINSERVICE, "CheckWCFConnections", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalSCHException, "CheckWCFConnections", e.ToString()));
             }
         }
 
@@ -277,7 +277,7 @@ namespace BELROBEX
                 this.CloseConnection();
                 // Subscription failures use the client-side error code, unlike the other calls
                 // here.
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.EXCEPTIONINSERVICECLIENT, "Subscribe", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalSCHException, "Subscribe", e.ToString()));
             }
         }
 
@@ -293,7 +293,7 @@ namespace BELROBEX
             {
                 this.CloseConnection();
                 // The error entry is labelled "Subscribe" even though it comes from UnSubscribe.
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.EXCEPTIONINSERVICECLIENT, "Subscribe", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalSCHException, "Subscribe", e.ToString()));
             }
         }
 

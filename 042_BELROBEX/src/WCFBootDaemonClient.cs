@@ -79,7 +79,7 @@ namespace BELROBEX
             {
                 // Leaves no half-built channel behind after a failed change.
                 this.CloseChannel();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.InvalidEndpoint, "ChangeEndpointAddress", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, "ChangeEndpointAddress", e.ToString()));
             }
         }
 
@@ -102,7 +102,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 this.CloseChannel();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.Unavailable, "PingStatus", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, "PingStatus", e.ToString()));
                 // A failed ping returns UNAVAILABLE but leaves LastStatus unchanged.
                 return new ServerStatus { Status = Status.UNAVAILABLE };
             }
@@ -120,7 +120,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.Unavailable, "Restart", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, "Restart", e.ToString()));
             }
         }
 
@@ -138,7 +138,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.Unavailable, "StartServices", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, "StartServices", e.ToString()));
             }
         }
 
@@ -154,7 +154,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.Unavailable, "StopServices", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, "StopServices", e.ToString()));
             }
         }
 
@@ -170,7 +170,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.Unavailable, "SwitchServer", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, "SwitchServer", e.ToString()));
             }
         }
 
@@ -186,7 +186,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.Unavailable, "GetGeneratedGenericDeviceFilesToUpdate", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, "GetGeneratedGenericDeviceFilesToUpdate", e.ToString()));
             }
 
             // Reached only after an exception; callers must handle a null return as well as the
@@ -206,7 +206,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.Unavailable, "SaveGeneratedGenericDeviceFiles", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, "SaveGeneratedGenericDeviceFiles", e.ToString()));
             }
         }
 

@@ -173,20 +173,20 @@ namespace BELROBEX
                 if (Client == null)
                 {
                     CloseChannel();
-                    result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFSpecificError, "Client is null."));
+                    result.AddErrorCode(new WCFMethodResult(WCFErrorCode.pingFailed, "Client is null."));
                     return;
                 }
 
                 Client.Ping(guid, out result);
 
                 // A communication problem drops the channel, so the next Ping recreates it.
-                if (result.Contains(ErrorCode.ErrorDomain.WCF, (int)WCFErrorCode.CommunicationProblem))
+                if (result.Contains(ErrorCode.ErrorDomain.Wcf, (int)WCFErrorCode.pingFailed))
                     CloseChannel();
             }
             catch (Exception ex)
             {
                 CloseChannel();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFSpecificError, ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.pingFailed, ex.ToString()));
             }
         }
 

@@ -87,7 +87,7 @@ namespace BELROBEX
                 // the next call's Connect starts fresh. Errors are reported through result, never
                 // thrown.
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "Subscribe", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "Subscribe", ex.ToString()));
             }
         }
 
@@ -111,7 +111,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "Unsubscribe", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "Unsubscribe", ex.ToString()));
             }
         }
 
@@ -131,7 +131,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "GetDatabaseinformation", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "GetDatabaseinformation", e.ToString()));
             }
             // Reached only after an exception. The result then carries
             // ExceptionWhileCallingMethod, and the null return is not a valid answer.
@@ -161,7 +161,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "SetDatabaseinformation", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "SetDatabaseinformation", ex.ToString()));
             }
         }
 
@@ -208,7 +208,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "CreateConfigurationDatabase", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "CreateConfigurationDatabase", ex.ToString()));
             }
         }
 
@@ -251,7 +251,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "BackupDatabase", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "BackupDatabase", ex.ToString()));
             }
         }
 
@@ -286,7 +286,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "DeleteConfigurationDatabase", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "DeleteConfigurationDatabase", ex.ToString()));
             }
         }
 
@@ -321,7 +321,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "DeleteUserDatabase", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "DeleteUserDatabase", ex.ToString()));
             }
         }
 
@@ -359,7 +359,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "GetDatabaseVersionForDatabase", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "GetDatabaseVersionForDatabase", e.ToString()));
             }
 
             // Fallback after an exception. An empty version string alone does not signal failure,
@@ -404,7 +404,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "GetDatabasesOfServer", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "GetDatabasesOfServer", e.ToString()));
             }
 
             // A new empty list on failure lets callers iterate without a null check. Only result
@@ -434,7 +434,7 @@ namespace BELROBEX
                 // assign it because it threw.
                 replicationState = false;
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "GetGlobalReplicationStatus", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "GetGlobalReplicationStatus", e.ToString()));
             }
             // False is also a legitimate server answer, so callers must inspect result to tell
             // failure from a false status.
@@ -462,7 +462,7 @@ namespace BELROBEX
                 // Assigned here because the throwing remote call left the out parameter unset.
                 guidState = false;
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "GetGlobalGuidStatus", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "GetGlobalGuidStatus", e.ToString()));
             }
             return false;
         }
@@ -489,7 +489,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "StopStartReplication", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "StopStartReplication", e.ToString()));
                 // The fallback return sits inside the catch here, but the outcome matches the
                 // other methods: false plus an error in result.
                 return false;
@@ -521,7 +521,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "SetupReplication", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "SetupReplication", ex.ToString()));
             }
         }
 
@@ -547,7 +547,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "RestartMasterReplication", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "RestartMasterReplication", ex.ToString()));
             }
         }
 
@@ -585,7 +585,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "GetDatabasesOfMySqlServer", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "GetDatabasesOfMySqlServer", e.ToString()));
             }
 
             return new List<string>();
@@ -628,7 +628,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "CheckValidDatabaseName", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "CheckValidDatabaseName", e.ToString()));
             }
 
             // False on failure is indistinguishable from an invalid name unless result is checked.
@@ -672,7 +672,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "CheckValidBelrobexDatabase", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "CheckValidBelrobexDatabase", e.ToString()));
             }
 
             // False after an exception, the same value as "not a valid database", so result
@@ -694,7 +694,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "GetDatabaseinfo", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "GetDatabaseinfo", ex.ToString()));
             }
         }
 
@@ -720,7 +720,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "CheckDatabaseServerConnection", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "CheckDatabaseServerConnection", e.ToString()));
             }
 
             // False here means the call itself failed, which result records. A false from the
@@ -750,7 +750,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "CheckDatabaseServerAuthentication", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "CheckDatabaseServerAuthentication", e.ToString()));
             }
 
             // As above: result distinguishes a transport failure from a failed authentication
@@ -792,7 +792,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "CreateUserDatabase", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "CreateUserDatabase", ex.ToString()));
             }
         }
 
@@ -836,7 +836,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "CreateUserForUserDatabase", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "CreateUserForUserDatabase", ex.ToString()));
             }
         }
 
@@ -883,7 +883,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "InsertUser", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "InsertUser", ex.ToString()));
             }
         }
 
@@ -912,7 +912,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "InsertUpdateLayoutForUser", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "InsertUpdateLayoutForUser", ex.ToString()));
             }
 
             // -1 is the failure value for this call, together with the error added to result.
@@ -947,7 +947,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "GetLayoutForUser", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "GetLayoutForUser", ex.ToString()));
             }
 
             // Null means the call failed here. Whether the server can also return null for a
@@ -974,7 +974,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "DeleteLayoutsForUser", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "DeleteLayoutsForUser", ex.ToString()));
             }
         }
 
@@ -1006,7 +1006,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "SaveGuiViewToDataBase", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "SaveGuiViewToDataBase", ex.ToString()));
             }
             // False is also returned when the call throws, so result tells whether the save was
             // rejected or never reached the server.
@@ -1035,7 +1035,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "SetDefaultGuiView", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "SetDefaultGuiView", ex.ToString()));
             }
         }
 
@@ -1064,7 +1064,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "RenameGuiViewInDataBase", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "RenameGuiViewInDataBase", ex.ToString()));
             }
         }
 
@@ -1087,7 +1087,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "ResetDefaultGuiView", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "ResetDefaultGuiView", ex.ToString()));
             }
         }
 
@@ -1114,7 +1114,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "GetAllGuiViews", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "GetAllGuiViews", e.ToString()));
             }
             // An empty dictionary on failure means "no views" and "call failed" look alike, so
             // check result.
@@ -1149,7 +1149,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "RetrieveDefaultGuiViewFromDataBase", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "RetrieveDefaultGuiViewFromDataBase", e.ToString()));
             }
             return false;
         }
@@ -1176,7 +1176,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "DeleteGuiViewFromDataBase", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "DeleteGuiViewFromDataBase", ex.ToString()));
             }
         }
 
@@ -1207,7 +1207,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "RetrieveGuiViewFromDataBase", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "RetrieveGuiViewFromDataBase", ex.ToString()));
             }
         }
 
@@ -1228,7 +1228,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "GetAllGroupsWithData", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "GetAllGroupsWithData", ex.ToString()));
             }
 
             // An empty map on failure, again distinguishable from "no groups" only through result.
@@ -1252,7 +1252,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "GetLocalDatabaseBackupList", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "GetLocalDatabaseBackupList", ex.ToString()));
             }
 
             // Null on failure, unlike the empty list returned by the database-listing methods
@@ -1284,7 +1284,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "BackupLocalDatabase", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "BackupLocalDatabase", ex.ToString()));
             }
         }
 
@@ -1309,7 +1309,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "RestoreLocalDatabase", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "RestoreLocalDatabase", ex.ToString()));
             }
         }
 
@@ -1330,7 +1330,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "DeleteLocalDatabaseBackup", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "DeleteLocalDatabaseBackup", ex.ToString()));
             }
         }
 
@@ -1356,7 +1356,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "GetDatabaseListFromNode", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "GetDatabaseListFromNode", ex.ToString()));
             }
 
             // Null on failure, so callers must null-check before using the list.
@@ -1405,7 +1405,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "GetBackupDatabaseFromNode", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "GetBackupDatabaseFromNode", ex.ToString()));
             }
         }
 
@@ -1427,7 +1427,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "DeleteBackupDatabaseOnNode", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "DeleteBackupDatabaseOnNode", ex.ToString()));
             }
         }
 
@@ -1445,7 +1445,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "Ping", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "Ping", ex.ToString()));
             }
         }
 
@@ -1472,7 +1472,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "UpdateComponentSetting", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "UpdateComponentSetting", ex.ToString()));
             }
         }
 
@@ -1501,7 +1501,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "GetComponentSetting", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "GetComponentSetting", e.ToString()));
             }
             // Empty string on failure. A setting whose stored value is empty looks the same, so
             // check result.
@@ -1520,7 +1520,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "SwitchServer", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "SwitchServer", ex.ToString()));
             }
         }
 
@@ -1536,7 +1536,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "CheckWCFConnections", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "CheckWCFConnections", ex.ToString()));
             }
         }
 
@@ -1648,7 +1648,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "InsertUser", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "InsertUser", e.ToString()));
             }
 
             // False on failure, and also when the server reports no connection, so result tells
@@ -1672,7 +1672,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "GetConfiguredMySqlInstallPath", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "GetConfiguredMySqlInstallPath", e.ToString()));
             }
 
             // Empty string on failure, the same as an unconfigured path, so result tells them
@@ -1703,7 +1703,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionWhileCallingMethod, "SetConfiguredMySqlInstallPath", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalDBSException, "SetConfiguredMySqlInstallPath", ex.ToString()));
             }
         }
 

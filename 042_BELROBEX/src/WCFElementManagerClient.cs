@@ -118,7 +118,7 @@ namespace BELROBEX
                 // caller's result, which is passed by ref and never reset here, so the caller must
                 // initialize it beforehand.
                 CloseChannel();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "ChangeEndpointAddress", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "ChangeEndpointAddress", exc.ToString()));
             }
         }
         #region IWCFModelSynchronisationCallback
@@ -170,7 +170,7 @@ namespace BELROBEX
                 // The connection is closed on any exception, whether from connecting or from the
                 // call itself. Each operation begins with Connect, so the next call starts over.
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "GetPropertyValue", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "GetPropertyValue", exc.ToString()));
                 // Failure returns null, not an empty object; check result before using the return
                 // value.
                 return null;
@@ -188,7 +188,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "GetPropertyValues", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "GetPropertyValues", exc.ToString()));
                 return null;
             }
         }
@@ -204,7 +204,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "GetPropertyValues", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "GetPropertyValues", exc.ToString()));
                 return null;
             }
         }
@@ -220,7 +220,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "GetPropertyValues", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "GetPropertyValues", exc.ToString()));
                 return null;
             }
         }
@@ -236,7 +236,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "GetPropertyValuesAsString", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "GetPropertyValuesAsString", exc.ToString()));
                 return null;
             }
         }
@@ -256,7 +256,7 @@ namespace BELROBEX
                 configuredValues = new List<PropertyData>();
                 measuredValues = new List<PropertyData>();
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "GetBothPropertyValues", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "GetBothPropertyValues", exc.ToString()));
             }
         }
 
@@ -271,7 +271,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "SetPropertyValue", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "SetPropertyValue", exc.ToString()));
             }
         }
 
@@ -286,7 +286,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "SetPropertyValue", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "SetPropertyValue", exc.ToString()));
             }
         }
 
@@ -304,7 +304,7 @@ namespace BELROBEX
                 // holds a single entry carrying the exception, not one entry per property in data.
                 result = new List<MethodResult>();
                 var methodResult = new MethodResult();
-                methodResult.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "SetPropertyValues", exc.ToString()));
+                methodResult.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "SetPropertyValues", exc.ToString()));
                 result.Add(methodResult);
             }
         }
@@ -320,7 +320,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "TrySetPropertyValues", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "TrySetPropertyValues", exc.ToString()));
             }
         }
 
@@ -335,7 +335,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "GetPropertyValueAsString", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "GetPropertyValueAsString", exc.ToString()));
                 // Failure returns an empty string, which cannot be told apart from an empty
                 // property value without checking result.
                 return "";
@@ -353,7 +353,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "SetPropertyValue", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "SetPropertyValue", exc.ToString()));
             }
         }
 
@@ -368,7 +368,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "GetPropertyTables", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "GetPropertyTables", exc.ToString()));
                 return null;
             }
         }
@@ -384,7 +384,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "GetExpertPropertyNames", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "GetExpertPropertyNames", exc.ToString()));
                 return null;
             }
         }
@@ -402,7 +402,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "GetPropertyTable", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "GetPropertyTable", exc.ToString()));
             }
         }
 
@@ -417,7 +417,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "CreatePropertyTableRow", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "CreatePropertyTableRow", exc.ToString()));
             }
         }
 
@@ -432,7 +432,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "DeletePropertyTableRow", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "DeletePropertyTableRow", exc.ToString()));
             }
         }
 
@@ -447,7 +447,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "CreateNode", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "CreateNode", exc.ToString()));
                 // Zero is returned on failure; only result tells whether the node was created.
                 return 0;
             }
@@ -465,7 +465,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "DeleteNode", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "DeleteNode", exc.ToString()));
             }
         }
 
@@ -482,7 +482,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "GetNodeIds", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "GetNodeIds", exc.ToString()));
                 return null;
             }
         }
@@ -501,7 +501,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "GetNodeNames", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "GetNodeNames", exc.ToString()));
                 return null;
             }
         }
@@ -520,7 +520,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "ClearNode", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "ClearNode", exc.ToString()));
             }
         }
 
@@ -539,7 +539,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "RebootNode", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "RebootNode", exc.ToString()));
             }
         }
 
@@ -554,7 +554,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "RebootNodeWithType", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "RebootNodeWithType", exc.ToString()));
             }
         }
         #endregion
@@ -571,7 +571,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "ConnectNodes", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "ConnectNodes", exc.ToString()));
             }
         }
         public void DisconnectNodes(List<Address> addresses, Cookie cookie, out MethodResult result)
@@ -585,7 +585,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "DisconnectNodes", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "DisconnectNodes", exc.ToString()));
             }
         }
 
@@ -600,7 +600,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "RollbackNode", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "RollbackNode", exc.ToString()));
             }
         }
 
@@ -618,7 +618,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "SaveSNMPAgent", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "SaveSNMPAgent", exc.ToString()));
             }
         }
         #endregion
@@ -636,7 +636,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "SaveConfiguration", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "SaveConfiguration", exc.ToString()));
             }
         }
         #endregion
@@ -654,7 +654,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "SwitchOver", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "SwitchOver", exc.ToString()));
             }
         }
 
@@ -669,7 +669,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "SwitchOver", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "SwitchOver", exc.ToString()));
                 // False can mean either that switch-over is not possible or that the call failed;
                 // result tells which.
                 return false;
@@ -691,7 +691,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "SetSaveSnmpAgentRequired", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "SetSaveSnmpAgentRequired", exc.ToString()));
             }
         }
 
@@ -709,7 +709,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "RunScenario", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "RunScenario", exc.ToString()));
             }
         }
 
@@ -742,7 +742,7 @@ namespace BELROBEX
             }
             catch (Exception exc)
             {
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "LoadScenario", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "LoadScenario", exc.ToString()));
             }
             finally
             {
@@ -763,7 +763,7 @@ namespace BELROBEX
             }
             catch (Exception exc)
             {
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "PrepareLoadScenario", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "PrepareLoadScenario", exc.ToString()));
             }
             finally
             {
@@ -788,7 +788,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "Subscribe", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "Subscribe", exc.ToString()));
             }
         }
 
@@ -803,7 +803,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "Unsubscribe", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "Unsubscribe", exc.ToString()));
             }
         }
 
@@ -818,7 +818,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "SubscribeProperties", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "SubscribeProperties", exc.ToString()));
             }
         }
 
@@ -833,7 +833,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "UnsubscribeProperties", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "UnsubscribeProperties", exc.ToString()));
             }
         }
         #endregion
@@ -850,7 +850,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "GetCliOutput", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "GetCliOutput", exc.ToString()));
                 // Failure returns an empty list rather than null, so iterating the output is
                 // always possible, but only result tells whether the command ran.
                 return new List<string>();
@@ -870,7 +870,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "PreLoadNetworkElement", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "PreLoadNetworkElement", exc.ToString()));
             }
         }
         #endregion
@@ -887,7 +887,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "LoadNetworkElement", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "LoadNetworkElement", exc.ToString()));
             }
         }
         #endregion
@@ -904,7 +904,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "CommitNetworkElement", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "CommitNetworkElement", exc.ToString()));
             }
         }
         #endregion
@@ -921,7 +921,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "PostLoadNetworkElement", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "PostLoadNetworkElement", exc.ToString()));
             }
         }
         #endregion
@@ -937,7 +937,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "GetMeasuredPropertyTableOfMibTable", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "GetMeasuredPropertyTableOfMibTable", exc.ToString()));
                 // On failure an empty table carrying the requested name is returned instead of
                 // null.
                 return new DataTable(name);
@@ -959,7 +959,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "NeedsToLoad", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "NeedsToLoad", exc.ToString()));
                 return false;
             }
         }
@@ -976,7 +976,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "NeedsToSaveSnmpAgent", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "NeedsToSaveSnmpAgent", exc.ToString()));
                 return false;
             }
         }
@@ -992,7 +992,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "SaveNetworkElement", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "SaveNetworkElement", exc.ToString()));
             }
         }
 
@@ -1014,7 +1014,7 @@ namespace BELROBEX
                 // never null.
                 callbackData = new List<CallbackDataNC>();
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "CreateLag", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "CreateLag", exc.ToString()));
                 return null;
             }
         }
@@ -1031,7 +1031,7 @@ namespace BELROBEX
             {
                 callbackData = new List<CallbackDataNC>();
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "DeleteLag", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "DeleteLag", exc.ToString()));
             }
         }
 
@@ -1047,7 +1047,7 @@ namespace BELROBEX
             {
                 callbackData = new List<CallbackDataNC>();
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "AddPortsToLag", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "AddPortsToLag", exc.ToString()));
             }
         }
 
@@ -1063,7 +1063,7 @@ namespace BELROBEX
             {
                 callbackData = new List<CallbackDataNC>();
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "RemovePortsFromLag", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "RemovePortsFromLag", exc.ToString()));
             }
         }
 
@@ -1082,7 +1082,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "CreateCard", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "CreateCard", exc.ToString()));
                 return null;
             }
         }
@@ -1098,7 +1098,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "DeleteCard", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "DeleteCard", exc.ToString()));
             }
         }
 
@@ -1116,7 +1116,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "GetChildren", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "GetChildren", exc.ToString()));
                 return null;
             }
         }
@@ -1134,7 +1134,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "CreateVirtualPort", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "CreateVirtualPort", exc.ToString()));
                 return null;
             }
         }
@@ -1150,7 +1150,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "DeleteVirtualPort", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "DeleteVirtualPort", exc.ToString()));
             }
         }
         #endregion
@@ -1171,7 +1171,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "SetNetworkSecurityParameters", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "SetNetworkSecurityParameters", exc.ToString()));
             }
         }
         #endregion
@@ -1188,7 +1188,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "AssuranceNodeChecks", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "AssuranceNodeChecks", exc.ToString()));
             }
         }
 
@@ -1207,7 +1207,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "IsOmsProxy", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "IsOmsProxy", exc.ToString()));
                 return false;
             }
         }
@@ -1226,7 +1226,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "GetUnknownDatabaseElements", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "GetUnknownDatabaseElements", exc.ToString()));
                 return null;
             }
         }
@@ -1244,7 +1244,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "Stop", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "Stop", exc.ToString()));
             }
         }
         #region ComponentSettings
@@ -1260,7 +1260,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "UpdateComponentSetting", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "UpdateComponentSetting", exc.ToString()));
             }
         }
 
@@ -1275,7 +1275,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "GetComponentSetting", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "GetComponentSetting", exc.ToString()));
                 // Failure returns string.Empty, which cannot be told apart from an empty setting
                 // without result.
                 return string.Empty;
@@ -1295,7 +1295,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "SwitchServer", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "SwitchServer", exc.ToString()));
             }
         }
 
@@ -1310,7 +1310,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.MethodException, "CheckWCFConnections", exc.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalEMException, "CheckWCFConnections", exc.ToString()));
             }
         }
 

@@ -31,7 +31,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.EXCEPTIONINSERVICE, "Stop", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalGUIException, "Stop", e.ToString()));
             }
         }
 
@@ -46,7 +46,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.EXCEPTIONINSERVICE, "UpdateComponentSetting", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalGUIException, "UpdateComponentSetting", e.ToString()));
             }
         }
 
@@ -61,7 +61,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.EXCEPTIONINSERVICE, "GetComponentSetting", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalGUIException, "GetComponentSetting", e.ToString()));
                 // An empty string on failure. Check result before trusting the value.
                 return String.Empty;
             }
@@ -78,7 +78,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.EXCEPTIONINSERVICE, "SwitchServer", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalGUIException, "SwitchServer", e.ToString()));
             }
         }
 
@@ -93,7 +93,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.EXCEPTIONINSERVICE, "CheckWCFConnections", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalGUIException, "CheckWCFConnections", e.ToString()));
             }
         }
         public void GuiShowMiniapps(List<string> miniApps, out MethodResult result)
@@ -108,7 +108,7 @@ namespace BELROBEX
             {
                 this.CloseConnection();
                 // Desktop-interface calls report errors with the GUI-specific error code.
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.EXCEPTIONINSERVICEGUI, "GuiShowMiniapps", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalGUIException, "GuiShowMiniapps", e.ToString()));
             }
         }
         public void GuiCloseAllMiniapps(List<string> excludeMiniApps, out MethodResult result)
@@ -122,7 +122,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.EXCEPTIONINSERVICEGUI, "GuiCloseAllMiniapps", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalGUIException, "GuiCloseAllMiniapps", e.ToString()));
             }
         }
         public void StopStartServers(bool start, out MethodResult result)
@@ -136,7 +136,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.EXCEPTIONINSERVICEGUI, "StopStartServers", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalGUIException, "StopStartServers", e.ToString()));
             }
         }
 
@@ -151,7 +151,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.EXCEPTIONINSERVICEGUI, "SelectDatabase", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalGUIException, "SelectDatabase", e.ToString()));
             }
         }
 
@@ -166,7 +166,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.EXCEPTIONINSERVICEGUI, "ServersState", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalGUIException, "ServersState", e.ToString()));
                 return String.Empty;
             }
         }
@@ -182,7 +182,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.EXCEPTIONINSERVICEGUI, "GetNumbersForMiniApp", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalGUIException, "GetNumbersForMiniApp", e.ToString()));
                 // Returns an empty list on failure, never null.
                 return new List<int>();
             }
@@ -200,7 +200,7 @@ namespace BELROBEX
             {
                 CloseConnection();
                 // Logged under the label "GuiState", and null is returned on failure.
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.EXCEPTIONINSERVICEGUI, "GuiState", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalGUIException, "GuiState", e.ToString()));
                 return null;
             }
         }
@@ -216,7 +216,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.EXCEPTIONINSERVICEGUI, "GetOpenedMiniApps", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalGUIException, "GetOpenedMiniApps", e.ToString()));
                 // Null on failure, unlike GetNumbersForMiniApp, which returns an empty list.
                 return null;
             }
@@ -234,7 +234,7 @@ namespace BELROBEX
             {
                 CloseConnection();
                 // Logged under the label "SaveSettings".
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.EXCEPTIONINSERVICEGUI, "SaveSettings", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalGUIException, "SaveSettings", e.ToString()));
             }
         }
     }

@@ -139,7 +139,7 @@ namespace BELROBEX
                 CloseConnection();
                 // CloseConnection runs before the error is recorded, so the next call starts with
                 // a fresh Connect.
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "GetCreateEntryPointParameters", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "GetCreateEntryPointParameters", ex.ToString()));
             }
         }
 
@@ -162,7 +162,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "DetectSubnetRange", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "DetectSubnetRange", e.ToString()));
                 return null;
             }
         }
@@ -185,7 +185,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "VerifyNewDeploymentRange", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "VerifyNewDeploymentRange", e.ToString()));
             }
         }
 
@@ -207,7 +207,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "SetNewDeploymentRange", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "SetNewDeploymentRange", e.ToString()));
             }
         }
 
@@ -228,7 +228,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "RepollEntryPoint", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "RepollEntryPoint", e.ToString()));
             }
         }
 
@@ -258,7 +258,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "CreateEntryPoint", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "CreateEntryPoint", e.ToString()));
             }
         }
 
@@ -282,7 +282,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "CreateBackupEntryPoint", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "CreateBackupEntryPoint", e.ToString()));
             }
         }
 
@@ -297,7 +297,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "ActivatedEntryPoint", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "ActivatedEntryPoint", e.ToString()));
             }
         }
 
@@ -318,7 +318,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "DeleteEntryPoint", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "DeleteEntryPoint", e.ToString()));
             }
         }
 
@@ -339,7 +339,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "GetAllEntryPoints", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "GetAllEntryPoints", e.ToString()));
                 return null;
             }
         }
@@ -362,7 +362,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "GetNodesForEntryPoint", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "GetNodesForEntryPoint", e.ToString()));
                 return null;
             }
         }
@@ -380,7 +380,7 @@ namespace BELROBEX
                 CloseConnection();
                 // The error is tagged GetNodesWithValidMemoryCard, which differs from this
                 // method's name.
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "GetNodesWithValidMemoryCard", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "GetNodesWithValidMemoryCard", e.ToString()));
 
                 return null;
             }
@@ -404,7 +404,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "ClearDcnExpectedValues", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "ClearDcnExpectedValues", e.ToString()));
             }
         }
 
@@ -426,7 +426,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "SetDcnExpectedValues", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "SetDcnExpectedValues", e.ToString()));
             }
         }
 
@@ -448,7 +448,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "ClearAllDcnExpectedValues", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "ClearAllDcnExpectedValues", e.ToString()));
             }
         }
 
@@ -470,7 +470,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "SetAllDcnExpectedValues", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "SetAllDcnExpectedValues", e.ToString()));
             }
         }
 
@@ -492,7 +492,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "IsNodeEntryPointToNetwork", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "IsNodeEntryPointToNetwork", e.ToString()));
                 // On failure the answer is true, not false, so a caller that ignores result treats
                 // the node as an entry point.
                 return true;
@@ -518,7 +518,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "GetNetworkSecurityParameters", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "GetNetworkSecurityParameters", e.ToString()));
 
             }
         }
@@ -545,7 +545,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "GetAllMeasuredLinks", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "GetAllMeasuredLinks", e.ToString()));
                 return null;
             }
 
@@ -574,7 +574,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "CreateNode", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "CreateNode", e.ToString()));
                 return null;
             }
         }
@@ -595,7 +595,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "ElementManagerStarted", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "ElementManagerStarted", e.ToString()));
             }
         }
 
@@ -616,7 +616,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "GetElementManagerNodeAssignment", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "GetElementManagerNodeAssignment", e.ToString()));
                 return null;
             }
         }
@@ -644,7 +644,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "GetNetworkElement", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "GetNetworkElement", e.ToString()));
                 return null;
             }
         }
@@ -677,7 +677,7 @@ namespace BELROBEX
                 CloseConnection();
                 // This method and GetBothEntryPointPropertyValues tag failures as WCFCommandFailed
                 // rather than WCFFaultException.
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFCommandFailed, "GetBothPropertyValues", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "GetBothPropertyValues", e.ToString()));
             }
         }
 
@@ -701,7 +701,7 @@ namespace BELROBEX
                 // On failure the list holds exactly one result carrying the error.
                 result = new List<MethodResult>();
                 MethodResult r = new MethodResult();
-                r.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "SetPropertyValues", e.ToString()));
+                r.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "SetPropertyValues", e.ToString()));
 
                 result.Add(r);
             }
@@ -727,7 +727,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "Subscribe", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "Subscribe", e.ToString()));
             }
         }
 
@@ -750,7 +750,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "Unsubscribe", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "Unsubscribe", e.ToString()));
             }
         }
 
@@ -774,7 +774,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "SubscribeProperties", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "SubscribeProperties", e.ToString()));
             }
         }
         /// <summary>
@@ -797,7 +797,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "UnsubscribeProperties", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "UnsubscribeProperties", e.ToString()));
             }
         }
 
@@ -818,7 +818,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "SyncNodeIpAddresses", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "SyncNodeIpAddresses", e.ToString()));
                 return null;
             }
 
@@ -840,7 +840,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "GetRemoteNodeList", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "GetRemoteNodeList", e.ToString()));
                 return null;
             }
         }
@@ -856,7 +856,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "SetRemoteNodeList", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "SetRemoteNodeList", e.ToString()));
             }
         }
 
@@ -906,7 +906,7 @@ namespace BELROBEX
             {
                 CloseConnection();
                 // The error is tagged GetServerVersions, which differs from this method's name.
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "GetServerVersions", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "GetServerVersions", e.ToString()));
                 return null;
             }
         }
@@ -929,7 +929,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "GetDownloadSettings", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "GetDownloadSettings", e.ToString()));
                 return null;
             }
         }
@@ -945,7 +945,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "SaveDownloadSettings", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "SaveDownloadSettings", e.ToString()));
             }
         }
 
@@ -967,7 +967,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "CheckUpgradeStatus", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "CheckUpgradeStatus", e.ToString()));
                 return null;
             }
         }
@@ -984,7 +984,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "StartUpgrade", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "StartUpgrade", e.ToString()));
             }
         }
 
@@ -1002,7 +1002,7 @@ namespace BELROBEX
                 CloseConnection();
                 // The error is tagged with the name StartUpgrade, not this method's own name, so
                 // logs cannot tell these checks apart from StartUpgrade.
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "StartUpgrade", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "StartUpgrade", e.ToString()));
             }
         }
 
@@ -1018,7 +1018,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "StartUpgrade", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "StartUpgrade", e.ToString()));
             }
         }
 
@@ -1034,7 +1034,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "StartUpgrade", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "StartUpgrade", e.ToString()));
             }
         }
 
@@ -1050,7 +1050,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "ChangeSnmpPassword", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "ChangeSnmpPassword", e.ToString()));
             }
         }
 
@@ -1066,7 +1066,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "ApplySnmpPassword", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "ApplySnmpPassword", e.ToString()));
             }
         }
 
@@ -1095,7 +1095,7 @@ namespace BELROBEX
                 measuredValues = new List<PropertyData>();
 
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFCommandFailed, "GetBothEntryPointPropertyValues", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "GetBothEntryPointPropertyValues", e.ToString()));
             }
         }
 
@@ -1113,7 +1113,7 @@ namespace BELROBEX
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFCommandFailed, "PingNodeFrontPortIpAddressSettings", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "PingNodeFrontPortIpAddressSettings", e.ToString()));
             }
 
             // Reached only when the call throws; a successful call returns from inside the try.
@@ -1134,7 +1134,7 @@ namespace BELROBEX
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFCommandFailed, "SetNodeFrontPortIpAddressSettings", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "SetNodeFrontPortIpAddressSettings", e.ToString()));
             }
         }
 
@@ -1152,7 +1152,7 @@ namespace BELROBEX
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFCommandFailed, "ClearNodeFrontPortIpAddressSettings", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "ClearNodeFrontPortIpAddressSettings", e.ToString()));
             }
         }
 
@@ -1170,7 +1170,7 @@ namespace BELROBEX
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFCommandFailed, "RebootNode", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "RebootNode", e.ToString()));
             }
         }
 
@@ -1187,7 +1187,7 @@ namespace BELROBEX
                 CloseConnection();
                 // The error is tagged MemoryCardPresentOnNode, which differs from this method's
                 // name.
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "MemoryCardPresentOnNode", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "MemoryCardPresentOnNode", e.ToString()));
             }
             // Reached only when the call throws; false here means "unknown", so callers must read
             // result before trusting it.
@@ -1205,7 +1205,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "GetIpAddressForNodes", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "GetIpAddressForNodes", e.ToString()));
             }
             // On failure the caller gets an empty dictionary rather than null, so iterating it is
             // possible without a null check.
@@ -1224,7 +1224,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "CommitUpgrade", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "CommitUpgrade", e.ToString()));
             }
         }
 
@@ -1240,7 +1240,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "AcceptUpgrade", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "AcceptUpgrade", e.ToString()));
             }
         }
 
@@ -1256,7 +1256,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "ResetUpgrade", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "ResetUpgrade", e.ToString()));
             }
 
         }
@@ -1273,7 +1273,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "Fallback", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "Fallback", e.ToString()));
             }
         }
 
@@ -1297,7 +1297,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "SetFtpServerParameters", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "SetFtpServerParameters", e.ToString()));
             }
         }
 
@@ -1319,7 +1319,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "GetLogfilesOverFtp", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "GetLogfilesOverFtp", e.ToString()));
             }
         }
 
@@ -1342,7 +1342,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "GetLogfileResults", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "GetLogfileResults", e.ToString()));
 
                 // On failure an empty dictionary is returned rather than null.
                 return new Dictionary<Address, string>();
@@ -1362,7 +1362,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "GetAvailableFirmwareVersions", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "GetAvailableFirmwareVersions", e.ToString()));
 
                 return null;
             }
@@ -1381,7 +1381,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "Stop", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "Stop", e.ToString()));
             }
         }
 
@@ -1396,7 +1396,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "UpdateComponentSetting", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "UpdateComponentSetting", e.ToString()));
             }
         }
 
@@ -1412,7 +1412,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "GetComponentSetting", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "GetComponentSetting", e.ToString()));
                 // On failure the empty string is returned, which callers cannot tell apart from a
                 // setting stored as empty without checking result.
                 return string.Empty;
@@ -1431,7 +1431,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "SwitchServer", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "SwitchServer", e.ToString()));
             }
         }
 
@@ -1446,7 +1446,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "CheckWCFConnections", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "CheckWCFConnections", e.ToString()));
             }
         }
 
@@ -1490,7 +1490,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseChannel();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFFaultException, "PingExtended", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalIMException, "PingExtended", e.ToString()));
             }
         }
 

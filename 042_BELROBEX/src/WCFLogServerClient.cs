@@ -62,7 +62,7 @@ namespace BELROBEX
                 CloseConnection();
                 // The exception is folded into the out result as SEND_FAILURE; callers must check
                 // the result, nothing is rethrown.
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.SEND_FAILURE, "Subscribe", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalLOGException, "Subscribe", e.ToString()));
             }
         }
 
@@ -78,7 +78,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.SEND_FAILURE, "Unsubscribe", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalLOGException, "Unsubscribe", e.ToString()));
             }
         }
 
@@ -94,7 +94,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.SEND_FAILURE, "AddLogEvent", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalLOGException, "AddLogEvent", e.ToString()));
                 // long.MaxValue marks a failed add; callers cannot tell it from a real id without
                 // checking the result.
                 return long.MaxValue;
@@ -113,7 +113,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.SEND_FAILURE, "RetrieveLogRange", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalLOGException, "RetrieveLogRange", e.ToString()));
                 // Failure yields an empty list, never null, so callers can iterate without a null
                 // check.
                 return new List<WCFLogEvent>();
@@ -133,7 +133,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.SEND_FAILURE, "RetrieveLogRange", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalLOGException, "RetrieveLogRange", e.ToString()));
                 return new List<WCFLogEvent>();
             }
         }
@@ -150,7 +150,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.SEND_FAILURE, "GetTopEventId", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalLOGException, "GetTopEventId", e.ToString()));
                 // -1 marks failure for the top event id.
                 return -1;
             }
@@ -168,7 +168,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.SEND_FAILURE, "Stop", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalLOGException, "Stop", e.ToString()));
             }
         }
 
@@ -184,7 +184,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.SEND_FAILURE, "UpdateComponentSetting", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalLOGException, "UpdateComponentSetting", e.ToString()));
             }
         }
 
@@ -200,7 +200,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.SEND_FAILURE, "GetComponentSetting", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalLOGException, "GetComponentSetting", e.ToString()));
                 // Failure returns an empty string, which is indistinguishable from an empty
                 // setting value unless the result is checked.
                 return string.Empty;
@@ -219,7 +219,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.SEND_FAILURE, "SwitchServer", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalLOGException, "SwitchServer", e.ToString()));
             }
         }
 
@@ -235,7 +235,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.SEND_FAILURE, "CheckWCFConnections", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalLOGException, "CheckWCFConnections", e.ToString()));
             }
         }
 

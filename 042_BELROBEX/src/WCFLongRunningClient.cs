@@ -54,7 +54,7 @@ namespace BELROBEX
                 MethodResult res = new MethodResult();
                 // The recorded method name is "RunScenarios" even though the call made here is
                 // GetRunningState.
-                res.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionDuringCall, "RunScenarios", ex.ToString()));
+                res.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalWCFException, "RunScenarios", ex.ToString()));
                 results.Add(res);
                 return LongRunningWcfState.error;
             }

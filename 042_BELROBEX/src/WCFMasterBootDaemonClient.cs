@@ -57,7 +57,7 @@ namespace BELROBEX
             {
                 CloseConnection();
                 Logging.Write(KnownTracer.WCF, TracingLevel.Minimal, "Failed to ping master agent");
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "PingStatus", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "PingStatus", e.ToString() }));
                 return new ServerStatus { Status = Common.Status.Unavailable };
             }
         }
@@ -86,7 +86,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "Initialize", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "Initialize", e.ToString() }));
             }
         }
 
@@ -106,7 +106,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "Start", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "Start", e.ToString() }));
             }
         }
 
@@ -124,7 +124,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "Stop", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "Stop", e.ToString() }));
             }
         }
 
@@ -143,7 +143,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "Subscribe", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "Subscribe", e.ToString() }));
             }
         }
 
@@ -163,7 +163,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "Unsubscribe", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "Unsubscribe", e.ToString() }));
             }
         }
 
@@ -181,7 +181,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "GetWcfEndpoints", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "GetWcfEndpoints", e.ToString() }));
             }
             // Reached only after an exception. A null list therefore means failure, and result
             // carries the cause.
@@ -202,7 +202,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "GetConfiguredComponents", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "GetConfiguredComponents", e.ToString() }));
             }
             return null;
         }
@@ -224,7 +224,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "AddComponent", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "AddComponent", e.ToString() }));
             }
             // Null is returned only when the call failed. A successful call returns the endpoint
             // of the new component.
@@ -249,7 +249,7 @@ namespace BELROBEX
                 CloseConnection();
                 // The error is logged under the name "AddComponent", not AddComponentWithSettings.
                 // Anything that matches on the operation name sees the same name for both methods.
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "AddComponent", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "AddComponent", e.ToString() }));
             }
             return null;
         }
@@ -270,7 +270,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "RemoveComponent", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "RemoveComponent", e.ToString() }));
             }
         }
 
@@ -291,7 +291,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "GetComponentSetting", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "GetComponentSetting", e.ToString() }));
             }
             // Null here means the call failed. It does not mean the setting was absent, which the
             // service may report in its own way.
@@ -314,7 +314,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "GetComponentSettings", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "GetComponentSettings", e.ToString() }));
             }
             return null;
         }
@@ -333,7 +333,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "AddOrUpdateComponentSetting", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "AddOrUpdateComponentSetting", e.ToString() }));
             }
         }
 
@@ -354,7 +354,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "AddOrUpdateComponentSettings", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "AddOrUpdateComponentSettings", e.ToString() }));
             }
         }
 
@@ -376,7 +376,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "RemoveComponentSetting", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "RemoveComponentSetting", e.ToString() }));
             }
         }
 
@@ -397,7 +397,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "RemoveComponentSettings", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "RemoveComponentSettings", e.ToString() }));
             }
         }
 
@@ -416,7 +416,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "GetConnectionsettings", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "GetConnectionsettings", e.ToString() }));
             }
             return null;
         }
@@ -436,7 +436,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "GetBootDaemonIpAddress", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "GetBootDaemonIpAddress", e.ToString() }));
             }
             return null;
         }
@@ -457,7 +457,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "SetBootDaemonIpAddress", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "SetBootDaemonIpAddress", e.ToString() }));
             }
         }
 
@@ -476,7 +476,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "SetDatabaseIpAddress", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "SetDatabaseIpAddress", e.ToString() }));
             }
         }
 
@@ -494,7 +494,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "UserRepositoryConfigured", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "UserRepositoryConfigured", e.ToString() }));
             }
             // False is returned on failure as well. Only the result tells "not configured" apart
             // from "could not ask".
@@ -519,7 +519,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "SetUserRepository", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "SetUserRepository", e.ToString() }));
             }
         }
 
@@ -537,7 +537,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "StartRedundancy", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "StartRedundancy", e.ToString() }));
             }
         }
 
@@ -555,7 +555,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "StopRedundancy", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "StopRedundancy", e.ToString() }));
             }
         }
 
@@ -575,7 +575,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "InitializeAsRedundantBootDaemon", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "InitializeAsRedundantBootDaemon", e.ToString() }));
             }
         }
 
@@ -593,7 +593,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "SetupReplication", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "SetupReplication", e.ToString() }));
             }
         }
 
@@ -615,7 +615,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "HeartBeat", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "HeartBeat", e.ToString() }));
             }
             // On failure this returns a default-constructed ServerStatus, not null. Callers cannot
             // tell failure from an empty status without checking result.
@@ -639,7 +639,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "ConfigureRedundantBootDaemon", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "ConfigureRedundantBootDaemon", e.ToString() }));
             }
         }
 
@@ -658,7 +658,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "RemoveRedundantBootDaemon", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "RemoveRedundantBootDaemon", e.ToString() }));
             }
         }
 
@@ -676,7 +676,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "ChangeRedundancyIPAddresses", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "ChangeRedundancyIPAddresses", e.ToString() }));
             }
         }
 
@@ -698,7 +698,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "GetRedundancyIPAddresses", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "GetRedundancyIPAddresses", e.ToString() }));
             }
         }
 
@@ -716,7 +716,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "SwitchOver", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "SwitchOver", e.ToString() }));
             }
         }
 
@@ -734,7 +734,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "SelectActiveServer", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "SelectActiveServer", e.ToString() }));
             }
         }
 
@@ -752,7 +752,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "SetSelectingActiveServer", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "SetSelectingActiveServer", e.ToString() }));
             }
         }
 
@@ -770,7 +770,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "ChangeDCNPath", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "ChangeDCNPath", e.ToString() }));
                 // On failure this returns false, the same value as a path change that did not
                 // happen. The result shows which of the two it was.
                 return false;
@@ -791,7 +791,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "GetGenericDeviceDescriptions", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "GetGenericDeviceDescriptions", e.ToString() }));
                 return null;
             }
         }
@@ -810,7 +810,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "SaveGenericDeviceDescriptions", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "SaveGenericDeviceDescriptions", e.ToString() }));
             }
         }
 
@@ -828,7 +828,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "GenerateGenericDevices", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "GenerateGenericDevices", e.ToString() }));
             }
         }
 
@@ -846,7 +846,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "GetGeneratedGenericDeviceFileHashes", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "GetGeneratedGenericDeviceFileHashes", e.ToString() }));
                 return null;
             }
         }
@@ -865,7 +865,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "GetGeneratedGenericDeviceFiles", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "GetGeneratedGenericDeviceFiles", e.ToString() }));
                 return null;
             }
         }
@@ -884,7 +884,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "GetGenericDeviceImages", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "GetGenericDeviceImages", e.ToString() }));
                 return null;
             }
         }
@@ -903,7 +903,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "GetGenericDeviceImage", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "GetGenericDeviceImage", e.ToString() }));
                 return null;
             }
         }
@@ -922,7 +922,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "SaveGenericDeviceImage", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "SaveGenericDeviceImage", e.ToString() }));
             }
         }
 
@@ -940,7 +940,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "DeleteGenericDeviceImage", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "DeleteGenericDeviceImage", e.ToString() }));
             }
         }
 
@@ -958,7 +958,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "DeleteUnusedGenericDeviceImages", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "DeleteUnusedGenericDeviceImages", e.ToString() }));
             }
         }
         /// <summary>
@@ -975,7 +975,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "GetCurrentFeatureToggleOverrules", e.ToString() }));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "GetCurrentFeatureToggleOverrules", e.ToString() }));
                 return null;
             }
         }

@@ -83,7 +83,7 @@ namespace BELROBEX
 				// the error is recorded. The exception text is kept in the result instead of
 				// reaching the caller.
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "Subscribe", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "Subscribe", e.ToString()));
 			}
 		}
 
@@ -98,7 +98,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "Unsubscribe", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "Unsubscribe", e.ToString()));
 			}
 		}
 
@@ -115,7 +115,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "GetPropertyValue", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "GetPropertyValue", e.ToString()));
 				return null;
 			}
 		}
@@ -131,7 +131,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "GetPropertyValues", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "GetPropertyValues", e.ToString()));
 				return null;
 			}
 		}
@@ -147,7 +147,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "GetPropertyValues", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "GetPropertyValues", e.ToString()));
 				return null;
 			}
 		}
@@ -163,7 +163,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "SetPropertyValue", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "SetPropertyValue", e.ToString()));
 			}
 		}
 
@@ -178,7 +178,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "SetPropertyValue", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "SetPropertyValue", e.ToString()));
 			}
 		}
 
@@ -193,7 +193,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "SetPropertyValue", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "SetPropertyValue", e.ToString()));
 				// Returns an empty string on failure, so callers must check result, not the value,
 				// to tell an empty property from a lost connection.
 				return "";
@@ -211,7 +211,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "GetChildren", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "GetChildren", e.ToString()));
 				// An empty list on failure lets callers iterate without a null check, while result
 				// still carries the error.
 				return new List<Address>();
@@ -229,7 +229,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "DeleteNode", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "DeleteNode", e.ToString()));
 			}
 		}
 
@@ -244,7 +244,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "DeleteCard", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "DeleteCard", e.ToString()));
 			}
 		}
 
@@ -262,7 +262,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "DeletePort", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "DeletePort", e.ToString()));
 				// The delete methods that return a list give an empty one on failure. An empty
 				// list can mean nothing else was affected, or that the call never completed, so
 				// check result.
@@ -285,7 +285,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "LoadNode", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "LoadNode", e.ToString()));
 				return null;
 			}
 		}
@@ -301,7 +301,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "SetPersistStateForScenarios", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "SetPersistStateForScenarios", e.ToString()));
 				// Null on failure. The per-scenario results exist only when the server answered.
 				return null;
 			}
@@ -318,7 +318,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "LoadNode", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "LoadNode", e.ToString()));
 				// Empty on failure, so an empty collection alone does not show whether any node
 				// was saved.
 				return new List<Address>();
@@ -336,7 +336,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "CreateVirtualLan", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "CreateVirtualLan", e.ToString()));
 				// Null on failure. If the connection dropped after the request was sent, the
 				// server may still have created the virtual LAN, so the outcome is unknown until
 				// it is checked.
@@ -355,7 +355,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "DeleteVirtualLan", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "DeleteVirtualLan", e.ToString()));
 				return new List<Address>();
 			}
 		}
@@ -371,7 +371,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "GetAllVirtualLans", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "GetAllVirtualLans", e.ToString()));
 				// An empty dictionary on failure cannot be told from a network with no services
 				// except through result.
 				return new Dictionary<Address, List<Address>>();
@@ -390,7 +390,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "GetAllServiceBasicInfos", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "GetAllServiceBasicInfos", e.ToString()));
 				return new List<ServiceBasicInfo>();
 			}
 		}
@@ -407,7 +407,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "GetAllServiceBasicInfos", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "GetAllServiceBasicInfos", e.ToString()));
 				// On failure a default-constructed info is returned, not null, so the failure can
 				// only be seen through result.
 				return new ServiceBasicInfo();
@@ -425,7 +425,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "CreateCloud", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "CreateCloud", e.ToString()));
 				return null;
 			}
 		}
@@ -441,7 +441,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "ModifyExternalLan", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "ModifyExternalLan", e.ToString()));
 				return null;
 			}
 		}
@@ -457,7 +457,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "CanModifyConnection", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "CanModifyConnection", e.ToString()));
 				// False on failure means the server could not be asked, not that the change is
 				// refused. Only result tells the two apart.
 				return false;
@@ -475,7 +475,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "CanDeleteConnection", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "CanDeleteConnection", e.ToString()));
 				// As with CanModifyConnection, false here may only mean the server was
 				// unreachable.
 				return false;
@@ -493,7 +493,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "DeleteConnection", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "DeleteConnection", e.ToString()));
 				return new List<Address>();
 			}
 		}
@@ -509,7 +509,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "GetAllConnections", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "GetAllConnections", e.ToString()));
 				return new List<Address>();
 			}
 		}
@@ -525,7 +525,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "GetAllConnectionBasicInfos", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "GetAllConnectionBasicInfos", e.ToString()));
 				return new List<ConnectionBasicInfo>();
 			}
 		}
@@ -541,7 +541,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "GetConnectionBasicInfoByAddress", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "GetConnectionBasicInfoByAddress", e.ToString()));
 				// Like GetServiceBasicInfoByAddress, this returns a default-constructed instance
 				// on failure, not null.
 				return new ConnectionBasicInfo();
@@ -559,7 +559,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "GetLink", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "GetLink", e.ToString()));
 				return null;
 			}
 		}
@@ -575,7 +575,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "DeleteService", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "DeleteService", e.ToString()));
 				return new List<Address>();
 			}
 		}
@@ -591,7 +591,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "GetAllGroups", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "GetAllGroups", e.ToString()));
 				// Null on failure, not an empty list, so callers need a null check here.
 				return null;
 			}
@@ -608,7 +608,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "GetGroup", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "GetGroup", e.ToString()));
 				return null;
 			}
 		}
@@ -624,7 +624,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "CreateGroup", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "CreateGroup", e.ToString()));
 			}
 		}
 
@@ -639,7 +639,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "DeleteService", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "DeleteService", e.ToString()));
 				return new List<SharedResource>();
 			}
 		}
@@ -655,7 +655,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "GetUsedLabels", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "GetUsedLabels", e.ToString()));
 				return new List<string>();
 			}
 		}
@@ -671,7 +671,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "IsValidEgressVlanId", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "IsValidEgressVlanId", e.ToString()));
 				// False on failure cannot be told from an invalid VLAN id except through result.
 				return false;
 			}
@@ -691,7 +691,7 @@ namespace BELROBEX
 				this.CloseConnection();
 				// Only the error code is recorded here, without the exception text. A failed check
 				// returns false, which reads the same as "not busy".
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException));
 				return false;
 			}
 		}
@@ -707,7 +707,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "GetPropertyWizards", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "GetPropertyWizards", e.ToString()));
 				return new List<string>();
 			}
 		}
@@ -723,7 +723,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "TakeWizardStep", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "TakeWizardStep", e.ToString()));
 				// On failure the unchanged input is returned, so the wizard stays on its current
 				// step and the same data can be sent again.
 				return wizardInput;
@@ -741,7 +741,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "TakeWizardStep", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "TakeWizardStep", e.ToString()));
 				return new Dictionary<Address, WCFWizardData>();
 			}
 		}
@@ -778,7 +778,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "GetRunScenariosResult", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "GetRunScenariosResult", e.ToString()));
 				// Empty on failure, which cannot be told from a run with no elements except
 				// through result.
 				return new Dictionary<Address, MethodResult>();
@@ -796,7 +796,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "GetAllProtocols", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "GetAllProtocols", e.ToString()));
 				return new Dictionary<Address, List<Address>>();
 			}
 		}
@@ -812,7 +812,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "GetAllProtocols", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "GetAllProtocols", e.ToString()));
 				// Null on failure. A caller that passes this straight to TakeWizardStep has to
 				// check it first.
 				return null;
@@ -830,7 +830,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "DeleteProtocol", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "DeleteProtocol", e.ToString()));
 				return new List<Address>();
 			}
 		}
@@ -846,7 +846,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "DeleteProtocols", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "DeleteProtocols", e.ToString()));
 				return new List<Address>();
 			}
 		}
@@ -862,7 +862,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "GetMonitoringProperties", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "GetMonitoringProperties", e.ToString()));
 				return null;
 			}
 		}
@@ -878,7 +878,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "GetNetworkElement", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "GetNetworkElement", e.ToString()));
 				return null;
 			}
 		}
@@ -894,7 +894,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "GetAllConfiguredLinks", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "GetAllConfiguredLinks", e.ToString()));
 				// Null on failure, unlike GetAllConnections, which returns an empty collection.
 				return null;
 			}
@@ -911,7 +911,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "CreateLink", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "CreateLink", e.ToString()));
 				return null;
 			}
 		}
@@ -927,7 +927,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "DeleteLink", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "DeleteLink", e.ToString()));
 			}
 		}
 
@@ -944,7 +944,7 @@ namespace BELROBEX
 				this.CloseConnection();
 				// Stop goes through Connect like every other request, so an unreachable server
 				// yields a communication error in result instead of an exception.
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "Stop", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "Stop", e.ToString()));
 			}
 		}
 
@@ -959,7 +959,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "UpdateComponentSetting", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "UpdateComponentSetting", e.ToString()));
 			}
 		}
 
@@ -974,7 +974,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "GetComponentSetting", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "GetComponentSetting", e.ToString()));
 				// Returns an empty string on failure, the same as GetPropertyValueAsString.
 				return String.Empty;
 			}
@@ -991,7 +991,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "SwitchServer", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "SwitchServer", e.ToString()));
 			}
 		}
 
@@ -1006,7 +1006,7 @@ namespace BELROBEX
 			catch (Exception e)
 			{
 				this.CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFClientCommunication, "CheckWCFConnections", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNCException, "CheckWCFConnections", e.ToString()));
 			}
 		}
 

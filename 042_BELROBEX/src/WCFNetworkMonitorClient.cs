@@ -63,7 +63,7 @@ namespace BELROBEX
 				CloseConnection();
 				// The full exception text, including its stack, is kept in the error entry, and
 				// the method name identifies which call failed.
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "AddService", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "AddService", exception.ToString()));
 			}
 		}
 
@@ -78,7 +78,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "DeleteService", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "DeleteService", exception.ToString()));
 			}
 		}
 
@@ -93,7 +93,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "CanDeleteService", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "CanDeleteService", exception.ToString()));
 			}
 		}
 
@@ -108,7 +108,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "ModifyService", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "ModifyService", exception.ToString()));
 			}
 		}
 
@@ -127,7 +127,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "IsServiceModificationAllowed", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "IsServiceModificationAllowed", exception.ToString()));
                 // Fallback when the server could not be reached. Callers must read result to tell
                 // it apart from a real "not allowed".
                 return false;
@@ -145,7 +145,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "AddConnection", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "AddConnection", exception.ToString()));
 			}
 		}
 
@@ -160,7 +160,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "ModifyConnection", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "ModifyConnection", exception.ToString()));
 			}
 		}
 
@@ -175,7 +175,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "CanDeleteConnection", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "CanDeleteConnection", exception.ToString()));
 			}
 		}
 
@@ -190,7 +190,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "DeleteConnection", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "DeleteConnection", exception.ToString()));
 			}
 		}
 
@@ -205,7 +205,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "NetworkConfiguratorStarted", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "NetworkConfiguratorStarted", exception.ToString()));
 			}
 		}
 
@@ -224,7 +224,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "GetState", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "GetState", exception.ToString()));
 				// Fallback severity used when the call failed. It does not mean the element is in
 				// a normal state.
 				return AlarmSeverity.Normal;
@@ -242,7 +242,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "Subscribe", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "Subscribe", exception.ToString()));
 			}
 		}
 
@@ -257,7 +257,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "Unsubscribe", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "Unsubscribe", exception.ToString()));
 			}
 		}
 
@@ -272,7 +272,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "ChangeConnectionName", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "ChangeConnectionName", exception.ToString()));
 			}
 		}
 
@@ -287,7 +287,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "AddConnections", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "AddConnections", exception.ToString()));
 			}
 		}
 
@@ -302,7 +302,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "AddServices", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "AddServices", exception.ToString()));
 			}
 		}
 
@@ -320,7 +320,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "IsOmsProxy", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "IsOmsProxy", exception.ToString()));
 				return false;
 			}
 		}
@@ -340,7 +340,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "CreateMeasurement", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "CreateMeasurement", exception.ToString()));
 				return null;
 			}
 		}
@@ -356,7 +356,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "DeleteMeasurement", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "DeleteMeasurement", exception.ToString()));
 			}
 		}
 
@@ -374,7 +374,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "GetAllMeasurements", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "GetAllMeasurements", exception.ToString()));
 				return null;
 			}
 		}
@@ -390,7 +390,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "GetMeasurementParameters", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "GetMeasurementParameters", exception.ToString()));
 				return null;
 			}
 		}
@@ -406,7 +406,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "StartMeasurement", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "StartMeasurement", exception.ToString()));
 			}
 		}
 
@@ -421,7 +421,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "StopMeasurement", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "StopMeasurement", exception.ToString()));
 			}
 		}
 
@@ -436,7 +436,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "GetMeasurementResults", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "GetMeasurementResults", exception.ToString()));
 				return null;
 			}
 		}
@@ -452,7 +452,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "GetResultDetails", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "GetResultDetails", exception.ToString()));
 				return null;
 			}
 		}
@@ -468,7 +468,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "DeleteMeasurementResult", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "DeleteMeasurementResult", exception.ToString()));
 			}
 		}
 
@@ -483,7 +483,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "MeasurementsRunning", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "MeasurementsRunning", exception.ToString()));
 			}
 		}
 
@@ -501,7 +501,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "ExportMeasurementResults", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "ExportMeasurementResults", exception.ToString()));
 				return null;
 			}
 		}
@@ -520,7 +520,7 @@ namespace BELROBEX
             catch (Exception exception)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "GetMaxMeasurementsPerNode", exception.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "GetMaxMeasurementsPerNode", exception.ToString()));
                 // -1 is the failure marker for this limit, never a real value.
                 return -1;
             }
@@ -540,7 +540,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "GetAllGroups", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "GetAllGroups", exception.ToString()));
 				return null;
 			}
 		}
@@ -556,7 +556,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "GetGroup", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "GetGroup", exception.ToString()));
 				return null;
 			}
 		}
@@ -572,7 +572,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "CreateGroup", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "CreateGroup", exception.ToString()));
 			}
 		}
 
@@ -587,7 +587,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "RenameGroup", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "RenameGroup", exception.ToString()));
 			}
 		}
 
@@ -602,7 +602,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "DeleteGroup", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "DeleteGroup", exception.ToString()));
 			}
 		}
 
@@ -617,7 +617,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "AddGroupElement", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "AddGroupElement", exception.ToString()));
 			}
 		}
 
@@ -632,7 +632,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "AddGroupElements", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "AddGroupElements", exception.ToString()));
 			}
 		}
 
@@ -647,7 +647,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "RemoveGroupElement", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "RemoveGroupElement", exception.ToString()));
 			}
 		}
 
@@ -662,7 +662,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "RemoveGroupElements", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "RemoveGroupElements", exception.ToString()));
 			}
 		}
 
@@ -677,7 +677,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "MoveGroupElementToRootGroups", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "MoveGroupElementToRootGroups", exception.ToString()));
 			}
 		}
 
@@ -692,7 +692,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "MoveGroupElementsToRootGroups", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "MoveGroupElementsToRootGroups", exception.ToString()));
 			}
 		}
 
@@ -707,7 +707,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "MoveGroupElementFromRootGroups", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "MoveGroupElementFromRootGroups", exception.ToString()));
 			}
 		}
 
@@ -722,7 +722,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "MoveGroupElementsFromRootGroups", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "MoveGroupElementsFromRootGroups", exception.ToString()));
 			}
 		}
 
@@ -741,7 +741,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "CreateLink", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "CreateLink", exception.ToString()));
 				// -1 marks a failed call rather than a link identifier.
 				return -1;
 			}
@@ -758,7 +758,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "DeleteLink", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "DeleteLink", exception.ToString()));
 			}
 		}
 
@@ -776,7 +776,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "GetAllLinks", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "GetAllLinks", exception.ToString()));
 				return null;
 			}
 		}
@@ -792,7 +792,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "GetLink", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "GetLink", exception.ToString()));
 				return null;
 			}
 		}
@@ -811,7 +811,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "GetLinkState", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "GetLinkState", exception.ToString()));
 				return null;
 			}
 		}
@@ -830,7 +830,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "GetAllLinkStates", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "GetAllLinkStates", exception.ToString()));
 				return null;
 			}
 		}
@@ -846,7 +846,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "Stop", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "Stop", exception.ToString()));
 			}
 		}
 
@@ -861,7 +861,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "UpdateComponentSetting", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "UpdateComponentSetting", exception.ToString()));
 			}
 		}
 
@@ -880,7 +880,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "GetComponentSetting", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "GetComponentSetting", exception.ToString()));
 				// Fallback value for a failed call.
 				return string.Empty;
 			}
@@ -897,7 +897,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "SwitchServer", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "SwitchServer", exception.ToString()));
 			}
 		}
 
@@ -912,7 +912,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "CheckWCFConnections", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "CheckWCFConnections", exception.ToString()));
 			}
 		}
 
@@ -1329,7 +1329,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "AddProtocols", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "AddProtocols", exception.ToString()));
 			}
 		}
 
@@ -1344,7 +1344,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "AddProtocol", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "AddProtocol", exception.ToString()));
 			}
 		}
 
@@ -1359,7 +1359,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "DeleteProtocol", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "DeleteProtocol", exception.ToString()));
 			}
 		}
 
@@ -1374,7 +1374,7 @@ namespace BELROBEX
 			catch (Exception exception)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationException, "ModifyProtocol", exception.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "ModifyProtocol", exception.ToString()));
 			}
 		}
 		#endregion

@@ -68,7 +68,7 @@ namespace BELROBEX
                 // Errors close the connection and are returned through result with the SNMP
                 // northbound error code rather than thrown.
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.SNMPNorthboundCommunication_ExceptionWhileCommunicating, "Subscribe", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalSNException, "Subscribe", e.ToString()));
             }
         }
 
@@ -89,7 +89,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.SNMPNorthboundCommunication_ExceptionWhileCommunicating, "Unsubscribe", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalSNException, "Unsubscribe", e.ToString()));
             }
         }
 
@@ -110,7 +110,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.SNMPNorthboundCommunication_ExceptionWhileCommunicating, "GetAllCounters", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalSNException, "GetAllCounters", e.ToString()));
             }
             // Reached only after an exception, so a null list means failure and result holds the
             // details.
@@ -134,7 +134,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.SNMPNorthboundCommunication_ExceptionWhileCommunicating, "AddCounters", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalSNException, "AddCounters", e.ToString()));
             }
         }
 
@@ -155,7 +155,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.SNMPNorthboundCommunication_ExceptionWhileCommunicating, "RemoveCounters", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalSNException, "RemoveCounters", e.ToString()));
             }
         }
 
@@ -179,7 +179,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.SNMPNorthboundCommunication_ExceptionWhileCommunicating, "Stop", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalSNException, "Stop", e.ToString()));
             }
         }
 
@@ -200,7 +200,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.SNMPNorthboundCommunication_ExceptionWhileCommunicating, "UpdateComponentSetting", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalSNException, "UpdateComponentSetting", e.ToString()));
             }
         }
 
@@ -221,7 +221,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.SNMPNorthboundCommunication_ExceptionWhileCommunicating, "GetComponentSetting", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalSNException, "GetComponentSetting", e.ToString()));
                 return string.Empty;
             }
         }
@@ -244,7 +244,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.SNMPNorthboundCommunication_ExceptionWhileCommunicating, "SwitchServer", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalSNException, "SwitchServer", e.ToString()));
             }
         }
 
@@ -263,7 +263,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.SNMPNorthboundCommunication_ExceptionWhileCommunicating, "CheckWCFConnections", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalSNException, "CheckWCFConnections", e.ToString()));
             }
         }
 

@@ -95,7 +95,7 @@ namespace BELROBEX
                 // channel, and the error is added to the caller's result.
                 CloseChannel();
 
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OmeCommunication_ExceptionWhileCommunicating, "ChangeEndpointAddress", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalWCFException, "ChangeEndpointAddress", e.ToString()));
             }
         }
 
@@ -120,7 +120,7 @@ namespace BELROBEX
                 // Any exception closes the connection, so the next call starts over on a fresh
                 // connect, and is reported through result rather than thrown.
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OmeCommunication_ExceptionWhileCommunicating, "Stop", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalWCFException, "Stop", e.ToString()));
             }
         }
 
@@ -141,7 +141,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OmeCommunication_ExceptionWhileCommunicating, "UpdateComponentSetting", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalWCFException, "UpdateComponentSetting", e.ToString()));
             }
         }
 
@@ -162,7 +162,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OmeCommunication_ExceptionWhileCommunicating, "GetComponentSetting", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalWCFException, "GetComponentSetting", e.ToString()));
                 // On failure an empty string is returned, so callers have to check result to tell
                 // it apart from an empty setting value.
                 return string.Empty;
@@ -187,7 +187,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OmeCommunication_ExceptionWhileCommunicating, "SwitchServer", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalWCFException, "SwitchServer", e.ToString()));
             }
         }
 
@@ -206,7 +206,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OmeCommunication_ExceptionWhileCommunicating, "CheckWCFConnections", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalWCFException, "CheckWCFConnections", e.ToString()));
             }
         }
     }

@@ -69,7 +69,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFSERVICEERROR, "Subscribe", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "Subscribe", e.ToString()));
 	 		}
 		}
 		
@@ -84,7 +84,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFSERVICEERROR, "Subscribe", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "Subscribe", e.ToString()));
 	 		}
 		}
 		
@@ -99,7 +99,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFSERVICEERROR, "AddLogEvent", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "AddLogEvent", e.ToString()));
 	 		}
 			return Int64.MaxValue;
 		}
@@ -115,7 +115,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFSERVICEERROR, "RetrieveLogRange", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "RetrieveLogRange", e.ToString()));
 	 		}
 			return new List<WCFLogEvent>();
 		}
@@ -131,7 +131,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFSERVICEERROR, "RetrieveLogRange", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "RetrieveLogRange", e.ToString()));
 	 		}
 			return new List<WCFLogEvent>();
 		}
@@ -147,7 +147,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFSERVICEERROR, "GetTopEventId", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "GetTopEventId", e.ToString()));
 	 		}
 			return -1;
 		}
@@ -163,7 +163,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFUMSERVICEERROR, "GetConfiguredAuthenticationProviders", e.Message));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "GetConfiguredAuthenticationProviders", e.Message));
 	 		}
 			return null;
 		}
@@ -179,7 +179,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFUMSERVICEERROR, "SetConfiguredAuthenticationProviders", e.Message));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "SetConfiguredAuthenticationProviders", e.Message));
 	 		}
 		}
 
@@ -194,7 +194,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFUMSERVICEERROR, "AddConfiguredAuthenticationProvider", e.Message));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "AddConfiguredAuthenticationProvider", e.Message));
 	 		}
 		}
 
@@ -209,7 +209,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFUMSERVICEERROR, "RemoveConfiguredAuthenticationProvider", e.Message));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "RemoveConfiguredAuthenticationProvider", e.Message));
 	 		}
 		}
 		
@@ -239,7 +239,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFUMSERVICEERROR, "Authenticate", e.Message));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "Authenticate", e.Message));
 	 		}
 			return null;
 		}
@@ -255,7 +255,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFUMSERVICEERROR, "LogOff", e.Message));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "LogOff", e.Message));
 	 		}
 		}
 		
@@ -271,7 +271,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFUMSERVICEERROR, "GetUserInfoAllUsers", e.Message));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "GetUserInfoAllUsers", e.Message));
 			}
 			return userInfos;
 		}
@@ -287,7 +287,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFUMSERVICEERROR, "GetMaxConfigUsers", e.Message));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "GetMaxConfigUsers", e.Message));
 	 		}
 			return 0;
 		}
@@ -303,7 +303,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFUMSERVICEERROR, "SetMaxConfigUsers", e.Message));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "SetMaxConfigUsers", e.Message));
 	 		}
 		}
 
@@ -318,7 +318,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFUMSERVICEERROR, "GetUserInfo", e.Message));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "GetUserInfo", e.Message));
 	 		}
 			return null;
 		
@@ -335,7 +335,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFUMSERVICEERROR, "GetClaims", e.Message));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "GetClaims", e.Message));
 	 		}
 			return null;
 		}
@@ -351,7 +351,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFUMSERVICEERROR, "GetClaims", e.Message));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "GetClaims", e.Message));
 	 		}
 			return null;
 		}
@@ -367,7 +367,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFUMSERVICEERROR, "KeepSessionAlive", e.Message));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "KeepSessionAlive", e.Message));
 	 		}
 		}
 		
@@ -382,7 +382,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFUMSERVICEERROR, "UseLocalUserManager", e.Message));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "UseLocalUserManager", e.Message));
 	 		}
 		}
 
@@ -397,7 +397,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFUMSERVICEERROR, "UseRemoteUserManager", e.Message));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "UseRemoteUserManager", e.Message));
 	 		}
 		}
 
@@ -412,7 +412,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFUMSERVICEERROR, "AddUser", e.Message));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "AddUser", e.Message));
 	 		}
 		}
 		
@@ -427,7 +427,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFUMSERVICEERROR, "ModifyUser", e.Message));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "ModifyUser", e.Message));
 	 		}
 		}
 
@@ -442,7 +442,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFUMSERVICEERROR, "ModifyGroup", e.Message));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "ModifyGroup", e.Message));
 			}
 		}
 
@@ -457,7 +457,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFUMSERVICEERROR, "AddOrModifyUser", e.Message));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "AddOrModifyUser", e.Message));
 	 		}
 		}
 		 
@@ -472,7 +472,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFUMSERVICEERROR, "GetPassword", e.Message));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "GetPassword", e.Message));
 	 		}
 			return null;
 		}
@@ -488,7 +488,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFUMSERVICEERROR, "DeleteUser", e.Message));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "DeleteUser", e.Message));
 	 		}
 		}
 		
@@ -503,7 +503,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFUMSERVICEERROR, "BlockUser", e.Message));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "BlockUser", e.Message));
 	 		}
 		}
 
@@ -518,7 +518,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFUMSERVICEERROR, "UnBlockUser", e.Message));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "UnBlockUser", e.Message));
 	 		}
 		}
 
@@ -533,7 +533,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFUMSERVICEERROR, "ChangePassword", e.Message));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "ChangePassword", e.Message));
 	 		}
 		}
 
@@ -548,7 +548,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFUMSERVICEERROR, "GetAllUsersOrderedByGroup", e.Message));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "GetAllUsersOrderedByGroup", e.Message));
 	 		}
 			return null;
 		}
@@ -564,7 +564,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFUMSERVICEERROR, "CheckUserLogon", e.Message));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "CheckUserLogon", e.Message));
 	 		}
 			return false;
 		}
@@ -584,7 +584,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFUMSERVICEERROR, "Ping", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "Ping", e.ToString()));
 	 		}
 		}
 		
@@ -599,7 +599,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFUMSERVICEERROR, "UpdateComponentSetting", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "UpdateComponentSetting", e.ToString()));
 	 		}
 		}
 
@@ -614,7 +614,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFUMSERVICEERROR, "GetComponentSetting", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "GetComponentSetting", e.ToString()));
 	 		}
 			return string.Empty;
 		}
@@ -633,7 +633,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFUMSERVICEERROR, "SwitchServer", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "SwitchServer", e.ToString()));
 	 		}
 		}
 		
@@ -651,7 +651,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCFUMSERVICEERROR, "CheckWCFConnections", e.ToString()));
+				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "CheckWCFConnections", e.ToString()));
 	 		}
 		}
 		

@@ -74,7 +74,7 @@ namespace BELROBEX.UserManagement.BE
                 this.CloseConnection();
                 // Only the exception message is kept, under the method's name. The caller sees a
                 // communication error in result rather than an exception.
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "GetAllUsers", e.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "GetAllUsers", e.Message));
                 // A null list means the call failed. Callers must check result and not treat null
                 // as an empty list of users.
                 return null;
@@ -104,7 +104,7 @@ namespace BELROBEX.UserManagement.BE
 
                 // The message is kept under the method name so the caller can tell a communication
                 // failure from a missing user.
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "GetUserIdByName", e.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "GetUserIdByName", e.Message));
             }
 
             // Only reached after a failure, and it returns the same -1 the server uses for "no
@@ -133,7 +133,7 @@ namespace BELROBEX.UserManagement.BE
             {
                 // Closed on any failure so the next call starts again through Connect.
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "InsertUser", e.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "InsertUser", e.Message));
             }
 
             // -1 is never a generated ID here, and stands for "nothing inserted". The user may or
@@ -162,7 +162,7 @@ namespace BELROBEX.UserManagement.BE
                 // A failure here does not tell whether the server applied the update before the
                 // connection broke.
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "UpdateUser", e.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "UpdateUser", e.Message));
             }
         }
 
@@ -185,7 +185,7 @@ namespace BELROBEX.UserManagement.BE
             {
                 // As with the update, a communication error does not prove the user still exists.
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "DeleteUser", e.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "DeleteUser", e.Message));
             }
         }
 
@@ -208,7 +208,7 @@ namespace BELROBEX.UserManagement.BE
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "GetAllGroups", e.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "GetAllGroups", e.Message));
                 // Null rather than an empty list, so a failed call cannot be mistaken for "no
                 // groups".
                 return null;
@@ -233,7 +233,7 @@ namespace BELROBEX.UserManagement.BE
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "GetAdministratorGroup", e.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "GetAdministratorGroup", e.Message));
                 // Null means the administrator group could not be fetched, not that none exists.
                 // Check result first.
                 return null;
@@ -260,7 +260,7 @@ namespace BELROBEX.UserManagement.BE
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "InsertGroup", e.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "InsertGroup", e.Message));
                 // Returned from inside the catch, unlike InsertUser, but with the same meaning: -1
                 // means no ID was received.
                 return -1;
@@ -286,7 +286,7 @@ namespace BELROBEX.UserManagement.BE
             {
                 // Closed on any failure so the next call starts again through Connect.
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "UpdateGroup", e.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "UpdateGroup", e.Message));
             }
         }
 
@@ -309,7 +309,7 @@ namespace BELROBEX.UserManagement.BE
             {
                 // Closed on any failure so the next call starts again through Connect.
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "DeleteGroup", e.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "DeleteGroup", e.Message));
             }
         }
 
@@ -331,7 +331,7 @@ namespace BELROBEX.UserManagement.BE
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "GetAllNodes", e.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "GetAllNodes", e.Message));
                 // Null on failure; an empty list can only come from the server.
                 return null;
             }
@@ -356,7 +356,7 @@ namespace BELROBEX.UserManagement.BE
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "GetRightsOfGroup", e.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "GetRightsOfGroup", e.Message));
                 // Null on failure, so "the group has no rights" is never confused with "the rights
                 // could not be read".
                 return null;
@@ -382,7 +382,7 @@ namespace BELROBEX.UserManagement.BE
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "AddRightToGroup", e.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "AddRightToGroup", e.Message));
             }
         }
 
@@ -408,7 +408,7 @@ namespace BELROBEX.UserManagement.BE
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "AddRightsToGroup", e.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "AddRightsToGroup", e.Message));
             }
         }
 
@@ -432,7 +432,7 @@ namespace BELROBEX.UserManagement.BE
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "RemoveRightFromGroup", e.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "RemoveRightFromGroup", e.Message));
             }
         }
 
@@ -457,7 +457,7 @@ namespace BELROBEX.UserManagement.BE
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "RemoveRightsFromGroup", e.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "RemoveRightsFromGroup", e.Message));
             }
         }
 
@@ -481,7 +481,7 @@ namespace BELROBEX.UserManagement.BE
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "GetUsersInGroup", e.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "GetUsersInGroup", e.Message));
                 // Null on failure, kept apart from an empty group.
                 return null;
             }
@@ -506,7 +506,7 @@ namespace BELROBEX.UserManagement.BE
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "GetGroupOfUser", e.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "GetGroupOfUser", e.Message));
                 // Null on failure. The caller must check result to tell this from a user without a
                 // group.
                 return null;
@@ -532,7 +532,7 @@ namespace BELROBEX.UserManagement.BE
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "AddUserToGroup", e.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "AddUserToGroup", e.Message));
             }
         }
 
@@ -555,7 +555,7 @@ namespace BELROBEX.UserManagement.BE
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "RemoveUserFromGroup", e.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "RemoveUserFromGroup", e.Message));
             }
         }
 
@@ -578,7 +578,7 @@ namespace BELROBEX.UserManagement.BE
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "GetNodesOfGroup", e.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "GetNodesOfGroup", e.Message));
                 // Null on failure rather than an empty list.
                 return null;
             }
@@ -603,7 +603,7 @@ namespace BELROBEX.UserManagement.BE
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "AddNodeToGroup", e.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "AddNodeToGroup", e.Message));
             }
         }
 
@@ -626,7 +626,7 @@ namespace BELROBEX.UserManagement.BE
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "RemoveNodeFromGroup", e.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "RemoveNodeFromGroup", e.Message));
             }
         }
               
@@ -649,7 +649,7 @@ namespace BELROBEX.UserManagement.BE
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "GetPortsOfGroup", e.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "GetPortsOfGroup", e.Message));
                 // Null on failure rather than an empty list.
                 return null;
             }
@@ -674,7 +674,7 @@ namespace BELROBEX.UserManagement.BE
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "AddPortToGroup", e.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "AddPortToGroup", e.Message));
             }
         }
 
@@ -699,7 +699,7 @@ namespace BELROBEX.UserManagement.BE
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "AddPortsToGroup", e.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "AddPortsToGroup", e.Message));
             }
         }
 
@@ -722,7 +722,7 @@ namespace BELROBEX.UserManagement.BE
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "RemovePortFromGroup", e.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "RemovePortFromGroup", e.Message));
             }
         }
 
@@ -748,7 +748,7 @@ namespace BELROBEX.UserManagement.BE
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "RemovePortsFromGroup", e.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "RemovePortsFromGroup", e.Message));
             }
         }
 
@@ -772,7 +772,7 @@ namespace BELROBEX.UserManagement.BE
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "GetPortsOfNode", e.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "GetPortsOfNode", e.Message));
                 // Null on failure rather than an empty list.
                 return null;
             }
@@ -797,7 +797,7 @@ namespace BELROBEX.UserManagement.BE
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "GetRights", e.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "GetRights", e.Message));
                 // Null on failure rather than an empty list.
                 return null;
             }
@@ -821,7 +821,7 @@ namespace BELROBEX.UserManagement.BE
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "GetAllClaimables", e.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "GetAllClaimables", e.Message));
                 // Null here is the only failure signal besides result, because the return type is
                 // a single data object rather than a list.
                 return null;
@@ -850,7 +850,7 @@ namespace BELROBEX.UserManagement.BE
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "SaveGroup", e.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "SaveGroup", e.Message));
                 // -1 matches the documented error value of the server side, so callers can treat
                 // both the same way.
                 return -1;
@@ -883,7 +883,7 @@ namespace BELROBEX.UserManagement.BE
                 this.CloseConnection();
                 // Only the exception message is recorded here, unlike Stop and the later methods,
                 // which record the whole exception text.
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "ExportUserManagementToDestinationDatabase", e.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "ExportUserManagementToDestinationDatabase", e.Message));
             }
 
         
@@ -910,7 +910,7 @@ namespace BELROBEX.UserManagement.BE
                 this.CloseConnection();
                 // e.ToString() records the exception type and stack trace as well as the message,
                 // so this error text is longer than in the user and group methods.
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "Stop", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "Stop", e.ToString()));
             }
         }
 
@@ -933,7 +933,7 @@ namespace BELROBEX.UserManagement.BE
             {
                 this.CloseConnection();
                 // The full exception text is recorded, as in Stop.
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "UpdateComponentSetting", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "UpdateComponentSetting", e.ToString()));
             }
         }
 
@@ -954,7 +954,7 @@ namespace BELROBEX.UserManagement.BE
             catch (Exception e)
             {
                 this.CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "GetComponentSetting", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "GetComponentSetting", e.ToString()));
                 // On failure an empty string is returned, which cannot be told from an empty
                 // stored setting without checking result.
                 return string.Empty;
@@ -983,7 +983,7 @@ namespace BELROBEX.UserManagement.BE
             {
                 this.CloseConnection();
                 // The full exception text is recorded, as in Stop.
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "SwitchServer", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "SwitchServer", e.ToString()));
             }
         }
 
@@ -1004,7 +1004,7 @@ namespace BELROBEX.UserManagement.BE
             {
                 this.CloseConnection();
                 // The full exception text is recorded, as in Stop.
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.GENERAL_COMMUNICATION_ERROR, "CheckWCFConnections", e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalUMException, "CheckWCFConnections", e.ToString()));
             }
         }
 
