@@ -73,8 +73,8 @@ namespace BELROBEX.CARIP
 
         private void InitAlarmServers()
         {
-            Logging.Write(KnownTracer.BELROBEX_SNMPsrv, TracingLevel.INFO, "Known alarm servers: ");
-            Logging.Write(KnownTracer.BELROBEX_SNMPsrv, TracingLevel.INFO, "-----------------");
+            Logging.Write(KnownTracer.CARIP, TracingLevel.Information, "Known alarm servers: ");
+            Logging.Write(KnownTracer.CARIP, TracingLevel.Information, "-----------------");
 
             var result = MethodResult.OK;
             ICollection<Belrobex_Component> componentList = null;
@@ -85,10 +85,10 @@ namespace BELROBEX.CARIP
             {
                 foreach (var comp in componentList)
                 {
-                    Logging.Write(KnownTracer.BELROBEX_SNMPsrv, TracingLevel.INFO, "AlarmServer {0} configured with WCF endpoint {1}",
+                    Logging.Write(KnownTracer.CARIP, TracingLevel.Information, "AlarmServer {0} configured with WCF endpoint {1}",
                             comp.Comp_Name, comp.Comp_WCF_ClientEndPointName);
                     var client = new WCFAlarmServerClient(comp.Comp_WCF_ClientEndPointName);
-                    Logging.Write(KnownTracer.BELROBEX_SNMPsrv, TracingLevel.INFO, "Connecting AlarmServer {0}.", comp.Comp_Name);
+                    Logging.Write(KnownTracer.CARIP, TracingLevel.Information, "Connecting AlarmServer {0}.", comp.Comp_Name);
                     // Retries every 50 ms with no limit, so the constructor blocks until every
                     // configured server answers a ping.
                     do
@@ -98,7 +98,7 @@ namespace BELROBEX.CARIP
                         Thread.Sleep(50);
                     }
                     while (!result.Success);
-                    Logging.Write(KnownTracer.BELROBEX_SNMPsrv, TracingLevel.INFO, "Connected AlarmServer {0}.", comp.Comp_Name);
+                    Logging.Write(KnownTracer.CARIP, TracingLevel.Information, "Connected AlarmServer {0}.", comp.Comp_Name);
 
                     client.AlarmChangesEvent += this.AlarmServer_AlarmChangesEvent;
                     client.Subscribe(SubscriptionProfile.AllChanges(), trustedCookie, out result);
@@ -106,7 +106,7 @@ namespace BELROBEX.CARIP
                 }
             }
 
-            Logging.Write(KnownTracer.BELROBEX_SNMPsrv, TracingLevel.INFO, "-----------------");
+            Logging.Write(KnownTracer.CARIP, TracingLevel.Information, "-----------------");
         }
 
         private void SynchroniseAlarms()
@@ -165,7 +165,7 @@ namespace BELROBEX.CARIP
 
         private void AlarmServer_AlarmChangesEvent(WCFAlarmServerClient sender, List<AlarmCallback> callbacks)
         {
-            Logging.Write(KnownTracer.BELROBEX_SNMPsrv, TracingLevel.DEBUG, "Alarms changes : #{0}.", callbacks.Count);
+            Logging.Write(KnownTracer.CARIP, TracingLevel.Debug, "Alarms changes : #{0}.", callbacks.Count);
             // Differentiate between added and changed alarms
             var addIds = new List<UInt64>();
             var changeIds = new List<UInt64>();
@@ -176,17 +176,17 @@ namespace BELROBEX.CARIP
             {
                 if (callback.ChangeType == AlarmChangeType.AlarmRemoved)
                 {
-                    Logging.Write(KnownTracer.BELROBEX_SNMPsrv, TracingLevel.DEBUG, "Alarm deleted. Id = {0}.", callback.AlarmID);
+                    Logging.Write(KnownTracer.CARIP, TracingLevel.Debug, "Alarm deleted. Id = {0}.", callback.AlarmID);
                     this.caripImplementation.AlarmDeleted(callback.AlarmID);
                 }
                 else if (callback.ChangeType == AlarmChangeType.AlarmAdded)
                 {
-                    Logging.Write(KnownTracer.BELROBEX_SNMPsrv, TracingLevel.DEBUG, "Alarm added. Id = {0}.", callback.AlarmID);
+                    Logging.Write(KnownTracer.CARIP, TracingLevel.Debug, "Alarm added. Id = {0}.", callback.AlarmID);
                     addIds.Add(callback.AlarmID);
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.BELROBEX_SNMPsrv, TracingLevel.DEBUG, "Alarm changed. Id = {0}.", callback.AlarmID);
+                    Logging.Write(KnownTracer.CARIP, TracingLevel.Debug, "Alarm changed. Id = {0}.", callback.AlarmID);
                     changeIds.Add(callback.AlarmID);
                 }
             }
@@ -238,12 +238,12 @@ namespace BELROBEX.CARIP
         }
         public override void Stop(out MethodResult result)
         {
-            Logging.Write(KnownTracer.BELROBEX_SNMPsrv, TracingLevel.INFO, "Disposing");
+            Logging.Write(KnownTracer.CARIP, TracingLevel.Information, "Disposing");
 
             result = MethodResult.OK;
             this.Dispose();
             
-            Logging.Write(KnownTracer.BELROBEX_SNMPsrv, TracingLevel.INFO, "Disposed");
+            Logging.Write(KnownTracer.CARIP, TracingLevel.Information, "Disposed");
         }
         public override void UpdateComponentSetting(string settingKey, string value, out MethodResult result)
         {
@@ -305,11 +305,11 @@ namespace BELROBEX.CARIP
             {
                 if (localResult.Contains(ErrorCode.ErrorDomain.CA_Carip, 13))
                 {
-                    Logging.Write(KnownTracer.BELROBEX_CA, TracingLevel.TRACE, "Callback {0} => NM failed", serverName);
+                    Logging.Write(KnownTracer.CARIP, TracingLevel.Debug, "Callback {0} => NM failed", serverName);
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.BELROBEX_CA, TracingLevel.TRACE, "Communication NM => {0} failed", serverName);
+                    Logging.Write(KnownTracer.CARIP, TracingLevel.Debug, "Communication NM => {0} failed", serverName);
                 }
 
                 localResult.Clear();
@@ -317,7 +317,7 @@ namespace BELROBEX.CARIP
                 server.Ping(guid, out localResult);
                 if (localResult.Success)
                 {
-                    Logging.Write(KnownTracer.BELROBEX_CA, TracingLevel.TRACE, "Restored communication NM => {0}", serverName);
+                    Logging.Write(KnownTracer.CARIP, TracingLevel.Debug, "Restored communication NM => {0}", serverName);
                 }
                 else
                 {
@@ -326,13 +326,13 @@ namespace BELROBEX.CARIP
             }
             else
             {
-                Logging.Write(KnownTracer.BELROBEX_CA, TracingLevel.DEBUG, "Communication NM => {0} OK", serverName);
+                Logging.Write(KnownTracer.CARIP, TracingLevel.Debug, "Communication NM => {0} OK", serverName);
             }
         }
 
         public override string Trace(string tracer, string parameters)
         {
-            Logging.Write(KnownTracer.BELROBEX_SNMPsrv, TracingLevel.INFO, "Trace({0}, {1})", tracer, parameters);
+            Logging.Write(KnownTracer.CARIP, TracingLevel.Information, "Trace({0}, {1})", tracer, parameters);
 
             var sw = System.Diagnostics.Stopwatch.StartNew();
 
@@ -350,7 +350,7 @@ namespace BELROBEX.CARIP
             
             sw.Stop();
 
-            Logging.Write(KnownTracer.BELROBEX_SNMPsrv, TracingLevel.INFO, "Trace() -> {0}. Time = {1}", result, sw.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.CARIP, TracingLevel.Information, "Trace() -> {0}. Time = {1}", result, sw.ElapsedMilliseconds);
 
             return result;
         }

@@ -96,7 +96,7 @@ namespace BELROBEX.CARIP
             threadRev = new Thread(new ThreadStart(ReceiveThread));
             threadRev.Start();
 
-            Logging.Write(KnownTracer.Carip, TracingLevel.INFO, "CaripImplementation initialization completed!");
+            Logging.Write(KnownTracer.CARIP, TracingLevel.Information, "CaripImplementation initialization completed!");
         }
 
         public void SetCASConnectStatus(bool status)
@@ -173,7 +173,7 @@ namespace BELROBEX.CARIP
             }
             else
             {
-                Logging.Write(KnownTracer.Carip, TracingLevel.ERROR, "Not supported FEM sourceId: {0}.", sourceId);
+                Logging.Write(KnownTracer.CARIP, TracingLevel.Error, "Not supported FEM sourceId: {0}.", sourceId);
                 return false;
             }
             return true;
@@ -207,7 +207,7 @@ namespace BELROBEX.CARIP
             }
             else
             {
-                Logging.Write(KnownTracer.Carip, TracingLevel.ERROR, "Not supported OMS fullname: {0}.", omsFullName);
+                Logging.Write(KnownTracer.CARIP, TracingLevel.Error, "Not supported OMS fullname: {0}.", omsFullName);
                 return false;
             }
 
@@ -304,7 +304,7 @@ namespace BELROBEX.CARIP
             // slot left at 0.
             if (!GetNodeNumberAndSlotNumber(alarm, out nodeNumber, out slotNumber))
             {
-                Logging.Write(KnownTracer.Carip, TracingLevel.WARN,
+                Logging.Write(KnownTracer.CARIP, TracingLevel.Warning,
                     "Get nodeNumber and slot number failed for alarm id ={0}", alarm.AlarmId);
             }
 
@@ -323,7 +323,7 @@ namespace BELROBEX.CARIP
             // key "12". An unmapped node gives 0.
             casNodeCode = cfg.NodeMapping.GetOrDefault(nodeNumber.ToString(),0);
 
-            Logging.Write(KnownTracer.Carip, TracingLevel.INFO,
+            Logging.Write(KnownTracer.CARIP, TracingLevel.Information,
                             "Build alarm message : alarm id ={0}, clear status ={1}, SourceId :[{2}], address [{3}] >>> CAS AlarmCode:{4}, nodeCode:{5}, nodeNumber:{6}, slotNumber:{7} .",
                             alarm.AlarmId, alarm.Cleared, alarm.SourceId, alarm.ElementAddress,
                             casAlarmCode, casNodeCode, nodeNumber, slotNumber);
@@ -367,7 +367,7 @@ namespace BELROBEX.CARIP
 
             IPEndPoint casEndPoint_tx_endpoint = new IPEndPoint(cfg.Ip_Ip_address, cfg.Ip_Ip_port);
 
-            Logging.Write(KnownTracer.Carip, TracingLevel.INFO, "Start Heartbeat thread successful.");
+            Logging.Write(KnownTracer.CARIP, TracingLevel.Information, "Start Heartbeat thread successful.");
 
             while (true)
             {
@@ -375,7 +375,7 @@ namespace BELROBEX.CARIP
                 {
                     handShakeMsg = GetHandShakeMessageByProtocolVersion(cfg.Protocol_ProtocolVersion);
                     send_udpClient.Send(handShakeMsg, handShakeMsg.Length, casEndPoint_tx_endpoint);
-                    Logging.Write(KnownTracer.Carip, TracingLevel.DEBUG, "Heartbeat send.");
+                    Logging.Write(KnownTracer.CARIP, TracingLevel.Debug, "Heartbeat send.");
 
                     // The status checked here reflects replies to earlier messages, not to the
                     // heartbeat just sent.
@@ -416,7 +416,7 @@ namespace BELROBEX.CARIP
             Byte[] alarmMessage = null;
             IPEndPoint casEndPoint_tx = new IPEndPoint(cfg.Ip_Ip_address, cfg.Ip_Ip_port);
 
-            Logging.Write(KnownTracer.Carip, TracingLevel.INFO, "Start Send alarm thread successful.");
+            Logging.Write(KnownTracer.CARIP, TracingLevel.Information, "Start Send alarm thread successful.");
             
             while (true)
             {
@@ -432,7 +432,7 @@ namespace BELROBEX.CARIP
                         continue;
                     if (alarmStringBuffer.Count > 0 && GetCASConnectStatus() == false)
                     {
-                        Logging.Write(KnownTracer.Carip, TracingLevel.WARN, "SendAlarmToCASThread: Loss CAS heartbeat, stop sending alarm message. there are {0} alarm pending", alarmStringBuffer.Count);
+                        Logging.Write(KnownTracer.CARIP, TracingLevel.Warning, "SendAlarmToCASThread: Loss CAS heartbeat, stop sending alarm message. there are {0} alarm pending", alarmStringBuffer.Count);
                         continue;
                     }
 
@@ -448,11 +448,11 @@ namespace BELROBEX.CARIP
                                 send_udpClient.Send(alarmMessage, alarmMessage.Length, casEndPoint_tx);
                                 if (retries > 0)
                                 {
-                                    Logging.Write(KnownTracer.Carip, TracingLevel.INFO, "SendAlarmToCASThread: Send alarm :{0} , waiting for ACK. retry :{1}", GetAlarmString(alarmMessage), retries);
+                                    Logging.Write(KnownTracer.CARIP, TracingLevel.Information, "SendAlarmToCASThread: Send alarm :{0} , waiting for ACK. retry :{1}", GetAlarmString(alarmMessage), retries);
                                 }
                                 else
                                 {
-                                    Logging.Write(KnownTracer.Carip, TracingLevel.INFO, "SendAlarmToCASThread: Send alarm :{0}, waiting for ACK ", GetAlarmString(alarmMessage));
+                                    Logging.Write(KnownTracer.CARIP, TracingLevel.Information, "SendAlarmToCASThread: Send alarm :{0}, waiting for ACK ", GetAlarmString(alarmMessage));
                                 }
 
                                 // This wait also ends when the receive thread gets a NACK. A NACK
@@ -461,35 +461,35 @@ namespace BELROBEX.CARIP
                                 {
                                     if (GetAlarmReplyStatus() == true)
                                     {
-                                        Logging.Write(KnownTracer.Carip, TracingLevel.INFO, "SendAlarmToCASThread: ACK received, remove: {0} ", GetAlarmString(alarmMessage));
+                                        Logging.Write(KnownTracer.CARIP, TracingLevel.Information, "SendAlarmToCASThread: ACK received, remove: {0} ", GetAlarmString(alarmMessage));
                                         // The flag is reset after the ACK is taken. The next
                                         // message then starts with no ACK recorded.
                                         SetAlarmReplyStatus(false);
                                         if (!alarmStringBuffer.TryDequeue(out alarmMessage))
                                         {
-                                            Logging.Write(KnownTracer.Carip, TracingLevel.INFO, "SendAlarmToCASThread: Dequeue msg failed !");
+                                            Logging.Write(KnownTracer.CARIP, TracingLevel.Information, "SendAlarmToCASThread: Dequeue msg failed !");
                                         }
                                         break;
                                     }
                                     else
                                     {
-                                        Logging.Write(KnownTracer.Carip, TracingLevel.INFO, "SendAlarmToCASThread: NACK received, for alarm message: {0} ", GetAlarmString(alarmMessage));
+                                        Logging.Write(KnownTracer.CARIP, TracingLevel.Information, "SendAlarmToCASThread: NACK received, for alarm message: {0} ", GetAlarmString(alarmMessage));
                                     }
                                 }
                                 else
                                 {
-                                    Logging.Write(KnownTracer.Carip, TracingLevel.INFO, "SendAlarmToCASThread: Waiting alarm reply time out. ");
+                                    Logging.Write(KnownTracer.CARIP, TracingLevel.Information, "SendAlarmToCASThread: Waiting alarm reply time out. ");
                                 }
 
                                 if (retries == cfg.Flow_max_retries - 1)
                                 {
-                                    Logging.Write(KnownTracer.Carip, TracingLevel.INFO, "SendAlarmToCASThread: unable to deliver message {0}, queue size {1}", GetAlarmString(alarmMessage), alarmStringBuffer.Count);
+                                    Logging.Write(KnownTracer.CARIP, TracingLevel.Information, "SendAlarmToCASThread: unable to deliver message {0}, queue size {1}", GetAlarmString(alarmMessage), alarmStringBuffer.Count);
                                 }
                             }
                         }
                         else
                         {
-                            Logging.Write(KnownTracer.Carip, TracingLevel.WARN, "SendAlarmToCASThread: TryPeek alarm from buffer failed.");
+                            Logging.Write(KnownTracer.CARIP, TracingLevel.Warning, "SendAlarmToCASThread: TryPeek alarm from buffer failed.");
                         }
                     }
                 }
@@ -510,7 +510,7 @@ namespace BELROBEX.CARIP
 
             IPEndPoint casEndPoint_tx = new IPEndPoint(cfg.Ip_Ip_address, cfg.Ip_Ip_port);
 
-            Logging.Write(KnownTracer.Carip, TracingLevel.INFO, "Start Receive thread successful");
+            Logging.Write(KnownTracer.CARIP, TracingLevel.Information, "Start Receive thread successful");
             while (true)
             {
                 try
@@ -539,7 +539,7 @@ namespace BELROBEX.CARIP
                         }
                         else
                         {
-                            Logging.Write(KnownTracer.Carip, TracingLevel.WARN, "ReceiveThread: Received unknown 1 byte msg: {0}", dataReceivedStr);
+                            Logging.Write(KnownTracer.CARIP, TracingLevel.Warning, "ReceiveThread: Received unknown 1 byte msg: {0}", dataReceivedStr);
                         }
                     }
                     else if (dataReceived.Length == 9)
@@ -561,7 +561,7 @@ namespace BELROBEX.CARIP
                         }
                         else
                         {
-                            Logging.Write(KnownTracer.Carip, TracingLevel.WARN, "ReceiveThread: Received unknown 9 byte msg: {0} ", dataReceivedStr);
+                            Logging.Write(KnownTracer.CARIP, TracingLevel.Warning, "ReceiveThread: Received unknown 9 byte msg: {0} ", dataReceivedStr);
                             SetCASConnectStatus(false);
                         }
                     }
@@ -583,7 +583,7 @@ namespace BELROBEX.CARIP
                             }
                             else
                             {
-                                Logging.Write(KnownTracer.Carip, TracingLevel.WARN, "ReceiveThread: checksum ERROR for ack");
+                                Logging.Write(KnownTracer.CARIP, TracingLevel.Warning, "ReceiveThread: checksum ERROR for ack");
                                 SetCASConnectStatus(false);
                             }
                         }
@@ -604,19 +604,19 @@ namespace BELROBEX.CARIP
                             }
                             else
                             {
-                                Logging.Write(KnownTracer.Carip, TracingLevel.WARN, "ReceiveThread: 24 byte msg {0}, checksum ERROR", dataReceivedStr);
+                                Logging.Write(KnownTracer.CARIP, TracingLevel.Warning, "ReceiveThread: 24 byte msg {0}, checksum ERROR", dataReceivedStr);
                                 SetCASConnectStatus(false);
                             }
                         }
                         else
                         {
-                            Logging.Write(KnownTracer.Carip, TracingLevel.WARN, "ReceiveThread: Received unknown 24 byte msg: {0} ", dataReceivedStr);
+                            Logging.Write(KnownTracer.CARIP, TracingLevel.Warning, "ReceiveThread: Received unknown 24 byte msg: {0} ", dataReceivedStr);
                             SetCASConnectStatus(false);
                         }
                     }
                     else
                     {
-                        Logging.Write(KnownTracer.Carip, TracingLevel.WARN, "ReceiveThread: unknown message type");
+                        Logging.Write(KnownTracer.CARIP, TracingLevel.Warning, "ReceiveThread: unknown message type");
                         SetCASConnectStatus(false);
                     }
                 }
@@ -629,14 +629,14 @@ namespace BELROBEX.CARIP
                     // A failed Receive lands here and marks the station unreachable. The alarm
                     // sender then holds its queue until a later message marks the station
                     // reachable again.
-                    Logging.Write(KnownTracer.Carip, TracingLevel.WARN, "ReceiveThread - Loss connection with CAS:{0}", ex.Message);
+                    Logging.Write(KnownTracer.CARIP, TracingLevel.Warning, "ReceiveThread - Loss connection with CAS:{0}", ex.Message);
                     SetCASConnectStatus(false);
                 }
             }
         }
         public void AlarmAdded(AlarmDataWithAlarmServerId alarm)
         {
-            Logging.Write(KnownTracer.Carip, TracingLevel.INFO,
+            Logging.Write(KnownTracer.CARIP, TracingLevel.Information,
                 "CARIP - Alarm added. code ={0}, alarmId = {1} .", alarm.Alarm.AlarmCode,
                 alarm.Alarm.AlarmId);
 
@@ -645,7 +645,7 @@ namespace BELROBEX.CARIP
             // finds nothing and sends no clear message.
             if (!GetCASAlarmCode(alarm.Alarm.AlarmCode.ToString(), out casAlarmCode))
             {
-                Logging.Write(KnownTracer.Carip, TracingLevel.ERROR,
+                Logging.Write(KnownTracer.CARIP, TracingLevel.Error,
                 "CARIP - Alarm added. Failed to get CAS alarm code by code ={0}, alarmId = {1} .", alarm.Alarm.AlarmCode,
                 alarm.Alarm.AlarmId);
                 return;
@@ -661,7 +661,7 @@ namespace BELROBEX.CARIP
             }
             else
             {
-                Logging.Write(KnownTracer.Carip, TracingLevel.ERROR,
+                Logging.Write(KnownTracer.CARIP, TracingLevel.Error,
                     "CARIP - Alarm added. build alarm message failed for alarm Id = {0}. ", alarm.Alarm.AlarmId);
             }
 
@@ -669,7 +669,7 @@ namespace BELROBEX.CARIP
             // queued for each call.
             alarmDataBuffer.TryAdd(alarm.Alarm.AlarmId, alarm);
 
-            Logging.Write(KnownTracer.Carip, TracingLevel.INFO, "Alarm queue size : {0}. ", alarmDataBuffer.Count);
+            Logging.Write(KnownTracer.CARIP, TracingLevel.Information, "Alarm queue size : {0}. ", alarmDataBuffer.Count);
         }
 
         /// <summary>
@@ -683,7 +683,7 @@ namespace BELROBEX.CARIP
             if (alarmDataBuffer.TryGetValue(newAlarm.Alarm.AlarmId, out oldAlarm) &&
                 alarmDataBuffer.TryUpdate(newAlarm.Alarm.AlarmId, newAlarm, oldAlarm))
             {
-                Logging.Write(KnownTracer.Carip, TracingLevel.INFO,
+                Logging.Write(KnownTracer.CARIP, TracingLevel.Information,
                     "CARIP - Alarm changed. code ={0}, alarmId = {1} .", newAlarm.Alarm.AlarmCode, newAlarm.Alarm.AlarmId);
             }
         }
@@ -693,14 +693,14 @@ namespace BELROBEX.CARIP
             AlarmDataWithAlarmServerId alarm = null;
             if (alarmDataBuffer.TryGetValue(alarmId, out alarm))
             {
-                Logging.Write(KnownTracer.Carip, TracingLevel.INFO,
+                Logging.Write(KnownTracer.CARIP, TracingLevel.Information,
                 "CARIP - Alarm deleted. Id = {0}.", alarmId);
 
                 Int32 casAlarmCode;
                 // On this early return the entry stays stored.
                 if (!GetCASAlarmCode(alarm.Alarm.AlarmCode.ToString(), out casAlarmCode))
                 {
-                    Logging.Write(KnownTracer.Carip, TracingLevel.ERROR,
+                    Logging.Write(KnownTracer.CARIP, TracingLevel.Error,
                     "CARIP - Alarm deleted. Failed to get CAS alarm code by code ={0}, alarmId = {1} .", alarm.Alarm.AlarmCode,
                     alarm.Alarm.AlarmId);
 
@@ -719,13 +719,13 @@ namespace BELROBEX.CARIP
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.Carip, TracingLevel.ERROR,
+                    Logging.Write(KnownTracer.CARIP, TracingLevel.Error,
                         "CARIP - Alarm deleted. build alarm message failed for alarm Id = {0}.", alarmId);
                 }
 
                 // The entry is removed only after the clear message has been queued.
                 alarmDataBuffer.TryRemove(alarmId, out alarm);
-                Logging.Write(KnownTracer.Carip, TracingLevel.INFO, "Alarm queue size : {0}. ", alarmDataBuffer.Count);
+                Logging.Write(KnownTracer.CARIP, TracingLevel.Information, "Alarm queue size : {0}. ", alarmDataBuffer.Count);
             }
         }
 

@@ -100,7 +100,7 @@ namespace BELROBEX.CARIP
                         {
                             // The profile API can return a key name more than once. Only the first
                             // entry is kept and the rest are logged.
-                            Logging.Write(KnownTracer.CARIP, TracingLevel.HIGH, "Multiple mapping with Key:[{0}] for section:[{1}] exists.", strKey, section);
+                            Logging.Write(KnownTracer.CARIP, TracingLevel.Warning, "Multiple mapping with Key:[{0}] for section:[{1}] exists.", strKey, section);
                         }
 
                         start = i + 1;

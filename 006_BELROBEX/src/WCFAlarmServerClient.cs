@@ -471,7 +471,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 // Logged at INFO only; handler failures do not show at higher trace levels.
-                Logging.Write(KnownTracer.WcfClient, TracingLevel.INFO, "Exception in callback : {0}", e.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Information, "Exception in callback : {0}", e.ToString());
             }
         }
 
@@ -490,7 +490,7 @@ namespace BELROBEX
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.WcfClient, TracingLevel.INFO, "Exception in callback : {0}", e.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Information, "Exception in callback : {0}", e.ToString());
             }
         }
 

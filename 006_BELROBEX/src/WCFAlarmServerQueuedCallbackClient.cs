@@ -138,7 +138,7 @@ namespace BELROBEX
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.WcfClient, TracingLevel.INFO, "Exception in callback : {0}", e.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Information, "Exception in callback : {0}", e.ToString());
             }
         }
 
@@ -156,7 +156,7 @@ namespace BELROBEX
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.WcfClient, TracingLevel.INFO, "Exception in callback : {0}", e.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Information, "Exception in callback : {0}", e.ToString());
             }
         }
 

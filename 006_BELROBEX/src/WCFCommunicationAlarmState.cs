@@ -53,7 +53,7 @@ namespace BELROBEX
                         headAlarmId = alarmServer.AddAlarm(newAlarm, cookie, out methodResult);
                         if (methodResult.Success)
                         {
-                            Logging.Write(KnownTracer.WcfCommunicationAlarmState, TracingLevel.WARNING, "Raised WCF communication alarm {0}", headAlarmId);
+                            Logging.Write(KnownTracer.WCF, TracingLevel.Warning, "Raised WCF communication alarm {0}", headAlarmId);
                             state.AlarmId = headAlarmId;
                             state.RecentAlarmId = headAlarmId;
                             state.Severity = AlarmSeverity.Error;
@@ -61,7 +61,7 @@ namespace BELROBEX
                     }
                     else
                     {
-                        Logging.Write(KnownTracer.WcfCommunicationAlarmState, TracingLevel.WARNING, "Raising WCF communication alarm failed, no alarm server.");
+                        Logging.Write(KnownTracer.WCF, TracingLevel.Warning, "Raising WCF communication alarm failed, no alarm server.");
                     }
                 }
             }
@@ -86,7 +86,7 @@ namespace BELROBEX
                     // reset in that case too.
                     if (methodResult.Success || methodResult.Contains(3))
                     {
-                        Logging.Write(KnownTracer.WcfCommunicationAlarmState, TracingLevel.WARNING, "Cleared WCF communication alarm {0}", state.AlarmId);
+                        Logging.Write(KnownTracer.WCF, TracingLevel.Warning, "Cleared WCF communication alarm {0}", state.AlarmId);
                         state.AlarmId = null;
                         // RecentAlarmId is kept so the next Raise reuses the same Id.
                         state.Severity = AlarmSeverity.Info;

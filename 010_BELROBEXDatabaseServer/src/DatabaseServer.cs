@@ -101,7 +101,7 @@ namespace BELROBEX.DatabaseServer
 			if (Common.Util.AppConfig.Load().GetAppSetting("DbMonitor") == "True")
 			{
 				linqMonitor.IsActive = true;
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.L, "DBS: DbMonitor activated");
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Information, "DBS: DbMonitor activated");
 			}
 		}
 
@@ -133,7 +133,7 @@ namespace BELROBEX.DatabaseServer
 
 		public override void Subscribe(Cookie cookie, out MethodResult result)
 		{
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "Subscribe");
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "Subscribe");
 			var stopwatch = Stopwatch.StartNew();
 
 			result = new MethodResult();
@@ -147,12 +147,12 @@ namespace BELROBEX.DatabaseServer
 			}
 
 			stopwatch.Stop();
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "Subscribe finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Information, "Subscribe finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
 		}
 
 		public override void Unsubscribe(Cookie cookie, out MethodResult result)
 		{
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "Unsubscribe");
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "Unsubscribe");
 			var stopwatch = Stopwatch.StartNew();
 
 			result = new MethodResult();
@@ -166,7 +166,7 @@ namespace BELROBEX.DatabaseServer
 			}
 
 			stopwatch.Stop();
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "Unsubscribe finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Information, "Unsubscribe finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
 		}
 
 		private void ChangeSubscription(NotificationProfile profile, SubscriptionType type)
@@ -187,7 +187,7 @@ namespace BELROBEX.DatabaseServer
 			localDatabase.GetDatabaseinfo(ref server, ref database, ref result);
 			if (result.Success)
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "GetDatabaseinformation server: {0}, database: {1}", server, database);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "GetDatabaseinformation server: {0}, database: {1}", server, database);
 				version = localDatabase.GetDatabaseVersion(-1, ref result);
 				if (result.Success)
 				{
@@ -202,7 +202,7 @@ namespace BELROBEX.DatabaseServer
 
 		public override void SetDatabaseSettings(DbSettings settings, Cookie cookie, out MethodResult result)
 		{
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "SetDatabaseSettings: server: {0}, database: {1}", settings.DatabaseServer, settings.DatabaseFile);
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "SetDatabaseSettings: server: {0}, database: {1}", settings.DatabaseServer, settings.DatabaseFile);
 			result = MethodResult.OK;
 
 			// update configuration file
@@ -219,33 +219,33 @@ namespace BELROBEX.DatabaseServer
 			}
 			else
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.I, " --> ignoring this call: would cause crash.");
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Information, " --> ignoring this call: would cause crash.");
 			}
 
 			CommonDbAccess.UpdateToUTF8Coding(settings.ToConnectionString(), ref result);
 			if (!result.Success)
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.W, "SetDatabaseSettings error: server: {0}, database: {1}, error {2}", settings.DatabaseServer, settings.DatabaseFile, result.Errors);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Warning, "SetDatabaseSettings error: server: {0}, database: {1}, error {2}", settings.DatabaseServer, settings.DatabaseFile, result.Errors);
 			}
 
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "SetDatabaseSettings end");
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Information, "SetDatabaseSettings end");
 		}
 
 		public override void BackupDatabase(string databaseServer, string datebaseName, string userName, string password, string backupDirectory, string comment, Cookie cookie, ref MethodResult result)
 		{
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "BackupDatabase: Server {0}, database {1}, backupdir {2}", databaseServer, datebaseName, backupDirectory);
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "BackupDatabase: Server {0}, database {1}, backupdir {2}", databaseServer, datebaseName, backupDirectory);
 			string connectionString = CommonDbAccess.GetConnectionString(databaseServer, datebaseName, userName, password);
 
 			ConfigDbAccess database = new ConfigDbAccess();
 			database.BackupDatabase(connectionString, backupDirectory, comment, ref result, false);
 			database.Dispose();
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "BackupDatabase end: result {0}, errors {1}", result.Success, result.ToString());
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "BackupDatabase end: result {0}, errors {1}", result.Success, result.ToString());
 		}
 
 		public override void CreateConfigurationDatabase(string databaseServer, string databaseName, string userName, string password, bool insertDefaults,
 			Dictionary<string, bool> featureToggles, string version, Cookie cookie, ref MethodResult result)
 		{
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "CreateConfigurationDatabase");
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "CreateConfigurationDatabase");
 			string connectionString = CommonDbAccess.GetConnectionString(databaseServer, databaseName, userName, password);
 
 			if (featureToggles == null)
@@ -265,12 +265,12 @@ namespace BELROBEX.DatabaseServer
 			{
 				LogHelper.AddLogEvent(cookie, DBSLogEventCode.ConfigDatabaseCreate, null, databaseName);
 			}
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "CreateConfigurationDatabase end: result {0}, errors {1}", result.Success, result.ToString());
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "CreateConfigurationDatabase end: result {0}, errors {1}", result.Success, result.ToString());
 		}
 
 		public override void DeleteConfigurationDatabase(string databaseServer, string databaseName, string userName, string password, Cookie cookie, ref MethodResult result)
 		{
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "DeleteConfigurationDatabase");
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "DeleteConfigurationDatabase");
 			string connectionString = CommonDbAccess.GetConnectionString(databaseServer, databaseName, userName, password);
 
 			ICommonDbAccess database = new CommonDbAccess();
@@ -284,12 +284,12 @@ namespace BELROBEX.DatabaseServer
 			{
 				LogHelper.AddLogEvent(cookie, DBSLogEventCode.ConfigDatabaseDelete, null, databaseName);
 			}
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "DeleteConfigurationDatabase end: result {0}, errors {1}", result.Success, result.ToString());
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "DeleteConfigurationDatabase end: result {0}, errors {1}", result.Success, result.ToString());
 		}
 
 		public override void DeleteUserDatabase(string databaseServer, string databaseName, string userName, string password, Cookie cookie, ref MethodResult result)
 		{
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "DeleteUserDatabase");
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "DeleteUserDatabase");
 			string connectionString = CommonDbAccess.GetConnectionString(databaseServer, databaseName, userName, password);
 
 			CommonDbAccess database = new CommonDbAccess();
@@ -303,25 +303,25 @@ namespace BELROBEX.DatabaseServer
 			{
 				LogHelper.AddLogEvent(cookie, DBSLogEventCode.UserDatabaseDelete, null, databaseName);
 			}
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "DeleteUserDatabase end: result {0}, errors {1}", result.Success, result.ToString());
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "DeleteUserDatabase end: result {0}, errors {1}", result.Success, result.ToString());
 		}
 
 		public override string GetDatabaseVersionForDatabase(string selectedServer, string selectedDatabase, string userName, string password, Cookie cookie, ref MethodResult result)
 		{
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "GetDatabaseVersionForDatabase, server: {0}, database {1}", selectedServer, selectedDatabase);
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "GetDatabaseVersionForDatabase, server: {0}, database {1}", selectedServer, selectedDatabase);
 			ConfigDbAccess database = new ConfigDbAccess(selectedServer, selectedDatabase, userName, password);
 			string databaseVersion = database.GetDatabaseVersion(-1, ref result);
 			if (result.Success)
 			{
 				database.Dispose();
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "GetDatabaseVersionForDatabase end: result {0}, errors {1}", result.Success, result.ToString());
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "GetDatabaseVersionForDatabase end: result {0}, errors {1}", result.Success, result.ToString());
 				return databaseVersion;
 			}
 			else
 			{
-				Common.Logging.Write(Common.KnownTracer.ErrorHandling, Common.TracingLevel.L, "GetDatabaseVersion: error {0}", result.ToString());
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "GetDatabaseVersion: error {0}", result.ToString());
 				database.Dispose();
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "GetDatabaseVersionForDatabase end: result {0}, errors {1}", result.Success, result.ToString());
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "GetDatabaseVersionForDatabase end: result {0}, errors {1}", result.Success, result.ToString());
 				return string.Empty;
 			}
 		}
@@ -330,14 +330,14 @@ namespace BELROBEX.DatabaseServer
 		{
 			try
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "GetDatabasesOfServer: server: {0}, database {1}", databaseServer, datebaseName);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "GetDatabasesOfServer: server: {0}, database {1}", databaseServer, datebaseName);
 				List<string> databases = CommonDbAccess.GetDatabasesOfServer(CommonDbAccess.GetConnectionString(databaseServer, datebaseName, userName, password), ref result, filterBadDatabases);
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "GetDatabasesOfServer end: result {0}", result.Success);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Information, "GetDatabasesOfServer end: result {0}", result.Success);
 				return databases;
 			}
 			catch (Exception ex)
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "GetDatabasesOfServer end: ERROR {0}", ex.Message);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "GetDatabasesOfServer end: ERROR {0}", ex.Message);
 				return new List<string>();
 			}
 		}
@@ -347,14 +347,14 @@ namespace BELROBEX.DatabaseServer
 		{
 			try
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "CheckValidDatabaseName: server: {0}, database {1}", databaseServer, datebaseName);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "CheckValidDatabaseName: server: {0}, database {1}", databaseServer, datebaseName);
 				string connString = CommonDbAccess.GetConnectionString(databaseServer, datebaseName, userName, password);
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "CheckValidDatabaseName end: result {0}, errors {1}", result.Success, result.ToString());
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "CheckValidDatabaseName end: result {0}, errors {1}", result.Success, result.ToString());
 				return CommonDbAccess.IsValidNewDatabaseName(connString, checkDatabaseName);
 			}
 			catch (Exception ex)
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "CheckValidDatabaseName end: ERROR {0}", ex.Message);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "CheckValidDatabaseName end: ERROR {0}", ex.Message);
 				return false;
 			}
 		}
@@ -363,15 +363,15 @@ namespace BELROBEX.DatabaseServer
 		{
 			try
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "CheckValidBelrobexDatabase: server: {0}, database {1}", databaseServer, checkDatabaseName);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "CheckValidBelrobexDatabase: server: {0}, database {1}", databaseServer, checkDatabaseName);
 				string connString = CommonDbAccess.GetConnectionString(databaseServer, datebaseName, userName, password);
 				var isValid = CommonDbAccess.IsValidOmsDatabase(connString, checkDatabaseName);
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.L, "CheckValidBelrobexDatabase END: server: {0}, database {1}, valid XTRAN database: {2}", databaseServer, checkDatabaseName, isValid);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Information, "CheckValidBelrobexDatabase END: server: {0}, database {1}, valid XTRAN database: {2}", databaseServer, checkDatabaseName, isValid);
 				return isValid;
 			}
 			catch (Exception ex)
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "CheckValidDatabaseName end: ERROR {0}", ex.Message);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "CheckValidDatabaseName end: ERROR {0}", ex.Message);
 				return false;
 			}
 		}
@@ -382,14 +382,14 @@ namespace BELROBEX.DatabaseServer
 			version = string.Empty;
 			try
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "GetDatabaseinfo: server: {0}, database {1}", databaseServer, checkDatabaseName);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "GetDatabaseinfo: server: {0}, database {1}", databaseServer, checkDatabaseName);
 				string connString = CommonDbAccess.GetConnectionString(databaseServer, datebaseName, userName, password);
 				CommonDbAccess.GetDatabaseinfo(connString, checkDatabaseName, out backupDateTime, out version);
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.L, "GetDatabaseinfo END: server: {0}, database {1}, version: {2}, backuptime: {3}", databaseServer, checkDatabaseName, version, backupDateTime);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Information, "GetDatabaseinfo END: server: {0}, database {1}, version: {2}, backuptime: {3}", databaseServer, checkDatabaseName, version, backupDateTime);
 			}
 			catch (Exception ex)
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.L, "GetDatabaseinfo end: ERROR {0}", ex.Message);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "GetDatabaseinfo end: ERROR {0}", ex.Message);
 			}
 		}
 
@@ -397,12 +397,12 @@ namespace BELROBEX.DatabaseServer
 		{
 			try
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "CheckDatabaseServerConnection");
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "CheckDatabaseServerConnection");
 				return CommonDbAccess.CheckDatabaseServerConnection(Utils.GetConnString(), ref result);
 			}
 			catch (Exception ex)
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "GetDatabaseServers end: ERROR {0}", ex.Message);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "GetDatabaseServers end: ERROR {0}", ex.Message);
 				return false;
 			}
 		}
@@ -411,61 +411,61 @@ namespace BELROBEX.DatabaseServer
 		{
 			try
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "CheckDatabaseServerAuthentication");
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "CheckDatabaseServerAuthentication");
 				return CommonDbAccess.CheckDatabaseServerAuthentication(Utils.GetConnString());
 			}
 			catch (Exception ex)
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "CheckDatabaseServerAuthentication end: ERROR {0}", ex.Message);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "CheckDatabaseServerAuthentication end: ERROR {0}", ex.Message);
 				return false;
 			}
 		}
 
 		public override bool GetGlobalReplicationStatus(string dbserver1, string dbserver2, out bool replicationState, ref MethodResult result)
 		{
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.L, "GetGlobalReplicationStatus, replication status for servers: {0} and {1}", dbserver1, dbserver2);
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "GetGlobalReplicationStatus, replication status for servers: {0} and {1}", dbserver1, dbserver2);
 			CommonDbAccess database = new CommonDbAccess();
 			replicationState = database.GetGlobalReplicationStatus(dbserver1, dbserver2);
 
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.W, "GetGlobalReplicationStatus end: result {0}, errors {1}", result.Success, result.ToString());
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Warning, "GetGlobalReplicationStatus end: result {0}, errors {1}", result.Success, result.ToString());
 			return replicationState;
 		}
 
 		public override bool GetGlobalGuidStatus(string dbserver1, string dbserver2, out bool guidState, ref MethodResult result)
 		{
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.L, "GetGlobalGuidStatus, replication status for servers: {0} and {1}", dbserver1, dbserver2);
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "GetGlobalGuidStatus, replication status for servers: {0} and {1}", dbserver1, dbserver2);
 			CommonDbAccess database = new CommonDbAccess();
 			guidState = database.GetGlobalGuidStatus(dbserver1, dbserver2);
 
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.W, "GetGlobalGuidStatus end: result {0}, errors {1}", result.Success, result.ToString());
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Warning, "GetGlobalGuidStatus end: result {0}, errors {1}", result.Success, result.ToString());
 			return guidState;
 		}
 
 		public override void SetupReplication(string masterIpAddress, string slaveIpAddress, bool masterIndication, ref MethodResult result)
 		{
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "SetupReplication, master server: {0}, slave server {1}, masterIndication: {2}", masterIpAddress, slaveIpAddress, masterIndication);
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "SetupReplication, master server: {0}, slave server {1}, masterIndication: {2}", masterIpAddress, slaveIpAddress, masterIndication);
 
 			CommonDbAccess database = new CommonDbAccess();
 
 			database.SetupReplication(masterIpAddress, slaveIpAddress, masterIndication, ref result);
 
 
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "SetupReplication end: result: {0}, errors: {1}", result.Success, result.ToString());
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "SetupReplication end: result: {0}, errors: {1}", result.Success, result.ToString());
 		}
 
 		public override void RestartMasterReplication(string masterIpAddress, string slaveIpAddress, ref MethodResult result)
 		{
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "SetupReplication, master server: {0}, slave server {1}", masterIpAddress, slaveIpAddress);
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "SetupReplication, master server: {0}, slave server {1}", masterIpAddress, slaveIpAddress);
 
 			CommonDbAccess database = new CommonDbAccess();
 			database.RestartMasterReplication(masterIpAddress, slaveIpAddress, ref result);
 
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "RestartMasterReplication end: result: {0}, errors: {1}", result.Success, result.ToString());
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "RestartMasterReplication end: result: {0}, errors: {1}", result.Success, result.ToString());
 		}
 
 		public override bool StopStartReplication(string server, bool stop, ref MethodResult result)
 		{
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "StopStartReplication, replication status for server: {0}", server);
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "StopStartReplication, replication status for server: {0}", server);
 
 			CommonDbAccess database = new CommonDbAccess();
 			bool replicationStopped;
@@ -480,12 +480,12 @@ namespace BELROBEX.DatabaseServer
 
 			if (replicationStopped)
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "StopStartReplication end: result {0}, errors {1}", result.Success, result.ToString());
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "StopStartReplication end: result {0}, errors {1}", result.Success, result.ToString());
 				return true;
 			}
 			else
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "StopStartReplication end: result {0}, errors {1}", result.Success, result.ToString());
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "StopStartReplication end: result {0}, errors {1}", result.Success, result.ToString());
 				return false;
 			}
 		}
@@ -498,7 +498,7 @@ namespace BELROBEX.DatabaseServer
 			}
 			catch (Exception ex)
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "GetConfiguredMySqlInstallPath: ERROR {0}", ex.Message);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "GetConfiguredMySqlInstallPath: ERROR {0}", ex.Message);
 				return string.Empty;
 			}
 		}
@@ -511,7 +511,7 @@ namespace BELROBEX.DatabaseServer
 			}
 			catch (Exception ex)
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "SetConfiguredMySqlInstallPath: ERROR {0}", ex.Message);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "SetConfiguredMySqlInstallPath: ERROR {0}", ex.Message);
 			}
 		}
 
@@ -519,9 +519,9 @@ namespace BELROBEX.DatabaseServer
 		{
 			try
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "CreateUserDatabase1: server: {0}, database {1}", databaseServer, databaseName);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "CreateUserDatabase1: server: {0}, database {1}", databaseServer, databaseName);
 				IUserDbAccess database = new UserDbAccess();
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "CreateUserDatabase2: server: {0}, database {1}", databaseServer, databaseName);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "CreateUserDatabase2: server: {0}, database {1}", databaseServer, databaseName);
 				string connString = CommonDbAccess.GetConnectionString(databaseServer, databaseName, userName, password);
 				database.CreateUserDatabase(connString, insertDefaults, ref result);
 				database.Dispose();
@@ -537,7 +537,7 @@ namespace BELROBEX.DatabaseServer
 			}
 			catch (Exception ex)
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "CreateUserDatabase end: ERROR {0}", ex.Message);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "CreateUserDatabase end: ERROR {0}", ex.Message);
 			}
 		}
 
@@ -545,7 +545,7 @@ namespace BELROBEX.DatabaseServer
 		{
 			try
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "CreateUserForUserDatabase: server: {0}, database {1}", databaseServer, datebaseName);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "CreateUserForUserDatabase: server: {0}, database {1}", databaseServer, datebaseName);
 
 				IUserDbAccess database = new UserDbAccess();
 				string connString = CommonDbAccess.GetConnectionString(databaseServer, datebaseName, userName, password);
@@ -554,7 +554,7 @@ namespace BELROBEX.DatabaseServer
 			}
 			catch (Exception ex)
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "CreateUserForUserDatabase end: ERROR {0}", ex.Message);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "CreateUserForUserDatabase end: ERROR {0}", ex.Message);
 			}
 		}
 
@@ -562,7 +562,7 @@ namespace BELROBEX.DatabaseServer
 		{
 			try
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "InsertUser: server: {0}, database {1}", databaseServer, datebaseName);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "InsertUser: server: {0}, database {1}", databaseServer, datebaseName);
 
 				IUserDbAccess database = new UserDbAccess();
 				string connString = CommonDbAccess.GetConnectionString(databaseServer, datebaseName, userName, password);
@@ -571,7 +571,7 @@ namespace BELROBEX.DatabaseServer
 			}
 			catch (Exception ex)
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "InsertUser end: ERROR {0}", ex.Message);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "InsertUser end: ERROR {0}", ex.Message);
 			}
 		}
 
@@ -579,7 +579,7 @@ namespace BELROBEX.DatabaseServer
 
 		public override bool SaveGuiViewToDataBase(string viewName, GuiViewData guiViewData, Cookie cookie, out MethodResult result)
 		{
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "SaveGuiViewToDataBase: viewName: {0}", viewName);
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "SaveGuiViewToDataBase: viewName: {0}", viewName);
 			bool defaultView = false;
 			string currentDefaultGuiViewName;
 			MethodResult tempResult = MethodResult.OK;
@@ -678,20 +678,20 @@ namespace BELROBEX.DatabaseServer
 						}
 						if (result.Success)
 						{
-							Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "SaveGuiViewToDataBase end");
+							Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Information, "SaveGuiViewToDataBase end");
 							dbsNotificationHandler.GraphLayoutChanged(viewName, guiViewData);
 							return true;
 						}
 						else
 						{
-							Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "SaveGuiViewToDataBase: ERROR {0}", result.ToString());
+							Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "SaveGuiViewToDataBase: ERROR {0}", result.ToString());
 						}
 					}
 				}
 			}
 			catch (Exception ex)
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "SaveGuiViewToDataBase: ERROR {0}", ex.Message);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "SaveGuiViewToDataBase: ERROR {0}", ex.Message);
 				result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17004, ex.ToString()));
 			}
 			finally
@@ -703,7 +703,7 @@ namespace BELROBEX.DatabaseServer
 
 		public override void SetDefaultGuiView(string viewName, Cookie cookie, ref MethodResult result)
 		{
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "SetDefaultGuiView: viewName: {0}", viewName);
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "SetDefaultGuiView: viewName: {0}", viewName);
 
 			try
 			{
@@ -715,20 +715,20 @@ namespace BELROBEX.DatabaseServer
 			}
 			catch (Exception ex)
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "SetDefaultGuiView: ERROR {0}", ex.Message);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "SetDefaultGuiView: ERROR {0}", ex.Message);
 			}
 		}
 
 		public override void RenameGuiViewInDataBase(string oldViewName, string newViewName, Cookie cookie, ref MethodResult result)
 		{
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "RenameGuiViewInDataBase: viewName: {0}", newViewName);
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "RenameGuiViewInDataBase: viewName: {0}", newViewName);
 			try
 			{
 				database.RenameGuiView(-1, oldViewName, newViewName, ref result);
 			}
 			catch (Exception ex)
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "RenameGuiViewInDataBase: ERROR {0}", ex.Message);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "RenameGuiViewInDataBase: ERROR {0}", ex.Message);
 			}
 		}
 
@@ -736,19 +736,19 @@ namespace BELROBEX.DatabaseServer
 		{
 			try
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "ResetDefaultGuiView");
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "ResetDefaultGuiView");
 				database.ResetDefaultGuiView(-1, ref result);
 			}
 			catch (Exception ex)
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "ResetDefaultGuiView: ERROR {0}", ex.Message);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "ResetDefaultGuiView: ERROR {0}", ex.Message);
 			}
 		}
 
 		public override Dictionary<string, bool> GetAllGuiViews(Cookie cookie, ref MethodResult result)
 		{
 			Dictionary<string, bool> guiViewsInGui = new Dictionary<string, bool>();
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "GetAllGuiViews");
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "GetAllGuiViews");
 			try
 			{
 				List<Belrobex_Gui_View> guiViews = database.GetAllGuiViews(-1, ref result);
@@ -765,7 +765,7 @@ namespace BELROBEX.DatabaseServer
 			}
 			catch (Exception ex)
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "GetAllGuiViews: ERROR {0}", ex.Message);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "GetAllGuiViews: ERROR {0}", ex.Message);
 				result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17004, ex.ToString()));
 				return guiViewsInGui;
 			}
@@ -781,7 +781,7 @@ namespace BELROBEX.DatabaseServer
 		public override bool RetrieveDefaultGuiViewFromDataBase(out string viewName, Cookie cookie, ref MethodResult result)
 		{
 			viewName = String.Empty;
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "RetrieveDefaultGuiViewFromDataBase");
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "RetrieveDefaultGuiViewFromDataBase");
 			try
 			{
 				Belrobex_Gui_View defaultGuiView = database.GetDefaultGuiView(-1, ref result);
@@ -798,7 +798,7 @@ namespace BELROBEX.DatabaseServer
 			}
 			catch (Exception ex)
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "RetrieveDefaultGuiViewFromDataBase: ERROR {0}", ex.Message);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "RetrieveDefaultGuiViewFromDataBase: ERROR {0}", ex.Message);
 				result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17004, ex.ToString()));
 				return false;
 			}
@@ -806,7 +806,7 @@ namespace BELROBEX.DatabaseServer
 
 		public override void DeleteGuiViewFromDataBase(string viewName, Cookie cookie, ref MethodResult result)
 		{
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "DeleteGuiViewFromDataBase: viewName: {0}", viewName);
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "DeleteGuiViewFromDataBase: viewName: {0}", viewName);
 
 			try
 			{
@@ -814,7 +814,7 @@ namespace BELROBEX.DatabaseServer
 			}
 			catch (Exception ex)
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "DeleteGuiViewFromDataBase: ERROR {0}", ex.Message);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "DeleteGuiViewFromDataBase: ERROR {0}", ex.Message);
 			}
 		}
 
@@ -862,7 +862,7 @@ namespace BELROBEX.DatabaseServer
 		/// <param name="result"></param>
 		public override void RetrieveGuiViewFromDataBase(string viewName, out GuiViewData guiViewData, Cookie cookie, ref MethodResult result)
 		{
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "RetrieveGuiViewFromDataBase: viewName: {0}", viewName);
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "RetrieveGuiViewFromDataBase: viewName: {0}", viewName);
 			guiViewData = new GuiViewData();
 			try
 			{
@@ -923,7 +923,7 @@ namespace BELROBEX.DatabaseServer
 			}
 			catch (Exception ex)
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "RetrieveGuiViewFromDataBase: ERROR {0}", ex.Message);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "RetrieveGuiViewFromDataBase: ERROR {0}", ex.Message);
 				result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17004, ex.ToString()));
 			}
 		}
@@ -933,7 +933,7 @@ namespace BELROBEX.DatabaseServer
 		{
 			groupNodeIdList = new Dictionary<int, List<int>>();
 			groupGroupIdList = new Dictionary<int, List<int>>();
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "GetAllGroupsWithData");
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "GetAllGroupsWithData");
 			try
 			{
 				Dictionary<int, string> groupNames = database.GetAllGroupsWithDataIds(-1, out groupNodeIdList, out groupGroupIdList, ref result);
@@ -945,7 +945,7 @@ namespace BELROBEX.DatabaseServer
 			}
 			catch (Exception ex)
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "GetAllGroupsWithData: ERROR {0}", ex.Message);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "GetAllGroupsWithData: ERROR {0}", ex.Message);
 				result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17004, ex.ToString()));
 				return new Dictionary<int, string>();
 			}
@@ -954,7 +954,7 @@ namespace BELROBEX.DatabaseServer
 
 		public override List<BackupDatabaseinfo> GetLocalDatabaseBackupList(Cookie cookie, out MethodResult result)
 		{
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "GetLocalDatabaseBackupList()");
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "GetLocalDatabaseBackupList()");
 			Stopwatch m_Stopwatch = Stopwatch.StartNew();
 
 			result = new MethodResult();
@@ -1022,14 +1022,14 @@ namespace BELROBEX.DatabaseServer
 			}
 			m_Stopwatch.Stop();
 
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "GetLocalDatabaseBackupList finished : result = {0} (time in method: {1})", result, m_Stopwatch.ElapsedMilliseconds);
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Information, "GetLocalDatabaseBackupList finished : result = {0} (time in method: {1})", result, m_Stopwatch.ElapsedMilliseconds);
 			return backupList;
 		}
 
 		public override void BackupLocalDatabase(string databaseServer, string databaseName, string userName, string password,
 			string comment, Cookie cookie, out MethodResult result)
 		{
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "BackupLocalDatabase(Server: {0}, dataabse: {1}, user: {2})", databaseServer, databaseName, comment);
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "BackupLocalDatabase(Server: {0}, dataabse: {1}, user: {2})", databaseServer, databaseName, comment);
 			Stopwatch m_Stopwatch = Stopwatch.StartNew();
 
 			result = new MethodResult();
@@ -1057,13 +1057,13 @@ namespace BELROBEX.DatabaseServer
 
 			m_Stopwatch.Stop();
 
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "BackupLocalDatabase finished : result = {0} (time in method: {1})", result, m_Stopwatch.ElapsedMilliseconds);
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Information, "BackupLocalDatabase finished : result = {0} (time in method: {1})", result, m_Stopwatch.ElapsedMilliseconds);
 
 		}
 
 		public override void RestoreLocalDatabase(string databaseServer, string backupFile, string userName, string password, string databaseName, Cookie cookie, out MethodResult result)
 		{
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "RestoreLocalDatabase(server: {0}, backupfile: {1}, user: {2}, database: {3})", databaseServer, backupFile, userName, databaseName);
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "RestoreLocalDatabase(server: {0}, backupfile: {1}, user: {2}, database: {3})", databaseServer, backupFile, userName, databaseName);
 			Stopwatch m_Stopwatch = Stopwatch.StartNew();
 
 			result = new MethodResult();
@@ -1099,13 +1099,13 @@ namespace BELROBEX.DatabaseServer
 
 			m_Stopwatch.Stop();
 
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "RestoreLocalDatabase finished : result = {0} (time in method: {1})", result, m_Stopwatch.ElapsedMilliseconds);
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Information, "RestoreLocalDatabase finished : result = {0} (time in method: {1})", result, m_Stopwatch.ElapsedMilliseconds);
 		}
 
 		public override void DeleteLocalDatabaseBackup(string filename, Cookie cookie,
 			out MethodResult result)
 		{
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "DeleteLocalDatabaseBackup(fiel: {0})", filename);
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "DeleteLocalDatabaseBackup(fiel: {0})", filename);
 			Stopwatch m_Stopwatch = Stopwatch.StartNew();
 
 			result = new MethodResult();
@@ -1140,12 +1140,12 @@ namespace BELROBEX.DatabaseServer
 
 			m_Stopwatch.Stop();
 
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "DeleteLocalDatabaseBackup finished : result = {0} (time in method: {1})", result, m_Stopwatch.ElapsedMilliseconds);
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Information, "DeleteLocalDatabaseBackup finished : result = {0} (time in method: {1})", result, m_Stopwatch.ElapsedMilliseconds);
 		}
 
 		public override int InsertUpdateLayoutForUser(string layoutName, byte[] layoutXml, int userId, bool insertDatabaseRef, ref MethodResult result)
 		{
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "InsertUpdateLayoutForUser({0}, {1})", layoutName, userId);
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "InsertUpdateLayoutForUser({0}, {1})", layoutName, userId);
 			if (insertDatabaseRef)
 			{
 				layoutName = layoutName + "_" + DbSettings.FromConnectionString(database.ConnectionString).DatabaseFile;
@@ -1163,7 +1163,7 @@ namespace BELROBEX.DatabaseServer
 			}
 			catch (Exception ex)
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "InsertUpdateLayoutForUser: ERROR {0}", ex.Message);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "InsertUpdateLayoutForUser: ERROR {0}", ex.Message);
 				result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17004, ex.ToString()));
 				return -1;
 			}
@@ -1171,7 +1171,7 @@ namespace BELROBEX.DatabaseServer
 
 		public override byte[] GetLayoutForUser(string layoutName, int userId, bool useDatabaseRef, ref MethodResult result)
 		{
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "GetLayoutForUser({0}, {1})", layoutName, userId);
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "GetLayoutForUser({0}, {1})", layoutName, userId);
 			if (useDatabaseRef)
 			{
 				layoutName = layoutName + "_" + DbSettings.FromConnectionString(database.ConnectionString).DatabaseFile;
@@ -1188,7 +1188,7 @@ namespace BELROBEX.DatabaseServer
 			}
 			catch (Exception ex)
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "GetLayoutForUser: ERROR {0}", ex.Message);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "GetLayoutForUser: ERROR {0}", ex.Message);
 				result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17004, ex.ToString()));
 				return null;
 			}
@@ -1196,7 +1196,7 @@ namespace BELROBEX.DatabaseServer
 
 		public override void DeleteLayoutsForUser(int userId, ref MethodResult result)
 		{
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "DeleteLayoutsForUser");
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "DeleteLayoutsForUser");
 			try
 			{
 				if (result.Success)
@@ -1207,14 +1207,14 @@ namespace BELROBEX.DatabaseServer
 			}
 			catch (Exception ex)
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "DeleteLayoutsForUser: ERROR {0}", ex.Message);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "DeleteLayoutsForUser: ERROR {0}", ex.Message);
 				result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17004, ex.ToString()));
 			}
 		}
 
 		public override List<BackupDatabaseinfo> GetDatabaseListFromNode(Address address, List<Address> csmAddresses, string nodeIpAddres, Cookie cookie, out MethodResult result)
 		{
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "GetDatabaseListFromNode(): {0}", address);
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "GetDatabaseListFromNode(): {0}", address);
 			Stopwatch m_Stopwatch = Stopwatch.StartNew();
 			result = MethodResult.OK;
 
@@ -1230,7 +1230,7 @@ namespace BELROBEX.DatabaseServer
 
 				var ftpClient = new FtpClient(nodeIpAddres, TXCARE_FTP_USER, TXCARE_FTP_PASSWORD);
 				ftpClient.Connect(ref result);
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.L, "GetDatabaseListFromNode(): ftpClient.Connect result {0}", result);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "GetDatabaseListFromNode(): ftpClient.Connect result {0}", result);
 				if (result.Success)
 				{
 					ftpClient.GetBackupInfoFiles(directory, remoteNodePath, ref result);
@@ -1244,12 +1244,12 @@ namespace BELROBEX.DatabaseServer
 			}
 			catch (Exception ex)
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "GetDatabaseListFromNode: Node {0}, Error {1}", address, ex.Message);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "GetDatabaseListFromNode: Node {0}, Error {1}", address, ex.Message);
 				result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17002, ex.ToString()));
 				return databaseList;
 			}
 			m_Stopwatch.Stop();
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "GetDatabaseListFromNode finished: Node {0}, result = {1} (time in method: {2})",
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Information, "GetDatabaseListFromNode finished: Node {0}, result = {1} (time in method: {2})",
 				address, result, m_Stopwatch.ElapsedMilliseconds);
 			return databaseList;
 		}
@@ -1282,7 +1282,7 @@ namespace BELROBEX.DatabaseServer
 						}
 						catch (InvalidOperationException ex)
 						{
-							Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.W, "Failure while parsing xml file {0}:\r\n{1}", file, ex);
+							Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Warning, "Failure while parsing xml file {0}:\r\n{1}", file, ex);
 						}
 					}
 				}
@@ -1293,7 +1293,7 @@ namespace BELROBEX.DatabaseServer
 
 		public override void PutBackupDatabaseOnNodes(Dictionary<Address, string> ipAddresses, string filename, Cookie cookie, Guid communicationId)
 		{
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "PutBackupDatabaseOnNodes(#{0},{1})", ipAddresses.Count, filename);
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "PutBackupDatabaseOnNodes(#{0},{1})", ipAddresses.Count, filename);
 			MethodResult result = MethodResult.OK;
 
 			if (PutBackupDatabaseOnNodesExecuting)
@@ -1385,7 +1385,7 @@ namespace BELROBEX.DatabaseServer
 					}
 				}
 				m_Stopwatch.Stop();
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "PutBackupDatabaseOnNodes finished : result = {0} (time in method: {1})", result, m_Stopwatch.ElapsedMilliseconds);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Information, "PutBackupDatabaseOnNodes finished : result = {0} (time in method: {1})", result, m_Stopwatch.ElapsedMilliseconds);
 			}
 			finally
 			{
@@ -1395,7 +1395,7 @@ namespace BELROBEX.DatabaseServer
 
 		public override void GetBackupDatabaseFromNode(string ipAddress, string filename, Cookie cookie, out MethodResult result)
 		{
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "GetBackupDatabaseFromNode(ipaddress: {0}, file: {1})", ipAddress, filename);
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "GetBackupDatabaseFromNode(ipaddress: {0}, file: {1})", ipAddress, filename);
 			Stopwatch m_Stopwatch = Stopwatch.StartNew();
 
 			result = new MethodResult();
@@ -1426,13 +1426,13 @@ namespace BELROBEX.DatabaseServer
 				result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17002, ex.ToString()));
 			}
 			m_Stopwatch.Stop();
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "GetBackupDatabaseFromNode finished : result = {0} (time in method: {1})", result, m_Stopwatch.ElapsedMilliseconds);
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Information, "GetBackupDatabaseFromNode finished : result = {0} (time in method: {1})", result, m_Stopwatch.ElapsedMilliseconds);
 		}
 
 		public override void DeleteBackupDatabaseOnNode(string ipAddress, string filename, Cookie cookie,
 			out MethodResult result)
 		{
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "DeleteBackupDatabaseOnNode({0}, {1})", ipAddress, filename);
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "DeleteBackupDatabaseOnNode({0}, {1})", ipAddress, filename);
 			Stopwatch m_Stopwatch = Stopwatch.StartNew();
 
 			result = new MethodResult();
@@ -1464,7 +1464,7 @@ namespace BELROBEX.DatabaseServer
 			}
 
 			m_Stopwatch.Stop();
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "DeleteBackupDatabaseOnNode finished : result = {0} (time in method: {1})", result, m_Stopwatch.ElapsedMilliseconds);
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Information, "DeleteBackupDatabaseOnNode finished : result = {0} (time in method: {1})", result, m_Stopwatch.ElapsedMilliseconds);
 
 		}
 
@@ -1472,13 +1472,13 @@ namespace BELROBEX.DatabaseServer
 		{
 			try
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "CheckConnectionMySqlServer: server: {0}, user: {1}", databaseServer, userName);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "CheckConnectionMySqlServer: server: {0}, user: {1}", databaseServer, userName);
 				string connString = CommonDbAccess.GetConnectionString(databaseServer, String.Empty, userName, password);
 				return CommonDbAccess.CheckConnectionMySqlServer(connString, ref result);
 			}
 			catch (Exception ex)
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "CheckConnectionMySqlServer end: ERROR {0}", ex.Message);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "CheckConnectionMySqlServer end: ERROR {0}", ex.Message);
 				return false;
 			}
 		}
@@ -1488,15 +1488,15 @@ namespace BELROBEX.DatabaseServer
 		{
 			try
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "GetDatabasesOfMySqlServer: server: {0}", databaseServer);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Debug, "GetDatabasesOfMySqlServer: server: {0}", databaseServer);
 				List<string> databases = CommonDbAccess.GetDatabasesOfServer(CommonDbAccess.GetConnectionString(databaseServer, String.Empty, userName, password),
 					ref result, filterBadDatabases);
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "GetDatabasesOfMySqlServer end: result {0}", result.Success);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Information, "GetDatabasesOfMySqlServer end: result {0}", result.Success);
 				return databases;
 			}
 			catch (Exception ex)
 			{
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "GetDatabasesOfMySqlServer end: ERROR {0}", ex.Message);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "GetDatabasesOfMySqlServer end: ERROR {0}", ex.Message);
 				return new List<string>();
 			}
 		}
@@ -1516,7 +1516,7 @@ namespace BELROBEX.DatabaseServer
 					}
 					catch (Exception ex)
 					{
-						Common.Logging.Write(Common.KnownTracer.ErrorHandling, Common.TracingLevel.W, "PingCallback failed {0}", ex.ToString());
+						Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Warning, "PingCallback failed {0}", ex.ToString());
 						result.AddErrorCode(new WCFMethodResult(WCFErrorCode._3205));
 					}
 				}
@@ -1529,10 +1529,10 @@ namespace BELROBEX.DatabaseServer
 
 		public override void Stop(out MethodResult result)
 		{
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "Disposing");
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Information, "Disposing");
 			result = MethodResult.OK;
 			Dispose();
-			Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "Disposed");
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Information, "Disposed");
 		}
 
 		#region NIST: no (longer) implemented WCF methods
@@ -1579,7 +1579,7 @@ namespace BELROBEX.DatabaseServer
 				if (logServerConfig != null)
 				{
 					logServer = new WCFLogServerClient(logServerConfig.Comp_WCF_ClientEndPointName);
-					Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "Connecting log-server.");
+					Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Information, "Connecting log-server.");
 					do
 					{
 						logServer.Ping(guid, out result);
@@ -1589,15 +1589,15 @@ namespace BELROBEX.DatabaseServer
 					while (!result.Success && retryCount <= 10);
 					if (retryCount > 10)
 					{
-						Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "Connecting log-server, retry count reached");
+						Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Warning, "Connecting log-server, retry count reached");
 						LogHelper.LogClient = null;
 						return false;
 					}
-					Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.H, "Connected log-server.");
+					Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Information, "Connected log-server.");
 					LogHelper.LogClient = logServer;
 					return true;
 				}
-				Common.Logging.Write(Common.KnownTracer.Dbs, Common.TracingLevel.W, "No log-server configured.");
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Warning, "No log-server configured.");
 				return false;
 			}
 			catch (Exception)
@@ -1615,7 +1615,7 @@ namespace BELROBEX.DatabaseServer
 			}
 			else
 			{
-				Common.Logging.Write(Common.KnownTracer.ErrorHandling, Common.TracingLevel.W, "TransactionLock timeout {0}", LockTimeout);
+				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Warning, "TransactionLock timeout {0}", LockTimeout);
 				result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17004));
 			}
 		}

@@ -185,7 +185,7 @@ namespace BELROBEX.DatabaseServer
         /// <param name="remotePath">Remote path on the ftpserver</param>
         public void GetBackupInfoFiles(string localPath, string remotePath, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.DataBaseServer, TracingLevel.Info, "GetBackupInfoFiles(): local path: {0}", localPath);
+            Logging.Write(KnownTracer.DatabaseServer, TracingLevel.Information, "GetBackupInfoFiles(): local path: {0}", localPath);
             bool ready = false;
             this.errorMessage = string.Empty;
             int retries = 0;
@@ -225,7 +225,7 @@ namespace BELROBEX.DatabaseServer
                         break;
                 }
             }
-            Logging.Write(KnownTracer.DataBaseServer, TracingLevel.Info, "GetBackupInfoFiles() finished: local path: {0}", localPath);
+            Logging.Write(KnownTracer.DatabaseServer, TracingLevel.Information, "GetBackupInfoFiles() finished: local path: {0}", localPath);
 
             // The loop ran out of connect retries without reaching Connected. errorMessage is
             // usually empty here because it was cleared at the start and no event reported an

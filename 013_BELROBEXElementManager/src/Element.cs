@@ -155,7 +155,7 @@ namespace BELROBEX.ElementManager
             }
 
             result.AddErrorCode(new EMMethodResult(EMErrorCode.IndexNotFound));
-            Logging.Write(KnownTracer.ElementManager, TracingLevel.DEBUG, "GetPropertyTable: Table {0} not found.", tableName);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Debug, "GetPropertyTable: Table {0} not found.", tableName);
             return null;
         }
 
@@ -544,7 +544,7 @@ namespace BELROBEX.ElementManager
                 foreach (var child in children)
                 {
                     IElement extensionElement = child.Value as IElement;
-                    Logging.Write(KnownTracer.ElementManager, TracingLevel.TRACE, "Load Element({0})", extensionElement.GetElementAddress());
+                    Logging.Write(KnownTracer.ElementManager, TracingLevel.Debug, "Load Element({0})", extensionElement.GetElementAddress());
                     extensionElement.Load(phase, forceLoadAllProperties, ref result, initiator);
                 }
             }
@@ -854,7 +854,7 @@ namespace BELROBEX.ElementManager
 
             if (AddressType == AddressType.Node)
             {
-                Logging.Write(KnownTracer.ElementManager, TracingLevel.INFO , "Deserialize node {0} finished : result = {1}", GetElementAddress(), result);
+                Logging.Write(KnownTracer.ElementManager, TracingLevel.Information , "Deserialize node {0} finished : result = {1}", GetElementAddress(), result);
             }
         }
 

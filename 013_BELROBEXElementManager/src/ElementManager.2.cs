@@ -14,7 +14,7 @@ namespace BELROBEX.ElementManager
   {
     public override List<KeyValuePair<FullPropertyIdentifier, string>> GetPropertyValuesAsString(List<FullPropertyIdentifier> properties, Selection select, Cookie cookie, out MethodResult result)
     {
-      Logging.Write(KnownTracer.TEMP, TracingLevel.INFO, "GetPropertyValuesAsString({0},{1})", properties.ToCommaSeparatedString(), select.ToString());
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "GetPropertyValuesAsString({0},{1})", properties.ToCommaSeparatedString(), select.ToString());
 
       var methodWatch = Stopwatch.StartNew();
       result = new MethodResult();
@@ -59,13 +59,13 @@ namespace BELROBEX.ElementManager
       }
 
       methodWatch.Stop();
-      Logging.Write(KnownTracer.TEMP, TracingLevel.INFO, "GetPropertyValuesAsString finished : result = {0} (time in method: {1})", result, methodWatch.ElapsedMilliseconds);
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "GetPropertyValuesAsString finished : result = {0} (time in method: {1})", result, methodWatch.ElapsedMilliseconds);
       return retVal;
     }
 
     public override void GetBothPropertyValues(Address address, List<PropertyIdentifier> properties, out List<PropertyData> configuredValues, out List<PropertyData> measuredValues, Cookie cookie, out MethodResult result)
     {
-      Logging.Write(KnownTracer.TEMP, TracingLevel.INFO, "GetBothPropertyValues({0},{1})",
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "GetBothPropertyValues({0},{1})",
                                                                             address.ToString(),
                                                                             properties.ToCommaSeparatedString());
 
@@ -95,12 +95,12 @@ namespace BELROBEX.ElementManager
       }
 
       methodWatch.Stop();
-      Logging.Write(KnownTracer.TEMP, TracingLevel.INFO, "GetBothPropertyValues finished : result = {0} (time in method: {1})", result, methodWatch.ElapsedMilliseconds);
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "GetBothPropertyValues finished : result = {0} (time in method: {1})", result, methodWatch.ElapsedMilliseconds);
     }
 
     public override string GetPropertyValueAsString(Address address, PropertyIdentifier property, Selection select, Cookie cookie, out MethodResult result)
     {
-      Logging.Write(KnownTracer.TEMP, TracingLevel.INFO, "GetPropertyValueAsString({0},{1},{2})",
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "GetPropertyValueAsString({0},{1},{2})",
                                                                             address.ToString(),
                                                                             property.ToString(),
                                                                             select.ToString());
@@ -136,7 +136,7 @@ namespace BELROBEX.ElementManager
       }
 
       methodWatch.Stop();
-      Logging.Write(KnownTracer.TEMP, TracingLevel.INFO, "GetPropertyValueAsString finished : result = {0} (time in method: {1})", result, methodWatch.ElapsedMilliseconds);
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "GetPropertyValueAsString finished : result = {0} (time in method: {1})", result, methodWatch.ElapsedMilliseconds);
       return retVal;
     }
 
@@ -263,7 +263,7 @@ namespace BELROBEX.ElementManager
     // performValidation is there for mass config which does validation already and monitor updates in one go.
     private void InternalSetPropertyValue(Address address, PropertyData data, SetTo setTo, Cookie cookie, out MethodResult result, bool performValidation)
     {
-      Logging.Write(KnownTracer.TEMP, TracingLevel.INFO, "SetPropertyValue({0},{1},{2})",
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "SetPropertyValue({0},{1},{2})",
                                                                             address.ToString(),
                                                                             data.ToString(),
                                                                             setTo.ToString());
@@ -326,12 +326,12 @@ namespace BELROBEX.ElementManager
       }
 
       methodWatch.Stop();
-      Logging.Write(KnownTracer.TEMP, TracingLevel.INFO, "SetPropertyValue finished : result = {0} (time in method: {1})", result, methodWatch.ElapsedMilliseconds);
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "SetPropertyValue finished : result = {0} (time in method: {1})", result, methodWatch.ElapsedMilliseconds);
     }
 
     public override void SetPropertyValues(Address address, Dictionary<PropertyData, SetTo> data, bool saveSNMPAgent, Cookie cookie, out List<MethodResult> result)
     {
-      Logging.Write(KnownTracer.TEMP, TracingLevel.INFO, "SetPropertyValues({0},#{1},{2})",
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "SetPropertyValues({0},#{1},{2})",
         address.ToString(),
         data.Count, saveSNMPAgent);
 
@@ -356,7 +356,7 @@ namespace BELROBEX.ElementManager
           }
           catch (Exception ex)
           {
-            Logging.Write(KnownTracer.TEMP, TracingLevel.INFO, "SetPropertyValues exception writing wdxml file : {0}", ex.ToString());
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "SetPropertyValues exception writing wdxml file : {0}", ex.ToString());
           }
         }
 
@@ -458,13 +458,13 @@ namespace BELROBEX.ElementManager
       }
 
       methodWatch.Stop();
-      Logging.Write(KnownTracer.TEMP, TracingLevel.INFO, "SetPropertyValues finished : result = {0} (time in method: {1})",
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "SetPropertyValues finished : result = {0} (time in method: {1})",
         result.ToCommaSeparatedString(), methodWatch.ElapsedMilliseconds);
     }
 
     public override void TrySetPropertyValues(Address address, Dictionary<PropertyData, SetTo> data, Cookie cookie, out MethodResult result)
     {
-      Logging.Write(KnownTracer.TEMP, TracingLevel.INFO, "TrySetPropertyValues({0},#{1})",
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "TrySetPropertyValues({0},#{1})",
                                                                             address.ToString(),
                                                                             data.Count);
 
@@ -519,12 +519,12 @@ namespace BELROBEX.ElementManager
       }
 
       methodWatch.Stop();
-      Logging.Write(KnownTracer.TEMP, TracingLevel.INFO, "TrySetPropertyValues finished : result = {0} (time in method: {1})", result, methodWatch.ElapsedMilliseconds);
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "TrySetPropertyValues finished : result = {0} (time in method: {1})", result, methodWatch.ElapsedMilliseconds);
     }
 
     public override void SetPropertyValue(Address address, string propertyName, string propertyValue, SetTo setTo, Cookie cookie, out MethodResult result)
     {
-      Logging.Write(KnownTracer.TEMP, TracingLevel.INFO, "SetPropertyValue({0},{1},{2})",
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "SetPropertyValue({0},{1},{2})",
                                                                             address.ToString(),
                                                                             propertyValue,
                                                                             setTo.ToString());
@@ -552,7 +552,7 @@ namespace BELROBEX.ElementManager
           }
           catch(Exception ex)
           {
-            Logging.Write(KnownTracer.TEMP, TracingLevel.INFO, "SetPropertyValue (SetPropertyValueForScripting) exception writing wdxml file : {0}", ex.ToString());
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "SetPropertyValue (SetPropertyValueForScripting) exception writing wdxml file : {0}", ex.ToString());
           }
         }
 
@@ -585,12 +585,12 @@ namespace BELROBEX.ElementManager
       }
 
       methodWatch.Stop();
-      Logging.Write(KnownTracer.TEMP, TracingLevel.INFO, "SetPropertyValue finished : result = {0} (time in method: {1})", result, methodWatch.ElapsedMilliseconds);
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "SetPropertyValue finished : result = {0} (time in method: {1})", result, methodWatch.ElapsedMilliseconds);
     }
 
     public override void SetTablePropertyValue(Address address, string tableName, PropertyData data, SetTo setTo, Cookie cookie, out MethodResult result)
     {
-      Logging.Write(KnownTracer.TEMP, TracingLevel.INFO, "SetTablePropertyValue({0},{1},{2},{3})",
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "SetTablePropertyValue({0},{1},{2},{3})",
                                                                             address.ToString(),
                                                                             tableName,
                                                                             data.ToString(),
@@ -635,12 +635,12 @@ namespace BELROBEX.ElementManager
       }
 
       methodWatch.Stop();
-      Logging.Write(KnownTracer.TEMP, TracingLevel.INFO, "SetTablePropertyValue finished : result = {0} (time in method: {1})", result, methodWatch.ElapsedMilliseconds);
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "SetTablePropertyValue finished : result = {0} (time in method: {1})", result, methodWatch.ElapsedMilliseconds);
     }
 
     public override List<String> GetPropertyTableNames(Address address, Cookie cookie, out MethodResult result)
     {
-      Logging.Write(KnownTracer.TEMP, TracingLevel.INFO, "GetPropertyTableNames({0})", address.ToString());
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "GetPropertyTableNames({0})", address.ToString());
 
       var methodWatch = Stopwatch.StartNew();
       result = new MethodResult();
@@ -660,13 +660,13 @@ namespace BELROBEX.ElementManager
       }
 
       methodWatch.Stop();
-      Logging.Write(KnownTracer.TEMP, TracingLevel.INFO, "GetPropertyTableNames finished : result = {0} (time in method: {1})", result, methodWatch.ElapsedMilliseconds);
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "GetPropertyTableNames finished : result = {0} (time in method: {1})", result, methodWatch.ElapsedMilliseconds);
       return names;
     }
 
     public override List<ExpertPropertyDescription> GetExpertPropertyNames(Category category, Cookie cookie, out MethodResult result)
     {
-      Logging.Write(KnownTracer.TEMP, TracingLevel.INFO, "GetExpertPropertyNames({0})", category.ToString());
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "GetExpertPropertyNames({0})", category.ToString());
 
       var methodWatch = Stopwatch.StartNew();
       result = new MethodResult();
@@ -683,13 +683,13 @@ namespace BELROBEX.ElementManager
       }
 
       methodWatch.Stop();
-      Logging.Write(KnownTracer.TEMP, TracingLevel.INFO, "GetExpertPropertyNames finished : result = {0} (time in method: {1})", result, methodWatch.ElapsedMilliseconds);
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "GetExpertPropertyNames finished : result = {0} (time in method: {1})", result, methodWatch.ElapsedMilliseconds);
       return new List<ExpertPropertyDescription>();
     }
 
     public override void GetPropertyTable(Address address, string tableName, ref DataTable dataTable, Selection select, Cookie cookie, out MethodResult result)
     {
-      Logging.Write(KnownTracer.TEMP, TracingLevel.INFO, "GetPropertyTable({0},{1},{2})",
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "GetPropertyTable({0},{1},{2})",
                                                                             address.ToString(),
                                                                             tableName,
                                                                             select.ToString());
@@ -715,12 +715,12 @@ namespace BELROBEX.ElementManager
       }
 
       methodWatch.Stop();
-      Logging.Write(KnownTracer.TEMP, TracingLevel.INFO, "GetPropertyTable finished : result = {0} (time in method: {1})", result, methodWatch.ElapsedMilliseconds);
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "GetPropertyTable finished : result = {0} (time in method: {1})", result, methodWatch.ElapsedMilliseconds);
     }
 
     public override DataTable GetMeasuredPropertyTableOfMibTable(Address address, string name, Cookie cookie, out MethodResult result)
     {
-      Logging.Write(KnownTracer.TEMP, TracingLevel.INFO, "GetMeasuredPropertyTableOfMibTable({0},{1})",
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "GetMeasuredPropertyTableOfMibTable({0},{1})",
                                                                             address.ToString(),
                                                                             name);
 
@@ -749,7 +749,7 @@ namespace BELROBEX.ElementManager
       finally
       {
         methodWatch.Stop();
-        Logging.Write(KnownTracer.TEMP, TracingLevel.INFO, "GetMeasuredPropertyTableOfMibTable finished : result = {0} (time in method: {1})", result, methodWatch.ElapsedMilliseconds);
+        Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "GetMeasuredPropertyTableOfMibTable finished : result = {0} (time in method: {1})", result, methodWatch.ElapsedMilliseconds);
       }
     }
   }

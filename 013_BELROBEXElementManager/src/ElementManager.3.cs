@@ -36,7 +36,7 @@ namespace BELROBEX.ElementManager
     //--------------- WCF methods -----------------------------------------------
     public override void CreatePropertyTableRow(Address address, string tableName, string rowIndex, Selection select, Cookie cookie, out MethodResult result)
     {
-      Logging.Write(KnownTracer.WDMServer, TracingLevel.INFO, "CreatePropertyTableRow({0},{1})", address, tableName);
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "CreatePropertyTableRow({0},{1})", address, tableName);
       Stopwatch watch = Stopwatch.StartNew();
       result = new MethodResult();
       try
@@ -72,11 +72,11 @@ namespace BELROBEX.ElementManager
         result.AddErrorCode(new EMMethodResult(EMErrorCode.UnknownProblem, ex.ToString()));
       }
       watch.Stop();
-      Logging.Write(KnownTracer.WDMServer, TracingLevel.INFO, "CreatePropertyTableRow finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "CreatePropertyTableRow finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
     }
     public override void DeletePropertyTableRow(Address address, string tableName, string rowIndex, Selection select, Cookie cookie, out MethodResult result)
     {
-      Logging.Write(KnownTracer.WDMServer, TracingLevel.INFO, "DeletePropertyTableRow({0},{1})", address, tableName);
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "DeletePropertyTableRow({0},{1})", address, tableName);
       Stopwatch watch = Stopwatch.StartNew();
       result = new MethodResult();
       try
@@ -121,11 +121,11 @@ namespace BELROBEX.ElementManager
         result.AddErrorCode(new EMMethodResult(EMErrorCode.UnknownProblem, ex.ToString()));
       }
       watch.Stop();
-      Logging.Write(KnownTracer.WDMServer, TracingLevel.INFO, "DeletePropertyTableRow finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "DeletePropertyTableRow finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
     }
     public override int CreateNode(Address parentAddress, string type, string name, string ipAddress, int number, Cookie cookie, out MethodResult result)
     {
-      Logging.Write(KnownTracer.WDMServer, TracingLevel.INFO, "CreateNode({0},{1},{2},{3},{4})", parentAddress, type, name, ipAddress, number);
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "CreateNode({0},{1},{2},{3},{4})", parentAddress, type, name, ipAddress, number);
       Stopwatch watch = Stopwatch.StartNew();
       result = new MethodResult();
 
@@ -152,7 +152,7 @@ namespace BELROBEX.ElementManager
           }
           catch (Exception ex)
           {
-            Logging.Write(KnownTracer.WDMServer, TracingLevel.INFO, "CreateNode exception writing wdxml file : {0}", ex.ToString());
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "CreateNode exception writing wdxml file : {0}", ex.ToString());
 
           }
         }
@@ -255,12 +255,12 @@ namespace BELROBEX.ElementManager
         CloseDatabaseTransaction();
       }
       watch.Stop();
-      Logging.Write(KnownTracer.WDMServer, TracingLevel.INFO, "CreateNode finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "CreateNode finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
       return id;
     }
     public override void DeleteNode(Address address, Cookie cookie, out MethodResult result)
     {
-      Logging.Write(KnownTracer.WDMServer, TracingLevel.INFO, "DeleteNode({0})", address);
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "DeleteNode({0})", address);
       Stopwatch watch = Stopwatch.StartNew();
       result = new MethodResult();
       try
@@ -276,7 +276,7 @@ namespace BELROBEX.ElementManager
           }
           catch (Exception ex)
           {
-            Logging.Write(KnownTracer.WDMServer, TracingLevel.INFO, "DeleteNode exception writing wdxml file : {0}", ex.ToString());
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "DeleteNode exception writing wdxml file : {0}", ex.ToString());
 
           }
 
@@ -327,11 +327,11 @@ namespace BELROBEX.ElementManager
         result.AddErrorCode(new EMMethodResult(EMErrorCode.UnknownProblem, ex.ToString()));
       }
       watch.Stop();
-      Logging.Write(KnownTracer.WDMServer, TracingLevel.INFO, "DeleteNode finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "DeleteNode finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
     }
     public override List<int> GetNodeIds(Cookie cookie, out MethodResult result)
     {
-      Logging.Write(KnownTracer.WDMServer, TracingLevel.INFO, "GetNodeIds()");
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "GetNodeIds()");
       Stopwatch watch = Stopwatch.StartNew();
       result = new MethodResult();
       List<int> ret = null;
@@ -346,13 +346,13 @@ namespace BELROBEX.ElementManager
         result.AddErrorCode(new EMMethodResult(EMErrorCode.UnknownProblem, ex.ToString()));
       }
       watch.Stop();
-      Logging.Write(KnownTracer.WDMServer, TracingLevel.INFO, "GetNodeIds finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "GetNodeIds finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
       return ret;
     }
 
     public override List<string> GetNodeNames(Cookie cookie, out MethodResult result)
     {
-      Logging.Write(KnownTracer.WDMServer, TracingLevel.INFO, "GetNodeNames()");
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "GetNodeNames()");
       Stopwatch watch = Stopwatch.StartNew();
       result = new MethodResult();
 
@@ -376,7 +376,7 @@ namespace BELROBEX.ElementManager
         result.AddErrorCode(new EMMethodResult(EMErrorCode.UnknownProblem, ex.ToString()));
       }
       watch.Stop();
-      Logging.Write(KnownTracer.WDMServer, TracingLevel.INFO, "GetNodeNames finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "GetNodeNames finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
       return ret;
     }
 
@@ -396,7 +396,7 @@ namespace BELROBEX.ElementManager
         return;
       }
 
-      Logging.Write(KnownTracer.WDMServer, TracingLevel.INFO, "ClearElement({0})", elementAddresses.Count);
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "ClearElement({0})", elementAddresses.Count);
       Stopwatch watch = Stopwatch.StartNew();
       try
       {
@@ -424,13 +424,13 @@ namespace BELROBEX.ElementManager
                   else
                   {
                     methodResultTemp.AddErrorCode(new EMMethodResult(EMErrorCode.ElementNotReachable, address.ToString()));
-                    Logging.Write(KnownTracer.WDMServer, TracingLevel.WARNING, "ClearNode failed: Node {0} is not reachable", address);
+                    Logging.Write(KnownTracer.ElementManager, TracingLevel.Warning, "ClearNode failed: Node {0} is not reachable", address);
                   }
                 }
                 else
                 {
                   methodResultTemp.AddErrorCode(new EMMethodResult(EMErrorCode.NodeOfflineRemoteOperationNotPossible, address.ToString()));
-                  Logging.Write(KnownTracer.WDMServer, TracingLevel.WARNING, "ClearNode failed: Node {0} is offline", address);
+                  Logging.Write(KnownTracer.ElementManager, TracingLevel.Warning, "ClearNode failed: Node {0} is offline", address);
                 }
               }
             }
@@ -478,12 +478,12 @@ namespace BELROBEX.ElementManager
       }
 
       watch.Stop();
-      Logging.Write(KnownTracer.WDMServer, TracingLevel.INFO, "ClearElement finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "ClearElement finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
     }
 
     public override void RebootNode(Address address, Cookie cookie, out MethodResult result)
     {
-      Logging.Write(KnownTracer.WDMServer, TracingLevel.INFO, "RebootNode({0})", address);
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "RebootNode({0})", address);
       Stopwatch watch = Stopwatch.StartNew();
       result = new MethodResult();
       try
@@ -507,13 +507,13 @@ namespace BELROBEX.ElementManager
               else
               {
                 result.AddErrorCode(new EMMethodResult(EMErrorCode.ElementNotReachable, address.ToString()));
-                Logging.Write(KnownTracer.WDMServer, TracingLevel.WARNING, "RebootNode failed: Node {0} is not reachable", address);
+                Logging.Write(KnownTracer.ElementManager, TracingLevel.Warning, "RebootNode failed: Node {0} is not reachable", address);
               }
             }
             else
             {
               result.AddErrorCode(new EMMethodResult(EMErrorCode.NodeOfflineRemoteOperationNotPossible, address.ToString()));
-              Logging.Write(KnownTracer.WDMServer, TracingLevel.WARNING, "RebootNode failed: Node {0} is offline", address);
+              Logging.Write(KnownTracer.ElementManager, TracingLevel.Warning, "RebootNode failed: Node {0} is offline", address);
             }
           }
         }
@@ -523,12 +523,12 @@ namespace BELROBEX.ElementManager
         result.AddErrorCode(new EMMethodResult(EMErrorCode.UnknownProblem, ex.ToString()));
       }
       watch.Stop();
-      Logging.Write(KnownTracer.WDMServer, TracingLevel.INFO, "Rebooting Node finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Rebooting Node finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
     }
 
     public override void RebootNodeWithType(List<Address> addresses, Dictionary<Address, List<RebootType>> rebootType, Cookie cookie, out MethodResult result)
     {
-      Logging.Write(KnownTracer.WDMServer, TracingLevel.INFO, "RebootNodeWithType({0})", addresses.Count);
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "RebootNodeWithType({0})", addresses.Count);
       Stopwatch watch = Stopwatch.StartNew();
 
       result = new MethodResult();
@@ -553,13 +553,13 @@ namespace BELROBEX.ElementManager
                 else
                 {
                   methodResultTemp.AddErrorCode(new EMMethodResult(EMErrorCode.ElementNotReachable, address.ToString()));
-                  Logging.Write(KnownTracer.WDMServer, TracingLevel.WARNING, "RebootNode: Node {0} is not reachable", address);
+                  Logging.Write(KnownTracer.ElementManager, TracingLevel.Warning, "RebootNode: Node {0} is not reachable", address);
                 }
               }
               else
               {
                 methodResultTemp.AddErrorCode(new EMMethodResult(EMErrorCode.NodeOfflineRemoteOperationNotPossible, address.ToString()));
-                Logging.Write(KnownTracer.WDMServer, TracingLevel.WARNING, "RebootNode failed: Node {0} is offline", address);
+                Logging.Write(KnownTracer.ElementManager, TracingLevel.Warning, "RebootNode failed: Node {0} is offline", address);
               }
             }
           }
@@ -595,7 +595,7 @@ namespace BELROBEX.ElementManager
         result.AddErrorCode(new EMMethodResult(EMErrorCode.UnknownProblem, ex.ToString()));
       }
       watch.Stop();
-      Logging.Write(KnownTracer.WDMServer, TracingLevel.INFO, "Rebooting Node finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Rebooting Node finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
     }
 
     /// <summary>
@@ -619,7 +619,7 @@ namespace BELROBEX.ElementManager
 
     public override void ConnectNodes(List<Address> addresses, Cookie cookie, out MethodResult result)
     {
-      Logging.Write(KnownTracer.WDMServer, TracingLevel.INFO, "ConnectNodes({0})", addresses.ToString());
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "ConnectNodes({0})", addresses.ToString());
       Stopwatch watch = Stopwatch.StartNew();
       result = new MethodResult();
       try
@@ -724,7 +724,7 @@ namespace BELROBEX.ElementManager
               // Every failing node is reported as a licence problem, whatever its actual error
               // was.
               result.AddErrorCode(new EMMethodResult(EMErrorCode.NoValidOrTooLowLicense, problemNode.Key.GetElementAddress(), problemNode.Key.GetNodeLicenseTypeFriendlyName()));
-              Logging.Write(KnownTracer.WDMServer, TracingLevel.WARNING, "ConnectNodes: Invalid or oversubscribed license. Connecting the node not possible.");
+              Logging.Write(KnownTracer.ElementManager, TracingLevel.Warning, "ConnectNodes: Invalid or oversubscribed license. Connecting the node not possible.");
             }
 
             try
@@ -740,7 +740,7 @@ namespace BELROBEX.ElementManager
         result.AddErrorCode(new EMMethodResult(EMErrorCode.UnknownProblem, ex.ToString()));
       }
       watch.Stop();
-      Logging.Write(KnownTracer.WDMServer, TracingLevel.INFO, "ConnectNodes finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+      Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "ConnectNodes finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
     }
   }
 }

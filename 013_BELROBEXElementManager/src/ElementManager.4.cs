@@ -32,7 +32,7 @@ namespace BELROBEX.ElementManager
         /// <param name="result">Result of method execution</param>
         public override void DisconnectNodes(List<Address> addresses, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.EMC, TracingLevel.INFO, "DisconnectNodes({0})", new[] { addresses.ToString() });
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "DisconnectNodes({0})", new[] { addresses.ToString() });
             var sw = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -131,7 +131,7 @@ namespace BELROBEX.ElementManager
 
             sw.Stop();
 
-            Logging.Write(KnownTracer.EMC, TracingLevel.INFO, "DisconnectNodes finished : result = {0} (time in method: {1})", new object[] { result, sw.ElapsedMilliseconds });
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "DisconnectNodes finished : result = {0} (time in method: {1})", new object[] { result, sw.ElapsedMilliseconds });
         }
 
         // *************************************************************************
@@ -143,7 +143,7 @@ namespace BELROBEX.ElementManager
         /// <param name="result">Result of method execution</param>
         public override void RollbackNode(Address address, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.EMC, TracingLevel.INFO, "RollbackNode({0})", new[] { address.ToString() });
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "RollbackNode({0})", new[] { address.ToString() });
             var sw = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -177,19 +177,19 @@ namespace BELROBEX.ElementManager
                                 {
                                     // do not persist a rollback, because the node is not yet in service
                                     result.AddErrorCode(new EMMethodResult(EMErrorCode.NODE_IS_NOT_CONNECTED, address.ToString()));
-                                    Logging.Write(KnownTracer.EMC, TracingLevel.WARNING, "RollbackNode failed: Node {0} is not reachable", new[] { address.ToString() });
+                                    Logging.Write(KnownTracer.ElementManager, TracingLevel.Warning, "RollbackNode failed: Node {0} is not reachable", new[] { address.ToString() });
                                 }
                             }
                             else
                             {
                                 result.AddErrorCode(new EMMethodResult(EMErrorCode.NODE_IS_OFFLINE, address.ToString()));
-                                Logging.Write(KnownTracer.EMC, TracingLevel.WARNING, "RollbackNode failed: Node {0} is offline", new[] { address.ToString() });
+                                Logging.Write(KnownTracer.ElementManager, TracingLevel.Warning, "RollbackNode failed: Node {0} is offline", new[] { address.ToString() });
                             }
                         }
                         else
                         {
                             result.AddErrorCode(new EMMethodResult(EMErrorCode.ROLLBACK_NOT_REQUIRED));
-                            Logging.Write(KnownTracer.EMC, TracingLevel.WARNING, "RollbackNode: This node {0} does not require a rollback.", new[] { address.ToString() });
+                            Logging.Write(KnownTracer.ElementManager, TracingLevel.Warning, "RollbackNode: This node {0} does not require a rollback.", new[] { address.ToString() });
                         }
                     }
                 }
@@ -206,7 +206,7 @@ namespace BELROBEX.ElementManager
                 LogHelper.AddLogEvent(cookie, LogEventCode.ROLLBACK_SNMPA_SUCCESSFUL, address);
             }
 
-            Logging.Write(KnownTracer.EMC, TracingLevel.INFO, "RollbackNode finished : result = {0} (time in method: {1})", new object[] { result, sw.ElapsedMilliseconds });
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "RollbackNode finished : result = {0} (time in method: {1})", new object[] { result, sw.ElapsedMilliseconds });
         }
 
         /// <summary>
@@ -214,7 +214,7 @@ namespace BELROBEX.ElementManager
         /// </summary> 
         public override void SaveSNMPAgent(Address address, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.EMC, TracingLevel.INFO, "SaveSNMPAgent({0})", new[] { address.ToString() });
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "SaveSNMPAgent({0})", new[] { address.ToString() });
             var sw = Stopwatch.StartNew();
             result = new MethodResult();
             try
@@ -256,7 +256,7 @@ namespace BELROBEX.ElementManager
             }
             sw.Stop();
 
-            Logging.Write(KnownTracer.EMC, TracingLevel.INFO, "SaveSNMPAgent finished : result = {0} (time in method: {1})", new object[] { result, sw.ElapsedMilliseconds });
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "SaveSNMPAgent finished : result = {0} (time in method: {1})", new object[] { result, sw.ElapsedMilliseconds });
         }
 
         // *************************************************************************
@@ -268,7 +268,7 @@ namespace BELROBEX.ElementManager
         /// <param name="result">Result of the operation, success if command was executed with success</param> 
         public override void SaveConfiguration(Address address, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.EMC, TracingLevel.INFO, "SaveConfiguration({0})", new[] { address.ToString() });
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "SaveConfiguration({0})", new[] { address.ToString() });
 
             var sw = Stopwatch.StartNew();
 
@@ -303,7 +303,7 @@ namespace BELROBEX.ElementManager
 
             sw.Stop();
 
-            Logging.Write(KnownTracer.EMC, TracingLevel.INFO, "SaveConfiguration finished : result = {0} (time in method: {1})", new object[] { result, sw.ElapsedMilliseconds });
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "SaveConfiguration finished : result = {0} (time in method: {1})", new object[] { result, sw.ElapsedMilliseconds });
         }
 
         // *************************************************************************
@@ -312,7 +312,7 @@ namespace BELROBEX.ElementManager
         /// </summary>
         public override void SwitchOver(Address address, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.EMC, TracingLevel.INFO, "SwitchOver({0})", new[] { address.ToString() });
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "SwitchOver({0})", new[] { address.ToString() });
 
             var sw = Stopwatch.StartNew();
             result = new MethodResult();
@@ -346,7 +346,7 @@ namespace BELROBEX.ElementManager
             }
             sw.Stop();
 
-            Logging.Write(KnownTracer.EMC, TracingLevel.INFO, "SwitchOver finished : result = {0} (time in method: {1})", new object[] { result, sw.ElapsedMilliseconds });
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "SwitchOver finished : result = {0} (time in method: {1})", new object[] { result, sw.ElapsedMilliseconds });
         }
 
         // *************************************************************************
@@ -359,7 +359,7 @@ namespace BELROBEX.ElementManager
         /// <returns></returns>
         public override bool CanSwitchOver(Address address, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.EMC, TracingLevel.INFO, "CanSwitchOver({0})", new[] { address.ToString() });
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "CanSwitchOver({0})", new[] { address.ToString() });
 
             var sw = Stopwatch.StartNew();
             result = new MethodResult();
@@ -391,7 +391,7 @@ namespace BELROBEX.ElementManager
             }
             sw.Stop();
 
-            Logging.Write(KnownTracer.EMC, TracingLevel.INFO, "CanSwitchOver finished : result = {0} (time in method: {1})", new object[] { result, sw.ElapsedMilliseconds });
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "CanSwitchOver finished : result = {0} (time in method: {1})", new object[] { result, sw.ElapsedMilliseconds });
 
             return canSwitchOver;
         }
@@ -399,7 +399,7 @@ namespace BELROBEX.ElementManager
         // *************************************************************************
         public override void SetSaveSnmpAgentRequired(Address address, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.EMC, TracingLevel.INFO, "SetSaveSnmpAgentRequired({0})", new object[] { address });
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "SetSaveSnmpAgentRequired({0})", new object[] { address });
 
             var sw = Stopwatch.StartNew();
             result = new MethodResult();
@@ -430,7 +430,7 @@ namespace BELROBEX.ElementManager
             }
             sw.Stop();
 
-            Logging.Write(KnownTracer.EMC, TracingLevel.INFO, "SetSaveSnmpAgentRequired finished : result = {0} (time in method: {1})", new object[] { result, sw.ElapsedMilliseconds });
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "SetSaveSnmpAgentRequired finished : result = {0} (time in method: {1})", new object[] { result, sw.ElapsedMilliseconds });
         }
 
         // *************************************************************************
@@ -451,7 +451,7 @@ namespace BELROBEX.ElementManager
             }
 
             var address = scenario?.Address;
-            Logging.Write(KnownTracer.EMC, TracingLevel.INFO, "RunScenario({0})", new object[] { address });
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "RunScenario({0})", new object[] { address });
 
             var sw = Stopwatch.StartNew();
             result = new MethodResult();
@@ -526,13 +526,13 @@ namespace BELROBEX.ElementManager
                                     var threadName = $"Rollback {scenario.Address}";
 
                                     // we need to write to file separately because to display the data in the right table (feedback only listens to scenario events from our tracer)
-                                    Logging.Write(threadName, KnownTracer.EMC, TracingLevel.WARNING, $"Rollback required for {scenario.Address}");
+                                    Logging.Write(threadName, KnownTracer.ElementManager, TracingLevel.Warning, $"Rollback required for {scenario.Address}");
 
-                                    Logging.Write(threadName, KnownTracer.SCENARIO_FILE, TracingLevel.WARNING,
+                                    Logging.Write(threadName, KnownTracer.LoadScenario, TracingLevel.Warning,
                                         "================================ Rollback required ================================");
-                                    Logging.Write(threadName, KnownTracer.SCENARIO_FILE, TracingLevel.WARNING, "RunScenario failed {0}", result, threadName);
+                                    Logging.Write(threadName, KnownTracer.LoadScenario, TracingLevel.Warning, "RunScenario failed {0}", result, threadName);
 
-                                    Logging.Write(threadName, KnownTracer.SCENARIO_FILE, TracingLevel.WARNING, "Scenario {0}", scenario.ToString(), threadName);
+                                    Logging.Write(threadName, KnownTracer.LoadScenario, TracingLevel.Warning, "Scenario {0}", scenario.ToString(), threadName);
                                     // Steps are numbered continuously over all sub-scenarios. With
                                     // two sub-scenarios of 3 and 2 steps, the second one's steps
                                     // are 4 and 5. An errorStep of 4 marks its first step as
@@ -553,14 +553,14 @@ namespace BELROBEX.ElementManager
                                             }
                                             catch (Exception ex)
                                             {
-                                                Logging.Write(KnownTracer.EMC, TracingLevel.WARNING, ex.ToString());
+                                                Logging.Write(KnownTracer.ElementManager, TracingLevel.Warning, ex.ToString());
                                             }
                                         }
                                         foreach (var step in sub.Steps)
                                         {
                                             ++stepCounter;
-                                            var traceLevel = errorStep == stepCounter ? TracingLevel.WARNING : TracingLevel.INFO;
-                                            Logging.Write(threadName, KnownTracer.SCENARIO_FILE, traceLevel, "Step {0} : {1}", stepCounter, step.ToString());
+                                            var traceLevel = errorStep == stepCounter ? TracingLevel.Warning : TracingLevel.Information;
+                                            Logging.Write(threadName, KnownTracer.LoadScenario, traceLevel, "Step {0} : {1}", stepCounter, step.ToString());
                                         }
                                     }
                                     // The buffered lines are flushed before the rollback flag is
@@ -581,7 +581,7 @@ namespace BELROBEX.ElementManager
             }
             sw.Stop();
 
-            Logging.Write(KnownTracer.EMC, TracingLevel.INFO, "RunScenario({2}) finished : result = {0} (time in method: {1})", new object[] { result, sw.ElapsedMilliseconds, address });
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "RunScenario({2}) finished : result = {0} (time in method: {1})", new object[] { result, sw.ElapsedMilliseconds, address });
         }
 
         /// <summary>
@@ -596,7 +596,7 @@ namespace BELROBEX.ElementManager
         {
             RunningWcfCallStateHelper.ClearResultAndStateAndReturnValue(communicationId);
             RunningWcfCallStateHelper.SetRunningState(communicationId, LongRunningWcfState.Running);
-            Logging.Write(KnownTracer.EMC, TracingLevel.INFO, "RunScenarios({0}, {1} -> {2})", new object[] { elements.Count, fromSyncStep, toSyncStep });
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "RunScenarios({0}, {1} -> {2})", new object[] { elements.Count, fromSyncStep, toSyncStep });
 
             var sw = Stopwatch.StartNew();
             var results = new List<MethodResult>();
@@ -745,7 +745,7 @@ namespace BELROBEX.ElementManager
 
             // The per-node results are reported through RunningWcfCallStateHelper below, not in
             // this trace line.
-            Logging.Write(KnownTracer.EMC, TracingLevel.INFO, "RunScenarios({2} -> {3}) finished : result = {0} (time in method: {1})", new object[] { "", sw.ElapsedMilliseconds, fromSyncStep, toSyncStep });
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "RunScenarios({2} -> {3}) finished : result = {0} (time in method: {1})", new object[] { "", sw.ElapsedMilliseconds, fromSyncStep, toSyncStep });
 
             // Results are set before the state becomes Finished, so a caller polling for Finished
             // always finds them.
@@ -776,7 +776,7 @@ namespace BELROBEX.ElementManager
         /// <param name="result"></param>
         public override void LoadScenario(Stream stream, out MethodResult result)
         {
-            Logging.Write(KnownTracer.EMC, TracingLevel.INFO, "LoadScenario(stream)");
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "LoadScenario(stream)");
             var sw = Stopwatch.StartNew();
             result = new MethodResult();
             try
@@ -826,7 +826,7 @@ namespace BELROBEX.ElementManager
 
             sw.Stop();
 
-            Logging.Write(KnownTracer.EMC, TracingLevel.INFO, "LoadScenario(stream) finished : result = {0} (time in method: {1})", new object[] { result, sw.ElapsedMilliseconds });
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "LoadScenario(stream) finished : result = {0} (time in method: {1})", new object[] { result, sw.ElapsedMilliseconds });
         }
 
         private static void ExtractZipToDirectory(string zipPath, string targetDirectory)
@@ -883,7 +883,7 @@ namespace BELROBEX.ElementManager
         /// <param name="result"></param>
         public override void PrepareLoadScenario(out MethodResult result)
         {
-            Logging.Write(KnownTracer.EMC, TracingLevel.INFO, "PrepareLoadScenario()");
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "PrepareLoadScenario()");
             var sw = Stopwatch.StartNew();
             result = new MethodResult();
             try
@@ -917,7 +917,7 @@ namespace BELROBEX.ElementManager
 
             sw.Stop();
 
-            Logging.Write(KnownTracer.EMC, TracingLevel.INFO, "PrepareLoadScenario finished : result = {0} (time in method: {1})", new object[] { result, sw.ElapsedMilliseconds });
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "PrepareLoadScenario finished : result = {0} (time in method: {1})", new object[] { result, sw.ElapsedMilliseconds });
         }
 
         #endregion

@@ -22,7 +22,7 @@ namespace BELROBEX.ElementManager
 #region interface functions
         public override void Subscribe(Address address, NotificationProfile profile, bool applyToChildren, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.ifModelSynchronisationServ, TracingLevel.INF, "Subscribe({0},{1},{2})", address, profile, applyToChildren);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Subscribe({0},{1},{2})", address, profile, applyToChildren);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -36,12 +36,12 @@ namespace BELROBEX.ElementManager
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.ifModelSynchronisationServ, TracingLevel.INF, "Subscribe finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Subscribe finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override void Unsubscribe(Address address, NotificationProfile profile, bool applyToChildren, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.ifModelSynchronisationServ, TracingLevel.INF, "Unsubscribe({0},{1},{2})", address, profile, applyToChildren);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Unsubscribe({0},{1},{2})", address, profile, applyToChildren);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -55,12 +55,12 @@ namespace BELROBEX.ElementManager
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.ifModelSynchronisationServ, TracingLevel.INF, "Unsubscribe finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Unsubscribe finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override void SubscribeProperties(List<PropertyIdentifier> properties, Address address, NotificationProfile profile, bool applyToChildren, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.ifModelSynchronisationServ, TracingLevel.INF, "SubscribeProperties({0},{1},{2},{3})", properties.ToCommaSeparatedString(), address, profile, applyToChildren);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "SubscribeProperties({0},{1},{2},{3})", properties.ToCommaSeparatedString(), address, profile, applyToChildren);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -74,12 +74,12 @@ namespace BELROBEX.ElementManager
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.ifModelSynchronisationServ, TracingLevel.INF, "SubscribeProperties finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "SubscribeProperties finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override void UnsubscribeProperties(List<PropertyIdentifier> properties, Address address, NotificationProfile profile, bool applyToChildren, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.ifModelSynchronisationServ, TracingLevel.INF, "UnsubscribeProperties({0},{1},{2},{3})", properties.ToCommaSeparatedString(), address, profile, applyToChildren);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "UnsubscribeProperties({0},{1},{2},{3})", properties.ToCommaSeparatedString(), address, profile, applyToChildren);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -93,12 +93,12 @@ namespace BELROBEX.ElementManager
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.ifModelSynchronisationServ, TracingLevel.INF, "UnsubscribeProperties finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "UnsubscribeProperties finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override List<string> GetCliOutput(Address nodeAddress, string command, bool openMelremex, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.ifModelSynchronisationServ, TracingLevel.INF, "GetCliOutput({0},{1})", nodeAddress, command);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "GetCliOutput({0},{1})", nodeAddress, command);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -117,57 +117,57 @@ namespace BELROBEX.ElementManager
                 result.AddErrorCode(new EMMethodResult(EMErrorCode.InternalError1, e.ToString()));
             }
             stopwatch.Stop();
-            Logging.Write(KnownTracer.ifModelSynchronisationServ, TracingLevel.INF, "GetCliOutput finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "GetCliOutput finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
             return output;
         }
 
         public override void PreLoadNetworkElement(Address address, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.ifModelSynchronisationServ, TracingLevel.INF, "PreLoadNetworkElement({0})", address);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "PreLoadNetworkElement({0})", address);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             LoadOrCommitNetworkElement(address, LoadPhase.PreLoad, cookie, out result);
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.ifModelSynchronisationServ, TracingLevel.INF, "PreLoadNetworkElement finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "PreLoadNetworkElement finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override void LoadNetworkElement(Address address, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.ifModelSynchronisationServ, TracingLevel.INF, "LoadNetworkElement({0})", address);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "LoadNetworkElement({0})", address);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             LoadOrCommitNetworkElement(address, LoadPhase.Load, cookie, out result);
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.ifModelSynchronisationServ, TracingLevel.INF, "LoadNetworkElement finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "LoadNetworkElement finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override void CommitNetworkElement(Address address, Cookie cookie, out MethodResult result)
         {
-          Logging.Write(KnownTracer.ifModelSynchronisationServ, TracingLevel.INF, "CommitNetworkElement({0})", address);
+          Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "CommitNetworkElement({0})", address);
           Stopwatch stopwatch = Stopwatch.StartNew();
 
           LoadOrCommitNetworkElement(address, LoadPhase.Commit, cookie, out result);
 
           stopwatch.Stop();
-          Logging.Write(KnownTracer.ifModelSynchronisationServ, TracingLevel.INF, "CommitNetworkElement finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+          Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "CommitNetworkElement finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override void PostLoadNetworkElement(Address address, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.ifModelSynchronisationServ, TracingLevel.INF, "PostLoadNetworkElement({0})", address);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "PostLoadNetworkElement({0})", address);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             LoadOrCommitNetworkElement(address, LoadPhase.PostLoad, cookie, out result);
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.ifModelSynchronisationServ, TracingLevel.INF, "PostLoadNetworkElement finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "PostLoadNetworkElement finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override void SaveNetworkElement(Address address, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.ifModelSynchronisationServ, TracingLevel.INF, "SaveNetworkElement({0})", address);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "SaveNetworkElement({0})", address);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -181,7 +181,7 @@ namespace BELROBEX.ElementManager
                         element.Save(ref result);
                         if (!result.Success)
                         {
-                            Logging.Write(KnownTracer.ifModelSynchronisationServ, TracingLevel.ERR, "SaveNetworkElement failed : {0}", result.ToString());
+                            Logging.Write(KnownTracer.ElementManager, TracingLevel.Error, "SaveNetworkElement failed : {0}", result.ToString());
                         }
                     }
                 }
@@ -196,12 +196,12 @@ namespace BELROBEX.ElementManager
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.ifModelSynchronisationServ, TracingLevel.INF, "SaveNetworkElement finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "SaveNetworkElement finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override NetworkElementData CreateLag(Address address, int portNumber, out List<CallbackDataNC> callbackData, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.ifModelSynchronisationServ, TracingLevel.INF, "CreateLag({0},{1})", address, portNumber);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "CreateLag({0},{1})", address, portNumber);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -257,13 +257,13 @@ namespace BELROBEX.ElementManager
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.ifModelSynchronisationServ, TracingLevel.INF, "CreateLag finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "CreateLag finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
             return networkElementData;
         }
 
         public override void DeleteLag(Address lagAddress, out List<CallbackDataNC> callbackData, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.ifModelSynchronisationServ, TracingLevel.INF, "DeleteLag({0})", lagAddress);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "DeleteLag({0})", lagAddress);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -301,12 +301,12 @@ namespace BELROBEX.ElementManager
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.ifModelSynchronisationServ, TracingLevel.INF, "DeleteLag finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "DeleteLag finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override void AddPortsToLag(Address lagAddress, List<Address> portAddresses, out List<CallbackDataNC> callbackData, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.ifModelSynchronisationServ, TracingLevel.INF, "AddPortsToLag({0},{1})", lagAddress, portAddresses.ToCommaSeparatedString());
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "AddPortsToLag({0},{1})", lagAddress, portAddresses.ToCommaSeparatedString());
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -417,12 +417,12 @@ namespace BELROBEX.ElementManager
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.ifModelSynchronisationServ, TracingLevel.INF, "AddPortsToLag finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "AddPortsToLag finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override void RemovePortsFromLag(Address lagAddress, List<Address> portAddresses, out List<CallbackDataNC> callbackData, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.ifModelSynchronisationServ, TracingLevel.INF, "RemovePortsFromLag({0},{1})", lagAddress, portAddresses.ToCommaSeparatedString());
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "RemovePortsFromLag({0},{1})", lagAddress, portAddresses.ToCommaSeparatedString());
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -534,12 +534,12 @@ namespace BELROBEX.ElementManager
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.ifModelSynchronisationServ, TracingLevel.INF, "RemovePortsFromLag finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "RemovePortsFromLag finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override Address CreateCard(Address nodeAddress, string slotName, string cardType, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.ifModelSynchronisationServ, TracingLevel.INF, "CreateCard({0},{1},{2})", nodeAddress, slotName, cardType);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "CreateCard({0},{1},{2})", nodeAddress, slotName, cardType);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -558,7 +558,7 @@ namespace BELROBEX.ElementManager
                     }
                     catch (Exception ioe)
                     {
-                        Logging.Write(KnownTracer.ifModelSynchronisationServ, TracingLevel.INF, "CreateCard exception writing wdxml file : {0}", ioe.ToString());
+                        Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "CreateCard exception writing wdxml file : {0}", ioe.ToString());
                     }
                 }
 
@@ -612,13 +612,13 @@ namespace BELROBEX.ElementManager
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.ifModelSynchronisationServ, TracingLevel.INF, "CreateCard finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "CreateCard finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
             return newCardAddress;
         }
 
         public override void DeleteCard(Address address, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.ifModelSynchronisationServ, TracingLevel.INF, "DeleteCard({0})", address.ToString());
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "DeleteCard({0})", address.ToString());
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -635,7 +635,7 @@ namespace BELROBEX.ElementManager
                         }
                         catch (Exception ioe)
                         {
-                            Logging.Write(KnownTracer.ifModelSynchronisationServ, TracingLevel.INF, "DeleteCard exception writing wdxml file : {0}", ioe.ToString());
+                            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "DeleteCard exception writing wdxml file : {0}", ioe.ToString());
                         }
                     }
 
@@ -672,12 +672,12 @@ namespace BELROBEX.ElementManager
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.ifModelSynchronisationServ, TracingLevel.INF, "DeleteCard finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "DeleteCard finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override List<NetworkElementData> GetChildren(List<Address> addresses, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.ifModelSynchronisationServ, TracingLevel.INF, "GetChildren({0})", addresses.Count);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "GetChildren({0})", addresses.Count);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -699,7 +699,7 @@ namespace BELROBEX.ElementManager
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.ifModelSynchronisationServ, TracingLevel.INF, "GetChildren finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "GetChildren finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
             return childrenData;
         }
 #endregion

@@ -17,7 +17,7 @@ namespace BELROBEX.ElementManager
 
         public override bool NeedsToLoad(Address address, out int nbrOfPropertiesToLoad, out MethodResult result)
         {
-            Logging.Write(KnownTracer.Method, TracingLevel.INFO, "NeedsToLoad({0})", address);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "NeedsToLoad({0})", address);
             Stopwatch timeMethod = Stopwatch.StartNew();
 
             result = MethodResult.OK;
@@ -54,7 +54,7 @@ namespace BELROBEX.ElementManager
             }
 
             timeMethod.Stop();
-            Logging.Write(KnownTracer.Method, TracingLevel.INFO, "NeedsToLoad finished : result = {0} (time in method: {1})", result, timeMethod.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "NeedsToLoad finished : result = {0} (time in method: {1})", result, timeMethod.ElapsedMilliseconds);
             return needsToLoad;
         }
 
@@ -101,7 +101,7 @@ namespace BELROBEX.ElementManager
                         property.CheckForAlarms(ref propertyTableResult);
                         if (property.NeedsToLoad(ref propertyTableResult))
                         {
-                            Logging.Write(KnownTracer.Method, TracingLevel.INFO, "NeedsToLoad: property {0} on module {1} has mismatching value", item.Name, address);
+                            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "NeedsToLoad: property {0} on module {1} has mismatching value", item.Name, address);
                             needsToLoad = true;
                         }
                     }
@@ -138,7 +138,7 @@ namespace BELROBEX.ElementManager
         }
         public override bool NeedsToSaveSnmpAgent(Address address, out MethodResult result)
         {
-            Logging.Write(KnownTracer.Method, TracingLevel.INFO, "NeedsToSaveSnmpAgent({0})", address);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "NeedsToSaveSnmpAgent({0})", address);
             Stopwatch timeMethod = Stopwatch.StartNew();
 
             result = MethodResult.OK;
@@ -154,7 +154,7 @@ namespace BELROBEX.ElementManager
             }
 
             timeMethod.Stop();
-            Logging.Write(KnownTracer.Method, TracingLevel.INFO, "NeedsToSaveSnmpAgent finished : result = {0} (time in method: {1})", result, timeMethod.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "NeedsToSaveSnmpAgent finished : result = {0} (time in method: {1})", result, timeMethod.ElapsedMilliseconds);
             return needsSave;
         }
 
@@ -168,7 +168,7 @@ namespace BELROBEX.ElementManager
 
         public override Address CreateVirtualPort(Address address, Cookie cookie, out MethodResult result, int loopbackNumber = 0)
         {
-            Logging.Write(KnownTracer.Method, TracingLevel.INFO, "CreateVirtualPort({0})", address);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "CreateVirtualPort({0})", address);
             result = new MethodResult();
 
             Address virtualPortAddress = null;
@@ -235,7 +235,7 @@ namespace BELROBEX.ElementManager
 
         public override void DeleteVirtualPort(Address address, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.Method, TracingLevel.INFO, "DeleteVirtualPort({0})", address);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "DeleteVirtualPort({0})", address);
             result = new MethodResult();
 
             try
@@ -298,7 +298,7 @@ namespace BELROBEX.ElementManager
 
         public override void SetNetworkSecurityParameters(bool useSNMPv2, string snmpCommunity, string snmpUser, string snmpAuthPassword, string snmpPrivPassword, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.Method, TracingLevel.INFO, "SetNetworkSecurityParameters({0},{1},{2},{3},{4})", useSNMPv2, "***", snmpUser, "***", "***");
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "SetNetworkSecurityParameters({0},{1},{2},{3},{4})", useSNMPv2, "***", snmpUser, "***", "***");
             Stopwatch timeMethod = Stopwatch.StartNew();
 
             result = MethodResult.OK;
@@ -316,12 +316,12 @@ namespace BELROBEX.ElementManager
             }
 
             timeMethod.Stop();
-            Logging.Write(KnownTracer.Method, TracingLevel.INFO, "SetNetworkSecurityParameters finished : result = {0} (time in method: {1})", result, timeMethod.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "SetNetworkSecurityParameters finished : result = {0} (time in method: {1})", result, timeMethod.ElapsedMilliseconds);
         }
 
         public override void AssuranceNodeChecks(Address nodeAddress, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.Method, TracingLevel.INFO, "AssuranceNodeChecks({0})", nodeAddress.ToString());
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "AssuranceNodeChecks({0})", nodeAddress.ToString());
             Stopwatch timeMethod = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -378,12 +378,12 @@ namespace BELROBEX.ElementManager
             }
 
             timeMethod.Stop();
-            Logging.Write(KnownTracer.Method, TracingLevel.INFO, "AssuranceNodeChecks finished : result = {0} (time in method: {1})", result, timeMethod.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "AssuranceNodeChecks finished : result = {0} (time in method: {1})", result, timeMethod.ElapsedMilliseconds);
         }
 
         public override bool IsOmsProxy(out MethodResult result)
         {
-            Logging.Write(KnownTracer.Method, TracingLevel.INFO, "IsOmsProxy()");
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "IsOmsProxy()");
             result = new MethodResult();
 
             return false;
@@ -391,7 +391,7 @@ namespace BELROBEX.ElementManager
 
         public override List<Tuple<int, string, AddressType>> GetUnknownDatabaseElements(out MethodResult result)
         {
-            Logging.Write(KnownTracer.Method, TracingLevel.INFO, "GetUnknownDatabaseElements()");
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "GetUnknownDatabaseElements()");
             result = new MethodResult();
             return UnknownElements;
         }
@@ -418,7 +418,7 @@ namespace BELROBEX.ElementManager
                         }
                         catch (Exception e)
                         {
-                            Logging.Write(KnownTracer.WCF, TracingLevel.WARNING, "PingCallback failed {0}", e.ToString());
+                            Logging.Write(KnownTracer.WCF, TracingLevel.Warning, "PingCallback failed {0}", e.ToString());
                             result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CallbackPingFailed));
                         }
                     }
@@ -448,11 +448,11 @@ namespace BELROBEX.ElementManager
             {
                 if (pingResult.Contains(ErrorCode.ErrorDomain.WCFMethodResult, (int)WCFErrorCode.CallbackPingFailed))
                 {
-                    Logging.Write(KnownTracer.WCF, TracingLevel.WARNING, "Callback {0} => EM failed", serverName);
+                    Logging.Write(KnownTracer.WCF, TracingLevel.Warning, "Callback {0} => EM failed", serverName);
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.WCF, TracingLevel.WARNING, "Communication EM => {0} failed", serverName);
+                    Logging.Write(KnownTracer.WCF, TracingLevel.Warning, "Communication EM => {0} failed", serverName);
                 }
 
                 // try reach server again
@@ -460,7 +460,7 @@ namespace BELROBEX.ElementManager
                 server.Ping(guid, out pingResult);
                 if (pingResult.Success == true)
                 {
-                    Logging.Write(KnownTracer.WCF, TracingLevel.WARNING, "Restored communication EM => {0}", serverName);
+                    Logging.Write(KnownTracer.WCF, TracingLevel.Warning, "Restored communication EM => {0}", serverName);
                 }
                 else
                 {
@@ -471,17 +471,17 @@ namespace BELROBEX.ElementManager
             }
             else
             {
-                Logging.Write(KnownTracer.WCF, TracingLevel.DEBUG, "Communication EM => {0} OK", serverName);
+                Logging.Write(KnownTracer.WCF, TracingLevel.Debug, "Communication EM => {0} OK", serverName);
             }
         }
 
         public override void Stop(out MethodResult result)
         {
-            Logging.Write(KnownTracer.Method, TracingLevel.INFO, "Disposing");
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Disposing");
             result = MethodResult.OK;
 
             Dispose();
-            Logging.Write(KnownTracer.Method, TracingLevel.INFO, "Disposed");
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Disposed");
         }
 
         public override void UpdateComponentSetting(string settingKey, string value, out MethodResult result)
@@ -509,7 +509,7 @@ namespace BELROBEX.ElementManager
 
         public override string Trace(string tracer, string parameters)
         {
-            Logging.Write(KnownTracer.Method, TracingLevel.INFO, "Trace({0}, {1})", tracer, parameters);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Trace({0}, {1})", tracer, parameters);
 
             Stopwatch timeMethod = Stopwatch.StartNew();
             string mesaage = "";
@@ -522,7 +522,7 @@ namespace BELROBEX.ElementManager
                 mesaage = exception.ToString();
             }
             timeMethod.Stop();
-            Logging.Write(KnownTracer.Method, TracingLevel.INFO, "Trace() -> {0}. Time = {1}", mesaage, timeMethod.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Trace() -> {0}. Time = {1}", mesaage, timeMethod.ElapsedMilliseconds);
             return mesaage;
         }
         #endregion
@@ -658,7 +658,7 @@ namespace BELROBEX.ElementManager
                         }
                         catch (Exception e)
                         {
-                            Logging.Write(KnownTracer.Method, TracingLevel.WARNING, "InternalGetPropertyValues exception : {0} ", e.ToString());
+                            Logging.Write(KnownTracer.ElementManager, TracingLevel.Warning, "InternalGetPropertyValues exception : {0} ", e.ToString());
                         }
                     }
                 }

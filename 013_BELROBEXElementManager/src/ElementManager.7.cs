@@ -32,7 +32,7 @@ namespace BELROBEX.ElementManager
             string db_db = "";
 
             database.GetDatabaseinfo(ref db_server, ref db_db, ref aResult);
-            Logging.Write(KnownTracer.ElementManager, TracingLevel.MID, "Deserialize() : server={0} database={1}", db_server, db_db);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Debug, "Deserialize() : server={0} database={1}", db_server, db_db);
 
             Stopwatch totTimer = Stopwatch.StartNew();
             try
@@ -56,13 +56,13 @@ namespace BELROBEX.ElementManager
                 // The -1 argument is passed as is; unknownElements is filled through out as a side
                 // effect on this instance.
                 NetworkElement collectionElement = database.GetModelFromNetworkTable(this.RegisteredTypes, -1, this.id, out unknownElements, ref aResult);
-                Logging.Write(KnownTracer.ElementManager, TracingLevel.TOP, "Deserialize GetModelFromNetworkTable, result: {0}", aResult.Errors.ToCommaSeparatedString());
+                Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Deserialize GetModelFromNetworkTable, result: {0}", aResult.Errors.ToCommaSeparatedString());
                 if (aResult.Success && (collectionElement != null))
                 {
                     List<NetworkElement> collectionChildren = collectionElement.GetChildren<NetworkElement>(ref aResult);
                     // collectionChildren is used before aResult is checked, so GetChildren is
                     // expected to return a list even when it fails.
-                    Logging.Write(KnownTracer.ElementManager, TracingLevel.TOP, "Deserialize children count {0}, result: {1}", collectionChildren.Count, aResult.Errors.ToCommaSeparatedString());
+                    Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Deserialize children count {0}, result: {1}", collectionChildren.Count, aResult.Errors.ToCommaSeparatedString());
                     if (aResult.Success)
                     {
                         foreach (NetworkElement child in collectionChildren)
@@ -72,7 +72,7 @@ namespace BELROBEX.ElementManager
 
                             if (aResult.Success)
                             {
-                                Logging.Write(KnownTracer.ElementManager, TracingLevel.TOP, "Deserialize CreateElement : element={0}, {1}", localElement, localElement.GetElementAddress());
+                                Logging.Write(KnownTracer.ElementManager, TracingLevel.Debug, "Deserialize CreateElement : element={0}, {1}", localElement, localElement.GetElementAddress());
                                 // Load the data from the database for each child
                                 localElement.Deserialize(database, ref aResult, child);
 
@@ -119,11 +119,11 @@ namespace BELROBEX.ElementManager
                 // Errors merged before the exception stay in methodResult; the exception adds one
                 // DeserializeExceptional code.
                 methodResult.AddErrorCode(new EMMethodResult(EMErrorCode.DeserializeExceptional));
-                Logging.Write(KnownTracer.ElementManager, TracingLevel.ERROR, "Exception while deserializing EM from database: {0}", ex.ToString());
+                Logging.Write(KnownTracer.ElementManager, TracingLevel.Error, "Exception while deserializing EM from database: {0}", ex.ToString());
             }
 
             totTimer.Stop();
-            Logging.Write(KnownTracer.ElementManager, TracingLevel.MID, "Deserialize finished : result = {0} (time in method: {1})", methodResult, totTimer.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Deserialize finished : result = {0} (time in method: {1})", methodResult, totTimer.ElapsedMilliseconds);
         }
 
         private void ReconnectNodes()
@@ -167,13 +167,13 @@ namespace BELROBEX.ElementManager
                         result.AddErrorCode(new EMMethodResult(EMErrorCode.InvalidClaim));
                         foreach (var claim in result_lst)
                         {
-                            Logging.Write(KnownTracer.ElementManager, TracingLevel.ERROR, "CheckUserRights: invalid claim {0}.", claim.ToString());
+                            Logging.Write(KnownTracer.ElementManager, TracingLevel.Error, "CheckUserRights: invalid claim {0}.", claim.ToString());
                         }
                     }
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.ElementManager, TracingLevel.ERROR, "CheckUserRights: UM-server not available");
+                    Logging.Write(KnownTracer.ElementManager, TracingLevel.Error, "CheckUserRights: UM-server not available");
                     allowed = false;
                     result.AddErrorCode(new EMMethodResult(EMErrorCode.UMServerNotAvailable));
                 }
@@ -195,7 +195,7 @@ namespace BELROBEX.ElementManager
             }
             else
             {
-                Logging.Write(KnownTracer.ElementManager, TracingLevel.ERROR, "TransactionLock timeout {0}", LockTimeout);
+                Logging.Write(KnownTracer.ElementManager, TracingLevel.Error, "TransactionLock timeout {0}", LockTimeout);
                 result.AddErrorCode(new EMMethodResult(EMErrorCode.LockTimeout, LockTimeout));
             }
         }
@@ -238,7 +238,7 @@ namespace BELROBEX.ElementManager
 
         private void ElementManager_IpAddressChangeEvent(string nodeIp, Address nodeAddress, IList<string> otherIps)
         {
-            Logging.Write(KnownTracer.ElementManager, TracingLevel.TOP, "Received ip-address change from inventory manager, {0} : {1} ({2})",
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Received ip-address change from inventory manager, {0} : {1} ({2})",
                 nodeIp, nodeAddress, otherIps.Skip(1).ToCommaSeparatedString());
             MethodResult result = new MethodResult();
             var element = this.GetNode(nodeAddress, ref result);

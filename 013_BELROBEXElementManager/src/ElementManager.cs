@@ -127,7 +127,7 @@ namespace BELROBEX.ElementManager
             id = startupParameters.Id;
             guid = System.Guid.NewGuid();
 
-            Logging.Write(KnownTracer.ElementManager, TracingLevel.Info, "Constructing ElementManager with id {0} and Guid {1}.", id, guid);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Constructing ElementManager with id {0} and Guid {1}.", id, guid);
 
             // Database monitor - for logging all sql-queries
             linqMonitor.IsActive = false;
@@ -273,7 +273,7 @@ namespace BELROBEX.ElementManager
         /// </summary>
         private void ReadSettings()
         {
-            Logging.Write(KnownTracer.ElementManager, TracingLevel.Info, "Reading settings for EM (id:{0})", Id);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Reading settings for EM (id:{0})", Id);
 
             DEFINES.LOCK_TIMEOUT = AppSettings.GetSetting<Int32>("EMLockTimeout", 540000);
             DEFINES.L3VIRTUALPORTMAX = AppSettings.GetSetting<Int32>("L3VirtualPortMax", 10);
@@ -281,22 +281,22 @@ namespace BELROBEX.ElementManager
             DEFINES.DDMIB_OID =  AppSettings.GetSetting<string>("DDmib_OID", "1.3.6.1.4.1.31850.1.1.1");
             DEFINES.ARICENT_COMMUNICATION_HOLDING_OID = AppSettings.GetSetting<string>("Holding_OID", "1.3.6.1.4.1.29601");
             
-            Logging.Write(KnownTracer.ElementManager, TracingLevel.Info, "Lock timeout: {0}", DEFINES.LOCK_TIMEOUT);
-            Logging.Write(KnownTracer.ElementManager, TracingLevel.Info, "System OID: {0}", DEFINES.SYSTEM_OID);
-            Logging.Write(KnownTracer.ElementManager, TracingLevel.Info, "DDMIB OID: {0}", DEFINES.DDMIB_OID);
-            Logging.Write(KnownTracer.ElementManager, TracingLevel.Info, "Aricent communication holding OID Timeout: {0}", DEFINES.ARICENT_COMMUNICATION_HOLDING_OID);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Lock timeout: {0}", DEFINES.LOCK_TIMEOUT);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "System OID: {0}", DEFINES.SYSTEM_OID);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "DDMIB OID: {0}", DEFINES.DDMIB_OID);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Aricent communication holding OID Timeout: {0}", DEFINES.ARICENT_COMMUNICATION_HOLDING_OID);
             // The remaining values are not cached. Each property below reads its setting again on
             // every access, so the logged value is just what was set at startup.
-            Logging.Write(KnownTracer.ElementManager, TracingLevel.Info, "Snmp socket timeout: {0}", SnmpSocketTimeout);
-            Logging.Write(KnownTracer.ElementManager, TracingLevel.Info, "Number of send retries: {0}", NumberOfSendRetries);
-            Logging.Write(KnownTracer.ElementManager, TracingLevel.Info, "Snmp send interval: {0}", SnmpSendInterval);
-            Logging.Write(KnownTracer.ElementManager, TracingLevel.Info, "Reboot delay: {0}", RebootDelay);
-            Logging.Write(KnownTracer.ElementManager, TracingLevel.Info, "Consistency poll: {0}", ConsistencyPoll);
-            Logging.Write(KnownTracer.ElementManager, TracingLevel.Info, "Ping interval: {0}", PingInterval);
-            Logging.Write(KnownTracer.ElementManager, TracingLevel.Info, "Cycle interval: {0}", CycleInterval);
-            Logging.Write(KnownTracer.ElementManager, TracingLevel.Info, "Stub SNMP: {0}", StubSNMP);
-            Logging.Write(KnownTracer.ElementManager, TracingLevel.Info, "Auto reconnect: {0}", AutoReconnect);
-            Logging.Write(KnownTracer.ElementManager, TracingLevel.Info, "Ops command handler timeout: {0}", OPSCommandHandlerTimeout);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Snmp socket timeout: {0}", SnmpSocketTimeout);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Number of send retries: {0}", NumberOfSendRetries);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Snmp send interval: {0}", SnmpSendInterval);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Reboot delay: {0}", RebootDelay);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Consistency poll: {0}", ConsistencyPoll);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Ping interval: {0}", PingInterval);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Cycle interval: {0}", CycleInterval);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Stub SNMP: {0}", StubSNMP);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Auto reconnect: {0}", AutoReconnect);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Ops command handler timeout: {0}", OPSCommandHandlerTimeout);
         }
 
 		public Int32 Id
@@ -384,7 +384,7 @@ namespace BELROBEX.ElementManager
                 logServer = new WCFLogServerClient(logServerComponent.Comp_WCF_ClientEndPointName);
 
                 // wait until the server is up and running
-                Logging.Write(KnownTracer.ElementManager, TracingLevel.Info, "Connecting log-server.");
+                Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Connecting log-server.");
 
                 // Retries every 50 ms and only leaves the loop on a successful ping, with no upper
                 // limit, so startup waits here until the log server answers.
@@ -393,7 +393,7 @@ namespace BELROBEX.ElementManager
                     logServer.Ping(guid, out result);
                     Thread.Sleep(50);
                 } while (!result.Success);
-                Logging.Write(KnownTracer.ElementManager, TracingLevel.Info, "Connected log-server.");
+                Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Connected log-server.");
 
                 // Set only after the ping succeeds, so the shared log client is never a server
                 // that has not answered yet.
@@ -416,7 +416,7 @@ namespace BELROBEX.ElementManager
                 alarmServer = new WCFAlarmServerClient(alarmServerComponent.Comp_WCF_ClientEndPointName);
 
                 // wait until the server is up and running
-                Logging.Write(KnownTracer.ElementManager, TracingLevel.Info, "Connecting alarm-server.");
+                Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Connecting alarm-server.");
 
                 // Same unbounded 50 ms ping wait as the log server.
                 do
@@ -424,7 +424,7 @@ namespace BELROBEX.ElementManager
                     alarmServer.Ping(guid, out result);
                     Thread.Sleep(50);
                 } while (!result.Success);
-                Logging.Write(KnownTracer.ElementManager, TracingLevel.Info, "Connected alarm-server.");
+                Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Connected alarm-server.");
 
                 // register as a raiser of wcf communication alarm
                 alarmServer.RegisterAlarmRaiser(id, TrustedCookie, out result);
@@ -448,14 +448,14 @@ namespace BELROBEX.ElementManager
             umServer = new WCFUserManagementClient("WCFUserManagementClientConfig");
 
             // wait until the server is up and running
-            Logging.Write(KnownTracer.ElementManager, TracingLevel.Info, "Connecting user manager.");
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Connecting user manager.");
 
             do
             {
                 umServer.Ping(guid, out result);
                 Thread.Sleep(50);
             } while (!result.Success);
-            Logging.Write(KnownTracer.ElementManager, TracingLevel.Info, "Connected user manager.");
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Connected user manager.");
         }
 
         private void InitInventoryManager()
@@ -469,14 +469,14 @@ namespace BELROBEX.ElementManager
                 inventoryManager = new WCFInventoryManagerClient(inventoryComponent.Comp_WCF_ClientEndPointName);
 
                 // wait until the server is up and running
-                Logging.Write(KnownTracer.ElementManager, TracingLevel.Info, "Connecting inventory manager.");
+                Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Connecting inventory manager.");
 
                 do
                 {
                     inventoryManager.Ping(guid, out result);
                     Thread.Sleep(50);
                 } while (!result.Success);
-                Logging.Write(KnownTracer.ElementManager, TracingLevel.Info, "Connected inventory manager.");
+                Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Connected inventory manager.");
 
                 ((WCFInventoryManagerClient)inventoryManager).IpAddressChangeEvent += new WCFInventoryManagerClient.IpAddressChangeDelegate(ElementManager_IpAddressChangeEvent);
 
@@ -494,7 +494,7 @@ namespace BELROBEX.ElementManager
             BELROBEX.Common.MethodResult result = new BELROBEX.Common.MethodResult();
 
             // wait until the server is up and running
-            Logging.Write(KnownTracer.ElementManager, TracingLevel.Info, "Connecting license manager.");
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Connecting license manager.");
 
             // LicenseManager is resolved from the container again on every access, including every
             // ping in this loop.
@@ -503,7 +503,7 @@ namespace BELROBEX.ElementManager
                 LicenseManager.Ping(guid, out result);
                 Thread.Sleep(50);
             } while (!result.Success);
-            Logging.Write(KnownTracer.ElementManager, TracingLevel.Info, "Connected license manager.");
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Connected license manager.");
         }
 #endregion
 
@@ -602,7 +602,7 @@ namespace BELROBEX.ElementManager
         {
             // Null address or property throws here, before the try block, so it reaches the caller
             // rather than becoming a result error.
-            Logging.Write(KnownTracer.ElementManager, TracingLevel.Info, "GetPropertyValue({0},{1},{2})", address.ToString(), property.ToString(), select.ToString());
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "GetPropertyValue({0},{1},{2})", address.ToString(), property.ToString(), select.ToString());
 
             Stopwatch sw = Stopwatch.StartNew();
             
@@ -627,7 +627,7 @@ namespace BELROBEX.ElementManager
 
             sw.Stop();
 
-            Logging.Write(KnownTracer.ElementManager, TracingLevel.Info, "GetPropertyValue finished for {0}, {1} : result = {2} (time in method: {3})",
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "GetPropertyValue finished for {0}, {1} : result = {2} (time in method: {3})",
                 address.ToString(), property.ToString(), result, sw.ElapsedMilliseconds);
 
             return data;
@@ -644,7 +644,7 @@ namespace BELROBEX.ElementManager
         /// <returns>The property data</returns>
         public override List<PropertyData> GetPropertyValues(Address address, List<PropertyIdentifier> properties, Selection select, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.ElementManager, TracingLevel.Info, "GetPropertyValues({0},{1},{2})", address.ToString(), properties.ToCommaSeparatedString(), select.ToString());
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "GetPropertyValues({0},{1},{2})", address.ToString(), properties.ToCommaSeparatedString(), select.ToString());
 
             Stopwatch sw = Stopwatch.StartNew();
 
@@ -664,7 +664,7 @@ namespace BELROBEX.ElementManager
 
             sw.Stop();
 
-            Logging.Write(KnownTracer.ElementManager, TracingLevel.Info, "GetPropertyValues finished : result = {0} (time in method: {1})", result, sw.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "GetPropertyValues finished : result = {0} (time in method: {1})", result, sw.ElapsedMilliseconds);
 
             return datas;
         }
@@ -679,7 +679,7 @@ namespace BELROBEX.ElementManager
         /// <returns>The property data</returns>
         public override List<KeyValuePair<Address, PropertyData>> GetPropertyValues(List<FullPropertyIdentifier> properties, Selection select, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.ElementManager, TracingLevel.Info, "GetPropertyValues({0},{1})", properties.ToCommaSeparatedString(), select.ToString());
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "GetPropertyValues({0},{1})", properties.ToCommaSeparatedString(), select.ToString());
 
             Stopwatch sw = Stopwatch.StartNew();
 
@@ -735,7 +735,7 @@ namespace BELROBEX.ElementManager
 
             sw.Stop();
 
-            Logging.Write(KnownTracer.ElementManager, TracingLevel.Info, "GetPropertyValues finished : result = {0} (time in method: {1})", result, sw.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "GetPropertyValues finished : result = {0} (time in method: {1})", result, sw.ElapsedMilliseconds);
 
             return datas;
         }
@@ -751,7 +751,7 @@ namespace BELROBEX.ElementManager
         /// <returns>Dictionary with the address as key and a List of the properties as value</returns>
         public override Dictionary<Address, List<PropertyData>> GetPropertyValues(List<Address> addresses, List<PropertyIdentifier> properties, Selection select, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.ElementManager, TracingLevel.Info, "GetPropertyValues({0},{1},{2})", addresses.ToCommaSeparatedString(), properties.ToCommaSeparatedString(), select.ToString());
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "GetPropertyValues({0},{1},{2})", addresses.ToCommaSeparatedString(), properties.ToCommaSeparatedString(), select.ToString());
 
             Stopwatch sw = Stopwatch.StartNew();
 
@@ -781,7 +781,7 @@ namespace BELROBEX.ElementManager
 
             sw.Stop();
 
-            Logging.Write(KnownTracer.ElementManager, TracingLevel.Info, "GetPropertyValues finished : result = {0} (time in method: {1})", result, sw.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "GetPropertyValues finished : result = {0} (time in method: {1})", result, sw.ElapsedMilliseconds);
 
             return datas;
         }

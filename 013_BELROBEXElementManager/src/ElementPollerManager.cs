@@ -52,7 +52,7 @@ namespace BELROBEX.ElementManager
 		{
 			// On failure the element is put back in the source poller and the exception is thrown
 			// again. The rollback can throw too, which hides the first exception.
-			Logging.Write(KnownTracer.ElementPoller, TracingLevel.MID, $"Moving element {element}: {from.NamePrefix} --> {to.NamePrefix}");
+			Logging.Write(KnownTracer.ElementPoller, TracingLevel.Information, $"Moving element {element}: {from.NamePrefix} --> {to.NamePrefix}");
 
 			try
 			{
@@ -62,7 +62,7 @@ namespace BELROBEX.ElementManager
 			}
 			catch (Exception ex)
 			{
-				Logging.Write(KnownTracer.ElementManager, TracingLevel.ERROR, $"Moving element {element} failed: {ex}");
+				Logging.Write(KnownTracer.ElementManager, TracingLevel.Error, $"Moving element {element} failed: {ex}");
 				to.RemoveElement(element);
 				from.AddElement(element);
 				from.ConnectElements(new[] {element});

@@ -28,7 +28,7 @@ namespace BELROBEX.ElementManager
             this.myName = $"PollerThread_{owner.NamePrefix}_{myName}";
             pollingWork = new Scheduler<StrictPriorityQueue<IQueue<IPolledElement>>, IPolledElement>(prioQueue, steadyStateQueue);
 
-            Logging.Write(KnownTracer.Devinfo, TracingLevel.INFO,
+            Logging.Write(KnownTracer.ElementPoller, TracingLevel.Information,
                     $"ElementPoller: PollerThread({this.myName}) constructed.");
 
             var result = MethodResult.OK;
@@ -71,7 +71,7 @@ namespace BELROBEX.ElementManager
 
                 if (toBeAdded.Length > 0)
                 {
-                    Logging.Write(KnownTracer.Devinfo, TracingLevel.INFO, $"ElementPoller: PollerThread({myName}): Enqueue {toBeAdded.Length} PolledElements. ({toBeAdded.ToCommaSeparatedString()}, #Connected={connectedElements.Length})");
+                    Logging.Write(KnownTracer.ElementPoller, TracingLevel.Information, $"ElementPoller: PollerThread({myName}): Enqueue {toBeAdded.Length} PolledElements. ({toBeAdded.ToCommaSeparatedString()}, #Connected={connectedElements.Length})");
                 }
                 
                 // The scheduler takes the priority queue before the steady-state queue, so
@@ -138,7 +138,7 @@ namespace BELROBEX.ElementManager
                             this.currentElement = null;
 
                             var timeSpent = currentElement.PollCycleInterval;
-                            Logging.Write(KnownTracer.Devinfo, TracingLevel.INFO, $"ElementPoller: PollerThread({myName}, {currentElement}): LastPoll={lastPolledTimestamp}, PollCycle={timeSpent}s, Run={sw.Elapsed}s, ActualCycle={TimeSpan.FromSeconds((currentElement.LastPolledTimestamp - lastPolledTimestamp).TotalSeconds)}s");
+                            Logging.Write(KnownTracer.ElementPoller, TracingLevel.Information, $"ElementPoller: PollerThread({myName}, {currentElement}): LastPoll={lastPolledTimestamp}, PollCycle={timeSpent}s, Run={sw.Elapsed}s, ActualCycle={TimeSpan.FromSeconds((currentElement.LastPolledTimestamp - lastPolledTimestamp).TotalSeconds)}s");
                         }
 
                         
@@ -169,27 +169,27 @@ namespace BELROBEX.ElementManager
                         var next = connected.Select(e => new Tuple<long, IPolledElement>(Math.Max(0, (long) (e.LastPolledTimestamp - now + e.PollCycleInterval).TotalMilliseconds), e)).OrderBy(t => t.Item1).First();
 
                         var sleepTime = TimeSpan.FromMilliseconds(next.Item1 + 2);
-                        Logging.Write(KnownTracer.Devinfo, TracingLevel.INFO, $"ElementPoller: PollerThread({myName}): Sleep for {sleepTime}s, next node={next.Item2}, because there is no work right now.");
+                        Logging.Write(KnownTracer.ElementPoller, TracingLevel.Information, $"ElementPoller: PollerThread({myName}): Sleep for {sleepTime}s, next node={next.Item2}, because there is no work right now.");
                         // Returns early when StartPolling sets the handle or cancellation is
                         // requested.
                         WaitHandle.WaitAny(new WaitHandle[] { waitHandle, token.WaitHandle }, sleepTime);
                     }
                     else
                     {
-                        Logging.Write(KnownTracer.Devinfo, TracingLevel.INFO, $"ElementPoller: PollerThread({myName}): Sleep thread, because there are no connected elements on this PollingThread. (all={AllElements.ToCommaSeparatedString()})");
+                        Logging.Write(KnownTracer.ElementPoller, TracingLevel.Information, $"ElementPoller: PollerThread({myName}): Sleep thread, because there are no connected elements on this PollingThread. (all={AllElements.ToCommaSeparatedString()})");
                         WaitHandle.WaitAny(new WaitHandle[] { waitHandle, token.WaitHandle });
                     }
                 }
             }
             catch (Exception exp)
             {
-                Logging.Write(KnownTracer.Error, TracingLevel.ERR, $"ElementPoller: PollerThread({myName}): exception={exp}");
+                Logging.Write(KnownTracer.ElementPoller, TracingLevel.Error, $"ElementPoller: PollerThread({myName}): exception={exp}");
             }
         }
 
         public void StartPolling(IEnumerable<IPolledElement> priorityPolledElements)
         {
-            Logging.Write(KnownTracer.Devinfo, TracingLevel.INFO,
+            Logging.Write(KnownTracer.ElementPoller, TracingLevel.Information,
                     $"ElementPoller: PollerThread({myName}): Start, because elements are connected: {priorityPolledElements.ToCommaSeparatedString()}");
             
             lock (allElements)

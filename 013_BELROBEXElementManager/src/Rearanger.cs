@@ -54,7 +54,7 @@ namespace BELROBEX.ElementManager
             // to 15.
             var maxNumberWorkloadPerBin = Ceil(workloadPerNode.Sum(kvp => kvp.Value) / (double) targetBins.Length, workloadPerNode.Max(kvp => kvp.Value));
 
-            Logging.Write(KnownTracer.Devinfo, TracingLevel.INFO, $"ElementPoller: Workloads per node (#Nodes={workloadPerNode.Count}, MaxWorkloadPerPollerThread={maxNumberWorkloadPerBin}):");
+            Logging.Write(KnownTracer.ElementPoller, TracingLevel.Information, $"ElementPoller: Workloads per node (#Nodes={workloadPerNode.Count}, MaxWorkloadPerPollerThread={maxNumberWorkloadPerBin}):");
 
             // Select all elements to be moved and enqueue them in a new queue.
             // This queue is then passed to the target elements queue to find the best bin for those.
@@ -87,7 +87,7 @@ namespace BELROBEX.ElementManager
                 // Print debug trace for all nodes that were considered.
                 foreach (var el in workloadPerNode)
                 {
-                    Logging.Write(KnownTracer.Devinfo, TracingLevel.INFO, $" - Node {el.Key}: {el.Value}");
+                    Logging.Write(KnownTracer.ElementPoller, TracingLevel.Information, $" - Node {el.Key}: {el.Value}");
                 }
             }
 

@@ -64,7 +64,7 @@ namespace BELROBEX.ElementManager
             };
 
             // The thread is created but not started; Start must be called for the scenario to run.
-            Logging.Write(KnownTracer.ElementManager, TracingLevel.Info, "Run scenario for node {0} started. ThreadID = {1}, parent thread ID = {2}", this.scenario.Address, thread.ManagedThreadId, Thread.CurrentThread.ManagedThreadId);
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Run scenario for node {0} started. ThreadID = {1}, parent thread ID = {2}", this.scenario.Address, thread.ManagedThreadId, Thread.CurrentThread.ManagedThreadId);
             managedThreadID = thread.ManagedThreadId;
         }
 

@@ -273,7 +273,7 @@ namespace BELROBEX.ElementManager
             }
             else
             {
-                Logging.Write(KnownTracer.EM, TracingLevel.Error, "Property {0} read failed while saving : {1}", Name, getResult);
+                Logging.Write(KnownTracer.ElementManager, TracingLevel.Error, "Property {0} read failed while saving : {1}", Name, getResult);
             }
         }
 

@@ -78,7 +78,7 @@ namespace BELROBEX.ElementManager
                 // Check if the actual state changes and notify those listening
                 if (!nullableValue.Value.Equals(state))
                 {
-                    Logging.Write(BELROBEX.Common.KnownTracer.EM, BELROBEX.Common.TracingLevel.Debug, "State change : Element={0} Prop={1} old={2} -> new={3}", owningProperty.ParentElement.GetElementAddress(), owningProperty.Name, state, nullableValue.Value);
+                    Logging.Write(BELROBEX.Common.KnownTracer.ElementManager, BELROBEX.Common.TracingLevel.Debug, "State change : Element={0} Prop={1} old={2} -> new={3}", owningProperty.ParentElement.GetElementAddress(), owningProperty.Name, state, nullableValue.Value);
                     state = nullableValue.Value;
 
                     // Simulate a notify

@@ -24,15 +24,15 @@ namespace BELROBEX.FtpServer
             {
                 bool downloadRemoved = false;
                 string downloadSession = GetDownloadSession(user);
-                Logging.Write(KnownTracer.FtpServer, TracingLevel.DEBUG, "Download Accounting: UnregisterDownloadSession ActualCount={0}", downloadSessions.Count);
+                Logging.Write(KnownTracer.FtpServer, TracingLevel.Debug, "Download Accounting: UnregisterDownloadSession ActualCount={0}", downloadSessions.Count);
                 if (downloadSessions.Contains(downloadSession))
                 {
                     downloadRemoved = downloadSessions.Remove(downloadSession);
-                    Logging.Write(KnownTracer.FtpServer, TracingLevel.DEBUG, "Download Accounting: Remove Session Removeresult={0}", downloadRemoved ? "OK" : "FAIL");
+                    Logging.Write(KnownTracer.FtpServer, TracingLevel.Debug, "Download Accounting: Remove Session Removeresult={0}", downloadRemoved ? "OK" : "FAIL");
                     downloadRemoved = true;
                 }
 
-                Logging.Write(KnownTracer.FtpServer, TracingLevel.INFO, "Download Accounting: UnregisterDownloadSession for {0} result={1} ActualCount={2}", downloadSession, downloadRemoved ? "unregistered" : "no registration found!", downloadSessions.Count);
+                Logging.Write(KnownTracer.FtpServer, TracingLevel.Information, "Download Accounting: UnregisterDownloadSession for {0} result={1} ActualCount={2}", downloadSession, downloadRemoved ? "unregistered" : "no registration found!", downloadSessions.Count);
                 return downloadRemoved;
             }
 
@@ -40,24 +40,24 @@ namespace BELROBEX.FtpServer
             {
                 bool downloadAdded = false;
                 string downloadSession = GetDownloadSession(user);
-                Logging.Write(KnownTracer.FtpServer, TracingLevel.DEBUG, "Download Accounting: RegisterDownloadSession ActualCount={0}", downloadSessions.Count);
+                Logging.Write(KnownTracer.FtpServer, TracingLevel.Debug, "Download Accounting: RegisterDownloadSession ActualCount={0}", downloadSessions.Count);
                 if (downloadSessions.Contains(downloadSession))
                 {
-                    Logging.Write(KnownTracer.FtpServer, TracingLevel.DEBUG, "Download Accounting:  Session already active");
+                    Logging.Write(KnownTracer.FtpServer, TracingLevel.Debug, "Download Accounting:  Session already active");
                     downloadAdded = true;
                 }
                 else if (downloadSessions.Count < MaxDownloadSessions)
                 {
                     downloadSessions.Add(downloadSession);
-                    Logging.Write(KnownTracer.FtpServer, TracingLevel.DEBUG, "Download Accounting: Add Session");
+                    Logging.Write(KnownTracer.FtpServer, TracingLevel.Debug, "Download Accounting: Add Session");
                     downloadAdded = true;
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.FtpServer, TracingLevel.INFO, "Download Accounting: Maximum number ({0}) of concurrent download sessions reached", MaxDownloadSessions);
+                    Logging.Write(KnownTracer.FtpServer, TracingLevel.Information, "Download Accounting: Maximum number ({0}) of concurrent download sessions reached", MaxDownloadSessions);
                 }
 
-                Logging.Write(KnownTracer.FtpServer, TracingLevel.INFO, "Download Accounting:  RegisterDownloadSession for {0} result={1} ActualCount={2}", downloadSession, downloadAdded ? "OK" : "FAIL", downloadSessions.Count);
+                Logging.Write(KnownTracer.FtpServer, TracingLevel.Information, "Download Accounting:  RegisterDownloadSession for {0} result={1} ActualCount={2}", downloadSession, downloadAdded ? "OK" : "FAIL", downloadSessions.Count);
         
                 return downloadAdded;
             }

@@ -12,7 +12,7 @@ namespace BELROBEX.FtpServer
     {
         public override void CheckFirmwareSignature(List<string> loadNames, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.FtpServer, TracingLevel.INFO, "CheckFirmwareSignature({0})", loadNames.Count);
+            Logging.Write(KnownTracer.FtpServer, TracingLevel.Information, "CheckFirmwareSignature({0})", loadNames.Count);
             Stopwatch spWatch = Stopwatch.StartNew();
 
             result = MethodResult.OK;
@@ -23,7 +23,7 @@ namespace BELROBEX.FtpServer
                     string firmwareFile = settings.FtpRootFirmwareDirectory + @"\" + loadName + ".zip";
                     if (!IsInsideFolder(settings.FtpRootFirmwareDirectory, firmwareFile.Replace("\"", String.Empty)))
                     {
-                        Logging.Write(KnownTracer.FtpServer, TracingLevel.WARNING, "Firmware file is not inside the firmware directory: {0}", loadName);
+                        Logging.Write(KnownTracer.FtpServer, TracingLevel.Warning, "Firmware file is not inside the firmware directory: {0}", loadName);
                         result.AddErrorCode(new FTPMethodResult(FTPErrorCode.OTA_FIRMWARE_CERT_VERIFICATION_FAIL));
                         continue;
                     }
@@ -37,7 +37,7 @@ namespace BELROBEX.FtpServer
                         process.StartInfo.RedirectStandardError = true;
                         process.StartInfo.StandardOutputEncoding = Encoding.ASCII;
                         process.StartInfo.StandardErrorEncoding = Encoding.ASCII;
-                        Logging.Write(KnownTracer.FtpServer, TracingLevel.INFO, "Start process : {0} {1}", process.StartInfo.FileName, process.StartInfo.Arguments);
+                        Logging.Write(KnownTracer.FtpServer, TracingLevel.Information, "Start process : {0} {1}", process.StartInfo.FileName, process.StartInfo.Arguments);
                         process.Start(); //start the process.
                         using (StreamReader procout = process.StandardOutput)
                         {
@@ -45,7 +45,7 @@ namespace BELROBEX.FtpServer
                             string output = procout.ReadToEnd();
 
                             process.WaitForExit(10000);
-                            Logging.Write(KnownTracer.FtpServer, TracingLevel.INFO, "{0} {1} output : {2}", process.StartInfo.FileName, process.StartInfo.Arguments, output.Trim());
+                            Logging.Write(KnownTracer.FtpServer, TracingLevel.Information, "{0} {1} output : {2}", process.StartInfo.FileName, process.StartInfo.Arguments, output.Trim());
 
                             if (String.IsNullOrWhiteSpace(output) || !output.Contains("Jar verified"))
                             {
@@ -64,12 +64,12 @@ namespace BELROBEX.FtpServer
             }
             catch (System.Exception e)
             {
-                Logging.Write(KnownTracer.FtpServer, TracingLevel.INFO, "Exception {0}", e.ToString());
+                Logging.Write(KnownTracer.FtpServer, TracingLevel.Information, "Exception {0}", e.ToString());
                 result.AddErrorCode(new FTPMethodResult(FTPErrorCode.OTA_FIRMWARE_CERT_VERIFICATION_EXCEPTION_ERROR));
             }
 
             spWatch.Stop();
-            Logging.Write(KnownTracer.FtpServer, TracingLevel.INFO, "CheckFirmwareSignature finished : result = {0} (time in method: {1})", result, spWatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.FtpServer, TracingLevel.Information, "CheckFirmwareSignature finished : result = {0} (time in method: {1})", result, spWatch.ElapsedMilliseconds);
         }
 
         private static bool IsInsideFolder(string baseFolder, string path)
@@ -97,7 +97,7 @@ namespace BELROBEX.FtpServer
                 result.AddErrorCode(new FTPMethodResult(FTPErrorCode.GENERIC_ERROR, exception.ToString()));
             }
 
-            Logging.Write(KnownTracer.FtpServer, TracingLevel.DEBUG, "Ping FTPServer ({0}): result is {1}", guid, result);
+            Logging.Write(KnownTracer.FtpServer, TracingLevel.Debug, "Ping FTPServer ({0}): result is {1}", guid, result);
         }
 
         public override void Stop(out MethodResult result)
@@ -131,7 +131,7 @@ namespace BELROBEX.FtpServer
 
         public override string Trace(string tracer, string parameters)
         {
-            Logging.Write(KnownTracer.FtpServer, TracingLevel.INFO, "Trace({0}, {1})", tracer, parameters);
+            Logging.Write(KnownTracer.FtpServer, TracingLevel.Information, "Trace({0}, {1})", tracer, parameters);
             Stopwatch spWatch = System.Diagnostics.Stopwatch.StartNew();
 
 
@@ -146,7 +146,7 @@ namespace BELROBEX.FtpServer
             }
 
             spWatch.Stop();
-            Logging.Write(KnownTracer.FtpServer, TracingLevel.INFO, "Trace() -> {0}. Time = {1}", result, spWatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.FtpServer, TracingLevel.Information, "Trace() -> {0}. Time = {1}", result, spWatch.ElapsedMilliseconds);
 
             return result;
         }

@@ -48,7 +48,7 @@ namespace BELROBEX.FtpServer
         {
             database = new ConfigurationDatabaseAccess.ConfigDbAccess();
 
-            Logging.Write(KnownTracer.FtpServer, TracingLevel.INFO, "FTP server starting...");
+            Logging.Write(KnownTracer.FtpServer, TracingLevel.Information, "FTP server starting...");
 
             MethodResult result = MethodResult.OK;
             ConfigurationDatabaseAccess.Belrobex_Component belrobexComp = this.database.GetConfiguredFtpServer(ref result);
@@ -60,13 +60,13 @@ namespace BELROBEX.FtpServer
             ReadSettings(out result);
             if (!result.Success)
             {
-                Logging.Write(KnownTracer.FtpServer, TracingLevel.WARNING, "Failed to read the FTP server settings from the database. Default values will be used. Error: {0}", result);
+                Logging.Write(KnownTracer.FtpServer, TracingLevel.Warning, "Failed to read the FTP server settings from the database. Default values will be used. Error: {0}", result);
             }
 
             TryCreateRootDirectory(out result);
             if (!result.Success)
             {
-                Logging.Write(KnownTracer.FtpServer, TracingLevel.ERROR, "Failed to create FTP root directory: {0}", result);
+                Logging.Write(KnownTracer.FtpServer, TracingLevel.Error, "Failed to create FTP root directory: {0}", result);
                 return;
             }
 
@@ -75,11 +75,11 @@ namespace BELROBEX.FtpServer
             TryStartFtp(settings.FtpPortFtp, out result);
             if (result.Success)
             {
-                Logging.Write(KnownTracer.FtpServer, TracingLevel.INFO, "Listening on port {0} for FTP commands", settings.FtpPortFtp);
+                Logging.Write(KnownTracer.FtpServer, TracingLevel.Information, "Listening on port {0} for FTP commands", settings.FtpPortFtp);
             }
             else
             {
-                Logging.Write(KnownTracer.FtpServer, TracingLevel.ERROR, "Failed to start FTP server on port {0}: {1}", settings.FtpPortFtp, result);
+                Logging.Write(KnownTracer.FtpServer, TracingLevel.Error, "Failed to start FTP server on port {0}: {1}", settings.FtpPortFtp, result);
             }
             success |= result.Success;
 
@@ -87,11 +87,11 @@ namespace BELROBEX.FtpServer
 
             if (!success)
             {
-                Logging.Write(KnownTracer.FtpServer, TracingLevel.ERROR, "Could not start any FTP protocol");
+                Logging.Write(KnownTracer.FtpServer, TracingLevel.Error, "Could not start any FTP protocol");
                 return;
             }
 
-            Logging.Write(KnownTracer.FtpServer, TracingLevel.INFO, "FTP server started - Root directory = {0}", settings.FtpRootDirectory);
+            Logging.Write(KnownTracer.FtpServer, TracingLevel.Information, "FTP server started - Root directory = {0}", settings.FtpRootDirectory);
             this.downloadAccounting.MaxDownloadSessions = this.settings.FtpMaxConcurrentDownloads;
             started.Set();
         }
@@ -108,7 +108,7 @@ namespace BELROBEX.FtpServer
 
             try
             {
-                Logging.Write(KnownTracer.FtpServer, TracingLevel.INFO, "Reading settings for FTP (id:{0})", id);
+                Logging.Write(KnownTracer.FtpServer, TracingLevel.Information, "Reading settings for FTP (id:{0})", id);
 
                 this.settings.FtpUsername = AppSettings.GetSetting("FtpUsername", settings.FtpUsername);
                 this.settings.FtpPassword = AppSettings.GetSetting("FtpPassword", settings.FtpPassword);
@@ -118,13 +118,13 @@ namespace BELROBEX.FtpServer
                 this.settings.FtpMaxTransferRate = AppSettings.GetSetting("FtpMaxTransferRate", settings.FtpMaxTransferRate);
                 this.settings.FtpMaxConcurrentDownloads = AppSettings.GetSetting("FtpMaxConcurrentDownloads", settings.FtpMaxConcurrentDownloads);
 
-                Logging.Write(KnownTracer.FtpServer, TracingLevel.INFO, "Ftp username: {0}", settings.FtpUsername);
-                Logging.Write(KnownTracer.FtpServer, TracingLevel.INFO, "Ftp password: {0}", "**********");
-                Logging.Write(KnownTracer.FtpServer, TracingLevel.INFO, "Ftp root directory: {0}", settings.FtpRootDirectory);
-                Logging.Write(KnownTracer.FtpServer, TracingLevel.INFO, "Ftp port ftp: {0}", settings.FtpPortFtp);
-                Logging.Write(KnownTracer.FtpServer, TracingLevel.INFO, "Ftp port sftp: {0}", settings.FtpPortSftp);
-                Logging.Write(KnownTracer.FtpServer, TracingLevel.INFO, "Ftp max transfer rate: {0}", settings.FtpMaxTransferRate);
-                Logging.Write(KnownTracer.FtpServer, TracingLevel.INFO, "FTP maximum of concurrent download sessions: {0}", settings.FtpMaxConcurrentDownloads);
+                Logging.Write(KnownTracer.FtpServer, TracingLevel.Information, "Ftp username: {0}", settings.FtpUsername);
+                Logging.Write(KnownTracer.FtpServer, TracingLevel.Information, "Ftp password: {0}", "**********");
+                Logging.Write(KnownTracer.FtpServer, TracingLevel.Information, "Ftp root directory: {0}", settings.FtpRootDirectory);
+                Logging.Write(KnownTracer.FtpServer, TracingLevel.Information, "Ftp port ftp: {0}", settings.FtpPortFtp);
+                Logging.Write(KnownTracer.FtpServer, TracingLevel.Information, "Ftp port sftp: {0}", settings.FtpPortSftp);
+                Logging.Write(KnownTracer.FtpServer, TracingLevel.Information, "Ftp max transfer rate: {0}", settings.FtpMaxTransferRate);
+                Logging.Write(KnownTracer.FtpServer, TracingLevel.Information, "FTP maximum of concurrent download sessions: {0}", settings.FtpMaxConcurrentDownloads);
             }
             catch (Exception exception)
             {
@@ -213,19 +213,19 @@ namespace BELROBEX.FtpServer
         void HandleServerCommand(Interop.zendeLio.FtpUser user, ref string cmdLine)
         {
             string logLine = GetLogLine(cmdLine);
-            Logging.Write(KnownTracer.FtpServer, TracingLevel.INFO, " --> Command  = '{0}' - User IP = {1} - Protocol = {2}", logLine, user.RemoteIP, user.Protocol);
+            Logging.Write(KnownTracer.FtpServer, TracingLevel.Information, " --> Command  = '{0}' - User IP = {1} - Protocol = {2}", logLine, user.RemoteIP, user.Protocol);
         }
 
         void HandleServerResponse(Interop.zendeLio.FtpUser user, ref string respLine)
         {
             string logLine = GetLogLine(respLine);
-            Logging.Write(KnownTracer.FtpServer, TracingLevel.INFO, " <-- Response = '{0}' - User IP = {1} - Protocol = {2}", logLine, user.RemoteIP, user.Protocol);
+            Logging.Write(KnownTracer.FtpServer, TracingLevel.Information, " <-- Response = '{0}' - User IP = {1} - Protocol = {2}", logLine, user.RemoteIP, user.Protocol);
         }
 
         void HandleServerUserDisconnected(Interop.zendeLio.FtpUser user)
         {
             this.downloadAccounting.UnregisterDownloadSession(user);
-            Logging.Write(KnownTracer.FtpServer, TracingLevel.INFO, "User disconnected {0}", user.RemoteIP);
+            Logging.Write(KnownTracer.FtpServer, TracingLevel.Information, "User disconnected {0}", user.RemoteIP);
         }
 
         private string GetLogLine(string ftpLine)
@@ -252,17 +252,17 @@ namespace BELROBEX.FtpServer
         {
             bool success = this.downloadAccounting.UnregisterDownloadSession(user);
             action = Interop.zendeLio.FtpActions.faAllow;
-            Logging.Write(KnownTracer.FtpServer, TracingLevel.INFO, "TransferStatus (Download Unregister? result={0})", success ? "OK" : "No download ... An upload?");
+            Logging.Write(KnownTracer.FtpServer, TracingLevel.Information, "TransferStatus (Download Unregister? result={0})", success ? "OK" : "No download ... An upload?");
         }
 
         void HandleServerTransferComplete(Interop.zendeLio.FtpUser user, bool successful)
         {
             if (!successful)
             {
-                Logging.Write(KnownTracer.FtpServer, TracingLevel.DEBUG, "=== Unregister user (after TransferComplete Failed result).");
+                Logging.Write(KnownTracer.FtpServer, TracingLevel.Debug, "=== Unregister user (after TransferComplete Failed result).");
                 this.downloadAccounting.UnregisterDownloadSession(user);
             }
-            TracingLevel level = successful ? TracingLevel.INFO : TracingLevel.WARNING;
+            TracingLevel level = successful ? TracingLevel.Information : TracingLevel.Warning;
             Logging.Write(KnownTracer.FtpServer, level, "TransferComplete ({0}) - Path = '{1}' - User IP = {2} - Protocol = {3} - Login = {4}", successful ? "OK" : "FAILED", user.TransferFilename, user.RemoteIP, user.Protocol, user.Login);
         }
 
@@ -305,12 +305,12 @@ namespace BELROBEX.FtpServer
                 action = Interop.zendeLio.FtpActions.faAllow;
                 user.HomeDir = settings.FtpRootDirectory;
                 user.MaxTransferRate = settings.FtpMaxTransferRate;
-                Logging.Write(KnownTracer.FtpServer, TracingLevel.INFO, "Successful password login - User IP = {0} - Protocol = {1} - Login = {2}", user.RemoteIP, user.Protocol, user.Login);
+                Logging.Write(KnownTracer.FtpServer, TracingLevel.Information, "Successful password login - User IP = {0} - Protocol = {1} - Login = {2}", user.RemoteIP, user.Protocol, user.Login);
             }
             else
             {
                 action = Interop.zendeLio.FtpActions.faDeny;
-                Logging.Write(KnownTracer.FtpServer, TracingLevel.WARNING, "Unsuccessful password login - User IP = {0} - Protocol = {1} - Login = {2}", user.RemoteIP, user.Protocol, user.Login);
+                Logging.Write(KnownTracer.FtpServer, TracingLevel.Warning, "Unsuccessful password login - User IP = {0} - Protocol = {1} - Login = {2}", user.RemoteIP, user.Protocol, user.Login);
             }
         }
 
@@ -320,7 +320,7 @@ namespace BELROBEX.FtpServer
 
         void Log(Interop.zendeLio.FtpUser user, Interop.zendeLio.FtpActions action, string message)
         {
-            var level = action == Interop.zendeLio.FtpActions.faAllow ? TracingLevel.INFO : TracingLevel.WARNING;
+            var level = action == Interop.zendeLio.FtpActions.faAllow ? TracingLevel.Information : TracingLevel.Warning;
             Logging.Write(KnownTracer.FtpServer, level, "{0} - User IP = {1} - Protocol = {2} - Login = {3} - {4}", message, user.RemoteIP, user.Protocol, user.Login, action);
         }
 

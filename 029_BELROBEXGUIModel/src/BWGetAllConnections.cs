@@ -48,7 +48,7 @@ namespace BELROBEX.GUIModel
 				return;
 			}
 
-			Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INF, "Network Configurator reports {0} configured connections", connectionList.Count.ToString());
+			Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Network Configurator reports {0} configured connections", connectionList.Count.ToString());
 			foreach (Address connectionAddress in connectionList)
 			{
 				// Addresses that are not connections, and connection subtypes other than ELAN,

@@ -43,7 +43,7 @@ namespace BELROBEX.GUIModel
             }
 
             // This logs the number of protocol types, not the number of individual protocols.
-            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INF, "Network Configurator reports {0} protocols", protocolList.Count.ToString());
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Network Configurator reports {0} protocols", protocolList.Count.ToString());
             foreach (Address protocolTypeAddres in this.protocolList.Keys)
             {
                 // create the protocol type

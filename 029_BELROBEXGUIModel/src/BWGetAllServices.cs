@@ -38,7 +38,7 @@ namespace BELROBEX.GUIModel
             // that type.
             serviceList =  Statics.IWCF_NC.GetAllServices(cookie, out this.result);
 			sw.Stop();
-			Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.PRF, "Retrieve services time={0}", sw.ElapsedMilliseconds);
+			Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Retrieve services time={0}", sw.ElapsedMilliseconds);
 
         }
 
@@ -99,7 +99,7 @@ namespace BELROBEX.GUIModel
             }
             
             sw.Stop();
-            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.PRF, "Services created time={0}", sw.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Services created time={0}", sw.ElapsedMilliseconds);
         }
 
 
@@ -139,7 +139,7 @@ namespace BELROBEX.GUIModel
                 }
 
                 sw.Stop();
-                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INF, "NC: end modelLoadServiceElementsTask; (time in method: {0} ms)", sw.ElapsedMilliseconds);
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: end modelLoadServiceElementsTask; (time in method: {0} ms)", sw.ElapsedMilliseconds);
             }
             );
             modelLoadServiceElementsTask.Start();

@@ -35,7 +35,7 @@ namespace BELROBEX.GUIModel
             if (!this.result.Success)
             {
                 // nothing to display if the children could not be retrieved
-                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.WRN, GuiTranslation.Translate("GetChildren") + " " + GuiTranslation.Translate(this.result.ErrorCodes[0].ErrorText.ToString()));
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Warning, GuiTranslation.Translate("GetChildren") + " " + GuiTranslation.Translate(this.result.ErrorCodes[0].ErrorText.ToString()));
                 this.OnGetChildrenDone();
                 return;
             }
@@ -57,7 +57,7 @@ namespace BELROBEX.GUIModel
                             }
                             else
                             {
-                                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.ERR, "Connection child not found: lap {0}", childAddress);
+                                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, "Connection child not found: lap {0}", childAddress);
                             }
 
                         }

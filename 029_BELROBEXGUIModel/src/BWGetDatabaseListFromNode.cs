@@ -26,7 +26,7 @@ namespace BELROBEX.GUIModel
                                          IEnumerable<MeasuredCard> csms,
                                          string nodeIpAddress)
         {
-            Logging.Write(KnownTracer.MainWindowTracer, TracingLevel.ESSENTIAL, "BWGetDatabaseListFromNode node: {0}, ip {1}",
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "BWGetDatabaseListFromNode node: {0}, ip {1}",
                 measuredNode.ElementAddress, nodeIpAddress);
             this.measuredNode = measuredNode;
             // Copies the cards into a new list, so later changes to the caller's sequence do not
@@ -52,7 +52,7 @@ namespace BELROBEX.GUIModel
         public void OnBackgroundWorkerDone(MethodResult result)
         {
             // Logged even when nobody is subscribed, so every completion leaves a trace.
-            Logging.Write(KnownTracer.MainWindowTracer, TracingLevel.ESSENTIAL, "BWGetDatabaseListFromNode Done node: {0}, ip {1}",
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "BWGetDatabaseListFromNode Done node: {0}, ip {1}",
                 measuredNode.ElementAddress, nodeIpAddress);
 
             if (BwDoneEvent != null)

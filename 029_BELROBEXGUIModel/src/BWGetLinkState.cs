@@ -52,7 +52,7 @@ namespace BELROBEX.GUIModel
             }
             catch (Exception exe)
             {
-                Logging.Write(KnownTracer.MainWindowTracer, TracingLevel.ERROR, "BWGetLinkState: OnRunWorkerCompleted: {0}", exe.Message);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "BWGetLinkState: OnRunWorkerCompleted: {0}", exe.Message);
             }
         }
     }

@@ -48,13 +48,13 @@ namespace BELROBEX.GUIModel
                     // overwrites result.
                     Statics.ItsIModel.AddToDcnEntryPoints(new EntryPoint(entryPoint, true), ref this.result);
                 }
-                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INF, "LoadModelMeasuredModel: found {0} entry points", listEntryPoints.Count);
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "LoadModelMeasuredModel: found {0} entry points", listEntryPoints.Count);
             }
             else
             {
                 // The format string has no placeholder, so the error text passed here is not
                 // written to the log.
-                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INF, "LoadModelMeasuredModel: Get entry points failed", this.result.Errors.ToString());
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "LoadModelMeasuredModel: Get entry points failed", this.result.Errors.ToString());
             }
             
             // The event is raised on failure too; subscribers must check the result inside the

@@ -50,7 +50,7 @@ namespace BELROBEX.GUIModel
                     {
                         // A link the model cannot create is logged and skipped, and the loop
                         // continues.
-                        Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.ERR, "BWNCGetAllConfiguredLinks::OnRunWorkerCompleted: Configured Link address {0}, Link was NOT created!", linkData.LinkAddress);
+                        Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, "BWNCGetAllConfiguredLinks::OnRunWorkerCompleted: Configured Link address {0}, Link was NOT created!", linkData.LinkAddress);
                     }
                 }
             }

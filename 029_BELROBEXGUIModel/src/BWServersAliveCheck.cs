@@ -62,7 +62,7 @@ namespace BELROBEX.GUIModel
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.MainWindowTracer, TracingLevel.ESSENTIAL, "ping failed: Ping error count: {0}", errorPings.ToString());
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error, "ping failed: Ping error count: {0}", errorPings.ToString());
                     // The logged count is the value before this increment. No sleep follows a
                     // failed ping, so the next attempt starts at once.
                     errorPings++;
@@ -70,7 +70,7 @@ namespace BELROBEX.GUIModel
                     // row. A limit of 0 or less is never met.
                     if (errorPings == consecutiveErrorPings)
                     {
-                        Logging.Write(KnownTracer.MainWindowTracer, TracingLevel.ESSENTIAL, "ping action failed: max Ping error reached");
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Error, "ping action failed: max Ping error reached");
                         pingOk = false;
                         result = pingResult;
                     }

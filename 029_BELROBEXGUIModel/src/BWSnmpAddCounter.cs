@@ -45,7 +45,7 @@ namespace BELROBEX.GUIModel
             }
 
 
-            Logging.Write(KnownTracer.MainWindowTracer, TracingLevel.INFO, "SNMP Northbound reports {0} counters", counters.Count);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "SNMP Northbound reports {0} counters", counters.Count);
             // Cleared before adding, so the model ends up with exactly the server's list and no
             // duplicates from earlier loads.
             Statics.ItsIModel.ClearSnmpNorthboundCounters();

@@ -57,7 +57,7 @@ namespace BELROBEX.GUIModel
                     }
                     else
                     {
-                        Logging.Write((KnownTracer)DefaultTracer.TracerModuleGui, TracingLevel.INFO, "BWUpdateAllGroupStates, group {0} not found", groupData.GroupAddress);
+                        Logging.Write((KnownTracer)DefaultTracer.TracerModuleGui, TracingLevel.Information, "BWUpdateAllGroupStates, group {0} not found", groupData.GroupAddress);
                     }
                 }
                 // Raised only on success; a failure shows the message box and never notifies

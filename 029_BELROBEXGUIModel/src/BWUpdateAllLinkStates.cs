@@ -54,7 +54,7 @@ namespace BELROBEX.GUIModel
             }
             catch (Exception exe)
             {
-                Logging.Write(KnownTracer.MainWindowTracer, TracingLevel.ERROR, "BWUpdateAllLinkStates: OnRunWorkerCompleted: {0}", exe.Message);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "BWUpdateAllLinkStates: OnRunWorkerCompleted: {0}", exe.Message);
             }
 
             // Outside the try, so subscribers hear about completion even when updating the links
@@ -64,7 +64,7 @@ namespace BELROBEX.GUIModel
 
         public void OnBackgroundWorkerDone(MethodResult result)
         {
-            Logging.Write(KnownTracer.MainWindowTracer, TracingLevel.ESSENTIAL, "BWUpdateAllLinkStates Done Network Monitor Id: {0}", nmId);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "BWUpdateAllLinkStates Done Network Monitor Id: {0}", nmId);
 
             if (BwDoneEvent != null)
             {

@@ -969,7 +969,7 @@ namespace BELROBEX.GUIModel
             }
             else
             {
-                Logging.Write(KnownTracer.GUIM, TracingLevel.TOP,
+                Logging.Write(KnownTracer.GUI, TracingLevel.Debug,
                     "Network Configurator reports {0} configured groups",
                     groupDataList.Count.ToString());
                 // Create groups
@@ -1004,7 +1004,7 @@ namespace BELROBEX.GUIModel
                             {
                                 // A missing child is logged and skipped, so one stale address does
                                 // not stop the rest from loading.
-                                Logging.Write(KnownTracer.GUIM, TracingLevel.MEDIUM,
+                                Logging.Write(KnownTracer.GUI, TracingLevel.Warning,
                                     "BWGetAllGroups, child {0} not found to add in group {1}",
                                     childAddress, data.GroupAddress);
                             }
@@ -1012,7 +1012,7 @@ namespace BELROBEX.GUIModel
                     }
                     else
                     {
-                        Logging.Write(KnownTracer.GUIM, TracingLevel.MEDIUM,
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Warning,
                             "BWGetAllGroups, parent group {0} not found",
                             data.GroupAddress);
                     }

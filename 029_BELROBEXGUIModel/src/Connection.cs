@@ -150,7 +150,7 @@ namespace BELROBEX.GUIModel
 
             if (!result.Success)
             {
-                Logging.Write(KnownTracer.Model, TracingLevel.ERROR, result + GuiTranslation.Translate(result.ToString()));
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, result + GuiTranslation.Translate(result.ToString()));
                 return;
             }
 
@@ -172,7 +172,7 @@ namespace BELROBEX.GUIModel
             // unset.
             if (dataHandlerNew.XTRANConnectionInfo == null)
             {
-                Logging.Write(KnownTracer.Model, TracingLevel.ERROR, "RetrieveDataHandlerError");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "RetrieveDataHandlerError");
                 return;
             }
 
@@ -246,7 +246,7 @@ namespace BELROBEX.GUIModel
 
                             if (!result.Success)
                             {
-                                Logging.Write(KnownTracer.Model, TracingLevel.ERROR, result + GuiTranslation.Translate(result.ToString()));
+                                Logging.Write(KnownTracer.GUI, TracingLevel.Error, result + GuiTranslation.Translate(result.ToString()));
                             }
                             else if (childWizardData != null)
                             {

@@ -32,7 +32,7 @@ namespace BELROBEX.GUIModel
 
 		private void DBS_WCF_Client_DefaultGraphChangedEvent(string graphName)
 		{
-			Logging.Write(KnownTracer.GuiModel, TracingLevel.INFO, "DBS WCF Event: DBS_WCF_Client_DefaultGraphChangedEvent: GraphName: {0}",graphName);
+			Logging.Write(KnownTracer.GUI, TracingLevel.Information, "DBS WCF Event: DBS_WCF_Client_DefaultGraphChangedEvent: GraphName: {0}",graphName);
 			var evt = new DBS_WCF_Command_Object(DbsEventType.DefaultGraphChanged)
 			          	{
 			          		GraphName = graphName
@@ -48,7 +48,7 @@ namespace BELROBEX.GUIModel
 		/// </summary>
 		private void DBS_WCF_Client_GraphLayoutChangedEvent(string graphName, GuiViewData guiViewData)
 		{
-			Logging.Write( KnownTracer.GuiModel, TracingLevel.INFO, "DBS WCF Event: DBS_WCF_Client_GraphLayoutChangedEvent: GraphName: {0}",graphName);			
+			Logging.Write( KnownTracer.GUI, TracingLevel.Information, "DBS WCF Event: DBS_WCF_Client_GraphLayoutChangedEvent: GraphName: {0}",graphName);			
 			var evt = new DBS_WCF_Command_Object(DbsEventType.GraphLayoutChanged)
 			          	{
 			          		GraphName = graphName,

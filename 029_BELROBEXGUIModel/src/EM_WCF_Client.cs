@@ -70,7 +70,7 @@ namespace BELROBEX.GUIModel
         {
             // GetValue is evaluated for the log text even at debug level, so a null data or a
             // failing value read throws before the command is queued.
-            Logging.Write(KnownTracer.ElementManager, TracingLevel.DEBUG, "EM_WCF_Client_ConfiguredPropertyChange for {0}: {1}, Value: {2}",
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Debug, "EM_WCF_Client_ConfiguredPropertyChange for {0}: {1}, Value: {2}",
                           address,
                           data.PropertyName, data.GetValue());
             // Configured and measured changes differ only in event type; both carry the same
@@ -81,7 +81,7 @@ namespace BELROBEX.GUIModel
 
         private void EM_WCF_Client_MeasuredPropertyChangeEvent(Address address, PropertyData data)
         {
-            Logging.Write(KnownTracer.ElementManager, TracingLevel.DEBUG, "EM_WCF_Client_MeasuredPropertyChange for {0}: {1}, Value: {2}",
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Debug, "EM_WCF_Client_MeasuredPropertyChange for {0}: {1}, Value: {2}",
                           address,
                           data.PropertyName, data.GetValue());
             var command = new EM_WCF_Command_Object(EmEventType.MeasuredPropertyChange, id, address, data, "", null, null);

@@ -480,12 +480,12 @@ namespace BELROBEX.GUIModel
 				}
 				else
 				{
-					Logging.Write(KnownTracer.CORE_MODEL, TracingLevel.ERROR, "ERROR: GetBothPropertyValues call from EM failed, measured data or configured data is null");
+					Logging.Write(KnownTracer.GUI, TracingLevel.Error, "ERROR: GetBothPropertyValues call from EM failed, measured data or configured data is null");
 				}
 			}
 			else
 			{
-				Logging.Write(KnownTracer.CORE_MODEL, TracingLevel.ERROR, "ERROR: GetBothPropertyValues call from EM failed args null");
+				Logging.Write(KnownTracer.GUI, TracingLevel.Error, "ERROR: GetBothPropertyValues call from EM failed args null");
 			}
 		}
 
@@ -500,12 +500,12 @@ namespace BELROBEX.GUIModel
 				}
 				else
 				{
-					Logging.Write(KnownTracer.CORE_MODEL, TracingLevel.ERROR, "ERROR: GetConfiguredPropertyValues call from EM failed, data is null");
+					Logging.Write(KnownTracer.GUI, TracingLevel.Error, "ERROR: GetConfiguredPropertyValues call from EM failed, data is null");
 				}
 			}
 			else
 			{
-				Logging.Write(KnownTracer.CORE_MODEL, TracingLevel.ERROR, "ERROR: GetConfiguredPropertyValues call from EM failed args null");
+				Logging.Write(KnownTracer.GUI, TracingLevel.Error, "ERROR: GetConfiguredPropertyValues call from EM failed args null");
 			}
 		}
 
@@ -526,7 +526,7 @@ namespace BELROBEX.GUIModel
 		/// </summary>
 		private void ProcessUnknowProperty(PropertyData configuredPropData, PropertyData measuredPropData)
 		{
-			Logging.Write(KnownTracer.CORE_MODEL, TracingLevel.DEBUG, "Reported property '{0}' for {1} not found ", configuredPropData.PropertyName, ElementAddress);
+			Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "Reported property '{0}' for {1} not found ", configuredPropData.PropertyName, ElementAddress);
 			MethodResult result = MethodResult.OK;
 			if (Statics.ItsIModel.GetExpanderGroup(GetType(), Model.GROUP_EXPERT_KEY) == -1)
 			{
@@ -681,13 +681,13 @@ namespace BELROBEX.GUIModel
 			}
 			else
 			{
-				Logging.Write(KnownTracer.CORE_MODEL, TracingLevel.ERROR, "ERROR: GetState call from NM failed args null");
+				Logging.Write(KnownTracer.GUI, TracingLevel.Error, "ERROR: GetState call from NM failed args null");
 			}
 		}
 
 		public void NetworkMonitorAlarmSeverityUpdate(AlarmSeverity alarmSeverity)
 		{
-			Logging.Write(KnownTracer.GUI_NM_COMMUNICATION, TracingLevel.DEBUG, "NetworkMonitorAlarmSeverityUpdate: Element {0},  old ElementStatus: {1}, NM severity: {2}", ElementAddress.ToString(), ElementStatus, alarmSeverity);
+			Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "NetworkMonitorAlarmSeverityUpdate: Element {0},  old ElementStatus: {1}, NM severity: {2}", ElementAddress.ToString(), ElementStatus, alarmSeverity);
 			EnumLedStatus oldStatus = ElementStatus;
 
 			// Minor and Warning show the same green light as AllOk, so only Major and Critical
@@ -718,7 +718,7 @@ namespace BELROBEX.GUIModel
 			if (ElementStatus != oldStatus)
 			{
 				Statics.ItsIModel.NmElementsNotifier.ElementUpdated(this);
-				Logging.Write(KnownTracer.GUI_NM_COMMUNICATION, TracingLevel.DEBUG, "NetworkMonitorAlarmSeverityUpdate: Update Element {0},  new ElementStatus: {1}", ElementAddress.ToString(), ElementStatus);
+				Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "NetworkMonitorAlarmSeverityUpdate: Update Element {0},  new ElementStatus: {1}", ElementAddress.ToString(), ElementStatus);
 			}
 		}
 
@@ -951,7 +951,7 @@ namespace BELROBEX.GUIModel
 			}
 			catch (ArgumentException e)
 			{
-				Logging.Write(KnownTracer.CORE, TracingLevel.ERROR, "AddToChildren failed : {0}", e.ToString());
+				Logging.Write(KnownTracer.GUI, TracingLevel.Error, "AddToChildren failed : {0}", e.ToString());
 				result.AddErrorCode(new CommonMethodResult(CommonErrorCode.TIMEOUT, new object[] { DEFINES.LOCK_TIMEOUT }));
 			}
 		}
@@ -978,7 +978,7 @@ namespace BELROBEX.GUIModel
 			}
 			catch (ArgumentException e)
 			{
-				Logging.Write(KnownTracer.CORE, TracingLevel.ERROR, "RemoveFromChildren failed : {0}", e.ToString());
+				Logging.Write(KnownTracer.GUI, TracingLevel.Error, "RemoveFromChildren failed : {0}", e.ToString());
 				result.AddErrorCode(new CommonMethodResult(CommonErrorCode.TIMEOUT_REMOVE, new object[] { DEFINES.LOCK_TIMEOUT }));
 			}
 		}
@@ -1194,7 +1194,7 @@ namespace BELROBEX.GUIModel
 				return (propertyTables[tableName]);
 			}
 			result.AddErrorCode(new EMMethodResult(EMErrorCode.NO_TABLE));
-			Logging.Write(KnownTracer.CORE_EM, TracingLevel.ERROR, "GetPropertyTable: Table {0} not found.", tableName);
+			Logging.Write(KnownTracer.ElementManager, TracingLevel.Error, "GetPropertyTable: Table {0} not found.", tableName);
 			return null;
 		}
 
@@ -1251,7 +1251,7 @@ namespace BELROBEX.GUIModel
 		/// </summary>
 		private void PropertyChangeSubscription_FirstSubscriberAddedEvent()
 		{
-			Logging.Write(KnownTracer.CORE_MODEL, TracingLevel.DEBUG, "PropertyChangeSubscription_FirstSubscriberAddedEvent for element {0}", ElementAddress);
+			Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "PropertyChangeSubscription_FirstSubscriberAddedEvent for element {0}", ElementAddress);
 			BWElementSubscribe backgroundWorker = new BWElementSubscribe(this, false, NotificationProfile.MEASURED_VALUE_CHANGED_NOTIFICATION, Statics.UserCookie);
 			backgroundWorker.BwDoneEvent += this.BwSubscribe_BwDoneEvent;
 			backgroundWorker.RunWorkerAsync();
@@ -1259,7 +1259,7 @@ namespace BELROBEX.GUIModel
 
 		private void PropertyChangeSubscription_NoSubscribersLeftEvent()
 		{
-			Logging.Write(KnownTracer.CORE_MODEL, TracingLevel.DEBUG, "PropertyChangeSubscription_NoSubscribersLeftEvent for element {0}", ElementAddress);
+			Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "PropertyChangeSubscription_NoSubscribersLeftEvent for element {0}", ElementAddress);
 			BWElementUnSubscribe backgroundWorker = new BWElementUnSubscribe(this, false, NotificationProfile.MEASURED_VALUE_CHANGED_NOTIFICATION, Statics.UserCookie);
 			backgroundWorker.BwDoneEvent += this.BwUnSubscribe_BwDoneEvent;
 			backgroundWorker.RunWorkerAsync();
@@ -1284,7 +1284,7 @@ namespace BELROBEX.GUIModel
 			{
 				if (BWResult.Result.Success == false)
 				{
-					Logging.Write(KnownTracer.CORE_MODEL, TracingLevel.WARNING, "Subscribe failed: {0}", ((e as BWResultEventArgs).Result.ErrorCodes[0]).ErrorText.ToString());
+					Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "Subscribe failed: {0}", ((e as BWResultEventArgs).Result.ErrorCodes[0]).ErrorText.ToString());
 				}
 			}
 		}
@@ -1295,7 +1295,7 @@ namespace BELROBEX.GUIModel
 			// An unsubscribe that fails with NOT_FOUND is expected and not logged.
 			if ((e is BWResultEventArgs) && BWResult.Result?.Success == false && (e as BWResultEventArgs).Result.ErrorCodes[0].SimpleCode != (int)CommonErrorCode.NOT_FOUND)
 			{
-				Logging.Write(KnownTracer.CORE_MODEL, TracingLevel.WARNING, "UnSubscribe failed: {0}", ((e as BWResultEventArgs).Result.ErrorCodes[0]).ErrorText.ToString());
+				Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "UnSubscribe failed: {0}", ((e as BWResultEventArgs).Result.ErrorCodes[0]).ErrorText.ToString());
 			}
 		}
 

@@ -405,7 +405,7 @@ namespace BELROBEX.GUIModel {
                 if (properties.ContainsKey(propertyName)) {
                     return properties[propertyName];
                 }
-                Logging.Write(KnownTracer.GuiModel, TracingLevel.Low, "GetProperty: Property {0} not found.", propertyName);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "GetProperty: Property {0} not found.", propertyName);
                 return null;
             }
         }

@@ -52,7 +52,7 @@ namespace BELROBEX.GUIModel
                         if (addon != null)
                         {
                             Addons.Add(addon);
-                            Logging.Write(KnownTracer.Gui, TracingLevel.Information, "LoadAddons: addon type {0}, {1}", addon, addon.Name);
+                            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "LoadAddons: addon type {0}, {1}", addon, addon.Name);
                         }
                     }
                 }

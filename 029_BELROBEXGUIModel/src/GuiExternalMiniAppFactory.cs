@@ -55,7 +55,7 @@ namespace BELROBEX.GUIModel
                         if (miniApp != null)
                         {
                             ExternalMiniApps.Add(miniApp);
-                            Logging.Write(KnownTracer.Gui, TracingLevel.Information, "LoadExternalMiniApps: External Mini App type {0}, {1}", miniApp, miniApp.Name);
+                            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "LoadExternalMiniApps: External Mini App type {0}, {1}", miniApp, miniApp.Name);
                         }
                     }
                 }

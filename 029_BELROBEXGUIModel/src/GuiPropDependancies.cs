@@ -81,7 +81,7 @@ namespace BELROBEX.GUIModel
         /// </summary>
         public void AddPropertyDependancy(Type mainPropType, int mainPropState, Type depedantPropType, int depedantPropBehaviour)
         {
-            Logging.Write(KnownTracer.EmGuiModel, TracingLevel.Debug, "AddPropertyDependancy: mainPropType {0}, mainPropState {1}, depedantPropType {2}, depedantPropBehaviour {3}",
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "AddPropertyDependancy: mainPropType {0}, mainPropState {1}, depedantPropType {2}, depedantPropBehaviour {3}",
                           new object[] { mainPropType.FullName, mainPropState.ToString(), depedantPropType.FullName, depedantPropBehaviour.ToString() });
 
             // Timing is only logged; it has no effect on the stored dependencies.
@@ -155,7 +155,7 @@ namespace BELROBEX.GUIModel
             }
 
             stopWatch.Stop();
-            Logging.Write(KnownTracer.EmGuiModel, TracingLevel.Info, "AddPropertyDependancy finished : time in method: {0}", new object[] { stopWatch.ElapsedMilliseconds });
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "AddPropertyDependancy finished : time in method: {0}", new object[] { stopWatch.ElapsedMilliseconds });
         }
 
         /// <summary>

@@ -112,7 +112,7 @@ namespace BELROBEX.GUIModel
 
         public override void UpdateMeasuredPropertyValue(string value, PropertyData propdata, bool valueValid, bool isDirty = false)
         {
-            Logging.Write(KnownTracer.EmGui, TracingLevel.Debug, "UNKNOWNPROPERTY UpdateMeasuredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}", Element.ElementAddress, NetworkDefinition, valueValid, value,PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "UNKNOWNPROPERTY UpdateMeasuredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}", Element.ElementAddress, NetworkDefinition, valueValid, value,PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
             // Values are translated before routing, so every branch and log below sees the
             // translated text.
             value = this.GetTranslatedValue(value);
@@ -120,26 +120,26 @@ namespace BELROBEX.GUIModel
             switch (PropertyType)
             {
                 case PropertyType.Database:
-                    Logging.Write(KnownTracer.EmGui, TracingLevel.Debug, "UNKNOWNPROPERTY DATABASE UpdateMeasuredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4} NO ACTION!", Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "UNKNOWNPROPERTY DATABASE UpdateMeasuredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4} NO ACTION!", Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
                     break;
 
                 case PropertyType.Indication:
-                    Logging.Write(KnownTracer.EmGui, TracingLevel.Debug, "UNKNOWNPROPERTY INDICATION UpdateMeasuredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}", Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "UNKNOWNPROPERTY INDICATION UpdateMeasuredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}", Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
                     this.UpdateMeasuredPropertyValueToVisibleValues(value, propdata, valueValid);
                     break;
 
                 case PropertyType.WriteThrough:
-                    Logging.Write(KnownTracer.EmGui, TracingLevel.Debug, "UNKNOWNPROPERTY WRITETHROUGH UpdateMeasuredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}", Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "UNKNOWNPROPERTY WRITETHROUGH UpdateMeasuredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}", Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
                     this.UpdateMeasuredPropertyValueToVisibleValues(value, propdata, valueValid);
                     break;
 
                 case PropertyType.CachedWriteThrough:
-                    Logging.Write(KnownTracer.EmGui, TracingLevel.Debug, "UNKNOWNPROPERTY CACHEDWRITETHROUGH UpdateMeasuredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}", Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "UNKNOWNPROPERTY CACHEDWRITETHROUGH UpdateMeasuredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}", Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
                     this.UpdateMeasuredPropertyValueToVisibleValues(value, propdata, valueValid);
                     break;
 
                 case PropertyType.Setting:
-                    Logging.Write(KnownTracer.EmGui, TracingLevel.Debug, "UNKNOWNPROPERTY SETTING UpdateMeasuredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}", Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "UNKNOWNPROPERTY SETTING UpdateMeasuredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}", Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
                     // A setting shows the measured value as its main value only when the active
                     // behaviour is Reading; otherwise it goes to the extra values.
                     if (PropertyBehaviours[ActiveBehaviour].EmPropertyType == PropertyType.Reading)
@@ -153,17 +153,17 @@ namespace BELROBEX.GUIModel
                     break;
 
                 case PropertyType.Reading:
-                    Logging.Write(KnownTracer.EmGui, TracingLevel.Debug, "UNKNOWNPROPERTY READING UpdateMeasuredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}", Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "UNKNOWNPROPERTY READING UpdateMeasuredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}", Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
                     this.UpdateMeasuredPropertyValueToVisibleValues(value, propdata, valueValid);
                     break;
 
                 case PropertyType.ReadThrough:
-                    Logging.Write(KnownTracer.EmGui, TracingLevel.Debug, "UNKNOWNPROPERTY READTHROUGH UpdateMeasuredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}", Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "UNKNOWNPROPERTY READTHROUGH UpdateMeasuredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}", Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
                     this.UpdateMeasuredPropertyValueToVisibleValues(value, propdata, valueValid);
                     break;
 
                 case PropertyType.Information:
-                    Logging.Write(KnownTracer.EmGui, TracingLevel.Debug, "UNKNOWNPROPERTY INFORMATION UpdateMeasuredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4} NO ACTION!", Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "UNKNOWNPROPERTY INFORMATION UpdateMeasuredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4} NO ACTION!", Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
                     break;
 
             }
@@ -176,14 +176,14 @@ namespace BELROBEX.GUIModel
             switch (PropertyType)
             {
                 case PropertyType.Database:
-                    Logging.Write(KnownTracer.EmGui, TracingLevel.Debug, "UNKNOWNPROPERTY DATABASE UpdateConfiguredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}", Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "UNKNOWNPROPERTY DATABASE UpdateConfiguredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}", Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
                     this.UpdateConfiguredPropertyValueToVisibleValues(value, propdata, valueValid);
                     break;
 
                 case PropertyType.Indication:
                     // Indication clears the visible text and selection instead of showing the
                     // configured value; the post condition check still receives that value.
-                    Logging.Write(KnownTracer.EmGui, TracingLevel.Debug, "UNKNOWNPROPERTY INDICATION UpdateConfiguredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}", Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "UNKNOWNPROPERTY INDICATION UpdateConfiguredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}", Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
                     CheckPropertyCondition();
                     ValidProperty = valueValid;
                     base.PropertyImplementationGUI.VisibleInfoValue = "";
@@ -192,27 +192,27 @@ namespace BELROBEX.GUIModel
                     break;
 
                 case PropertyType.WriteThrough:
-                    Logging.Write(KnownTracer.EmGui, TracingLevel.Debug, "UNKNOWNPROPERTY WRITETHROUGH UpdateConfiguredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4} NO ACTION!", Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "UNKNOWNPROPERTY WRITETHROUGH UpdateConfiguredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4} NO ACTION!", Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
                     break;
 
                 case PropertyType.Setting:
-                    Logging.Write(KnownTracer.EmGui, TracingLevel.Debug, "UNKNOWNPROPERTY SETTING UpdateConfiguredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}", Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "UNKNOWNPROPERTY SETTING UpdateConfiguredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}", Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
                     this.UpdateConfiguredPropertyValueToVisibleValues(value, propdata, valueValid);
                     break;
 
                 case PropertyType.Reading:
-                    Logging.Write(KnownTracer.EmGui, TracingLevel.Debug, "UNKNOWNPROPERTY READING UpdateConfiguredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}", Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "UNKNOWNPROPERTY READING UpdateConfiguredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}", Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
                     // For readings the configured value is secondary, so it goes to the extra
                     // values while measured values fill the visible ones.
                     this.UpdateConfiguredPropertyValueToExtraValues(value, propdata, valueValid);
                     break;
 
                 case PropertyType.ReadThrough:
-                    Logging.Write(KnownTracer.EmGui, TracingLevel.Debug, "UNKNOWNPROPERTY READTHROUGH UpdateConfiguredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4} NO ACTION!", Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "UNKNOWNPROPERTY READTHROUGH UpdateConfiguredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4} NO ACTION!", Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
                     break;
 
                 case PropertyType.Information:
-                    Logging.Write(KnownTracer.EmGui, TracingLevel.Debug, "UNKNOWNPROPERTY INFORMATION UpdateConfiguredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}", Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "UNKNOWNPROPERTY INFORMATION UpdateConfiguredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}", Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
                     this.UpdateConfiguredPropertyValueToVisibleValues(value, propdata, valueValid);
                     break;
             }

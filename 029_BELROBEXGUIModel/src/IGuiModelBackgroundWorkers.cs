@@ -23,7 +23,7 @@ namespace BELROBEX.GUIModel
 
         public BwSetTablePropertyValue(IElement element, PropertyData emPropData, SetTo setTo, Cookie cookie)
         {
-            Logging.Write(KnownTracer.Gui, TracingLevel.Info, "BWSetPropertyValues for element {0}", element.ElementAddress);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "BWSetPropertyValues for element {0}", element.ElementAddress);
             this.emPropData = emPropData;
             this.setTo = setTo;
             this.cookie = cookie;
@@ -52,10 +52,10 @@ namespace BELROBEX.GUIModel
         /// </summary>
         protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
         {
-            Logging.Write(KnownTracer.Gui, TracingLevel.Info, "BWSetPropertyValues complete for element {0}", element.ElementAddress);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "BWSetPropertyValues complete for element {0}", element.ElementAddress);
             if (!result.Success || result.HasWarnings)
             {
-                Logging.Write(KnownTracer.Gui, TracingLevel.Error,
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error,
                     "BWSetPropertyValues action failed for property: {0}: {1}", emPropData.PropertyName, result.ErrorCodes[0].ErrorText);
             }
         }
@@ -133,14 +133,14 @@ namespace BELROBEX.GUIModel
         {
             if (propIdList.Count == 0)
             {
-                Logging.Write(KnownTracer.Gui, TracingLevel.Info,
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information,
                     "BWGetPropertyValues for element {0}, Selection: {1}, All properties", element.ElementAddress, selection);
             }
             else
             {
                 foreach (PropertyIdentifier propId in propIdList)
                 {
-                    Logging.Write(KnownTracer.Gui, TracingLevel.Info,
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information,
                         "BWGetPropertyValues for element {0}, Selection: {1}, PropertyName {2}", element.ElementAddress, selection, propId.PropertyName);
                 }
             }
@@ -224,7 +224,7 @@ namespace BELROBEX.GUIModel
                     foreach (PropertyData data in propData)
                     {
                         if (data != null)
-                            Logging.Write(KnownTracer.Gui, TracingLevel.Info,
+                            Logging.Write(KnownTracer.GUI, TracingLevel.Information,
                                 "BWGetPropertyValues complete for element {0}, Selection: {1}, PropertyName {2}, Value: {3}, Dirty: {4}",
                                 element.ElementAddress, selection, data.PropertyName, data.GetValue(), isDirty);
                     }
@@ -232,7 +232,7 @@ namespace BELROBEX.GUIModel
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.System, TracingLevel.Error, "BWGetPropertyValues: OnRunWorkerCompleted: {0}",
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "BWGetPropertyValues: OnRunWorkerCompleted: {0}",
                     ex.Message);
             }
         }       
@@ -274,14 +274,14 @@ namespace BELROBEX.GUIModel
         {
             if (propIdList.Count == 0)
             {
-                Logging.Write(KnownTracer.Gui, TracingLevel.Info,
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information,
                     "BWGetBothPropertyValues for element {0}, All properties", element.ElementAddress);
             }
             else
             {
                 foreach (PropertyIdentifier propId in propIdList)
                 {
-                    Logging.Write(KnownTracer.Gui, TracingLevel.Info,
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information,
                         "BWGetBothPropertyValues for element {0}, PropertyName {1}", element.ElementAddress, propId.PropertyName);
                 }
             }
@@ -307,7 +307,7 @@ namespace BELROBEX.GUIModel
                         }
                         else
                         {
-                            Logging.Write(KnownTracer.System, TracingLevel.Error, "Unknown element manager id");
+                            Logging.Write(KnownTracer.GUI, TracingLevel.Error, "Unknown element manager id");
                         }
                     }
                     break;
@@ -334,7 +334,7 @@ namespace BELROBEX.GUIModel
             {
                 foreach (PropertyData data in configuredPropData)
                 {
-                        Logging.Write(KnownTracer.Gui, TracingLevel.Info,
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Information,
                             "BWGetPropertyValues complete for element {0}, PropertyName {1}, Configured Value: {2}", element.ElementAddress, data.PropertyName, data.GetValue());
                 }
             }
@@ -342,7 +342,7 @@ namespace BELROBEX.GUIModel
             {
                 foreach (PropertyData data in measuredPropData)
                 {
-                    Logging.Write(KnownTracer.Gui, TracingLevel.Info,
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information,
                         "BWGetPropertyValues complete for element {0}, PropertyName {1}, Measuered Value: {2}", element.ElementAddress, data.PropertyName, data.GetValue());
                 }
             }
@@ -376,7 +376,7 @@ namespace BELROBEX.GUIModel
 
         public BWGetNetworkMonitorState(IModelElement element, Cookie cookie)
         {
-            Logging.Write(KnownTracer.Gui, TracingLevel.Info, "BWGetNetworkMonitorState for element {0}", element.ElementAddress);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "BWGetNetworkMonitorState for element {0}", element.ElementAddress);
             this.element = element;
             this.cookie = cookie;
         }

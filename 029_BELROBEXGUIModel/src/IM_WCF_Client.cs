@@ -116,7 +116,7 @@ namespace BELROBEX.GUIModel
         {
             // Entry point, configured and measured property changes all carry an address and
             // property data, and only the event type separates them.
-            Logging.Write(KnownTracer.InvMgrMessage, TracingLevel.DEBUG, "IM WCF Event: IM_WCF_Client_EntryPointPropertyChangeEvent: {0} {1}",
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Debug, "IM WCF Event: IM_WCF_Client_EntryPointPropertyChangeEvent: {0} {1}",
                           address.ToString(), data.PropertyName);
             var command = new IM_WCF_Command_Object(ImEventType.EntryPointPropertyChange, null, null, address, data, null);
             Statics.ItsIModel.AddToImEventQueue(command);
@@ -124,7 +124,7 @@ namespace BELROBEX.GUIModel
 
         private void IM_WCF_Client_ConfiguredPropertyChangeEvent(Address address, PropertyData data)
         {
-            Logging.Write(KnownTracer.InvMgrMessage, TracingLevel.DEBUG,
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Debug,
                           "IM WCF Event: IM_WCF_Client_ConfiguredPropertyChangeEvent: {0} {1}",
                           address.ToString(), data.PropertyName);
             var command = new IM_WCF_Command_Object(ImEventType.ConfiguredPropertyChangeEvent, null, null, address, data, null);
@@ -133,7 +133,7 @@ namespace BELROBEX.GUIModel
 
         private void IM_WCF_Client_MeasuredPropertyChangeEvent(Address address, PropertyData data)
         {
-            Logging.Write(KnownTracer.InvMgrMessage, TracingLevel.DEBUG,
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Debug,
                           "IM WCF Event: IM_WCF_Client_MeasuredPropertyChangeEvent: {0} {1}",
                           address.ToString(), data.PropertyName);
             var command = new IM_WCF_Command_Object(ImEventType.MeasuredPropertyChangeEvent, null, null, address, data, null);
@@ -144,7 +144,7 @@ namespace BELROBEX.GUIModel
         {
             // Name and IpAddress are dereferenced for the log, so an entry point with either of
             // them null throws and nothing is queued.
-            Logging.Write(KnownTracer.InvMgrMessage, TracingLevel.DEBUG,
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Debug,
                           "IM WCF Event: EntryPointDeletedEvent: {0} {1}",
                           entryPointData.Name.ToString(), entryPointData.IpAddress.ToString());
             // Added and deleted entry point commands carry only the entry point data; the address
@@ -155,7 +155,7 @@ namespace BELROBEX.GUIModel
 
         private void IM_WCF_Client_EntryPointAddedEvent(EntryPointData entryPointData)
         {
-            Logging.Write(KnownTracer.InvMgrMessage, TracingLevel.DEBUG,
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Debug,
                           "IM WCF Event: EntryPointAddedEvent: {0} {1}",
                           entryPointData.Name.ToString(), entryPointData.IpAddress.ToString());
             var command = new IM_WCF_Command_Object(ImEventType.EntryPointAdded, null, entryPointData, null, null, null);

@@ -73,13 +73,13 @@ namespace BELROBEX.GUIModel
         {
             if (LicenseUsageUpdateEvent != null)
             {
-                Logging.Write(KnownTracer.GuiModel, TracingLevel.INFO, "LicenseUsageUpdateEventTrigger: LicenseUsageChange {0}", licenseInfo.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "LicenseUsageUpdateEventTrigger: LicenseUsageChange {0}", licenseInfo.ToString());
                 LicenseUsageUpdateEvent(licenseInfo);
             }
 
             if (LicenseUsageTileUpdateEvent != null)
             {
-                Logging.Write(KnownTracer.GuiModel, TracingLevel.INFO, "LicenseUsageUpdateEventTrigger: LicenseUsageTileUpdate {0}", licenseInfo.TileAlarm.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "LicenseUsageUpdateEventTrigger: LicenseUsageTileUpdate {0}", licenseInfo.TileAlarm.ToString());
                 // Tile subscribers get only the severity, not the counts.
                 LicenseUsageTileUpdateEvent(licenseInfo.TileAlarm);
             }
@@ -100,7 +100,7 @@ namespace BELROBEX.GUIModel
         /// </summary>
         private void LM_WCF_Client_LicenseUsageChangeEvent(LicenseType licenseType, int avail, int reserved, int used, Common.LicensesTileSeverity tileAlarm)
         {
-            Logging.Write(KnownTracer.GuiModel, TracingLevel.INFO, "LM WCF Event: LicenseUsageChangeEvent:");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "LM WCF Event: LicenseUsageChangeEvent:");
             var evt = new LM_WCF_Command_Object(LmEventType.LicenseUsageChange, 
                     new LM_WCF_Command_LicenseInfo_Object(
                     licenseType,

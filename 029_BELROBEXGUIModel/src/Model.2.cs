@@ -386,14 +386,14 @@ namespace BELROBEX.GUIModel
         public void CheckLoadBusy()
         {
             var result = MethodResult.OK;
-            Logging.Write(KnownTracer.GUIModel, TracingLevel.TL_0, "CheckLoadBusy Start");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "CheckLoadBusy Start");
             var timerInMethod = Stopwatch.StartNew();
 
             // The block window is raised only when the call reports busy and succeeds. A failed
             // call, or a client that is not an IWCFNetworkConfigurator, skips the whole block.
             if ((IWCF_NC as IWCFNetworkConfigurator)?.IsLoadBusy(Statics.UserCookie, out result) == true && result.Success == true)
             {
-                Logging.Write(KnownTracer.GUIModel, TracingLevel.TL_0, "CheckLoadBusy Load busy");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "CheckLoadBusy Load busy");
 
                 // Instead of waiting for an event, a worker polls the server until the load ends.
                 // BackgroundWorker raises RunWorkerCompleted through the synchronization context
@@ -407,19 +407,19 @@ namespace BELROBEX.GUIModel
                 // another poller but shows nothing new.
                 if (Statics.BlockActionsWindowViewModel == null)
                 {
-                    Logging.Write(KnownTracer.GUIModel, TracingLevel.TL_0, "CheckLoadBusy ShowMessage");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "CheckLoadBusy ShowMessage");
                     Statics.BlockActionsWindowViewModel = new BlockActionsWindowViewModel(GuiTranslation.Translate("GuiBlockedLoadTitle", ModuleType.GuiSdk),
                                                                                                                    GuiTranslation.Translate("GuiBlockedLoadMessage", ModuleType.GuiSdk));
                     Statics.BlockActionsWindowViewModel.ShowWindow(null);
-                    Logging.Write(KnownTracer.GUIModel, TracingLevel.TL_0, "CheckLoadBusy ShowMessage End");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "CheckLoadBusy ShowMessage End");
                 }
             }
-            Logging.Write(KnownTracer.GUIModel, TracingLevel.TL_0, "CheckLoadBusy finished (time in method: {0})", timerInMethod.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "CheckLoadBusy finished (time in method: {0})", timerInMethod.ElapsedMilliseconds);
         }
 
         private void BgWorkerRunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            Logging.Write(KnownTracer.GUIModel, TracingLevel.TL_0, "CheckLoadBusy BgWorkerRunWorkerCompleted");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "CheckLoadBusy BgWorkerRunWorkerCompleted");
             // Both this handler and the worker close and clear the shared view model. Whichever
             // runs first closes it, and the other finds null.
             if (Statics.BlockActionsWindowViewModel != null)
@@ -432,7 +432,7 @@ namespace BELROBEX.GUIModel
         private void CheckLoadStillbusy(object sender, DoWorkEventArgs e)
         {
             var result = MethodResult.OK;
-            Logging.Write(KnownTracer.GUIModel, TracingLevel.TL_0, "CheckLoadStillbusy start ");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "CheckLoadStillbusy start ");
             var timerInMethod = Stopwatch.StartNew();
 
             bool isBusy = true;
@@ -452,13 +452,13 @@ namespace BELROBEX.GUIModel
                 Statics.BlockActionsWindowViewModel.CloseWindow();
                 Statics.BlockActionsWindowViewModel = null;
             }
-            Logging.Write(KnownTracer.GUIModel, TracingLevel.TL_0, "CheckLoadStillbusy finished (time in method: {0})", timerInMethod.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "CheckLoadStillbusy finished (time in method: {0})", timerInMethod.ElapsedMilliseconds);
         }
         #endregion
 
         public void GetWCFInfo()
         {
-            Logging.Write(KnownTracer.GUIModel, TracingLevel.TL_0, "GetWCFInfo");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "GetWCFInfo");
             var result = MethodResult.OK;
             var timerInMethod = Stopwatch.StartNew();
 
@@ -511,7 +511,7 @@ namespace BELROBEX.GUIModel
 
             IWCF_SN?.Subscribe(NotificationProfile.All, Statics.UserCookie, out result);
 
-            Logging.Write(KnownTracer.GUIModel, TracingLevel.TL_0, "GetWCFInfo finished (time in method: {0})", timerInMethod.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "GetWCFInfo finished (time in method: {0})", timerInMethod.ElapsedMilliseconds);
         }
 
         public void GetTXCareLoadBusyBW(object sender, DoWorkEventArgs e)
@@ -575,7 +575,7 @@ namespace BELROBEX.GUIModel
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.GUIModel, TracingLevel.TL_3, "DisposeAllWCFClients: {0}", ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "DisposeAllWCFClients: {0}", ex.ToString());
             }
             // Outside the try, so the stopped notification is raised even when a Dispose threw.
             Statics.OnServersStopped();

@@ -78,7 +78,7 @@ namespace BELROBEX.GUIModel
             var trans = GuiTranslation.TranslateOrNull(errorString);
             if (trans == null)
             {
-                Logging.Write(KnownTracer.EM, TracingLevel.INFO, "Translation failed for event {0}", errorString);
+                Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Translation failed for event {0}", errorString);
                 trans = errorString;
             }
             return trans;
@@ -105,7 +105,7 @@ namespace BELROBEX.GUIModel
         {
             if (!((BWResultEventArgs) e).Result.Success)
             {
-                Logging.Write(KnownTracer.EM, TracingLevel.WARN, "Server ping failed: {0}", (e as BWResultEventArgs)?.Result.ErrorCodes[0].ErrorText);
+                Logging.Write(KnownTracer.ElementManager, TracingLevel.Warning, "Server ping failed: {0}", (e as BWResultEventArgs)?.Result.ErrorCodes[0].ErrorText);
                 if ((e as BWResultEventArgs)?.Result.ErrorCodes[0].ErrorText == "generalNCException")
                 {
                     ToolWindowViewModel _errormsg = new ToolWindowViewModel(GuiTranslation.Translate("PingError"),
@@ -406,7 +406,7 @@ namespace BELROBEX.GUIModel
                     var isWarn = bwCrN.Result.Success && bwCrN.Result.HasWarnings;
                     var msg = GuiTranslation.Translate("ErrorCode", ModuleType.NC) + " : " +
                                            bwCrN.Result.SimpleCode.ToString() + " " + bwCrN.Result.ToString();
-                    Logging.Write(KnownTracer.EM, (isWarn ? TracingLevel.INFO : TracingLevel.WARN), msg);
+                    Logging.Write(KnownTracer.ElementManager, (isWarn ? TracingLevel.Information : TracingLevel.Warning), msg);
 
                     var tx = bwCrN.Result.ErrorCodes[0].Code + "\r\n\r\n" +
                              GuiTranslation.Translate(bwCrN.Result.ErrorCodes[0].ErrorText);
@@ -760,7 +760,7 @@ namespace BELROBEX.GUIModel
                             ep.ProcessProperty(propData);
                         else
                         {
-                            Logging.Write(KnownTracer.INTERFACE_ADJUST, TracingLevel.WARN, String.Format("PropertyChanged for unknown ROOT element {0} ({1}.{2}={3})", elAdd, propData.PropertyName, propData.RowIndex, propData.GetValue()));
+                            Logging.Write(KnownTracer.GUI, TracingLevel.Warning, String.Format("PropertyChanged for unknown ROOT element {0} ({1}.{2}={3})", elAdd, propData.PropertyName, propData.RowIndex, propData.GetValue()));
                         }
 
                     }
@@ -782,7 +782,7 @@ namespace BELROBEX.GUIModel
             }
             else
             {
-                Logging.Write(KnownTracer.INTERFACE_ADJUST, TracingLevel.WARN, String.Format("PropertyChanged for unknown element {0} ({1}.{2}={3})", elAdd, propData.PropertyName, propData.RowIndex, propData.GetValue()));
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, String.Format("PropertyChanged for unknown element {0} ({1}.{2}={3})", elAdd, propData.PropertyName, propData.RowIndex, propData.GetValue()));
             }
 
         }

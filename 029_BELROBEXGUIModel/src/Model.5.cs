@@ -103,7 +103,7 @@ namespace BELROBEX.GUIModel
                             }
                         }
 
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.SEVERE, "ModelGetConfiguredElement, element not found : {0}", elementaddress.ToString());
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Error, "ModelGetConfiguredElement, element not found : {0}", elementaddress.ToString());
 
                         return default(T);
                     case AddressType.Measurement:
@@ -115,7 +115,7 @@ namespace BELROBEX.GUIModel
                             }
                         }
 
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.SEVERE, "ModelGetConfiguredElement, element not found : {0}", elementaddress.ToString());
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Error, "ModelGetConfiguredElement, element not found : {0}", elementaddress.ToString());
 
                         return default(T);
                     case AddressType.Result:
@@ -136,7 +136,7 @@ namespace BELROBEX.GUIModel
                             }   
                         }
 
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.SEVERE, "ModelGetConfiguredElement, element not found : {0}", elementaddress.ToString());
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Error, "ModelGetConfiguredElement, element not found : {0}", elementaddress.ToString());
 
                         return default(T);
                     case AddressType.Service:
@@ -189,7 +189,7 @@ namespace BELROBEX.GUIModel
                                 }
                             }
                         }
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.SEVERE, "ModelGetConfiguredElement, element not found : {0}", elementaddress.ToString());
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Error, "ModelGetConfiguredElement, element not found : {0}", elementaddress.ToString());
 
                         return default(T);
                     case AddressType.Protocol:
@@ -224,7 +224,7 @@ namespace BELROBEX.GUIModel
                                 }
                             }
                         }
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.SEVERE, "ModelGetConfiguredElement, element not found : {0}", elementaddress.ToString());
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Error, "ModelGetConfiguredElement, element not found : {0}", elementaddress.ToString());
 
                         return default(T);
                     case AddressType.Group:
@@ -235,11 +235,11 @@ namespace BELROBEX.GUIModel
                                 return val.Value as T;
                             }
                         }
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.SEVERE, "ModelGetConfiguredElement, element not found : {0}", elementaddress.ToString());
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Error, "ModelGetConfiguredElement, element not found : {0}", elementaddress.ToString());
 
                         return default(T);
                     default:
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.SEVERE, "ModelGetConfiguredElement, element not found : {0}", elementaddress.ToString());
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Error, "ModelGetConfiguredElement, element not found : {0}", elementaddress.ToString());
 
                         return default(T);
                 }
@@ -334,7 +334,7 @@ namespace BELROBEX.GUIModel
 
                         return default(T);
                     default:
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.SEVERE, "ModelGetElement, element not found : {0}", elementaddress.ToString());
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Error, "ModelGetElement, element not found : {0}", elementaddress.ToString());
 
                         return default(T);
                 }
@@ -409,8 +409,8 @@ namespace BELROBEX.GUIModel
                     catch (Exception ex)
                     {
                         Logging.Write(
-                            BELROBEX.Common.KnownTracer.GUIModel,
-                            TracingLevel.SEVERE,
+                            BELROBEX.Common.KnownTracer.GUI,
+                            TracingLevel.Error,
                             "Exception in Task that handles {0} Callback Events!" + Environment.NewLine + "Message: {1}" + Environment.NewLine + "StackTrace: {2}",
                             checkForCallbackEventsAction.Method.Name,
                             ex.Message,
@@ -445,11 +445,11 @@ namespace BELROBEX.GUIModel
                 switch (dbsw.Eventtype)
                 {
                     case DbsEventType.DefaultGraphChanged:
-                        Logging.Write(KnownTracer.NMHandler, TracingLevel.INFO, @"DBS Event: DefaultGraphChanged for {0}", dbsw.GraphName);
+                        Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Information, @"DBS Event: DefaultGraphChanged for {0}", dbsw.GraphName);
                         Statics.ItsIModel.GraphsLayoutService.SetDefaultLayout(dbsw.GraphName, false);
                         break;
                     case DbsEventType.GraphLayoutChanged:
-                        Logging.Write(KnownTracer.NMHandler, TracingLevel.INFO, @"DBS Event: GraphLayoutChanged for {0}", dbsw.GraphName);
+                        Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Information, @"DBS Event: GraphLayoutChanged for {0}", dbsw.GraphName);
                         Statics.ItsIModel.GraphsLayoutService.SaveLayout(dbsw.GraphName, GraphLayoutInfo.FromGuiViewData(dbsw.GuiViewData), false);
                         break;
                 }
@@ -468,13 +468,13 @@ namespace BELROBEX.GUIModel
                     case EmEventType.ConfiguredPropertyChange:
                         // The value is read for the log before the change is applied, so a failing
                         // GetValue stops the change from being applied as well.
-                        Logging.Write(KnownTracer.NMHandler,TracingLevel.INFO,@"EM Event: ConfiguredPropertyChange for {0}: {1}, Value: {2}", emw.CallbackAddress.ToString(), emw.CallbackData.PropertyName, emw.CallbackData.GetValue());
+                        Logging.Write(KnownTracer.NetworkMonitor,TracingLevel.Information,@"EM Event: ConfiguredPropertyChange for {0}: {1}, Value: {2}", emw.CallbackAddress.ToString(), emw.CallbackData.PropertyName, emw.CallbackData.GetValue());
                         // Configured and measured changes from EM reach the same PropertyChanged
                         // entry point. They differ only in the property type passed.
                         Statics.ItsIModel.PropertyChanged(emw.CallbackAddress, emw.CallbackData, ChangedPropertyType.CONFIGURED, EnumPropertyChangeOrigin.eEm);
                         break;
                     case EmEventType.MeasuredPropertyChange:
-                        Logging.Write(KnownTracer.NMHandler, TracingLevel.INFO, @"EM Event: MeasuredPropertyChange for {0}: {1}, Value: {2}", emw.CallbackAddress.ToString(), emw.CallbackData.PropertyName, emw.CallbackData.GetValue());
+                        Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Information, @"EM Event: MeasuredPropertyChange for {0}: {1}, Value: {2}", emw.CallbackAddress.ToString(), emw.CallbackData.PropertyName, emw.CallbackData.GetValue());
                         Statics.ItsIModel.PropertyChanged(emw.CallbackAddress, emw.CallbackData, ChangedPropertyType.MEASURED, EnumPropertyChangeOrigin.eEm);
                         break;
                 }
@@ -491,82 +491,82 @@ namespace BELROBEX.GUIModel
                 switch (nmw.Eventtype)
                 {
                     case NmEventType.MonitorAlarmSeverityChanged:
-                        Logging.Write(KnownTracer.NMHandler, TracingLevel.DEBUG, "NM Event: AlarmSeverityChanged for {0}: Severity: {1}", nmw.CallbackAddress.ToString(), nmw.AlarmSeverity);
+                        Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "NM Event: AlarmSeverityChanged for {0}: Severity: {1}", nmw.CallbackAddress.ToString(), nmw.AlarmSeverity);
                         NMAlarmSeverityChanged(nmw.CallbackAddress, nmw.AlarmSeverity);
                         break;
                     case NmEventType.ConnectionStateChange:
-                        Logging.Write(KnownTracer.NMHandler, TracingLevel.DEBUG, "NM Event: ConnectionStateChange for {0}: Property name: {1}", nmw.CallbackAddress.ToString(), nmw.PropData.PropertyName);
+                        Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "NM Event: ConnectionStateChange for {0}: Property name: {1}", nmw.CallbackAddress.ToString(), nmw.PropData.PropertyName);
                         // Connection and alarm state changes from NM are applied as configured
                         // properties.
                         Statics.ItsIModel.PropertyChanged(nmw.CallbackAddress, nmw.PropData, ChangedPropertyType.CONFIGURED, EnumPropertyChangeOrigin.eNm);
                         break;
                     case NmEventType.AlarmStateChange:
-                        Logging.Write(KnownTracer.NMHandler, TracingLevel.DEBUG, "NM Event: AlarmStateChange for {0}: Property name: {1}", nmw.CallbackAddress.ToString(), nmw.PropData.PropertyName);
+                        Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "NM Event: AlarmStateChange for {0}: Property name: {1}", nmw.CallbackAddress.ToString(), nmw.PropData.PropertyName);
                         Statics.ItsIModel.PropertyChanged(nmw.CallbackAddress, nmw.PropData, ChangedPropertyType.CONFIGURED, EnumPropertyChangeOrigin.eNm);
                         break;
                     case NmEventType.MeasurementAdded:
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.DEBUG, "NM Dequeue Event: MeasurementAdded: {0}", nmw.CallbackAddress.ToString());
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "NM Dequeue Event: MeasurementAdded: {0}", nmw.CallbackAddress.ToString());
                         NMMeasurementAdded(nmw.CallbackAddress, nmw.MeasurementSummary);
                         break;
                     case NmEventType.MeasurementDeleted:
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.DEBUG, "NM Dequeue Event: MeasurementDeleted: {0}", nmw.CallbackAddress.ToString());
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "NM Dequeue Event: MeasurementDeleted: {0}", nmw.CallbackAddress.ToString());
                         // Deletion of measurements, results and groups all use one handler, which
                         // works by address alone.
                         NMelementDeleted(nmw.CallbackAddress);
                         break;
                     case NmEventType.MeasurementSummaryChanged:
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.DEBUG, "NM Dequeue Event: MeasurementSummaryChanged: {0}", nmw.CallbackAddress.ToString());
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "NM Dequeue Event: MeasurementSummaryChanged: {0}", nmw.CallbackAddress.ToString());
                         NMMeasurementSummaryChanged(nmw.CallbackAddress, nmw.MeasurementSummary);
                         break;
                     case NmEventType.ResultAdded:
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.DEBUG, "NM Dequeue Event: ResultAdded: {0}", nmw.CallbackAddress.ToString());
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "NM Dequeue Event: ResultAdded: {0}", nmw.CallbackAddress.ToString());
                         NMResultAdded(nmw.CallbackAddress, nmw.ResultSummary);
                         break;
                     case NmEventType.ResultDeleted:
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.DEBUG, "NM Dequeue Event: ResultDeleted: {0}", nmw.CallbackAddress.ToString());
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "NM Dequeue Event: ResultDeleted: {0}", nmw.CallbackAddress.ToString());
                         NMelementDeleted(nmw.CallbackAddress);
                         break;
                     case NmEventType.ResultSummaryChanged:
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.DEBUG, "NM Dequeue Event: ResultSummaryChanged: {0}", nmw.CallbackAddress.ToString());
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "NM Dequeue Event: ResultSummaryChanged: {0}", nmw.CallbackAddress.ToString());
                         NMResultSummaryChanged(nmw.CallbackAddress, nmw.ResultSummary);
                         break;
                     case NmEventType.ResultDetailsChanged:
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.DEBUG, "NM Dequeue Event: ResultDetailsChanged: {0}", nmw.CallbackAddress.ToString());
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "NM Dequeue Event: ResultDetailsChanged: {0}", nmw.CallbackAddress.ToString());
                         NMResultDetailsChanged(nmw.CallbackAddress, nmw.ResultDetails);
                         break;
                     case NmEventType.GroupAdded:
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.DEBUG, "NM Dequeue Event: GroupAdded: {0}", nmw.CallbackAddress.ToString());
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "NM Dequeue Event: GroupAdded: {0}", nmw.CallbackAddress.ToString());
                         // A group addition takes its data from GroupData, not from the callback
                         // address.
                         NMGroupAdded(nmw.GroupData);
                         break;
                     case NmEventType.GroupRenamed:
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.DEBUG, "NM Dequeue Event: GroupAdded: {0}", nmw.CallbackAddress.ToString());
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "NM Dequeue Event: GroupAdded: {0}", nmw.CallbackAddress.ToString());
                         // A rename passes both the old and the new address, so the old entry can
                         // be located before the new one is set.
                         NMGroupRenamed(nmw.OldAddress, nmw.CallbackAddress);
                         break;
                     case NmEventType.GroupDeleted:
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.DEBUG, "NM Dequeue Event: GroupDeleted: {0}", nmw.CallbackAddress.ToString());
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "NM Dequeue Event: GroupDeleted: {0}", nmw.CallbackAddress.ToString());
                         NMelementDeleted(nmw.CallbackAddress);
                         break;
                     case NmEventType.ChildsAdded:
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.DEBUG, "NM Dequeue Event: ChildsAdded: {0}", nmw.CallbackAddress.ToString());
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "NM Dequeue Event: ChildsAdded: {0}", nmw.CallbackAddress.ToString());
                         NMelementChildsAdded(nmw.CallbackAddress, nmw.ChildAddresses);
                         break;
                     case NmEventType.ChildsRemoved:
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.DEBUG, "NM Dequeue Event: ChildsRemoved: {0}", nmw.CallbackAddress.ToString());
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "NM Dequeue Event: ChildsRemoved: {0}", nmw.CallbackAddress.ToString());
                         NMelementChildsDeleted(nmw.CallbackAddress, nmw.ChildAddresses);
                         break;
                     case NmEventType.LinkAdded:
                         // Link events arrive on the NM queue but are handled by the NC link
                         // handlers. LinkAdded carries LinkData, while LinkDeleted carries only the
                         // address.
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.DEBUG, "NC Dequeue Event: LinkAdded: LinkData: {0}", nmw.LinkData.LinkAddress);
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "NC Dequeue Event: LinkAdded: LinkData: {0}", nmw.LinkData.LinkAddress);
                         NCLinkAdded(nmw.LinkData);
                         break;
                     case NmEventType.LinkDeleted:
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.DEBUG, "NC Dequeue Event: LinkDeleted: LinkData: {0}", nmw.CallbackAddress);
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "NC Dequeue Event: LinkDeleted: LinkData: {0}", nmw.CallbackAddress);
                         // A callback address that is not a LinkAddress is passed on as null.
                         NCLinkDeleted(nmw.CallbackAddress as LinkAddress);
                         break;
@@ -585,51 +585,51 @@ namespace BELROBEX.GUIModel
                     case NcEventType.ProtocolUpdated:
                         // NC events are logged before their handler runs, except
                         // ElementAdressChanged.
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.DEBUG, "NC Dequeue Event: ProtocolUpdated: {0}", ncw.ElementAddress.ToString());
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "NC Dequeue Event: ProtocolUpdated: {0}", ncw.ElementAddress.ToString());
                         NCProtocolUpdated(ncw.ElementAddress);
                         break;
                     case NcEventType.RunScenariosStarted:
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.DEBUG, "NC Dequeue Event: RunScenariosStarted: {0}");
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "NC Dequeue Event: RunScenariosStarted: {0}");
                         NCRunScenariosStarted(ncw.Cookie);
                         break;
                     case NcEventType.RunScenariosFinished:
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.DEBUG, "NC Dequeue Event: RunScenariosFinished: {0}");
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "NC Dequeue Event: RunScenariosFinished: {0}");
                         NCRunScenariosFinished(ncw.Cookie);
                         break;
                     case NcEventType.ElementAdded:
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.DEBUG, "NC Dequeue Event: ElementAdded: {0}", ncw.ElementAddress.ToString());
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "NC Dequeue Event: ElementAdded: {0}", ncw.ElementAddress.ToString());
                         NCelementAdded(ncw.ElementAddress);
                         break;
                     case NcEventType.ElementDeleted:
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.DEBUG, "NC Dequeue Event: ElementDeleted: {0}", ncw.ElementAddress.ToString());
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "NC Dequeue Event: ElementDeleted: {0}", ncw.ElementAddress.ToString());
                         NCelementDeleted(ncw.ElementAddress);
                         break;
                     case NcEventType.ElementPropertyChanged:
                         // Building this log entry reads PropData.GetValue, so a value that cannot
                         // be read ends the NC loop before the change is applied.
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.DEBUG, "NC Dequeue Event: ElementPropertyChanged: {0} ({1}.{2}={3})", ncw.ElementAddress.ToString(), ncw.PropData.PropertyName, ncw.PropData.RowIndex, ncw.PropData.GetValue());
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "NC Dequeue Event: ElementPropertyChanged: {0} ({1}.{2}={3})", ncw.ElementAddress.ToString(), ncw.PropData.PropertyName, ncw.PropData.RowIndex, ncw.PropData.GetValue());
                         Statics.ItsIModel.PropertyChanged(ncw.ElementAddress, ncw.PropData, ChangedPropertyType.CONFIGURED, EnumPropertyChangeOrigin.eNc);
                         break;
                     case NcEventType.ElementChildAdded:
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.DEBUG, "NC Dequeue Event: ElementChildAdded: Parent: {0} Child: {1}", ncw.ElementAddress.ToString(), ncw.ChildAddress.ToString());
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "NC Dequeue Event: ElementChildAdded: Parent: {0} Child: {1}", ncw.ElementAddress.ToString(), ncw.ChildAddress.ToString());
                         NCelementChildAdded(ncw.ElementAddress, ncw.ChildAddress);
                         break;
                     case NcEventType.ElementChildDeleted:
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.DEBUG, "NC Dequeue Event: ElementChildDeleted: Parent: {0} Child: {1}", ncw.ElementAddress.ToString(), ncw.ChildAddress.ToString());
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "NC Dequeue Event: ElementChildDeleted: Parent: {0} Child: {1}", ncw.ElementAddress.ToString(), ncw.ChildAddress.ToString());
                         NCelementChildDeleted(ncw.ElementAddress, ncw.ChildAddress);
                         break;
                     case NcEventType.ElementAdressChanged:
                         // The handler runs before logging here, so if it throws, the address
                         // change is never logged and the NC loop stops.
                         NCelementAdressChanged(ncw.ElementAddress);
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.DEBUG, "NC Dequeue Event: ElementAdressChanged: Address: {0}", ncw.ElementAddress.ToString());
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "NC Dequeue Event: ElementAdressChanged: Address: {0}", ncw.ElementAddress.ToString());
                         break;
                     case NcEventType.ServiceUpdated:
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.DEBUG, "NC Dequeue Event: ServiceUpdated: Address: {0}", ncw.ElementAddress);
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "NC Dequeue Event: ServiceUpdated: Address: {0}", ncw.ElementAddress);
                         NCServiceUpdated(ncw.ElementAddress);
                         break;
                     case NcEventType.ConnectionUpdated:
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.DEBUG, "NC Dequeue Event: ConnectionUpdated: Address: {0}", ncw.ElementAddress);
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "NC Dequeue Event: ConnectionUpdated: Address: {0}", ncw.ElementAddress);
                         NCConnectionUpdated(ncw.ElementAddress);
                         break;
                 }
@@ -647,28 +647,28 @@ namespace BELROBEX.GUIModel
                     case ImEventType.EntryPointAdded:
                         // Entry points are identified by the data object carried in the event, not
                         // by an address.
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.DEBUG, "IM Dequeue Event: AddingEntryPoint: {0} {1}", imw.EntryPointData.Name, imw.EntryPointData.IpAddress);
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "IM Dequeue Event: AddingEntryPoint: {0} {1}", imw.EntryPointData.Name, imw.EntryPointData.IpAddress);
                         IMEntryPointAdded(imw.EntryPointData);
                         break;
                     case ImEventType.EntryPointDeleted:
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.DEBUG, "IM Dequeue Event: DeletingEntryPoint: {0} {1}", imw.EntryPointData.Name, imw.EntryPointData.IpAddress);
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "IM Dequeue Event: DeletingEntryPoint: {0} {1}", imw.EntryPointData.Name, imw.EntryPointData.IpAddress);
                         IMEntryPointDeleted(imw.EntryPointData);
                         break;
                     case ImEventType.MeasuredPropertyChangeEvent:
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.DEBUG, "IM Event: MeasuredPropertyChange: {0} ({1}.{2}={3})", imw.Address.ToString(), imw.PropertyData.PropertyName, imw.PropertyData.RowIndex, imw.PropertyData.GetValue());
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "IM Event: MeasuredPropertyChange: {0} ({1}.{2}={3})", imw.Address.ToString(), imw.PropertyData.PropertyName, imw.PropertyData.RowIndex, imw.PropertyData.GetValue());
                         // Measured and configured IM changes go to this model directly, whereas
                         // entry-point changes go through the shared model instance.
                         PropertyChanged(imw.Address, imw.PropertyData, ChangedPropertyType.MEASURED, EnumPropertyChangeOrigin.eIm);
                         break;
                     case ImEventType.ConfiguredPropertyChangeEvent:
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.DEBUG, "IM Event: ConfiguredPropertyChange: {0} ({1}.{2}={3})", imw.Address.ToString(), imw.PropertyData.PropertyName, imw.PropertyData.RowIndex, imw.PropertyData.GetValue());
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "IM Event: ConfiguredPropertyChange: {0} ({1}.{2}={3})", imw.Address.ToString(), imw.PropertyData.PropertyName, imw.PropertyData.RowIndex, imw.PropertyData.GetValue());
                         PropertyChanged(imw.Address, imw.PropertyData, ChangedPropertyType.CONFIGURED, EnumPropertyChangeOrigin.eIm);
                         break;
                     case ImEventType.EntryPointPropertyChange:
                         // The change is applied before it is logged, so a failure here leaves no
                         // log entry for the event.
                         Statics.ItsIModel.PropertyChanged(imw.Address, imw.PropertyData, ChangedPropertyType.CONFIGURED, EnumPropertyChangeOrigin.eIm);
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.DEBUG, "IM Event: EntryPointPropertyChange: {0} ({1}.{2}={3})", imw.Address, imw.PropertyData.PropertyName, imw.PropertyData.RowIndex, imw.PropertyData.GetValue());
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "IM Event: EntryPointPropertyChange: {0} ({1}.{2}={3})", imw.Address, imw.PropertyData.PropertyName, imw.PropertyData.RowIndex, imw.PropertyData.GetValue());
                         break;
                 }
                 imw = ReadFromImEventQueue();
@@ -683,7 +683,7 @@ namespace BELROBEX.GUIModel
                 switch (lmw.Eventtype)
                 {
                     case LmEventType.LicenseUsageChange:
-                        Logging.Write(KnownTracer.GUIModel, TracingLevel.DEBUG, "LM Event: LicenseUsageChange");
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "LM Event: LicenseUsageChange");
                         // Only licence usage changes are handled. Other licence event types are
                         // dequeued and dropped.
                         LMLicenseUsageChange(lmw.LicenseInfo);

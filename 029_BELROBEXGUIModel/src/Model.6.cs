@@ -62,12 +62,12 @@ namespace BELROBEX.GUIModel
         {
           case (SchEventType.MeasurementStarted):
             SCHMeasurementStarted(eventData.MeasurementStarted);
-            Logging.Write(KnownTracer.GUI, TracingLevel.INFO, "SCH Event: EntryPointMeasurementStarted: {0} is Started? {1}", eventData.MeasurementStarted.Measurement, eventData.MeasurementStarted.IsStarted);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "SCH Event: EntryPointMeasurementStarted: {0} is Started? {1}", eventData.MeasurementStarted.Measurement, eventData.MeasurementStarted.IsStarted);
             break;
 
           case (SchEventType.ScheduledMeasurementTriggerStats):
             SCHScheduledMeasurementTriggerStats(eventData.ScheduledMeasurementTriggerStats);
-            Logging.Write(KnownTracer.GUI, TracingLevel.INFO, "SCH Event: EntryPoint: ScheduledMeasurementTriggerStats {0}", eventData.ScheduledMeasurementTriggerStats.Measurement);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "SCH Event: EntryPoint: ScheduledMeasurementTriggerStats {0}", eventData.ScheduledMeasurementTriggerStats.Measurement);
             break;
         }
       }
@@ -94,12 +94,12 @@ namespace BELROBEX.GUIModel
         {
           case (SnEventType.CountersAdded):
             AddSnmpNorthboundCounters(eventData.Counters);
-            Logging.Write(KnownTracer.GUI, TracingLevel.INFO, "SN Event: CountersAdded: {0} Counters", eventData.Counters.Count);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "SN Event: CountersAdded: {0} Counters", eventData.Counters.Count);
             break;
 
           case (SnEventType.CountersRemoved):
             RemoveSnmpNorthboundCounters(eventData.Counters);
-            Logging.Write(KnownTracer.GUI, TracingLevel.INFO, "SN Event: CountersRemoved {0} Counters", eventData.Counters.Count);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "SN Event: CountersRemoved {0} Counters", eventData.Counters.Count);
             break;
         }
       }
@@ -273,7 +273,7 @@ namespace BELROBEX.GUIModel
             }
             else
             {
-              Logging.Write(KnownTracer.GUI, TracingLevel.ERROR, "NCelementAdded, element {0} could not be created", elementAddress);
+              Logging.Write(KnownTracer.GUI, TracingLevel.Error, "NCelementAdded, element {0} could not be created", elementAddress);
             }
           }
           else if (elementAddress.AddressSubtype == AddressSubtypes.EXTLAN)
@@ -285,7 +285,7 @@ namespace BELROBEX.GUIModel
             }
             else
             {
-              Logging.Write(KnownTracer.GUI, TracingLevel.ERROR, "NCelementAdded, element {0} could not be created", elementAddress);
+              Logging.Write(KnownTracer.GUI, TracingLevel.Error, "NCelementAdded, element {0} could not be created", elementAddress);
             }
           }
           else
@@ -299,7 +299,7 @@ namespace BELROBEX.GUIModel
             }
             else
             {
-              Logging.Write(KnownTracer.GUI, TracingLevel.ERROR, "NCelementAdded, element {0} could not be created", elementAddress);
+              Logging.Write(KnownTracer.GUI, TracingLevel.Error, "NCelementAdded, element {0} could not be created", elementAddress);
             }
           }
           break;
@@ -314,7 +314,7 @@ namespace BELROBEX.GUIModel
             }
             else
             {
-              Logging.Write(KnownTracer.GUI, TracingLevel.ERROR, "NCelementAdded, element {0} could not be created", elementAddress);
+              Logging.Write(KnownTracer.GUI, TracingLevel.Error, "NCelementAdded, element {0} could not be created", elementAddress);
             }
           }
           break;
@@ -402,7 +402,7 @@ namespace BELROBEX.GUIModel
         }
         else
         {
-          Logging.Write(KnownTracer.GUI, TracingLevel.ERROR, "NCelementChildAddedOnProtocol, parent protocol type {0} not found", parentElementAddress);
+          Logging.Write(KnownTracer.GUI, TracingLevel.Error, "NCelementChildAddedOnProtocol, parent protocol type {0} not found", parentElementAddress);
         }
       }
       else
@@ -457,7 +457,7 @@ namespace BELROBEX.GUIModel
       }
         else
         {
-          Logging.Write(KnownTracer.GUI, TracingLevel.ERROR, "NCelementChildAddedOnProtocol, parent protocol element {0} not found", parentElementAddress);
+          Logging.Write(KnownTracer.GUI, TracingLevel.Error, "NCelementChildAddedOnProtocol, parent protocol element {0} not found", parentElementAddress);
         }
       }
     }
@@ -491,7 +491,7 @@ namespace BELROBEX.GUIModel
         }
         else
         {
-          Logging.Write(KnownTracer.GUI, TracingLevel.ERROR, "NCelementChildAddedOnService, parent service type {0} not found", parentElementAddress);
+          Logging.Write(KnownTracer.GUI, TracingLevel.Error, "NCelementChildAddedOnService, parent service type {0} not found", parentElementAddress);
         }
       }
       else
@@ -532,12 +532,12 @@ namespace BELROBEX.GUIModel
         }
         else
         {
-          Logging.Write(KnownTracer.GUI, TracingLevel.ERROR, "NCelementChildAddedOnExtlan, child {0} not found for extlan {1}", childElementAddress, parentElementAddress);
+          Logging.Write(KnownTracer.GUI, TracingLevel.Error, "NCelementChildAddedOnExtlan, child {0} not found for extlan {1}", childElementAddress, parentElementAddress);
         }
       }
       else
       {
-        Logging.Write(KnownTracer.GUI, TracingLevel.ERROR, "NCelementChildAddedOnExtlan, parent extlan {0} not found", parentElementAddress);
+        Logging.Write(KnownTracer.GUI, TracingLevel.Error, "NCelementChildAddedOnExtlan, parent extlan {0} not found", parentElementAddress);
       }
     }
 
@@ -875,7 +875,7 @@ namespace BELROBEX.GUIModel
     #region NM Alarms
     public void NMAlarmSeverityChanged(Address elementAddress, AlarmSeverity alarmSeverity)
     {
-        Logging.Write(KnownTracer.GUI, TracingLevel.DBG, "NMAlarmSeverityChanged: {0}, severity: {1}", ((BELROBEX.Common.Address)elementAddress).ToString(), alarmSeverity.ToString());
+        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "NMAlarmSeverityChanged: {0}, severity: {1}", ((BELROBEX.Common.Address)elementAddress).ToString(), alarmSeverity.ToString());
         // Only connection and service addresses carry an alarm severity here; other address types
         // are only logged.
         switch (elementAddress.AddressType)
@@ -916,7 +916,7 @@ namespace BELROBEX.GUIModel
           }
           else
           {
-            Logging.Write(KnownTracer.GUI, TracingLevel.ERROR, "NMelementAdded, element {0} could not be created", elementAddress);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Error, "NMelementAdded, element {0} could not be created", elementAddress);
           }
           break;
       }
@@ -937,7 +937,7 @@ namespace BELROBEX.GUIModel
           }
           else
           {
-            Logging.Write(KnownTracer.GUI, TracingLevel.ERROR, "NMelementAdded, element {0} could not be created", elementAddress);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Error, "NMelementAdded, element {0} could not be created", elementAddress);
           }
           break;
       }

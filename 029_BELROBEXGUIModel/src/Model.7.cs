@@ -123,13 +123,13 @@ namespace BELROBEX.GUIModel
                 {
                     foreach (var child in childsList)
                     {
-                        Logging.Write(KnownTracer.GUI, TracingLevel.INFO, "NMelementChildsAdded, child {0} not found to add in group {1}", child, parentElementAddress);
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Information, "NMelementChildsAdded, child {0} not found to add in group {1}", child, parentElementAddress);
                     }
                 }
             }
             else
             {
-                Logging.Write(KnownTracer.GUI, TracingLevel.INFO, "NMelementChildsAdded, parent group {0} not found", parentElementAddress);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "NMelementChildsAdded, parent group {0} not found", parentElementAddress);
             }
         }
 
@@ -161,13 +161,13 @@ namespace BELROBEX.GUIModel
                     }
                     else
                     {
-                        Logging.Write(KnownTracer.GUI, TracingLevel.INFO, "NMelementChildsDeleted, child {0} not found to remove from group {1}", child, parentElementAddress);
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Information, "NMelementChildsDeleted, child {0} not found to remove from group {1}", child, parentElementAddress);
                     }
                 }
             }
             else
             {
-                Logging.Write(KnownTracer.GUI, TracingLevel.INFO, "NMelementChildsDeleted, parent group {0} not found", parentElementAddress);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "NMelementChildsDeleted, parent group {0} not found", parentElementAddress);
             }
         }
 
@@ -349,7 +349,7 @@ namespace BELROBEX.GUIModel
             var stringfromresource = BELROBEX.GuiRD.GuiTranslation.TranslateOrNull(code.ToString());
             if (stringfromresource == null)
             {
-                Logging.Write(KnownTracer.GUI, TracingLevel.WARNING, "Log translation failed for event {0}", code.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "Log translation failed for event {0}", code.ToString());
                 // Example: code X with parameters "a" and "b" gives "X; a; b".
                 string tempMessage = code.ToString();
                 foreach (var o in param)
@@ -368,7 +368,7 @@ namespace BELROBEX.GUIModel
             }
             catch (Exception)
             {
-                Logging.Write(KnownTracer.GUI, TracingLevel.WARNING, "Wrong number of parameters for event {0}", code.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "Wrong number of parameters for event {0}", code.ToString());
                 string tempMessage = stringfromresource;
                 foreach (var o in param)
                 {
@@ -678,7 +678,7 @@ namespace BELROBEX.GUIModel
         /// </summary>
         public void SubscribeViewModel(SubscriptionProfile subcribtionProfile, IViewModelUpdate client)
         {
-            Logging.Write(KnownTracer.GUI, TracingLevel.DATATRACE, "SubscribeViewModel : {0} from client {1}", subcribtionProfile, client.ToString());
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "SubscribeViewModel : {0} from client {1}", subcribtionProfile, client.ToString());
             switch (subcribtionProfile)
             {
                 // If the root notifier is not a ViewModelUpdater, the subscription is silently not
@@ -717,7 +717,7 @@ namespace BELROBEX.GUIModel
 
         public void UnsubscribeViewModel(SubscriptionProfile subcribtionProfile, IViewModelUpdate client)
         {
-            Logging.Write(KnownTracer.GUI, TracingLevel.DATATRACE, "UnsubscribeViewModel : {0} from client {1}", subcribtionProfile, client.ToString());
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "UnsubscribeViewModel : {0} from client {1}", subcribtionProfile, client.ToString());
             switch (subcribtionProfile)
             {
                 case SubscriptionProfile.ConfiguredModel:
@@ -846,7 +846,7 @@ namespace BELROBEX.GUIModel
             if (result != null)
                 if (result.Result != null)
                     if (!result.Result.Success && result.Result.ErrorCodes[0].SimpleCode != 5)
-                        Logging.Write(KnownTracer.GUI, TracingLevel.WARNING,"Update All Link States failed: {0}", (e as BWResultEventArgs).Result.ErrorCodes[0].ErrorText.ToString());
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Warning,"Update All Link States failed: {0}", (e as BWResultEventArgs).Result.ErrorCodes[0].ErrorText.ToString());
         }
 
 
@@ -854,7 +854,7 @@ namespace BELROBEX.GUIModel
 
         public void SubscribeStateChanges(IViewModelUpdate subscriber)
         {
-            Logging.Write(KnownTracer.GUI, TracingLevel.DATATRACE, "SubscribeEmStateChanges from {0}", subscriber.ToString());
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "SubscribeEmStateChanges from {0}", subscriber.ToString());
             MethodResult methodResult = new MethodResult();
             // The methodResult is not checked after the call, so a failed add is not reported to
             // the caller.

@@ -17,28 +17,28 @@ namespace BELROBEX.GUIModel
 		
 		public void UnsubscribeStateChanges(IViewModelUpdate subscriber)
 		{
-			Logging.Write(KnownTracer.Gui, TracingLevel.Debug, "UnsubscribeEmStateChanges from {0}", new object[1] { subscriber.ToString() });
+			Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "UnsubscribeEmStateChanges from {0}", new object[1] { subscriber.ToString() });
 			MethodResult aresult = new MethodResult();
 			this.stateChangeSubscription.RemoveSubscriber(subscriber, ref aresult);
 		}
 
 		public void SubscribeNmStateChanges(IViewModelUpdate subscriber)
 		{
-			Logging.Write(KnownTracer.Gui, TracingLevel.Debug, "SubscribeNmStateChanges from {0}", new object[1] { subscriber.ToString() });
+			Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "SubscribeNmStateChanges from {0}", new object[1] { subscriber.ToString() });
 			MethodResult aresult = new MethodResult();
 			this.nmStateChangeSubscription.AddSubscriber(subscriber, ref aresult);
 		}
 
 		public void UnsubscribeNmStateChanges(IViewModelUpdate subscriber)
 		{
-			Logging.Write(KnownTracer.Gui, TracingLevel.Debug, "UnsubscribeNmStateChanges from {0}", new object[1] { subscriber.ToString() });
+			Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "UnsubscribeNmStateChanges from {0}", new object[1] { subscriber.ToString() });
 			MethodResult aresult = new MethodResult();
 			this.nmStateChangeSubscription.RemoveSubscriber(subscriber, ref aresult);
 		}
 
 		public void SubscribeAllPropertyChanges(IViewModelUpdate subscriber, IElement element)
 		{
-			Logging.Write(KnownTracer.Gui, TracingLevel.Debug, "SubscribeAllPropertyChanges on {0} from client {1}", new object[2] { element.ElementAddress, subscriber.ToString() });
+			Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "SubscribeAllPropertyChanges on {0} from client {1}", new object[2] { element.ElementAddress, subscriber.ToString() });
 			IModelElement emodelElement = element as IModelElement;
 			if (emodelElement != null)
 			{
@@ -48,7 +48,7 @@ namespace BELROBEX.GUIModel
 
 		public void UnsubscribeAllPropertyChanges(IViewModelUpdate subscriber, IElement element)
 		{
-			Logging.Write(KnownTracer.Gui, TracingLevel.Debug, "UnsubscribeAllPropertyChanges on {0} from client {1}", new object[2] { element.ElementAddress, subscriber.ToString() });
+			Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "UnsubscribeAllPropertyChanges on {0} from client {1}", new object[2] { element.ElementAddress, subscriber.ToString() });
 			IModelElement emodelElement = element as IModelElement;
 			if (emodelElement != null)
 			{
@@ -61,7 +61,7 @@ namespace BELROBEX.GUIModel
 			BWResultEventArgs bwresultEventArgs = e as BWResultEventArgs;
 			if (bwresultEventArgs != null && bwresultEventArgs.Result != null && !bwresultEventArgs.Result.Success)
 			{
-				Logging.Write(KnownTracer.Gui, TracingLevel.Warning, "Subscribe failed: {0}", new object[1] { (e as BWResultEventArgs).Result.ErrorCodes[0].ErrorText.ToString() });
+				Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "Subscribe failed: {0}", new object[1] { (e as BWResultEventArgs).Result.ErrorCodes[0].ErrorText.ToString() });
 			}
 		}
 
@@ -70,7 +70,7 @@ namespace BELROBEX.GUIModel
 			BWResultEventArgs bwresultEventArgs = e as BWResultEventArgs;
 			if (bwresultEventArgs != null && bwresultEventArgs.Result != null && !bwresultEventArgs.Result.Success && bwresultEventArgs.Result.ErrorCodes[0].SimpleCode != 5)
 			{
-				Logging.Write(KnownTracer.Gui, TracingLevel.Warning, "UnSubscribe failed: {0}", new object[1] { (e as BWResultEventArgs).Result.ErrorCodes[0].ErrorText.ToString() });
+				Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "UnSubscribe failed: {0}", new object[1] { (e as BWResultEventArgs).Result.ErrorCodes[0].ErrorText.ToString() });
 			}
 		}
 
@@ -309,7 +309,7 @@ namespace BELROBEX.GUIModel
 							}
 							catch (Exception ex2)
 							{
-								Logging.Write(KnownTracer.Properties, TracingLevel.Error, "UNKNOWNPROPERTY InspectUnknowProperty: {0}", new object[] { ex2.Message });
+								Logging.Write(KnownTracer.GUI, TracingLevel.Error, "UNKNOWNPROPERTY InspectUnknowProperty: {0}", new object[] { ex2.Message });
 							}
 							break;
 						}

@@ -170,7 +170,7 @@ namespace BELROBEX.GUIModel
                     if (wizard != null)
                     {
                         Statics.ItsIModel.GuiWizardFactory.RegisterWizard(wizard);
-                        Logging.Write(KnownTracer.GuiModel, TracingLevel.INFORMATION,
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Information,
                             "LoadModelWizarddata: wizardtype {0}, {1}", wizardtype, wizard.WizardName);
                     }
                 }
@@ -188,7 +188,7 @@ namespace BELROBEX.GUIModel
                     if (assurance != null)
                     {
                         Statics.ItsIModel.GuiAssuranceFactory.RegisterAssurance(assurance);
-                        Logging.Write(KnownTracer.GuiModel, TracingLevel.INFORMATION,
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Information,
                             "LoadModelAssurrance: assurancetype {0}, {1}", assurancetype, assurance.AssuranceNmType);
                     }
                 }
@@ -205,7 +205,7 @@ namespace BELROBEX.GUIModel
                     if (inventory != null)
                     {
                         Statics.ItsIModel.GuiInventoryFactory.RegisterInventory(inventory);
-                        Logging.Write(KnownTracer.GuiModel, TracingLevel.INFORMATION,
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Information,
                             "LoadModelInventory: inventoryReportType {0}, {1}", inventoryReportType, inventory.InventoryType);
                     }
                 }
@@ -329,10 +329,10 @@ namespace BELROBEX.GUIModel
                 // When any step of the chain fails, it is only logged; LoadMeasuredModelFinished
                 // is then never raised for this load.
                 if (re != null)
-                    Logging.Write(KnownTracer.GuiModel, TracingLevel.ERROR, "LoadGuiMeasuredModelLinks error: " + re.Result);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error, "LoadGuiMeasuredModelLinks error: " + re.Result);
                 else
                 {
-                    Logging.Write(KnownTracer.GuiModel, TracingLevel.ERROR, "LoadGuiMeasuredModelLinks error");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error, "LoadGuiMeasuredModelLinks error");
                 }
             }
         }
@@ -351,10 +351,10 @@ namespace BELROBEX.GUIModel
             else
             {
                 if (re != null)
-                    Logging.Write(KnownTracer.GuiModel, TracingLevel.ERROR, "LoadGuiMeasuredModelEntryPoints error: " + re.Result);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error, "LoadGuiMeasuredModelEntryPoints error: " + re.Result);
                 else
                 {
-                    Logging.Write(KnownTracer.GuiModel, TracingLevel.ERROR, "LoadGuiMeasuredModelEntryPoints error");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error, "LoadGuiMeasuredModelEntryPoints error");
                 }
             }
         }
@@ -379,7 +379,7 @@ namespace BELROBEX.GUIModel
                             MeasuredNode node = Statics.ItsIModel.ModelGetMeasuredElement<MeasuredNode>(tmp.ElementAddress);
                             if (node == null)
                             {
-                                Logging.Write(KnownTracer.GuiModel, TracingLevel.DEBUG,
+                                Logging.Write(KnownTracer.GUI, TracingLevel.Debug,
                                     "BwGetMeasuredNetworkElement_BwDoneEvent: DCN Node not found {0}",
                                     tmp.ElementAddress);
                             }

@@ -78,7 +78,7 @@ namespace BELROBEX.GUIModel
         {
             // address.ToString() is called directly, so a null address throws here and nothing is
             // queued.
-            Logging.Write(KnownTracer.Gui, TracingLevel.INFO, "NC WCF Event: ServiceUpdatedEvent: LinkData: {0}", address.ToString());
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "NC WCF Event: ServiceUpdatedEvent: LinkData: {0}", address.ToString());
 
 
             NC_WCF_Command_Object wcfcmd = new NC_WCF_Command_Object(NcEventType.ServiceUpdated, address, null, null, null);
@@ -87,7 +87,7 @@ namespace BELROBEX.GUIModel
 
         private void NC_WCF_Client_ConnectionUpdatedEvent(Address address)
         {
-            Logging.Write(KnownTracer.Gui, TracingLevel.INFO, "NC WCF Event: ConnectionUpdatedEvent: ConnectionData: {0}", address.ToString());
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "NC WCF Event: ConnectionUpdatedEvent: ConnectionData: {0}", address.ToString());
 
 
             NC_WCF_Command_Object wcfcmd = new NC_WCF_Command_Object(NcEventType.ConnectionUpdated, address, null, null, null);
@@ -98,7 +98,7 @@ namespace BELROBEX.GUIModel
         {
             // Unlike the ServiceUpdated and ConnectionUpdated handlers, the address goes in as a
             // format argument rather than through ToString().
-            Logging.Write(KnownTracer.Gui, TracingLevel.INFO, "NC_WCF_Client_ProtocolUpdatedEvent {0}", address);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "NC_WCF_Client_ProtocolUpdatedEvent {0}", address);
 
             NC_WCF_Command_Object wcfcmd = new NC_WCF_Command_Object(NcEventType.ProtocolUpdated, address, null, null, null);
             Statics.ItsIModel.AddToNcEventQueue(wcfcmd);
@@ -110,7 +110,7 @@ namespace BELROBEX.GUIModel
         /// </summary>
         private void NC_WCF_Client_RunScenariosStartedEvent(Cookie cookie)
         {
-            Logging.Write(KnownTracer.Gui, TracingLevel.INFO, "NC_WCF_Client_RunScenariosStartedEvent");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "NC_WCF_Client_RunScenariosStartedEvent");
 
             NC_WCF_Command_Object wcfcmd = new NC_WCF_Command_Object(NcEventType.RunScenariosStarted, null, null, null, null);
             // Cookie is not a constructor argument, so it must be set before the command is
@@ -122,7 +122,7 @@ namespace BELROBEX.GUIModel
 
         private void NC_WCF_Client_RunScenariosFinishedEvent(Cookie cookie)
         {
-            Logging.Write(KnownTracer.Gui, TracingLevel.INFO, "NC_WCF_Client_RunScenariosFinishedEvent");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "NC_WCF_Client_RunScenariosFinishedEvent");
 
             NC_WCF_Command_Object wcfcmd = new NC_WCF_Command_Object(NcEventType.RunScenariosFinished, null, null, null, null);
             wcfcmd.Cookie = cookie;
@@ -132,7 +132,7 @@ namespace BELROBEX.GUIModel
 
         private void NC_WCF_Client_ElementAddressChangedEvent(Address changedAddress)
         {
-            Logging.Write(KnownTracer.Gui, TracingLevel.INFO, "NC_WCF_Client_ElementAddressChangedEvent {0}", changedAddress);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "NC_WCF_Client_ElementAddressChangedEvent {0}", changedAddress);
 
 
             // The constructor receives the changed address only. The event type name is spelled as
@@ -148,7 +148,7 @@ namespace BELROBEX.GUIModel
         /// </summary>
         private void NC_WCF_Client_ElementChildRemovedEvent(Address parentAddress, Address removedChildAddress)
         {
-            Logging.Write(KnownTracer.Gui, TracingLevel.INFO, "NC WCF Event: ChildRemovedEvent: Parent: {0}, child: {1}", parentAddress.ToString(), removedChildAddress.ToString());
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "NC WCF Event: ChildRemovedEvent: Parent: {0}, child: {1}", parentAddress.ToString(), removedChildAddress.ToString());
 
 
             NC_WCF_Command_Object wcfcmd = new NC_WCF_Command_Object(NcEventType.ElementChildDeleted, parentAddress, removedChildAddress, null, null);
@@ -161,7 +161,7 @@ namespace BELROBEX.GUIModel
         /// </summary>
         private void NC_WCF_Client_ElementChildAddedEvent(Address parentAddress, Address addedChildAddress)
         {
-            Logging.Write(KnownTracer.Gui, TracingLevel.INFO, "NC WCF Event: ElementChildAdded: Parent: {0}, child: {1}", parentAddress.ToString(), addedChildAddress.ToString());
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "NC WCF Event: ElementChildAdded: Parent: {0}, child: {1}", parentAddress.ToString(), addedChildAddress.ToString());
 
 
             NC_WCF_Command_Object wcfcmd = new NC_WCF_Command_Object(NcEventType.ElementChildAdded, parentAddress, addedChildAddress, null, null);
@@ -177,7 +177,7 @@ namespace BELROBEX.GUIModel
         {
             // data.PropertyName is read unguarded, so a null data throws before anything is
             // queued.
-            Logging.Write(KnownTracer.Gui, TracingLevel.DEBUG, "NC_WCF_Client_ElementPropertyChangedEvent {0}: {1}", address, data.PropertyName);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "NC_WCF_Client_ElementPropertyChangedEvent {0}: {1}", address, data.PropertyName);
 
             NC_WCF_Command_Object wcfcmd = new NC_WCF_Command_Object(NcEventType.ElementPropertyChanged, address, null, data, null);
             Statics.ItsIModel.AddToNcEventQueue(wcfcmd);
@@ -189,7 +189,7 @@ namespace BELROBEX.GUIModel
         /// </summary>
         private void NC_WCF_Client_ElementCompositionChangedEvent(Address elementAddress, List<Address> newComposition)
         {
-            Logging.Write(KnownTracer.Gui, TracingLevel.DEBUG, "NC_WCF_Client_ElementCompositionChangedEvent {0}", elementAddress);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "NC_WCF_Client_ElementCompositionChangedEvent {0}", elementAddress);
 
 
             NC_WCF_Command_Object wcfcmd = new NC_WCF_Command_Object(NcEventType.ElementCompositionChanged, elementAddress, null, null, null);
@@ -199,7 +199,7 @@ namespace BELROBEX.GUIModel
 
         private void NC_WCF_Client_ElementDeletedEvent(Address address)
         {
-            Logging.Write(KnownTracer.Gui, TracingLevel.INFO, "NC WCF Event: ElementDeleted: Address: {0}", address.ToString());
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "NC WCF Event: ElementDeleted: Address: {0}", address.ToString());
 
 
             NC_WCF_Command_Object wcfcmd = new NC_WCF_Command_Object(NcEventType.ElementDeleted, address, null, null, null);
@@ -209,7 +209,7 @@ namespace BELROBEX.GUIModel
 
         private void NC_WCF_Client_ElementAddedEvent(Address address)
         {
-            Logging.Write(KnownTracer.Gui, TracingLevel.INFO, "NC WCF Event: ElementAdded: Address: {0}", address.ToString());
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "NC WCF Event: ElementAdded: Address: {0}", address.ToString());
 
 
             NC_WCF_Command_Object wcfcmd = new NC_WCF_Command_Object(NcEventType.ElementAdded, address, null, null, null);
@@ -226,7 +226,7 @@ namespace BELROBEX.GUIModel
             // Children.Count is formatted with InvariantCulture so the log text does not depend on
             // the machine's locale. A null Children or ElementAddress throws here and the event is
             // lost.
-            Logging.Write(KnownTracer.Gui, TracingLevel.INFO, "NC WCF Event: ElementsAdded: Parent: {0}, Number of childs: {1}", parentData.ElementAddress.ToString(), parentData.Children.Count.ToString(CultureInfo.InvariantCulture));
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "NC WCF Event: ElementsAdded: Parent: {0}, Number of childs: {1}", parentData.ElementAddress.ToString(), parentData.Children.Count.ToString(CultureInfo.InvariantCulture));
 
 
             NC_WCF_Command_Object wcfcmd = new NC_WCF_Command_Object(NcEventType.ElementsAddedEvent, null, null, null, parentData);
@@ -240,7 +240,7 @@ namespace BELROBEX.GUIModel
         /// </summary>
         private void NC_WCF_Client_ElementsDeletedEvent(NetworkElementData parentData)
         {
-            Logging.Write(KnownTracer.Gui, TracingLevel.INFO, "NC WCF Event: ElementsDeleted: Parent: {0}, Number of childs: {1}", parentData.ElementAddress.ToString(), parentData.Children.Count.ToString(CultureInfo.InvariantCulture));
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "NC WCF Event: ElementsDeleted: Parent: {0}, Number of childs: {1}", parentData.ElementAddress.ToString(), parentData.Children.Count.ToString(CultureInfo.InvariantCulture));
 
             NC_WCF_Command_Object wcfcmd = new NC_WCF_Command_Object(NcEventType.ElementsDeletedEvent, null, null, null, parentData);
             Statics.ItsIModel.AddToNcEventQueue(wcfcmd);

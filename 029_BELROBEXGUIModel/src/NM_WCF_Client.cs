@@ -52,7 +52,7 @@ namespace BELROBEX.GUIModel
         {
             // data is dereferenced for the log text, so a null PropertyData throws here and
             // nothing is queued.
-            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.DEBUG, "NM_WCF_Client_ConnectionStateChangedEvent for {0}: data: {1}",
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "NM_WCF_Client_ConnectionStateChangedEvent for {0}: data: {1}",
                           address, data.PropertyName);
             var command = new NM_WCF_Command_Object(NmEventType.ConnectionStateChange, id, address, data);
             Statics.ItsIModel.AddToNmEventQueue(command);
@@ -61,7 +61,7 @@ namespace BELROBEX.GUIModel
 
         private void NM_WCF_Client_AlarmStateChangedEvent(Address address, PropertyData data)
         {
-            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.DEBUG, "NM_WCF_Client_AlarmStateChangedEvent for {0}: data: {1}",
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "NM_WCF_Client_AlarmStateChangedEvent for {0}: data: {1}",
                           address, data.PropertyName);
             var command = new NM_WCF_Command_Object(NmEventType.AlarmStateChange, id, address, data);
             Statics.ItsIModel.AddToNmEventQueue(command);
@@ -73,7 +73,7 @@ namespace BELROBEX.GUIModel
         /// </summary>
         private void NM_WCF_Client_AlarmSeverityChangedEvent(Address address, AlarmSeverity severity)
         {
-            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.DEBUG, "NM_WCF_Client_AlarmSeverityChangedEvent for {0}: Severity: {1}",
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "NM_WCF_Client_AlarmSeverityChangedEvent for {0}: Severity: {1}",
                           address, severity);
             var command = new NM_WCF_Command_Object(NmEventType.MonitorAlarmSeverityChanged, id, address, severity);
             Statics.ItsIModel.AddToNmEventQueue(command);
@@ -83,7 +83,7 @@ namespace BELROBEX.GUIModel
         {
             // Measurement and result events log to the NetMonMessage tracer, while connection and
             // alarm events above use the NetworkMonitor tracer.
-            Logging.Write(KnownTracer.NetMonMessage, TracingLevel.DEBUG, "NM WCF Event: NM_WCF_Client_MeasurementAddedEvent: Measurement: {0}",
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "NM WCF Event: NM_WCF_Client_MeasurementAddedEvent: Measurement: {0}",
                           address.ToString());
             var command = new NM_WCF_Command_Object(NmEventType.MeasurementAdded, id, address, summary);
             Statics.ItsIModel.AddToNmEventQueue(command);
@@ -91,7 +91,7 @@ namespace BELROBEX.GUIModel
 
         private void NM_WCF_Client_MeasurementDeletedEvent(Address address)
         {
-            Logging.Write(KnownTracer.NetMonMessage, TracingLevel.DEBUG, "NM WCF Event: NM_WCF_Client_MeasurementDeletedEvent: Measurement: {0}",
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "NM WCF Event: NM_WCF_Client_MeasurementDeletedEvent: Measurement: {0}",
                           address.ToString());
             var command = new NM_WCF_Command_Object(NmEventType.MeasurementDeleted, id, address);
             Statics.ItsIModel.AddToNmEventQueue(command);
@@ -99,7 +99,7 @@ namespace BELROBEX.GUIModel
 
         private void NM_WCF_Client_MeasurementSummaryChangedEvent(Address address, MeasurementSummary summary)
         {
-            Logging.Write(KnownTracer.NetMonMessage, TracingLevel.DEBUG, "NM WCF Event: NM_WCF_Client_MeasurementSummaryChangedEvent: Measurement: {0}",
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "NM WCF Event: NM_WCF_Client_MeasurementSummaryChangedEvent: Measurement: {0}",
                           address.ToString());
             var command = new NM_WCF_Command_Object(NmEventType.MeasurementSummaryChanged, id, address, summary);
             Statics.ItsIModel.AddToNmEventQueue(command);
@@ -107,7 +107,7 @@ namespace BELROBEX.GUIModel
 
         private void NM_WCF_Client_ResultAddedEvent(Address address, ResultSummary summary)
         {
-            Logging.Write(KnownTracer.NetMonMessage, TracingLevel.DEBUG, "NM WCF Event: NM_WCF_Client_ResultAddedEvent: Result: {0}",
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "NM WCF Event: NM_WCF_Client_ResultAddedEvent: Result: {0}",
                           address.ToString());
             var command = new NM_WCF_Command_Object(NmEventType.ResultAdded, id, address, summary);
             Statics.ItsIModel.AddToNmEventQueue(command);
@@ -115,7 +115,7 @@ namespace BELROBEX.GUIModel
 
         private void NM_WCF_Client_ResultDeletedEvent(Address address)
         {
-            Logging.Write(KnownTracer.NetMonMessage, TracingLevel.DEBUG, "NM WCF Event: NM_WCF_Client_ResultDeletedEvent: Result: {0}",
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "NM WCF Event: NM_WCF_Client_ResultDeletedEvent: Result: {0}",
                           address.ToString());
             var command = new NM_WCF_Command_Object(NmEventType.ResultDeleted, id, address);
             Statics.ItsIModel.AddToNmEventQueue(command);
@@ -123,7 +123,7 @@ namespace BELROBEX.GUIModel
 
         private void NM_WCF_Client_ResultSummaryChangedEvent(Address address, ResultSummary summary)
         {
-            Logging.Write(KnownTracer.NetMonMessage, TracingLevel.DEBUG, "NM WCF Event: NM_WCF_Client_ResultSummaryChangedEvent: Measurement: {0}",
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "NM WCF Event: NM_WCF_Client_ResultSummaryChangedEvent: Measurement: {0}",
                           address.ToString());
             var command = new NM_WCF_Command_Object(NmEventType.ResultSummaryChanged, id, address, summary);
             Statics.ItsIModel.AddToNmEventQueue(command);
@@ -131,7 +131,7 @@ namespace BELROBEX.GUIModel
 
         private void NM_WCF_Client_ResultDetailsChangedEvent(Address address, ResultDetails details)
         {
-            Logging.Write(KnownTracer.NetMonMessage, TracingLevel.DEBUG, "NM WCF Event: NM_WCF_Client_ResultDetailsChangedEvent: Measurement: {0}",
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "NM WCF Event: NM_WCF_Client_ResultDetailsChangedEvent: Measurement: {0}",
                           address.ToString());
             var command = new NM_WCF_Command_Object(NmEventType.ResultDetailsChanged, id, address, details);
             Statics.ItsIModel.AddToNmEventQueue(command);
@@ -139,7 +139,7 @@ namespace BELROBEX.GUIModel
 
         private void NM_WCF_Client_GroupCreatedEvent(Address group, GroupData data)
         {
-            Logging.Write(KnownTracer.NetMonMessage, TracingLevel.DEBUG, "NM WCF Event: NM_WCF_Client_GroupCreatedEvent: Group: {0}",
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "NM WCF Event: NM_WCF_Client_GroupCreatedEvent: Group: {0}",
                           group.ToString());
             var command = new NM_WCF_Command_Object(NmEventType.GroupAdded, id, group, data);
             Statics.ItsIModel.AddToNmEventQueue(command);
@@ -149,7 +149,7 @@ namespace BELROBEX.GUIModel
         {
             // Both addresses are dereferenced for the log, so a null old or new group address
             // throws before anything is queued.
-            Logging.Write(KnownTracer.NetMonMessage, TracingLevel.DEBUG, "NM WCF Event: NM_WCF_Client_GroupRenamedEvent: Old Group: {0}, New Group: {1}",
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "NM WCF Event: NM_WCF_Client_GroupRenamedEvent: Old Group: {0}, New Group: {1}",
                           oldGroup.ToString(), newGroup.ToString());
             // The new group address goes in the address slot and the old one goes in the payload
             // slot, which is the reverse of the order in the handler's parameters; consumers must
@@ -160,7 +160,7 @@ namespace BELROBEX.GUIModel
 
         private void NM_WCF_Client_GroupDeletedEvent(Address group)
         {
-            Logging.Write(KnownTracer.NetMonMessage, TracingLevel.DEBUG, "NM WCF Event: NM_WCF_Client_GroupDeletedEvent: Group: {0}",
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "NM WCF Event: NM_WCF_Client_GroupDeletedEvent: Group: {0}",
                           group.ToString());
             var command = new NM_WCF_Command_Object(NmEventType.GroupDeleted, id, group);
             Statics.ItsIModel.AddToNmEventQueue(command);
@@ -168,7 +168,7 @@ namespace BELROBEX.GUIModel
 
         private void NM_WCF_Client_GroupElementsAddedEvent(Address group, List<Address> elements)
         {
-            Logging.Write(KnownTracer.NetMonMessage, TracingLevel.DEBUG, "NM WCF Event: NM_WCF_Client_GroupElementsAddedEvent: Group: {0}",
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "NM WCF Event: NM_WCF_Client_GroupElementsAddedEvent: Group: {0}",
                           group.ToString());
             // The element list is passed by reference into the command, so a later change to that
             // list by the sender is seen by the queue consumer.
@@ -178,7 +178,7 @@ namespace BELROBEX.GUIModel
 
         private void NM_WCF_Client_GroupElementsRemovedEvent(Address group, List<Address> elements)
         {
-            Logging.Write(KnownTracer.NetMonMessage, TracingLevel.DEBUG, "NM WCF Event: NM_WCF_Client_GroupElementsRemovedEvent: Group: {0}",
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "NM WCF Event: NM_WCF_Client_GroupElementsRemovedEvent: Group: {0}",
                           group.ToString());
             var command = new NM_WCF_Command_Object(NmEventType.ChildsRemoved, id, group, elements);
             Statics.ItsIModel.AddToNmEventQueue(command);
@@ -190,7 +190,7 @@ namespace BELROBEX.GUIModel
         /// </summary>
         private void NM_WCF_Client_LinkDeletedEvent(LinkAddress linkAddress)
         {
-            Logging.Write(KnownTracer.NetMonMessage, TracingLevel.DEBUG, "NM WCF Event: NM_WCF_Client_LinkDeletedEvent: LinkAddress: {0}",
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "NM WCF Event: NM_WCF_Client_LinkDeletedEvent: LinkAddress: {0}",
                           linkAddress.ToString());
             var command = new NM_WCF_Command_Object(NmEventType.LinkDeleted, id, linkAddress);
             Statics.ItsIModel.AddToNmEventQueue(command);
@@ -200,7 +200,7 @@ namespace BELROBEX.GUIModel
         {
             // LinkAddress is read from linkData for the log, so a null link data or address throws
             // before queuing.
-            Logging.Write(KnownTracer.NetMonMessage, TracingLevel.DEBUG, "NM WCF Event: NM_WCF_Client_LinkAddedEvent: LinkAddress: {0}",
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "NM WCF Event: NM_WCF_Client_LinkAddedEvent: LinkAddress: {0}",
                           linkData.LinkAddress.ToString());
             var command = new NM_WCF_Command_Object(NmEventType.LinkAdded, id, linkData);
             Statics.ItsIModel.AddToNmEventQueue(command);

@@ -333,7 +333,7 @@ namespace BELROBEX.GUIModel
             // only an error is logged.
             if (configuredPropData.Count != measuredPropData.Count)
             {
-                Logging.Write(KnownTracer.NEModel_HW, TracingLevel.ERROR, "ProcessBothPropData number of configured properties {0} is not the same as the number of measured properties {1}.",
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "ProcessBothPropData number of configured properties {0} is not the same as the number of measured properties {1}.",
                     configuredPropData.Count, measuredPropData.Count);
                 return;
             }
@@ -459,12 +459,12 @@ namespace BELROBEX.GUIModel
                     this.ProcessBothPropData(data.ConfiguredPropData, data.MeasuredPropData);
                 else
                 {
-                    Logging.Write(KnownTracer.NEModel_HW, TracingLevel.ERROR, "ERROR: GetBothPropertyValues call from EM failed, measured data or configured data is null");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error, "ERROR: GetBothPropertyValues call from EM failed, measured data or configured data is null");
                 }
             }
             else
             {
-                Logging.Write(KnownTracer.NEModel_HW, TracingLevel.ERROR, "ERROR: GetBothPropertyValues call from EM failed args null");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "ERROR: GetBothPropertyValues call from EM failed args null");
             }
 
             // The done event is raised on every path, including failures that were only logged, so
@@ -483,12 +483,12 @@ namespace BELROBEX.GUIModel
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.NEModel_HW, TracingLevel.ERROR, "ERROR: GetConfiguredPropertyValues call from EM failed, data is null");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error, "ERROR: GetConfiguredPropertyValues call from EM failed, data is null");
                 }
             }
             else
             {
-                Logging.Write(KnownTracer.NEModel_HW, TracingLevel.ERROR, "ERROR: GetConfiguredPropertyValues call from EM failed args null");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "ERROR: GetConfiguredPropertyValues call from EM failed args null");
             }
 
         }
@@ -541,7 +541,7 @@ namespace BELROBEX.GUIModel
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.NEModel_HW, TracingLevel.ERROR, "ERROR: ProcessPropertyBothValues for property {0} failed, exception {1}", guiProp.Name, ex.Message);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "ERROR: ProcessPropertyBothValues for property {0} failed, exception {1}", guiProp.Name, ex.Message);
                 // Any exception, including a wrong GenericPropertyData cast when the server type
                 // does not match the GUI type, is logged and then reported as OK, so callers can
                 // never see this failure through result.
@@ -588,7 +588,7 @@ namespace BELROBEX.GUIModel
         private void ProcessUnknowProperty(PropertyData configuredPropData, PropertyData measuredPropData)
         {
             MethodResult result = MethodResult.OK;
-            Logging.Write(KnownTracer.NEModel_HW, TracingLevel.DEBUG, "Reported property '{0}' for {1} not found ", configuredPropData.PropertyName, this.ElementAddress);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "Reported property '{0}' for {1} not found ", configuredPropData.PropertyName, this.ElementAddress);
 
             // check if there is an expert unknown properties group
             // if not make one
@@ -886,7 +886,7 @@ namespace BELROBEX.GUIModel
                 return propertyTables[tableName];
 
             result.AddErrorCode(new EMMethodResult(EMErrorCode.EMELEMENTTABLE_NOT_FOUND));
-            Logging.Write(KnownTracer.UI_HW, TracingLevel.ERROR, "GetPropertyTable: Table {0} not found.", tableName);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Error, "GetPropertyTable: Table {0} not found.", tableName);
             return null;
         }
 
@@ -1028,7 +1028,7 @@ namespace BELROBEX.GUIModel
         {
             //we are not allowed to subscribe the whole branch, this will cause the EM to make a list with all elements,
             //so we subscribe on every element
-            Logging.Write(KnownTracer.NEModel_HW, TracingLevel.DEBUG,
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug,
                                 "PropertyChangeSubscription_FirstSubscriberAddedEvent for element {0}", this.ElementAddress);
             BWElementSubscribe subscribeBw = new BWElementSubscribe(this, false, NotificationProfile.CpuUtilization, Statics.UserCookie);
             subscribeBw.BwDoneEvent += BwSubscribe_BwDoneEvent;
@@ -1043,7 +1043,7 @@ namespace BELROBEX.GUIModel
         {
             //we are not allowed to subscribe the whole branch, this will cause the EM to make a list with all elements,
             //so we subscribe on every element
-            Logging.Write(KnownTracer.NEModel_HW, TracingLevel.DEBUG,
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug,
                                 "PropertyChangeSubscription_NoSubscribersLeftEvent for element {0}", this.ElementAddress);
             BWElementUnSubscribe unSubscribeBw = new BWElementUnSubscribe(this, false, NotificationProfile.CpuUtilization, Statics.UserCookie);
             unSubscribeBw.BwDoneEvent += BwUnSubscribe_BwDoneEvent;
@@ -1070,7 +1070,7 @@ namespace BELROBEX.GUIModel
             {
                 // Only the first error code is logged. If the result were unsuccessful with an
                 // empty error list, ErrorCodes[0] would throw.
-                Logging.Write(KnownTracer.NEModel_HW, TracingLevel.WARNING, "Subscribe failed: {0}", (e as BWResultEventArgs).Result.ErrorCodes[0].ErrorText.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "Subscribe failed: {0}", (e as BWResultEventArgs).Result.ErrorCodes[0].ErrorText.ToString());
             }
         }
 
@@ -1084,7 +1084,7 @@ namespace BELROBEX.GUIModel
                     // An unsubscribe failure with simple code 5 is not logged. Every other failure
                     // code is logged as a warning.
                     if ((e as BWResultEventArgs).Result.ErrorCodes[0].SimpleCode != 5)
-                        Logging.Write(KnownTracer.NEModel_HW, TracingLevel.WARNING, "UnSubscribe failed: {0}", (e as BWResultEventArgs).Result.ErrorCodes[0].ErrorText.ToString());
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "UnSubscribe failed: {0}", (e as BWResultEventArgs).Result.ErrorCodes[0].ErrorText.ToString());
                 }
             }
         }

@@ -33,7 +33,7 @@ namespace BELROBEX.GUIModel
 
         public override void UpdateConfiguredPropertyValue(String value, PropertyData propdata, bool valueValid)
         {
-            Logging.Write(KnownTracer.GuiData, TracingLevel.DEBUG, "INFORMATION UpdateConfiguredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}",
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "INFORMATION UpdateConfiguredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}",
                 Element.ElementAddress, NetworkDefinition, valueValid, value, this.PropertyBehaviours[this.ActiveBehaviour].EmPropertyType.ToString());
 
             // Translation happens before the value is written, so the visible values hold the
@@ -49,7 +49,7 @@ namespace BELROBEX.GUIModel
         /// </summary>
         public override void UpdateMeasuredPropertyValue(String value, PropertyData propdata, bool valueValid, bool isDirty = false)
         {
-            Logging.Write(KnownTracer.GuiData, TracingLevel.DEBUG, "INFORMATION UpdateMeasuredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4} NO ACTION!",
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "INFORMATION UpdateMeasuredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4} NO ACTION!",
                 Element.ElementAddress, NetworkDefinition, valueValid, value, this.PropertyBehaviours[this.ActiveBehaviour].EmPropertyType.ToString());
 
         }
@@ -79,13 +79,13 @@ namespace BELROBEX.GUIModel
         /// </summary>
         public override void UpdateConfiguredPropertyValue(String value, PropertyData propdata, bool valueValid)
         {
-            Logging.Write(KnownTracer.GuiData, TracingLevel.DEBUG, "READTHROUGH UpdateConfiguredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4} NO ACTION!",
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "READTHROUGH UpdateConfiguredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4} NO ACTION!",
                 Element.ElementAddress, NetworkDefinition, valueValid, value, this.PropertyBehaviours[this.ActiveBehaviour].EmPropertyType.ToString());
         }
 
         public override void UpdateMeasuredPropertyValue(String value, PropertyData propdata, bool valueValid, bool isDirty = false)
         {
-            Logging.Write(KnownTracer.GuiData, TracingLevel.DEBUG, "READTHROUGH UpdateMeasuredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}, Dirty: {5}",
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "READTHROUGH UpdateMeasuredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}, Dirty: {5}",
                 Element.ElementAddress, NetworkDefinition, valueValid, value, this.PropertyBehaviours[this.ActiveBehaviour].EmPropertyType.ToString(), isDirty);
 
             value = GetTranslatedValue(value);
@@ -128,7 +128,7 @@ namespace BELROBEX.GUIModel
         /// </summary>
         public override void UpdateConfiguredPropertyValue(String value, PropertyData propdata, bool valueValid)
         {
-            Logging.Write(KnownTracer.GuiData, TracingLevel.DEBUG, "READING UpdateConfiguredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}",
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "READING UpdateConfiguredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}",
                 Element.ElementAddress, NetworkDefinition, valueValid, value, this.PropertyBehaviours[this.ActiveBehaviour].EmPropertyType.ToString());
 
             value = GetTranslatedValue(value);
@@ -138,7 +138,7 @@ namespace BELROBEX.GUIModel
 
         public override void UpdateMeasuredPropertyValue(String value, PropertyData propdata, bool valueValid, bool isDirty = false)
         {
-            Logging.Write(KnownTracer.GuiData, TracingLevel.DEBUG, "READING UpdateMeasuredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}",
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "READING UpdateMeasuredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}",
                 Element.ElementAddress, NetworkDefinition, valueValid, value, this.PropertyBehaviours[this.ActiveBehaviour].EmPropertyType.ToString());
 
             value = GetTranslatedValue(value);
@@ -180,13 +180,13 @@ namespace BELROBEX.GUIModel
         /// </summary>
         public override void UpdateConfiguredPropertyValue(String value, PropertyData propdata, bool valueValid)
         {
-            Logging.Write(KnownTracer.GuiData, TracingLevel.DEBUG, "WRITETHROUGH UpdateConfiguredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4} NO ACTION!",
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "WRITETHROUGH UpdateConfiguredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4} NO ACTION!",
                 Element.ElementAddress, NetworkDefinition, valueValid, value, this.PropertyBehaviours[this.ActiveBehaviour].EmPropertyType.ToString());
         }
 
         public override void UpdateMeasuredPropertyValue(String value, PropertyData propdata, bool valueValid, bool isDirty = false)
         {
-            Logging.Write(KnownTracer.GuiData, TracingLevel.DEBUG, "WRITETHROUGH UpdateMeasuredPropertyValue UpdateConfiguredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}",
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "WRITETHROUGH UpdateMeasuredPropertyValue UpdateConfiguredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}",
                 Element.ElementAddress, NetworkDefinition, valueValid, value, this.PropertyBehaviours[this.ActiveBehaviour].EmPropertyType.ToString());
 
             value = GetTranslatedValue(value);
@@ -226,7 +226,7 @@ namespace BELROBEX.GUIModel
 
         public override void UpdateConfiguredPropertyValue(String value, PropertyData propdata, bool valueValid)
         {
-            Logging.Write(KnownTracer.GuiData, TracingLevel.DEBUG, "INDICATION UpdateConfiguredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}",
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "INDICATION UpdateConfiguredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}",
                 Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
 
             value = GetTranslatedValue(value);
@@ -246,7 +246,7 @@ namespace BELROBEX.GUIModel
 
         public override void UpdateMeasuredPropertyValue(string value, PropertyData propdata, bool valueValid, bool isDirty = false)
         {
-            Logging.Write(KnownTracer.GuiData, TracingLevel.DEBUG, "INDICATION UpdateMeasuredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}",
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "INDICATION UpdateMeasuredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}",
                 Element.ElementAddress, NetworkDefinition, valueValid, value, this.PropertyBehaviours[this.ActiveBehaviour].EmPropertyType.ToString());
 
             value = GetTranslatedValue(value);
@@ -284,7 +284,7 @@ namespace BELROBEX.GUIModel
 
         public override void UpdateConfiguredPropertyValue(String value, PropertyData propdata, bool valueValid)
         {
-            Logging.Write(KnownTracer.GuiData, TracingLevel.DEBUG, "SETTING UpdateConfiguredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}",
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "SETTING UpdateConfiguredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}",
                 Element.ElementAddress, NetworkDefinition, valueValid, value, this.PropertyBehaviours[this.ActiveBehaviour].EmPropertyType.ToString());
 
             value = GetTranslatedValue(value);
@@ -294,7 +294,7 @@ namespace BELROBEX.GUIModel
 
         public override void UpdateMeasuredPropertyValue(String value, PropertyData propdata, bool valueValid, bool isDirty = false)
         {
-            Logging.Write(KnownTracer.GuiData, TracingLevel.DEBUG, "SETTING UpdateMeasuredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}",
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "SETTING UpdateMeasuredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}",
                 Element.ElementAddress, NetworkDefinition, valueValid, value, this.PropertyBehaviours[this.ActiveBehaviour].EmPropertyType.ToString());
 
             value = GetTranslatedValue(value);
@@ -349,7 +349,7 @@ namespace BELROBEX.GUIModel
 
         public override void UpdateConfiguredPropertyValue(String value, PropertyData propdata, bool valueValid)
         {
-            Logging.Write(KnownTracer.GuiData, TracingLevel.DEBUG, "DATABASEPROPERTY UpdateConfiguredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}",
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "DATABASEPROPERTY UpdateConfiguredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}",
                 Element.ElementAddress, NetworkDefinition, valueValid, value, this.PropertyBehaviours[this.ActiveBehaviour].EmPropertyType.ToString());
 
             value = GetTranslatedValue(value);
@@ -362,7 +362,7 @@ namespace BELROBEX.GUIModel
         /// </summary>
         public override void UpdateMeasuredPropertyValue(String value, PropertyData propdata, bool valueValid, bool isDirty = false)
         {
-            Logging.Write(KnownTracer.GuiData, TracingLevel.DEBUG, "DATABASEPROPERTY UpdateMeasuredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4} NO ACTION!",
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "DATABASEPROPERTY UpdateMeasuredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4} NO ACTION!",
                 Element.ElementAddress, NetworkDefinition, valueValid, value, this.PropertyBehaviours[this.ActiveBehaviour].EmPropertyType.ToString());
         }
 

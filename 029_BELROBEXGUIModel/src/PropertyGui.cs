@@ -279,7 +279,7 @@ namespace BELROBEX.GUIModel
       }
       catch (Exception ex)
       {
-        Logging.Write(KnownTracer.IWCF, TracingLevel.MEDIUM, "GuiProperty constructor: Determine Min max failed for property {0},  Error: {1}", GetNetworkDefinition(), ex.ToString());
+        Logging.Write(KnownTracer.WCF, TracingLevel.Error, "GuiProperty constructor: Determine Min max failed for property {0},  Error: {1}", GetNetworkDefinition(), ex.ToString());
       }
 
       // setup enum translation
@@ -306,7 +306,7 @@ namespace BELROBEX.GUIModel
       }
       catch (Exception ex)
       {
-        Logging.Write(KnownTracer.IWCF, TracingLevel.MEDIUM, "GuiProperty constructor: Determine enum values failed for property {0},  Error: {1}", GetNetworkDefinition(), ex.ToString());
+        Logging.Write(KnownTracer.WCF, TracingLevel.Error, "GuiProperty constructor: Determine enum values failed for property {0},  Error: {1}", GetNetworkDefinition(), ex.ToString());
       }
       InvalidValueSetsDefault = false;
       LoadPropertyBehaviours();
@@ -430,7 +430,7 @@ namespace BELROBEX.GUIModel
     /// </summary>
     public virtual void UpdateConfiguredPropertyValue(string value, PropertyData propdata, bool valueValid)
     {
-      Logging.Write(KnownTracer.IWCF, TracingLevel.DEBUG, "VIRTUAL UpdateConfiguredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Type: {4}",
+      Logging.Write(KnownTracer.WCF, TracingLevel.Debug, "VIRTUAL UpdateConfiguredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Type: {4}",
         Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
 
       CheckPropertyCondition();
@@ -627,7 +627,7 @@ namespace BELROBEX.GUIModel
         // otherwise be shown as part of the text.
         value = value.Replace("\0", "");
       }
-      Logging.Write(KnownTracer.IWCF, TracingLevel.DEBUG, "VIRTUAL UpdateMeasuredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Type: {4}",
+      Logging.Write(KnownTracer.WCF, TracingLevel.Debug, "VIRTUAL UpdateMeasuredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Type: {4}",
         Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
 
       switch (propertyBehaviours[ActiveBehaviour].EmPropertyType)
@@ -742,12 +742,12 @@ namespace BELROBEX.GUIModel
 
       if (valueValid)
       {
-        Logging.Write(KnownTracer.IWCF, TracingLevel.DEBUG, "UpdatePropertyValue: {0}, {1}, {2},  value {3}, dirty: {4}",
+        Logging.Write(KnownTracer.WCF, TracingLevel.Debug, "UpdatePropertyValue: {0}, {1}, {2},  value {3}, dirty: {4}",
           Element.ElementAddress, NetworkDefinition, type.ToString(), value, isDirty);
       }
       else
       {
-        Logging.Write(KnownTracer.IWCF, TracingLevel.DEBUG, "UpdatePropertyValue: {0}, {1}, {2}, dirty: {3}, not valid",
+        Logging.Write(KnownTracer.WCF, TracingLevel.Debug, "UpdatePropertyValue: {0}, {1}, {2}, dirty: {3}, not valid",
           Element.ElementAddress, NetworkDefinition, type.ToString(), isDirty);
       }
 
@@ -797,7 +797,7 @@ namespace BELROBEX.GUIModel
       // to OFF, so a stale alarm colour cannot survive an update without alarm information.
       if (propdata.AlarmState.AlarmId != null)
       {
-        Logging.Write(KnownTracer.IWCF, TracingLevel.DEBUG, "UpdatePropertyValue: AlarmId not null: {0}, {1}, Severity: {2}",
+        Logging.Write(KnownTracer.WCF, TracingLevel.Debug, "UpdatePropertyValue: AlarmId not null: {0}, {1}, Severity: {2}",
             Element.ElementAddress, NetworkDefinition, propdata.AlarmState.Severity);
         // Maps the server severity onto the alarm status scale used for display. The two
         // enumerations do not line up one to one, so changing a case changes the colour shown for
@@ -838,7 +838,7 @@ namespace BELROBEX.GUIModel
 
     public void ProcessStateChangeProperties(PropertyGui<T> prop, string value)
     {
-      Logging.Write(KnownTracer.IWCF, TracingLevel.DEBUG, "ProcessStateChangeProperties: StateChangeProperty: {0}, {1}, Value: {2}", Element.ElementAddress,
+      Logging.Write(KnownTracer.WCF, TracingLevel.Debug, "ProcessStateChangeProperties: StateChangeProperty: {0}, {1}, Value: {2}", Element.ElementAddress,
         NetworkDefinition, value);
       // The comparison is case-insensitive by upper-casing. EXPECTEDSTATE drives link expectation,
       // while ALARMSTATEPROPERTY and CONNECTIONSTATE drive the element LED colour.
@@ -873,7 +873,7 @@ namespace BELROBEX.GUIModel
             NullableValue<int> connectionstate = mElem.GetPropertyValue<int>(typeof(ConnectionState).Name, Selection.CONFIRMED);
             if (!connectionstate.ValueNotValid)
             {
-              Logging.Write(KnownTracer.IWCF, TracingLevel.DEBUG, "HandleAlarmStateUpdate on Element {0}, ConnectionState={1} AlarmState={2}",
+              Logging.Write(KnownTracer.WCF, TracingLevel.Debug, "HandleAlarmStateUpdate on Element {0}, ConnectionState={1} AlarmState={2}",
                 mElem.ElementAddress.ToString(), connectionstate.Value, alarmstate.Value);
               if (connectionstate.Value == (int)EnumLinkState.INIT || connectionstate.Value == (int)EnumLinkState.DOWN)
               {
@@ -928,7 +928,7 @@ namespace BELROBEX.GUIModel
           }
           else
           {
-            Logging.Write(KnownTracer.IWCF, TracingLevel.DEBUG, "HandleAlarmStateUpdate on Element {0}, AlarmState={1}",
+            Logging.Write(KnownTracer.WCF, TracingLevel.Debug, "HandleAlarmStateUpdate on Element {0}, AlarmState={1}",
                 mElem.ElementAddress.ToString(), alarmstate.Value);
             switch (alarmstate.Value)
             {
@@ -1002,13 +1002,13 @@ namespace BELROBEX.GUIModel
       {
         return;
       }
-      Logging.Write(KnownTracer.IWCF, TracingLevel.DEBUG, "HandleDCNLinkStateUpdate: Element {0},  State: {1}", mElem.ElementAddress.ToString(), value);
+      Logging.Write(KnownTracer.WCF, TracingLevel.Debug, "HandleDCNLinkStateUpdate: Element {0},  State: {1}", mElem.ElementAddress.ToString(), value);
       MeasuredLink link = Statics.ItsIModel.GetMeasuredLinkContainingEndpointAddress(mElem.ElementAddress);
       if (link == null)
       {
         return;
       }
-      Logging.Write(KnownTracer.IWCF, TracingLevel.DEBUG, "HandleDCNLinkStateUpdate: Link found {0},  link State: {1}",
+      Logging.Write(KnownTracer.WCF, TracingLevel.Debug, "HandleDCNLinkStateUpdate: Link found {0},  link State: {1}",
         link.ElementAddress.ToString(), link.ExpectedState.ToString());
       Address otherEndpointAddress = null;
       LinkAddress linkAddress = link.ElementAddress as LinkAddress;
@@ -1034,7 +1034,7 @@ namespace BELROBEX.GUIModel
       LinkEndPoint otherEndpoint = Statics.ItsIModel.ModelGetMeasuredElement<LinkEndPoint>(otherEndpointAddress);
       if (otherEndpoint != null)
       {
-        Logging.Write(KnownTracer.IWCF, TracingLevel.DEBUG, "HandleDCNLinkStateUpdate: other endpoint found {0}",
+        Logging.Write(KnownTracer.WCF, TracingLevel.Debug, "HandleDCNLinkStateUpdate: other endpoint found {0}",
           otherEndpoint.ElementAddress.ToString());
         List<PropertyIdentifier> propertyIdentifiers = new List<PropertyIdentifier>();
         List<PropertyData> oldvalues;
@@ -1055,7 +1055,7 @@ namespace BELROBEX.GUIModel
             if (propdata != null && !propdata.ValueNotValid)
             {
               otherEndpoint.ExpectedState = (EnumExpectedState)(propdata.Value);
-              Logging.Write(KnownTracer.IWCF, TracingLevel.DEBUG, "HandleDCNLinkStateUpdate: other endpoint {0},  expected State: {1}",
+              Logging.Write(KnownTracer.WCF, TracingLevel.Debug, "HandleDCNLinkStateUpdate: other endpoint {0},  expected State: {1}",
                 otherEndpoint.ElementAddress.ToString(), otherEndpoint.ExpectedState.ToString());
             }
           }
@@ -1064,7 +1064,7 @@ namespace BELROBEX.GUIModel
             // When the server returns no data for the other endpoint, that end is treated as not
             // expected.
             otherEndpoint.ExpectedState = EnumExpectedState.notExpected;
-            Logging.Write(KnownTracer.IWCF, TracingLevel.DEBUG, "HandleDCNLinkStateUpdate: other endpoint {0} ERROR,  expected State: {1}, {2}",
+            Logging.Write(KnownTracer.WCF, TracingLevel.Debug, "HandleDCNLinkStateUpdate: other endpoint {0} ERROR,  expected State: {1}, {2}",
               otherEndpoint.ElementAddress.ToString(), otherEndpoint.ExpectedState.ToString(), methodResult.Errors.ToString());
           }
 
@@ -1114,7 +1114,7 @@ namespace BELROBEX.GUIModel
           link.ExpectedState = EnumExpectedState.notExpected;
         }
       }
-      Logging.Write(KnownTracer.IWCF, TracingLevel.DEBUG, "HandleDCNLinkStateUpdate: ElementUpdated {0},  expected State: {1}",
+      Logging.Write(KnownTracer.WCF, TracingLevel.Debug, "HandleDCNLinkStateUpdate: ElementUpdated {0},  expected State: {1}",
         link.ElementAddress.ToString(), link.ExpectedState.ToString());
       // The link is refreshed through the measured-links notifier after its state has been
       // recomputed.
@@ -1127,7 +1127,7 @@ namespace BELROBEX.GUIModel
     /// </summary>
     public void ProcessDependantProperties(Type propType, string value)
     {
-      Logging.Write(KnownTracer.IWCF, TracingLevel.DEBUG, "UpdateProperty: DependantParent: {0}, {1}, Value {2}", Element.ElementAddress, NetworkDefinition, value);
+      Logging.Write(KnownTracer.WCF, TracingLevel.Debug, "UpdateProperty: DependantParent: {0}, {1}, Value {2}", Element.ElementAddress, NetworkDefinition, value);
       // get the dependant properties and their behaviours belonging to our type of property and its value:
       GuiDependantPropPropBehaviour guiProp = Statics.ItsIModel.PropertyDependancies.GetDependantPropsAndBehaviours(propType, Convert.ToInt32(value));
 
@@ -1460,7 +1460,7 @@ namespace BELROBEX.GUIModel
       }
       else
       {
-        Logging.Write(KnownTracer.USER_INTERFACE, TracingLevel.MEDIUM, "WizardControlViewModel: Wizard Not Found");
+        Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "WizardControlViewModel: Wizard Not Found");
       }
     }
 
@@ -1742,7 +1742,7 @@ namespace BELROBEX.GUIModel
 
     public virtual void UpdateConfiguredPropertyValueToVisibleValues(string value, PropertyData propdata, bool valueValid)
     {
-      Logging.Write(KnownTracer.IWCF, TracingLevel.DEBUG, "UpdateConfiguredPropertyValueToVisibleValues: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}",
+      Logging.Write(KnownTracer.WCF, TracingLevel.Debug, "UpdateConfiguredPropertyValueToVisibleValues: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}",
         Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
       // cam be overrriden by derived classes for special event conditions
       CheckPropertyCondition();
@@ -1753,7 +1753,7 @@ namespace BELROBEX.GUIModel
 
     public virtual void UpdateConfiguredPropertyValueToExtraValues(string value, PropertyData propdata, bool valueValid)
     {
-      Logging.Write(KnownTracer.IWCF, TracingLevel.DEBUG, "UpdateConfiguredPropertyValueToExtraValues: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}",
+      Logging.Write(KnownTracer.WCF, TracingLevel.Debug, "UpdateConfiguredPropertyValueToExtraValues: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}",
         Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
       // can be overrriden by derived classes for special event conditions
       CheckPropertyCondition();
@@ -1764,7 +1764,7 @@ namespace BELROBEX.GUIModel
 
     public virtual void UpdateMeasuredPropertyValueToVisibleValues(string value, PropertyData propdata, bool valueValid, bool dirty = false)
     {
-      Logging.Write(KnownTracer.IWCF, TracingLevel.DEBUG, "UpdateMeasuredPropertyValueToVisibleValues: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}, Dirty: {5}",
+      Logging.Write(KnownTracer.WCF, TracingLevel.Debug, "UpdateMeasuredPropertyValueToVisibleValues: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}, Dirty: {5}",
         Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString(), dirty);
 
       UpdatePropertyValueToVisibleValues(value, propdata, valueValid, dirty);
@@ -1772,7 +1772,7 @@ namespace BELROBEX.GUIModel
 
     public virtual void UpdateMeasuredPropertyValueToExtraValues(string value, PropertyData propdata, bool valueValid )
     {
-      Logging.Write(KnownTracer.IWCF, TracingLevel.DEBUG, "UpdateMeasuredPropertyValueToExtraValues: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}",
+      Logging.Write(KnownTracer.WCF, TracingLevel.Debug, "UpdateMeasuredPropertyValueToExtraValues: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}",
         Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
 
       UpdatePropertyValueToExtraValues(value, propdata, valueValid);
@@ -1786,7 +1786,7 @@ namespace BELROBEX.GUIModel
     {
       try
       {
-        Logging.Write(KnownTracer.IWCF, TracingLevel.DEBUG, "UpdatePropertyValueToVisibleValues: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}, dirty: {5}",
+        Logging.Write(KnownTracer.WCF, TracingLevel.Debug, "UpdatePropertyValueToVisibleValues: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}, dirty: {5}",
           Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString(), dirty);
 
         if (valueValid)
@@ -1835,14 +1835,14 @@ namespace BELROBEX.GUIModel
       catch (Exception ex)
       {
         PropertyImplementationGUI.VisibleInfoValue = string.Empty;
-        Logging.Write(KnownTracer.IWCF, TracingLevel.MEDIUM, "GuiProperty UpdatePropertyValueToVisibleValues: error in handling property {0}, Value: {1}, Error: {2}",
+        Logging.Write(KnownTracer.WCF, TracingLevel.Error, "GuiProperty UpdatePropertyValueToVisibleValues: error in handling property {0}, Value: {1}, Error: {2}",
           propdata.PropertyName, value, ex.ToString());
       }
     }
 
     public virtual void UpdatePropertyValueToExtraValues(string value, PropertyData propdata, bool valueValid)
     {
-      Logging.Write(KnownTracer.IWCF, TracingLevel.DEBUG, "UpdatePropertyValueToExtraValues: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}",
+      Logging.Write(KnownTracer.WCF, TracingLevel.Debug, "UpdatePropertyValueToExtraValues: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}",
         Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
 
       if (valueValid)

@@ -112,7 +112,7 @@ namespace BELROBEX.GUIModel
 
             catch (System.ArgumentException exp)
             {
-                Logging.Write(KnownTracer.EmGuiModel, TracingLevel.Error, "AddToRows failed : {0}", new object[] { exp.Message });
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "AddToRows failed : {0}", new object[] { exp.Message });
             }
 
         }
@@ -147,13 +147,13 @@ namespace BELROBEX.GUIModel
                 else
                 {
                     result.AddErrorCode(new EMMethodResult(EMErrorCode.FmRowNotFound));
-                    Logging.Write(KnownTracer.EmFaultModel, TracingLevel.Error, "DeleteRowInModel: Row {0} not found.", new object[] { rowIndex });
+                    Logging.Write(KnownTracer.ElementManager, TracingLevel.Error, "DeleteRowInModel: Row {0} not found.", new object[] { rowIndex });
                 }
             }
 
             catch (System.ArgumentException exp)
             {
-                Logging.Write(KnownTracer.EmFaultModel, TracingLevel.Error, "RemoveFromRows failed : {0}", new object[] { exp.Message });
+                Logging.Write(KnownTracer.ElementManager, TracingLevel.Error, "RemoveFromRows failed : {0}", new object[] { exp.Message });
             }
 
         }

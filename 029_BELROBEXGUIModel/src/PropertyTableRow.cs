@@ -44,7 +44,7 @@ namespace BELROBEX.GUIModel
             }
             else
             {
-                Logging.Write(KnownTracer.EmFaultModel, TracingLevel.Error, "GetProperty: Property {0} not found.", new object[] { propertyName });
+                Logging.Write(KnownTracer.ElementManager, TracingLevel.Error, "GetProperty: Property {0} not found.", new object[] { propertyName });
                 result.AddErrorCode(new CommonMethodResult(CommonErrorCode.CommonPropertyNotFound));
                 return null;
             }

@@ -107,7 +107,7 @@ namespace BELROBEX.GUIModel
         {
             if (MeasurementStartedUIEvent != null)
             {
-                Logging.Write(KnownTracer.GuiModel, TracingLevel.INFO, "MeasurementStartedEventTrigger: Measurement {0} IsStarted {1}", measurementStartedObject.Measurement, measurementStartedObject.IsStarted);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "MeasurementStartedEventTrigger: Measurement {0} IsStarted {1}", measurementStartedObject.Measurement, measurementStartedObject.IsStarted);
 
                 MeasurementStartedUIEvent(measurementStartedObject);
             }
@@ -119,7 +119,7 @@ namespace BELROBEX.GUIModel
             // Same rule as the start trigger: no subscribers means no log and no call.
             if (ScheduledMeasurementTriggerStatsUIEvent != null)
             {
-                Logging.Write(KnownTracer.GuiModel, TracingLevel.INFO, "ScheduledMeasurementTriggerStatsUIEvent: Measurement {0} Occurence {1}/{2} completed {3}", 
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "ScheduledMeasurementTriggerStatsUIEvent: Measurement {0} Occurence {1}/{2} completed {3}", 
                                           scheduledMeasurementTriggerStatsObject.Measurement,
                                           scheduledMeasurementTriggerStatsObject.NumOccur, 
                                           scheduledMeasurementTriggerStatsObject.NumOccurInit, 
@@ -152,7 +152,7 @@ namespace BELROBEX.GUIModel
         /// <param name="isStarted">True if started</param>
         private void SCH_WCF_Client_MeasurementStarted(DateTime dateTime, Address measurement, bool isStarted)
         {
-            Logging.Write(KnownTracer.GuiModel, TracingLevel.INFO, "SCH WCF Event: :SCH_WCF_Client_MeasurementStarted {0} Started:{1}", measurement, isStarted);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "SCH WCF Event: :SCH_WCF_Client_MeasurementStarted {0} Started:{1}", measurement, isStarted);
 
             SCH_WCF_Command_MeasurementStarted_Object mmts = 
                 new SCH_WCF_Command_MeasurementStarted_Object(dateTime, measurement, isStarted);
@@ -177,7 +177,7 @@ namespace BELROBEX.GUIModel
         private void SCH_WCF_Client_ScheduledMeasurementTriggerStats(DateTime dateTime, Address measurement, int numOccur, int numOccurInit, 
                                                                             bool completed)
         {
-            Logging.Write(KnownTracer.GuiModel, TracingLevel.INFO, "SCH WCF Event: :SCH_WCF_Client_ScheduledMeasurementTriggerStats {0}", measurement);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "SCH WCF Event: :SCH_WCF_Client_ScheduledMeasurementTriggerStats {0}", measurement);
 
             SCH_WCF_Command_ScheduledMeasurementTriggerStats_Object mmts = 
                 new SCH_WCF_Command_ScheduledMeasurementTriggerStats_Object(dateTime, measurement, numOccur, numOccurInit, completed);

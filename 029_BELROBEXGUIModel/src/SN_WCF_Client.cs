@@ -32,7 +32,7 @@ namespace BELROBEX.GUIModel
 		private void SN_WCF_Client_CountersAddedEvent(List<CounterData> counters)
 		{
 			// counters must not be null, since Count is read before queueing.
-			Logging.Write(KnownTracer.GuiModel, TracingLevel.INFO, "SN WCF Event: CountersAddedEvent: Number of counters added: {0}",counters.Count);			
+			Logging.Write(KnownTracer.GUI, TracingLevel.Information, "SN WCF Event: CountersAddedEvent: Number of counters added: {0}",counters.Count);			
 
 			SN_WCF_Command_Object evt = new SN_WCF_Command_Object(SnEventType.CountersAdded, counters);
 			
@@ -41,7 +41,7 @@ namespace BELROBEX.GUIModel
 
         private void SN_WCF_Client_CountersRemovedEvent(List<CounterData> counters)
 		{
-			Logging.Write(KnownTracer.GuiModel, TracingLevel.INFO, "SN WCF Event: CountersRemovedEvent: Number of counters removed: {0}",counters.Count);
+			Logging.Write(KnownTracer.GUI, TracingLevel.Information, "SN WCF Event: CountersRemovedEvent: Number of counters removed: {0}",counters.Count);
 
             // Removal uses the same command type as addition; only Eventtype tells them apart.
             SN_WCF_Command_Object evt = new SN_WCF_Command_Object(SnEventType.CountersRemoved, counters);

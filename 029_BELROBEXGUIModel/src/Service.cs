@@ -75,7 +75,7 @@ namespace BELROBEX.GUIModel
                 WCFWizardData ret = Statics.ItsIModel.WizardStep(sdh.WizardData, out aresult);
                 if (!aresult.Success)
                 {
-                    Logging.Write(KnownTracer.Gui, TracingLevel.Error, aresult + GuiTranslation.Translate(aresult.ToString()));
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error, aresult + GuiTranslation.Translate(aresult.ToString()));
                     return;
                 }
                 LoadWizardDataIntoModel(ret);

@@ -165,13 +165,13 @@ namespace BELROBEX.GUIModel
         #region EventsFromViewModel
         public void ElementUpdated(IElement element)
         {
-            Logging.Write(KnownTracer.Gui, TracingLevel.INFO, "NotificationHandler ElementUpdated for element {0}", element.ElementAddress);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "NotificationHandler ElementUpdated for element {0}", element.ElementAddress);
             notificationHandler.ElementUpdated(element);
         }
 
         public void ElementNameChanged(IElement element)
         {
-            Logging.Write(KnownTracer.Gui, TracingLevel.INFO, "NotificationHandler ElementNameChanged for element {0}", element.ElementAddress);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "NotificationHandler ElementNameChanged for element {0}", element.ElementAddress);
             notificationHandler.ElementNameChanged(element);
         }
 
@@ -183,11 +183,11 @@ namespace BELROBEX.GUIModel
         {
             if (parentElement != null)
             {
-                Logging.Write(KnownTracer.Gui, TracingLevel.INFO, "NotificationHandler ElementAdded for parent element {0},  element {1}", parentElement.ElementAddress, childElement.ElementAddress);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "NotificationHandler ElementAdded for parent element {0},  element {1}", parentElement.ElementAddress, childElement.ElementAddress);
             }
             else
             {
-                Logging.Write(KnownTracer.Gui, TracingLevel.INFO, "NotificationHandler ElementAdded for parent element null,  element {0}", childElement.ElementAddress);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "NotificationHandler ElementAdded for parent element null,  element {0}", childElement.ElementAddress);
             }
             notificationHandler.ElementsAdded(parentElement, new List<IElement>() { childElement });
         }
@@ -206,11 +206,11 @@ namespace BELROBEX.GUIModel
         {
             if (parentElement != null)
             {
-                Logging.Write(KnownTracer.Gui, TracingLevel.INFO, "NotificationHandler ElementDeleted for parent element {0},  element {1}", parentElement.ElementAddress, childElement.ElementAddress);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "NotificationHandler ElementDeleted for parent element {0},  element {1}", parentElement.ElementAddress, childElement.ElementAddress);
             }
             else
             {
-                Logging.Write(KnownTracer.Gui, TracingLevel.INFO, "NotificationHandler ElementDeleted for parent element null,  element {0}", childElement.ElementAddress);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "NotificationHandler ElementDeleted for parent element null,  element {0}", childElement.ElementAddress);
             }
             notificationHandler.ElementsDeleted(parentElement, new List<IElement>() { childElement });
         }

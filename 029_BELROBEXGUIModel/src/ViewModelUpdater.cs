@@ -193,7 +193,7 @@ public class ViewModelUpdaterNotificationHandler
                 catch (Exception ex)
                 {
                     clientsToRemove.Add(aClient);
-                    Logging.Write(KnownTracer.Setup, TracingLevel.ERROR, "DoCallback: Exception : {0}", ex.ToString());
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error, "DoCallback: Exception : {0}", ex.ToString());
                 }
             }
             RemoveClients(clientsToRemove);
@@ -213,7 +213,7 @@ public class ViewModelUpdaterNotificationHandler
                 }
                 catch (Exception ex)
                 {
-                    Logging.Write(KnownTracer.Setup, TracingLevel.DEBUG, "RemoveClient: Unexpected exception : {0}", ex.ToString());
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "RemoveClient: Unexpected exception : {0}", ex.ToString());
                 }
             }
         }

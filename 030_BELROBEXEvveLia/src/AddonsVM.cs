@@ -14,7 +14,7 @@ namespace BELROBEX.EvveLia
             :base(mainFactory, appInterface)
         {
             MiniAppType = Enum_MiniApp.MiniApp_Addons;
-            Logging.Write(KnownTracer.CLIENT, TracingLevel.NORMAL, "MiniAppVM constructor {0}", MiniAppType);  
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "MiniAppVM constructor {0}", MiniAppType);  
         }
 
         /// <summary>
@@ -55,7 +55,7 @@ namespace BELROBEX.EvveLia
             }
             catch (System.Exception exc)
             {
-                Logging.Write(KnownTracer.CLIENT, TracingLevel.ERROR, "OnDispose {0}: {1}", GetType().Name, exc);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", GetType().Name, exc);
             }
         }
 

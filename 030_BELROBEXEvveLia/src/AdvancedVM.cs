@@ -13,7 +13,7 @@ namespace BELROBEX.EvveLia
             : base(mainFactory, appInterface)
         {
             this.MiniAppType = MiniAppVM.Enum_MiniApp.MiniApp_Advanced;
-            Logging.Write(KnownTracer.Gui, TracingLevel.Info, "MiniAppVM constructor {0}", this.MiniAppType);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "MiniAppVM constructor {0}", this.MiniAppType);
         }
 
         protected override bool Load(bool alreadyLoaded)
@@ -48,7 +48,7 @@ namespace BELROBEX.EvveLia
             }
             catch (System.Exception ex)
             {
-                Logging.Write(KnownTracer.Gui, TracingLevel.Error, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
             }
         }
     }

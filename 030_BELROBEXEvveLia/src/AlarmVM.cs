@@ -64,7 +64,7 @@ namespace BELROBEX.EvveLia
         {
             MiniAppType = Enum_MiniApp.MiniApp_Alarm;
 
-            Logging.Write(KnownTracer.Gui, TracingLevel.Info, "MiniAppVM constructor {0}", MiniAppType);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "MiniAppVM constructor {0}", MiniAppType);
 
             // Alarms with this code count as syslog entries. Every split between Alarms and
             // SysLogs compares against this value.

@@ -73,7 +73,7 @@ namespace BELROBEX.EvveLia
         {
             MiniAppType = Enum_MiniApp.MiniApp_Assurance;
 
-            Logging.Write(KnownTracer.GuiMain, TracingLevel.DEBUG, "MiniAppVM constructor {0}", MiniAppType);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "MiniAppVM constructor {0}", MiniAppType);
 
             GraphBaseVM = new GraphDefaultLayerVM(true);
 
@@ -113,7 +113,7 @@ namespace BELROBEX.EvveLia
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.GuiMain, TracingLevel.ERROR, "OnDispose {0}: {1}", GetType().Name, e.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", GetType().Name, e.ToString());
             }
         }
 
@@ -232,7 +232,7 @@ namespace BELROBEX.EvveLia
                     if (!ms.Success)
                     {
                         // Expected if schedule was not defined
-                        Logging.Write(KnownTracer.GuiMain, TracingLevel.INFO, "Unschedule the measurement {0}: it was not scheduled.", MeasurementRowFollowMe.ItsElement.ElementAddress);
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Unschedule the measurement {0}: it was not scheduled.", MeasurementRowFollowMe.ItsElement.ElementAddress);
                     }
                 }
 
@@ -743,7 +743,7 @@ namespace BELROBEX.EvveLia
             {
                 // Errors are logged at DEBUG level only, so a failing detail view leaves the
                 // control partly filled and gives no message.
-                Logging.Write(KnownTracer.GuiMain, TracingLevel.DEBUG, "ResultSelectionChanged error {0}", e.Message);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "ResultSelectionChanged error {0}", e.Message);
             }
         }
 
@@ -948,7 +948,7 @@ namespace BELROBEX.EvveLia
         #region ElementAddressTypes
         public void ElementNameChanged(IElement element)
         {
-            Logging.Write(KnownTracer.GuiMain, TracingLevel.DEBUG, "ASS miniapp: ElementNameChanged {0}", element.ElementAddress);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "ASS miniapp: ElementNameChanged {0}", element.ElementAddress);
             // Notifications may arrive on a service thread. The work is queued on the UI
             // dispatcher because the ObservableCollections and bound properties must be changed on
             // the UI thread.
@@ -1097,7 +1097,7 @@ namespace BELROBEX.EvveLia
         /// </summary>
         private void AddElement(IElement parentElement, IElement childElement, bool selectElement = true)
         {
-            Logging.Write(KnownTracer.GuiMain, TracingLevel.DEBUG, "ASS VM AddElement {0} {1}", childElement.ElementAddress, childElement.ElementStatus);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "ASS VM AddElement {0} {1}", childElement.ElementAddress, childElement.ElementStatus);
 
             switch (childElement.ElementAddress.AddressType)
             {
@@ -1162,7 +1162,7 @@ namespace BELROBEX.EvveLia
 
         private void DeleteElement(IElement parentElement, IElement childElement)
         {
-            Logging.Write(KnownTracer.GuiMain, TracingLevel.DEBUG, "ASS VM DeleteElement {0} {1}", childElement.ElementAddress, childElement.ElementStatus);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "ASS VM DeleteElement {0} {1}", childElement.ElementAddress, childElement.ElementStatus);
 
             try
             {
@@ -1204,13 +1204,13 @@ namespace BELROBEX.EvveLia
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.GuiMain, TracingLevel.ERROR, "ASS VM DeleteElement {0} {1}, error: {2}", childElement.ElementAddress, childElement.ElementStatus, e.Message);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "ASS VM DeleteElement {0} {1}, error: {2}", childElement.ElementAddress, childElement.ElementStatus, e.Message);
             }
         }
 
         private void UpdateElement(IElement parentElement, IElement childElement)
         {
-            Logging.Write(KnownTracer.GuiMain, TracingLevel.DEBUG, "ASS VM UpdateElement {0} {1}", childElement.ElementAddress, childElement.ElementStatus);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "ASS VM UpdateElement {0} {1}", childElement.ElementAddress, childElement.ElementStatus);
             switch (childElement.ElementAddress.AddressType)
             {
                 // Measurement
@@ -1249,7 +1249,7 @@ namespace BELROBEX.EvveLia
         public void ElementNameChanged(IElement parentElement, IElement childElement)
         {
 
-            Logging.Write(KnownTracer.GuiMain, TracingLevel.DEBUG, "ASS VM ElementNameChanged {0} {1}", childElement.ElementAddress, childElement.ElementStatus);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "ASS VM ElementNameChanged {0} {1}", childElement.ElementAddress, childElement.ElementStatus);
         }
 
         private void FillMeaurementTable()

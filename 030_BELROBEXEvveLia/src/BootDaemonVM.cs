@@ -341,7 +341,7 @@ namespace BELROBEX.EvveLia
         {
             this.MiniAppType = Enum_MiniApp.MiniApp_BootDaemon;
 
-            Logging.Write(KnownTracer.GUI, TracingLevel.DEBUG, "MiniAppVM constructor {0}", this.MiniAppType);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "MiniAppVM constructor {0}", this.MiniAppType);
 
             this.DaemonStatus = new ObservableCollection<ServerStatusModel>();
             this.RedundantStats = new ObservableCollection<RedundantStatus>();
@@ -972,7 +972,7 @@ namespace BELROBEX.EvveLia
             {
                 Logging.Write(
                     KnownTracer.GUI,
-                    TracingLevel.FAILURE,
+                    TracingLevel.Error,
                     "OnDispose {0}: {1}",
                     this.GetType().Name,
                     exception.ToString());
@@ -1067,7 +1067,7 @@ namespace BELROBEX.EvveLia
 
             if (!result.Success)
             {
-                Logging.Write(KnownTracer.GUI, TracingLevel.INFO, "Create Redundancy Failure {0}", result.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Create Redundancy Failure {0}", result.ToString());
                 DevExpress.Xpf.Core.DXMessageBox.Show(
                     GuiTranslation.Translate("ConfigureRedundancyFailed: ") + result.ToString(),
                     GuiTranslation.Translate("Failure"),
@@ -1086,7 +1086,7 @@ namespace BELROBEX.EvveLia
             }
             else
             {
-                Logging.Write(KnownTracer.GUI, TracingLevel.INFO, "Create Redundancy Success");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Create Redundancy Success");
             }
 
             // The graph is rebuilt from scratch so that the redundant node, its edit labels and
@@ -1119,11 +1119,11 @@ namespace BELROBEX.EvveLia
 
                 if (result.Success)
                 {
-                    Logging.Write(KnownTracer.GUI, TracingLevel.INFO, "Remove Redundancy Success");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Remove Redundancy Success");
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.GUI, TracingLevel.INFO, "Remove Redundancy Failure {0}", result.ToString());
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Remove Redundancy Failure {0}", result.ToString());
 
                     DevExpress.Xpf.Core.DXMessageBox.Show(
                         GuiTranslation.Translate("RemoveRedundancyFailed: ") + result.ToString(),
@@ -1347,11 +1347,11 @@ namespace BELROBEX.EvveLia
                         this.backupRedundantXtranNodeLabelTag.IsEnabled = false;
                     }
 
-                    Logging.Write(KnownTracer.GUI, TracingLevel.INFO, "Start Redundancy Success");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Start Redundancy Success");
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.GUI, TracingLevel.INFO, "Start Redundancy Failure {0}", result.ToString());
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Start Redundancy Failure {0}", result.ToString());
 
                     DevExpress.Xpf.Core.DXMessageBox.Show(
                             result.ErrorCodes[0].Code + "\r\n\r\n" + result.ToMultiLineString(),
@@ -1372,11 +1372,11 @@ namespace BELROBEX.EvveLia
 
             if (result.Success)
             {
-                Logging.Write(KnownTracer.GUI, TracingLevel.INFO, "Stop Redundancy Success");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Stop Redundancy Success");
             }
             else
             {
-                Logging.Write(KnownTracer.GUI, TracingLevel.INFO, "Stop Redundancy Failure {0}", result.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Stop Redundancy Failure {0}", result.ToString());
 
                 DevExpress.Xpf.Core.DXMessageBox.Show(
                         result.ToMultiLineString(),

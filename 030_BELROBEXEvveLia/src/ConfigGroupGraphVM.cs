@@ -206,7 +206,7 @@ namespace BELROBEX.EvveLia
             catch (Exception ex)
             {
                 DXMessageBox.Show(System.Windows.Application.Current.MainWindow, "InitGraphModel: " + ex.Message);
-                Logging.LogException(ex, KnownTracer.EvveLia);
+                Logging.LogException(ex, KnownTracer.GUI);
             }
         }
 

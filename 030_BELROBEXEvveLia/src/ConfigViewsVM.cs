@@ -271,7 +271,7 @@ namespace BELROBEX.EvveLia
         public ConfigViewsVM(IAppControlFactory mainFactory, IAppInterface appInterface) : base(mainFactory, appInterface)
         {
             MiniAppType = Enum_MiniApp.MiniApp_ConfigViews;
-            Logging.Write(KnownTracer.NDAC_GUI, TracingLevel.DEBUG, "MiniAppVM constructor {0}", MiniAppType);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "MiniAppVM constructor {0}", MiniAppType);
             InitTables();
         }
 
@@ -309,7 +309,7 @@ namespace BELROBEX.EvveLia
             }
             catch (Exception ex)
             {
-                Logging.LogException(ex, KnownTracer.NDAC_GUI);
+                Logging.LogException(ex, KnownTracer.GUI);
             }
         }
 
@@ -343,7 +343,7 @@ namespace BELROBEX.EvveLia
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.NDAC_GUI, TracingLevel.SEVERE, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
             }
         }
 
@@ -792,7 +792,7 @@ namespace BELROBEX.EvveLia
         /// <param name="element">the element that was updated.</param>
         public void ElementUpdated(IElement element)
         {
-            Logging.Write(KnownTracer.NDAC_GUI, TracingLevel.DEBUG, "CV miniapp: ElementUpdated {0}", element.ElementAddress.ToString());
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "CV miniapp: ElementUpdated {0}", element.ElementAddress.ToString());
 
             if (Application.Current.Dispatcher.Thread != Thread.CurrentThread)
             {
@@ -810,7 +810,7 @@ namespace BELROBEX.EvveLia
         /// <param name="element">The element that had its name changed.</param>
         public void ElementNameChanged(IElement element)
         {
-            Logging.Write(KnownTracer.NDAC_GUI, TracingLevel.DEBUG, "CV miniapp: ElementNameChanged {0}", element.ElementAddress.ToString());
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "CV miniapp: ElementNameChanged {0}", element.ElementAddress.ToString());
 
             if (Application.Current.Dispatcher.Thread != Thread.CurrentThread)
             {
@@ -863,14 +863,14 @@ namespace BELROBEX.EvveLia
         /// </summary>
         public void Subscribe()
         {
-            Logging.Write(KnownTracer.NDAC_GUI, TracingLevel.DEBUG, "CV Miniapp: Subscribing begin");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "CV Miniapp: Subscribing begin");
 
             Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.SA_RD_UNIT, this);
             Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.NODE_RD_UNIT, this);
             Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.ADMIN_RD_UNIT, this);
             Statics.ItsIModel.SubscribeStateChanges(this);
 
-            Logging.Write(KnownTracer.NDAC_GUI, TracingLevel.DEBUG, "CV  Miniapp: Subscribing end");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "CV  Miniapp: Subscribing end");
         }
 
         /// <summary>
@@ -878,14 +878,14 @@ namespace BELROBEX.EvveLia
         /// </summary>
         public void UnSubscribe()
         {
-            Logging.Write(KnownTracer.NDAC_GUI, TracingLevel.DEBUG, "CV  Miniapp: Unsubscribing begin");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "CV  Miniapp: Unsubscribing begin");
 
             Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.SA_RD_UNIT, this);
             Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.NODE_RD_UNIT, this);
             Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.ADMIN_RD_UNIT, this);
             Statics.ItsIModel.UnsubscribeStateChanges(this);
 
-            Logging.Write(KnownTracer.NDAC_GUI, TracingLevel.DEBUG, "CV  Miniapp: Unsubscribing end");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "CV  Miniapp: Unsubscribing end");
         }
 
         public void AddLogLine(string time, string user, string address, string text)
@@ -921,9 +921,9 @@ namespace BELROBEX.EvveLia
         private void AddElement(IElement parentElement, IElement childElement)
         {
             if (parentElement != null)
-                Logging.Write(KnownTracer.NDAC_GUI, TracingLevel.DEBUG, "CV VM: AddElement child {0}, parent {1}", childElement.ElementAddress.ToString(), parentElement.ElementAddress.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "CV VM: AddElement child {0}, parent {1}", childElement.ElementAddress.ToString(), parentElement.ElementAddress.ToString());
             else
-                Logging.Write(KnownTracer.NDAC_GUI, TracingLevel.DEBUG, "CV VM: AddElement child {0}, parent null");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "CV VM: AddElement child {0}, parent null");
 
             switch (childElement.ElementAddress.AddressType)
             {
@@ -995,7 +995,7 @@ namespace BELROBEX.EvveLia
 
         private void DeleteElement(IElement parentElement, IElement childElement)
         {
-            Logging.Write(KnownTracer.NDAC_GUI, TracingLevel.DEBUG, "CV VM: DeleteElement {0}", childElement.ElementAddress.ToString());
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "CV VM: DeleteElement {0}", childElement.ElementAddress.ToString());
 
             switch (childElement.ElementAddress.AddressType)
             {
@@ -1058,13 +1058,13 @@ namespace BELROBEX.EvveLia
         private delegate void UpdateElementDelegate(IElement parent, IElement child);
         private void UpdateElement(IElement parentElement, IElement childElement)
         {
-            Logging.Write(KnownTracer.NDAC_GUI, TracingLevel.DEBUG, "CV VM UpdateElement {0} {1}", childElement.ElementAddress.ToString(), childElement.ElementStatus);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "CV VM UpdateElement {0} {1}", childElement.ElementAddress.ToString(), childElement.ElementStatus);
         }
 
         private delegate void ElementNameChangedDelegate(IElement parent, IElement child);
         private void ElementNameChanged(IElement parentElement, IElement childElement)
         {
-            Logging.Write(KnownTracer.NDAC_GUI, TracingLevel.DEBUG, "CV VM ElementNameChanged {0} {1}", childElement.ElementAddress.ToString(), childElement.ElementStatus);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "CV VM ElementNameChanged {0} {1}", childElement.ElementAddress.ToString(), childElement.ElementStatus);
             switch (childElement.ElementAddress.AddressType)
             {
                 case AddressType.CONFIGURED_NODE:
@@ -1659,7 +1659,7 @@ namespace BELROBEX.EvveLia
             if (!Statics.ItsServersStarted)
                 return;
 
-            Logging.Write(KnownTracer.NDAC_GUI, TracingLevel.INFO, "Auto-saving graphs with composition changes.");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Auto-saving graphs with composition changes.");
 
             foreach (GroupRowTag rt in groupRowTag.Values)
             {
@@ -1675,7 +1675,7 @@ namespace BELROBEX.EvveLia
             if (!Statics.ItsServersStarted)
                 return;
 
-            Logging.Write(KnownTracer.NDAC_GUI, TracingLevel.INFO, "Auto-saving graphs with layout changes.");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Auto-saving graphs with layout changes.");
 
             bool showPrompt = false;
 
@@ -1747,7 +1747,7 @@ namespace BELROBEX.EvveLia
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.NDAC_GUI, TracingLevel.SEVERE, "OnGraphSelectionChanged error: {0}", ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnGraphSelectionChanged error: {0}", ex.ToString());
             }
         }
 

@@ -410,7 +410,7 @@ namespace BELROBEX.EvveLia
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.CbrsLoggingService, TracingLevel.ERROR, "DownLoadVM :: SaveVersionTreeAsCsv - Exception: " + e);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "DownLoadVM :: SaveVersionTreeAsCsv - Exception: " + e);
             }
             return false;
         }
@@ -507,7 +507,7 @@ namespace BELROBEX.EvveLia
         /// </summary>
         public void MiniAppClosed()
         {
-            Logging.Write(KnownTracer.CbrsLoggingService, TracingLevel.INFO, "MiniAppClosed");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "MiniAppClosed");
             foreach (var oam in AllOams)
                 if (oam.CounterProperties != null)
                     oam.CounterProperties.MiniAppClosed();

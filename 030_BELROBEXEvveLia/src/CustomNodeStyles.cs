@@ -595,7 +595,7 @@ namespace BELROBEX.EvveLia
                     }
                     catch (Exception ex)
                     {
-                        Common.Logging.LogException(ex, Common.KnownTracer.GuiCommon);
+                        Common.Logging.LogException(ex, Common.KnownTracer.GUI);
                         // The exception is logged and then rethrown, so neither the cache nor the
                         // usage count is updated for bytes that fail to decode.
                         throw;

@@ -45,7 +45,7 @@ namespace BELROBEX.EvveLia
             : base(mainFactory, appInterface)
         {
             MiniAppType = Enum_MiniApp.MiniApp_DCN;
-            BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.DB, BELROBEX.Common.TracingLevel.DEBUG, "MiniAppVM constructor {0}", MiniAppType);
+            BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Debug, "MiniAppVM constructor {0}", MiniAppType);
 
             // The graph must exist before ConfigureInteraction, and the tables before Load fills
             // them.
@@ -112,7 +112,7 @@ namespace BELROBEX.EvveLia
             }
             catch (Exception e1)
             {
-                BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.DB, BELROBEX.Common.TracingLevel.ERR, "DCNVM: OnDispose {0}: {1}", GetType().Name, e1.ToString());
+                BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Error, "DCNVM: OnDispose {0}: {1}", GetType().Name, e1.ToString());
             }
         }
 
@@ -166,7 +166,7 @@ namespace BELROBEX.EvveLia
             catch (Exception e1)
             {
                 DXMessageBox.Show(Application.Current.MainWindow, "InitGraphModel: " + e1.Message);
-                BELROBEX.Common.Logging.LogException(e1, BELROBEX.Common.KnownTracer.DB);
+                BELROBEX.Common.Logging.LogException(e1, BELROBEX.Common.KnownTracer.Database);
             }
         }
 
@@ -195,7 +195,7 @@ namespace BELROBEX.EvveLia
             }
             catch (Exception e1)
             {
-                BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.DB, BELROBEX.Common.TracingLevel.ERR, "DCNVM: Selection_ItemSelected error: {0}", e1.ToString());
+                BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Error, "DCNVM: Selection_ItemSelected error: {0}", e1.ToString());
             }
         }
 
@@ -967,12 +967,12 @@ namespace BELROBEX.EvveLia
             if (myE.Result.Success)
             {
                 DXMessageBox.Show(Application.Current.MainWindow, GuiRD.GuiTranslation.Translate("ClearAllDcnExpectedValuesSuccess"), GuiRD.GuiTranslation.Translate("Success"), MessageBoxButton.OK, MessageBoxImage.Information);
-                BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.DB, BELROBEX.Common.TracingLevel.DEBUG, "DCNVM: ClearAllDcnExpectedValues success");
+                BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Debug, "DCNVM: ClearAllDcnExpectedValues success");
             }
             else
             {
                 DXMessageBox.Show(Application.Current.MainWindow, GuiRD.GuiTranslation.Translate("ClearAllDcnExpectedValuesFail") + ":\r\n" + myE.Result.GetAggregatedLocalizedErrorMessages(GuiRD.ModuleType.Ndac), GuiRD.GuiTranslation.Translate("Error"), MessageBoxButton.OK, MessageBoxImage.Error);
-                BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.DB, BELROBEX.Common.TracingLevel.ERR, "DCNVM: ClearAllDcnExpectedValues error: {0}", myE.Result.ToString());
+                BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Error, "DCNVM: ClearAllDcnExpectedValues error: {0}", myE.Result.ToString());
             }
         }
         #endregion
@@ -1020,12 +1020,12 @@ namespace BELROBEX.EvveLia
             if (myE.Result.Success)
             {
                 DXMessageBox.Show(Application.Current.MainWindow, GuiRD.GuiTranslation.Translate("SetAllDcnExpectedValuesSuccess"), GuiRD.GuiTranslation.Translate("Success"), MessageBoxButton.OK, MessageBoxImage.Information);
-                BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.DB, BELROBEX.Common.TracingLevel.DEBUG, "DCNVM: SetAllDcnExpectedValues success");
+                BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Debug, "DCNVM: SetAllDcnExpectedValues success");
             }
             else
             {
                 DXMessageBox.Show(Application.Current.MainWindow, GuiRD.GuiTranslation.Translate("SetAllDcnExpectedValuesFail") + ":\r\n" + myE.Result.GetAggregatedLocalizedErrorMessages(GuiRD.ModuleType.Ndac), GuiRD.GuiTranslation.Translate("Error"), MessageBoxButton.OK, MessageBoxImage.Error);
-                BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.DB, BELROBEX.Common.TracingLevel.ERR, "DCNVM: SetAllDcnExpectedValues error: {0}", myE.Result.ToString());
+                BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Error, "DCNVM: SetAllDcnExpectedValues error: {0}", myE.Result.ToString());
             }
         }
         #endregion
@@ -1117,7 +1117,7 @@ namespace BELROBEX.EvveLia
                {
                    DXMessageBox.Show(Application.Current.MainWindow, GuiRD.GuiTranslation.Translate("ClearDcnExpectedValuesSuccess"), GuiRD.GuiTranslation.Translate("Success"), MessageBoxButton.OK, MessageBoxImage.Information);
                }));
-                BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.DB, BELROBEX.Common.TracingLevel.DEBUG, "DCNVM: ClearDcnExpectedValues success");
+                BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Debug, "DCNVM: ClearDcnExpectedValues success");
             }
             else
             {
@@ -1125,7 +1125,7 @@ namespace BELROBEX.EvveLia
                {
                    DXMessageBox.Show(Application.Current.MainWindow, GuiRD.GuiTranslation.Translate("ClearDcnExpectedValuesFail") + ":\r\n" + clearDcnExpectedValuesResult.GetAggregatedLocalizedErrorMessages(GuiRD.ModuleType.Ndac), GuiRD.GuiTranslation.Translate("Error"), MessageBoxButton.OK, MessageBoxImage.Error);
                }));
-                BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.DB, BELROBEX.Common.TracingLevel.ERR, "DCNVM: ClearDcnExpectedValues error: {0}", clearDcnExpectedValuesResult.ToString());
+                BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Error, "DCNVM: ClearDcnExpectedValues error: {0}", clearDcnExpectedValuesResult.ToString());
             }
         }
         #endregion
@@ -1207,7 +1207,7 @@ namespace BELROBEX.EvveLia
                {
                    DXMessageBox.Show(Application.Current.MainWindow, GuiRD.GuiTranslation.Translate("SetDcnExpectedValuesSuccess"), GuiRD.GuiTranslation.Translate("Success"), MessageBoxButton.OK, MessageBoxImage.Information);
                }));
-                BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.DB, BELROBEX.Common.TracingLevel.DEBUG, "DCNVM: SetDcnExpectedValues success");
+                BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Debug, "DCNVM: SetDcnExpectedValues success");
             }
             else
             {
@@ -1215,7 +1215,7 @@ namespace BELROBEX.EvveLia
                {
                    DXMessageBox.Show(Application.Current.MainWindow, GuiRD.GuiTranslation.Translate("SetDcnExpectedValuesFail") + ":\r\n" + setDcnExpectedValuesResult.GetAggregatedLocalizedErrorMessages(GuiRD.ModuleType.Ndac), GuiRD.GuiTranslation.Translate("Error"), MessageBoxButton.OK, MessageBoxImage.Error);
                }));
-                BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.DB, BELROBEX.Common.TracingLevel.ERR, "DCNVM: SetDcnExpectedValues error: {0}", setDcnExpectedValuesResult.ToString());
+                BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Error, "DCNVM: SetDcnExpectedValues error: {0}", setDcnExpectedValuesResult.ToString());
             }
         }
         #endregion
@@ -1480,7 +1480,7 @@ namespace BELROBEX.EvveLia
             get { return selectedMeasuredLink; }
             set
             {
-                BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.DB, BELROBEX.Common.TracingLevel.DEBUG, "DCNVM: SelectedMeasuredLink: {0}", value == null ? "null" : value.Id);
+                BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Debug, "DCNVM: SelectedMeasuredLink: {0}", value == null ? "null" : value.Id);
                 selectedMeasuredLink = value;
                 OnPropertyChanged("SelectedMeasuredLink");
                 // Setting null only clears the property, so the previous link panel and highlight
@@ -1735,15 +1735,15 @@ namespace BELROBEX.EvveLia
                         // Failures are only logged; the loop goes on with the remaining rows and
                         // no message is shown.
                         row.ItsElement.Promote(ref promoteElementResult);
-                        BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.DB, BELROBEX.Common.TracingLevel.DEBUG, "DCNVM: Promoting Device {0}", row.ItsElement.ElementAddress.ToString());
+                        BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Debug, "DCNVM: Promoting Device {0}", row.ItsElement.ElementAddress.ToString());
                         if (!promoteElementResult.Success)
                         {
-                            BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.DB, BELROBEX.Common.TracingLevel.ERR, "DCNVM: Promote Device {0} error: {1}",
+                            BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Error, "DCNVM: Promote Device {0} error: {1}",
                                 row.ItsElement.ElementAddress.ToString(), promoteElementResult.Errors.Count > 0 ? promoteElementResult.Errors[0].ErrorText : "");
                         }
                         else
                         {
-                            BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.DB, BELROBEX.Common.TracingLevel.DEBUG, "DCNVM: Promote Device {0} success", row.ItsElement.ElementAddress.ToString());
+                            BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Debug, "DCNVM: Promote Device {0} success", row.ItsElement.ElementAddress.ToString());
                         }
                     }
                 }
@@ -1793,16 +1793,16 @@ namespace BELROBEX.EvveLia
                 if (row.ItsElement.ElementAddress.AddressType == BELROBEX.Common.AddressType.MeasuredLink)
                 {
                     BELROBEX.Common.MethodResult promoteLinkResult = BELROBEX.Common.MethodResult.OK;
-                    BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.DB, BELROBEX.Common.TracingLevel.DEBUG, "DCNVM: Promoting Link {0}", row.ItsElement.ElementAddress.ToString());
+                    BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Debug, "DCNVM: Promoting Link {0}", row.ItsElement.ElementAddress.ToString());
                     row.ItsElement.Promote(ref promoteLinkResult);
                     if (!promoteLinkResult.Success)
                     {
-                        BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.DB, BELROBEX.Common.TracingLevel.ERR, "DCNVM: Promote Link {0} error: {1}",
+                        BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Error, "DCNVM: Promote Link {0} error: {1}",
                             row.ItsElement.ElementAddress.ToString(), promoteLinkResult.Errors.Count > 0 ? promoteLinkResult.Errors[0].ErrorText : "");
                     }
                     else
                     {
-                        BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.DB, BELROBEX.Common.TracingLevel.DEBUG, "DCNVM: Promote Link {0} success", row.ItsElement.ElementAddress.ToString());
+                        BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Debug, "DCNVM: Promote Link {0} success", row.ItsElement.ElementAddress.ToString());
                     }
                 }
             }
@@ -1824,7 +1824,7 @@ namespace BELROBEX.EvveLia
 
         private void DoSearchCommand()
         {
-            BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.DB, BELROBEX.Common.TracingLevel.DEBUG, "DCNVM: search start");
+            BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Debug, "DCNVM: search start");
 
             // The search command only switches between the tree view and the table view of the
             // nodes.
@@ -2288,7 +2288,7 @@ namespace BELROBEX.EvveLia
 
         public void ElementUpdated(BELROBEX.GuiRD.IElement element)
         {
-            BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.DB, BELROBEX.Common.TracingLevel.DEBUG, "DCN miniapp: ElementUpdated {0}", element.ElementAddress.ToString());
+            BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Debug, "DCN miniapp: ElementUpdated {0}", element.ElementAddress.ToString());
             // Model updates can arrive on another thread, and table rows and graph icons may only
             // be changed on the UI thread, so the update is queued to the dispatcher.
             if (Application.Current.Dispatcher.Thread != Thread.CurrentThread)
@@ -2356,12 +2356,12 @@ namespace BELROBEX.EvveLia
             {
                 if (parentElement != null)
                 {
-                    BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.DB, BELROBEX.Common.TracingLevel.DEBUG, "DCNVM: AddElement: Parentelement {0} Childelement {1}",
+                    BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Debug, "DCNVM: AddElement: Parentelement {0} Childelement {1}",
                         parentElement.ElementAddress.ToString(), childElement.ElementAddress.ToString());
                 }
                 else
                 {
-                    BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.DB, BELROBEX.Common.TracingLevel.DEBUG, "DCNVM: AddElement: Parentelement null,  Childelement {0}",
+                    BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Debug, "DCNVM: AddElement: Parentelement null,  Childelement {0}",
                         childElement.ElementAddress.ToString());
                 }
 
@@ -2408,7 +2408,7 @@ namespace BELROBEX.EvveLia
                             }
                             else
                             {
-                                BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.DB, BELROBEX.Common.TracingLevel.ERR,
+                                BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Error,
                                     "DCNVM: AddElement ERROR: {0} already in ObsColl", childElement.ToString());
                             }
 
@@ -2443,7 +2443,7 @@ namespace BELROBEX.EvveLia
                                 }
                                 else
                                 {
-                                    BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.DB, BELROBEX.Common.TracingLevel.ERR,
+                                    BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Error,
                                         "DCNVM: AddElement ERROR: {0} already in ObsColl", child.ItsElement.ToString());
                                 }
                                 List<BELROBEX.Common.PropertyIdentifier> childPropIds = new List<BELROBEX.Common.PropertyIdentifier>();
@@ -2547,7 +2547,7 @@ namespace BELROBEX.EvveLia
                                 }
                                 else
                                 {
-                                    BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.DB, BELROBEX.Common.TracingLevel.ERR,
+                                    BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Error,
                                         "DCNVM: AddElement ERROR: {0} already in ObsColl", childElement.ToString());
                                 }
 
@@ -2585,7 +2585,7 @@ namespace BELROBEX.EvveLia
             }
             catch (Exception e1)
             {
-                BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.DB, BELROBEX.Common.TracingLevel.ERR,
+                BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Error,
                     "DCNVM: AddElement ERROR: {0} {1}", childElement.ElementAddress.ToString(), e1.ToString());
             }
         }
@@ -2617,12 +2617,12 @@ namespace BELROBEX.EvveLia
             {
                 if (parentElement != null)
                 {
-                    BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.DB, BELROBEX.Common.TracingLevel.DEBUG, "DCNVM: DeleteElement: Parentelement {0} Childelement {1}",
+                    BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Debug, "DCNVM: DeleteElement: Parentelement {0} Childelement {1}",
                         parentElement.ElementAddress.ToString(), childElement.ElementAddress.ToString());
                 }
                 else
                 {
-                    BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.DB, BELROBEX.Common.TracingLevel.DEBUG, "DCNVM: DeleteElement: Parentelement null,  Childelement {0}",
+                    BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Debug, "DCNVM: DeleteElement: Parentelement null,  Childelement {0}",
                         childElement.ElementAddress.ToString());
                 }
                 if (childElement is BELROBEX.GUIModel.EntryPoint)
@@ -2751,7 +2751,7 @@ namespace BELROBEX.EvveLia
             }
             catch (Exception e1)
             {
-                BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.DB, BELROBEX.Common.TracingLevel.ERR,
+                BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Error,
                     "DCNVM: DeleteElement: {0} {1}", childElement.ToString(), e1.ToString());
             }
         }
@@ -2850,7 +2850,7 @@ namespace BELROBEX.EvveLia
             // only logged.
             if (linkRowTag.Count != MeasuredLinks.Count)
             {
-                BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.DB, BELROBEX.Common.TracingLevel.ERR,
+                BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Error,
                     "DCNVM: Count error");
             }
         }
@@ -2865,12 +2865,12 @@ namespace BELROBEX.EvveLia
             {
                 if (parentElement != null)
                 {
-                    BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.DB, BELROBEX.Common.TracingLevel.DEBUG, "DCNVM: UpdateElement: Parentelement {0} Childelement {1}",
+                    BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Debug, "DCNVM: UpdateElement: Parentelement {0} Childelement {1}",
                         parentElement.ElementAddress.ToString(), childElement.ElementAddress.ToString());
                 }
                 else
                 {
-                    BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.DB, BELROBEX.Common.TracingLevel.DEBUG, "DCNVM: UpdateElement: Parentelement null,  Childelement {0}",
+                    BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Debug, "DCNVM: UpdateElement: Parentelement null,  Childelement {0}",
                         childElement.ElementAddress.ToString());
                 }
                 // false means an update never adds a device to the overview; it only recomputes
@@ -2900,7 +2900,7 @@ namespace BELROBEX.EvveLia
                     case BELROBEX.Common.AddressType.MeasuredLink:
                         if (linkRowTag.ContainsKey(childElement))
                         {
-                            BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.DB, BELROBEX.Common.TracingLevel.DEBUG, "DCNVM: UpdateElement LINK ROW found: {0}", childElement.ElementAddress.ToString());
+                            BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Debug, "DCNVM: UpdateElement LINK ROW found: {0}", childElement.ElementAddress.ToString());
                             linkRowTag[childElement].RowIcon = iconLabelStyle.MyIcon;
                             linkRowTag[childElement].UpdateRow();
                         }
@@ -2928,7 +2928,7 @@ namespace BELROBEX.EvveLia
             }
             catch (Exception e1)
             {
-                BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.DB, BELROBEX.Common.TracingLevel.ERR,
+                BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Error,
                     "DCNVM: UpdateElement: {0} {1}", childElement.ToString(), e1.ToString());
             }
         }

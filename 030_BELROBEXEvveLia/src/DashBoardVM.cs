@@ -258,7 +258,7 @@ namespace BELROBEX.EvveLia
             // NumberPropertyWindows defaults to 3. Text that is not a boolean or an integer makes
             // Convert throw FormatException.
             MiniAppType = Enum_MiniApp.MiniApp_DashBoard;
-            Logging.Write(KnownTracer.GuiRD, TracingLevel.DEBUG, "MiniAppVM constructor {0}", this.MiniAppType);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "MiniAppVM constructor {0}", this.MiniAppType);
             Statics.ItsIModelIsNull = true;
             Statics.MasterBootDaemonIpAddress = AppConfig.Load().GetAppSetting("ServerIp");
             string remote = AppConfig.Load().GetAppSetting("XtranNetworkUsed");
@@ -569,9 +569,9 @@ namespace BELROBEX.EvveLia
             {
                 if (Statics.ItsServersStarted)
                 {
-                    Logging.Write(KnownTracer.GuiRD, TracingLevel.INFO, "          TxCare Windows information");
-                    Logging.Write(KnownTracer.GuiRD, TracingLevel.INFO, "---------------------------------------------");
-                    Logging.Write(KnownTracer.GuiRD, TracingLevel.INFO, "Open MiniApps:");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "          TxCare Windows information");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "---------------------------------------------");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Open MiniApps:");
                     MethodResult result = MethodResult.OK;
 
                     List<Enum_MiniApp> openMiniApps = this.AppInterface.GetAllOpenMiniApps();
@@ -585,18 +585,18 @@ namespace BELROBEX.EvveLia
                         this.AppInterface.GetMiniAppInfo(miniAppType, out isFloating, out size, out point);
                         if (isFloating)
                         {
-                            Logging.Write(KnownTracer.GuiRD, TracingLevel.INFO, "   - {0}, floating, Position {1}, Size {2}", miniAppType.ToString(), point, size);
+                            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "   - {0}, floating, Position {1}, Size {2}", miniAppType.ToString(), point, size);
                         }
                         else
                         {
-                            Logging.Write(KnownTracer.GuiRD, TracingLevel.INFO, "   - {0}, Not floating", miniAppType.ToString());
+                            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "   - {0}, Not floating", miniAppType.ToString());
                         }
                     }
-                    Logging.Write(KnownTracer.GuiRD, TracingLevel.INFO, "---------------------END---------------------");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "---------------------END---------------------");
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.GuiRD, TracingLevel.INFO, "TxCare Windows information, servers not started");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "TxCare Windows information, servers not started");
                 }
             }
             catch (Exception)
@@ -929,7 +929,7 @@ namespace BELROBEX.EvveLia
                 }
             }
 
-            Logging.Write(KnownTracer.GuiRD, TracingLevel.INFO, "TryPing for MBD ipaddress {0}. Result = {1}", Statics.IWCF_MBD.EndpointAddressUri, result);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "TryPing for MBD ipaddress {0}. Result = {1}", Statics.IWCF_MBD.EndpointAddressUri, result);
         }
 
         /// <summary>
@@ -1037,7 +1037,7 @@ namespace BELROBEX.EvveLia
             {
                 if (AppInterface.RemoteGui)
                 {
-                    Logging.Write(KnownTracer.GuiRD, TracingLevel.INFO, "BootDaemonPing failed for Remote GUI: {0}", result);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "BootDaemonPing failed for Remote GUI: {0}", result);
                     DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("RemoteGuiConnection", ModuleType.GuiRD),
                         GuiTranslation.Translate("RemoteGuiConnectionTitle", ModuleType.GuiRD),
                         MessageBoxButton.OK, MessageBoxImage.Asterisk);
@@ -1046,7 +1046,7 @@ namespace BELROBEX.EvveLia
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.GuiRD, TracingLevel.WARN, "BootDaemonPing failed: {0}", result);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "BootDaemonPing failed: {0}", result);
                     ConnectionWithServersFailed("ConnectionWithServersFailed", "ConnectionWithServersFailedTitle");
                 }
             }
@@ -1070,7 +1070,7 @@ namespace BELROBEX.EvveLia
                 Mouse.OverrideCursor = null;
                 if (!ShowCreateUserDatabase())
                 {
-                    Logging.Write(KnownTracer.GuiRD, TracingLevel.WARN, "ConnectWithUserManager: No user database: {0}", result);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "ConnectWithUserManager: No user database: {0}", result);
                     ConnectionWithServersFailed("NoUserDatabaseDefined", "NoUserDatabaseDefinedTitle");
                 }
                 else
@@ -1081,7 +1081,7 @@ namespace BELROBEX.EvveLia
                     Statics.IWCF_MBD.SetUserRepository(masterDbSettings, userDbSettings, out result);
                     if (!result.Success)
                     {
-                        Logging.Write(KnownTracer.GuiRD, TracingLevel.ERROR, "SetUserRepository failed: " + result.Errors);
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Error, "SetUserRepository failed: " + result.Errors);
                     }
                 }
             }
@@ -1090,7 +1090,7 @@ namespace BELROBEX.EvveLia
 
             if (!result.Success)
             {
-                Logging.Write(KnownTracer.GuiRD, TracingLevel.WARN, "ConnectWithUserManager: UM Ping failed: {0}", result);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "ConnectWithUserManager: UM Ping failed: {0}", result);
                 ConnectionWithServersFailed("ConnectionWithServersFailed", "ConnectionWithServersFailedTitle");
             }
             else
@@ -1119,7 +1119,7 @@ namespace BELROBEX.EvveLia
 
             if (!result.Success)
             {
-                Logging.Write(KnownTracer.GuiRD, TracingLevel.WARN, "ConnectWithDatabaseServer: DBS Ping failed: {0}", result);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "ConnectWithDatabaseServer: DBS Ping failed: {0}", result);
                 ConnectionWithServersFailed("ConnectionWithServersFailed", "ConnectionWithServersFailedTitle");
             }
         }
@@ -1136,7 +1136,7 @@ namespace BELROBEX.EvveLia
 
             if (!result.Success)
             {
-                Logging.Write(KnownTracer.GuiRD, TracingLevel.WARN, "ConnectWithLicenseManager: LM Ping failed: {0}", result);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "ConnectWithLicenseManager: LM Ping failed: {0}", result);
                 ConnectionWithServersFailed("ConnectionWithServersFailed", "ConnectionWithServersFailedTitle");
             }
         }
@@ -1528,7 +1528,7 @@ namespace BELROBEX.EvveLia
                 this.SetUpperRightText2dcnConfigTile(0);
                 this.dcnConfigTileVM.BackColor = (Brush)Application.Current.TryFindResource("DashBoardConfigGroupColor");
                 UpdateMiniAppAlarmDict(Enum_MiniApp.MiniApp_DCN, NoAlarm);
-                Logging.Write(KnownTracer.GuiRD, TracingLevel.DEBUG, "UpdateDCNTile END no entries");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "UpdateDCNTile END no entries");
                 return;
             }
 
@@ -1633,7 +1633,7 @@ namespace BELROBEX.EvveLia
             var databaseInfo = Statics.IWCF_DBS.GetDatabaseinformation(Statics.UserCookie, out result);
             if (result.Success)
             {
-                Logging.Write(KnownTracer.GuiRD, TracingLevel.INFO, string.Format("Database '{0}' Ok, initializing daemon and logging in.", databaseInfo.DatabaseName));
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, string.Format("Database '{0}' Ok, initializing daemon and logging in.", databaseInfo.DatabaseName));
                 databaseAdminTileVM.BackColor = (Brush)Application.Current.TryFindResource("DashBoardAdminGroupColor");
                 databaseAdminTileVM.UpperRightColor1 = Colors.Black.ToString();
                 SetUpperRightText1DatabaseAdminTile(databaseInfo.DatabaseName, false);
@@ -1643,7 +1643,7 @@ namespace BELROBEX.EvveLia
 
         private void GotoDashBoardState_DatabaseNotOk(string errorTextKey)
         {
-            Logging.Write(KnownTracer.GuiRD, TracingLevel.INFO, "Database not Ok.");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Database not Ok.");
             databaseAdminTileVM.BackColor = (Brush)Application.Current.TryFindResource("DashBoardAdminGroupAlarmColor");
             databaseAdminTileVM.UpperRightColor1 = Colors.Black.ToString();
             databaseAdminTileVM.LowerLeftColor1 = Colors.Black.ToString();
@@ -1654,7 +1654,7 @@ namespace BELROBEX.EvveLia
 
         private void GotoDashBoardState_LogonOk()
         {
-            Logging.Write(KnownTracer.GuiRD, TracingLevel.INFO, "Logon OK");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Logon OK");
             this.LogoffButtonEnabled = true;
             this.LogonButtonEnabled = false;
             usersAdminTileVM.UpperRightColor1 = Colors.Black.ToString();
@@ -1668,7 +1668,7 @@ namespace BELROBEX.EvveLia
             UserInfo userInfo = Statics.IWCF_UM.GetUserInfo(Statics.UserCookie.SessionId, out result);
             if (result.Success)
             {
-                Logging.Write(KnownTracer.GuiRD, TracingLevel.DEBUG, "Used culture for user is " + userInfo.Culture);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "Used culture for user is " + userInfo.Culture);
                 AppInterface.Language = userInfo.Culture;
             }
 
@@ -1697,7 +1697,7 @@ namespace BELROBEX.EvveLia
         /// </summary>
         public void GotoDashBoardState_LogOff()
         {
-            Logging.Write(KnownTracer.GuiRD, TracingLevel.INFO, "Logged off.");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Logged off.");
             this.LogoffButtonEnabled = false;
             this.LogonButtonEnabled = true;
             this.UpdateMiniAppAlarmDict(Enum_MiniApp.MiniApp_Users, InAlarm);
@@ -1720,7 +1720,7 @@ namespace BELROBEX.EvveLia
             UpdateMiniAppAlarmDict(Enum_MiniApp.MiniApp_BootDaemon, NoAlarm);
             if (status != prevStatus)
             {
-                Logging.Write(KnownTracer.GuiRD, TracingLevel.INFO, "Server status changed from {0} to {1}", prevStatus, status);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Server status changed from {0} to {1}", prevStatus, status);
                 prevStatus = status;
             }
 
@@ -1729,7 +1729,7 @@ namespace BELROBEX.EvveLia
                 if (!guiModelInitializing && Statics.ItsIModelIsNull)
                 {
                     this.guiModelInitializing = true;
-                    Logging.Write(KnownTracer.GuiRD, TracingLevel.INFO, "Gui model not yet intialized, initializing now.");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Gui model not yet intialized, initializing now.");
                     List<EndPoint> endpoints = UpdateWcfEndpoints();
 
                     MethodResult result = new MethodResult();
@@ -1788,7 +1788,7 @@ namespace BELROBEX.EvveLia
 
                 if (status != prevStatus)
                 {
-                    Logging.Write(KnownTracer.GuiRD, TracingLevel.INFO, "Server status changed from {0} to {1}, closing miniapps.", prevStatus, status);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Server status changed from {0} to {1}, closing miniapps.", prevStatus, status);
                     // These mini apps do not need running servers and stay open.
                     List<Enum_MiniApp> save = new List<Enum_MiniApp>();
                     save.Add(Enum_MiniApp.MiniApp_Database);
@@ -2234,7 +2234,7 @@ namespace BELROBEX.EvveLia
                         {
                             // A missing scripting config is reported, but the main config has
                             // already been saved.
-                            Logging.LogException(e, KnownTracer.GuiRD);
+                            Logging.LogException(e, KnownTracer.GUI);
                             ShowScriptingExeConfigNotFoundDialog();
                         }
                     }
@@ -2295,13 +2295,13 @@ namespace BELROBEX.EvveLia
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.GuiRD, TracingLevel.WARN, "ShowLogonScreen Result={0}.", result);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "ShowLogonScreen Result={0}.", result);
                     ShowMessageUMNotReachable();
                 }
             }
             catch (Exception e)
             {
-                Logging.LogException(e, KnownTracer.GuiRD);
+                Logging.LogException(e, KnownTracer.GUI);
                 ShowMessageUMNotReachable();
             }
         }
@@ -2332,7 +2332,7 @@ namespace BELROBEX.EvveLia
                     var userInfo = Statics.IWCF_UM.GetUserInfo(AppInterface.UserCookie.SessionId, out result);
                     if (result.Success)
                     {
-                        Logging.Write(KnownTracer.GuiRD, TracingLevel.DEBUG, "Logon user. Used culture for user is " + userInfo.Culture);
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "Logon user. Used culture for user is " + userInfo.Culture);
                         AppInterface.Language = userInfo.Culture;
                     }
                     else
@@ -2540,13 +2540,13 @@ namespace BELROBEX.EvveLia
                     unreachableCount++;
                     if (unreachableCount >= maxUnreachables)
                     {
-                        Logging.Write(KnownTracer.NdacGuiRD, TracingLevel.ERROR, "Failed to ping master boot daemon, shutting down miniapps");
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Error, "Failed to ping master boot daemon, shutting down miniapps");
                         this.firstStatusUpdate = false;
                         GotoDashBoardState_ServersNotStarted(this.DaemonStatus);
                     }
                     else
                     {
-                        Logging.Write(KnownTracer.NdacGuiRD, TracingLevel.WARN, "Failed to ping master boot daemon, {0}/{1}", unreachableCount, maxUnreachables);
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "Failed to ping master boot daemon, {0}/{1}", unreachableCount, maxUnreachables);
                     }
                 }
                 else if (this.prevStatus == Status.Running && this.DaemonStatus == Status.NotReachableOverDCN)
@@ -2640,14 +2640,14 @@ namespace BELROBEX.EvveLia
                 string ipAddress = AppConfig.Load().GetClientEndpoint("WCFMasterBootDaemonClientConfig").AddressHost;
                 if (String.IsNullOrWhiteSpace(ipAddress))
                 {
-                    Logging.Write(KnownTracer.GuiRD, TracingLevel.WARN, "UpdateEndpoint: No IP address");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "UpdateEndpoint: No IP address");
                     return;
                 }
 
                 foreach (var ep in endpoints.Where(ep => ep.AddressHost.Equals("localhost", StringComparison.OrdinalIgnoreCase) || ep.Name.Equals("WCFUserManagementClientConfig") || ep.Name.Equals("WCFDatabaseServerClientConfig") || ep.Name.Equals("WCFLicenseManagerClientConfig")))
                 {
                     ep.AddressHost = ipAddress;
-                    Logging.Write(KnownTracer.GuiRD, TracingLevel.DEBUG, "UpdateEndpoint {0} to {1}", ep.Contract, ep.AddressHost);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "UpdateEndpoint {0} to {1}", ep.Contract, ep.AddressHost);
                 }
             }
         }
@@ -2684,13 +2684,13 @@ namespace BELROBEX.EvveLia
         {
             MethodResult result = new MethodResult();
 
-            Logging.Write(KnownTracer.GuiRD, TracingLevel.INFO, "Licenses Tile Subscribe ...");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Licenses Tile Subscribe ...");
             var lmClient=Statics.IWCF_LM as LM_WCF_Client;
             if (lmClient != null)
             {
                 lmClient.LicenseUsageTileUpdateEvent -= this.LicenseManagerClient_LicensesTileNotificationEvent;
                 lmClient.LicenseUsageTileUpdateEvent += this.LicenseManagerClient_LicensesTileNotificationEvent;
-                Logging.Write(KnownTracer.GuiRD, TracingLevel.INFO, "Licenses Tile Subscribe Event handler");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Licenses Tile Subscribe Event handler");
                 var licenseStatus = lmClient.RetrieveLicenceInformation(new Cookie(), out result);
                 if (result.Success)
                 {
@@ -2854,14 +2854,14 @@ namespace BELROBEX.EvveLia
             // Keeps one alarm flag per mini app. It tells AppInterface the overall state (any flag
             // set) only when a flag actually changes. Mini apps missing from the dictionary are
             // ignored.
-            Logging.Write(KnownTracer.GuiRD, TracingLevel.DEBUG, "UpdateMiniAppAlarmDict: {0} : {1}", miniApp, inAlarm);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "UpdateMiniAppAlarmDict: {0} : {1}", miniApp, inAlarm);
             bool alarmStateChange = false;
 
             if (miniAppAlarmDict.ContainsKey(miniApp))
             {
                 if (miniAppAlarmDict[miniApp] != inAlarm)
                 {
-                    Logging.Write(KnownTracer.GuiRD, TracingLevel.DEBUG, "UpdateMiniAppAlarmDict: {0} : alarm set to {1}", miniApp, inAlarm);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "UpdateMiniAppAlarmDict: {0} : alarm set to {1}", miniApp, inAlarm);
                     miniAppAlarmDict[miniApp] = inAlarm;
                     alarmStateChange = true;
                 }
@@ -2870,7 +2870,7 @@ namespace BELROBEX.EvveLia
             if (alarmStateChange)
             {
                 var overAllInAlarmState = miniAppAlarmDict.Any(kvp => kvp.Value);
-                Logging.Write(KnownTracer.GuiRD, TracingLevel.DEBUG, "UpdateMiniAppAlarmDict: overAllInAlarmState set to {0}", overAllInAlarmState);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "UpdateMiniAppAlarmDict: overAllInAlarmState set to {0}", overAllInAlarmState);
                 AppInterface.DashBoardAlarm(overAllInAlarmState);
             }
 
@@ -2883,7 +2883,7 @@ namespace BELROBEX.EvveLia
         /// </summary>
         public void ElementUpdated(IElement element)
         {
-            Logging.Write(KnownTracer.GuiRD, TracingLevel.DEBUG, "Dashboard miniapp: ElementUpdated {0}", element.ElementAddress.ToString());
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "Dashboard miniapp: ElementUpdated {0}", element.ElementAddress.ToString());
 
             IElement checkIModel = Statics.ItsIModel.ModelGetMeasuredElement<IElement>(element.ElementAddress);
             if (checkIModel != null)
@@ -2893,13 +2893,13 @@ namespace BELROBEX.EvveLia
                     if (measuredNotConfiguredElements.Contains(element.ElementAddress))
                     {
                         measuredNotConfiguredElements.Remove(element.ElementAddress);
-                        Logging.Write(KnownTracer.GuiRD, TracingLevel.DEBUG, "Dashboard miniapp: measuredNotConfiguredElements element removed: {0}", element.ElementAddress.ToString());
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "Dashboard miniapp: measuredNotConfiguredElements element removed: {0}", element.ElementAddress.ToString());
                     }
                     UpdateDCNTile();
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.GuiRD, TracingLevel.DEBUG, "Dashboard miniapp: measuredNotConfiguredElements element added: {0}", element.ElementAddress.ToString());
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "Dashboard miniapp: measuredNotConfiguredElements element added: {0}", element.ElementAddress.ToString());
                     if (!measuredNotConfiguredElements.Contains(element.ElementAddress))
                     {
                         if (element.ElementAddress.AddressType == AddressType.NetworkElement ||
@@ -2935,12 +2935,12 @@ namespace BELROBEX.EvveLia
 
         private void ElementAdded(IElement parentElement, IElement childElement)
         {
-            Logging.Write(KnownTracer.GuiRD, TracingLevel.DEBUG, "Dashboard miniapp: ElementAdded {0}", childElement.ElementAddress.ToString());
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "Dashboard miniapp: ElementAdded {0}", childElement.ElementAddress.ToString());
 
             IElement checkIModel = Statics.ItsIModel.ModelGetMeasuredElement<IElement>(childElement.ElementAddress);
             if (checkIModel != null && checkIModel.IsPromotable)
             {
-                Logging.Write(KnownTracer.GuiRD, TracingLevel.DEBUG, "Dashboard miniapp: measuredNotConfiguredElements element added: {0}", childElement.ElementAddress.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "Dashboard miniapp: measuredNotConfiguredElements element added: {0}", childElement.ElementAddress.ToString());
 
                 if (childElement.ElementAddress.AddressType == AddressType.NetworkElement ||
                     childElement.ElementAddress.AddressType == AddressType.Card)
@@ -2992,7 +2992,7 @@ namespace BELROBEX.EvveLia
             if (measuredNotConfiguredElements.Contains(childElement.ElementAddress))
             {
                 measuredNotConfiguredElements.Remove(childElement.ElementAddress);
-                Logging.Write(KnownTracer.GuiRD, TracingLevel.DEBUG, "Dashboard miniapp: measuredNotConfiguredElements element removed: {0}", childElement.ElementAddress.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "Dashboard miniapp: measuredNotConfiguredElements element removed: {0}", childElement.ElementAddress.ToString());
             }
 
             // Deleting an entry point empties the whole list.
@@ -3059,7 +3059,7 @@ namespace BELROBEX.EvveLia
             {
                 if (ep.ComponentType == ComponentType.LogServer)
                 {
-                    Logging.Write(KnownTracer.GuiRD, TracingLevel.INFO, "Log server configured with WCF endpoint {0} {1}", ep.Name, ep.AddressHost);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Log server configured with WCF endpoint {0} {1}", ep.Name, ep.AddressHost);
                     Statics.IWCF_LogServer = new WCFLogServerQueuedCallbackClient(ep.Name, AppInterface.Language);
                     // Three tries with a 500 ms sleep before each, about 1.5 s before giving up.
                     int logTryCount = 3;
@@ -3078,7 +3078,7 @@ namespace BELROBEX.EvveLia
                 }
                 else if (ep.ComponentType == ComponentType.AlarmServer)
                 {
-                    Logging.Write(KnownTracer.GuiRD, TracingLevel.INFO, "Alarm server configured with WCF endpoint {0} {1}", ep.Name, ep.AddressHost);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Alarm server configured with WCF endpoint {0} {1}", ep.Name, ep.AddressHost);
 
                     IAlarmServer_WCF_Client alarmServer;
                     // Only the first alarm server endpoint is resolved from the container; any
@@ -3115,7 +3115,7 @@ namespace BELROBEX.EvveLia
                 }
                 else if (ep.ComponentType == ComponentType.InventoryManager)
                 {
-                    Logging.Write(KnownTracer.GuiRD, TracingLevel.INFO, "Inventory manager configured with WCF endpoint {0} {1}", ep.Name, ep.AddressHost);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Inventory manager configured with WCF endpoint {0} {1}", ep.Name, ep.AddressHost);
                     Statics.IWCF_IM = (IIM_WCF_Client)IoContainer.Container.GetInstanceOf<IM_WCF_Client>(new Dictionary<string, object> { { "endpoint", ep.Name } });
                     int imTryCount = 30;
                     do
@@ -3129,7 +3129,7 @@ namespace BELROBEX.EvveLia
                 }
                 else if (ep.ComponentType == ComponentType.LicenseManager)
                 {
-                    Logging.Write(KnownTracer.GuiRD, TracingLevel.INFO, "License manager configured with WCF endpoint {0} {1}", ep.Name, ep.AddressHost);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "License manager configured with WCF endpoint {0} {1}", ep.Name, ep.AddressHost);
                     Statics.IWCF_LM = (ILM_WCF_Client)IoContainer.Container.GetInstanceOf<LM_WCF_Client>(new Dictionary<string, object> { { "endpoint", ep.Name } });
                     int lmTryCount = 30;
                     do
@@ -3143,7 +3143,7 @@ namespace BELROBEX.EvveLia
                 }
                 else if (ep.ComponentType == ComponentType.NetworkConfigurator)
                 {
-                    Logging.Write(KnownTracer.GuiRD, TracingLevel.INFO, "Network configurator configured with WCF endpoint {0} {1}", ep.Name, ep.AddressHost);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Network configurator configured with WCF endpoint {0} {1}", ep.Name, ep.AddressHost);
                     Statics.IWCF_NC = IoContainer.Container.GetInstanceOf<INC_WCF_Client>(new Dictionary<string, object> { { "endpoint", ep.Name } });
                     int ncTryCount = 30;
                     do
@@ -3157,7 +3157,7 @@ namespace BELROBEX.EvveLia
                 }
                 else if (ep.ComponentType == ComponentType.DatabaseServer)
                 {
-                    Logging.Write(KnownTracer.GuiRD, TracingLevel.INFO, "Database Server configured with WCF endpoint {0} {1}", ep.Name, ep.AddressHost);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Database Server configured with WCF endpoint {0} {1}", ep.Name, ep.AddressHost);
                     Statics.IWCF_DBS = new DBS_WCF_Client(ep.Name);
                     int dbsTryCount = 30;
                     do
@@ -3171,7 +3171,7 @@ namespace BELROBEX.EvveLia
                 }
                 else if (ep.ComponentType == ComponentType.ElementManager)
                 {
-                    Logging.Write(KnownTracer.GuiRD, TracingLevel.INFO, "ElementManager {0} configured with WCF endpoint {1} {2}", ep.DisplayName, ep.Name, ep.AddressHost);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "ElementManager {0} configured with WCF endpoint {1} {2}", ep.DisplayName, ep.Name, ep.AddressHost);
                     IEM_WCF_Client emClient = IoContainer.Container.GetInstanceOf<IEM_WCF_Client>(new Dictionary<string, object> { { "uniqueId", ep.Id }, { "endpoint", ep.Name } });
                     int emTryCount = 30;
                     do
@@ -3186,7 +3186,7 @@ namespace BELROBEX.EvveLia
                 }
                 else if (ep.ComponentType == ComponentType.NetworkMonitor)
                 {
-                    Logging.Write(KnownTracer.GuiRD, TracingLevel.INFO, "NetworkMonitor {0} configured with WCF endpoint {1} {2}", ep.DisplayName, ep.Name, ep.AddressHost);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "NetworkMonitor {0} configured with WCF endpoint {1} {2}", ep.DisplayName, ep.Name, ep.AddressHost);
                     INM_WCF_Client nmClient = IoContainer.Container.GetInstanceOf<INM_WCF_Client>(new Dictionary<string, object> { { "uniqueId", ep.Id }, { "endpoint", ep.Name } });
                     int nmTryCount = 30;
                     do
@@ -3203,7 +3203,7 @@ namespace BELROBEX.EvveLia
                 }
                 else if (ep.ComponentType == ComponentType.AppScheduler)
                 {
-                    Logging.Write(KnownTracer.GuiRD, TracingLevel.INFO, "AppScheduler {0} configured with WCF endpoint {1} {2}", ep.DisplayName, ep.Name, ep.AddressHost);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "AppScheduler {0} configured with WCF endpoint {1} {2}", ep.DisplayName, ep.Name, ep.AddressHost);
                     Statics.IWCF_SCH = new SCH_WCF_Client(ep.Name);
                     int schTryCount = 30;
                     do
@@ -3217,7 +3217,7 @@ namespace BELROBEX.EvveLia
                 }
                 else if (ep.ComponentType == ComponentType.SnmpNorthBoundServer)
                 {
-                    Logging.Write(KnownTracer.GuiRD, TracingLevel.INFO, "SNMP Northbound Server configured with WCF endpoint {0} {1}", ep.Name, ep.AddressHost);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "SNMP Northbound Server configured with WCF endpoint {0} {1}", ep.Name, ep.AddressHost);
                     Statics.IWCF_SN = new SN_WCF_Client(ep.Name);
                     int snTryCount = 30;
                     do
@@ -3264,16 +3264,16 @@ namespace BELROBEX.EvveLia
             {
                 if (bdResult.Contains(ErrorCode.ErrorDomain.Gui, (int)GuiErrorCode.GuiNotReachable))
                 {
-                    Logging.Write(KnownTracer.MasterBootDaemonServer, TracingLevel.ERROR, "Callback Master bootdaemon => GUI failed");
+                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Callback Master bootdaemon => GUI failed");
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.MasterBootDaemonServer, TracingLevel.ERROR, "Communication GUI => Master bootdaemon failed");
+                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Communication GUI => Master bootdaemon failed");
                 }
             }
             else
             {
-                Logging.Write(KnownTracer.MasterBootDaemonServer, TracingLevel.DEBUG, "Communication GUI => Master bootdaemon OK");
+                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Debug, "Communication GUI => Master bootdaemon OK");
             }
 
             Statics.IWCF_UM.Ping(Statics.Guid, out umResult);
@@ -3282,16 +3282,16 @@ namespace BELROBEX.EvveLia
             {
                 if (umResult.Contains(ErrorCode.ErrorDomain.Gui, (int)GuiErrorCode.GuiNotReachable))
                 {
-                    Logging.Write(KnownTracer.MasterBootDaemonServer, TracingLevel.ERROR, "Callback UserManager => GUI failed");
+                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Callback UserManager => GUI failed");
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.MasterBootDaemonServer, TracingLevel.ERROR, "Communication GUI => UserManager failed");
+                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Communication GUI => UserManager failed");
                 }
             }
             else
             {
-                Logging.Write(KnownTracer.MasterBootDaemonServer, TracingLevel.DEBUG, "Communication GUI => UserManager OK");
+                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Debug, "Communication GUI => UserManager OK");
             }
 
             Statics.IWCF_DBS.Ping(Statics.Guid, out dbsResult);
@@ -3300,31 +3300,31 @@ namespace BELROBEX.EvveLia
             {
                 if (dbsResult.Contains(ErrorCode.ErrorDomain.Gui, (int)GuiErrorCode.GuiNotReachable))
                 {
-                    Logging.Write(KnownTracer.MasterBootDaemonServer, TracingLevel.ERROR, "Callback database server => GUI failed");
+                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Callback database server => GUI failed");
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.MasterBootDaemonServer, TracingLevel.ERROR, "Communication GUI => Database server failed");
+                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Communication GUI => Database server failed");
                 }
             }
             else
             {
-                Logging.Write(KnownTracer.MasterBootDaemonServer, TracingLevel.DEBUG, "Communication GUI => Database server OK");
+                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Debug, "Communication GUI => Database server OK");
             }
 
             if (!bdResult.Success)
             {
-                Logging.Write(KnownTracer.GuiRD, TracingLevel.WARN, "CheckBD_UM_DBS: BD Ping failed: {0}", bdResult);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "CheckBD_UM_DBS: BD Ping failed: {0}", bdResult);
                 ConnectionWithServersFailed("ConnectionWithServersFailed", "ConnectionWithServersFailedTitle");
             }
             else if (!dbsResult.Success)
             {
-                Logging.Write(KnownTracer.GuiRD, TracingLevel.WARN, "CheckBD_UM_DBS: DBS Ping failed: {0}", dbsResult);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "CheckBD_UM_DBS: DBS Ping failed: {0}", dbsResult);
                 ConnectionWithUMServerFailed("ConnectionWithUMServerFailed", "ConnectionWithServersFailedTitle");
             }
             else if (!umResult.Success)
             {
-                Logging.Write(KnownTracer.GuiRD, TracingLevel.WARN, "CheckBD_UM_DBS: UM Ping failed: {0}", umResult);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "CheckBD_UM_DBS: UM Ping failed: {0}", umResult);
                 ConnectionWithUMServerFailed("ConnectionWithUMServerFailed", "ConnectionWithServersFailedTitle");
             }
         }
@@ -3374,7 +3374,7 @@ namespace BELROBEX.EvveLia
             // check cannot run and the GUI goes straight to the shutdown question.
             if (Statics.IWCF_EMs.Count == 0)
             {
-                Logging.Write(KnownTracer.GuiRD, TracingLevel.WARN, "CheckWCFConnections: No EM servers.");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "CheckWCFConnections: No EM servers.");
                 ConnectionWithServersFailed("ConnectionWithServersFailed", "ConnectionWithServersFailedTitle");
                 return;
             }
@@ -3407,17 +3407,17 @@ namespace BELROBEX.EvveLia
                     {
                         if (pingresult.Contains(ErrorCode.ErrorDomain.Gui, (int)GuiErrorCode.GuiNotReachable))
                         {
-                            Logging.Write(KnownTracer.MasterBootDaemonServer, TracingLevel.ERROR, "Callback LogServer => GUI failed");
+                            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Callback LogServer => GUI failed");
                         }
                         else
                         {
-                            Logging.Write(KnownTracer.MasterBootDaemonServer, TracingLevel.ERROR, "Communication GUI => Logserver failed");
+                            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Communication GUI => Logserver failed");
                         }
                         allResult.AddErrorCode(pingresult.ErrorCodes);
                     }
                     else
                     {
-                        Logging.Write(KnownTracer.MasterBootDaemonServer, TracingLevel.INFO, "Communication GUI => LogServer OK");
+                        Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Communication GUI => LogServer OK");
                     }
 
                     //AlarmServer
@@ -3432,11 +3432,11 @@ namespace BELROBEX.EvveLia
                         {
                             if (pingresult.Contains(ErrorCode.ErrorDomain.Gui, (int)GuiErrorCode.GuiNotReachable))
                             {
-                                Logging.Write(KnownTracer.MasterBootDaemonServer, TracingLevel.ERROR, "Callback AlarmServer => GUI failed");
+                                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Callback AlarmServer => GUI failed");
                             }
                             else
                             {
-                                Logging.Write(KnownTracer.MasterBootDaemonServer, TracingLevel.ERROR, "Communication GUI => AlarmServer failed");
+                                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Communication GUI => AlarmServer failed");
                             }
 
                             allResult.AddErrorCode(pingresult.ErrorCodes);
@@ -3467,7 +3467,7 @@ namespace BELROBEX.EvveLia
                         }
                         else
                         {
-                            Logging.Write(KnownTracer.MasterBootDaemonServer, TracingLevel.INFO, "Communication GUI => AlarmServer OK");
+                            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Communication GUI => AlarmServer OK");
                         }
                     }
 
@@ -3477,17 +3477,17 @@ namespace BELROBEX.EvveLia
                     {
                         if (pingresult.Contains(ErrorCode.ErrorDomain.Gui, (int)GuiErrorCode.GuiNotReachable))
                         {
-                            Logging.Write(KnownTracer.MasterBootDaemonServer, TracingLevel.ERROR, "Callback IM => GUI failed");
+                            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Callback IM => GUI failed");
                         }
                         else
                         {
-                            Logging.Write(KnownTracer.MasterBootDaemonServer, TracingLevel.ERROR, "Communication GUI => IM failed");
+                            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Communication GUI => IM failed");
                         }
                         allResult.AddErrorCode(pingresult.ErrorCodes);
                     }
                     else
                     {
-                        Logging.Write(KnownTracer.MasterBootDaemonServer, TracingLevel.INFO, "Communication GUI => IM OK");
+                        Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Communication GUI => IM OK");
                     }
 
                     //NetworkConfigurator
@@ -3496,17 +3496,17 @@ namespace BELROBEX.EvveLia
                     {
                         if (pingresult.Contains(ErrorCode.ErrorDomain.Gui, (int)GuiErrorCode.GuiNotReachable))
                         {
-                            Logging.Write(KnownTracer.MasterBootDaemonServer, TracingLevel.ERROR, "Callback NC => GUI failed");
+                            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Callback NC => GUI failed");
                         }
                         else
                         {
-                            Logging.Write(KnownTracer.MasterBootDaemonServer, TracingLevel.ERROR, "Communication GUI => NC failed");
+                            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Communication GUI => NC failed");
                         }
                         allResult.AddErrorCode(pingresult.ErrorCodes);
                     }
                     else
                     {
-                        Logging.Write(KnownTracer.MasterBootDaemonServer, TracingLevel.INFO, "Communication GUI => NC OK");
+                        Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Communication GUI => NC OK");
                     }
 
                     //ElementManagers
@@ -3517,17 +3517,17 @@ namespace BELROBEX.EvveLia
                         {
                             if (pingresult.Contains(ErrorCode.ErrorDomain.Gui, (int)GuiErrorCode.GuiNotReachable))
                             {
-                                Logging.Write(KnownTracer.MasterBootDaemonServer, TracingLevel.ERROR, "Callback EM {0} => GUI failed", id);
+                                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Callback EM {0} => GUI failed", id);
                             }
                             else
                             {
-                                Logging.Write(KnownTracer.MasterBootDaemonServer, TracingLevel.ERROR, "Communication GUI => EM {0} failed", id);
+                                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Communication GUI => EM {0} failed", id);
                             }
                             allResult.AddErrorCode(pingresult.ErrorCodes);
                         }
                         else
                         {
-                            Logging.Write(KnownTracer.MasterBootDaemonServer, TracingLevel.INFO, "Communication GUI => EM {0} OK", id);
+                            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Communication GUI => EM {0} OK", id);
                         }
                     }
 
@@ -3539,17 +3539,17 @@ namespace BELROBEX.EvveLia
                         {
                             if (pingresult.Contains(ErrorCode.ErrorDomain.Gui, (int)GuiErrorCode.GuiNotReachable))
                             {
-                                Logging.Write(KnownTracer.MasterBootDaemonServer, TracingLevel.ERROR, "Callback NM {0} => GUI failed", id);
+                                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Callback NM {0} => GUI failed", id);
                             }
                             else
                             {
-                                Logging.Write(KnownTracer.MasterBootDaemonServer, TracingLevel.ERROR, "Communication GUI => NM {0} failed", id);
+                                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Communication GUI => NM {0} failed", id);
                             }
                             allResult.AddErrorCode(pingresult.ErrorCodes);
                         }
                         else
                         {
-                            Logging.Write(KnownTracer.MasterBootDaemonServer, TracingLevel.INFO, "Communication GUI => NM {0} OK", id);
+                            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Communication GUI => NM {0} OK", id);
                         }
                     }
 
@@ -3562,7 +3562,7 @@ namespace BELROBEX.EvveLia
                         }
                         else
                         {
-                            Logging.Write(KnownTracer.GuiRD, TracingLevel.WARN, "CheckWCFConnections: communication failed: {0}", allResult);
+                            Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "CheckWCFConnections: communication failed: {0}", allResult);
                             ConnectionWithServersFailed("ConnectionWithServersFailed", "ConnectionWithServersFailedTitle");
                         }
                     }
@@ -3575,7 +3575,7 @@ namespace BELROBEX.EvveLia
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.GuiRD, TracingLevel.ERROR, "Check WCF connections thread stopped with exception: {0}", e.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "Check WCF connections thread stopped with exception: {0}", e.ToString());
             }
         }
 
@@ -3585,7 +3585,7 @@ namespace BELROBEX.EvveLia
             // After moving to the dispatcher, only the first call per process lifetime reaches the
             // box, because the counter is never lowered; every later call returns at once. OK ends
             // every process running under this assembly's name.
-            Logging.Write(KnownTracer.GuiRD, TracingLevel.WARN, "ConnectionWithServersFailed: {0} - {1}", title, message);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "ConnectionWithServersFailed: {0} - {1}", title, message);
             if (Application.Current.Dispatcher.Thread != Thread.CurrentThread)
             {
                 Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ConnectionWithServersFailedDelegate(ConnectionWithServersFailed), message, title);
@@ -3616,7 +3616,7 @@ namespace BELROBEX.EvveLia
         /// </summary>
         private void ConnectionWithUMServerFailed(string message, string title)
         {
-            Logging.Write(KnownTracer.GuiRD, TracingLevel.WARN, "ConnectionWithUMServerFailed: {0} - {1}", title, message);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "ConnectionWithUMServerFailed: {0} - {1}", title, message);
             if (Application.Current.Dispatcher.Thread != Thread.CurrentThread)
             {
                 Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ConnectionWithUMServerFailedDelegate(ConnectionWithUMServerFailed), message, title);
@@ -3761,7 +3761,7 @@ namespace BELROBEX.EvveLia
         //=================================================================================================================================
         private void Usermodified(UserInfo userInfo)
         {
-            Logging.Write(KnownTracer.GuiRD, TracingLevel.DEBUG, "User modified, user: {0}", userInfo.Name);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "User modified, user: {0}", userInfo.Name);
 
             UsersConfigVM userconfigmini = AppInterface.GetMiniAppVM(Enum_MiniApp.MiniApp_Users) as UsersConfigVM;
             if (userconfigmini != null)
@@ -3773,7 +3773,7 @@ namespace BELROBEX.EvveLia
         //=================================================================================================================================
         private void UserDeleted(UserInfo userInfo)
         {
-            Logging.Write(KnownTracer.GuiRD, TracingLevel.DEBUG, "User deleted, user: {0}", userInfo.Name);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "User deleted, user: {0}", userInfo.Name);
 
             UsersConfigVM userconfigmini = AppInterface.GetMiniAppVM(Enum_MiniApp.MiniApp_Users) as UsersConfigVM;
             if (userconfigmini != null)
@@ -3785,7 +3785,7 @@ namespace BELROBEX.EvveLia
         //=================================================================================================================================
         private void UserAdded(UserInfo userInfo)
         {
-            Logging.Write(KnownTracer.GuiRD, TracingLevel.DEBUG, "User added, user: {0}", userInfo.Name);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "User added, user: {0}", userInfo.Name);
 
             UsersConfigVM userconfigmini = AppInterface.GetMiniAppVM(Enum_MiniApp.MiniApp_Users) as UsersConfigVM;
             if (userconfigmini != null)
@@ -3799,7 +3799,7 @@ namespace BELROBEX.EvveLia
         {
             // Only a logoff of this GUI's own session returns the dashboard to the logged-off
             // state.
-            Logging.Write(KnownTracer.GuiRD, TracingLevel.DEBUG, "User logon at other location");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "User logon at other location");
 
             if (Statics.UserCookie != null && Statics.UserCookie.SessionId != Guid.Empty && Statics.UserCookie.SessionId == sessionId)
             {
@@ -3824,7 +3824,7 @@ namespace BELROBEX.EvveLia
         //=================================================================================================================================
         private void KeepAlive()
         {
-            Logging.Write(KnownTracer.GuiRD, TracingLevel.DEBUG, "KeepAlive check");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "KeepAlive check");
             MethodResult result = MethodResult.OK;
             if (Statics.UserCookie != null && Statics.UserCookie.SessionId != Guid.Empty)
             {
@@ -3893,7 +3893,7 @@ namespace BELROBEX.EvveLia
             // otherwise only an info box appears.
             if (Statics.ItsServersStarted)
             {
-                Logging.Write(KnownTracer.GuiRD, TracingLevel.DEBUG, "SerializeOpenMiniApps, servers started");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "SerializeOpenMiniApps, servers started");
                 MethodResult result = MethodResult.OK;
                 List<Enum_MiniApp> openMiniApps = AppInterface.GetAllOpenMiniApps();
                 Enum_MiniApp openActiveMiniApp = AppInterface.GetActiveMiniApp();
@@ -3919,7 +3919,7 @@ namespace BELROBEX.EvveLia
             }
             else
             {
-                Logging.Write(KnownTracer.GuiRD, TracingLevel.DEBUG, "SerializeOpenMiniApps, servers not started");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "SerializeOpenMiniApps, servers not started");
                 DXMessageBox.Show(GuiTranslation.Translate("SaveOnlyWhenServersAreRunning", ModuleType.EvveLia),
                     GuiTranslation.Translate("Info", ModuleType.EvveLia), MessageBoxButton.OK, MessageBoxImage.Information);
             }
@@ -3996,17 +3996,17 @@ namespace BELROBEX.EvveLia
             {
                 if (Statics.ItsServersStarted)
                 {
-                    Logging.Write(KnownTracer.GuiRD, TracingLevel.INFO, "DeSerializeOpenMiniApps, server started");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "DeSerializeOpenMiniApps, server started");
                     MethodResult result = MethodResult.OK;
                     if (Statics.IWCF_UM == null)
                     {
-                        Logging.Write(KnownTracer.GuiRD, TracingLevel.DEBUG, "DeSerializeOpenMiniApps error, IWCF_UM null");
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "DeSerializeOpenMiniApps error, IWCF_UM null");
                         return;
                     }
 
                     if (Statics.UserCookie == null)
                     {
-                        Logging.Write(KnownTracer.GuiRD, TracingLevel.DEBUG, "DeSerializeOpenMiniApps error, Statics.UserCookie null");
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "DeSerializeOpenMiniApps error, Statics.UserCookie null");
                         return;
                     }
 
@@ -4015,7 +4015,7 @@ namespace BELROBEX.EvveLia
                     {
                         if (Statics.IWCF_DBS == null)
                         {
-                            Logging.Write(KnownTracer.GuiRD, TracingLevel.DEBUG, "DeSerializeOpenMiniApps error, IWCF_DBS null");
+                            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "DeSerializeOpenMiniApps error, IWCF_DBS null");
                             return;
                         }
 
@@ -4065,12 +4065,12 @@ namespace BELROBEX.EvveLia
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.GuiRD, TracingLevel.INFO, "DeSerializeOpenMiniApps, server not started");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "DeSerializeOpenMiniApps, server not started");
                 }
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.GuiRD, TracingLevel.ERROR, "DeSerializeOpenMiniApps exception: {0}", e.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "DeSerializeOpenMiniApps exception: {0}", e.ToString());
             }
         }
 

@@ -107,7 +107,7 @@ namespace BELROBEX.EvveLia
         {
             MiniAppType = Enum_MiniApp.MiniApp_Database;
 
-            Logging.Write(KnownTracer.GUI, TracingLevel.DEB, "MiniAppVM constructor {0}", this.MiniAppType);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "MiniAppVM constructor {0}", this.MiniAppType);
             
             InitTables();
 
@@ -393,7 +393,7 @@ namespace BELROBEX.EvveLia
         /// </summary>
         public void SaveDatabaseSettings()
         {
-            Logging.Write(KnownTracer.GUI, TracingLevel.INF, "Going to save database settings");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Going to save database settings");
             MethodResult result;
             Statics.IWCF_MBD.Initialize(this.dbSettings, AppInterface.AutoStartServers, out result);
         }
@@ -431,7 +431,7 @@ namespace BELROBEX.EvveLia
             else
             {
                 ShowMessage(errors.ErrorCodes[0].ErrorText, "DBError", MessageBoxImage.Error);
-                Logging.Write(KnownTracer.DB, TracingLevel.ERR, "Failed to backup the database: {0}", errors.Errors.ToCommaSeparatedString());
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "Failed to backup the database: {0}", errors.Errors.ToCommaSeparatedString());
             }
 
             return errors.Success;
@@ -443,7 +443,7 @@ namespace BELROBEX.EvveLia
 		/// </summary>
 		private bool CreateDatabase(string newDatabaseName)
 		{
-            Logging.Write(KnownTracer.DB, TracingLevel.DEB, "Creating database " + newDatabaseName + "...");
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "Creating database " + newDatabaseName + "...");
 
 			SetCursor(Cursors.Wait);
 			createDeleteBusy = true;
@@ -451,14 +451,14 @@ namespace BELROBEX.EvveLia
 			MethodResult errors = new MethodResult();
 			try
 			{
-                Logging.Write(KnownTracer.DB, TracingLevel.DEB, "Verifying database name...");
+                Logging.Write(KnownTracer.Database, TracingLevel.Debug, "Verifying database name...");
 
 				// A false result is reported as an already-existing name, and the create call is
 				// skipped.
 				if (!Statics.IWCF_DBS.CheckValidDatabaseName(this.SelectedServer, null, UserName, Password, newDatabaseName, Statics.UserCookie, ref errors))
 				{
 					ShowMessage("DBDatabaseAlreadyExists", "DBError", MessageBoxImage.Error);
-                    Logging.Write(KnownTracer.DB, TracingLevel.DEB, "Database already exists", MessageBoxImage.Error);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Debug, "Database already exists", MessageBoxImage.Error);
 					SetCursor(null);
 					createDeleteBusy = false;
 					return false;
@@ -469,7 +469,7 @@ namespace BELROBEX.EvveLia
 			}
 			catch (Exception ex)
 			{
-				Logging.Write(KnownTracer.DB, TracingLevel.DEB, "Creating database " + newDatabaseName + " failed: " + ex.Message);
+				Logging.Write(KnownTracer.Database, TracingLevel.Debug, "Creating database " + newDatabaseName + " failed: " + ex.Message);
 				SetCursor(null);
 				createDeleteBusy = false;
 				return false;
@@ -479,12 +479,12 @@ namespace BELROBEX.EvveLia
 			if (errors.Success)
 			{
 				ShowMessage("DBCreatedDatabase", "DBSuccess", MessageBoxImage.Information);
-                Logging.Write(KnownTracer.DB, TracingLevel.DEB, "Created database " + newDatabaseName);
+                Logging.Write(KnownTracer.Database, TracingLevel.Debug, "Created database " + newDatabaseName);
 			}
 			else
 			{
 				ShowMessage(errors.ErrorCodes[0].ErrorText, "DBError", MessageBoxImage.Error);
-				Logging.Write(KnownTracer.DB, TracingLevel.ERR, "Failed to create database: {0}", errors.Errors.ToCommaSeparatedString());
+				Logging.Write(KnownTracer.Database, TracingLevel.Error, "Failed to create database: {0}", errors.Errors.ToCommaSeparatedString());
 			}
 
             // The table gains the new entry only if the server now recognizes it as a valid
@@ -496,7 +496,7 @@ namespace BELROBEX.EvveLia
             }
             else
             {
-                Logging.Write(KnownTracer.DB, TracingLevel.DEB, "Failed to create database for an unknown reason.", MessageBoxImage.Error);
+                Logging.Write(KnownTracer.Database, TracingLevel.Debug, "Failed to create database for an unknown reason.", MessageBoxImage.Error);
                 ShowMessage("DBCreateDatabaseFailed", "DBError", MessageBoxImage.Error);
             }
 
@@ -549,7 +549,7 @@ namespace BELROBEX.EvveLia
             else
             {
                 ShowMessage(errors.Errors[0].ToString(), "DBError", MessageBoxImage.Error);
-                Logging.Write(KnownTracer.DB, TracingLevel.ERR, "Failed to delete the database: {0}", errors.Errors.ToCommaSeparatedString());
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "Failed to delete the database: {0}", errors.Errors.ToCommaSeparatedString());
             }
 
 			createDeleteBusy = false;
@@ -707,7 +707,7 @@ namespace BELROBEX.EvveLia
             else
             {
                 ShowMessage(result.ErrorCodes[0].ErrorText, "DBError", MessageBoxImage.Error);
-                Logging.Write(KnownTracer.DB, TracingLevel.ERR, "Failed to restore the database: {0}", result.Errors.ToCommaSeparatedString());
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "Failed to restore the database: {0}", result.Errors.ToCommaSeparatedString());
             }
         }
 
@@ -722,40 +722,40 @@ namespace BELROBEX.EvveLia
 
             if (string.IsNullOrEmpty(SelectedServer))
             {
-                Logging.Write(KnownTracer.DB, TracingLevel.DEB, "Is database valid? No: is refreshing servers and no server was selected.");               
+                Logging.Write(KnownTracer.Database, TracingLevel.Debug, "Is database valid? No: is refreshing servers and no server was selected.");               
                 return false;
             }
 
             if (string.IsNullOrEmpty(this.SelectedServer))
             {
-                Logging.Write(KnownTracer.DB, TracingLevel.DEB, "Is database valid? No: No server selected.");
+                Logging.Write(KnownTracer.Database, TracingLevel.Debug, "Is database valid? No: No server selected.");
                 return false;
             }
 
             if (isRefreshingDatabases)
             {
-                Logging.Write(KnownTracer.DB, TracingLevel.DEB, "Is database valid? No: is refreshing databases.");
+                Logging.Write(KnownTracer.Database, TracingLevel.Debug, "Is database valid? No: is refreshing databases.");
                 return false;
             }
 
             if (string.IsNullOrEmpty(this.SelectedDatabase))
             {
-                Logging.Write(KnownTracer.DB, TracingLevel.DEB, "Is database valid? No: no database selected");
+                Logging.Write(KnownTracer.Database, TracingLevel.Debug, "Is database valid? No: no database selected");
                 return false;
             }
 
             // Verify database version                                
-            Logging.Write(KnownTracer.DB, TracingLevel.DEB, "Verifying database version...");
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "Verifying database version...");
             string databaseVersion = GetDatabaseVersion();
             if (string.IsNullOrEmpty(databaseVersion))
             {
-                Logging.Write(KnownTracer.DB, TracingLevel.DEB, "Is database valid? No: no database version found");
+                Logging.Write(KnownTracer.Database, TracingLevel.Debug, "Is database valid? No: no database version found");
                 DXMessageBox.Show(Application.Current.MainWindow, string.Format(GuiTranslation.Translate("NoDatabaseVersion", ModuleType.GuiNDAC), this.SelectedDatabase), GuiTranslation.Translate("InvalidDatabaseVersionTitle", ModuleType.GuiNDAC), MessageBoxButton.OK, MessageBoxImage.Error);
                 return false;
             }
 
             string appVersion = GetExeVersion();
-            Logging.Write(KnownTracer.DB, TracingLevel.DEB, "Selected database Version: {0}, current TXCare version {1}", databaseVersion, appVersion);
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "Selected database Version: {0}, current TXCare version {1}", databaseVersion, appVersion);
             // Versions are compared as plain text first. CustomVersion is used only to decide
             // which direction the mismatch goes.
             if (databaseVersion != appVersion)
@@ -1005,7 +1005,7 @@ namespace BELROBEX.EvveLia
             else
             {
                 ShowMessage(result.ErrorCodes[0].ErrorText, "DBError", MessageBoxImage.Error);
-                Logging.Write(KnownTracer.DB, TracingLevel.ERR, "Failed to create database: {0}", result.Errors.ToCommaSeparatedString());
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "Failed to create database: {0}", result.Errors.ToCommaSeparatedString());
             }
         }
 
@@ -1093,7 +1093,7 @@ namespace BELROBEX.EvveLia
                 return;
             }
 
-            Logging.Write(KnownTracer.GUI, TracingLevel.DEB, "FillNodeDatabases Begin");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "FillNodeDatabases Begin");
             MethodResult result = MethodResult.OK;
 
             if (Statics.ItsIModelIsNull == false)
@@ -1103,7 +1103,7 @@ namespace BELROBEX.EvveLia
                     Dictionary<Address, string> dict = Statics.IWCF_IM.GetIpAddressForNodes(new List<Address> { node.ElementAddress }, Statics.UserCookie, out result);
                     if (result.Success)
                     {
-                        Logging.Write(KnownTracer.GUI, TracingLevel.DEB, string.Format("FillNodeDatabases Measured Node: {0}, ip address: {1}", node.ElementAddress, dict[node.ElementAddress]));
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, string.Format("FillNodeDatabases Measured Node: {0}, ip address: {1}", node.ElementAddress, dict[node.ElementAddress]));
 
                         // Cards whose address name contains "csm" (any case) become child rows
                         // under the node. Backups are later attached to these rows.
@@ -1127,7 +1127,7 @@ namespace BELROBEX.EvveLia
                     }
                     else
                     {
-                        Logging.Write(KnownTracer.GUI, TracingLevel.DEB, string.Format("FillNodeDatabases Measured Node: {0}, NO ip address, error {1}", node.ElementAddress, result.ToString()));
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, string.Format("FillNodeDatabases Measured Node: {0}, NO ip address, error {1}", node.ElementAddress, result.ToString()));
                     }
                 }
             }
@@ -1135,7 +1135,7 @@ namespace BELROBEX.EvveLia
             // in the row comments.
             this.NodeDatabaseText = string.Empty;
             SetCursor(null);
-            Logging.Write(KnownTracer.GUI, TracingLevel.DEB, "FillNodeDatabases End");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "FillNodeDatabases End");
         }
 
         //in use
@@ -1390,12 +1390,12 @@ namespace BELROBEX.EvveLia
                 {
                     return version;
                 }
-                Logging.Write(KnownTracer.GUI, TracingLevel.DEB, "GetDatabaseVersion: error {0}", errors.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "GetDatabaseVersion: error {0}", errors.ToString());
                 return string.Empty;
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.GUI, TracingLevel.DEB, "GetDatabaseVersion Exception: DatabaseServer: {0}, Database: {1}, User: {2}, Error: {3}", SelectedServer, SelectedDatabase, UserName, ex.Message);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "GetDatabaseVersion Exception: DatabaseServer: {0}, Database: {1}, User: {2}, Error: {3}", SelectedServer, SelectedDatabase, UserName, ex.Message);
                 return string.Empty;
             }
         }
@@ -2103,7 +2103,7 @@ namespace BELROBEX.EvveLia
             else
             {
                 ShowMessage(result.ErrorCodes[0].ErrorText, "DBError", MessageBoxImage.Error);
-                Logging.Write(KnownTracer.DB, TracingLevel.ERR, "Failed to retrieve database: {0}", result.Errors.ToCommaSeparatedString());
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "Failed to retrieve database: {0}", result.Errors.ToCommaSeparatedString());
             }
         }
 
@@ -2310,13 +2310,13 @@ namespace BELROBEX.EvveLia
                 else
                 {
                     ShowMessage(result.ErrorCodes[0].ErrorText, "DBError", MessageBoxImage.Error);
-                    Logging.Write(KnownTracer.DB, TracingLevel.ERR, "Failed to retrieve database: {0}", result.Errors.ToCommaSeparatedString());
+                    Logging.Write(KnownTracer.Database, TracingLevel.Error, "Failed to retrieve database: {0}", result.Errors.ToCommaSeparatedString());
                 }
             }
             else
             {
                 ShowMessage(result.ErrorCodes[0].ErrorText, "DBError", MessageBoxImage.Error);
-                Logging.Write(KnownTracer.DB, TracingLevel.ERR, "Failed to retrieve database: {0}", result.Errors.ToCommaSeparatedString());
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "Failed to retrieve database: {0}", result.Errors.ToCommaSeparatedString());
             }
 
             this.SetCursor(null);

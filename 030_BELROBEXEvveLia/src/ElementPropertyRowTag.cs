@@ -122,7 +122,7 @@ namespace BELROBEX.EvveLia
             }
             catch (Exception ex)
             {
-                Logging.Write(Common.KnownTracer.Gui, TracingLevel.Error, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
+                Logging.Write(Common.KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
             }
         }
 

@@ -31,7 +31,7 @@ namespace BELROBEX.EvveLia
         ~EquipmentCreate()
         {
             // This runs on the finalizer thread, so it reads only plain fields, never UI elements.
-            Logging.Write(KnownTracer.Gui, TracingLevel.Debug, "{0} ({1}) ViewFinalized", this.GetType().Name, uuidFromVM);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "{0} ({1}) ViewFinalized", this.GetType().Name, uuidFromVM);
         }
 
         /// <summary>

@@ -166,7 +166,7 @@ namespace BELROBEX.EvveLia
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.GUI, TracingLevel.ERROR, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
             }
         }
         #endregion Command Handling
@@ -367,7 +367,7 @@ namespace BELROBEX.EvveLia
                 return;
             }
             MethodResult methodResult = MethodResult.OK;
-            Logging.Write(KnownTracer.GUI, TracingLevel.INFO, "DeleteCardRequest for Card {0}", tag.ItsElement.ElementAddress);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "DeleteCardRequest for Card {0}", tag.ItsElement.ElementAddress);
             // The card is deleted in the model only after the user confirms with OK.
             if (DXMessageBox.Show(GuiTranslation.Translate("ECDeleteCardText", ModuleType.NDACRDButtons) + tag.ItsElement.ElementAddress + " ?", GuiTranslation.Translate("ECDeleteNodeQuestion", ModuleType.NDACRDButtons), MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.OK)
             {
@@ -560,7 +560,7 @@ namespace BELROBEX.EvveLia
             // Only the first error code is shown and logged; the caller must pass a result with at
             // least one code.
             string errorText = result.ErrorCodes[0].ToString();
-            Logging.Write(KnownTracer.GUI, (isWarning ? TracingLevel.WARN : TracingLevel.ERROR), errorText);
+            Logging.Write(KnownTracer.GUI, (isWarning ? TracingLevel.Warning : TracingLevel.Error), errorText);
             string errorInfo = result.ErrorCodes[0].Code.ToString() + "\r\n\r\n" + GuiTranslation.Translate(result.ErrorCodes[0].ErrorText);
             ToolWindowViewModel tw = new ToolWindowViewModel((isWarning ? GuiTranslation.Translate("TitleActionResultWarning") : GuiTranslation.Translate("TitleActionFailed")), "", GuiTranslation.Translate("ButtonOK"), errorInfo, ToolWindowViewModel.ToolWindowType.FloatingPanel, Statics.Icon);
             tw.ShowWindow(Statics.MainWindow);

@@ -126,7 +126,7 @@ namespace BELROBEX.EvveLia
             : base(mainFactory, appInterface)
         {
             MiniAppType = Enum_MiniApp.MiniApp_Equipment;
-            Logging.Write(KnownTracer.MiniApps, TracingLevel.TL3_INFO, "MiniAppVM constructor {0}", MiniAppType);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "MiniAppVM constructor {0}", MiniAppType);
             InitTables();
             InitResources();
 
@@ -190,7 +190,7 @@ namespace BELROBEX.EvveLia
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.MiniApps, TracingLevel.TL8_ERROR, "OnDispose {0}: {1}", GetType().Name, e.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", GetType().Name, e.ToString());
             }
         }
 
@@ -251,7 +251,7 @@ namespace BELROBEX.EvveLia
 
         private void ConnectNodes()
         {
-            Logging.Write(KnownTracer.MiniApps, TracingLevel.TL3_INFO, "EqMiniApp: ConnectNodes Commmand");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "EqMiniApp: ConnectNodes Commmand");
             if (SelectedNodes.Count != 0)
             {
                 var bw = new BWConnectSystem(GetSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Node));
@@ -330,7 +330,7 @@ namespace BELROBEX.EvveLia
             if (ShowMessagebox("ConfirmClearNodes", MessageBoxButton.YesNo, MessageBoxImage.Question, ModuleType.NdacSettings) == MessageBoxResult.No)
                 return;
 
-            Logging.Write(KnownTracer.MiniApps, TracingLevel.TL3_INFO, "EqMiniApp: Clear selected elements Commmand");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "EqMiniApp: Clear selected elements Commmand");
             foreach (var kvp in GetXtranElementsPerEm())
             {
                 var bw = new BWClearNode(kvp.Value, kvp.Key, false, Statics.UserCookie);
@@ -351,7 +351,7 @@ namespace BELROBEX.EvveLia
             if (ShowMessagebox("ConfirmClearNodesDcn", MessageBoxButton.YesNo, MessageBoxImage.Question, ModuleType.NdacSettings) == MessageBoxResult.No)
                 return;
 
-            Logging.Write(KnownTracer.MiniApps, TracingLevel.TL3_INFO, "EqMiniApp: Clear Nodes DCN Commmand");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "EqMiniApp: Clear Nodes DCN Commmand");
             foreach (var kvp in GetXtranNodesPerEm())
             {
                 var bw = new BWClearNode(kvp.Value, kvp.Key, true, Statics.UserCookie);
@@ -388,7 +388,7 @@ namespace BELROBEX.EvveLia
             if (ShowMessagebox(afterExecuteEvent, MessageBoxButton.YesNo, MessageBoxImage.Question, ModuleType.NdacSettings) == MessageBoxResult.No)
                 return;
 
-            Logging.Write(KnownTracer.MiniApps, TracingLevel.TL3_INFO, "EqMiniApp: Reboot Nodes Commmand - {0}", rebootType);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "EqMiniApp: Reboot Nodes Commmand - {0}", rebootType);
             // One reboot worker is started per element manager number. Each address in the group
             // gets a single-entry list holding the chosen reboot type.
             foreach (var kvp in GetXtranNodesPerEm())
@@ -410,7 +410,7 @@ namespace BELROBEX.EvveLia
             if (ShowMessagebox(afterExecuteEvent, MessageBoxButton.YesNo, MessageBoxImage.Question, ModuleType.NdacSettings) == MessageBoxResult.No)
                 return;
 
-            Logging.Write(KnownTracer.MiniApps, TracingLevel.TL3_INFO,
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information,
                 "EqMiniApp: Reboot IFC Cards Commmand (Cold reboot = {0})", coldReboot);
             // Only the address of the last card is kept in number. The whole reboot is sent to
             // that element manager, even when the cards sit on different nodes.
@@ -577,7 +577,7 @@ namespace BELROBEX.EvveLia
                     MessageBoxButton.OKCancel, MessageBoxImage.Question);
                 if (result == MessageBoxResult.OK)
                 {
-                    Logging.Write(KnownTracer.MiniApps, TracingLevel.TL3_INFO, "EqMiniApp: Switchover Commmand");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "EqMiniApp: Switchover Commmand");
                     if (FirstNode != null)
                     {
                         switchOverBusy = true;
@@ -768,7 +768,7 @@ namespace BELROBEX.EvveLia
             }
             else
             {
-                Logging.Write(KnownTracer.MiniApps, TracingLevel.TL8_ERROR, "WizardControlViewModel: LinkAggregationWizard Not Found");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "WizardControlViewModel: LinkAggregationWizard Not Found");
             }
         }
 
@@ -817,7 +817,7 @@ namespace BELROBEX.EvveLia
             }
             else
             {
-                Logging.Write(KnownTracer.MiniApps, TracingLevel.TL8_ERROR, "WizardControlViewModel: LinkAggregationWizard Not Found");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "WizardControlViewModel: LinkAggregationWizard Not Found");
             }
         }
 
@@ -957,7 +957,7 @@ namespace BELROBEX.EvveLia
             }
             else
             {
-                Logging.Write(KnownTracer.MiniApps, TracingLevel.TL8_ERROR, "WizardControlViewModel: LanWanWizard Not Found");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "WizardControlViewModel: LanWanWizard Not Found");
             }
         }
         
@@ -982,7 +982,7 @@ namespace BELROBEX.EvveLia
             }
             else
             {
-                Logging.Write(KnownTracer.MiniApps, TracingLevel.TL8_ERROR, "WizardControlViewModel: PortMirroringWizard Not Found");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "WizardControlViewModel: PortMirroringWizard Not Found");
             }
         }
 
@@ -1103,7 +1103,7 @@ namespace BELROBEX.EvveLia
             }
             else
             {
-                Logging.Write(KnownTracer.MiniApps, TracingLevel.TL8_ERROR, "WizardControlViewModel: CutLinkInsertNodeWizard Not Found");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "WizardControlViewModel: CutLinkInsertNodeWizard Not Found");
             }
         }
 
@@ -1129,7 +1129,7 @@ namespace BELROBEX.EvveLia
             }
             else
             {
-                Logging.Write(KnownTracer.MiniApps, TracingLevel.TL8_ERROR, "WizardControlViewModel: GlueLinkWizard Not Found");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "WizardControlViewModel: GlueLinkWizard Not Found");
             }
         }
 
@@ -1539,7 +1539,7 @@ namespace BELROBEX.EvveLia
 
         public void UpdateElement(IElement parentElement, IElement childElement)
         {
-            Logging.Write(KnownTracer.MiniApps, TracingLevel.TL3_INFO, "EQ VM UpdateElement {0} {1}",
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "EQ VM UpdateElement {0} {1}",
                 childElement.ElementAddress.ToString(), childElement.ElementStatus);
             switch (childElement.ElementAddress.AddressType)
             {
@@ -1570,7 +1570,7 @@ namespace BELROBEX.EvveLia
 
         public void ElementNameChanged(IElement parentElement, IElement childElement)
         {
-            Logging.Write(KnownTracer.MiniApps, TracingLevel.TL3_INFO, "EQ VM ElementNameChanged {0} {1}",
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "EQ VM ElementNameChanged {0} {1}",
                 childElement.ElementAddress.ToString(), childElement.ElementStatus);
             var result = MethodResult.OK;
             var childsParentChildren = new List<IElement>();
@@ -1986,7 +1986,7 @@ namespace BELROBEX.EvveLia
                     else
                     {
                         propertyNavBarVm.Value.PropVisible = false;
-                        Logging.Write(KnownTracer.MiniApps, TracingLevel.TL1_FLOW, "EQ miniapp:  Display propertyNavbar");
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "EQ miniapp:  Display propertyNavbar");
                     }
                 }
                 else
@@ -2251,7 +2251,7 @@ namespace BELROBEX.EvveLia
 
         public void ElementUpdated(IElement element)
         {
-            Logging.Write(KnownTracer.MiniApps, TracingLevel.TL3_INFO, "EQ miniapp: ElementUpdated {0}",
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "EQ miniapp: ElementUpdated {0}",
                 element.ElementAddress.ToString());
             Invoke(() =>
             {
@@ -2261,7 +2261,7 @@ namespace BELROBEX.EvveLia
 
         public void ElementNameChanged(IElement element)
         {
-            Logging.Write(KnownTracer.MiniApps, TracingLevel.TL3_INFO, "EQ miniapp: ElementNameChanged {0}",
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "EQ miniapp: ElementNameChanged {0}",
                 element.ElementAddress.ToString());
             Invoke(() =>
             {
@@ -2271,24 +2271,24 @@ namespace BELROBEX.EvveLia
 
         public void Subscribe()
         {
-            Logging.Write(KnownTracer.MiniApps, TracingLevel.TL3_INFO, "EQ Miniapp: Subscribing begin");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "EQ Miniapp: Subscribing begin");
             Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.Telecom, this);
             Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.System, this);
             Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.Gui, this);
             Statics.ItsIModel.SubscribeStateChanges(this);
             Statics.ItsIModel.SubscribeNmStateChanges(this);
-            Logging.Write(KnownTracer.MiniApps, TracingLevel.TL3_INFO, "EQ Miniapp: Subscribing end");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "EQ Miniapp: Subscribing end");
         }
 
         public void UnSubscribe()
         {
-            Logging.Write(KnownTracer.MiniApps, TracingLevel.TL3_INFO, "EQ Miniapp: Unsubscribing begin");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "EQ Miniapp: Unsubscribing begin");
             Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.Telecom, this);
             Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.System, this);
             Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.Gui, this);
             Statics.ItsIModel.UnsubscribeStateChanges(this);
             Statics.ItsIModel.UnsubscribeNmStateChanges(this);
-            Logging.Write(KnownTracer.MiniApps, TracingLevel.TL3_INFO, "EQ Miniapp: Unsubscribing end");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "EQ Miniapp: Unsubscribing end");
         }
 
         public void AddLogLine(string time, string user, string address, string text)

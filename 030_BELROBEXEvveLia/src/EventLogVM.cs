@@ -40,7 +40,7 @@ namespace BELROBEX.EvveLia
         {
             this.MiniAppType = Enum_MiniApp.MiniApp_EventLog;
 
-            Logging.Write(KnownTracer.Gui, TracingLevel.INFO, "MiniAppVM constructor {0}", this.MiniAppType);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "MiniAppVM constructor {0}", this.MiniAppType);
 
             this.cookie = Statics.UserCookie;
 

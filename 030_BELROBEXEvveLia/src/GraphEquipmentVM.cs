@@ -37,7 +37,7 @@ namespace BELROBEX.EvveLia
             }
             catch (System.Exception e)
             {
-                Common.Logging.Write(KnownTracer.GuiReconfigurator, TracingLevel.ERROR, "OnDispose {0}: {1}", GetType().Name, e.ToString());
+                Common.Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", GetType().Name, e.ToString());
             }
         }
     }

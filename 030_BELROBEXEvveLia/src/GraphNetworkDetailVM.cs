@@ -359,7 +359,7 @@ namespace BELROBEX.EvveLia
 			// foreach link in connection
 			if (connDataHandler.XTRANConnectionInfo == null)
 			{
-				Logging.Write(KnownTracer.GUI, TracingLevel.INFO, "ConnectionInDetail");
+				Logging.Write(KnownTracer.GUI, TracingLevel.Information, "ConnectionInDetail");
 				return;
 			}
 			foreach (var linkAddress in connDataHandler.XTRANConnectionInfo.ConnLinks)
@@ -763,7 +763,7 @@ namespace BELROBEX.EvveLia
 			targetNodeView = ItsGraphVM.CreateNode(new RectD(0, 0, 30, 60), targetNodeStyle, tagTarget);
 			if (ElementsXInGraph.ContainsKey(conn))
 			{
-				Logging.Write(KnownTracer.GUI, TracingLevel.INFO, "Connection {0} was already in elementsInGraph!");
+				Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Connection {0} was already in elementsInGraph!");
 				return false;
 			}
 

@@ -75,7 +75,7 @@ namespace BELROBEX.EvveLia
 			}
 			catch (Exception ex)
 			{
-				Logging.Write(KnownTracer.NC, TracingLevel.ERROR, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
+				Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
 			}
 		}
 

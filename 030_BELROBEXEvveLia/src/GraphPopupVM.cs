@@ -161,7 +161,7 @@ namespace BELROBEX.EvveLia
             catch (Exception e)
             {
                 // Errors while disposing are only logged, so closing the popup does not throw.
-                Logging.Write(KnownTracer.GuiRD, TracingLevel.INFO, "OnDispose {0}: {1}", this.GetType().Name, e.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "OnDispose {0}: {1}", this.GetType().Name, e.ToString());
             }
         }
 
@@ -227,7 +227,7 @@ namespace BELROBEX.EvveLia
             catch (Exception ex)
             {
                 DXMessageBox.Show(Application.Current.MainWindow, "InitGraphModel: " + ex.Message);
-                Logging.LogException(ex, KnownTracer.GuiRD);
+                Logging.LogException(ex, KnownTracer.GUI);
             }
         }
 

@@ -79,7 +79,7 @@ namespace BELROBEX.EvveLia
             }
             catch (Exception ex)
             {
-              Logging.Write( KnownTracer.eGUI_VM, TracingLevel.THREAD_TRC, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
+              Logging.Write( KnownTracer.GUI, TracingLevel.Debug, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
             }
         }
 

@@ -59,7 +59,7 @@ namespace BELROBEX.EvveLia
         public LicensesVM(IAppControlFactory mainFactory, IAppInterface appInterface) : base(mainFactory, appInterface)
         {
             MiniAppType = Enum_MiniApp.MiniApp_Licenses;
-            Logging.Write(KnownTracer.GUI_Param, TracingLevel.LOW, "MiniAppVM constructor {0}", MiniAppType);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "MiniAppVM constructor {0}", MiniAppType);
 
             cookie = Statics.UserCookie;
             LicenseTypes = new ObservableCollection<LicenseTypeModel>();
@@ -91,7 +91,7 @@ namespace BELROBEX.EvveLia
 
         private void UpdateLicensesStatus(LM_WCF_Command_LicenseInfo_Object licenseInfo)
         {
-            Logging.Write(KnownTracer.GUI_Param, TracingLevel.MEDIUM, "Retrieving LicenseUsage Update Information {0}", licenseInfo);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "Retrieving LicenseUsage Update Information {0}", licenseInfo);
 
             // Update events may arrive off the UI thread, and the bound collections must only
             // change on it. Invoke blocks the caller until this handler has finished applying the
@@ -152,7 +152,7 @@ namespace BELROBEX.EvveLia
         {
             if (ShowLicenseTypeInOverview(avail, reserved, used))
             {
-                Logging.Write(KnownTracer.GUI_Param, TracingLevel.MEDIUM, "Add LicenseType: {0} Avail={1} Reserved={2} Used={3} to overview", licenseType, avail, reserved, used);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "Add LicenseType: {0} Avail={1} Reserved={2} Used={3} to overview", licenseType, avail, reserved, used);
 
                 var licenseTypeModel = new LicenseTypeModel(licenseType, avail, reserved, used);
                 // SingleOrDefault throws if two rows share a type, so at most one row per type
@@ -188,7 +188,7 @@ namespace BELROBEX.EvveLia
                 {
                     LicenseTypes.Remove(licenseTypeModel);
                     licenseTypeToModelDictionary.Remove(licenseInfo.LicenseType);
-                    Logging.Write(KnownTracer.GUI_Param, TracingLevel.MEDIUM, "Remove LicenseType: {0} from overview", licenseInfo.LicenseType);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "Remove LicenseType: {0} from overview", licenseInfo.LicenseType);
                     return true;
                 }
             }
@@ -208,7 +208,7 @@ namespace BELROBEX.EvveLia
                 // The LicenseFile property holds the file name, not the path.
                 LicenseFile = licenseStatus.LicenseFileName;
 
-                Logging.Write(KnownTracer.GUI_Param, TracingLevel.MEDIUM, "--- LICENSE INFO------------------------------------");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "--- LICENSE INFO------------------------------------");
 
                 foreach (var l in licenseStatus.AvailableLicenses)
                 {
@@ -221,7 +221,7 @@ namespace BELROBEX.EvveLia
                     CheckAndAddNewLicenseTypeToTable(l, avail, reserved, used);
                 }
 
-                Logging.Write(KnownTracer.GUI_Param, TracingLevel.MEDIUM, "---------------------------------------");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "---------------------------------------");
             }
         }
 
@@ -234,14 +234,14 @@ namespace BELROBEX.EvveLia
             {
                 LicenseTypeSelected.Clear();
 
-                Logging.Write(KnownTracer.GUI_Param, TracingLevel.MEDIUM, "---NODE INFO------------------------------------");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "---NODE INFO------------------------------------");
 
                 var consumedLicenses = licenseStatus.GetConsumedLicenses(selectedLicenseType);
                 foreach (var cl in consumedLicenses)
                 {
                     var used = licenseStatus.ReportsUsedLicenseFor(cl, selectedLicenseType);
 
-                    Logging.Write(KnownTracer.GUI_Param, TracingLevel.MEDIUM, "Retrieving Nodes for licencetype={0} Node:{1} Used={2} ",
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "Retrieving Nodes for licencetype={0} Node:{1} Used={2} ",
                                             selectedLicenseType,
                                              cl?.ToString(),
                                             used);
@@ -257,7 +257,7 @@ namespace BELROBEX.EvveLia
                     }
                 }
 
-                Logging.Write(KnownTracer.GUI_Param, TracingLevel.MEDIUM, "---------------------------------------");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "---------------------------------------");
             }
         }
 

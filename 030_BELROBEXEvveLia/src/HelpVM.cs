@@ -117,7 +117,7 @@ namespace BELROBEX.EvveLia
                 }
                 catch (Exception exc)
                 {
-                    Logging.Write(KnownTracer.IC_GUI, TracingLevel.MIN_LEVEL, "SelectedRow {0}", exc.ToString());
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error, "SelectedRow {0}", exc.ToString());
                     Mouse.OverrideCursor = null;
                 }
             }
@@ -230,7 +230,7 @@ namespace BELROBEX.EvveLia
             : base(mainFactory, appInterface)
         {
             MiniAppType = Enum_MiniApp.MiniApp_Help;
-            Logging.Write(KnownTracer.IC_GUI, TracingLevel.MID_LEVEL, "MiniAppVM constructor {0}", MiniAppType);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "MiniAppVM constructor {0}", MiniAppType);
             Mouse.OverrideCursor = Cursors.Wait;
             InitTables();
         }
@@ -288,7 +288,7 @@ namespace BELROBEX.EvveLia
             }
             catch (Exception exc)
             {
-                Logging.Write(KnownTracer.IC_GUI, TracingLevel.MIN_LEVEL, "OnDispose {0}: {1}", this.GetType().Name, exc.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", this.GetType().Name, exc.ToString());
             }
 
             // Set even when closing a stream or base.OnDispose throws, so a second call returns
@@ -369,7 +369,7 @@ namespace BELROBEX.EvveLia
                         {
                             // A file that cannot be read is logged and skipped, and the rest of
                             // the folder is still loaded.
-                            Logging.Write(KnownTracer.IC_GUI, TracingLevel.MIN_LEVEL, "File {0} is a bad PDF document: {1}", file, exc.ToString());
+                            Logging.Write(KnownTracer.GUI, TracingLevel.Error, "File {0} is a bad PDF document: {1}", file, exc.ToString());
 
                         }
                     }

@@ -29,7 +29,7 @@ namespace BELROBEX.EvveLia
             : base(mainFactory, appInterface)
         {
             MiniAppType = Enum_MiniApp.MiniApp_Inventory;
-            Logging.Write(KnownTracer.GuiMiniApp, TracingLevel.Info, "MiniAppVM constructor {0}", MiniAppType);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "MiniAppVM constructor {0}", MiniAppType);
         }
 
         protected override bool Load(bool alreadyLoaded)
@@ -81,7 +81,7 @@ namespace BELROBEX.EvveLia
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.GuiMiniApp, TracingLevel.Fatal, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
             }
         }
 
@@ -112,7 +112,7 @@ namespace BELROBEX.EvveLia
         #region IViewModelUpdate
         public void ElementNameChanged(IElement element)
         {
-            Logging.Write(KnownTracer.GuiMiniApp, TracingLevel.Info, "Inventiry miniapp: ElementNameChanged {0}", element.ElementAddress.ToString());
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Inventiry miniapp: ElementNameChanged {0}", element.ElementAddress.ToString());
         }
 
         public void ElementUpdated(IElement element)

@@ -246,7 +246,7 @@ namespace BELROBEX.EvveLia
                     Statics.IWCF_DBS.InsertUpdateLayoutForUser($"{LargeNetworkViewVM.MiniAppType}_MYVIEWLAYOUT", fs.ToArray(), userInfo.UserId, false, ref iwcfCallResult);
                 }
 
-                Logging.Write(KnownTracer.GUI_NDAC_CLIENTVIEW, TracingLevel.VERBOSE1, "Saved layout LNM View {0}, LeftColumnCollapsed: {1}, SelectedPanelLayout: {2} ", LargeNetworkViewVM.MiniAppType, settings.LeftColumnCollapsed, SelectedPanel);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "Saved layout LNM View {0}, LeftColumnCollapsed: {1}, SelectedPanelLayout: {2} ", LargeNetworkViewVM.MiniAppType, settings.LeftColumnCollapsed, SelectedPanel);
             }
         }
         /// <summary>
@@ -384,17 +384,17 @@ namespace BELROBEX.EvveLia
 
                         SetGridSplitterData(settings.GridSplitterData);
 
-                        Logging.Write(KnownTracer.GUI_NDAC_CLIENTVIEW, TracingLevel.VERBOSE1, $"Restored layout LNM View {LargeNetworkViewVM.MiniAppType}, SelectedPanelLayout: {SelectedPanel}");
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, $"Restored layout LNM View {LargeNetworkViewVM.MiniAppType}, SelectedPanelLayout: {SelectedPanel}");
                     }
                     else
                     {
-                        Logging.Write(KnownTracer.GUI_NDAC_CLIENTVIEW, TracingLevel.WARNING,
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Warning,
                             $"Restore layout LNM View {LargeNetworkViewVM.MiniAppType} could not be deserialised");
                     }
                 }
                 catch (Exception ex)
                 {
-                    Logging.Write(KnownTracer.GUI_NDAC_CLIENTVIEW, TracingLevel.WARNING,
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Warning,
                         $"Restore layout LNM View {LargeNetworkViewVM.MiniAppType} could not be deserialised" + Environment.NewLine + ex);
                 }
 

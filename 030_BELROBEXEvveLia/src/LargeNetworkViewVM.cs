@@ -103,7 +103,7 @@ namespace BELROBEX.EvveLia
             : base(mainFactory, appInterface)
         {
             MiniAppType = lnmType;
-            Logging.Write(KnownTracer.Caoss, TracingLevel.Extended, "MiniAppVM constructor {0}", MiniAppType);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "MiniAppVM constructor {0}", MiniAppType);
             InitTables();
 
             // Exactly four panes are created here and never added or removed afterwards;
@@ -216,7 +216,7 @@ namespace BELROBEX.EvveLia
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.Caoss, TracingLevel.Error, "OnDispose {0}: {1}", GetType().Name, ex);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", GetType().Name, ex);
             }
         }
 
@@ -452,7 +452,7 @@ namespace BELROBEX.EvveLia
 
         public void ElementUpdated(IElement element)
         {
-            Logging.Write(KnownTracer.Caoss, TracingLevel.Extended, @"CV miniapp: ElementUpdated {0}", element.ElementAddress.ToString());
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, @"CV miniapp: ElementUpdated {0}", element.ElementAddress.ToString());
             // Model events can come in on other threads. Updates and renames are queued to the UI
             // thread without waiting, which means they may run after later events.
             if (Application.Current.Dispatcher.Thread != Thread.CurrentThread)
@@ -468,7 +468,7 @@ namespace BELROBEX.EvveLia
 
         public void ElementNameChanged(IElement element)
         {
-            Logging.Write(KnownTracer.Caoss, TracingLevel.Extended, @"CV miniapp: ElementNameChanged {0}", element.ElementAddress.ToString());
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, @"CV miniapp: ElementNameChanged {0}", element.ElementAddress.ToString());
             if (Application.Current.Dispatcher.Thread != Thread.CurrentThread)
             {
                 Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal,
@@ -507,14 +507,14 @@ namespace BELROBEX.EvveLia
 
         public void Subscribe()
         {
-            Logging.Write(KnownTracer.Caoss, TracingLevel.Extended, @"NW Miniapp: Subscribing begin");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, @"NW Miniapp: Subscribing begin");
             Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.ModelProfile, this);
             Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.AlarmProfile, this);
             Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.NceHMAProfile, this);
             Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.PANetworkServiceArea, this);
             Statics.ItsIModel.SubscribeStateChanges(this);
             Statics.ItsIModel.SubscribeNmStateChanges(this);
-            Logging.Write(KnownTracer.Caoss, TracingLevel.Extended, @"NW Miniapp: Subscribing end");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, @"NW Miniapp: Subscribing end");
         }
 
         /// <summary>
@@ -522,7 +522,7 @@ namespace BELROBEX.EvveLia
         /// </summary>
         public void UnSubscribe()
         {
-            Logging.Write(KnownTracer.Caoss, TracingLevel.Extended, @"NW Miniapp: Unsubscribing begin");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, @"NW Miniapp: Unsubscribing begin");
 
             Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.ModelProfile, this);
             Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.AlarmProfile, this);
@@ -530,7 +530,7 @@ namespace BELROBEX.EvveLia
             Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.PANetworkServiceArea, this);
             Statics.ItsIModel.UnsubscribeStateChanges(this);
             Statics.ItsIModel.UnsubscribeNmStateChanges(this);
-            Logging.Write(KnownTracer.Caoss, TracingLevel.Extended, @"NW Miniapp: Unsubscribing end");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, @"NW Miniapp: Unsubscribing end");
         }
 
 
@@ -550,7 +550,7 @@ namespace BELROBEX.EvveLia
 
         private void AddElement(IElement parentElement, IElement childElement)
         {
-            Logging.Write(KnownTracer.Caoss, TracingLevel.Extended, @"Large NW VM: AddElement {0}", childElement.ElementAddress.ToString());
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, @"Large NW VM: AddElement {0}", childElement.ElementAddress.ToString());
             switch (childElement.ElementAddress.AddressType)
             {
                 case AddressType.LinkAddress:
@@ -633,7 +633,7 @@ namespace BELROBEX.EvveLia
 
         private void DeleteElement(IElement parentElement, IElement childElement)
         {
-            Logging.Write(KnownTracer.Caoss, TracingLevel.Extended, @"Large NW VM: DeleteElement {0}", childElement.ElementAddress.ToString());
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, @"Large NW VM: DeleteElement {0}", childElement.ElementAddress.ToString());
             switch (childElement.ElementAddress.AddressType)
             {
                 case AddressType.LinkAddress:
@@ -730,7 +730,7 @@ namespace BELROBEX.EvveLia
 
         private void UpdateElement(IElement parentElement, IElement childElement)
         {
-            Logging.Write(KnownTracer.Caoss, TracingLevel.Extended, @" Large NW VM UpdateElement {0} {1}", childElement.ElementAddress.ToString(), childElement.ElementStatus);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, @" Large NW VM UpdateElement {0} {1}", childElement.ElementAddress.ToString(), childElement.ElementStatus);
 
             switch (childElement.ElementAddress.AddressType)
             {
@@ -763,7 +763,7 @@ namespace BELROBEX.EvveLia
 
         private void ElementNameChanged(IElement parentElement, IElement childElement)
         {
-            Logging.Write(KnownTracer.Caoss, TracingLevel.Extended, @"Large NW VM ElementNameChanged {0} {1}", childElement.ElementAddress.ToString(), childElement.ElementStatus);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, @"Large NW VM ElementNameChanged {0} {1}", childElement.ElementAddress.ToString(), childElement.ElementStatus);
 
             switch (childElement.ElementAddress.AddressType)
             {
@@ -837,7 +837,7 @@ namespace BELROBEX.EvveLia
                 var settings = new List<DockGroupGraphItemLayoutSettings>();
                 for (var i = 0; i < groupedGraphs.Count; i++)
                 {
-                    Logging.Write(KnownTracer.Caoss, TracingLevel.Extended, @"Saving layout LNM ViewModel {0}, index {1}", MiniAppType, i);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Debug, @"Saving layout LNM ViewModel {0}, index {1}", MiniAppType, i);
                     var group = groupedGraphs[i];
                     if (group.ItsShowGroupGraphVM?.MyGraphBase?.ItsGraphControl != null &&
                         group.ItsShowGroupGraphVM.MyGraphBase.Group != null)
@@ -850,7 +850,7 @@ namespace BELROBEX.EvveLia
                             Center = group.ItsShowGroupGraphVM.MyGraphBase.ItsGraphControl.Center,
                         });
 
-                        Logging.Write(KnownTracer.Caoss, TracingLevel.Extended,
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Information,
                             @"Saved layout LNM ViewModel {0}, index {1}, LeftColumnCollapsed: {1}, GroupId: {2}, Scale: {3}, Center: {4} ",
                             MiniAppType, i, group.ItsShowGroupGraphVM.MyGraphBase.Group.ElementId,
                             group.ItsShowGroupGraphVM.MyGraphBase.ItsGraphControl.Zoom,
@@ -858,7 +858,7 @@ namespace BELROBEX.EvveLia
                     }
                     else
                     {
-                        Logging.Write(KnownTracer.Caoss, TracingLevel.Extended,
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Error,
                             @"Save layout LNM ViewModel {0} could not be serialised, ItsGraphControl null ",
                             MiniAppType);
 
@@ -1016,20 +1016,20 @@ namespace BELROBEX.EvveLia
                                 {
                                     groupedGraphs[sst.DockIndex].SelectGroup(group, sst.Center, sst.Scale);
                                 }
-                                Logging.Write(KnownTracer.Caoss, TracingLevel.Extended,
+                                Logging.Write(KnownTracer.GUI, TracingLevel.Information,
                                     $"Restored layout LNM ViewModel {MiniAppType}, index {sst.DockIndex}, " +
                                     $"LeftColumnCollapsed: {sst.DockIndex}, GroupId: {sst.GroupId}, Scale: {sst.Scale}, Center: {sst.Center} ");
                             }
                         }
                         else
                         {
-                            Logging.Write(KnownTracer.Caoss, TracingLevel.Error, $"Restore layout LNM ViewModel {MiniAppType} could not be deserialised");
+                            Logging.Write(KnownTracer.GUI, TracingLevel.Error, $"Restore layout LNM ViewModel {MiniAppType} could not be deserialised");
                         }
                     }
                     catch (Exception e)
                     {
 
-                        Logging.Write(KnownTracer.Caoss, TracingLevel.Error, $"Restore layout LNM ViewModel {MiniAppType} could not be deserialised" + Environment.NewLine +e);
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Error, $"Restore layout LNM ViewModel {MiniAppType} could not be deserialised" + Environment.NewLine +e);
                     }
                 }
 
@@ -1129,7 +1129,7 @@ namespace BELROBEX.EvveLia
             }
             catch (Exception ee)
             {
-                Logging.Write(KnownTracer.Caoss, TracingLevel.Error, "OnGraphSelectionChanged error: {0}", ee);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnGraphSelectionChanged error: {0}", ee);
             }
         }
 

@@ -99,7 +99,7 @@ namespace BELROBEX.EvveLia
             }
             catch(Exception e)
             {
-                Common.Logging.Write(Common.KnownTracer.GuiWpf, TracingLevel.Error, "OnDispose {0}: {1}", this.GetType().Name, e.ToString());
+                Common.Logging.Write(Common.KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", this.GetType().Name, e.ToString());
             }
         }
 
@@ -467,7 +467,7 @@ namespace BELROBEX.EvveLia
             }
             catch (Exception ex)
             {
-                Common.Logging.Write(Common.KnownTracer.GuiWpf, TracingLevel.Error, "Selection_ItemSelected error: {0}", ex.ToString());
+                Common.Logging.Write(Common.KnownTracer.GUI, TracingLevel.Error, "Selection_ItemSelected error: {0}", ex.ToString());
             }
         }
 

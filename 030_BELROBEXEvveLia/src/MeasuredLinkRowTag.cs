@@ -40,7 +40,7 @@ namespace BELROBEX.EvveLia
             {
 
                 // This logs at Error level on every assignment, the constructor included.
-                Logging.Write(KnownTracer.BelrobexAom, TracingLevel.Error, "?????????????????DCNVM: UpdateElement LINK ROW AGAIN found, new state {0}, old state {1} element {2}", value, expectedState, this.ItsElement.ElementAddress.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "?????????????????DCNVM: UpdateElement LINK ROW AGAIN found, new state {0}, old state {1} element {2}", value, expectedState, this.ItsElement.ElementAddress.ToString());
                 expectedState = value;
                 this.OnPropertyChanged("ElementExpectedState");
 
@@ -125,7 +125,7 @@ namespace BELROBEX.EvveLia
             MeasuredLink measuredLink = this.ItsElement as MeasuredLink;
             if (measuredLink != null)
             {
-                Logging.Write(KnownTracer.BelrobexAom, TracingLevel.Error, "!!!!!!!!!!DCNVM: UpdateElement LINK ROW AGAIN found: {0}", measuredLink.ElementAddress.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "!!!!!!!!!!DCNVM: UpdateElement LINK ROW AGAIN found: {0}", measuredLink.ElementAddress.ToString());
                 this.ElementExpectedState = measuredLink.ExpectedState;
             }
 

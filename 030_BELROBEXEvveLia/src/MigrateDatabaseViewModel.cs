@@ -69,9 +69,9 @@ namespace BELROBEX.EvveLia
             this.databaseVersion = databaseVersion;
 
             if(string.IsNullOrEmpty(databaseVersion))
-                Logging.Write(KnownTracer.DatabaseMigration, TracingLevel.info, "MigrateDatabaseViewModel: databaseVersion is null or empty");
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "MigrateDatabaseViewModel: databaseVersion is null or empty");
             if (string.IsNullOrEmpty(exeVersion))
-                Logging.Write(KnownTracer.DatabaseMigration, TracingLevel.info, "MigrateDatabaseViewModel: exeVersion is null or empty");
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "MigrateDatabaseViewModel: exeVersion is null or empty");
         }
 
         /// <summary>

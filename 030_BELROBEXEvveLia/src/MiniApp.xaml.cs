@@ -34,7 +34,7 @@ namespace BELROBEX.EvveLia
         {
             // This runs on the finalizer thread once the control is unreachable, and logs only the
             // type name and the instance id.
-            Common.Logging.Write(KnownTracer.BaseVM, TracingLevel.VIEW, "{0} ({1}) ViewFinalized", this.GetType().Name, uuidTest);
+            Common.Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "{0} ({1}) ViewFinalized", this.GetType().Name, uuidTest);
         }
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)

@@ -24,7 +24,7 @@ namespace BELROBEX.EvveLia
             base(mainFactory, appInterface)
         {
             MiniAppType = Enum_MiniApp.MiniApp_Test;
-            Logging.Write(KnownTracer.GUI, TracingLevel.CONFIG, "MiniAppVM constructor {0}", MiniAppType);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "MiniAppVM constructor {0}", MiniAppType);
         }
 
         protected override bool Load(bool alreadyLoaded)

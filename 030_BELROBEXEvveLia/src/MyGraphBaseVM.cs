@@ -495,7 +495,7 @@ namespace BELROBEX.EvveLia
             }
             catch (Exception exp)
             {
-                Common.Logging.Write(Common.KnownTracer.NetworkConfigurator, Common.TracingLevel.ERROR, "OnDispose {0}: {1}", GetType().Name, exp.ToString());
+                Common.Logging.Write(Common.KnownTracer.NetworkConfigurator, Common.TracingLevel.Error, "OnDispose {0}: {1}", GetType().Name, exp.ToString());
             }
         }
 
@@ -991,7 +991,7 @@ namespace BELROBEX.EvveLia
             }
             catch (Exception exp)
             {
-                Common.Logging.Write(Common.KnownTracer.NetworkConfigurator, Common.TracingLevel.ERROR, "Selection_ItemSelected error: {0}", exp.ToString());
+                Common.Logging.Write(Common.KnownTracer.NetworkConfigurator, Common.TracingLevel.Error, "Selection_ItemSelected error: {0}", exp.ToString());
             }
 
         }
@@ -1389,7 +1389,7 @@ namespace BELROBEX.EvveLia
 			{
 				if (link.SourcePort == null || link.TargetPort == null)
 				{
-					Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.ERROR, "CreatLink ports not found");
+					Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, "CreatLink ports not found");
 					return false;
 				}
 
@@ -1461,7 +1461,7 @@ namespace BELROBEX.EvveLia
 				var medTargetNodes = Statics.ItsIModel.ModelGetMeasuredElement<BELROBEX.GUIModel.MeasuredNode>((BELROBEX.Common.Address)linkAdd.SecondEndPoint.ParentAddress.ParentAddress);
 				if (medSourceNodes == null || medTargetNodes == null)
 				{
-					Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.ERROR, "Measured nodes not found for dcn link");
+					Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, "Measured nodes not found for dcn link");
 					return false;
 				}
 
@@ -1706,7 +1706,7 @@ namespace BELROBEX.EvveLia
 
 			if (sourcePort == null || targetPort == null)
 			{
-				Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.ERROR, "CreatLink ports not found");
+				Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, "CreatLink ports not found");
 				return false;
 			}
 
@@ -2047,14 +2047,14 @@ namespace BELROBEX.EvveLia
                     ElementsInGraph.Add(element, modelItem);
                 }
                 else
-                    Common.Logging.Write(Common.KnownTracer.NetworkConfigurator, Common.TracingLevel.ERROR, "Try to add the same element {0} to the graph", (element is BELROBEX.GUIModel.ConfiguredLink ? "Link" : element.ElementAddress.ToString()));
+                    Common.Logging.Write(Common.KnownTracer.NetworkConfigurator, Common.TracingLevel.Error, "Try to add the same element {0} to the graph", (element is BELROBEX.GUIModel.ConfiguredLink ? "Link" : element.ElementAddress.ToString()));
             } 
             else
             {
                 if (ElementsInGraph.ContainsKey(element))
                     ElementsInGraph.Remove(element);
                 else
-                    Common.Logging.Write(Common.KnownTracer.NetworkConfigurator, Common.TracingLevel.ERROR, "Try to remove element {0} from the graph (not in dict)", (element is BELROBEX.GUIModel.ConfiguredLink ? "Link" : element.ElementAddress.ToString()));
+                    Common.Logging.Write(Common.KnownTracer.NetworkConfigurator, Common.TracingLevel.Error, "Try to remove element {0} from the graph (not in dict)", (element is BELROBEX.GUIModel.ConfiguredLink ? "Link" : element.ElementAddress.ToString()));
             }
         }
 
@@ -2746,7 +2746,7 @@ namespace BELROBEX.EvveLia
                 }
                 catch (Exception exp)
                 {
-                    Common.Logging.Write(Common.KnownTracer.NetworkConfigurator, Common.TracingLevel.ERROR, "Error during layout: LayoutAndSaveNewElements {0}", exp.ToString());
+                    Common.Logging.Write(Common.KnownTracer.NetworkConfigurator, Common.TracingLevel.Error, "Error during layout: LayoutAndSaveNewElements {0}", exp.ToString());
 
                 }
             }
@@ -2982,7 +2982,7 @@ namespace BELROBEX.EvveLia
 
             if (!IconsInGraph.ContainsKey(element))
             {
-                Common.Logging.Write(Common.KnownTracer.NetworkConfigurator, Common.TracingLevel.ERROR, "GraphBase: GraphUpdateIcon, element icon not in graph {0}", element.ElementAddress.ToString());
+                Common.Logging.Write(Common.KnownTracer.NetworkConfigurator, Common.TracingLevel.Error, "GraphBase: GraphUpdateIcon, element icon not in graph {0}", element.ElementAddress.ToString());
                 return;
             }
 
@@ -2990,7 +2990,7 @@ namespace BELROBEX.EvveLia
             
             if (!ElementsInGraph.ContainsKey(element))
             {
-                Common.Logging.Write(Common.KnownTracer.NetworkConfigurator, Common.TracingLevel.ERROR, "GraphBase: GraphUpdateIcon, element not in graph {0}", element.ElementAddress.ToString());
+                Common.Logging.Write(Common.KnownTracer.NetworkConfigurator, Common.TracingLevel.Error, "GraphBase: GraphUpdateIcon, element not in graph {0}", element.ElementAddress.ToString());
                 return;
             }
 
@@ -3002,7 +3002,7 @@ namespace BELROBEX.EvveLia
                 {
                     if (!node.Labels.Contains(icon))
                     {
-                        Common.Logging.Write(Common.KnownTracer.NetworkConfigurator, Common.TracingLevel.ERROR, "GraphBase: GraphUpdateIcon, node has not that label {0}", element.ElementAddress.ToString());
+                        Common.Logging.Write(Common.KnownTracer.NetworkConfigurator, Common.TracingLevel.Error, "GraphBase: GraphUpdateIcon, node has not that label {0}", element.ElementAddress.ToString());
                         return;
                     }
                 }
@@ -3011,7 +3011,7 @@ namespace BELROBEX.EvveLia
                 {
                     if (!edge.Labels.Contains(icon))
                     {
-                        Common.Logging.Write(Common.KnownTracer.NetworkConfigurator, Common.TracingLevel.ERROR, "GraphBase: GraphUpdateIcon, link has not that label {0}", element.ElementAddress.ToString());
+                        Common.Logging.Write(Common.KnownTracer.NetworkConfigurator, Common.TracingLevel.Error, "GraphBase: GraphUpdateIcon, link has not that label {0}", element.ElementAddress.ToString());
                         return;
                     }
                 }
@@ -3032,7 +3032,7 @@ namespace BELROBEX.EvveLia
 
             if (!ElementsInGraph.ContainsKey(element))
             {
-                Common.Logging.Write(Common.KnownTracer.NetworkConfigurator, Common.TracingLevel.ERROR, "GraphBase: GraphRemoveIcon, element not in graph {0}", element.ElementAddress.ToString());
+                Common.Logging.Write(Common.KnownTracer.NetworkConfigurator, Common.TracingLevel.Error, "GraphBase: GraphRemoveIcon, element not in graph {0}", element.ElementAddress.ToString());
                 return;
             }
 
@@ -3044,7 +3044,7 @@ namespace BELROBEX.EvveLia
                 {
                     if (!node.Labels.Contains(icon))
                     {
-                        Common.Logging.Write(Common.KnownTracer.NetworkConfigurator, Common.TracingLevel.ERROR, "GraphBase: GraphRemoveIcon, node has not that label {0}", element.ElementAddress.ToString());
+                        Common.Logging.Write(Common.KnownTracer.NetworkConfigurator, Common.TracingLevel.Error, "GraphBase: GraphRemoveIcon, node has not that label {0}", element.ElementAddress.ToString());
                         return;
                     }
                 }
@@ -3053,7 +3053,7 @@ namespace BELROBEX.EvveLia
                 {
                     if (!edge.Labels.Contains(icon))
                     {
-                        Common.Logging.Write(Common.KnownTracer.NetworkConfigurator, Common.TracingLevel.ERROR, "GraphBase: GraphRemoveIcon, link has not that label {0}", element.ElementAddress.ToString());
+                        Common.Logging.Write(Common.KnownTracer.NetworkConfigurator, Common.TracingLevel.Error, "GraphBase: GraphRemoveIcon, link has not that label {0}", element.ElementAddress.ToString());
                         return;
                     }
                 }

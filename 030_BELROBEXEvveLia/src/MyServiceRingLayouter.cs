@@ -42,7 +42,7 @@ namespace BELROBEX.EvveLia
             labelLayouter.DoLayout(graph);
             graph.CommitLayoutToOriginalGraph();
             sw.Stop();
-            Logging.Write(KnownTracer.CONFIG, TracingLevel.INFO, "MyServiceSubRingLayouter {0})", sw.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "MyServiceSubRingLayouter {0})", sw.ElapsedMilliseconds);
         }
     }
 }

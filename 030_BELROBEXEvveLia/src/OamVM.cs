@@ -29,7 +29,7 @@ namespace BELROBEX.EvveLia
             base(mainFactory, appInterface)
         {
             MiniAppType = Enum_MiniApp.MiniApp_Oam;
-            Logging.Write(KnownTracer.GUI, TracingLevel.CONFIG, "MiniAppVM constructor {0}", MiniAppType);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "MiniAppVM constructor {0}", MiniAppType);
             CounterUserControl = new CounterControlVM() { Mode = CounterControlMode.ViewModeComplete };
 
         }
@@ -61,7 +61,7 @@ namespace BELROBEX.EvveLia
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.GUI, TracingLevel.WARN, "OnDispose {0}: {1}", GetType().Name, e.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "OnDispose {0}: {1}", GetType().Name, e.ToString());
             }
         }
 

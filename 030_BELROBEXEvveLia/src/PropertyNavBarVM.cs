@@ -281,18 +281,18 @@ namespace BELROBEX.EvveLia
             {
                 if (showSelection == Selection.Configured)
                 {
-                    Logging.Write(KnownTracer.PropNavBarVM, TracingLevel.Information, "PropertyNavBarVM: ProcessElementProps for element {0}, Configured Values", element.ElementAddress);
+                    Logging.Write(KnownTracer.GuiProperties, TracingLevel.Information, "PropertyNavBarVM: ProcessElementProps for element {0}, Configured Values", element.ElementAddress);
                     foundElement.ProcessElementProperties(propertyIdentifiers, Selection.Configured);
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.PropNavBarVM, TracingLevel.Information, "PropertyNavBarVM: ProcessElementProps for element {0}, Measured Values", element.ElementAddress);
+                    Logging.Write(KnownTracer.GuiProperties, TracingLevel.Information, "PropertyNavBarVM: ProcessElementProps for element {0}, Measured Values", element.ElementAddress);
                     foundElement.ProcessElementProperties(propertyIdentifiers, Selection.Measured);
                 }
             }
             else
             {
-                Logging.Write(KnownTracer.PropNavBarVM, TracingLevel.Information, "PropertyNavBarVM: ProcessElementProps for element {0}, Measured Values", element.ElementAddress);
+                Logging.Write(KnownTracer.GuiProperties, TracingLevel.Information, "PropertyNavBarVM: ProcessElementProps for element {0}, Measured Values", element.ElementAddress);
                 foundElement.ProcessElementProperties(propertyIdentifiers, Selection.Measured);
             }
 
@@ -335,7 +335,7 @@ namespace BELROBEX.EvveLia
                     else
                     {
                         // A property with no matching control is logged and left out, not added.
-                        Logging.Write(KnownTracer.PropertyControlVM, TracingLevel.Information, "ReplaceBaseContent in PropertyControlViewModel not possible because property {0} doesn't exist", prop.GetNetworkDefinition());
+                        Logging.Write(KnownTracer.GuiProperties, TracingLevel.Information, "ReplaceBaseContent in PropertyControlViewModel not possible because property {0} doesn't exist", prop.GetNetworkDefinition());
                     }
                 }
             }

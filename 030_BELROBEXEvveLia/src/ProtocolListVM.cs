@@ -559,7 +559,7 @@ namespace BELROBEX.EvveLia
                 return;
             }
 
-            Logging.Write(KnownTracer.GuiNdac, TracingLevel.DEBUG, "ProtocolList VM: ElementUpdated {0}", element.ElementAddress.ToString());
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "ProtocolList VM: ElementUpdated {0}", element.ElementAddress.ToString());
             UpdateElement(element.Parent, element);
         }
 
@@ -571,7 +571,7 @@ namespace BELROBEX.EvveLia
                     new ElementNameChangedDelegate(ElementNameChanged), element.Parent, new object[] { element });
                 return;
             }
-            Logging.Write(KnownTracer.GuiNdac, TracingLevel.DEBUG, "ProtocolList VM: ElementNameChanged {0}", element.ElementAddress.ToString());
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "ProtocolList VM: ElementNameChanged {0}", element.ElementAddress.ToString());
             ElementNameChanged(element.Parent, element);
         }
 
@@ -738,7 +738,7 @@ namespace BELROBEX.EvveLia
             }
             else
             {
-                Logging.Write(KnownTracer.GuiNdac, TracingLevel.INFO, "Define OrderAttribute with DisplayNameKey for ProtocolType {0}", t.Name);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Define OrderAttribute with DisplayNameKey for ProtocolType {0}", t.Name);
             }
         }
     }

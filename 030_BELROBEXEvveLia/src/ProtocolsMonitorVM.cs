@@ -94,7 +94,7 @@ namespace BELROBEX.EvveLia
         {
             MiniAppType = Enum_MiniApp.MiniApp_ProtocolsMonitor;
 
-            Logging.Write(KnownTracer.CLIENT, TracingLevel.NORMAL, "MiniAppVM constructor {0}", MiniAppType);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "MiniAppVM constructor {0}", MiniAppType);
 
             MyGraphBase = new GraphDefaultVM(true, false);
             MyGraphBase.InitGraphModelDone += GraphInitGraphModelDone;
@@ -138,7 +138,7 @@ namespace BELROBEX.EvveLia
             }
             catch (Exception exc)
             {
-                Logging.Write(KnownTracer.CLIENT, TracingLevel.ERROR, "OnDispose {0}: {1}", GetType().Name, exc);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", GetType().Name, exc);
             }
         }
 
@@ -289,7 +289,7 @@ namespace BELROBEX.EvveLia
             { }
             catch (Exception exc)
             {
-                Logging.Write(KnownTracer.CLIENT, TracingLevel.NORMAL, "Error while loading & showing protocol data: {0}", exc);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "Error while loading & showing protocol data: {0}", exc);
             }
         }
 

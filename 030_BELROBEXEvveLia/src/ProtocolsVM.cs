@@ -194,7 +194,7 @@ namespace BELROBEX.EvveLia
             base(mainFactory, appInterface)
         {
             MiniAppType = Enum_MiniApp.MiniApp_Protocols;
-            Logging.Write(KnownTracer.GUI, TracingLevel.CONFIG, "MiniAppVM constructor {0}", MiniAppType);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "MiniAppVM constructor {0}", MiniAppType);
 
             // A single graph view model lives as long as this object and is reused across reloads;
             // it is disposed in OnDispose.
@@ -217,7 +217,7 @@ namespace BELROBEX.EvveLia
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.GUI, TracingLevel.WARN, "OnDispose {0}: {1}", GetType().Name, e.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "OnDispose {0}: {1}", GetType().Name, e.ToString());
             }
         }
 
@@ -354,7 +354,7 @@ namespace BELROBEX.EvveLia
                     WCFWizardData wizardData = selectedProtocol.GetItsWizardData();
                     wrdSw.Stop();
 
-                    Logging.Write(KnownTracer.GUI, TracingLevel.CONFIG, "RetrieveData finished (time in method: {0})", wrdSw.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "RetrieveData finished (time in method: {0})", wrdSw.ElapsedMilliseconds);
 
                     if (MiniAppInfo != null && wizardData != null)
                     {
@@ -374,7 +374,7 @@ namespace BELROBEX.EvveLia
                         PropertiesControl = MiniAppInfo.GetPropertiesControl(wizardData);
                         ppsw.Stop();
 
-                        Logging.Write(KnownTracer.GUI, TracingLevel.CONFIG, "GetPropertiesControl finished (time in method: {0})", ppsw.ElapsedMilliseconds);
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Information, "GetPropertiesControl finished (time in method: {0})", ppsw.ElapsedMilliseconds);
                     }
                 }
             }
@@ -390,7 +390,7 @@ namespace BELROBEX.EvveLia
                 }
             }
             stopwatch.Stop();
-            Logging.Write(KnownTracer.GUI, TracingLevel.CONFIG, "ShowProtocolData finished (time in method: {0})", stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "ShowProtocolData finished (time in method: {0})", stopwatch.ElapsedMilliseconds);
 
         }
 
@@ -494,7 +494,7 @@ namespace BELROBEX.EvveLia
             else
             {
                 DXMessageBox.Show(GuiTranslation.Translate("ProtocolNotAvailable", ModuleType.EvveLia), GuiTranslation.Translate("Warning"), MessageBoxButton.OK, MessageBoxImage.Asterisk);
-                Logging.Write(KnownTracer.GUI, TracingLevel.WARN, "WizardControlViewModel: ConnectionWizard Not Found");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "WizardControlViewModel: ConnectionWizard Not Found");
             }
         }
        
@@ -525,7 +525,7 @@ namespace BELROBEX.EvveLia
             else
             {
                 DXMessageBox.Show(GuiTranslation.Translate("ProtocolNotAvailable", ModuleType.EvveLia), GuiTranslation.Translate("Warning"), MessageBoxButton.OK, MessageBoxImage.Asterisk);
-                Logging.Write(KnownTracer.GUI, TracingLevel.WARN, "WizardControlViewModel: ConnectionWizard Not Found");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "WizardControlViewModel: ConnectionWizard Not Found");
             }
         }
 

@@ -70,7 +70,7 @@ namespace BELROBEX.EvveLia
       }
       catch (Exception ex)
       {
-        Logging.Write(KnownTracer.BaseViewModel, TracingLevel.Error, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
+        Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
       }
     }
 

@@ -61,7 +61,7 @@ namespace BELROBEX.EvveLia
             }
             catch (Exception ex)
             {
-                Logging.Write(tracer.GuiNdac, TracingLevel.Error, "LinkLayouter:  {0}", ex.Message);
+                Logging.Write(tracer.GUI, TracingLevel.Error, "LinkLayouter:  {0}", ex.Message);
             }
         }
 

@@ -81,7 +81,7 @@ namespace BELROBEX.EvveLia
         public ServicesVM(IAppControlFactory mainFactory, IAppInterface appInterface) : base(mainFactory, appInterface)
         {
             MiniAppType = Enum_MiniApp.MiniApp_Services;
-            Logging.Write(KnownTracer.GUI, TracingLevel.INFO, "MiniAppVM constructor {0}", MiniAppType);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "MiniAppVM constructor {0}", MiniAppType);
 
             MyGraphElement = new GraphDefaultLayerVM(true);
             MyGraphElement.InitGraphModelDone += ServiceGraph_InitGraphModelDone;
@@ -277,7 +277,7 @@ namespace BELROBEX.EvveLia
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.GUI, TracingLevel.ERR, "OnDispose {0}: {1}", GetType().Name, e);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", GetType().Name, e);
             }
         }
 
@@ -465,7 +465,7 @@ namespace BELROBEX.EvveLia
             }
             else
             {
-                Logging.Write(KnownTracer.GUI, TracingLevel.ERR, "WizardControlViewModel: ConnectionWizard Not Found");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "WizardControlViewModel: ConnectionWizard Not Found");
 
             }
         }
@@ -650,7 +650,7 @@ namespace BELROBEX.EvveLia
             }
             else
             {
-                Logging.Write(KnownTracer.GUI, TracingLevel.ERR, "WizardControlViewModel: ServiceWizard Not Found");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "WizardControlViewModel: ServiceWizard Not Found");
             }
         }
 
@@ -1147,7 +1147,7 @@ namespace BELROBEX.EvveLia
             }
             else
             {
-                Logging.Write(KnownTracer.GUI, TracingLevel.ERR, "WizardControlViewModel: StaticMacTableWizard Not Found");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "WizardControlViewModel: StaticMacTableWizard Not Found");
 
             }
         }
@@ -1183,7 +1183,7 @@ namespace BELROBEX.EvveLia
             }
             else
             {
-                Logging.Write(KnownTracer.GUI, TracingLevel.ERR, "WizardControlViewModel: StickyMacWizard Not Found");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "WizardControlViewModel: StickyMacWizard Not Found");
 
             }
         }
@@ -1213,7 +1213,7 @@ namespace BELROBEX.EvveLia
             }
             else
             {
-                Logging.Write(KnownTracer.GUI, TracingLevel.ERR, "WizardControlViewModel: MacLimitWizard Not Found");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "WizardControlViewModel: MacLimitWizard Not Found");
 
             }
         }
@@ -1262,7 +1262,7 @@ namespace BELROBEX.EvveLia
 
         public void ElementNameChanged(IElement element)
         {
-            Logging.Write(KnownTracer.GUI, TracingLevel.INFO, "SERVICE miniapp: ElementNameChanged {0}", element.ElementAddress.ToString());
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "SERVICE miniapp: ElementNameChanged {0}", element.ElementAddress.ToString());
             // Model notifications can arrive on worker threads, so the work is re-posted to the UI
             // dispatcher.
             if (Application.Current.Dispatcher.Thread != Thread.CurrentThread)
@@ -1276,7 +1276,7 @@ namespace BELROBEX.EvveLia
 
         public void ElementUpdated(IElement element)
         {
-            Logging.Write(KnownTracer.GUI, TracingLevel.INFO, "SERVICE miniapp: ElementUpdated {0}", element.ElementAddress.ToString());
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "SERVICE miniapp: ElementUpdated {0}", element.ElementAddress.ToString());
 			// In unit tests, updates run at once without the dispatcher.
 			if (Statics.UnitTesting)
             {
@@ -1330,7 +1330,7 @@ namespace BELROBEX.EvveLia
             // the grid during the update is cleared and not treated as a user click. It is reset
             // at the end.
             allowClick = false;
-            Logging.Write(KnownTracer.GUI, TracingLevel.INFO, "AddElement {0}", childElement.ElementAddress.ToString());
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "AddElement {0}", childElement.ElementAddress.ToString());
 
             switch (childElement.ElementAddress.AddressType)
             {
@@ -1472,7 +1472,7 @@ namespace BELROBEX.EvveLia
         private void DeleteElement(IElement parentElement, IElement childElement)
         {
             allowClick = false;
-            Logging.Write(KnownTracer.GUI, TracingLevel.INFO, "DeleteTunnel begin: element {0}", childElement.ElementAddress.ToString());
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "DeleteTunnel begin: element {0}", childElement.ElementAddress.ToString());
             switch (childElement.ElementAddress.AddressType)
             {
                 case AddressType.Node:
@@ -1505,7 +1505,7 @@ namespace BELROBEX.EvveLia
                     {
                         if (connectionRowTag.ContainsKey(childElement))
                         {
-                            Logging.Write(KnownTracer.GUI, TracingLevel.INFO, "DeleteTunnel: element {0}", childElement.ElementAddress.ToString());
+                            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "DeleteTunnel: element {0}", childElement.ElementAddress.ToString());
                             AllConnections.Remove((OverviewConnectionRowTag)connectionRowTag[childElement]);
                             connectionRowTag.Remove(childElement);
                             // Deleting the selected connection clears the detail graph, the popup
@@ -1513,7 +1513,7 @@ namespace BELROBEX.EvveLia
                             if (!Equals(connectionSelected, null)
                                 && connectionSelected.ElementAddress.Equals(childElement.ElementAddress))
                             {
-                                Logging.Write(KnownTracer.GUI, TracingLevel.INFO, "DeleteTunnel Clear Graph: element {0}", childElement.ElementAddress.ToString());
+                                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "DeleteTunnel Clear Graph: element {0}", childElement.ElementAddress.ToString());
                                 MyGraphElement.RemoveGraphModel();
                                 MyGraphPopupLinkDetail.MyGraphBase.RemoveGraphModel();
                                 PropertiesControl = null;
@@ -1612,7 +1612,7 @@ namespace BELROBEX.EvveLia
 
         public void ElementNameChanged(IElement parentElement, IElement childElement)
         {
-            Logging.Write(KnownTracer.GUI, TracingLevel.INFO, "SER VM ElementNameChanged {0} {1}", childElement.ElementAddress.ToString(), childElement.ElementStatus);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "SER VM ElementNameChanged {0} {1}", childElement.ElementAddress.ToString(), childElement.ElementStatus);
             switch (childElement.ElementAddress.AddressType)
             {
                 case AddressType.Node:
@@ -1814,14 +1814,14 @@ namespace BELROBEX.EvveLia
         /// </summary>
         private void GetBandwidthValues()
         {
-            Logging.Write(KnownTracer.GUI, TracingLevel.INFO, "GetBandwidthValues");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "GetBandwidthValues");
             MethodResult methodResult;
             var dataHandler = new ServiceWizardDataHandler("ServiceWizard");
             dataHandler.WizardData.WizardStep = (int)ServiceWizardDataHandler.WizardSteps.LinkDetail;
             var wizardData = Statics.ItsIModel.WizardStep(dataHandler.WizardData, out methodResult);
             if (!methodResult.Success)
             {
-                Logging.Write(KnownTracer.GUI, TracingLevel.ERR, methodResult + BELROBEX.GuiRD.GuiTranslation.Translate(methodResult.ToString()));
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, methodResult + BELROBEX.GuiRD.GuiTranslation.Translate(methodResult.ToString()));
                 return;
             }
             wizardDataDetailedLinkUsage = wizardData;
@@ -1830,7 +1830,7 @@ namespace BELROBEX.EvveLia
 
         private void DrawLinkOverviewGraph()
         {
-            Logging.Write(KnownTracer.GUI, TracingLevel.INFO, "DrawLinkOverviewGraph");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "DrawLinkOverviewGraph");
             if (wizardDataDetailedLinkUsage == null)
             {
                 return;
@@ -1873,7 +1873,7 @@ namespace BELROBEX.EvveLia
             {
                 return;
             }
-            Logging.Write(KnownTracer.GUI, TracingLevel.INFO, "GraphAddLink: link {0}", link.ElementAddress.ToString());
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "GraphAddLink: link {0}", link.ElementAddress.ToString());
             MyGraphLinkOverview.GraphAddElement(link);
 
             IModelItem item = null;
@@ -1930,7 +1930,7 @@ namespace BELROBEX.EvveLia
 
         private void LinkCapacityProperty_PropertyChanged(object sender, EventArgs e)
         {
-            Logging.Write(KnownTracer.GUI, TracingLevel.INFO, "LinkCapacityProperty_PropertyChanged");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "LinkCapacityProperty_PropertyChanged");
             // Property events can come from another thread, so the handler re-posts itself to the
             // UI dispatcher.
             if (Application.Current.Dispatcher.Thread != Thread.CurrentThread)

@@ -47,7 +47,7 @@ namespace BELROBEX.EvveLia
                 // Only the first code is written to the trace; this assumes at least one code
                 // exists once the result is not clean.
                 var errorCode = result.ErrorCodes[0].ToString();
-                Logging.Write(KnownTracer.GUI, isWarning ? TracingLevel.WARNING : TracingLevel.ERROR, errorCode);
+                Logging.Write(KnownTracer.GUI, isWarning ? TracingLevel.Warning : TracingLevel.Error, errorCode);
                 // Reset on every call, so calling Show or GetMessageOutput again rebuilds the text
                 // instead of appending to it.
                 this.messageOut = string.Empty;

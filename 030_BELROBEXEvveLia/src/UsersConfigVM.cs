@@ -117,7 +117,7 @@ namespace BELROBEX.EvveLia
             : base(mainFactory, appInterface)
         {
             MiniAppType = Enum_MiniApp.MiniApp_Users;
-            Logging.Write(KnownTracer.GUIManagerStartUp, TracingLevel.Light, $"MiniAppVM constructor {this.MiniAppType}");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, $"MiniAppVM constructor {this.MiniAppType}");
             this.InitTables();
 
             this.cookie = Statics.UserCookie;
@@ -1024,7 +1024,7 @@ namespace BELROBEX.EvveLia
 
                     if (!result.Success)
                     {
-                        Logging.Write(KnownTracer.GUIManagerStartUp, TracingLevel.Exception, $"{nameof(UsersConfigVM)}: {nameof(Statics.IWCF_UM.SetMaxConfigUsers)} failed: {result.ToMultiLineString()}");
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Error, $"{nameof(UsersConfigVM)}: {nameof(Statics.IWCF_UM.SetMaxConfigUsers)} failed: {result.ToMultiLineString()}");
 
                         return;
                     }
@@ -1035,7 +1035,7 @@ namespace BELROBEX.EvveLia
 
                     if (!result.Success)
                     {
-                        Logging.Write(KnownTracer.GUIManagerStartUp, TracingLevel.Exception, $"{nameof(UsersConfigVM)}: {nameof(Statics.IWCF_UM.SetConfiguredAuthenticationProviders)} failed: {result.ToMultiLineString()}");
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Error, $"{nameof(UsersConfigVM)}: {nameof(Statics.IWCF_UM.SetConfiguredAuthenticationProviders)} failed: {result.ToMultiLineString()}");
 
                         return;
                     }
@@ -1045,7 +1045,7 @@ namespace BELROBEX.EvveLia
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.GUIManagerStartUp, TracingLevel.Exception, $"{nameof(UsersConfigVM)}: Error during {nameof(this.ShowOptions)}!{Environment.NewLine}{ex}");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, $"{nameof(UsersConfigVM)}: Error during {nameof(this.ShowOptions)}!{Environment.NewLine}{ex}");
             }
             finally
             {

@@ -33,7 +33,7 @@ namespace BELROBEX.EvveLia
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.iGuiBelrobex, TracingLevel.INFO, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
             }
         }
 

@@ -24,7 +24,7 @@ namespace BELROBEX.EvveLia
         /// </summary>
         ~BreadCrumbControl()
         {
-            Logging.Write(KnownTracer.GUINDAC, TracingLevel.INFO, "{0} ({1}) ViewFinalized", this.GetType().Name, uuidFromVM);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "{0} ({1}) ViewFinalized", this.GetType().Name, uuidFromVM);
         }
     }
 }

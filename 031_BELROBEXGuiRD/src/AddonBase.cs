@@ -52,7 +52,7 @@ namespace BELROBEX.GuiRD
             }
             catch (Exception exception)
             {
-                Logging.Write(KnownTracer.GuiRDTracer, TracingLevel.ERROR, "Error loading resource dictionary." + Environment.NewLine + exception.Message);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "Error loading resource dictionary." + Environment.NewLine + exception.Message);
                 Console.WriteLine("Error loading resource dictionary." + Environment.NewLine + exception.Message);
             }
         }

@@ -234,7 +234,7 @@ namespace BELROBEX.GuiRD {
         /// Finalize
         /// </summary>
         ~BaseControl() {
-            Logging.Write(KnownTracer.Gui, TracingLevel.Debug, "{0} ({1}) Finalized", GetType().Name, Uuid);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "{0} ({1}) Finalized", GetType().Name, Uuid);
             // This runs on the finalizer thread, so any OnDispose override also runs off the UI
             // thread here.
             Dispose(false);

@@ -255,7 +255,7 @@ namespace BELROBEX.GuiRD
         {
             // Parent and child must both be non-null, because their names are logged before the
             // lookup.
-            Logging.Write(KnownTracer.ElementViewerModule, TracingLevel.NORMAL, "TreeView parent {0}, child {1} added", parent.ElementAddressName, child.ElementAddressName);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "TreeView parent {0}, child {1} added", parent.ElementAddressName, child.ElementAddressName);
             if (elementsModel.ContainsKey(parent))
             {
                 elementsModel[parent].AddChild(child);

@@ -510,7 +510,7 @@ namespace BELROBEX.GuiRD
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.CommonUIs, TracingLevel.ERROR, "OnDispose {0}: {1}", GetType().Name, e.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", GetType().Name, e.ToString());
             }
         }
 
@@ -554,7 +554,7 @@ namespace BELROBEX.GuiRD
         {
             if (NodesToLoad == null)
             {
-                Logging.Write(KnownTracer.CommonUIs, TracingLevel.INFO, "LoadControl getting scenarios but NodesToLoad is null");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "LoadControl getting scenarios but NodesToLoad is null");
                 return;
             }
 
@@ -945,7 +945,7 @@ namespace BELROBEX.GuiRD
                     node = item.Key.ToString();
                     onlyScenario = item.Key.ParentAddress.ToString();
                 }
-                Logging.Write(KnownTracer.CommonUIs, TracingLevel.INFO, "BwWizardRunScenarios_RunScenariosDone, Address={0} Success={1} HasWarnings={2}", node, item.Value.Success, item.Value.HasWarnings);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "BwWizardRunScenarios_RunScenariosDone, Address={0} Success={1} HasWarnings={2}", node, item.Value.Success, item.Value.HasWarnings);
                 if (!item.Value.Success || item.Value.HasWarnings)
                 {
                     // The second AddResultIcon argument is true for a failure and false for a
@@ -1022,7 +1022,7 @@ namespace BELROBEX.GuiRD
                     : GuiTranslation.Translate("LoadFailed") + ": " + GuiTranslation.Translate(((IScenarioEventArgs)e).Result.ErrorCodes[0].ErrorText.ToString());
             }
 
-            Logging.Write(KnownTracer.CommonUIs, TracingLevel.INFO, "BwWizardRunScenarios_RunScenariosDone, Global Result={0} Success={1} HasWarnings={2}", overallString, args.Result.Success, args.Result.HasWarnings);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "BwWizardRunScenarios_RunScenariosDone, Global Result={0} Success={1} HasWarnings={2}", overallString, args.Result.Success, args.Result.HasWarnings);
             ResultHasWarnings = false;
             LoadControlDoneEvent?.Invoke(this, new ObjectEventArgs(success, overallString));
 
@@ -1047,7 +1047,7 @@ namespace BELROBEX.GuiRD
                 {
                     if (workPackage.IsComplete(subScen))
                     {
-                        Logging.Write(KnownTracer.CommonUIs, TracingLevel.INFO, "WorkPackage_ScenarioFeedbackReceived finished, subscenario {0} complete enqueued ", subScen.ToString());
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Information, "WorkPackage_ScenarioFeedbackReceived finished, subscenario {0} complete enqueued ", subScen.ToString());
                     }
                 }
             }
@@ -1132,7 +1132,7 @@ namespace BELROBEX.GuiRD
                     if (workPackage.IsComplete(subScen) && treeViewContent.ContainsKey(availableString) && treeViewContent[availableString].ElementStatus != EnumLedStatus.Active)
                     {
                         UpdateElementStatus(treeViewContent[availableString], EnumLedStatus.Active);
-                        Logging.Write(KnownTracer.CommonUIs, TracingLevel.INFO, "WorkPackage_ScenarioFeedbackReceived finished, subscenario {0} complete dequeued ", subScen.ToString());
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Information, "WorkPackage_ScenarioFeedbackReceived finished, subscenario {0} complete dequeued ", subScen.ToString());
                     }
                 }
 
@@ -1145,17 +1145,17 @@ namespace BELROBEX.GuiRD
                 if (treeViewContent.ContainsKey(stringForCard) && treeViewContent[stringForCard].ElementStatus != EnumLedStatus.Active && CheckCardComplete(stringForNode, stringForCard))
                 {
                     UpdateElementStatus(treeViewContent[stringForCard], EnumLedStatus.Active);
-                    Logging.Write(KnownTracer.CommonUIs, TracingLevel.DEBUG, "WorkPackage_ScenarioFeedbackReceived finished, Card {0} completed ", stringForCard);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "WorkPackage_ScenarioFeedbackReceived finished, Card {0} completed ", stringForCard);
                 }
 
                 if (treeViewContent.ContainsKey(stringForNode) && treeViewContent[stringForNode].ElementStatus != EnumLedStatus.Active && CheckNodeComplete(stringForNode))
                 {
                     UpdateElementStatus(treeViewContent[stringForNode], EnumLedStatus.Active);
-                    Logging.Write(KnownTracer.CommonUIs, TracingLevel.INFO, "WorkPackage_ScenarioFeedbackReceived finished, Node {0} completed ", stringForNode);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "WorkPackage_ScenarioFeedbackReceived finished, Node {0} completed ", stringForNode);
                 }
             }
             stopWatch.Stop();
-            Logging.Write(KnownTracer.CommonUIs, TracingLevel.INFO, "WorkPackage_ScenarioFeedbackReceived finished : time in method: {0}", stopWatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "WorkPackage_ScenarioFeedbackReceived finished : time in method: {0}", stopWatch.ElapsedMilliseconds);
         }
 
         /// <summary>
@@ -1419,7 +1419,7 @@ namespace BELROBEX.GuiRD
                         }
                         else
                         {
-                            Logging.Write(KnownTracer.CommonUIs, TracingLevel.ERROR, "Double Address in SubScenarioList: {0}", scenario.Address + subScen);
+                            Logging.Write(KnownTracer.GUI, TracingLevel.Error, "Double Address in SubScenarioList: {0}", scenario.Address + subScen);
                         }
                     }
                 }
@@ -1441,7 +1441,7 @@ namespace BELROBEX.GuiRD
             SetNumbers(LoadScenarios.Count, deSelectedScenarios.Count);
             CreateErrorList();
             stopwatch.Stop();
-            Logging.Write(KnownTracer.CommonUIs, TracingLevel.INFO, "Display scenarios={0}", stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Display scenarios={0}", stopwatch.ElapsedMilliseconds);
         }
 
         /// <summary>

@@ -347,7 +347,7 @@ namespace BELROBEX.GuiRD
 
 		private void ItsProperty_PropertyChanged(object sender, EventArgs e)
 		{
-			Logging.Write(KnownTracer.GuiPropertyTracer, TracingLevel.Info, @"{0} UpdateProperty to view {1}", Uuid, BaseContent.GuiLabel);
+			Logging.Write(KnownTracer.GuiProperties, TracingLevel.Information, @"{0} UpdateProperty to view {1}", Uuid, BaseContent.GuiLabel);
 
 			// background threads may not update bound elements on the dispatcher thread
 			// this next block deals with that if the event came from the background thread

@@ -18,7 +18,7 @@ namespace BELROBEX.GuiRD
         }
         ~SDataGrid()
         {
-            Logging.Write(KnownTracer.View, TracingLevel.TraceElement, "{0} ({1}) ViewFinalized", this.GetType().Name, this.uuidFromVM);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "{0} ({1}) ViewFinalized", this.GetType().Name, this.uuidFromVM);
         }
         /// <summary>
         /// The view model is read from the DataContext only on the first load that finds one. Later

@@ -55,7 +55,7 @@ namespace BELROBEX.GuiRD
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.PageLoadControl, TracingLevel.Visible, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
             }
         }
 

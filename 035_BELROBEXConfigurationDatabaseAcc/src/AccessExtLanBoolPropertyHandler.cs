@@ -60,7 +60,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // Not finding the value reports ValueNotInDatabase through result but leaves valid
                 // set to true, so callers must check result rather than valid.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ValueNotInDatabase, propDescr, dbId));
-                Logging.Write(KnownTracer.ASNDatabase, TracingLevel.ERROR, "GetAccessExtLanProperty value not found {0} for node {1}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAccessExtLanProperty value not found {0} for node {1}",
                                         propDescr, dbId);
                  // False is returned both for a missing value and after an exception, and it
                  // cannot be told apart from a stored false without checking result.
@@ -70,7 +70,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.GeneralSystemException, "ExtLanTYerminationBoolPropertyHandler::read",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ASNDatabase, TracingLevel.ERROR, "ExtLanTYerminationBoolPropertyHandler::read {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ExtLanTYerminationBoolPropertyHandler::read {0}",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return false;
             }
@@ -92,7 +92,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // apart from a plain missing value, which keeps valid true.
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
-            Logging.Write(KnownTracer.ASNDatabase, TracingLevel.ERROR, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
             return false;
         }
         /// <summary>
@@ -141,7 +141,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.GeneralSystemException, "AccessExtLanBoolPropertyHandler::write",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ASNDatabase, TracingLevel.ERROR, "AccessExtLanBoolPropertyHandler::write {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "AccessExtLanBoolPropertyHandler::write {0}",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
@@ -161,7 +161,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Long ids are only reported as not supported, and nothing is written.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
-            Logging.Write(KnownTracer.ASNDatabase, TracingLevel.ERROR, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
         /// <summary>
         /// Delete record. Int version.
@@ -193,7 +193,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.GeneralSystemException, "AccessExtLanBoolPropertyHandler::delete",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ASNDatabase, TracingLevel.ERROR, "AccessExtLanBoolPropertyHandler::delete {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "AccessExtLanBoolPropertyHandler::delete {0}",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
@@ -208,7 +208,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
-            Logging.Write(KnownTracer.ASNDatabase, TracingLevel.ERROR, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
         /// <summary>
         /// Select all rows which describe bool properties in the external layer two node.
@@ -223,7 +223,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // The long overload reports MethodNotImplemented in result, while the int overload
             // below only logs it.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
-            Logging.Write(KnownTracer.ASNDatabase, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
         /// <summary>
@@ -238,7 +238,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Unlike the other unsupported methods, this one adds no error code to result, so a
             // caller sees only the null return.
-            Logging.Write(KnownTracer.ASNDatabase, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
 

@@ -54,7 +54,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 else
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.ELEMENT_READ, propDescr, dbId));
-                    Logging.Write(KnownTracer.CONFIGDB_DATA_ACCESS, TracingLevel.INFO, "GetAccessExtLanProperty value not found {0} for node {1}", propDescr, dbId);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "GetAccessExtLanProperty value not found {0} for node {1}", propDescr, dbId);
                     // -1 marks failure, but it is also a storable value, so callers must check
                     // result rather than the return value.
                     return -1;
@@ -63,7 +63,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.TECHNICAL_ERROR, "AccessExtLanIntPropertyHandler::read", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.CONFIGDB_DATA_ACCESS, TracingLevel.INFO, "AccessExtLanIntPropertyHandler::read {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "AccessExtLanIntPropertyHandler::read {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
                 return -1;
             }
         }
@@ -84,7 +84,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.CONFIGDB_DATA_ACCESS, TracingLevel.INFO, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "Read with long dbId not implemented for this handler");
             return -1;
         }
 
@@ -120,14 +120,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.TECHNICAL_ERROR, "AccessExtLanIntPropertyHandler::write", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.CONFIGDB_DATA_ACCESS, TracingLevel.INFO, "AccessExtLanIntPropertyHandler::write {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "AccessExtLanIntPropertyHandler::write {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
             }
         }
 
         public override void Write(int contextId, string propDescr, int value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.CONFIGDB_DATA_ACCESS, TracingLevel.INFO, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "Write with long dbId not implemented for this handler");
         }
 
         /// <summary>
@@ -153,7 +153,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.TECHNICAL_ERROR, "AccessExtLanIntPropertyHandler::delete", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.CONFIGDB_DATA_ACCESS, TracingLevel.INFO, "AccessExtLanIntPropertyHandler::delete {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "AccessExtLanIntPropertyHandler::delete {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
             }
 
         }
@@ -161,13 +161,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.CONFIGDB_DATA_ACCESS, TracingLevel.INFO, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.CONFIGDB_DATA_ACCESS, TracingLevel.INFO, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -177,7 +177,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.CONFIGDB_DATA_ACCESS, TracingLevel.INFO, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "SelectAllRows not implemented for this handler");
             return null;
         }
 

@@ -43,7 +43,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 else
                 {
                     result.AddErrorCode(new DBMethodResult(BELROBEX.Common.DBErrorCode.DB_PROPERTY_NOT_DEFINED, propDescr, dbId));
-                    Logging.Write(KnownTracer.CONFIG_SERVER, TracingLevel.ERROR, "GetAccessExtLanProperty value not found {0} for node {1}", propDescr, dbId);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAccessExtLanProperty value not found {0} for node {1}", propDescr, dbId);
                     return -1;
                 }
             }
@@ -52,7 +52,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // Any database or context failure is recorded and logged instead of thrown. The
                 // message carries the inner exception text, or an empty string when there is none.
                 result.AddErrorCode(new DBMethodResult(BELROBEX.Common.DBErrorCode.DB_ACCESS_FAILED, "AccessExtLanIntPropertyHandler::read", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.CONFIG_SERVER, TracingLevel.ERROR, "AccessExtLanIntPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "AccessExtLanIntPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return -1;
             }
         }
@@ -65,7 +65,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {            
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_NOT_SUPPORTED));
-            Logging.Write(KnownTracer.CONFIG_SERVER, TracingLevel.ERROR, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
 
             return -1;
         }
@@ -104,14 +104,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(BELROBEX.Common.DBErrorCode.DB_ACCESS_FAILED, "AccessExtLanIntPropertyHandler::write", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.CONFIG_SERVER, TracingLevel.ERROR, "AccessExtLanIntPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "AccessExtLanIntPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
 
         public override void Write(int contextId, string propDescr, long value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_NOT_SUPPORTED));
-            Logging.Write(KnownTracer.CONFIG_SERVER, TracingLevel.ERROR, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
         /// <summary>
@@ -136,13 +136,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(BELROBEX.Common.DBErrorCode.DB_ACCESS_FAILED, "AccessExtLanIntPropertyHandler::delete", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.CONFIG_SERVER, TracingLevel.ERROR, "AccessExtLanIntPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "AccessExtLanIntPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_NOT_SUPPORTED));
-            Logging.Write(KnownTracer.CONFIG_SERVER, TracingLevel.ERROR, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
         /// <summary>
         /// Unsupported for this handler. DB_NOT_SUPPORTED is recorded and null is returned.
@@ -150,7 +150,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_NOT_SUPPORTED));
-            Logging.Write(KnownTracer.CONFIG_SERVER, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -159,7 +159,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.CONFIG_SERVER, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
 

@@ -60,7 +60,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // Not finding the value reports ValueNotInDatabase through result but leaves valid
                 // set to true, so callers must check result rather than valid.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ValueNotInDatabase, propDescr, dbId));
-                Logging.Write(KnownTracer.ASNDatabase, TracingLevel.ERROR, "GetAccessExtLanProperty value not found {0} for L2 service {1}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAccessExtLanProperty value not found {0} for L2 service {1}",
                                         propDescr, dbId);
                  // Null is returned both for a missing value and after an exception; only the
                  // error code in result tells the two apart.
@@ -72,7 +72,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // goes into both the error code and the log.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.GeneralSystemException, "GetAccessExtLanProperty::read",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ASNDatabase, TracingLevel.ERROR, "GetAccessExtLanProperty::read: {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAccessExtLanProperty::read: {0}",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return null;
             }
@@ -94,7 +94,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // apart from a plain missing value, which keeps valid true.
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
-            Logging.Write(KnownTracer.ASNDatabase, TracingLevel.ERROR, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
             return null;
         }
         /// <summary>
@@ -146,7 +146,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.GeneralSystemException, "AccessExtLanStringPropertyHandler::write",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ASNDatabase, TracingLevel.ERROR, "AccessExtLanStringPropertyHandler::write {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "AccessExtLanStringPropertyHandler::write {0}",
                     ex.Message + " " + ( ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
 
@@ -168,7 +168,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Long ids are only reported as not supported, and nothing is written.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
-            Logging.Write(KnownTracer.ASNDatabase, TracingLevel.ERROR, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
         /// <summary>
         /// Delete record. Int version.
@@ -200,7 +200,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.GeneralSystemException, "AccessExtLanPropertyHandler::delete",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ASNDatabase, TracingLevel.ERROR, "AccessExtLanPropertyHandler::delete {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "AccessExtLanPropertyHandler::delete {0}",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
@@ -215,7 +215,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
-            Logging.Write(KnownTracer.ASNDatabase, TracingLevel.ERROR, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
         /// <summary>
         /// Select all rows which describe string properties in the external layer two node.
@@ -230,7 +230,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // The long overload reports MethodNotImplemented in result, while the int overload
             // below only logs it.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
-            Logging.Write(KnownTracer.ASNDatabase, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
         /// <summary>
@@ -245,7 +245,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Unlike the other unsupported methods, this one adds no error code to result, so a
             // caller sees only the null return.
-            Logging.Write(KnownTracer.ASNDatabase, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
 

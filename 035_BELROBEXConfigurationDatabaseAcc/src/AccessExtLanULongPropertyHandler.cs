@@ -44,7 +44,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 else
                 {
                     result.AddErrorCode(new DBMethodResult(BELROBEX.Common.DBErrorCode.DB_PROPERTY_NOT_DEFINED, propDescr, dbId));
-                    Logging.Write(KnownTracer.CONFIG_SERVER, TracingLevel.ERROR, "GetAccessExtLanProperty value not found {0} for node {1}", propDescr, dbId);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAccessExtLanProperty value not found {0} for node {1}", propDescr, dbId);
                     return 0;
                 }
             }
@@ -54,7 +54,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // handler name, the same as the signed handler, so log lines from both handlers
                 // look alike.
                 result.AddErrorCode(new DBMethodResult(BELROBEX.Common.DBErrorCode.DB_ACCESS_FAILED, "AccessExtLanIntPropertyHandler::read", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.CONFIG_SERVER, TracingLevel.ERROR, "AccessExtLanIntPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "AccessExtLanIntPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return 0;
             }
         }
@@ -67,7 +67,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_NOT_SUPPORTED));
-            Logging.Write(KnownTracer.CONFIG_SERVER, TracingLevel.ERROR, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
 
             return 0;
         }
@@ -105,14 +105,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(BELROBEX.Common.DBErrorCode.DB_ACCESS_FAILED, "AccessExtLanIntPropertyHandler::write", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.CONFIG_SERVER, TracingLevel.ERROR, "AccessExtLanIntPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "AccessExtLanIntPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
 
         public override void Write(int contextId, string propDescr, ulong value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_NOT_SUPPORTED));
-            Logging.Write(KnownTracer.CONFIG_SERVER, TracingLevel.ERROR, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
         /// <summary>
@@ -136,7 +136,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(BELROBEX.Common.DBErrorCode.DB_ACCESS_FAILED, "AccessExtLanIntPropertyHandler::delete", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.CONFIG_SERVER, TracingLevel.ERROR, "AccessExtLanIntPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "AccessExtLanIntPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
         /// <summary>
@@ -145,7 +145,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_NOT_SUPPORTED));
-            Logging.Write(KnownTracer.CONFIG_SERVER, TracingLevel.ERROR, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
         /// <summary>
         /// Unsupported. An error code is recorded and null is returned.
@@ -153,7 +153,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_NOT_SUPPORTED));
-            Logging.Write(KnownTracer.CONFIG_SERVER, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -162,7 +162,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.CONFIG_SERVER, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
 

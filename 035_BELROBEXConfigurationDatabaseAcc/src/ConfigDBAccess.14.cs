@@ -1756,7 +1756,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode( new DBMethodResult( DBErrorCode.CouldNotCreateStoredProcedures, new object[] { "InsertStoredProcedures", ex.Message } ) );
 
                 // The same message is also written to the database access trace at error level.
-                Logging.Write( KnownTracer.DataBaseAccess, TracingLevel.Error, "Error creating database: InsertStoredProcedures {0}", new object[] { ex.Message } );
+                Logging.Write( KnownTracer.Database, TracingLevel.Error, "Error creating database: InsertStoredProcedures {0}", new object[] { ex.Message } );
             }
 
         }

@@ -53,7 +53,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     {
                         if(CacheManager.ServersStarting && ShouldThrowCacheException())
                         {
-                            Logging.Write(KnownTracer.Always, TracingLevel.ERROR, "Database cache got disabled ! {0}", Environment.StackTrace);
+                            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Database cache got disabled ! {0}", Environment.StackTrace);
                             Debugger.Launch();
                         }
 
@@ -90,7 +90,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                 CommonDbAccess common = new CommonDbAccess();
                 common.SetReplicationGuids(false);
-                Logging.Write(KnownTracer.Database, TracingLevel.INFO, "SubmitChanges: SetReplicationGuids executed");
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "SubmitChanges: SetReplicationGuids executed");
 
                 StoredProcedureExecuted = false;
             }          

@@ -40,7 +40,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             Belrobex_Networkelement_Addresstype networkElementAddressType, 
             ref MethodResult result)
         {
-            Logging.Write(KnownTracer.BELROBEX_CONFIGURATION_TRACER, TracingLevel.VERBOSE,
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug,
                 "InsertNetworkElementAddressType");
             
             Stopwatch sw = Stopwatch.StartNew();
@@ -59,7 +59,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     if (list.Count > 0)
                     {
                         sw.Stop();
-                        Logging.Write(KnownTracer.BELROBEX_CONFIGURATION_TRACER, TracingLevel.VERBOSE,
+                        Logging.Write(KnownTracer.Database, TracingLevel.Debug,
                             "DB: InsertNetworkElementAddressType: time in method: {0} ms", sw.ElapsedMilliseconds);
                         return list[0].NetworkElement_AddressType_Id;
                     }
@@ -67,7 +67,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     context.Belrobex_Networkelement_Addresstypes.InsertOnSubmit(networkElementAddressType);
                     context.SubmitChanges();
                     sw.Stop();
-                    Logging.Write(KnownTracer.BELROBEX_CONFIGURATION_TRACER, TracingLevel.VERBOSE,
+                    Logging.Write(KnownTracer.Database, TracingLevel.Debug,
                         "DB: InsertNetworkElementAddressType: time in method: {0} ms", sw.ElapsedMilliseconds);
                     // The id is filled in on the entity by SubmitChanges, so it is only valid
                     // after the submit above.
@@ -83,7 +83,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 sw.Stop();
                 result.AddErrorCode(
                     new DBMethodResult(DBErrorCode.INTERNAL_ERROR, "InsertNetworkElementAddressType", ex.Message));
-                Logging.Write(KnownTracer.BELROBEX_CONFIGURATION_TRACER, TracingLevel.ERROR, "InsertNetworkElementAddressType : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertNetworkElementAddressType : {0}",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return -1; ;
             }
@@ -94,7 +94,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             int networkElementAddressTypeId,
             ref MethodResult result)
         {
-            Logging.Write(KnownTracer.BELROBEX_CONFIGURATION_TRACER, TracingLevel.VERBOSE,
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug,
                 "GetNetworkElementAddressType({0})", networkElementAddressTypeId);
             
             Stopwatch sw = Stopwatch.StartNew();
@@ -118,7 +118,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 sw.Stop();
 
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.KEY_NOT_FOUND));
-                Logging.Write(KnownTracer.BELROBEX_CONFIGURATION_TRACER, TracingLevel.ERROR, "GetNetworkElementAddressType",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetNetworkElementAddressType",
                     "Requested NetworkElement type not found");
                 return null;
             }
@@ -127,7 +127,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 sw.Stop();
                 result.AddErrorCode(
                     new DBMethodResult(DBErrorCode.INTERNAL_ERROR, "GetNetworkElementAddressType", ex.Message));
-                Logging.Write(KnownTracer.BELROBEX_CONFIGURATION_TRACER, TracingLevel.ERROR,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "GetNetworkElementAddressType : {0}",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return null;
@@ -139,7 +139,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             int networkElementAddressTypeId, 
             ref MethodResult result)
         {
-            Logging.Write(KnownTracer.BELROBEX_CONFIGURATION_TRACER, TracingLevel.VERBOSE, "DeleteNetworkElementAddressType");
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "DeleteNetworkElementAddressType");
             Stopwatch sw = Stopwatch.StartNew();
             try
             {
@@ -161,7 +161,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     // from this submit and are caught below.
                     context.SubmitChanges();
                     sw.Stop();
-                    Logging.Write(KnownTracer.BELROBEX_CONFIGURATION_TRACER, TracingLevel.VERBOSE,
+                    Logging.Write(KnownTracer.Database, TracingLevel.Debug,
                         "DB: DeleteNetworkElementAddressType: time in method: {0} ms", sw.ElapsedMilliseconds);
                 }
                
@@ -171,7 +171,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 sw.Stop();
                 result.AddErrorCode(
                     new DBMethodResult(DBErrorCode.INTERNAL_ERROR, "DeleteNetworkElementAddressType", ex.Message));
-                Logging.Write(KnownTracer.BELROBEX_CONFIGURATION_TRACER, TracingLevel.ERROR, "DeleteNetworkElementAddressType : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteNetworkElementAddressType : {0}",
                               ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
@@ -189,7 +189,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     // the result does not depend on the context staying open.
                     var list = compiledGetAllNetworkElementAddressTypes(context).ToList();
                     sw.Stop();
-                    Logging.Write(KnownTracer.BELROBEX_CONFIGURATION_TRACER, TracingLevel.VERBOSE,
+                    Logging.Write(KnownTracer.Database, TracingLevel.Debug,
                         "DB: GetAllNetworkElementAddressTypes: time in method: {0} ms", sw.ElapsedMilliseconds);
                     return list;
                 }
@@ -203,7 +203,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 sw.Stop();
                 result.AddErrorCode(
                     new DBMethodResult(DBErrorCode.INTERNAL_ERROR, "GetAllNetworkElementAddressTypes", ex.Message));
-                Logging.Write(KnownTracer.BELROBEX_CONFIGURATION_TRACER, TracingLevel.ERROR, "GetAllNetworkElementAddressTypes : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllNetworkElementAddressTypes : {0}",
                                ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return null;
             }
@@ -215,7 +215,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public int InsertNetworkElementType(int contextId, Belrobex_Networkelement_Type networkElementType, AddressType addressType, 
             ref MethodResult result)
         {
-            Logging.Write(KnownTracer.BELROBEX_CONFIGURATION_TRACER, TracingLevel.VERBOSE, "InsertNetworkElementType");
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "InsertNetworkElementType");
             Stopwatch sw = Stopwatch.StartNew();
             try
             {
@@ -235,7 +235,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     if (list.Count > 0)
                     {
                         sw.Stop();
-                        Logging.Write(KnownTracer.BELROBEX_CONFIGURATION_TRACER, TracingLevel.VERBOSE,
+                        Logging.Write(KnownTracer.Database, TracingLevel.Debug,
                             "DB: InsertNetworkElementType: time in method: {0} ms", sw.ElapsedMilliseconds);
                         return list[0].NetworkElement_Type_Id;
                     }
@@ -275,7 +275,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     context.Belrobex_Networkelement_Types.InsertOnSubmit(networkElementType);
                     context.SubmitChanges();
                     sw.Stop();
-                    Logging.Write(KnownTracer.BELROBEX_CONFIGURATION_TRACER, TracingLevel.VERBOSE,
+                    Logging.Write(KnownTracer.Database, TracingLevel.Debug,
                         "DB: InsertNetworkElementType: time in method: {0} ms", sw.ElapsedMilliseconds);
                     return networkElementType.NetworkElement_Type_Id;
                 }
@@ -287,7 +287,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 sw.Stop();
                 result.AddErrorCode(
                     new DBMethodResult(DBErrorCode.INTERNAL_ERROR, "InsertNetworkElementType", ex.Message));
-                Logging.Write(KnownTracer.BELROBEX_CONFIGURATION_TRACER, TracingLevel.ERROR, "InsertNetworkElementType : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertNetworkElementType : {0}",
                               ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return -1; ;
             }
@@ -297,7 +297,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             int networkElementtypeId,
             ref MethodResult result)
         {
-            Logging.Write(KnownTracer.BELROBEX_CONFIGURATION_TRACER, TracingLevel.VERBOSE, "GetNetworkElementType");
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetNetworkElementType");
             Stopwatch sw = Stopwatch.StartNew();
             try
             {
@@ -315,7 +315,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.KEY_NOT_FOUND));
-                Logging.Write(KnownTracer.BELROBEX_CONFIGURATION_TRACER, TracingLevel.ERROR, "GetNetworkElementType",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetNetworkElementType",
                     "Requested NetworkElement type not found");
                 return null;
             }
@@ -324,7 +324,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 sw.Stop();
                 result.AddErrorCode(
                     new DBMethodResult(DBErrorCode.INTERNAL_ERROR, "GetNetworkElementType", ex.Message));
-                Logging.Write(KnownTracer.BELROBEX_CONFIGURATION_TRACER, TracingLevel.ERROR, "GetNetworkElementType : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetNetworkElementType : {0}",
                               ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return null;
             }
@@ -334,7 +334,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public void DeleteNetworkElementType(int contextId, int nodeTypeId, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.BELROBEX_CONFIGURATION_TRACER, TracingLevel.VERBOSE, "DeleteNetworkElementType");
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "DeleteNetworkElementType");
             Stopwatch sw = Stopwatch.StartNew();
             try
             {
@@ -351,7 +351,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     }
                     context.SubmitChanges();
                     sw.Stop();
-                    Logging.Write(KnownTracer.BELROBEX_CONFIGURATION_TRACER, TracingLevel.VERBOSE,
+                    Logging.Write(KnownTracer.Database, TracingLevel.Debug,
                         "DB: DeleteNetworkElementType: time in method: {0} ms", sw.ElapsedMilliseconds);
                 }
             }
@@ -360,7 +360,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 sw.Stop();
                 result.AddErrorCode(
                     new DBMethodResult(DBErrorCode.INTERNAL_ERROR, "DeleteNetworkElementType", ex.Message));
-                Logging.Write(KnownTracer.BELROBEX_CONFIGURATION_TRACER, TracingLevel.ERROR, "DeleteNetworkElementType : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteNetworkElementType : {0}",
                               ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
@@ -376,7 +376,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 {
                     var list = compiledGetAllNetworkElementTypes(context).ToList();
                     sw.Stop();
-                    Logging.Write(KnownTracer.BELROBEX_CONFIGURATION_TRACER, TracingLevel.VERBOSE,
+                    Logging.Write(KnownTracer.Database, TracingLevel.Debug,
                         "DB: GetAllNetworkElementTypes: time in method: {0} ms", sw.ElapsedMilliseconds);
                     return list;
                 }
@@ -388,7 +388,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 sw.Stop();
                 result.AddErrorCode(
                     new DBMethodResult(DBErrorCode.INTERNAL_ERROR, "GetAllNetworkElementTypes", ex.Message));
-                Logging.Write(KnownTracer.BELROBEX_CONFIGURATION_TRACER, TracingLevel.ERROR, "GetAllNetworkElementTypes : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllNetworkElementTypes : {0}",
                                ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return null;
             }
@@ -415,7 +415,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     // stored on insert.
                     var list = compiledGetAllNetworkElementTypesbyAddressType(context, addressType.ToString()).ToList();
                     sw.Stop();
-                    Logging.Write(KnownTracer.BELROBEX_CONFIGURATION_TRACER, TracingLevel.VERBOSE,
+                    Logging.Write(KnownTracer.Database, TracingLevel.Debug,
                         "DB: GetAllNetworkElementTypesOfAddressType: time in method: {0} ms", sw.ElapsedMilliseconds);
                     return list;
                 }
@@ -427,7 +427,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 sw.Stop();
                 result.AddErrorCode(
                     new DBMethodResult(DBErrorCode.INTERNAL_ERROR, "GetAllNetworkElementTypesOfAddressType", ex.Message));
-                Logging.Write(KnownTracer.BELROBEX_CONFIGURATION_TRACER, TracingLevel.ERROR, "GetAllNetworkElementTypesOfAddressType : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllNetworkElementTypesOfAddressType : {0}",
                                ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return null;
             }
@@ -441,7 +441,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public int InsertNetworkElement(int contextId, Belrobex_Networkelement networkElement, string networkTypeDescr, ref MethodResult result)
         {
             Stopwatch sw = Stopwatch.StartNew();
-            Logging.Write(KnownTracer.BELROBEX_CONFIGURATION_TRACER, TracingLevel.VERBOSE,
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug,
                 "InsertNetworkElement {0} context: {1}",networkElement.NetworkElement_Number,contextId);
             try
             {
@@ -480,7 +480,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     context.StoredProcedureExecuted = true;
 
                     sw.Stop();
-                    Logging.Write(KnownTracer.BELROBEX_CONFIGURATION_TRACER, TracingLevel.VERBOSE,
+                    Logging.Write(KnownTracer.Database, TracingLevel.Debug,
                         "DB: InsertNetworkElement: time in method: {0} ms", sw.ElapsedMilliseconds);
                     return id.Value;
                 }
@@ -491,7 +491,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(
                     new DBMethodResult(DBErrorCode.INTERNAL_ERROR, "InsertNetworkElement", ex.Message));
-                Logging.Write(KnownTracer.BELROBEX_CONFIGURATION_TRACER, TracingLevel.ERROR, "InsertNetworkElement : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertNetworkElement : {0}",
                                ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 sw.Stop();
                 return -1; ;
@@ -523,7 +523,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                 var resultelements = query.ToList();
                 sw.Stop();
-                Logging.Write(KnownTracer.BELROBEX_CONFIGURATION_TRACER, TracingLevel.VERBOSE,
+                Logging.Write(KnownTracer.Database, TracingLevel.Debug,
                     "DB: GetNetworkElementsByLnkNetworkElement: time in method: {0} ms", sw.ElapsedMilliseconds);
                 return resultelements;
             }
@@ -533,7 +533,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 sw.Stop();
                 result.AddErrorCode(
                     new DBMethodResult(DBErrorCode.INTERNAL_ERROR, "GetNetworkElementsByLnkNetworkElement", ex.Message));
-                Logging.Write(KnownTracer.BELROBEX_CONFIGURATION_TRACER, TracingLevel.ERROR,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "GetNetworkElementsByLnkNetworkElement : {0}",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return null;
@@ -584,12 +584,12 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 if (networkElementId.HasValue && networkElements.TryGetValue(networkElementId.Value, out networkElementObj))
                 {
                     sw.Stop();
-                    Logging.Write(KnownTracer.BELROBEX_CONFIGURATION_TRACER, TracingLevel.VERBOSE,
+                    Logging.Write(KnownTracer.Database, TracingLevel.Debug,
                         "DB: GetNetworkElement: time in method: {0} ms", sw.ElapsedMilliseconds);
                     return networkElementObj;
                 }
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.NETWORK_ELEMENT_NOT_FOUND));
-                Logging.Write(KnownTracer.BELROBEX_CONFIGURATION_TRACER, TracingLevel.ERROR, "GetNetworkElement, Requested network Element not found id:{0}",networkElementId);
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetNetworkElement, Requested network Element not found id:{0}",networkElementId);
                 sw.Stop();
                 return null;
             }
@@ -599,7 +599,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 sw.Stop();
                 result.AddErrorCode(
                     new DBMethodResult(DBErrorCode.INTERNAL_ERROR, "GetNetworkElement", ex.Message));
-                Logging.Write(KnownTracer.BELROBEX_CONFIGURATION_TRACER, TracingLevel.ERROR, "GetNetworkElement : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetNetworkElement : {0}",
                                ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return null;
             }
@@ -630,14 +630,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 if (resultelements.Count > 0)
                 {
                     sw.Stop();
-                    Logging.Write(KnownTracer.BELROBEX_CONFIGURATION_TRACER, TracingLevel.VERBOSE,
+                    Logging.Write(KnownTracer.Database, TracingLevel.Debug,
                         "DB: GetNetworkElementByName: time in method: {0} ms", sw.ElapsedMilliseconds);
                     return resultelements[0];
                 }
                 else
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.NETWORK_ELEMENT_NOT_FOUND));
-                    Logging.Write(KnownTracer.BELROBEX_CONFIGURATION_TRACER, TracingLevel.ERROR, "GetNetworkElementByName",
+                    Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetNetworkElementByName",
                         "Requested network Element not found");
                     sw.Stop();
                     return null;
@@ -649,7 +649,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 sw.Stop();
                 result.AddErrorCode(
                     new DBMethodResult(DBErrorCode.INTERNAL_ERROR, "GetNetworkElementByName", ex.Message));
-                Logging.Write(KnownTracer.BELROBEX_CONFIGURATION_TRACER, TracingLevel.ERROR, "GetNetworkElementByName : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetNetworkElementByName : {0}",
                                ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return null;
             }

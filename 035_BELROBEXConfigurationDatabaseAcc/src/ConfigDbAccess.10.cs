@@ -34,7 +34,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 {
                     if (connectionId != 0)
                     {
-                        Logging.Write(KnownTracer.ConfigurationChangeHandler, TracingLevel.INFO, "DB: LinkUnlinkNetworkElementConnection, Link action start, contextId: {0}", contextId);
+                        Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: LinkUnlinkNetworkElementConnection, Link action start, contextId: {0}", contextId);
                         var link = new Belrobex_Lt_Networkelements_Connection();
                         link.Lnk_Belrobex_Connections = connectionId;
                         link.Lnk_Belrobex_NetworkElements = networkElementId;
@@ -42,12 +42,12 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     }
                     else
                     {
-                        Logging.Write(KnownTracer.ConfigurationChangeHandler, TracingLevel.INFO, "DB: LinkUnlinkNetworkElementConnection, UnLink action start, getting list, contextId: {0}", contextId);
+                        Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: LinkUnlinkNetworkElementConnection, UnLink action start, getting list, contextId: {0}", contextId);
 
                         // The connection id plays no part in unlinking; a zero connectionId
                         // selects this branch and any link of the element qualifies.
                         var unlink = uc.Belrobex_Lt_Networkelements_Connections.Where(c => c.Lnk_Belrobex_NetworkElements == networkElementId);
-                        Logging.Write(KnownTracer.ConfigurationChangeHandler, TracingLevel.INFO, "DB: LinkUnlinkNetworkElementConnection, UnLink action start, got list, entries: {0}", unlink.Count());
+                        Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: LinkUnlinkNetworkElementConnection, UnLink action start, got list, entries: {0}", unlink.Count());
                         // Unlinking removes only the first link found for the element; others
                         // remain. An element with no link makes [0] throw, which ends in the catch
                         // as an error result.
@@ -56,14 +56,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     }
                     uc.SubmitChanges();
                     stopWatch.Stop();
-                    Logging.Write(KnownTracer.ConfigurationChangeHandler, TracingLevel.INFO, "DB: LinkUnlinkNetworkElementConnection: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: LinkUnlinkNetworkElementConnection: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
                 }
             }
             catch (Exception e)
             {
                 stopWatch.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DbAccess_CantCallStoredProcedure, "LinkUnlinkNetworkElementConnection", e.Message));
-                Logging.Write(KnownTracer.ConfigurationChangeHandler, TracingLevel.ERROR, "LinkUnlinkNetworkElementConnection : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "LinkUnlinkNetworkElementConnection : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
             }
         }
 
@@ -95,14 +95,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     }
                     uc.SubmitChanges();
                     stopWatch.Stop();
-                    Logging.Write(KnownTracer.ConfigurationChangeHandler, TracingLevel.INFO, "DB: LinkUnlinkNetworkElementExternalLan: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: LinkUnlinkNetworkElementExternalLan: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
                 }
             }
             catch (Exception e)
             {
                 stopWatch.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DbAccess_CantCallStoredProcedure, "LinkUnlinkNetworkElementExternalLan", e.Message));
-                Logging.Write(KnownTracer.ConfigurationChangeHandler, TracingLevel.ERROR, "LinkUnlinkNetworkElementExternalLan : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "LinkUnlinkNetworkElementExternalLan : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
             }
         }
 
@@ -157,7 +157,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         nel4Key = newEntry.Belrobex_LT4_Id;
                     }
                     stopWatch.Stop();
-                    Logging.Write(KnownTracer.ConfigurationChangeHandler, TracingLevel.INFO, "DB: LinkUnlinkNetworkElementandService: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: LinkUnlinkNetworkElementandService: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
                 }
                 return nel4Key;
             }
@@ -165,7 +165,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 stopWatch.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DbAccess_CantCallStoredProcedure, "LinkUnlinkNetworkElementandService", e.Message));
-                Logging.Write(KnownTracer.ConfigurationChangeHandler, TracingLevel.ERROR, "LinkUnlinkNetworkElementandService : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "LinkUnlinkNetworkElementandService : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
             }
 
             return nel4Key;
@@ -209,7 +209,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                 var processedObjects = new Dictionary<int, NetworkElement>();
 
-                Logging.Write(KnownTracer.ConfigurationChangeHandler, TracingLevel.INFO, "GetModelFromNetworkTable found {0} entries", nels.Count);
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "GetModelFromNetworkTable found {0} entries", nels.Count);
 
                 foreach (var value in nels.Values)
                 {
@@ -275,7 +275,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 stopWatch.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DbAccess_CantCallStoredProcedure, "CreateModelFromNetworkTable", e.Message));
-                Logging.Write(KnownTracer.ConfigurationChangeHandler, TracingLevel.ERROR, "CreateModelFromNetworkTable : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "CreateModelFromNetworkTable : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
             }
             return null;
         }
@@ -433,7 +433,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     uc.SubmitChanges();
 
                     stopWatch.Stop();
-                    Logging.Write(KnownTracer.ConfigurationChangeHandler, TracingLevel.INFO, "DB: InsertReport: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: InsertReport: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
 
                     return report.Report_Id;
                 }
@@ -446,7 +446,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DbAccess_CantCallStoredProcedure, "InsertReport", e.Message));
-                Logging.Write(KnownTracer.ConfigurationChangeHandler, TracingLevel.ERROR, "InsertReport : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertReport : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
                 stopWatch.Stop();
                 return -1;
             }
@@ -454,7 +454,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
         public Belrobex_Report GetReport(int contextId, int reportId, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.ConfigurationChangeHandler, TracingLevel.INFO, "GetReport");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "GetReport");
 
             var stopWatch = Stopwatch.StartNew();
             try
@@ -468,7 +468,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     if (reports.Any())
                     {
                         stopWatch.Stop();
-                        Logging.Write(KnownTracer.ConfigurationChangeHandler, TracingLevel.INFO, "DB: GetReport: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
+                        Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetReport: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
                         return reports.First();
                     }
                     else
@@ -477,7 +477,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         result.AddErrorCode(new DBMethodResult(DBErrorCode.GetReport_ReportById_CannotFindEntry));
                         // The log text says license although a report was requested; the error
                         // code is the one a caller should check.
-                        Logging.Write(KnownTracer.ConfigurationChangeHandler, TracingLevel.ERROR, "GetReport", "Requested license not found");
+                        Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetReport", "Requested license not found");
                         return null;
                     }
                     
@@ -492,7 +492,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 stopWatch.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DbAccess_CantCallStoredProcedure, "GetReport", e.Message));
-                Logging.Write(KnownTracer.ConfigurationChangeHandler, TracingLevel.ERROR, "GetReport : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetReport : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
                 return null;
             }
             
@@ -517,7 +517,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     uc.SubmitChanges();
 
                     stopWatch.Stop();
-                    Logging.Write(KnownTracer.ConfigurationChangeHandler, TracingLevel.INFO, "DB: DeleteReport: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: DeleteReport: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
 
                 }
             }
@@ -525,7 +525,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 stopWatch.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DbAccess_CantCallStoredProcedure, "DeleteReport", e.Message));
-                Logging.Write(KnownTracer.ConfigurationChangeHandler, TracingLevel.ERROR, "DeleteReport : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteReport : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
             }
         }
 
@@ -543,7 +543,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     var reports = compiledGetReports(uc).ToList();
                     
                     stopWatch.Stop();
-                    Logging.Write(KnownTracer.ConfigurationChangeHandler, TracingLevel.INFO, "DB: GetAllReports: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetAllReports: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
                 
                     return reports;
                 }
@@ -557,7 +557,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 stopWatch.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DbAccess_CantCallStoredProcedure, "GetAllReports", e.Message));
-                Logging.Write(KnownTracer.ConfigurationChangeHandler, TracingLevel.ERROR, "GetAllReports : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllReports : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
                 return new List<Belrobex_Report>();
 
             }
@@ -580,7 +580,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     uc.SubmitChanges();
 
                     stopWatch.Stop();
-                    Logging.Write(KnownTracer.ConfigurationChangeHandler, TracingLevel.INFO, "DB: InsertReportLink: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: InsertReportLink: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
 
                     return reportLink.ReportLink_Id;
 
@@ -594,7 +594,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DbAccess_CantCallStoredProcedure, "InsertReportLink", e.Message));
-                Logging.Write(KnownTracer.ConfigurationChangeHandler, TracingLevel.ERROR, "InsertReportLink : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertReportLink : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
                 stopWatch.Stop();
                 return -1;
             }
@@ -606,7 +606,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public List<Belrobex_Lt_Reports_Link> GetReportLinksForReport(int contextId, int reportId, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.ConfigurationChangeHandler, TracingLevel.INFO, "GetReport");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "GetReport");
 
             var stopWatch = Stopwatch.StartNew();
             try
@@ -617,7 +617,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     var reportLinks = compiledGetReportLinksByReportById(uc, reportId).ToList();
 
                     stopWatch.Stop();
-                    Logging.Write(KnownTracer.ConfigurationChangeHandler, TracingLevel.INFO, "DB: GetReportLinksForReport: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetReportLinksForReport: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
                     return reportLinks;
 
 
@@ -632,7 +632,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 stopWatch.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DbAccess_CantCallStoredProcedure, "GetReportLinksForReport", e.Message));
-                Logging.Write(KnownTracer.ConfigurationChangeHandler, TracingLevel.ERROR, "GetReportLinksForReport : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetReportLinksForReport : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
                 return null;
             }
         }
@@ -664,14 +664,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         uc.SubmitChanges();
                     }
                     stopWatch.Stop();
-                    Logging.Write(KnownTracer.ConfigurationChangeHandler, TracingLevel.INFO, "DB: LinkUnlinkReportScheduleAction: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: LinkUnlinkReportScheduleAction: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
                 }
             }
             catch (Exception e)
             {
                 stopWatch.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DbAccess_CantCallStoredProcedure, "LinkUnlinkReportScheduleAction", e.Message));
-                Logging.Write(KnownTracer.ConfigurationChangeHandler, TracingLevel.ERROR, "LinkUnlinkReportScheduleAction : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "LinkUnlinkReportScheduleAction : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
             }
         }
 

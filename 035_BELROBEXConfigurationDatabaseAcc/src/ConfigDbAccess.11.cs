@@ -52,7 +52,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     // the info log.
                     db.SubmitChanges();
                     detailedbenchmark.Stop();
-                    Logging.Write(KnownTracer.DbAccess, TracingLevel.INFO, "DB: DeleteReportLinksForReport: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: DeleteReportLinksForReport: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
 
                 }
             }
@@ -63,7 +63,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // exception message. Callers see only that code in result, while the inner
                 // exception text goes only to the log.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "DeleteReportLinksForReport", ex.Message }));
-                Logging.Write(KnownTracer.DbAccess, TracingLevel.ERROR, "DeleteReportLinksForReport : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteReportLinksForReport : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
             }
         }
 
@@ -94,7 +94,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     db.Belrobex_Schedules.InsertOnSubmit(schedule);
                     db.SubmitChanges();
                     detailedbenchmark.Stop();
-                    Logging.Write(KnownTracer.DbAccess, TracingLevel.INFO, "DB: InsertSchedule: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: InsertSchedule: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
                     // The returned id comes from the entity passed in, so the caller's schedule
                     // object also holds the new key after this call.
                     return schedule.Schedule_Id;
@@ -113,7 +113,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // for insert; whether that matters depends on how GetDatabaseContext reuses
                 // contexts per contextId.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "InsertSchedule", ex.Message }));
-                Logging.Write(KnownTracer.DbAccess, TracingLevel.ERROR, "InsertSchedule : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertSchedule : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
                 detailedbenchmark.Stop();
                 return -1;
             }
@@ -128,7 +128,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <returns>Schedule or null</returns>
         public Belrobex_Schedule GetSchedule(int contextId, int scheduleId, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.DbAccess, TracingLevel.INFO, "GetSchedule");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "GetSchedule");
             System.Diagnostics.Stopwatch detailedbenchmark = System.Diagnostics.Stopwatch.StartNew();
             try
             {
@@ -142,7 +142,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     if (returnScheduleQuery.Count != 0)
                     {
                         detailedbenchmark.Stop();
-                        Logging.Write(KnownTracer.DbAccess, TracingLevel.INFO, "DB: GetSchedule: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
+                        Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetSchedule: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
                         return returnScheduleQuery[0];
                     }
 
@@ -150,7 +150,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     // A missing schedule is reported as DBNotFound in result as well as by the
                     // null return, so result.Success is false afterwards.
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.DBNotFound));
-                    Logging.Write(KnownTracer.DbAccess, TracingLevel.ERROR, "GetSchedule", "Requested license not found");
+                    Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetSchedule", "Requested license not found");
                     // Callers must tell "not found" apart from "context unavailable" through
                     // result, because both paths return null.
                     return null;
@@ -165,7 +165,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 detailedbenchmark.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "GetSchedule", ex.Message }));
-                Logging.Write(KnownTracer.DbAccess, TracingLevel.ERROR, "GetSchedule : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetSchedule : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
                 return null;
             }
         }
@@ -200,14 +200,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                     db.SubmitChanges();
                     detailedbenchmark.Stop();
-                    Logging.Write(KnownTracer.DbAccess, TracingLevel.INFO, "DB: DeleteSchedule: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: DeleteSchedule: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
                 }
             }
             catch (Exception ex)
             {
                 detailedbenchmark.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "DeleteSchedule", ex.Message }));
-                Logging.Write(KnownTracer.DbAccess, TracingLevel.ERROR, "DeleteSchedule : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteSchedule : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
             }
         }
 
@@ -239,7 +239,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                     db.SubmitChanges();
                     detailedbenchmark.Stop();
-                    Logging.Write(KnownTracer.DbAccess, TracingLevel.INFO, "DB: DeleteAllSchedulesForActionId: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: DeleteAllSchedulesForActionId: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
 
                 }
             }
@@ -247,7 +247,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 detailedbenchmark.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "DeleteAllSchedulesForActionId", ex.Message }));
-                Logging.Write(KnownTracer.DbAccess, TracingLevel.ERROR, "DeleteAllSchedulesForActionId : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteAllSchedulesForActionId : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
             }
         }
 
@@ -272,7 +272,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     // that no longer depends on the data context.
                     List<Belrobex_Schedule> returnSchedules = compiledGetSchedules(db).ToList<Belrobex_Schedule>();
                     detailedbenchmark.Stop();
-                    Logging.Write(KnownTracer.DbAccess, TracingLevel.INFO, "DB: GetAllSchedules: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetAllSchedules: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
                     return returnSchedules;
                 }
                 else
@@ -287,7 +287,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 detailedbenchmark.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "GetAllSchedules", ex.Message }));
-                Logging.Write(KnownTracer.DbAccess, TracingLevel.ERROR, "GetAllSchedules : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllSchedules : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
                 // After an exception the caller also gets an empty list, never null, and the error
                 // is only visible in result.
                 return new List<Belrobex_Schedule>();
@@ -317,7 +317,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     db.Belrobex_Scheduleactions.InsertOnSubmit(scheduleAction);
                     db.SubmitChanges();
                     detailedbenchmark.Stop();
-                    Logging.Write(KnownTracer.DbAccess, TracingLevel.INFO, "DB: InsertScheduleAction: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: InsertScheduleAction: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
                     return scheduleAction.ScheduleAction_Id;
                 }
                 else
@@ -329,7 +329,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "InsertScheduleAction", ex.Message }));
-                Logging.Write(KnownTracer.DbAccess, TracingLevel.ERROR, "InsertScheduleAction : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertScheduleAction : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
                 detailedbenchmark.Stop();
                 return -1;
             }
@@ -344,7 +344,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <returns>Schedule action or null</returns>
         public Belrobex_Scheduleaction GetScheduleAction(int contextId, int ScheduleActionId, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.DbAccess, TracingLevel.INFO, "GetReport");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "GetReport");
             System.Diagnostics.Stopwatch detailedbenchmark = System.Diagnostics.Stopwatch.StartNew();
             try
             {
@@ -358,7 +358,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     if (returnScheduleQuery.Count != 0)
                     {
                         detailedbenchmark.Stop();
-                        Logging.Write(KnownTracer.DbAccess, TracingLevel.INFO, "DB: GetScheduleAction: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
+                        Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetScheduleAction: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
                         return returnScheduleQuery[0];
                     }
 
@@ -366,7 +366,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     // Not finding the action sets DBNotFound, so result.Success becomes false for
                     // any later call that shares this result.
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.DBNotFound));
-                    Logging.Write(KnownTracer.DbAccess, TracingLevel.ERROR, "GetScheduleAction", "Requested schedule action not found");
+                    Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetScheduleAction", "Requested schedule action not found");
                     return null;
                 }
                 else
@@ -379,7 +379,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 detailedbenchmark.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "GetScheduleAction", ex.Message }));
-                Logging.Write(KnownTracer.DbAccess, TracingLevel.ERROR, "GetScheduleAction : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetScheduleAction : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
                 return null;
             }
         }
@@ -412,7 +412,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                     db.SubmitChanges();
                     detailedbenchmark.Stop();
-                    Logging.Write(KnownTracer.DbAccess, TracingLevel.INFO, "DB: DeleteScheduledAction: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: DeleteScheduledAction: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
 
                 }
             }
@@ -420,7 +420,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 detailedbenchmark.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "DeleteScheduledAction", ex.Message }));
-                Logging.Write(KnownTracer.DbAccess, TracingLevel.ERROR, "DeleteScheduledAction : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteScheduledAction : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
             }
         }
 
@@ -442,7 +442,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     // The list is materialized here, so it stays valid after the context is gone.
                     List<Belrobex_Scheduleaction> returnScheduledActions = compiledGetScheduledActions(db).ToList<Belrobex_Scheduleaction>();
                     detailedbenchmark.Stop();
-                    Logging.Write(KnownTracer.DbAccess, TracingLevel.INFO, "DB: GetAllScheduledActions: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetAllScheduledActions: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
                     return returnScheduledActions;
                 }
                 else
@@ -455,7 +455,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 detailedbenchmark.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "GetAllScheduledActions", ex.Message }));
-                Logging.Write(KnownTracer.DbAccess, TracingLevel.ERROR, "GetAllScheduledActions : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllScheduledActions : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
                 return new List<Belrobex_Scheduleaction>();
             }
         }
@@ -484,7 +484,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     db.Belrobex_Licenses.InsertOnSubmit(lic);
                     db.SubmitChanges();
                     detailedbenchmark.Stop();
-                    Logging.Write(KnownTracer.DbAccess, TracingLevel.INFO, "DB: InsertLicense: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: InsertLicense: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
                     return lic.License_Id;
                 }
                 else
@@ -496,7 +496,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "InsertLicense", ex.Message }));
-                Logging.Write(KnownTracer.DbAccess, TracingLevel.ERROR, "InsertLicense : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertLicense : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
                 detailedbenchmark.Stop();
                 return -1;
             }
@@ -511,7 +511,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <returns>License or null</returns>
         public Belrobex_License GetLicense(int contextId, int licenseId, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.DbAccess, TracingLevel.INFO, "GetLicense");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "GetLicense");
             System.Diagnostics.Stopwatch detailedbenchmark = System.Diagnostics.Stopwatch.StartNew();
             try
             {
@@ -526,13 +526,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     if (returnLicenseQuery.Count != 0)
                     {
                         detailedbenchmark.Stop();
-                        Logging.Write(KnownTracer.DbAccess, TracingLevel.INFO, "DB: GetLicense: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
+                        Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetLicense: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
                         return returnLicenseQuery[0];
                     }
 
                     detailedbenchmark.Stop();
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.DBNotFound));
-                    Logging.Write(KnownTracer.DbAccess, TracingLevel.ERROR, "GetLicense", "Requested license not found");
+                    Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetLicense", "Requested license not found");
                     return null;
                 }
                 else
@@ -545,7 +545,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 detailedbenchmark.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "GetLicense", ex.Message }));
-                Logging.Write(KnownTracer.DbAccess, TracingLevel.ERROR, "GetLicense : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetLicense : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
                 return null;
             }
         }
@@ -559,7 +559,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <returns>License or null</returns>
         public Belrobex_License GetLicenseByNetworkId(int contextId, int nodeId, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.DbAccess, TracingLevel.INFO, "GetLicenseByNodeId");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "GetLicenseByNodeId");
             System.Diagnostics.Stopwatch detailedbenchmark = System.Diagnostics.Stopwatch.StartNew();
             try
             {
@@ -575,7 +575,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     if (returnLicenseQuery.Count != 0)
                     {
                         detailedbenchmark.Stop();
-                        Logging.Write(KnownTracer.DbAccess, TracingLevel.INFO, "DB: GetLicenseByNetworkId: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
+                        Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetLicenseByNetworkId: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
                         return returnLicenseQuery[0];
                     }
 
@@ -583,7 +583,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     // No license for the node is reported as DBNotFound, the same code used for a
                     // missing license id.
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.DBNotFound));
-                    Logging.Write(KnownTracer.DbAccess, TracingLevel.ERROR, "GetLicenseByNetworkId", "Requested license not found");
+                    Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetLicenseByNetworkId", "Requested license not found");
                     return null;
                 }
                 else
@@ -596,7 +596,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 detailedbenchmark.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "GetLicenseByNetworkId", ex.Message }));
-                Logging.Write(KnownTracer.DbAccess, TracingLevel.ERROR, "GetLicenseByNetworkId : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetLicenseByNetworkId : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
                 return null;
             }
         }
@@ -628,7 +628,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                     db.SubmitChanges();
                     detailedbenchmark.Stop();
-                    Logging.Write(KnownTracer.DbAccess, TracingLevel.INFO, "DB: DeleteLicense: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: DeleteLicense: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
 
                 }
             }
@@ -636,7 +636,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 detailedbenchmark.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "DeleteLicense", ex.Message }));
-                Logging.Write(KnownTracer.DbAccess, TracingLevel.ERROR, "DeleteLicense : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteLicense : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
             }
         }
 
@@ -660,7 +660,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     // context.
                     List<Belrobex_License> returnLicence = compiledGetLicenses(db).ToList<Belrobex_License>();
                     detailedbenchmark.Stop();
-                    Logging.Write(KnownTracer.DbAccess, TracingLevel.INFO, "DB: GetAllLicenses: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetAllLicenses: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
                     return returnLicence;
                 }
                 else
@@ -673,7 +673,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 detailedbenchmark.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "GetAllLicenses", ex.Message }));
-                Logging.Write(KnownTracer.DbAccess, TracingLevel.ERROR, "GetAllLicenses : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllLicenses : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
                 return new List<Belrobex_License>();
             }
         }
@@ -692,7 +692,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
             // prot is dereferenced before the try block, so a null prot throws out of this method
             // instead of being recorded in result.
-            Logging.Write(KnownTracer.DbAccess, TracingLevel.INFO, "InsertProtocolType {0}", prot.Protocol_Type_Description);
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "InsertProtocolType {0}", prot.Protocol_Type_Description);
 
             System.Diagnostics.Stopwatch detailedbenchmark = System.Diagnostics.Stopwatch.StartNew();
             try
@@ -704,7 +704,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     db.Belrobex_Protocol_Types.InsertOnSubmit(prot);
                     db.SubmitChanges();
                     detailedbenchmark.Stop();
-                    Logging.Write(KnownTracer.DbAccess, TracingLevel.INFO, "DB: InsertProtocolType: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: InsertProtocolType: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
                     // Protocol_Type_Id holds the database-generated key once SubmitChanges has
                     // returned.
                     return prot.Protocol_Type_Id;
@@ -718,7 +718,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "InsertProtocolType", ex.Message }));
-                Logging.Write(KnownTracer.DbAccess, TracingLevel.ERROR, "InsertProtocolType : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertProtocolType : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
                 detailedbenchmark.Stop();
                 return -1;
             }
@@ -733,7 +733,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <returns>Data protocol type</returns>
         public Belrobex_Protocol_Type GetProtocolType(int contextId, int protocolTypeId, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.DbAccess, TracingLevel.INFO, "GetProtocolType");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "GetProtocolType");
             System.Diagnostics.Stopwatch detailedbenchmark = System.Diagnostics.Stopwatch.StartNew();
             try
             {
@@ -746,13 +746,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     if (returnProtocolQuery.Count != 0)
                     {
                         detailedbenchmark.Stop();
-                        Logging.Write(KnownTracer.DbAccess, TracingLevel.INFO, "DB: GetProtocolType: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
+                        Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetProtocolType: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
                         return returnProtocolQuery[0];
                     }
 
                     detailedbenchmark.Stop();
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.DBNotFound));
-                    Logging.Write(KnownTracer.DbAccess, TracingLevel.ERROR, "GetProtocolType", "Requested protocol not found");
+                    Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetProtocolType", "Requested protocol not found");
                     return null;
                 }
                 else
@@ -767,7 +767,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // The error entry and the log use "GetProtocol" as the method name, so searches
                 // for failures of this method must use that name.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "GetProtocol", ex.Message }));
-                Logging.Write(KnownTracer.DbAccess, TracingLevel.ERROR, "GetProtocol : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetProtocol : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
                 return null;
             }
         }
@@ -784,7 +784,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
             // protocolTypeName is used without a null check and passed as given to the compiled
             // query.
-            Logging.Write(KnownTracer.DbAccess, TracingLevel.INFO, "GetProtocolTypeByName; {0}", protocolTypeName);
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "GetProtocolTypeByName; {0}", protocolTypeName);
 
             System.Diagnostics.Stopwatch detailedbenchmark = System.Diagnostics.Stopwatch.StartNew();
             try
@@ -800,7 +800,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     if (protocolType.Count != 0)
                     {
                         detailedbenchmark.Stop();
-                        Logging.Write(KnownTracer.DbAccess, TracingLevel.INFO, "DB: GetProtocolTypeByName: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
+                        Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetProtocolTypeByName: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
                         return protocolType[0];
                     }
 
@@ -808,7 +808,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.DBNotFound));
                     // A missing name still adds DBNotFound to result, but it is logged at INFO
                     // level, unlike the id lookups, which log it as ERROR.
-                    Logging.Write(KnownTracer.DbAccess, TracingLevel.INFO, "GetProtocolTypeByName: {0}", "Requested protocol not found");
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "GetProtocolTypeByName: {0}", "Requested protocol not found");
                     return null;
                 }
                 else
@@ -821,7 +821,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 detailedbenchmark.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "GetProtocolTypeByName", ex.Message }));
-                Logging.Write(KnownTracer.DbAccess, TracingLevel.ERROR, "GetProtocolTypeByName : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetProtocolTypeByName : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
                 return null;
             }
         }
@@ -841,7 +841,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                 if (result.Success && db != null)
                 {
-                    Logging.Write(KnownTracer.DbAccess, TracingLevel.INFO, "DB: DeleteProtocolType");
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: DeleteProtocolType");
                     // The stored procedure deletes the row on the server, outside the context's
                     // change tracking, so nothing is queued for SubmitChanges here. The id is cast
                     // to int? only to match the generated procedure signature; a value such as 7
@@ -853,14 +853,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     db.StoredProcedureExecuted = true;
                     db.SubmitChanges();
                     detailedbenchmark.Stop();
-                    Logging.Write(KnownTracer.DbAccess, TracingLevel.INFO, "DB: DeleteProtocolType: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: DeleteProtocolType: time in method: {0} ms", detailedbenchmark.ElapsedMilliseconds);
                 }
             }
             catch (Exception ex)
             {
                 detailedbenchmark.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "DeleteProtocolType", ex.Message }));
-                Logging.Write(KnownTracer.DbAccess, TracingLevel.ERROR, "DeleteProtocolType : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteProtocolType : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
             }
         }
         #endregion

@@ -32,7 +32,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 {
                     List<Belrobex_Protocol_Type> protocolTypes = compiledGetProtocolTypes(dbContext).ToList<Belrobex_Protocol_Type>();
                     sw.Stop();
-                    Logging.Write(KnownTracer.DB, TracingLevel.INFO, "DB: GetAllProtocolTypes: time in method: {0} ms"
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetAllProtocolTypes: time in method: {0} ms"
                                 ,sw.ElapsedMilliseconds);
                     return protocolTypes;
                 }
@@ -43,7 +43,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR, "GetAllProtocolTypes", ex.Message));
-                Logging.Write(KnownTracer.DB, TracingLevel.CRITICAL, "GetAllProtocolTypes : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllProtocolTypes : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return new List<Belrobex_Protocol_Type>();
             }
         }
@@ -57,7 +57,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                                 List<string> logParam, ref MethodResult result)
         {
             Stopwatch sw = Stopwatch.StartNew();
-            Logging.Write(KnownTracer.DB, TracingLevel.INFO, "InsertLogItem {0} context: {1}", logAddress, contextId);
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "InsertLogItem {0} context: {1}", logAddress, contextId);
             try
             {
                 ConfigDatabaseDataContext context = GetDatabaseContext(contextId, ref result);
@@ -77,7 +77,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     // stored-procedure call in this class does.
                     context.StoredProcedureExecuted = true;
                     sw.Stop();
-                    Logging.Write(KnownTracer.DB, TracingLevel.INFO, "DB: InsertLogItem: time in method: {0} ms"
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: InsertLogItem: time in method: {0} ms"
                                 , sw.ElapsedMilliseconds);
                     return logId.Value;
                 }
@@ -88,7 +88,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR, "InsertNetworkElement", ex.Message));
-                Logging.Write(KnownTracer.DB, TracingLevel.CRITICAL, "InsertNetworkElement : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertNetworkElement : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 sw.Stop();
                 return -1;
             }
@@ -192,7 +192,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                 }
                 sw.Stop();
-                Logging.Write(KnownTracer.DB, TracingLevel.INFO, "DB: GetLogs: time in method: {0} ms"
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetLogs: time in method: {0} ms"
                                 , sw.ElapsedMilliseconds);
 
                 return logs;
@@ -202,7 +202,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR, "GetLogs", ex.Message));
-                Logging.Write(KnownTracer.DB, TracingLevel.CRITICAL, "GetLogs : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetLogs : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 // Entries read before the failure are still returned, together with the error in
                 // result.
                 return logs;
@@ -235,7 +235,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     context.SubmitChanges();
 
                     sw.Stop();
-                    Logging.Write(KnownTracer.DB, TracingLevel.INFO, "DB: DeleteLog: time in method: {0} ms"
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: DeleteLog: time in method: {0} ms"
                                 , sw.ElapsedMilliseconds);
                 }
 
@@ -244,7 +244,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {   
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR, "DeleteLog", ex.Message));
-                Logging.Write(KnownTracer.DB, TracingLevel.CRITICAL, "DeleteLog : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteLog : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
 
@@ -264,7 +264,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                     context.StoredProcedureExecuted = true;
 
-                    Logging.Write(KnownTracer.DB, TracingLevel.INFO, "DB: DeleteLogs: time in method: {0} ms"
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: DeleteLogs: time in method: {0} ms"
                                 , sw.ElapsedMilliseconds);
                 }
 
@@ -273,7 +273,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {   
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR, "DeleteLogs", ex.Message));
-                Logging.Write(KnownTracer.DB, TracingLevel.CRITICAL, "DeleteLogs : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteLogs : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
 
@@ -301,7 +301,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     ppc.ProtProp_Id = protProp_Id.Value;
 
                     sw.Stop();
-                    Logging.Write(KnownTracer.DB, TracingLevel.INFO, "DB: InsertProtPropContainer: time in method: {0} ms"
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: InsertProtPropContainer: time in method: {0} ms"
                                 , sw.ElapsedMilliseconds);
 
                     return ppc.ProtProp_Id;
@@ -313,7 +313,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR, "InsertProtocolPropertyContainer", ex.Message));
-                Logging.Write(KnownTracer.DB, TracingLevel.CRITICAL, "InsertProtocolPropertyContainer : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertProtocolPropertyContainer : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
 
                 return -1;
             }
@@ -352,7 +352,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     }
 
                     sw.Stop();
-                    Logging.Write(KnownTracer.DB, TracingLevel.INFO, "DB: InsertProtPropContainersAndLinkToProtocol: time in method: {0} ms"
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: InsertProtPropContainersAndLinkToProtocol: time in method: {0} ms"
                                 , sw.ElapsedMilliseconds);
                 }
 
@@ -362,7 +362,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
 
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR, "InsertProtPropContainersAndLinkToProtocol", ex.Message));
-                Logging.Write(KnownTracer.DB, TracingLevel.CRITICAL, "InsertProtPropContainersAndLinkToProtocol : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertProtPropContainersAndLinkToProtocol : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return resultList;
             }
         }
@@ -374,7 +374,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public Belrobex_Protocol_Property_Container GetProtPropContainer(int contextId, int protPropId, ref MethodResult result)
         {
            
-            Logging.Write(KnownTracer.DB, TracingLevel.INFO, "GetProtPropContainer");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "GetProtPropContainer");
 
             Stopwatch sw = Stopwatch.StartNew();
 
@@ -389,13 +389,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     if (ProtPropContList.Count != 0)
                     {
                         sw.Stop();
-                        Logging.Write(KnownTracer.DB, TracingLevel.INFO, "DB: GetProtPropContainer: time in method: {0} ms"
+                        Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetProtPropContainer: time in method: {0} ms"
                                     , sw.ElapsedMilliseconds);
                         return ProtPropContList[0];
                     }
                     sw.Stop();
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.OBJECT_NOT_FOUND_FAILURE));
-                    Logging.Write(KnownTracer.DB, TracingLevel.CRITICAL, "GetProtPropContainer", "Requested protocol not found");
+                    Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetProtPropContainer", "Requested protocol not found");
                     return null;
                 }
                 sw.Stop();
@@ -405,7 +405,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR, "GetProtPropContainer", ex.Message));
-                Logging.Write(KnownTracer.DB, TracingLevel.CRITICAL, "GetProtPropContainer : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetProtPropContainer : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return null;
             }
         }
@@ -434,7 +434,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     context.SubmitChanges();
 
                     sw.Stop();
-                    Logging.Write(KnownTracer.DB, TracingLevel.INFO, "DB: DeleteProtPropContainer: time in method: {0} ms"
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: DeleteProtPropContainer: time in method: {0} ms"
                                 , sw.ElapsedMilliseconds);
                 }
             }
@@ -442,7 +442,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {  
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR, "DeleteProtPropContainer", ex.Message));
-                Logging.Write(KnownTracer.DB, TracingLevel.CRITICAL, "DeleteProtPropContainer : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteProtPropContainer : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
 
@@ -470,7 +470,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         context.StoredProcedureExecuted = true;
 
                         sw.Stop();
-                        Logging.Write(KnownTracer.DB, TracingLevel.INFO, "DB: JoinProtocolAndProtocolPropertyContainer: time in method: {0} ms"
+                        Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: JoinProtocolAndProtocolPropertyContainer: time in method: {0} ms"
                                     , sw.ElapsedMilliseconds);
 
                         return result_Id.Value;
@@ -489,7 +489,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR, "JoinProtocolAndProtocolPropertyContainer", ex.Message));
-                Logging.Write(KnownTracer.DB, TracingLevel.CRITICAL, "JoinProtocolAndProtocolPropertyContainer : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "JoinProtocolAndProtocolPropertyContainer : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return -1;
             }
         }
@@ -518,7 +518,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     context.SubmitChanges();
 
                     sw.Stop();
-                    Logging.Write(KnownTracer.DB, TracingLevel.INFO, "DB: UnJoinProtocolAndProtocolPropertyContainer: time in method: {0} ms"
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: UnJoinProtocolAndProtocolPropertyContainer: time in method: {0} ms"
                                 , sw.ElapsedMilliseconds);
                 }
             }
@@ -526,7 +526,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {   
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR, "UnJoinProtocolAndProtocolPropertyContainer", ex.Message));
-                Logging.Write(KnownTracer.DB, TracingLevel.CRITICAL, "UnJoinProtocolAndProtocolPropertyContainer : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "UnJoinProtocolAndProtocolPropertyContainer : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
 
@@ -546,7 +546,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 {
                     List<Belrobex_Lt_Protocol_Prop_Containers_Protocol> JList = compiledGetAllPropertyPropContainersForProtocolPropContainer(context, protProp_Id).ToList();
                     sw.Stop();
-                    Logging.Write(KnownTracer.DB, TracingLevel.INFO, "DB: GetJoinedProtocolsForProtocolPropertyContainer: time in method: {0} ms"
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetJoinedProtocolsForProtocolPropertyContainer: time in method: {0} ms"
                                 , sw.ElapsedMilliseconds);
 
                     return JList;
@@ -559,7 +559,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR, "GetJoinedProtocolsForProtocolPropertyContainer", ex.Message));
-                Logging.Write(KnownTracer.DB, TracingLevel.CRITICAL, "GetJoinedProtocolsForProtocolPropertyContainer : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetJoinedProtocolsForProtocolPropertyContainer : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return null;
             }
         }
@@ -580,7 +580,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 {
                     List<Belrobex_Protocol_Property_Container> PropsList = compiledGetAllProtocolPropertyContainersForProtocol(context, protocol_Id).ToList();
                     sw.Stop();
-                    Logging.Write(KnownTracer.DB, TracingLevel.INFO, "DB: GetProtocolPropertiesForProtocol: time in method: {0} ms"
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetProtocolPropertiesForProtocol: time in method: {0} ms"
                                 , sw.ElapsedMilliseconds);
 
                     return PropsList;
@@ -593,7 +593,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR, "GetProtocolPropertiesForProtocol", ex.Message));
-                Logging.Write(KnownTracer.DB, TracingLevel.CRITICAL, "GetProtocolPropertiesForProtocol : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetProtocolPropertiesForProtocol : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return null;
             }
         }
@@ -613,7 +613,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 {
                     List<Belrobex_Lt_Protocol_Prop_Containers_Protocol> JList = compiledGetAllPropertyPropContainersForProtocol(context, protocol_Id).ToList();
                     sw.Stop();
-                    Logging.Write(KnownTracer.DB, TracingLevel.INFO, "DB: GetJoinedProtocolProperetyContainersForProtocol: time in method: {0} ms"
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetJoinedProtocolProperetyContainersForProtocol: time in method: {0} ms"
                                 , sw.ElapsedMilliseconds);
 
                     return JList;
@@ -626,7 +626,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR, "GetJoinedProtocolProperetyContainersForProtocol", ex.Message));
-                Logging.Write(KnownTracer.DB, TracingLevel.CRITICAL, "GetJoinedProtocolProperetyContainersForProtocol : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetJoinedProtocolProperetyContainersForProtocol : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return null;
             }
         }
@@ -649,7 +649,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     context.SubmitChanges();
 
                     sw.Stop();
-                    Logging.Write(KnownTracer.DB, TracingLevel.INFO, "DB: InsertProtocol: time in method: {0} ms"
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: InsertProtocol: time in method: {0} ms"
                                 , sw.ElapsedMilliseconds);
 
                     return prot.Protocol_Id;
@@ -663,7 +663,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR, "InsertProtocol", ex.Message));
-                Logging.Write(KnownTracer.DB, TracingLevel.CRITICAL, "InsertProtocol : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertProtocol : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 sw.Stop();
                 return -1;
             }
@@ -675,7 +675,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public Belrobex_Protocol GetProtocol(int contextId, int protocolId, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.DB, TracingLevel.INFO, "GetProtocol");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "GetProtocol");
              Stopwatch sw = Stopwatch.StartNew();
 
             try
@@ -689,14 +689,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 if (ProtocolList.Count != 0)
                 {
                     sw.Stop();
-                    Logging.Write(KnownTracer.DB, TracingLevel.INFO, "DB: GetProtocol: time in method: {0} ms"
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetProtocol: time in method: {0} ms"
                                 , sw.ElapsedMilliseconds);
 
                     return ProtocolList[0];
                 }
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.OBJECT_NOT_FOUND_FAILURE));
-                Logging.Write(KnownTracer.DB, TracingLevel.CRITICAL, "GetProtocol", "Requested protocol not found");
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetProtocol", "Requested protocol not found");
                 return null;
                 }
                 sw.Stop();
@@ -706,7 +706,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR, "GetProtocol", ex.Message));
-                Logging.Write(KnownTracer.DB, TracingLevel.CRITICAL, "GetProtocol : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetProtocol : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return null;
             }
         }

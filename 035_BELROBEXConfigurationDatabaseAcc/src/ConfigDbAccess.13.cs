@@ -33,7 +33,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 ConfigDatabaseDataContext databaseContext = GetDatabaseContext(contextId, ref result);
                 if (result.Success && databaseContext != null)
                 {
-                    Logging.Write(KnownTracer.DB, TracingLevel.TEST, "DB: DeleteProtocol");
+                    Logging.Write(KnownTracer.Database, TracingLevel.Debug, "DB: DeleteProtocol");
                     databaseContext.Sp_DeleteProtocol(protId);
                     // Flags the context that a stored procedure ran, so the SubmitChanges call
                     // below treats the delete as a pending change even though no tracked entity
@@ -41,7 +41,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     databaseContext.StoredProcedureExecuted = true;
                     databaseContext.SubmitChanges();
                     stopwatch.Stop();
-                    Logging.Write(KnownTracer.DB, TracingLevel.TEST, "DB: DeleteProtocol: time in method: {0} ms", stopwatch.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: DeleteProtocol: time in method: {0} ms", stopwatch.ElapsedMilliseconds);
                 }
             }
             catch (Exception ex)
@@ -50,7 +50,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // Errors are appended to the caller's result rather than thrown, so the caller
                 // must check result.Success to see that the delete failed.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBMETHODERROR, new Object[] { "DeleteProtocol", ex.Message }));
-                Logging.Write(KnownTracer.DB, TracingLevel.ERROR, "DeleteProtocol : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteProtocol : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
 
         }
@@ -71,7 +71,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     // caught and logged rather than surfacing during later enumeration.
                     List<Belrobex_Protocol> protocols = compiledGetProtocols(db).ToList();
                     stopwatch.Stop();
-                    Logging.Write(KnownTracer.DB, TracingLevel.TEST, "DB: GetAllProtocols: time in method: {0} ms", stopwatch.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetAllProtocols: time in method: {0} ms", stopwatch.ElapsedMilliseconds);
                     return protocols;
                 }
                 else
@@ -84,7 +84,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 stopwatch.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBMETHODERROR, new Object[] { "GetAllProtocols", ex.Message }));
-                Logging.Write(KnownTracer.DB, TracingLevel.ERROR, "GetAllProtocols : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllProtocols : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return new List<Belrobex_Protocol>();
             }
         }

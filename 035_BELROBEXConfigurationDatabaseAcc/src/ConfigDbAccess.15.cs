@@ -235,7 +235,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ExceptionError, "InsertDatabaseDefaults", e.Message));
-                Logging.Write(KnownTracer.Database, TracingLevel.ERROR, "Error creating database: InsertDatabaseDefaults {0}", e.Message);
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "Error creating database: InsertDatabaseDefaults {0}", e.Message);
             }
         }
 
@@ -343,7 +343,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ExceptionError, "InsertComponents", e.Message));
-                Logging.Write(KnownTracer.Database, TracingLevel.ERROR, "Error creating database: InsertComponents {0}", e.Message);
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "Error creating database: InsertComponents {0}", e.Message);
             }
         }
 
@@ -415,7 +415,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ExceptionError, "RegenerateDatabaseinfoGuid", e.Message));
-                Logging.Write(KnownTracer.Database, TracingLevel.ERROR, "Error creating database: RegenerateDatabaseinfoGuid {0}", e.Message);
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "Error creating database: RegenerateDatabaseinfoGuid {0}", e.Message);
             }
         }
         /// <summary>
@@ -466,7 +466,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <param name="result"></param>
         public int InsertBelrobexComponentType(int contextId, Belrobex_Component_Type compt, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.Database, TracingLevel.DEBUG, "InsertBelrobexComponentType");
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "InsertBelrobexComponentType");
             Stopwatch Stopwatch = Stopwatch.StartNew();
             try
             {
@@ -484,7 +484,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 db.SubmitChanges();
 
                 Stopwatch.Stop();
-                Logging.Write(KnownTracer.Database, TracingLevel.DEBUG, "DB: InsertBelrobexComponentType: time in method: {0} ms", Stopwatch.ElapsedMilliseconds);
+                Logging.Write(KnownTracer.Database, TracingLevel.Debug, "DB: InsertBelrobexComponentType: time in method: {0} ms", Stopwatch.ElapsedMilliseconds);
 
                 // The id is read from compt after SubmitChanges, which fills in the generated key.
                 return compt.Component_Type_Id;
@@ -493,7 +493,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 Stopwatch.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ExceptionError, "InsertBelrobexComponentType", e.Message));
-                Logging.Write(KnownTracer.Database, TracingLevel.ERROR, "InsertBelrobexComponentType : {0}", e.Message + " " + ((e.InnerException == null) ? "" : e.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertBelrobexComponentType : {0}", e.Message + " " + ((e.InnerException == null) ? "" : e.InnerException.ToString()));
             }
             return -1;
         }
@@ -504,7 +504,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <param name="compTypeId">Compont type ID</param>
         public Belrobex_Component_Type GetBelrobexComponentType(int contextId, int compTypeId, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.Database, TracingLevel.DEBUG, "GetBelrobexComponentType");
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetBelrobexComponentType");
             Stopwatch Stopwatch = Stopwatch.StartNew();
             try
             {
@@ -521,7 +521,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 {
                     Belrobex_Component_Type node = q[0];
                     Stopwatch.Stop();
-                    Logging.Write(KnownTracer.Database, TracingLevel.DEBUG, "DB: GetBelrobexComponentType: time in method: {0} ms", Stopwatch.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Debug, "DB: GetBelrobexComponentType: time in method: {0} ms", Stopwatch.ElapsedMilliseconds);
                     return node;
                 }
                 else
@@ -531,7 +531,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     // Callers cannot tell this null apart from an exception by the return value
                     // alone.
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.RequestedComponentTypeNotFound));
-                    Logging.Write(KnownTracer.Database, TracingLevel.ERROR, "GetBelrobexComponentType", "Requested componenttype not found");
+                    Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetBelrobexComponentType", "Requested componenttype not found");
                     return null;
                 }
             }
@@ -539,7 +539,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 Stopwatch.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ExceptionError, "GetBelrobexComponentType", e.Message));
-                Logging.Write(KnownTracer.Database, TracingLevel.ERROR, "GetBelrobexComponentType : {0}", e.Message + " " + ((e.InnerException == null) ? "" : e.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetBelrobexComponentType : {0}", e.Message + " " + ((e.InnerException == null) ? "" : e.InnerException.ToString()));
             }
 
             return null;
@@ -551,7 +551,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <param name="compTypeId">Component Type Id</param>
         public void DeleteComponentType(int contextId, Int32 compTypeId, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.Database, TracingLevel.DEBUG, "DeleteComponentType");
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "DeleteComponentType");
             Stopwatch Stopwatch = Stopwatch.StartNew();
             try
             {
@@ -573,13 +573,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // Deletions take effect only here. Any exception is caught and added to result.
                 db.SubmitChanges();
                 Stopwatch.Stop();
-                Logging.Write(KnownTracer.Database, TracingLevel.DEBUG, "DB: DeleteComponentType: time in method: {0} ms", Stopwatch.ElapsedMilliseconds);
+                Logging.Write(KnownTracer.Database, TracingLevel.Debug, "DB: DeleteComponentType: time in method: {0} ms", Stopwatch.ElapsedMilliseconds);
             }
             catch (Exception e)
             {
                 Stopwatch.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ExceptionError, "DeleteComponentType", e.Message));
-                Logging.Write(KnownTracer.Database, TracingLevel.ERROR, "DeleteComponentType : {0}", e.Message + " " + ((e.InnerException == null) ? "" : e.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteComponentType : {0}", e.Message + " " + ((e.InnerException == null) ? "" : e.InnerException.ToString()));
             }
         }
         #endregion

@@ -214,7 +214,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public List<Belrobex_Group> GetAllGroups(int contextId, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.METHOD, "GetAllGroups");
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetAllGroups");
 
             try
             {
@@ -225,7 +225,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 {
                     var groups = from aGroupInBelrobex_GroupTable in ctx.Belrobex_Groups select aGroupInBelrobex_GroupTable;
 
-                    Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.METHOD, "GetAllGroups");
+                    Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetAllGroups");
                     // ToList runs the query now, while the context is valid, instead of deferring
                     // it to the caller.
                     return groups.ToList();
@@ -234,7 +234,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_INVAILD_PARAMETER, "GetAllGroups", ex.Message));
-                Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "GetAllGroups", ex.Message);
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllGroups", ex.Message);
             }
 
             return null;
@@ -248,7 +248,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public List<Belrobex_Group> GetAllGroupsWithData(int contextId, out Dictionary<Belrobex_Group, List<Belrobex_Networkelement>> groupNodeList,
          out Dictionary<Belrobex_Group, List<Belrobex_Group>> groupGroupList, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.METHOD, "GetAllGroupsData");
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetAllGroupsData");
             // Assigned before the try so that both out parameters are set on every return and
             // throw path.
             groupNodeList = new Dictionary<Belrobex_Group, List<Belrobex_Networkelement>>();
@@ -289,7 +289,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_INVAILD_PARAMETER, "GetAllGroupsData", e.Message));
-                Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "GetAllGroupsData", e.Message);
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllGroupsData", e.Message);
             }
             // Reached when no context is obtained or an exception is caught. Callers get null,
             // while the out maps keep whatever was added before the failure.
@@ -304,7 +304,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public Dictionary<int, string> GetAllGroupsWithDataIds(int contextId, out Dictionary<int, List<int>> groupNodeIdList,
          out Dictionary<int, List<int>> groupGroupIdsList, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.METHOD, "GetAllGroupsWithDataIds");
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetAllGroupsWithDataIds");
             groupNodeIdList = new Dictionary<int, List<int>>();
             groupGroupIdsList = new Dictionary<int, List<int>>();
             // Created before the try so the final return always has a non-null map.
@@ -344,7 +344,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_INVAILD_PARAMETER, "GetAllGroupsWithDataIds", e.Message));
-                Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "GetAllGroupsWithDataIds", e.Message);
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllGroupsWithDataIds", e.Message);
             }
             // Also reached after an error or when no context is obtained. The returned map can be
             // empty or partial, so callers must check result.Success rather than rely on the

@@ -25,7 +25,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <returns>Returns a result if successful</returns>          
         public int AddGroup(int contextId, Belrobex_Group group, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.Datalayer, TracingLevel.INFO, "AddGroup");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "AddGroup");
             try
             {
                 ConfigDatabaseDataContext ctx = this.GetDatabaseContext(contextId, ref result);
@@ -46,7 +46,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTIONHANDLER, "AddGroup", ex.Message));
-                Logging.Write(KnownTracer.Datalayer, TracingLevel.ERROR, "AddGroup", ex.Message);
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "AddGroup", ex.Message);
                 return -1;
             }
         }
@@ -60,7 +60,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <param name="result">The result.</param>
         public void RenameGroup(int contextId, Belrobex_Group changedGroup, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.Datalayer, TracingLevel.INFO, "RenameGroup");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "RenameGroup");
             try
             {
                 ConfigDatabaseDataContext ctx = this.GetDatabaseContext(contextId, ref result);
@@ -82,7 +82,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTIONHANDLER, "RenameGroup", ex.Message));
-                Logging.Write(KnownTracer.Datalayer, TracingLevel.ERROR, "RenameGroup", ex.Message);
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "RenameGroup", ex.Message);
             }
         }
 
@@ -96,7 +96,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <param name="result">The result.</param>
         public void InsertNodesInGroup(int contextId, int groupId, List<int> nodeIds, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.Datalayer, TracingLevel.INFO, "InsertNodesInGroup");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "InsertNodesInGroup");
             try
             {
                 ConfigDatabaseDataContext ctx = this.GetDatabaseContext(contextId, ref result);
@@ -132,7 +132,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTIONHANDLER, "InsertNodesInGroup", ex.Message));
-                Logging.Write(KnownTracer.Datalayer, TracingLevel.ERROR, "InsertNodesInGroup", ex.Message);
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertNodesInGroup", ex.Message);
             }
         }
 
@@ -147,7 +147,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public List<Belrobex_Networkelement> GetNodesFromGroup(int contextId, int groupId, ref MethodResult result)
         {
             List<Belrobex_Networkelement> nodeList = new List<Belrobex_Networkelement>();
-            Logging.Write(KnownTracer.Datalayer, TracingLevel.INFO, "GetNodesFromGroup");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "GetNodesFromGroup");
             try
             {
                 ConfigDatabaseDataContext ctx = this.GetDatabaseContext(contextId, ref result);
@@ -164,7 +164,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTIONHANDLER, "GetNodesFromGroup", ex.Message));
-                Logging.Write(KnownTracer.Datalayer, TracingLevel.ERROR, "GetNodesFromGroup", ex.Message);
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetNodesFromGroup", ex.Message);
             }
 
             return nodeList;
@@ -180,7 +180,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <param name="result">The result.</param>
         public void RemoveNodesFromGroup(int contextId, int groupId, List<int> nodeIds, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.Datalayer, TracingLevel.INFO, "RemoveNodesFromGroup");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "RemoveNodesFromGroup");
             try
             {
                 ConfigDatabaseDataContext ctx = this.GetDatabaseContext(contextId, ref result);
@@ -212,7 +212,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTIONHANDLER, "RemoveNodesFromGroup", ex.Message));
-                Logging.Write(KnownTracer.Datalayer, TracingLevel.ERROR, "RemoveNodesFromGroup", ex.Message);
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "RemoveNodesFromGroup", ex.Message);
             }
         }
 
@@ -225,7 +225,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <param name="result">The result.</param>
         public void DeleteGroup(int contextId, int groupId, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.Datalayer, TracingLevel.INFO, "DeleteGroup");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "DeleteGroup");
             try
             {
                 ConfigDatabaseDataContext ctx = this.GetDatabaseContext(contextId, ref result);
@@ -249,7 +249,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTIONHANDLER, "DeleteGroup", ex.Message));
-                Logging.Write(KnownTracer.Datalayer, TracingLevel.ERROR, "DeleteGroup", ex.Message);
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteGroup", ex.Message);
             }
         }
 
@@ -263,7 +263,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public List<Belrobex_Group> GetGroupsContainingNode(int contextId, int nodeId, ref MethodResult result)
         {
             List<Belrobex_Group> groupList = new List<Belrobex_Group>();
-            Logging.Write(KnownTracer.Datalayer, TracingLevel.INFO, "GetGroupsContainingNode");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "GetGroupsContainingNode");
             try
             {
                 ConfigDatabaseDataContext ctx = this.GetDatabaseContext(contextId, ref result);
@@ -279,7 +279,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTIONHANDLER, "GetGroupsContainingNode", ex.Message));
-                Logging.Write(KnownTracer.Datalayer, TracingLevel.ERROR, "GetGroupsContainingNode", ex.Message);
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetGroupsContainingNode", ex.Message);
             }
 
             return groupList;
@@ -297,7 +297,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <param name="result">The result.</param>
         public void InsertGroupsInGroup(int contextId, int parentGroupId, List<int> groupIds, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.Datalayer, TracingLevel.INFO, "InsertGroupsInGroup");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "InsertGroupsInGroup");
             try
             {
                 ConfigDatabaseDataContext ctx = this.GetDatabaseContext(contextId, ref result);
@@ -329,7 +329,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTIONHANDLER, "InsertGroupsInGroup", ex.Message));
-                Logging.Write(KnownTracer.Datalayer, TracingLevel.ERROR, "InsertGroupsInGroup", ex.Message);
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertGroupsInGroup", ex.Message);
             }
         }
 
@@ -343,7 +343,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <param name="result">The result.</param>
         public void RemoveGroupsFromGroup(int contextId, int parentGroupId, List<int> groupIds, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.Datalayer, TracingLevel.INFO, "RemoveGroupsFromGroup");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "RemoveGroupsFromGroup");
             try
             {
                 ConfigDatabaseDataContext ctx = this.GetDatabaseContext(contextId, ref result);
@@ -372,7 +372,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTIONHANDLER, "RemoveGroupsFromGroup", ex.Message));
-                Logging.Write(KnownTracer.Datalayer, TracingLevel.ERROR, "RemoveGroupsFromGroup", ex.Message);
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "RemoveGroupsFromGroup", ex.Message);
             }
         }
 
@@ -387,7 +387,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public List<Belrobex_Group> GetGroupsFromGroup(int contextId, int parentGroupId, ref MethodResult result)
         {
             List<Belrobex_Group> groupList = new List<Belrobex_Group>();
-            Logging.Write(KnownTracer.Datalayer, TracingLevel.INFO, "GetGroupsFromGroup");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "GetGroupsFromGroup");
             try
             {
                 ConfigDatabaseDataContext ctx = this.GetDatabaseContext(contextId, ref result);
@@ -403,7 +403,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTIONHANDLER, "GetGroupsFromGroup", ex.Message));
-                Logging.Write(KnownTracer.Datalayer, TracingLevel.ERROR, "GetGroupsFromGroup", ex.Message);
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetGroupsFromGroup", ex.Message);
             }
 
             return groupList;
@@ -420,7 +420,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public List<Belrobex_Group> GetGroupsContainingGroup(int contextId, int groupId, ref MethodResult result)
         {
             List<Belrobex_Group> groupList = new List<Belrobex_Group>();
-            Logging.Write(KnownTracer.Datalayer, TracingLevel.INFO, "GetGroupsContainingGroup");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "GetGroupsContainingGroup");
             try
             {
                 ConfigDatabaseDataContext ctx = this.GetDatabaseContext(contextId, ref result);
@@ -436,7 +436,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTIONHANDLER, "GetGroupsContainingGroup", ex.Message));
-                Logging.Write(KnownTracer.Datalayer, TracingLevel.ERROR, "GetGroupsContainingGroup", ex.Message);
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetGroupsContainingGroup", ex.Message);
             }
 
             return groupList;
@@ -466,7 +466,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     ctx.SubmitChanges();
 
                     timer.Stop();
-                    Logging.Write(KnownTracer.Datalayer, TracingLevel.INFO, "DB: InsertConnection: time in method: {0} ms", timer.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: InsertConnection: time in method: {0} ms", timer.ElapsedMilliseconds);
 
                     // Connection_Id holds the generated key only after SubmitChanges; read before
                     // that it would not be the stored id. -1 means the context could not be
@@ -485,7 +485,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTIONHANDLER, "InsertConnection", ex.Message));
                 // The inner exception is added to the log text because the database error detail
                 // often sits there, not in the outer message; result only gets the outer message.
-                Logging.Write(KnownTracer.Datalayer, TracingLevel.ERROR, "InsertConnection : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertConnection : {0}",
                                 ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return -1;
             }
@@ -515,7 +515,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     if(connections.Count > 0)
                     {
                         timer.Stop();
-                        Logging.Write(KnownTracer.Datalayer, TracingLevel.INFO, "DB: GetConnection: time in method: {0} ms", timer.ElapsedMilliseconds);
+                        Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetConnection: time in method: {0} ms", timer.ElapsedMilliseconds);
 
                         return connections[0];
                     }
@@ -526,7 +526,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         // apart from a database exception, which is reported with
                         // DB_EXCEPTIONHANDLER.
                         result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_FAILEDGETTINGEXTERNALLAN));
-                        Logging.Write(KnownTracer.Datalayer, TracingLevel.ERROR, "GetConnection", "Requested external lan not found");
+                        Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetConnection", "Requested external lan not found");
                         return null;
                     }
                 }
@@ -542,7 +542,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTIONHANDLER, "GetConnection", ex.Message));
                 // Same logging of the inner exception as in InsertConnection; null is returned on
                 // both a missing context and an exception.
-                Logging.Write(KnownTracer.Datalayer, TracingLevel.ERROR, "GetConnection : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetConnection : {0}",
                                 ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return null;
             }
@@ -563,7 +563,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                 if (result.Success && ctx != null)
                 {
-                    Logging.Write(KnownTracer.Datalayer, TracingLevel.INFO, "DB: DeleteProtocolTypeDeleteConnection");
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: DeleteProtocolTypeDeleteConnection");
                     // The stored procedure does the delete in the database; no check is made that
                     // the connection existed, so an unknown id is not reported as an error by this
                     // method.
@@ -575,14 +575,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     ctx.SubmitChanges();
 
                     timer.Stop();
-                    Logging.Write(KnownTracer.Datalayer, TracingLevel.INFO, "DB: DeleteConnection: time in method: {0} ms", timer.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: DeleteConnection: time in method: {0} ms", timer.ElapsedMilliseconds);
                 }
             }
             catch (Exception ex)
             {
                 timer.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTIONHANDLER, "DeleteConnection", ex.Message));
-                Logging.Write(KnownTracer.Datalayer, TracingLevel.ERROR, "DeleteConnection : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteConnection : {0}",
                                 ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
@@ -625,7 +625,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     ctx.SubmitChanges();
 
                     timer.Stop();
-                    Logging.Write(KnownTracer.Datalayer, TracingLevel.INFO, "DB: JoinConnectionAndService: time in method: {0} ms", timer.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: JoinConnectionAndService: time in method: {0} ms", timer.ElapsedMilliseconds);
 
                     // The link id is only filled in after SubmitChanges has written the row and
                     // the generated key is read back. No check is made for an existing link with
@@ -642,7 +642,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 timer.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTIONHANDLER, "JoinConnectionAndService", ex.Message));
-                Logging.Write(KnownTracer.Datalayer, TracingLevel.ERROR, "JoinConnectionAndService : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "JoinConnectionAndService : {0}",
                                 ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return -1;
             }
@@ -689,14 +689,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     ctx.SubmitChanges();
 
                     timer.Stop();
-                    Logging.Write(KnownTracer.Datalayer, TracingLevel.INFO, "DB: UnJoinConnectionAndService: time in method: {0} ms", timer.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: UnJoinConnectionAndService: time in method: {0} ms", timer.ElapsedMilliseconds);
                 }
             }
             catch (Exception ex)
             {
                 timer.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTIONHANDLER, "UnJoinConnectionAndService", ex.Message));
-                Logging.Write(KnownTracer.Datalayer, TracingLevel.ERROR, "UnJoinConnectionAndService : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "UnJoinConnectionAndService : {0}",
                                 ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
@@ -738,7 +738,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     .ToList();
 
             timer.Stop();
-            Logging.Write(KnownTracer.Datalayer, TracingLevel.INFO, "DB: GetJoinedConnections: time in method: {0} ms", timer.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetJoinedConnections: time in method: {0} ms", timer.ElapsedMilliseconds);
             return myList;
         }
 
@@ -772,14 +772,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 List<Belrobex_Connection> connectionList = CacheManager.GetTableFromCache<Belrobex_Connection>(contextId, loadOptions, ref result).ToList();
 
                 timer.Stop();
-                Logging.Write(KnownTracer.Datalayer, TracingLevel.INFO, "DB: GetAllConnections: time in method: {0} ms", timer.ElapsedMilliseconds);
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetAllConnections: time in method: {0} ms", timer.ElapsedMilliseconds);
                 return connectionList;
             }
             catch (Exception ex)
             {
                 timer.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTIONHANDLER, "GetAllConnections", ex.Message));
-                Logging.Write(KnownTracer.Datalayer, TracingLevel.ERROR, "GetAllConnections : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllConnections : {0}",
                                 ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 // Returns null on failure while the group readers return an empty list, so callers
                 // of this method have to check for null.
@@ -798,7 +798,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <param name="result">The result.</param>
         public void SelectAllByValue<T>(int contextId, string columnName, string searchtext, ref ICollection<T> tbl, ref MethodResult result) where T : class
         {
-            Logging.Write(KnownTracer.Datalayer, TracingLevel.INFO, "SelectAllByValue");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "SelectAllByValue");
             Stopwatch timer = Stopwatch.StartNew();
             try
             {
@@ -815,13 +815,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     .ToList();
 
                 timer.Stop();
-                Logging.Write(KnownTracer.Datalayer, TracingLevel.INFO, "DB: SelectAllByValue: time in method: {0} ms", timer.ElapsedMilliseconds);
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: SelectAllByValue: time in method: {0} ms", timer.ElapsedMilliseconds);
             }
             catch (Exception ex)
             {
                 timer.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTIONHANDLER, "SelectAllByValue", ex.Message));
-                Logging.Write(KnownTracer.Datalayer, TracingLevel.ERROR, "SelectAllByValue : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllByValue : {0}",
                                 ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }

@@ -18,7 +18,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public void SelectByPK<T>(int contextId, string id, ref T outclass, ref MethodResult result)
             where T : class
         {
-            Logging.Write(KnownTracer.Database, TracingLevel.DETAIL, "SelectByPK");
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "SelectByPK");
 
             var sw = Stopwatch.StartNew();
 
@@ -43,7 +43,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                                                      // the logged time covers only the table load, not
                                                      // the full scan.
                                                      sw.Stop();
-                                                     Logging.Write(KnownTracer.Database, TracingLevel.DETAIL,
+                                                     Logging.Write(KnownTracer.Database, TracingLevel.Debug,
                                                                    "DB: SelectByPK: time in method: {0} ms",
                                                                    sw.ElapsedMilliseconds);
                                                      // Keys are compared as strings, so an int key 7
@@ -56,7 +56,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.METHOD_FAILED, new object[] { "SelectByPK", ex.Message }));
-                Logging.Write(KnownTracer.Database, TracingLevel.ERROR, "SelectByPK error {0}  : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectByPK error {0}  : {0}",
                               ex.Message + " " +
                               (ex.InnerException != null
                                    ? ex.InnerException.ToString()
@@ -72,7 +72,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public void SelectByPK<T>(ConfigDatabaseDataContext ctx, string id, ref T outclass, ref MethodResult result)
             where T : class
         {
-            Logging.Write(KnownTracer.Database, TracingLevel.DETAIL, "SelectByPK");
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "SelectByPK");
 
             var sw = Stopwatch.StartNew();
 
@@ -89,7 +89,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                                                  {
                                                      var val = t.GetType().GetProperty(pk).GetValue(t, null).ToString();
                                                      sw.Stop();
-                                                     Logging.Write(KnownTracer.Database, TracingLevel.DETAIL,
+                                                     Logging.Write(KnownTracer.Database, TracingLevel.Debug,
                                                                    "DB: SelectByPK: time in method: {0} ms",
                                                                    sw.ElapsedMilliseconds);
                                                      return val.ToString() == id.ToString();
@@ -99,7 +99,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.METHOD_FAILED, new object[] { "SelectByPK", ex.Message }));
-                Logging.Write(KnownTracer.Database, TracingLevel.ERROR, "SelectByPK error {0}  : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectByPK error {0}  : {0}",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
@@ -111,7 +111,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public void SelectUniqueByColumcValue<T>(int contextId, string columnName, string searchtext, ref T outclass, ref MethodResult result)
             where T : class
         {
-            Logging.Write(KnownTracer.Database, TracingLevel.DETAIL, "SelectUniqueByColumcValue");
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "SelectUniqueByColumcValue");
 
             var sw = Stopwatch.StartNew();
 
@@ -128,7 +128,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                                                      // value in any row, throws here.
                                                      var val = t.GetType().GetProperty(columnName).GetValue(t, null).ToString();
                                                      sw.Stop();
-                                                     Logging.Write(KnownTracer.Database, TracingLevel.DETAIL,
+                                                     Logging.Write(KnownTracer.Database, TracingLevel.Debug,
                                                                    "DB: SelectUniqueByColumcValue: time in method: {0} ms",
                                                                    sw.ElapsedMilliseconds);
                                                      return val.ToString() == searchtext.ToString();
@@ -138,7 +138,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.METHOD_FAILED, new object[] { "SelectUniqueByColumcValue", ex.Message }));
-                Logging.Write(KnownTracer.Database, TracingLevel.ERROR, "SelectUniqueByColumcValue error {0}  : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectUniqueByColumcValue error {0}  : {0}",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
@@ -150,7 +150,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public void Remove<T>(int contextId, T item, ref MethodResult result)
             where T : class
         {
-            Logging.Write(KnownTracer.Database, TracingLevel.DETAIL, "Remove");
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "Remove");
 
             var sw = Stopwatch.StartNew();
 
@@ -169,14 +169,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 ctx.SubmitChanges();
 
                 sw.Stop();
-                Logging.Write(KnownTracer.Database, TracingLevel.DETAIL,
+                Logging.Write(KnownTracer.Database, TracingLevel.Debug,
                               "DB: Remove: time in method: {0} ms", sw.ElapsedMilliseconds);
             }
             catch (Exception ex)
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.METHOD_FAILED, new object[] { "Remove", ex.Message }));
-                Logging.Write(KnownTracer.Database, TracingLevel.ERROR, "Remove error {0}  : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "Remove error {0}  : {0}",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
 
                 // The context may still hold the pending change after a failure, so it is
@@ -192,7 +192,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public void Update<T>(int contextId, T item, ref MethodResult result)
             where T : class
         {
-            Logging.Write(KnownTracer.Database, TracingLevel.DETAIL, "Update");
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "Update");
 
             var sw = Stopwatch.StartNew();
 
@@ -222,14 +222,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 ctx.SubmitChanges();
 
                 sw.Stop();
-                Logging.Write(KnownTracer.Database, TracingLevel.DETAIL,
+                Logging.Write(KnownTracer.Database, TracingLevel.Debug,
                               "DB: Update: time in method: {0} ms", sw.ElapsedMilliseconds);
             }
             catch (Exception ex)
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.METHOD_FAILED, new object[] { "Update", ex.Message }));
-                Logging.Write(KnownTracer.Database, TracingLevel.ERROR, "Update error {0}  : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "Update error {0}  : {0}",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
 
                 // Refreshed for the same reason as in Remove, so a failed change is not submitted

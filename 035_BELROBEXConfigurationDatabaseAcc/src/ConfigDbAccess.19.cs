@@ -685,7 +685,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         // The only path that returns null. No exception is raised, so callers must
                         // test the returned handler or the error in result.
                         result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyNotSupported));
-                        Logging.Write(KnownTracer.ConfigDatabaseAccess, TracingLevel.WARNING, "Invalid PropertyHandler");
+                        Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Invalid PropertyHandler");
                         break;
                 }
 
@@ -761,7 +761,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         private void RefreshContext()
         {
-            Logging.Write(KnownTracer.ConfigDatabaseAccess, TracingLevel.TRACE, "RefreshContext");
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "RefreshContext");
             if (context != null)
             {
                 context.Connection.Close();
@@ -844,11 +844,11 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             else
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.failedToCreateTransactionContextId));
-                Logging.Write(KnownTracer.ConfigDatabaseAccess, TracingLevel.WARNING, "CreateTransaction error {0} ", "DestroyTransactionContext failed because of non existing TransactionContext Id");
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "CreateTransaction error {0} ", "DestroyTransactionContext failed because of non existing TransactionContext Id");
             }
 
             stopWatch.Stop();
-            Logging.Write(KnownTracer.ConfigDatabaseAccess, TracingLevel.TRACE, "DestroyTransactionContext (contextId {0}). Time = {1}", contextId, stopWatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "DestroyTransactionContext (contextId {0}). Time = {1}", contextId, stopWatch.ElapsedMilliseconds);
         }
 
         /// <summary>
@@ -878,10 +878,10 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             else
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.failedToCreateTransactionContextId));
-                Logging.Write(KnownTracer.ConfigDatabaseAccess, TracingLevel.WARNING, "CommitTransactionContext error {0} ", "CommitTransactionContext failed because of non existing TransactionContext Id");
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "CommitTransactionContext error {0} ", "CommitTransactionContext failed because of non existing TransactionContext Id");
             }
             stopWatch.Stop();
-            Logging.Write(KnownTracer.ConfigDatabaseAccess, TracingLevel.TRACE, "CommitTransactionContext (contextId {0}). Time = {1}", contextId, stopWatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "CommitTransactionContext (contextId {0}). Time = {1}", contextId, stopWatch.ElapsedMilliseconds);
         }
 
         /// <summary>
@@ -906,11 +906,11 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             else
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.failedToCreateTransactionContextId));
-                Logging.Write(KnownTracer.ConfigDatabaseAccess, TracingLevel.WARNING, "CreateTransaction error {0} ", "DestroyTransactionContext failed because of non existing TransactionContext Id");
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "CreateTransaction error {0} ", "DestroyTransactionContext failed because of non existing TransactionContext Id");
             }
 
             stopWatch.Stop();
-            Logging.Write(KnownTracer.ConfigDatabaseAccess, TracingLevel.TRACE, "RollbackTransactionContext (contextId {0}). Time = {1}", contextId, stopWatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "RollbackTransactionContext (contextId {0}). Time = {1}", contextId, stopWatch.ElapsedMilliseconds);
         }
         #endregion
     }

@@ -34,7 +34,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 	                if (results.Count != 0)
 	                {
 		                sw.Stop();
-		                Common.Logging.Write (Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "DB: GetAccessExtLan: time in method: {0} ms", sw.ElapsedMilliseconds);
+		                Common.Logging.Write (Common.KnownTracer.Database, Common.TracingLevel.Information, "DB: GetAccessExtLan: time in method: {0} ms", sw.ElapsedMilliseconds);
 
 		                return results[0];
 	                }
@@ -43,7 +43,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
 	                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.REQUESTED_L2_SERVICE_NOT_FOUND));
 
-	                Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+	                Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
 		                "GetAccessExtLan", "Requested L2 service not found");
 
 	                return null;
@@ -58,7 +58,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 	            sw.Stop();
 				result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "GetAccessExtLan", error.Message));
 
-				Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+				Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
 	                "GetAccessExtLan : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
 
                 return null;
@@ -87,7 +87,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     }
                     dataContext.SubmitChanges();
                     sw.Stop();
-                    Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "DB: DeleteAccessExtLan: time in method: {0} ms", sw.ElapsedMilliseconds);
+                    Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Information, "DB: DeleteAccessExtLan: time in method: {0} ms", sw.ElapsedMilliseconds);
                 }
             }
             catch (Exception error)
@@ -95,7 +95,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 	            sw.Stop();
                 result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "DeleteAccessExtLan", error.Message));
 
-                Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+                Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
                     "DeleteAccessExtLan : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
             }
         }
@@ -115,7 +115,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     var listOfItems = compiledGetAllAccessExtLans.Invoke(dataContext).ToList();
 
                     sw.Stop();
-                    Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "DB: GetAllAccessExtLans: time in method: {0} ms", sw.ElapsedMilliseconds);
+                    Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Information, "DB: GetAllAccessExtLans: time in method: {0} ms", sw.ElapsedMilliseconds);
 
                     return listOfItems;
                 }
@@ -129,7 +129,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 				sw.Stop();
                 result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "Belrobex_Accessexternallan", error.Message));
 
-                Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+                Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
                     "Belrobex_Accessexternallan : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
 
                 return null;
@@ -152,7 +152,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     dataContext.Belrobex_Northbound_Counters.InsertOnSubmit(northboundCounter);
                     dataContext.SubmitChanges();
                     sw.Stop ();
-					Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "DB: InsertNorthboundCounter: time in method: {0} ms", sw.ElapsedMilliseconds);
+					Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Information, "DB: InsertNorthboundCounter: time in method: {0} ms", sw.ElapsedMilliseconds);
                     // The id is read after SubmitChanges, because the key is only filled in once
                     // the insert has reached the database. Before the submit it still holds the
                     // value the caller passed in.
@@ -169,7 +169,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // time here includes the logging. The value is not written anywhere, though.
                 result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "InsertNorthboundCounter", error.Message));
 
-                Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+                Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
                     "InsertNorthboundCounter : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
                 
 				sw.Stop();
@@ -189,7 +189,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // list, and it also gets an empty list after an exception, never null.
                 var northboundCounters = CacheManager.GetTableFromCache<Belrobex_Northbound_Counter>(contextId,ref result).Where(i => i.Lnk_Belrobex_NetworkElements == networkElementId).ToList();
 				sw.Stop();
-				Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "DB: GetAllNorthBoundCountersOfNetworkElement: time in method: {0} ms", sw.ElapsedMilliseconds);
+				Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Information, "DB: GetAllNorthBoundCountersOfNetworkElement: time in method: {0} ms", sw.ElapsedMilliseconds);
 				return northboundCounters;
             }
             catch (Exception error)
@@ -197,7 +197,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 				sw.Stop();
 	            result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "GetAllNorthBoundCountersOfNetworkElement", error.Message));
 
-	            Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+	            Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
 		            "GetAllNorthBoundCountersOfNetworkElement : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
 
                 return new List<Belrobex_Northbound_Counter>();
@@ -221,13 +221,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 if (northboundCountersList.Count != 0)
                 {
 	                sw.Stop();
-					Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "DB: GetNorthBoundCounterById: time in method: {0} ms", sw.ElapsedMilliseconds);
+					Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Information, "DB: GetNorthBoundCounterById: time in method: {0} ms", sw.ElapsedMilliseconds);
 	                return northboundCountersList[0];
                 }
                 
 				result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.REQUESTED_NORTHBOUND_COUNTER_NOT_FOUND));
 
-				Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+				Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
 	                "GetNorthBoundCounterById", "Requested northbound counter not found");
 				sw.Stop();
                 
@@ -237,7 +237,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "GetNorthBoundCounterById", error.Message));
 
-	            Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+	            Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
 		            "GetNorthBoundCounterById : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
 				sw.Stop();
                 return null;
@@ -264,14 +264,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     }
                     dataContext.SubmitChanges();
                     sw.Stop();
-					Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "DB: DeleteNorthBoundCounter: time in method: {0} ms", sw.ElapsedMilliseconds);
+					Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Information, "DB: DeleteNorthBoundCounter: time in method: {0} ms", sw.ElapsedMilliseconds);
                 }
             }
             catch (Exception error)
             {
                 result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "DeleteNorthBoundCounter", error.Message));
 
-                Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+                Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
                     "DeleteNorthBoundCounter : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
 				sw.Stop();
             }
@@ -285,7 +285,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
 	        // This entry log is written before the timer starts, so it is not included in the time
 	        // logged later.
-	        Common.Logging.Write (Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "InsertBelrobexMasterBootDaemon");
+	        Common.Logging.Write (Common.KnownTracer.Database, Common.TracingLevel.Information, "InsertBelrobexMasterBootDaemon");
             var sw = Stopwatch.StartNew();
             try
             {
@@ -296,7 +296,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     dataContext.Belrobex_Masterbootdaemons.InsertOnSubmit(masterBootdaemon);
                     dataContext.SubmitChanges();
                     sw.Stop();
-					Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "DB: InsertBelrobexMasterBootDaemon: time in method: {0} ms", sw.ElapsedMilliseconds);
+					Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Information, "DB: InsertBelrobexMasterBootDaemon: time in method: {0} ms", sw.ElapsedMilliseconds);
 	                return masterBootdaemon.MasterBootDaemon_Id;
                 }
 
@@ -308,7 +308,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "InsertBelrobexMasterBootDaemon", error.Message));
 
-                Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+                Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
                     "InsertBelrobexMasterBootDaemon : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
 
 				sw.Stop();
@@ -322,7 +322,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public Belrobex_Masterbootdaemon GetBelrobexMasterBootDaemon(int contextId, int masterBootdaemonId, ref Common.MethodResult result)
         {
-	        Common.Logging.Write (Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "GetBelrobexMasterBootDaemon");
+	        Common.Logging.Write (Common.KnownTracer.Database, Common.TracingLevel.Information, "GetBelrobexMasterBootDaemon");
 
             var sw = Stopwatch.StartNew();
             try
@@ -337,14 +337,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     if (masterBootDaemonList.Count != 0)
                     {
 	                    sw.Stop();
-						Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "DB: GetBelrobexMasterBootDaemon: time in method: {0} ms", sw.ElapsedMilliseconds);
+						Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Information, "DB: GetBelrobexMasterBootDaemon: time in method: {0} ms", sw.ElapsedMilliseconds);
 	                    return masterBootDaemonList[0];
                     }
 
 	                sw.Stop();
 					result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.REQUESTED_MASTERBOOTDAEMON_NOT_FOUND));
 
-					Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+					Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
 		                "GetBelrobexMasterBootDaemon", "Requested MasterBootDaemon not found");
 
                     return null;
@@ -359,7 +359,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 				sw.Stop ();
                 result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "GetBelrobexMasterBootDaemon", error.Message));
 
-				Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+				Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
 					"GetBelrobexMasterBootDaemon : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
 
                 return null;
@@ -372,7 +372,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public void DeleteMasterBootDaemon(int contextId, int masterBootDaemonId, ref Common.MethodResult result)
         {
-	        Common.Logging.Write (Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "DeleteMasterBootDaemon");
+	        Common.Logging.Write (Common.KnownTracer.Database, Common.TracingLevel.Information, "DeleteMasterBootDaemon");
             var sw = Stopwatch.StartNew();
             try
             {
@@ -387,7 +387,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     }
                     dataContext.SubmitChanges();
                     sw.Stop();
-					Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "DB: DeleteMasterBootDaemon: time in method: {0} ms", sw.ElapsedMilliseconds);
+					Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Information, "DB: DeleteMasterBootDaemon: time in method: {0} ms", sw.ElapsedMilliseconds);
                 }
             }
             catch (Exception error)
@@ -395,7 +395,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 	            sw.Stop();
                 result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "DeleteMasterBootDaemon", error.Message));
 
-	            Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+	            Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
 		            "DeleteMasterBootDaemon : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
             }
         }
@@ -407,7 +407,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public void ModifyMasterBootDaemon(int contextId, int masterBootDaemonId, string lanIpAddress, string dcnIpAddress, string nodeIpAddress, string backupDcnIpAddress, string backupNodeIpAddress, bool running, ref Common.MethodResult result)
         {
-	        Common.Logging.Write (Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "ModifyMasterBootDaemon");
+	        Common.Logging.Write (Common.KnownTracer.Database, Common.TracingLevel.Information, "ModifyMasterBootDaemon");
             var sw = Stopwatch.StartNew();
             try
             {
@@ -430,7 +430,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         dataContext.SubmitChanges();
                     }
                     sw.Stop();
-					Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "DB: ModifyMasterBootDaemon: time in method: {0} ms", sw.ElapsedMilliseconds);
+					Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Information, "DB: ModifyMasterBootDaemon: time in method: {0} ms", sw.ElapsedMilliseconds);
                 }
             }
             catch (Exception error)
@@ -438,7 +438,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 	            sw.Stop();
                 result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "ModifyMasterBootDaemon", error.Message));
 
-	            Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+	            Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
 		            "ModifyMasterBootDaemon : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
             }
         }
@@ -449,7 +449,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public void MasterBootDaemonChangeRunning(int contextId, int masterBootDaemonId, bool running, ref Common.MethodResult result)
         {
-	        Common.Logging.Write (Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "MasterBootDaemonChangeRunning");
+	        Common.Logging.Write (Common.KnownTracer.Database, Common.TracingLevel.Information, "MasterBootDaemonChangeRunning");
             var sw = Stopwatch.StartNew();
             try
             {
@@ -464,7 +464,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         dataContext.SubmitChanges();
                     }
                     sw.Stop();
-					Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "DB: MasterBootDaemonChangeRunning: time in method: {0} ms", sw.ElapsedMilliseconds);
+					Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Information, "DB: MasterBootDaemonChangeRunning: time in method: {0} ms", sw.ElapsedMilliseconds);
                 }
             }
             catch (Exception error)
@@ -472,7 +472,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 	            sw.Stop();
                 result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "MasterBootDaemonChangeRunning", error.Message));
 
-	            Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+	            Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
 		            "MasterBootDaemonChangeRunning : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
             }
         }
@@ -492,7 +492,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     var listOfDaemons = compiledGetAllMasterBootDaemons.Invoke(dataContext).ToList();
 
                     sw.Stop();
-                    Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "DB: GetAllMasterBootDaemons: time in method: {0} ms", sw.ElapsedMilliseconds);
+                    Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Information, "DB: GetAllMasterBootDaemons: time in method: {0} ms", sw.ElapsedMilliseconds);
 
                     return listOfDaemons;
                 }
@@ -507,7 +507,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 	            sw.Stop();
                 result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "GetAllMasterBootDaemons", error.Message));
 
-	            Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+	            Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
 		            "GetAllMasterBootDaemons : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
 
                 return null;
@@ -528,7 +528,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 var context = GetDatabaseContext(contextId, ref result);
                 if (result.Success && context != null)
                 {
-	                Common.Logging.Write (Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "ClearMeasuredModel: clearing via stored procedure");
+	                Common.Logging.Write (Common.KnownTracer.Database, Common.TracingLevel.Information, "ClearMeasuredModel: clearing via stored procedure");
 	                context.Sp_DeleteMeasuredModel (timeStamp);
 					// Setting StoredProcedureExecuted before SubmitChanges marks the context as
 					// having run the delete procedure, so the submit that follows commits that
@@ -542,13 +542,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "ClearMeasuredModel", error.Message));
 
-                Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+                Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
                     "ClearMeasuredModel : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
             }
             finally
             {
 	            sw.Stop ();
-				Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "ClearMeasuredModel : elapsed time {0}", sw.ElapsedMilliseconds);
+				Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Information, "ClearMeasuredModel : elapsed time {0}", sw.ElapsedMilliseconds);
             }
         }
 
@@ -569,7 +569,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     dataContext.Belrobex_Measurements.InsertOnSubmit(measurement);
                     dataContext.SubmitChanges();
                     sw.Stop ();
-					Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "DB: InsertMeasurement: time in method: {0} ms", sw.ElapsedMilliseconds);
+					Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Information, "DB: InsertMeasurement: time in method: {0} ms", sw.ElapsedMilliseconds);
 
                     // Measurement_Id is filled in by SubmitChanges, so reading it before the
                     // submit would not give the stored key.
@@ -585,7 +585,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "InsertMeasurement", error.Message));
 
-                Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+                Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
                     "InsertMeasurement : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
                 sw.Stop();
                 return -1;
@@ -611,7 +611,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     }
                     dataContext.SubmitChanges();
                     sw.Stop();
-					Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "DB: DeleteMeasurement: time in method: {0} ms", sw.ElapsedMilliseconds);
+					Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Information, "DB: DeleteMeasurement: time in method: {0} ms", sw.ElapsedMilliseconds);
                 }
                 else
                 {
@@ -624,7 +624,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 sw.Stop();
                 result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "DeleteMeasurement", error.Message));
 
-                Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+                Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
                     "DeleteMeasurement : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
             }
         }
@@ -646,7 +646,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     var measurements = compiledGetMeasurements.Invoke(dataContext).ToList();
 
                     sw.Stop();
-                    Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.INFO, "DB: GetAllMeasurements: time in method: {0} ms", sw.ElapsedMilliseconds);
+                    Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Information, "DB: GetAllMeasurements: time in method: {0} ms", sw.ElapsedMilliseconds);
                     
 					return measurements;
                 }
@@ -663,7 +663,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 sw.Stop();
                 result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "GetAllMeasurements", error.Message));
 
-                Common.Logging.Write(Common.KnownTracer.Configuration, Common.TracingLevel.ERROR,
+                Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
                     "GetAllMeasurements : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
                 
 				return new List<Belrobex_Measurement>();

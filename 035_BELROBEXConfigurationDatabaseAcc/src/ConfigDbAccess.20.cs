@@ -24,7 +24,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			int contextId, 
 			ref MethodResult result)
 		{
-			Logging.Write(KnownTracer.DATABASECONFIGURATIONACCESS, TracingLevel.VERBOSE, "GetGuiConfig");
+			Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetGuiConfig");
 
 			try
 			{
@@ -59,7 +59,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			catch (Exception e)
 			{
 				result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION, new object[] { "GetGuiConfig", e.Message }));
-				Logging.Write(KnownTracer.DATABASECONFIGURATIONACCESS, TracingLevel.WARNING, "GetGuiConfig : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetGuiConfig : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 
 				return null;
 			}
@@ -75,7 +75,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			Belrobex_Gui_Setting gui_setting, 
 			ref MethodResult result)
 		{
-			Logging.Write(KnownTracer.DATABASECONFIGURATIONACCESS, TracingLevel.VERBOSE, "UpdateGuiSettings"); 
+			Logging.Write(KnownTracer.Database, TracingLevel.Debug, "UpdateGuiSettings"); 
 
 			try
 			{
@@ -91,7 +91,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 					else 
 					{
 						result.AddErrorCode(new DBMethodResult(DBErrorCode.NO_RESULT));
-						Logging.Write(KnownTracer.DATABASECONFIGURATIONACCESS, TracingLevel.WARNING, "UpdateGuiSettings", "Requested setting not found");
+						Logging.Write(KnownTracer.Database, TracingLevel.Warning, "UpdateGuiSettings", "Requested setting not found");
 					}
 
 				}
@@ -99,7 +99,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			catch (Exception e)
 			{
 				result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION, new object[] { "UpdateGuiSettings", e.Message }));
-				Logging.Write(KnownTracer.DATABASECONFIGURATIONACCESS, TracingLevel.WARNING, "UpdateGuiSettings : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "UpdateGuiSettings : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 			}
 		}
 
@@ -116,7 +116,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			ComponentType componentType,
 			ref MethodResult result)
 		{
-			Logging.Write(KnownTracer.DATABASECONFIGURATIONACCESS, TracingLevel.VERBOSE, "InsertBelrobexComponent");
+			Logging.Write(KnownTracer.Database, TracingLevel.Debug, "InsertBelrobexComponent");
 
 			ConfigDatabaseDataContext dataContext = GetDatabaseContext(contextId, ref result);
 
@@ -127,7 +127,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 				if (naming.Count > 0)
 				{
 					result.AddErrorCode(new DBMethodResult(DBErrorCode.COMPONENT_ALREADY_EXIST, new object[] { comp.Comp_Name }));
-					Logging.Write(KnownTracer.DATABASECONFIGURATIONACCESS, TracingLevel.WARNING, "InsertBelrobexComponent", "Component already exist {0} {1}", comp.Comp_Name);
+					Logging.Write(KnownTracer.Database, TracingLevel.Warning, "InsertBelrobexComponent", "Component already exist {0} {1}", comp.Comp_Name);
 					return -1;
 				}
 
@@ -145,7 +145,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 				}
 						
 				result.AddErrorCode(new DBMethodResult(DBErrorCode.COMPONENT_TYPE_NOT_FOUND));
-				Logging.Write(KnownTracer.DATABASECONFIGURATIONACCESS, TracingLevel.WARNING, "InsertBelrobexComponent", "Requested component type not found");
+				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "InsertBelrobexComponent", "Requested component type not found");
 				return -1;
 			}
 
@@ -162,7 +162,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			int compId,
 			ref MethodResult result)
 		{
-			Logging.Write(KnownTracer.DATABASECONFIGURATIONACCESS, TracingLevel.VERBOSE, "GetBelrobexComponent");  
+			Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetBelrobexComponent");  
 
 			try
 			{
@@ -174,14 +174,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 				}
 
 				result.AddErrorCode(new DBMethodResult(DBErrorCode.COMPONENT_NOT_FOUND));
-				Logging.Write(KnownTracer.DATABASECONFIGURATIONACCESS, TracingLevel.WARNING, "GetBelrobexComponent", "Requested component not found");
+				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetBelrobexComponent", "Requested component not found");
 
 				return null;
 			}
 			catch (Exception e)
 			{
 				result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION, new object[]{ "GetBelrobexComponent", e.Message }));
-				Logging.Write(KnownTracer.DATABASECONFIGURATIONACCESS, TracingLevel.WARNING, "GetBelrobexComponent : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetBelrobexComponent : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 
 				return null;
 			}
@@ -193,7 +193,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		/// </summary>
 		public void DeleteComponent(int contextId, int compId, ref MethodResult result)
 		{
-			Logging.Write(KnownTracer.DATABASECONFIGURATIONACCESS, TracingLevel.VERBOSE, "DeleteComponent");
+			Logging.Write(KnownTracer.Database, TracingLevel.Debug, "DeleteComponent");
 			
 			try
 			{
@@ -211,7 +211,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			catch (Exception e)
 			{
 				result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION, new object[]{ "DeleteComponent", e.Message }));
-				Logging.Write(KnownTracer.DATABASECONFIGURATIONACCESS, TracingLevel.WARNING, "DeleteComponent : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "DeleteComponent : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 			}
 		}
 
@@ -223,7 +223,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			string componentShortName,
 			ref MethodResult result)
 		{
-			Logging.Write(KnownTracer.DATABASECONFIGURATIONACCESS, TracingLevel.VERBOSE, "GetConfiguredServerComponent");  
+			Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetConfiguredServerComponent");  
 
 			ConfigDatabaseDataContext dataContext = GetDatabaseContext(-1, ref result);
 
@@ -251,7 +251,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			ref ICollection<Belrobex_Component> tbl,
 			ref MethodResult result)
 		{
-			Logging.Write(KnownTracer.DATABASECONFIGURATIONACCESS, TracingLevel.VERBOSE, "GetConfiguredElementManagers"); 
+			Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetConfiguredElementManagers"); 
 
 			List<Belrobex_Component> componentTable = CacheManager.GetTableFromCache<Belrobex_Component>(-1, null, i =>
 				i.Belrobex_Component_Type.Component_ShortName == ComponentType.RESOURCEMANAGER.ToString()
@@ -275,7 +275,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			ref ICollection<Belrobex_Component> tbl,
 			ref MethodResult result)
 		{
-			Logging.Write(KnownTracer.DATABASECONFIGURATIONACCESS, TracingLevel.VERBOSE, "GetConfiguredOmsComponents"); 
+			Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetConfiguredOmsComponents"); 
 
 			ConfigDatabaseDataContext dataContext = GetDatabaseContext(-1, ref result);
 
@@ -293,7 +293,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			ref ICollection<Belrobex_Component> tbl,
 			ref MethodResult result)
 		{
-			Logging.Write(KnownTracer.DATABASECONFIGURATIONACCESS, TracingLevel.VERBOSE, "GetConfiguredNetworkMonitors"); 
+			Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetConfiguredNetworkMonitors"); 
 
 			List<Belrobex_Component> componentTable = CacheManager.GetTableFromCache<Belrobex_Component>(-1, null, i =>
 				i.Belrobex_Component_Type.Component_ShortName == ComponentType.NETWORKMONITOR.ToString()
@@ -313,7 +313,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			ref ICollection<Belrobex_Component> tbl,
 			ref MethodResult result)
 		{
-			Logging.Write(KnownTracer.DATABASECONFIGURATIONACCESS, TracingLevel.VERBOSE, "GetConfiguredAlarmServers"); 
+			Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetConfiguredAlarmServers"); 
 
 			ConfigDatabaseDataContext dataContext = GetDatabaseContext(-1, ref result);
 
@@ -330,7 +330,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		public Belrobex_Component GetConfiguredLogServer(
 			ref MethodResult result)
 		{
-			Logging.Write(KnownTracer.DATABASECONFIGURATIONACCESS, TracingLevel.VERBOSE, "GetConfiguredLogServer"); 
+			Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetConfiguredLogServer"); 
 
 			List<Belrobex_Component> tbl = CacheManager.GetTableFromCache<Belrobex_Component>(-1, null, i =>
 				i.Belrobex_Component_Type.Component_ShortName == ComponentType.LOGSERVER.ToString(), ref result);
@@ -351,7 +351,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		public Belrobex_Component GetConfiguredAlarmServer(
 			ref MethodResult result)
 		{
-			Logging.Write(KnownTracer.DATABASECONFIGURATIONACCESS, TracingLevel.VERBOSE, "GetConfiguredAlarmServer"); 
+			Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetConfiguredAlarmServer"); 
 
 			ConfigDatabaseDataContext dataContext = GetDatabaseContext(-1, ref result);
 
@@ -377,7 +377,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		public Belrobex_Component GetConfiguredInventoryManager(
 			ref MethodResult result)
 		{
-			Logging.Write(KnownTracer.DATABASECONFIGURATIONACCESS, TracingLevel.VERBOSE, "GetConfiguredInventoryManager"); 
+			Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetConfiguredInventoryManager"); 
 
 			List<Belrobex_Component> tbl = CacheManager.GetTableFromCache<Belrobex_Component>(-1, null, i =>
 				i.Belrobex_Component_Type.Component_ShortName == ComponentType.INVENTORYMANAGER.ToString(), ref result);
@@ -395,7 +395,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		public Belrobex_Component GetConfiguredFtpServer(
 			ref MethodResult result)
 		{
-			Logging.Write(KnownTracer.DATABASECONFIGURATIONACCESS, TracingLevel.VERBOSE, "GetConfiguredFtpServer"); 
+			Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetConfiguredFtpServer"); 
 
 			List<Belrobex_Component> tbl = 
 				CacheManager.GetTableFromCache<Belrobex_Component>(-1, null, i =>
@@ -413,7 +413,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		public Belrobex_Component GetConfiguredNetWorkConfigurator(
 			ref MethodResult result)
 		{
-			Logging.Write(KnownTracer.DATABASECONFIGURATIONACCESS, TracingLevel.VERBOSE, "GetConfiguredNetWorkConfigurator"); 
+			Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetConfiguredNetWorkConfigurator"); 
 
 			List<Belrobex_Component> tbl = CacheManager.GetTableFromCache<Belrobex_Component>(-1, null, i =>
 				i.Belrobex_Component_Type.Component_ShortName == ComponentType.NWMCONFIGURATOR.ToString(), ref result);
@@ -429,7 +429,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
         public Belrobex_Component GetConfiguredSNMPNorthbound(ref MethodResult result)
         {
-            Logging.Write(KnownTracer.DATABASECONFIGURATIONACCESS, TracingLevel.VERBOSE, "GetConfiguredSNMPNorthbound"); 
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetConfiguredSNMPNorthbound"); 
 
        		ConfigDatabaseDataContext dataContext = GetDatabaseContext(-1, ref result);
 
@@ -451,7 +451,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
         public Belrobex_Component GetConfiguredUMA(ref MethodResult result)
         {
-            Logging.Write(KnownTracer.DATABASECONFIGURATIONACCESS, TracingLevel.VERBOSE, "GetConfiguredUMA"); 
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetConfiguredUMA"); 
 
 			List<Belrobex_Component> tbl = CacheManager.GetTableFromCache<Belrobex_Component>(-1, null, i =>
 				i.Belrobex_Component_Type.Component_ShortName == ComponentType.UMA.ToString(), ref result);
@@ -491,7 +491,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 				}
 			}
 
-			Logging.Write(KnownTracer.DATABASEACCESS, TracingLevel.WARNING, "GetTransactionsContexts failed : readlock timeout");
+			Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetTransactionsContexts failed : readlock timeout");
 			return null;
 		}
 
@@ -519,7 +519,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 				}
 			}
 
-			Logging.Write(KnownTracer.DATABASEACCESS, TracingLevel.WARNING, "AddToTransactionContexts failed : writelock timeout");
+			Logging.Write(KnownTracer.Database, TracingLevel.Warning, "AddToTransactionContexts failed : writelock timeout");
 			return -1;
 		}
 		
@@ -542,7 +542,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			}
 			else
 			{
-				Logging.Write(KnownTracer.DATABASEACCESS, TracingLevel.WARNING, "RemoveFromTransactionContexts failed : writelock timeout");
+				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "RemoveFromTransactionContexts failed : writelock timeout");
 			}
 		}
 
@@ -564,7 +564,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 					dataContext.SubmitChanges();
 
 					sw.Stop();
-					Logging.Write(KnownTracer.DATABASECONFIGURATIONACCESS, TracingLevel.VERBOSE, "DB: InsertService: time in method: {0} ms", sw.ElapsedMilliseconds);
+					Logging.Write(KnownTracer.Database, TracingLevel.Debug, "DB: InsertService: time in method: {0} ms", sw.ElapsedMilliseconds);
 					
 					return serv.Service_Id;
 				}
@@ -576,7 +576,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			{
 				sw.Stop();
 				result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION, new object[]{ "InsertService", e.Message }));
-				Logging.Write(KnownTracer.DATABASECONFIGURATIONACCESS, TracingLevel.WARNING, "InsertService : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "InsertService : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 
 				return -1;
 			}
@@ -597,14 +597,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 				if (tbl.Count > 0)
 				{
 					sw.Stop();
-					Logging.Write(KnownTracer.DATABASECONFIGURATIONACCESS, TracingLevel.VERBOSE, "DB: GetService: time in method: {0} ms", sw.ElapsedMilliseconds);
+					Logging.Write(KnownTracer.Database, TracingLevel.Debug, "DB: GetService: time in method: {0} ms", sw.ElapsedMilliseconds);
 					
 					return tbl[0];
 				}
 
 				sw.Stop();
 				result.AddErrorCode(new DBMethodResult(DBErrorCode.SERVICE_NOT_FOUND));
-				Logging.Write(KnownTracer.DATABASECONFIGURATIONACCESS, TracingLevel.WARNING, "GetService", "Requested L2 service not found");
+				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetService", "Requested L2 service not found");
 
 				return null;
 			}
@@ -612,7 +612,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			{
 				sw.Stop();
 				result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION, new object[]{ "GetService", e.Message }));
-				Logging.Write(KnownTracer.DATABASECONFIGURATIONACCESS, TracingLevel.WARNING, "GetService : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetService : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 
 				return null;
 			}
@@ -635,7 +635,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
 				if (result.Success && dataContext != null)
 				{
-					Logging.Write(KnownTracer.DATABASECONFIGURATIONACCESS, TracingLevel.VERBOSE, "DB: DeleteService");
+					Logging.Write(KnownTracer.Database, TracingLevel.Debug, "DB: DeleteService");
 
 					dataContext.Sp_DeleteService(servId);
 					// The flag must be set to true before SubmitChanges so that the stored
@@ -645,14 +645,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 					dataContext.SubmitChanges();
 
 					sw.Stop();
-					Logging.Write(KnownTracer.DATABASECONFIGURATIONACCESS, TracingLevel.VERBOSE, "DB: DeleteService: time in method: {0} ms", sw.ElapsedMilliseconds);
+					Logging.Write(KnownTracer.Database, TracingLevel.Debug, "DB: DeleteService: time in method: {0} ms", sw.ElapsedMilliseconds);
 				}
 			}
 			catch (Exception e)
 			{
 				sw.Stop();
 				result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION, new object[]{ "DeleteService", e.Message }));
-				Logging.Write(KnownTracer.DATABASECONFIGURATIONACCESS, TracingLevel.WARNING, "DeleteService : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "DeleteService : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 			}
 			finally
 			{

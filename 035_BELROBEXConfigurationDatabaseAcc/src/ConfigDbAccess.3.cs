@@ -15,7 +15,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public Belrobex_Measurement GetMeasurement(int contextId, long measurementId, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Performance, "GetMeasurement");
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetMeasurement");
             Stopwatch sw = Stopwatch.StartNew();
             try
             {
@@ -32,14 +32,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     if (measurements.Count != 0)
                     {
                         sw.Stop();
-                        Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Performance, "DB: GetMeasurement: time in method: {0} ms", sw.ElapsedMilliseconds);
+                        Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetMeasurement: time in method: {0} ms", sw.ElapsedMilliseconds);
                         return measurements[0];
                     }
                     else
                     {
                         sw.Stop();
                         result.AddErrorCode(new DBMethodResult(DBErrorCode.NoObjectReturned));
-                        Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Warning, "GetMeasurement", "Requested measurement not found");
+                        Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetMeasurement", "Requested measurement not found");
                         return null;
                     }
                 }
@@ -54,7 +54,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.StoredProceduresFailed, "GetMeasurement", ex.Message));
-                Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Warning, "GetMeasurement : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetMeasurement : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 return null;
             }
         }
@@ -78,7 +78,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     _db.SubmitChanges();
                     sw.Stop();
 
-                    Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Performance, "DB: InsertMeasurement: time in method: {0} ms", sw.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: InsertMeasurement: time in method: {0} ms", sw.ElapsedMilliseconds);
                     // This must stay after SubmitChanges. Reading Result_Id before the submit
                     // would give the value the caller passed in, not the stored one.
                     return measurementResult.Result_Id; 
@@ -93,7 +93,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.StoredProceduresFailed, "InsertMeasurement", ex.Message));
-                Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Warning, "InsertMeasurement : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "InsertMeasurement : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 sw.Stop();
                 return -1;
             }
@@ -124,7 +124,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     _db.SubmitChanges();
                     sw.Stop();
 
-                    Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Performance, "DB: DeleteMeasurementResult: time in method: {0} ms", sw.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: DeleteMeasurementResult: time in method: {0} ms", sw.ElapsedMilliseconds);
                 }
                 else
                 {
@@ -136,7 +136,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.StoredProceduresFailed, "DeleteMeasurementResult", ex.Message));
-                Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Warning, "DeleteMeasurementResult : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "DeleteMeasurementResult : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
             }
         }
 
@@ -146,7 +146,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public List<Belrobex_Measurement_Result> GetAllMeasurementResultsForMeasurement(int contextId, long measurementId, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Performance, "GetMeasurementGetAllMeasurementResultsForMeasurement");
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetMeasurementGetAllMeasurementResultsForMeasurement");
             Stopwatch sw = Stopwatch.StartNew();
             try
             {
@@ -156,14 +156,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 {
                     List<Belrobex_Measurement_Result> results = compiledGetMeasurementResultsForMeasurement(_db, measurementId).ToList();
                     sw.Stop();
-                    Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Performance, "DB: GetAllMeasurementResultsForMeasurement: time in method: {0} ms", sw.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetAllMeasurementResultsForMeasurement: time in method: {0} ms", sw.ElapsedMilliseconds);
                     return results;
                 }
                 else
                 {
                     sw.Stop();
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.QueryFailed, "GetAllMeasurementResultsForMeasurement"));
-                    Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Warning, "GetAllMeasurementResultsForMeasurement", "Requested measurement not found");
+                    Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetAllMeasurementResultsForMeasurement", "Requested measurement not found");
                     return null;
                 }
             }
@@ -171,7 +171,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.StoredProceduresFailed, "GetAllMeasurementResultsForMeasurement", ex.Message));
-                Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Warning, "GetAllMeasurementResultsForMeasurement : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetAllMeasurementResultsForMeasurement : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 return null;
             }
         }
@@ -197,14 +197,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     if (results.Count != 0)
                     {
                         sw.Stop();
-                        Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Performance, "DB: GetMeasurementResult: time in method: {0} ms", sw.ElapsedMilliseconds);
+                        Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetMeasurementResult: time in method: {0} ms", sw.ElapsedMilliseconds);
                         return results[0];
                     }
                     else
                     {
                         sw.Stop();
                         result.AddErrorCode(new DBMethodResult(DBErrorCode.NoObjectReturned));
-                        Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Warning, "GetMeasurementResult", "Requested measurement result not found");
+                        Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetMeasurementResult", "Requested measurement result not found");
                         return null;
                     }
                 }
@@ -219,7 +219,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.StoredProceduresFailed, "GetMeasurementResult", ex.Message));
-                Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Warning, "GetMeasurementResult : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetMeasurementResult : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 return null;
             }
         }
@@ -258,19 +258,19 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     else
                     {
                         result.AddErrorCode(new DBMethodResult(DBErrorCode.StoredProceduresFailed, "UpdateMeasurementResult"));
-                        Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Warning, "UpdateMeasurementResult");
+                        Logging.Write(KnownTracer.Database, TracingLevel.Warning, "UpdateMeasurementResult");
                     }
                 }
                 else
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.StoredProceduresFailed, "UpdateMeasurementResult"));
-                    Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Warning, "UpdateMeasurementResult");
+                    Logging.Write(KnownTracer.Database, TracingLevel.Warning, "UpdateMeasurementResult");
                 }
             }
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.StoredProceduresFailed, "UpdateMeasurementResult", ex.Message));
-                Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Warning, "UpdateMeasurementResult : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "UpdateMeasurementResult : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
             }
         }
 
@@ -294,7 +294,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     _db.SubmitChanges();
                     sw.Stop();
 
-                    Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Performance, "DB: InsertMeasurementLinkedElement: time in method: {0} ms", sw.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: InsertMeasurementLinkedElement: time in method: {0} ms", sw.ElapsedMilliseconds);
                     return measurementLinkedElement.Measurement_Link_Id; 
                 }
                 else
@@ -308,7 +308,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.StoredProceduresFailed, "InsertMeasurementLinkedElement", ex.Message));
-                Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Warning, "InsertMeasurementLinkedElement : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "InsertMeasurementLinkedElement : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 return -1;
             }
         }
@@ -336,7 +336,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     _db.SubmitChanges();
                     sw.Stop();
 
-                    Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Performance, "DB: DeleteMeasurementLinkedElement: time in method: {0} ms", sw.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: DeleteMeasurementLinkedElement: time in method: {0} ms", sw.ElapsedMilliseconds);
 
                 }
                 else
@@ -349,7 +349,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.StoredProceduresFailed, "DeleteMeasurementLinkedElement", ex.Message));
-                Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Warning, "DeleteMeasurementLinkedElement : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "DeleteMeasurementLinkedElement : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
             }
         }
 
@@ -374,14 +374,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     if (measurementLinkedElements.Count != 0)
                     {
                         sw.Stop();
-                        Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Performance, "DB: GetMeasurementLinkedElement: time in method: {0} ms", sw.ElapsedMilliseconds);
+                        Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetMeasurementLinkedElement: time in method: {0} ms", sw.ElapsedMilliseconds);
                         return measurementLinkedElements[0];
                     }
                     else
                     {
                         sw.Stop();
                         result.AddErrorCode(new DBMethodResult(DBErrorCode.NoObjectReturned));
-                        Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Warning, "GetMeasurementLinkedElement", "Requested measurement result not found");
+                        Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetMeasurementLinkedElement", "Requested measurement result not found");
                         return null;
                     }
                 }
@@ -396,7 +396,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.StoredProceduresFailed, "GetMeasurementLinkedElement", ex.Message));
-                Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Warning, "GetMeasurementLinkedElement : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetMeasurementLinkedElement : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 return null;
             }
         }
@@ -419,7 +419,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 {
                     List<Belrobex_Measurement_Linked_Element> measurementLinkedElements = compiledGetMeasurementLinkedElementByLnkMeasurement(_db, measurementLinkedElementId).ToList();
 
-                    Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Performance, "DB: GetMeasurementLinkedElement: time in method: {0} ms", sw.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetMeasurementLinkedElement: time in method: {0} ms", sw.ElapsedMilliseconds);
                     return measurementLinkedElements;
                 }
                 else
@@ -432,7 +432,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.StoredProceduresFailed, "GetMeasurementLinkedElement", ex.Message));
-                Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Warning, "GetMeasurementLinkedElement : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetMeasurementLinkedElement : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 return null;
             }
         }
@@ -457,7 +457,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     _db.SubmitChanges();
                     sw.Stop();
 
-                    Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Performance, "DB: InsertServiceType: time in method: {0} ms", sw.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: InsertServiceType: time in method: {0} ms", sw.ElapsedMilliseconds);
                     return servType.Service_Type_Id;
                 }
                 else
@@ -469,7 +469,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.StoredProceduresFailed, "InsertServiceType", ex.Message));
-                Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Warning, "InsertServiceType : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "InsertServiceType : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 sw.Stop();
                 return -1;
             }
@@ -482,7 +482,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public Belrobex_Service_Type GetServiceType(int contextId, int serviceTypeId, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Performance, "GetServiceType");
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetServiceType");
             Stopwatch sw = Stopwatch.StartNew();
             try
             {
@@ -495,14 +495,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     if (serivceTypes.Count != 0)
                     {
                         sw.Stop();
-                        Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Performance, "DB: GetServiceType: time in method: {0} ms", sw.ElapsedMilliseconds);
+                        Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetServiceType: time in method: {0} ms", sw.ElapsedMilliseconds);
                         return serivceTypes[0];
                     }
                     else
                     {
                         sw.Stop();
                         result.AddErrorCode(new DBMethodResult(DBErrorCode.NoObjectReturned));
-                        Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Warning, "GetServiceType", "Requested Service not found");
+                        Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetServiceType", "Requested Service not found");
                         return null;
                     }
                 }
@@ -516,7 +516,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.StoredProceduresFailed, "GetServiceType", ex.Message));
-                Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Warning, "GetServiceType : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetServiceType : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 return null;
             }
         }
@@ -528,7 +528,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public Belrobex_Service_Type GetServiceTypeByName(int contextId, string serviceTypeName, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Performance, "GetServiceTypeByName");
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetServiceTypeByName");
             Stopwatch sw = Stopwatch.StartNew();
             try
             {
@@ -541,14 +541,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     if (serivceTypes.Count != 0)
                     {
                         sw.Stop();
-                        Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Performance, "DB: GetServiceTypeByName: time in method: {0} ms", sw.ElapsedMilliseconds);
+                        Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetServiceTypeByName: time in method: {0} ms", sw.ElapsedMilliseconds);
                         return serivceTypes[0];
                     }
                     else
                     {
                         sw.Stop();
                         result.AddErrorCode(new DBMethodResult(DBErrorCode.NoObjectReturned));
-                        Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Warning, "GetServiceTypeByName", "Requested Service not found");
+                        Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetServiceTypeByName", "Requested Service not found");
                         return null;
                     }
                 }
@@ -562,7 +562,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.StoredProceduresFailed, "GetServiceTypeByName", ex.Message));
-                Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Warning, "GetServiceTypeByName : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetServiceTypeByName : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 return null;
             }
         }
@@ -581,7 +581,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                 if (result.Success && _db != null)
                 {
-                    Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Performance, "DB: DeleteServiceType");
+                    Logging.Write(KnownTracer.Database, TracingLevel.Debug, "DB: DeleteServiceType");
 
                     // The procedure call comes first. StoredProcedureExecuted is then set on the
                     // context before SubmitChanges, so the submit runs with that flag already
@@ -591,14 +591,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     _db.SubmitChanges();
                     sw.Stop();
 
-                    Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Performance, "DB: DeleteServiceType: time in method: {0} ms", sw.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: DeleteServiceType: time in method: {0} ms", sw.ElapsedMilliseconds);
                 }
             }
             catch (Exception ex)
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.StoredProceduresFailed, "DeleteServiceType", ex.Message));
-                Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Warning, "DeleteServiceType : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "DeleteServiceType : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
             }
         }
 
@@ -618,7 +618,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     List<Belrobex_Service_Type> types = compiledGetServiceTypes(_db).ToList();
                     sw.Stop();
                    
-                    Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Performance, "DB: GetAllServiceTypes: time in method: {0} ms", sw.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetAllServiceTypes: time in method: {0} ms", sw.ElapsedMilliseconds);
                     return types;
                 }
                 else
@@ -631,7 +631,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.StoredProceduresFailed, "GetAllServiceTypes", ex.Message));
-                Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Warning, "GetAllServiceTypes : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetAllServiceTypes : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 return new List<Belrobex_Service_Type>();
             }
         }
@@ -662,7 +662,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         // the method returns before InsertOnSubmit, so the passed object is never
                         // attached to the context.
                         result.AddErrorCode(new DBMethodResult(DBErrorCode.TransactioIncomplieted, guiView.View_Name));
-                        Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Warning, "InsertGuiView", "View already exist {0} {1}", guiView.View_Name);
+                        Logging.Write(KnownTracer.Database, TracingLevel.Warning, "InsertGuiView", "View already exist {0} {1}", guiView.View_Name);
                         return -1;
                     }
                     else
@@ -681,7 +681,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.StoredProceduresFailed, "InsertGuiView", ex.Message));
-                Logging.Write(KnownTracer.BELROBEXDb, TracingLevel.Warning, "InsertGuiView : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "InsertGuiView : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 return -1;
             }
         }

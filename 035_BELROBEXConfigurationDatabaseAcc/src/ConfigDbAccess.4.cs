@@ -36,21 +36,21 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     {
                         result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
                             new object[] { "UpdateGuiViewBackGroundSettings" }));
-                        Logging.Write(KnownTracer.DataBase, TracingLevel.TIME, "UpdateGuiViewBackGroundSettings");
+                        Logging.Write(KnownTracer.Database, TracingLevel.Debug, "UpdateGuiViewBackGroundSettings");
                     }
                 }
                 else
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
                         new object[] { "UpdateGuiViewBackGroundSettings" }));
-                    Logging.Write(KnownTracer.DataBase, TracingLevel.TIME, "UpdateGuiViewBackGroundSettings");
+                    Logging.Write(KnownTracer.Database, TracingLevel.Debug, "UpdateGuiViewBackGroundSettings");
                 }
             }
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
                     new object[] { "UpdateGuiViewBackGroundSettings", ex.Message}));
-                Logging.Write(KnownTracer.DataBase, TracingLevel.TIME, "UpdateGuiViewBackGroundSettings : {0}", new []{ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")});
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "UpdateGuiViewBackGroundSettings : {0}", new []{ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")});
             }
         }
 
@@ -85,7 +85,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
                     new object[] { "SetDefaultGuiView", ex.Message }));
-                Logging.Write(KnownTracer.DataBase, TracingLevel.TIME, "SetDefaultGuiView : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "SetDefaultGuiView : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
             }
         }
 
@@ -111,7 +111,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
                     new object[] { "ResetDefaultGuiView", ex.Message }));
-                Logging.Write(KnownTracer.DataBase, TracingLevel.TIME, "ResetDefaultGuiView : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ResetDefaultGuiView : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
             }
         }
 
@@ -144,7 +144,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
                     new object[] { "GetDefaultGuiView: {0}", ex.Message }));
-                Logging.Write(KnownTracer.DataBase, TracingLevel.TIME, "GetDefaultGuiView : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetDefaultGuiView : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
                 return null;
             }
         }
@@ -168,7 +168,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                     databaseContext.SubmitChanges();
                     sw.Stop();
-                    Logging.Write(KnownTracer.DataBase, TracingLevel.DIAG, "DB: DeleteGuiView: time in method: {0} ms", new object[] { sw.ElapsedMilliseconds });
+                    Logging.Write(KnownTracer.Database, TracingLevel.Debug, "DB: DeleteGuiView: time in method: {0} ms", new object[] { sw.ElapsedMilliseconds });
                 }
             }
             catch (Exception ex)
@@ -176,7 +176,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
                     new object[] { "DeleteGuiView", ex.Message }));
-                Logging.Write(KnownTracer.DataBase, TracingLevel.TIME, "DeleteGuiView : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteGuiView : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
             }
         }
 
@@ -199,7 +199,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         databaseContext.SubmitChanges();
                     }
                     sw.Stop();
-                    Logging.Write(KnownTracer.DataBase, TracingLevel.DIAG, "DB: RenameGuiView: time in method: {0} ms", new object[] { sw.ElapsedMilliseconds });
+                    Logging.Write(KnownTracer.Database, TracingLevel.Debug, "DB: RenameGuiView: time in method: {0} ms", new object[] { sw.ElapsedMilliseconds });
                 }
             }
             catch (Exception ex)
@@ -207,7 +207,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
                     new object[] { "RenameGuiView", ex.Message }));
-                Logging.Write(KnownTracer.DataBase, TracingLevel.TIME, "RenameGuiView : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "RenameGuiView : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
             }
         }
 
@@ -227,11 +227,11 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     if (guiViews.Count != 0)
                     {
                         sw.Stop();
-                        Logging.Write(KnownTracer.DataBase, TracingLevel.DIAG, "DB: GetGuiViewById: time in method: {0} ms", new object[] { sw.ElapsedMilliseconds });
+                        Logging.Write(KnownTracer.Database, TracingLevel.Debug, "DB: GetGuiViewById: time in method: {0} ms", new object[] { sw.ElapsedMilliseconds });
                         return guiViews[0];
                     }
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.ELEMENT_NOT_FOUND));
-                    Logging.Write(KnownTracer.DataBase, TracingLevel.TIME, "GetGuiViewById", new []{"Requested Element not found"});
+                    Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetGuiViewById", new []{"Requested Element not found"});
                     sw.Stop();
                     return null;
                 }
@@ -243,7 +243,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
                     new object[] { "GetGuiViewById", ex.Message }));
-                Logging.Write(KnownTracer.DataBase, TracingLevel.TIME, "GetGuiViewById : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetGuiViewById : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
                 return null;
             }
         }
@@ -263,11 +263,11 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     if (guiViews.Count != 0)
                     {
                         sw.Stop();
-                        Logging.Write(KnownTracer.DataBase, TracingLevel.DIAG, "DB: GetGuiViewByName: time in method: {0} ms", new object[] { sw.ElapsedMilliseconds });
+                        Logging.Write(KnownTracer.Database, TracingLevel.Debug, "DB: GetGuiViewByName: time in method: {0} ms", new object[] { sw.ElapsedMilliseconds });
                         return guiViews[0];
                     }
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.REQUESTED_ELEMENT_NOT_FOUND));
-                    Logging.Write(KnownTracer.DataBase, TracingLevel.TIME, "GetGuiViewByName", new []{"Requested Element not found"});
+                    Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetGuiViewByName", new []{"Requested Element not found"});
                     sw.Stop();
                     return null;
                 }
@@ -279,7 +279,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
                     new object[] { "GetGuiViewByName", ex.Message }));
-                Logging.Write(KnownTracer.DataBase, TracingLevel.TIME, "GetGuiViewByName : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetGuiViewByName : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
                 return null;
             }
         }
@@ -321,7 +321,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR, new object[] { "getGuiViewNodeByGuiViewId", ex.Message }));
-                Logging.Write(KnownTracer.DataBase, TracingLevel.TIME, "getGuiViewNodeByGuiViewId : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "getGuiViewNodeByGuiViewId : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
             }
         }
 
@@ -359,7 +359,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR, new object[] { "GetGuiViewGroupsByGuiViewId", ex.Message }));
-                Logging.Write(KnownTracer.DataBase, TracingLevel.TIME, "GetGuiViewGroupsByGuiViewId : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetGuiViewGroupsByGuiViewId : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
             }
         }
 
@@ -384,7 +384,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
                     new object[] { "GetAllGuiViews", ex.Message }));
-                Logging.Write(KnownTracer.DataBase, TracingLevel.TIME, "GetAllGuiViews : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllGuiViews : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
                 return null;
             }
         }
@@ -419,7 +419,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
                     new object[] { "InsertGuiViewNode", ex.Message }));
-                Logging.Write(KnownTracer.DataBase, TracingLevel.TIME, "InsertGuiViewNode : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertGuiViewNode : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
                 return -1;
             }
         }
@@ -448,7 +448,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
                     new object[] { "InsertGuiViewGroup", ex.Message }));
-                Logging.Write(KnownTracer.DataBase, TracingLevel.TIME, "InsertGuiViewGroup : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertGuiViewGroup : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
                 return -1;
             }
         }
@@ -479,7 +479,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                     databaseContext.SubmitChanges();
                     sw.Stop();
-                    Logging.Write(KnownTracer.DataBase, TracingLevel.DIAG, "DB: DeleteGuiViewNodes: time in method: {0} ms", new object[] { sw.ElapsedMilliseconds });
+                    Logging.Write(KnownTracer.Database, TracingLevel.Debug, "DB: DeleteGuiViewNodes: time in method: {0} ms", new object[] { sw.ElapsedMilliseconds });
                 }
             }
             catch (Exception ex)
@@ -488,7 +488,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
                     new object[] { "DeleteGuiViewNodes", ex.Message }));
-                Logging.Write(KnownTracer.DataBase, TracingLevel.TIME, "DeleteGuiViewNodes : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteGuiViewNodes : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
             }
         }
 
@@ -514,7 +514,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                     databaseContext.SubmitChanges();
                     sw.Stop();
-                    Logging.Write(KnownTracer.DataBase, TracingLevel.DIAG, "DB: DeleteGuiViewGroups: time in method: {0} ms", new object[] { sw.ElapsedMilliseconds });
+                    Logging.Write(KnownTracer.Database, TracingLevel.Debug, "DB: DeleteGuiViewGroups: time in method: {0} ms", new object[] { sw.ElapsedMilliseconds });
                 }
             }
             catch (Exception ex)
@@ -522,7 +522,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
                     new object[] { "DeleteGuiViewGroups", ex.Message }));
-                Logging.Write(KnownTracer.DataBase, TracingLevel.TIME, "DeleteGuiViewGroups : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteGuiViewGroups : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
             }
         }
 
@@ -545,7 +545,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                     databaseContext.SubmitChanges();
                     sw.Stop();
-                    Logging.Write(KnownTracer.DataBase, TracingLevel.DIAG, "DB: DeleteGuiViewNodeByGuiViewId: time in method: {0} ms", new object[] { sw.ElapsedMilliseconds });
+                    Logging.Write(KnownTracer.Database, TracingLevel.Debug, "DB: DeleteGuiViewNodeByGuiViewId: time in method: {0} ms", new object[] { sw.ElapsedMilliseconds });
                 }
             }
             catch (Exception ex)
@@ -553,7 +553,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
                     new object[] { "DeleteGuiViewNodeByGuiViewId", ex.Message }));
-                Logging.Write(KnownTracer.DataBase, TracingLevel.TIME, "DeleteGuiViewNodeByGuiViewId : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteGuiViewNodeByGuiViewId : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
             }
         }
 
@@ -587,7 +587,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
                     new object[] { "InsertGuiViewLink", ex.Message }));
-                Logging.Write(KnownTracer.DataBase, TracingLevel.TIME, "InsertGuiViewLink : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertGuiViewLink : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
                 return -1;
             }
         }
@@ -607,7 +607,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                     databaseContext.SubmitChanges();
                     sw.Stop();
-                    Logging.Write(KnownTracer.DataBase, TracingLevel.DIAG, "DB: DeleteGuiViewLink: time in method: {0} ms", new object[] { sw.ElapsedMilliseconds });
+                    Logging.Write(KnownTracer.Database, TracingLevel.Debug, "DB: DeleteGuiViewLink: time in method: {0} ms", new object[] { sw.ElapsedMilliseconds });
                 }
             }
             catch (Exception ex)
@@ -616,7 +616,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
                     new object[] { "DeleteGuiViewLink", ex.Message }));
-                Logging.Write(KnownTracer.DataBase, TracingLevel.TIME, "DeleteGuiViewLink : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteGuiViewLink : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
             }
         }
 
@@ -641,7 +641,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
                     new object[] { "InsertGuiViewLinkBend", ex.Message }));
-                Logging.Write(KnownTracer.DataBase, TracingLevel.TIME, "InsertGuiViewLinkBend : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertGuiViewLinkBend : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
                 return -1;
             }
         }

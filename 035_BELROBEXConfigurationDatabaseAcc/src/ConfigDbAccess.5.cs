@@ -35,14 +35,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     // recorded and no timing line is logged.
                     configDb.SubmitChanges();
                     stopWatch.Stop();
-                    BELROBEX.Common.Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.INFO, "DB: DeleteGuiViewLinkBend: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
+                    BELROBEX.Common.Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: DeleteGuiViewLinkBend: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
                 }
             }
             catch (Exception ex)
             {
                 stopWatch.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.Internal, new object[] { "DeleteGuiViewLinkBend", ex.Message }));
-                Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.ERROR, "DeleteGuiViewLinkBend : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteGuiViewLinkBend : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
             }
         }
 
@@ -86,7 +86,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // The error is recorded and logged under the name getGuiViewNodeByGuiViewId, not
                 // under this method's name.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.Internal, new object[] { "getGuiViewNodeByGuiViewId", ex.Message }));
-                Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.ERROR, "getGuiViewNodeByGuiViewId : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "getGuiViewNodeByGuiViewId : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
                 return returnDictionary;
             }
         }
@@ -115,14 +115,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     }
                     configDb.SubmitChanges();
                     stopWatch.Stop();
-                    BELROBEX.Common.Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.INFO, "DB: DeleteGuiViewLinksByGuiViewId: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
+                    BELROBEX.Common.Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: DeleteGuiViewLinksByGuiViewId: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
                 }
             }
             catch (Exception ex)
             {
                 stopWatch.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.Internal, new object[] { "DeleteGuiViewLinksByGuiViewId", ex.Message }));
-                Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.ERROR, "DeleteGuiViewLinksByGuiViewId : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteGuiViewLinksByGuiViewId : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
             }
         }
         #endregion
@@ -142,7 +142,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     configDb.SubmitChanges();
 
                     stopWatch.Stop();
-                    BELROBEX.Common.Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.INFO, "DB: InsertPseudoWire: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
+                    BELROBEX.Common.Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: InsertPseudoWire: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
 
                     // The id is read after SubmitChanges, so it holds the key value stored when
                     // the row was inserted. A missing context returns -1.
@@ -154,7 +154,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.Internal, new object[] { "InsertPseudoWire", ex.Message }));
-                Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.ERROR, "InsertPseudoWire : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertPseudoWire : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
                 stopWatch.Stop();
                 return -1;
             }
@@ -175,7 +175,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <param name="result">A MethodResult, that allows to return error information.</param>
         public Belrobex_Pseudowire GetPseudoWire(int contextId, int pseudoWireId, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.INFO, "GetPseudoWire");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "GetPseudoWire");
             Stopwatch stopWatch = Stopwatch.StartNew();
             try
             {
@@ -193,7 +193,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 stopWatch.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.Internal, new object[] { "GetPseudoWire", ex.Message }));
-                Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.ERROR, "GetPseudoWire : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetPseudoWire : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
                 return null;
             }
         }
@@ -206,7 +206,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <returns>The id of the connection or -1 if the service can not be resoled in the database.</returns>
         public int GetServiceIdForPseudowireByLinkId(int contextId, int? lnk_Belrobex_LT_Connections_Services, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.INFO, "GetServiceIdForPseudowireByLinkId");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "GetServiceIdForPseudowireByLinkId");
             Stopwatch stopWatch = Stopwatch.StartNew();
             try
             {
@@ -222,7 +222,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 if (cacheDict.ContainsKey(lnk_Belrobex_LT_Connections_Services ?? 0))
                 {
                     stopWatch.Stop();
-                    BELROBEX.Common.Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.INFO, "DB: GetServiceIdForPseudowireByLinkId: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
+                    BELROBEX.Common.Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetServiceIdForPseudowireByLinkId: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
                     return cacheDict[lnk_Belrobex_LT_Connections_Services ?? 0];
                 }
                 // A missing key returns -1 without adding an error to the result, so callers must
@@ -233,7 +233,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 stopWatch.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.Internal, new object[] { "GetServiceIdForPseudowireByLinkId", ex.Message }));
-                Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.ERROR, "GetServiceIdForPseudowireByLinkId : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetServiceIdForPseudowireByLinkId : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
                 return -1;
             }
         }
@@ -254,14 +254,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     }
                     configDb.SubmitChanges();
                     stopWatch.Stop();
-                    BELROBEX.Common.Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.INFO, "DB: DeletePseudoWire: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
+                    BELROBEX.Common.Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: DeletePseudoWire: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
                 }
             }
             catch (Exception ex)
             {
                 stopWatch.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.Internal, new object[] { "DeletePseudoWire", ex.Message }));
-                Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.ERROR, "DeletePseudoWire : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeletePseudoWire : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
             }
             finally
             {
@@ -293,7 +293,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 List<Belrobex_Pseudowire> pseudoWires = CacheManager.GetTableFromCache<Belrobex_Pseudowire>(contextId, ref result).ToList();
 
                 stopWatch.Stop();
-                BELROBEX.Common.Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.INFO, "DB: GetAllPseudoWires: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
+                BELROBEX.Common.Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetAllPseudoWires: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
 
                 return pseudoWires;
             }
@@ -301,7 +301,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 stopWatch.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.Internal, new object[] { "GetAllPseudoWires", ex.Message }));
-                Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.ERROR, "GetAllPseudoWires : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllPseudoWires : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
                 return new List<Belrobex_Pseudowire>();
             }
         }
@@ -345,20 +345,20 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         else
                         {
                             result.AddErrorCode(new DBMethodResult(DBErrorCode.Internal, new object[] { "JoinPseudoWireAndServiceConnectionLink", "Requested pseudoWire not found" }));
-                            Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.ERROR, "JoinPseudoWireAndServiceConnectionLink", new object[] { "Requested pseudoWire not found" });
+                            Logging.Write(KnownTracer.Database, TracingLevel.Error, "JoinPseudoWireAndServiceConnectionLink", new object[] { "Requested pseudoWire not found" });
                         }
                     }
                     else
                     {
                         result.AddErrorCode(new DBMethodResult(DBErrorCode.Internal, new object[] { "JoinPseudoWireAndServiceConnectionLink", "Requested entry in belrobex_LT_Connections_Service not found" }));
-                        Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.ERROR, "JoinPseudoWireAndServiceConnectionLink", new object[] { "Requested entry in belrobex_LT_Connections_Service not found" });
+                        Logging.Write(KnownTracer.Database, TracingLevel.Error, "JoinPseudoWireAndServiceConnectionLink", new object[] { "Requested entry in belrobex_LT_Connections_Service not found" });
                     }
                 }
             }
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.Internal, new object[] { "JoinPseudoWireAndServiceConnectionLink", ex.Message }));
-                Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.ERROR, "JoinPseudoWireAndServiceConnectionLink : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "JoinPseudoWireAndServiceConnectionLink : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
             }
         }
 
@@ -382,7 +382,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     configDb.SubmitChanges();
 
                     stopWatch.Stop();
-                    BELROBEX.Common.Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.INFO, "DB: InsertLSP: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
+                    BELROBEX.Common.Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: InsertLSP: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
 
                     // The returned id is read after SubmitChanges. Unlike InsertPseudoWire, no
                     // cache is cleared here.
@@ -394,7 +394,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.Internal, new object[] { "InsertLSP", ex.Message }));
-                Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.ERROR, "InsertLSP : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertLSP : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
                 stopWatch.Stop();
                 return -1;
             }
@@ -425,7 +425,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     configDb.Belrobex_Lt_Lsps_Connections.InsertOnSubmit(lspConnection);
                     configDb.SubmitChanges();
                     stopWatch.Stop();
-                    BELROBEX.Common.Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.INFO, "DB: LinkLspConnection: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
+                    BELROBEX.Common.Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: LinkLspConnection: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
 
                     // Returns the id of the new link row, not the LSP or connection id. Returns -1
                     // when no context is available or the insert fails.
@@ -437,7 +437,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.Internal, new object[] { "LinkLspConnection", ex.Message }));
-                Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.ERROR, "LinkLspConnection : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "LinkLspConnection : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
                 stopWatch.Stop();
                 return -1;
             }
@@ -465,14 +465,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     }
                     configDb.SubmitChanges();
                     stopWatch.Stop();
-                    BELROBEX.Common.Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.INFO, "DB: UnLinkLspConnectionByLspId: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
+                    BELROBEX.Common.Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: UnLinkLspConnectionByLspId: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
                 }
                 stopWatch.Stop();
             }
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.Internal, new object[] { "UnLinkLspConnectionByLspId", ex.Message }));
-                Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.ERROR, "UnLinkLspConnectionByLspId : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "UnLinkLspConnectionByLspId : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
                 stopWatch.Stop();
             }
         }
@@ -499,14 +499,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     }
                     configDb.SubmitChanges();
                     stopWatch.Stop();
-                    BELROBEX.Common.Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.INFO, "DB: UnLinkLspConnectionByConnectionId: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
+                    BELROBEX.Common.Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: UnLinkLspConnectionByConnectionId: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
                 }
                 stopWatch.Stop();
             }
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.Internal, new object[] { "UnLinkLspConnectionByConnectionId", ex.Message }));
-                Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.ERROR, "UnLinkLspConnectionByConnectionId : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "UnLinkLspConnectionByConnectionId : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
                 stopWatch.Stop();
             }
         }
@@ -532,7 +532,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     IQueryable<Belrobex_Lsp> query = configDb.Belrobex_Lt_Lsps_Connections.Where(entry => entry.Lnk_Belrobex_Connections == connectionId).Select(entry => entry.Belrobex_Lsp);
 
                     stopWatch.Stop();
-                    BELROBEX.Common.Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.INFO, "DB: GetLinkedLspsForConnection: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
+                    BELROBEX.Common.Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetLinkedLspsForConnection: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
 
                     return query.ToList();
 
@@ -543,7 +543,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.Internal, new object[] { "GetLinkedLspsForConnection", ex.Message }));
-                Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.ERROR, "GetLinkedLspsForConnection : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetLinkedLspsForConnection : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
                 stopWatch.Stop();
                 return new List<Belrobex_Lsp>();
             }
@@ -569,7 +569,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     IQueryable<Belrobex_Connection> query = configDb.Belrobex_Lt_Lsps_Connections.Where(entry => entry.Lnk_Belrobex_Lsps == lspId).Select(entry => entry.Belrobex_Connection);
 
                     stopWatch.Stop();
-                    BELROBEX.Common.Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.INFO, "DB: GetLinkedConnectionsForLsp: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
+                    BELROBEX.Common.Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetLinkedConnectionsForLsp: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
 
                     return query.ToList();
 
@@ -580,7 +580,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.Internal, new object[] { "GetLinkedConnectionsForLsp", ex.Message }));
-                Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.ERROR, "GetLinkedConnectionsForLsp : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetLinkedConnectionsForLsp : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
                 stopWatch.Stop();
                 return new List<Belrobex_Connection>();
             }
@@ -594,7 +594,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <param name="result">A MethodResult object to return error information.</param>
         public Belrobex_Lsp GetLsp(int contextId, int lspId, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.INFO, "GetLink");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "GetLink");
             Stopwatch stopWatch = Stopwatch.StartNew();
             try
             {
@@ -607,7 +607,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     if (lspEntries.Count != 0)
                     {
                         stopWatch.Stop();
-                        BELROBEX.Common.Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.INFO, "DB: GetLsp: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
+                        BELROBEX.Common.Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetLsp: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
                         return lspEntries[0];
                     }
                     else
@@ -616,7 +616,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         // An unknown LSP id is recorded with the LicenseNotFound error code, so
                         // callers that check for that code will also see it for missing LSPs.
                         result.AddErrorCode(new DBMethodResult(DBErrorCode.LicenseNotFound));
-                        Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.ERROR, "GetLsp", new object[] { "Requested license not found" });
+                        Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetLsp", new object[] { "Requested license not found" });
                         return null;
                     }
                 }
@@ -629,7 +629,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 stopWatch.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.Internal, new object[] { "GetLsp", ex.Message }));
-                Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.ERROR, "GetLsp : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetLsp : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
                 return null;
             }
         }   

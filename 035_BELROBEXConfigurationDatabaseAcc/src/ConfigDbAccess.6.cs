@@ -107,7 +107,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     // throws, the catch below records the error.
                     ctx.SubmitChanges();
                     sw.Stop();
-                    Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.INFO,
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information,
                             "DB: DeleteLsp: time in method: {0} ms", sw.ElapsedMilliseconds);
                 }
             }
@@ -119,7 +119,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ErrorExecutingDatabaseMethod, "DeleteLsp",
                                                        exc.Message));
 
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.ERROR, "DeleteLsp : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteLsp : {0}",
                             exc.Message + " " + (exc.InnerException != null ? exc.InnerException.ToString() : ""));
             }
         }
@@ -142,7 +142,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                 sw.Stop();
 
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.INFO, "DB: GetAllLsps: time in method: {0} ms", sw.ElapsedMilliseconds);
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetAllLsps: time in method: {0} ms", sw.ElapsedMilliseconds);
 
                 return lsps;
             }
@@ -153,7 +153,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ErrorExecutingDatabaseMethod, "GetAllLsps",
                                                        exc.Message));
 
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.ERROR, "GetAllLsps : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllLsps : {0}",
                             exc.Message + " " + (exc.InnerException != null ? exc.InnerException.ToString() : ""));
                 // On failure this returns an empty list rather than null. The GetAll methods below
                 // return null instead.
@@ -184,7 +184,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                     sw.Stop();
 
-                    Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.INFO, "DB: InsertServiceDependantProperty: time in method: {0} ms", sw.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: InsertServiceDependantProperty: time in method: {0} ms", sw.ElapsedMilliseconds);
 
                     // The id is read after the submit because the database fills in the generated
                     // key during SubmitChanges.
@@ -202,7 +202,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ErrorExecutingDatabaseMethod, "InsertServiceDependantProperty",
                                                        exc.Message));
 
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.ERROR, "InsertServiceDependantProperty : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertServiceDependantProperty : {0}",
                         exc.Message + " " + (exc.InnerException != null ? exc.InnerException.ToString() : ""));
                 return -1;
             }
@@ -231,7 +231,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     {
                         sw.Stop();
 
-                        Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.INFO,
+                        Logging.Write(KnownTracer.Database, TracingLevel.Information,
                                 "DB: GetServiceDependantProperty: time in method: {0} ms", sw.ElapsedMilliseconds);
                         // Only the first match is returned. Any further rows with the same id are
                         // ignored.
@@ -242,7 +242,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     // A missing row is reported as ObjectCouldNotBeFoundInDB and null is returned,
                     // so null alone does not tell the caller why.
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.ObjectCouldNotBeFoundInDB));
-                    Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.ERROR, "GetServiceDependantProperty",
+                    Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetServiceDependantProperty",
                             "Requested L2 service not found");
                     return null;
                 }
@@ -258,7 +258,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ErrorExecutingDatabaseMethod, "GetServiceDependantProperty",
                                                        exc.Message));
 
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.ERROR, "GetServiceDependantProperty : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetServiceDependantProperty : {0}",
                             exc.Message + " " + (exc.InnerException != null ? exc.InnerException.ToString() : ""));
                 return null;
             }
@@ -291,7 +291,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     ctx.SubmitChanges();
                     sw.Stop();
 
-                    Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.INFO, "DB: DeleteServiceDependantProperty: time in method: {0} ms", sw.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: DeleteServiceDependantProperty: time in method: {0} ms", sw.ElapsedMilliseconds);
                 }
             }
             catch (Exception exc)
@@ -300,7 +300,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ErrorExecutingDatabaseMethod, "DeleteServiceDependantProperty",
                                                        exc.Message));
 
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.ERROR, "DeleteServiceDependantProperty : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteServiceDependantProperty : {0}",
                             exc.Message + " " + (exc.InnerException != null ? exc.InnerException.ToString() : ""));
             }
         }
@@ -325,7 +325,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     var sdps = compiledGetAllServiceDependantProperties(ctx).ToList();
                     sw.Stop();
 
-                    Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.INFO, "DB: GetAllServiceDependantProperties: time in method: {0} ms", sw.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetAllServiceDependantProperties: time in method: {0} ms", sw.ElapsedMilliseconds);
 
                     return sdps;
                 }
@@ -340,7 +340,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ErrorExecutingDatabaseMethod, "GetAllServiceDependantProperties",
                                                        exc.Message));
 
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.ERROR, "GetAllServiceDependantProperties : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllServiceDependantProperties : {0}",
                         exc.Message + " " + (exc.InnerException != null ? exc.InnerException.ToString() : ""));
                 return null;
             }
@@ -367,7 +367,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                     sw.Stop();
 
-                    Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.INFO, "DB: InsertConnectionTermination: time in method: {0} ms", sw.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: InsertConnectionTermination: time in method: {0} ms", sw.ElapsedMilliseconds);
 
                     // ExtLanTerm_Id holds the generated key only after SubmitChanges has
                     // completed.
@@ -383,7 +383,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ErrorExecutingDatabaseMethod, "InsertConnectionTermination",
                                                        exc.Message));
 
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.ERROR, "InsertConnectionTermination : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertConnectionTermination : {0}",
                         exc.Message + " " + (exc.InnerException != null ? exc.InnerException.ToString() : ""));
                 return -1;
             }
@@ -410,7 +410,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     {
                         sw.Stop();
 
-                        Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.INFO, "DB: GetExternalLanTermination: time in method: {0} ms", sw.ElapsedMilliseconds);
+                        Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetExternalLanTermination: time in method: {0} ms", sw.ElapsedMilliseconds);
                         // Only the first matching termination is returned.
                         return extLanTerminations[0];
                     }
@@ -419,7 +419,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     // A missing termination is reported as ObjectCouldNotBeFoundInDB and null is
                     // returned.
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.ObjectCouldNotBeFoundInDB));
-                    Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.ERROR, "GetExternalLanTermination",
+                    Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetExternalLanTermination",
                             "Requested L2 service not found");
                     return null;
                 }
@@ -433,7 +433,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ErrorExecutingDatabaseMethod, "GetExternalLanTermination",
                                                        exc.Message));
 
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.ERROR, "GetExternalLanTermination : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetExternalLanTermination : {0}",
                             exc.Message + " " + (exc.InnerException != null ? exc.InnerException.ToString() : ""));
                 return null;
             }
@@ -465,7 +465,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     ctx.SubmitChanges();
                     sw.Stop();
 
-                    Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.INFO, "DB: DeleteConnectionTermination: time in method: {0} ms", sw.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: DeleteConnectionTermination: time in method: {0} ms", sw.ElapsedMilliseconds);
                 }
 
             }
@@ -475,7 +475,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ErrorExecutingDatabaseMethod, "DeleteConnectionTermination",
                                                        exc.Message));
 
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.ERROR, "DeleteConnectionTermination : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteConnectionTermination : {0}",
                             exc.Message + " " + (exc.InnerException != null ? exc.InnerException.ToString() : ""));
             }
         }
@@ -500,7 +500,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     var extLanTerminations = compiledGetAllExternalLanTerminations(ctx).ToList();
                     sw.Stop();
 
-                    Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.INFO, "DB: GetAllExterlanLanTerminations: time in method: {0} ms", sw.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetAllExterlanLanTerminations: time in method: {0} ms", sw.ElapsedMilliseconds);
 
                     return extLanTerminations;
                 }
@@ -514,7 +514,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ErrorExecutingDatabaseMethod, "GetAllExterlanLanTerminations",
                                                        exc.Message));
 
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.ERROR, "GetAllExterlanLanTerminations : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllExterlanLanTerminations : {0}",
                         exc.Message + " " + (exc.InnerException != null ? exc.InnerException.ToString() : ""));
                 return null;
             }
@@ -548,7 +548,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // The daemon and feature toggle methods also log their name on entry, before the timed
             // part begins.
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.INFO, "InsertBelrobexDaemon");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "InsertBelrobexDaemon");
             Stopwatch sw = Stopwatch.StartNew();
 
             try
@@ -561,7 +561,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                     sw.Stop();
 
-                    Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.INFO, "DB: InsertBelrobexDaemon: time in method: {0} ms", sw.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: InsertBelrobexDaemon: time in method: {0} ms", sw.ElapsedMilliseconds);
 
                     return daemon.Daemon_Id;
                 }
@@ -576,7 +576,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ErrorExecutingDatabaseMethod, "InsertBelrobexDaemon",
                                                        exc.Message));
 
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.ERROR, "InsertBelrobexDaemon : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertBelrobexDaemon : {0}",
                         exc.Message + " " + (exc.InnerException != null ? exc.InnerException.ToString() : ""));
                 return -1;
             }
@@ -591,7 +591,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <returns>The Belrobex_Daemon</returns>
         public Belrobex_Daemon GetBelrobexDaemon(int contextId, int daemonId, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.INFO, "GetBelrobexDaemon");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "GetBelrobexDaemon");
             Stopwatch sw = Stopwatch.StartNew();
 
             try
@@ -606,7 +606,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     {
                         sw.Stop();
 
-                        Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.INFO,
+                        Logging.Write(KnownTracer.Database, TracingLevel.Information,
                                 "DB: GetBelrobexDaemon: time in method: {0} ms", sw.ElapsedMilliseconds);
                         return daemons[0];
                     }
@@ -616,7 +616,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     // ObjectCouldNotBeFoundInDB, so callers that test the code must check for this
                     // one.
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.ObjectCouldNotBeFound));
-                    Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.ERROR, "GetBelrobexDaemon",
+                    Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetBelrobexDaemon",
                             "Requested componenttype not found");
                     return null;
                 }
@@ -630,7 +630,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ErrorExecutingDatabaseMethod, "GetBelrobexDaemon",
                                                        exc.Message));
 
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.ERROR, "GetBelrobexDaemon : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetBelrobexDaemon : {0}",
                             exc.Message + " " + (exc.InnerException != null ? exc.InnerException.ToString() : ""));
                 return null;
             }
@@ -644,7 +644,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <param name="result">Returning errorcode</param>       
         public void DeleteDaemon(int contextId, int daemonId, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.INFO, "DeleteDaemon");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "DeleteDaemon");
             Stopwatch sw = Stopwatch.StartNew();
 
             try
@@ -663,7 +663,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     ctx.SubmitChanges();
                     sw.Stop();
 
-                    Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.INFO, "DB: DeleteDaemon: time in method: {0} ms", sw.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: DeleteDaemon: time in method: {0} ms", sw.ElapsedMilliseconds);
                 }
             }
             catch (Exception exc)
@@ -672,7 +672,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ErrorExecutingDatabaseMethod, "DeleteDaemon",
                                                        exc.Message));
 
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.ERROR, "DeleteDaemon : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteDaemon : {0}",
                             exc.Message + " " + (exc.InnerException != null ? exc.InnerException.ToString() : ""));
             }
         }
@@ -686,7 +686,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <param name="result">Returning errorcode</param>       
         public void ModifyDaemon(int contextId, int daemonId, string ipAddress, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.INFO, "ModifyDaemon");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "ModifyDaemon");
             Stopwatch sw = Stopwatch.StartNew();
 
             try
@@ -709,7 +709,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     // call still logs a normal duration.
                     sw.Stop();
 
-                    Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.INFO, "DB: ModifyDaemon: time in method: {0} ms", sw.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: ModifyDaemon: time in method: {0} ms", sw.ElapsedMilliseconds);
                 }
             }
             catch (Exception exc)
@@ -718,7 +718,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ErrorExecutingDatabaseMethod, "ModifyDaemon",
                                                        exc.Message));
 
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.ERROR, "ModifyDaemon : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ModifyDaemon : {0}",
                             exc.Message + " " + (exc.InnerException != null ? exc.InnerException.ToString() : ""));
             }
         }
@@ -741,7 +741,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     var daemons = compiledGetAllDaemons(ctx).ToList();
                     sw.Stop();
 
-                    Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.INFO, "DB: GetAllDaemons: time in method: {0} ms", sw.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetAllDaemons: time in method: {0} ms", sw.ElapsedMilliseconds);
 
                     return daemons;
                 }
@@ -755,7 +755,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ErrorExecutingDatabaseMethod, "GetAllDaemons",
                                                        exc.Message));
 
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.ERROR, "GetAllDaemons : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllDaemons : {0}",
                         exc.Message + " " + (exc.InnerException != null ? exc.InnerException.ToString() : ""));
                 return null;
             }
@@ -781,7 +781,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     var daemons = compiledGetAllDaemonsByMasterBootDaemonId(ctx,masterBootDaemonId).ToList();
                     sw.Stop();
 
-                    Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.INFO, "DB: GetAllDaemonsOfMasterBootDaemon: time in method: {0} ms", sw.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetAllDaemonsOfMasterBootDaemon: time in method: {0} ms", sw.ElapsedMilliseconds);
 
                     return daemons;
                 }
@@ -795,7 +795,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ErrorExecutingDatabaseMethod, "GetAllDaemonsOfMasterBootDaemon",
                                                        exc.Message));
 
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.ERROR, "GetAllDaemonsOfMasterBootDaemon : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllDaemonsOfMasterBootDaemon : {0}",
                         exc.Message + " " + (exc.InnerException != null ? exc.InnerException.ToString() : ""));
                 return null;
             }
@@ -810,7 +810,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <param name="result">Returning errorcode</param>       
         public void LinkDaemonToMasterBootDaemon(int contextId, int daemonId, int masterBootDaemonId, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.INFO, "LinkDaemonToMasterBootDaemon");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "LinkDaemonToMasterBootDaemon");
             Stopwatch sw = Stopwatch.StartNew();
 
             try
@@ -830,7 +830,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                     sw.Stop();
 
-                    Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.INFO, "DB: LinkDaemonToMasterBootDaemon: time in method: {0} ms", sw.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: LinkDaemonToMasterBootDaemon: time in method: {0} ms", sw.ElapsedMilliseconds);
                 }
             }
             catch (Exception exc)
@@ -839,7 +839,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ErrorExecutingDatabaseMethod, "LinkDaemonToMasterBootDaemon",
                                                        exc.Message));
 
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.ERROR, "LinkDaemonToMasterBootDaemon : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "LinkDaemonToMasterBootDaemon : {0}",
                             exc.Message + " " + (exc.InnerException != null ? exc.InnerException.ToString() : ""));
             }
         }
@@ -857,7 +857,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <returns>The id of the feature toggle</returns>
         public int InsertBelrobexFeatureToggle(int contextId, Belrobex_Feature_Toggle featureToggle, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.INFO, "InsertBelrobexFeatureToggle");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "InsertBelrobexFeatureToggle");
             Stopwatch sw = Stopwatch.StartNew();
 
             try
@@ -870,7 +870,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                     sw.Stop();
 
-                    Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.INFO, "DB: InsertBelrobexFeatureToggle: time in method: {0} ms", sw.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: InsertBelrobexFeatureToggle: time in method: {0} ms", sw.ElapsedMilliseconds);
 
                     // FeatureToggle_Id is filled in by SubmitChanges. -1 is returned on every path
                     // where no insert took place.
@@ -887,7 +887,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ErrorExecutingDatabaseMethod, "InsertBelrobexFeatureToggle",
                                                        exc.Message));
 
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.ERROR, "InsertBelrobexFeatureToggle : {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertBelrobexFeatureToggle : {0}",
                         exc.Message + " " + (exc.InnerException != null ? exc.InnerException.ToString() : ""));
                 return -1;
             }

@@ -16,7 +16,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // The method name is logged on entry. The stopwatch is stopped on every exit path
             // before the elapsed time is logged.
-            Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.INFO, MethodBase.GetCurrentMethod().Name);
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, MethodBase.GetCurrentMethod().Name);
             var sw = System.Diagnostics.Stopwatch.StartNew();
 
             try
@@ -35,14 +35,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     if (connectionList.Count > 0)
                     {
                         sw.Stop();
-                        Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.INFO, String.Format("DB: GetBelrobexFeatureToggle: time in method: {0} ms", sw.ElapsedMilliseconds));
+                        Logging.Write(KnownTracer.Database, TracingLevel.Information, String.Format("DB: GetBelrobexFeatureToggle: time in method: {0} ms", sw.ElapsedMilliseconds));
                         return connectionList[0];
                     }
                     sw.Stop();
                     // An empty match is an error with its own code, which sets it apart from a
                     // context failure. In both cases the caller gets null.
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_DB_NO_BELROBEX_FEATURE_TOGGLES_FOUND));
-                    Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, MethodBase.GetCurrentMethod().Name, "Requested feature toggle not found");
+                    Logging.Write(KnownTracer.Database, TracingLevel.Error, MethodBase.GetCurrentMethod().Name, "Requested feature toggle not found");
                     return null;
                 }
                 sw.Stop();
@@ -54,7 +54,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_GENERAL, MethodBase.GetCurrentMethod().Name, ex.Message));
                 // The inner exception is logged in full because the outer message from the data
                 // layer often hides the cause.
-                Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "{0} : {1}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "{0} : {1}",
                     MethodBase.GetCurrentMethod().Name,
                     ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
                 return null;
@@ -63,7 +63,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
         public void DeleteFeatureToggle(int contextId, int featureToggleId, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.INFO, MethodBase.GetCurrentMethod().Name);
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, MethodBase.GetCurrentMethod().Name);
             var sw = System.Diagnostics.Stopwatch.StartNew();
 
             try
@@ -82,14 +82,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     }
                     db.SubmitChanges();
                     sw.Stop();
-                    Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.INFO, String.Format("DB: DeleteFeatureToggle: time in method: {0} ms", sw.ElapsedMilliseconds));
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, String.Format("DB: DeleteFeatureToggle: time in method: {0} ms", sw.ElapsedMilliseconds));
                 }
             }
             catch (Exception ex)
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_GENERAL, MethodBase.GetCurrentMethod().Name, ex.Message));
-                Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "{0} : {1}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "{0} : {1}",
                     MethodBase.GetCurrentMethod().Name,
                     ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
             }
@@ -107,7 +107,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     // again on each call.
                     List<Belrobex_Feature_Toggle> connections = compiledGetAllFeatureToggles(db).ToList();
                     sw.Stop();
-                    Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.INFO, String.Format("DB: GetAllFeatureToggles: time in method: {0} ms", sw.ElapsedMilliseconds));
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, String.Format("DB: GetAllFeatureToggles: time in method: {0} ms", sw.ElapsedMilliseconds));
                     return connections;
                 }
                 sw.Stop();
@@ -117,7 +117,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_GENERAL, MethodBase.GetCurrentMethod().Name, ex.Message));
-                Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "{0} : {1}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "{0} : {1}",
                     MethodBase.GetCurrentMethod().Name,
                     ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
                 return null;
@@ -126,7 +126,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
         public void EnableDisableFeatureToggle(int contextId, int featureToggleId, bool enabled, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.INFO, MethodBase.GetCurrentMethod().Name);
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, MethodBase.GetCurrentMethod().Name);
             var sw = System.Diagnostics.Stopwatch.StartNew();
 
             try
@@ -145,14 +145,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         db.SubmitChanges();
                     }
                     sw.Stop();
-                    Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.INFO, String.Format("DB: EnableDisableFeatureToggle: time in method: {0} ms", sw.ElapsedMilliseconds));
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, String.Format("DB: EnableDisableFeatureToggle: time in method: {0} ms", sw.ElapsedMilliseconds));
                 }
             }
             catch (Exception ex)
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_GENERAL, MethodBase.GetCurrentMethod().Name, ex.Message));
-                Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "{0} : {1}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "{0} : {1}",
                     MethodBase.GetCurrentMethod().Name,
                     ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
             }
@@ -171,7 +171,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     db.Belrobex_Links.InsertOnSubmit(link);
                     db.SubmitChanges();
                     sw.Stop();
-                    Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.INFO, String.Format("DB: InsertLink: time in method: {0} ms", sw.ElapsedMilliseconds));
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, String.Format("DB: InsertLink: time in method: {0} ms", sw.ElapsedMilliseconds));
 
                     // Link_Id is read only after SubmitChanges. The inserted row's key is written
                     // back to the entity during the submit, so reading it earlier would not give
@@ -187,7 +187,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_GENERAL, MethodBase.GetCurrentMethod().Name, ex.Message));
-                Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "{0} : {1}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "{0} : {1}",
                     MethodBase.GetCurrentMethod().Name,
                     ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
                 sw.Stop();
@@ -215,7 +215,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         db.SubmitChanges();
 
                         sw.Stop();
-                        Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.INFO, String.Format("DB: SaveLinkType: time in method: {0} ms", sw.ElapsedMilliseconds));
+                        Logging.Write(KnownTracer.Database, TracingLevel.Information, String.Format("DB: SaveLinkType: time in method: {0} ms", sw.ElapsedMilliseconds));
                     }
                 }
             }
@@ -223,7 +223,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_GENERAL, MethodBase.GetCurrentMethod().Name, ex.Message));
-                Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "{0} : {1}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "{0} : {1}",
                     MethodBase.GetCurrentMethod().Name,
                     ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
             }
@@ -231,7 +231,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
         public Belrobex_Link GetLink(int contextId, Int64 linkId, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.INFO, MethodBase.GetCurrentMethod().Name);
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, MethodBase.GetCurrentMethod().Name);
             var sw = System.Diagnostics.Stopwatch.StartNew();
 
             try
@@ -260,21 +260,21 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 if (connectionList.Count > 0)
                 {
                     sw.Stop();
-                    Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.INFO, String.Format("DB: GetLink: time in method: {0} ms", sw.ElapsedMilliseconds));
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, String.Format("DB: GetLink: time in method: {0} ms", sw.ElapsedMilliseconds));
                     return connectionList[0];
                 }
                 sw.Stop();
                 // Reaching this point means no link had that id. The caller gets null, and an
                 // error code is added to the result.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_DB_NO_LICENSES_FOUND));
-                Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, MethodBase.GetCurrentMethod().Name, "Requested link not found");
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, MethodBase.GetCurrentMethod().Name, "Requested link not found");
                 return null;
             }
             catch (Exception ex)
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_GENERAL, MethodBase.GetCurrentMethod().Name, ex.Message));
-                Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "{0} : {1}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "{0} : {1}",
                     MethodBase.GetCurrentMethod().Name,
                     ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
                 return null;
@@ -290,7 +290,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 if (result.Success && db != null)
                 {
                     // get link and delete
-                    Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.INFO, String.Format("DB: DeleteLink"));
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, String.Format("DB: DeleteLink"));
 
                     // The delete runs in a stored procedure, not through DeleteOnSubmit, so the
                     // context never tracks the removed rows. The flag is set after the procedure
@@ -301,14 +301,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     db.SubmitChanges();
 
                     sw.Stop();
-                    Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.INFO, String.Format("DB: DeleteLink: time in method: {0} ms", sw.ElapsedMilliseconds));
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, String.Format("DB: DeleteLink: time in method: {0} ms", sw.ElapsedMilliseconds));
                 }
             }
             catch (Exception ex)
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_GENERAL, MethodBase.GetCurrentMethod().Name, ex.Message));
-                Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "{0} : {1}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "{0} : {1}",
                     MethodBase.GetCurrentMethod().Name,
                     ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
             }
@@ -342,14 +342,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 List<Belrobex_Link> links = (tableView.Where(i => i.Lnk_Belrobex_Components == componentId)).ToList();
                 
                 sw.Stop();
-                Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.INFO, String.Format("DB: GetAllLinksOfComponent: time in method: {0} ms", sw.ElapsedMilliseconds));
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, String.Format("DB: GetAllLinksOfComponent: time in method: {0} ms", sw.ElapsedMilliseconds));
                 return links;
             }
             catch (Exception ex)
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_GENERAL, MethodBase.GetCurrentMethod().Name, ex.Message));
-                Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "{0} : {1}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "{0} : {1}",
                     MethodBase.GetCurrentMethod().Name,
                     ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
                 return new List<Belrobex_Link>();
@@ -378,7 +378,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     db.SubmitChanges();
 
                     sw.Stop();
-                    Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.INFO, String.Format("DB: JoinLinkandLsp: time in method: {0} ms", sw.ElapsedMilliseconds));
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, String.Format("DB: JoinLinkandLsp: time in method: {0} ms", sw.ElapsedMilliseconds));
 
                     // This returns the id the database generated for the new join row, which is
                     // available once SubmitChanges has returned. Neither the link id nor the LSP
@@ -392,7 +392,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_GENERAL, MethodBase.GetCurrentMethod().Name, ex.Message));
-                Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "{0} : {1}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "{0} : {1}",
                     MethodBase.GetCurrentMethod().Name,
                     ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
                 return -1;
@@ -401,7 +401,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
         public void ModifyJoinLinkandLsp(int contextId, int lspLinkId, int linkOrder, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.INFO, MethodBase.GetCurrentMethod().Name);
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, MethodBase.GetCurrentMethod().Name);
             var sw = System.Diagnostics.Stopwatch.StartNew();
             try
             {
@@ -417,14 +417,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         db.SubmitChanges();
                     }
                     sw.Stop();
-                    Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.INFO, String.Format("DB: ModifyJoinLinkandLsp: time in method: {0} ms", sw.ElapsedMilliseconds));
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, String.Format("DB: ModifyJoinLinkandLsp: time in method: {0} ms", sw.ElapsedMilliseconds));
                 }
             }
             catch (Exception ex)
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_GENERAL, MethodBase.GetCurrentMethod().Name, ex.Message));
-                Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "{0} : {1}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "{0} : {1}",
                     MethodBase.GetCurrentMethod().Name,
                     ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
             }
@@ -447,14 +447,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     db.SubmitChanges();
 
                     sw.Stop();
-                    Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.INFO, String.Format("DB: UnJoinLinkandLsp: time in method: {0} ms", sw.ElapsedMilliseconds));
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, String.Format("DB: UnJoinLinkandLsp: time in method: {0} ms", sw.ElapsedMilliseconds));
                 }
             }
             catch (Exception ex)
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_GENERAL, MethodBase.GetCurrentMethod().Name, ex.Message));
-                Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "{0} : {1}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "{0} : {1}",
                     MethodBase.GetCurrentMethod().Name,
                     ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
             }
@@ -480,7 +480,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             resultCollection = tableView.Where(i => i.Lnk_Belrobex_Lsps == lspId).OrderBy(i => i.LT5_Order).ToList();
 
             sw.Stop();
-            Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.INFO, String.Format("DB: GetJoinedLinksForLsp: time in method: {0} ms", sw.ElapsedMilliseconds));
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, String.Format("DB: GetJoinedLinksForLsp: time in method: {0} ms", sw.ElapsedMilliseconds));
 
             return resultCollection;
         }
@@ -504,7 +504,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
      
             sw.Stop();
-            Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.INFO, String.Format("DB: GetJoinedLspsForLink: time in method: {0} ms", sw.ElapsedMilliseconds));
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, String.Format("DB: GetJoinedLspsForLink: time in method: {0} ms", sw.ElapsedMilliseconds));
 
             return resultCollection;
         }
@@ -534,18 +534,18 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         // For an unknown handler type, the method returns an empty list with an
                         // error code added, not null.
                         result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_UNKNOWN_PROPERTY_HANDLER, propHandlerType));
-                        Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "{0} : Unknown property handler {1}", MethodBase.GetCurrentMethod().Name, propHandlerType);
+                        Logging.Write(KnownTracer.Database, TracingLevel.Error, "{0} : Unknown property handler {1}", MethodBase.GetCurrentMethod().Name, propHandlerType);
                         break;
                 }
                 sw.Stop();
-                Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.INFO, String.Format("DB: GetConfiguredPropertiesForPropertyType: time in method: {0} ms", sw.ElapsedMilliseconds));
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, String.Format("DB: GetConfiguredPropertiesForPropertyType: time in method: {0} ms", sw.ElapsedMilliseconds));
                 return configuredProperties;
             }
             catch (Exception ex)
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_GENERAL, MethodBase.GetCurrentMethod().Name, ex.Message));
-                Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "{0} : {1}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "{0} : {1}",
                     MethodBase.GetCurrentMethod().Name,
                     ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
                 // Null is returned only when an exception occurred. The other paths always return

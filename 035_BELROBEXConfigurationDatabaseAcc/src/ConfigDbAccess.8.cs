@@ -165,12 +165,12 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     // as the return value.
                     default:
                         result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_PROPERTY_HANDLER_FOR_PROPTYPE, propHandlerType));
-                        Logging.Write(KnownTracer.DbAccessTracer, TracingLevel.ERROR, "GetConfiguredDatabasePropertiesForPropertyType : Unknown property handler {0}", propHandlerType);
+                        Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetConfiguredDatabasePropertiesForPropertyType : Unknown property handler {0}", propHandlerType);
                         break;
                 }
                 // Stopped before logging so the reported time covers only the lookups.
                 stopWatch.Stop();
-                Logging.Write(KnownTracer.DbAccessTracer, TracingLevel.INFO, "DB: GetConfiguredDatabasePropertiesForPropertyType: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetConfiguredDatabasePropertiesForPropertyType: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
                 // An id with no rows in any of its tables gives an empty list on this path.
                 return ltProperties;
             }
@@ -185,7 +185,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_ACCESS_FAILED, "GetConfiguredDatabasePropertiesForPropertyType", e.Message));
                 // The inner exception is logged in full when present, since the outer message
                 // alone often hides the database cause.
-                Logging.Write(KnownTracer.DbAccessTracer, TracingLevel.ERROR, "GetConfiguredDatabasePropertiesForPropertyType : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetConfiguredDatabasePropertiesForPropertyType : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
                 // Null, unlike the empty list of the unknown-handler path, marks a failed read.
                 // Callers must tell the two apart.
                 return null;

@@ -37,7 +37,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 if (neResult.Count == 1)
                 {
                     sw.Stop();
-                    Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.MEASURE, "DB: GetNetworkElementByAddress: time in method: {0} ms", sw.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetNetworkElementByAddress: time in method: {0} ms", sw.ElapsedMilliseconds);
                     return (neResult[0]);
                 }
                 // When several elements match, the last one in cache order is returned rather than
@@ -45,7 +45,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 if (neResult.Count > 1)
                 {
                     sw.Stop();
-                    Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.MEASURE, "DB: GetNetworkElementByAddress: time in method: {0} ms", sw.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetNetworkElementByAddress: time in method: {0} ms", sw.ElapsedMilliseconds);
                     return (neResult[neResult.Count - 1]);
 
                 }
@@ -54,7 +54,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // REQUEST_OBJECT_NOT_FOUND entry in result, while a thrown exception instead gives
                 // null with METHOD_EXECUTION_FAILURE.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.REQUEST_OBJECT_NOT_FOUND));
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.ERROR, "GetNetworkElementByAddress", "Requested network Element not found");
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetNetworkElementByAddress", "Requested network Element not found");
                 sw.Stop();
                 return null;
             }
@@ -62,7 +62,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.METHOD_EXECUTION_FAILURE, "GetNetworkElementByAddress", e.Message));
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.ERROR, "GetNetworkElementByAddress : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetNetworkElementByAddress : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
                 return null;
             }
         }
@@ -94,14 +94,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     nwElems.Add(networkElement, networkElement.Belrobex_Networkelement_Type.Belrobex_Networkelement_Addresstype.NetworkElement_AddressType_Descr.ToString());
                 }
                 sw.Stop();
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.MEASURE, "DB: GetNetworkElementDataByIds: time in method: {0} ms", sw.ElapsedMilliseconds);
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetNetworkElementDataByIds: time in method: {0} ms", sw.ElapsedMilliseconds);
                 return nwElems;
             }
             catch (Exception e)
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.METHOD_EXECUTION_FAILURE, "GetNetworkElementDataByIds", e.Message));
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.ERROR, "GetNetworkElementDataByIds : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetNetworkElementDataByIds : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
                 // On failure the partly filled dictionary is returned instead of null, so callers
                 // must check result rather than the return value.
                 return nwElems;
@@ -125,7 +125,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 {
                     conDb.Sp_GetNetworkElementData(networkElementId, out parentLink, out number, out name, out timestamp, out addressType);
                     sw.Stop();
-                    Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.MEASURE, "DB: GetNetworkElementData: time in method: {0} ms", sw.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetNetworkElementData: time in method: {0} ms", sw.ElapsedMilliseconds);
                 }
                 sw.Stop();
                 // If CreateContext returned null, this dereference throws and the error is
@@ -137,7 +137,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 sw.Stop();
 
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.METHOD_EXECUTION_FAILURE, "GetNetworkElementData", e.Message));
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.ERROR, "GetNetworkElementData : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetNetworkElementData : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
 
             }
         }
@@ -154,21 +154,21 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 ConfigDatabaseDataContext conDb = GetDatabaseContext(contextId, ref result);
                 if (result.Success && conDb != null)
                 {
-                    Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.MEASURE, "DB: DeleteNetworkElement");
+                    Logging.Write(KnownTracer.Database, TracingLevel.Debug, "DB: DeleteNetworkElement");
                     conDb.Sp_DeleteNetworkElement(networkElementId);
                     // Flags that a stored procedure ran so the context handles this SubmitChanges
                     // accordingly; keep it before the submit.
                     conDb.StoredProcedureExecuted = true;
                     conDb.SubmitChanges();
                     sw.Stop();
-                    Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.MEASURE, "DB: DeleteNetworkElement: time in method: {0} ms", sw.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: DeleteNetworkElement: time in method: {0} ms", sw.ElapsedMilliseconds);
                 }
             }
             catch (Exception e)
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.METHOD_EXECUTION_FAILURE, "DeleteNetworkElement", e.Message));
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.ERROR, "DeleteNetworkElement : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteNetworkElement : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
             }
             finally
             {
@@ -201,13 +201,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         conDb.SubmitChanges();
 
                         sw.Stop();
-                        Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.MEASURE, "DB: UpdateNetworkElementNetworkElementType: time in method: {0} ms", sw.ElapsedMilliseconds);
+                        Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: UpdateNetworkElementNetworkElementType: time in method: {0} ms", sw.ElapsedMilliseconds);
                     }
                     else
                     {
                         sw.Stop();
                         result.AddErrorCode(new DBMethodResult(DBErrorCode.REQUEST_OBJECT_NOT_FOUND));
-                        Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.ERROR, "UpdateNetworkElementNetworkElementType", "Requested network element not found");
+                        Logging.Write(KnownTracer.Database, TracingLevel.Error, "UpdateNetworkElementNetworkElementType", "Requested network element not found");
                     }
                 }
             }
@@ -243,13 +243,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                             conDb.SubmitChanges();
 
                             sw.Stop();
-                            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.MEASURE, "DB: UpdatenetworkElementNetworkElementLink: time in method: {0} ms", sw.ElapsedMilliseconds);
+                            Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: UpdatenetworkElementNetworkElementLink: time in method: {0} ms", sw.ElapsedMilliseconds);
                         }
                         else
                         {
                             sw.Stop();
                             result.AddErrorCode(new DBMethodResult(DBErrorCode.REQUEST_OBJECT_NOT_FOUND));
-                            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.ERROR, "UpdatenetworkElementNetworkElementLink", "Requested ids not found");
+                            Logging.Write(KnownTracer.Database, TracingLevel.Error, "UpdatenetworkElementNetworkElementLink", "Requested ids not found");
                         }
 
                     }
@@ -266,13 +266,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                             conDb.SubmitChanges();
 
                             sw.Stop();
-                            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.MEASURE, "DB: UpdatenetworkElementNetworkElementLink: time in method: {0} ms", sw.ElapsedMilliseconds);
+                            Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: UpdatenetworkElementNetworkElementLink: time in method: {0} ms", sw.ElapsedMilliseconds);
                         }
                         else
                         {
                             sw.Stop();
                             result.AddErrorCode(new DBMethodResult(DBErrorCode.REQUEST_OBJECT_NOT_FOUND));
-                            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.ERROR, "UpdatenetworkElementNetworkElementLink", "Requested ids not found");
+                            Logging.Write(KnownTracer.Database, TracingLevel.Error, "UpdatenetworkElementNetworkElementLink", "Requested ids not found");
                         }
                     }
                 }
@@ -308,7 +308,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         conDb.SubmitChanges();
 
                         sw.Stop();
-                        Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.MEASURE, "DB: UpdateNetworkElement: time in method: {0} ms", sw.ElapsedMilliseconds);
+                        Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: UpdateNetworkElement: time in method: {0} ms", sw.ElapsedMilliseconds);
                     }
                     else
                     {
@@ -316,7 +316,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         // This method reports OBJECT_NOT_FOUND, whereas the other update methods
                         // use REQUEST_OBJECT_NOT_FOUND.
                         result.AddErrorCode(new DBMethodResult(DBErrorCode.OBJECT_NOT_FOUND));
-                        Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.ERROR, "UpdateNetworkElement", "Requested network Element not found");
+                        Logging.Write(KnownTracer.Database, TracingLevel.Error, "UpdateNetworkElement", "Requested network Element not found");
                     }
                 }
             }
@@ -324,7 +324,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.METHOD_EXECUTION_FAILURE, "UpdateNetworkElement", e.Message));
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.ERROR, "UpdateNetworkElement : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "UpdateNetworkElement : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
 
             }
             finally
@@ -349,14 +349,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 List<Belrobex_Networkelement> networkelementResult = CacheManager.GetTableFromCache<Belrobex_Networkelement>(contextId, dlo, ref result).ToList();
 
                 sw.Stop();
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.MEASURE, "DB: GetAllNetworkElements: time in method: {0} ms", sw.ElapsedMilliseconds);
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetAllNetworkElements: time in method: {0} ms", sw.ElapsedMilliseconds);
                 return networkelementResult;
             }
             catch (Exception e)
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.METHOD_EXECUTION_FAILURE, "GetAllNetworkElements", e.Message));
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.ERROR, "GetAllNetworkElements : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllNetworkElements : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
                 return null;
             }
         }
@@ -378,14 +378,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 List<Belrobex_Networkelement> neResult = CacheManager.GetTableFromCache<Belrobex_Networkelement>(contextId, dlo, ref result).Where(i => i.Belrobex_Networkelement_Type.Belrobex_Networkelement_Addresstype.NetworkElement_AddressType_Descr == addressType.ToString()).ToList();
 
                 sw.Stop();
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.MEASURE, "DB: GetAllNetworkElementsOfAddressType: time in method: {0} ms", sw.ElapsedMilliseconds);
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetAllNetworkElementsOfAddressType: time in method: {0} ms", sw.ElapsedMilliseconds);
                 return neResult;
             }
             catch (Exception e)
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.METHOD_EXECUTION_FAILURE, "GetAllNetworkElementsOfAddressType", e.Message));
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.ERROR, "GetAllNetworkElementsOfAddressType : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllNetworkElementsOfAddressType : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
                 return null;
             }
         }
@@ -402,14 +402,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 List<Belrobex_Networkelement_String_Property> networkElementSPResult = CacheManager.GetTableFromCache<Belrobex_Networkelement_String_Property>(contextId, ref result).Where(i => i.Belrobex_Networkelement.Belrobex_Networkelement_Type.Belrobex_Networkelement_Addresstype.NetworkElement_AddressType_Descr == addressType.ToString()).ToList();
 
                 sw.Stop();
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.MEASURE, "DB: GetAllNetworkElementStringPropertiesOfAddressType: time in method: {0} ms", sw.ElapsedMilliseconds);
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetAllNetworkElementStringPropertiesOfAddressType: time in method: {0} ms", sw.ElapsedMilliseconds);
                 return networkElementSPResult;
             }
             catch (Exception e)
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.METHOD_EXECUTION_FAILURE, "GetAllNetworkElementStringPropertiesOfAddressType", e.Message));
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.ERROR, "GetAllNetworkElementStringPropertiesOfAddressType : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllNetworkElementStringPropertiesOfAddressType : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
                 return null;
             }
         }
@@ -447,7 +447,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         // returning the deferred query would run it after EndContext.
                         var nwelements = ports.ToList();
                         sw.Stop();
-                        Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.MEASURE, "DB: GetNetworkElementsByConnection: time in method: {0} ms", sw.ElapsedMilliseconds);
+                        Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetNetworkElementsByConnection: time in method: {0} ms", sw.ElapsedMilliseconds);
                         return nwelements;
                     }
                 }
@@ -460,7 +460,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.METHOD_EXECUTION_FAILURE, "GetNetworkElementsByConnection", e.Message));
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.ERROR, "GetNetworkElementsByConnection : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetNetworkElementsByConnection : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
                 return null;
             }
         }
@@ -503,7 +503,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     {
                         var nwelements = ports.ToList();
                         sw.Stop();
-                        Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.MEASURE, "DB: GetNetworkElementsByService: time in method: {0} ms", sw.ElapsedMilliseconds);
+                        Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetNetworkElementsByService: time in method: {0} ms", sw.ElapsedMilliseconds);
                         return nwelements;
                     }
                 }
@@ -516,7 +516,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.METHOD_EXECUTION_FAILURE, "GetNetworkElementsByService", e.Message));
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.ERROR, "GetNetworkElementsByService : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetNetworkElementsByService : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
                 return null;
             }
         }

@@ -33,7 +33,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                     stopwatch.Stop();
 
-                    Logging.Write(KnownTracer.DB, TracingLevel.INFO, "DB: GetAllComponents: time in method: {0} ms", stopwatch.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetAllComponents: time in method: {0} ms", stopwatch.ElapsedMilliseconds);
 
                     return ret;
                 }
@@ -48,7 +48,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.GetContentError, new object[] { "GetAllComponents", ex.Message }));
 
-                Logging.Write(KnownTracer.DB, TracingLevel.ERROR, "GetAllComponents : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllComponents : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
 
                 return null;
             }
@@ -92,17 +92,17 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     endidx = this.ConnectionString.Length;
                 }
                 database = this.ConnectionString.Substring(startidx, endidx - startidx);
-                Logging.Write(KnownTracer.DB, TracingLevel.INFO, "GetDatabaseinfo returns {0} ({1})", server, database);
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "GetDatabaseinfo returns {0} ({1})", server, database);
 
                 stopwatch.Stop();
 
-                Logging.Write(KnownTracer.DB, TracingLevel.INFO, "DB: GetDatabaseinfo: time in method: {0} ms", stopwatch.ElapsedMilliseconds);
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetDatabaseinfo: time in method: {0} ms", stopwatch.ElapsedMilliseconds);
             }
             else
             {
                 stopwatch.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.InvalidConnectionString));
-                Logging.Write(KnownTracer.DB, TracingLevel.ERROR, "Invalid connection string");
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "Invalid connection string");
             }
         }
 
@@ -112,7 +112,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public Databaseinfo GetDatabaseinfo(int contextId, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.DB, TracingLevel.INFO, "GetDatabaseinfo");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "GetDatabaseinfo");
 
             Stopwatch stopwatch = Stopwatch.StartNew();
 
@@ -128,7 +128,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     {
                         stopwatch.Stop();
 
-                        Logging.Write(KnownTracer.DB, TracingLevel.INFO, "DB: GetDatabaseinfo: time in method: {0} ms", stopwatch.ElapsedMilliseconds);
+                        Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetDatabaseinfo: time in method: {0} ms", stopwatch.ElapsedMilliseconds);
 
                         return ret[0];
                     }
@@ -138,7 +138,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                         result.AddErrorCode(new DBMethodResult(DBErrorCode.Databaseinfo_notfound));
 
-                        Logging.Write(KnownTracer.DB, TracingLevel.ERROR, "GetDatabaseinfo", "Databaseinfo not found");
+                        Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetDatabaseinfo", "Databaseinfo not found");
 
                         return null;
                     }
@@ -154,7 +154,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.GetContentError, new object[] { "GetDatabaseinfo", ex.Message }));
 
-                Logging.Write(KnownTracer.DB, TracingLevel.ERROR, "GetDatabaseinfo : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetDatabaseinfo : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
 
                 return null;
             }
@@ -225,7 +225,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 {
                     DbSettings settings = DbSettings.FromConnectionString(connectionString);
 
-                    Logging.Write(KnownTracer.DB, TracingLevel.INFO, "DB: CreateConfigurationDatabase begin, database: {0}", settings.DatabaseFile);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: CreateConfigurationDatabase begin, database: {0}", settings.DatabaseFile);
 
                     ICommonDbAccess database = new CommonDbAccess();
 
@@ -235,7 +235,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                     if (result.Success == false)
                     {
-                        Logging.Write(KnownTracer.DB, TracingLevel.ERROR, "DB: CreateConfigurationDatabase error, result: {0}", result.Errors[0].ToString());
+                        Logging.Write(KnownTracer.Database, TracingLevel.Error, "DB: CreateConfigurationDatabase error, result: {0}", result.Errors[0].ToString());
                         return;
                     }
 
@@ -247,7 +247,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                     if (result.Success == false)
                     {
-                        Logging.Write(KnownTracer.DB, TracingLevel.ERROR, "DB: CreateConfigurationDatabase error, result: {0}", result.Errors[0].ToString());
+                        Logging.Write(KnownTracer.Database, TracingLevel.Error, "DB: CreateConfigurationDatabase error, result: {0}", result.Errors[0].ToString());
                         return;
                     }
 
@@ -296,7 +296,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         {
                             FileVersionInfo versionInfo = FileVersionInfo.GetVersionInfo((Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly()).Location);
 
-                            Logging.Write(KnownTracer.DB, TracingLevel.DEBUG, "Setting database version to {0}", versionInfo);
+                            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "Setting database version to {0}", versionInfo);
                             version = string.Format("{0}.{1}.{2}", versionInfo.FileMajorPart, versionInfo.FileMinorPart, versionInfo.FileBuildPart);
                         }
 
@@ -318,20 +318,20 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         conn.Dispose();
                         context.Dispose();
 
-                        Logging.Write(KnownTracer.DB, TracingLevel.INFO, "DB: CreateConfigurationDatabase End");
+                        Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: CreateConfigurationDatabase End");
                     }
                     else
                     {
                         // At least one error is present whenever Success is false, so Errors[0] is
                         // the first one recorded.
-                        Logging.Write(KnownTracer.DB, TracingLevel.ERROR, "DB: CreateConfigurationDatabase error, result: {0}", result.Errors[0].ToString());
+                        Logging.Write(KnownTracer.Database, TracingLevel.Error, "DB: CreateConfigurationDatabase error, result: {0}", result.Errors[0].ToString());
                     }
                 }
                 catch (Exception ex)
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.GetContentError, new object[] { "CreateConfigurationDatabase", ex.Message }));
 
-                    Logging.Write(KnownTracer.DB, TracingLevel.ERROR, "CreateConfigurationDatabase : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                    Logging.Write(KnownTracer.Database, TracingLevel.Error, "CreateConfigurationDatabase : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 }
 
                 // The context from the existence check is disposed after both success and a caught
@@ -376,7 +376,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.TransactionContextNotFound));
 
-                Logging.Write(KnownTracer.DB, TracingLevel.ERROR, "Transaction context not found");
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "Transaction context not found");
 
                 return null;
             }
@@ -384,7 +384,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
         public void RefreshDatabaseContext(int contextId, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.DB, TracingLevel.INFO, "RefreshDatabaseContext");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "RefreshDatabaseContext");
 
             Stopwatch stopwatch = Stopwatch.StartNew();
 
@@ -401,7 +401,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                 stopwatch.Stop();
 
-                Logging.Write(KnownTracer.DB, TracingLevel.INFO, "DB: RefreshDatabaseContext: time in method: {0} ms", stopwatch.ElapsedMilliseconds);
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: RefreshDatabaseContext: time in method: {0} ms", stopwatch.ElapsedMilliseconds);
             }
             catch (Exception ex)
             {
@@ -409,7 +409,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.GetContentError, new object[] { "RefreshDatabaseContext", ex.Message }));
 
-                Logging.Write(KnownTracer.DB, TracingLevel.ERROR, "RefreshDatabaseContext : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "RefreshDatabaseContext : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
 
@@ -419,7 +419,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public void ClearDatabase(int contextId, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.DB, TracingLevel.INFO, "ClearDatabase");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "ClearDatabase");
 
             Stopwatch stopwatch = Stopwatch.StartNew();
 
@@ -437,7 +437,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                 stopwatch.Stop();
 
-                Logging.Write(KnownTracer.DB, TracingLevel.INFO, "DB: ClearDatabase: time in method: {0} ms", stopwatch.ElapsedMilliseconds);
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: ClearDatabase: time in method: {0} ms", stopwatch.ElapsedMilliseconds);
             }
             catch (Exception ex)
             {
@@ -445,7 +445,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.GetContentError, new object[] { "ClearDatabase", ex.Message }));
 
-                Logging.Write(KnownTracer.DB, TracingLevel.ERROR, "ClearDatabase : ctx: {0}, error {1}: ", connectionString, ex.Message);
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ClearDatabase : ctx: {0}, error {1}: ", connectionString, ex.Message);
             }
         }
 
@@ -455,7 +455,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public void ClearDatabase(string connectionString, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.DB, TracingLevel.INFO, "ClearDatabase");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "ClearDatabase");
 
             Stopwatch stopwatch = Stopwatch.StartNew();
 
@@ -471,7 +471,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                 stopwatch.Stop();
 
-                Logging.Write(KnownTracer.DB, TracingLevel.INFO, "DB: ClearDatabase: time in method: {0} ms", stopwatch.ElapsedMilliseconds);
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: ClearDatabase: time in method: {0} ms", stopwatch.ElapsedMilliseconds);
             }
             catch (Exception ex)
             {
@@ -479,7 +479,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.GetContentError, new object[] { "ClearDatabase", ex.Message }));
 
-                Logging.Write(KnownTracer.DB, TracingLevel.ERROR, "ClearDatabase : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ClearDatabase : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
 

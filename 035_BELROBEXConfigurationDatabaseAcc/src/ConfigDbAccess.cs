@@ -321,7 +321,7 @@ using System.Linq;
         public Int32 InsertBelrobexComponentSetting(Int32 contextId, Belrobex_Component_Setting compSetting, ref MethodResult result)
         {
             // Logged before any work so the call shows up in the trace even when it fails.
-            Logging.Write(KnownTracer.CONFDB, TracingLevel.INFO, "InsertBelrobexComponentSetting");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "InsertBelrobexComponentSetting");
 
             Stopwatch stopWatch = Stopwatch.StartNew();
 
@@ -358,7 +358,7 @@ using System.Linq;
                     context.SubmitChanges();
 
                     stopWatch.Stop();
-                    Logging.Write(KnownTracer.CONFDB, TracingLevel.INFO, "DB: InsertBelrobexComponentSetting: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: InsertBelrobexComponentSetting: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
                     return compSetting.Comp_Setting_Id;
                 }
 
@@ -373,7 +373,7 @@ using System.Linq;
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBDATA_EXC_UNHANDLED, "InsertBelrobexComponentSetting", e.Message));
                 // The inner exception is appended because provider errors often carry the useful
                 // detail there; an empty string is used when there is none.
-                Logging.Write(KnownTracer.CONFDB, TracingLevel.ERROR, "InsertBelrobexComponentSetting : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertBelrobexComponentSetting : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
                 return -1;
             }
         }
@@ -398,7 +398,7 @@ using System.Linq;
         /// </returns>
         public Belrobex_Component_Setting GetBelrobexComponentSetting(Int32 contextId, Int32 componentId, String key, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.CONFDB, TracingLevel.INFO, "GetBelrobexComponentSetting");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "GetBelrobexComponentSetting");
             Stopwatch stopWatch = Stopwatch.StartNew();
 
             try
@@ -412,7 +412,7 @@ using System.Linq;
                 if (compSetting.Count != 0)
                 {
                     stopWatch.Stop();
-                    Logging.Write(KnownTracer.CONFDB, TracingLevel.INFO, "DB: GetBelrobexComponentSetting: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetBelrobexComponentSetting: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
                     return compSetting[0];
                 }
 
@@ -420,14 +420,14 @@ using System.Linq;
                 // A missing key is reported as SETTING_NOT_FOUND in result and null is returned,
                 // so callers that only test the return value for null still see the miss.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.SETTING_NOT_FOUND));
-                Logging.Write(KnownTracer.CONFDB, TracingLevel.INFO, "GetBelrobexComponentSetting for key {0} not found", key);
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "GetBelrobexComponentSetting for key {0} not found", key);
                 return null;
             }
             catch (Exception e)
             {
                 stopWatch.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBDATA_EXC_UNHANDLED, "GetBelrobexComponentSetting", e.Message));
-                Logging.Write(KnownTracer.CONFDB, TracingLevel.ERROR, "GetBelrobexComponentSetting : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetBelrobexComponentSetting : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
                 return null;
             }
         }
@@ -449,7 +449,7 @@ using System.Linq;
         /// </param>
         public void DeleteComponentSetting(Int32 contextId, Int32 componentId, String key, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.CONFDB, TracingLevel.INFO, "DeleteComponentSetting");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "DeleteComponentSetting");
             Stopwatch stopWatch = Stopwatch.StartNew();
 
             try
@@ -469,14 +469,14 @@ using System.Linq;
                     // rows in place and is reported through result.
                     context.SubmitChanges();
                     stopWatch.Stop();
-                    Logging.Write(KnownTracer.CONFDB, TracingLevel.INFO, "DB: DeleteComponentSetting: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: DeleteComponentSetting: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
                 }
             }
             catch (Exception e)
             {
                 stopWatch.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBDATA_EXC_UNHANDLED, "DeleteComponentSetting", e.Message));
-                Logging.Write(KnownTracer.CONFDB, TracingLevel.ERROR, "DeleteComponentSetting : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteComponentSetting : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
 
@@ -509,7 +509,7 @@ using System.Linq;
                     // only when no context was available or an exception occurred.
                     List<Belrobex_Component_Setting> compSettings = compiledGetAllComponentSetting(context, componentId).ToList<Belrobex_Component_Setting>();
                     stopWatch.Stop();
-                    Logging.Write(KnownTracer.CONFDB, TracingLevel.INFO, "DB: GetAllComponentSettings: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: GetAllComponentSettings: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
                     return compSettings;
                 }
 
@@ -520,7 +520,7 @@ using System.Linq;
             {
                 stopWatch.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBDATA_EXC_UNHANDLED, "GetAllComponentSettings", e.Message));
-                Logging.Write(KnownTracer.CONFDB, TracingLevel.ERROR, "GetAllComponentSettings : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllComponentSettings : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
                 return null;
             }
         }
@@ -538,7 +538,7 @@ using System.Linq;
         /// </param>
         public void DeleteAllComponentSettings(Int32 contextId, Int32 componentId, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.CONFDB, TracingLevel.INFO, "DeleteAllComponentSettings");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "DeleteAllComponentSettings");
             Stopwatch stopWatch = Stopwatch.StartNew();
 
             try
@@ -556,14 +556,14 @@ using System.Linq;
 
                     context.SubmitChanges();
                     stopWatch.Stop();
-                    Logging.Write(KnownTracer.CONFDB, TracingLevel.INFO, "DB: DeleteAllComponentSettings: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: DeleteAllComponentSettings: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
                 }
             }
             catch (Exception e)
             {
                 stopWatch.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBDATA_EXC_UNHANDLED, "DeleteAllComponentSettings", e.Message));
-                Logging.Write(KnownTracer.CONFDB, TracingLevel.ERROR, "DeleteAllComponentSettings : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteAllComponentSettings : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
 
@@ -623,7 +623,7 @@ using System.Linq;
             {
                 // Any parse or conversion failure is only logged; result still holds defaultValue
                 // because it is assigned only after a successful conversion.
-                Logging.Write(KnownTracer.CONFDB, TracingLevel.ERROR, "ReadDatabaseSetting : {0}", e.ToString());
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ReadDatabaseSetting : {0}", e.ToString());
             }
 
             return result;
@@ -661,7 +661,7 @@ using System.Linq;
                     context.Belrobex_Accessexternallans.InsertOnSubmit(accessExtLan);
                     context.SubmitChanges();
                     stopWatch.Stop();
-                    Logging.Write(KnownTracer.CONFDB, TracingLevel.INFO, "DB: InsertAccessExtLan: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "DB: InsertAccessExtLan: time in method: {0} ms", stopWatch.ElapsedMilliseconds);
                     // AccessExtLan_Id is filled in from the database by SubmitChanges, so it is
                     // read only after the submit.
                     return accessExtLan.AccessExtLan_Id;
@@ -676,7 +676,7 @@ using System.Linq;
             {
                 stopWatch.Stop();
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBDATA_EXC_UNHANDLED, "InsertAccessExtLan", e.Message));
-                Logging.Write(KnownTracer.CONFDB, TracingLevel.ERROR, "InsertAccessExtLan : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertAccessExtLan : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
                 return -1;
             }
         }

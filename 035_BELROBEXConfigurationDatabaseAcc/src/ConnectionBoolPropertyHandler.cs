@@ -53,7 +53,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 else
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.ValueNotFound, propDescr, dbId));
-                    Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.CONFIGURATION_DB,
+                    Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                         "GetConnectionProperty value not found {0} for node {1}", propDescr, dbId);
                     // false is returned for a missing value as well as a stored false; the error
                     // code in result distinguishes them.
@@ -65,7 +65,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.FatalErrorCode, "ConnectionBoolPropertyHandler::read",
                     e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.CONFIGURATION_DB,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "ConnectionBoolPropertyHandler::read {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
                 return false;
             }
@@ -75,7 +75,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.CONFIGURATION_DB,
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                 "Read with long dbId not implemented for this handler");
             return false;
         }
@@ -124,7 +124,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.FatalErrorCode,
                     "ConnectionPropertyHandler::write", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.CONFIGURATION_DB,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "ConnectionBoolPropertyHandler::write {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
             }
         }
@@ -132,7 +132,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, bool value, bool valid, long dbId, string rowId, ref MethodResult result) 
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.CONFIGURATION_DB,
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                 "Write with long dbId not implemented for this handler");
         }
 
@@ -163,7 +163,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.FatalErrorCode,
                     "ConnectionBoolPropertyHandler::delete", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.CONFIGURATION_DB,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "ConnectionBoolPropertyHandler::delete {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
             }
 
@@ -172,14 +172,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result) 
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.CONFIGURATION_DB,
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                 "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.CONFIGURATION_DB,
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                 "SelectAllRows not implemented for this handler");
             return null;
         }
@@ -190,7 +190,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.CONFIGURATION_DB,
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                 "SelectAllRows not implemented for this handler");
             return null;
         }

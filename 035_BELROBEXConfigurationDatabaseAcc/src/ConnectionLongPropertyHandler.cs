@@ -43,7 +43,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 else
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodGetConnectionPropertyValueNotFound, propDescr, dbId));
-                    Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.ERROR, "GetConnectionProperty value not found {0} for node {1}", propDescr, dbId);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetConnectionProperty value not found {0} for node {1}", propDescr, dbId);
                     // -1 is also a value that can really be stored, so callers must check result
                     // rather than the return value to tell failure from data.
                     return -1;
@@ -52,7 +52,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodExceptionError, "ConnectionIntPropertyHandler::read", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.ERROR, "ConnectionIntPropertyHandler::read {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ConnectionIntPropertyHandler::read {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
                 return -1;
             }
         }
@@ -61,7 +61,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
-            Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.ERROR, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
             return -1;
         }
 
@@ -100,14 +100,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodExceptionError, "ConnectionIntPropertyHandler::write", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.ERROR, "ConnectionIntPropertyHandler::write {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ConnectionIntPropertyHandler::write {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
             }
         }
 
         public override void Write(int contextId, string propDescr, long value, bool valid, Int64 dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
-            Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.ERROR, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
         public override void Delete(int contextId, string propDescr, int dbId, string rowId, ref MethodResult result)
@@ -132,20 +132,20 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodExceptionError, "ConnectionIntegerPropertyHandler::delete", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.ERROR, "ConnectionIntegerPropertyHandler::delete {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ConnectionIntegerPropertyHandler::delete {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
             }
         }
 
         public override void Delete(int contextId, string propDescr, Int64 dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
-            Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.ERROR, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, Int64 parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
-            Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -154,7 +154,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
 

@@ -53,7 +53,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 else
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.ValueNotFound, propDescr, dbId));
-                    Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.CONFIGURATION_DB,
+                    Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                         "GetConnectionProperty value not found {0} for L2 service {1}", propDescr, dbId);
                     // A null return is ambiguous with a stored null value; the error code in
                     // result is what tells them apart.
@@ -64,7 +64,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.FatalErrorCode, "GetConnectionProperty::read",
                     e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.CONFIGURATION_DB,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "GetConnectionProperty::read: {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
                 return null;
 
@@ -75,7 +75,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.CONFIGURATION_DB,
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                 "Read with long dbId not implemented for this handler");
             return null;
         }
@@ -125,7 +125,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.FatalErrorCode,
                     "ConnectionStringPropertyHandler::write", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.CONFIGURATION_DB,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "ConnectionStringPropertyHandler::write {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
             }
         }
@@ -133,7 +133,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, string value, bool valid, long dbId, string rowId, ref MethodResult result) 
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.CONFIGURATION_DB,
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                 "Write with long dbId not implemented for this handler");
         }
 
@@ -166,7 +166,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.FatalErrorCode,
                     "ConnectionPropertyHandler::delete", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.CONFIGURATION_DB,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "ConnectionPropertyHandler::delete {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
             }
 
@@ -175,14 +175,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result) 
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.CONFIGURATION_DB,
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                 "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.CONFIGURATION_DB,
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                 "SelectAllRows not implemented for this handler");
             return null;
         }
@@ -193,7 +193,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.CONFIGURATION_DB,
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                 "SelectAllRows not implemented for this handler");
             return null;
         }

@@ -69,7 +69,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
 
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.TableValueNotFound, propDescr, dbId));
-                Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.ERR,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "GetConnectionProperty value not found {0} for node {1}", propDescr, dbId);
             }
             catch (Exception ex)
@@ -78,7 +78,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // recorded in result and logged, and the method then returns -1.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ReadError, "ConnectionIntPropertyHandler::read",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.ERR,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "ConnectionIntPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
 
@@ -105,7 +105,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // NotImplemented, and this one marks the value as invalid.
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
-            Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.ERR,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
                 "Read with long dbId not implemented for this handler");
             return -1;
         }
@@ -169,7 +169,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // result will not notice that the value was not stored.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ReadError, "ConnectionIntPropertyHandler::write",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.ERR,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "ConnectionIntPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
@@ -188,7 +188,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Nothing is written for a long dbId. The call only adds NotImplemented to result.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
-            Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.ERR, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
         /// <summary>
@@ -222,7 +222,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ReadError, "ConnectionIntegerPropertyHandler::delete",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.ERR,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "ConnectionIntegerPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
@@ -238,20 +238,20 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Nothing is deleted for a long dbId. The call only adds NotImplemented to result.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
-            Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.ERR, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             // Row listing is not offered for connection settings. Callers get null, so they must
             // check for it before use.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
-            Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.ERR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
             // This overload logs the failure and returns null but adds no error code to result.
-            Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.ERR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
     }
@@ -309,14 +309,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
 
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.TableValueNotFound, propDescr, dbId));
-                Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.ERR,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "GetConnectionProperty value not found {0} for node {1}", propDescr, dbId);
             }
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ReadError, "ConnectionIntPropertyHandler::read",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.ERR,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "ConnectionIntPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
 
@@ -342,7 +342,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // false.
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
-            Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.ERR,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
                 "Read with long dbId not implemented for this handler");
             return 0;
         }
@@ -397,7 +397,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ReadError, "ConnectionIntPropertyHandler::write",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.ERR,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "ConnectionIntPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
@@ -414,7 +414,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, UInt32 value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
-            Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.ERR, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
         /// <summary>
@@ -445,7 +445,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ReadError, "ConnectionIntegerPropertyHandler::delete",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.ERR,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "ConnectionIntegerPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
@@ -460,21 +460,21 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
-            Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.ERR, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             // No row listing for this handler. Callers get null together with NotImplemented in
             // result.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
-            Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.ERR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
             // This overload returns null after logging only, without adding an error code to
             // result.
-            Logging.Write(KnownTracer.DatabaseAccess, TracingLevel.ERR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
     }

@@ -46,7 +46,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
 
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ROW_NOT_FOUND, propDescr, dbId));
-                Logging.Write(KnownTracer.CONFIGURATION_DATABASE_ACCESS, TracingLevel.ERROR,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "GetExtLanTerminationProperty value not found {0} for node {1}", propDescr, dbId);
                 // A false return here means "not found or ambiguous", not a stored value.
                 return false;
@@ -56,7 +56,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTION,
                     "ExtLanTYerminationBoolPropertyHandler::read",
                     e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.CONFIGURATION_DATABASE_ACCESS, TracingLevel.ERROR, "ExtLanTYerminationBoolPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ExtLanTYerminationBoolPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
                 return false;
             }
         }
@@ -68,7 +68,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.ROWID_NOT_APPLICABLE));
-            Logging.Write(KnownTracer.CONFIGURATION_DATABASE_ACCESS, TracingLevel.ERROR,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
               "Read with long dbId not implemented for this handler");
             return false;
         }
@@ -109,14 +109,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTION,
                     "ExtLanTYerminationBoolPropertyHandler::write",
                     e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.CONFIGURATION_DATABASE_ACCESS, TracingLevel.ERROR, "ExtLanTYerminationBoolPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ExtLanTYerminationBoolPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
 
         public override void Write(int contextId, string propDescr, bool value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.ROWID_NOT_APPLICABLE));
-            Logging.Write(KnownTracer.CONFIGURATION_DATABASE_ACCESS, TracingLevel.ERROR,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
               "Write with long dbId not implemented for this handler");
         }
 
@@ -143,20 +143,20 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTION,
                     "ExtLanTYerminationBoolPropertyHandler::delete",
                     e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.CONFIGURATION_DATABASE_ACCESS, TracingLevel.ERROR, "ExtLanTYerminationBoolPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ExtLanTYerminationBoolPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
 
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.ROWID_NOT_APPLICABLE));
-            Logging.Write(KnownTracer.CONFIGURATION_DATABASE_ACCESS, TracingLevel.ERROR,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
               "Delete with long dbId not implemented for this handler");
         }
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.ROWID_NOT_APPLICABLE));
-            Logging.Write(KnownTracer.CONFIGURATION_DATABASE_ACCESS, TracingLevel.ERROR,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
               "SelectAllRows not implemented for this handler");
             return null;
         }
@@ -167,7 +167,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.CONFIGURATION_DATABASE_ACCESS, TracingLevel.ERROR,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
               "SelectAllRows not implemented for this handler");
             return null;
         }

@@ -50,7 +50,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     return (int)propList[0].Prop_Int_Value;
 
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ALERT_PROPERTY_NOT_FOUND_IDX_WITH_INT, new object[] { propDescr, dbId }));
-                Logging.Write(KnownTracer.BELROBEXConfigTracer, TracingLevel.ERROR, "GetExtLanTerminationProperty value not found {0} for node {1}", propDescr, dbId);
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetExtLanTerminationProperty value not found {0} for node {1}", propDescr, dbId);
                 // -1 is also a legal stored value, so it cannot tell a missing setting from a real
                 // one; only result can.
                 return -1;
@@ -60,7 +60,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // The inner exception is appended in full because the database provider often
                 // wraps the real cause.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DATABASE_ERROR_GENERIC, new[] { "ExtLanTerminationIntPropertyHandler::read", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()) }));
-                Logging.Write(KnownTracer.BELROBEXConfigTracer, TracingLevel.ERROR, "ExtLanTerminationIntPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ExtLanTerminationIntPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
                 return -1;
             }
         }
@@ -73,7 +73,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.BELROBEXConfigTracer, TracingLevel.ERROR, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
             return -1;
         }
         /// <summary>
@@ -110,13 +110,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DATABASE_ERROR_GENERIC, new[] { "ExtLanTerminationIntPropertyHandler::write", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()) }));
-                Logging.Write(KnownTracer.BELROBEXConfigTracer, TracingLevel.ERROR, "ExtLanTerminationIntPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ExtLanTerminationIntPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
             }
         }
         public override void Write(int contextId, String propDescr, Int32 value, Boolean valid, Int64 dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.BELROBEXConfigTracer, TracingLevel.ERROR, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
         /// <summary>
         /// Removes every row with this name and id, so duplicates are cleared too. No rows is not
@@ -144,18 +144,18 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DATABASE_ERROR_GENERIC, new[] { "ExtLanTerminationIntPropertyHandler::delete", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()) }));
-                Logging.Write(KnownTracer.BELROBEXConfigTracer, TracingLevel.ERROR, "ExtLanTerminationIntPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ExtLanTerminationIntPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
             }
         }
         public override void Delete(int contextId, String propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.BELROBEXConfigTracer, TracingLevel.ERROR, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.BELROBEXConfigTracer, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
         /// <summary>
@@ -164,7 +164,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.BELROBEXConfigTracer, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
     }

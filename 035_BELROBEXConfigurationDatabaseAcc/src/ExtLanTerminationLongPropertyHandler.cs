@@ -43,7 +43,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 else
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.GENERAL_PROPERTY_NOT_FOUND, propDescr, dbId));
-                    Logging.Write(KnownTracer.BELROBEX_LIB_CFGDBA_DATAPROVIDERS, TracingLevel.ERROR, "GetExtLanTerminationProperty value not found {0} for node {1}", propDescr, dbId);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetExtLanTerminationProperty value not found {0} for node {1}", propDescr, dbId);
                     // -1 is also a legal stored value, so callers must check result for error
                     // codes rather than rely on the returned number.
                     return -1;
@@ -52,7 +52,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.GENERAL_ERROR, "ExtLanTerminationIntPropertyHandler::read", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.BELROBEX_LIB_CFGDBA_DATAPROVIDERS, TracingLevel.ERROR, "ExtLanTerminationIntPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ExtLanTerminationIntPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return -1;
             }
         }
@@ -61,7 +61,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.BELROBEX_LIB_CFGDBA_DATAPROVIDERS, TracingLevel.ERROR, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
             return -1;
         }
 
@@ -98,14 +98,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.GENERAL_ERROR, "ExtLanTerminationIntPropertyHandler::write", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.BELROBEX_LIB_CFGDBA_DATAPROVIDERS, TracingLevel.ERROR, "ExtLanTerminationIntPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ExtLanTerminationIntPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
 
         public override void Write(int contextId, string propDescr, long value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.BELROBEX_LIB_CFGDBA_DATAPROVIDERS, TracingLevel.ERROR, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
         public override void Delete(int contextId, string propDescr, int dbId, string rowId, ref MethodResult result)
@@ -130,20 +130,20 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.GENERAL_ERROR, "ExtLanTerminationIntPropertyHandler::delete", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.BELROBEX_LIB_CFGDBA_DATAPROVIDERS, TracingLevel.ERROR, "ExtLanTerminationIntPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ExtLanTerminationIntPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
 
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.BELROBEX_LIB_CFGDBA_DATAPROVIDERS, TracingLevel.ERROR, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.BELROBEX_LIB_CFGDBA_DATAPROVIDERS, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -153,7 +153,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.BELROBEX_LIB_CFGDBA_DATAPROVIDERS, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
 

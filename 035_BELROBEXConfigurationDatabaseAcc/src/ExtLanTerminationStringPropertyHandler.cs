@@ -51,7 +51,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
 
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ROW_NOT_FOUND, propDescr, dbId));
-                Logging.Write(KnownTracer.CONFIGURATION_DATABASE_ACCESS, TracingLevel.ERROR,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "GetExtLanTerminationProperty value not found {0} for L2 service {1}", propDescr, dbId);
                 return null;
             }
@@ -59,7 +59,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTION, "GetExtLanTerminationProperty::read",
                     e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.CONFIGURATION_DATABASE_ACCESS, TracingLevel.ERROR, "GetExtLanTerminationProperty::read: {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetExtLanTerminationProperty::read: {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
                 return null;
             }
         }
@@ -72,7 +72,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.ROWID_NOT_APPLICABLE));
-            Logging.Write(KnownTracer.CONFIGURATION_DATABASE_ACCESS, TracingLevel.ERROR,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
               "Read with long dbId not implemented for this handler");
             return null;
         }
@@ -113,14 +113,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTION,
                     "ExtLanTerminationStringPropertyHandler::write",
                     e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.CONFIGURATION_DATABASE_ACCESS, TracingLevel.ERROR, "ExtLanTerminationStringPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ExtLanTerminationStringPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
 
         public override void Write(int contextId, string propDescr, string value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.ROWID_NOT_APPLICABLE));
-            Logging.Write(KnownTracer.CONFIGURATION_DATABASE_ACCESS, TracingLevel.ERROR,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
               "Write with long dbId not implemented for this handler");
         }
 
@@ -149,20 +149,20 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTION,
                     "ExtLanTerminationPropertyHandler::delete",
                     e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.CONFIGURATION_DATABASE_ACCESS, TracingLevel.ERROR, "ExtLanTerminationPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ExtLanTerminationPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
 
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.ROWID_NOT_APPLICABLE));
-            Logging.Write(KnownTracer.CONFIGURATION_DATABASE_ACCESS, TracingLevel.ERROR,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
               "Delete with long dbId not implemented for this handler");
         }
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.ROWID_NOT_APPLICABLE));
-            Logging.Write(KnownTracer.CONFIGURATION_DATABASE_ACCESS, TracingLevel.ERROR,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
               "SelectAllRows not implemented for this handler");
             return null;
         }
@@ -173,7 +173,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.CONFIGURATION_DATABASE_ACCESS, TracingLevel.ERROR,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
               "SelectAllRows not implemented for this handler");
             return null; 
         }

@@ -42,7 +42,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     return (uint)results[0].Prop_Int_Value;
 
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ALERT_PROPERTY_NOT_FOUND_IDX_WITH_INT, new object[] { propDescr, dbId }));
-                Logging.Write(KnownTracer.BELROBEXConfigTracer, TracingLevel.ERROR, "GetExtLanTerminationProperty value not found {0} for node {1}", propDescr, dbId);
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetExtLanTerminationProperty value not found {0} for node {1}", propDescr, dbId);
                 // 0 is returned on failure, which is also a legal stored value; check result to
                 // tell them apart.
                 return 0;
@@ -52,7 +52,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // The error text names the signed handler, so logs from both classes read the
                 // same.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DATABASE_ERROR_GENERIC, new[] { "ExtLanTerminationIntPropertyHandler::read", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()) }));
-                Logging.Write(KnownTracer.BELROBEXConfigTracer, TracingLevel.ERROR, "ExtLanTerminationIntPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ExtLanTerminationIntPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
                 return 0;
             }
         }
@@ -61,7 +61,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.BELROBEXConfigTracer, TracingLevel.ERROR, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
             return 0;
         }
         /// <summary>
@@ -98,13 +98,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DATABASE_ERROR_GENERIC, new[] { "ExtLanTerminationIntPropertyHandler::write", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()) }));
-                Logging.Write(KnownTracer.BELROBEXConfigTracer, TracingLevel.ERROR, "ExtLanTerminationIntPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ExtLanTerminationIntPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
             }
         }
         public override void Write(int contextId, String propDescr, UInt32 value, Boolean valid, Int64 dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.BELROBEXConfigTracer, TracingLevel.ERROR, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
         /// <summary>
         /// Deletes all matching rows, duplicates included; an empty match still submits without
@@ -131,18 +131,18 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DATABASE_ERROR_GENERIC, new[] { "ExtLanTerminationIntPropertyHandler::delete", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()) }));
-                Logging.Write(KnownTracer.BELROBEXConfigTracer, TracingLevel.ERROR, "ExtLanTerminationIntPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ExtLanTerminationIntPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
             }
         }
         public override void Delete(int contextId, String propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.BELROBEXConfigTracer, TracingLevel.ERROR, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.BELROBEXConfigTracer, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
         /// <summary>
@@ -150,7 +150,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.BELROBEXConfigTracer, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
     }

@@ -68,7 +68,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // The error carries the description and group id so the failing lookup can be
                 // identified from the caller's result.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UnableToRetrieveNodeProperty, propDescr, dbId));
-                Logging.Write(KnownTracer.Tracer_DAL, TracingLevel.Error, "GetGroupProperty value not found {0} for node {1}", propDescr, dbId);
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetGroupProperty value not found {0} for node {1}", propDescr, dbId);
                 // -1 marks failure here but can also be a stored value, so the returned number
                 // alone does not show whether the read succeeded.
                 return -1;
@@ -78,7 +78,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // The inner exception is appended in full, because provider errors often carry the
                 // useful database message only there.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.GeneralDbErrorWithMessage, "GroupIntPropertyHandler::read", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.Tracer_DAL, TracingLevel.Error, "GroupIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GroupIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
                 // Exceptions are never rethrown; the caller learns of them only through result and
                 // the log.
                 return -1;
@@ -101,7 +101,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // with valid set to false.
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.Unsupported));
-            Logging.Write(KnownTracer.Tracer_DAL, TracingLevel.Error, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
             return -1;
         }
 
@@ -153,7 +153,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // Failures from the insert or from SubmitChanges end here, so a partial write is
                 // reported only through result.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.GeneralDbErrorWithMessage, "GroupIntPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.Tracer_DAL, TracingLevel.Error, "GroupIntPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GroupIntPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 
             }
         }
@@ -166,7 +166,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // No database work is done for a long group id; the call only records Unsupported and
             // logs.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.Unsupported));
-            Logging.Write(KnownTracer.Tracer_DAL, TracingLevel.Error, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
         /// <summary>
@@ -203,7 +203,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
 
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.GeneralDbErrorWithMessage, "GroupIntPropertyHandler::delete", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.Tracer_DAL, TracingLevel.Error, "GroupIntPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GroupIntPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
 
         }
@@ -215,7 +215,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Unsupported for a long group id; nothing is deleted.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.Unsupported));
-            Logging.Write(KnownTracer.Tracer_DAL, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
 
         /// <summary>
@@ -231,7 +231,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // Row listing is not available for this property type; callers get null, not an empty
             // list.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.Unsupported));
-            Logging.Write(KnownTracer.Tracer_DAL, TracingLevel.Error, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -246,7 +246,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
             // This int overload also returns null, and only logs.
-            Logging.Write(KnownTracer.Tracer_DAL, TracingLevel.Error, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
         #endregion

@@ -49,7 +49,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     return belrobex_Group_String_Properties[0].Prop_String_Value;
 
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.NoDataFound, propDescr, dbId));
-                Logging.Write(KnownTracer.ConfigurationHandler, TracingLevel.WARNING, "GetGroupProperty value not found {0} for L2 service {1}", propDescr, dbId);
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetGroupProperty value not found {0} for L2 service {1}", propDescr, dbId);
                 return null;
             }
             catch (Exception ex)
@@ -62,7 +62,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         ? ex.InnerException.ToString()
                         : "")));
 
-                Logging.Write(KnownTracer.ConfigurationHandler, TracingLevel.WARNING, "GetGroupProperty::read: {0}", ex.Message + " " + ((ex.InnerException != null)
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetGroupProperty::read: {0}", ex.Message + " " + ((ex.InnerException != null)
                         ? ex.InnerException.ToString() : ""));
                 return null;
             }
@@ -74,7 +74,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // did no lookup.
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
-            Logging.Write(KnownTracer.ConfigurationHandler, TracingLevel.WARNING, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with long dbId not implemented for this handler");
             return null;
         }
 
@@ -116,7 +116,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         ? ex.InnerException.ToString()
                         : "")));
 
-                Logging.Write(KnownTracer.ConfigurationHandler, TracingLevel.WARNING, "GroupStringPropertyHandler::write {0}", ex.Message + " " + ((ex.InnerException != null)
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GroupStringPropertyHandler::write {0}", ex.Message + " " + ((ex.InnerException != null)
                        ? ex.InnerException.ToString() : ""));
             }
         }
@@ -124,7 +124,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, string value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
-            Logging.Write(KnownTracer.ConfigurationHandler, TracingLevel.WARNING, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with long dbId not implemented for this handler");
         }
 
         public override void Delete(int contextId, string propDescr, int dbId, string rowId, ref MethodResult result)
@@ -151,7 +151,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         ? ex.InnerException.ToString()
                         : "")));
 
-                Logging.Write(KnownTracer.ConfigurationHandler, TracingLevel.WARNING, "GroupPropertyHandler::delete {0}", ex.Message + " " + ((ex.InnerException != null)
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GroupPropertyHandler::delete {0}", ex.Message + " " + ((ex.InnerException != null)
                       ? ex.InnerException.ToString() : ""));
             }
         }
@@ -159,13 +159,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
-            Logging.Write(KnownTracer.ConfigurationHandler, TracingLevel.WARNING, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
-            Logging.Write(KnownTracer.ConfigurationHandler, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -174,7 +174,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.ConfigurationHandler, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
     }
@@ -224,7 +224,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     return belrobex_Group_Bool_Properties[0].Prop_Bool_Value;
 
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.NoDataFound, propDescr, dbId));
-                Logging.Write(KnownTracer.ConfigurationHandler, TracingLevel.WARNING, "GetGroupProperty value not found {0} for node {1}", propDescr, dbId);
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetGroupProperty value not found {0} for node {1}", propDescr, dbId);
                 // Returns false for a missing setting, the same value as a stored false; callers
                 // must inspect result to tell them apart.
                 return false;
@@ -236,7 +236,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         ? ex.InnerException.ToString()
                         : "")));
 
-                Logging.Write(KnownTracer.ConfigurationHandler, TracingLevel.WARNING, "ExtLanTYerminationBoolPropertyHandler::read {0}", ex.Message + " " + ((ex.InnerException != null)
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ExtLanTYerminationBoolPropertyHandler::read {0}", ex.Message + " " + ((ex.InnerException != null)
                         ? ex.InnerException.ToString() : ""));
                 return false;
             }
@@ -247,7 +247,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
-            Logging.Write(KnownTracer.ConfigurationHandler, TracingLevel.WARNING, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with long dbId not implemented for this handler");
             return false;
         }
 
@@ -290,7 +290,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         ? ex.InnerException.ToString()
                         : "")));
 
-                Logging.Write(KnownTracer.ConfigurationHandler, TracingLevel.WARNING, "GroupBoolPropertyHandler::write {0}", ex.Message + " " + ((ex.InnerException != null)
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GroupBoolPropertyHandler::write {0}", ex.Message + " " + ((ex.InnerException != null)
                        ? ex.InnerException.ToString() : ""));
             }
         }
@@ -298,7 +298,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, bool value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
-            Logging.Write(KnownTracer.ConfigurationHandler, TracingLevel.WARNING, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with long dbId not implemented for this handler");
         }
 
         public override void Delete(int contextId, string propDescr, int dbId, string rowId, ref MethodResult result)
@@ -323,7 +323,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         ? ex.InnerException.ToString()
                         : "")));
 
-                Logging.Write(KnownTracer.ConfigurationHandler, TracingLevel.WARNING, "GroupBoolPropertyHandler::delete {0}", ex.Message + " " + ((ex.InnerException != null)
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GroupBoolPropertyHandler::delete {0}", ex.Message + " " + ((ex.InnerException != null)
                       ? ex.InnerException.ToString() : ""));
             }
         }
@@ -331,13 +331,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
-            Logging.Write(KnownTracer.ConfigurationHandler, TracingLevel.WARNING, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
-            Logging.Write(KnownTracer.ConfigurationHandler, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -346,7 +346,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.ConfigurationHandler, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
     }

@@ -37,13 +37,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     return (UInt32)r[0].Prop_Int_Value;
 
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.GetGroupProperty, propDescr, dbId));
-                Logging.Write(KnownTracer.SCHEMA_DB, TracingLevel.INFO, "GetGroupProperty value not found {0} for node {1}", propDescr, dbId);
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "GetGroupProperty value not found {0} for node {1}", propDescr, dbId);
                 return 0;
             }
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION, "GroupIntPropertyHandler::read", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.SCHEMA_DB, TracingLevel.INFO, "GroupIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "GroupIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
                 return 0;
             }
         }
@@ -52,7 +52,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.OBJECT_ID_WRONG_TYPE));
-            Logging.Write(KnownTracer.SCHEMA_DB, TracingLevel.INFO, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "Read with long dbId not implemented for this handler");
             return 0;
         }
 
@@ -89,14 +89,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION, "GroupIntPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.SCHEMA_DB, TracingLevel.INFO, "GroupIntPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "GroupIntPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
 
         public override void Write(int contextId, string propDescr, UInt32 value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.OBJECT_ID_WRONG_TYPE));
-            Logging.Write(KnownTracer.SCHEMA_DB, TracingLevel.INFO, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "Write with long dbId not implemented for this handler");
         }
 
 
@@ -118,20 +118,20 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION, "GroupIntPropertyHandler::delete", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.SCHEMA_DB, TracingLevel.INFO, "GroupIntPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "GroupIntPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
 
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.OBJECT_ID_WRONG_TYPE));
-            Logging.Write(KnownTracer.SCHEMA_DB, TracingLevel.INFO, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.OBJECT_ID_WRONG_TYPE));
-            Logging.Write(KnownTracer.SCHEMA_DB, TracingLevel.INFO, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -140,7 +140,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override  List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.SCHEMA_DB, TracingLevel.INFO, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "SelectAllRows not implemented for this handler");
             return null;
         }
     }

@@ -66,7 +66,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                 // Same not-found error as the signed handler, carrying description and group id.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UnableToRetrieveNodeProperty, propDescr, dbId));
-                Logging.Write(KnownTracer.Tracer_DAL, TracingLevel.Error, "GetGroupProperty value not found {0} for node {1}", propDescr, dbId);
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetGroupProperty value not found {0} for node {1}", propDescr, dbId);
                 // 0 marks failure but is also a valid stored value, so check result to tell them
                 // apart.
                 return 0;
@@ -75,7 +75,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 // The inner exception text is appended for the database provider's detail.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.GeneralDbErrorWithMessage, "GroupIntPropertyHandler::read", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.Tracer_DAL, TracingLevel.Error, "GroupIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GroupIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
                 // Exceptions are swallowed; the caller sees 0 plus the recorded error.
                 return 0;
             }
@@ -97,7 +97,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // set to false.
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.Unsupported));
-            Logging.Write(KnownTracer.Tracer_DAL, TracingLevel.Error, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
             return 0;
         }
 
@@ -149,7 +149,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // Overflow and database failures both arrive here and are reported under the same
                 // general error code.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.GeneralDbErrorWithMessage, "GroupIntPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.Tracer_DAL, TracingLevel.Error, "GroupIntPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GroupIntPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 
             }
         }
@@ -161,7 +161,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Long group ids are unsupported; the call only records the error and logs.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.Unsupported));
-            Logging.Write(KnownTracer.Tracer_DAL, TracingLevel.Error, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
         /// <summary>
@@ -197,7 +197,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
 
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.GeneralDbErrorWithMessage, "GroupIntPropertyHandler::delete", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.Tracer_DAL, TracingLevel.Error, "GroupIntPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GroupIntPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
 
         }
@@ -209,7 +209,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Nothing is deleted for a long group id; only Unsupported is recorded.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.Unsupported));
-            Logging.Write(KnownTracer.Tracer_DAL, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
 
         /// <summary>
@@ -224,7 +224,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Listing rows is not offered by this handler; callers receive null.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.Unsupported));
-            Logging.Write(KnownTracer.Tracer_DAL, TracingLevel.Error, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -239,7 +239,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
             // The int overload likewise returns null after logging.
-            Logging.Write(KnownTracer.Tracer_DAL, TracingLevel.Error, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
         #endregion

@@ -44,7 +44,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.CanNotFindProperty, propDescr, dbId));
 
-                Logging.Write(KnownTracer.ODBC, TracingLevel.ERROR, "GetLTLinksLspsProperty value not found {0} for LT_link_lsp {1}", propDescr, dbId);
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetLTLinksLspsProperty value not found {0} for LT_link_lsp {1}", propDescr, dbId);
 
                 // False is returned on a missing row as well as on a stored false, so callers must
                 // check result to tell them apart.
@@ -54,7 +54,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UnknownDatabaseError, "LTLinksLspsPropertyBoolPropertyHandler::read", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
 
-                Logging.Write(KnownTracer.ODBC, TracingLevel.ERROR, "LTLinksLspsPropertyBoolPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "LTLinksLspsPropertyBoolPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 
                 return false;
             }
@@ -68,7 +68,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.ThisStatementShouldNotBeExecuted));
 
-            Logging.Write(KnownTracer.ODBC, TracingLevel.ERROR, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
 
             return false;
         }
@@ -109,7 +109,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UnknownDatabaseError, "LTLinksLspsPropertyBoolPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
 
-                Logging.Write(KnownTracer.ODBC, TracingLevel.ERROR, "LTLinksLspsPropertyBoolPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "LTLinksLspsPropertyBoolPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
 
@@ -117,7 +117,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.ThisStatementShouldNotBeExecuted));
 
-            Logging.Write(KnownTracer.ODBC, TracingLevel.ERROR, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
         /// <summary>
@@ -141,7 +141,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UnknownDatabaseError, "LTLinksLspsPropertyBoolPropertyHandler::delete", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
 
-                Logging.Write(KnownTracer.ODBC, TracingLevel.ERROR, "LTLinksLspsPropertyBoolPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "LTLinksLspsPropertyBoolPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
 
@@ -149,13 +149,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.ThisStatementShouldNotBeExecuted));
 
-            Logging.Write(KnownTracer.ODBC, TracingLevel.ERROR, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.ThisStatementShouldNotBeExecuted));
-            Logging.Write(KnownTracer.ODBC, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -164,7 +164,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.ODBC, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
 

@@ -51,7 +51,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     return (Int32)dict[dbId + "|" + propDescr];
 
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.NOTFOUND, propDescr, dbId));
-                Logging.Write(KnownTracer.Save, TracingLevel.WARNING, "GetLTLinksLpsProperty value not found {0} for node {1}", propDescr, dbId);
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetLTLinksLpsProperty value not found {0} for node {1}", propDescr, dbId);
                 // -1 doubles as the not-found and error result, yet valid stays true, so callers
                 // must check result rather than valid.
                 return -1;
@@ -59,7 +59,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION, "LTLinksLspsIntPropertyHandler::read", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.Save, TracingLevel.WARNING, "LTLinksLspsIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "LTLinksLspsIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
                 return -1;
             }
         }
@@ -71,7 +71,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.Save, TracingLevel.WARNING, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with long dbId not implemented for this handler");
             return -1;
         }
 
@@ -113,14 +113,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION, "LTLinksLspsIntPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.Save, TracingLevel.WARNING, "LTLinksLspsIntPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "LTLinksLspsIntPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
 
         public override void Write(int contextId, string propDescr, Int32 value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.Save, TracingLevel.WARNING, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with long dbId not implemented for this handler");
         }
 
         public override void Delete(int contextId, string propDescr, Int32 dbId, string rowId, ref MethodResult result)
@@ -140,20 +140,20 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION, "LTLinksLspsIntPropertyHandler::delete", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.Save, TracingLevel.WARNING, "LTLinksLspsIntPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "LTLinksLspsIntPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
 
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.Save, TracingLevel.WARNING, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.Save, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -162,7 +162,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, Int32 parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.Save, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
     }

@@ -45,7 +45,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.CanNotFindProperty, propDescr, dbId));
 
-                Logging.Write(KnownTracer.ODBC, TracingLevel.ERROR, "GetLTLinksLspsProperty value not found {0} for LT links Lsps {1}", propDescr, dbId);
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetLTLinksLspsProperty value not found {0} for LT links Lsps {1}", propDescr, dbId);
 
                 // A null return on failure cannot be told apart from a stored null value without
                 // checking result.
@@ -55,7 +55,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UnknownDatabaseError, "GetLTLinksLspsProperty::read", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
 
-                Logging.Write(KnownTracer.ODBC, TracingLevel.ERROR, "GetLTLinksLspsProperty::read: {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetLTLinksLspsProperty::read: {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 
                 return null;
             }
@@ -70,7 +70,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.ThisStatementShouldNotBeExecuted));
 
-            Logging.Write(KnownTracer.ODBC, TracingLevel.ERROR, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
 
             return null;
         }
@@ -111,7 +111,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UnknownDatabaseError, "LTLinksLspsStringPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
 
-                Logging.Write(KnownTracer.ODBC, TracingLevel.ERROR, "LTLinksLspsStringPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "LTLinksLspsStringPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
 
@@ -119,7 +119,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.ThisStatementShouldNotBeExecuted));
 
-            Logging.Write(KnownTracer.ODBC, TracingLevel.ERROR, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
 
@@ -144,20 +144,20 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UnknownDatabaseError, "LTlinksLspsPropertyHandler::delete", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
 
-                Logging.Write(KnownTracer.ODBC, TracingLevel.ERROR, "LTlinksLspsPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "LTlinksLspsPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
 
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.ThisStatementShouldNotBeExecuted));
-            Logging.Write(KnownTracer.ODBC, TracingLevel.ERROR, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.ThisStatementShouldNotBeExecuted));
-            Logging.Write(KnownTracer.ODBC, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -167,7 +167,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.ODBC, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
 

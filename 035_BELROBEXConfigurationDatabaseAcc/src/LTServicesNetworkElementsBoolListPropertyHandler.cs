@@ -52,7 +52,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         // "stored as empty list".
         if (lst.Count > 0)
           return lst;
-        Logging.Write(KnownTracer.IConfigurationDatabaseAccess, TracingLevel.WARNING,
+        Logging.Write(KnownTracer.Database, TracingLevel.Warning,
           "LTServicesNetworkElementsBoolListPropertyHandler bool value not found {0} for LT Services NetworkElements {1}",
           propDescr, dbId);
         return new List<bool>();
@@ -61,7 +61,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
       {
         result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_READ, "LTServicesNetworkElementsBoolListPropertyHandler::read bool ",
           ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-        Logging.Write(KnownTracer.IConfigurationDatabaseAccess, TracingLevel.WARNING,
+        Logging.Write(KnownTracer.Database, TracingLevel.Warning,
           "LTServicesNetworkElementsBoolListPropertyHandler::read bool {0}",
           ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
         // On failure the error goes into result and an empty list is returned rather than null.
@@ -77,7 +77,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
     {
       valid = false;
       result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_NOT_IMPLEMENTED));
-      Logging.Write(KnownTracer.IConfigurationDatabaseAccess, TracingLevel.WARNING,
+      Logging.Write(KnownTracer.Database, TracingLevel.Warning,
         "Read with long dbId not implemented for this handler");
       return null;
     }
@@ -128,7 +128,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
       {
         result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_READ, "LTServicesNetworkElementsBoolListPropertyHandler::write bool",
           ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-        Logging.Write(KnownTracer.IConfigurationDatabaseAccess, TracingLevel.WARNING,
+        Logging.Write(KnownTracer.Database, TracingLevel.Warning,
           "LTServicesNetworkElementsBoolListPropertyHandler::write bool {0}",
           ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
       }
@@ -138,7 +138,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
       string rowId, ref MethodResult result)
     {
       result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_NOT_IMPLEMENTED));
-      Logging.Write(KnownTracer.IConfigurationDatabaseAccess, TracingLevel.WARNING,
+      Logging.Write(KnownTracer.Database, TracingLevel.Warning,
         "Write with long dbId not implemented for this handler");
     }
 
@@ -164,7 +164,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
       {
         result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_READ, "LTServicesNetworkElementsBoolListPropertyHandler::delete bool",
           ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-        Logging.Write(KnownTracer.IConfigurationDatabaseAccess, TracingLevel.WARNING,
+        Logging.Write(KnownTracer.Database, TracingLevel.Warning,
           "LTServicesNetworkElementsBoolListPropertyHandler::delete bool {0}",
           ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
       }
@@ -173,14 +173,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
     public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
     {
       result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_NOT_IMPLEMENTED));
-      Logging.Write(KnownTracer.IConfigurationDatabaseAccess, TracingLevel.WARNING,
+      Logging.Write(KnownTracer.Database, TracingLevel.Warning,
         "Delete with long dbId not implemented for this handler");
     }
 
     public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
     {
       result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_NOT_IMPLEMENTED));
-      Logging.Write(KnownTracer.IConfigurationDatabaseAccess, TracingLevel.WARNING,
+      Logging.Write(KnownTracer.Database, TracingLevel.Warning,
         "SelectAllRows not implemented for this handler");
       return null;
     }
@@ -190,7 +190,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
     /// </summary>
     public override List<string> SelectAllRows(int contextId, string propDescr, Int32 parentLink, ref MethodResult result)
     {
-      Logging.Write(KnownTracer.IConfigurationDatabaseAccess, TracingLevel.WARNING,
+      Logging.Write(KnownTracer.Database, TracingLevel.Warning,
         "SelectAllRows not implemented for this handler");
       return null;
     }

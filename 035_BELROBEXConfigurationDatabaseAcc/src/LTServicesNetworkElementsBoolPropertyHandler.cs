@@ -46,7 +46,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         return returnList[0].Prop_Bool_Value;
 
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.CODE_NOT_FOUND_ERROR, propDescr, dbId));
-                    Logging.Write(KnownTracer.ConfigurationDatabaseAccessTracer, TracingLevel.WARNING, "GetLTServicesNetworkElementsProperty bool value not found {0} for LT Services NetworkElements {1}", propDescr, dbId);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetLTServicesNetworkElementsProperty bool value not found {0} for LT Services NetworkElements {1}", propDescr, dbId);
                     // false is also the return for a missing value, so a caller cannot tell a
                     // stored false from a missing one without checking result.
                     return false;
@@ -54,7 +54,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 catch (Exception ex)
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.CODE_DATABASE_ERROR, "LTServicesNetworkElementsPropertyBoolPropertyHandler::read bool ", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
-                    Logging.Write(KnownTracer.ConfigurationDatabaseAccessTracer, TracingLevel.WARNING, "LTServicesNetworkElementsPropertyBoolPropertyHandler::read bool {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
+                    Logging.Write(KnownTracer.Database, TracingLevel.Warning, "LTServicesNetworkElementsPropertyBoolPropertyHandler::read bool {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
                     return false;
                 }
             
@@ -64,7 +64,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new BELROBEX.Common.DBMethodResult((BELROBEX.Common.DBErrorCode.CODE_NOT_IMPLEMENTED)));
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccessTracer, TracingLevel.WARNING, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with long dbId not implemented for this handler");
             return false;
         }
 
@@ -104,7 +104,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 catch (Exception ex)
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.CODE_DATABASE_ERROR, "LTServicesNetworkElementsPropertyBoolPropertyHandler::write bool", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
-                    Logging.Write(KnownTracer.ConfigurationDatabaseAccessTracer, TracingLevel.WARNING, "LTServicesNetworkElementsPropertyBoolPropertyHandler::write bool {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
+                    Logging.Write(KnownTracer.Database, TracingLevel.Warning, "LTServicesNetworkElementsPropertyBoolPropertyHandler::write bool {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
                 }
             
         }
@@ -113,7 +113,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
                         
                 result.AddErrorCode(new BELROBEX.Common.DBMethodResult((BELROBEX.Common.DBErrorCode.CODE_NOT_IMPLEMENTED)));
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccessTracer, TracingLevel.WARNING, "Write with long dbId not implemented for this handler");
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with long dbId not implemented for this handler");
             
         }
 
@@ -135,21 +135,21 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 catch (Exception ex)
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.CODE_DATABASE_ERROR, "LTServicesNetworkElementsPropertyBoolPropertyHandler::delete bool", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
-                    Logging.Write(KnownTracer.ConfigurationDatabaseAccessTracer, TracingLevel.WARNING, "LTServicesNetworkElementsPropertyBoolPropertyHandler::delete bool {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
+                    Logging.Write(KnownTracer.Database, TracingLevel.Warning, "LTServicesNetworkElementsPropertyBoolPropertyHandler::delete bool {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
                 }
             
         }
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref BELROBEX.Common.MethodResult result)
         {
             result.AddErrorCode(new BELROBEX.Common.DBMethodResult((BELROBEX.Common.DBErrorCode.CODE_NOT_IMPLEMENTED)));
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccessTracer, TracingLevel.WARNING, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
         }
         
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref BELROBEX.Common.MethodResult result)
         {
             result.AddErrorCode(new BELROBEX.Common.DBMethodResult((BELROBEX.Common.DBErrorCode.CODE_NOT_IMPLEMENTED)));
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccessTracer, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
                                  
         }
@@ -159,7 +159,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref BELROBEX.Common.MethodResult result)
         {
                                     
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccessTracer, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
     }

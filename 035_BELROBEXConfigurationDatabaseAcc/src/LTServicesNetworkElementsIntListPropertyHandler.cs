@@ -81,7 +81,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
 
                 // Not found
-                Logging.Write(KnownTracer.LocalSerialisation, TracingLevel.ERROR, "GetLTServicesNetworkElementsProperty integer value not found {0} for LT Services NetworkElements {1}", propDescr, dbId);
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetLTServicesNetworkElementsProperty integer value not found {0} for LT Services NetworkElements {1}", propDescr, dbId);
                 // An empty list is returned rather than null, and valid stays true.
                 return new List<int>();
             }
@@ -90,7 +90,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // The failure is recorded in result as well as in the log, so callers must check
                 // result; valid is still true here.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.SQL_EXCEPTION, "LTServicesNetworkElementsIntListPropertyHandler::read integer", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.LocalSerialisation, TracingLevel.ERROR, "LTServicesNetworkElementsIntListPropertyHandler::read integer {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "LTServicesNetworkElementsIntListPropertyHandler::read integer {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return new List<int>();
             }
         }
@@ -110,7 +110,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // unlike the empty list from the int overload.
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR));
-            Logging.Write(KnownTracer.LocalSerialisation, TracingLevel.ERROR, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
             return null;
         }
         /// <summary>
@@ -165,7 +165,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.SQL_EXCEPTION, "LTServicesNetworkElementsIntListPropertyHandler::write integer", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.LocalSerialisation, TracingLevel.ERROR, "LTServicesNetworkElementsIntListPropertyHandler::write integer {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "LTServicesNetworkElementsIntListPropertyHandler::write integer {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
         /// <summary>
@@ -181,7 +181,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, List<int> value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR));
-            Logging.Write(KnownTracer.LocalSerialisation, TracingLevel.ERROR, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
         /// <summary>
         /// Delete list. database given dbcontextid, prop description and foreign link.
@@ -209,7 +209,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.SQL_EXCEPTION, "LTServicesNetworkElementsIntListPropertyHandler::delete integer", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.LocalSerialisation, TracingLevel.ERROR, "LTServicesNetworkElementsIntListPropertyHandler::delete integer {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "LTServicesNetworkElementsIntListPropertyHandler::delete integer {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
         /// <summary>
@@ -223,7 +223,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR));
-            Logging.Write(KnownTracer.LocalSerialisation, TracingLevel.ERROR, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
         /// <summary>
         /// Select all rows from table. database given dbcontextid, prop description and a parent link for row selection.
@@ -237,7 +237,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // Always reports an error and returns null; callers must not expect row ids from this
             // handler.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR));
-            Logging.Write(KnownTracer.LocalSerialisation, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
         /// <summary>
@@ -251,7 +251,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Unlike the long overload, this one adds no error code to result, so result.Success
             // stays true even though null is returned.
-            Logging.Write(KnownTracer.LocalSerialisation, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
     }

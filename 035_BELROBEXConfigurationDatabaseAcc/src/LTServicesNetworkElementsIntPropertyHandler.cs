@@ -66,7 +66,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         // logs.
         result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_MEMB_NOT_LOADED, propDescr, dbId));
 
-        Logging.Write(KnownTracer.IConfigurationDatabaseAccess, TracingLevel.WARNING,
+        Logging.Write(KnownTracer.Database, TracingLevel.Warning,
           "GetLTServicesNetworkElementsProperty integer value not found {0} for LT Services NetworkElements {1}",
           propDescr, dbId);
         return -1;
@@ -75,7 +75,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
       {
         result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_READ, "LTServicesNetworkElementsIntPropertyHandler::read integer for",
           ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-        Logging.Write(KnownTracer.IConfigurationDatabaseAccess, TracingLevel.WARNING,
+        Logging.Write(KnownTracer.Database, TracingLevel.Warning,
           "LTServicesNetworkElementsIntPropertyHandler::read integer for {0} ({1}) {2}", propDescr, dbId,
           ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
         return -1;
@@ -89,7 +89,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
     {
       valid = false;
       result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_NOT_IMPLEMENTED));
-      Logging.Write(KnownTracer.IConfigurationDatabaseAccess, TracingLevel.WARNING,
+      Logging.Write(KnownTracer.Database, TracingLevel.Warning,
         "Read with long dbId not implemented for this handler");
       return -1;
     }
@@ -131,7 +131,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
       {
         result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_READ, "LTServicesNetworkElementsIntPropertyHandler::write integer",
           ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-        Logging.Write(KnownTracer.IConfigurationDatabaseAccess, TracingLevel.WARNING,
+        Logging.Write(KnownTracer.Database, TracingLevel.Warning,
           "LTServicesNetworkElementsIntPropertyHandler::write integer {0}",
           ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
       }
@@ -140,7 +140,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
     public override void Write(int contextId, string propDescr, int value, bool valid, long dbId, string rowId, ref MethodResult result)
     {
       result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_NOT_IMPLEMENTED));
-      Logging.Write(KnownTracer.IConfigurationDatabaseAccess, TracingLevel.WARNING,
+      Logging.Write(KnownTracer.Database, TracingLevel.Warning,
         "Write with long dbId not implemented for this handler");
     }
 
@@ -167,7 +167,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
       {
         result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_READ, "LTServicesNetworkElementsIntPropertyHandler::delete integer",
           ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-        Logging.Write(KnownTracer.IConfigurationDatabaseAccess, TracingLevel.WARNING,
+        Logging.Write(KnownTracer.Database, TracingLevel.Warning,
           "LTServicesNetworkElementsIntPropertyHandler::delete integer {0}",
           ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
       }
@@ -176,14 +176,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
     public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
     {
       result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_NOT_IMPLEMENTED));
-      Logging.Write(KnownTracer.IConfigurationDatabaseAccess, TracingLevel.WARNING,
+      Logging.Write(KnownTracer.Database, TracingLevel.Warning,
         "Delete with long dbId not implemented for this handler");
     }
 
     public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
     {
       result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_NOT_IMPLEMENTED));
-      Logging.Write(KnownTracer.IConfigurationDatabaseAccess, TracingLevel.WARNING,
+      Logging.Write(KnownTracer.Database, TracingLevel.Warning,
         "SelectAllRows not implemented for this handler");
       return null;
     }
@@ -193,7 +193,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
     /// </summary>
     public override List<string> SelectAllRows(int contextId, string propDescr, Int32 parentLink, ref MethodResult result)
     {
-      Logging.Write(KnownTracer.IConfigurationDatabaseAccess, TracingLevel.WARNING,
+      Logging.Write(KnownTracer.Database, TracingLevel.Warning,
         "SelectAllRows not implemented for this handler");
       return null;
     }

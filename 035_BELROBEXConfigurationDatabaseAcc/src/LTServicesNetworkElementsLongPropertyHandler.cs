@@ -96,7 +96,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 else
                 {
                     result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.NotFound, propDescr, dbId));
-                    Common.Logging.Write(Common.KnownTracer.ConfigDatabaseAccess, Common.TracingLevel.Critical, "GetLTServicesNetworkElementsProperty long value not found {0} for LT Services NetworkElements {1}",
+                    Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "GetLTServicesNetworkElementsProperty long value not found {0} for LT Services NetworkElements {1}",
                                                 propDescr, dbId);
 
                     // -1 is the failure value, but a stored -1 reads the same, so only the error
@@ -107,7 +107,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.OtherDBError, "LTServicesNetworkElementsIntPropertyHandler::read long", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString())));
-                Common.Logging.Write(Common.KnownTracer.ConfigDatabaseAccess, Common.TracingLevel.Critical, "LTServicesNetworkElementsIntPropertyHandler::read long {0}",
+                Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "LTServicesNetworkElementsIntPropertyHandler::read long {0}",
                             ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
                 return -1;
             }
@@ -129,7 +129,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // int overload.
             valid = false;
             result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.NotImplementedCode));
-            Common.Logging.Write(Common.KnownTracer.ConfigDatabaseAccess, Common.TracingLevel.Critical, "Read with long dbId not implemented for this handler");
+            Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "Read with long dbId not implemented for this handler");
             return -1;
         }
 
@@ -180,7 +180,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.OtherDBError, "LTServicesNetworkElementsIntPropertyHandler::write long", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString())));
-                Common.Logging.Write(Common.KnownTracer.ConfigDatabaseAccess, Common.TracingLevel.Critical, "LTServicesNetworkElementsIntPropertyHandler::write long {0}",
+                Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "LTServicesNetworkElementsIntPropertyHandler::write long {0}",
                             ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
             }
         }
@@ -197,7 +197,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, long value, bool valid, long dbId, string rowId, ref Common.MethodResult result)
         {
             result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.NotImplementedCode));
-            Common.Logging.Write(Common.KnownTracer.ConfigDatabaseAccess, Common.TracingLevel.Critical, "Write with long dbId not implemented for this handler");
+            Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
         /// <summary>
@@ -225,7 +225,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.OtherDBError, "LTServicesNetworkElementsIntPropertyHandler::delete long", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString())));
-                Common.Logging.Write(Common.KnownTracer.ConfigDatabaseAccess, Common.TracingLevel.Critical, "LTServicesNetworkElementsIntPropertyHandler::delete long {0}",
+                Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "LTServicesNetworkElementsIntPropertyHandler::delete long {0}",
                             ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
             }
         }
@@ -240,7 +240,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref Common.MethodResult result)
         {
             result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.NotImplementedCode));
-            Common.Logging.Write(Common.KnownTracer.ConfigDatabaseAccess, Common.TracingLevel.Critical, "Delete with long dbId not implemented for this handler");
+            Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
 
         /// <summary>
@@ -255,7 +255,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Returns null rather than an empty list, so callers must check for null.
             result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.NotImplementedCode));
-            Common.Logging.Write(Common.KnownTracer.ConfigDatabaseAccess, Common.TracingLevel.Critical, "SelectAllRows not implemented for this handler");
+            Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
 
         }
@@ -272,7 +272,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Unlike the long overload, no error code is added to result, so only the null return
             // signals the missing support.
-            Common.Logging.Write(Common.KnownTracer.ConfigDatabaseAccess, Common.TracingLevel.Critical, "SelectAllRows not implemented for this handler");
+            Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
     }

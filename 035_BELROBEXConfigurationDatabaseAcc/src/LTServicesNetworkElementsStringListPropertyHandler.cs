@@ -54,7 +54,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         
                     }
 
-                    Logging.Write(KnownTracer.ConfigurationDatabaseAccessTracer, TracingLevel.WARNING, "LTServicesNetworkElementsStringListPropertyHandler, string value not found {0} for LT Services NetworkElements {1}", propDescr, dbId);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Warning, "LTServicesNetworkElementsStringListPropertyHandler, string value not found {0} for LT Services NetworkElements {1}", propDescr, dbId);
                     // Returns a new empty list rather than null, so callers can tell "no setting"
                     // (empty) from a database failure (null).
                     return new List<string>(); 
@@ -62,7 +62,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 catch (Exception ex)
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.CODE_DATABASE_ERROR, "LTServicesNetworkElementsStringListPropertyHandler::read string", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
-                    Logging.Write(KnownTracer.ConfigurationDatabaseAccessTracer, TracingLevel.WARNING, "LTServicesNetworkElementsStringListPropertyHandler::read: string {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));                
+                    Logging.Write(KnownTracer.Database, TracingLevel.Warning, "LTServicesNetworkElementsStringListPropertyHandler::read: string {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));                
                     return null;
                 }
             
@@ -72,7 +72,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new BELROBEX.Common.DBMethodResult((BELROBEX.Common.DBErrorCode.CODE_NOT_IMPLEMENTED)));
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccessTracer, TracingLevel.WARNING, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with long dbId not implemented for this handler");
             return null;
         }
 
@@ -117,7 +117,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 catch (Exception ex)
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.CODE_DATABASE_ERROR, "LTServicesNetworkElementsStringPropertyHandler::write string ", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
-                    Logging.Write(KnownTracer.ConfigurationDatabaseAccessTracer, TracingLevel.WARNING, "LTServicesNetworkElementsStringPropertyHandler::write string {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
+                    Logging.Write(KnownTracer.Database, TracingLevel.Warning, "LTServicesNetworkElementsStringPropertyHandler::write string {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
                 }
             
         }
@@ -126,7 +126,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
                         
                 result.AddErrorCode(new BELROBEX.Common.DBMethodResult((BELROBEX.Common.DBErrorCode.CODE_NOT_IMPLEMENTED)));
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccessTracer, TracingLevel.WARNING, "Write with long dbId not implemented for this handler");
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with long dbId not implemented for this handler");
             
         }
 
@@ -148,21 +148,21 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 catch (Exception ex)
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.CODE_DATABASE_ERROR, "LTServicesNetworkElementsStringPropertyHandler::delete string", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
-                    Logging.Write(KnownTracer.ConfigurationDatabaseAccessTracer, TracingLevel.WARNING, "LTServicesNetworkElementsStringPropertyHandler::delete string {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
+                    Logging.Write(KnownTracer.Database, TracingLevel.Warning, "LTServicesNetworkElementsStringPropertyHandler::delete string {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
                 }
             
         }
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref BELROBEX.Common.MethodResult result)
         {
             result.AddErrorCode(new BELROBEX.Common.DBMethodResult((BELROBEX.Common.DBErrorCode.CODE_NOT_IMPLEMENTED)));
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccessTracer, TracingLevel.WARNING, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
         }
         
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref BELROBEX.Common.MethodResult result)
         {
             result.AddErrorCode(new BELROBEX.Common.DBMethodResult((BELROBEX.Common.DBErrorCode.CODE_NOT_IMPLEMENTED)));
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccessTracer, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
                                  
         }
@@ -173,7 +173,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref BELROBEX.Common.MethodResult result)
         {
                                     
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccessTracer, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
     }

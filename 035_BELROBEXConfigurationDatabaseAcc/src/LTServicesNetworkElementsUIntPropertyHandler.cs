@@ -52,7 +52,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.PROPERTY_NOT_FOUND, propDescr, dbId));
                 // A missing value is reported both as PROPERTY_NOT_FOUND in result and in the log,
                 // yet valid remains true.
-                Logging.Write(KnownTracer.LocalSerialisation, TracingLevel.ERROR, "GetLTServicesNetworkElementsProperty uint value not found {0} for LT Services NetworkElements {1}", propDescr, dbId);
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetLTServicesNetworkElementsProperty uint value not found {0} for LT Services NetworkElements {1}", propDescr, dbId);
                 // 0 is also a legal stored value, so callers must check result to tell "missing"
                 // from a real 0.
                 return 0;
@@ -60,7 +60,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.SQL_EXCEPTION, "LTServicesNetworkElementsIntPropertyHandler::read uint", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.LocalSerialisation, TracingLevel.ERROR, "LTServicesNetworkElementsIntPropertyHandler::read uint {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "LTServicesNetworkElementsIntPropertyHandler::read uint {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return 0;
             }
         }
@@ -79,7 +79,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // Long ids are not supported; valid is false and 0 is returned.
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR));
-            Logging.Write(KnownTracer.LocalSerialisation, TracingLevel.ERROR, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
             return 0;
         }
         /// <summary>
@@ -125,7 +125,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.SQL_EXCEPTION, "LTServicesNetworkElementsIntPropertyHandler::write uint", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.LocalSerialisation, TracingLevel.ERROR, "LTServicesNetworkElementsIntPropertyHandler::write uint {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "LTServicesNetworkElementsIntPropertyHandler::write uint {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
         /// <summary>
@@ -141,7 +141,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, uint value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR));
-            Logging.Write(KnownTracer.LocalSerialisation, TracingLevel.ERROR, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
         /// <summary>
         /// Delete list. database given dbcontextid, prop description and foreign link.
@@ -168,7 +168,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.SQL_EXCEPTION, "LTServicesNetworkElementsIntPropertyHandler::delete uint", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.LocalSerialisation, TracingLevel.ERROR, "LTServicesNetworkElementsIntPropertyHandler::delete uint {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "LTServicesNetworkElementsIntPropertyHandler::delete uint {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
         /// <summary>
@@ -182,7 +182,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR));
-            Logging.Write(KnownTracer.LocalSerialisation, TracingLevel.ERROR, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
         /// <summary>
         /// Select all rows from table. database given dbcontextid, prop description and a parent link for row selection.
@@ -195,7 +195,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Always reports an error and returns null.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR));
-            Logging.Write(KnownTracer.LocalSerialisation, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
         /// <summary>
@@ -209,7 +209,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // No error code is added here, so result.Success stays true even though null is
             // returned.
-            Logging.Write(KnownTracer.LocalSerialisation, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
     }

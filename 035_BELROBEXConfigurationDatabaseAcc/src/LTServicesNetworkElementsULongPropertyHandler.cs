@@ -84,7 +84,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 else
                 {
                     result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.NotFound, propDescr, dbId));
-                    Common.Logging.Write(Common.KnownTracer.ConfigDatabaseAccess, Common.TracingLevel.Critical, "GetLTServicesNetworkElementsProperty ulong value not found {0} for LT Services NetworkElements {1}",
+                    Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "GetLTServicesNetworkElementsProperty ulong value not found {0} for LT Services NetworkElements {1}",
                                                  propDescr, dbId);
                     // 0 is the failure value and cannot be told from a stored 0 except through
                     // result.
@@ -94,7 +94,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.OtherDBError, "LTServicesNetworkElementsIntPropertyHandler::read ulong", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString())));
-                Common.Logging.Write(Common.KnownTracer.ConfigDatabaseAccess, Common.TracingLevel.Critical, "LTServicesNetworkElementsIntPropertyHandler::read ulong {0}",
+                Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "LTServicesNetworkElementsIntPropertyHandler::read ulong {0}",
                             ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
                 return 0;
             }
@@ -114,7 +114,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // Long identifiers are not supported by this handler.
             valid = false;
             result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.NotImplementedCode));
-            Common.Logging.Write(Common.KnownTracer.ConfigDatabaseAccess, Common.TracingLevel.Critical, "Read with long dbId not implemented for this handler");
+            Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "Read with long dbId not implemented for this handler");
             return 0;
         }
 
@@ -162,7 +162,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.OtherDBError, "LTServicesNetworkElementsIntPropertyHandler::write ulong", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString())));
-                Common.Logging.Write(Common.KnownTracer.ConfigDatabaseAccess, Common.TracingLevel.Critical, "LTServicesNetworkElementsIntPropertyHandler::write ulong {0}",
+                Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "LTServicesNetworkElementsIntPropertyHandler::write ulong {0}",
                             ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
             }
         }
@@ -179,7 +179,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, ulong value, bool valid, long dbId, string rowId, ref Common.MethodResult result)
         {
             result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.NotImplementedCode));
-            Common.Logging.Write(Common.KnownTracer.ConfigDatabaseAccess, Common.TracingLevel.Critical, "Write with long dbId not implemented for this handler");
+            Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
         /// <summary>
@@ -205,7 +205,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.OtherDBError, "LTServicesNetworkElementsIntPropertyHandler::delete ulong", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString())));
-                Common.Logging.Write(Common.KnownTracer.ConfigDatabaseAccess, Common.TracingLevel.Critical, "LTServicesNetworkElementsIntPropertyHandler::delete ulong {0}",
+                Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "LTServicesNetworkElementsIntPropertyHandler::delete ulong {0}",
                             ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
             }
         }
@@ -220,7 +220,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref Common.MethodResult result)
         {
             result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.NotImplementedCode));
-            Common.Logging.Write(Common.KnownTracer.ConfigDatabaseAccess, Common.TracingLevel.Critical, "Delete with long dbId not implemented for this handler");
+            Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
 
         /// <summary>
@@ -235,7 +235,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Returns null, not an empty list.
             result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.NotImplementedCode));
-            Common.Logging.Write(Common.KnownTracer.ConfigDatabaseAccess, Common.TracingLevel.Critical, "SelectAllRows not implemented for this handler");
+            Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
 
         }
@@ -251,7 +251,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref Common.MethodResult result)
         {
             // Logs only; result gets no error code, so the null return is the only signal.
-            Common.Logging.Write(Common.KnownTracer.ConfigDatabaseAccess, Common.TracingLevel.Critical, "SelectAllRows not implemented for this handler");
+            Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
     }

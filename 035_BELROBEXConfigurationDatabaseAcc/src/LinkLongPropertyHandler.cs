@@ -51,7 +51,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 				else
 					{
 					result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyValue, propDescr, dbId));
-					Logging.Write(Common.KnownTracer.DB, TracingLevel.ERROR, "GetLinkProperty value not found {0} for node {1}", propDescr, dbId);
+					Logging.Write(Common.KnownTracer.Database, TracingLevel.Error, "GetLinkProperty value not found {0} for node {1}", propDescr, dbId);
 					// -1 is returned on failure, but -1 can also be a stored value, so only the
 					// error code in result tells the two apart.
 					return -1;
@@ -62,7 +62,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			    // A failure to get the context or run the query ends up here and returns -1, the
 			    // same as a missing value.
 			    result.AddErrorCode(new DBMethodResult(DBErrorCode.SQLException, "LinkIntPropertyHandler::read", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DB, TracingLevel.ERROR, "LinkIntPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "LinkIntPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return -1;
 			    }
 		    }
@@ -72,7 +72,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 	    // returned without touching the database.
 	    valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.Wrong_Functioncall));
-            Logging.Write(KnownTracer.DB, TracingLevel.ERROR, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
 
             return -1;
         }
@@ -127,7 +127,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			catch (Exception ex)
 			{
 			    result.AddErrorCode(new DBMethodResult(DBErrorCode.SQLException, "LinkIntPropertyHandler::write", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DB, TracingLevel.ERROR, "LinkIntPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "LinkIntPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
 			    }
 		    }
 
@@ -146,7 +146,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // The long-id write only records an error code and a log entry; nothing is written.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.Wrong_Functioncall));
-            Logging.Write(KnownTracer.DB, TracingLevel.ERROR, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
 
         }
 
@@ -180,7 +180,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			catch (Exception ex)
 				{
 			    result.AddErrorCode(new DBMethodResult(DBErrorCode.SQLException, "LinkIntPropertyHandler::delete", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DB, TracingLevel.ERROR, "LinkIntPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "LinkIntPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
 			    }
 		    }
 
@@ -194,7 +194,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // The long-id delete only records an error code and a log entry; nothing is deleted.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.Wrong_Functioncall));
-            Logging.Write(KnownTracer.DB, TracingLevel.ERROR, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
 
         }
 		///<summary cref="PropertyHandler::SelectAllRows">
@@ -208,7 +208,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			{
 			// Callers get null with an error code, so check for null before using the list.
 			result.AddErrorCode(new DBMethodResult(DBErrorCode.Wrong_Functioncall));
-			Logging.Write(KnownTracer.DB, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+			Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
 			return null;
 			}
         /// <summary cref="PropertyHandler::SelectAllRows">
@@ -217,7 +217,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
 		    // Unlike the long overload, this one only logs and returns null without adding an
 		    // error code, so result stays clean.
-		    Logging.Write(KnownTracer.DB, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+		    Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
         return null;
         }
 

@@ -43,7 +43,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.DataAccess, TracingLevel.RELEASE, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with long dbId not implemented for this handler");
             return -1;
         }
 
@@ -62,7 +62,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     return (int)temp[0].Prop_Int_Value;
 
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.PROPERTY_VALUE_NOT_FOUND, propDescr, dbId));
-                Logging.Write(KnownTracer.DataAccess, TracingLevel.RELEASE, "GetLinkProperty value not found {0} for node {1}", propDescr, dbId);
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetLinkProperty value not found {0} for node {1}", propDescr, dbId);
                 // A stored value of -1 looks the same as this miss, so callers must check result,
                 // not the returned value.
                 return -1;
@@ -72,7 +72,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // The message and the full inner exception text are joined so the root cause
                 // reaches both result and the log.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.RSERR_OTHER, "LinkIntPropertyHandler::read", err.Message + " " + (null != err.InnerException ? err.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DataAccess, TracingLevel.RELEASE, "LinkIntPropertyHandler::read {0}", err.Message + " " + (null != err.InnerException ? err.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "LinkIntPropertyHandler::read {0}", err.Message + " " + (null != err.InnerException ? err.InnerException.ToString() : ""));
                 return -1;
             }
         }
@@ -81,7 +81,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, int value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.DataAccess, TracingLevel.RELEASE, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with long dbId not implemented for this handler");
         }
 
         public override void Write(int contextId, string propDescr, int value, bool valid, int dbId, string rowId, ref MethodResult result)
@@ -124,7 +124,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception err)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.RSERR_OTHER, "LinkIntPropertyHandler::write", err.Message + " " + (null != err.InnerException ? err.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DataAccess, TracingLevel.RELEASE, "LinkIntPropertyHandler::write {0}", err.Message + " " + (null != err.InnerException ? err.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "LinkIntPropertyHandler::write {0}", err.Message + " " + (null != err.InnerException ? err.InnerException.ToString() : ""));
             }
         }
 
@@ -132,7 +132,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.DataAccess, TracingLevel.RELEASE, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
         }
 
         /// <summary>
@@ -157,7 +157,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception err)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.RSERR_OTHER, "LinkIntPropertyHandler::delete", err.Message + " " + (null != err.InnerException ? err.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DataAccess, TracingLevel.RELEASE, "LinkIntPropertyHandler::delete {0}", err.Message + " " + (null != err.InnerException ? err.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "LinkIntPropertyHandler::delete {0}", err.Message + " " + (null != err.InnerException ? err.InnerException.ToString() : ""));
             }
         }
 
@@ -168,7 +168,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.DataAccess, TracingLevel.RELEASE, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -178,7 +178,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.DataAccess, TracingLevel.RELEASE, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
     }
@@ -202,7 +202,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.DataAccess, TracingLevel.RELEASE, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with long dbId not implemented for this handler");
             return 0;
         }
 
@@ -226,7 +226,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     return (uint)temp[0].Prop_Int_Value;
 
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.PROPERTY_VALUE_NOT_FOUND, propDescr, dbId));
-                Logging.Write(KnownTracer.DataAccess, TracingLevel.RELEASE, "GetLinkProperty value not found {0} for node {1}", propDescr, dbId);
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetLinkProperty value not found {0} for node {1}", propDescr, dbId);
                 return 0;
             }
             catch (Exception err)
@@ -234,7 +234,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // The error tag names the int handler, so log entries from both handlers share the
                 // same text.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.RSERR_OTHER, "LinkIntPropertyHandler::read", err.Message + " " + (null != err.InnerException ? err.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DataAccess, TracingLevel.RELEASE, "LinkIntPropertyHandler::read {0}", err.Message + " " + (null != err.InnerException ? err.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "LinkIntPropertyHandler::read {0}", err.Message + " " + (null != err.InnerException ? err.InnerException.ToString() : ""));
                 return 0;
             }
         }
@@ -243,7 +243,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, uint value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.DataAccess, TracingLevel.RELEASE, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with long dbId not implemented for this handler");
         }
 
         public override void Write(int contextId, string propDescr, uint value, bool valid, int dbId, string rowId, ref MethodResult result)
@@ -280,7 +280,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception err)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.RSERR_OTHER, "LinkIntPropertyHandler::write", err.Message + " " + (null != err.InnerException ? err.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DataAccess, TracingLevel.RELEASE, "LinkIntPropertyHandler::write {0}", err.Message + " " + (null != err.InnerException ? err.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "LinkIntPropertyHandler::write {0}", err.Message + " " + (null != err.InnerException ? err.InnerException.ToString() : ""));
             }
         }
 
@@ -288,7 +288,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.DataAccess, TracingLevel.RELEASE, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
         }
 
         public override void Delete(int contextId, string propDescr, int dbId, string rowId, ref MethodResult result)
@@ -308,7 +308,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception err)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.RSERR_OTHER, "LinkIntPropertyHandler::delete", err.Message + " " + (null != err.InnerException ? err.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DataAccess, TracingLevel.RELEASE, "LinkIntPropertyHandler::delete {0}", err.Message + " " + (null != err.InnerException ? err.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "LinkIntPropertyHandler::delete {0}", err.Message + " " + (null != err.InnerException ? err.InnerException.ToString() : ""));
             }
         }
 
@@ -316,7 +316,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.DataAccess, TracingLevel.RELEASE, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -325,7 +325,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.DataAccess, TracingLevel.RELEASE, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
     }

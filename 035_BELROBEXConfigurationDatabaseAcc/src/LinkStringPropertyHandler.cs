@@ -64,7 +64,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 				{
 					//not exactly one occurence found
 					result.AddErrorCode(new DBMethodResult(DBErrorCode.NotExact1OccurrenceOfPropFoundInPropTable, propDescr, dbId));
-					Logging.Write(KnownTracer.DB, TracingLevel.WARNING, "GetLinkProperty value not found {0} for Link {1}", propDescr, dbId);
+					Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetLinkProperty value not found {0} for Link {1}", propDescr, dbId);
 					// Null here means a missing or duplicated entry, which cannot be told apart
 					// from a stored null value.
 					return null;
@@ -76,7 +76,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 				// in result and the log.
 				result.AddErrorCode(new DBMethodResult(DBErrorCode.Exception_during_DB_operation,
 				  "GetLinkProperty::read", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-				Logging.Write(KnownTracer.DB, TracingLevel.WARNING, "GetLinkProperty::read: {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetLinkProperty::read: {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
 				return null;
 			}
 		}
@@ -89,7 +89,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			// Long ids are not supported by this table, so the result is marked invalid.
 			valid = false;
 			result.AddErrorCode(new DBMethodResult(DBErrorCode.FuncNotImplemented));
-			Logging.Write(KnownTracer.DB, TracingLevel.WARNING, "Read with long dbId not implemented for this handler");
+			Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with long dbId not implemented for this handler");
 			return null;
 		}
 
@@ -142,7 +142,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			{
 				result.AddErrorCode(new DBMethodResult(DBErrorCode.Exception_during_DB_operation,
 				  "LinkStringPropertyHandler::write", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-				Logging.Write(KnownTracer.DB, TracingLevel.WARNING, "LinkStringPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "LinkStringPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
 			}
 		}
 
@@ -151,7 +151,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 								   long dbId, string rowId, ref MethodResult result)
 		{
 			result.AddErrorCode(new DBMethodResult(DBErrorCode.FuncNotImplemented));
-			Logging.Write(KnownTracer.DB, TracingLevel.WARNING, "Write with long dbId not implemented for this handler");
+			Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with long dbId not implemented for this handler");
 		}
 
 		/// <summary>
@@ -181,21 +181,21 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			{
 				result.AddErrorCode(new DBMethodResult(DBErrorCode.Exception_during_DB_operation,
 				  "LinkPropertyHandler::delete", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-				Logging.Write(KnownTracer.DB, TracingLevel.WARNING, "LinkPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "LinkPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
 			}
 		}
 
 		public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
 		{
 			result.AddErrorCode(new DBMethodResult(DBErrorCode.FuncNotImplemented));
-			Logging.Write(KnownTracer.DB, TracingLevel.WARNING, "Delete with long dbId not implemented for this handler");
+			Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
 		}
 
 
 		public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
 		{
 			result.AddErrorCode(new DBMethodResult(DBErrorCode.FuncNotImplemented));
-			Logging.Write(KnownTracer.DB, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+			Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
 			return null;
 		}
 
@@ -205,7 +205,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		/// </summary>
 		public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
 		{
-			Logging.Write(KnownTracer.DB, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+			Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
 			return null;
 		}
 	}

@@ -66,7 +66,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 else
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyValue, propDescr, dbId));
-                    Logging.Write(Common.KnownTracer.DB, TracingLevel.ERROR, "GetLinkProperty value not found {0} for node {1}", propDescr, dbId);
+                    Logging.Write(Common.KnownTracer.Database, TracingLevel.Error, "GetLinkProperty value not found {0} for node {1}", propDescr, dbId);
                     // 0 is returned on failure but can also be a stored value; only the error code
                     // in result tells them apart.
                     return 0;
@@ -75,7 +75,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.SQLException, "LinkIntPropertyHandler::read", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DB, TracingLevel.ERROR, "LinkIntPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "LinkIntPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 // A failure to get the context or run the query also returns 0, the same as a
                 // missing value.
                 return 0;
@@ -86,7 +86,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 	    // Long ids are always rejected: valid is false, an error code is added and 0 is returned.
 	    valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.Wrong_Functioncall));
-            Logging.Write(KnownTracer.DB, TracingLevel.ERROR, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
 
             return 0;
         }
@@ -144,7 +144,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // Overflow from the conversion is logged here under the same SQLException code as
                 // database errors.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.SQLException, "LinkIntPropertyHandler::write", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DB, TracingLevel.ERROR, "LinkIntPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "LinkIntPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 }
             }
 
@@ -163,7 +163,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // The long-id write only records an error code and a log entry; nothing is written.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.Wrong_Functioncall));
-            Logging.Write(KnownTracer.DB, TracingLevel.ERROR, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
 
         }
 
@@ -197,7 +197,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.SQLException, "LinkIntPropertyHandler::delete", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DB, TracingLevel.ERROR, "LinkIntPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "LinkIntPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 }
             }
 
@@ -211,7 +211,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // The long-id delete only records an error code and a log entry; nothing is deleted.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.Wrong_Functioncall));
-            Logging.Write(KnownTracer.DB, TracingLevel.ERROR, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
 
         }
 		///<summary cref="PropertyHandler::SelectAllRows">
@@ -225,7 +225,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
             // Callers get null together with an error code.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.Wrong_Functioncall));
-            Logging.Write(KnownTracer.DB, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
             }
         /// <summary cref="PropertyHandler::SelectAllRows">
@@ -234,7 +234,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Unlike the long overload, this one only logs and returns null, so result carries no
             // error code.
-            Logging.Write(KnownTracer.DB, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
 

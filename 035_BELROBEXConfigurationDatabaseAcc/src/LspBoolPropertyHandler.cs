@@ -92,7 +92,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 else
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.InvalidPatchDBId, propDescr, dbId));
-                    Logging.Write(KnownTracer.GetConfigDbATracer, TracingLevel.TraceError,
+                    Logging.Write(KnownTracer.Database, TracingLevel.Error,
                                   "GetLspProperty value not found {0} for lsp {1}", propDescr, dbId);
                     // false is also the fallback on error, so a stored false cannot be told apart
                     // from a missing row without checking result.
@@ -106,7 +106,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ReadingOfValueFailed,
                                                        "ExtLanTYerminationBoolPropertyHandler::read",
                                                        e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.GetConfigDbATracer, TracingLevel.TraceError,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                               "ExtLanTYerminationBoolPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
                 return false;
             }
@@ -120,7 +120,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.InvalidPrimaryKey));
-            Logging.Write(KnownTracer.GetConfigDbATracer, TracingLevel.TraceError,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
                           "Read with long dbId not implemented for this handler");
             return false;
         }
@@ -184,7 +184,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ReadingOfValueFailed,
                                                        "LspBoolPropertyHandler::write",
                                                        e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.GetConfigDbATracer, TracingLevel.TraceError,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                               "LspBoolPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
@@ -202,7 +202,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.InvalidPrimaryKey));
-            Logging.Write(KnownTracer.GetConfigDbATracer, TracingLevel.TraceError,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
                           "Write with long dbId not implemented for this handler");
         }
         #endregion
@@ -245,7 +245,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ReadingOfValueFailed,
                                                        "LspBoolPropertyHandler::delete",
                                                        e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.GetConfigDbATracer, TracingLevel.TraceError,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                               "LspBoolPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
@@ -261,7 +261,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.InvalidPrimaryKey));
-            Logging.Write(KnownTracer.GetConfigDbATracer, TracingLevel.TraceError,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
                           "Delete with long dbId not implemented for this handler");
         }
         #endregion
@@ -277,7 +277,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.InvalidPrimaryKey));
-            Logging.Write(KnownTracer.GetConfigDbATracer, TracingLevel.TraceError,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
                           "SelectAllRows not implemented for this handler");
             return null;
         }
@@ -292,7 +292,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             int parentLink,
             ref MethodResult result)
         {
-            Logging.Write(KnownTracer.GetConfigDbATracer, TracingLevel.TraceError,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
                           "SelectAllRows not implemented for this handler");
             return null;
         }

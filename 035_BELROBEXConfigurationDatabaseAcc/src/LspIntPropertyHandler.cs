@@ -50,7 +50,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
 
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.NOTFOUND_PROPERTY, propDescr, dbId));
-                Logging.Write(KnownTracer.CONFIG_DB_INTERFACE, TracingLevel.WARN,
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                               "GetLspProperty value not found {0} for node {1}", propDescr, dbId);
                 // -1 is both the not-found result and the error result; it can also be a real
                 // stored value.
@@ -63,7 +63,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_ERROR, "LspIntPropertyHandler::read",
                                                        e.Message + " " +
                                                        (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.CONFIG_DB_INTERFACE, TracingLevel.WARN,
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                               "LspIntPropertyHandler::read {0}",
                               e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
                 return -1;
@@ -78,7 +78,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOTAVAIABLE));
-            Logging.Write(KnownTracer.CONFIG_DB_INTERFACE, TracingLevel.WARN,
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                           "Read with long dbId not implemented for this handler");
             return -1;
         }
@@ -127,7 +127,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_ERROR, "LspIntPropertyHandler::write",
                                                        e.Message + " " +
                                                        (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.CONFIG_DB_INTERFACE, TracingLevel.WARN,
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                               "LspIntPropertyHandler::write {0}",
                               e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
@@ -138,7 +138,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                                   string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOTAVAIABLE));
-            Logging.Write(KnownTracer.CONFIG_DB_INTERFACE, TracingLevel.WARN,
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                           "Write with long dbId not implemented for this handler");
         }
 
@@ -161,7 +161,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_ERROR, "LspIntPropertyHandler::delete",
                                                        e.Message + " " +
                                                        (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.CONFIG_DB_INTERFACE, TracingLevel.WARN,
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                               "LspIntPropertyHandler::delete {0}",
                               e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
@@ -170,14 +170,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(Int32 contextId, string propDescr, Int64 dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOTAVAIABLE));
-            Logging.Write(KnownTracer.CONFIG_DB_INTERFACE, TracingLevel.WARN,
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                           "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, Int64 parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOTAVAIABLE));
-            Logging.Write(KnownTracer.CONFIG_DB_INTERFACE, TracingLevel.WARN,
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                           "SelectAllRows not implemented for this handler");
             return null;
         }
@@ -188,7 +188,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, Int32 parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.CONFIG_DB_INTERFACE, TracingLevel.WARN,
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                           "SelectAllRows not implemented for this handler");
             return null;
         }

@@ -91,7 +91,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     // The same error code is used for a missing row and for duplicates, so the two
                     // cases cannot be told apart from result alone.
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.InvalidPatchDBId, propDescr, dbId));
-                    Logging.Write(KnownTracer.GetConfigDbATracer, TracingLevel.TraceError,
+                    Logging.Write(KnownTracer.Database, TracingLevel.Error,
                         "GetLspProperty value not found {0} for Lsp {1}", propDescr, dbId);
                     // null means "no value" to callers; a stored null string cannot be told apart
                     // from a missing row by the return value.
@@ -104,7 +104,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // rethrown; the inner exception text is appended when present.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ReadingOfValueFailed, "GetLspProperty::read",
                     e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.GetConfigDbATracer, TracingLevel.TraceError,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "GetLspProperty::read: {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
                 return null;
             }
@@ -119,7 +119,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.InvalidPrimaryKey));
-            Logging.Write(KnownTracer.GetConfigDbATracer, TracingLevel.TraceError,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
                 "Read with long dbId not implemented for this handler");
             return null;
         }
@@ -186,7 +186,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // names the write method.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ReadingOfValueFailed,
                     "LspStringPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.GetConfigDbATracer, TracingLevel.TraceError,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "LspStringPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
@@ -204,7 +204,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.InvalidPrimaryKey));
-            Logging.Write(KnownTracer.GetConfigDbATracer, TracingLevel.TraceError,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
                 "Write with long dbId not implemented for this handler");
         }
         #endregion
@@ -244,7 +244,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ReadingOfValueFailed,
                     "LspPropertyHandler::delete", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.GetConfigDbATracer, TracingLevel.TraceError,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "LspPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
@@ -257,7 +257,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.InvalidPrimaryKey));
-            Logging.Write(KnownTracer.GetConfigDbATracer, TracingLevel.TraceError,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
                 "Delete with long dbId not implemented for this handler");
         }
         #endregion
@@ -274,7 +274,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.InvalidPrimaryKey));
-            Logging.Write(KnownTracer.GetConfigDbATracer, TracingLevel.TraceError,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
                 "SelectAllRows not implemented for this handler");
             return null;
         }
@@ -287,7 +287,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Unlike the long overload, this one only logs and adds no error code, so result shows
             // success while null is returned.
-            Logging.Write(KnownTracer.GetConfigDbATracer, TracingLevel.TraceError,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
                 "SelectAllRows not implemented for this handler");
             return null;
         }

@@ -48,7 +48,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 else
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.DBC_NOT_FOUND, new object[] { propDescr, dbId }));
-                    Logging.Write(KnownTracer.ConfigDatabase, TracingLevel.ERROR, "GetMeasurementProperty value not found {0} for measurement {1}", propDescr, dbId);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetMeasurementProperty value not found {0} for measurement {1}", propDescr, dbId);
                     // False is also a legal stored value, so a false return alone cannot tell a
                     // missing setting from a stored false.
                     return false;
@@ -57,7 +57,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBC_EXCEPTION, new object[] { "MeasurementBoolPropertyHandler::read", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") }));
-                Logging.Write(KnownTracer.ConfigDatabase, TracingLevel.ERROR, "ExtLanTYerminationBoolPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ExtLanTYerminationBoolPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return false;
             }
         }
@@ -70,7 +70,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DBC_NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.ConfigDatabase, TracingLevel.ERROR, "Read with int dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with int dbId not implemented for this handler");
             return false;
         }
 
@@ -109,14 +109,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBC_EXCEPTION, new object[] { "MeasurementBoolPropertyHandler::write", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") }));
-                Logging.Write(KnownTracer.ConfigDatabase, TracingLevel.ERROR, "MeasurementBoolPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "MeasurementBoolPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
 
         public override void Write(int contextId, string propDescr, bool value, bool valid, int dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DBC_NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.ConfigDatabase, TracingLevel.ERROR, "Write with int dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with int dbId not implemented for this handler");
         }
 
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
@@ -138,20 +138,20 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBC_EXCEPTION, new object[] { "MeasurementBoolPropertyHandler::delete", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") }));
-                Logging.Write(KnownTracer.ConfigDatabase, TracingLevel.ERROR, "MeasurementBoolPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "MeasurementBoolPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
 
         public override void Delete(int contextId, string propDescr, int dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DBC_NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.ConfigDatabase, TracingLevel.ERROR, "Delete with int dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with int dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DBC_NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.ConfigDatabase, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -161,7 +161,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.ConfigDatabase, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
     }

@@ -41,7 +41,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 else
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.GetPropertyFailed, propDescr, dbId));
-                    Logging.Write(KnownTracer.ConfigurationDBAccess, TracingLevel.Information, "GetMeasurementProperty value not found {0} for node {1}", propDescr, dbId);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "GetMeasurementProperty value not found {0} for node {1}", propDescr, dbId);
                     return null;
                 }
             }
@@ -50,7 +50,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // The inner exception is appended in full because the outer message from the data
                 // layer alone often omits the database cause.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ConfigExtendedDescr, "MeasurementBlobPropertyHandler::read", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigurationDBAccess, TracingLevel.Information, "MeasurementBlobPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "MeasurementBlobPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
             // This is reached only after an exception. The caller sees null, with the error code
             // already added to result.
@@ -63,7 +63,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // this from a failed lookup on the long overload.
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.ClientException));
-            Logging.Write(KnownTracer.ConfigurationDBAccess, TracingLevel.Information, "Read with int dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "Read with int dbId not implemented for this handler");
             return null;
         }
 
@@ -94,14 +94,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ConfigExtendedDescr, "MeasurementBlobPropertyHandler::write", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigurationDBAccess, TracingLevel.Information, "MeasurementBlobPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "MeasurementBlobPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
 
         public override void Write(int contextId, string propDescr, byte[] value, bool valid, int dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.ClientException));
-            Logging.Write(KnownTracer.ConfigurationDBAccess, TracingLevel.Information, "Write with int dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "Write with int dbId not implemented for this handler");
         }
 
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
@@ -123,27 +123,27 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ConfigExtendedDescr, "MeasurementBlobPropertyHandler::delete", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigurationDBAccess, TracingLevel.Information, "MeasurementBlobPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "MeasurementBlobPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
 
         public override void Delete(int contextId, string propDescr, int dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.ClientException));
-            Logging.Write(KnownTracer.ConfigurationDBAccess, TracingLevel.Information, "Delete with int dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "Delete with int dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.ClientException));
-            Logging.Write(KnownTracer.ConfigurationDBAccess, TracingLevel.Information, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "SelectAllRows not implemented for this handler");
             return null;
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
             // Unlike the long overload, this adds no error code to result and only logs.
-            Logging.Write(KnownTracer.ConfigurationDBAccess, TracingLevel.Information, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "SelectAllRows not implemented for this handler");
             return null;
         }
     }

@@ -48,7 +48,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 else
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.ValueNotFound, propDescr, dbId));
-                    Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.WARN, "GetMeasurementProperty value not found {0} for measurement {1}", propDescr, dbId);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetMeasurementProperty value not found {0} for measurement {1}", propDescr, dbId);
                     return false;
                 }
             }
@@ -57,7 +57,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // The inner exception is added in full because database errors often carry the
                 // useful detail there.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.InternalDBError, "MeasurementResultBoolPropertyHandler::read", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.WARN, "ExtLanTYerminationBoolPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ExtLanTYerminationBoolPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return false;
             }
         }
@@ -67,7 +67,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // took place.
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
-            Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.WARN, "Read with int dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with int dbId not implemented for this handler");
             return false;
         }
 
@@ -100,14 +100,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.InternalDBError, "MeasurementResultBoolPropertyHandler::write", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.WARN, "MeasurementResultBoolPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "MeasurementResultBoolPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
 
         public override void Write(int contextId, String propDescr, Boolean value, Boolean valid, Int32 dbId, String rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
-            Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.WARN, "Write with int dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with int dbId not implemented for this handler");
         }
 
         public override void Delete(int contextId, string propDescr, Int64 dbId, String rowId, ref MethodResult result)
@@ -130,7 +130,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.InternalDBError, "MeasurementResultBoolPropertyHandler::delete", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.WARN, "MeasurementResultBoolPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "MeasurementResultBoolPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return;
             }
         }
@@ -138,13 +138,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, Int32 dbId, String rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
-            Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.WARN, "Delete with int dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with int dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, Int64 parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
-            Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.WARN, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -153,7 +153,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, Int32 parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.WARN, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
     }

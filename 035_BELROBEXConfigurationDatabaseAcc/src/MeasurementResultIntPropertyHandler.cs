@@ -83,7 +83,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 else
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.GetDbNodePropertyValueFailed, propDescr, dbId));
-                    Logging.Write(KnownTracer.DataCommand, TracingLevel.Warning, "GetMeasurementProperty value not found {0} for node {1}", propDescr, dbId);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetMeasurementProperty value not found {0} for node {1}", propDescr, dbId);
                     // -1 marks the failure here, but a stored value of -1 comes back the same way.
                     // Only result tells the two apart.
                     return -1;
@@ -95,7 +95,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // recorded message can be long.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DatabaseException, "MeasurementIntPropertyHandler::read",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DataCommand, TracingLevel.Warning, "MeasurementIntPropertyHandler::read {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "MeasurementIntPropertyHandler::read {0}",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return -1;
             }
@@ -118,7 +118,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // This is the only Read that sets valid to false.
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
-            Logging.Write(KnownTracer.DataCommand, TracingLevel.Warning, "Read with int dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with int dbId not implemented for this handler");
             return -1;
         }
 
@@ -162,7 +162,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DatabaseException, "MeasurementIntPropertyHandler::write",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DataCommand, TracingLevel.Warning, "MeasurementIntPropertyHandler::write {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "MeasurementIntPropertyHandler::write {0}",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
@@ -180,7 +180,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, int value, bool valid, int dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
-            Logging.Write(KnownTracer.DataCommand, TracingLevel.Warning, "Write with int dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with int dbId not implemented for this handler");
         }
 
         /// <summary>
@@ -213,7 +213,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DatabaseException, "MeasurementIntPropertyHandler::delete",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DataCommand, TracingLevel.Warning, "MeasurementIntPropertyHandler::delete {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "MeasurementIntPropertyHandler::delete {0}",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
@@ -229,7 +229,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, int dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
-            Logging.Write(KnownTracer.DataCommand, TracingLevel.Warning, "Delete with int dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with int dbId not implemented for this handler");
         }
 
         /// <summary>
@@ -245,7 +245,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
-            Logging.Write(KnownTracer.DataCommand, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -262,7 +262,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
             // This one logs a warning but records no error code, unlike the long overload.
-            Logging.Write(KnownTracer.DataCommand, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
     }

@@ -45,7 +45,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 {
                     result.AddErrorCode(new DBMethodResult((DBErrorCode)DBErrorCode.NoDataFoundForThisProperty, propDescr, dbId));
                     // no value found
-                    Logging.Write(KnownTracer.DB, TracingLevel.INFO, "GetMeasurementProperty value not found {0} for node {1}", propDescr, dbId);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "GetMeasurementProperty value not found {0} for node {1}", propDescr, dbId);
                     // -1 marks "not found" here, but a stored -1 is also returned as -1. Check
                     // result to tell them apart. valid stays true on this path.
                     return (int)-1;
@@ -54,7 +54,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.OtherError, "MeasurementIntPropertyHandler::read", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DB, TracingLevel.INFO, "MeasurementIntPropertyHandler::read {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "MeasurementIntPropertyHandler::read {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
                 // Failures return the same -1 as a missing value. The exception text goes into
                 // result and the log.
                 return (long)-1;
@@ -66,7 +66,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // valid is set false only for this unsupported overload.
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
-            Logging.Write(KnownTracer.DB, TracingLevel.INFO, "Read with int dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "Read with int dbId not implemented for this handler");
 
             return (long)-1;
         }
@@ -98,14 +98,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.OtherError, "MeasurementIntPropertyHandler::write", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DB, TracingLevel.INFO, "MeasurementIntPropertyHandler::write {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "MeasurementIntPropertyHandler::write {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
             }
         }
 
         public override void Write(int contextId, string propDescr, long value, bool valid, int dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
-            Logging.Write(KnownTracer.DB, TracingLevel.INFO, "Write with int dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "Write with int dbId not implemented for this handler");
         }
 
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
@@ -128,14 +128,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.OtherError, "MeasurementIntPropertyHandler::delete", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DB, TracingLevel.INFO, "MeasurementIntPropertyHandler::delete {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "MeasurementIntPropertyHandler::delete {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
             }
         }
 
         public override void Delete(int contextId, string propDescr, int dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
-            Logging.Write(KnownTracer.DB, TracingLevel.INFO, "Delete with int dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "Delete with int dbId not implemented for this handler");
         }
 
         /// <summary>
@@ -144,7 +144,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
-            Logging.Write(KnownTracer.DB, TracingLevel.INFO, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -153,7 +153,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.DB, TracingLevel.INFO, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "SelectAllRows not implemented for this handler");
             return null;
         }
         #endregion Public Overridden Methods

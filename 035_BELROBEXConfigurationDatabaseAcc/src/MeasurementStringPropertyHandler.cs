@@ -56,7 +56,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 else
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.GetPropertyFailed, propDescr, dbId));
-                    Logging.Write(KnownTracer.ConfigurationDBAccess, TracingLevel.Information, "GetMeasurementProperty value not found {0} for measurement {1}", propDescr, dbId);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "GetMeasurementProperty value not found {0} for measurement {1}", propDescr, dbId);
                     return null;
                 }
             }
@@ -65,7 +65,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // The tag here names GetMeasurementProperty rather than the handler class, so
                 // search logs for both names.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ConfigExtendedDescr, "GetMeasurementProperty::read", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigurationDBAccess, TracingLevel.Information, "GetMeasurementProperty::read: {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "GetMeasurementProperty::read: {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
             return null;
         }
@@ -76,7 +76,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // overload.
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.ClientException));
-            Logging.Write(KnownTracer.ConfigurationDBAccess, TracingLevel.Information, "Read with int dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "Read with int dbId not implemented for this handler");
             return null;
         }
 
@@ -107,14 +107,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ConfigExtendedDescr, "MeasurementStringPropertyHandler::write", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigurationDBAccess, TracingLevel.Information, "MeasurementStringPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "MeasurementStringPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
 
         public override void Write(int contextId, string propDescr, string value, bool valid, int dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.ClientException));
-            Logging.Write(KnownTracer.ConfigurationDBAccess, TracingLevel.Information, "Write with int dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "Write with int dbId not implemented for this handler");
         }
 
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
@@ -136,20 +136,20 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ConfigExtendedDescr, "MeasurementPropertyHandler::delete", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigurationDBAccess, TracingLevel.Information, "MeasurementPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "MeasurementPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
 
         public override void Delete(int contextId, string propDescr, int dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.ClientException));
-            Logging.Write(KnownTracer.ConfigurationDBAccess, TracingLevel.Information, "Delete with int dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "Delete with int dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.ClientException));
-            Logging.Write(KnownTracer.ConfigurationDBAccess, TracingLevel.Information, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -157,7 +157,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Only logs and adds no error code, unlike the long overload, so result stays
             // unchanged on this path.
-            Logging.Write(KnownTracer.ConfigurationDBAccess, TracingLevel.Information, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "SelectAllRows not implemented for this handler");
             return null;
         }
     }

@@ -60,7 +60,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                // The error carries both the property name and the measurement id, so the trace
                // identifies which lookup failed.
                result.AddErrorCode(new DBMethodResult(DBErrorCode.CONF_OBJ_PROPERTY_NOT_FOUND, propDescr, dbId));
-               Logging.Write(KnownTracer.ConfigDatabaseAccessTrace, TracingLevel.WARNING, "GetMeasurementProperty value not found {0} for node {1}", propDescr, dbId);
+               Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetMeasurementProperty value not found {0} for node {1}", propDescr, dbId);
             }
             // This is reached only after the not-found branch. A successful read has already
             // returned above.
@@ -71,7 +71,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // The exception is recorded and not rethrown, so callers learn of database failures
             // only through result. The inner exception text is appended when present.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.CONF_OBJ_GENERIC_DB_ERROR, "MeasurementIntPropertyHandler::read", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-            Logging.Write(KnownTracer.ConfigDatabaseAccessTrace, TracingLevel.WARNING, "MeasurementIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "MeasurementIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             // A database failure returns the same 0 as a missing property. Only the error code in
             // result distinguishes them.
             return 0u;
@@ -96,7 +96,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
          // Addressing a row by an int id is not handled by this handler. The call reports the
          // not-implemented code and returns 0.
          result.AddErrorCode(new DBMethodResult(DBErrorCode.GENERIC_OBJ_OBJECTS_NOT_IMPLEMENTED_METHOD));
-         Logging.Write(KnownTracer.ConfigDatabaseAccessTrace, TracingLevel.WARNING, "Read with int dbId not implemented for this handler");
+         Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with int dbId not implemented for this handler");
          return 0u;
       }
 
@@ -146,7 +146,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // Failures, including a missing context or a constraint error, are recorded in result
             // and logged. The method never throws.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.CONF_OBJ_GENERIC_DB_ERROR, "MeasurementIntPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-            Logging.Write(KnownTracer.ConfigDatabaseAccessTrace, TracingLevel.WARNING, "MeasurementIntPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "MeasurementIntPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
          }
       }
 
@@ -165,7 +165,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
       {
          // Int-id writes are rejected, and nothing is written to the database.
          result.AddErrorCode(new DBMethodResult(DBErrorCode.GENERIC_OBJ_OBJECTS_NOT_IMPLEMENTED_METHOD));
-         Logging.Write(KnownTracer.ConfigDatabaseAccessTrace, TracingLevel.WARNING, "Write with int dbId not implemented for this handler");
+         Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with int dbId not implemented for this handler");
       }
 
       /// <summary>
@@ -199,7 +199,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // The delete failure is recorded with the same generic database error code used by
             // read and write.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.CONF_OBJ_GENERIC_DB_ERROR, "MeasurementIntPropertyHandler::delete", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-            Logging.Write(KnownTracer.ConfigDatabaseAccessTrace, TracingLevel.WARNING, "MeasurementIntPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "MeasurementIntPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
          }
       }
 
@@ -216,7 +216,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
       {
          // Int-id deletes are rejected, and the database is not touched.
          result.AddErrorCode(new DBMethodResult(DBErrorCode.GENERIC_OBJ_OBJECTS_NOT_IMPLEMENTED_METHOD));
-         Logging.Write(KnownTracer.ConfigDatabaseAccessTrace, TracingLevel.WARNING, "Delete with int dbId not implemented for this handler");
+         Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with int dbId not implemented for this handler");
       }
 
       /// <summary>
@@ -233,7 +233,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
          // Listing rows is not offered by this handler. Callers get null together with the
          // not-implemented code.
          result.AddErrorCode(new DBMethodResult(DBErrorCode.GENERIC_OBJ_OBJECTS_NOT_IMPLEMENTED_METHOD));
-         Logging.Write(KnownTracer.ConfigDatabaseAccessTrace, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+         Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
          // The null return must be checked by callers before the list is used.
          return null;
       }
@@ -251,7 +251,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
       {
          // This overload only logs and returns null. No error code is added to result, so callers
          // see no error there.
-         Logging.Write(KnownTracer.ConfigDatabaseAccessTrace, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+         Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
          return null;
       }
    }
@@ -316,7 +316,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                // The not-found error records the property name and the measurement id.
                result.AddErrorCode(new DBMethodResult(DBErrorCode.CONF_OBJ_PROPERTY_NOT_FOUND, propDescr, dbId));
-               Logging.Write(KnownTracer.ConfigDatabaseAccessTrace, TracingLevel.WARNING, "GetMeasurementProperty value not found {0} for node {1}", propDescr, dbId);
+               Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetMeasurementProperty value not found {0} for node {1}", propDescr, dbId);
             }
             // In this handler -1 is the value for not-found and error cases, where the uint
             // handler uses 0. A stored -1 can only be told apart through result.
@@ -327,7 +327,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // The exception message and any inner exception text go into the error code and the
             // trace. The exception is not rethrown.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.CONF_OBJ_GENERIC_DB_ERROR, "MeasurementIntPropertyHandler::read", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-            Logging.Write(KnownTracer.ConfigDatabaseAccessTrace, TracingLevel.WARNING, "MeasurementIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "MeasurementIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             return -1;
          }
       }
@@ -348,7 +348,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
          // Only this unsupported path reports valid as false.
          valid = false;
          result.AddErrorCode(new DBMethodResult(DBErrorCode.GENERIC_OBJ_OBJECTS_NOT_IMPLEMENTED_METHOD));
-         Logging.Write(KnownTracer.ConfigDatabaseAccessTrace, TracingLevel.WARNING, "Read with int dbId not implemented for this handler");
+         Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with int dbId not implemented for this handler");
          // Int-id reads return -1 along with the not-implemented code.
          return -1;
       }
@@ -398,7 +398,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // Write failures are recorded in result and logged. The method never throws, so
             // callers must inspect result.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.CONF_OBJ_GENERIC_DB_ERROR, "MeasurementIntPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-            Logging.Write(KnownTracer.ConfigDatabaseAccessTrace, TracingLevel.WARNING, "MeasurementIntPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "MeasurementIntPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
          }
       }
 
@@ -417,7 +417,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
       {
          // Int-id writes are refused without touching the database.
          result.AddErrorCode(new DBMethodResult(DBErrorCode.GENERIC_OBJ_OBJECTS_NOT_IMPLEMENTED_METHOD));
-         Logging.Write(KnownTracer.ConfigDatabaseAccessTrace, TracingLevel.WARNING, "Write with int dbId not implemented for this handler");
+         Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with int dbId not implemented for this handler");
       }
 
       /// <summary>
@@ -450,7 +450,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
          {
             // The delete failure is recorded in result and traced, and is not rethrown.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.CONF_OBJ_GENERIC_DB_ERROR, "MeasurementIntPropertyHandler::delete", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-            Logging.Write(KnownTracer.ConfigDatabaseAccessTrace, TracingLevel.WARNING, "MeasurementIntPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "MeasurementIntPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
          }
       }
 
@@ -467,7 +467,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
       {
          // Int-id deletes are refused, and no rows are touched.
          result.AddErrorCode(new DBMethodResult(DBErrorCode.GENERIC_OBJ_OBJECTS_NOT_IMPLEMENTED_METHOD));
-         Logging.Write(KnownTracer.ConfigDatabaseAccessTrace, TracingLevel.WARNING, "Delete with int dbId not implemented for this handler");
+         Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with int dbId not implemented for this handler");
       }
 
       /// <summary>
@@ -483,7 +483,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
       {
          // Row listing is not offered. The method returns null with the not-implemented code.
          result.AddErrorCode(new DBMethodResult(DBErrorCode.GENERIC_OBJ_OBJECTS_NOT_IMPLEMENTED_METHOD));
-         Logging.Write(KnownTracer.ConfigDatabaseAccessTrace, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+         Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
          return null;
       }
 
@@ -499,7 +499,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
       public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
       {
          // This overload logs and returns null without adding an error code to result.
-         Logging.Write(KnownTracer.ConfigDatabaseAccessTrace, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+         Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
          return null;
       }
    }

@@ -60,7 +60,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     propDescr,
 					dbId
 				}));
-                Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.WARNING, "GetMeasurementProperty value not found {0} for node {1}", new object[]{propDescr, dbId});
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetMeasurementProperty value not found {0} for node {1}", new object[]{propDescr, dbId});
 
                 // A stored 0 and a missing property both return 0; only the error code added above
                 // tells them apart.
@@ -76,7 +76,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 					"MeasurementIntPropertyHandler::read",
 					ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")
 				}));
-                Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.WARNING, "MeasurementIntPropertyHandler::read {0}", new object[]
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "MeasurementIntPropertyHandler::read {0}", new object[]
 				{
 					ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")
 				});
@@ -101,7 +101,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // as a stored value.
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.Unimplemented));
-            Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.WARNING, "Read with int dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with int dbId not implemented for this handler");
             return 0;
         }
 
@@ -154,7 +154,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 					"MeasurementIntPropertyHandler::write",
 					ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")
 				}));
-                Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.WARNING, "MeasurementIntPropertyHandler::write {0}", new object[]
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "MeasurementIntPropertyHandler::write {0}", new object[]
 				{
 					ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")
 				});
@@ -174,7 +174,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, ulong value, bool valid, int dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.Unimplemented));
-            Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.WARNING, "Write with int dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with int dbId not implemented for this handler");
         }
 
         /// <summary>
@@ -212,7 +212,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 					"MeasurementIntPropertyHandler::delete",
 					ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")
 				}));
-                Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.WARNING, "MeasurementIntPropertyHandler::delete {0}", new object[]
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "MeasurementIntPropertyHandler::delete {0}", new object[]
 				{
 					ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")
 				});
@@ -230,7 +230,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, int dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.Unimplemented));
-            Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.WARNING, "Delete with int dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with int dbId not implemented for this handler");
         }
 
         /// <summary>
@@ -247,7 +247,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.Unimplemented));
-            Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             // Callers get null here, not an empty list, along with an Unimplemented error.
             return null;
         }
@@ -267,7 +267,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Unlike the long overload, this one adds no error code to result. Only the log and
             // the null return show that nothing was selected.
-            Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
     }

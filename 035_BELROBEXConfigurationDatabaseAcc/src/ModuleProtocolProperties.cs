@@ -60,8 +60,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.EntryNotFound, propDescr, dbId));
 
                     Logging.Write(
-                        KnownTracer.ConfigurationDatabaseAccess,
-                        TracingLevel.ERROR,
+                        KnownTracer.Database,
+                        TracingLevel.Error,
                         "GetProtocolProperty value not found {0} for protocol {1}",
                         propDescr,
                         dbId
@@ -81,8 +81,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
 
               Logging.Write(
-            KnownTracer.ConfigurationDatabaseAccess,
-            TracingLevel.ERROR,
+            KnownTracer.Database,
+            TracingLevel.Error,
             "ProtocolIntPropertyHandler::read {0}",
             ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
 
@@ -103,8 +103,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 DBErrorCode.NotImplemented));
 
             Logging.Write(
-            KnownTracer.ConfigurationDatabaseAccess,
-            TracingLevel.ERROR,
+            KnownTracer.Database,
+            TracingLevel.Error,
             "Read with long dbId not implemented for this handler");
 
             return 0;
@@ -149,8 +149,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 stopWatch.Stop();
 
                 Logging.Write(
-          KnownTracer.ConfigurationDatabaseAccess,
-          TracingLevel.INFO,
+          KnownTracer.Database,
+          TracingLevel.Information,
           " ProtocolIntPropertyHandler write : {0}",
           stopWatch.ElapsedMilliseconds);
             }
@@ -163,8 +163,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
 
               Logging.Write(
-            KnownTracer.ConfigurationDatabaseAccess,
-            TracingLevel.ERROR,
+            KnownTracer.Database,
+            TracingLevel.Error,
             "ProtocolIntPropertyHandler::write {0}",
             ex.Message+" "+(ex.InnerException!=null?ex.InnerException.ToString():""));
 
@@ -178,8 +178,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
               DBErrorCode.NotImplemented));
 
             Logging.Write(
-            KnownTracer.ConfigurationDatabaseAccess,
-            TracingLevel.ERROR,
+            KnownTracer.Database,
+            TracingLevel.Error,
             "Write with long dbId not implemented for this handler");
 
         }
@@ -218,8 +218,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 ));
 
               Logging.Write(
-            KnownTracer.ConfigurationDatabaseAccess,
-            TracingLevel.ERROR,
+            KnownTracer.Database,
+            TracingLevel.Error,
             "ProtocolIntPropertyHandler::delete {0}",
             ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                         
@@ -232,8 +232,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
               DBErrorCode.NotImplemented));
 
             Logging.Write(
-            KnownTracer.ConfigurationDatabaseAccess,
-            TracingLevel.ERROR,
+            KnownTracer.Database,
+            TracingLevel.Error,
             "Delete with long dbId not implemented for this handler");
 
         }
@@ -245,8 +245,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
               DBErrorCode.NotImplemented));
 
             Logging.Write(
-            KnownTracer.ConfigurationDatabaseAccess,
-            TracingLevel.ERROR,
+            KnownTracer.Database,
+            TracingLevel.Error,
             "SelectAllRows not implemented for this handler");
 
             // Returns null rather than an empty list, so callers must check for null before using
@@ -261,8 +261,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
           int parentLink, ref MethodResult result)
         {
             Logging.Write(
-                KnownTracer.ConfigurationDatabaseAccess,
-                TracingLevel.ERROR,
+                KnownTracer.Database,
+                TracingLevel.Error,
                 "SelectAllRows not implemented for this handler");
 
             return null;
@@ -312,8 +312,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.EntryNotFound, propDescr, dbId));
 
                     Logging.Write(
-                        KnownTracer.ConfigurationDatabaseAccess,
-                        TracingLevel.ERROR,
+                        KnownTracer.Database,
+                        TracingLevel.Error,
                         "GetProtocolProperty value not found {0} for protocol {1}",
                         propDescr,
                         dbId
@@ -331,8 +331,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
 
               Logging.Write(
-            KnownTracer.ConfigurationDatabaseAccess,
-            TracingLevel.ERROR,
+            KnownTracer.Database,
+            TracingLevel.Error,
             "ProtocolIntPropertyHandler::read {0}",
             ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
 
@@ -353,8 +353,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 DBErrorCode.NotImplemented));
 
             Logging.Write(
-            KnownTracer.ConfigurationDatabaseAccess,
-            TracingLevel.ERROR,
+            KnownTracer.Database,
+            TracingLevel.Error,
             "Read with long dbId not implemented for this handler");
 
             return -1;
@@ -396,8 +396,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 stopWatch.Stop();
 
                 Logging.Write(
-          KnownTracer.ConfigurationDatabaseAccess,
-          TracingLevel.INFO,
+          KnownTracer.Database,
+          TracingLevel.Information,
           " ProtocolIntPropertyHandler write : {0}",
           stopWatch.ElapsedMilliseconds);
                 
@@ -410,8 +410,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 ex.Message+" "+(ex.InnerException!=null?ex.InnerException.ToString():"")));
 
               Logging.Write(
-            KnownTracer.ConfigurationDatabaseAccess,
-            TracingLevel.ERROR,
+            KnownTracer.Database,
+            TracingLevel.Error,
             "ProtocolIntPropertyHandler::write {0}",
             ex.Message+" "+(ex.InnerException!=null?ex.InnerException.ToString():""));
             }
@@ -424,8 +424,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
               DBErrorCode.NotImplemented));
 
             Logging.Write(
-            KnownTracer.ConfigurationDatabaseAccess,
-            TracingLevel.ERROR,
+            KnownTracer.Database,
+            TracingLevel.Error,
             "Write with long dbId not implemented for this handler");
 
         }
@@ -461,8 +461,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 ));
 
               Logging.Write(
-            KnownTracer.ConfigurationDatabaseAccess,
-            TracingLevel.ERROR,
+            KnownTracer.Database,
+            TracingLevel.Error,
             "ProtocolIntPropertyHandler::delete {0}",
             ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                        
@@ -475,8 +475,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
               DBErrorCode.NotImplemented));
 
             Logging.Write(
-            KnownTracer.ConfigurationDatabaseAccess,
-            TracingLevel.ERROR,
+            KnownTracer.Database,
+            TracingLevel.Error,
             "Delete with long dbId not implemented for this handler");
 
         }
@@ -488,8 +488,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
               DBErrorCode.NotImplemented));
 
             Logging.Write(
-            KnownTracer.ConfigurationDatabaseAccess,
-            TracingLevel.ERROR,
+            KnownTracer.Database,
+            TracingLevel.Error,
             "SelectAllRows not implemented for this handler");
 
             return null;
@@ -502,8 +502,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
           int parentLink, ref MethodResult result)
         {
             Logging.Write(
-                KnownTracer.ConfigurationDatabaseAccess,
-                TracingLevel.ERROR,
+                KnownTracer.Database,
+                TracingLevel.Error,
                 "SelectAllRows not implemented for this handler");
 
             return null;

@@ -77,7 +77,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 {
                     valid = false;
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.ValueNotModified, new object[] { propDescr, dbId }));
-                    Logging.Write(KnownTracer.ConfigDb, TracingLevel.INFO, "GetNetworkElementProperty value not found {0} for node {1}", propDescr, dbId);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Information, "GetNetworkElementProperty value not found {0} for node {1}", propDescr, dbId);
                     return false;
                 }
             }
@@ -87,7 +87,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // callers must check result or valid to tell this apart from a stored false.
                 valid = false;
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBaccessError, new object[] { "NetworkElementBoolPropertyHandler::read", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") }));
-                Logging.Write(KnownTracer.ConfigDb, TracingLevel.ERROR, "NetworkElementBoolPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "NetworkElementBoolPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return false;
             }
         }
@@ -100,7 +100,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.OperationNotSupported));
-            Logging.Write(KnownTracer.ConfigDb, TracingLevel.ERROR, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
             return false;
         }
 
@@ -135,7 +135,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBaccessError, new object[] { "NetworkElementBoolPropertyHandler::write", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") }));
-                Logging.Write(KnownTracer.ConfigDb, TracingLevel.ERROR, "NetworkElementBoolPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "NetworkElementBoolPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
 
@@ -145,7 +145,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, bool value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.OperationNotSupported));
-            Logging.Write(KnownTracer.ConfigDb, TracingLevel.ERROR, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
         /// <summary>
@@ -176,7 +176,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBaccessError, new object[] { "NetworkElementBoolPropertyHandler::delete", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") }));
-                Logging.Write(KnownTracer.ConfigDb, TracingLevel.ERROR, "NetworkElementBoolPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "NetworkElementBoolPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
 
@@ -186,7 +186,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.OperationNotSupported));
-            Logging.Write(KnownTracer.ConfigDb, TracingLevel.ERROR, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
 
         /// <summary>
@@ -195,7 +195,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.OperationNotSupported));
-            Logging.Write(KnownTracer.ConfigDb, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -223,7 +223,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // On failure null is returned, so callers must handle null as well as an empty
                 // list when no rows exist.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBaccessError, new object[] { "NetworkElementBoolPropertyHandler::SelectAllRows", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") }));
-                Logging.Write(KnownTracer.ConfigDb, TracingLevel.ERROR, "NetworkElementBoolPropertyHandler::SelectAllRows {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "NetworkElementBoolPropertyHandler::SelectAllRows {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return null;
             }
         }

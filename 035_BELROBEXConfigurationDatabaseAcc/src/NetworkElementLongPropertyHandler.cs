@@ -41,7 +41,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 {
                     valid = false;
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.COULD_NOT_FIND_PARAMETER, propDescr, dbId));
-                    Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.DEBUG, "GetNetworkElementProperty value not found {0} for node {1}", propDescr, dbId);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetNetworkElementProperty value not found {0} for node {1}", propDescr, dbId);
                     return -1;
                 }
             }
@@ -49,7 +49,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 valid = false;
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION, "NetworkElementIntPropertyHandler::read", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "NetworkElementIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "NetworkElementIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
                 return -1;
             }
         }
@@ -61,7 +61,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.FUNCTION_NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
 
             return -1;
         }
@@ -98,13 +98,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION, "NetworkElementIntPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "NetworkElementIntPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "NetworkElementIntPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
         public override void Write(int contextId, string propDescr, long value, bool valid, long dbId, string rowId, ref  BELROBEX.Common.MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.FUNCTION_NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
         public override void Delete(int contextId, string propDescr, int dbId, string rowId, ref  BELROBEX.Common.MethodResult result)
         {
@@ -125,18 +125,18 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION, "NetworkElementIntegerPropertyHandler::delete", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "NetworkElementIntegerPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "NetworkElementIntegerPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref  BELROBEX.Common.MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.FUNCTION_NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref  BELROBEX.Common.MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.FUNCTION_NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
 
             // A null return here means not supported. An element with no rows returns an empty
             // list from the int overload instead.
@@ -156,7 +156,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION, "NetworkElementIntegerPropertyHandler::SelectAllRows", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "NetworkElementIntegerPropertyHandler::SelectAllRows {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "NetworkElementIntegerPropertyHandler::SelectAllRows {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
             // Reached only after an exception, so null signals failure while an empty list means
             // no rows.

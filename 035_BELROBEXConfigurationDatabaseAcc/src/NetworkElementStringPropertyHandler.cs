@@ -47,7 +47,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 {
                     valid = false;
                     result.AddErrorCode(new DBMethodResult(BELROBEX.Common.DBErrorCode.PROPERTY_NOT_FOUND, propDescr, dbId));
-                    Logging.Write(KnownTracer.NONE, TracingLevel.LOW, "GetNetworkElementProperty value not found {0} for NetworkElement {1}", propDescr, dbId);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetNetworkElementProperty value not found {0} for NetworkElement {1}", propDescr, dbId);
                 }
             }
             catch (Exception e)
@@ -56,7 +56,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // The inner exception is appended in full, with its stack trace, so both the error
                 // code and the log carry the root cause.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.INTERNAL_ERROR, "NetworkElementStringPropertyHandler::read", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString())));
-                Logging.Write(KnownTracer.NONE, TracingLevel.ERROR, "NetworkElementStringPropertyHandler::read {0}", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "NetworkElementStringPropertyHandler::read {0}", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString()));
             }
 
             return null;
@@ -70,7 +70,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.NONE, TracingLevel.ERROR, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
             return null;
         }
 
@@ -84,7 +84,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
         public override void Write(int contextId, string propDescr, string value, bool valid, int dbId, string rowId, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.NONE, TracingLevel.LOW, "NetworkElement prop write {0} context: {1}", dbId, contextId);
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "NetworkElement prop write {0} context: {1}", dbId, contextId);
 
             try
             {
@@ -123,7 +123,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.INTERNAL_ERROR, "NetworkElementStringPropertyHandler::write", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString())));
-                Logging.Write(KnownTracer.NONE, TracingLevel.ERROR, "NetworkElementStringPropertyHandler::write {0}", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "NetworkElementStringPropertyHandler::write {0}", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString()));
             }
             finally
             {
@@ -137,7 +137,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, string value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.NONE, TracingLevel.ERROR, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
         public override void Delete(int contextId, string propDescr, int dbId, string rowId, ref MethodResult result)
@@ -163,7 +163,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.INTERNAL_ERROR, "NetworkElementStringPropertyHandler::delete", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString())));
-                Logging.Write(KnownTracer.NONE, TracingLevel.ERROR, "NetworkElementStringPropertyHandler::delete {0}", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "NetworkElementStringPropertyHandler::delete {0}", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString()));
             }
             finally
             {
@@ -176,13 +176,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.NONE, TracingLevel.ERROR, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.NONE, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -211,7 +211,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.INTERNAL_ERROR, "NetworkElementStringPropertyHandler::SelectAllRows", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString())));
-                Logging.Write(KnownTracer.NONE, TracingLevel.ERROR, "NetworkElementStringPropertyHandler::SelectAllRows {0}", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "NetworkElementStringPropertyHandler::SelectAllRows {0}", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString()));
                 return null;
             }
         }

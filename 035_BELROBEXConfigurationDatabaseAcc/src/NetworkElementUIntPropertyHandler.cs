@@ -34,7 +34,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 {
                     valid = false;
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.PROPERTY_DOES_NOT_EXIST, new object[] { propDescr, dbId }));
-                    Logging.Write(KnownTracer.DATABASEACCESS, TracingLevel.VERBOSE, "GetNetworkElementProperty value not found {0} for node {1}", new object[] { propDescr, dbId });
+                    Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetNetworkElementProperty value not found {0} for node {1}", new object[] { propDescr, dbId });
                     return 0;
                 }
             }
@@ -42,7 +42,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 valid = false;
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UNEXPECTED_ERROR, new object[] { "NetworkElementIntPropertyHandler::read", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "") }));
-                Logging.Write(KnownTracer.DATABASEACCESS, TracingLevel.SEVERE, "NetworkElementIntPropertyHandler::read {0}", new object[] { e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "") });
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "NetworkElementIntPropertyHandler::read {0}", new object[] { e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "") });
             }
             // Reached only after an exception, so callers must check valid or result rather than
             // the 0, which is also a legal stored value.
@@ -57,7 +57,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.DATABASEACCESS, TracingLevel.SEVERE, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
 
             return 0;
         }
@@ -96,7 +96,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UNEXPECTED_ERROR, new object[] { "NetworkElementIntPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "") }));
-                Logging.Write(KnownTracer.DATABASEACCESS, TracingLevel.SEVERE, "NetworkElementIntPropertyHandler::write {0}", new object[] { e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "") });
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "NetworkElementIntPropertyHandler::write {0}", new object[] { e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "") });
             }
 
         }
@@ -104,7 +104,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, UInt32 value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.DATABASEACCESS, TracingLevel.SEVERE, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
         public override void Delete(int contextId, string propDescr, int dbId, string rowId, ref MethodResult result)
@@ -129,20 +129,20 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UNEXPECTED_ERROR, new object[] { "NetworkElementIntegerPropertyHandler::delete", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "") }));
-                Logging.Write(KnownTracer.DATABASEACCESS, TracingLevel.SEVERE, "NetworkElementIntegerPropertyHandler::delete {0}", new object[] { e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "") });
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "NetworkElementIntegerPropertyHandler::delete {0}", new object[] { e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "") });
             }
         }
 
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.DATABASEACCESS, TracingLevel.SEVERE, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.DATABASEACCESS, TracingLevel.SEVERE, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             // Callers get null rather than an empty list, so they must distinguish this from an
             // element with no rows.
             return null;
@@ -162,7 +162,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UNEXPECTED_ERROR, new object[] { "NetworkElementIntegerPropertyHandler::SelectAllRows", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "") }));
-                Logging.Write(KnownTracer.DATABASEACCESS, TracingLevel.SEVERE, "NetworkElementIntegerPropertyHandler::SelectAllRows {0}", new object[] { e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "") });
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "NetworkElementIntegerPropertyHandler::SelectAllRows {0}", new object[] { e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "") });
                 return null;
             }
         }

@@ -70,7 +70,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // added to result, and an empty list comes back, not null.
                 if (returnList.Count == 0)
                 {
-                    Logging.Write(KnownTracer.ConfigurationDBAccess, TracingLevel.ERROR,
+                    Logging.Write(KnownTracer.Database, TracingLevel.Error,
                           "ProtocolPropContainerStringListPropertyHandler, string value not found {0} for Protocols {1}",
                           propDescr,
                           dbId);
@@ -89,7 +89,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()) ));
 
                 // write to system log
-                Logging.Write(KnownTracer.ConfigurationDBAccess, TracingLevel.ERROR,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                               "ProtocolPropContainerStringListPropertyHandler::read: string {0}",
                               ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
             }
@@ -118,7 +118,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));  
 
             // write to system log
-            Logging.Write(KnownTracer.ConfigurationDBAccess, TracingLevel.ERROR,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
                           "Read with long dbId not implemented for this handler");
             // Callers get null along with valid set to false and a NotImplemented error code.
             return null;
@@ -196,7 +196,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                      ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()) ));
 
                 // write to system log
-                Logging.Write(KnownTracer.ConfigurationDBAccess, TracingLevel.ERROR,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                               "ProtocolPropContainerStringListPropertyHandler::write string {0}",
                               ex.Message + " " + (ex.InnerException == null ? "": ex.InnerException.ToString()));
             }
@@ -218,7 +218,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));  
 
             // write to system log
-            Logging.Write(KnownTracer.ConfigurationDBAccess, TracingLevel.ERROR,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
                           "Write with long dbId not implemented for this handler");
         }
 
@@ -265,7 +265,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                       ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()) ));
 
                 // write to system log
-                Logging.Write(KnownTracer.ConfigurationDBAccess, TracingLevel.ERROR,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                               "ProtocolPropContainerStringListPropertyHandler::delete string {0}",
                               ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
             }
@@ -285,7 +285,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));  
 
             // write to system log
-            Logging.Write(KnownTracer.ConfigurationDBAccess, TracingLevel.ERROR,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
                           "Delete with long dbId not implemented for this handler");
         }
 
@@ -303,7 +303,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));  
 
             // write to system log
-            Logging.Write(KnownTracer.ConfigurationDBAccess, TracingLevel.ERROR,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
                           "SelectAllRows not implemented for this handler");
 
             // Callers get null and a NotImplemented error code.
@@ -322,7 +322,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // This overload only logs. It adds no error code to result, so result.Success is not
             // changed by the call.
-            Logging.Write(KnownTracer.ConfigurationDBAccess, TracingLevel.ERROR,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
                           "SelectAllRows not implemented for this handler");
 
             // Callers get null, but result shows no error.
@@ -400,7 +400,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ReadingValueError, propDescr, dbId));
 
                 // write to system log
-                Logging.Write(KnownTracer.ConfigurationDBAccess, TracingLevel.ERROR,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                               "GetProtocolPropertyContainer Property value not found {0} for node {1}",
                               propDescr,
                               dbId);
@@ -418,7 +418,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()) ));
 
                 // write to system log
-                Logging.Write(KnownTracer.ConfigurationDBAccess, TracingLevel.ERROR,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                               "ProtocolPropContainerBoolPropertyHandler::read {0}",
                               ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
 
@@ -445,7 +445,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));  
 
             // write to system log
-            Logging.Write(KnownTracer.ConfigurationDBAccess, TracingLevel.ERROR,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
                           "Read with long dbId not implemented for this handler");
 
             // The returned false carries no meaning. Callers should rely on valid, which is false,
@@ -502,7 +502,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                      ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()) ));
 
                 // write to system log
-                Logging.Write(KnownTracer.ConfigurationDBAccess, TracingLevel.ERROR,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                               "ProtocolPropContainerBoolPropertyHandler::write {0}",
                               ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
             }
@@ -524,7 +524,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));  
 
             // write to system log
-            Logging.Write(KnownTracer.ConfigurationDBAccess, TracingLevel.ERROR,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
                           "Write with long dbId not implemented for this handler");
         }
 
@@ -569,7 +569,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()) ));
 
                 // write to system log
-                Logging.Write(KnownTracer.ConfigurationDBAccess, TracingLevel.ERROR,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                               "ProtocolPropContainerBoolPropertyHandler::delete {0}",
                               ex.Message + " " + (ex.InnerException == null ? "": ex.InnerException.ToString()));
             }
@@ -589,7 +589,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));  
 
             // write to system log
-            Logging.Write(KnownTracer.ConfigurationDBAccess, TracingLevel.ERROR,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
                           "Delete with long dbId not implemented for this handler");
         }
 
@@ -607,7 +607,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));  
 
             // write to system log
-            Logging.Write(KnownTracer.ConfigurationDBAccess, TracingLevel.ERROR,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
                           "SelectAllRows not implemented for this handler");
 
             // Callers get null and a NotImplemented error code.
@@ -626,7 +626,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // This overload only logs. It adds no error code to result, so result.Success is not
             // changed by the call.
-            Logging.Write(KnownTracer.ConfigurationDBAccess, TracingLevel.ERROR,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
                           "SelectAllRows not implemented for this handler");
 
             // Callers get null, but result shows no error.

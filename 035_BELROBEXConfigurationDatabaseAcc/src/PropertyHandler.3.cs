@@ -31,7 +31,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public virtual PropertyType Read(string name, List<INotifyPropertyChanged> properties, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
-            Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.ERROR, "Read from properties<{0}> for {1} is not implemented for this handler", typeof(PropertyType).Name, GetType().Name);
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read from properties<{0}> for {1} is not implemented for this handler", typeof(PropertyType).Name, GetType().Name);
             return default(PropertyType);
         }
 

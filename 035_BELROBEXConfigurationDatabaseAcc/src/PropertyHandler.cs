@@ -78,7 +78,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.PROPERTIES_NOT_FOUND,
                         propDescr, dbId));
-                    Logging.Write(KnownTracer.DataBaseAccess, TracingLevel.DEBUG,
+                    Logging.Write(KnownTracer.Database, TracingLevel.Debug,
                         "GetServiceDependantPropertiesProperty value not found {0} for node {1}",
                         propDescr, dbId);
                     // -1 is the not-found value, so a stored value of -1 comes back the same as a
@@ -94,7 +94,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UNEXPECTED_CONFIGURATION_PROBLEM,
                     "ServiceDependantPropertiesIntPropertyHandler::read", e.Message + " " +
                     ((e.InnerException != null) ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DataBaseAccess, TracingLevel.DEBUG,
+                Logging.Write(KnownTracer.Database, TracingLevel.Debug,
                     "ServiceDependantPropertiesIntPropertyHandler::read {0}", e.Message + " " +
                     ((e.InnerException != null) ? e.InnerException.ToString() : ""));
                 return -1;
@@ -109,7 +109,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.DataBaseAccess, TracingLevel.DEBUG, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "Read with long dbId not implemented for this handler");
             return -1;
         }
 
@@ -150,7 +150,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UNEXPECTED_CONFIGURATION_PROBLEM,
                     "ServiceDependantPropertiesIntPropertyHandler::write", e.Message + " " +
                     ((e.InnerException != null) ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DataBaseAccess, TracingLevel.DEBUG,
+                Logging.Write(KnownTracer.Database, TracingLevel.Debug,
                     "ServiceDependantPropertiesIntPropertyHandler::write {0}", e.Message + " " +
                     ((e.InnerException != null) ? e.InnerException.ToString() : ""));
             }
@@ -159,7 +159,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, int value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.DataBaseAccess, TracingLevel.DEBUG, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "Write with long dbId not implemented for this handler");
         }
 
         public override void Delete(int contextId, string propDescr, int dbId, string rowId, ref MethodResult result)
@@ -184,7 +184,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UNEXPECTED_CONFIGURATION_PROBLEM,
                     "ServiceDependantPropertiesIntPropertyHandler::delete", e.Message + " " +
                     ((e.InnerException != null) ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DataBaseAccess, TracingLevel.DEBUG,
+                Logging.Write(KnownTracer.Database, TracingLevel.Debug,
                     "ServiceDependantPropertiesIntPropertyHandler::delete {0}", e.Message + " " +
                     ((e.InnerException != null) ? e.InnerException.ToString() : ""));
             }
@@ -192,7 +192,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.DataBaseAccess, TracingLevel.DEBUG, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "Delete with long dbId not implemented for this handler");
         }
 
         /// SelectAllRows of a service dependant int property in the config db
@@ -204,7 +204,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.DataBaseAccess, TracingLevel.DEBUG, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "SelectAllRows not implemented for this handler");
             return null;
         }
         /// SelectAllRows of a service dependant int property in the config db
@@ -217,7 +217,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Unlike the long overload, this one adds no error code to result. It only logs and
             // returns null.
-            Logging.Write(KnownTracer.DataBaseAccess, TracingLevel.DEBUG, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -260,7 +260,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.PROPERTIES_NOT_FOUND,
                         propDescr, dbId));
-                    Logging.Write(KnownTracer.DataBaseAccess, TracingLevel.DEBUG,
+                    Logging.Write(KnownTracer.Database, TracingLevel.Debug,
                         "GetServiceDependantPropertiesProperty value not found {0} for node {1}",
                         propDescr, dbId);
                     // 0 is the not-found value, so a stored 0 and a missing row return the same
@@ -273,7 +273,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UNEXPECTED_CONFIGURATION_PROBLEM,
                     "ServiceDependantPropertiesIntPropertyHandler::read", e.Message + " " +
                     ((e.InnerException != null) ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DataBaseAccess, TracingLevel.DEBUG,
+                Logging.Write(KnownTracer.Database, TracingLevel.Debug,
                     "ServiceDependantPropertiesIntPropertyHandler::read {0}", e.Message + " " +
                     ((e.InnerException != null) ? e.InnerException.ToString() : ""));
                 // Any exception during the lookup is recorded and logged, and 0 is returned.
@@ -287,7 +287,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.DataBaseAccess, TracingLevel.DEBUG, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "Read with long dbId not implemented for this handler");
             return 0;
         }
 
@@ -326,7 +326,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UNEXPECTED_CONFIGURATION_PROBLEM,
                     "ServiceDependantPropertiesIntPropertyHandler::write", e.Message + " " +
                     ((e.InnerException != null) ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DataBaseAccess, TracingLevel.DEBUG,
+                Logging.Write(KnownTracer.Database, TracingLevel.Debug,
                     "ServiceDependantPropertiesIntPropertyHandler::write {0}", e.Message + " " +
                     ((e.InnerException != null) ? e.InnerException.ToString() : ""));
             }
@@ -334,7 +334,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, uint value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.DataBaseAccess, TracingLevel.DEBUG, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "Write with long dbId not implemented for this handler");
         }
 
         public override void Delete(int contextId, string propDescr, int dbId, string rowId, ref MethodResult result)
@@ -359,7 +359,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UNEXPECTED_CONFIGURATION_PROBLEM,
                     "ServiceDependantPropertiesIntPropertyHandler::delete", e.Message + " " +
                     ((e.InnerException != null) ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DataBaseAccess, TracingLevel.DEBUG,
+                Logging.Write(KnownTracer.Database, TracingLevel.Debug,
                     "ServiceDependantPropertiesIntPropertyHandler::delete {0}", e.Message + " " +
                     ((e.InnerException != null) ? e.InnerException.ToString() : ""));
             }
@@ -367,7 +367,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.DataBaseAccess, TracingLevel.DEBUG, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "Delete with long dbId not implemented for this handler");
         }
 
         /// SelectAllRows of a service dependant int property in the config db
@@ -379,7 +379,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.DataBaseAccess, TracingLevel.DEBUG, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "SelectAllRows not implemented for this handler");
             return null;
         }
         /// SelectAllRows of a service dependant int property in the config db
@@ -391,7 +391,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
             // This overload logs and returns null without adding an error code to result.
-            Logging.Write(KnownTracer.DataBaseAccess, TracingLevel.DEBUG, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Debug, "SelectAllRows not implemented for this handler");
             return null;
         }
         /// <summary>

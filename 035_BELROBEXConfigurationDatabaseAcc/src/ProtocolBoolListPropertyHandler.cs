@@ -40,7 +40,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 				// success with no entries.
 				if (list.Count == 0)
 				{
-					Logging.Write(KnownTracer.CONFIGURATIONDB, TracingLevel.ERROR, "ProtocolBoolListPropertyHandler bool value not found {0} for Protocol {1}", new object[]
+					Logging.Write(KnownTracer.Database, TracingLevel.Error, "ProtocolBoolListPropertyHandler bool value not found {0} for Protocol {1}", new object[]
 					{
 						propDescr,
 						dbId
@@ -61,7 +61,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 					"ProtocolBoolListPropertyHandler::read bool ",
 					ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")
 				}));
-				Logging.Write(KnownTracer.CONFIGURATIONDB, TracingLevel.ERROR, "ProtocolBoolListPropertyHandler::read bool {0}", new object[]
+				Logging.Write(KnownTracer.Database, TracingLevel.Error, "ProtocolBoolListPropertyHandler::read bool {0}", new object[]
 				{
 					ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")
 				});
@@ -76,7 +76,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		{
 			valid = false;
 			result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_RESULT_NOT_SUPPORTED_YET, new object[0]));
-			Logging.Write(KnownTracer.CONFIGURATIONDB, TracingLevel.ERROR, "Read with long dbId not implemented for this handler", new object[0]);
+			Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler", new object[0]);
 			return null;
 		}
 
@@ -127,7 +127,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 					"ProtocolBoolListPropertyHandler::write bool",
 					ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")
 				}));
-				Logging.Write(KnownTracer.CONFIGURATIONDB, TracingLevel.ERROR, "ProtocolBoolListPropertyHandler::write bool {0}", new object[]
+				Logging.Write(KnownTracer.Database, TracingLevel.Error, "ProtocolBoolListPropertyHandler::write bool {0}", new object[]
 				{
 					ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")
 				});
@@ -137,7 +137,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		public override void Write(int contextId, string propDescr, List<bool> value, bool valid, long dbId, string rowId, ref MethodResult result)
 		{
 			result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_RESULT_NOT_SUPPORTED_YET, new object[0]));
-			Logging.Write(KnownTracer.CONFIGURATIONDB, TracingLevel.ERROR, "Write with long dbId not implemented for this handler", new object[0]);
+			Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler", new object[0]);
 		}
 
 		public override void Delete(int contextId, string propDescr, int dbId, string rowId, ref MethodResult result)
@@ -162,7 +162,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 					"ProtocolBoolListPropertyHandler::delete bool",
 					ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")
 				}));
-				Logging.Write(KnownTracer.CONFIGURATIONDB, TracingLevel.ERROR, "ProtocolBoolListPropertyHandler::delete bool {0}", new object[]
+				Logging.Write(KnownTracer.Database, TracingLevel.Error, "ProtocolBoolListPropertyHandler::delete bool {0}", new object[]
 				{
 					ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")
 				});
@@ -172,13 +172,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
 		{
 			result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_RESULT_NOT_SUPPORTED_YET, new object[0]));
-			Logging.Write(KnownTracer.CONFIGURATIONDB, TracingLevel.ERROR, "Delete with long dbId not implemented for this handler", new object[0]);
+			Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler", new object[0]);
 		}
 
 		public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
 		{
 			result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_RESULT_NOT_SUPPORTED_YET, new object[0]));
-			Logging.Write(KnownTracer.CONFIGURATIONDB, TracingLevel.ERROR, "SelectAllRows not implemented for this handler", new object[0]);
+			Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler", new object[0]);
 			return null;
 		}
 
@@ -187,7 +187,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		/// </summary>
 		public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
 		{
-			Logging.Write(KnownTracer.CONFIGURATIONDB, TracingLevel.ERROR, "SelectAllRows not implemented for this handler", new object[0]);
+			Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler", new object[0]);
 			return null;
 		}
 	}

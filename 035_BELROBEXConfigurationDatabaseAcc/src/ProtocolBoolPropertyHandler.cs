@@ -53,7 +53,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 						propDescr,
 						dbId
 					}));
-					Logging.Write(KnownTracer.CONFIGURATIONDB, TracingLevel.ERROR, "GetProtocolProperty value not found {0} for protocol {1}", new object[]
+					Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetProtocolProperty value not found {0} for protocol {1}", new object[]
 					{
 						propDescr,
 						dbId
@@ -70,7 +70,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 					"ProtocolBoolPropertyHandler::read",
 					ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")
 				}));
-				Logging.Write(KnownTracer.CONFIGURATIONDB, TracingLevel.ERROR, "ProtocolBoolPropertyHandler::read {0}", new object[]
+				Logging.Write(KnownTracer.Database, TracingLevel.Error, "ProtocolBoolPropertyHandler::read {0}", new object[]
 				{
 					ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")
 				});
@@ -86,7 +86,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		{
 			valid = false;
 			result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_RESULT_NOT_SUPPORTED_YET, new object[0]));
-			Logging.Write(KnownTracer.CONFIGURATIONDB, TracingLevel.ERROR, "Read with long dbId not implemented for this handler", new object[0]);
+			Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler", new object[0]);
 			return false;
 		}
 
@@ -128,7 +128,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 					"ProtocolBoolPropertyHandler::write",
 					ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")
 				}));
-				Logging.Write(KnownTracer.CONFIGURATIONDB, TracingLevel.ERROR, "ProtocolBoolPropertyHandler::write {0}", new object[]
+				Logging.Write(KnownTracer.Database, TracingLevel.Error, "ProtocolBoolPropertyHandler::write {0}", new object[]
 				{
 					ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")
 				});
@@ -138,7 +138,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		public override void Write(int contextId, string propDescr, bool value, bool valid, long dbId, string rowId, ref MethodResult result)
 		{
 			result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_RESULT_NOT_SUPPORTED_YET, new object[0]));
-			Logging.Write(KnownTracer.CONFIGURATIONDB, TracingLevel.ERROR, "Write with long dbId not implemented for this handler", new object[0]);
+			Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler", new object[0]);
 		}
 
 		/// <summary>
@@ -165,7 +165,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 					"ProtocolBoolPropertyHandler::delete",
 					ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")
 				}));
-				Logging.Write(KnownTracer.CONFIGURATIONDB, TracingLevel.ERROR, "ProtocolBoolPropertyHandler::delete {0}", new object[]
+				Logging.Write(KnownTracer.Database, TracingLevel.Error, "ProtocolBoolPropertyHandler::delete {0}", new object[]
 				{
 					ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")
 				});
@@ -175,13 +175,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
 		{
 			result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_RESULT_NOT_SUPPORTED_YET, new object[0]));
-			Logging.Write(KnownTracer.CONFIGURATIONDB, TracingLevel.ERROR, "Delete with long dbId not implemented for this handler", new object[0]);
+			Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler", new object[0]);
 		}
 
 		public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
 		{
 			result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_RESULT_NOT_SUPPORTED_YET, new object[0]));
-			Logging.Write(KnownTracer.CONFIGURATIONDB, TracingLevel.ERROR, "SelectAllRows not implemented for this handler", new object[0]);
+			Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler", new object[0]);
 			return null;
 		}
 
@@ -191,7 +191,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		/// </summary>
 		public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
 		{
-			Logging.Write(KnownTracer.CONFIGURATIONDB, TracingLevel.ERROR, "SelectAllRows not implemented for this handler", new object[0]);
+			Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler", new object[0]);
 			return null;
 		}
 	}

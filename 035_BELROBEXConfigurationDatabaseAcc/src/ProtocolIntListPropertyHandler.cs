@@ -71,14 +71,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     return (from k in list where k.Key.StartsWith(key) select k.Value).ToList();
                 }
 
-                Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "ProtocolIntListPropertyHandler integer value not found {0} for Protocol {1}", propDescr, dbId);
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ProtocolIntListPropertyHandler integer value not found {0} for Protocol {1}", propDescr, dbId);
                 // An empty list stands for "not found". valid stays true here as well.
                 return new List<int>();
             }
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_GENERAL_EXCEPTION, "ProtocolIntListPropertyHandler::read integer", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "ProtocolIntListPropertyHandler::read integer {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ProtocolIntListPropertyHandler::read integer {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 // return invalid value 
                 return new List<int>();
             }
@@ -88,7 +88,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_UNDEFINED));
-            Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
             return null;
         }
 
@@ -141,14 +141,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_GENERAL_EXCEPTION, "ProtocolIntListPropertyHandler::write integer", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "ProtocolIntListPropertyHandler::write integer {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ProtocolIntListPropertyHandler::write integer {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
 
         override public void Write(int contextId, string propDescr, List<int> value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_UNDEFINED));
-            Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
         /// <summary>
@@ -176,26 +176,26 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_GENERAL_EXCEPTION, "ProtocolIntListPropertyHandler::delete integer", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "ProtocolIntListPropertyHandler::delete integer {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ProtocolIntListPropertyHandler::delete integer {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
 
         override public void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_UNDEFINED));
-            Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
 
         override public List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_UNDEFINED));
-            Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
 
         override public List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
     }

@@ -60,7 +60,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 else
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_GENERAL_DB_ERROR, propDescr, dbId));
-                    Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "GetProtocolProperty value not found {0} for protocol {1}", propDescr, dbId);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetProtocolProperty value not found {0} for protocol {1}", propDescr, dbId);
                     // -1 cannot be told apart from a stored value of -1 without looking at result.
                     return (-1);
                 }
@@ -70,7 +70,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // The inner exception is appended in full, because the outer message from the data
                 // provider often hides the real cause.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_GENERAL_EXCEPTION, "ProtocolIntPropertyHandler::read", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "ProtocolIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ProtocolIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
                 return (-1);
             }
         }
@@ -83,7 +83,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_UNDEFINED));
-            Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
             return -1;
         }
 
@@ -122,19 +122,19 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
 
                 sw.Stop();
-                Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.DBG, " ProtocolIntPropertyHandler write : {0}", sw.ElapsedMilliseconds);
+                Logging.Write(KnownTracer.Database, TracingLevel.Debug, " ProtocolIntPropertyHandler write : {0}", sw.ElapsedMilliseconds);
             }
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_GENERAL_EXCEPTION, "ProtocolIntPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "ProtocolIntPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ProtocolIntPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
 
         override public void Write(int contextId, string propDescr, int value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_UNDEFINED));
-            Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
         /// <summary>
@@ -164,20 +164,20 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_GENERAL_EXCEPTION, "ProtocolIntPropertyHandler::delete", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "ProtocolIntPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ProtocolIntPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
 
         override public void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_UNDEFINED));
-            Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
 
         override public List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_UNDEFINED));
-            Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -187,7 +187,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         override public List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.ConfigDbAccess, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
     }

@@ -53,7 +53,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 {
                     return values;
                 }
-                Logging.Write(KnownTracer.ConfigurationDatabseAccess, TracingLevel.WARNING, "ProtocolPropContainerBoolListPropertyHandler bool value not found {0} for Protocol {1}", propDescr, dbId);
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ProtocolPropContainerBoolListPropertyHandler bool value not found {0} for Protocol {1}", propDescr, dbId);
                 return new List<bool>();
             }
             catch (Exception ex)
@@ -61,7 +61,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // Read failures are reported with the write error code, so callers cannot tell
                 // them apart from write failures.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_WRITE_ERROR, "ProtocolPropContainerBoolListPropertyHandler::read bool ", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigurationDatabseAccess, TracingLevel.WARNING, "ProtocolPropContainerBoolListPropertyHandler::read bool {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ProtocolPropContainerBoolListPropertyHandler::read bool {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return new List<bool>();
             }
         }
@@ -75,7 +75,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.ConfigurationDatabseAccess, TracingLevel.WARNING, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with long dbId not implemented for this handler");
             return null;
         }
         /// <summary>
@@ -126,14 +126,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_WRITE_ERROR, "ProtocolPropContainerBoolListPropertyHandler::write bool", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigurationDatabseAccess, TracingLevel.WARNING, "ProtocolPropContainerBoolListPropertyHandler::write bool {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ProtocolPropContainerBoolListPropertyHandler::write bool {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
 
         public override void Write(int contextId, string propDescr, List<bool> value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.ConfigurationDatabseAccess, TracingLevel.WARNING, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with long dbId not implemented for this handler");
         }
 
         /// <summary>
@@ -158,7 +158,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_WRITE_ERROR, "ProtocolPropContainerBoolListPropertyHandler::delete bool", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigurationDatabseAccess, TracingLevel.WARNING, "ProtocolPropContainerBoolListPropertyHandler::delete bool {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ProtocolPropContainerBoolListPropertyHandler::delete bool {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
 
@@ -166,7 +166,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.ConfigurationDatabseAccess, TracingLevel.WARNING, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
         }
         /// <summary>
         /// Unlike the int overload below, this one also adds a NOT_IMPLEMENTED error to the result.
@@ -174,7 +174,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.ConfigurationDatabseAccess, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
         /// <summary>
@@ -182,7 +182,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.ConfigurationDatabseAccess, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
 

@@ -56,7 +56,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 {
                     // An empty list is returned here rather than null, and no error code is added,
                     // so callers see success.
-                    Logging.Write(KnownTracer.Dsm, TracingLevel.Error, "ProtocolPropContainerIntListPropertyHandler integer value not found {0} for Protocol {1}", propDescr, dbId);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Error, "ProtocolPropContainerIntListPropertyHandler integer value not found {0} for Protocol {1}", propDescr, dbId);
                     return new List<int>();
                 }
             }
@@ -65,7 +65,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBError, "ProtocolPropContainerIntListPropertyHandler::read integer",
                                                        ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
 
-                Logging.Write(KnownTracer.Dsm, TracingLevel.Error, "ProtocolPropContainerIntListPropertyHandler::read integer {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ProtocolPropContainerIntListPropertyHandler::read integer {0}",
                                  ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
 
                 return new List<int>();
@@ -80,7 +80,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DBRowNotFound));
-            Logging.Write(KnownTracer.Dsm, TracingLevel.Error, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
             return null;
         }
 
@@ -134,7 +134,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBError, "ProtocolPropContainerIntListPropertyHandler::write integer",
                                                        ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.Dsm, TracingLevel.Error, "ProtocolPropContainerIntListPropertyHandler::write integer {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ProtocolPropContainerIntListPropertyHandler::write integer {0}",
                                  ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
 
 
@@ -145,7 +145,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, List<int> value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DBRowNotFound));
-            Logging.Write(KnownTracer.Dsm, TracingLevel.Error, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
         public override void Delete(int contextId, string propDescr, int dbId, string rowId, ref MethodResult result)
@@ -171,7 +171,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBError, "ProtocolPropContainerIntListPropertyHandler::delete integer",
                                                        ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.Dsm, TracingLevel.Error, "ProtocolPropContainerIntListPropertyHandler::delete integer {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ProtocolPropContainerIntListPropertyHandler::delete integer {0}",
                                  ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
@@ -179,13 +179,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DBRowNotFound));
-            Logging.Write(KnownTracer.Dsm, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DBRowNotFound));
-            Logging.Write(KnownTracer.Dsm, TracingLevel.Error, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -195,7 +195,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.Dsm, TracingLevel.Error, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
     }

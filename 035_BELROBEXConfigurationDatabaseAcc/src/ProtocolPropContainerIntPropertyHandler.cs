@@ -49,7 +49,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     return (int)dbProperties[0].Prop_Int_Value;
                 }
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_PROPERTY_NOT_FOUND_ERROR, propDescr, dbId));
-                Logging.Write(KnownTracer.ConfigurationDatabseAccess, TracingLevel.WARNING, "ProtocolPropContainerIntPropertyHandler value not found {0} for node {1}", propDescr, dbId);
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ProtocolPropContainerIntPropertyHandler value not found {0} for node {1}", propDescr, dbId);
                 // -1 also marks failure, so a stored value of -1 cannot be told apart from a miss
                 // without checking the result.
                 return -1;
@@ -58,7 +58,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 // Read failures are reported with the write error code.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_WRITE_ERROR, "ProtocolPropContainerIntPropertyHandler::read", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigurationDatabseAccess, TracingLevel.WARNING, "ProtocolPropContainerIntPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ProtocolPropContainerIntPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return -1;
             }
         }
@@ -71,7 +71,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.ConfigurationDatabseAccess, TracingLevel.WARNING, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with long dbId not implemented for this handler");
             return -1;
         }
        
@@ -109,12 +109,12 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 writeTime.Stop();
                 // Elapsed time is logged at info level on success only; a failed write logs the
                 // exception instead.
-                Logging.Write(KnownTracer.ConfigurationDatabseAccess, TracingLevel.INFO, "ProtocolPropContainerIntProperty Handler write : {0}", writeTime.ElapsedMilliseconds);
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "ProtocolPropContainerIntProperty Handler write : {0}", writeTime.ElapsedMilliseconds);
             }
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_WRITE_ERROR, "ProtocolPropContainerIntPropertyHandler::write", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigurationDatabseAccess, TracingLevel.WARNING, "ProtocolPropContainerIntPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ProtocolPropContainerIntPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
 
             
@@ -123,7 +123,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, int value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.ConfigurationDatabseAccess, TracingLevel.WARNING, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with long dbId not implemented for this handler");
         }
 
 
@@ -148,14 +148,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_WRITE_ERROR, "ProtocolPropContainerIntPropertyHandler::delete", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigurationDatabseAccess, TracingLevel.WARNING, "ProtocolPropContainerIntPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ProtocolPropContainerIntPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
 
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.ConfigurationDatabseAccess, TracingLevel.WARNING, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
         }
 
         /// <summary>
@@ -165,7 +165,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.ConfigurationDatabseAccess, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -175,7 +175,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.ConfigurationDatabseAccess, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
     }

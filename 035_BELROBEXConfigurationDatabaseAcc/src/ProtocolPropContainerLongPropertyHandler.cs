@@ -53,14 +53,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     return (long)locRes[0].Prop_Int_Value;
                 }
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ROW_CONTENT_NOT_FOUND, propDescr, dbId));
-                Logging.Write(KnownTracer.DatabaseService, TracingLevel.ERROR, "ProtocolPropContainerIntPropertyHandler value not found {0} for node {1}", propDescr, dbId);
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ProtocolPropContainerIntPropertyHandler value not found {0} for node {1}", propDescr, dbId);
             }
             catch (Exception ex)
             {
                 // The error is recorded under ROW_UPDATE_EXCEPTION even though this is a read, and
                 // the inner exception text is appended when there is one.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ROW_UPDATE_EXCEPTION, "ProtocolPropContainerIntPropertyHandler::read", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DatabaseService, TracingLevel.ERROR, "ProtocolPropContainerIntPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ProtocolPropContainerIntPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
             // -1 is returned both when the row is missing and when an exception occurs, so it
             // cannot be told apart from a stored -1 without result.
@@ -79,7 +79,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.DatabaseService, TracingLevel.ERROR, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
             return -1;
         }
 
@@ -123,12 +123,12 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     context.SubmitChanges();
                 }
                 stopWatch.Stop();
-                Logging.Write(KnownTracer.DatabaseService, TracingLevel.INFO, "ProtocolPropContainerIntProperty Handler write : {0}", stopWatch.ElapsedMilliseconds);
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "ProtocolPropContainerIntProperty Handler write : {0}", stopWatch.ElapsedMilliseconds);
             }
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ROW_UPDATE_EXCEPTION, "ProtocolPropContainerIntPropertyHandler::write", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DatabaseService, TracingLevel.ERROR, "ProtocolPropContainerIntPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ProtocolPropContainerIntPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
 
@@ -144,7 +144,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                                    ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.DatabaseService, TracingLevel.ERROR, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
         /// <summary>
@@ -172,7 +172,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ROW_UPDATE_EXCEPTION, "ProtocolPropContainerIntPropertyHandler::delete", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DatabaseService, TracingLevel.ERROR, "ProtocolPropContainerIntPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ProtocolPropContainerIntPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
         public override void Delete(int contextId,
@@ -182,7 +182,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                                     ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.DatabaseService, TracingLevel.ERROR, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
 
         /// <summary>
@@ -194,7 +194,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                                                    ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.DatabaseService, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -206,7 +206,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                                                    int parentLink,
                                                    ref MethodResult result)
         {
-            Logging.Write(KnownTracer.DatabaseService, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
 

@@ -83,7 +83,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
 
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.PROPERTY_NOT_FOUND, propDescr, dbId));
-                Logging.Write(KnownTracer.DBAccess, TracingLevel.ERROR,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "GetProtocolPropertyContainer Property value not found {0} for protocol container {1}",
                     propDescr, dbId);
                 return null;
@@ -95,7 +95,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // remain.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.INTERNAL_ERROR, 
                     "ProtocolPropContainerStringPropertyHandler::read", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DBAccess, TracingLevel.ERROR,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "ProtocolPropContainerStringPropertyHandler::read: {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
                 return null;
             }
@@ -120,7 +120,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // false.
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.INTERNAL_METHOD));
-            Logging.Write(KnownTracer.DBAccess, TracingLevel.ERROR,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
                 "Read with long dbId not implemented for this handler");
             return null;
         }
@@ -170,7 +170,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.INTERNAL_ERROR,
                     "ProtocolPropContainerStringPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DBAccess, TracingLevel.ERROR,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "ProtocolPropContainerStringPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
@@ -191,7 +191,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // The long key variant always reports INTERNAL_METHOD and writes nothing.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.INTERNAL_METHOD));
-            Logging.Write(KnownTracer.DBAccess, TracingLevel.ERROR,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
                 "Write with long dbId not implemented for this handler");
         }
 
@@ -226,7 +226,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.INTERNAL_ERROR,
                     "ProtocolPropContainerStringPropertyHandler::delete", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DBAccess, TracingLevel.ERROR,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "ProtocolPropContainerStringPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
@@ -245,7 +245,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // The long key variant always reports INTERNAL_METHOD and deletes nothing.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.INTERNAL_METHOD));
-            Logging.Write(KnownTracer.DBAccess, TracingLevel.ERROR,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
                 "Delete with long dbId not implemented for this handler");
         }
 
@@ -263,7 +263,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Always reports INTERNAL_METHOD and returns null, so callers must handle a null list.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.INTERNAL_METHOD));
-            Logging.Write(KnownTracer.DBAccess, TracingLevel.ERROR,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
                 "SelectAllRows not implemented for this handler");
             return null;
         }
@@ -282,7 +282,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Unlike the long overload, this variant adds no error code to result. It only logs
             // and returns null.
-            Logging.Write(KnownTracer.DBAccess, TracingLevel.ERROR,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
             "SelectAllRows not implemented for this handler");
             return null;
         }

@@ -64,7 +64,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 					return propValues;
 				}
 
-				Logging.Write(KnownTracer.DataAccess, TracingLevel.INFO, "ProtocolStringListPropertyHandler, string value not found {0} for Protocols {1}", propDescr, dbId);
+				Logging.Write(KnownTracer.Database, TracingLevel.Information, "ProtocolStringListPropertyHandler, string value not found {0} for Protocols {1}", propDescr, dbId);
 				// A new empty list for not found but null after an exception, so callers can tell
 				// the two apart only by result or a null check.
 				return new List<string>();
@@ -72,7 +72,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			catch (Exception e)
 			{
 				result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_DB_GENERIC, "ProtocolStringListPropertyHandler::read string", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-				Logging.Write(KnownTracer.DataAccess, TracingLevel.INFO, "ProtocolStringListPropertyHandler::read: string {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+				Logging.Write(KnownTracer.Database, TracingLevel.Information, "ProtocolStringListPropertyHandler::read: string {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 				return null;
 			}
 		}
@@ -90,7 +90,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		{
 			valid = false;
 			result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_NOT_IMPLEMENTED));
-			Logging.Write(KnownTracer.DataAccess, TracingLevel.INFO, "Read with long dbId not implemented for this handler");
+			Logging.Write(KnownTracer.Database, TracingLevel.Information, "Read with long dbId not implemented for this handler");
 			return default(List<string>);
 		}
 
@@ -149,7 +149,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			catch (Exception e)
 			{
 				result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_DB_GENERIC, "ProtocolStringListPropertyHandler::write string ", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-				Logging.Write(KnownTracer.DataAccess, TracingLevel.INFO, "ProtocolStringListPropertyHandler::write string {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+				Logging.Write(KnownTracer.Database, TracingLevel.Information, "ProtocolStringListPropertyHandler::write string {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 			}
 		}
 
@@ -166,7 +166,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		public override void Write(int contextId, string propDescr, List<string> value, bool valid, long dbId, string rowId, ref MethodResult result)
 		{
 			result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_NOT_IMPLEMENTED));
-			Logging.Write(KnownTracer.DataAccess, TracingLevel.INFO, "Write with long dbId not implemented for this handler");
+			Logging.Write(KnownTracer.Database, TracingLevel.Information, "Write with long dbId not implemented for this handler");
 		}
 
 		/// <summary>
@@ -194,7 +194,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			catch (Exception e)
 			{
 				result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_DB_GENERIC, "ProtocolStringListPropertyHandler::delete string", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-				Logging.Write(KnownTracer.DataAccess, TracingLevel.INFO, "ProtocolStringListPropertyHandler::delete string {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+				Logging.Write(KnownTracer.Database, TracingLevel.Information, "ProtocolStringListPropertyHandler::delete string {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 			}
 		}
 
@@ -208,7 +208,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
 		{
 			result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_NOT_IMPLEMENTED));
-			Logging.Write(KnownTracer.DataAccess, TracingLevel.INFO, "Delete with long dbId not implemented for this handler");
+			Logging.Write(KnownTracer.Database, TracingLevel.Information, "Delete with long dbId not implemented for this handler");
 		}
 
 		/// <summary>
@@ -222,7 +222,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
 		{
 			result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_NOT_IMPLEMENTED));
-			Logging.Write(KnownTracer.DataAccess, TracingLevel.INFO, "SelectAllRows not implemented for this handler");
+			Logging.Write(KnownTracer.Database, TracingLevel.Information, "SelectAllRows not implemented for this handler");
 			return null;
 		}
 
@@ -238,7 +238,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		{
 			// Unlike the long overload, this one adds no error code, so result still reports
 			// success even though it returns null.
-			Logging.Write(KnownTracer.DataAccess, TracingLevel.INFO, "SelectAllRows not implemented for this handler");
+			Logging.Write(KnownTracer.Database, TracingLevel.Information, "SelectAllRows not implemented for this handler");
 			return null;
 		}
 	}

@@ -64,7 +64,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 				}
 
 				result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_DB_PROPERTY_NOT_FOUND, propDescr, dbId));
-				Logging.Write(KnownTracer.DataAccess, TracingLevel.INFO, "GetProtocolProperty value not found {0} for protocol {1}", propDescr, dbId);
+				Logging.Write(KnownTracer.Database, TracingLevel.Information, "GetProtocolProperty value not found {0} for protocol {1}", propDescr, dbId);
 				// The caller gets null both for a missing setting and for a stored null value.
 				// Only result tells them apart.
 				return default(string);
@@ -74,7 +74,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 				// The inner exception goes in whole, with its stack trace, because the provider
 				// usually wraps the useful database message.
 				result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_DB_GENERIC, "ProtocolStringPropertyHandler::read", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-				Logging.Write(KnownTracer.DataAccess, TracingLevel.INFO, "ProtocolStringPropertyHandler::read: {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+				Logging.Write(KnownTracer.Database, TracingLevel.Information, "ProtocolStringPropertyHandler::read: {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 				return default(string);
 			}
 		}
@@ -94,7 +94,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			// with not implemented and never touch the database.
 			valid = false;
 			result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_NOT_IMPLEMENTED));
-			Logging.Write(KnownTracer.DataAccess, TracingLevel.INFO, "Read with long dbId not implemented for this handler");
+			Logging.Write(KnownTracer.Database, TracingLevel.Information, "Read with long dbId not implemented for this handler");
 			return default(string);
 		}
 
@@ -140,7 +140,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			catch (Exception e)
 			{
 				result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_DB_GENERIC, "ProtocolStringPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-				Logging.Write(KnownTracer.DataAccess, TracingLevel.INFO, "ProtocolStringPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+				Logging.Write(KnownTracer.Database, TracingLevel.Information, "ProtocolStringPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 			}
 		}
 
@@ -157,7 +157,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		public override void Write(int contextId, string propDescr, string value, bool valid, long dbId, string rowId, ref MethodResult result)
 		{
 			result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_NOT_IMPLEMENTED));
-			Logging.Write(KnownTracer.DataAccess, TracingLevel.INFO, "Write with long dbId not implemented for this handler");
+			Logging.Write(KnownTracer.Database, TracingLevel.Information, "Write with long dbId not implemented for this handler");
 		}
 
 		/// <summary>
@@ -185,7 +185,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			catch (Exception e)
 			{
 				result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_DB_GENERIC, "ProtocolStringPropertyHandler::delete", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-				Logging.Write(KnownTracer.DataAccess, TracingLevel.INFO, "ProtocolStringPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+				Logging.Write(KnownTracer.Database, TracingLevel.Information, "ProtocolStringPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 			}
 		}
 
@@ -199,7 +199,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
 		{
 			result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_NOT_IMPLEMENTED));
-			Logging.Write(KnownTracer.DataAccess, TracingLevel.INFO, "Delete with long dbId not implemented for this handler");
+			Logging.Write(KnownTracer.Database, TracingLevel.Information, "Delete with long dbId not implemented for this handler");
 		}
 
 		/// <summary>
@@ -213,7 +213,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
 		{
 			result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_NOT_IMPLEMENTED));
-			Logging.Write(KnownTracer.DataAccess, TracingLevel.INFO, "SelectAllRows not implemented for this handler");
+			Logging.Write(KnownTracer.Database, TracingLevel.Information, "SelectAllRows not implemented for this handler");
 			return null;
 		}
 
@@ -229,7 +229,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		{
 			// Unlike the long overload, this one adds no error code, so result still reports
 			// success even though it returns null.
-			Logging.Write(KnownTracer.DataAccess, TracingLevel.INFO, "SelectAllRows not implemented for this handler");
+			Logging.Write(KnownTracer.Database, TracingLevel.Information, "SelectAllRows not implemented for this handler");
 			return null;
 		}
 	}

@@ -42,7 +42,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.E_READ_CONFIG_DATA, propDescr, dbId));
                 // This warning is reached only when the row count was not one, because the
                 // single-row case has already returned.
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.WARNING, "GetProtocolTypeProperty value not found {0} for protocol {1}", propDescr, dbId);
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetProtocolTypeProperty value not found {0} for protocol {1}", propDescr, dbId);
                 // The caller cannot tell a missing setting from a stored 0 by the return value
                 // alone, so it has to check the error codes in result.
                 return (uint)0;
@@ -52,7 +52,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // Exceptions are not rethrown. They become an E_DATA_ACCESS code holding the
                 // message plus the inner exception text, and 0 is returned.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.E_DATA_ACCESS, "ProtocolTypeIntPropertyHandler::read", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.WARNING, "ProtocolTypeIntPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ProtocolTypeIntPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return (uint)0;
             }
         }
@@ -65,7 +65,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.E_FUNCTION_NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.WARNING, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with long dbId not implemented for this handler");
             return (uint)0;
         }
 
@@ -99,21 +99,21 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     dbContext.SubmitChanges();
                 }
                 writeTime.Stop();
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.DEBUG, " ProtocolTypeIntPropertyHandler write : {0}", writeTime.ElapsedMilliseconds);
+                Logging.Write(KnownTracer.Database, TracingLevel.Debug, " ProtocolTypeIntPropertyHandler write : {0}", writeTime.ElapsedMilliseconds);
             }
             catch (Exception ex)
             {
                 // A failed insert or update is reported only through result and the log, and the
                 // caller gets no exception.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.E_DATA_ACCESS, "ProtocolTypeIntPropertyHandler::write", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.WARNING, "ProtocolTypeIntPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ProtocolTypeIntPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
 
         public override void Write(int contextId, string propDescr, uint value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.E_FUNCTION_NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.WARNING, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with long dbId not implemented for this handler");
         }
 
         public override void Delete(int contextId, string propDescr, int dbId, string rowId, ref MethodResult result)
@@ -136,19 +136,19 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.E_DATA_ACCESS, "ProtocolTypeIntPropertyHandler::delete", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.WARNING, "ProtocolTypeIntPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ProtocolTypeIntPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.E_FUNCTION_NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.WARNING, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.E_FUNCTION_NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -158,7 +158,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
     }
@@ -199,7 +199,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.E_READ_CONFIG_DATA, propDescr, dbId));
                 // This warning is reached only when the row count was not one, because the
                 // single-row case has already returned.
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.WARNING, "GetProtocolTypeProperty value not found {0} for protocol {1}", propDescr, dbId);
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetProtocolTypeProperty value not found {0} for protocol {1}", propDescr, dbId);
                 // -1 marks a missing or unreadable value here, so a stored -1 can only be told
                 // apart by checking the error codes in result.
                 return -1;
@@ -209,7 +209,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // Exceptions are not rethrown. They become an E_DATA_ACCESS code holding the
                 // message plus the inner exception text, and -1 is returned.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.E_DATA_ACCESS, "ProtocolTypeIntPropertyHandler::read", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.WARNING, "ProtocolTypeIntPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ProtocolTypeIntPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return -1;
             }
         }
@@ -221,7 +221,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.E_FUNCTION_NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.WARNING, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with long dbId not implemented for this handler");
             return -1;
         }
 
@@ -254,21 +254,21 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     dbContext.SubmitChanges();
                 }
                 writeTime.Stop();
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.DEBUG, " ProtocolTypeIntPropertyHandler write : {0}", writeTime.ElapsedMilliseconds);
+                Logging.Write(KnownTracer.Database, TracingLevel.Debug, " ProtocolTypeIntPropertyHandler write : {0}", writeTime.ElapsedMilliseconds);
             }
             catch (Exception ex)
             {
                 // A failed insert or update is reported only through result and the log, and the
                 // caller gets no exception.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.E_DATA_ACCESS, "ProtocolTypeIntPropertyHandler::write", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.WARNING, "ProtocolTypeIntPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ProtocolTypeIntPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
 
         public override void Write(int contextId, string propDescr, long value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.E_FUNCTION_NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.WARNING, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with long dbId not implemented for this handler");
         }
 
         public override void Delete(int contextId, string propDescr, int dbId, string rowId, ref MethodResult result)
@@ -291,19 +291,19 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.E_DATA_ACCESS, "ProtocolTypeIntPropertyHandler::delete", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.WARNING, "ProtocolTypeIntPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ProtocolTypeIntPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.E_FUNCTION_NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.WARNING, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.E_FUNCTION_NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -313,7 +313,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
     }

@@ -64,14 +64,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     // valid stays true on this path, so callers must check result rather than
                     // valid to tell a missing setting from a stored false.
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_DATA_MISSING, propDescr, dbId));
-                    Logging.Write(KnownTracer.BELROBEXConfig, TracingLevel.SEVERE, "GetProtocolTypeProperty value not found {0} for protocol {1}", propDescr, dbId);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetProtocolTypeProperty value not found {0} for protocol {1}", propDescr, dbId);
                     return false;
                 }
             }
             catch (System.Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_UNKNOWN, "ProtocolTypeBoolPropertyHandler::read", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.BELROBEXConfig, TracingLevel.SEVERE, "ProtocolTypeBoolPropertyHandler::read {0}", e.Message + " " + (e.InnerException!=null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ProtocolTypeBoolPropertyHandler::read {0}", e.Message + " " + (e.InnerException!=null ? e.InnerException.ToString() : ""));
                 return false;
             }
         }
@@ -84,7 +84,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_NOT_IMPLEMENTED));
 
-            Logging.Write(KnownTracer.BELROBEXConfig, TracingLevel.SEVERE, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
 
             return false;
         }
@@ -122,7 +122,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (System.Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_UNKNOWN, "ProtocolTypeBoolPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.BELROBEXConfig, TracingLevel.SEVERE, "ProtocolTypeBoolPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ProtocolTypeBoolPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
 
@@ -130,7 +130,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_NOT_IMPLEMENTED));
 
-            Logging.Write(KnownTracer.BELROBEXConfig, TracingLevel.SEVERE, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
         public override void Delete(int contextId, string propDescr, int dbId, string rowId, ref MethodResult result)
@@ -151,7 +151,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (System.Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_UNKNOWN, "ProtocolTypeBoolPropertyHandler::delete", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.BELROBEXConfig, TracingLevel.SEVERE, "ProtocolTypeBoolPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ProtocolTypeBoolPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
 
@@ -159,14 +159,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_NOT_IMPLEMENTED));
 
-            Logging.Write(KnownTracer.BELROBEXConfig, TracingLevel.SEVERE, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_NOT_IMPLEMENTED));
 
-            Logging.Write(KnownTracer.BELROBEXConfig, TracingLevel.SEVERE, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
 
             return null;
         }
@@ -176,7 +176,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.BELROBEXConfig, TracingLevel.SEVERE, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
 
             return null;
         }

@@ -58,14 +58,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     // -1 is returned as a sentinel, but it could also be a stored value, and valid
                     // stays true; only result tells the two cases apart.
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_DATA_MISSING, propDescr, dbId));
-                    Logging.Write(KnownTracer.BELROBEXConfig, TracingLevel.SEVERE, "GetProtocolTypeProperty value not found {0} for protocol {1}", propDescr, dbId);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetProtocolTypeProperty value not found {0} for protocol {1}", propDescr, dbId);
                     return -1;
                 }
             }
             catch (System.Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_UNKNOWN, "ProtocolTypeIntPropertyHandler::read", e.Message + " " + (e.InnerException!=null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.BELROBEXConfig, TracingLevel.SEVERE, "ProtocolTypeIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException!=null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ProtocolTypeIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException!=null ? e.InnerException.ToString() : ""));
                 return -1;
             }
         }
@@ -78,7 +78,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_NOT_IMPLEMENTED));
 
-            Logging.Write(KnownTracer.BELROBEXConfig, TracingLevel.SEVERE, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
 
             return -1;
         }
@@ -116,13 +116,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
 
                 sw.Stop();
-                Logging.Write(KnownTracer.BELROBEXConfig, TracingLevel.INFO, " ProtocolTypeIntPropertyHandler write : {0}", sw.ElapsedMilliseconds);
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, " ProtocolTypeIntPropertyHandler write : {0}", sw.ElapsedMilliseconds);
 
             }
             catch (System.Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_UNKNOWN, "ProtocolTypeIntPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.BELROBEXConfig, TracingLevel.SEVERE, "ProtocolTypeIntPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ProtocolTypeIntPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
 
@@ -130,7 +130,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_NOT_IMPLEMENTED));
 
-            Logging.Write(KnownTracer.BELROBEXConfig, TracingLevel.SEVERE, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
         public override void Delete(int contextId, string propDescr, int dbId, string rowId, ref MethodResult result)
@@ -151,7 +151,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (System.Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_UNKNOWN, "ProtocolTypeIntPropertyHandler::delete", e.Message + " " + (e.InnerException!=null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.BELROBEXConfig, TracingLevel.SEVERE, "ProtocolTypeIntPropertyHandler::delete {0}", e.Message + " " + (e.InnerException!=null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ProtocolTypeIntPropertyHandler::delete {0}", e.Message + " " + (e.InnerException!=null ? e.InnerException.ToString() : ""));
             }
         }
 
@@ -159,14 +159,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_NOT_IMPLEMENTED));
 
-            Logging.Write(KnownTracer.BELROBEXConfig, TracingLevel.SEVERE, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_NOT_IMPLEMENTED));
 
-            Logging.Write(KnownTracer.BELROBEXConfig, TracingLevel.SEVERE, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
 
             return null;
         }
@@ -177,7 +177,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.BELROBEXConfig, TracingLevel.SEVERE, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
 
             return null;
         }

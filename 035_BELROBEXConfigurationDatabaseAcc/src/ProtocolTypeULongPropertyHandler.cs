@@ -68,7 +68,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
 
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.PROPERTY_NOT_FOUND, propDescr, dbId));
-                Logging.Write(KnownTracer.DBAccess, TracingLevel.ERROR,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "GetProtocolTypeProperty value not found {0} for protocol {1}",
                     propDescr, dbId);
                 // Zero is also a legal stored value, so callers must inspect result to tell a
@@ -82,7 +82,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // trailing space remain.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.INTERNAL_ERROR,
                     "ProtocolTypeIntPropertyHandler::read", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DBAccess, TracingLevel.ERROR,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "ProtocolTypeIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
                 return 0;
             }
@@ -136,13 +136,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     ctx.SubmitChanges();
                 }
                 sw.Stop();
-                Logging.Write(KnownTracer.DBAccess, TracingLevel.INFO, " ProtocolTypeIntPropertyHandler write : {0}", sw.ElapsedMilliseconds);
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, " ProtocolTypeIntPropertyHandler write : {0}", sw.ElapsedMilliseconds);
             }
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.INTERNAL_ERROR,
                     "ProtocolTypeIntPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DBAccess, TracingLevel.ERROR,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "ProtocolTypeIntPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
@@ -166,7 +166,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // false, without touching the database.
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.INTERNAL_METHOD));
-            Logging.Write(KnownTracer.DBAccess, TracingLevel.ERROR,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
                 "Read with long dbId not implemented for this handler");
             return 0;
         }
@@ -187,7 +187,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // The long key variant always reports INTERNAL_METHOD and writes nothing.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.INTERNAL_METHOD));
-            Logging.Write(KnownTracer.DBAccess, TracingLevel.ERROR,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
                 "Write with long dbId not implemented for this handler");
         }
 
@@ -222,7 +222,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.INTERNAL_ERROR,
                     "ProtocolTypeIntPropertyHandler::delete", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DBAccess, TracingLevel.ERROR,
+                Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "ProtocolTypeIntPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
@@ -241,7 +241,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // The long key variant always reports INTERNAL_METHOD and deletes nothing.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.INTERNAL_METHOD));
-            Logging.Write(KnownTracer.DBAccess, TracingLevel.ERROR,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
                 "Delete with long dbId not implemented for this handler");
         }
 
@@ -259,7 +259,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Always reports INTERNAL_METHOD and returns null, so callers must handle a null list.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.INTERNAL_METHOD));
-            Logging.Write(KnownTracer.DBAccess, TracingLevel.ERROR,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
                 "SelectAllRows not implemented for this handler");
             return null;
         }
@@ -278,7 +278,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Unlike the long overload, this variant adds no error code to result. It only logs
             // and returns null.
-            Logging.Write(KnownTracer.DBAccess, TracingLevel.ERROR,
+            Logging.Write(KnownTracer.Database, TracingLevel.Error,
             "SelectAllRows not implemented for this handler");
             return null;
         }

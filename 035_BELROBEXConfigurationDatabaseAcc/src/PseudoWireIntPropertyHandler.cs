@@ -63,7 +63,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 else
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.ENTRY_NOT_FOUND_IN_DB, propDescr, dbId));
-                    Logging.Write(KnownTracer.DB_ACCESS, TracingLevel.WARNING,
+                    Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                         "GetPseudoWireProperty value not found {0} for pseudo wire {1}", propDescr, dbId);
                     // -1 is also a value that can be stored, so callers must use result to tell
                     // "not found" from a real -1.
@@ -76,7 +76,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // text can be long.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_ERROR,"PseudoWireIntPropertyHandler::read",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DB_ACCESS, TracingLevel.WARNING, "PseudoWireIntPropertyHandler::read {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "PseudoWireIntPropertyHandler::read {0}",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return -1;
             }
@@ -90,7 +90,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // overload.
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.FUNCTION_NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.DB_ACCESS, TracingLevel.WARNING, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with long dbId not implemented for this handler");
             return -1;
         }
 
@@ -137,7 +137,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_ERROR,"PseudoWireIntPropertyHandler::write",
                    ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DB_ACCESS, TracingLevel.WARNING, "PseudoWireIntPropertyHandler::write {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "PseudoWireIntPropertyHandler::write {0}",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
             finally
@@ -153,7 +153,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
            ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.FUNCTION_NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.DB_ACCESS, TracingLevel.WARNING, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with long dbId not implemented for this handler");
         }
 
         //Property Delete using the Db Ids
@@ -182,7 +182,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_ERROR, "PseudoWireIntPropertyHandler::delete",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-            Logging.Write(KnownTracer.DB_ACCESS, TracingLevel.WARNING, "PseudoWireIntPropertyHandler::delete {0}",
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "PseudoWireIntPropertyHandler::delete {0}",
                 ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
             finally
@@ -197,14 +197,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.FUNCTION_NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.DB_ACCESS, TracingLevel.WARNING, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
         }
 
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.FUNCTION_NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.DB_ACCESS, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -214,7 +214,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.DB_ACCESS, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
     }

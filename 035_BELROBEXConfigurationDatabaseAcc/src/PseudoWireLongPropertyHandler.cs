@@ -52,7 +52,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 else
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.DbErr_GetPseudoWireProperty, propDescr, dbId));
-                    Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.TL_ERROR, "GetPseudoWireProperty value not found {0} for pseudo wire {1}", propDescr, dbId);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetPseudoWireProperty value not found {0} for pseudo wire {1}", propDescr, dbId);
                     return -1;
                 }
             }
@@ -61,7 +61,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // The inner exception is appended in full (ToString, with its stack) because the
                 // outer message from the data layer often hides the cause.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DbErr_Inner_Error, "PseudoWireIntPropertyHandler::read", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.TL_ERROR, "PseudoWireIntPropertyHandler::read {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "PseudoWireIntPropertyHandler::read {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
                 return -1;
             }
         }
@@ -76,7 +76,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // class requires it, and it always fails.
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DbErr_Unimplemented));
-            Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.TL_ERROR, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
 
             return -1;
         }
@@ -133,7 +133,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (System.Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DbErr_Inner_Error, "PseudoWireIntPropertyHandler::write", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.TL_ERROR, "PseudoWireIntPropertyHandler::write {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "PseudoWireIntPropertyHandler::write {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
             }
             finally
             {
@@ -149,7 +149,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, long value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DbErr_Unimplemented));
-            Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.TL_ERROR, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
         /// <summary>
@@ -177,7 +177,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (System.Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DbErr_Inner_Error, "PseudoWireIntPropertyHandler::delete", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.TL_ERROR, "PseudoWireIntPropertyHandler::delete {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "PseudoWireIntPropertyHandler::delete {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
             }
             finally
             {
@@ -193,20 +193,20 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DbErr_Unimplemented));
-            Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.TL_ERROR, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(Int32 contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DbErr_Unimplemented));
-            Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.TL_ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             // Returns null rather than an empty list; callers must check for null.
             return null;
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.TL_ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
     }

@@ -53,7 +53,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     return list[0].Prop_String_Value;
                 }
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ValueNotFound, propDescr , dbId));
-                Logging.Write(KnownTracer.Devart, TracingLevel.ERR, "GetPseudoWireProperty value not found {0} for Pseudo wire {1}", 
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetPseudoWireProperty value not found {0} for Pseudo wire {1}", 
                     propDescr, dbId);
                 // Null here means the value was not found. The reason is recorded in result.
                 return null;
@@ -64,7 +64,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // text, or just the message and a trailing space when there is no inner exception.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.Error, "GetPseudoWireProperty::read", 
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.Devart, TracingLevel.ERR, "GetPseudoWireProperty::read: {0}", 
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetPseudoWireProperty::read: {0}", 
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return null;
             }
@@ -78,7 +78,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotSupported));
-            Logging.Write(KnownTracer.Devart, TracingLevel.ERR, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
             return null;
         }
 
@@ -118,7 +118,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.Error, "PseudoWireStringPropertyHandler::write",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.Devart, TracingLevel.ERR, "PseudoWireStringPropertyHandler::write {0}", 
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "PseudoWireStringPropertyHandler::write {0}", 
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
@@ -126,7 +126,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, string value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotSupported));
-            Logging.Write(KnownTracer.Devart, TracingLevel.ERR, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
         public override void Delete(int contextId, string propDescr, int dbId, string rowId, ref MethodResult result)
@@ -150,7 +150,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.Error, "PseudoWirePropertyHandler::delete", 
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.Devart, TracingLevel.ERR, "PseudoWirePropertyHandler::delete {0}", 
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "PseudoWirePropertyHandler::delete {0}", 
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
@@ -158,13 +158,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotSupported));
-            Logging.Write(KnownTracer.Devart, TracingLevel.ERR, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotSupported));
-            Logging.Write(KnownTracer.Devart, TracingLevel.ERR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -174,7 +174,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.Devart, TracingLevel.ERR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -222,7 +222,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     return list[0].Prop_Bool_Value;
                 }
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.ValueNotFound, propDescr, dbId));
-                Logging.Write(KnownTracer.Devart, TracingLevel.ERR, "GetPseudoWireProperty value not found {0} for pseudo wire {1}", 
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetPseudoWireProperty value not found {0} for pseudo wire {1}", 
                     propDescr, dbId);
                 // False is returned both for a stored false and for a missing value, so only
                 // result tells them apart.
@@ -232,7 +232,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.Error, "PseudoWirePropertyHandler::read",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.Devart, TracingLevel.ERR, "PseudoWirePropertyHandler::read {0}", 
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "PseudoWirePropertyHandler::read {0}", 
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return false;
             }
@@ -245,7 +245,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotSupported));
-            Logging.Write(KnownTracer.Devart, TracingLevel.ERR, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
 
             return false;
         }
@@ -286,7 +286,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.Error, "PseudoWireBoolPropertyHandler::write",
                                 ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.Devart, TracingLevel.ERR, "PseudoWireBoolPropertyHandler::write {0}", 
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "PseudoWireBoolPropertyHandler::write {0}", 
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
 
@@ -295,7 +295,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, bool value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotSupported));
-            Logging.Write(KnownTracer.Devart, TracingLevel.ERR, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
         public override void Delete(int contextId, string propDescr, int dbId, string rowId, ref MethodResult result)
@@ -319,7 +319,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.Error, "PseudoWireBoolPropertyHandler::delete",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.Devart, TracingLevel.ERR, "PseudoWireBoolPropertyHandler::delete {0}", 
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "PseudoWireBoolPropertyHandler::delete {0}", 
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
@@ -327,13 +327,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotSupported));
-            Logging.Write(KnownTracer.Devart, TracingLevel.ERR, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NotSupported));
-            Logging.Write(KnownTracer.Devart, TracingLevel.ERR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -342,7 +342,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.Devart, TracingLevel.ERR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
 

@@ -47,7 +47,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 else
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.ENTRY_NOT_FOUND_IN_DB, propDescr, dbId));
-                    Logging.Write(KnownTracer.DB_ACCESS, TracingLevel.WARNING,
+                    Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                         "GetPseudoWireProperty value not found {0} for pseudo wire {1}", propDescr, dbId);
                     // 0 is also a value that can be stored, so callers must use result to tell
                     // "not found" from a real 0.
@@ -60,7 +60,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // handlers look the same.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_ERROR,"PseudoWireIntPropertyHandler::read",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DB_ACCESS, TracingLevel.WARNING, "PseudoWireIntPropertyHandler::read {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "PseudoWireIntPropertyHandler::read {0}",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return 0;
             }
@@ -73,7 +73,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // Long ids are not supported, so valid is false here.
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.FUNCTION_NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.DB_ACCESS, TracingLevel.WARNING, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with long dbId not implemented for this handler");
             return 0;
         }
 
@@ -118,7 +118,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_ERROR,"PseudoWireIntPropertyHandler::write",
                    ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.DB_ACCESS, TracingLevel.WARNING, "PseudoWireIntPropertyHandler::write {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "PseudoWireIntPropertyHandler::write {0}",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
             finally
@@ -133,7 +133,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
            ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.FUNCTION_NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.DB_ACCESS, TracingLevel.WARNING, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with long dbId not implemented for this handler");
         }
 
         //Property Delete using the Db Ids
@@ -161,7 +161,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_ERROR, "PseudoWireIntPropertyHandler::delete",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-            Logging.Write(KnownTracer.DB_ACCESS, TracingLevel.WARNING, "PseudoWireIntPropertyHandler::delete {0}",
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "PseudoWireIntPropertyHandler::delete {0}",
                 ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
             finally
@@ -174,14 +174,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.FUNCTION_NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.DB_ACCESS, TracingLevel.WARNING, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
         }
 
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.FUNCTION_NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.DB_ACCESS, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -190,7 +190,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.DB_ACCESS, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
     }

@@ -39,7 +39,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 else
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.DbErr_GetPseudoWireProperty, propDescr, dbId));
-                    Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.TL_ERROR, "GetPseudoWireProperty value not found {0} for pseudo wire {1}", propDescr, dbId);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetPseudoWireProperty value not found {0} for pseudo wire {1}", propDescr, dbId);
                     // 0 is returned on failure here, where the long handler returns -1, so a
                     // stored 0 can be told from a failure only by the error in result.
                     return 0;
@@ -48,7 +48,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (System.Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DbErr_Inner_Error, "PseudoWireIntPropertyHandler::read", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.TL_ERROR, "PseudoWireIntPropertyHandler::read {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "PseudoWireIntPropertyHandler::read {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
                 return 0;
             }
         }
@@ -59,7 +59,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // fails with DbErr_Unimplemented.
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DbErr_Unimplemented));
-            Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.TL_ERROR, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
 
             return 0;
         }
@@ -100,7 +100,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (System.Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DbErr_Inner_Error, "PseudoWireIntPropertyHandler::write", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.TL_ERROR, "PseudoWireIntPropertyHandler::write {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "PseudoWireIntPropertyHandler::write {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
             }
             finally
             {
@@ -113,7 +113,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, ulong value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DbErr_Unimplemented));
-            Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.TL_ERROR, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
         public override void Delete(int contextId, string propDescr, int dbId, string rowId, ref MethodResult result)
@@ -136,7 +136,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (System.Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DbErr_Inner_Error, "PseudoWireIntPropertyHandler::delete", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.TL_ERROR, "PseudoWireIntPropertyHandler::delete {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "PseudoWireIntPropertyHandler::delete {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
             }
             finally
             {
@@ -149,19 +149,19 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DbErr_Unimplemented));
-            Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.TL_ERROR, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(Int32 contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DbErr_Unimplemented));
-            Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.TL_ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.TL_ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             // Returns null; callers must handle null rather than expect an empty list.
             return null;
         }

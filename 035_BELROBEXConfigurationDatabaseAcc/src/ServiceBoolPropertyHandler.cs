@@ -57,7 +57,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.NODE_PROPERTY_NOT_GIVEN, propDescr, dbId));
 
-                    Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.WARNING, "GetServiceProperty value not found {0} for node {1}", propDescr, dbId);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetServiceProperty value not found {0} for node {1}", propDescr, dbId);
 
                     // Same as a stored false, so a missing setting can only be told apart through
                     // result.
@@ -69,7 +69,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.GENERAL_EXCEPTION_OCCURED, "ServiceBoolPropertyHandler::read",
                     e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
 
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.WARNING, "ServiceBoolPropertyHandler::read {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ServiceBoolPropertyHandler::read {0}",
                     e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 
                 return false;
@@ -87,7 +87,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
             // Throwing an exception here might not be a good idea but we really don't want to catch the exact types here...
             result.AddErrorCode(new DBMethodResult(DBErrorCode.HANDLER_NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.WARNING, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with long dbId not implemented for this handler");
             return false;
         }
 
@@ -133,7 +133,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.GENERAL_EXCEPTION_OCCURED, "ServiceBoolPropertyHandler::write",
                     e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
 
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.WARNING, "ServiceBoolPropertyHandler::write {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ServiceBoolPropertyHandler::write {0}",
                     e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
@@ -141,7 +141,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Throwing an exception here might not be a good idea but we really don't want to catch the exact types here...
             result.AddErrorCode(new DBMethodResult(DBErrorCode.HANDLER_NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.WARNING, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with long dbId not implemented for this handler");
         }
 
         public override void Delete(int contextId, string propDescr, int dbId, string rowId, ref MethodResult result)
@@ -169,7 +169,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.GENERAL_EXCEPTION_OCCURED, "ServiceBoolPropertyHandler::delete",
                     e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
 
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.WARNING, "ServiceBoolPropertyHandler::delete {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ServiceBoolPropertyHandler::delete {0}",
                     e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
@@ -177,14 +177,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Throwing an exception here might not be a good idea but we really don't want to catch the exact types here...
             result.AddErrorCode(new DBMethodResult(DBErrorCode.HANDLER_NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.WARNING, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             // Throwing an exception here might not be a good idea but we really don't want to catch the exact types here...
             result.AddErrorCode(new DBMethodResult(DBErrorCode.HANDLER_NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
         /// <summary>
@@ -193,7 +193,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
     }

@@ -92,7 +92,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyValueNotFound, propDescr, dbId));
                 // The log entry names the description and the link id, so a missing setting can be
                 // traced to its service.
-                Logging.Write(KnownTracer.BLM, TracingLevel.WARNING, "GetServiceDependantPropertiesProperty value not found {0} for L2 service {1}", propDescr, dbId);
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetServiceDependantPropertiesProperty value not found {0} for L2 service {1}", propDescr, dbId);
                 // A missing value comes back as null, which looks the same as a row whose stored
                 // text is null. Only the error code added above tells the two apart.
                 return null;
@@ -104,7 +104,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // exception, when there is one, so driver errors that are wrapped by the data
                 // layer still show up.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.Exception, "GetServiceDependantPropertiesProperty::read", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : string.Empty)));
-                Logging.Write(KnownTracer.BLM, TracingLevel.WARNING, "GetServiceDependantPropertiesProperty::read: {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : string.Empty));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetServiceDependantPropertiesProperty::read: {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : string.Empty));
                 return null;
             }
         }
@@ -140,7 +140,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             valid = false;
 
             result.AddErrorCode(new DBMethodResult(DBErrorCode.ParameterNotSupported));
-            Logging.Write(KnownTracer.BLM, TracingLevel.WARNING, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with long dbId not implemented for this handler");
             return null;
         }
 
@@ -210,7 +210,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // The exception is swallowed and recorded in result, so callers see a write
                 // failure only through the error code.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.Exception, "ServiceDependantPropertiesStringPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : string.Empty)));
-                Logging.Write(KnownTracer.BLM, TracingLevel.WARNING, "ServiceDependantPropertiesStringPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : string.Empty));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ServiceDependantPropertiesStringPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : string.Empty));
             }
         }
 
@@ -243,7 +243,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // Ids of type long are not accepted here. Nothing is written, and the caller learns
             // this only from the ParameterNotSupported code.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.ParameterNotSupported));
-            Logging.Write(KnownTracer.BLM, TracingLevel.WARNING, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with long dbId not implemented for this handler");
         }
 
         /// <summary>
@@ -288,7 +288,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.Exception, "ServiceDependantPropertiesPropertyHandler::delete", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : string.Empty)));
-                Logging.Write(KnownTracer.BLM, TracingLevel.WARNING, "ServiceDependantPropertiesPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : string.Empty));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ServiceDependantPropertiesPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : string.Empty));
             }
         }
 
@@ -315,7 +315,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // Ids of type long are not accepted here. Nothing is deleted and ParameterNotSupported
             // is recorded.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.ParameterNotSupported));
-            Logging.Write(KnownTracer.BLM, TracingLevel.WARNING, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
         }
 
         /// <summary>
@@ -341,7 +341,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // Listing all rows is not offered by this handler. The result gets
             // ParameterNotSupported and the return value is null.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.ParameterNotSupported));
-            Logging.Write(KnownTracer.BLM, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -367,7 +367,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // This overload only writes a log entry and returns null. No error code is added to
             // result, so a caller that checks result alone sees no error.
-            Logging.Write(KnownTracer.BLM, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
         #endregion
@@ -448,7 +448,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
 
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyValueNotFound, propDescr, dbId));
-                Logging.Write(KnownTracer.BLM, TracingLevel.WARNING, "GetServiceDependantPropertiesProperty value not found {0} for node {1}", propDescr, dbId);
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetServiceDependantPropertiesProperty value not found {0} for node {1}", propDescr, dbId);
                 // A missing value comes back as false, which looks the same as a stored false.
                 // Check result for PropertyValueNotFound before trusting the returned value.
                 return false;
@@ -457,7 +457,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.Exception, "ExtLanTYerminationBoolPropertyHandler::read", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : string.Empty)));
-                Logging.Write(KnownTracer.BLM, TracingLevel.WARNING, "ExtLanTYerminationBoolPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : string.Empty));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ExtLanTYerminationBoolPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : string.Empty));
                 return false;
             }
         }
@@ -493,7 +493,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             valid = false;
 
             result.AddErrorCode(new DBMethodResult(DBErrorCode.ParameterNotSupported));
-            Logging.Write(KnownTracer.BLM, TracingLevel.WARNING, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with long dbId not implemented for this handler");
             return false;
         }
 
@@ -559,7 +559,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // The exception is swallowed and recorded in result, so callers see a failed write
                 // only through its error code.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.Exception, "ServiceDependantPropertiesBoolPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : string.Empty)));
-                Logging.Write(KnownTracer.BLM, TracingLevel.WARNING, "ServiceDependantPropertiesBoolPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : string.Empty));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ServiceDependantPropertiesBoolPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : string.Empty));
             }
         }
 
@@ -592,7 +592,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // Ids of type long are not accepted here. Nothing is written and ParameterNotSupported
             // is recorded.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.ParameterNotSupported));
-            Logging.Write(KnownTracer.BLM, TracingLevel.WARNING, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with long dbId not implemented for this handler");
         }
 
         /// <summary>
@@ -636,7 +636,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.Exception, "ServiceDependantPropertiesBoolPropertyHandler::delete", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : string.Empty)));
-                Logging.Write(KnownTracer.BLM, TracingLevel.WARNING, "ServiceDependantPropertiesBoolPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : string.Empty));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ServiceDependantPropertiesBoolPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : string.Empty));
             }
         }
 
@@ -663,7 +663,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // Ids of type long are not accepted here. Nothing is deleted and ParameterNotSupported
             // is recorded.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.ParameterNotSupported));
-            Logging.Write(KnownTracer.BLM, TracingLevel.WARNING, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
         }
 
         /// <summary>
@@ -689,7 +689,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // Listing all rows is not offered for this handler. ParameterNotSupported is recorded
             // and null is returned.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.ParameterNotSupported));
-            Logging.Write(KnownTracer.BLM, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -715,7 +715,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // This overload only writes a log entry and returns null. result is left without an
             // error code.
-            Logging.Write(KnownTracer.BLM, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
         #endregion

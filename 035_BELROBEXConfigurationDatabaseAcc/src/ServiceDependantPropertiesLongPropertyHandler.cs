@@ -41,7 +41,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 else
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.VALUE_NOT_FOUND, propDescr, dbId));
-                    Logging.Write(KnownTracer.BELROBEX_ConfigurationDatabaseAccess, TracingLevel.WARNING, "GetServiceDependantPropertiesProperty value not found {0} for node {1}", propDescr, dbId);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetServiceDependantPropertiesProperty value not found {0} for node {1}", propDescr, dbId);
                     return -1;
                 }
             }
@@ -51,7 +51,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // reported as UNKNOWN together with the inner exception, and the method then
                 // returns -1.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN, "ServiceDependantPropertiesIntPropertyHandler::read", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.BELROBEX_ConfigurationDatabaseAccess, TracingLevel.WARNING, "ServiceDependantPropertiesIntPropertyHandler::read {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ServiceDependantPropertiesIntPropertyHandler::read {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
             }
 
             return -1;
@@ -65,7 +65,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.BELROBEX_ConfigurationDatabaseAccess, TracingLevel.WARNING, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with long dbId not implemented for this handler");
             return -1;
         }
 
@@ -99,7 +99,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN, "ServiceDependantPropertiesIntPropertyHandler::write", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.BELROBEX_ConfigurationDatabaseAccess, TracingLevel.WARNING, "ServiceDependantPropertiesIntPropertyHandler::write {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ServiceDependantPropertiesIntPropertyHandler::write {0}",
                     ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
             }
         }
@@ -107,7 +107,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, Int64 value, bool valid, Int64 dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.BELROBEX_ConfigurationDatabaseAccess, TracingLevel.WARNING, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with long dbId not implemented for this handler");
             return;
         }
 
@@ -135,7 +135,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN, "ServiceDependantPropertiesIntPropertyHandler::delete", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.BELROBEX_ConfigurationDatabaseAccess, TracingLevel.WARNING, "ServiceDependantPropertiesIntPropertyHandler::delete {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ServiceDependantPropertiesIntPropertyHandler::delete {0}",
                    ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
             }
         }
@@ -143,14 +143,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, Int64 dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.BELROBEX_ConfigurationDatabaseAccess, TracingLevel.WARNING, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
             return;
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, Int64 parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.BELROBEX_ConfigurationDatabaseAccess, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -160,7 +160,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, Int32 parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.BELROBEX_ConfigurationDatabaseAccess, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
     }

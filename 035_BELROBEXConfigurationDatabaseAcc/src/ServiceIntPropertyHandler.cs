@@ -68,7 +68,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.NODE_PROPERTY_NOT_GIVEN, propDescr, dbId));
 
-                    Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.WARNING, "GetServiceProperty value not found {0} for node {1}", propDescr, dbId);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetServiceProperty value not found {0} for node {1}", propDescr, dbId);
 
                     return -1;
                 }
@@ -78,7 +78,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.GENERAL_EXCEPTION_OCCURED, "ServiceIntPropertyHandler::read",
                     e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
 
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.WARNING, "ServiceIntPropertyHandler::read {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ServiceIntPropertyHandler::read {0}",
                     e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 
                 return -1;
@@ -96,7 +96,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
             // Throwing an exception here might not be a good idea but we really don't want to catch the exact types here...
             result.AddErrorCode(new DBMethodResult(DBErrorCode.HANDLER_NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.WARNING, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with long dbId not implemented for this handler");
             return -1;
         }
 
@@ -140,7 +140,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.GENERAL_EXCEPTION_OCCURED, "ServiceIntPropertyHandler::write",
                     e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
 
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.WARNING, "ServiceIntPropertyHandler::write {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ServiceIntPropertyHandler::write {0}",
                     e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 
             }
@@ -151,7 +151,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Throwing an exception here might not be a good idea but we really don't want to catch the exact types here...
             result.AddErrorCode(new DBMethodResult(DBErrorCode.HANDLER_NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.WARNING, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with long dbId not implemented for this handler");
         }
 
         public override void Delete(int contextId, string propDescr, int dbId, string rowId, ref MethodResult result)
@@ -188,7 +188,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.GENERAL_EXCEPTION_OCCURED, "ServiceIntegerPropertyHandler::delete",
                     e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
 
-                Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.WARNING, "ServiceIntegerPropertyHandler::delete {0}",
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ServiceIntegerPropertyHandler::delete {0}",
                     e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
@@ -198,14 +198,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Throwing an exception here might not be a good idea but we really don't want to catch the exact types here...
             result.AddErrorCode(new DBMethodResult(DBErrorCode.HANDLER_NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.WARNING, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             // Throwing an exception here might not be a good idea but we really don't want to catch the exact types here...
             result.AddErrorCode(new DBMethodResult(DBErrorCode.HANDLER_NOT_IMPLEMENTED));
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -213,7 +213,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
             // Only logs; unlike the long overload, no error code is added to result.
-            Logging.Write(KnownTracer.ConfigurationDatabaseAccess, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
     }

@@ -49,7 +49,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 				else
 				{
 					result.AddErrorCode(new DBMethodResult(DBErrorCode.DatabaseValueNotDbConform, propDescr, dbId));
-					Logging.Write(KnownTracer.Configuration, TracingLevel.ERR, "GetServiceProperty value not found {0} for node {1}", propDescr, dbId);
+					Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetServiceProperty value not found {0} for node {1}", propDescr, dbId);
 					return -1;
 				}
 			}
@@ -57,7 +57,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			{
 				result.AddErrorCode(new DBMethodResult(DBErrorCode.DatabaseError, "ServiceIntPropertyHandler::read", e.Message + " "+
 					(e.InnerException != null ? e.InnerException.ToString() : "")));
-				Logging.Write(KnownTracer.Configuration, TracingLevel.ERR, "ServiceIntPropertyHandler::read {0}", e.Message + " "+
+				Logging.Write(KnownTracer.Database, TracingLevel.Error, "ServiceIntPropertyHandler::read {0}", e.Message + " "+
 					(e.InnerException != null ? e.InnerException.ToString() : ""));
 				return -1;
 
@@ -73,7 +73,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			// valid is false here, unlike the int overload.
 			valid = false;
 			result.AddErrorCode(new DBMethodResult(DBErrorCode.DatabaseNonExistingFunction));
-			Logging.Write(KnownTracer.Configuration, TracingLevel.ERR, "Read with long dbId not implemented for this handler");
+			Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
 
 			return -1;
 		}
@@ -117,7 +117,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			{
 				result.AddErrorCode(new DBMethodResult(DBErrorCode.DatabaseError, "ServiceIntPropertyHandler::write", e.Message + " " +
 					(e.InnerException != null ? e.InnerException.ToString() : "")));
-				Logging.Write(KnownTracer.Configuration, TracingLevel.ERR, "ServiceIntPropertyHandler::write {0}", e.Message + " " +
+				Logging.Write(KnownTracer.Database, TracingLevel.Error, "ServiceIntPropertyHandler::write {0}", e.Message + " " +
 					(e.InnerException != null ? e.InnerException.ToString() : ""));
 			}
 		}
@@ -125,7 +125,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		public override void Write(int contextId, string propDescr, long value, bool valid, long dbId, string rowId, ref MethodResult result)
 		{
 			result.AddErrorCode(new DBMethodResult(DBErrorCode.DatabaseNonExistingFunction));
-			Logging.Write(KnownTracer.Configuration, TracingLevel.ERR, "Write with long dbId not implemented for this handler");
+			Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
 		}
 
 		/// <summary>
@@ -150,7 +150,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			{
 				result.AddErrorCode(new DBMethodResult(DBErrorCode.DatabaseError, "ServiceIntegerPropertyHandler::delete", e.Message + " " +
 					(e.InnerException != null ? e.InnerException.ToString() : "")));
-				Logging.Write(KnownTracer.Configuration, TracingLevel.ERR, "ServiceIntegerPropertyHandler::delete {0}", e.Message + " " +
+				Logging.Write(KnownTracer.Database, TracingLevel.Error, "ServiceIntegerPropertyHandler::delete {0}", e.Message + " " +
 					(e.InnerException != null ? e.InnerException.ToString() : ""));
 			}
 		}
@@ -158,14 +158,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
 		{
 			result.AddErrorCode(new DBMethodResult(DBErrorCode.DatabaseNonExistingFunction));
-			Logging.Write(KnownTracer.Configuration, TracingLevel.ERR, "Delete with long dbId not implemented for this handler");
+			Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
 
 		}
 
 		public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
 		{
 			result.AddErrorCode(new DBMethodResult(DBErrorCode.DatabaseNonExistingFunction));
-			Logging.Write(KnownTracer.Configuration, TracingLevel.ERR, "SelectAllRows not implemented for this handler");
+			Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
 			return null;
 		}
 
@@ -174,7 +174,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		/// </summary>
 		public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
 		{
-			Logging.Write(KnownTracer.Configuration, TracingLevel.ERR, "SelectAllRows not implemented for this handler");
+			Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
 			return null;
 		}
 		#endregion

@@ -58,7 +58,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     return dbProps[0].Prop_Type_Bool_Value;
                 }
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBS_VALUE_NOT_FOUND, propDescr, dbId));
-                Logging.Write(KnownTracer.CDBA, TracingLevel.ERROR, "GetServiceTypeProperty value not found {0} for Service {1}", propDescr, dbId);
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetServiceTypeProperty value not found {0} for Service {1}", propDescr, dbId);
                 // False is returned for a missing value too, so it cannot be told apart from a
                 // stored false without checking result.
                 return false;
@@ -70,7 +70,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBS_INTERNAL_DATABASE_ERROR,
                                                    "ServiceTypeBoolPropertyHandler::read",
                                                    e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.CDBA, TracingLevel.ERROR, "ServiceTypeBoolPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ServiceTypeBoolPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
                 return false;
             }
         }
@@ -83,7 +83,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // returns false.
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DBS_INTERNAL_SYSTEM_ERROR));
-            Logging.Write(KnownTracer.CDBA, TracingLevel.ERROR, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
             return false;
         }
 
@@ -121,7 +121,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBS_INTERNAL_DATABASE_ERROR,
                                                        "ServiceTypeBoolPropertyHandler::write",
                                                        e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.CDBA, TracingLevel.ERROR, "ServiceTypeBoolPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ServiceTypeBoolPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
 
@@ -130,7 +130,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                                    ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DBS_INTERNAL_SYSTEM_ERROR));
-            Logging.Write(KnownTracer.CDBA, TracingLevel.ERROR, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
         /// <inheritdoc />
@@ -159,7 +159,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBS_INTERNAL_DATABASE_ERROR,
                                                        "ServiceTypeBoolPropertyHandler::delete",
                                                        e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.CDBA, TracingLevel.ERROR, "ServiceTypeBoolPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ServiceTypeBoolPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
 
@@ -167,7 +167,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DBS_INTERNAL_SYSTEM_ERROR));
-            Logging.Write(KnownTracer.CDBA, TracingLevel.ERROR, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
 
         }
 
@@ -175,7 +175,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DBS_INTERNAL_SYSTEM_ERROR));
-            Logging.Write(KnownTracer.CDBA, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -184,7 +184,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Unlike the long overload, this one adds no error code to result, so only the log
             // shows the call.
-            Logging.Write(KnownTracer.CDBA, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
     }

@@ -61,7 +61,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     return (int)dbProps[0].Prop_Type_Int_Value;
                 }
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBS_VALUE_NOT_FOUND, propDescr, dbId));
-                Logging.Write(KnownTracer.CDBA, TracingLevel.ERROR, "GetServiceTypeProperty value not found {0} for Service {1}", propDescr, dbId);
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetServiceTypeProperty value not found {0} for Service {1}", propDescr, dbId);
                 // -1 marks a missing value, but a stored -1 looks the same, so callers must check
                 // result.
                 return -1;
@@ -71,7 +71,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBS_INTERNAL_DATABASE_ERROR,
                                                        "ServiceTypeIntPropertyHandler::read",
                                                        e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.CDBA, TracingLevel.ERROR, "ServiceTypeIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ServiceTypeIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
                 // A failure also returns -1, the same as a missing value.
                 return -1;
             }
@@ -85,7 +85,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // -1.
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DBS_INTERNAL_SYSTEM_ERROR));
-            Logging.Write(KnownTracer.CDBA, TracingLevel.ERROR, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
             return 0;
         }
 
@@ -118,7 +118,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     ctx.SubmitChanges();
                 }
                 sw.Stop();
-                Logging.Write(KnownTracer.CDBA, TracingLevel.DEBUG, " ServiceTypeIntPropertyHandler write : {0}", 
+                Logging.Write(KnownTracer.Database, TracingLevel.Debug, " ServiceTypeIntPropertyHandler write : {0}", 
                     sw.ElapsedMilliseconds);
             }
             catch (Exception e)
@@ -126,7 +126,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBS_INTERNAL_DATABASE_ERROR,
                                                        "ServiceTypeIntPropertyHandler::write",
                                                        e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.CDBA, TracingLevel.ERROR, "ServiceTypeIntPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ServiceTypeIntPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
 
@@ -135,7 +135,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                                    ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DBS_INTERNAL_SYSTEM_ERROR));
-            Logging.Write(KnownTracer.CDBA, TracingLevel.ERROR, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
         /// <inheritdoc />
@@ -164,7 +164,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DBS_INTERNAL_DATABASE_ERROR,
                                                        "ServiceTypeIntPropertyHandler::delete",
                                                        e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
-                Logging.Write(KnownTracer.CDBA, TracingLevel.ERROR, "ServiceTypeIntPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ServiceTypeIntPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
 
@@ -172,7 +172,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DBS_INTERNAL_SYSTEM_ERROR));
-            Logging.Write(KnownTracer.CDBA, TracingLevel.ERROR, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
 
         }
 
@@ -180,7 +180,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.DBS_INTERNAL_SYSTEM_ERROR));
-            Logging.Write(KnownTracer.CDBA, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -188,7 +188,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
             // This overload only logs; unlike the long overload, result gets no error code.
-            Logging.Write(KnownTracer.CDBA, TracingLevel.ERROR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
     }

@@ -44,7 +44,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 else
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.ConfigurationNotFound, propDescr, dbId));
-                    Logging.Write(KnownTracer.DBAccess, TracingLevel.MINOR, "GetServiceTypeProperty value not found {0} for Service {1}", propDescr, dbId);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetServiceTypeProperty value not found {0} for Service {1}", propDescr, dbId);
                     // 0 marks not found, but a stored 0 reads the same, so callers must check
                     // result to tell them apart. valid stays true on this path.
                     return 0;
@@ -55,7 +55,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UnknownDbError, "ServiceTypeIntPropertyHandler::read", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString())));
-                Logging.Write(KnownTracer.DBAccess, TracingLevel.MINOR, "ServiceTypeIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ServiceTypeIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString()));
 
                 // An exception during lookup is reported as UnknownDbError and still yields 0, the
                 // same value as a missing row.
@@ -70,7 +70,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.UnknownProperty));
-            Logging.Write(KnownTracer.DBAccess, TracingLevel.MINOR, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with long dbId not implemented for this handler");
 
             return 0;
         }
@@ -105,7 +105,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     dc.SubmitChanges();
                 }
                 sw.Stop();
-                Logging.Write(KnownTracer.DBAccess, TracingLevel.VERBOSE, " ServiceTypeIntPropertyHandler write : {0}", sw.ElapsedMilliseconds);
+                Logging.Write(KnownTracer.Database, TracingLevel.Debug, " ServiceTypeIntPropertyHandler write : {0}", sw.ElapsedMilliseconds);
             
 
 
@@ -113,7 +113,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UnknownDbError, "ServiceTypeIntPropertyHandler::write", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString())));
-                Logging.Write(KnownTracer.DBAccess, TracingLevel.MINOR, "ServiceTypeIntPropertyHandler::write {0}", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ServiceTypeIntPropertyHandler::write {0}", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString()));
             }
 
 
@@ -121,7 +121,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, UInt32 value, bool valid, Int64 dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.UnknownProperty));
-            Logging.Write(KnownTracer.DBAccess, TracingLevel.MINOR, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with long dbId not implemented for this handler");
         }
 
         public override void Delete(int contextId, string propDescr, Int32 dbId, string rowId, ref MethodResult result)
@@ -141,19 +141,19 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UnknownDbError, "ServiceTypeIntPropertyHandler::delete", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString())));
-                Logging.Write(KnownTracer.DBAccess, TracingLevel.MINOR, "ServiceTypeIntPropertyHandler::delete {0}", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ServiceTypeIntPropertyHandler::delete {0}", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString()));
             }
         }
         public override void Delete(int contextId, string propDescr, Int64 dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.UnknownProperty));
-            Logging.Write(KnownTracer.DBAccess, TracingLevel.MINOR, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, Int64 parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.UnknownProperty));
-            Logging.Write(KnownTracer.DBAccess, TracingLevel.MINOR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -163,7 +163,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, Int32 parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.DBAccess, TracingLevel.MINOR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -202,7 +202,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 else
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.ConfigurationNotFound, propDescr, dbId));
-                    Logging.Write(KnownTracer.DBAccess, TracingLevel.MINOR, "GetServiceTypeProperty value not found {0} for Service {1}", propDescr, dbId);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetServiceTypeProperty value not found {0} for Service {1}", propDescr, dbId);
                     // -1 marks not found and failure here, but a stored value of -1 reads the
                     // same, so callers must check result rather than the returned value. valid
                     // stays true on this path.
@@ -214,7 +214,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UnknownDbError, "ServiceTypeIntPropertyHandler::read", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString())));
-                Logging.Write(KnownTracer.DBAccess, TracingLevel.MINOR, "ServiceTypeIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ServiceTypeIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString()));
 
                 // An exception during lookup is reported as UnknownDbError and still yields -1,
                 // the same value as a missing row.
@@ -229,7 +229,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.UnknownProperty));
-            Logging.Write(KnownTracer.DBAccess, TracingLevel.MINOR, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with long dbId not implemented for this handler");
 
             return 0;
         }
@@ -258,14 +258,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     dc.SubmitChanges();
                 }
                 sw.Stop();
-                Logging.Write(KnownTracer.DBAccess, TracingLevel.VERBOSE, " ServiceTypeIntPropertyHandler write : {0}", sw.ElapsedMilliseconds);
+                Logging.Write(KnownTracer.Database, TracingLevel.Debug, " ServiceTypeIntPropertyHandler write : {0}", sw.ElapsedMilliseconds);
 
 
             }
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UnknownDbError, "ServiceTypeIntPropertyHandler::write", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString())));
-                Logging.Write(KnownTracer.DBAccess, TracingLevel.MINOR, "ServiceTypeIntPropertyHandler::write {0}", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ServiceTypeIntPropertyHandler::write {0}", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString()));
             }
 
 
@@ -273,7 +273,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, long value, bool valid, Int64 dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.UnknownProperty));
-            Logging.Write(KnownTracer.DBAccess, TracingLevel.MINOR, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with long dbId not implemented for this handler");
         }
 
         public override void Delete(int contextId, string propDescr, Int32 dbId, string rowId, ref MethodResult result)
@@ -293,19 +293,19 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.UnknownDbError, "ServiceTypeIntPropertyHandler::delete", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString())));
-                Logging.Write(KnownTracer.DBAccess, TracingLevel.MINOR, "ServiceTypeIntPropertyHandler::delete {0}", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Error, "ServiceTypeIntPropertyHandler::delete {0}", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString()));
             }
         }
         public override void Delete(int contextId, string propDescr, Int64 dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.UnknownProperty));
-            Logging.Write(KnownTracer.DBAccess, TracingLevel.MINOR, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, Int64 parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.UnknownProperty));
-            Logging.Write(KnownTracer.DBAccess, TracingLevel.MINOR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -315,7 +315,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, Int32 parentLink, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.DBAccess, TracingLevel.MINOR, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
 

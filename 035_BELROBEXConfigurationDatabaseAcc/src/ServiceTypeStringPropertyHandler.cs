@@ -76,8 +76,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyNotFoundForNode,
                                                            new object[] { propDescr, dbId }));
-                    Logging.Write(KnownTracer.ConfigDBAccess,
-                        TracingLevel.WARNING,
+                    Logging.Write(KnownTracer.Database,
+                        TracingLevel.Warning,
                         "GetServiceTypeProperty value not found {0} for Service type {1}",
                         new object[] { propDescr, dbId });
                     // A property that is missing and one whose stored value is null both return
@@ -89,8 +89,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.GenericError,
                                                        new object[] { "ServiceTypeStringPropertyHandler::read", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") }));
-                Logging.Write(KnownTracer.ConfigDBAccess,
-                    TracingLevel.WARNING,
+                Logging.Write(KnownTracer.Database,
+                    TracingLevel.Warning,
                     "ServiceTypeStringPropertyHandler::read: {0}",
                     new object[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
                 return null;
@@ -114,7 +114,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // The long overload reports valid as false, unlike the int overload above.
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.Unimplemented));
-            Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.WARNING, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with long dbId not implemented for this handler");
             return null;
         }
 
@@ -165,8 +165,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.GenericError,
                                                        new object[] { "ServiceTypeStringPropertyHandler::write", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") }));
-                Logging.Write(KnownTracer.ConfigDBAccess,
-                    TracingLevel.WARNING,
+                Logging.Write(KnownTracer.Database,
+                    TracingLevel.Warning,
                     "ServiceTypeStringPropertyHandler::write {0}",
                     new object[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
             }
@@ -185,7 +185,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, string value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.Unimplemented));
-            Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.WARNING, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with long dbId not implemented for this handler");
         }
 
         /// <summary>
@@ -222,7 +222,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 					"ServiceTypeStringPropertyHandler::delete",
 					ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")
 				}));
-                Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.WARNING, "ServiceTypeStringPropertyHandler::delete {0}", new object[]
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ServiceTypeStringPropertyHandler::delete {0}", new object[]
 				{
 					ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")
 				});
@@ -240,7 +240,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.Unimplemented));
-            Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.WARNING, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
         }
 
         /// <summary>
@@ -257,7 +257,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.Unimplemented));
-            Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             // Returns null with an Unimplemented error, not an empty list.
             return null;
         }
@@ -277,7 +277,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // This overload only logs and adds nothing to result, so a caller checking result
             // alone will not see the failure.
-            Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.WARNING, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
     }

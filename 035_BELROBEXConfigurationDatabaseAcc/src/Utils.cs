@@ -34,7 +34,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         // On failure the settings are left null, so the next DB_SETTINGS access retries
         // Initialize. If that retry also fails, GetConnString throws NullReferenceException.
         db_settings = null;
-        Logging.Write(KnownTracer.ConfigDBAccess, TracingLevel.ERROR, "Initialize failed : {0}", ex.ToString());
+        Logging.Write(KnownTracer.Database, TracingLevel.Error, "Initialize failed : {0}", ex.ToString());
       }
     }
 

@@ -139,7 +139,7 @@ namespace BELROBEX.InventoryManager
 				// Changing entrypoint state notifies all front nodes ConnectionState changed
 				if(this.EntryPointStateHelper.NotifyChildrenStateChange(new[] { firstNode }))
 				{
-					Logging.Write(KnownTracer.InventoryManager, TracingLevel.Info, $"EntryPoint {this} state change to {this.MyPollState} because First node detected {firstNode}");
+					Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, $"EntryPoint {this} state change to {this.MyPollState} because First node detected {firstNode}");
 				}
 
 				InventoryManager.IM.RegisterNodeIpTranslation(this.IpAddress, firstNode.GetElementAddress(), firstNode);
@@ -197,7 +197,7 @@ namespace BELROBEX.InventoryManager
 			this.EntryPointStateHelper.SetStandby(false);
 			if(this.EntryPointStateHelper.NotifyChildrenStateChange(new INodeMeasuredModel[0]))
 			{
-				Logging.Write(KnownTracer.InventoryManager, TracingLevel.Info, $"EntryPoint {this} state change to {this.MyPollState} because Polling started");
+				Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, $"EntryPoint {this} state change to {this.MyPollState} because Polling started");
 			}
 
 			this.StartVersionUpdating();
@@ -328,7 +328,7 @@ namespace BELROBEX.InventoryManager
 				var cards = GetAllChildrenOfType<INodeMeasuredModel>(false).ToList<INodeMeasuredModel>();
 				if(this.EntryPointStateHelper.NotifyChildrenStateChange(cards))
 				{
-					Logging.Write(KnownTracer.InventoryManager, TracingLevel.Info, $"EntryPoint {this.Parent} state change to {this.MyPollState} because Node was removed. Nodes={cards.ToCommaSeparatedString()}");
+					Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, $"EntryPoint {this.Parent} state change to {this.MyPollState} because Node was removed. Nodes={cards.ToCommaSeparatedString()}");
 				}
 			}
 		}
@@ -783,14 +783,14 @@ namespace BELROBEX.InventoryManager
 						var nodes = this.GetAllChildrenOfType<NodeMeasuredModel>(false);
 						var linkData = new List<LinkAddress>();
 						this.GetAllMeasuredLinkAddresses(linkData);
-						Logging.Write(KnownTracer.InventoryManager, TracingLevel.Info, $"Entrypoint {this} up to date in {this.stopwatchToReady.Elapsed}s. Found {nodes.Count()} nodes, {linkData.Count} links.");
+						Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, $"Entrypoint {this} up to date in {this.stopwatchToReady.Elapsed}s. Found {nodes.Count()} nodes, {linkData.Count} links.");
 					}
 					else if(property.Value == (int)PollState.Values.Standby)
 					{
 						this.stopwatchToReady.Restart();
 					}
 
-					Logging.Write(KnownTracer.InventoryManager, TracingLevel.Info, "EntryPoint {2} state change: {0} -> {1}", (PollState.Values)property.Value, value, this);
+					Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "EntryPoint {2} state change: {0} -> {1}", (PollState.Values)property.Value, value, this);
 					property.Value = (int)value;
 
 					if(this.MyPollStateChanged != null)
@@ -859,7 +859,7 @@ namespace BELROBEX.InventoryManager
 			this.CommitRepollAfterTrapHelper.RequestCommitCallback(false);
 			if(stateChanged)
 			{
-				Logging.Write(KnownTracer.InventoryManager, TracingLevel.Info, $"EntryPoint {this} state change to {this.MyPollState} because Trap was received");
+				Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, $"EntryPoint {this} state change to {this.MyPollState} because Trap was received");
 			}
 		}
 
@@ -904,11 +904,11 @@ namespace BELROBEX.InventoryManager
 			}
 			catch(ThreadAbortException)
 			{
-				Logging.Write(KnownTracer.Root, TracingLevel.Warning, "Version updater thread stopped.");
+				Logging.Write(KnownTracer.InventoryManager, TracingLevel.Warning, "Version updater thread stopped.");
 			}
 			catch(Exception ex)
 			{
-				Logging.Write(KnownTracer.Root, TracingLevel.Warning, "Version updater thread stopped with exception: {0}", ex.ToString());
+				Logging.Write(KnownTracer.InventoryManager, TracingLevel.Warning, "Version updater thread stopped with exception: {0}", ex.ToString());
 			}
 		}
 		#endregion //Version updating
@@ -927,7 +927,7 @@ namespace BELROBEX.InventoryManager
 
 				if(this.EntryPointStateHelper.NotifyChildrenStateChange(nodes))
 				{
-					Logging.Write(KnownTracer.InventoryManager, TracingLevel.Info, $"EntryPoint {this} state change to {this.MyPollState} because Forced repoll. Nodes={nodes.ToCommaSeparatedString()}");
+					Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, $"EntryPoint {this} state change to {this.MyPollState} because Forced repoll. Nodes={nodes.ToCommaSeparatedString()}");
 				}
 
 				this.EntryPointPoller.ForceRepoll();
@@ -1071,7 +1071,7 @@ namespace BELROBEX.InventoryManager
 			this.BackupEntryPoint.Start();
 			this.StopVersionUpdating();
 			this.EntryPointStateHelper.SetStandby(true);
-			Logging.Write(KnownTracer.InventoryManager, TracingLevel.Info, $"EntryPoint {this} state change to {this.MyPollState} because Switching to backup entrypoint {this.BackupEntryPoint}.");
+			Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, $"EntryPoint {this} state change to {this.MyPollState} because Switching to backup entrypoint {this.BackupEntryPoint}.");
 		}
 
 		private void RemoveAllDiscoveredNodes()
@@ -1168,7 +1168,7 @@ namespace BELROBEX.InventoryManager
 				this.SetAuthPassword(authPw, ref result);
 			}
 
-			Logging.Write(KnownTracer.InventoryManager, TracingLevel.Info, "Deserialize EntryPoint {0} finished : result = {1}", this.EntryPointName, result);
+			Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Deserialize EntryPoint {0} finished : result = {1}", this.EntryPointName, result);
 		}
 		public void PostDeserializeActions()
 		{
@@ -1222,14 +1222,14 @@ namespace BELROBEX.InventoryManager
 				if(link.First().RemoveLink(link.Key))
 				{
 					removedLinks = true;
-					Logging.Write(KnownTracer.InventoryManager, TracingLevel.Info, $"Removed link {link.Key}, because both neighbours are not reachable.");
+					Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, $"Removed link {link.Key}, because both neighbours are not reachable.");
 				}
 			}
 
 			var unreachables = allNodes.Where(n => n.ConnectionState == NodeConnectionState.Values.Discovered).ToList();
 			if(unreachables.Any())
 			{
-				Logging.Write(KnownTracer.InventoryManager, TracingLevel.Info, "CheckForUndiscoveredNodes(): Unreachables=" + unreachables.ToCommaSeparatedString());
+				Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "CheckForUndiscoveredNodes(): Unreachables=" + unreachables.ToCommaSeparatedString());
 			}
 
 			foreach(var discoveredNode in unreachables)
@@ -1237,7 +1237,7 @@ namespace BELROBEX.InventoryManager
 				var cards = discoveredNode.GetAllChildrenOfType<INetworkElementIM>(false).ToList();
 				if(cards.Count > 0)
 				{
-					Logging.Write(KnownTracer.InventoryManager, TracingLevel.Info, $"Removing {cards.Count} cards from undiscovered node {discoveredNode.GetElementAddress()}.");
+					Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, $"Removing {cards.Count} cards from undiscovered node {discoveredNode.GetElementAddress()}.");
 
 					// remove all interface modules which were discovered on card
 					var measuredCards = cards.OfType<ICardMeasuredModel>().ToList();
@@ -1251,7 +1251,7 @@ namespace BELROBEX.InventoryManager
 					var unmeasuredCards = cards.ToList().Except(measuredCards);
 					foreach(var unmeasuredCard in unmeasuredCards)
 					{
-						Logging.Write(KnownTracer.InventoryManager, TracingLevel.Info, "Undetected card {0}", unmeasuredCard.GetElementAddress());
+						Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Undetected card {0}", unmeasuredCard.GetElementAddress());
 						removedLinks = true;
 						var methodResult = MethodResult.OK;
 						discoveredNode.RemoveFromChildren(unmeasuredCard, ref methodResult);
@@ -1266,7 +1266,7 @@ namespace BELROBEX.InventoryManager
 			foreach(var isolatedNode in isolatedNodes)
 			{
 				removedLinks = true;
-				Logging.Write(KnownTracer.InventoryManager, TracingLevel.Info, $"Dispose isolated node {isolatedNode.GetElementAddress()}, because no links exist to this node.");
+				Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, $"Dispose isolated node {isolatedNode.GetElementAddress()}, because no links exist to this node.");
 
 				isolatedNode.Dispose();
 			}

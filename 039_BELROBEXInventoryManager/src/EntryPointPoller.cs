@@ -73,16 +73,16 @@ namespace BELROBEX.InventoryManager
                 {
                     if (measureNodeCancellationTokenSource.IsCancellationRequested)
                     {
-                        Logging.Write(KnownTracer.PROT_TUN_SERVER, TracingLevel.DEBUG, $"EntryPointPoller: ForceRepoll {Entrypoint}, already cancelled.");
+                        Logging.Write(KnownTracer.InventoryManager, TracingLevel.Debug, $"EntryPointPoller: ForceRepoll {Entrypoint}, already cancelled.");
                         return;
                     }
 
                     measureNodeCancellationTokenSource.Cancel();
-                    Logging.Write(KnownTracer.PROT_TUN_SERVER, TracingLevel.INFO, $"EntryPointPoller: ForceRepoll {Entrypoint}, cancelling measure node tasks.");
+                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, $"EntryPointPoller: ForceRepoll {Entrypoint}, cancelling measure node tasks.");
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.PROT_TUN_SERVER, TracingLevel.DEBUG, $"EntryPointPoller: ForceRepoll {Entrypoint}, nothing to cancel.");
+                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.Debug, $"EntryPointPoller: ForceRepoll {Entrypoint}, nothing to cancel.");
                 }
             }
         }
@@ -114,7 +114,7 @@ namespace BELROBEX.InventoryManager
             }
             catch (ThreadAbortException)
             {
-                Logging.Write(KnownTracer.PROT_TUN_SERVER, TracingLevel.DEBUG, $"EntrypointPoller poll thread {Entrypoint} stopped.");
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Debug, $"EntrypointPoller poll thread {Entrypoint} stopped.");
             }
         }
 
@@ -137,7 +137,7 @@ namespace BELROBEX.InventoryManager
                     {
                         if (t.IsCanceled)
                         {
-                            Logging.Write(KnownTracer.PROT_TUN_SERVER, TracingLevel.DEBUG, $"EntrypointPoller: Entrypoint {Entrypoint} wait({ms}ms) canceled.");
+                            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Debug, $"EntrypointPoller: Entrypoint {Entrypoint} wait({ms}ms) canceled.");
                         }
                     })
                     .Wait(measureNodeCancellationTokenSource.Token);
@@ -162,7 +162,7 @@ namespace BELROBEX.InventoryManager
             // Update entrypoint state for start of poller cycle
             if (Entrypoint.EntryPointStateHelper.NotifyChildrenStateChange(nodeChildren))
             {
-                Logging.Write(KnownTracer.PROT_TUN_SERVER, TracingLevel.INFO,
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                               $"EntryPoint {Entrypoint} state change to {Entrypoint.MyPollState} because start poll cycle");
             }
 
@@ -190,7 +190,7 @@ namespace BELROBEX.InventoryManager
 
             if (stateChanged == true)
             {
-                Logging.Write(KnownTracer.PROT_TUN_SERVER, TracingLevel.DEBUG, $"EntrypointPoller: Entrypoint {Entrypoint} updated in {stopwatch.Elapsed}");
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Debug, $"EntrypointPoller: Entrypoint {Entrypoint} updated in {stopwatch.Elapsed}");
             }
         }
 
@@ -220,7 +220,7 @@ namespace BELROBEX.InventoryManager
                 {
                     if (measureNodeCancellationTokenSource != null && measureNodeCancellationTokenSource.IsCancellationRequested)
                     {
-                        Logging.Write(KnownTracer.PROT_TUN_SERVER, TracingLevel.DEBUG, $"EntrypointPoller: Entrypoint {Entrypoint} UpdateNodesInParallel() cancelled.");
+                        Logging.Write(KnownTracer.InventoryManager, TracingLevel.Debug, $"EntrypointPoller: Entrypoint {Entrypoint} UpdateNodesInParallel() cancelled.");
                         result = false;
                     }
                     measureNodeCancellationTokenSource = null;
@@ -237,7 +237,7 @@ namespace BELROBEX.InventoryManager
 
             if (nodesNotMeasuringBeforeUpdate.Any())
             {
-                Logging.Write(KnownTracer.PROT_TUN_SERVER, TracingLevel.DEBUG,
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Debug,
                               $"EntrypointPoller: Parallel update nodes for entrypoint {Entrypoint} ({nodesNotMeasuringBeforeUpdate.Count}): {nodesNotMeasuringBeforeUpdate.ToCommaSeparatedString()}");
                 var tasks = new List<Task>();
                 foreach (var node in nodesNotMeasuringBeforeUpdate)
@@ -259,7 +259,7 @@ namespace BELROBEX.InventoryManager
                 }
                 catch (Exception e) when (!(e is ThreadAbortException))
                 {
-                    Logging.LogException(e, KnownTracer.PROT_TUN_SERVER);
+                    Logging.LogException(e, KnownTracer.InventoryManager);
                 }
             }
         }
@@ -273,7 +273,7 @@ namespace BELROBEX.InventoryManager
 
                 if (measuringNodes.Any())
                 {
-                    Logging.Write(KnownTracer.PROT_TUN_SERVER, TracingLevel.DEBUG,
+                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.Debug,
                                   $"EntrypointPoller: Waiting for nodes to be measured for entrypoint {Entrypoint} ({measuringNodes.Count}): {measuringNodes.Select(n => n.GetElementAddress()).ToCommaSeparatedString()}");
 
                     WaitHandle[] waitHandles = measuringNodes.Select(n => n.MeasuringWaitHandle).ToArray();
@@ -308,7 +308,7 @@ namespace BELROBEX.InventoryManager
                     measureNodeCancellationTokenSource = new CancellationTokenSource();
                 }
 
-                Logging.Write(KnownTracer.PROT_TUN_SERVER, TracingLevel.DEBUG,
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Debug,
                               $"EntrypointPoller: Sequencial update nodes for entrypoint {Entrypoint} ({nodes.Count}): {nodes.Select(n => n.GetElementAddress()).ToCommaSeparatedString()}");
                 foreach (var node in nodes)
                 {
@@ -340,7 +340,7 @@ namespace BELROBEX.InventoryManager
                                              .Where(n => n.ConnectionState != NodeConnectionState.Values.Unreachable)
                                              .Distinct()
                                              .ToList();
-                        Logging.Write(KnownTracer.PROT_TUN_SERVER, TracingLevel.INFO,
+                        Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                                       $"EntrypointPoller: Sequencial update interrupted because {node} is unreachable. Neighbour nodes={neighbours.Select(n => n.GetElementAddress()).ToCommaSeparatedString()}.");
                         foreach (var neighbour in neighbours)
                         {
@@ -357,7 +357,7 @@ namespace BELROBEX.InventoryManager
                 {
                     if (measureNodeCancellationTokenSource != null && measureNodeCancellationTokenSource.IsCancellationRequested)
                     {
-                        Logging.Write(KnownTracer.PROT_TUN_SERVER, TracingLevel.DEBUG, $"EntrypointPoller: Entrypoint {Entrypoint} UpdateNodesSequentially() cancelled.");
+                        Logging.Write(KnownTracer.InventoryManager, TracingLevel.Debug, $"EntrypointPoller: Entrypoint {Entrypoint} UpdateNodesSequentially() cancelled.");
                         result = false;
                     }
                     measureNodeCancellationTokenSource = null;
@@ -413,14 +413,14 @@ namespace BELROBEX.InventoryManager
                                                   }, 10, ref result);
 
             ThreadManager.StartThreadBlocking(Name, ref result);
-            Logging.Write(KnownTracer.PROT_TUN_SERVER, TracingLevel.INFO, $"EntrypointPoller: Polling started on entrypoint {Entrypoint}, interval {pollInterval}ms, result={result}");
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, $"EntrypointPoller: Polling started on entrypoint {Entrypoint}, interval {pollInterval}ms, result={result}");
         }
 
         public void StopPolling()
         {
             MethodResult result = MethodResult.OK;
             ThreadManager.StopThread(Name, ref result);
-            Logging.Write(KnownTracer.PROT_TUN_SERVER, TracingLevel.INFO, $"EntrypointPoller: Polling stopped on entrypoint {Entrypoint}, result={result}");
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, $"EntrypointPoller: Polling stopped on entrypoint {Entrypoint}, result={result}");
             // Cleared after StopThread as well, in case the stop callback was not invoked.
             threadRunning = false;
         }

@@ -38,7 +38,7 @@ namespace BELROBEX.InventoryManager
 
                     LinkAddress delink = ep.MyLink;
                     if (ep.RemoveLink(delink))
-                        Logging.Write(KnownTracer.INVT, TracingLevel.INFO, String.Format("Removed link {0}, because NeighbourState changed to {1} on LinkEndpoint {2}.", delink, (NeighbourState.Values)nullableValue.Value, ep.GetElementAddress()));
+                        Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, String.Format("Removed link {0}, because NeighbourState changed to {1} on LinkEndpoint {2}.", delink, (NeighbourState.Values)nullableValue.Value, ep.GetElementAddress()));
                 }
             }
             // The new value is stored after the removal, so the check above compares against the

@@ -70,7 +70,7 @@ namespace BELROBEX.InventoryManager
             }
             catch (ThreadAbortException)
             {
-                Logging.Write(KnownTracer.PROT_TUN_SERVER, TracingLevel.DEBUG, $"Node table poll thread {FirstNode} stopped.");
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Debug, $"Node table poll thread {FirstNode} stopped.");
             }
         }
 
@@ -82,7 +82,7 @@ namespace BELROBEX.InventoryManager
             var ips = nodeIpProperty.ReadMeasuredTable(result).ToList();
             if (result.Success)
             {
-                Logging.Write(KnownTracer.PROT_TUN_SERVER, TracingLevel.DEBUG, $"FrontNodeTable Received Ips ({ips.Count}): {ips.ToCommaSeparatedString()}");
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Debug, $"FrontNodeTable Received Ips ({ips.Count}): {ips.ToCommaSeparatedString()}");
 
                 // The isFirstTableRead flag is passed through to the ForEach extension for the
                 // first successful read only.
@@ -110,7 +110,7 @@ namespace BELROBEX.InventoryManager
                     if (node != null)
                     {
                         var nodeAddress = node.GetElementAddress();
-                        Logging.Write(KnownTracer.PROT_TUN_SERVER, TracingLevel.INFO, $"Dispose node {nodeAddress} ({nodeIp}), because ip disappeared from Node table.");
+                        Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, $"Dispose node {nodeAddress} ({nodeIp}), because ip disappeared from Node table.");
                         node.ConnectionState = NodeConnectionState.Values.Discovered;
                     }
 
@@ -147,7 +147,7 @@ namespace BELROBEX.InventoryManager
                     // e.g. TIM runs on nodeX with Ip=203.0.113.42, NodeX sends no IAmAlive, but other Nodes see NodeX working (because of oppositeLEP)
                     node = new NodeMeasuredModel(nodenum, nodeIp, entrypoint, "", false);
 
-                    Logging.Write(KnownTracer.PROT_TUN_SERVER, TracingLevel.INFO,
+                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                               $"Created node {node.GetElementAddress()} ({nodeIp}), because ip is discovered via Node table.");
                 }
 
@@ -160,7 +160,7 @@ namespace BELROBEX.InventoryManager
             }
             else
             {
-                Logging.Write(KnownTracer.PROT_TUN_SERVER, TracingLevel.WARNING, "FrontNodeTable: Retrieve node number failed for " + nodeIp + ".");
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Warning, "FrontNodeTable: Retrieve node number failed for " + nodeIp + ".");
             }
         }
 
@@ -200,7 +200,7 @@ namespace BELROBEX.InventoryManager
             ThreadManager.CreateThread(Name, Run, () => { threadRunning = false; }, 10, ref result);
             ThreadManager.StartThreadBlocking(Name, ref result);
 
-            Logging.Write(KnownTracer.PROT_TUN_SERVER, TracingLevel.INFO,
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                           $"FrontNodeTable: Polling started on node {FirstNode}, interval {pollInterval}ms, result={result}.");
         }
 
@@ -208,7 +208,7 @@ namespace BELROBEX.InventoryManager
         {
             MethodResult result = MethodResult.OK;
             ThreadManager.StopThread(Name, ref result);
-            Logging.Write(KnownTracer.PROT_TUN_SERVER, TracingLevel.INFO, $"FrontNodeTable: Polling stopped on node {FirstNode}, result={result}.");
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, $"FrontNodeTable: Polling stopped on node {FirstNode}, result={result}.");
             threadRunning = false;
         }
     }

@@ -63,7 +63,7 @@ namespace BELROBEX.InventoryManager
             }
             catch (ThreadAbortException)
             {
-                Logging.Write(KnownTracer.WANF, TracingLevel.INFO, $"FirstNodePinger ping thread {Entrypoint} stopped.");
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, $"FirstNodePinger ping thread {Entrypoint} stopped.");
             }
         }
 
@@ -87,7 +87,7 @@ namespace BELROBEX.InventoryManager
             {
                 if (prevPingSuccess != true)
                 {
-                    Logging.Write(KnownTracer.WANF, TracingLevel.INFO, $"FirstNodePinger: Ping entrypoint {Entrypoint} Detected nodeId={nodeId}");
+                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, $"FirstNodePinger: Ping entrypoint {Entrypoint} Detected nodeId={nodeId}");
                     pingSuccesAction(nodeId);
                     prevPingSuccess = true;
                 }
@@ -101,7 +101,7 @@ namespace BELROBEX.InventoryManager
                 if (prevPingSuccess != false)
                 {
                     prevPingSuccess = false;
-                    Logging.Write(KnownTracer.WANF, TracingLevel.INFO, $"FirstNodePinger: Ping entrypoint {Entrypoint} result={methodResult}");
+                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, $"FirstNodePinger: Ping entrypoint {Entrypoint} result={methodResult}");
                 }
 
                 pingFailedAction(methodResult);
@@ -145,7 +145,7 @@ namespace BELROBEX.InventoryManager
             ThreadManager.CreateThread(Name, Run, () => {threadRunning = false;}, 10, ref methodResult);
             ThreadManager.StartThreadBlocking(Name, ref methodResult);
 
-            Logging.Write(KnownTracer.WANF, TracingLevel.WARNING, $"FirstNodePinger: Pinging started on entrypoint {Entrypoint}, interval {pollInterval}ms, result={methodResult}.");
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Warning, $"FirstNodePinger: Pinging started on entrypoint {Entrypoint}, interval {pollInterval}ms, result={methodResult}.");
         }
 
         public void StopPolling()
@@ -153,7 +153,7 @@ namespace BELROBEX.InventoryManager
             MethodResult methodResult = MethodResult.OK;
 
             ThreadManager.StopThread(Name, ref methodResult);
-            Logging.Write(KnownTracer.WANF, TracingLevel.WARNING, $"FirstNodePinger: Pinging stopped on entrypoint {Entrypoint}, result={methodResult}.");
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Warning, $"FirstNodePinger: Pinging stopped on entrypoint {Entrypoint}, result={methodResult}.");
             // Cleared here as well in case the thread manager did not run the stop callback.
             threadRunning = false;
         }

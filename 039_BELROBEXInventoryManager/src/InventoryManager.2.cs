@@ -30,8 +30,8 @@ namespace BELROBEX.InventoryManager
         /// </summary>
         public override void SaveDownloadSettings(DownloadSettings value, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.WCFInventoryManagerServer,
-                          TracingLevel.INFO,
+            Logging.Write(KnownTracer.InventoryManager,
+                          TracingLevel.Information,
                           "SaveDownloadSettings({0})",
                           value);
 
@@ -61,8 +61,8 @@ namespace BELROBEX.InventoryManager
             }
             stopwatch.Stop();
 
-            Logging.Write(KnownTracer.WCFInventoryManagerServer,
-                          TracingLevel.INFO,
+            Logging.Write(KnownTracer.InventoryManager,
+                          TracingLevel.Information,
                           "SaveDownloadSettings finished : result = {0} (time in method: {1})",
                           result,
                           stopwatch.ElapsedMilliseconds);
@@ -71,8 +71,8 @@ namespace BELROBEX.InventoryManager
 
         public override List<Address> CheckUpgradeStatus(Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.WCFInventoryManagerServer,
-                          TracingLevel.INFO,
+            Logging.Write(KnownTracer.InventoryManager,
+                          TracingLevel.Information,
                           "CheckUpgradeStatus()");
             
             Stopwatch stopwatch = Stopwatch.StartNew();
@@ -117,8 +117,8 @@ namespace BELROBEX.InventoryManager
             }
             stopwatch.Stop();
 
-            Logging.Write(KnownTracer.WCFInventoryManagerServer,
-                          TracingLevel.INFO,
+            Logging.Write(KnownTracer.InventoryManager,
+                          TracingLevel.Information,
                           "CheckUpgradeStatus finished : result = {0} (time in method: {1})",
                           result,
                           stopwatch.ElapsedMilliseconds);
@@ -137,8 +137,8 @@ namespace BELROBEX.InventoryManager
             Cookie cookie,
             out MethodResult result)
         {
-            Logging.Write(KnownTracer.WCFInventoryManagerServer,
-                          TracingLevel.INFO,
+            Logging.Write(KnownTracer.InventoryManager,
+                          TracingLevel.Information,
                           "StartUpgrade");
 
             Stopwatch stopwatch = Stopwatch.StartNew();
@@ -236,8 +236,8 @@ namespace BELROBEX.InventoryManager
                                     SetFirmWareDownLoadProperties(networkElementIm, cookie, ref result);
                                     if (!result.Success)
                                     {
-                                        Logging.Write(KnownTracer.WCFInventoryManagerServer, 
-                                                      TracingLevel.ERROR, 
+                                        Logging.Write(KnownTracer.InventoryManager, 
+                                                      TracingLevel.Error, 
                                                       "StartUpgrade failed: failed to configure entry point with Firmware settings: " + result);
                                         logRecords.Add(upgrade, result);
                                         // Returning here still runs the finally block. That block
@@ -254,8 +254,8 @@ namespace BELROBEX.InventoryManager
                                     SetFtpServerProperties(networkElementIm, cookie, ref result);
                                     if (!result.Success)
                                     {
-                                        Logging.Write(KnownTracer.WCFInventoryManagerServer, 
-                                                      TracingLevel.ERROR, 
+                                        Logging.Write(KnownTracer.InventoryManager, 
+                                                      TracingLevel.Error, 
                                                       "StartUpgrade failed: failed to configure entry point with FTP server settings: " + result);
                                         logRecords.Add(upgrade, result);
                                         return;
@@ -304,8 +304,8 @@ namespace BELROBEX.InventoryManager
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.WCFInventoryManagerServer,
-                              TracingLevel.ERROR,
+                Logging.Write(KnownTracer.InventoryManager,
+                              TracingLevel.Error,
                               "StartUpgrade Error: {0}", ex.Message);
                 result.AddErrorCode(new IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
             }
@@ -313,8 +313,8 @@ namespace BELROBEX.InventoryManager
             {
                 stopwatch.Stop();
 
-                Logging.Write(KnownTracer.WCFInventoryManagerServer,
-                              TracingLevel.INFO,
+                Logging.Write(KnownTracer.InventoryManager,
+                              TracingLevel.Information,
                               "StartUpgrade finished : result = {0} (time in method: {1})",
                               result,
                               stopwatch.ElapsedMilliseconds);
@@ -345,8 +345,8 @@ namespace BELROBEX.InventoryManager
             Cookie cookie,
             out MethodResult result)
         {
-            Logging.Write(KnownTracer.WCFInventoryManagerServer,
-                          TracingLevel.INFO,
+            Logging.Write(KnownTracer.InventoryManager,
+                          TracingLevel.Information,
                           "CheckUpgradeIsValid");
 
             Stopwatch stopwatch = Stopwatch.StartNew();
@@ -358,8 +358,8 @@ namespace BELROBEX.InventoryManager
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.WCFInventoryManagerServer,
-                              TracingLevel.ERROR,
+                Logging.Write(KnownTracer.InventoryManager,
+                              TracingLevel.Error,
                               "CheckUpgradeIsValid Error: {0}", ex.Message);
                 result.AddErrorCode(new IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
             }
@@ -367,8 +367,8 @@ namespace BELROBEX.InventoryManager
             {
                 stopwatch.Stop();
 
-                Logging.Write(KnownTracer.WCFInventoryManagerServer,
-                              TracingLevel.INFO,
+                Logging.Write(KnownTracer.InventoryManager,
+                              TracingLevel.Information,
                               "CheckUpgradeIsValid finished : result = {0} (time in method: {1})",
                               result,
                               stopwatch.ElapsedMilliseconds);
@@ -380,8 +380,8 @@ namespace BELROBEX.InventoryManager
             Cookie cookie,
             out MethodResult result)
         {
-            Logging.Write(KnownTracer.WCFInventoryManagerServer,
-                          TracingLevel.INFO,
+            Logging.Write(KnownTracer.InventoryManager,
+                          TracingLevel.Information,
                           "CheckUpgradeIsValid");
 
             Stopwatch stopwatch = Stopwatch.StartNew();
@@ -393,8 +393,8 @@ namespace BELROBEX.InventoryManager
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.WCFInventoryManagerServer,
-                              TracingLevel.ERROR,
+                Logging.Write(KnownTracer.InventoryManager,
+                              TracingLevel.Error,
                               "CheckRevertToBackupIsValid Error: {0}", ex.Message);
                 result.AddErrorCode(new IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
             }
@@ -402,8 +402,8 @@ namespace BELROBEX.InventoryManager
             {
                 stopwatch.Stop();
 
-                Logging.Write(KnownTracer.WCFInventoryManagerServer,
-                              TracingLevel.INFO,
+                Logging.Write(KnownTracer.InventoryManager,
+                              TracingLevel.Information,
                               "CheckRevertToBackupIsValid finished : result = {0} (time in method: {1})",
                               result,
                               stopwatch.ElapsedMilliseconds);
@@ -414,8 +414,8 @@ namespace BELROBEX.InventoryManager
             Cookie cookie,
             out MethodResult result)
         {
-            Logging.Write(KnownTracer.WCFInventoryManagerServer,
-                          TracingLevel.INFO,
+            Logging.Write(KnownTracer.InventoryManager,
+                          TracingLevel.Information,
                           "CheckUpgradeIsValid");
 
             Stopwatch stopwatch = Stopwatch.StartNew();
@@ -427,8 +427,8 @@ namespace BELROBEX.InventoryManager
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.WCFInventoryManagerServer,
-                              TracingLevel.ERROR,
+                Logging.Write(KnownTracer.InventoryManager,
+                              TracingLevel.Error,
                               "CheckAcceptIsValid Error: {0}", ex.Message);
                 result.AddErrorCode(new IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
             }
@@ -436,8 +436,8 @@ namespace BELROBEX.InventoryManager
             {
                 stopwatch.Stop();
 
-                Logging.Write(KnownTracer.WCFInventoryManagerServer,
-                              TracingLevel.INFO,
+                Logging.Write(KnownTracer.InventoryManager,
+                              TracingLevel.Information,
                               "CheckAcceptIsValid finished : result = {0} (time in method: {1})",
                               result,
                               stopwatch.ElapsedMilliseconds);
@@ -558,8 +558,8 @@ namespace BELROBEX.InventoryManager
                         foreach (var csm in csms)
                         {
                             Logging.Write(
-                                KnownTracer.WCFInventoryManagerServer,
-                                TracingLevel.INFO,
+                                KnownTracer.InventoryManager,
+                                TracingLevel.Information,
                                 "FirmwareUpdate element {0} getting info", csm.GetElementAddress());
                             csm.ToIfmFirmwareStatusInfo(ref result);
                         }
@@ -567,8 +567,8 @@ namespace BELROBEX.InventoryManager
                         foreach (var card in cards)
                         {
                             Logging.Write(
-                                KnownTracer.WCFInventoryManagerServer,
-                                TracingLevel.INFO,
+                                KnownTracer.InventoryManager,
+                                TracingLevel.Information,
                                 "FirmwareUpdate element {0} getting info", card.GetElementAddress());
                             card.ToIfmFirmwareStatusInfo(ref result);
                         }
@@ -617,7 +617,7 @@ namespace BELROBEX.InventoryManager
             var element = GetMeasuredElement(info.Key, ref result) as NetworkElementIM;
 
             Logging.Write(
-                KnownTracer.WCFInventoryManagerServer, TracingLevel.INFO,
+                KnownTracer.InventoryManager, TracingLevel.Information,
                 "FirmwareUpdate element {0} ConvertFirmwareStatusInfoToTestAccept", info.Key);
             // The order of these two checks matters. An entry moved from WaitForAccept to
             // WaitForCommit below must not be turned into AnyOtherState by this check, and
@@ -627,27 +627,27 @@ namespace BELROBEX.InventoryManager
                 // Have to set the state to something else or testupgrade will fail because we already have waitforcommit state on card.
                 info.Value.TheUpgradeState = IfmFirmwareStatusInfo.UpgradeState.AnyOtherState;
                 Logging.Write(
-                    KnownTracer.WCFInventoryManagerServer, TracingLevel.INFO,
+                    KnownTracer.InventoryManager, TracingLevel.Information,
                     "FirmwareUpdate element {0} ConvertFirmwareStatusInfoToTestAccept, changed state from waitforcommit to anyotherstate", info.Key);
             }
             if (info.Value.TheUpgradeState == IfmFirmwareStatusInfo.UpgradeState.WaitForAccept)
             {
                 // Test accept will be called once for any online status info, so we change accept to commit to test upgrade with commit.
                 info.Value.TheUpgradeState = IfmFirmwareStatusInfo.UpgradeState.WaitForCommit;
-                Logging.Write(KnownTracer.WCFInventoryManagerServer, TracingLevel.INFO,
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                               "FirmwareUpdate element {0} ConvertFirmwareStatusInfoToTestAccept, changed state from WaitForAccept to WaitForCimmot",
                               info.Key);
                 // We need to set the backup version to current version, so testupdate will succeed.
                 Version backupVersion = element.GetBackupFirmwareVersion(ref result);
                 Logging.Write(
-                    KnownTracer.WCFInventoryManagerServer,
-                    TracingLevel.INFO,
+                    KnownTracer.InventoryManager,
+                    TracingLevel.Information,
                     "FirmwareUpdate element {0} ConvertFirmwareStatusInfoToTestAccept, changed currentversion {1} to backupversion {2}",
                     info.Key, info.Value.CurrentVersion, backupVersion);
                 info.Value.CurrentVersion = backupVersion;
             }
             Logging.Write(
-                KnownTracer.WCFInventoryManagerServer, TracingLevel.INFO,
+                KnownTracer.InventoryManager, TracingLevel.Information,
                 "FirmwareUpdate element {0} info after ConvertFirmwareStatusInfoToTestAccept: {1}",
                 info.Key, info.Value.ToString());
         }

@@ -78,7 +78,7 @@ namespace BELROBEX.InventoryManager
         /// <param name="result"></param>
         public override void CommitUpgrade(Dictionary<Common.Address, int> networkElements, FeedbackData feedback, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(Tracer.InventoryManager, TracingLevel.INFO, "CommitUpgrade");
+            Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "CommitUpgrade");
             var stopWatch = Stopwatch.StartNew();
             result = MethodResult.OK;
 
@@ -131,7 +131,7 @@ namespace BELROBEX.InventoryManager
             finally
             {
                 stopWatch.Stop();
-                Logging.Write(Tracer.InventoryManager, TracingLevel.INFO,
+                Logging.Write(Tracer.InventoryManager, TracingLevel.Information,
                     "CommitUpgrade finished : result = {0} (time in method: {1})", result, stopWatch.ElapsedMilliseconds);
                 LogSWUpgradeEventList(cookie, result, LogEventCode.Iq_sw_commit_software_upgrade, networkElements.Keys);
             }
@@ -196,7 +196,7 @@ namespace BELROBEX.InventoryManager
         public override void AcceptUpgrade(IEnumerable<Common.Address> networkElements, FeedbackData feedback, Cookie cookie, out MethodResult result)
         {
 
-            Logging.Write(Tracer.InventoryManager, TracingLevel.INFO, "AcceptUpgrade");
+            Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "AcceptUpgrade");
             var stopWatch = Stopwatch.StartNew();
             result = MethodResult.OK;
 
@@ -244,7 +244,7 @@ namespace BELROBEX.InventoryManager
             finally
             {
                 stopWatch.Stop();
-                Logging.Write(Tracer.InventoryManager, TracingLevel.INFO, "AcceptUpgrade finished : result = {0} (time in method: {1})",
+                Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "AcceptUpgrade finished : result = {0} (time in method: {1})",
                     result, stopWatch.ElapsedMilliseconds);
                 LogSWUpgradeEventList(cookie, result, LogEventCode.Iq_sw_accept_software_upgrade, networkElements);
             }
@@ -263,7 +263,7 @@ namespace BELROBEX.InventoryManager
         public override void ResetUpgrade(IEnumerable<Common.Address> networkElements, FeedbackData feedback, Cookie cookie, out MethodResult result)
         {
 
-            Logging.Write(Tracer.InventoryManager, TracingLevel.INFO, "ResetUpgrade");
+            Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "ResetUpgrade");
             var stopWatch = Stopwatch.StartNew();
             // Filled inside the loop; if an exception stops the loop early, the event log only
             // lists the elements handled up to that point.
@@ -308,7 +308,7 @@ namespace BELROBEX.InventoryManager
             finally
             {
                 stopWatch.Stop();
-                Logging.Write(Tracer.InventoryManager, TracingLevel.INFO, "ResetUpgrade finished : result = {0} (time in method: {1})",
+                Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "ResetUpgrade finished : result = {0} (time in method: {1})",
                     result, stopWatch.ElapsedMilliseconds);
                 LogSWUpgradeEventList(cookie, result, LogEventCode.Iq_sw_reset_software_upgrade, addresses);
             }
@@ -316,7 +316,7 @@ namespace BELROBEX.InventoryManager
 
         public override void Fallback(IEnumerable<Common.Address> networkElements, FeedbackData feedback, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(Tracer.InventoryManager, TracingLevel.INFO, "Fallback");
+            Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "Fallback");
             var stopWatch = Stopwatch.StartNew();
             var addresses = new List<Common.Address>();
             result = MethodResult.OK;
@@ -364,7 +364,7 @@ namespace BELROBEX.InventoryManager
             finally
             {
                 stopWatch.Stop();
-                Logging.Write(Tracer.InventoryManager, TracingLevel.INFO, "Fallback finished : result = {0} (time in method: {1})",
+                Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "Fallback finished : result = {0} (time in method: {1})",
                     result, stopWatch.ElapsedMilliseconds);
                 LogSWUpgradeEventList(cookie, result, LogEventCode.Iq_sw_fall_back_software_upgrade, addresses);
             }
@@ -383,7 +383,7 @@ namespace BELROBEX.InventoryManager
         public override void SetFtpServerParameters(IEnumerable<Common.Address> networkElements, Cookie cookie, out MethodResult result)
         {
 
-            Logging.Write(Tracer.InventoryManager, TracingLevel.INFO, "SetFtpServerParameters");
+            Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "SetFtpServerParameters");
             var stopWatch = Stopwatch.StartNew();
             result = MethodResult.OK;
 
@@ -429,7 +429,7 @@ namespace BELROBEX.InventoryManager
             finally
             {
                 stopWatch.Stop();
-                Logging.Write(Tracer.InventoryManager, TracingLevel.INFO, "SetFtpServerParameters finished : result = {0} (time in method: {1})",
+                Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "SetFtpServerParameters finished : result = {0} (time in method: {1})",
                 result, stopWatch.ElapsedMilliseconds);
             }
         }
@@ -446,7 +446,7 @@ namespace BELROBEX.InventoryManager
         /// <param name="result"></param>
         public override void GetLogfilesOverFtp(IEnumerable<Common.Address> networkElements, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(Tracer.InventoryManager, TracingLevel.INFO, "GetLogfilesOverFtp");
+            Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "GetLogfilesOverFtp");
             var stopWatch = Stopwatch.StartNew();
             result = MethodResult.OK;
 
@@ -538,7 +538,7 @@ namespace BELROBEX.InventoryManager
             finally
             {
                 stopWatch.Stop();
-                Logging.Write(Tracer.InventoryManager, TracingLevel.INFO, "GetLogfilesOverFtp finished : result = {0} (time in method: {1})",
+                Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "GetLogfilesOverFtp finished : result = {0} (time in method: {1})",
                 result, stopWatch.ElapsedMilliseconds);
             }
         }
@@ -555,7 +555,7 @@ namespace BELROBEX.InventoryManager
         /// <returns></returns>
         public override Dictionary<Common.Address, string> GetLogfileResults(IEnumerable<Common.Address> networkElements, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(Tracer.InventoryManager, TracingLevel.INFO, "GetLogfileResults");
+            Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "GetLogfileResults");
             var stopWatch = Stopwatch.StartNew();
             result = MethodResult.OK;
 
@@ -632,7 +632,7 @@ namespace BELROBEX.InventoryManager
             finally
             {
                 stopWatch.Stop();
-                Logging.Write(Tracer.InventoryManager, TracingLevel.INFO, "GetLogfileResults finished : result = {0} (time in method: {1})",
+                Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "GetLogfileResults finished : result = {0} (time in method: {1})",
                 result, stopWatch.ElapsedMilliseconds);
             }
         }
@@ -677,7 +677,7 @@ namespace BELROBEX.InventoryManager
         /// <returns></returns>
         public override IList<string> GetAvailableFirmwareVersions(List<string> loadNames, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(Tracer.InventoryManager, TracingLevel.INFO, "GetAvailableFirmwareVersions");
+            Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "GetAvailableFirmwareVersions");
             var stopWatch = Stopwatch.StartNew();
             result = MethodResult.OK;
 
@@ -689,7 +689,7 @@ namespace BELROBEX.InventoryManager
                 var firmwareImageFiles = GetFirmwareImageFileNames("localhost");
                 if (firmwareImageFiles == null)
                 {
-                    Logging.Write(Tracer.InventoryManager, TracingLevel.INFO, "firmwareImageFiles == null");
+                    Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "firmwareImageFiles == null");
                     // Both null checks return an empty list and leave result OK, so callers can't
                     // tell "no files" apart from these cases.
                     return availableVersions;
@@ -698,7 +698,7 @@ namespace BELROBEX.InventoryManager
                 List<string> versions = GetAvailableVersionsForType(loadNames, firmwareImageFiles);
                 if (versions == null)
                 {
-                    Logging.Write(Tracer.InventoryManager, TracingLevel.INFO, "versions == null");
+                    Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "versions == null");
                     return availableVersions;
                 }
 
@@ -706,14 +706,14 @@ namespace BELROBEX.InventoryManager
             }
             catch (Exception e)
             {
-                Logging.Write(Tracer.InventoryManager, TracingLevel.INFO, e.Message);
+                Logging.Write(Tracer.InventoryManager, TracingLevel.Information, e.Message);
                 result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.UnexpectedException, e.ToString()));
                 return availableVersions;
             }
             finally
             {
                 stopWatch.Stop();
-                Logging.Write(Tracer.InventoryManager, TracingLevel.INFO, "GetAvailableFirmwareVersions finished : result = {0} (time in method: {1})",
+                Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "GetAvailableFirmwareVersions finished : result = {0} (time in method: {1})",
                     result, stopWatch.ElapsedMilliseconds);
             }
         }
@@ -813,7 +813,7 @@ namespace BELROBEX.InventoryManager
             }
             catch (Exception innerException)
             {
-                Logging.Write(Tracer.InventoryManager,TracingLevel.WARNING, "TryLoadDownloadSettingsFromDatabase - Exception: {0}", innerException);
+                Logging.Write(Tracer.InventoryManager,TracingLevel.Warning, "TryLoadDownloadSettingsFromDatabase - Exception: {0}", innerException);
             }
             return settings;
         }
@@ -842,7 +842,7 @@ namespace BELROBEX.InventoryManager
 
             if (!result.Success || networkElement == null)
             {
-                Logging.Write(Tracer.InventoryManager, TracingLevel.NOTICE, "SetNetworkElementProperty - Couldn't find network element {0}", address);
+                Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "SetNetworkElementProperty - Couldn't find network element {0}", address);
                 return false;
             }
 
@@ -856,7 +856,7 @@ namespace BELROBEX.InventoryManager
 
             if (property == null)
             {
-                Logging.Write(Tracer.InventoryManager, TracingLevel.NOTICE, "SetNetworkElementProperty - Network element {0} doesn't have the requested property", address);
+                Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "SetNetworkElementProperty - Network element {0} doesn't have the requested property", address);
                 return false;
             }
 
@@ -874,11 +874,11 @@ namespace BELROBEX.InventoryManager
 
             if (!result.Success)
             {
-                Logging.Write(Tracer.InventoryManager, TracingLevel.WARNING, "SetNetworkElementProperty - Network element '{0}' - Failed to set property to '{1}'", address, value);
+                Logging.Write(Tracer.InventoryManager, TracingLevel.Warning, "SetNetworkElementProperty - Network element '{0}' - Failed to set property to '{1}'", address, value);
                 return false;
             }
 
-            Logging.Write(Tracer.InventoryManager, TracingLevel.INFO, "SetNetworkElementProperty - Network element '{0}' - Property set to '{1}'", address, value);
+            Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "SetNetworkElementProperty - Network element '{0}' - Property set to '{1}'", address, value);
 
             return true;
         }
@@ -894,7 +894,7 @@ namespace BELROBEX.InventoryManager
         /// <param name="name">'name' in the table EMS_AppSettings</param>
         private void SaveSetting<T>(T value, string name, out MethodResult result)
         {
-            Logging.Write(Tracer.InventoryManager, TracingLevel.INFO, "SaveSetting({0})", name);
+            Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "SaveSetting({0})", name);
             var stopWatch = Stopwatch.StartNew();
             result = MethodResult.OK;
 
@@ -908,7 +908,7 @@ namespace BELROBEX.InventoryManager
             }
 
             stopWatch.Stop();
-            Logging.Write(Tracer.InventoryManager, TracingLevel.INFO, "SaveSetting({0}) finished : result = {1} (time in method: {2})",
+            Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "SaveSetting({0}) finished : result = {1} (time in method: {2})",
                 name, result, stopWatch.ElapsedMilliseconds);
         }
 

@@ -48,7 +48,7 @@ namespace BELROBEX.InventoryManager
                             }
                             catch (Exception ex)
                             {
-                                Logging.Write(KnownTracers.CommunicationIM, TracingLevel.WARNING, "PingCallback failed {0}", ex.ToString());
+                                Logging.Write(KnownTracers.CommunicationIM, TracingLevel.Warning, "PingCallback failed {0}", ex.ToString());
                                 result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CALLBACK_TIMEOUT_ON_SERVER_SIDE));
                             }
                         }
@@ -92,7 +92,7 @@ namespace BELROBEX.InventoryManager
                         }
                         catch (Exception ex)
                         {
-                            Logging.Write(KnownTracers.CommunicationIM, TracingLevel.WARNING, "PingCallback failed {0}", ex.ToString());
+                            Logging.Write(KnownTracers.CommunicationIM, TracingLevel.Warning, "PingCallback failed {0}", ex.ToString());
                             result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CALLBACK_TIMEOUT_ON_SERVER_SIDE));
                         }
                     }
@@ -110,10 +110,10 @@ namespace BELROBEX.InventoryManager
         /// <param name="result"></param>
         public override void Stop(out MethodResult result)
         {
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.INFO, "Disposing");
+            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "Disposing");
             result = MethodResult.OK;
             Dispose();
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.INFO, "Disposed");
+            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "Disposed");
         }
 
         public override void UpdateComponentSetting(string settingKey, string value, out MethodResult result)
@@ -138,7 +138,7 @@ namespace BELROBEX.InventoryManager
         /// <param name="result">MethodResult with the result of the action.</param>
         public override void SwitchServer(int componentId, string ipAddress, int port, out MethodResult result)
         {
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.INFO, "SwitchServer({0}, {1}, {2})", componentId, ipAddress, port);
+            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "SwitchServer({0}, {1}, {2})", componentId, ipAddress, port);
             Stopwatch w = Stopwatch.StartNew();
             result = new MethodResult();
             try
@@ -157,7 +157,7 @@ namespace BELROBEX.InventoryManager
                 result.AddErrorCode(new IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
             }
             w.Stop();
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.INFO, "SwitchServer finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
+            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "SwitchServer finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
         }
 
         /// <summary>
@@ -187,18 +187,18 @@ namespace BELROBEX.InventoryManager
             {
                 if (methodResult.Contains(ErrorCode.ErrorDomain.WCF, (int)WCFErrorCode.CALLBACK_TIMEOUT_ON_SERVER_SIDE))
                 {
-                    Logging.Write(KnownTracers.CommunicationIM, TracingLevel.WARNING, "Callback {0} => IM failed", serverName);
+                    Logging.Write(KnownTracers.CommunicationIM, TracingLevel.Warning, "Callback {0} => IM failed", serverName);
                 }
                 else
                 {
-                    Logging.Write(KnownTracers.CommunicationIM, TracingLevel.WARNING, "Communication IM => {0} failed", serverName);
+                    Logging.Write(KnownTracers.CommunicationIM, TracingLevel.Warning, "Communication IM => {0} failed", serverName);
                 }
 
                 methodResult.Clear();
                 server.Ping(guid, out methodResult);
                 if (methodResult.Success)
                 {
-                    Logging.Write(KnownTracers.CommunicationIM, TracingLevel.WARNING, "Restored communication IM => {0}", serverName);
+                    Logging.Write(KnownTracers.CommunicationIM, TracingLevel.Warning, "Restored communication IM => {0}", serverName);
                 }
                 else
                 {
@@ -208,7 +208,7 @@ namespace BELROBEX.InventoryManager
                 wcfCommunicationAlarmState.Raise();
                 return;
             }
-            Logging.Write(KnownTracers.CommunicationIM, TracingLevel.DEBUG, "Communication IM => {0} OK", serverName);
+            Logging.Write(KnownTracers.CommunicationIM, TracingLevel.Debug, "Communication IM => {0} OK", serverName);
         }
     
         /// <summary>
@@ -219,7 +219,7 @@ namespace BELROBEX.InventoryManager
         /// <returns>Name of the tracer on failure or the output the tracer generated on success.</returns>
         public override string Trace(string tracer, string parameters)
         {
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.INFO, "Trace({0}, {1})", tracer, parameters);
+            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "Trace({0}, {1})", tracer, parameters);
             Stopwatch w = Stopwatch.StartNew();
             string trace = "";
             try
@@ -231,7 +231,7 @@ namespace BELROBEX.InventoryManager
                 trace = e.ToString();
             }
             w.Stop();
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.INFO, "Trace() -> {0}. Time = {1}", trace, w.ElapsedMilliseconds);
+            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "Trace() -> {0}. Time = {1}", trace, w.ElapsedMilliseconds);
             return trace;
         }
 
@@ -246,7 +246,7 @@ namespace BELROBEX.InventoryManager
         /// <param name="result">Methodresult</param>
         public override void SetPropertyValues(Address address, Dictionary<BELROBEX.Common.PropertyData, SetTo> data, Cookie cookie, out List<MethodResult> result)
         {
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.INFO, "SetPropertyValues({0},#{1})", address.ToString(), data.Count);
+            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "SetPropertyValues({0},#{1})", address.ToString(), data.Count);
             Stopwatch w = Stopwatch.StartNew();
             MethodResult tempResult = new MethodResult();
             result = new List<MethodResult>();
@@ -302,7 +302,7 @@ namespace BELROBEX.InventoryManager
                 }
             }
             w.Stop();
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.INFO, "SetPropertyValues finished : result = {0} (time in method: {1})", result.ToCommaSeparatedString(), w.ElapsedMilliseconds);
+            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "SetPropertyValues finished : result = {0} (time in method: {1})", result.ToCommaSeparatedString(), w.ElapsedMilliseconds);
 
         }
         #endregion
@@ -310,7 +310,7 @@ namespace BELROBEX.InventoryManager
         public void RegisterNodeIpTranslation(string nodeIp, Address nodeAddr, INodeMeasuredModel node)
         {
             List<string> ipAddresses = node.GetOtherIps().Concat(new[] { nodeIp }).Distinct().ToList();
-            Logging.Write(KnownTracer.All, TracingLevel.DEBUG, "ip-address change, {0} : {1} ({2})", ipAddresses[0], nodeAddr, ipAddresses.Skip(1).ToCommaSeparatedString());
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Debug, "ip-address change, {0} : {1} ({2})", ipAddresses[0], nodeAddr, ipAddresses.Skip(1).ToCommaSeparatedString());
 
             notificationServer.UpdateNodeIpTranslation(nodeAddr, ipAddresses);
             this.NotificationHandlerIpAddresses.IpAddressChange(ipAddresses[0], nodeAddr, ipAddresses);
@@ -335,7 +335,7 @@ namespace BELROBEX.InventoryManager
 
         public override void GetNetworkSecurityParameters(out bool useSNMPv2, out string snmpCommunity, out string snmpUser, out string snmpAuthPassword, out string snmpPrivPassword, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.INFO, "GetNetworkSecurityParameters()");
+            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "GetNetworkSecurityParameters()");
             Stopwatch w = Stopwatch.StartNew();
             result = new MethodResult();
             useSNMPv2 = DEFINES.USE_SNMPv2_BUNKERHILL;
@@ -364,7 +364,7 @@ namespace BELROBEX.InventoryManager
                 result.AddErrorCode(new IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
             }
             w.Stop();
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.INFO, "GetNetworkSecurityParameters finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
+            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "GetNetworkSecurityParameters finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
         }
 
         #endregion
@@ -506,7 +506,7 @@ namespace BELROBEX.InventoryManager
             String server = "";
             String dataBase = "";
             database.GetDatabaseinfo(ref server, ref dataBase, ref deserializeIMresult);
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.INFO, "Deserialize() : server={0} database={1}", server, dataBase);
+            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "Deserialize() : server={0} database={1}", server, dataBase);
             Stopwatch w = Stopwatch.StartNew();
             try
             {
@@ -573,16 +573,16 @@ namespace BELROBEX.InventoryManager
             catch (Exception e)
             {
                 result.AddErrorCode(new IMMethodResult(IMErrorCode.DeserializionFailed));
-                Logging.Write(KnownTracers.IMClientManager, TracingLevel.WARNING, "Exception while deserializing IM from database: {0}", e.ToString());
+                Logging.Write(KnownTracers.IMClientManager, TracingLevel.Warning, "Exception while deserializing IM from database: {0}", e.ToString());
             }
             w.Stop();
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.INFO, "Deserialize finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
+            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "Deserialize finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
         }
 
         // CSM Memory Card SNMP
         public override bool MemoryCardPresentOnCsm(Address address, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.INFO, "MemoryCardPresentOnCsm() : address={0}", address);
+            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "MemoryCardPresentOnCsm() : address={0}", address);
             Stopwatch w = Stopwatch.StartNew();
             result = MethodResult.OK;
 
@@ -607,7 +607,7 @@ namespace BELROBEX.InventoryManager
                 result.AddErrorCode(new IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
             }
             w.Stop();
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.INFO, "MemoryCardPresentOnCsm finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
+            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "MemoryCardPresentOnCsm finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
             return ret;
         }
 
@@ -620,7 +620,7 @@ namespace BELROBEX.InventoryManager
                 addrsStr.Append(addr).Append(",");
             }
 
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.INFO, "GetIpAddressForNodes() : addresses={0}", addrsStr.ToString());
+            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "GetIpAddressForNodes() : addresses={0}", addrsStr.ToString());
             Stopwatch w = Stopwatch.StartNew();
             result = MethodResult.OK;
             //Node IPAddress | GetIpAddressForNode
@@ -641,7 +641,7 @@ namespace BELROBEX.InventoryManager
                 result.AddErrorCode(new IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
             }
             w.Stop();
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.INFO, "GetIpAddressForNode finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
+            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "GetIpAddressForNode finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
             return res;
         }
 
@@ -649,7 +649,7 @@ namespace BELROBEX.InventoryManager
 
         public override void ClearNodeFrontPortIpAddressSettings(string ipAddress, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.INFO, "ClearNodeFrontPortIpAddressSettings({0})", ipAddress);
+            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "ClearNodeFrontPortIpAddressSettings({0})", ipAddress);
             Stopwatch w = Stopwatch.StartNew();
             result = MethodResult.OK;
             try
@@ -663,7 +663,7 @@ namespace BELROBEX.InventoryManager
                 result.AddErrorCode(new IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
             }
             w.Stop();
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.INFO, "ClearNodeFrontPortIpAddressSettings finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
+            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "ClearNodeFrontPortIpAddressSettings finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
 
         }
 
@@ -683,7 +683,7 @@ namespace BELROBEX.InventoryManager
 
         public override PortIpSettings PingNodeFrontPortIpAddressSettings(string ipAddress, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.INFO, "PingNodeFrontPortIpAddressSettings({0})", ipAddress);
+            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "PingNodeFrontPortIpAddressSettings({0})", ipAddress);
             Stopwatch w = Stopwatch.StartNew();
             result = MethodResult.OK;
             PortIpSettings ret = null;
@@ -698,13 +698,13 @@ namespace BELROBEX.InventoryManager
                 result.AddErrorCode(new IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
             }
             w.Stop();
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.INFO, "PingNodeFrontPortIpAddressSettings finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
+            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "PingNodeFrontPortIpAddressSettings finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
             return ret;
         }
 
         public override void SetNodeFrontPortIpAddressSettings(string ipAddress, PortIpSettings newSettings, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.INFO, "SetNodeFrontPortIpAddressSettings({0}, {1}, {2}, {3}, {4}, {5}, {6})", 
+            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "SetNodeFrontPortIpAddressSettings({0}, {1}, {2}, {3}, {4}, {5}, {6})", 
                 ipAddress, newSettings.FrontPortIpAddress, newSettings.FrontPortNetworkMask, newSettings.GatewayIpAddress,
                 newSettings.RedFrontPortIpAddress, newSettings.RedFrontPortNetworkMask, newSettings.RedGatewayIpAddress);
             Stopwatch w = Stopwatch.StartNew();
@@ -720,7 +720,7 @@ namespace BELROBEX.InventoryManager
                 result.AddErrorCode(new IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
             }
             w.Stop();
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.INFO, "SetNodeFrontPortIpAddressSettings finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
+            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "SetNodeFrontPortIpAddressSettings finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
         }
         #endregion
     }

@@ -70,7 +70,7 @@ namespace BELROBEX.InventoryManager
         {
             // The entry log pairs with the "RebootNode finished" line written at the end, which
             // gives the result and the elapsed milliseconds.
-            Logging.Write(KnownTracer.InventoryManager, TracingLevel.MethodCall, "RebootNode({0})", ipAddress);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Debug, "RebootNode({0})", ipAddress);
             Stopwatch sw = Stopwatch.StartNew();
             // result starts as OK so that only errors added by the lookup, the reboot or the catch
             // block turn it into a failure.
@@ -95,7 +95,7 @@ namespace BELROBEX.InventoryManager
             // The stopwatch is stopped after the try/catch, so the logged time also covers failed
             // calls and exceptions.
             sw.Stop();
-            Logging.Write(KnownTracer.InventoryManager, TracingLevel.MethodCall, "RebootNode finished : result = {0} (time in method: {1})", result, sw.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "RebootNode finished : result = {0} (time in method: {1})", result, sw.ElapsedMilliseconds);
         }
         #endregion
     }

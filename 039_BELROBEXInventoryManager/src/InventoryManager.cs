@@ -436,7 +436,7 @@ namespace BELROBEX.InventoryManager
             }
 
             this.guid = Guid.NewGuid();
-            Logging.Write(KnownTracer.InventoryManager, TracingLevel.INFORMATION, "Constructing InventoryManager with id {0} and Guid {1}.", this.id, this.guid);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Constructing InventoryManager with id {0} and Guid {1}.", this.id, this.guid);
 
             this.linqMonitor.IsActive = false;
             AppConfig appConfig = AppConfig.Load();
@@ -445,7 +445,7 @@ namespace BELROBEX.InventoryManager
             if (appConfig.GetAppSetting("DbMonitor") == "True")
             {
                 this.linqMonitor.IsActive = true;
-                Logging.Write(KnownTracer.InventoryManager, TracingLevel.DEBUG, "IM: DbMonitor activated");
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Debug, "IM: DbMonitor activated");
             }
 
             List<string> oids = new List<string> { "1.3.6.1.2.1.2.2.1." }; // interfaces
@@ -578,7 +578,7 @@ namespace BELROBEX.InventoryManager
             catch (Exception e)
             {
                 // A failure is only logged; startup continues without the firewall rule.
-                Logging.Write(KnownTracer.InventoryManager, TracingLevel.FAILURE, "AddFirewallRules failed : {0}", e);
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Error, "AddFirewallRules failed : {0}", e);
             }
         }
 
@@ -598,7 +598,7 @@ namespace BELROBEX.InventoryManager
             // instance.
             if (this.id != -1)
             {
-                Logging.Write(KnownTracer.InventoryManager, TracingLevel.INFORMATION, "Reading settings for IM (id:{0})", this.Id);
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Reading settings for IM (id:{0})", this.Id);
 
                 // A process-wide value: every instance that reads settings overwrites it. The
                 // default of 540000 is nine times the 60000 used for the entry point poll
@@ -630,23 +630,23 @@ namespace BELROBEX.InventoryManager
 
             // Logged even when no settings were read, so the log then shows 0 or values left over
             // from an earlier instance.
-            Logging.Write(KnownTracer.InventoryManager, TracingLevel.INFORMATION, "Lock time-out = {0}", DEFINES.LOCK_TIMEOUT);
-            Logging.Write(KnownTracer.InventoryManager, TracingLevel.INFORMATION, "Snmp socket time-out = {0}", snmpSocketTimeout);
-            Logging.Write(KnownTracer.InventoryManager, TracingLevel.INFORMATION, "Number of send retries = {0}", numberOfSendRetries);
-            Logging.Write(KnownTracer.InventoryManager, TracingLevel.INFORMATION, "Snmp send interval = {0}", snmpSendInterval);
-            Logging.Write(KnownTracer.InventoryManager, TracingLevel.INFORMATION, "Node disappeared timeout = {0}", nodeDisappearedTimeout);
-            Logging.Write(KnownTracer.InventoryManager, TracingLevel.INFORMATION, "Entrypoint poll interval = {0}", entryPointPollInterval);
-            Logging.Write(KnownTracer.InventoryManager, TracingLevel.INFORMATION, "Ping interval = {0}", pingInterval);
-            Logging.Write(KnownTracer.InventoryManager, TracingLevel.INFORMATION, "Version update interval = {0}", versionUpdateInterval);
-            Logging.Write(KnownTracer.InventoryManager, TracingLevel.INFORMATION, "Upgrade progress interval = {0}", upgradeProgressInterval);
-            Logging.Write(KnownTracer.InventoryManager, TracingLevel.INFORMATION, "Dcn reconfiguration timeout = {0}", dcnReconfigurationTimeout);
-            Logging.Write(KnownTracer.InventoryManager, TracingLevel.INFORMATION, "Ftp directory firmware images = {0}", ftpDirectoryFirmwareImages);
-            Logging.Write(KnownTracer.InventoryManager, TracingLevel.INFORMATION, "Commit node delay = {0}", commitNodeDelay);
-            Logging.Write(KnownTracer.InventoryManager, TracingLevel.INFORMATION, "Commit default delay = {0}", commitDefaultDelay);
-            Logging.Write(KnownTracer.InventoryManager, TracingLevel.INFORMATION, "Ops command handler timeout = {0}", opsCommandHandlerTimeout);
-            Logging.Write(KnownTracer.InventoryManager, TracingLevel.INFORMATION, "Version validation policy = {0}", downloadSettings.VersionValidationPolicy);
-            Logging.Write(KnownTracer.InventoryManager, TracingLevel.INFORMATION, "Raise alarm when version conflict = {0}", downloadSettings.RaiseAlarmWhenVersionConflict);
-            Logging.Write(KnownTracer.InventoryManager, TracingLevel.INFORMATION, "Ftp directory for firmware images = {0}", ftpDirectoryFirmwareImages);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Lock time-out = {0}", DEFINES.LOCK_TIMEOUT);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Snmp socket time-out = {0}", snmpSocketTimeout);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Number of send retries = {0}", numberOfSendRetries);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Snmp send interval = {0}", snmpSendInterval);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Node disappeared timeout = {0}", nodeDisappearedTimeout);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Entrypoint poll interval = {0}", entryPointPollInterval);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Ping interval = {0}", pingInterval);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Version update interval = {0}", versionUpdateInterval);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Upgrade progress interval = {0}", upgradeProgressInterval);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Dcn reconfiguration timeout = {0}", dcnReconfigurationTimeout);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Ftp directory firmware images = {0}", ftpDirectoryFirmwareImages);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Commit node delay = {0}", commitNodeDelay);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Commit default delay = {0}", commitDefaultDelay);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Ops command handler timeout = {0}", opsCommandHandlerTimeout);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Version validation policy = {0}", downloadSettings.VersionValidationPolicy);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Raise alarm when version conflict = {0}", downloadSettings.RaiseAlarmWhenVersionConflict);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Ftp directory for firmware images = {0}", ftpDirectoryFirmwareImages);
         }
 
         private void InitLogServer()
@@ -656,7 +656,7 @@ namespace BELROBEX.InventoryManager
             if (dbLogServer != null)
             {
                 logServer = new WCFLogServerClient(dbLogServer.Comp_WCF_ClientEndPointName);
-                Logging.Write(KnownTracer.InventoryManager, TracingLevel.INFORMATION, "Connecting log-server.");
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Connecting log-server.");
                 
                 // There is no retry limit: this loop pings every 50 ms until the log server
                 // answers. The server is handed to LogHelper only after it has replied.
@@ -667,13 +667,13 @@ namespace BELROBEX.InventoryManager
                 }
                 while (!result.Success);
                 
-                Logging.Write(KnownTracer.InventoryManager, TracingLevel.INFORMATION, "Connected log-server.");
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Connected log-server.");
 
                 LogHelper.LogClient = this.logServer;
             }
             else
             {
-                Logging.Write(KnownTracer.InventoryManager, TracingLevel.FAILURE, "No log-server configured.");
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Error, "No log-server configured.");
             }
         }
 
@@ -687,7 +687,7 @@ namespace BELROBEX.InventoryManager
                 // the container again, so this call is relied on to leave an instance built with
                 // this endpoint name in the container.
                 IoContainer.Container.GetInstanceOf<IWCFAlarmServer>(new Dictionary<string, object>() { { "endpointName", dbAlarmServer.Comp_WCF_ClientEndPointName } });
-                Logging.Write(KnownTracer.InventoryManager, TracingLevel.INFORMATION, "Connecting alarm-server.");
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Connecting alarm-server.");
                 
                 do
                 {
@@ -696,19 +696,19 @@ namespace BELROBEX.InventoryManager
                 }
                 while (!result.Success);
 
-                Logging.Write(KnownTracer.InventoryManager, TracingLevel.INFORMATION, "Connected alarm-server.");
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Connected alarm-server.");
                 
                 //Register as alarm raiser at AlarmServer
                 this.AlarmServer.RegisterAlarmRaiser(this.Id, this.trustedCookie, out result);
                 // A failed registration is only logged; startup continues.
                 if (!result.Success)
                 {
-                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.FAILURE, "Registration with alarm-server failed : {0}", result);
+                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.Error, "Registration with alarm-server failed : {0}", result);
                 }
             }
             else
             {
-                Logging.Write(KnownTracer.InventoryManager, TracingLevel.FAILURE, "No alarm-server configured.");
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Error, "No alarm-server configured.");
             }
         }
 
@@ -717,7 +717,7 @@ namespace BELROBEX.InventoryManager
             // Endpoint configuration names for the user manager and the FTP server are fixed,
             // unlike the log and alarm servers, whose names come from the database.
             this.umServer = new WCFUserManagementClient("WCFUserManagementClientConfig");
-            Logging.Write(KnownTracer.InventoryManager, TracingLevel.INFORMATION, "Connecting user manager.");
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Connecting user manager.");
             MethodResult result;
             do
             {
@@ -725,13 +725,13 @@ namespace BELROBEX.InventoryManager
                 Thread.Sleep(50);
             }
             while (!result.Success);
-            Logging.Write(KnownTracer.InventoryManager, TracingLevel.INFORMATION, "Connected user manager.");
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Connected user manager.");
         }
 
         private void InitFtpServer()
         {
             this.ftpServer = new WCFFTPServerClient("WCFFtpServerClientConfig");
-            Logging.Write(KnownTracer.InventoryManager, TracingLevel.INFORMATION, "Connecting ftp server.");
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Connecting ftp server.");
             MethodResult result;
             do
             {
@@ -739,7 +739,7 @@ namespace BELROBEX.InventoryManager
                 Thread.Sleep(50);
             }
             while (!result.Success);
-            Logging.Write(KnownTracer.InventoryManager, TracingLevel.INFORMATION, "Connected ftp server.");
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Connected ftp server.");
         }
 
         private void StubElementManagers(Dictionary<int, IWCFElementManager> elementManagers)
@@ -841,7 +841,7 @@ namespace BELROBEX.InventoryManager
 
         public override void GetCreateEntryPointParameters(out List<string> possibleIpAddresses, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.InventoryManager, TracingLevel.INFORMATION, "GetCreateEntryPointParameters()");
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "GetCreateEntryPointParameters()");
             Stopwatch timer = Stopwatch.StartNew();
             result = new MethodResult();
             possibleIpAddresses = new List<string>();
@@ -903,14 +903,14 @@ namespace BELROBEX.InventoryManager
             }
 
             timer.Stop();
-            Logging.Write(KnownTracer.InventoryManager, TracingLevel.INFORMATION, @"GetCreateEntryPointParameters finished : result = {0} (time in method: {1})", result, timer.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, @"GetCreateEntryPointParameters finished : result = {0} (time in method: {1})", result, timer.ElapsedMilliseconds);
         }
 
         public override string DetectSubnetRange(string ipAddress, string gateway, bool useSNMPv2, string snmpCommunity, string snmpUser, string snmpAuthPassword, string snmpPrivPassword, Cookie cookie, out MethodResult result)
         {
             // Community and passwords are logged as *** so SNMP secrets never reach the log; keep
             // any new argument that carries a secret masked the same way.
-            Logging.Write(KnownTracer.InventoryManager, TracingLevel.INFORMATION, @"DetectSubnetRange({0},{1},{2},{3},{4},{5})", ipAddress, useSNMPv2, "***", snmpUser, "***", "***");
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, @"DetectSubnetRange({0},{1},{2},{3},{4},{5})", ipAddress, useSNMPv2, "***", snmpUser, "***", "***");
             Stopwatch timer = Stopwatch.StartNew();
             result = new MethodResult();
             string subnetRange = null;
@@ -996,7 +996,7 @@ namespace BELROBEX.InventoryManager
             }
 
             timer.Stop();
-            Logging.Write(KnownTracer.InventoryManager, TracingLevel.INFORMATION, @"DetectSubnetRange finished : result = {0} (time in method: {1})", result, timer.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, @"DetectSubnetRange finished : result = {0} (time in method: {1})", result, timer.ElapsedMilliseconds);
 
             return subnetRange;
         }

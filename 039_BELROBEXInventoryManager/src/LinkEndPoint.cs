@@ -81,7 +81,7 @@ namespace BELROBEX.InventoryManager
 
             var result = MethodResult.OK;
             ((INetworkElement)card).AddToChildren(this, ref result);
-            Logging.Write(KnownTracer.IM, TracingLevel.INFO, "Detected LinkEndPoint {0}", this.GetElementAddress());
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Detected LinkEndPoint {0}", this.GetElementAddress());
         }
 
         protected override void Dispose(bool disposing)
@@ -90,7 +90,7 @@ namespace BELROBEX.InventoryManager
             {
                 if (disposing)
                 {
-                    Logging.Write(KnownTracer.IM, TracingLevel.DEBUG, "Disposing LinkEndPoint {0}", this.GetElementAddress());
+                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.Debug, "Disposing LinkEndPoint {0}", this.GetElementAddress());
                     if (this.cablingFaultAlarmState != null)
                     {
                         this.cablingFaultAlarmState.Clear();
@@ -147,7 +147,7 @@ namespace BELROBEX.InventoryManager
         {
             if (this.IsDisposed)
             {
-                Logging.Write(KnownTracer.IM, TracingLevel.DEBUG, $"Trap received on disposed object {this.GetElementAddress()}... Ignoring.");
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Debug, $"Trap received on disposed object {this.GetElementAddress()}... Ignoring.");
                 return;
             }
             NeighbourState.Values state = this.NeighbourState;
@@ -387,13 +387,13 @@ namespace BELROBEX.InventoryManager
                         // zero here, under the same lock the writers use.
                         if (this.ExpectedNeighbourId != 0 && this.ExpectedNeighbourLinkId == 0)
                         {
-                            Logging.Write(KnownTracer.IM, TracingLevel.TRACE, $"Linkendpoint {this.GetElementAddress()}: Clearing ExpectedNeighbourId because NeighbourLinkId=0.");
+                            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Debug, $"Linkendpoint {this.GetElementAddress()}: Clearing ExpectedNeighbourId because NeighbourLinkId=0.");
                             this.SetPropertyValue<ExpectedNeighbourId, int>(0, SetTo.Expected, ref methodResult, false);
                         }
 
                         if (this.ExpectedNeighbourLinkId != 0 && this.ExpectedNeighbourId == 0)
                         {
-                            Logging.Write(KnownTracer.IM, TracingLevel.TRACE, $"Linkendpoint {this.GetElementAddress()}: Clearing ExpectedNeighbourLinkId because NeighbourId=0.");
+                            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Debug, $"Linkendpoint {this.GetElementAddress()}: Clearing ExpectedNeighbourLinkId because NeighbourId=0.");
                             this.SetPropertyValue<ExpectedNeighbourLinkId, int>(0, SetTo.Expected, ref methodResult, false);
                         }
                     }
@@ -452,7 +452,7 @@ namespace BELROBEX.InventoryManager
                         }
                         else
                         {
-                            Logging.Write(KnownTracer.IM, TracingLevel.WARN, $"Read deployment ip of Node {node} via Node {thisNode.Id} ({this.IpAddress}) failed. Result={result}");
+                            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Warning, $"Read deployment ip of Node {node} via Node {thisNode.Id} ({this.IpAddress}) failed. Result={result}");
                         }
                     }
                     else
@@ -470,7 +470,7 @@ namespace BELROBEX.InventoryManager
                         // removed first, so at most one link is stored per endpoint.
                         if (oldLinkTuple != null && !newLinkTuple.Equals(oldLinkTuple) && this.RemoveLink(oldLinkTuple))
                         {
-                            Logging.Write(KnownTracer.IM, TracingLevel.INFO, $"Removed link {oldLinkTuple}, because {newLinkTuple} was discovered on LinkEndpoint {this.GetElementAddress()}.");
+                            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, $"Removed link {oldLinkTuple}, because {newLinkTuple} was discovered on LinkEndpoint {this.GetElementAddress()}.");
                         }
 
                         var sendNewLinkNotification = false;
@@ -497,7 +497,7 @@ namespace BELROBEX.InventoryManager
                                     newLinkDiscoveredInDatabase = true;
                                     if (otherEndPoint.RemoveLink(otherEndPointLinkTuple))
                                     {
-                                        Logging.Write(KnownTracer.IM, TracingLevel.INFO, $"Removed link {otherEndPointLinkTuple}, because {newLinkTuple} was discovered on LinkEndpoint {otherEndPoint.GetElementAddress()} via {GetElementAddress()}.");
+                                        Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, $"Removed link {otherEndPointLinkTuple}, because {newLinkTuple} was discovered on LinkEndpoint {otherEndPoint.GetElementAddress()} via {GetElementAddress()}.");
                                     }
                                 }
                             }
@@ -505,7 +505,7 @@ namespace BELROBEX.InventoryManager
 
                         if (sendNewLinkNotification)
                         {
-                            Logging.Write(KnownTracer.IM, TracingLevel.INFO, $"Detected link {newLinkTuple} on {GetElementAddress()}, newLink={newLinkDiscoveredInDatabase}.");
+                            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, $"Detected link {newLinkTuple} on {GetElementAddress()}, newLink={newLinkDiscoveredInDatabase}.");
                             if (newLinkDiscoveredInDatabase)
                             {
                                 base.ModelNotifier.RaiseLinkAdded(newLinkTuple);
@@ -545,7 +545,7 @@ namespace BELROBEX.InventoryManager
                         var oldLinkTuple = this.MyLink;
                         if (this.RemoveLink(oldLinkTuple))
                         {
-                            Logging.Write(KnownTracer.IM, TracingLevel.INFO, $"Removed link {oldLinkTuple}, because no neighbour was discovered on LinkEndpoint {this.GetElementAddress()}.");
+                            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, $"Removed link {oldLinkTuple}, because no neighbour was discovered on LinkEndpoint {this.GetElementAddress()}.");
                         }
                     }
                 }
@@ -607,7 +607,7 @@ namespace BELROBEX.InventoryManager
                 }
                 if (connectedNode.NodeIdentifier != "" && connectedNode.NodeIdentifier != this.NodeIdentifier)
                 {
-                    Logging.Write(KnownTracer.IM, TracingLevel.WARN, "Two different nodes {0}, {1} with the same nodenumber {2} detected.", connectedNode.NodeIdentifier, this.NodeIdentifier, this.NeighbourId);
+                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.Warning, "Two different nodes {0}, {1} with the same nodenumber {2} detected.", connectedNode.NodeIdentifier, this.NodeIdentifier, this.NeighbourId);
                     this.duplicateNodeNumberAlarmState.Raise(this.NeighbourId.ToString());
                 }
                 else
@@ -635,7 +635,7 @@ namespace BELROBEX.InventoryManager
             // the state it computes already includes them.
             if (this.entryPoint.EntryPointStateHelper.NotifyChildrenStateChange(sourceNode, neighbourNode))
             {
-                Logging.Write(KnownTracer.IM, TracingLevel.INFO,
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                     $"EntryPoint {this.entryPoint} state change to {this.entryPoint.MyPollState} because Clear Approvement on {sourceNode} and {neighbourNode}");
             }
 

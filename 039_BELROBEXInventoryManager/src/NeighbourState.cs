@@ -44,7 +44,7 @@ namespace BELROBEX.InventoryManager
             // Must go through the entry point because state colour propagates upward from the
             // nodes; the log is written only when the entry point's state actually changed.
             if (ep.EntryPointStateHelper.NotifyChildrenStateChange(nodes))
-                Logging.Write(KnownTracer.INVT, TracingLevel.INFO, String.Format("EntryPoint {0} state change to {1} because Neighbour State Changed to {2} on {3}", ep, ep.MyPollState, (NeighbourState.Values)newValue, endpoint));
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, String.Format("EntryPoint {0} state change to {1} because Neighbour State Changed to {2} on {3}", ep, ep.MyPollState, (NeighbourState.Values)newValue, endpoint));
 
             // Called last so listeners see the updated node and entry point states.
             endpoint.NotifyNeighbourStateChanged();
@@ -80,7 +80,7 @@ namespace BELROBEX.InventoryManager
         /// <param name="oldValue"></param>
         private void PostUpdateSnmpValueAction(NeighbourState.Values newMeasuredValue, NeighbourState.Values oldValue)
         {
-            Logging.Write(KnownTracer.INVT, TracingLevel.INFO, String.Format("NeighbourState trap received for {0}: {1} -> {2}", ParentElement.GetElementAddress(), oldValue, newMeasuredValue));
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, String.Format("NeighbourState trap received for {0}: {1} -> {2}", ParentElement.GetElementAddress(), oldValue, newMeasuredValue));
             (Parent as ISNMPElement).NotifyTrapReceived(ParentElement, ParentElement);
         }
     }

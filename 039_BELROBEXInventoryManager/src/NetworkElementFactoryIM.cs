@@ -56,7 +56,7 @@ namespace BELROBEX.InventoryManager
             }
             catch (System.Exception ex)
             {
-                Logging.Write(KnownTracer.COMMON, TracingLevel.ERROR, "CreateNetworkElement failed " + ex);
+                Logging.Write(KnownTracer.Common, TracingLevel.Error, "CreateNetworkElement failed " + ex);
                 result.AddErrorCode(new CommonMethodResult(CommonErrorCode.NETWORK_ELEMENT_FACTORY_CANNOT_CREATE_TYPE, new object[] { data.Type }));
             }
         }

@@ -118,7 +118,7 @@ namespace BELROBEX.InventoryManager
                     }
                 }
 
-                Logging.Write(KnownTracer.InventoryManager, TracingLevel.LOW, "Detected node {0}", GetElementAddress().ToString());
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Detected node {0}", GetElementAddress().ToString());
                 var cts = new CancellationTokenSource();
                 if (parentEntryPoint.IsPolling)
                 {
@@ -129,7 +129,7 @@ namespace BELROBEX.InventoryManager
             }
             else
             {
-                Logging.Write(KnownTracer.InventoryManager, TracingLevel.MEDIUM, string.Format("Newly detected node {0} not added to parent: {1}",
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Warning, string.Format("Newly detected node {0} not added to parent: {1}",
                     GetElementAddress(), localresult));
             }
         }
@@ -148,14 +148,14 @@ namespace BELROBEX.InventoryManager
                 if (disposing)
                 {
                     Address nodeAddress = GetElementAddress();
-                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.LOW, "Dispose node {0}", nodeAddress);
+                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Dispose node {0}", nodeAddress);
 
                     foreach (var lep in GetAllChildrenOfType<ILinkEndPoint>())
                     {
                         LinkAddress link = lep.MyLink;
                         if (lep.RemoveLink(link))
                         {
-                            Logging.Write(KnownTracer.InventoryManager, TracingLevel.NONE,
+                            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                                 $"Removed link {link}, because node {nodeAddress} is being disposed.");
                         }
                         lep.Dispose();
@@ -342,7 +342,7 @@ namespace BELROBEX.InventoryManager
                 }
                 catch (Exception)
                 {
-                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.HIGH, "MeasureInterfaceCards failed : probably OTN-XTRAN-IFCMGR-MIB not running on node");
+                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.Error, "MeasureInterfaceCards failed : probably OTN-XTRAN-IFCMGR-MIB not running on node");
                 }
 
                 // Returning here skips the removal loop at the end, so a partial read never
@@ -376,12 +376,12 @@ namespace BELROBEX.InventoryManager
                         AddToChildren(child, ref localResult);
                         if (localResult.Success)
                         {
-                            Logging.Write(KnownTracer.InventoryManager, TracingLevel.LOW,
+                            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                                 "Detected IFC {0}", child.GetElementAddress().ToString());
                         }
                         else
                         {
-                            Logging.Write(KnownTracer.InventoryManager, TracingLevel.HIGH,
+                            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                                 "Detected IFC{0} on {1}, result={2}", i, GetElementAddress(), localResult);
                         }
                         // A newly added card starts in Validating before its first update.
@@ -414,7 +414,7 @@ namespace BELROBEX.InventoryManager
             {
                 Address cardAddress = removedCard.GetElementAddress();
                 List<ILinkEndPoint> lepInCard = removedCard.GetAllChildrenOfType<ILinkEndPoint>().ToList();
-                Logging.Write(KnownTracer.InventoryManager, TracingLevel.LOW,
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                     $"Undetected IFC {cardAddress}, removing {lepInCard.Count} endpoints");
 
                 foreach (ILinkEndPoint lep in lepInCard)
@@ -422,7 +422,7 @@ namespace BELROBEX.InventoryManager
                     LinkAddress link = lep.MyLink;
                     if (lep.RemoveLink(link))
                     {
-                        Logging.Write(KnownTracer.InventoryManager, TracingLevel.LOW,
+                        Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                             $"Removed link {link}, because card {cardAddress} is no longer measured.");
                     }
                     lep.Dispose();
@@ -494,12 +494,12 @@ namespace BELROBEX.InventoryManager
                         AddToChildren(child, ref localResult);
                         if (localResult.Success)
                         {
-                            Logging.Write(KnownTracer.InventoryManager, TracingLevel.LOW,
+                            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                                 "Detected extension card {0}", child.GetElementAddress().ToString());
                         }
                         else
                         {
-                            Logging.Write(KnownTracer.InventoryManager, TracingLevel.HIGH,
+                            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                                 "Detected extension card on {0}, result={1}", GetElementAddress(), localResult);
                         }
                         child.Update(token, ref result);
@@ -525,7 +525,7 @@ namespace BELROBEX.InventoryManager
                 localResult.Clear();
                 L3ExtensionCardMeasuredModel lostExtensionCard = GetChildById<L3ExtensionCardMeasuredModel>(l3ExtensionCardId, ref localResult);                
                 RemoveFromChildren(lostExtensionCard, ref localResult);
-                Logging.Write(KnownTracer.InventoryManager, TracingLevel.LOW,
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                     "Undetected extension card {0}", lostExtensionCard.GetElementAddress().ToString());
             }
         }
@@ -591,14 +591,14 @@ namespace BELROBEX.InventoryManager
             var selfAddress = GetElementAddress();
             foreach (LinkEndPoint lep in existingLinkEndPoints)
             {
-                Logging.Write(KnownTracer.InventoryManager, TracingLevel.LOW,
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                     "Undetected LinkEndPoint {0}", lep.GetElementAddress().ToString());
                 localResult.Clear();
 
                 LinkAddress link = lep.MyLink;
                 if (lep.RemoveLink(link))
                 {
-                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.LOW,
+                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                         $"Removed link {link}, because linkendpoint is no longer measured for node {selfAddress}.");
                 }
                 lep.Dispose();
@@ -645,13 +645,13 @@ namespace BELROBEX.InventoryManager
                 AddToChildren(child, ref localResult);
                 if (localResult.Success)
                 {
-                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.LOW,
+                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                         "Detected CSM1 {0}", 
                         child.GetElementAddress().ToString());
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.HIGH,
+                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                         "Detected CSM1 on {0}, result={1}", 
                         GetElementAddress(), localResult);
                 }
@@ -659,7 +659,7 @@ namespace BELROBEX.InventoryManager
             }
             else if ((int)CSMMeasuredModel.CardPresentState.Value.NOT_PRESENT == csm1Status && csm1 != null)
             {
-                Logging.Write(KnownTracer.InventoryManager, TracingLevel.LOW,
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                     "Undetected CSM1 {0}", csm1.GetElementAddress().ToString());
                 // The card is only detached here, not disposed.
                 RemoveFromChildren(csm1, ref localResult);
@@ -686,13 +686,13 @@ namespace BELROBEX.InventoryManager
                 AddToChildren(child, ref localResult);
                 if (localResult.Success)
                 {
-                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.LOW,
+                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                         "Detected CSM2 {0}", 
                         child.GetElementAddress().ToString());
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.HIGH,
+                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                         "Detected CSM2 on {0}, result={1}", 
                         GetElementAddress(), localResult);
                 }
@@ -700,7 +700,7 @@ namespace BELROBEX.InventoryManager
             }
             else if ((int)CSMMeasuredModel.CardPresentState.Value.NOT_PRESENT == csm2Status && csm2 != null)
             {
-                Logging.Write(KnownTracer.InventoryManager, TracingLevel.LOW,
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                     "Undetected CSM2 {0}", csm2.GetElementAddress().ToString());
                 RemoveFromChildren(csm2, ref localResult); 
             }
@@ -750,13 +750,13 @@ namespace BELROBEX.InventoryManager
                     AddToChildren(nsm, ref localResult);
                     if (localResult.Success)
                     {
-                        Logging.Write(KnownTracer.InventoryManager, TracingLevel.LOW,
+                        Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                             "Detected NSM {0}", 
                             nsm.GetElementAddress().ToString());
                     }
                     else
                     {
-                        Logging.Write(KnownTracer.InventoryManager, TracingLevel.HIGH,
+                        Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                             "Detected NSM on {0}, result={1}", 
                             GetElementAddress(), localResult);
                     }
@@ -765,7 +765,7 @@ namespace BELROBEX.InventoryManager
             }
             else if (!nsmReachable && localNsm != null)
             {
-                Logging.Write(KnownTracer.InventoryManager, TracingLevel.LOW,
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                     "Undetected NSM {0}", localNsm.GetElementAddress().ToString());
                 RemoveFromChildren(localNsm, ref localResult);
             }
@@ -810,13 +810,13 @@ namespace BELROBEX.InventoryManager
                     AddToChildren(psu, ref localResult);
                     if (localResult.Success)
                     {
-                        Logging.Write(KnownTracer.InventoryManager, TracingLevel.LOW,
+                        Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                             "Detected PSU1 {0}", 
                             psu.GetElementAddress().ToString());
                     }
                     else
                     {
-                        Logging.Write(KnownTracer.InventoryManager, TracingLevel.HIGH,
+                        Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                             "Detected PSU1 on {0}, result={1}", 
                             GetElementAddress(), localResult);
                     }
@@ -830,7 +830,7 @@ namespace BELROBEX.InventoryManager
             }
             else if (powerSupply1Present == (int)PSUMeasuredModel.PowerSupplyState.Value.NOT_PRESENT && psu1 != null)
             {
-                Logging.Write(KnownTracer.InventoryManager, TracingLevel.LOW,
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                     "Undetected PSU1 {0}", psu1.GetElementAddress().ToString());
                 RemoveFromChildren(psu1, ref localResult);
             }
@@ -848,13 +848,13 @@ namespace BELROBEX.InventoryManager
                     AddToChildren(psu, ref localResult);
                     if (localResult.Success)
                     {
-                        Logging.Write(KnownTracer.InventoryManager, TracingLevel.LOW,
+                        Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                             "Detected PSU2 {0}", 
                             psu.GetElementAddress().ToString());
                     }
                     else
                     {
-                        Logging.Write(KnownTracer.InventoryManager, TracingLevel.HIGH,
+                        Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                             "Detected PSU2 on {0}, result={1}", 
                             GetElementAddress(), localResult);
                     }
@@ -863,7 +863,7 @@ namespace BELROBEX.InventoryManager
             }
             else if (powerSupply2Present == (int)PSUMeasuredModel.PowerSupplyState.Value.NOT_PRESENT && psu2 != null)
             {
-                Logging.Write(KnownTracer.InventoryManager, TracingLevel.LOW,
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                     "Undetected PSU2 {0}", psu2.GetElementAddress().ToString());
                 RemoveFromChildren(psu2, ref localResult);
             }
@@ -911,7 +911,7 @@ namespace BELROBEX.InventoryManager
                 Information<int> nodeState = (Information<int>)GetProperty(typeof(NodeConnectionState).Name);
                 if (nodeState.Value != (int)value)
                 {
-                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.NONE,
+                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                         $"ConnectionState({this}) ConnectionState change {(NodeConnectionState.Values)nodeState.Value} -> {value}");
                     nodeState.Value = (int)value;
                     UpdateAlarmState();
@@ -1109,7 +1109,7 @@ namespace BELROBEX.InventoryManager
                     else if (localResult.Contains(ErrorDomain.INVENTORYMANGER, ErrorCode.MM_NOT_CONNECTED)
                              && ConnectionState != NodeConnectionState.Values.Disconnected)
                     {
-                        Logging.Write(KnownTracer.InventoryManager, TracingLevel.LOW,
+                        Logging.Write(KnownTracer.InventoryManager, TracingLevel.Warning,
                             $"Set node {GetElementAddress()} as disappeared, because check connection was not successful: {localResult}");
                         ConnectionState = NodeConnectionState.Values.Discovered;
                     }
@@ -1125,7 +1125,7 @@ namespace BELROBEX.InventoryManager
                     }
 
                     timer.Stop();
-                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.NONE,
+                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                         $"MeasureNode({IpAddress}={GetElementAddress()}) done in {timer.Elapsed}s.");
                 }
             }
@@ -1157,7 +1157,7 @@ namespace BELROBEX.InventoryManager
                         if (ConnectionState != NodeConnectionState.Values.Disconnected &&
                             (Parent as IEntryPoint).EntryPointStateHelper.NotifyChildrenStateChange(this))
                         {
-                            Logging.Write(KnownTracer.InventoryManager, TracingLevel.LOW,
+                            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                                 $"EntryPoint {Parent} state change to {((IEntryPoint)Parent).MyPollState} because Node Connection State Changed on {this}");
                         }
                     }
@@ -1203,7 +1203,7 @@ namespace BELROBEX.InventoryManager
                             // mismatch error, which makes CheckConnection stop retrying.
                             if (Id != id)
                             {
-                                Logging.Write(KnownTracer.InventoryManager, TracingLevel.NONE,
+                                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Warning,
                                     $"Pinging wrong node : expected id={Id}, pinged id={id}");
                                 result.AddErrorCode(new IMMethodResult(ErrorCode.IM_SNMP_NODE_ID_MISMATCH, id, Id));
                                 return;
@@ -1215,12 +1215,12 @@ namespace BELROBEX.InventoryManager
                             LastKnownAuthPass = Encryption.GetEncryptedPassword(SecurityParameters.SNMPAuthPassword);
                             LastKnownPrivPass = Encryption.GetEncryptedPassword(SecurityParameters.SNMPPrivPassword);
 
-                            Logging.Write(KnownTracer.InventoryManager, TracingLevel.NONE,
+                            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                                 $"Pinging node {Name} ({ipAddress}) success");
                         }
                         else
                         {
-                            Logging.Write(KnownTracer.InventoryManager, TracingLevel.HIGH,
+                            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Error,
                                 $"Pinging node {Name} ({ipAddress}) failed");
                         }
 
@@ -1252,7 +1252,7 @@ namespace BELROBEX.InventoryManager
             if (result.Success)
             {
                 snmpPasswordAlarmState.Raise();
-                Logging.Write(KnownTracer.InventoryManager, TracingLevel.HIGH,
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Warning,
                     $"Node {Name} ({ipAddress}) has a default SNMP security configuration. Apply network security parameters to node.");
             }
             else
@@ -1261,7 +1261,7 @@ namespace BELROBEX.InventoryManager
                 if (result.Success)
                 {
                     snmpPasswordAlarmState.Raise();
-                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.HIGH,
+                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.Warning,
                         $"Node {Name} ({ipAddress}) has old SNMP passwords. Apply network security parameters to node.");
                 }
                 else
@@ -1270,7 +1270,7 @@ namespace BELROBEX.InventoryManager
                     if (result.Success)
                     {
                         snmpDESUserAlarmState.Raise();
-                        Logging.Write(KnownTracer.InventoryManager, TracingLevel.HIGH,
+                        Logging.Write(KnownTracer.InventoryManager, TracingLevel.Warning,
                             $"Node {Name} ({ipAddress}) has old DES SNMP passwords. Upgrade node firmware.");
                     }
                     else
@@ -1280,13 +1280,13 @@ namespace BELROBEX.InventoryManager
                         if (result.Success)
                         {
                             snmpDESUserAlarmState.Raise();
-                            Logging.Write(KnownTracer.InventoryManager, TracingLevel.HIGH,
+                            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Warning,
                                 $"Node {Name} ({ipAddress}) has default DES SNMP passwords. Upgrade node firmware.");
                         }
                         else
                         {
                             snmpUnknownPasswordAlarmState.Raise();
-                            Logging.Write(KnownTracer.InventoryManager, TracingLevel.HIGH,
+                            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Warning,
                                 $"Node {Name} ({IpAddress}) has an unknown SNMP security configuration. Clear node.");
                         }
                     }
@@ -1318,7 +1318,7 @@ namespace BELROBEX.InventoryManager
             ConnectionState = NodeConnectionState.Values.Connecting;
             if (((IEntryPoint)Parent).EntryPointStateHelper.NotifyChildrenStateChange(this))
             {
-                Logging.Write(KnownTracer.InventoryManager, TracingLevel.LOW, $"EntryPoint {Parent} state change to {((IEntryPoint)Parent).MyPollState} because Save DCN on node {this}");
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, $"EntryPoint {Parent} state change to {((IEntryPoint)Parent).MyPollState} because Save DCN on node {this}");
             }
         }
 
@@ -1334,7 +1334,7 @@ namespace BELROBEX.InventoryManager
             if (DeploymentIpAddress.Equals(nodeIp.ToString()))
                 return false;
 
-            Logging.Write(KnownTracer.InventoryManager, TracingLevel.LOW, $"Change Deployment IP for node {GetElementAddress()}: {DeploymentIpAddress} --> {nodeIp}");
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, $"Change Deployment IP for node {GetElementAddress()}: {DeploymentIpAddress} --> {nodeIp}");
             lock (SnmpManager)
             {
                 var dcnIpAddrPropertySNMP = new DcnNodeMainIpAddressSNMP();
@@ -1377,7 +1377,7 @@ namespace BELROBEX.InventoryManager
             ILinkEndPoint lep = GetLinkToNeighbourNode(neighbourNode);
             if (lep != null)
             {
-                Logging.Write(KnownTracer.InventoryManager, TracingLevel.LOW, $"Change Deployment IP for node {neighbourNode} via {GetElementAddress()}: {neighbourNode.DeploymentIpAddress} --> {nodeIp}");
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, $"Change Deployment IP for node {neighbourNode} via {GetElementAddress()}: {neighbourNode.DeploymentIpAddress} --> {nodeIp}");
                 lock (SnmpManager)
                 {
                     var dcnIpAddrPropertySNMP = new DcnNodeMainIpAddressSNMP();

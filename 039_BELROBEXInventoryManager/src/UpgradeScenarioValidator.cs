@@ -91,7 +91,7 @@ namespace BELROBEX.InventoryManager
         private bool IsValidUpgradeForCsm(IEnumerable<Address> networkElementsThatWillBeCommited, IfmFirmwareStatusInfo elementFirmwareStatusInfo, 
             Dictionary<Address, IfmFirmwareStatusInfo> cardElementUpgradeInfo, MethodResult result)
         {
-            Logging.Write(KnownTracer.FirmwareUpdate, TracingLevel.DEBUG, "FirmwareUpdate element {0} IsValidUpgradeForCsm info: {1}", elementFirmwareStatusInfo.ElementAddress, elementFirmwareStatusInfo.ToString());
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Debug, "FirmwareUpdate element {0} IsValidUpgradeForCsm info: {1}", elementFirmwareStatusInfo.ElementAddress, elementFirmwareStatusInfo.ToString());
             var newVersion = elementFirmwareStatusInfo.UpgradeVersion;
             var previousVersion = elementFirmwareStatusInfo.CurrentVersion;
 
@@ -99,7 +99,7 @@ namespace BELROBEX.InventoryManager
             // crossed.
             if (newVersion < elementFirmwareStatusInfo.CriticalVersion && elementFirmwareStatusInfo.CurrentVersion < elementFirmwareStatusInfo.CriticalVersion) // newversion and previous version < critical version
             {
-                Logging.Write(KnownTracer.FirmwareUpdate, TracingLevel.DEBUG, "FirmwareUpdate element {0} IsValidUpgradeForCsm  update allowed, new version and previous version < critical version", elementFirmwareStatusInfo.ElementAddress);
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Debug, "FirmwareUpdate element {0} IsValidUpgradeForCsm  update allowed, new version and previous version < critical version", elementFirmwareStatusInfo.ElementAddress);
                 return true;
             }
 
@@ -108,7 +108,7 @@ namespace BELROBEX.InventoryManager
             if (!(newVersion < elementFirmwareStatusInfo.CriticalVersion
                 && previousVersion >= elementFirmwareStatusInfo.CriticalVersion))
             {
-                Logging.Write(KnownTracer.FirmwareUpdate, TracingLevel.DEBUG, "FirmwareUpdate element {0} IsValidUpgradeForCsm  update allowed, no critical downgrade", elementFirmwareStatusInfo.ElementAddress);
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Debug, "FirmwareUpdate element {0} IsValidUpgradeForCsm  update allowed, no critical downgrade", elementFirmwareStatusInfo.ElementAddress);
                 return true;
             }
 
@@ -116,19 +116,19 @@ namespace BELROBEX.InventoryManager
             // at all.
             if (newVersion >= elementFirmwareStatusInfo.CriticalVersion || !cardElementUpgradeInfo.Any())
             {
-                Logging.Write(KnownTracer.FirmwareUpdate, TracingLevel.DEBUG, "FirmwareUpdate element {0} IsValidUpgradeForCsm  update allowed, new version >= critical version and no changes to IFMs", elementFirmwareStatusInfo.ElementAddress);
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Debug, "FirmwareUpdate element {0} IsValidUpgradeForCsm  update allowed, new version >= critical version and no changes to IFMs", elementFirmwareStatusInfo.ElementAddress);
                 return true;
             }
 
           
             if (newVersion < elementFirmwareStatusInfo.CriticalVersion)
             {
-                Logging.Write(KnownTracer.FirmwareUpdate, TracingLevel.DEBUG, "FirmwareUpdate element {0} IsValidUpgradeForCsm  new version < critical version", elementFirmwareStatusInfo.ElementAddress);
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Debug, "FirmwareUpdate element {0} IsValidUpgradeForCsm  new version < critical version", elementFirmwareStatusInfo.ElementAddress);
             }
 
             if (cardElementUpgradeInfo.Any()) // changes to IFMs
             {
-                Logging.Write(KnownTracer.FirmwareUpdate, TracingLevel.DEBUG, "FirmwareUpdate element {0} IsValidUpgradeForCsm changes to IFMs", elementFirmwareStatusInfo.ElementAddress);
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Debug, "FirmwareUpdate element {0} IsValidUpgradeForCsm changes to IFMs", elementFirmwareStatusInfo.ElementAddress);
             }
 
             // Instability counts only for cards already at or above the critical version, unlike
@@ -156,7 +156,7 @@ namespace BELROBEX.InventoryManager
                 foreach (var card in cardElementUpgradeInfo.Where(c => c.Value.CurrentVersion >= c.Value.CriticalVersion &&
                                                                           c.Value.TheUpgradeState == IfmFirmwareStatusInfo.UpgradeState.NoUpgradePlanned))
                 {
-                    Logging.Write(KnownTracer.FirmwareUpdate, TracingLevel.DEBUG, "FirmwareUpdate element {0} IsValidUpgradeForCsm problem with cards that have currentversion >= critical and are stable. info: {1}", elementFirmwareStatusInfo.ElementAddress, card.Value.ToString());
+                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.Debug, "FirmwareUpdate element {0} IsValidUpgradeForCsm problem with cards that have currentversion >= critical and are stable. info: {1}", elementFirmwareStatusInfo.ElementAddress, card.Value.ToString());
                 }
             }
 
@@ -164,7 +164,7 @@ namespace BELROBEX.InventoryManager
             {
                 foreach (var card in cardElementUpgradeInfo.Where(c => c.Value.CurrentVersion >= c.Value.CriticalVersion && !networkElementsThatWillBeCommited.Contains(c.Value.ElementAddress)))
                 {
-                    Logging.Write(KnownTracer.FirmwareUpdate, TracingLevel.DEBUG, "FirmwareUpdate element {0} IsValidUpgradeForCsm problem with cards that have currentversion >= critical and will not be updated. info: {1}", elementFirmwareStatusInfo.ElementAddress, card.Value.ToString());
+                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.Debug, "FirmwareUpdate element {0} IsValidUpgradeForCsm problem with cards that have currentversion >= critical and will not be updated. info: {1}", elementFirmwareStatusInfo.ElementAddress, card.Value.ToString());
                 }
             }
 
@@ -174,7 +174,7 @@ namespace BELROBEX.InventoryManager
                                                                               && c.Value.TheUpgradeState == IfmFirmwareStatusInfo.UpgradeState.WaitForCommit 
                                                                               && networkElementsThatWillBeCommited.Contains(c.Value.ElementAddress)))
                 {
-                    Logging.Write(KnownTracer.FirmwareUpdate, TracingLevel.DEBUG, "FirmwareUpdate element {0} IsValidUpgradeForCsm problem with cards that have upgradeversion >= critical and will be updated. info: {1}", elementFirmwareStatusInfo.ElementAddress, card.Value.ToString());
+                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.Debug, "FirmwareUpdate element {0} IsValidUpgradeForCsm problem with cards that have upgradeversion >= critical and will be updated. info: {1}", elementFirmwareStatusInfo.ElementAddress, card.Value.ToString());
                 }
             }
 
@@ -182,7 +182,7 @@ namespace BELROBEX.InventoryManager
             // reported only when none of these apply.
             if ((problemWithCardNoUpgradePlanned || unsafeCarrierBoardFound || unsafeCards))
             {
-                Logging.Write(KnownTracer.FirmwareUpdate, TracingLevel.WARNING, "FirmwareUpdate element {0} IsValidUpgradeForCsm problem with cards detected", elementFirmwareStatusInfo.ElementAddress);
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Warning, "FirmwareUpdate element {0} IsValidUpgradeForCsm problem with cards detected", elementFirmwareStatusInfo.ElementAddress);
                 result.AddErrorCode(new NCMethodResult(NCErrorCode.FwUpdValidateUpgradeNotSafe));
                 return false;
             }

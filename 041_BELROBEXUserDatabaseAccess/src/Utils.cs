@@ -44,7 +44,7 @@ namespace BELROBEX.UserDatabaseAccess
                 // the registry.
                 db_settings = null;
                 
-                Common.Logging.Write (Common.KnownTracer.UserManagement, TracingLevel.Standard,
+                Common.Logging.Write (Common.KnownTracer.UserManager, TracingLevel.Error,
                     "Initialize failed : {0}", e.ToString());
                 }  
             } // Initialize

@@ -126,7 +126,7 @@ namespace BELROBEX
             client.ElementAdded(this.address);
             // The log line is written after the callback, so if the client call throws, nothing is
             // logged for that client.
-            Logging.Write(KnownTracer.Trace4, TracingLevel.LOW, "Send ElementAdded({1}) notification to client {0}", client.ToString(), this.address);
+            Logging.Write(KnownTracer.Common, TracingLevel.Debug, "Send ElementAdded({1}) notification to client {0}", client.ToString(), this.address);
         }
     }
 
@@ -150,7 +150,7 @@ namespace BELROBEX
         public override void DoCallback(IWCFNetworkConfiguratorCallback client)
         {
             client.ElementDeleted(this.address);
-            Logging.Write(KnownTracer.Trace4, TracingLevel.LOW, "Send ElementDeleted({1}) notification to client {0}", client.ToString(), this.address);
+            Logging.Write(KnownTracer.Common, TracingLevel.Debug, "Send ElementDeleted({1}) notification to client {0}", client.ToString(), this.address);
         }
     }
 
@@ -181,7 +181,7 @@ namespace BELROBEX
         public override void DoCallback(IWCFNetworkConfiguratorCallback client)
         {
             client.ElementChildAdded(this.parentAddress, this.addedChildAddress);
-            Logging.Write(KnownTracer.Trace4, TracingLevel.LOW, "Send ElementChildAdded({1}, {2}) notification to client {0}", client.ToString(), this.parentAddress, this.addedChildAddress);
+            Logging.Write(KnownTracer.Common, TracingLevel.Debug, "Send ElementChildAdded({1}, {2}) notification to client {0}", client.ToString(), this.parentAddress, this.addedChildAddress);
         }
     }
 
@@ -208,7 +208,7 @@ namespace BELROBEX
         public override void DoCallback(IWCFNetworkConfiguratorCallback client)
         {
             client.ElementChildRemoved(this.parentAddress, this.removedChildAddress);
-            Logging.Write(KnownTracer.Trace4, TracingLevel.LOW, "Send ElementChildRemoved({1}, {2}) notification to client {0}", client.ToString(), this.parentAddress, this.removedChildAddress);
+            Logging.Write(KnownTracer.Common, TracingLevel.Debug, "Send ElementChildRemoved({1}, {2}) notification to client {0}", client.ToString(), this.parentAddress, this.removedChildAddress);
 
         }
     }
@@ -233,7 +233,7 @@ namespace BELROBEX
         public override void DoCallback(IWCFNetworkConfiguratorCallback client)
         {
             client.ElementAddressChanged(this.address);
-            Logging.Write(KnownTracer.Trace4, TracingLevel.LOW, "Send ElementAddressChanged({1}) notification to client {0}", client.ToString(), this.address);
+            Logging.Write(KnownTracer.Common, TracingLevel.Debug, "Send ElementAddressChanged({1}) notification to client {0}", client.ToString(), this.address);
         }
     }
 
@@ -265,7 +265,7 @@ namespace BELROBEX
             client.ElementCompositionChanged(this.address, this.newComposition);
             // This line throws if newComposition is null, and that happens after the client has
             // already been called.
-            Logging.Write(KnownTracer.Trace4, TracingLevel.LOW, "Send ElementCompositionChanged({1}, {2}) notification to client {0}", client.ToString(), this.address, this.newComposition.ToCommaSeparatedString());
+            Logging.Write(KnownTracer.Common, TracingLevel.Debug, "Send ElementCompositionChanged({1}, {2}) notification to client {0}", client.ToString(), this.address, this.newComposition.ToCommaSeparatedString());
         }
     }
 
@@ -293,7 +293,7 @@ namespace BELROBEX
         {
             client.ElementPropertyChanged(this.address, this.data);
             // The property data goes into the log through its ToString output.
-            Logging.Write(KnownTracer.Trace4, TracingLevel.LOW, "Send ElementPropertyChanged({1}, {2}) notification to client {0}", client.ToString(), this.address, this.data);
+            Logging.Write(KnownTracer.Common, TracingLevel.Debug, "Send ElementPropertyChanged({1}, {2}) notification to client {0}", client.ToString(), this.address, this.data);
         }
     }
 
@@ -334,7 +334,7 @@ namespace BELROBEX
         public override void DoCallback(IWCFNetworkConfiguratorCallback client)
         {
             client.ConnectionUpdated(this.address);
-            Logging.Write(KnownTracer.Trace4, TracingLevel.LOW, "Send ConnectionUpdated({1}, ...) notification to client {0}", client.ToString(), this.address);
+            Logging.Write(KnownTracer.Common, TracingLevel.Debug, "Send ConnectionUpdated({1}, ...) notification to client {0}", client.ToString(), this.address);
         }
     }
 
@@ -374,7 +374,7 @@ namespace BELROBEX
         public override void DoCallback(IWCFNetworkConfiguratorCallback client)
         {
             client.ServiceUpdated(this.address);
-            Logging.Write(KnownTracer.Trace4, TracingLevel.LOW, "Send ServiceUpdated({1}, ...) notification to client {0}", client.ToString(), this.address);
+            Logging.Write(KnownTracer.Common, TracingLevel.Debug, "Send ServiceUpdated({1}, ...) notification to client {0}", client.ToString(), this.address);
         }
     }
 
@@ -414,7 +414,7 @@ namespace BELROBEX
         public override void DoCallback(IWCFNetworkConfiguratorCallback client)
         {
             client.ProtocolUpdated(this.address);
-            Logging.Write(KnownTracer.Trace4, TracingLevel.LOW, "Send ProtocolUpdated({1}) notification to client {0}", client.ToString(), this.address);
+            Logging.Write(KnownTracer.Common, TracingLevel.Debug, "Send ProtocolUpdated({1}) notification to client {0}", client.ToString(), this.address);
         }
 
     }

@@ -52,7 +52,7 @@ namespace BELROBEX
             if (SendLogEventsToTrace)
             {
                 // Tracing happens whether or not a log client is set.
-                Logging.Write(KnownTracer.Event, TracingLevel.Verbose, "[LOG] '{0}' sent({1}).", logEvent.ToString(), result);
+                Logging.Write(KnownTracer.EventLog, TracingLevel.Debug, "[LOG] '{0}' sent({1}).", logEvent.ToString(), result);
             }
         }
     }

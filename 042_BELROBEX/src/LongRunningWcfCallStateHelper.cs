@@ -21,7 +21,7 @@ namespace BELROBEX
         {
             lock (states)
             {
-                Logging.Write(KnownTracer.OtherTraceSource, TracingLevel.Info, "{0} {1} {2}", "SetRunningState", communicationId, state.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Information, "{0} {1} {2}", "SetRunningState", communicationId, state.ToString());
                 states[communicationId] = state;
             }
         }
@@ -58,7 +58,7 @@ namespace BELROBEX
         {
             lock (this.results)
             {
-                Logging.Write(KnownTracer.OtherTraceSource, TracingLevel.Info, "{0} {1} {2}", "SetResults", communicationId, results.ToCommaSeparatedString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Information, "{0} {1} {2}", "SetResults", communicationId, results.ToCommaSeparatedString());
                 this.results[communicationId] = results;
             }
         }
@@ -71,17 +71,17 @@ namespace BELROBEX
         {
             lock (results)
             {
-                Logging.Write(KnownTracer.OtherTraceSource, TracingLevel.Info, "{0} {1} {2}", "ClearResultAndStateAndReturnValue", "remove results", communicationId);
+                Logging.Write(KnownTracer.WCF, TracingLevel.Information, "{0} {1} {2}", "ClearResultAndStateAndReturnValue", "remove results", communicationId);
                 results.Remove(communicationId);
             }
             lock (returnValues)
             {
-                Logging.Write(KnownTracer.OtherTraceSource, TracingLevel.Info, "{0} {1} {2}", "ClearResultAndStateAndReturnValue", "remove returnvalues", communicationId);
+                Logging.Write(KnownTracer.WCF, TracingLevel.Information, "{0} {1} {2}", "ClearResultAndStateAndReturnValue", "remove returnvalues", communicationId);
                 returnValues.Remove(communicationId);
             }
             lock (states)
             {
-                Logging.Write(KnownTracer.OtherTraceSource, TracingLevel.Info, "{0} {1} {2}", "ClearResultAndStateAndReturnValue", "remove state", communicationId);
+                Logging.Write(KnownTracer.WCF, TracingLevel.Information, "{0} {1} {2}", "ClearResultAndStateAndReturnValue", "remove state", communicationId);
                 states.Remove(communicationId);
             }
         }
@@ -90,7 +90,7 @@ namespace BELROBEX
         {
             lock (returnValues)
             {
-                Logging.Write(KnownTracer.OtherTraceSource, TracingLevel.Info, "{0} {1} {2}", "SetReturnValue", communicationId, returnValue.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Information, "{0} {1} {2}", "SetReturnValue", communicationId, returnValue.ToString());
                 // returnValue must not be null, as it is logged with ToString first.
                 returnValues[communicationId] = returnValue;
             }
@@ -105,7 +105,7 @@ namespace BELROBEX
                 object returnValue;
                 if (returnValues.TryGetValue(communicationId, out returnValue))
                 {
-                    Logging.Write(KnownTracer.OtherTraceSource, TracingLevel.Info, "{0} {1} {2}", "GetReturnValueAndClear", communicationId, returnValue.ToString());
+                    Logging.Write(KnownTracer.WCF, TracingLevel.Information, "{0} {1} {2}", "GetReturnValueAndClear", communicationId, returnValue.ToString());
                     // Called while holding the returnValues lock; this works because C# locks are
                     // reentrant on the same thread.
                     ClearResultAndStateAndReturnValue(communicationId);
@@ -114,7 +114,7 @@ namespace BELROBEX
                 }
             }
             result = default(T);
-            Logging.Write(KnownTracer.OtherTraceSource, TracingLevel.Info, "{0} {1} {2}", "GetReturnValueAndClear", communicationId, result);
+            Logging.Write(KnownTracer.WCF, TracingLevel.Information, "{0} {1} {2}", "GetReturnValueAndClear", communicationId, result);
             return result;
         }
 
@@ -124,14 +124,14 @@ namespace BELROBEX
         /// </summary>
         public void WaitForClientToGetResults(Guid communicationId, int timeout)
         {
-            Logging.Write(KnownTracer.OtherTraceSource, TracingLevel.Info, "{0} {1} {2}", "WaitForClientToGetResults", communicationId, "start waiting");
+            Logging.Write(KnownTracer.WCF, TracingLevel.Information, "{0} {1} {2}", "WaitForClientToGetResults", communicationId, "start waiting");
             Stopwatch sw = Stopwatch.StartNew();
             do
             {
                 System.Threading.Thread.Sleep(100);
             }
             while (GetState(communicationId) != LongRunningWcfState.unKnown && sw.ElapsedMilliseconds < timeout + 100); //add extra 100 mill seconds
-            Logging.Write(KnownTracer.OtherTraceSource, TracingLevel.Info, "{0} {1} {2}", "WaitForClientToGetResults", communicationId, "waiting done");
+            Logging.Write(KnownTracer.WCF, TracingLevel.Information, "{0} {1} {2}", "WaitForClientToGetResults", communicationId, "waiting done");
         }
     }
 }

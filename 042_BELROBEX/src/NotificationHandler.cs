@@ -185,7 +185,7 @@ namespace BELROBEX
                         clients.Add(clientGuid);
                 }
                 else
-                    Logging.Write(Common.KnownTracer.Plugin, TracingLevel.Warning, "Unknown client subscribing.");
+                    Logging.Write(Common.KnownTracer.Common, TracingLevel.Warning, "Unknown client subscribing.");
             }
             finally
             {
@@ -246,7 +246,7 @@ namespace BELROBEX
                 }
                 catch (Exception ex)
                 {
-                    Logging.Write(Common.KnownTracer.Plugin, TracingLevel.Warning, "DisableClients: Unexpected exception : {0}", ex);
+                    Logging.Write(Common.KnownTracer.Common, TracingLevel.Warning, "DisableClients: Unexpected exception : {0}", ex);
                 }
                 finally
                 {
@@ -273,7 +273,7 @@ namespace BELROBEX
                     catch (Exception ex)
                     {
                         notRespondingChannels.Add(clientGuid);
-                        Logging.Write(Common.KnownTracer.Plugin, TracingLevel.Error, "GetCallbackChannel: Exception : {0}", ex);
+                        Logging.Write(Common.KnownTracer.Common, TracingLevel.Error, "GetCallbackChannel: Exception : {0}", ex);
                     }
                 }
             }

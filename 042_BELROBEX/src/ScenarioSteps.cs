@@ -326,9 +326,9 @@ namespace BELROBEX
         public override void Run(IWCFElementManager elementManager, Cookie cookie, out MethodResult result)
         {
             result = MethodResult.OK;
-            Logging.Write(KnownTracer.NeUis, TracingLevel.INFO, "WaitStep: waiting {0} ms...", (object)this.timeout);
+            Logging.Write(KnownTracer.Common, TracingLevel.Information, "WaitStep: waiting {0} ms...", (object)this.timeout);
             Thread.Sleep(this.timeout);
-            Logging.Write(KnownTracer.NeUis, TracingLevel.INFO, "WaitStep: Finished!");
+            Logging.Write(KnownTracer.Common, TracingLevel.Information, "WaitStep: Finished!");
         }
 
         public override string ToString()

@@ -314,7 +314,7 @@ namespace BELROBEX
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.WCF, TracingLevel.INFORMATION, "Exception in callback : {0}", new object[] { e.ToString() });
+                Logging.Write(KnownTracer.WCF, TracingLevel.Information, "Exception in callback : {0}", new object[] { e.ToString() });
             }
         }
 
@@ -332,7 +332,7 @@ namespace BELROBEX
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.WCF, TracingLevel.INFORMATION, "Exception in callback : {0}", new object[] { e.ToString() });
+                Logging.Write(KnownTracer.WCF, TracingLevel.Information, "Exception in callback : {0}", new object[] { e.ToString() });
             }
         }
 

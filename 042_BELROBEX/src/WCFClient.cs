@@ -253,7 +253,7 @@ namespace BELROBEX
                 // endpoint from config.
                 factory = null;
                 duplexFactory = null;
-                Logging.Write(KnownTracer.WCF, TracingLevel.CRITICAL, "CreateChannel failed : Exception : {0}", e.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "CreateChannel failed : Exception : {0}", e.ToString());
             }
         }
     }

@@ -1597,7 +1597,7 @@ namespace BELROBEX
                 // Handler exceptions are caught and logged here so they do not propagate back into
                 // the WCF callback dispatch. One failing subscriber can therefore not fault the
                 // duplex channel.
-                Logging.Write(KnownTracer.WCFHost, TracingLevel.ERROR, "Exception in callback : {0}", new object[] { ex.ToString() });
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", new object[] { ex.ToString() });
             }
         }
 
@@ -1619,7 +1619,7 @@ namespace BELROBEX
             {
                 // Handler exceptions are logged instead of rethrown, so the server's notification
                 // does not come back as a fault on the callback channel.
-                Logging.Write(KnownTracer.WCFHost, TracingLevel.ERROR, "Exception in callback : {0}", new object[] { ex.ToString() });
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", new object[] { ex.ToString() });
             }
         }
 

@@ -1353,7 +1353,7 @@ namespace BELROBEX
             }
             catch (Exception exc)
             {
-                Logging.Write(KnownTracer.IWCF, TracingLevel.ERROR, "Exception in callback : {0}", exc.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", exc.ToString());
             }
         }
 
@@ -1374,7 +1374,7 @@ namespace BELROBEX
             }
             catch (Exception exc)
             {
-                Logging.Write(KnownTracer.IWCF, TracingLevel.ERROR, "Exception in callback : {0}", exc.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", exc.ToString());
             }
         }
 
@@ -1399,7 +1399,7 @@ namespace BELROBEX
             }
             catch (Exception exc)
             {
-                Logging.Write(KnownTracer.IWCF, TracingLevel.ERROR, "Exception in callback : {0}", exc.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", exc.ToString());
             }
         }
 
@@ -1418,7 +1418,7 @@ namespace BELROBEX
             }
             catch (Exception exc)
             {
-                Logging.Write(KnownTracer.IWCF, TracingLevel.ERROR, "Exception in callback : {0}", exc.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", exc.ToString());
             }
         }
 
@@ -1437,7 +1437,7 @@ namespace BELROBEX
             }
             catch (Exception exc)
             {
-                Logging.Write(KnownTracer.IWCF, TracingLevel.ERROR, "Exception in callback : {0}", exc.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", exc.ToString());
             }
         }
 
@@ -1456,7 +1456,7 @@ namespace BELROBEX
             }
             catch (Exception exc)
             {
-                Logging.Write(KnownTracer.IWCF, TracingLevel.ERROR, "Exception in callback : {0}", exc.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", exc.ToString());
             }
         }
 
@@ -1476,7 +1476,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 //If we are sitting in the destructor, it will throw an objectdinsposed excpetion.
-                Logging.LogException(exc, KnownTracer.IWCF);
+                Logging.LogException(exc, KnownTracer.WCF);
             }
         }
 
@@ -1496,7 +1496,7 @@ namespace BELROBEX
             catch (Exception exc)
             {
                 //If we are sitting in the destructor, it will throw an objectdinsposed excpetion.
-                Logging.LogException(exc, KnownTracer.IWCF);
+                Logging.LogException(exc, KnownTracer.WCF);
             }
         }
 
@@ -1514,7 +1514,7 @@ namespace BELROBEX
             }
             catch (Exception exc)
             {
-                Logging.Write(KnownTracer.IWCF, TracingLevel.ERROR, "Exception in callback : {0}", exc.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", exc.ToString());
             }
         }
 
@@ -1529,7 +1529,7 @@ namespace BELROBEX
             }
             catch (Exception exc)
             {
-                Logging.Write(KnownTracer.IWCF, TracingLevel.ERROR, "Exception in callback : {0}", exc.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", exc.ToString());
             }
         }
         #endregion
@@ -1545,7 +1545,7 @@ namespace BELROBEX
             }
             catch (Exception exc)
            {
-               Logging.Write(KnownTracer.IWCF, TracingLevel.ERROR, "Exception in callback : {0}", exc.ToString());
+               Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", exc.ToString());
            }
         }
     }

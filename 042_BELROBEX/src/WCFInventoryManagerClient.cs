@@ -884,7 +884,7 @@ namespace BELROBEX
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.WCFServer, TracingLevel.ERROR, "Exception in callback : {0}", ex.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
             }
         }
 
@@ -1518,7 +1518,7 @@ namespace BELROBEX
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.WCFServer, TracingLevel.ERROR, "Exception in callback : {0}", ex.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
             }
         }
 
@@ -1533,7 +1533,7 @@ namespace BELROBEX
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.WCFServer, TracingLevel.ERROR, "Exception in callback : {0}", ex.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
             }
         }
 
@@ -1548,7 +1548,7 @@ namespace BELROBEX
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.WCFServer, TracingLevel.ERROR, "Exception in callback : {0}", ex.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
             }
         }
 
@@ -1563,7 +1563,7 @@ namespace BELROBEX
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.WCFServer, TracingLevel.ERROR, "Exception in callback : {0}", ex.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
             }
         }
 
@@ -1578,7 +1578,7 @@ namespace BELROBEX
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.WCFServer, TracingLevel.ERROR, "Exception in callback : {0}", ex.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
             }
         }
 
@@ -1593,7 +1593,7 @@ namespace BELROBEX
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.WCFServer, TracingLevel.ERROR, "Exception in callback : {0}", ex.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
             }
         }
 
@@ -1614,7 +1614,7 @@ namespace BELROBEX
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.WCFServer, TracingLevel.ERROR, "Exception in callback : {0}", ex.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
             }
         }
 
@@ -1629,7 +1629,7 @@ namespace BELROBEX
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.WCFServer, TracingLevel.ERROR, "Exception in callback : {0}", ex.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
             }
         }
 
@@ -1644,7 +1644,7 @@ namespace BELROBEX
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.WCFServer, TracingLevel.ERROR, "Exception in callback : {0}", ex.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
             }
         }
 
@@ -1659,7 +1659,7 @@ namespace BELROBEX
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.WCFServer, TracingLevel.ERROR, "Exception in callback : {0}", ex.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
             }
         }
 
@@ -1674,7 +1674,7 @@ namespace BELROBEX
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.WCFServer, TracingLevel.ERROR, "Exception in callback : {0}", ex.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
             }
         }
 
@@ -1689,7 +1689,7 @@ namespace BELROBEX
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.WCFServer, TracingLevel.ERROR, "Exception in callback : {0}", ex.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
             }
         }
 

@@ -276,7 +276,7 @@ namespace BELROBEX
             }
             catch (Exception e)
             {
-                Common.Logging.Write(Common.KnownTracer.COMMON, Common.TracingLevel.ERROR, "Exception in callback : {0}", e.ToString());
+                Common.Logging.Write(Common.KnownTracer.Common, Common.TracingLevel.Error, "Exception in callback : {0}", e.ToString());
             }
         }
 
@@ -292,7 +292,7 @@ namespace BELROBEX
             }
             catch (Exception e)
             {
-                Common.Logging.Write(Common.KnownTracer.COMMON, Common.TracingLevel.ERROR, "Exception in callback : {0}", e.ToString());
+                Common.Logging.Write(Common.KnownTracer.Common, Common.TracingLevel.Error, "Exception in callback : {0}", e.ToString());
             }
         }
 
@@ -311,7 +311,7 @@ namespace BELROBEX
             }
             catch (Exception e)
             {
-                Common.Logging.Write(Common.KnownTracer.COMMON, Common.TracingLevel.ERROR, "Exception in callback : {0}", e.ToString());
+                Common.Logging.Write(Common.KnownTracer.Common, Common.TracingLevel.Error, "Exception in callback : {0}", e.ToString());
             }
         }
     }

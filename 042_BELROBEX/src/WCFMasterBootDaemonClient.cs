@@ -56,7 +56,7 @@ namespace BELROBEX
             catch (Exception e)
             {
                 CloseConnection();
-                Logging.Write(KnownTracer.WCF, TracingLevel.Minimal, "Failed to ping master agent");
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Failed to ping master agent");
                 result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ExceptionOccured, new object[] { "PingStatus", e.ToString() }));
                 return new ServerStatus { Status = Common.Status.Unavailable };
             }

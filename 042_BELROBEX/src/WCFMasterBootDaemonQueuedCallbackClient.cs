@@ -91,7 +91,7 @@ namespace BELROBEX
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.BootDaemonClient, TracingLevel.Error, "Exception in callback : {0}", e.ToString());
+                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Exception in callback : {0}", e.ToString());
             }
         }
 
@@ -108,7 +108,7 @@ namespace BELROBEX
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.BootDaemonClient, TracingLevel.Error, "Exception in callback : {0}", e.ToString());
+                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Exception in callback : {0}", e.ToString());
             }
         }
 
@@ -154,13 +154,13 @@ namespace BELROBEX
                     }
                 }
 
-                Logging.Write(KnownTracer.BootDaemonClient, TracingLevel.Info, "MasterBootDaemonClient callback thread stopped.");
+                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "MasterBootDaemonClient callback thread stopped.");
             }
             catch (Exception e)
             {
                 // Any exception from a base handler ends the loop for good; later events are
                 // queued but never handled.
-                Logging.Write(KnownTracer.BootDaemonClient, TracingLevel.Error, "MasterBootDaemonClient callback thread stopped exception: {0}", e.ToString());
+                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "MasterBootDaemonClient callback thread stopped exception: {0}", e.ToString());
             }
         }
     }

@@ -97,7 +97,7 @@ namespace BELROBEX
                                     factory.CreateNetworkElement(elementData, parent, ref result);
                                     if (!result.Success)
                                     {
-                                        Logging.Write(KnownTracer.ModelGeneral, TracingLevel.Error, "Model add element {0} failed with result : {1}", elementData, result);
+                                        Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Model add element {0} failed with result : {1}", elementData, result);
                                     }
                                 }
                             }
@@ -122,7 +122,7 @@ namespace BELROBEX
                                     }
                                     else
                                     {
-                                        Logging.Write(KnownTracer.ModelGeneral, TracingLevel.Error, "Root is being deleted : {0}", deletedElementAddress);
+                                        Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Root is being deleted : {0}", deletedElementAddress);
                                     }
                                 }
 
@@ -130,7 +130,7 @@ namespace BELROBEX
                                 // both write to the same result.
                                 if (!result.Success)
                                 {
-                                    Logging.Write(KnownTracer.ModelGeneral, TracingLevel.Error, "Model deleted element {0} failed with result : {1}",
+                                    Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Model deleted element {0} failed with result : {1}",
                                         deletedElementAddress, result);
                                 }
                             }
@@ -139,7 +139,7 @@ namespace BELROBEX
                         {
                             DataModelSynchronisationLinksAddedAddresses dataAdded =
                                 data as DataModelSynchronisationLinksAddedAddresses;
-                            Logging.Write(KnownTracer.ModelLinks, TracingLevel.Full,
+                            Logging.Write(KnownTracer.WCF, TracingLevel.Debug,
                                 "LinksAdded: " + dataAdded.AddedLinkAddresses.ToCommaSeparatedString());
 
                             // Link changes only raise notifications. The local element tree is not
@@ -153,7 +153,7 @@ namespace BELROBEX
                         {
                             DataModelSynchronisationLinksDeletedAddresses dataDeleted =
                                 data as DataModelSynchronisationLinksDeletedAddresses;
-                            Logging.Write(KnownTracer.ModelLinks, TracingLevel.Full,
+                            Logging.Write(KnownTracer.WCF, TracingLevel.Debug,
                                 "LinksDeleted: " + dataDeleted.DeletedLinkAddresses.ToCommaSeparatedString());
 
                             if (root.ModelNotifier != null)
@@ -174,7 +174,7 @@ namespace BELROBEX
 
                             if (!result.Success)
                             {
-                                Logging.Write(KnownTracer.ModelGeneral, TracingLevel.Error,
+                                Logging.Write(KnownTracer.WCF, TracingLevel.Error,
                                     "Model change element name {0} failed with result : {1}", dataChanged.Address, result);
                             }
                         }
@@ -192,7 +192,7 @@ namespace BELROBEX
                             }
                             else
                             {
-                                Logging.Write(KnownTracer.ModelGeneral, TracingLevel.Error,
+                                Logging.Write(KnownTracer.WCF, TracingLevel.Error,
                                     "Model change element number {0} failed with result : {1}", dataChanged.Address, result);
                             }
                         }
@@ -205,11 +205,11 @@ namespace BELROBEX
             }
             catch (ThreadAbortException)
             {
-                Logging.Write(KnownTracer.ModelGeneral, TracingLevel.Error, "Model updater thread stopped.");
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Model updater thread stopped.");
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.ModelGeneral, TracingLevel.Error, "Model updater thread stopped with exception: {0}", e.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Model updater thread stopped with exception: {0}", e.ToString());
             }
         }
         
@@ -264,7 +264,7 @@ namespace BELROBEX
                                 factory.CreateNetworkElement(elementData, parent, ref result);
                                 if (!result.Success)
                                 {
-                                    Logging.Write(KnownTracer.ModelGeneral, TracingLevel.Error, "Model add element {0} failed with result : {1}", elementData, result);
+                                    Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Model add element {0} failed with result : {1}", elementData, result);
                                 }
                             }
                         }
@@ -287,13 +287,13 @@ namespace BELROBEX
                                 }
                                 else
                                 {
-                                    Logging.Write(KnownTracer.ModelGeneral, TracingLevel.Error, "Root is being deleted : {0}", deletedElementAddress);
+                                    Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Root is being deleted : {0}", deletedElementAddress);
                                 }
                             }
 
                             if (!result.Success)
                             {
-                                Logging.Write(KnownTracer.ModelGeneral, TracingLevel.Error, "Model deleted element {0} failed with result : {1}",
+                                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Model deleted element {0} failed with result : {1}",
                                     deletedElementAddress, result);
                             }
                         }
@@ -311,7 +311,7 @@ namespace BELROBEX
 
                         if (!result.Success)
                         {
-                            Logging.Write(KnownTracer.ModelGeneral, TracingLevel.Error,
+                            Logging.Write(KnownTracer.WCF, TracingLevel.Error,
                                 "Model change element name {0} failed with result : {1}", dataChanged.Address, result);
                         }
                     }
@@ -327,7 +327,7 @@ namespace BELROBEX
                         }
                         else
                         {
-                            Logging.Write(KnownTracer.ModelGeneral, TracingLevel.Error,
+                            Logging.Write(KnownTracer.WCF, TracingLevel.Error,
                                 "Model change element number {0} failed with result : {1}", dataChanged.Address, result);
                         }
                     }
@@ -335,7 +335,7 @@ namespace BELROBEX
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.ModelGeneral, TracingLevel.Error, "Model updater failed with exception: {0}", e.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Model updater failed with exception: {0}", e.ToString());
             }
         }
 

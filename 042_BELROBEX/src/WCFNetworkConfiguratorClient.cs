@@ -1047,7 +1047,7 @@ namespace BELROBEX
 			}
 			catch (Exception ex)
 			{
-				Logging.Write(KnownTracer.RemoteClient, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
 			}
 		}
 
@@ -1062,7 +1062,7 @@ namespace BELROBEX
 			}
 			catch (Exception ex)
 			{
-				Logging.Write(KnownTracer.RemoteClient, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
 			}
 		}
 
@@ -1077,7 +1077,7 @@ namespace BELROBEX
 			}
 			catch (Exception ex)
 			{
-				Logging.Write(KnownTracer.RemoteClient, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
 			}
 		}
 
@@ -1092,7 +1092,7 @@ namespace BELROBEX
 			}
 			catch (Exception ex)
 			{
-				Logging.Write(KnownTracer.RemoteClient, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
 			}
 		}
 
@@ -1107,7 +1107,7 @@ namespace BELROBEX
 			}
 			catch (Exception ex)
 			{
-				Logging.Write(KnownTracer.RemoteClient, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
 			}
 		}
 
@@ -1122,7 +1122,7 @@ namespace BELROBEX
 			}
 			catch (Exception ex)
 			{
-				Logging.Write(KnownTracer.RemoteClient, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
 			}
 		}
 
@@ -1137,7 +1137,7 @@ namespace BELROBEX
 			}
 			catch (Exception ex)
 			{
-				Logging.Write(KnownTracer.RemoteClient, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
 			}
 		}
 
@@ -1152,7 +1152,7 @@ namespace BELROBEX
 			}
 			catch (Exception ex)
 			{
-				Logging.Write(KnownTracer.RemoteClient, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
 			}
 		}
 
@@ -1167,7 +1167,7 @@ namespace BELROBEX
 			}
 			catch (Exception ex)
 			{
-				Logging.Write(KnownTracer.RemoteClient, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
 			}
 		}
 
@@ -1182,7 +1182,7 @@ namespace BELROBEX
 			}
 			catch (Exception ex)
 			{
-				Logging.Write(KnownTracer.RemoteClient, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
 			}
 		}
 
@@ -1197,7 +1197,7 @@ namespace BELROBEX
 			}
 			catch (Exception ex)
 			{
-				Logging.Write(KnownTracer.RemoteClient, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
 			}
 		}
 
@@ -1212,7 +1212,7 @@ namespace BELROBEX
 			}
 			catch (Exception ex)
 			{
-				Logging.Write(KnownTracer.RemoteClient, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
 			}
 		}
 
@@ -1227,7 +1227,7 @@ namespace BELROBEX
 			}
 			catch (Exception ex)
 			{
-				Logging.Write(KnownTracer.RemoteClient, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
 			}
 		}
 
@@ -1242,7 +1242,7 @@ namespace BELROBEX
 			}
 			catch (Exception ex)
 			{
-				Logging.Write(KnownTracer.RemoteClient, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
 			}
 		}
 
@@ -1257,7 +1257,7 @@ namespace BELROBEX
 			}
 			catch (Exception ex)
 			{
-				Logging.Write(KnownTracer.RemoteClient, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
 			}
 		}
 
@@ -1272,7 +1272,7 @@ namespace BELROBEX
 			}
 			catch (Exception ex)
 			{
-				Logging.Write(KnownTracer.RemoteClient, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
 			}
 		}
 
@@ -1292,7 +1292,7 @@ namespace BELROBEX
 			}
 			catch (Exception ex)
 			{
-				Logging.Write(KnownTracer.RemoteClient, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
 			}
 		}
 
@@ -1308,7 +1308,7 @@ namespace BELROBEX
 			}
 			catch (Exception ex)
 			{
-				Logging.Write(KnownTracer.RemoteClient, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
 			}
 		}
 
@@ -1320,7 +1320,7 @@ namespace BELROBEX
 			}
 			catch (Exception ex)
 			{
-				Logging.Write(KnownTracer.RemoteClient, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
 			}
 		}
 

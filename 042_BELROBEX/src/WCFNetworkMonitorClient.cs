@@ -1018,7 +1018,7 @@ namespace BELROBEX
 			{
 				// A handler exception stops any remaining subscribers of this event from being
 				// called for this notification. It is only logged.
-				Logging.Write(KnownTracer.WCF, TracingLevel.EXCEPTION, "Exception in callback : {0}", exception.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", exception.ToString());
 			}
 		}
 
@@ -1033,7 +1033,7 @@ namespace BELROBEX
 			}
 			catch (Exception exception)
 			{
-				Logging.Write(KnownTracer.WCF, TracingLevel.EXCEPTION, "Exception in callback : {0}", exception.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", exception.ToString());
 			}
 		}
 
@@ -1048,7 +1048,7 @@ namespace BELROBEX
 			}
 			catch (Exception exception)
 			{
-				Logging.Write(KnownTracer.WCF, TracingLevel.EXCEPTION, "Exception in callback : {0}", exception.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", exception.ToString());
 			}
 		}
 
@@ -1063,7 +1063,7 @@ namespace BELROBEX
 			}
 			catch (Exception exception)
 			{
-				Logging.Write(KnownTracer.WCF, TracingLevel.EXCEPTION, "Exception in callback : {0}", exception.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", exception.ToString());
 			}
 		}
 
@@ -1078,7 +1078,7 @@ namespace BELROBEX
 			}
 			catch (Exception exception)
 			{
-				Logging.Write(KnownTracer.WCF, TracingLevel.EXCEPTION, "Exception in callback : {0}", exception.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", exception.ToString());
 			}
 		}
 
@@ -1093,7 +1093,7 @@ namespace BELROBEX
 			}
 			catch (Exception exception)
 			{
-				Logging.Write(KnownTracer.WCF, TracingLevel.EXCEPTION, "Exception in callback : {0}", exception.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", exception.ToString());
 			}
 		}
 
@@ -1108,7 +1108,7 @@ namespace BELROBEX
 			}
 			catch (Exception exception)
 			{
-				Logging.Write(KnownTracer.WCF, TracingLevel.EXCEPTION, "Exception in callback : {0}", exception.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", exception.ToString());
 			}
 		}
 
@@ -1123,7 +1123,7 @@ namespace BELROBEX
 			}
 			catch (Exception exception)
 			{
-				Logging.Write(KnownTracer.WCF, TracingLevel.EXCEPTION, "Exception in callback : {0}", exception.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", exception.ToString());
 			}
 		}
 
@@ -1138,7 +1138,7 @@ namespace BELROBEX
 			}
 			catch (Exception exception)
 			{
-				Logging.Write(KnownTracer.WCF, TracingLevel.EXCEPTION, "Exception in callback : {0}", exception.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", exception.ToString());
 			}
 		}
 
@@ -1153,7 +1153,7 @@ namespace BELROBEX
 			}
 			catch (Exception exception)
 			{
-				Logging.Write(KnownTracer.WCF, TracingLevel.EXCEPTION, "Exception in callback : {0}", exception.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", exception.ToString());
 			}
 		}
 
@@ -1172,7 +1172,7 @@ namespace BELROBEX
 			}
 			catch (Exception exception)
 			{
-				Logging.Write(KnownTracer.WCF, TracingLevel.EXCEPTION, "Exception in callback : {0}", exception.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", exception.ToString());
 			}
 		}
 
@@ -1190,7 +1190,7 @@ namespace BELROBEX
 			}
 			catch (Exception exception)
 			{
-				Logging.Write(KnownTracer.WCF, TracingLevel.EXCEPTION, "Exception in callback : {0}", exception.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", exception.ToString());
 			}
 		}
 
@@ -1209,7 +1209,7 @@ namespace BELROBEX
 			}
 			catch (Exception exception)
 			{
-				Logging.Write(KnownTracer.WCF, TracingLevel.EXCEPTION, "Exception in callback : {0}", exception.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", exception.ToString());
 			}
 		}
 
@@ -1224,7 +1224,7 @@ namespace BELROBEX
 			}
 			catch (Exception exception)
 			{
-				Logging.Write(KnownTracer.WCF, TracingLevel.EXCEPTION, "Exception in callback : {0}", exception.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", exception.ToString());
 			}
 		}
 
@@ -1243,7 +1243,7 @@ namespace BELROBEX
 			}
 			catch (Exception exception)
 			{
-				Logging.Write(KnownTracer.WCF, TracingLevel.EXCEPTION, "Exception in callback : {0}", exception.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", exception.ToString());
 			}
 		}
 
@@ -1258,7 +1258,7 @@ namespace BELROBEX
 			}
 			catch (Exception exception)
 			{
-				Logging.Write(KnownTracer.WCF, TracingLevel.EXCEPTION, "Exception in callback : {0}", exception.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", exception.ToString());
 			}
 		}
 
@@ -1273,7 +1273,7 @@ namespace BELROBEX
 			}
 			catch (Exception exception)
 			{
-				Logging.Write(KnownTracer.WCF, TracingLevel.EXCEPTION, "Exception in callback : {0}", exception.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", exception.ToString());
 			}
 		}
 
@@ -1288,7 +1288,7 @@ namespace BELROBEX
 			}
 			catch (Exception exception)
 			{
-				Logging.Write(KnownTracer.WCF, TracingLevel.EXCEPTION, "Exception in callback : {0}", exception.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", exception.ToString());
 			}
 		}
 
@@ -1303,7 +1303,7 @@ namespace BELROBEX
 			}
 			catch (Exception exception)
 			{
-				Logging.Write(KnownTracer.WCF, TracingLevel.EXCEPTION, "Exception in callback : {0}", exception.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", exception.ToString());
 			}
 		}
 

@@ -316,7 +316,7 @@ namespace BELROBEX
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.ClientCalls, TracingLevel.Error, "Exception in callback : {0}", e.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", e.ToString());
             }
         }
 
@@ -343,7 +343,7 @@ namespace BELROBEX
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.ClientCalls, TracingLevel.Error, "Exception in callback : {0}", e.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", e.ToString());
             }
         }
 

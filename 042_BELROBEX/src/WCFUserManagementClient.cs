@@ -223,7 +223,7 @@ using System.Threading.Tasks;
 			catch (Exception e)
 			{
 				CloseConnection();
-				Logging.Write(KnownTracer.WCFClient, TracingLevel.ERROR, "Exception in PingAsync : {0}", e.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in PingAsync : {0}", e.ToString());
 	 		}
 			return false;
 		}
@@ -682,7 +682,7 @@ using System.Threading.Tasks;
 			}
 			catch(Exception e)
 			{
-				Logging.Write(KnownTracer.WCFClient, TracingLevel.ERROR, "Exception in callback : {0}", e.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", e.ToString());
 			}	
 		}
 		
@@ -697,7 +697,7 @@ using System.Threading.Tasks;
 			}
 			catch(Exception e)
 			{
-				Logging.Write(KnownTracer.WCFClient, TracingLevel.ERROR, "Exception in callback : {0}", e.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", e.ToString());
 			}	
 		}
 		
@@ -712,7 +712,7 @@ using System.Threading.Tasks;
 			}
 			catch(Exception e)
 			{
-				Logging.Write(KnownTracer.WCFClient, TracingLevel.ERROR, "Exception in callback : {0}", e.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", e.ToString());
 			}	
 		}
 		
@@ -727,7 +727,7 @@ using System.Threading.Tasks;
 			}
 			catch(Exception e)
 			{
-				Logging.Write(KnownTracer.WCFClient, TracingLevel.ERROR, "Exception in callback : {0}", e.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", e.ToString());
 			}	
 		}
 		
@@ -742,7 +742,7 @@ using System.Threading.Tasks;
 			}
 			catch(Exception e)
 			{
-				Logging.Write(KnownTracer.WCFClient, TracingLevel.ERROR, "Exception in callback : {0}", e.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", e.ToString());
 			}	
 		}
 		
@@ -757,7 +757,7 @@ using System.Threading.Tasks;
 			}
 			catch(Exception e)
 			{
-				Logging.Write(KnownTracer.WCFClient, TracingLevel.ERROR, "Exception in callback : {0}", e.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", e.ToString());
 			}	
 		}
 		
@@ -772,7 +772,7 @@ using System.Threading.Tasks;
 			}
 			catch(Exception e)
 			{
-				Logging.Write(KnownTracer.WCFClient, TracingLevel.ERROR, "Exception in callback : {0}", e.ToString());
+				Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", e.ToString());
 			}	
 		}
 		

@@ -275,7 +275,7 @@ namespace BELROBEX
                 // Both factories are cleared whichever mode is active, so the next GetFactory
                 // builds a new one and rereads the endpoint from AppConfig.
                 duplexFactory = null;
-                Logging.Write(KnownTracer.ClientSvc, TracingLevel.ERROR, "CreateChannel failed : Exception : {0}", ex.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "CreateChannel failed : Exception : {0}", ex.ToString());
             }
         }
 
@@ -397,7 +397,7 @@ namespace BELROBEX
                 result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "GetOperationalState", ex.Message));
                 // The state getters also log the failure with the full exception. The other
                 // operations only report it through result.
-                Logging.Write(KnownTracer.WcfClient, TracingLevel.ERROR, "{0}. Exception details: Details: {1}", result, ex);
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "{0}. Exception details: Details: {1}", result, ex);
             }
         }
 
@@ -417,7 +417,7 @@ namespace BELROBEX
             {
                 CloseConnection();
                 result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "GetOperationalState", ex.Message));
-                Logging.Write(KnownTracer.WcfClient, TracingLevel.ERROR, "{0}. Exception details: Details: {1}", result, ex);
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "{0}. Exception details: Details: {1}", result, ex);
             }
         }
 
@@ -437,7 +437,7 @@ namespace BELROBEX
             {
                 CloseConnection();
                 result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "GetConnectionState", ex.Message));
-                Logging.Write(KnownTracer.WcfClient, TracingLevel.ERROR, "{0}. Exception details: Details: {1}", result, ex);
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "{0}. Exception details: Details: {1}", result, ex);
             }
         }
 
@@ -457,7 +457,7 @@ namespace BELROBEX
             {
                 CloseConnection();
                 result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "GetConnectionState", ex.Message));
-                Logging.Write(KnownTracer.WcfClient, TracingLevel.ERROR, "{0}. Exception details: Details: {1}", result, ex);
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "{0}. Exception details: Details: {1}", result, ex);
             }
         }
 
@@ -477,7 +477,7 @@ namespace BELROBEX
             {
                 CloseConnection();
                 result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "GetLinkState", ex.Message));
-                Logging.Write(KnownTracer.WcfClient, TracingLevel.ERROR, "{0}. Exception details: Details: {1}", result, ex);
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "{0}. Exception details: Details: {1}", result, ex);
             }
         }
 
@@ -497,7 +497,7 @@ namespace BELROBEX
             {
                 CloseConnection();
                 result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "GetLinkState", ex.Message));
-                Logging.Write(KnownTracer.WcfClient, TracingLevel.ERROR, "{0}. Exception details: Details: {1}", result, ex);
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "{0}. Exception details: Details: {1}", result, ex);
             }
         }
 
@@ -951,7 +951,7 @@ namespace BELROBEX
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.ClientSvc, TracingLevel.ERROR, "Exception in callback : {0}", ex.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
             }
         }
 
@@ -974,7 +974,7 @@ namespace BELROBEX
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.ClientSvc, TracingLevel.ERROR, "Exception in callback : {0}", ex.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
             }
         }
 
@@ -995,7 +995,7 @@ namespace BELROBEX
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.ClientSvc, TracingLevel.ERROR, "Exception in callback : {0}", ex.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
             }
         }
 
@@ -1016,7 +1016,7 @@ namespace BELROBEX
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.ClientSvc, TracingLevel.ERROR, "Exception in callback : {0}", ex.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
             }
         }
 
@@ -1038,7 +1038,7 @@ namespace BELROBEX
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.ClientSvc, TracingLevel.ERROR, "Exception in callback : {0}", ex.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
             }
         }
 
@@ -1058,7 +1058,7 @@ namespace BELROBEX
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.ClientSvc, TracingLevel.ERROR, "Exception in callback : {0}", ex.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
             }
         }
 
@@ -1078,7 +1078,7 @@ namespace BELROBEX
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.ClientSvc, TracingLevel.ERROR, "Exception in callback : {0}", ex.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
             }
         }
 
@@ -1098,7 +1098,7 @@ namespace BELROBEX
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.ClientSvc, TracingLevel.ERROR, "Exception in callback : {0}", ex.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
             }
         }
 

@@ -317,7 +317,7 @@ namespace BELROBEX
             }
             catch (System.Exception e)
             {
-                Logging.Write(KnownTracer.Components, TracingLevel.NORMAL, "ReportStatusUpdate: Exception in callback : {0}", e.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "ReportStatusUpdate: Exception in callback : {0}", e.ToString());
             }
         }
 
@@ -330,7 +330,7 @@ namespace BELROBEX
             }
             catch (System.Exception e)
             {
-                Logging.Write(KnownTracer.Components, TracingLevel.NORMAL, "ReportAdded: Exception in callback : {0}", e.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "ReportAdded: Exception in callback : {0}", e.ToString());
             }
         }
 
@@ -343,7 +343,7 @@ namespace BELROBEX
             }
             catch (System.Exception e)
             {
-                Logging.Write(KnownTracer.Components, TracingLevel.NORMAL, "ReportDeleted: Exception in callback : {0}", e.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "ReportDeleted: Exception in callback : {0}", e.ToString());
             }
         }
     }

@@ -117,25 +117,25 @@ namespace BELROBEX.LogServer
             if (logServerInfo != null)
             {
                 logServer = new WCFLogServerClient(logServerInfo.Comp_WCF_ClientEndPointName);
-                Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "Connecting log-server.");
+                Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "Connecting log-server.");
                 do
                 {
                     logServer.Ping(Guid.NewGuid(), out result);
                     Thread.Sleep(50);
                 } while (!result.Success);
-                Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "Connected log-server.");
+                Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "Connected log-server.");
 
                 LogHelper.LogClient = logServer;
             }
             else
             {
-                Logging.Write(KnownTracer.AlarmServer, TracingLevel.WARNING, "No log-server configured.");
+                Logging.Write(KnownTracer.Alarms, TracingLevel.Warning, "No log-server configured.");
             }
         }
 
         private void ReadSettings()
         {
-            Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "Reading settings for AS (id:{0})", id);
+            Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "Reading settings for AS (id:{0})", id);
 
             MethodResult result = MethodResult.OK;
 
@@ -150,13 +150,13 @@ namespace BELROBEX.LogServer
             CheckSysLog = AppSettings.GetSetting<bool>("CheckSysLog", false);
             ShowSysLog = AppSettings.GetSetting<bool>("ShowSysLog", true);
 
-            Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "Lock Timeout: {0}", LockTimeout);
-            Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "Auto Acknowledge: {0}", AutoAcknowledge);
-            Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "Write Alarm Log: {0}", WriteAlarmLog);
-            Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "Check No Alarm Timeout: {0}", CheckNoAlarmTimeout);
-            Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "No Alarm Timeout: {0}", NoAlarmTimeout);
-            Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "Sys logs in alarm list: {0}", CheckSysLog);
-            Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "Show/Hide seperate Sys log list: {0}", ShowSysLog);
+            Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "Lock Timeout: {0}", LockTimeout);
+            Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "Auto Acknowledge: {0}", AutoAcknowledge);
+            Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "Write Alarm Log: {0}", WriteAlarmLog);
+            Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "Check No Alarm Timeout: {0}", CheckNoAlarmTimeout);
+            Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "No Alarm Timeout: {0}", NoAlarmTimeout);
+            Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "Sys logs in alarm list: {0}", CheckSysLog);
+            Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "Show/Hide seperate Sys log list: {0}", ShowSysLog);
             
             if (CheckNoAlarmTimeout)
             {
@@ -264,7 +264,7 @@ namespace BELROBEX.LogServer
                 }
             }
 
-            Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "AddAlarm : number of alarms present = {0}", alarmList.Count);
+            Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "AddAlarm : number of alarms present = {0}", alarmList.Count);
         }
 
         internal void RemoveAlarm(Alarm alarm)
@@ -274,7 +274,7 @@ namespace BELROBEX.LogServer
 
             alarm.WriteToLog("Removed");
 
-            Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "RemoveAlarm : number of alarms present = {0}", alarmList.Count);
+            Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "RemoveAlarm : number of alarms present = {0}", alarmList.Count);
         }
 
         internal Alarm RetrieveAlarm(ulong id)
@@ -406,7 +406,7 @@ namespace BELROBEX.LogServer
 
         public override ulong AddAlarm(AlarmData newAlarm, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "AlarmServer: AddAlarm({0})", newAlarm);
+            Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "AlarmServer: AddAlarm({0})", newAlarm);
             Stopwatch watch = Stopwatch.StartNew();
             Alarm alarm = null;
             ulong alarmId = ulong.MaxValue;  
@@ -445,7 +445,7 @@ namespace BELROBEX.LogServer
             }
 
             watch.Stop();
-            Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "AlarmServer: AddAlarm({0}): result = {1} (time in method: {2} ms)", alarm, result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "AlarmServer: AddAlarm({0}): result = {1} (time in method: {2} ms)", alarm, result, watch.ElapsedMilliseconds);
             return alarmId;
         }
 
@@ -518,7 +518,7 @@ namespace BELROBEX.LogServer
 
         public override void UpdateAlarm(AlarmData alarm, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "AlarmServer: UpdateAlarm({0})", alarm);
+            Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "AlarmServer: UpdateAlarm({0})", alarm);
             Stopwatch watch = Stopwatch.StartNew();
 
             result = MethodResult.OK;
@@ -569,12 +569,12 @@ namespace BELROBEX.LogServer
             }
 
             watch.Stop();
-            Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "AlarmServer: UpdateAlarm({0}): result = {1} (time in method: {2} ms)", alarm, result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "AlarmServer: UpdateAlarm({0}): result = {1} (time in method: {2} ms)", alarm, result, watch.ElapsedMilliseconds);
         }
 
         public override void AcknowledgeAlarms(ICollection<UInt64> alarmIDs, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "AlarmServer: AcknowledgeAlarms({0})", alarmIDs.ToCommaSeparatedString());
+            Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "AlarmServer: AcknowledgeAlarms({0})", alarmIDs.ToCommaSeparatedString());
             Stopwatch watch = Stopwatch.StartNew();
 
             result = MethodResult.OK;
@@ -618,12 +618,12 @@ namespace BELROBEX.LogServer
             }
 
             watch.Stop();
-            Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "AlarmServer: AcknowledgeAlarms({0}): result = {1} (time in method: {2} ms)", alarmIDs.ToCommaSeparatedString(), result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "AlarmServer: AcknowledgeAlarms({0}): result = {1} (time in method: {2} ms)", alarmIDs.ToCommaSeparatedString(), result, watch.ElapsedMilliseconds);
         }
 
         public override void UnacknowledgeAlarms(ICollection<ulong> alarmIDs, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "AlarmServer: UnacknowledgeAlarms({0})", alarmIDs.ToCommaSeparatedString());
+            Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "AlarmServer: UnacknowledgeAlarms({0})", alarmIDs.ToCommaSeparatedString());
             Stopwatch watch = Stopwatch.StartNew();
 
             result = MethodResult.OK;
@@ -665,12 +665,12 @@ namespace BELROBEX.LogServer
             }
 
             watch.Stop();
-            Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "AlarmServer: UnacknowledgeAlarms({0}): result = {1} (time in method: {2} ms)", alarmIDs.ToCommaSeparatedString(), result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "AlarmServer: UnacknowledgeAlarms({0}): result = {1} (time in method: {2} ms)", alarmIDs.ToCommaSeparatedString(), result, watch.ElapsedMilliseconds);
         }
 
         public override void ClearAlarms(ICollection<ulong> alarmIDs, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "AlarmServer: ClearAlarms({0})", alarmIDs.ToCommaSeparatedString());
+            Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "AlarmServer: ClearAlarms({0})", alarmIDs.ToCommaSeparatedString());
             Stopwatch watch = Stopwatch.StartNew();
 
             result = MethodResult.OK;
@@ -710,11 +710,11 @@ namespace BELROBEX.LogServer
             }
 
             watch.Stop();
-            Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "AlarmServer: ClearAlarms({0}): result = {1} (time in method: {2} ms)", alarmIDs.ToCommaSeparatedString(), result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "AlarmServer: ClearAlarms({0}): result = {1} (time in method: {2} ms)", alarmIDs.ToCommaSeparatedString(), result, watch.ElapsedMilliseconds);
         }
         public override void ClearAllMyAlarms(Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "AlarmServer: ClearAllMyAlarms()");
+            Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "AlarmServer: ClearAllMyAlarms()");
 
             Stopwatch watch = Stopwatch.StartNew();
 
@@ -757,13 +757,13 @@ namespace BELROBEX.LogServer
             }
 
             watch.Stop();
-            Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "AlarmServer: ClearAllMyAlarms(): result = {0} (time in method: {1} ms)", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "AlarmServer: ClearAllMyAlarms(): result = {0} (time in method: {1} ms)", result, watch.ElapsedMilliseconds);
 
 
         }
         public override List<AlarmData> RetrieveAlarms(ICollection<ulong> alarmIDs, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "AlarmServer: RetrieveAlarms({0})", alarmIDs.ToCommaSeparatedString());
+            Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "AlarmServer: RetrieveAlarms({0})", alarmIDs.ToCommaSeparatedString());
             Stopwatch watch = Stopwatch.StartNew();
 
             result = MethodResult.OK;
@@ -804,12 +804,12 @@ namespace BELROBEX.LogServer
             }
 
             watch.Stop();
-            Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "AlarmServer: RetrieveAlarms({0}): result = {1} (time in method: {2} ms)", alarmIDs.ToCommaSeparatedString(), result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "AlarmServer: RetrieveAlarms({0}): result = {1} (time in method: {2} ms)", alarmIDs.ToCommaSeparatedString(), result, watch.ElapsedMilliseconds);
             return alarms;
         }
         public override List<UInt64> RetrieveAlarmIDs(Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "AlarmServer: RetrieveAlarms()");
+            Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "AlarmServer: RetrieveAlarms()");
             result = MethodResult.OK;
             Stopwatch watch = Stopwatch.StartNew();
 
@@ -839,13 +839,13 @@ namespace BELROBEX.LogServer
             }
 
             watch.Stop();
-            Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "AlarmServer: RetrieveAlarmIDs(): result = {0} (time in method: {1} ms)", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "AlarmServer: RetrieveAlarmIDs(): result = {0} (time in method: {1} ms)", result, watch.ElapsedMilliseconds);
             return alarmIDs;
         }
 
         public override void RegisterAlarmRaiser(int componentID, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "AlarmServer: RegisterAlarmRaiser({0})", componentID);
+            Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "AlarmServer: RegisterAlarmRaiser({0})", componentID);
             Stopwatch watch = Stopwatch.StartNew();
 
             result = MethodResult.OK;
@@ -876,12 +876,12 @@ namespace BELROBEX.LogServer
             }
 
             watch.Stop();
-            Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "AlarmServer: RegisterAlarmRaiser(): result = {0} (time in method: {1} ms)", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "AlarmServer: RegisterAlarmRaiser(): result = {0} (time in method: {1} ms)", result, watch.ElapsedMilliseconds);
         }
 
         public override void UnregisterAlarmRaiser(Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "AlarmServer: UnregisterAlarmRaiser()");
+            Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "AlarmServer: UnregisterAlarmRaiser()");
 
             Stopwatch watch = Stopwatch.StartNew();
             
@@ -917,12 +917,12 @@ namespace BELROBEX.LogServer
             }
 
             watch.Stop();
-            Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "AlarmServer: UnregisterAlarmRaiser(): result = {0} (time in method: {1} ms)", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "AlarmServer: UnregisterAlarmRaiser(): result = {0} (time in method: {1} ms)", result, watch.ElapsedMilliseconds);
         }
 
         public override void Subscribe(SubscriptionProfile profile, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "AlarmServer: Subscribe({0})", profile);
+            Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "AlarmServer: Subscribe({0})", profile);
 
             Stopwatch watch = Stopwatch.StartNew();
 
@@ -954,12 +954,12 @@ namespace BELROBEX.LogServer
             }
 
             watch.Stop();
-            Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "AlarmServer: Subscribe({0}): result = {1} (time in method: {2} ms)", profile, result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "AlarmServer: Subscribe({0}): result = {1} (time in method: {2} ms)", profile, result, watch.ElapsedMilliseconds);
 
         }
         public override void Unsubscribe(Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "AlarmServer: Unsubscribe()");
+            Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "AlarmServer: Unsubscribe()");
             Stopwatch watch = Stopwatch.StartNew();
 
             result = MethodResult.OK;
@@ -993,7 +993,7 @@ namespace BELROBEX.LogServer
             }
 
             watch.Stop();
-            Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "AlarmServer: Unsubscribe(): result = {0} (time in method: {1} ms)", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "AlarmServer: Unsubscribe(): result = {0} (time in method: {1} ms)", result, watch.ElapsedMilliseconds);
         }
         
         public override void Ping(Guid guid, out MethodResult result)
@@ -1017,7 +1017,7 @@ namespace BELROBEX.LogServer
                         }
                         catch (Exception exception)
                         {
-                            Logging.Write(KnownTracer.PingService, TracingLevel.WARNING, "PingCallback failed {0}", exception.ToString());
+                            Logging.Write(KnownTracer.Alarms, TracingLevel.Warning, "PingCallback failed {0}", exception.ToString());
                             result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ConnectionError));
                         }
                     }
@@ -1031,11 +1031,11 @@ namespace BELROBEX.LogServer
 
         public override void Stop(out MethodResult result)
         {
-            Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "Disposing");
+            Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "Disposing");
 
             result = MethodResult.OK;
             Dispose();
-            Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "Disposed");
+            Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "Disposed");
         }
 
         public override void UpdateComponentSetting(string settingKey, string value, out MethodResult result)
@@ -1110,7 +1110,7 @@ namespace BELROBEX.LogServer
 
         public override string Trace(string tracer, string parameters)
         {
-            Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "Trace({0}, {1})", tracer, parameters);
+            Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "Trace({0}, {1})", tracer, parameters);
             Stopwatch watch = Stopwatch.StartNew();
             
             string traceResult;
@@ -1125,7 +1125,7 @@ namespace BELROBEX.LogServer
             }
             
             watch.Stop();
-             Logging.Write(KnownTracer.AlarmServer, TracingLevel.INFO, "Trace() -> {0}. Time = {1}", traceResult, watch.ElapsedMilliseconds);
+             Logging.Write(KnownTracer.Alarms, TracingLevel.Information, "Trace() -> {0}. Time = {1}", traceResult, watch.ElapsedMilliseconds);
     
             return traceResult;
         }

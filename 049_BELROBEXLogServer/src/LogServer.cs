@@ -60,13 +60,13 @@ namespace BELROBEX.LogServer
 
       //Get generic guid
       guid = Guid.NewGuid();
-      Logging.Write(KnownTracer.BELROBEX_LOGSERVER_LS, TracingLevel.INFO, "Constructing LogServer with id {0} and Guid {1}.", id, guid);
+      Logging.Write(KnownTracer.Logging, TracingLevel.Information, "Constructing LogServer with id {0} and Guid {1}.", id, guid);
 
       linqMonitor.IsActive = false;
       if (AppConfig.Load().GetAppSetting("DbMonitor") == "True")
       {
         linqMonitor.IsActive = true;
-        Logging.Write(KnownTracer.BELROBEX_LOGSERVER_LS, TracingLevel.VERBOSE, "LOG: DbMonitor activated");
+        Logging.Write(KnownTracer.Logging, TracingLevel.Debug, "LOG: DbMonitor activated");
       }
 
       ReadSettings();
@@ -93,7 +93,7 @@ namespace BELROBEX.LogServer
 
     private void ReadSettings()
     {
-      Logging.Write(KnownTracer.BELROBEX_LOGSERVER_LS, TracingLevel.INFO, 
+      Logging.Write(KnownTracer.Logging, TracingLevel.Information, 
         "Reading settings for LS (id:{0})", this.id);
 
       this.LockTimeout = AppSettings.GetSetting<int>("LogLockTimeout", 30000);
@@ -101,17 +101,17 @@ namespace BELROBEX.LogServer
       this.CacheSize = AppSettings.GetSetting<int>("CacheSize", 5000);
       this.WriteEventLog = AppSettings.GetSetting<bool>("WriteEventLog", true);
 
-      Logging.Write(KnownTracer.BELROBEX_LOGSERVER_LS, TracingLevel.INFO, "Lock Timeout: {0}", LockTimeout);
-      Logging.Write(KnownTracer.BELROBEX_LOGSERVER_LS, TracingLevel.INFO, "Cache Decrease Step: {0}", CacheDecreaseStep);
-      Logging.Write(KnownTracer.BELROBEX_LOGSERVER_LS, TracingLevel.INFO, "Cache Size: {0}", CacheSize);
-      Logging.Write(KnownTracer.BELROBEX_LOGSERVER_LS, TracingLevel.INFO, "Write Event Log: {0}", this.WriteEventLog);
+      Logging.Write(KnownTracer.Logging, TracingLevel.Information, "Lock Timeout: {0}", LockTimeout);
+      Logging.Write(KnownTracer.Logging, TracingLevel.Information, "Cache Decrease Step: {0}", CacheDecreaseStep);
+      Logging.Write(KnownTracer.Logging, TracingLevel.Information, "Cache Size: {0}", CacheSize);
+      Logging.Write(KnownTracer.Logging, TracingLevel.Information, "Write Event Log: {0}", this.WriteEventLog);
     }
 
     private void InitUserManager()
     {
       UserManagementServer = new WCFUserManagementClient("WCFUserManagementClientConfig");
 
-      Logging.Write(KnownTracer.BELROBEX_LOGSERVER_LS, TracingLevel.INFO, "Connecting user manager.");
+      Logging.Write(KnownTracer.Logging, TracingLevel.Information, "Connecting user manager.");
 
       MethodResult result;
       do
@@ -120,7 +120,7 @@ namespace BELROBEX.LogServer
         Thread.Sleep(50);
       } while (result.Success == false);
 
-      Logging.Write(KnownTracer.BELROBEX_LOGSERVER_LS, TracingLevel.INFO, "Connected user manager.");
+      Logging.Write(KnownTracer.Logging, TracingLevel.Information, "Connected user manager.");
     }
     #endregion
 
@@ -311,7 +311,7 @@ namespace BELROBEX.LogServer
 
       if(logUser == null)
       {
-        Logging.Write(KnownTracer.BELROBEX_LOGSERVER_LS, TracingLevel.INFO, "No user id found for session {0}", sessionId);
+        Logging.Write(KnownTracer.Logging, TracingLevel.Information, "No user id found for session {0}", sessionId);
       }
 
       return logUser;
@@ -388,7 +388,7 @@ namespace BELROBEX.LogServer
         result.AddErrorCode(new LOGMethodResult(LOGErrorCode.LS_LOCK_TIMEOUT));
 
       timer.Stop();
-      Logging.Write(KnownTracer.BELROBEX_LOGSERVER_LS, TracingLevel.INFO, "Subscribe(): {0}. Time = {1}", result, timer.ElapsedMilliseconds);
+      Logging.Write(KnownTracer.Logging, TracingLevel.Information, "Subscribe(): {0}. Time = {1}", result, timer.ElapsedMilliseconds);
     }
 
     public override void Unsubscribe(NotificationProfile profile, Cookie cookie, out MethodResult result)
@@ -416,7 +416,7 @@ namespace BELROBEX.LogServer
         result.AddErrorCode(new LOGMethodResult(LOGErrorCode.LS_LOCK_TIMEOUT));
 
       timer.Stop();
-      Logging.Write(KnownTracer.BELROBEX_LOGSERVER_LS, TracingLevel.INFO, "Unsubscribe(): {0}. Time = {1}", result, timer.ElapsedMilliseconds);
+      Logging.Write(KnownTracer.Logging, TracingLevel.Information, "Unsubscribe(): {0}. Time = {1}", result, timer.ElapsedMilliseconds);
     }
 
     public override long AddLogEvent(Guid sessionId, WCFLogEvent logEvent, Cookie cookie, out MethodResult result)
@@ -460,7 +460,7 @@ namespace BELROBEX.LogServer
                 eventAddress = logEvent.ElementAddress.ToStringWithoutNodeName();
               }
 
-              Logging.Write(KnownTracer.BELROBEX_LOGSERVER_LS_TEXT, TracingLevel.INFO, "{0},{1},{2},{3}",
+              Logging.Write(KnownTracer.EventLog, TracingLevel.Information, "{0},{1},{2},{3}",
                 logEvent.TimeStamp, userName, eventAddress, logEvent.ToString());
             }
 
@@ -494,7 +494,7 @@ namespace BELROBEX.LogServer
         result.AddErrorCode(new LOGMethodResult(LOGErrorCode.LS_LOCK_TIMEOUT));
 
       timer.Stop();
-      Logging.Write(KnownTracer.BELROBEX_LOGSERVER_LS, TracingLevel.INFO, "AddLogEvent (code {0}): {1}. Time = {2}", logEvent.EventCode, result, timer.ElapsedMilliseconds);
+      Logging.Write(KnownTracer.Logging, TracingLevel.Information, "AddLogEvent (code {0}): {1}. Time = {2}", logEvent.EventCode, result, timer.ElapsedMilliseconds);
 
       return eventId;
     }
@@ -513,7 +513,7 @@ namespace BELROBEX.LogServer
         {
           if (numEvents > CacheSize)
           {
-            Logging.Write(KnownTracer.BELROBEX_LOGSERVER_LS, TracingLevel.VERBOSE,
+            Logging.Write(KnownTracer.Logging, TracingLevel.Debug,
               "RetrieveLogRange({0}): number is larger than cache size. Trimming list to {1} items...", numEvents, CacheSize);
 
             numEvents = CacheSize;
@@ -543,7 +543,7 @@ namespace BELROBEX.LogServer
         result.AddErrorCode(new LOGMethodResult(LOGErrorCode.LS_LOCK_TIMEOUT));
 
       timer.Stop();
-      Logging.Write(KnownTracer.BELROBEX_LOGSERVER_LS, TracingLevel.INFO, "RetrieveLogRange ({0}): {1}. Time = {2}", numEvents, result, timer.ElapsedMilliseconds);
+      Logging.Write(KnownTracer.Logging, TracingLevel.Information, "RetrieveLogRange ({0}): {1}. Time = {2}", numEvents, result, timer.ElapsedMilliseconds);
 
       return logEvents;
     }
@@ -588,7 +588,7 @@ namespace BELROBEX.LogServer
         result.AddErrorCode(new LOGMethodResult(LOGErrorCode.LS_LOCK_TIMEOUT));
 
       timer.Stop();
-      Logging.Write(KnownTracer.BELROBEX_LOGSERVER_LS, TracingLevel.INFO, "RetrieveLogRange ({0}, {1}): {2}. Time = {3}", fromEventId, numEvents, result, timer.ElapsedMilliseconds);
+      Logging.Write(KnownTracer.Logging, TracingLevel.Information, "RetrieveLogRange ({0}, {1}): {2}. Time = {3}", fromEventId, numEvents, result, timer.ElapsedMilliseconds);
 
       return logEvents;
     }
@@ -621,7 +621,7 @@ namespace BELROBEX.LogServer
         result.AddErrorCode(new LOGMethodResult(LOGErrorCode.LS_LOCK_TIMEOUT));
 
       timer.Stop();
-      Logging.Write(KnownTracer.BELROBEX_LOGSERVER_LS, TracingLevel.INFO, "GetTopEventId (): {0}. Time = {1}", result, timer.ElapsedMilliseconds);
+      Logging.Write(KnownTracer.Logging, TracingLevel.Information, "GetTopEventId (): {0}. Time = {1}", result, timer.ElapsedMilliseconds);
 
       return eventId;
     }
@@ -648,7 +648,7 @@ namespace BELROBEX.LogServer
           }
           catch (Exception e)
           {
-            Logging.Write(KnownTracer.BELROBEX_WCF, TracingLevel.WARNING, "PingCallback failed {0}", e.ToString());
+            Logging.Write(KnownTracer.WCF, TracingLevel.Warning, "PingCallback failed {0}", e.ToString());
             result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCF_NOTIFICATION_FAILED));
           }
         }
@@ -662,12 +662,12 @@ namespace BELROBEX.LogServer
 
     public override void Stop(out MethodResult result)
     {
-      Logging.Write(KnownTracer.BELROBEX_LOGSERVER_LS, TracingLevel.INFO, "Disposing");
+      Logging.Write(KnownTracer.Logging, TracingLevel.Information, "Disposing");
 
       result = MethodResult.OK;
       Dispose();
 
-      Logging.Write(KnownTracer.BELROBEX_LOGSERVER_LS, TracingLevel.INFO, "Disposed");
+      Logging.Write(KnownTracer.Logging, TracingLevel.Information, "Disposed");
     }
 
     public override void UpdateComponentSetting(string settingKey, string value, out MethodResult result)
@@ -724,7 +724,7 @@ namespace BELROBEX.LogServer
 
     public override string Trace(string tracer, string parameters)
     {
-      Logging.Write(KnownTracer.BELROBEX_LOGSERVER_LS, TracingLevel.INFO, "Trace({0}, {1})", tracer, parameters);
+      Logging.Write(KnownTracer.Logging, TracingLevel.Information, "Trace({0}, {1})", tracer, parameters);
 
       Stopwatch watch = Stopwatch.StartNew();
 
@@ -740,7 +740,7 @@ namespace BELROBEX.LogServer
       }
       watch.Stop();
 
-      Logging.Write(KnownTracer.BELROBEX_LOGSERVER_LS, TracingLevel.INFO, "Trace() -> {0}. Time = {1}", result, watch.ElapsedMilliseconds);
+      Logging.Write(KnownTracer.Logging, TracingLevel.Information, "Trace() -> {0}. Time = {1}", result, watch.ElapsedMilliseconds);
 
       return result;
     }
@@ -778,7 +778,7 @@ namespace BELROBEX.LogServer
 
       watch.Stop();
 
-      Logging.Write(KnownTracer.BELROBEX_LOGSERVER_LS, TracingLevel.INFO, "Deserialization result: {0}. Time: {1}ms.", result, watch.ElapsedMilliseconds);
+      Logging.Write(KnownTracer.Logging, TracingLevel.Information, "Deserialization result: {0}. Time: {1}ms.", result, watch.ElapsedMilliseconds);
     }
 
     #endregion

@@ -67,7 +67,7 @@ namespace BELROBEX.NetworkConfigurator
         /// </summary>
         public static IConnection DeserializeConnection(Belrobex_Connection dbExtLan, INetworkElementContainer neContainer, IConfigDbAccess database, ref MethodResult intermedRes)
         {
-            Logging.Write(KnownTracer.Deserialization, TracingLevel.HIGH, "Deserialize external lan (id{0})", dbExtLan.Connection_Id);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Deserialize external lan (id{0})", dbExtLan.Connection_Id);
 
             AddressSubtypes conType = (AddressSubtypes)Enum.Parse(typeof(AddressSubtypes), dbExtLan.Connection_Type, true);
             IConnection connection = null;
@@ -92,7 +92,7 @@ namespace BELROBEX.NetworkConfigurator
 
         public static IService DeserializeService(Belrobex_Service dbVirtualLan, string serviceType, IServiceFactory serviceFactory, INetworkElementContainer neContainer, IConfigDbAccess database, ref MethodResult intermedRes)
         {
-            Logging.Write(KnownTracer.Deserialization, TracingLevel.HIGH, "Deserialize Service {0})", dbVirtualLan.Service_Id);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Deserialize Service {0})", dbVirtualLan.Service_Id);
 
             // Deserialize is called even when construction reported an error, so the factory must
             // return a usable object in that case.

@@ -35,8 +35,8 @@ namespace BELROBEX.NetworkConfigurator
     /// <param name="node">node</param>
     /// <param name="tracer"></param>
     /// <param name="level"></param>
-    void TraceRawData(Node node, KnownTracer tracer = KnownTracer.ModelOperationTrace,
-      TracingLevel level = TracingLevel.Level_1);
+    void TraceRawData(Node node, KnownTracer tracer = KnownTracer.NetworkConfigurator,
+      TracingLevel level = TracingLevel.Debug);
 
     #region Key retrieval methods
     /// <summary>

@@ -376,9 +376,9 @@ namespace BELROBEX.NetworkConfigurator
     #region IDeserializable
 
     public override void Deserialize(IConfigDbAccess database, ref MethodResult result, params Object[] deserializationInfo) {
-      Logging.Write(KnownTracer.AddressMap, TracingLevel.Detail, "Deserializing Link ({0}, {1})", DatabaseId, Address);
+      Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Deserializing Link ({0}, {1})", DatabaseId, Address);
       base.Deserialize(database, ref result, deserializationInfo);
-      Logging.Write(KnownTracer.AddressMap, TracingLevel.Detail, "Deserialisation complete for Link {0}: result = {1}", DatabaseId, result);
+      Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Deserialisation complete for Link {0}: result = {1}", DatabaseId, result);
     }
 
     #endregion

@@ -27,7 +27,7 @@ namespace BELROBEX.NetworkConfigurator
             var l2 = element as IL2Card;
             if (l2 == null) 
             {
-                Logging.Write(KnownTracer.Load, TracingLevel.Error, "Element {0} should be of type IL3Card", element.Address);
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, "Element {0} should be of type IL3Card", element.Address);
                 {
                     return new List<Scenario>();
                 }

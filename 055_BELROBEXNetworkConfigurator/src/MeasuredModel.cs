@@ -413,7 +413,7 @@ namespace BELROBEX.NetworkConfigurator
             var watch = Stopwatch.StartNew();
             if (targetNode != null)
             {
-                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, "Deserializing measured data for node {0}", targetNode);
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Deserializing measured data for node {0}", targetNode);
 
                 // Measured nodes are told apart from reference nodes by the measured-owner link,
                 // not by parent, so all elements are fetched and filtered here. At most one
@@ -440,7 +440,7 @@ namespace BELROBEX.NetworkConfigurator
                     // already be stripped at this point. Every later lookup compares against
                     // this.Timestamp.ToString(), which must match the text written by Serialize.
                     Timestamp = Guid.Parse(dbMeasuredNode.NetworkElement_TimeStamp);
-                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.DEBUG, "Deserialize node {0} timestamp {1}", targetNode, this.Timestamp);
+                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Deserialize node {0} timestamp {1}", targetNode, this.Timestamp);
 
                     // Throwaway parent that gives the measured node tree a root address. It is
                     // never added to the model itself.
@@ -563,20 +563,20 @@ namespace BELROBEX.NetworkConfigurator
                     }
 
                     watch.Stop();
-                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.DEBUG, "Measured model deserialization complete: ({0}ms)", watch.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Measured model deserialization complete: ({0}ms)", watch.ElapsedMilliseconds);
                     // draw measured in the log.
-                    this.Trace(KnownTracer.NetworkConfigurator, TracingLevel.INFO);
+                    this.Trace(KnownTracer.NetworkConfigurator, TracingLevel.Information);
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, "No measured model found for node {0}", targetNode);
+                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "No measured model found for node {0}", targetNode);
                 }
             }
             // Reports errors gathered anywhere above, including when no snapshot was found. When
             // deserializationInfo[1] is not an INetworkElement, nothing is loaded at all.
             if (!result.Success)
             {
-                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.WARN, "Deserialize measured model of node {0} failed: {1}", targetNode, result.ToMultiLineString());
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Warning, "Deserialize measured model of node {0} failed: {1}", targetNode, result.ToMultiLineString());
             }
         }
 

@@ -39,7 +39,7 @@ namespace BELROBEX.NetworkConfigurator
                 {
                     if (parameters.ContainsKey("trace"))
                     {
-                        item.MeasuredModel.Trace(KnownTracer.LoadHelper, TracingLevel.Global);
+                        item.MeasuredModel.Trace(KnownTracer.NetworkConfigurator, TracingLevel.Debug);
                     }
                     if(parameters.ContainsKey("emptyNodeScenario"))
                     {

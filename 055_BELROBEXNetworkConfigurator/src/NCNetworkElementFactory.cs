@@ -78,7 +78,7 @@ namespace BELROBEX.NetworkConfigurator
             {
                 // Exceptions are logged and not rethrown. The caller sees only
                 // CREATE_ELEMENT_FAILED in result.
-                Logging.Write(KnownTracer.BELROBEXNetworkConfigurator, TracingLevel.ERROR, "CreateNetworkElement failed " + e);
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, "CreateNetworkElement failed " + e);
             }           
 
             // This is reached on every failure path, including an unknown type, which then carries

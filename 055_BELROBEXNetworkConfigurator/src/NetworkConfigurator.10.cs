@@ -142,7 +142,7 @@ namespace BELROBEX.NetworkConfigurator
     /// <param name="result">OK if the Link was created successfully</param>
     public override Links.LinkData CreateLink(LinkAddress linkAddress, string linkType, Cookie cookie, out MethodResult result)
     {
-      Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, "NC: CreateLink({0})", linkAddress);
+      Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: CreateLink({0})", linkAddress);
       Stopwatch timer = Stopwatch.StartNew();
       MethodResult closeDbMethodResult = MethodResult.OK;
       int dbTransactionId = -1;
@@ -174,7 +174,7 @@ namespace BELROBEX.NetworkConfigurator
               backbone = newLink.AutoCreateConnection(ref closeDbMethodResult);
               if (!closeDbMethodResult.Success)
               {
-                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, "NC: CreateLink ({0}) succeeded but failed to create Connection automatically", linkAddress);
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: CreateLink ({0}) succeeded but failed to create Connection automatically", linkAddress);
                 result.AddErrorCode(new NCMethodResult(NCErrorCode.CreateLinkSuccessCreateConnectionFailed, newLink.ToString()));
                 //Do not delete the link; Keep the UI as it is
               }
@@ -212,7 +212,7 @@ namespace BELROBEX.NetworkConfigurator
           LogHelper.AddLogEvent(cookie, LogEventCode.ConnectionCreatedAutomatically, backbone.Address);
         }
       }
-      Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, "NC: CreateLink({0}): result = {1} (time in method: {2})", linkAddress, result, timer.ElapsedMilliseconds);
+      Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: CreateLink({0}): result = {1} (time in method: {2})", linkAddress, result, timer.ElapsedMilliseconds);
       if (newLink != null)
         return newLink.ToLinkData();
       else
@@ -328,7 +328,7 @@ namespace BELROBEX.NetworkConfigurator
 
     public override void DeleteLink(LinkAddress linkAddress, Cookie cookie, out MethodResult result)
     {
-      Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, "NC: DeleteLink({0})", linkAddress);
+      Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: DeleteLink({0})", linkAddress);
       Stopwatch timer = Stopwatch.StartNew();
       int dbTransactionId = -1;
       bool beginNotifications = false;
@@ -372,7 +372,7 @@ namespace BELROBEX.NetworkConfigurator
         string linkTypeReadable = GetReadableElementName(deletedLink.LinkType);
         LogHelper.AddLogEvent(cookie, LogEventCode.LinkDeleted, linkAddress, linkTypeReadable);
       }
-      Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, "NC: DeleteLink({0}): result = {1} (time in method: {2})", linkAddress, result, timer.ElapsedMilliseconds);
+      Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: DeleteLink({0}): result = {1} (time in method: {2})", linkAddress, result, timer.ElapsedMilliseconds);
     }
 
     /// <summary>
@@ -381,7 +381,7 @@ namespace BELROBEX.NetworkConfigurator
     /// </summary>
     public override Model.NetworkElementData GetNetworkElement(Address elementAddress, Cookie cookie, out MethodResult result)
     {
-      Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, "NC: GetNetworkElement({0})", elementAddress);
+      Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: GetNetworkElement({0})", elementAddress);
       Stopwatch timer = Stopwatch.StartNew();
 
       result = MethodResult.OK;
@@ -402,12 +402,12 @@ namespace BELROBEX.NetworkConfigurator
         }
       }
       timer.Stop();
-      Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, "NC: GetNetworkElement(): result = {0} (time in method: {1})", result, timer.ElapsedMilliseconds);
+      Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: GetNetworkElement(): result = {0} (time in method: {1})", result, timer.ElapsedMilliseconds);
       return networkElementData;
     }
     public override Links.LinkData GetLink(Address linkAddress, Cookie cookie, out MethodResult result)
     {
-      Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, "NC: GetLink({0})", linkAddress);
+      Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: GetLink({0})", linkAddress);
       Stopwatch timer = Stopwatch.StartNew();
 
       result = MethodResult.OK;
@@ -441,16 +441,16 @@ namespace BELROBEX.NetworkConfigurator
         result.AddErrorCode(new NCMethodResult(NCErrorCode.LinkNotFound, linkAddress));
       }
       timer.Stop();
-      Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, "NC: GetLink(): result = {0} (time in method: {1})", result, timer.ElapsedMilliseconds);
+      Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: GetLink(): result = {0} (time in method: {1})", result, timer.ElapsedMilliseconds);
       return linkData;
     }
 
     public override void Stop(out MethodResult result)
     {
-      Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, "Disposing");
+      Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Disposing");
       result = MethodResult.OK;
       Dispose();
-      Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, "Disposed");
+      Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Disposed");
     }
 
     public override void UpdateComponentSetting(string settingKey, string value, out MethodResult result)
@@ -470,7 +470,7 @@ namespace BELROBEX.NetworkConfigurator
 
     public override string Trace(string tracer, string parameters)
     {
-      Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, "NC: Trace({0}, {1})", tracer, parameters);
+      Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: Trace({0}, {1})", tracer, parameters);
       Stopwatch timer = Stopwatch.StartNew();
 
       string formattedTrace = "";
@@ -479,7 +479,7 @@ namespace BELROBEX.NetworkConfigurator
         formattedTrace = traceListener.Trace(this, tracer, parameters);
       }
       timer.Stop();
-      Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, "NC: Trace(): result = {0} (time in method: {1})", formattedTrace, timer.ElapsedMilliseconds);
+      Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: Trace(): result = {0} (time in method: {1})", formattedTrace, timer.ElapsedMilliseconds);
       return formattedTrace;
     }
     public override void Ping(Guid guid, out MethodResult result)
@@ -497,7 +497,7 @@ namespace BELROBEX.NetworkConfigurator
         else if (databaseRestorationResult.Any(res => res.Success == false))
         {
           result.AddErrorCode(new NCMethodResult(NCErrorCode.DatabaseRestorationFailed));
-          Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.SEVERE, "NetworkConfigurator startup failed: {0}!", result);
+          Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, "NetworkConfigurator startup failed: {0}!", result);
         }
         else
         {
@@ -513,7 +513,7 @@ namespace BELROBEX.NetworkConfigurator
             }
             catch (Exception ex)
             {
-              Logging.Write(KnownTracer.Wcf, TracingLevel.SEVERE, "PingCallback failed {0}", ex.ToString());
+              Logging.Write(KnownTracer.WCF, TracingLevel.Error, "PingCallback failed {0}", ex.ToString());
               result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationFailed));
             }
           }
@@ -526,7 +526,7 @@ namespace BELROBEX.NetworkConfigurator
     }
     public override void SwitchServer(int componentId, string ipAddress, int port, out MethodResult result)
     {
-      Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, "NC: SwitchServer({0}, {1}, {2})", componentId, ipAddress, port);
+      Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: SwitchServer({0}, {1}, {2})", componentId, ipAddress, port);
       Stopwatch watch = Stopwatch.StartNew();
 
       result = MethodResult.OK;
@@ -541,7 +541,7 @@ namespace BELROBEX.NetworkConfigurator
         }
       }
       watch.Stop();
-      Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, "NC: SwitchServer(): result = {0} (time in method: {1} ms)", result, watch.ElapsedMilliseconds);
+      Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: SwitchServer(): result = {0} (time in method: {1} ms)", result, watch.ElapsedMilliseconds);
     }
     public override void CheckWCFConnections(out MethodResult result)
     {
@@ -574,18 +574,18 @@ namespace BELROBEX.NetworkConfigurator
       {
         if (methodResult.Contains(ErrorCode.ErrorDomain.WCF, (int)WCFErrorCode.CommunicationFailed))
         {
-          Logging.Write(KnownTracer.Wcf, TracingLevel.SEVERE, "Callback {0} => NC failed", serverName);
+          Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Callback {0} => NC failed", serverName);
         }
         else
         {
-          Logging.Write(KnownTracer.Wcf, TracingLevel.SEVERE, "Communication NC => {0} failed", serverName);
+          Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Communication NC => {0} failed", serverName);
         }
         // Test again and restore communication if successful
         methodResult.Clear();
         server.Ping(guid, out methodResult);
         if (methodResult.Success)
         {
-          Logging.Write(KnownTracer.Wcf, TracingLevel.SEVERE, "Restored communication NC => {0}", serverName);
+          Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Restored communication NC => {0}", serverName);
         }
         else
         {
@@ -595,7 +595,7 @@ namespace BELROBEX.NetworkConfigurator
       }
       else
       {
-        Logging.Write(KnownTracer.Wcf, TracingLevel.DEBUG, "Communication NC => {0} OK", serverName);
+        Logging.Write(KnownTracer.WCF, TracingLevel.Debug, "Communication NC => {0} OK", serverName);
       }
     }
     

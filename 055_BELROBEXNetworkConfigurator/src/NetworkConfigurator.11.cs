@@ -74,7 +74,7 @@ namespace BELROBEX.NetworkConfigurator
                 string databasename = ""; string serveraddress = "";
                 database.GetDatabaseinfo(ref databasename, ref serveraddress, ref localResult);
 
-                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, @"NC: start deserialization: db = {0}:{1}...", databasename, serveraddress);
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, @"NC: start deserialization: db = {0}:{1}...", databasename, serveraddress);
 
                 // The root element's children are created first, because the element manager
                 // assignment below refers to nodes by address and FindElement must be able to
@@ -261,7 +261,7 @@ namespace BELROBEX.NetworkConfigurator
                 {
                     foreach (Belrobex_Accessexternallan data in databaseAccessExternalLans)
                     {
-                        Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.TRACE_1, "Deserialize access external lan (id{0})", data.AccessExtLan_Id);
+                        Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Deserialize access external lan (id{0})", data.AccessExtLan_Id);
                         AccessExternalLan connection = new AccessExternalLan(this, data.AccessExtLan_Id);
                         localResult.Clear();
 
@@ -394,7 +394,7 @@ namespace BELROBEX.NetworkConfigurator
             {
                 // Any exception ends the load at the point it was thrown. Everything loaded up to
                 // then stays in place and one internal-error entry is added.
-                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.ERROR, "Exception while deserializing NC from database: {0}", e.ToString());
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, "Exception while deserializing NC from database: {0}", e.ToString());
 
                 MethodResult localResult = new MethodResult();
                 localResult.AddErrorCode((ErrorCode)new NCMethodResult(NCErrorCode.ERR_NC_INTERNAL_ERROR, e.ToString()));
@@ -418,12 +418,12 @@ namespace BELROBEX.NetworkConfigurator
 
             _deserializeTimer.Stop();
             // The error count is result.Count, which counts every collected entry.
-            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, @"NC: end deserialization; {0} nodes, {1} errors. (time in method: {2} ms)", this.NodeList.Count, result.Count, _deserializeTimer.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, @"NC: end deserialization; {0} nodes, {1} errors. (time in method: {2} ms)", this.NodeList.Count, result.Count, _deserializeTimer.ElapsedMilliseconds);
             foreach (MethodResult methodResult in result)
             {
                 if (!methodResult.Success)
                 {
-                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.ERROR, " - {0}", methodResult.ToString());
+                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, " - {0}", methodResult.ToString());
                 }
             }
         }
@@ -436,7 +436,7 @@ namespace BELROBEX.NetworkConfigurator
         {
             if (!result.Success)
             {
-                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.WARNING, "{1} call failed : result = {0}", result, methodName);
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Warning, "{1} call failed : result = {0}", result, methodName);
             }           
         }
 
@@ -458,7 +458,7 @@ namespace BELROBEX.NetworkConfigurator
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.ERROR, "Exception while GetUsedLabels NC: {0}", e.ToString());
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, "Exception while GetUsedLabels NC: {0}", e.ToString());
                 result.AddErrorCode((ErrorCode)new NCMethodResult(NCErrorCode.ERR_NC_INTERNAL_ERROR, e.ToString()));
             }
             return new List<string>();
@@ -479,7 +479,7 @@ namespace BELROBEX.NetworkConfigurator
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.ERROR, "Exception in IsValidEgressVlanId: {0}", e.ToString());
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, "Exception in IsValidEgressVlanId: {0}", e.ToString());
                 result.AddErrorCode((ErrorCode)new NCMethodResult(NCErrorCode.ERR_NC_INTERNAL_ERROR, e.ToString()));
             }
             // This is reached only after an exception, such as a missing or unreadable setting,
@@ -497,7 +497,7 @@ namespace BELROBEX.NetworkConfigurator
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.ERROR, "Exception in IsLoadBusy: {0}", e.ToString());
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, "Exception in IsLoadBusy: {0}", e.ToString());
                 result.AddErrorCode((ErrorCode)new NCMethodResult(NCErrorCode.ERR_NC_INTERNAL_ERROR, e.ToString()));
             }
             return false;
@@ -702,7 +702,7 @@ namespace BELROBEX.NetworkConfigurator
             }
 
             syncNetworkmonitorWatch.Stop();
-            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.TRACE_1, String.Format("Networkmonitor sync done elapsed time {0} ", syncNetworkmonitorWatch.ElapsedMilliseconds));
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, String.Format("Networkmonitor sync done elapsed time {0} ", syncNetworkmonitorWatch.ElapsedMilliseconds));
         }
 
         /// <summary>

@@ -44,7 +44,7 @@ namespace BELROBEX.NetworkConfigurator
   {
       private void ReadSettings()
       {
-          Logging.Write(KnownTracer.NetworkConfigurator , TracingLevel.TRACE, "Reading settings for NC (id:{0})" , ComponentId);
+          Logging.Write(KnownTracer.NetworkConfigurator , TracingLevel.Debug, "Reading settings for NC (id:{0})" , ComponentId);
 
           //set default settings
           AppSettings.SetDefaultSettingValue("MaxNumberServicesPerConnection", 32);
@@ -105,25 +105,25 @@ namespace BELROBEX.NetworkConfigurator
               databaseParameters[dbParameter.Key] = value;
           }
 
-          Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.TRACE, "MPLS Label Range = {0} - {1}", AppSettings.GetSetting<int>("MplsLabelRangeMin"), AppSettings.GetSetting<int>("MplsLabelRangeMax"));
-          Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.TRACE, "Service VLAN Range = {0} - {1}", AppSettings.GetSetting<int>("ServiceVlanIndexMin"), AppSettings.GetSetting<int>("ServiceVlanIndexMax"));
-          Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.TRACE, "CRMI Range = {0} - {1}", AppSettings.GetSetting<int>("CrmiMin") / 1000.0F, AppSettings.GetSetting<int>("CrmiMax") / 1000.0F);
-          Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.TRACE, "Use BFD Offload = {0}", AppSettings.GetSetting<bool>("UseBfdOffload"));
-          Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.TRACE, "BFD Session Interval = {0}", AppSettings.GetSetting<int>("NCBfdSessionInterval"));
-          Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.TRACE, "Load AC Policing = {0}", AppSettings.GetSetting<bool>("LoadAcPolicing"));
-          Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.TRACE, "Load WAN Policing = {0}", AppSettings.GetSetting<bool>("LoadWanPolicing"));
-          Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.TRACE, "Load WAN Shaping = {0}", AppSettings.GetSetting<bool>("LoadWanShaping"));
-          Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.TRACE, "Load Exp map ID to priority map = {0}", AppSettings.GetSetting<bool>("LoadExpMapIdToPriorityMap"));
-          Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.TRACE, "Bandwidth Capacity Factor = {0}", BandwidthCapacityFactor);
-          Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.TRACE, "Max Service Priority = {0}", MaxServicePriority);
+          Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "MPLS Label Range = {0} - {1}", AppSettings.GetSetting<int>("MplsLabelRangeMin"), AppSettings.GetSetting<int>("MplsLabelRangeMax"));
+          Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Service VLAN Range = {0} - {1}", AppSettings.GetSetting<int>("ServiceVlanIndexMin"), AppSettings.GetSetting<int>("ServiceVlanIndexMax"));
+          Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "CRMI Range = {0} - {1}", AppSettings.GetSetting<int>("CrmiMin") / 1000.0F, AppSettings.GetSetting<int>("CrmiMax") / 1000.0F);
+          Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Use BFD Offload = {0}", AppSettings.GetSetting<bool>("UseBfdOffload"));
+          Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "BFD Session Interval = {0}", AppSettings.GetSetting<int>("NCBfdSessionInterval"));
+          Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Load AC Policing = {0}", AppSettings.GetSetting<bool>("LoadAcPolicing"));
+          Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Load WAN Policing = {0}", AppSettings.GetSetting<bool>("LoadWanPolicing"));
+          Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Load WAN Shaping = {0}", AppSettings.GetSetting<bool>("LoadWanShaping"));
+          Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Load Exp map ID to priority map = {0}", AppSettings.GetSetting<bool>("LoadExpMapIdToPriorityMap"));
+          Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Bandwidth Capacity Factor = {0}", BandwidthCapacityFactor);
+          Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Max Service Priority = {0}", MaxServicePriority);
 
-		  Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.TRACE, "Cache Expiration timeout = {0}s", AppSettings.GetSetting<int>("CacheTimeoutSeconds"));
-          Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.TRACE, "DefaultETreeRootVlanId = {0}s", AppSettings.GetSetting<int>("DefaultETreeRootVlanId"));
-          Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.TRACE, "DefaultETreeLeafVlanId = {0}s", AppSettings.GetSetting<int>("DefaultETreeLeafVlanId"));
-          Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.TRACE, "Max Number Nodes per Logical Ring = {0}", AppSettings.GetSetting<int>("MaxNodesRing"));
+		  Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Cache Expiration timeout = {0}s", AppSettings.GetSetting<int>("CacheTimeoutSeconds"));
+          Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "DefaultETreeRootVlanId = {0}s", AppSettings.GetSetting<int>("DefaultETreeRootVlanId"));
+          Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "DefaultETreeLeafVlanId = {0}s", AppSettings.GetSetting<int>("DefaultETreeLeafVlanId"));
+          Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Max Number Nodes per Logical Ring = {0}", AppSettings.GetSetting<int>("MaxNodesRing"));
           
           foreach(var dbParameter in databaseParameters)
-              Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.TRACE, "{0} = {1}", dbParameter.Key, dbParameter.Value);
+              Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "{0} = {1}", dbParameter.Key, dbParameter.Value);
           
           traceListener.AddTracer(string.Empty, new NCElementTracer(), false);
           traceListener.AddTracer("MM",new MeasuredModelTracer(), false);
@@ -257,7 +257,7 @@ namespace BELROBEX.NetworkConfigurator
               if (pair.Value.Value.Success)
                   elementsToLoad.Add(pair.Key, pair.Value.Key.TimeStamp);
               else
-                  Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, " - {0} SKIPPED: {1}", pair.Key, pair.Value.Value);
+                  Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, " - {0} SKIPPED: {1}", pair.Key, pair.Value.Value);
                   
           }
           return RunScenarios(elementsToLoad, feedback, cookie, ref result);
@@ -305,7 +305,7 @@ namespace BELROBEX.NetworkConfigurator
                       }
                   }
               }
-              Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.TRACE, "checking valid scenario files. elapsed time {0}", sw.ElapsedMilliseconds);
+              Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "checking valid scenario files. elapsed time {0}", sw.ElapsedMilliseconds);
 
               FeedbackData serverFeedBackItem = null;
               if (feedback != null)
@@ -320,7 +320,7 @@ namespace BELROBEX.NetworkConfigurator
 
               if (result.Success)
               {
-                  Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, "Running {0} scenarios", scenariosToLoad.Count);
+                  Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Running {0} scenarios", scenariosToLoad.Count);
 
                   foreach (var scenariosPerElementManager in SortScenariosByElementManager(scenariosToLoad))
                   {
@@ -346,7 +346,7 @@ namespace BELROBEX.NetworkConfigurator
                           foreach (Address nc in addresses)
                               ForTestingOnly.AddLoadedNode(nc);
 
-                      Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.TRACE, "RunScenarios. elapsed time {0}", sw.ElapsedMilliseconds);
+                      Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "RunScenarios. elapsed time {0}", sw.ElapsedMilliseconds);
                       sw.Restart();
                       //in order for the MMdeserializer not to overlap with the transaction used here
                       StopModelDeserializerThread();
@@ -419,12 +419,12 @@ namespace BELROBEX.NetworkConfigurator
                               }
                           }
                           loadResults.Add(nodeScenario.Address, mr);
-                          Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, " - {0}({2} steps): {1}", scenariosPerElementManager.Key, scenarioTime, nodeScenario.StepsCount);
+                          Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, " - {0}({2} steps): {1}", scenariosPerElementManager.Key, scenarioTime, nodeScenario.StepsCount);
                       }
-                      Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, "UpdateMeasuredModel for all nodes that have been loaded. elapsed time {0}", sw.ElapsedMilliseconds);
+                      Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "UpdateMeasuredModel for all nodes that have been loaded. elapsed time {0}", sw.ElapsedMilliseconds);
                   }
                   swTotal.Stop();
-                  Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, "Run {0} scenarios complete: result = {1}; time = {2}ms", scenariosToLoad.Count, loadResults, swTotal.ElapsedMilliseconds);
+                  Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Run {0} scenarios complete: result = {1}; time = {2}ms", scenariosToLoad.Count, loadResults, swTotal.ElapsedMilliseconds);
 
                   Log2File.Write2FileWithTimestamp("RunScenarios", "", XtranTracingPath, WizardStepsDirectory, ".wdxml");
 
@@ -473,7 +473,7 @@ namespace BELROBEX.NetworkConfigurator
           finally
           {
               ConfigDbAccess.IsMeasuredModelSerializing = false;
-              Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, "UpdateMeasuredModel for node {0}. elapsed time {1}", nodeScenario.Address, sw.ElapsedMilliseconds);
+              Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "UpdateMeasuredModel for node {0}. elapsed time {1}", nodeScenario.Address, sw.ElapsedMilliseconds);
               sw.Stop();
           }
       }
@@ -484,7 +484,7 @@ namespace BELROBEX.NetworkConfigurator
           try
           {
               var fileName = element.Address.GetScenarioFilenameFromElement();
-              Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, "NodeHasValidLoadScenarioFile for element {0}. Expected file {1}", element.Address, fileName);
+              Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NodeHasValidLoadScenarioFile for element {0}. Expected file {1}", element.Address, fileName);
               if (File.Exists(fileName))
               {
                   Scenario actualLoadedScenario = fileName.ReadScenarioFromFile().Key;
@@ -494,17 +494,17 @@ namespace BELROBEX.NetworkConfigurator
                   if (canLoad)
                       scenario = actualLoadedScenario;
                   else
-                      Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, "NodeHasValidLoadScenarioFile for element {0}. expected guid is {1} but scenario guid is {2}.", element.Address, guid, actualLoadedScenario.TimeStamp);
+                      Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NodeHasValidLoadScenarioFile for element {0}. expected guid is {1} but scenario guid is {2}.", element.Address, guid, actualLoadedScenario.TimeStamp);
 
                   return canLoad;
               }
               else
-                  Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, "NodeHasValidLoadScenarioFile for element {0}. File {1} not found.", element.Address, fileName);
+                  Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NodeHasValidLoadScenarioFile for element {0}. File {1} not found.", element.Address, fileName);
               return false;
           }
           catch (Exception ex)
           {
-              Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, "NodeHasValidLoadScenarioFile for element {0} failed with exception {1}", element.Address, ex.ToString());
+              Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NodeHasValidLoadScenarioFile for element {0} failed with exception {1}", element.Address, ex.ToString());
               return false;
           }
       }

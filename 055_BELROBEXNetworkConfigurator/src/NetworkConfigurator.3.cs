@@ -41,7 +41,7 @@ namespace BELROBEX.NetworkConfigurator
             if (logServerFromDb != null)
             {
                 logServer = new WCFLogServerClient(logServerFromDb.Comp_WCF_ClientEndPointName);
-                Logging.Write(KnownTracer.System, TracingLevel.INFO, "Connecting log-server.");
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Connecting log-server.");
                 // Startup blocks here until the log server answers a ping, retrying every 50 ms
                 // with no limit.
                 do
@@ -49,11 +49,11 @@ namespace BELROBEX.NetworkConfigurator
                     logServer.Ping(guid, out result);
                     Thread.Sleep(50);
                 } while (!result.Success);
-                Logging.Write(KnownTracer.System, TracingLevel.INFO, "Connected log-server.");
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Connected log-server.");
             }
             else
             {
-                Logging.Write(KnownTracer.System, TracingLevel.WARNING, "No log-server configured.");
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Warning, "No log-server configured.");
             }
             // Set in both branches; when no log server is configured the log client is whatever
             // logServer already held.
@@ -67,13 +67,13 @@ namespace BELROBEX.NetworkConfigurator
             // startup waits for it without limit.
             var result = MethodResult.OK;
             userManagementClient = new WCFUserManagementClient("WCFUserManagementClientConfig");
-            Logging.Write(KnownTracer.System, TracingLevel.INFO, "Connecting user manager.");
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Connecting user manager.");
             do
             {
                 userManagementClient.Ping(guid, out result);
                 Thread.Sleep(50);
             } while (!result.Success);
-            Logging.Write(KnownTracer.System, TracingLevel.INFO, "Connected user manager.");
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Connected user manager.");
         }
 
         private void InitInventoryManager()
@@ -84,18 +84,18 @@ namespace BELROBEX.NetworkConfigurator
             if (invMgrFromDb != null)
             {
                 inventoryManager = new WCFInventoryManagerClient(invMgrFromDb.Comp_WCF_ClientEndPointName);
-                Logging.Write(KnownTracer.System, TracingLevel.INFO, "Connecting inventory manager.");
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Connecting inventory manager.");
                 // Blocks until the inventory manager answers, retrying every 50 ms.
                 do
                 {
                     this.inventoryManager.PingExtended(guid, out result);
                     Thread.Sleep(50);
                 } while (!result.Success);
-                Logging.Write(KnownTracer.System, TracingLevel.INFO, "Connected inventory manager.");
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Connected inventory manager.");
             }
             else
             {
-                Logging.Write(KnownTracer.System, TracingLevel.WARNING, "No inventory manager configured.");
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Warning, "No inventory manager configured.");
             }
         }
 
@@ -106,21 +106,21 @@ namespace BELROBEX.NetworkConfigurator
             if (alarmServerFromDb != null)
             {
                 alarmServer = new WCFAlarmServerClient(alarmServerFromDb.Comp_WCF_ClientEndPointName);
-                Logging.Write(KnownTracer.System, TracingLevel.INFO, "Connecting alarm-server.");
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Connecting alarm-server.");
                 // Waits without limit for the alarm server before registering as an alarm raiser.
                 do
                 {
                     alarmServer.Ping(guid, out result);
                     Thread.Sleep(50);
                 } while (!result.Success);
-                Logging.Write(KnownTracer.System, TracingLevel.INFO, "Connected alarm-server.");
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Connected alarm-server.");
                 alarmServer.RegisterAlarmRaiser(ComponentId, trustedCookie, out result);
                 // A failed registration is only logged; initialization continues without an alarm
                 // registration.
                 if (!result.Success)
                 {
-                    Logging.Write(KnownTracer.System,
-                        TracingLevel.WARNING,
+                    Logging.Write(KnownTracer.NetworkConfigurator,
+                        TracingLevel.Warning,
                         "Registration with alarm-server failed : {0}",
                         result);
                     return;
@@ -128,14 +128,14 @@ namespace BELROBEX.NetworkConfigurator
             }
             else
             {
-                Logging.Write(KnownTracer.System, TracingLevel.WARNING, "No alarm-server configured.");
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Warning, "No alarm-server configured.");
             }
         }
 
         private void InitLicenseManager()
         {
             var result = MethodResult.OK;
-            Logging.Write(KnownTracer.System, TracingLevel.INFO, "Connecting license manager.");
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Connecting license manager.");
             // The license manager is resolved from the container on every ping, and startup waits
             // without limit for a reply.
             do
@@ -143,7 +143,7 @@ namespace BELROBEX.NetworkConfigurator
                 LicenseManager.Ping(guid, out result);
                 Thread.Sleep(50);
             } while (!result.Success);
-            Logging.Write(KnownTracer.System, TracingLevel.INFO, "Connected license manager.");
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Connected license manager.");
         }
 
         /// <summary>

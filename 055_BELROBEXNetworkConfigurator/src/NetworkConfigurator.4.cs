@@ -298,7 +298,7 @@ namespace BELROBEX.NetworkConfigurator
             // at the first failure, and later elements are left unserialized.
             foreach (IElementNc element in elementsToSerialize)
             {
-                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.DEBUG, " --> {0} (measured = {1}) needs serialization!", element.Address, element.IsMeasured());
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, " --> {0} (measured = {1}) needs serialization!", element.Address, element.IsMeasured());
                 // Existence is checked before Serialize runs, so an element that was not yet in
                 // the tree is added to it only after it has been written successfully.
                 bool create = FindElement<IElementNc>(element.Address) == null;
@@ -322,7 +322,7 @@ namespace BELROBEX.NetworkConfigurator
                 {
                     if (protocol.Dirty)
                     {
-                        Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.DEBUG, " --> {0} (measured = {1}) needs serialization!", protocol, protocol.IsMeasured);
+                        Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, " --> {0} (measured = {1}) needs serialization!", protocol, protocol.IsMeasured);
                         protocol.Serialize(database, transactionID, ref result);
                         if (!result.Success)
                         {
@@ -335,7 +335,7 @@ namespace BELROBEX.NetworkConfigurator
                 {
                     if (service.Dirty)
                     {
-                        Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.DEBUG, " --> {0} (measured = {1}) needs serialization!", service.Address, service.IsMeasured());
+                        Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, " --> {0} (measured = {1}) needs serialization!", service.Address, service.IsMeasured());
                         service.Serialize(database, transactionID, ref result);
                         if (!result.Success)
                         {
@@ -348,7 +348,7 @@ namespace BELROBEX.NetworkConfigurator
                 {
                     if (service.Dirty)
                     {
-                        Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.DEBUG, " --> {0} (measured = {1}) needs serialization!", service.Address, service.IsMeasured);
+                        Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, " --> {0} (measured = {1}) needs serialization!", service.Address, service.IsMeasured);
                         service.Serialize(database, transactionID, ref result);
                         if (!result.Success)
                         {
@@ -361,7 +361,7 @@ namespace BELROBEX.NetworkConfigurator
                 {
                     if (service.Dirty)
                     {
-                        Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.DEBUG, " --> {0} (measured = {1}) needs serialization!", service.Address, service.IsMeasured);
+                        Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, " --> {0} (measured = {1}) needs serialization!", service.Address, service.IsMeasured);
                         service.Serialize(database, transactionID, ref result);
                         if (!result.Success)
                         {
@@ -391,7 +391,7 @@ namespace BELROBEX.NetworkConfigurator
             {
                 if (connection.Dirty || previousDirtyElements.ContainsKey(connection.Address))
                 {
-                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.DEBUG, " --> {0} needs serialization!", connection.Address);
+                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, " --> {0} needs serialization!", connection.Address);
                     connection.Deserialize(database, ref reloadResult);
                     if (!reloadResult.Success)
                     {
@@ -406,7 +406,7 @@ namespace BELROBEX.NetworkConfigurator
             {
                 if (virtualLan.Dirty || previousDirtyElements.ContainsKey(virtualLan.Address))
                 {
-                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.DEBUG, " --> {0} needs serialization!", virtualLan.Address);
+                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, " --> {0} needs serialization!", virtualLan.Address);
                     virtualLan.Deserialize(database, ref reloadResult);
                     if (!reloadResult.Success)
                     {
@@ -421,7 +421,7 @@ namespace BELROBEX.NetworkConfigurator
             {
                 if (protocol.Dirty || previousDirtyElements.ContainsKey(protocol.Address))
                 {
-                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.DEBUG, " --> {0} needs serialization!", protocol);
+                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, " --> {0} needs serialization!", protocol);
                     protocol.Deserialize(database, ref reloadResult);
                     if (!reloadResult.Success)
                     {
@@ -487,8 +487,8 @@ namespace BELROBEX.NetworkConfigurator
 
         private void DiscoverElementManagers()
         {
-            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, "Known element managers: ");
-            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, "-----------------");
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Known element managers: ");
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "-----------------");
 
             MethodResult result = MethodResult.OK;
             var db = new ConfigDbAccess();
@@ -498,7 +498,7 @@ namespace BELROBEX.NetworkConfigurator
             {
                 foreach (Belrobex_Component elementManagerComponent in configuredElementManagers)
                 {
-                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO,
+                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information,
                                            "ElementManager {0} configured with WCF endpoint {1}",
                                            elementManagerComponent.Comp_Name,
                                            elementManagerComponent.Comp_WCF_ClientEndPointName);
@@ -510,7 +510,7 @@ namespace BELROBEX.NetworkConfigurator
 
                     if (!elementManagerComponent.Comp_Name.Equals("UnittestEM"))
                     {
-                        Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO,"Connecting element manager {0}.", elementManagerComponent.Comp_Name);
+                        Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information,"Connecting element manager {0}.", elementManagerComponent.Comp_Name);
                         
                         // Blocks startup until the element manager answers a ping, retrying every
                         // 50 ms with no upper bound; an unreachable element manager stops
@@ -521,7 +521,7 @@ namespace BELROBEX.NetworkConfigurator
                             System.Threading.Thread.Sleep(50);
                         } while (!result.Success);
 
-                        Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO,"Connected element manager {0}.", elementManagerComponent.Comp_Name);
+                        Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information,"Connected element manager {0}.", elementManagerComponent.Comp_Name);
 
                         // The model callback is initialized only after a successful ping, so the
                         // element manager is known to be reachable before it receives the root and
@@ -539,7 +539,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
             }
 
-            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, "-----------------");
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "-----------------");
         }
 
         /// <summary>
@@ -604,8 +604,8 @@ namespace BELROBEX.NetworkConfigurator
 
         private void DiscoverNetworkMonitors()
         {
-            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, "Known network monitors: ");
-            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, "-----------------");
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Known network monitors: ");
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "-----------------");
 
             MethodResult result = MethodResult.OK;
             var db = new ConfigDbAccess();
@@ -616,7 +616,7 @@ namespace BELROBEX.NetworkConfigurator
                 foreach (Belrobex_Component networkMonitorComponent in configuredNetworkMonitors)
                 {
 
-                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO,
+                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information,
                                            "NetworkMonitor {0} configured with WCF endpoint {1}",
                                            networkMonitorComponent.Comp_Name,
                                            networkMonitorComponent.Comp_WCF_ClientEndPointName);
@@ -625,7 +625,7 @@ namespace BELROBEX.NetworkConfigurator
 
                     if (!networkMonitorComponent.Comp_Name.Equals("UnittestEM"))
                     {
-                        Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, "Connecting network monitor {0}.", networkMonitorComponent.Comp_Name);
+                        Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Connecting network monitor {0}.", networkMonitorComponent.Comp_Name);
 
                         // Waits with no time limit for the network monitor to answer, retrying
                         // every 50 ms.
@@ -647,7 +647,7 @@ namespace BELROBEX.NetworkConfigurator
                         } while (!result.Success);
 
 
-                        Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, "Connected network monitor {0}.", networkMonitorComponent.Comp_Name);
+                        Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Connected network monitor {0}.", networkMonitorComponent.Comp_Name);
                     }
                     // Added after the ping loop, so a registered monitor (other than "UnittestEM")
                     // has answered at least once; a duplicate Comp_Id throws here.
@@ -655,7 +655,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
             }
 
-            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, "-----------------");
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "-----------------");
         }
 
         public void StubNetworkMonitors(Dictionary<int, IWCFNetworkMonitor> networkMonitors)

@@ -40,8 +40,8 @@ namespace BELROBEX.NetworkConfigurator
 
         void RegisterKnownNodeTypesInDatabase()
         {
-            Logging.Write(KnownTracer.NC, TracingLevel.INFO, "Known types: ");
-            Logging.Write(KnownTracer.NC, TracingLevel.INFO, "-----------------");
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Known types: ");
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "-----------------");
 
 
             MethodResult result = MethodResult.OK;
@@ -53,7 +53,7 @@ namespace BELROBEX.NetworkConfigurator
             Database.InsertNetworkElementType(-1, networkElementType, AddressType.ROOTTYPE, ref result);
             if (!result.Success)
             {
-                Logging.Write(KnownTracer.NC, TracingLevel.ERROR, "Type Root database write returned error {0}", result);
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, "Type Root database write returned error {0}", result);
             }
 
             // Node types
@@ -64,9 +64,9 @@ namespace BELROBEX.NetworkConfigurator
                 Database.InsertNetworkElementType(-1, astype, AddressType.NODETYPE, ref result);
                 if (!result.Success)
                 {
-                    Logging.Write(KnownTracer.NC, TracingLevel.ERROR, "NodeType {0} database write returned error {1}", typeName, result);
+                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, "NodeType {0} database write returned error {1}", typeName, result);
                 }
-                Logging.Write(KnownTracer.NC, TracingLevel.INFO, typeName);
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, typeName);
             }
 
             // Port types
@@ -78,7 +78,7 @@ namespace BELROBEX.NetworkConfigurator
                 Database.InsertNetworkElementType(-1, ptype, AddressType.PORTTYPE, ref result);
                 if (!result.Success)
                 {
-                    Logging.Write(KnownTracer.NC, TracingLevel.ERROR, "PortType {0} database write returned error {1}", typeName, result);
+                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, "PortType {0} database write returned error {1}", typeName, result);
                 }
             }
             // Card types
@@ -90,12 +90,12 @@ namespace BELROBEX.NetworkConfigurator
                 Database.InsertNetworkElementType(-1, ptype, AddressType.CARDTYPE, ref result);
                 if (!result.Success)
                 {
-                    Logging.Write(KnownTracer.NC, TracingLevel.ERROR, "CardType {0} database write returned error {1}", typeName, result);
+                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, "CardType {0} database write returned error {1}", typeName, result);
                 }
             }
 
-            Logging.Write(KnownTracer.NC, TracingLevel.INFO, "Known wizard types: ");
-            Logging.Write(KnownTracer.NC, TracingLevel.INFO, "-----------------");
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Known wizard types: ");
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "-----------------");
 
             RegisteredTypeCollection wizards = new RegisteredTypeCollection(TypeDestination.WIZARDTYPE);
             foreach (string wizardType in wizards.GetAllKnownTypeNames())
@@ -112,7 +112,7 @@ namespace BELROBEX.NetworkConfigurator
                 if (witem != null)
                 {
                     AddWizard(witem);
-                    Logging.Write(KnownTracer.NC, TracingLevel.INFO, wizardType);
+                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, wizardType);
                 }
             }
 
@@ -125,7 +125,7 @@ namespace BELROBEX.NetworkConfigurator
                 LinkFactory.AddLinkType(lt);
             }
 
-            Logging.Write(KnownTracer.NC, TracingLevel.INFO, "-----------------");
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "-----------------");
         }
 
         /// <summary>This method loads the protocol definitions from passed collection and adds a record for each of them to the
@@ -246,7 +246,7 @@ namespace BELROBEX.NetworkConfigurator
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.NC, TracingLevel.ERROR, "Exception in CloseDatabaseTransaction({0}, {1}): {2}", transactionID, commit, e.ToString());
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, "Exception in CloseDatabaseTransaction({0}, {1}): {2}", transactionID, commit, e.ToString());
                 if (commit)
                 {
                     // If an exception is thrown during a commit, the method calls itself once with
@@ -416,7 +416,7 @@ namespace BELROBEX.NetworkConfigurator
         {
             result = MethodResult.OK;
 
-            Logging.Write(KnownTracer.NC, TracingLevel.INFO, "NC: Subscribe({0}, {1})", address, profile.ToString());
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: Subscribe({0}, {1})", address, profile.ToString());
             Stopwatch watch = Stopwatch.StartNew();
             // Every query and change takes a lock on this instance, so calls run one at a time,
             // and the database work inside them does too.
@@ -469,7 +469,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
             }
             watch.Stop();
-            Logging.Write(KnownTracer.NC, TracingLevel.INFO, "NC: Subscribe({0}, {1}): result = {2} ({3} ms)", address, profile.ToString(), result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: Subscribe({0}, {1}): result = {2} ({3} ms)", address, profile.ToString(), result, watch.ElapsedMilliseconds);
         }
 
         public override void Unsubscribe(Address address,
@@ -479,7 +479,7 @@ namespace BELROBEX.NetworkConfigurator
         {
             result = MethodResult.OK;
 
-            Logging.Write(KnownTracer.NC, TracingLevel.INFO, "NC: Unsubscribe({0}, {1})", address, profile.ToString());
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: Unsubscribe({0}, {1})", address, profile.ToString());
             Stopwatch watch = Stopwatch.StartNew();
             lock (this)
             {
@@ -517,7 +517,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
             }
             watch.Stop();
-            Logging.Write(KnownTracer.NC, TracingLevel.INFO, "NC: Unsubscribe({0}, {1}): result = {2} ({3} ms)", address, profile.ToString(), result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: Unsubscribe({0}, {1}): result = {2} ({3} ms)", address, profile.ToString(), result, watch.ElapsedMilliseconds);
         }
 
         #endregion
@@ -527,7 +527,7 @@ namespace BELROBEX.NetworkConfigurator
         {
             result = MethodResult.OK;
 
-            Logging.Write(KnownTracer.NC, TracingLevel.DETAIL, "NC: GetPropertyValue({0}, {1})", address, name);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "NC: GetPropertyValue({0}, {1})", address, name);
             Stopwatch watch = Stopwatch.StartNew();
 
             PropertyData foundProperty = null;
@@ -563,7 +563,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
             }
             watch.Stop();
-            Logging.Write(KnownTracer.NC, TracingLevel.INFO, "NC: GetPropertyValue({0}, {1}): result = {2} (time in method: {3} ms)", address, name, result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: GetPropertyValue({0}, {1}): result = {2} (time in method: {3} ms)", address, name, result, watch.ElapsedMilliseconds);
             return foundProperty;
         }
 
@@ -580,7 +580,7 @@ namespace BELROBEX.NetworkConfigurator
             result = MethodResult.OK;
 
             // This overload logs under the name GetPropertyValue, singular.
-            Logging.Write(KnownTracer.NC, TracingLevel.DETAIL, "NC: GetPropertyValue({0}, {1})", address, propertyNames);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "NC: GetPropertyValue({0}, {1})", address, propertyNames);
             Stopwatch watch = Stopwatch.StartNew();
             List<PropertyData> properties = new List<PropertyData>();
             lock (this)
@@ -609,7 +609,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
             }
             watch.Stop();
-            Logging.Write(KnownTracer.NC, TracingLevel.INFO, "NC: GetPropertyValue({0}, {1}): result = {2} (time in method: {3} ms)", address, propertyNames, result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: GetPropertyValue({0}, {1}): result = {2} (time in method: {3} ms)", address, propertyNames, result, watch.ElapsedMilliseconds);
             return properties;
         }
 
@@ -625,7 +625,7 @@ namespace BELROBEX.NetworkConfigurator
         {
             result = MethodResult.OK;
 
-            Logging.Write(KnownTracer.NC, TracingLevel.DETAIL, "NC: GetPropertyValues({0}, {1})", address, ((System.Collections.ICollection)propertyIdentifiers).ToCommaSeparatedString());
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "NC: GetPropertyValues({0}, {1})", address, ((System.Collections.ICollection)propertyIdentifiers).ToCommaSeparatedString());
             Stopwatch watch = Stopwatch.StartNew();
 
             List<PropertyData> properties = new List<PropertyData>();
@@ -665,7 +665,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
             }
             watch.Stop();
-            Logging.Write(KnownTracer.NC, TracingLevel.INFO, "NC: GetPropertyValues({0}, {1}): result = {2} (time in method: {3} ms)", address, propertyIdentifiers, result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: GetPropertyValues({0}, {1}): result = {2} (time in method: {3} ms)", address, propertyIdentifiers, result, watch.ElapsedMilliseconds);
             return properties;
         }
 
@@ -674,7 +674,7 @@ namespace BELROBEX.NetworkConfigurator
             result = MethodResult.OK;
 
             // Log start of call
-            Logging.Write(KnownTracer.NC, TracingLevel.INFO, "NC: SetPropertyValue({0}, {1}", address, propertyValue);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: SetPropertyValue({0}, {1}", address, propertyValue);
             Stopwatch watch = Stopwatch.StartNew();
 
             // variable to record case where a configuration change has happened.
@@ -698,7 +698,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception e)
                 {
-                    Logging.Write(KnownTracer.NC, TracingLevel.INFO, "SetPropertyValue exception writing wdxml file : {0}", e.ToString());
+                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "SetPropertyValue exception writing wdxml file : {0}", e.ToString());
                 }
             }
 
@@ -774,7 +774,7 @@ namespace BELROBEX.NetworkConfigurator
             }
 
             watch.Stop();
-            Logging.Write(KnownTracer.NC, TracingLevel.INFO, "NC: SetPropertyValue({0}, {1}): result = {2} (time in method: {3} ms)", address, propertyValue, result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: SetPropertyValue({0}, {1}): result = {2} (time in method: {3} ms)", address, propertyValue, result, watch.ElapsedMilliseconds);
         }
 
         public override string GetPropertyValueAsString(Address networkAddress, string propertyName, Cookie cookie, out MethodResult result)

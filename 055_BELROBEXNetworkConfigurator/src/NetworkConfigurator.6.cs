@@ -31,7 +31,7 @@ namespace BELROBEX.NetworkConfigurator
         #region Protocol Functions
         public void SetPropertyValue(Address address, List<PropertyData> data, Cookie cookie, bool castDataIfNeeded, out MethodResult result)
         {
-            Logging.Write(KnownTracer.NC, TracingLevel.INFO, "NC: SetPropertyValue({0}, {1}", address, data);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: SetPropertyValue({0}, {1}", address, data);
 
             var watch = Stopwatch.StartNew();
             var notificationId = -1;
@@ -50,7 +50,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception e)
                 {
-                    Logging.Write(KnownTracer.NC, TracingLevel.INFO, "SetPropertyValue exception writing wdxml file : {0}", e.ToString());
+                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "SetPropertyValue exception writing wdxml file : {0}", e.ToString());
                 }
             }
 
@@ -112,14 +112,14 @@ namespace BELROBEX.NetworkConfigurator
             }
 
             watch.Stop();
-            Logging.Write(KnownTracer.NC, TracingLevel.INFO, "NC: SetPropertyValue({0}, {1}): result = {2} (time in method: {3} ms)", address, data, result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: SetPropertyValue({0}, {1}): result = {2} (time in method: {3} ms)", address, data, result, watch.ElapsedMilliseconds);
         }
         #endregion
         #region hardware functions
         public override List<Address> GetChildren(Address parentAddress, ICollection<AddressType> childTypes, Cookie cookie, out MethodResult result)
         {
             result = MethodResult.OK;
-            Logging.Write(KnownTracer.NC, TracingLevel.DEBUG, "NC: GetChildren({0}, {1})", parentAddress, childTypes.ToCommaSeparatedString());
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "NC: GetChildren({0}, {1})", parentAddress, childTypes.ToCommaSeparatedString());
 
             var watch = Stopwatch.StartNew();
             var retval = new List<Address>();
@@ -152,13 +152,13 @@ namespace BELROBEX.NetworkConfigurator
             }
 
             watch.Stop();
-            Logging.Write(KnownTracer.NC, TracingLevel.INFO, "NC: GetChildren({0}, {1}): result = {2} (time in method: {3} ms)", parentAddress, childTypes.ToCommaSeparatedString(), result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: GetChildren({0}, {1}): result = {2} (time in method: {3} ms)", parentAddress, childTypes.ToCommaSeparatedString(), result, watch.ElapsedMilliseconds);
             return retval;
         }
 
         public override void DeleteNode(Address address, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.NC, TracingLevel.INFO, "NC: DeleteNode({0})", address);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: DeleteNode({0})", address);
             var watch = Stopwatch.StartNew();
             var notificationId = -1;
             var commit = false;
@@ -225,12 +225,12 @@ namespace BELROBEX.NetworkConfigurator
             }
 
             watch.Stop();
-            Logging.Write(KnownTracer.NC, TracingLevel.INFO, "NC: DeleteNode({0}): result = {1} (time in method: {2})", address, result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: DeleteNode({0}): result = {1} (time in method: {2})", address, result, watch.ElapsedMilliseconds);
         }
 
         public override void DeleteCard(Address address, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.NC, TracingLevel.INFO, "NC: DeleteCard({0})", address);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: DeleteCard({0})", address);
             var watch = Stopwatch.StartNew();
             result = MethodResult.OK;
 
@@ -311,12 +311,12 @@ namespace BELROBEX.NetworkConfigurator
             }
 
             watch.Stop();
-            Logging.Write(KnownTracer.NC, TracingLevel.INFO, "NC: DeleteCard({0}): result = {1} (time in method: {2})", address, result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: DeleteCard({0}): result = {1} (time in method: {2})", address, result, watch.ElapsedMilliseconds);
         }
 
         public override List<Address> DeletePort(Address address, Cookie cookie, out List<string> affectedProtocols, out MethodResult result)
         {
-            Logging.Write(KnownTracer.NC, TracingLevel.INFO, "NC: DeleteNetworkElement({0})", address);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: DeleteNetworkElement({0})", address);
 
             var watch = Stopwatch.StartNew();
             var notificationId = -1;
@@ -419,7 +419,7 @@ namespace BELROBEX.NetworkConfigurator
             }
 
             watch.Stop();
-            Logging.Write(KnownTracer.NC, TracingLevel.INFO, "NC: DeleteNetworkElement({0}): result = {1} (time in method: {2})", address, result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: DeleteNetworkElement({0}): result = {1} (time in method: {2})", address, result, watch.ElapsedMilliseconds);
             LogHelper.AddLogEvent(cookie, LogEventCode.NcServiceManagementEntityDeleted, address);
 
             return modifiedNodes;
@@ -427,7 +427,7 @@ namespace BELROBEX.NetworkConfigurator
 
         public override System.IO.Stream LoadElements(bool saveSnmpAgent, Cookie cookie)
         {
-            Logging.Write(KnownTracer.NC, TracingLevel.INFO, "NC: LoadElements({0})", saveSnmpAgent);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: LoadElements({0})", saveSnmpAgent);
             var watch = Stopwatch.StartNew();
             var notificationId = -1;
             var commit = false;
@@ -527,7 +527,7 @@ namespace BELROBEX.NetworkConfigurator
             }
 
             watch.Stop();
-            Logging.Write(KnownTracer.NC, TracingLevel.INFO, "NC: LoadElements({0}): result = {1} (time in method: {2})", addresses.ToCommaSeparatedString(), result.ToString(), watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: LoadElements({0}): result = {1} (time in method: {2})", addresses.ToCommaSeparatedString(), result.ToString(), watch.ElapsedMilliseconds);
             GC.Collect();
             return stream;
         }
@@ -567,7 +567,7 @@ namespace BELROBEX.NetworkConfigurator
 
         public override ICollection<Address> SaveNodes(ICollection<Address> nodeAddresses, FeedbackData feedback, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.NC, TracingLevel.INFO, "NC: SaveNodes({0} nodes)", nodeAddresses.Count);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: SaveNodes({0} nodes)", nodeAddresses.Count);
             var watch = Stopwatch.StartNew();
             var changedNodes = new List<Address>();
             var notificationId = -1;
@@ -675,7 +675,7 @@ namespace BELROBEX.NetworkConfigurator
             }
 
             watch.Stop();
-            Logging.Write(KnownTracer.NC, TracingLevel.INFO, "NC: SaveNodes(): result = {0} (time in method: {1})", result.ToString(), watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: SaveNodes(): result = {0} (time in method: {1})", result.ToString(), watch.ElapsedMilliseconds);
             LogHelper.AddLogEvent(cookie, LogEventCode.NcNetworkConfigSaved, null, result);
             return changedNodes;
         }

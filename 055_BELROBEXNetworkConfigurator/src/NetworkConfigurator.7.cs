@@ -20,7 +20,7 @@ namespace BELROBEX.NetworkConfigurator
     {
         public override Address CreateVirtualLan(string serviceName, ICollection<Address> linkAggregations, ICollection<Address> connections, Int32 vlanId, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.InterfaceManager, TracingLevel.INFO, "NC: CreateVirtualLan({0})", new[] { serviceName });
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: CreateVirtualLan({0})", new[] { serviceName });
             Stopwatch watch = Stopwatch.StartNew();
             int transactionId = -1;
             bool committed = false;
@@ -47,7 +47,7 @@ namespace BELROBEX.NetworkConfigurator
 
                     if (result.Success)
                     {
-                        Logging.Write(KnownTracer.InterfaceManager, TracingLevel.DEBUG, "Creating Service {0}", new[] { serviceName });
+                        Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Creating Service {0}", new[] { serviceName });
                         IVirtualLan virtualLan = ServiceFactory.ConstructNewService<IVirtualLan>("VirtualLan", this, serviceName, ref result);
 
                         // Null port and connection collections are skipped, which allows a virtual
@@ -57,7 +57,7 @@ namespace BELROBEX.NetworkConfigurator
                         {
                             foreach (var linkaggAddress in linkAggregations)
                             {
-                                Logging.Write(KnownTracer.InterfaceManager, TracingLevel.DEBUG, "Inserting port {0} into service {1}", new[] { linkaggAddress.ToString(), serviceName });
+                                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Inserting port {0} into service {1}", new[] { linkaggAddress.ToString(), serviceName });
                                 INCPort element = FindElement<INCPort>(linkaggAddress);
                                 IVLanConnectedPort port = null;
                                 if (element == null)
@@ -92,7 +92,7 @@ namespace BELROBEX.NetworkConfigurator
                         {
                             foreach (var address in connections)
                             {
-                                Logging.Write(KnownTracer.InterfaceManager, TracingLevel.DEBUG, "Inserting external lan {0} into service {1}", new[] { address.ToString(), serviceName });
+                                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Inserting external lan {0} into service {1}", new[] { address.ToString(), serviceName });
                                 IConnection connection = FindElement<IConnection>(address);
                                 if (connection == null)
                                 {
@@ -185,7 +185,7 @@ namespace BELROBEX.NetworkConfigurator
             }
 
             watch.Stop();
-            Logging.Write(KnownTracer.InterfaceManager, TracingLevel.INFO, "NC: CreateVirtualLan({0}): result = {1} (time in method: {2})", new[] { serviceName, result.ToString(), watch.ElapsedMilliseconds.ToString() });
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: CreateVirtualLan({0}): result = {1} (time in method: {2})", new[] { serviceName, result.ToString(), watch.ElapsedMilliseconds.ToString() });
             // The audit event is written even when the call failed. The address is then null and
             // result holds the errors.
             LogHelper.AddLogEvent(cookie, LogEventCode.NC_ServiceCreated, virtualLanAddress, result);
@@ -195,7 +195,7 @@ namespace BELROBEX.NetworkConfigurator
 
         public override List<Address> DeleteVirtualLan(Address virtualLanAddress, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.InterfaceManager, TracingLevel.INFO, "NC: DeleteVirtualLan({0})", new[] { virtualLanAddress });
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: DeleteVirtualLan({0})", new[] { virtualLanAddress });
             Stopwatch watch = Stopwatch.StartNew();
             int transactionId = -1;
             bool committed = false;
@@ -219,7 +219,7 @@ namespace BELROBEX.NetworkConfigurator
 
                     if (result.Success)
                     {
-                        Logging.Write(KnownTracer.InterfaceManager, TracingLevel.DEBUG, "Deleting Virtual lan {0}", new[] { virtualLanAddress });
+                        Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Deleting Virtual lan {0}", new[] { virtualLanAddress });
 
                         IVirtualLan virtualLan = FindElement<IVirtualLan>(virtualLanAddress);
                         if (virtualLan == null)
@@ -283,7 +283,7 @@ namespace BELROBEX.NetworkConfigurator
             }
 
             watch.Stop();
-            Logging.Write(KnownTracer.InterfaceManager, TracingLevel.INFO, "NC: DeleteVirtualLan({0}): result = {1} (time in method: {2})", new object[] { virtualLanAddress, result.ToString(), watch.ElapsedMilliseconds.ToString() });
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: DeleteVirtualLan({0}): result = {1} (time in method: {2})", new object[] { virtualLanAddress, result.ToString(), watch.ElapsedMilliseconds.ToString() });
             LogHelper.AddLogEvent(cookie, LogEventCode.NC_ServiceDeleted, virtualLanAddress);
 
             return impactedLoopTypes;
@@ -291,7 +291,7 @@ namespace BELROBEX.NetworkConfigurator
 
         public override Dictionary<Address, List<Address>> GetAllServices(Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.InterfaceManager, TracingLevel.DEBUG, "NC: GetAllVirtualLans({0})");
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "NC: GetAllVirtualLans({0})");
             Stopwatch watch = Stopwatch.StartNew();
 
             Dictionary<Address, List<Address>> typeInstanceList = new Dictionary<Address, List<Address>>();
@@ -330,13 +330,13 @@ namespace BELROBEX.NetworkConfigurator
             }
 
             watch.Stop();
-            Logging.Write(KnownTracer.InterfaceManager, TracingLevel.INFO, "NC: GetAllVirtualLans(): result = {0} (time in method: {1} ms)", new[] { result.ToString(), watch.ElapsedMilliseconds.ToString() });
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: GetAllVirtualLans(): result = {0} (time in method: {1} ms)", new[] { result.ToString(), watch.ElapsedMilliseconds.ToString() });
             return typeInstanceList;
         }
 
         public override ICollection<ServiceBasicInfo> GetAllServiceBasicInfos(Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.InterfaceManager, TracingLevel.DEBUG, "NC: GetAllServiceBasicInfos({0})");
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "NC: GetAllServiceBasicInfos({0})");
             Stopwatch watch = Stopwatch.StartNew();
             List<ServiceBasicInfo> serviceBasicInfoList = null;
             result = MethodResult.OK;
@@ -356,13 +356,13 @@ namespace BELROBEX.NetworkConfigurator
             }
 
             watch.Stop();
-            Logging.Write(KnownTracer.InterfaceManager, TracingLevel.INFO, "NC: GetAllServiceBasicInfos(): result = {0} (time in method: {1} ms)", new[] { result.ToString(), watch.ElapsedMilliseconds.ToString() });
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: GetAllServiceBasicInfos(): result = {0} (time in method: {1} ms)", new[] { result.ToString(), watch.ElapsedMilliseconds.ToString() });
             return serviceBasicInfoList;
         }
 
         public override ServiceBasicInfo GetServiceBasicInfoByAddress(Address address, out MethodResult result)
         {
-            Logging.Write(KnownTracer.InterfaceManager, TracingLevel.DEBUG, "NC: GetServiceBasicInfoByAddress({0})");
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "NC: GetServiceBasicInfoByAddress({0})");
             Stopwatch watch = Stopwatch.StartNew();
             ServiceBasicInfo serviceBasicInfo = null;
             result = MethodResult.OK;
@@ -384,7 +384,7 @@ namespace BELROBEX.NetworkConfigurator
             }
 
             watch.Stop();
-            Logging.Write(KnownTracer.InterfaceManager, TracingLevel.INFO, "NC: GetServiceBasicInfoByAddress(): result = {0} (time in method: {1} ms)", new[] { result.ToString(), watch.ElapsedMilliseconds.ToString() });
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: GetServiceBasicInfoByAddress(): result = {0} (time in method: {1} ms)", new[] { result.ToString(), watch.ElapsedMilliseconds.ToString() });
             return serviceBasicInfo;
         }
 
@@ -405,7 +405,7 @@ namespace BELROBEX.NetworkConfigurator
 
         public override Address CreateExternalLan(string cloudName, NCDefinitions.ConnectionTypes externallanType, ICollection<Address> connectedPorts, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.InterfaceManager, TracingLevel.INFO, "NC: CreateCloud({0}, {1})", new object[] { cloudName, connectedPorts });
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: CreateCloud({0}, {1})", new object[] { cloudName, connectedPorts });
             Stopwatch watch = Stopwatch.StartNew();
             int transactionId = -1;
             // committed starts as true here, unlike in the virtual LAN methods, so the finally
@@ -422,7 +422,7 @@ namespace BELROBEX.NetworkConfigurator
 
                     if (result.Success)
                     {
-                        Logging.Write(KnownTracer.InterfaceManager, TracingLevel.DEBUG, "Creating Cloud {0}", new object[] { cloudName });
+                        Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Creating Cloud {0}", new object[] { cloudName });
 
                         List<INCPort> ports = new List<INCPort>();
                         // The first unknown port ends the lookup and no external LAN is created.
@@ -431,13 +431,13 @@ namespace BELROBEX.NetworkConfigurator
                             INCPort port = FindElement<INCPort>(portId);
                             if (port == null)
                             {
-                                Logging.Write(KnownTracer.InterfaceManager, TracingLevel.WARN, "Can't find port {0}; quitting...", new object[] { portId });
+                                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Warning, "Can't find port {0}; quitting...", new object[] { portId });
                                 result.AddErrorCode(new NCMethodResult(NCErrorCode.PortWithIdXDoesNotExist, portId));
                                 break;
                             }
                             else
                             {
-                                Logging.Write(KnownTracer.InterfaceManager, TracingLevel.DEBUG, "Inserting port {0}...", new object[] { port });
+                                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Inserting port {0}...", new object[] { port });
                                 ports.Add(port);
                             }
                         }
@@ -490,7 +490,7 @@ namespace BELROBEX.NetworkConfigurator
             }
 
             watch.Stop();
-            Logging.Write(KnownTracer.InterfaceManager, TracingLevel.INFO, "NC: CreateCloud({0}): result = {1} (time in method: {2})", new object[] { cloudName, result, watch.ElapsedMilliseconds });
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: CreateCloud({0}): result = {1} (time in method: {2})", new object[] { cloudName, result, watch.ElapsedMilliseconds });
 
             Address cloudAddress = null;
             if (externalLan != null)
@@ -505,7 +505,7 @@ namespace BELROBEX.NetworkConfigurator
 
         public override Address ModifyExternalLan(Address cloudAddress, string cloudName, ICollection<Address> connectedPorts, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.InterfaceManager, TracingLevel.INFO, "NC: ModifyExternalLan({0}, {1})", new object[] { cloudName, connectedPorts });
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: ModifyExternalLan({0}, {1})", new object[] { cloudName, connectedPorts });
             Stopwatch watch = Stopwatch.StartNew();
             int transactionId = -1;
             bool committed = true;
@@ -612,13 +612,13 @@ namespace BELROBEX.NetworkConfigurator
             }
 
             watch.Stop();
-            Logging.Write(KnownTracer.InterfaceManager, TracingLevel.INFO, "NC: ModifyExternalLan({0}): result = {1} (time in method: {2})", new object[] { cloudName, result, watch.ElapsedMilliseconds });
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: ModifyExternalLan({0}): result = {1} (time in method: {2})", new object[] { cloudName, result, watch.ElapsedMilliseconds });
             return cloudAdd;
         }
 
         public override bool CanModifyConnection(Address cloudAddress, string cloudName, ICollection<Address> connectedPorts, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.InterfaceManager, TracingLevel.INFO, "NC: CanModifyConnection({0})", cloudAddress);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: CanModifyConnection({0})", cloudAddress);
             Stopwatch watch = Stopwatch.StartNew();
             result = MethodResult.OK;
             string cloudType = string.Empty;
@@ -630,7 +630,7 @@ namespace BELROBEX.NetworkConfigurator
             {
                 try
                 {
-                    Logging.Write(KnownTracer.InterfaceManager, TracingLevel.DEBUG, "Can Modify Cloud {0}", cloudAddress);
+                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Can Modify Cloud {0}", cloudAddress);
                     IConnection extLan = FindElement<IConnection>(cloudAddress);
 
                     if (extLan == null)
@@ -666,7 +666,7 @@ namespace BELROBEX.NetworkConfigurator
             }
 
             watch.Stop();
-            Logging.Write(KnownTracer.InterfaceManager, TracingLevel.INFO, "NC: CanModifyConnection({0}): result = {1} (time in method: {2})", cloudAddress, result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: CanModifyConnection({0}): result = {1} (time in method: {2})", cloudAddress, result, watch.ElapsedMilliseconds);
             // The connection type is logged as the event detail. It is empty when the address was
             // not found.
             LogHelper.AddLogEvent(cookie, LogEventCode.NC_CouldCloudBeModified, cloudAddress, cloudType);

@@ -41,7 +41,7 @@ namespace BELROBEX.NetworkConfigurator
         /// <returns>Addresses of modified nodes.</returns>
         public override List<Address> DeleteConnection(Address cloudAddress, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.WCF, TracingLevel.INFO, "NC: DeleteConnection({0})", cloudAddress);
+            Logging.Write(KnownTracer.WCF, TracingLevel.Information, "NC: DeleteConnection({0})", cloudAddress);
             var stopWatch = Stopwatch.StartNew();
             int transactionId = -1;
             bool success = false;
@@ -57,7 +57,7 @@ namespace BELROBEX.NetworkConfigurator
                     transactionId = CreateDatabaseTransaction(ref result);
                     if (result.Success)
                     {
-                        Logging.Write(KnownTracer.WCF, TracingLevel.DBG, "Deleting Cloud {0}", cloudAddress);
+                        Logging.Write(KnownTracer.WCF, TracingLevel.Debug, "Deleting Cloud {0}", cloudAddress);
                         var connection = FindElement<IConnection>(cloudAddress);
                         if (connection == null)
                         {
@@ -157,7 +157,7 @@ namespace BELROBEX.NetworkConfigurator
             }
 
             stopWatch.Stop();
-            Logging.Write(KnownTracer.WCF, TracingLevel.INFO,
+            Logging.Write(KnownTracer.WCF, TracingLevel.Information,
                       "NC: DeleteConnection({0}): result = {1} (time in method: {2})", cloudAddress, result,
                       stopWatch.ElapsedMilliseconds);
 
@@ -203,7 +203,7 @@ namespace BELROBEX.NetworkConfigurator
         /// <returns>True if connection can be deleted.</returns>
         public override bool CanDeleteConnection(Address cloudAddress, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.WCF, TracingLevel.INFO, "NC: CanDeleteConnection({0})", cloudAddress);
+            Logging.Write(KnownTracer.WCF, TracingLevel.Information, "NC: CanDeleteConnection({0})", cloudAddress);
             var stopWatch = Stopwatch.StartNew();
             result = MethodResult.OK;
             string topoType = string.Empty;
@@ -212,7 +212,7 @@ namespace BELROBEX.NetworkConfigurator
             {
                 try
                 {
-                    Logging.Write(KnownTracer.WCF, TracingLevel.DBG, "Can Delete Cloud {0}", cloudAddress);
+                    Logging.Write(KnownTracer.WCF, TracingLevel.Debug, "Can Delete Cloud {0}", cloudAddress);
                     // Unlike DeleteConnection this check opens no database transaction and changes
                     // nothing; it runs only the rights check and the connection's own
                     // CanBeDeleted.
@@ -246,7 +246,7 @@ namespace BELROBEX.NetworkConfigurator
             }
 
             stopWatch.Stop();
-            Logging.Write(KnownTracer.WCF, TracingLevel.INFO,
+            Logging.Write(KnownTracer.WCF, TracingLevel.Information,
                       "NC: CanDeleteConnection({0}): result = {1} (time in method: {2})", cloudAddress, result,
                       stopWatch.ElapsedMilliseconds);
             // The dependency log event is written whether or not the check succeeded; topoType
@@ -260,7 +260,7 @@ namespace BELROBEX.NetworkConfigurator
 
         public override ICollection<Address> GetAllConnections(Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.WCF, TracingLevel.DBG, "NC: GetAllConnections({0})");
+            Logging.Write(KnownTracer.WCF, TracingLevel.Debug, "NC: GetAllConnections({0})");
             var stopWatch = Stopwatch.StartNew();
             List<Address> retVal = new List<Address>();
             result = MethodResult.OK;
@@ -284,7 +284,7 @@ namespace BELROBEX.NetworkConfigurator
             }
 
             stopWatch.Stop();
-            Logging.Write(KnownTracer.WCF, TracingLevel.INFO, "NC: GetAllConnections(): result = {0} (time in method: {1} ms)", result,
+            Logging.Write(KnownTracer.WCF, TracingLevel.Information, "NC: GetAllConnections(): result = {0} (time in method: {1} ms)", result,
                       stopWatch.ElapsedMilliseconds);
             return retVal;
         }
@@ -297,7 +297,7 @@ namespace BELROBEX.NetworkConfigurator
         public override ICollection<ConnectionBasicInfo> GetAllConnectionBasicInfos(out MethodResult result)
         {
             result = new MethodResult();
-            Logging.Write(KnownTracer.WCF, TracingLevel.DBG,
+            Logging.Write(KnownTracer.WCF, TracingLevel.Debug,
                           "NC: GetAllConnectionBasicInfos({0})");
             List<ConnectionBasicInfo> retVal = new List<ConnectionBasicInfo>();
             result = MethodResult.OK;
@@ -318,7 +318,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
             }
 
-            Logging.Write(KnownTracer.WCF, TracingLevel.INFO,
+            Logging.Write(KnownTracer.WCF, TracingLevel.Information,
                           string.Format("NC: GetAllConnectionBasicInfos(): result = {0}", result));
             return retVal;
         }
@@ -332,7 +332,7 @@ namespace BELROBEX.NetworkConfigurator
         public override ConnectionBasicInfo GetConnectionBasicInfoByAddress(Address address, out MethodResult result)
         {
             result = new MethodResult();
-            Logging.Write(KnownTracer.WCF, TracingLevel.DBG,
+            Logging.Write(KnownTracer.WCF, TracingLevel.Debug,
                           "NC: GetConnectionBasicInfoByAddress({0})");
             ConnectionBasicInfo retVal = new ConnectionBasicInfo();
             result = MethodResult.OK;
@@ -354,7 +354,7 @@ namespace BELROBEX.NetworkConfigurator
                     result.AddErrorCode(new NCMethodResult(NCErrorCode.InternalError, e.ToString()));
                 }
             }
-            Logging.Write(KnownTracer.WCF, TracingLevel.INFO,
+            Logging.Write(KnownTracer.WCF, TracingLevel.Information,
                           string.Format("NC: GetAllConnectionBasicInfos(): result = {0}", result));
             return retVal;
         }
@@ -434,7 +434,7 @@ namespace BELROBEX.NetworkConfigurator
         /// <returns>Addresses of modified nodes.</returns>
         public override List<Address> DeleteService(Address serviceAddress, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.WCF, TracingLevel.INFO, "NC: DeleteService({0})", serviceAddress);
+            Logging.Write(KnownTracer.WCF, TracingLevel.Information, "NC: DeleteService({0})", serviceAddress);
             var stopWatch = Stopwatch.StartNew();
             int transactionId = -1;
             bool success = false;
@@ -452,7 +452,7 @@ namespace BELROBEX.NetworkConfigurator
                     }
                     if (result.Success)
                     {
-                        Logging.Write(KnownTracer.WCF, TracingLevel.DBG, "Deleting Service {0}", serviceAddress);
+                        Logging.Write(KnownTracer.WCF, TracingLevel.Debug, "Deleting Service {0}", serviceAddress);
                         var serviceToDelete = FindElement<IService>(serviceAddress);
                         if (serviceToDelete == null)
                         {
@@ -495,7 +495,7 @@ namespace BELROBEX.NetworkConfigurator
             }
 
             stopWatch.Stop();
-            Logging.Write(KnownTracer.WCF, TracingLevel.INFO,
+            Logging.Write(KnownTracer.WCF, TracingLevel.Information,
                           "NC: DeleteService({0}): result = {1} (time in method: {2})", serviceAddress,
                           result, stopWatch.ElapsedMilliseconds);
             if (result.Success)
@@ -640,7 +640,7 @@ namespace BELROBEX.NetworkConfigurator
 
         public override List<SharedResource> GetSharedResources(Address address, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.WCF, TracingLevel.DBG,
+            Logging.Write(KnownTracer.WCF, TracingLevel.Debug,
                         "NC: GetSharedResources({0})", address);
             var stopWatch = Stopwatch.StartNew();
             var retVal = new List<SharedResource>();
@@ -674,7 +674,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
             }
             stopWatch.Stop();
-            Logging.Write(KnownTracer.WCF, TracingLevel.INFO,
+            Logging.Write(KnownTracer.WCF, TracingLevel.Information,
                           "NC: GetSharedResources({0}): result = {1} (time in method: {2} ms)", address, result, stopWatch.ElapsedMilliseconds);
             return retVal;
         }
@@ -686,7 +686,7 @@ namespace BELROBEX.NetworkConfigurator
         #region FQDD_18619
         public override List<string> GetPropertyWizards(Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.WCF, TracingLevel.DBG, "NC: GetPropertyWizards({0})");
+            Logging.Write(KnownTracer.WCF, TracingLevel.Debug, "NC: GetPropertyWizards({0})");
             var stopWatch = Stopwatch.StartNew();
             var retVal = new List<string>();
             result = MethodResult.OK;
@@ -703,7 +703,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
             }
             stopWatch.Stop();
-            Logging.Write(KnownTracer.WCF, TracingLevel.INFO,
+            Logging.Write(KnownTracer.WCF, TracingLevel.Information,
                           "NC: GetPropertyWizards(): result = {0} (time in method: {1} ms)", result, stopWatch.ElapsedMilliseconds);
             return retVal;
         }

@@ -30,7 +30,7 @@ namespace BELROBEX.NetworkConfigurator
     {
         public override WCFWizardData TakeWizardStep(WCFWizardData wizardInput, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.NCGeneric, TracingLevel.TL1, "NC: TakeWizardStep({0})", wizardInput);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "NC: TakeWizardStep({0})", wizardInput);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             bool isWizardSuccessfulCommit = false;
@@ -166,7 +166,7 @@ namespace BELROBEX.NetworkConfigurator
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.NCGeneric, TracingLevel.TL1, "NC: TakeWizardStep({0}): result = {1} (time in method: {2})", wizardInput, result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: TakeWizardStep({0}): result = {1} (time in method: {2})", wizardInput, result, stopwatch.ElapsedMilliseconds);
             return retval;
         }
 
@@ -195,7 +195,7 @@ namespace BELROBEX.NetworkConfigurator
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.NCGeneric, TracingLevel.TL1, "NC: end GetServicesData; (time in method: {0} ms)", stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: end GetServicesData; (time in method: {0} ms)", stopwatch.ElapsedMilliseconds);
 
             // Sorted by Key.Id only to fix the enumeration order of the returned dictionary. For
             // example, ids 7, 2 and 5 come back as 2, 5, 7.
@@ -259,7 +259,7 @@ namespace BELROBEX.NetworkConfigurator
 
                 string elementAddressString = elementsToLoad.Keys.ToCommaSeparatedString();
 
-                Logging.Write(KnownTracer.NCGeneric, TracingLevel.TL0, "NC: RunScenarios({0})", elementAddressString);
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "NC: RunScenarios({0})", elementAddressString);
                 Stopwatch stopwatch = Stopwatch.StartNew();
 
                 Dictionary<Address, MethodResult> retval = new Dictionary<Address, MethodResult>();
@@ -320,7 +320,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
 
                 stopwatch.Stop();
-                Logging.Write(KnownTracer.NCGeneric, TracingLevel.TL1, "NC: RunScenarios({0}): result = {1} (time in method: {2} ms)", elementAddressString, result, stopwatch.ElapsedMilliseconds);
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: RunScenarios({0}): result = {1} (time in method: {2} ms)", elementAddressString, result, stopwatch.ElapsedMilliseconds);
             }
             finally
             {
@@ -330,7 +330,7 @@ namespace BELROBEX.NetworkConfigurator
 
         public override Dictionary<Address, List<Address>> GetAllProtocols(Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.NCGeneric, TracingLevel.TL0, "NC: GetAllProtocols()");
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "NC: GetAllProtocols()");
             Stopwatch stopWatch = Stopwatch.StartNew();
 
             Dictionary<Address, List<Address>> retval = new Dictionary<Address, List<Address>>();
@@ -358,14 +358,14 @@ namespace BELROBEX.NetworkConfigurator
             }
 
             stopWatch.Stop();
-            Logging.Write(KnownTracer.NCGeneric, TracingLevel.TL1, "NC: GetAllProtocols(): result = {0} (time in method: {1} ms)", result, stopWatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: GetAllProtocols(): result = {0} (time in method: {1} ms)", result, stopWatch.ElapsedMilliseconds);
 
             return retval;
         }
 
         public override WCFWizardData GetProtocolConfiguration(Address address, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.NCGeneric, TracingLevel.TL0, "NC: GetProtocolConfiguration({0})", address);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "NC: GetProtocolConfiguration({0})", address);
             Stopwatch stopWatch = Stopwatch.StartNew();
 
             WCFWizardData retval = null;
@@ -408,7 +408,7 @@ namespace BELROBEX.NetworkConfigurator
             }
 
             stopWatch.Stop();
-            Logging.Write(KnownTracer.NCGeneric, TracingLevel.TL1, "NC: GetProtocolConfiguration({0}): result = {1} (time in method: {2} ms)", address, result, stopWatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: GetProtocolConfiguration({0}): result = {1} (time in method: {2} ms)", address, result, stopWatch.ElapsedMilliseconds);
 
             return retval;
         }
@@ -481,7 +481,7 @@ namespace BELROBEX.NetworkConfigurator
         
         public override List<Address> DeleteProtocol(Address address, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.NCGeneric, TracingLevel.TL1, "NC: DeleteProtocol({0})", address);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "NC: DeleteProtocol({0})", address);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = MethodResult.OK;
@@ -543,7 +543,7 @@ namespace BELROBEX.NetworkConfigurator
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.NCGeneric, TracingLevel.TL1, "NC: DeleteProtocol({0}): result = {1} (time in method: {2})", address, result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: DeleteProtocol({0}): result = {1} (time in method: {2})", address, result, stopwatch.ElapsedMilliseconds);
 
             if (result.Success)
             {
@@ -555,7 +555,7 @@ namespace BELROBEX.NetworkConfigurator
         
         public override List<Address> DeleteProtocols(List<Address> addresses, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.NCGeneric, TracingLevel.TL1, "NC: DeleteProtocols({0})", addresses.ToCommaSeparatedString());
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "NC: DeleteProtocols({0})", addresses.ToCommaSeparatedString());
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = MethodResult.OK;
@@ -616,7 +616,7 @@ namespace BELROBEX.NetworkConfigurator
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.NCGeneric, TracingLevel.TL1, "NC: DeleteProtocols({0}): result = {1} (time in method: {2})", addresses.ToCommaSeparatedString(), result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: DeleteProtocols({0}): result = {1} (time in method: {2})", addresses.ToCommaSeparatedString(), result, stopwatch.ElapsedMilliseconds);
 
             if (result.Success)
             {
@@ -633,7 +633,7 @@ namespace BELROBEX.NetworkConfigurator
 
         public override MonitoringData GetMonitoringProperties(Address elementAddress, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.NCGeneric, TracingLevel.TL0, "NC: GetMonitoringProperties({0})", elementAddress);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "NC: GetMonitoringProperties({0})", elementAddress);
             Stopwatch stopWatch = Stopwatch.StartNew();
 
             MonitoringData retval = null;
@@ -662,7 +662,7 @@ namespace BELROBEX.NetworkConfigurator
             }
 
             stopWatch.Stop();
-            Logging.Write(KnownTracer.NCGeneric, TracingLevel.TL1, "NC: GetMonitoringProperties({0}): result = {1} (time in method: {2} ms)", elementAddress, result, stopWatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: GetMonitoringProperties({0}): result = {1} (time in method: {2} ms)", elementAddress, result, stopWatch.ElapsedMilliseconds);
 
             return retval;
         }
@@ -676,7 +676,7 @@ namespace BELROBEX.NetworkConfigurator
         /// <returns>list of LinkData</returns>
         public override List<LinkData> GetAllConfiguredLinks(Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.NCGeneric, TracingLevel.TL1, "NC: GetAllConfiguredLinks()");
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "NC: GetAllConfiguredLinks()");
             Stopwatch stopWatch = Stopwatch.StartNew();
 
             result = MethodResult.OK;
@@ -721,7 +721,7 @@ namespace BELROBEX.NetworkConfigurator
             }
 
             stopWatch.Stop();
-            Logging.Write(KnownTracer.NCGeneric, TracingLevel.TL1, "NC: GetAllConfiguredLinks(): result = {0} (time in method: {1})", result, stopWatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: GetAllConfiguredLinks(): result = {0} (time in method: {1})", result, stopWatch.ElapsedMilliseconds);
 
             return retval;
         }

@@ -431,7 +431,7 @@ namespace BELROBEX.NetworkConfigurator
 
             this.guid = Guid.NewGuid();
 
-            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Info, "Constructing NetworkConfigurator with id {0} and Guid {1}.", ComponentId, guid);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Constructing NetworkConfigurator with id {0} and Guid {1}.", ComponentId, guid);
             // Database monitoring is on only when the app setting DbMonitor is exactly "True"; any
             // other value, including "true", leaves it off.
             linqMonitor.IsActive = false; // default
@@ -622,11 +622,11 @@ namespace BELROBEX.NetworkConfigurator
             }
             catch (ThreadAbortException)
             {
-                Logging.Write(KnownTracer.General, TracingLevel.Fatal, "Model deserialize stopped.");
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, "Model deserialize stopped.");
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.General, TracingLevel.Fatal, "Model deserialize thread stopped with exception: {0}", ex.ToString());
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, "Model deserialize thread stopped with exception: {0}", ex.ToString());
             }
         }
 

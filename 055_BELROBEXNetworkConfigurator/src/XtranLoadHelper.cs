@@ -244,17 +244,17 @@ namespace BELROBEX.NetworkConfigurator
             result.AddErrorCodes(persistResult);
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.ONE, "ValidateElement({0}): scenario with {1} steps ({2} ms): {3}",
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "ValidateElement({0}): scenario with {1} steps ({2} ms): {3}",
                 networkElement, scenario.StepsCount, stopwatch.ElapsedMilliseconds, result);
 
             // dump subscenarios
             foreach (SubScenario ss in scenario.SubScenarios)
             {
-                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.ZERO, " - {0}: {1} steps", ss, ss.StepsCount);
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, " - {0}: {1} steps", ss, ss.StepsCount);
             }
             if (traceScenario && result.Success)
             {
-                scenario.TraceAllSteps(networkElement.ToString(), KnownTracer.ElementManager, TracingLevel.ONE);
+                scenario.TraceAllSteps(networkElement.ToString(), KnownTracer.ElementManager, TracingLevel.Debug);
             }
 
             return new List<KeyValuePair<Scenario, MethodResult>> { new KeyValuePair<Scenario, MethodResult>(scenario, result) };
@@ -328,13 +328,13 @@ namespace BELROBEX.NetworkConfigurator
         {
             Guid newTimestamp = scenario.TimeStamp;
 
-            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.ONE, "Updating measured model for node {0} (new TS = {1})", ElementAddress, newTimestamp);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Updating measured model for node {0} (new TS = {1})", ElementAddress, newTimestamp);
             // An empty timestamp or an empty scenario means nothing ran on the node, so the caches
             // must stay unchanged.
             if (newTimestamp.Equals(Guid.Empty) || scenario.Steps.Count == 0)
             {
                 // load of node was not performed, skip all updates
-                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.ONE, " --> Skip update (no NC load performed)");
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Warning, " --> Skip update (no NC load performed)");
                 return;
             }
 
@@ -350,7 +350,7 @@ namespace BELROBEX.NetworkConfigurator
                 if (MeasuredModel != null)
                 {
                     MeasuredModel.Unserialize(database, transactionId, ref result);
-                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.ONE, "  -> Unserialize (non-persistent) measured model {0}: {1}", MeasuredModel.Timestamp, result);
+                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "  -> Unserialize (non-persistent) measured model {0}: {1}", MeasuredModel.Timestamp, result);
                     // no Deactivate required, same objects will be added again shortly
                     MeasuredModel = null;
                 }
@@ -362,7 +362,7 @@ namespace BELROBEX.NetworkConfigurator
                     if (MeasuredModelPersisted != null)
                     {
                         MeasuredModelPersisted.Unserialize(database, transactionId, ref result);
-                        Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.ONE, "  -> Unserialize (persistent) measured model {0}: {1}", MeasuredModelPersisted.Timestamp, result);
+                        Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "  -> Unserialize (persistent) measured model {0}: {1}", MeasuredModelPersisted.Timestamp, result);
                     }
 
                     // The property setter sets Persisted to true on the candidate before it is
@@ -370,16 +370,16 @@ namespace BELROBEX.NetworkConfigurator
                     MeasuredModelPersisted = lastMeasuredModel;
                     lastMeasuredModel = null;
                     MeasuredModelPersisted.Serialize(database, transactionId, ref result);
-                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.ONE, "  -> Serialize (persistent) measured model {0}: {1}", MeasuredModelPersisted.Timestamp, result);
-                    MeasuredModelPersisted.Trace(KnownTracer.NetworkConfigurator, TracingLevel.ZERO);
+                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "  -> Serialize (persistent) measured model {0}: {1}", MeasuredModelPersisted.Timestamp, result);
+                    MeasuredModelPersisted.Trace(KnownTracer.NetworkConfigurator, TracingLevel.Debug);
                 }
                 else if (result.Success)
                 {
                     MeasuredModel = lastMeasuredModel;
                     lastMeasuredModel = null;
                     MeasuredModel.Serialize(database, transactionId, ref result);
-                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.ONE, "  -> Serialize (non-persistent) measured model {0}: {1}", MeasuredModel.Timestamp, result);
-                    MeasuredModel.Trace(KnownTracer.NetworkConfigurator, TracingLevel.ZERO);
+                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "  -> Serialize (non-persistent) measured model {0}: {1}", MeasuredModel.Timestamp, result);
+                    MeasuredModel.Trace(KnownTracer.NetworkConfigurator, TracingLevel.Debug);
                 }
             }
             else if (lastSaveSnmpAgentStep != null)
@@ -817,7 +817,7 @@ namespace BELROBEX.NetworkConfigurator
             // Fix any mismatches found between measured and configured model
             GenerateScenarioForMeasuredModel(model, scenario, ref result, true);
 
-            scenario.TraceAllSteps(OwnerNode.ToString(), KnownTracer.ElementManager, TracingLevel.ONE);
+            scenario.TraceAllSteps(OwnerNode.ToString(), KnownTracer.ElementManager, TracingLevel.Debug);
         }
         #endregion
 

@@ -26,7 +26,7 @@ namespace BELROBEX.NetworkMonitor
 
         public override void OnPropertyChanged(Address address, PropertyData data, Selection selection)
         {
-            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.INFO, "OnPropertyChanged.Card: Address={0}, PropName={1}, RowIndex={2}", address, data.PropertyName, data.RowIndex);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Information, "OnPropertyChanged.Card: Address={0}, PropName={1}, RowIndex={2}", address, data.PropertyName, data.RowIndex);
             foreach (Service s in Services)
             {
                 s.OnPropertyChanged(address, data, selection);

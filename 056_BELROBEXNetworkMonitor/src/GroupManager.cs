@@ -167,9 +167,9 @@ namespace BELROBEX.NetworkMonitor
                 MaxNumberGroupDescendants = appSettings.GetSetting("MaxNumberGroupDescendants", MaxNumberGroupDescendants);
                 MaxGroupDepth = appSettings.GetSetting("MaxGroupDepth", MaxGroupDepth);
 
-                Logging.Write(KnownTracer.Network, TracingLevel.Debug, "Max number groups = {0}", MaxNumberGroups);
-                Logging.Write(KnownTracer.Network, TracingLevel.Debug, "Max number group descendants = {0}", MaxNumberGroupDescendants);
-                Logging.Write(KnownTracer.Network, TracingLevel.Debug, "Max group depth = {0}", MaxGroupDepth); 
+                Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "Max number groups = {0}", MaxNumberGroups);
+                Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "Max number group descendants = {0}", MaxNumberGroupDescendants);
+                Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "Max group depth = {0}", MaxGroupDepth); 
             }
 
             // Without a provider, addresses that are not groups cannot be resolved, so loading is
@@ -928,7 +928,7 @@ namespace BELROBEX.NetworkMonitor
             if (element == null || (element is IGroup))
                 return;
 
-            Logging.Write(KnownTracer.Network, TracingLevel.Debug, "GroupElementCreated. Adding new element {0} to root groups.", element);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "GroupElementCreated. Adding new element {0} to root groups.", element);
 
             // A root group that already holds the element anywhere below it is skipped, so the
             // element is not added a second time at root level.
@@ -948,7 +948,7 @@ namespace BELROBEX.NetworkMonitor
             if (element == null || (element is IGroup))
                 return;
 
-            Logging.Write(KnownTracer.Network, TracingLevel.Debug, "GroupElementDeleted. Removing element {0} from owning groups.", element);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "GroupElementDeleted. Removing element {0} from owning groups.", element);
 
             // The groups are removed one at a time. Depending on how IGroup exposes OwningGroups,
             // removing the element while iterating may change this collection.
@@ -966,7 +966,7 @@ namespace BELROBEX.NetworkMonitor
         /// <param name="elements">New network nodes</param>
         public void AddNewNodesToRootGroups(List<IGroupElement> elements)
         {
-            Logging.Write(KnownTracer.Network, TracingLevel.Debug, "AddNewNodesToRootGroups : Checking to see if any nodes have to be added to any groups.");
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "AddNewNodesToRootGroups : Checking to see if any nodes have to be added to any groups.");
 
             foreach (IGroup rg in RootGroups)
             {
@@ -982,7 +982,7 @@ namespace BELROBEX.NetworkMonitor
                     MethodResult result;
                     AddGroupElements(rg, nodesToAdd, out result);
 
-                    Logging.Write(KnownTracer.Network, TracingLevel.Debug, "AddNewNodesToRootGroups : Added element(s) {0} to group {1}.",
+                    Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "AddNewNodesToRootGroups : Added element(s) {0} to group {1}.",
                         string.Join(", ", from n in nodesToAdd select n.GetAddress()), rg.GetAddress());
                 }
             }

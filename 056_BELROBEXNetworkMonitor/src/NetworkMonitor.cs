@@ -172,7 +172,7 @@ namespace BELROBEX.NetworkMonitor
             id = startupParameters.Id;
             guid = Guid.NewGuid();
 
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "Constructing NetworkMonitor with id {0} and Guid {1}.", id, guid);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "Constructing NetworkMonitor with id {0} and Guid {1}.", id, guid);
 
             Quavanex.Linq.CacheManager.EnableCache(true);
 
@@ -180,7 +180,7 @@ namespace BELROBEX.NetworkMonitor
             if (AppConfig.Load().GetAppSetting("DbMonitor") == "True")
             {
                 linqMonitor.IsActive = true;
-                Logging.Write(KnownTracer.INM, TracingLevel.Verbose, "NM: DbMonitor activated");
+                Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "NM: DbMonitor activated");
             }
 
             TrustedCookie = new Cookie()
@@ -273,8 +273,8 @@ namespace BELROBEX.NetworkMonitor
 
         private void ReadSettings()
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "Reading settings for NM (id:{0})", id);
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "Max measurements per Node = {0}", MaxMeasurementsPerNode);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "Reading settings for NM (id:{0})", id);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "Max measurements per Node = {0}", MaxMeasurementsPerNode);
         }
 
         /// <summary>
@@ -290,20 +290,20 @@ namespace BELROBEX.NetworkMonitor
             if (logServerComp != null)
             {
                 logServer = new WCFLogServerClient(logServerComp.Comp_WCF_ClientEndPointName);
-                Logging.Write(KnownTracer.INM, TracingLevel.Debug, "Connecting log-server.");
+                Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "Connecting log-server.");
                 do
                 {
                     logServer.Ping(guid, out result);
                     Thread.Sleep(50);
                 }
                 while (!result.Success);
-                Logging.Write(KnownTracer.INM, TracingLevel.Debug, "Connected log-server.");
+                Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "Connected log-server.");
                 LogHelper.LogClient = logServer;
 
             }
             else
             {
-                Logging.Write(KnownTracer.INM, TracingLevel.TPE, "No log-server configured.");
+                Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Warning, "No log-server configured.");
             }
         }
 
@@ -323,26 +323,26 @@ namespace BELROBEX.NetworkMonitor
                 {
                     {"endpointName", alarmServerComp.Comp_WCF_ClientEndPointName}                    
                 });
-                Logging.Write(KnownTracer.INM, TracingLevel.Debug, "Connecting alarm-server.");
+                Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "Connecting alarm-server.");
                 do
                 {
                     AlarmServer.Ping(guid, out result);
                     Thread.Sleep(50);
                 }
                 while (!result.Success);
-                Logging.Write(KnownTracer.INM, TracingLevel.Debug, "Connected alarm-server.");
+                Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "Connected alarm-server.");
 
                 AlarmServer.RegisterAlarmRaiser(id, TrustedCookie, out result);
 
                 if (!result.Success)
                 {
-                    Logging.Write(KnownTracer.INM, TracingLevel.TPE, "Registration with alarm-server failed : {0}", result);
+                    Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Error, "Registration with alarm-server failed : {0}", result);
                 }
 
             }
             else
             {
-                Logging.Write(KnownTracer.INM, TracingLevel.TPE, "No alarm-server configured.");
+                Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Warning, "No alarm-server configured.");
             }
         }
 
@@ -360,18 +360,18 @@ namespace BELROBEX.NetworkMonitor
             if (inventoryManagerComp != null)
             {
                 InventoryManager = new WCFInventoryManagerClient(inventoryManagerComp.Comp_WCF_ClientEndPointName);
-                Logging.Write(KnownTracer.INM, TracingLevel.Debug, "Connecting inventory manager.");
+                Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "Connecting inventory manager.");
                 do
                 {
                     InventoryManager.PingExtended(guid, out result);
                     Thread.Sleep(50);
                 }
                 while (!result.Success);
-                Logging.Write(KnownTracer.INM, TracingLevel.Debug, "Connected inventory manager.");
+                Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "Connected inventory manager.");
             }
             else
             {
-                Logging.Write(KnownTracer.INM, TracingLevel.TPE, "No inventory manager configured.");
+                Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Warning, "No inventory manager configured.");
             }
         }
 
@@ -523,8 +523,8 @@ namespace BELROBEX.NetworkMonitor
         /// </summary>
         private void DiscoverElementManagers()
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "Known element managers: ");
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "-----------------");
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "Known element managers: ");
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "-----------------");
 
             MethodResult result = MethodResult.OK;
             ConfigDbAccess configDbAccess = new ConfigDbAccess();
@@ -536,21 +536,21 @@ namespace BELROBEX.NetworkMonitor
             {
                 foreach (Belrobex_Component elementManagerComponent in elementManagerComponents)
                 {
-                    Logging.Write(KnownTracer.INM, TracingLevel.Debug, @"ElementManager {0} configured with WCF endpoint {1}", elementManagerComponent.Comp_Name, elementManagerComponent.Comp_WCF_ClientEndPointName);
+                    Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, @"ElementManager {0} configured with WCF endpoint {1}", elementManagerComponent.Comp_Name, elementManagerComponent.Comp_WCF_ClientEndPointName);
                     //init the connection with the element manager
 
                     WCFElementManagerClient elementManager = new WCFElementManagerClient(elementManagerComponent.Comp_WCF_ClientEndPointName);
                     
                     if (!elementManagerComponent.Comp_Name.Equals("UnittestEM"))
                     {
-                        Logging.Write(KnownTracer.INM, TracingLevel.Debug, "Connecting element manager {0}.", elementManagerComponent.Comp_Name);
+                        Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "Connecting element manager {0}.", elementManagerComponent.Comp_Name);
                         do
                         {
                             elementManager.Ping(guid, out result);
                             Thread.Sleep(50);
                         }
                         while (!result.Success);
-                        Logging.Write(KnownTracer.INM, TracingLevel.Debug, "Connected element manager {0}.", elementManagerComponent.Comp_Name);
+                        Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "Connected element manager {0}.", elementManagerComponent.Comp_Name);
 
                         //sync with the model on the element manager
                         elementManager.InitializeModelCallback(Root, networkElementFactory);
@@ -570,7 +570,7 @@ namespace BELROBEX.NetworkMonitor
                 }
             }
 
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, @"-----------------");
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, @"-----------------");
         }
 
         #endregion
@@ -682,7 +682,7 @@ namespace BELROBEX.NetworkMonitor
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.INM, TracingLevel.Debug, $"ModelNotifier_ElementAddedEvent : GroupManager is null, so cannot add element '{addedNetworkElement.GetElementAddress()}' to root groups.");
+                    Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, $"ModelNotifier_ElementAddedEvent : GroupManager is null, so cannot add element '{addedNetworkElement.GetElementAddress()}' to root groups.");
                 }
             }
         }
@@ -699,14 +699,14 @@ namespace BELROBEX.NetworkMonitor
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.INM, TracingLevel.Debug, $"ModelNotifier_ElementDeletedEvent : GroupManager is null, so cannot delete element '{deletedNetworkElement.GetElementAddress()}' from its owning groups.");
+                    Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, $"ModelNotifier_ElementDeletedEvent : GroupManager is null, so cannot delete element '{deletedNetworkElement.GetElementAddress()}' from its owning groups.");
                 }
             }
         }
 
         private void ModelNotifier_ConfiguredPropertyChangeEvent(Address address, PropertyData data)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Verbose, "OnPropertyChanged.ModelNotifier_Configured: Address={0}, PropName={1}, RowIndex={2}", address, data.PropertyName, data.RowIndex);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "OnPropertyChanged.ModelNotifier_Configured: Address={0}, PropName={1}, RowIndex={2}", address, data.PropertyName, data.RowIndex);
 
             // NetMon should only receive configured state change for links from element manager.
             propertyCallbacks.Enqueue(new PropertyCallbackData(address, data, Selection.SIMPLE_SELECTION));
@@ -715,7 +715,7 @@ namespace BELROBEX.NetworkMonitor
 
         private void ModelNotifier_MeasuredPropertyChangeEvent(Address address, PropertyData data)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Verbose, "OnPropertyChanged.ModelNotifier_Measured: Address={0}, PropName={1}, RowIndex={2}", address, data.PropertyName, data.RowIndex);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "OnPropertyChanged.ModelNotifier_Measured: Address={0}, PropName={1}, RowIndex={2}", address, data.PropertyName, data.RowIndex);
 
             // NetMon should only receive measured signal changes for PORTS from element manager.
             // For CARDS these are Rx/Tx Optical Power updates, and for LINKS these are BER and Bandwidth status updates.
@@ -784,7 +784,7 @@ namespace BELROBEX.NetworkMonitor
         public override void AddService(WCFWizardData wizardData, MonitoringData monitoringProperties, Cookie cookie, out MethodResult result)
         {
             ServiceWizardDataHandler handler = new ServiceWizardDataHandler(wizardData);
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "AddService({0})", handler.ResultingAddress);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "AddService({0})", handler.ResultingAddress);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -813,12 +813,12 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "AddService finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "AddService finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override void DeleteService(Address address, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "DeleteService({0})", address);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "DeleteService({0})", address);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -850,12 +850,12 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "DeleteService finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "DeleteService finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override void CanDeleteService(Address address, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "CanDeleteService({0})", address);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "CanDeleteService({0})", address);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -887,12 +887,12 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "CanDeleteService finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "CanDeleteService finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override void ModifyService(Address address, WCFWizardData wizardData, MonitoringData monitoringProperties, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "ModifyService({0})", address);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "ModifyService({0})", address);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -925,7 +925,7 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "ModifyService finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "ModifyService finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         private bool IsXTranExternalLanConnection(ConnectionWizardDataHandler connectionWizardDataHandler)
@@ -937,7 +937,7 @@ namespace BELROBEX.NetworkMonitor
 
         public override bool IsServiceModificationAllowed(Address address, ServiceModificationType modificationType, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "({1} allowed for {0})", modificationType, address);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "({1} allowed for {0})", modificationType, address);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -955,7 +955,7 @@ namespace BELROBEX.NetworkMonitor
             finally
             {
                 stopwatch.Stop();
-                Logging.Write(KnownTracer.INM, TracingLevel.Debug, "IsServiceModificationAllowed finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+                Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "IsServiceModificationAllowed finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
             }
 
         }
@@ -963,7 +963,7 @@ namespace BELROBEX.NetworkMonitor
         public override void AddConnection(WCFWizardData wizardData, MonitoringData monitoringProperties, Cookie cookie,
             out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "AddConnection()");
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "AddConnection()");
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -1029,12 +1029,12 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "AddConnection finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "AddConnection finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override void ModifyConnection(Address address, WCFWizardData wizardData, MonitoringData monitoringProperties, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "ModifyConnection({0})", address);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "ModifyConnection({0})", address);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -1135,7 +1135,7 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "ModifyConnection finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "ModifyConnection finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         private T GetElement<T>(Address address) where T : class,INetworkElement
@@ -1147,7 +1147,7 @@ namespace BELROBEX.NetworkMonitor
 
         public override void CanDeleteConnection(Address address, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "CanDeleteService({0})", address);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "CanDeleteService({0})", address);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -1177,12 +1177,12 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "CanDeleteService finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "CanDeleteService finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override void DeleteConnection(Address address, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "DeleteConnection({0})", address);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "DeleteConnection({0})", address);
             Stopwatch stopwatch = Stopwatch.StartNew();
             
             result = new MethodResult();
@@ -1217,12 +1217,12 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "DeleteConnection finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "DeleteConnection finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override void NetworkConfiguratorStarted(Cookie cookie, out MethodResult result)
         {            
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "NetworkConfiguratorStarted({0})");
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "NetworkConfiguratorStarted({0})");
             Stopwatch stopwatch = Stopwatch.StartNew();
             
             result = new MethodResult();
@@ -1245,7 +1245,7 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "NetworkConfiguratorStarted finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "NetworkConfiguratorStarted finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         /// <summary>
@@ -1256,7 +1256,7 @@ namespace BELROBEX.NetworkMonitor
         /// <returns>The element's state.</returns>
         public override AlarmSeverity GetState(Address address, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "GetState({0})", address);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "GetState({0})", address);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -1278,7 +1278,7 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "GetState finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "GetState finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
 
             return severity;
         }
@@ -1288,7 +1288,7 @@ namespace BELROBEX.NetworkMonitor
         /// </summary>
         public override void Subscribe(Address address, NotificationProfile profile, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "Subscribe({0},{1})", address, profile);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "Subscribe({0},{1})", address, profile);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -1303,7 +1303,7 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "Subscribe finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "Subscribe finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         /// <summary>
@@ -1311,7 +1311,7 @@ namespace BELROBEX.NetworkMonitor
         /// </summary>
         public override void Unsubscribe(Address address, NotificationProfile profile, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "Unsubscribe({0},{1})", address, profile);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "Unsubscribe({0},{1})", address, profile);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -1326,7 +1326,7 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "Unsubscribe finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "Unsubscribe finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override void AddConnections(List<WCFWizardData> wizardData, List<MonitoringData> monitoringproperties, Cookie cookie, out MethodResult result)
@@ -1348,7 +1348,7 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "AddConnections finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "AddConnections finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override void AddServices(List<WCFWizardData> wizardData, List<MonitoringData> monitoringproperties, Cookie cookie, out MethodResult result)
@@ -1370,12 +1370,12 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "AddServices finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "AddServices finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override void ChangeConnectionName(Address newAddress, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "ChangeConnectionName({0})", newAddress);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "ChangeConnectionName({0})", newAddress);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -1405,7 +1405,7 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "ChangeConnectionName finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "ChangeConnectionName finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override int GetMaxMeasurementsPerNode(out MethodResult result)
@@ -1416,14 +1416,14 @@ namespace BELROBEX.NetworkMonitor
 
         public override bool IsOmsProxy(out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "IsOmsProxy()");
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "IsOmsProxy()");
             result = new MethodResult();
             return false;
         }
 
         public override Address CreateMeasurement(string name, MeasurementParameters param, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "CreateMeasurement({0},{1})", name, param);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "CreateMeasurement({0},{1})", name, param);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -1477,7 +1477,7 @@ namespace BELROBEX.NetworkMonitor
                 Database.CloseDatabaseTransaction(transactionId, result.Success, ref result);
 
                 stopwatch.Stop();
-                Logging.Write(KnownTracer.INM, TracingLevel.Debug, "CreateMeasurement finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+                Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "CreateMeasurement finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
             }
 
             return retVal;
@@ -1485,7 +1485,7 @@ namespace BELROBEX.NetworkMonitor
 
         public override void DeleteMeasurement(Address address, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "DeleteMeasurement({0})", address);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "DeleteMeasurement({0})", address);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -1530,13 +1530,13 @@ namespace BELROBEX.NetworkMonitor
                 Database.CloseDatabaseTransaction(transactionId, result.Success, ref result);
 
                 stopwatch.Stop();
-                Logging.Write(KnownTracer.INM, TracingLevel.Debug, "DeleteMeasurement finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+                Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "DeleteMeasurement finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
             }
         }
 
         public override Dictionary<Address, MeasurementSummary> GetAllMeasurements(Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "GetAllMeasurements()");
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "GetAllMeasurements()");
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -1556,14 +1556,14 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "GetAllMeasurements finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "GetAllMeasurements finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
 
             return retVal;
         }
 
         public override MeasurementParameters GetMeasurementParameters(Address address, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "GetMeasurementParameters({0})", address);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "GetMeasurementParameters({0})", address);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -1582,14 +1582,14 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "GetMeasurementParameters finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "GetMeasurementParameters finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
 
             return retVal;
         }
 
         public override void StartMeasurement(Address address, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "StartMeasurement({0})", address);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "StartMeasurement({0})", address);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -1614,12 +1614,12 @@ namespace BELROBEX.NetworkMonitor
 
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "StartMeasurement finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "StartMeasurement finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override void StopMeasurement(Address address, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "StopMeasurement({0})", address);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "StopMeasurement({0})", address);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -1643,12 +1643,12 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "StopMeasurement finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "StopMeasurement finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override Dictionary<Address, ResultSummary> GetMeasurementResults(Address address, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "GetMeasurementResults({0})", address);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "GetMeasurementResults({0})", address);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -1672,14 +1672,14 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "GetMeasurementResults finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "GetMeasurementResults finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
 
             return retVal;
         }
 
         public override ResultDetails GetResultDetails(Address address, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "GetResultDetails({0})", address);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "GetResultDetails({0})", address);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -1704,14 +1704,14 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "GetResultDetails finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "GetResultDetails finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
 
             return retVal;
         }
 
         public override void DeleteMeasurementResult(Address address, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "DeleteMeasurementResult({0})", address);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "DeleteMeasurementResult({0})", address);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -1745,13 +1745,13 @@ namespace BELROBEX.NetworkMonitor
                 Database.CloseDatabaseTransaction(transactionId, result.Success, ref result);
 
                 stopwatch.Stop();
-                Logging.Write(KnownTracer.INM, TracingLevel.Debug, "DeleteMeasurementResult finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+                Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "DeleteMeasurementResult finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
             }
         }
 
         public override void MeasurementsRunning(Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "MeasurementsRunning()");
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "MeasurementsRunning()");
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -1773,12 +1773,12 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "MeasurementsRunning finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "MeasurementsRunning finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override byte[] ExportMeasurementResults(Address measurementAddress, List<Address> measurementResultAddresses, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "ExportMeasurementResult");
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "ExportMeasurementResult");
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -1798,14 +1798,14 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "ExportMeasurementResult finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "ExportMeasurementResult finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
 
             return retVal;
         }
 
         public override List<GroupData> GetAllGroups(Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "GetAllGroups()");
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "GetAllGroups()");
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = MethodResult.OK;
@@ -1825,14 +1825,14 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "GetAllGroups finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "GetAllGroups finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
 
             return retVal;
         }
 
         public override GroupData GetGroup(string groupName, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "GetGroup()");
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "GetGroup()");
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = MethodResult.OK;
@@ -1852,14 +1852,14 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "GetGroup finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "GetGroup finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
 
             return retVal;
         }
 
         public override void CreateGroup(string groupName, Address owningGroupAddress, List<Address> elements, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "CreateGroup({0}, {1})", groupName, owningGroupAddress);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "CreateGroup({0}, {1})", groupName, owningGroupAddress);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = MethodResult.OK;
@@ -1877,12 +1877,12 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "CreateGroup finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "CreateGroup finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override void RenameGroup(Address group, string newName, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "RenameGroup({0}, {1})", group, newName);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "RenameGroup({0}, {1})", group, newName);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = MethodResult.OK;
@@ -1900,12 +1900,12 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "RenameGroup finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "RenameGroup finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override void DeleteGroup(Address group, bool deleteChildGroups, GroupElementMoveMode groupElementMoveMode, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "DeleteGroup({0})", group);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "DeleteGroup({0})", group);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = MethodResult.OK;
@@ -1923,12 +1923,12 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "DeleteGroup finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "DeleteGroup finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override void AddGroupElement(Address group, Address element, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "AddGroupElement({0}, {1})", group, element);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "AddGroupElement({0}, {1})", group, element);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = MethodResult.OK;
@@ -1946,12 +1946,12 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "AddGroupElement finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "AddGroupElement finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override void AddGroupElements(Address group, List<Address> elements, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "AddGroupElements({0}, {1} elements)", group, elements.Count);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "AddGroupElements({0}, {1} elements)", group, elements.Count);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = MethodResult.OK;
@@ -1969,12 +1969,12 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "AddGroupElements finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "AddGroupElements finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override void RemoveGroupElement(Address group, Address element, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "RemoveGroupElement({0}, {1})", group, element);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "RemoveGroupElement({0}, {1})", group, element);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = MethodResult.OK;
@@ -1992,12 +1992,12 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "RemoveGroupElement finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "RemoveGroupElement finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override void RemoveGroupElements(Address group, List<Address> elements, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "RemoveGroupElements({0}, {1} elements)", group, elements.Count);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "RemoveGroupElements({0}, {1} elements)", group, elements.Count);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = MethodResult.OK;
@@ -2015,12 +2015,12 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "RemoveGroupElements finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "RemoveGroupElements finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override void MoveGroupElementFromGroup(Address group, Address element, GroupElementMoveMode groupElementMoveMode, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "MoveGroupElementFromGroup({0}, {1})", group, element);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "MoveGroupElementFromGroup({0}, {1})", group, element);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = MethodResult.OK;
@@ -2038,12 +2038,12 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "MoveGroupElementFromGroup finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "MoveGroupElementFromGroup finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override void MoveGroupElementsFromGroup(Address group, List<Address> elements, GroupElementMoveMode groupElementMoveMode, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "MoveGroupElementsFromGroup({0}, {1} elements)", group, elements.Count);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "MoveGroupElementsFromGroup({0}, {1} elements)", group, elements.Count);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = MethodResult.OK;
@@ -2061,12 +2061,12 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "MoveGroupElementsFromGroup finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "MoveGroupElementsFromGroup finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override void MoveGroupElementToGroup(Address group, Address element, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "MoveGroupElementToGroup({0}, {1})", group, element);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "MoveGroupElementToGroup({0}, {1})", group, element);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = MethodResult.OK;
@@ -2084,12 +2084,12 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "MoveGroupElementToGroup finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "MoveGroupElementToGroup finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override void MoveGroupElementsToGroup(Address group, List<Address> elements, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "MoveGroupElementsToGroup({0}, {1} elements)", group, elements.Count);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "MoveGroupElementsToGroup({0}, {1} elements)", group, elements.Count);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = MethodResult.OK;
@@ -2107,12 +2107,12 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "MoveGroupElementsToGroup finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "MoveGroupElementsToGroup finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override int CreateLink(LinkAddress linkAddress, string linkType, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "CreateLink({0})", linkAddress);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "CreateLink({0})", linkAddress);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = MethodResult.OK;
@@ -2129,14 +2129,14 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "CreateLink finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "CreateLink finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
 
             return transactionId;
         }
 
         public override void DeleteLink(LinkAddress linkAddress, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "DeleteLink({0})", linkAddress);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "DeleteLink({0})", linkAddress);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = MethodResult.OK;
@@ -2151,12 +2151,12 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "DeleteLink finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "DeleteLink finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         public override List<LinkData> GetAllLinks(Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "GetAllLinks()");
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "GetAllLinks()");
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = MethodResult.OK;
@@ -2171,14 +2171,14 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "GetAllLinks finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "GetAllLinks finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
 
             return retVal;
         }
 
         public override PropertyData GetLinkState(LinkAddress linkAddress, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "GetLinkState({0})", linkAddress);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "GetLinkState({0})", linkAddress);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = MethodResult.OK;
@@ -2194,14 +2194,14 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "GetLinkState finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "GetLinkState finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
 
             return retVal;
         }
 
         public override Dictionary<LinkAddress, PropertyData> GetAllLinkStates(Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "GetAllLinkStates()");
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "GetAllLinkStates()");
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = MethodResult.OK;
@@ -2217,7 +2217,7 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "GetAllLinkStates finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "GetAllLinkStates finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
 
             return retVal;
         }
@@ -2250,7 +2250,7 @@ namespace BELROBEX.NetworkMonitor
                     }
                     catch (Exception ex)
                     {
-                        Logging.Write(KnownTracer.PINGCHECK, TracingLevel.TPE, "PingCallback failed {0}", ex.ToString());
+                        Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Error, "PingCallback failed {0}", ex.ToString());
                         result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ELEMENTMANAGER_CALLBACK));
 
                     }
@@ -2265,10 +2265,10 @@ namespace BELROBEX.NetworkMonitor
 
         public override void Stop(out MethodResult result)
         {
-            Logging.Write(KnownTracer.Main, TracingLevel.Debug, "Disposing");
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "Disposing");
             result = MethodResult.OK;
             this.Dispose();
-            Logging.Write(KnownTracer.Main, TracingLevel.Debug, "Disposed");
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "Disposed");
         }
 
         public override void UpdateComponentSetting(string settingKey, string value, out MethodResult result)
@@ -2315,11 +2315,11 @@ namespace BELROBEX.NetworkMonitor
             {
                 if (pingResult.Contains(WCFErrorDomain.ERROR_DOMAIN, (int)WCFErrorCode.ELEMENTMANAGER_CALLBACK))
                 {
-                    Logging.Write(KnownTracer.PINGCHECK, TracingLevel.TPE, "Callback {0} => NM failed", serverName);
+                    Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Error, "Callback {0} => NM failed", serverName);
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.PINGCHECK, TracingLevel.TPE, "Communication NM => {0} failed", serverName);
+                    Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Error, "Communication NM => {0} failed", serverName);
                 }
 
                 pingResult.Clear();
@@ -2330,7 +2330,7 @@ namespace BELROBEX.NetworkMonitor
                 // is connection restored
                 if (pingResult.Success)
                 {
-                    Logging.Write(KnownTracer.PINGCHECK, TracingLevel.TPE, "Restored communication NM => {0}", serverName);
+                    Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Information, "Restored communication NM => {0}", serverName);
                 }
                 else
                 {
@@ -2341,7 +2341,7 @@ namespace BELROBEX.NetworkMonitor
             }
             else
             {
-                Logging.Write(KnownTracer.PINGCHECK, TracingLevel.Verbose, "Communication NM => {0} OK", serverName);
+                Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "Communication NM => {0} OK", serverName);
             }
         }
 
@@ -2353,7 +2353,7 @@ namespace BELROBEX.NetworkMonitor
         /// <returns></returns>
         public override string Trace(string tracer, string parameters)
         {
-            Logging.Write(KnownTracer.Main, TracingLevel.Debug, "Trace({0}, {1})", tracer, parameters);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "Trace({0}, {1})", tracer, parameters);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             string result;
@@ -2368,7 +2368,7 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.Main, TracingLevel.Debug, "Trace() -> {0}. Time = {1}", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "Trace() -> {0}. Time = {1}", result, stopwatch.ElapsedMilliseconds);
 
             return result;
         }
@@ -2378,7 +2378,7 @@ namespace BELROBEX.NetworkMonitor
         #region PRIVATE METHODS
         private void Deserialize(IConfigDbAccess database, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "Start Deserialisation");
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "Start Deserialisation");
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             ICollection<Belrobex_Measurement> allMeasurements = database.GetAllMeasurements(-1, ref result);
@@ -2386,7 +2386,7 @@ namespace BELROBEX.NetworkMonitor
             foreach (var m in allMeasurements)
             {
                 MethodResult tempResult = MethodResult.OK;
-                Logging.Write(KnownTracer.INM, TracingLevel.Verbose, "Deserializing Measurement (ID:'{0}', type: '{1}', name: '{2}'", m.Measurement_Id, m.Measurement_Type, m.Measurement_Name);
+                Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "Deserializing Measurement (ID:'{0}', type: '{1}', name: '{2}'", m.Measurement_Id, m.Measurement_Type, m.Measurement_Name);
                 IMeasurement result_Measurement = measurementFactory.CreateMeasurement(m.Measurement_Name, m.Measurement_Type, m, ref tempResult);
 
                 if (tempResult.Success && result_Measurement != null)
@@ -2396,13 +2396,13 @@ namespace BELROBEX.NetworkMonitor
                     {
                         measurements.Add(m.Measurement_Name, result_Measurement);
                     }
-                    Logging.Write(KnownTracer.INM, TracingLevel.Verbose, "Deserialized {0}: {1}", result_Measurement.Address, tempResult);
+                    Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "Deserialized {0}: {1}", result_Measurement.Address, tempResult);
                     result.AddErrorCodes(tempResult);
                 }
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "Deserialisation complete. (time = {0} ms). Result: {1}", stopwatch.ElapsedMilliseconds, result);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "Deserialisation complete. (time = {0} ms). Result: {1}", stopwatch.ElapsedMilliseconds, result);
 
             deserialized = true;
         }
@@ -2668,7 +2668,7 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "AddProtocols finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "AddProtocols finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         /// <summary>
@@ -2689,7 +2689,7 @@ namespace BELROBEX.NetworkMonitor
                 if (cookie.IsTrusted)
                 {
                     NetworkConfigurator.Protocol.IProtocolWizardDataHandler handler = new NetworkConfigurator.Protocol.ProtocolWizardDataHandler(wizardData);
-                    Logging.Write(KnownTracer.INM, TracingLevel.Debug, "AddProtocol({0})", handler.CreatedProtocolAddress);
+                    Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "AddProtocol({0})", handler.CreatedProtocolAddress);
                     BELROBEX.NetworkMonitor.Protocol.IProtocol protocol = protocolFactory.CreateProtocol(handler.ProtocolType, handler.CreatedProtocolAddress, ref result);
                     if (result.Success)
                     {
@@ -2710,7 +2710,7 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "AddProtocol finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "AddProtocol finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         /// <summary>
@@ -2721,7 +2721,7 @@ namespace BELROBEX.NetworkMonitor
         /// <param name="result">Operation status.</param>
         public override void DeleteProtocol(Address address, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "DeleteProtocol({0})", address);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "DeleteProtocol({0})", address);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -2753,7 +2753,7 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "DeleteProtocol finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "DeleteProtocol finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
 
         /// <summary>
@@ -2766,7 +2766,7 @@ namespace BELROBEX.NetworkMonitor
         /// <param name="result">Operation status.</param>
         public override void ModifyProtocol(Address address, WCFWizardData wizardData, MonitoringData monitoringProperties, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "ModifyProtocol({0})", address);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "ModifyProtocol({0})", address);
             Stopwatch stopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -2798,7 +2798,7 @@ namespace BELROBEX.NetworkMonitor
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.INM, TracingLevel.Debug, "ModifyProtocol finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "ModifyProtocol finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
         }
         #endregion
     }

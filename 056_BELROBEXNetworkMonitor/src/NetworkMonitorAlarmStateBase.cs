@@ -68,7 +68,7 @@ namespace BELROBEX.NetworkMonitor
                     // On failure the state stays unset, so a later Raise retries.
                     if (result.Success)
                     {
-                        Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.MejorSuccess, "Raised {0} alarm {1} on {2}", AlarmDescriptionForLogging, alarmId, monitoredElement.ElementAddress);
+                        Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Information, "Raised {0} alarm {1} on {2}", AlarmDescriptionForLogging, alarmId, monitoredElement.ElementAddress);
 
                         state.AlarmId = alarmId;
                         // RecentAlarmId survives Clear, unlike AlarmId.
@@ -103,7 +103,7 @@ namespace BELROBEX.NetworkMonitor
                     if (result.Success ||
                         result.Contains(Alarms.ErrorCodes.ExpectedError.AlarmNotFound))
                     {
-                        Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.MejorSuccess, "Cleared {0} alarm {1} on {2}", AlarmDescriptionForLogging, state.AlarmId, monitoredElement.ElementAddress);
+                        Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Information, "Cleared {0} alarm {1} on {2}", AlarmDescriptionForLogging, state.AlarmId, monitoredElement.ElementAddress);
 
                         state.AlarmId = null;
                         state.Severity = default(AlarmSeverity);

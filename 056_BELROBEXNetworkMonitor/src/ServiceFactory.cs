@@ -56,7 +56,7 @@ namespace BELROBEX.NetworkMonitor
             {
                 // A failing constructor is logged rather than rethrown, and the caller receives
                 // the error code below instead.
-                Logging.Write(KnownTracer.DataManipulation, TracingLevel.Error, "CreateService failed " + e);
+                Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Error, "CreateService failed " + e);
             }
 
             // Return an error to the caller. The service type could not be found in the factory.

@@ -114,7 +114,7 @@ namespace BELROBEX.BootDaemon
         {
             // Throws before the try block if overrideProcessDaemons or extraPoints is null, so
             // that exception reaches the caller rather than the result.
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Medium, "StartServices({0},{1},{2},{3})", daemonId, databaseSettings, overrideProcessDaemons.Count, extraPoints.Count); 
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Debug, "StartServices({0},{1},{2},{3})", daemonId, databaseSettings, overrideProcessDaemons.Count, extraPoints.Count); 
             Stopwatch timer = Stopwatch.StartNew();
             result = new MethodResult();
 
@@ -235,13 +235,13 @@ namespace BELROBEX.BootDaemon
             }
 
             timer.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Medium, "StartServices finished : result = {0} (time in method: {1})", result, timer.ElapsedMilliseconds); 
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "StartServices finished : result = {0} (time in method: {1})", result, timer.ElapsedMilliseconds); 
 
         }
 
         public override void StopServices(out MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Medium, "StopServices()"); 
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Debug, "StopServices()"); 
             Stopwatch timer = Stopwatch.StartNew();
             result = new MethodResult();
             try
@@ -277,12 +277,12 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.ExceptionCaught, e.ToString()));
             }
             timer.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Medium, "StopServices finished : result = {0} (time in method: {1})", result, timer.ElapsedMilliseconds); 
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "StopServices finished : result = {0} (time in method: {1})", result, timer.ElapsedMilliseconds); 
         }
 
         public override void Restart(int daemonId, out MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Medium, "Restart({0})", daemonId); 
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Debug, "Restart({0})", daemonId); 
             Stopwatch timer = Stopwatch.StartNew();
             result = new MethodResult();
             try
@@ -321,7 +321,7 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.ExceptionCaught, e.ToString()));
             }
             timer.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Medium, "Restart finished : result = {0} (time in method: {1})", result, timer.ElapsedMilliseconds); 
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Restart finished : result = {0} (time in method: {1})", result, timer.ElapsedMilliseconds); 
         }
 
         private void UpdateConfigs(Models.Process process, List<EndPoint> clientEndpoints, DbSettings databaseSettings)
@@ -339,7 +339,7 @@ namespace BELROBEX.BootDaemon
                 }
                 catch (Exception e)
                 {
-                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.High, "StartProcess {0} failed : {1}", process.FilePath, e.ToString());
+                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "StartProcess {0} failed : {1}", process.FilePath, e.ToString());
                 }
             });
             t.Start();
@@ -347,7 +347,7 @@ namespace BELROBEX.BootDaemon
 
         public override void SwitchServer(int componentId, string ipAddress, int port, out MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Medium, "SwitchServer({0},{1},{2})", componentId, ipAddress, port); 
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Debug, "SwitchServer({0},{1},{2})", componentId, ipAddress, port); 
             Stopwatch timer = Stopwatch.StartNew();
             result = new MethodResult();
             try
@@ -365,7 +365,7 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.ExceptionCaught, e.ToString()));
             }
             timer.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Medium, "SwitchServer finished : result = {0} (time in method: {1})", result, timer.ElapsedMilliseconds); 
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SwitchServer finished : result = {0} (time in method: {1})", result, timer.ElapsedMilliseconds); 
         }
 
         /// <summary>
@@ -374,7 +374,7 @@ namespace BELROBEX.BootDaemon
         /// </summary>
         public override List<string> GetGeneratedGenericDeviceFilesToUpdate(GenericDeviceFileLocation genericDeviceFileLocation, Dictionary<string, string> fileHashes, out MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Medium, "GetGeneratedGenericDeviceFilesToUpdate()"); 
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Debug, "GetGeneratedGenericDeviceFilesToUpdate()"); 
             Stopwatch timer = Stopwatch.StartNew();
             result = MethodResult.OK;
             var filesToUpdate = new List<string>();
@@ -393,14 +393,14 @@ namespace BELROBEX.BootDaemon
             }
 
             timer.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Medium, "GetGeneratedGenericDeviceFilesToUpdate finished : result = {0} (time in method: {1})", result, timer.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetGeneratedGenericDeviceFilesToUpdate finished : result = {0} (time in method: {1})", result, timer.ElapsedMilliseconds);
 
             return filesToUpdate;
         }
 
         public override void SaveGeneratedGenericDeviceFiles(Dictionary<string, byte[]> generatedGenericDeviceFiles, bool copyToModulesFolder, out MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Medium, "SaveGeneratedGenericDeviceFiles()");
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Debug, "SaveGeneratedGenericDeviceFiles()");
             Stopwatch timer = Stopwatch.StartNew();
             result = MethodResult.OK;
 
@@ -417,7 +417,7 @@ namespace BELROBEX.BootDaemon
             }
 
             timer.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Medium, "SaveGeneratedGenericDeviceFiles finished : result = {0} (time in method: {1})", result, timer.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SaveGeneratedGenericDeviceFiles finished : result = {0} (time in method: {1})", result, timer.ElapsedMilliseconds);
         }
 
 
@@ -549,7 +549,7 @@ namespace BELROBEX.BootDaemon
                     {
                         if (endpoint.Status == Status.Started || endpoint.Status == Status.Starting)
                         {
-                            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Low, "endoint {0} is not yet stopped", endpoint.DisplayName);
+                            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "endoint {0} is not yet stopped", endpoint.DisplayName);
                             endpoint.Status = Status.Stopping;
                         }
                     }
@@ -571,7 +571,7 @@ namespace BELROBEX.BootDaemon
                 {
                     if (serverStatus.Children.TrueForAll(res => res.Status == Status.Started))
                     {
-                        Logging.Write(KnownTracer.BootDaemon, TracingLevel.Medium, "Agent changed state from {0} to Started", DaemonStatus);
+                        Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Agent changed state from {0} to Started", DaemonStatus);
                         DaemonStatus = Status.Started;
                     }
                 }
@@ -583,7 +583,7 @@ namespace BELROBEX.BootDaemon
                 int notStoppedCount = serverStatus.Children.Count(res => res.Status != Status.Stopped);
                 if (notStoppedCount == 0)
                 {
-                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.Medium, "Agent finished stopping");
+                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Agent finished stopping");
                     DaemonStatus = Status.Uninitialised;
                     foreach (Models.Process process in Processes)
                     {
@@ -602,9 +602,9 @@ namespace BELROBEX.BootDaemon
                 {
                     foreach (var process in serverStatus.Children.Where(res => res.Status != Status.Started && res.Status != Status.StartFailure))
                     {
-                        Logging.Write(KnownTracer.BootDaemon, TracingLevel.High, "Process {0} is {1}", process.Name, process.Status);
+                        Logging.Write(KnownTracer.BootDaemon, TracingLevel.Debug, "Process {0} is {1}", process.Name, process.Status);
                     }
-                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.High, "Daemon {0} changed state to Failed", pingResults.Name);
+                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Daemon {0} changed state to Failed", pingResults.Name);
 
                 }
             }

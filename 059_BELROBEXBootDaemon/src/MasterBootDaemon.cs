@@ -153,7 +153,7 @@ namespace BELROBEX.BootDaemon
             {
                 if (fullStatusOtherMasterBootDaemon == null || fullStatusOtherMasterBootDaemon.Changed(value))
                 {
-                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.VERBOSE, "OtherFullStatus: {0} => {1}",
+                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.Debug, "OtherFullStatus: {0} => {1}",
                         fullStatusOtherMasterBootDaemon == null ? "NULL" : fullStatusOtherMasterBootDaemon.Status.ToString(),
                         value == null ? "NULL" : value.Status.ToString());
                     fullStatusOtherMasterBootDaemon = value;
@@ -169,7 +169,7 @@ namespace BELROBEX.BootDaemon
             {
                 if (fullStatus == null || value == null || fullStatus.Changed(value))
                 {
-                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.VERBOSE, "MyFullStatus: {0} => {1}",
+                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.Debug, "MyFullStatus: {0} => {1}",
                         fullStatus == null ? "NULL" : fullStatus.Status.ToString(),
                         value == null ? "NULL" : value.Status.ToString());
                     fullStatus = value;
@@ -181,7 +181,7 @@ namespace BELROBEX.BootDaemon
 
         private void UpdateUserManagerProxy()
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.VERBOSE, "UpdateUserManagerProxy");
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Debug, "UpdateUserManagerProxy");
 
             BELROBEX.Common.MethodResult result;
             if (!rootStatus.NotReachableOverLAN)
@@ -197,21 +197,21 @@ namespace BELROBEX.BootDaemon
                             return;
                     }
 
-                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.VERBOSE, "UpdateUserManagerProxy: UseRemoteUserManager (MyFullStatus={0}, OtherFullStatus={1})",
+                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.Debug, "UpdateUserManagerProxy: UseRemoteUserManager (MyFullStatus={0}, OtherFullStatus={1})",
                         fullStatus.Status, fullStatusOtherMasterBootDaemon.Status);
                     umServer.UseRemoteUserManager(OtherLANIpAddress, trustedCookie, out result);
                 }
 
                 if (fullStatus.Status == Status.Running)
                 {
-                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.VERBOSE, "UpdateUserManagerProxy: UseLocalUserManager (MyFullStatus={0}, OtherFullStatus={1})",
+                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.Debug, "UpdateUserManagerProxy: UseLocalUserManager (MyFullStatus={0}, OtherFullStatus={1})",
                         fullStatus.Status, fullStatusOtherMasterBootDaemon.Status);
                     umServer.UseLocalUserManager(trustedCookie, out result);
                 }
             }
             else
             {
-                Logging.Write(KnownTracer.BootDaemon, TracingLevel.VERBOSE, "UpdateUserManagerProxy: UseLocalUserManager (MyFullStatus={0}, OtherFullStatus={1})",
+                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Debug, "UpdateUserManagerProxy: UseLocalUserManager (MyFullStatus={0}, OtherFullStatus={1})",
                     fullStatus.Status, fullStatusOtherMasterBootDaemon.Status);
                 umServer.UseLocalUserManager(trustedCookie, out result);
             }
@@ -515,7 +515,7 @@ namespace BELROBEX.BootDaemon
                 string dbVersion = DbAccess.GetDatabaseVersion();
                 var fvi = FileVersionInfo.GetVersionInfo(System.Reflection.Assembly.GetExecutingAssembly().Location);
                 string exeVersion = fvi.ProductMajorPart + "." + fvi.ProductMinorPart + "." + fvi.ProductBuildPart;
-                Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, $"Config database version: {dbVersion}, BD version: {exeVersion}");
+                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, $"Config database version: {dbVersion}, BD version: {exeVersion}");
                 List<ConfigurationDatabaseAccess.Belrobex_Masterbootdaemon> masterBD = Database.GetAllMasterBootDaemons(-1, ref result);
                 if(result.Success && masterBD != null)
                 {
@@ -681,7 +681,7 @@ namespace BELROBEX.BootDaemon
 
         public override ServerStatus PingStatus(out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "PingStatus()");
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "PingStatus()");
             Stopwatch watch = Stopwatch.StartNew();
             result = new BELROBEX.Common.MethodResult();
             ServerStatus status = null;
@@ -694,13 +694,13 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "PingStatus finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "PingStatus finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
             return status;
         }
 
         public override void Ping(Guid guid, out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "Ping()");
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Ping()");
             Stopwatch watch = Stopwatch.StartNew();
             result = new BELROBEX.Common.MethodResult();
             try
@@ -716,7 +716,7 @@ namespace BELROBEX.BootDaemon
                     }
                     catch (Exception e)
                     {
-                        Logging.Write(KnownTracer.WCF, TracingLevel.ERROR, "PingCallback failed {0}", e.ToString());
+                        Logging.Write(KnownTracer.WCF, TracingLevel.Error, "PingCallback failed {0}", e.ToString());
                         result.AddErrorCode(new WCFMethodResult(WCFErrorCode.NotifyClientFailed));
                     }
                 }
@@ -726,12 +726,12 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "Ping finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Ping finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
         }
 
         public override void Initialize(DbSettings databaseSettings, bool start, out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "Initialize({0},{1})", databaseSettings, start);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Initialize({0},{1})", databaseSettings, start);
             Stopwatch watch = Stopwatch.StartNew();
             result = new BELROBEX.Common.MethodResult();
             try
@@ -749,13 +749,13 @@ namespace BELROBEX.BootDaemon
                     else
                     {
                         result.AddErrorCode(new BDMethodResult(BDErrorCode.InitializingNotNeeded));
-                        Logging.Write(KnownTracer.BootDaemon, TracingLevel.WARNING, "Sent Initialize to agent, but redundancy status was {0}, should've been NotRunning or NotConfigured.", RedundancyStatus);
+                        Logging.Write(KnownTracer.BootDaemon, TracingLevel.Warning, "Sent Initialize to agent, but redundancy status was {0}, should've been NotRunning or NotConfigured.", RedundancyStatus);
                     }
                 }
                 else
                 {
                     result.AddErrorCode(new BDMethodResult(BDErrorCode.WrongStatus));
-                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.WARNING, "Sent Initialize to agent, but status was {0}, should've been stopped.", Status);
+                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.Warning, "Sent Initialize to agent, but status was {0}, should've been stopped.", Status);
                 }
             }
             catch (Exception e)
@@ -763,7 +763,7 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "Initialize finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Initialize finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
         }
 
         private void ChangeDatabase(DbSettings databaseSettings)
@@ -788,7 +788,7 @@ namespace BELROBEX.BootDaemon
 
         public override void Start(out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "Start()");
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Start()");
             Stopwatch watch = Stopwatch.StartNew();
             result = new BELROBEX.Common.MethodResult();
             try
@@ -816,18 +816,18 @@ namespace BELROBEX.BootDaemon
                             {
                                 result.AddErrorCode(new BDMethodResult(BDErrorCode.InvalidDatabaseVersion, dbVersion, exeVersion));
 
-                                Logging.Write(KnownTracer.BootDaemon, TracingLevel.ERROR, "Selected database (version {0}) is not compatible with this software (version {1}). Servers are not started", dbVersion, exeVersion);
+                                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Selected database (version {0}) is not compatible with this software (version {1}). Servers are not started", dbVersion, exeVersion);
                                 return;
                             }
                         }
 
-                        Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "Sending start signal to agents (count: {0})", Daemons.Count);
+                        Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Sending start signal to agents (count: {0})", Daemons.Count);
                         ChildrenStatus = new List<ServerStatus>();
                         lmServer.ChangeDatabase(trustedCookie, out result);
                         //Claim licenses for addon servers which do not start after a new database with no licences is introduced
                         if (!ClaimLicensesForAddons(out result))
                         {
-                            Logging.Write(KnownTracer.BootDaemon, TracingLevel.ERROR, "Insufficient licenses found! Aborting server start: {0}", result);
+                            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Insufficient licenses found! Aborting server start: {0}", result);
                             return;
                         }
 
@@ -846,11 +846,11 @@ namespace BELROBEX.BootDaemon
                             StartProcesses();
                             Status = Status.Starting;
                         }
-                        Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "Sent start signal to all active agents");
+                        Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Sent start signal to all active agents");
                     }
                     else
                     {
-                        Logging.Write(KnownTracer.BootDaemon, TracingLevel.WARNING, "Sent Start to agent, but status was started");
+                        Logging.Write(KnownTracer.BootDaemon, TracingLevel.Warning, "Sent Start to agent, but status was started");
                     }
                 }
                 else
@@ -863,7 +863,7 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "Start finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Start finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
         }
 
         private string GetExeVersion()
@@ -874,12 +874,12 @@ namespace BELROBEX.BootDaemon
 
         public override void Stop(out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "Stop()");
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Stop()");
             Stopwatch watch = Stopwatch.StartNew();
             result = new BELROBEX.Common.MethodResult();
             try
             {
-                Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "Sending stop signal to agents (count: {0})", Daemons.Count);
+                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Sending stop signal to agents (count: {0})", Daemons.Count);
                 if (Status != Status.Stopped)
                 {
                     Status = Status.Stopping;
@@ -900,12 +900,12 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "Stop finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Stop finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
         }
 
         public override List<EndPoint> GetWcfEndpoints(out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "GetWcfEndpoints()");
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetWcfEndpoints()");
             Stopwatch watch = Stopwatch.StartNew();
             result = new BELROBEX.Common.MethodResult();
             List<EndPoint> endPoints = null;
@@ -944,13 +944,13 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "GetWcfEndpoints finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetWcfEndpoints finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
             return endPoints;
         }
 
         public override List<EndPoint> GetConfiguredComponents(out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "GetConfiguredComponents()");
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetConfiguredComponents()");
             Stopwatch watch = Stopwatch.StartNew();
             result = new BELROBEX.Common.MethodResult();
             List<EndPoint> endPointsConfigured = null;
@@ -963,13 +963,13 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "GetConfiguredComponents finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetConfiguredComponents finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
             return endPointsConfigured;
         }
 
         public override  EndPoint AddComponent(int daemonId, BELROBEX.Common.ComponentType componentType, out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "AddComponent({0}{1})", daemonId, componentType);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "AddComponent({0}{1})", daemonId, componentType);
             Stopwatch watch = Stopwatch.StartNew();
             result = new BELROBEX.Common.MethodResult();
             EndPoint endPointModel = null;
@@ -1011,13 +1011,13 @@ namespace BELROBEX.BootDaemon
             }
 
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "AddComponent finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "AddComponent finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
             return endPointModel;
         }
 
         public override  EndPoint AddComponentWithSettings(CreateComponentSettings createComponentSettings, out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "AddComponent()");
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "AddComponent()");
             Stopwatch watch = Stopwatch.StartNew();
             result = new BELROBEX.Common.MethodResult();
             EndPoint endPointModel = null;
@@ -1060,12 +1060,12 @@ namespace BELROBEX.BootDaemon
             }
 
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "AddComponent finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "AddComponent finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
             return endPointModel;
         }
         public override void RemoveComponent(int componentId, out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "RemoveWcfEndpoint()");
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "RemoveWcfEndpoint()");
             Stopwatch watch = Stopwatch.StartNew();
             result = new BELROBEX.Common.MethodResult();
             try
@@ -1087,12 +1087,12 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "RemoveWcfEndpoint finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "RemoveWcfEndpoint finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
         }
 
         public override string GetComponentSetting(int componentId, string name, out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "GetComponentSetting()");
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetComponentSetting()");
             Stopwatch watch = Stopwatch.StartNew();
             result = new BELROBEX.Common.MethodResult();
             string value = string.Empty;
@@ -1105,13 +1105,13 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "GetComponentSetting finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetComponentSetting finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
             return value;
         }
 
         public override Dictionary<string, string> GetComponentSettings(int componentId, out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "GetComponentSettings()");
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetComponentSettings()");
             Stopwatch watch = Stopwatch.StartNew();
             result = new BELROBEX.Common.MethodResult();
             var componentSettings = new Dictionary<string, string>();
@@ -1124,13 +1124,13 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "GetComponentSettings finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetComponentSettings finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
             return componentSettings;
         }
 
         public override void AddOrUpdateComponentSetting(int componentId, string name, string value, out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "AddOrUpdateComponentSetting()");
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "AddOrUpdateComponentSetting()");
             Stopwatch watch = Stopwatch.StartNew();
             result = new BELROBEX.Common.MethodResult();
             try
@@ -1142,12 +1142,12 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "AddOrUpdateComponentSetting finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "AddOrUpdateComponentSetting finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
         }
 
         public override void AddOrUpdateComponentSettings(int componentId, Dictionary<string, string> componentSettings, out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "AddOrUpdateComponentSettings()");
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "AddOrUpdateComponentSettings()");
             Stopwatch watch = Stopwatch.StartNew();
             result = new BELROBEX.Common.MethodResult();
             try
@@ -1163,12 +1163,12 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "AddOrUpdateComponentSettings finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "AddOrUpdateComponentSettings finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
         }
 
         public override void RemoveComponentSetting(int componentId, string name, out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "RemoveComponentSetting()");
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "RemoveComponentSetting()");
             Stopwatch watch = Stopwatch.StartNew();
             result = new BELROBEX.Common.MethodResult();
             try
@@ -1180,12 +1180,12 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "RemoveComponentSetting finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "RemoveComponentSetting finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
         }
 
         public override void RemoveComponentSettings(int componentId, out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "RemoveComponentSettings()");
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "RemoveComponentSettings()");
             Stopwatch watch = Stopwatch.StartNew();
             result = new BELROBEX.Common.MethodResult();
             try
@@ -1197,12 +1197,12 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "RemoveComponentSettings finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "RemoveComponentSettings finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
         }
 
         public override DbSettings GetConnectionsettings(out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "GetConnectionsettings()");
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetConnectionsettings()");
             Stopwatch watch = Stopwatch.StartNew();
             result = new BELROBEX.Common.MethodResult();
             DbSettings dbSettings = null;
@@ -1215,13 +1215,13 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "GetConnectionsettings finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetConnectionsettings finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
             return dbSettings;
         }
 
         public override void SetBootDaemonIpAddress(int bootDaemonId, string ipAddress, out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "SetBootDaemonIpAddress({0},{1})", bootDaemonId, ipAddress);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SetBootDaemonIpAddress({0},{1})", bootDaemonId, ipAddress);
             Stopwatch watch = Stopwatch.StartNew();
             result = new BELROBEX.Common.MethodResult();
             try
@@ -1233,12 +1233,12 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "SetBootDaemonIpAddress finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SetBootDaemonIpAddress finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
         }
 
         public override void SetDatabaseIpAddress(string ipAddress, out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "SetDatabaseIpAddress({0})", ipAddress);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SetDatabaseIpAddress({0})", ipAddress);
             Stopwatch watch = Stopwatch.StartNew();
             result = new BELROBEX.Common.MethodResult();
             try
@@ -1260,12 +1260,12 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "SetDatabaseIpAddress finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SetDatabaseIpAddress finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
         }
 
         public override bool UserRepositoryConfigured(out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.VERBOSE, "UserRepositoryConfigured()");
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Debug, "UserRepositoryConfigured()");
             Stopwatch watch = Stopwatch.StartNew();
             result = new BELROBEX.Common.MethodResult();
             var res = false;
@@ -1297,13 +1297,13 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.VERBOSE, "UserRepositoryConfigured finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Debug, "UserRepositoryConfigured finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
             return res;
         }
 
         public override void SetUserRepository(DbSettings previousSettings, DbSettings newSettings, out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "SetUserRepository({0},{1})", previousSettings, newSettings);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SetUserRepository({0},{1})", previousSettings, newSettings);
             Stopwatch watch = Stopwatch.StartNew();
             result = new BELROBEX.Common.MethodResult();
             try
@@ -1321,12 +1321,12 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "SetUserRepository finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SetUserRepository finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
         }
 
         public override string GetBootDaemonIpAddress(int bootDaemonId, out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "GetBootDaemonIpAddress({0})", bootDaemonId);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetBootDaemonIpAddress({0})", bootDaemonId);
             Stopwatch watch = Stopwatch.StartNew();
             result = new BELROBEX.Common.MethodResult();
             string ipAddress = null;
@@ -1339,13 +1339,13 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "GetBootDaemonIpAddress finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetBootDaemonIpAddress finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
             return ipAddress;
         }
 
         public override void Subscribe(NotificationProfile profile, Cookie cookie, out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "Subscribe({0},{1})", profile, cookie);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Subscribe({0},{1})", profile, cookie);
             Stopwatch watch = Stopwatch.StartNew();
             result = new BELROBEX.Common.MethodResult();
             try
@@ -1357,12 +1357,12 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "Subscribe finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Subscribe finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
         }
 
         public override void Unsubscribe(NotificationProfile profile, Cookie cookie, out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "Unsubscribe({0},{1})", profile, cookie);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Unsubscribe({0},{1})", profile, cookie);
             Stopwatch watch = Stopwatch.StartNew();
             result = new BELROBEX.Common.MethodResult();
             try
@@ -1374,12 +1374,12 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "Unsubscribe finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Unsubscribe finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
         }
 
         public override Dictionary<string, bool> GetCurrentFeatureToggleOverrules(out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "GetCurrentFeatureToggleOverrules()");
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetCurrentFeatureToggleOverrules()");
             Stopwatch watch = Stopwatch.StartNew();
             result = new BELROBEX.Common.MethodResult();
             var toggles = new Dictionary<string, bool>();
@@ -1392,13 +1392,13 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "GetCurrentFeatureToggleOverrules finished : {2} toggles; result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds, toggles.Count);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetCurrentFeatureToggleOverrules finished : {2} toggles; result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds, toggles.Count);
             return toggles;
         }
 
         public override string Trace(string tracer, string parameters)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "Trace({0}, {1})", tracer, parameters);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Trace({0}, {1})", tracer, parameters);
             string returnValue;
             try
             {
@@ -1408,13 +1408,13 @@ namespace BELROBEX.BootDaemon
             {
                 returnValue = e.ToString();
             }
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "Trace() -> {0}.", returnValue);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Trace() -> {0}.", returnValue);
             return returnValue;
         }
 
         public override void StartRedundancy(Cookie cookie, out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "StartRedundancy()");
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "StartRedundancy()");
             Stopwatch watch = Stopwatch.StartNew();
             result = new BELROBEX.Common.MethodResult();
             try
@@ -1480,12 +1480,12 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "StartRedundancy finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "StartRedundancy finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
         }
 
         public override void StopRedundancy(Cookie cookie, out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "StopRedundancy()");
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "StopRedundancy()");
             Stopwatch watch = Stopwatch.StartNew();
             result = new BELROBEX.Common.MethodResult();
             try
@@ -1531,12 +1531,12 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "StopRedundancy finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "StopRedundancy finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
         }
 
         public override void InitializeAsRedundantBootDaemon(DbSettings databaseSettings, DbSettings userDatabaseSettings, Cookie cookie, out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "InitializeAsRedundantBootDaemon({0})", databaseSettings);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "InitializeAsRedundantBootDaemon({0})", databaseSettings);
             Stopwatch watch = Stopwatch.StartNew();
             result = new BELROBEX.Common.MethodResult();
             try
@@ -1564,12 +1564,12 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "InitializeAsRedundantBootDaemon finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "InitializeAsRedundantBootDaemon finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
         }
 
         public override void SetupReplication(string masterIpAddress, string slaveIpAddress, Cookie cookie, out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "SetupReplication({0},{1})", masterIpAddress, slaveIpAddress);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SetupReplication({0},{1})", masterIpAddress, slaveIpAddress);
             Stopwatch watch = Stopwatch.StartNew();
             result = new BELROBEX.Common.MethodResult();
             try
@@ -1581,7 +1581,7 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "SetupReplication finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SetupReplication finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
         }
 
         public override ServerStatus HeartBeat(ServerStatus redundantStatus, out BELROBEX.Common.MethodResult result)
@@ -1614,7 +1614,7 @@ namespace BELROBEX.BootDaemon
 
         public override void ConfigureRedundantBootDaemon(IPAddresses ipAddresses, Cookie cookie, out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "ConfigureRedundantBootDaemon({0},{1},{2},{3},{4})", ipAddresses.LANIpAddress, ipAddresses.DCNIpAddress, ipAddresses.NodeIpAddress, ipAddresses.BackupDCNIpAddress, ipAddresses.BackupNodeIpAddress);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "ConfigureRedundantBootDaemon({0},{1},{2},{3},{4})", ipAddresses.LANIpAddress, ipAddresses.DCNIpAddress, ipAddresses.NodeIpAddress, ipAddresses.BackupDCNIpAddress, ipAddresses.BackupNodeIpAddress);
             Stopwatch watch = Stopwatch.StartNew();
             result = new BELROBEX.Common.MethodResult();
             try
@@ -1653,12 +1653,12 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "ConfigureRedundantBootDaemon finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "ConfigureRedundantBootDaemon finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
         }
 
         public override void RemoveRedundantBootDaemon(Cookie cookie, out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "RemoveRedundantBootDaemon()");
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "RemoveRedundantBootDaemon()");
             Stopwatch watch = Stopwatch.StartNew();
             result = new BELROBEX.Common.MethodResult();
             try
@@ -1719,12 +1719,12 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "RemoveRedundantBootDaemon finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "RemoveRedundantBootDaemon finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
         }
 
         public override void ChangeRedundancyIPAddresses(bool isMaster, IPAddresses ipAddresses, Cookie cookie, out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "ChangeRedundancyIPAddresses({0},{1},{2},{3},{4},{5})", isMaster, ipAddresses.LANIpAddress, ipAddresses.DCNIpAddress, ipAddresses.NodeIpAddress, ipAddresses.BackupDCNIpAddress, ipAddresses.BackupNodeIpAddress);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "ChangeRedundancyIPAddresses({0},{1},{2},{3},{4},{5})", isMaster, ipAddresses.LANIpAddress, ipAddresses.DCNIpAddress, ipAddresses.NodeIpAddress, ipAddresses.BackupDCNIpAddress, ipAddresses.BackupNodeIpAddress);
             Stopwatch watch = Stopwatch.StartNew();
             result = new BELROBEX.Common.MethodResult();
             try
@@ -1773,12 +1773,12 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "ChangeRedundancyIPAddresses finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "ChangeRedundancyIPAddresses finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
         }
 
         public override void GetRedundancyIPAddresses(out IPAddresses masterIPAddresses, out IPAddresses redundantIPAddresses, Cookie cookie, out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "GetRedundancyIPAddresses()");
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetRedundancyIPAddresses()");
             Stopwatch watch = Stopwatch.StartNew();
             result = new BELROBEX.Common.MethodResult();
             masterIPAddresses = null;
@@ -1793,12 +1793,12 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "GetRedundancyIPAddresses finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetRedundancyIPAddresses finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
         }
 
         public override void SwitchOver(Cookie cookie, out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "SwitchOver()");
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SwitchOver()");
             Stopwatch watch = Stopwatch.StartNew();
             result = new BELROBEX.Common.MethodResult();
             try
@@ -1876,12 +1876,12 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "SwitchOver finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SwitchOver finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
         }
 
         public override void SelectActiveServer(bool master, Cookie cookie, out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "SelectActiveServer({0})", master);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SelectActiveServer({0})", master);
             Stopwatch watch = Stopwatch.StartNew();
             result = new BELROBEX.Common.MethodResult();
             try
@@ -1999,12 +1999,12 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "SelectActiveServer finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SelectActiveServer finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
         }
 
         public override void SetSelectingActiveServer(bool selectingActiveServer, Cookie cookie, out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "SetSelectingActiveServer({0})", selectingActiveServer);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SetSelectingActiveServer({0})", selectingActiveServer);
             Stopwatch watch = Stopwatch.StartNew();
             result = new BELROBEX.Common.MethodResult();
             try
@@ -2016,12 +2016,12 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "SetSelectingActiveServer finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SetSelectingActiveServer finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
         }
 
         public override bool ChangeDCNPath(bool useBackupPath, Cookie cookie, out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "ChangeDCNPath({0})", useBackupPath);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "ChangeDCNPath({0})", useBackupPath);
             Stopwatch watch = Stopwatch.StartNew();
             result = new BELROBEX.Common.MethodResult();
             var returnValue = false;
@@ -2038,13 +2038,13 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "ChangeDCNPath finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "ChangeDCNPath finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
             return returnValue;
         }
 
         public override List<GenericDeviceDescription> GetGenericDeviceDescriptions(out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "GetGenericDeviceDescriptions()");
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetGenericDeviceDescriptions()");
             Stopwatch watch = Stopwatch.StartNew();
             result = BELROBEX.Common.MethodResult.OK;
             var genericDeviceDescriptions = new List<GenericDeviceDescription>();
@@ -2064,13 +2064,13 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "GetGenericDeviceDescriptions finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetGenericDeviceDescriptions finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
             return genericDeviceDescriptions;
         }
 
         public override void SaveGenericDeviceDescriptions(List<GenericDeviceDescription> genericDeviceDescriptions, out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, $"SaveGenericDeviceDescriptions({genericDeviceDescriptions.Count} descriptions)");
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, $"SaveGenericDeviceDescriptions({genericDeviceDescriptions.Count} descriptions)");
             Stopwatch watch = Stopwatch.StartNew();
             result = BELROBEX.Common.MethodResult.OK;
             try
@@ -2089,12 +2089,12 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "SaveGenericDeviceDescriptions finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SaveGenericDeviceDescriptions finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
         }
 
         public override void GenerateGenericDevices(out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "GenerateGenericDevices()");
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GenerateGenericDevices()");
             Stopwatch watch = Stopwatch.StartNew();
             result = BELROBEX.Common.MethodResult.OK;
             try
@@ -2113,12 +2113,12 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "GenerateGenericDevices finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GenerateGenericDevices finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
         }
 
         public override Dictionary<string, string> GetGeneratedGenericDeviceFileHashes(out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "GetGeneratedGenericDeviceFileHashes()");
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetGeneratedGenericDeviceFileHashes()");
             Stopwatch watch = Stopwatch.StartNew();
             result = BELROBEX.Common.MethodResult.OK;
             var generatedGenericDeviceFileHashes = new Dictionary<string, string>();
@@ -2138,13 +2138,13 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "GetGeneratedGenericDeviceFileHashes finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetGeneratedGenericDeviceFileHashes finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
             return generatedGenericDeviceFileHashes;
         }
 
         public override Dictionary<string, byte[]> GetGeneratedGenericDeviceFiles(List<string> generatedGenericDeviceFilePaths, out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "GetGeneratedGenericDeviceFiles()");
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetGeneratedGenericDeviceFiles()");
             Stopwatch watch = Stopwatch.StartNew();
             result = BELROBEX.Common.MethodResult.OK;
             var generatedGenericDeviceFiles = new Dictionary<string, byte[]>();
@@ -2164,13 +2164,13 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "GetGeneratedGenericDeviceFiles finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetGeneratedGenericDeviceFiles finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
             return generatedGenericDeviceFiles;
         }
 
         public override Dictionary<string, byte[]> GetGenericDeviceImages(out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "GetGenericDeviceImages()");
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetGenericDeviceImages()");
             Stopwatch watch = Stopwatch.StartNew();
             result = BELROBEX.Common.MethodResult.OK;
             var genericDeviceImages = new Dictionary<string, byte[]>();
@@ -2190,13 +2190,13 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "GetGenericDeviceImages finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetGenericDeviceImages finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
             return genericDeviceImages;
         }
 
         public override byte[] GetGenericDeviceImage(string fileName, out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "GetGenericDeviceImage()");
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetGenericDeviceImage()");
             Stopwatch watch = Stopwatch.StartNew();
             result = BELROBEX.Common.MethodResult.OK;
             byte[] bytes = null;
@@ -2216,13 +2216,13 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "GetGenericDeviceImage finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetGenericDeviceImage finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
             return bytes;
         }
 
         public override void SaveGenericDeviceImage(string fileName, byte[] bytes, out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "SaveGenericDeviceImage()");
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SaveGenericDeviceImage()");
             Stopwatch watch = Stopwatch.StartNew();
             result = BELROBEX.Common.MethodResult.OK;
             try
@@ -2241,12 +2241,12 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "SaveGenericDeviceImage finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SaveGenericDeviceImage finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
         }
    
         public override void DeleteGenericDeviceImage(string fileName, out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "DeleteGenericDeviceImage()");
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "DeleteGenericDeviceImage()");
             Stopwatch watch = Stopwatch.StartNew();
             result = BELROBEX.Common.MethodResult.OK;
             try
@@ -2265,12 +2265,12 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "DeleteGenericDeviceImage finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "DeleteGenericDeviceImage finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
         }
 
         public override void DeleteUnusedGenericDeviceImages(out BELROBEX.Common.MethodResult result)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "DeleteUnusedGenericDeviceImages()");
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "DeleteUnusedGenericDeviceImages()");
             Stopwatch watch = Stopwatch.StartNew();
             result = BELROBEX.Common.MethodResult.OK;
             try
@@ -2289,7 +2289,7 @@ namespace BELROBEX.BootDaemon
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
             }
             watch.Stop();
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "DeleteUnusedGenericDeviceImages finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "DeleteUnusedGenericDeviceImages finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
         }
 
         private void CheckIPAddressesUniqueness(IPAddresses toCheck, IPAddresses toCheckAgainst, ref BELROBEX.Common.MethodResult result)
@@ -2567,13 +2567,13 @@ namespace BELROBEX.BootDaemon
             {
                 if (Daemons.ContainsKey(process.DaemonId))
                 {
-                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.VERBOSE, "Added process " + process.Description + " to agent " + process.DaemonId);
+                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.Debug, "Added process " + process.Description + " to agent " + process.DaemonId);
                     Daemons[process.DaemonId].AddProcess(process);
                     Daemons[process.DaemonId].IsActive = true;
                 }
                 if (GhostDaemons.ContainsKey(process.DaemonId))
                 {
-                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.VERBOSE, "Added process " + process.Description + " to agent " + process.DaemonId);
+                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.Debug, "Added process " + process.Description + " to agent " + process.DaemonId);
                     GhostDaemons[process.DaemonId].AddProcess(process);
                     GhostDaemons[process.DaemonId].IsActive = true;
                 }
@@ -2598,7 +2598,7 @@ namespace BELROBEX.BootDaemon
             {
                 if (daemon.IsActive && !daemon.Ping())
                 {
-                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.WARNING, "Agent {0} is offline!", daemon.Id + " - " + daemon.DaemonAddress);
+                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.Warning, "Agent {0} is offline!", daemon.Id + " - " + daemon.DaemonAddress);
                     ReallocateProcesses(daemon);
                 }
             }
@@ -2625,7 +2625,7 @@ namespace BELROBEX.BootDaemon
                 daemon.Processes = new List<Process>();
                 daemon.IsActive = false;
                 availableDaemon.IsActive = true;
-                Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "Switched agent {0} with {1}", oldDaemonId + " - " + daemon.DaemonAddress, daemon.Id + " - " + availableDaemon.DaemonAddress);
+                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Switched agent {0} with {1}", oldDaemonId + " - " + daemon.DaemonAddress, daemon.Id + " - " + availableDaemon.DaemonAddress);
 
                 if (startProcesses)
                 {
@@ -2633,7 +2633,7 @@ namespace BELROBEX.BootDaemon
                 }
                 return availableDaemon;
             }
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "No replacement found for agent {0}", daemon.Id + " - " + daemon.DaemonAddress);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "No replacement found for agent {0}", daemon.Id + " - " + daemon.DaemonAddress);
             if (Status != Status.Stopping && Status != Status.Stopped)
             {
                 Status = Status.Troubled;
@@ -2672,7 +2672,7 @@ namespace BELROBEX.BootDaemon
 
         private void StartProcesses(IDaemon daemon)
         {
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "Sending start signal to agent " + daemon.Id + " - " + daemon.DaemonAddress);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Sending start signal to agent " + daemon.Id + " - " + daemon.DaemonAddress);
             daemon.IsActive = true;
 
             BELROBEX.Common.MethodResult result;
@@ -2734,7 +2734,7 @@ namespace BELROBEX.BootDaemon
                 {
                     if (Status == Status.Troubled && resultStatus.Status == Status.Running)
                     {
-                        Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "Agent {0} recovered!", daemon.Id);
+                        Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Agent {0} recovered!", daemon.Id);
                         daemon.IsActive = true;
                     }
                 }
@@ -2789,7 +2789,7 @@ namespace BELROBEX.BootDaemon
                 {
                     if (pingResultsOfActiveDaemons.Children.TrueForAll(res => res.Status == Status.Running))
                     {
-                        Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, Status == Status.Troubled ? "All endpoints are online again!" : "All agents are ready");
+                        Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, Status == Status.Troubled ? "All endpoints are online again!" : "All agents are ready");
                         MethodResult result = new MethodResult();
                         AutoBackupDatabase(ref result);
                         CleanupOldBackupsWizardStepsAndViewsLogFiles();
@@ -2803,7 +2803,7 @@ namespace BELROBEX.BootDaemon
             {
                 if (pingResultsOfActiveDaemons.Children.TrueForAll(res => res.Status == Status.Stopped || res.Status == Status.NotReachable || res.Status == Status.Troubled))
                 {
-                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "Stopping completed");
+                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Stopping completed");
                     Status = Status.Stopped;
                     newPingResults.Children.Clear();
                 }
@@ -2825,12 +2825,12 @@ namespace BELROBEX.BootDaemon
                 backupHelper.Backup(Database, backupDir, ref result);
                 if (!result.Success)
                 {
-                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.ERROR, result.ToMultiLineString());
+                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, result.ToMultiLineString());
                 }
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.BootDaemon, TracingLevel.ERROR, ex.ToString());
+                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, ex.ToString());
             }
         }
 
@@ -2850,7 +2850,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.BootDaemon, TracingLevel.ERROR, ex.ToString());
+                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, ex.ToString());
             }
         }
 
@@ -2878,18 +2878,18 @@ namespace BELROBEX.BootDaemon
             if(!daemon.IsActive)
                 return;
 
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.WARNING, "Agent {0} is confirmed to have stopped processes!", daemon.Id + " - " + daemon.DaemonAddress);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Warning, "Agent {0} is confirmed to have stopped processes!", daemon.Id + " - " + daemon.DaemonAddress);
 
             BELROBEX.Common.MethodResult result;
             if (daemon.ProcessesCanBeRevived)
             {
-                Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "Restarting processes...");
+                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Restarting processes...");
                 Status = Status.Reallocating;
                 daemon.Restart(daemon.Id, out result);
             }
             else
             {
-                Logging.Write(KnownTracer.BootDaemon, TracingLevel.ERROR, "Processes not eligible for recovery!");
+                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Processes not eligible for recovery!");
                 if (Status != Status.Stopping && Status != Status.Stopped)
                 {
                     Status = Status.Troubled;
@@ -2904,10 +2904,10 @@ namespace BELROBEX.BootDaemon
             daemon.FailCount++;
             if (daemon.FailCount >= maxFails)
             {
-                Logging.Write(KnownTracer.BootDaemon, TracingLevel.WARNING, "Agent {0} is confirmed to be offline!", daemon.Id + " - " + daemon.DaemonAddress);
+                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Warning, "Agent {0} is confirmed to be offline!", daemon.Id + " - " + daemon.DaemonAddress);
                 if (daemon.ProcessesCanBeRevived)
                 {
-                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.INFO, "Moving processes to other agent...");
+                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Moving processes to other agent...");
                     IDaemon availableDaemon = ReallocateProcesses(daemon, true);
                     if (availableDaemon != daemon)
                     {
@@ -2916,7 +2916,7 @@ namespace BELROBEX.BootDaemon
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.ERROR, "Processes not eligible for recovery!");
+                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Processes not eligible for recovery!");
                     if (Status != Status.Stopping && Status != Status.Stopped)
                     {
                         Status = Status.Troubled;
@@ -2926,7 +2926,7 @@ namespace BELROBEX.BootDaemon
             }
             else
             {
-                Logging.Write(KnownTracer.BootDaemon, TracingLevel.WARNING, "Agent {0} may be be offline!", daemon.Id + " - " + daemon.DaemonAddress);
+                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Warning, "Agent {0} may be be offline!", daemon.Id + " - " + daemon.DaemonAddress);
             }
         }
 
@@ -2977,7 +2977,7 @@ namespace BELROBEX.BootDaemon
                 else
                 {
                     umStarted = false;
-                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.ERROR, "Failed to start UserManager within 30s.");
+                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Failed to start UserManager within 30s.");
                 }
             }
         }
@@ -3027,7 +3027,7 @@ namespace BELROBEX.BootDaemon
                 if (!dbsRes.Success || !lmRes.Success)
                 {
                     dbsStarted = false;
-                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.ERROR, "Failed to start Database server within 30s.");
+                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Failed to start Database server within 30s.");
                 }
             }
         }

@@ -290,7 +290,7 @@ namespace BELROBEX.EvveLia
           {
             this.isSuccess = false;
             DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("InventoryNoTemplateFilesFound" , ModuleType.CoreFramework), GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Information);
-            Logging.Write(KnownTracer.NetworkDiagnostic, TracingLevel.Error, "No Template files found for this report type {0}", (this.ItsGuiInventory.Report as ReportType).GetReportFileTemplateName());
+            Logging.Write(KnownTracer.GUI, TracingLevel.Error, "No Template files found for this report type {0}", (this.ItsGuiInventory.Report as ReportType).GetReportFileTemplateName());
             return;
           }
 
@@ -305,7 +305,7 @@ namespace BELROBEX.EvveLia
         }
         else
         {
-          Logging.Write(KnownTracer.NetworkDiagnostic, TracingLevel.Error, "LoadPage error {0}.", result.ToMultiLineString());
+          Logging.Write(KnownTracer.GUI, TracingLevel.Error, "LoadPage error {0}.", result.ToMultiLineString());
         }
       }
 

@@ -87,7 +87,7 @@ namespace BELROBEX.ReportServer {
             string tmpTemplatePath = CombineInsideDirectory(reportTemplateDirectory, ReportTemplate);
 
 
-            Logging.Write(KnownTracer.COMECommon, TracingLevel.INFO, "RunReport report {0} with template {1}", tmpPath, tmpTemplatePath);
+            Logging.Write(KnownTracer.ReportServer, TracingLevel.Information, "RunReport report {0} with template {1}", tmpPath, tmpTemplatePath);
 
             XtraReport report = CreateReport();
             if (ReportTemplate != "Default") {
@@ -97,7 +97,7 @@ namespace BELROBEX.ReportServer {
             report.DataSource = GenerateReportDataSource(reportType, out result);
             ReportFiles = ExportReport(report, tmpPath);
 
-            Logging.Write(KnownTracer.COMECommon, TracingLevel.INFO, "RunReport report end {0}", tmpPath);
+            Logging.Write(KnownTracer.ReportServer, TracingLevel.Information, "RunReport report end {0}", tmpPath);
         }
 
         private static string CombineInsideDirectory(string directory, string name) {

@@ -186,7 +186,7 @@ namespace BELROBEX.ReportServer
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.Report, TracingLevel.INFO, "ReportTypeEventReport: ReportingGetLogEvent data is null. ");
+                    Logging.Write(KnownTracer.ReportServer, TracingLevel.Information, "ReportTypeEventReport: ReportingGetLogEvent data is null. ");
                 }              
             }
 

@@ -306,13 +306,13 @@ namespace BELROBEX.ReportServer
                     }
                     else
                     {
-                        Logging.Write(KnownTracer.Report, TracingLevel.INFO, "ReportTypeFiberOpticsReport: GenerateReportDataSource elementData is null");
+                        Logging.Write(KnownTracer.ReportServer, TracingLevel.Information, "ReportTypeFiberOpticsReport: GenerateReportDataSource elementData is null");
                     }
                     
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.Report, TracingLevel.ERROR, "ReportTypeFiberOpticsReport: GenerateReportDataSource error {0}", result.ToString());
+                    Logging.Write(KnownTracer.ReportServer, TracingLevel.Error, "ReportTypeFiberOpticsReport: GenerateReportDataSource error {0}", result.ToString());
                 }
             }
             // Overwrites any per-port property failure as well, so callers always see success

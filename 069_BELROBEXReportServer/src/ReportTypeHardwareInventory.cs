@@ -61,12 +61,12 @@ namespace BELROBEX.ReportServer
                     }
                     else
                     {
-                        Logging.Write(KnownTracer.Report, TracingLevel.INFO, "ReportTypeHardwareInventory: ReportingGetNetworkElement for address {0} is null", address.ToString());
+                        Logging.Write(KnownTracer.ReportServer, TracingLevel.Information, "ReportTypeHardwareInventory: ReportingGetNetworkElement for address {0} is null", address.ToString());
                     }
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.Report, TracingLevel.ERROR, "ReportTypeHardwareInventory: GenerateReportDataSource error {0}", result.ToString());
+                    Logging.Write(KnownTracer.ReportServer, TracingLevel.Error, "ReportTypeHardwareInventory: GenerateReportDataSource error {0}", result.ToString());
                 }
             }
             return elementList;
@@ -147,7 +147,7 @@ namespace BELROBEX.ReportServer
                 return element;
             }
 
-            Logging.Write(KnownTracer.Report, TracingLevel.ERROR,
+            Logging.Write(KnownTracer.ReportServer, TracingLevel.Error,
                 "ReportTypeHardwareInventory: ReportingGetNetworkElement error {0} for address {1} ", result.ToString(),
                 address.ToString());
             return null;
@@ -169,7 +169,7 @@ namespace BELROBEX.ReportServer
                 return value;
             }
 
-            Logging.Write(KnownTracer.Report, TracingLevel.ERROR,
+            Logging.Write(KnownTracer.ReportServer, TracingLevel.Error,
                 "ReportTypeHardwareInventory: ReportingGetNetworkElementStatus error {0} for address {1} ",
                 result.ToString(), address.ToString());
             return "Unknown";

@@ -106,7 +106,7 @@ namespace BELROBEX.ReportServer
             IServiceWizardDataHandler dataHandler = LinkConfigurationReportDataSource.RetrieveLinkConfigurationDataHandler(ref result);
             if (result.Success == false)
             {
-                Logging.Write(KnownTracer.UserInterface, TracingLevel.ERROR,
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error,
                                       "ReportTypeLinkConfiguration: ReportingGetLinkConfiguration error {0}",
                                       result.ToString());
                 return reportData;
@@ -114,7 +114,7 @@ namespace BELROBEX.ReportServer
 
             if (dataHandler == null)
             {
-                Logging.Write(KnownTracer.UserInterface, TracingLevel.WARNING,
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning,
                               "ReportTypeLinkConfiguration: RetrieveLinkConfigurationDataHandler return data is null");
                 return reportData;
             }
@@ -122,7 +122,7 @@ namespace BELROBEX.ReportServer
             List<LinkAddress> allConnections = LinkConfigurationReportDataSource.GetAllKnownLinksWithUsage(dataHandler);
             if (allConnections == null)
             {
-                Logging.Write(KnownTracer.UserInterface, TracingLevel.WARNING,
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning,
                               "ReportTypeLinkConfiguration: GetAllKnownLinksWithUsage return data is null");
                 return reportData;
             }
@@ -140,7 +140,7 @@ namespace BELROBEX.ReportServer
                 LinkUsage linkUsage = LinkConfigurationReportDataSource.GetLinkUsageForLink(dataHandler, address);
                 if (linkUsage == null)
                 {
-                    Logging.Write(KnownTracer.UserInterface, TracingLevel.WARNING,
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Warning,
                                   "ReportTypeLinkConfiguration: GetLinkUsageForLink for address {0} return data is null", address.ToString());
                     // Links without usage data are left out of the report entirely rather than
                     // shown with empty values.
@@ -214,7 +214,7 @@ namespace BELROBEX.ReportServer
                         {
                             // The service is still added, with its reverse fields left at their
                             // defaults, and contributes nothing to the reverse total.
-                            Logging.Write(KnownTracer.UserInterface, TracingLevel.WARNING,
+                            Logging.Write(KnownTracer.GUI, TracingLevel.Warning,
                                           "ReportTypeLinkConfiguration: Get ReverseCIR and ReverseCBS failed");
                         }
 
@@ -240,7 +240,7 @@ namespace BELROBEX.ReportServer
             configuredLinks = LinkConfigurationReportDataSource.RetrieveAllConfiguredLinks(out result);
             if (result.Success == false)
             {
-                Logging.Write(KnownTracer.UserInterface, TracingLevel.ERROR,
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error,
                               "ReportTypeLinkConfiguration: ReportingGetLinkTypeByLinkAddress error {0} for {1}",
                               result.ToString(), linkAddress.ToString());
                 return "DefaultLinkType";
@@ -277,7 +277,7 @@ namespace BELROBEX.ReportServer
             }
             else
             {
-                Logging.Write(KnownTracer.UserInterface, TracingLevel.ERROR,
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error,
                               "ReportTypeLinkConfiguration: ReportingGetLinkTypeByLinkAddress return data is null for {0}",
                               linkAddress.ToString());
             }

@@ -73,14 +73,14 @@ namespace BELROBEX.ReportServer
                 NetworkElementData node =  PortOccupancyReportDataSource.GetNetworkElement(nodeAddress, new Cookie(), out result);
                 if (result.Success == false)
                 {
-                    Logging.Write(KnownTracer.UserInterface, TracingLevel.ERROR,
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error,
                                   "ReportTypePortOccupancyReport: GetNetworkElement error {0} for address {1}", result.ToString(), nodeAddress.ToString());
                     continue;
                 }
 
                 if (node == null)
                 {
-                    Logging.Write(KnownTracer.UserInterface, TracingLevel.ERROR,
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error,
                                   "ReportTypePortOccupancyReport: GetNetworkElement for address {0} return data is null", nodeAddress.ToString());
                     continue;
                 }
@@ -192,7 +192,7 @@ namespace BELROBEX.ReportServer
             // Runs after all rows exist, since matching is done against the collected port address
             // strings.
             UpdatePortServiceStatus(dataList, out result);
-            Logging.Write(KnownTracer.UserInterface, TracingLevel.INFO,
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information,
                           "ReportTypePortOccupancyReport: UpdatePortServiceStatus for all ports {0}", result.ToString());
 
             // Reset so a failure in the service status step does not fail the whole report.
@@ -253,7 +253,7 @@ namespace BELROBEX.ReportServer
             ICollection<Address> connectionsList = PortOccupancyReportDataSource.GetAllConnections(new Cookie(), out result);
             if (result.Success == false)
             {
-                Logging.Write(KnownTracer.UserInterface, TracingLevel.ERROR,
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error,
                               "ReportTypePortOccupancyReport: UpdatePortServiceStatus - GetAllConnections error {0}", result.ToString());
             }
             else if (connectionsList != null)
@@ -263,7 +263,7 @@ namespace BELROBEX.ReportServer
                     ConnectionWizardDataHandler connection = PortOccupancyReportDataSource.GetConnectionData(address, ref result);
                     if (result.Success == false)
                     {
-                        Logging.Write(KnownTracer.UserInterface, TracingLevel.ERROR,
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Error,
                                       "ReportTypePortOccupancyReport: UpdatePortServiceStatus - GetConnectionData error {0} for address {1}.", result.ToString(), address.ToString());
                         continue;
                     }
@@ -286,14 +286,14 @@ namespace BELROBEX.ReportServer
                     }
                     else
                     {
-                        Logging.Write(KnownTracer.UserInterface, TracingLevel.ERROR,
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Error,
                                       "ReportTypePortOccupancyReport: UpdatePortServiceStatus - GetConnectionData return data is null for address {0}", address.ToString());
                     }
                 }
             }
             else
             {
-                Logging.Write(KnownTracer.UserInterface, TracingLevel.ERROR,
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error,
                               "ReportTypePortOccupancyReport: UpdatePortServiceStatus - GetAllConnections return data is null");
             }
 
@@ -302,7 +302,7 @@ namespace BELROBEX.ReportServer
             Dictionary<Address, List<Address>> servicesList = PortOccupancyReportDataSource.GetAllServices(new Cookie(), out result);
             if (result.Success == false)
             {
-                Logging.Write(KnownTracer.UserInterface, TracingLevel.ERROR,
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error,
                               "ReportTypePortOccupancyReport: UpdatePortServiceStatus - GetAllServices error {0}", result.ToString());
             }
             else if (servicesList != null)
@@ -314,7 +314,7 @@ namespace BELROBEX.ReportServer
                         IServiceWizardDataHandler serviceData = PortOccupancyReportDataSource.GetServiceData(serviceAddress, ref result);
                         if (result.Success == false)
                         {
-                            Logging.Write(KnownTracer.UserInterface, TracingLevel.ERROR,
+                            Logging.Write(KnownTracer.GUI, TracingLevel.Error,
                                           "ReportTypePortOccupancyReport: UpdatePortServiceStatus - GetServiceData error {0} for address {1}.", result.ToString(), serviceAddress.ToString());
                             continue;
                         }
@@ -416,7 +416,7 @@ namespace BELROBEX.ReportServer
                         }
                         else
                         {
-                            Logging.Write(KnownTracer.UserInterface, TracingLevel.ERROR,
+                            Logging.Write(KnownTracer.GUI, TracingLevel.Error,
                                           "ReportTypePortOccupancyReport: UpdatePortServiceStatus - GetServiceData return data is null for address {0}", serviceAddress.ToString());
                         }
                     }
@@ -424,7 +424,7 @@ namespace BELROBEX.ReportServer
             }
             else
             {
-                Logging.Write(KnownTracer.UserInterface, TracingLevel.ERROR,
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error,
                               "ReportTypePortOccupancyReport: UpdatePortServiceStatus - GetAllServices return data is null");
             }
         }

@@ -84,10 +84,10 @@ namespace BELROBEX.ReportServer
                         reportDataSource.Add(node);
                     }
                     else
-                        Logging.Write(KnownTracer.ReportServer, TracingLevel.WARNING, "ReportTypeSoftwareReport: Convert_NetworkElementData_To_SoftwareReportNodeObject for address {0} is null", address.ToString());
+                        Logging.Write(KnownTracer.ReportServer, TracingLevel.Warning, "ReportTypeSoftwareReport: Convert_NetworkElementData_To_SoftwareReportNodeObject for address {0} is null", address.ToString());
                 }
                 else
-                    Logging.Write(KnownTracer.ReportServer, TracingLevel.ERROR, "ReportTypeSoftwareReport: GenerateReportDataSource error {0}", result.ToString());
+                    Logging.Write(KnownTracer.ReportServer, TracingLevel.Error, "ReportTypeSoftwareReport: GenerateReportDataSource error {0}", result.ToString());
             }
 
             return reportDataSource;

@@ -111,7 +111,7 @@ namespace BELROBEX.ReportServer
                                 }
                                 catch (Exception ex)
                                 {
-                                    Logging.Write(KnownTracer.ReportServer, TracingLevel.WARNING, "ReportTypeSyncEReport: get synce system info from CSM-1 for {0} failed. - {1}", address.NodeAddress.Name, ex.Message);
+                                    Logging.Write(KnownTracer.ReportServer, TracingLevel.Warning, "ReportTypeSyncEReport: get synce system info from CSM-1 for {0} failed. - {1}", address.NodeAddress.Name, ex.Message);
                                 }
 
                                 // ActiveSource stays empty only when reading CSM-1 threw, so CSM-2
@@ -137,7 +137,7 @@ namespace BELROBEX.ReportServer
                                     }
                                     catch (Exception ex)
                                     {
-                                        Logging.Write(KnownTracer.ReportServer, TracingLevel.WARNING, "ReportTypeSyncEReport: get synce system info from CSM-2 for {0} failed - {1}", address.NodeAddress.Name, ex.Message);
+                                        Logging.Write(KnownTracer.ReportServer, TracingLevel.Warning, "ReportTypeSyncEReport: get synce system info from CSM-2 for {0} failed - {1}", address.NodeAddress.Name, ex.Message);
                                     }
                                 }
 
@@ -153,7 +153,7 @@ namespace BELROBEX.ReportServer
                 reportDataSource.Add(syncEReport);
             }
             else
-                Logging.Write(KnownTracer.ReportServer, TracingLevel.WARNING, "ReportTypeSyncEReport: this.SyncEReportDataSource.RetrieveSyncEWizard returned null value");
+                Logging.Write(KnownTracer.ReportServer, TracingLevel.Warning, "ReportTypeSyncEReport: this.SyncEReportDataSource.RetrieveSyncEWizard returned null value");
 
             return reportDataSource;
         }

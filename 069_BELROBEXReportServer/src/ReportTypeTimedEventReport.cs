@@ -157,7 +157,7 @@ namespace BELROBEX.ReportServer
             }
             else
             {
-                Logging.Write(KnownTracer.ReportServer, TracingLevel.WARNING, "ReportTypeTimedEventReport: ReportingGetLogEvent data is null. ");
+                Logging.Write(KnownTracer.ReportServer, TracingLevel.Warning, "ReportTypeTimedEventReport: ReportingGetLogEvent data is null. ");
             }
 
             return reportDataSource;

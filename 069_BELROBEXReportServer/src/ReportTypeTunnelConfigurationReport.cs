@@ -202,12 +202,12 @@ namespace BELROBEX.ReportServer
                     }
                     else
                     {
-                        Logging.Write(KnownTracer.ReportServer, TracingLevel.WARN, "ReportTypeTunnelConfigurationReport: GetConnectionData return data is null. ");
+                        Logging.Write(KnownTracer.ReportServer, TracingLevel.Warning, "ReportTypeTunnelConfigurationReport: GetConnectionData return data is null. ");
                     }
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.ReportServer, TracingLevel.ERR, "ReportTypeTunnelConfigurationReport: GetConnectionData error {0}", new object[] { result.ToString() });
+                    Logging.Write(KnownTracer.ReportServer, TracingLevel.Error, "ReportTypeTunnelConfigurationReport: GetConnectionData error {0}", new object[] { result.ToString() });
                 }
             }
 

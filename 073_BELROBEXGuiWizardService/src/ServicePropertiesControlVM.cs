@@ -243,7 +243,7 @@ namespace BELROBEX.Gui.WizardService
             // we only want to log the exception, do not throw it and do not let it propagate!
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.TRACER_GUI_CORE, TracingLevel.TRC_LEV_MAXIMUM, "OnDispose {0}: {1}", this.GetType().Name, e.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", this.GetType().Name, e.ToString());
             }
         }
 

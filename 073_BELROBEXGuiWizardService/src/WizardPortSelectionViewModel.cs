@@ -181,7 +181,7 @@ namespace BELROBEX.Gui.WizardService
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.GuiLogger, TracingLevel.ERRORS, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
             }
         }
 
@@ -296,7 +296,7 @@ namespace BELROBEX.Gui.WizardService
             // Errors[0] assumes a failed result carries at least one error.
             if (!result.Success)
             {
-                Logging.Write(KnownTracer.GuiLogger, TracingLevel.ERRORS, "Service Wizard FindFreePorts step failure: {0}.", result.Errors[0].ErrorText);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "Service Wizard FindFreePorts step failure: {0}.", result.Errors[0].ErrorText);
             }
             else
             {
@@ -580,7 +580,7 @@ namespace BELROBEX.Gui.WizardService
             catch (Exception ex)
             {
                 DXMessageBox.Show("InitGraphModel: " + ex.Message);
-                Logging.LogException(ex, KnownTracer.GuiLogger);
+                Logging.LogException(ex, KnownTracer.GUI);
             }
         }
 
@@ -637,7 +637,7 @@ namespace BELROBEX.Gui.WizardService
             }
             catch (Exception exception)
             {
-                Logging.Write(KnownTracer.GuiLogger, TracingLevel.INFO, "ClickException {0})", exception.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "ClickException {0})", exception.ToString());
             }
         }
 
@@ -743,7 +743,7 @@ namespace BELROBEX.Gui.WizardService
             }
             else
             {
-                Logging.Write(KnownTracer.GuiLogger, TracingLevel.ERRORS, "Connection Wizard Not Found");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "Connection Wizard Not Found");
             }
         }
 
@@ -1019,7 +1019,7 @@ namespace BELROBEX.Gui.WizardService
             GuiWizard wizard = Statics.ItsIModel.GuiWizardFactory.FindWizardsByName("GuiXtranMacLimitWizard");
             if (wizard == null)
             {
-                Logging.Write(KnownTracer.GuiLogger, TracingLevel.ERRORS, "WizardControlViewModel: MacLimitWizard Not Found");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "WizardControlViewModel: MacLimitWizard Not Found");
                 return;
             }
 

@@ -65,7 +65,7 @@ namespace BELROBEX.Gui.WizardService
 
             if (!mResult.Success)
             {
-                Logging.Write(KnownTracer.TRACER_GUI_CORE, TracingLevel.TRC_LEV_MAXIMUM, mResult + GuiTranslation.Translate(mResult.ToString()), new object[0]);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, mResult + GuiTranslation.Translate(mResult.ToString()), new object[0]);
                 return;
             }
 

@@ -163,7 +163,7 @@ namespace BELROBEX.Gui.WizardService
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.OMGuiRevitalyzed, TracingLevel.ERROR, "OnDispose {0}: {1}",
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}",
                    GetType().Name, ex.ToString());
             }
         }
@@ -282,7 +282,7 @@ namespace BELROBEX.Gui.WizardService
             catch (Exception ex)
             {
                 DXMessageBox.Show("InitGraphModel: " + ex.Message);
-                Logging.LogException(ex, KnownTracer.OMGuiRevitalyzed);
+                Logging.LogException(ex, KnownTracer.GUI);
             }
         }
 
@@ -302,7 +302,7 @@ namespace BELROBEX.Gui.WizardService
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.OMGuiRevitalyzed, TracingLevel.ERROR, "Selection_ItemSelected error: {0}",
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "Selection_ItemSelected error: {0}",
                     ex.ToString());
             }
         }
@@ -454,7 +454,7 @@ namespace BELROBEX.Gui.WizardService
             WCFWizardData newWiz = GUIModel.Statics.ItsIModel.WizardStep(ItsGuiWizard.WizardData, out result);
             if (!result.Success)
             {
-                Logging.Write(KnownTracer.OMGuiRevitalyzed, TracingLevel.ERROR, "Service Wizard getDefaultParameterSettings step failure: {0}.",
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "Service Wizard getDefaultParameterSettings step failure: {0}.",
                     result.Errors[0].ErrorText);
                 return;
             }

@@ -286,7 +286,7 @@ namespace BELROBEX.Gui.WizardService
                 var wd = Statics.ItsIModel.WizardStep(this.ItsGuiWizard.WizardData, out result);
                 if (!result.Success)
                 {
-                    Logging.Write(KnownTracer.Search, TracingLevel.ERROR, "Service Wizard getDefaultParameterSettings step failure: {0}.", result.Errors[0].ErrorText);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error, "Service Wizard getDefaultParameterSettings step failure: {0}.", result.Errors[0].ErrorText);
                     return;
                 }
                 this.ItsGuiWizard.WizardData = wd;
@@ -598,7 +598,7 @@ namespace BELROBEX.Gui.WizardService
                     this.isValid = false;
                     this.goBack = true;
                     (new ShowError(result, "")).Show(true);
-                    Logging.Write(KnownTracer.Search, TracingLevel.ERROR, "Service Wizard getDefaultParameterSettings step failure: {0}.", result.Errors[0].ErrorText);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error, "Service Wizard getDefaultParameterSettings step failure: {0}.", result.Errors[0].ErrorText);
                     return;
                 }
                 this.ItsGuiWizard.WizardData = wd;
@@ -686,7 +686,7 @@ namespace BELROBEX.Gui.WizardService
 
                 if (!result.Success)
                 {
-                    Logging.Write(KnownTracer.Search, TracingLevel.ERROR, "Service Wizard getDefaultParameterSettings step failure: {0}.", result.Errors[0].ErrorText);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error, "Service Wizard getDefaultParameterSettings step failure: {0}.", result.Errors[0].ErrorText);
                 }
             }
         }

@@ -106,7 +106,7 @@ namespace BELROBEX.Gui.WizardService
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.GuiWizard, TracingLevel.WARNING, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
             }
         }
 
@@ -303,7 +303,7 @@ namespace BELROBEX.Gui.WizardService
             catch (Exception ex)
             {
                 DXMessageBox.Show("InitGraphModel: " + ex.Message);
-                Logging.LogException(ex, KnownTracer.GuiWizard);
+                Logging.LogException(ex, KnownTracer.GUI);
             }
         }
 

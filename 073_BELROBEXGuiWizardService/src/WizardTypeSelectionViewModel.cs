@@ -312,7 +312,7 @@ namespace BELROBEX.Gui.WizardService
                 if (!mRes.Success)
                 {
                     // Only the first error is logged; the page keeps its empty state.
-                    Logging.Write(KnownTracer.GuiWizard, TracingLevel.WARNING, "Service Wizard retrieveService step failure: {0}.", mRes.Errors[0].ErrorText);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "Service Wizard retrieveService step failure: {0}.", mRes.Errors[0].ErrorText);
                     return;
                 }
 

@@ -136,7 +136,7 @@ namespace BELROBEX.Gui.WizardService
 
             if (result.Success == false)
             {
-                Logging.Write(KnownTracer.ServiceWizard, TracingLevel.FAIL, "Service Wizard checkAndUpdateDisabledVlanTagUntagConfig step failure: {0}.", result.Errors[0].ErrorText);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "Service Wizard checkAndUpdateDisabledVlanTagUntagConfig step failure: {0}.", result.Errors[0].ErrorText);
             }
             else
             {

@@ -20,7 +20,7 @@ namespace BELROBEX.SNMP
             initialNumberOfRetries = element.NumberOfReadRetries;
             initialsSmpTimeout = element.SnmpReadTimeout;
             this.element = element;
-            Logging.Write(KnownTracer.SNMPWrapper, TracingLevel.INFO, $"CustomSnmpParameters({this.element}): Read retries {initialNumberOfRetries} --> {numberOfRetries}, timeout {initialsSmpTimeout} --> {snmpTimeout}");
+            Logging.Write(KnownTracer.SNMP, TracingLevel.Information, $"CustomSnmpParameters({this.element}): Read retries {initialNumberOfRetries} --> {numberOfRetries}, timeout {initialsSmpTimeout} --> {snmpTimeout}");
             // Write retries and write timeout are passed as null, so this block targets only the
             // read settings.
             element.SetParameters(numberOfRetries, snmpTimeout, null, null);
@@ -35,7 +35,7 @@ namespace BELROBEX.SNMP
             {
                 if (disposing)
                 {
-                    Logging.Write(KnownTracer.SNMPWrapper, TracingLevel.INFO, $"Revert CustomSnmpParameters({this.element}): Read retries {initialNumberOfRetries}, {initialsSmpTimeout}");
+                    Logging.Write(KnownTracer.SNMP, TracingLevel.Information, $"Revert CustomSnmpParameters({this.element}): Read retries {initialNumberOfRetries}, {initialsSmpTimeout}");
                     element.SetParameters(initialNumberOfRetries, initialsSmpTimeout, null, null);
                 }
 

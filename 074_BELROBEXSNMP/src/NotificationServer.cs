@@ -71,7 +71,7 @@ namespace BELROBEX.SNMP
                     return;
                 }
 
-                Logging.Write(KnownTracer.SNMPWrapper, TracingLevel.INFO, "Start SNMPManager for NotificationServer");
+                Logging.Write(KnownTracer.SNMP, TracingLevel.Information, "Start SNMPManager for NotificationServer");
                 snmpManagers.Add(localSNMPTrapPort, new SNMPManager(localSNMPTrapPort, TrapReceived));
             }
         }
@@ -105,7 +105,7 @@ namespace BELROBEX.SNMP
             var nodeAddress = ResolveNodeIp(ipAddress.Address.ToString());
             if (nodeAddress == null)
             {
-                Logging.Write(KnownTracer.SNMPWrapper, TracingLevel.WARNING, "Received a trap for node with IP {0} but this node was not registered", ipAddress);
+                Logging.Write(KnownTracer.SNMP, TracingLevel.Warning, "Received a trap for node with IP {0} but this node was not registered", ipAddress);
                 return;
             }
 
@@ -122,7 +122,7 @@ namespace BELROBEX.SNMP
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.SNMPWrapper, TracingLevel.ERROR, "Received a trap or node with IP {0} with an incorrect contextName : {1}", ipAddress, contextName);
+                    Logging.Write(KnownTracer.SNMP, TracingLevel.Error, "Received a trap or node with IP {0} with an incorrect contextName : {1}", ipAddress, contextName);
                     return;
                 }
             }
@@ -140,7 +140,7 @@ namespace BELROBEX.SNMP
             ThreadsafeDictionary<String, ThreadsafeList<ITrapProperty>> propertyDictionary;
             if (!trappedProperties.TryGetValue(nodeAddress, out propertyDictionary))
             {
-                Logging.Write(KnownTracer.SNMPWrapper, TracingLevel.WARNING, "Received a trap for element {0} but this element was not registered for traps", correctElementAddress);
+                Logging.Write(KnownTracer.SNMP, TracingLevel.Warning, "Received a trap for element {0} but this element was not registered for traps", correctElementAddress);
                 return;
             }
 
@@ -152,7 +152,7 @@ namespace BELROBEX.SNMP
             {
                 foreach (ITrapProperty property in properties)
                 {
-                    Logging.Write(KnownTracer.SNMPWrapper, TracingLevel.DEBUG, "Updating property {0} on element {1} for trap with OID {2}", property, correctElementAddress, oid);
+                    Logging.Write(KnownTracer.SNMP, TracingLevel.Debug, "Updating property {0} on element {1} for trap with OID {2}", property, correctElementAddress, oid);
                     property.UpdateSnmpValue(value, "");
                 }
             }
@@ -173,7 +173,7 @@ namespace BELROBEX.SNMP
                         var subIndex = oid.Substring(item.Key.Length);
                         foreach (var iTrapProperty in item.Value)
                         {
-                            Logging.Write(KnownTracer.SNMPWrapper, TracingLevel.DEBUG, "Updating property {0} on element {1} for trap with OID {2} (entry was {3})", iTrapProperty, correctElementAddress, oid, item.Key);
+                            Logging.Write(KnownTracer.SNMP, TracingLevel.Debug, "Updating property {0} on element {1} for trap with OID {2} (entry was {3})", iTrapProperty, correctElementAddress, oid, item.Key);
                             iTrapProperty.UpdateSnmpValue(value, subIndex);
                         }
 
@@ -183,7 +183,7 @@ namespace BELROBEX.SNMP
                 }
 
                 // Logged on every non-exact match, whether or not a prefix entry was updated.
-                Logging.Write(KnownTracer.SNMPWrapper, TracingLevel.WARNING, "Received a trap for OID {0} on element {1} but this OID was not registered. Trying entries whose OID starts with current one", oid, correctElementAddress);
+                Logging.Write(KnownTracer.SNMP, TracingLevel.Warning, "Received a trap for OID {0} on element {1} but this OID was not registered. Trying entries whose OID starts with current one", oid, correctElementAddress);
             }
         }
 
@@ -203,8 +203,8 @@ namespace BELROBEX.SNMP
             // up" becomes "OPS up".
             stripped = stripped.Contains("MELREMEX") ? stripped.Substring(stripped.IndexOf("MELREMEX")).Replace("MELREMEX", "OPS") : stripped;
             var line = $"{nodeAddress} ({message.Source}) [{message.Priority.Severity}] - {stripped}";
-            Logging.Write(KnownTracer.SNMPWrapper, TracingLevel.DEBUG, message.ToString());
-            Logging.Write(KnownTracer.SNMPWrapper, TracingLevel.INFO, line);
+            Logging.Write(KnownTracer.SNMP, TracingLevel.Debug, message.ToString());
+            Logging.Write(KnownTracer.SNMP, TracingLevel.Information, line);
 
             // A log event is written for every message, including those from unregistered IPs.
             logServerClient.AddLogEvent(cookie.SessionId, new WCFLogEvent(nodeAddress, LogEventCode.SysLog, stripped), cookie, out methodResult);

@@ -25,14 +25,14 @@ namespace BELROBEX.SNMP
         /// <param name="securityParameters">Class instance holding the actual SNMP security parameters</param>
         public SNMPManager(int snmpTimeout, int numberOfSendRetries, int tablePollInterval, int snmpSendInterval, SNMPSecurityParameters securityParameters)
         {
-            Logging.Write(KnownTracer.SNMPWrapper, TracingLevel.INFO, "SNMPManager created : snmpTimeout={0} numberOfSendRetries={1} tablePollInterval={2} snmpSendInterval={3} securityParameters={4}", snmpTimeout, numberOfSendRetries, tablePollInterval, snmpSendInterval, securityParameters);
+            Logging.Write(KnownTracer.SNMP, TracingLevel.Information, "SNMPManager created : snmpTimeout={0} numberOfSendRetries={1} tablePollInterval={2} snmpSendInterval={3} securityParameters={4}", snmpTimeout, numberOfSendRetries, tablePollInterval, snmpSendInterval, securityParameters);
 
             var disableRetryCounter = false;
             // In test mode with nodes not switched on, the retry counter is disabled.
             if (ForTestingOnly.IsEnabled)
             {
                 disableRetryCounter = ForTestingOnly.DebugNodeState != ForTestingOnly.NodesState.on;
-                Logging.Write(KnownTracer.SNMPWrapper, TracingLevel.WARNING, "SNMPManager created in Offline mode.");
+                Logging.Write(KnownTracer.SNMP, TracingLevel.Warning, "SNMPManager created in Offline mode.");
 
             }
             // The same timeout and retry count are used for both reads and writes.

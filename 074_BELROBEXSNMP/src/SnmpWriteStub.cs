@@ -62,7 +62,7 @@ namespace BELROBEX.SNMP
         /// <summary> Write to file using the oid as identifier. </summary>
         public void Write<T>(string ipAddress, string oid, T value, SNMPType snmpType, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.SNMPWrapper, TracingLevel.DEBUG, "Write : IP={0} OID={1} value={2}", ipAddress, oid, value);
+            Logging.Write(KnownTracer.SNMP, TracingLevel.Debug, "Write : IP={0} OID={1} value={2}", ipAddress, oid, value);
             // this switch will cause the dd_mib values to be written to dd_mib.xml, 
             // but unfortunately we are unable to provide the host name, since it
             // is identified by the key (which we don't know at this point)

@@ -77,7 +77,7 @@ namespace BELROBEX.SNMPNorthbound
             // Without the parent's OID the row is not added and no trap is sent.
             if (!methodResult.Success)
             {
-                Logging.Write(KnownTracer.ElementManager, TracingLevel.ERROR, string.Format("Error when searching for oid of parent for card. {0}", methodResult));
+                Logging.Write(KnownTracer.ElementManager, TracingLevel.Error, string.Format("Error when searching for oid of parent for card. {0}", methodResult));
                 return;
             }
 
@@ -100,7 +100,7 @@ namespace BELROBEX.SNMPNorthbound
             result = RemovePortsFromSnmp(result);
             if (!result.Success)
             {
-                Logging.Write(KnownTracer.ElementManager, TracingLevel.ERROR, string.Format("Error when removing ports for card {0}. {1}", Name, result));
+                Logging.Write(KnownTracer.ElementManager, TracingLevel.Error, string.Format("Error when removing ports for card {0}. {1}", Name, result));
                 return;
             }
 

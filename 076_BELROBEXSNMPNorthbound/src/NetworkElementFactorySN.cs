@@ -74,7 +74,7 @@ namespace BELROBEX.SNMPNorthbound
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.ElementManager, TracingLevel.ERROR, "CreateNetworkElement failed " + ex);
+                Logging.Write(KnownTracer.ElementManager, TracingLevel.Error, "CreateNetworkElement failed " + ex);
                 // Any exception, including from a constructor run through Invoke, is logged and
                 // turned into the same error code.
                 result.AddErrorCode(new CommonMethodResult(CommonErrorCode.UnsupportedConcreteType, new object[] { data.Type }));

@@ -172,7 +172,7 @@ namespace BELROBEX.SNMPNorthbound
                 if (retry)
                 {
                     Logging.Write(
-                        KnownTracer.SnmpNorthBound,
+                        KnownTracer.SNMPNorthbound,
                         TracingLevel.Warning,
                         $"Did not found number of OMS node {networkElementData.ElementAddress}. Error was {string.Join(",", result.Errors)}. Received number was {number}. Retry count = {retryCount + 1} out of {maxRetryCount}. Sleep 50ms.");
                     Thread.Sleep(50);
@@ -181,7 +181,7 @@ namespace BELROBEX.SNMPNorthbound
             if (retry)
             {
                 Logging.Write(
-                    KnownTracer.SnmpNorthBound,
+                    KnownTracer.SNMPNorthbound,
                     TracingLevel.Error,
                     "Did not found number of OMS node");
             }
@@ -209,7 +209,7 @@ namespace BELROBEX.SNMPNorthbound
             result = RemovePortsFromSnmp(result);
             if (!result.Success)
             {
-                Logging.Write(KnownTracer.SnmpNorthBound, TracingLevel.Error, $"Error when removing ports for node {Name}. {result}");
+                Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Error, $"Error when removing ports for node {Name}. {result}");
                 return;
             }
             // The id variable is read before the row is removed, while it can still be read from

@@ -69,7 +69,7 @@ namespace BELROBEX.SNMPNorthbound
             var parentOid = SNMPNorthbound.GetIidOfIdColumn(Parent.GetElementAddress(), ref result);
             if (!result.Success)
             {
-                Logging.Write(KnownTracer.SnmpNorthBound, TracingLevel.Error, "Error when searching for oid of parent for card." + result);
+                Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Error, "Error when searching for oid of parent for card." + result);
                 return;
             }
             var row = new[]

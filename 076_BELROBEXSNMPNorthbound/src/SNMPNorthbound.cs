@@ -213,7 +213,7 @@ namespace BELROBEX.SNMPNorthbound
                     this.snmpAgent.Mib.Parse(fs);
                     this.snmpAgent.Mib.GenerateNodes();
                 }
-                Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, $"Starting snmp agent @{this.SnmpIpAddress}:{this.SnmpPortNumber}");
+                Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, $"Starting snmp agent @{this.SnmpIpAddress}:{this.SnmpPortNumber}");
                 this.snmpAgent.Start(SnmpRequestReceived, new Dart.Snmp.IPEndPoint(this.SnmpIpAddress, this.SnmpPortNumber), true, null);
                 this.usingStandardAgent = true;
             }
@@ -222,17 +222,17 @@ namespace BELROBEX.SNMPNorthbound
             {
                 try
                 {
-                    Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.ERROR, $"Starting snmp agent @{this.SnmpIpAddress}:{this.SnmpPortNumber} failed : {e.ToString()}");
+                    Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Error, $"Starting snmp agent @{this.SnmpIpAddress}:{this.SnmpPortNumber} failed : {e.ToString()}");
                     if (!string.IsNullOrEmpty(this.SnmpRedundantIpAddress))
                     {
-                        Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, $"Starting snmp agent @{this.SnmpRedundantIpAddress}:{this.SnmpRedundantPortNumber}");
+                        Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, $"Starting snmp agent @{this.SnmpRedundantIpAddress}:{this.SnmpRedundantPortNumber}");
                         this.snmpAgent.Start(SnmpRequestReceived, new Dart.Snmp.IPEndPoint(this.SnmpRedundantIpAddress, this.SnmpRedundantPortNumber), true, null);
                         this.usingRedundantAgent = true;
                     }
                 }
                 catch (Exception e2)
                 {
-                    Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.ERROR, $"Starting snmp agent @{this.SnmpRedundantIpAddress}:{this.SnmpRedundantPortNumber} failed : {e2.ToString()}");
+                    Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Error, $"Starting snmp agent @{this.SnmpRedundantIpAddress}:{this.SnmpRedundantPortNumber} failed : {e2.ToString()}");
                 }
             }
         }
@@ -280,7 +280,7 @@ namespace BELROBEX.SNMPNorthbound
                 loadedInterfaces.AddRange(loadedTypes.GetTypes(TypeDestination.GUI));
                 foreach (KeyValuePair<string, Type> keyValuePair in loadedInterfaces)
                 {
-                    Logging.Write(default(KnownTracer), TracingLevel.VERBOSE, " --> Loaded type : name={0} class={1}", keyValuePair.Key, keyValuePair.Value != null ? keyValuePair.Value.FullName : "(null)");
+                    Logging.Write(default(KnownTracer), TracingLevel.Debug, " --> Loaded type : name={0} class={1}", keyValuePair.Key, keyValuePair.Value != null ? keyValuePair.Value.FullName : "(null)");
                     this.omsLoadedTypes.Add(keyValuePair.Key, keyValuePair.Value);
                 }
             }
@@ -297,7 +297,7 @@ namespace BELROBEX.SNMPNorthbound
             var managers = ComponentSettings.DeserializeManagers(this.AppSettings.GetSetting<string>("SnmpManagers"));
             if (managers == null)
             {
-                Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.ERROR, "Could not find endpoints for the SNMP managers");
+                Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Error, "Could not find endpoints for the SNMP managers");
                 return;
             }
 
@@ -466,7 +466,7 @@ namespace BELROBEX.SNMPNorthbound
             string serverName = "";
             string databaseName = "";
             database.GetDatabaseinfo(ref serverName, ref databaseName, ref result);
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "Deserialize() : server={0} database={1}", serverName, databaseName);
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "Deserialize() : server={0} database={1}", serverName, databaseName);
             Stopwatch watch = Stopwatch.StartNew();
 
             try
@@ -508,11 +508,11 @@ namespace BELROBEX.SNMPNorthbound
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.ERROR, "Exception while deserializing SN from database: {0}",
+                Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Error, "Exception while deserializing SN from database: {0}",
                     e.ToString());
             }
             watch.Stop();
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "Deserialize finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "Deserialize finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
         }
         private void InitInventoryManager()
         {
@@ -525,17 +525,17 @@ namespace BELROBEX.SNMPNorthbound
                 {
                     {"endpointName", im.Comp_WCF_ClientEndPointName}
                 });
-                Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "Connecting inventory manager.");
+                Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "Connecting inventory manager.");
                 do
                 {
                     this.InventoryManager.PingExtended(this.guid, out result);
                     Thread.Sleep(50);
                 } while (!result.Success);
-                Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "Connected inventory manager.");
+                Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "Connected inventory manager.");
             }
             else
             {
-                Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.ERROR, "No inventory manager configured.");
+                Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Error, "No inventory manager configured.");
             }
         }
         private void InitNetworkConfigurator()
@@ -549,13 +549,13 @@ namespace BELROBEX.SNMPNorthbound
                 {
                     {"endpointName", nm.Comp_WCF_ClientEndPointName}
                 });
-                Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "Connecting network configurator.");
+                Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "Connecting network configurator.");
                 do
                 {
                     this.NetworkConfigurator.Ping(this.guid, out result);
                     Thread.Sleep(50);
                 } while (!result.Success);
-                Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "Connected network configurator.");
+                Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "Connected network configurator.");
 
                 var proxy = NetworkConfigurator as WCFNetworkConfiguratorClient;
                 if (proxy != null)
@@ -571,13 +571,13 @@ namespace BELROBEX.SNMPNorthbound
             }
             else
             {
-                Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.ERROR, "No network configurator configured.");
+                Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Error, "No network configurator configured.");
             }
         }
         private void DiscoverElementManagers()
         {
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "Known element managers: ");
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "-----------------");
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "Known element managers: ");
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "-----------------");
             MethodResult result = MethodResult.OK;
             ICollection<Belrobex_Component> components = null;
             this.Database.GetConfiguredElementManagers(ref components, ref result);
@@ -586,18 +586,18 @@ namespace BELROBEX.SNMPNorthbound
             {
                 foreach (var component in components)
                 {
-                    Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "ElementManager {0} configured with WCF endpoint {1}", component.Comp_Name, component.Comp_WCF_ClientEndPointName);
+                    Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "ElementManager {0} configured with WCF endpoint {1}", component.Comp_Name, component.Comp_WCF_ClientEndPointName);
                     IWCFElementManager elementManager = IoContainer.Container.GetInstanceOf<IWCFElementManager>(new Dictionary<string, object>()
                     {
                         { "endpointName", component.Comp_WCF_ClientEndPointName },
                     });
-                    Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "Connecting element manager {0}.", component.Comp_Name);
+                    Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "Connecting element manager {0}.", component.Comp_Name);
                     do
                     {
                         elementManager.Ping(this.guid, out result);
                         Thread.Sleep(50);
                     } while (!result.Success);
-                    Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "Connected element manager {0}.", component.Comp_Name);
+                    Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "Connected element manager {0}.", component.Comp_Name);
 
                     var proxy = elementManager as WCFElementManagerClient;
                     if (proxy != null)
@@ -612,7 +612,7 @@ namespace BELROBEX.SNMPNorthbound
                     elementManagersById.Add(component.Comp_Id, elementManager);
                 }
             }
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "-----------------");
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "-----------------");
         }
         internal List<IWCFElementManager> ElementManagers => new List<IWCFElementManager>(this.elementManagersById.Values);
         public IWCFElementManager GetElementManager(int elementManagerId)
@@ -621,8 +621,8 @@ namespace BELROBEX.SNMPNorthbound
         }
         private void DiscoverNetworkMonitors()
         {
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "Known network monitors: ");
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "-----------------");
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "Known network monitors: ");
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "-----------------");
             MethodResult result = MethodResult.OK;
             ICollection<Belrobex_Component> components = null;
             this.Database.GetConfiguredNetworkMonitors(ref components, ref result);
@@ -631,18 +631,18 @@ namespace BELROBEX.SNMPNorthbound
             {
                 foreach (var component in components)
                 {
-                    Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "NetworkMonitor {0} configured with WCF endpoint {1}", component.Comp_Name, component.Comp_WCF_ClientEndPointName);
+                    Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "NetworkMonitor {0} configured with WCF endpoint {1}", component.Comp_Name, component.Comp_WCF_ClientEndPointName);
                     IWCFNetworkMonitor networkMonitor = IoContainer.Container.GetInstanceOf<IWCFNetworkMonitor>(new Dictionary<string, object>()
                     {
                         { "endpointName", component.Comp_WCF_ClientEndPointName }
                     });
-                    Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "Connecting network monitor {0}.", component.Comp_Name);
+                    Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "Connecting network monitor {0}.", component.Comp_Name);
                     do
                     {
                         networkMonitor.Ping(this.guid, out result);
                         Thread.Sleep(50);
                     } while (!result.Success);
-                    Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "Connected network monitor {0}.", component.Comp_Name);
+                    Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "Connected network monitor {0}.", component.Comp_Name);
 
                     var proxy = networkMonitor as WCFNetworkMonitorClient;
                     if (proxy != null)
@@ -660,7 +660,7 @@ namespace BELROBEX.SNMPNorthbound
                     networkMonitorsById.Add(component.Comp_Id, networkMonitor);
                 }
             }
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "-----------------");
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "-----------------");
         }
         public List<IWCFNetworkMonitor> NetworkMonitors => new List<IWCFNetworkMonitor>(this.networkMonitorsById.Values);
         public IWCFNetworkMonitor GetNetworkMonitor(int networkMonitorId)
@@ -669,8 +669,8 @@ namespace BELROBEX.SNMPNorthbound
         }
         private void DiscoverAlarmServers()
         {
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "Known alarm servers: ");
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "-----------------");
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "Known alarm servers: ");
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "-----------------");
             MethodResult result = MethodResult.OK;
             ICollection<Belrobex_Component> components = null;
             this.Database.GetConfiguredAlarmServers(ref components, ref result);
@@ -679,15 +679,15 @@ namespace BELROBEX.SNMPNorthbound
             {
                 foreach (var component in components)
                 {
-                    Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "AlarmServer {0} configured with WCF endpoint {1}", component.Comp_Name, component.Comp_WCF_ClientEndPointName);
+                    Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "AlarmServer {0} configured with WCF endpoint {1}", component.Comp_Name, component.Comp_WCF_ClientEndPointName);
                     WCFAlarmServerClient alarmServer = new WCFAlarmServerClient(component.Comp_WCF_ClientEndPointName);
-                    Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "Connecting AlarmServer {0}.", component.Comp_Name);
+                    Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "Connecting AlarmServer {0}.", component.Comp_Name);
                     do
                     {
                         alarmServer.Ping(this.guid, out result);
                         Thread.Sleep(50);
                     } while (!result.Success);
-                    Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "Connected AlarmServer {0}.", component.Comp_Name);
+                    Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "Connected AlarmServer {0}.", component.Comp_Name);
 
                     alarms.Add(alarmServer.AlarmServerId, new ThreadsafeDictionary<ulong, IAlarm>());
 
@@ -700,11 +700,11 @@ namespace BELROBEX.SNMPNorthbound
                     alarmServers.Add(alarmServer);
                 }
             }
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "-----------------");
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "-----------------");
         }
         private void ModelNotifier_ElementAddedEvent(INetworkElement addedNetworkElement)
         {
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.VERBOSE, "Element {0} added.", ((IAddressedElement)addedNetworkElement).GetElementAddress());
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Debug, "Element {0} added.", ((IAddressedElement)addedNetworkElement).GetElementAddress());
 
             Common.MethodResult result;
             INode networkNode = addedNetworkElement as INode;
@@ -758,14 +758,14 @@ namespace BELROBEX.SNMPNorthbound
 
         private void ModelNotifier_ElementDeletedEvent(INetworkElement deletedNetworkElement)
         {
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.VERBOSE, "Element {0} deleted.", ((IAddressedElement)deletedNetworkElement).GetElementAddress());
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Debug, "Element {0} deleted.", ((IAddressedElement)deletedNetworkElement).GetElementAddress());
             IElement networkElement = deletedNetworkElement as IElement;
             networkElement.RemoveDataFromSnmpAgent();
             this.RemoveCounters(networkElement);
         }
         private void ModelNotifier_ElementNameChangedEvent(Common.Address address, string newName)
         {
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.VERBOSE, "Element {0} name changed to {1}.", address, newName);
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Debug, "Element {0} name changed to {1}.", address, newName);
             MethodResult result = new MethodResult();
             INode networkElement = Root.GetElement<INode>(address, ref result);
 
@@ -776,7 +776,7 @@ namespace BELROBEX.SNMPNorthbound
         }
         private void ModelNotifier_ConfiguredPropertyChangeEvent(Common.Address address, Common.PropertyData data)
         {
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.VERBOSE, "OnPropertyChanged.ModelNotifier_Configured: Address={0}, PropName={1}, Value={2}", address, data.PropertyName, data.GetValue());
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Debug, "OnPropertyChanged.ModelNotifier_Configured: Address={0}, PropName={1}, Value={2}", address, data.PropertyName, data.GetValue());
             Common.MethodResult result = new Common.MethodResult();
             if (data.PropertyName == typeof(AlarmStateProperty).Name)
             {
@@ -805,7 +805,7 @@ namespace BELROBEX.SNMPNorthbound
         }
         private void NetworkMonitor_AlarmStateChangedEvent(Address address, PropertyData data)
         {
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.VERBOSE, "Link {0} state changed, Value={1}", address, data.GetValue());
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Debug, "Link {0} state changed, Value={1}", address, data.GetValue());
             if (links.ContainsKey(address))
             {
                 links[address].AlarmState = (AlarmStateProperty.Values)data.GetValue();
@@ -813,7 +813,7 @@ namespace BELROBEX.SNMPNorthbound
         }
         private void NetworkMonitor_AlarmSeverityChangedEvent(Address address, AlarmSeverity severity)
         {
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.VERBOSE, "Element {0} state changed, Value={1}", address, severity);
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Debug, "Element {0} state changed, Value={1}", address, severity);
             if (address.AddressType == AddressType.SERVICE)
             {
                 if (services.ContainsKey(address))
@@ -831,7 +831,7 @@ namespace BELROBEX.SNMPNorthbound
         }
         private void NetworkMonitor_LinkDeletedEvent(LinkAddress linkAddress)
         {
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.VERBOSE, "Link {0} deleted.", linkAddress);
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Debug, "Link {0} deleted.", linkAddress);
 
             if (this.links.ContainsKey(linkAddress))
             {
@@ -843,7 +843,7 @@ namespace BELROBEX.SNMPNorthbound
         {
             MethodResult result = new MethodResult();
 
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.VERBOSE, "Searching for linkdata with address {0}",
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Debug, "Searching for linkdata with address {0}",
                 receivedLinkData?.LinkAddress);
             var linkData = new LinkData();
 
@@ -861,7 +861,7 @@ namespace BELROBEX.SNMPNorthbound
             }
             linkData.LinkAddress = receivedLinkData.LinkAddress;
 
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.VERBOSE, "Link {0} added.", linkData.LinkAddress);
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Debug, "Link {0} added.", linkData.LinkAddress);
 
             var link = AddNewLink(linkData, ref result);
 
@@ -876,7 +876,7 @@ namespace BELROBEX.SNMPNorthbound
         }
         private void AlarmServer_AlarmChangesEvent(WCFAlarmServerClient sender, List<AlarmCallback> callbacks)
         {
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.VERBOSE, $"Alarms changes : #{callbacks.Count}.");
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Debug, $"Alarms changes : #{callbacks.Count}.");
             List<ulong> createdIds = new List<ulong>();
             List<ulong> changedIds = new List<ulong>();
             MethodResult result;
@@ -930,12 +930,12 @@ namespace BELROBEX.SNMPNorthbound
                             }
                             else
                             {
-                                Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, $"Could not find alarmId {alarmData.AlarmId} in alarmserverId {sender.AlarmServerId} in the current alarms. Alarmcode {alarmData.AlarmCode}, {alarmData.Text}");
+                                Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, $"Could not find alarmId {alarmData.AlarmId} in alarmserverId {sender.AlarmServerId} in the current alarms. Alarmcode {alarmData.AlarmCode}, {alarmData.Text}");
                             }
                         }
                         else
                         {
-                            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, $"Could not find alarmserverId {sender.AlarmServerId} in the current alarms");
+                            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, $"Could not find alarmserverId {sender.AlarmServerId} in the current alarms");
                         }
                     }
                 }
@@ -943,7 +943,7 @@ namespace BELROBEX.SNMPNorthbound
         }
         private void NetworkConfigurator_ElementAddedEvent(Address address)
         {
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.VERBOSE, "NC element {0} added.", address);
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Debug, "NC element {0} added.", address);
             MethodResult result;
             if (address.AddressType == AddressType.SERVICE)
             {
@@ -955,7 +955,7 @@ namespace BELROBEX.SNMPNorthbound
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.ERROR, "Did not find the basic info for service on address. ", address);
+                    Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Error, "Did not find the basic info for service on address. ", address);
                 }
             }
             else if (address.AddressType == AddressType.CONNECTION)
@@ -967,13 +967,13 @@ namespace BELROBEX.SNMPNorthbound
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.ERROR, "Did not find the basic info for connection on address. ", address);
+                    Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Error, "Did not find the basic info for connection on address. ", address);
                 }
             }
         }
         private void NetworkConfigurator_ElementDeletedEvent(Address address)
         {
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.VERBOSE, "NC element {0} deleted.", address);
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Debug, "NC element {0} deleted.", address);
 
             if (address.AddressType == AddressType.SERVICE)
             {
@@ -997,7 +997,7 @@ namespace BELROBEX.SNMPNorthbound
 
         private void NetworkConfigurator_ConnectionUpdatedEvent(Address address)
         {
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.VERBOSE, $"Connection updated {address}");
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Debug, $"Connection updated {address}");
 
             var connectionAddress = this.connections.Keys.FirstOrDefault(x => x.Id == address.Id);
             if (connectionAddress != null)
@@ -1012,7 +1012,7 @@ namespace BELROBEX.SNMPNorthbound
 
         private void NetworkConfigurator_ServiceUpdatedEvent(Address address)
         {
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.VERBOSE, $"Service updated {address}");
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Debug, $"Service updated {address}");
 
             var serviceAddress = this.services.Keys.FirstOrDefault(x => x.Id == address.Id);
             if (serviceAddress != null)
@@ -1027,7 +1027,7 @@ namespace BELROBEX.SNMPNorthbound
 
         private void NetworkConfigurator_ElementAddressChangedEvent(Address address)
         {
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.VERBOSE, $"Link updated {address}");
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Debug, $"Link updated {address}");
             ILink link = null;
             this.links.TryGetValue(address, out link);
             if (link != null)
@@ -1041,7 +1041,7 @@ namespace BELROBEX.SNMPNorthbound
 
         public override void Subscribe(Common.NotificationProfile profile, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "Subscribe({0} profile)", profile);
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "Subscribe({0} profile)", profile);
             Stopwatch watch = Stopwatch.StartNew();
             result = MethodResult.OK;
 
@@ -1055,11 +1055,11 @@ namespace BELROBEX.SNMPNorthbound
             }
 
             watch.Stop();
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "Subscribe finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "Subscribe finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
         }
         public override void Unsubscribe(Common.NotificationProfile profile, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "Unsubscribe({0} profile)", profile);
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "Unsubscribe({0} profile)", profile);
             Stopwatch watch = Stopwatch.StartNew();
             result = MethodResult.OK;
 
@@ -1073,11 +1073,11 @@ namespace BELROBEX.SNMPNorthbound
             }
 
             watch.Stop();
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "Unsubscribe finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "Unsubscribe finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
         }
         public override List<CounterData> GetAllCounters(Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "GetAllCounters()");
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "GetAllCounters()");
             Stopwatch watch = Stopwatch.StartNew();
             result = MethodResult.OK;
             var counters = new List<CounterData>();
@@ -1098,12 +1098,12 @@ namespace BELROBEX.SNMPNorthbound
             }
 
             watch.Stop();
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "GetAllCounters finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "GetAllCounters finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
             return counters;
         }
         public override void AddCounters(List<CounterData> counters, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "AddCounters({0} elements)", counters.Count);
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "AddCounters({0} elements)", counters.Count);
             Stopwatch watch = Stopwatch.StartNew();
             result = MethodResult.OK;
 
@@ -1145,11 +1145,11 @@ namespace BELROBEX.SNMPNorthbound
             }
 
             watch.Stop();
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "AddCounters finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "AddCounters finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
         }
         public override void RemoveCounters(List<CounterData> counters, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "RemoveCounters({0} elements)", counters.Count);
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "RemoveCounters({0} elements)", counters.Count);
             Stopwatch watch = Stopwatch.StartNew();
             result = MethodResult.OK;
 
@@ -1187,7 +1187,7 @@ namespace BELROBEX.SNMPNorthbound
             }
 
             watch.Stop();
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "RemoveCounters finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "RemoveCounters finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
         }
         public override void Ping(Guid guid, out MethodResult result)
         {
@@ -1210,7 +1210,7 @@ namespace BELROBEX.SNMPNorthbound
                         }
                         catch (Exception e)
                         {
-                            Logging.Write(KnownTracer.COMMON, TracingLevel.ERROR, "PingCallback failed {0}",
+                            Logging.Write(KnownTracer.Common, TracingLevel.Error, "PingCallback failed {0}",
                                 e.ToString());
                             result.AddErrorCode(new Common.WCFMethodResult(Common.WCFErrorCode.NoCallback));
                         }
@@ -1224,10 +1224,10 @@ namespace BELROBEX.SNMPNorthbound
         }
         public override void Stop(out MethodResult result)
         {
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "Disposing");
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "Disposing");
             result = MethodResult.OK;
             this.Dispose();
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "Disposed");
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "Disposed");
         }
         public override void UpdateComponentSetting(string settingKey, string value, out MethodResult result)
         {
@@ -1315,17 +1315,17 @@ namespace BELROBEX.SNMPNorthbound
             {
                 if (pingResult.Contains(Common.ErrorCode.ErrorDomain.ECF_WCF, (int)Common.WCFErrorCode.NoCallback))
                 {
-                    Logging.Write(Common.KnownTracer.COMMON, Common.TracingLevel.ERROR, "Callback {0} => NM failed", serverName);
+                    Logging.Write(Common.KnownTracer.Common, Common.TracingLevel.Error, "Callback {0} => NM failed", serverName);
                 }
                 else
                 {
-                    Logging.Write(Common.KnownTracer.COMMON, Common.TracingLevel.ERROR, "Communication NM => {0} failed", serverName);
+                    Logging.Write(Common.KnownTracer.Common, Common.TracingLevel.Error, "Communication NM => {0} failed", serverName);
                 }
                 pingResult.Clear();
                 server.Ping(this.guid, out pingResult);
                 if (pingResult.Success)
                 {
-                    Logging.Write(Common.KnownTracer.COMMON, Common.TracingLevel.ERROR, "Restored communication NM => {0}", serverName);
+                    Logging.Write(Common.KnownTracer.Common, Common.TracingLevel.Error, "Restored communication NM => {0}", serverName);
                 }
                 else
                 {
@@ -1334,12 +1334,12 @@ namespace BELROBEX.SNMPNorthbound
             }
             else
             {
-                Logging.Write(Common.KnownTracer.COMMON, Common.TracingLevel.VERBOSE, "Communication NM => {0} OK", serverName);
+                Logging.Write(Common.KnownTracer.Common, Common.TracingLevel.Debug, "Communication NM => {0} OK", serverName);
             }
         }
         public override string Trace(string tracer, string parameters)
         {
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "Trace({0}, {1})", tracer, parameters);
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "Trace({0}, {1})", tracer, parameters);
             Stopwatch watch = Stopwatch.StartNew();
 
             string result;
@@ -1352,7 +1352,7 @@ namespace BELROBEX.SNMPNorthbound
                 result = e.ToString();
             }
             watch.Stop();
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.INFORMATION, "Trace() -> {0}. Time = {1}", result, watch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "Trace() -> {0}. Time = {1}", result, watch.ElapsedMilliseconds);
 
             return result;
         }
@@ -1409,7 +1409,7 @@ namespace BELROBEX.SNMPNorthbound
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.ERROR, "Exception while changing {0} to {1} : {2}",
+                Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Error, "Exception while changing {0} to {1} : {2}",
                     valueKey, data, e.ToString());
             }
 
@@ -1490,7 +1490,7 @@ namespace BELROBEX.SNMPNorthbound
                     return this.snmpAgent.Variables[columnName + "." + identifier];
                 }
             }
-            Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.ERROR,
+            Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Error,
                 "Could not find variable " + columnName + "." + identifier + ". Was looking for mibtableName " + mibTableName + " and column "
                 + mibIdColumnName + " with identifier " + identifier);
 
@@ -1500,7 +1500,7 @@ namespace BELROBEX.SNMPNorthbound
         {
             if (this.started)
             {
-                Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.VERBOSE, "Send trap " + trapName);
+                Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Debug, "Send trap " + trapName);
                 MibNode node = this.snmpAgent.Mib[trapName];
                 Trap2Message trap = new Trap2Message(node.Oid, node.Description, this.snmpAgent.SysUpTime);
 
@@ -1571,7 +1571,7 @@ namespace BELROBEX.SNMPNorthbound
                 this.SubscribeAddress(linkData.LinkAddress, ref result);
                 if (!result.Success)
                 {
-                    Logging.Write(Common.KnownTracer.SNMPNORTHBOUND, Common.TracingLevel.ERROR,
+                    Logging.Write(Common.KnownTracer.SNMPNorthbound, Common.TracingLevel.Error,
                     $"Could not not subscribe address of link {linkData?.LinkAddress}");
                 }
             }
@@ -1630,14 +1630,14 @@ namespace BELROBEX.SNMPNorthbound
         {
             if (string.IsNullOrEmpty(tableName))
             {
-                Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.ERROR, "Cannot find an OID for a empty tableName.");
+                Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Error, "Cannot find an OID for a empty tableName.");
                 throw new ArgumentException("tablename does not exists", nameof(tableName));
             }
 
             var mibNodes = snmpAgent.GetMibTableColumns(tableName);
             if (mibNodes.Length == 0)
             {
-                Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.ERROR, "Table " + tableName + " does not contain any columns");
+                Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Error, "Table " + tableName + " does not contain any columns");
                 return string.Empty;
             }
             return mibNodes.FirstOrDefault(x => x.Name == columnName)?.Oid ?? string.Empty;
@@ -1663,7 +1663,7 @@ namespace BELROBEX.SNMPNorthbound
                 this.RemoveCounters(counters, null, out removeResult);
                 if (!removeResult.Success)
                 {
-                    Logging.Write(KnownTracer.SNMPNORTHBOUND, TracingLevel.ERROR, $"Could not remove all counters from element {element}", removeResult);
+                    Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Error, $"Could not remove all counters from element {element}", removeResult);
                 }
             }
         }

@@ -61,23 +61,23 @@ namespace BELROBEX.BootDaemon
                 // index zero.
                 args = args.Except(new[] { ss }).ToArray();
 
-                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Info, "Manual start process: {0}", ProcessHelper.ManualStartProcessName);
+                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Manual start process: {0}", ProcessHelper.ManualStartProcessName);
             }
 
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Info, "Hosting agent");
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Hosting agent");
 
             bd = new BootDaemon();
             daemonHost = DaemonHelper.HostDaemon(bd);
 
             if (AppConfig.Load().GetAppSetting("HostMaster") == "True")
             {
-                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Info, "Hosting master");
+                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Hosting master");
 
                 mbd = new MasterBootDaemon();
                 masterHost = DaemonHelper.HostDaemon(mbd);
             }
 
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Info, "Ready!");
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Ready!");
 
             // A single "START" argument (any case) uses the configured database settings; two or
             // more arguments give server and file, and a third and fourth give user and password.
@@ -85,7 +85,7 @@ namespace BELROBEX.BootDaemon
             {
                 DbSettings dbSettings = Utils.DB_SETTINGS;
 
-                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Info, "Starting with config settings: database {0}\\{1}", dbSettings.DatabaseServer, dbSettings.DatabaseFile);
+                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Starting with config settings: database {0}\\{1}", dbSettings.DatabaseServer, dbSettings.DatabaseFile);
 
                 ((WCFMasterBootDaemonServer)mbd).Initialize(dbSettings, true, out ret);
             }
@@ -109,14 +109,14 @@ namespace BELROBEX.BootDaemon
                     dbSettings.Password = args[3];
                 }
 
-                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Info, "Starting with config settings: database {0}\\{1}", dbSettings.DatabaseServer, dbSettings.DatabaseFile);
+                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Starting with config settings: database {0}\\{1}", dbSettings.DatabaseServer, dbSettings.DatabaseFile);
 
                 ((WCFMasterBootDaemonServer)mbd).Initialize(dbSettings, true, out ret);
             }
 
             t.Stop();
 
-            Logging.Write(KnownTracer.General, TracingLevel.Info, "Bootdeamon started in {0}ms.", t.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Bootdeamon started in {0}ms.", t.ElapsedMilliseconds);
 
             // Keeps the process and its hosted services alive; it ends only through InputHandler
             // or process termination.
@@ -129,7 +129,7 @@ namespace BELROBEX.BootDaemon
         
         public static void InputHandler(BELROBEX.Common.ConsoleCtrl.ConsoleEvent consoleEvent)
         {
-            Logging.Write(KnownTracer.General, TracingLevel.Info, "Startup Agent stopped with Event: {0}", consoleEvent);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Startup Agent stopped with Event: {0}", consoleEvent);
 
             // The log is flushed first so the stop event is written even if disposal or closing
             // fails.
@@ -151,7 +151,7 @@ namespace BELROBEX.BootDaemon
 
         private static void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
-            Logging.Write(KnownTracer.General, TracingLevel.Error,"Unhandled exception : {0} {1}", (e.ExceptionObject as Exception).Message, (e.ExceptionObject as Exception).StackTrace);
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error,"Unhandled exception : {0} {1}", (e.ExceptionObject as Exception).Message, (e.ExceptionObject as Exception).StackTrace);
             // Flushing here keeps the entry in case the process terminates after this handler
             // returns.
             Logging.Flush();

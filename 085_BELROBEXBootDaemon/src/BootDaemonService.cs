@@ -40,7 +40,7 @@ namespace BELROBEX.BootDaemon
                 // resolve against the executable's folder. AppCommon.Initialize runs before this
                 // change.
                 Directory.SetCurrentDirectory(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location));
-                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Default, "Hosting agent");
+                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Hosting agent");
                 
                 bd = new BootDaemon();
                 daemonHost = DaemonHelper.HostDaemon(bd);
@@ -49,17 +49,17 @@ namespace BELROBEX.BootDaemon
                 // Only the exact, case-sensitive string "True" hosts the master.
                 if (appCfg.GetAppSetting("HostMaster") == "True")
                 {
-                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.Default, "Hosting master");
+                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Hosting master");
                     mbd = new MasterBootDaemon();
                     masterHost = DaemonHelper.HostDaemon(mbd);
                 }
-                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Default, "BootDaemon service started");
+                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "BootDaemon service started");
             }
             catch (Exception ex)
             {
                 // The exception is logged and swallowed, so the service still reports as started
                 // and OnStop must cope with unset fields.
-                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Default, "BootDaemon service exception while starting : {0}", ex.ToString());
+                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "BootDaemon service exception while starting : {0}", ex.ToString());
             }
         }
 
@@ -88,7 +88,7 @@ namespace BELROBEX.BootDaemon
             }
 
           
-            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Default, "BootDaemon service stopped");
+            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "BootDaemon service stopped");
         }
 
 

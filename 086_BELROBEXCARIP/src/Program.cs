@@ -26,7 +26,7 @@ namespace BELROBEX.CARIP
             host = ServiceHostHelper.Create(carip);
             host.Open();
 
-            Logging.Write(KnownTracer.KNOWN_CARIP, TracingLevel.INFORMATION, "CARIP started.");
+            Logging.Write(KnownTracer.CARIP, TracingLevel.Information, "CARIP started.");
 
             // Polls every 5 seconds, so the "stopped" log can trail disposal by up to that long.
             while (!carip.IsDisposed)
@@ -34,17 +34,17 @@ namespace BELROBEX.CARIP
                 Thread.Sleep(5000);
             }
 
-            Logging.Write(KnownTracer.KNOWN_CARIP, TracingLevel.INFORMATION, "CARIP stopped.");
+            Logging.Write(KnownTracer.CARIP, TracingLevel.Information, "CARIP stopped.");
         }
 
         private static void CurrentDomainOnUnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
-            Logging.Write(KnownTracer.UNHANDLED_EXCEPTION, TracingLevel.ERROR, e.ExceptionObject.ToString());
+            Logging.Write(KnownTracer.CARIP, TracingLevel.Error, e.ExceptionObject.ToString());
         }
 
         public static void InputHandler(ConsoleCtrl.ConsoleEvent consoleEvent)
         {
-            Logging.Write(KnownTracer.KNOWN_CARIP, TracingLevel.INFORMATION, "CARIP stopped with Event: {0}", consoleEvent);
+            Logging.Write(KnownTracer.CARIP, TracingLevel.Information, "CARIP stopped with Event: {0}", consoleEvent);
             Logging.Flush();
 
             // Either field is still null if the event arrives before startup has assigned it.
@@ -64,7 +64,7 @@ namespace BELROBEX.CARIP
 
         private static void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
-            Logging.Write(KnownTracer.KNOWN_CARIP, TracingLevel.ERROR, "Unhandled exception : {0} {1}", (e.ExceptionObject as Exception).Message, (e.ExceptionObject as Exception).StackTrace);
+            Logging.Write(KnownTracer.CARIP, TracingLevel.Error, "Unhandled exception : {0} {1}", (e.ExceptionObject as Exception).Message, (e.ExceptionObject as Exception).StackTrace);
             Logging.Flush();
         }
     }

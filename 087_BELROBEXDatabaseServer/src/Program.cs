@@ -42,14 +42,14 @@ namespace BELROBEX.DatabaseServer
             host = ServiceHostHelper.Create(databaseServer);
             host.Open();
             sp.Stop();
-            Logging.Write(KnownTracer.DatabaseServer, TracingLevel.TL1, "DatabaseServer started in {0}ms.", sp.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.DatabaseServer, TracingLevel.Information, "DatabaseServer started in {0}ms.", sp.ElapsedMilliseconds);
 
             sp.Restart();
             licenseManager = new LicenseManager.LicenseManager("");
             hostLicenseManager = ServiceHostHelper.Create(licenseManager);
             hostLicenseManager.Open();
             sp.Stop();
-            Logging.Write(KnownTracer.DatabaseServer, TracingLevel.TL1, "License manager started in {0}ms.", sp.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.DatabaseServer, TracingLevel.Information, "License manager started in {0}ms.", sp.ElapsedMilliseconds);
 
             // Polls every 5 seconds instead of blocking, so shutdown is noticed up to 5 seconds
             // late; the loop ends only when both services are disposed.
@@ -58,7 +58,7 @@ namespace BELROBEX.DatabaseServer
                 Thread.Sleep(5000);
             }
 
-            Logging.Write(KnownTracer.DatabaseServer, TracingLevel.TL1, "DatabaseServer and LicenseManager stopped.");
+            Logging.Write(KnownTracer.DatabaseServer, TracingLevel.Information, "DatabaseServer and LicenseManager stopped.");
         }
 
         /// <summary>
@@ -67,8 +67,8 @@ namespace BELROBEX.DatabaseServer
         /// </summary>
         public static void InputHandler(ConsoleCtrl.ConsoleEvent consoleEvent)
         {
-            Logging.Write(KnownTracer.DatabaseServer, TracingLevel.TL1, "DatabaseServer stopped with Event: {0}", consoleEvent);
-            Logging.Write(KnownTracer.DatabaseServer, TracingLevel.TL1, "LicenseManager stopped with Event: {0}", consoleEvent);
+            Logging.Write(KnownTracer.DatabaseServer, TracingLevel.Information, "DatabaseServer stopped with Event: {0}", consoleEvent);
+            Logging.Write(KnownTracer.DatabaseServer, TracingLevel.Information, "LicenseManager stopped with Event: {0}", consoleEvent);
             // Flushed first, because Environment.Exit below may cut off buffered log output.
             Logging.Flush();
             if (host != null)
@@ -96,7 +96,7 @@ namespace BELROBEX.DatabaseServer
         {
             // Message is read through an "as Exception" cast, which yields null for thrown objects
             // that are not Exceptions.
-            Logging.Write(KnownTracer.DatabaseServer, TracingLevel.TL3, "Unhandled exception : {0} {1}", (e.ExceptionObject as Exception).Message, (e.ExceptionObject as Exception).StackTrace);
+            Logging.Write(KnownTracer.DatabaseServer, TracingLevel.Error, "Unhandled exception : {0} {1}", (e.ExceptionObject as Exception).Message, (e.ExceptionObject as Exception).StackTrace);
             Logging.Flush();
         }
     }

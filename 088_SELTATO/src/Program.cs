@@ -23,7 +23,7 @@ namespace SELTATO
 
       SetProcessorAffinity();
 
-      Logging.Write(KnownTracer.General, TracingLevel.Verbose, "Starting FTP server");
+      Logging.Write(KnownTracer.FtpServer, TracingLevel.Debug, "Starting FTP server");
 
       BELROBEX.FtpServer.FtpServer iFTPServer = new FtpServer();
 
@@ -79,14 +79,14 @@ namespace SELTATO
       {
         // Elapsed time covers everything from the start of Main through opening the host.
         iStopwatch.Stop();
-        Logging.Write(KnownTracer.General, TracingLevel.Verbose, "FTP Server started in {0}ms.", iStopwatch.ElapsedMilliseconds);
+        Logging.Write(KnownTracer.FtpServer, TracingLevel.Debug, "FTP Server started in {0}ms.", iStopwatch.ElapsedMilliseconds);
       }
 
       // Runs a message loop with no form, so Main blocks here; shutdown comes through InputHandler
       // calling Environment.Exit, so the log line after this is reached only if the loop exits
       // some other way.
       System.Windows.Forms.Application.Run();
-      Logging.Write(KnownTracer.General, TracingLevel.Verbose, "FTP Server stopped.");
+      Logging.Write(KnownTracer.FtpServer, TracingLevel.Debug, "FTP Server stopped.");
     }
 
     private static void SetProcessorAffinity()
@@ -108,13 +108,13 @@ namespace SELTATO
       }
       catch (Exception ex)
       {
-        Logging.Write(KnownTracer.General, TracingLevel.Error, "General exception setting processor affinity: {0}", ex.ToString());
+        Logging.Write(KnownTracer.FtpServer, TracingLevel.Error, "General exception setting processor affinity: {0}", ex.ToString());
       }
     }
 
     public static void InputHandler(BELROBEX.Common.ConsoleCtrl.ConsoleEvent consoleEvent)
     {
-      Logging.Write(KnownTracer.General, TracingLevel.Verbose, "FTP Server stopped with Event: {0}", consoleEvent);
+      Logging.Write(KnownTracer.FtpServer, TracingLevel.Debug, "FTP Server stopped with Event: {0}", consoleEvent);
 
       // Flush before Exit, because Environment.Exit ends the process and buffered log entries
       // would otherwise be lost.
@@ -125,7 +125,7 @@ namespace SELTATO
     private static void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
     {
       // Assumes ExceptionObject is an Exception; for any other thrown object the cast yields null.
-      Logging.Write(KnownTracer.General, TracingLevel.Error, "Unhandled exception : {0} {1}", (e.ExceptionObject as Exception).Message, (e.ExceptionObject as Exception).StackTrace);
+      Logging.Write(KnownTracer.FtpServer, TracingLevel.Error, "Unhandled exception : {0} {1}", (e.ExceptionObject as Exception).Message, (e.ExceptionObject as Exception).StackTrace);
       Logging.Flush();
     }
   }

@@ -26,20 +26,20 @@ namespace BELROBEX
             hostLog = ServiceHostHelper.Create(logServer);
             hostLog.Open();
             stopwatch.Stop();
-            BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.VMSInternal, BELROBEX.Common.TracingLevel.INFO, "Logserver started in {0}ms.", new object[] { stopwatch.ElapsedMilliseconds });
+            BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Logging, BELROBEX.Common.TracingLevel.Information, "Logserver started in {0}ms.", new object[] { stopwatch.ElapsedMilliseconds });
             stopwatch.Restart();
             alarmServer = new BELROBEX.LogServer.AlarmServer();
             hostAlarm = ServiceHostHelper.Create(alarmServer);
             hostAlarm.Open();
             stopwatch.Stop();
-            BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.VMSInternal, BELROBEX.Common.TracingLevel.INFO, "Alarmserver started in {0}ms.", new object[] { stopwatch.ElapsedMilliseconds });
+            BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Logging, BELROBEX.Common.TracingLevel.Information, "Alarmserver started in {0}ms.", new object[] { stopwatch.ElapsedMilliseconds });
             // Main returns only after both servers report IsDisposed, checked every 5000 ms;
             // disposal happens outside Main.
             while (!(logServer.IsDisposed && alarmServer.IsDisposed))
             {
                 Thread.Sleep(0x1388);
             }
-            BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.VMSInternal, BELROBEX.Common.TracingLevel.INFO, "LogServer and Alarmserver stoppped.");
+            BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Logging, BELROBEX.Common.TracingLevel.Information, "LogServer and Alarmserver stoppped.");
         }
 
         private static void HostClosed(IAsyncResult ar)
@@ -60,7 +60,7 @@ namespace BELROBEX
         {
             // Assumes ExceptionObject is an Exception; a non-Exception object makes the cast null
             // and this line throws.
-            BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.VMSInternal, BELROBEX.Common.TracingLevel.ERR, "Unhandled exception : {0} {1}", new object[] { (e.ExceptionObject as Exception).Message, (e.ExceptionObject as Exception).StackTrace });
+            BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Logging, BELROBEX.Common.TracingLevel.Error, "Unhandled exception : {0} {1}", new object[] { (e.ExceptionObject as Exception).Message, (e.ExceptionObject as Exception).StackTrace });
             // Flushes here because the process may end right after this handler returns.
             BELROBEX.Common.Logging.Flush();
 
@@ -68,8 +68,8 @@ namespace BELROBEX
 
         public static void InputHandler(BELROBEX.Common.ConsoleCtrl.ConsoleEvent consoleEvent)
         {
-            Common.Logging.Write(BELROBEX.Common.KnownTracer.VMSInternal, BELROBEX.Common.TracingLevel.INFO, "LogServer stopped with Event: {0}", new object[] { consoleEvent });
-            Common.Logging.Write(BELROBEX.Common.KnownTracer.VMSInternal, BELROBEX.Common.TracingLevel.INFO, "AlarmServer stopped with Event: {0}", new object[] { consoleEvent });
+            Common.Logging.Write(BELROBEX.Common.KnownTracer.Logging, BELROBEX.Common.TracingLevel.Information, "LogServer stopped with Event: {0}", new object[] { consoleEvent });
+            Common.Logging.Write(BELROBEX.Common.KnownTracer.Logging, BELROBEX.Common.TracingLevel.Information, "AlarmServer stopped with Event: {0}", new object[] { consoleEvent });
             Common.Logging.Flush();
 
             if (hostLog != null)

@@ -54,12 +54,12 @@ namespace MIMENIX
                 networkMonitor.NetworkConfiguratorStarted(cookie, out result);
                 if (!result.Success)
                 {
-                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Info, "Failed to notify network monitor that this networkconfigurator is started.");
+                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Failed to notify network monitor that this networkconfigurator is started.");
                 }
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Info, "NetworkConfigurator started in {0}ms.", stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NetworkConfigurator started in {0}ms.", stopwatch.ElapsedMilliseconds);
             // Polls every 5 seconds, so the "stopped" log can come up to 5s after the configurator
             // is disposed; a console control event never reaches this point because its handler
             // exits the process.
@@ -67,7 +67,7 @@ namespace MIMENIX
             {
                 Thread.Sleep(5000);
             }
-            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Info, "NetworkConfigurator stopped.");
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NetworkConfigurator stopped.");
 
         }
 
@@ -84,7 +84,7 @@ namespace MIMENIX
 
         public static void InputHandler(ConsoleCtrl.ConsoleEvent consoleEvent)
         {
-            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Info, "NetworkConfigurator stopped with Event: {0}", consoleEvent);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NetworkConfigurator stopped with Event: {0}", consoleEvent);
             Logging.Flush();
             if (host != null)
             {

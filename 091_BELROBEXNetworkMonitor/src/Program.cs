@@ -42,7 +42,7 @@ namespace BELROBEX.NetworkMonitor
             host = ServiceHostHelper.Create(networkMonitor);
             host.Open();
             sw.Stop();
-            Logging.Write(KnownTracer.Application, TracingLevel.Info, "NetworkMonitor started in {0}ms.", sw.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.Application, TracingLevel.Information, "NetworkMonitor started in {0}ms.", sw.ElapsedMilliseconds);
 
             // Polls every five seconds, so shutdown can be noticed up to five seconds after
             // disposal.
@@ -51,12 +51,12 @@ namespace BELROBEX.NetworkMonitor
                 System.Threading.Thread.Sleep(5000);
             }
 
-            Logging.Write(KnownTracer.Application, TracingLevel.Info, "NetworkMonitor stopped.");
+            Logging.Write(KnownTracer.Application, TracingLevel.Information, "NetworkMonitor stopped.");
         }
 
         public static void InputHandler(ConsoleCtrl.ConsoleEvent consoleEvent)
         {
-            Logging.Write(KnownTracer.Application, TracingLevel.Info, "NetworkMonitor stopped with Event: {0}"
+            Logging.Write(KnownTracer.Application, TracingLevel.Information, "NetworkMonitor stopped with Event: {0}"
                             , consoleEvent);
             // Flushed before closing because Environment.Exit below ends the process without
             // returning to Main.
@@ -80,7 +80,7 @@ namespace BELROBEX.NetworkMonitor
         {
             Logging.Write(
                 KnownTracer.Application,
-                TracingLevel.Exception,
+                TracingLevel.Error,
                 "Unhandled exception : {0} {1}",
                 (e.ExceptionObject as Exception).Message,
                 (e.ExceptionObject as Exception).StackTrace);

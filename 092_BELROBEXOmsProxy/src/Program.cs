@@ -42,7 +42,7 @@ namespace BELROBEX.OmsProxy
                 {
                     message += argument + " ";
                 }
-                Logging.Write(KnownTracer.Main, TracingLevel.Fatal, "Invalid proxy configuration. Check database. Args = {0}", message);
+                Logging.Write(KnownTracer.OmsProxy, TracingLevel.Error, "Invalid proxy configuration. Check database. Args = {0}", message);
                 // Keeps the process alive briefly before returning, so the fatal log entry has
                 // time to be written.
                 System.Threading.Thread.Sleep(5000);
@@ -56,7 +56,7 @@ namespace BELROBEX.OmsProxy
 
             if (!status.Success)
             {
-                Logging.Write(KnownTracer.Main, TracingLevel.DTL, "OmsProxy stopped.");
+                Logging.Write(KnownTracer.OmsProxy, TracingLevel.Debug, "OmsProxy stopped.");
                 return;
             }
 
@@ -77,11 +77,11 @@ namespace BELROBEX.OmsProxy
             elementManagerProxy.InventoryManager.ElementManagerStarted(emComponentId, cookie, out status);
             if (!status.Success)
             {
-                Logging.Write(KnownTracer.Main, TracingLevel.DTL, "Failed to notify inventory manager that this OmsProxy is started.");
+                Logging.Write(KnownTracer.OmsProxy, TracingLevel.Debug, "Failed to notify inventory manager that this OmsProxy is started.");
             }
 
             sw.Stop();
-            Logging.Write(KnownTracer.Main, TracingLevel.DTL, "ElementManagerProxy started in {0}.", sw.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.OmsProxy, TracingLevel.Debug, "ElementManagerProxy started in {0}.", sw.ElapsedMilliseconds);
             // Restarted so the second timing covers only the network monitor setup.
             sw.Restart();
 
@@ -110,7 +110,7 @@ namespace BELROBEX.OmsProxy
             networkMonitorProxy.ElementManagerProxy = elementManagerProxy;
 
             sw.Stop();
-            Logging.Write(KnownTracer.Main, TracingLevel.DTL, "NetworkMonitorProxy started in {0}ms.", sw.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.OmsProxy, TracingLevel.Debug, "NetworkMonitorProxy started in {0}ms.", sw.ElapsedMilliseconds);
 
             // Runs until both proxies report disposed; the shown code disposes them only in the
             // console-close handler, which then exits the process, so this loop keeps the main
@@ -121,7 +121,7 @@ namespace BELROBEX.OmsProxy
                 System.Threading.Thread.Sleep(5000);
             }
 
-            Logging.Write(KnownTracer.Main, TracingLevel.DTL, "OmsProxy stopped.");
+            Logging.Write(KnownTracer.OmsProxy, TracingLevel.Debug, "OmsProxy stopped.");
         }
 
         private static IConfigDbAccess Database
@@ -135,7 +135,7 @@ namespace BELROBEX.OmsProxy
         /// <param name="consoleEvent">종료 사유</param>
         public static void InputHandler(ConsoleCtrl.ConsoleEvent consoleEvent)
         {
-            Logging.Write(KnownTracer.Main, TracingLevel.DTL, "OmsProxy stopped with Event: {0}", consoleEvent);
+            Logging.Write(KnownTracer.OmsProxy, TracingLevel.Debug, "OmsProxy stopped with Event: {0}", consoleEvent);
             Logging.Flush();
             if (host != null)
             {
@@ -157,7 +157,7 @@ namespace BELROBEX.OmsProxy
         {
             // Assumes ExceptionObject is an Exception; any other object makes the casts yield
             // null.
-            Logging.Write(KnownTracer.Main, TracingLevel.Fatal, "Unhandled exception : {0} {1}", (e.ExceptionObject as Exception).Message, (e.ExceptionObject as Exception).StackTrace);
+            Logging.Write(KnownTracer.OmsProxy, TracingLevel.Error, "Unhandled exception : {0} {1}", (e.ExceptionObject as Exception).Message, (e.ExceptionObject as Exception).StackTrace);
             Logging.Flush();
         }
     }

@@ -16,7 +16,7 @@ namespace ReportServer
 
         static void Main(string[] args)
         {
-            Logging.Write(KnownTracer.System, TracingLevel.OFF, "Starting ReportServer ...");
+            Logging.Write(KnownTracer.ReportServer, TracingLevel.Information, "Starting ReportServer ...");
             var sw = Stopwatch.StartNew();
 
             AppCommon.Initialize(true);
@@ -30,7 +30,7 @@ namespace ReportServer
             host.Open();
 
             sw.Stop();
-            Logging.Write(KnownTracer.System, TracingLevel.OFF,
+            Logging.Write(KnownTracer.ReportServer, TracingLevel.Information,
                 "ReportServer started in {0}ms.", sw.ElapsedMilliseconds);
 
             // The loop polls every 5 s and returns only once the engine reports itself disposed,
@@ -39,12 +39,12 @@ namespace ReportServer
             {
                 Thread.Sleep(5000);
             }
-            Logging.Write(KnownTracer.System, TracingLevel.OFF, "ReportServer stopped.");
+            Logging.Write(KnownTracer.ReportServer, TracingLevel.Information, "ReportServer stopped.");
         }
 
         static public void InputHandler(ConsoleCtrl.ConsoleEvent consoleEvent)
         {
-            Logging.Write(KnownTracer.System, TracingLevel.OFF, "ReportServer stopped with Event: {0}", consoleEvent);
+            Logging.Write(KnownTracer.ReportServer, TracingLevel.Information, "ReportServer stopped with Event: {0}", consoleEvent);
 
             // Fields may still be null if the console event arrives before startup assigns them.
             if (host != null)

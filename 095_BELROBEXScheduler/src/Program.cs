@@ -28,7 +28,7 @@ namespace BELROBEX.Scheduler
             host = ServiceHostHelper.Create(appSchedulerDaemon);
             host.Open();
             stopWatch.Stop();
-            Logging.Write(KnownTracer.APPSCHEDULER, TracingLevel.INFO, "AppScheduler started in {0}ms.", stopWatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.AppScheduler, TracingLevel.Information, "AppScheduler started in {0}ms.", stopWatch.ElapsedMilliseconds);
 
             // Polls every 5 seconds, so the "stopped" log can trail the daemon's disposal by up to
             // that long. Only this loop keeps the process alive after the host opens.
@@ -36,12 +36,12 @@ namespace BELROBEX.Scheduler
             {
                 Thread.Sleep(5000);
             }
-            Logging.Write(KnownTracer.APPSCHEDULER, TracingLevel.INFO, "AppScheduler stopped.");
+            Logging.Write(KnownTracer.AppScheduler, TracingLevel.Information, "AppScheduler stopped.");
         }
 
         public static void InputHandler(ConsoleCtrl.ConsoleEvent consoleEvent)
         {
-            Logging.Write(KnownTracer.APPSCHEDULER, TracingLevel.INFO, "AppSchedulerDaemon stopped with Event: {0}", consoleEvent);
+            Logging.Write(KnownTracer.AppScheduler, TracingLevel.Information, "AppSchedulerDaemon stopped with Event: {0}", consoleEvent);
             // Flushes before closing, because Environment.Exit below ends the process and
             // unflushed log entries would be lost.
             Logging.Flush();
@@ -58,7 +58,7 @@ namespace BELROBEX.Scheduler
         /// </summary>
         private static void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
-            Logging.Write(KnownTracer.APPSCHEDULER, TracingLevel.HIGH, "Unhandled exception : {0} {1}", (e.ExceptionObject as Exception).Message, (e.ExceptionObject as Exception).StackTrace);
+            Logging.Write(KnownTracer.AppScheduler, TracingLevel.Error, "Unhandled exception : {0} {1}", (e.ExceptionObject as Exception).Message, (e.ExceptionObject as Exception).StackTrace);
             Logging.Flush();
         }
 

@@ -62,7 +62,7 @@ namespace TXCare_Script
                 // WriteLine("b") logs "ab".
                 BELROBEX.Common.Logging.Write(
                     BELROBEX.Common.KnownTracer.Application,
-                    BELROBEX.Common.TracingLevel.Info,
+                    BELROBEX.Common.TracingLevel.Information,
                     buffer + value);
 
                 buffer.Clear();

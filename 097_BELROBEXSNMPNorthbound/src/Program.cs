@@ -32,7 +32,7 @@ namespace BELROBEX.SNMPNorthbound
           host.Open();
           // End of catching starting timing
           stopwatchStarting.Stop();
-          Logging.Write(KnownTracer.Application, TracingLevel.INFO, "SNMPNorthbound started in {0}ms.", stopwatchStarting.ElapsedMilliseconds);
+          Logging.Write(KnownTracer.Application, TracingLevel.Information, "SNMPNorthbound started in {0}ms.", stopwatchStarting.ElapsedMilliseconds);
           
           // Keeps the main thread alive. Returns only once the service is disposed, so noticing
           // the stop can take up to 5 seconds.
@@ -41,17 +41,17 @@ namespace BELROBEX.SNMPNorthbound
               Thread.Sleep(5000);
             }
           
-          Logging.Write(KnownTracer.Application, TracingLevel.INFO, "SNMPNorthbound stopped.");
+          Logging.Write(KnownTracer.Application, TracingLevel.Information, "SNMPNorthbound stopped.");
         }
 
         private static void CurrentDomainOnUnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
-          Logging.Write(KnownTracer.ApplicationFatal, TracingLevel.FATAL, e.ExceptionObject.ToString());
+          Logging.Write(KnownTracer.Application, TracingLevel.Error, e.ExceptionObject.ToString());
         }
 
         public static void InputHandler(ConsoleCtrl.ConsoleEvent consoleEvent)
         {
-          Logging.Write(KnownTracer.Application, TracingLevel.INFO, "SNMPNorthbound stopped with Event: {0}", consoleEvent);
+          Logging.Write(KnownTracer.Application, TracingLevel.Information, "SNMPNorthbound stopped with Event: {0}", consoleEvent);
           // Flushed first because Environment.Exit ends the process.
           Logging.Flush();
           if (host != null)
@@ -69,7 +69,7 @@ namespace BELROBEX.SNMPNorthbound
 
         private static void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
-          Logging.Write(KnownTracer.Application, TracingLevel.FATAL, "Unhandled exception : {0} {1}", (e.ExceptionObject as Exception).Message, (e.ExceptionObject as Exception).StackTrace);
+          Logging.Write(KnownTracer.Application, TracingLevel.Error, "Unhandled exception : {0} {1}", (e.ExceptionObject as Exception).Message, (e.ExceptionObject as Exception).StackTrace);
           // Flushed because the process ends after an unhandled exception.
           Logging.Flush();
         }

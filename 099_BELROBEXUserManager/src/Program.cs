@@ -33,7 +33,7 @@ namespace BELROBEX.UserManager
 
             sw.Stop();
             Logging.Write(KnownTracer.UserManager,
-                           BELROBEX.Common.TracingLevel.Info,
+                           BELROBEX.Common.TracingLevel.Information,
                           "UserManager server started in {0}ms.", sw.ElapsedMilliseconds);
 
             // Main returns only once userManager disposes itself, noticed up to five seconds late.
@@ -42,14 +42,14 @@ namespace BELROBEX.UserManager
                 Thread.Sleep(5000);
             }
             Logging.Write(KnownTracer.UserManager,
-                           BELROBEX.Common.TracingLevel.Info,
+                           BELROBEX.Common.TracingLevel.Information,
                           "UserManager stopped.");
         }
 
         public static void InputHandler(ConsoleCtrl.ConsoleEvent consoleEvent)
         {
             Logging.Write(KnownTracer.UserManager,
-                           BELROBEX.Common.TracingLevel.Info,
+                           BELROBEX.Common.TracingLevel.Information,
                           "UserManager stopped with Event: {0}", consoleEvent);
             Logging.Flush();
             if (host != null)

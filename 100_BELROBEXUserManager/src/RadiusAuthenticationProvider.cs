@@ -76,11 +76,11 @@ namespace BELROBEX.UserManager
 
                     if (userAuthentication == null)
                     {
-                        Logging.Write(KnownTracer.AuthenticationProvider, TracingLevel.TRC_LEVEL0, $"No authentication result for Radius server {radiusServer.HostName} on port {radiusServer.Port}.");
+                        Logging.Write(KnownTracer.UserManager, TracingLevel.Warning, $"No authentication result for Radius server {radiusServer.HostName} on port {radiusServer.Port}.");
                         continue;
                     }
 
-                    Logging.Write(KnownTracer.AuthenticationProvider, TracingLevel.TRC_LEVEL0, $"Authentication result for Radius server {radiusServer.HostName} on port {radiusServer.Port} was {userAuthentication.PacketType}.");
+                    Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, $"Authentication result for Radius server {radiusServer.HostName} on port {radiusServer.Port} was {userAuthentication.PacketType}.");
 
                     switch (userAuthentication.PacketType)
                     {
@@ -99,7 +99,7 @@ namespace BELROBEX.UserManager
                 }
                 catch (Exception ex)
                 {
-                    Logging.Write(KnownTracer.AuthenticationProvider, TracingLevel.TRC_LEVEL0, $"Error while trying to authenticate with Radius server {radiusServer.HostName} on port {radiusServer.Port}." + Environment.NewLine + ex);
+                    Logging.Write(KnownTracer.UserManager, TracingLevel.Error, $"Error while trying to authenticate with Radius server {radiusServer.HostName} on port {radiusServer.Port}." + Environment.NewLine + ex);
                 }
             }
 
@@ -118,7 +118,7 @@ namespace BELROBEX.UserManager
             }
             catch(Exception ex)
             {
-                Logging.Write(KnownTracer.AuthenticationProvider, TracingLevel.TRC_LEVEL3, $"Failed to ping Radius server {hostName} on port {port}." + Environment.NewLine + ex);
+                Logging.Write(KnownTracer.UserManager, TracingLevel.Error, $"Failed to ping Radius server {hostName} on port {port}." + Environment.NewLine + ex);
                 return false;
             }
         }

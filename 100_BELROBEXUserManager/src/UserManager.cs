@@ -58,7 +58,7 @@ namespace BELROBEX.UserManager
 
         public override void UseLocalUserManager(Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.UM, TracingLevel.INFO, "UseLocalUserManager()");
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Information, "UseLocalUserManager()");
             var stopWatch = System.Diagnostics.Stopwatch.StartNew();
             result = new MethodResult();
             try
@@ -66,7 +66,7 @@ namespace BELROBEX.UserManager
                 if (useRemote)
                 {
                     useRemote = false;
-                    Logging.Write(KnownTracer.UM, TracingLevel.DEBUG, "UseLocalUserManager: Set useRemote = False");
+                    Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "UseLocalUserManager: Set useRemote = False");
                     (localUserManager as UserManagerImpl)?.CloseOpenUserSessions();
                 }
             }
@@ -76,13 +76,13 @@ namespace BELROBEX.UserManager
             }
 
             stopWatch.Stop();
-            Logging.Write(KnownTracer.UM, TracingLevel.INFO, "UseLocalUserManager finished : result = {0} (time in method: {1})", result, stopWatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Information, "UseLocalUserManager finished : result = {0} (time in method: {1})", result, stopWatch.ElapsedMilliseconds);
 
         }
 
         public override void UseRemoteUserManager(string ipAddress, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.UM, TracingLevel.INFO, "UseRemoteUserManager({0})", ipAddress);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Information, "UseRemoteUserManager({0})", ipAddress);
             var stopWatch = System.Diagnostics.Stopwatch.StartNew();
             result = new MethodResult();
             try
@@ -96,7 +96,7 @@ namespace BELROBEX.UserManager
                 if (!useRemote)
                 {
                     useRemote = true;
-                    Logging.Write(KnownTracer.UM, TracingLevel.DEBUG, "UseRemoteUserManager: Set useRemote = True");
+                    Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "UseRemoteUserManager: Set useRemote = True");
                     (localUserManager as UserManagerImpl)?.CloseOpenUserSessions();
                 }
             }
@@ -106,12 +106,12 @@ namespace BELROBEX.UserManager
             }
 
             stopWatch.Stop();
-            Logging.Write(KnownTracer.UM, TracingLevel.INFO, "UseRemoteUserManager finished : result = {0} (time in method: {1})", result, stopWatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Information, "UseRemoteUserManager finished : result = {0} (time in method: {1})", result, stopWatch.ElapsedMilliseconds);
         }
 
         private void InitRemoteUserManager()
         {
-            Logging.Write(KnownTracer.UM, TracingLevel.INFO, "InitRemoteUserManager");
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Information, "InitRemoteUserManager");
             MethodResult result;
             if (remoteUserManager != null)
             {
@@ -125,7 +125,7 @@ namespace BELROBEX.UserManager
             {
                 remoteUserManager = new WCFUserManagementClient("WCFUserManagementClientConfig");
 
-                Logging.Write(KnownTracer.UM, TracingLevel.INFO, "Connecting remote user manager.");
+                Logging.Write(KnownTracer.UserManager, TracingLevel.Information, "Connecting remote user manager.");
 
                 do
                 {
@@ -143,7 +143,7 @@ namespace BELROBEX.UserManager
 
             remoteUserManager.Subscribe(NotificationProfile.All, new Cookie() { IsTrusted = true }, out _);
             remoteUserManager.UseLocalUserManager(new Cookie() { IsTrusted = true }, out _);
-            Logging.Write(KnownTracer.UM, TracingLevel.INFO, "Connected remote user manager.");
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Information, "Connected remote user manager.");
 
         }
 
@@ -380,18 +380,18 @@ namespace BELROBEX.UserManager
                 {
                     if (pingResult.Contains(ErrorCode.ErrorDomain.CommunicationInterface, 13))
                     {
-                        Logging.Write(KnownTracer.UMA, TracingLevel.WARNING, "Callback {0} => Local_UM failed", serverName);
+                        Logging.Write(KnownTracer.UserManager, TracingLevel.Warning, "Callback {0} => Local_UM failed", serverName);
                     }
                     else
                     {
-                        Logging.Write(KnownTracer.UMA, TracingLevel.WARNING, "Communication Local_UM => {0} failed", serverName);
+                        Logging.Write(KnownTracer.UserManager, TracingLevel.Warning, "Communication Local_UM => {0} failed", serverName);
 
                     }
                     pingResult.Clear();
                     server.Ping(guid, out pingResult);
                     if (pingResult.Success)
                     {
-                        Logging.Write(KnownTracer.UMA, TracingLevel.WARNING, "Restored communication Local_UM => {0}", serverName);
+                        Logging.Write(KnownTracer.UserManager, TracingLevel.Warning, "Restored communication Local_UM => {0}", serverName);
                     }
                     else
                     {
@@ -400,7 +400,7 @@ namespace BELROBEX.UserManager
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.UMA, TracingLevel.DEBUG, "Communication Local_UM => {0} OK", serverName);
+                    Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "Communication Local_UM => {0} OK", serverName);
                 }
             }
         }

@@ -99,7 +99,7 @@ namespace BELROBEX.UserManager
             LoadAuthenticationProviders();
 
             if (!result.Success)
-                Logging.Write(KnownTracer.UserManager, TracingLevel.ERROR, "UserManagerImpl ERROR: ({0})", result.Errors);
+                Logging.Write(KnownTracer.UserManager, TracingLevel.Error, "UserManagerImpl ERROR: ({0})", result.Errors);
         }
 
         public bool IsDisposed { get; protected set; }
@@ -265,7 +265,7 @@ namespace BELROBEX.UserManager
         /// <returns></returns>
         public override List<AuthenticationProviderData> GetConfiguredAuthenticationProviders(Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "GetConfiguredAuthenticationProviders()");
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "GetConfiguredAuthenticationProviders()");
             var mStopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -282,13 +282,13 @@ namespace BELROBEX.UserManager
             }
 
             mStopwatch.Stop();
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "GetConfiguredAuthenticationProviders finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "GetConfiguredAuthenticationProviders finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
             return authenticationProviders;
         }
 
         public override void SetConfiguredAuthenticationProviders(List<AuthenticationProviderData> authenticationProviders, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "SetConfiguredAuthenticationProviders()");
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "SetConfiguredAuthenticationProviders()");
             var mStopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -320,12 +320,12 @@ namespace BELROBEX.UserManager
             }
 
             mStopwatch.Stop();
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "SetConfiguredAuthenticationProviders finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "SetConfiguredAuthenticationProviders finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
         }
 
         public override void AddConfiguredAuthenticationProvider(AuthenticationProviderData authenticationProvider, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "AddConfiguredAuthenticationProvider()");
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "AddConfiguredAuthenticationProvider()");
             var mStopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -355,12 +355,12 @@ namespace BELROBEX.UserManager
             }
 
             mStopwatch.Stop();
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "AddConfiguredAuthenticationProvider finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "AddConfiguredAuthenticationProvider finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
         }
 
         public override void RemoveConfiguredAuthenticationProvider(int authenticationProviderId, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "RemoveConfiguredAuthenticationProvider()");
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "RemoveConfiguredAuthenticationProvider()");
             var mStopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -389,7 +389,7 @@ namespace BELROBEX.UserManager
             }
 
             mStopwatch.Stop();
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "RemoveConfiguredAuthenticationProvider finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "RemoveConfiguredAuthenticationProvider finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
         }
 
         public override async Task<bool> PingRadiusServerAsync(string hostName, string sharedSecret, uint port, int socketTimeout)
@@ -416,7 +416,7 @@ namespace BELROBEX.UserManager
         public override Cookie Authenticate(UserAuthenticationData userAuthenticationData, out MethodResult result, bool checkForMaxConfig = true)
         {
             MethodResult cookieResult = new MethodResult();
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "Authenticate({0}, xxx)", userAuthenticationData.UserName);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "Authenticate({0}, xxx)", userAuthenticationData.UserName);
             var mStopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -474,7 +474,7 @@ namespace BELROBEX.UserManager
                                             if (user.Belrobex_Group.Group_Id == 2)
                                             {
                                                 configUsersCount--;
-                                                Logging.Write(KnownTracer.UserManager, TracingLevel.INFO, "Authenticate: decrementing configUsersCount, count now {0}", configUsersCount);
+                                                Logging.Write(KnownTracer.UserManager, TracingLevel.Information, "Authenticate: decrementing configUsersCount, count now {0}", configUsersCount);
                                             }
                                             break;
                                         }
@@ -503,7 +503,7 @@ namespace BELROBEX.UserManager
                                     if (user.Belrobex_Group.Group_Id == 2)
                                     {
                                         configUsersCount++;
-                                        Logging.Write(KnownTracer.UserManager, TracingLevel.INFO, "Authenticate: incrementing configUsersCount, count now {0}", configUsersCount);
+                                        Logging.Write(KnownTracer.UserManager, TracingLevel.Information, "Authenticate: incrementing configUsersCount, count now {0}", configUsersCount);
                                     }
                                 }
                                 else
@@ -558,7 +558,7 @@ namespace BELROBEX.UserManager
             }
 
             mStopwatch.Stop();
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "Authenticate finished : result = {0} (time in method: {1})",
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "Authenticate finished : result = {0} (time in method: {1})",
                 result,
                 mStopwatch.ElapsedMilliseconds);
             return newCookie;
@@ -593,7 +593,7 @@ namespace BELROBEX.UserManager
         /// <param name="result">MethodResult</param>
         public override void LogOff(Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "LogOff({0})", cookie);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "LogOff({0})", cookie);
             Stopwatch mStopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -618,7 +618,7 @@ namespace BELROBEX.UserManager
                         if (user.Belrobex_Group.Group_Id == 2)
                         {
                             configUsersCount--;
-                            Logging.Write(KnownTracer.UserManager, TracingLevel.INFO, "LogOff: decrementing configUsersCount, count now {0}", configUsersCount);
+                            Logging.Write(KnownTracer.UserManager, TracingLevel.Information, "LogOff: decrementing configUsersCount, count now {0}", configUsersCount);
                         }
                     }
                 }
@@ -638,7 +638,7 @@ namespace BELROBEX.UserManager
             }
 
             mStopwatch.Stop();
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "LogOff finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "LogOff finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
         }
 
         /// <summary>
@@ -649,7 +649,7 @@ namespace BELROBEX.UserManager
         /// <returns>UserInfo</returns>
         public override UserInfo GetUserInfo(Guid sessionId, out MethodResult result)
         {
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "GetUserInfo({0})", sessionId);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "GetUserInfo({0})", sessionId);
             var mStopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -673,7 +673,7 @@ namespace BELROBEX.UserManager
             }
 
             mStopwatch.Stop();
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "GetUserInfo finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "GetUserInfo finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
             return userinfo;
         }
 
@@ -684,7 +684,7 @@ namespace BELROBEX.UserManager
         /// <returns>Max allowed users</returns>
         public override int GetMaxConfigUsers(out MethodResult result)
         {
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "GetMaxConfigUsers()");
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "GetMaxConfigUsers()");
             var mStopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -718,7 +718,7 @@ namespace BELROBEX.UserManager
                 CloseDatabaseTransaction(transactionId, ref localResult);
             }
             mStopwatch.Stop();
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "GetMaxConfigUsers finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "GetMaxConfigUsers finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
             return maxConfigUserValue;
         }
 
@@ -729,7 +729,7 @@ namespace BELROBEX.UserManager
         /// <param name="result">Method result</param>
         public override void SetMaxConfigUsers(int maxConfigUser, out MethodResult result)
         {
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "SetMaxConfigUsers()");
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "SetMaxConfigUsers()");
             var mStopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -765,7 +765,7 @@ namespace BELROBEX.UserManager
                 CloseDatabaseTransaction(transactionId, ref localResult);
             }
             mStopwatch.Stop();
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "SetMaxConfigUsers finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "SetMaxConfigUsers finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
         }
 
         /// <summary>
@@ -775,7 +775,7 @@ namespace BELROBEX.UserManager
         /// <returns>List of all UserInfos</returns>
         public override List<UserInfo> GetUserInfoAllUsers(out MethodResult result)
         {
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "GetUserInfoAllUsers()");
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "GetUserInfoAllUsers()");
             var mStopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -818,7 +818,7 @@ namespace BELROBEX.UserManager
             }
 
             mStopwatch.Stop();
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "GetUserInfoAllUsers finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "GetUserInfoAllUsers finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
             return UserInfos;
         }
 
@@ -834,7 +834,7 @@ namespace BELROBEX.UserManager
         /// <returns>Claim or null if the ClaimId does not apply</returns>
         public override List<Claim> GetClaims(Guid sessionId, List<Claim> claims, out MethodResult result)
         {
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "GetClaims({0},{1})", sessionId, claims.Count);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "GetClaims({0},{1})", sessionId, claims.Count);
             var mStopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -865,7 +865,7 @@ namespace BELROBEX.UserManager
             }
 
             mStopwatch.Stop();
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "GetClaims finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "GetClaims finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
             return notallowedClaims;
         }
 
@@ -879,7 +879,7 @@ namespace BELROBEX.UserManager
         /// <returns>Claim or null if the ClaimId does not apply</returns>
         public override Claim GetClaim(Guid sessionId, Claim claim, out MethodResult result)
         {
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "GetClaim({0},{1})", sessionId, claim);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "GetClaim({0},{1})", sessionId, claim);
             var mStopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -905,7 +905,7 @@ namespace BELROBEX.UserManager
             }
 
             mStopwatch.Stop();
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "GetClaim finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "GetClaim finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
             return notAllowedClaim;
         }
 
@@ -947,7 +947,7 @@ namespace BELROBEX.UserManager
         /// <param name="result">MethodResult</param>
         public override void KeepSessionAlive(Guid sessionId, out MethodResult result)
         {
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "KeepSessionAlive({0})", sessionId);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "KeepSessionAlive({0})", sessionId);
             var mStopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -965,7 +965,7 @@ namespace BELROBEX.UserManager
             }
 
             mStopwatch.Stop();
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "KeepSessionAlive finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "KeepSessionAlive finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
         }
 
         /// <summary>
@@ -1027,7 +1027,7 @@ namespace BELROBEX.UserManager
                     }
                     catch (Exception ex)
                     {
-                        Logging.Write(KnownTracer.WCF, TracingLevel.ERROR, "PingCallback failed {0}", ex.ToString());
+                        Logging.Write(KnownTracer.WCF, TracingLevel.Error, "PingCallback failed {0}", ex.ToString());
                         result.AddErrorCode(new WCFMethodResult(WCFErrorCode.PingChannelFailed));
                     }
                 }
@@ -1044,12 +1044,12 @@ namespace BELROBEX.UserManager
         /// <param name="result">MethodResult</param>
         public override void Stop(out MethodResult result)
         {
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "Disposing");
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "Disposing");
             result = MethodResult.OK;
 
             Dispose();
 
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "Disposed");
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "Disposed");
         }
 
         /// <summary>
@@ -1125,7 +1125,7 @@ namespace BELROBEX.UserManager
         /// <param name="result">MethodResult</param>
         public override void AddUser(UserInfo userInfo, Int32 groupId, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "AddUser({0},{1},{2},xxx,{3})", userInfo.Name, userInfo.FirstName, userInfo.LastName, groupId);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "AddUser({0},{1},{2},xxx,{3})", userInfo.Name, userInfo.FirstName, userInfo.LastName, groupId);
             var mStopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -1182,7 +1182,7 @@ namespace BELROBEX.UserManager
             }
 
             mStopwatch.Stop();
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "AddUser finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "AddUser finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
         }
 
         /// <summary>
@@ -1194,7 +1194,7 @@ namespace BELROBEX.UserManager
         /// <param name="result">MethodResult</param>
         public override void ModifyUser(UserInfo userInfo, string userOldPassword, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "ModifyUser");
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "ModifyUser");
             var mStopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -1265,7 +1265,7 @@ namespace BELROBEX.UserManager
             }
 
             mStopwatch.Stop();
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "ModifyUser finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "ModifyUser finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
         }
         /// <summary>
         /// Modifies the ItemType (either group) with the given GroupId. This will change groups loginmessage and if it should be displayed or not
@@ -1276,7 +1276,7 @@ namespace BELROBEX.UserManager
         /// <param name="loginMessage">Content to display</param>
         public override void ModifyGroup(int groupId, bool loginMessageEnabled, string loginMessage, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "ModifyGroup");
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "ModifyGroup");
             var mStopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -1308,7 +1308,7 @@ namespace BELROBEX.UserManager
             }
 
             mStopwatch.Stop();
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "ModifyGroup finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "ModifyGroup finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
         }
 
         /// <summary>
@@ -1320,7 +1320,7 @@ namespace BELROBEX.UserManager
         /// <param name="result">MethodResult</param>
         public override void AddOrModifyUser(string userName, string userPassword, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "AddOrModifyUser({0},xxx)", userName);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "AddOrModifyUser({0},xxx)", userName);
             var mStopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -1357,7 +1357,7 @@ namespace BELROBEX.UserManager
             }
 
             mStopwatch.Stop();
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "AddOrModifyUser finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "AddOrModifyUser finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
         }
 
         /// <summary>
@@ -1369,7 +1369,7 @@ namespace BELROBEX.UserManager
         /// <returns>The password of the user.</returns>
         public override string GetPassword(string userName, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "GetPassword({0})", userName);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "GetPassword({0})", userName);
             var mStopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -1403,7 +1403,7 @@ namespace BELROBEX.UserManager
             }
 
             mStopwatch.Stop();
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "GetPassword finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "GetPassword finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
             return password;
         }
 
@@ -1415,7 +1415,7 @@ namespace BELROBEX.UserManager
         /// <param name="result">MethodResult</param>
         public override void DeleteUser(int userId, UserDeleteMode userDeleteMode, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "DeleteUser({0})", userId);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "DeleteUser({0})", userId);
             var mStopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -1490,7 +1490,7 @@ namespace BELROBEX.UserManager
             }
 
             mStopwatch.Stop();
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "DeleteUser finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "DeleteUser finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
         }
 
         /// <summary>
@@ -1501,7 +1501,7 @@ namespace BELROBEX.UserManager
         /// <param name="result">MethodResult</param>
         public override void BlockUser(int userId, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "BlockUser({0})", userId);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "BlockUser({0})", userId);
             var mStopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -1546,7 +1546,7 @@ namespace BELROBEX.UserManager
             }
 
             mStopwatch.Stop();
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "BlockUser finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "BlockUser finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
         }
 
         /// <summary>
@@ -1557,7 +1557,7 @@ namespace BELROBEX.UserManager
         /// <param name="result">MethodResult</param>
         public override void UnBlockUser(int userId, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "UnBlockUser({0})", userId);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "UnBlockUser({0})", userId);
             var mStopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -1596,7 +1596,7 @@ namespace BELROBEX.UserManager
             }
 
             mStopwatch.Stop();
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "UnBlockUser finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "UnBlockUser finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
         }
 
         /// <summary>
@@ -1608,7 +1608,7 @@ namespace BELROBEX.UserManager
         /// <param name="cookie">Credentials</param>
         public override void ChangePassword(int userId, string oldPassword, string password, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "ChangePassword({0},xxx,xxx)", userId);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "ChangePassword({0},xxx,xxx)", userId);
             var mStopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -1670,7 +1670,7 @@ namespace BELROBEX.UserManager
             }
 
             mStopwatch.Stop();
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "ChangePassword finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "ChangePassword finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
         }
 
         /// <summary>
@@ -1678,7 +1678,7 @@ namespace BELROBEX.UserManager
         /// </summary>
         public override Dictionary<Group, List<UserInfo>> GetAllUsersOrderedByGroup(out MethodResult result)
         {
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "GetAllUsersOrderedByGroup()");
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "GetAllUsersOrderedByGroup()");
             var mStopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -1736,7 +1736,7 @@ namespace BELROBEX.UserManager
                 CloseDatabaseTransaction(transactionId, ref localResult);
             }
             mStopwatch.Stop();
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "GetAllUsersOrderedByGroup finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "GetAllUsersOrderedByGroup finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
             return orderedUsers;
         }
 
@@ -1745,7 +1745,7 @@ namespace BELROBEX.UserManager
         /// </summary>
         public override bool CheckUserLogon(string userName, out MethodResult result)
         {
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "CheckUserLogon");
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "CheckUserLogon");
             var mStopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -1761,7 +1761,7 @@ namespace BELROBEX.UserManager
             }
 
             mStopwatch.Stop();
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "CheckUserLogon finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "CheckUserLogon finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
             return loggedin;
         }
 
@@ -1774,7 +1774,7 @@ namespace BELROBEX.UserManager
         /// <param name="result">MethodResult</param>
         public override void Subscribe(NotificationProfile profile, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "Subscribe({0})", profile);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "Subscribe({0})", profile);
             var mStopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -1789,7 +1789,7 @@ namespace BELROBEX.UserManager
             }
 
             mStopwatch.Stop();
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "Subscribe finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "Subscribe finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
         }
 
         /// <summary>
@@ -1801,7 +1801,7 @@ namespace BELROBEX.UserManager
         /// <param name="result">MethodResult</param>
         public override void Unsubscribe(NotificationProfile profile, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "Unsubscribe({0})", profile);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "Unsubscribe({0})", profile);
             var mStopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -1816,7 +1816,7 @@ namespace BELROBEX.UserManager
             }
 
             mStopwatch.Stop();
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "Unsubscribe finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "Unsubscribe finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
         }
 
         /// <summary>
@@ -1858,7 +1858,7 @@ namespace BELROBEX.UserManager
             }
 
             mStopwatch.Stop();
-            Logging.Write(KnownTracer.USLogFiles, TracingLevel.INFO, "AddLogEvent (code {0}): {1}. Time = {2}", logEvent.EventCode, result, mStopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Information, "AddLogEvent (code {0}): {1}. Time = {2}", logEvent.EventCode, result, mStopwatch.ElapsedMilliseconds);
 
             return eventId;
         }
@@ -1892,7 +1892,7 @@ namespace BELROBEX.UserManager
                             user = realUser.User_Name;
                         }
                     }
-                    Logging.Write(KnownTracer.USLogEntries, TracingLevel.DEBUG, "{0},{1},{2}", logEvent.TimeStamp, user, logEvent.ToString());
+                    Logging.Write(KnownTracer.EventLog, TracingLevel.Debug, "{0},{1},{2}", logEvent.TimeStamp, user, logEvent.ToString());
                 }
 
                 // add to cache and trim the cache list if necessary
@@ -1933,7 +1933,7 @@ namespace BELROBEX.UserManager
                 {
                     if (numEvents > this.CacheSize)
                     {
-                        Logging.Write(KnownTracer.USLogFiles, TracingLevel.INFO, "RetrieveLogRange({0}): number is larger than cache size. Trimming list to {1} items...", numEvents, CacheSize);
+                        Logging.Write(KnownTracer.UserManager, TracingLevel.Information, "RetrieveLogRange({0}): number is larger than cache size. Trimming list to {1} items...", numEvents, CacheSize);
                         numEvents = CacheSize;
                     }
                     if (numEvents > CachedEvents.Count)
@@ -1957,7 +1957,7 @@ namespace BELROBEX.UserManager
             }
 
             mStopwatch.Stop();
-            Logging.Write(KnownTracer.USLogFiles, TracingLevel.INFO, "RetrieveLogRange ({0}): {1}. Time = {2}", numEvents, result, mStopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Information, "RetrieveLogRange ({0}): {1}. Time = {2}", numEvents, result, mStopwatch.ElapsedMilliseconds);
             return listEvents;
         }
 
@@ -2007,7 +2007,7 @@ namespace BELROBEX.UserManager
             }
 
             mStopwatch.Stop();
-            Logging.Write(KnownTracer.USLogFiles, TracingLevel.INFO, "RetrieveLogRange ({0}, {1}): {2}. Time = {3}", fromEventId, numEvents, result, mStopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Information, "RetrieveLogRange ({0}, {1}): {2}. Time = {3}", fromEventId, numEvents, result, mStopwatch.ElapsedMilliseconds);
             return listEvents;
         }
 
@@ -2041,7 +2041,7 @@ namespace BELROBEX.UserManager
             }
 
             mStopwatch.Stop();
-            Logging.Write(KnownTracer.USLogFiles, TracingLevel.INFO, "GetTopEventId (): {0}. Time = {1}", result, mStopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Information, "GetTopEventId (): {0}. Time = {1}", result, mStopwatch.ElapsedMilliseconds);
             return topEvent;
         }
 
@@ -2074,7 +2074,7 @@ namespace BELROBEX.UserManager
         /// </summary>
         public void CloseOpenUserSessions()
         {
-            Logging.Write(KnownTracer.UserManager, TracingLevel.INFO, "CloseOpenUserSessions");
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Information, "CloseOpenUserSessions");
             // clear sessions
             this.openUserSessions.Clear();
             MethodResult result = new MethodResult();
@@ -2248,7 +2248,7 @@ namespace BELROBEX.UserManager
 
             if (scriptsFound.Count == 0) //no scripts found - upgrade to correct versionnumber in database
             {
-                Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "No scripts found, checking version", databaseVersion, exeVersion);
+                Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "No scripts found, checking version", databaseVersion, exeVersion);
                 UpdateDatabaseVersionNumber(exeVersion, databaseVersion, dbSettings);
             }
             else //Upgrade script(s) exist. Start the upgrade
@@ -2313,7 +2313,7 @@ namespace BELROBEX.UserManager
         /// <param name="text">Text to print</param>
         private void AddToOutput(string text)
         {
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, text);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, text);
         }
 
         /// <summary>
@@ -2346,7 +2346,7 @@ namespace BELROBEX.UserManager
         /// </summary>
         private bool GetWriteEventLogFromDatabase(out MethodResult result)
         {
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "GetWriteEventLogFromDatabase()");
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "GetWriteEventLogFromDatabase()");
             Stopwatch mStopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -2382,7 +2382,7 @@ namespace BELROBEX.UserManager
             }
 
             mStopwatch.Stop();
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "GetWriteEventLogFromDatabase finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "GetWriteEventLogFromDatabase finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
             return writeEventLog;
         }
         /// <summary>
@@ -2390,7 +2390,7 @@ namespace BELROBEX.UserManager
         /// </summary>
         private void SetWriteEventLogToDatabase(bool writeEventLog, out MethodResult result)
         {
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "SetWriteEventLogFromDatabase()");
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "SetWriteEventLogFromDatabase()");
             Stopwatch mStopwatch = Stopwatch.StartNew();
 
             result = new MethodResult();
@@ -2426,7 +2426,7 @@ namespace BELROBEX.UserManager
                 CloseDatabaseTransaction(transactionId, ref localResult);
             }
             mStopwatch.Stop();
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "SetWriteEventLogFromDatabase finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "SetWriteEventLogFromDatabase finished : result = {0} (time in method: {1})", result, mStopwatch.ElapsedMilliseconds);
         }
         /// <summary>
         /// Deserializes the UserManager (connects to repository and retrieves information) from the database.
@@ -2434,7 +2434,7 @@ namespace BELROBEX.UserManager
         /// <param name="result">Result of the deserialization</param>
         public void Deserialize(ref MethodResult result)
         {
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "Deserialize");
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "Deserialize");
             int maxConfigUserValue = 0;
 
             Stopwatch stopwatch = Stopwatch.StartNew();
@@ -2475,14 +2475,14 @@ namespace BELROBEX.UserManager
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.UserManager, TracingLevel.ERROR, "Deserialization error: GetMaxUserConfigFailed " + result.ToMultiLineString());
+                    Logging.Write(KnownTracer.UserManager, TracingLevel.Error, "Deserialization error: GetMaxUserConfigFailed " + result.ToMultiLineString());
 
                     result.AddErrorCode(new UMAMethodResult(UMAErrorCode.GetMaxUserConfigFailed));
                 }
             }
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.UserManager, TracingLevel.DEBUG, "Deserialization result: {0}. Time: {1}ms.", result, stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.UserManager, TracingLevel.Debug, "Deserialization result: {0}. Time: {1}ms.", result, stopwatch.ElapsedMilliseconds);
         }
 
 

@@ -29,7 +29,7 @@ namespace VerificationRouting
             var rules = new List<Rule>();
             var sw = Stopwatch.StartNew();
             
-            Logging.Write(KnownTracer.ROUTING, TracingLevel.DEBUG, "Compiling all rules in directory '{0}'", path);
+            Logging.Write(KnownTracer.VerificationRouting, TracingLevel.Debug, "Compiling all rules in directory '{0}'", path);
             
             // A missing directory is not an error; it just yields no rules.
             if (Directory.Exists(path))
@@ -45,7 +45,7 @@ namespace VerificationRouting
             }
 
             sw.Stop();
-            Logging.Write(KnownTracer.ROUTING, TracingLevel.DEBUG, "Compilation completed ({0}ms); found {1} new rules", sw.ElapsedMilliseconds, rules.Count);
+            Logging.Write(KnownTracer.VerificationRouting, TracingLevel.Debug, "Compilation completed ({0}ms); found {1} new rules", sw.ElapsedMilliseconds, rules.Count);
 
             return rules;
         }
@@ -95,12 +95,12 @@ namespace VerificationRouting
                 {
                     string filename = Path.GetFileName(file);
                     
-                    Logging.Write(KnownTracer.ROUTING, TracingLevel.ERROR, "Error loading compiling file {0}", file);
+                    Logging.Write(KnownTracer.VerificationRouting, TracingLevel.Error, "Error loading compiling file {0}", file);
 
                     // Display compilation errors.
                     foreach (CompilerError ce in cr.Errors)
                     {
-                        Logging.Write(KnownTracer.ROUTING, TracingLevel.ERROR, "{0}({1},{2}): {3}: {4}", filename, ce.Line, ce.Column, ce.ErrorNumber, ce.ErrorText);
+                        Logging.Write(KnownTracer.VerificationRouting, TracingLevel.Error, "{0}({1},{2}): {3}: {4}", filename, ce.Line, ce.Column, ce.ErrorNumber, ce.ErrorText);
                     }
                     // Returns the still-empty list, so one bad file does not block rules from
                     // other files.
@@ -132,20 +132,20 @@ namespace VerificationRouting
                         if (rule is Rule)
                         {
                             rules.Add(rule as Rule);
-                            Logging.Write(KnownTracer.ROUTING, TracingLevel.INFO, "Found new rule: {0}", rule);
+                            Logging.Write(KnownTracer.VerificationRouting, TracingLevel.Information, "Found new rule: {0}", rule);
                         }
                     }
                     catch (Exception ex)
                     {
                         // A constructor that throws drops just that type; the other types in the
                         // file are still tried.
-                        Logging.Write(KnownTracer.ROUTING, TracingLevel.ERROR, "Exception while trying to create object of type {0}: {1}", classType, ex.ToString());
+                        Logging.Write(KnownTracer.VerificationRouting, TracingLevel.Error, "Exception while trying to create object of type {0}: {1}", classType, ex.ToString());
                     }
                 }
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.ROUTING, TracingLevel.ERROR, "Exception while compiling {0}: {1}", file, ex.ToString());
+                Logging.Write(KnownTracer.VerificationRouting, TracingLevel.Error, "Exception while compiling {0}: {1}", file, ex.ToString());
                 // Unexpected failures, such as a provider that cannot be created, are logged and
                 // then rethrown to the caller.
                 throw;

@@ -316,7 +316,7 @@ namespace VerificationRouting
                     s2 += ")";
                 }
                 s2 += " }";
-                BELROBEX.Common.Logging.Write(KnownTracer.RouteCoreTracer, TracingLevel.SIGNIFICANT, "Network.Valid - Network LSPs = {0}", new Object[] { s2 });
+                BELROBEX.Common.Logging.Write(KnownTracer.VerificationRouting, TracingLevel.Debug, "Network.Valid - Network LSPs = {0}", new Object[] { s2 });
                 String s3 = "{";
                 foreach (ILSP element in lsps_in_lsps)
                 {
@@ -326,7 +326,7 @@ namespace VerificationRouting
                     s3 += ")";
                 }
                 s3 += " }";
-                BELROBEX.Common.Logging.Write(KnownTracer.RouteCoreTracer, TracingLevel.SIGNIFICANT, "Network.Valid - Link LSPs = {0}", new Object[] { s3 });
+                BELROBEX.Common.Logging.Write(KnownTracer.VerificationRouting, TracingLevel.Debug, "Network.Valid - Link LSPs = {0}", new Object[] { s3 });
             }
 
             // Reverse check: each link used by an LSP must itself list at least one LSP.
@@ -363,7 +363,7 @@ namespace VerificationRouting
                     s1 += ")";
                 }
                 s1 += " }";
-                BELROBEX.Common.Logging.Write(KnownTracer.RouteCoreTracer, TracingLevel.SIGNIFICANT, "Network.Valid - Links in LSPs = {0}", new Object[] { s1 });
+                BELROBEX.Common.Logging.Write(KnownTracer.VerificationRouting, TracingLevel.Debug, "Network.Valid - Links in LSPs = {0}", new Object[] { s1 });
                 String s2 = "{";
                 foreach (IWanLink element in links_with_lsps)
                 {
@@ -373,7 +373,7 @@ namespace VerificationRouting
                     s2 += ")";
                 }
                 s2 += " }";
-                BELROBEX.Common.Logging.Write(KnownTracer.RouteCoreTracer, TracingLevel.SIGNIFICANT, "Network.Valid - Links w/ LSPs = {0}", new Object[] { s2 });
+                BELROBEX.Common.Logging.Write(KnownTracer.VerificationRouting, TracingLevel.Debug, "Network.Valid - Links w/ LSPs = {0}", new Object[] { s2 });
             }
 
             // Errors are added to mresults even when the method returns true for other parts, so

@@ -162,7 +162,7 @@ namespace VerificationRouting
                 try { valid &= rule.Verify(node, ref mresults); }
                 catch (Exception e)
                 {
-                    Logging.Write(KnownTracer.VERIFICATION, TracingLevel.ERROR, "Error while verifying rule {0}: {1}", rule, e);
+                    Logging.Write(KnownTracer.VerificationRouting, TracingLevel.Error, "Error while verifying rule {0}: {1}", rule, e);
                 }
             }
             return valid;
@@ -178,7 +178,7 @@ namespace VerificationRouting
                 try { valid &= rule.Verify(link, ref mresults); }
                 catch (Exception e)
                 {
-                    Logging.Write(KnownTracer.VERIFICATION, TracingLevel.ERROR, "Error while verifying rule {0}: {1}", rule, e);
+                    Logging.Write(KnownTracer.VerificationRouting, TracingLevel.Error, "Error while verifying rule {0}: {1}", rule, e);
                 }
             }
             return valid;
@@ -193,7 +193,7 @@ namespace VerificationRouting
                 try { valid &= rule.Verify(lsp, ref mresults); }
                 catch (Exception e)
                 {
-                    Logging.Write(KnownTracer.VERIFICATION, TracingLevel.ERROR, "Error while verifying rule {0}: {1}", rule, e);
+                    Logging.Write(KnownTracer.VerificationRouting, TracingLevel.Error, "Error while verifying rule {0}: {1}", rule, e);
                 }
             }
             return valid;
@@ -208,7 +208,7 @@ namespace VerificationRouting
                 try { valid &= rule.Verify(pw, ref mresults); }
                 catch (Exception e)
                 {
-                    Logging.Write(KnownTracer.VERIFICATION, TracingLevel.ERROR, "Error while verifying rule {0}: {1}", rule, e);
+                    Logging.Write(KnownTracer.VerificationRouting, TracingLevel.Error, "Error while verifying rule {0}: {1}", rule, e);
                 }
             }
             return valid;

@@ -82,7 +82,7 @@ namespace BELROBEX.BELROBEX_NDAC
                 && e.Key == Key.R
                 && TxcareFeatureToggle.IsFeatureEnabled<FeatureEasyBugReport>())
             {
-                Logging.Write(KnownTracer.Gui, TracingLevel.Information, "CTRL-R pressed to start EasyBugReport.");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "CTRL-R pressed to start EasyBugReport.");
 
                 MainWindowVM.EasyBugReporter?.ReportBug();
 
@@ -107,25 +107,25 @@ namespace BELROBEX.BELROBEX_NDAC
             {
                 if (arg.ToUpper().Contains("EXPERT"))
                 {
-                    Logging.Write(KnownTracer.Gui, TracingLevel.Information, "Chosen EXPERT startup param");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Chosen EXPERT startup param");
                     ExpertMode = true;
                 }
 
                 if (arg.ToUpper().Contains("DEBUG"))
                 {
-                    Logging.Write(KnownTracer.Gui, TracingLevel.Information, "Chosen DEBUG startup param");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Chosen DEBUG startup param");
                     DebugEnabled = true;
                 }
 
                 if (arg.ToUpper().Contains("EXPORT"))
                 {
-                    Logging.Write(KnownTracer.Gui, TracingLevel.Information, "Chosen EXPORT startup param");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Chosen EXPORT startup param");
                     ExportEnabled = true;
                 }
 
                 if (arg.ToUpper().Contains("STARTSERVERS"))
                 {
-                    Logging.Write(KnownTracer.Gui, TracingLevel.Information, "Chosen STARTSERVERS startup param");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Chosen STARTSERVERS startup param");
                     AutoStartServers = true;
                 }
 
@@ -135,7 +135,7 @@ namespace BELROBEX.BELROBEX_NDAC
                 {
                     CurrentUserName = arg.Substring(5);
                     Autologon = true;
-                    Logging.Write(KnownTracer.Gui, TracingLevel.Information, "Chosen USER startup param with value " + CurrentUserName);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Chosen USER startup param with value " + CurrentUserName);
                 }
 
                 // Expects the form PASSWORD=value; the value starts at index 9, the length of
@@ -143,7 +143,7 @@ namespace BELROBEX.BELROBEX_NDAC
                 if (arg.ToUpper().Contains("PASSWORD"))
                 {
                     CurrentUserPassword = arg.Substring(9);
-                    Logging.Write(KnownTracer.Gui, TracingLevel.Information, "Chosen PASSWORD startup param");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Chosen PASSWORD startup param");
                     Autologon = true;
                 }
                 
@@ -151,36 +151,36 @@ namespace BELROBEX.BELROBEX_NDAC
                 if (arg.ToUpper().Contains("SHORTCUT"))
                 {
                     Shortcut = arg.Substring(9);
-                    Logging.Write(KnownTracer.Gui, TracingLevel.Information, "Chosen SHORTCUT startup param with value " + Shortcut);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Chosen SHORTCUT startup param with value " + Shortcut);
                 }
 
                 if (arg.ToUpper().Contains("LAUNCH"))
                 {
-                    Logging.Write(KnownTracer.Gui, TracingLevel.Information, "Chosen LAUNCH startup param");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Chosen LAUNCH startup param");
                     Debugger.Launch();
                 }
 
                 if (arg.ToUpper().Contains("LNMMODE"))
                 {
-                    Logging.Write(KnownTracer.Gui, TracingLevel.Information, "Chosen LNMMODE startup param");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Chosen LNMMODE startup param");
                     LnmMode = true;
                 }
 
                 if (arg.ToUpper().Contains("ATF"))
                 {
-                    Logging.Write(KnownTracer.Gui, TracingLevel.Information, "Chosen ATF startup param");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Chosen ATF startup param");
                     AtfMode = true;
                 }
                 if (arg.ToUpper().Contains("LOCALIZATION"))
                 {
-                    Logging.Write(KnownTracer.Gui, TracingLevel.Information, "Chosen localizationDebug param");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Chosen localizationDebug param");
                     LocalizationMode = true;
                 }
             }
             // Must run after the argument loop, which is the only place LocalizationMode is set.
             GuiTranslation.ShowUniqueNumberSuffix = LocalizationMode;
 
-            Logging.Write(KnownTracer.Gui, TracingLevel.Information, "Loading assemblies");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Loading assemblies");
             // Module bindings and resource managers are loaded before the brand language is
             // applied below.
             IoContainer.Container.LoadBindingFromAssemblies(AppDomain.CurrentDomain.GetAssemblies());
@@ -189,7 +189,7 @@ namespace BELROBEX.BELROBEX_NDAC
             registeredTypeCollection.LoadResourceManagers();
             GuiTranslation.ModuleResourceManagers = registeredTypeCollection.ResourceManagers;
 
-            Logging.Write(KnownTracer.Gui, TracingLevel.Information,
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information,
                 string.Format("Current Brand is {0}, setting Language {1}", GUIModel.Statics.Brand.GetBrand(), GUIModel.Statics.Brand.GetDefaultCultureInfo().Name));
             // Going through the setter applies the culture to the process defaults and the current
             // thread, not just the field.
@@ -237,11 +237,11 @@ namespace BELROBEX.BELROBEX_NDAC
                         && e.Exception.ToString().Contains("DevExpress.Xpf.Grid.GroupNode"))
                 {
                     e.Handled = true;
-                    Logging.Write(KnownTracer.Gui, TracingLevel.Warning, "DevExpress Internal Error");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "DevExpress Internal Error");
                 }
                 else
                 {
-                        Logging.Write(KnownTracer.Gui, TracingLevel.Warning, string.Format("Dispatcher_UnhandledException: {0}", e.Exception));
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Warning, string.Format("Dispatcher_UnhandledException: {0}", e.Exception));
                 }
             }
             catch (Exception) { }
@@ -272,22 +272,22 @@ namespace BELROBEX.BELROBEX_NDAC
             }
             catch (Exception exp)
             {
-                Logging.Write(KnownTracer.Gui, TracingLevel.Warning, "OnDispatcherUnhandledException - Exception while writing to the event log: " + exp);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "OnDispatcherUnhandledException - Exception while writing to the event log: " + exp);
             }
-            Logging.Write(KnownTracer.Gui, TracingLevel.Warning, "DispatcherUnhandledException" + Environment.NewLine + e.Exception);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "DispatcherUnhandledException" + Environment.NewLine + e.Exception);
             Logging.Flush();
         }
 
         private static void OnUnobservedTaskException(object sender, UnobservedTaskExceptionEventArgs e)
         {
-            Logging.Write(KnownTracer.Gui, TracingLevel.Warning, "UnobservedTaskException : Message: {0}" + Environment.NewLine + "Stack Trace: {1}",
+            Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "UnobservedTaskException : Message: {0}" + Environment.NewLine + "Stack Trace: {1}",
                        e.Exception.Message, e.Exception.StackTrace);
             Logging.Flush();
         }
 
         private static void ChangeLanguage(string originalLanguage, string newLanguage)
         {
-            Logging.Write(KnownTracer.Gui, TracingLevel.Information, "Changed language from " + originalLanguage + " to " + newLanguage);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Changed language from " + originalLanguage + " to " + newLanguage);
 
             var language = new CultureInfo(newLanguage);
 

@@ -31,7 +31,7 @@ namespace BELROBEX.BELROBEX_NDAC
                     }
                     else
                     {
-                        Logging.Write(KnownTracer.GuiServer, TracingLevel.Low, "{0} not found", guiWizard.WizardIcon);
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "{0} not found", guiWizard.WizardIcon);
                     }
                 }
                 else

@@ -517,7 +517,7 @@ namespace BELROBEX.BELROBEX_NDAC
 
         private void DockItemClosed(object param)
         {
-            Logging.Write(KnownTracer.Gui, TracingLevel.INFO, "DockItemClosedEvent");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "DockItemClosedEvent");
             var args = param as DockItemClosedEventArgs;
             if (args != null)
             {
@@ -555,7 +555,7 @@ namespace BELROBEX.BELROBEX_NDAC
                 documentViewModel.MyContent.Dispose();
                 if (documentViewModel.MyContent.MiniAppType != Enum_MiniApp.DashBoard)
                 {
-                    Logging.Write(KnownTracer.Gui, TracingLevel.INFO, "CloseDocumentViewModel {0}", documentViewModel.MyContent.MiniAppType.ToString());
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "CloseDocumentViewModel {0}", documentViewModel.MyContent.MiniAppType.ToString());
                     switch (documentViewModel.MyContent.MiniAppType)
                     {
                         case Enum_MiniApp.DCN:
@@ -778,7 +778,7 @@ namespace BELROBEX.BELROBEX_NDAC
                     SaveUserSettings();
                 }
 
-                Logging.Write(KnownTracer.Gui, TracingLevel.INFO, "WindowClosingCommand, Closing MiniApps");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "WindowClosingCommand, Closing MiniApps");
                 cancelEventArgs.Cancel = false;
                 
                     // Mini apps are disposed before the WCF clients they may still use. The view
@@ -831,7 +831,7 @@ namespace BELROBEX.BELROBEX_NDAC
             // why WindowClosingCommand saves before DisposeMiniApps.
             SaveUserIdForTableLayout();
 
-            Logging.Write(KnownTracer.Gui, TracingLevel.INFO, "WindowClosingCommand, Saving settings for userId {0}", Statics.SaveTableUserId);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "WindowClosingCommand, Saving settings for userId {0}", Statics.SaveTableUserId);
 
             ItsDASHBOARDVM.SerializeOpenMiniApps();
             SaveDockLayout();
@@ -849,12 +849,12 @@ namespace BELROBEX.BELROBEX_NDAC
 
             if (Statics.IWCF_UM == null)
             {
-                Logging.Write(KnownTracer.Gui, TracingLevel.INFO, "RestoreDockLayout error, IWCF_UM null");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "RestoreDockLayout error, IWCF_UM null");
                 return;
             }
             if (Statics.UserCookie == null)
             {
-                Logging.Write(KnownTracer.Gui, TracingLevel.INFO, "RestoreDockLayout error, Statics.UserCookie null");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "RestoreDockLayout error, Statics.UserCookie null");
                 return;
             }
             UserInfo userInfo = Statics.IWCF_UM.GetUserInfo(Statics.UserCookie.SessionId, out methodResult);
@@ -862,7 +862,7 @@ namespace BELROBEX.BELROBEX_NDAC
             {
                 if (Statics.IWCF_DBS == null)
                 {
-                    Logging.Write(KnownTracer.Gui, TracingLevel.INFO, "RestoreDockLayout error, IWCF_DBS null");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "RestoreDockLayout error, IWCF_DBS null");
                     return;
                 }
                 var data = Statics.IWCF_DBS.GetLayoutForUser("DOCKLAYOUTS", userInfo.UserId, false,
@@ -883,7 +883,7 @@ namespace BELROBEX.BELROBEX_NDAC
                         // stay floated and the rest are skipped.
                         foreach (var floatAndMiniApp in floatAndMiniApps)
                         {
-                            Logging.Write(KnownTracer.Gui, TracingLevel.INFO,
+                            Logging.Write(KnownTracer.GUI, TracingLevel.Information,
                                 "RestoreDockLayout: restoring layout {0}, Width: {1}, Height {2}, Horizontal position {3}, Vertical Position {4}",
                                 floatAndMiniApp.MiniAppType.ToString(), floatAndMiniApp.FloatSize.Width,
                                 floatAndMiniApp.FloatSize.Height, floatAndMiniApp.FloatPosition.Y,
@@ -895,12 +895,12 @@ namespace BELROBEX.BELROBEX_NDAC
                     }
                     catch (Exception ex)
                     {
-                        Logging.Write(KnownTracer.Gui, TracingLevel.ERROR, "RestoreDockLayout error {0}", ex.Message);
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Error, "RestoreDockLayout error {0}", ex.Message);
                     }
                 }
                 else if (!methodResult.Success)
                 {
-                    Logging.Write(KnownTracer.Gui, TracingLevel.ERROR,
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error,
                         "RestoreDockLayout Database GetLayoutForUser error {0}", methodResult.Errors);
                 }
             }
@@ -959,7 +959,7 @@ namespace BELROBEX.BELROBEX_NDAC
                         var layout = new MyFloatPanelDockLayout(floatingGroup.FloatSize, floatingGroup.FloatLocation,
                             (minappItem.DataContext as DocumentViewModel).MyContent.MiniAppType);
                         dockingLayout.Add(layout);
-                        Logging.Write(KnownTracer.Gui, TracingLevel.INFO,
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Information,
                             "SaveDockLayout: saving layout {0}, Width: {1}, Height {2}, Horizontal position {3}, Vertical Position {4}",
                             (minappItem.DataContext as DocumentViewModel).MyContent.MiniAppType,
                             floatingGroup.FloatSize.Width, floatingGroup.FloatSize.Height,
@@ -1077,7 +1077,7 @@ namespace BELROBEX.BELROBEX_NDAC
             var miniappDoc = _dockLayoutManagerViewModel.Workspaces.FirstOrDefault(item => item.MyContent.MiniAppType == miniAppType);
             if (miniappDoc == null)
             {
-                    Logging.Write(KnownTracer.Gui, TracingLevel.INFO, "ShowMiniApp {0}, miniapp not found", miniAppType.ToString());
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "ShowMiniApp {0}, miniapp not found", miniAppType.ToString());
                     Mouse.OverrideCursor = Cursors.Wait;
                     miniappDoc = GetMiniAppDocument(miniAppType);
                     _dockLayoutManagerViewModel.Workspaces.Add(miniappDoc);
@@ -1085,7 +1085,7 @@ namespace BELROBEX.BELROBEX_NDAC
             }
             else
             {
-                Logging.Write(KnownTracer.Gui, TracingLevel.INFO, "ShowMiniApp {0}, miniapp found", miniAppType.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "ShowMiniApp {0}, miniapp found", miniAppType.ToString());
             }
 
             //activate it
@@ -1108,7 +1108,7 @@ namespace BELROBEX.BELROBEX_NDAC
         /// </summary>
         private DocumentViewModel GetMiniAppDocument(Enum_MiniApp miniApp)
         {
-            Logging.Write(KnownTracer.Gui, TracingLevel.INFO, "GetMiniAppDocument {0}", miniApp.ToString());
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "GetMiniAppDocument {0}", miniApp.ToString());
             switch (miniApp)
             {
                 case Enum_MiniApp.DashBoard:
@@ -1330,7 +1330,7 @@ namespace BELROBEX.BELROBEX_NDAC
                 App.Mainwin.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() => CloseMiniApp(miniAppType)));
                 return;
             }
-            Logging.Write(KnownTracer.Gui, TracingLevel.INFO, "CloseMiniApp {0}", miniAppType.ToString());
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "CloseMiniApp {0}", miniAppType.ToString());
             var items = App.Mainwin.DockLayoutManager1.GetItems().OfType<DocumentPanel>().ToList();
             foreach (var item in items)
             {
@@ -1345,7 +1345,7 @@ namespace BELROBEX.BELROBEX_NDAC
                     }
                     catch (Exception exc)
                     {
-                        Logging.Write(KnownTracer.Gui, TracingLevel.ERROR, "CloseMiniApp {0} exception: {1}", miniAppType, exc);
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Error, "CloseMiniApp {0} exception: {1}", miniAppType, exc);
                     }
                     // Stops after the first panel showing this mini app type.
                     break;
@@ -1385,7 +1385,7 @@ namespace BELROBEX.BELROBEX_NDAC
         void DisposeAllVMsAfterGuiModelInit()
         {
 
-            Logging.Write(KnownTracer.Gui, TracingLevel.INFO, "DisposeAllVMsAfterGuiModelInit");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "DisposeAllVMsAfterGuiModelInit");
             foreach (Enum_MiniApp value in Enum.GetValues(typeof(Enum_MiniApp)))
             {
                 switch (value)
@@ -1695,7 +1695,7 @@ namespace BELROBEX.BELROBEX_NDAC
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.Gui, TracingLevel.ERROR, "DashBoardAlarm exception: {0}", ex.Message);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "DashBoardAlarm exception: {0}", ex.Message);
             }
         }
 
@@ -1785,7 +1785,7 @@ namespace BELROBEX.BELROBEX_NDAC
         /// </summary>
         private void DisposeMiniApps()
         {
-            Logging.Write(KnownTracer.Gui, TracingLevel.INFO, "DisposeMiniApps");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "DisposeMiniApps");
             _dashBoardViewModel?.Dispose();
             if (_equipmentViewModel != null)
             {
@@ -1875,7 +1875,7 @@ namespace BELROBEX.BELROBEX_NDAC
         {
             if (languageChangedEventArgs.PreviousLanguage != languageChangedEventArgs.CurrentLanguage)
             {
-                Logging.Write(KnownTracer.Gui, TracingLevel.NOTE, "Language has been changed from " + languageChangedEventArgs.PreviousLanguage + " to " + languageChangedEventArgs.CurrentLanguage);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Language has been changed from " + languageChangedEventArgs.PreviousLanguage + " to " + languageChangedEventArgs.CurrentLanguage);
                 if (App.Mainwin.DocumentHost.Items != null)
                 {
                     foreach (var item in App.Mainwin.DocumentHost.Items)
@@ -1914,8 +1914,8 @@ namespace BELROBEX.BELROBEX_NDAC
             // The static model is resolved with the current cookie, flags and language before any
             // load phase starts.
             Model.ResolveModelStatic(UserCookie, App.DebugEnabled, App.ExpertMode, App.ExportEnabled, App.Language);
-            Logging.Write(KnownTracer.Gui, TracingLevel.NOTE, "GUI MODEL INIT: Start");
-            Logging.Write(KnownTracer.Gui, TracingLevel.NOTE, "GUI MODEL INIT: Start Load WCFdata");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "GUI MODEL INIT: Start");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "GUI MODEL INIT: Start Load WCFdata");
             _modelInit.LoadModelWCFdata();
         }
 
@@ -1941,16 +1941,16 @@ namespace BELROBEX.BELROBEX_NDAC
 
 
                 case ModelInit.EnumLoad.LoadWCFdataDone:
-                    Logging.Write(KnownTracer.Gui, TracingLevel.NOTE, "GUI MODEL INIT: Start load Wizard data");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "GUI MODEL INIT: Start load Wizard data");
                     _modelInit.LoadModelWizarddata();
                     break;
                 case ModelInit.EnumLoad.LoadWizarddataDone:
-                    Logging.Write(KnownTracer.Gui, TracingLevel.NOTE, "GUI MODEL INIT: Start load configured model");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "GUI MODEL INIT: Start load configured model");
                     _modelInit.LoadModelConfiguredModel();
 
                     break;
                 case ModelInit.EnumLoad.LoadConfiguredModelDone:
-                    Logging.Write(KnownTracer.Gui, TracingLevel.NOTE, "GUI MODEL INIT: Start load measured model");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "GUI MODEL INIT: Start load measured model");
                     _modelInit.LoadModelMeasuredModel();
 
                     break;
@@ -1959,35 +1959,35 @@ namespace BELROBEX.BELROBEX_NDAC
                     // logged milliseconds cover the time spent inside that call.
                     var sw = new Stopwatch();
                     sw.Start();
-                    Logging.Write(KnownTracer.Gui, TracingLevel.NOTE, "GUI MODEL INIT: Start load connections");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "GUI MODEL INIT: Start load connections");
                     _modelInit.LoadModelConnections();
                     sw.Stop();
-                    Logging.Write(KnownTracer.Gui, TracingLevel.INFO, "Load Connections time={0}", sw.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Load Connections time={0}", sw.ElapsedMilliseconds);
 
                     break;
                 case ModelInit.EnumLoad.LoadConnectionsDone:
                     var sw1 = new Stopwatch();
                     sw1.Start();
-                    Logging.Write(KnownTracer.Gui, TracingLevel.NOTE, "GUI MODEL INIT: Start load services");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "GUI MODEL INIT: Start load services");
                     _modelInit.LoadModelServices();
                     sw1.Stop();
-                    Logging.Write(KnownTracer.Gui, TracingLevel.INFO, "Load Services time={0}", sw1.ElapsedMilliseconds);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Load Services time={0}", sw1.ElapsedMilliseconds);
                     break;
                 case ModelInit.EnumLoad.LoadServicesDone:
-                    Logging.Write(KnownTracer.Gui, TracingLevel.NOTE, "GUI MODEL INIT: Start load measurements");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "GUI MODEL INIT: Start load measurements");
                     _modelInit.LoadModelMeasurements();
 
                     break;
                 case ModelInit.EnumLoad.LoadMeasurementsDone:
-                    Logging.Write(KnownTracer.Gui, TracingLevel.NOTE, "GUI MODEL INIT: Start load groups");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "GUI MODEL INIT: Start load groups");
                     _modelInit.LoadModelGroups();
                     break;
                 case ModelInit.EnumLoad.LoadGroupsDone:
-                    Logging.Write(KnownTracer.Gui, TracingLevel.NOTE, "GUI MODEL INIT: Start load protocols");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "GUI MODEL INIT: Start load protocols");
                     _modelInit.LoadModelProtocols();
                     break;
                 case ModelInit.EnumLoad.LoadProtocolsDone:
-                    Logging.Write(KnownTracer.Gui, TracingLevel.NOTE, "GUI MODEL INIT: End");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "GUI MODEL INIT: End");
 
                     // Marks the model as loaded before the event timers start, so the timers run
                     // against a model already flagged complete.
@@ -2150,7 +2150,7 @@ namespace BELROBEX.BELROBEX_NDAC
             }
             catch (Exception exc)
             {
-                Logging.Write(KnownTracer.Gui, TracingLevel.ERROR, "DownLoadVM :: SaveVersionTreeAsCsv - Exception: " + exc);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "DownLoadVM :: SaveVersionTreeAsCsv - Exception: " + exc);
                 return false;
             }
         }

@@ -53,7 +53,7 @@ namespace BELROBEX.BELROBEX_NDAC
                 // press on the left or top edge (0) is not.
                 if ((diff.X > 0 && diff.Y > 0) && (diff.X < ReportBug.ActualWidth && diff.Y < ReportBug.ActualHeight))
                 {
-                    Logging.Write(KnownTracer.XTRAN, TracingLevel.INFO, "GUI Button pressed to start EasyBugReport.");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "GUI Button pressed to start EasyBugReport.");
                     MainWindowVM.EasyBugReporter?.ReportBug();
                     // The press is marked handled even when EasyBugReporter is null, so nothing
                     // below ReportBug receives it.

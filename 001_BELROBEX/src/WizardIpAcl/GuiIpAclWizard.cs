@@ -122,7 +122,7 @@ namespace BELROBEX.WizardIpAcl
 
             if (!methodResult.Success)
             {
-                Logging.Write(KnownTracer.Wizard, TracingLevel.ERROR, methodResult.ToString() + GuiTranslation.Translate(methodResult.ToString()));
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, methodResult.ToString() + GuiTranslation.Translate(methodResult.ToString()));
                 return false;
             }
 

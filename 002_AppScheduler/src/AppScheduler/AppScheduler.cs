@@ -121,7 +121,7 @@ namespace AppScheduler
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.AppScheduler, TracingLevel.ERROR,
+                Logging.Write(KnownTracer.AppScheduler, TracingLevel.Error,
                     "Failed to schedule job for {0}! Exception:'{1}'", id, ex.ToString());
                 return false;
             }
@@ -142,7 +142,7 @@ namespace AppScheduler
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.AppScheduler, TracingLevel.ERROR,
+                Logging.Write(KnownTracer.AppScheduler, TracingLevel.Error,
                     "Failed to register listener for {0}! Exception:'{1}'", id, ex.ToString());
                 isRegistered = false;
             }
@@ -163,7 +163,7 @@ namespace AppScheduler
             }
             catch( Exception ex)
             {
-                Logging.Write(KnownTracer.AppScheduler, TracingLevel.ERROR,
+                Logging.Write(KnownTracer.AppScheduler, TracingLevel.Error,
                     "Failed to Unschedule {0}! Exception:'{1}'", id, ex.ToString());
 
             }
@@ -195,7 +195,7 @@ namespace AppScheduler
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.AppScheduler, TracingLevel.ERROR,
+                Logging.Write(KnownTracer.AppScheduler, TracingLevel.Error,
                     "Failed to retrieve info on {0}! Exception:'{1}'", id, ex.ToString());
 
             }
@@ -220,7 +220,7 @@ namespace AppScheduler
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.AppScheduler, TracingLevel.ERROR,
+                Logging.Write(KnownTracer.AppScheduler, TracingLevel.Error,
                     "Failed to Schedule {0} (with fired callback) ! Exception:'{1}'", id, ex.ToString());
             }
             return bReturn;
@@ -249,7 +249,7 @@ namespace AppScheduler
             }
             catch ( Exception ex)
             {
-                Logging.Write(KnownTracer.AppScheduler, TracingLevel.ERROR,
+                Logging.Write(KnownTracer.AppScheduler, TracingLevel.Error,
                     "AppScheduler Constructor failed ! Exception:'{0}'", ex.ToString());
 
             }
@@ -267,7 +267,7 @@ namespace AppScheduler
             }
             catch ( Exception ex)
             {
-                Logging.Write(KnownTracer.AppScheduler, TracingLevel.ERROR,
+                Logging.Write(KnownTracer.AppScheduler, TracingLevel.Error,
                     "AppScheduler shutdown failed ! Exception:'{0}'", ex.ToString());
 
             }

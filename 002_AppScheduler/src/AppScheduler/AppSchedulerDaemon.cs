@@ -128,7 +128,7 @@ namespace AppScheduler
         /// </summary>
         public override int ScheduleAction(int destServerCompId, int scheduleActionIdentifier, WCFAppSchedulerTimeInfo scheduleInfo, out MethodResult result)
         {
-            Logging.Write(KnownTracer.AppScheduler, TracingLevel.INFO, "ScheduleAction begin:  Calling server component Id {0}, scheduleActionIdentifier {1} ", ComponentId, scheduleActionIdentifier);
+            Logging.Write(KnownTracer.AppScheduler, TracingLevel.Information, "ScheduleAction begin:  Calling server component Id {0}, scheduleActionIdentifier {1} ", ComponentId, scheduleActionIdentifier);
             result = MethodResult.OK;
 
             if (scheduleActionIdentifier <= 0)
@@ -145,7 +145,7 @@ namespace AppScheduler
                     database.CommitTransactionContext(transactionId, ref result);
                     if (!result.Success)
                     {
-                        Logging.Write(KnownTracer.AppScheduler, TracingLevel.ERROR, "ScheduleAction error in CommitTransactionContext {0}",
+                        Logging.Write(KnownTracer.AppScheduler, TracingLevel.Error, "ScheduleAction error in CommitTransactionContext {0}",
                             result.ToMultiLineString());
                     }
                 }
@@ -153,7 +153,7 @@ namespace AppScheduler
                 database.DestroyTransactionContext(transactionId, ref res);
                 if (!res.Success)
                 {
-                    Logging.Write(KnownTracer.AppScheduler, TracingLevel.ERROR, "ScheduleAction error in DestroyTransactionContext {0}",
+                    Logging.Write(KnownTracer.AppScheduler, TracingLevel.Error, "ScheduleAction error in DestroyTransactionContext {0}",
                         res.ToMultiLineString());
                 }
 
@@ -163,7 +163,7 @@ namespace AppScheduler
                 return newSchedule.DatabaseId;
             }
 
-            Logging.Write(KnownTracer.AppScheduler, TracingLevel.INFO, "ScheduleAction existing action");
+            Logging.Write(KnownTracer.AppScheduler, TracingLevel.Information, "ScheduleAction existing action");
             if (scheduledActionsDict.ContainsKey(scheduleActionIdentifier))
             {
                 var schedule = scheduledActionsDict[scheduleActionIdentifier];
@@ -241,7 +241,7 @@ namespace AppScheduler
 		/// <returns>The traced information</returns>
 		public override string Trace(string tracer, string parameters)
 		{
-			Logging.Write(KnownTracer.AppScheduler, TracingLevel.INFO, "Trace({0}, {1})", tracer, parameters);
+			Logging.Write(KnownTracer.AppScheduler, TracingLevel.Information, "Trace({0}, {1})", tracer, parameters);
 			// Elapsed time is measured only so that it can be written to the log.
 			Stopwatch sw = Stopwatch.StartNew();
 
@@ -256,7 +256,7 @@ namespace AppScheduler
 			}
 
 			sw.Stop();
-			Logging.Write(KnownTracer.AppScheduler, TracingLevel.INFO, "Trace() -> {0}. Time = {1}", traceResponse, sw.ElapsedMilliseconds);
+			Logging.Write(KnownTracer.AppScheduler, TracingLevel.Information, "Trace() -> {0}. Time = {1}", traceResponse, sw.ElapsedMilliseconds);
 
 			// Message is send to client
 			return traceResponse;
@@ -319,10 +319,10 @@ namespace AppScheduler
 		/// <param name="result">The result summary.</param>
 		public override void Stop(out MethodResult result)
 		{
-			Logging.Write(KnownTracer.AppScheduler, TracingLevel.INFO, "Disposing");
+			Logging.Write(KnownTracer.AppScheduler, TracingLevel.Information, "Disposing");
 			result = MethodResult.OK;
 			Dispose();
-			Logging.Write(KnownTracer.AppScheduler, TracingLevel.INFO, "Disposed");
+			Logging.Write(KnownTracer.AppScheduler, TracingLevel.Information, "Disposed");
 		}
 
 		/// <summary>
@@ -356,7 +356,7 @@ namespace AppScheduler
                     }
 					catch (Exception ex)
 					{
-						Logging.Write(KnownTracer.AppScheduler, TracingLevel.ERROR, "PingCallback failed {0}", ex.ToString());
+						Logging.Write(KnownTracer.AppScheduler, TracingLevel.Error, "PingCallback failed {0}", ex.ToString());
 						result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CLIENT_CALLBACK_CHANNEL_NOT_START));
 					}
 				}
@@ -407,13 +407,13 @@ namespace AppScheduler
                 ComponentId = appServerComponentData.Comp_Id;
             }
 
-            Logging.Write(KnownTracer.AppScheduler, TracingLevel.INFO, "Constructing AppScheduler with id {0}.", ComponentId);
+            Logging.Write(KnownTracer.AppScheduler, TracingLevel.Information, "Constructing AppScheduler with id {0}.", ComponentId);
             linqMonitor.IsActive = false; // disabled this BC of performance issues...
             // Database monitoring is off unless the app setting DbMonitor is exactly "True".
             if (AppConfig.Load().GetAppSetting("DbMonitor") == "True")
             {
                 linqMonitor.IsActive = true;
-                Logging.Write(KnownTracer.ErrorCodes, TracingLevel.WARN, "AppScheduler: DbMonitor activated");
+                Logging.Write(KnownTracer.AppScheduler, TracingLevel.Warning, "AppScheduler: DbMonitor activated");
             }
 
             Deserialize(database, out result);

@@ -25,15 +25,15 @@ namespace AppScheduler
             MethodResult result = new MethodResult();
 
             string strTriggerKey = context.Trigger.Key.ToString();
-            Logging.Write(KnownTracer.AppScheduler, TracingLevel.INFO, "MeasurementJob with Id {0} Will be started (time = {1})", strTriggerKey, DateTime.Now.ToString("r"));
+            Logging.Write(KnownTracer.AppScheduler, TracingLevel.Information, "MeasurementJob with Id {0} Will be started (time = {1})", strTriggerKey, DateTime.Now.ToString("r"));
 
             Address address = MeasurementsScheduler.MeasurementStringToAddress(TriggerToMeasurementString(strTriggerKey));
 
             MeasurementsScheduler.SelectedNetworkMonitor.StartMeasurement(address, MeasurementsScheduler.TrustedCookie, out result);
             if (result.Success)
-                Logging.Write(KnownTracer.AppScheduler, TracingLevel.INFO, "Measurement successfully started.");
+                Logging.Write(KnownTracer.AppScheduler, TracingLevel.Information, "Measurement successfully started.");
             else
-                Logging.Write(KnownTracer.AppScheduler, TracingLevel.INFO, "Measurement not started! reason={0} ", result.ToMultiLineString());
+                Logging.Write(KnownTracer.AppScheduler, TracingLevel.Information, "Measurement not started! reason={0} ", result.ToMultiLineString());
 
             // Clients are notified even when the start failed, with the success flag telling them
             // which.

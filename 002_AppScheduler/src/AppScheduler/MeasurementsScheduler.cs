@@ -39,9 +39,9 @@ namespace AppScheduler
 		/// </summary>
 		private void DiscoverNetworkMonitors()
 		{
-			Logging.Write(KnownTracer.AppScheduler, TracingLevel.INFORMATION,
+			Logging.Write(KnownTracer.AppScheduler, TracingLevel.Information,
 				"Known network monitors: ");
-			Logging.Write(KnownTracer.AppScheduler, TracingLevel.INFORMATION,
+			Logging.Write(KnownTracer.AppScheduler, TracingLevel.Information,
 				"-----------------");
 
 			MethodResult result = MethodResult.OK;
@@ -56,7 +56,7 @@ namespace AppScheduler
 			{
 				foreach (Belrobex_Component configNetworkMonitor in configuredNetworkMonitors)
 				{
-				Logging.Write(KnownTracer.AppScheduler, TracingLevel.INFORMATION,
+				Logging.Write(KnownTracer.AppScheduler, TracingLevel.Information,
 					"NetworkMonitor {0} configured with WCF endpoint {1}", configNetworkMonitor.Comp_Name, configNetworkMonitor.Comp_WCF_ClientEndPointName);
 
 					WCFNetworkMonitorClient networkMonitor = new WCFNetworkMonitorClient(configNetworkMonitor.Comp_WCF_ClientEndPointName);
@@ -64,7 +64,7 @@ namespace AppScheduler
 					//Unit test adaption
 					if (!configNetworkMonitor.Comp_Name.Equals("UnittestEM"))
 					{
-						Logging.Write(KnownTracer.AppScheduler, TracingLevel.INFORMATION,
+						Logging.Write(KnownTracer.AppScheduler, TracingLevel.Information,
 							"Connecting network monitor {0}.", configNetworkMonitor.Comp_Name);
 
 						// Retries with no limit or timeout: start-up hangs here until the monitor
@@ -78,7 +78,7 @@ namespace AppScheduler
 						}
 						while (!result.Success);
 
-						Logging.Write(KnownTracer.AppScheduler, TracingLevel.INFORMATION,
+						Logging.Write(KnownTracer.AppScheduler, TracingLevel.Information,
 							"Connected network monitor {0}.", configNetworkMonitor.Comp_Name);
 					}
 
@@ -88,7 +88,7 @@ namespace AppScheduler
 				}
 			}
 
-			Logging.Write(KnownTracer.AppScheduler, TracingLevel.INFORMATION,
+			Logging.Write(KnownTracer.AppScheduler, TracingLevel.Information,
 				"-----------------");
 		}
 
@@ -204,7 +204,7 @@ namespace AppScheduler
 				MeasurementTriggerListener listener = new MeasurementTriggerListener(address, timeInfo);
 				Scheduler.RegisterScheduleTriggerListener(AppSchedulerType.AppSchedulerMeasurements, id, listener);			   
 			}
-            Logging.Write(KnownTracer.AppScheduler, TracingLevel.INFORMATION, "Schedule Measurement {0} Scheduled={1}", address, scheduled);
+            Logging.Write(KnownTracer.AppScheduler, TracingLevel.Information, "Schedule Measurement {0} Scheduled={1}", address, scheduled);
 
 			return scheduled;
 		}
@@ -213,7 +213,7 @@ namespace AppScheduler
 		{
 			string id = MeasurementAddressToString(address);
 			bool scheduled = Scheduler.ScheduleWithFiredCallback(AppSchedulerType.AppSchedulerMeasurements, id, timeInfo, cbFired, cbData);
-            Logging.Write(KnownTracer.AppScheduler, TracingLevel.INFORMATION, "Schedule Measurement (with trigger fired callback) {0} Scheduled={1}", address, scheduled);
+            Logging.Write(KnownTracer.AppScheduler, TracingLevel.Information, "Schedule Measurement (with trigger fired callback) {0} Scheduled={1}", address, scheduled);
 			return scheduled;
 		}
 
@@ -222,7 +222,7 @@ namespace AppScheduler
 			bool result = false;
 			string id = MeasurementAddressToString(address);
 			result = Scheduler.UnSchedule(AppSchedulerType.AppSchedulerMeasurements, id);
-            Logging.Write(KnownTracer.AppScheduler, TracingLevel.INFORMATION, "UnSchedule Measurement {0} Scheduled={1}", address, result);
+            Logging.Write(KnownTracer.AppScheduler, TracingLevel.Information, "UnSchedule Measurement {0} Scheduled={1}", address, result);
 			return result;
 		}
         /// <summary>
@@ -234,7 +234,7 @@ namespace AppScheduler
 		{
 			string id = MeasurementAddressToString(address);
 			// The format string has two placeholders but only one argument is passed.
-			Logging.Write(KnownTracer.AppScheduler, TracingLevel.DEBUG, "Retrieve Schedule info Measurement {0} Scheduled={1}", address);
+			Logging.Write(KnownTracer.AppScheduler, TracingLevel.Debug, "Retrieve Schedule info Measurement {0} Scheduled={1}", address);
 			return Scheduler.RetrieveScheduled(AppSchedulerType.AppSchedulerMeasurements, id);
 		}
 
@@ -280,7 +280,7 @@ namespace AppScheduler
 
 			if (SelectedNetworkMonitor == null)
 			{
-                Logging.Write(KnownTracer.AppScheduler, TracingLevel.INFORMATION, "No Network Monitor Discovered!");
+                Logging.Write(KnownTracer.AppScheduler, TracingLevel.Information, "No Network Monitor Discovered!");
 				result.AddErrorCode(new SCHMethodResult(SCHErrorCode.NO_EXAM_MANAGER_DISCOVERED));
 			}
 		}

@@ -62,32 +62,32 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
 
             try
             {
-                Logging.Write(KnownTracer.CodeGeneration, TracingLevel.INFO, "Generate Generic Devices");
+                Logging.Write(KnownTracer.GenericDevices, TracingLevel.Information, "Generate Generic Devices");
 
-                Logging.Write(KnownTracer.CodeGeneration, TracingLevel.INFO, "Delete Previous Files");
+                Logging.Write(KnownTracer.GenericDevices, TracingLevel.Information, "Delete Previous Files");
                 // Old output is removed before validation runs. An invalid request therefore still
                 // leaves no generated assemblies or source behind.
                 DeletePreviousFiles();
 
-                Logging.Write(KnownTracer.CodeGeneration, TracingLevel.INFO, "Check Generic Device Descriptions Valid");
+                Logging.Write(KnownTracer.GenericDevices, TracingLevel.Information, "Check Generic Device Descriptions Valid");
                 CheckGenericDeviceDescriptionsValid(genericDeviceDescriptions, ref result);
                 if (!result.Success)
                     return null;
 
-                Logging.Write(KnownTracer.CodeGeneration, TracingLevel.INFO, "Generate Class Name Prefixes");
+                Logging.Write(KnownTracer.GenericDevices, TracingLevel.Information, "Generate Class Name Prefixes");
                 GenerateClassNamePrefixes(genericDeviceDescriptions);
 
-                Logging.Write(KnownTracer.CodeGeneration, TracingLevel.INFO, "Generate Alarm Code Ids");
+                Logging.Write(KnownTracer.GenericDevices, TracingLevel.Information, "Generate Alarm Code Ids");
                 GenerateAlarmCodeIds(genericDeviceDescriptions);
 
-                Logging.Write(KnownTracer.CodeGeneration, TracingLevel.INFO, "Get Resources");
+                Logging.Write(KnownTracer.GenericDevices, TracingLevel.Information, "Get Resources");
                 Dictionary<CultureInfo, Dictionary<string, object>> resources = GetResources(genericDeviceDescriptions, genericDeviceImages);
 
-                Logging.Write(KnownTracer.CodeGeneration, TracingLevel.INFO, "Create Main Assembly");
+                Logging.Write(KnownTracer.GenericDevices, TracingLevel.Information, "Create Main Assembly");
                 CompilerResults mainCompilerResults = CreateAssembly(genericDeviceDescriptions, resources[CultureInfo.InvariantCulture]);
                 compilerResults.Add(mainCompilerResults);
 
-                Logging.Write(KnownTracer.CodeGeneration, TracingLevel.INFO, "Create Satellite Assemblies");
+                Logging.Write(KnownTracer.GenericDevices, TracingLevel.Information, "Create Satellite Assemblies");
                 // The invariant culture is always present because GetResources seeds it. Every
                 // other culture becomes a separate satellite assembly under a folder named after
                 // the culture.
@@ -120,7 +120,7 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.CodeGeneration, TracingLevel.ERROR, string.Format("Error generating the generic devices.{0}{1}", Environment.NewLine, ex));
+                Logging.Write(KnownTracer.GenericDevices, TracingLevel.Error, string.Format("Error generating the generic devices.{0}{1}", Environment.NewLine, ex));
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.GenericDeviceException, ex.ToString()));
             }
             finally
@@ -549,32 +549,32 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
         private static CompilerResults CreateAssembly(List<GenericDeviceDescription> genericDeviceDescriptions, Dictionary<string, object> defaultResources)
         {
             // GENERATE SOURCE CODE
-            Logging.Write(KnownTracer.CodeGeneration, TracingLevel.INFO, "Generate Source Code");
+            Logging.Write(KnownTracer.GenericDevices, TracingLevel.Information, "Generate Source Code");
             List<string> sources = GenerateSourceCode(genericDeviceDescriptions);
             // The strongly typed resource accessor is compiled only into the main assembly.
             // Satellites carry only the data for their culture.
             sources.Add(GenerateResourceDesignerFileSourceCode(defaultResources));
 
             // MANAGE RESOURCES
-            Logging.Write(KnownTracer.CodeGeneration, TracingLevel.INFO, "Generate Resource Files");
+            Logging.Write(KnownTracer.GenericDevices, TracingLevel.Information, "Generate Resource Files");
             // The resource file is added to TempFiles as it is created, and the finally block
             // deletes it once compilation has finished.
             List<FileInfo> resourceFiles = new List<FileInfo> { GenerateResourceFile(CultureInfo.InvariantCulture, defaultResources) };
 
             // REFERENCE ASSEMBLIES
-            Logging.Write(KnownTracer.CodeGeneration, TracingLevel.INFO, "Get Referenced Assemblies");
+            Logging.Write(KnownTracer.GenericDevices, TracingLevel.Information, "Get Referenced Assemblies");
             List<string> referencedAssemblies = GetReferencedAssemblies();
 
             string folder = GeneratedTypesFolder;
             if (!Directory.Exists(folder))
             {
-                Logging.Write(KnownTracer.CodeGeneration, TracingLevel.INFO, "Create Directory");
+                Logging.Write(KnownTracer.GenericDevices, TracingLevel.Information, "Create Directory");
                 Directory.CreateDirectory(folder);
             }
 
             string outputFileName = Path.Combine(folder, GeneratedTypesAssemblyFileName);
 
-            Logging.Write(KnownTracer.CodeGeneration, TracingLevel.INFO, "Compile Source Files");
+            Logging.Write(KnownTracer.GenericDevices, TracingLevel.Information, "Compile Source Files");
             return CompileSourceFiles(sources, resourceFiles, referencedAssemblies, outputFileName);
         }
 

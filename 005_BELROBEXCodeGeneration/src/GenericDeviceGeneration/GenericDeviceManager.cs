@@ -102,7 +102,7 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.GenericDeviceGeneration, TracingLevel.Error, $"Error saving the generic device descriptions.{Environment.NewLine}{ex}");
+                Logging.Write(KnownTracer.GenericDevices, TracingLevel.Error, $"Error saving the generic device descriptions.{Environment.NewLine}{ex}");
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.GenericDeviceGenerationSaveDescriptionsError, ex.ToString()));
                 return;
             }
@@ -136,11 +136,11 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
 
                 GenericDeviceDescriptionsLoaded = true;
 
-                Logging.Write(KnownTracer.GenericDeviceGeneration, TracingLevel.Information, $"Successfully loaded {GenericDeviceDescriptions.Count} generic device descriptions.");
+                Logging.Write(KnownTracer.GenericDevices, TracingLevel.Information, $"Successfully loaded {GenericDeviceDescriptions.Count} generic device descriptions.");
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.GenericDeviceGeneration, TracingLevel.Error, $"Error loading the generic device descriptions.{Environment.NewLine}{ex}");
+                Logging.Write(KnownTracer.GenericDevices, TracingLevel.Error, $"Error loading the generic device descriptions.{Environment.NewLine}{ex}");
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.GenericDeviceGenerationLoadDescriptionsError, ex.ToString()));
                 return;
             }
@@ -327,7 +327,7 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.GenericDeviceGeneration, TracingLevel.Error, $"Error saving the generated generic device files.{Environment.NewLine}{ex}");
+                Logging.Write(KnownTracer.GenericDevices, TracingLevel.Error, $"Error saving the generated generic device files.{Environment.NewLine}{ex}");
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.GenericDeviceGenerationSaveFilesError, ex.ToString()));
                 return;
             }
@@ -360,13 +360,13 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
             }
             catch (IOException ex)
             {
-                Logging.Write(KnownTracer.GenericDeviceGeneration, TracingLevel.Error, "Error copying the generated generic device files to the 'Modules' folder because some files were locked by another process.");
+                Logging.Write(KnownTracer.GenericDevices, TracingLevel.Error, "Error copying the generated generic device files to the 'Modules' folder because some files were locked by another process.");
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.GenericDeviceGenerationCopyFilesError, ex.ToString()));
                 return;
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.GenericDeviceGeneration, TracingLevel.Error, $"Error copying the generated generic device files to the 'Modules' folder.{Environment.NewLine}{ex}");
+                Logging.Write(KnownTracer.GenericDevices, TracingLevel.Error, $"Error copying the generated generic device files to the 'Modules' folder.{Environment.NewLine}{ex}");
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.GenericDeviceGenerationCopyFilesError, ex.ToString()));
                 return;
             }
@@ -386,12 +386,12 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
                     bitmaps.Add(Path.GetFileNameWithoutExtension(fileInfo.Name), ReadFile(fileInfo.FullName));
                 }
                 
-                Logging.Write(KnownTracer.GenericDeviceGeneration, TracingLevel.Information,
+                Logging.Write(KnownTracer.GenericDevices, TracingLevel.Information,
                     $"Returning {bitmaps.Count} generic device images.");
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.GenericDeviceGeneration, TracingLevel.Error,
+                Logging.Write(KnownTracer.GenericDevices, TracingLevel.Error,
                     $"Error loading the generic device images.{Environment.NewLine}{ex}");
 
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.GenericDeviceGenerationGetGenericDeviceImageError, ex.ToString()));
@@ -418,12 +418,12 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
                 {
                     image = ReadFile(filePath);
 
-                    Logging.Write(KnownTracer.GenericDeviceGeneration, TracingLevel.Information,
+                    Logging.Write(KnownTracer.GenericDevices, TracingLevel.Information,
                         $"Returning generic device image '{fileName}'.");
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.GenericDeviceGeneration, TracingLevel.Error,
+                    Logging.Write(KnownTracer.GenericDevices, TracingLevel.Error,
                         $"Generic device image '{fileName}' not found.");
 
                     result.AddErrorCode(new BDMethodResult(BDErrorCode.GenericDeviceGenerationGetGenericDeviceImageError));
@@ -431,7 +431,7 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.GenericDeviceGeneration, TracingLevel.Error,
+                Logging.Write(KnownTracer.GenericDevices, TracingLevel.Error,
                     $"Error loading generic device image '{fileName}'.{Environment.NewLine}{ex}");
 
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.GenericDeviceGenerationGetGenericDeviceImageError, ex.ToString()));
@@ -454,12 +454,12 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
                 }
                 File.WriteAllBytes(filePath, bytes);
 
-                Logging.Write(KnownTracer.GenericDeviceGeneration, TracingLevel.Information,
+                Logging.Write(KnownTracer.GenericDevices, TracingLevel.Information,
                     $"Saved generic device image '{fileName}'.");
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.GenericDeviceGeneration, TracingLevel.Error,
+                Logging.Write(KnownTracer.GenericDevices, TracingLevel.Error,
                     $"Error saving generic device image '{fileName}'.{Environment.NewLine}{ex}");
 
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.GenericDeviceGenerationSaveGenericDeviceImageError, ex.ToString()));
@@ -478,12 +478,12 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
                 }
                 File.Delete(filePath);
 
-                Logging.Write(KnownTracer.GenericDeviceGeneration, TracingLevel.Information,
+                Logging.Write(KnownTracer.GenericDevices, TracingLevel.Information,
                     $"Deleted generic device image '{fileName}'.");
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.GenericDeviceGeneration, TracingLevel.Error,
+                Logging.Write(KnownTracer.GenericDevices, TracingLevel.Error,
                     $"Error deleting generic device image '{fileName}'.{Environment.NewLine}{ex}");
 
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.GenericDeviceGenerationDeleteGenericDeviceImageError, ex.ToString()));
@@ -508,12 +508,12 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
                     unusedImage.Delete();
                 }
 
-                Logging.Write(KnownTracer.GenericDeviceGeneration, TracingLevel.Information,
+                Logging.Write(KnownTracer.GenericDevices, TracingLevel.Information,
                     $"Deleted {unusedImages.Count} unused generic device images.");
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.GenericDeviceGeneration, TracingLevel.Error,
+                Logging.Write(KnownTracer.GenericDevices, TracingLevel.Error,
                     $"Error deleting unused generic device images.{Environment.NewLine}{ex}");
 
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.GenericDeviceGenerationDeleteGenericDeviceImageError, ex.ToString()));

@@ -158,7 +158,7 @@ namespace BELROBEX.WizardConnection
             objectData = ItsIModel.WizardStep(dataHandler.WizardData, out result);
             if (!result.Success)
             {
-                Logging.Write(KnownTracer.GUI, TracingLevel.Exception, result + GuiTranslation.Translate(result.ToString()));
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, result + GuiTranslation.Translate(result.ToString()));
                 return false;
             }
             this.WizardData = objectData;
@@ -176,7 +176,7 @@ namespace BELROBEX.WizardConnection
             WCFWizardData objectData = ItsIModel.WizardStep(dataHandlerInternal.WizardData, out result);
             if (!result.Success)
             {
-                Logging.Write(KnownTracer.GUI, TracingLevel.Exception,
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error,
                     result + GuiTranslation.Translate(result.ToString()));
                 return false;
             }

@@ -60,9 +60,9 @@ namespace BELROBEX.TxcareFeatureToggles
 
 		private static void PrintFeatureToggles(string origin)
 		{
-			Logging.Write(KnownTracer.FeatureManager, TracingLevel.INFO, $"Retrieved feature toggles from {origin}");
+			Logging.Write(KnownTracer.Common, TracingLevel.Information, $"Retrieved feature toggles from {origin}");
 			var enabledRuntimeFeatures = AllOverruledFeatures.Where(kvp => kvp.Value).Select(kvp => kvp.Key).ToList();
-			Logging.Write(KnownTracer.FeatureManager, TracingLevel.DEBUG, $"Enabled feature toggles ({enabledRuntimeFeatures.Count}): {enabledRuntimeFeatures.ToCommaSeparatedString()}");
+			Logging.Write(KnownTracer.Common, TracingLevel.Debug, $"Enabled feature toggles ({enabledRuntimeFeatures.Count}): {enabledRuntimeFeatures.ToCommaSeparatedString()}");
 		}
 
 		private static IConfigDbAccess Database => _database ?? (_database = new ConfigDbAccess());

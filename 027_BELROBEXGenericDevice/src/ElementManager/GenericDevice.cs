@@ -188,7 +188,7 @@ namespace BELROBEX.GenericDevice.ElementManager
                     // Every exception is reported as a timeout code, so callers cannot tell a
                     // timeout apart from other failures. The log entry keeps the actual exception.
                     result.AddErrorCode(SNMPErrorCode.Timeout);
-                    Logging.Write(KnownTracer.GenericDevice, TracingLevel.ERROR, $"Error performing trap registration for OID '{oid}', row index '{rowIndex}', value '{value}' and SNMP type '{snmpType}'.{Environment.NewLine}{exception}");
+                    Logging.Write(KnownTracer.GenericDevices, TracingLevel.Error, $"Error performing trap registration for OID '{oid}', row index '{rowIndex}', value '{value}' and SNMP type '{snmpType}'.{Environment.NewLine}{exception}");
                 }
             }
         }
@@ -304,7 +304,7 @@ namespace BELROBEX.GenericDevice.ElementManager
                     // and 8 * 10 = 80. Any interval longer than one hour gives 0.
                     _workLoadCost = (int)(TimeSpan.FromHours(1).TotalSeconds / pollCycleInterval.TotalSeconds) * numberOfIndicators;
 
-                    Logging.Write(KnownTracer.ElementManagerElementPoller, TracingLevel.DEBUG, $"ElementPoller: Element({this}): #Properties={numberOfIndicators}, CycleInternal={pollCycleInterval}, Workload={_workLoadCost.Value}.");
+                    Logging.Write(KnownTracer.ElementPoller, TracingLevel.Debug, $"ElementPoller: Element({this}): #Properties={numberOfIndicators}, CycleInternal={pollCycleInterval}, Workload={_workLoadCost.Value}.");
                 }
 
                 return _workLoadCost.Value;
@@ -718,7 +718,7 @@ namespace BELROBEX.GenericDevice.ElementManager
                     value.Value = password;
                     return value;
                 }
-                Logging.Write(KnownTracer.ElementManager, TracingLevel.ERROR, "GetAuthPassword(): {0} result={1}.", parent.Name, result);
+                Logging.Write(KnownTracer.ElementManager, TracingLevel.Error, "GetAuthPassword(): {0} result={1}.", parent.Name, result);
                 return value;
             }
 
@@ -828,7 +828,7 @@ namespace BELROBEX.GenericDevice.ElementManager
                     value.Value = password;
                     return value;
                 }
-                Logging.Write(KnownTracer.ElementManager, TracingLevel.ERROR, "GetPrivPassword(): {0} result={1}.", parent.Name, result);
+                Logging.Write(KnownTracer.ElementManager, TracingLevel.Error, "GetPrivPassword(): {0} result={1}.", parent.Name, result);
                 return value;
             }
 

@@ -62,10 +62,10 @@ namespace BELROBEX.EvveLia.EasyBugReport
 
             if (exceptions.Any())
             {
-                Logging.Write(KnownTracer.TxcareFeaturesToggle, TracingLevel.WARNING, string.Format("DebugLogging.Enable() hit {0} exceptions:", exceptions.Count));
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, string.Format("DebugLogging.Enable() hit {0} exceptions:", exceptions.Count));
                 foreach (var ex in exceptions)
                 {
-                    Logging.Write(KnownTracer.TxcareFeaturesToggle, TracingLevel.WARNING, string.Format("{0}", ex));
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Warning, string.Format("{0}", ex));
                 }
             }
         }

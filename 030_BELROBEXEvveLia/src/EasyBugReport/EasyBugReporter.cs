@@ -74,7 +74,7 @@ namespace BELROBEX.EvveLia.EasyBugReport
         {
             try
             {
-                Logging.Write(KnownTracer.SaveBugReport, TracingLevel.INFO, "SaveZipFile to " + targetPath + ".");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "SaveZipFile to " + targetPath + ".");
                 var zipper = new FileZipper();
                 zipper.AddFileProvider(new LoggingProvider());
                 zipper.AddFileProvider(new DatabaseBackupProvider());
@@ -85,7 +85,7 @@ namespace BELROBEX.EvveLia.EasyBugReport
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.SaveBugReport, TracingLevel.ERROR, string.Format("SaveZipFile: {0}.", e));
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, string.Format("SaveZipFile: {0}.", e));
                 Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                 {
                     DXMessageBox.Show(

@@ -43,7 +43,7 @@ namespace BELROBEX.EvveLia.EasyBugReport
                 }
                 catch (Exception e)
                 {
-                    Common.Logging.Write(Common.KnownTracer.SaveBugReport, Common.TracingLevel.ERROR, $"Exception during save!{Environment.NewLine}{e}");
+                    Common.Logging.Write(Common.KnownTracer.GUI, Common.TracingLevel.Error, $"Exception during save!{Environment.NewLine}{e}");
                 }
             }
         }

@@ -15,7 +15,7 @@ namespace BELROBEX.EvveLia.EasyBugReport
             // A missing folder is logged, and the report is still built without the logs.
             if (!Directory.Exists(path))
             {
-                Logging.Write(KnownTracer.SaveBugReport, TracingLevel.ERROR, "ReportBugReport Logging folder not found: " + Path.GetFullPath(path) + ".");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "ReportBugReport Logging folder not found: " + Path.GetFullPath(path) + ".");
                 return;
             }
 

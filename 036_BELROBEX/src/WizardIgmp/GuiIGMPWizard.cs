@@ -73,7 +73,7 @@ namespace BELROBEX.WizardIgmp
             WCFWizardData data = Statics.ItsIModel.WizardStep(igmpDataHandler.WizardData, out methodResult);
             if (!methodResult.Success)
             {
-                Logging.Write(KnownTracer.LogGui, TracingLevel.ERROR, methodResult + GuiTranslation.Translate(methodResult.ToString()));
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, methodResult + GuiTranslation.Translate(methodResult.ToString()));
                 return false;
             }
             objectData = data;

@@ -204,7 +204,7 @@ namespace BELROBEX.WizardIgmp
             WCFWizardData data = Statics.ItsIModel.WizardStep(IgmpDataHandler.WizardData, out methodResult);
             if (!methodResult.Success)
             {
-                Logging.Write(KnownTracer.LogGui, TracingLevel.ERROR, methodResult + GuiTranslation.Translate(methodResult.ToString()));
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, methodResult + GuiTranslation.Translate(methodResult.ToString()));
                 return;
             }
             // The answer is stored and loaded so that AvailableVRFs and SelectedVRFs reflect the

@@ -100,7 +100,7 @@ namespace BELROBEX.WizardIgmpSnooping
             GraphBaseVM.LegendExtendedVisible = true;
 
             stopwatch.Stop();
-            Logging.Write(KnownTracer.NdacWizard, TracingLevel.Medium, "RetrieveGraph IgmpSnooping finished (time in method: {0})", stopwatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "RetrieveGraph IgmpSnooping finished (time in method: {0})", stopwatch.ElapsedMilliseconds);
         }
 
         /// <summary>
@@ -599,7 +599,7 @@ namespace BELROBEX.WizardIgmpSnooping
             }
 
             stopWatch.Stop();
-            Logging.Write(KnownTracer.NdacWizard, TracingLevel.Medium, "SetVisuals IgmpSnooping finished (time in method: {0})", stopWatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "SetVisuals IgmpSnooping finished (time in method: {0})", stopWatch.ElapsedMilliseconds);
         }
 
         private bool isMonitoring;

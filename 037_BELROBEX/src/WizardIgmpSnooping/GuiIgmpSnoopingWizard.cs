@@ -178,7 +178,7 @@ namespace BELROBEX.WizardIgmpSnooping
             {
                 // Only the first error code is logged; this assumes a failed result always carries
                 // at least one error code.
-                Logging.Write(KnownTracer.Application_Exceptions, TracingLevel.ERROR,
+                Logging.Write(KnownTracer.Application, TracingLevel.Error,
                     result.ErrorCodes[0].Code.ToString() + GuiTranslation.Translate(result.ErrorCodes[0].ErrorText.ToString()));
                 return false;
             }

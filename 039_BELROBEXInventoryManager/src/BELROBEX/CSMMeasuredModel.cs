@@ -306,7 +306,7 @@ namespace BELROBEX
                 }
                 if (!downloadPhaseFinished)
                 {
-                    Logging.Write(KnownTracer.NMSEDriver, TracingLevel.INFO, "DownloadPhase.Done for element {0}, CcUpgradeStatus = {1}",
+                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "DownloadPhase.Done for element {0}, CcUpgradeStatus = {1}",
                                   GetElementAddress(), upgradeCurrentStatus);
                     UpdateProperties();
                     UpdateStatusAndProgress();

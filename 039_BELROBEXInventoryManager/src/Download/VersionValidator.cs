@@ -74,7 +74,7 @@ namespace BELROBEX.InventoryManager.Download
 
                         if (!result.Success)
                         {
-                            Logging.Write(KnownTracer.InventoryManager, TracingLevel.ERROR, "VersionValidator.Update - Failed to update version of element '{0}': {1}", element.GetElementAddress(), result);
+                            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Error, "VersionValidator.Update - Failed to update version of element '{0}': {1}", element.GetElementAddress(), result);
                         }
                     }
                 }
@@ -83,7 +83,7 @@ namespace BELROBEX.InventoryManager.Download
 
                 if (!result.Success)
                 {
-                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.ERROR, "VersionValidator.Update - ValidateVersions returned an error: {0}", result);
+                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.Error, "VersionValidator.Update - ValidateVersions returned an error: {0}", result);
                     // Alarms are left untouched, so elements keep the alarm state from the last
                     // successful pass.
                     return; // preserve last state
@@ -99,7 +99,7 @@ namespace BELROBEX.InventoryManager.Download
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.InventoryManager, TracingLevel.ERROR, "VersionValidator.Update - Exception: " + ex.Message);
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Error, "VersionValidator.Update - Exception: " + ex.Message);
             }
         }
     }

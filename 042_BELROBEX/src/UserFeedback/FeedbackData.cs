@@ -121,8 +121,8 @@ namespace BELROBEX.UserFeedback
 					catch (Exception e)
 					{
 						Logging.Write(
-							KnownTracer.Network,
-							TracingLevel.Minimum_Runtime_Logging,
+							KnownTracer.Common,
+							TracingLevel.Error,
 							"FeedbackData EMClient get: Exception : {0}",
 							e.ToString());
 					}
@@ -151,8 +151,8 @@ namespace BELROBEX.UserFeedback
 					catch (Exception e)
 					{
 						Logging.Write(
-							KnownTracer.Network,
-							TracingLevel.Minimum_Runtime_Logging,
+							KnownTracer.Common,
+							TracingLevel.Error,
 							"FeedbackData IMClient get: Exception : {0}",
 							e.ToString());
 					}
@@ -181,8 +181,8 @@ namespace BELROBEX.UserFeedback
 					catch (Exception e)
 					{
 						Logging.Write(
-							KnownTracer.Network,
-							TracingLevel.Minimum_Runtime_Logging,
+							KnownTracer.Common,
+							TracingLevel.Error,
 							"FeedbackData NCClient get: Exception : {0}",
 							e.ToString());
 					}
@@ -263,8 +263,8 @@ namespace BELROBEX.UserFeedback
 			catch (Exception e)
 			{
 				Logging.Write(
-					KnownTracer.Network,
-					TracingLevel.Minimum_Runtime_Logging,
+					KnownTracer.Common,
+					TracingLevel.Error,
 					"FeedbackData EMClient get: Exception : {0}",
 					e.ToString());
 			}
@@ -288,8 +288,8 @@ namespace BELROBEX.UserFeedback
 			catch (Exception e)
 			{
 				Logging.Write(
-					KnownTracer.Network,
-					TracingLevel.Minimum_Runtime_Logging,
+					KnownTracer.Common,
+					TracingLevel.Error,
 					"SendUpdates to EMClient: Exception : {0}",
 					e.ToString());
 				// After a failed send the handler is cleared, but the next read may fetch the
@@ -307,8 +307,8 @@ namespace BELROBEX.UserFeedback
 			catch (Exception e)
 			{
 				Logging.Write(
-					KnownTracer.Network,
-					TracingLevel.Minimum_Runtime_Logging,
+					KnownTracer.Common,
+					TracingLevel.Error,
 					"SendUpdates to NCClient: Exception : {0}",
 					e.ToString());
 				this.NCClient = null;
@@ -324,8 +324,8 @@ namespace BELROBEX.UserFeedback
 			catch (Exception e)
 			{
 				Logging.Write(
-					KnownTracer.Network,
-					TracingLevel.Minimum_Runtime_Logging,
+					KnownTracer.Common,
+					TracingLevel.Error,
 					"SendUpdates to IMClient: Exception : {0}",
 					e.ToString());
 				this.IMClient = null;
@@ -339,8 +339,8 @@ namespace BELROBEX.UserFeedback
 				if (this.EMClient != null)
 				{
 					Logging.Write(
-						KnownTracer.Network,
-						TracingLevel.Minimum_Runtime_Logging,
+						KnownTracer.Common,
+						TracingLevel.Debug,
 						"SendScenarioProgress to EMClient: numberOfSubScenariosCompleted: {0}",
 						numberOfSubScenariosCompleted.ToString());
 					
@@ -350,8 +350,8 @@ namespace BELROBEX.UserFeedback
 			catch (Exception e)
 			{
 				Logging.Write(
-					KnownTracer.Network,
-					TracingLevel.Minimum_Runtime_Logging,
+					KnownTracer.Common,
+					TracingLevel.Error,
 					"SendScenarioProgress to EMClient: Exception : {0}",
 					e.ToString());
 				this.EMClient = null;
@@ -362,8 +362,8 @@ namespace BELROBEX.UserFeedback
 				if (this.NCClient != null)
 				{
 					Logging.Write(
-						KnownTracer.Network,
-						TracingLevel.Minimum_Runtime_Logging,
+						KnownTracer.Common,
+						TracingLevel.Debug,
 						"SendScenarioProgress to NCClient: numberOfSubScenariosCompleted: {0}",
 						numberOfSubScenariosCompleted.ToString());
 
@@ -373,8 +373,8 @@ namespace BELROBEX.UserFeedback
 			catch (Exception e)
 			{
 				Logging.Write(
-					KnownTracer.Network,
-					TracingLevel.Minimum_Runtime_Logging,
+					KnownTracer.Common,
+					TracingLevel.Error,
 					"SendScenarioProgress to NCClient: Exception : {0}",
 					e.ToString());
 				this.NCClient = null;
@@ -399,8 +399,8 @@ namespace BELROBEX.UserFeedback
 				catch (Exception e)
 				{
 					Logging.Write(
-						KnownTracer.Network,
-						TracingLevel.Minimum_Runtime_Logging,
+						KnownTracer.Common,
+						TracingLevel.Error,
 						"SendScenarioStepProgress to EMClient: Exception : {0}",
 						e.ToString());
 					this.EMClient = null;
@@ -416,8 +416,8 @@ namespace BELROBEX.UserFeedback
 				catch (Exception e)
 				{
 					Logging.Write(
-						KnownTracer.Network,
-						TracingLevel.Minimum_Runtime_Logging,
+						KnownTracer.Common,
+						TracingLevel.Error,
 						"SendScenarioStepProgress to NCClient: Exception : {0}",
 						e.ToString());
 					this.NCClient = null;

@@ -64,29 +64,29 @@ namespace BELROBEX.LicenseManager
                 if (belrobex_Component != null)
                 {
                     alarmServer = IoContainer.Container.GetInstanceOf<IWCFAlarmServer>(new Dictionary<string, object>() { { "endpointName", belrobex_Component.Comp_WCF_ClientEndPointName } });
-                    Logging.Write(KnownTracer.IM, TracingLevel.Info, "Connecting alarm-server.");
+                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Connecting alarm-server.");
                     alarmServer.Ping(guid, out result);
                     if (result.Success)
                     {
-                        Logging.Write(KnownTracer.IM, TracingLevel.Info, "Connected alarm-server.");
+                        Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Connected alarm-server.");
                         // A client counts as connected only after registration also succeeds;
                         // otherwise it is dropped so the next access retries.
                         alarmServer.RegisterAlarmRaiser(FIXED_LM_COMPONENT_ID, trustedCookie, out result);
                         if (!result.Success)
                         {
                             alarmServer = null;
-                            Logging.Write(KnownTracer.IM, TracingLevel.Error, "Registration with alarm-server failed : {0}", result);
+                            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Error, "Registration with alarm-server failed : {0}", result);
                         }
                     }
                     else
                     {
                         alarmServer = null;
-                        Logging.Write(KnownTracer.IM, TracingLevel.Info, "Connection with alarm-server failed.");
+                        Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Connection with alarm-server failed.");
                     }
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.IM, TracingLevel.Error, "No alarm-server configured.");
+                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.Error, "No alarm-server configured.");
                 }
 
                 return alarmServer;
@@ -126,7 +126,7 @@ namespace BELROBEX.LicenseManager
                 ulong? ids = this.AlarmServer.AddAlarm(alarmdata, this.trustedCookie, out result);
                 if (result.Success)
                 {
-                    Logging.Write(KnownTracer.LicenseManager, TracingLevel.Info, "Updated license alarm {0} with severity {1}", ids, severity);
+                    Logging.Write(KnownTracer.LicenseManager, TracingLevel.Information, "Updated license alarm {0} with severity {1}", ids, severity);
                     this.state.AlarmId = ids;
                     this.state.RecentAlarmId = ids;
                     this.state.Severity = alarmdata.Severity;
@@ -135,7 +135,7 @@ namespace BELROBEX.LicenseManager
             }
             else
             {
-                Logging.Write(KnownTracer.LicenseManager, TracingLevel.Info, "Raising license alarm failed, no alarm server.");
+                Logging.Write(KnownTracer.LicenseManager, TracingLevel.Information, "Raising license alarm failed, no alarm server.");
             }
         }
 
@@ -147,14 +147,14 @@ namespace BELROBEX.LicenseManager
                 this.AlarmServer.UpdateAlarm(alarmdata, this.trustedCookie, out result);
                 if (result.Success)
                 {
-                    Logging.Write(KnownTracer.LicenseManager, TracingLevel.Info, "Raised license alarm {0} with severity {1}", alarmdata.AlarmId, alarmdata.Severity);
+                    Logging.Write(KnownTracer.LicenseManager, TracingLevel.Information, "Raised license alarm {0} with severity {1}", alarmdata.AlarmId, alarmdata.Severity);
                     this.state.Severity = alarmdata.Severity;
                     return;
                 }
             }
             else
             {
-                Logging.Write(KnownTracer.LicenseManager, TracingLevel.Info, "Raising license alarm failed, no alarm server.");
+                Logging.Write(KnownTracer.LicenseManager, TracingLevel.Information, "Raising license alarm failed, no alarm server.");
             }
         }
 
@@ -185,7 +185,7 @@ namespace BELROBEX.LicenseManager
                         // forgotten in both cases.
                         if (result.Success || result.Contains(3))
                         {
-                            Logging.Write(KnownTracer.LicenseManager, TracingLevel.Info, "Cleared connection alarm {0}", this.state.AlarmId);
+                            Logging.Write(KnownTracer.LicenseManager, TracingLevel.Information, "Cleared connection alarm {0}", this.state.AlarmId);
                             this.state.AlarmId = null;
                             this.state.Severity = AlarmSeverity.None;
                         }
@@ -193,7 +193,7 @@ namespace BELROBEX.LicenseManager
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.LicenseManager, TracingLevel.Info, "Clearing license alarm failed, no alarm server.");
+                    Logging.Write(KnownTracer.LicenseManager, TracingLevel.Information, "Clearing license alarm failed, no alarm server.");
                     this.state.AlarmId = null;
                     this.state.Severity = AlarmSeverity.None;
                 }

@@ -125,7 +125,7 @@ namespace BELROBEX.LicenseManager
                     // Expiry is parsed using the universal sortable pattern "u".
                     fmt.FullDateTimePattern = "u";
                     this.expiry = DateTime.Parse(expiryTime, fmt);
-                    Logging.Write(KnownTracer.LicenseManager, TracingLevel.Info, string.Format("License demo type '{0}'; expiry '{1}'.", this.demo, this.expiry));
+                    Logging.Write(KnownTracer.LicenseManager, TracingLevel.Information, string.Format("License demo type '{0}'; expiry '{1}'.", this.demo, this.expiry));
                     foreach (var license in decryptedLicenses)
                     {
                         int numLicenses;

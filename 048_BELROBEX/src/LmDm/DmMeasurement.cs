@@ -381,7 +381,7 @@ namespace BELROBEX.LmDm
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.Export, TracingLevel.TL_ERROR, "ExportResult - Exception: " + e.ToString());
+                Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Error, "ExportResult - Exception: " + e.ToString());
             }
             // Null is returned only when writing the lines throws.
             return null;

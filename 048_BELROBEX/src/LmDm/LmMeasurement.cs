@@ -499,8 +499,8 @@ namespace BELROBEX.LmDm
             catch (Exception e)
             {
                 BELROBEX.Common.Logging.Write(
-                    KnownTracer.ConfigurationService,
-                    TracingLevel.ERROR,
+                    KnownTracer.NetworkMonitor,
+                    TracingLevel.Error,
                     "ExportResult - Exception: " + e.ToString());
             }
 

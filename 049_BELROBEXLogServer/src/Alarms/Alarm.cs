@@ -260,7 +260,7 @@ namespace BELROBEX.LogServer.Alarms
       {
         string text = String.Format(this.AlarmData.Text, parameters);
         string help = String.Format(this.AlarmData.Help, parameters);
-        Logging.Write(KnownTracer.Alarm, TracingLevel.Info,
+        Logging.Write(KnownTracer.AlarmLog, TracingLevel.Information,
                       "{0};{1};{2};{3};{4};{5};{6};{7}", status, this.AlarmData.Modified,
                       this.alarmData.ElementAddress.ToStringWithoutNodeName(), this.AlarmData.AlarmCode,
                       this.Severity, message, text, help);

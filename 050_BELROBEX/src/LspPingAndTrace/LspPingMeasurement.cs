@@ -313,7 +313,7 @@ namespace BELROBEX.LspPingAndTrace
             }
             catch (Exception ex)
             {
-                Logging.Write((ulong)KnownTracer.LspPingAndTrace, TracingLevel.ERROR, "ExportResult - Exception: " + ex.ToString());
+                Logging.Write((ulong)KnownTracer.NetworkMonitor, TracingLevel.Error, "ExportResult - Exception: " + ex.ToString());
             }
 
             return null;

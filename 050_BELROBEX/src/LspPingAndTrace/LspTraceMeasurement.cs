@@ -330,7 +330,7 @@ namespace BELROBEX.LspPingAndTrace
             }
             catch (System.Exception e)
             {
-                Logging.Write(KnownTracer.NetworkMonitorModel, TracingLevel.ERROR, "ExportResult - Exception: " + e.ToString());
+                Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Error, "ExportResult - Exception: " + e.ToString());
             }
             // Null means the export failed, and the reason is only written to the log.
             return null;

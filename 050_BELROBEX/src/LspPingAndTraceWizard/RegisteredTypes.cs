@@ -13,7 +13,7 @@ namespace BELROBEX.LspPingAndTraceWizard
         public override Dictionary<string, Type> GetTypes(TypeDestination destination)
         {
             // Logs both the name and the numeric value of the destination.
-            Logging.Write(KnownTracer.CANMgrProcedures, TracingLevel.L1, "BELROBEX.LspPingAndTraceWizard.RegisteredTypes.GetTypes({0}: {1})", new object[] { destination.ToString(), (int)destination });
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "BELROBEX.LspPingAndTraceWizard.RegisteredTypes.GetTypes({0}: {1})", new object[] { destination.ToString(), (int)destination });
             Dictionary<string, Type> dictionary = new Dictionary<string, Type>();
 
             if (destination == TypeDestination.CanManagementWizard)
@@ -22,13 +22,13 @@ namespace BELROBEX.LspPingAndTraceWizard
             }
             else if (destination == TypeDestination.NetworkMonitorMeasurement)
             {
-                Logging.Write(KnownTracer.CANMgrProcedures, TracingLevel.L1, " --> NetworkMonitorMeasurement", new object[] { destination.ToString() });
+                Logging.Write(KnownTracer.GUI, TracingLevel.Debug, " --> NetworkMonitorMeasurement", new object[] { destination.ToString() });
                 dictionary.Add(typeof(LspPingMeasurement).Name, typeof(LspPingMeasurement));
                 dictionary.Add(typeof(LspTraceMeasurement).Name, typeof(LspTraceMeasurement));
             }
             else if (destination == TypeDestination.NetworkMonitorResult)
             {
-                Logging.Write(KnownTracer.CANMgrProcedures, TracingLevel.L1, " --> NetworkMonitorResult", new object[] { destination.ToString() });
+                Logging.Write(KnownTracer.GUI, TracingLevel.Debug, " --> NetworkMonitorResult", new object[] { destination.ToString() });
                 dictionary.Add(typeof(LspPingResultDetails).Name, typeof(LspPingResultDetails));
                 dictionary.Add(typeof(LspTraceResultDetails).Name, typeof(LspTraceResultDetails));
             }

@@ -136,7 +136,7 @@ namespace BELROBEX.WizardAcl
             if (!result.Success)
             {
                 // Logs the raw result text followed by its translation.
-                Logging.Write(KnownTracer.MAC_ACL_WIZARD, TracingLevel.FAULT, result.ToString() + BELROBEX.GuiRD.GuiTranslation.Translate(result.ToString()));
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, result.ToString() + BELROBEX.GuiRD.GuiTranslation.Translate(result.ToString()));
 
                 return false;
             }

@@ -114,7 +114,7 @@ namespace BELROBEX.WizardMirroring
 
 			if (!result.Success)
 			{
-				Logging.Write(KnownTracer.Trace, TracingLevel.ERROR, result.ToString() + GuiTranslation.Translate(result.ToString()));
+				Logging.Write(KnownTracer.GUI, TracingLevel.Error, result.ToString() + GuiTranslation.Translate(result.ToString()));
 				return false;
 			}
 

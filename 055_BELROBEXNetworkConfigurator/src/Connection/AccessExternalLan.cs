@@ -83,7 +83,7 @@ namespace BELROBEX.NetworkConfigurator.Connection
         {
             if (Dirty)
             {
-                Logging.Write(KnownTracer.Belrobex, TracingLevel.Debug, "Start serializing {0}", ToString());
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Start serializing {0}", ToString());
 
                 var stopwatch = Stopwatch.StartNew();
 
@@ -138,7 +138,7 @@ namespace BELROBEX.NetworkConfigurator.Connection
                 // Mark connection as serialized
                 Dirty = false;
                 stopwatch.Stop();
-                Logging.Write(KnownTracer.Belrobex, TracingLevel.Debug,
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug,
                     "Serialization of {0} ends with result {1}: time in method = {2}ms", ToString(), result,
                     stopwatch.ElapsedMilliseconds);
             }
@@ -153,7 +153,7 @@ namespace BELROBEX.NetworkConfigurator.Connection
         public override void Deserialize(ConfigurationDatabaseAccess.IConfigDbAccess database, ref MethodResult result,
                                          params object[] deserializationInfo)
         {
-            Logging.Write(KnownTracer.Belrobex, TracingLevel.Debug, "Deserializing service (id={0})", DatabaseId);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Deserializing service (id={0})", DatabaseId);
             // Ok, load the service
             if (DatabaseId != -1)
             {
@@ -195,7 +195,7 @@ namespace BELROBEX.NetworkConfigurator.Connection
             {
                 result.AddErrorCode(new NCMethodResult(BELROBEX.Common.NCErrorCode.ElementParameterIllegalInScenario, "Invalid database ID while deserializing"));
             }
-            Logging.Write(KnownTracer.Belrobex, TracingLevel.Debug,
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug,
                           "Deserialisation complete for external lan {0}: result = {1}", this, result);
         }
 

@@ -21,7 +21,7 @@ namespace BELROBEX.NetworkConfigurator.Connection
                                                              , ICollection<IConnection> externalLanList
                                                              , ref MethodResult result)
         {
-            Logging.Write(KnownTracer.NetworkConfigurator,TracingLevel.INFO, "Find connection between {0} nodes", nodeList.Count);
+            Logging.Write(KnownTracer.NetworkConfigurator,TracingLevel.Information, "Find connection between {0} nodes", nodeList.Count);
             var foundList = new List<IConnection>();
 
             // if there are more than 1 node, we have to return at least one connection
@@ -35,7 +35,7 @@ namespace BELROBEX.NetworkConfigurator.Connection
                     {
                         foundList.Add(externalLAN);
 
-                        Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.INFO, " - {0} matches", externalLAN);
+                        Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, " - {0} matches", externalLAN);
                     }
                 }
 

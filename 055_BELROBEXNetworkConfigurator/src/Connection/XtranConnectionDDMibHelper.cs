@@ -33,7 +33,7 @@ namespace BELROBEX.NetworkConfigurator.Connection
       INode requestNode = element as INode;
       if (requestNode == null)
       {
-        Logging.Write(KnownTracer.NC, TracingLevel.ERROR, "Element {0} should be if type INode", element.Address);
+        Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, "Element {0} should be if type INode", element.Address);
         return new List<Scenario>();
       }
 

@@ -43,7 +43,7 @@ namespace BELROBEX.NetworkConfigurator.Connection
             var configuredNode = element as INode;
             if(configuredNode == null)
             {
-                Logging.Write(KnownTracer.Belrobex, TracingLevel.Warning, "Element {0} should be if type INode", element.Address);
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Warning, "Element {0} should be if type INode", element.Address);
                 // Anything that is not a node gives no scenarios, only a warning.
                 return new List<Scenario>();
             }

@@ -174,7 +174,7 @@ namespace BELROBEX.NetworkConfigurator.DDMib
                                 if (!pde.GetProperty(propName).Equals(measuredPde.GetProperty(propName)))
                                 {
                                     protocolDependentProperties.Add(propName);
-                                    Logging.Write(KnownTracer.CompareModel, TracingLevel.Warning,
+                                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Warning,
                                         "Modification detected in element {0} for pde {1}, name of the changed property {2}",
                                         element.Address, pde, propName);
                                 }

@@ -128,7 +128,7 @@ namespace BELROBEX.NetworkConfigurator.Layer2
 
             if (result.Success)
             {
-                Logging.Write(KnownTracer.NCFramework, TracingLevel.INFO, "Constructing cloud {0}", cloudName);
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Constructing cloud {0}", cloudName);
 
                 // An ACCESS LAN is built as AccessExternalLan, which is not given trunking or vid.
                 if (connectionType == NCDefinitions.ConnectionTypes.ACCESS)
@@ -148,7 +148,7 @@ namespace BELROBEX.NetworkConfigurator.Layer2
             }
             else
             {
-                Logging.Write(KnownTracer.NCFramework, TracingLevel.WARN, "Cannot create cloud '{0}': {1}", cloudName, result);
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Warning, "Cannot create cloud '{0}': {1}", cloudName, result);
             }
 
             return createdCloud;
@@ -374,7 +374,7 @@ namespace BELROBEX.NetworkConfigurator.Layer2
             // Nothing is written unless the LAN changed since it was last saved or loaded.
             if (Dirty)
             {
-                Logging.Write(KnownTracer.NCFramework, TracingLevel.INFO, "Start serializing {0}", ToString());
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Start serializing {0}", ToString());
                 Stopwatch timer = Stopwatch.StartNew();
 
                 // -1 marks a LAN that has no database row yet; the insert gives it its id before
@@ -436,13 +436,13 @@ namespace BELROBEX.NetworkConfigurator.Layer2
                 // Dirty is cleared even when saving failed.
                 Dirty = false;
                 timer.Stop();
-                Logging.Write(KnownTracer.NCFramework, TracingLevel.INFO, "Serialization of {0} ends with result {1}: time in method = {2}ms", ToString(), result, timer.ElapsedMilliseconds);
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Serialization of {0} ends with result {1}: time in method = {2}ms", ToString(), result, timer.ElapsedMilliseconds);
             }
         }
 
         public override void Deserialize(IConfigDbAccess database, ref MethodResult result, params object[] deserializationInfo)
         {
-            Logging.Write(KnownTracer.NCFramework, TracingLevel.INFO, "Deserializing external lan (id={0})", DatabaseId);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Deserializing external lan (id={0})", DatabaseId);
             // Without a row id the base load is skipped and result is kept as passed in.
             if (DatabaseId != -1)
             {
@@ -491,7 +491,7 @@ namespace BELROBEX.NetworkConfigurator.Layer2
             }
 
 
-            Logging.Write(KnownTracer.NCFramework, TracingLevel.INFO, "Deserialisation complete for access external lan {0}: result = {1}", this, result);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Deserialisation complete for access external lan {0}: result = {1}", this, result);
             // A freshly loaded LAN counts as matching the database, even when loading failed.
             Dirty = false;
         }

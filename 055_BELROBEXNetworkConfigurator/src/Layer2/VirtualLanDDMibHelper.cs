@@ -34,7 +34,7 @@ namespace BELROBEX.NetworkConfigurator.Layer2
             var node = element as INode;
             if (node == null)
             {
-                Logging.Write(KnownTracer.Layer2, TracingLevel.FOREIGN, "Element {0} should be if type INode", element.Address);
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Warning, "Element {0} should be if type INode", element.Address);
                 return new List<Scenario>();
             }
             // The measured node is used to resolve the measured VLAN and its ports on the device

@@ -60,7 +60,7 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
             }
             else
             {
-                Logging.Write(KnownTracer.NetworkConfigurationTracer, TracingLevel.WARNING,
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Warning,
                     "AutoExpandingNCProperty propertiesInDatabase is null.");
                 result.AddErrorCode(new NCMethodResult(NCErrorCode.ElementNotFound));
             }

@@ -1583,7 +1583,7 @@ namespace BELROBEX.NetworkConfigurator.Protocol
         {
             if(Dirty)
             {
-                Logging.Write(KnownTracer.Database, TracingLevel.Info, "Serializing protocol {0}", this);
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "Serializing protocol {0}", this);
 
                 var swInner = System.Diagnostics.Stopwatch.StartNew();
                 // A DatabaseId of zero or below means the protocol row does not exist yet; the
@@ -1688,7 +1688,7 @@ namespace BELROBEX.NetworkConfigurator.Protocol
 
                 swInner.Stop();
 
-                Logging.Write(KnownTracer.Database, TracingLevel.Info, "Serializing protocol {0}: done! result = {1}; ({2} ms)", this, result, swInner.ElapsedMilliseconds);
+                Logging.Write(KnownTracer.Database, TracingLevel.Information, "Serializing protocol {0}: done! result = {1}; ({2} ms)", this, result, swInner.ElapsedMilliseconds);
             }
 
             // Dirty is reset even when nothing was written or the save failed; the override still

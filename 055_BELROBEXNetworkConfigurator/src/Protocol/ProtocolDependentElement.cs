@@ -493,7 +493,7 @@ namespace BELROBEX.NetworkConfigurator.Protocol
 																		deserializationInfo, database);
 								if (newElement == null)
 								{
-									Logging.Write(KnownTracer.Default, TracingLevel.WARN, "Error while deserializing service {0}: Can't find network element (id={1})", this, propertyContainer.Lnk_Belrobex_NetworkElements);
+									Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Warning, "Error while deserializing service {0}: Can't find network element (id={1})", this, propertyContainer.Lnk_Belrobex_NetworkElements);
 									result.AddErrorCode(new NCMethodResult(NCErrorCode.ELEMENT_NOT_FOUND, propertyContainer.Lnk_Belrobex_NetworkElements));
 								}
 								else

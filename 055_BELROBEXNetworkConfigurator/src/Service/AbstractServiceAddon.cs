@@ -32,7 +32,7 @@ namespace BELROBEX.NetworkConfigurator.Service
         // while Owner is set. A null value throws on GetType while logging.
         if (!(value is T))
         {
-          Logging.Write(KnownTracer.NWService, TracingLevel.WARNING, "Constructed a ServiceAddon with a service {0} (type {1}) while expected type {2}", value, value.GetType().Name, typeof(T).Name);
+          Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Warning, "Constructed a ServiceAddon with a service {0} (type {1}) while expected type {2}", value, value.GetType().Name, typeof(T).Name);
         }
         owner = value;
       }

@@ -110,7 +110,7 @@ namespace BELROBEX.NetworkConfigurator.Service
                 return MaintenanceIds[key];
             }
             
-            Logging.Write(KnownTracer.Init, TracingLevel.Error, "PseudoWireID[{0}] not found in {1} for {2}", key, String.Join(",", MaintenanceIdsString), ServiceName);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, "PseudoWireID[{0}] not found in {1} for {2}", key, String.Join(",", MaintenanceIdsString), ServiceName);
             // -1 means no ID is stored. GenerateMaintenanceIds treats it as the signal to
             // regenerate.
             return -1;
@@ -181,7 +181,7 @@ namespace BELROBEX.NetworkConfigurator.Service
                 // Read only for the log line, so the entry shows the stored string form next to
                 // the new dictionary.
                 var old = GetPropertyValue<string>(typeof(MaintenanceIdProperty).Name, ref result);
-                Logging.Write(KnownTracer.Init, TracingLevel.Info, "New MaintenanceIds for Service {0}: {1} ({2})", ServiceName, MaintenanceIdsString, old);
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "New MaintenanceIds for Service {0}: {1} ({2})", ServiceName, MaintenanceIdsString, old);
             }
         }
 
@@ -260,7 +260,7 @@ namespace BELROBEX.NetworkConfigurator.Service
         private void UnReserveMaintenanceIds()
         {
             var ids = Owner.GetReservationManager(Interface.ReservationManagerTypes.RapsMaintenanceIdManager)?.UnreserveLabels(myNonChagingGuid);
-            Logging.Write(KnownTracer.Init, TracingLevel.Debug, "UnReserve MaintIds({0}) for PW({1}) --> Guid={2}", ids?.ToCommaSeparatedString(), Address, myNonChagingGuid);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "UnReserve MaintIds({0}) for PW({1}) --> Guid={2}", ids?.ToCommaSeparatedString(), Address, myNonChagingGuid);
         }
 
         private void ReserveMaintenanceIds(ref MethodResult result)
@@ -281,7 +281,7 @@ namespace BELROBEX.NetworkConfigurator.Service
                     // All reservations go into the same result. After the first failure the rest
                     // are skipped, and reservations already made are kept.
                     reservationManager.ReserveLabels(myNonChagingGuid, pw.SourceNode, pw.DestinationNode, ids, ref result);
-                    Logging.Write(KnownTracer.Init, TracingLevel.Info, "Reserve MaintIds({0}) for PW({1}) --> Guid={2}: Result={3}", ids.ToCommaSeparatedString(), Address, myNonChagingGuid, result);
+                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Reserve MaintIds({0}) for PW({1}) --> Guid={2}: Result={3}", ids.ToCommaSeparatedString(), Address, myNonChagingGuid, result);
                     if (!result.Success)
                     {
                         return;

@@ -235,7 +235,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
             // this will return null if the port is not found in the NC.
             // However, the method will also add a result code to the result
 
-            Logging.Write(KnownTracer.WIZARD, TracingLevel.DEBUG, "DeserializeWizardData: found {0} ports, datahandler selected {1}", new object[]{selectedPorts.Count, wizardDataHandler.SelectedPorts.Count});
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "DeserializeWizardData: found {0} ports, datahandler selected {1}", new object[]{selectedPorts.Count, wizardDataHandler.SelectedPorts.Count});
 
             if (result.Success && createdService != null)
             {
@@ -251,7 +251,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
                 foreach (INCPort port in selectedPorts)
                 {
                     InsertPortIntoService(createdService, port, wizardDataHandler, ref result);
-                    Logging.Write(KnownTracer.WIZARD,TracingLevel.DEBUG, " - insert port {0} : {1}", new object[]{port, result});
+                    Logging.Write(KnownTracer.NetworkConfigurator,TracingLevel.Debug, " - insert port {0} : {1}", new object[]{port, result});
                 }
                 // Ports already in the service but no longer selected are removed, except backend
                 // ports whose paired port on the same card is still selected, so a pair stays

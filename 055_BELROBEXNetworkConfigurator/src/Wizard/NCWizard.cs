@@ -24,12 +24,12 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 
             if (wizardDataHandler == null)
             {
-                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.HIGH, "No wizardDataHandler found for Wizard {0}", WizardName);
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Warning, "No wizardDataHandler found for Wizard {0}", WizardName);
                 result.AddErrorCode(new NCMethodResult(NCErrorCode.WIZARD_CANNOT_FIND_STEP_HANDLER, input.ToString()));
                 return input;
             }
 
-            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.HIGH, "Wizard {0} handling wizard data {1}", WizardName, wizardDataHandler);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Wizard {0} handling wizard data {1}", WizardName, wizardDataHandler);
 
             WizardStepHandler<T, U> stepHandler = FindHandler(wizardDataHandler);
 
@@ -50,7 +50,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 
                     stepHandler.HandleThisStep(wizardDataHandler, cookie, ref result);
 
-                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.HIGH, " --> Step handler {0}: {1}", stepHandler.GetType().Name, result);
+                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, " --> Step handler {0}: {1}", stepHandler.GetType().Name, result);
                 }
             }
             finally

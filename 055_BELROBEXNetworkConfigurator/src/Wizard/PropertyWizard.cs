@@ -22,7 +22,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
         {
             scenarios = new Dictionary<IElementNc, KeyValuePair<Scenario, MethodResult>>();
             T wizardDataHandler = GetWizardDataHandler(input);
-            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.HIGH, "Wizard {0} handling wizard data {1}", WizardName, wizardDataHandler);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Wizard {0} handling wizard data {1}", WizardName, wizardDataHandler);
             PropertyWizardStepHandler<T> stepHandler = FindHandler(wizardDataHandler);
             if (stepHandler == null)
             {
@@ -38,7 +38,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                     foreach (KeyValuePair<IElementNc, KeyValuePair<Scenario, MethodResult>> cp in loadScenarios)
                     {
                         Scenario scenario = cp.Value.Key;
-                        scenario.TraceAllSteps(cp.Key.ToString(), KnownTracer.PropertyWizard, TracingLevel.LOW);
+                        scenario.TraceAllSteps(cp.Key.ToString(), KnownTracer.NetworkConfigurator, TracingLevel.Debug);
                         scenario.AddPeristStep();
                         ScenarioExtensions.WriteScenariosAndSubScenariosToFilesAndCreateStrippedScenario(cp.Value);
                     }
@@ -47,7 +47,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                         scenarios = loadScenarios;
                     }
                 }
-                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.HIGH, " --> Step handler {0}: {1}", stepHandler.GetType().Name, result);
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, " --> Step handler {0}: {1}", stepHandler.GetType().Name, result);
             }
             return input;
         }

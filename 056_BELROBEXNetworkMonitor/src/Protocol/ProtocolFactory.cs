@@ -56,7 +56,7 @@ namespace BELROBEX.NetworkMonitor.Protocol
             {
                 // Exceptions from the lookup or the constructor are logged rather than rethrown,
                 // so the caller sees only the error code below.
-                Logging.Write(KnownTracer.DataManipulation, TracingLevel.Error, "CreateProtocol failed " + e);
+                Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Error, "CreateProtocol failed " + e);
             }
 
             // Return an error to the caller. The protocol type could not be found in the factory.

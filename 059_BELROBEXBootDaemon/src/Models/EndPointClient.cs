@@ -76,7 +76,7 @@ namespace BELROBEX.BootDaemon.Models
 			{
 				if (this.Status != Status.Reachable)
 				{							
-					Logging.Write(KnownTracer.BOOTDAEMON, TracingLevel.INFO, "EP: Pinging {0} succeeded, was {1}", this.DisplayName, this.Status);
+					Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "EP: Pinging {0} succeeded, was {1}", this.DisplayName, this.Status);
 				}
 
 				this.Status = Status.Reachable;					
@@ -93,7 +93,7 @@ namespace BELROBEX.BootDaemon.Models
 					client.CheckWCFConnections(out result);
 					if (!result.Success)
 					{
-						Logging.Write(KnownTracer.BOOTDAEMON, TracingLevel.WARN, "EP {0} detected a WCF communication error : {1}",
+						Logging.Write(KnownTracer.BootDaemon, TracingLevel.Warning, "EP {0} detected a WCF communication error : {1}",
 							this.DisplayName, result.ToString());
 					}
 				}
@@ -113,13 +113,13 @@ namespace BELROBEX.BootDaemon.Models
 
 					// The first failure after being reachable is a warning. Later failures are
 					// errors.
-					TracingLevel level = this.Status == Status.Reachable ? TracingLevel.WARN : TracingLevel.ERROR;
-					Logging.Write(KnownTracer.BOOTDAEMON, level, result.Errors[0].ErrorText);
-					Logging.Write(KnownTracer.BOOTDAEMON, TracingLevel.ERROR, "EP: Pinging {0} failed, was {1}, {2}/{3} failures allowed", this.DisplayName, this.Status, this.failCount, this.MaxFails);
+					TracingLevel level = this.Status == Status.Reachable ? TracingLevel.Warning : TracingLevel.Error;
+					Logging.Write(KnownTracer.BootDaemon, level, result.Errors[0].ErrorText);
+					Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "EP: Pinging {0} failed, was {1}, {2}/{3} failures allowed", this.DisplayName, this.Status, this.failCount, this.MaxFails);
 
 					if (this.failCount >= this.MaxFails)
 					{
-						Logging.Write(KnownTracer.BOOTDAEMON, TracingLevel.ERROR, "EP: {0} changed status to unreachable", this.DisplayName, this.Status, this.failCount, this.MaxFails);
+						Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "EP: {0} changed status to unreachable", this.DisplayName, this.Status, this.failCount, this.MaxFails);
 						this.Status = Status.Unreachable;
 						pingInterval = defaultPingInterval;
 					}

@@ -136,7 +136,7 @@ namespace BELROBEX.OmsProxy
             }
             if (AddressType == AddressType.Element)
             {
-                Logging.Write(KnownTracer.WCF, TracingLevel.DEBUG, "Deserialize node {0} finished : result = {1}", GetElementAddress(), result);
+                Logging.Write(KnownTracer.WCF, TracingLevel.Debug, "Deserialize node {0} finished : result = {1}", GetElementAddress(), result);
             }
         }
 

@@ -37,7 +37,7 @@ namespace BELROBEX.OmsProxy {
       private ConcurrentQueue<KeyValuePair<Address, string>> nameChanges = new ConcurrentQueue<KeyValuePair<Address, string>> ();
 
       public ElementManagerProxy (int id, int omsId, IOms oms) {
-         Logging.Write (Tracers.OMSPROX, TracingLevel.DEVELOP, "Constructing ElementManagerProxy with id {0} and Guid {1}.", id, guid);
+         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Constructing ElementManagerProxy with id {0} and Guid {1}.", id, guid);
          this.id = id;
          this.oms = oms;
          this.omsId = omsId;
@@ -95,7 +95,7 @@ namespace BELROBEX.OmsProxy {
       }
 
       private void InitLicenseManager () {
-         Logging.Write (Tracers.OMSPROX, TracingLevel.DEVELOP, "Connecting license manager.");
+         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Connecting license manager.");
          MethodResult result;
          // Retries every 50 ms with no limit, so construction blocks until the licence manager
          // answers a ping.
@@ -104,7 +104,7 @@ namespace BELROBEX.OmsProxy {
             Thread.Sleep (50);
          } while (!result.Success);
 
-         Logging.Write (Tracers.OMSPROX, TracingLevel.DEVELOP, "Connected license manager.");
+         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Connected license manager.");
       }
 
       private void InitInventoryManager () {
@@ -116,7 +116,7 @@ namespace BELROBEX.OmsProxy {
             IoContainer.Container.GetInstanceOf<IWCFInventoryManager> (new Dictionary<string, object> () { { "endpointName", inventoryManager.Comp_WCF_ClientEndPointName } });
 
             // ping and create client connection to ElementManager
-            Logging.Write (Tracers.OMSPROX, TracingLevel.DEVELOP, "Connecting inventory manager.");
+            Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Connecting inventory manager.");
 
             // Same unbounded retry for the inventory manager. It is skipped entirely when none is
             // configured in the database.
@@ -125,9 +125,9 @@ namespace BELROBEX.OmsProxy {
                Thread.Sleep (50);
             } while (!result.Success);
 
-            Logging.Write (Tracers.OMSPROX, TracingLevel.DEVELOP, "Connected inventory manager.");
+            Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Connected inventory manager.");
          } else {
-            Logging.Write (Tracers.OMSPROX, TracingLevel.INFORM, "No inventory manager configured.");
+            Logging.Write (Tracers.OMSPROX, TracingLevel.Information, "No inventory manager configured.");
          }
       }
 
@@ -320,20 +320,20 @@ namespace BELROBEX.OmsProxy {
          string server = "";
          string dbName = "";
          database.GetDatabaseinfo (ref server, ref dbName, ref dbResult);
-         Logging.Write (Tracers.OMSPROX, TracingLevel.DEVELOP, "Deserialize() : server={0} database={1}", server, dbName);
+         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Deserialize() : server={0} database={1}", server, dbName);
 
          var sw = Stopwatch.StartNew ();
          try {
             var em = database.GetModelFromNetworkTable (-1, id, ref dbResult);
-            Logging.Write (Tracers.OMSPROX, TracingLevel.DEBUG, "Deserialize GetModelFromNetworkTable, result: {0}", dbResult.Errors.ToCommaSeparatedString ());
+            Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Deserialize GetModelFromNetworkTable, result: {0}", dbResult.Errors.ToCommaSeparatedString ());
             if (dbResult.Success && em != null) {
                var emChildren = em.GetChildren<NetworkElement> (ref dbResult);
-               Logging.Write (Tracers.OMSPROX, TracingLevel.DEBUG, "Deserialize children count {0}, result: {1}", emChildren.Count, dbResult.Errors.ToCommaSeparatedString ());
+               Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Deserialize children count {0}, result: {1}", emChildren.Count, dbResult.Errors.ToCommaSeparatedString ());
                if (dbResult.Success) {
                   foreach (var child in emChildren) {
                      var element = Element.CreateElement (id, child.GetNetworkElementData (false), root, ref dbResult);
                      if (dbResult.Success) {
-                        Logging.Write (Tracers.OMSPROX, TracingLevel.DEBUG, "Deserialize CreateElement : element={0}, {1}", element, element.GetElementAddress ());
+                        Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Deserialize CreateElement : element={0}, {1}", element, element.GetElementAddress ());
                         element.Deserialize (database, ref dbResult, child);
                         if (!dbResult.Success) {
                            // Errors are collected into result and dbResult is cleared, so one bad
@@ -373,35 +373,35 @@ namespace BELROBEX.OmsProxy {
                dbResult.Clear ();
             }
          } catch (Exception e) {
-            Logging.Write (Tracers.OMSPROX, TracingLevel.INFORM, "Exception while deserializing EM from database: {0}", e.ToString ());
+            Logging.Write (Tracers.OMSPROX, TracingLevel.Information, "Exception while deserializing EM from database: {0}", e.ToString ());
          }
 
          sw.Stop ();
-         Logging.Write (Tracers.OMSPROX, TracingLevel.DEVELOP, "Deserialize finished : result = {0} (time in method: {1})", result, sw.ElapsedMilliseconds);
+         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Deserialize finished : result = {0} (time in method: {1})", result, sw.ElapsedMilliseconds);
       }
       #endregion
 
       #region OIMCallbacks
       public void Oms_DataOmsOperationalStateChangedEvent (Address address, string value) {
-         Logging.Write (Tracers.OMSPROX, TracingLevel.DEVELOP, "Operational State Changed {0} : {1}", address, value);
+         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Operational State Changed {0} : {1}", address, value);
          // Queue this command
          operationalStateChanges.Enqueue (new KeyValuePair<Address, string> (address.MakeUnique (id), value));
       }
 
       public void Oms_DataOmsConnectionStateChangedEvent (Address address, string value) {
-         Logging.Write (Tracers.OMSPROX, TracingLevel.DEVELOP, "Connection State Changed {0} : {1}", address, value);
+         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Connection State Changed {0} : {1}", address, value);
          // Queue this command
          connectionStateChanges.Enqueue (new KeyValuePair<Address, string> (address.MakeUnique (id), value));
       }
 
       public void Oms_DataOmsNameChangedEvent (Address address, string value) {
-         Logging.Write (Tracers.OMSPROX, TracingLevel.DEVELOP, "Name Changed {0} : {1}", address, value);
+         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Name Changed {0} : {1}", address, value);
          // Queue this command
          nameChanges.Enqueue (new KeyValuePair<Address, string> (address.MakeUnique (id), value));
       }
 
       public void Oms_DataOmsElementDeletedEvent (Address address) {
-         Logging.Write (Tracers.OMSPROX, TracingLevel.DEVELOP, "Element Deleted {0}", address);
+         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Element Deleted {0}", address);
          // Queue this command
          deletedElements.Enqueue (address.MakeUnique (id));
       }
@@ -412,12 +412,12 @@ namespace BELROBEX.OmsProxy {
          // that is available.
          if (data.Children.Count == 1) {
             if (data.Children [0].Children.Count == 1) {
-               Logging.Write (Tracers.OMSPROX, TracingLevel.DEVELOP, "Element Added {0}", data.Children [0].Children [0].ElementAddress);
+               Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Element Added {0}", data.Children [0].Children [0].ElementAddress);
             } else {
-               Logging.Write (Tracers.OMSPROX, TracingLevel.DEVELOP, "Element Added {0}", data.Children [0].ElementAddress);
+               Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Element Added {0}", data.Children [0].ElementAddress);
             }
          } else {
-            Logging.Write (Tracers.OMSPROX, TracingLevel.DEVELOP, "Element Added {0}", data.ElementAddress);
+            Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Element Added {0}", data.ElementAddress);
          }
 
          // Queue this command
@@ -626,7 +626,7 @@ namespace BELROBEX.OmsProxy {
 
       #region GetFunctions
       public override void GetBothPropertyValues (Address address, List<PropertyIdentifier> properties, out List<PropertyData> configuredValues, out List<PropertyData> measuredValues, Cookie cookie, out MethodResult result) {
-         Logging.Write (Tracers.OMSPROX, TracingLevel.DEVELOP, "GetBothPropertyValues({0},{1})", address.ToString (), properties.ToCommaSeparatedString ());
+         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "GetBothPropertyValues({0},{1})", address.ToString (), properties.ToCommaSeparatedString ());
 
          Stopwatch sw = Stopwatch.StartNew ();
          result = new MethodResult ();
@@ -654,7 +654,7 @@ namespace BELROBEX.OmsProxy {
          }
 
          sw.Stop ();
-         Logging.Write (Tracers.OMSPROX, TracingLevel.DEVELOP, "GetBothPropertyValues finished : result = {0} (time in method: {1})", result, sw.ElapsedMilliseconds);
+         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "GetBothPropertyValues finished : result = {0} (time in method: {1})", result, sw.ElapsedMilliseconds);
       }
 
       public override void ConnectNodes (List<Address> addresses, Cookie cookie, out MethodResult result) {
@@ -668,7 +668,7 @@ namespace BELROBEX.OmsProxy {
 
       #region Subscription
       public override void Subscribe (Address address, NotificationProfile profile, bool applyToChildren, Cookie cookie, out MethodResult result) {
-         Logging.Write (Tracers.OMSPROX, TracingLevel.DEVELOP, "Subscribe({0},{1})", address, profile);
+         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Subscribe({0},{1})", address, profile);
 
          Stopwatch sw = Stopwatch.StartNew ();
          result = new MethodResult ();
@@ -680,11 +680,11 @@ namespace BELROBEX.OmsProxy {
          }
 
          sw.Stop ();
-         Logging.Write (Tracers.OMSPROX, TracingLevel.DEVELOP, "Subscribe finished : result = {0} (time in method: {1})", result, sw.ElapsedMilliseconds);
+         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Subscribe finished : result = {0} (time in method: {1})", result, sw.ElapsedMilliseconds);
       }
 
       public override void Unsubscribe (Address address, NotificationProfile profile, bool applyToChildren, Cookie cookie, out MethodResult result) {
-         Logging.Write (Tracers.OMSPROX, TracingLevel.DEVELOP, "Unsubscribe({0},{1})", address, profile);
+         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Unsubscribe({0},{1})", address, profile);
 
          Stopwatch sw = Stopwatch.StartNew ();
          result = new MethodResult ();
@@ -696,7 +696,7 @@ namespace BELROBEX.OmsProxy {
          }
 
          sw.Stop ();
-         Logging.Write (Tracers.OMSPROX, TracingLevel.DEVELOP, "Unsubscribe finished : result = {0} (time in method: {1})", result, sw.ElapsedMilliseconds);
+         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Unsubscribe finished : result = {0} (time in method: {1})", result, sw.ElapsedMilliseconds);
       }
 
       public override void SubscribeProperties (List<PropertyIdentifier> properties, Address address, NotificationProfile profile, bool applyToChildren, Cookie cookie, out MethodResult result) {
@@ -710,7 +710,7 @@ namespace BELROBEX.OmsProxy {
 
       #region GUI
       public override List<NetworkElementData> GetChildren (List<Address> addresses, Cookie cookie, out MethodResult result) {
-         Logging.Write (Tracers.OMSPROX, TracingLevel.DEVELOP, "GetChildren({0})", addresses.Count);
+         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "GetChildren({0})", addresses.Count);
          Stopwatch sw = Stopwatch.StartNew ();
          result = new MethodResult ();
          List<NetworkElementData> result1 = new List<NetworkElementData> ();
@@ -731,7 +731,7 @@ namespace BELROBEX.OmsProxy {
          }
 
          sw.Stop ();
-         Logging.Write (Tracers.OMSPROX, TracingLevel.DEVELOP, "GetChildren finished : result = {0} (time in method: {1})", result, sw.ElapsedMilliseconds);
+         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "GetChildren finished : result = {0} (time in method: {1})", result, sw.ElapsedMilliseconds);
          return result1;
       }
       #endregion
@@ -744,7 +744,7 @@ namespace BELROBEX.OmsProxy {
 
       #region ElementManagerInterfaceBase
       public override bool IsOmsProxy (out MethodResult result) {
-         Logging.Write (Tracers.OMSPROX, TracingLevel.DEVELOP, "IsOmsProxy()");
+         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "IsOmsProxy()");
          result = new MethodResult ();
          return true;
       }
@@ -752,7 +752,7 @@ namespace BELROBEX.OmsProxy {
 
       #region ElementManagerInterfaceCsb
       public override List<Tuple<int, string, AddressType>> GetUnknownDatabaseElements (out MethodResult result) {
-         Logging.Write (Tracers.EMINTERFACE, TracingLevel.DEVELOP, "GetUnknownDatabaseElements()");
+         Logging.Write (Tracers.EMINTERFACE, TracingLevel.Debug, "GetUnknownDatabaseElements()");
          result = new MethodResult ();
          return null;
       }
@@ -772,7 +772,7 @@ namespace BELROBEX.OmsProxy {
                   NotificationHandler<IWCFElementManagerCallback>.AddStaticClient (callback, guid);
                   NotificationHandler<IWCFModelSynchronisationCallback>.AddStaticClient ((IWCFModelSynchronisationCallback) callback, guid);
                } catch (Exception e) {
-                  Logging.Write (Tracers.WCF, TracingLevel.INFORM, "PingCallback failed {0}", e.ToString ());
+                  Logging.Write (Tracers.WCF, TracingLevel.Information, "PingCallback failed {0}", e.ToString ());
                   result.AddErrorCode (new WCFMethodResult (WCFErrorCode.CALLBACK_FAILED));
                }
             }
@@ -784,10 +784,10 @@ namespace BELROBEX.OmsProxy {
 
       #region IWCFElementManagerCsb
       public override void Stop (out MethodResult result) {
-         Logging.Write (Tracers.OMSPROX, TracingLevel.DEVELOP, "Disposing");
+         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Disposing");
          result = MethodResult.OK;
          Dispose ();
-         Logging.Write (Tracers.OMSPROX, TracingLevel.DEVELOP, "Disposed");
+         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Disposed");
       }
 
       #endregion
@@ -803,7 +803,7 @@ namespace BELROBEX.OmsProxy {
             // of 10 it runs on every 11th call. Setting the counter to 0 elsewhere forces a resync
             // on the next call.
             if (consistencyPoll == 0) {
-               Logging.Write (Tracers.OMSPROX, TracingLevel.DEVELOP, "Run consistency check");
+               Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Run consistency check");
                consistencyPoll = ConsistencyPollInterval;
                SyncWithOms ();
 

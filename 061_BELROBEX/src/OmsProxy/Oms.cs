@@ -63,7 +63,7 @@ namespace BELROBEX.OmsProxy
             }
             else
             {
-                Logging.Write(KnownTracer.OmsProxy, TracingLevel.ERROR, "Database not initialized correctly");
+                Logging.Write(KnownTracer.OmsProxy, TracingLevel.Error, "Database not initialized correctly");
                 result.AddErrorCode(new OPMethodResult(OPErrorCode.DatabaseNotInitialized));
                 // Returns before the client fields are assigned, leaving both null.
                 return;
@@ -111,7 +111,7 @@ namespace BELROBEX.OmsProxy
 
             Stopwatch stopWatch = new Stopwatch();
 
-            Logging.Write(KnownTracer.OmsProxyInit, TracingLevel.INFO, "Connecting OMS.");
+            Logging.Write(KnownTracer.OmsProxy, TracingLevel.Information, "Connecting OMS.");
             IWCFOms omsProxy = new WCFOmsClient(endpointName);
             MethodResult result = MethodResult.OK;
 
@@ -125,7 +125,7 @@ namespace BELROBEX.OmsProxy
 
                     if (result.Success)
                     {
-                        Logging.Write(KnownTracer.OmsProxyInit, TracingLevel.INFO, "Connected OMS.");
+                        Logging.Write(KnownTracer.OmsProxy, TracingLevel.Information, "Connected OMS.");
                         // Returns the client whether or not it answered, so callers must not take
                         // a returned client as connected.
                         return omsProxy;
@@ -133,11 +133,11 @@ namespace BELROBEX.OmsProxy
 
                 }
                 while (stopWatch.ElapsedMilliseconds <= omsStartupTimeout);
-                Logging.Write(KnownTracer.OmsProxyInit, TracingLevel.ERROR, "Failed to connect OMS : {0} => try increasing 'OmsStartUpTimeout' in the database", result);
+                Logging.Write(KnownTracer.OmsProxy, TracingLevel.Error, "Failed to connect OMS : {0} => try increasing 'OmsStartUpTimeout' in the database", result);
             }
             else
             {
-                Logging.Write(KnownTracer.OmsProxyInit, TracingLevel.ERROR, "No Oms selected.");
+                Logging.Write(KnownTracer.OmsProxy, TracingLevel.Error, "No Oms selected.");
             }
 
             return omsProxy;
@@ -160,7 +160,7 @@ namespace BELROBEX.OmsProxy
                     // successful pings fall through and return false.
                     if (result.Success && !omsConnected)
                     {
-                        Logging.Write(KnownTracer.OmsProxyEvents, TracingLevel.INFO, "Connected to oms with address {0}", OmsClient.EndpointAddressUri);
+                        Logging.Write(KnownTracer.OmsProxy, TracingLevel.Information, "Connected to oms with address {0}", OmsClient.EndpointAddressUri);
                         omsConnected = true;
                         return true;
                     }
@@ -170,7 +170,7 @@ namespace BELROBEX.OmsProxy
                 if (!result.Success)
                 {
                     if (omsConnected)
-                        Logging.Write(KnownTracer.OmsProxyEvents, TracingLevel.INFO, "Lost connection to OMS with address {0}", OmsClient.EndpointAddressUri);
+                        Logging.Write(KnownTracer.OmsProxy, TracingLevel.Information, "Lost connection to OMS with address {0}", OmsClient.EndpointAddressUri);
                     omsConnected = false;
 
                     if (useOms1)

@@ -152,7 +152,7 @@ namespace BELROBEX.WizardService
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.EM_MODEL, TracingLevel.ERROR, "OnDispose {0}: {1}", new object[]
+                Logging.Write(KnownTracer.ElementManager, TracingLevel.Error, "OnDispose {0}: {1}", new object[]
                 {
                     base.GetType().Name,
                     ex.ToString()

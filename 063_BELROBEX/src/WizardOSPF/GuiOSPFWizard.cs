@@ -136,7 +136,7 @@ namespace BELROBEX.WizardOSPF
 
             if (!result.Success)
             {
-                Logging.Write(KnownTracer.Analyzer_GUI_Model, TracingLevel.Traffic, result + GuiTranslation.Translate(result.ToString()));
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, result + GuiTranslation.Translate(result.ToString()));
                 return false;
             }
 

@@ -87,7 +87,7 @@ namespace BELROBEX.WizardPIM
 
             if (!mr.Success)
             {
-                Logging.Write(KnownTracer.GUI, TracingLevel.SIGNIFICANT, mr + GuiTranslation.Translate(mr.ToString()));
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, mr + GuiTranslation.Translate(mr.ToString()));
                 return false;
             }
 

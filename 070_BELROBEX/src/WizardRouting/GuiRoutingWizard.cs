@@ -120,7 +120,7 @@ namespace BELROBEX.WizardRouting
             if (!result.Success)
             {
                 //Something is wrong with the call to WizardStep
-                Logging.Write(KnownTracer.Gui, TracingLevel.Error, result.ToString() + BELROBEX.GuiRD.GuiTranslation.Translate(result.ToString()));
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, result.ToString() + BELROBEX.GuiRD.GuiTranslation.Translate(result.ToString()));
                 return false;
             }
 

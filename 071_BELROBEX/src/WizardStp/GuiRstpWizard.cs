@@ -116,7 +116,7 @@ namespace BELROBEX.WizardStp
             // handed back.
             if (!result.Success)
             {
-                Logging.Write(KnownTracer.NC, TracingLevel.ERROR, "" + result + GuiRD.GuiTranslation.Translate("" + result));
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, "" + result + GuiRD.GuiTranslation.Translate("" + result));
                 return false;
             }
             else

@@ -227,7 +227,7 @@ namespace BELROBEX.NetworkMonitor {
       /// </summary>
       public override void OnPropertyChanged(Address address, PropertyData data, Selection selection)
       {
-         var tracingLevel = TracingLevel.Verbose;
+         var tracingLevel = TracingLevel.Debug;
 
          if (Ports.Any(port => Equals(port.ElementAddress, address)))
          {
@@ -260,7 +260,7 @@ namespace BELROBEX.NetworkMonitor {
                // The alarm stays raised while any card still reports a nonzero count, and clears
                // only when all are zero.
                var trigger = lBits.Any(pair => pair.Value != 0);
-               Logging.Write(KnownTracer.NMGR, tracingLevel, "TdmService_{0} L-Bit alarm Trigger={1}",
+               Logging.Write(KnownTracer.NetworkMonitor, tracingLevel, "TdmService_{0} L-Bit alarm Trigger={1}",
                    new object[] { tdmServiceBundleId, trigger.ToString() });
                aisLofLosAlarmState.Trigger(trigger);
             }
@@ -268,7 +268,7 @@ namespace BELROBEX.NetworkMonitor {
             {
                mBits[address] = ((GenericPropertyData<uint>)data).Value;
                var trigger = mBits.Any(pair => pair.Value != 0);
-               Logging.Write(KnownTracer.NMGR, tracingLevel, "TdmService_{0} M-Bit alarm Trigger={1}",
+               Logging.Write(KnownTracer.NetworkMonitor, tracingLevel, "TdmService_{0} M-Bit alarm Trigger={1}",
                    new object[] { tdmServiceBundleId, trigger.ToString() });
                raiAlarmState.Trigger(trigger);
             }
@@ -276,7 +276,7 @@ namespace BELROBEX.NetworkMonitor {
             {
                rBits[address] = ((GenericPropertyData<uint>)data).Value;
                var trigger = rBits.Any(pair => pair.Value != 0);
-               Logging.Write(KnownTracer.NMGR, tracingLevel, "TdmService_{0} R-Bit alarm Trigger={1}",
+               Logging.Write(KnownTracer.NetworkMonitor, tracingLevel, "TdmService_{0} R-Bit alarm Trigger={1}",
                    new object[] { tdmServiceBundleId, trigger.ToString() });
                rbitAlarmState.Trigger(trigger);
             }
@@ -285,13 +285,13 @@ namespace BELROBEX.NetworkMonitor {
                bundleStates[address] = ((GenericPropertyData<int>)data).Value;
                // Bundle state 1 on any card raises the alarm.
                var trigger = bundleStates.Any(pair => pair.Value == 1);
-               Logging.Write(KnownTracer.NMGR, tracingLevel, "TdmService_{0} BundleState alarm Trigger={1}",
+               Logging.Write(KnownTracer.NetworkMonitor, tracingLevel, "TdmService_{0} BundleState alarm Trigger={1}",
                    new object[] { tdmServiceBundleId, trigger.ToString() });
                bundleStateAlarmState.Trigger(trigger);
             }
             else if (data.PropertyName == typeof(E1IfmTdmopBundleEthRxPacketsReceived).Name)
             {
-               Logging.Write(KnownTracer.NMGR, tracingLevel, "TdmService_{0} Loss Of Ethernet Packet alarm");
+               Logging.Write(KnownTracer.NetworkMonitor, tracingLevel, "TdmService_{0} Loss Of Ethernet Packet alarm");
                // The value is mapped to 1 when the card reports no packets received, otherwise 0,
                // so one card without packets raises the alarm.
                lossOfEthernetPackets[address] = ((GenericPropertyData<int>)data).Value
@@ -299,13 +299,13 @@ namespace BELROBEX.NetworkMonitor {
                   ? 1
                   : 0;
                var trigger = lossOfEthernetPackets.Any(pair => pair.Value == 1);
-               Logging.Write(KnownTracer.NMGR, tracingLevel, "TdmService_{0} Loss Of Ethernet Packet alarm Trigger={1} address={2}",
+               Logging.Write(KnownTracer.NetworkMonitor, tracingLevel, "TdmService_{0} Loss Of Ethernet Packet alarm Trigger={1} address={2}",
                    new object[] { tdmServiceBundleId, trigger.ToString(), address });
                lossOfEthernetPacketsAlarmState.Trigger(trigger);
             }
             else
             {
-               Logging.Write(KnownTracer.NMGR, tracingLevel, "TdmService_{0} received unhandled event for {1}", tdmServiceBundleId, data.PropertyName);
+               Logging.Write(KnownTracer.NetworkMonitor, tracingLevel, "TdmService_{0} received unhandled event for {1}", tdmServiceBundleId, data.PropertyName);
             }
          }
       }
@@ -477,7 +477,7 @@ namespace BELROBEX.NetworkMonitor {
 
       private void UnsubscribeProperties()
       {
-         var tracingLevel = TracingLevel.Verbose;
+         var tracingLevel = TracingLevel.Debug;
          var cookie = new Cookie { IsAdmin = true, IsTrusted = true };
          foreach (var card in Cards)
          {
@@ -491,7 +491,7 @@ namespace BELROBEX.NetworkMonitor {
             }
             var rowId = string.Format("{0}.{1}", card.Id, tdmServiceBundleId);
             node.ElementManager.DeletePropertyTableRow(card.ElementAddress, typeof(E1IfmTdmopBundleStatusTable).Name, rowId, Selection.Selected, cookie, out result);
-            Logging.Write(KnownTracer.NMGR, tracingLevel, "{0} Unsubscribe row: {1}", new object[] { typeof(E1IfmTdmopBundleStatusTable).Name, rowId });
+            Logging.Write(KnownTracer.NetworkMonitor, tracingLevel, "{0} Unsubscribe row: {1}", new object[] { typeof(E1IfmTdmopBundleStatusTable).Name, rowId });
          }
       }
 

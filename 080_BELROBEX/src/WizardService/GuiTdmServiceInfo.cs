@@ -223,7 +223,7 @@ namespace BELROBEX.WizardService
             }
             catch (Exception ex)
             {
-                Common.Logging.Write(Common.KnownTracer.ServiceInfo, Common.TracingLevel.FATALERROR, "OnDispose {0}: {1}", new object[] { this.GetType().Name, ex.ToString() });
+                Common.Logging.Write(Common.KnownTracer.GUI, Common.TracingLevel.Error, "OnDispose {0}: {1}", new object[] { this.GetType().Name, ex.ToString() });
             }
         }
 

@@ -55,11 +55,11 @@ namespace VerificationRouting.ExtensionMethods
                 s1 += " }";
                 // The link list is logged at INTERNAL level, while each edge node found is logged
                 // at SIGNIFICANT level.
-                BELROBEX.Common.Logging.Write(KnownTracer.RouteCoreTracer, TracingLevel.INTERNAL, "LSP({0}) not contiguous: {1}", new Object[] { lsp.Address, s1 });
+                BELROBEX.Common.Logging.Write(KnownTracer.VerificationRouting, TracingLevel.Warning, "LSP({0}) not contiguous: {1}", new Object[] { lsp.Address, s1 });
 
                 foreach (INode node in lsp.EdgeNodes)
                 {
-                    BELROBEX.Common.Logging.Write(KnownTracer.RouteCoreTracer, TracingLevel.SIGNIFICANT, "LSP({0}) ends in Node({1})", new Object[] { lsp.Address, node.Address });
+                    BELROBEX.Common.Logging.Write(KnownTracer.VerificationRouting, TracingLevel.Debug, "LSP({0}) ends in Node({1})", new Object[] { lsp.Address, node.Address });
                 }
             }
 

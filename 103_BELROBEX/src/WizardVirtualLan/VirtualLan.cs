@@ -415,7 +415,7 @@ namespace BELROBEX.WizardVirtualLan
             if (result.Success)
             {
                 VlanList.Add(vlan);
-                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Major, "Node {0} --> VID {1}", node.ToString(), vlan.VID);
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Node {0} --> VID {1}", node.ToString(), vlan.VID);
             }
         }
 
@@ -522,7 +522,7 @@ namespace BELROBEX.WizardVirtualLan
         {
             // Loads every node that holds a VLan of this service and maps that node to the
             // scenario and result it returned.
-            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Major, "Loading service {0}", ServiceName);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Loading service {0}", ServiceName);
 
             Stopwatch sw = Stopwatch.StartNew();
             Dictionary<IElementNc, KeyValuePair<Scenario, MethodResult>> result = new Dictionary<IElementNc, KeyValuePair<Scenario, MethodResult>>();
@@ -538,14 +538,14 @@ namespace BELROBEX.WizardVirtualLan
             }
 
             sw.Stop();
-            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Major, "Load service {0} ready! {1} scenarios", this, result.Count);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Load service {0} ready! {1} scenarios", this, result.Count);
 
             return result;
         }
 
         public Dictionary<Node, KeyValuePair<Scenario, MethodResult>> UnloadService()
         {
-            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Major, "Unloading service {0}", ServiceName);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Unloading service {0}", ServiceName);
 
             Stopwatch sw = Stopwatch.StartNew();
             Dictionary<Node, KeyValuePair<Scenario, MethodResult>> result = new Dictionary<Node, KeyValuePair<Scenario, MethodResult>>();
@@ -560,7 +560,7 @@ namespace BELROBEX.WizardVirtualLan
                 }
             }
 
-            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Major, "Unload VirtualLan {0} ready! Total time: {1}ms. Result = {2}", ServiceName, sw.ElapsedMilliseconds, result);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Unload VirtualLan {0} ready! Total time: {1}ms. Result = {2}", ServiceName, sw.ElapsedMilliseconds, result);
 
             return result;
         }
@@ -586,7 +586,7 @@ namespace BELROBEX.WizardVirtualLan
 
         public override void Serialize(IConfigDbAccess database, int transactionId, ref MethodResult result, params object[] serializationInfo)
         {
-            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Major, "Serializing virtual LAN {0}", this);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Serializing virtual LAN {0}", this);
 
             Stopwatch stopWatch = Stopwatch.StartNew();
 
@@ -621,13 +621,13 @@ namespace BELROBEX.WizardVirtualLan
 
             stopWatch.Stop();
 
-            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Major, "Serialization  of VirtualLan {0} end: result = {1}; time = {2}ms", this, result, stopWatch.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Serialization  of VirtualLan {0} end: result = {1}; time = {2}ms", this, result, stopWatch.ElapsedMilliseconds);
 
         }
 
         public override void Deserialize(IConfigDbAccess database, ref MethodResult result, params object[] deserializationInfo)
         {
-            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Major, "Deserializing VirtualLan (id={0})", DatabaseId);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Deserializing VirtualLan (id={0})", DatabaseId);
 
             // deserialize base class
             base.Deserialize(database, ref result);
@@ -667,7 +667,7 @@ namespace BELROBEX.WizardVirtualLan
                 
             }
 
-            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Major, "Deserializing VirtualLan {0} end: result = {1}", this, result);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Deserializing VirtualLan {0} end: result = {1}", this, result);
         }
 
 
@@ -699,7 +699,7 @@ namespace BELROBEX.WizardVirtualLan
             // rows are removed first, and the service row only when all of them succeeded.
             if (DatabaseId != -1)
             {
-                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Minor, "Unserializing virtual lan {0}...", this);
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Unserializing virtual lan {0}...", this);
 
                 Stopwatch sw = Stopwatch.StartNew();
 
@@ -717,7 +717,7 @@ namespace BELROBEX.WizardVirtualLan
 
                 sw.Stop();
 
-                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Minor, "Unserializing virtual lan {0} completed: result = {1}. Time in method: {2}ms.", this, result, sw.ElapsedMilliseconds);
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Unserializing virtual lan {0} completed: result = {1}. Time in method: {2}ms.", this, result, sw.ElapsedMilliseconds);
             }
         }
         #endregion

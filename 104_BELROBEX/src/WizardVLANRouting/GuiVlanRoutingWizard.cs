@@ -108,7 +108,7 @@ namespace BELROBEX.WizardVLANRouting
 
             if (!result.Success)
             {
-                Logging.Write(KnownTracer.ObjectManager, TracingLevel.ERROR, result.ToString() +
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, result.ToString() +
                     GuiTranslation.Translate(result.ToString()));
                 return false;
             }

@@ -118,7 +118,7 @@ namespace BELROBEX.WizardVRF
             if (!methodResult.Success)
             {
                 // If wizard step doesn't work do logging and return special value
-                Logging.Write(KnownTracer.GuiTrace, TracingLevel.ERROR, methodResult + GuiTranslation.Translate(methodResult.ToString()));
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, methodResult + GuiTranslation.Translate(methodResult.ToString()));
                 // Failure is logged rather than shown; the caller decides what the user sees.
                 return false;
             }
@@ -215,7 +215,7 @@ namespace BELROBEX.WizardVRF
             if (!methodResult.Success)
             {
                 // If wizard step doesn't work do logging and return special value
-                Logging.Write(KnownTracer.GuiTrace, TracingLevel.ERROR, methodResult + GuiTranslation.Translate(methodResult.ToString()));
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, methodResult + GuiTranslation.Translate(methodResult.ToString()));
                 return false;
             }
 

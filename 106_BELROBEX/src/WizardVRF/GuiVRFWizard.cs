@@ -153,7 +153,7 @@ namespace BELROBEX.WizardVRF
             if (!methodResult.Success)
             {
                 // If wizard step doesn't work do logging and return special value
-                Logging.Write(KnownTracer.GuiTrace, TracingLevel.ERROR, methodResult + GuiTranslation.Translate(methodResult.ToString()));
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, methodResult + GuiTranslation.Translate(methodResult.ToString()));
                 return false;
             }
 
@@ -266,7 +266,7 @@ namespace BELROBEX.WizardVRF
             if (!methodResult.Success)
             {
                 // If wizard step doesn't work do logging and return special value
-                Logging.Write(KnownTracer.GuiTrace, TracingLevel.ERROR, methodResult + GuiTranslation.Translate(methodResult.ToString()));
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, methodResult + GuiTranslation.Translate(methodResult.ToString()));
                 return false;
             }
 

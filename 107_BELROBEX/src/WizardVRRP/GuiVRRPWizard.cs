@@ -107,7 +107,7 @@ namespace BELROBEX.WizardVRRP
             var dataVrf = Statics.ItsIModel.WizardStep(handler.WizardData, out result);
             if (!result.Success)
             {
-                Logging.Write(KnownTracer.GUI, TracingLevel.ERROR, result.ToString() + GuiTranslation.Translate(result.ToString()));
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, result.ToString() + GuiTranslation.Translate(result.ToString()));
                 return false;
             }
             objectData = dataVrf;
@@ -119,7 +119,7 @@ namespace BELROBEX.WizardVRRP
             dataVrf = Statics.ItsIModel.WizardStep(handler.WizardData, out result);
             if (!result.Success)
             {
-                Logging.Write(KnownTracer.GUI, TracingLevel.ERROR, result.ToString() + GuiTranslation.Translate(result.ToString()));
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, result.ToString() + GuiTranslation.Translate(result.ToString()));
                 return false;
             }
             objectData = dataVrf;

@@ -352,7 +352,7 @@ namespace BELROBEX
                 if (!Application.Current.Dispatcher.CheckAccess())
                 {
                     // We are NOT in the right thread, dispatch to GUI-thread
-                    return Application.Current.Dispatcher.Invoke(() => { try { return work(); } catch (Exception exc) { ex = exc; Logging.LogException(exc, KnownTracer.GuiServer); } return default(T); });
+                    return Application.Current.Dispatcher.Invoke(() => { try { return work(); } catch (Exception exc) { ex = exc; Logging.LogException(exc, KnownTracer.GUI); } return default(T); });
                 }
                 else
                 {
@@ -363,7 +363,7 @@ namespace BELROBEX
             catch(Exception exc)
             {
                 ex = exc;
-                Logging.LogException(exc, KnownTracer.GuiServer);
+                Logging.LogException(exc, KnownTracer.GUI);
             }
             finally
             {
@@ -380,7 +380,7 @@ namespace BELROBEX
         {
             result = MethodResult.OK;
 
-            Logging.Write(KnownTracer.GuiServer, TracingLevel.High, "GetGuiState");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "GetGuiState");
 
             try
             {
@@ -390,7 +390,7 @@ namespace BELROBEX
             }
             finally
             {
-                Logging.Write(KnownTracer.GuiServer, TracingLevel.High, "GetGuiState result={0}", result);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "GetGuiState result={0}", result);
             }
         }
 
@@ -410,7 +410,7 @@ namespace BELROBEX
         {
             result = MethodResult.OK;
 
-            Logging.Write(KnownTracer.GuiServer, TracingLevel.High, "GetOpenedMiniApps");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "GetOpenedMiniApps");
 
             try
             {
@@ -418,7 +418,7 @@ namespace BELROBEX
             }
             finally
             {
-                Logging.Write(KnownTracer.GuiServer, TracingLevel.High, "GetOpenedMiniApps result={0}", result);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "GetOpenedMiniApps result={0}", result);
             }
         }
 
@@ -434,11 +434,11 @@ namespace BELROBEX
 
         public override void SaveUserSettings(out MethodResult result)
         {
-            Logging.Write(KnownTracer.GuiServer, TracingLevel.High, "SaveUserSettings");
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "SaveUserSettings");
 
             RunInGuiThread(() => DoSaveUserSettings(), out result);
 
-            Logging.Write(KnownTracer.GuiServer, TracingLevel.High, "SaveUserSettings result={0}", result);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "SaveUserSettings result={0}", result);
         }
 
         /// <summary>

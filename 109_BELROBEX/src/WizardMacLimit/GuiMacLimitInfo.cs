@@ -63,7 +63,7 @@ namespace BELROBEX.WizardMacLimit
             // disabled.
             if (!result.Success)
             {
-                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Alert,
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error,
                            "Service Wizard GetStickyMacStateForService step failure: {0}.",
                            result.Errors[0].ErrorText);
                 return false;

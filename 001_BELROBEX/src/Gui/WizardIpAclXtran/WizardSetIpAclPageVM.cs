@@ -98,7 +98,7 @@ namespace BELROBEX.Gui.WizardIpAclXtran
       }
       catch (Exception ex)
       {
-        Logging.Write(KnownTracer.GuiWizard, TracingLevel.Error, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
+        Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
       }
     }
 
@@ -174,7 +174,7 @@ namespace BELROBEX.Gui.WizardIpAclXtran
       catch (Exception ex)
       {
         DXMessageBox.Show(Application.Current.MainWindow, "InitGraphModel: " + ex.Message);
-        Logging.LogException(ex, KnownTracer.GuiWizard);
+        Logging.LogException(ex, KnownTracer.GUI);
       }
     }
 

@@ -88,7 +88,7 @@ namespace BELROBEX.Gui.WizardIpAclXtran
 			}
 			catch ( Exception exp )
 			{
-				Logging.Write( KnownTracer.GUI_TT_WIZARD, TracingLevel.TR_ERROR, "OnDispose {0}: {1}", GetType().Name, exp.ToString() );
+				Logging.Write( KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", GetType().Name, exp.ToString() );
 			}
 		}
 
@@ -227,7 +227,7 @@ namespace BELROBEX.Gui.WizardIpAclXtran
 			catch(Exception exp)
 			{
 				DevExpress.Xpf.Core.DXMessageBox.Show( Application.Current.MainWindow, "InitGraphModel: " + exp.Message );
-				Logging.LogException( exp, KnownTracer.GUI_TT_WIZARD );
+				Logging.LogException( exp, KnownTracer.GUI );
 			}
 		}
 

@@ -359,7 +359,7 @@ namespace BELROBEX.NetworkConfigurator.AclIpXtran
                         el.ReserveIPAclRuleId(rule.Key.ID, ref result);
                         if (!result.Success)
                         {
-                            Logging.Write(KnownTracer.Default, TracingLevel.Error, "Reserving id for rule {0}: {1}", rule.Key.ID, result.ToString());
+                            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, "Reserving id for rule {0}: {1}", rule.Key.ID, result.ToString());
                             // A failed reservation is logged and the result reset, so one bad ID
                             // does not stop the rest.
                             result = MethodResult.OK;
@@ -391,7 +391,7 @@ namespace BELROBEX.NetworkConfigurator.AclIpXtran
                         el.UnReserveIPAclRuleId(rule.ID, ref result);
                         if (!result.Success)
                         {
-                            Logging.Write(KnownTracer.Default, TracingLevel.Error, "Unreserving id for rule {0}: {1}", rule.ID, result.ToString());
+                            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, "Unreserving id for rule {0}: {1}", rule.ID, result.ToString());
                             // Same as for reservation: log, reset and continue with the next rule.
                             result = MethodResult.OK;
                         }

@@ -113,7 +113,7 @@ namespace BELROBEX.Gui.WizardConnection
             {
                 // Dispose failures are only logged, so closing the wizard page is never stopped by
                 // a graph error.
-                Logging.Write(KnownTracer.GUI, TracingLevel.WARNING, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
             }
         }
 

@@ -114,7 +114,7 @@ namespace BELROBEX.Gui.WizardConnection
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.GUI, TracingLevel.WARNING, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
             }
         }
 
@@ -188,14 +188,14 @@ namespace BELROBEX.Gui.WizardConnection
                 Statics.ItsIModel.WizardStep(WizardDataHandler.WizardData, out res);
                 if (!res.Success)
                 {
-                    Logging.Write(KnownTracer.GUI, TracingLevel.WARNING, res + GuiTranslation.Translate(res + ""));
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Warning, res + GuiTranslation.Translate(res + ""));
                     string result = string.Empty;
                     // Translated error texts are joined without a separator into one message.
                     foreach (var ec in res.ErrorCodes)
                     {
                         result += GuiTranslation.Translate(ec.ErrorText);
                     }
-                    Logging.Write(KnownTracer.GUI, TracingLevel.WARNING, result);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Warning, result);
                     Mouse.OverrideCursor = null;
                     DXMessageBox.Show(result, GuiTranslation.Translate("Error"), MessageBoxButton.OK, MessageBoxImage.Error);
                     row.SelectedProtection = -1;

@@ -111,7 +111,7 @@ namespace BELROBEX.Gui.WizardConnection
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.General1, TracingLevel.UserError, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
             }
         }
         #endregion
@@ -178,13 +178,13 @@ namespace BELROBEX.Gui.WizardConnection
                 // returns without refreshing monitoring because nothing changed.
                 if (!result.Success)
                 {
-                    Logging.Write(KnownTracer.General1, TracingLevel.UserError, "" + result + GuiTranslation.Translate(result.ToString()));
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error, "" + result + GuiTranslation.Translate(result.ToString()));
                     string errorMsg = string.Empty;
                     foreach (ErrorCode err in result.ErrorCodes)
                     {
                         errorMsg += GuiTranslation.Translate(err.ErrorText);
                     }
-                    Logging.Write(KnownTracer.General1, TracingLevel.UserError, errorMsg);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error, errorMsg);
                     #region Cursor
                     Mouse.OverrideCursor = null;
                     #endregion Cursor
@@ -250,13 +250,13 @@ namespace BELROBEX.Gui.WizardConnection
                 #endregion
                 if (!result.Success)
                 {
-                    Logging.Write(KnownTracer.General1, TracingLevel.UserError, "" + result + GuiTranslation.Translate(result.ToString()));
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error, "" + result + GuiTranslation.Translate(result.ToString()));
                     string errorMsg = string.Empty;
                     foreach (ErrorCode err in result.ErrorCodes)
                     {
                         errorMsg += GuiTranslation.Translate(err.ErrorText);
                     }
-                    Logging.Write(KnownTracer.General1, TracingLevel.UserError, errorMsg);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error, errorMsg);
                     #region Cursor
                     Mouse.OverrideCursor = null;
                     #endregion Cursor

@@ -279,7 +279,7 @@ namespace BELROBEX.Gui.WizardConnection
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.Gui, TracingLevel.Error, "OnDispose {0}: {1}", GetType().Name, e.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", GetType().Name, e.ToString());
             }
         }
 

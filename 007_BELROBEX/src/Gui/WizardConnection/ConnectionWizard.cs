@@ -89,7 +89,7 @@ public class WizardSummaryPageViewModel : BELROBEX.GuiRD.WizardBasePageViewModel
         }
         catch (Exception ex)
         {
-            Logging.Write(KnownTracer.NTU, TracingLevel.ERROR, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
+            Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
         }
     }
 
@@ -310,7 +310,7 @@ public class WizardSummaryPageViewModel : BELROBEX.GuiRD.WizardBasePageViewModel
         {
             // Exceptions are shown and logged, not rethrown.
             DXMessageBox.Show("InitGraphModel: " + ex.Message);
-            Logging.LogException(ex, KnownTracer.NTU);
+            Logging.LogException(ex, KnownTracer.GUI);
         }
 
     }
@@ -615,7 +615,7 @@ public class WizardTopologyTypeSelectionViewModel : WizardConnectionPageViewMode
 
             if (!methodResult.Success)
             {
-                Logging.Write(KnownTracer.NTU, TracingLevel.ERROR, "Connection Wizard retrieveXTRANConnection step failure: {0}.", methodResult.Errors[0].ErrorText);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "Connection Wizard retrieveXTRANConnection step failure: {0}.", methodResult.Errors[0].ErrorText);
                 return;
             }
 

@@ -222,7 +222,7 @@ namespace BELROBEX.Gui.WizardConnection
             }
             catch (Exception eX)
             {
-                Logging.Write(KnownTracer.Gui, TracingLevel.ERROR, "OnDispose {0}: {1}", this.GetType().Name, eX.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", this.GetType().Name, eX.ToString());
             }
         }
 
@@ -532,7 +532,7 @@ namespace BELROBEX.Gui.WizardConnection
             catch (Exception error)
             {
                 DXMessageBox.Show("InitGraphModel: " + error.Message);
-                Logging.LogException(error, KnownTracer.Gui);
+                Logging.LogException(error, KnownTracer.GUI);
             }
         }
 
@@ -566,7 +566,7 @@ namespace BELROBEX.Gui.WizardConnection
             }
             catch (Exception eX)
             {
-                Logging.Write(KnownTracer.Gui, TracingLevel.ERROR, "Selection_ItemSelected error: {0}", eX.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "Selection_ItemSelected error: {0}", eX.ToString());
             }
         }
 

@@ -244,7 +244,7 @@ namespace BELROBEX.Gui.WizardConnection
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.Gui, TracingLevel.ERROR, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
             }
         }
 
@@ -585,7 +585,7 @@ namespace BELROBEX.Gui.WizardConnection
                 // Errors are both shown to the user and logged, since a failed build leaves the
                 // graph empty.
                 DXMessageBox.Show("InitGraphModel: " + ex.Message);
-                Logging.LogException(ex, KnownTracer.Gui);
+                Logging.LogException(ex, KnownTracer.GUI);
             }
         }
         
@@ -619,7 +619,7 @@ namespace BELROBEX.Gui.WizardConnection
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.Gui, TracingLevel.ERROR, "Selection_ItemSelected error: {0}", ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "Selection_ItemSelected error: {0}", ex.ToString());
             }
         }
 

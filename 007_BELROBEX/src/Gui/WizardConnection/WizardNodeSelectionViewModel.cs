@@ -93,7 +93,7 @@ namespace BELROBEX.Gui.WizardConnection
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.Gui, TracingLevel.ERROR, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
             }
         }
 
@@ -341,7 +341,7 @@ namespace BELROBEX.Gui.WizardConnection
             catch (Exception ex)
             {
                 DXMessageBox.Show("InitGraphModel: " + ex.Message);
-                Logging.LogException(ex, KnownTracer.Gui);
+                Logging.LogException(ex, KnownTracer.GUI);
             }
         }
 
@@ -377,7 +377,7 @@ namespace BELROBEX.Gui.WizardConnection
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.Gui, TracingLevel.ERROR, "Selection_ItemSelected error: {0}", ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "Selection_ItemSelected error: {0}", ex.ToString());
             }
         }
 

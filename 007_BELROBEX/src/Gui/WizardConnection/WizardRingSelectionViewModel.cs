@@ -73,7 +73,7 @@ namespace BELROBEX.Gui.WizardConnection
       }
       catch (Exception ex)
       {
-        Logging.Write(KnownTracer.WvCCCsl, TracingLevel.ManagedStackTrace,
+        Logging.Write(KnownTracer.GUI, TracingLevel.Error,
                                               "OnDispose {0}: {1}", GetType().Name, ex.ToString());
       }
     }
@@ -159,7 +159,7 @@ namespace BELROBEX.Gui.WizardConnection
       {
         // Only the first error is logged, while all translated error texts are joined without
         // separators for the page message.
-        Logging.Write(KnownTracer.WvCCCsl, TracingLevel.ManagedStackTrace,
+        Logging.Write(KnownTracer.GUI, TracingLevel.Error,
                                               "Connection Wizard FindConnections step failure: {0}.", result.Errors[0].ErrorText);
         string allErrorText = string.Empty;
         foreach (ErrorCode error in result.ErrorCodes)
@@ -288,7 +288,7 @@ namespace BELROBEX.Gui.WizardConnection
       catch (Exception ex)
       {
         DXMessageBox.Show("InitGraphModel: " + ex.Message);
-        Logging.LogException(ex, KnownTracer.WvCCCsl);
+        Logging.LogException(ex, KnownTracer.GUI);
       }
     }
 

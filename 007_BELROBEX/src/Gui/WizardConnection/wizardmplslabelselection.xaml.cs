@@ -100,7 +100,7 @@ namespace BELROBEX.Gui.WizardConnection
             catch (Exception ex)
             {
                 // Errors are logged and not rethrown, so selection goes on.
-                Logging.LogException(ex, KnownTracer.Gui);
+                Logging.LogException(ex, KnownTracer.GUI);
             }
         }
 

@@ -115,7 +115,7 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.GUI, TracingLevel.WARN, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
             }
         }
 
@@ -275,7 +275,7 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.GUI, TracingLevel.WARN, "Selection_ItemSelected error: {0}", ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "Selection_ItemSelected error: {0}", ex.ToString());
             }
         }
         #endregion

@@ -109,7 +109,7 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.Net, TracingLevel.ERROR, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
             }
         }
 
@@ -245,7 +245,7 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode
             catch (Exception ex)
             {
                 DXMessageBox.Show("InitGraphModel: " + ex.Message);
-                Logging.LogException(ex, KnownTracer.Net);
+                Logging.LogException(ex, KnownTracer.GUI);
             }
         }
 
@@ -273,7 +273,7 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.Net, TracingLevel.ERROR, "CutLinkInsertNodeWizard.WizardSelectPortViewModel.Selection_ItemSelected: {0}", ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "CutLinkInsertNodeWizard.WizardSelectPortViewModel.Selection_ItemSelected: {0}", ex.ToString());
             }
         }
 

@@ -103,7 +103,7 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.Gui, Common.TracingLevel.ERROR, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
+                Logging.Write(KnownTracer.GUI, Common.TracingLevel.Error, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
             }
         }
         #endregion
@@ -394,7 +394,7 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode
             catch (Exception ex)
             {
                 DXMessageBox.Show(System.Windows.Application.Current.MainWindow, "LinkCreation_InitGraphModelDone: " + ex.Message);
-                Logging.Write(KnownTracer.Gui, Common.TracingLevel.ERROR, "CutLinkInsertNodeWizard.WizardSelectPortViewModel.LinkCreation_InitGraphModelDone: {0}", ex.ToString());
+                Logging.Write(KnownTracer.GUI, Common.TracingLevel.Error, "CutLinkInsertNodeWizard.WizardSelectPortViewModel.LinkCreation_InitGraphModelDone: {0}", ex.ToString());
             }
         }
 
@@ -589,7 +589,7 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.Gui, Common.TracingLevel.ERROR, "Selection_ItemSelected error: {0}", ex.ToString());
+                Logging.Write(KnownTracer.GUI, Common.TracingLevel.Error, "Selection_ItemSelected error: {0}", ex.ToString());
             }
         }
 

@@ -143,7 +143,7 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode {
                 MyGraph.InitGraphModelDone -= Graph_InitGraphModelDone;
                 this.MyGraph.Dispose();
             } catch (Exception ex) {
-                Logging.Write(KnownTracer.GUI_Model, TracingLevel.ERROR, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
             }
         }
 
@@ -262,7 +262,7 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode {
                 this.MyGraph.DrawDefaultView(true);
             } catch (Exception ex) {
                 DevExpress.Xpf.Core.DXMessageBox.Show("InitGraphModel: " + ex.Message);
-                Logging.LogException(ex, KnownTracer.GUI_Model);
+                Logging.LogException(ex, KnownTracer.GUI);
             }
         }
 

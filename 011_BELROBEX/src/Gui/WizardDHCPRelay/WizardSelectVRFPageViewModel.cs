@@ -136,7 +136,7 @@ namespace BELROBEX.Gui.WizardDHCPRelay
             var ret = Statics.ItsIModel.WizardStep(DataHandler.WizardData, out result);
             if (!result.Success)
             {
-                Logging.Write(KnownTracer.Trace_GUI_Model, TracingLevel.TRACE_ERROR, result.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, result.ToString());
                 return;
             }
             // The step result replaces the wizard data. On failure the previous data stays and the
@@ -153,7 +153,7 @@ namespace BELROBEX.Gui.WizardDHCPRelay
             var ret = Statics.ItsIModel.WizardStep(DataHandler.WizardData, out result);
             if (!result.Success)
             {
-                Logging.Write(KnownTracer.Trace_GUI_Model, TracingLevel.TRACE_ERROR, result.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, result.ToString());
                 return;
             }
             ItsGuiWizard.WizardData = ret;

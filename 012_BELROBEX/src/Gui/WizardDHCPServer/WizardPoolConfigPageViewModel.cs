@@ -192,7 +192,7 @@ namespace BELROBEX.Gui.WizardDHCPServer
             var returnWizardData = Statics.ItsIModel.WizardStep(DataHandler.WizardData, out methodResult);
             if (!methodResult.Success)
             {
-                Logging.Write(KnownTracer.GUI, TracingLevel.ERROR, methodResult.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, methodResult.ToString());
                 return;
             }
             ItsGuiWizard.WizardData = returnWizardData;
@@ -351,7 +351,7 @@ namespace BELROBEX.Gui.WizardDHCPServer
             {
                 // On failure the form keeps its values so they can be corrected.
                 new ShowError(methodResult, "").Show(true);
-                Logging.Write(KnownTracer.GUI, TracingLevel.ERROR, "DHCP server Wizard:", methodResult.Errors[0].ErrorText);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "DHCP server Wizard:", methodResult.Errors[0].ErrorText);
             }
 
             // Later pages are reset even when the add failed.
@@ -405,7 +405,7 @@ namespace BELROBEX.Gui.WizardDHCPServer
             else
             {
                 new ShowError(methodResult, "").Show(true);
-                Logging.Write(KnownTracer.GUI, TracingLevel.ERROR, "DHCP server Wizard:", methodResult.Errors[0].ErrorText);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "DHCP server Wizard:", methodResult.Errors[0].ErrorText);
             }
 
             ReloadOtherPages();

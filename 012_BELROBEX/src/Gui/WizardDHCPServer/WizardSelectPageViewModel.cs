@@ -155,7 +155,7 @@ namespace BELROBEX.Gui.WizardDHCPServer
                 var resultData = Statics.ItsIModel.WizardStep(DataHandler.WizardData, out result);
                 if (!result.Success)
                 {
-                    Logging.Write(KnownTracer.GUI, TracingLevel.ERROR, result.ToString());
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error, result.ToString());
                     return;
                 }
                 ItsGuiWizard.WizardData = resultData;
@@ -176,7 +176,7 @@ namespace BELROBEX.Gui.WizardDHCPServer
                 var resultData = Statics.ItsIModel.WizardStep(DataHandler.WizardData, out result);
                 if (!result.Success)
                 {
-                    Logging.Write(KnownTracer.GUI, TracingLevel.ERROR, result.ToString());
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error, result.ToString());
                     return;
                 }
                 ItsGuiWizard.WizardData = resultData;

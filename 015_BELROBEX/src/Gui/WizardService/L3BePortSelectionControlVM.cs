@@ -94,7 +94,7 @@ namespace BELROBEX.Gui.WizardService
             }
             catch (Exception exception)
             {
-                Logging.Write(KnownTracer.GUI_BASE, TracingLevel.WARN, "OnDispose {0}: {1}", GetType().Name, exception.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "OnDispose {0}: {1}", GetType().Name, exception.ToString());
             }
         }
 
@@ -149,7 +149,7 @@ namespace BELROBEX.Gui.WizardService
             catch (Exception e)
             {
                 DevExpress.Xpf.Core.DXMessageBox.Show("InitGraphModel: " + e.Message);
-                Logging.LogException(e, KnownTracer.GUI_BASE);
+                Logging.LogException(e, KnownTracer.GUI);
             }
         }
 
@@ -173,7 +173,7 @@ namespace BELROBEX.Gui.WizardService
 
                 if (!mResult.Success)
                 {
-                    Logging.Write(KnownTracer.GUI_BASE, TracingLevel.WARN, "InitGraph: CSM not found: {0}", mResult.Errors);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "InitGraph: CSM not found: {0}", mResult.Errors);
                     return;
                 }
 
@@ -194,7 +194,7 @@ namespace BELROBEX.Gui.WizardService
                 // This is also true when no CSM card was found, because csmCard is then null.
                 if (csmCard is ICSM == false)
                 {
-                    Logging.Write(KnownTracer.GUI_BASE, TracingLevel.WARN, "InitGraph: CSM not found");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "InitGraph: CSM not found");
                     return;
                 }
 
@@ -281,7 +281,7 @@ namespace BELROBEX.Gui.WizardService
             catch (Exception e)
             {
                 DevExpress.Xpf.Core.DXMessageBox.Show("InitGraphModel: " + e.Message);
-                Logging.LogException(e, KnownTracer.GUI_BASE);
+                Logging.LogException(e, KnownTracer.GUI);
             }
         }
 
@@ -391,7 +391,7 @@ namespace BELROBEX.Gui.WizardService
             catch (Exception ex)
             {
                 DevExpress.Xpf.Core.DXMessageBox.Show("InitGraphModel: " + ex.Message);
-                Logging.LogException(ex, KnownTracer.GUI_BASE);
+                Logging.LogException(ex, KnownTracer.GUI);
             }
         }
 
@@ -432,7 +432,7 @@ namespace BELROBEX.Gui.WizardService
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.GUI_BASE, TracingLevel.PRI, "ClickException {0})", ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "ClickException {0})", ex.ToString());
             }
         }
 

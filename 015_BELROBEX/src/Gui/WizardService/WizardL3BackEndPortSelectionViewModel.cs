@@ -187,7 +187,7 @@ namespace BELROBEX.Gui.WizardService
             {
                 // A failing control dispose is logged, not rethrown, so closing the wizard carries
                 // on.
-                xLLM.Write(Common.KnownTracer.GUI, Common.TracingLevel.INFO, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
+                xLLM.Write(Common.KnownTracer.GUI, Common.TracingLevel.Information, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
             }
         }
 
@@ -249,7 +249,7 @@ namespace BELROBEX.Gui.WizardService
             // the lists below come from the previous state.
             if (!res.Success)
             {
-                Logging.Write(Common.KnownTracer.GUI, Common.TracingLevel.INFO, "Service Wizard GetBEPortsBandwidth step failure: {0}.", res.Errors[0].ErrorText);
+                Logging.Write(Common.KnownTracer.GUI, Common.TracingLevel.Information, "Service Wizard GetBEPortsBandwidth step failure: {0}.", res.Errors[0].ErrorText);
 
             }
             else
@@ -646,7 +646,7 @@ namespace BELROBEX.Gui.WizardService
                 WCFWizardData wizD = ItsIModel.WizardStep(ItsGuiWizard.WizardData, out res);
                 if (!res.Success)
                 {
-                    Logging.Write(Common.KnownTracer.GUI, Common.TracingLevel.INFO, "Service Wizard FindSelectableBackEndPortsAndReservedBandwidth step failure: {0}.", res.Errors[0].ErrorText);
+                    Logging.Write(Common.KnownTracer.GUI, Common.TracingLevel.Information, "Service Wizard FindSelectableBackEndPortsAndReservedBandwidth step failure: {0}.", res.Errors[0].ErrorText);
 
                 }
                 else

@@ -380,7 +380,7 @@ namespace BELROBEX.Gui.WizardService
             // stay as they were.
             if (!result.Success)
             {
-                Logging.Write(KnownTracer.Gui, TracingLevel.ERR, "AddVlan {0}", result.Errors);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "AddVlan {0}", result.Errors);
                 return;
             }
             // The model returns new wizard data, so the handler is rebuilt from it. The one

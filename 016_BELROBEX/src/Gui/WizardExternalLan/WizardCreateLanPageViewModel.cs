@@ -61,7 +61,7 @@ namespace BELROBEX.Gui.WizardExternalLan
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.GUILogic, TracingLevel.ERR, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
             }
         }
 
@@ -140,7 +140,7 @@ namespace BELROBEX.Gui.WizardExternalLan
                 // so the next load tries again.
                 if (!methodResult.Success)
                 {
-                    Logging.Write(KnownTracer.GUILogic, TracingLevel.ERR, methodResult.ToString() + GuiRD.GuiTranslation.Translate(methodResult.ToString()));
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error, methodResult.ToString() + GuiRD.GuiTranslation.Translate(methodResult.ToString()));
                 }
                 else
                 {

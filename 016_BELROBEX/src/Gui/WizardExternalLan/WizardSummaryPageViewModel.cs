@@ -43,7 +43,7 @@ namespace BELROBEX.Gui.WizardExternalLan
 			}
 			catch (Exception ex)
 			{
-				Logging.Write(KnownTracer.GuiWizardFramework, TracingLevel.ERROR, "OnDispose {0}: {1}", new object[]
+				Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", new object[]
 				{
 					base.GetType().Name,
 					ex.ToString()

@@ -53,7 +53,7 @@ namespace BELROBEX.Gui.WizardGlueLink
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.GuiWizard, TracingLevel.Debug, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
             }
         }
 
@@ -220,7 +220,7 @@ namespace BELROBEX.Gui.WizardGlueLink
             catch (Exception ex)
             {
                 DXMessageBox.Show("InitGraphModel: " + ex.Message);
-                Logging.LogException(ex, KnownTracer.GuiWizard);
+                Logging.LogException(ex, KnownTracer.GUI);
             }
         }
 
@@ -247,7 +247,7 @@ namespace BELROBEX.Gui.WizardGlueLink
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.GuiWizard, TracingLevel.Debug, "Selection_ItemSelected error: {0}", ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "Selection_ItemSelected error: {0}", ex.ToString());
             }
         }
 

@@ -108,7 +108,7 @@ namespace BELROBEX.Gui.WizardGlueLink
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.GlueLinkWizard, TracingLevel.ERROR, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
             }
         }
 
@@ -266,7 +266,7 @@ namespace BELROBEX.Gui.WizardGlueLink
             catch (Exception ex)
             {
                 DXMessageBox.Show("InitGraphModel: " + ex.Message);
-                Logging.LogException(ex, KnownTracer.GlueLinkWizard);
+                Logging.LogException(ex, KnownTracer.GUI);
             }
         }
 
@@ -287,7 +287,7 @@ namespace BELROBEX.Gui.WizardGlueLink
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.GlueLinkWizard, TracingLevel.ERROR, "GlueLinkWizard.WizardSelectPortViewModel.Selection_ItemSelected: {0}", ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "GlueLinkWizard.WizardSelectPortViewModel.Selection_ItemSelected: {0}", ex.ToString());
             }
         }
 

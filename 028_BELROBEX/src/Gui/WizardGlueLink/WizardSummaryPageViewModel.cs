@@ -55,7 +55,7 @@ namespace BELROBEX.Gui.WizardGlueLink
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.UI, TracingLevel.TRACE_LEVEL_ERR, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
             }
         }
 
@@ -262,7 +262,7 @@ namespace BELROBEX.Gui.WizardGlueLink
             catch (Exception ex2)
             {
                 DXMessageBox.Show("InitGraphModel: " + ex2.Message);
-                Logging.LogException(ex2, KnownTracer.UI);
+                Logging.LogException(ex2, KnownTracer.GUI);
             }
         }
 

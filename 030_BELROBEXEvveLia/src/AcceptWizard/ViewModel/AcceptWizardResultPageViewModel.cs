@@ -226,7 +226,7 @@ namespace BELROBEX.EvveLia.AcceptWizard.ViewModel
 			}
 			catch (Exception e)
 			{
-				Logging.Write(KnownTracer.NdacRDWizard, TracingLevel.ERROR, "WizardResultPageViewModel.StartSendAceptCommand - Exception: " + e.ToString());
+				Logging.Write(KnownTracer.GUI, TracingLevel.Error, "WizardResultPageViewModel.StartSendAceptCommand - Exception: " + e.ToString());
 				this.SendAcceptDone(false);
 			}
 		}

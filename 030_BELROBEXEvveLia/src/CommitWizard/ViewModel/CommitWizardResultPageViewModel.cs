@@ -218,7 +218,7 @@ namespace BELROBEX.EvveLia.CommitWizard.ViewModel
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.PDD_GUI_WIZARD, TracingLevel.ERR, "WizardResultPageViewModel.ModulesWithClearReset - Exception: " + ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "WizardResultPageViewModel.ModulesWithClearReset - Exception: " + ex.ToString());
                 // On error the warning is shown anyway rather than silently dropped.
                 return true;
             }
@@ -282,7 +282,7 @@ namespace BELROBEX.EvveLia.CommitWizard.ViewModel
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.PDD_GUI_WIZARD, TracingLevel.ERR, "WizardResultPageViewModel.StartSendCommitCommand - Exception: " + ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "WizardResultPageViewModel.StartSendCommitCommand - Exception: " + ex.ToString());
 
                 this.SendCommitDone(false);
             }

@@ -254,7 +254,7 @@ namespace BELROBEX.EvveLia.FallbackWizard.ViewModel
             catch (Exception e)
             {
                 Logging.Write(
-                    KnownTracer.Alarm,
+                    KnownTracer.Alarms,
                     TracingLevel.Error,
                     "WizardResultPageViewModel.StartSendFallbackCommand - Exception: " + e);
 

@@ -218,7 +218,7 @@ namespace BELROBEX.EvveLia.ResetWizard.ViewModel
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.MODEL, TracingLevel.ERROR, "WizardResultPageViewModel.StartSendAceptCommand - Exception: " + ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "WizardResultPageViewModel.StartSendAceptCommand - Exception: " + ex.ToString());
                 SendResetDone(false);
             }
         }

@@ -284,11 +284,11 @@ namespace BELROBEX.EvveLia.UpgradeWizard.ViewModel
             Statics.ItsIModel.IWCF_IM.StartUpgrade(upgradeData, feedback, Statics.UserCookie, out methodResult);
           canContinue = true;
 
-          Logging.Write(KnownTracer.TraceLevelBecauseTraceIsDisabled, TracingLevel.LogAlways, "WizardResultPageViewModel.StartSendUpgradeCommand - Upgrade command sent for " + upgradeNetwork.Count + " elements");
+          Logging.Write(KnownTracer.GUI, TracingLevel.Information, "WizardResultPageViewModel.StartSendUpgradeCommand - Upgrade command sent for " + upgradeNetwork.Count + " elements");
         }
         else
         {
-          Logging.Write(KnownTracer.TraceLevelBecauseTraceIsDisabled, TracingLevel.LogAlways, "WizardResultPageViewModel.StartSendUpgradeCommand - No cards selected for upgrade");
+          Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "WizardResultPageViewModel.StartSendUpgradeCommand - No cards selected for upgrade");
         }
 
           // Check for errors
@@ -305,7 +305,7 @@ namespace BELROBEX.EvveLia.UpgradeWizard.ViewModel
       }
       catch (Exception ex)
       {
-        Logging.Write(KnownTracer.TraceLevelBecauseTraceIsDisabled, TracingLevel.LogErrors, "WizardResultPageViewModel.StartSendUpgradeCommand - Exception: " + ex.ToString());
+        Logging.Write(KnownTracer.GUI, TracingLevel.Error, "WizardResultPageViewModel.StartSendUpgradeCommand - Exception: " + ex.ToString());
         // On an exception the full exception text, stack trace included, becomes the error text
         // shown on the page.
         SendUpgradeDone(false, ex.ToString());

@@ -309,7 +309,7 @@ namespace BELROBEX.EvveLia.UpgradeWizard.ViewModel
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.MODEL, TracingLevel.ERROR, "LoadFirmwareVersionsBackThread - Exception: " + ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "LoadFirmwareVersionsBackThread - Exception: " + ex.ToString());
             }
             // Always posts back to the UI thread, also after an exception, so the loading state is
             // always ended.
@@ -348,7 +348,7 @@ namespace BELROBEX.EvveLia.UpgradeWizard.ViewModel
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.MODEL, TracingLevel.ERROR, "LoadFirmwareVersionsBackThread - Exception: " + ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "LoadFirmwareVersionsBackThread - Exception: " + ex.ToString());
             }
         }
         #endregion

@@ -50,7 +50,7 @@ namespace BELROBEX.EvveLia.View.Base
         /// </summary>
         ~BaseView()
         {
-            Logging.Write(KnownTracer.Gui_NdacRDView, TracingLevel.Level_0_Standard, "{0} ViewFinalized", GetType().Name);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "{0} ViewFinalized", GetType().Name);
         }
         
         /// <summary>
@@ -101,7 +101,7 @@ namespace BELROBEX.EvveLia.View.Base
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.Gui_NdacRD, TracingLevel.Level_3_Error, "LoadTableLayouts {0}: {1}", GetType().Name, ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "LoadTableLayouts {0}: {1}", GetType().Name, ex.ToString());
             }
         }
         private void LoadTableLayouts(int userId)
@@ -163,7 +163,7 @@ namespace BELROBEX.EvveLia.View.Base
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.Gui_NdacRD, TracingLevel.Level_3_Error, "SaveTableLayouts {0}: {1}", GetType().Name, ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "SaveTableLayouts {0}: {1}", GetType().Name, ex.ToString());
             }
         }
         private void SaveTableLayouts(int userId)

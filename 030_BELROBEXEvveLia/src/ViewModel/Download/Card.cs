@@ -969,7 +969,7 @@ namespace BELROBEX.EvveLia.ViewModel.Download
         /// </summary>
         public void DetermineConfigAction()
         {
-            Logging.Write(KnownTracer.LogFile, TracingLevel.Info, "DetermineConfigAction Begin {0}", ElementAddress?.ToString());
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "DetermineConfigAction Begin {0}", ElementAddress?.ToString());
          
             if (detectedCardType == null)
             {
@@ -991,20 +991,20 @@ namespace BELROBEX.EvveLia.ViewModel.Download
             // CC R3
             if (sourceVersion.Major < 3)
             {
-                Logging.Write(KnownTracer.LogFile, TracingLevel.Info, "DetermineConfigAction fromVersion.Major < 3");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "DetermineConfigAction fromVersion.Major < 3");
                 ConfigSelectionEnabled = false;
                 ConfigSelectionString = GuiTranslation.Translate(CcConfigurationAction.Values.Overtake.ToString(), ModuleType.Inventory);
             }
             // CC R4
             else if (sourceVersion.Major < 4)
             {
-                Logging.Write(KnownTracer.LogFile, TracingLevel.Info, "DetermineConfigAction fromVersion.Major < 4");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "DetermineConfigAction fromVersion.Major < 4");
                 ConfigSelectionEnabled = false;
                 ConfigSelectionString = GuiTranslation.Translate(CcConfigurationAction.Values.ConfigureOnSimilar.ToString(), ModuleType.Inventory);
             }
             else if (sourceVersion.Major >= 4)//includes equal and higher than R5
             {
-                Logging.Write(KnownTracer.LogFile, TracingLevel.Info, "DetermineConfigAction fromVersion.Major >= 4");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "DetermineConfigAction fromVersion.Major >= 4");
                 //measured configuration action
                 var result = new MethodResult();
                 List<PropertyData> successfullyReadProperties, failedProperties;
@@ -1052,17 +1052,17 @@ namespace BELROBEX.EvveLia.ViewModel.Download
                         ConfigSelectionString = GuiTranslation.Translate(configOptionString, ModuleType.Inventory);
                         configSelectionListOffset = 0;
                     }
-                    Logging.Write(KnownTracer.LogFile, TracingLevel.Info, "DetermineConfigAction GetBothPropertyValues, measured {0}, {1}, {2}, {3} ", configSelectionValue, configOptionString, ConfigSelectionString, ConfigSelectionIndex);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "DetermineConfigAction GetBothPropertyValues, measured {0}, {1}, {2}, {3} ", configSelectionValue, configOptionString, ConfigSelectionString, ConfigSelectionIndex);
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.LogFile, TracingLevel.Info, "DetermineConfigAction GetBothPropertyValues, {0}, {1}", ConfigSelectionString, ConfigSelectionIndex);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "DetermineConfigAction GetBothPropertyValues, {0}, {1}", ConfigSelectionString, ConfigSelectionIndex);
                     // default
                     ConfigSelectionString = GuiTranslation.Translate(CcConfigurationAction.Values.ConfigureOnSimilar.ToString(), ModuleType.Inventory);
                     ConfigSelectionEnabled = false;
                 }
             }
-            Logging.Write(KnownTracer.LogFile, TracingLevel.Info, "DetermineConfigAction End {0}", ElementAddress);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "DetermineConfigAction End {0}", ElementAddress);
         }
 
         public override bool CellEnabled

@@ -142,7 +142,7 @@ namespace BELROBEX.EvveLia.ViewModel.UserControls
       }
       catch (Exception exc)
       {
-        Logging.Write(KnownTracer.Info, TracingLevel.Low, "OnDispose {0}: {1}", this.GetType().Name, exc.ToString());
+        Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", this.GetType().Name, exc.ToString());
       }
     }
 

@@ -467,7 +467,7 @@ namespace BELROBEX.GalroVio
                 var stopwatch = Stopwatch.StartNew();
                 handler.Invoke(this, EventArgs.Empty);
                 stopwatch.Stop();
-                Logging.Write(KnownTracer.IWF_LoginHmi, TracingLevel.PRIO, "TableInit: time {0}", stopwatch.ElapsedMilliseconds);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "TableInit: time {0}", stopwatch.ElapsedMilliseconds);
             }
         }
         #endregion Table Init

@@ -56,7 +56,7 @@ namespace BELROBEX.GalroVio
             }
             else
             {
-                Logging.Write(KnownTracer.IWF_LoginHmi, TracingLevel.ERROR, "pack://application:,,,/GUIResources;Component/Icons/{0}.png not found", element.ElementType);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "pack://application:,,,/GUIResources;Component/Icons/{0}.png not found", element.ElementType);
             }
         }
 

@@ -95,7 +95,7 @@ namespace BELROBEX.Gui.WizardIgmp
 
             if (!result.Success)
             {
-                Logging.Write(KnownTracer.Gui, TracingLevel.Error, result.ToString() + GuiTranslation.Translate(result.ToString()));
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, result.ToString() + GuiTranslation.Translate(result.ToString()));
                 return;
             }
             // Wizard data is replaced before the handler reads it, so the VLAN list comes from the

@@ -80,7 +80,7 @@ namespace BELROBEX.Gui.WizardIgmp
                 WCFWizardData modifyIgmpData = Statics.ItsIModel.WizardStep(handler.WizardData, out startResult);
                 if (!startResult.Success)
                 {
-                    Logging.Write(KnownTracer.Gui, TracingLevel.Error, startResult.ToString() + GuiTranslation.Translate(startResult.ToString()));
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error, startResult.ToString() + GuiTranslation.Translate(startResult.ToString()));
                     // On failure nothing is shown, and validity keeps its earlier value.
                     return;
                 }
@@ -95,7 +95,7 @@ namespace BELROBEX.Gui.WizardIgmp
             WCFWizardData data = Statics.ItsIModel.WizardStep(tempHandler.WizardData, out result);
             if (!result.Success)
             {
-                Logging.Write(KnownTracer.Gui, TracingLevel.Error, result.ToString() + GuiTranslation.Translate(result.ToString()));
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, result.ToString() + GuiTranslation.Translate(result.ToString()));
                 return;
             }
             // Returned data replaces the wizard data before the handler reads it, so later pages

@@ -182,8 +182,8 @@ namespace BELROBEX.Gui.IgmpSnoopingProtocol
         {
             if (!result.Success)
             {
-                Logging.Write(KnownTracer.WizardNdac, 
-                              TracingLevel.FAILURE, 
+                Logging.Write(KnownTracer.GUI, 
+                              TracingLevel.Error, 
                               "Get IgmpSnooping Common Properties failed: {0}", 
                               new Object[] { result.Errors.ToCommaSeparatedString() });
             }

@@ -69,7 +69,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
          }
          catch (Exception e)
          {
-            Logging.Write(KnownTracer.Gui, TracingLevel.ERROR, @"OnDispose {0}: {1}", GetType().Name, e.ToString());
+            Logging.Write(KnownTracer.GUI, TracingLevel.Error, @"OnDispose {0}: {1}", GetType().Name, e.ToString());
          }
       }
 
@@ -140,7 +140,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
             // On failure the error is only logged, and the page stays empty.
             if (!result.Success)
             {
-               Logging.Write(KnownTracer.Gui, TracingLevel.ERROR, result + GuiTranslation.Translate(result.ToString()));
+               Logging.Write(KnownTracer.GUI, TracingLevel.Error, result + GuiTranslation.Translate(result.ToString()));
                return;
             }
             ItsGuiWizard.WizardData = wizardData;
@@ -155,7 +155,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
             WCFWizardData wizardData = Statics.ItsIModel.WizardStep(dataHandler.WizardData, out result);
             if (!result.Success)
             {
-               Logging.Write(KnownTracer.Gui, TracingLevel.ERROR, result + GuiTranslation.Translate(result.ToString()));
+               Logging.Write(KnownTracer.GUI, TracingLevel.Error, result + GuiTranslation.Translate(result.ToString()));
                return;
             }
             ItsGuiWizard.WizardData = wizardData;
@@ -502,7 +502,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
          }
          catch (Exception ex)
          {
-            Logging.Write(KnownTracer.Gui, TracingLevel.ERROR, @"CellBase {0}: {1}", GetType().Name, ex.ToString());
+            Logging.Write(KnownTracer.GUI, TracingLevel.Error, @"CellBase {0}: {1}", GetType().Name, ex.ToString());
          }
       }
 
@@ -526,7 +526,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
          }
          catch (Exception e)
          {
-            Logging.Write(KnownTracer.Gui, TracingLevel.ERROR, @"InitLoadingPage {0}: {1}", GetType().Name, e.ToString());
+            Logging.Write(KnownTracer.GUI, TracingLevel.Error, @"InitLoadingPage {0}: {1}", GetType().Name, e.ToString());
          }
       }
 

@@ -85,7 +85,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.Gui, TracingLevel.ERR, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
             }
         }
 

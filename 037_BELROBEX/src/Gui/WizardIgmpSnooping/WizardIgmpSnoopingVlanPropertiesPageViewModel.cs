@@ -56,7 +56,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.GuiModel, TracingLevel.Exception, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
             }
         }
 
@@ -99,7 +99,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
             WCFWizardData lWizardData = Statics.ItsIModel.WizardStep(igmpdata.WizardData, out responseResult);
             if (!responseResult.Success)
             {
-                Logging.Write(KnownTracer.GuiModel, TracingLevel.Exception, responseResult.ToString() +
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, responseResult.ToString() +
                     BELROBEX.GuiRD.GuiTranslation.Translate(responseResult.ToString()));
                 return;
             }

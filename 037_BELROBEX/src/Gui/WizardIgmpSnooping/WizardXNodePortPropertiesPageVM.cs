@@ -128,7 +128,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.Lion, TracingLevel.ERROR, "OnDispose {0}: {1}", GetType().Name, e.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", GetType().Name, e.ToString());
             }
         }
 
@@ -187,7 +187,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
                 WCFWizardData wizardData = Statics.ItsIModel.WizardStep(dataHandler.WizardData, out mr);
                 if (!mr.Success)
                 {
-                    Logging.Write(KnownTracer.Lion, TracingLevel.ERROR, mr.ToString() + GuiTranslation.Translate(mr.ToString()));
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error, mr.ToString() + GuiTranslation.Translate(mr.ToString()));
                     return;
                 }
 
@@ -206,7 +206,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
 
             if (!mr.Success)
             {
-                Logging.Write(KnownTracer.Lion, TracingLevel.ERROR, mr.ToString() + GuiTranslation.Translate(mr.ToString()));
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, mr.ToString() + GuiTranslation.Translate(mr.ToString()));
                 return;
             }
             ItsGuiWizard.WizardData = wizardDatax;
@@ -286,7 +286,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
             catch (Exception x)
             {
                 DXMessageBox.Show("InitGraphModel: " + x.Message);
-                Logging.LogException(x, KnownTracer.Lion);
+                Logging.LogException(x, KnownTracer.GUI);
             }
         }
 

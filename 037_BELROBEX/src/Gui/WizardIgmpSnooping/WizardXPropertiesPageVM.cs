@@ -128,7 +128,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
             // On failure the fields keep their previous values and the page still reports valid.
             if (!methodResult.Success)
             {
-                Logging.Write(KnownTracer.GUI, TracingLevel.WARNING, methodResult + GuiTranslation.Translate(methodResult.ToString()));
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, methodResult + GuiTranslation.Translate(methodResult.ToString()));
             }
             else
             {

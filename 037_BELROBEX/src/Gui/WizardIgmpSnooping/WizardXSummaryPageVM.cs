@@ -61,7 +61,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.GUI, TracingLevel.WARNING, "OnDispose {0}: {1}", new object[2]
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "OnDispose {0}: {1}", new object[2]
 				{
 					GetType().Name,
 					e.ToString()

@@ -130,7 +130,7 @@ namespace BELROBEX.Gui.WizardProperty
 
             if (!methodResult.Success)
             {
-                Logging.Write(KnownTracer.GuiLanWanWizard, TracingLevel.ERROR, methodResult.ToString() + Translate( methodResult.ToString() ));
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, methodResult.ToString() + Translate( methodResult.ToString() ));
                 return false;
             }
             objectData = retVal;
@@ -167,7 +167,7 @@ namespace BELROBEX.Gui.WizardProperty
                     }
                     else
                     {
-                        Logging.Write(KnownTracer.GuiLanWanWizard, TracingLevel.ERROR, "GetInvolvedElements port not found: {0}", ap.Key);
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Error, "GetInvolvedElements port not found: {0}", ap.Key);
                     }
                 }
                 
@@ -175,7 +175,7 @@ namespace BELROBEX.Gui.WizardProperty
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.GuiLanWanWizard, TracingLevel.ERROR, "GetInvolvedElements error: {0}", ex.Message);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "GetInvolvedElements error: {0}", ex.Message);
                 return new System.Collections.Generic.List<IElement>();
             }
             

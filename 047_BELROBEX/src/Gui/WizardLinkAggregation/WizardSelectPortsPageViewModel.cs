@@ -449,7 +449,7 @@ namespace BELROBEX.Gui.WizardLinkAggregation
                 WCFWizardData data = Statics.ItsIModel.WizardStep(dh.WizardData, out result);
                 if (result.Success == false)
                 {
-                    Logging.Write(KnownTracer.GUI, TracingLevel.ERROR, result + GuiTranslation.Translate(result.ToString()));
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error, result + GuiTranslation.Translate(result.ToString()));
                 }
                 else
                 {
@@ -470,7 +470,7 @@ namespace BELROBEX.Gui.WizardLinkAggregation
 
                 if (result.Success == false)
                 {
-                    Logging.Write(KnownTracer.GUI, TracingLevel.ERROR, result + GuiTranslation.Translate(result.ToString()));
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error, result + GuiTranslation.Translate(result.ToString()));
                 }
                 else
                 {
@@ -696,7 +696,7 @@ namespace BELROBEX.Gui.WizardLinkAggregation
             WCFWizardData data = Statics.ItsIModel.WizardStep(dh.WizardData, out result);
             if (result.Success == false)
             {
-                Logging.Write(KnownTracer.GUI, TracingLevel.ERROR, result + GuiTranslation.Translate(result.ToString()));
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, result + GuiTranslation.Translate(result.ToString()));
             }
             else
             {

@@ -177,7 +177,7 @@ namespace BELROBEX.Gui.LmDmAssurance
         {
           // Only the first error is logged; this assumes a failed result carries at least one
           // entry in Errors.
-          Logging.Write(KnownTracer.GUI, TracingLevel.ERROR, "LmDmWizard GetAllPathsBetweenNodes step failure: {0}.", result.Errors[0].ErrorText);
+          Logging.Write(KnownTracer.GUI, TracingLevel.Error, "LmDmWizard GetAllPathsBetweenNodes step failure: {0}.", result.Errors[0].ErrorText);
           return false;
         }
         lmDmDataHandler.LoadWizardData(returnVal);
@@ -369,7 +369,7 @@ namespace BELROBEX.Gui.LmDmAssurance
         var returnVal = Statics.ItsIModel.WizardStep(lmDmDataHandler.WizardData, out result);
         if (!result.Success)
         {
-          Logging.Write(KnownTracer.GUI, TracingLevel.ERROR, "LmDmWizard GetAllPathsBetweenNodes step failure: {0}.", result.Errors[0].ErrorText);
+          Logging.Write(KnownTracer.GUI, TracingLevel.Error, "LmDmWizard GetAllPathsBetweenNodes step failure: {0}.", result.Errors[0].ErrorText);
           return false;
         }
         lmDmDataHandler.LoadWizardData(returnVal);
@@ -575,7 +575,7 @@ namespace BELROBEX.Gui.LmDmAssurance
       Statics.ItsIModel.GetNetworkMonitorWCF()?.Subscribe(element.ElementAddress, NotificationProfile.MEASUREMENT_RESULT_AGGREGATION_POINT_UPDATE, Statics.UserCookie, out result);
       if (!result.Success)
       {
-        Logging.Write(KnownTracer.GUI, TracingLevel.ERROR, "AddResultDetail error {0}", result);
+        Logging.Write(KnownTracer.GUI, TracingLevel.Error, "AddResultDetail error {0}", result);
       }
 
     }
@@ -695,7 +695,7 @@ namespace BELROBEX.Gui.LmDmAssurance
       }
       catch (Exception ex)
       {
-        Logging.Write(KnownTracer.GUI, TracingLevel.ERROR, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
+        Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
       }
     }
 

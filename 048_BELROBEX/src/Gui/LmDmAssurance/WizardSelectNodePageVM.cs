@@ -178,7 +178,7 @@ namespace BELROBEX.Gui.LmDmAssurance
                 }
             catch (Exception ex)
                 {
-                Logging.Write(KnownTracer.Gui, TracingLevel.Warning, "OnDispose {0}: {1}", GetType().Name, ex);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "OnDispose {0}: {1}", GetType().Name, ex);
                 }
             }
 
@@ -202,7 +202,7 @@ namespace BELROBEX.Gui.LmDmAssurance
                 // Init failures are both shown to the user and logged, because without a graph the
                 // page can't be used.
                 DXMessageBox.Show("InitGraphModel: " + ex.Message);
-                Logging.LogException(ex, KnownTracer.Gui);
+                Logging.LogException(ex, KnownTracer.GUI);
                 }
             }
 
@@ -232,7 +232,7 @@ namespace BELROBEX.Gui.LmDmAssurance
                 }
             catch (Exception ex)
                 {
-                Logging.Write(KnownTracer.Gui, TracingLevel.Warning, "Selection_ItemSelected error: {0}", ex);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "Selection_ItemSelected error: {0}", ex);
                 }
             }
 
@@ -600,7 +600,7 @@ namespace BELROBEX.Gui.LmDmAssurance
             WCFWizardData wizData = Statics.ItsIModel.WizardStep(dataHandler.WizardData, out result);
             if (!result.Success)
                 {
-                Logging.Write(KnownTracer.Gui, TracingLevel.Warning, "LmDmWizard GetAllPathsBetweenNodes step failure: {0}.", result.Errors[0].ErrorText);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "LmDmWizard GetAllPathsBetweenNodes step failure: {0}.", result.Errors[0].ErrorText);
                 return;
                 }
             dataHandler.LoadWizardData(wizData);

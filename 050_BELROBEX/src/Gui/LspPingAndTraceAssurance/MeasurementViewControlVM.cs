@@ -118,7 +118,7 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
       }
       catch (Exception ex)
       {
-        BELROBEX.Common.Logging.Write(KnownTracer.GuiNdacAssurance, TracingLevel.ERROR, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
+        BELROBEX.Common.Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
       }
     }
 
@@ -140,7 +140,7 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
       catch (Exception ex)
       {
         DevExpress.Xpf.Core.DXMessageBox.Show(Application.Current.MainWindow, "InitGraphModel: " + ex.Message);
-        Logging.LogException(ex, KnownTracer.GuiNdacAssurance);
+        Logging.LogException(ex, KnownTracer.GUI);
       }
     }
 

@@ -206,7 +206,7 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.Assurance, TracingLevel.Error, "OnDispose {0}: {1}", GetType().Name, e.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", GetType().Name, e.ToString());
             }
         }
         #endregion
@@ -234,7 +234,7 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
                 // Shows the failure to the user as well as logging it, since without a graph the
                 // page cannot be used for selection.
                 DXMessageBox.Show("InitGraphModel: " + ex.Message);
-                Logging.LogException(ex, KnownTracer.Assurance);
+                Logging.LogException(ex, KnownTracer.GUI);
             }
         }
 
@@ -265,7 +265,7 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.Assurance, TracingLevel.Error, "Selection_ItemSelected error: {0}", ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "Selection_ItemSelected error: {0}", ex.ToString());
             }
         }
 

@@ -64,7 +64,7 @@ namespace BELROBEX.Gui.LspPingAndTraceGraphAssurance
             ncClient?.Subscribe(element.ElementAddress, NotificationProfile.UpdateOfResultDetails, Statics.UserCookie, out ssoResult);
             if (!ssoResult.Success)
             {
-                Logging.Write(KnownTracer.GuiAssurance, TracingLevel.L3, "AddResultDetail error {0}", ssoResult);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "AddResultDetail error {0}", ssoResult);
             }
 
         }

@@ -171,7 +171,7 @@ namespace BELROBEX.Gui.WizardAcl
 
                     if (!mr.Success)
                     {
-                        Logging.Write(KnownTracer.GUI, TracingLevel.SHORT, mr.ToString() + GuiTranslation.Translate(mr.ToString()));
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Error, mr.ToString() + GuiTranslation.Translate(mr.ToString()));
                         // On failure WizardDataFetched stays false, so the next LoadPage tries the
                         // fetch again.
                         return;
@@ -207,7 +207,7 @@ namespace BELROBEX.Gui.WizardAcl
 
                     if (!mr.Success)
                     {
-                        Logging.Write(KnownTracer.GUI, TracingLevel.SHORT, mr.ToString() + GuiTranslation.Translate(mr.ToString()));
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Error, mr.ToString() + GuiTranslation.Translate(mr.ToString()));
                         return;
                     }
 

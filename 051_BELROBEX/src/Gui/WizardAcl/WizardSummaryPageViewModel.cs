@@ -47,7 +47,7 @@ namespace BELROBEX.Gui.WizardAcl
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.GUI, TracingLevel.SHORT, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
             }
         }
 

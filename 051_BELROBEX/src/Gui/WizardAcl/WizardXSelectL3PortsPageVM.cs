@@ -68,7 +68,7 @@ namespace BELROBEX.Gui.WizardAcl
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.WIZARD, TracingLevel.WARNING, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
             }
         }
 

@@ -154,7 +154,7 @@ namespace BELROBEX.Gui.WizardAcl
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.MACACL, TracingLevel.WARNING,
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning,
                     "OnDispose {0}: {1}", GetType().Name, ex.ToString());
             }
         }
@@ -210,7 +210,7 @@ namespace BELROBEX.Gui.WizardAcl
             {
                 // Errors are shown and logged rather than rethrown, so the wizard stays open.
                 DXMessageBox.Show(Application.Current.MainWindow, "InitGraphModel: " + ex.Message);
-                Logging.LogException(ex, KnownTracer.MACACL);
+                Logging.LogException(ex, KnownTracer.GUI);
             }
         }
 

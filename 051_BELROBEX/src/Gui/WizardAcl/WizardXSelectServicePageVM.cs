@@ -151,7 +151,7 @@ namespace BELROBEX.Gui.WizardAcl
                     else
                     {
                         // On failure the previous wizard data stays and the error is only logged.
-                        Logging.Write(KnownTracer.MACACL, TracingLevel.WARNING,
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Warning,
                             "ACL Wizard GetNodesAndPorts step failure: {0}.",
                             errMsg.Errors[0].ErrorText);
                     }

@@ -51,7 +51,7 @@ namespace BELROBEX.Gui.WizardAcl
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.WizardAcl, TracingLevel.Error, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
             }
         }
 
@@ -157,7 +157,7 @@ namespace BELROBEX.Gui.WizardAcl
             {
                 DXMessageBox.Show(Application.Current.MainWindow, "InitGraphModel: " + ex.Message);
 
-                Logging.LogException(ex, KnownTracer.WizardAcl);
+                Logging.LogException(ex, KnownTracer.GUI);
             }
         }
 

@@ -690,7 +690,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
 
                     if (!methodResult.Success)
                     {
-                        Logging.Write(KnownTracer.MACACL, TracingLevel.WARNING,
+                        Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Warning,
                             "Reserving id for rule {0}: {1}",
                             usedRule.Key.RuleNumber, methodResult);
                         methodResult = MethodResult.OK;
@@ -723,7 +723,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
 
                 if (!methodResult.Success)
                 {
-                    Logging.Write(KnownTracer.MACACL, TracingLevel.WARNING,
+                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Warning,
                         "Unreserving id for rule {0}: {1}",
                         rule.Value.RuleNumber, methodResult);
                     methodResult = MethodResult.OK;

@@ -149,7 +149,7 @@ namespace BELROBEX.Gui.MRP
                 // log entry is written.
                 if (!ItsGuiWizard.RetrieveData(out wizardData))
                 {
-                    Logging.Write(KnownTracer.GuiWizard, TracingLevel.Error, "RetrieveData step failure");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error, "RetrieveData step failure");
                     return;
                 }
                 ItsGuiWizard.WizardData = wizardData;

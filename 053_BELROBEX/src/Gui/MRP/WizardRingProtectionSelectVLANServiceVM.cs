@@ -377,7 +377,7 @@ namespace BELROBEX.Gui.MRP
                 pageMessage = methodResult.GetAggregatedLocalizedErrorMessages(4);
                 isValid = false;
                 // This assumes at least one error entry exists when the step fails.
-                Logging.Write(KnownTracer.GuiWizard, TracingLevel.Error, "MRP Wizard GetAvailableServices step failure: {0}.", methodResult.Errors[0].ErrorText);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "MRP Wizard GetAvailableServices step failure: {0}.", methodResult.Errors[0].ErrorText);
                 return;
             }
 

@@ -91,7 +91,7 @@ namespace BELROBEX.Gui.MSTP
             }
             else
             {
-                Logging.Write(KnownTracer.GUI, TracingLevel.WARN, "WizardControlViewModel: RegionWizard Not Found");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "WizardControlViewModel: RegionWizard Not Found");
             }
         }
 

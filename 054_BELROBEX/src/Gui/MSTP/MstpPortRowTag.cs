@@ -315,7 +315,7 @@ namespace BELROBEX.Gui.MSTP
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.GuiNdac, TracingLevel.Error,
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error,
                     "OnDispose {0}: {1}", GetType().Name, e.ToString());
             }
         }

@@ -206,7 +206,7 @@ namespace BELROBEX.Gui.MSTP
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.WizardMstp_Vm, TracingLevel.MINOR, "OnDispose {0}: {1}", this.GetType().Name, e.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", this.GetType().Name, e.ToString());
             }
         }
         #endregion ctor
@@ -248,7 +248,7 @@ namespace BELROBEX.Gui.MSTP
             catch (Exception ex)
             {
                 DXMessageBox.Show(Application.Current.MainWindow, "InitGraphModel: " + ex.Message);
-                Logging.LogException(ex, KnownTracer.WizardMstp_Vm);
+                Logging.LogException(ex, KnownTracer.GUI);
             }
         }
 
@@ -389,7 +389,7 @@ namespace BELROBEX.Gui.MSTP
 
             if (!methodResult.Success)
             {
-                Logging.Write(KnownTracer.WizardMstp_Vm, TracingLevel.MINOR, "Mstp Wizard RetrievePropertiesForMstpInstanceStep step failure: {0}.", methodResult.Errors[0].ErrorText);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "Mstp Wizard RetrievePropertiesForMstpInstanceStep step failure: {0}.", methodResult.Errors[0].ErrorText);
                 return;
             }
 

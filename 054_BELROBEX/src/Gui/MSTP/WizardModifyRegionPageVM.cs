@@ -198,7 +198,7 @@ namespace BELROBEX.Gui.MSTP
             WCFWizardData data;
             if (!this.ItsGuiWizard.RetrieveData(out data))
             {
-                Logging.Write(KnownTracer.WizardMstp_Vm, TracingLevel.MINOR, "MSTP Wizard RetrieveData step failure");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "MSTP Wizard RetrieveData step failure");
                 return;
             }
 

@@ -130,7 +130,7 @@ namespace BELROBEX.Gui.MSTP
             }
             catch (System.Exception e)
             {
-                Logging.Write(KnownTracer.GUI, Common.TracingLevel.ERROR, "OnDispose {0}: {1}",
+                Logging.Write(KnownTracer.GUI, Common.TracingLevel.Error, "OnDispose {0}: {1}",
                     this.GetType().Name, e.ToString());
             }
         }
@@ -592,7 +592,7 @@ namespace BELROBEX.Gui.MSTP
             // filling the page.
             if (!result.Success)
             {
-                Logging.Write(KnownTracer.GUI, Common.TracingLevel.ERROR,
+                Logging.Write(KnownTracer.GUI, Common.TracingLevel.Error,
                     "Mstp Wizard GetAvailableServices step failure: {0}.", result.Errors[0].ErrorText);
                 return;
             }
@@ -781,7 +781,7 @@ namespace BELROBEX.Gui.MSTP
                 // whatever the outcome.
                 if (!result.Success)
                 {
-                    Logging.Write(KnownTracer.GUI, Common.TracingLevel.ERROR,
+                    Logging.Write(KnownTracer.GUI, Common.TracingLevel.Error,
                         "Mstp Wizard Add/Remove Card failure: {0}.", result.Errors[0].ErrorText);
                 }
             }
@@ -806,7 +806,7 @@ namespace BELROBEX.Gui.MSTP
 
                 if (!result.Success)
                 {
-                    Logging.Write(KnownTracer.GUI, Common.TracingLevel.ERROR,
+                    Logging.Write(KnownTracer.GUI, Common.TracingLevel.Error,
                         "Mstp Wizard Add/Remove Card failure: {0}.", result.Errors[0].ErrorText);
                 }
             }

@@ -74,7 +74,7 @@ namespace BELROBEX.Gui.MSTP
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.Gui, TracingLevel.Debug, "OnDispose {0}: {1}",
+                Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "OnDispose {0}: {1}",
                   GetType().Name, e.ToString());
             }
         }
@@ -193,7 +193,7 @@ namespace BELROBEX.Gui.MSTP
                 // Any exception while building the graph is shown to the user and logged. In that
                 // case the page is not reported as loaded.
                 DevExpress.Xpf.Core.DXMessageBox.Show(Application.Current.MainWindow, "InitGraphModel: " + ex.Message);
-                Logging.LogException(ex, KnownTracer.Gui);
+                Logging.LogException(ex, KnownTracer.GUI);
             }
         }
 

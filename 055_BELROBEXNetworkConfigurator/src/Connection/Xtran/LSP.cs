@@ -119,7 +119,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                 var fwLabel = GetForwardLabel(link.Link);
                 var rLabel = GetReverseLabel(link.Link);
                 mplsManager.ReserveLabels(Guid, SourceNode, DestinationNode, new[] { fwLabel, rLabel }, ref reservationResult);
-                Logging.Write(KnownTracer.Configuration, TracingLevel.INFO, "Reserve Labels({0}, {1}) for LSP({2}) --> Guid={3}: Result={4}", fwLabel, rLabel, Address, Guid, reservationResult);
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Reserve Labels({0}, {1}) for LSP({2}) --> Guid={3}: Result={4}", fwLabel, rLabel, Address, Guid, reservationResult);
             }
         }
 
@@ -129,7 +129,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             if (mplsManager != null)
             {
                 var unreserveResult = mplsManager.UnreserveLabels(Guid);
-                Logging.Write(KnownTracer.Configuration, TracingLevel.VERBOSE, "UnReserve Labels({0}) for LSP({1}) --> Guid={2}", unreserveResult.ToCommaSeparatedString(), Address, Guid);
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "UnReserve Labels({0}) for LSP({1}) --> Guid={2}", unreserveResult.ToCommaSeparatedString(), Address, Guid);
             }
         }
 
@@ -1560,7 +1560,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                 // Labels are released before the links are cleared, while cachedAddress is still
                 // available for the log.
                 var unreserveResult = mplsManager.UnreserveLabels(Guid);
-                Logging.Write(KnownTracer.Configuration, TracingLevel.VERBOSE, "UnReserve Labels({0}) for disposed LSP({1}) --> Guid={2}", unreserveResult.ToCommaSeparatedString(), cachedAddress, Guid);
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "UnReserve Labels({0}) for disposed LSP({1}) --> Guid={2}", unreserveResult.ToCommaSeparatedString(), cachedAddress, Guid);
             }
 
             foreach (var link in Links)
@@ -1714,7 +1714,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
 
         public override void Deserialize(IConfigDbAccess database, ref MethodResult result, params object[] deserializationInfo)
         {
-            Logging.Write(KnownTracer.Configuration, TracingLevel.INFO, "Deserializing LSP (id={0})", DatabaseId);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Deserializing LSP (id={0})", DatabaseId);
             // Id -1 marks an LSP not stored yet; base properties are not read for it.
             if (DatabaseId != -1)
             {
@@ -1808,7 +1808,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             }
 
             NcCacheManager.CacheManager.ClearCachedItem(Guid, Route_CacheKey);
-            Logging.Write(KnownTracer.Configuration, TracingLevel.INFO, "Deserialisation complete for LSP {0}: result = {1}", this, result);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Deserialisation complete for LSP {0}: result = {1}", this, result);
         }
 
         public override void Unserialize(IConfigDbAccess database, int transactionId, ref MethodResult result)

@@ -350,7 +350,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             if (labelManager != null)
             {
                 var unreservedLabels = labelManager.UnreserveLabels(Guid);
-                Logging.Write(KnownTracer.Database, TracingLevel.Low,
+                Logging.Write(KnownTracer.Database, TracingLevel.Debug,
                           "UnReserve Labels({0}) for PW({1}) --> Guid={2}",
                           unreservedLabels.ToCommaSeparatedString(), Address, Guid);
             }
@@ -1145,7 +1145,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
         /// <exception cref="System.Data.DataException">if pseudowire could not be deserialized.</exception>
         public override void Deserialize(IConfigDbAccess database, ref MethodResult result, params object[] deserializationInfo)
         {
-            Logging.Write(KnownTracer.Database, TracingLevel.Info, "Deserializing PseudoWire (id={0})", DatabaseId);
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "Deserializing PseudoWire (id={0})", DatabaseId);
 
             // A pseudowire whose DatabaseId is still -1 has no row to read and is reported as an
             // error.
@@ -1172,7 +1172,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                 result.AddErrorCode(new NCMethodResult(NCErrorCode.UnknownErrorReason, "Invalid database ID while deserializing"));
             }
 
-            Logging.Write(KnownTracer.Database, TracingLevel.Info, "Deserialisation complete for PseudoWire {0}: result = {1}", this, result);
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "Deserialisation complete for PseudoWire {0}: result = {1}", this, result);
         }
 
         /// <summary>
@@ -2756,7 +2756,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                 if(labelManager != null)
                 {
                     var unreservedLabels = labelManager.UnreserveLabels(Guid);
-                    Logging.Write(KnownTracer.Database, TracingLevel.Low,
+                    Logging.Write(KnownTracer.Database, TracingLevel.Debug,
                               "UnReserve Labels({0}) for disposed PW({1}) --> Guid={2}",
                               unreservedLabels.ToCommaSeparatedString(), Address, Guid);
                 }

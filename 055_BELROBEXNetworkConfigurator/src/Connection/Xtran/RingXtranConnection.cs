@@ -487,7 +487,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
 
         public override void Unserialize(IConfigDbAccess database, int transactionId, ref MethodResult result)
         {
-            Logging.Write(KnownTracer.Database, TracingLevel.Info, "Unserializing Xtran Connection (id={0})", DatabaseId);
+            Logging.Write(KnownTracer.Database, TracingLevel.Information, "Unserializing Xtran Connection (id={0})", DatabaseId);
             if (DatabaseId != -1)
             {
                 // Delete Service and hence the Connection

@@ -1580,7 +1580,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
         {
             if (Dirty)
             {
-                Logging.Write(KnownTracer.ServiceWizard, TracingLevel.Info, "Start serializing {0}", this);
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Start serializing {0}", this);
                 var stopwatch = Stopwatch.StartNew();
                 // A DatabaseId of -1 marks a connection not yet stored. The row is inserted first
                 // to obtain the ID that the later writes refer to.
@@ -1661,7 +1661,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                 OriginalGuid = Guid;
                 Dirty = false;
                 stopwatch.Stop();
-                Logging.Write(KnownTracer.ServiceWizard, TracingLevel.Info,
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information,
                     "Serialization of {0} ends with result {1}: time in method = {2}ms", this, result,
                     stopwatch.ElapsedMilliseconds);
             }
@@ -1674,7 +1674,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
         /// the entered Status value depends on how many records were read from the database</param>
         public override void Deserialize(IConfigDbAccess database, ref MethodResult result, params object[] deserializationInfo)
         {
-            Logging.Write(KnownTracer.ServiceWizard, TracingLevel.Verbose, "Deserializing Xtran Connection (id={0})", DatabaseId);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Deserializing Xtran Connection (id={0})", DatabaseId);
 
             if (DatabaseId != -1)
             {
@@ -1768,7 +1768,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                 }
             }
 
-            Logging.Write(KnownTracer.ServiceWizard, TracingLevel.Verbose, "Deserialisation complete for access external lan {0}: result = {1}", this, result);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Deserialisation complete for access external lan {0}: result = {1}", this, result);
 
             // The GUID loaded from the database is restored and the connection marked clean, so
             // that rebuilding does not count as a change.
@@ -1781,7 +1781,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
         /// </summary>
         public override void Unserialize(IConfigDbAccess database, int transactionId, ref MethodResult result)
         { 
-            Logging.Write(KnownTracer.ServiceWizard, TracingLevel.Info, "Unserializing Xtran Connection (id={0})", DatabaseId);
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Unserializing Xtran Connection (id={0})", DatabaseId);
 
             // Ports are detached before the database work, so the database trigger fires only once
             // per port.

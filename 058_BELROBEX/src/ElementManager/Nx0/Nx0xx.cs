@@ -153,24 +153,24 @@ namespace BELROBEX.ElementManager.Nx0
                             {
                                 if (restoreStatusValue != 2)
                                 {
-                                    KnownTracer.EM.Write(TracingLevel.ERROR, "PingAfterRestore node {0} ({1}) failed restoreStatus= {2}", Name, GetIpAddress(), restoreStatusValue);
+                                    KnownTracer.ElementManager.Write(TracingLevel.Error, "PingAfterRestore node {0} ({1}) failed restoreStatus= {2}", Name, GetIpAddress(), restoreStatusValue);
                                     result.AddErrorCode(new EMMethodResult(EMErrorCode.NodeBootFail, GetElementAddress().ToString()));
                                 }
                                 // This line is also written after a failing status, because it is
                                 // not inside an else.
-                                KnownTracer.EM.Write(TracingLevel.INFO, "PingAfterRestore node {0} ({1}) succesfull restoreStatus= {2}", Name, GetIpAddress(), restoreStatusValue);
+                                KnownTracer.ElementManager.Write(TracingLevel.Information, "PingAfterRestore node {0} ({1}) succesfull restoreStatus= {2}", Name, GetIpAddress(), restoreStatusValue);
                             }
                             else
-                                KnownTracer.EM.Write(TracingLevel.ERROR, "PingAfterRestore node {0} ({1}) failed", Name, GetIpAddress());
+                                KnownTracer.ElementManager.Write(TracingLevel.Error, "PingAfterRestore node {0} ({1}) failed", Name, GetIpAddress());
                         }
                         else
                         {
-                            KnownTracer.EM.Write(TracingLevel.ERROR, "PingAfterRestore node {0} ({1}) failed restartStatus= {2}", Name, GetIpAddress(), restart);
+                            KnownTracer.ElementManager.Write(TracingLevel.Error, "PingAfterRestore node {0} ({1}) failed restartStatus= {2}", Name, GetIpAddress(), restart);
                             result.AddErrorCode(new EMMethodResult(EMErrorCode.NodeBootFail, GetElementAddress().ToString()));
                         }
                     }
                     else
-                        KnownTracer.EM.Write(TracingLevel.ERROR, "PingAfterRestore node {0} ({1}) failed", Name, GetIpAddress());
+                        KnownTracer.ElementManager.Write(TracingLevel.Error, "PingAfterRestore node {0} ({1}) failed", Name, GetIpAddress());
                 }
             }
         }
@@ -358,7 +358,7 @@ namespace BELROBEX.ElementManager.Nx0
         /// </summary>
         public override void SaveSNMPAgent(ref MethodResult result)
         {
-            KnownTracer.EM.Write(TracingLevel.INFO, "SaveSNMPAgent : Write {0} to flash", GetElementAddress());
+            KnownTracer.ElementManager.Write(TracingLevel.Information, "SaveSNMPAgent : Write {0} to flash", GetElementAddress());
             GenericPropertyData<int> OtnData = new GenericPropertyData<int>();
             OtnData.PropertyName = typeof(SaveOtnData).Name;
             OtnData.Value = 1;

@@ -74,7 +74,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
         public Nx0xx(INetworkConfigurator owner, NetworkElementData networkElementData, INetworkElement parent)
             : base(owner, networkElementData, parent)
         {
-            Logging.Write(KnownTracer.Nx, TracingLevel.MAJOR, "Nx0xx node {0} created!", ToString());
+            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Nx0xx node {0} created!", ToString());
         }
 
 

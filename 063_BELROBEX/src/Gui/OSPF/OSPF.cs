@@ -57,7 +57,7 @@ namespace BELROBEX.Gui.OSPF
 
             if (!result.Success)
             {
-                Logging.Write(KnownTracer.OSPF_BELROBEX, TracingLevel.ERROR, result + GuiTranslation.Translate(result.ToString()));
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, result + GuiTranslation.Translate(result.ToString()));
                 return;
             }
 

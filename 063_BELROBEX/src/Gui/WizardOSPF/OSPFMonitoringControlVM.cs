@@ -121,7 +121,7 @@ namespace BELROBEX.Gui.WizardOSPF
             {
                 // Any exception drops all rows collected so far and only logs the message, so the
                 // grid then shows an empty neighbor table.
-                Logging.Write(KnownTracer.BelrobexOspfMonLogger, TracingLevel.ERROR, "OSPF Monitoring, GetNeighborPropertiesTable error: {0}", ex.Message);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OSPF Monitoring, GetNeighborPropertiesTable error: {0}", ex.Message);
             }
 
             return neighborPropertiesTable;
@@ -154,7 +154,7 @@ namespace BELROBEX.Gui.WizardOSPF
                         // the table empty for this VRF.
                         if (properties.Count != 4)
                         {
-                            Logging.Write(KnownTracer.BelrobexOspfMonLogger, TracingLevel.ERROR, "OSPF Monitoring, GetNeighborPropertiesTable error, properties don't match");
+                            Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OSPF Monitoring, GetNeighborPropertiesTable error, properties don't match");
                             return new List<ElementPropertyRowTag>();
                         }
 
@@ -200,12 +200,12 @@ namespace BELROBEX.Gui.WizardOSPF
                     }
                     else
                     {
-                        Logging.Write(KnownTracer.BelrobexOspfMonLogger, TracingLevel.DEBUG, "OSPF Monitoring, GetNeighborPropertiesForOspfVrfAndOwners, no rows found");
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "OSPF Monitoring, GetNeighborPropertiesForOspfVrfAndOwners, no rows found");
                     }
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.BelrobexOspfMonLogger, TracingLevel.ERROR, "OSPF Monitoring, GetNeighborPropertiesForOspfVrfAndOwners, EmGetDataTable error: {0}", result.Errors[0].ErrorText);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OSPF Monitoring, GetNeighborPropertiesForOspfVrfAndOwners, EmGetDataTable error: {0}", result.Errors[0].ErrorText);
                 }
             }
 
@@ -252,7 +252,7 @@ namespace BELROBEX.Gui.WizardOSPF
             {
                 // The log text names GetNeighborPropertiesTable even though the failure came from
                 // the routing table.
-                Logging.Write(KnownTracer.BelrobexOspfMonLogger, TracingLevel.ERROR, "OSPF Monitoring, GetNeighborPropertiesTable error: {0}", ex.Message);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OSPF Monitoring, GetNeighborPropertiesTable error: {0}", ex.Message);
             }
 
             return routingPropertiesTable;
@@ -284,7 +284,7 @@ namespace BELROBEX.Gui.WizardOSPF
                         // type, the area and the route cost.
                         if (properties.Count != 4)
                         {
-                            Logging.Write(KnownTracer.BelrobexOspfMonLogger, TracingLevel.ERROR, "OSPF Monitoring, GetRoutingPropertiesTable error, properties don't match");
+                            Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OSPF Monitoring, GetRoutingPropertiesTable error, properties don't match");
                             return new List<ElementPropertyRowTag>();
                         }
 
@@ -330,12 +330,12 @@ namespace BELROBEX.Gui.WizardOSPF
                     }
                     else
                     {
-                        Logging.Write(KnownTracer.BelrobexOspfMonLogger, TracingLevel.DEBUG, "OSPF Monitoring, GetRoutingPropertiesForOspfVrfAndOwners, no rows found");
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "OSPF Monitoring, GetRoutingPropertiesForOspfVrfAndOwners, no rows found");
                     }
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.BelrobexOspfMonLogger, TracingLevel.ERROR, "OSPF Monitoring, GetRoutingPropertiesForOspfVrfAndOwners, EmGetDataTable error: {0}", result.Errors[0].ErrorText);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OSPF Monitoring, GetRoutingPropertiesForOspfVrfAndOwners, EmGetDataTable error: {0}", result.Errors[0].ErrorText);
                 }
             }
 
@@ -363,7 +363,7 @@ namespace BELROBEX.Gui.WizardOSPF
                     return table;
                 }
 
-                Logging.Write(KnownTracer.BelrobexOspfMonLogger, TracingLevel.ERROR, "OSPF Monitoring, EmGetDataTable error for table {0} on element {1}, error {2}", tableName, address, result.Errors.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OSPF Monitoring, EmGetDataTable error for table {0} on element {1}, error {2}", tableName, address, result.Errors.ToString());
             }
 
             return new DataTable();

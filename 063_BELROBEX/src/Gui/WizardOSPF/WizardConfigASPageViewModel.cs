@@ -198,7 +198,7 @@ namespace BELROBEX.Gui.WizardOSPF
                 WCFWizardData wizardData;
                 if (!ItsGuiWizard.RetrieveData(out wizardData))
                 {
-                    Logging.Write(KnownTracer.Gui, TracingLevel.Error, "Ospf Wizard RetrieveData step failure");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error, "Ospf Wizard RetrieveData step failure");
                     // On failure the handler keeps the initial wizard data and the name stays
                     // empty, so IsValid returns false.
                     return;
@@ -268,7 +268,7 @@ namespace BELROBEX.Gui.WizardOSPF
             {
                 // Reads only the first error, so a failure result with an empty error list would
                 // throw here.
-                Logging.Write(KnownTracer.Gui, TracingLevel.Error, "Ospf Wizard InitializeOSPF step failure: {0}.", result.Errors[0].ErrorText);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "Ospf Wizard InitializeOSPF step failure: {0}.", result.Errors[0].ErrorText);
                 return;
             }
 

@@ -378,7 +378,7 @@ namespace BELROBEX.Gui.WizardOSPF
                 WCFWizardData wizardData = BELROBEX.GUIModel.Statics.ItsIModel.WizardStep(wizardDataHandler.WizardData, out result);
                 if (!result.Success)
                 {
-                    Logging.Write(KnownTracer.General, TracingLevel.Error, result + GuiRD.GuiTranslation.Translate(result.ToString()));
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error, result + GuiRD.GuiTranslation.Translate(result.ToString()));
                     return;
                 }
                 // The step returns new data, so the handler is created again over it.

@@ -298,7 +298,7 @@ namespace BELROBEX.Gui.WizardOSPF
 
                 if (vrfElement == null)
                 {
-                    Logging.Write(KnownTracer.OspfGuiSettings, TracingLevel.INFO, "ModelGetConfiguredElement, element not found : {0}", vrf.VRFAddress.ToString());
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Information, "ModelGetConfiguredElement, element not found : {0}", vrf.VRFAddress.ToString());
                     return;
                 }
 
@@ -335,7 +335,7 @@ namespace BELROBEX.Gui.WizardOSPF
 
                     if (childElement == null)
                     {
-                        Logging.Write(KnownTracer.OspfGuiSettings, TracingLevel.INFO, "ModelGetConfiguredElement, element not found : {0}", virtualLan.VirtualLanAddress.ToString());
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Information, "ModelGetConfiguredElement, element not found : {0}", virtualLan.VirtualLanAddress.ToString());
                         return;
                     }
 
@@ -365,7 +365,7 @@ namespace BELROBEX.Gui.WizardOSPF
 
                     if (childElement == null)
                     {
-                        Logging.Write(KnownTracer.OspfGuiSettings, TracingLevel.INFO, "ModelGetConfiguredElement, element not found : {0}", port.PortAddress.ToString());
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Information, "ModelGetConfiguredElement, element not found : {0}", port.PortAddress.ToString());
                         return;
                     }
 

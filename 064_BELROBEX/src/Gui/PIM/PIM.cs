@@ -51,7 +51,7 @@ namespace BELROBEX.Gui.PIM
             // tries the load again.
             if (!mr.Success)
             {
-                Logging.Write(KnownTracer.GUI, TracingLevel.SIGNIFICANT, mr + GuiTranslation.Translate(mr.ToString()));
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, mr + GuiTranslation.Translate(mr.ToString()));
                 return;
             }
 

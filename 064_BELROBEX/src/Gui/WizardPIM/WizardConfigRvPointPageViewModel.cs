@@ -220,8 +220,8 @@ namespace BELROBEX.Gui.WizardPIM
             if (!methodResult.Success)
             {
                 Logging.Write(
-                    KnownTracer.Gui,
-                    TracingLevel.ERROR,
+                    KnownTracer.GUI,
+                    TracingLevel.Error,
                     methodResult.ToString());
 
                 return;

@@ -238,7 +238,7 @@ namespace BELROBEX.Gui.WizardPIM
             WCFWizardData wizardDataCopy = Statics.ItsIModel.WizardStep(DataHandler.WizardData, out methodResult);
             if (!methodResult.Success)
             {
-                Logging.Write(KnownTracer.Default, TracingLevel.Error, methodResult.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, methodResult.ToString());
                 pageMessage = methodResult.ToString();
                 isValid = false;
                 return;
@@ -260,7 +260,7 @@ namespace BELROBEX.Gui.WizardPIM
             WCFWizardData wizardDataCopy = Statics.ItsIModel.WizardStep(DataHandler.WizardData, out methodResult);
             if (!methodResult.Success)
             {
-                Logging.Write(KnownTracer.Default, TracingLevel.Error, methodResult.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, methodResult.ToString());
                 return;
             }
             ItsGuiWizard.WizardData = wizardDataCopy;

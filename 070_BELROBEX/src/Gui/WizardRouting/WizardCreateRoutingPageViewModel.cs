@@ -270,7 +270,7 @@ namespace BELROBEX.Gui.WizardRouting
                 WCFWizardData wizRetrieveAllRules = GUIModel.Statics.ItsIModel.WizardStep(wizHandler.WizardData, out methodResult);
                 if (!methodResult.Success)
                 {
-                    Logging.Write(KnownTracer.WIZARD_ROUTING, TracingLevel.LOW,
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error,
                         GuiTranslation.Translate(methodResult.ToString()));
                     return;
                 }
@@ -288,7 +288,7 @@ namespace BELROBEX.Gui.WizardRouting
                 wizRetrieveAllRules = GUIModel.Statics.ItsIModel.WizardStep(wizHandler.WizardData, out methodResult);
                 if (!methodResult.Success)
                 {
-                    Logging.Write(KnownTracer.WIZARD_ROUTING, TracingLevel.LOW,
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error,
                         GuiTranslation.Translate(methodResult.ToString()));
                     return;
                 }
@@ -313,7 +313,7 @@ namespace BELROBEX.Gui.WizardRouting
 
                 if (!methodResult.Success)
                 {
-                    Logging.Write(KnownTracer.WIZARD_ROUTING, TracingLevel.LOW,
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error,
                         GuiTranslation.Translate(methodResult.ToString()));
                     return;
                 }

@@ -92,7 +92,7 @@ namespace BELROBEX.Gui.WizardStp
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.WizardBase, TracingLevel.SEVERE, "OnDispose {0}: {1}", GetType().Name, e.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", GetType().Name, e.ToString());
             }
         }
 
@@ -265,7 +265,7 @@ namespace BELROBEX.Gui.WizardStp
 
                 if (!result.Success)
                 {
-                    Logging.Write(KnownTracer.WizardBase, TracingLevel.SEVERE, result.ToString() + GuiTranslation.Translate(result.ToString()));
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error, result.ToString() + GuiTranslation.Translate(result.ToString()));
                     return;
                 }
 
@@ -556,7 +556,7 @@ namespace BELROBEX.Gui.WizardStp
             }
             catch (Exception e)
             {
-                Logging.Write(KnownTracer.WizardBase, TracingLevel.SEVERE, "OnDispose {0}: {1}", GetType().Name, e.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", GetType().Name, e.ToString());
             }
         }
 

@@ -203,7 +203,7 @@ namespace BELROBEX.Gui.WizardStp
             {
                 // Exceptions while detaching are logged and not rethrown, so disposal always
                 // completes.
-                Logging.Write(KnownTracer.GuiYw, TracingLevel.Error, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
             }
         }
 

@@ -78,7 +78,7 @@ namespace BELROBEX.Gui.WizardStp
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.Debug, TracingLevel.Warning, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
             }
         }
         /// <summary>
@@ -276,7 +276,7 @@ namespace BELROBEX.Gui.WizardStp
             // InitLoadingPage resets the counter.
             if (this.userControlLoaded == 4)
             {
-                Logging.Write(KnownTracer.Debug, TracingLevel.Info, "UserControl_RequestInit");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "UserControl_RequestInit");
                 Stopwatch sw = Stopwatch.StartNew();
                 //init STP Graph --------------------------------------------------------------------------------------------
 
@@ -315,7 +315,7 @@ namespace BELROBEX.Gui.WizardStp
                 NetworkControlViewModel.FitGraph();
 
                 sw.Stop();
-                Logging.Write(KnownTracer.Debug, TracingLevel.Info, "UserControl_RequestInit: time {0}", sw.ElapsedMilliseconds);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "UserControl_RequestInit: time {0}", sw.ElapsedMilliseconds);
                 Mouse.OverrideCursor = null;
             }
         }
@@ -463,7 +463,7 @@ namespace BELROBEX.Gui.WizardStp
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.Debug, TracingLevel.Warning, "InitLoadingPage {0}: {1}", this.GetType().Name, ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "InitLoadingPage {0}: {1}", this.GetType().Name, ex.ToString());
             }
         }
 

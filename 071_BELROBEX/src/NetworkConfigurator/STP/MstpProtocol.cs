@@ -378,7 +378,7 @@ namespace BELROBEX.NetworkConfigurator.STP
             // The change is logged only when SetPropertyValue reports that it stored the value.
             if (SetPropertyValue(typeof(InstanceIdProperty).Name, newValue, ref result))
             {
-                Logging.Write(KnownTracer.InternalEvents, TracingLevel.L0, "{0}: instance id = {1}", this, newValue);
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "{0}: instance id = {1}", this, newValue);
             }
         }
 

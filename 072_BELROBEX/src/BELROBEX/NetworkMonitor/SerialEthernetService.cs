@@ -88,7 +88,7 @@ namespace BELROBEX.NetworkMonitor
                     var nodeAddressWithVlan = entry.Key;
                     var nodeAddress = nodeAddressWithVlan.NodeAddress;
                     var isMaster = entry.Value;
-                    Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Info, "SerialEthernetService Initialize Registration for polling {0}  Master={1}",
+                    Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Information, "SerialEthernetService Initialize Registration for polling {0}  Master={1}",
                         new object[] { nodeAddressWithVlan, isMaster });
                     // Each port, master or slave, is registered on every master card. The row
                     // index includes the card id, so the same port yields one distinct key per
@@ -222,7 +222,7 @@ namespace BELROBEX.NetworkMonitor
                         {
                             if (this.pollingAlarmStates.ContainsKey(card) && this.pollingAlarmStates[card].ContainsKey(data.RowIndex))
                             {
-                                Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Info, "{0} SlaveTable PollState for Master {1}",
+                                Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Information, "{0} SlaveTable PollState for Master {1}",
                                     new object[] { data.RowIndex, pollingstate.Value.ToString() });
                                 // The alarm is re-evaluated after every single flag update, so
                                 // each change can raise or clear the service alarm right away.
@@ -262,13 +262,13 @@ namespace BELROBEX.NetworkMonitor
                                     {
                                         if (slavepollingstate.HasValue)
                                         {
-                                            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Info, "{0} PollState for Slave {1}",
+                                            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Information, "{0} PollState for Slave {1}",
                                                 new object[] { rowIndex, slavepollingstate.Value.ToString() });
                                             this.pollingAlarmStates[masterCard][rowIndex].SlavePollingState = slavepollingstate.Value;
                                         }
                                         else
                                         {
-                                            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Info, "{0} Specific PollState for Slave {1}",
+                                            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Information, "{0} Specific PollState for Slave {1}",
                                                 new object[] { rowIndex, slavePortSpecificPollingState.Value.ToString() });
                                             this.pollingAlarmStates[masterCard][rowIndex].SlaveSpecificPollingState = slavePortSpecificPollingState.Value;
                                         }                                        

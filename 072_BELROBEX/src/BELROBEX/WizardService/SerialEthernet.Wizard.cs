@@ -173,7 +173,7 @@ namespace BELROBEX.WizardService
             }
             catch (System.Exception ex)
             {
-                Logging.Write(KnownTracer.GUI, TracingLevel.ALARM, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
             }
         }
 

@@ -2270,7 +2270,7 @@ namespace BELROBEX.WizardService
             }
             else
             {
-                Logging.Write(KnownTracer.GuiService,TracingLevel.Low, "Try to add the same element {0} to the Service graph", element.ElementAddress.ToString() );
+                Logging.Write(KnownTracer.GUI,TracingLevel.Warning, "Try to add the same element {0} to the Service graph", element.ElementAddress.ToString() );
             }
         }
 
@@ -2306,7 +2306,7 @@ namespace BELROBEX.WizardService
         /// </summary>
         ~GuiServiceInfo()
         {
-            Logging.Write(KnownTracer.Memory, TracingLevel.Low, @"{0} Finalized", GetType().Name);
+            Logging.Write(KnownTracer.GuiMemory, TracingLevel.Debug, @"{0} Finalized", GetType().Name);
             Dispose(false);
         }
 

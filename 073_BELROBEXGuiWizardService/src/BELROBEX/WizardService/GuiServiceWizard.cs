@@ -119,7 +119,7 @@ namespace BELROBEX.WizardService
             WCFWizardData loadedData = Statics.ItsIModel.WizardStep(dataHandler.WizardData, out result);
             if (!result.Success)
             {
-                Logging.Write(KnownTracer.eLLDPGUI, TracingLevel.eERROR, result + GuiTranslation.Translate(result.ToString()));
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, result + GuiTranslation.Translate(result.ToString()));
                 return false;
             }
 
@@ -144,7 +144,7 @@ namespace BELROBEX.WizardService
             WCFWizardData loadedData = Statics.ItsIModel.WizardStep(inputDataHandler.WizardData, out result);
             if (!result.Success)
             {
-                Logging.Write(KnownTracer.eLLDPGUI, TracingLevel.eERROR, result + GuiTranslation.Translate(result.ToString()));
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, result + GuiTranslation.Translate(result.ToString()));
                 return false;
             }
 

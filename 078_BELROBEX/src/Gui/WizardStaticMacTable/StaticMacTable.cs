@@ -384,7 +384,7 @@ namespace BELROBEX.Gui.WizardStaticMacTable
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.Gui, TracingLevel.Warning, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
             }
         }
 
@@ -425,7 +425,7 @@ namespace BELROBEX.Gui.WizardStaticMacTable
             catch (Exception ex)
             {
                 DXMessageBox.Show(Application.Current.MainWindow, "InitGraphModel: " + ex.Message);
-                Logging.LogException(ex, KnownTracer.Gui);
+                Logging.LogException(ex, KnownTracer.GUI);
             }
         }
 
@@ -460,7 +460,7 @@ namespace BELROBEX.Gui.WizardStaticMacTable
             // above.
             if (!result.Success)
             {
-                Logging.Write(KnownTracer.Gui, TracingLevel.Warning, "Service Wizard RetrieveStaticMacTableConfig step failure: {0}.", result);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "Service Wizard RetrieveStaticMacTableConfig step failure: {0}.", result);
                 return;
             }
             ItsGuiWizard.WizardData = returnData;
@@ -590,7 +590,7 @@ namespace BELROBEX.Gui.WizardStaticMacTable
                 var returnData = Statics.ItsIModel.WizardStep(DataHandler.WizardData, out result);
                 if (!result.Success)
                 {
-                    Logging.Write(KnownTracer.Gui, TracingLevel.Warning, "Service Wizard ImportStickyMacTableForServicePortCombination step failure: {0}.", result);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "Service Wizard ImportStickyMacTableForServicePortCombination step failure: {0}.", result);
                     // Offline and unreachable nodes show warnings with their own texts; any other
                     // failure shows a generic error. In every failure case the current table stays
                     // unchanged.

@@ -74,8 +74,8 @@ public class WizardSelectPortViewModel : WizardBasePageViewModel
         catch (Exception e)
         {
             Logging.Write(
-                KnownTracer.MAC_TABLE_GUI,
-                TracingLevel.ERROR,
+                KnownTracer.GUI,
+                TracingLevel.Error,
                 "OnDispose {0}: {1}",
                 this.GetType().Name,
                 e.ToString());
@@ -141,7 +141,7 @@ public class WizardSelectPortViewModel : WizardBasePageViewModel
 
         if (!result.Success)
         {
-            Logging.Write(KnownTracer.MAC_TABLE_GUI, TracingLevel.ERROR, "Service Wizard RetrieveStaticMacTableEnabledServices step failure: {0}.", result);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Error, "Service Wizard RetrieveStaticMacTableEnabledServices step failure: {0}.", result);
             return;
         }
 
@@ -239,7 +239,7 @@ public class WizardSelectPortViewModel : WizardBasePageViewModel
         catch (Exception ex)
         {
             DXMessageBox.Show("InitGraphModel: " + ex.Message);
-            Logging.LogException(ex, KnownTracer.MAC_TABLE_GUI);
+            Logging.LogException(ex, KnownTracer.GUI);
         }
     }
 
@@ -447,7 +447,7 @@ public class WizardSelectPortViewModel : WizardBasePageViewModel
 
         if (!result.Success)
         {
-            Logging.Write(KnownTracer.MAC_TABLE_GUI, TracingLevel.ERROR, "Service Wizard RetrieveAvailablePortsForProbedService step failure: {0}.", result);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Error, "Service Wizard RetrieveAvailablePortsForProbedService step failure: {0}.", result);
             return;
         }
 

@@ -53,7 +53,7 @@ namespace BELROBEX.Gui.WizardService
                 // content stays and only the first error is logged.
                 if (!result.Success)
                 {
-                    Logging.Write(Common.KnownTracer.UI_OTHER, TracingLevel.ERROR, "Service Wizard FindConnections step failure: {0}.", result.Errors[0].ErrorText);
+                    Logging.Write(Common.KnownTracer.GUI, TracingLevel.Error, "Service Wizard FindConnections step failure: {0}.", result.Errors[0].ErrorText);
                     return;
                 }
                 // Store the step result before loading it so later handlers created from

@@ -333,7 +333,7 @@ namespace BELROBEX.Gui.WizardService
             var updatedWizardInfo = Statics.ItsIModel.WizardStep(ItsGuiWizard.WizardData, out result);
             if (!result.Success)
             {
-                Logging.Write(KnownTracer.GuiWizardTrace, TracingLevel.STATUS, "Service Wizard getDefaultParameterSettings step failure: {0}.", result.Errors[0].ErrorText);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "Service Wizard getDefaultParameterSettings step failure: {0}.", result.Errors[0].ErrorText);
                 return;
             }
 

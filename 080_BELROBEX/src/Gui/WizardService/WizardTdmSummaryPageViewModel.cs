@@ -48,7 +48,7 @@ namespace BELROBEX.Gui.WizardService
                 // Errors are shown to the user and logged rather than rethrown, so the wizard
                 // stays open.
                 DXMessageBox.Show("InitGraphModel: " + myException.Message);
-                Logging.LogException(myException, KnownTracer.GuiWizard);
+                Logging.LogException(myException, KnownTracer.GUI);
             }
         }
     }

@@ -144,7 +144,7 @@ namespace BELROBEX.NetworkConfigurator.Service
         }
         else
         {
-          Logging.Write(KnownTracer.NcCm, TracingLevel.Basic,
+          Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Warning,
             "Skipping ClearLinkAfterServiceUnload on port {0} because of conflicting card types", measuredPort.Key);
         }
       }

@@ -56,7 +56,7 @@ namespace BELROBEX.Gui.WizardVirtualLan
             }
             catch (Exception ex)
             {
-                Common.Logging.Write(Common.KnownTracer.GUI, Common.TracingLevel.WARNING,
+                Common.Logging.Write(Common.KnownTracer.GUI, Common.TracingLevel.Warning,
                                   "OnDispose {0}: {1}", GetType().Name, ex.ToString());
             }
         }

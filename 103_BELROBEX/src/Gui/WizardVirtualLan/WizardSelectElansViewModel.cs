@@ -75,7 +75,7 @@ namespace BELROBEX.Gui.WizardVirtualLan
 			}
 			catch (Exception e)
 			{
-				Logging.Write(KnownTracer.ErVlanWizard, TracingLevel.ERROR, "OnDispose {0}: {1}", this.GetType().Name, e.ToString());
+				Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", this.GetType().Name, e.ToString());
 			}
 		}
 
@@ -128,7 +128,7 @@ namespace BELROBEX.Gui.WizardVirtualLan
 				// Was it OK? - then save it
 				if (!result.Success)
 				{
-					Logging.Write(KnownTracer.ErVlanWizard, TracingLevel.ERROR, result.ToString() + GuiTranslation.Translate(result.ToString()));
+					Logging.Write(KnownTracer.GUI, TracingLevel.Error, result.ToString() + GuiTranslation.Translate(result.ToString()));
 
 					// On failure the page is left without tables or graph content.
 					return;

@@ -86,7 +86,7 @@ namespace BELROBEX.Gui.WizardVirtualLan
 			}
 			catch(Exception ex)
 			{
-				Logging.Write(KnownTracer.GUI, Common.TracingLevel.EXCEPTION, "OnDispose {0}: {1}", this.GetType().Name,ex.ToString());
+				Logging.Write(KnownTracer.GUI, Common.TracingLevel.Error, "OnDispose {0}: {1}", this.GetType().Name,ex.ToString());
 			}
 		}
 

@@ -55,7 +55,7 @@ namespace BELROBEX.Gui.WizardVirtualLan
 			}
 			catch (Exception e)
 			{
-				Logging.Write(KnownTracer.ErVlanWizard, TracingLevel.ERROR, "OnDispose {0}: {1}", this.GetType().Name, e.ToString());
+				Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", this.GetType().Name, e.ToString());
 			}
 		}
 

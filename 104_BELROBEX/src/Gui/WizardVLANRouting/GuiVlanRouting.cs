@@ -156,7 +156,7 @@ namespace BELROBEX.Gui.WizardVLANRouting
             }
             catch (System.Exception e)
             {
-                Logging.Write(KnownTracer.WIZARD_WINDOW, TracingLevel.DEVELOP, "OnDispose {0}: {1}",
+                Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "OnDispose {0}: {1}",
                     GetType().Name, e.ToString());
             }
         }
@@ -442,7 +442,7 @@ namespace BELROBEX.Gui.WizardVLANRouting
             }
             catch (System.Exception ex)
             {
-                Logging.Write(KnownTracer.WIZARD_WINDOW, TracingLevel.DEVELOP, "CellBase {0}: {1}",
+                Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "CellBase {0}: {1}",
                     GetType().Name, ex.ToString());
             }
         }
@@ -492,7 +492,7 @@ namespace BELROBEX.Gui.WizardVLANRouting
             }
             catch (System.Exception e)
             {
-                Logging.Write(KnownTracer.WIZARD_WINDOW, TracingLevel.DEVELOP, "InitLoadingPage {0}: {1}", GetType().Name, e.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "InitLoadingPage {0}: {1}", GetType().Name, e.ToString());
             }
         }
 

@@ -69,7 +69,7 @@ namespace BELROBEX.Gui.WizardVLANRouting
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.ObjectManager, TracingLevel.ERROR, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
             }
         }
 

@@ -106,7 +106,7 @@ namespace BELROBEX.Gui.VoiceProtocolAppWizard
 
             if (!mr.Success)
             {
-                Logging.Write(KnownTracer.VoiceApplicationWizard, TracingLevel.ERROR, mr.ToString() + GuiTranslation.Translate(mr.ToString()));
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, mr.ToString() + GuiTranslation.Translate(mr.ToString()));
                 return false;
             }
 

@@ -16,7 +16,7 @@ namespace BELROBEX.Gui.VoiceProtocolAppWizard
     /// </summary>
     public class WizardSummaryPageVM : WizardBasePageViewModel
     {
-        private static readonly KnownTracer tracer = KnownTracer.VoiceServiceWizard;
+        private static readonly KnownTracer tracer = KnownTracer.GUI;
 
         /// <summary>
         /// IVoiceProtocolAppWizardDataHandler

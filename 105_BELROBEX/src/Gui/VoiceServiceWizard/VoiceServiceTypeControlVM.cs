@@ -322,7 +322,7 @@ namespace BELROBEX.Gui.VoiceServiceWizard
 
             if (!tagUntagResult.Success)
             {
-                Write(KnownTracer.GUI, TracingLevel.WARNING, "CheckVlanId result = {0}", tagUntagResult);
+                Write(KnownTracer.GUI, TracingLevel.Warning, "CheckVlanId result = {0}", tagUntagResult);
             }
 
             InvalidVlanIdResult = string.Empty;

@@ -124,7 +124,7 @@ namespace BELROBEX.Gui.VoiceServiceWizard
 		    }
 		    catch (Exception ex)
 		    {
-			    Common.Logging.Write(KnownTracer.GuiNdac, TracingLevel.Critical, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
+			    Common.Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", GetType().Name, ex.ToString());
 		    }
 	    }
 

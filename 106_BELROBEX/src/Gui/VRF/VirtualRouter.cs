@@ -211,7 +211,7 @@ namespace BELROBEX.Gui.VRF
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.GuiTrace, TracingLevel.ERROR, "WizardControlViewModel: WizardVrfGlobalServiceIPModify Not Found");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error, "WizardControlViewModel: WizardVrfGlobalServiceIPModify Not Found");
                 }
             }
         }

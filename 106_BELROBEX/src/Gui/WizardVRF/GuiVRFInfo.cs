@@ -309,7 +309,7 @@ namespace BELROBEX.Gui.WizardVRF
             // that stale or empty view.
             if (!wizardResult.Success)
             {
-                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.ERROR, wizardResult + GuiTranslation.Translate(wizardResult.ToString()));
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, wizardResult + GuiTranslation.Translate(wizardResult.ToString()));
                 return;
             }
             DataHandler.LoadWizardData(l3ViewWizardData);

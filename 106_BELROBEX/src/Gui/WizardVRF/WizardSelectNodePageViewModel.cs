@@ -156,7 +156,7 @@ namespace BELROBEX.Gui.WizardVRF
             WCFWizardData divaWizardData = Statics.ItsIModel.WizardStep(wizHandler.WizardData, out methodResult);
             if (!methodResult.Success)
             {
-                Logging.Write(KnownTracer.HMIGui, TracingLevel.WARNING, methodResult + GuiTranslation.Translate(methodResult.ToString()));
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, methodResult + GuiTranslation.Translate(methodResult.ToString()));
                 // When the owner lookup fails, the page stays empty and only a log entry is
                 // written; the user sees no rows.
                 return;
@@ -183,7 +183,7 @@ namespace BELROBEX.Gui.WizardVRF
                 WCFWizardData tempWizardData = Statics.ItsIModel.WizardStep(wizHandler.WizardData, out methodResult);
                 if (!methodResult.Success)
                 {
-                    Logging.Write(KnownTracer.HMIGui, TracingLevel.WARNING, methodResult + GuiTranslation.Translate(methodResult.ToString()));
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Warning, methodResult + GuiTranslation.Translate(methodResult.ToString()));
                     return;
                 }
 

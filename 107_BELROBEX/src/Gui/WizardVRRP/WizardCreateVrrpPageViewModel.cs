@@ -86,7 +86,7 @@ namespace BELROBEX.Gui.WizardVRRP
             WCFWizardData res = Statics.ItsIModel.WizardStep(handler.WizardData, out mr);
             if (!mr.Success)
             {
-                Logging.Write(KnownTracer.GUI_WIZARD, Common.TracingLevel.CriticalError,
+                Logging.Write(KnownTracer.GUI, Common.TracingLevel.Error,
                     mr.ToString() + GuiTranslation.Translate(mr.ToString()));
                 return;
             }

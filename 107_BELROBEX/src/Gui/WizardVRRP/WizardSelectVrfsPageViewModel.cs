@@ -160,7 +160,7 @@ namespace BELROBEX.Gui.WizardVRRP
                 WCFWizardData res = Statics.ItsIModel.WizardStep(handler.WizardData, out mr);
                 if (!mr.Success)
                 {
-                    Logging.Write(KnownTracer.GUI_WIZARD, Common.TracingLevel.CriticalError,
+                    Logging.Write(KnownTracer.GUI, Common.TracingLevel.Error,
                         mr.ToString() + GuiTranslation.Translate(mr.ToString()));
                     return;
                 }
@@ -180,7 +180,7 @@ namespace BELROBEX.Gui.WizardVRRP
                 WCFWizardData res = Statics.ItsIModel.WizardStep(handler.WizardData, out mr);
                 if (!mr.Success)
                 {
-                    Logging.Write(KnownTracer.GUI_WIZARD, Common.TracingLevel.CriticalError,
+                    Logging.Write(KnownTracer.GUI, Common.TracingLevel.Error,
                         mr.ToString() + GuiTranslation.Translate(mr.ToString()));
                     return;
                 }
@@ -473,7 +473,7 @@ namespace BELROBEX.Gui.WizardVRRP
             handler.LoadWizardData(Statics.ItsIModel.WizardStep(handler.WizardData, out mr));
             if (!mr.Success)
             {
-                Logging.Write(KnownTracer.GUI_WIZARD, Common.TracingLevel.CriticalError,
+                Logging.Write(KnownTracer.GUI, Common.TracingLevel.Error,
                     string.Format("{0}: {1}",nameof(FillInterfacesTable),mr.ToString()));
                 return;
             }

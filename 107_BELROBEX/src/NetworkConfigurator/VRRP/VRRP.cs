@@ -555,7 +555,7 @@ namespace BELROBEX.NetworkConfigurator.VRRP
             var helper = new VRRPCreateHelper(element.Address);
             if (loadableElement == null)
             {
-                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Normal,"Element {0} should be of type IVRRPEnabledElement", element.Address);
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Warning,"Element {0} should be of type IVRRPEnabledElement", element.Address);
                 return scenario;
             }
 

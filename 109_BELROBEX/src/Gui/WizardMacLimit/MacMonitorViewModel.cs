@@ -200,7 +200,7 @@ namespace BELROBEX.Gui.WizardMacLimit
                 ShowError error = new ShowError(result, "");
                 error.Show(true);
 
-                Logging.Write(KnownTracer.Wizard, TracingLevel.WARNING, "Service Wizard RetrieveCurrentMacTable step failure: {0}.", result.Errors[0].ErrorText);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "Service Wizard RetrieveCurrentMacTable step failure: {0}.", result.Errors[0].ErrorText);
             }
             else
             {

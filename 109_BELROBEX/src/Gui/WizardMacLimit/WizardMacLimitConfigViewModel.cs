@@ -29,8 +29,8 @@ namespace BELROBEX.Gui.WizardMacLimit
             catch (System.Exception ex)
             {
                 Logging.Write(
-                    KnownTracer.Gui,
-                    TracingLevel.DetailedError,
+                    KnownTracer.GUI,
+                    TracingLevel.Error,
                     "OnDispose {0}: {1}", this.GetType().Name, ex.ToString());
             }
         }
@@ -219,7 +219,7 @@ namespace BELROBEX.Gui.WizardMacLimit
             if (!mr.Success)
             {
                 pageMessage = mr.Errors[0].ErrorText;
-                Logging.Write(KnownTracer.Gui, TracingLevel.DetailedError, "Service Wizard RetrieveMacTableLimitsForAllNodes step failure: {0}.", mr.Errors[0].ErrorText);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "Service Wizard RetrieveMacTableLimitsForAllNodes step failure: {0}.", mr.Errors[0].ErrorText);
                 return;
             }
             // Later steps load from ItsGuiWizard.WizardData, so it is replaced with the step 0
@@ -309,7 +309,7 @@ namespace BELROBEX.Gui.WizardMacLimit
 
                 string cap = GuiTranslation.Translate("TitleActionResultFailed");
                 DevExpress.Xpf.Core.DXMessageBox.Show(errorText, cap, MessageBoxButton.OK, MessageBoxImage.Error);
-                Logging.Write(KnownTracer.Gui, TracingLevel.DetailedError, "Mac Wizard ApplyMacTableLimits step failure: {0}.", errorText);
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, "Mac Wizard ApplyMacTableLimits step failure: {0}.", errorText);
                 return;
             }
 
@@ -379,7 +379,7 @@ namespace BELROBEX.Gui.WizardMacLimit
             catch (Exception ex)
             {
                 DevExpress.Xpf.Core.DXMessageBox.Show("InitGraphModel: " + ex.Message);
-                Logging.LogException(ex, KnownTracer.Gui);
+                Logging.LogException(ex, KnownTracer.GUI);
             }
         }
 
@@ -727,7 +727,7 @@ namespace BELROBEX.Gui.WizardMacLimit
                 if (!mr.Success)
                 {
                     RefreshPageMessage();
-                    Logging.Write(KnownTracer.Gui, TracingLevel.DetailedError, "Service Wizard RetrieveMacTableLimits step failure: {0}.", mr.Errors[0].ErrorText);
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error, "Service Wizard RetrieveMacTableLimits step failure: {0}.", mr.Errors[0].ErrorText);
                     return;
                 }
                 ItsGuiWizard.WizardData = newWizardInfo;

@@ -67,7 +67,7 @@ namespace BELROBEX.Gui.WizardStickyMac
       }
       catch (Exception e)
       {
-        Logging.Write(KnownTracer.Wiz, TracingLevel.Error, "OnDispose {0}: {1}", GetType().Name, e.ToString());
+        Logging.Write(KnownTracer.GUI, TracingLevel.Error, "OnDispose {0}: {1}", GetType().Name, e.ToString());
       }
     }
 
@@ -138,7 +138,7 @@ namespace BELROBEX.Gui.WizardStickyMac
       if (!result.Success)
       {
         pageMessage = result.Errors[0].ErrorText;
-        Logging.Write(KnownTracer.Wiz, TracingLevel.Error, "Service Wizard FindConnections step failure: {0}.", result.Errors[0].ErrorText);
+        Logging.Write(KnownTracer.GUI, TracingLevel.Error, "Service Wizard FindConnections step failure: {0}.", result.Errors[0].ErrorText);
         return;
       }
 
@@ -217,7 +217,7 @@ namespace BELROBEX.Gui.WizardStickyMac
         const string caption = "TitleActionResultFailed";
         string strCaption    = GuiTranslation.Translate(caption);
         DXMessageBox.Show(strMessage, strCaption, MessageBoxButton.OK, MessageBoxImage.Error);
-        Logging.Write(KnownTracer.Wiz, TracingLevel.Error, "Mac Wizard ApplyStickyMacConfig step failure: {0}.", strMessage);
+        Logging.Write(KnownTracer.GUI, TracingLevel.Error, "Mac Wizard ApplyStickyMacConfig step failure: {0}.", strMessage);
         return;
       }
       #endregion
@@ -279,7 +279,7 @@ namespace BELROBEX.Gui.WizardStickyMac
       catch (Exception ex)
       {
         DXMessageBox.Show("InitGraphModel: " + ex.Message);
-        Logging.LogException(ex, KnownTracer.Wiz);
+        Logging.LogException(ex, KnownTracer.GUI);
       }
     }
     #region Mac Sticky table

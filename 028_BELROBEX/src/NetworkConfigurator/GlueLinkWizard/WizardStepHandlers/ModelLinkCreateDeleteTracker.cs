@@ -47,7 +47,7 @@ namespace BELROBEX.NetworkConfigurator.GlueLinkWizard.WizardStepHandlers
                     if (!Success)
                     {
                         //clean up
-                        Logging.Write(KnownTracer.NetConfig, TracingLevel.TW_ERROR, "Model modification for GlueLink was unsuccesfull --> rollback created/deleted links. Error result={0}", result);
+                        Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, "Model modification for GlueLink was unsuccesfull --> rollback created/deleted links. Error result={0}", result);
 
                         foreach (LinkAddress linkAddr in addedLinks)
                         {
@@ -56,11 +56,11 @@ namespace BELROBEX.NetworkConfigurator.GlueLinkWizard.WizardStepHandlers
                        
                             if (link != null)
                             {
-                                Logging.Write(KnownTracer.NetConfig, TracingLevel.TW_VERBOSE1, "ModelLinkCreateDeleteTracker: Remove link from to the model: {0}", linkAddr);//remove link, remove lsps first
+                                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "ModelLinkCreateDeleteTracker: Remove link from to the model: {0}", linkAddr);//remove link, remove lsps first
                                 // A link's LSPs are removed before the link itself is deleted.
                                 link.LSPs.ForEach(link.RemoveLSP);
                                 nc.DoDeleteLink(linkAddr, cookie, out resultDelete);
-                                Logging.Write(KnownTracer.NetConfig, TracingLevel.TW_VERBOSE1, "ModelLinkCreateDeleteTracker: Remove link from to the model: {0}, Result={1}", linkAddr, resultDelete);
+                                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "ModelLinkCreateDeleteTracker: Remove link from to the model: {0}, Result={1}", linkAddr, resultDelete);
                             }
                         }
                         foreach (WanLink removedLink in removedLinks)
@@ -69,7 +69,7 @@ namespace BELROBEX.NetworkConfigurator.GlueLinkWizard.WizardStepHandlers
                             // rollback never adds a duplicate.
                             if (nc.FindLink(removedLink.LinkAddress) != null)
                                 continue;
-                            Logging.Write(KnownTracer.NetConfig, TracingLevel.TW_VERBOSE1, "ModelLinkCreateDeleteTracker: Add link back to the model: {0}", removedLink);
+                            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "ModelLinkCreateDeleteTracker: Add link back to the model: {0}", removedLink);
                             // This local variable hides the result field, so the logged Result is
                             // the outcome of construction, not the original error.
                             var result = MethodResult.OK;
@@ -78,7 +78,7 @@ namespace BELROBEX.NetworkConfigurator.GlueLinkWizard.WizardStepHandlers
                             // The link is marked dirty so the re-added link is treated as changed.
                             nLink.Dirty = true;
                             nc.AddLinkInternal(nLink);
-                            Logging.Write(KnownTracer.NetConfig, TracingLevel.TW_VERBOSE1, "ModelLinkCreateDeleteTracker: Add link back to the model: {0}, Result={1}", removedLink,result);
+                            Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "ModelLinkCreateDeleteTracker: Add link back to the model: {0}, Result={1}", removedLink,result);
                                
                         }
                     }

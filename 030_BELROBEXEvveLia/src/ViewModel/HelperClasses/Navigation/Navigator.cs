@@ -145,7 +145,7 @@ namespace BELROBEX.EvveLia.ViewModel.HelperClasses.Navigation
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.AlarmVMTracer, TracingLevel.ERROR, ex.ToString());
+                Logging.Write(KnownTracer.Alarms, TracingLevel.Error, ex.ToString());
             }
         }
 
@@ -193,7 +193,7 @@ namespace BELROBEX.EvveLia.ViewModel.HelperClasses.Navigation
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.AlarmVMTracer, TracingLevel.ERROR, ex.ToString());
+                Logging.Write(KnownTracer.Alarms, TracingLevel.Error, ex.ToString());
             }
         }
     }

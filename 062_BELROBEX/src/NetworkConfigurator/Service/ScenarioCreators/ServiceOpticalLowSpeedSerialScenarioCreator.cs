@@ -148,7 +148,7 @@ namespace BELROBEX.NetworkConfigurator.Service.ScenarioCreators
                 }
                 else
                 {
-                    Logging.Write(BELROBEX.Common.KnownTracer.WCFModel, TracingLevel.Error, "Skipping PrePseudowireUnLoad on port {0} because of conflicting card types", optSerPort);
+                    Logging.Write(BELROBEX.Common.KnownTracer.WCF, TracingLevel.Error, "Skipping PrePseudowireUnLoad on port {0} because of conflicting card types", optSerPort);
                 }
             }
 

@@ -185,8 +185,8 @@ namespace BELROBEX.Gui.WizardService
 			Mouse.OverrideCursor = null;
             stopWatch.Stop();
             // Logs how long the whole bulk selection took, for performance tracing.
-            Logging.Write(KnownTracer.eMainapp,
-                    TracingLevel.eDebug1,
+            Logging.Write(KnownTracer.GUI,
+                    TracingLevel.Debug,
                     "SerialEthernet SelectPort: time {0}",
                     stopWatch.ElapsedMilliseconds);
 		}

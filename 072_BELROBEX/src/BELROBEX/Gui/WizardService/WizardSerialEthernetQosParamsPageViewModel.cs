@@ -40,7 +40,7 @@ namespace BELROBEX.Gui.WizardService
 			catch (Exception ex)
 			{
 				DXMessageBox.Show("InitGraphModel: " + ex.Message);
-				Logging.LogException(ex, KnownTracer.eMainapp);
+				Logging.LogException(ex, KnownTracer.GUI);
 			}
 		}
 	}

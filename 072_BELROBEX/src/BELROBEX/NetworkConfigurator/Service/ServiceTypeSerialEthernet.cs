@@ -84,7 +84,7 @@ namespace BELROBEX.NetworkConfigurator.Service
                 }
                 else
                 {
-                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Normal, "Skipping ClearLinkAfterServiceUnload on port {0} because of conflicting card types", port);
+                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Warning, "Skipping ClearLinkAfterServiceUnload on port {0} because of conflicting card types", port);
                 }
             }
             return scenario;

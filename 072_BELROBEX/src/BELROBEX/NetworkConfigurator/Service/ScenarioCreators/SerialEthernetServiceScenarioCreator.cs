@@ -118,7 +118,7 @@ public class SerialEthernetServiceScenarioCreator : BELROBEX.NetworkConfigurator
 					scenario.Combine (serEthPort.UnloadSerialEthernetService (ethService.GetServiceTermination (existingPort)));
 				}
 			} else {
-				Logging.Write(KnownTracer.BCL, TracingLevel.Warning, "Skipping PrePseudowireUnLoad on port {0} because of conflicting card types", serEthPort);
+				Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Warning, "Skipping PrePseudowireUnLoad on port {0} because of conflicting card types", serEthPort);
 			}
 		}
 
@@ -138,7 +138,7 @@ public class SerialEthernetServiceScenarioCreator : BELROBEX.NetworkConfigurator
 					scenario.Combine (serEthPort.UpdatePollingSetting (ethService.GetServiceTermination (existingPort)));
 				}
 			} else {
-				Logging.Write(KnownTracer.BCL, TracingLevel.Warning, "Skipping update Polling Mode on port {0} because of conflicting card types", serEthPort);
+				Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Warning, "Skipping update Polling Mode on port {0} because of conflicting card types", serEthPort);
 			}
 		}
 
@@ -158,7 +158,7 @@ public class SerialEthernetServiceScenarioCreator : BELROBEX.NetworkConfigurator
 					scenario.Combine (serEthPort.UpdateAdvancedSettings (ethService.GetServiceTermination (existingPort)));
 				}
 			} else {
-				Logging.Write(KnownTracer.BCL, TracingLevel.Warning, "Skipping update Advanced Settings on port {0} because of conflicting card types", serEthPort);
+				Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Warning, "Skipping update Advanced Settings on port {0} because of conflicting card types", serEthPort);
 			}
 		}
 
