@@ -883,7 +883,7 @@ namespace BELROBEX
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.WCFServer, TracingLevel.ERROR, "Exception in callback : {0}", ex.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
             }
         }
 
@@ -1517,7 +1517,7 @@ namespace BELROBEX
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.WCFServer, TracingLevel.ERROR, "Exception in callback : {0}", ex.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
             }
         }
 
@@ -1532,7 +1532,7 @@ namespace BELROBEX
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.WCFServer, TracingLevel.ERROR, "Exception in callback : {0}", ex.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
             }
         }
 
@@ -1547,7 +1547,7 @@ namespace BELROBEX
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.WCFServer, TracingLevel.ERROR, "Exception in callback : {0}", ex.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
             }
         }
 
@@ -1562,7 +1562,7 @@ namespace BELROBEX
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.WCFServer, TracingLevel.ERROR, "Exception in callback : {0}", ex.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
             }
         }
 
@@ -1577,7 +1577,7 @@ namespace BELROBEX
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.WCFServer, TracingLevel.ERROR, "Exception in callback : {0}", ex.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
             }
         }
 
@@ -1592,7 +1592,7 @@ namespace BELROBEX
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.WCFServer, TracingLevel.ERROR, "Exception in callback : {0}", ex.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
             }
         }
 
@@ -1613,7 +1613,7 @@ namespace BELROBEX
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.WCFServer, TracingLevel.ERROR, "Exception in callback : {0}", ex.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
             }
         }
 
@@ -1628,7 +1628,7 @@ namespace BELROBEX
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.WCFServer, TracingLevel.ERROR, "Exception in callback : {0}", ex.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
             }
         }
 
@@ -1643,7 +1643,7 @@ namespace BELROBEX
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.WCFServer, TracingLevel.ERROR, "Exception in callback : {0}", ex.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
             }
         }
 
@@ -1658,7 +1658,7 @@ namespace BELROBEX
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.WCFServer, TracingLevel.ERROR, "Exception in callback : {0}", ex.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
             }
         }
 
@@ -1673,7 +1673,7 @@ namespace BELROBEX
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.WCFServer, TracingLevel.ERROR, "Exception in callback : {0}", ex.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
             }
         }
 
@@ -1688,7 +1688,7 @@ namespace BELROBEX
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.WCFServer, TracingLevel.ERROR, "Exception in callback : {0}", ex.ToString());
+                Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Exception in callback : {0}", ex.ToString());
             }
         }
 
