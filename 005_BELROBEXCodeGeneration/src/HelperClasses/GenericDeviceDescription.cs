@@ -153,12 +153,12 @@ namespace BELROBEX.CodeGeneration.HelperClasses
             string baseTypeString = element.Attribute(BaseTypeAttributeName)?.Value ?? string.Empty;
             // An unknown or missing base type loads as Generic instead of failing the whole
             // description.
-            BaseType = Enum.TryParse(baseTypeString, true, out GenericDeviceBaseType baseType) ? baseType : GenericDeviceBaseType.Generic;
+            BaseType = Enum.TryParse(baseTypeString, true, out GenericDeviceBaseType baseType) ? baseType : GenericDeviceBaseType.GenericDevice;
 
             string monitoringFamilyString = element.Attribute(DorbevoMonitoringFamilyAttributeName)?.Value ?? string.Empty;
             // The family is read even for non-Dorbevo devices, where it is never written, so
             // those always load with RS.
-            this.DorbevoMonitoringFamily = Enum.TryParse(monitoringFamilyString, true, out DorbevoMonitoringFamily monitoringFamily) ? monitoringFamily : DorbevoMonitoringFamily.RS;
+            this.DorbevoMonitoringFamily = Enum.TryParse(monitoringFamilyString, true, out DorbevoMonitoringFamily monitoringFamily) ? monitoringFamily : DorbevoMonitoringFamily.Classic;
 
             string versionString = element.Attribute(VersionAttributeName)?.Value ?? string.Empty;
             // A missing or unparsable version loads as 1.0; an empty version attribute is written
