@@ -1,0 +1,13 @@
+namespace BELROBEX.Common
+{
+    /// <summary>
+    /// Constants shared by the components.
+    /// </summary>
+    public static class DEFINES
+    {
+        /// <summary>
+        /// Pause of the model updater thread between two passes, in milliseconds.
+        /// </summary>
+        public const int MODEL_UPDATER_INTERVAL = 100;
+    }
+}
