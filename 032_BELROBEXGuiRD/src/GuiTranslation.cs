@@ -146,7 +146,7 @@ namespace BELROBEX.GuiRD
             resourceManagerIWCF = IWCF.TranslationsIWCF.ResourceManager;
             resourceManagerInventoryManager = InventoryManager.TranslationsInventoryManager.ResourceManager;
             resourceManagerErrorCodes = ErrorCodes.TranslationsErrorCodes.ResourceManager;
-            resourceManagerBunkerHill = BunkerHill.TranslationsBunkerHill.ResourceManager;
+            resourceManagerBunkerHill = AlviRel.TranslationsAlviRel.ResourceManager;
             resourceManagerBunkerHill_CSM_Alarm = ElementManager.CSM.TranslationsCSMAlarmText.ResourceManager;
             resourceManagerCommon = Common.TranslationsCommon.ResourceManager;
             resourceManagerTestNode = TestNode.TranslationsTestNode.ResourceManager;
@@ -157,11 +157,11 @@ namespace BELROBEX.GuiRD
             resourceManagerBunkerHillT1x16Alarm = GeneratedTranslations.T1x16.BunkerHill_T1x16AlarmText.ResourceManager;
             resourceManagerBunkerHillT1x16Property = GeneratedTranslations.T1x16.BunkerHill_T1x16PropertyText.ResourceManager;
             resourceManagerBunkerHillMELREMEX = GeneratedTranslations.MELREMEX.BunkerHill_MELREMEX.ResourceManager;
-            resourceManagerBunkerHillMELREMEXAlarm = GeneratedTranslations.MELREMEX.BunkerHill_MELREMEXAlarmText.ResourceManager;
+            resourceManagerBunkerHillMELREMEXAlarm = GeneratedTranslations.MELREMEX.AlviRel_MELREMEXAlarmText.ResourceManager;
             resourceManagerBunkerHillMELREMEXProperty = GeneratedTranslations.MELREMEX.BunkerHill_MELREMEXPropertyText.ResourceManager;
             resourceManagerBunkerHillISSL3 = GeneratedTranslations.MELREMEX_L3.BunkerHill_MELREMEX_L3.ResourceManager;
-            resourceManagerBunkerHillMELREMEXAlarmL3 = GeneratedTranslations.MELREMEX_L3.BunkerHill_MELREMEX_L3AlarmText.ResourceManager;
-            resourceManagerBunkerHillMELREMEXPropertyL3 = GeneratedTranslations.MELREMEX_L3.BunkerHill_MELREMEX_L3PropertyText.ResourceManager;
+            resourceManagerBunkerHillMELREMEXAlarmL3 = GeneratedTranslations.MELREMEX_L3.AlviRel_MELREMEX_L3AlarmText.ResourceManager;
+            resourceManagerBunkerHillMELREMEXPropertyL3 = GeneratedTranslations.MELREMEX_L3.AlviRel_MELREMEX_L3PropertyText.ResourceManager;
             resourceManagerBunkerHillISSL2 = GeneratedTranslations.MELREMEX_L2.BunkerHill_MELREMEX_L2.ResourceManager;
             resourceManagerBunkerHillMELREMEXAlarmL2 = GeneratedTranslations.MELREMEX_L2.BunkerHill_MELREMEX_L2AlarmText.ResourceManager;
             resourceManagerBunkerHillMELREMEXPropertyL2 = GeneratedTranslations.MELREMEX_L2.BunkerHill_MELREMEX_L2PropertyText.ResourceManager;
@@ -181,7 +181,7 @@ namespace BELROBEX.GuiRD
             resourceManagerBunkerHillSystemCardAlarm = GeneratedTranslations.SystemCard.BunkerHill_SystemCardAlarmText.ResourceManager;
             resourceManagerBunkerHillSystemCardProperty = GeneratedTranslations.SystemCard.BunkerHill_SystemCardPropertyText.ResourceManager;
             resourceManagerBunkerHillC3794E1 = GeneratedTranslations.E1C3794E1.BunkerHill_E1C3794E1.ResourceManager;
-            resourceManagerBunkerHillC3794E1Alarm = GeneratedTranslations.E1C3794E1.BunkerHill_E1C3794E1AlarmText.ResourceManager;
+            resourceManagerBunkerHillC3794E1Alarm = GeneratedTranslations.E1C3794E1.AlviRel_E1C3794E1AlarmText.ResourceManager;
             resourceManagerBunkerHillC3794E1Property = GeneratedTranslations.E1C3794E1.BunkerHill_E1C3794E1PropertyText.ResourceManager;
             resourceManagerBunkerHillC3794 = GeneratedTranslations.E1C3794.BunkerHill_E1C3794.ResourceManager;
             resourceManagerBunkerHillC3794Alarm = GeneratedTranslations.E1C3794.BunkerHill_E1C3794AlarmText.ResourceManager;
