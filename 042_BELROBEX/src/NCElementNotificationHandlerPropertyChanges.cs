@@ -52,7 +52,7 @@ using System.Collections.Generic;
             // entry there, the new update is simply enqueued.
             if (this.CallbackQueueSecond.ContainsKey(this))
             {
-                BELROBEX.Common.Collections.Queue<ICallbackData<IWCFNetworkConfiguratorCallback>> callbackQueue = this.CallbackQueueSecond[this];
+                List<ICallbackData<IWCFNetworkConfiguratorCallback>> callbackQueue = this.CallbackQueueSecond[this];
                 // At most one pending update for the same protocol is removed, so clients get a
                 // single notification for the latest change and not a burst of duplicates.
                 foreach (ICallbackData<IWCFNetworkConfiguratorCallback> data in callbackQueue)
@@ -84,7 +84,7 @@ using System.Collections.Generic;
             // by a fresh one at the tail.
             if (this.CallbackQueueSecond.ContainsKey(this))
             {
-                BELROBEX.Common.Collections.Queue<ICallbackData<IWCFNetworkConfiguratorCallback>> callbackQueue = this.CallbackQueueSecond[this];
+                List<ICallbackData<IWCFNetworkConfiguratorCallback>> callbackQueue = this.CallbackQueueSecond[this];
                 foreach (ICallbackData<IWCFNetworkConfiguratorCallback> data in callbackQueue)
                 {
                     DataNCServiceUpdated dataNCServiceUpdated = data as DataNCServiceUpdated;
@@ -109,7 +109,7 @@ using System.Collections.Generic;
             // Same merging as ProtocolUpdated, matched on the connection address.
             if (this.CallbackQueueSecond.ContainsKey(this))
             {
-                BELROBEX.Common.Collections.Queue<ICallbackData<IWCFNetworkConfiguratorCallback>> callbackQueue = this.CallbackQueueSecond[this];
+                List<ICallbackData<IWCFNetworkConfiguratorCallback>> callbackQueue = this.CallbackQueueSecond[this];
                 foreach (ICallbackData<IWCFNetworkConfiguratorCallback> data in callbackQueue)
                 {
                     DataNCConnectionUpdated dataNCConnectionUpdated = data as DataNCConnectionUpdated;

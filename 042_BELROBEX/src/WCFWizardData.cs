@@ -250,6 +250,15 @@ namespace BELROBEX
         }
 
         /// <summary>
+        /// Gets the involved elements of the given type that are of type T; an unknown type gives
+        /// an empty list.
+        /// </summary>
+        public List<T> GetInvolvedElements<T>(string type) where T : Address
+        {
+            return involvedElements.ContainsKey(type) ? involvedElements[type].OfType<T>().ToList() : new List<T>();
+        }
+
+        /// <summary>
         /// The list for a type is created on first use. The same address can be added twice, and
         /// the duplicate stays in the list.
         /// </summary>
