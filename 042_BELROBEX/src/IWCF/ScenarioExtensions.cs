@@ -77,7 +77,7 @@ namespace BELROBEX.IWCF
         /// </summary>
         public static void WriteToFile(this KeyValuePair<Scenario, MethodResult> scenarioPair, string filename)
         {
-            DateTime dt = scenarioPair.Key.TimeStamp;
+            var dt = scenarioPair.Key.TimeStamp;
 
             using (FileStream fileStream = new FileStream(filename, System.IO.FileMode.Create))
             {
@@ -192,7 +192,7 @@ namespace BELROBEX.IWCF
         /// </summary>
         public static void WriteSubScenariosToFile(this Scenario theScenario, string filename)
         {
-            DateTime dt = theScenario.TimeStamp;
+            var dt = theScenario.TimeStamp;
 
             foreach (SubScenario subScenario in theScenario.SubScenarios)
             {
