@@ -1,0 +1,78 @@
+using System;
+using System.ServiceModel;
+using BELROBEX.Common;
+using BELROBEX.Common.Util;
+using BELROBEX.GuiRD;
+using BELROBEX.IocContainer;
+using Xunit;
+
+namespace BELROBEX.Tests
+{
+    /// <summary>
+    /// A service as the server programs host one: its endpoint comes from the app.config.
+    /// </summary>
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple)]
+    public class PingedServer : IWCFServer
+    {
+        public Guid LastPing { get; private set; }
+
+        public void Ping(Guid guid, out MethodResult result)
+        {
+            LastPing = guid;
+            result = MethodResult.OK;
+        }
+
+        public void Stop(out MethodResult result) => throw new NotSupportedException();
+
+        public void UpdateComponentSetting(string settingKey, string value, out MethodResult result) => throw new NotSupportedException();
+
+        public string GetComponentSetting(string settingKey, out MethodResult result) => throw new NotSupportedException();
+
+        public void SwitchServer(int componentId, string ipAddress, int port, out MethodResult result) => throw new NotSupportedException();
+
+        public void CheckWCFConnections(out MethodResult result) => throw new NotSupportedException();
+    }
+
+    /// <summary>
+    /// What every server program's Main does first: AppCommon.Initialize, then a service host
+    /// from ServiceHostHelper opened on the app.config's endpoint.
+    /// </summary>
+    public class ProgramStartTests
+    {
+        [Fact]
+        public void HostedServiceAnswersAClientOnTheAppConfigEndpoint()
+        {
+            AppCommon.Initialize(false);
+            PingedServer server = new PingedServer();
+            ServiceHost host = ServiceHostHelper.Create(server);
+            host.Open();
+            try
+            {
+                using (WCFServerClient client = new WCFServerClient("PingedServerClient"))
+                {
+                    Guid guid = Guid.NewGuid();
+                    client.Ping(guid, out MethodResult result);
+
+                    Assert.True(result.Success, result.ToString());
+                    Assert.Equal(guid, server.LastPing);
+                }
+            }
+            finally
+            {
+                host.Close();
+            }
+        }
+
+        [Fact]
+        public void ContainerResolvesTheBrandFromTheBrandFolder()
+        {
+            AppCommon.Initialize(false);
+
+            IBrand brand = IoContainer.Container.GetInstanceOf<IBrand>();
+
+            Assert.Equal("Branding.Brand", brand.GetType().FullName);
+            Assert.Equal("Brand", brand.GetType().Assembly.GetName().Name);
+            Assert.Same(brand, IoContainer.Container.GetInstanceOf<IBrand>());
+        }
+    }
+}
