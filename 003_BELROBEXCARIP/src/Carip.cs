@@ -303,7 +303,7 @@ namespace BELROBEX.CARIP
 
             if (!localResult.Success)
             {
-                if (localResult.Contains(ErrorCode.ErrorDomain.CA_Carip, 13))
+                if (localResult.Contains(ErrorCode.ErrorDomain.Wcf, 13))
                 {
                     Logging.Write(KnownTracer.CARIP, TracingLevel.Debug, "Callback {0} => NM failed", serverName);
                 }

@@ -81,7 +81,7 @@ namespace BELROBEX
                 CloseConnection();
                 // If the remote call has already returned, result is now the server's result and
                 // the channel error is added to it.
-                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.WCFCommunicationChannelError, new object[] { "Stop", exception.ToString() }));
+                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.generalWCFException, new object[] { "Stop", exception.ToString() }));
             }
         }
 
@@ -103,7 +103,7 @@ namespace BELROBEX
             catch (Exception exception)
             {
                 CloseConnection();
-                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.WCFCommunicationChannelError, new object[] { "UpdateComponentSetting", exception.ToString() }));
+                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.generalWCFException, new object[] { "UpdateComponentSetting", exception.ToString() }));
             }
         }
 
@@ -126,7 +126,7 @@ namespace BELROBEX
             catch (Exception exception)
             {
                 CloseConnection();
-                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.WCFCommunicationChannelError, new object[] { "GetComponentSetting", exception.ToString() }));
+                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.generalWCFException, new object[] { "GetComponentSetting", exception.ToString() }));
                 // On a channel failure the caller gets an empty string, which it cannot tell from
                 // a setting whose value is empty; check result instead.
                 return string.Empty;
@@ -152,7 +152,7 @@ namespace BELROBEX
             catch (Exception exception)
             {
                 CloseConnection();
-                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.WCFCommunicationChannelError, new object[] { "SwitchServer", exception.ToString() }));
+                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.generalWCFException, new object[] { "SwitchServer", exception.ToString() }));
             }
         }
 
@@ -172,7 +172,7 @@ namespace BELROBEX
             catch (Exception exception)
             {
                 CloseConnection();
-                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.WCFCommunicationChannelError, new object[] { "CheckWCFConnections", exception.ToString() }));
+                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.generalWCFException, new object[] { "CheckWCFConnections", exception.ToString() }));
             }
         }
 
@@ -223,7 +223,7 @@ namespace BELROBEX
             catch (Exception exception)
             {
                 CloseConnection();
-                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.WCFCommunicationChannelError, new object[] { "AddAlarm", exception.ToString() })); ;
+                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.generalWCFException, new object[] { "AddAlarm", exception.ToString() })); ;
                 // ulong.MaxValue marks "no alarm added" on a channel failure; callers should check
                 // result before using the Id as a real alarm Id.
                 return ulong.MaxValue;
@@ -243,7 +243,7 @@ namespace BELROBEX
             catch (Exception exception)
             {
                 CloseConnection();
-                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.WCFCommunicationChannelError, new object[] { "UpdateAlarm", exception.ToString() }));
+                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.generalWCFException, new object[] { "UpdateAlarm", exception.ToString() }));
             }
         }
 
@@ -260,7 +260,7 @@ namespace BELROBEX
             catch (Exception exception)
             {
                 CloseConnection();
-                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.WCFCommunicationChannelError, new object[] { "AcknowledgeAlarms", exception.ToString() }));
+                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.generalWCFException, new object[] { "AcknowledgeAlarms", exception.ToString() }));
             }
         }
 
@@ -277,7 +277,7 @@ namespace BELROBEX
             catch (Exception exception)
             {
                 CloseConnection();
-                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.WCFCommunicationChannelError, new object[] { "UnacknowledgeAlarms", exception.ToString() }));
+                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.generalWCFException, new object[] { "UnacknowledgeAlarms", exception.ToString() }));
             }
         }
 
@@ -294,7 +294,7 @@ namespace BELROBEX
             catch (Exception exception)
             {
                 CloseConnection();
-                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.WCFCommunicationChannelError, new object[] { "ClearAlarms", exception.ToString() }));
+                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.generalWCFException, new object[] { "ClearAlarms", exception.ToString() }));
             }
         }
 
@@ -311,7 +311,7 @@ namespace BELROBEX
             catch (Exception exception)
             {
                 CloseConnection();
-                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.WCFCommunicationChannelError, new object[] { "ClearAllMyAlarms", exception.ToString() }));
+                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.generalWCFException, new object[] { "ClearAllMyAlarms", exception.ToString() }));
             }
         }
 
@@ -328,7 +328,7 @@ namespace BELROBEX
             catch (Exception exception)
             {
                 CloseConnection();
-                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.WCFCommunicationChannelError, new object[] { "RetrieveAlarms", exception.ToString() }));
+                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.generalWCFException, new object[] { "RetrieveAlarms", exception.ToString() }));
                 // On failure an empty list is returned, never null, so callers can loop over it
                 // without a null check.
                 return new List<AlarmData>();
@@ -348,7 +348,7 @@ namespace BELROBEX
             catch (Exception exception)
             {
                 CloseConnection();
-                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.WCFCommunicationChannelError, new object[] { "RetrieveAlarmIDs", exception.ToString() }));
+                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.generalWCFException, new object[] { "RetrieveAlarmIDs", exception.ToString() }));
                 // Returns an empty list on failure, which looks the same as a server with no
                 // alarms; only result tells them apart.
                 return new List<ulong>();
@@ -368,7 +368,7 @@ namespace BELROBEX
             catch (Exception exception)
             {
                 CloseConnection();
-                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.WCFCommunicationChannelError, new object[] { "RegisterAlarmRaiser", exception.ToString() }));
+                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.generalWCFException, new object[] { "RegisterAlarmRaiser", exception.ToString() }));
             }
         }
 
@@ -385,7 +385,7 @@ namespace BELROBEX
             catch (Exception exception)
             {
                 CloseConnection();
-                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.WCFCommunicationChannelError, new object[] { "UnregisterAlarmRaiser", exception.ToString() }));
+                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.generalWCFException, new object[] { "UnregisterAlarmRaiser", exception.ToString() }));
             }
         }
 
@@ -402,7 +402,7 @@ namespace BELROBEX
             catch (Exception exception)
             {
                 CloseConnection();
-                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.WCFCommunicationChannelError, new object[] { "Subscribe", exception.ToString() }));
+                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.generalWCFException, new object[] { "Subscribe", exception.ToString() }));
             }
         }
 
@@ -419,7 +419,7 @@ namespace BELROBEX
             catch (Exception exception)
             {
                 CloseConnection();
-                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.WCFCommunicationChannelError, new object[] { "Unsubscribe", exception.ToString() }));
+                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.generalWCFException, new object[] { "Unsubscribe", exception.ToString() }));
             }
         }
 

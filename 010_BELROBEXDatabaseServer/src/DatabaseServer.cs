@@ -143,7 +143,7 @@ namespace BELROBEX.DatabaseServer
 			}
 			catch (Exception exception)
 			{
-				result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17002, exception.ToString()));
+				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.generalExceptionInMethod, exception.ToString()));
 			}
 
 			stopwatch.Stop();
@@ -162,7 +162,7 @@ namespace BELROBEX.DatabaseServer
 			}
 			catch (Exception exception)
 			{
-				result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17002, exception.ToString()));
+				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.generalExceptionInMethod, exception.ToString()));
 			}
 
 			stopwatch.Stop();
@@ -692,7 +692,7 @@ namespace BELROBEX.DatabaseServer
 			catch (Exception ex)
 			{
 				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "SaveGuiViewToDataBase: ERROR {0}", ex.Message);
-				result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17004, ex.ToString()));
+				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.ftpClientConnectFailed, ex.ToString()));
 			}
 			finally
 			{
@@ -766,7 +766,7 @@ namespace BELROBEX.DatabaseServer
 			catch (Exception ex)
 			{
 				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "GetAllGuiViews: ERROR {0}", ex.Message);
-				result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17004, ex.ToString()));
+				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.ftpClientConnectFailed, ex.ToString()));
 				return guiViewsInGui;
 			}
 		}
@@ -799,7 +799,7 @@ namespace BELROBEX.DatabaseServer
 			catch (Exception ex)
 			{
 				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "RetrieveDefaultGuiViewFromDataBase: ERROR {0}", ex.Message);
-				result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17004, ex.ToString()));
+				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.ftpClientConnectFailed, ex.ToString()));
 				return false;
 			}
 		}
@@ -846,7 +846,7 @@ namespace BELROBEX.DatabaseServer
 			}
 			catch (Exception ex)
 			{
-				result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17004, ex.ToString()));
+				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.ftpClientConnectFailed, ex.ToString()));
 			}
 			finally
 			{
@@ -924,7 +924,7 @@ namespace BELROBEX.DatabaseServer
 			catch (Exception ex)
 			{
 				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "RetrieveGuiViewFromDataBase: ERROR {0}", ex.Message);
-				result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17004, ex.ToString()));
+				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.ftpClientConnectFailed, ex.ToString()));
 			}
 		}
 
@@ -946,7 +946,7 @@ namespace BELROBEX.DatabaseServer
 			catch (Exception ex)
 			{
 				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "GetAllGroupsWithData: ERROR {0}", ex.Message);
-				result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17004, ex.ToString()));
+				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.ftpClientConnectFailed, ex.ToString()));
 				return new Dictionary<int, string>();
 			}
 		}
@@ -1018,7 +1018,7 @@ namespace BELROBEX.DatabaseServer
 			}
 			catch (Exception ex)
 			{
-				result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17002, ex.ToString()));
+				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.generalExceptionInMethod, ex.ToString()));
 			}
 			m_Stopwatch.Stop();
 
@@ -1052,7 +1052,7 @@ namespace BELROBEX.DatabaseServer
 			}
 			catch (Exception ex)
 			{
-				result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17010, ex.Message));
+				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.databaseBackupFailed, ex.Message));
 			}
 
 			m_Stopwatch.Stop();
@@ -1089,12 +1089,12 @@ namespace BELROBEX.DatabaseServer
 				}
 				else
 				{
-					result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17008, "Invalid restore file"));
+					result.AddErrorCode(new DBSMethodResult(DBSErrorCode.databaseRestoreFailed, "Invalid restore file"));
 				}
 			}
 			catch (Exception ex)
 			{
-				result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17008, ex.Message));
+				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.databaseRestoreFailed, ex.Message));
 			}
 
 			m_Stopwatch.Stop();
@@ -1116,7 +1116,7 @@ namespace BELROBEX.DatabaseServer
 				string bakFile = ftpRootDatabaseBackupDirectory + @"\" + filename + ".bak";
 				if (!IsInBackupDirectory(xmlFile) || !IsInBackupDirectory(bakFile))
 				{
-					result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17009, "Invalid backup file"));
+					result.AddErrorCode(new DBSMethodResult(DBSErrorCode.databaseDeleteFailed, "Invalid backup file"));
 				}
 				else
 				{
@@ -1135,7 +1135,7 @@ namespace BELROBEX.DatabaseServer
 			}
 			catch (Exception ex)
 			{
-				result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17009, ex.Message));
+				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.databaseDeleteFailed, ex.Message));
 			}
 
 			m_Stopwatch.Stop();
@@ -1164,7 +1164,7 @@ namespace BELROBEX.DatabaseServer
 			catch (Exception ex)
 			{
 				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "InsertUpdateLayoutForUser: ERROR {0}", ex.Message);
-				result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17004, ex.ToString()));
+				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.ftpClientConnectFailed, ex.ToString()));
 				return -1;
 			}
 		}
@@ -1189,7 +1189,7 @@ namespace BELROBEX.DatabaseServer
 			catch (Exception ex)
 			{
 				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "GetLayoutForUser: ERROR {0}", ex.Message);
-				result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17004, ex.ToString()));
+				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.ftpClientConnectFailed, ex.ToString()));
 				return null;
 			}
 		}
@@ -1208,7 +1208,7 @@ namespace BELROBEX.DatabaseServer
 			catch (Exception ex)
 			{
 				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "DeleteLayoutsForUser: ERROR {0}", ex.Message);
-				result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17004, ex.ToString()));
+				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.ftpClientConnectFailed, ex.ToString()));
 			}
 		}
 
@@ -1245,7 +1245,7 @@ namespace BELROBEX.DatabaseServer
 			catch (Exception ex)
 			{
 				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "GetDatabaseListFromNode: Node {0}, Error {1}", address, ex.Message);
-				result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17002, ex.ToString()));
+				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.generalExceptionInMethod, ex.ToString()));
 				return databaseList;
 			}
 			m_Stopwatch.Stop();
@@ -1299,7 +1299,7 @@ namespace BELROBEX.DatabaseServer
 			if (PutBackupDatabaseOnNodesExecuting)
 			{
 				RunningWcfCallStateHelper.SetReturnValue(communicationId, new Dictionary<Address, MethodResult>());
-				result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17016, ""));
+				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.putBackupDatabaseOnNodesExecuting, ""));
 				RunningWcfCallStateHelper.SetResults(communicationId, new List<MethodResult> { result });
 				// tell the client the call is ready
 				RunningWcfCallStateHelper.SetRunningState(communicationId, LongRunningWcfState.Ready);
@@ -1338,7 +1338,7 @@ namespace BELROBEX.DatabaseServer
 								if (!IsInBackupDirectory(ftpRootDatabaseBackupDirectory + filename + ".bak") ||
 									!IsInBackupDirectory(ftpRootDatabaseBackupDirectory + filename + ".xml"))
 								{
-									result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17013, filename));
+									result.AddErrorCode(new DBSMethodResult(DBSErrorCode.databaseBackupFileNotFound, filename));
 								}
 								else if (Directory.Exists(ftpRootDatabaseBackupDirectory))
 								{
@@ -1351,17 +1351,17 @@ namespace BELROBEX.DatabaseServer
 										}
 										else
 										{
-											result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17013, ftpRootDatabaseBackupDirectory + filename + ".xml"));
+											result.AddErrorCode(new DBSMethodResult(DBSErrorCode.databaseBackupFileNotFound, ftpRootDatabaseBackupDirectory + filename + ".xml"));
 										}
 									}
 									else
 									{
-										result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17013, ftpRootDatabaseBackupDirectory + filename + ".bak"));
+										result.AddErrorCode(new DBSMethodResult(DBSErrorCode.databaseBackupFileNotFound, ftpRootDatabaseBackupDirectory + filename + ".bak"));
 									}
 								}
 								else
 								{
-									result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17012, ftpRootDatabaseBackupDirectory));
+									result.AddErrorCode(new DBSMethodResult(DBSErrorCode.databaseBackupDirectoryNotFound, ftpRootDatabaseBackupDirectory));
 								}
 
 								ftpClient.DisConnect(ref result);
@@ -1370,7 +1370,7 @@ namespace BELROBEX.DatabaseServer
 					}
 					catch (Exception ex)
 					{
-						result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17002, ex.ToString()));
+						result.AddErrorCode(new DBSMethodResult(DBSErrorCode.generalExceptionInMethod, ex.ToString()));
 					}
 					finally
 					{
@@ -1423,7 +1423,7 @@ namespace BELROBEX.DatabaseServer
 			}
 			catch (Exception ex)
 			{
-				result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17002, ex.ToString()));
+				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.generalExceptionInMethod, ex.ToString()));
 			}
 			m_Stopwatch.Stop();
 			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Information, "GetBackupDatabaseFromNode finished : result = {0} (time in method: {1})", result, m_Stopwatch.ElapsedMilliseconds);
@@ -1460,7 +1460,7 @@ namespace BELROBEX.DatabaseServer
 			}
 			catch (Exception ex)
 			{
-				result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17002, ex.ToString()));
+				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.generalExceptionInMethod, ex.ToString()));
 			}
 
 			m_Stopwatch.Stop();
@@ -1517,13 +1517,13 @@ namespace BELROBEX.DatabaseServer
 					catch (Exception ex)
 					{
 						Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Warning, "PingCallback failed {0}", ex.ToString());
-						result.AddErrorCode(new WCFMethodResult(WCFErrorCode._3205));
+						result.AddErrorCode(new WCFMethodResult(WCFErrorCode.callbackFailed));
 					}
 				}
 			}
 			catch (Exception exception)
 			{
-				result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17002, exception.ToString()));
+				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.generalExceptionInMethod, exception.ToString()));
 			}
 		}
 
@@ -1616,7 +1616,7 @@ namespace BELROBEX.DatabaseServer
 			else
 			{
 				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Warning, "TransactionLock timeout {0}", LockTimeout);
-				result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17004));
+				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.ftpClientConnectFailed));
 			}
 		}
 

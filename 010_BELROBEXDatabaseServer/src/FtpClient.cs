@@ -160,7 +160,7 @@ namespace BELROBEX.DatabaseServer
             catch (Exception ex)
             {
                 // The host name goes into the error so a failed connect can be traced to a server.
-                result.AddErrorCode(new DBSMethodResult(DBSErrorCode.SubSystem2004, this.ftpClient.Hostname, ex.Message));
+                result.AddErrorCode(new DBSMethodResult(DBSErrorCode.ftpClientConnectFailed, this.ftpClient.Hostname, ex.Message));
             }
         }
 
@@ -177,7 +177,7 @@ namespace BELROBEX.DatabaseServer
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBSMethodResult(DBSErrorCode.SubSystem2005, ex.Message));
+                result.AddErrorCode(new DBSMethodResult(DBSErrorCode.ftpClientDisConnectFailed, ex.Message));
             }
         }
 
@@ -199,7 +199,7 @@ namespace BELROBEX.DatabaseServer
                     case Enum_FtpStates.NotConnected:
                         // errorMessage was just cleared, so this error carries an empty
                         // description unless an event set one meanwhile.
-                        result.AddErrorCode(new DBSMethodResult(DBSErrorCode.SubSystem2003, errorMessage));
+                        result.AddErrorCode(new DBSMethodResult(DBSErrorCode.getBackupInfoFilesFails, errorMessage));
                         ready = true;
                         break;
                     case Enum_FtpStates.Connected:
@@ -220,7 +220,7 @@ namespace BELROBEX.DatabaseServer
                         ready = true;
                         break;
                     case Enum_FtpStates.Error:
-                        result.AddErrorCode(new DBSMethodResult(DBSErrorCode.SubSystem2003, errorMessage));
+                        result.AddErrorCode(new DBSMethodResult(DBSErrorCode.getBackupInfoFilesFails, errorMessage));
                         ready = true;
                         break;
                 }
@@ -232,7 +232,7 @@ namespace BELROBEX.DatabaseServer
             // error.
             if (retries >= this.retryCount)
             {
-                result.AddErrorCode(new DBSMethodResult(DBSErrorCode.SubSystem2003, errorMessage));
+                result.AddErrorCode(new DBSMethodResult(DBSErrorCode.getBackupInfoFilesFails, errorMessage));
             }
         }
 
@@ -246,7 +246,7 @@ namespace BELROBEX.DatabaseServer
                 switch (this.ftpState)
                 {
                     case Enum_FtpStates.NotConnected:
-                        result.AddErrorCode(new DBSMethodResult(DBSErrorCode.SubSystem2006, errorMessage));
+                        result.AddErrorCode(new DBSMethodResult(DBSErrorCode.ftpBackupToNodeFails, errorMessage));
                         ready = true;
                         break;
                     case Enum_FtpStates.Connected:
@@ -262,7 +262,7 @@ namespace BELROBEX.DatabaseServer
                         ready = true;
                         break;
                     case Enum_FtpStates.Error:
-                        result.AddErrorCode(new DBSMethodResult(DBSErrorCode.SubSystem2006, errorMessage));
+                        result.AddErrorCode(new DBSMethodResult(DBSErrorCode.ftpBackupToNodeFails, errorMessage));
                         ready = true;
                         break;
                 }
@@ -272,7 +272,7 @@ namespace BELROBEX.DatabaseServer
             // completes would end silently.
             if (retries >= this.retryCount)
             {
-                result.AddErrorCode(new DBSMethodResult(DBSErrorCode.SubSystem2006, errorMessage));
+                result.AddErrorCode(new DBSMethodResult(DBSErrorCode.ftpBackupToNodeFails, errorMessage));
             }
         }
 
@@ -286,7 +286,7 @@ namespace BELROBEX.DatabaseServer
                 switch (this.ftpState)
                 {
                     case Enum_FtpStates.NotConnected:
-                        result.AddErrorCode(new DBSMethodResult(DBSErrorCode.SubSystem2007, errorMessage));
+                        result.AddErrorCode(new DBSMethodResult(DBSErrorCode.downloadFileFails, errorMessage));
                         ready = true;
                         break;
                     case Enum_FtpStates.Connected:
@@ -303,7 +303,7 @@ namespace BELROBEX.DatabaseServer
                         ready = true;
                         break;
                     case Enum_FtpStates.Error:
-                        result.AddErrorCode(new DBSMethodResult(DBSErrorCode.SubSystem2007, errorMessage));
+                        result.AddErrorCode(new DBSMethodResult(DBSErrorCode.downloadFileFails, errorMessage));
                         ready = true;
                         break;
                 }
@@ -311,7 +311,7 @@ namespace BELROBEX.DatabaseServer
 
             if (retries >= this.retryCount)
             {
-                result.AddErrorCode(new DBSMethodResult(DBSErrorCode.SubSystem2007, errorMessage));
+                result.AddErrorCode(new DBSMethodResult(DBSErrorCode.downloadFileFails, errorMessage));
             }
         }
 
@@ -325,7 +325,7 @@ namespace BELROBEX.DatabaseServer
                 switch (this.ftpState)
                 {
                     case Enum_FtpStates.NotConnected:
-                        result.AddErrorCode(new DBSMethodResult(DBSErrorCode.SubSystem2011, errorMessage));
+                        result.AddErrorCode(new DBSMethodResult(DBSErrorCode.backupFileDeleteFails, errorMessage));
                         ready = true;
                         break;
                     case Enum_FtpStates.Connected:
@@ -341,7 +341,7 @@ namespace BELROBEX.DatabaseServer
                         ready = true;
                         break;
                     case Enum_FtpStates.Error:
-                        result.AddErrorCode(new DBSMethodResult(DBSErrorCode.SubSystem2011, errorMessage));
+                        result.AddErrorCode(new DBSMethodResult(DBSErrorCode.backupFileDeleteFails, errorMessage));
                         ready = true;
                         break;
                 }
@@ -349,7 +349,7 @@ namespace BELROBEX.DatabaseServer
 
             if (retries >= this.retryCount)
             {
-                result.AddErrorCode(new DBSMethodResult(DBSErrorCode.SubSystem2011, errorMessage));
+                result.AddErrorCode(new DBSMethodResult(DBSErrorCode.backupFileDeleteFails, errorMessage));
             }
         }
     }

@@ -57,7 +57,7 @@ namespace BELROBEX.ElementManager
                 value = nullableValue.Value;
                 if (nullableValue.ValueNotValid)
                 {
-                    result.AddErrorCode(new CommonMethodResult(CommonErrorCode.ValueNotValid));
+                    result.AddErrorCode(new CommonMethodResult(CommonErrorCode.propertyValueNotValid));
                 }
             }
             else
@@ -71,7 +71,7 @@ namespace BELROBEX.ElementManager
                 }
                 else
                 {
-                    result.AddErrorCode(new CommonMethodResult(CommonErrorCode.ValueNotValid));
+                    result.AddErrorCode(new CommonMethodResult(CommonErrorCode.propertyValueNotValid));
                 }
             }
             return value;

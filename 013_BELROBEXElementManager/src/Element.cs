@@ -121,13 +121,13 @@ namespace BELROBEX.ElementManager
                     }
                     else
                     {
-                        result.AddErrorCode(new CommonMethodResult(CommonErrorCode.ElementUnknown));
+                        result.AddErrorCode(new CommonMethodResult(CommonErrorCode.elementTypeDoesNotContainConstructorWithData));
                     }
                 }
             }
             else
             {
-                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.NoElement, data.Type));
+                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.unknownElementType, data.Type));
             }
 
             return element;
@@ -197,14 +197,14 @@ namespace BELROBEX.ElementManager
 
             if (!result.Success)
             {
-                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.FailedToSetProperty));
+                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.propertyNotFound));
                 return;
             }
 
             IPropertyEM property = table.GetProperty(rowIndex, propertyData.PropertyName, ref result) as IPropertyEM;
             if (property == null)
             {
-                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.FailedToSetProperty));
+                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.propertyNotFound));
                 return;
             }
 
@@ -216,7 +216,7 @@ namespace BELROBEX.ElementManager
             IPropertyEM property = GetProperty<TTable, TProp>(rowIndex, false) as IPropertyEM;
             if (property == null)
             {
-                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.FailedToGetProperty));
+                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.propertyNotFound));
             }
             else
             {
@@ -737,7 +737,7 @@ namespace BELROBEX.ElementManager
             IProperty property = this.GetProperty<TTable, TProp>(rowIndex, true);
             if (property == null)
             {
-                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.FailedToSetProperty));
+                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.propertyNotFound));
                 return;
             }
 

@@ -517,9 +517,9 @@ namespace BELROBEX.ElementManager
                                 if ((snmpElement.GetLineState() == LineState.Values.Online)
                                     && !snmpElement.GetRollbackRequired()
                                     && !result.Success && scenario.NeedsToBePersisted
-                                    && !result.Contains(ErrorCode.ErrorDomain.ELEMENT_MANAGER, (int)EMErrorCode.MISSING_USER_RIGHTS)
-                                    && !result.Contains(ErrorCode.ErrorDomain.ELEMENT_MANAGER, (int)EMErrorCode.USER_NOT_LOGGED_IN) 
-                                    && !result.Contains(ErrorCode.ErrorDomain.ELEMENT_MANAGER, (int)EMErrorCode.INVALID_COOKIE))
+                                    && !result.Contains(ErrorCode.ErrorDomain.ElementManager, (int)EMErrorCode.MISSING_USER_RIGHTS)
+                                    && !result.Contains(ErrorCode.ErrorDomain.ElementManager, (int)EMErrorCode.USER_NOT_LOGGED_IN) 
+                                    && !result.Contains(ErrorCode.ErrorDomain.ElementManager, (int)EMErrorCode.INVALID_COOKIE))
                                 {
                                     // The thread name is used both as the log source and as the
                                     // key of the buffered log flushed by WriteBufferedLogs below.

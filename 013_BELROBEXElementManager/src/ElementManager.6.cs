@@ -419,7 +419,7 @@ namespace BELROBEX.ElementManager
                         catch (Exception e)
                         {
                             Logging.Write(KnownTracer.WCF, TracingLevel.Warning, "PingCallback failed {0}", e.ToString());
-                            result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CallbackPingFailed));
+                            result.AddErrorCode(new WCFMethodResult(WCFErrorCode.callbackFailed));
                         }
                     }
                 }
@@ -446,7 +446,7 @@ namespace BELROBEX.ElementManager
             server.Ping(guid, out pingResult);
             if (pingResult.Success == false)
             {
-                if (pingResult.Contains(ErrorCode.ErrorDomain.WCFMethodResult, (int)WCFErrorCode.CallbackPingFailed))
+                if (pingResult.Contains(ErrorCode.ErrorDomain.Wcf, (int)WCFErrorCode.callbackFailed))
                 {
                     Logging.Write(KnownTracer.WCF, TracingLevel.Warning, "Callback {0} => EM failed", serverName);
                 }
@@ -650,7 +650,7 @@ namespace BELROBEX.ElementManager
                             {
                                 res.Add(propertyData);
                                 valuesAreValid = false;
-                                if (tmpResult.Contains(ErrorCode.ErrorDomain.IMMethodResult, ((int)IMErrorCode.CallingThreadDoesNotOwnTheLock_3)))
+                                if (tmpResult.Contains(ErrorCode.ErrorDomain.InventoryManagement, ((int)IMErrorCode.CallingThreadDoesNotOwnTheLock_3)))
                                 {
                                     break;
                                 }

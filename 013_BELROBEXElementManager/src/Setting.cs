@@ -117,10 +117,10 @@ namespace BELROBEX.ElementManager
             base.SetPropertyData(data, setTo, ref dummy, forced);
             foreach (var error in dummy.Errors)
             {
-                if (error.Domain == ErrorCode.ErrorDomain.EM ||
+                if (error.Domain == ErrorCode.ErrorDomain.ElementManager ||
                     (error.Domain == ErrorCode.ErrorDomain.Common && error.SimpleCode == (int) CommonErrorCode.HWConnect) ||
                     (error.Domain == ErrorCode.ErrorDomain.Common && error.SimpleCode == (int) CommonErrorCode.RollbackRequired) ||
-                    (error.Domain == ErrorCode.ErrorDomain.EESMtp && error.SimpleCode == (int) EESmtpErrorCode.AsyncConnectFailure))
+                    (error.Domain == ErrorCode.ErrorDomain.SnmpServer && error.SimpleCode == (int) EESmtpErrorCode.AsyncConnectFailure))
                 {
                     synchronousResult.AddErrorCode(error);
                 }
@@ -166,7 +166,7 @@ namespace BELROBEX.ElementManager
                         // because the software didn't reboot
                         ((MeasuredValue<T>) MeasuredValue).ForceAlarmCheck();
 
-                        result.AddErrorCode(new CommonMethodResult(CommonErrorCode.PropertySetFailure, Name));
+                        result.AddErrorCode(new CommonMethodResult(CommonErrorCode.setSuccessWriteFailed, Name));
                     }
                 }
                 else

@@ -1116,7 +1116,12 @@ namespace BELROBEX.Common
         /// <summary>
         /// Invalid Component Type
         /// </summary>
-        invalidComponentType
+        invalidComponentType,
+
+        /// <summary>
+        /// The servers are not in a state that allows the requested redundancy operation.
+        /// </summary>
+        NotCorrectStatus
     }
 
     /// <summary>
@@ -1319,7 +1324,12 @@ namespace BELROBEX.Common
         /// <summary>
         /// The redundant boot daemon user Slave ip address is not configured on the Database
         /// </summary>
-        InvalidSlaveIpAddress
+        InvalidSlaveIpAddress,
+
+        /// <summary>
+        /// The requested entry was not found in the database
+        /// </summary>
+        DBNotFound
     }
 
     /// <summary>
@@ -1935,7 +1945,17 @@ namespace BELROBEX.Common
         /// <summary>
         /// Cannot Specify the masterIpAddress for remote gui.
         /// </summary>
-        noIpAddressConfiguredForRemoteGUI
+        noIpAddressConfiguredForRemoteGUI,
+
+        /// <summary>
+        /// No GUI model is loaded.
+        /// </summary>
+        GuiNoModel,
+
+        /// <summary>
+        /// The GUI could not be reached through its callback channel.
+        /// </summary>
+        GuiNotReachable
     }
     #endregion
 }

@@ -16,6 +16,7 @@ namespace BELROBEX.Common
         somePropertyValuesNotValid,
         invalidElement,
         omsNotReachable,
-        redundantOmsNotFound
+        redundantOmsNotFound,
+        DatabaseNotInitialized
     }
 }

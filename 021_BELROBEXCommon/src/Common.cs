@@ -88,6 +88,8 @@ namespace BELROBEX.Common
         invalidExtensionChildSlot = 46,
         wrongExtensionParentElementType = 47,
         wrongExtensionChildElementType = 48,
+        HWConnect = 49,
+        RollbackRequired = 50,
     }
 
     /// <summary>

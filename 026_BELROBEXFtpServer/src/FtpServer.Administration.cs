@@ -24,7 +24,7 @@ namespace BELROBEX.FtpServer
                     if (!IsInsideFolder(settings.FtpRootFirmwareDirectory, firmwareFile.Replace("\"", String.Empty)))
                     {
                         Logging.Write(KnownTracer.FtpServer, TracingLevel.Warning, "Firmware file is not inside the firmware directory: {0}", loadName);
-                        result.AddErrorCode(new FTPMethodResult(FTPErrorCode.OTA_FIRMWARE_CERT_VERIFICATION_FAIL));
+                        result.AddErrorCode(new FTPMethodResult(FTPErrorCode.firmwareIncorrectSignature));
                         continue;
                     }
 
@@ -51,11 +51,11 @@ namespace BELROBEX.FtpServer
                             {
                                 if (output.Contains("No .SF file"))
                                 {
-                                    result.AddErrorCode(new FTPMethodResult(FTPErrorCode.OTA_FIRMWARE_NO_SF_FILE));
+                                    result.AddErrorCode(new FTPMethodResult(FTPErrorCode.firmwareNotSigned));
                                 }
                                 else
                                 {
-                                    result.AddErrorCode(new FTPMethodResult(FTPErrorCode.OTA_FIRMWARE_CERT_VERIFICATION_FAIL));
+                                    result.AddErrorCode(new FTPMethodResult(FTPErrorCode.firmwareIncorrectSignature));
                                 }
                             }
                         }
@@ -65,7 +65,7 @@ namespace BELROBEX.FtpServer
             catch (System.Exception e)
             {
                 Logging.Write(KnownTracer.FtpServer, TracingLevel.Information, "Exception {0}", e.ToString());
-                result.AddErrorCode(new FTPMethodResult(FTPErrorCode.OTA_FIRMWARE_CERT_VERIFICATION_EXCEPTION_ERROR));
+                result.AddErrorCode(new FTPMethodResult(FTPErrorCode.failedToCheckSignature));
             }
 
             spWatch.Stop();
@@ -90,11 +90,11 @@ namespace BELROBEX.FtpServer
                         result.AddErrorCode(error);
 
                 if (!started.WaitOne(0))
-                    result.AddErrorCode(new FTPMethodResult(FTPErrorCode.FTP_SERVER_NOT_RUNNING));
+                    result.AddErrorCode(new FTPMethodResult(FTPErrorCode.ftpServerNotFullyStarted));
             }
             catch (Exception exception)
             {
-                result.AddErrorCode(new FTPMethodResult(FTPErrorCode.GENERIC_ERROR, exception.ToString()));
+                result.AddErrorCode(new FTPMethodResult(FTPErrorCode.unknownException, exception.ToString()));
             }
 
             Logging.Write(KnownTracer.FtpServer, TracingLevel.Debug, "Ping FTPServer ({0}): result is {1}", guid, result);
@@ -109,13 +109,13 @@ namespace BELROBEX.FtpServer
         public override void UpdateComponentSetting(string settingKey, string value, out MethodResult result)
         {
             result = MethodResult.OK;
-            result.AddErrorCode(new FTPMethodResult(FTPErrorCode.GENERIC_ERROR, "This method has not been implemented yet."));
+            result.AddErrorCode(new FTPMethodResult(FTPErrorCode.unknownException, "This method has not been implemented yet."));
         }
 
         public override string GetComponentSetting(string settingKey, out MethodResult result)
         {
             result = MethodResult.OK;
-            result.AddErrorCode(new FTPMethodResult(FTPErrorCode.GENERIC_ERROR, "This method has not been implemented yet."));
+            result.AddErrorCode(new FTPMethodResult(FTPErrorCode.unknownException, "This method has not been implemented yet."));
             return String.Empty;
         }
 

@@ -128,7 +128,7 @@ namespace BELROBEX.FtpServer
             }
             catch (Exception exception)
             {
-                var error = new FTPMethodResult(FTPErrorCode.READ_ERROR, exception.ToString());
+                var error = new FTPMethodResult(FTPErrorCode.failedToReadSettingsFromDatabase, exception.ToString());
                 result.AddErrorCode(error);
                 lock (lck) startupErrors.Add(error);
             }
@@ -149,7 +149,7 @@ namespace BELROBEX.FtpServer
             }
             catch (Exception exception)
             {
-                var error = new FTPMethodResult(FTPErrorCode.NO_ROOT_DIRECTORY, settings.FtpRootDirectory, exception.ToString());
+                var error = new FTPMethodResult(FTPErrorCode.failedToCreateFtpRootDirectory, settings.FtpRootDirectory, exception.ToString());
                 result.AddErrorCode(error);
                 lock (lck) startupErrors.Add(error);
             }
@@ -171,7 +171,7 @@ namespace BELROBEX.FtpServer
             }
             catch (Exception exception)
             {
-                var error = new FTPMethodResult(FTPErrorCode.FTP_START_ERROR, exception.ToString());
+                var error = new FTPMethodResult(FTPErrorCode.failedToStartFtpServer, exception.ToString());
                 result.AddErrorCode(error);
                 lock (lck) startupErrors.Add(error);
             }
@@ -196,7 +196,7 @@ namespace BELROBEX.FtpServer
             }
             catch (Exception exception)
             {
-                var error = new FTPMethodResult(FTPErrorCode.SFTP_START_ERROR, exception.ToString());
+                var error = new FTPMethodResult(FTPErrorCode.failedToStartSftpServer, exception.ToString());
                 result.AddErrorCode(error);
                 lock (lck) startupErrors.Add(error);
             }

@@ -416,7 +416,7 @@ namespace BELROBEX.GUIModel
             {
                 // The address is well formed but not in the local model, so no remote call is
                 // made.
-                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.GUIS_078__MODEL_ADDRESS_VALID_BUT_NOT_EXIST, groupAddress));
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.ElementNotFound, groupAddress));
             }
         }
 
@@ -471,7 +471,7 @@ namespace BELROBEX.GUIModel
             }
             else
             {
-                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.GUIS_078__MODEL_ADDRESS_VALID_BUT_NOT_EXIST, groupAddress));
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.ElementNotFound, groupAddress));
             }
         }
 
@@ -525,7 +525,7 @@ namespace BELROBEX.GUIModel
             }
             else
             {
-                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.GUIS_078__MODEL_ADDRESS_VALID_BUT_NOT_EXIST, groupAddress));
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.ElementNotFound, groupAddress));
             }
         }
 
@@ -580,7 +580,7 @@ namespace BELROBEX.GUIModel
             }
             else
             {
-                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.GUIS_078__MODEL_ADDRESS_VALID_BUT_NOT_EXIST, groupAddress));
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.ElementNotFound, groupAddress));
             }
         }
 
@@ -634,7 +634,7 @@ namespace BELROBEX.GUIModel
             }
             else
             {
-                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.GUIS_078__MODEL_ADDRESS_VALID_BUT_NOT_EXIST, groupAddress));
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.ElementNotFound, groupAddress));
             }
         }
 
@@ -689,7 +689,7 @@ namespace BELROBEX.GUIModel
             }
             else
             {
-                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.GUIS_078__MODEL_ADDRESS_VALID_BUT_NOT_EXIST, groupAddress));
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.ElementNotFound, groupAddress));
             }
         }
 
@@ -746,7 +746,7 @@ namespace BELROBEX.GUIModel
             }
             else
             {
-                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.GUIS_078__MODEL_ADDRESS_VALID_BUT_NOT_EXIST, groupAddress));
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.ElementNotFound, groupAddress));
             }
         }
 
@@ -802,7 +802,7 @@ namespace BELROBEX.GUIModel
             }
             else
             {
-                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.GUIS_078__MODEL_ADDRESS_VALID_BUT_NOT_EXIST, groupAddress));
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.ElementNotFound, groupAddress));
             }
         }
 
@@ -856,7 +856,7 @@ namespace BELROBEX.GUIModel
             }
             else
             {
-                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.GUIS_078__MODEL_ADDRESS_VALID_BUT_NOT_EXIST, groupAddress));
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.ElementNotFound, groupAddress));
             }
         }
 
@@ -911,7 +911,7 @@ namespace BELROBEX.GUIModel
             }
             else
             {
-                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.GUIS_078__MODEL_ADDRESS_VALID_BUT_NOT_EXIST, groupAddress));
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.ElementNotFound, groupAddress));
             }
         }
 

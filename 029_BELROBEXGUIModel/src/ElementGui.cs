@@ -802,7 +802,7 @@ namespace BELROBEX.GUIModel
 		{
 			result = MethodResult.OK;
 			List<IPropertyGui> ret = new List<IPropertyGui>();
-			result.AddErrorCode(new GuiMethodResult(GuiErrorCode.ELEM_STRUCTURE_ERROR, new object[] { ElementAddress }));
+			result.AddErrorCode(new GuiMethodResult(GuiErrorCode.elementMonitoringNotSupported, new object[] { ElementAddress }));
 			return ret;
 		}
 
@@ -936,23 +936,23 @@ namespace BELROBEX.GUIModel
 						}
 						else
 						{
-							result.AddErrorCode(new CommonMethodResult(CommonErrorCode.CHILD_ELEMENT_ALREADY_EXISTS));
+							result.AddErrorCode(new CommonMethodResult(CommonErrorCode.elementNameNotUnique));
 						}
 					}
 					else
 					{
-						result.AddErrorCode(new CommonMethodResult(CommonErrorCode.CHILD_ALREADY_EXISTS, element.ElementId));
+						result.AddErrorCode(new CommonMethodResult(CommonErrorCode.elementIdNotUnique, element.ElementId));
 					}
 				}
 				else
 				{
-					result.AddErrorCode(new CommonMethodResult(CommonErrorCode.NO_ADDRESS));
+					result.AddErrorCode(new CommonMethodResult(CommonErrorCode.invalidElementId));
 				}
 			}
 			catch (ArgumentException e)
 			{
 				Logging.Write(KnownTracer.GUI, TracingLevel.Error, "AddToChildren failed : {0}", e.ToString());
-				result.AddErrorCode(new CommonMethodResult(CommonErrorCode.TIMEOUT, new object[] { DEFINES.LOCK_TIMEOUT }));
+				result.AddErrorCode(new CommonMethodResult(CommonErrorCode.lockTimeout, new object[] { DEFINES.LOCK_TIMEOUT }));
 			}
 		}
 
@@ -968,18 +968,18 @@ namespace BELROBEX.GUIModel
 					}
 					else
 					{
-						result.AddErrorCode(new CommonMethodResult(CommonErrorCode.NOT_FOUND));
+						result.AddErrorCode(new CommonMethodResult(CommonErrorCode.elementNotFoundById));
 					}
 				}
 				else
 				{
-					result.AddErrorCode(new CommonMethodResult(CommonErrorCode.NO_ADDRESS));
+					result.AddErrorCode(new CommonMethodResult(CommonErrorCode.invalidElementId));
 				}
 			}
 			catch (ArgumentException e)
 			{
 				Logging.Write(KnownTracer.GUI, TracingLevel.Error, "RemoveFromChildren failed : {0}", e.ToString());
-				result.AddErrorCode(new CommonMethodResult(CommonErrorCode.TIMEOUT_REMOVE, new object[] { DEFINES.LOCK_TIMEOUT }));
+				result.AddErrorCode(new CommonMethodResult(CommonErrorCode.lockTimeout, new object[] { DEFINES.LOCK_TIMEOUT }));
 			}
 		}
 
@@ -999,7 +999,7 @@ namespace BELROBEX.GUIModel
 				}
 				else
 				{
-					result.AddErrorCode(new CommonMethodResult(CommonErrorCode.NOT_FOUND, this.ElementAddressName));
+					result.AddErrorCode(new CommonMethodResult(CommonErrorCode.elementNotFoundById, this.ElementAddressName));
 				}
 			}
 			return null;
@@ -1024,7 +1024,7 @@ namespace BELROBEX.GUIModel
 					}
 				}
 			}
-			result.AddErrorCode(new CommonMethodResult(CommonErrorCode.NO_NAME, name));
+			result.AddErrorCode(new CommonMethodResult(CommonErrorCode.elementNotFoundByName, name));
 			return null;
 		}
 
@@ -1293,7 +1293,7 @@ namespace BELROBEX.GUIModel
 		{
 			BWResultEventArgs BWResult = e as BWResultEventArgs;
 			// An unsubscribe that fails with NOT_FOUND is expected and not logged.
-			if ((e is BWResultEventArgs) && BWResult.Result?.Success == false && (e as BWResultEventArgs).Result.ErrorCodes[0].SimpleCode != (int)CommonErrorCode.NOT_FOUND)
+			if ((e is BWResultEventArgs) && BWResult.Result?.Success == false && (e as BWResultEventArgs).Result.ErrorCodes[0].SimpleCode != (int)CommonErrorCode.elementNotFoundById)
 			{
 				Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "UnSubscribe failed: {0}", ((e as BWResultEventArgs).Result.ErrorCodes[0]).ErrorText.ToString());
 			}

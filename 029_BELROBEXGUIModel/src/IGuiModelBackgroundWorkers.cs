@@ -507,7 +507,7 @@ namespace BELROBEX.GUIModel
 
     /// <summary>
     /// result starts as MethodResult.OK, and a missing parent node is reported as
-    /// GuiErrorCode.UnknownElement. In both cases subscribers receive an actual result object.
+    /// GuiErrorCode.ElementNotFound. In both cases subscribers receive an actual result object.
     /// </summary>
     public class BWCreateCard : BackgroundWorker
     {
@@ -543,7 +543,7 @@ namespace BELROBEX.GUIModel
             else
             {
                 result = new MethodResult();
-                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.UnknownElement, parentAddress));
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.ElementNotFound, parentAddress));
             }
         }
 

@@ -439,7 +439,7 @@ namespace BELROBEX.GUIModel
                 return res;
             }
             var res1 = new MethodResult();
-            res1.AddErrorCode(new GuiMethodResult(GuiErrorCode.noConfiguredElementExists));
+            res1.AddErrorCode(new GuiMethodResult(GuiErrorCode.ElementNotFound));
 
             return res1; //noConfiguredElementExists
         }
@@ -485,7 +485,7 @@ namespace BELROBEX.GUIModel
                 return res;
             }
             var res1 = new MethodResult();
-            res1.AddErrorCode(new GuiMethodResult(GuiErrorCode.noConfiguredElementExists));
+            res1.AddErrorCode(new GuiMethodResult(GuiErrorCode.ElementNotFound));
 
             return res1;
         }
@@ -510,7 +510,7 @@ namespace BELROBEX.GUIModel
                 return res;
             }
             var res1 = new MethodResult();
-            res1.AddErrorCode(new GuiMethodResult(GuiErrorCode.noConfiguredElementExists));
+            res1.AddErrorCode(new GuiMethodResult(GuiErrorCode.ElementNotFound));
 
             return res1; //noConfiguredElementExists
         }
@@ -532,7 +532,7 @@ namespace BELROBEX.GUIModel
             }
 
             var res1 = new MethodResult();
-            res1.AddErrorCode(new GuiMethodResult(GuiErrorCode.noDataToDelete));
+            res1.AddErrorCode(new GuiMethodResult(GuiErrorCode.InvalidInput));
 
             return res1;
         }
@@ -550,7 +550,7 @@ namespace BELROBEX.GUIModel
                 return res;
             }
             var res1 = new MethodResult();
-            res1.AddErrorCode(new GuiMethodResult(GuiErrorCode.noConfiguredElementExists));
+            res1.AddErrorCode(new GuiMethodResult(GuiErrorCode.ElementNotFound));
 
             return res1; //noConfiguredElementExists
         }
@@ -587,7 +587,7 @@ namespace BELROBEX.GUIModel
                 return res;
             }
             var res1 = new MethodResult();
-            res1.AddErrorCode(new GuiMethodResult(GuiErrorCode.noConfiguredElementExists));
+            res1.AddErrorCode(new GuiMethodResult(GuiErrorCode.ElementNotFound));
 
             return res1; //noConfiguredElementExists
         }
@@ -620,7 +620,7 @@ namespace BELROBEX.GUIModel
                 return res;
             }
             var res1 = new MethodResult();
-            res1.AddErrorCode(new GuiMethodResult(GuiErrorCode.noConfiguredElementExists));
+            res1.AddErrorCode(new GuiMethodResult(GuiErrorCode.ElementNotFound));
 
             return res1; //noConfiguredElementExists
         }

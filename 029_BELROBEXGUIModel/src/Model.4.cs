@@ -354,7 +354,7 @@ namespace BELROBEX.GUIModel
             catch (Exception)
             {
                 // methodResult is local, so the caller sees only the null return.
-                methodResult.AddErrorCode(new GuiMethodResult(GuiErrorCode.InvalidParameter));
+                methodResult.AddErrorCode(new GuiMethodResult(GuiErrorCode.InvalidInput));
                 return null;
             }
         }
@@ -511,7 +511,7 @@ namespace BELROBEX.GUIModel
             }
             catch (Exception)
             {
-                methodResult.AddErrorCode(new GuiMethodResult(GuiErrorCode.InvalidParameter));
+                methodResult.AddErrorCode(new GuiMethodResult(GuiErrorCode.InvalidInput));
                 return null;
             }
         }
@@ -532,7 +532,7 @@ namespace BELROBEX.GUIModel
             }
             catch (Exception)
             {
-                methodResult.AddErrorCode(new GuiMethodResult(GuiErrorCode.InvalidParameter));
+                methodResult.AddErrorCode(new GuiMethodResult(GuiErrorCode.InvalidInput));
                 return null;
             }
         }

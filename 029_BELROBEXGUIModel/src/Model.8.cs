@@ -150,7 +150,7 @@ namespace BELROBEX.GUIModel
 				return wcfWizardData;
 			}
 			result = new MethodResult();
-			result.AddErrorCode(new LOGMethodResult(LOGErrorCode.LockException));
+			result.AddErrorCode(new LOGMethodResult(LOGErrorCode.lockTimeout));
 			return null;
 		}
 

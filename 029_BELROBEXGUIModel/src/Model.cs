@@ -163,7 +163,7 @@ namespace BELROBEX.GUIModel
             {
                 // The exception is recorded into a local result that is never returned. The caller
                 // therefore gets only false, with no error detail.
-                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.ERR_CAUGHT_EXEPTION, new object[] { ex.ToString() }));
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.generalExceptionInMethod, new object[] { ex.ToString() }));
             }
             return false;
         }
@@ -201,7 +201,7 @@ namespace BELROBEX.GUIModel
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.ERR_CAUGHT_EXEPTION, new object[] { ex.ToString() }));
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.generalExceptionInMethod, new object[] { ex.ToString() }));
                 return false;
             }
         }
@@ -225,7 +225,7 @@ namespace BELROBEX.GUIModel
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.ERR_CAUGHT_EXEPTION, new object[] { ex.ToString() }));
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.generalExceptionInMethod, new object[] { ex.ToString() }));
                 return false;
             }
         }
@@ -242,7 +242,7 @@ namespace BELROBEX.GUIModel
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.ERR_CAUGHT_EXEPTION, new object[] { ex.ToString() }));
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.generalExceptionInMethod, new object[] { ex.ToString() }));
             }
             return false;
         }
@@ -433,7 +433,7 @@ namespace BELROBEX.GUIModel
             }
             else
             {
-                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.ERR_CAUGHT_EXEPTION));
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.generalExceptionInMethod));
             }
         }
 

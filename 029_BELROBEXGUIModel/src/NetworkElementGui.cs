@@ -768,7 +768,7 @@ namespace BELROBEX.GUIModel
             }
 
             if (properties.Count == 0)
-                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.ELEMENT_PROPERTY_NOT_FOUND));
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.propertyNotFound));
 
             return properties;
         }

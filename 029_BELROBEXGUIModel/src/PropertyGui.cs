@@ -1345,7 +1345,7 @@ namespace BELROBEX.GUIModel
           propdata = boolPropdata;
           break;
         default:
-          result.AddErrorCode(new GuiMethodResult(GuiErrorCode.ARGUMENT_PARSE_ERROR));
+          result.AddErrorCode(new GuiMethodResult(GuiErrorCode.InvalidInput));
           break;
       }
     }
@@ -1379,7 +1379,7 @@ namespace BELROBEX.GUIModel
           }
           else
           {
-            result.AddErrorCode(new GuiMethodResult(GuiErrorCode.ARGUMENT_PARSE_ERROR));
+            result.AddErrorCode(new GuiMethodResult(GuiErrorCode.InvalidInput));
           }
           break;
         // UNDEF values are sent as plain uint here, without enum translation.
@@ -1395,7 +1395,7 @@ namespace BELROBEX.GUIModel
           }
           else
           {
-            result.AddErrorCode(new GuiMethodResult(GuiErrorCode.ARGUMENT_PARSE_ERROR));
+            result.AddErrorCode(new GuiMethodResult(GuiErrorCode.InvalidInput));
           }
           break;
         case EmType.ULONG:
@@ -1410,7 +1410,7 @@ namespace BELROBEX.GUIModel
           }
           else
           {
-            result.AddErrorCode(new GuiMethodResult(GuiErrorCode.ARGUMENT_PARSE_ERROR));
+            result.AddErrorCode(new GuiMethodResult(GuiErrorCode.InvalidInput));
           }
           break;
         case EmType.STRING:
@@ -1426,7 +1426,7 @@ namespace BELROBEX.GUIModel
           propdata = boolPropData;
           break;
         default:
-          result.AddErrorCode(new GuiMethodResult(GuiErrorCode.ARGUMENT_PARSE_ERROR));
+          result.AddErrorCode(new GuiMethodResult(GuiErrorCode.InvalidInput));
           break;
       }
     }

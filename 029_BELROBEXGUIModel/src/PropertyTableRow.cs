@@ -45,7 +45,7 @@ namespace BELROBEX.GUIModel
             else
             {
                 Logging.Write(KnownTracer.ElementManager, TracingLevel.Error, "GetProperty: Property {0} not found.", new object[] { propertyName });
-                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.CommonPropertyNotFound));
+                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.propertyNotFound));
                 return null;
             }
         }

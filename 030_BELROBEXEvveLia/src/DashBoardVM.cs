@@ -1175,7 +1175,7 @@ namespace BELROBEX.EvveLia
                 // caller sees CouldNotConnectToBootDaemon.
                 if (ipAddress == string.Empty)
                 {
-                    result.AddErrorCode(new GuiMethodResult(GuiErrorCode.CouldNotConnectToBootDaemon));
+                    result.AddErrorCode(new GuiMethodResult(GuiErrorCode.noIpAddressConfiguredForRemoteGUI));
                     return;
                 }
 
@@ -1200,7 +1200,7 @@ namespace BELROBEX.EvveLia
             {
                 // With no master address at all, the system tile is force-enabled so the server
                 // settings stay reachable.
-                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.CouldNotConnectToBootDaemon));
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.noIpAddressConfiguredForRemoteGUI));
                 DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("RemoteGuiConnection", ModuleType.GuiRD),
                         GuiTranslation.Translate("RemoteGuiConnectionTitle", ModuleType.GuiRD),
                         MessageBoxButton.OK, MessageBoxImage.Asterisk);
@@ -1424,7 +1424,7 @@ namespace BELROBEX.EvveLia
             }
             catch (Exception)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.Data_Access_Error));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.InvalidDatabaseServer));
                 SetCursor(null);
                 ShowMessage("DbUserDatabaseServerError", "DBError", MessageBoxImage.Error);
                 ControlValid = false;
@@ -2352,7 +2352,7 @@ namespace BELROBEX.EvveLia
             }
             catch (Exception)
             {
-                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.InvalidArgument));
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.InvalidInput));
                 AppInterface.UserCookie = new Cookie();
                 AppInterface.UserCookie.SessionId = Guid.Empty;
                 return result;
@@ -2788,12 +2788,12 @@ namespace BELROBEX.EvveLia
                     AppInterface.DatabaseConfigured = false;
                     GotoDashBoardState_DatabaseNotOk("DataBaseServerNotReachable");
                 }
-                else if (resultserver.ErrorCodes[0].SimpleCode == (int)DBErrorCode.DB_Server_Protocol_Not_Supported)
+                else if (resultserver.ErrorCodes[0].SimpleCode == (int)DBErrorCode.InvalidDatabaseServer)
                 {
                     AppInterface.DatabaseConfigured = false;
                     GotoDashBoardState_DatabaseNotOk("DataBaseServerInvalidServer");
                 }
-                else if (resultserver.ErrorCodes[0].SimpleCode == (int)DBErrorCode.Invalid_Database)
+                else if (resultserver.ErrorCodes[0].SimpleCode == (int)DBErrorCode.InvalidDatabase)
                 {
                     AppInterface.DatabaseConfigured = false;
                     GotoDashBoardState_DatabaseNotOk("DataBaseServerInvalidDatabase");
@@ -3262,7 +3262,7 @@ namespace BELROBEX.EvveLia
 
             if (!bdResult.Success)
             {
-                if (bdResult.Contains(ErrorCode.ErrorDomain.Gui, (int)GuiErrorCode.GuiNotReachable))
+                if (bdResult.Contains(ErrorCode.ErrorDomain.GraphicalUserInterface, (int)GuiErrorCode.GuiNotReachable))
                 {
                     Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Callback Master bootdaemon => GUI failed");
                 }
@@ -3280,7 +3280,7 @@ namespace BELROBEX.EvveLia
 
             if (!umResult.Success)
             {
-                if (umResult.Contains(ErrorCode.ErrorDomain.Gui, (int)GuiErrorCode.GuiNotReachable))
+                if (umResult.Contains(ErrorCode.ErrorDomain.GraphicalUserInterface, (int)GuiErrorCode.GuiNotReachable))
                 {
                     Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Callback UserManager => GUI failed");
                 }
@@ -3298,7 +3298,7 @@ namespace BELROBEX.EvveLia
 
             if (!dbsResult.Success)
             {
-                if (dbsResult.Contains(ErrorCode.ErrorDomain.Gui, (int)GuiErrorCode.GuiNotReachable))
+                if (dbsResult.Contains(ErrorCode.ErrorDomain.GraphicalUserInterface, (int)GuiErrorCode.GuiNotReachable))
                 {
                     Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Callback database server => GUI failed");
                 }
@@ -3405,7 +3405,7 @@ namespace BELROBEX.EvveLia
 
                     if (!pingresult.Success)
                     {
-                        if (pingresult.Contains(ErrorCode.ErrorDomain.Gui, (int)GuiErrorCode.GuiNotReachable))
+                        if (pingresult.Contains(ErrorCode.ErrorDomain.GraphicalUserInterface, (int)GuiErrorCode.GuiNotReachable))
                         {
                             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Callback LogServer => GUI failed");
                         }
@@ -3430,7 +3430,7 @@ namespace BELROBEX.EvveLia
                         kvp.Value.Ping(Statics.Guid, out pingresult);
                         if (!pingresult.Success && kvp.Value.IsCritical())
                         {
-                            if (pingresult.Contains(ErrorCode.ErrorDomain.Gui, (int)GuiErrorCode.GuiNotReachable))
+                            if (pingresult.Contains(ErrorCode.ErrorDomain.GraphicalUserInterface, (int)GuiErrorCode.GuiNotReachable))
                             {
                                 Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Callback AlarmServer => GUI failed");
                             }
@@ -3475,7 +3475,7 @@ namespace BELROBEX.EvveLia
                     Statics.IWCF_IM.Ping(Statics.Guid, out pingresult);
                     if (!pingresult.Success)
                     {
-                        if (pingresult.Contains(ErrorCode.ErrorDomain.Gui, (int)GuiErrorCode.GuiNotReachable))
+                        if (pingresult.Contains(ErrorCode.ErrorDomain.GraphicalUserInterface, (int)GuiErrorCode.GuiNotReachable))
                         {
                             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Callback IM => GUI failed");
                         }
@@ -3494,7 +3494,7 @@ namespace BELROBEX.EvveLia
                     Statics.IWCF_NC.Ping(Statics.Guid, out pingresult);
                     if (!pingresult.Success)
                     {
-                        if (pingresult.Contains(ErrorCode.ErrorDomain.Gui, (int)GuiErrorCode.GuiNotReachable))
+                        if (pingresult.Contains(ErrorCode.ErrorDomain.GraphicalUserInterface, (int)GuiErrorCode.GuiNotReachable))
                         {
                             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Callback NC => GUI failed");
                         }
@@ -3515,7 +3515,7 @@ namespace BELROBEX.EvveLia
                         Statics.IWCF_EMs[id].Ping(Statics.Guid, out pingresult);
                         if (!pingresult.Success)
                         {
-                            if (pingresult.Contains(ErrorCode.ErrorDomain.Gui, (int)GuiErrorCode.GuiNotReachable))
+                            if (pingresult.Contains(ErrorCode.ErrorDomain.GraphicalUserInterface, (int)GuiErrorCode.GuiNotReachable))
                             {
                                 Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Callback EM {0} => GUI failed", id);
                             }
@@ -3537,7 +3537,7 @@ namespace BELROBEX.EvveLia
                         Statics.IWCF_NMs[id].Ping(Statics.Guid, out pingresult);
                         if (!pingresult.Success)
                         {
-                            if (pingresult.Contains(ErrorCode.ErrorDomain.Gui, (int)GuiErrorCode.GuiNotReachable))
+                            if (pingresult.Contains(ErrorCode.ErrorDomain.GraphicalUserInterface, (int)GuiErrorCode.GuiNotReachable))
                             {
                                 Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Callback NM {0} => GUI failed", id);
                             }

@@ -760,7 +760,7 @@ namespace BELROBEX.EvveLia
             // which direction the mismatch goes.
             if (databaseVersion != appVersion)
             {
-                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.DatabaseVersionError));
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.dbIncorrectDatabaseVersion));
                 CustomVersion dbVersion = new CustomVersion(databaseVersion, '.');
                 CustomVersion exeVersion = new CustomVersion(appVersion, '.');
 

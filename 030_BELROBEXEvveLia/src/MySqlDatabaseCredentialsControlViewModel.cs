@@ -130,13 +130,13 @@ namespace BELROBEX.EvveLia
             {
                 MethodResult result = MethodResult.OK;
                 canConnectToDatabaseServer = Statics.IWCF_DBS.CheckConnectionMySqlServer(this.SelectedServer, this.UserName, this.Password, Statics.UserCookie, ref result);
-                if (result.Contains(ErrorCode.ErrorDomain.DbConfigurator, ErrorCode.EDbConfigurator.DatabaseServerNotReachable))
+                if (result.Contains(ErrorCode.ErrorDomain.DatabaseServiceClient, ErrorCode.EDbConfigurator.DatabaseServerNotReachable))
                 {
                     SetCursor(null);
                     ShowMessage("DatabaseServerNotReachable", "DBError", MessageBoxImage.Error);
                     return false;
                 }
-                else if (result.Contains(ErrorCode.ErrorDomain.DbConfigurator, ErrorCode.EDbConfigurator.DbConfigDatabaseServerError))
+                else if (result.Contains(ErrorCode.ErrorDomain.DatabaseServiceClient, ErrorCode.EDbConfigurator.DbConfigDatabaseServerError))
                 {
                     SetCursor(null);
                     ShowMessage("DbConfigDatabaseServerError", "DBError", MessageBoxImage.Error);

@@ -59,52 +59,52 @@ namespace BELROBEX.EvveLia
                 {
                     switch (errorCode2.Domain)
                     {
-                        case ErrorCode.ErrorDomain.CommonError:
+                        case ErrorCode.ErrorDomain.Common:
                             // The translation key is the enum type name followed by the member
                             // name, for example an IM code named LicenseLimitExceeded looks up
                             // IMErrorCodeLicenseLimitExceeded.
                             msgCode = GuiTranslation.TranslateOrNull(typeof(CommonErrorCode).Name + Enum.GetName(typeof(CommonErrorCode), errorCode2.SimpleCode), ModuleType.Common);
                             break;
-                        case ErrorCode.ErrorDomain.EM:
+                        case ErrorCode.ErrorDomain.ElementManager:
                             msgCode = GuiTranslation.TranslateOrNull(typeof(EMErrorCode).Name + Enum.GetName(typeof(EMErrorCode), errorCode2.SimpleCode), ModuleType.Common);
                             break;
-                        case ErrorCode.ErrorDomain.NC:
+                        case ErrorCode.ErrorDomain.NetworkConfiguration:
                             msgCode = GuiTranslation.TranslateOrNull(typeof(NCErrorCode).Name + Enum.GetName(typeof(NCErrorCode), errorCode2.SimpleCode), ModuleType.Common);
                             break;
-                        case ErrorCode.ErrorDomain.DB:
+                        case ErrorCode.ErrorDomain.Database:
                             msgCode = GuiTranslation.TranslateOrNull(typeof(DBErrorCode).Name + Enum.GetName(typeof(DBErrorCode), errorCode2.SimpleCode), ModuleType.Common);
                             break;
-                        case ErrorCode.ErrorDomain.WCF:
+                        case ErrorCode.ErrorDomain.Wcf:
                             msgCode = GuiTranslation.TranslateOrNull(typeof(WCFErrorCode).Name + Enum.GetName(typeof(WCFErrorCode), errorCode2.SimpleCode), ModuleType.Common);
                             break;
-                        case ErrorCode.ErrorDomain.SNMP:
+                        case ErrorCode.ErrorDomain.SnmpServer:
                             msgCode = GuiTranslation.TranslateOrNull(typeof(SNMPErrorCode).Name + Enum.GetName(typeof(SNMPErrorCode), errorCode2.SimpleCode), ModuleType.Common);
                             break;
-                        case ErrorCode.ErrorDomain.GUI:
+                        case ErrorCode.ErrorDomain.GraphicalUserInterface:
                             msgCode = GuiTranslation.TranslateOrNull(typeof(GuiErrorCode).Name + Enum.GetName(typeof(GuiErrorCode), errorCode2.SimpleCode), ModuleType.Common);
                             break;
-                        case ErrorCode.ErrorDomain.LOG:
+                        case ErrorCode.ErrorDomain.Logging:
                             msgCode = GuiTranslation.TranslateOrNull(typeof(LOGErrorCode).Name + Enum.GetName(typeof(LOGErrorCode), errorCode2.SimpleCode), ModuleType.Common);
                             break;
-                        case ErrorCode.ErrorDomain.UMA:
+                        case ErrorCode.ErrorDomain.UserManagementAuthentification:
                             msgCode = GuiTranslation.TranslateOrNull(typeof(UMAErrorCode).Name + Enum.GetName(typeof(UMAErrorCode), errorCode2.SimpleCode), ModuleType.Common);
                             break;
-                        case ErrorCode.ErrorDomain.Script:
+                        case ErrorCode.ErrorDomain.ScriptInterpreter:
                             msgCode = GuiTranslation.TranslateOrNull(typeof(ScriptErrorCode).Name + Enum.GetName(typeof(ScriptErrorCode), errorCode2.SimpleCode), ModuleType.Common);
                             break;
-                        case ErrorCode.ErrorDomain.Alarm:
+                        case ErrorCode.ErrorDomain.AlarmServer:
                             msgCode = GuiTranslation.TranslateOrNull(typeof(AlarmErrorCode).Name + Enum.GetName(typeof(AlarmErrorCode), errorCode2.SimpleCode), ModuleType.Common);
                             break;
-                        case ErrorCode.ErrorDomain.IM:
+                        case ErrorCode.ErrorDomain.InventoryManagement:
                             msgCode = GuiTranslation.TranslateOrNull(typeof(IMErrorCode).Name + Enum.GetName(typeof(IMErrorCode), errorCode2.SimpleCode), ModuleType.Common);
                             break;
-                        case ErrorCode.ErrorDomain.FTP:
+                        case ErrorCode.ErrorDomain.FtpServer:
                             msgCode = GuiTranslation.TranslateOrNull(typeof(FTPErrorCode).Name + Enum.GetName(typeof(FTPErrorCode), errorCode2.SimpleCode), ModuleType.Common);
                             break;
-                        case ErrorCode.ErrorDomain.NM:
+                        case ErrorCode.ErrorDomain.NodeManager:
                             msgCode = GuiTranslation.TranslateOrNull(typeof(NMErrorCode).Name + Enum.GetName(typeof(NMErrorCode), errorCode2.SimpleCode), ModuleType.Common);
                             break;
-                        case ErrorCode.ErrorDomain.VR:
+                        case ErrorCode.ErrorDomain.VersionRepository:
                             msgCode = GuiTranslation.TranslateOrNull(typeof(VRErrorCode).Name + Enum.GetName(typeof(VRErrorCode), errorCode2.SimpleCode), ModuleType.Common);
                             break;
                         default:
@@ -166,7 +166,7 @@ namespace BELROBEX.EvveLia
             {
                 switch (errorCode.Domain)
                 {
-                    case ErrorCode.ErrorDomain.IM:
+                    case ErrorCode.ErrorDomain.InventoryManagement:
                         if (errorCode.SimpleCode == (int)IMErrorCode.LicenseLimitExceeded)
                         {
                             ParseAndReconstructLicenseErrorResult();

@@ -1393,7 +1393,7 @@ namespace BELROBEX.GuiRD
                 {
                     // Certain error codes and HasWarnings count as warnings. Any other failure
                     // gets the error icon.
-                    var warning = methodResult.Contains(ErrorCode.ErrorDomain.BELROBEX, 17) || methodResult.Contains(ErrorCode.ErrorDomain.ISI, 374) || methodResult.HasWarnings;
+                    var warning = methodResult.Contains(ErrorCode.ErrorDomain.ElementManager, 17) || methodResult.Contains(ErrorCode.ErrorDomain.NetworkConfiguration, 374) || methodResult.HasWarnings;
                     string test2 = methodResult.ErrorCodes[0].Code + "\r\n" + GuiTranslation.Translate(methodResult.ErrorCodes[0].ErrorText);
                     scen.AddResultIcon(test2, !warning);
                     // Failed or warned scenarios are disabled and deselected, so they never run
@@ -1515,7 +1515,7 @@ namespace BELROBEX.GuiRD
             {
                 return false;
             }
-            if (LoadScenarios.Any(scenario => scenario.Value.Contains(ErrorCode.ErrorDomain.BELROBEX, 21)))
+            if (LoadScenarios.Any(scenario => scenario.Value.Contains(ErrorCode.ErrorDomain.ElementManager, 21)))
             {
                 return false;
             }

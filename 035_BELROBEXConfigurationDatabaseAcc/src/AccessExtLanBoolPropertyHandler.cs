@@ -59,7 +59,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 // Not finding the value reports ValueNotInDatabase through result but leaves valid
                 // set to true, so callers must check result rather than valid.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ValueNotInDatabase, propDescr, dbId));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAccessExtLanProperty value not found {0} for node {1}",
                                         propDescr, dbId);
                  // False is returned both for a missing value and after an exception, and it
@@ -68,7 +68,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch(Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.GeneralSystemException, "ExtLanTYerminationBoolPropertyHandler::read",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ExtLanTYerminationBoolPropertyHandler::read",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "ExtLanTYerminationBoolPropertyHandler::read {0}",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
@@ -91,7 +91,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // Long ids are not supported here; valid is set to false so callers can tell this
             // apart from a plain missing value, which keeps valid true.
             valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
             return false;
         }
@@ -139,7 +139,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.GeneralSystemException, "AccessExtLanBoolPropertyHandler::write",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "AccessExtLanBoolPropertyHandler::write",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "AccessExtLanBoolPropertyHandler::write {0}",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
@@ -160,7 +160,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, bool value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             // Long ids are only reported as not supported, and nothing is written.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
         /// <summary>
@@ -191,7 +191,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch(Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.GeneralSystemException, "AccessExtLanBoolPropertyHandler::delete",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "AccessExtLanBoolPropertyHandler::delete",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "AccessExtLanBoolPropertyHandler::delete {0}",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
@@ -207,7 +207,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <param name="result">The result.</param>
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
         /// <summary>
@@ -222,7 +222,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // The long overload reports MethodNotImplemented in result, while the int overload
             // below only logs it.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }

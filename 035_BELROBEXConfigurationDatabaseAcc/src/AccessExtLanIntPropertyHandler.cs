@@ -53,7 +53,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 else
                 {
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.ELEMENT_READ, propDescr, dbId));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                     Logging.Write(KnownTracer.Database, TracingLevel.Information, "GetAccessExtLanProperty value not found {0} for node {1}", propDescr, dbId);
                     // -1 marks failure, but it is also a storable value, so callers must check
                     // result rather than the return value.
@@ -62,7 +62,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.TECHNICAL_ERROR, "AccessExtLanIntPropertyHandler::read", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "AccessExtLanIntPropertyHandler::read", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Information, "AccessExtLanIntPropertyHandler::read {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
                 return -1;
             }
@@ -83,7 +83,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override int Read(int contextId, string propDescr, long dbId, string rowId, out bool valid, ref MethodResult result)
         {
             valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Information, "Read with long dbId not implemented for this handler");
             return -1;
         }
@@ -119,14 +119,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.TECHNICAL_ERROR, "AccessExtLanIntPropertyHandler::write", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "AccessExtLanIntPropertyHandler::write", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Information, "AccessExtLanIntPropertyHandler::write {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
             }
         }
 
         public override void Write(int contextId, string propDescr, int value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Information, "Write with long dbId not implemented for this handler");
         }
 
@@ -152,7 +152,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.TECHNICAL_ERROR, "AccessExtLanIntPropertyHandler::delete", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "AccessExtLanIntPropertyHandler::delete", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Information, "AccessExtLanIntPropertyHandler::delete {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
             }
 
@@ -160,13 +160,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Information, "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Information, "SelectAllRows not implemented for this handler");
             return null;
         }

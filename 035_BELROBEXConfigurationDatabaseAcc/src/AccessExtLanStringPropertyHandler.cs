@@ -59,7 +59,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 // Not finding the value reports ValueNotInDatabase through result but leaves valid
                 // set to true, so callers must check result rather than valid.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ValueNotInDatabase, propDescr, dbId));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAccessExtLanProperty value not found {0} for L2 service {1}",
                                         propDescr, dbId);
                  // Null is returned both for a missing value and after an exception; only the
@@ -70,7 +70,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 // The inner exception is appended in full through ToString, so its stack trace
                 // goes into both the error code and the log.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.GeneralSystemException, "GetAccessExtLanProperty::read",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetAccessExtLanProperty::read",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAccessExtLanProperty::read: {0}",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
@@ -93,7 +93,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // Long ids are not supported here; valid is set to false so callers can tell this
             // apart from a plain missing value, which keeps valid true.
             valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
             return null;
         }
@@ -144,7 +144,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.GeneralSystemException, "AccessExtLanStringPropertyHandler::write",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "AccessExtLanStringPropertyHandler::write",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "AccessExtLanStringPropertyHandler::write {0}",
                     ex.Message + " " + ( ex.InnerException != null ? ex.InnerException.ToString() : ""));
@@ -167,7 +167,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, string value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             // Long ids are only reported as not supported, and nothing is written.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
         /// <summary>
@@ -198,7 +198,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch(Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.GeneralSystemException, "AccessExtLanPropertyHandler::delete",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "AccessExtLanPropertyHandler::delete",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "AccessExtLanPropertyHandler::delete {0}",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
@@ -214,7 +214,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <param name="result">The result.</param>
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
         /// <summary>
@@ -229,7 +229,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // The long overload reports MethodNotImplemented in result, while the int overload
             // below only logs it.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }

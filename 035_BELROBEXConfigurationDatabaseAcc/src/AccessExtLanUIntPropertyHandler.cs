@@ -38,7 +38,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 else
                 {
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.ELEMENT_READ, propDescr, dbId));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                     Logging.Write(KnownTracer.Database, TracingLevel.Information, "GetAccessExtLanProperty value not found {0} for node {1}", propDescr, dbId);
                     // 0 marks failure here and is also a valid stored value; check result to tell
                     // the two apart.
@@ -49,7 +49,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 // Error text names the signed handler, so log entries from both handlers look
                 // alike.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.TECHNICAL_ERROR, "AccessExtLanIntPropertyHandler::read", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "AccessExtLanIntPropertyHandler::read", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Information, "AccessExtLanIntPropertyHandler::read {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
                 return 0;
             }
@@ -67,7 +67,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override uint Read(int contextId, string propDescr, long dbId, string rowId, out bool valid, ref MethodResult result)
         {
             valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Information, "Read with long dbId not implemented for this handler");
             return 0;
         }
@@ -100,14 +100,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.TECHNICAL_ERROR, "AccessExtLanIntPropertyHandler::write", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "AccessExtLanIntPropertyHandler::write", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Information, "AccessExtLanIntPropertyHandler::write {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
             }
         }
 
         public override void Write(int contextId, string propDescr, uint value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Information, "Write with long dbId not implemented for this handler");
         }
 
@@ -130,20 +130,20 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.TECHNICAL_ERROR, "AccessExtLanIntPropertyHandler::delete", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "AccessExtLanIntPropertyHandler::delete", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Information, "AccessExtLanIntPropertyHandler::delete {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
             }
         }
 
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Information, "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Information, "SelectAllRows not implemented for this handler");
             return null;
         }

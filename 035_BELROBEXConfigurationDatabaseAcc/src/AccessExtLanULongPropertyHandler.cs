@@ -43,7 +43,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 else
                 {
-                    result.AddErrorCode(new DBMethodResult(BELROBEX.Common.DBErrorCode.DB_PROPERTY_NOT_DEFINED, propDescr, dbId));
+                    result.AddErrorCode(new DBMethodResult(BELROBEX.Common.DBErrorCode.propertyNotFound, propDescr, dbId));
                     Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAccessExtLanProperty value not found {0} for node {1}", propDescr, dbId);
                     return 0;
                 }
@@ -53,7 +53,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // Exceptions are recorded as DB_ACCESS_FAILED and logged. The tags use the Int
                 // handler name, the same as the signed handler, so log lines from both handlers
                 // look alike.
-                result.AddErrorCode(new DBMethodResult(BELROBEX.Common.DBErrorCode.DB_ACCESS_FAILED, "AccessExtLanIntPropertyHandler::read", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(BELROBEX.Common.DBErrorCode.generalExceptionInMethod, "AccessExtLanIntPropertyHandler::read", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "AccessExtLanIntPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return 0;
             }
@@ -66,7 +66,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override ulong Read(int contextId, string propDescr, long dbId, string rowId, out bool valid, ref MethodResult result)
         {
             valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_NOT_SUPPORTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
 
             return 0;
@@ -104,14 +104,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(BELROBEX.Common.DBErrorCode.DB_ACCESS_FAILED, "AccessExtLanIntPropertyHandler::write", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(BELROBEX.Common.DBErrorCode.generalExceptionInMethod, "AccessExtLanIntPropertyHandler::write", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "AccessExtLanIntPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
 
         public override void Write(int contextId, string propDescr, ulong value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_NOT_SUPPORTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
@@ -135,7 +135,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(BELROBEX.Common.DBErrorCode.DB_ACCESS_FAILED, "AccessExtLanIntPropertyHandler::delete", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(BELROBEX.Common.DBErrorCode.generalExceptionInMethod, "AccessExtLanIntPropertyHandler::delete", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "AccessExtLanIntPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
@@ -144,7 +144,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_NOT_SUPPORTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
         /// <summary>
@@ -152,7 +152,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_NOT_SUPPORTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }

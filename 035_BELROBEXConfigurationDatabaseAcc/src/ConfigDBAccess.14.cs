@@ -1753,7 +1753,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 // The error carries the method name and the server message. The caller sees a
                 // result error rather than an exception.
-                result.AddErrorCode( new DBMethodResult( DBErrorCode.CouldNotCreateStoredProcedures, new object[] { "InsertStoredProcedures", ex.Message } ) );
+                result.AddErrorCode( new DBMethodResult( DBErrorCode.generalExceptionInMethod, new object[] { "InsertStoredProcedures", ex.Message } ) );
 
                 // The same message is also written to the database access trace at error level.
                 Logging.Write( KnownTracer.Database, TracingLevel.Error, "Error creating database: InsertStoredProcedures {0}", new object[] { ex.Message } );

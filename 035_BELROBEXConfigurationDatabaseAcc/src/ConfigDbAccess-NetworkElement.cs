@@ -82,7 +82,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
                 result.AddErrorCode(
-                    new DBMethodResult(DBErrorCode.INTERNAL_ERROR, "InsertNetworkElementAddressType", ex.Message));
+                    new DBMethodResult(DBErrorCode.generalExceptionInMethod, "InsertNetworkElementAddressType", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertNetworkElementAddressType : {0}",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return -1; ;
@@ -117,7 +117,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 sw.Stop();
 
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.KEY_NOT_FOUND));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.nodeTypeNotFound));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetNetworkElementAddressType",
                     "Requested NetworkElement type not found");
                 return null;
@@ -126,7 +126,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
                 result.AddErrorCode(
-                    new DBMethodResult(DBErrorCode.INTERNAL_ERROR, "GetNetworkElementAddressType", ex.Message));
+                    new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetNetworkElementAddressType", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "GetNetworkElementAddressType : {0}",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
@@ -170,7 +170,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
                 result.AddErrorCode(
-                    new DBMethodResult(DBErrorCode.INTERNAL_ERROR, "DeleteNetworkElementAddressType", ex.Message));
+                    new DBMethodResult(DBErrorCode.generalExceptionInMethod, "DeleteNetworkElementAddressType", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteNetworkElementAddressType : {0}",
                               ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
@@ -202,7 +202,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
                 result.AddErrorCode(
-                    new DBMethodResult(DBErrorCode.INTERNAL_ERROR, "GetAllNetworkElementAddressTypes", ex.Message));
+                    new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetAllNetworkElementAddressTypes", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllNetworkElementAddressTypes : {0}",
                                ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return null;
@@ -286,7 +286,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
                 result.AddErrorCode(
-                    new DBMethodResult(DBErrorCode.INTERNAL_ERROR, "InsertNetworkElementType", ex.Message));
+                    new DBMethodResult(DBErrorCode.generalExceptionInMethod, "InsertNetworkElementType", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertNetworkElementType : {0}",
                               ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return -1; ;
@@ -314,7 +314,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     return networkElementType;
                 }
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.KEY_NOT_FOUND));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.nodeTypeNotFound));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetNetworkElementType",
                     "Requested NetworkElement type not found");
                 return null;
@@ -323,7 +323,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
                 result.AddErrorCode(
-                    new DBMethodResult(DBErrorCode.INTERNAL_ERROR, "GetNetworkElementType", ex.Message));
+                    new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetNetworkElementType", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetNetworkElementType : {0}",
                               ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return null;
@@ -359,7 +359,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
                 result.AddErrorCode(
-                    new DBMethodResult(DBErrorCode.INTERNAL_ERROR, "DeleteNetworkElementType", ex.Message));
+                    new DBMethodResult(DBErrorCode.generalExceptionInMethod, "DeleteNetworkElementType", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteNetworkElementType : {0}",
                               ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
@@ -387,7 +387,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
                 result.AddErrorCode(
-                    new DBMethodResult(DBErrorCode.INTERNAL_ERROR, "GetAllNetworkElementTypes", ex.Message));
+                    new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetAllNetworkElementTypes", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllNetworkElementTypes : {0}",
                                ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return null;
@@ -426,7 +426,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
                 result.AddErrorCode(
-                    new DBMethodResult(DBErrorCode.INTERNAL_ERROR, "GetAllNetworkElementTypesOfAddressType", ex.Message));
+                    new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetAllNetworkElementTypesOfAddressType", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllNetworkElementTypesOfAddressType : {0}",
                                ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return null;
@@ -490,7 +490,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(
-                    new DBMethodResult(DBErrorCode.INTERNAL_ERROR, "InsertNetworkElement", ex.Message));
+                    new DBMethodResult(DBErrorCode.generalExceptionInMethod, "InsertNetworkElement", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertNetworkElement : {0}",
                                ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 sw.Stop();
@@ -532,7 +532,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                 sw.Stop();
                 result.AddErrorCode(
-                    new DBMethodResult(DBErrorCode.INTERNAL_ERROR, "GetNetworkElementsByLnkNetworkElement", ex.Message));
+                    new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetNetworkElementsByLnkNetworkElement", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "GetNetworkElementsByLnkNetworkElement : {0}",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
@@ -588,7 +588,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         "DB: GetNetworkElement: time in method: {0} ms", sw.ElapsedMilliseconds);
                     return networkElementObj;
                 }
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.NETWORK_ELEMENT_NOT_FOUND));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.nodeNotFound));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetNetworkElement, Requested network Element not found id:{0}",networkElementId);
                 sw.Stop();
                 return null;
@@ -598,7 +598,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                 sw.Stop();
                 result.AddErrorCode(
-                    new DBMethodResult(DBErrorCode.INTERNAL_ERROR, "GetNetworkElement", ex.Message));
+                    new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetNetworkElement", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetNetworkElement : {0}",
                                ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return null;
@@ -636,7 +636,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 else
                 {
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.NETWORK_ELEMENT_NOT_FOUND));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.nodeNotFound));
                     Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetNetworkElementByName",
                         "Requested network Element not found");
                     sw.Stop();
@@ -648,7 +648,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                 sw.Stop();
                 result.AddErrorCode(
-                    new DBMethodResult(DBErrorCode.INTERNAL_ERROR, "GetNetworkElementByName", ex.Message));
+                    new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetNetworkElementByName", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetNetworkElementByName : {0}",
                                ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return null;

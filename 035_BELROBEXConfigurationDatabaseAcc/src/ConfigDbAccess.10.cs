@@ -62,7 +62,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 stopWatch.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DbAccess_CantCallStoredProcedure, "LinkUnlinkNetworkElementConnection", e.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LinkUnlinkNetworkElementConnection", e.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "LinkUnlinkNetworkElementConnection : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
             }
         }
@@ -101,7 +101,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 stopWatch.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DbAccess_CantCallStoredProcedure, "LinkUnlinkNetworkElementExternalLan", e.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LinkUnlinkNetworkElementExternalLan", e.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "LinkUnlinkNetworkElementExternalLan : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
             }
         }
@@ -164,7 +164,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 stopWatch.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DbAccess_CantCallStoredProcedure, "LinkUnlinkNetworkElementandService", e.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LinkUnlinkNetworkElementandService", e.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "LinkUnlinkNetworkElementandService : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
             }
 
@@ -274,7 +274,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 stopWatch.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DbAccess_CantCallStoredProcedure, "CreateModelFromNetworkTable", e.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "CreateModelFromNetworkTable", e.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "CreateModelFromNetworkTable : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
             }
             return null;
@@ -361,14 +361,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 catch (Exception e)
                 {
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.DbAccess_CantCallStoredProcedure, "BackupDatabase", e.Message));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "BackupDatabase", e.Message));
                     if (File.Exists(backupPath + @"\" + fileName + ".xml")) File.Delete(backupPath + @"\" + fileName + ".xml");
                     info = e.Message;
                 }
             }
             else
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DbAccess_InvalidConnectionString));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.invalidConnectionString));
                 info = "Invalid ConnectionString";
                 return info;
             }
@@ -408,12 +408,12 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 else
                 {
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.DbAccess_InvalidConnectionString));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.invalidConnectionString));
                 }
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DbAccess_GenericBrowseFailure, e.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.DatabaseRestoreFailed, e.Message));
             }
         }
 
@@ -445,7 +445,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DbAccess_CantCallStoredProcedure, "InsertReport", e.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "InsertReport", e.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertReport : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
                 stopWatch.Stop();
                 return -1;
@@ -474,7 +474,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     else
                     {
                         stopWatch.Stop();
-                        result.AddErrorCode(new DBMethodResult(DBErrorCode.GetReport_ReportById_CannotFindEntry));
+                        result.AddErrorCode(new DBMethodResult(DBErrorCode.DBNotFound));
                         // The log text says license although a report was requested; the error
                         // code is the one a caller should check.
                         Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetReport", "Requested license not found");
@@ -491,7 +491,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 stopWatch.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DbAccess_CantCallStoredProcedure, "GetReport", e.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetReport", e.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetReport : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
                 return null;
             }
@@ -524,7 +524,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 stopWatch.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DbAccess_CantCallStoredProcedure, "DeleteReport", e.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "DeleteReport", e.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteReport : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
             }
         }
@@ -556,7 +556,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 stopWatch.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DbAccess_CantCallStoredProcedure, "GetAllReports", e.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetAllReports", e.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllReports : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
                 return new List<Belrobex_Report>();
 
@@ -593,7 +593,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DbAccess_CantCallStoredProcedure, "InsertReportLink", e.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "InsertReportLink", e.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertReportLink : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
                 stopWatch.Stop();
                 return -1;
@@ -631,7 +631,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 stopWatch.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DbAccess_CantCallStoredProcedure, "GetReportLinksForReport", e.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetReportLinksForReport", e.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetReportLinksForReport : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
                 return null;
             }
@@ -670,7 +670,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 stopWatch.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DbAccess_CantCallStoredProcedure, "LinkUnlinkReportScheduleAction", e.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LinkUnlinkReportScheduleAction", e.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "LinkUnlinkReportScheduleAction : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
             }
         }

@@ -62,7 +62,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // Every failure is reduced to DBAccessFatalError carrying the method name and the
                 // exception message. Callers see only that code in result, while the inner
                 // exception text goes only to the log.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "DeleteReportLinksForReport", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "DeleteReportLinksForReport", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteReportLinksForReport : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
             }
         }
@@ -112,7 +112,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // On failure the caller gets -1, and the entity may stay queued in this context
                 // for insert; whether that matters depends on how GetDatabaseContext reuses
                 // contexts per contextId.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "InsertSchedule", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "InsertSchedule", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertSchedule : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
                 detailedbenchmark.Stop();
                 return -1;
@@ -164,7 +164,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 detailedbenchmark.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "GetSchedule", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "GetSchedule", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetSchedule : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
                 return null;
             }
@@ -206,7 +206,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 detailedbenchmark.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "DeleteSchedule", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "DeleteSchedule", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteSchedule : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
             }
         }
@@ -246,7 +246,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 detailedbenchmark.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "DeleteAllSchedulesForActionId", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "DeleteAllSchedulesForActionId", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteAllSchedulesForActionId : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
             }
         }
@@ -286,7 +286,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 detailedbenchmark.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "GetAllSchedules", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "GetAllSchedules", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllSchedules : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
                 // After an exception the caller also gets an empty list, never null, and the error
                 // is only visible in result.
@@ -328,7 +328,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "InsertScheduleAction", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "InsertScheduleAction", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertScheduleAction : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
                 detailedbenchmark.Stop();
                 return -1;
@@ -378,7 +378,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 detailedbenchmark.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "GetScheduleAction", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "GetScheduleAction", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetScheduleAction : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
                 return null;
             }
@@ -419,7 +419,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 detailedbenchmark.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "DeleteScheduledAction", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "DeleteScheduledAction", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteScheduledAction : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
             }
         }
@@ -454,7 +454,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 detailedbenchmark.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "GetAllScheduledActions", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "GetAllScheduledActions", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllScheduledActions : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
                 return new List<Belrobex_Scheduleaction>();
             }
@@ -495,7 +495,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "InsertLicense", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "InsertLicense", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertLicense : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
                 detailedbenchmark.Stop();
                 return -1;
@@ -544,7 +544,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 detailedbenchmark.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "GetLicense", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "GetLicense", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetLicense : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
                 return null;
             }
@@ -595,7 +595,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 detailedbenchmark.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "GetLicenseByNetworkId", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "GetLicenseByNetworkId", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetLicenseByNetworkId : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
                 return null;
             }
@@ -635,7 +635,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 detailedbenchmark.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "DeleteLicense", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "DeleteLicense", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteLicense : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
             }
         }
@@ -672,7 +672,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 detailedbenchmark.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "GetAllLicenses", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "GetAllLicenses", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllLicenses : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
                 return new List<Belrobex_License>();
             }
@@ -717,7 +717,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "InsertProtocolType", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "InsertProtocolType", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertProtocolType : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
                 detailedbenchmark.Stop();
                 return -1;
@@ -766,7 +766,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 detailedbenchmark.Stop();
                 // The error entry and the log use "GetProtocol" as the method name, so searches
                 // for failures of this method must use that name.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "GetProtocol", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "GetProtocol", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetProtocol : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
                 return null;
             }
@@ -820,7 +820,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 detailedbenchmark.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "GetProtocolTypeByName", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "GetProtocolTypeByName", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetProtocolTypeByName : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
                 return null;
             }
@@ -859,7 +859,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 detailedbenchmark.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBAccessFatalError, new object[] { "DeleteProtocolType", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "DeleteProtocolType", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteProtocolType : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : string.Empty));
             }
         }

@@ -42,7 +42,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR, "GetAllProtocolTypes", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetAllProtocolTypes", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllProtocolTypes : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return new List<Belrobex_Protocol_Type>();
             }
@@ -87,7 +87,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR, "InsertNetworkElement", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "InsertNetworkElement", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertNetworkElement : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 sw.Stop();
                 return -1;
@@ -201,7 +201,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
             
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR, "GetLogs", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetLogs", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetLogs : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 // Entries read before the failure are still returned, together with the error in
                 // result.
@@ -243,7 +243,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {   
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR, "DeleteLog", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "DeleteLog", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteLog : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
@@ -272,7 +272,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {   
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR, "DeleteLogs", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "DeleteLogs", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteLogs : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
@@ -312,7 +312,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR, "InsertProtocolPropertyContainer", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "InsertProtocolPropertyContainer", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertProtocolPropertyContainer : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
 
                 return -1;
@@ -361,7 +361,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
 
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR, "InsertProtPropContainersAndLinkToProtocol", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "InsertProtPropContainersAndLinkToProtocol", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertProtPropContainersAndLinkToProtocol : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return resultList;
             }
@@ -394,7 +394,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         return ProtPropContList[0];
                     }
                     sw.Stop();
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.OBJECT_NOT_FOUND_FAILURE));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.DBNotFound));
                     Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetProtPropContainer", "Requested protocol not found");
                     return null;
                 }
@@ -404,7 +404,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR, "GetProtPropContainer", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetProtPropContainer", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetProtPropContainer : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return null;
             }
@@ -441,7 +441,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {  
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR, "DeleteProtPropContainer", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "DeleteProtPropContainer", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteProtPropContainer : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
@@ -488,7 +488,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR, "JoinProtocolAndProtocolPropertyContainer", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "JoinProtocolAndProtocolPropertyContainer", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "JoinProtocolAndProtocolPropertyContainer : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return -1;
             }
@@ -525,7 +525,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {   
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR, "UnJoinProtocolAndProtocolPropertyContainer", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "UnJoinProtocolAndProtocolPropertyContainer", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "UnJoinProtocolAndProtocolPropertyContainer : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
@@ -558,7 +558,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR, "GetJoinedProtocolsForProtocolPropertyContainer", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetJoinedProtocolsForProtocolPropertyContainer", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetJoinedProtocolsForProtocolPropertyContainer : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return null;
             }
@@ -592,7 +592,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR, "GetProtocolPropertiesForProtocol", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetProtocolPropertiesForProtocol", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetProtocolPropertiesForProtocol : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return null;
             }
@@ -625,7 +625,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR, "GetJoinedProtocolProperetyContainersForProtocol", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetJoinedProtocolProperetyContainersForProtocol", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetJoinedProtocolProperetyContainersForProtocol : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return null;
             }
@@ -662,7 +662,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR, "InsertProtocol", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "InsertProtocol", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertProtocol : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 sw.Stop();
                 return -1;
@@ -695,7 +695,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     return ProtocolList[0];
                 }
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.OBJECT_NOT_FOUND_FAILURE));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBNotFound));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetProtocol", "Requested protocol not found");
                 return null;
                 }
@@ -705,7 +705,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR, "GetProtocol", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetProtocol", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetProtocol : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return null;
             }

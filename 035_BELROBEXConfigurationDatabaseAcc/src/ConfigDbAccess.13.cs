@@ -49,7 +49,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 stopwatch.Stop();
                 // Errors are appended to the caller's result rather than thrown, so the caller
                 // must check result.Success to see that the delete failed.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBMETHODERROR, new Object[] { "DeleteProtocol", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new Object[] { "DeleteProtocol", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteProtocol : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
 
@@ -83,7 +83,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 stopwatch.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBMETHODERROR, new Object[] { "GetAllProtocols", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new Object[] { "GetAllProtocols", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllProtocols : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return new List<Belrobex_Protocol>();
             }

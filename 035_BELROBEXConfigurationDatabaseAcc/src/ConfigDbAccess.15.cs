@@ -234,7 +234,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ExceptionError, "InsertDatabaseDefaults", e.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "InsertDatabaseDefaults", e.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "Error creating database: InsertDatabaseDefaults {0}", e.Message);
             }
         }
@@ -342,7 +342,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ExceptionError, "InsertComponents", e.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "InsertComponents", e.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "Error creating database: InsertComponents {0}", e.Message);
             }
         }
@@ -414,7 +414,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ExceptionError, "RegenerateDatabaseinfoGuid", e.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "RegenerateDatabaseinfoGuid", e.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "Error creating database: RegenerateDatabaseinfoGuid {0}", e.Message);
             }
         }
@@ -492,7 +492,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 Stopwatch.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ExceptionError, "InsertBelrobexComponentType", e.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "InsertBelrobexComponentType", e.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertBelrobexComponentType : {0}", e.Message + " " + ((e.InnerException == null) ? "" : e.InnerException.ToString()));
             }
             return -1;
@@ -530,7 +530,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     // When no row is found, the error is recorded in result and null is returned.
                     // Callers cannot tell this null apart from an exception by the return value
                     // alone.
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.RequestedComponentTypeNotFound));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.componentTypeNotFound));
                     Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetBelrobexComponentType", "Requested componenttype not found");
                     return null;
                 }
@@ -538,7 +538,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 Stopwatch.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ExceptionError, "GetBelrobexComponentType", e.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetBelrobexComponentType", e.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetBelrobexComponentType : {0}", e.Message + " " + ((e.InnerException == null) ? "" : e.InnerException.ToString()));
             }
 
@@ -578,7 +578,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 Stopwatch.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ExceptionError, "DeleteComponentType", e.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "DeleteComponentType", e.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteComponentType : {0}", e.Message + " " + ((e.InnerException == null) ? "" : e.InnerException.ToString()));
             }
         }

@@ -233,7 +233,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_INVAILD_PARAMETER, "GetAllGroups", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetAllGroups", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllGroups", ex.Message);
             }
 
@@ -288,7 +288,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_INVAILD_PARAMETER, "GetAllGroupsData", e.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetAllGroupsData", e.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllGroupsData", e.Message);
             }
             // Reached when no context is obtained or an exception is caught. Callers get null,
@@ -343,7 +343,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_INVAILD_PARAMETER, "GetAllGroupsWithDataIds", e.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetAllGroupsWithDataIds", e.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllGroupsWithDataIds", e.Message);
             }
             // Also reached after an error or when no context is obtained. The returned map can be

@@ -45,7 +45,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTIONHANDLER, "AddGroup", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "AddGroup", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "AddGroup", ex.Message);
                 return -1;
             }
@@ -81,7 +81,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTIONHANDLER, "RenameGroup", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "RenameGroup", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "RenameGroup", ex.Message);
             }
         }
@@ -131,7 +131,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTIONHANDLER, "InsertNodesInGroup", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "InsertNodesInGroup", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertNodesInGroup", ex.Message);
             }
         }
@@ -163,7 +163,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTIONHANDLER, "GetNodesFromGroup", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetNodesFromGroup", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetNodesFromGroup", ex.Message);
             }
 
@@ -211,7 +211,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTIONHANDLER, "RemoveNodesFromGroup", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "RemoveNodesFromGroup", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "RemoveNodesFromGroup", ex.Message);
             }
         }
@@ -248,7 +248,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTIONHANDLER, "DeleteGroup", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "DeleteGroup", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteGroup", ex.Message);
             }
         }
@@ -278,7 +278,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTIONHANDLER, "GetGroupsContainingNode", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetGroupsContainingNode", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetGroupsContainingNode", ex.Message);
             }
 
@@ -328,7 +328,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTIONHANDLER, "InsertGroupsInGroup", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "InsertGroupsInGroup", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertGroupsInGroup", ex.Message);
             }
         }
@@ -371,7 +371,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTIONHANDLER, "RemoveGroupsFromGroup", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "RemoveGroupsFromGroup", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "RemoveGroupsFromGroup", ex.Message);
             }
         }
@@ -402,7 +402,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTIONHANDLER, "GetGroupsFromGroup", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetGroupsFromGroup", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetGroupsFromGroup", ex.Message);
             }
 
@@ -435,7 +435,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTIONHANDLER, "GetGroupsContainingGroup", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetGroupsContainingGroup", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetGroupsContainingGroup", ex.Message);
             }
 
@@ -482,7 +482,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 timer.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTIONHANDLER, "InsertConnection", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "InsertConnection", ex.Message));
                 // The inner exception is added to the log text because the database error detail
                 // often sits there, not in the outer message; result only gets the outer message.
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertConnection : {0}",
@@ -525,7 +525,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         // The not-found case adds a specific error code, so callers can tell it
                         // apart from a database exception, which is reported with
                         // DB_EXCEPTIONHANDLER.
-                        result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_FAILEDGETTINGEXTERNALLAN));
+                        result.AddErrorCode(new DBMethodResult(DBErrorCode.DBNotFound));
                         Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetConnection", "Requested external lan not found");
                         return null;
                     }
@@ -539,7 +539,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 timer.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTIONHANDLER, "GetConnection", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetConnection", ex.Message));
                 // Same logging of the inner exception as in InsertConnection; null is returned on
                 // both a missing context and an exception.
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetConnection : {0}",
@@ -581,7 +581,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 timer.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTIONHANDLER, "DeleteConnection", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "DeleteConnection", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteConnection : {0}",
                                 ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
@@ -641,7 +641,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 timer.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTIONHANDLER, "JoinConnectionAndService", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "JoinConnectionAndService", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "JoinConnectionAndService : {0}",
                                 ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return -1;
@@ -695,7 +695,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 timer.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTIONHANDLER, "UnJoinConnectionAndService", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "UnJoinConnectionAndService", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "UnJoinConnectionAndService : {0}",
                                 ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
@@ -778,7 +778,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 timer.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTIONHANDLER, "GetAllConnections", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetAllConnections", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllConnections : {0}",
                                 ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 // Returns null on failure while the group readers return an empty list, so callers
@@ -820,7 +820,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 timer.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTIONHANDLER, "SelectAllByValue", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "SelectAllByValue", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllByValue : {0}",
                                 ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }

@@ -55,7 +55,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.METHOD_FAILED, new object[] { "SelectByPK", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "SelectByPK", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectByPK error {0}  : {0}",
                               ex.Message + " " +
                               (ex.InnerException != null
@@ -98,7 +98,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.METHOD_FAILED, new object[] { "SelectByPK", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "SelectByPK", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectByPK error {0}  : {0}",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
@@ -137,7 +137,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.METHOD_FAILED, new object[] { "SelectUniqueByColumcValue", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "SelectUniqueByColumcValue", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectUniqueByColumcValue error {0}  : {0}",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
@@ -175,7 +175,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.METHOD_FAILED, new object[] { "Remove", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "Remove", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "Remove error {0}  : {0}",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
 
@@ -228,7 +228,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.METHOD_FAILED, new object[] { "Update", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "Update", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "Update error {0}  : {0}",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
 

@@ -684,7 +684,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 default:
                         // The only path that returns null. No exception is raised, so callers must
                         // test the returned handler or the error in result.
-                        result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyNotSupported));
+                        result.AddErrorCode(new DBMethodResult(DBErrorCode.InvalidPropertyHandler));
                         Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Invalid PropertyHandler");
                         break;
                 }
@@ -810,7 +810,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                 if (contextId == -1)
                 {
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.failedToCreateTransactionContextId));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.nonExistingTransactionContextId));
                 }
             }
 
@@ -843,7 +843,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             else
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.failedToCreateTransactionContextId));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.nonExistingTransactionContextId));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "CreateTransaction error {0} ", "DestroyTransactionContext failed because of non existing TransactionContext Id");
             }
 
@@ -877,7 +877,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             else
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.failedToCreateTransactionContextId));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.nonExistingTransactionContextId));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "CommitTransactionContext error {0} ", "CommitTransactionContext failed because of non existing TransactionContext Id");
             }
             stopWatch.Stop();
@@ -905,7 +905,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             else
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.failedToCreateTransactionContextId));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.nonExistingTransactionContextId));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "CreateTransaction error {0} ", "DestroyTransactionContext failed because of non existing TransactionContext Id");
             }
 

@@ -41,7 +41,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 	                
 	                sw.Stop();
 
-	                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.REQUESTED_L2_SERVICE_NOT_FOUND));
+	                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.L2ServiceNotFound));
 
 	                Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
 		                "GetAccessExtLan", "Requested L2 service not found");
@@ -56,7 +56,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception error)
             {
 	            sw.Stop();
-				result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "GetAccessExtLan", error.Message));
+				result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.generalExceptionInMethod, "GetAccessExtLan", error.Message));
 
 				Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
 	                "GetAccessExtLan : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
@@ -93,7 +93,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception error)
             {
 	            sw.Stop();
-                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "DeleteAccessExtLan", error.Message));
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.generalExceptionInMethod, "DeleteAccessExtLan", error.Message));
 
                 Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
                     "DeleteAccessExtLan : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
@@ -127,7 +127,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception error)
             {
 				sw.Stop();
-                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "Belrobex_Accessexternallan", error.Message));
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.generalExceptionInMethod, "Belrobex_Accessexternallan", error.Message));
 
                 Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
                     "Belrobex_Accessexternallan : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
@@ -167,7 +167,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 // Unlike most methods, the timer is stopped after the error log, so the elapsed
                 // time here includes the logging. The value is not written anywhere, though.
-                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "InsertNorthboundCounter", error.Message));
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.generalExceptionInMethod, "InsertNorthboundCounter", error.Message));
 
                 Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
                     "InsertNorthboundCounter : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
@@ -195,7 +195,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception error)
             {
 				sw.Stop();
-	            result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "GetAllNorthBoundCountersOfNetworkElement", error.Message));
+	            result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.generalExceptionInMethod, "GetAllNorthBoundCountersOfNetworkElement", error.Message));
 
 	            Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
 		            "GetAllNorthBoundCountersOfNetworkElement : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
@@ -225,7 +225,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 	                return northboundCountersList[0];
                 }
                 
-				result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.REQUESTED_NORTHBOUND_COUNTER_NOT_FOUND));
+				result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.DBNotFound));
 
 				Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
 	                "GetNorthBoundCounterById", "Requested northbound counter not found");
@@ -235,7 +235,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception error)
             {
-                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "GetNorthBoundCounterById", error.Message));
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.generalExceptionInMethod, "GetNorthBoundCounterById", error.Message));
 
 	            Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
 		            "GetNorthBoundCounterById : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
@@ -269,7 +269,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception error)
             {
-                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "DeleteNorthBoundCounter", error.Message));
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.generalExceptionInMethod, "DeleteNorthBoundCounter", error.Message));
 
                 Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
                     "DeleteNorthBoundCounter : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
@@ -306,7 +306,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception error)
             {
-                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "InsertBelrobexMasterBootDaemon", error.Message));
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.generalExceptionInMethod, "InsertBelrobexMasterBootDaemon", error.Message));
 
                 Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
                     "InsertBelrobexMasterBootDaemon : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
@@ -342,7 +342,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     }
 
 	                sw.Stop();
-					result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.REQUESTED_MASTERBOOTDAEMON_NOT_FOUND));
+					result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.DBNotFound));
 
 					Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
 		                "GetBelrobexMasterBootDaemon", "Requested MasterBootDaemon not found");
@@ -357,7 +357,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception error)
             {
 				sw.Stop ();
-                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "GetBelrobexMasterBootDaemon", error.Message));
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.generalExceptionInMethod, "GetBelrobexMasterBootDaemon", error.Message));
 
 				Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
 					"GetBelrobexMasterBootDaemon : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
@@ -393,7 +393,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception error)
             {
 	            sw.Stop();
-                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "DeleteMasterBootDaemon", error.Message));
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.generalExceptionInMethod, "DeleteMasterBootDaemon", error.Message));
 
 	            Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
 		            "DeleteMasterBootDaemon : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
@@ -436,7 +436,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception error)
             {
 	            sw.Stop();
-                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "ModifyMasterBootDaemon", error.Message));
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.generalExceptionInMethod, "ModifyMasterBootDaemon", error.Message));
 
 	            Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
 		            "ModifyMasterBootDaemon : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
@@ -470,7 +470,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception error)
             {
 	            sw.Stop();
-                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "MasterBootDaemonChangeRunning", error.Message));
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.generalExceptionInMethod, "MasterBootDaemonChangeRunning", error.Message));
 
 	            Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
 		            "MasterBootDaemonChangeRunning : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
@@ -505,7 +505,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception error)
             {
 	            sw.Stop();
-                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "GetAllMasterBootDaemons", error.Message));
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.generalExceptionInMethod, "GetAllMasterBootDaemons", error.Message));
 
 	            Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
 		            "GetAllMasterBootDaemons : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
@@ -540,7 +540,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception error)
             {
-                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "ClearMeasuredModel", error.Message));
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.generalExceptionInMethod, "ClearMeasuredModel", error.Message));
 
                 Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
                     "ClearMeasuredModel : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
@@ -576,14 +576,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     return measurement.Measurement_Id;
                 }
 
-                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.INSERTING_MEASUREMENT_FAILED, "InsertMeasurement"));
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.nonExistingTransactionContextId, "InsertMeasurement"));
                 sw.Stop();
                 
 				return -1;
             }
             catch (Exception error)
             {
-                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "InsertMeasurement", error.Message));
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.generalExceptionInMethod, "InsertMeasurement", error.Message));
 
                 Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
                     "InsertMeasurement : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
@@ -616,13 +616,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 else
                 {
 	                sw.Stop();
-                    result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.INSERTING_MEASUREMENT_FAILED, "InsertMeasurement"));
+                    result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.nonExistingTransactionContextId, "InsertMeasurement"));
                 }
             }
             catch (Exception error)
             {
                 sw.Stop();
-                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "DeleteMeasurement", error.Message));
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.generalExceptionInMethod, "DeleteMeasurement", error.Message));
 
                 Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
                     "DeleteMeasurement : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));
@@ -651,7 +651,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 					return measurements;
                 }
 
-                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.INSERTING_MEASUREMENT_FAILED, "GetAllMeasurements"));
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.nonExistingTransactionContextId, "GetAllMeasurements"));
                 
 				sw.Stop();
                 
@@ -661,7 +661,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception error)
             {
                 sw.Stop();
-                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.ERROR_OCCURED, "GetAllMeasurements", error.Message));
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.generalExceptionInMethod, "GetAllMeasurements", error.Message));
 
                 Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error,
                     "GetAllMeasurements : {0}", error.Message + " " + (error.InnerException != null ? error.InnerException.ToString() : ""));

@@ -58,7 +58,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			}
 			catch (Exception e)
 			{
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION, new object[] { "GetGuiConfig", e.Message }));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "GetGuiConfig", e.Message }));
 				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetGuiConfig : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 
 				return null;
@@ -90,7 +90,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 						dataContext.SubmitChanges();
 					else 
 					{
-						result.AddErrorCode(new DBMethodResult(DBErrorCode.NO_RESULT));
+						result.AddErrorCode(new DBMethodResult(DBErrorCode.DBNotFound));
 						Logging.Write(KnownTracer.Database, TracingLevel.Warning, "UpdateGuiSettings", "Requested setting not found");
 					}
 
@@ -98,7 +98,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			}
 			catch (Exception e)
 			{
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION, new object[] { "UpdateGuiSettings", e.Message }));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "UpdateGuiSettings", e.Message }));
 				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "UpdateGuiSettings : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 			}
 		}
@@ -126,7 +126,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
 				if (naming.Count > 0)
 				{
-					result.AddErrorCode(new DBMethodResult(DBErrorCode.COMPONENT_ALREADY_EXIST, new object[] { comp.Comp_Name }));
+					result.AddErrorCode(new DBMethodResult(DBErrorCode.componentAlreadyExists, new object[] { comp.Comp_Name }));
 					Logging.Write(KnownTracer.Database, TracingLevel.Warning, "InsertBelrobexComponent", "Component already exist {0} {1}", comp.Comp_Name);
 					return -1;
 				}
@@ -144,7 +144,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 					return comp.Comp_Id;
 				}
 						
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.COMPONENT_TYPE_NOT_FOUND));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.componentTypeNotFound));
 				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "InsertBelrobexComponent", "Requested component type not found");
 				return -1;
 			}
@@ -173,14 +173,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 					return tbl[0];
 				}
 
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.COMPONENT_NOT_FOUND));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.componentNotFound));
 				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetBelrobexComponent", "Requested component not found");
 
 				return null;
 			}
 			catch (Exception e)
 			{
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION, new object[]{ "GetBelrobexComponent", e.Message }));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[]{ "GetBelrobexComponent", e.Message }));
 				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetBelrobexComponent : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 
 				return null;
@@ -210,7 +210,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			}
 			catch (Exception e)
 			{
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION, new object[]{ "DeleteComponent", e.Message }));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[]{ "DeleteComponent", e.Message }));
 				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "DeleteComponent : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 			}
 		}
@@ -236,7 +236,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 					return tbl[0];
 				}
 
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.COMPONENT_NOT_FOUND));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.componentNotFound));
 				return null;  
 			}
 			return null;
@@ -263,7 +263,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 				return;
 			}
 
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.COMPONENT_NOT_FOUND));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.componentNotFound));
 		}
 
 
@@ -305,7 +305,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 				return;
 			}
 
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.COMPONENT_NOT_FOUND));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.componentNotFound));
 		}
 
 
@@ -340,7 +340,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 				return tbl.FirstOrDefault();
 			}
 
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.COMPONENT_NOT_FOUND));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.componentNotFound));
 			return null;
 		}
 		
@@ -367,7 +367,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 					return tbl[0];
 				}
 
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.COMPONENT_NOT_FOUND));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.componentNotFound));
 				return null;
 			}
 			return null;
@@ -387,7 +387,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 				return tbl[0];
 			}
 
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.COMPONENT_NOT_FOUND));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.componentNotFound));
 			return null;
 		}
 
@@ -406,7 +406,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 				return tbl[0];
 			}
 
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.COMPONENT_NOT_FOUND));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.componentNotFound));
 			return null;
 		}
 
@@ -423,7 +423,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 				return tbl[0];
 			}
 
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.COMPONENT_NOT_FOUND));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.componentNotFound));
 			return null;
 		}
 
@@ -443,7 +443,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 					return tbl[0];
 				}
 
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.COMPONENT_NOT_FOUND));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.componentNotFound));
 				return null;
 			}
 			return null;
@@ -461,7 +461,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 				return tbl[0];
 			}
 
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.COMPONENT_NOT_FOUND));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.componentNotFound));
 			return null;
         }
 
@@ -575,7 +575,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			catch (Exception e)
 			{
 				sw.Stop();
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION, new object[]{ "InsertService", e.Message }));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[]{ "InsertService", e.Message }));
 				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "InsertService : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 
 				return -1;
@@ -603,7 +603,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 				}
 
 				sw.Stop();
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.SERVICE_NOT_FOUND));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.L2ServiceNotFound));
 				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetService", "Requested L2 service not found");
 
 				return null;
@@ -611,7 +611,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			catch (Exception e)
 			{
 				sw.Stop();
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION, new object[]{ "GetService", e.Message }));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[]{ "GetService", e.Message }));
 				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetService : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 
 				return null;
@@ -651,7 +651,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			catch (Exception e)
 			{
 				sw.Stop();
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION, new object[]{ "DeleteService", e.Message }));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[]{ "DeleteService", e.Message }));
 				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "DeleteService : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 			}
 			finally

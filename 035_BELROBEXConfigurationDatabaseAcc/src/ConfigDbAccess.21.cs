@@ -38,7 +38,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 sw.Stop();
                 // Only ex.Message goes into result. The inner exception text is written to the log
                 // alone, so the log holds the fuller cause.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.cSqlQueryError, "GetAllServices", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetAllServices", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllServices : {0}", (ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
                 return null;
             }
@@ -66,7 +66,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.cSqlQueryError, "GetLinkNetworkElementsServicesByService", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetLinkNetworkElementsServicesByService", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetLinkNetworkElementsServicesByService : {0}", (ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
                 return null;
             }
@@ -117,7 +117,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.cSqlQueryError, "InsertVlan", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "InsertVlan", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertVlan : {0}", (ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
                 return -1;
             }
@@ -153,7 +153,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     else
                     {
                         sw.Stop();
-                        result.AddErrorCode(new DBMethodResult(DBErrorCode.cNoResultsFound));
+                        result.AddErrorCode(new DBMethodResult(DBErrorCode.VlanNotFound));
                         Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetVlan : {0}", "Requested Vlan not found");
                         return null;
                     }
@@ -167,7 +167,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.cSqlQueryError, "GetVlan", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetVlan", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetVlan : {0}", (ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
                 return null;
             }
@@ -211,7 +211,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.cSqlQueryError, "DeleteVlan", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "DeleteVlan", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteVlan : {0}", (ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
             }
         }
@@ -245,7 +245,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
 
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.cSqlQueryError, "GetVlansByService", "no database context found"));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetVlansByService", "no database context found"));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetVlansByService");
                 return null;
             }
@@ -280,7 +280,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
 
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.cSqlQueryError, "GetVlansByNode", "no database context found"));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetVlansByNode", "no database context found"));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetVlansByNode");
                 return null;
             }
@@ -318,7 +318,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.cSqlQueryError, "GetAllVlans", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetAllVlans", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllVlans : {0}", (ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
                 return null;
             }

@@ -38,14 +38,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     else
                     {
                         sw.Stop();
-                        result.AddErrorCode(new DBMethodResult(DBErrorCode.NoObjectReturned));
+                        result.AddErrorCode(new DBMethodResult(DBErrorCode.DBNotFound));
                         Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetMeasurement", "Requested measurement not found");
                         return null;
                     }
                 }
                 else
                 {
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.QueryFailed, "GetMeasurement"));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.nonExistingTransactionContextId, "GetMeasurement"));
                     sw.Stop();
                     return null;
                 }
@@ -53,7 +53,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.StoredProceduresFailed, "GetMeasurement", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetMeasurement", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetMeasurement : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 return null;
             }
@@ -85,14 +85,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 else
                 {
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.QueryFailed, "InsertMeasurementResult"));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.nonExistingTransactionContextId, "InsertMeasurementResult"));
                     sw.Stop();
                     return -1;
                 }
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.StoredProceduresFailed, "InsertMeasurement", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "InsertMeasurement", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "InsertMeasurement : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 sw.Stop();
                 return -1;
@@ -128,14 +128,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 else
                 {
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.QueryFailed, "InsertMeasurementResult"));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.nonExistingTransactionContextId, "InsertMeasurementResult"));
                     sw.Stop();
                 }
             }
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.StoredProceduresFailed, "DeleteMeasurementResult", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "DeleteMeasurementResult", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "DeleteMeasurementResult : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
             }
         }
@@ -162,7 +162,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 else
                 {
                     sw.Stop();
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.QueryFailed, "GetAllMeasurementResultsForMeasurement"));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.nonExistingTransactionContextId, "GetAllMeasurementResultsForMeasurement"));
                     Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetAllMeasurementResultsForMeasurement", "Requested measurement not found");
                     return null;
                 }
@@ -170,7 +170,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.StoredProceduresFailed, "GetAllMeasurementResultsForMeasurement", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetAllMeasurementResultsForMeasurement", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetAllMeasurementResultsForMeasurement : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 return null;
             }
@@ -203,14 +203,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     else
                     {
                         sw.Stop();
-                        result.AddErrorCode(new DBMethodResult(DBErrorCode.NoObjectReturned));
+                        result.AddErrorCode(new DBMethodResult(DBErrorCode.DBNotFound));
                         Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetMeasurementResult", "Requested measurement result not found");
                         return null;
                     }
                 }
                 else
                 {
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.QueryFailed, "GetAllMeasurementResultsForMeasurement"));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.nonExistingTransactionContextId, "GetAllMeasurementResultsForMeasurement"));
                     sw.Stop();
                     return null;
                 }
@@ -218,7 +218,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.StoredProceduresFailed, "GetMeasurementResult", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetMeasurementResult", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetMeasurementResult : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 return null;
             }
@@ -257,19 +257,19 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     }
                     else
                     {
-                        result.AddErrorCode(new DBMethodResult(DBErrorCode.StoredProceduresFailed, "UpdateMeasurementResult"));
+                        result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "UpdateMeasurementResult"));
                         Logging.Write(KnownTracer.Database, TracingLevel.Warning, "UpdateMeasurementResult");
                     }
                 }
                 else
                 {
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.StoredProceduresFailed, "UpdateMeasurementResult"));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "UpdateMeasurementResult"));
                     Logging.Write(KnownTracer.Database, TracingLevel.Warning, "UpdateMeasurementResult");
                 }
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.StoredProceduresFailed, "UpdateMeasurementResult", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "UpdateMeasurementResult", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "UpdateMeasurementResult : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
             }
         }
@@ -299,7 +299,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 else
                 {
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.QueryFailed, "GetAllMeasurementResultsForMeasurement"));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.nonExistingTransactionContextId, "GetAllMeasurementResultsForMeasurement"));
                     sw.Stop();
                     return -1;
                 }
@@ -307,7 +307,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.StoredProceduresFailed, "InsertMeasurementLinkedElement", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "InsertMeasurementLinkedElement", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "InsertMeasurementLinkedElement : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 return -1;
             }
@@ -342,13 +342,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 else
                 {
                     sw.Stop();
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.QueryFailed, "GetAllMeasurementResultsForMeasurement"));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.nonExistingTransactionContextId, "GetAllMeasurementResultsForMeasurement"));
                 }
             }
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.StoredProceduresFailed, "DeleteMeasurementLinkedElement", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "DeleteMeasurementLinkedElement", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "DeleteMeasurementLinkedElement : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
             }
         }
@@ -380,14 +380,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     else
                     {
                         sw.Stop();
-                        result.AddErrorCode(new DBMethodResult(DBErrorCode.NoObjectReturned));
+                        result.AddErrorCode(new DBMethodResult(DBErrorCode.DBNotFound));
                         Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetMeasurementLinkedElement", "Requested measurement result not found");
                         return null;
                     }
                 }
                 else
                 {
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.QueryFailed, "GetAllMeasurementResultsForMeasurement"));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.nonExistingTransactionContextId, "GetAllMeasurementResultsForMeasurement"));
                     sw.Stop();
                     return null;
                 }
@@ -395,7 +395,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.StoredProceduresFailed, "GetMeasurementLinkedElement", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetMeasurementLinkedElement", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetMeasurementLinkedElement : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 return null;
             }
@@ -424,14 +424,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 else
                 {
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.QueryFailed, "GetMeasurementLinkedElement"));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.nonExistingTransactionContextId, "GetMeasurementLinkedElement"));
                     return null;
                 }
             }
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.StoredProceduresFailed, "GetMeasurementLinkedElement", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetMeasurementLinkedElement", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetMeasurementLinkedElement : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 return null;
             }
@@ -468,7 +468,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.StoredProceduresFailed, "InsertServiceType", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "InsertServiceType", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "InsertServiceType : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 sw.Stop();
                 return -1;
@@ -501,7 +501,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     else
                     {
                         sw.Stop();
-                        result.AddErrorCode(new DBMethodResult(DBErrorCode.NoObjectReturned));
+                        result.AddErrorCode(new DBMethodResult(DBErrorCode.DBNotFound));
                         Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetServiceType", "Requested Service not found");
                         return null;
                     }
@@ -515,7 +515,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.StoredProceduresFailed, "GetServiceType", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetServiceType", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetServiceType : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 return null;
             }
@@ -547,7 +547,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     else
                     {
                         sw.Stop();
-                        result.AddErrorCode(new DBMethodResult(DBErrorCode.NoObjectReturned));
+                        result.AddErrorCode(new DBMethodResult(DBErrorCode.DBNotFound));
                         Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetServiceTypeByName", "Requested Service not found");
                         return null;
                     }
@@ -561,7 +561,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.StoredProceduresFailed, "GetServiceTypeByName", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetServiceTypeByName", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetServiceTypeByName : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 return null;
             }
@@ -597,7 +597,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.StoredProceduresFailed, "DeleteServiceType", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "DeleteServiceType", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "DeleteServiceType : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
             }
         }
@@ -630,7 +630,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.StoredProceduresFailed, "GetAllServiceTypes", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetAllServiceTypes", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetAllServiceTypes : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 return new List<Belrobex_Service_Type>();
             }
@@ -661,7 +661,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         // On a duplicate name the view name is recorded with the error code, and
                         // the method returns before InsertOnSubmit, so the passed object is never
                         // attached to the context.
-                        result.AddErrorCode(new DBMethodResult(DBErrorCode.TransactioIncomplieted, guiView.View_Name));
+                        result.AddErrorCode(new DBMethodResult(DBErrorCode.viewAlreadyExists, guiView.View_Name));
                         Logging.Write(KnownTracer.Database, TracingLevel.Warning, "InsertGuiView", "View already exist {0} {1}", guiView.View_Name);
                         return -1;
                     }
@@ -680,7 +680,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.StoredProceduresFailed, "InsertGuiView", ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "InsertGuiView", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "InsertGuiView : {0}", (ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 return -1;
             }

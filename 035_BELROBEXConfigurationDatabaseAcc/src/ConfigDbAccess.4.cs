@@ -34,21 +34,21 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     }
                     else
                     {
-                        result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
+                        result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                             new object[] { "UpdateGuiViewBackGroundSettings" }));
                         Logging.Write(KnownTracer.Database, TracingLevel.Debug, "UpdateGuiViewBackGroundSettings");
                     }
                 }
                 else
                 {
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                         new object[] { "UpdateGuiViewBackGroundSettings" }));
                     Logging.Write(KnownTracer.Database, TracingLevel.Debug, "UpdateGuiViewBackGroundSettings");
                 }
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     new object[] { "UpdateGuiViewBackGroundSettings", ex.Message}));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "UpdateGuiViewBackGroundSettings : {0}", new []{ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")});
             }
@@ -83,7 +83,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     new object[] { "SetDefaultGuiView", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "SetDefaultGuiView : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
             }
@@ -109,7 +109,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     new object[] { "ResetDefaultGuiView", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "ResetDefaultGuiView : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
             }
@@ -132,7 +132,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     {
                         return guiViews[0];
                     }
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.REQUESTED_ELEMENT_NOT_FOUND,
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.GuiViewNotFound,
                         new object[] { "GetDefaultGuiView" }));
                     return null;
                 }
@@ -142,7 +142,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     new object[] { "GetDefaultGuiView: {0}", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetDefaultGuiView : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
                 return null;
@@ -174,7 +174,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     new object[] { "DeleteGuiView", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteGuiView : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
             }
@@ -205,7 +205,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     new object[] { "RenameGuiView", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "RenameGuiView : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
             }
@@ -230,7 +230,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         Logging.Write(KnownTracer.Database, TracingLevel.Debug, "DB: GetGuiViewById: time in method: {0} ms", new object[] { sw.ElapsedMilliseconds });
                         return guiViews[0];
                     }
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.ELEMENT_NOT_FOUND));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.GuiViewNotFound));
                     Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetGuiViewById", new []{"Requested Element not found"});
                     sw.Stop();
                     return null;
@@ -241,7 +241,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     new object[] { "GetGuiViewById", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetGuiViewById : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
                 return null;
@@ -266,7 +266,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         Logging.Write(KnownTracer.Database, TracingLevel.Debug, "DB: GetGuiViewByName: time in method: {0} ms", new object[] { sw.ElapsedMilliseconds });
                         return guiViews[0];
                     }
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.REQUESTED_ELEMENT_NOT_FOUND));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.GuiViewNotFound));
                     Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetGuiViewByName", new []{"Requested Element not found"});
                     sw.Stop();
                     return null;
@@ -277,7 +277,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     new object[] { "GetGuiViewByName", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetGuiViewByName : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
                 return null;
@@ -314,13 +314,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 else
                 {
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR, new object [] { "getGuiViewNodeByGuiViewId" }));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object [] { "getGuiViewNodeByGuiViewId" }));
                 }
 
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR, new object[] { "getGuiViewNodeByGuiViewId", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "getGuiViewNodeByGuiViewId", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "getGuiViewNodeByGuiViewId : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
             }
         }
@@ -352,13 +352,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 else
                 {
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR, new object[] { "GetGuiViewGroupsByGuiViewId" }));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "GetGuiViewGroupsByGuiViewId" }));
                 }
 
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR, new object[] { "GetGuiViewGroupsByGuiViewId", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "GetGuiViewGroupsByGuiViewId", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetGuiViewGroupsByGuiViewId : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
             }
         }
@@ -382,7 +382,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     new object[] { "GetAllGuiViews", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllGuiViews : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
                 return null;
@@ -408,16 +408,16 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         databaseContext.SubmitChanges();
                         return guiViewNode.ViewNode_Id;
                     }
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                         new object[] { "InsertGuiViewNode" }));
                     return -1;
                 }
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR, new object[] { "InsertGuiViewNode" }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "InsertGuiViewNode" }));
                 return -1;
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     new object[] { "InsertGuiViewNode", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertGuiViewNode : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
                 return -1;
@@ -437,16 +437,16 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         databaseContext.SubmitChanges();
                         return guiViewGroup.ViewGroup_Id;
                     }
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                         new object[] { "InsertGuiViewGroup" }));
                     return -1;
                 }
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR, new object[] { "InsertGuiViewGroup" }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "InsertGuiViewGroup" }));
                 return -1;
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     new object[] { "InsertGuiViewGroup", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertGuiViewGroup : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
                 return -1;
@@ -486,7 +486,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
 
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     new object[] { "DeleteGuiViewNodes", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteGuiViewNodes : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
             }
@@ -520,7 +520,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     new object[] { "DeleteGuiViewGroups", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteGuiViewGroups : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
             }
@@ -551,7 +551,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     new object[] { "DeleteGuiViewNodeByGuiViewId", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteGuiViewNodeByGuiViewId : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
             }
@@ -576,16 +576,16 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         databaseContext.SubmitChanges();
                         return guiViewLink.ViewLink_Id;
                     }
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                         new object[] { "InsertGuiViewLink" }));
                     return -1;
                 }
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR, new object[] { "InsertGuiViewLink" }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "InsertGuiViewLink" }));
                 return -1;
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     new object[] { "InsertGuiViewLink", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertGuiViewLink : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
                 return -1;
@@ -614,7 +614,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                sw.Stop();
 
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     new object[] { "DeleteGuiViewLink", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteGuiViewLink : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
             }
@@ -639,7 +639,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.SP_EXEC_RESULT_ERROR,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     new object[] { "InsertGuiViewLinkBend", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertGuiViewLinkBend : {0}", new[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
                 return -1;

@@ -41,7 +41,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 stopWatch.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.Internal, new object[] { "DeleteGuiViewLinkBend", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "DeleteGuiViewLinkBend", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteGuiViewLinkBend : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
             }
         }
@@ -78,14 +78,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 // Reached only when no context could be obtained; an empty dictionary is returned
                 // together with an internal error.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.Internal, new object[] { "GetGuiViewLinkBendsByGuiViewId" }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "GetGuiViewLinkBendsByGuiViewId" }));
                 return returnDictionary;
             }
             catch (Exception ex)
             {
                 // The error is recorded and logged under the name getGuiViewNodeByGuiViewId, not
                 // under this method's name.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.Internal, new object[] { "getGuiViewNodeByGuiViewId", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "getGuiViewNodeByGuiViewId", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "getGuiViewNodeByGuiViewId : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
                 return returnDictionary;
             }
@@ -121,7 +121,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 stopWatch.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.Internal, new object[] { "DeleteGuiViewLinksByGuiViewId", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "DeleteGuiViewLinksByGuiViewId", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteGuiViewLinksByGuiViewId : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
             }
         }
@@ -153,7 +153,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.Internal, new object[] { "InsertPseudoWire", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "InsertPseudoWire", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertPseudoWire : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
                 stopWatch.Stop();
                 return -1;
@@ -192,7 +192,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 stopWatch.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.Internal, new object[] { "GetPseudoWire", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "GetPseudoWire", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetPseudoWire : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
                 return null;
             }
@@ -232,7 +232,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 stopWatch.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.Internal, new object[] { "GetServiceIdForPseudowireByLinkId", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "GetServiceIdForPseudowireByLinkId", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetServiceIdForPseudowireByLinkId : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
                 return -1;
             }
@@ -260,7 +260,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 stopWatch.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.Internal, new object[] { "DeletePseudoWire", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "DeletePseudoWire", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeletePseudoWire : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
             }
             finally
@@ -300,7 +300,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 stopWatch.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.Internal, new object[] { "GetAllPseudoWires", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "GetAllPseudoWires", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllPseudoWires : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
                 return new List<Belrobex_Pseudowire>();
             }
@@ -344,20 +344,20 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         }
                         else
                         {
-                            result.AddErrorCode(new DBMethodResult(DBErrorCode.Internal, new object[] { "JoinPseudoWireAndServiceConnectionLink", "Requested pseudoWire not found" }));
+                            result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "JoinPseudoWireAndServiceConnectionLink", "Requested pseudoWire not found" }));
                             Logging.Write(KnownTracer.Database, TracingLevel.Error, "JoinPseudoWireAndServiceConnectionLink", new object[] { "Requested pseudoWire not found" });
                         }
                     }
                     else
                     {
-                        result.AddErrorCode(new DBMethodResult(DBErrorCode.Internal, new object[] { "JoinPseudoWireAndServiceConnectionLink", "Requested entry in belrobex_LT_Connections_Service not found" }));
+                        result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "JoinPseudoWireAndServiceConnectionLink", "Requested entry in belrobex_LT_Connections_Service not found" }));
                         Logging.Write(KnownTracer.Database, TracingLevel.Error, "JoinPseudoWireAndServiceConnectionLink", new object[] { "Requested entry in belrobex_LT_Connections_Service not found" });
                     }
                 }
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.Internal, new object[] { "JoinPseudoWireAndServiceConnectionLink", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "JoinPseudoWireAndServiceConnectionLink", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "JoinPseudoWireAndServiceConnectionLink : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
             }
         }
@@ -393,7 +393,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.Internal, new object[] { "InsertLSP", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "InsertLSP", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertLSP : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
                 stopWatch.Stop();
                 return -1;
@@ -436,7 +436,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.Internal, new object[] { "LinkLspConnection", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "LinkLspConnection", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "LinkLspConnection : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
                 stopWatch.Stop();
                 return -1;
@@ -471,7 +471,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.Internal, new object[] { "UnLinkLspConnectionByLspId", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "UnLinkLspConnectionByLspId", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "UnLinkLspConnectionByLspId : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
                 stopWatch.Stop();
             }
@@ -505,7 +505,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.Internal, new object[] { "UnLinkLspConnectionByConnectionId", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "UnLinkLspConnectionByConnectionId", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "UnLinkLspConnectionByConnectionId : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
                 stopWatch.Stop();
             }
@@ -542,7 +542,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.Internal, new object[] { "GetLinkedLspsForConnection", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "GetLinkedLspsForConnection", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetLinkedLspsForConnection : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
                 stopWatch.Stop();
                 return new List<Belrobex_Lsp>();
@@ -579,7 +579,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.Internal, new object[] { "GetLinkedConnectionsForLsp", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "GetLinkedConnectionsForLsp", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetLinkedConnectionsForLsp : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
                 stopWatch.Stop();
                 return new List<Belrobex_Connection>();
@@ -615,7 +615,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         stopWatch.Stop();
                         // An unknown LSP id is recorded with the LicenseNotFound error code, so
                         // callers that check for that code will also see it for missing LSPs.
-                        result.AddErrorCode(new DBMethodResult(DBErrorCode.LicenseNotFound));
+                        result.AddErrorCode(new DBMethodResult(DBErrorCode.DBNotFound));
                         Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetLsp", new object[] { "Requested license not found" });
                         return null;
                     }
@@ -628,7 +628,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 stopWatch.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.Internal, new object[] { "GetLsp", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "GetLsp", ex.Message }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetLsp : {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
                 return null;
             }

@@ -116,7 +116,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // Errors are recorded on result and logged rather than rethrown, so callers must
                 // check result.Success after the call.
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ErrorExecutingDatabaseMethod, "DeleteLsp",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "DeleteLsp",
                                                        exc.Message));
 
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteLsp : {0}",
@@ -150,7 +150,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
 
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ErrorExecutingDatabaseMethod, "GetAllLsps",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetAllLsps",
                                                        exc.Message));
 
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllLsps : {0}",
@@ -199,7 +199,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception exc)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ErrorExecutingDatabaseMethod, "InsertServiceDependantProperty",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "InsertServiceDependantProperty",
                                                        exc.Message));
 
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertServiceDependantProperty : {0}",
@@ -241,7 +241,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     sw.Stop();
                     // A missing row is reported as ObjectCouldNotBeFoundInDB and null is returned,
                     // so null alone does not tell the caller why.
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.ObjectCouldNotBeFoundInDB));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.DBNotFound));
                     Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetServiceDependantProperty",
                             "Requested L2 service not found");
                     return null;
@@ -255,7 +255,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception exc)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ErrorExecutingDatabaseMethod, "GetServiceDependantProperty",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetServiceDependantProperty",
                                                        exc.Message));
 
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetServiceDependantProperty : {0}",
@@ -297,7 +297,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception exc)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ErrorExecutingDatabaseMethod, "DeleteServiceDependantProperty",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "DeleteServiceDependantProperty",
                                                        exc.Message));
 
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteServiceDependantProperty : {0}",
@@ -337,7 +337,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception exc)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ErrorExecutingDatabaseMethod, "GetAllServiceDependantProperties",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetAllServiceDependantProperties",
                                                        exc.Message));
 
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllServiceDependantProperties : {0}",
@@ -380,7 +380,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception exc)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ErrorExecutingDatabaseMethod, "InsertConnectionTermination",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "InsertConnectionTermination",
                                                        exc.Message));
 
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertConnectionTermination : {0}",
@@ -418,7 +418,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     sw.Stop();
                     // A missing termination is reported as ObjectCouldNotBeFoundInDB and null is
                     // returned.
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.ObjectCouldNotBeFoundInDB));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.DBNotFound));
                     Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetExternalLanTermination",
                             "Requested L2 service not found");
                     return null;
@@ -430,7 +430,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception exc)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ErrorExecutingDatabaseMethod, "GetExternalLanTermination",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetExternalLanTermination",
                                                        exc.Message));
 
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetExternalLanTermination : {0}",
@@ -472,7 +472,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception exc)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ErrorExecutingDatabaseMethod, "DeleteConnectionTermination",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "DeleteConnectionTermination",
                                                        exc.Message));
 
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteConnectionTermination : {0}",
@@ -511,7 +511,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception exc)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ErrorExecutingDatabaseMethod, "GetAllExterlanLanTerminations",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetAllExterlanLanTerminations",
                                                        exc.Message));
 
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllExterlanLanTerminations : {0}",
@@ -573,7 +573,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception exc)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ErrorExecutingDatabaseMethod, "InsertBelrobexDaemon",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "InsertBelrobexDaemon",
                                                        exc.Message));
 
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertBelrobexDaemon : {0}",
@@ -615,7 +615,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     // This method uses ObjectCouldNotBeFound rather than
                     // ObjectCouldNotBeFoundInDB, so callers that test the code must check for this
                     // one.
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.ObjectCouldNotBeFound));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.DBNotFound));
                     Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetBelrobexDaemon",
                             "Requested componenttype not found");
                     return null;
@@ -627,7 +627,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception exc)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ErrorExecutingDatabaseMethod, "GetBelrobexDaemon",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetBelrobexDaemon",
                                                        exc.Message));
 
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetBelrobexDaemon : {0}",
@@ -669,7 +669,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception exc)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ErrorExecutingDatabaseMethod, "DeleteDaemon",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "DeleteDaemon",
                                                        exc.Message));
 
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteDaemon : {0}",
@@ -715,7 +715,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception exc)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ErrorExecutingDatabaseMethod, "ModifyDaemon",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ModifyDaemon",
                                                        exc.Message));
 
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "ModifyDaemon : {0}",
@@ -752,7 +752,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception exc)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ErrorExecutingDatabaseMethod, "GetAllDaemons",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetAllDaemons",
                                                        exc.Message));
 
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllDaemons : {0}",
@@ -792,7 +792,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception exc)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ErrorExecutingDatabaseMethod, "GetAllDaemonsOfMasterBootDaemon",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetAllDaemonsOfMasterBootDaemon",
                                                        exc.Message));
 
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllDaemonsOfMasterBootDaemon : {0}",
@@ -836,7 +836,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception exc)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ErrorExecutingDatabaseMethod, "LinkDaemonToMasterBootDaemon",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LinkDaemonToMasterBootDaemon",
                                                        exc.Message));
 
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "LinkDaemonToMasterBootDaemon : {0}",
@@ -884,7 +884,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception exc)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ErrorExecutingDatabaseMethod, "InsertBelrobexFeatureToggle",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "InsertBelrobexFeatureToggle",
                                                        exc.Message));
 
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertBelrobexFeatureToggle : {0}",

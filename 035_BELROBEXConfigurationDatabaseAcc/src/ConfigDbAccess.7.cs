@@ -41,7 +41,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     sw.Stop();
                     // An empty match is an error with its own code, which sets it apart from a
                     // context failure. In both cases the caller gets null.
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_DB_NO_BELROBEX_FEATURE_TOGGLES_FOUND));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.DBNotFound));
                     Logging.Write(KnownTracer.Database, TracingLevel.Error, MethodBase.GetCurrentMethod().Name, "Requested feature toggle not found");
                     return null;
                 }
@@ -51,7 +51,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_GENERAL, MethodBase.GetCurrentMethod().Name, ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, MethodBase.GetCurrentMethod().Name, ex.Message));
                 // The inner exception is logged in full because the outer message from the data
                 // layer often hides the cause.
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "{0} : {1}",
@@ -88,7 +88,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_GENERAL, MethodBase.GetCurrentMethod().Name, ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, MethodBase.GetCurrentMethod().Name, ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "{0} : {1}",
                     MethodBase.GetCurrentMethod().Name,
                     ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
@@ -116,7 +116,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_GENERAL, MethodBase.GetCurrentMethod().Name, ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, MethodBase.GetCurrentMethod().Name, ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "{0} : {1}",
                     MethodBase.GetCurrentMethod().Name,
                     ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
@@ -151,7 +151,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_GENERAL, MethodBase.GetCurrentMethod().Name, ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, MethodBase.GetCurrentMethod().Name, ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "{0} : {1}",
                     MethodBase.GetCurrentMethod().Name,
                     ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
@@ -186,7 +186,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_GENERAL, MethodBase.GetCurrentMethod().Name, ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, MethodBase.GetCurrentMethod().Name, ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "{0} : {1}",
                     MethodBase.GetCurrentMethod().Name,
                     ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
@@ -222,7 +222,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_GENERAL, MethodBase.GetCurrentMethod().Name, ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, MethodBase.GetCurrentMethod().Name, ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "{0} : {1}",
                     MethodBase.GetCurrentMethod().Name,
                     ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
@@ -266,14 +266,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 sw.Stop();
                 // Reaching this point means no link had that id. The caller gets null, and an
                 // error code is added to the result.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_DB_NO_LICENSES_FOUND));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBNotFound));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, MethodBase.GetCurrentMethod().Name, "Requested link not found");
                 return null;
             }
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_GENERAL, MethodBase.GetCurrentMethod().Name, ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, MethodBase.GetCurrentMethod().Name, ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "{0} : {1}",
                     MethodBase.GetCurrentMethod().Name,
                     ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
@@ -307,7 +307,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_GENERAL, MethodBase.GetCurrentMethod().Name, ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, MethodBase.GetCurrentMethod().Name, ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "{0} : {1}",
                     MethodBase.GetCurrentMethod().Name,
                     ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
@@ -348,7 +348,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_GENERAL, MethodBase.GetCurrentMethod().Name, ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, MethodBase.GetCurrentMethod().Name, ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "{0} : {1}",
                     MethodBase.GetCurrentMethod().Name,
                     ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
@@ -391,7 +391,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_GENERAL, MethodBase.GetCurrentMethod().Name, ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, MethodBase.GetCurrentMethod().Name, ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "{0} : {1}",
                     MethodBase.GetCurrentMethod().Name,
                     ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
@@ -423,7 +423,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_GENERAL, MethodBase.GetCurrentMethod().Name, ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, MethodBase.GetCurrentMethod().Name, ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "{0} : {1}",
                     MethodBase.GetCurrentMethod().Name,
                     ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
@@ -453,7 +453,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_GENERAL, MethodBase.GetCurrentMethod().Name, ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, MethodBase.GetCurrentMethod().Name, ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "{0} : {1}",
                     MethodBase.GetCurrentMethod().Name,
                     ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
@@ -533,7 +533,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     default:
                         // For an unknown handler type, the method returns an empty list with an
                         // error code added, not null.
-                        result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_UNKNOWN_PROPERTY_HANDLER, propHandlerType));
+                        result.AddErrorCode(new DBMethodResult(DBErrorCode.InvalidPropertyHandler, propHandlerType));
                         Logging.Write(KnownTracer.Database, TracingLevel.Error, "{0} : Unknown property handler {1}", MethodBase.GetCurrentMethod().Name, propHandlerType);
                         break;
                 }
@@ -544,7 +544,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_GENERAL, MethodBase.GetCurrentMethod().Name, ex.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, MethodBase.GetCurrentMethod().Name, ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "{0} : {1}",
                     MethodBase.GetCurrentMethod().Name,
                     ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));

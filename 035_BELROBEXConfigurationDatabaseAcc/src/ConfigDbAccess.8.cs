@@ -164,7 +164,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     // still returns the empty list, not null, so callers must check result as well
                     // as the return value.
                     default:
-                        result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_PROPERTY_HANDLER_FOR_PROPTYPE, propHandlerType));
+                        result.AddErrorCode(new DBMethodResult(DBErrorCode.InvalidPropertyHandler, propHandlerType));
                         Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetConfiguredDatabasePropertiesForPropertyType : Unknown property handler {0}", propHandlerType);
                         break;
                 }
@@ -182,7 +182,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 stopWatch.Stop();
                 // The method name is passed to the error code so the failing operation can be
                 // identified from result alone.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_ACCESS_FAILED, "GetConfiguredDatabasePropertiesForPropertyType", e.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetConfiguredDatabasePropertiesForPropertyType", e.Message));
                 // The inner exception is logged in full when present, since the outer message
                 // alone often hides the database cause.
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetConfiguredDatabasePropertiesForPropertyType : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));

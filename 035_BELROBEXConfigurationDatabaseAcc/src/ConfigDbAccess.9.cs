@@ -53,7 +53,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // Reached only when nothing matched; the caller gets null and a
                 // REQUEST_OBJECT_NOT_FOUND entry in result, while a thrown exception instead gives
                 // null with METHOD_EXECUTION_FAILURE.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.REQUEST_OBJECT_NOT_FOUND));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.nodeNotFound));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetNetworkElementByAddress", "Requested network Element not found");
                 sw.Stop();
                 return null;
@@ -61,7 +61,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.METHOD_EXECUTION_FAILURE, "GetNetworkElementByAddress", e.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetNetworkElementByAddress", e.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetNetworkElementByAddress : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
                 return null;
             }
@@ -100,7 +100,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.METHOD_EXECUTION_FAILURE, "GetNetworkElementDataByIds", e.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetNetworkElementDataByIds", e.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetNetworkElementDataByIds : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
                 // On failure the partly filled dictionary is returned instead of null, so callers
                 // must check result rather than the return value.
@@ -136,7 +136,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 sw.Stop();
 
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.METHOD_EXECUTION_FAILURE, "GetNetworkElementData", e.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetNetworkElementData", e.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetNetworkElementData : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
 
             }
@@ -167,7 +167,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.METHOD_EXECUTION_FAILURE, "DeleteNetworkElement", e.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "DeleteNetworkElement", e.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteNetworkElement : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
             }
             finally
@@ -206,7 +206,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     else
                     {
                         sw.Stop();
-                        result.AddErrorCode(new DBMethodResult(DBErrorCode.REQUEST_OBJECT_NOT_FOUND));
+                        result.AddErrorCode(new DBMethodResult(DBErrorCode.nodeNotFound));
                         Logging.Write(KnownTracer.Database, TracingLevel.Error, "UpdateNetworkElementNetworkElementType", "Requested network element not found");
                     }
                 }
@@ -248,7 +248,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         else
                         {
                             sw.Stop();
-                            result.AddErrorCode(new DBMethodResult(DBErrorCode.REQUEST_OBJECT_NOT_FOUND));
+                            result.AddErrorCode(new DBMethodResult(DBErrorCode.nodeNotFound));
                             Logging.Write(KnownTracer.Database, TracingLevel.Error, "UpdatenetworkElementNetworkElementLink", "Requested ids not found");
                         }
 
@@ -271,7 +271,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         else
                         {
                             sw.Stop();
-                            result.AddErrorCode(new DBMethodResult(DBErrorCode.REQUEST_OBJECT_NOT_FOUND));
+                            result.AddErrorCode(new DBMethodResult(DBErrorCode.nodeNotFound));
                             Logging.Write(KnownTracer.Database, TracingLevel.Error, "UpdatenetworkElementNetworkElementLink", "Requested ids not found");
                         }
                     }
@@ -315,7 +315,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         sw.Stop();
                         // This method reports OBJECT_NOT_FOUND, whereas the other update methods
                         // use REQUEST_OBJECT_NOT_FOUND.
-                        result.AddErrorCode(new DBMethodResult(DBErrorCode.OBJECT_NOT_FOUND));
+                        result.AddErrorCode(new DBMethodResult(DBErrorCode.nodeNotFound));
                         Logging.Write(KnownTracer.Database, TracingLevel.Error, "UpdateNetworkElement", "Requested network Element not found");
                     }
                 }
@@ -323,7 +323,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.METHOD_EXECUTION_FAILURE, "UpdateNetworkElement", e.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "UpdateNetworkElement", e.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "UpdateNetworkElement : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
 
             }
@@ -355,7 +355,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.METHOD_EXECUTION_FAILURE, "GetAllNetworkElements", e.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetAllNetworkElements", e.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllNetworkElements : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
                 return null;
             }
@@ -384,7 +384,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.METHOD_EXECUTION_FAILURE, "GetAllNetworkElementsOfAddressType", e.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetAllNetworkElementsOfAddressType", e.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllNetworkElementsOfAddressType : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
                 return null;
             }
@@ -408,7 +408,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.METHOD_EXECUTION_FAILURE, "GetAllNetworkElementStringPropertiesOfAddressType", e.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetAllNetworkElementStringPropertiesOfAddressType", e.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllNetworkElementStringPropertiesOfAddressType : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
                 return null;
             }
@@ -459,7 +459,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.METHOD_EXECUTION_FAILURE, "GetNetworkElementsByConnection", e.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetNetworkElementsByConnection", e.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetNetworkElementsByConnection : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
                 return null;
             }
@@ -515,7 +515,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 sw.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.METHOD_EXECUTION_FAILURE, "GetNetworkElementsByService", e.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetNetworkElementsByService", e.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetNetworkElementsByService : {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
                 return null;
             }

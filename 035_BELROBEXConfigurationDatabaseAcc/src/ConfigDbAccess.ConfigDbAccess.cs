@@ -46,7 +46,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 stopwatch.Stop();
 
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.GetContentError, new object[] { "GetAllComponents", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "GetAllComponents", ex.Message }));
 
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllComponents : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
 
@@ -101,7 +101,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             else
             {
                 stopwatch.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.InvalidConnectionString));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.invalidConnectionString));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "Invalid connection string");
             }
         }
@@ -136,7 +136,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     {
                         stopwatch.Stop();
 
-                        result.AddErrorCode(new DBMethodResult(DBErrorCode.Databaseinfo_notfound));
+                        result.AddErrorCode(new DBMethodResult(DBErrorCode.DBNotFound));
 
                         Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetDatabaseinfo", "Databaseinfo not found");
 
@@ -152,7 +152,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 stopwatch.Stop();
 
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.GetContentError, new object[] { "GetDatabaseinfo", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "GetDatabaseinfo", ex.Message }));
 
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetDatabaseinfo : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
 
@@ -182,7 +182,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     {
                         if (ret[0].DatabaseVersion == null)
                         {
-                            result.AddErrorCode(new DBMethodResult(DBErrorCode.GetContentError, new object[] { "GetDatabaseVersion" }));
+                            result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "GetDatabaseVersion" }));
                         }
                         else
                         {
@@ -191,7 +191,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     }
                     else
                     {
-                        result.AddErrorCode(new DBMethodResult(DBErrorCode.GetContentError, new object[] { "GetDatabaseVersion" }));
+                        result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "GetDatabaseVersion" }));
                     }
                 }
 
@@ -199,7 +199,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.GetContentError, new object[] { "GetDatabaseVersion", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "GetDatabaseVersion", ex.Message }));
 
                 return string.Empty;
             }
@@ -217,7 +217,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // existing database is never overwritten.
                 if (databaseContext.DatabaseExists())
                 {
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.DatabaseAlreadyExists));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.databaseAlreadyExists));
                     return;
                 }
 
@@ -329,7 +329,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 catch (Exception ex)
                 {
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.GetContentError, new object[] { "CreateConfigurationDatabase", ex.Message }));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "CreateConfigurationDatabase", ex.Message }));
 
                     Logging.Write(KnownTracer.Database, TracingLevel.Error, "CreateConfigurationDatabase : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 }
@@ -374,7 +374,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             else
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.TransactionContextNotFound));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.transactionContextNotFound));
 
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "Transaction context not found");
 
@@ -407,7 +407,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 stopwatch.Stop();
 
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.GetContentError, new object[] { "RefreshDatabaseContext", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "RefreshDatabaseContext", ex.Message }));
 
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "RefreshDatabaseContext : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
@@ -443,7 +443,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 stopwatch.Stop();
 
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.GetContentError, new object[] { "ClearDatabase", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "ClearDatabase", ex.Message }));
 
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "ClearDatabase : ctx: {0}, error {1}: ", connectionString, ex.Message);
             }
@@ -477,7 +477,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 stopwatch.Stop();
 
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.GetContentError, new object[] { "ClearDatabase", ex.Message }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "ClearDatabase", ex.Message }));
 
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "ClearDatabase : {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }

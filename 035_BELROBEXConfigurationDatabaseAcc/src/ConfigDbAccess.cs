@@ -370,7 +370,7 @@ using System.Linq;
             catch (Exception e)
             {
                 stopWatch.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBDATA_EXC_UNHANDLED, "InsertBelrobexComponentSetting", e.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "InsertBelrobexComponentSetting", e.Message));
                 // The inner exception is appended because provider errors often carry the useful
                 // detail there; an empty string is used when there is none.
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertBelrobexComponentSetting : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
@@ -419,14 +419,14 @@ using System.Linq;
                 stopWatch.Stop();
                 // A missing key is reported as SETTING_NOT_FOUND in result and null is returned,
                 // so callers that only test the return value for null still see the miss.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.SETTING_NOT_FOUND));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBNotFound));
                 Logging.Write(KnownTracer.Database, TracingLevel.Information, "GetBelrobexComponentSetting for key {0} not found", key);
                 return null;
             }
             catch (Exception e)
             {
                 stopWatch.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBDATA_EXC_UNHANDLED, "GetBelrobexComponentSetting", e.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetBelrobexComponentSetting", e.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetBelrobexComponentSetting : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
                 return null;
             }
@@ -475,7 +475,7 @@ using System.Linq;
             catch (Exception e)
             {
                 stopWatch.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBDATA_EXC_UNHANDLED, "DeleteComponentSetting", e.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "DeleteComponentSetting", e.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteComponentSetting : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
@@ -519,7 +519,7 @@ using System.Linq;
             catch (Exception e)
             {
                 stopWatch.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBDATA_EXC_UNHANDLED, "GetAllComponentSettings", e.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetAllComponentSettings", e.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetAllComponentSettings : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
                 return null;
             }
@@ -562,7 +562,7 @@ using System.Linq;
             catch (Exception e)
             {
                 stopWatch.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBDATA_EXC_UNHANDLED, "DeleteAllComponentSettings", e.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "DeleteAllComponentSettings", e.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "DeleteAllComponentSettings : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
@@ -675,7 +675,7 @@ using System.Linq;
             catch (Exception e)
             {
                 stopWatch.Stop();
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBDATA_EXC_UNHANDLED, "InsertAccessExtLan", e.Message));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "InsertAccessExtLan", e.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "InsertAccessExtLan : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
                 return -1;
             }

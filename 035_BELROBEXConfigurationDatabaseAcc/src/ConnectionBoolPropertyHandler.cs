@@ -52,7 +52,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 else
                 {
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.ValueNotFound, propDescr, dbId));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                     Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                         "GetConnectionProperty value not found {0} for node {1}", propDescr, dbId);
                     // false is returned for a missing value as well as a stored false; the error
@@ -63,7 +63,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.FatalErrorCode, "ConnectionBoolPropertyHandler::read",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ConnectionBoolPropertyHandler::read",
                     e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "ConnectionBoolPropertyHandler::read {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
@@ -74,7 +74,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override bool Read(int contextId, string propDescr, long dbId, string rowId, out bool valid, ref MethodResult result)
         {
             valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                 "Read with long dbId not implemented for this handler");
             return false;
@@ -122,7 +122,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.FatalErrorCode,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     "ConnectionPropertyHandler::write", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "ConnectionBoolPropertyHandler::write {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
@@ -131,7 +131,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
         public override void Write(int contextId, string propDescr, bool value, bool valid, long dbId, string rowId, ref MethodResult result) 
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                 "Write with long dbId not implemented for this handler");
         }
@@ -161,7 +161,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.FatalErrorCode,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     "ConnectionBoolPropertyHandler::delete", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "ConnectionBoolPropertyHandler::delete {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
@@ -171,14 +171,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result) 
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                 "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                 "SelectAllRows not implemented for this handler");
             return null;

@@ -52,7 +52,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 else
                 {
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.ValueNotFound, propDescr, dbId));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                     Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                         "GetConnectionProperty value not found {0} for L2 service {1}", propDescr, dbId);
                     // A null return is ambiguous with a stored null value; the error code in
@@ -62,7 +62,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.FatalErrorCode, "GetConnectionProperty::read",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetConnectionProperty::read",
                     e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "GetConnectionProperty::read: {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
@@ -74,7 +74,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override string Read(int contextId, string propDescr, long dbId, string rowId, out bool valid, ref MethodResult result)
         {
             valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                 "Read with long dbId not implemented for this handler");
             return null;
@@ -123,7 +123,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.FatalErrorCode,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     "ConnectionStringPropertyHandler::write", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "ConnectionStringPropertyHandler::write {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
@@ -132,7 +132,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
         public override void Write(int contextId, string propDescr, string value, bool valid, long dbId, string rowId, ref MethodResult result) 
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                 "Write with long dbId not implemented for this handler");
         }
@@ -164,7 +164,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.FatalErrorCode,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     "ConnectionPropertyHandler::delete", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "ConnectionPropertyHandler::delete {0}", e.Message + " " + ((e.InnerException != null) ? e.InnerException.ToString() : ""));
@@ -174,14 +174,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result) 
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                 "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                 "SelectAllRows not implemented for this handler");
             return null;

@@ -68,7 +68,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     return (int)objList[0].Prop_Int_Value;
                 }
 
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.TableValueNotFound, propDescr, dbId));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "GetConnectionProperty value not found {0} for node {1}", propDescr, dbId);
             }
@@ -76,7 +76,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 // The exception is not rethrown. Its message and any inner exception text are
                 // recorded in result and logged, and the method then returns -1.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ReadError, "ConnectionIntPropertyHandler::read",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ConnectionIntPropertyHandler::read",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "ConnectionIntPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
@@ -104,7 +104,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // Connections are keyed by int in this handler. The long-keyed overloads only report
             // NotImplemented, and this one marks the value as invalid.
             valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error,
                 "Read with long dbId not implemented for this handler");
             return -1;
@@ -167,7 +167,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 // Failures are reported through result and the log only, so a caller that ignores
                 // result will not notice that the value was not stored.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ReadError, "ConnectionIntPropertyHandler::write",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ConnectionIntPropertyHandler::write",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "ConnectionIntPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
@@ -187,7 +187,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, int value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             // Nothing is written for a long dbId. The call only adds NotImplemented to result.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
@@ -220,7 +220,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ReadError, "ConnectionIntegerPropertyHandler::delete",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ConnectionIntegerPropertyHandler::delete",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "ConnectionIntegerPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
@@ -237,14 +237,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             // Nothing is deleted for a long dbId. The call only adds NotImplemented to result.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             // Row listing is not offered for connection settings. Callers get null, so they must
             // check for it before use.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
@@ -308,13 +308,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     return (UInt32)objList[0].Prop_Int_Value;
                 }
 
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.TableValueNotFound, propDescr, dbId));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "GetConnectionProperty value not found {0} for node {1}", propDescr, dbId);
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ReadError, "ConnectionIntPropertyHandler::read",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ConnectionIntPropertyHandler::read",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "ConnectionIntPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
@@ -341,7 +341,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // Only int connection ids are handled. The long overload returns 0 with valid set to
             // false.
             valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error,
                 "Read with long dbId not implemented for this handler");
             return 0;
@@ -395,7 +395,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ReadError, "ConnectionIntPropertyHandler::write",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ConnectionIntPropertyHandler::write",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "ConnectionIntPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
@@ -413,7 +413,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <param name="result">The method result.</param>
         public override void Write(int contextId, string propDescr, UInt32 value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
@@ -443,7 +443,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ReadError, "ConnectionIntegerPropertyHandler::delete",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ConnectionIntegerPropertyHandler::delete",
                     ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "ConnectionIntegerPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
@@ -459,14 +459,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <param name="result">The method result.</param>
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             // No row listing for this handler. Callers get null together with NotImplemented in
             // result.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }

@@ -53,14 +53,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 				}
 				else
 				{
-					result.AddErrorCode(new DBMethodResult(DBErrorCode.PROPERTY_VALUE_NOT_FOUND, propDescr, dbId));
+					result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
 					Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetLTLinksLpsProperty value not found {0} for node {1}", propDescr, dbId);
 					return -1;
 				}
 			}
 			catch (Exception ex)
 			{
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.DATABASE_ERROR_DESCRIPTION, "LTLinksLspsIntPropertyHandler::read", ex.Message + " " + (null != ex.InnerException ? ex.InnerException.ToString() : "")));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LTLinksLspsIntPropertyHandler::read", ex.Message + " " + (null != ex.InnerException ? ex.InnerException.ToString() : "")));
 				Logging.Write(KnownTracer.Database, TracingLevel.Error, "LTLinksLspsIntPropertyHandler::read {0}", ex.Message + " " + (null != ex.InnerException ? ex.InnerException.ToString() : ""));
 				return -1;
 			}
@@ -72,7 +72,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		public override long Read(int contextId, string propDescr, long dbId, string rowId, out bool valid, ref MethodResult result)
 		{
 			valid = false;
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.NON_IMPLEMENTED_METHOD));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
 			Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
 			return -1;
 		}
@@ -115,7 +115,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			}
 			catch (Exception ex)
 			{
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.DATABASE_ERROR_DESCRIPTION, "LTLinksLspsIntPropertyHandler::write", ex.Message + " " + (null != ex.InnerException ? ex.InnerException.ToString() : "")));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LTLinksLspsIntPropertyHandler::write", ex.Message + " " + (null != ex.InnerException ? ex.InnerException.ToString() : "")));
 				Logging.Write(KnownTracer.Database, TracingLevel.Error, "LTLinksLspsIntPropertyHandler::write {0}", ex.Message + " " + (null != ex.InnerException ? ex.InnerException.ToString() : ""));
 			}
 
@@ -126,7 +126,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		/// </summary>
 		public override void Write(int contextId, string propDescr, long value, bool valid, long dbId, string rowId, ref MethodResult result)
 		{
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.NON_IMPLEMENTED_METHOD));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
 			Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
 			return;
 		}
@@ -156,7 +156,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			}
 			catch (Exception ex)
 			{
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.DATABASE_ERROR_DESCRIPTION, "LTLinksLspsIntPropertyHandler::delete", ex.Message + " " + (null != ex.InnerException ? ex.InnerException.ToString() : "")));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LTLinksLspsIntPropertyHandler::delete", ex.Message + " " + (null != ex.InnerException ? ex.InnerException.ToString() : "")));
 				Logging.Write(KnownTracer.Database, TracingLevel.Error, "LTLinksLspsIntPropertyHandler::delete {0}", ex.Message + " " + (null != ex.InnerException ? ex.InnerException.ToString() : ""));
 			}
 		}
@@ -165,7 +165,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		/// </summary>
 		public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
 		{
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.NON_IMPLEMENTED_METHOD));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
 			Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
 			return;
 		}
@@ -175,7 +175,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		/// </summary>
 		public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
 		{
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.NON_IMPLEMENTED_METHOD));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
 			Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
 			return null;
 		}
@@ -231,14 +231,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 				}
 				else
 				{
-					result.AddErrorCode(new DBMethodResult(DBErrorCode.PROPERTY_VALUE_NOT_FOUND, propDescr, dbId));
+					result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
 					Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetLTLinksLpsProperty value not found {0} for node {1}", propDescr, dbId);
 					return 0;
 				}
 			}
 			catch (Exception ex)
 			{
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.DATABASE_ERROR_DESCRIPTION, "LTLinksLspsIntPropertyHandler::read", ex.Message + " " + (null != ex.InnerException ? ex.InnerException.ToString() : "")));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LTLinksLspsIntPropertyHandler::read", ex.Message + " " + (null != ex.InnerException ? ex.InnerException.ToString() : "")));
 				Logging.Write(KnownTracer.Database, TracingLevel.Error, "LTLinksLspsIntPropertyHandler::read {0}", ex.Message + " " + (null != ex.InnerException ? ex.InnerException.ToString() : ""));
 				return 0;
 			}
@@ -250,7 +250,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		public override ulong Read(int contextId, string propDescr, long dbId, string rowId, out bool valid, ref MethodResult result)
 		{
 			valid = false;
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.NON_IMPLEMENTED_METHOD));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
 			Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
 			return 0;
 		}
@@ -288,14 +288,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			}
 			catch (Exception ex)
 			{
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.DATABASE_ERROR_DESCRIPTION, "LTLinksLspsIntPropertyHandler::write", ex.Message + " " + (null != ex.InnerException ? ex.InnerException.ToString() : "")));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LTLinksLspsIntPropertyHandler::write", ex.Message + " " + (null != ex.InnerException ? ex.InnerException.ToString() : "")));
 				Logging.Write(KnownTracer.Database, TracingLevel.Error, "LTLinksLspsIntPropertyHandler::write {0}", ex.Message + " " + (null != ex.InnerException ? ex.InnerException.ToString() : ""));
 			}
 
 		}
 		public override void Write(int contextId, string propDescr, ulong value, bool valid, long dbId, string rowId, ref MethodResult result)
 		{
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.NON_IMPLEMENTED_METHOD));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
 			Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
 			return;
 		}
@@ -318,19 +318,19 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			}
 			catch (Exception ex)
 			{
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.DATABASE_ERROR_DESCRIPTION, "LTLinksLspsIntPropertyHandler::delete", ex.Message + " " + (null != ex.InnerException ? ex.InnerException.ToString() : "")));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LTLinksLspsIntPropertyHandler::delete", ex.Message + " " + (null != ex.InnerException ? ex.InnerException.ToString() : "")));
 				Logging.Write(KnownTracer.Database, TracingLevel.Error, "LTLinksLspsIntPropertyHandler::delete {0}", ex.Message + " " + (null != ex.InnerException ? ex.InnerException.ToString() : ""));
 			}
 		}
 		public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
 		{
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.NON_IMPLEMENTED_METHOD));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
 			Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
 			return;
 		}
 		public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
 		{
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.NON_IMPLEMENTED_METHOD));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
 			Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
 			return null;
 		}

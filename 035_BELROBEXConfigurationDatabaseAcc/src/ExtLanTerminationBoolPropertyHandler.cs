@@ -45,7 +45,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     return properties[0].Prop_Bool_Value;
                 }
 
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ROW_NOT_FOUND, propDescr, dbId));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "GetExtLanTerminationProperty value not found {0} for node {1}", propDescr, dbId);
                 // A false return here means "not found or ambiguous", not a stored value.
@@ -53,7 +53,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTION,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     "ExtLanTYerminationBoolPropertyHandler::read",
                     e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "ExtLanTYerminationBoolPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
@@ -67,7 +67,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override bool Read(int contextId, string propDescr, long dbId, string rowId, out bool valid, ref MethodResult result)
         {
             valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.ROWID_NOT_APPLICABLE));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error,
               "Read with long dbId not implemented for this handler");
             return false;
@@ -106,7 +106,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTION,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     "ExtLanTYerminationBoolPropertyHandler::write",
                     e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "ExtLanTYerminationBoolPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
@@ -115,7 +115,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
         public override void Write(int contextId, string propDescr, bool value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.ROWID_NOT_APPLICABLE));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error,
               "Write with long dbId not implemented for this handler");
         }
@@ -140,7 +140,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTION,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     "ExtLanTYerminationBoolPropertyHandler::delete",
                     e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "ExtLanTYerminationBoolPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
@@ -149,13 +149,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.ROWID_NOT_APPLICABLE));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error,
               "Delete with long dbId not implemented for this handler");
         }
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.ROWID_NOT_APPLICABLE));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error,
               "SelectAllRows not implemented for this handler");
             return null;

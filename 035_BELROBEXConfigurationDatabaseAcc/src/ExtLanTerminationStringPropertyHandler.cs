@@ -50,14 +50,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     return properties[0].Prop_String_Value;
                 }
 
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ROW_NOT_FOUND, propDescr, dbId));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "GetExtLanTerminationProperty value not found {0} for L2 service {1}", propDescr, dbId);
                 return null;
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTION, "GetExtLanTerminationProperty::read",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetExtLanTerminationProperty::read",
                     e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetExtLanTerminationProperty::read: {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
                 return null;
@@ -71,7 +71,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override string Read(int contextId, string propDescr, long dbId, string rowId, out bool valid, ref MethodResult result)
         {
             valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.ROWID_NOT_APPLICABLE));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error,
               "Read with long dbId not implemented for this handler");
             return null;
@@ -110,7 +110,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTION,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     "ExtLanTerminationStringPropertyHandler::write",
                     e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "ExtLanTerminationStringPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
@@ -119,7 +119,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
         public override void Write(int contextId, string propDescr, string value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.ROWID_NOT_APPLICABLE));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error,
               "Write with long dbId not implemented for this handler");
         }
@@ -146,7 +146,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_EXCEPTION,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     "ExtLanTerminationPropertyHandler::delete",
                     e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "ExtLanTerminationPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
@@ -155,13 +155,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.ROWID_NOT_APPLICABLE));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error,
               "Delete with long dbId not implemented for this handler");
         }
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.ROWID_NOT_APPLICABLE));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error,
               "SelectAllRows not implemented for this handler");
             return null;

@@ -41,7 +41,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 if (results.Count == 1)
                     return (uint)results[0].Prop_Int_Value;
 
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ALERT_PROPERTY_NOT_FOUND_IDX_WITH_INT, new object[] { propDescr, dbId }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, new object[] { propDescr, dbId }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetExtLanTerminationProperty value not found {0} for node {1}", propDescr, dbId);
                 // 0 is returned on failure, which is also a legal stored value; check result to
                 // tell them apart.
@@ -51,7 +51,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 // The error text names the signed handler, so logs from both classes read the
                 // same.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DATABASE_ERROR_GENERIC, new[] { "ExtLanTerminationIntPropertyHandler::read", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()) }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new[] { "ExtLanTerminationIntPropertyHandler::read", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()) }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "ExtLanTerminationIntPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
                 return 0;
             }
@@ -60,7 +60,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override UInt32 Read(int contextId, String propDescr, Int64 dbId, string rowId, out Boolean valid, ref MethodResult result)
         {
             valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
             return 0;
         }
@@ -97,13 +97,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DATABASE_ERROR_GENERIC, new[] { "ExtLanTerminationIntPropertyHandler::write", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()) }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new[] { "ExtLanTerminationIntPropertyHandler::write", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()) }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "ExtLanTerminationIntPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
             }
         }
         public override void Write(int contextId, String propDescr, UInt32 value, Boolean valid, Int64 dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
         /// <summary>
@@ -130,18 +130,18 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DATABASE_ERROR_GENERIC, new[] { "ExtLanTerminationIntPropertyHandler::delete", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()) }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new[] { "ExtLanTerminationIntPropertyHandler::delete", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()) }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "ExtLanTerminationIntPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
             }
         }
         public override void Delete(int contextId, String propDescr, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }

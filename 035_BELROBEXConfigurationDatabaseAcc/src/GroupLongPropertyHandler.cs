@@ -67,7 +67,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                 // The error carries the description and group id so the failing lookup can be
                 // identified from the caller's result.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.UnableToRetrieveNodeProperty, propDescr, dbId));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetGroupProperty value not found {0} for node {1}", propDescr, dbId);
                 // -1 marks failure here but can also be a stored value, so the returned number
                 // alone does not show whether the read succeeded.
@@ -77,7 +77,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 // The inner exception is appended in full, because provider errors often carry the
                 // useful database message only there.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.GeneralDbErrorWithMessage, "GroupIntPropertyHandler::read", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GroupIntPropertyHandler::read", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GroupIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
                 // Exceptions are never rethrown; the caller learns of them only through result and
                 // the log.
@@ -100,7 +100,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // This overload never touches the database; it only reports Unsupported and returns -1
             // with valid set to false.
             valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.Unsupported));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
             return -1;
         }
@@ -152,7 +152,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 // Failures from the insert or from SubmitChanges end here, so a partial write is
                 // reported only through result.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.GeneralDbErrorWithMessage, "GroupIntPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GroupIntPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GroupIntPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 
             }
@@ -165,7 +165,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // No database work is done for a long group id; the call only records Unsupported and
             // logs.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.Unsupported));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
@@ -202,7 +202,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
 
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.GeneralDbErrorWithMessage, "GroupIntPropertyHandler::delete", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GroupIntPropertyHandler::delete", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GroupIntPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
 
@@ -214,7 +214,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             // Unsupported for a long group id; nothing is deleted.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.Unsupported));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
 
@@ -230,7 +230,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Row listing is not available for this property type; callers get null, not an empty
             // list.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.Unsupported));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }

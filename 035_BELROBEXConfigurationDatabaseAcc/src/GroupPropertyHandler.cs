@@ -48,7 +48,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 if (belrobex_Group_String_Properties.Count == 1)
                     return belrobex_Group_String_Properties[0].Prop_String_Value;
 
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.NoDataFound, propDescr, dbId));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetGroupProperty value not found {0} for L2 service {1}", propDescr, dbId);
                 return null;
             }
@@ -57,7 +57,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // Any exception, including one from getting the context or the cache, is recorded
                 // as ChangedinDb together with the message and inner exception text, and the
                 // method returns null instead of throwing.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ChangedinDb,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     "GetGroupProperty::read", ex.Message + " " + ((ex.InnerException != null)
                         ? ex.InnerException.ToString()
                         : "")));
@@ -73,7 +73,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // valid is set to false here, unlike the int overload, so callers can tell this path
             // did no lookup.
             valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with long dbId not implemented for this handler");
             return null;
         }
@@ -111,7 +111,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 // The exception is recorded and logged instead of rethrown, so callers learn of a
                 // failed write only through result.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ChangedinDb,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     "GroupStringPropertyHandler::write", ex.Message + " " + ((ex.InnerException != null)
                         ? ex.InnerException.ToString()
                         : "")));
@@ -123,7 +123,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
         public override void Write(int contextId, string propDescr, string value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with long dbId not implemented for this handler");
         }
 
@@ -146,7 +146,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 // The exception is recorded and logged instead of rethrown, so callers learn of a
                 // failed delete only through result.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ChangedinDb,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     "GroupPropertyHandler::delete", ex.Message + " " + ((ex.InnerException != null)
                         ? ex.InnerException.ToString()
                         : "")));
@@ -158,13 +158,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
@@ -223,7 +223,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 if (belrobex_Group_Bool_Properties.Count == 1)
                     return belrobex_Group_Bool_Properties[0].Prop_Bool_Value;
 
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.NoDataFound, propDescr, dbId));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetGroupProperty value not found {0} for node {1}", propDescr, dbId);
                 // Returns false for a missing setting, the same value as a stored false; callers
                 // must inspect result to tell them apart.
@@ -231,7 +231,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ChangedinDb,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     "ExtLanTYerminationBoolPropertyHandler::read", ex.Message + " " + ((ex.InnerException != null)
                         ? ex.InnerException.ToString()
                         : "")));
@@ -246,7 +246,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override bool Read(int contextId, string propDescr, long dbId, string rowId, out bool valid, ref MethodResult result)
         {
             valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with long dbId not implemented for this handler");
             return false;
         }
@@ -285,7 +285,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ChangedinDb,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     "GroupBoolPropertyHandler::write", ex.Message + " " + ((ex.InnerException != null)
                         ? ex.InnerException.ToString()
                         : "")));
@@ -297,7 +297,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
         public override void Write(int contextId, string propDescr, bool value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with long dbId not implemented for this handler");
         }
 
@@ -318,7 +318,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ChangedinDb,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     "GroupBoolPropertyHandler::delete", ex.Message + " " + ((ex.InnerException != null)
                         ? ex.InnerException.ToString()
                         : "")));
@@ -330,13 +330,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }

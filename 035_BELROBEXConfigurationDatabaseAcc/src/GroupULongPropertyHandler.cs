@@ -65,7 +65,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
 
                 // Same not-found error as the signed handler, carrying description and group id.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.UnableToRetrieveNodeProperty, propDescr, dbId));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetGroupProperty value not found {0} for node {1}", propDescr, dbId);
                 // 0 marks failure but is also a valid stored value, so check result to tell them
                 // apart.
@@ -74,7 +74,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 // The inner exception text is appended for the database provider's detail.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.GeneralDbErrorWithMessage, "GroupIntPropertyHandler::read", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GroupIntPropertyHandler::read", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GroupIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
                 // Exceptions are swallowed; the caller sees 0 plus the recorded error.
                 return 0;
@@ -96,7 +96,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // Long group ids are rejected without a database call; the returned 0 comes with valid
             // set to false.
             valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.Unsupported));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
             return 0;
         }
@@ -148,7 +148,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 // Overflow and database failures both arrive here and are reported under the same
                 // general error code.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.GeneralDbErrorWithMessage, "GroupIntPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GroupIntPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GroupIntPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 
             }
@@ -160,7 +160,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, ulong value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             // Long group ids are unsupported; the call only records the error and logs.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.Unsupported));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
@@ -196,7 +196,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
 
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.GeneralDbErrorWithMessage, "GroupIntPropertyHandler::delete", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GroupIntPropertyHandler::delete", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GroupIntPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
 
@@ -208,7 +208,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             // Nothing is deleted for a long group id; only Unsupported is recorded.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.Unsupported));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
 
@@ -223,7 +223,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             // Listing rows is not offered by this handler; callers receive null.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.Unsupported));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }

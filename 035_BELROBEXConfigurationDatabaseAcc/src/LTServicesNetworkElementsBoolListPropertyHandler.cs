@@ -59,7 +59,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
       }
       catch (Exception ex)
       {
-        result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_READ, "LTServicesNetworkElementsBoolListPropertyHandler::read bool ",
+        result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LTServicesNetworkElementsBoolListPropertyHandler::read bool ",
           ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
         Logging.Write(KnownTracer.Database, TracingLevel.Warning,
           "LTServicesNetworkElementsBoolListPropertyHandler::read bool {0}",
@@ -76,7 +76,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
       ref MethodResult result)
     {
       valid = false;
-      result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_NOT_IMPLEMENTED));
+      result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
       Logging.Write(KnownTracer.Database, TracingLevel.Warning,
         "Read with long dbId not implemented for this handler");
       return null;
@@ -126,7 +126,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
       }
       catch (Exception ex)
       {
-        result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_READ, "LTServicesNetworkElementsBoolListPropertyHandler::write bool",
+        result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LTServicesNetworkElementsBoolListPropertyHandler::write bool",
           ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
         Logging.Write(KnownTracer.Database, TracingLevel.Warning,
           "LTServicesNetworkElementsBoolListPropertyHandler::write bool {0}",
@@ -137,7 +137,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
     public override void Write(int contextId, string propDescr, List<bool> value, bool valid, long dbId,
       string rowId, ref MethodResult result)
     {
-      result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_NOT_IMPLEMENTED));
+      result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
       Logging.Write(KnownTracer.Database, TracingLevel.Warning,
         "Write with long dbId not implemented for this handler");
     }
@@ -162,7 +162,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
       }
       catch (Exception ex)
       {
-        result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_READ, "LTServicesNetworkElementsBoolListPropertyHandler::delete bool",
+        result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LTServicesNetworkElementsBoolListPropertyHandler::delete bool",
           ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
         Logging.Write(KnownTracer.Database, TracingLevel.Warning,
           "LTServicesNetworkElementsBoolListPropertyHandler::delete bool {0}",
@@ -172,14 +172,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
     public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
     {
-      result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_NOT_IMPLEMENTED));
+      result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
       Logging.Write(KnownTracer.Database, TracingLevel.Warning,
         "Delete with long dbId not implemented for this handler");
     }
 
     public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
     {
-      result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_NOT_IMPLEMENTED));
+      result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
       Logging.Write(KnownTracer.Database, TracingLevel.Warning,
         "SelectAllRows not implemented for this handler");
       return null;

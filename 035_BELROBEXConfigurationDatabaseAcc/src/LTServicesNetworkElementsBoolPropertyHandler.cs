@@ -45,7 +45,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     if (returnList.Count == 1)
                         return returnList[0].Prop_Bool_Value;
 
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.CODE_NOT_FOUND_ERROR, propDescr, dbId));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                     Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetLTServicesNetworkElementsProperty bool value not found {0} for LT Services NetworkElements {1}", propDescr, dbId);
                     // false is also the return for a missing value, so a caller cannot tell a
                     // stored false from a missing one without checking result.
@@ -53,7 +53,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 catch (Exception ex)
                 {
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.CODE_DATABASE_ERROR, "LTServicesNetworkElementsPropertyBoolPropertyHandler::read bool ", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LTServicesNetworkElementsPropertyBoolPropertyHandler::read bool ", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
                     Logging.Write(KnownTracer.Database, TracingLevel.Warning, "LTServicesNetworkElementsPropertyBoolPropertyHandler::read bool {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
                     return false;
                 }
@@ -63,7 +63,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override bool Read(int contextId, string propDescr, long dbId, string rowId, out bool valid, ref BELROBEX.Common.MethodResult result)
         {
             valid = false;
-            result.AddErrorCode(new BELROBEX.Common.DBMethodResult((BELROBEX.Common.DBErrorCode.CODE_NOT_IMPLEMENTED)));
+            result.AddErrorCode(new BELROBEX.Common.DBMethodResult((BELROBEX.Common.DBErrorCode.PropertyHandlerNotImplemented)));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with long dbId not implemented for this handler");
             return false;
         }
@@ -103,7 +103,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 catch (Exception ex)
                 {
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.CODE_DATABASE_ERROR, "LTServicesNetworkElementsPropertyBoolPropertyHandler::write bool", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LTServicesNetworkElementsPropertyBoolPropertyHandler::write bool", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
                     Logging.Write(KnownTracer.Database, TracingLevel.Warning, "LTServicesNetworkElementsPropertyBoolPropertyHandler::write bool {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
                 }
             
@@ -112,7 +112,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, bool value, bool valid, long dbId, string rowId, ref BELROBEX.Common.MethodResult result)
         {
                         
-                result.AddErrorCode(new BELROBEX.Common.DBMethodResult((BELROBEX.Common.DBErrorCode.CODE_NOT_IMPLEMENTED)));
+                result.AddErrorCode(new BELROBEX.Common.DBMethodResult((BELROBEX.Common.DBErrorCode.PropertyHandlerNotImplemented)));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with long dbId not implemented for this handler");
             
         }
@@ -134,21 +134,21 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 catch (Exception ex)
                 {
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.CODE_DATABASE_ERROR, "LTServicesNetworkElementsPropertyBoolPropertyHandler::delete bool", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LTServicesNetworkElementsPropertyBoolPropertyHandler::delete bool", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
                     Logging.Write(KnownTracer.Database, TracingLevel.Warning, "LTServicesNetworkElementsPropertyBoolPropertyHandler::delete bool {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
                 }
             
         }
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref BELROBEX.Common.MethodResult result)
         {
-            result.AddErrorCode(new BELROBEX.Common.DBMethodResult((BELROBEX.Common.DBErrorCode.CODE_NOT_IMPLEMENTED)));
+            result.AddErrorCode(new BELROBEX.Common.DBMethodResult((BELROBEX.Common.DBErrorCode.PropertyHandlerNotImplemented)));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
         }
         
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref BELROBEX.Common.MethodResult result)
         {
-            result.AddErrorCode(new BELROBEX.Common.DBMethodResult((BELROBEX.Common.DBErrorCode.CODE_NOT_IMPLEMENTED)));
+            result.AddErrorCode(new BELROBEX.Common.DBMethodResult((BELROBEX.Common.DBErrorCode.PropertyHandlerNotImplemented)));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
                                  

@@ -89,7 +89,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 // The failure is recorded in result as well as in the log, so callers must check
                 // result; valid is still true here.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.SQL_EXCEPTION, "LTServicesNetworkElementsIntListPropertyHandler::read integer", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LTServicesNetworkElementsIntListPropertyHandler::read integer", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "LTServicesNetworkElementsIntListPropertyHandler::read integer {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return new List<int>();
             }
@@ -109,7 +109,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // Long ids are not supported by this handler: valid is false and null is returned,
             // unlike the empty list from the int overload.
             valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
             return null;
         }
@@ -164,7 +164,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.SQL_EXCEPTION, "LTServicesNetworkElementsIntListPropertyHandler::write integer", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LTServicesNetworkElementsIntListPropertyHandler::write integer", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "LTServicesNetworkElementsIntListPropertyHandler::write integer {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
@@ -180,7 +180,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <param name="result"></param>
         public override void Write(int contextId, string propDescr, List<int> value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
         /// <summary>
@@ -208,7 +208,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.SQL_EXCEPTION, "LTServicesNetworkElementsIntListPropertyHandler::delete integer", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LTServicesNetworkElementsIntListPropertyHandler::delete integer", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "LTServicesNetworkElementsIntListPropertyHandler::delete integer {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
@@ -222,7 +222,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <param name="result"></param>
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
         /// <summary>
@@ -236,7 +236,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Always reports an error and returns null; callers must not expect row ids from this
             // handler.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }

@@ -64,7 +64,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             Prop_Int_Value;
         // A missing value is recorded as an error in result, unlike the bool handler which only
         // logs.
-        result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_MEMB_NOT_LOADED, propDescr, dbId));
+        result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
 
         Logging.Write(KnownTracer.Database, TracingLevel.Warning,
           "GetLTServicesNetworkElementsProperty integer value not found {0} for LT Services NetworkElements {1}",
@@ -73,7 +73,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
       }
       catch (Exception ex)
       {
-        result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_READ, "LTServicesNetworkElementsIntPropertyHandler::read integer for",
+        result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LTServicesNetworkElementsIntPropertyHandler::read integer for",
           ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
         Logging.Write(KnownTracer.Database, TracingLevel.Warning,
           "LTServicesNetworkElementsIntPropertyHandler::read integer for {0} ({1}) {2}", propDescr, dbId,
@@ -88,7 +88,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
     public override int Read(int contextId, string propDescr, long dbId, string rowId, out bool valid, ref MethodResult result)
     {
       valid = false;
-      result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_NOT_IMPLEMENTED));
+      result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
       Logging.Write(KnownTracer.Database, TracingLevel.Warning,
         "Read with long dbId not implemented for this handler");
       return -1;
@@ -129,7 +129,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
       }
       catch (Exception ex)
       {
-        result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_READ, "LTServicesNetworkElementsIntPropertyHandler::write integer",
+        result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LTServicesNetworkElementsIntPropertyHandler::write integer",
           ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
         Logging.Write(KnownTracer.Database, TracingLevel.Warning,
           "LTServicesNetworkElementsIntPropertyHandler::write integer {0}",
@@ -139,7 +139,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
     public override void Write(int contextId, string propDescr, int value, bool valid, long dbId, string rowId, ref MethodResult result)
     {
-      result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_NOT_IMPLEMENTED));
+      result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
       Logging.Write(KnownTracer.Database, TracingLevel.Warning,
         "Write with long dbId not implemented for this handler");
     }
@@ -165,7 +165,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
       }
       catch (Exception ex)
       {
-        result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_READ, "LTServicesNetworkElementsIntPropertyHandler::delete integer",
+        result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LTServicesNetworkElementsIntPropertyHandler::delete integer",
           ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
         Logging.Write(KnownTracer.Database, TracingLevel.Warning,
           "LTServicesNetworkElementsIntPropertyHandler::delete integer {0}",
@@ -175,14 +175,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
     public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
     {
-      result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_NOT_IMPLEMENTED));
+      result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
       Logging.Write(KnownTracer.Database, TracingLevel.Warning,
         "Delete with long dbId not implemented for this handler");
     }
 
     public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
     {
-      result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_NOT_IMPLEMENTED));
+      result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
       Logging.Write(KnownTracer.Database, TracingLevel.Warning,
         "SelectAllRows not implemented for this handler");
       return null;

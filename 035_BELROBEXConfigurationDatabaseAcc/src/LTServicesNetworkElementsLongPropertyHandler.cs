@@ -95,7 +95,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 else
                 {
-                    result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.NotFound, propDescr, dbId));
+                    result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.propertyNotFound, propDescr, dbId));
                     Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "GetLTServicesNetworkElementsProperty long value not found {0} for LT Services NetworkElements {1}",
                                                 propDescr, dbId);
 
@@ -106,7 +106,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.OtherDBError, "LTServicesNetworkElementsIntPropertyHandler::read long", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString())));
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.generalExceptionInMethod, "LTServicesNetworkElementsIntPropertyHandler::read long", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString())));
                 Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "LTServicesNetworkElementsIntPropertyHandler::read long {0}",
                             ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
                 return -1;
@@ -128,7 +128,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // Long identifiers are not supported by this handler; valid is false here, unlike the
             // int overload.
             valid = false;
-            result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.NotImplementedCode));
+            result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.PropertyHandlerNotImplemented));
             Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "Read with long dbId not implemented for this handler");
             return -1;
         }
@@ -179,7 +179,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.OtherDBError, "LTServicesNetworkElementsIntPropertyHandler::write long", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString())));
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.generalExceptionInMethod, "LTServicesNetworkElementsIntPropertyHandler::write long", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString())));
                 Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "LTServicesNetworkElementsIntPropertyHandler::write long {0}",
                             ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
             }
@@ -196,7 +196,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <param name="result"></param>
         public override void Write(int contextId, string propDescr, long value, bool valid, long dbId, string rowId, ref Common.MethodResult result)
         {
-            result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.NotImplementedCode));
+            result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.PropertyHandlerNotImplemented));
             Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
@@ -224,7 +224,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.OtherDBError, "LTServicesNetworkElementsIntPropertyHandler::delete long", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString())));
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.generalExceptionInMethod, "LTServicesNetworkElementsIntPropertyHandler::delete long", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString())));
                 Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "LTServicesNetworkElementsIntPropertyHandler::delete long {0}",
                             ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
             }
@@ -239,7 +239,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <param name="result"></param>
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref Common.MethodResult result)
         {
-            result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.NotImplementedCode));
+            result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.PropertyHandlerNotImplemented));
             Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
 
@@ -254,7 +254,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref Common.MethodResult result)
         {
             // Returns null rather than an empty list, so callers must check for null.
-            result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.NotImplementedCode));
+            result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.PropertyHandlerNotImplemented));
             Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
 

@@ -61,7 +61,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 catch (Exception ex)
                 {
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.CODE_DATABASE_ERROR, "LTServicesNetworkElementsStringListPropertyHandler::read string", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LTServicesNetworkElementsStringListPropertyHandler::read string", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
                     Logging.Write(KnownTracer.Database, TracingLevel.Warning, "LTServicesNetworkElementsStringListPropertyHandler::read: string {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));                
                     return null;
                 }
@@ -71,7 +71,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override List<string> Read(int contextId, string propDescr, long dbId, string rowId, out bool valid, ref BELROBEX.Common.MethodResult result)
         {
             valid = false;
-            result.AddErrorCode(new BELROBEX.Common.DBMethodResult((BELROBEX.Common.DBErrorCode.CODE_NOT_IMPLEMENTED)));
+            result.AddErrorCode(new BELROBEX.Common.DBMethodResult((BELROBEX.Common.DBErrorCode.PropertyHandlerNotImplemented)));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with long dbId not implemented for this handler");
             return null;
         }
@@ -116,7 +116,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 catch (Exception ex)
                 {
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.CODE_DATABASE_ERROR, "LTServicesNetworkElementsStringPropertyHandler::write string ", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LTServicesNetworkElementsStringPropertyHandler::write string ", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
                     Logging.Write(KnownTracer.Database, TracingLevel.Warning, "LTServicesNetworkElementsStringPropertyHandler::write string {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
                 }
             
@@ -125,7 +125,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, List<string> value, bool valid, long dbId, string rowId, ref BELROBEX.Common.MethodResult result)
         {
                         
-                result.AddErrorCode(new BELROBEX.Common.DBMethodResult((BELROBEX.Common.DBErrorCode.CODE_NOT_IMPLEMENTED)));
+                result.AddErrorCode(new BELROBEX.Common.DBMethodResult((BELROBEX.Common.DBErrorCode.PropertyHandlerNotImplemented)));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with long dbId not implemented for this handler");
             
         }
@@ -147,21 +147,21 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 catch (Exception ex)
                 {
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.CODE_DATABASE_ERROR, "LTServicesNetworkElementsStringPropertyHandler::delete string", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LTServicesNetworkElementsStringPropertyHandler::delete string", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
                     Logging.Write(KnownTracer.Database, TracingLevel.Warning, "LTServicesNetworkElementsStringPropertyHandler::delete string {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
                 }
             
         }
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref BELROBEX.Common.MethodResult result)
         {
-            result.AddErrorCode(new BELROBEX.Common.DBMethodResult((BELROBEX.Common.DBErrorCode.CODE_NOT_IMPLEMENTED)));
+            result.AddErrorCode(new BELROBEX.Common.DBMethodResult((BELROBEX.Common.DBErrorCode.PropertyHandlerNotImplemented)));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
         }
         
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref BELROBEX.Common.MethodResult result)
         {
-            result.AddErrorCode(new BELROBEX.Common.DBMethodResult((BELROBEX.Common.DBErrorCode.CODE_NOT_IMPLEMENTED)));
+            result.AddErrorCode(new BELROBEX.Common.DBMethodResult((BELROBEX.Common.DBErrorCode.PropertyHandlerNotImplemented)));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
                                  

@@ -75,14 +75,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 {
                     // valid stays true on this path, so a null return together with result is the
                     // only sign the property was missing.
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.ValueNotFound, propDescr, dbId));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                     Logging.Write(Logging.KnownTracer.Database, Logging.TracingLevel.Warning, "GetLTServicesNetworkElementsProperty, string value not found {0} for LT Services NetworkElements {1}", propDescr, dbId);
                     return null;
                 }
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBConnectionFailed, "GetLTServicesNetworkElementsProperty::read string", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString())));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetLTServicesNetworkElementsProperty::read string", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString())));
                 Logging.Write(Logging.KnownTracer.Database, Logging.TracingLevel.Warning, "GetLTServicesNetworkElementsProperty::read: string {0}", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString()));
                 return null;
             }
@@ -103,7 +103,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // The long-id overloads only report NotImplemented, mark the value invalid and return
             // null.
             valid = false;
-            result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.NotImplemented));
+            result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(Logging.KnownTracer.Database, Logging.TracingLevel.Warning, "Read with long dbId not implemented for this handler");
             return null;
         }
@@ -154,7 +154,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 // Any exception, including from context creation, is reported as
                 // DBConnectionFailed.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBConnectionFailed, "LTServicesNetworkElementsStringPropertyHandler::write string ", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString())));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LTServicesNetworkElementsStringPropertyHandler::write string ", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString())));
                 Logging.Write(Logging.KnownTracer.Database, Logging.TracingLevel.Warning, "LTServicesNetworkElementsStringPropertyHandler::write string {0}", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString()));
             }
         }
@@ -171,7 +171,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <param name="result">the method result</param>
         public override void Write(int contextId, string propDescr, string value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.NotImplemented));
+            result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(Logging.KnownTracer.Database, Logging.TracingLevel.Warning, "Write with long dbId not implemented for this handler");
         }
 
@@ -207,7 +207,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBConnectionFailed, "LTServicesNetworkElementsPropertyHandler::delete string", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString())));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LTServicesNetworkElementsPropertyHandler::delete string", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString())));
                 Logging.Write(Logging.KnownTracer.Database, Logging.TracingLevel.Warning, "LTServicesNetworkElementsPropertyHandler::delete string {0}", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString()));
             }
         }
@@ -217,13 +217,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.NotImplemented));
+            result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(Logging.KnownTracer.Database, Logging.TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
-            result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.NotImplemented));
+            result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(Logging.KnownTracer.Database, Logging.TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }

@@ -49,7 +49,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
 
                 // Not found
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.PROPERTY_NOT_FOUND, propDescr, dbId));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                 // A missing value is reported both as PROPERTY_NOT_FOUND in result and in the log,
                 // yet valid remains true.
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetLTServicesNetworkElementsProperty uint value not found {0} for LT Services NetworkElements {1}", propDescr, dbId);
@@ -59,7 +59,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.SQL_EXCEPTION, "LTServicesNetworkElementsIntPropertyHandler::read uint", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LTServicesNetworkElementsIntPropertyHandler::read uint", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "LTServicesNetworkElementsIntPropertyHandler::read uint {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return 0;
             }
@@ -78,7 +78,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Long ids are not supported; valid is false and 0 is returned.
             valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
             return 0;
         }
@@ -124,7 +124,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.SQL_EXCEPTION, "LTServicesNetworkElementsIntPropertyHandler::write uint", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LTServicesNetworkElementsIntPropertyHandler::write uint", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "LTServicesNetworkElementsIntPropertyHandler::write uint {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
@@ -140,7 +140,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <param name="result"></param>
         public override void Write(int contextId, string propDescr, uint value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
         /// <summary>
@@ -167,7 +167,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.SQL_EXCEPTION, "LTServicesNetworkElementsIntPropertyHandler::delete uint", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LTServicesNetworkElementsIntPropertyHandler::delete uint", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "LTServicesNetworkElementsIntPropertyHandler::delete uint {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
@@ -181,7 +181,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <param name="result"></param>
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
         /// <summary>
@@ -194,7 +194,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             // Always reports an error and returns null.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.UNKNOWN_ERROR));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }

@@ -83,7 +83,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 else
                 {
-                    result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.NotFound, propDescr, dbId));
+                    result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.propertyNotFound, propDescr, dbId));
                     Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "GetLTServicesNetworkElementsProperty ulong value not found {0} for LT Services NetworkElements {1}",
                                                  propDescr, dbId);
                     // 0 is the failure value and cannot be told from a stored 0 except through
@@ -93,7 +93,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.OtherDBError, "LTServicesNetworkElementsIntPropertyHandler::read ulong", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString())));
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.generalExceptionInMethod, "LTServicesNetworkElementsIntPropertyHandler::read ulong", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString())));
                 Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "LTServicesNetworkElementsIntPropertyHandler::read ulong {0}",
                             ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
                 return 0;
@@ -113,7 +113,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Long identifiers are not supported by this handler.
             valid = false;
-            result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.NotImplementedCode));
+            result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.PropertyHandlerNotImplemented));
             Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "Read with long dbId not implemented for this handler");
             return 0;
         }
@@ -161,7 +161,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.OtherDBError, "LTServicesNetworkElementsIntPropertyHandler::write ulong", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString())));
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.generalExceptionInMethod, "LTServicesNetworkElementsIntPropertyHandler::write ulong", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString())));
                 Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "LTServicesNetworkElementsIntPropertyHandler::write ulong {0}",
                             ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
             }
@@ -178,7 +178,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <param name="result"></param>
         public override void Write(int contextId, string propDescr, ulong value, bool valid, long dbId, string rowId, ref Common.MethodResult result)
         {
-            result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.NotImplementedCode));
+            result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.PropertyHandlerNotImplemented));
             Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
@@ -204,7 +204,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.OtherDBError, "LTServicesNetworkElementsIntPropertyHandler::delete ulong", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString())));
+                result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.generalExceptionInMethod, "LTServicesNetworkElementsIntPropertyHandler::delete ulong", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString())));
                 Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "LTServicesNetworkElementsIntPropertyHandler::delete ulong {0}",
                             ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
             }
@@ -219,7 +219,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <param name="result"></param>
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref Common.MethodResult result)
         {
-            result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.NotImplementedCode));
+            result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.PropertyHandlerNotImplemented));
             Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
 
@@ -234,7 +234,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref Common.MethodResult result)
         {
             // Returns null, not an empty list.
-            result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.NotImplementedCode));
+            result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.PropertyHandlerNotImplemented));
             Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
 

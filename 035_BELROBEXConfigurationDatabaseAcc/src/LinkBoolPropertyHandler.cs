@@ -63,7 +63,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 				else
 				{
 					//not exactly one occurence found
-					result.AddErrorCode(new DBMethodResult(DBErrorCode.NotExact1OccurrenceOfPropFoundInPropTable, propDescr, dbId));
+					result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
 					Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetLinkProperty value not found {0} for Link {1}", propDescr, dbId);
 					// False here cannot be told apart from a stored false. Only the error code in
 					// result shows the miss.
@@ -72,7 +72,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			}
 			catch (Exception ex)
 			{
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.Exception_during_DB_operation,
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
 				  "ExtLanTYerminationBoolPropertyHandler::read", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
 				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ExtLanTYerminationBoolPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
 				// Exceptions never escape. They are recorded in result and the log, and false is
@@ -88,7 +88,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
 			// Long ids are not supported by this table, so the result is marked invalid.
 			valid = false;
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.FuncNotImplemented));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
 			Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with long dbId not implemented for this handler");
 			return false;
 		}
@@ -140,7 +140,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			}
 			catch (Exception ex)
 			{
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.Exception_during_DB_operation,
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
 				  "LinkBoolPropertyHandler::write", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
 				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "LinkBoolPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
 			}
@@ -150,7 +150,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		public override void Write(int contextId, string propDescr, myPropType value, bool valid,
 								   long dbId, string rowId, ref MethodResult result)
 		{
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.FuncNotImplemented));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
 			Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with long dbId not implemented for this handler");
 		}
 
@@ -179,7 +179,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			}
 			catch (Exception ex)
 			{
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.Exception_during_DB_operation,
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
 				  "LinkBoolPropertyHandler::delete", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
 				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "LinkBoolPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
 			}
@@ -187,14 +187,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
 		public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
 		{
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.FuncNotImplemented));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
 			Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
 		}
 
 
 		public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
 		{
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.FuncNotImplemented));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
 			Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
 			return null;
 		}

@@ -50,7 +50,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 					}
 				else
 					{
-					result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyValue, propDescr, dbId));
+					result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
 					Logging.Write(Common.KnownTracer.Database, TracingLevel.Error, "GetLinkProperty value not found {0} for node {1}", propDescr, dbId);
 					// -1 is returned on failure, but -1 can also be a stored value, so only the
 					// error code in result tells the two apart.
@@ -61,7 +61,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 				{
 			    // A failure to get the context or run the query ends up here and returns -1, the
 			    // same as a missing value.
-			    result.AddErrorCode(new DBMethodResult(DBErrorCode.SQLException, "LinkIntPropertyHandler::read", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
+			    result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LinkIntPropertyHandler::read", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "LinkIntPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return -1;
 			    }
@@ -71,7 +71,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 	    // Long ids are always rejected here: valid is false, an error code is added and -1 is
 	    // returned without touching the database.
 	    valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.Wrong_Functioncall));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
 
             return -1;
@@ -126,7 +126,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 				}
 			catch (Exception ex)
 			{
-			    result.AddErrorCode(new DBMethodResult(DBErrorCode.SQLException, "LinkIntPropertyHandler::write", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
+			    result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LinkIntPropertyHandler::write", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "LinkIntPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
 			    }
 		    }
@@ -145,7 +145,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, Int64 value, bool valid, Int64 dbId, string rowId, ref MethodResult result)
         {
             // The long-id write only records an error code and a log entry; nothing is written.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.Wrong_Functioncall));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
 
         }
@@ -179,7 +179,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 				}
 			catch (Exception ex)
 				{
-			    result.AddErrorCode(new DBMethodResult(DBErrorCode.SQLException, "LinkIntPropertyHandler::delete", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
+			    result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LinkIntPropertyHandler::delete", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "LinkIntPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
 			    }
 		    }
@@ -193,7 +193,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, Int64 dbId, string rowId, ref MethodResult result)
         {
             // The long-id delete only records an error code and a log entry; nothing is deleted.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.Wrong_Functioncall));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
 
         }
@@ -207,7 +207,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		public override List<string> SelectAllRows(int contextId, string propDescr, Int64 parentLink, ref MethodResult result)
 			{
 			// Callers get null with an error code, so check for null before using the list.
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.Wrong_Functioncall));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
 			Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
 			return null;
 			}

@@ -42,7 +42,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override int Read(int contextId, string propDescr, long dbId, string rowId, out bool valid, ref MethodResult result)
         {
             valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with long dbId not implemented for this handler");
             return -1;
         }
@@ -61,7 +61,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 if (temp.Count == 1)
                     return (int)temp[0].Prop_Int_Value;
 
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.PROPERTY_VALUE_NOT_FOUND, propDescr, dbId));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetLinkProperty value not found {0} for node {1}", propDescr, dbId);
                 // A stored value of -1 looks the same as this miss, so callers must check result,
                 // not the returned value.
@@ -71,7 +71,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 // The message and the full inner exception text are joined so the root cause
                 // reaches both result and the log.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.RSERR_OTHER, "LinkIntPropertyHandler::read", err.Message + " " + (null != err.InnerException ? err.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LinkIntPropertyHandler::read", err.Message + " " + (null != err.InnerException ? err.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "LinkIntPropertyHandler::read {0}", err.Message + " " + (null != err.InnerException ? err.InnerException.ToString() : ""));
                 return -1;
             }
@@ -80,7 +80,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         [Obsolete("Obsolete:  Use overload with int parameter value and with int parameter dbId instead")]
         public override void Write(int contextId, string propDescr, int value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with long dbId not implemented for this handler");
         }
 
@@ -123,7 +123,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception err)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.RSERR_OTHER, "LinkIntPropertyHandler::write", err.Message + " " + (null != err.InnerException ? err.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LinkIntPropertyHandler::write", err.Message + " " + (null != err.InnerException ? err.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "LinkIntPropertyHandler::write {0}", err.Message + " " + (null != err.InnerException ? err.InnerException.ToString() : ""));
             }
         }
@@ -131,7 +131,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         [Obsolete("Obsolete:  Use overload with int parameter dbId instead")]
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
         }
 
@@ -156,7 +156,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception err)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.RSERR_OTHER, "LinkIntPropertyHandler::delete", err.Message + " " + (null != err.InnerException ? err.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LinkIntPropertyHandler::delete", err.Message + " " + (null != err.InnerException ? err.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "LinkIntPropertyHandler::delete {0}", err.Message + " " + (null != err.InnerException ? err.InnerException.ToString() : ""));
             }
         }
@@ -167,7 +167,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         [Obsolete("Obsolete for this object! Will not be implemented.")]
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
@@ -201,7 +201,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override uint Read(int contextId, string propDescr, long dbId, string rowId, out bool valid, ref MethodResult result)
         {
             valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with long dbId not implemented for this handler");
             return 0;
         }
@@ -225,7 +225,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 if (temp.Count == 1)
                     return (uint)temp[0].Prop_Int_Value;
 
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.PROPERTY_VALUE_NOT_FOUND, propDescr, dbId));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetLinkProperty value not found {0} for node {1}", propDescr, dbId);
                 return 0;
             }
@@ -233,7 +233,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 // The error tag names the int handler, so log entries from both handlers share the
                 // same text.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.RSERR_OTHER, "LinkIntPropertyHandler::read", err.Message + " " + (null != err.InnerException ? err.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LinkIntPropertyHandler::read", err.Message + " " + (null != err.InnerException ? err.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "LinkIntPropertyHandler::read {0}", err.Message + " " + (null != err.InnerException ? err.InnerException.ToString() : ""));
                 return 0;
             }
@@ -242,7 +242,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         [Obsolete("Obsolete:  Use overload with int parameter value and with int parameter dbId instead")]
         public override void Write(int contextId, string propDescr, uint value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with long dbId not implemented for this handler");
         }
 
@@ -279,7 +279,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception err)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.RSERR_OTHER, "LinkIntPropertyHandler::write", err.Message + " " + (null != err.InnerException ? err.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LinkIntPropertyHandler::write", err.Message + " " + (null != err.InnerException ? err.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "LinkIntPropertyHandler::write {0}", err.Message + " " + (null != err.InnerException ? err.InnerException.ToString() : ""));
             }
         }
@@ -287,7 +287,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         [Obsolete("Obsolete:  Use overload with int parameter dbId instead")]
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
         }
 
@@ -307,7 +307,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception err)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.RSERR_OTHER, "LinkIntPropertyHandler::delete", err.Message + " " + (null != err.InnerException ? err.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LinkIntPropertyHandler::delete", err.Message + " " + (null != err.InnerException ? err.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "LinkIntPropertyHandler::delete {0}", err.Message + " " + (null != err.InnerException ? err.InnerException.ToString() : ""));
             }
         }
@@ -315,7 +315,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         [Obsolete("Obsolete for this object! Will not be implemented.")]
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }

@@ -63,7 +63,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 				else
 				{
 					//not exactly one occurence found
-					result.AddErrorCode(new DBMethodResult(DBErrorCode.NotExact1OccurrenceOfPropFoundInPropTable, propDescr, dbId));
+					result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
 					Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetLinkProperty value not found {0} for Link {1}", propDescr, dbId);
 					// Null here means a missing or duplicated entry, which cannot be told apart
 					// from a stored null value.
@@ -74,7 +74,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			{
 				// Exceptions never escape. The message and any inner exception text are recorded
 				// in result and the log.
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.Exception_during_DB_operation,
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
 				  "GetLinkProperty::read", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
 				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetLinkProperty::read: {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
 				return null;
@@ -88,7 +88,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
 			// Long ids are not supported by this table, so the result is marked invalid.
 			valid = false;
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.FuncNotImplemented));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
 			Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with long dbId not implemented for this handler");
 			return null;
 		}
@@ -140,7 +140,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			}
 			catch (Exception ex)
 			{
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.Exception_during_DB_operation,
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
 				  "LinkStringPropertyHandler::write", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
 				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "LinkStringPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
 			}
@@ -150,7 +150,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		public override void Write(int contextId, string propDescr, myPropType value, bool valid,
 								   long dbId, string rowId, ref MethodResult result)
 		{
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.FuncNotImplemented));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
 			Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with long dbId not implemented for this handler");
 		}
 
@@ -179,7 +179,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			}
 			catch (Exception ex)
 			{
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.Exception_during_DB_operation,
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
 				  "LinkPropertyHandler::delete", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
 				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "LinkPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
 			}
@@ -187,14 +187,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
 		public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
 		{
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.FuncNotImplemented));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
 			Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
 		}
 
 
 		public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
 		{
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.FuncNotImplemented));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
 			Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
 			return null;
 		}

@@ -65,7 +65,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 else
                 {
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyValue, propDescr, dbId));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                     Logging.Write(Common.KnownTracer.Database, TracingLevel.Error, "GetLinkProperty value not found {0} for node {1}", propDescr, dbId);
                     // 0 is returned on failure but can also be a stored value; only the error code
                     // in result tells them apart.
@@ -74,7 +74,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.SQLException, "LinkIntPropertyHandler::read", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LinkIntPropertyHandler::read", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "LinkIntPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 // A failure to get the context or run the query also returns 0, the same as a
                 // missing value.
@@ -85,7 +85,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
 	    // Long ids are always rejected: valid is false, an error code is added and 0 is returned.
 	    valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.Wrong_Functioncall));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
 
             return 0;
@@ -143,7 +143,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 // Overflow from the conversion is logged here under the same SQLException code as
                 // database errors.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.SQLException, "LinkIntPropertyHandler::write", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LinkIntPropertyHandler::write", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "LinkIntPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 }
             }
@@ -162,7 +162,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, ulong value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             // The long-id write only records an error code and a log entry; nothing is written.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.Wrong_Functioncall));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
 
         }
@@ -196,7 +196,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.SQLException, "LinkIntPropertyHandler::delete", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LinkIntPropertyHandler::delete", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "LinkIntPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 }
             }
@@ -210,7 +210,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             // The long-id delete only records an error code and a log entry; nothing is deleted.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.Wrong_Functioncall));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
 
         }
@@ -224,7 +224,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
             {
             // Callers get null together with an error code.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.Wrong_Functioncall));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
             }

@@ -91,7 +91,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 else
                 {
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.InvalidPatchDBId, propDescr, dbId));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                     Logging.Write(KnownTracer.Database, TracingLevel.Error,
                                   "GetLspProperty value not found {0} for lsp {1}", propDescr, dbId);
                     // false is also the fallback on error, so a stored false cannot be told apart
@@ -103,7 +103,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 // The error text names a different handler, so search logs by this message text
                 // rather than by class name.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ReadingOfValueFailed,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                                                        "ExtLanTYerminationBoolPropertyHandler::read",
                                                        e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error,
@@ -119,7 +119,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                                   ref MethodResult result)
         {
             valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.InvalidPrimaryKey));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error,
                           "Read with long dbId not implemented for this handler");
             return false;
@@ -181,7 +181,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 // Write failures are reported with the reading-failed code; only the message
                 // identifies this as a write.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ReadingOfValueFailed,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                                                        "LspBoolPropertyHandler::write",
                                                        e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error,
@@ -201,7 +201,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             string rowId,
             ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.InvalidPrimaryKey));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error,
                           "Write with long dbId not implemented for this handler");
         }
@@ -242,7 +242,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ReadingOfValueFailed,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                                                        "LspBoolPropertyHandler::delete",
                                                        e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error,
@@ -260,7 +260,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             string rowId,
             ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.InvalidPrimaryKey));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error,
                           "Delete with long dbId not implemented for this handler");
         }
@@ -276,7 +276,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             long parentLink,
             ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.InvalidPrimaryKey));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error,
                           "SelectAllRows not implemented for this handler");
             return null;

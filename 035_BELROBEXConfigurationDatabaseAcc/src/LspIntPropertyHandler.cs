@@ -49,7 +49,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     return (Int32)dictionary[key].Prop_Int_Value;
                 }
 
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.NOTFOUND_PROPERTY, propDescr, dbId));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                               "GetLspProperty value not found {0} for node {1}", propDescr, dbId);
                 // -1 is both the not-found result and the error result; it can also be a real
@@ -60,7 +60,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 // Any exception from the cache or the lookup becomes a DB_ERROR in result instead
                 // of propagating.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_ERROR, "LspIntPropertyHandler::read",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LspIntPropertyHandler::read",
                                                        e.Message + " " +
                                                        (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning,
@@ -77,7 +77,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                                   ref MethodResult result)
         {
             valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NOTAVAIABLE));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                           "Read with long dbId not implemented for this handler");
             return -1;
@@ -124,7 +124,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_ERROR, "LspIntPropertyHandler::write",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LspIntPropertyHandler::write",
                                                        e.Message + " " +
                                                        (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning,
@@ -137,7 +137,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(Int32 contextId, string propDescr, Int32 value, Boolean valid, Int64 dbId,
                                   string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NOTAVAIABLE));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                           "Write with long dbId not implemented for this handler");
         }
@@ -158,7 +158,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_ERROR, "LspIntPropertyHandler::delete",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LspIntPropertyHandler::delete",
                                                        e.Message + " " +
                                                        (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning,
@@ -169,14 +169,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
         public override void Delete(Int32 contextId, string propDescr, Int64 dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NOTAVAIABLE));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                           "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, Int64 parentLink, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NOTAVAIABLE));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning,
                           "SelectAllRows not implemented for this handler");
             return null;

@@ -90,7 +90,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 {
                     // The same error code is used for a missing row and for duplicates, so the two
                     // cases cannot be told apart from result alone.
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.InvalidPatchDBId, propDescr, dbId));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                     Logging.Write(KnownTracer.Database, TracingLevel.Error,
                         "GetLspProperty value not found {0} for Lsp {1}", propDescr, dbId);
                     // null means "no value" to callers; a stored null string cannot be told apart
@@ -102,7 +102,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 // Exceptions are turned into an error code and a log entry instead of being
                 // rethrown; the inner exception text is appended when present.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ReadingOfValueFailed, "GetLspProperty::read",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetLspProperty::read",
                     e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "GetLspProperty::read: {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
@@ -118,7 +118,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             ref MethodResult result)
         {
             valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.InvalidPrimaryKey));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error,
                 "Read with long dbId not implemented for this handler");
             return null;
@@ -184,7 +184,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 // The error code says reading failed even though this is a write; the message text
                 // names the write method.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ReadingOfValueFailed,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     "LspStringPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "LspStringPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
@@ -203,7 +203,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             string rowId,
             ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.InvalidPrimaryKey));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error,
                 "Write with long dbId not implemented for this handler");
         }
@@ -242,7 +242,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ReadingOfValueFailed,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     "LspPropertyHandler::delete", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "LspPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
@@ -256,7 +256,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             string rowId,
             ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.InvalidPrimaryKey));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error,
                 "Delete with long dbId not implemented for this handler");
         }
@@ -273,7 +273,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             long parentLink,
             ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.InvalidPrimaryKey));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error,
                 "SelectAllRows not implemented for this handler");
             return null;

@@ -37,7 +37,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 					return (UInt32)matchingRows[0].Prop_Int_Value;
 				}
 
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.NOTFOUND_PROPERTY, propDescr, dbId));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
 				Logging.Write(KnownTracer.Database, TracingLevel.Warning,
 							  "GetLspProperty value not found {0} for node {1}", propDescr, dbId);
 				// 0 is returned both for not found and on error, and valid stays true, so only
@@ -46,7 +46,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			}
 			catch (Exception e)
 			{
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_ERROR, "LspIntPropertyHandler::read",
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LspIntPropertyHandler::read",
 													   e.Message + " " +
 													   (e.InnerException != null ? e.InnerException.ToString() : "")));
 				Logging.Write(KnownTracer.Database, TracingLevel.Warning,
@@ -60,7 +60,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 								  ref MethodResult result)
 		{
 			valid = false;
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.NOTAVAIABLE));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
 			Logging.Write(KnownTracer.Database, TracingLevel.Warning,
 						  "Read with long dbId not implemented for this handler");
 			return 0;
@@ -106,7 +106,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			{
 				// Error texts use the LspIntPropertyHandler name, so log entries from both
 				// handlers look the same.
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_ERROR, "LspIntPropertyHandler::write",
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LspIntPropertyHandler::write",
 													   e.Message + " " +
 													   (e.InnerException != null ? e.InnerException.ToString() : "")));
 				Logging.Write(KnownTracer.Database, TracingLevel.Warning,
@@ -119,7 +119,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		public override void Write(Int32 contextId, string propDescr, UInt32 value, Boolean valid, Int64 dbId,
 								  string rowId, ref MethodResult result)
 		{
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.NOTAVAIABLE));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
 			Logging.Write(KnownTracer.Database, TracingLevel.Warning,
 						  "Write with long dbId not implemented for this handler");
 		}
@@ -139,7 +139,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			}
 			catch (Exception e)
 			{
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_ERROR, "LspIntPropertyHandler::delete",
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LspIntPropertyHandler::delete",
 													   e.Message + " " +
 													   (e.InnerException != null ? e.InnerException.ToString() : "")));
 				Logging.Write(KnownTracer.Database, TracingLevel.Warning,
@@ -150,14 +150,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
 		public override void Delete(Int32 contextId, string propDescr, Int64 dbId, string rowId, ref MethodResult result)
 		{
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.NOTAVAIABLE));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
 			Logging.Write(KnownTracer.Database, TracingLevel.Warning,
 						  "Delete with long dbId not implemented for this handler");
 		}
 
 		public override List<string> SelectAllRows(int contextId, string propDescr, Int64 parentLink, ref MethodResult result)
 		{
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.NOTAVAIABLE));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
 			Logging.Write(KnownTracer.Database, TracingLevel.Warning,
 						  "SelectAllRows not implemented for this handler");
 			return null;

@@ -59,7 +59,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                // The error carries both the property name and the measurement id, so the trace
                // identifies which lookup failed.
-               result.AddErrorCode(new DBMethodResult(DBErrorCode.CONF_OBJ_PROPERTY_NOT_FOUND, propDescr, dbId));
+               result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetMeasurementProperty value not found {0} for node {1}", propDescr, dbId);
             }
             // This is reached only after the not-found branch. A successful read has already
@@ -70,7 +70,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
          {
             // The exception is recorded and not rethrown, so callers learn of database failures
             // only through result. The inner exception text is appended when present.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.CONF_OBJ_GENERIC_DB_ERROR, "MeasurementIntPropertyHandler::read", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "MeasurementIntPropertyHandler::read", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "MeasurementIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             // A database failure returns the same 0 as a missing property. Only the error code in
             // result distinguishes them.
@@ -95,7 +95,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
          valid = false;
          // Addressing a row by an int id is not handled by this handler. The call reports the
          // not-implemented code and returns 0.
-         result.AddErrorCode(new DBMethodResult(DBErrorCode.GENERIC_OBJ_OBJECTS_NOT_IMPLEMENTED_METHOD));
+         result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
          Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with int dbId not implemented for this handler");
          return 0u;
       }
@@ -145,7 +145,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
          {
             // Failures, including a missing context or a constraint error, are recorded in result
             // and logged. The method never throws.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.CONF_OBJ_GENERIC_DB_ERROR, "MeasurementIntPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "MeasurementIntPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "MeasurementIntPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
          }
       }
@@ -164,7 +164,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
       public override void Write(int contextId, string propDescr, uint value, bool valid, int dbId, string rowId, ref MethodResult result)
       {
          // Int-id writes are rejected, and nothing is written to the database.
-         result.AddErrorCode(new DBMethodResult(DBErrorCode.GENERIC_OBJ_OBJECTS_NOT_IMPLEMENTED_METHOD));
+         result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
          Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with int dbId not implemented for this handler");
       }
 
@@ -198,7 +198,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
          {
             // The delete failure is recorded with the same generic database error code used by
             // read and write.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.CONF_OBJ_GENERIC_DB_ERROR, "MeasurementIntPropertyHandler::delete", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "MeasurementIntPropertyHandler::delete", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "MeasurementIntPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
          }
       }
@@ -215,7 +215,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
       public override void Delete(int contextId, string propDescr, int dbId, string rowId, ref MethodResult result)
       {
          // Int-id deletes are rejected, and the database is not touched.
-         result.AddErrorCode(new DBMethodResult(DBErrorCode.GENERIC_OBJ_OBJECTS_NOT_IMPLEMENTED_METHOD));
+         result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
          Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with int dbId not implemented for this handler");
       }
 
@@ -232,7 +232,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
       {
          // Listing rows is not offered by this handler. Callers get null together with the
          // not-implemented code.
-         result.AddErrorCode(new DBMethodResult(DBErrorCode.GENERIC_OBJ_OBJECTS_NOT_IMPLEMENTED_METHOD));
+         result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
          Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
          // The null return must be checked by callers before the list is used.
          return null;
@@ -315,7 +315,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             else
             {
                // The not-found error records the property name and the measurement id.
-               result.AddErrorCode(new DBMethodResult(DBErrorCode.CONF_OBJ_PROPERTY_NOT_FOUND, propDescr, dbId));
+               result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetMeasurementProperty value not found {0} for node {1}", propDescr, dbId);
             }
             // In this handler -1 is the value for not-found and error cases, where the uint
@@ -326,7 +326,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
          {
             // The exception message and any inner exception text go into the error code and the
             // trace. The exception is not rethrown.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.CONF_OBJ_GENERIC_DB_ERROR, "MeasurementIntPropertyHandler::read", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "MeasurementIntPropertyHandler::read", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "MeasurementIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             return -1;
          }
@@ -347,7 +347,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
       {
          // Only this unsupported path reports valid as false.
          valid = false;
-         result.AddErrorCode(new DBMethodResult(DBErrorCode.GENERIC_OBJ_OBJECTS_NOT_IMPLEMENTED_METHOD));
+         result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
          Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with int dbId not implemented for this handler");
          // Int-id reads return -1 along with the not-implemented code.
          return -1;
@@ -397,7 +397,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
          {
             // Write failures are recorded in result and logged. The method never throws, so
             // callers must inspect result.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.CONF_OBJ_GENERIC_DB_ERROR, "MeasurementIntPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "MeasurementIntPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "MeasurementIntPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
          }
       }
@@ -416,7 +416,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
       public override void Write(int contextId, string propDescr, long value, bool valid, int dbId, string rowId, ref MethodResult result)
       {
          // Int-id writes are refused without touching the database.
-         result.AddErrorCode(new DBMethodResult(DBErrorCode.GENERIC_OBJ_OBJECTS_NOT_IMPLEMENTED_METHOD));
+         result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
          Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with int dbId not implemented for this handler");
       }
 
@@ -449,7 +449,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
          catch (Exception e)
          {
             // The delete failure is recorded in result and traced, and is not rethrown.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.CONF_OBJ_GENERIC_DB_ERROR, "MeasurementIntPropertyHandler::delete", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "MeasurementIntPropertyHandler::delete", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "MeasurementIntPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
          }
       }
@@ -466,7 +466,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
       public override void Delete(int contextId, string propDescr, int dbId, string rowId, ref MethodResult result)
       {
          // Int-id deletes are refused, and no rows are touched.
-         result.AddErrorCode(new DBMethodResult(DBErrorCode.GENERIC_OBJ_OBJECTS_NOT_IMPLEMENTED_METHOD));
+         result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
          Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with int dbId not implemented for this handler");
       }
 
@@ -482,7 +482,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
       public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
       {
          // Row listing is not offered. The method returns null with the not-implemented code.
-         result.AddErrorCode(new DBMethodResult(DBErrorCode.GENERIC_OBJ_OBJECTS_NOT_IMPLEMENTED_METHOD));
+         result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
          Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
          return null;
       }

@@ -55,7 +55,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     return (ulong)props[0].Prop_Int_Value;
                 }
 
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyNotFoundForNode, new object[]
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, new object[]
 				{
                     propDescr,
 					dbId
@@ -71,7 +71,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // Any exception, including a failure to get a context, ends here as GenericError
                 // plus a warning. Nothing is rethrown, so callers see the failure only through
                 // result.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.GenericError, new object[]
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[]
 				{
 					"MeasurementIntPropertyHandler::read",
 					ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")
@@ -100,7 +100,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // Unlike the long overload, this one reports valid as false, so its 0 is never taken
             // as a stored value.
             valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.Unimplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with int dbId not implemented for this handler");
             return 0;
         }
@@ -149,7 +149,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.GenericError, new object[]
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[]
 				{
 					"MeasurementIntPropertyHandler::write",
 					ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")
@@ -173,7 +173,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <param name="result">The result.</param>
         public override void Write(int contextId, string propDescr, ulong value, bool valid, int dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.Unimplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with int dbId not implemented for this handler");
         }
 
@@ -207,7 +207,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.GenericError, new object[]
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[]
 				{
 					"MeasurementIntPropertyHandler::delete",
 					ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")
@@ -229,7 +229,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <param name="result">The result.</param>
         public override void Delete(int contextId, string propDescr, int dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.Unimplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with int dbId not implemented for this handler");
         }
 
@@ -246,7 +246,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </returns>
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.Unimplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             // Callers get null here, not an empty list, along with an Unimplemented error.
             return null;

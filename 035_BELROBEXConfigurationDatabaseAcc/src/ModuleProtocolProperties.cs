@@ -57,7 +57,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 else
                 {
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.EntryNotFound, propDescr, dbId));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
 
                     Logging.Write(
                         KnownTracer.Database,
@@ -76,7 +76,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
               // The inner exception text is appended so the recorded error keeps the provider's
               // detail, not just the outer message.
               result.AddErrorCode(new DBMethodResult(
-                DBErrorCode.DbError,
+                DBErrorCode.generalExceptionInMethod,
                 "ProtocolIntPropertyHandler::read",
                 ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
 
@@ -100,7 +100,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             valid = false;
 
             result.AddErrorCode(new DBMethodResult(
-                DBErrorCode.NotImplemented));
+                DBErrorCode.PropertyHandlerNotImplemented));
 
             Logging.Write(
             KnownTracer.Database,
@@ -158,7 +158,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
            
               result.AddErrorCode(new DBMethodResult(
-                DBErrorCode.DbError,
+                DBErrorCode.generalExceptionInMethod,
                 "ProtocolIntPropertyHandler::write",
                 ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
 
@@ -175,7 +175,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
           uint value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(
-              DBErrorCode.NotImplemented));
+              DBErrorCode.PropertyHandlerNotImplemented));
 
             Logging.Write(
             KnownTracer.Database,
@@ -212,7 +212,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
               result.AddErrorCode(new DBMethodResult(
-                DBErrorCode.DbError,
+                DBErrorCode.generalExceptionInMethod,
                 "ProtocolIntPropertyHandler::delete",
                 ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")
                 ));
@@ -229,7 +229,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(
-              DBErrorCode.NotImplemented));
+              DBErrorCode.PropertyHandlerNotImplemented));
 
             Logging.Write(
             KnownTracer.Database,
@@ -242,7 +242,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
           long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(
-              DBErrorCode.NotImplemented));
+              DBErrorCode.PropertyHandlerNotImplemented));
 
             Logging.Write(
             KnownTracer.Database,
@@ -309,7 +309,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 else
                 {
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.EntryNotFound, propDescr, dbId));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
 
                     Logging.Write(
                         KnownTracer.Database,
@@ -326,7 +326,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
               result.AddErrorCode(new DBMethodResult(
-                DBErrorCode.DbError,
+                DBErrorCode.generalExceptionInMethod,
                 "ProtocolIntPropertyHandler::read",
                 ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
 
@@ -350,7 +350,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             valid = false;
 
             result.AddErrorCode(new DBMethodResult(
-                DBErrorCode.NotImplemented));
+                DBErrorCode.PropertyHandlerNotImplemented));
 
             Logging.Write(
             KnownTracer.Database,
@@ -405,7 +405,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
               result.AddErrorCode(new DBMethodResult(
-                DBErrorCode.DbError,
+                DBErrorCode.generalExceptionInMethod,
                 "ProtocolIntPropertyHandler::write",
                 ex.Message+" "+(ex.InnerException!=null?ex.InnerException.ToString():"")));
 
@@ -421,7 +421,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
 
             result.AddErrorCode(new DBMethodResult(
-              DBErrorCode.NotImplemented));
+              DBErrorCode.PropertyHandlerNotImplemented));
 
             Logging.Write(
             KnownTracer.Database,
@@ -455,7 +455,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
               result.AddErrorCode(new DBMethodResult(
-                DBErrorCode.DbError,
+                DBErrorCode.generalExceptionInMethod,
                 "ProtocolIntPropertyHandler::delete",
                 ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")
                 ));
@@ -472,7 +472,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(
-              DBErrorCode.NotImplemented));
+              DBErrorCode.PropertyHandlerNotImplemented));
 
             Logging.Write(
             KnownTracer.Database,
@@ -485,7 +485,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
           long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(
-              DBErrorCode.NotImplemented));
+              DBErrorCode.PropertyHandlerNotImplemented));
 
             Logging.Write(
             KnownTracer.Database,

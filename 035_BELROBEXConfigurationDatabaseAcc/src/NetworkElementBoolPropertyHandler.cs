@@ -76,7 +76,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 else
                 {
                     valid = false;
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.ValueNotModified, new object[] { propDescr, dbId }));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, new object[] { propDescr, dbId }));
                     Logging.Write(KnownTracer.Database, TracingLevel.Information, "GetNetworkElementProperty value not found {0} for node {1}", propDescr, dbId);
                     return false;
                 }
@@ -86,7 +86,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // Any exception, including one from the cache, yields false with valid false;
                 // callers must check result or valid to tell this apart from a stored false.
                 valid = false;
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBaccessError, new object[] { "NetworkElementBoolPropertyHandler::read", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "NetworkElementBoolPropertyHandler::read", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "NetworkElementBoolPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return false;
             }
@@ -99,7 +99,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override bool Read(int contextId, string propDescr, long dbId, string rowId, out bool valid, ref MethodResult result)
         {
             valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.OperationNotSupported));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
             return false;
         }
@@ -134,7 +134,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBaccessError, new object[] { "NetworkElementBoolPropertyHandler::write", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "NetworkElementBoolPropertyHandler::write", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "NetworkElementBoolPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
@@ -144,7 +144,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override void Write(int contextId, string propDescr, bool value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.OperationNotSupported));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
@@ -175,7 +175,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBaccessError, new object[] { "NetworkElementBoolPropertyHandler::delete", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "NetworkElementBoolPropertyHandler::delete", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "NetworkElementBoolPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
@@ -185,7 +185,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.OperationNotSupported));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
 
@@ -194,7 +194,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.OperationNotSupported));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
@@ -222,7 +222,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 // On failure null is returned, so callers must handle null as well as an empty
                 // list when no rows exist.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBaccessError, new object[] { "NetworkElementBoolPropertyHandler::SelectAllRows", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") }));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "NetworkElementBoolPropertyHandler::SelectAllRows", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") }));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "NetworkElementBoolPropertyHandler::SelectAllRows {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
                 return null;
             }

@@ -40,7 +40,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 else
                 {
                     valid = false;
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.COULD_NOT_FIND_PARAMETER, propDescr, dbId));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                     Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetNetworkElementProperty value not found {0} for node {1}", propDescr, dbId);
                     return -1;
                 }
@@ -48,7 +48,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 valid = false;
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION, "NetworkElementIntPropertyHandler::read", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "NetworkElementIntPropertyHandler::read", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "NetworkElementIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
                 return -1;
             }
@@ -60,7 +60,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override long Read(int contextId, string propDescr, long dbId, string rowId, out bool valid, ref  BELROBEX.Common.MethodResult result)
         {
             valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.FUNCTION_NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
 
             return -1;
@@ -97,13 +97,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION, "NetworkElementIntPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "NetworkElementIntPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "NetworkElementIntPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
         public override void Write(int contextId, string propDescr, long value, bool valid, long dbId, string rowId, ref  BELROBEX.Common.MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.FUNCTION_NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
         public override void Delete(int contextId, string propDescr, int dbId, string rowId, ref  BELROBEX.Common.MethodResult result)
@@ -124,18 +124,18 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION, "NetworkElementIntegerPropertyHandler::delete", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "NetworkElementIntegerPropertyHandler::delete", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "NetworkElementIntegerPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
         }
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref  BELROBEX.Common.MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.FUNCTION_NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref  BELROBEX.Common.MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.FUNCTION_NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
 
             // A null return here means not supported. An element with no rows returns an empty
@@ -155,7 +155,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION, "NetworkElementIntegerPropertyHandler::SelectAllRows", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "NetworkElementIntegerPropertyHandler::SelectAllRows", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "NetworkElementIntegerPropertyHandler::SelectAllRows {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
             }
             // Reached only after an exception, so null signals failure while an empty list means

@@ -46,7 +46,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 else
                 {
                     valid = false;
-                    result.AddErrorCode(new DBMethodResult(BELROBEX.Common.DBErrorCode.PROPERTY_NOT_FOUND, propDescr, dbId));
+                    result.AddErrorCode(new DBMethodResult(BELROBEX.Common.DBErrorCode.propertyNotFound, propDescr, dbId));
                     Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetNetworkElementProperty value not found {0} for NetworkElement {1}", propDescr, dbId);
                 }
             }
@@ -55,7 +55,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 valid = false;
                 // The inner exception is appended in full, with its stack trace, so both the error
                 // code and the log carry the root cause.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.INTERNAL_ERROR, "NetworkElementStringPropertyHandler::read", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString())));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "NetworkElementStringPropertyHandler::read", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString())));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "NetworkElementStringPropertyHandler::read {0}", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString()));
             }
 
@@ -69,7 +69,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override string Read(int contextId, string propDescr, long dbId, string rowId, out bool valid, ref MethodResult result)
         {
             valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
             return null;
         }
@@ -122,7 +122,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.INTERNAL_ERROR, "NetworkElementStringPropertyHandler::write", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString())));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "NetworkElementStringPropertyHandler::write", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString())));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "NetworkElementStringPropertyHandler::write {0}", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString()));
             }
             finally
@@ -136,7 +136,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
         public override void Write(int contextId, string propDescr, string value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
@@ -162,7 +162,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.INTERNAL_ERROR, "NetworkElementStringPropertyHandler::delete", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString())));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "NetworkElementStringPropertyHandler::delete", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString())));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "NetworkElementStringPropertyHandler::delete {0}", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString()));
             }
             finally
@@ -175,13 +175,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
@@ -210,7 +210,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.INTERNAL_ERROR, "NetworkElementStringPropertyHandler::SelectAllRows", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString())));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "NetworkElementStringPropertyHandler::SelectAllRows", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString())));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "NetworkElementStringPropertyHandler::SelectAllRows {0}", e.Message + " " + (e.InnerException == null ? "" : e.InnerException.ToString()));
                 return null;
             }

@@ -84,7 +84,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 // add error code to result
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ReadingError,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     "ProtocolPropContainerStringListPropertyHandler::read string" ,
                     ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()) ));
 
@@ -115,7 +115,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             valid = false;
 
             // add error code to result
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));  
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));  
 
             // write to system log
             Logging.Write(KnownTracer.Database, TracingLevel.Error,
@@ -191,7 +191,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 // add error code to result
                 result.AddErrorCode(new DBMethodResult(
-                    DBErrorCode.ReadingError,
+                    DBErrorCode.generalExceptionInMethod,
                     "ProtocolPropContainerStringListPropertyHandler::write string " , 
                      ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()) ));
 
@@ -215,7 +215,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, List<string> value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             // add error code to result
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));  
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));  
 
             // write to system log
             Logging.Write(KnownTracer.Database, TracingLevel.Error,
@@ -260,7 +260,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 // add error code to result
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ReadingError,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                      "ProtocolPropContainerStringListPropertyHandler::delete string" ,
                       ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()) ));
 
@@ -282,7 +282,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             // add error code to result
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));  
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));  
 
             // write to system log
             Logging.Write(KnownTracer.Database, TracingLevel.Error,
@@ -300,7 +300,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             // add error code to result
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));  
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));  
 
             // write to system log
             Logging.Write(KnownTracer.Database, TracingLevel.Error,
@@ -397,7 +397,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     return returnProp[0].Prop_Bool_Value;
                 }
 
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ReadingValueError, propDescr, dbId));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
 
                 // write to system log
                 Logging.Write(KnownTracer.Database, TracingLevel.Error,
@@ -413,7 +413,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 // add error code to result
                 result.AddErrorCode(new DBMethodResult(
-                    DBErrorCode.ReadingError,
+                    DBErrorCode.generalExceptionInMethod,
                     "ProtocolPropContainerBoolPropertyHandler::read" ,
                     ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()) ));
 
@@ -442,7 +442,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             valid = false;
 
             // add error code to result
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));  
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));  
 
             // write to system log
             Logging.Write(KnownTracer.Database, TracingLevel.Error,
@@ -497,7 +497,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 // add error code to result
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ReadingError,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     "ProtocolPropContainerBoolPropertyHandler::write",
                      ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()) ));
 
@@ -521,7 +521,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, bool value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             // add error code to result
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));  
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));  
 
             // write to system log
             Logging.Write(KnownTracer.Database, TracingLevel.Error,
@@ -564,7 +564,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 // add error code to result
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ReadingError,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                    "ProtocolPropContainerBoolPropertyHandler::delete",
                     ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()) ));
 
@@ -586,7 +586,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             // add error code to result
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));  
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));  
 
             // write to system log
             Logging.Write(KnownTracer.Database, TracingLevel.Error,
@@ -604,7 +604,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             // add error code to result
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NotImplemented));  
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));  
 
             // write to system log
             Logging.Write(KnownTracer.Database, TracingLevel.Error,

@@ -30,7 +30,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public virtual PropertyType Read(string name, List<INotifyPropertyChanged> properties, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodNotImplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read from properties<{0}> for {1} is not implemented for this handler", typeof(PropertyType).Name, GetType().Name);
             return default(PropertyType);
         }
@@ -53,7 +53,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             else
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodGetConnectionPropertyValueNotFound));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound));
                 return default(PropertyType);
             }
         }
@@ -75,7 +75,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             else
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.MethodGetConnectionPropertyValueNotFound));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound));
                 return new List<TListItem>();
             }
         }

@@ -76,7 +76,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 else
                 {
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.PROPERTIES_NOT_FOUND,
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound,
                         propDescr, dbId));
                     Logging.Write(KnownTracer.Database, TracingLevel.Debug,
                         "GetServiceDependantPropertiesProperty value not found {0} for node {1}",
@@ -91,7 +91,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // The recorded text is the exception message, a space, then the full inner
                 // exception text. When there is no inner exception it is the message followed by a
                 // space. No exception leaves this method; -1 is returned instead.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.UNEXPECTED_CONFIGURATION_PROBLEM,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     "ServiceDependantPropertiesIntPropertyHandler::read", e.Message + " " +
                     ((e.InnerException != null) ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Debug,
@@ -108,7 +108,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override int Read(int contextId, string propDescr, long dbId, string rowId, out bool valid, ref MethodResult result)
         {
             valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Debug, "Read with long dbId not implemented for this handler");
             return -1;
         }
@@ -147,7 +147,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 // Failures are recorded in result and logged, not rethrown. A caller sees a failed
                 // write only through result.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.UNEXPECTED_CONFIGURATION_PROBLEM,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     "ServiceDependantPropertiesIntPropertyHandler::write", e.Message + " " +
                     ((e.InnerException != null) ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Debug,
@@ -158,7 +158,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
         public override void Write(int contextId, string propDescr, int value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Debug, "Write with long dbId not implemented for this handler");
         }
 
@@ -181,7 +181,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.UNEXPECTED_CONFIGURATION_PROBLEM,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     "ServiceDependantPropertiesIntPropertyHandler::delete", e.Message + " " +
                     ((e.InnerException != null) ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Debug,
@@ -191,7 +191,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         }
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Debug, "Delete with long dbId not implemented for this handler");
         }
 
@@ -203,7 +203,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// returns a list with the property row ids
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Debug, "SelectAllRows not implemented for this handler");
             return null;
         }
@@ -258,7 +258,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 else
                 {
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.PROPERTIES_NOT_FOUND,
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound,
                         propDescr, dbId));
                     Logging.Write(KnownTracer.Database, TracingLevel.Debug,
                         "GetServiceDependantPropertiesProperty value not found {0} for node {1}",
@@ -270,7 +270,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.UNEXPECTED_CONFIGURATION_PROBLEM,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     "ServiceDependantPropertiesIntPropertyHandler::read", e.Message + " " +
                     ((e.InnerException != null) ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Debug,
@@ -286,7 +286,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override uint Read(int contextId, string propDescr, long dbId, string rowId, out bool valid, ref MethodResult result)
         {
             valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Debug, "Read with long dbId not implemented for this handler");
             return 0;
         }
@@ -323,7 +323,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 // The logged text reuses the int handler's method names. Failures are recorded and
                 // logged, not rethrown.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.UNEXPECTED_CONFIGURATION_PROBLEM,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     "ServiceDependantPropertiesIntPropertyHandler::write", e.Message + " " +
                     ((e.InnerException != null) ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Debug,
@@ -333,7 +333,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         }
         public override void Write(int contextId, string propDescr, uint value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Debug, "Write with long dbId not implemented for this handler");
         }
 
@@ -356,7 +356,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.UNEXPECTED_CONFIGURATION_PROBLEM,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     "ServiceDependantPropertiesIntPropertyHandler::delete", e.Message + " " +
                     ((e.InnerException != null) ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Debug,
@@ -366,7 +366,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         }
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Debug, "Delete with long dbId not implemented for this handler");
         }
 
@@ -378,7 +378,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// returns a list with the property row ids
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Debug, "SelectAllRows not implemented for this handler");
             return null;
         }

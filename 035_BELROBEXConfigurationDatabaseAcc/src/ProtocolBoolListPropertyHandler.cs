@@ -56,7 +56,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			}
 			catch (Exception ex)
 			{
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_ERROR, new object[]
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[]
 				{
 					"ProtocolBoolListPropertyHandler::read bool ",
 					ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")
@@ -75,7 +75,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		public override List<bool> Read(int contextId, string propDescr, long dbId, string rowId, out bool valid, ref MethodResult result)
 		{
 			valid = false;
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_RESULT_NOT_SUPPORTED_YET, new object[0]));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented, new object[0]));
 			Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler", new object[0]);
 			return null;
 		}
@@ -122,7 +122,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			}
 			catch (Exception ex)
 			{
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_ERROR, new object[]
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[]
 				{
 					"ProtocolBoolListPropertyHandler::write bool",
 					ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")
@@ -136,7 +136,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
 		public override void Write(int contextId, string propDescr, List<bool> value, bool valid, long dbId, string rowId, ref MethodResult result)
 		{
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_RESULT_NOT_SUPPORTED_YET, new object[0]));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented, new object[0]));
 			Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler", new object[0]);
 		}
 
@@ -157,7 +157,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			}
 			catch (Exception ex)
 			{
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_ERROR, new object[]
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[]
 				{
 					"ProtocolBoolListPropertyHandler::delete bool",
 					ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")
@@ -171,13 +171,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
 		public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
 		{
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_RESULT_NOT_SUPPORTED_YET, new object[0]));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented, new object[0]));
 			Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler", new object[0]);
 		}
 
 		public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
 		{
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_RESULT_NOT_SUPPORTED_YET, new object[0]));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented, new object[0]));
 			Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler", new object[0]);
 			return null;
 		}

@@ -48,7 +48,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 				}
 				else
 				{
-					result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_READ_PROPERTY_VALUE, new object[]
+					result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, new object[]
 					{
 						propDescr,
 						dbId
@@ -65,7 +65,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			}
 			catch (Exception ex)
 			{
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_ERROR, new object[]
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[]
 				{
 					"ProtocolBoolPropertyHandler::read",
 					ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")
@@ -85,7 +85,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		public override bool Read(int contextId, string propDescr, long dbId, string rowId, out bool valid, ref MethodResult result)
 		{
 			valid = false;
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_RESULT_NOT_SUPPORTED_YET, new object[0]));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented, new object[0]));
 			Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler", new object[0]);
 			return false;
 		}
@@ -123,7 +123,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			}
 			catch (Exception ex)
 			{
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_ERROR, new object[]
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[]
 				{
 					"ProtocolBoolPropertyHandler::write",
 					ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")
@@ -137,7 +137,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
 		public override void Write(int contextId, string propDescr, bool value, bool valid, long dbId, string rowId, ref MethodResult result)
 		{
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_RESULT_NOT_SUPPORTED_YET, new object[0]));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented, new object[0]));
 			Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler", new object[0]);
 		}
 
@@ -160,7 +160,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			}
 			catch (Exception ex)
 			{
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_ERROR, new object[]
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[]
 				{
 					"ProtocolBoolPropertyHandler::delete",
 					ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")
@@ -174,13 +174,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
 		public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
 		{
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_RESULT_NOT_SUPPORTED_YET, new object[0]));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented, new object[0]));
 			Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler", new object[0]);
 		}
 
 		public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
 		{
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.DB_RESULT_NOT_SUPPORTED_YET, new object[0]));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented, new object[0]));
 			Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler", new object[0]);
 			return null;
 		}

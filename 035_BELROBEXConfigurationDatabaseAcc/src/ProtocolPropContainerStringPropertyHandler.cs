@@ -82,7 +82,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     return pList[0].Prop_String_Value;
                 }
 
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.PROPERTY_NOT_FOUND, propDescr, dbId));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "GetProtocolPropertyContainer Property value not found {0} for protocol container {1}",
                     propDescr, dbId);
@@ -93,7 +93,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // The inner exception's ToString is appended so its message and stack are kept.
                 // When there is no inner exception, only the outer message and a trailing space
                 // remain.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.INTERNAL_ERROR, 
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, 
                     "ProtocolPropContainerStringPropertyHandler::read", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "ProtocolPropContainerStringPropertyHandler::read: {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
@@ -119,7 +119,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // The long key variant always reports INTERNAL_METHOD, returns null and sets valid to
             // false.
             valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.INTERNAL_METHOD));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error,
                 "Read with long dbId not implemented for this handler");
             return null;
@@ -168,7 +168,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.INTERNAL_ERROR,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     "ProtocolPropContainerStringPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "ProtocolPropContainerStringPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
@@ -190,7 +190,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, string value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             // The long key variant always reports INTERNAL_METHOD and writes nothing.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.INTERNAL_METHOD));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error,
                 "Write with long dbId not implemented for this handler");
         }
@@ -224,7 +224,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.INTERNAL_ERROR,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     "ProtocolPropContainerStringPropertyHandler::delete", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "ProtocolPropContainerStringPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
@@ -244,7 +244,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             // The long key variant always reports INTERNAL_METHOD and deletes nothing.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.INTERNAL_METHOD));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error,
                 "Delete with long dbId not implemented for this handler");
         }
@@ -262,7 +262,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             // Always reports INTERNAL_METHOD and returns null, so callers must handle a null list.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.INTERNAL_METHOD));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error,
                 "SelectAllRows not implemented for this handler");
             return null;

@@ -71,7 +71,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			}
 			catch (Exception e)
 			{
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_DB_GENERIC, "ProtocolStringListPropertyHandler::read string", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ProtocolStringListPropertyHandler::read string", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
 				Logging.Write(KnownTracer.Database, TracingLevel.Information, "ProtocolStringListPropertyHandler::read: string {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 				return null;
 			}
@@ -89,7 +89,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		public override List<string> Read(int contextId, string propDescr, long dbId, string rowId, out bool valid, ref MethodResult result)
 		{
 			valid = false;
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_NOT_IMPLEMENTED));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
 			Logging.Write(KnownTracer.Database, TracingLevel.Information, "Read with long dbId not implemented for this handler");
 			return default(List<string>);
 		}
@@ -148,7 +148,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			}
 			catch (Exception e)
 			{
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_DB_GENERIC, "ProtocolStringListPropertyHandler::write string ", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ProtocolStringListPropertyHandler::write string ", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
 				Logging.Write(KnownTracer.Database, TracingLevel.Information, "ProtocolStringListPropertyHandler::write string {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 			}
 		}
@@ -165,7 +165,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		/// <param name="result"></param>
 		public override void Write(int contextId, string propDescr, List<string> value, bool valid, long dbId, string rowId, ref MethodResult result)
 		{
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_NOT_IMPLEMENTED));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
 			Logging.Write(KnownTracer.Database, TracingLevel.Information, "Write with long dbId not implemented for this handler");
 		}
 
@@ -193,7 +193,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			}
 			catch (Exception e)
 			{
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_DB_GENERIC, "ProtocolStringListPropertyHandler::delete string", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ProtocolStringListPropertyHandler::delete string", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
 				Logging.Write(KnownTracer.Database, TracingLevel.Information, "ProtocolStringListPropertyHandler::delete string {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 			}
 		}
@@ -207,7 +207,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		/// <param name="result"></param>
 		public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
 		{
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_NOT_IMPLEMENTED));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
 			Logging.Write(KnownTracer.Database, TracingLevel.Information, "Delete with long dbId not implemented for this handler");
 		}
 
@@ -221,7 +221,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		/// <returns></returns>
 		public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
 		{
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_NOT_IMPLEMENTED));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
 			Logging.Write(KnownTracer.Database, TracingLevel.Information, "SelectAllRows not implemented for this handler");
 			return null;
 		}

@@ -63,7 +63,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 					return props[0].Prop_String_Value;
 				}
 
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_DB_PROPERTY_NOT_FOUND, propDescr, dbId));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
 				Logging.Write(KnownTracer.Database, TracingLevel.Information, "GetProtocolProperty value not found {0} for protocol {1}", propDescr, dbId);
 				// The caller gets null both for a missing setting and for a stored null value.
 				// Only result tells them apart.
@@ -73,7 +73,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			{
 				// The inner exception goes in whole, with its stack trace, because the provider
 				// usually wraps the useful database message.
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_DB_GENERIC, "ProtocolStringPropertyHandler::read", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ProtocolStringPropertyHandler::read", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
 				Logging.Write(KnownTracer.Database, TracingLevel.Information, "ProtocolStringPropertyHandler::read: {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 				return default(string);
 			}
@@ -93,7 +93,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			// The long id overloads exist only for the shared base signature. They always fail
 			// with not implemented and never touch the database.
 			valid = false;
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_NOT_IMPLEMENTED));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
 			Logging.Write(KnownTracer.Database, TracingLevel.Information, "Read with long dbId not implemented for this handler");
 			return default(string);
 		}
@@ -139,7 +139,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			}
 			catch (Exception e)
 			{
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_DB_GENERIC, "ProtocolStringPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ProtocolStringPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
 				Logging.Write(KnownTracer.Database, TracingLevel.Information, "ProtocolStringPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 			}
 		}
@@ -156,7 +156,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		/// <param name="result"></param>
 		public override void Write(int contextId, string propDescr, string value, bool valid, long dbId, string rowId, ref MethodResult result)
 		{
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_NOT_IMPLEMENTED));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
 			Logging.Write(KnownTracer.Database, TracingLevel.Information, "Write with long dbId not implemented for this handler");
 		}
 
@@ -184,7 +184,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			}
 			catch (Exception e)
 			{
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_DB_GENERIC, "ProtocolStringPropertyHandler::delete", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ProtocolStringPropertyHandler::delete", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
 				Logging.Write(KnownTracer.Database, TracingLevel.Information, "ProtocolStringPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 			}
 		}
@@ -198,7 +198,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		/// <param name="result"></param>
 		public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
 		{
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_NOT_IMPLEMENTED));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
 			Logging.Write(KnownTracer.Database, TracingLevel.Information, "Delete with long dbId not implemented for this handler");
 		}
 
@@ -212,7 +212,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		/// <returns></returns>
 		public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
 		{
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.ERR_NOT_IMPLEMENTED));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
 			Logging.Write(KnownTracer.Database, TracingLevel.Information, "SelectAllRows not implemented for this handler");
 			return null;
 		}

@@ -67,7 +67,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     return (ulong) pList[0].Prop_Type_Int_Value;
                 }
 
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.PROPERTY_NOT_FOUND, propDescr, dbId));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "GetProtocolTypeProperty value not found {0} for protocol {1}",
                     propDescr, dbId);
@@ -80,7 +80,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // The inner exception's ToString is appended so its message and stack are kept in
                 // the result. When there is no inner exception, only the outer message and a
                 // trailing space remain.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.INTERNAL_ERROR,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     "ProtocolTypeIntPropertyHandler::read", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "ProtocolTypeIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
@@ -140,7 +140,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.INTERNAL_ERROR,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     "ProtocolTypeIntPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "ProtocolTypeIntPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
@@ -165,7 +165,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // The long key variant always reports INTERNAL_METHOD, returns zero and sets valid to
             // false, without touching the database.
             valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.INTERNAL_METHOD));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error,
                 "Read with long dbId not implemented for this handler");
             return 0;
@@ -186,7 +186,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, ulong value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             // The long key variant always reports INTERNAL_METHOD and writes nothing.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.INTERNAL_METHOD));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error,
                 "Write with long dbId not implemented for this handler");
         }
@@ -220,7 +220,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.INTERNAL_ERROR,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                     "ProtocolTypeIntPropertyHandler::delete", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "ProtocolTypeIntPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
@@ -240,7 +240,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             // The long key variant always reports INTERNAL_METHOD and deletes nothing.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.INTERNAL_METHOD));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error,
                 "Delete with long dbId not implemented for this handler");
         }
@@ -258,7 +258,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             // Always reports INTERNAL_METHOD and returns null, so callers must handle a null list.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.INTERNAL_METHOD));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error,
                 "SelectAllRows not implemented for this handler");
             return null;

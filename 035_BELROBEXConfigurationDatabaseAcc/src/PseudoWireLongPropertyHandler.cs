@@ -51,7 +51,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 else
                 {
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.DbErr_GetPseudoWireProperty, propDescr, dbId));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                     Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetPseudoWireProperty value not found {0} for pseudo wire {1}", propDescr, dbId);
                     return -1;
                 }
@@ -60,7 +60,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 // The inner exception is appended in full (ToString, with its stack) because the
                 // outer message from the data layer often hides the cause.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DbErr_Inner_Error, "PseudoWireIntPropertyHandler::read", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "PseudoWireIntPropertyHandler::read", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "PseudoWireIntPropertyHandler::read {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
                 return -1;
             }
@@ -75,7 +75,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // Pseudo wires are addressed by int dbId only. This overload exists because the base
             // class requires it, and it always fails.
             valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.DbErr_Unimplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
 
             return -1;
@@ -132,7 +132,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (System.Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DbErr_Inner_Error, "PseudoWireIntPropertyHandler::write", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "PseudoWireIntPropertyHandler::write", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "PseudoWireIntPropertyHandler::write {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
             }
             finally
@@ -148,7 +148,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override void Write(int contextId, string propDescr, long value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.DbErr_Unimplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
@@ -176,7 +176,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (System.Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DbErr_Inner_Error, "PseudoWireIntPropertyHandler::delete", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "PseudoWireIntPropertyHandler::delete", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "PseudoWireIntPropertyHandler::delete {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
             }
             finally
@@ -192,13 +192,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.DbErr_Unimplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(Int32 contextId, string propDescr, long parentLink, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.DbErr_Unimplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             // Returns null rather than an empty list; callers must check for null.
             return null;

@@ -55,7 +55,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 else
                 {
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.NODE_PROPERTY_NOT_GIVEN, propDescr, dbId));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
 
                     Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetServiceProperty value not found {0} for node {1}", propDescr, dbId);
 
@@ -66,7 +66,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.GENERAL_EXCEPTION_OCCURED, "ServiceBoolPropertyHandler::read",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ServiceBoolPropertyHandler::read",
                     e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
 
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ServiceBoolPropertyHandler::read {0}",
@@ -86,7 +86,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             valid = false;
 
             // Throwing an exception here might not be a good idea but we really don't want to catch the exact types here...
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.HANDLER_NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with long dbId not implemented for this handler");
             return false;
         }
@@ -130,7 +130,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.GENERAL_EXCEPTION_OCCURED, "ServiceBoolPropertyHandler::write",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ServiceBoolPropertyHandler::write",
                     e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
 
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ServiceBoolPropertyHandler::write {0}",
@@ -140,7 +140,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, bool value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             // Throwing an exception here might not be a good idea but we really don't want to catch the exact types here...
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.HANDLER_NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with long dbId not implemented for this handler");
         }
 
@@ -166,7 +166,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.GENERAL_EXCEPTION_OCCURED, "ServiceBoolPropertyHandler::delete",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ServiceBoolPropertyHandler::delete",
                     e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
 
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ServiceBoolPropertyHandler::delete {0}",
@@ -176,14 +176,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             // Throwing an exception here might not be a good idea but we really don't want to catch the exact types here...
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.HANDLER_NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             // Throwing an exception here might not be a good idea but we really don't want to catch the exact types here...
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.HANDLER_NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }

@@ -89,7 +89,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     return query[0].Prop_String_Value;
                 }
 
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyValueNotFound, propDescr, dbId));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                 // The log entry names the description and the link id, so a missing setting can be
                 // traced to its service.
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetServiceDependantPropertiesProperty value not found {0} for L2 service {1}", propDescr, dbId);
@@ -103,7 +103,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // The error text joins the exception message with the full text of the inner
                 // exception, when there is one, so driver errors that are wrapped by the data
                 // layer still show up.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.Exception, "GetServiceDependantPropertiesProperty::read", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : string.Empty)));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetServiceDependantPropertiesProperty::read", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : string.Empty)));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetServiceDependantPropertiesProperty::read: {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : string.Empty));
                 return null;
             }
@@ -139,7 +139,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // tell this refusal apart from a normal read.
             valid = false;
 
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.ParameterNotSupported));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with long dbId not implemented for this handler");
             return null;
         }
@@ -209,7 +209,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 // The exception is swallowed and recorded in result, so callers see a write
                 // failure only through the error code.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.Exception, "ServiceDependantPropertiesStringPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : string.Empty)));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ServiceDependantPropertiesStringPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : string.Empty)));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ServiceDependantPropertiesStringPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : string.Empty));
             }
         }
@@ -242,7 +242,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Ids of type long are not accepted here. Nothing is written, and the caller learns
             // this only from the ParameterNotSupported code.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.ParameterNotSupported));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with long dbId not implemented for this handler");
         }
 
@@ -287,7 +287,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.Exception, "ServiceDependantPropertiesPropertyHandler::delete", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : string.Empty)));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ServiceDependantPropertiesPropertyHandler::delete", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : string.Empty)));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ServiceDependantPropertiesPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : string.Empty));
             }
         }
@@ -314,7 +314,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Ids of type long are not accepted here. Nothing is deleted and ParameterNotSupported
             // is recorded.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.ParameterNotSupported));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
         }
 
@@ -340,7 +340,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Listing all rows is not offered by this handler. The result gets
             // ParameterNotSupported and the return value is null.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.ParameterNotSupported));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
@@ -447,7 +447,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     return query[0].Prop_Bool_Value;
                 }
 
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyValueNotFound, propDescr, dbId));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetServiceDependantPropertiesProperty value not found {0} for node {1}", propDescr, dbId);
                 // A missing value comes back as false, which looks the same as a stored false.
                 // Check result for PropertyValueNotFound before trusting the returned value.
@@ -456,7 +456,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.Exception, "ExtLanTYerminationBoolPropertyHandler::read", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : string.Empty)));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ExtLanTYerminationBoolPropertyHandler::read", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : string.Empty)));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ExtLanTYerminationBoolPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : string.Empty));
                 return false;
             }
@@ -492,7 +492,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // meaning.
             valid = false;
 
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.ParameterNotSupported));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with long dbId not implemented for this handler");
             return false;
         }
@@ -558,7 +558,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 // The exception is swallowed and recorded in result, so callers see a failed write
                 // only through its error code.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.Exception, "ServiceDependantPropertiesBoolPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : string.Empty)));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ServiceDependantPropertiesBoolPropertyHandler::write", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : string.Empty)));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ServiceDependantPropertiesBoolPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : string.Empty));
             }
         }
@@ -591,7 +591,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Ids of type long are not accepted here. Nothing is written and ParameterNotSupported
             // is recorded.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.ParameterNotSupported));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with long dbId not implemented for this handler");
         }
 
@@ -635,7 +635,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.Exception, "ServiceDependantPropertiesBoolPropertyHandler::delete", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : string.Empty)));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ServiceDependantPropertiesBoolPropertyHandler::delete", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : string.Empty)));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ServiceDependantPropertiesBoolPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : string.Empty));
             }
         }
@@ -662,7 +662,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Ids of type long are not accepted here. Nothing is deleted and ParameterNotSupported
             // is recorded.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.ParameterNotSupported));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
         }
 
@@ -688,7 +688,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Listing all rows is not offered for this handler. ParameterNotSupported is recorded
             // and null is returned.
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.ParameterNotSupported));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }

@@ -66,7 +66,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 else
                 {
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.NODE_PROPERTY_NOT_GIVEN, propDescr, dbId));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
 
                     Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetServiceProperty value not found {0} for node {1}", propDescr, dbId);
 
@@ -75,7 +75,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.GENERAL_EXCEPTION_OCCURED, "ServiceIntPropertyHandler::read",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ServiceIntPropertyHandler::read",
                     e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
 
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ServiceIntPropertyHandler::read {0}",
@@ -95,7 +95,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             valid = false;
 
             // Throwing an exception here might not be a good idea but we really don't want to catch the exact types here...
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.HANDLER_NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with long dbId not implemented for this handler");
             return -1;
         }
@@ -137,7 +137,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.GENERAL_EXCEPTION_OCCURED, "ServiceIntPropertyHandler::write",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ServiceIntPropertyHandler::write",
                     e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
 
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ServiceIntPropertyHandler::write {0}",
@@ -150,7 +150,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, int value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             // Throwing an exception here might not be a good idea but we really don't want to catch the exact types here...
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.HANDLER_NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with long dbId not implemented for this handler");
         }
 
@@ -185,7 +185,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 // The text in this error names ServiceIntegerPropertyHandler, not this class's
                 // name, so a search for the class name will miss it in the log.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.GENERAL_EXCEPTION_OCCURED, "ServiceIntegerPropertyHandler::delete",
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ServiceIntegerPropertyHandler::delete",
                     e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
 
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ServiceIntegerPropertyHandler::delete {0}",
@@ -197,14 +197,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             // Throwing an exception here might not be a good idea but we really don't want to catch the exact types here...
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.HANDLER_NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             // Throwing an exception here might not be a good idea but we really don't want to catch the exact types here...
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.HANDLER_NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }

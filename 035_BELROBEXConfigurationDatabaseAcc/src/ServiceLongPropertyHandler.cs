@@ -48,14 +48,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 				}
 				else
 				{
-					result.AddErrorCode(new DBMethodResult(DBErrorCode.DatabaseValueNotDbConform, propDescr, dbId));
+					result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
 					Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetServiceProperty value not found {0} for node {1}", propDescr, dbId);
 					return -1;
 				}
 			}
 			catch (Exception e)
 			{
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.DatabaseError, "ServiceIntPropertyHandler::read", e.Message + " "+
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ServiceIntPropertyHandler::read", e.Message + " "+
 					(e.InnerException != null ? e.InnerException.ToString() : "")));
 				Logging.Write(KnownTracer.Database, TracingLevel.Error, "ServiceIntPropertyHandler::read {0}", e.Message + " "+
 					(e.InnerException != null ? e.InnerException.ToString() : ""));
@@ -72,7 +72,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 		{
 			// valid is false here, unlike the int overload.
 			valid = false;
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.DatabaseNonExistingFunction));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
 			Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
 
 			return -1;
@@ -115,7 +115,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			}
 			catch (Exception e)
 			{
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.DatabaseError, "ServiceIntPropertyHandler::write", e.Message + " " +
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ServiceIntPropertyHandler::write", e.Message + " " +
 					(e.InnerException != null ? e.InnerException.ToString() : "")));
 				Logging.Write(KnownTracer.Database, TracingLevel.Error, "ServiceIntPropertyHandler::write {0}", e.Message + " " +
 					(e.InnerException != null ? e.InnerException.ToString() : ""));
@@ -124,7 +124,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
 		public override void Write(int contextId, string propDescr, long value, bool valid, long dbId, string rowId, ref MethodResult result)
 		{
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.DatabaseNonExistingFunction));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
 			Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
 		}
 
@@ -148,7 +148,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			}
 			catch (Exception e)
 			{
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.DatabaseError, "ServiceIntegerPropertyHandler::delete", e.Message + " " +
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ServiceIntegerPropertyHandler::delete", e.Message + " " +
 					(e.InnerException != null ? e.InnerException.ToString() : "")));
 				Logging.Write(KnownTracer.Database, TracingLevel.Error, "ServiceIntegerPropertyHandler::delete {0}", e.Message + " " +
 					(e.InnerException != null ? e.InnerException.ToString() : ""));
@@ -157,14 +157,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
 		public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
 		{
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.DatabaseNonExistingFunction));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
 			Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
 
 		}
 
 		public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
 		{
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.DatabaseNonExistingFunction));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
 			Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
 			return null;
 		}

@@ -53,7 +53,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION_IN_READ_PROPERTY, "GetServiceProperty::read", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetServiceProperty::read", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 Logging.Write(Tracers.P19_Traces,TracingLevel.Error, "GetServiceProperty::read: {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
             // Reached only after an exception.
@@ -63,7 +63,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override List<string> Read(int contextId, string propDescr, long dbId, string rowId, out bool valid, ref MethodResult result)
         {
             valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.FUNCTION_NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(Tracers.P19_Traces,TracingLevel.Error, "Read with long dbId not implemented for this handler");
             return null;
         }
@@ -105,20 +105,20 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 else
                 {
                      // The call returns normally here; the rejection shows up only in result.
-                     result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION_IN_WRITE_PROPERTY, "ServiceStringListPropertyHandler::write: property already exists"));
+                     result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ServiceStringListPropertyHandler::write: property already exists"));
                      Logging.Write(Tracers.P19_Traces,TracingLevel.Error, "GetServiceProperty value not found {0} for L2 service {1}", propDescr, dbId); 
                 }
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION_IN_WRITE_PROPERTY, "ServiceStringListPropertyHandler::write", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ServiceStringListPropertyHandler::write", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 Logging.Write(Tracers.P19_Traces,TracingLevel.Error, "ServiceStringListPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
 
         public override void Write(int contextId, string propDescr, List<string> value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.FUNCTION_NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(Tracers.P19_Traces,TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
         #endregion
@@ -146,14 +146,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION_IN_DELETE_PROPERTY, "ServiceStringPropertyHandler::delete", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ServiceStringPropertyHandler::delete", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 Logging.Write(Tracers.P19_Traces,TracingLevel.Error, "ServiceStringPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
 
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.FUNCTION_NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(Tracers.P19_Traces,TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
         #endregion
@@ -161,7 +161,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         #region selectAllRows
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.FUNCTION_NOT_IMPLEMENTED));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(Tracers.P19_Traces,TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }

@@ -57,7 +57,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 {
                     return dbProps[0].Prop_Type_Bool_Value;
                 }
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBS_VALUE_NOT_FOUND, propDescr, dbId));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetServiceTypeProperty value not found {0} for Service {1}", propDescr, dbId);
                 // False is returned for a missing value too, so it cannot be told apart from a
                 // stored false without checking result.
@@ -67,7 +67,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 // The inner exception is added in full because database driver errors often carry
                 // the actual cause there.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBS_INTERNAL_DATABASE_ERROR,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                                                    "ServiceTypeBoolPropertyHandler::read",
                                                    e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "ServiceTypeBoolPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
@@ -82,7 +82,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // This handler keeps only int ids; a long id always marks the value invalid and
             // returns false.
             valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.DBS_INTERNAL_SYSTEM_ERROR));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
             return false;
         }
@@ -118,7 +118,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch(Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBS_INTERNAL_DATABASE_ERROR,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                                                        "ServiceTypeBoolPropertyHandler::write",
                                                        e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "ServiceTypeBoolPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
@@ -129,7 +129,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, bool value, bool valid, long dbId, string rowId,
                                    ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.DBS_INTERNAL_SYSTEM_ERROR));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
@@ -156,7 +156,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBS_INTERNAL_DATABASE_ERROR,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                                                        "ServiceTypeBoolPropertyHandler::delete",
                                                        e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "ServiceTypeBoolPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
@@ -166,7 +166,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <inheritdoc />
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.DBS_INTERNAL_SYSTEM_ERROR));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
 
         }
@@ -174,7 +174,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <inheritdoc />
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.DBS_INTERNAL_SYSTEM_ERROR));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }

@@ -60,7 +60,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     // as a database error.
                     return (int)dbProps[0].Prop_Type_Int_Value;
                 }
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBS_VALUE_NOT_FOUND, propDescr, dbId));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetServiceTypeProperty value not found {0} for Service {1}", propDescr, dbId);
                 // -1 marks a missing value, but a stored -1 looks the same, so callers must check
                 // result.
@@ -68,7 +68,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBS_INTERNAL_DATABASE_ERROR,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                                                        "ServiceTypeIntPropertyHandler::read",
                                                        e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "ServiceTypeIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
@@ -84,7 +84,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // A long id is not supported here: the value is marked invalid and 0 comes back, not
             // -1.
             valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.DBS_INTERNAL_SYSTEM_ERROR));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Read with long dbId not implemented for this handler");
             return 0;
         }
@@ -123,7 +123,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBS_INTERNAL_DATABASE_ERROR,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                                                        "ServiceTypeIntPropertyHandler::write",
                                                        e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "ServiceTypeIntPropertyHandler::write {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
@@ -134,7 +134,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, int value, bool valid, long dbId, string rowId,
                                    ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.DBS_INTERNAL_SYSTEM_ERROR));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
 
@@ -161,7 +161,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBS_INTERNAL_DATABASE_ERROR,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                                                        "ServiceTypeIntPropertyHandler::delete",
                                                        e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "ServiceTypeIntPropertyHandler::delete {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
@@ -171,7 +171,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <inheritdoc />
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.DBS_INTERNAL_SYSTEM_ERROR));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "Delete with long dbId not implemented for this handler");
 
         }
@@ -179,7 +179,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <inheritdoc />
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.DBS_INTERNAL_SYSTEM_ERROR));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }

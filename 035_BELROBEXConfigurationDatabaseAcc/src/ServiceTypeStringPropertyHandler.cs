@@ -74,7 +74,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 else
                 {
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyNotFoundForNode,
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound,
                                                            new object[] { propDescr, dbId }));
                     Logging.Write(KnownTracer.Database,
                         TracingLevel.Warning,
@@ -87,7 +87,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.GenericError,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                                                        new object[] { "ServiceTypeStringPropertyHandler::read", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") }));
                 Logging.Write(KnownTracer.Database,
                     TracingLevel.Warning,
@@ -113,7 +113,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // The long overload reports valid as false, unlike the int overload above.
             valid = false;
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.Unimplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with long dbId not implemented for this handler");
             return null;
         }
@@ -163,7 +163,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.GenericError,
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod,
                                                        new object[] { "ServiceTypeStringPropertyHandler::write", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") }));
                 Logging.Write(KnownTracer.Database,
                     TracingLevel.Warning,
@@ -184,7 +184,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <param name="result">The result.</param>
         public override void Write(int contextId, string propDescr, string value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.Unimplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with long dbId not implemented for this handler");
         }
 
@@ -217,7 +217,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.GenericError, new object[]
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[]
 				{
 					"ServiceTypeStringPropertyHandler::delete",
 					ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")
@@ -239,7 +239,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <param name="result">The result.</param>
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.Unimplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
         }
 
@@ -256,7 +256,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </returns>
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
-            result.AddErrorCode(new DBMethodResult(DBErrorCode.Unimplemented));
+            result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             // Returns null with an Unimplemented error, not an empty list.
             return null;

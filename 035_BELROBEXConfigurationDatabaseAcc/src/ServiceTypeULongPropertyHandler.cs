@@ -60,7 +60,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 {
                     // Not found still leaves valid true and returns 0, so callers must check
                     // result to tell a missing property from a stored zero.
-                    result.AddErrorCode(new DBMethodResult(DBErrorCode.ValueNotFound, propDescr, dbId));
+                    result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                     Logging.Write(Logging.KnownTracer.Database, Logging.TracingLevel.Warning, "GetServiceTypeProperty value not found {0} for Service {1}", propDescr, dbId);
                     return 0;
                 }
@@ -69,7 +69,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 // Any exception, whatever its cause, is reported as DBConnectionFailed; the inner
                 // exception text is appended only when present.
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBConnectionFailed, "ServiceTypeIntPropertyHandler::read", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString())));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ServiceTypeIntPropertyHandler::read", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString())));
                 Logging.Write(Logging.KnownTracer.Database, Logging.TracingLevel.Warning, "ServiceTypeIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString()));
                 return 0;
             }
@@ -90,7 +90,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // The long-id overloads only report NotImplemented, mark the value invalid and return
             // 0; this handler works only with int service type ids.
             valid = false;
-            result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.NotImplemented));
+            result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(Logging.KnownTracer.Database, Logging.TracingLevel.Warning, "Read with long dbId not implemented for this handler");
             return 0;
         }
@@ -141,7 +141,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBConnectionFailed, "ServiceTypeIntPropertyHandler::write", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString())));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ServiceTypeIntPropertyHandler::write", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString())));
                 Logging.Write(Logging.KnownTracer.Database, Logging.TracingLevel.Warning, "ServiceTypeIntPropertyHandler::write {0}", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString()));
             }
         }
@@ -158,7 +158,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <param name="result">The method result</param>
         public override void Write(int contextId, string propDescr, ulong value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.NotImplemented));
+            result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(Logging.KnownTracer.Database, Logging.TracingLevel.Warning, "Write with long dbId not implemented for this handler");
         }
 
@@ -192,7 +192,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.DBConnectionFailed, "ServiceTypeIntPropertyHandler::delete", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString())));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ServiceTypeIntPropertyHandler::delete", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString())));
                 Logging.Write(Logging.KnownTracer.Database, Logging.TracingLevel.Warning, "ServiceTypeIntPropertyHandler::delete {0}", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString()));
             }
         }
@@ -207,13 +207,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <param name="result">The method result </param>
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
-            result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.NotImplemented));
+            result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(Logging.KnownTracer.Database, Logging.TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
-            result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.NotImplemented));
+            result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.PropertyHandlerNotImplemented));
             Logging.Write(Logging.KnownTracer.Database, Logging.TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }

@@ -49,7 +49,7 @@ namespace BELROBEX.InventoryManager
                             catch (Exception ex)
                             {
                                 Logging.Write(KnownTracers.CommunicationIM, TracingLevel.Warning, "PingCallback failed {0}", ex.ToString());
-                                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CALLBACK_TIMEOUT_ON_SERVER_SIDE));
+                                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.callbackFailed));
                             }
                         }
                     }
@@ -93,7 +93,7 @@ namespace BELROBEX.InventoryManager
                         catch (Exception ex)
                         {
                             Logging.Write(KnownTracers.CommunicationIM, TracingLevel.Warning, "PingCallback failed {0}", ex.ToString());
-                            result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CALLBACK_TIMEOUT_ON_SERVER_SIDE));
+                            result.AddErrorCode(new WCFMethodResult(WCFErrorCode.callbackFailed));
                         }
                     }
                 }
@@ -185,7 +185,7 @@ namespace BELROBEX.InventoryManager
             server.Ping(guid, out methodResult);
             if (!methodResult.Success)
             {
-                if (methodResult.Contains(ErrorCode.ErrorDomain.WCF, (int)WCFErrorCode.CALLBACK_TIMEOUT_ON_SERVER_SIDE))
+                if (methodResult.Contains(ErrorCode.ErrorDomain.Wcf, (int)WCFErrorCode.callbackFailed))
                 {
                     Logging.Write(KnownTracers.CommunicationIM, TracingLevel.Warning, "Callback {0} => IM failed", serverName);
                 }
@@ -405,7 +405,7 @@ namespace BELROBEX.InventoryManager
                 PropertyData pd = p.GetPropertyData(select, ref internalResult);                
                 if (!internalResult.Success)
                 {
-                    if (internalResult.Contains(ErrorCode.ErrorDomain.Model, (int)ModelErrorCode.SetterNotImplemented))
+                    if (internalResult.Contains(ErrorCode.ErrorDomain.Common, (int)ModelErrorCode.SetterNotImplemented))
                     {
                         result = internalResult;
                         return null;

@@ -51,13 +51,13 @@ namespace BELROBEX.InventoryManager
                             return;
                         }
                     }
-                    result.AddErrorCode(new CommonMethodResult(CommonErrorCode.NETWORK_ELEMENT_FACTORY_CANNOT_CREATE_TYPE, new object[] { data.Type }));
+                    result.AddErrorCode(new CommonMethodResult(CommonErrorCode.createNetworkElementFailed, new object[] { data.Type }));
                 }
             }
             catch (System.Exception ex)
             {
                 Logging.Write(KnownTracer.Common, TracingLevel.Error, "CreateNetworkElement failed " + ex);
-                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.NETWORK_ELEMENT_FACTORY_CANNOT_CREATE_TYPE, new object[] { data.Type }));
+                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.createNetworkElementFailed, new object[] { data.Type }));
             }
         }
 

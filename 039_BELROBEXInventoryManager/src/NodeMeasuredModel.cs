@@ -1106,7 +1106,7 @@ namespace BELROBEX.InventoryManager
                             Update(token, ref localResult);
                         }
                     }
-                    else if (localResult.Contains(ErrorDomain.INVENTORYMANGER, ErrorCode.MM_NOT_CONNECTED)
+                    else if (localResult.Contains(ErrorDomain.InventoryManagement, ErrorCode.MM_NOT_CONNECTED)
                              && ConnectionState != NodeConnectionState.Values.Disconnected)
                     {
                         Logging.Write(KnownTracer.InventoryManager, TracingLevel.Warning,
@@ -1144,7 +1144,7 @@ namespace BELROBEX.InventoryManager
                 if (!result.Success)
                 {
                     // Retrying cannot fix an id mismatch, so the loop ends at once.
-                    if (result.Contains(ErrorDomain.TXCAREXTRANSNMP,
+                    if (result.Contains(ErrorDomain.InventoryManagement,
                         TXCareIM.TXCAREIM_SNMP_NODE_ID_MISMATCH))
                     {
                         break;

@@ -85,7 +85,7 @@ namespace BELROBEX
             foreach (ErrorCode ec in result.ErrorCodes)
             {
                 // First() throws if a matching-code error has no parameters.
-                if (ec.Domain == ErrorCode.ErrorDomain.NcError && ec.SimpleCode == (int) NCErrorCode.LABEL_UNAVAILABLE &&
+                if (ec.Domain == ErrorCode.ErrorDomain.NetworkConfiguration && ec.SimpleCode == (int) NCErrorCode.LABEL_UNAVAILABLE &&
                     (ec.Parameters.First() == label.ToString()))
 
                 {

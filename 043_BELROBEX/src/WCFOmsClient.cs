@@ -186,7 +186,7 @@ namespace BELROBEX
                 Client.Ping(guid, out result);
                 // A WcfClient-domain error with code 13 in the reply drops the channel, so the
                 // next Ping goes through CreateChannel and builds a fresh one.
-                if (result.Contains(ErrorCode.ErrorDomain.WcfClient, 13))
+                if (result.Contains(ErrorCode.ErrorDomain.Wcf, 13))
                 {
                     CloseChannel();
                 }
@@ -197,7 +197,7 @@ namespace BELROBEX
                 // creation from scratch. This includes a null Client after a failed channel
                 // creation.
                 CloseChannel();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.AProblemOccured, e.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.pingFailed, e.ToString()));
             }
         }
 
@@ -296,7 +296,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "Login", ex.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalOMSException, "Login", ex.Message));
             }
         }
 
@@ -314,7 +314,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed,"Logout", ex.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalOMSException,"Logout", ex.Message));
             }
         }
 
@@ -336,7 +336,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "GetNetworkElementsAndLinks", ex.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalOMSException, "GetNetworkElementsAndLinks", ex.Message));
             }
         }
 
@@ -355,7 +355,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "GetNetworkElements", ex.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalOMSException, "GetNetworkElements", ex.Message));
             }
         }
 
@@ -374,7 +374,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "GetLinks", ex.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalOMSException, "GetLinks", ex.Message));
             }
         }
 
@@ -394,7 +394,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "GetOperationalState", ex.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalOMSException, "GetOperationalState", ex.Message));
                 // The state getters also log the failure with the full exception. The other
                 // operations only report it through result.
                 Logging.Write(KnownTracer.WCF, TracingLevel.Error, "{0}. Exception details: Details: {1}", result, ex);
@@ -416,7 +416,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "GetOperationalState", ex.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalOMSException, "GetOperationalState", ex.Message));
                 Logging.Write(KnownTracer.WCF, TracingLevel.Error, "{0}. Exception details: Details: {1}", result, ex);
             }
         }
@@ -436,7 +436,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "GetConnectionState", ex.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalOMSException, "GetConnectionState", ex.Message));
                 Logging.Write(KnownTracer.WCF, TracingLevel.Error, "{0}. Exception details: Details: {1}", result, ex);
             }
         }
@@ -456,7 +456,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "GetConnectionState", ex.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalOMSException, "GetConnectionState", ex.Message));
                 Logging.Write(KnownTracer.WCF, TracingLevel.Error, "{0}. Exception details: Details: {1}", result, ex);
             }
         }
@@ -476,7 +476,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "GetLinkState", ex.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalOMSException, "GetLinkState", ex.Message));
                 Logging.Write(KnownTracer.WCF, TracingLevel.Error, "{0}. Exception details: Details: {1}", result, ex);
             }
         }
@@ -496,7 +496,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "GetLinkState", ex.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalOMSException, "GetLinkState", ex.Message));
                 Logging.Write(KnownTracer.WCF, TracingLevel.Error, "{0}. Exception details: Details: {1}", result, ex);
             }
         }
@@ -515,7 +515,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "ChangeSubscription", ex.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalOMSException, "ChangeSubscription", ex.Message));
             }
         }
 
@@ -533,7 +533,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "ChangeSubscription", ex.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalOMSException, "ChangeSubscription", ex.Message));
             }
         }
 
@@ -553,7 +553,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "GetProperty", ex.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalOMSException, "GetProperty", ex.Message));
             }
             return null;
         }
@@ -572,7 +572,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "GetMeasuredProperty", ex.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalOMSException, "GetMeasuredProperty", ex.Message));
             }
             return null;
         }
@@ -591,7 +591,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "FindProperties", ex.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalOMSException, "FindProperties", ex.Message));
             }
             return null;
         }
@@ -610,7 +610,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "GenerateReport", ex.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalOMSException, "GenerateReport", ex.Message));
             }
             return null;
         }
@@ -630,7 +630,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "GetExtRingIds", ex.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalOMSException, "GetExtRingIds", ex.Message));
 
             }
             return null;
@@ -648,7 +648,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "GetExtOTNDevs", ex.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalOMSException, "GetExtOTNDevs", ex.Message));
 
             }
             return null;
@@ -665,7 +665,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "CreateExtOTNDev", ex.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalOMSException, "CreateExtOTNDev", ex.Message));
             }
         }
 
@@ -683,7 +683,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "GenerateAlarms", ex.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalOMSException, "GenerateAlarms", ex.Message));
             }
         }
 
@@ -698,7 +698,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "CreateNetwork", ex.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalOMSException, "CreateNetwork", ex.Message));
             }
         }
 
@@ -713,7 +713,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "DeleteNetwork", ex.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalOMSException, "DeleteNetwork", ex.Message));
             }
         }
 
@@ -728,7 +728,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "CreateSubNetwork", ex.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalOMSException, "CreateSubNetwork", ex.Message));
             }
         }
 
@@ -743,7 +743,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "DeleteSubNetwork", ex.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalOMSException, "DeleteSubNetwork", ex.Message));
             }
         }
 
@@ -758,7 +758,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "CreateNode", ex.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalOMSException, "CreateNode", ex.Message));
             }
         }
 
@@ -773,7 +773,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "CreateEtsExtDevNode", ex.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalOMSException, "CreateEtsExtDevNode", ex.Message));
             }
         }
 
@@ -788,7 +788,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "DeleteNode", ex.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalOMSException, "DeleteNode", ex.Message));
             }
         }
 
@@ -803,7 +803,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "SetProperty", ex.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalOMSException, "SetProperty", ex.Message));
             }
         }
 
@@ -818,7 +818,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "ConnectSubNetwork", ex.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalOMSException, "ConnectSubNetwork", ex.Message));
             }
         }
 
@@ -833,7 +833,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "DisconnectSubNetwork", ex.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalOMSException, "DisconnectSubNetwork", ex.Message));
             }
         }
 
@@ -850,7 +850,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "ServiceCreate", ex.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalOMSException, "ServiceCreate", ex.Message));
             }
         }
 
@@ -865,7 +865,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "ServiceInsertPort", ex.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalOMSException, "ServiceInsertPort", ex.Message));
             }
         }
 
@@ -880,7 +880,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "ServiceDeletePort", ex.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalOMSException, "ServiceDeletePort", ex.Message));
             }
         }
 
@@ -895,7 +895,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "ServiceReserve", ex.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalOMSException, "ServiceReserve", ex.Message));
             }
         }
 
@@ -910,7 +910,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "ServiceDelete", ex.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalOMSException, "ServiceDelete", ex.Message));
             }
         }
 
@@ -925,7 +925,7 @@ namespace BELROBEX
             catch (Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.OperationFailed, "ServiceLoad", ex.Message));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalOMSException, "ServiceLoad", ex.Message));
             }
         }
 

@@ -60,7 +60,7 @@ namespace BELROBEX
             catch (System.Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.Exception_in_WCF_client, "GetReportFileList", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalRSException, "GetReportFileList", ex.ToString()));
                 return null;
             }
         }
@@ -76,7 +76,7 @@ namespace BELROBEX
             catch (System.Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.Exception_in_WCF_client, "GetReportList", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalRSException, "GetReportList", ex.ToString()));
                 return null;
             }
         }
@@ -92,7 +92,7 @@ namespace BELROBEX
             catch (System.Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.Exception_in_WCF_client, "GetTemplateList", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalRSException, "GetTemplateList", ex.ToString()));
                 return null;
             }
         }
@@ -108,7 +108,7 @@ namespace BELROBEX
             catch (System.Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.Exception_in_WCF_client, "CreateReport", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalRSException, "CreateReport", ex.ToString()));
             }
         }
 
@@ -123,7 +123,7 @@ namespace BELROBEX
             catch (System.Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.Exception_in_WCF_client, "DeleteReports", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalRSException, "DeleteReports", ex.ToString()));
             }
         }
 
@@ -142,7 +142,7 @@ namespace BELROBEX
             catch (System.Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.Exception_in_WCF_client, "RunReport", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalRSException, "RunReport", ex.ToString()));
                 return 0;
             }
         }
@@ -161,7 +161,7 @@ namespace BELROBEX
             catch (System.Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.Exception_in_WCF_client, "ScheduleReport", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalRSException, "ScheduleReport", ex.ToString()));
                 return -1;
             }
         }
@@ -177,7 +177,7 @@ namespace BELROBEX
             catch (System.Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.Exception_in_WCF_client, "UnscheduleReport", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalRSException, "UnscheduleReport", ex.ToString()));
             }
         }
 
@@ -283,7 +283,7 @@ namespace BELROBEX
             catch (System.Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.Exception_in_WCF_client, "Subscribe", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalRSException, "Subscribe", ex.ToString()));
             }
         }
 
@@ -298,7 +298,7 @@ namespace BELROBEX
             catch (System.Exception ex)
             {
                 CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.Exception_in_WCF_client, "Unsubscribe", ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalRSException, "Unsubscribe", ex.ToString()));
             }
         }
 

@@ -219,7 +219,7 @@ namespace BELROBEX.LogServer
         {
             if (FindClient(client.Client) != null)
             {
-                result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.ClientAlreadyRegistered, client.ComponentId));
+                result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.clientAlreadyRegistered, client.ComponentId));
             }
             else
             {
@@ -420,7 +420,7 @@ namespace BELROBEX.LogServer
                     AlarmClient currentClient = RetrieveCurrentClient();
                     if (currentClient == null || !currentClient.IsAlarmRaiser)
                     {
-                        result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.ClientNotRegistered));
+                        result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.clientNotRegistered));
                     }
 
                     if (result.Success)
@@ -432,7 +432,7 @@ namespace BELROBEX.LogServer
                 catch (Exception ex)
                 {
 
-                    result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.AdditionalErrorInfo, ex.ToString()));
+                    result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.unknownException, ex.ToString()));
                 }
                 finally
                 {
@@ -441,7 +441,7 @@ namespace BELROBEX.LogServer
             }
             else
             {
-                result.AddErrorCode(new LOGMethodResult(LOGErrorCode.LockTimeoutError));
+                result.AddErrorCode(new LOGMethodResult(LOGErrorCode.lockTimeout));
             }
 
             watch.Stop();
@@ -529,7 +529,7 @@ namespace BELROBEX.LogServer
                     AlarmClient currentClient = RetrieveCurrentClient();
                     if (currentClient == null)
                     {
-                        result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.ClientNotRegistered));
+                        result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.clientNotRegistered));
                     }
 
                     if (result.Success)
@@ -537,12 +537,12 @@ namespace BELROBEX.LogServer
                         Alarm alarmToUpdate = RetrieveAlarm(alarm.AlarmId);
                         if (alarmToUpdate == null)
                         {
-                            result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.NotExistingAlarm, alarm.AlarmId));
+                            result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.alarmNotFound, alarm.AlarmId));
                         }
 
                         if (result.Success && alarmToUpdate.Owner != currentClient)
                         {
-                            result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.AlarmOfOtherClient));
+                            result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.alarmCanOnlyBeUpdateByOwner));
                         }
 
                         if (result.Success)
@@ -555,7 +555,7 @@ namespace BELROBEX.LogServer
                 catch (Exception ex)
                 {
 
-                    result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.AdditionalErrorInfo, ex.ToString()));
+                    result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.unknownException, ex.ToString()));
 
                 }
                 finally
@@ -565,7 +565,7 @@ namespace BELROBEX.LogServer
             }
             else
             {
-                result.AddErrorCode(new LOGMethodResult(LOGErrorCode.LockTimeoutError));
+                result.AddErrorCode(new LOGMethodResult(LOGErrorCode.lockTimeout));
             }
 
             watch.Stop();
@@ -588,7 +588,7 @@ namespace BELROBEX.LogServer
                         Alarm alarm = RetrieveAlarm(id);
                         if (alarm == null)
                         {
-                            result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.NotExistingAlarm, id));
+                            result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.alarmNotFound, id));
                             continue;
                         }
 
@@ -605,7 +605,7 @@ namespace BELROBEX.LogServer
                 catch (Exception ex)
                 {
 
-                    result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.AdditionalErrorInfo, ex.ToString()));
+                    result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.unknownException, ex.ToString()));
                 }
                 finally
                 {
@@ -614,7 +614,7 @@ namespace BELROBEX.LogServer
             }
             else
             {
-                result.AddErrorCode(new LOGMethodResult(LOGErrorCode.LockTimeoutError));
+                result.AddErrorCode(new LOGMethodResult(LOGErrorCode.lockTimeout));
             }
 
             watch.Stop();
@@ -636,7 +636,7 @@ namespace BELROBEX.LogServer
                         Alarm alarm = RetrieveAlarm(id);
                         if (alarm == null)
                         {
-                            result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.NotExistingAlarm, id));
+                            result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.alarmNotFound, id));
                             continue;
                         }
 
@@ -652,7 +652,7 @@ namespace BELROBEX.LogServer
                 catch (Exception ex)
                 {
 
-                    result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.AdditionalErrorInfo, ex.ToString()));
+                    result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.unknownException, ex.ToString()));
                 }
                 finally
                 {
@@ -661,7 +661,7 @@ namespace BELROBEX.LogServer
             }
             else
             {
-                result.AddErrorCode(new LOGMethodResult(LOGErrorCode.LockTimeoutError));
+                result.AddErrorCode(new LOGMethodResult(LOGErrorCode.lockTimeout));
             }
 
             watch.Stop();
@@ -683,7 +683,7 @@ namespace BELROBEX.LogServer
                         Alarm alarm = RetrieveAlarm(id);
                         if (alarm == null)
                         {
-                            result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.NotExistingAlarm, id));
+                            result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.alarmNotFound, id));
                         }
                         else if (!alarm.Cleared)
                         {
@@ -697,7 +697,7 @@ namespace BELROBEX.LogServer
                 catch (Exception ex)
                 {
 
-                    result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.AdditionalErrorInfo, ex.ToString()));
+                    result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.unknownException, ex.ToString()));
                 }
                 finally
                 {
@@ -706,7 +706,7 @@ namespace BELROBEX.LogServer
             }
             else
             {
-                result.AddErrorCode(new LOGMethodResult(LOGErrorCode.LockTimeoutError));
+                result.AddErrorCode(new LOGMethodResult(LOGErrorCode.lockTimeout));
             }
 
             watch.Stop();
@@ -727,7 +727,7 @@ namespace BELROBEX.LogServer
                     AlarmClient currentClient = RetrieveCurrentClient();
                     if (currentClient == null)
                     {
-                        result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.ClientNotRegistered));
+                        result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.clientNotRegistered));
                     }
 
                     if (result.Success)
@@ -744,7 +744,7 @@ namespace BELROBEX.LogServer
                 catch (Exception ex)
                 {
 
-                    result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.AdditionalErrorInfo, ex.ToString()));
+                    result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.unknownException, ex.ToString()));
                 }
                 finally
                 {
@@ -753,7 +753,7 @@ namespace BELROBEX.LogServer
             }
             else
             {
-                result.AddErrorCode(new LOGMethodResult(LOGErrorCode.LockTimeoutError));
+                result.AddErrorCode(new LOGMethodResult(LOGErrorCode.lockTimeout));
             }
 
             watch.Stop();
@@ -779,7 +779,7 @@ namespace BELROBEX.LogServer
                         Alarm alarm = RetrieveAlarm(id);
                         if (alarm == null)
                         {
-                            result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.NotExistingAlarm, id));
+                            result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.alarmNotFound, id));
                             continue;
                         }
 
@@ -790,7 +790,7 @@ namespace BELROBEX.LogServer
                 }
                 catch (Exception ex)
                 {
-                    result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.AdditionalErrorInfo, ex.ToString()));
+                    result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.unknownException, ex.ToString()));
 
                 }
                 finally
@@ -800,7 +800,7 @@ namespace BELROBEX.LogServer
             }
             else
             {
-                result.AddErrorCode(new LOGMethodResult(LOGErrorCode.LockTimeoutError));
+                result.AddErrorCode(new LOGMethodResult(LOGErrorCode.lockTimeout));
             }
 
             watch.Stop();
@@ -825,7 +825,7 @@ namespace BELROBEX.LogServer
                 }
                 catch (Exception ex)
                 {
-                    result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.AdditionalErrorInfo, ex.ToString()));
+                    result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.unknownException, ex.ToString()));
 
                 }
                 finally
@@ -835,7 +835,7 @@ namespace BELROBEX.LogServer
             }
             else
             {
-                result.AddErrorCode(new LOGMethodResult(LOGErrorCode.LockTimeoutError));
+                result.AddErrorCode(new LOGMethodResult(LOGErrorCode.lockTimeout));
             }
 
             watch.Stop();
@@ -863,7 +863,7 @@ namespace BELROBEX.LogServer
                 catch (Exception ex)
                 {
 
-                    result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.AdditionalErrorInfo, ex.ToString()));
+                    result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.unknownException, ex.ToString()));
                 }
                 finally
                 {
@@ -872,7 +872,7 @@ namespace BELROBEX.LogServer
             }
             else
             {
-                result.AddErrorCode(new LOGMethodResult(LOGErrorCode.LockTimeoutError));
+                result.AddErrorCode(new LOGMethodResult(LOGErrorCode.lockTimeout));
             }
 
             watch.Stop();
@@ -893,7 +893,7 @@ namespace BELROBEX.LogServer
                     AlarmClient currentClient = RetrieveCurrentClient();
                     if (currentClient == null)
                     {
-                        result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.ClientNotRegistered));
+                        result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.clientNotRegistered));
                     }
 
                     if (result.Success)
@@ -904,7 +904,7 @@ namespace BELROBEX.LogServer
                 catch (Exception ex)
                 {
 
-                    result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.AdditionalErrorInfo, ex.ToString()));
+                    result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.unknownException, ex.ToString()));
                 }
                 finally
                 {
@@ -913,7 +913,7 @@ namespace BELROBEX.LogServer
             }
             else
             {
-                result.AddErrorCode(new LOGMethodResult(LOGErrorCode.LockTimeoutError));
+                result.AddErrorCode(new LOGMethodResult(LOGErrorCode.lockTimeout));
             }
 
             watch.Stop();
@@ -941,7 +941,7 @@ namespace BELROBEX.LogServer
                 catch (Exception ex)
                 {
 
-                    result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.AdditionalErrorInfo, ex.ToString()));
+                    result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.unknownException, ex.ToString()));
                 }
                 finally
                 {
@@ -950,7 +950,7 @@ namespace BELROBEX.LogServer
             }
             else
             {
-                result.AddErrorCode(new LOGMethodResult(LOGErrorCode.LockTimeoutError));
+                result.AddErrorCode(new LOGMethodResult(LOGErrorCode.lockTimeout));
             }
 
             watch.Stop();
@@ -970,7 +970,7 @@ namespace BELROBEX.LogServer
                     AlarmClient currentClient = RetrieveCurrentClient();
                     if (currentClient == null)
                     {
-                        result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.ClientNotRegistered));
+                        result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.clientNotRegistered));
                     }
                     else
                     {
@@ -980,7 +980,7 @@ namespace BELROBEX.LogServer
                 catch (Exception ex)
                 {
 
-                    result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.AdditionalErrorInfo, ex.ToString()));
+                    result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.unknownException, ex.ToString()));
                 }
                 finally
                 {
@@ -989,7 +989,7 @@ namespace BELROBEX.LogServer
             }
             else
             {
-                result.AddErrorCode(new LOGMethodResult(LOGErrorCode.LockTimeoutError));
+                result.AddErrorCode(new LOGMethodResult(LOGErrorCode.lockTimeout));
             }
 
             watch.Stop();
@@ -1003,7 +1003,7 @@ namespace BELROBEX.LogServer
             {
                 if (!started)
                 {
-                    result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.ServerBeingStarted));
+                    result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.alarmServerNotFullyStarted));
                 }
                 else
                 {
@@ -1018,14 +1018,14 @@ namespace BELROBEX.LogServer
                         catch (Exception exception)
                         {
                             Logging.Write(KnownTracer.Alarms, TracingLevel.Warning, "PingCallback failed {0}", exception.ToString());
-                            result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ConnectionError));
+                            result.AddErrorCode(new WCFMethodResult(WCFErrorCode.callbackFailed));
                         }
                     }
                 }
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.AdditionalErrorInfo, ex.ToString()));
+                result.AddErrorCode(new AlarmMethodResult(AlarmErrorCode.unknownException, ex.ToString()));
             }
         }
 

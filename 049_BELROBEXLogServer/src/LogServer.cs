@@ -203,7 +203,7 @@ namespace BELROBEX.LogServer
       }
       catch (Exception e)
       {
-        result.AddErrorCode(new LOGMethodResult(LOGErrorCode.LS_INTERNAL_ERROR, e.ToString()));
+        result.AddErrorCode(new LOGMethodResult(LOGErrorCode.unknownException, e.ToString()));
       }
       finally
       {
@@ -377,7 +377,7 @@ namespace BELROBEX.LogServer
         }
         catch (Exception e)
         {
-          result.AddErrorCode(new LOGMethodResult(LOGErrorCode.LS_INTERNAL_ERROR, e.ToString()));
+          result.AddErrorCode(new LOGMethodResult(LOGErrorCode.unknownException, e.ToString()));
         }
         finally
         {
@@ -385,7 +385,7 @@ namespace BELROBEX.LogServer
         }
       }
       else
-        result.AddErrorCode(new LOGMethodResult(LOGErrorCode.LS_LOCK_TIMEOUT));
+        result.AddErrorCode(new LOGMethodResult(LOGErrorCode.lockTimeout));
 
       timer.Stop();
       Logging.Write(KnownTracer.Logging, TracingLevel.Information, "Subscribe(): {0}. Time = {1}", result, timer.ElapsedMilliseconds);
@@ -405,7 +405,7 @@ namespace BELROBEX.LogServer
         }
         catch (Exception e)
         {
-          result.AddErrorCode(new LOGMethodResult(LOGErrorCode.LS_INTERNAL_ERROR, e.ToString()));
+          result.AddErrorCode(new LOGMethodResult(LOGErrorCode.unknownException, e.ToString()));
         }
         finally
         {
@@ -413,7 +413,7 @@ namespace BELROBEX.LogServer
         }
       }
       else
-        result.AddErrorCode(new LOGMethodResult(LOGErrorCode.LS_LOCK_TIMEOUT));
+        result.AddErrorCode(new LOGMethodResult(LOGErrorCode.lockTimeout));
 
       timer.Stop();
       Logging.Write(KnownTracer.Logging, TracingLevel.Information, "Unsubscribe(): {0}. Time = {1}", result, timer.ElapsedMilliseconds);
@@ -482,7 +482,7 @@ namespace BELROBEX.LogServer
         }
         catch (Exception e)
         {
-          result.AddErrorCode(new LOGMethodResult(LOGErrorCode.LS_INTERNAL_ERROR, e.ToString()));
+          result.AddErrorCode(new LOGMethodResult(LOGErrorCode.unknownException, e.ToString()));
         }
         finally
         {
@@ -491,7 +491,7 @@ namespace BELROBEX.LogServer
         }
       }
       else
-        result.AddErrorCode(new LOGMethodResult(LOGErrorCode.LS_LOCK_TIMEOUT));
+        result.AddErrorCode(new LOGMethodResult(LOGErrorCode.lockTimeout));
 
       timer.Stop();
       Logging.Write(KnownTracer.Logging, TracingLevel.Information, "AddLogEvent (code {0}): {1}. Time = {2}", logEvent.EventCode, result, timer.ElapsedMilliseconds);
@@ -532,7 +532,7 @@ namespace BELROBEX.LogServer
         catch (Exception e)
         {
           logEvents.Clear();
-          result.AddErrorCode(new LOGMethodResult(LOGErrorCode.LS_INTERNAL_ERROR, e.ToString()));
+          result.AddErrorCode(new LOGMethodResult(LOGErrorCode.unknownException, e.ToString()));
         }
         finally
         {
@@ -540,7 +540,7 @@ namespace BELROBEX.LogServer
         }
       }
       else
-        result.AddErrorCode(new LOGMethodResult(LOGErrorCode.LS_LOCK_TIMEOUT));
+        result.AddErrorCode(new LOGMethodResult(LOGErrorCode.lockTimeout));
 
       timer.Stop();
       Logging.Write(KnownTracer.Logging, TracingLevel.Information, "RetrieveLogRange ({0}): {1}. Time = {2}", numEvents, result, timer.ElapsedMilliseconds);
@@ -563,7 +563,7 @@ namespace BELROBEX.LogServer
           int startIndex = GetCacheIndexForEventId(fromEventId);
 
           if (startIndex == -1)
-            result.AddErrorCode(new LOGMethodResult(LOGErrorCode.LS_EVENT_NOT_FOUND, fromEventId));
+            result.AddErrorCode(new LOGMethodResult(LOGErrorCode.logEventNotFound, fromEventId));
 
           if (result.Success)
           {
@@ -577,7 +577,7 @@ namespace BELROBEX.LogServer
         catch (Exception e)
         {
           logEvents.Clear();
-          result.AddErrorCode(new LOGMethodResult(LOGErrorCode.LS_INTERNAL_ERROR, e.ToString()));
+          result.AddErrorCode(new LOGMethodResult(LOGErrorCode.unknownException, e.ToString()));
         }
         finally
         {
@@ -585,7 +585,7 @@ namespace BELROBEX.LogServer
         }
       }
       else
-        result.AddErrorCode(new LOGMethodResult(LOGErrorCode.LS_LOCK_TIMEOUT));
+        result.AddErrorCode(new LOGMethodResult(LOGErrorCode.lockTimeout));
 
       timer.Stop();
       Logging.Write(KnownTracer.Logging, TracingLevel.Information, "RetrieveLogRange ({0}, {1}): {2}. Time = {3}", fromEventId, numEvents, result, timer.ElapsedMilliseconds);
@@ -610,7 +610,7 @@ namespace BELROBEX.LogServer
         }
         catch (Exception e)
         {
-          result.AddErrorCode(new LOGMethodResult(LOGErrorCode.LS_INTERNAL_ERROR, e.ToString()));
+          result.AddErrorCode(new LOGMethodResult(LOGErrorCode.unknownException, e.ToString()));
         }
         finally
         {
@@ -618,7 +618,7 @@ namespace BELROBEX.LogServer
         }
       }
       else
-        result.AddErrorCode(new LOGMethodResult(LOGErrorCode.LS_LOCK_TIMEOUT));
+        result.AddErrorCode(new LOGMethodResult(LOGErrorCode.lockTimeout));
 
       timer.Stop();
       Logging.Write(KnownTracer.Logging, TracingLevel.Information, "GetTopEventId (): {0}. Time = {1}", result, timer.ElapsedMilliseconds);
@@ -634,7 +634,7 @@ namespace BELROBEX.LogServer
       {
         if (started == false)
         {
-          result.AddErrorCode(new LOGMethodResult(LOGErrorCode.LS_NOT_STARTED));
+          result.AddErrorCode(new LOGMethodResult(LOGErrorCode.logServerNotFullyStarted));
           return;
         }
 
@@ -649,13 +649,13 @@ namespace BELROBEX.LogServer
           catch (Exception e)
           {
             Logging.Write(KnownTracer.WCF, TracingLevel.Warning, "PingCallback failed {0}", e.ToString());
-            result.AddErrorCode(new WCFMethodResult(WCFErrorCode.WCF_NOTIFICATION_FAILED));
+            result.AddErrorCode(new WCFMethodResult(WCFErrorCode.callbackFailed));
           }
         }
       }
       catch (Exception e)
       {
-        result.AddErrorCode(new LOGMethodResult(LOGErrorCode.LS_INTERNAL_ERROR, e.ToString()));
+        result.AddErrorCode(new LOGMethodResult(LOGErrorCode.unknownException, e.ToString()));
         return;
       }
     }

@@ -38,7 +38,7 @@ namespace BELROBEX.NetworkConfigurator
             // one value can produce several errors.
             if (value.Length > maxLength)
             {
-                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.ValueToLong, maxLength));
+                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.validateValueExceedsMaximum, maxLength));
             }
         }
     }

@@ -71,7 +71,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 else
                 {
-                    result.AddErrorCode(new CommonMethodResult(CommonErrorCode.CANNOT_FIND_MODEL, data.Type));
+                    result.AddErrorCode(new CommonMethodResult(CommonErrorCode.unknownElementType, data.Type));
                 }
             }
             catch (Exception e)
@@ -83,7 +83,7 @@ namespace BELROBEX.NetworkConfigurator
 
             // This is reached on every failure path, including an unknown type, which then carries
             // two error codes.
-            result.AddErrorCode(new CommonMethodResult(CommonErrorCode.CREATE_ELEMENT_FAILED, data.Type));
+            result.AddErrorCode(new CommonMethodResult(CommonErrorCode.createNetworkElementFailed, data.Type));
             return null;
         }
 

@@ -514,7 +514,7 @@ namespace BELROBEX.NetworkConfigurator
             catch (Exception ex)
             {
               Logging.Write(KnownTracer.WCF, TracingLevel.Error, "PingCallback failed {0}", ex.ToString());
-              result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CommunicationFailed));
+              result.AddErrorCode(new WCFMethodResult(WCFErrorCode.callbackFailed));
             }
           }
         }
@@ -569,10 +569,10 @@ namespace BELROBEX.NetworkConfigurator
       server.Ping(guid, out methodResult);
       // A failed callback also shows up as a communication error, so this code is dropped here to
       // avoid counting the same fault twice.
-      methodResult.IgnoreErrorCode(ErrorCode.ErrorDomain.WcfClient, (int)WCFErrorCode.ServerCallbackFailed); // Since we also get a Communication exception from Callback routine
+      methodResult.IgnoreErrorCode(ErrorCode.ErrorDomain.Wcf, (int)WCFErrorCode.callbackFailed); // Since we also get a Communication exception from Callback routine
       if (!methodResult.Success)
       {
-        if (methodResult.Contains(ErrorCode.ErrorDomain.WCF, (int)WCFErrorCode.CommunicationFailed))
+        if (methodResult.Contains(ErrorCode.ErrorDomain.Wcf, (int)WCFErrorCode.callbackFailed))
         {
           Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Callback {0} => NC failed", serverName);
         }

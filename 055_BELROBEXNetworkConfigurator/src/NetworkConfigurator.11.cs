@@ -358,7 +358,7 @@ namespace BELROBEX.NetworkConfigurator
                     localResult.Clear();
                     protocolType.Deserialize(database, ref localResult);
                     // NC error 12 is not treated as a failure for protocol types.
-                    localResult.IgnoreErrorCode(ErrorCode.ErrorDomain.NC, 12);
+                    localResult.IgnoreErrorCode(ErrorCode.ErrorDomain.NetworkConfiguration, 12);
                     if (!localResult.Success)
                     {
                         result.Add(new MethodResult(localResult));

@@ -636,7 +636,7 @@ namespace BELROBEX.NetworkConfigurator
                             // A ping whose only error is RemotedInterfaceMismatch counts as
                             // connected; any other error, or that error together with others,
                             // keeps the loop retrying.
-                            if (1 == result.Errors.Count && result.HasError(ErrorCode.ErrorDomain.NetworkConfiguratorWCF,
+                            if (1 == result.Errors.Count && result.HasError(ErrorCode.ErrorDomain.Wcf,
                                                                             (int)ErrorCode.NetworkConfiguratorWcfModule.RemotedInterfaceMismatch))
                             {
                                 // mismatch is OK. Method returns eventually.

@@ -143,13 +143,13 @@ namespace BELROBEX.NetworkConfigurator
 			    if (linkOwner != null)
                 {
 			        if(value > linkOwner.MaximumCapacity)
-			            result.AddErrorCode(CommonErrorCode.InvalidPropertyValue);
+			            result.AddErrorCode(CommonErrorCode.propertyValueNotValid);
 
                     LinkDcnBandwidthProfile dcnBwProfile = linkOwner.DcnBandwidthProfile;
 			        // Equality also fails: a capacity equal to the DCN reservation would leave
 			        // nothing for traffic.
 			        if (dcnBwProfile.GetBandWidth() >= value)
-			            result.AddErrorCode(CommonErrorCode.CapacitySmallerThanDCNReservedBW);
+			            result.AddErrorCode(CommonErrorCode.validateValueBelowMinimum);
 
 			        // Runs after the local checks, so errors from network verification are added
 			        // to any raised above.
@@ -206,7 +206,7 @@ namespace BELROBEX.NetworkConfigurator
 
 			        if (!result.Success)
 			        {
-			            result.ChangeErrorCode(ErrorCode.ErrorDomain.NC, (int)NCErrorCode.InvalidPropertyValue,
+			            result.ChangeErrorCode(ErrorCode.ErrorDomain.NetworkConfiguration, (int)NCErrorCode.InvalidPropertyValue,
 			                                   new NCMethodResult(NCErrorCode.DcnReducedOnLinkNotPossible,
 			                                                      new object[] {linkOwner.Address}));
 			        }

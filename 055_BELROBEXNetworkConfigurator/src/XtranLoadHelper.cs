@@ -470,7 +470,7 @@ namespace BELROBEX.NetworkConfigurator
             
             // A dead controlling channel still lets the remembered timestamp be used to choose a
             // model.
-            if (measuredResult.Success || measuredResult.Contains(ErrorCode.ErrorDomain.EM, (int)EMErrorCode.ControllingChannelDead))
+            if (measuredResult.Success || measuredResult.Contains(ErrorCode.ErrorDomain.ElementManager, (int)EMErrorCode.ControllingChannelDead))
             {
                 // The timestamp picks the cache: the non-persisted one first, then the persisted
                 // one. An empty timestamp means a fresh empty model, so everything gets loaded.
@@ -492,7 +492,7 @@ namespace BELROBEX.NetworkConfigurator
                     result.AddErrorCode(new NCMethodResult(NCErrorCode.MeasuredModelMisMatch, NetworkElement.Address, measuredTimestamp, ExpectedTimestamp));
                 }
             }
-            else if (measuredResult.Contains(ErrorCode.ErrorDomain.EM, (int)EMErrorCode.ElementManagerNotAvailable))
+            else if (measuredResult.Contains(ErrorCode.ErrorDomain.ElementManager, (int)EMErrorCode.ElementManagerNotAvailable))
             {
                 // In case the elementmanager refuses to communicate.. propagate the result..
                 result.AddErrorCodes(measuredResult);

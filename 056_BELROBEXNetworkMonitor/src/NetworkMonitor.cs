@@ -2251,7 +2251,7 @@ namespace BELROBEX.NetworkMonitor
                     catch (Exception ex)
                     {
                         Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Error, "PingCallback failed {0}", ex.ToString());
-                        result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ELEMENTMANAGER_CALLBACK));
+                        result.AddErrorCode(new WCFMethodResult(WCFErrorCode.callbackFailed));
 
                     }
                 }
@@ -2313,7 +2313,7 @@ namespace BELROBEX.NetworkMonitor
 
             if (!pingResult.Success)
             {
-                if (pingResult.Contains(WCFErrorDomain.ERROR_DOMAIN, (int)WCFErrorCode.ELEMENTMANAGER_CALLBACK))
+                if (pingResult.Contains(WCFErrorDomain.ERROR_DOMAIN, (int)WCFErrorCode.callbackFailed))
                 {
                     Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Error, "Callback {0} => NM failed", serverName);
                 }
@@ -2562,7 +2562,7 @@ namespace BELROBEX.NetworkMonitor
             }
             else
             {
-                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.UNKNWON_ADDRESS_TYPE, address));
+                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.illegalAddress, address));
                 return null;
             }
         }
@@ -2584,7 +2584,7 @@ namespace BELROBEX.NetworkMonitor
                 {
                     return monitoredElement;
                 }
-                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.FAILED_CAST, typeof(IMonitoredElement).Name, typeof(T).Name));
+                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.unableToCast, typeof(IMonitoredElement).Name, typeof(T).Name));
             }
             return null;
         }

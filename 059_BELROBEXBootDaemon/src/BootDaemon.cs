@@ -99,7 +99,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.ExceptionCaught, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
 
             return pingResult;
@@ -231,7 +231,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.ExceptionCaught, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
 
             timer.Stop();
@@ -274,7 +274,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.ExceptionCaught, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             timer.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "StopServices finished : result = {0} (time in method: {1})", result, timer.ElapsedMilliseconds); 
@@ -318,7 +318,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.ExceptionCaught, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             timer.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Restart finished : result = {0} (time in method: {1})", result, timer.ElapsedMilliseconds); 
@@ -362,7 +362,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.ExceptionCaught, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             timer.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SwitchServer finished : result = {0} (time in method: {1})", result, timer.ElapsedMilliseconds); 
@@ -389,7 +389,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.ExceptionCaught, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
 
             timer.Stop();
@@ -413,7 +413,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.ExceptionCaught, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
 
             timer.Stop();

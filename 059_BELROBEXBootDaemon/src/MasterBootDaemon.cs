@@ -691,7 +691,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "PingStatus finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -717,13 +717,13 @@ namespace BELROBEX.BootDaemon
                     catch (Exception e)
                     {
                         Logging.Write(KnownTracer.WCF, TracingLevel.Error, "PingCallback failed {0}", e.ToString());
-                        result.AddErrorCode(new WCFMethodResult(WCFErrorCode.NotifyClientFailed));
+                        result.AddErrorCode(new WCFMethodResult(WCFErrorCode.callbackFailed));
                     }
                 }
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Ping finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -748,19 +748,19 @@ namespace BELROBEX.BootDaemon
                     }
                     else
                     {
-                        result.AddErrorCode(new BDMethodResult(BDErrorCode.InitializingNotNeeded));
+                        result.AddErrorCode(new BDMethodResult(BDErrorCode.changeDBRedundancyRunning));
                         Logging.Write(KnownTracer.BootDaemon, TracingLevel.Warning, "Sent Initialize to agent, but redundancy status was {0}, should've been NotRunning or NotConfigured.", RedundancyStatus);
                     }
                 }
                 else
                 {
-                    result.AddErrorCode(new BDMethodResult(BDErrorCode.WrongStatus));
+                    result.AddErrorCode(new BDMethodResult(BDErrorCode.changeDBServersRunning));
                     Logging.Write(KnownTracer.BootDaemon, TracingLevel.Warning, "Sent Initialize to agent, but status was {0}, should've been stopped.", Status);
                 }
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Initialize finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -814,7 +814,7 @@ namespace BELROBEX.BootDaemon
 
                             if (configDatabase > ourPackage)
                             {
-                                result.AddErrorCode(new BDMethodResult(BDErrorCode.InvalidDatabaseVersion, dbVersion, exeVersion));
+                                result.AddErrorCode(new BDMethodResult(BDErrorCode.dbIncorrectDatabaseVersion, dbVersion, exeVersion));
 
                                 Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Selected database (version {0}) is not compatible with this software (version {1}). Servers are not started", dbVersion, exeVersion);
                                 return;
@@ -855,12 +855,12 @@ namespace BELROBEX.BootDaemon
                 }
                 else
                 {
-                    result.AddErrorCode(new BDMethodResult(BDErrorCode.NotActiveMasterServer));
+                    result.AddErrorCode(new BDMethodResult(BDErrorCode.daemonNotConfiguredAsMaster));
                 }
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Start finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -897,7 +897,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Stop finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -941,7 +941,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetWcfEndpoints finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -960,7 +960,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetConfiguredComponents finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1002,7 +1002,7 @@ namespace BELROBEX.BootDaemon
                     settings.CriticalProcess = false;
                     break;
                 default:
-                    result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownProcess));
+                    result.AddErrorCode(new BDMethodResult(BDErrorCode.invalidComponentType));
                     break;
             }
             if (result.Success)
@@ -1027,7 +1027,7 @@ namespace BELROBEX.BootDaemon
                 createComponentSettings.DaemonId = Daemons.First().Key;
                 if (!Daemons.ContainsKey(createComponentSettings.DaemonId))
                 {
-                    result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownManagedAgent, createComponentSettings.DaemonId));
+                    result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownDaemonId, createComponentSettings.DaemonId));
                 }
                 else
                 {
@@ -1056,7 +1056,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
 
             watch.Stop();
@@ -1084,7 +1084,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "RemoveWcfEndpoint finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1102,7 +1102,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetComponentSetting finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1121,7 +1121,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetComponentSettings finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1139,7 +1139,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "AddOrUpdateComponentSetting finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1160,7 +1160,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "AddOrUpdateComponentSettings finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1177,7 +1177,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "RemoveComponentSetting finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1194,7 +1194,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "RemoveComponentSettings finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1212,7 +1212,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetConnectionsettings finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1230,7 +1230,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SetBootDaemonIpAddress finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1257,7 +1257,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SetDatabaseIpAddress finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1282,7 +1282,7 @@ namespace BELROBEX.BootDaemon
                     }
                     catch (Exception e)
                     {
-                        result.AddErrorCode(new WCFMethodResult(WCFErrorCode.Execute, "UserRepositoryConfigured", e.ToString()));
+                        result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, "UserRepositoryConfigured", e.ToString()));
                     }
                     finally
                     {
@@ -1294,7 +1294,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Debug, "UserRepositoryConfigured finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1318,7 +1318,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SetUserRepository finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1336,7 +1336,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetBootDaemonIpAddress finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1354,7 +1354,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Subscribe finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1371,7 +1371,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Unsubscribe finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1389,7 +1389,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetCurrentFeatureToggleOverrules finished : {2} toggles; result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds, toggles.Count);
@@ -1456,28 +1456,28 @@ namespace BELROBEX.BootDaemon
                                 }
                                 else
                                 {
-                                    result.AddErrorCode(new BDMethodResult(BDErrorCode.HeartbeatFailed, redundantIPAddresses.LANIpAddress));
+                                    result.AddErrorCode(new BDMethodResult(BDErrorCode.redundantBootDaemonNotReachable, redundantIPAddresses.LANIpAddress));
                                 }
                             }
                             else
                             {
-                                result.AddErrorCode(new BDMethodResult(BDErrorCode.AlreadyStarted));
+                                result.AddErrorCode(new BDMethodResult(BDErrorCode.redundancyAlreadyRunning));
                             }
                         }
                         else
                         {
-                            result.AddErrorCode(new BDMethodResult(BDErrorCode.RedundancyNotConfigured));
+                            result.AddErrorCode(new BDMethodResult(BDErrorCode.redundantBootDaemonNotConfigured));
                         }
                     }
                     else
                     {
-                        result.AddErrorCode(new BDMethodResult(BDErrorCode.NotAllowed));
+                        result.AddErrorCode(new BDMethodResult(BDErrorCode.daemonNotConfiguredAsMaster));
                     }
                 }
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "StartRedundancy finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1523,12 +1523,12 @@ namespace BELROBEX.BootDaemon
                 }
                 else
                 {
-                    result.AddErrorCode(new BDMethodResult(BDErrorCode.NoMaster));
+                    result.AddErrorCode(new BDMethodResult(BDErrorCode.daemonNotConfiguredAsMaster));
                 }
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "StopRedundancy finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1561,7 +1561,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "InitializeAsRedundantBootDaemon finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1578,7 +1578,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SetupReplication finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1602,12 +1602,12 @@ namespace BELROBEX.BootDaemon
                 }
                 else
                 {
-                    result.AddErrorCode(new BDMethodResult(BDErrorCode.RedundancyNotConfigured));
+                    result.AddErrorCode(new BDMethodResult(BDErrorCode.redundantBootDaemonNotConfigured));
                 }
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             return tempFullStatus;
         }
@@ -1645,12 +1645,12 @@ namespace BELROBEX.BootDaemon
                 }
                 else
                 {
-                    result.AddErrorCode(new BDMethodResult(BDErrorCode.AlreadyConfigured));
+                    result.AddErrorCode(new BDMethodResult(BDErrorCode.redundantBootDaemonAlreadyConfigured));
                 }
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "ConfigureRedundantBootDaemon finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1706,17 +1706,17 @@ namespace BELROBEX.BootDaemon
                     }
                     else
                     {
-                        result.AddErrorCode(new BDMethodResult(BDErrorCode.CurrentlyRunning));
+                        result.AddErrorCode(new BDMethodResult(BDErrorCode.redundancyRunning));
                     }
                 }
                 else
                 {
-                    result.AddErrorCode(new BDMethodResult(BDErrorCode.RedundancyNotConfigured));
+                    result.AddErrorCode(new BDMethodResult(BDErrorCode.redundantBootDaemonNotConfigured));
                 }
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "RemoveRedundantBootDaemon finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1765,12 +1765,12 @@ namespace BELROBEX.BootDaemon
                 }
                 else
                 {
-                    result.AddErrorCode(new BDMethodResult(BDErrorCode.CurrentlyRunning));
+                    result.AddErrorCode(new BDMethodResult(BDErrorCode.redundancyRunning));
                 }
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "ChangeRedundancyIPAddresses finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1790,7 +1790,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetRedundancyIPAddresses finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1858,22 +1858,22 @@ namespace BELROBEX.BootDaemon
                         }
                         else
                         {
-                            result.AddErrorCode(new BDMethodResult(BDErrorCode.NotCorrectStatus));
+                            result.AddErrorCode(new BDMethodResult(BDErrorCode.redundancyNotStable));
                         }
                     }
                     else
                     {
-                        result.AddErrorCode(new BDMethodResult(BDErrorCode.NotCurrentlyRunning));
+                        result.AddErrorCode(new BDMethodResult(BDErrorCode.redundancyNotRunning));
                     }
                 }
                 else
                 {
-                    result.AddErrorCode(new BDMethodResult(BDErrorCode.RedundancyNotConfigured));
+                    result.AddErrorCode(new BDMethodResult(BDErrorCode.redundantBootDaemonNotConfigured));
                 }
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SwitchOver finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1981,22 +1981,22 @@ namespace BELROBEX.BootDaemon
                         }
                         else
                         {
-                            result.AddErrorCode(new BDMethodResult(BDErrorCode.AlreadySelecting));
+                            result.AddErrorCode(new BDMethodResult(BDErrorCode.selectingActiveServer));
                         }
                     }
                     else
                     {
-                        result.AddErrorCode(new BDMethodResult(BDErrorCode.NotCurrentlyRunning));
+                        result.AddErrorCode(new BDMethodResult(BDErrorCode.redundancyNotRunning));
                     }
                 }
                 else
                 {
-                    result.AddErrorCode(new BDMethodResult(BDErrorCode.RedundancyNotConfigured));
+                    result.AddErrorCode(new BDMethodResult(BDErrorCode.redundantBootDaemonNotConfigured));
                 }
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SelectActiveServer finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -2013,7 +2013,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SetSelectingActiveServer finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -2035,7 +2035,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "ChangeDCNPath finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -2061,7 +2061,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetGenericDeviceDescriptions finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -2086,7 +2086,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SaveGenericDeviceDescriptions finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -2110,7 +2110,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GenerateGenericDevices finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -2135,7 +2135,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetGeneratedGenericDeviceFileHashes finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -2161,7 +2161,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetGeneratedGenericDeviceFiles finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -2187,7 +2187,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetGenericDeviceImages finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -2213,7 +2213,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetGenericDeviceImage finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -2238,7 +2238,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SaveGenericDeviceImage finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -2262,7 +2262,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "DeleteGenericDeviceImage finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -2286,7 +2286,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "DeleteUnusedGenericDeviceImages finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -2302,7 +2302,7 @@ namespace BELROBEX.BootDaemon
             {
                 if (ipAddress == toCheckAgainst.LANIpAddress || ipAddress == toCheckAgainst.DCNIpAddress || ipAddress == toCheckAgainst.NodeIpAddress || ipAddress == toCheckAgainst.BackupDCNIpAddress || ipAddress == toCheckAgainst.BackupNodeIpAddress)
                 {
-                    result.AddErrorCode(new BDMethodResult(BDErrorCode.NotUnique, ipAddress));
+                    result.AddErrorCode(new BDMethodResult(BDErrorCode.ipAddressNotUnique, ipAddress));
                 }
             }
         }
@@ -2324,7 +2324,7 @@ namespace BELROBEX.BootDaemon
                 }
                 else
                 {
-                    result.AddErrorCode(new BDMethodResult(BDErrorCode.RedundancyNotConfigured));
+                    result.AddErrorCode(new BDMethodResult(BDErrorCode.redundantBootDaemonNotConfigured));
                 }
             }
             return -1;

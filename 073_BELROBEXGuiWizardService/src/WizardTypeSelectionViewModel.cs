@@ -386,7 +386,7 @@ namespace BELROBEX.Gui.WizardService
 
             // Only an existing-service error blocks the name; any other failure still counts as
             // valid.
-            if (mr.Contains(ErrorCode.ErrorDomain.ISAM, (int) ErrorCodes.SERVICE_ALREADY_EXISTS))
+            if (mr.Contains(ErrorCode.ErrorDomain.NetworkConfiguration, (int) ErrorCodes.SERVICE_ALREADY_EXISTS))
             {
                 e.SetError(mr.Errors[0].ErrorText, ErrorType.Critical);
                 isValid = false;

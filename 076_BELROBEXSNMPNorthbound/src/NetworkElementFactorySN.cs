@@ -69,7 +69,7 @@ namespace BELROBEX.SNMPNorthbound
                         }
                     }
 
-                    result.AddErrorCode(new CommonMethodResult(CommonErrorCode.UnsupportedConcreteType, new object[] { data.Type }));
+                    result.AddErrorCode(new CommonMethodResult(CommonErrorCode.unknownElementType, new object[] { data.Type }));
                 }
             }
             catch (Exception ex)
@@ -77,7 +77,7 @@ namespace BELROBEX.SNMPNorthbound
                 Logging.Write(KnownTracer.ElementManager, TracingLevel.Error, "CreateNetworkElement failed " + ex);
                 // Any exception, including from a constructor run through Invoke, is logged and
                 // turned into the same error code.
-                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.UnsupportedConcreteType, new object[] { data.Type }));
+                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.unknownElementType, new object[] { data.Type }));
             }
         }
     }

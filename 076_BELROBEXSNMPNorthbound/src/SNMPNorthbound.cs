@@ -1051,7 +1051,7 @@ namespace BELROBEX.SNMPNorthbound
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new Common.SNMethodResult(Common.SNErrorCode.CommonException, e.ToString()));
+                result.AddErrorCode(new Common.SNMethodResult(Common.SNErrorCode.unknownException, e.ToString()));
             }
 
             watch.Stop();
@@ -1069,7 +1069,7 @@ namespace BELROBEX.SNMPNorthbound
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new Common.SNMethodResult(Common.SNErrorCode.CommonException, e.ToString()));
+                result.AddErrorCode(new Common.SNMethodResult(Common.SNErrorCode.unknownException, e.ToString()));
             }
 
             watch.Stop();
@@ -1094,7 +1094,7 @@ namespace BELROBEX.SNMPNorthbound
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new Common.SNMethodResult(Common.SNErrorCode.CommonException, e.ToString()));
+                result.AddErrorCode(new Common.SNMethodResult(Common.SNErrorCode.unknownException, e.ToString()));
             }
 
             watch.Stop();
@@ -1141,7 +1141,7 @@ namespace BELROBEX.SNMPNorthbound
 
             catch (Exception e)
             {
-                result.AddErrorCode(new Common.SNMethodResult(Common.SNErrorCode.CommonException, e.ToString()));
+                result.AddErrorCode(new Common.SNMethodResult(Common.SNErrorCode.unknownException, e.ToString()));
             }
 
             watch.Stop();
@@ -1183,7 +1183,7 @@ namespace BELROBEX.SNMPNorthbound
 
             catch (Exception e)
             {
-                result.AddErrorCode(new Common.SNMethodResult(Common.SNErrorCode.CommonException, e.ToString()));
+                result.AddErrorCode(new Common.SNMethodResult(Common.SNErrorCode.unknownException, e.ToString()));
             }
 
             watch.Stop();
@@ -1196,7 +1196,7 @@ namespace BELROBEX.SNMPNorthbound
             {
                 if (!this.started)
                 {
-                    result.AddErrorCode(new Common.SNMethodResult(Common.SNErrorCode.UpdatingCounters));
+                    result.AddErrorCode(new Common.SNMethodResult(Common.SNErrorCode.snmpNorthboundNotFullyStarted));
                 }
                 else
                 {
@@ -1212,14 +1212,14 @@ namespace BELROBEX.SNMPNorthbound
                         {
                             Logging.Write(KnownTracer.Common, TracingLevel.Error, "PingCallback failed {0}",
                                 e.ToString());
-                            result.AddErrorCode(new Common.WCFMethodResult(Common.WCFErrorCode.NoCallback));
+                            result.AddErrorCode(new Common.WCFMethodResult(Common.WCFErrorCode.callbackFailed));
                         }
                     }
                 }
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new Common.SNMethodResult(Common.SNErrorCode.CommonException, e.ToString()));
+                result.AddErrorCode(new Common.SNMethodResult(Common.SNErrorCode.unknownException, e.ToString()));
             }
         }
         public override void Stop(out MethodResult result)
@@ -1313,7 +1313,7 @@ namespace BELROBEX.SNMPNorthbound
             server.Ping(this.guid, out pingResult);
             if (!pingResult.Success)
             {
-                if (pingResult.Contains(Common.ErrorCode.ErrorDomain.ECF_WCF, (int)Common.WCFErrorCode.NoCallback))
+                if (pingResult.Contains(Common.ErrorCode.ErrorDomain.Wcf, (int)Common.WCFErrorCode.callbackFailed))
                 {
                     Logging.Write(Common.KnownTracer.Common, Common.TracingLevel.Error, "Callback {0} => NM failed", serverName);
                 }

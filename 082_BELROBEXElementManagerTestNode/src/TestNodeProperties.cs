@@ -316,7 +316,7 @@ namespace BELROBEX.ElementManager.TestNode {
         if (value != "Valid1" && value != "Valid2" && value != "Measured value")
         {
           // Reported as not settable, the same code used for properties that accept nothing.
-          result.AddErrorCode(new CommonMethodResult(CommonErrorCode.PropertyNotSettable, Name));
+          result.AddErrorCode(new CommonMethodResult(CommonErrorCode.illegalSetOnProperty, Name));
         }
     }
   }
@@ -354,7 +354,7 @@ namespace BELROBEX.ElementManager.TestNode {
     public override void ValidateValue(String value, ref MethodResult result){
         if (value != "Valid1" && value != "Valid2" && value != "Measured value")
         {
-          result.AddErrorCode(new CommonMethodResult(CommonErrorCode.PropertyNotSettable, Name));
+          result.AddErrorCode(new CommonMethodResult(CommonErrorCode.illegalSetOnProperty, Name));
         }
     }
   

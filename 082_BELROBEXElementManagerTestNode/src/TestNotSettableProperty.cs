@@ -30,7 +30,7 @@ public class TestNotSettableProperty : DatabaseProperty<Int32> {
     {
       // Rejects unconditionally, whatever the value, so each set attempt returns
       // PropertyNotSettable with this property's name.
-      result.AddErrorCode(new CommonMethodResult(CommonErrorCode.PropertyNotSettable, Name));
+      result.AddErrorCode(new CommonMethodResult(CommonErrorCode.illegalSetOnProperty, Name));
     }
 
     

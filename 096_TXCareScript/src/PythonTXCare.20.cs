@@ -522,7 +522,7 @@ namespace TXCare_Script
                 {
                     // Set result
                     Report("MigrateDatabase, RestoreDatabase", new[] { databaseName }, result);
-                    result.AddErrorCode(new BELROBEX.Common.DBMethodResult(BELROBEX.Common.DBErrorCode.DATABASE_RESTORE_ERROR, string.Empty));
+                    result.AddErrorCode(new BELROBEX.Common.DBMethodResult(BELROBEX.Common.DBErrorCode.DatabaseRestoreFailed, string.Empty));
                     return;
                 }
                 Console.WriteLine(string.Format("Restored database '{0}' on server '{1}' as 'migrate_test' ", databaseName, databaseserver));
@@ -535,7 +535,7 @@ namespace TXCare_Script
                 {
                     // Set result
                     Report("MigrateDatabase, GetDatabaseVersion", new[] { databaseName }, result);
-                    result.AddErrorCode(new BELROBEX.Common.DBMethodResult(BELROBEX.Common.DBErrorCode.GET_DB_VERSION_FAILED, string.Empty));
+                    result.AddErrorCode(new BELROBEX.Common.DBMethodResult(BELROBEX.Common.DBErrorCode.generalExceptionInMethod, string.Empty));
                     return;
                 }
                 Console.WriteLine(string.Format("Database version '{0}', upgrading to version '{1}'", dbVersion, version));
@@ -598,7 +598,7 @@ namespace TXCare_Script
                     Console.WriteLine("Migration failed, database 'migrate_test' not valid ");
                     // A failed script is recorded with the same error code used for version read
                     // failures. migrate_test is left partly migrated.
-                    result.AddErrorCode(new BELROBEX.Common.DBMethodResult(BELROBEX.Common.DBErrorCode.GET_DB_VERSION_FAILED, string.Empty));
+                    result.AddErrorCode(new BELROBEX.Common.DBMethodResult(BELROBEX.Common.DBErrorCode.generalExceptionInMethod, string.Empty));
                     return;
                 }
 
@@ -609,7 +609,7 @@ namespace TXCare_Script
                 {
                     // Show result
                     Console.WriteLine(string.Format(BELROBEX.GuiRD.GuiTranslation.Translate("DBExecMigrationScriptError", ModuleType.DatabaseMigration), updateResult));
-                    result.AddErrorCode(new BELROBEX.Common.DBMethodResult(BELROBEX.Common.DBErrorCode.GET_DB_VERSION_FAILED, string.Empty));
+                    result.AddErrorCode(new BELROBEX.Common.DBMethodResult(BELROBEX.Common.DBErrorCode.generalExceptionInMethod, string.Empty));
                     return;
                 }
                 Console.WriteLine("Migration succesful!");
@@ -618,7 +618,7 @@ namespace TXCare_Script
             {
                 // Exceptions are recorded in result with their message as well as reported, unlike
                 // the other database entry points.
-                result.AddErrorCode(new BELROBEX.Common.DBMethodResult(BELROBEX.Common.DBErrorCode.GET_DB_VERSION_FAILED, e.Message));
+                result.AddErrorCode(new BELROBEX.Common.DBMethodResult(BELROBEX.Common.DBErrorCode.generalExceptionInMethod, e.Message));
                 Context.ReportError(e.Message);
             }
         }

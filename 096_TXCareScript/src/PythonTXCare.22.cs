@@ -732,7 +732,7 @@ namespace TXCare_Script
                     Context.Cookie, out result);
                 // Error code 24 from the InventoryManager domain is ignored, so a result carrying
                 // only that code still counts as success below.
-                result.IgnoreErrorCode(ErrorCode.ErrorDomain.InventoryManager, 24);
+                result.IgnoreErrorCode(ErrorCode.ErrorDomain.InventoryManagement, 24);
                 
                 if (result.Success)
                 {

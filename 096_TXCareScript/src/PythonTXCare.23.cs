@@ -220,7 +220,7 @@ namespace TXCare_Script
                 if (Context.IsAuthenticated)
                     return Context.FirstElementManager;
 
-                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.NotAuthenticated));
+                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.notAuthenticated));
             }
 
             return null;

@@ -214,56 +214,56 @@ namespace TXCare_Script
                     if (WcfNetworkConfiguratorClient == null && IsClientExpected(expectedServers, "BELROBEX.IWCFNetworkConfigurator"))
                     {
                         ReportError("NC client not started. No endpoint found in config.");
-                        result.AddErrorCode(new ScriptMethodResult(ScriptErrorCode.SCRIPT_WCF_NETWORK_CONFIGURATOR_ERROR));
+                        result.AddErrorCode(new ScriptMethodResult(ScriptErrorCode.NcNotStarted));
                         Connected = ConnectStatus.ConnectionFailed;
                         return;
                     }
                     if (WcfInventoryManagerClient == null && IsClientExpected(expectedServers, "BELROBEX.IWCFInventoryManager"))
                     {
                         ReportError("IM client not started. No endpoint found in config.");
-                        result.AddErrorCode(new ScriptMethodResult(ScriptErrorCode.SCRIPT_WCF_INVENTORY_MANAGER_ERROR));
+                        result.AddErrorCode(new ScriptMethodResult(ScriptErrorCode.ImNotStarted));
                         Connected = ConnectStatus.ConnectionFailed;
                         return;
                     }
                     if (WcfSecurityServiceClient == null && IsClientExpected(expectedServers, "BELROBEX.IWCFUserManagement"))
                     {
                         ReportError("UMA client not started. No endpoint found in config file");
-                        result.AddErrorCode(new ScriptMethodResult(ScriptErrorCode.SCRIPT_WCF_SECURITY_SERVICE_ERROR));
+                        result.AddErrorCode(new ScriptMethodResult(ScriptErrorCode.UmaNotStarted));
                         Connected = ConnectStatus.ConnectionFailed;
                         return;
                     }
                     if (WcfAlarmServerClient == null && IsClientExpected(expectedServers, "BELROBEX.IWCFAlarmServer"))
                     {
                         ReportError("AS client not started. No endpoint found in config file");
-                        result.AddErrorCode(new ScriptMethodResult(ScriptErrorCode.SCRIPT_WCF_ALARM_MANAGER_ERROR));
+                        result.AddErrorCode(new ScriptMethodResult(ScriptErrorCode.AsNotStarted));
                         Connected = ConnectStatus.ConnectionFailed;
                         return;
                     }
                     if (WcfNetworkMonitorClient == null && IsClientExpected(expectedServers, "BELROBEX.IWCFNetworkMonitor"))
                     {
                         ReportError("NM client not started. No endpoint found in config file");
-                        result.AddErrorCode(new ScriptMethodResult(ScriptErrorCode.SCRIPT_WCF_ALARM_MANAGER_ERROR));
+                        result.AddErrorCode(new ScriptMethodResult(ScriptErrorCode.AsNotStarted));
                         Connected = ConnectStatus.ConnectionFailed;
                         return;
                     }
                     if (WcfMasterBootDaemonClient == null && IsClientExpected(expectedServers, "BELROBEX.IWCFMasterBootDaemon"))
                     {
                         ReportError("MBD client not started. No endpoint found in config file");
-                        result.AddErrorCode(new ScriptMethodResult(ScriptErrorCode.SCRIPT_WCF_ALARM_MANAGER_ERROR));
+                        result.AddErrorCode(new ScriptMethodResult(ScriptErrorCode.AsNotStarted));
                         Connected = ConnectStatus.ConnectionFailed;
                         return;
                     }
                     if (WcfDatabaseServerClient == null && IsClientExpected(expectedServers, "BELROBEX.IWCFDatabaseServer"))
                     {
                         ReportError("DBS client not started. No endpoint found in config file");
-                        result.AddErrorCode(new ScriptMethodResult(ScriptErrorCode.SCRIPT_WCF_ALARM_MANAGER_ERROR));
+                        result.AddErrorCode(new ScriptMethodResult(ScriptErrorCode.AsNotStarted));
                         Connected = ConnectStatus.ConnectionFailed;
                         return;
                     }
                     if (WcfLicenseManagerClient == null && IsClientExpected(expectedServers, "BELROBEX.IWCFLicenseManager"))
                     {
                         ReportError("LM client not started. No endpoint found in config file");
-                        result.AddErrorCode(new ScriptMethodResult(ScriptErrorCode.SCRIPT_WCF_ALARM_MANAGER_ERROR));
+                        result.AddErrorCode(new ScriptMethodResult(ScriptErrorCode.AsNotStarted));
                         Connected = ConnectStatus.ConnectionFailed;
                         return;
                     }
@@ -276,7 +276,7 @@ namespace TXCare_Script
                     if (ElementManagerDictionary.Count == 0 && IsClientExpected(expectedServers, "BELROBEX.IWCFElementManager"))
                     {
                         ReportError("No element managers started. No endpoints found in config file");
-                        result.AddErrorCode(new ScriptMethodResult(ScriptErrorCode.SCRIPT_WCF_ELEMENT_MANAGER_NOT_FOUND));
+                        result.AddErrorCode(new ScriptMethodResult(ScriptErrorCode.NoEmsStarted));
                         Connected = ConnectStatus.ConnectionFailed;
                         return;
                     }

@@ -570,7 +570,7 @@ namespace TXCare_Script
             // Error 312 in the NetworkConfigurator domain is treated as a duplicate service name;
             // the shared wizard state is cleared so later calls cannot act on the half-created
             // service, and only the first error code is copied into result.
-            if (calcResult.Contains(ErrorCode.ErrorDomain.NetworkConfigurator, 312))
+            if (calcResult.Contains(ErrorCode.ErrorDomain.NetworkConfiguration, 312))
             {
                 Context.DataHandler = null;
                 Context.WizardData = null;

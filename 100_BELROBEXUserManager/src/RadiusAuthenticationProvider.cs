@@ -56,7 +56,7 @@ namespace BELROBEX.UserManager
         {
             if (string.IsNullOrWhiteSpace(userAuthenticationData.EncryptedPassword))
             {
-                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.InvalidArgument));
+                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.InvalidPassword));
                 return false;
             }
 
@@ -89,11 +89,11 @@ namespace BELROBEX.UserManager
 
                         case RadiusCode.ACCESS_REJECT:
                         case RadiusCode.PASSWORD_REJECT:
-                            result.AddErrorCode(new UMAMethodResult(UMAErrorCode.AccessDenied));
+                            result.AddErrorCode(new UMAMethodResult(UMAErrorCode.InvalidUserOrPassword));
                             return false;
 
                         default:
-                            result.AddErrorCode(new UMAMethodResult(UMAErrorCode.IdentityProviderError));
+                            result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserAuthenticationFailed));
                             return false;
                     }
                 }
@@ -103,7 +103,7 @@ namespace BELROBEX.UserManager
                 }
             }
 
-            result.AddErrorCode(new UMAMethodResult(UMAErrorCode.IdentityProviderError));
+            result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserAuthenticationFailed));
             return false;
         }
         #endregion

@@ -41,12 +41,12 @@ namespace BELROBEX.UserManager
         {
             if (string.IsNullOrWhiteSpace(userAuthenticationData.EncryptedPassword))
             {
-                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.InvalidArgument));
+                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.InvalidPassword));
                 return false;
             }
             else if (string.Compare(userInfo.Password, Encryption.GetDecryptedPassword(userAuthenticationData.EncryptedPassword), StringComparison.Ordinal) != 0)
             {
-                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.InvalidArgument));
+                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.InvalidPassword));
                 return false;
             }
             return true;

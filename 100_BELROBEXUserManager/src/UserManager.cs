@@ -72,7 +72,7 @@ namespace BELROBEX.UserManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.E_EXCEPTION_OCCURED, ex.ToString()));
+                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UnknownException, ex.ToString()));
             }
 
             stopWatch.Stop();
@@ -102,7 +102,7 @@ namespace BELROBEX.UserManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.E_EXCEPTION_OCCURED, ex.ToString()));
+                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UnknownException, ex.ToString()));
             }
 
             stopWatch.Stop();
@@ -378,7 +378,7 @@ namespace BELROBEX.UserManager
                 server.Ping(guid, out MethodResult pingResult);
                 if (!pingResult.Success)
                 {
-                    if (pingResult.Contains(ErrorCode.ErrorDomain.CommunicationInterface, 13))
+                    if (pingResult.Contains(ErrorCode.ErrorDomain.Wcf, 13))
                     {
                         Logging.Write(KnownTracer.UserManager, TracingLevel.Warning, "Callback {0} => Local_UM failed", serverName);
                     }

@@ -278,7 +278,7 @@ namespace BELROBEX.UserManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserManagerException, ex.ToString()));
+                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UnknownException, ex.ToString()));
             }
 
             mStopwatch.Stop();
@@ -299,11 +299,11 @@ namespace BELROBEX.UserManager
                 {
                     if (authenticationProviders.Count(p => p is TXCareAuthenticationProviderData) > 1)
                     {
-                        result.AddErrorCode(new UMAMethodResult(UMAErrorCode.MoreThanOneTXCareAuthenticationProvider));
+                        result.AddErrorCode(new UMAMethodResult(UMAErrorCode.MultipleDefaultAuthenticationProviders));
                     }
                     else if (authenticationProviders.Select(p => p.Name).Distinct(StringComparer.OrdinalIgnoreCase).Count() < authenticationProviders.Count)
                     {
-                        result.AddErrorCode(new UMAMethodResult(UMAErrorCode.DuplicateAuthenticationProviderName));
+                        result.AddErrorCode(new UMAMethodResult(UMAErrorCode.AuthenticationProviderDuplicateNames));
                     }
                     else
                     {
@@ -316,7 +316,7 @@ namespace BELROBEX.UserManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserManagerException, ex.ToString()));
+                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UnknownException, ex.ToString()));
             }
 
             mStopwatch.Stop();
@@ -336,11 +336,11 @@ namespace BELROBEX.UserManager
                 {
                     if (authenticationProvider is TXCareAuthenticationProviderData && AuthenticationProviders.Any(p => p is TXCareAuthenticationProvider))
                     {
-                        result.AddErrorCode(new UMAMethodResult(UMAErrorCode.MoreThanOneTXCareAuthenticationProvider));
+                        result.AddErrorCode(new UMAMethodResult(UMAErrorCode.MultipleDefaultAuthenticationProviders));
                     }
                     else if (AuthenticationProviders.Any(p => p.Name.Equals(authenticationProvider.Name, StringComparison.OrdinalIgnoreCase)))
                     {
-                        result.AddErrorCode(new UMAMethodResult(UMAErrorCode.AuthenticationProviderNameAlreadyExists));
+                        result.AddErrorCode(new UMAMethodResult(UMAErrorCode.AuthenticationProviderNameExistsAlready));
                     }
                     else
                     {
@@ -351,7 +351,7 @@ namespace BELROBEX.UserManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserManagerException, ex.ToString()));
+                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UnknownException, ex.ToString()));
             }
 
             mStopwatch.Stop();
@@ -370,11 +370,11 @@ namespace BELROBEX.UserManager
                 var authenticationProviderToRemove = AuthenticationProviders.SingleOrDefault(p => p.DatabaseId == authenticationProviderId);
                 if (authenticationProviderToRemove == null)
                 {
-                    result.AddErrorCode(new UMAMethodResult(UMAErrorCode.AuthenticationProviderNotFound));
+                    result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UnknownAuthenticationProvider));
                 }
                 else if (authenticationProviderToRemove is TXCareAuthenticationProvider)
                 {
-                    result.AddErrorCode(new UMAMethodResult(UMAErrorCode.CannotDeleteTXCareAuthenticationProvider));
+                    result.AddErrorCode(new UMAMethodResult(UMAErrorCode.CannotRemoveDefaultAuthenticationProvider));
                 }
                 else
                 {
@@ -385,7 +385,7 @@ namespace BELROBEX.UserManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserManagerException, ex.ToString()));
+                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UnknownException, ex.ToString()));
             }
 
             mStopwatch.Stop();
@@ -442,7 +442,7 @@ namespace BELROBEX.UserManager
                                 {
                                     if (configUsersCount >= maxConfigUsers)
                                     {
-                                        result.AddErrorCode(new UMAMethodResult(UMAErrorCode.MaxUsersReached, maxConfigUsers));
+                                        result.AddErrorCode(new UMAMethodResult(UMAErrorCode.MaxConfigUsersReached, maxConfigUsers));
                                     }
                                 }
                             }
@@ -532,24 +532,24 @@ namespace BELROBEX.UserManager
                     {
                         if (user.User_LogonAttempts >= 5)
                         {
-                            result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserIsSuspended, userAuthenticationData.UserName));
+                            result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserIsBlockedTooManyFailedLogins, userAuthenticationData.UserName));
                             InternalAddLogEvent(transactionId, new WCFLogEvent(user.User_Id, null, LogEventCode.UserManagerAccountSuspended_9203, false, user.User_Name), ref cookieResult);
                         }
                         else
                         {
-                            result.AddErrorCode(new UMAMethodResult(UMAErrorCode.WrongAdminCredentials, userAuthenticationData.UserName));
+                            result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserIsBlockedByAdmin, userAuthenticationData.UserName));
                         }
                     }
                 }
                 else
                 {
-                    result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserNotFound));
+                    result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UnknownUser));
                     InternalAddLogEvent(transactionId, new WCFLogEvent(null, LogEventCode.UserManagerAuthFailedBadUsername_10711, userAuthenticationData.UserName), ref cookieResult);
                 }
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserManagerException, ex.ToString()));
+                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UnknownException, ex.ToString()));
             }
             finally
             {
@@ -578,7 +578,7 @@ namespace BELROBEX.UserManager
                 authenticationProvider = AuthenticationProviders.SingleOrDefault(p => p.DatabaseId == userInfo.AuthenticationProvider.Value);
 
             if (authenticationProvider == null)
-                result = new MethodResult(new UMAMethodResult(UMAErrorCode.AuthenticationProviderNotFoundForUser));
+                result = new MethodResult(new UMAMethodResult(UMAErrorCode.NoAuthenticationProviderSetForUser));
             else
                 result = MethodResult.OK;
 
@@ -624,12 +624,12 @@ namespace BELROBEX.UserManager
                 }
                 else
                 {
-                    result.AddErrorCode(new UMAMethodResult(UMAErrorCode.InvalidSessionId));
+                    result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserForSessionIdNotFound));
                 }
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserManagerException, ex.ToString()));
+                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UnknownException, ex.ToString()));
             }
             finally
             {
@@ -664,12 +664,12 @@ namespace BELROBEX.UserManager
                 }
                 else
                 {
-                    result.AddErrorCode(new UMAMethodResult(UMAErrorCode.InvalidSessionId, sessionId));
+                    result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserForSessionIdNotFound, sessionId));
                 }
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserManagerException, ex.ToString()));
+                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UnknownException, ex.ToString()));
             }
 
             mStopwatch.Stop();
@@ -710,7 +710,7 @@ namespace BELROBEX.UserManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserManagerException, "GetMaxConfigUsers error: " + ex.ToString()));
+                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UnknownException, "GetMaxConfigUsers error: " + ex.ToString()));
             }
             finally
             {
@@ -748,7 +748,7 @@ namespace BELROBEX.UserManager
                 Database.InsertUpdateBelrobexSetting(transactionId, maxConfigUserSetting, ref localResult);
                 if (!localResult.Success)
                 {
-                    result.AddErrorCode(new UMAMethodResult(UMAErrorCode.SaveMaxUserConfigFailed));
+                    result.AddErrorCode(new UMAMethodResult(UMAErrorCode.SetMaxUserConfigFailed));
                 }
                 else
                 {
@@ -757,7 +757,7 @@ namespace BELROBEX.UserManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserManagerException, "SetMaxConfigUsers error: " + ex.ToString()));
+                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UnknownException, "SetMaxConfigUsers error: " + ex.ToString()));
             }
             finally
             {
@@ -804,12 +804,12 @@ namespace BELROBEX.UserManager
                 }
                 else
                 {
-                    result.AddErrorCode(new UMAMethodResult(UMAErrorCode.GetAllUserInfoFailed));
+                    result.AddErrorCode(new UMAMethodResult(UMAErrorCode.GetAllUsersFailed));
                 }
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserManagerException, ex.ToString()));
+                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UnknownException, ex.ToString()));
             }
             finally
             {
@@ -856,7 +856,7 @@ namespace BELROBEX.UserManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserManagerException, ex.ToString()));
+                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UnknownException, ex.ToString()));
             }
             finally
             {
@@ -896,7 +896,7 @@ namespace BELROBEX.UserManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserManagerException, ex.ToString()));
+                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UnknownException, ex.ToString()));
             }
             finally
             {
@@ -933,7 +933,7 @@ namespace BELROBEX.UserManager
                 else
                 {
                     mClaimStatus = claim;
-                    result.AddErrorCode(new UMAMethodResult(UMAErrorCode.InvalidSessionId));
+                    result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserForSessionIdNotFound));
                 }
             }
             return mClaimStatus;
@@ -961,7 +961,7 @@ namespace BELROBEX.UserManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserManagerException, ex.ToString()));
+                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UnknownException, ex.ToString()));
             }
 
             mStopwatch.Stop();
@@ -1028,13 +1028,13 @@ namespace BELROBEX.UserManager
                     catch (Exception ex)
                     {
                         Logging.Write(KnownTracer.WCF, TracingLevel.Error, "PingCallback failed {0}", ex.ToString());
-                        result.AddErrorCode(new WCFMethodResult(WCFErrorCode.PingChannelFailed));
+                        result.AddErrorCode(new WCFMethodResult(WCFErrorCode.callbackFailed));
                     }
                 }
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserManagerException, ex.ToString()));
+                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UnknownException, ex.ToString()));
             }
         }
 
@@ -1168,12 +1168,12 @@ namespace BELROBEX.UserManager
                 }
                 else
                 {
-                    result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserWithNameAlreadyExists));
+                    result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserAlreadyExists));
                 }
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserManagerException, ex.ToString()));
+                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UnknownException, ex.ToString()));
             }
             finally
             {
@@ -1240,7 +1240,7 @@ namespace BELROBEX.UserManager
                         }
                         else
                         {
-                            result.AddErrorCode(new UMAMethodResult(UMAErrorCode.OldPasswordCheckFailed));
+                            result.AddErrorCode(new UMAMethodResult(UMAErrorCode.InvalidPassword));
                         }
                     }
                     else
@@ -1251,12 +1251,12 @@ namespace BELROBEX.UserManager
                 }
                 else
                 {
-                    result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserNotFound));
+                    result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UnknownUser));
                 }
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserManagerException, ex.ToString()));
+                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UnknownException, ex.ToString()));
             }
             finally
             {
@@ -1299,7 +1299,7 @@ namespace BELROBEX.UserManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserManagerException, ex.ToString()));
+                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UnknownException, ex.ToString()));
             }
             finally
             {
@@ -1348,7 +1348,7 @@ namespace BELROBEX.UserManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserManagerException, ex.ToString()));
+                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UnknownException, ex.ToString()));
             }
             finally
             {
@@ -1389,12 +1389,12 @@ namespace BELROBEX.UserManager
                 else
                 {
                     result.Clear();
-                    result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserNotFound));
+                    result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UnknownUser));
                 }
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserManagerException, ex.ToString()));
+                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UnknownException, ex.ToString()));
             }
             finally
             {
@@ -1471,17 +1471,17 @@ namespace BELROBEX.UserManager
                     }
                     else
                     {
-                        result.AddErrorCode(new UMAMethodResult(UMAErrorCode.CannotDeleteTxCareAdminUser));
+                        result.AddErrorCode(new UMAMethodResult(UMAErrorCode.CannotRemoveTXCareAdmin));
                     }
                 }
                 else
                 {
-                    result.AddErrorCode(new UMAMethodResult(UMAErrorCode.DeletingALoggedOnUserNotAllowed, user.User_Name));
+                    result.AddErrorCode(new UMAMethodResult(UMAErrorCode.CannotRemoveUserThatIsLoggedIn, user.User_Name));
                 }
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserManagerException, ex.ToString()));
+                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UnknownException, ex.ToString()));
             }
             finally
             {
@@ -1532,12 +1532,12 @@ namespace BELROBEX.UserManager
                 }
                 else
                 {
-                    result.AddErrorCode(new UMAMethodResult(UMAErrorCode.CannotBLockTxCareAdminUser));
+                    result.AddErrorCode(new UMAMethodResult(UMAErrorCode.CannotBlockTXCareAdmin));
                 }
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserManagerException, ex.ToString()));
+                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UnknownException, ex.ToString()));
             }
             finally
             {
@@ -1587,7 +1587,7 @@ namespace BELROBEX.UserManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserManagerException, ex.ToString()));
+                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UnknownException, ex.ToString()));
             }
             finally
             {
@@ -1651,7 +1651,7 @@ namespace BELROBEX.UserManager
                     }
                     else
                     {
-                        result.AddErrorCode(new UMAMethodResult(UMAErrorCode.OldPasswordCheckFailed));
+                        result.AddErrorCode(new UMAMethodResult(UMAErrorCode.InvalidPassword));
                     }
                 }
                 else
@@ -1661,7 +1661,7 @@ namespace BELROBEX.UserManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserManagerException, ex.ToString()));
+                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UnknownException, ex.ToString()));
             }
             finally
             {
@@ -1728,7 +1728,7 @@ namespace BELROBEX.UserManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserManagerException, ex.ToString()));
+                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UnknownException, ex.ToString()));
             }
             finally
             {
@@ -1785,7 +1785,7 @@ namespace BELROBEX.UserManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserManagerException, ex.ToString()));
+                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UnknownException, ex.ToString()));
             }
 
             mStopwatch.Stop();
@@ -1812,7 +1812,7 @@ namespace BELROBEX.UserManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserManagerException, ex.ToString()));
+                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UnknownException, ex.ToString()));
             }
 
             mStopwatch.Stop();
@@ -1843,7 +1843,7 @@ namespace BELROBEX.UserManager
                 }
                 catch (Exception ex)
                 {
-                    result.AddErrorCode(new LOGMethodResult(LOGErrorCode.Exception, ex.ToString()));
+                    result.AddErrorCode(new LOGMethodResult(LOGErrorCode.unknownException, ex.ToString()));
                 }
                 finally
                 {
@@ -1854,7 +1854,7 @@ namespace BELROBEX.UserManager
             }
             else
             {
-                result.AddErrorCode(new LOGMethodResult(LOGErrorCode.Timeout));
+                result.AddErrorCode(new LOGMethodResult(LOGErrorCode.lockTimeout));
             }
 
             mStopwatch.Stop();
@@ -1944,7 +1944,7 @@ namespace BELROBEX.UserManager
                 catch (Exception ex)
                 {
                     listEvents.Clear();
-                    result.AddErrorCode(new LOGMethodResult(LOGErrorCode.Exception, ex.ToString()));
+                    result.AddErrorCode(new LOGMethodResult(LOGErrorCode.unknownException, ex.ToString()));
                 }
                 finally
                 {
@@ -1953,7 +1953,7 @@ namespace BELROBEX.UserManager
             }
             else
             {
-                result.AddErrorCode(new LOGMethodResult(LOGErrorCode.Timeout));
+                result.AddErrorCode(new LOGMethodResult(LOGErrorCode.lockTimeout));
             }
 
             mStopwatch.Stop();
@@ -1982,7 +1982,7 @@ namespace BELROBEX.UserManager
                 {
                     Int32 index = this.GetCacheIndexForEventId(fromEventId);
                     if (index == -1)
-                        result.AddErrorCode(new LOGMethodResult(LOGErrorCode.IdNotFound, fromEventId));
+                        result.AddErrorCode(new LOGMethodResult(LOGErrorCode.logEventNotFound, fromEventId));
                     if (result.Success)
                     {
                         if (numEvents > CachedEvents.Count - index)
@@ -1994,7 +1994,7 @@ namespace BELROBEX.UserManager
                 catch (Exception ex)
                 {
                     listEvents.Clear();
-                    result.AddErrorCode(new LOGMethodResult(LOGErrorCode.Exception, ex.ToString()));
+                    result.AddErrorCode(new LOGMethodResult(LOGErrorCode.unknownException, ex.ToString()));
                 }
                 finally
                 {
@@ -2003,7 +2003,7 @@ namespace BELROBEX.UserManager
             }
             else
             {
-                result.AddErrorCode(new LOGMethodResult(LOGErrorCode.Timeout));
+                result.AddErrorCode(new LOGMethodResult(LOGErrorCode.lockTimeout));
             }
 
             mStopwatch.Stop();
@@ -2028,7 +2028,7 @@ namespace BELROBEX.UserManager
                 }
                 catch (Exception ex)
                 {
-                    result.AddErrorCode(new LOGMethodResult(LOGErrorCode.Exception, ex.ToString()));
+                    result.AddErrorCode(new LOGMethodResult(LOGErrorCode.unknownException, ex.ToString()));
                 }
                 finally
                 {
@@ -2037,7 +2037,7 @@ namespace BELROBEX.UserManager
             }
             else
             {
-                result.AddErrorCode(new LOGMethodResult(LOGErrorCode.Timeout));
+                result.AddErrorCode(new LOGMethodResult(LOGErrorCode.lockTimeout));
             }
 
             mStopwatch.Stop();
@@ -2188,7 +2188,7 @@ namespace BELROBEX.UserManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new LOGMethodResult(LOGErrorCode.Exception, ex.ToString()));
+                result.AddErrorCode(new LOGMethodResult(LOGErrorCode.unknownException, ex.ToString()));
             }
             finally
             {
@@ -2373,7 +2373,7 @@ namespace BELROBEX.UserManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserManagerException, "GetWriteEventLogFromDatabase error: " + ex.ToString()));
+                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UnknownException, "GetWriteEventLogFromDatabase error: " + ex.ToString()));
             }
             finally
             {
@@ -2409,7 +2409,7 @@ namespace BELROBEX.UserManager
                 Database.InsertUpdateBelrobexSetting(transactionId, setting, ref localResult);
                 if (!localResult.Success)
                 {
-                    result.AddErrorCode(new UMAMethodResult(UMAErrorCode.SaveMaxUserConfigFailed));
+                    result.AddErrorCode(new UMAMethodResult(UMAErrorCode.SetMaxUserConfigFailed));
                 }
                 else
                 {
@@ -2418,7 +2418,7 @@ namespace BELROBEX.UserManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserManagerException, "SetWriteEventLogFromDatabase error: " + ex.ToString()));
+                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UnknownException, "SetWriteEventLogFromDatabase error: " + ex.ToString()));
             }
             finally
             {

@@ -58,7 +58,7 @@ namespace VerificationRouting
             // Rates are shown divided by 1000, for example 1500000 is shown as 1500Kb/s.
             msg += ": LSP.CIR=" + (lsp.Bwp.Cir / 1000.0) + "Kb/s";
             msg += ", SUM(PW.CIR)=" + (sum / 1000.0) + "Kb/s";
-            return new VRMethodResult(VRErrorCode.LSP_CIR_SUM_IS_GREATER_THAN_CIR, lsp.Address, msg);
+            return new VRMethodResult(VRErrorCode.LSPRuleError, lsp.Address, msg);
         }
     }
 }

@@ -40,7 +40,7 @@ namespace VerificationRouting
                 // Rates are shown divided by 1000, for example 2500000 is shown as 2500Kb/s.
                 msg += ": Link.Capacity=" + (capacity / 1000.0) + "Kb/s";
                 msg += ", SUM(LSP.CIR)=" + (sum / 1000.0) + "Kb/s";
-                mresults.AddErrorCode(new VRMethodResult(VRErrorCode.CAPACITY_LOWER_THAN_SUM_OF_CIRS, link.Address, msg));
+                mresults.AddErrorCode(new VRMethodResult(VRErrorCode.LinkRuleError, link.Address, msg));
                 result = false;
             }
             return result;
@@ -177,7 +177,7 @@ namespace VerificationRouting
         //VR_003_ERR : network capacity link %s too low (forward: capacity=%dKb, required=%dKb, available=%dKb)
         private VRMethodResult GetErrorCodeCreate(IWanLink link, string direction, long sum, long additional, long remaining)
         {
-            return new VRMethodResult(VRErrorCode.LINK_CAPACITY, link.Address, direction
+            return new VRMethodResult(VRErrorCode.LinkCapacityInsufficient, link.Address, direction
                 , link.GetVrGrossCapacity() / 1000
                 , additional / 1000
                 , remaining / 1000
@@ -187,7 +187,7 @@ namespace VerificationRouting
         //VR_004_ERR : network capacity link %s too low (forward: capacity=%dKb, available=%dKb, required=%dKb)
         private VRMethodResult GetErrorCodeModify(IWanLink link, string direction, long sum)
         {
-            return new VRMethodResult(VRErrorCode.LINK_CAPACITY_MODIFY, link.Address, direction
+            return new VRMethodResult(VRErrorCode.LinkCapacityInsufficientForModification, link.Address, direction
                 , link.GetUsedLayer1Capacity(null) + link.ReservedLayer1Bandwidth
                 , (sum + link.GetVrReservedBandwidthL2()) / 1000);
         }
@@ -281,7 +281,7 @@ namespace VerificationRouting
 
         private VRMethodResult GetErrorCode(IWanLink link, string direction, long sum, long remaining)
         {
-            return new VRMethodResult(VRErrorCode.SHAPER_CAPACITY, link.Address, direction, link.ShaperCapacity / 1000, sum / 1000, remaining / 1000);
+            return new VRMethodResult(VRErrorCode.LinkCapacityInsufficient, link.Address, direction, link.ShaperCapacity / 1000, sum / 1000, remaining / 1000);
         }
 	}
 }

@@ -77,7 +77,7 @@ namespace VerificationRouting
                 msg += ": Node.QueueSize=" + ((double)queue_size/1000) + "KB";
                 msg += ", SUM(LSP(T).CBS)=" + ((double)cbs_LSP_T/1000) + "KB";
                 msg += ", SUM(PW(E).CBS)=" + ((double)cbs_LSP_E/1000) + "KB";
-                mresults.AddErrorCode(new VRMethodResult(VRErrorCode.QUEUE_SIZE_LSS_THAN_THAN_SUM_OF_CBS, node.Address, msg));
+                mresults.AddErrorCode(new VRMethodResult(VRErrorCode.NodeRuleError, node.Address, msg));
 
                 result = false;
             }
@@ -123,7 +123,7 @@ namespace VerificationRouting
                 int overconsumption = used_bw - port.MaxBandWidth;
                 if (overconsumption > 0)
                 {
-                    mresults.AddErrorCode(new VRMethodResult(VRErrorCode.NO_BANDWIDTH_AVAILABLE_IN_OUTPORT, overconsumption, port.Address));
+                    mresults.AddErrorCode(new VRMethodResult(VRErrorCode.BackEndPortBandWidthOverconsumed, overconsumption, port.Address));
                 }
             }
             // This returns the overall state of mresults, so errors added earlier by other rules

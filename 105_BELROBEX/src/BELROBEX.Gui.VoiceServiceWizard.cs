@@ -366,7 +366,7 @@ namespace BELROBEX
                     // block the page through IsValid and IsSuccess and show inline. Any other
                     // failure leaves HasBandwidthError false and is reported in a message box
                     // instead.
-                    HasBandwidthError = result.Contains(BELROBEX.Common.ErrorCode.ErrorDomain.ServiceWizard, 18) || result.Contains(BELROBEX.Common.ErrorCode.ErrorDomain.ServiceWizard, 19);
+                    HasBandwidthError = result.Contains(BELROBEX.Common.ErrorCode.ErrorDomain.VersionRepository, 18) || result.Contains(BELROBEX.Common.ErrorCode.ErrorDomain.VersionRepository, 19);
                     if (!HasBandwidthError)
                     {
                         string caption = BELROBEX.GuiRD.GuiTranslation.Translate(((BELROBEX.GuiRD.GuiWizardBase)ItsGuiWizard).WizardName) + " " + BELROBEX.GuiRD.GuiTranslation.Translate("TitleActionFailed") + " ";

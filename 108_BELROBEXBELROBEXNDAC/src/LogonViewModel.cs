@@ -279,7 +279,7 @@ namespace BELROBEX.BELROBEX_NDAC
             }
             catch (Exception)
             {
-                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.GuiServer_Ex));
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.generalExceptionInMethod));
                 ClearUserCookie();
             }
             return result;

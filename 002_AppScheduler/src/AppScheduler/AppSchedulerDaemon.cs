@@ -87,7 +87,7 @@ namespace AppScheduler
                 }
 
                 if (!bScheduled)
-                    result.AddErrorCode(new SCHMethodResult(SCHErrorCode.UNABLE_TO_SCHEDULE_MEASUREMENT, address));
+                    result.AddErrorCode(new SCHMethodResult(SCHErrorCode.scheduleMeasurementFailed, address));
             }
             catch ( Exception ex)
             {
@@ -111,7 +111,7 @@ namespace AppScheduler
                 }
 
                 if (!bScheduled)
-                    result.AddErrorCode(new SCHMethodResult(SCHErrorCode.UNABLE_TO_UNSCHEDULE_MEASUREMENT, address));
+                    result.AddErrorCode(new SCHMethodResult(SCHErrorCode.unScheduleMeasurementFailed, address));
 
             }
             catch (Exception ex)
@@ -296,7 +296,7 @@ namespace AppScheduler
 		public override string GetComponentSetting(string settingKey, out MethodResult result)
 		{
 			result = MethodResult.OK;
-			result.AddErrorCode(new SCHMethodResult(SCHErrorCode.METHOD_NOT_IMPLEMENTED, "This method has not been implemented yet."));
+			result.AddErrorCode(new SCHMethodResult(SCHErrorCode.unknownException, "This method has not been implemented yet."));
 			return String.Empty;
 		}
 
@@ -309,7 +309,7 @@ namespace AppScheduler
 		public override void UpdateComponentSetting(string settingKey, string value, out MethodResult result)
 		{
 			result = MethodResult.OK;
-			result.AddErrorCode(new SCHMethodResult(SCHErrorCode.METHOD_NOT_IMPLEMENTED, "This method has not been implemented yet."));
+			result.AddErrorCode(new SCHMethodResult(SCHErrorCode.unknownException, "This method has not been implemented yet."));
 		}
 
 		// SERVER SPECIFIC METHODS
@@ -337,7 +337,7 @@ namespace AppScheduler
 			{
 				if (!Scheduler.IsStarted)
 				{
-					result.AddErrorCode(new SCHMethodResult(SCHErrorCode.SERVICE_NOT_INITIALIZED));
+					result.AddErrorCode(new SCHMethodResult(SCHErrorCode.appSchedulerNotFullyStarted));
 					return;
 				}
 				// The client has to be reachable through its callback channel before it is
@@ -357,7 +357,7 @@ namespace AppScheduler
 					catch (Exception ex)
 					{
 						Logging.Write(KnownTracer.AppScheduler, TracingLevel.Error, "PingCallback failed {0}", ex.ToString());
-						result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CLIENT_CALLBACK_CHANNEL_NOT_START));
+						result.AddErrorCode(new WCFMethodResult(WCFErrorCode.callbackFailed));
 					}
 				}
 			}

@@ -281,7 +281,7 @@ namespace AppScheduler
 			if (SelectedNetworkMonitor == null)
 			{
                 Logging.Write(KnownTracer.AppScheduler, TracingLevel.Information, "No Network Monitor Discovered!");
-				result.AddErrorCode(new SCHMethodResult(SCHErrorCode.NO_EXAM_MANAGER_DISCOVERED));
+				result.AddErrorCode(new SCHMethodResult(SCHErrorCode.appSchedulerWCFCommunicationError));
 			}
 		}
 	}

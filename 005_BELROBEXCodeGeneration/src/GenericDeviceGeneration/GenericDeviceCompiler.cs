@@ -121,7 +121,7 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
             catch (Exception ex)
             {
                 Logging.Write(KnownTracer.GenericDevices, TracingLevel.Error, string.Format("Error generating the generic devices.{0}{1}", Environment.NewLine, ex));
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.GenericDeviceException, ex.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.generatingGenericDevicesFailed, ex.ToString()));
             }
             finally
             {
@@ -167,7 +167,7 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
 
             if (genericDeviceDescriptions.Select(gdd => gdd.Name).Distinct(StringComparer.OrdinalIgnoreCase).Count() < genericDeviceDescriptions.Count)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.DeviceWithTheSameNameExists));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.duplicateGenericDeviceNames));
                 return;
             }
 
@@ -186,7 +186,7 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
                     // is let through.
                     if (registeredTypeCollection.GetType(gdd.Name).FullName?.StartsWith(GeneratedTypesDefaultNamespace) == false)
                     {
-                        result.AddErrorCode(new BDMethodResult(BDErrorCode.GenericDeviceExistsAndIsUsedInDevice, gdd.Name));
+                        result.AddErrorCode(new BDMethodResult(BDErrorCode.duplicateGenericDeviceNames, gdd.Name));
                         return;
                     }
                 }
@@ -194,20 +194,20 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
                 // Check device name length
                 if (gdd.Name.Length > DeviceNameMaximumLength)
                 {
-                    result.AddErrorCode(new BDMethodResult(BDErrorCode.GenericDeviceNameExceedsMaximumLength, gdd.Name, DeviceNameMaximumLength));
+                    result.AddErrorCode(new BDMethodResult(BDErrorCode.descriptionNameTooLong, gdd.Name, DeviceNameMaximumLength));
                     return;
                 }
 
                 // Exactly 256 ports is allowed. Only a count above the limit fails.
                 if (gdd.Ports.Count > MaximumNumberPortsPerGenericDevice)
                 {
-                    result.AddErrorCode(new BDMethodResult(BDErrorCode.MaximumNumberPortsPerGenericDeviceExceeded, gdd.Name, gdd.Ports.Count, MaximumNumberPortsPerGenericDevice));
+                    result.AddErrorCode(new BDMethodResult(BDErrorCode.tooManyPortsOnGenericDevice, gdd.Name, gdd.Ports.Count, MaximumNumberPortsPerGenericDevice));
                     return;
                 }
 
                 if (gdd.Ports.Select(p => p.Name).Distinct(StringComparer.OrdinalIgnoreCase).Count() < gdd.Ports.Count)
                 {
-                    result.AddErrorCode(new BDMethodResult(BDErrorCode.PortsWithTheSameNameExist, gdd.Name));
+                    result.AddErrorCode(new BDMethodResult(BDErrorCode.duplicatePortNames, gdd.Name));
                     return;
                 }
 
@@ -219,7 +219,7 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
                     // than the device name.
                     if (pd.Name.Length > DeviceNameMaximumLength)
                     {
-                        result.AddErrorCode(new BDMethodResult(BDErrorCode.GenericDeviceNameExceedsMaximumLength, pd.Name, DeviceNameMaximumLength));
+                        result.AddErrorCode(new BDMethodResult(BDErrorCode.descriptionNameTooLong, pd.Name, DeviceNameMaximumLength));
                         return;
                     }
                 }
@@ -229,7 +229,7 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
                 {
                     if (pd.Name.Length > DeviceNameMaximumLength)
                     {
-                        result.AddErrorCode(new BDMethodResult(BDErrorCode.GenericDeviceNameExceedsMaximumLength, pd.Name, DeviceNameMaximumLength));
+                        result.AddErrorCode(new BDMethodResult(BDErrorCode.descriptionNameTooLong, pd.Name, DeviceNameMaximumLength));
                         return;
                     }
                 }
@@ -238,7 +238,7 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
                 {
                     if (ad.Name.Length > DeviceNameMaximumLength)
                     {
-                        result.AddErrorCode(new BDMethodResult(BDErrorCode.GenericDeviceNameExceedsMaximumLength, ad.Name, DeviceNameMaximumLength));
+                        result.AddErrorCode(new BDMethodResult(BDErrorCode.descriptionNameTooLong, ad.Name, DeviceNameMaximumLength));
                         return;
                     }
                 }

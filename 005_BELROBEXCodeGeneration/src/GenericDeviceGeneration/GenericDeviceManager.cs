@@ -103,7 +103,7 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
             catch (Exception ex)
             {
                 Logging.Write(KnownTracer.GenericDevices, TracingLevel.Error, $"Error saving the generic device descriptions.{Environment.NewLine}{ex}");
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.GenericDeviceGenerationSaveDescriptionsError, ex.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.savingGenericDevicesFailed, ex.ToString()));
                 return;
             }
         }
@@ -141,7 +141,7 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
             catch (Exception ex)
             {
                 Logging.Write(KnownTracer.GenericDevices, TracingLevel.Error, $"Error loading the generic device descriptions.{Environment.NewLine}{ex}");
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.GenericDeviceGenerationLoadDescriptionsError, ex.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.loadingGenericDevicesFailed, ex.ToString()));
                 return;
             }
         }
@@ -328,7 +328,7 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
             catch (Exception ex)
             {
                 Logging.Write(KnownTracer.GenericDevices, TracingLevel.Error, $"Error saving the generated generic device files.{Environment.NewLine}{ex}");
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.GenericDeviceGenerationSaveFilesError, ex.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.savingGeneratedGenericDeviceFilesFailed, ex.ToString()));
                 return;
             }
         }
@@ -361,13 +361,13 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
             catch (IOException ex)
             {
                 Logging.Write(KnownTracer.GenericDevices, TracingLevel.Error, "Error copying the generated generic device files to the 'Modules' folder because some files were locked by another process.");
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.GenericDeviceGenerationCopyFilesError, ex.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.copyingGeneratedGenericDeviceFilesFailed, ex.ToString()));
                 return;
             }
             catch (Exception ex)
             {
                 Logging.Write(KnownTracer.GenericDevices, TracingLevel.Error, $"Error copying the generated generic device files to the 'Modules' folder.{Environment.NewLine}{ex}");
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.GenericDeviceGenerationCopyFilesError, ex.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.copyingGeneratedGenericDeviceFilesFailed, ex.ToString()));
                 return;
             }
         }
@@ -394,7 +394,7 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
                 Logging.Write(KnownTracer.GenericDevices, TracingLevel.Error,
                     $"Error loading the generic device images.{Environment.NewLine}{ex}");
 
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.GenericDeviceGenerationGetGenericDeviceImageError, ex.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.loadingGenericDeviceImagesFailed, ex.ToString()));
 
                 bitmaps = null;
             }
@@ -426,7 +426,7 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
                     Logging.Write(KnownTracer.GenericDevices, TracingLevel.Error,
                         $"Generic device image '{fileName}' not found.");
 
-                    result.AddErrorCode(new BDMethodResult(BDErrorCode.GenericDeviceGenerationGetGenericDeviceImageError));
+                    result.AddErrorCode(new BDMethodResult(BDErrorCode.loadingGenericDeviceImagesFailed));
                 }
             }
             catch (Exception ex)
@@ -434,7 +434,7 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
                 Logging.Write(KnownTracer.GenericDevices, TracingLevel.Error,
                     $"Error loading generic device image '{fileName}'.{Environment.NewLine}{ex}");
 
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.GenericDeviceGenerationGetGenericDeviceImageError, ex.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.loadingGenericDeviceImagesFailed, ex.ToString()));
 
                 image = null;
             }
@@ -462,7 +462,7 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
                 Logging.Write(KnownTracer.GenericDevices, TracingLevel.Error,
                     $"Error saving generic device image '{fileName}'.{Environment.NewLine}{ex}");
 
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.GenericDeviceGenerationSaveGenericDeviceImageError, ex.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.savingGenericDeviceImageFailed, ex.ToString()));
             }
         }
 
@@ -486,7 +486,7 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
                 Logging.Write(KnownTracer.GenericDevices, TracingLevel.Error,
                     $"Error deleting generic device image '{fileName}'.{Environment.NewLine}{ex}");
 
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.GenericDeviceGenerationDeleteGenericDeviceImageError, ex.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.deletingGenericDeviceImageFailed, ex.ToString()));
             }
         }
 
@@ -516,7 +516,7 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
                 Logging.Write(KnownTracer.GenericDevices, TracingLevel.Error,
                     $"Error deleting unused generic device images.{Environment.NewLine}{ex}");
 
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.GenericDeviceGenerationDeleteGenericDeviceImageError, ex.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.deletingGenericDeviceImageFailed, ex.ToString()));
             }
         }
 

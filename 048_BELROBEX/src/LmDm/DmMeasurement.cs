@@ -198,12 +198,12 @@ namespace BELROBEX.LmDm
                 sourceNode.ElementManager.AssuranceNodeChecks(sourceNode.GetElementAddress(), trustedCookie, out result);
                 // Only unreachable or unknown elements abort the stop. Any other error from the
                 // check is cleared below, and cleanup goes ahead.
-                if (result.Contains(ErrorCode.ErrorDomain.EditError, ELEMENT_UNREACHABLE) || result.Contains(ErrorCode.ErrorDomain.EditError, UNABLE_TO_FIND_ELEMENT))
+                if (result.Contains(ErrorCode.ErrorDomain.ElementManager, ELEMENT_UNREACHABLE) || result.Contains(ErrorCode.ErrorDomain.ElementManager, UNABLE_TO_FIND_ELEMENT))
                 {
                     return;
                 }
                 destinationNode.ElementManager.AssuranceNodeChecks(destinationNode.GetElementAddress(), trustedCookie, out result);
-                if (result.Contains(ErrorCode.ErrorDomain.EditError, ELEMENT_UNREACHABLE) || result.Contains(ErrorCode.ErrorDomain.EditError, UNABLE_TO_FIND_ELEMENT))
+                if (result.Contains(ErrorCode.ErrorDomain.ElementManager, ELEMENT_UNREACHABLE) || result.Contains(ErrorCode.ErrorDomain.ElementManager, UNABLE_TO_FIND_ELEMENT))
                 {
                     return;
                 }

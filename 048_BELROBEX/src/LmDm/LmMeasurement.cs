@@ -227,8 +227,8 @@ namespace BELROBEX.LmDm
                 // Get vaules of isErpsPresent
                 sourceNode.ElementManager.AssuranceNodeChecks(sourceNode.GetElementAddress(), trustedCookie, out result);
 
-                if (result.Contains(ErrorCode.ErrorDomain.NM, (int) NMErrorCode.ALM_UnsuccessfulRequestToNetworkNode) || 
-                    result.Contains(ErrorCode.ErrorDomain.NM, (int) NMErrorCode.Unknown_ElementReference))
+                if (result.Contains(ErrorCode.ErrorDomain.NodeManager, (int) NMErrorCode.ALM_UnsuccessfulRequestToNetworkNode) || 
+                    result.Contains(ErrorCode.ErrorDomain.NodeManager, (int) NMErrorCode.Unknown_ElementReference))
                 {
                     // If source node will not answer, don't wait dest node answere, just go out.
                     // The measurements will be removed from list in NM anyway.
@@ -237,8 +237,8 @@ namespace BELROBEX.LmDm
 
                 destinationNode.ElementManager.AssuranceNodeChecks(destinationNode.GetElementAddress(), trustedCookie, out result);
 
-                if (result.Contains(ErrorCode.ErrorDomain.NM, (int) NMErrorCode.ALM_UnsuccessfulRequestToNetworkNode) || 
-                    result.Contains(ErrorCode.ErrorDomain.NM, (int) NMErrorCode.Unknown_ElementReference))
+                if (result.Contains(ErrorCode.ErrorDomain.NodeManager, (int) NMErrorCode.ALM_UnsuccessfulRequestToNetworkNode) || 
+                    result.Contains(ErrorCode.ErrorDomain.NodeManager, (int) NMErrorCode.Unknown_ElementReference))
                 {
                     // If source node did not see that the node is unreachable return now.
                     // The measurements will be removed from list in NM anyway.

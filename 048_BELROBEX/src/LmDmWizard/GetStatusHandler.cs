@@ -26,7 +26,7 @@ namespace BELROBEX.LmDmWizard
             CheckNodeState(sourceNode, ref result);
             // Only a locked source blocks polling; out-of-sync and load helper warnings are
             // cleared so results can still be read.
-            if (result.Contains(ErrorCode.ErrorDomain.NetworkConfigurator, (int)NCErrorCode.NodeLocked))
+            if (result.Contains(ErrorCode.ErrorDomain.NetworkConfiguration, (int)NCErrorCode.NodeLocked))
             {
                 return;
             }

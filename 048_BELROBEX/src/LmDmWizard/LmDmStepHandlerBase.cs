@@ -92,7 +92,7 @@ namespace BELROBEX.LmDmWizard
             CheckNodeState(destinationNode, ref result);
             // Only a locked node blocks the stop; out-of-sync and load helper results are cleared,
             // so deletion is still tried.
-            if (result.Contains(ErrorCode.ErrorDomain.NetworkConfigurator, (int)NCErrorCode.NodeLocked))
+            if (result.Contains(ErrorCode.ErrorDomain.NetworkConfiguration, (int)NCErrorCode.NodeLocked))
             {
                 return;
             }

@@ -173,7 +173,7 @@ namespace BELROBEX.LogServer.Alarms
          )
       {
         result.AddErrorCode(new AlarmMethodResult(
-          AlarmErrorCode.ErrorMismatchingAlarmAddIds));
+          AlarmErrorCode.duplicateAlarmId));
       }
 
       //Verify that we don't recover a cleared alarm - as this would
@@ -181,7 +181,7 @@ namespace BELROBEX.LogServer.Alarms
       if (result.Success && this.Cleared && !alarm.Cleared)
       {
         result.AddErrorCode(new AlarmMethodResult(
-          AlarmErrorCode.ErrorMismatchingAlarmAddIds));
+          AlarmErrorCode.duplicateAlarmId));
       }
 
       // Success is false once either check above has added an error, and in that case no field

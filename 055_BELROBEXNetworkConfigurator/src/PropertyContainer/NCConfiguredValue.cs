@@ -144,7 +144,7 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
             }
             else
             {
-                result.AddErrorCode(new DBMethodResult(DBErrorCode.ParameterMissingForDeserialization, "NCConfiguredValue.Deserialize()", this.OwningProperty.Name));
+                result.AddErrorCode(new DBMethodResult(DBErrorCode.InvalidContext, "NCConfiguredValue.Deserialize()", this.OwningProperty.Name));
             }
 
 

@@ -164,7 +164,7 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
 
             bool ok = SetPropertyData(data, ref result);
             // Replaces that error code with PropertyNotFound, as the comment below explains.
-            if (!result.Success && result.Contains(ErrorCode.ErrorDomain.NetworkConfigurator, (int)NCErrorCode.PropertyIsNotReadOnly))
+            if (!result.Success && result.Contains(ErrorCode.ErrorDomain.NetworkConfiguration, (int)NCErrorCode.PropertyIsNotReadOnly))
             {
                 // map wrong error code (sometimes used by the EM) to NC specific error code
                 result.Clear();

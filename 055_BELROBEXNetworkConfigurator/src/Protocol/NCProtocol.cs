@@ -2294,7 +2294,7 @@ namespace BELROBEX.NetworkConfigurator.Protocol
                         // Too few licence capacity is not a failure; the node is still counted as
                         // licensed so it is released later.
                         if (!result.Success &&
-                            !result.Contains(ErrorCode.ErrorDomain.ProtocolSpecific,
+                            !result.Contains(ErrorCode.ErrorDomain.NetworkConfiguration,
                                              (int) BELROBEX.Common.NCErrorCode.LicenseInsufficientCapability))
                         {
                             hasFailed = true;

@@ -116,7 +116,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
 					string affectedElements = wizardDataHandler.MstpModifications.Select(m => m.ElementAddress).ToCommaSeparatedString();
 					// Any error code from the MSTP region check is replaced by one that lists the
 					// affected elements.
-					result.ChangeErrorCode(ErrorCode.ErrorDomain.Service, 646, new NCMethodResult(NCErrorCode.CHANGING_MSTP_REGION_NOT_ALLOWED, affectedElements));
+					result.ChangeErrorCode(ErrorCode.ErrorDomain.NetworkConfiguration, 646, new NCMethodResult(NCErrorCode.CHANGING_MSTP_REGION_NOT_ALLOWED, affectedElements));
 				}
 			}
 

@@ -61,13 +61,13 @@ namespace BELROBEX.OmsProxy
                     }
                     else
                     {
-                        result.AddErrorCode(new CommonMethodResult(CommonErrorCode.NoPublicConstructorFoundForType));
+                        result.AddErrorCode(new CommonMethodResult(CommonErrorCode.elementTypeDoesNotContainConstructorWithData));
                     }
                 }
             }
             else
             {
-                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.UnknownElementType, data.Type));
+                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.unknownElementType, data.Type));
             }
             return element;
         }

@@ -650,7 +650,7 @@ namespace BELROBEX.OmsProxy {
                }
             }
          } catch (Exception e) {
-            result.AddErrorCode (new OPMethodResult (OPErrorCode.EXCEPTION, e.ToString ()));
+            result.AddErrorCode (new OPMethodResult (OPErrorCode.unknownException, e.ToString ()));
          }
 
          sw.Stop ();
@@ -676,7 +676,7 @@ namespace BELROBEX.OmsProxy {
             // The call will be forwarded to the right EMProxy
             ChangeSubscription (address, profile, SubscriptionType.SUBSCRIBE, ref result);
          } catch (Exception e) {
-            result.AddErrorCode (new OPMethodResult (OPErrorCode.EXCEPTION, e.ToString ()));
+            result.AddErrorCode (new OPMethodResult (OPErrorCode.unknownException, e.ToString ()));
          }
 
          sw.Stop ();
@@ -692,7 +692,7 @@ namespace BELROBEX.OmsProxy {
             // the call will be forwarded to the right EMProxy
             ChangeSubscription (address, profile, SubscriptionType.UNSUBSCRIBE, ref result);
          } catch (Exception e) {
-            result.AddErrorCode (new OPMethodResult (OPErrorCode.EXCEPTION, e.ToString ()));
+            result.AddErrorCode (new OPMethodResult (OPErrorCode.unknownException, e.ToString ()));
          }
 
          sw.Stop ();
@@ -726,7 +726,7 @@ namespace BELROBEX.OmsProxy {
                }
             }
          } catch (Exception e) {
-            result.AddErrorCode (new OPMethodResult (OPErrorCode.EXCEPTION, e.ToString ())
+            result.AddErrorCode (new OPMethodResult (OPErrorCode.unknownException, e.ToString ())
                             );
          }
 
@@ -773,7 +773,7 @@ namespace BELROBEX.OmsProxy {
                   NotificationHandler<IWCFModelSynchronisationCallback>.AddStaticClient ((IWCFModelSynchronisationCallback) callback, guid);
                } catch (Exception e) {
                   Logging.Write (Tracers.WCF, TracingLevel.Information, "PingCallback failed {0}", e.ToString ());
-                  result.AddErrorCode (new WCFMethodResult (WCFErrorCode.CALLBACK_FAILED));
+                  result.AddErrorCode (new WCFMethodResult (WCFErrorCode.callbackFailed));
                }
             }
          } catch (Exception e) {
@@ -869,7 +869,7 @@ namespace BELROBEX.OmsProxy {
          }
 
          if (!success) {
-            result.AddErrorCode (new OPMethodResult (OPErrorCode.SOME_PROPGETFAIL));
+            result.AddErrorCode (new OPMethodResult (OPErrorCode.somePropertyValuesNotValid));
          }
 
          return dataList;
@@ -892,7 +892,7 @@ namespace BELROBEX.OmsProxy {
                }
             }
          } else {
-            result.AddErrorCode (new OPMethodResult (OPErrorCode.UNSUPPORTED_ADDRESS_TYPE));
+            result.AddErrorCode (new OPMethodResult (OPErrorCode.invalidElement));
          }
       }
 

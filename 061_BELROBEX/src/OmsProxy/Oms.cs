@@ -413,7 +413,7 @@ namespace BELROBEX.OmsProxy
             }
             catch(Exception ex)
             {
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ConnectionFailedToServer, ex.ToString()));
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.pingFailed, ex.ToString()));
             }           
         }
 

@@ -77,15 +77,15 @@ namespace VerificationRouting.ExtensionMethods
         /// <param name="mresults">Any results of validation are held in ErrorCodes, including the following...unless
         /// otherwise noted, the ErrorODe has no corresponding log message or exception.
         /// 
-        /// ErrorCode VRErrorCode.LinkToFromNodes  occurs when ToNode and FromNode of the Link are the same Node.
+        /// ErrorCode VRErrorCode.LinkIsALoop  occurs when ToNode and FromNode of the Link are the same Node.
         /// This ErrorCode corresponds to log message Error=Link({0}) is a loop: {1]
         /// where {0} is the Link.Address and {1} is ToNode.Address.
         /// 
-        /// ErrorCode VRErrorCode.LinkCapacity occurs when the link has a negative capacity.
+        /// ErrorCode VRErrorCode.LinkCapacityError occurs when the link has a negative capacity.
         /// This Errorcode corresponds to log message Error=Link({0}) has negative capacity {1}
         /// where {0} is the Link.Address and {1} is the CapacityInBps.
         /// 
-        /// ErrorCode VRErrorCode.LinkToLsp occurs when an inconsistency is found the associated LSP contains
+        /// ErrorCode VRErrorCode.CrossReferenceFailure occurs when an inconsistency is found the associated LSP contains
         /// the link.
         /// This Errorcode corresponds to log message Error=Link({0}) to LSP({1}) inconsistency
         /// where {0} is the Link.Address and {1} is the NCLSP.Address.</param>
@@ -97,13 +97,13 @@ namespace VerificationRouting.ExtensionMethods
             // as a loop. Two null ends do count as a loop.
             if (link.FromNode == link.ToNode)
             {
-                mresults.AddErrorCode(new VRMethodResult(VRErrorCode.LinkToFromNodes, link.Address));
+                mresults.AddErrorCode(new VRMethodResult(VRErrorCode.LinkIsALoop, link.Address));
                 valid = false;
             }
             // Zero capacity is accepted; only negative values are reported.
             if (link.GetVrCapacity() < 0)
             {
-                mresults.AddErrorCode(new VRMethodResult(VRErrorCode.LinkCapacity, link.Address, link.GetVrCapacity()));
+                mresults.AddErrorCode(new VRMethodResult(VRErrorCode.LinkCapacityError, link.Address, link.GetVrCapacity()));
                 valid = false;
             }
             // Every LSP a link lists must list the link back. Network.Valid checks the opposite
@@ -114,7 +114,7 @@ namespace VerificationRouting.ExtensionMethods
                 // Network.Valid.
                 if (!lsp.Links.Contains(link))
                 {
-                    mresults.AddErrorCode(new VRMethodResult(VRErrorCode.LinkToLsp, link.Address, lsp.Address));
+                    mresults.AddErrorCode(new VRMethodResult(VRErrorCode.CrossReferenceFailure, link.Address, lsp.Address));
                     valid = false;
                 }
             }

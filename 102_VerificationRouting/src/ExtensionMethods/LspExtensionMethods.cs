@@ -23,12 +23,12 @@ namespace VerificationRouting.ExtensionMethods
         /// <param name="mresults">MethodResult instance for recording error (i.e. VRErrorCode) encountered.
         /// The ErrorCodes that correspond to Errors are as follows...
         /// 
-        /// ErrorCode VRErrorCode.LspNotContiguous occurs when LSP is not contiguous, there are no links between source and
+        /// ErrorCode VRErrorCode.LSPNotContiguous occurs when LSP is not contiguous, there are no links between source and
         /// destination nodes.  This ErrorCode corresponds to following log message.
         /// Error=LSP({0}) not contiguous: {1}
         /// {0} is the LSP.Address, {Links} are the elements in LSP.Links.
         /// 
-        /// ErrorCode VRErrorCode.LinkToLsp occurs when an inconsistency is found in the Pseudowires associated with the LSP.
+        /// ErrorCode VRErrorCode.CrossReferenceFailure occurs when an inconsistency is found in the Pseudowires associated with the LSP.
         /// This Errorcode corresponds to log message Error=LSP({0}) to Pseudowire({1}) inconsistency
         /// where {0} is the LSP.Address and {1} is the NCPseudowire.Address.
         /// </param>
@@ -42,7 +42,7 @@ namespace VerificationRouting.ExtensionMethods
             // nodes, its source and destination.
             if ((lsp.Links.Count != 0) && (lsp.EdgeNodes.Count != 2))
             {
-                mresults.AddErrorCode(new VRMethodResult(VRErrorCode.LspNotContiguous, lsp.Address));
+                mresults.AddErrorCode(new VRMethodResult(VRErrorCode.LSPNotContiguous, lsp.Address));
                 valid = false;
 
                 String s1 = "Links = {";
@@ -71,7 +71,7 @@ namespace VerificationRouting.ExtensionMethods
                 {
                     // This reuses the LinkToLsp code for a pseudowire mismatch, with ToString
                     // values in place of addresses.
-                    mresults.AddErrorCode(new VRMethodResult(VRErrorCode.LinkToLsp, lsp.ToString(), pw.ToString()));
+                    mresults.AddErrorCode(new VRMethodResult(VRErrorCode.CrossReferenceFailure, lsp.ToString(), pw.ToString()));
                     valid = false;
                 }
 

@@ -24,7 +24,7 @@ namespace VerificationRouting.ExtensionMethods
             {
                 if (!link.Nodes.Contains(node))
                 {
-                    mresults.AddErrorCode(new VRMethodResult(VRErrorCode.VR_INCONSISTENT, node.ToString(), link.ToString()));
+                    mresults.AddErrorCode(new VRMethodResult(VRErrorCode.CrossReferenceFailure, node.ToString(), link.ToString()));
                     allOk = false;
                 }
             }

@@ -184,7 +184,7 @@ namespace VerificationRouting.ExtensionMethods
             // back is an error.
             if (pw.UsedLSP != null && !pw.UsedLSP.PseudoWires.Contains(pw))
             {
-                mresults.AddErrorCode(new VRMethodResult(VRErrorCode.VR_INCONSISTENT, pw.ToString(), pw.UsedLSP.ToString()));
+                mresults.AddErrorCode(new VRMethodResult(VRErrorCode.CrossReferenceFailure, pw.ToString(), pw.UsedLSP.ToString()));
                 allOk = false;
             }
             return allOk;

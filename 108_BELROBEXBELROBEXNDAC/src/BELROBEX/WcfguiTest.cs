@@ -129,7 +129,7 @@ namespace BELROBEX
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.GuiServer_Ex, e.ToString()));
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.generalExceptionInMethod, e.ToString()));
             }
         }
 
@@ -166,7 +166,7 @@ namespace BELROBEX
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.GuiServer_Ex, e.ToString()));
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.generalExceptionInMethod, e.ToString()));
             }
         }
 
@@ -212,7 +212,7 @@ namespace BELROBEX
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.GuiServer_Ex, e.ToString()));
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.generalExceptionInMethod, e.ToString()));
             }
         }
 
@@ -254,7 +254,7 @@ namespace BELROBEX
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.GuiServer_Ex, e.ToString()));
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.generalExceptionInMethod, e.ToString()));
             }
         }
         public override string ServersState(out MethodResult result)
@@ -369,7 +369,7 @@ namespace BELROBEX
             {
                 if (ex != null)
                 {
-                    result.AddErrorCode(new GuiMethodResult(GuiErrorCode.GuiServer_Ex, ex.ToString()));
+                    result.AddErrorCode(new GuiMethodResult(GuiErrorCode.generalExceptionInMethod, ex.ToString()));
                 }
             }
 

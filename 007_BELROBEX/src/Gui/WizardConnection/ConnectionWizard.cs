@@ -415,7 +415,7 @@ public class WizardTopologyTypeSelectionViewModel : WizardConnectionPageViewMode
         cData.LoadBehavior = LoadBehavior.LoadAndDelete;
         var wizardData = Statics.ItsIModel.WizardStep(ItsGuiWizard.WizardData, out result);
 
-        if (result.Contains(ErrorCode.ErrorDomain.CONNECTIONDOMAIN, 331))
+        if (result.Contains(ErrorCode.ErrorDomain.NetworkConfiguration, 331))
         {
             e.SetError(result.Errors[0].ErrorText, ErrorType.Default);
             this.isValid = false;

@@ -206,7 +206,7 @@ namespace BELROBEX.Gui.WizardService
                 // other error is ignored.
                 if (error.SimpleCode == (int)EServiceWizardErrorCode.INVALID_USED_VLAN || error.SimpleCode == (int)EReleasedServiceWizardErrorCode.INVALID_USED_VLAN)
                 {
-                    if (error.Domain == ErrorCode.ErrorDomain.Gui)
+                    if (error.Domain == ErrorCode.ErrorDomain.GraphicalUserInterface)
                     {
                         e.SetError(error.ErrorText, ErrorType.Default);
                         InvalidVlanIdResult = error.ErrorText;

@@ -447,13 +447,13 @@ namespace BELROBEX.NetworkConfigurator.Service
                 var serviceErrorCode = MaxServicePriority;
                 if (serviceErrorCode == MAX_SERVICE_PRIO_ETHERNET_NON_WORSTCASE_QOS)
                 {
-                    result.ChangeErrorCode(ErrorCode.ErrorDomain.COMMANDS,
+                    result.ChangeErrorCode(ErrorCode.ErrorDomain.NetworkConfiguration,
                         432,
                         new NCMethodResult(NCErrorCode.ETH_SERVICE_GIVEN_QOS_INSTEAD_OF_IES, serviceErrorCode));
                 }
                 else if (serviceErrorCode == MAX_SERVICE_PRIO_ETHERNET_NON_SMALL_PACKETS)
                 {
-                    result.ChangeErrorCode(ErrorCode.ErrorDomain.COMMANDS,
+                    result.ChangeErrorCode(ErrorCode.ErrorDomain.NetworkConfiguration,
                         432,
                         new NCMethodResult(NCErrorCode.ETH_SERVICE_GIVEN_QOS_INSTEAD_OF_ILC, serviceErrorCode));
                 }

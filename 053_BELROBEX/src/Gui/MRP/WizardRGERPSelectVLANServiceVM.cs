@@ -164,7 +164,7 @@ namespace BELROBEX.Gui.MRP
             foreach (var errorCode in iModelResult.ErrorCodes)
             {
                 // Errors from other domains do not reject the ring id.
-                if(errorCode.Domain != ErrorCode.ErrorDomain.VALIDATION_RW)
+                if(errorCode.Domain != ErrorCode.ErrorDomain.NetworkConfiguration)
                     continue;
        
                 // The first validation error text is kept as the message shown on the editor.

@@ -232,7 +232,7 @@ namespace BELROBEX.Gui.MRP
             // server returns is ignored, and the name is treated as valid.
             foreach (var error in mr.ErrorCodes)
             {
-                if(error.SimpleCode == (Int32)ModuleErrorCodes.InvalidProtocoolName && error.Domain == ErrorCode.ErrorDomain.Module)
+                if(error.SimpleCode == (Int32)ModuleErrorCodes.InvalidProtocoolName && error.Domain == ErrorCode.ErrorDomain.NetworkConfiguration)
                 {
                     e.SetError(error.ErrorText, DevExpress.XtraEditors.DXErrorProvider.ErrorType.Default);
 

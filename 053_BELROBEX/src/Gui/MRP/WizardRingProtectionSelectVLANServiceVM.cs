@@ -356,7 +356,7 @@ namespace BELROBEX.Gui.MRP
             {
                 // Any module-domain error counts as a rejected id. Errors from other domains are
                 // ignored.
-                if (error.Domain == ErrorCode.ErrorDomain.Module)
+                if (error.Domain == ErrorCode.ErrorDomain.NetworkConfiguration)
                 {
                     InvalidVlanIdResult = error.ErrorText;
                     return false;

@@ -170,7 +170,7 @@ namespace BELROBEX.Gui.Nx0
             // is still returned. Callers must check result rather than relying on an exception.
             if (propList.Count == 0)
             {
-                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.GUI_ERRONEOUS_INPUT_DATA));
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.InvalidInput));
             }
             return propList;
         }

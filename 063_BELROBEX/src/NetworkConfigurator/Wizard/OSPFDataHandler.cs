@@ -680,19 +680,19 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             {
                 if (error == "RouterIdAlreadyExists")
                 {
-                    result.AddErrorCode(new GuiMethodResult(GuiErrorCode.RouterIDAlreadyExist, error));
+                    result.AddErrorCode(new GuiMethodResult(GuiErrorCode.OSPFRouterIdAlreadyExists, error));
                 }
                 else if (error == "AlreadyBackBoneInAS")
                 {
-                    result.AddErrorCode(new GuiMethodResult(GuiErrorCode.AlreadyBackboneInArea, error));
+                    result.AddErrorCode(new GuiMethodResult(GuiErrorCode.OSPFAlreadyBackBoneInAS, error));
                 }
                 else if (error == "AreaNumberAlreadyUsed")
                 {
-                    result.AddErrorCode(new GuiMethodResult(GuiErrorCode.AreaNumberAlreadyExist, error));
+                    result.AddErrorCode(new GuiMethodResult(GuiErrorCode.OSPFAreaNumberAlreadyUsed, error));
                 }
                 else if (error == "BothAuthenticationFilledIn")
                 {
-                    result.AddErrorCode(new GuiMethodResult(GuiErrorCode.BothAuthenticationFilledIn, error));
+                    result.AddErrorCode(new GuiMethodResult(GuiErrorCode.OSPFBothAuthenticationSet, error));
                 }
             }
         }
@@ -735,7 +735,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                     }
                     catch (System.Exception)
                     {
-                        result.AddErrorCode(new GuiMethodResult(GuiErrorCode.InvalidAreaNumber));
+                        result.AddErrorCode(new GuiMethodResult(GuiErrorCode.OSPFIllegalAreaNumber));
                         return;
                     }
                 }

@@ -782,11 +782,11 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 			{
 				if (error == "NameCannotBeEmpty")
 				{
-					result.AddErrorCode(new GuiMethodResult(GuiErrorCode.ERROR_NAME_CANNOT_BE_EMPTY, error));
+					result.AddErrorCode(new GuiMethodResult(GuiErrorCode.NameCannotBeEmpty, error));
 				}
 				else if (error == "PIMToMannyInterfacesSelected")
 				{
-					result.AddErrorCode(new GuiMethodResult(GuiErrorCode.ERROR_TOO_MANY_INTERFACES_SELECTED, error));
+					result.AddErrorCode(new GuiMethodResult(GuiErrorCode.PIMToMannyInterfacesSelected, error));
 				}
 			}
 		}

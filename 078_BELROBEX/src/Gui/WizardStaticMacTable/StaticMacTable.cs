@@ -594,14 +594,14 @@ namespace BELROBEX.Gui.WizardStaticMacTable
                     // Offline and unreachable nodes show warnings with their own texts; any other
                     // failure shows a generic error. In every failure case the current table stays
                     // unchanged.
-                    if (result.HasError(ErrorCode.ErrorDomain.GuiError, (int) GuiErrors.NodeIsOffline))
+                    if (result.HasError(ErrorCode.ErrorDomain.GraphicalUserInterface, (int) GuiErrors.NodeIsOffline))
                     {
                         var msgWindowHeader = GuiTranslation.Translate(ItsGuiWizard.WizardName) + " " + GuiTranslation.Translate("TitleActionResultFailed");
                         var msgText = GuiTranslation.Translate("StaticMacTableImportedFailedNodeOffline", ModuleType.Fem);
 
                         DXMessageBox.Show(Application.Current.MainWindow, msgText, msgWindowHeader, MessageBoxButton.OK, MessageBoxImage.Warning);
                     }
-                    else if (result.HasError(ErrorCode.ErrorDomain.GuiError, (int)IntraProcessErrors.RouterIsOffline))
+                    else if (result.HasError(ErrorCode.ErrorDomain.GraphicalUserInterface, (int)IntraProcessErrors.RouterIsOffline))
                     {
                         var msgWindowHeader = GuiTranslation.Translate(ItsGuiWizard.WizardName) + " " + GuiTranslation.Translate("TitleActionResultFailed");
                         var msgText = GuiTranslation.Translate("StaticMacTableImportedFailedNodeUnreachable", ModuleType.Fem);

@@ -1288,7 +1288,7 @@ namespace BELROBEX.NetworkConfigurator.Service
           // another service. The error is added only once, even if several ports are shared.
           if (TdmType == TdmDefines.TdmType.Cesop
               && DifferentialClocking != tdmWizardData.DifferentialClocking && insertedPort.Services.Count > 1
-              && !result.Contains(ErrorCode.ErrorDomain.NetworkConfigurator, (int)NCErrorCode.DifferentialClockingModificationNotAllowed))
+              && !result.Contains(ErrorCode.ErrorDomain.NetworkConfiguration, (int)NCErrorCode.DifferentialClockingModificationNotAllowed))
           {
             result.AddErrorCode(new NCMethodResult(NCErrorCode.DifferentialClockingModificationNotAllowed));
           }

@@ -9,7 +9,7 @@ namespace BELROBEX.Common.Util
         {
             // The NC codes are cast to plain ints and limited to the NetworkConfigurator error
             // domain, so errors from other domains are filtered by their own rules.
-            result.FilterErrorCodes(ErrorCode.ErrorDomain.NetworkConfigurator, 
+            result.FilterErrorCodes(ErrorCode.ErrorDomain.NetworkConfiguration, 
                 whitelistErrorCodes.Cast<int>());
         }
 
@@ -17,7 +17,7 @@ namespace BELROBEX.Common.Util
         {
             // This is the same domain mapping as the filter above, but the listed codes are
             // ignored rather than kept.
-            result.IgnoreErrorCode(ErrorCode.ErrorDomain.NetworkConfigurator,
+            result.IgnoreErrorCode(ErrorCode.ErrorDomain.NetworkConfiguration,
                 blacklistErrorCodes.Cast<int>());
         }
 
