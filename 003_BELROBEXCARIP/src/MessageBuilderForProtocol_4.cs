@@ -45,18 +45,18 @@ namespace BELROBEX.CARIP
             payload[7] = (byte)(nodeCode & 0xff);
             // KEY maps to 1 and WARNING to 2. EXCEED, NON304 and NON_303 map to 3. Every other
             // severity maps to 0.
-            if (alarmSeverity == AlarmSeverity.KEY)
+            if (alarmSeverity == AlarmSeverity.Critical)
                 payload[8] = 0x01;
-            else if (alarmSeverity == AlarmSeverity.EXCEED)
+            else if (alarmSeverity == AlarmSeverity.Major)
                 payload[8] = 0x03;
-            else if (alarmSeverity == AlarmSeverity.WARNING)
+            else if (alarmSeverity == AlarmSeverity.Warning)
                 payload[8] = 0x02;
-            else if (alarmSeverity == AlarmSeverity.NON304)
+            else if (alarmSeverity == AlarmSeverity.Minor)
                 payload[8] = 0x03;
-            else if (alarmSeverity == AlarmSeverity.NON_YET_ALARM)
+            else if (alarmSeverity == AlarmSeverity.None)
                 payload[8] = 0x00;
             else
-                if (alarmSeverity == AlarmSeverity.NON_303)
+                if (alarmSeverity == AlarmSeverity.Indeterminate)
                     payload[8] = 0x03;
                 else
                     payload[8] = 0x00;

@@ -37,9 +37,9 @@ namespace BELROBEX
                     MethodResult methodResult;
                     ulong headAlarmId;
                     AlarmCodes alarmCode = AlarmCodes.WCFCommunicationError;
-                    AlarmData newAlarm = new AlarmData(new AlarmCode(2, (int)alarmCode), AlarmSeverity.Error,
+                    AlarmData newAlarm = new AlarmData(new AlarmCode(2, (int)alarmCode), AlarmSeverity.Major,
                         AlarmTexts.GetMessage(alarmCode), AlarmTexts.GetText(alarmCode), AlarmTexts.GetHelp(alarmCode));
-                    newAlarm.AlarmType = AlarmType.ComponentWCF;
+                    newAlarm.AlarmType = AlarmType.Communication;
                     newAlarm.ElementAddress = AllNodesAddress.CreateAllNodesAddress();
                     // The last raised Id is reused, or 0 on first use, so the server can treat a
                     // re-raise as the same alarm.
@@ -56,7 +56,7 @@ namespace BELROBEX
                             Logging.Write(KnownTracer.WCF, TracingLevel.Warning, "Raised WCF communication alarm {0}", headAlarmId);
                             state.AlarmId = headAlarmId;
                             state.RecentAlarmId = headAlarmId;
-                            state.Severity = AlarmSeverity.Error;
+                            state.Severity = AlarmSeverity.Major;
                         }
                     }
                     else
@@ -89,7 +89,7 @@ namespace BELROBEX
                         Logging.Write(KnownTracer.WCF, TracingLevel.Warning, "Cleared WCF communication alarm {0}", state.AlarmId);
                         state.AlarmId = null;
                         // RecentAlarmId is kept so the next Raise reuses the same Id.
-                        state.Severity = AlarmSeverity.Info;
+                        state.Severity = AlarmSeverity.None;
                     }
                 }
             }

@@ -139,7 +139,7 @@ namespace BELROBEX.DatabaseServer
 			result = new MethodResult();
 			try
 			{
-				ChangeSubscription(NotificationProfile.Local, SubscriptionType.Subscribe);
+				ChangeSubscription(NotificationProfile.AllChanges, SubscriptionType.Subscribe);
 			}
 			catch (Exception exception)
 			{
@@ -158,7 +158,7 @@ namespace BELROBEX.DatabaseServer
 			result = new MethodResult();
 			try
 			{
-				ChangeSubscription(NotificationProfile.Local, SubscriptionType.Unsubscribe);
+				ChangeSubscription(NotificationProfile.AllChanges, SubscriptionType.Unsubscribe);
 			}
 			catch (Exception exception)
 			{

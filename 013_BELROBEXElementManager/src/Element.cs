@@ -321,7 +321,7 @@ namespace BELROBEX.ElementManager
             // at Unknown.
             switch (max_severity)
             {
-                case AlarmSeverity.Normal:
+                case AlarmSeverity.None:
                 case AlarmSeverity.Indeterminate:
                 case AlarmSeverity.Warning:
                     current_state = AlarmStateProperty.Values.InService;
@@ -409,10 +409,10 @@ namespace BELROBEX.ElementManager
         {
             switch (profile)
             {
-                case NotificationProfile.MEASURED:
-                case NotificationProfile.ALL:
-                case NotificationProfile.ALARM:
-                    if (type == SubscriptionType.Add)
+                case NotificationProfile.MeasuredPropertyChanges:
+                case NotificationProfile.AllChanges:
+                case NotificationProfile.ConfiguredPropertyChanges:
+                    if (type == SubscriptionType.Subscribe)
                     {
                         measuredPropertySubscription.AddSubscriber(NotificationHandler<IWCFElementManagerCallback>.GetCallbackChannel(), ref result);
                     }
@@ -620,7 +620,7 @@ namespace BELROBEX.ElementManager
         /// </summary>
         public virtual void UpdateMeasuredValue(PollingMode pollingMode, IElement initiator, ref MethodResult result)
         {
-            if (ForTestingOnly.IsEnabled && ForTestingOnly.DebugNodeState != ForTestingOnly.NodesState.Standard)
+            if (ForTestingOnly.IsEnabled && ForTestingOnly.DebugNodeState != ForTestingOnly.NodesState.on)
             {
                 return;
             }
@@ -791,7 +791,7 @@ namespace BELROBEX.ElementManager
                 property.Deserialize(database, dbProperties.Contains($"{property.Name}.{property.GetPropertyIdentifier().RowIndex}"), ref propResult);
                 if (propResult.Success)
                 {
-                    property.NotifyConfigurationOnlyDependentProperties(Selection.ConfiguredValue);
+                    property.NotifyConfigurationOnlyDependentProperties(Selection.Configured);
                 }
                 else
                 {
@@ -878,7 +878,7 @@ namespace BELROBEX.ElementManager
 
         public virtual AlarmSeverity GetLocalAlarmSeverity()
         {
-            return AlarmSeverity.Normal;
+            return AlarmSeverity.None;
         }
 
         public void SetAlarmSeverity(AlarmStateProperty.Values severity)

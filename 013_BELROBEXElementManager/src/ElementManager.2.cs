@@ -305,7 +305,7 @@ namespace BELROBEX.ElementManager
             {
               // Factory validation runs only for the two factory targets; other targets go
               // straight to the validating setter.
-              if (setTo == SetTo.FactoryValue || setTo == SetTo.FactoryValueDontCommitToFlash)
+              if (setTo == SetTo.SuppliedValueAndWrite || setTo == SetTo.SuppliedValue)
               {
                 if (performValidation)
                   prop.PerformValidation(data, setTo, ref result);
@@ -565,7 +565,7 @@ namespace BELROBEX.ElementManager
               prop.CheckUserRights(PropertyAction.Set, cookie, ref result);
               if (result.Success)
               {
-                if (setTo == SetTo.FactoryValue || setTo == SetTo.FactoryValueDontCommitToFlash)
+                if (setTo == SetTo.SuppliedValueAndWrite || setTo == SetTo.SuppliedValue)
                   prop.PerformValidation(propertyValue, setTo, ref result);
                 if (result.Success)
                 {
@@ -619,7 +619,7 @@ namespace BELROBEX.ElementManager
 
           if (result.Success)
           {
-            if (setTo == SetTo.FactoryValue || setTo == SetTo.FactoryValueDontCommitToFlash)
+            if (setTo == SetTo.SuppliedValueAndWrite || setTo == SetTo.SuppliedValue)
               prop.PerformValidation(data, setTo, ref result);
             if (result.Success)
             {

@@ -53,9 +53,9 @@ namespace BELROBEX.ElementManager
               // The row is always added as a candidate first. It is pushed to the agent over SNMP
               // only when ACTUAL is requested and adding succeeded. An SNMP failure leaves the
               // candidate row in place.
-              tapsTable.AddToRows(rowIndex, Selection.CANDIDATE, ref result);
+              tapsTable.AddToRows(rowIndex, Selection.Configured, ref result);
 
-              if (result.Success && select == Selection.ACTUAL)
+              if (result.Success && select == Selection.Measured)
               {
                 tapsTable.InternalCreateRowInSNMP(rowIndex, ref result);
               }
@@ -92,9 +92,9 @@ namespace BELROBEX.ElementManager
               // For ACTUAL, the row is staged as a candidate and deleted on the agent over SNMP
               // before it is removed from the database. For CANDIDATE, only the database and the
               // in-memory row are touched.
-              if (select == Selection.ACTUAL)
+              if (select == Selection.Measured)
               {
-                propertyTable.AddToRows(rowIndex, Selection.CANDIDATE, ref result);
+                propertyTable.AddToRows(rowIndex, Selection.Configured, ref result);
                 if (result.Success)
                 {
                   propertyTable.InternalDeleteRowInSNMP(rowIndex, ref result);
@@ -105,7 +105,7 @@ namespace BELROBEX.ElementManager
                 propertyTable.Unserialize(rowIndex, database, -1, ref result);
                 if (result.Success)
                 {
-                  propertyTable.RemoveFromRows(rowIndex, Selection.CANDIDATE, ref result);
+                  propertyTable.RemoveFromRows(rowIndex, Selection.Configured, ref result);
                 }
               }
             }

@@ -651,7 +651,7 @@ namespace BELROBEX.ElementManager
                 // above are discarded.
                 if (ForTestingOnly.IsEnabled)
                 {
-                    if (ForTestingOnly.DebugNodeState != ForTestingOnly.NodesState.FAIL)
+                    if (ForTestingOnly.DebugNodeState != ForTestingOnly.NodesState.Offline)
                     {
                         foreach (var address in elements)
                         {

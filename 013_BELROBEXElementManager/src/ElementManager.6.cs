@@ -342,7 +342,7 @@ namespace BELROBEX.ElementManager
                                     if (result.Success == true)
                                     {
                                         AlarmState nodeTimestampAlarm = snmpTimestampProperty.GetAlarmState();
-                                        if (nodeTimestampAlarm.Severity != AlarmSeverity.Cleared)
+                                        if (nodeTimestampAlarm.Severity != AlarmSeverity.None)
                                         {
                                             result.AddErrorCode(
                                                 new EMMethodResult(EMErrorCode.NodeTimestampAlarm_1, nodeAddress.ToString()));
@@ -719,7 +719,7 @@ namespace BELROBEX.ElementManager
 
                 root.NotificationHandlerStateChanges.ChangeSubscription(profile, type);
 
-                if (result.Success && profile != NotificationProfile.NoSubscriptions)
+                if (result.Success && profile != NotificationProfile.NoNotification)
                 {
                     IEnumerable<KeyValuePair<int, INetworkElement>> nodes = root.GetChildren(ref result);
                     if (result.Success)

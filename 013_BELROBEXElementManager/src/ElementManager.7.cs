@@ -261,40 +261,40 @@ namespace BELROBEX.ElementManager
         {
             Address address;
             LogEventCode logEvent;
-            if (rebootType == RebootType.OtherPU)
+            if (rebootType == RebootType.InactiveCSM)
             {
                 logEvent = LogEventCode.LogRebootOtherPU;
                 address = nodeAddress;
             }
-            else if (rebootType == RebootType.ActivePU)
+            else if (rebootType == RebootType.ActiveCSM)
             {
                 logEvent = LogEventCode.LogRebootActivePU;
                 address = nodeAddress;
             }
-            else if (rebootType == RebootType.Master)
+            else if (rebootType == RebootType.ActiveCSM)
             {
                 logEvent = LogEventCode.LogRebootMaster;
                 address = nodeAddress;
             }
-            else if (rebootType == RebootType.Slave)
+            else if (rebootType == RebootType.InactiveCSM)
             {
                 logEvent = LogEventCode.LogRebootSlave;
                 address = nodeAddress;
             }
-            else if (rebootType >= RebootType.IFMCardSlix && rebootType <= RebootType.IFMCardOSN26)
+            else if (rebootType >= RebootType.IFM1 && rebootType <= RebootType.IFM10)
             {
                 //this is a IFM or OSN card
                 logEvent = LogEventCode.LogRebootIn;
                 // Card number is 1-based from the first enum member of the range, e.g. IFMCardSlix
                 // gives "IFM-1", the next member "IFM-2".
-                address = Address.CreateCardAddress(nodeAddress.Name, "IFM-" + (rebootType - RebootType.IFMCardSlix + 1));
+                address = Address.CreateCardAddress(nodeAddress.Name, "IFM-" + (rebootType - RebootType.IFM1 + 1));
             }
-            else if (rebootType >= RebootType.ODFCardSlix && rebootType <= RebootType.ODFCardOSN26)
+            else if (rebootType >= RebootType.IFM1Cold && rebootType <= RebootType.IFM10Cold)
             {
                 //this is a ODF or OSN card
                 logEvent = LogEventCode.LogRebootOut;
                 // ODF cards are numbered the same way and also get the "IFM-" prefix.
-                address = Address.CreateCardAddress(nodeAddress.Name, "IFM-" + (rebootType - RebootType.ODFCardSlix + 1));
+                address = Address.CreateCardAddress(nodeAddress.Name, "IFM-" + (rebootType - RebootType.IFM1Cold + 1));
             }
             else
             {

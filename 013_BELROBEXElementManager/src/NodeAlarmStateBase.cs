@@ -90,8 +90,8 @@ namespace BELROBEX.ElementManager
                         Logging.Write(KnownTracer.ElementManager, TracingLevel.Information,
                             "Cleared {0} alarm {1} on {2}", AlarmTypeName, State.AlarmId, Element.GetElementAddress());
                         state.AlarmId = null;
-                        state.Severity = AlarmSeverity.Undefined;
-                        state.Type = AlarmType.Undefined;
+                        state.Severity = AlarmSeverity.None;
+                        state.Type = AlarmType.None;
                         Element.UpdateAlarmState();
                     }
                 }

@@ -38,7 +38,7 @@ namespace BELROBEX.ElementManager
 
                 // An undefined severity is never passed to the alarm server. It falls back to
                 // Minor.
-                if (alarmData.Severity == AlarmSeverity.Undefined)
+                if (alarmData.Severity == AlarmSeverity.None)
                 {
                     alarmData.Severity = AlarmSeverity.Minor;
                 }
@@ -86,7 +86,7 @@ namespace BELROBEX.ElementManager
                         {
                             ((IProperty)property).Name,
                             ((IProperty)property).GetPropertyIdentifier().RowIndex,
-                            ((IProperty)property).GetPropertyValueAsString(Selection.Absolute, ref result),
+                            ((IProperty)property).GetPropertyValueAsString(Selection.Measured, ref result),
                             ((IProperty)property).GetPropertyValueAsString(Selection.Configured, ref result)
                         };
             if (property.GetAlarmParameters() != null)
@@ -114,8 +114,8 @@ namespace BELROBEX.ElementManager
                         "Cleared {0} alarm {1} on {2}, property {3}", AlarmTypeName, state.AlarmId,
                         ((IAddressedElement)property.ParentElement).GetElementAddress(), ((IProperty)property).Name);
                     state.AlarmId = null;
-                    state.Severity = AlarmSeverity.Undefined;
-                    state.Type = AlarmType.Undefined;
+                    state.Severity = AlarmSeverity.None;
+                    state.Type = AlarmType.None;
                     
                     // The alarm state of the parent element needs to be updated.
                     property.ParentElement.UpdateAlarmState();

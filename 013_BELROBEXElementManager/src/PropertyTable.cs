@@ -975,7 +975,7 @@ namespace BELROBEX.ElementManager
 			{
 				// Writes the measured value, not the configured one; a missing property is skipped
 				// silently and errors from the write are dropped.
-				property.SetPropertyData(propertyData, SetTo.MeasuredValue, ref result);
+				property.SetPropertyData(propertyData, SetTo.OnlyToMeasuredValue, ref result);
 			}
 		}
 	}

@@ -13,7 +13,7 @@ namespace BELROBEX.ElementManager
     {
         public RollbackRequiredAlarmState(IElement element) : base(element) { }
 
-        public override AlarmType Type { get { return AlarmType.Protection; } }
+        public override AlarmType Type { get { return AlarmType.RollbackRequired; } }
 
         public override AlarmCodes Code
         {

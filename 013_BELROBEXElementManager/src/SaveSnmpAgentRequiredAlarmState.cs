@@ -12,7 +12,7 @@ namespace BELROBEX.ElementManager
     {
         public SaveSnmpAgentRequiredAlarmState(INode node) : base(node) { }
 
-        public override AlarmType Type { get { return AlarmType.Save; } }
+        public override AlarmType Type { get { return AlarmType.PersistConfigurationRequired; } }
 
         public override AlarmCodes Code { get { return AlarmCodes.PersistConfigurationRequiredAlarm; } }
 

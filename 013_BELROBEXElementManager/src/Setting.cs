@@ -107,7 +107,7 @@ namespace BELROBEX.ElementManager
             // Alarm checks are suppressed during the base set, so the transient mismatch between
             // the new configured value and the old measured value does not raise an alarm. This is
             // skipped when a rollback is pending or for temporary measured-only sets.
-            if (!SNMPElement.GetRollbackRequired() && setTo != SetTo.OnlyToMeasuredValueTemporarily)
+            if (!SNMPElement.GetRollbackRequired() && setTo != SetTo.OnlyToMeasuredValue)
             {
                 DelayAlarmCheck = true;
             }
@@ -137,7 +137,7 @@ namespace BELROBEX.ElementManager
             {
                 // Only full sets mirror the value into MeasuredValue. Sets that target a single
                 // square just re-check the alarm.
-                if (setTo != SetTo.OnlyToMeasuredValueTemporarily && setTo != SetTo.OnlyToConfiguredValue && setTo != SetTo.OnlyToMeasuredValue)
+                if (setTo != SetTo.OnlyToMeasuredValue && setTo != SetTo.SuppliedValue && setTo != SetTo.OnlyToMeasuredValue)
                 {
                     if (asynchronousResult.Success)
                     {

@@ -32,9 +32,9 @@ namespace BELROBEX.ElementManager
         /// </summary>
         public void ChangeSubscription(NotificationProfile profile, SubscriptionType type)
         {
-            if (type == SubscriptionType.Normal)
+            if (type == SubscriptionType.Subscribe)
             {
-                if ((profile == NotificationProfile.DefaultProfile || profile == NotificationProfile.RestartProfile))
+                if ((profile == NotificationProfile.AllChanges || profile == NotificationProfile.StateChanges))
                 {
                     // Simulate a notify
                     var id = owningProperty.GetPropertyIdentifier();

@@ -83,8 +83,8 @@ namespace BELROBEX.ElementManager
                             "Cleared table row mismatch alarm {0} on {1}, property table {2}", state.AlarmId,
                             ((IAddressedElement)tableRow.ParentTable.ParentElement).GetElementAddress(), tableRow.ParentTable.Name);
                         state.AlarmId = null;
-                        state.Severity = AlarmSeverity.Undefined;
-                        state.Type = AlarmType.Undefined;
+                        state.Severity = AlarmSeverity.None;
+                        state.Type = AlarmType.None;
                         tableRow.ParentTable.ParentElement.UpdateAlarmState();
                     }
                 }

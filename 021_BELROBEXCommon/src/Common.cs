@@ -528,6 +528,7 @@ namespace BELROBEX.Common
         AllPropertyChanges,
         StateChanges,
         AssuranceChanges,
+        NoNotification,
     }
 
     /// <summary>
@@ -590,6 +591,7 @@ namespace BELROBEX.Common
     {
         Measured,
         Configured,
+        ForcedRead,
     }
 
     /// <summary>
@@ -603,6 +605,7 @@ namespace BELROBEX.Common
         Default,
         DefaultAndWrite,
         NoValue,
+        OnlyToMeasuredValue,
     }
 
     /// <summary>
@@ -654,6 +657,7 @@ namespace BELROBEX.Common
         Running = 13, // State used for a property where all variables have valid values
         Down = 14, // State used for a property where all subobjects are in the notrunning state, only used for the node element
         ProcessesDown = 15, // State used for a property where one or more  subobjects are in the notrunning state, used for the service element
+        NotReachableOverDCN = 16,
     }
 
     /// <summary>
@@ -830,7 +834,13 @@ namespace BELROBEX.Common
         Demo,
 
         [EnumMember]
-        Trap
+        Trap,
+
+        [EnumMember]
+        Equipment,
+
+        [EnumMember]
+        Quality
     }
 
     /// <summary>

@@ -14,6 +14,10 @@ namespace BELROBEX.Common
         {
             on,
             Offline,
+            SKIP_LOAD,
+            NotLoaded,
+            OneLevelLoaded,
+            Loaded,
         }
 
         public static bool IsEnabled { get; private set; }

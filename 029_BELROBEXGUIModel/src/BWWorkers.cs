@@ -50,7 +50,7 @@ namespace BELROBEX.GUIModel
                     break;
 
                 case EnumNdacServerId.LS:
-                    ((WCFLogServerClient)Statics.ItsIModel.IWCF_LogServer).Subscribe(NotificationProfile.None, cookie, out result);
+                    ((WCFLogServerClient)Statics.ItsIModel.IWCF_LogServer).Subscribe(NotificationProfile.AllChanges, cookie, out result);
                     break;
 
                 default:
@@ -84,7 +84,7 @@ namespace BELROBEX.GUIModel
         public static void RunWorker(IModelElement element, EventHandler doneEvent = null)
         {
             // Defaults: no children, all notifications, and the current user's cookie.
-            BWElementSubscribe bw = new BWElementSubscribe(element, false, NotificationProfile.AllNotifications, Statics.UserCookie);
+            BWElementSubscribe bw = new BWElementSubscribe(element, false, NotificationProfile.AllChanges, Statics.UserCookie);
             // Without a caller handler, failures are only written to the log.
             bw.BwDoneEvent += doneEvent ?? DoneEvent;
             bw.RunWorkerAsync();
@@ -150,7 +150,7 @@ namespace BELROBEX.GUIModel
 
                 case EnumNdacServerId.LS:
                     if (Statics.ItsIModel != null && Statics.ItsIModel.IWCF_LogServer != null)
-                        ((WCFLogServerClient)Statics.ItsIModel.IWCF_LogServer).Unsubscribe(NotificationProfile.None, cookie, out result);
+                        ((WCFLogServerClient)Statics.ItsIModel.IWCF_LogServer).Unsubscribe(NotificationProfile.AllChanges, cookie, out result);
                     break;
 
                 default:
@@ -196,7 +196,7 @@ namespace BELROBEX.GUIModel
         /// </summary>
         public static void RunWorker(IModelElement csm, EventHandler doneEvent = null)
         {
-            BWElementUnSubscribe bw = new BWElementUnSubscribe(csm, false, NotificationProfile.AllNotifications, Statics.UserCookie);
+            BWElementUnSubscribe bw = new BWElementUnSubscribe(csm, false, NotificationProfile.AllChanges, Statics.UserCookie);
             bw.BwDoneEvent += doneEvent ?? DoneEvent;
             bw.RunWorkerAsync();
         }
@@ -282,13 +282,13 @@ namespace BELROBEX.GUIModel
                     {
                         // IM always subscribes to all nodes with no profile, whatever address and
                         // profile were given.
-                        Statics.IWCF_IM.Subscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.None, true, cookie, out result);
+                        Statics.IWCF_IM.Subscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.AllChanges, true, cookie, out result);
                     }
                     break;
 
                 case EnumNdacServerId.LS:
                     {
-                        ((WCFLogServerClient)Statics.IWCF_LogServer).Subscribe(NotificationProfile.None, cookie, out result);
+                        ((WCFLogServerClient)Statics.IWCF_LogServer).Subscribe(NotificationProfile.AllChanges, cookie, out result);
                     }
                     break;
 
@@ -389,7 +389,7 @@ namespace BELROBEX.GUIModel
                 case EnumNdacServerId.IM:
                     {
                         // Mirrors the subscribe: IM always unsubscribes all nodes with no profile.
-                        Statics.IWCF_IM.Unsubscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.None, true, cookie, out result);
+                        Statics.IWCF_IM.Unsubscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.AllChanges, true, cookie, out result);
                     }
                     break;
 
@@ -401,7 +401,7 @@ namespace BELROBEX.GUIModel
 
                 case EnumNdacServerId.LS:
                     {
-                        ((WCFLogServerClient)Statics.IWCF_LogServer).Unsubscribe(NotificationProfile.None, cookie, out result);
+                        ((WCFLogServerClient)Statics.IWCF_LogServer).Unsubscribe(NotificationProfile.AllChanges, cookie, out result);
                     }
                     break;
 

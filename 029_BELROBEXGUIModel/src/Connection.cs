@@ -358,7 +358,7 @@ namespace BELROBEX.GUIModel
 
                     // The element notification subscription is dropped only on an explicit
                     // dispose, not from the finalizer path.
-                    Statics.IWCF_NC.Unsubscribe(this.ElementAddress, NotificationProfile.Element, Statics.UserCookie, out result);
+                    Statics.IWCF_NC.Unsubscribe(this.ElementAddress, NotificationProfile.AllChanges, Statics.UserCookie, out result);
                 }
 
                 IsDisposed = true;

@@ -404,7 +404,7 @@ namespace BELROBEX.GUIModel
 		{
 			MethodResult result = MethodResult.OK;
 			List<PropertyData> measuredPropData = new List<PropertyData>();
-			BWGetPropertyValues backgroundWorker = new BWGetPropertyValues(propIdList, this, Selection.READ_VALUE, Statics.UserCookie, false);
+			BWGetPropertyValues backgroundWorker = new BWGetPropertyValues(propIdList, this, Selection.Measured, Statics.UserCookie, false);
 			backgroundWorker.BwDoneEvent += this.BwGetMeasuredPropertyValues_BwDoneEvent;
 			backgroundWorker.RunWorkerAsync();
 		}
@@ -432,7 +432,7 @@ namespace BELROBEX.GUIModel
 		/// Results arrive later on the worker's done event, so property values are not yet updated
 		/// when this method returns.
 		/// </summary>
-		public void ProcessElementProperties(List<PropertyIdentifier> propIdList, Selection selection = Selection.UPDATE_VALUE)
+		public void ProcessElementProperties(List<PropertyIdentifier> propIdList, Selection selection = Selection.Configured)
 		{
 			MethodResult result = MethodResult.OK;
 			// The server id decides which fetch runs. ELEMENT and ID_CARD fetch configured and
@@ -694,7 +694,7 @@ namespace BELROBEX.GUIModel
 			// change the colour. A severity not listed here leaves ElementStatus unchanged.
 			switch (alarmSeverity)
 			{
-				case AlarmSeverity.AllOk:
+				case AlarmSeverity.None:
 				case AlarmSeverity.Minor:
 				case AlarmSeverity.Warning:
 					ElementStatus = EnumLedStatus.STATUS_LED_GREEN;
@@ -1252,7 +1252,7 @@ namespace BELROBEX.GUIModel
 		private void PropertyChangeSubscription_FirstSubscriberAddedEvent()
 		{
 			Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "PropertyChangeSubscription_FirstSubscriberAddedEvent for element {0}", ElementAddress);
-			BWElementSubscribe backgroundWorker = new BWElementSubscribe(this, false, NotificationProfile.MEASURED_VALUE_CHANGED_NOTIFICATION, Statics.UserCookie);
+			BWElementSubscribe backgroundWorker = new BWElementSubscribe(this, false, NotificationProfile.MeasuredPropertyChanges, Statics.UserCookie);
 			backgroundWorker.BwDoneEvent += this.BwSubscribe_BwDoneEvent;
 			backgroundWorker.RunWorkerAsync();
 		}
@@ -1260,7 +1260,7 @@ namespace BELROBEX.GUIModel
 		private void PropertyChangeSubscription_NoSubscribersLeftEvent()
 		{
 			Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "PropertyChangeSubscription_NoSubscribersLeftEvent for element {0}", ElementAddress);
-			BWElementUnSubscribe backgroundWorker = new BWElementUnSubscribe(this, false, NotificationProfile.MEASURED_VALUE_CHANGED_NOTIFICATION, Statics.UserCookie);
+			BWElementUnSubscribe backgroundWorker = new BWElementUnSubscribe(this, false, NotificationProfile.MeasuredPropertyChanges, Statics.UserCookie);
 			backgroundWorker.BwDoneEvent += this.BwUnSubscribe_BwDoneEvent;
 			backgroundWorker.RunWorkerAsync();
 		}

@@ -283,7 +283,7 @@ namespace BELROBEX.GUIModel {
         /// skipping any property not registered.
         /// </summary>
         public void ProcessElementProperties(List<PropertyIdentifier> propIdList,
-            Selection selection = Selection.ActiveDcn) {
+            Selection selection = Selection.Measured) {
             IProperty activeDcnIpAddress = GetProperty("ActiveDcnIpAddress");
             if (activeDcnIpAddress != null) {
                 activeDcnIpAddress.PropertyImplementationGUI.VisibleInfoValue = entryPointData.IpAddress;

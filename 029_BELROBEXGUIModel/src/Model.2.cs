@@ -466,11 +466,11 @@ namespace BELROBEX.GUIModel
             IWCF_IM?.InitializeModelCallback(MeasuredRoot, GuiNetworkElementFactory);
             // result is overwritten by every call below and never read, so a failed subscription
             // does not stop the remaining ones.
-            IWCF_IM?.Subscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.All, true, Statics.UserCookie, out result);
-            IWCF_LM?.Subscribe(NotificationProfile.All, Statics.UserCookie, out result);
+            IWCF_IM?.Subscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.AllChanges, true, Statics.UserCookie, out result);
+            IWCF_LM?.Subscribe(NotificationProfile.AllChanges, Statics.UserCookie, out result);
 
             // NETWORK CONFIGURATION
-            (IWCF_NC as IWCFNetworkConfigurator)?.Subscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.Configuration, Statics.UserCookie, out result);
+            (IWCF_NC as IWCFNetworkConfigurator)?.Subscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.AllChanges, Statics.UserCookie, out result);
 
             ////////// FEEDBACK MANAGER ///////////////////////
             var ncClient = IWCF_NC as WCFNetworkConfiguratorClient;
@@ -491,25 +491,25 @@ namespace BELROBEX.GUIModel
             {
                 e.InitializeModelCallback(ConfiguredRoot, GuiNetworkElementFactory);
                 // We need subscribe first with initial tree = true to get old states - so we need to excute it also the first time per EM
-                e.Subscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.Configuration, true, Statics.UserCookie, out result);
+                e.Subscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.AllChanges, true, Statics.UserCookie, out result);
             }
             // NETWORK MONITORS
 
             foreach (var e in IWCF_NMs.Values)
             {
                 /////////////////////////////Subcribe for Element/Node
-                e.Subscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.StateChange, Statics.UserCookie, out result);
+                e.Subscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.StateChanges, Statics.UserCookie, out result);
                 ////////////////////////////// Subscribe for groups
-                e.Subscribe(AllGroupsAddress.CreateAllGroupsAddress(), NotificationProfile.Configuration, Statics.UserCookie, out result);
+                e.Subscribe(AllGroupsAddress.CreateAllGroupsAddress(), NotificationProfile.AllChanges, Statics.UserCookie, out result);
                 ////////////////////////////// Subscribe for links
-                e.Subscribe(AllLinksAddress.CreateAllLinksAddress(), NotificationProfile.Configuration, Statics.UserCookie, out result);
+                e.Subscribe(AllLinksAddress.CreateAllLinksAddress(), NotificationProfile.AllChanges, Statics.UserCookie, out result);
             }
 
             IWCF_DBS?.Subscribe(Statics.UserCookie, out result);
 
-            IWCF_SCH?.Subscribe(NotificationProfile.All, Statics.UserCookie, out result);
+            IWCF_SCH?.Subscribe(NotificationProfile.AllChanges, Statics.UserCookie, out result);
 
-            IWCF_SN?.Subscribe(NotificationProfile.All, Statics.UserCookie, out result);
+            IWCF_SN?.Subscribe(NotificationProfile.AllChanges, Statics.UserCookie, out result);
 
             Logging.Write(KnownTracer.GUI, TracingLevel.Information, "GetWCFInfo finished (time in method: {0})", timerInMethod.ElapsedMilliseconds);
         }

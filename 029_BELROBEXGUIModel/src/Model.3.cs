@@ -501,7 +501,7 @@ namespace BELROBEX.GUIModel
             if (nodeCin != null)
             {
                 Dictionary<Address, List<RebootType>> rebTypes = new Dictionary<Address, List<RebootType>>();
-                rebTypes.Add(nodeCin.ElementAddress, new List<RebootType> {RebootType.AlignmentReboot});
+                rebTypes.Add(nodeCin.ElementAddress, new List<RebootType> {RebootType.EntireNode});
                 var bwClr = new BWRebootNode(new List<Address> { nodeCin.ElementAddress }, rebTypes,
                     nodeCin.ElementManagerId, Statics.UserCookie);
                 bwClr.BwDoneEvent += control.BaseControlFinished;
@@ -527,7 +527,7 @@ namespace BELROBEX.GUIModel
 
             if ((portElement as Port).IsLag)
             {
-                ((IWCFNetworkConfigurator)IWCF_NC).Subscribe(portElement.ElementAddress, NotificationProfile.DeleteLag, Statics.UserCookie, out res);
+                ((IWCFNetworkConfigurator)IWCF_NC).Subscribe(portElement.ElementAddress, NotificationProfile.CompositionChanges, Statics.UserCookie, out res);
                 return MethodResult.OK;
             }
 

@@ -348,7 +348,7 @@ namespace BELROBEX.GUIModel
                 // Every exception is caught, so a failure here or during subscription makes the
                 // method return null.
                 Services.Add(vlan.ElementId, vlan);
-                IWCF_NC.Subscribe(vlan.ElementAddress, NotificationProfile.Basic, Statics.UserCookie, out methodResult);
+                IWCF_NC.Subscribe(vlan.ElementAddress, NotificationProfile.AllPropertyChanges, Statics.UserCookie, out methodResult);
                 return vlan;
             }
             catch (Exception)
@@ -382,8 +382,8 @@ namespace BELROBEX.GUIModel
                 MethodResult methodResult;
                 // Two subscriptions are made, Basic and then Structure. The service is not added
                 // to Services here.
-                IWCF_NC.Subscribe(service.ElementAddress, NotificationProfile.Basic, Statics.UserCookie, out methodResult);
-                IWCF_NC.Subscribe(service.ElementAddress, NotificationProfile.Structure, Statics.UserCookie, out methodResult);
+                IWCF_NC.Subscribe(service.ElementAddress, NotificationProfile.AllPropertyChanges, Statics.UserCookie, out methodResult);
+                IWCF_NC.Subscribe(service.ElementAddress, NotificationProfile.CompositionChanges, Statics.UserCookie, out methodResult);
                 return service;
             }
             return null;
@@ -417,8 +417,8 @@ namespace BELROBEX.GUIModel
                         Service service = ctype.GetConstructor(new[] { typeof(Address), typeof(EnumLedStatus), typeof(WCFWizardData) }).Invoke(new object[] { serviceData.Key, EnumLedStatus.Green, serviceData.Value }) as Service;
                         service.ElementParent = parentElement;
                         MethodResult methodResult;
-                        IWCF_NC.Subscribe(service.ElementAddress, NotificationProfile.Basic, Statics.UserCookie, out methodResult);
-                        IWCF_NC.Subscribe(service.ElementAddress, NotificationProfile.Structure, Statics.UserCookie, out methodResult);
+                        IWCF_NC.Subscribe(service.ElementAddress, NotificationProfile.AllPropertyChanges, Statics.UserCookie, out methodResult);
+                        IWCF_NC.Subscribe(service.ElementAddress, NotificationProfile.CompositionChanges, Statics.UserCookie, out methodResult);
                         serviceElements.Add(service);
                     }
                 }
@@ -506,7 +506,7 @@ namespace BELROBEX.GUIModel
             {
                 Elan elan = new Elan(elementAddress, EnumLedStatus.Green);
                 Connections.Add(elan.ElementId, elan);
-                IWCF_NC.Subscribe(elan.ElementAddress, NotificationProfile.Basic, Statics.UserCookie, out methodResult);
+                IWCF_NC.Subscribe(elan.ElementAddress, NotificationProfile.AllPropertyChanges, Statics.UserCookie, out methodResult);
                 return elan;
             }
             catch (Exception)
@@ -526,8 +526,8 @@ namespace BELROBEX.GUIModel
             {
                 XtranConnection xtranConnection = new XtranConnection(elementAddress, EnumLedStatus.Green);
                 Connections.Add(xtranConnection.ElementId, xtranConnection);
-                IWCF_NC.Subscribe(xtranConnection.ElementAddress, NotificationProfile.Basic, Statics.UserCookie, out methodResult);
-                IWCF_NC.Subscribe(xtranConnection.ElementAddress, NotificationProfile.Structure, Statics.UserCookie, out methodResult);
+                IWCF_NC.Subscribe(xtranConnection.ElementAddress, NotificationProfile.AllPropertyChanges, Statics.UserCookie, out methodResult);
+                IWCF_NC.Subscribe(xtranConnection.ElementAddress, NotificationProfile.CompositionChanges, Statics.UserCookie, out methodResult);
                 return xtranConnection;
             }
             catch (Exception)
@@ -549,7 +549,7 @@ namespace BELROBEX.GUIModel
             MethodResult methodResult;
             Slan slan = new Slan(elementAddress, EnumLedStatus.Green);
             Connections.Add(slan.ElementId, slan);
-            IWCF_NC.Subscribe(slan.ElementAddress, NotificationProfile.Basic, Statics.UserCookie, out methodResult);
+            IWCF_NC.Subscribe(slan.ElementAddress, NotificationProfile.AllPropertyChanges, Statics.UserCookie, out methodResult);
             return slan;
         }
 
@@ -572,7 +572,7 @@ namespace BELROBEX.GUIModel
                 ServiceType serviceType = ctype.GetConstructor(new[] { typeof(Model), typeof(Address) }).Invoke(new object[] { this, elementAddress }) as ServiceType;
                 ServiceTypes.Add(serviceType.ElementId, serviceType);
                 MethodResult methodResult;
-                IWCF_NC.Subscribe(serviceType.ElementAddress, NotificationProfile.Basic, Statics.UserCookie, out methodResult);
+                IWCF_NC.Subscribe(serviceType.ElementAddress, NotificationProfile.AllPropertyChanges, Statics.UserCookie, out methodResult);
                 return serviceType;
             }
             return null;
@@ -596,7 +596,7 @@ namespace BELROBEX.GUIModel
                 ProtocolType protocolType = ctype.GetConstructor(new[] { typeof(Model), typeof(Address) }).Invoke(new object[] { this, elementAddress }) as ProtocolType;
                 ProtocolTypes.Add(protocolType.ElementId, protocolType);
                 MethodResult methodResult;
-                IWCF_NC.Subscribe(protocolType.ElementAddress, NotificationProfile.Groups, Statics.UserCookie, out methodResult);
+                IWCF_NC.Subscribe(protocolType.ElementAddress, NotificationProfile.CompositionChanges, Statics.UserCookie, out methodResult);
 
                 return protocolType;
             }
@@ -623,8 +623,8 @@ namespace BELROBEX.GUIModel
                 MethodResult methodResult;
                 // The subscriptions are made in the order Groups, then Structure. The protocol is
                 // not added to any model collection here.
-                IWCF_NC.Subscribe(protocol.ElementAddress, NotificationProfile.Groups, Statics.UserCookie, out methodResult);
-                IWCF_NC.Subscribe(protocol.ElementAddress, NotificationProfile.Structure, Statics.UserCookie, out methodResult);
+                IWCF_NC.Subscribe(protocol.ElementAddress, NotificationProfile.CompositionChanges, Statics.UserCookie, out methodResult);
+                IWCF_NC.Subscribe(protocol.ElementAddress, NotificationProfile.CompositionChanges, Statics.UserCookie, out methodResult);
                 return protocol;
             }
 

@@ -789,7 +789,7 @@ namespace BELROBEX.GUIModel
         if (linkState != null)
         {
           propIdElements.Add(linkState.GetPropertyIdentifier());
-          port1.ProcessElementProperties(propIdElements, Selection.SEARCH);
+          port1.ProcessElementProperties(propIdElements, Selection.Measured);
         }
       }
 
@@ -799,7 +799,7 @@ namespace BELROBEX.GUIModel
         if (linkState != null)
         {
           propIdElements.Add(linkState.GetPropertyIdentifier());
-          port2.ProcessElementProperties(propIdElements, Selection.SEARCH);
+          port2.ProcessElementProperties(propIdElements, Selection.Measured);
         }
       }
 
@@ -862,7 +862,7 @@ namespace BELROBEX.GUIModel
       Statics.ItsIModel.AddToDcnEntryPoints(new EntryPoint(entryPointData, true), ref methodResult);
 
       // get the network status and notify for it
-      Statics.ItsIModel.IWCF_IM.Subscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.INSTANTANIOUS, true, Statics.UserCookie, out methodResult);
+      Statics.ItsIModel.IWCF_IM.Subscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.StateChanges, true, Statics.UserCookie, out methodResult);
       dcnEntryPointsNotifier.ElementAdded(null, new EntryPoint(entryPointData, true));
       NetworkElementData networkElementData = Statics.ItsIModel.IWCF_IM.GetNodesForEntryPoint(entryPointData.Name, Statics.UserCookie, out methodResult);
       Statics.ItsIModel.GuiNetworkElementFactory.CreateChildren(networkElementData, Statics.ItsIModel.MeasuredRoot, ref methodResult);

@@ -297,7 +297,7 @@ namespace BELROBEX.GUIModel
             }
 
             // Subscribe to upcoming events
-            var spopBw = new BWSubscribe(null, EnumNdacServerId.LogServer, 0, false, NotificationProfile.LogEvent, Statics.UserCookie);
+            var spopBw = new BWSubscribe(null, EnumNdacServerId.LogServer, 0, false, NotificationProfile.CompositionChanges, Statics.UserCookie);
             spopBw.BwDoneEvent += BwSubscribe_BwDoneEvent;
             spopBw.RunWorkerAsync();
         }
@@ -510,7 +510,7 @@ namespace BELROBEX.GUIModel
                             // Send the counter definitions to the EM for caching
                             if (portGui.ElementManagerId != -1 && propids.Count > 0)
                             {
-                                BWGetPropertyValues bwPropTask = new BWGetPropertyValues(propids, portGui, Selection.ByPropertyManifestationName, Statics.UserCookie, true);
+                                BWGetPropertyValues bwPropTask = new BWGetPropertyValues(propids, portGui, Selection.Measured, Statics.UserCookie, true);
                                 bwPropTask.BwDoneEvent += BwGetMeasuredPropertyValues_BwDoneEvent;
                                 bwPropTask.RunWorkerAsync();
                             }
@@ -527,7 +527,7 @@ namespace BELROBEX.GUIModel
                             // Send the counter definitions to the EM for caching
                             if (nodeGui.ElementManagerId != -1 && propids.Count > 0)
                             {
-                                BWGetPropertyValues bwPropTask = new BWGetPropertyValues(propids, nodeGui, Selection.ByPropertyManifestationName, Statics.UserCookie, true);
+                                BWGetPropertyValues bwPropTask = new BWGetPropertyValues(propids, nodeGui, Selection.Measured, Statics.UserCookie, true);
                                 bwPropTask.BwDoneEvent += BwGetMeasuredPropertyValues_BwDoneEvent;
                                 bwPropTask.RunWorkerAsync();
                             }
@@ -544,7 +544,7 @@ namespace BELROBEX.GUIModel
                             // Send the counter definitions to the EM for caching
                             if (cardGui.ElementManagerId != -1 && propids.Count > 0)
                             {
-                                BWGetPropertyValues bwPropTask = new BWGetPropertyValues(propids, cardGui, Selection.ByPropertyManifestationName, Statics.UserCookie, true);
+                                BWGetPropertyValues bwPropTask = new BWGetPropertyValues(propids, cardGui, Selection.Measured, Statics.UserCookie, true);
                                 bwPropTask.BwDoneEvent += BwGetMeasuredPropertyValues_BwDoneEvent;
                                 bwPropTask.RunWorkerAsync();
                             }
@@ -577,7 +577,7 @@ namespace BELROBEX.GUIModel
                             // Send the counter definitions to the EM for caching
                             if (portGui.ElementManagerId != -1 && propids.Count > 0)
                             {
-                                BWGetPropertyValues bwPropTask = new BWGetPropertyValues(propids, portGui, Selection.ByPropertyManifestationName, Statics.UserCookie, true);
+                                BWGetPropertyValues bwPropTask = new BWGetPropertyValues(propids, portGui, Selection.Measured, Statics.UserCookie, true);
                                 bwPropTask.BwDoneEvent += BwGetMeasuredPropertyValues_BwDoneEvent;
                                 bwPropTask.RunWorkerAsync();
                             }
@@ -594,7 +594,7 @@ namespace BELROBEX.GUIModel
                             // Send the counter definitions to the EM for caching
                             if (cardGui.ElementManagerId != -1 && propids.Count > 0)
                             {
-                                BWGetPropertyValues bwPropTask = new BWGetPropertyValues(propids, cardGui, Selection.ByPropertyManifestationName, Statics.UserCookie, true);
+                                BWGetPropertyValues bwPropTask = new BWGetPropertyValues(propids, cardGui, Selection.Measured, Statics.UserCookie, true);
                                 bwPropTask.BwDoneEvent += BwGetMeasuredPropertyValues_BwDoneEvent;
                                 bwPropTask.RunWorkerAsync();
                             }
@@ -684,33 +684,33 @@ namespace BELROBEX.GUIModel
                 // If the root notifier is not a ViewModelUpdater, the subscription is silently not
                 // made.
                 case SubscriptionProfile.ConfiguredModel:
-                    (ConfiguredRoot.ModelNotifier as ViewModelUpdater)?.ChangeSubscription(NotificationProfile.Model, SubscriptionType.AddSubscriber, client);
+                    (ConfiguredRoot.ModelNotifier as ViewModelUpdater)?.ChangeSubscription(NotificationProfile.CompositionChanges, SubscriptionType.Subscribe, client);
                     break;
                 case SubscriptionProfile.MeasuredModel:
-                    (MeasuredRoot.ModelNotifier as ViewModelUpdater)?.ChangeSubscription(NotificationProfile.Model, SubscriptionType.AddSubscriber, client);
+                    (MeasuredRoot.ModelNotifier as ViewModelUpdater)?.ChangeSubscription(NotificationProfile.CompositionChanges, SubscriptionType.Subscribe, client);
                     break;
                 case SubscriptionProfile.ConfiguredLinks:
-                    configuredLinksNotifier.ChangeSubscription(NotificationProfile.Model, SubscriptionType.AddSubscriber, client);
+                    configuredLinksNotifier.ChangeSubscription(NotificationProfile.CompositionChanges, SubscriptionType.Subscribe, client);
                     break;
                 case SubscriptionProfile.MeasuredLinks:
-                    measuredLinksNotifier.ChangeSubscription(NotificationProfile.Model, SubscriptionType.AddSubscriber, client);
+                    measuredLinksNotifier.ChangeSubscription(NotificationProfile.CompositionChanges, SubscriptionType.Subscribe, client);
                     break;
                 case SubscriptionProfile.EntryPoints:
-                    dcnEntryPointsNotifier.ChangeSubscription(NotificationProfile.Model, SubscriptionType.AddSubscriber, client);
+                    dcnEntryPointsNotifier.ChangeSubscription(NotificationProfile.CompositionChanges, SubscriptionType.Subscribe, client);
                     break;
                 case SubscriptionProfile.ncElements:
-                    ncElementsNotifier.ChangeSubscription(NotificationProfile.Model, SubscriptionType.AddSubscriber, client);
+                    ncElementsNotifier.ChangeSubscription(NotificationProfile.CompositionChanges, SubscriptionType.Subscribe, client);
                     break;
                 case SubscriptionProfile.nmElements:
-                    nmElementsNotifier.ChangeSubscription(NotificationProfile.Model, SubscriptionType.AddSubscriber, client);
+                    nmElementsNotifier.ChangeSubscription(NotificationProfile.CompositionChanges, SubscriptionType.Subscribe, client);
                     break;
                 case SubscriptionProfile.Logging:
-                    loggingNotifier.ChangeSubscription(NotificationProfile.Model, SubscriptionType.AddSubscriber, client);
+                    loggingNotifier.ChangeSubscription(NotificationProfile.CompositionChanges, SubscriptionType.Subscribe, client);
                     break;
                 case SubscriptionProfile.AssuranceElements:
                     // Assurance subscribers register under the Assurance profile, while all the
                     // others use Model.
-                    assuranceNotifier.ChangeSubscription(NotificationProfile.Assurance, SubscriptionType.AddSubscriber, client);
+                    assuranceNotifier.ChangeSubscription(NotificationProfile.AssuranceChanges, SubscriptionType.Subscribe, client);
                     break;
             }
         }
@@ -721,31 +721,31 @@ namespace BELROBEX.GUIModel
             switch (subcribtionProfile)
             {
                 case SubscriptionProfile.ConfiguredModel:
-                    (ConfiguredRoot.ModelNotifier as ViewModelUpdater)?.ChangeSubscription(NotificationProfile.Model, SubscriptionType.RemoveSubscriber, client);
+                    (ConfiguredRoot.ModelNotifier as ViewModelUpdater)?.ChangeSubscription(NotificationProfile.CompositionChanges, SubscriptionType.Unsubscribe, client);
                     break;
                 case SubscriptionProfile.MeasuredModel:
-                    (MeasuredRoot.ModelNotifier as ViewModelUpdater)?.ChangeSubscription(NotificationProfile.Model, SubscriptionType.RemoveSubscriber, client);
+                    (MeasuredRoot.ModelNotifier as ViewModelUpdater)?.ChangeSubscription(NotificationProfile.CompositionChanges, SubscriptionType.Unsubscribe, client);
                     break;
                 case SubscriptionProfile.ConfiguredLinks:
-                    configuredLinksNotifier.ChangeSubscription(NotificationProfile.Model, SubscriptionType.RemoveSubscriber, client);
+                    configuredLinksNotifier.ChangeSubscription(NotificationProfile.CompositionChanges, SubscriptionType.Unsubscribe, client);
                     break;
                 case SubscriptionProfile.MeasuredLinks:
-                    measuredLinksNotifier.ChangeSubscription(NotificationProfile.Model, SubscriptionType.RemoveSubscriber, client);
+                    measuredLinksNotifier.ChangeSubscription(NotificationProfile.CompositionChanges, SubscriptionType.Unsubscribe, client);
                     break;
                 case SubscriptionProfile.EntryPoints:
-                    dcnEntryPointsNotifier.ChangeSubscription(NotificationProfile.Model, SubscriptionType.RemoveSubscriber, client);
+                    dcnEntryPointsNotifier.ChangeSubscription(NotificationProfile.CompositionChanges, SubscriptionType.Unsubscribe, client);
                     break;
                 case SubscriptionProfile.ncElements:
-                    ncElementsNotifier.ChangeSubscription(NotificationProfile.Model, SubscriptionType.RemoveSubscriber, client);
+                    ncElementsNotifier.ChangeSubscription(NotificationProfile.CompositionChanges, SubscriptionType.Unsubscribe, client);
                     break;
                 case SubscriptionProfile.nmElements:
-                    nmElementsNotifier.ChangeSubscription(NotificationProfile.Model, SubscriptionType.RemoveSubscriber, client);
+                    nmElementsNotifier.ChangeSubscription(NotificationProfile.CompositionChanges, SubscriptionType.Unsubscribe, client);
                     break;
                 case SubscriptionProfile.Logging:
-                    loggingNotifier.ChangeSubscription(NotificationProfile.Model, SubscriptionType.RemoveSubscriber, client);
+                    loggingNotifier.ChangeSubscription(NotificationProfile.CompositionChanges, SubscriptionType.Unsubscribe, client);
                     break;
                 case SubscriptionProfile.AssuranceElements:
-                    assuranceNotifier.ChangeSubscription(NotificationProfile.Assurance, SubscriptionType.RemoveSubscriber, client);
+                    assuranceNotifier.ChangeSubscription(NotificationProfile.AssuranceChanges, SubscriptionType.Unsubscribe, client);
                     break;
             }
         }
@@ -761,7 +761,7 @@ namespace BELROBEX.GUIModel
             //All subscribers for state changes are gone, tell the EM to stop sending state change notifications
             foreach (int key in IWCF_EMs.Keys)
             {
-                BWUnSubscribe bwPropertyValuesTask = new BWUnSubscribe(AllNodesAddress.CreateAllNodesAddress(), EnumNdacServerId.EmServer, key, true, NotificationProfile.AlarmAndAdministrativeState, Statics.UserCookie);
+                BWUnSubscribe bwPropertyValuesTask = new BWUnSubscribe(AllNodesAddress.CreateAllNodesAddress(), EnumNdacServerId.EmServer, key, true, NotificationProfile.ConfiguredPropertyChanges, Statics.UserCookie);
                 bwPropertyValuesTask.BwDoneEvent += BwUnSubscribe_BwDoneEvent;
                 bwPropertyValuesTask.RunWorkerAsync();
             }
@@ -775,7 +775,7 @@ namespace BELROBEX.GUIModel
             // First subscriberadded for state changes, tell the EM to start sending state change notifications
             foreach (int key in IWCF_EMs.Keys)
             {
-                BWSubscribe bwPropertyValuesTask = new BWSubscribe(AllNodesAddress.CreateAllNodesAddress(), EnumNdacServerId.EmServer, key, true, NotificationProfile.AlarmAndAdministrativeState, Statics.UserCookie);
+                BWSubscribe bwPropertyValuesTask = new BWSubscribe(AllNodesAddress.CreateAllNodesAddress(), EnumNdacServerId.EmServer, key, true, NotificationProfile.ConfiguredPropertyChanges, Statics.UserCookie);
                 bwPropertyValuesTask.BwDoneEvent += BwSubscribe_BwDoneEvent;
                 bwPropertyValuesTask.RunWorkerAsync();
             }
@@ -790,15 +790,15 @@ namespace BELROBEX.GUIModel
             // Nodes, groups and links are each unsubscribed as separate requests for every NM.
             foreach (int key in IWCF_NMs.Keys)
             {
-                BWUnSubscribe bwPropertyValuesTask = new BWUnSubscribe(AllNodesAddress.CreateAllNodesAddress(), EnumNdacServerId.NmServer, key, true, NotificationProfile.AlarmAndAdministrativeState, Statics.UserCookie);
+                BWUnSubscribe bwPropertyValuesTask = new BWUnSubscribe(AllNodesAddress.CreateAllNodesAddress(), EnumNdacServerId.NmServer, key, true, NotificationProfile.ConfiguredPropertyChanges, Statics.UserCookie);
                 bwPropertyValuesTask.BwDoneEvent += BwUnSubscribe_BwDoneEvent;
                 bwPropertyValuesTask.RunWorkerAsync();
 
-                BWUnSubscribe bwPropertyValuesTaskG = new BWUnSubscribe(AllGroupsAddress.CreateAllGroupsAddress(), EnumNdacServerId.NmServer, key, true, NotificationProfile.AlarmAndAdministrativeState, Statics.UserCookie);
+                BWUnSubscribe bwPropertyValuesTaskG = new BWUnSubscribe(AllGroupsAddress.CreateAllGroupsAddress(), EnumNdacServerId.NmServer, key, true, NotificationProfile.ConfiguredPropertyChanges, Statics.UserCookie);
                 bwPropertyValuesTaskG.BwDoneEvent += BwUnSubscribe_BwDoneEvent;
                 bwPropertyValuesTaskG.RunWorkerAsync();
 
-                BWUnSubscribe bwPropertyValuesTaskL = new BWUnSubscribe(AllLinksAddress.CreateAllLinksAddress(), EnumNdacServerId.NmServer, key, true, NotificationProfile.AlarmAndAdministrativeState, Statics.UserCookie);
+                BWUnSubscribe bwPropertyValuesTaskL = new BWUnSubscribe(AllLinksAddress.CreateAllLinksAddress(), EnumNdacServerId.NmServer, key, true, NotificationProfile.ConfiguredPropertyChanges, Statics.UserCookie);
                 bwPropertyValuesTaskL.BwDoneEvent += BwUnSubscribe_BwDoneEvent;
                 bwPropertyValuesTaskL.RunWorkerAsync();
 
@@ -821,15 +821,15 @@ namespace BELROBEX.GUIModel
                 bwUpdateAllLinkStates.BwDoneEvent += BwUpdateAllLinkStates_BwDoneEvent;
                 bwUpdateAllLinkStates.RunWorkerAsync();
 
-                 BWSubscribe bwPropertyValuesTask = new BWSubscribe(AllNodesAddress.CreateAllNodesAddress(), EnumNdacServerId.NmServer, key, true, NotificationProfile.AlarmAndAdministrativeState, Statics.UserCookie);
+                 BWSubscribe bwPropertyValuesTask = new BWSubscribe(AllNodesAddress.CreateAllNodesAddress(), EnumNdacServerId.NmServer, key, true, NotificationProfile.ConfiguredPropertyChanges, Statics.UserCookie);
                 bwPropertyValuesTask.BwDoneEvent += BwSubscribe_BwDoneEvent;
                 bwPropertyValuesTask.RunWorkerAsync();
 
-                BWSubscribe bwPropertyValuesTaskG = new BWSubscribe(AllGroupsAddress.CreateAllGroupsAddress(), EnumNdacServerId.NmServer, key, true, NotificationProfile.AlarmAndAdministrativeState, Statics.UserCookie);
+                BWSubscribe bwPropertyValuesTaskG = new BWSubscribe(AllGroupsAddress.CreateAllGroupsAddress(), EnumNdacServerId.NmServer, key, true, NotificationProfile.ConfiguredPropertyChanges, Statics.UserCookie);
                 bwPropertyValuesTaskG.BwDoneEvent += BwSubscribe_BwDoneEvent;
                 bwPropertyValuesTaskG.RunWorkerAsync();
 
-                BWSubscribe bwPropertyValuesTaskL = new BWSubscribe(AllLinksAddress.CreateAllLinksAddress(), EnumNdacServerId.NmServer, key, true, NotificationProfile.AlarmAndAdministrativeState, Statics.UserCookie);
+                BWSubscribe bwPropertyValuesTaskL = new BWSubscribe(AllLinksAddress.CreateAllLinksAddress(), EnumNdacServerId.NmServer, key, true, NotificationProfile.ConfiguredPropertyChanges, Statics.UserCookie);
                 bwPropertyValuesTaskL.BwDoneEvent += BwSubscribe_BwDoneEvent;
                 bwPropertyValuesTaskL.RunWorkerAsync();
     

@@ -246,7 +246,7 @@ namespace BELROBEX.GUIModel
                     // This replaces the dictionary from any earlier load, so only the latest
                     // assignment is used.
                     nodesPerEm = neArgs.NodesPerEm;
-                    var bwG = new BWGetNetworkElement(Statics.ItsIModel.ConfiguredRoot.GetElementAddress(), Selection.Complete, Statics.UserCookie);
+                    var bwG = new BWGetNetworkElement(Statics.ItsIModel.ConfiguredRoot.GetElementAddress(), Selection.Configured, Statics.UserCookie);
                     bwG.BwDoneEvent += BwGetConfiguredNetworkElement_BwDoneEvent;
                     bwG.RunWorkerAsync();
                 }
@@ -343,8 +343,8 @@ namespace BELROBEX.GUIModel
             var re = e as BWResultEventArgs;
             if (re != null && re.Result.Success)
             {
-                // Selection.Basic is used here, while the configured tree uses Selection.Complete.
-                var bwG = new BWGetNetworkElement(Statics.ItsIModel.MeasuredRoot.GetElementAddress(), Selection.Basic, Statics.UserCookie);
+                // Selection.Measured is used here, while the configured tree uses Selection.Configured.
+                var bwG = new BWGetNetworkElement(Statics.ItsIModel.MeasuredRoot.GetElementAddress(), Selection.Measured, Statics.UserCookie);
                 bwG.BwDoneEvent += BwGetMeasuredNetworkElement_BwDoneEvent;
                 bwG.RunWorkerAsync();
             }
@@ -391,7 +391,7 @@ namespace BELROBEX.GUIModel
 
 
             // Subscribe for all Measured nodes
-            Statics.ItsIModel.IWCF_IM.Subscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.Full, true,
+            Statics.ItsIModel.IWCF_IM.Subscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.AllChanges, true,
                                                 Statics.UserCookie, out result);
 
             // This is reached whenever the tree request returns, even when it failed; the

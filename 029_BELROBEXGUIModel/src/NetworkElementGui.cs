@@ -943,7 +943,7 @@ namespace BELROBEX.GUIModel
                 emControl.GetBothPropertyValues(this.GetElementAddress(), propIds, out configuredPropData, out measuredPropData, Statics.UserCookie, out result);
                 if (measuredPropData != null && configuredPropData != null)
                     ProcessBothPropData(configuredPropData, measuredPropData);
-                emControl.SubscribeProperties(propIds, this.GetElementAddress(), NotificationProfile.CpuUtilization, false, Statics.UserCookie, out result);
+                emControl.SubscribeProperties(propIds, this.GetElementAddress(), NotificationProfile.MeasuredPropertyChanges, false, Statics.UserCookie, out result);
             }
 
             return propTable;
@@ -963,7 +963,7 @@ namespace BELROBEX.GUIModel
             List<PropertyIdentifier> propIds = propTable.GetPropertyIds(ref result);
 
             if (emControl != null)
-                emControl.UnsubscribeProperties(propIds, this.GetElementAddress(), NotificationProfile.CpuUtilization, false, Statics.UserCookie, out result);
+                emControl.UnsubscribeProperties(propIds, this.GetElementAddress(), NotificationProfile.MeasuredPropertyChanges, false, Statics.UserCookie, out result);
 
             if (propTable != null)
             {
@@ -1030,7 +1030,7 @@ namespace BELROBEX.GUIModel
             //so we subscribe on every element
             Logging.Write(KnownTracer.GUI, TracingLevel.Debug,
                                 "PropertyChangeSubscription_FirstSubscriberAddedEvent for element {0}", this.ElementAddress);
-            BWElementSubscribe subscribeBw = new BWElementSubscribe(this, false, NotificationProfile.CpuUtilization, Statics.UserCookie);
+            BWElementSubscribe subscribeBw = new BWElementSubscribe(this, false, NotificationProfile.MeasuredPropertyChanges, Statics.UserCookie);
             subscribeBw.BwDoneEvent += BwSubscribe_BwDoneEvent;
             subscribeBw.RunWorkerAsync();
         }
@@ -1045,7 +1045,7 @@ namespace BELROBEX.GUIModel
             //so we subscribe on every element
             Logging.Write(KnownTracer.GUI, TracingLevel.Debug,
                                 "PropertyChangeSubscription_NoSubscribersLeftEvent for element {0}", this.ElementAddress);
-            BWElementUnSubscribe unSubscribeBw = new BWElementUnSubscribe(this, false, NotificationProfile.CpuUtilization, Statics.UserCookie);
+            BWElementUnSubscribe unSubscribeBw = new BWElementUnSubscribe(this, false, NotificationProfile.MeasuredPropertyChanges, Statics.UserCookie);
             unSubscribeBw.BwDoneEvent += BwUnSubscribe_BwDoneEvent;
             unSubscribeBw.RunWorkerAsync();
 

@@ -804,22 +804,22 @@ namespace BELROBEX.GUIModel
         // that severity.
         switch (propdata.AlarmState.Severity)
         {
-          case AlarmSeverity.CLEARED:
+          case AlarmSeverity.None:
             alarmStatus = EnumAlarmStatus.OFF;
             break;
-          case AlarmSeverity.INFO:
+          case AlarmSeverity.Warning:
             alarmStatus = EnumAlarmStatus.OFF;
             break;
-          case AlarmSeverity.MINOR:
+          case AlarmSeverity.Minor:
             alarmStatus = EnumAlarmStatus.MINOR;
             break;
-          case AlarmSeverity.MAJOR:
+          case AlarmSeverity.Major:
             alarmStatus = EnumAlarmStatus.MINOR;
             break;
-          case AlarmSeverity.CRITICAL:
+          case AlarmSeverity.Critical:
             alarmStatus = EnumAlarmStatus.MAJOR;
             break;
-          case AlarmSeverity.UNDEF:
+          case AlarmSeverity.Indeterminate:
             alarmStatus = EnumAlarmStatus.CRITICAL;
             break;
           default:
@@ -862,7 +862,7 @@ namespace BELROBEX.GUIModel
         // Both states are read from the element's confirmed values, not from the value just
         // received. The LED colour is therefore computed from the element's complete current
         // state.
-        NullableValue<int> alarmstate = mElem.GetPropertyValue<int>(typeof(AlarmStateProperty).Name, Selection.CONFIRMED);
+        NullableValue<int> alarmstate = mElem.GetPropertyValue<int>(typeof(AlarmStateProperty).Name, Selection.Measured);
         if (!alarmstate.ValueNotValid)
         {
           EnumLedStatus oldStatus = Element.ElementStatus;
@@ -870,7 +870,7 @@ namespace BELROBEX.GUIModel
           // matters when the connection is neither INIT, DOWN nor DISABLED.
           if (mElem is IElementWithStack)
           {
-            NullableValue<int> connectionstate = mElem.GetPropertyValue<int>(typeof(ConnectionState).Name, Selection.CONFIRMED);
+            NullableValue<int> connectionstate = mElem.GetPropertyValue<int>(typeof(ConnectionState).Name, Selection.Measured);
             if (!connectionstate.ValueNotValid)
             {
               Logging.Write(KnownTracer.WCF, TracingLevel.Debug, "HandleAlarmStateUpdate on Element {0}, ConnectionState={1} AlarmState={2}",
@@ -885,11 +885,11 @@ namespace BELROBEX.GUIModel
               }
               else if (connectionstate.Value == (int)EnumLinkState.UP) // connectionstate UP: then look at alarms:
               {
-                if (alarmstate.Value == (int)AlarmSeverity.CRITICAL)
+                if (alarmstate.Value == (int)AlarmSeverity.Critical)
                 {
                   Element.ElementStatus = EnumLedStatus.PURPLE;
                 }
-                else if (alarmstate.Value == (int)AlarmSeverity.MAJOR)
+                else if (alarmstate.Value == (int)AlarmSeverity.Major)
                 {
                   Element.ElementStatus = EnumLedStatus.RED;
                 }
@@ -904,20 +904,20 @@ namespace BELROBEX.GUIModel
                 // leave the previous colour in place.
                 switch (alarmstate.Value)
                 {
-                  case (int)AlarmSeverity.CLEARED:          // none
-                  case (int)AlarmSeverity.INFO:
+                  case (int)AlarmSeverity.None:          // none
+                  case (int)AlarmSeverity.Warning:
                     Element.ElementStatus = EnumLedStatus.GREEN;
                     break;
-                  case (int)AlarmSeverity.CRITICAL:         // critical
+                  case (int)AlarmSeverity.Critical:         // critical
                     Element.ElementStatus = EnumLedStatus.GREY;
                     break;
-                  case (int)AlarmSeverity.MAJOR:            // major
+                  case (int)AlarmSeverity.Major:            // major
                     Element.ElementStatus = EnumLedStatus.ORANGE;
                     break;
-                  case (int)AlarmSeverity.MINOR:            // warning
+                  case (int)AlarmSeverity.Minor:            // warning
                     Element.ElementStatus = EnumLedStatus.AMBER;
                     break;
-                  case (int)AlarmSeverity.UNDEF:            // undefined
+                  case (int)AlarmSeverity.Indeterminate:            // undefined
                     Element.ElementStatus = EnumLedStatus.UNDEFINED;
                     break;
                   default:
@@ -932,22 +932,22 @@ namespace BELROBEX.GUIModel
                 mElem.ElementAddress.ToString(), alarmstate.Value);
             switch (alarmstate.Value)
             {
-              case (int)AlarmSeverity.CLEARED:          // none
+              case (int)AlarmSeverity.None:          // none
                 Element.ElementStatus = EnumLedStatus.GREEN;
                 break;
-              case (int)AlarmSeverity.INFO:
+              case (int)AlarmSeverity.Warning:
                 Element.ElementStatus = EnumLedStatus.RED;
                 break;
-              case (int)AlarmSeverity.CRITICAL:         // critical
+              case (int)AlarmSeverity.Critical:         // critical
                 Element.ElementStatus = EnumLedStatus.GREY;
                 break;
-              case (int)AlarmSeverity.MAJOR:            // major
+              case (int)AlarmSeverity.Major:            // major
                 Element.ElementStatus = EnumLedStatus.ORANGE;
                 break;
-              case (int)AlarmSeverity.MINOR:            // warning
+              case (int)AlarmSeverity.Minor:            // warning
                 Element.ElementStatus = EnumLedStatus.AMBER;
                 break;
-              case (int)AlarmSeverity.UNDEF:            // undefined
+              case (int)AlarmSeverity.Indeterminate:            // undefined
                 Element.ElementStatus = EnumLedStatus.UNDEFINED;
                 break;
               default:
@@ -1044,7 +1044,7 @@ namespace BELROBEX.GUIModel
         // The other endpoint's configured value of this same property is fetched from the server.
         // The link state depends on both ends, while only this end's value arrived with the
         // update.
-        Statics.ItsIModel.IWCF_IM.GetBothPropertyValues(otherEndpoint.ElementAddress, Selection.CONFIGURED, propertyIdentifiers, out oldvalues, out newvalues, Statics.UserCookie, out methodResult);
+        Statics.ItsIModel.IWCF_IM.GetBothPropertyValues(otherEndpoint.ElementAddress, Selection.Configured, propertyIdentifiers, out oldvalues, out newvalues, Statics.UserCookie, out methodResult);
         if (oldvalues != null)
         {
           if (oldvalues[0] != null)
@@ -1157,7 +1157,7 @@ namespace BELROBEX.GUIModel
                 // element's confirmed values, with the new behaviour active.
                 guiElement.ProcessElementProperties(new List<PropertyIdentifier>() 
                   { new PropertyIdentifier(dependantProp.TableName, dependantProp.GetNetworkDefinition(), dependantProp.TableRow)}
-                  , Selection.CONFIRMED);
+                  , Selection.Measured);
                 break;
               case EnumGuiDependantBehaviour.READONLY:
                 (dependantProp as IProperty).PropertyImplementationGUI.VisibleInfoValue = string.Empty;
@@ -1220,11 +1220,11 @@ namespace BELROBEX.GUIModel
       // below.
       if (EmPropertyType == PropertyType.CON_EXTREQ)
       {
-        setToValue = SetTo.REQUIRED;
+        setToValue = SetTo.SuppliedValue;
       }
       else
       {
-        setToValue = SetTo.SET;
+        setToValue = SetTo.SuppliedValueAndWrite;
       }
       propdata = null;
 
@@ -1251,7 +1251,7 @@ namespace BELROBEX.GUIModel
             // NOT_SET. This is only checked for int enums.
             if (enumPropdata.Value == -1)
             {
-              setToValue = SetTo.NOT_SET;
+              setToValue = SetTo.NoValue;
             }
             propdata = enumPropdata;
           }
@@ -1291,13 +1291,13 @@ namespace BELROBEX.GUIModel
           {
             if (!InvalidValueSetsDefault)
             {
-              setToValue = SetTo.NOT_SET;
+              setToValue = SetTo.NoValue;
               intPropdata.Value = 0;
             }
             else
             {
               // this probably a case of an unselected combobox, that falls back to -1 error codes (see enumerated values)
-              setToValue = SetTo.UNSET;
+              setToValue = SetTo.DefaultAndWrite;
             }
           }
           propdata = intPropdata;
@@ -1312,7 +1312,7 @@ namespace BELROBEX.GUIModel
           }
           else
           {
-            setToValue = SetTo.NOT_SET;
+            setToValue = SetTo.NoValue;
             uintPropdata.Value = 0;
           }
           propdata = uintPropdata;
@@ -1327,7 +1327,7 @@ namespace BELROBEX.GUIModel
           }
           else
           {
-            setToValue = SetTo.NOT_SET;
+            setToValue = SetTo.NoValue;
             ulongPropdata.Value = 0;
           }
           propdata = ulongPropdata;

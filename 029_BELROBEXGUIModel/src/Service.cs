@@ -207,7 +207,7 @@ namespace BELROBEX.GUIModel
                 if (disposing == true)
                 {
                     MethodResult aresult = MethodResult.OK;
-                    Statics.IWCF_NC.Unsubscribe(ElementAddress, NotificationProfile.States, Statics.UserCookie, out aresult);
+                    Statics.IWCF_NC.Unsubscribe(ElementAddress, NotificationProfile.StateChanges, Statics.UserCookie, out aresult);
                 }
                 IsDisposed = true;
             }

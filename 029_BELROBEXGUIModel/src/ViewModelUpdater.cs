@@ -142,9 +142,9 @@ public class ViewModelUpdaterNotificationHandler
         {
             switch (profile)
             {
-                case NotificationProfile.CompleteInstallation:
-                case NotificationProfile.OUO:
-                case NotificationProfile.OMSU:
+                case NotificationProfile.AllChanges:
+                case NotificationProfile.CompositionChanges:
+                case NotificationProfile.AssuranceChanges:
                     ChangeSubscription(type, client);
                     break;
             }

@@ -600,7 +600,7 @@ namespace BELROBEX.EvveLia
             {
                 // Create is offered only when a status exists and it reports Undefined, meaning no
                 // redundancy is configured.
-                return this.serverStatus != null && this.serverStatus.Status == Status.Undefined;
+                return this.serverStatus != null && this.serverStatus.Status == Status.NotConfigured;
             }
         }
 
@@ -652,7 +652,7 @@ namespace BELROBEX.EvveLia
                     return false;
                 }
 
-                return this.serverStatus.Status != Status.Undefined;
+                return this.serverStatus.Status != Status.NotConfigured;
             }
         }
 
@@ -735,7 +735,7 @@ namespace BELROBEX.EvveLia
 
                 // Starting needs configured redundancy (not Undefined) and a resolved state (not
                 // Unknown), and it is blocked while a worker runs.
-                if (this.DaemonStatus.Count > 0 && this.DaemonStatus[0].Status == Status.Undefined)
+                if (this.DaemonStatus.Count > 0 && this.DaemonStatus[0].Status == Status.NotConfigured)
                 {
                     return false;
                 }
@@ -783,7 +783,7 @@ namespace BELROBEX.EvveLia
                     return false;
                 }
 
-                if (this.DaemonStatus.Count > 0 && this.DaemonStatus[0].Status == Status.Undefined)
+                if (this.DaemonStatus.Count > 0 && this.DaemonStatus[0].Status == Status.NotConfigured)
                 {
                     return false;
                 }
@@ -1001,7 +1001,7 @@ namespace BELROBEX.EvveLia
 
             // Undefined means no redundancy exists. In that case only the master, the cloud and
             // the GUI links are shown.
-            if (this.serverStatus != null && this.serverStatus.Status != Status.Undefined)
+            if (this.serverStatus != null && this.serverStatus.Status != Status.NotConfigured)
             {
                 this.DrawRedundantGraph();
 
@@ -1586,7 +1586,7 @@ namespace BELROBEX.EvveLia
 
             this.DrawNonRedundantGraph();
 
-            if (this.serverStatus.Status != Status.Undefined)
+            if (this.serverStatus.Status != Status.NotConfigured)
             {
                 this.DrawRedundantGraph();
                 this.FillGraph();
@@ -2219,7 +2219,7 @@ namespace BELROBEX.EvveLia
                 {
                     // Notify marks both links as unreachable. Unknown marks each link according to
                     // its own flag, and every other status hides both crosses.
-                    case Status.Notify:
+                    case Status.NotRunning:
                         // both not reachable
                         notReachableLanTag.ElementExtraHighlight = true;
                         notReachableXtranTag.ElementExtraHighlight = true;
@@ -2270,7 +2270,7 @@ namespace BELROBEX.EvveLia
                     this.masterNodeTag.ExtraHighlightBrush = resultBrush;
                     break;
 
-                case RedundancySetup.RedundantMaster:
+                case RedundancySetup.ConnectedToMaster:
                     // Interpretation of masterNode is correct
                     this.masterNodeTag.ExtraHighlightBrush = resultBrush;
                     break;
@@ -2286,7 +2286,7 @@ namespace BELROBEX.EvveLia
                         break;
                     }
 
-                case RedundancySetup.RedundantRedundant:
+                case RedundancySetup.ConnectedToRedundant:
                     {
                         // here redundant node must be valid, do not check before!
                         if (this.redundantNodeTag != null)
@@ -2361,7 +2361,7 @@ namespace BELROBEX.EvveLia
 
                 // for master gui switch the redundancy server should only run,
                 // if master is not running and redundancy is used
-                Statics.RedundancyStarted = (status.Status != Status.Notify) && (status.Status != Status.Undefined);
+                Statics.RedundancyStarted = (status.Status != Status.NotRunning) && (status.Status != Status.NotConfigured);
             }
 
             // The graph and the table are refreshed on every status update, including the first

@@ -841,7 +841,7 @@ namespace BELROBEX.EvveLia
                 }
                 // The properties are refreshed first so that an entry point that has just dropped
                 // out is seen as NotReachable.
-                ep.ProcessElementProperties(new List<BELROBEX.Common.PropertyIdentifier>(), BELROBEX.Common.Selection.SelectedOnly);
+                ep.ProcessElementProperties(new List<BELROBEX.Common.PropertyIdentifier>(), BELROBEX.Common.Selection.Configured);
                 if (ep.EntryPointData.PollState != BELROBEX.Common.DeviceState.NotReachable)
                 {
                     return false;
@@ -933,7 +933,7 @@ namespace BELROBEX.EvveLia
                 }
                 // The properties are reprocessed on every evaluation so that PollState is current.
                 // This runs each time WPF queries CanExecute.
-                ep.ProcessElementProperties(new List<BELROBEX.Common.PropertyIdentifier>(), BELROBEX.Common.Selection.SelectedOnly);
+                ep.ProcessElementProperties(new List<BELROBEX.Common.PropertyIdentifier>(), BELROBEX.Common.Selection.Configured);
                 if (ep.EntryPointData.PollState != BELROBEX.Common.DeviceState.Reachable)
                 {
                     return false;
@@ -1319,7 +1319,7 @@ namespace BELROBEX.EvveLia
                 }
                 // The entry point properties are refreshed before reading PollState, so the
                 // enabled state follows the current poll result.
-                entryPoint.ProcessElementProperties(new List<BELROBEX.Common.PropertyIdentifier>(), BELROBEX.Common.Selection.SelectedOnly);
+                entryPoint.ProcessElementProperties(new List<BELROBEX.Common.PropertyIdentifier>(), BELROBEX.Common.Selection.Configured);
                 if (entryPoint.EntryPointData.PollState != BELROBEX.Common.DeviceState.Reachable)
                 {
                     return false;
@@ -1403,7 +1403,7 @@ namespace BELROBEX.EvveLia
                 {
                     return false;
                 }
-                entryPoint.ProcessElementProperties(new List<BELROBEX.Common.PropertyIdentifier>(), BELROBEX.Common.Selection.SelectedOnly);
+                entryPoint.ProcessElementProperties(new List<BELROBEX.Common.PropertyIdentifier>(), BELROBEX.Common.Selection.Configured);
                 if (entryPoint.EntryPointData.PollState != BELROBEX.Common.DeviceState.Reachable)
                 {
                     return false;
@@ -2370,7 +2370,7 @@ namespace BELROBEX.EvveLia
                 {
                     propertyIdentifiers = childElement.GetTreeViewPropertyIds();
                 }
-                childElement.ProcessElementProperties(propertyIdentifiers, BELROBEX.Common.Selection.SelectedOnly);
+                childElement.ProcessElementProperties(propertyIdentifiers, BELROBEX.Common.Selection.Configured);
                 if (childElement is BELROBEX.GUIModel.EntryPoint)
                 {
                     BELROBEX.GUIModel.EntryPoint entryPoint = childElement as BELROBEX.GUIModel.EntryPoint;
@@ -2451,7 +2451,7 @@ namespace BELROBEX.EvveLia
                                 {
                                     childPropIds = child.ItsElement.GetTreeViewPropertyIds();
                                 }
-                                child.ItsElement.ProcessElementProperties(childPropIds, BELROBEX.Common.Selection.SelectedOnly);
+                                child.ItsElement.ProcessElementProperties(childPropIds, BELROBEX.Common.Selection.Configured);
                             }
                         }
 
@@ -2486,7 +2486,7 @@ namespace BELROBEX.EvveLia
                         {
                             propertyIdentifiers2 = childElement.GetTreeViewPropertyIds();
                         }
-                        childElement.ProcessElementProperties(propertyIdentifiers2, BELROBEX.Common.Selection.SelectedOnly);
+                        childElement.ProcessElementProperties(propertyIdentifiers2, BELROBEX.Common.Selection.Configured);
 
                     }
                     else if (childElement.ElementAddress.AddressType == BELROBEX.Common.AddressType.Port)
@@ -2556,7 +2556,7 @@ namespace BELROBEX.EvveLia
                                 {
                                     propertyIdentifiers2 = newLink.ItsElement.GetTreeViewPropertyIds();
                                 }
-                                newLink.ItsElement.ProcessElementProperties(propertyIdentifiers2, BELROBEX.Common.Selection.SelectedOnly);
+                                newLink.ItsElement.ProcessElementProperties(propertyIdentifiers2, BELROBEX.Common.Selection.Configured);
                                 // Only one link row per port is created; later links sharing this
                                 // endpoint are not turned into port rows here.
                                 break;

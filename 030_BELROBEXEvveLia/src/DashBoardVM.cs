@@ -329,7 +329,7 @@ namespace BELROBEX.EvveLia
                     AppInterface.SaveUserIdForTableLayout();
                     Statics.IWCF_UM.LogOff(Statics.UserCookie, out result);
                 }
-                Statics.IWCF_UM.Unsubscribe(NotificationProfile.Profile_0, Statics.UserCookie, out result);
+                Statics.IWCF_UM.Unsubscribe(NotificationProfile.AllChanges, Statics.UserCookie, out result);
                 Statics.IWCF_UM.UserAddedEvent -= this.IWCF_UM_UserAddedEvent;
                 Statics.IWCF_UM.UserDeletedEvent -= this.IWCF_UM_UserDeletedEvent;
                 Statics.IWCF_UM.UserModifiedEvent -= this.IWCF_UM_UserModifiedEvent;
@@ -1007,7 +1007,7 @@ namespace BELROBEX.EvveLia
                 StartPinging();
                 Statics.IWCF_MBD.StatusChangeEvent += this.MasterBootDaemonClient_StatusChangeEvent;
                 Statics.IWCF_MBD.EndpointsChangeEvent += this.MasterBootDaemonClient_EndpointsChangeEvent;
-                Statics.IWCF_MBD.Subscribe(NotificationProfile.Profile_0, new Cookie(), out result);
+                Statics.IWCF_MBD.Subscribe(NotificationProfile.AllChanges, new Cookie(), out result);
 
                 // Skipped when a session exists. With RestartNeeded set, the logon screen waits
                 // for the restart question.
@@ -1102,7 +1102,7 @@ namespace BELROBEX.EvveLia
                 Statics.IWCF_UM.UserLoggedOffEvent += IWCF_UM_UserLoggedOffEvent;
                 Statics.IWCF_UM.TriggerKeepSessionAliveEvent += IWCF_UM_TriggerKeepSessionAliveEvent;
                 Statics.IWCF_UM.SwitchoverEvent += IWCF_UM_SwitchoverEvent;
-                Statics.IWCF_UM.Subscribe(NotificationProfile.Profile_0, Statics.UserCookie, out result);
+                Statics.IWCF_UM.Subscribe(NotificationProfile.AllChanges, Statics.UserCookie, out result);
             }
         }
 
@@ -1217,7 +1217,7 @@ namespace BELROBEX.EvveLia
         {
             var result = MethodResult.OK;
             var components = Statics.IWCF_MBD.GetConfiguredComponents(out result);
-            if (result.Success && components.SingleOrDefault(ep => ep.ComponentType == ComponentType.ReportEngine) != null)
+            if (result.Success && components.SingleOrDefault(ep => ep.ComponentType == ComponentType.REP) != null)
             {
                 return true;
             }
@@ -1662,7 +1662,7 @@ namespace BELROBEX.EvveLia
             UpdateMiniAppAlarmDict(Enum_MiniApp.MiniApp_Users, NoAlarm);
             // Resets prevStatus so the next status counts as a change in
             // GotoDashBoardState_ServersStarted and UpdateStatus.
-            this.prevStatus = Status.NOK;
+            this.prevStatus = Status.Failed;
 
             MethodResult result;
             UserInfo userInfo = Statics.IWCF_UM.GetUserInfo(Statics.UserCookie.SessionId, out result);
@@ -1771,7 +1771,7 @@ namespace BELROBEX.EvveLia
         /// </summary>
         private void GotoDashBoardState_ServersNotStarted(Status status)
         {
-            if (status == Status.NonCriticalComponentsNonFunctional)
+            if (status == Status.ProcessesDown)
             {
                 Statics.ItsServersFailed = true;
             }
@@ -1799,7 +1799,7 @@ namespace BELROBEX.EvveLia
                     AppInterface.CloseAllMiniApps(save);
                 }
 
-                if (status == Status.NotStarted)
+                if (status == Status.Stopped)
                 {
                     UpdateMiniAppAlarmDict(Enum_MiniApp.MiniApp_BootDaemon, NoAlarm);
                     systemAdminTileVM.BackColor = (Brush)Application.Current.TryFindResource("DashBoardAdminGroupColor");
@@ -2493,7 +2493,7 @@ namespace BELROBEX.EvveLia
             {
                 redundancyErrors = false;
                 this.DaemonStatus = status.Children[0].Status;
-                if (this.DaemonStatus == Status.DatabaseConfiged)
+                if (this.DaemonStatus == Status.DatabaseChanged)
                 {
                     UpdateDatabaseSettings();
 
@@ -2529,7 +2529,7 @@ namespace BELROBEX.EvveLia
                         GotoDashBoardState_ServersStarted(this.DaemonStatus);
                     }
                 }
-                else if (this.DaemonStatus == Status.NotReachable)
+                else if (this.DaemonStatus == Status.Unreachable)
                 {
                     //Daemon not down but seems notreachable.
                     MasterUnReachable();
@@ -2593,7 +2593,7 @@ namespace BELROBEX.EvveLia
             {
                 // When the redundancy errors clear, the tile returns to the normal colour only for
                 // NotStarted or Running. Any other status keeps the alarm colour.
-                if (status.Children[0].Status == Status.NotStarted || status.Children[0].Status == Status.Running)
+                if (status.Children[0].Status == Status.Stopped || status.Children[0].Status == Status.Running)
                 {
                     this.systemAdminTileVM.BackColor = (Brush)Application.Current.TryFindResource("DashBoardAdminGroupColor");
                     UpdateMiniAppAlarmDict(Enum_MiniApp.MiniApp_BootDaemon, NoAlarm);
@@ -2665,7 +2665,7 @@ namespace BELROBEX.EvveLia
             {
                 Statics.IWCF_LogServer.TileNotificationEvent -= LogServerClient_TileNotificationEvent;
                 Statics.IWCF_LogServer.TileNotificationEvent += LogServerClient_TileNotificationEvent;
-                Statics.IWCF_LogServer.Subscribe(NotificationProfile.Profile_0, new Cookie(), out result);
+                Statics.IWCF_LogServer.Subscribe(NotificationProfile.AllChanges, new Cookie(), out result);
             }
 
             if (result.Success && Statics.IWCF_AlarmServers != null)
@@ -3057,7 +3057,7 @@ namespace BELROBEX.EvveLia
 
             foreach (EndPoint ep in endpoints)
             {
-                if (ep.ComponentType == ComponentType.LogServer)
+                if (ep.ComponentType == ComponentType.LOG)
                 {
                     Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Log server configured with WCF endpoint {0} {1}", ep.Name, ep.AddressHost);
                     Statics.IWCF_LogServer = new WCFLogServerQueuedCallbackClient(ep.Name, AppInterface.Language);
@@ -3076,7 +3076,7 @@ namespace BELROBEX.EvveLia
                         return;
                     }
                 }
-                else if (ep.ComponentType == ComponentType.AlarmServer)
+                else if (ep.ComponentType == ComponentType.ALARM)
                 {
                     Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Alarm server configured with WCF endpoint {0} {1}", ep.Name, ep.AddressHost);
 
@@ -3113,7 +3113,7 @@ namespace BELROBEX.EvveLia
                         result = MethodResult.OK;
                     }
                 }
-                else if (ep.ComponentType == ComponentType.InventoryManager)
+                else if (ep.ComponentType == ComponentType.IM)
                 {
                     Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Inventory manager configured with WCF endpoint {0} {1}", ep.Name, ep.AddressHost);
                     Statics.IWCF_IM = (IIM_WCF_Client)IoContainer.Container.GetInstanceOf<IM_WCF_Client>(new Dictionary<string, object> { { "endpoint", ep.Name } });
@@ -3127,7 +3127,7 @@ namespace BELROBEX.EvveLia
                             break;
                     } while (imTryCount > 0);
                 }
-                else if (ep.ComponentType == ComponentType.LicenseManager)
+                else if (ep.ComponentType == ComponentType.LM)
                 {
                     Logging.Write(KnownTracer.GUI, TracingLevel.Information, "License manager configured with WCF endpoint {0} {1}", ep.Name, ep.AddressHost);
                     Statics.IWCF_LM = (ILM_WCF_Client)IoContainer.Container.GetInstanceOf<LM_WCF_Client>(new Dictionary<string, object> { { "endpoint", ep.Name } });
@@ -3141,7 +3141,7 @@ namespace BELROBEX.EvveLia
                             break;
                     } while (lmTryCount > 0);
                 }
-                else if (ep.ComponentType == ComponentType.NetworkConfigurator)
+                else if (ep.ComponentType == ComponentType.NC)
                 {
                     Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Network configurator configured with WCF endpoint {0} {1}", ep.Name, ep.AddressHost);
                     Statics.IWCF_NC = IoContainer.Container.GetInstanceOf<INC_WCF_Client>(new Dictionary<string, object> { { "endpoint", ep.Name } });
@@ -3155,7 +3155,7 @@ namespace BELROBEX.EvveLia
                             break;
                     } while (ncTryCount > 0);
                 }
-                else if (ep.ComponentType == ComponentType.DatabaseServer)
+                else if (ep.ComponentType == ComponentType.DBS)
                 {
                     Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Database Server configured with WCF endpoint {0} {1}", ep.Name, ep.AddressHost);
                     Statics.IWCF_DBS = new DBS_WCF_Client(ep.Name);
@@ -3169,7 +3169,7 @@ namespace BELROBEX.EvveLia
                             break;
                     } while (dbsTryCount > 0);
                 }
-                else if (ep.ComponentType == ComponentType.ElementManager)
+                else if (ep.ComponentType == ComponentType.EM)
                 {
                     Logging.Write(KnownTracer.GUI, TracingLevel.Information, "ElementManager {0} configured with WCF endpoint {1} {2}", ep.DisplayName, ep.Name, ep.AddressHost);
                     IEM_WCF_Client emClient = IoContainer.Container.GetInstanceOf<IEM_WCF_Client>(new Dictionary<string, object> { { "uniqueId", ep.Id }, { "endpoint", ep.Name } });
@@ -3184,7 +3184,7 @@ namespace BELROBEX.EvveLia
                     // Indexed by endpoint id, so a repeated id replaces the earlier proxy.
                     Statics.IWCF_EMs[ep.Id] = emClient;
                 }
-                else if (ep.ComponentType == ComponentType.NetworkMonitor)
+                else if (ep.ComponentType == ComponentType.NM)
                 {
                     Logging.Write(KnownTracer.GUI, TracingLevel.Information, "NetworkMonitor {0} configured with WCF endpoint {1} {2}", ep.DisplayName, ep.Name, ep.AddressHost);
                     INM_WCF_Client nmClient = IoContainer.Container.GetInstanceOf<INM_WCF_Client>(new Dictionary<string, object> { { "uniqueId", ep.Id }, { "endpoint", ep.Name } });
@@ -3201,7 +3201,7 @@ namespace BELROBEX.EvveLia
                     // The assurance tile counts arrive through this handler.
                     nmClient.TileNotificationEvent += this.Nm_TileNotificationEvent;
                 }
-                else if (ep.ComponentType == ComponentType.AppScheduler)
+                else if (ep.ComponentType == ComponentType.AS)
                 {
                     Logging.Write(KnownTracer.GUI, TracingLevel.Information, "AppScheduler {0} configured with WCF endpoint {1} {2}", ep.DisplayName, ep.Name, ep.AddressHost);
                     Statics.IWCF_SCH = new SCH_WCF_Client(ep.Name);
@@ -3215,7 +3215,7 @@ namespace BELROBEX.EvveLia
                             break;
                     } while (schTryCount > 0);
                 }
-                else if (ep.ComponentType == ComponentType.SnmpNorthBoundServer)
+                else if (ep.ComponentType == ComponentType.SN)
                 {
                     Logging.Write(KnownTracer.GUI, TracingLevel.Information, "SNMP Northbound Server configured with WCF endpoint {0} {1}", ep.Name, ep.AddressHost);
                     Statics.IWCF_SN = new SN_WCF_Client(ep.Name);

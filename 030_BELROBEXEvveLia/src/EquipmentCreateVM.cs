@@ -673,7 +673,7 @@ namespace BELROBEX.EvveLia
                 {
                     identifiers = element.GetTreeViewPropertyIds();
                 }
-                element.ProcessElementProperties(identifiers, Selection.ChangeableOnGui);
+                element.ProcessElementProperties(identifiers, Selection.Configured);
                 equipmentTypes.Add(element.ElementType);
             }
             if(nodeCreationtreeListView != null)
@@ -740,7 +740,7 @@ namespace BELROBEX.EvveLia
             }
             else
             {
-                PropertyNavBarVM equipmentProp = new PropertyNavBarVM(newRowTag.ItsElement, null, true, Selection.ChangeableOnGui);
+                PropertyNavBarVM equipmentProp = new PropertyNavBarVM(newRowTag.ItsElement, null, true, Selection.Configured);
                 equipmentTypeProp.Add(newRowTag.ItsElement.ElementType, equipmentProp);
                 EquipmentCreateDetail.Add(equipmentProp);
             }
@@ -932,7 +932,7 @@ namespace BELROBEX.EvveLia
             {
                 identifiers = childElement.GetTreeViewPropertyIds();
             }
-            childElement.ProcessElementProperties(identifiers, Selection.ChangeableOnGui);
+            childElement.ProcessElementProperties(identifiers, Selection.Configured);
             if (node != null)
             {
                 // Only the node whose number was entered in CreateNode or loaded in ModifyNode is

@@ -179,7 +179,7 @@ namespace BELROBEX.EvveLia
                         properties.Value,
                         properties.Key.ElementAddress, EnumNdacServerId.Ndac0,
                         properties.Key.ElementManagerId,
-                        false, NotificationProfile.NotifyOnChange, Statics.UserCookie);
+                        false, NotificationProfile.AllPropertyChanges, Statics.UserCookie);
                     bw.RunWorkerAsync();
                 }
 
@@ -365,19 +365,19 @@ namespace BELROBEX.EvveLia
             string afterExecuteEvent;
             switch (rebootType)
             {
-                case RebootType.Software:
+                case RebootType.EntireNode:
                     afterExecuteEvent = "ConfirmRebootNodes";
                     break;
-                case RebootType.Controllers:
+                case RebootType.ThisControllerCard:
                     afterExecuteEvent = "ConfirmRebootControllers";
                     break;
-                case RebootType.OtherController:
+                case RebootType.OtherControllerCard:
                     afterExecuteEvent = "ConfirmRebootOtherController";
                     break;
-                case RebootType.AllInterfaces:
+                case RebootType.AllInterfaceCards:
                     afterExecuteEvent = "ConfirmRebootAllInterfaces";
                     break;
-                case RebootType.ColdAllInterfaces:
+                case RebootType.AllInterfaceCardsCold:
                     afterExecuteEvent = "ConfirmColdRebootAllInterfaces";
                     break;
                 default:
@@ -428,34 +428,34 @@ namespace BELROBEX.EvveLia
                 switch (card.ElementId)
                 {
                     case 0:
-                        rebootType = coldReboot ? RebootType.ColdInterface : RebootType.IFC0;
+                        rebootType = coldReboot ? RebootType.InterfaceSlot0Cold : RebootType.InterfaceSlot0;
                         break;
                     case 1:
-                        rebootType = coldReboot ? RebootType.ColdInterface2 : RebootType.IFC1;
+                        rebootType = coldReboot ? RebootType.InterfaceSlot1Cold : RebootType.InterfaceSlot1;
                         break;
                     case 2:
-                        rebootType = coldReboot ? RebootType.ColdInterface3 : RebootType.IFC2;
+                        rebootType = coldReboot ? RebootType.InterfaceSlot2Cold : RebootType.InterfaceSlot2;
                         break;
                     case 3:
-                        rebootType = coldReboot ? RebootType.ColdInterface4 : RebootType.IFC3;
+                        rebootType = coldReboot ? RebootType.InterfaceSlot3Cold : RebootType.InterfaceSlot3;
                         break;
                     case 4:
-                        rebootType = coldReboot ? RebootType.ColdInterface5 : RebootType.IFC4;
+                        rebootType = coldReboot ? RebootType.InterfaceSlot4Cold : RebootType.InterfaceSlot4;
                         break;
                     case 5:
-                        rebootType = coldReboot ? RebootType.ColdInterface6 : RebootType.IFC5;
+                        rebootType = coldReboot ? RebootType.InterfaceSlot5Cold : RebootType.InterfaceSlot5;
                         break;
                     case 6:
-                        rebootType = coldReboot ? RebootType.ColdInterface7 : RebootType.IFC6;
+                        rebootType = coldReboot ? RebootType.InterfaceSlot6Cold : RebootType.InterfaceSlot6;
                         break;
                     case 7:
-                        rebootType = coldReboot ? RebootType.ColdInterface8 : RebootType.IFC7;
+                        rebootType = coldReboot ? RebootType.InterfaceSlot7Cold : RebootType.InterfaceSlot7;
                         break;
                     case 8:
-                        rebootType = coldReboot ? RebootType.ColdInterface9 : RebootType.IFC8;
+                        rebootType = coldReboot ? RebootType.InterfaceSlot8Cold : RebootType.InterfaceSlot8;
                         break;
                     case 9:
-                        rebootType = coldReboot ? RebootType.ColdInterface10 : RebootType.IFC9;
+                        rebootType = coldReboot ? RebootType.InterfaceSlot9Cold : RebootType.InterfaceSlot9;
                         break;
                     default:
                         break;
@@ -475,37 +475,37 @@ namespace BELROBEX.EvveLia
         private ICommand rebootCommand;
 
         public ICommand RebootCommand => rebootCommand ?? (rebootCommand = new RelayCommand<object>(
-            x => { RebootNodes(RebootType.Software); }, x => HasSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Transceptor)));
+            x => { RebootNodes(RebootType.EntireNode); }, x => HasSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Transceptor)));
 
         private ICommand rebootNodeCommand;
 
         public ICommand RebootNodeCommand => rebootNodeCommand ?? (rebootNodeCommand =
-            new RelayCommand<object>(o => { RebootNodes(RebootType.Software); },
+            new RelayCommand<object>(o => { RebootNodes(RebootType.EntireNode); },
                 o => HasSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Transceptor)));
 
         private ICommand rebootThisControllerCommand;
 
         public ICommand RebootThisControllerCommand => rebootThisControllerCommand ?? (rebootThisControllerCommand =
-            new RelayCommand<object>(x => { RebootNodes(RebootType.Controllers); },
+            new RelayCommand<object>(x => { RebootNodes(RebootType.ThisControllerCard); },
                 x => HasSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Transceptor)));
 
         private ICommand rebootOtherControllerCommand;
 
         public ICommand RebootOtherControllerCommand => rebootOtherControllerCommand ?? (rebootOtherControllerCommand =
-            new RelayCommand<object>(x => { RebootNodes(RebootType.OtherController); },
+            new RelayCommand<object>(x => { RebootNodes(RebootType.OtherControllerCard); },
                 x => CanSwitchOver));
 
 
         private ICommand rebootInterfacesCommand;
 
         public ICommand RebootInterfacesCommand => rebootInterfacesCommand ?? (rebootInterfacesCommand =
-            new RelayCommand<object>(x => { RebootNodes(RebootType.AllInterfaces); },
+            new RelayCommand<object>(x => { RebootNodes(RebootType.AllInterfaceCards); },
                 x => HasSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Transceptor)));
 
         private ICommand coldRebootInterfacesCommand;
 
         public ICommand ColdRebootInterfacesCommand => coldRebootInterfacesCommand ?? (coldRebootInterfacesCommand =
-            new RelayCommand<object>(x => { RebootNodes(RebootType.ColdAllInterfaces); },
+            new RelayCommand<object>(x => { RebootNodes(RebootType.AllInterfaceCardsCold); },
                 x => HasSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Transceptor)));
 
         private ICommand rebootSingleInterfaceCommand;
@@ -568,7 +568,7 @@ namespace BELROBEX.EvveLia
                             properties.Value,
                             properties.Key.ElementAddress, EnumNdacServerId.Ndac0,
                             properties.Key.ElementManagerId,
-                            false, NotificationProfile.NotifyOnChange, Statics.UserCookie);
+                            false, NotificationProfile.AllPropertyChanges, Statics.UserCookie);
                         bw.RunWorkerAsync();
                     }
                 }
@@ -1693,7 +1693,7 @@ namespace BELROBEX.EvveLia
                                     statusList,
                                     element.ElementAddress, EnumNdacServerId.Ndac0,
                                     element.ElementManagerId,
-                                    false, NotificationProfile.NotifyOnChange, Statics.UserCookie);
+                                    false, NotificationProfile.AllPropertyChanges, Statics.UserCookie);
                                 bw.RunWorkerAsync();
 
                                 subscribeproperties.Add(element, statusList);
@@ -1797,7 +1797,7 @@ namespace BELROBEX.EvveLia
                     if (elementConnection != null)
                     {
                         elementConnection.SubscribeProperties(statusList, element.ElementAddress,
-                            NotificationProfile.NotifyOnChange, false, Statics.UserCookie, out res);
+                            NotificationProfile.AllPropertyChanges, false, Statics.UserCookie, out res);
                         elementConnection.GetBothPropertyValues(element.ElementAddress, statusList,
                             out currentValues, out valueChanges, Statics.UserCookie, out res);
                     }
@@ -1860,7 +1860,7 @@ namespace BELROBEX.EvveLia
                             var bw = new BWUnSubscribeProperties(
                                 subscribeproperties[childElement],
                                 childElement.ElementAddress, EnumNdacServerId.Ndac0,
-                                childElement.ElementManagerId, false, NotificationProfile.NotifyOnChange,
+                                childElement.ElementManagerId, false, NotificationProfile.AllPropertyChanges,
                                 Statics.UserCookie);
                             bw.RunWorkerAsync();
                             subscribeproperties.Remove(childElement);
@@ -2002,7 +2002,7 @@ namespace BELROBEX.EvveLia
                     properties.Value,
                     properties.Key.ElementAddress, EnumNdacServerId.Ndac0,
                     properties.Key.ElementManagerId,
-                    false, NotificationProfile.NotifyOnChange, Statics.UserCookie);
+                    false, NotificationProfile.AllPropertyChanges, Statics.UserCookie);
                 bw.RunWorkerAsync();
             }
         }

@@ -131,7 +131,7 @@ namespace BELROBEX.EvveLia
 
             MethodResult methodResult;
 
-            ((WCFLogServerClient)Statics.ItsIModel.IWCF_LogServer).Subscribe(NotificationProfile.Events, this.cookie, out methodResult);
+            ((WCFLogServerClient)Statics.ItsIModel.IWCF_LogServer).Subscribe(NotificationProfile.CompositionChanges, this.cookie, out methodResult);
 
             this.eventFetcher = new BackgroundWorker()
                                {WorkerSupportsCancellation = true };

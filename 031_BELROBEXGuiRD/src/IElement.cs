@@ -42,9 +42,9 @@ namespace BELROBEX.GuiRD
         List<string> GetL3CardSlots();
         List<IElement> GetL3Cards();
         /// <summary>
-        /// selection defaults to Selection.Selected.
+        /// selection defaults to Selection.Configured.
         /// </summary>
-        void ProcessElementProperties(List<PropertyIdentifier> propIdList, Selection selection = Selection.Selected);
+        void ProcessElementProperties(List<PropertyIdentifier> propIdList, Selection selection = Selection.Configured);
         List<PropertyIdentifier> GetTreeViewPropertyIds();
 
         bool IsConfigured { get; }

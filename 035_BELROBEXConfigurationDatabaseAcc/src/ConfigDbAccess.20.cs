@@ -254,8 +254,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetConfiguredElementManagers"); 
 
 			List<Belrobex_Component> componentTable = CacheManager.GetTableFromCache<Belrobex_Component>(-1, null, i =>
-				i.Belrobex_Component_Type.Component_ShortName == ComponentType.RESOURCEMANAGER.ToString()
-				|| i.Belrobex_Component_Type.Component_ShortName == ComponentType.OMSELITERESOURCEMANAGER.ToString(), ref result);
+				i.Belrobex_Component_Type.Component_ShortName == ComponentType.EM.ToString()
+				|| i.Belrobex_Component_Type.Component_ShortName == ComponentType.EMP.ToString(), ref result);
 
 			if (result.Success && componentTable != null)
 			{
@@ -282,7 +282,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			if (result.Success && dataContext != null)
 			{
                 List<Belrobex_Component> componentTable = dataContext.Belrobex_Components.Where
-                    (i => i.Belrobex_Component_Type.Component_ShortName == ComponentType.OMSELITERESMGR.ToString()).ToList();
+                    (i => i.Belrobex_Component_Type.Component_ShortName == ComponentType.OMS.ToString()).ToList();
 
 				tbl = componentTable; 
 			}
@@ -296,8 +296,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetConfiguredNetworkMonitors"); 
 
 			List<Belrobex_Component> componentTable = CacheManager.GetTableFromCache<Belrobex_Component>(-1, null, i =>
-				i.Belrobex_Component_Type.Component_ShortName == ComponentType.NETWORKMONITOR.ToString()
-				|| i.Belrobex_Component_Type.Component_ShortName == ComponentType.OMSELITENWMINTERFACE.ToString(), ref result);
+				i.Belrobex_Component_Type.Component_ShortName == ComponentType.NM.ToString()
+				|| i.Belrobex_Component_Type.Component_ShortName == ComponentType.NMP.ToString(), ref result);
 
 			if(result.Success && componentTable != null)
 			{
@@ -320,7 +320,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			if (result.Success && dataContext != null)
 			{
                 List<Belrobex_Component> componentTable = dataContext.Belrobex_Components.Where
-                    (i => i.Belrobex_Component_Type.Component_ShortName == ComponentType.ALARMSERVER.ToString()).ToList();
+                    (i => i.Belrobex_Component_Type.Component_ShortName == ComponentType.ALARM.ToString()).ToList();
 
 				tbl = componentTable;
 			}
@@ -333,7 +333,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetConfiguredLogServer"); 
 
 			List<Belrobex_Component> tbl = CacheManager.GetTableFromCache<Belrobex_Component>(-1, null, i =>
-				i.Belrobex_Component_Type.Component_ShortName == ComponentType.LOGSERVER.ToString(), ref result);
+				i.Belrobex_Component_Type.Component_ShortName == ComponentType.LOG.ToString(), ref result);
 
 			if (result.Success && tbl != null && tbl.Any())
 			{
@@ -359,7 +359,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			{
                 List<Belrobex_Component> tbl = (from comp in dataContext.Belrobex_Components
 											join daemon in dataContext.Belrobex_Daemons on comp.Lnk_Belrobex_Daemons equals daemon.Daemon_Id
-											where (comp.Belrobex_Component_Type.Component_ShortName == ComponentType.ALARMSERVER.ToString()) && !daemon.Daemon_IsGhost
+											where (comp.Belrobex_Component_Type.Component_ShortName == ComponentType.ALARM.ToString()) && !daemon.Daemon_IsGhost
 											select comp).ToList();
 
                 if (tbl.Count > 0)
@@ -380,7 +380,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetConfiguredInventoryManager"); 
 
 			List<Belrobex_Component> tbl = CacheManager.GetTableFromCache<Belrobex_Component>(-1, null, i =>
-				i.Belrobex_Component_Type.Component_ShortName == ComponentType.INVENTORYMANAGER.ToString(), ref result);
+				i.Belrobex_Component_Type.Component_ShortName == ComponentType.IM.ToString(), ref result);
 
 			if (result.Success && tbl != null && tbl.Any())
 			{
@@ -399,7 +399,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
 			List<Belrobex_Component> tbl = 
 				CacheManager.GetTableFromCache<Belrobex_Component>(-1, null, i =>
-				i.Belrobex_Component_Type.Component_ShortName == ComponentType.FTPSERVER.ToString(), ref result);
+				i.Belrobex_Component_Type.Component_ShortName == ComponentType.FTP.ToString(), ref result);
 
 			if (result.Success && tbl != null && tbl.Any())
 			{
@@ -416,7 +416,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetConfiguredNetWorkConfigurator"); 
 
 			List<Belrobex_Component> tbl = CacheManager.GetTableFromCache<Belrobex_Component>(-1, null, i =>
-				i.Belrobex_Component_Type.Component_ShortName == ComponentType.NWMCONFIGURATOR.ToString(), ref result);
+				i.Belrobex_Component_Type.Component_ShortName == ComponentType.NC.ToString(), ref result);
 
 			if (result.Success && tbl != null && tbl.Any())
 			{
@@ -436,7 +436,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			if (result.Success && dataContext != null)
 			{
                 List<Belrobex_Component> tbl = dataContext.Belrobex_Components.Where(i => i.Belrobex_Component_Type.Component_ShortName == 
-					ComponentType.SNMPNORTHBOUND.ToString()).ToList();				
+					ComponentType.SN.ToString()).ToList();				
 
 				if (tbl.Count > 0)
 				{
@@ -454,7 +454,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetConfiguredUMA"); 
 
 			List<Belrobex_Component> tbl = CacheManager.GetTableFromCache<Belrobex_Component>(-1, null, i =>
-				i.Belrobex_Component_Type.Component_ShortName == ComponentType.UMA.ToString(), ref result);
+				i.Belrobex_Component_Type.Component_ShortName == ComponentType.UM.ToString(), ref result);
 
 			if (result.Success && tbl != null && tbl.Any())
 			{

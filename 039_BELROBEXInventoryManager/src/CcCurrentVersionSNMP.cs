@@ -17,7 +17,7 @@ namespace BELROBEX.InventoryManager
         public override SNMPType GetSNMPType()
         {
             // The version is carried as text.
-            return SNMPType.String;
+            return SNMPType.OctetString;
         }
     }
 }

@@ -210,7 +210,7 @@ namespace BELROBEX.InventoryManager
 		/// <param name="startPolling">If set to <c>true</c> polling will be started after SnmpManager is configured.</param>
 		private void InitSnmp(bool startPolling)
 		{
-			InventoryManager.IM.SetNetworkSecurityParameters(GetPropertyValue<UseSNMPv2Network, bool>(Selection.AdministrativeData), GetPropertyValue<SNMPCommunityNetwork, string>(Selection.AdministrativeData), GetPropertyValue<SNMPUserNetwork, string>(Selection.AdministrativeData), GetAuthPassword(), GetPrivPassword());
+			InventoryManager.IM.SetNetworkSecurityParameters(GetPropertyValue<UseSNMPv2Network, bool>(Selection.Configured), GetPropertyValue<SNMPCommunityNetwork, string>(Selection.Configured), GetPropertyValue<SNMPUserNetwork, string>(Selection.Configured), GetAuthPassword(), GetPrivPassword());
 			if(this.snmpManager == null)
 			{
 				this.snmpManager = new SNMPManager(InventoryManager.SNMPSOCKET_TIMEOUT, InventoryManager.NUMBER_OF_SEND_RETRIES, 0, InventoryManager.SNMP_SEND_INTERVAL, this.SecurityParameters);
@@ -224,12 +224,12 @@ namespace BELROBEX.InventoryManager
 
 		public void UpdatePasswords(string password, PasswordType type, ref MethodResult result)
 		{
-			if((type == PasswordType.Auth) || (type == PasswordType.AuthAndPriv))
+			if((type == PasswordType.Auth) || (type == PasswordType.Both))
 			{
 				this.SetAuthPassword(password, ref result);
 			}
 
-			if((type == PasswordType.Priv) || (type == PasswordType.AuthAndPriv))
+			if((type == PasswordType.Priv) || (type == PasswordType.Both))
 			{
 				this.SetPrivPassword(password, ref result);
 			}
@@ -362,7 +362,7 @@ namespace BELROBEX.InventoryManager
 			get
 			{
 				// Get the current value of this property:
-				return GetPropertyValue<string>(typeof(EntryPointIpAddress).Name, Selection.AdministrativeData).Value;
+				return GetPropertyValue<string>(typeof(EntryPointIpAddress).Name, Selection.Configured).Value;
 			}
 		}
 
@@ -371,7 +371,7 @@ namespace BELROBEX.InventoryManager
 			get
 			{
 				// Get the current value of this property:
-				return GetPropertyValue<string>(typeof(RedundantIpAddress).Name, Selection.AdministrativeData).Value;
+				return GetPropertyValue<string>(typeof(RedundantIpAddress).Name, Selection.Configured).Value;
 			}
 		}
 
@@ -406,7 +406,7 @@ namespace BELROBEX.InventoryManager
 			get
 			{
 				// Get the current value of this property:
-				return GetPropertyValue<string>(typeof(ConfiguredGateway).Name, Selection.AdministrativeData).Value;
+				return GetPropertyValue<string>(typeof(ConfiguredGateway).Name, Selection.Configured).Value;
 			}
 		}
 
@@ -415,7 +415,7 @@ namespace BELROBEX.InventoryManager
 			get
 			{
 				// Get the current value of this property:
-				return GetPropertyValue<string>(typeof(RedundantGateway).Name, Selection.AdministrativeData).Value;
+				return GetPropertyValue<string>(typeof(RedundantGateway).Name, Selection.Configured).Value;
 			}
 		}
 
@@ -451,15 +451,15 @@ namespace BELROBEX.InventoryManager
 				var snmpSecurityParameters = new SNMPSecurityParameters();
 
 				var result = new MethodResult();
-				var pd = this.GetProperty(typeof(UseSNMPv2Network).Name).GetPropertyData(Selection.AdministrativeData, ref result);
+				var pd = this.GetProperty(typeof(UseSNMPv2Network).Name).GetPropertyData(Selection.Configured, ref result);
 				snmpSecurityParameters.UseSNMPv2 = ((GenericPropertyData<bool>)pd).Value;
 
 				result = new MethodResult();
-				pd = this.GetProperty(typeof(SNMPCommunityNetwork).Name).GetPropertyData(Selection.AdministrativeData, ref result);
+				pd = this.GetProperty(typeof(SNMPCommunityNetwork).Name).GetPropertyData(Selection.Configured, ref result);
 				snmpSecurityParameters.SNMPCommunity = ((GenericPropertyData<string>)pd).Value;
 
 				result = new MethodResult();
-				pd = this.GetProperty(typeof(SNMPUserNetwork).Name).GetPropertyData(Selection.AdministrativeData, ref result);
+				pd = this.GetProperty(typeof(SNMPUserNetwork).Name).GetPropertyData(Selection.Configured, ref result);
 				snmpSecurityParameters.SNMPUser = ((GenericPropertyData<string>)pd).Value;
 
 				snmpSecurityParameters.SNMPAuthPassword = this.GetAuthPassword();
@@ -497,7 +497,7 @@ namespace BELROBEX.InventoryManager
 			get
 			{
 				// Get the current value of this property:
-				string ip = GetPropertyValue<string>(typeof(DeploymentRangeStartIpAddress).Name, Selection.AdministrativeData).Value;
+				string ip = GetPropertyValue<string>(typeof(DeploymentRangeStartIpAddress).Name, Selection.Configured).Value;
 				// The string "empty" stands for no value, because SetDeploymentRange stores it in
 				// place of null.
 				if(ip == "empty")
@@ -514,7 +514,7 @@ namespace BELROBEX.InventoryManager
 			get
 			{
 				// Get the current value of this property:
-				string mask = GetPropertyValue<string>(typeof(DeploymentRangeMask).Name, Selection.AdministrativeData).Value;
+				string mask = GetPropertyValue<string>(typeof(DeploymentRangeMask).Name, Selection.Configured).Value;
 				if(mask == "empty")
 				{
 					return null;
@@ -530,8 +530,8 @@ namespace BELROBEX.InventoryManager
 		{
 			if(range.IsValid)
 			{
-				this.SetPropertyValue<DeploymentRangeStartIpAddress, string>(range.IpRangeStart?.ToString() ?? "empty", SetTo.ConfiguredValue, ref result);
-				this.SetPropertyValue<DeploymentRangeMask, string>(range.IpRangeMask?.ToString() ?? "empty", SetTo.ConfiguredValue, ref result);
+				this.SetPropertyValue<DeploymentRangeStartIpAddress, string>(range.IpRangeStart?.ToString() ?? "empty", SetTo.SuppliedValue, ref result);
+				this.SetPropertyValue<DeploymentRangeMask, string>(range.IpRangeMask?.ToString() ?? "empty", SetTo.SuppliedValue, ref result);
 			}
 		}
 
@@ -818,7 +818,7 @@ namespace BELROBEX.InventoryManager
 			get
 			{
 				// Get the current value of this property:
-				return this.GetPropertyValue<string>(typeof(EntryPointName).Name, Selection.AdministrativeData).Value;
+				return this.GetPropertyValue<string>(typeof(EntryPointName).Name, Selection.Configured).Value;
 			}
 		}
 
@@ -827,13 +827,13 @@ namespace BELROBEX.InventoryManager
 			get
 			{
 				// Get the current value of this property:
-				return this.GetPropertyValue<string>(typeof(BackupEntryPointName).Name, Selection.AdministrativeData).Value;
+				return this.GetPropertyValue<string>(typeof(BackupEntryPointName).Name, Selection.Configured).Value;
 			}
 			set
 			{
 				var result = new MethodResult();
 				// Set the configured value of this property:
-				this.SetPropertyValue<BackupEntryPointName, string>(value, SetTo.ConfiguredValue, ref result);
+				this.SetPropertyValue<BackupEntryPointName, string>(value, SetTo.SuppliedValue, ref result);
 			}
 		}
 
@@ -1177,7 +1177,7 @@ namespace BELROBEX.InventoryManager
 			if(this.SecurityParameters.SNMPUser == "otn_rwuser")
 			{
 				var methodResult = new MethodResult();
-				this.GetProperty(typeof(SNMPUserNetwork).Name).SetPropertyData(new GenericPropertyData<string>(DEFINES.SNMP_USER_BUNKERHILL), SetTo.ConfiguredValue, ref methodResult);
+				this.GetProperty(typeof(SNMPUserNetwork).Name).SetPropertyData(new GenericPropertyData<string>(DEFINES.SNMP_USER_BUNKERHILL), SetTo.SuppliedValue, ref methodResult);
 				this.SetAuthPassword(DEFINES.SNMP_AUTHPASSWORD_BUNKERHILL, ref methodResult);
 				this.SetPrivPassword(DEFINES.SNMP_PRIVPASSWORD_BUNKERHILL, ref methodResult);
 			}

@@ -67,7 +67,7 @@ namespace BELROBEX.InventoryManager
             return DcnNetworkInterfacesTable.Oid + ".1.6.";
         }
 
-        public override SNMPType GetSNMPType() { return SNMPType.UInt32; }
+        public override SNMPType GetSNMPType() { return SNMPType.Gauge; }
     }
 
     /// <summary>
@@ -87,7 +87,7 @@ namespace BELROBEX.InventoryManager
             return DcnNetworkInterfacesTable.Oid + ".1.5.";
         }
 
-        public override SNMPType GetSNMPType() { return SNMPType.UInt32; }
+        public override SNMPType GetSNMPType() { return SNMPType.Gauge; }
     }
 
 }

@@ -39,7 +39,7 @@ namespace BELROBEX.InventoryManager
             return DcnNetworkInterfacesTable.Oid + ".1.9.";
         }
 
-        public override SNMPType GetSNMPType() { return SNMPType.UInt32; }
+        public override SNMPType GetSNMPType() { return SNMPType.Gauge; }
     }
 
     /// <summary>
@@ -62,6 +62,6 @@ namespace BELROBEX.InventoryManager
             return DcnNetworkInterfacesTable.Oid + ".1.8.";
         }
 
-        public override SNMPType GetSNMPType() { return SNMPType.UInt32; }
+        public override SNMPType GetSNMPType() { return SNMPType.Gauge; }
     }
 }

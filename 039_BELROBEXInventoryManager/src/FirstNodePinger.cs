@@ -79,7 +79,7 @@ namespace BELROBEX.InventoryManager
                 // is shared with other users.
                 Entrypoint.SnmpManager.SetSecurityParameters(Entrypoint.SecurityParameters);
 
-                nodeId = Entrypoint.SnmpManager.Read<int>(Entrypoint.IpAddress, DcnFrontPortTable.Oid + ".1.2.0", SNMPType.AsnInteger, ref methodResult);
+                nodeId = Entrypoint.SnmpManager.Read<int>(Entrypoint.IpAddress, DcnFrontPortTable.Oid + ".1.2.0", SNMPType.Integer, ref methodResult);
             }
 
             // A node id of zero or less counts as no answer, even when the read succeeded.

@@ -19,7 +19,7 @@ namespace BELROBEX.InventoryManager
         public override SNMPType GetSNMPType()
         {
             // Integer matching the detected card type codes.
-            return SNMPType.Int;
+            return SNMPType.Integer;
         }
     }
 }

@@ -19,7 +19,7 @@ namespace BELROBEX.InventoryManager
         public override SNMPType GetSNMPType()
         {
             // Read as an integer matching the present and not-present codes.
-            return SNMPType.Int;
+            return SNMPType.Integer;
         }
     }
 }

@@ -19,7 +19,7 @@ namespace BELROBEX.InventoryManager
         public override SNMPType GetSNMPType()
         {
             // Long rather than Int so unsigned values above the signed range still fit.
-            return SNMPType.Long;
+            return SNMPType.Integer;
         }
     }
 }

@@ -19,7 +19,7 @@ namespace BELROBEX.InventoryManager
         public override SNMPType GetSNMPType()
         {
             // Version is carried as text, not as a number.
-            return SNMPType.String;
+            return SNMPType.OctetString;
         }
     }
 }

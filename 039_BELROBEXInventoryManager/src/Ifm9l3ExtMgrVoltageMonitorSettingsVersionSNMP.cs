@@ -17,7 +17,7 @@ namespace BELROBEX.InventoryManager
         public override SNMPType GetSNMPType()
         {
             // The settings version is read as a string.
-            return SNMPType.String;
+            return SNMPType.OctetString;
         }
     }
 }

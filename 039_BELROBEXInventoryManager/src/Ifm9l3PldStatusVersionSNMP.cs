@@ -19,7 +19,7 @@ namespace BELROBEX.InventoryManager
 
         public override SNMPType GetSNMPType()
         {
-            return SNMPType.String;
+            return SNMPType.OctetString;
         }
 
         /// <summary>

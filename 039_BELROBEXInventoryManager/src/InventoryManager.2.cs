@@ -767,7 +767,7 @@ namespace BELROBEX.InventoryManager
                                                               {
                                                                   PropertyName = typeof (SysFtpManServer).Name,
                                                                   Value = localIp
-                                                              }, SetTo.Value
+                                                              }, SetTo.SuppliedValueAndWrite
                                                   },
                                                   {
                                                       new GenericPropertyData<uint>
@@ -776,28 +776,28 @@ namespace BELROBEX.InventoryManager
                                                                   // FTP server is expected to listen on.
                                                                   PropertyName = typeof (SysFtpManPort).Name,
                                                                   Value = 21
-                                                              }, SetTo.Value
+                                                              }, SetTo.SuppliedValueAndWrite
                                                   },
                                                   {
                                                       new GenericPropertyData<string>
                                                               {
                                                                   PropertyName = typeof (SysFtpManUser).Name,
                                                                   Value = "ftp"
-                                                              }, SetTo.Value
+                                                              }, SetTo.SuppliedValueAndWrite
                                                   },
                                                   {
                                                       new GenericPropertyData<string>
                                                               {
                                                                   PropertyName = typeof (SysFtpManPassword).Name,
                                                                   Value = "ftp"
-                                                              }, SetTo.Value
+                                                              }, SetTo.SuppliedValueAndWrite
                                                   },
                                                   {
                                                       new GenericPropertyData<string>
                                                               {
                                                                   PropertyName = typeof (SysGetLogDir).Name,
                                                                   Value = "Logs"
-                                                              },SetTo.Value
+                                                              },SetTo.SuppliedValueAndWrite
                                                   }
                                               }, cookie, out returnValues);
                     // The loop stops at the first failed set. result is left as it was, so the

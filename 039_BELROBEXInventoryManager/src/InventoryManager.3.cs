@@ -47,7 +47,7 @@ namespace BELROBEX.InventoryManager
                     // Set value for FMFtpPathUpgradeLoad
                     var propertyValues = new Dictionary<PropertyData, SetTo>
                     {
-                        { new GenericPropertyData<string> { PropertyName = nameof(FmFtpPathUpgradeLoad), Value = "Firmware" }, SetTo.Value }
+                        { new GenericPropertyData<string> { PropertyName = nameof(FmFtpPathUpgradeLoad), Value = "Firmware" }, SetTo.SuppliedValueAndWrite }
                     };
                     List<MethodResult> subResults;
                     SetPropertyValues(netElemAdd, propertyValues, cookie, out subResults);
@@ -653,7 +653,7 @@ namespace BELROBEX.InventoryManager
                 // Example: a slot value of 2 makes "CSM-2", which matches an address whose text
                 // contains CSM-2. This is a substring test, so "CSM-1" would also match an address
                 // containing "CSM-10".
-                activeControllerSlot = "CSM-" + pldCommandMgrActiveControllerSlot.GetValue(Selection.ActiveOffline).Value;
+                activeControllerSlot = "CSM-" + pldCommandMgrActiveControllerSlot.GetValue(Selection.Measured).Value;
 
                 if (csm.GetElementAddress().ToString().Contains(activeControllerSlot))
                 {
@@ -869,7 +869,7 @@ namespace BELROBEX.InventoryManager
             result.Clear();
             property.SetPropertyData(
                 propertyData,
-                SetTo.Value,
+                SetTo.SuppliedValueAndWrite,
                 ref result);
 
             if (!result.Success)

@@ -349,9 +349,9 @@ namespace BELROBEX.InventoryManager
                 {
                     if (ep.MyPollState != PollState.Values.Standby)
                     {
-                        useSNMPv2 = ep.GetPropertyValue<UseSNMPv2Network, bool>(Selection.Setting);
-                        snmpCommunity = ep.GetPropertyValue<SNMPCommunityNetwork, string>(Selection.Setting);
-                        snmpUser = ep.GetPropertyValue<SNMPUserNetwork, string>(Selection.Setting);
+                        useSNMPv2 = ep.GetPropertyValue<UseSNMPv2Network, bool>(Selection.Configured);
+                        snmpCommunity = ep.GetPropertyValue<SNMPCommunityNetwork, string>(Selection.Configured);
+                        snmpUser = ep.GetPropertyValue<SNMPUserNetwork, string>(Selection.Configured);
                         snmpAuthPassword = ep.GetAuthPassword();
                         snmpPrivPassword = ep.GetPrivPassword();
 
@@ -455,7 +455,7 @@ namespace BELROBEX.InventoryManager
                 {
                     ep.ChangeSubscription(profile, type, ref result);
                     ep.NotificationHandlerStateChanges.ChangeSubscription(profile, type);
-                    if (result.Success && profile != NotificationProfile.All)
+                    if (result.Success && profile != NotificationProfile.AllChanges)
                     {
                         ep.ChangeSubscriptionIM(profile, applyToChildren, type, ref result);
                         if (!result.Success)
@@ -597,7 +597,7 @@ namespace BELROBEX.InventoryManager
                     if (status != null)
                     {
                         status.SwitchActiveAndStandbySnmp(thisCardIsActiveCsm);
-                        PropertyData data = status.GetValue(Selection.ToBeProcessed);
+                        PropertyData data = status.GetValue(Selection.Measured);
                         ret = (((int?)data.Value) == DEFINES.VALUE_INTEGER_1);
                     }
                 }

@@ -188,7 +188,7 @@ namespace BELROBEX.InventoryManager
 
         public int MplsId
         {
-            get { return this.GetPropertyValue<int>(typeof(MplsId).Name, Selection.ConfiguredOnly).Value; }
+            get { return this.GetPropertyValue<int>(typeof(MplsId).Name, Selection.Configured).Value; }
         }
 
         public int? NeighbourId
@@ -388,13 +388,13 @@ namespace BELROBEX.InventoryManager
                         if (this.ExpectedNeighbourId != 0 && this.ExpectedNeighbourLinkId == 0)
                         {
                             Logging.Write(KnownTracer.InventoryManager, TracingLevel.Debug, $"Linkendpoint {this.GetElementAddress()}: Clearing ExpectedNeighbourId because NeighbourLinkId=0.");
-                            this.SetPropertyValue<ExpectedNeighbourId, int>(0, SetTo.Expected, ref methodResult, false);
+                            this.SetPropertyValue<ExpectedNeighbourId, int>(0, SetTo.SuppliedValue, ref methodResult, false);
                         }
 
                         if (this.ExpectedNeighbourLinkId != 0 && this.ExpectedNeighbourId == 0)
                         {
                             Logging.Write(KnownTracer.InventoryManager, TracingLevel.Debug, $"Linkendpoint {this.GetElementAddress()}: Clearing ExpectedNeighbourLinkId because NeighbourId=0.");
-                            this.SetPropertyValue<ExpectedNeighbourLinkId, int>(0, SetTo.Expected, ref methodResult, false);
+                            this.SetPropertyValue<ExpectedNeighbourLinkId, int>(0, SetTo.SuppliedValue, ref methodResult, false);
                         }
                     }
                 }
@@ -654,7 +654,7 @@ namespace BELROBEX.InventoryManager
                 int tempValue = ClearNeighbourIdMagicValue;
                 lock (this.expectedNeighbourIdSetLock)
                 {
-                    this.SetPropertyValue<ExpectedNeighbourId, int>(tempValue, SetTo.Expected, ref result, false);
+                    this.SetPropertyValue<ExpectedNeighbourId, int>(tempValue, SetTo.SuppliedValue, ref result, false);
                 }
 
                 MethodResult reset = new MethodResult();
@@ -666,15 +666,15 @@ namespace BELROBEX.InventoryManager
                 {
                     ni.InvalidateCachedPropertyValue();
                     ni.Update(ref reset);
-                    tempValue = ((GenericPropertyData<int>)ni.GetPropertyData(Selection.Default, ref reset)).Value;
+                    tempValue = ((GenericPropertyData<int>)ni.GetPropertyData(Selection.Measured, ref reset)).Value;
                 } while (reset.Success && tempValue == ClearNeighbourIdMagicValue);
             }
             else
             {
                 lock (this.expectedNeighbourIdSetLock)
                 {
-                    this.SetPropertyValue<ExpectedNeighbourId, int>(0, SetTo.Expected, ref result, false);
-                    this.SetPropertyValue<ExpectedNeighbourLinkId, int>(0, SetTo.Expected, ref result, false);
+                    this.SetPropertyValue<ExpectedNeighbourId, int>(0, SetTo.SuppliedValue, ref result, false);
+                    this.SetPropertyValue<ExpectedNeighbourLinkId, int>(0, SetTo.SuppliedValue, ref result, false);
                 }
             }
             SetExpectedState(Constants.InformationModel.PropertyValues.ExpectedState.Values.NotExpected);
@@ -699,12 +699,12 @@ namespace BELROBEX.InventoryManager
                 // deliberately unused apart from a cleared port, which stores 0.
                 if (foundNeighbourid == null || foundNeighbourid == 0)
                 {
-                    this.SetPropertyValue<ExpectedNeighbourId, int>(SetNeighbourNotUsedMagicValue, SetTo.Expected, ref result, false);
+                    this.SetPropertyValue<ExpectedNeighbourId, int>(SetNeighbourNotUsedMagicValue, SetTo.SuppliedValue, ref result, false);
                 }
                 else
                 {
-                    this.SetPropertyValue<ExpectedNeighbourId, int>(foundNeighbourid.Value, SetTo.Expected, ref result, false);
-                    this.SetPropertyValue<ExpectedNeighbourLinkId, int>(this.NeighbourLinkId, SetTo.Expected, ref result, false);
+                    this.SetPropertyValue<ExpectedNeighbourId, int>(foundNeighbourid.Value, SetTo.SuppliedValue, ref result, false);
+                    this.SetPropertyValue<ExpectedNeighbourLinkId, int>(this.NeighbourLinkId, SetTo.SuppliedValue, ref result, false);
                 }
             }
             SetExpectedState(Constants.InformationModel.PropertyValues.ExpectedState.Values.Expected);
@@ -787,7 +787,7 @@ namespace BELROBEX.InventoryManager
         private AlarmSeverity HighestSeverity(params NetworkElementAlarmStateBase[] states)
         {
             // With no raised alarms, the result is the lowest level, INFO.
-            AlarmSeverity result = AlarmSeverity.INFO;
+            AlarmSeverity result = AlarmSeverity.None;
             foreach (var state in states)
             {
                 result = state.State.Severity > result ? state.State.Severity : result;

@@ -160,6 +160,6 @@ namespace BELROBEX.InventoryManager
             return DcnNetworkInterfacesTable.Oid + ".1.4.";
         }
 
-        public override SNMPType GetSNMPType() { return SNMPType.UInt32; }
+        public override SNMPType GetSNMPType() { return SNMPType.Gauge; }
     }     
 }

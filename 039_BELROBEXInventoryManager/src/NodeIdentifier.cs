@@ -22,7 +22,7 @@ namespace BELROBEX.InventoryManager
             return DcnNetworkInterfacesTable.Oid + ".1.10.";
         }
 
-        public override SNMPType GetSNMPType() { return SNMPType.Mac; }
+        public override SNMPType GetSNMPType() { return SNMPType.MacAddress; }
     }
 
    

@@ -884,7 +884,7 @@ namespace BELROBEX.InventoryManager
         {
             get
             {
-                return GetPropertyValue<string>(typeof(DcnIPv4Address).Name, Selection.ITEM_VALUE).Value;
+                return GetPropertyValue<string>(typeof(DcnIPv4Address).Name, Selection.Measured).Value;
             }
         }
 
@@ -1181,7 +1181,7 @@ namespace BELROBEX.InventoryManager
                         // The scalar read from the front port table returns the node's own id. It
                         // serves as both a reachability check and an identity check.
                         var id = SnmpManager.Read<int>(ipAddress, DcnFrontPortTable.Oid +
-                                                                  ".1.2.0", SNMPType.INTEGER, ref result);
+                                                                  ".1.2.0", SNMPType.Integer, ref result);
                         // An invalid-path error on the plain read is taken as a credential
                         // mismatch. It starts a walk through fallback credentials instead of
                         // failing at once.
@@ -1305,7 +1305,7 @@ namespace BELROBEX.InventoryManager
             SNMPSecurityParameters params2Use = new SNMPSecurityParameters(useDES, snmpAuthPass, snmpPrivPass);
             UpdateSnmpManager(params2Use);
             result = MethodResult.OK;
-            return SnmpManager.Read<int>(ipAddress, DcnFrontPortTable.Oid + ".1.2.0", SNMPType.INTEGER, ref result);
+            return SnmpManager.Read<int>(ipAddress, DcnFrontPortTable.Oid + ".1.2.0", SNMPType.Integer, ref result);
         }
 
         /// <summary>
@@ -1314,7 +1314,7 @@ namespace BELROBEX.InventoryManager
         /// </summary>
         public void SaveDcn(ref MethodResult result)
         {
-            SetPropertyValue<SysAdminSaveRequired, int>((int)SysAdminSaveRequired.Values.SAVE_CONFIGURATION, SetTo.CACHED_VALUE, ref result);
+            SetPropertyValue<SysAdminSaveRequired, int>((int)SysAdminSaveRequired.Values.SAVE_CONFIGURATION, SetTo.SuppliedValueAndWrite, ref result);
             ConnectionState = NodeConnectionState.Values.Connecting;
             if (((IEntryPoint)Parent).EntryPointStateHelper.NotifyChildrenStateChange(this))
             {
@@ -1447,7 +1447,7 @@ namespace BELROBEX.InventoryManager
                 SnmpManager.SetSecurityParameters(SecurityParameters);
                 tableIndexes = SnmpManager.ReadTable(IpAddress, SnmpTargetAddrTable.Oid, ref result, false);
 
-                var engineIdHex = SnmpManager.Read<string>(IpAddress, SnmpEngineID.Oid, SNMPType.OCTETS, ref result);
+                var engineIdHex = SnmpManager.Read<string>(IpAddress, SnmpEngineID.Oid, SNMPType.OctetString, ref result);
                 if (!string.IsNullOrEmpty(engineIdHex))
                 {
                     // Turns the hex engine id into bytes, two characters per byte, e.g. "80001F88"
@@ -1493,40 +1493,40 @@ namespace BELROBEX.InventoryManager
             // usual SNMP RowStatus rule that rows are not edited while active.
             if (rowIndexPresent == true)
             {
-                SetPropertyValue<SnmpTargetAddrRowStatus, int>((int)SnmpTargetAddrRowStatus.Values.NOT_IN_SERVICE, SetTo.CACHED_VALUE, ref result, false);
-                SetPropertyValue<SnmpTargetAddrTAddress>(InventoryManager.IM.FindLocalIpAddresForElement(GetElementAddress()) + ":" + 6022, SetTo.CACHED_VALUE, ref result, false);
-                SetPropertyValue<SnmpTargetAddrRowStatus, int>((int)SnmpTargetAddrRowStatus.Values.ACTIVE, SetTo.CACHED_VALUE, ref result, false);
-                SetPropertyValue<SnmpTargetParamsRowStatus, int>((int)SnmpTargetParamsRowStatus.Values.NOT_IN_SERVICE, SetTo.CACHED_VALUE, ref result, false);
-                SetPropertyValue<SnmpTargetParamsMPModel, int>((int)SnmpTargetParamsMPModel.Values.SNMPV3, SetTo.CACHED_VALUE, ref result, false);
-                SetPropertyValue<SnmpTargetParamsSecurityModel, int>((int)SnmpTargetParamsSecurityModel.Values.USM, SetTo.CACHED_VALUE, ref result, false);
-                SetPropertyValue<SnmpTargetParamsSecurityName>(Encryption.GetDecryptedPassword(DEFINES.SNMP_USER_BUNKERHILL), SetTo.CACHED_VALUE, ref result, false);
-                SetPropertyValue<SnmpTargetParamsSecurityLevel, int>((int)SnmpTargetParamsSecurityLevel.Values.AUTH_PRIV, SetTo.CACHED_VALUE, ref result, false);
-                SetPropertyValue<SnmpTargetParamsRowStatus, int>((int)SnmpTargetParamsRowStatus.Values.ACTIVE, SetTo.CACHED_VALUE, ref result, false);
+                SetPropertyValue<SnmpTargetAddrRowStatus, int>((int)SnmpTargetAddrRowStatus.Values.NOT_IN_SERVICE, SetTo.SuppliedValueAndWrite, ref result, false);
+                SetPropertyValue<SnmpTargetAddrTAddress>(InventoryManager.IM.FindLocalIpAddresForElement(GetElementAddress()) + ":" + 6022, SetTo.SuppliedValueAndWrite, ref result, false);
+                SetPropertyValue<SnmpTargetAddrRowStatus, int>((int)SnmpTargetAddrRowStatus.Values.ACTIVE, SetTo.SuppliedValueAndWrite, ref result, false);
+                SetPropertyValue<SnmpTargetParamsRowStatus, int>((int)SnmpTargetParamsRowStatus.Values.NOT_IN_SERVICE, SetTo.SuppliedValueAndWrite, ref result, false);
+                SetPropertyValue<SnmpTargetParamsMPModel, int>((int)SnmpTargetParamsMPModel.Values.SNMPV3, SetTo.SuppliedValueAndWrite, ref result, false);
+                SetPropertyValue<SnmpTargetParamsSecurityModel, int>((int)SnmpTargetParamsSecurityModel.Values.USM, SetTo.SuppliedValueAndWrite, ref result, false);
+                SetPropertyValue<SnmpTargetParamsSecurityName>(Encryption.GetDecryptedPassword(DEFINES.SNMP_USER_BUNKERHILL), SetTo.SuppliedValueAndWrite, ref result, false);
+                SetPropertyValue<SnmpTargetParamsSecurityLevel, int>((int)SnmpTargetParamsSecurityLevel.Values.AUTH_PRIV, SetTo.SuppliedValueAndWrite, ref result, false);
+                SetPropertyValue<SnmpTargetParamsRowStatus, int>((int)SnmpTargetParamsRowStatus.Values.ACTIVE, SetTo.SuppliedValueAndWrite, ref result, false);
             }
             else
             {
-                SetPropertyValue<SnmpNotifyRowStatus, int>((int)SnmpNotifyRowStatus.Values.CREATE_AND_WAIT, SetTo.CACHED_VALUE, ref result, false);
-                SetPropertyValue<SnmpNotifyTag>("TXCareTrapsIM", SetTo.CACHED_VALUE, ref result, false);
-                SetPropertyValue<SnmpNotifyRowStatus, int>((int)SnmpNotifyRowStatus.Values.ACTIVE, SetTo.CACHED_VALUE, ref result, false);
-                SetPropertyValue<SnmpTargetParamsRowStatus, int>((int)SnmpTargetParamsRowStatus.Values.CREATE_AND_WAIT, SetTo.CACHED_VALUE, ref result, false);
-                SetPropertyValue<SnmpTargetParamsMPModel, int>((int)SnmpTargetParamsMPModel.Values.SNMPV3, SetTo.CACHED_VALUE, ref result, false);
-                SetPropertyValue<SnmpTargetParamsSecurityModel, int>((int)SnmpTargetParamsSecurityModel.Values.USM, SetTo.CACHED_VALUE, ref result, false);
-                SetPropertyValue<SnmpTargetParamsSecurityName>(Encryption.GetDecryptedPassword(DEFINES.SNMP_USER_BUNKERHILL), SetTo.CACHED_VALUE, ref result, false);
-                SetPropertyValue<SnmpTargetParamsSecurityLevel, int>((int)SnmpTargetParamsSecurityLevel.Values.AUTH_PRIV, SetTo.CACHED_VALUE, ref result, false);
-                SetPropertyValue<SnmpTargetParamsRowStatus, int>((int)SnmpTargetParamsRowStatus.Values.ACTIVE, SetTo.CACHED_VALUE, ref result, false);
-                SetPropertyValue<SnmpTargetAddrRowStatus, int>((int)SnmpTargetAddrRowStatus.Values.CREATE_AND_WAIT, SetTo.CACHED_VALUE, ref result, false);
+                SetPropertyValue<SnmpNotifyRowStatus, int>((int)SnmpNotifyRowStatus.Values.CREATE_AND_WAIT, SetTo.SuppliedValueAndWrite, ref result, false);
+                SetPropertyValue<SnmpNotifyTag>("TXCareTrapsIM", SetTo.SuppliedValueAndWrite, ref result, false);
+                SetPropertyValue<SnmpNotifyRowStatus, int>((int)SnmpNotifyRowStatus.Values.ACTIVE, SetTo.SuppliedValueAndWrite, ref result, false);
+                SetPropertyValue<SnmpTargetParamsRowStatus, int>((int)SnmpTargetParamsRowStatus.Values.CREATE_AND_WAIT, SetTo.SuppliedValueAndWrite, ref result, false);
+                SetPropertyValue<SnmpTargetParamsMPModel, int>((int)SnmpTargetParamsMPModel.Values.SNMPV3, SetTo.SuppliedValueAndWrite, ref result, false);
+                SetPropertyValue<SnmpTargetParamsSecurityModel, int>((int)SnmpTargetParamsSecurityModel.Values.USM, SetTo.SuppliedValueAndWrite, ref result, false);
+                SetPropertyValue<SnmpTargetParamsSecurityName>(Encryption.GetDecryptedPassword(DEFINES.SNMP_USER_BUNKERHILL), SetTo.SuppliedValueAndWrite, ref result, false);
+                SetPropertyValue<SnmpTargetParamsSecurityLevel, int>((int)SnmpTargetParamsSecurityLevel.Values.AUTH_PRIV, SetTo.SuppliedValueAndWrite, ref result, false);
+                SetPropertyValue<SnmpTargetParamsRowStatus, int>((int)SnmpTargetParamsRowStatus.Values.ACTIVE, SetTo.SuppliedValueAndWrite, ref result, false);
+                SetPropertyValue<SnmpTargetAddrRowStatus, int>((int)SnmpTargetAddrRowStatus.Values.CREATE_AND_WAIT, SetTo.SuppliedValueAndWrite, ref result, false);
                 // The transport domain for the target address is SNMP over UDP.
-                SetPropertyValue<SnmpTargetAddrTDomain>("1.3.6.1.6.1.1", SetTo.CACHED_VALUE, ref result, false);
-                SetPropertyValue<SnmpTargetAddrTAddress>(InventoryManager.IM.FindLocalIpAddresForElement(GetElementAddress()) + ":" + 6022, SetTo.CACHED_VALUE, ref result, false);
-                SetPropertyValue<SnmpTargetAddrTagList>("TXCareTrapsIM", SetTo.CACHED_VALUE, ref result, false);
-                SetPropertyValue<SnmpTargetAddrParams>("TXCareTrapsParamsIM", SetTo.CACHED_VALUE, ref result, false);
+                SetPropertyValue<SnmpTargetAddrTDomain>("1.3.6.1.6.1.1", SetTo.SuppliedValueAndWrite, ref result, false);
+                SetPropertyValue<SnmpTargetAddrTAddress>(InventoryManager.IM.FindLocalIpAddresForElement(GetElementAddress()) + ":" + 6022, SetTo.SuppliedValueAndWrite, ref result, false);
+                SetPropertyValue<SnmpTargetAddrTagList>("TXCareTrapsIM", SetTo.SuppliedValueAndWrite, ref result, false);
+                SetPropertyValue<SnmpTargetAddrParams>("TXCareTrapsParamsIM", SetTo.SuppliedValueAndWrite, ref result, false);
                 // All writes pass false as the last argument and share one result, so a failure
                 // partway through does not stop the remaining writes from being tried.
-                SetPropertyValue<SnmpTargetAddrRowStatus, int>((int)SnmpTargetAddrRowStatus.Values.ACTIVE, SetTo.CACHED_VALUE, ref result, false);
+                SetPropertyValue<SnmpTargetAddrRowStatus, int>((int)SnmpTargetAddrRowStatus.Values.ACTIVE, SetTo.SuppliedValueAndWrite, ref result, false);
             }
             // Event generation is switched on in both branches, after the target rows are in
             // place.
-            SetPropertyValue<EvmComponentConfigEnableEvents, int>((int)EvmComponentConfigEnableEvents.Values.ENABLED, SetTo.CACHED_VALUE, ref result, false);
+            SetPropertyValue<EvmComponentConfigEnableEvents, int>((int)EvmComponentConfigEnableEvents.Values.ENABLED, SetTo.SuppliedValueAndWrite, ref result, false);
         }
 
         /// <summary>
@@ -1632,7 +1632,7 @@ namespace BELROBEX.InventoryManager
         /// </summary>
         private AlarmSeverity HighestSeverity(params NetworkElementAlarmStateBase[] states)
         {
-            AlarmSeverity severity = AlarmSeverity.CLEARED;
+            AlarmSeverity severity = AlarmSeverity.None;
             foreach (NetworkElementAlarmStateBase state in states)
             {
                 if (state.State.Severity > severity)

@@ -17,7 +17,7 @@ namespace BELROBEX.InventoryManager
         public override SNMPType GetSNMPType()
         {
             // The slot is read as a plain integer.
-            return SNMPType.Int;
+            return SNMPType.Integer;
         }
     }
 }

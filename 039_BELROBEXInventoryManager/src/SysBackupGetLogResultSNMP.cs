@@ -16,7 +16,7 @@ namespace BELROBEX.InventoryManager
 
         public override SNMPType GetSNMPType()
         {
-            return SNMPType.Int;
+            return SNMPType.Integer;
         }
 
         /// <summary>

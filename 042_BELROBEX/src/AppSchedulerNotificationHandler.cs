@@ -30,8 +30,8 @@ namespace BELROBEX
         {
             switch (profile)
             {
-                case NotificationProfile.Measurement:
-                case NotificationProfile.General:
+                case NotificationProfile.AssuranceChanges:
+                case NotificationProfile.AllChanges:
                     this.ChangeSubscription(type);
                     break;
                 default:

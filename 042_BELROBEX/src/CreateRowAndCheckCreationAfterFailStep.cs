@@ -75,7 +75,7 @@ namespace BELROBEX
                 // shared data object for good.
                 data.PropertyId.TableName = tableName;
                 MethodResult mr;
-                elementManager.GetPropertyValue(this.Address, data.PropertyId, Selection.UseCachedValue, cookie, out mr);
+                elementManager.GetPropertyValue(this.Address, data.PropertyId, Selection.Measured, cookie, out mr);
                 // A successful read means the row now exists, so the step flags its own failure to
                 // be ignored; result keeps the failure.
                 if (mr.Success)

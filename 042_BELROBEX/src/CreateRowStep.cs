@@ -96,7 +96,7 @@ namespace BELROBEX
             if (this.checkIfNotExistsBeforeCreate)
             {
                 MethodResult mr;
-                elementManager.GetPropertyValue(this.Address, new PropertyIdentifier(this.tableName, this.propertyNameToUseForCheck, this.rowIndex), Selection.UseCachedValue, cookie, out mr);
+                elementManager.GetPropertyValue(this.Address, new PropertyIdentifier(this.tableName, this.propertyNameToUseForCheck, this.rowIndex), Selection.Measured, cookie, out mr);
                 if (!mr.Contains(ErrorDomain.Common, RequestedEntryDoesNotExistCode) && !mr.Contains(ErrorDomain.ElementManager, TableRowDoesNotExistCode))
                 {
                     result = MethodResult.OK;
@@ -110,7 +110,7 @@ namespace BELROBEX
             if (!result.Success)
             {
                 MethodResult mr;
-                elementManager.GetPropertyValue(this.Address, new PropertyIdentifier(this.tableName, this.propertyNameToUseForCheck, this.rowIndex), Selection.UseCachedValue, cookie, out mr);
+                elementManager.GetPropertyValue(this.Address, new PropertyIdentifier(this.tableName, this.propertyNameToUseForCheck, this.rowIndex), Selection.Measured, cookie, out mr);
                 if (!mr.Contains(ErrorDomain.Common, RequestedEntryDoesNotExistCode) && !mr.Contains(ErrorDomain.ElementManager, TableRowDoesNotExistCode))
                 {
                     result = MethodResult.OK;
@@ -126,7 +126,7 @@ namespace BELROBEX
                 gpd.PropertyName = this.propertyNameToUseForCheck;
                 gpd.RowIndex = this.rowIndex;
                 gpd.Value = this.newRowState;
-                elementManager.SetTablePropertyValue(this.Address, this.tableName, gpd, SetTo.ForcedIfNeccessary, cookie, out result);
+                elementManager.SetTablePropertyValue(this.Address, this.tableName, gpd, SetTo.SuppliedValueAndWrite, cookie, out result);
             }
 
         }

@@ -73,7 +73,7 @@ namespace BELROBEX
       // Only the Data profile changes the subscription. Any other profile returns without effect.
       switch(profile)
       {
-        case Common.NotificationProfile.Data:
+        case Common.NotificationProfile.AllChanges:
           this.ChangeSubscription(type);
           break;
       }

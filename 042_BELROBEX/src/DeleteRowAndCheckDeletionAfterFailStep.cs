@@ -71,7 +71,7 @@ namespace BELROBEX
                 // the data object.
                 data.PropertyId.TableName = tableName;
                 MethodResult mr;
-                elementManager.GetPropertyValue(this.Address, data.PropertyId, Selection.UseCachedValue, cookie, out mr);
+                elementManager.GetPropertyValue(this.Address, data.PropertyId, Selection.Measured, cookie, out mr);
                 // Any failed read counts as "gone" here, including one that fails for another
                 // reason, such as a communication error.
                 if (!mr.Success)

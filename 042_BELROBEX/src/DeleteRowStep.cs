@@ -78,7 +78,7 @@ namespace BELROBEX
             if (this.checkIfExistsBeforeDelete)
             {
                 MethodResult mr;
-                elementManager.GetPropertyValue(this.Address, new PropertyIdentifier(this.tableName, this.propertyNameToUseForCheck, this.rowIndex), Selection.UseCachedValue, cookie, out mr);
+                elementManager.GetPropertyValue(this.Address, new PropertyIdentifier(this.tableName, this.propertyNameToUseForCheck, this.rowIndex), Selection.Measured, cookie, out mr);
                 // Only the two "missing" codes skip the delete; any other probe error still tries
                 // the delete.
                 if (mr.Contains(ErrorDomain.Common, RequestedEntryDoesNotExistCode) || mr.Contains(ErrorDomain.ElementManager, TableRowDoesNotExistCode))

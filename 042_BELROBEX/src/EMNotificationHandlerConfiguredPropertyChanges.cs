@@ -18,9 +18,9 @@ namespace BELROBEX
         {
             // This matches the same profiles as the NC property handler, so a client subscribed to
             // ElementProperties gets both kinds of property event.
-            if (profile == BELROBEX.Common.NotificationProfile.ElementProperties ||
-                profile == BELROBEX.Common.NotificationProfile.SnmpProperties ||
-                profile == BELROBEX.Common.NotificationProfile.All)
+            if (profile == BELROBEX.Common.NotificationProfile.ConfiguredPropertyChanges ||
+                profile == BELROBEX.Common.NotificationProfile.AllPropertyChanges ||
+                profile == BELROBEX.Common.NotificationProfile.AllChanges)
             {
                 this.ChangeSubscription(type);
             }

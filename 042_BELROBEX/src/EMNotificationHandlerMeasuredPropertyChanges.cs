@@ -18,9 +18,9 @@ namespace BELROBEX
         {
             // Performance, SnmpProperties and All all map to measured values; SnmpProperties also
             // subscribes the client to configured changes.
-            if (profile == BELROBEX.Common.NotificationProfile.Performance ||
-                profile == BELROBEX.Common.NotificationProfile.SnmpProperties ||
-                profile == BELROBEX.Common.NotificationProfile.All)
+            if (profile == BELROBEX.Common.NotificationProfile.MeasuredPropertyChanges ||
+                profile == BELROBEX.Common.NotificationProfile.AllPropertyChanges ||
+                profile == BELROBEX.Common.NotificationProfile.AllChanges)
             {
                 this.ChangeSubscription(type);
             }

@@ -18,8 +18,8 @@ namespace BELROBEX
         public override void ChangeSubscription(BELROBEX.Common.NotificationProfile profile, BELROBEX.Common.SubscriptionType type)
         {
             // Only All and BilHandler subscribe to state changes; the property profiles never do.
-            if (profile == BELROBEX.Common.NotificationProfile.All ||
-                profile == BELROBEX.Common.NotificationProfile.BilHandler)
+            if (profile == BELROBEX.Common.NotificationProfile.AllChanges ||
+                profile == BELROBEX.Common.NotificationProfile.StateChanges)
             {
                 this.ChangeSubscription(type);
             }

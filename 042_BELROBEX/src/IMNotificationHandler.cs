@@ -16,7 +16,7 @@ namespace BELROBEX
         /// </summary>
         public override void ChangeSubscription(NotificationProfile profile, SubscriptionType type)
         {
-            if (profile == NotificationProfile.MediumPerformance || profile == NotificationProfile.HighPerformance)
+            if (profile == NotificationProfile.CompositionChanges || profile == NotificationProfile.AllChanges)
             {
                 ChangeSubscription(type);
             }

@@ -14,7 +14,7 @@ namespace BELROBEX
         /// </summary>
         public override void ChangeSubscription(NotificationProfile profile, SubscriptionType type)
         {
-            if (profile == NotificationProfile.LowPerformance || profile == NotificationProfile.PropertyChange || profile == NotificationProfile.HighPerformance)
+            if (profile == NotificationProfile.MeasuredPropertyChanges || profile == NotificationProfile.AllPropertyChanges || profile == NotificationProfile.AllChanges)
             {
                 ChangeSubscription(type);
             }

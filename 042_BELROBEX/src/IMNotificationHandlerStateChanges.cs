@@ -15,7 +15,7 @@ namespace BELROBEX
         /// </summary>
         public override void ChangeSubscription(NotificationProfile profile, SubscriptionType type)
         {
-            if ((profile == NotificationProfile.HighPerformance) || (profile == NotificationProfile.HighestPerformance))
+            if ((profile == NotificationProfile.AllChanges) || (profile == NotificationProfile.StateChanges))
             {
                 ChangeSubscription(type);
             }

@@ -18,7 +18,7 @@ namespace BELROBEX
         {
             // Only MediumPerformance and HighPerformance change this subscription, as in
             // IMNotificationHandler; other profiles are ignored.
-            if (profile == NotificationProfile.MediumPerformance || profile == NotificationProfile.HighPerformance)
+            if (profile == NotificationProfile.CompositionChanges || profile == NotificationProfile.AllChanges)
             {
                 ChangeSubscription(type);
             }

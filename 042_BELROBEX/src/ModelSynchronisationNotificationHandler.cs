@@ -35,7 +35,7 @@ namespace BELROBEX
         {
             // Stream subscribers also receive model synchronisation changes; other profiles are
             // ignored.
-            if (profile == NotificationProfile.ModelSynchronisation || profile == NotificationProfile.Stream)
+            if (profile == NotificationProfile.CompositionChanges || profile == NotificationProfile.AllChanges)
             {
                 ChangeSubscription(type); // base class implementatie
             }

@@ -18,8 +18,8 @@ namespace BELROBEX
         {
             // Only the HighLevelModel and All profiles touch this handler; any other profile is
             // ignored here so that handlers for other profiles can react to the same call.
-            if (profile == BELROBEX.Common.NotificationProfile.HighLevelModel ||
-                profile == BELROBEX.Common.NotificationProfile.All)
+            if (profile == BELROBEX.Common.NotificationProfile.CompositionChanges ||
+                profile == BELROBEX.Common.NotificationProfile.AllChanges)
             {
                 // Delegates to the base overload, which adds or removes the calling client
                 // depending on the subscription type.

@@ -23,9 +23,9 @@ using System.Collections.Generic;
         {
             // ElementProperties, SnmpProperties and All all subscribe a client to this handler; a
             // client subscribing to two of them reaches the same base call more than once.
-            if (profile == BELROBEX.Common.NotificationProfile.ElementProperties ||
-                profile == BELROBEX.Common.NotificationProfile.SnmpProperties ||
-                profile == BELROBEX.Common.NotificationProfile.All)
+            if (profile == BELROBEX.Common.NotificationProfile.ConfiguredPropertyChanges ||
+                profile == BELROBEX.Common.NotificationProfile.AllPropertyChanges ||
+                profile == BELROBEX.Common.NotificationProfile.AllChanges)
             {
                 this.ChangeSubscription(type);
             }

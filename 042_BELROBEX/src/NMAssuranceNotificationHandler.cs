@@ -22,7 +22,7 @@ namespace BELROBEX
         {
             // Only Assurance or Undefined change the subscription, so measurement notifications
             // are kept separate from state and group traffic.
-            if (profile == NotificationProfile.Assurance || profile == NotificationProfile.Undefined)
+            if (profile == NotificationProfile.AssuranceChanges || profile == NotificationProfile.AllChanges)
             {
                 ChangeSubscription(type);
             }

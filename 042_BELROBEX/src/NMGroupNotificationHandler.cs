@@ -22,7 +22,7 @@ namespace BELROBEX
         public override void ChangeSubscription(NotificationProfile profile, SubscriptionType type)
         {
             // Only Group or Undefined change the subscription for group notifications.
-            if (profile == NotificationProfile.Group || profile == NotificationProfile.Undefined)
+            if (profile == NotificationProfile.CompositionChanges || profile == NotificationProfile.AllChanges)
             {
                 ChangeSubscription(type);
             }

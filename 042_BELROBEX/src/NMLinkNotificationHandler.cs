@@ -23,7 +23,7 @@ namespace BELROBEX
         {
             // Link notifications are gated by the Group profile, not by a link-specific one, so
             // subscribing to Group also brings in link events.
-            if (profile == NotificationProfile.Group || profile == NotificationProfile.Undefined)
+            if (profile == NotificationProfile.CompositionChanges || profile == NotificationProfile.AllChanges)
             {
                 ChangeSubscription(type);
             }

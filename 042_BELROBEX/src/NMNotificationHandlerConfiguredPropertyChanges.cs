@@ -22,9 +22,9 @@ namespace BELROBEX
         {
             // Three profiles are accepted here: Alarms, AlarmExtended and Undefined, so either
             // alarm profile brings in configured property changes.
-            if (profile == NotificationProfile.Alarms ||
-                profile == NotificationProfile.AlarmExtended ||
-                profile == NotificationProfile.Undefined)
+            if (profile == NotificationProfile.ConfiguredPropertyChanges ||
+                profile == NotificationProfile.ConfiguredPropertyChanges ||
+                profile == NotificationProfile.AllChanges)
             {
                 // Delegates to the base overload once the profile matches.
                 ChangeSubscription(type);

@@ -22,7 +22,7 @@ namespace BELROBEX
         {
             // Undefined is accepted as well as NetworkState, so a subscribe or unsubscribe with no
             // specific profile also reaches this handler; any other profile is ignored here.
-            if (profile == NotificationProfile.NetworkState || profile == NotificationProfile.Undefined)
+            if (profile == NotificationProfile.StateChanges || profile == NotificationProfile.AllChanges)
             {
                 // Delegates to the base overload taking only the subscription type; the profile
                 // filter above is the only thing this override adds.

@@ -423,8 +423,8 @@ namespace BELROBEX
             {
                 // Enable and Disable act on the caller's current channel; any other value does
                 // nothing.
-                case SubscriptionType.Enable: AddClient(GetCallbackChannel()); break;
-                case SubscriptionType.Disable: RemoveClient(GetCallbackChannel()); break;
+                case SubscriptionType.Subscribe: AddClient(GetCallbackChannel()); break;
+                case SubscriptionType.Unsubscribe: RemoveClient(GetCallbackChannel()); break;
                 default:
                     break;
             }
@@ -434,8 +434,8 @@ namespace BELROBEX
         {
             switch (type)
             {
-                case SubscriptionType.Enable: AddClient(client); break;
-                case SubscriptionType.Disable: RemoveClient(client); break;
+                case SubscriptionType.Subscribe: AddClient(client); break;
+                case SubscriptionType.Unsubscribe: RemoveClient(client); break;
                 default:
                     break;
             }

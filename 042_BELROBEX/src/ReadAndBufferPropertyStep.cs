@@ -59,7 +59,7 @@ namespace BELROBEX
         {
             // The value is buffered even when the read failed; pd must not be null or GetValue
             // throws.
-            PropertyData pd = elementManager.GetPropertyValue(this.Address, this.identifier, Selection.UseCachedValue, cookie, out result);
+            PropertyData pd = elementManager.GetPropertyValue(this.Address, this.identifier, Selection.Measured, cookie, out result);
 
             // Check then add is two separate calls, so concurrent steps on one address may collide
             // between them.

@@ -22,7 +22,7 @@ namespace BELROBEX
         public override void ChangeSubscription(NotificationProfile profile, SubscriptionType type)
         {
             // Only Counters or Undefined change the counter subscription.
-            if (profile == NotificationProfile.Counters || profile == NotificationProfile.Undefined)
+            if (profile == NotificationProfile.MeasuredPropertyChanges || profile == NotificationProfile.AllChanges)
             {
                 ChangeSubscription(type);
             }

@@ -11,7 +11,7 @@ namespace BELROBEX
         /// </summary>
         public override void ChangeSubscription(NotificationProfile profile, SubscriptionType type)
         {
-            if (profile == NotificationProfile.Normal || profile == NotificationProfile.All)
+            if (profile == NotificationProfile.CompositionChanges || profile == NotificationProfile.AllChanges)
             {
                 ChangeSubscription(type);
             }

@@ -15,19 +15,19 @@ namespace BELROBEX
             : base(endpointName, true)
         {
             // Starts as INITIALIZING until the first successful PingStatus replaces it.
-            this.LastStatus = new ServerStatus { Status = Status.INITIALIZING };
+            this.LastStatus = new ServerStatus { Status = Status.Unknown };
         }
 
         public WCFBootDaemonClient(WCFBootDaemonClient client)
             : base(client)
         {
-            this.LastStatus = new ServerStatus { Status = Status.INITIALIZING };
+            this.LastStatus = new ServerStatus { Status = Status.Unknown };
         }
 
         public WCFBootDaemonClient(string host, int port)
             : base((string)null, true)
         {
-            this.LastStatus = new ServerStatus { Status = Status.INITIALIZING };
+            this.LastStatus = new ServerStatus { Status = Status.Unknown };
 
             var result = MethodResult.OK;
             // Any failure from this call ends up in result, which is thrown away, so a bad address
@@ -38,7 +38,7 @@ namespace BELROBEX
         public WCFBootDaemonClient(string endpointName, string host, int port)
             : base(endpointName, true)
         {
-            this.LastStatus = new ServerStatus { Status = Status.INITIALIZING };
+            this.LastStatus = new ServerStatus { Status = Status.Unknown };
 
             var result = MethodResult.OK;
             this.ChangeEndpointAddress(host, port, ref result);
@@ -104,7 +104,7 @@ namespace BELROBEX
                 this.CloseChannel();
                 result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, "PingStatus", e.ToString()));
                 // A failed ping returns UNAVAILABLE but leaves LastStatus unchanged.
-                return new ServerStatus { Status = Status.UNAVAILABLE };
+                return new ServerStatus { Status = Status.Unreachable };
             }
         }
 

@@ -58,7 +58,7 @@ namespace BELROBEX
                 CloseConnection();
                 Logging.Write(KnownTracer.WCF, TracingLevel.Error, "Failed to ping master agent");
                 result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, new object[] { "PingStatus", e.ToString() }));
-                return new ServerStatus { Status = Common.Status.Unavailable };
+                return new ServerStatus { Status = Common.Status.Unreachable };
             }
         }
 

@@ -210,7 +210,7 @@ namespace BELROBEX
 		}
 
         /// <summary>
-        /// On failure this reports AlarmSeverity.Normal. Only the error code in result shows that
+        /// On failure this reports AlarmSeverity.None. Only the error code in result shows that
         /// the state is unknown.
         /// </summary>
         public AlarmSeverity GetState(Address address, Cookie cookie, out MethodResult result)
@@ -227,7 +227,7 @@ namespace BELROBEX
 				result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalNMException, "GetState", exception.ToString()));
 				// Fallback severity used when the call failed. It does not mean the element is in
 				// a normal state.
-				return AlarmSeverity.Normal;
+				return AlarmSeverity.None;
 			}
 		}
 

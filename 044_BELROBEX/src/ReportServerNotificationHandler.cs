@@ -14,7 +14,7 @@ namespace BELROBEX
         /// </summary>
         public override void ChangeSubscription(NotificationProfile profile, SubscriptionType type)
         {
-            if (profile == NotificationProfile.API || profile == NotificationProfile.CS)
+            if (profile == NotificationProfile.AllChanges || profile == NotificationProfile.AllChanges)
             {
                 base.ChangeSubscription(type);
             }

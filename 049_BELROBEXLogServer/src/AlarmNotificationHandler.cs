@@ -118,12 +118,12 @@ namespace BELROBEX.LogServer
             {
                 case SubscriptionProfile.AlarmSubscriptionType.Tile:
                     this.tileNotificationHandler.ChangeSubscription(
-                        Common.NotificationProfile.Recurrent,
+                        Common.NotificationProfile.AllChanges,
                         Common.SubscriptionType.Subscribe);
                     break;
                 case SubscriptionProfile.AlarmSubscriptionType.AllChanges:
                     this.allChangesNotificationHandler.ChangeSubscription(
-                        Common.NotificationProfile.Recurrent,
+                        Common.NotificationProfile.AllChanges,
                         Common.SubscriptionType.Subscribe);
                     break;
                 case SubscriptionProfile.AlarmSubscriptionType.NonZeroOwnedAlarms:
@@ -133,7 +133,7 @@ namespace BELROBEX.LogServer
                         this.typedAlarmsNotificationHandlers[profile.Type] = new WCFAlarmServerNotificationHandler();
                     }
                     this.typedAlarmsNotificationHandlers[profile.Type].ChangeSubscription(
-                        Common.NotificationProfile.Recurrent,
+                        Common.NotificationProfile.AllChanges,
                         Common.SubscriptionType.Subscribe);
                     break;
                 case SubscriptionProfile.AlarmSubscriptionType.OwnedAlarmChanges:
@@ -142,7 +142,7 @@ namespace BELROBEX.LogServer
                         this.ownedAlarmsNotificationHandlers[client] = new WCFAlarmServerNotificationHandler();
                     }
                     this.ownedAlarmsNotificationHandlers[client].ChangeSubscription(
-                        Common.NotificationProfile.Recurrent,
+                        Common.NotificationProfile.AllChanges,
                         Common.SubscriptionType.Subscribe);
                     break;
                 default:

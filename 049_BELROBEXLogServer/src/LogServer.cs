@@ -370,7 +370,7 @@ namespace BELROBEX.LogServer
       {
         try
         {
-          NotificationHandler.ChangeSubscription(profile, SubscriptionType.ADD);
+          NotificationHandler.ChangeSubscription(profile, SubscriptionType.Subscribe);
 
           if (CachedEvents.Count > 0)
             NotificationHandler.TileNotification(CachedEvents.Count);
@@ -401,7 +401,7 @@ namespace BELROBEX.LogServer
       {
         try
         {
-          NotificationHandler.ChangeSubscription(profile, SubscriptionType.REMOVE);
+          NotificationHandler.ChangeSubscription(profile, SubscriptionType.Unsubscribe);
         }
         catch (Exception e)
         {

@@ -166,8 +166,8 @@ namespace BELROBEX.NetworkConfigurator
 		{
 			MethodResult result;
 			List<PropertyIdentifier> identifiers = new List<PropertyIdentifier>() { new PropertyIdentifier("IfcMgrCardType") };
-			List<PropertyData> configCardType = this.GetElementManager().GetPropertyValues(this.Address, identifiers, Selection.ELEMENTMANAGER_DETECTED, new Cookie(), out result);
-			List<PropertyData> detectedCardType = this.GetElementManager().GetPropertyValues(this.Address, identifiers, Selection.ELEMENTMANAGER_CONFIG, new Cookie(), out result);
+			List<PropertyData> configCardType = this.GetElementManager().GetPropertyValues(this.Address, identifiers, Selection.Measured, new Cookie(), out result);
+			List<PropertyData> detectedCardType = this.GetElementManager().GetPropertyValues(this.Address, identifiers, Selection.Configured, new Cookie(), out result);
 
 			return ((configCardType == null) || (!configCardType[0].GetValue().Equals(detectedCardType[0].GetValue())));
 		}
@@ -179,7 +179,7 @@ namespace BELROBEX.NetworkConfigurator
 		{
 			MethodResult result;
 			List<PropertyIdentifier> identifiers = new List<PropertyIdentifier>() { new PropertyIdentifier("ConnectionState") };
-			List<PropertyData> detectedConnectionState = this.GetElementManager().GetPropertyValues(this.Address, identifiers, Selection.ELEMENTMANAGER_DETECTED, new Cookie(), out result);
+			List<PropertyData> detectedConnectionState = this.GetElementManager().GetPropertyValues(this.Address, identifiers, Selection.Measured, new Cookie(), out result);
 
 			return (result.Success && (ConnectionState.Values)detectedConnectionState[0].GetValue() == ConnectionState.Values.CONFLICTCARD);
 		}

@@ -460,9 +460,9 @@ namespace BELROBEX.NetworkConfigurator {
 
       foreach (IProperty property in AllProperties) {
         MethodResult result = new MethodResult();
-        // Selection.Configuration is used, so the trace shows configured values. Lookup errors are
+        // Selection.Configured is used, so the trace shows configured values. Lookup errors are
         // dropped per property.
-        output.AppendLine(String.Format(" - Property '{0}' Value '{1}'", property.Name, property.GetPropertyValueAsString(Selection.Configuration, ref result)));
+        output.AppendLine(String.Format(" - Property '{0}' Value '{1}'", property.Name, property.GetPropertyValueAsString(Selection.Configured, ref result)));
       }
 
       output.AppendLine("-----------------------------------------");
@@ -670,15 +670,14 @@ namespace BELROBEX.NetworkConfigurator {
     public virtual void ChangeSubscriptionNC(NotificationProfile profile, SubscriptionType subscriptionType, ref MethodResult result) {
       // All is forwarded to both handlers. CompositionChanges goes only to the composition
       // handler.
-      if (profile == NotificationProfile.CompositionChanges || profile == NotificationProfile.All) {
+      if (profile == NotificationProfile.CompositionChanges || profile == NotificationProfile.AllChanges) {
         notificationHandlerComposition.ChangeSubscription(profile, subscriptionType);
       }
       // ElementModelChanges and EventChanges reach only the property handler.
       switch (profile) {
-        case NotificationProfile.PropertyChanges:
-        case NotificationProfile.EventChanges:
-        case NotificationProfile.All:
-        case NotificationProfile.ElementModelChanges:
+        case NotificationProfile.AllPropertyChanges:
+        case NotificationProfile.AllChanges:
+        case NotificationProfile.ConfiguredPropertyChanges:
           notificationHandlerProperties.ChangeSubscription(profile, subscriptionType);
           break;
       }
@@ -767,7 +766,7 @@ namespace BELROBEX.NetworkConfigurator {
       if (elementNameProperty != null) {
         NotificationHandlerComposition.ElementAddressChanged(elementAddress);
         MethodResult result = MethodResult.OK;
-        NotificationHandlerProperties.ElementPropertyChanged(elementAddress, elementNameProperty.GetPropertyData(Selection.Configuration, ref result));
+        NotificationHandlerProperties.ElementPropertyChanged(elementAddress, elementNameProperty.GetPropertyData(Selection.Configured, ref result));
       }
 
       foreach (INCProtocol protocol in GetAllEnabledProtocols()) {
@@ -892,7 +891,7 @@ namespace BELROBEX.NetworkConfigurator {
         // are discarded.
         if (copyProperty != null) {
           MethodResult result2 = MethodResult.OK;
-          copyProperty.SetPropertyData(property.GetPropertyData(Selection.Configuration, ref result2), default(SetTo), ref result2);
+          copyProperty.SetPropertyData(property.GetPropertyData(Selection.Configured, ref result2), default(SetTo), ref result2);
         }
       }
     }

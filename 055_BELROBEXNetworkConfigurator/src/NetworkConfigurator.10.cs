@@ -97,14 +97,14 @@ namespace BELROBEX.NetworkConfigurator
             GenericPropertyData<bool> newPropertyData = new GenericPropertyData<bool>();
             newPropertyData.PropertyName = typeof(HasConfiguredLink).Name; //"HasConfiguredLink"
             newPropertyData.Value = true;
-            newLink.FromNode.ElementManager.SetPropertyValue(newLink.FromPort.Address, newPropertyData, SetTo.Value, GetCookieForElementManager(cookie, newLink.FromNode.ElementManager), out fromMethodResult);
+            newLink.FromNode.ElementManager.SetPropertyValue(newLink.FromPort.Address, newPropertyData, SetTo.SuppliedValue, GetCookieForElementManager(cookie, newLink.FromNode.ElementManager), out fromMethodResult);
           }
           if (result.Success && fromMethodResult.Success)
           {
             GenericPropertyData<bool> newPropertyData = new GenericPropertyData<bool>();
             newPropertyData.PropertyName = typeof(HasConfiguredLink).Name; //"HasConfiguredLink"
             newPropertyData.Value = true;
-            newLink.ToNode.ElementManager.SetPropertyValue(newLink.ToPort.Address, newPropertyData, SetTo.Value, GetCookieForElementManager(cookie, newLink.ToNode.ElementManager), out toMethodResult);
+            newLink.ToNode.ElementManager.SetPropertyValue(newLink.ToPort.Address, newPropertyData, SetTo.SuppliedValue, GetCookieForElementManager(cookie, newLink.ToNode.ElementManager), out toMethodResult);
           }
           
           // The "from" and "to" results are merged only when one of them failed. If the first port
@@ -277,14 +277,14 @@ namespace BELROBEX.NetworkConfigurator
         {
           GenericPropertyData<bool> newPropertyData = new GenericPropertyData<bool>();
           newPropertyData.PropertyName = "HasConfiguredLink"; 
-          deletedLink.FromPort.Node.ElementManager.SetPropertyValue(deletedLink.FromPort.Address, newPropertyData, SetTo.Clear, GetCookieForElementManager(cookie, deletedLink.FromPort.Node.ElementManager), out localResult);
+          deletedLink.FromPort.Node.ElementManager.SetPropertyValue(deletedLink.FromPort.Address, newPropertyData, SetTo.NoValue, GetCookieForElementManager(cookie, deletedLink.FromPort.Node.ElementManager), out localResult);
         }
 
         if (result.Success && localResult.Success)
         {
           GenericPropertyData<bool> newPropertyData = new GenericPropertyData<bool>();
           newPropertyData.PropertyName = "HasConfiguredLink";
-          deletedLink.ToPort.Node.ElementManager.SetPropertyValue(deletedLink.ToPort.Address, newPropertyData, SetTo.Clear, GetCookieForElementManager(cookie, deletedLink.ToPort.Node.ElementManager), out localResult);
+          deletedLink.ToPort.Node.ElementManager.SetPropertyValue(deletedLink.ToPort.Address, newPropertyData, SetTo.NoValue, GetCookieForElementManager(cookie, deletedLink.ToPort.Node.ElementManager), out localResult);
         }
         
         if (result.Success)

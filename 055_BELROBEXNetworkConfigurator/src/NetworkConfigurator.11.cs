@@ -79,7 +79,7 @@ namespace BELROBEX.NetworkConfigurator
                 // The root element's children are created first, because the element manager
                 // assignment below refers to nodes by address and FindElement must be able to
                 // resolve them.
-                NetworkElementData rootnetworkelement = InventoryManager.GetNetworkElement(this.RootNetworkElement.GetElementAddress(), Selection.Only, new Cookie(), out localResult);
+                NetworkElementData rootnetworkelement = InventoryManager.GetNetworkElement(this.RootNetworkElement.GetElementAddress(), Selection.Measured, new Cookie(), out localResult);
                 this.NetworkElementFactory.CreateChildren(rootnetworkelement, this.RootNetworkElement, ref localResult);
 
                 Dictionary<int, List<Address>> dictionary = this.InventoryManager.GetElementManagerNodeAssignment(new Cookie(), out localResult);

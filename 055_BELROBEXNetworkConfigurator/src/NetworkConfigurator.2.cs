@@ -415,7 +415,7 @@ namespace BELROBEX.NetworkConfigurator
                               PropertyData kv = node.GetSaveRequiredPropertyData(true);
                               if ((kv != null) )
                               {
-                                  curEm.SetPropertyValue(nodeScenario.Address, kv, SetTo.APPLICATION, cookie, out result);
+                                  curEm.SetPropertyValue(nodeScenario.Address, kv, SetTo.SuppliedValue, cookie, out result);
                               }
                           }
                           loadResults.Add(nodeScenario.Address, mr);

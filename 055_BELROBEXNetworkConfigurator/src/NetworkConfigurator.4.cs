@@ -528,7 +528,7 @@ namespace BELROBEX.NetworkConfigurator
                         // factory.
                         em.InitializeSynchronousModelCallback(root, networkElementFactory);
                         // subscribe all events
-                        em.Subscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.All, false, new Cookie(), out result);
+                        em.Subscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.AllChanges, false, new Cookie(), out result);
                     }
                     
                     // Dictionary.Add throws if two configured components share the same Comp_Id.

@@ -430,7 +430,7 @@ namespace BELROBEX.NetworkConfigurator
                         result = MethodResult.OK;
                         // A root subscription first registers the profile network-wide and then
                         // subscribes every node in NodeList one by one.
-                        notificationHandler.ChangeSubscription(profile, SubscriptionType.ADD);
+                        notificationHandler.ChangeSubscription(profile, SubscriptionType.Subscribe);
 
                         foreach (Node node in NodeList)
                         {
@@ -452,7 +452,7 @@ namespace BELROBEX.NetworkConfigurator
 
                     foreach (IElementNc subject in subjectList)
                     {
-                        subject.ChangeSubscriptionNC(profile, SubscriptionType.ADD, ref result);
+                        subject.ChangeSubscriptionNC(profile, SubscriptionType.Subscribe, ref result);
                         // Stops at the first node that fails, so nodes after it are not
                         // subscribed. Nodes already subscribed stay subscribed; they are not
                         // rolled back.
@@ -495,7 +495,7 @@ namespace BELROBEX.NetworkConfigurator
                         // For the root address, the network-wide subscription is changed and nodes
                         // are not visited, unlike in Subscribe.
                         result = MethodResult.OK;
-                        notificationHandler.ChangeSubscription(profile, SubscriptionType.REMOVE);
+                        notificationHandler.ChangeSubscription(profile, SubscriptionType.Unsubscribe);
                     }
                     // Get Element
                     else
@@ -507,7 +507,7 @@ namespace BELROBEX.NetworkConfigurator
                         }
                         else
                         {
-                            subject.ChangeSubscriptionNC(profile, SubscriptionType.REMOVE, ref result);
+                            subject.ChangeSubscriptionNC(profile, SubscriptionType.Unsubscribe, ref result);
                         }
                     }
                 }

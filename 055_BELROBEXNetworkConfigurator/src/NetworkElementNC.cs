@@ -519,7 +519,7 @@ namespace BELROBEX.NetworkConfigurator
                 {
                     // All property data is copied, and it is applied as the default value on the
                     // copy.
-                    companionProperty.SetPropertyData(properyy.GetPropertyData(Selection.All, ref result), SetTo.Default, ref result);
+                    companionProperty.SetPropertyData(properyy.GetPropertyData(Selection.Configured, ref result), SetTo.Default, ref result);
                 }
             }
 

@@ -8,24 +8,24 @@ namespace BELROBEX.NetworkConfigurator
     {
         public static void AddDefaultPropertyStep<TPropertyType>(this Scenario scenario, Address address = null, string rowIndex = "0") where TPropertyType : IPropertyImplementationCommon<int>
         {
-            // Default steps write only to the device (SetTo.DeviceOnly), unlike the value
+            // Default steps write only to the device (SetTo.DefaultAndWrite), unlike the value
             // overloads, which default to DeviceAndClear.
-            scenario.AddStep(new SetPropertyStep(address ?? scenario.Address, CreatePropertyData<TPropertyType, int>(0, rowIndex), SetTo.DeviceOnly));
+            scenario.AddStep(new SetPropertyStep(address ?? scenario.Address, CreatePropertyData<TPropertyType, int>(0, rowIndex), SetTo.DefaultAndWrite));
         }
 
         public static void AddDefaultPropertyStep<TPropertyType, TType>(this Scenario scenario, Address address = null, string rowIndex = "0") where TPropertyType : IPropertyImplementationCommon<TType>
         {
-            scenario.AddStep(new SetPropertyStep(address ?? scenario.Address, CreatePropertyData<TPropertyType, TType>(default(TType), rowIndex), SetTo.DeviceOnly));
+            scenario.AddStep(new SetPropertyStep(address ?? scenario.Address, CreatePropertyData<TPropertyType, TType>(default(TType), rowIndex), SetTo.DefaultAndWrite));
         }
 
-        public static void AddPropertyStep<TPropertyType>(this Scenario scenario, object value, Address address = null, string rowIndex = "0", SetTo setTo = SetTo.DeviceAndClear) where TPropertyType : IPropertyImplementationCommon<int>
+        public static void AddPropertyStep<TPropertyType>(this Scenario scenario, object value, Address address = null, string rowIndex = "0", SetTo setTo = SetTo.SuppliedValueAndWrite) where TPropertyType : IPropertyImplementationCommon<int>
         {
             // The value is unboxed as int, so passing any other boxed type, such as a long or an
             // enum, throws InvalidCastException when the step is added.
             scenario.AddStep(new SetPropertyStep(address ?? scenario.Address, CreatePropertyData<TPropertyType, int>((int)value, rowIndex), setTo));
         }
 
-        public static void AddPropertyStep<TPropertyType, TType>(this Scenario scenario, TType value, Address address = null, string rowIndex = "0", SetTo setTo = SetTo.DeviceAndClear) where TPropertyType : IPropertyImplementationCommon<TType>
+        public static void AddPropertyStep<TPropertyType, TType>(this Scenario scenario, TType value, Address address = null, string rowIndex = "0", SetTo setTo = SetTo.SuppliedValueAndWrite) where TPropertyType : IPropertyImplementationCommon<TType>
         {
             scenario.AddStep(new SetPropertyStep(address ?? scenario.Address, CreatePropertyData<TPropertyType, TType>(value, rowIndex), setTo));
         }
@@ -34,7 +34,7 @@ namespace BELROBEX.NetworkConfigurator
         /// Booleans are written as truth values, so true becomes (int)TruthValueEnum.True rather
         /// than 1.
         /// </summary>
-        public static void AddPropertyStep<TPropertyType>(this Scenario scenario, bool value, Address address = null, string rowIndex = "0", SetTo setTo = SetTo.DeviceAndClear) where TPropertyType : IPropertyImplementationCommon<int>
+        public static void AddPropertyStep<TPropertyType>(this Scenario scenario, bool value, Address address = null, string rowIndex = "0", SetTo setTo = SetTo.SuppliedValueAndWrite) where TPropertyType : IPropertyImplementationCommon<int>
         {
             scenario.AddStep(new SetPropertyStep(address ?? scenario.Address, CreatePropertyData<TPropertyType, int>((int)value.ToTruthValue(), rowIndex), setTo));
         }
@@ -43,7 +43,7 @@ namespace BELROBEX.NetworkConfigurator
         /// The table is named after TTableType's simple class name, so two table types sharing a
         /// name in different namespaces map to the same table.
         /// </summary>
-        public static void AddTablePropertyStep<TPropertyType, TTableType>(this Scenario scenario, object value, string rowIndex = "0", Address address = null, SetTo setTo = SetTo.DeviceAndClear) where TPropertyType : IPropertyImplementationCommon<int>
+        public static void AddTablePropertyStep<TPropertyType, TTableType>(this Scenario scenario, object value, string rowIndex = "0", Address address = null, SetTo setTo = SetTo.SuppliedValueAndWrite) where TPropertyType : IPropertyImplementationCommon<int>
         {
             scenario.AddStep(new SetTablePropertyStep(address ?? scenario.Address, typeof(TTableType).Name, CreatePropertyData<TPropertyType, int>((int)value, rowIndex), setTo));
         }
@@ -52,7 +52,7 @@ namespace BELROBEX.NetworkConfigurator
         /// The value is cast to TValueType at run time; a mismatched boxed type throws
         /// InvalidCastException rather than failing at compile time.
         /// </summary>
-        public static void AddTablePropertyStep<TPropertyType, TTableType, TValueType>(this Scenario scenario, object value, string rowIndex = "0", Address address = null, SetTo setTo = SetTo.DeviceAndClear) where TPropertyType : IPropertyImplementationCommon<TValueType>
+        public static void AddTablePropertyStep<TPropertyType, TTableType, TValueType>(this Scenario scenario, object value, string rowIndex = "0", Address address = null, SetTo setTo = SetTo.SuppliedValueAndWrite) where TPropertyType : IPropertyImplementationCommon<TValueType>
         {
             scenario.AddStep(new SetTablePropertyStep(address ?? scenario.Address, typeof(TTableType).Name, CreatePropertyData<TPropertyType, TValueType>((TValueType)value, rowIndex), setTo));
         }
@@ -60,19 +60,19 @@ namespace BELROBEX.NetworkConfigurator
         /// <summary>
         /// Same step as AddTablePropertyStep, but marked so that its result is ignored.
         /// </summary>
-        public static void AddTablePropertyStepAndIgnoreResult<TPropertyType, TTableType>(this Scenario scenario, object value, string rowIndex = "0", Address address = null, SetTo setTo = SetTo.DeviceAndClear) where TPropertyType : IPropertyImplementationCommon<int>
+        public static void AddTablePropertyStepAndIgnoreResult<TPropertyType, TTableType>(this Scenario scenario, object value, string rowIndex = "0", Address address = null, SetTo setTo = SetTo.SuppliedValueAndWrite) where TPropertyType : IPropertyImplementationCommon<int>
         {
             var step = new SetTablePropertyStep(address ?? scenario.Address, typeof(TTableType).Name, CreatePropertyData<TPropertyType, int>((int)value, rowIndex), setTo);
             step.IgnoreResult = true;
             scenario.AddStep(step);
         }
 
-        public static void AddTablePropertyStep<TPropertyType, TTableType, TType>(this Scenario scenario, TType value, string rowIndex = "0", Address address = null, SetTo setTo = SetTo.DeviceAndClear) where TPropertyType : IPropertyImplementationCommon<TType>
+        public static void AddTablePropertyStep<TPropertyType, TTableType, TType>(this Scenario scenario, TType value, string rowIndex = "0", Address address = null, SetTo setTo = SetTo.SuppliedValueAndWrite) where TPropertyType : IPropertyImplementationCommon<TType>
         {
             scenario.AddStep(new SetTablePropertyStep(address ?? scenario.Address, typeof(TTableType).Name, CreatePropertyData<TPropertyType, TType>(value, rowIndex), setTo));
         }
 
-        public static void AddTablePropertyStep<TPropertyType, TTableType>(this Scenario scenario, bool value, string rowIndex = "0", Address address = null, SetTo setTo = SetTo.DeviceAndClear) where TPropertyType : IPropertyImplementationCommon<int>
+        public static void AddTablePropertyStep<TPropertyType, TTableType>(this Scenario scenario, bool value, string rowIndex = "0", Address address = null, SetTo setTo = SetTo.SuppliedValueAndWrite) where TPropertyType : IPropertyImplementationCommon<int>
         {
             scenario.AddStep(new SetTablePropertyStep(address ?? scenario.Address, typeof(TTableType).Name, CreatePropertyData<TPropertyType, int>((int)value.ToTruthValue(), rowIndex), setTo));
         }
@@ -127,7 +127,7 @@ namespace BELROBEX.NetworkConfigurator
         /// <summary>
         /// Unlike the other steps, this one always targets the scenario's own address.
         /// </summary>
-        public static void AddBufferedPropertyStep<TPropertyType, TType>(this Scenario scenario, TType value,string rowIndex = "0", SetTo setTo = SetTo.DeviceAndClear) where TPropertyType : IPropertyImplementationCommon<TType>
+        public static void AddBufferedPropertyStep<TPropertyType, TType>(this Scenario scenario, TType value,string rowIndex = "0", SetTo setTo = SetTo.SuppliedValueAndWrite) where TPropertyType : IPropertyImplementationCommon<TType>
         {
             scenario.AddStep(new SetPropertyWithBufferedValueStep(scenario.Address, CreatePropertyData<TPropertyType, TType>(value, rowIndex), setTo));
         }
@@ -136,7 +136,7 @@ namespace BELROBEX.NetworkConfigurator
         /// TStepType must expose a public constructor taking (Address, IEnumerable&lt;string&gt;,
         /// GenericPropertyData&lt;TType&gt;, SetTo); otherwise Activator throws at run time.
         /// </summary>
-        public static void AddCustomBufferedPropertyStep<TPropertyType, TType, TStepType>(this Scenario scenario, TType value, IEnumerable<string> keysToUse = null, string rowIndex = "0", string tableName = "", Address address = null, SetTo setTo = SetTo.DeviceAndClear) where TPropertyType : IPropertyImplementationCommon<TType>
+        public static void AddCustomBufferedPropertyStep<TPropertyType, TType, TStepType>(this Scenario scenario, TType value, IEnumerable<string> keysToUse = null, string rowIndex = "0", string tableName = "", Address address = null, SetTo setTo = SetTo.SuppliedValueAndWrite) where TPropertyType : IPropertyImplementationCommon<TType>
             where TStepType : SetCustomPropertyWithBufferedValueStep
         {
             var step = (TStepType)Activator.CreateInstance(typeof(TStepType), address ?? scenario.Address, keysToUse, CreatePropertyData<TPropertyType, TType>(value, rowIndex, tableName), setTo);

@@ -736,7 +736,7 @@ namespace BELROBEX.NetworkConfigurator
                 PropertyIdentifier timestampProperty = ((ILoadableElementNC)NetworkElement).GetTimeStampPropertyIdentifier();
                 // The ref result is overwritten by this out parameter, so any error already in it
                 // is lost.
-                GenericPropertyData<String> propMeasuredGuid = OwnerNode.ElementManager.GetPropertyValue(NetworkElement.Address, timestampProperty, Selection.Remembered, new Cookie(), out result) as GenericPropertyData<String>;
+                GenericPropertyData<String> propMeasuredGuid = OwnerNode.ElementManager.GetPropertyValue(NetworkElement.Address, timestampProperty, Selection.Measured, new Cookie(), out result) as GenericPropertyData<String>;
 
                 if (result.Success && propMeasuredGuid != null)
                 {

@@ -137,7 +137,7 @@ namespace BELROBEX.NetworkMonitor
             bool working = true;
             foreach (Port p in ports)
             {
-                if (p.IsExternalPort && p.GetLocalAlarmSeverity() != AlarmSeverity.CLEARED)
+                if (p.IsExternalPort && p.GetLocalAlarmSeverity() != AlarmSeverity.None)
                 {
                     extLanOperStateAlarmState.Raise();
                     working = false;
@@ -248,7 +248,7 @@ namespace BELROBEX.NetworkMonitor
                     IMonitoredElement body = node?.GetActiveControllerCard(ref result) as IMonitoredElement;
                     if (body != null)
                     {
-                        node.ElementManager.CreatePropertyTableRow(body.ElementAddress, pw.OperStatus.TableName, pw.RowIndex, Selection.KEY, trustedCookie, out result);
+                        node.ElementManager.CreatePropertyTableRow(body.ElementAddress, pw.OperStatus.TableName, pw.RowIndex, Selection.Measured, trustedCookie, out result);
                     }
                 }
             }
@@ -280,7 +280,7 @@ namespace BELROBEX.NetworkMonitor
                         IMonitoredElement body = n?.GetActiveControllerCard(ref result) as IMonitoredElement;
                         if (body != null)
                         {
-                            n.ElementManager.DeletePropertyTableRow(body.ElementAddress, pw.OperStatus.TableName, pw.RowIndex, Selection.KEY, trustedCookie, out result);
+                            n.ElementManager.DeletePropertyTableRow(body.ElementAddress, pw.OperStatus.TableName, pw.RowIndex, Selection.Measured, trustedCookie, out result);
                         }
                     }
                 }

@@ -13,7 +13,7 @@ namespace BELROBEX.NetworkMonitor
 
         public override AlarmType Type
         {
-            get { return AlarmType.Communications; }
+            get { return AlarmType.Communication; }
         }
         public override string AlarmDescriptionForLogging
         {
@@ -36,7 +36,7 @@ namespace BELROBEX.NetworkMonitor
         }
         public override AlarmSeverity Severity
         {
-            get { return AlarmSeverity.MinorCritical; }
+            get { return AlarmSeverity.Minor; }
         }
     }
 
@@ -56,7 +56,7 @@ namespace BELROBEX.NetworkMonitor
         }
         public override AlarmSeverity Severity
         {
-            get { return AlarmSeverity.MajorCritical; }
+            get { return AlarmSeverity.Major; }
         }
     }
 
@@ -76,7 +76,7 @@ namespace BELROBEX.NetworkMonitor
         }
         public override AlarmSeverity Severity
         {
-            get { return AlarmSeverity.MajorCritical; }
+            get { return AlarmSeverity.Major; }
         }
     }
 }

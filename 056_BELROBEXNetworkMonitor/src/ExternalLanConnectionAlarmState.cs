@@ -19,7 +19,7 @@ namespace BELROBEX.NetworkMonitor
         /// </summary>
         public override AlarmSeverity Severity
         {
-            get { return AlarmSeverity.MinorCritical; }
+            get { return AlarmSeverity.Minor; }
         }
 
         public override string AlarmDescriptionForLogging

@@ -13,7 +13,7 @@ namespace BELROBEX.NetworkMonitor
 
         public override AlarmSeverity Severity
         {
-            get { return AlarmSeverity.MinorCritical; }
+            get { return AlarmSeverity.Minor; }
         }
 
         public override AlarmCodes Code

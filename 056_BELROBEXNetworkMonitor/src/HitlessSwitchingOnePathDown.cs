@@ -19,7 +19,7 @@ namespace BELROBEX.NetworkMonitor
 
         public override AlarmSeverity Severity
         {
-            get { return AlarmSeverity.MinorCritical; }
+            get { return AlarmSeverity.Minor; }
         }
     }
 }

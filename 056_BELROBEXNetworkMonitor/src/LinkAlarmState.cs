@@ -13,7 +13,7 @@ namespace BELROBEX.NetworkMonitor
 
         public override AlarmSeverity Severity
         {
-            get { return AlarmSeverity.MajorCritical; }
+            get { return AlarmSeverity.Major; }
         }
 
         public override AlarmCodes Code

@@ -145,7 +145,7 @@ namespace BELROBEX.NetworkMonitor
             if (result.Success)
             {
                 // Returns only the key selection of the alarm state property.
-                return link.GetProperty(typeof(AlarmStateProperty).Name, ref result).GetPropertyData(Selection.KEY, ref result);
+                return link.GetProperty(typeof(AlarmStateProperty).Name, ref result).GetPropertyData(Selection.Measured, ref result);
             }
             return null;
         }
@@ -159,7 +159,7 @@ namespace BELROBEX.NetworkMonitor
             foreach (ILink link in links)
             {
                 IProperty state = link.GetProperty(typeof(AlarmStateProperty).Name, ref result);
-                linkStates.Add(link.ElementAddress as LinkAddress, state.GetPropertyData(Selection.KEY, ref result));
+                linkStates.Add(link.ElementAddress as LinkAddress, state.GetPropertyData(Selection.Measured, ref result));
             }
             return linkStates;
         }

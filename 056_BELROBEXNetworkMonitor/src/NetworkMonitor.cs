@@ -422,7 +422,7 @@ namespace BELROBEX.NetworkMonitor
         {
             MethodResult result;
             MethodResult tempResult = new MethodResult();
-            NetworkElementData netmonChildren = InventoryManager.GetNetworkElement(Root.GetElementAddress(), Selection.SIMPLE_SELECTION, new Cookie(), out result);
+            NetworkElementData netmonChildren = InventoryManager.GetNetworkElement(Root.GetElementAddress(), Selection.Measured, new Cookie(), out result);
 
             networkElementFactory.CreateChildren(netmonChildren, Root, ref tempResult);
 
@@ -556,14 +556,14 @@ namespace BELROBEX.NetworkMonitor
                         elementManager.InitializeModelCallback(Root, networkElementFactory);
 
                         // Subscribe to create and delete updates on all Nodes
-                        elementManager.Subscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.NodeCreatedDeleted, false, new Cookie(), out result);
+                        elementManager.Subscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.CompositionChanges, false, new Cookie(), out result);
                         // Subscribe on configured property changes all Nodes
                         elementManager.ConfiguredPropertyChangeEvent += new WCFElementManagerClient.ConfiguredPropertyChangeDelegate(ModelNotifier_ConfiguredPropertyChangeEvent);
 
                         // Subscribe on measured property changed
                         elementManager.MeasuredPropertyChangeEvent += new WCFElementManagerClient.MeasuredPropertyChangeDelegate(ModelNotifier_MeasuredPropertyChangeEvent);
                         // Subscribe to Measurement state updates on all Nodes
-                        elementManager.Subscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.MeasurementState, false, new Cookie(), out result);
+                        elementManager.Subscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.StateChanges, false, new Cookie(), out result);
                     }
 
                     elementManagersById.Add(elementManagerComponent.Comp_Id, elementManager);
@@ -668,7 +668,7 @@ namespace BELROBEX.NetworkMonitor
                 {
                     List<PropertyIdentifier> properties = new List<PropertyIdentifier>();
                     properties.Add(new PropertyIdentifier(typeof(LinkState).Name));
-                    parentNode.ElementManager.SubscribeProperties(properties, port.GetElementAddress(), NotificationProfile.LinkStateChanged, false, new Cookie(), out result);
+                    parentNode.ElementManager.SubscribeProperties(properties, port.GetElementAddress(), NotificationProfile.StateChanges, false, new Cookie(), out result);
                 }
             }
 
@@ -709,7 +709,7 @@ namespace BELROBEX.NetworkMonitor
             Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "OnPropertyChanged.ModelNotifier_Configured: Address={0}, PropName={1}, RowIndex={2}", address, data.PropertyName, data.RowIndex);
 
             // NetMon should only receive configured state change for links from element manager.
-            propertyCallbacks.Enqueue(new PropertyCallbackData(address, data, Selection.SIMPLE_SELECTION));
+            propertyCallbacks.Enqueue(new PropertyCallbackData(address, data, Selection.Configured));
 
         }
 
@@ -719,7 +719,7 @@ namespace BELROBEX.NetworkMonitor
 
             // NetMon should only receive measured signal changes for PORTS from element manager.
             // For CARDS these are Rx/Tx Optical Power updates, and for LINKS these are BER and Bandwidth status updates.
-            propertyCallbacks.Enqueue(new PropertyCallbackData(address, data, Selection.SIMPLE_SELECTION));
+            propertyCallbacks.Enqueue(new PropertyCallbackData(address, data, Selection.Measured));
 
         }
         #endregion
@@ -1261,7 +1261,7 @@ namespace BELROBEX.NetworkMonitor
 
             result = new MethodResult();
 
-            AlarmSeverity severity = AlarmSeverity.NONE;
+            AlarmSeverity severity = AlarmSeverity.None;
 
             try
             {
@@ -1295,7 +1295,7 @@ namespace BELROBEX.NetworkMonitor
 
             try
             {
-                this.ChangeSubscription(address, profile, SubscriptionType.REGISTER, ref result);
+                this.ChangeSubscription(address, profile, SubscriptionType.Subscribe, ref result);
             }
             catch (Exception ex)
             {
@@ -1318,7 +1318,7 @@ namespace BELROBEX.NetworkMonitor
 
             try
             {
-                this.ChangeSubscription(address, profile, SubscriptionType.UNREGISTER, ref result);
+                this.ChangeSubscription(address, profile, SubscriptionType.Unsubscribe, ref result);
             }
             catch (Exception ex)
             {

@@ -128,7 +128,7 @@ namespace BELROBEX.NetworkMonitor
             var isAnyConnectionOutOfOrder = false;
             foreach (var connection in connections.Values)
             {
-                if (connection.GetLocalAlarmSeverity() != AlarmSeverity.NoAlarm)
+                if (connection.GetLocalAlarmSeverity() != AlarmSeverity.None)
                 {
                     isAnyConnectionOutOfOrder = true;
                     break;

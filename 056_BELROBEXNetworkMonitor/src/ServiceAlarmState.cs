@@ -14,7 +14,7 @@ namespace BELROBEX.NetworkMonitor
 
         public override AlarmSeverity Severity
         {
-            get { return AlarmSeverity.MinorCritical; }
+            get { return AlarmSeverity.Minor; }
         }
 
         public override AlarmType Type

@@ -22,7 +22,7 @@ namespace BELROBEX.NetworkMonitor
 
         public override AlarmSeverity Severity
         {
-            get { return AlarmSeverity.MajorCritical; }
+            get { return AlarmSeverity.Major; }
         }
     }
 }

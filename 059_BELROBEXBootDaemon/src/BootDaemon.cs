@@ -53,12 +53,12 @@ namespace BELROBEX.BootDaemon
 
         public BootDaemon()
         {
-            DaemonStatus = Status.Uninitialised;
+            DaemonStatus = Status.Stopped;
             Processes = new ThreadsafeList<Models.Process>();
 
             pingResults = new ServerStatus
             {
-                Status = Status.Uninitialised,
+                Status = Status.Stopped,
                 Children = new List<ServerStatus>()
             };
 
@@ -122,7 +122,7 @@ namespace BELROBEX.BootDaemon
             {
                 // Only acts from Uninitialised; a repeated call while running returns OK without
                 // doing anything.
-                if (DaemonStatus == Status.Uninitialised)
+                if (DaemonStatus == Status.Stopped)
                 {
                     // Settings are written to the registry and app config and then reloaded before
                     // any database read below, so those reads use the settings just supplied.
@@ -247,7 +247,7 @@ namespace BELROBEX.BootDaemon
             try
             {
                 // Nothing to stop unless StartServices has run.
-                if (DaemonStatus != Status.Uninitialised)
+                if (DaemonStatus != Status.Stopped)
                 {
                     DaemonStatus = Status.Stopping;
 
@@ -289,10 +289,10 @@ namespace BELROBEX.BootDaemon
             {
                 // Runs in any state, with no Uninitialised check, using the processes loaded by
                 // the last StartServices.
-                DaemonStatus = Status.Restarting;
+                DaemonStatus = Status.Recovering;
                 pingResults = new ServerStatus
                 {
-                    Status = Status.Restarting,
+                    Status = Status.Recovering,
                     Children = new List<ServerStatus>(),
                     Name = "Daemon " + daemonId
                 };
@@ -303,7 +303,7 @@ namespace BELROBEX.BootDaemon
                     {
                         // Gives callers a placeholder entry per endpoint until the next
                         // UpdateStatus replaces the snapshot.
-                        pingResults.Children.Add(new ServerStatus { Name = endpoint.DisplayName, Status = Status.Restarting });
+                        pingResults.Children.Add(new ServerStatus { Name = endpoint.DisplayName, Status = Status.Recovering });
                     }
 
                     // Kill and start run in turn on the calling thread, unlike StartServices, so
@@ -484,7 +484,7 @@ namespace BELROBEX.BootDaemon
                         }
                     }
 
-                    DaemonStatus = Status.Uninitialised;
+                    DaemonStatus = Status.Stopped;
                     if (pingThread != null)
                     {  
                         // The loop also ends on its own when it sees Uninitialised, which was set
@@ -511,7 +511,7 @@ namespace BELROBEX.BootDaemon
         /// </summary>
         private void StartPinging()
         {
-            if (DaemonStatus != Status.Starting && DaemonStatus != Status.Restarting)
+            if (DaemonStatus != Status.Starting && DaemonStatus != Status.Recovering)
             {
                 return;
             }
@@ -519,7 +519,7 @@ namespace BELROBEX.BootDaemon
             pingInterval = DbAccess.GetPingInterval();
             pingThread = new Thread(() =>
             {
-                while (DaemonStatus != Status.Uninitialised)
+                while (DaemonStatus != Status.Stopped)
                 {
                     UpdateStatus();
                     // The status is refreshed ten times per configured interval, e.g. an interval
@@ -557,13 +557,13 @@ namespace BELROBEX.BootDaemon
                     // set to StartFailure.
                     if (DaemonStatus == Status.Started && endpoint.Status != Status.Started && !p.IsCritical)
                     {
-                        endpoint.Status = Status.StartFailure;
+                        endpoint.Status = Status.Failed;
                     }
                     serverStatus.Children.Add(new ServerStatus { Name = endpoint.DisplayName, Status = endpoint.Status });
                 }
             }
 
-            if (DaemonStatus == Status.Starting || DaemonStatus == Status.Restarting || DaemonStatus == Status.Restarted)
+            if (DaemonStatus == Status.Starting || DaemonStatus == Status.Recovering || DaemonStatus == Status.Recovering)
             {
                 // With no endpoints the daemon never becomes Started, because TrueForAll on an
                 // empty list would be true.
@@ -584,7 +584,7 @@ namespace BELROBEX.BootDaemon
                 if (notStoppedCount == 0)
                 {
                     Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Agent finished stopping");
-                    DaemonStatus = Status.Uninitialised;
+                    DaemonStatus = Status.Stopped;
                     foreach (Models.Process process in Processes)
                     {
                         foreach (EndPointClient endpoint in process.Endpoints)
@@ -598,9 +598,9 @@ namespace BELROBEX.BootDaemon
             if (DaemonStatus == Status.Started)
             {
                 // This only logs; the published state is worked out by CalculateStatus below.
-                if (!serverStatus.Children.TrueForAll(res => res.Status == Status.Started || res.Status == Status.StartFailure))
+                if (!serverStatus.Children.TrueForAll(res => res.Status == Status.Started || res.Status == Status.Failed))
                 {
-                    foreach (var process in serverStatus.Children.Where(res => res.Status != Status.Started && res.Status != Status.StartFailure))
+                    foreach (var process in serverStatus.Children.Where(res => res.Status != Status.Started && res.Status != Status.Failed))
                     {
                         Logging.Write(KnownTracer.BootDaemon, TracingLevel.Debug, "Process {0} is {1}", process.Name, process.Status);
                     }

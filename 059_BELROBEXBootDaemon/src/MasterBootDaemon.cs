@@ -46,7 +46,7 @@ namespace BELROBEX.BootDaemon
                 {
                     fullStatus.Status = value;
                     notificationHandlerStatusChange.StatusChange(CombinedStatus);
-                    if (fullStatus.Status == Status.Troubled &&
+                    if (fullStatus.Status == Status.Failed &&
                         RedundancyStatus != Status.NotConfigured)
                     {
                         ((IWCFMasterBootDaemon) OtherLANClient).HeartBeat(fullStatus, out var heartBeatResult);
@@ -226,14 +226,14 @@ namespace BELROBEX.BootDaemon
                 if (IsMaster)
                 {
                     fullStatus.Name = "* Master on " + masterLANClient.EndpointAddressUri;
-                    fullStatus.RedundancySetup = RedundancySetup.StarMaster;
+                    fullStatus.RedundancySetup = RedundancySetup.Master;
                     fullStatus.NamePrefixKey = "StarMasterOn";
                     fullStatus.EndpointAddressUri =  masterLANClient.EndpointAddressUri;
                 }
                 else
                 {
                     fullStatus.Name = "* Redundant on " + redundantLANClient.EndpointAddressUri;
-                    fullStatus.RedundancySetup = RedundancySetup.StarRedundant;
+                    fullStatus.RedundancySetup = RedundancySetup.Redundant;
                     fullStatus.NamePrefixKey = "StarRedundantOn";
                     fullStatus.EndpointAddressUri = redundantLANClient.EndpointAddressUri;
                 }
@@ -593,11 +593,11 @@ namespace BELROBEX.BootDaemon
                         {
                             InitializeRoutes();
                             StartRedundancyThread();
-                            RedundancyStatus = Status.RedundancyRunning;
+                            RedundancyStatus = Status.Running;
                         }
                         else
                         {
-                            RedundancyStatus = Status.ConfiguredNotRunning;
+                            RedundancyStatus = Status.NotRunning;
                         }
                     }
                 }
@@ -738,7 +738,7 @@ namespace BELROBEX.BootDaemon
             {
                 if (Status == Status.Stopped)
                 {
-                    if (RedundancyStatus == Status.ConfiguredNotRunning || RedundancyStatus == Status.NotConfigured)
+                    if (RedundancyStatus == Status.NotRunning || RedundancyStatus == Status.NotConfigured)
                     {
                         ChangeDatabase(databaseSettings);
                         if (start)
@@ -781,7 +781,7 @@ namespace BELROBEX.BootDaemon
             BELROBEX.Common.MethodResult result;
             dbsServer.SetDatabaseSettings(databaseSettings, trustedCookie, out result);
             lmServer.ChangeDatabase(trustedCookie, out result);
-            Status = Status.Initializing;
+            Status = Status.DatabaseChanged;
             ChildrenStatus = new List<ServerStatus>();
             Status = Status.Stopped;
         }
@@ -796,8 +796,8 @@ namespace BELROBEX.BootDaemon
                 if (RedundancyStatus == Status.NotConfigured ||
                    fullStatusOtherMasterBootDaemon.Status == Status.Stopped ||
                    fullStatusOtherMasterBootDaemon.Status == Status.NotRunning ||
-                   fullStatusOtherMasterBootDaemon.Status == Status.Troubled ||
-                   fullStatusOtherMasterBootDaemon.Status == Status.Switching)
+                   fullStatusOtherMasterBootDaemon.Status == Status.Failed ||
+                   fullStatusOtherMasterBootDaemon.Status == Status.Standby)
                 {
                     if (Status != Status.Running)
                     {
@@ -986,17 +986,17 @@ namespace BELROBEX.BootDaemon
 
             switch (componentType)
             {
-                case BELROBEX.Common.ComponentType.SNMPNorthbound:
+                case BELROBEX.Common.ComponentType.SN:
                     settings.Name = "SN";
                     settings.ClientEndpointName = "WCFSnmpNorthboundClientConfig";
                     settings.CriticalProcess = false;
                     break;
-                case BELROBEX.Common.ComponentType.CARIP:
+                case BELROBEX.Common.ComponentType.CI:
                     settings.Name = "CI";
                     settings.ClientEndpointName = "WCFCarIpClientConfig";
                     settings.CriticalProcess = false;
                     break;
-                case BELROBEX.Common.ComponentType.ReportServer:
+                case BELROBEX.Common.ComponentType.REP:
                     settings.Name = "REP";
                     settings.ClientEndpointName = "WCFReportServerClientConfig";
                     settings.CriticalProcess = false;
@@ -1350,7 +1350,7 @@ namespace BELROBEX.BootDaemon
             result = new BELROBEX.Common.MethodResult();
             try
             {
-                notificationHandlerStatusChange.ChangeSubscription(profile, SubscriptionType.Add);
+                notificationHandlerStatusChange.ChangeSubscription(profile, SubscriptionType.Subscribe);
             }
             catch (Exception e)
             {
@@ -1367,7 +1367,7 @@ namespace BELROBEX.BootDaemon
             result = new BELROBEX.Common.MethodResult();
             try
             {
-                notificationHandlerStatusChange.ChangeSubscription(profile, SubscriptionType.Remove);
+                notificationHandlerStatusChange.ChangeSubscription(profile, SubscriptionType.Unsubscribe);
             }
             catch (Exception e)
             {
@@ -1425,7 +1425,7 @@ namespace BELROBEX.BootDaemon
                     {
                         if (RedundancyStatus != Status.NotConfigured)
                         {
-                            if (RedundancyStatus == Status.ConfiguredNotRunning)
+                            if (RedundancyStatus == Status.NotRunning)
                             {
                                 OtherLANClient.CloseChannel();
                                 OtherLANClient.Ping(Guid.Empty, out BELROBEX.Common.MethodResult pingResult);
@@ -1448,7 +1448,7 @@ namespace BELROBEX.BootDaemon
                                                 {
                                                     lmServer.CheckAndUseLicenses(null, cookie, out result);
                                                     StartRedundancyThread(); //Start the redundancy thread after the user repository has been saved. Otherwise is can crash the BD by passing another user repository config
-                                                    RedundancyStatus = Status.RedundancyRunning;
+                                                    RedundancyStatus = Status.Running;
                                                 }
                                             }
                                         }
@@ -1505,8 +1505,8 @@ namespace BELROBEX.BootDaemon
                             (OtherLANClient as IWCFMasterBootDaemon).StopRedundancy(trustedCookie, out otherResult);
                             fullStatusOtherMasterBootDaemon = new ServerStatus();
                             rootStatus = new ServerStatus();
-                            RedundancyStatus = Status.ConfiguredNotRunning;
-                            if (Status == Status.Switching)
+                            RedundancyStatus = Status.NotRunning;
+                            if (Status == Status.Standby)
                             {
                                 Status = Status.Stopped;
                             }
@@ -1554,7 +1554,7 @@ namespace BELROBEX.BootDaemon
                             CommonDbAccess.SaveReplicationGuids(redundantIPAddresses.LANIpAddress);
                             InitializeRoutes();
                             StartRedundancyThread();
-                            RedundancyStatus = Status.RedundancyRunning;
+                            RedundancyStatus = Status.Running;
                         }
                     }
                 }
@@ -1595,7 +1595,7 @@ namespace BELROBEX.BootDaemon
                     FullStatusOtherMasterBootDaemon = redundantStatus;
                     tempFullStatus = fullStatus;
 
-                    if (fullStatusOtherMasterBootDaemon.Status == Status.Troubled && Status == Status.Switching)
+                    if (fullStatusOtherMasterBootDaemon.Status == Status.Failed && Status == Status.Standby)
                     {
                         Start(out BELROBEX.Common.MethodResult startResult);
                     }
@@ -1638,7 +1638,7 @@ namespace BELROBEX.BootDaemon
                         {
                             RedundantIPAddresses = ipAddresses;
                             fullStatusOtherMasterBootDaemon = new ServerStatus();
-                            RedundancyStatus = Status.ConfiguredNotRunning;
+                            RedundancyStatus = Status.NotRunning;
                             lmServer.ConsumeLicense(LicenseType.MasterBdLan1Lan2, null, true, trustedCookie, out result);
                         }
                     }
@@ -1665,7 +1665,7 @@ namespace BELROBEX.BootDaemon
             {
                 if (RedundancyStatus != Status.NotConfigured)
                 {
-                    if (RedundancyStatus == Status.ConfiguredNotRunning)
+                    if (RedundancyStatus == Status.NotRunning)
                     {
                         int redundantId = GetRedundantMasterBootDaemonId(ref result);
                         if (result.Success)
@@ -1729,7 +1729,7 @@ namespace BELROBEX.BootDaemon
             result = new BELROBEX.Common.MethodResult();
             try
             {
-                if (RedundancyStatus == Status.ConfiguredNotRunning || RedundancyStatus == Status.NotConfigured)
+                if (RedundancyStatus == Status.NotRunning || RedundancyStatus == Status.NotConfigured)
                 {
                     if (isMaster)
                     {
@@ -1805,12 +1805,12 @@ namespace BELROBEX.BootDaemon
             {
                 if (RedundancyStatus != Status.NotConfigured)
                 {
-                    if (RedundancyStatus == Status.RedundancyRunning)
+                    if (RedundancyStatus == Status.Running)
                     {
                         if (!ReplicationNOK && !DatabasesCantBeSynced)
                         {
-                            if ((Status == Status.Running || Status == Status.PartiallyRunning) &&
-                                fullStatusOtherMasterBootDaemon.Status == Status.Switching)
+                            if ((Status == Status.Running || Status == Status.ProcessesDown) &&
+                                fullStatusOtherMasterBootDaemon.Status == Status.Standby)
                             {
                                 Stop(out result);
                                 if (result.Success)
@@ -1830,8 +1830,8 @@ namespace BELROBEX.BootDaemon
                                     } while (i <= 60);
                                 }
                             }
-                            else if (Status == Status.Switching &&
-                                     (fullStatusOtherMasterBootDaemon.Status == Status.Running || fullStatusOtherMasterBootDaemon.Status == Status.PartiallyRunning))
+                            else if (Status == Status.Standby &&
+                                     (fullStatusOtherMasterBootDaemon.Status == Status.Running || fullStatusOtherMasterBootDaemon.Status == Status.ProcessesDown))
                             {
                                 OtherLANClient.CloseChannel();
                                 OtherLANClient.Ping(Guid.Empty, out result);
@@ -1888,7 +1888,7 @@ namespace BELROBEX.BootDaemon
             {
                 if (RedundancyStatus != Status.NotConfigured)
                 {
-                    if (RedundancyStatus == Status.RedundancyRunning)
+                    if (RedundancyStatus == Status.Running)
                     {
                         if (!selectingActiveServer)
                         {
@@ -1961,14 +1961,14 @@ namespace BELROBEX.BootDaemon
                                         CommonDbAccess.SaveReplicationGuids(redundantIPAddresses.LANIpAddress);
                                         if (master == IsMaster)
                                         {
-                                            if (Status == Status.Stopped || Status == Status.Switching)
+                                            if (Status == Status.Stopped || Status == Status.Standby)
                                             {
                                                 Start(out result);
                                             }
                                         }
                                         if (master != IsMaster)
                                         {
-                                            if (fullStatusOtherMasterBootDaemon.Status == Status.Stopped || fullStatusOtherMasterBootDaemon.Status == Status.Switching)
+                                            if (fullStatusOtherMasterBootDaemon.Status == Status.Stopped || fullStatusOtherMasterBootDaemon.Status == Status.Standby)
                                             {
                                                 (OtherLANClient as IWCFMasterBootDaemon).Start(out result);
                                             }
@@ -2050,7 +2050,7 @@ namespace BELROBEX.BootDaemon
             var genericDeviceDescriptions = new List<GenericDeviceDescription>();
             try
             {
-                if (RedundancyStatus == Status.RedundancyRunning && !IsMaster)
+                if (RedundancyStatus == Status.Running && !IsMaster)
                 {
                     genericDeviceDescriptions = (masterLANClient as IWCFMasterBootDaemon).GetGenericDeviceDescriptions(out result);
                 }
@@ -2075,7 +2075,7 @@ namespace BELROBEX.BootDaemon
             result = BELROBEX.Common.MethodResult.OK;
             try
             {
-                if (RedundancyStatus == Status.RedundancyRunning && !IsMaster)
+                if (RedundancyStatus == Status.Running && !IsMaster)
                 {
                     (masterLANClient as IWCFMasterBootDaemon).SaveGenericDeviceDescriptions(genericDeviceDescriptions, out result);
                 }
@@ -2099,7 +2099,7 @@ namespace BELROBEX.BootDaemon
             result = BELROBEX.Common.MethodResult.OK;
             try
             {
-                if (RedundancyStatus == Status.RedundancyRunning && !IsMaster)
+                if (RedundancyStatus == Status.Running && !IsMaster)
                 {
                     (masterLANClient as IWCFMasterBootDaemon).GenerateGenericDevices(out result);
                 }
@@ -2124,7 +2124,7 @@ namespace BELROBEX.BootDaemon
             var generatedGenericDeviceFileHashes = new Dictionary<string, string>();
             try
             {
-                if (RedundancyStatus == Status.RedundancyRunning && !IsMaster)
+                if (RedundancyStatus == Status.Running && !IsMaster)
                 {
                     generatedGenericDeviceFileHashes = (masterLANClient as IWCFMasterBootDaemon).GetGeneratedGenericDeviceFileHashes(out result);
                 }
@@ -2150,7 +2150,7 @@ namespace BELROBEX.BootDaemon
             var generatedGenericDeviceFiles = new Dictionary<string, byte[]>();
             try
             {
-                if (RedundancyStatus == Status.RedundancyRunning && !IsMaster)
+                if (RedundancyStatus == Status.Running && !IsMaster)
                 {
                     generatedGenericDeviceFiles = (masterLANClient as IWCFMasterBootDaemon).GetGeneratedGenericDeviceFiles(generatedGenericDeviceFilePaths, out result);
                 }
@@ -2176,7 +2176,7 @@ namespace BELROBEX.BootDaemon
             var genericDeviceImages = new Dictionary<string, byte[]>();
             try
             {
-                if (RedundancyStatus == Status.RedundancyRunning && !IsMaster)
+                if (RedundancyStatus == Status.Running && !IsMaster)
                 {
                     genericDeviceImages = (masterLANClient as IWCFMasterBootDaemon).GetGenericDeviceImages(out result);
                 }
@@ -2202,7 +2202,7 @@ namespace BELROBEX.BootDaemon
             byte[] bytes = null;
             try
             {
-                if (RedundancyStatus == Status.RedundancyRunning && !IsMaster)
+                if (RedundancyStatus == Status.Running && !IsMaster)
                 {
                     bytes = (masterLANClient as IWCFMasterBootDaemon).GetGenericDeviceImage(fileName, out result);
                 }
@@ -2227,7 +2227,7 @@ namespace BELROBEX.BootDaemon
             result = BELROBEX.Common.MethodResult.OK;
             try
             {
-                if (RedundancyStatus == Status.RedundancyRunning && !IsMaster)
+                if (RedundancyStatus == Status.Running && !IsMaster)
                 {
                     (masterLANClient as IWCFMasterBootDaemon).SaveGenericDeviceImage(fileName, bytes, out result);
                 }
@@ -2251,7 +2251,7 @@ namespace BELROBEX.BootDaemon
             result = BELROBEX.Common.MethodResult.OK;
             try
             {
-                if (RedundancyStatus == Status.RedundancyRunning && !IsMaster)
+                if (RedundancyStatus == Status.Running && !IsMaster)
                 {
                     (masterLANClient as IWCFMasterBootDaemon).DeleteGenericDeviceImage(fileName, out result);
                 }
@@ -2275,7 +2275,7 @@ namespace BELROBEX.BootDaemon
             result = BELROBEX.Common.MethodResult.OK;
             try
             {
-                if (RedundancyStatus == Status.RedundancyRunning && !IsMaster)
+                if (RedundancyStatus == Status.Running && !IsMaster)
                 {
                     (masterLANClient as IWCFMasterBootDaemon).DeleteUnusedGenericDeviceImages(out result);
                 }
@@ -2410,14 +2410,14 @@ namespace BELROBEX.BootDaemon
                     if (Status == Status.Stopped)
                     {
                         if (tempServerStatus.Status == Status.Running ||
-                            tempServerStatus.Status == Status.PartiallyRunning)
+                            tempServerStatus.Status == Status.ProcessesDown)
                         {
-                            Status = Status.Switching;
+                            Status = Status.Standby;
                         }
                     }
-                    if (Status == Status.Switching &&
+                    if (Status == Status.Standby &&
                         tempServerStatus.Status != Status.Running &&
-                        tempServerStatus.Status != Status.PartiallyRunning)
+                        tempServerStatus.Status != Status.ProcessesDown)
                     {
                         Status = Status.Stopped;
                     }
@@ -2441,7 +2441,7 @@ namespace BELROBEX.BootDaemon
 
                     NotReachableOverDCN = false;
                     tryBackupPath = hasBackupPath;
-                    if (fullStatusOtherMasterBootDaemon.Status == Status.Troubled && Status == Status.Switching)
+                    if (fullStatusOtherMasterBootDaemon.Status == Status.Failed && Status == Status.Standby)
                     {
                         Start(out result);
                     }
@@ -2460,7 +2460,7 @@ namespace BELROBEX.BootDaemon
                             FullStatusOtherMasterBootDaemon = tempServerStatus;
                             NotReachableOverDCN = true;
                         }
-                        if (Status == Status.Switching)
+                        if (Status == Status.Standby)
                         {
                             Start(out result);
                         }
@@ -2606,7 +2606,7 @@ namespace BELROBEX.BootDaemon
 
         private IDaemon ReallocateProcesses(IDaemon daemon, bool startProcesses = false)
         {
-            if (Status == Status.Troubled)
+            if (Status == Status.Failed)
             {
                 return daemon;
             }
@@ -2617,7 +2617,7 @@ namespace BELROBEX.BootDaemon
                 {
                     overrideProcesDaemons[p.Id] = availableDaemon.Id;
                 }
-                Status = Status.Reallocating;
+                Status = Status.Recovering;
                 int oldDaemonId = daemon.Id;
                 daemon.Id = availableDaemon.Id;
                 availableDaemon.Id = oldDaemonId;
@@ -2636,7 +2636,7 @@ namespace BELROBEX.BootDaemon
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "No replacement found for agent {0}", daemon.Id + " - " + daemon.DaemonAddress);
             if (Status != Status.Stopping && Status != Status.Stopped)
             {
-                Status = Status.Troubled;
+                Status = Status.Failed;
             }
             UpdateStatus();
             return daemon;
@@ -2732,7 +2732,7 @@ namespace BELROBEX.BootDaemon
                 }
                 else
                 {
-                    if (Status == Status.Troubled && resultStatus.Status == Status.Running)
+                    if (Status == Status.Failed && resultStatus.Status == Status.Running)
                     {
                         Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Agent {0} recovered!", daemon.Id);
                         daemon.IsActive = true;
@@ -2752,7 +2752,7 @@ namespace BELROBEX.BootDaemon
                 if (!res)
                 {
                     umStarted = false;
-                    Status = Status.Troubled;
+                    Status = Status.Failed;
                     BELROBEX.Common.MethodResult stopResult;
                     Stop(out stopResult);
                 }
@@ -2770,7 +2770,7 @@ namespace BELROBEX.BootDaemon
                 if (!res || !licenseServerOperational)
                 {
                     dbsStarted = false;
-                    Status = Status.Troubled;
+                    Status = Status.Failed;
                     BELROBEX.Common.MethodResult stopResult;
                     Stop(out stopResult);
                 }
@@ -2783,13 +2783,13 @@ namespace BELROBEX.BootDaemon
 
         private void ProcessPingResults(ServerStatus newPingResults, ServerStatus pingResultsOfActiveDaemons)
         {
-            if (Status == Status.Starting || Status == Status.Reallocating || Status == Status.Troubled)
+            if (Status == Status.Starting || Status == Status.Recovering || Status == Status.Failed)
             {
                 if (pingResultsOfActiveDaemons.Children.Count > 0)
                 {
                     if (pingResultsOfActiveDaemons.Children.TrueForAll(res => res.Status == Status.Running))
                     {
-                        Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, Status == Status.Troubled ? "All endpoints are online again!" : "All agents are ready");
+                        Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, Status == Status.Failed ? "All endpoints are online again!" : "All agents are ready");
                         MethodResult result = new MethodResult();
                         AutoBackupDatabase(ref result);
                         CleanupOldBackupsWizardStepsAndViewsLogFiles();
@@ -2801,7 +2801,7 @@ namespace BELROBEX.BootDaemon
 
             if (Status == Status.Stopping)
             {
-                if (pingResultsOfActiveDaemons.Children.TrueForAll(res => res.Status == Status.Stopped || res.Status == Status.NotReachable || res.Status == Status.Troubled))
+                if (pingResultsOfActiveDaemons.Children.TrueForAll(res => res.Status == Status.Stopped || res.Status == Status.Unreachable || res.Status == Status.Failed))
                 {
                     Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Stopping completed");
                     Status = Status.Stopped;
@@ -2858,11 +2858,11 @@ namespace BELROBEX.BootDaemon
         {
             if (daemon.IsActive && Status != Status.Stopping)
             {
-                if (status.Status == Status.NotReachable)
+                if (status.Status == Status.Unreachable)
                 {
                     ProcessUnreachableDaemon(daemon);
                 }
-                else if (status.Status == Status.Troubled)
+                else if (status.Status == Status.Failed)
                 {
                     ProcessStoppedDaemon(daemon);
                 }
@@ -2884,7 +2884,7 @@ namespace BELROBEX.BootDaemon
             if (daemon.ProcessesCanBeRevived)
             {
                 Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Restarting processes...");
-                Status = Status.Reallocating;
+                Status = Status.Recovering;
                 daemon.Restart(daemon.Id, out result);
             }
             else
@@ -2892,7 +2892,7 @@ namespace BELROBEX.BootDaemon
                 Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Processes not eligible for recovery!");
                 if (Status != Status.Stopping && Status != Status.Stopped)
                 {
-                    Status = Status.Troubled;
+                    Status = Status.Failed;
                 }
                 Stop(out result);
                 daemon.IsActive = false;
@@ -2919,7 +2919,7 @@ namespace BELROBEX.BootDaemon
                     Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Processes not eligible for recovery!");
                     if (Status != Status.Stopping && Status != Status.Stopped)
                     {
-                        Status = Status.Troubled;
+                        Status = Status.Failed;
                         return;
                     }
                 }

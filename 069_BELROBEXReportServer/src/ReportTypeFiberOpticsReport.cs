@@ -422,9 +422,9 @@ namespace BELROBEX.ReportServer
         {
             IScriptingContext scripting = PythonTXCare.Context;
 
-            // Properties are read with Selection.MANAGER, while the hardware inventory status
-            // reads use Selection.CHECKED.
-            return scripting.FirstElementManager.GetPropertyValueAsString(address, new PropertyIdentifier(propertyName.ToString()), Selection.MANAGER, scripting.Cookie, out result);
+            // Properties are read with Selection.Measured, while the hardware inventory status
+            // reads use Selection.Measured.
+            return scripting.FirstElementManager.GetPropertyValueAsString(address, new PropertyIdentifier(propertyName.ToString()), Selection.Measured, scripting.Cookie, out result);
         }
 
         public NetworkElementData GetNetworkElement(Address elementAddress, Cookie cookie, out MethodResult result)

@@ -300,9 +300,9 @@ namespace BELROBEX.ReportServer
         {
             IScriptingContext scripting = PythonTXCare.Context;
 
-            // Status reads use Selection.CHECKED. Any change here affects every chassis, module
+            // Status reads use Selection.Measured. Any change here affects every chassis, module
             // and port row.
-            return scripting.FirstElementManager.GetPropertyValueAsString(address, new PropertyIdentifier(propertyString), Selection.CHECKED, scripting.Cookie, out result);
+            return scripting.FirstElementManager.GetPropertyValueAsString(address, new PropertyIdentifier(propertyString), Selection.Measured, scripting.Cookie, out result);
         }
     }
 }

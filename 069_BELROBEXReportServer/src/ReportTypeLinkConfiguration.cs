@@ -172,7 +172,7 @@ namespace BELROBEX.ReportServer
                 }
                 else
                 {
-                    linkReportData.Status = AlarmSeverity.CLEARED.ToString();
+                    linkReportData.Status = AlarmSeverity.None.ToString();
                 }
 
                 // find all the tunnels and proceed for each one of it.

@@ -262,7 +262,7 @@ namespace BELROBEX.ReportServer
                             else
                             {
                                 // A failed state lookup is shown as Fatal.
-                                data.Status = AlarmSeverity.Fatal.ToString();
+                                data.Status = AlarmSeverity.Critical.ToString();
                             }
 
                             //PW
@@ -482,7 +482,7 @@ namespace BELROBEX.ReportServer
                             }
                             else
                             {
-                                data.Status = AlarmSeverity.Fatal.ToString();
+                                data.Status = AlarmSeverity.Critical.ToString();
                             }
 
                             //PW

@@ -89,7 +89,7 @@ namespace BELROBEX.ReportServer
                         }
                         else
                         {
-                            tunnelConfigReport.Status = AlarmSeverity.Undefined.ToString();
+                            tunnelConfigReport.Status = AlarmSeverity.Indeterminate.ToString();
                         }
 
                         // tunnel labels

@@ -18,7 +18,7 @@ namespace BELROBEX.ReportServer
         }
 
         /// <summary>
-        /// An empty identifier list is passed together with Selection.Unspecified to request values
+        /// An empty identifier list is passed together with Selection.Measured to request values
         /// in a single call.
         /// </summary>
         public void GetPropertyValues(Address address, out List<PropertyData> configuredValues, out List<PropertyData> measuredValues, out MethodResult result)
@@ -27,7 +27,7 @@ namespace BELROBEX.ReportServer
             // The configured values are fetched as well, but the software report reads only the
             // measured ones.
             PythonTxCare.Context.WcfInventoryManagerClient.GetBothPropertyValues(
-                address, Selection.Unspecified, new List<PropertyIdentifier>(), out configuredValues, out measuredValues, context.Cookie, out result);
+                address, Selection.Measured, new List<PropertyIdentifier>(), out configuredValues, out measuredValues, context.Cookie, out result);
         }
     }
 }

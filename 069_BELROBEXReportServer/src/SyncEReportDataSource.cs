@@ -24,7 +24,7 @@ namespace BELROBEX.ReportServer
         {
             var context = PythonTxCare.Context;
             // The enum member name is used as the property identifier string.
-            return context.FirstElementManager.GetPropertyValueAsString(address, new PropertyIdentifier(propertyName.ToString()), Selection.Unspecified, context.Cookie, out result);
+            return context.FirstElementManager.GetPropertyValueAsString(address, new PropertyIdentifier(propertyName.ToString()), Selection.Measured, context.Cookie, out result);
         }
     }
 }

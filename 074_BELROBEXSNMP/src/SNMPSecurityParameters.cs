@@ -12,8 +12,8 @@ namespace BELROBEX.SNMP
         /// <summary>
         /// Defaults MD5 and AES apply unless a constructor or setter changes them.
         /// </summary>
-        private AuthenticationProtocol snmpAuthProt = AuthenticationProtocol.MD5;
-        private PrivacyProtocol snmpPrivProt = PrivacyProtocol.AES;
+        private AuthenticationProtocol snmpAuthProt = AuthenticationProtocol.Md5;
+        private PrivacyProtocol snmpPrivProt = PrivacyProtocol.Aes128;
         private bool useSNMPv2;
         private string snmpUser;
 
@@ -56,9 +56,9 @@ namespace BELROBEX.SNMP
             snmpCommunity = "";
             snmpUser = useDES ? Encryption.GetDecryptedPassword(DEFINES.SNMP_DES_USER_BUNKERHILL) : Encryption.GetDecryptedPassword(DEFINES.SNMP_USER_BUNKERHILL);
             this.snmpAuthPassword = Encryption.GetDecryptedPassword(snmpAuthPassword);
-            snmpAuthProt = useDES ? AuthenticationProtocol.SHA : AuthenticationProtocol.MD5;
+            snmpAuthProt = useDES ? AuthenticationProtocol.Sha : AuthenticationProtocol.Md5;
             this.snmpPrivPassword = Encryption.GetDecryptedPassword(snmpPrivPassword);
-            snmpPrivProt = useDES ? PrivacyProtocol.DES : PrivacyProtocol.AES;
+            snmpPrivProt = useDES ? PrivacyProtocol.Des : PrivacyProtocol.Aes128;
         }
 
         #region Properties

@@ -66,7 +66,7 @@ namespace BELROBEX.SNMP
             // this switch will cause the dd_mib values to be written to dd_mib.xml, 
             // but unfortunately we are unable to provide the host name, since it
             // is identified by the key (which we don't know at this point)
-            if (snmpType == SNMPType.snmpRowStatus || snmpType == SNMPType.snmpOctetStringReversed || snmpType == SNMPType.snmpEndianSwittcher) 
+            if (snmpType == SNMPType.DDMibInt || snmpType == SNMPType.DDMibString || snmpType == SNMPType.DDMibGauge) 
             {
                 // oid identifies column, value is the key for the record being edited (ips address is unused)
                 stubDDMib.Write(ipAddress, oid, Convert.ToString(value), ref result);
@@ -86,7 +86,7 @@ namespace BELROBEX.SNMP
             // this switch will cause the dd_mib values to be read from dd_mib.xml, 
             // but the user would be unable to edit the file since it contains
             // arrays (which are source of the ... exception e.g. when casting double to int)
-            if (snmpType == SNMPType.snmpRowStatus || snmpType == SNMPType.snmpOctetStringReversed || snmpType == SNMPType.snmpEndianSwittcher)
+            if (snmpType == SNMPType.DDMibInt || snmpType == SNMPType.DDMibString || snmpType == SNMPType.DDMibGauge)
             {
                 return stubDDMib.Read<T>(ipAddress, oid, snmpType, ref result);
             }

@@ -84,7 +84,7 @@ namespace BELROBEX.SNMPNorthbound
             this.name = this.Address.Name;
             this.topologyType = connectionBasicInfo.TopologyType;
             RowIndex = this.Address.Id.ToString();
-            this.alarmState = AlarmSeverity.Ok;
+            this.alarmState = AlarmSeverity.None;
         }
 
         public void InitInSnmp()

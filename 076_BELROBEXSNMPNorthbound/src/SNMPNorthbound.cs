@@ -359,7 +359,7 @@ namespace BELROBEX.SNMPNorthbound
 
             foreach (var manager in this.performanceCounters.Keys)
             {
-                foreach (var address in manager.GetPropertyValuesAsString(this.performanceCounters[manager].Keys.ToList(), Selection.Managed, this.trustedCookie, out result))
+                foreach (var address in manager.GetPropertyValuesAsString(this.performanceCounters[manager].Keys.ToList(), Selection.Measured, this.trustedCookie, out result))
                 {
                     this.performanceCounters[manager][address.Key].UpdateValue(address.Value);
                 }
@@ -567,7 +567,7 @@ namespace BELROBEX.SNMPNorthbound
                     proxy.ElementAddressChangedEvent += ((address) => NetworkConfigurator_ElementAddressChangedEvent(address));
                 }
 
-                NetworkConfigurator.Subscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.NotificationForAllChanges, this.trustedCookie, out result);
+                NetworkConfigurator.Subscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.AllChanges, this.trustedCookie, out result);
             }
             else
             {
@@ -606,8 +606,8 @@ namespace BELROBEX.SNMPNorthbound
                         proxy.ConfiguredPropertyChangeEvent += ((address, data) => ModelNotifier_ConfiguredPropertyChangeEvent(address, data));
                     }
 
-                    elementManager.Subscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.NotificationForAllChanges, false, this.trustedCookie, out result);
-                    elementManager.Subscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.NotificationForPropertyValueChanges, false, this.trustedCookie, out result);
+                    elementManager.Subscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.AllChanges, false, this.trustedCookie, out result);
+                    elementManager.Subscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.AllPropertyChanges, false, this.trustedCookie, out result);
 
                     elementManagersById.Add(component.Comp_Id, elementManager);
                 }
@@ -653,9 +653,9 @@ namespace BELROBEX.SNMPNorthbound
                         proxy.AlarmSeverityChangedEvent += ((address, data) => NetworkMonitor_AlarmSeverityChangedEvent(address, data));
                     }
 
-                    networkMonitor.Subscribe(AllLinksAddress.CreateAllLinksAddress(), NotificationProfile.NotificationForAllChanges, this.trustedCookie, out result);
-                    networkMonitor.Subscribe(AllLinksAddress.CreateAllLinksAddress(), NotificationProfile.NotificationForPropertyValueChanges, this.trustedCookie, out result);
-                    networkMonitor.Subscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.NotificationForPropertyValueChanges, this.trustedCookie, out result);
+                    networkMonitor.Subscribe(AllLinksAddress.CreateAllLinksAddress(), NotificationProfile.AllChanges, this.trustedCookie, out result);
+                    networkMonitor.Subscribe(AllLinksAddress.CreateAllLinksAddress(), NotificationProfile.AllPropertyChanges, this.trustedCookie, out result);
+                    networkMonitor.Subscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.AllPropertyChanges, this.trustedCookie, out result);
 
                     networkMonitorsById.Add(component.Comp_Id, networkMonitor);
                 }
@@ -711,15 +711,15 @@ namespace BELROBEX.SNMPNorthbound
             if (networkNode != null)
             {
                 networkNode.ElementManager = GetElementManager(networkNode.Number);
-                networkNode.ElementManager.SubscribeProperties(new List<Common.PropertyIdentifier> { new Common.PropertyIdentifier(typeof(LineState).Name) }, networkNode.GetElementAddress(), Common.NotificationProfile.NotificationForConfiguredPropertyChanges, false, this.trustedCookie, out result);
-                var ls = this.GetPropertyData(networkNode, networkNode.GetElementAddress(), new Common.PropertyIdentifier(typeof(LineState).Name), Common.Selection.Discovered, out result);
+                networkNode.ElementManager.SubscribeProperties(new List<Common.PropertyIdentifier> { new Common.PropertyIdentifier(typeof(LineState).Name) }, networkNode.GetElementAddress(), Common.NotificationProfile.ConfiguredPropertyChanges, false, this.trustedCookie, out result);
+                var ls = this.GetPropertyData(networkNode, networkNode.GetElementAddress(), new Common.PropertyIdentifier(typeof(LineState).Name), Common.Selection.Measured, out result);
                 if (result.Success)
                 {
                     networkNode.LineState = (LineState.Values)ls.GetValue();
                 }
                 result = new Common.MethodResult();
                 // Set ConnectionState by Element information
-                var cs = this.GetPropertyData(networkNode, networkNode.GetElementAddress(), new Common.PropertyIdentifier(typeof (ConnectionState).Name), Common.Selection.Discovered, out result);
+                var cs = this.GetPropertyData(networkNode, networkNode.GetElementAddress(), new Common.PropertyIdentifier(typeof (ConnectionState).Name), Common.Selection.Measured, out result);
                 if (result.Success)
                 {
                     networkNode.ConnectionState = (ConnectionState.Values) cs.GetValue();
@@ -731,7 +731,7 @@ namespace BELROBEX.SNMPNorthbound
             {
                 result = new Common.MethodResult();
                 var data = GetPropertyData(networkElement, networkElement.GetElementAddress(), new Common.PropertyIdentifier(typeof(AlarmStateProperty).Name),
-                    Common.Selection.Discovered, out result);
+                    Common.Selection.Measured, out result);
                 if (result.Success)
                 {
                     (addedNetworkElement as IElement).AlarmState = (AlarmStateProperty.Values) data.GetValue();
@@ -1047,7 +1047,7 @@ namespace BELROBEX.SNMPNorthbound
 
             try
             {
-                this.NotificationHandlerCounters.ChangeSubscription(profile, Common.SubscriptionType.SUBSCRIBE);
+                this.NotificationHandlerCounters.ChangeSubscription(profile, Common.SubscriptionType.Subscribe);
             }
             catch (Exception e)
             {
@@ -1065,7 +1065,7 @@ namespace BELROBEX.SNMPNorthbound
 
             try
             {
-                this.NotificationHandlerCounters.ChangeSubscription(profile, Common.SubscriptionType.UNSUBSCRIBE);
+                this.NotificationHandlerCounters.ChangeSubscription(profile, Common.SubscriptionType.Unsubscribe);
             }
             catch (Exception e)
             {

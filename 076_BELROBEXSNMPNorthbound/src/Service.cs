@@ -83,7 +83,7 @@ namespace BELROBEX.SNMPNorthbound
             name = Address.Name;
             serviceType = serviceBasicInfo.ServiceType;
             RowIndex = Address.Id.ToString();
-            alarmState = AlarmSeverity.Clear;
+            alarmState = AlarmSeverity.None;
         }
 
         public void InitInSnmp()

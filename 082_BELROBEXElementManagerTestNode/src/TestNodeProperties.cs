@@ -71,7 +71,7 @@ namespace BELROBEX.ElementManager.TestNode {
     }
 
     public override SNMPType GetSNMPType() {
-      return SNMPType.STRING32;
+      return SNMPType.OctetString;
     }
   }
 
@@ -89,7 +89,7 @@ namespace BELROBEX.ElementManager.TestNode {
     }
 
     public override SNMPType GetSNMPType() {
-      return SNMPType.STRING32;
+      return SNMPType.OctetString;
     }
   }
 
@@ -110,7 +110,7 @@ namespace BELROBEX.ElementManager.TestNode {
     }
 
     public override SNMPType GetSNMPType() {
-      return SNMPType.STRING32;
+      return SNMPType.OctetString;
     }
   }
 
@@ -128,7 +128,7 @@ namespace BELROBEX.ElementManager.TestNode {
     }
 
     public override SNMPType GetSNMPType() {
-      return SNMPType.STRING32;
+      return SNMPType.OctetString;
     }
   }
 
@@ -146,7 +146,7 @@ namespace BELROBEX.ElementManager.TestNode {
     }
 
     public override SNMPType GetSNMPType() {
-      return SNMPType.STRING32;
+      return SNMPType.OctetString;
     }
   }
 
@@ -164,7 +164,7 @@ namespace BELROBEX.ElementManager.TestNode {
     }
 
     public override SNMPType GetSNMPType() {
-      return SNMPType.STRING32;
+      return SNMPType.OctetString;
     }
     
     public override string GetDefaultValue()
@@ -187,7 +187,7 @@ namespace BELROBEX.ElementManager.TestNode {
     }
 
     public override SNMPType GetSNMPType() {
-      return SNMPType.STRING32;
+      return SNMPType.OctetString;
     }
   }
 
@@ -205,7 +205,7 @@ namespace BELROBEX.ElementManager.TestNode {
     }
 
     public override SNMPType GetSNMPType() {
-      return SNMPType.STRING32;
+      return SNMPType.OctetString;
     }
   }
 
@@ -223,7 +223,7 @@ namespace BELROBEX.ElementManager.TestNode {
     }
 
     public override SNMPType GetSNMPType() {
-      return SNMPType.STRING32;
+      return SNMPType.OctetString;
     }
 
     public override string GetDefaultValue()
@@ -246,7 +246,7 @@ namespace BELROBEX.ElementManager.TestNode {
     }
 
     public override SNMPType GetSNMPType() {
-      return SNMPType.STRING32;
+      return SNMPType.OctetString;
     }
   }
 
@@ -264,7 +264,7 @@ namespace BELROBEX.ElementManager.TestNode {
     }
 
     public override SNMPType GetSNMPType() {
-      return SNMPType.STRING32;
+      return SNMPType.OctetString;
     }
   }
 
@@ -282,7 +282,7 @@ namespace BELROBEX.ElementManager.TestNode {
     }
 
     public override SNMPType GetSNMPType() {
-      return SNMPType.STRING32;
+      return SNMPType.OctetString;
     }
 
     public override string GetDefaultValue()
@@ -305,7 +305,7 @@ namespace BELROBEX.ElementManager.TestNode {
     }
 
     public override SNMPType GetSNMPType() {
-      return SNMPType.STRING32;
+      return SNMPType.OctetString;
     }
     
     /// <summary>
@@ -335,7 +335,7 @@ namespace BELROBEX.ElementManager.TestNode {
     }
 
     public override SNMPType GetSNMPType() {
-      return SNMPType.STRING32;
+      return SNMPType.OctetString;
     }
     
     /// <summary>
@@ -344,7 +344,7 @@ namespace BELROBEX.ElementManager.TestNode {
     /// </summary>
     public override AlarmData GetAlarmData(){
       AlarmCodes alarmCode = AlarmCodes.TestPortReadingStringWithRowIndex2Alarm;
-      return new AlarmData(new AlarmCode((Int32)ModuleId.TestNode, (Int32)alarmCode ), AlarmSeverity.MAJOR, AlarmTexts.GetMessage(alarmCode), AlarmTexts.GetText(alarmCode),  AlarmTexts.GetHelp(alarmCode));
+      return new AlarmData(new AlarmCode((Int32)ModuleId.TestNode, (Int32)alarmCode ), AlarmSeverity.Major, AlarmTexts.GetMessage(alarmCode), AlarmTexts.GetText(alarmCode),  AlarmTexts.GetHelp(alarmCode));
     } 
     
     /// <summary>
@@ -395,7 +395,7 @@ namespace BELROBEX.ElementManager.TestNode {
     }
 
     public override SNMPType GetSNMPType() {
-      return SNMPType.STRING32;
+      return SNMPType.OctetString;
     }
   }
 
@@ -417,7 +417,7 @@ namespace BELROBEX.ElementManager.TestNode {
     }
 
     public override SNMPType GetSNMPType() {
-      return SNMPType.STRING32;
+      return SNMPType.OctetString;
     }
   }
 
@@ -435,7 +435,7 @@ namespace BELROBEX.ElementManager.TestNode {
     }
 
     public override SNMPType GetSNMPType() {
-      return SNMPType.STRING32;
+      return SNMPType.OctetString;
     }
   }
 
@@ -453,7 +453,7 @@ namespace BELROBEX.ElementManager.TestNode {
     }
 
     public override SNMPType GetSNMPType() {
-      return SNMPType.STRING32;
+      return SNMPType.OctetString;
     }
   }
 #endregion

@@ -42,7 +42,7 @@ public class TestNodeTableIndicationString : Indication<string> {
   }
   
   public override SNMPType GetSNMPType() {
-    return SNMPType.STRING32;
+    return SNMPType.OctetString;
   }
 
 }
@@ -62,7 +62,7 @@ public class TestNodeTableWriteThroughString : WriteThrough<string> {
   }
   
   public override SNMPType GetSNMPType() {
-    return SNMPType.STRING32;
+    return SNMPType.OctetString;
   }
 }
 
@@ -80,7 +80,7 @@ public class TestNodeTableSettingString : Setting<string> {
   }
   
   public override SNMPType GetSNMPType() {
-    return SNMPType.STRING32;
+    return SNMPType.OctetString;
   }
 }
 
@@ -98,7 +98,7 @@ public class TestNodeTableReadingString : Reading<string> {
   }
   
   public override SNMPType GetSNMPType() {
-    return SNMPType.STRING32;
+    return SNMPType.OctetString;
   }
 }
 
@@ -120,7 +120,7 @@ public class TestNodeTableReadingString : Reading<string> {
     }
     
     public override SNMPType GetSNMPType() {
-      return SNMPType.INTEGER;
+      return SNMPType.Integer;
     }
   }
 
@@ -139,7 +139,7 @@ public class TestNodeTableReadingString : Reading<string> {
     }
     
     public override SNMPType GetSNMPType() {
-      return SNMPType.INTEGER;
+      return SNMPType.Integer;
     }
   }
 
@@ -175,7 +175,7 @@ public class TestNodeTableReadingString : Reading<string> {
     }
     
     public override SNMPType GetSNMPType() {
-      return SNMPType.INTEGER;
+      return SNMPType.Integer;
     }
   }
 

@@ -583,7 +583,7 @@ namespace TXCare_Script
          var componentList = MasterBootDaemon.GetConfiguredComponents(out methodResult);
          if (methodResult.Success)
          {
-            snmpComponent = componentList.SingleOrDefault(ep => ep.ComponentType == ComponentType.SnmpNorthboundDaemon);
+            snmpComponent = componentList.SingleOrDefault(ep => ep.ComponentType == ComponentType.SN);
          }
          else
          {

@@ -128,7 +128,7 @@ namespace TXCare_Script
                 // only if the add succeeded. The final result reflects the licence step when both
                 // run. If the service is already enabled, nothing changes and the current result
                 // is still reported.
-                MasterBootDaemon.AddComponent(1, ComponentType.SnmpNorthbound, out result);
+                MasterBootDaemon.AddComponent(1, ComponentType.SN, out result);
 
                 if (result.Success)
                     LicenseManager.ConsumeLicense(LicenseType.ProfiEulaSnmpNorthbound, null, true, Context.Cookie, out result);
@@ -433,7 +433,7 @@ namespace TXCare_Script
             {
                 // SingleOrDefault throws if more than one CAR IP component is configured. Zero
                 // matches give null, which callers read as "disabled".
-                carIpEndPoint = endPoints.SingleOrDefault(ep => ep.ComponentType == ComponentType.CarIp);
+                carIpEndPoint = endPoints.SingleOrDefault(ep => ep.ComponentType == ComponentType.CI);
             }
             else
             {
@@ -486,7 +486,7 @@ namespace TXCare_Script
             if (result.Success &&
                 endPoint == null)
             {
-                MasterBootDaemon.AddComponent(1, ComponentType.CarIp, out result);
+                MasterBootDaemon.AddComponent(1, ComponentType.CI, out result);
 
                 if (result.Success)
                     LicenseManager.ConsumeLicense(LicenseType.CarIp, null, true, Context.Cookie, out result);
@@ -544,7 +544,7 @@ namespace TXCare_Script
                 // The same rules as the CAR IP lookup apply here. A duplicate ReportEngine entry
                 // throws, and a failed lookup adds its error codes to the caller's result and
                 // returns null.
-                reportEngineEndPoint = endPoints.SingleOrDefault(ep => ep.ComponentType == ComponentType.ReportEngine);
+                reportEngineEndPoint = endPoints.SingleOrDefault(ep => ep.ComponentType == ComponentType.REP);
             }
             else
             {
@@ -593,7 +593,7 @@ namespace TXCare_Script
             {
                 // The licence is taken only after the component was added, and only when it was
                 // not already configured.
-                MasterBootDaemon.AddComponent(1, ComponentType.ReportEngine, out result);
+                MasterBootDaemon.AddComponent(1, ComponentType.REP, out result);
 
                 if (result.Success)
                     LicenseManager.ConsumeLicense(LicenseType.ReportEngine, null, true, Context.Cookie, out result);

@@ -262,7 +262,7 @@ namespace TXCare_Script
                 if (temp.Success && !string.IsNullOrEmpty(redIPAddress)) // Don't do it if RedIP was not passed
                 {
                     // Set static red ip address
-                    var properties = new Dictionary<PropertyData, SetTo>() { { new GenericPropertyData<string>() { PropertyName = "RedundantIpAddress", Value = redIPAddress }, SetTo.LocalConfiguration } };
+                    var properties = new Dictionary<PropertyData, SetTo>() { { new GenericPropertyData<string>() { PropertyName = "RedundantIpAddress", Value = redIPAddress }, SetTo.SuppliedValue } };
                     List<MethodResult> subResults;
                     // Each property write returns its own result, and all of them are merged so
                     // that one failed property marks the whole operation as failed.
@@ -299,7 +299,7 @@ namespace TXCare_Script
             if (temp.Success && !string.IsNullOrEmpty(redIPAddress)) // Don't do it if RedIP was not passed
             {
                 // Set static red ip address
-                var properties = new Dictionary<PropertyData, SetTo>() { { new GenericPropertyData<string>() { PropertyName = "RedundantIpAddress", Value = redIPAddress }, SetTo.LocalConfiguration }};
+                var properties = new Dictionary<PropertyData, SetTo>() { { new GenericPropertyData<string>() { PropertyName = "RedundantIpAddress", Value = redIPAddress }, SetTo.SuppliedValue }};
                 List<MethodResult> subResults;
                 InventoryManager.SetPropertyValues(new Address() { AddressType = AddressType.DiscoveryEntry, Name = name }, properties, Context.Cookie, out subResults);
                 foreach (MethodResult subResult in subResults)
@@ -327,7 +327,7 @@ namespace TXCare_Script
         #region alarm/create
         public static void CreateAlarm(string id, string type, string moduleId, string code, string severity, string acknowledged, string cleared, string address, string dateTimeCreated, string dateTimeModified, string message, string text, string help, string parameters)
         {
-            Try((MethodResult result) => { CreateAlarm(ToUlong(id), ToEnum<AlarmType>(type, AlarmType.Operation), moduleId.ToInt(), code.ToInt(), ToEnum<AlarmSeverity>(severity, AlarmSeverity.Warning), 
+            Try((MethodResult result) => { CreateAlarm(ToUlong(id), ToEnum<AlarmType>(type, AlarmType.None), moduleId.ToInt(), code.ToInt(), ToEnum<AlarmSeverity>(severity, AlarmSeverity.Warning), 
                                          ToBool(acknowledged), ToBool(cleared), GetAddress(address), ToDateTime(dateTimeCreated), ToDateTime(dateTimeModified), message, text, help, parameters, ref result); });
         }
 

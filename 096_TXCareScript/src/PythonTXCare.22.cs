@@ -607,7 +607,7 @@ namespace TXCare_Script
             // Set hardware element properties directly from the element manager level
             if (IsHardwareElement(address))
             {
-                Context.FirstElementManager.SetPropertyValue(address, propertyName, propertyValue, SetTo.Expected, Context.Cookie, out result);
+                Context.FirstElementManager.SetPropertyValue(address, propertyName, propertyValue, SetTo.SuppliedValueAndWrite, Context.Cookie, out result);
                 Report("SetProperty", new string[] { address.ToString(), propertyName, propertyValue }, result);
             }
             else
@@ -736,7 +736,7 @@ namespace TXCare_Script
                 
                 if (result.Success)
                 {
-                    if (propertySelection == Selection.Expected)
+                    if (propertySelection == Selection.Measured)
                     {
                         // Expected prefers the measured value and falls back to the configured
                         // one; if neither list holds a non-null value for the name, p is null and

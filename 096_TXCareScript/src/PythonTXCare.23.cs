@@ -733,9 +733,9 @@ namespace TXCare_Script
         {
             Try(result =>
             {
-                // An empty or unreadable type falls back to PasswordType.Local.
+                // An empty or unreadable type falls back to PasswordType.Both.
                 Context.WcfInventoryManagerClient.ChangeSnmpPassword(entryPointName, adminPassword.GetEncryptedPassword(), userPassword.GetEncryptedPassword(),
-                    ToEnum(type, PasswordType.Local), Context.Cookie, out result);
+                    ToEnum(type, PasswordType.Both), Context.Cookie, out result);
 
                 // Passwords are reported as asterisks of the same length so the report never shows
                 // them.

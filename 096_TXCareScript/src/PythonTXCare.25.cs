@@ -344,7 +344,7 @@ namespace TXCare_Script
         private static void ExportProperties(Address address, List<string> output)
         {
             MethodResult methodResult;
-            IList<PropertyData> allProps = Context.FirstElementManager.GetPropertyValues(address, new List<PropertyIdentifier>(), Selection.AllAvailableProperties, context.Cookie, out methodResult);
+            IList<PropertyData> allProps = Context.FirstElementManager.GetPropertyValues(address, new List<PropertyIdentifier>(), Selection.Configured, context.Cookie, out methodResult);
             foreach (PropertyData pdata in allProps.OrderBy(n => n.PropertyName))
             {
                 object valueAsObject = pdata.GetValue();
@@ -354,7 +354,7 @@ namespace TXCare_Script
                 else
                     valueAsString = string.Empty;
 
-                string validValues = Context.FirstElementManager.GetPropertyValueAsString(address, new PropertyIdentifier(pdata.PropertyName), Selection.AllAvailableProperties, Context.Cookie, out methodResult);
+                string validValues = Context.FirstElementManager.GetPropertyValueAsString(address, new PropertyIdentifier(pdata.PropertyName), Selection.Configured, Context.Cookie, out methodResult);
 
                 // Only settable properties with a valid value are emitted. Read-only and invalid
                 // ones would fail when the script replays them.

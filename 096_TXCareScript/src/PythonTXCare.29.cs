@@ -465,7 +465,7 @@ namespace TXCare_Script
         {
             // Any selection that starts with "M", in any case, is Master, and everything else is
             // Local. A null selection throws.
-            return (selection.ToUpper().StartsWith("M")) ? Common.Selection.Master : Common.Selection.Local;
+            return (selection.ToUpper().StartsWith("M")) ? Common.Selection.Measured : Common.Selection.Configured;
         }
 
         /// <summary>

@@ -395,7 +395,7 @@ namespace TXCare_Script
                 (WcfSecurityServiceClient as WCFUserManagementClient).TriggerKeepSessionAliveEvent += ScriptingContext_TriggerKeepSessionAliveEvent;
                 (WcfSecurityServiceClient as WCFUserManagementClient).UserLoggedOffEvent += ScriptingContext_UserLoggedOffEvent;
                 MethodResult methodResult;
-                WcfSecurityServiceClient.Subscribe(NotificationProfile.kAllEvents, new Cookie(), out methodResult);
+                WcfSecurityServiceClient.Subscribe(NotificationProfile.AllChanges, new Cookie(), out methodResult);
 
                 Console.WriteLine("UMA client with endpoint '{0}' started on '{1}'", endpoint.Name, endpoint.Address);
             }
@@ -660,7 +660,7 @@ namespace TXCare_Script
                     return false;
                 }
 
-                var claim = new StaticPrivilege(StaticPrivileges.kAdvanceUserAccess);
+                var claim = new StaticPrivilege(StaticPrivileges.Advanced_Configuration);
                 MethodResult result;
                 if (WcfSecurityServiceClient.GetClaim(Cookie.SessionId, claim, out result) != null)
                 {

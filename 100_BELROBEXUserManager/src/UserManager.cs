@@ -36,7 +36,7 @@ namespace BELROBEX.UserManager
                     localUserManager.Dispose();
                     if (remoteUserManager != null)
                     {
-                        remoteUserManager.Unsubscribe(NotificationProfile.All, new Cookie(){IsTrusted = true}, out _);
+                        remoteUserManager.Unsubscribe(NotificationProfile.AllChanges, new Cookie(){IsTrusted = true}, out _);
                         remoteUserManager.Dispose();
                     }
 
@@ -141,7 +141,7 @@ namespace BELROBEX.UserManager
                 remoteUserManager.SwitchoverEvent += RemoteUserManager_SwitchoverEvent;
             }
 
-            remoteUserManager.Subscribe(NotificationProfile.All, new Cookie() { IsTrusted = true }, out _);
+            remoteUserManager.Subscribe(NotificationProfile.AllChanges, new Cookie() { IsTrusted = true }, out _);
             remoteUserManager.UseLocalUserManager(new Cookie() { IsTrusted = true }, out _);
             Logging.Write(KnownTracer.UserManager, TracingLevel.Information, "Connected remote user manager.");
 
@@ -247,7 +247,7 @@ namespace BELROBEX.UserManager
             localUserManager.Subscribe(profile, cookie, out result);
             if (cookie == null || !cookie.IsTrusted)
             {
-                NotificationHandler.ChangeSubscription(profile, SubscriptionType.SUBSCRIBE);
+                NotificationHandler.ChangeSubscription(profile, SubscriptionType.Subscribe);
             }
         }
 
@@ -256,7 +256,7 @@ namespace BELROBEX.UserManager
             localUserManager.Unsubscribe(profile, cookie, out result);
             if (cookie == null || !cookie.IsTrusted)
             {
-                NotificationHandler.ChangeSubscription(profile, SubscriptionType.UNSUBSCRIBE);
+                NotificationHandler.ChangeSubscription(profile, SubscriptionType.Unsubscribe);
             }
         }
 

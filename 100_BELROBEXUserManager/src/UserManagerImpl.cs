@@ -1781,7 +1781,7 @@ namespace BELROBEX.UserManager
 
             try
             {
-                NotificationHandler.ChangeSubscription(profile, SubscriptionType.Add);
+                NotificationHandler.ChangeSubscription(profile, SubscriptionType.Subscribe);
             }
             catch (Exception ex)
             {
@@ -1808,7 +1808,7 @@ namespace BELROBEX.UserManager
 
             try
             {
-                NotificationHandler.ChangeSubscription(profile, SubscriptionType.Remove);
+                NotificationHandler.ChangeSubscription(profile, SubscriptionType.Unsubscribe);
             }
             catch (Exception ex)
             {

@@ -376,7 +376,7 @@ namespace AppScheduler
 		public override void Subscribe(NotificationProfile profile, Cookie cookie, out MethodResult result)
 		{
 			result = MethodResult.OK;
-            ((NotificationHandler<IWCFAppSchedulerCallback>)AppScheduler.NotificationHandler).ChangeSubscription(profile, SubscriptionType.ADD);
+            ((NotificationHandler<IWCFAppSchedulerCallback>)AppScheduler.NotificationHandler).ChangeSubscription(profile, SubscriptionType.Subscribe);
         }
 
         /// <summary>
@@ -388,7 +388,7 @@ namespace AppScheduler
         public override void UnSubscribe(NotificationProfile profile, Cookie cookie, out MethodResult result)
 		{
 			result = MethodResult.OK;
-            ((NotificationHandler<IWCFAppSchedulerCallback>)AppScheduler.NotificationHandler).ChangeSubscription(profile, SubscriptionType.REMOVE);
+            ((NotificationHandler<IWCFAppSchedulerCallback>)AppScheduler.NotificationHandler).ChangeSubscription(profile, SubscriptionType.Unsubscribe);
 		}
 
 		#endregion

@@ -223,7 +223,7 @@ namespace BELROBEX.GenericDevice.ElementManager
                 Value = ipAddress
             };
             // The address is set in RAM only. Any error in the local result is discarded.
-            SetPropertyValue(data, SetTo.RAM, ref result);
+            SetPropertyValue(data, SetTo.SuppliedValueAndWrite, ref result);
         }
 
         /// <inheritdoc />
@@ -232,7 +232,7 @@ namespace BELROBEX.GenericDevice.ElementManager
             MethodResult result = new MethodResult();
             // The value comes from the property store. The result is not checked, so a failed read
             // gives whatever value the property returns.
-            return GetProperty(nameof(IpAddress)).GetPropertyValue<string>(BELROBEX.Common.Selection.Put, ref result);
+            return GetProperty(nameof(IpAddress)).GetPropertyValue<string>(BELROBEX.Common.Selection.Configured, ref result);
         }
 
         /// <summary>
@@ -279,7 +279,7 @@ namespace BELROBEX.GenericDevice.ElementManager
             get
             {
                 MethodResult result = MethodResult.OK;
-                var cycleInterval = GetProperty<CycleInterval>().GetPropertyValue<int>(Selection.Put, ref result);
+                var cycleInterval = GetProperty<CycleInterval>().GetPropertyValue<int>(Selection.Configured, ref result);
                 // If the cycle interval cannot be read, polling falls back to one minute instead
                 // of failing.
                 return result.Success ? TimeSpan.FromMilliseconds(cycleInterval) : TimeSpan.FromMinutes(1);

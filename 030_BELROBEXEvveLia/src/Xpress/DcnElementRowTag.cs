@@ -173,7 +173,7 @@ namespace BELROBEX.EvveLia.Xpress
 
             MethodResult result = MethodResult.OK;
             // Uses the Tx selection, while NeighbourState reads Actual.
-            NodeConnectionState = (NodeConnectionState.Values) nodeConnectionStateProperty.GetPropertyValue<int>(Selection.Tx, ref result);
+            NodeConnectionState = (NodeConnectionState.Values) nodeConnectionStateProperty.GetPropertyValue<int>(Selection.Measured, ref result);
         }
 
         private void NeighbourStatePropertyChanged(object sender, EventArgs e)
@@ -187,7 +187,7 @@ namespace BELROBEX.EvveLia.Xpress
             }
 
             MethodResult result = MethodResult.OK;
-            NeighbourState = (NeighbourState.Values) neighbourStateProperty.GetPropertyValue<int>(Selection.Actual, ref result);
+            NeighbourState = (NeighbourState.Values) neighbourStateProperty.GetPropertyValue<int>(Selection.Measured, ref result);
         }
 
         private void RemoveChildElement(DcnElementRowTag child)

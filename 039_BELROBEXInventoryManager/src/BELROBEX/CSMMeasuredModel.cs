@@ -224,7 +224,7 @@ namespace BELROBEX
                 {
                     // Writing 1 to the log operation state starts the log transfer. It is done
                     // only if the property lookup succeeded.
-                    SetPropertyValue<SysGetLogOperationState, int>(1, SetTo.All, ref result);
+                    SetPropertyValue<SysGetLogOperationState, int>(1, SetTo.SuppliedValueAndWrite, ref result);
                 }
                 else
                 {

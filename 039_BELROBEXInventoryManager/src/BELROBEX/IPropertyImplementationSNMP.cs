@@ -45,7 +45,7 @@ namespace BELROBEX
 
             public override Common.SNMPType GetSNMPType()
             {
-                return Common.SNMPType.Boolean;
+                return Common.SNMPType.TruthValue;
             }
       }
 
@@ -132,7 +132,7 @@ namespace BELROBEX
 
             public override Common.SNMPType GetSNMPType()
             {
-                return Common.SNMPType.Boolean;
+                return Common.SNMPType.TruthValue;
             }
         }
    }

@@ -71,7 +71,7 @@ namespace BELROBEX.InventoryManager.Download
                 // VersionState.
                 if (version == null)
                     continue;
-                var currentVersion = version.GetValue(Selection.UsedValue);
+                var currentVersion = version.GetValue(Selection.Measured);
                 if (currentVersion.ValueNotValid)
                 {
                     nei.VersionState = VersionState.Values.ErrorWhileValidating;
@@ -87,7 +87,7 @@ namespace BELROBEX.InventoryManager.Download
                     var cardType = nei.GetProperty(typeof (IfcMgrDetectedCardType).Name) as Indication<int>;
                     if (cardType != null)
                     {
-                        var cardTypeValue = cardType.GetValue(Selection.UsedValue);
+                        var cardTypeValue = cardType.GetValue(Selection.Measured);
                         if (!cardTypeValue.ValueNotValid)
                         {
                             type += "+";

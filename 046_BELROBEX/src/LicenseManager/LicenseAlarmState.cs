@@ -164,7 +164,7 @@ namespace BELROBEX.LicenseManager
             return new AlarmData(new AlarmCode(22, (int)alarmCode), severity, AlarmTexts.GetMessage(alarmCode), AlarmTexts.GetText(alarmCode), AlarmTexts.GetHelp(alarmCode))
                    {
                        // Raised against all nodes, not against a single element.
-                       AlarmType = AlarmType.Capacity,
+                       AlarmType = AlarmType.License,
                        ElementAddress = AllNodesAddress.CreateAllNodesAddress(),
                        AlarmId = alarmId
                    };

@@ -378,19 +378,19 @@ namespace BELROBEX.NetworkConfigurator.DDMib
             {
                 MethodResult localResult = MethodResult.OK;
                 mr.Combine(SetProtocolDependentProperty<string>(element, pde, property.Name,
-                    property.GetPropertyValue<string>(Selection.Expected, ref localResult)));
+                    property.GetPropertyValue<string>(Selection.Configured, ref localResult)));
             }
             else if (valueType == typeof(int))
             {
                 MethodResult localResult = MethodResult.OK;
                 mr.Combine(SetProtocolDependentProperty<int>(element, pde, property.Name,
-                    property.GetPropertyValue<int>(Selection.Expected, ref localResult)));
+                    property.GetPropertyValue<int>(Selection.Configured, ref localResult)));
             }
             else if (valueType == typeof(bool))
             {
                 MethodResult localResult = MethodResult.OK;
                 mr.Combine(SetProtocolDependentProperty<bool>(element, pde, property.Name,
-                    property.GetPropertyValue<bool>(Selection.Expected, ref localResult)));
+                    property.GetPropertyValue<bool>(Selection.Configured, ref localResult)));
             }
             else if (valueType == typeof(List<string>))
             {

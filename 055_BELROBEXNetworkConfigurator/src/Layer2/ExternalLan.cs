@@ -246,7 +246,7 @@ namespace BELROBEX.NetworkConfigurator.Layer2
                 {
                     IProperty dbProperty = GetProperty(typeof(TrunkingProperty).Name);
                     NotificationHandlerProperties.ElementPropertyChanged(Address,
-                        dbProperty.GetPropertyData(Selection.All, ref result));
+                        dbProperty.GetPropertyData(Selection.Configured, ref result));
                 }
             }
         }

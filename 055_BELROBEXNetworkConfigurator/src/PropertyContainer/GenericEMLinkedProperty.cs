@@ -66,11 +66,11 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
 
                 GenericPropertyData<T> data = new GenericPropertyData<T>();
                 data.PropertyName = this.Name;
-                data.Value = this.GetValue(Selection.UseConfiguredElseRunningElseDefault).Value;
+                data.Value = this.GetValue(Selection.Configured).Value;
 
-                // Writes only to the element manager model (SetTo.NoDevice), not to the device;
+                // Writes only to the element manager model (SetTo.SuppliedValue), not to the device;
                 // the out parameter replaces the caller's result.
-                elementManager.SetPropertyValue(ownerAddress, data, SetTo.NoDevice, cookie, out result);
+                elementManager.SetPropertyValue(ownerAddress, data, SetTo.SuppliedValue, cookie, out result);
 
                 if (result.Success)
                 {
@@ -91,13 +91,13 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
                 PropertyIdentifier propertyIdentifier = new PropertyIdentifier();
                 propertyIdentifier.PropertyName = this.Name;
 
-                GenericPropertyData<T> data = elementManager.GetPropertyValue(ownerAddress, propertyIdentifier, Selection.UseConfiguredElseRunningElseDefault, new Cookie(), out result) as GenericPropertyData<T>;
+                GenericPropertyData<T> data = elementManager.GetPropertyValue(ownerAddress, propertyIdentifier, Selection.Configured, new Cookie(), out result) as GenericPropertyData<T>;
 
                 if (result.Success && data != null)
                 {
                     // The value read back is stored without touching the device, then marked clean
                     // so it is not written straight back.
-                    this.SetPropertyDataWithValidation(data, SetTo.NoDevice, ref result);
+                    this.SetPropertyDataWithValidation(data, SetTo.SuppliedValue, ref result);
                     Dirty = false;
                 }
             }

@@ -54,7 +54,7 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
         {
             get
             {
-                string val = GetValue(Selection.UseConfiguredElseRunningElseDefault).Value;
+                string val = GetValue(Selection.Configured).Value;
                 return FromString(val);
             }
         }
@@ -62,7 +62,7 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
         public virtual bool SetValueList(List<T> newList, ref MethodResult result)
         {
             string data = ToString(newList);
-            return SetPropertyDataWithValidation(data, SetTo.NoDevice, ref result);
+            return SetPropertyDataWithValidation(data, SetTo.SuppliedValue, ref result);
         }
 
         /// <summary>

@@ -200,7 +200,7 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
             IProperty prop = GetProperty(propertyName, ref result);
             if (prop != null)
             {
-                return prop.GetPropertyData(Selection.UseConfiguredElseRunningElseDefault, ref result);
+                return prop.GetPropertyData(Selection.Configured, ref result);
             }
             result.Clear();
             result.AddErrorCode(new NCMethodResult(NCErrorCode.PropertyNotFound));
@@ -212,7 +212,7 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
             IProperty prop = GetProperty(propertyName);
             if (prop != null)
             {
-                return prop.GetPropertyValueAsString(Selection.UseConfiguredElseRunningElseDefault, ref result);
+                return prop.GetPropertyValueAsString(Selection.Configured, ref result);
             }
             result.AddErrorCode(new NCMethodResult(NCErrorCode.PropertyNotFound));
             return null;
@@ -251,7 +251,7 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
             IProperty prop = (propertyData != null) ? GetProperty(propertyData.PropertyName, ref result) : null;
             if (prop != null)
             {
-                ok = prop.SetPropertyDataWithValidation(propertyData, SetTo.NoDevice, ref result);
+                ok = prop.SetPropertyDataWithValidation(propertyData, SetTo.SuppliedValue, ref result);
             }
             else
             {
@@ -266,7 +266,7 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
             IProperty prop = GetProperty(propertyName);
             if (prop != null)
             {
-                return prop.GetPropertyValueAsString(Selection.UseConfiguredElseRunningElseDefault, ref result);
+                return prop.GetPropertyValueAsString(Selection.Configured, ref result);
             }
             result.AddErrorCode(new NCMethodResult(NCErrorCode.PropertyNotFound));
             // Returns an empty string where GetPropertyDataString returns null.
@@ -279,7 +279,7 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
             IProperty prop = GetProperty(propertyName);
             if (prop != null)
             {
-                prop.SetPropertyDataWithValidation(propertyValue, SetTo.NoDevice, ref result);
+                prop.SetPropertyDataWithValidation(propertyValue, SetTo.SuppliedValue, ref result);
             }
             else
             {

@@ -1351,7 +1351,7 @@ namespace BELROBEX.NetworkConfigurator.Protocol
                     // Earlier errors such as a not-found message are cleared before the value is
                     // checked and set tentatively.
                     result = MethodResult.OK;
-                    property.SetPropertyDataWithValidation(propertyValue, SetTo.TentativeValue, ref result);
+                    property.SetPropertyDataWithValidation(propertyValue, SetTo.SuppliedValue, ref result);
                 }
                 else
                 {
@@ -2126,8 +2126,8 @@ namespace BELROBEX.NetworkConfigurator.Protocol
                                 foreach (IProperty property in pde.AllProperties)
                                 {
                                     result = MethodResult.OK;
-                                    PropertyData data = property.GetPropertyData(Selection.ConfiguredValue, ref result);
-                                    addedPde.GetProperty(property.Name).SetPropertyData(data, SetTo.TentativeValue, ref result);
+                                    PropertyData data = property.GetPropertyData(Selection.Configured, ref result);
+                                    addedPde.GetProperty(property.Name).SetPropertyData(data, SetTo.SuppliedValue, ref result);
                                 }
                             }
                         }
@@ -2381,7 +2381,7 @@ namespace BELROBEX.NetworkConfigurator.Protocol
                 foreach (IProperty pdeProperty in pde.AllProperties)
                 {
                     MethodResult result = MethodResult.OK;
-                    output.AppendLine(string.Format("  - Property '{0}' Value '{1}'", pdeProperty.Name, pdeProperty.GetPropertyValueAsString(Selection.ConfiguredValue, ref result)));
+                    output.AppendLine(string.Format("  - Property '{0}' Value '{1}'", pdeProperty.Name, pdeProperty.GetPropertyValueAsString(Selection.Configured, ref result)));
                 }
             }
             output.AppendLine("-----------------------------------------");

@@ -146,8 +146,8 @@ namespace BELROBEX.NetworkConfigurator.Service
           // in a null dereference.
           var mProperty = measuredService.GetProperty(property.Name);
           var result = MethodResult.OK;
-          var loadedValue = property.GetPropertyData(Selection.Both, ref result);
-          var measuredValue = mProperty.GetPropertyData(Selection.Both, ref result);
+          var loadedValue = property.GetPropertyData(Selection.Configured, ref result);
+          var measuredValue = mProperty.GetPropertyData(Selection.Configured, ref result);
 
           // Any single differing value is enough to trigger a load, so the loop stops at the first
           // one.
@@ -182,8 +182,8 @@ namespace BELROBEX.NetworkConfigurator.Service
             {
               var mProperty = mServiceNeProps.GetProperty(property.Name);
               var result = MethodResult.OK;
-              var loadedValue = property.GetPropertyData(Selection.Both, ref result);
-              var measuredValue = mProperty.GetPropertyData(Selection.Both, ref result);
+              var loadedValue = property.GetPropertyData(Selection.Configured, ref result);
+              var measuredValue = mProperty.GetPropertyData(Selection.Configured, ref result);
 
               if (!loadedValue.GetValue().Equals(measuredValue.GetValue()))
               {

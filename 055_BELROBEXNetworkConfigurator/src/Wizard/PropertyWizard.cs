@@ -83,7 +83,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                 {
                     MethodResult result;
                     //Get the current as is (SELECTED) property value from the element manager
-                    propertyData = elementManager.GetPropertyValue(element.Address, propertyIdentifier, Selection.SELECTED, new Cookie(), out result);
+                    propertyData = elementManager.GetPropertyValue(element.Address, propertyIdentifier, Selection.Configured, new Cookie(), out result);
                     //If found, add to local cache
                     if (useCache && propertyData != null) { element.AddCachedPropertyValue(propertyData); }
                 }
@@ -193,7 +193,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             foreach (KeyValuePair<IWCFElementManager, List<FullPropertyIdentifier>> kvp in splittedPropertyIdentifiers)
             {
                 MethodResult result;
-                foreach (KeyValuePair<Address, PropertyData> p in kvp.Key.GetPropertyValues(kvp.Value, Selection.SELECTED, cookie, out result))
+                foreach (KeyValuePair<Address, PropertyData> p in kvp.Key.GetPropertyValues(kvp.Value, Selection.Configured, cookie, out result))
                 {
                     retval.Add(p);
                     if (useCache)
@@ -249,7 +249,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                 {
                     MethodResult result;
                     Address elementAddress = element.Address;
-                    List<PropertyData> propertyData = elementManager.GetPropertyValues(elementAddress, pids, Selection.SELECTED,
+                    List<PropertyData> propertyData = elementManager.GetPropertyValues(elementAddress, pids, Selection.Configured,
                                                                                               cookie, out result);
                     if (useCache)
                     {
@@ -287,7 +287,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                 retval.Add(modifiedProperty.Key, new Dictionary<PropertyData, SetTo>());
                 foreach (PropertyData pd in modifiedProperty.Value)
                 {
-                    retval[modifiedProperty.Key].Add(pd, SetTo.SELECTED);
+                    retval[modifiedProperty.Key].Add(pd, SetTo.SuppliedValueAndWrite);
                 }
             }
             return retval;
@@ -402,14 +402,14 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                             if (ShouldLoadProperty(node, pd))
                             {
                                 //Check the property which SetTo should be set.
-                                if (id.Value[pd] == SetTo.SELECTED)
+                                if (id.Value[pd] == SetTo.SuppliedValueAndWrite)
                                 {
-                                    propertyScenario.AddStep(new SetPropertyStep(address, pd, SetTo.MANUAL));
+                                    propertyScenario.AddStep(new SetPropertyStep(address, pd, SetTo.SuppliedValueAndWrite));
                                 }
-                                if (id.Value[pd] == SetTo.UNDO)
+                                if (id.Value[pd] == SetTo.DefaultAndWrite)
                                 {
                                     propertyScenario.AddStep(new SetPropertyStep(address, pd,
-                                    SetTo.ELEMENT_DEFAULT));
+                                    SetTo.DefaultAndWrite));
                                 }
                             }
                         }
@@ -454,7 +454,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
         /// <param name="extraProperties">Extra properties to be added to the created dictionary.</param>
         /// <returns>An EM ready dictionary.</returns>
         public static Dictionary<PropertyData, SetTo> ToEmDictionary(this IEnumerable<PropertyData> properties,
-                                                                     SetTo setto = SetTo.SELECTED, Dictionary<PropertyData, SetTo> extraProperties = null)
+                                                                     SetTo setto = SetTo.SuppliedValueAndWrite, Dictionary<PropertyData, SetTo> extraProperties = null)
         {
             Dictionary<PropertyData, SetTo> retval = new Dictionary<PropertyData, SetTo>();
 

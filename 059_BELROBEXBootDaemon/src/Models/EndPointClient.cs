@@ -74,12 +74,12 @@ namespace BELROBEX.BootDaemon.Models
 
 			if (result.Success)
 			{
-				if (this.Status != Status.Reachable)
+				if (this.Status != Status.Started)
 				{							
 					Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "EP: Pinging {0} succeeded, was {1}", this.DisplayName, this.Status);
 				}
 
-				this.Status = Status.Reachable;					
+				this.Status = Status.Started;					
 				// Any success clears the count, so MaxFails limits consecutive failures only.
 				failCount = 0;
 
@@ -113,7 +113,7 @@ namespace BELROBEX.BootDaemon.Models
 
 					// The first failure after being reachable is a warning. Later failures are
 					// errors.
-					TracingLevel level = this.Status == Status.Reachable ? TracingLevel.Warning : TracingLevel.Error;
+					TracingLevel level = this.Status == Status.Started ? TracingLevel.Warning : TracingLevel.Error;
 					Logging.Write(KnownTracer.BootDaemon, level, result.Errors[0].ErrorText);
 					Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "EP: Pinging {0} failed, was {1}, {2}/{3} failures allowed", this.DisplayName, this.Status, this.failCount, this.MaxFails);
 
@@ -126,7 +126,7 @@ namespace BELROBEX.BootDaemon.Models
 				}
 				else if (!ProcessHelper.ProcessIsAlive(ProcessId)) // Wait for new process to start
 				{
-					this.Status = Status.SoftwareUpdaterKilled;
+					this.Status = Status.Stopped;
 				}
 			}
 		}
@@ -163,7 +163,7 @@ namespace BELROBEX.BootDaemon.Models
 		/// with the endpoint</param>
 		public void Stop(int killTimeout, ref MethodResult result)
 		{
-			this.Status = Status.ShuttingDown;
+			this.Status = Status.Stopping;
 			MethodResult result2;
 			client.Stop(out result2);
 

@@ -159,12 +159,12 @@ namespace BELROBEX.OmsProxy {
 
             // The OMS root is subscribed for hierarchy changes so added and deleted subnets are
             // reported.
-            oms.ChangeSubscription (SubscriptionType.SUBSCRIBE, new List<Address> { root.ElementAddress }, NotificationProfile.HIERARCHY, cookie, out result);
+            oms.ChangeSubscription (SubscriptionType.Subscribe, new List<Address> { root.ElementAddress }, NotificationProfile.CompositionChanges, cookie, out result);
 
             // All child NE's
             foreach (NetworkElementData subnet in root.Children) {
                //re-subscribe to ensure all nodes are subscribed as adding / removing nodes appears to reset the subscription for the entire tree
-               oms.ChangeSubscription (SubscriptionType.SUBSCRIBE, new List<Address> { subnet.ElementAddress }, NotificationProfile.HIERARCHY, cookie, out result);
+               oms.ChangeSubscription (SubscriptionType.Subscribe, new List<Address> { subnet.ElementAddress }, NotificationProfile.CompositionChanges, cookie, out result);
                if (result.Success) {
                   foreach (NetworkElementData child in subnet.Children) {
                      AddNodeAndInitialize (subnet, child);
@@ -250,7 +250,7 @@ namespace BELROBEX.OmsProxy {
                node.NodeNumber = nodeData.Number;
                // State subscription per node comes before reading the current states, so a change
                // between the read and the subscription is still delivered as a notification.
-               oms.ChangeSubscription (SubscriptionType.SUBSCRIBE, new List<Address> { nodeData.ElementAddress }, NotificationProfile.STATES, cookie, out result);
+               oms.ChangeSubscription (SubscriptionType.Subscribe, new List<Address> { nodeData.ElementAddress }, NotificationProfile.StateChanges, cookie, out result);
 
                if (result.Success) {
                   string connectionState;
@@ -465,7 +465,7 @@ namespace BELROBEX.OmsProxy {
                      NetworkElementData node = subnet.Children [0];
                      AddNodeAndInitialize (subnet, node);
                   } else { // Resubscribe
-                     oms.ChangeSubscription (SubscriptionType.SUBSCRIBE, new List<Address> { subnet.ElementAddress }, NotificationProfile.HIERARCHY, cookie, out result);
+                     oms.ChangeSubscription (SubscriptionType.Subscribe, new List<Address> { subnet.ElementAddress }, NotificationProfile.CompositionChanges, cookie, out result);
                   }
                }
 
@@ -638,8 +638,8 @@ namespace BELROBEX.OmsProxy {
                MethodResult configuredResult = new MethodResult ();
                MethodResult measuredResult = new MethodResult ();
 
-               configuredValues = InternalGetPropertyValues (element, properties, Selection.CONFIGURED, ref configuredResult);
-               measuredValues = InternalGetPropertyValues (element, properties, Selection.MEASURED, ref measuredResult);
+               configuredValues = InternalGetPropertyValues (element, properties, Selection.Configured, ref configuredResult);
+               measuredValues = InternalGetPropertyValues (element, properties, Selection.Measured, ref measuredResult);
 
                // Both selections are always fetched. The returned result is the measured one
                // unless the configured fetch failed, in which case the configured failure wins.
@@ -674,7 +674,7 @@ namespace BELROBEX.OmsProxy {
          result = new MethodResult ();
          try {
             // The call will be forwarded to the right EMProxy
-            ChangeSubscription (address, profile, SubscriptionType.SUBSCRIBE, ref result);
+            ChangeSubscription (address, profile, SubscriptionType.Subscribe, ref result);
          } catch (Exception e) {
             result.AddErrorCode (new OPMethodResult (OPErrorCode.EXCEPTION, e.ToString ()));
          }
@@ -690,7 +690,7 @@ namespace BELROBEX.OmsProxy {
          result = new MethodResult ();
          try {
             // the call will be forwarded to the right EMProxy
-            ChangeSubscription (address, profile, SubscriptionType.UNSUBSCRIBE, ref result);
+            ChangeSubscription (address, profile, SubscriptionType.Unsubscribe, ref result);
          } catch (Exception e) {
             result.AddErrorCode (new OPMethodResult (OPErrorCode.EXCEPTION, e.ToString ()));
          }
@@ -881,9 +881,9 @@ namespace BELROBEX.OmsProxy {
          // whole tree.
          if (addressType == AddressType.NETWORK) {
             root.ChangeSubscription (profile, type, ref result);
-            if (profile == NotificationProfile.STATES) {
+            if (profile == NotificationProfile.StateChanges) {
                ElementStateNotificationHandler.ChangeSubscription (profile, type);
-               if (type == SubscriptionType.SUBSCRIBE) {
+               if (type == SubscriptionType.Subscribe) {
                   // Pull changes
 
                   foreach (IElement element in root.GetChildren<IElement> (ref result)) {

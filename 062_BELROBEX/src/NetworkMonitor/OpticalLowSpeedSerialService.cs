@@ -23,7 +23,7 @@ namespace BELROBEX.NetworkMonitor
             {
                 // Stops at the first unhealthy connection, because one is enough to raise the
                 // alarm.
-                if (connection.GetLocalAlarmSeverity() != AlarmSeverity.Healthy && !isRemoving)
+                if (connection.GetLocalAlarmSeverity() != AlarmSeverity.None && !isRemoving)
                 {
                    
                     externalLanServiceAlarm.Raise();

@@ -235,7 +235,7 @@ namespace BELROBEX.WizardService
                     {
                         List<PropertyIdentifier> sourcePropertyIdentifier = new List<PropertyIdentifier>();
                         sourcePropertyIdentifier.Add(propertyForSerialPortNodeTagItem.ParentProperty.GetPropertyIdentifier());
-                        propertyForSerialPortNodeTagItem.ParentProperty.Element.ProcessElementProperties(sourcePropertyIdentifier, Selection.LoadedSelected);
+                        propertyForSerialPortNodeTagItem.ParentProperty.Element.ProcessElementProperties(sourcePropertyIdentifier, Selection.Configured);
                     }
                 }
             }

@@ -151,9 +151,9 @@ namespace BELROBEX.NetworkMonitor {
          MethodResult result;
 
          // The result of the read is not checked; if it returns no values, no alarms change.
-         foreach (var propertyData in node.ElementManager.GetPropertyValues(cardAddress, identifiers, Selection.Selected, cookie, out result))
+         foreach (var propertyData in node.ElementManager.GetPropertyValues(cardAddress, identifiers, Selection.Measured, cookie, out result))
          {
-            OnPropertyChanged(cardAddress, propertyData, Selection.Selected);
+            OnPropertyChanged(cardAddress, propertyData, Selection.Measured);
          }
       } 
       #endregion
@@ -197,25 +197,25 @@ namespace BELROBEX.NetworkMonitor {
                // "3.7"; UnsubscribeProperties builds the same id to delete the row.
                var rowId = string.Format("{0}.{1}", cardAddress.Id, wizard.BundleNumber);
 
-               node.ElementManager.CreatePropertyTableRow(cardAddress, typeof(E1IfmTdmopBundleStatusTable).Name, rowId, Selection.Selected, cookie, out result);
-               node.ElementManager.Subscribe(cardAddress, NotificationProfile.Needed, false, cookie, out result);
+               node.ElementManager.CreatePropertyTableRow(cardAddress, typeof(E1IfmTdmopBundleStatusTable).Name, rowId, Selection.Measured, cookie, out result);
+               node.ElementManager.Subscribe(cardAddress, NotificationProfile.AllPropertyChanges, false, cookie, out result);
                // The row must exist before its values are read.
                GetBundlePropertyData(node, cardAddress, rowId);
 
-               node.ElementManager.Subscribe(selectedPort, NotificationProfile.Needed, false, cookie, out result);
+               node.ElementManager.Subscribe(selectedPort, NotificationProfile.AllPropertyChanges, false, cookie, out result);
 
-               var clockData = node.ElementManager.GetPropertyValue(selectedPort, new PropertyIdentifier(typeof(E1IfmE1TxClockSource).Name), Selection.Selected, cookie, out result);
+               var clockData = node.ElementManager.GetPropertyValue(selectedPort, new PropertyIdentifier(typeof(E1IfmE1TxClockSource).Name), Selection.Measured, cookie, out result);
                // A failed read leaves the port out of clockModes, so clocking checks ignore it
                // until a notification arrives.
                if (result.Success)
                {
-                  OnPropertyChanged(selectedPort, clockData, Selection.Selected);
+                  OnPropertyChanged(selectedPort, clockData, Selection.Measured);
                }
 
-               var cesopData = node.ElementManager.GetPropertyValue(selectedPort, new PropertyIdentifier(typeof(E1IfmTdmopCESoPBundleIdForClockRecovery).Name), Selection.Selected, cookie, out result);
+               var cesopData = node.ElementManager.GetPropertyValue(selectedPort, new PropertyIdentifier(typeof(E1IfmTdmopCESoPBundleIdForClockRecovery).Name), Selection.Measured, cookie, out result);
                if (result.Success)
                {
-                  OnPropertyChanged(selectedPort, cesopData, Selection.Selected);
+                  OnPropertyChanged(selectedPort, cesopData, Selection.Measured);
                }
             }
          }
@@ -318,10 +318,10 @@ namespace BELROBEX.NetworkMonitor {
       {
          var localAlarmSeverity = AlarmStates.Max(state => state.State.Severity);
 
-         var severity = AlarmSeverity.Cleared;
+         var severity = AlarmSeverity.None;
          if (hitlessSwitchingEnabled)
          {
-            severity = AlarmSeverity.Connection;
+            severity = AlarmSeverity.Major;
             foreach (var connection in Connections)
             {
                severity = connection.GetLocalAlarmSeverity() < severity
@@ -331,10 +331,10 @@ namespace BELROBEX.NetworkMonitor {
 
             // Exactly one connection at Connection severity means one path is down; severity is
             // then set to Node and tunnelDown is set for UpdateLocalAlarmSeverity.
-            if (Connections.Count(x => x.GetLocalAlarmSeverity() == AlarmSeverity.Connection) == 1)
+            if (Connections.Count(x => x.GetLocalAlarmSeverity() == AlarmSeverity.Major) == 1)
             {
                tunnelDown = true;
-               severity = AlarmSeverity.Node;
+               severity = AlarmSeverity.Minor;
             }
             else
             {
@@ -366,7 +366,7 @@ namespace BELROBEX.NetworkMonitor {
       public override void UpdateLocalAlarmSeverity()
       {
          var severity = GetLocalAlarmSeverity();
-         if (severity > AlarmSeverity.Node)
+         if (severity > AlarmSeverity.Minor)
          {
             serviceConnectionDownAlarmState.Raise();
             hitlessSwitchingOnePathDown.Clear();
@@ -490,7 +490,7 @@ namespace BELROBEX.NetworkMonitor {
                return;
             }
             var rowId = string.Format("{0}.{1}", card.Id, tdmServiceBundleId);
-            node.ElementManager.DeletePropertyTableRow(card.ElementAddress, typeof(E1IfmTdmopBundleStatusTable).Name, rowId, Selection.Selected, cookie, out result);
+            node.ElementManager.DeletePropertyTableRow(card.ElementAddress, typeof(E1IfmTdmopBundleStatusTable).Name, rowId, Selection.Measured, cookie, out result);
             Logging.Write(KnownTracer.NetworkMonitor, tracingLevel, "{0} Unsubscribe row: {1}", new object[] { typeof(E1IfmTdmopBundleStatusTable).Name, rowId });
          }
       }

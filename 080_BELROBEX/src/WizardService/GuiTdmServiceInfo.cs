@@ -490,7 +490,7 @@ namespace BELROBEX.WizardService
                         var propertyIds = new List<PropertyIdentifier> { gui.ParentProperty.GetPropertyIdentifier() };
                         // Reads the current property value back from the element, which can raise
                         // PropertyChanged and bring the serial node label up to date.
-                        gui.ParentProperty.Element.ProcessElementProperties(propertyIds, Selection.Get);
+                        gui.ParentProperty.Element.ProcessElementProperties(propertyIds, Selection.Measured);
                     }
                 }
             }

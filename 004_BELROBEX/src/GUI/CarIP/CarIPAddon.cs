@@ -160,7 +160,7 @@ namespace BELROBEX.GUI.CarIP
             }
 
             // SingleOrDefault throws if more than one car IP component is configured.
-            EndPoint carIpEp = allComponents.SingleOrDefault(ep => ep.ComponentType == ComponentType.CarIpService);
+            EndPoint carIpEp = allComponents.SingleOrDefault(ep => ep.ComponentType == ComponentType.CI);
 
             IsCarIpServiceEnabled = carIpEp != null;
 
@@ -184,13 +184,13 @@ namespace BELROBEX.GUI.CarIP
                 return;
             }
 
-            EndPoint carIpEp = allComponents.SingleOrDefault(ep => ep.ComponentType == ComponentType.CarIpService);
+            EndPoint carIpEp = allComponents.SingleOrDefault(ep => ep.ComponentType == ComponentType.CI);
 
             if (IsCarIpServiceEnabled && carIpEp == null)
             {
                 // Adding creates the component; the licence is taken only if the add succeeded,
                 // and the consume result is not checked.
-                carIpEp = Statics.IWCF_MBD.AddComponent(1, ComponentType.CarIpService, out success);
+                carIpEp = Statics.IWCF_MBD.AddComponent(1, ComponentType.CI, out success);
 
                 if (success.Success)
                 {

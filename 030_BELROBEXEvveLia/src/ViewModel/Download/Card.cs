@@ -707,7 +707,7 @@ namespace BELROBEX.EvveLia.ViewModel.Download
             {
                 // Runs only when at least one property linked; its values reach the setters
                 // through the handlers just attached.
-                measuredCard.ProcessElementProperties(successfulLinked, Selection.SelectionSpare);
+                measuredCard.ProcessElementProperties(successfulLinked, Selection.Measured);
             }
 
             // Done after the reads, so this fixed type wins over any value already queued from the
@@ -793,7 +793,7 @@ namespace BELROBEX.EvveLia.ViewModel.Download
             // read explicitly properties which should be refreshed
             if (successfulLinked.Count > 0)
             {
-                measuredCard.ProcessElementProperties(successfulLinked, Selection.SelectionSpare);
+                measuredCard.ProcessElementProperties(successfulLinked, Selection.Measured);
             }
 
             if (measuredCard.ElementType.ToUpper().Contains("CSM"))
@@ -1014,7 +1014,7 @@ namespace BELROBEX.EvveLia.ViewModel.Download
                 // Enabled before the read; each branch below that offers no real choice disables
                 // it again.
                 ConfigSelectionEnabled = true;
-                Statics.ItsIModel.IWCF_IM.GetBothPropertyValues(ElementAddress, Selection.SelectionSpare, propertyIds, out successfullyReadProperties, out failedProperties, Statics.UserCookie, out result);
+                Statics.ItsIModel.IWCF_IM.GetBothPropertyValues(ElementAddress, Selection.Measured, propertyIds, out successfullyReadProperties, out failedProperties, Statics.UserCookie, out result);
                 // The measured action is taken from the first entry of failedProperties, and the
                 // code casts it to an integer property.
                 if (failedProperties != null)

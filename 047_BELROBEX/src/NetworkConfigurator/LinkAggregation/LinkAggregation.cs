@@ -129,7 +129,7 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation
                 if ((SetPropertyValue<string>(typeof(Description).Name, value, ref result)))
                 {
                     IProperty property = GetProperty(typeof(Description).Name);
-                    notificationHandlerProperties.ElementPropertyChanged(Address, property.GetPropertyData(Selection.H, ref result));
+                    notificationHandlerProperties.ElementPropertyChanged(Address, property.GetPropertyData(Selection.Configured, ref result));
                 }
                 Dirty = true;
             }
@@ -205,14 +205,14 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation
         {
             base.ChangeSubscriptionNC(profile, subscriptionType, ref result);
 
-            if (profile == NotificationProfile.GUIDeviceViewElement || profile == NotificationProfile.GUIElement)
+            if (profile == NotificationProfile.CompositionChanges || profile == NotificationProfile.AllChanges)
             {
                 notificationHandler.ChangeSubscription(profile, subscriptionType);
             }
 
-            if (profile == NotificationProfile.GUIProperties ||
-                profile == NotificationProfile.EMProperties ||
-                profile == NotificationProfile.GUIElement)
+            if (profile == NotificationProfile.AllPropertyChanges ||
+                profile == NotificationProfile.ConfiguredPropertyChanges ||
+                profile == NotificationProfile.AllChanges)
             {
                 notificationHandlerProperties.ChangeSubscription(profile, subscriptionType);
             }

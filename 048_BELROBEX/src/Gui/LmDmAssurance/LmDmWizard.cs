@@ -572,7 +572,7 @@ namespace BELROBEX.Gui.LmDmAssurance
       MethodResult result = new MethodResult(MethodResult.OK);
       // A subscription failure is only logged and the row stays, so rows can exist without live
       // updates.
-      Statics.ItsIModel.GetNetworkMonitorWCF()?.Subscribe(element.ElementAddress, NotificationProfile.MEASUREMENT_RESULT_AGGREGATION_POINT_UPDATE, Statics.UserCookie, out result);
+      Statics.ItsIModel.GetNetworkMonitorWCF()?.Subscribe(element.ElementAddress, NotificationProfile.AssuranceChanges, Statics.UserCookie, out result);
       if (!result.Success)
       {
         Logging.Write(KnownTracer.GUI, TracingLevel.Error, "AddResultDetail error {0}", result);
@@ -586,7 +586,7 @@ namespace BELROBEX.Gui.LmDmAssurance
 
       // NM-9022
       MethodResult result = new MethodResult(MethodResult.OK);
-      Statics.ItsIModel.GetNetworkMonitorWCF()?.Unsubscribe(element.ElementAddress, NotificationProfile.MEASUREMENT_RESULT_AGGREGATION_POINT_UPDATE, Statics.UserCookie, out result);
+      Statics.ItsIModel.GetNetworkMonitorWCF()?.Unsubscribe(element.ElementAddress, NotificationProfile.AssuranceChanges, Statics.UserCookie, out result);
       if(!result.Success)
       {
         // NM-6779
@@ -621,7 +621,7 @@ namespace BELROBEX.Gui.LmDmAssurance
       foreach (var resRow in this.resultRowTags)
       {
         result = new MethodResult(MethodResult.OK);
-        Statics.ItsIModel.GetNetworkMonitorWCF()?.Unsubscribe(resRow.Key.ElementAddress, NotificationProfile.MEASUREMENT_RESULT_AGGREGATION_POINT_UPDATE, Statics.UserCookie, out result);
+        Statics.ItsIModel.GetNetworkMonitorWCF()?.Unsubscribe(resRow.Key.ElementAddress, NotificationProfile.AssuranceChanges, Statics.UserCookie, out result);
         if (!result.Success)
         {
           // NM-6779

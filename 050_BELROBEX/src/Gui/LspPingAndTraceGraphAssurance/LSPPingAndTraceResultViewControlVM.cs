@@ -61,7 +61,7 @@ namespace BELROBEX.Gui.LspPingAndTraceGraphAssurance
             MethodResult ssoResult = new MethodResult(MethodResult.OK);
             INM_WCF_Client ncClient = Statics.ItsIModel.GetNetworkMonitorWCF();
             // With no client the subscribe call is skipped and ssoResult keeps its OK value.
-            ncClient?.Subscribe(element.ElementAddress, NotificationProfile.UpdateOfResultDetails, Statics.UserCookie, out ssoResult);
+            ncClient?.Subscribe(element.ElementAddress, NotificationProfile.AssuranceChanges, Statics.UserCookie, out ssoResult);
             if (!ssoResult.Success)
             {
                 Logging.Write(KnownTracer.GUI, TracingLevel.Error, "AddResultDetail error {0}", ssoResult);
@@ -103,7 +103,7 @@ namespace BELROBEX.Gui.LspPingAndTraceGraphAssurance
             INM_WCF_Client ncClient = Statics.ItsIModel.GetNetworkMonitorWCF();
             // The row is removed even when unsubscribing fails, and that failure is shown to the
             // user.
-            ncClient?.Unsubscribe(element.ElementAddress, NotificationProfile.UpdateOfResultDetails, Statics.UserCookie, out ssoResult);
+            ncClient?.Unsubscribe(element.ElementAddress, NotificationProfile.AssuranceChanges, Statics.UserCookie, out ssoResult);
             if (!ssoResult.Success)
             {
                 var message = ssoResult.ErrorCodes[0].Code + "\r\n\r\n" + GuiTranslation.Translate(ssoResult.ErrorCodes[0].ErrorText.ToString());
@@ -146,7 +146,7 @@ namespace BELROBEX.Gui.LspPingAndTraceGraphAssurance
                 foreach (KeyValuePair<IElement, ResultDetailRowTag<T>> row in this.resultRowTags)
                 { 
                     MethodResult ssoResult = new MethodResult(MethodResult.OK);
-                    ncClient.Unsubscribe(row.Key.ElementAddress, NotificationProfile.UpdateOfResultDetails, Statics.UserCookie, out ssoResult);
+                    ncClient.Unsubscribe(row.Key.ElementAddress, NotificationProfile.AssuranceChanges, Statics.UserCookie, out ssoResult);
                     if (!ssoResult.Success)
                     {
                         // Collects every failure into one message, so the user sees a single

@@ -780,7 +780,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                         if (mp != null)
                         {
                             var r = MethodResult.OK;
-                            mp.SetPropertyData(prop.GetPropertyData(Selection.Configured, ref r), SetTo.Configured, ref r);
+                            mp.SetPropertyData(prop.GetPropertyData(Selection.Configured, ref r), SetTo.SuppliedValue, ref r);
                         }
                     }
                 }

@@ -219,8 +219,8 @@ namespace BELROBEX.NetworkConfigurator.Ntp
             // yields null and the next call throws.
             var ntpNode = ((element as ICSM).Parent as INtpNode);
 
-            manualProperties.Add(ntpNode.ConvertToPropertyData("0.0.0.0", NtpPropertyType.NtpServerAddress), SetTo.InstanceProperties);
-            manualProperties.Add(ntpNode.ConvertToPropertyData("0.0.0.0", NtpPropertyType.NtpServerAddress2), SetTo.InstanceProperties);
+            manualProperties.Add(ntpNode.ConvertToPropertyData("0.0.0.0", NtpPropertyType.NtpServerAddress), SetTo.SuppliedValueAndWrite);
+            manualProperties.Add(ntpNode.ConvertToPropertyData("0.0.0.0", NtpPropertyType.NtpServerAddress2), SetTo.SuppliedValueAndWrite);
 
             return manualProperties;
         }
@@ -311,8 +311,8 @@ namespace BELROBEX.NetworkConfigurator.Ntp
                     // an ICSM under an INtpNode.
                     var ntpNode = ((element as ICSM).Parent as INtpNode);
 
-                    setProperties.Add(ntpNode.ConvertToPropertyData("0.0.0.0", NtpPropertyType.NtpServerAddress), SetTo.InstanceProperties);
-                    setProperties.Add(ntpNode.ConvertToPropertyData("0.0.0.0", NtpPropertyType.NtpServerAddress2), SetTo.InstanceProperties);
+                    setProperties.Add(ntpNode.ConvertToPropertyData("0.0.0.0", NtpPropertyType.NtpServerAddress), SetTo.SuppliedValueAndWrite);
+                    setProperties.Add(ntpNode.ConvertToPropertyData("0.0.0.0", NtpPropertyType.NtpServerAddress2), SetTo.SuppliedValueAndWrite);
                 }
             }
             
@@ -337,11 +337,11 @@ namespace BELROBEX.NetworkConfigurator.Ntp
                         // mark for manual 
                         var ntpNode = (node as INtpNode);
                         PropertyData propertyMark = ntpNode.ConvertToPropertyData(NtpWizardDataHandler.NtpType.Manual); 
-                        scenario.SubScenarios[1].AddStep(new SetPropertyStep(node.CSM.Address, propertyMark, SetTo.CardProperties));
+                        scenario.SubScenarios[1].AddStep(new SetPropertyStep(node.CSM.Address, propertyMark, SetTo.SuppliedValueAndWrite));
 
                         // and test time
                         PropertyData testTime = ntpNode.ConvertToPropertyData(DateTime.Now.ToString(), NtpPropertyType.UtcTime);
-                        scenario.SubScenarios[1].AddStep(new SetPropertyStep(node.CSM.Address, testTime, SetTo.CardProperties));
+                        scenario.SubScenarios[1].AddStep(new SetPropertyStep(node.CSM.Address, testTime, SetTo.SuppliedValueAndWrite));
 
                         // remove the flag if necessary
                         if (wizardDataHandler.GetResetManualTime(node.CSM.Address))

@@ -18,7 +18,7 @@ namespace BELROBEX.ElementManager.Nx0
         }
         public override SNMPType GetSNMPType()
         {
-            return SNMPType.INTEGER32;
+            return SNMPType.Integer;
         }
 
         /// <summary>

@@ -187,21 +187,21 @@ namespace BELROBEX.ElementManager.Nx0
                 lock (GetSnmpManager())
                 {
                     var restoreConfigFileNameProperty = GetProperty(typeof(MelremexConfigRestoreFileName).Name);
-                    var restoreConfigFileName = restoreConfigFileNameProperty.GetPropertyData(Selection.OperationalValue, ref result) as GenericPropertyData<string>;
+                    var restoreConfigFileName = restoreConfigFileNameProperty.GetPropertyData(Selection.Measured, ref result) as GenericPropertyData<string>;
                     var saveConfigFileNameProperty = GetProperty(typeof(MelremexConfigSaveFileName).Name);
-                    var saveConfigFileName = saveConfigFileNameProperty.GetPropertyData(Selection.OperationalValue, ref result) as GenericPropertyData<string>;
+                    var saveConfigFileName = saveConfigFileNameProperty.GetPropertyData(Selection.Measured, ref result) as GenericPropertyData<string>;
                     // The check is done with the operational values, so it reflects what the
                     // device reports.
                     if (restoreConfigFileName.Value != OTNSTARTUPFILE || saveConfigFileName.Value != OTNSTARTUPFILE)
                     {
                         restoreConfigFileName.Value = OTNSTARTUPFILE;
-                        restoreConfigFileNameProperty.SetPropertyData(restoreConfigFileName, SetTo.Ran, ref result);
+                        restoreConfigFileNameProperty.SetPropertyData(restoreConfigFileName, SetTo.SuppliedValueAndWrite, ref result);
                         // The save file name is only written after the restore file name
                         // succeeded.
                         if (result.Success)
                         {
                             saveConfigFileName.Value = OTNSTARTUPFILE;
-                            saveConfigFileNameProperty.SetPropertyData(saveConfigFileName, SetTo.Ran, ref result);
+                            saveConfigFileNameProperty.SetPropertyData(saveConfigFileName, SetTo.SuppliedValueAndWrite, ref result);
                             if (result.Success)
                             {
                                 if (!GetRollbackRequired())
@@ -230,7 +230,7 @@ namespace BELROBEX.ElementManager.Nx0
             measured.UpdateMeasuredValue(PollingMode.RTMOD, ref result);
             if (result.Success)
             {
-                PropertyData clocktimePropertyData = measured.GetPropertyData(Selection.OperationalValue, ref result);
+                PropertyData clocktimePropertyData = measured.GetPropertyData(Selection.Measured, ref result);
                 if (result.Success)
                 {
                     return ((GenericPropertyData<string>)clocktimePropertyData).Value;
@@ -262,25 +262,25 @@ namespace BELROBEX.ElementManager.Nx0
                     GenericPropertyData<int> clearOtndata = new GenericPropertyData<int>();
                     clearOtndata.PropertyName = typeof(ClearOtnData).Name;
                     clearOtndata.Value = 1;
-                    GetProperty(clearOtndata.PropertyName).SetPropertyData(clearOtndata, SetTo.Ran, ref result);
+                    GetProperty(clearOtndata.PropertyName).SetPropertyData(clearOtndata, SetTo.SuppliedValueAndWrite, ref result);
                     if (result.Success)
                     {
                         GenericPropertyData<string> RestoreFileName = new GenericPropertyData<string>();
                         RestoreFileName.PropertyName = typeof(MelremexConfigRestoreFileName).Name;
                         RestoreFileName.Value = DEFAULTFILE;
-                        GetProperty(RestoreFileName.PropertyName).SetPropertyData(RestoreFileName, SetTo.Ran, ref result);
+                        GetProperty(RestoreFileName.PropertyName).SetPropertyData(RestoreFileName, SetTo.SuppliedValueAndWrite, ref result);
                         if (result.Success)
                         {
                             GenericPropertyData<int> RestoreOption = new GenericPropertyData<int>();
                             RestoreOption.PropertyName = typeof(MelremexConfigRestoreOption).Name;
                             RestoreOption.Value = 2;
-                            GetProperty(RestoreOption.PropertyName).SetPropertyData(RestoreOption, SetTo.Ran, ref result);
+                            GetProperty(RestoreOption.PropertyName).SetPropertyData(RestoreOption, SetTo.SuppliedValueAndWrite, ref result);
                             if (result.Success)
                             {
                                 GenericPropertyData<int> RestartStatus = new GenericPropertyData<int>();
                                 RestartStatus.PropertyName = typeof(MelremexRestart).Name;
                                 RestartStatus.Value = 1;
-                                GetProperty(RestartStatus.PropertyName).SetPropertyData(RestartStatus, SetTo.Ran, ref result);
+                                GetProperty(RestartStatus.PropertyName).SetPropertyData(RestartStatus, SetTo.SuppliedValueAndWrite, ref result);
                                 if (result.Success)
                                 {
                                     // The connection is blocked while the device restarts so that
@@ -326,7 +326,7 @@ namespace BELROBEX.ElementManager.Nx0
                     GenericPropertyData<int> RestartStatus = new GenericPropertyData<int>();
                     RestartStatus.PropertyName = typeof(MelremexRestart).Name;
                     RestartStatus.Value = 1;
-                    GetProperty(RestartStatus.PropertyName).SetPropertyData(RestartStatus, SetTo.Ran, ref result);
+                    GetProperty(RestartStatus.PropertyName).SetPropertyData(RestartStatus, SetTo.SuppliedValueAndWrite, ref result);
                     if (result.Success)
                     {
                         SetConnectionState(ConnectionState.Values.blocked);
@@ -362,25 +362,25 @@ namespace BELROBEX.ElementManager.Nx0
             GenericPropertyData<int> OtnData = new GenericPropertyData<int>();
             OtnData.PropertyName = typeof(SaveOtnData).Name;
             OtnData.Value = 1;
-            GetProperty(OtnData.PropertyName).SetPropertyData(OtnData, SetTo.Ran, ref result);
+            GetProperty(OtnData.PropertyName).SetPropertyData(OtnData, SetTo.SuppliedValueAndWrite, ref result);
             if (result.Success)
             {
                 GenericPropertyData<int> Option = new GenericPropertyData<int>();
                 Option.PropertyName = typeof(MelremexConfigSaveOption).Name;
                 Option.Value = 4;
-                GetProperty(Option.PropertyName).SetPropertyData(Option, SetTo.Ran, ref result);
+                GetProperty(Option.PropertyName).SetPropertyData(Option, SetTo.SuppliedValueAndWrite, ref result);
                 if (result.Success)
                 {
                     GenericPropertyData<string> FileName = new GenericPropertyData<string>();
                     FileName.PropertyName = typeof(MelremexConfigRestoreFileName).Name;
                     FileName.Value = OTNSTARTUPFILE;
-                    GetProperty(FileName.PropertyName).SetPropertyData(FileName, SetTo.Ran, ref result);
+                    GetProperty(FileName.PropertyName).SetPropertyData(FileName, SetTo.SuppliedValueAndWrite, ref result);
                     if (result.Success)
                     {
                         GenericPropertyData<int> Restart = new GenericPropertyData<int>();
                         Restart.PropertyName = typeof(MelremexInitiateConfigSave).Name;
                         Restart.Value = 1;
-                        GetProperty(Restart.PropertyName).SetPropertyData(Restart, SetTo.Ran, ref result);
+                        GetProperty(Restart.PropertyName).SetPropertyData(Restart, SetTo.SuppliedValueAndWrite, ref result);
                         if (result.Success)
                         {
                             // This waits 100 ms before polling. The delay value is taken from the
@@ -394,14 +394,14 @@ namespace BELROBEX.ElementManager.Nx0
                             // than 1.
                             do
                             {
-                                Restored = (GenericPropertyData<int>)Restore.GetPropertyData(Selection.OperationalValue, ref result);
+                                Restored = (GenericPropertyData<int>)Restore.GetPropertyData(Selection.Measured, ref result);
                                 System.Threading.Thread.Sleep(10);
                             } while (Restored.Value == 1 || !result.Success);
                             // The restore option 2 is set last, once the save has left state 1.
                             GenericPropertyData<int> RestConfig = new GenericPropertyData<int>();
                             RestConfig.PropertyName = typeof(MelremexConfigRestoreOption).Name;
                             RestConfig.Value = 2;
-                            GetProperty(RestConfig.PropertyName).SetPropertyData(RestConfig, SetTo.Ran, ref result);
+                            GetProperty(RestConfig.PropertyName).SetPropertyData(RestConfig, SetTo.SuppliedValueAndWrite, ref result);
                         }
                     }
                 }
@@ -460,7 +460,7 @@ namespace BELROBEX.ElementManager.Nx0
                             // does not fail the whole check.
                             var resultGetProperty = new MethodResult();
                             var property = child.GetProperty(typeof(PethPsePortAdminEnable).Name, ref resultGetProperty);
-                            if (resultGetProperty.Success && ((GenericPropertyData<int>)property.GetPropertyData(Selection.DesiredValue, ref resultGetProperty)).Value == 1)
+                            if (resultGetProperty.Success && ((GenericPropertyData<int>)property.GetPropertyData(Selection.Configured, ref resultGetProperty)).Value == 1)
                             {
                                 poeEnabledPortsFound = true;
                             }
@@ -478,7 +478,7 @@ namespace BELROBEX.ElementManager.Nx0
                                 {
                                     var resultGetProperty = new MethodResult();
                                     var property = grandChild.GetProperty(typeof(PethPsePortAdminEnable).Name, ref resultGetProperty);
-                                    if (resultGetProperty.Success && ((GenericPropertyData<int>)property.GetPropertyData(Selection.DesiredValue, ref resultGetProperty)).Value == 1)
+                                    if (resultGetProperty.Success && ((GenericPropertyData<int>)property.GetPropertyData(Selection.Configured, ref resultGetProperty)).Value == 1)
                                     {
                                         poeEnabledPortsFound = true;
                                     }
@@ -535,25 +535,25 @@ namespace BELROBEX.ElementManager.Nx0
                     GenericPropertyData<int> RestoreOtnData = new GenericPropertyData<int>();
                     RestoreOtnData.PropertyName = typeof(RestoreOtnData).Name;
                     RestoreOtnData.Value = 1;
-                    GetProperty(RestoreOtnData.PropertyName).SetPropertyData(RestoreOtnData, SetTo.Ran, ref result);
+                    GetProperty(RestoreOtnData.PropertyName).SetPropertyData(RestoreOtnData, SetTo.SuppliedValueAndWrite, ref result);
                     if (result.Success)
                     {
                         GenericPropertyData<string> RestoreFileName = new GenericPropertyData<string>();
                         RestoreFileName.PropertyName = typeof(MelremexConfigRestoreFileName).Name;
                         RestoreFileName.Value = OTNSTARTUPFILE;
-                        GetProperty(RestoreFileName.PropertyName).SetPropertyData(RestoreFileName, SetTo.Ran, ref result);
+                        GetProperty(RestoreFileName.PropertyName).SetPropertyData(RestoreFileName, SetTo.SuppliedValueAndWrite, ref result);
                         if (result.Success)
                         {
                             GenericPropertyData<int> RestoreOption = new GenericPropertyData<int>();
                             RestoreOption.PropertyName = typeof(MelremexConfigRestoreOption).Name;
                             RestoreOption.Value = 2;
-                            GetProperty(RestoreOption.PropertyName).SetPropertyData(RestoreOption, SetTo.Ran, ref result);
+                            GetProperty(RestoreOption.PropertyName).SetPropertyData(RestoreOption, SetTo.SuppliedValueAndWrite, ref result);
                             if (result.Success)
                             {
                                 GenericPropertyData<int> RestartStatus = new GenericPropertyData<int>();
                                 RestartStatus.PropertyName = typeof(MelremexRestart).Name;
                                 RestartStatus.Value = 1;
-                                GetProperty(RestartStatus.PropertyName).SetPropertyData(RestartStatus, SetTo.Ran, ref result);
+                                GetProperty(RestartStatus.PropertyName).SetPropertyData(RestartStatus, SetTo.SuppliedValueAndWrite, ref result);
                                 if (result.Success)
                                 {
                                     SetConnectionState(ConnectionState.Values.blocked);
@@ -753,11 +753,11 @@ namespace BELROBEX.ElementManager.Nx0
             if (res.Success)
             {
                 GenericPropertyData<int> mainPowerBudgetPropdata1 =
-                    (GenericPropertyData<int>) mainPowerBudget1.GetPropertyData(Selection.DesiredValue, ref res);
+                    (GenericPropertyData<int>) mainPowerBudget1.GetPropertyData(Selection.Configured, ref res);
                 GenericPropertyData<int> mainPowerBudgetPropdata2 =
-                    (GenericPropertyData<int>) mainPowerBudget2.GetPropertyData(Selection.DesiredValue, ref res);
+                    (GenericPropertyData<int>) mainPowerBudget2.GetPropertyData(Selection.Configured, ref res);
                 GenericPropertyData<int> psePowerPropData =
-                    (GenericPropertyData<int>) psePowerProperty.GetPropertyData(Selection.DesiredValue, ref res);
+                    (GenericPropertyData<int>) psePowerProperty.GetPropertyData(Selection.Configured, ref res);
 
                 if (res.Success)
                 {
@@ -774,7 +774,7 @@ namespace BELROBEX.ElementManager.Nx0
                         {
                             // Only entries marked Can or Ran count as pending values. Entries with
                             // any other SetTo value are ignored here.
-                            if (data[key] == SetTo.Can || data[key] == SetTo.Ran)
+                            if (data[key] == SetTo.SuppliedValue || data[key] == SetTo.SuppliedValueAndWrite)
                             {
                                 if (key.PropertyName == "PethMainPowerBudget1")
                                 {
@@ -909,9 +909,9 @@ namespace BELROBEX.ElementManager.Nx0
             }
 
 
-            var portEnablePropData = portEnable.GetPropertyData(Selection.DesiredValue, ref getPropertyResult);
-            var portMaxPowerPropData = portMaxPower.GetPropertyData(Selection.DesiredValue, ref getPropertyResult);
-            var portPriorityPropData = portPriority.GetPropertyData(Selection.DesiredValue, ref getPropertyResult);
+            var portEnablePropData = portEnable.GetPropertyData(Selection.Configured, ref getPropertyResult);
+            var portMaxPowerPropData = portMaxPower.GetPropertyData(Selection.Configured, ref getPropertyResult);
+            var portPriorityPropData = portPriority.GetPropertyData(Selection.Configured, ref getPropertyResult);
 
             if (!getPropertyResult.Success)
             {
@@ -929,7 +929,7 @@ namespace BELROBEX.ElementManager.Nx0
             {
                 foreach (var key in data.Keys)
                 {
-                    if (data[key] == SetTo.Can || data[key] == SetTo.Ran)
+                    if (data[key] == SetTo.SuppliedValue || data[key] == SetTo.SuppliedValueAndWrite)
                     {
                         if (key.PropertyName == "PethPsePortAdminEnable")
                         {
@@ -993,15 +993,15 @@ namespace BELROBEX.ElementManager.Nx0
                 SNMPSecurityParameters snmpSec = new SNMPSecurityParameters();
                 MethodResult result = new MethodResult();
                 PropertyData propData;
-                propData = GetProperty(typeof(UseSNMPv2).Name).GetPropertyData(Selection.DesiredValue, ref result);
+                propData = GetProperty(typeof(UseSNMPv2).Name).GetPropertyData(Selection.Configured, ref result);
                 snmpSec.UseSNMPv2 = ((GenericPropertyData<bool>)propData).Value;
-                propData = GetProperty(typeof(SNMPCommunity).Name).GetPropertyData(Selection.DesiredValue, ref result);
+                propData = GetProperty(typeof(SNMPCommunity).Name).GetPropertyData(Selection.Configured, ref result);
                 snmpSec.SNMPCommunity = ((GenericPropertyData<string>)propData).Value;
-                propData = GetProperty(typeof(SNMPUser).Name).GetPropertyData(Selection.DesiredValue, ref result);
+                propData = GetProperty(typeof(SNMPUser).Name).GetPropertyData(Selection.Configured, ref result);
                 snmpSec.SNMPUser = ((GenericPropertyData<string>)propData).Value;
-                propData = GetProperty(typeof(SNMPAuthPassword).Name).GetPropertyData(Selection.DesiredValue, ref result);
+                propData = GetProperty(typeof(SNMPAuthPassword).Name).GetPropertyData(Selection.Configured, ref result);
                 snmpSec.SNMPAuthPassword = ((GenericPropertyData<string>)propData).Value;
-                propData = GetProperty(typeof(SNMPPrivPassword).Name).GetPropertyData(Selection.DesiredValue, ref result);
+                propData = GetProperty(typeof(SNMPPrivPassword).Name).GetPropertyData(Selection.Configured, ref result);
                 snmpSec.SNMPPrivPassword = ((GenericPropertyData<string>)propData).Value;
 
                 return snmpSec;
@@ -1017,7 +1017,7 @@ namespace BELROBEX.ElementManager.Nx0
             var propData = new GenericPropertyData<string>();
             propData.PropertyName = typeof(IpAddress).Name;
             propData.Value = ipAddress;
-            SetPropertyValue(propData, SetTo.Can, ref result);
+            SetPropertyValue(propData, SetTo.SuppliedValue, ref result);
         }
 
         /// <summary>
@@ -1026,7 +1026,7 @@ namespace BELROBEX.ElementManager.Nx0
         public override string GetIpAddress()
         {
             var result = new MethodResult();
-            return ((GenericPropertyData<string>)GetProperty(typeof(IpAddress).Name).GetPropertyData(Selection.DesiredValue, ref result)).Value;
+            return ((GenericPropertyData<string>)GetProperty(typeof(IpAddress).Name).GetPropertyData(Selection.Configured, ref result)).Value;
         }
 
         public void AddPropertiesAndTablesForARICENTCFAMIBMib()

@@ -89,7 +89,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
 
             // The toggle targets the aggregation's own address, not the node address used for the
             // per-port table rows.
-            scenario.AddStep(new SetPropertyStep(confLinkAggregation.Address, activateLag, SetTo.ModelAndEM));
+            scenario.AddStep(new SetPropertyStep(confLinkAggregation.Address, activateLag, SetTo.SuppliedValueAndWrite));
 
             return scenario;
         }
@@ -139,7 +139,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
                 GenericPropertyData<int> lagNegotionMode = new GenericPropertyData<int>();
                 lagNegotionMode.PropertyName = typeof(MelremexLagCtrlMode).Name;
                 lagNegotionMode.Value = negotiationMode;
-                lagProperties.Add(lagNegotionMode, SetTo.EM);
+                lagProperties.Add(lagNegotionMode, SetTo.SuppliedValueAndWrite);
             }
 
             if (duplexMode != -1)
@@ -147,7 +147,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
                 GenericPropertyData<int> lagDuplexMode = new GenericPropertyData<int>();
                 lagDuplexMode.PropertyName = typeof(MelremexLagCtrlDuplex).Name;
                 lagDuplexMode.Value = duplexMode;
-                lagProperties.Add(lagDuplexMode, SetTo.EM);
+                lagProperties.Add(lagDuplexMode, SetTo.SuppliedValueAndWrite);
             }
 
             if (speed != -1)
@@ -155,7 +155,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
                 GenericPropertyData<int> lagSpeed = new GenericPropertyData<int>();
                 lagSpeed.PropertyName = typeof(MelremexLagCtrlSpeed).Name;
                 lagSpeed.Value = speed;
-                lagProperties.Add(lagSpeed, SetTo.EM);
+                lagProperties.Add(lagSpeed, SetTo.SuppliedValueAndWrite);
             }
 
             // Flow control is written only when negotiation mode is 2 and duplex mode is 1 in this
@@ -167,13 +167,13 @@ namespace BELROBEX.NetworkConfigurator.Nx0
                 GenericPropertyData<int> lagFlowControl = new GenericPropertyData<int>();
                 lagFlowControl.PropertyName = typeof(MelremexLagCtrlFlowControl).Name;
                 lagFlowControl.Value = flowControl;
-                lagProperties.Add(lagFlowControl, SetTo.EM);
+                lagProperties.Add(lagFlowControl, SetTo.SuppliedValueAndWrite);
             }
 
             List<MethodResult> results = new List<MethodResult>();
 
             // Properties are set only on the element manager here, not in the model, since each
-            // entry is tagged SetTo.EM.
+            // entry is tagged SetTo.SuppliedValueAndWrite.
             ElementManager.SetPropertyValues(lagAddress, lagProperties, false, new BELROBEX.Common.Cookie { IsTrusted = true }, out results);
 
             // Results and messages are not important in this case.
@@ -221,7 +221,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
 
             List<PropertyData> results = ElementManager.GetPropertyValues(lagAddress,
                                                                           LagProperties,
-                                                                          Selection.measured,
+                                                                          Selection.Measured,
                                                                           new BELROBEX.Common.Cookie { IsTrusted = true },
                                                                           out result);
 
@@ -271,7 +271,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             propertyLagUp.PropertyName = typeof(IfMainAdminStatus).Name;
             propertyLagUp.Value = IfMainAdminStatus.Values.up;
 
-            scenario.AddStep(new SetPropertyStep(lagAddress, propertyLagUp, SetTo.ModelAndEM));
+            scenario.AddStep(new SetPropertyStep(lagAddress, propertyLagUp, SetTo.SuppliedValueAndWrite));
             return scenario;
         }
 
@@ -291,7 +291,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             propertyLagDown.PropertyName = typeof(IfMainAdminStatus).Name;
             propertyLagDown.Value = IfMainAdminStatus.Values.down;
 
-            scenario.AddStep(new SetPropertyStep(lagAddress, propertyLagDown, SetTo.ModelAndEM));
+            scenario.AddStep(new SetPropertyStep(lagAddress, propertyLagDown, SetTo.SuppliedValueAndWrite));
             return scenario;
         }
 
@@ -315,14 +315,14 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             ifIpAddr.Value = ipAddress.ToString();
 
             // Address and mask are separate steps on the same row; the address step comes first.
-            scenario.AddStep(new SetTablePropertyStep(Address, typeof(IfIpTable).Name, ifIpAddr, SetTo.ModelAndEM));
+            scenario.AddStep(new SetTablePropertyStep(Address, typeof(IfIpTable).Name, ifIpAddr, SetTo.SuppliedValueAndWrite));
 
             GenericPropertyData<string> ifIpSubnetMask = new GenericPropertyData<string>();
             ifIpSubnetMask.PropertyName = typeof(IfIpSubnetMaskTableProp).Name;
             ifIpSubnetMask.RowIndex = (Vlan0Index + ifTableIndex).ToString();
             ifIpSubnetMask.Value = subnetMask.ToString();
 
-            scenario.AddStep(new SetTablePropertyStep(Address, typeof(IfIpTable).Name, ifIpSubnetMask, SetTo.ModelAndEM));
+            scenario.AddStep(new SetTablePropertyStep(Address, typeof(IfIpTable).Name, ifIpSubnetMask, SetTo.SuppliedValueAndWrite));
 
             return scenario;
         }
@@ -353,7 +353,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
 
             ipForwarding.Value = value;
 
-            scenario.AddStep(new SetPropertyStep(Address, ipForwarding, SetTo.ModelAndEM));
+            scenario.AddStep(new SetPropertyStep(Address, ipForwarding, SetTo.SuppliedValueAndWrite));
 
             return scenario;
         }
@@ -391,7 +391,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
         private void CreateMirroring(Scenario scenario, int mirrorSession)
         {
             // Create row
-            scenario.AddStep(new CreateRowStep(Address, typeof(MelremexMirrorCtrlExtnTable).Name, mirrorSession.ToString(), Selection.modelled));
+            scenario.AddStep(new CreateRowStep(Address, typeof(MelremexMirrorCtrlExtnTable).Name, mirrorSession.ToString(), Selection.Configured));
 
             // Port based mirroring
             GenericPropertyData<int> mirroringStatus = new GenericPropertyData<int>();
@@ -399,7 +399,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             mirroringStatus.Value = 1;
             mirroringStatus.RowIndex = mirrorSession.ToString();
 
-            scenario.AddStep(new SetTablePropertyStep(Address, typeof(MelremexMirrorCtrlExtnTable).Name, mirroringStatus, SetTo.ModelAndEM));
+            scenario.AddStep(new SetTablePropertyStep(Address, typeof(MelremexMirrorCtrlExtnTable).Name, mirroringStatus, SetTo.SuppliedValueAndWrite));
         }
 
         /// <summary>
@@ -413,7 +413,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             mirroringStatus.Value = 2;
             mirroringStatus.RowIndex = mirrorSession.ToString();
 
-            scenario.AddStep(new SetTablePropertyStep(Address, typeof(MelremexMirrorCtrlExtnTable).Name, mirroringStatus, SetTo.ModelAndEM));
+            scenario.AddStep(new SetTablePropertyStep(Address, typeof(MelremexMirrorCtrlExtnTable).Name, mirroringStatus, SetTo.SuppliedValueAndWrite));
         }
 
         private void EnableMirroring(Scenario scenario, int mirrorSession)
@@ -423,14 +423,14 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             mirroringStatus.Value = 1;
             mirroringStatus.RowIndex = mirrorSession.ToString();
 
-            scenario.AddStep(new SetTablePropertyStep(Address, typeof(MelremexMirrorCtrlExtnTable).Name, mirroringStatus, SetTo.ModelAndEM));
+            scenario.AddStep(new SetTablePropertyStep(Address, typeof(MelremexMirrorCtrlExtnTable).Name, mirroringStatus, SetTo.SuppliedValueAndWrite));
         }
 
         private void RemoveMirroring(Scenario scenario, int mirrorSession)
         {
             // Only the control row is removed here; destination and source rows for the session
             // are removed by their own methods.
-            scenario.AddStep(new DeleteRowStep(Address, typeof(MelremexMirrorCtrlExtnTable).Name, mirrorSession.ToString(), Selection.modelled));
+            scenario.AddStep(new DeleteRowStep(Address, typeof(MelremexMirrorCtrlExtnTable).Name, mirrorSession.ToString(), Selection.Configured));
         }
 
 
@@ -440,13 +440,13 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             // "session.hardwarePort", for example session 1 on hardware port 12 gives "1.12". All
             // four methods must build it the same way to address the same row.
             string rowIndex = mirroringSession + "." + port.HardwarePortNumber;
-            scenario.AddStep(new CreateRowStep(Address, typeof(MelremexMirrorCtrlExtnDestinationTable).Name, rowIndex, Selection.modelled));
+            scenario.AddStep(new CreateRowStep(Address, typeof(MelremexMirrorCtrlExtnDestinationTable).Name, rowIndex, Selection.Configured));
         }
 
         private void RemoveDestinationPort(Scenario scenario, int mirroringSession, IMirroringPort port)
         {
             string rowIndex = mirroringSession + "." + port.HardwarePortNumber;
-            scenario.AddStep(new DeleteRowStep(Address, typeof(MelremexMirrorCtrlExtnDestinationTable).Name, rowIndex, Selection.modelled));
+            scenario.AddStep(new DeleteRowStep(Address, typeof(MelremexMirrorCtrlExtnDestinationTable).Name, rowIndex, Selection.Configured));
         }
 
         private void AddMirroringSourcePort(Scenario scenario, int mirroringSession, IMirroringPort sourcePort, MirroringSourcePortConfig config)
@@ -454,7 +454,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             string rowIndex = mirroringSession + "." + sourcePort.HardwarePortNumber;
             // The source row must exist before its mode is set, so create comes before
             // SetMirroringSourcePortConfig.
-            scenario.AddStep(new CreateRowStep(Address, typeof(MelremexMirrorCtrlExtnSrcTable).Name, rowIndex, Selection.modelled));
+            scenario.AddStep(new CreateRowStep(Address, typeof(MelremexMirrorCtrlExtnSrcTable).Name, rowIndex, Selection.Configured));
             SetMirroringSourcePortConfig(scenario, mirroringSession, sourcePort, config);
         }
 
@@ -481,13 +481,13 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             mirroringMode.Value = configValue;
             mirroringMode.RowIndex = mirroringSession + "." + sourcePort.HardwarePortNumber;
 
-            scenario.AddStep(new SetTablePropertyStep(Address, typeof(MelremexMirrorCtrlExtnSrcTable).Name, mirroringMode, SetTo.ModelAndEM));
+            scenario.AddStep(new SetTablePropertyStep(Address, typeof(MelremexMirrorCtrlExtnSrcTable).Name, mirroringMode, SetTo.SuppliedValueAndWrite));
         }
 
         private void RemoveMirroringSourcePort(Scenario scenario, int mirroringSession, IMirroringPort sourcePort)
         {
             string rowIndex = mirroringSession + "." + sourcePort.HardwarePortNumber;
-            scenario.AddStep(new DeleteRowStep(Address, typeof(MelremexMirrorCtrlExtnSrcTable).Name, rowIndex, Selection.modelled));
+            scenario.AddStep(new DeleteRowStep(Address, typeof(MelremexMirrorCtrlExtnSrcTable).Name, rowIndex, Selection.Configured));
         }
 
         /// <summary>
@@ -532,7 +532,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             // Lag0Index + 2 gets key 3. Ports sharing a key join the same aggregation.
             actorAdminKey.Value = linkAggregation.PortNumber - Lag0Index + 1;
 
-            scenario.AddStep(new SetTablePropertyStep(nodeAddress, typeof(Dot3adAggPortTable).Name, actorAdminKey, SetTo.ModelAndEM));
+            scenario.AddStep(new SetTablePropertyStep(nodeAddress, typeof(Dot3adAggPortTable).Name, actorAdminKey, SetTo.SuppliedValueAndWrite));
 
             GenericPropertyData<int> portMode = new GenericPropertyData<int>();
             portMode.PropertyName = typeof(FsLaPortMode).Name;
@@ -547,7 +547,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
                 portMode.Value = 2;
             }
 
-            scenario.AddStep(new SetTablePropertyStep(nodeAddress, typeof(FsLaPortTable).Name, portMode, SetTo.ModelAndEM));
+            scenario.AddStep(new SetTablePropertyStep(nodeAddress, typeof(FsLaPortTable).Name, portMode, SetTo.SuppliedValueAndWrite));
 
             GenericPropertyData<int> acceptableFrameTypes = new GenericPropertyData<int>();
             // No value is assigned before this step is added, so the property is written to the
@@ -556,11 +556,11 @@ namespace BELROBEX.NetworkConfigurator.Nx0
 
             // This and the following PVID and VLAN port type settings go only to the model, on the
             // port's own address, aligning the model with the port as a LAG member.
-            scenario.AddStep(new SetPropertyStep(port.Address, acceptableFrameTypes, SetTo.Model));
+            scenario.AddStep(new SetPropertyStep(port.Address, acceptableFrameTypes, SetTo.SuppliedValue));
 
             // The member port's PVID is set to 1 in the model.
-            SetPVid(scenario, port, 1, SetTo.Model, true);
-            SetVLANPortType(scenario, port, Dot1qFutureVlanPortType.Values.hybridPort, SetTo.Model);
+            SetPVid(scenario, port, 1, SetTo.SuppliedValue, true);
+            SetVLANPortType(scenario, port, Dot1qFutureVlanPortType.Values.hybridPort, SetTo.SuppliedValue);
         }
 
         /// <summary>
@@ -582,10 +582,10 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             // LAG mode before its key row disappears.
             portMode.Value = 3;
 
-            scenario.AddStep(new SetTablePropertyStep(nodeAddress, typeof(FsLaPortTable).Name, portMode, SetTo.ModelAndEM));
+            scenario.AddStep(new SetTablePropertyStep(nodeAddress, typeof(FsLaPortTable).Name, portMode, SetTo.SuppliedValueAndWrite));
             // The row is deleted using the measured selection, unlike the modelled selection used
             // for mirroring rows.
-            scenario.AddStep(new DeleteRowStep(nodeAddress, typeof(Dot3adAggPortTable).Name, GetHardwarePortNumber(port.PortNumber).ToString(), Selection.measured));
+            scenario.AddStep(new DeleteRowStep(nodeAddress, typeof(Dot3adAggPortTable).Name, GetHardwarePortNumber(port.PortNumber).ToString(), Selection.Measured));
 
             return scenario;
         }

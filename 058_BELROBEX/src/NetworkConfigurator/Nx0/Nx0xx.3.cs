@@ -437,7 +437,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             mcastfwdmode.PropertyName = typeof(fsSnoopInstanceGlobalMcastFwdModeTableProp).Name;
             mcastfwdmode.RowIndex = rowIndex;
             mcastfwdmode.Value = mode;
-            scenarioforAddMulticastFwdMode.AddStep(new SetTablePropertyStep(this.Address, typeof(fsSnoopInstanceGlobalTable).Name, mcastfwdmode, SetTo.CurrentValue));
+            scenarioforAddMulticastFwdMode.AddStep(new SetTablePropertyStep(this.Address, typeof(fsSnoopInstanceGlobalTable).Name, mcastfwdmode, SetTo.SuppliedValueAndWrite));
 
             // Set leave config level to ServerMode.
             GenericPropertyData<int> leaveMode = new GenericPropertyData<int>();
@@ -445,7 +445,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             leaveMode.RowIndex = rowIndex;
             // The value 2 is the server-mode leave level, as the comment above says.
             leaveMode.Value = 2;
-            scenarioforAddMulticastFwdMode.AddStep(new SetTablePropertyStep(this.Address, typeof(fsSnoopInstanceGlobalTable).Name, leaveMode, SetTo.CurrentValue));
+            scenarioforAddMulticastFwdMode.AddStep(new SetTablePropertyStep(this.Address, typeof(fsSnoopInstanceGlobalTable).Name, leaveMode, SetTo.SuppliedValueAndWrite));
 
             // Set sparsemode to ENABLE.
             GenericPropertyData<int> spasrsemode = new GenericPropertyData<int>();
@@ -453,7 +453,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             spasrsemode.RowIndex = rowIndex;
             // The value 1 enables sparse mode.
             spasrsemode.Value = 1;
-            scenarioforAddMulticastFwdMode.AddStep(new SetTablePropertyStep(this.Address, typeof(fsSnoopInstanceGlobalTable).Name, spasrsemode, SetTo.CurrentValue));
+            scenarioforAddMulticastFwdMode.AddStep(new SetTablePropertyStep(this.Address, typeof(fsSnoopInstanceGlobalTable).Name, spasrsemode, SetTo.SuppliedValueAndWrite));
 
             // Set proxy status to DISABLE.
             GenericPropertyData<int> proxyStatus = new GenericPropertyData<int>();
@@ -464,14 +464,14 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             // The value 2 disables proxy here and proxy reporting below, so choosing a forward
             // mode always turns both off.
             proxyStatus.Value = 2;
-            scenarioforAddMulticastFwdMode.AddStep(new SetTablePropertyStep(this.Address, typeof(fsSnoopInstanceConfigTable).Name, proxyStatus, SetTo.CurrentValue));
+            scenarioforAddMulticastFwdMode.AddStep(new SetTablePropertyStep(this.Address, typeof(fsSnoopInstanceConfigTable).Name, proxyStatus, SetTo.SuppliedValueAndWrite));
 
             // Set proxyreport status to DISABLE.
             GenericPropertyData<int> proxyReportStatus = new GenericPropertyData<int>();
             proxyReportStatus.PropertyName = typeof(fsSnoopProxyReportingStatusTableProp).Name;
             proxyReportStatus.RowIndex = rowIndex + ".1";
             proxyReportStatus.Value = 2;
-            scenarioforAddMulticastFwdMode.AddStep(new SetTablePropertyStep(this.Address, typeof(fsSnoopInstanceConfigTable).Name, proxyReportStatus, SetTo.CurrentValue));
+            scenarioforAddMulticastFwdMode.AddStep(new SetTablePropertyStep(this.Address, typeof(fsSnoopInstanceConfigTable).Name, proxyReportStatus, SetTo.SuppliedValueAndWrite));
             return scenarioforAddMulticastFwdMode;
         }
 
@@ -663,7 +663,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             // Deletes the whole VLAN filter row, not only its snoop status. If
             // checkIfExistsBeforeDelete is true, the step checks that the row exists, using the
             // row status property, before it deletes it.
-            DeleteRowStep step = new DeleteRowStep(addr, typeof(fsSnoopVlanFilterTable).Name, rowIndex, Selection.CurrentValue, checkIfExistsBeforeDelete, typeof(fsSnoopVlanRowStatusTableProp).Name);
+            DeleteRowStep step = new DeleteRowStep(addr, typeof(fsSnoopVlanFilterTable).Name, rowIndex, Selection.Measured, checkIfExistsBeforeDelete, typeof(fsSnoopVlanRowStatusTableProp).Name);
             scenario.AddStep(step);
             return scenario;
         }
@@ -679,7 +679,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             string rowIndex = (hardwareRowIndex + ".1").ToString();
             Address addr = this.Address;
             Scenario scenario = new Scenario(addr, true);
-            scenario.AddStep(new DeleteRowStep(addr, typeof(fsSnoopPortTable).Name, rowIndex, Selection.CurrentValue));
+            scenario.AddStep(new DeleteRowStep(addr, typeof(fsSnoopPortTable).Name, rowIndex, Selection.Measured));
             return scenario;
         }
         #endregion

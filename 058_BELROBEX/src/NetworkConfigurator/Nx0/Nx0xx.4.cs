@@ -187,7 +187,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
 
                 // The row is created first, then its alias and its L3VRF type are set, and it is
                 // activated last, once all its properties are in place.
-                scenario.AddStep(new CreateRowStep(Address, typeof(FsVcmConfigTable).Name, vrfId.ToString(), Selection.Selection0));
+                scenario.AddStep(new CreateRowStep(Address, typeof(FsVcmConfigTable).Name, vrfId.ToString(), Selection.Measured));
 
                 var aliasData = new GenericPropertyData<string>()
                 {
@@ -195,7 +195,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
                     RowIndex = vrfId.ToString(),
                     Value = vrfName
                 };
-                scenario.AddStep(new SetTablePropertyStep(Address, typeof(FsVcmConfigTable).Name, aliasData, SetTo.Set1));
+                scenario.AddStep(new SetTablePropertyStep(Address, typeof(FsVcmConfigTable).Name, aliasData, SetTo.SuppliedValueAndWrite));
 
                 var isTypeData = new GenericPropertyData<int>()
                 {
@@ -203,7 +203,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
                     RowIndex = vrfId.ToString(),
                     Value = (int)FsVcCxtType.Values.L3VRF
                 };
-                scenario.AddStep(new SetTablePropertyStep(Address, typeof(FsVcmConfigTable).Name, isTypeData, SetTo.Set1));
+                scenario.AddStep(new SetTablePropertyStep(Address, typeof(FsVcmConfigTable).Name, isTypeData, SetTo.SuppliedValueAndWrite));
 
                 var isActiveData = new GenericPropertyData<int>()
                 {
@@ -211,7 +211,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
                     RowIndex = vrfId.ToString(),
                     Value = (int)FsVCStatus.Values.active
                 };
-                scenario.AddStep(new SetTablePropertyStep(Address, typeof(FsVcmConfigTable).Name, isActiveData, SetTo.Set1));
+                scenario.AddStep(new SetTablePropertyStep(Address, typeof(FsVcmConfigTable).Name, isActiveData, SetTo.SuppliedValueAndWrite));
             }
 
             return scenario;
@@ -251,7 +251,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
 
             // The default instance row is never deleted; only its ports and VLANs are detached.
             if (vrfId != N50_DEFAULTVRRPINDEX)
-                scenario.AddStep(new DeleteRowStep(Address, typeof(FsVcmConfigTable).Name, vrfId.ToString(), Selection.Selection0));
+                scenario.AddStep(new DeleteRowStep(Address, typeof(FsVcmConfigTable).Name, vrfId.ToString(), Selection.Measured));
 
             return scenario;
         }
@@ -364,7 +364,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
                     RowIndex = vrfId.ToString(),
                     Value = (int)value
                 };
-                scenario.AddStep(new SetTablePropertyStep(Address, typeof(FsMIFsIcmpGlobalTable).Name, isTypeData, SetTo.Set1));
+                scenario.AddStep(new SetTablePropertyStep(Address, typeof(FsMIFsIcmpGlobalTable).Name, isTypeData, SetTo.SuppliedValueAndWrite));
             }
             if (properties.SendIPUnreachables != null)
             {
@@ -375,7 +375,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
                     RowIndex = vrfId.ToString(),
                     Value = (int)value
                 };
-                scenario.AddStep(new SetTablePropertyStep(Address, typeof(FsMIFsIcmpGlobalTable).Name, isTypeData, SetTo.Set1));
+                scenario.AddStep(new SetTablePropertyStep(Address, typeof(FsMIFsIcmpGlobalTable).Name, isTypeData, SetTo.SuppliedValueAndWrite));
             }
             if (properties.SendIPMaskReplies != null)
             {
@@ -386,7 +386,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
                     RowIndex = vrfId.ToString(),
                     Value = (int)value
                 };
-                scenario.AddStep(new SetTablePropertyStep(Address, typeof(FsMIFsIcmpGlobalTable).Name, isTypeData, SetTo.Set1));
+                scenario.AddStep(new SetTablePropertyStep(Address, typeof(FsMIFsIcmpGlobalTable).Name, isTypeData, SetTo.SuppliedValueAndWrite));
             }
             if (properties.SendIPEchoReplies != null)
             {
@@ -397,7 +397,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
                     RowIndex = vrfId.ToString(),
                     Value = (int)value
                 };
-                scenario.AddStep(new SetTablePropertyStep(Address, typeof(FsMIFsIcmpGlobalTable).Name, isTypeData, SetTo.Set1));
+                scenario.AddStep(new SetTablePropertyStep(Address, typeof(FsMIFsIcmpGlobalTable).Name, isTypeData, SetTo.SuppliedValueAndWrite));
             }
             // The TTL, ARP retry and ARP timeout values are passed through without a range check.
             if (properties.DefaultTTL != null)
@@ -408,7 +408,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
                     RowIndex = vrfId.ToString(),
                     Value = properties.DefaultTTL.Value
                 };
-                scenario.AddStep(new SetTablePropertyStep(Address, typeof(FsMIFsIcmpGlobalTable).Name, isTypeData, SetTo.Set1));
+                scenario.AddStep(new SetTablePropertyStep(Address, typeof(FsMIFsIcmpGlobalTable).Name, isTypeData, SetTo.SuppliedValueAndWrite));
             }
             if (properties.ARPRetries != null)
             {
@@ -418,7 +418,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
                     RowIndex = vrfId.ToString(),
                     Value = properties.ARPRetries.Value
                 };
-                scenario.AddStep(new SetTablePropertyStep(Address, typeof(FsMIArpTable).Name, isTypeData, SetTo.Set1));
+                scenario.AddStep(new SetTablePropertyStep(Address, typeof(FsMIArpTable).Name, isTypeData, SetTo.SuppliedValueAndWrite));
             }
             if (properties.ARPTimeout != null)
             {
@@ -428,7 +428,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
                     RowIndex = vrfId.ToString(),
                     Value = properties.ARPTimeout.Value
                 };
-                scenario.AddStep(new SetTablePropertyStep(Address, typeof(FsMIArpTable).Name, isTypeData, SetTo.Set1));
+                scenario.AddStep(new SetTablePropertyStep(Address, typeof(FsMIArpTable).Name, isTypeData, SetTo.SuppliedValueAndWrite));
             }
             return scenario;
         }
@@ -440,7 +440,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
         /// </summary>
         private void LoadRouterPort(IVrfPort port, int vrfId, string ipAddress, Scenario scenario)
         {
-            SetPortAdminState(scenario, port, IfMainAdminStatus.Values.down, SetTo.Set1, false);
+            SetPortAdminState(scenario, port, IfMainAdminStatus.Values.down, SetTo.SuppliedValueAndWrite, false);
 
             var isIvrData = new GenericPropertyData<int>()
             {
@@ -448,7 +448,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
                 RowIndex = port.HardwarePortNumber.ToString(),
                 Value = (int)IfIvrBridgedIface.Values.Routing
             };
-            scenario.AddStep(new SetTablePropertyStep(Address, typeof(IfIvrTable).Name, isIvrData, SetTo.Set1));
+            scenario.AddStep(new SetTablePropertyStep(Address, typeof(IfIvrTable).Name, isIvrData, SetTo.SuppliedValueAndWrite));
             // The mapping row is set to notInService before FsVcId changes and back to active
             // afterwards. This row-status sequence lets the VRF id be written to a row that is
             // already in use.
@@ -458,21 +458,21 @@ namespace BELROBEX.NetworkConfigurator.Nx0
                 RowIndex = port.HardwarePortNumber.ToString(),
                 Value = (int)FsVcIfRowStatus.Values.notInService
             };
-            scenario.AddStep(new SetTablePropertyStep(Address, typeof(FsVcmIfMappingTable).Name, rsbData, SetTo.Set1));
+            scenario.AddStep(new SetTablePropertyStep(Address, typeof(FsVcmIfMappingTable).Name, rsbData, SetTo.SuppliedValueAndWrite));
             var istData = new GenericPropertyData<int>()
             {
                 PropertyName = typeof(FsVcId).Name,
                 RowIndex = port.HardwarePortNumber.ToString(),
                 Value = vrfId
             };
-            scenario.AddStep(new SetTablePropertyStep(Address, typeof(FsVcmIfMappingTable).Name, istData, SetTo.Set1));
+            scenario.AddStep(new SetTablePropertyStep(Address, typeof(FsVcmIfMappingTable).Name, istData, SetTo.SuppliedValueAndWrite));
             var isaData = new GenericPropertyData<int>()
             {
                 PropertyName = typeof(FsVcIfRowStatus).Name,
                 RowIndex = port.HardwarePortNumber.ToString(),
                 Value = (int)FsVcIfRowStatus.Values.active
             };
-            scenario.AddStep(new SetTablePropertyStep(Address, typeof(FsVcmIfMappingTable).Name, isaData, SetTo.Set1));
+            scenario.AddStep(new SetTablePropertyStep(Address, typeof(FsVcmIfMappingTable).Name, isaData, SetTo.SuppliedValueAndWrite));
 
             // The three STP port properties are written through the port's own address with Set4
             // and no Value.
@@ -480,22 +480,22 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             {
                 PropertyName = typeof(FsMstCistPortRestrictedRole).Name
             };
-            scenario.AddStep(new SetPropertyStep(port.Address, disableRestrictedRole, SetTo.Set4));
+            scenario.AddStep(new SetPropertyStep(port.Address, disableRestrictedRole, SetTo.SuppliedValueAndWrite));
 
             var disableBPDURx = new GenericPropertyData<Int32>()
             {
                 PropertyName = typeof(FsMstCistPortEnableBPDURx).Name
             };
-            scenario.AddStep(new SetPropertyStep(port.Address, disableBPDURx, SetTo.Set4));
+            scenario.AddStep(new SetPropertyStep(port.Address, disableBPDURx, SetTo.SuppliedValueAndWrite));
 
             var disableBPDUTx = new GenericPropertyData<Int32>()
             {
                 PropertyName = typeof(FsMstCistPortEnableBPDUTx).Name
             };
-            scenario.AddStep(new SetPropertyStep(port.Address, disableBPDUTx, SetTo.Set4));
+            scenario.AddStep(new SetPropertyStep(port.Address, disableBPDUTx, SetTo.SuppliedValueAndWrite));
 
             SetRouterPortIPAddress(port, ipAddress, scenario);
-            SetPortAdminState(scenario, port, IfMainAdminStatus.Values.up, SetTo.Set1, false);
+            SetPortAdminState(scenario, port, IfMainAdminStatus.Values.up, SetTo.SuppliedValueAndWrite, false);
         }
 
         /// <summary>
@@ -513,21 +513,21 @@ namespace BELROBEX.NetworkConfigurator.Nx0
                     RowIndex = port.PortNumber.ToString(),
                     Value = (int)FsVcIfRowStatus.Values.notInService
                 };
-                scenario.AddStep(new SetTablePropertyStep(Address, typeof(FsVcmIfMappingTable).Name, rsbData, SetTo.Set1));
+                scenario.AddStep(new SetTablePropertyStep(Address, typeof(FsVcmIfMappingTable).Name, rsbData, SetTo.SuppliedValueAndWrite));
                 var istData = new GenericPropertyData<int>()
                 {
                     PropertyName = typeof(FsVcId).Name,
                     RowIndex = port.PortNumber.ToString(),
                     Value = vrfId
                 };
-                scenario.AddStep(new SetTablePropertyStep(Address, typeof(FsVcmIfMappingTable).Name, istData, SetTo.Set1));
+                scenario.AddStep(new SetTablePropertyStep(Address, typeof(FsVcmIfMappingTable).Name, istData, SetTo.SuppliedValueAndWrite));
                 var isaData = new GenericPropertyData<int>()
                 {
                     PropertyName = typeof(FsVcIfRowStatus).Name,
                     RowIndex = port.PortNumber.ToString(),
                     Value = (int)FsVcIfRowStatus.Values.active
                 };
-                scenario.AddStep(new SetTablePropertyStep(Address, typeof(FsVcmIfMappingTable).Name, isaData, SetTo.Set1));
+                scenario.AddStep(new SetTablePropertyStep(Address, typeof(FsVcmIfMappingTable).Name, isaData, SetTo.SuppliedValueAndWrite));
 
                 MethodResult result = new MethodResult();
                 // Only the IP part of the parsed address is written to IfIpTable.
@@ -538,7 +538,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
                     RowIndex = port.PortNumber.ToString(),
                     Value = _address.IP.ToString()
                 };
-                scenario.AddStep(new SetTablePropertyStep(Address, typeof(IfIpTable).Name, isaIp, SetTo.Set1));
+                scenario.AddStep(new SetTablePropertyStep(Address, typeof(IfIpTable).Name, isaIp, SetTo.SuppliedValueAndWrite));
             }
         }
         #endregion

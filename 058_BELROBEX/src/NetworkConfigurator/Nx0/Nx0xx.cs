@@ -84,7 +84,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             Scenario scenario = new Scenario(address, true);
 
             // set pvid
-            SetPVid(scenario, port, port.VidForTagging, SetTo.ValidSet, false);
+            SetPVid(scenario, port, port.VidForTagging, SetTo.SuppliedValueAndWrite, false);
             // add forced egress steps
             int Dot1qForcedForwardingOldVlanStaticTable = 0;
             if (port.VidForTagging != 1)
@@ -132,42 +132,42 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             // The steps run in order. The interface row is created first, then alias and type are
             // set, and only then is the row status set to active and the admin status to up.
             // Setting active before the type is written would activate a row with no type set.
-            scenario.AddStep(new CreateRowStep(address, typeof(IfMainTable).Name, indexValue, Selection.InvalidCurrent));
+            scenario.AddStep(new CreateRowStep(address, typeof(IfMainTable).Name, indexValue, Selection.Measured));
 
             // create alias value
             GenericPropertyData<string> dataAlias = new GenericPropertyData<string>();
             dataAlias.PropertyName = typeof(IfAlias).Name;
             dataAlias.RowIndex = indexValue;
             dataAlias.Value = String.Concat("vlan", vlan.VID);
-            scenario.AddStep(new SetTablePropertyStep(address, typeof(IfXTable).Name, dataAlias, SetTo.ValidSet));
+            scenario.AddStep(new SetTablePropertyStep(address, typeof(IfXTable).Name, dataAlias, SetTo.SuppliedValueAndWrite));
 
             // create type value
             GenericPropertyData<int> dataType = new GenericPropertyData<int>();
             dataType.PropertyName = typeof(IfMainTypeTableProp).Name;
             dataType.RowIndex = indexValue;
             dataType.Value = (int)IfMainType.Values.l3ipvlan;
-            scenario.AddStep(new SetTablePropertyStep(address, typeof(IfMainTable).Name, dataType, SetTo.ValidSet));
+            scenario.AddStep(new SetTablePropertyStep(address, typeof(IfMainTable).Name, dataType, SetTo.SuppliedValueAndWrite));
 
             // create row value
             GenericPropertyData<int> dataRaowStatus = new GenericPropertyData<int>();
             dataRaowStatus.PropertyName = typeof(IfMainRowStatusTableProp).Name;
             dataRaowStatus.RowIndex = indexValue;
             dataRaowStatus.Value = (int)IfMainRowStatus.Values.active;
-            scenario.AddStep(new SetTablePropertyStep(address, typeof(IfMainTable).Name, dataRaowStatus, SetTo.ValidSet));
+            scenario.AddStep(new SetTablePropertyStep(address, typeof(IfMainTable).Name, dataRaowStatus, SetTo.SuppliedValueAndWrite));
 
             // admin status value
             GenericPropertyData<int> dataAdminStatus = new GenericPropertyData<int>();
             dataAdminStatus.PropertyName = typeof(IfMainAdminStatusTableProp).Name;
             dataAdminStatus.RowIndex = indexValue;
             dataAdminStatus.Value = (int)IfMainAdminStatus.Values.up;
-            scenario.AddStep(new SetTablePropertyStep(address, typeof(IfMainTable).Name, dataAdminStatus, SetTo.ValidSet));
+            scenario.AddStep(new SetTablePropertyStep(address, typeof(IfMainTable).Name, dataAdminStatus, SetTo.SuppliedValueAndWrite));
 
 
             // The static VLAN table is indexed as "0.<vid>", so VID 20 gives "0.20". The IfIpTable
             // row is created last, once the interface row exists and is active.
             string dot1QRowIndex = string.Format("0.{0}", vlan.VID);
-            scenario.AddStep(new CreateRowStep(address, typeof(FsDot1qVlanStaticTable).Name, dot1QRowIndex, Selection.InvalidCurrent));
-            scenario.AddStep(new CreateRowStep(address, typeof(IfIpTable).Name, indexValue, Selection.ValidCurrentNextWrite));
+            scenario.AddStep(new CreateRowStep(address, typeof(FsDot1qVlanStaticTable).Name, dot1QRowIndex, Selection.Measured));
+            scenario.AddStep(new CreateRowStep(address, typeof(IfIpTable).Name, indexValue, Selection.Measured));
             return scenario;
         }
 
@@ -189,12 +189,12 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             dataAdminStatus.Value = (int)IfMainAdminStatus.Values.down;
             // The interface is brought down before its rows are deleted. The static VLAN row is
             // deleted before the interface row.
-            scenario.AddStep(new SetTablePropertyStep(address, typeof(IfMainTable).Name, dataAdminStatus, SetTo.ValidSet));
+            scenario.AddStep(new SetTablePropertyStep(address, typeof(IfMainTable).Name, dataAdminStatus, SetTo.SuppliedValueAndWrite));
 
 
             string dot1QRowIndex = string.Format("0.{0}", vid);
-            scenario.AddStep(new DeleteRowStep(address, typeof(FsDot1qVlanStaticTable).Name, dot1QRowIndex, Selection.InvalidCurrent));
-            scenario.AddStep(new DeleteRowStep(address, typeof(IfMainTable).Name, indexValue, Selection.InvalidCurrent));
+            scenario.AddStep(new DeleteRowStep(address, typeof(FsDot1qVlanStaticTable).Name, dot1QRowIndex, Selection.Measured));
+            scenario.AddStep(new DeleteRowStep(address, typeof(IfMainTable).Name, indexValue, Selection.Measured));
 
             return scenario;
         }
@@ -212,7 +212,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             // The same row index is used for every step below, so all writes hit the one filter
             // row.
             var indexValue = GetRowIndexForVlanFilterTable(vid);
-            scenario.AddStep(new CreateRowStep(this.Address, typeof(fsSnoopVlanFilterTable).Name, indexValue, Selection.InvalidCurrent, true, typeof(fsSnoopVlanRowStatusTableProp).Name, true, (int)fsSnoopVlanRowStatusValues.active));
+            scenario.AddStep(new CreateRowStep(this.Address, typeof(fsSnoopVlanFilterTable).Name, indexValue, Selection.Measured, true, typeof(fsSnoopVlanRowStatusTableProp).Name, true, (int)fsSnoopVlanRowStatusValues.active));
 
             // fsSnoopVlanFilterTable don't support currentvalue henche always set the values
             scenario.Combine(this.SetProperty<int>(typeof(fsSnoopVlanFilterTable).Name, typeof(fsSnoopVlanRowStatusTableProp).Name, indexValue, (int)fsSnoopVlanRowStatusValues.notInService, false, false, "", false, 0));   // to ensure the timers are 'reset' when igmp snooping is disabled and again enabled
@@ -318,7 +318,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             // port 5 gives "0.1.5".
             var forcedOvlan1RowIndex = "0.1." + port.HardwarePortNumber;
 
-            SetPortAdminState(scenario, port, IfMainAdminStatus.Values.down, SetTo.ValidSet, false);
+            SetPortAdminState(scenario, port, IfMainAdminStatus.Values.down, SetTo.SuppliedValueAndWrite, false);
 
             // unset tagging port member of ovlan 1
             if (untagVID1)
@@ -327,12 +327,12 @@ namespace BELROBEX.NetworkConfigurator.Nx0
                 dataForceOvlan1ToUnTag.PropertyName = typeof(FsDot1qVlanStaticPort).Name;
                 dataForceOvlan1ToUnTag.RowIndex = forcedOvlan1RowIndex;
                 dataForceOvlan1ToUnTag.Value = (int)FsDot1qVlanStaticPort.Values.notAllowedToJoin;
-                scenario.AddStep(new SetTablePropertyStep(address, typeof(FsDot1qVlanStaticPortConfigTable).Name, dataForceOvlan1ToUnTag, SetTo.ValidSet));
+                scenario.AddStep(new SetTablePropertyStep(address, typeof(FsDot1qVlanStaticPortConfigTable).Name, dataForceOvlan1ToUnTag, SetTo.SuppliedValueAndWrite));
             }
 
             // add to port
             var vlanRowIndex = dot1qRowindex + "." + port.HardwarePortNumber;
-            scenario.AddStep(new CreateRowStep(address, typeof(FsDot1qVlanStaticPortConfigTable).Name, vlanRowIndex, Selection.InvalidCurrent));
+            scenario.AddStep(new CreateRowStep(address, typeof(FsDot1qVlanStaticPortConfigTable).Name, vlanRowIndex, Selection.Measured));
             GenericPropertyData<int> data = new GenericPropertyData<int>();
             data.PropertyName = typeof(FsDot1qVlanStaticPort).Name;
             data.RowIndex = vlanRowIndex;
@@ -346,12 +346,12 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             {
                 data.Value = (int)FsDot1qVlanStaticPort.Values.egressUntagged;
             }
-            scenario.AddStep(new SetTablePropertyStep(address, typeof(FsDot1qVlanStaticPortConfigTable).Name, data, SetTo.ValidSet));
+            scenario.AddStep(new SetTablePropertyStep(address, typeof(FsDot1qVlanStaticPortConfigTable).Name, data, SetTo.SuppliedValueAndWrite));
 
             // pvid
             if (!trunking)
             {
-                SetPVid(scenario, port, vid, SetTo.ValidSet, false);
+                SetPVid(scenario, port, vid, SetTo.SuppliedValueAndWrite, false);
 
                 GenericPropertyData<int> dataGVRPEnable = new GenericPropertyData<int>();
                 dataGVRPEnable.PropertyName = typeof(FsDot1qPortGvrpStatus).Name;
@@ -361,7 +361,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
                                      this.Address,
                                      typeof(FsDot1qPortVlanTable).Name,
                                      dataGVRPEnable,
-                                     SetTo.ValidSet));
+                                     SetTo.SuppliedValueAndWrite));
 
             }
             else
@@ -370,7 +370,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
                 // Otherwise the trunk keeps its current PVID.
                 if (port.MustTagUntaggedToVlan(vid))
                 {
-                    SetPVid(scenario, port, vid, SetTo.ValidSet, false);
+                    SetPVid(scenario, port, vid, SetTo.SuppliedValueAndWrite, false);
                 }
             }
 
@@ -380,7 +380,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             dataAcceptableFrameTypes.Value = (int)port.AcceptableFrameTypes;
             // Acceptable frame types are written to the port's own address, not the switch
             // address, using the port's configured value.
-            scenario.AddStep(new SetPropertyStep(port.Address, dataAcceptableFrameTypes, SetTo.ValidSet));
+            scenario.AddStep(new SetPropertyStep(port.Address, dataAcceptableFrameTypes, SetTo.SuppliedValueAndWrite));
 
             // set port type
             if (trunking)
@@ -389,7 +389,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
                     scenario,
                     port,
                     Dot1qFutureVlanPortType.Values.hybridPort,
-                    SetTo.ValidSet);
+                    SetTo.SuppliedValueAndWrite);
             }
             else
             {
@@ -397,11 +397,11 @@ namespace BELROBEX.NetworkConfigurator.Nx0
                     scenario,
                     port,
                     Dot1qFutureVlanPortType.Values.accessPort,
-                    SetTo.ValidSet);
+                    SetTo.SuppliedValueAndWrite);
             }
 
             //switch on port
-            SetPortAdminState(scenario, port, IfMainAdminStatus.Values.up, SetTo.ValidSet, false);
+            SetPortAdminState(scenario, port, IfMainAdminStatus.Values.up, SetTo.SuppliedValueAndWrite, false);
 
             return scenario;
         }
@@ -424,23 +424,23 @@ namespace BELROBEX.NetworkConfigurator.Nx0
                     scenario,
                     port,
                     Dot1qFutureVlanPortType.Values.hybridPort,
-                    SetTo.ValidSet);
+                    SetTo.SuppliedValueAndWrite);
             }
 
             if (disablePort)
             {
                 // The PVID is set to 1 first as a valid-set step and then as the current value.
-                SetPVid(scenario, port, 1, SetTo.ValidSet, portDeleted);
+                SetPVid(scenario, port, 1, SetTo.SuppliedValueAndWrite, portDeleted);
 
-                SetPVid(scenario, port, 1, SetTo.Current, portDeleted);
+                SetPVid(scenario, port, 1, SetTo.SuppliedValueAndWrite, portDeleted);
 
                 //reset acceptable frame types
                 if (!portDeleted)
                 {
                     GenericPropertyData<int> dataAcceptableFrameTypes = new GenericPropertyData<int>();
                     dataAcceptableFrameTypes.PropertyName = typeof(FsDot1qPortAcceptableFrameTypes).Name;
-                    scenario.AddStep(new SetPropertyStep(port.Address, dataAcceptableFrameTypes, SetTo.DefaultValue));
-                    scenario.AddStep(new SetPropertyStep(port.Address, dataAcceptableFrameTypes, SetTo.Current));
+                    scenario.AddStep(new SetPropertyStep(port.Address, dataAcceptableFrameTypes, SetTo.DefaultAndWrite));
+                    scenario.AddStep(new SetPropertyStep(port.Address, dataAcceptableFrameTypes, SetTo.DefaultAndWrite));
                 }
 
                 // The VLAN 1 row is created and the port is made an untagged member, so a disabled
@@ -448,12 +448,12 @@ namespace BELROBEX.NetworkConfigurator.Nx0
                 var forcedOvlan1RowIndex = "0.1." + port.HardwarePortNumber;
 
                 // set on vlan member untagged for ovlan 1
-                scenario.AddStep(new CreateRowStep(address, typeof(FsDot1qVlanStaticPortConfigTable).Name, forcedOvlan1RowIndex, Selection.InvalidCurrent));
+                scenario.AddStep(new CreateRowStep(address, typeof(FsDot1qVlanStaticPortConfigTable).Name, forcedOvlan1RowIndex, Selection.Measured));
                 GenericPropertyData<int> dataForceOvlan1ToUnTag = new GenericPropertyData<int>();
                 dataForceOvlan1ToUnTag.PropertyName = typeof(FsDot1qVlanStaticPort).Name;
                 dataForceOvlan1ToUnTag.RowIndex = forcedOvlan1RowIndex;
                 dataForceOvlan1ToUnTag.Value = (int)FsDot1qVlanStaticPort.Values.egressUntagged;
-                scenario.AddStep(new SetTablePropertyStep(address, typeof(FsDot1qVlanStaticPortConfigTable).Name, dataForceOvlan1ToUnTag, SetTo.ValidSet));
+                scenario.AddStep(new SetTablePropertyStep(address, typeof(FsDot1qVlanStaticPortConfigTable).Name, dataForceOvlan1ToUnTag, SetTo.SuppliedValueAndWrite));
             }
 
             // remove from port
@@ -471,13 +471,13 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             {
                 data.Value = (int)FsDot1qVlanStaticPort.Values.notAllowedToJoin;
             }
-            scenario.AddStep(new SetTablePropertyStep(address, typeof(FsDot1qVlanStaticPortConfigTable).Name, data, SetTo.ValidSet));
+            scenario.AddStep(new SetTablePropertyStep(address, typeof(FsDot1qVlanStaticPortConfigTable).Name, data, SetTo.SuppliedValueAndWrite));
             
             // With disablePort set, the port is switched off using its default admin state.
             if (disablePort)
             {
                 // switch off port
-                SetPortAdminState(scenario, port, IfMainAdminStatus.Values.down, SetTo.DefaultValue, portDeleted);
+                SetPortAdminState(scenario, port, IfMainAdminStatus.Values.down, SetTo.DefaultAndWrite, portDeleted);
             }
 
             //set port type back to hybrid
@@ -486,10 +486,10 @@ namespace BELROBEX.NetworkConfigurator.Nx0
                     scenario,
                     port,
                     Dot1qFutureVlanPortType.Values.hybridPort,
-                   SetTo.Current);
+                   SetTo.SuppliedValueAndWrite);
 
             // These closing current-value steps run whether or not disablePort is set.
-            SetPVid(scenario, port, 1, SetTo.Current, portDeleted);
+            SetPVid(scenario, port, 1, SetTo.SuppliedValueAndWrite, portDeleted);
 
             // GVRP Status on port
             GenericPropertyData<int> dataGVRPDisable = new GenericPropertyData<int>();
@@ -499,7 +499,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
                                  this.Address,
                                  typeof(FsDot1qPortVlanTable).Name,
                                  dataGVRPDisable,
-                                 SetTo.Current));
+                                 SetTo.SuppliedValueAndWrite));
 
             return scenario;
         }
@@ -547,14 +547,14 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             Scenario scenario = new Scenario(address, true);
 
             string indexValue = ifTableIndex.ToString();
-            scenario.AddStep(new CreateRowStep(address, typeof(IfMainTable).Name, indexValue, Selection.InvalidCurrent));
+            scenario.AddStep(new CreateRowStep(address, typeof(IfMainTable).Name, indexValue, Selection.Measured));
 
             // create alias value
             GenericPropertyData<string> dataAlias = new GenericPropertyData<string>();
             dataAlias.PropertyName = typeof(IfAlias).Name;
             dataAlias.RowIndex = indexValue;
             dataAlias.Value = String.Concat("loopback", vid);
-            scenario.AddStep(new SetTablePropertyStep(address, typeof(IfXTable).Name, dataAlias, SetTo.ValidSet));
+            scenario.AddStep(new SetTablePropertyStep(address, typeof(IfXTable).Name, dataAlias, SetTo.SuppliedValueAndWrite));
 
             // create type value
             GenericPropertyData<int> dataType = new GenericPropertyData<int>();
@@ -563,23 +563,23 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             // The interface is typed as softwareLoopback before the row is activated. The steps
             // follow the same order as CreateVLAN.
             dataType.Value = (int)IfMainType.Values.softwareLoopback;
-            scenario.AddStep(new SetTablePropertyStep(address, typeof(IfMainTable).Name, dataType, SetTo.ValidSet));
+            scenario.AddStep(new SetTablePropertyStep(address, typeof(IfMainTable).Name, dataType, SetTo.SuppliedValueAndWrite));
 
             // create row value
             GenericPropertyData<int> dataRaowStatus = new GenericPropertyData<int>();
             dataRaowStatus.PropertyName = typeof(IfMainRowStatusTableProp).Name;
             dataRaowStatus.RowIndex = indexValue;
             dataRaowStatus.Value = (int)IfMainRowStatus.Values.active;
-            scenario.AddStep(new SetTablePropertyStep(address, typeof(IfMainTable).Name, dataRaowStatus, SetTo.ValidSet));
+            scenario.AddStep(new SetTablePropertyStep(address, typeof(IfMainTable).Name, dataRaowStatus, SetTo.SuppliedValueAndWrite));
 
             // admin status value
             GenericPropertyData<int> dataAdminStatus = new GenericPropertyData<int>();
             dataAdminStatus.PropertyName = typeof(IfMainAdminStatusTableProp).Name;
             dataAdminStatus.RowIndex = indexValue;
             dataAdminStatus.Value = (int)IfMainAdminStatus.Values.up;
-            scenario.AddStep(new SetTablePropertyStep(address, typeof(IfMainTable).Name, dataAdminStatus, SetTo.ValidSet));
+            scenario.AddStep(new SetTablePropertyStep(address, typeof(IfMainTable).Name, dataAdminStatus, SetTo.SuppliedValueAndWrite));
 
-            scenario.AddStep(new CreateRowStep(address, typeof(IfIpTable).Name, indexValue, Selection.ValidCurrentNextWrite));
+            scenario.AddStep(new CreateRowStep(address, typeof(IfIpTable).Name, indexValue, Selection.Measured));
 
             return scenario;
         }
@@ -600,9 +600,9 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             dataAdminStatus.PropertyName = typeof(IfMainAdminStatusTableProp).Name;
             dataAdminStatus.RowIndex = indexValue;
             dataAdminStatus.Value = (int)IfMainAdminStatus.Values.down;
-            scenario.AddStep(new SetTablePropertyStep(address, typeof(IfMainTable).Name, dataAdminStatus, SetTo.ValidSet));
+            scenario.AddStep(new SetTablePropertyStep(address, typeof(IfMainTable).Name, dataAdminStatus, SetTo.SuppliedValueAndWrite));
 
-            scenario.AddStep(new DeleteRowStep(address, typeof(IfMainTable).Name, indexValue, Selection.InvalidCurrent));
+            scenario.AddStep(new DeleteRowStep(address, typeof(IfMainTable).Name, indexValue, Selection.Measured));
 
             return scenario;
         }

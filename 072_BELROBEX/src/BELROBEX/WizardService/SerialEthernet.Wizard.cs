@@ -336,7 +336,7 @@ namespace BELROBEX.WizardService
                 {
                     List<PropertyIdentifier> dependencyProperties = new List<PropertyIdentifier>();
                     dependencyProperties.Add(item.ParentProperty.GetPropertyIdentifier());
-                    item.ParentProperty.Element.ProcessElementProperties(dependencyProperties, Selection.configured);
+                    item.ParentProperty.Element.ProcessElementProperties(dependencyProperties, Selection.Configured);
                 }
             }
         }

@@ -466,7 +466,7 @@ namespace BELROBEX.GUI.SNMPNorthbound
         {
             if (Statics.IWCF_SN != null)
             {
-                BWUnSubscribe s = new BWUnSubscribe(EnumNdacServerId.NorthboundNDAC, NotificationProfile.Default, Statics.UserCookie);
+                BWUnSubscribe s = new BWUnSubscribe(EnumNdacServerId.NorthboundNDAC, NotificationProfile.AllChanges, Statics.UserCookie);
                 s.RunWorkerAsync();
             }
             (CounterControl as BaseControl)?.Dispose();
@@ -514,7 +514,7 @@ namespace BELROBEX.GUI.SNMPNorthbound
                 c.RunWorkerAsync();
 
                 // Subscribe for counters
-                BWSubscribe s = new BWSubscribe(EnumNdacServerId.NorthboundNDAC, NotificationProfile.Default, Statics.UserCookie);
+                BWSubscribe s = new BWSubscribe(EnumNdacServerId.NorthboundNDAC, NotificationProfile.AllChanges, Statics.UserCookie);
                 s.RunWorkerAsync();
             }
             else if (CounterControl != null && Statics.IWCF_SN == null)
@@ -574,7 +574,7 @@ namespace BELROBEX.GUI.SNMPNorthbound
 
             // At most one SNMP northbound component is expected. SingleOrDefault throws if more
             // than one exists.
-            EndPoint snmp = configuredComponents.SingleOrDefault(ep => ep.ComponentType == ComponentType.SnmpNorthbound);
+            EndPoint snmp = configuredComponents.SingleOrDefault(ep => ep.ComponentType == ComponentType.SN);
 
             // The service is considered on exactly when the component exists in the database.
             // There is no separate stored flag for it.
@@ -738,14 +738,14 @@ namespace BELROBEX.GUI.SNMPNorthbound
             Community = "public";
 
             IsSnmpV3Enabled = false;
-            AuthProtocol = AuthenticationProtocol.SHA;
+            AuthProtocol = AuthenticationProtocol.Sha;
             AuthPassword = string.Empty;
-            EncrProtocol = PrivacyProtocol.AESCFB128;
+            EncrProtocol = PrivacyProtocol.Aes128;
             EncrPassword = string.Empty;
 
-            AuthProtocolAdmin = AuthenticationProtocol.SHA;
+            AuthProtocolAdmin = AuthenticationProtocol.Sha;
             AuthPasswordAdmin = string.Empty;
-            EncrProtocolAdmin = PrivacyProtocol.AESCFB128;
+            EncrProtocolAdmin = PrivacyProtocol.Aes128;
             EncrPasswordAdmin = string.Empty;
 
             // An empty address with port 0 marks an unused receiver slot.
@@ -777,13 +777,13 @@ namespace BELROBEX.GUI.SNMPNorthbound
                 return;
             }
 
-            EndPoint snmp = configuredComponents.SingleOrDefault(ep => ep.ComponentType == ComponentType.SnmpNorthbound);
+            EndPoint snmp = configuredComponents.SingleOrDefault(ep => ep.ComponentType == ComponentType.SN);
 
             if (IsSnmpNorthboundServiceEnabled &&
                 snmp == null)
             {
                 // The licence is taken only if the component was actually created.
-                snmp = Statics.IWCF_MBD.AddComponent(1, ComponentType.SnmpNorthbound, out result);
+                snmp = Statics.IWCF_MBD.AddComponent(1, ComponentType.SN, out result);
                 if (result.Success)
                 {
                     Statics.IWCF_LM.ConsumeLicense(LicenseType.SNMPNorthbound, null, true, Statics.UserCookie, out _);

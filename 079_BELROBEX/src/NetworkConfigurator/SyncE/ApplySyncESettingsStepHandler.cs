@@ -292,7 +292,7 @@ namespace BELROBEX.NetworkConfigurator.SyncE
                                 // without any port or property entry.
                                 propertyData.Value = writeSyncEEnabled[node.GetElementAddress()] ? 1 : 2;
                             }
-                            propertyDatas.Add(propertyData, SetTo.CurrentAndDefault);
+                            propertyDatas.Add(propertyData, SetTo.SuppliedValueAndWrite);
 
                             // NVS2-11389 Legacy: EecMode may not exist in old firmware, only write changes
                             if (writeSyncEEnabled.ContainsKey(node.GetElementAddress()))
@@ -305,7 +305,7 @@ namespace BELROBEX.NetworkConfigurator.SyncE
                                 };
                                 driverPropertyData.SetValue(wizardDataHandler.SynceEecModeIndex);
 
-                                propertyDatas.Add(driverPropertyData, SetTo.CurrentAndDefault);
+                                propertyDatas.Add(driverPropertyData, SetTo.SuppliedValueAndWrite);
                             }
 
                             // If disabling Sync-E, we need to reset SyncE Timing Mode to 0 first
@@ -319,7 +319,7 @@ namespace BELROBEX.NetworkConfigurator.SyncE
                                     PropertyId = syncETimingModePropertyIdentifier.Property
                                 };
                                 syncETimingModePropertyData.SetValue(0);
-                                propertyDatas.Add(syncETimingModePropertyData, SetTo.CurrentAndDefault);
+                                propertyDatas.Add(syncETimingModePropertyData, SetTo.SuppliedValueAndWrite);
                             }
 
                             if (writeSyncEEnabled.ContainsKey(node.GetElementAddress()) &&
@@ -338,7 +338,7 @@ namespace BELROBEX.NetworkConfigurator.SyncE
                                 // entry when SyncE is disabled.
                                 if (!propertyDatas.ContainsKey(syncETimingModePropertyData))
                                 {
-                                    propertyDatas.Add(syncETimingModePropertyData, SetTo.CurrentAndDefault);
+                                    propertyDatas.Add(syncETimingModePropertyData, SetTo.SuppliedValueAndWrite);
                                 }
                             }
 
@@ -352,7 +352,7 @@ namespace BELROBEX.NetworkConfigurator.SyncE
                             // Commit is added last so it follows the enable, EEC and timing values
                             // in the same SetDefaults batch.
                             propertyData.SetValue(1);
-                            propertyDatas.Add(propertyData, SetTo.CurrentAndDefault);
+                            propertyDatas.Add(propertyData, SetTo.SuppliedValueAndWrite);
                             SetDefaults(syncENode.CSM, propertyDatas);
 
                         }

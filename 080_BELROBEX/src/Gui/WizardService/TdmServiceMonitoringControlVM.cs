@@ -148,7 +148,7 @@ namespace BELROBEX.Gui.WizardService
                     continue;
 
                 // Writes the value 1 as a manual setting to trigger the reset on that card.
-                BwSetTablePropertyValue.Run<int>(ie, pair.Value.TableName, pair.Value.PropertyName, pair.Value.RowIndex, 1, SetTo.MANUAL, new Cookie() {IsAdmin = true, IsTrusted = true});
+                BwSetTablePropertyValue.Run<int>(ie, pair.Value.TableName, pair.Value.PropertyName, pair.Value.RowIndex, 1, SetTo.SuppliedValueAndWrite, new Cookie() {IsAdmin = true, IsTrusted = true});
             }
         }
     }

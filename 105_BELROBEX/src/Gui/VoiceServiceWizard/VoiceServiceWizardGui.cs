@@ -192,7 +192,7 @@ namespace BELROBEX.Gui.VoiceServiceWizard
 
 					propertyIdentifierList.Add(baseContent.ParentProperty.GetPropertyIdentifier());
 
-					baseContent.ParentProperty.Element.ProcessElementProperties(propertyIdentifierList, Selection.Middle);
+					baseContent.ParentProperty.Element.ProcessElementProperties(propertyIdentifierList, Selection.Configured);
 				}
 			}
 		}

@@ -227,7 +227,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceAppDefaultConfig
                     properties.Add(new ExpertPropertyValue
                     {
                         Name = p.Name.GetUnindexedName(),
-                        Value = p.GetPropertyValueAsString(Selection.Active, ref result),
+                        Value = p.GetPropertyValueAsString(Selection.Configured, ref result),
                         RowIndex = p.Name.GetIndexFromName()
                     });
                 }

@@ -39,11 +39,11 @@ namespace BELROBEX.EvveLia.ViewModel.HelperClasses.Navigation
         private readonly Dictionary<Type, Tuple<MiniAppVM.Enum_MiniApp, StaticPrivileges>> registeredMiniapps =
             new Dictionary<Type, Tuple<MiniAppVM.Enum_MiniApp, StaticPrivileges>>
             {
-                {typeof (IAlarmVMNavigator), new Tuple<MiniAppVM.Enum_MiniApp, StaticPrivileges>(MiniAppVM.Enum_MiniApp.MiniApp_Alarm, StaticPrivileges.ViewAlarms)},
-                {typeof (IDCNVMNavigator), new Tuple<MiniAppVM.Enum_MiniApp, StaticPrivileges>(MiniAppVM.Enum_MiniApp.MiniApp_DCN, StaticPrivileges.DcnViewContentSummary)},
-                {typeof (IDownLoadVMNavigator), new Tuple<MiniAppVM.Enum_MiniApp, StaticPrivileges>(MiniAppVM.Enum_MiniApp.MiniApp_DownLoad, StaticPrivileges.ViewDownloads) },
-                {typeof (IEquipmentVMNavigator), new Tuple<MiniAppVM.Enum_MiniApp, StaticPrivileges>(MiniAppVM.Enum_MiniApp.MiniApp_Equipment, StaticPrivileges.EquipmentViewEquipmentDetails)},
-                {typeof (INetworkVMNavigator), new Tuple<MiniAppVM.Enum_MiniApp, StaticPrivileges>(MiniAppVM.Enum_MiniApp.MiniApp_Network, StaticPrivileges.NetworkSummary)},
+                {typeof (IAlarmVMNavigator), new Tuple<MiniAppVM.Enum_MiniApp, StaticPrivileges>(MiniAppVM.Enum_MiniApp.MiniApp_Alarm, StaticPrivileges.View_Active_alarms)},
+                {typeof (IDCNVMNavigator), new Tuple<MiniAppVM.Enum_MiniApp, StaticPrivileges>(MiniAppVM.Enum_MiniApp.MiniApp_DCN, StaticPrivileges.DCN_Configuration)},
+                {typeof (IDownLoadVMNavigator), new Tuple<MiniAppVM.Enum_MiniApp, StaticPrivileges>(MiniAppVM.Enum_MiniApp.MiniApp_DownLoad, StaticPrivileges.Software_Downloading) },
+                {typeof (IEquipmentVMNavigator), new Tuple<MiniAppVM.Enum_MiniApp, StaticPrivileges>(MiniAppVM.Enum_MiniApp.MiniApp_Equipment, StaticPrivileges.Network_Hardware_Configuration)},
+                {typeof (INetworkVMNavigator), new Tuple<MiniAppVM.Enum_MiniApp, StaticPrivileges>(MiniAppVM.Enum_MiniApp.MiniApp_Network, StaticPrivileges.View_Network)},
             };
         
 

@@ -224,7 +224,7 @@ namespace BELROBEX.GUI.ReportServer
 
 			// SingleOrDefault throws if more than one report server component is configured; none
 			// means the service is off.
-			var endPoint = configuredComponents.SingleOrDefault( ep => ep.ComponentType == ComponentType.ReportServer );
+			var endPoint = configuredComponents.SingleOrDefault( ep => ep.ComponentType == ComponentType.REP );
 			if ( endPoint != null )
 			{
 				IsReportServerServiceEnabled = true;
@@ -269,7 +269,7 @@ namespace BELROBEX.GUI.ReportServer
 
 			// The component list is queried again at save time, so add or remove follows the
 			// daemon's current state and not what was loaded.
-			var endPoint = configuredComponents.SingleOrDefault( ep => ep.ComponentType == ComponentType.ReportServer );
+			var endPoint = configuredComponents.SingleOrDefault( ep => ep.ComponentType == ComponentType.REP );
 
 			// Add or remove as necessary
 			// Setup data for either a add or save
@@ -277,7 +277,7 @@ namespace BELROBEX.GUI.ReportServer
 			{
 				// A license is consumed only after the component was added, and the license call's
 				// outcome does not affect result.
-				endPoint = ( (WCFMasterBootDaemonClient)Statics.IWCF_MBD ).AddComponent( 1, ComponentType.ReportServer, out result );
+				endPoint = ( (WCFMasterBootDaemonClient)Statics.IWCF_MBD ).AddComponent( 1, ComponentType.REP, out result );
 				if ( result.Success )
 				{
 					MethodResult consumeResult;
