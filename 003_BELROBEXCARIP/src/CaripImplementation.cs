@@ -236,7 +236,7 @@ namespace BELROBEX.CARIP
                 }
                 return GetNodeNumberAndSlotNumberForOMS(alarm.SourceId, out nodeNumber, out slotNumber);
             }
-            else if (alarm.ElementAddress != null && alarm.ElementAddress.AddressType == AddressType.OMS)
+            else if (alarm.ElementAddress != null && alarm.ElementAddress.AddressType == AddressType.OmsAddress)
             {
                 if (alarm.ElementAddress.FullNameForOms.Length > 4)
                 {
@@ -250,13 +250,13 @@ namespace BELROBEX.CARIP
             }
             else if (alarm.ElementAddress != null)
             {
-                if (alarm.ElementAddress.AddressType == AddressType.Node)
+                if (alarm.ElementAddress.AddressType == AddressType.NodeAddress)
                 {
                     nodeNumber = alarm.ElementAddress.Id;
                     slotNumber = 0;
                     return true;
                 }
-                else if (alarm.ElementAddress.AddressType == AddressType.Shelf)
+                else if (alarm.ElementAddress.AddressType == AddressType.NodeAddress)
                 {
                     if (alarm.ElementAddress.ParentAddress != null)
                     {
@@ -270,9 +270,9 @@ namespace BELROBEX.CARIP
                     slotNumber = cfg.SlotMapping.GetOrDefault(alarm.ElementAddress.Name, 0);
                     return true;
                 }
-                else if (alarm.ElementAddress.AddressType == AddressType.Slot &&
+                else if (alarm.ElementAddress.AddressType == AddressType.CardAddress &&
                         alarm.ElementAddress.ParentAddress != null &&
-                        alarm.ElementAddress.ParentAddress.AddressType == AddressType.Shelf)
+                        alarm.ElementAddress.ParentAddress.AddressType == AddressType.NodeAddress)
                 {
                     if (alarm.ElementAddress.ParentAddress.ParentAddress != null)
                     {

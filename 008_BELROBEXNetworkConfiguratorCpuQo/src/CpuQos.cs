@@ -97,7 +97,7 @@ namespace BELROBEX.NetworkConfigurator.CpuQos
         /// </summary>
         public override void AddElementToProtocol(IElementNc element, ref MethodResult result)
         {
-            if (element.AddressType == AddressType.CARD)
+            if (element.AddressType == AddressType.CardAddress)
             {
                 AddCard(element as ICpuQosCard);
                 return;
@@ -118,7 +118,7 @@ namespace BELROBEX.NetworkConfigurator.CpuQos
         {
             var properties = new List<IProperty>();
 
-            if (elementList.Count == 1 && elementList[0].AddressType == AddressType.CARD)
+            if (elementList.Count == 1 && elementList[0].AddressType == AddressType.CardAddress)
             {
                 properties.Add(new GenericNCProperty<int>(this, new MaxRateValue(), setDefaultValue: false));
                 properties.Add(new GenericNCProperty<int>(null, new MaxBurstValue(), setDefaultValue: false));
@@ -144,7 +144,7 @@ namespace BELROBEX.NetworkConfigurator.CpuQos
         {
             result = MethodResult.OK;
 
-            if (element.AddressType == AddressType.DEVICE)
+            if (element.AddressType == AddressType.NodeAddress)
             {
                 DeleteProtocolDependentElement(element);
                 element.DisableProtocol(this);
@@ -471,7 +471,7 @@ namespace BELROBEX.NetworkConfigurator.CpuQos
                 var cpuQosCards = new Dictionary<ICpuQosCard, CpuQosCardProperty>();
                 MethodResult result = MethodResult.OK;
 
-                    foreach (var pde in GetDependentElements(AddressType.CARD))
+                    foreach (var pde in GetDependentElements(AddressType.CardAddress))
                     {
                         var cpuQosCompoundProperty = new CpuQosCardProperty(pde.NcElement.Address);
 

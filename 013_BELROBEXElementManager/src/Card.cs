@@ -39,13 +39,13 @@ namespace BELROBEX.ElementManager
         /// </summary>
         public Port AddPort(int portId, string type, int portNumber, string portName, ref MethodResult result)
         {
-            Address portAddress = Address.CreateAddress(null, portNumber, portName, portNumber, AddressType.PortIndex);
+            Address portAddress = Address.CreateAddress(null, portNumber, portName, portNumber, AddressType.PortAddress);
             return CreatePortInternal(type, portNumber, portAddress, ref result);
         }
 
         public Port AddLoopbackPort(string type, int portNumber, string portName, ref MethodResult result)
         {
-            Address portAddress = Address.CreateAddress(null, portNumber, portName, portNumber, AddressType.PortIndex);
+            Address portAddress = Address.CreateAddress(null, portNumber, portName, portNumber, AddressType.PortAddress);
             return CreatePortInternal(type, portNumber, portAddress, ref result);
         }
 

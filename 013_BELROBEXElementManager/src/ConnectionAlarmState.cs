@@ -17,14 +17,14 @@ namespace BELROBEX.ElementManager
 
         public override AlarmCodes Code
         {
-            get { return Element.AddressType.Equals(AddressType.SlotIndex) ? AlarmCodes.CardConnectionAlarm : AlarmCodes.ConnectionAlarm; }
+            get { return Element.AddressType.Equals(AddressType.CardAddress) ? AlarmCodes.CardConnectionAlarm : AlarmCodes.ConnectionAlarm; }
         }
 
         public override string AlarmTypeName { get { return "connection"; } }
 
         public override AlarmSeverity Severity
         {
-            get { return Element.AddressType.Equals(AddressType.SlotIndex) ? AlarmSeverity.Major : base.Severity; }
+            get { return Element.AddressType.Equals(AddressType.CardAddress) ? AlarmSeverity.Major : base.Severity; }
         }
     }
 }

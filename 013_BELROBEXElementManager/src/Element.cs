@@ -852,7 +852,7 @@ namespace BELROBEX.ElementManager
                 }
             }
 
-            if (AddressType == AddressType.Node)
+            if (AddressType == AddressType.NodeAddress)
             {
                 Logging.Write(KnownTracer.ElementManager, TracingLevel.Information , "Deserialize node {0} finished : result = {1}", GetElementAddress(), result);
             }

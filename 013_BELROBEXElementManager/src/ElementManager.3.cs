@@ -180,7 +180,7 @@ namespace BELROBEX.ElementManager
                   NetworkElementData networkElementData = new NetworkElementData(Address.CreateAddress(parentAddress: null,
                                                                                                        name: name,
                                                                                                        id: Id,
-                                                                                                       addressType: AddressType.NODE,
+                                                                                                       addressType: AddressType.NodeAddress,
                     // Using the parent's id does not work because the new node's id gets increased by one in AddToChildren even before the node has been serialized. The ids were already used this way in nearly all the wizards, with no serious effect
                                                                                                        number: number),
                                                                                                        type: type);
@@ -627,7 +627,7 @@ namespace BELROBEX.ElementManager
         Dictionary<int, INetworkElement> nodes = new Dictionary<int, INetworkElement>();
         if (addresses.Count == 1)
         {
-          if (addresses[0].AddressType == AddressType.ROOT)
+          if (addresses[0].AddressType == AddressType.RootAddress)
           {
             // A single ROOT address means every node under the root. Any other list is resolved
             // node by node, and lookup stops at the first failure.

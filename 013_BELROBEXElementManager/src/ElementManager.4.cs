@@ -45,7 +45,7 @@ namespace BELROBEX.ElementManager
                 // selects just that node.
                 if (addresses.Count == 1)
                 {
-                    if (addresses[0].AddressType == AddressType.SYSTEM)
+                    if (addresses[0].AddressType == AddressType.RootAddress)
                     {
                         networkElements = root.GetChildren(ref result).ToDictionary(x => x.Key, x => x.Value);
                     }

@@ -272,7 +272,7 @@ namespace BELROBEX.ElementManager
             {
                 if (cookie.IsTrusted)
                 {
-                    if (lagAddress.AddressSubtype == AddressSubtypes.Lag)
+                    if (lagAddress.AddressSubtype == AddressSubtypes.LAG)
                     {
                         IAggregatableElement aggregatableElement = root.GetElement<IAggregatableElement>(lagAddress.ParentAddress, ref result);
                         if (result.Success)
@@ -318,7 +318,7 @@ namespace BELROBEX.ElementManager
                 {
                     if (cookie.IsTrusted)
                     {
-                        if (lagAddress.AddressSubtype == AddressSubtypes.Lag)
+                        if (lagAddress.AddressSubtype == AddressSubtypes.LAG)
                         {
                             if (portAddresses.Count > 0)
                             {
@@ -434,7 +434,7 @@ namespace BELROBEX.ElementManager
                 {
                     if (cookie.IsTrusted)
                     {
-                        if (lagAddress.AddressSubtype == AddressSubtypes.Lag)
+                        if (lagAddress.AddressSubtype == AddressSubtypes.LAG)
                         {
                             if (portAddresses.Count > 0)
                             {

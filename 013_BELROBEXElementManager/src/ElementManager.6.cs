@@ -254,7 +254,7 @@ namespace BELROBEX.ElementManager
                         return;
                     }
 
-                    Address cardAddress = address.GetParentAddress(AddressType.Card);
+                    Address cardAddress = address.GetParentAddress(AddressType.CardAddress);
                     if (cardAddress != null)
                     {
                         Card card = GetElement(cardAddress, ref result) as Card;
@@ -582,7 +582,7 @@ namespace BELROBEX.ElementManager
 
         private INode GetNode(Address address, ref MethodResult result)
         {
-            if (address != null && address.AddressType == AddressType.Node)
+            if (address != null && address.AddressType == AddressType.NodeAddress)
             {
                 return root.GetElement<INode>(address, ref result);
             }
@@ -712,7 +712,7 @@ namespace BELROBEX.ElementManager
 
         private void ChangeSubscription(Address address, NotificationProfile profile, bool applyToChildren, SubscriptionType type, ref MethodResult result)
         {
-            if (address.AddressType == AddressType.ElementManager)
+            if (address.AddressType == AddressType.AllNodesAddress)
             {
                 // this case Root, need to change sub for PropertyHandlers on every node
                 root.ChangeSubscription(profile, type, ref result);
@@ -746,7 +746,7 @@ namespace BELROBEX.ElementManager
         }
         private void ChangeSubscription(Address address, List<PropertyIdentifier> properties, NotificationProfile profile, bool applyToChildren, SubscriptionType type, ref MethodResult result)
         {
-            if (address.AddressType == AddressType.ElementManager)
+            if (address.AddressType == AddressType.AllNodesAddress)
             {
                 // this case Root, need to change sub for PropertyHandlers on every node
                 IEnumerable<KeyValuePair<int, INetworkElement>> nodes = root.GetChildren(ref result);

@@ -17,7 +17,7 @@ namespace BELROBEX.ElementManager
 
         public override AlarmCodes Code
         {
-            get { return Element.AddressType.Equals(AddressType.SlotIndex) ? AlarmCodes.CardRollbackRequiredAlarm : AlarmCodes.RollbackRequiredAlarm; }
+            get { return Element.AddressType.Equals(AddressType.CardAddress) ? AlarmCodes.CardRollbackRequiredAlarm : AlarmCodes.RollbackRequiredAlarm; }
         }
 
         public override string AlarmTypeName { get { return "rollback required"; } }

@@ -18,6 +18,9 @@ namespace BELROBEX.Common
         SHDSL = 9,
         Unknown = 10,
         APPLICATION = 11,
+        eFunction_coreSwitch = 12,
+        eFunction_coreSwitchMayBeACrossConnect = 13,
+        SIM = 14,
     }
 
     /// <summary>

@@ -53,13 +53,13 @@ namespace BELROBEX.GUIModel
 			{
 				// Addresses that are not connections, and connection subtypes other than ELAN,
 				// EPLREG and SLAN, are skipped without notice.
-				if (connectionAddress.AddressType == AddressType.CONNECTION)
+				if (connectionAddress.AddressType == AddressType.ExternalLanAddress)
                 {
                     if (connectionAddress.AddressSubtype == AddressSubtypes.ELAN)
                     {
 						Statics.ItsIModel.ModelLoadElanElement(connectionAddress);
 					}
-					else if (connectionAddress.AddressSubtype == AddressSubtypes.EPLREG)
+					else if (connectionAddress.AddressSubtype == AddressSubtypes.TUNNEL)
 					{
 						Statics.ItsIModel.ModelLoadConnectionElement(connectionAddress);
 					}

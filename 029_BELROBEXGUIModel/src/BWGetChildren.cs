@@ -43,10 +43,10 @@ namespace BELROBEX.GUIModel
             // Element types other than the four handled here fall through without any change.
             switch (this.involvedElement.ElementAddress.AddressType)
             {
-                case AddressType.CONNECTION:
+                case AddressType.ExternalLanAddress:
                     foreach (Address childAddress in this.childs)
                     {
-                        if (childAddress.AddressType == AddressType.LOG_ADD_POINT)
+                        if (childAddress.AddressType == AddressType.MeasurementAddress)
                         {
                             // Only children that are already configured in the model are attached.
                             // A logical add point that is not found is logged as an error.
@@ -73,10 +73,10 @@ namespace BELROBEX.GUIModel
                     ((Connection) involvedElement).ElementChildrenLoaded = true;
 
                     break;
-                case AddressType.SERVICE:
+                case AddressType.ServiceAddress:
                     foreach (Address childAddress in this.childs)
                     {
-                        if (childAddress.AddressType == AddressType.CONNECTION)
+                        if (childAddress.AddressType == AddressType.ExternalLanAddress)
                         {
                             Connection childConnection = Statics.ItsIModel.ModelGetConfiguredElement<Connection>(childAddress);
                             // Connections or ports not yet in the model are skipped without
@@ -86,7 +86,7 @@ namespace BELROBEX.GUIModel
                                 ((Service)involvedElement).AddServiceChild(childConnection);
                             }
                         }
-                        else if (childAddress.AddressType == AddressType.LOG_ADD_POINT)
+                        else if (childAddress.AddressType == AddressType.MeasurementAddress)
                         {
                             Port childPort = Statics.ItsIModel.ModelGetConfiguredElement<Port>(childAddress);
                             if (childPort != null)
@@ -104,7 +104,7 @@ namespace BELROBEX.GUIModel
                     ((Service)this.involvedElement).ElementChildrenLoaded = true;
                     
                     break;
-                case AddressType.PROTOCOL:
+                case AddressType.ProtocolAddress:
                     // The protocol is looked up again in the configured model, and nothing is done
                     // if it is not registered there.
                     Protocol protocol = Statics.ItsIModel.ModelGetConfiguredElement<Protocol>(this.involvedElement.ElementAddress);
@@ -119,7 +119,7 @@ namespace BELROBEX.GUIModel
                         }
                     }
                     break;
-				case AddressType.GUIRESULT:
+				case AddressType.ResultAddress:
 					foreach (Address childAddress in this.childs)
 					{
 						// The return value is discarded; the call is made only for its effect on

@@ -76,7 +76,7 @@ namespace BELROBEX.GUIModel
 
             foreach (var element in GetListChildren(ref rs))
             {
-                if (element.ElementAddress.AddressType == AddressType.Port)
+                if (element.ElementAddress.AddressType == AddressType.PortAddress)
                 {
                     // A port counts as used when it belongs to either a service or a connection.
                     if (((Port)element).Service_parent != null || ((Port)element).Connection_parent != null)
@@ -102,7 +102,7 @@ namespace BELROBEX.GUIModel
             foreach (var element in GetListChildren(ref rs))
             {
                 // The cast assumes that every child with a Port address type is a Port.
-                if (element.ElementAddress.AddressType == AddressType.Port)
+                if (element.ElementAddress.AddressType == AddressType.PortAddress)
                     if ((element as Port).IsLag)
                         returnList.Add(element as IModelElement);
             }
@@ -118,7 +118,7 @@ namespace BELROBEX.GUIModel
         public override List<string> GetL3CardSlots()
         {
             List<string> slotList = new List<string>();
-            var cards = GetAllChildsOfType(AddressType.Card);
+            var cards = GetAllChildsOfType(AddressType.CardAddress);
             foreach (var card in cards)
             {
                 ConfiguredCard modelCard = card as ConfiguredCard;
@@ -143,7 +143,7 @@ namespace BELROBEX.GUIModel
         public override List<IElement> GetL3Cards()
         {
             List<IElement> cardList = new List<IElement>();
-            var cards = GetAllChildsOfType(AddressType.Card);
+            var cards = GetAllChildsOfType(AddressType.CardAddress);
             foreach (var card in cards)
             {
                 // Cards are chosen here by ISwitchCard, not by the double slot check in

@@ -11,7 +11,7 @@ namespace BELROBEX.GUIModel
     public class ConfiguredRoot : NetworkElementGui
     {
         public ConfiguredRoot()
-            : base(new NetworkElementData(Address.CreateAddress(AddressType.Element)), null)
+            : base(new NetworkElementData(Address.CreateAddress(AddressType.RootAddress)), null)
         {
             ElementType = "Root";
             // The element type is set before SetExtraContent runs.

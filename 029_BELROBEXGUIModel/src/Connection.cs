@@ -133,12 +133,12 @@ namespace BELROBEX.GUIModel
 
             // The address subtype chooses the summary step. Other subtypes send the handler with
             // its default step.
-            if (ElementAddress.AddressSubtype == AddressSubtypes.AccessLeg)
+            if (ElementAddress.AddressSubtype == AddressSubtypes.TUNNEL)
             {
                 dataHandler.XTRANConnection = ElementAddress;
                 dataHandler.WizardData.WizardStep = (int)ConnectionWizardSteps.XGSPONAccessConnectionSummary;
             }
-            else if (ElementAddress.AddressSubtype == AddressSubtypes.ServiceLeg)
+            else if (ElementAddress.AddressSubtype == AddressSubtypes.ELAN)
             {
                 dataHandler.ELANConnection = ElementAddress;
                 dataHandler.WizardData.WizardStep = (int)ConnectionWizardSteps.ELANServiceConnectionSummary;

@@ -924,7 +924,7 @@ namespace BELROBEX.GUIModel
 							result.Clear();
 							// Children of a GNB_BASE_BAND element have their ElementParent cleared
 							// when they are added.
-							if (ElementAddress.AddressType == AddressType.GNB_BASE_BAND)
+							if (ElementAddress.AddressType == AddressType.NodeAddress)
 							{
 								element.ElementParent = null;
 								children.Add(element.ElementId, element);

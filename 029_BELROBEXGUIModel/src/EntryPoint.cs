@@ -40,7 +40,7 @@ namespace BELROBEX.GUIModel {
             // The address has no parent and number -1 in the second argument. It is built once
             // from the name and number at construction, so a later change to the name in the data
             // does not change ElementAddress.
-            elementAddress = Address.CreateAddress(null, -1, entryPointData.Name, entryPointData.Number, AddressType.Ep);
+            elementAddress = Address.CreateAddress(null, -1, entryPointData.Name, entryPointData.Number, AddressType.NetworkAddress);
             // The generic expander group is registered for this type before any property refers to
             // it by that group key.
             Statics.ItsIModel.AddExpanderGroup(GetType(), 0, Model.GROUP_DEF_GENERIC_KEY, Model.GROUP_DEF_GENERIC_KEY);

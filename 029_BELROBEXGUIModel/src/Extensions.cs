@@ -20,7 +20,7 @@ namespace BELROBEX.GUIModel
         {
             // Walks up the Parent chain until it reaches an element with a network address.
             // Returns null if none is found.
-            if (element.ElementAddress.AddressType == AddressType.Network)
+            if (element.ElementAddress.AddressType == AddressType.NetworkAddress)
             {
                 return element;
             }

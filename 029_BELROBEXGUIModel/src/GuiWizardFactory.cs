@@ -62,21 +62,21 @@ namespace BELROBEX.GUIModel
                 {
                     if (w.AddressType == address.AddressType)
                     {
-                        if (w.AddressType == AddressType.eService)
+                        if (w.AddressType == AddressType.ServiceAddress)
                         {
                             if (w.ProtocolType == address.ProtocolType && (w.WizardUsage == usage || w.WizardUsage == GuiWizard.EnumWizardUsage.all))
                             {
                                 return w;
                             }
                         }
-                        else if (w.AddressType == AddressType.eNetworkElement)
+                        else if (w.AddressType == AddressType.NodeAddress)
                         {
                             if (usage.Equals(w.WizardUsage) || w.WizardUsage.Equals(GuiWizard.EnumWizardUsage.all))
                             {
                                 return w;
                             }
                         }
-                        else if (w.AddressType == AddressType.eFunction)
+                        else if (w.AddressType == AddressType.ProtocolAddress)
                         {
                             if (w.AddressSubtype == address.AddressSubtype
                                 || (AddressSubtypes.eFunction_coreSwitch == w.AddressSubtype) && (AddressSubtypes.eFunction_coreSwitchMayBeACrossConnect == address.AddressSubtype))

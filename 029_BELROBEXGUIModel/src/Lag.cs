@@ -31,7 +31,7 @@ namespace BELROBEX.GUIModel
         {
             // The base port address is wrapped with the Lag subtype, so LAG ports are addressed
             // apart from plain ports.
-            return Address.CreatePortAddress(base.GetElementAddress(), AddressSubtypes.Lag);
+            return Address.CreatePortAddress(base.GetElementAddress(), AddressSubtypes.LAG);
         }
 
         #endregion

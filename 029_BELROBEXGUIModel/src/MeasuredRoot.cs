@@ -11,7 +11,7 @@ namespace BELROBEX.GUIModel
         /// network tree.
         /// </summary>
         public MeasuredRoot()
-            : base(new Common.Model.NetworkElementData(Address.CreateAddress(AddressType.eRoot)), null)
+            : base(new Common.Model.NetworkElementData(Address.CreateAddress(AddressType.RootAddress)), null)
         {
             ElementType = "Root";
             NdacServerId = EnumNdacServerId.measured;

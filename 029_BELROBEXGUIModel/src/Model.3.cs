@@ -667,7 +667,7 @@ namespace BELROBEX.GUIModel
             IModelElement el = null;
             switch (elAdd.AddressType)
             {
-                case AddressType.NODE:
+                case AddressType.NodeAddress:
                     if (originator == EnumPropertyChangeOrigin.eRm)
                     {
                         el = ModelGetConfiguredElement<ConfiguredNode>(elAdd);
@@ -680,7 +680,7 @@ namespace BELROBEX.GUIModel
                         }
                     }
                     break;
-                case AddressType.CARD:
+                case AddressType.CardAddress:
                     if (originator == EnumPropertyChangeOrigin.eRm)
                     {
                         el = ModelGetConfiguredElement<ConfiguredCard>(elAdd);
@@ -693,7 +693,7 @@ namespace BELROBEX.GUIModel
                         }
                     }
                     break;
-                case AddressType.PORT:
+                case AddressType.PortAddress:
                     if (originator == EnumPropertyChangeOrigin.eRm)
                     {
                         el = ModelGetConfiguredElement<Port>(elAdd);
@@ -706,7 +706,7 @@ namespace BELROBEX.GUIModel
                         }
                     }
                     break;
-                case AddressType.LINK:
+                case AddressType.LinkAddress:
                     // Links are configured through eEm, eNc or eNm rather than eRm, so these three
                     // originators select the configured link. eIm selects the measured link, as it
                     // does for the other types.
@@ -724,10 +724,10 @@ namespace BELROBEX.GUIModel
                     }
 
                     break;
-                case AddressType.CONNECTION:
+                case AddressType.ExternalLanAddress:
                     el = ModelGetConfiguredElement<Connection>(elAdd);
                     break;
-                case AddressType.MPLSOBJECT:
+                case AddressType.ServiceAddress:
                     if (elAdd.AddressSubtype == AddressSubtypes.VLAN)
                         el = ModelGetConfiguredElement<Vlan>(elAdd);
                     else
@@ -738,7 +738,7 @@ namespace BELROBEX.GUIModel
                             el = ModelGetConfiguredElement<Service>(elAdd);
                     }
                     break;
-                case AddressType.PROTOCOL:
+                case AddressType.ProtocolAddress:
                     if (elAdd.IsProtocolTypeAddress)
                         el = ModelGetConfiguredElement<ProtocolType>(elAdd);
                     else
@@ -748,7 +748,7 @@ namespace BELROBEX.GUIModel
                 // entry point whose element number matches the address number. In this branch el
                 // stays null, so the general warning below is also written after the entry point
                 // has processed the property.
-                case AddressType.INTERFACEROOT:
+                case AddressType.RootAddress:
                     if (originator == EnumPropertyChangeOrigin.eIm)
                     {
                         EntryPoint ep = null;
@@ -765,13 +765,13 @@ namespace BELROBEX.GUIModel
 
                     }
                     break;
-                case AddressType.GROUPDEFINITION:
+                case AddressType.GroupAddress:
                     if (originator == EnumPropertyChangeOrigin.eNm)
                         el = ModelGetConfiguredElement<GroupNode>(elAdd);
                     break;
                 // Unnumbered addresses are not resolved, so they always end in the unknown-element
                 // warning.
-                case AddressType.UNNUMBERED:
+                case AddressType.Unknown:
                     break;
             }
             // Every path that resolved no element ends here with a warning, including originators

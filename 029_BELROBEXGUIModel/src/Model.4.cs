@@ -663,7 +663,7 @@ namespace BELROBEX.GUIModel
         {
             switch (element.ElementAddress.AddressType)
             {
-                case AddressType.Connection:
+                case AddressType.ExternalLanAddress:
                     if (Connections.ContainsKey(element.ElementId))
                     {
                         // Removing a key that is not there is avoided by the ContainsKey check, so
@@ -697,7 +697,7 @@ namespace BELROBEX.GUIModel
                 
                     break;
 
-                case AddressType.Service:
+                case AddressType.ServiceAddress:
                     if (Services.ContainsKey(element.ElementId))
                     {
                         Services.Remove(element.ElementId);
@@ -714,11 +714,11 @@ namespace BELROBEX.GUIModel
                     ncElementsNotifier.ElementDeleted(null, element);
 
                     // Only the VLAN subtype is disposed. Other services are only unlinked.
-                    if (element.ElementAddress.AddressSubtype == AddressSubtypes.Vlan)
+                    if (element.ElementAddress.AddressSubtype == AddressSubtypes.VLAN)
                         (element as Vlan).Dispose();
                     break;
 
-                case AddressType.ProtocolType:
+                case AddressType.ProtocolAddress:
                     if (ProtocolTypes.ContainsKey(element.ElementId))
                     {
                         ProtocolTypes.Remove(element.ElementId);
@@ -726,7 +726,7 @@ namespace BELROBEX.GUIModel
 
                     ncElementsNotifier.ElementDeleted(null, element);
                     break;
-                case AddressType.MonitoringPoint:
+                case AddressType.MeasurementAddress:
                     // Measurements are looked up by address name, matching how
                     // ModelLoadMeasurementElement stores them.
                     if (Measurements.ContainsKey(element.ElementAddressName))
@@ -736,7 +736,7 @@ namespace BELROBEX.GUIModel
 
                     assuranceNotifier.ElementDeleted(null, element);
                     break;
-                case AddressType.Result:
+                case AddressType.ResultAddress:
                     // A result without a GuiMeasurement parent is still reported, with a null
                     // parent.
                     GuiMeasurement measurement = element.Parent as GuiMeasurement;
@@ -749,7 +749,7 @@ namespace BELROBEX.GUIModel
                     // notifier.
                     assuranceNotifier.ElementDeleted(measurement, element);
                     break;
-                case AddressType.Group:
+                case AddressType.GroupAddress:
                     if (Groups.ContainsKey(element.ElementId))
                     {
                         Groups.Remove(element.ElementId);

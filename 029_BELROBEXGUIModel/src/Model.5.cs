@@ -72,14 +72,14 @@ namespace BELROBEX.GUIModel
             {
                 switch (elementaddress.AddressType)
                 {
-                    case AddressType.ConfiguredRoot:
+                    case AddressType.RootAddress:
                         // The root is returned whatever else the address holds, and it is null if
                         // the root is not a T.
                         return this.ConfiguredRoot as T;
-                    case AddressType.Element:
-                    case AddressType.NetworkSystem:
-                    case AddressType.AccessArea:
-                    case AddressType.EntryPoint:
+                    case AddressType.NodeAddress:
+                    case AddressType.CardAddress:
+                    case AddressType.PortAddress:
+                    case AddressType.GenericAddress:
                         result = MethodResult.OK;
                         // Whether the element is returned depends only on result.Success. The
                         // element itself is not checked against null before the cast.
@@ -89,12 +89,12 @@ namespace BELROBEX.GUIModel
                             return element as T;
                         }
                         return default(T);
-                    case AddressType.Link:
+                    case AddressType.LinkAddress:
                         result = MethodResult.OK;
                         // A link-typed address that is not a LinkAddress reaches GetConfiguredLink
                         // as null.
                         return GetConfiguredLink(elementaddress as LinkAddress) as T;
-                    case AddressType.Connection:
+                    case AddressType.ExternalLanAddress:
                         foreach (var con in Connections)
                         {
                             if (con.Value.ElementAddress.Equals(elementaddress))
@@ -106,7 +106,7 @@ namespace BELROBEX.GUIModel
                         Logging.Write(KnownTracer.GUI, TracingLevel.Error, "ModelGetConfiguredElement, element not found : {0}", elementaddress.ToString());
 
                         return default(T);
-                    case AddressType.Measurement:
+                    case AddressType.MeasurementAddress:
                         foreach (var val in Measurements)
                         {
                             if (val.Value.ElementAddress.Equals(elementaddress))
@@ -118,7 +118,7 @@ namespace BELROBEX.GUIModel
                         Logging.Write(KnownTracer.GUI, TracingLevel.Error, "ModelGetConfiguredElement, element not found : {0}", elementaddress.ToString());
 
                         return default(T);
-                    case AddressType.Result:
+                    case AddressType.ResultAddress:
                         foreach (var val in Measurements)
                         {
                             // A result lives inside its measurement. The owning measurement is
@@ -139,10 +139,10 @@ namespace BELROBEX.GUIModel
                         Logging.Write(KnownTracer.GUI, TracingLevel.Error, "ModelGetConfiguredElement, element not found : {0}", elementaddress.ToString());
 
                         return default(T);
-                    case AddressType.Service:
+                    case AddressType.ServiceAddress:
                         // A configured service is tried first. If none matches, the code falls
                         // through to the service-type search below instead of returning.
-                        if (elementaddress.AddressSubtype == AddressSubtypes.Configured)
+                        if (elementaddress.AddressSubtype == AddressSubtypes.Unknown)
                         {
                             foreach (var serv in Services)
                             {
@@ -192,7 +192,7 @@ namespace BELROBEX.GUIModel
                         Logging.Write(KnownTracer.GUI, TracingLevel.Error, "ModelGetConfiguredElement, element not found : {0}", elementaddress.ToString());
 
                         return default(T);
-                    case AddressType.Protocol:
+                    case AddressType.ProtocolAddress:
 
                         if (elementaddress.IsProtocolTypeAddress)
                         {
@@ -227,7 +227,7 @@ namespace BELROBEX.GUIModel
                         Logging.Write(KnownTracer.GUI, TracingLevel.Error, "ModelGetConfiguredElement, element not found : {0}", elementaddress.ToString());
 
                         return default(T);
-                    case AddressType.Group:
+                    case AddressType.GroupAddress:
                         foreach (var val in Groups)
                         {
                             if (val.Value.ElementAddress.Equals(elementaddress))
@@ -289,14 +289,14 @@ namespace BELROBEX.GUIModel
             {
                 switch (elementaddress.AddressType)
                 {
-                    case AddressType.Link:
+                    case AddressType.LinkAddress:
                         result = MethodResult.OK;
                         return GetMeasuredLink(elementaddress as LinkAddress) as T;
 
-                    case AddressType.Element:
-                    case AddressType.NetworkSystem:
-                    case AddressType.AccessArea:
-                    case AddressType.EntryPoint:
+                    case AddressType.NodeAddress:
+                    case AddressType.CardAddress:
+                    case AddressType.PortAddress:
+                    case AddressType.GenericAddress:
                         result = MethodResult.OK;
                         // The measured tree is searched the same way as the configured one. A
                         // failed lookup leaves result unsuccessful, and then null is returned.
@@ -314,8 +314,8 @@ namespace BELROBEX.GUIModel
                         }
                         return default(T);
 
-                    case AddressType.DCNClientNetwork:
-                    case AddressType.ConfiguredRoot:
+                    case AddressType.NetworkAddress:
+                    case AddressType.RootAddress:
                         result = MethodResult.OK;
                         // With a name, only that exact DCN entry point is returned. With an empty
                         // name, the first entry in the dictionary is returned, and which one that

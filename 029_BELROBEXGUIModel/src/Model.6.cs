@@ -261,7 +261,7 @@ namespace BELROBEX.GUIModel
     {
       switch (elementAddress.AddressType)
       {
-        case AddressType.NETWORKCONFIGURATOR:
+        case AddressType.ExternalLanAddress:
           if (elementAddress.AddressSubtype == AddressSubtypes.ELAN)
           {
             var elan = Statics.ItsIModel.ModelLoadElanElement(elementAddress) as Elan;
@@ -276,7 +276,7 @@ namespace BELROBEX.GUIModel
               Logging.Write(KnownTracer.GUI, TracingLevel.Error, "NCelementAdded, element {0} could not be created", elementAddress);
             }
           }
-          else if (elementAddress.AddressSubtype == AddressSubtypes.EXTLAN)
+          else if (elementAddress.AddressSubtype == AddressSubtypes.TUNNEL)
           {
             var xtranConnection = Statics.ItsIModel.ModelLoadConnectionElement(elementAddress) as XtranConnection;
             if (xtranConnection != null)
@@ -303,7 +303,7 @@ namespace BELROBEX.GUIModel
             }
           }
           break;
-        case AddressType.SERVICES:
+        case AddressType.ServiceAddress:
           // In the SERVICES case only VLAN subtypes are handled; other service adds are ignored.
           if (elementAddress.AddressSubtype == AddressSubtypes.VLAN)
           {
@@ -327,7 +327,7 @@ namespace BELROBEX.GUIModel
     {
       switch (elementAddress.AddressType)
       {
-        case AddressType.NETWORKCONFIGURATOR:
+        case AddressType.ExternalLanAddress:
           // Deleting a NETWORKCONFIGURATOR element looks it up as a Connection. A missing element
           // is ignored.
           var element = Statics.ItsIModel.ModelGetConfiguredElement<Connection>(elementAddress);
@@ -336,7 +336,7 @@ namespace BELROBEX.GUIModel
             Statics.ItsIModel.ModelDeleteElement(element);
           }
           break;
-        case AddressType.SERVICES:
+        case AddressType.ServiceAddress:
           var service = Statics.ItsIModel.ModelGetConfiguredElement<Service>(elementAddress);
           if (service != null)
           {
@@ -352,7 +352,7 @@ namespace BELROBEX.GUIModel
     {
       switch (elementAddress.AddressType)
       {
-        case AddressType.PROTOCOL:
+        case AddressType.ProtocolAddress:
           var Protocol = Statics.ItsIModel.ModelGetConfiguredElement<Protocol>(elementAddress);
           if (Protocol != null)
           {
@@ -367,13 +367,13 @@ namespace BELROBEX.GUIModel
     {
       switch (parentElementAddress.AddressType)
       {
-        case AddressType.NETWORKCONFIGURATOR:
+        case AddressType.ExternalLanAddress:
           NCelementChildAddedOnConnection(parentElementAddress, childElementAddress);
           break;
-        case AddressType.SERVICES:
+        case AddressType.ServiceAddress:
           NCelementChildAddedOnService(parentElementAddress, childElementAddress);
           break;
-        case AddressType.PROTOCOL:
+        case AddressType.ProtocolAddress:
           NCelementChildAddedOnProtocol(parentElementAddress, childElementAddress);
           break;
       }
@@ -430,16 +430,16 @@ namespace BELROBEX.GUIModel
               {
                 // Only node, port, ELAN and VLAN children are looked up. Other address types are
                 // silently ignored.
-                case AddressType.NODE:
+                case AddressType.NodeAddress:
                   newModelElement = Statics.ItsIModel.ModelGetConfiguredElement<ConfiguredNode>(childElementAddress);
                   break;
-                case AddressType.PORT:
+                case AddressType.PortAddress:
                   newModelElement = Statics.ItsIModel.ModelGetConfiguredElement<Port>(childElementAddress);
                   break;
-                case AddressType.ELAN:
+                case AddressType.ExternalLanAddress:
                   newModelElement = Statics.ItsIModel.ModelGetConfiguredElement<Elan>(childElementAddress);
                   break;
-                case AddressType.VLAN:
+                case AddressType.ServiceAddress:
                   newModelElement = Statics.ItsIModel.ModelGetConfiguredElement<Vlan>(childElementAddress);
                   break;
                 default:
@@ -500,11 +500,11 @@ namespace BELROBEX.GUIModel
         var parentService = Statics.ItsIModel.ModelGetConfiguredElement<Service>(parentElementAddress);
         if (parentService != null)
         {
-          if (childElementAddress.AddressType == AddressType.PORT)
+          if (childElementAddress.AddressType == AddressType.PortAddress)
           {
             elem = Statics.ItsIModel.ModelGetConfiguredElement<Port>(childElementAddress);
           }
-          else if (childElementAddress.AddressType == AddressType.CONNECTION)
+          else if (childElementAddress.AddressType == AddressType.ExternalLanAddress)
           {
             elem = Statics.ItsIModel.ModelGetConfiguredElement<Connection>(childElementAddress);
           }
@@ -545,7 +545,7 @@ namespace BELROBEX.GUIModel
     {
       switch (parentElementAddress.AddressType)
       {
-        case AddressType.NETWORKCONFIGURATOR:
+        case AddressType.ExternalLanAddress:
           var parentConnection = Statics.ItsIModel.ModelGetConfiguredElement<Connection>(parentElementAddress);
           if (parentConnection != null)
           {
@@ -560,7 +560,7 @@ namespace BELROBEX.GUIModel
             }
           }
           break;
-        case AddressType.SERVICES:
+        case AddressType.ServiceAddress:
           var vlan1 = Statics.ItsIModel.ModelGetConfiguredElement<Vlan>(parentElementAddress);
           if (vlan1 != null)
           {
@@ -608,7 +608,7 @@ namespace BELROBEX.GUIModel
             }
           }
           break;
-        case AddressType.PROTOCOL:
+        case AddressType.ProtocolAddress:
           var methodResult1 = MethodResult.OK;
           IModelElement parentProtocol = Statics.ItsIModel.ModelGetConfiguredElement<Protocol>(parentElementAddress);
           var parentProtocolType = Statics.ItsIModel.ModelGetConfiguredElement<ProtocolType>(parentElementAddress);
@@ -634,7 +634,7 @@ namespace BELROBEX.GUIModel
     {
       switch (changedAddress.AddressType)
       {
-        case AddressType.CONFIGUREDLINK:
+        case AddressType.LinkAddress:
           var configuredLink = Statics.ItsIModel.ModelGetConfiguredElement<ConfiguredLink>(changedAddress);
           if (configuredLink != null)
           {
@@ -646,7 +646,7 @@ namespace BELROBEX.GUIModel
             configuredLinksNotifier.ElementNameChanged(configuredLink);
           }
           break;
-        case AddressType.NETWORKCONFIGURATOR:
+        case AddressType.ExternalLanAddress:
           var connection = Statics.ItsIModel.ModelGetConfiguredElement<Connection>(changedAddress);
           if (connection != null)
           {
@@ -678,7 +678,7 @@ namespace BELROBEX.GUIModel
             ncElementsNotifier.ElementNameChanged(connection);
           }
           break;
-        case AddressType.SERVICES:
+        case AddressType.ServiceAddress:
           var service = Statics.ItsIModel.ModelGetConfiguredElement<Service>(changedAddress);
           if (service != null)
           {
@@ -690,7 +690,7 @@ namespace BELROBEX.GUIModel
             ncElementsNotifier.ElementNameChanged(service);
           }
           break;
-        case AddressType.PROTOCOL:
+        case AddressType.ProtocolAddress:
           var protocol = Statics.ItsIModel.ModelGetConfiguredElement<Protocol>(changedAddress);
           if (protocol != null)
           {
@@ -880,14 +880,14 @@ namespace BELROBEX.GUIModel
         // are only logged.
         switch (elementAddress.AddressType)
         {
-            case AddressType.CONNECTION:
+            case AddressType.ExternalLanAddress:
                 var connection = Statics.ItsIModel.ModelGetConfiguredElement<Connection>(elementAddress);
                 if (connection != null)
                 {
                     connection.NetworkMonitorAlarmSeverityUpdate(alarmSeverity);
                 }
                 break;
-            case AddressType.SERVICES:
+            case AddressType.ServiceAddress:
                 var service = Statics.ItsIModel.ModelGetConfiguredElement<Service>(elementAddress);
                 if (service != null)
                 {
@@ -906,7 +906,7 @@ namespace BELROBEX.GUIModel
     {
       switch (elementAddress.AddressType)
       {
-        case AddressType.MEASUREMENT:
+        case AddressType.MeasurementAddress:
           // Measurements have no parent element, so a null parent is passed and the views get them
           // at the top level.
           var measurement = Statics.ItsIModel.ModelLoadMeasurementElement(null, elementAddress, summary) as GuiMeasurement;
@@ -926,7 +926,7 @@ namespace BELROBEX.GUIModel
     {
       switch (elementAddress.AddressType)
       {
-        case AddressType.RESULT:
+        case AddressType.ResultAddress:
             // The parent measurement may be null if it is not loaded. That null is passed on as
             // the parent for both loading and notification.
             var parentMeasurement = Statics.ItsIModel.ModelGetConfiguredElement<GuiMeasurement>(elementAddress.ParentAddress);
@@ -947,21 +947,21 @@ namespace BELROBEX.GUIModel
     {
       switch (elementAddress.AddressType)
       {
-        case AddressType.MEASUREMENT:
+        case AddressType.MeasurementAddress:
           var measurement = Statics.ItsIModel.ModelGetConfiguredElement<GuiMeasurement>(elementAddress);
           if (measurement != null)
           {
             Statics.ItsIModel.ModelDeleteElement(measurement);
           }
           break;
-        case AddressType.RESULT:
+        case AddressType.ResultAddress:
           var result = Statics.ItsIModel.ModelGetConfiguredElement<GuiResult>(elementAddress);
           if (result != null)
           {
             Statics.ItsIModel.ModelDeleteElement(result);
           }
           break;
-        case AddressType.GROUPNODE:
+        case AddressType.GroupAddress:
             var groupnode = Statics.ItsIModel.ModelGetConfiguredElement<GroupNode>(elementAddress);
             if (groupnode != null)
             {

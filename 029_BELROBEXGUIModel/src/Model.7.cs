@@ -24,7 +24,7 @@ namespace BELROBEX.GUIModel
         {
             // Only addresses of type NmGroup are handled; a group with any other address type is
             // ignored and no notification is sent.
-            if (groupData.GroupAddress.AddressType == AddressType.NmGroup)
+            if (groupData.GroupAddress.AddressType == AddressType.GroupAddress)
             {
                 GroupNode groupnode = ModelLoadGroupElement(groupData.GroupAddress);
                 if (groupnode != null)
@@ -49,7 +49,7 @@ namespace BELROBEX.GUIModel
         {
             // Both addresses must be NmGroup; if either is not, the rename is dropped with no log
             // entry.
-            if (oldGroup.AddressType == AddressType.NmGroup && newGroup.AddressType == AddressType.NmGroup)
+            if (oldGroup.AddressType == AddressType.GroupAddress && newGroup.AddressType == AddressType.GroupAddress)
             {
                 GroupNode groupnode = ModelLoadGroupElement(oldGroup);
                 if (groupnode != null)
@@ -499,7 +499,7 @@ namespace BELROBEX.GUIModel
             {
                 switch (adress.AddressType)
                 {
-                    case AddressType.Port:
+                    case AddressType.PortAddress:
                         Port portGui = Statics.ItsIModel.ModelGetConfiguredElement<Port>(adress);
                         if (portGui != null)
                         {
@@ -516,7 +516,7 @@ namespace BELROBEX.GUIModel
                             }
                         }
                         break;
-                    case AddressType.Node:
+                    case AddressType.NodeAddress:
                         ConfiguredNode nodeGui = Statics.ItsIModel.ModelGetConfiguredElement<ConfiguredNode>(adress);
                         if (nodeGui != null)
                         {
@@ -533,7 +533,7 @@ namespace BELROBEX.GUIModel
                             }
                         }
                         break;
-                    case AddressType.Card:
+                    case AddressType.CardAddress:
                         ConfiguredCard cardGui = Statics.ItsIModel.ModelGetConfiguredElement<ConfiguredCard>(adress);
                         if (cardGui != null)
                         {
@@ -566,7 +566,7 @@ namespace BELROBEX.GUIModel
             {
                 switch (adress.AddressType)
                 {
-                    case AddressType.Port:
+                    case AddressType.PortAddress:
                         Port portGui = Statics.ItsIModel.ModelGetConfiguredElement<Port>(adress);
                         if (portGui != null)
                         {
@@ -583,7 +583,7 @@ namespace BELROBEX.GUIModel
                             }
                         }
                         break;
-                    case AddressType.Card:
+                    case AddressType.CardAddress:
                         ConfiguredCard cardGui = Statics.ItsIModel.ModelGetConfiguredElement<ConfiguredCard>(adress);
                         if (cardGui != null)
                         {

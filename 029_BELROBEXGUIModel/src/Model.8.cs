@@ -106,7 +106,7 @@ namespace BELROBEX.GUIModel
 				{
 					if (guiMonitor.AddressType == address.AddressType)
 					{
-						if (guiMonitor.AddressType != AddressType.Protocol)
+						if (guiMonitor.AddressType != AddressType.ProtocolAddress)
 						{
 							return guiMonitor;
 						}

@@ -119,7 +119,7 @@ namespace BELROBEX.GUIModel
             {
                 NetworkElementGui elm = this;
                 // Search up untill card -> get parent node -> onfigurednode
-                while (elm != null && elm.ElementAddress.AddressType != AddressType.Card)
+                while (elm != null && elm.ElementAddress.AddressType != AddressType.CardAddress)
                     elm = elm.GetParent<NetworkElementGui>();
                 if (elm != null && elm is ConfiguredNode)
                     return (elm as ConfiguredNode).EMId;

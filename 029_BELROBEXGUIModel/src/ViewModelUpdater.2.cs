@@ -130,7 +130,7 @@ namespace BELROBEX.GUIModel
             }
             // A link is also taken out of every group, so no group keeps a reference to a deleted
             // link.
-            if (deletedNetworkElement.AddressType == AddressType.Link)
+            if (deletedNetworkElement.AddressType == AddressType.LinkAddress)
             {
                 foreach (GroupNode aGroup in Statics.ItsIModel.GetGroups())
                 {

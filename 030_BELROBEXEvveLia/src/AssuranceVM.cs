@@ -1102,7 +1102,7 @@ namespace BELROBEX.EvveLia
             switch (childElement.ElementAddress.AddressType)
             {
                 // Measurement
-                case AddressType.Measurement:
+                case AddressType.MeasurementAddress:
 
                     GuiMeasurement m = childElement as GuiMeasurement;
                     string measurementInfo = m != null ? GuiRD.GuiTranslation.Translate("AssuranceName" + m.MeasurementParameters.Summary.Type, ModuleType.GuiAssurance) : string.Empty;
@@ -1122,7 +1122,7 @@ namespace BELROBEX.EvveLia
 
 
                 // Result
-                case AddressType.Result:
+                case AddressType.ResultAddress:
                     // Results are shown only when they belong to the followed measurement. Results
                     // of other measurements are ignored, because the table is rebuilt when the
                     // selection changes.
@@ -1168,7 +1168,7 @@ namespace BELROBEX.EvveLia
             {
                 switch (childElement.ElementAddress.AddressType)
                 {
-                    case AddressType.Measurement:
+                    case AddressType.MeasurementAddress:
                         if (measurementRowTag.ContainsKey(childElement))
                         {
                             AllMeasurements.Remove(measurementRowTag[childElement]);
@@ -1189,7 +1189,7 @@ namespace BELROBEX.EvveLia
                         ResultViewControl = null;
                         MeasurementRowFollowMe = null;
                         break;
-                    case AddressType.Result:
+                    case AddressType.ResultAddress:
                         if (resultRowTag.ContainsKey(childElement))
                         {
                             AllResults.Remove(resultRowTag[childElement]);
@@ -1214,7 +1214,7 @@ namespace BELROBEX.EvveLia
             switch (childElement.ElementAddress.AddressType)
             {
                 // Measurement
-                case AddressType.Measurement:
+                case AddressType.MeasurementAddress:
                     if (measurementRowTag.ContainsKey(childElement))
                     {
                         measurementRowTag[childElement].UpdateRow();
@@ -1228,7 +1228,7 @@ namespace BELROBEX.EvveLia
                     break;
 
                 // Result
-                case AddressType.Result:
+                case AddressType.ResultAddress:
                     #region
 
                     if (resultRowTag.ContainsKey(childElement))
@@ -1289,7 +1289,7 @@ namespace BELROBEX.EvveLia
 
             switch (element.ElementAddress.AddressType)
             {
-                case AddressType.Measurement:
+                case AddressType.MeasurementAddress:
                     ClearElementSelection();
                     meaurementSelected = element;
                     if (measurementRowTag.ContainsKey(element))
@@ -1297,7 +1297,7 @@ namespace BELROBEX.EvveLia
                         measurementRowTag[element].RowHighlighted = true;
                     }
                     break;
-                case AddressType.Result:
+                case AddressType.ResultAddress:
                     if (resultRowTag.ContainsKey(element))
                     {
                         AllResultsSelection.Add(resultRowTag[element]);

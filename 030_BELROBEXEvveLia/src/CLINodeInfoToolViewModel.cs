@@ -789,7 +789,7 @@ namespace BELROBEX.EvveLia {
         public void UpdateElement(IElement parentElement, IElement childElement) {
 
             // Rows exist only for elements in equipmentRowTag.
-            if (childElement.ElementAddress.AddressType == AddressType.CARD) {
+            if (childElement.ElementAddress.AddressType == AddressType.CardAddress) {
                 if (equipmentRowTag.ContainsKey(childElement)) {
                     equipmentRowTag[childElement].UpdateElementDisplayName();
                 } else {
@@ -808,7 +808,7 @@ namespace BELROBEX.EvveLia {
         /// <param name="childElement">the renamed element</param>
         public void ElementNameChanged(IElement parentElement, IElement childElement) {
 
-            if (childElement.ElementAddress.AddressType == AddressType.CARD) {
+            if (childElement.ElementAddress.AddressType == AddressType.CardAddress) {
                 if (equipmentRowTag.ContainsKey(childElement)) {
                     equipmentRowTag[childElement].UpdateElementDisplayName();
                 } else {
@@ -826,7 +826,7 @@ namespace BELROBEX.EvveLia {
             foreach (IElement childElement in childElements) {
                 // Cards are added directly; other elements are added only when the model holds
                 // them as a switch card with a CLI interface.
-                if (childElement.ElementAddress.AddressType == AddressType.CARD) {
+                if (childElement.ElementAddress.AddressType == AddressType.CardAddress) {
                     TableAddElement(childElement, parentElement);
                 } else {
                     var card = Statics.ItsIModel.ModelGetConfiguredElement<ConfiguredCard>(childElement.ElementAddress);

@@ -927,7 +927,7 @@ namespace BELROBEX.EvveLia
 
             switch (childElement.ElementAddress.AddressType)
             {
-                case AddressType.CONFIGURED_LINK:
+                case AddressType.LinkAddress:
                     {
                         if (!(childElement is ConfiguredLink newLink))
                             return;
@@ -942,7 +942,7 @@ namespace BELROBEX.EvveLia
                         LinkRowFollowMe = linkRowTag[newLink];
                         break;
                     }
-                case AddressType.CONFIGURED_NODE:
+                case AddressType.NodeAddress:
                     {
                         GroupNode parentGroup = parentElement as GroupNode;
                         if (!(childElement is ConfiguredNode newNode))
@@ -961,7 +961,7 @@ namespace BELROBEX.EvveLia
                         NodeRowFollowMe = nodeRowTag[newNode];
                         break;
                     }
-                case AddressType.GROUP_NODE:
+                case AddressType.GroupAddress:
                     {
                         GroupNode parentGroup = parentElement as GroupNode;
                         if (!(childElement is GroupNode newGroup))
@@ -999,7 +999,7 @@ namespace BELROBEX.EvveLia
 
             switch (childElement.ElementAddress.AddressType)
             {
-                case AddressType.CONFIGURED_LINK:
+                case AddressType.LinkAddress:
                     {
                         if (!(childElement is ConfiguredLink link))
                             return;
@@ -1008,7 +1008,7 @@ namespace BELROBEX.EvveLia
                         TableRemoveLink(link);
                         break;
                     }
-                case AddressType.CONFIGURED_NODE:
+                case AddressType.NodeAddress:
                     {
                         if (!(childElement is ConfiguredNode node))
                             return;
@@ -1028,7 +1028,7 @@ namespace BELROBEX.EvveLia
 
                         break;
                     }
-                case AddressType.GROUP_NODE:
+                case AddressType.GroupAddress:
                     {
                         if (!(childElement is GroupNode removedGroup))
                             return;
@@ -1067,7 +1067,7 @@ namespace BELROBEX.EvveLia
             Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "CV VM ElementNameChanged {0} {1}", childElement.ElementAddress.ToString(), childElement.ElementStatus);
             switch (childElement.ElementAddress.AddressType)
             {
-                case AddressType.CONFIGURED_NODE:
+                case AddressType.NodeAddress:
                     {
                         if (!(childElement is ConfiguredNode node))
                             break;
@@ -1083,7 +1083,7 @@ namespace BELROBEX.EvveLia
                         nodeRowTag[node].UpdateElementDisplayName();
                         break;
                     }
-                case AddressType.CONFIGURED_LINK:
+                case AddressType.LinkAddress:
                     {
                         if (linkRowTag.ContainsKey(childElement))
                         {
@@ -1091,7 +1091,7 @@ namespace BELROBEX.EvveLia
                         }
                         break;
                     }
-                case AddressType.GROUP_NODE:
+                case AddressType.GroupAddress:
                     {
                         if (!(childElement is GroupNode group))
                             break;

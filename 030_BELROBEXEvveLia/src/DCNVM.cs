@@ -1064,7 +1064,7 @@ namespace BELROBEX.EvveLia
 
                     // Only port rows may be cleared; one non-port row in the selection disables
                     // the whole command.
-                    if (row.ItsElement.ElementAddress.AddressType != BELROBEX.Common.AddressType.Port)
+                    if (row.ItsElement.ElementAddress.AddressType != BELROBEX.Common.AddressType.PortAddress)
                     {
                         return false;
                     }
@@ -1099,7 +1099,7 @@ namespace BELROBEX.EvveLia
             // snapshot while the UI thread may change the selection.
             foreach (ElementRowTag row in new ObservableCollection<ElementRowTag>(MeasuredNodesSelection))
             {
-                if (row.ItsElement.ElementAddress.AddressType == BELROBEX.Common.AddressType.Port)
+                if (row.ItsElement.ElementAddress.AddressType == BELROBEX.Common.AddressType.PortAddress)
                 {
                     // Each call overwrites the result, so the message shown afterwards reflects
                     // only the last port processed.
@@ -1159,7 +1159,7 @@ namespace BELROBEX.EvveLia
                         return false;
                     }
 
-                    if (row.ItsElement.ElementAddress.AddressType != BELROBEX.Common.AddressType.MeasuredLink)
+                    if (row.ItsElement.ElementAddress.AddressType != BELROBEX.Common.AddressType.LinkAddress)
                     {
                         return false;
                     }
@@ -1190,7 +1190,7 @@ namespace BELROBEX.EvveLia
             // operation. Only the last link's result decides the message.
             foreach (ElementRowTag row in new ObservableCollection<ElementRowTag>(MeasuredLinksSelection))
             {
-                if (row.ItsElement.ElementAddress.AddressType == BELROBEX.Common.AddressType.MeasuredLink)
+                if (row.ItsElement.ElementAddress.AddressType == BELROBEX.Common.AddressType.LinkAddress)
                 {
                     // The address is passed as a LinkAddress; the AddressType check above limits
                     // this to measured links.
@@ -1790,7 +1790,7 @@ namespace BELROBEX.EvveLia
             {
                 // Rows that are not measured links, for example port rows created in AddElement,
                 // are skipped.
-                if (row.ItsElement.ElementAddress.AddressType == BELROBEX.Common.AddressType.MeasuredLink)
+                if (row.ItsElement.ElementAddress.AddressType == BELROBEX.Common.AddressType.LinkAddress)
                 {
                     BELROBEX.Common.MethodResult promoteLinkResult = BELROBEX.Common.MethodResult.OK;
                     BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Debug, "DCNVM: Promoting Link {0}", row.ItsElement.ElementAddress.ToString());
@@ -1989,7 +1989,7 @@ namespace BELROBEX.EvveLia
             IModelItem iItem = null;
             // A selected card is highlighted through its parent device, so the highlight must be
             // removed from the parent. The element itself has no graph item.
-            var itsNode = elementSelected.ElementAddress.AddressType == BELROBEX.Common.AddressType.Card ? elementSelected.Parent : elementSelected;
+            var itsNode = elementSelected.ElementAddress.AddressType == BELROBEX.Common.AddressType.CardAddress ? elementSelected.Parent : elementSelected;
             if (MyGraphBase.ItsGraphControl != null && MyGraphBase.GetElementFromGraph(itsNode, ref iItem))
             {
                 MyGraphBase.ItsGraphControl.HighlightPaintManager.RemoveHighlight(iItem);
@@ -2161,7 +2161,7 @@ namespace BELROBEX.EvveLia
 
             switch (element.ElementAddress.AddressType)
             {
-                case BELROBEX.Common.AddressType.Device:
+                case BELROBEX.Common.AddressType.NodeAddress:
                     // The flag decides whether a device not yet tracked is added to the overview.
                     // With false, as from UpdateElement and DeleteNodeCardPort, only devices
                     // already present have their state recomputed.
@@ -2204,7 +2204,7 @@ namespace BELROBEX.EvveLia
                     }
                     break;
 
-                case BELROBEX.Common.AddressType.Card:
+                case BELROBEX.Common.AddressType.CardAddress:
                     {
                         // A card gets only configured or not configured; the partial state is
                         // never given to a card itself.
@@ -2256,7 +2256,7 @@ namespace BELROBEX.EvveLia
                         }
                         break;
                     }
-                case BELROBEX.Common.AddressType.MeasuredLink:
+                case BELROBEX.Common.AddressType.LinkAddress:
                     // Link overview entries are keyed by row, not by element, so a link must
                     // already have its row in linkRowTag to be counted. The first call for a link
                     // adds it whatever addToOverviewDevices says.
@@ -2272,7 +2272,7 @@ namespace BELROBEX.EvveLia
                     iconLabelStyle = element.IsPromotable ? NotInDbEdgeIconStyle : InDbEdgeIconStyle;
                     break;
 
-                case BELROBEX.Common.AddressType.Port:
+                case BELROBEX.Common.AddressType.PortAddress:
                     // Ports use the edge icon styles, the same as links.
                     iconLabelStyle = element.IsPromotable ? NotInDbEdgeIconStyle : InDbEdgeIconStyle;
                     break;
@@ -2393,7 +2393,7 @@ namespace BELROBEX.EvveLia
                     // The icon is worked out before the row exists, so for a new link the link
                     // overview entry is added on a later call, once linkRowTag holds the row.
                     MyIconLabelStyle iconLabelStyle = GetIconLabelStyle(childElement, addToOverviewDevices: true);
-                    if (childElement.ElementAddress.AddressType == BELROBEX.Common.AddressType.MeasuredLink)
+                    if (childElement.ElementAddress.AddressType == BELROBEX.Common.AddressType.LinkAddress)
                     {
                         MeasuredLinkRowTag linkRow = new MeasuredLinkRowTag(childElement) { RowIcon = iconLabelStyle.MyIcon };
                         // A link whose element already has a row is ignored entirely, including
@@ -2456,12 +2456,12 @@ namespace BELROBEX.EvveLia
                         }
 
                     }
-                    else if (childElement.ElementAddress.AddressType == BELROBEX.Common.AddressType.Device || childElement.ElementAddress.AddressType == BELROBEX.Common.AddressType.Card)
+                    else if (childElement.ElementAddress.AddressType == BELROBEX.Common.AddressType.NodeAddress || childElement.ElementAddress.AddressType == BELROBEX.Common.AddressType.CardAddress)
                     {
                         Xpress.DcnElementRowTag? parentRow = null;
                         // A parent with AddressType LAST is treated as having no parent row, so
                         // the new row becomes a top-level row.
-                        if (parentElement != null && parentElement.ElementAddress.AddressType != BELROBEX.Common.AddressType.LAST)
+                        if (parentElement != null && parentElement.ElementAddress.AddressType != BELROBEX.Common.AddressType.Unknown)
                         {
                             // The parent must already have a row; the indexer throws otherwise,
                             // and the catch below only logs it. FillTable and UpdateNodeView add
@@ -2489,10 +2489,10 @@ namespace BELROBEX.EvveLia
                         childElement.ProcessElementProperties(propertyIdentifiers2, BELROBEX.Common.Selection.Configured);
 
                     }
-                    else if (childElement.ElementAddress.AddressType == BELROBEX.Common.AddressType.Port)
+                    else if (childElement.ElementAddress.AddressType == BELROBEX.Common.AddressType.PortAddress)
                     {
                         var parentRow = default(Xpress.DcnElementRowTag);
-                        if (parentElement != null && parentElement.ElementAddress.AddressType != BELROBEX.Common.AddressType.LAST)
+                        if (parentElement != null && parentElement.ElementAddress.AddressType != BELROBEX.Common.AddressType.Unknown)
                         {
                             parentRow = elementRowTag[parentElement];
                         }
@@ -2568,8 +2568,8 @@ namespace BELROBEX.EvveLia
                     // the whole batch.
                     if (rerender)
                     {
-                        if (childElement.ElementAddress.AddressType == BELROBEX.Common.AddressType.Device ||
-                            childElement.ElementAddress.AddressType == BELROBEX.Common.AddressType.MeasuredLink)
+                        if (childElement.ElementAddress.AddressType == BELROBEX.Common.AddressType.NodeAddress ||
+                            childElement.ElementAddress.AddressType == BELROBEX.Common.AddressType.LinkAddress)
                         {
                             UpdateAndLayoutGraphCommandExecute();
                         }
@@ -2687,13 +2687,13 @@ namespace BELROBEX.EvveLia
                 {
                     switch (childElement.ElementAddress.AddressType)
                     {
-                        case BELROBEX.Common.AddressType.Device:
-                        case BELROBEX.Common.AddressType.Card:
-                        case BELROBEX.Common.AddressType.Port:
+                        case BELROBEX.Common.AddressType.NodeAddress:
+                        case BELROBEX.Common.AddressType.CardAddress:
+                        case BELROBEX.Common.AddressType.PortAddress:
                             DeleteNodeCardPort(parentElement, childElement);
                             break;
 
-                        case BELROBEX.Common.AddressType.MeasuredLink:
+                        case BELROBEX.Common.AddressType.LinkAddress:
                             if (linkRowTag.ContainsKey(childElement))
                             {
                                 MeasuredLinkRowTag myLinkRowtag = linkRowTag[childElement];
@@ -2741,8 +2741,8 @@ namespace BELROBEX.EvveLia
                 {
                     // A node or link deletion redraws the whole graph and clears all highlights,
                     // not only the deleted item's.
-                    if (childElement.ElementAddress.AddressType == BELROBEX.Common.AddressType.Device ||
-                        childElement.ElementAddress.AddressType == BELROBEX.Common.AddressType.MeasuredLink)
+                    if (childElement.ElementAddress.AddressType == BELROBEX.Common.AddressType.NodeAddress ||
+                        childElement.ElementAddress.AddressType == BELROBEX.Common.AddressType.LinkAddress)
                     {
                         DeleteElementRerender();
                     }
@@ -2878,7 +2878,7 @@ namespace BELROBEX.EvveLia
                 MyIconLabelStyle iconLabelStyle = GetIconLabelStyle(childElement, addToOverviewDevices: false);
                 switch (childElement.ElementAddress.AddressType)
                 {
-                    case BELROBEX.Common.AddressType.Device:
+                    case BELROBEX.Common.AddressType.NodeAddress:
                         if (elementRowTag.ContainsKey(childElement))
                         {
                             elementRowTag[childElement].RowIcon = iconLabelStyle.MyIcon;
@@ -2889,7 +2889,7 @@ namespace BELROBEX.EvveLia
 
                     // Cards are only updated in the table, because they have no graph item of
                     // their own.
-                    case BELROBEX.Common.AddressType.Card:
+                    case BELROBEX.Common.AddressType.CardAddress:
                         if (elementRowTag.ContainsKey(childElement))
                         {
                             elementRowTag[childElement].RowIcon = iconLabelStyle.MyIcon;
@@ -2897,7 +2897,7 @@ namespace BELROBEX.EvveLia
                         }
                         break;
 
-                    case BELROBEX.Common.AddressType.MeasuredLink:
+                    case BELROBEX.Common.AddressType.LinkAddress:
                         if (linkRowTag.ContainsKey(childElement))
                         {
                             BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Debug, "DCNVM: UpdateElement LINK ROW found: {0}", childElement.ElementAddress.ToString());
@@ -2907,7 +2907,7 @@ namespace BELROBEX.EvveLia
                         MyGraphBase.GraphUpdateIcon(childElement, iconLabelStyle);
                         break;
 
-                    case BELROBEX.Common.AddressType.Port:
+                    case BELROBEX.Common.AddressType.PortAddress:
                         // A port can have both a link row and a node row, and both are updated
                         // here.
                         if (linkRowTag.ContainsKey(childElement))
@@ -2942,7 +2942,7 @@ namespace BELROBEX.EvveLia
             // give "<text>: 2".
             foreach (var kvp in elementRowTag)
             {
-                if (kvp.Key.ElementAddress.AddressType == BELROBEX.Common.AddressType.Device)
+                if (kvp.Key.ElementAddress.AddressType == BELROBEX.Common.AddressType.NodeAddress)
                 {
                     deviceCount += 1;
                 }
@@ -2954,7 +2954,7 @@ namespace BELROBEX.EvveLia
             // counted.
             foreach (var kvp in linkRowTag)
             {
-                if (kvp.Key.ElementAddress.AddressType == BELROBEX.Common.AddressType.MeasuredLink)
+                if (kvp.Key.ElementAddress.AddressType == BELROBEX.Common.AddressType.LinkAddress)
                 {
                     linkCount += 1;
                 }

@@ -636,7 +636,7 @@ namespace BELROBEX.EvveLia
                 }
                 foreach (var measuredVisualChild in measuredNode.GetListChildren(ref result))
                 {
-                    if (measuredVisualChild.IsPromotable && measuredVisualChild.ElementAddress.AddressType == AddressType.Card)
+                    if (measuredVisualChild.IsPromotable && measuredVisualChild.ElementAddress.AddressType == AddressType.CardAddress)
                     {
                         measuredNotConfiguredElements.Add(measuredVisualChild.ElementAddress);
                     }
@@ -696,7 +696,7 @@ namespace BELROBEX.EvveLia
                 var unknownElements = emProxy.GetUnknownDatabaseElements(out result);
                 if (result.Success && unknownElements != null)
                 {
-                    foreach (var unknownElement in unknownElements.Where(t => t.Item3 == AddressType.NetworkElement))
+                    foreach (var unknownElement in unknownElements.Where(t => t.Item3 == AddressType.NodeAddress))
                     {
                         if (!unknownElementDescriptions.Contains(unknownElement.Item2))
                         {
@@ -1536,7 +1536,7 @@ namespace BELROBEX.EvveLia
             int linkCount = 0;
             foreach (var address in measuredNotConfiguredElements)
             {
-                if (address.AddressType == AddressType.Link)
+                if (address.AddressType == AddressType.LinkAddress)
                 {
                     linkCount++;
                 }
@@ -2902,12 +2902,12 @@ namespace BELROBEX.EvveLia
                     Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "Dashboard miniapp: measuredNotConfiguredElements element added: {0}", element.ElementAddress.ToString());
                     if (!measuredNotConfiguredElements.Contains(element.ElementAddress))
                     {
-                        if (element.ElementAddress.AddressType == AddressType.NetworkElement ||
-                            element.ElementAddress.AddressType == AddressType.Card)
+                        if (element.ElementAddress.AddressType == AddressType.NodeAddress ||
+                            element.ElementAddress.AddressType == AddressType.CardAddress)
                         {
                             measuredNotConfiguredElements.Add(element.ElementAddress);
                         }
-                        if (element.ElementAddress.AddressType == AddressType.Link &&
+                        if (element.ElementAddress.AddressType == AddressType.LinkAddress &&
                             CheckLinkEntry(element.ElementAddress as LinkAddress))
                         {
                             measuredNotConfiguredElements.Add(element.ElementAddress);
@@ -2942,12 +2942,12 @@ namespace BELROBEX.EvveLia
             {
                 Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "Dashboard miniapp: measuredNotConfiguredElements element added: {0}", childElement.ElementAddress.ToString());
 
-                if (childElement.ElementAddress.AddressType == AddressType.NetworkElement ||
-                    childElement.ElementAddress.AddressType == AddressType.Card)
+                if (childElement.ElementAddress.AddressType == AddressType.NodeAddress ||
+                    childElement.ElementAddress.AddressType == AddressType.CardAddress)
                 {
                     measuredNotConfiguredElements.Add(childElement.ElementAddress);
                 }
-                if (childElement.ElementAddress.AddressType == AddressType.Link &&
+                if (childElement.ElementAddress.AddressType == AddressType.LinkAddress &&
                     CheckLinkEntry(childElement.ElementAddress as LinkAddress))
                 {
                     measuredNotConfiguredElements.Add(childElement.ElementAddress);

@@ -121,10 +121,10 @@ namespace BELROBEX.EvveLia
             {
                 switch (address.AddressType)
                 {
-                    case AddressType.Node:
+                    case AddressType.NodeAddress:
                         nodeAddress = address;
                         break;
-                    case AddressType.Card:
+                    case AddressType.CardAddress:
                         cardAddress = address;
                         break;
                 }

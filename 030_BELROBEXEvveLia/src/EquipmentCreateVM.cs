@@ -686,8 +686,8 @@ namespace BELROBEX.EvveLia
                 return;
             }
             // After filling is done, a newly added node or card is selected; a new port is not.
-            if (   element.ElementAddress.AddressType == AddressType.Equipment
-                || element.ElementAddress.AddressType == AddressType.Card)
+            if (   element.ElementAddress.AddressType == AddressType.NodeAddress
+                || element.ElementAddress.AddressType == AddressType.CardAddress)
             {
                 ElementSelected(element);
             }
@@ -765,7 +765,7 @@ namespace BELROBEX.EvveLia
             IModelItem foundMyModelBase = null;
             // You can only select cards and nodes, not ports
             // cards and nodes are configured in a way that they are always in the graph
-            IElement graphElement = (element.ElementAddress.AddressType == AddressType.Port) ? element.Parent : element;
+            IElement graphElement = (element.ElementAddress.AddressType == AddressType.PortAddress) ? element.Parent : element;
             if (MyGraphNodeCreation.GetElementFromGraph(graphElement, ref foundMyModelBase))
             {
                 MyGraphNodeCreation.ItsGraphControl.SelectionPaintManager.AddSelection(foundMyModelBase);
@@ -791,7 +791,7 @@ namespace BELROBEX.EvveLia
                 IModelItem foundMyModelBase = null;
                 // You can only select cards and nodes, not ports
                 // cards and nodes are configured in a way that they are always in the graph
-                IElement graphElement = (elementSelected.ElementAddress.AddressType == AddressType.Port) ? elementSelected.Parent : elementSelected;
+                IElement graphElement = (elementSelected.ElementAddress.AddressType == AddressType.PortAddress) ? elementSelected.Parent : elementSelected;
                 if (MyGraphNodeCreation.GetElementFromGraph(graphElement, ref foundMyModelBase))
                 {
                     MyGraphNodeCreation.ItsGraphControl.SelectionPaintManager.RemoveSelection(foundMyModelBase);
@@ -991,7 +991,7 @@ namespace BELROBEX.EvveLia
             }
             // we have no card Drag&Drop View in SecuritySetting, so we have to delete card in Create Equipment View
             RemoveElementFromTable(childElement, parentElement);
-            if (childElement.ElementAddress.AddressType == AddressType.Card)
+            if (childElement.ElementAddress.AddressType == AddressType.CardAddress)
             {
                 EquipmentItemTag tag = foundNetworkItemModelBase.Tag as EquipmentItemTag;
                 if (tag != null)

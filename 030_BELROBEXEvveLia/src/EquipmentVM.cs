@@ -1467,13 +1467,13 @@ namespace BELROBEX.EvveLia
         {
             // A module port row needs a parent. Ports whose parent is not a card, a module port or
             // a node are skipped, so they never reach the table.
-            if (childElement.ElementAddress.AddressType == AddressType.ModulePort && parentElement == null) return;
+            if (childElement.ElementAddress.AddressType == AddressType.PortAddress && parentElement == null) return;
 
-            if (childElement.ElementAddress.AddressType == AddressType.ModulePort
+            if (childElement.ElementAddress.AddressType == AddressType.PortAddress
                 && parentElement != null
-                && parentElement.ElementAddress.AddressType != AddressType.Card
-                && parentElement.ElementAddress.AddressType != AddressType.ModulePort
-                && parentElement.ElementAddress.AddressType != AddressType.Node) return;
+                && parentElement.ElementAddress.AddressType != AddressType.CardAddress
+                && parentElement.ElementAddress.AddressType != AddressType.PortAddress
+                && parentElement.ElementAddress.AddressType != AddressType.NodeAddress) return;
 
 
             // The backing field is set directly, so no PropertyChanged is raised. While it is
@@ -1486,7 +1486,7 @@ namespace BELROBEX.EvveLia
             // comes up highlighted before any other row has been switched back to not highlighted.
             if (elementRowTag.ContainsKey(childElement)) elementRowTag[childElement].RowHighlighted = false;// Setting it false afterwards , otherwise when configured , it goes to highlighted but non of the rowtags have yet become "not highlighted"
 
-            if (childElement.ElementAddress.AddressType == AddressType.Service)
+            if (childElement.ElementAddress.AddressType == AddressType.ServiceAddress)
             {
                 foreach (var propertyNavBarVm in EquipmentDetail)
                 {
@@ -1512,13 +1512,13 @@ namespace BELROBEX.EvveLia
         {
             // The same parent filter as AddElement, so a delete is only applied to rows that
             // AddElement could have created.
-            if (childElement.ElementAddress.AddressType == AddressType.ModulePort && parentElement == null) return;
+            if (childElement.ElementAddress.AddressType == AddressType.PortAddress && parentElement == null) return;
 
-            if (childElement.ElementAddress.AddressType == AddressType.ModulePort
+            if (childElement.ElementAddress.AddressType == AddressType.PortAddress
                 && parentElement != null
-                && parentElement.ElementAddress.AddressType != AddressType.Card
-                && parentElement.ElementAddress.AddressType != AddressType.ModulePort
-                && parentElement.ElementAddress.AddressType != AddressType.Node) return;
+                && parentElement.ElementAddress.AddressType != AddressType.CardAddress
+                && parentElement.ElementAddress.AddressType != AddressType.PortAddress
+                && parentElement.ElementAddress.AddressType != AddressType.NodeAddress) return;
 
             // The property is used here instead of the field, so the view is notified. Selection
             // changes caused by removing the row are suppressed until it is reset.
@@ -1526,7 +1526,7 @@ namespace BELROBEX.EvveLia
             RemoveElementFromTableX(childElement);
             EquipmentTableChanging = false;
 
-            if (childElement.ElementAddress.AddressType == AddressType.Service)
+            if (childElement.ElementAddress.AddressType == AddressType.ServiceAddress)
             {
                 foreach (var propertyNavBarVm in EquipmentDetail)
                 {
@@ -1543,21 +1543,21 @@ namespace BELROBEX.EvveLia
                 childElement.ElementAddress.ToString(), childElement.ElementStatus);
             switch (childElement.ElementAddress.AddressType)
             {
-                case AddressType.Node:
+                case AddressType.NodeAddress:
                     if (elementRowTag.ContainsKey(childElement))
                     {
                         elementRowTag[childElement].UpdateRow();
                         LoadCommand.RaiseCanExecuteChanged();
                     }
                     break;
-                case AddressType.Card:
+                case AddressType.CardAddress:
                     RefreshCardMeasuredAndDetectedTypeProperties(childElement);
                     if (elementRowTag.ContainsKey(childElement)) elementRowTag[childElement].UpdateRow();
                     break;
-                case AddressType.ModulePort:
+                case AddressType.PortAddress:
                     if (elementRowTag.ContainsKey(childElement)) elementRowTag[childElement].UpdateRow();
                     break;
-                case AddressType.Link:
+                case AddressType.LinkAddress:
                     if (linkRowTag.ContainsKey(childElement))
                     {
                         linkRowTag[childElement].UpdateRow();
@@ -1630,7 +1630,7 @@ namespace BELROBEX.EvveLia
         {
             switch (element.ElementAddress.AddressType)
             {
-                case AddressType.Card:
+                case AddressType.CardAddress:
                     {
                         // Tree-view properties are processed once per element type. In debug mode
                         // an empty list is passed instead.
@@ -1706,7 +1706,7 @@ namespace BELROBEX.EvveLia
                         RefreshCardMeasuredAndDetectedTypeProperties(element);
                         break;
                     }
-                case AddressType.Node:
+                case AddressType.NodeAddress:
                     {
                         if (!equipmentTypes.Contains(element.ElementType))
                         {
@@ -1725,7 +1725,7 @@ namespace BELROBEX.EvveLia
                         }
                         break;
                     }
-                case AddressType.ModulePort:
+                case AddressType.PortAddress:
                     {
                         EquipmentTableChanging = true;
                         if (!equipmentTypes.Contains(element.ElementType))
@@ -1751,7 +1751,7 @@ namespace BELROBEX.EvveLia
                         EquipmentTableChanging = false;
                         break;
                     }
-                case AddressType.Link:
+                case AddressType.LinkAddress:
                     {
                         linkTableChanging = true;
                         // linkTableChanging is set through the field, so LinkTableChanging
@@ -1835,9 +1835,9 @@ namespace BELROBEX.EvveLia
         {
             switch (childElement.ElementAddress.AddressType)
             {
-                case AddressType.Node:
-                case AddressType.Card:
-                case AddressType.ModulePort:
+                case AddressType.NodeAddress:
+                case AddressType.CardAddress:
+                case AddressType.PortAddress:
                 {
                     if (elementRowTag.ContainsKey(childElement))
                     {
@@ -1854,7 +1854,7 @@ namespace BELROBEX.EvveLia
 
                     // Only cards hold property subscriptions. The entry is removed at once, but
                     // the server-side unsubscribe runs asynchronously.
-                    if (childElement.ElementAddress.AddressType == AddressType.Card)
+                    if (childElement.ElementAddress.AddressType == AddressType.CardAddress)
                         if (subscribeproperties.ContainsKey(childElement))
                         {
                             var bw = new BWUnSubscribeProperties(
@@ -1868,7 +1868,7 @@ namespace BELROBEX.EvveLia
 
                     break;
                 }
-                case AddressType.Link:
+                case AddressType.LinkAddress:
                 {
                     if (linkRowTag.ContainsKey(childElement))
                     {
@@ -1909,7 +1909,7 @@ namespace BELROBEX.EvveLia
             foreach (var node in configuredNodes.Where(node => node.ElementFamilyType != ElementFamilyType.Remote))
             {
                 var cards = node.GetListChildren(ref result);
-                var childModulePorts = node.GetAllChildsOfType(AddressType.ModulePort);
+                var childModulePorts = node.GetAllChildsOfType(AddressType.PortAddress);
                 if (childModulePorts.Count != 0)
                 {
                     foreach (var childModulePort in childModulePorts)
@@ -2301,7 +2301,7 @@ namespace BELROBEX.EvveLia
 
         public void NavigateToElement(Address elementAddress)
         {
-            if (elementAddress.AddressType == AddressType.Link)
+            if (elementAddress.AddressType == AddressType.LinkAddress)
             {
                 var first = AllLinks.Where(link => link.ItsElement.ElementAddress.Equals(elementAddress));
                 foreach (var row in first)

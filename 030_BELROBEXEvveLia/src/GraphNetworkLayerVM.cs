@@ -236,13 +236,13 @@ namespace BELROBEX.EvveLia
 		{
 			switch (element.ElementAddress.AddressType)
 			{
-				case AddressType.Port:
+				case AddressType.PortAddress:
 					ShowPortInGraph(element);
 					break;
-				case AddressType.Card:
+				case AddressType.CardAddress:
 					ShowCardInGraph(element, true);
 					break;
-				case AddressType.Node:
+				case AddressType.NodeAddress:
 					ShowNodeInGraph(element, withLinkStatus);
 					break;
 			}
@@ -252,13 +252,13 @@ namespace BELROBEX.EvveLia
 		{
 			switch (element.ElementAddress.AddressType)
 			{
-				case AddressType.Port:
+				case AddressType.PortAddress:
 					NoShowPortInGraph(element);
 					break;
-				case AddressType.Card:
+				case AddressType.CardAddress:
 					NoShowCardInGraph(element);
 					break;
-				case AddressType.Node:
+				case AddressType.NodeAddress:
 					NoShowNodeInGraph(element);
 					break;
 			}
@@ -486,7 +486,7 @@ namespace BELROBEX.EvveLia
 						}
 					}
 
-					if (connection.ElementAddress.AddressType != AddressType.Connection)
+					if (connection.ElementAddress.AddressType != AddressType.ExternalLanAddress)
 					{
 						foreach (LSPInfo lsp in connection.ConnectionInfoFromDataHandler.LSPs)
 						{
@@ -637,7 +637,7 @@ namespace BELROBEX.EvveLia
 						}
 					}
 
-					if (connection.ElementAddress.AddressType != AddressType.Connection)
+					if (connection.ElementAddress.AddressType != AddressType.ExternalLanAddress)
 					{
 						foreach (LSPInfo lsp in connection.ConnectionInfoFromDataHandler.LSPs)
 						{

@@ -168,7 +168,7 @@ namespace BELROBEX.EvveLia
             IModelItem item = null;
             if (GetElementFromGraph(node, out item))
             {
-                List<IElement> LPorts = node.GetAllChildsOfType(AddressType.LOGICAL_XYZ);
+                List<IElement> LPorts = node.GetAllChildsOfType(AddressType.PortAddress);
                 IList<IElement> children = node.GetListChildren(out mr);
                 List<IElement> addPorts = new List<IElement>();
                 // If the node has logical ports, only those are shown and the per-card port
@@ -300,7 +300,7 @@ namespace BELROBEX.EvveLia
                     {
                         if (lagPort.IsLag == true)
                         {
-                            foreach (IElement child in lagPort.GetAllChildsOfType(AddressType.LOGICAL_XYZ))
+                            foreach (IElement child in lagPort.GetAllChildsOfType(AddressType.PortAddress))
                             {
                                 // Children whose address name contains "E" are not added to the
                                 // graph as LAG members. ConfigureFePort still runs for them later
@@ -352,7 +352,7 @@ namespace BELROBEX.EvveLia
                     Port lagPort = port as Port;
                     if (lagPort != null && lagPort.IsLag == true)
                     {
-                        foreach (IElement child in lagPort.GetAllChildsOfType(AddressType.LOGICAL_XYZ))
+                        foreach (IElement child in lagPort.GetAllChildsOfType(AddressType.PortAddress))
                         {
                             ConfigureFePort(child, cardTag);
                         }

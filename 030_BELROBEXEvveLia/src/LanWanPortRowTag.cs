@@ -33,7 +33,7 @@ namespace BELROBEX.EvveLia
     /// </summary>
     public override void UpdateElementDisplayName()
     {
-      if (this.ItsElement.ElementAddress.AddressType == AddressType.Port)
+      if (this.ItsElement.ElementAddress.AddressType == AddressType.PortAddress)
       {
         ElementDisplayName = this.ItsElement.GetCardPortName();
       }

@@ -1043,7 +1043,7 @@ namespace BELROBEX.EvveLia
         /// </summary>
         private void TableAddElement(IElement element, IElement parent)
         {
-            if (parent != null && parent.ElementAddress.AddressType == AddressType.ConnectionPointAddress)
+            if (parent != null && parent.ElementAddress.AddressType == AddressType.ExternalLanAddress)
             {
                 return;
             }

@@ -189,7 +189,7 @@ namespace BELROBEX.EvveLia
                 var tag=node.Tag as NetworkNodeTag;
                 if (tag != null)
                 {
-                    if (tag.ItsElement.ElementAddress.AddressType == BELROBEX.Common.AddressType.Device)
+                    if (tag.ItsElement.ElementAddress.AddressType == BELROBEX.Common.AddressType.NodeAddress)
                     {
                         fixedNodeMap[node] = true;
                     }
@@ -300,7 +300,7 @@ namespace BELROBEX.EvveLia
                 var tag = node.Tag as NetworkNodeTag;
                 if (tag != null)
                 {
-                    if (tag.ItsElement.ElementAddress.AddressType == BELROBEX.Common.AddressType.Device)
+                    if (tag.ItsElement.ElementAddress.AddressType == BELROBEX.Common.AddressType.NodeAddress)
                     {
                         fixedNodeMap[node] = true;
                     }

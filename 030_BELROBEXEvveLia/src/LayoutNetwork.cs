@@ -30,7 +30,7 @@ namespace BELROBEX.EvveLia
       foreach (var node in this.ItsGraphBase.ItsGraphVM.Nodes)
       {
         var nodeTag = node.Tag as NetworkNodeTag;
-        if (nodeTag != null && nodeTag.ItsElement.ElementAddress.AddressType == AddressType.ConfiguredByUser)
+        if (nodeTag != null && nodeTag.ItsElement.ElementAddress.AddressType == AddressType.NodeAddress)
           fixedNodesMapper[node] = true;
       }
       // Created once and reused, so that repeated requests match in the base class queue and

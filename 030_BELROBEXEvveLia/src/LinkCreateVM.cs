@@ -1272,7 +1272,7 @@ namespace BELROBEX.EvveLia
 
             // Only link elements are removed from the graph; any other element still runs through
             // the port cleanup and refresh below.
-            if (childElement.ElementAddress.AddressType == AddressType.LINKADDRESS)
+            if (childElement.ElementAddress.AddressType == AddressType.LinkAddress)
             {
                 MyGraphLinkCreation.GraphRemoveElement(childElement);
             }

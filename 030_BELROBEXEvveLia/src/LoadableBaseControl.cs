@@ -309,7 +309,7 @@ namespace BELROBEX.EvveLia
             {
                 // Connections share one wizard, looked up by name; every other element uses the
                 // wizard that matches its runtime type name.
-                if (element.ElementAddress.AddressSubtype == AddressSubtypes.Connection)
+                if (element.ElementAddress.AddressSubtype == AddressSubtypes.TUNNEL)
                 {
                     guiWiz = Statics.ItsIModel.GuiWizardFactory.FindWizardsByName("ConnectionWizard");
                 }

@@ -434,7 +434,7 @@ namespace BELROBEX.EvveLia
         {
             // Only device addresses can have a row, so updates for other address types are
             // ignored.
-            if (childElement.ElementAddress.AddressType == AddressType.Device)
+            if (childElement.ElementAddress.AddressType == AddressType.NodeAddress)
             {
                 if (this.equipmentRowTag.ContainsKey(childElement))
                 {
@@ -445,7 +445,7 @@ namespace BELROBEX.EvveLia
 
         public void ElementNameChanged(IElement parentElement, IElement childElement)
         {
-            if (childElement.ElementAddress.AddressType == AddressType.Device)
+            if (childElement.ElementAddress.AddressType == AddressType.NodeAddress)
             {
                 if (this.equipmentRowTag.ContainsKey(childElement))
                 {
@@ -464,10 +464,9 @@ namespace BELROBEX.EvveLia
                 // but TableAddElement still keeps only device family elements.
                 switch (element.ElementAddress.AddressType)
                 {
-                    case AddressType.Device:
+                    case AddressType.NodeAddress:
                         TableAddElement(element, parentElement);
                         break;
-                    case AddressType.XtraNode:
                         TableAddElement(element, parentElement);
                         break;
                 }
@@ -482,11 +481,9 @@ namespace BELROBEX.EvveLia
             {
                 switch (element.ElementAddress.AddressType)
                 {
-                    case AddressType.Device:
+                    case AddressType.NodeAddress:
                         TableRemoveElement(element);
                         break;
-                    case AddressType.DisplayNode:
-                    case AddressType.XtraNode:
                         TableRemoveElement(element);
                         break;
                 }

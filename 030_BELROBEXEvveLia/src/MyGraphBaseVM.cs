@@ -2844,7 +2844,7 @@ namespace BELROBEX.EvveLia
             var newNodes = new List<BELROBEX.GuiRD.IElement>();
             foreach (var elementInGraph in ElementsInGraph)
             {
-                if (elementInGraph.Key.ElementAddress.AddressType != BELROBEX.Common.AddressType.NODE)
+                if (elementInGraph.Key.ElementAddress.AddressType != BELROBEX.Common.AddressType.NodeAddress)
 					continue;
 
                 // A node is new when no stored node has the same address, even if the same object
@@ -2872,7 +2872,7 @@ namespace BELROBEX.EvveLia
             
             foreach (var elementInGraph in ElementsInGraph)
             {
-                if (elementInGraph.Key.ElementAddress.AddressType != BELROBEX.Common.AddressType.LINK)
+                if (elementInGraph.Key.ElementAddress.AddressType != BELROBEX.Common.AddressType.LinkAddress)
                     continue;
                 if (!linkStore.Any(linkInDb => linkInDb.Key.ElementAddress.Equals(elementInGraph.Key.ElementAddress)))
                     newLinks.Add(elementInGraph.Key);
@@ -2956,16 +2956,16 @@ namespace BELROBEX.EvveLia
 
 			switch (element.ElementAddress.AddressType)
 			{
-				case Common.AddressType.NODE:
+				case Common.AddressType.NodeAddress:
 					return AddNodeIconInGraph(element, style);
 
-				case Common.AddressType.CARD:
+				case Common.AddressType.CardAddress:
 					return AddNodeIconInGraph(element, style);
 
-				case Common.AddressType.LINK:
+				case Common.AddressType.LinkAddress:
 					return AddLinkIconInGraph(element, style);
 
-				case Common.AddressType.CONNECTION:
+				case Common.AddressType.ExternalLanAddress:
 					// Connections have no own graph item; their icon goes on one of the extra
 					// connection edges.
 					return AddConnIconInGraph(element, style);
@@ -3092,11 +3092,11 @@ namespace BELROBEX.EvveLia
         {
             switch (element.ElementAddress.AddressType)
             {
-                case Common.AddressType.NODE:
+                case Common.AddressType.NodeAddress:
 			 		AddNodeBaseControlInGraph(element, baseControl);
                     break;
 
-                case Common.AddressType.LINK:
+                case Common.AddressType.LinkAddress:
                     AddLinkBaseControlInGraph(element, baseControl);
                     break;
 
@@ -3109,11 +3109,11 @@ namespace BELROBEX.EvveLia
         {
             switch (element.ElementAddress.AddressType)
             {
-				case Common.AddressType.NODE:
-                case Common.AddressType.CARD:
+				case Common.AddressType.NodeAddress:
+                case Common.AddressType.CardAddress:
 					break;
 
-                case Common.AddressType.LINK:
+                case Common.AddressType.LinkAddress:
                     RemoveLinkBaseControlInGraph(element);
                     break;
 

@@ -120,7 +120,7 @@ namespace BELROBEX.EvveLia
         /// </summary>
         private bool GetGroupTag(IElement group, ref DefaultElementTag groupTag)
         {
-            if (group.ElementAddress.AddressType != AddressType.GROUP)
+            if (group.ElementAddress.AddressType != AddressType.GroupAddress)
             {
                 return false;
             }

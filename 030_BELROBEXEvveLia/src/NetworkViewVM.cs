@@ -818,13 +818,13 @@ namespace BELROBEX.EvveLia
             if (el == null) return;
             switch (el.ElementAddress.AddressType)
             {
-                case AddressType.Port:
+                case AddressType.PortAddress:
                     SelectPort(el);
                     break;
-                case AddressType.Card:
+                case AddressType.CardAddress:
                     SelectCard(el);
                     break;
-                case AddressType.Node:
+                case AddressType.NodeAddress:
                     SelectNode(el);
                     break;
             }
@@ -2062,7 +2062,7 @@ namespace BELROBEX.EvveLia
 
             // Showing a service label brings back the ports of every counted service. Leaving it
             // outside the service layer removes all service ports.
-            if (labelTag.ItsElement.ElementAddress.AddressType == AddressType.Service)
+            if (labelTag.ItsElement.ElementAddress.AddressType == AddressType.ServiceAddress)
             {
                 foreach (Service service in servicesFromGraph.Keys)
                 {
@@ -2117,18 +2117,18 @@ namespace BELROBEX.EvveLia
 
             switch (element.ElementAddress.AddressType)
             {
-                case AddressType.Node:
-                case AddressType.Port:
-                case AddressType.Card:
+                case AddressType.NodeAddress:
+                case AddressType.PortAddress:
+                case AddressType.CardAddress:
                     SelecteNodeCardPort(element);
                     break;
-                case AddressType.Link:
+                case AddressType.LinkAddress:
                     SelectLink(element);
                     break;
-                case AddressType.Connection:
+                case AddressType.ExternalLanAddress:
                     SelectConnection(element);
                     break;
-                case AddressType.Service:
+                case AddressType.ServiceAddress:
                     SelectService(element);
                     break;
             }
@@ -2393,7 +2393,7 @@ namespace BELROBEX.EvveLia
         /// </summary>
         private void AddElement(IElement parentElement, IElement childElement)
         {
-            if(parentElement != null && parentElement.ElementAddress.AddressType == AddressType.VirtualNode)
+            if(parentElement != null && parentElement.ElementAddress.AddressType == AddressType.NodeAddress)
             {
                 return;
             }
@@ -2402,33 +2402,33 @@ namespace BELROBEX.EvveLia
             Logging.Write(KnownTracer.Application, TracingLevel.Debug, "NW VM: AddElement {0}", childElement.ElementAddress);
             switch (childElement.ElementAddress.AddressType)
             {
-                case AddressType.Node:
+                case AddressType.NodeAddress:
                     TableAddElement(childElement, parentElement);
                     // Only nodes are added to the graph here. Links are added to the graph only
                     // when both end nodes are already present.
                     if (!MyGraphLayered.ElementInGraph(childElement))
                         GraphAddNode(childElement);
                     break;
-                case AddressType.Port:
-                case AddressType.Card:
+                case AddressType.PortAddress:
+                case AddressType.CardAddress:
                     TableAddElement(childElement, parentElement);
                     break;
-                case AddressType.Link:
+                case AddressType.LinkAddress:
                     ConfiguredLink Link = childElement as ConfiguredLink;
                     TableAddElement(Link);
                     GraphAddLink(Link);
                     UpdateLinkLabel(Link);
                     break;
-                case AddressType.Connection:
+                case AddressType.ExternalLanAddress:
                     // do not add a connection that is a child of a service to the tableview
-                    if (parentElement == null || parentElement.ElementAddress.AddressType != AddressType.Service)
+                    if (parentElement == null || parentElement.ElementAddress.AddressType != AddressType.ServiceAddress)
                     {
                         TableAddElement(childElement as Connection);
                     }
                     break;
-                case AddressType.Service:
+                case AddressType.ServiceAddress:
                     // do not add a service that is a child of a connection to the tableview
-                    if (parentElement == null || parentElement.ElementAddress.AddressType != AddressType.Connection)
+                    if (parentElement == null || parentElement.ElementAddress.AddressType != AddressType.ExternalLanAddress)
                     {
                         Service service = childElement as Service;
                         if (service != null && service.IsChildService && service.ParentServiceAddress != null)
@@ -2457,7 +2457,7 @@ namespace BELROBEX.EvveLia
         private void DeleteElement(IElement parentElement, IElement childElement)
         {
             // 2020-05-27 Do not respond on VirtualNode 
-            if (parentElement != null && parentElement.ElementAddress.AddressType == AddressType.VirtualNode)
+            if (parentElement != null && parentElement.ElementAddress.AddressType == AddressType.NodeAddress)
             {
                 return;
             }
@@ -2466,7 +2466,7 @@ namespace BELROBEX.EvveLia
             Logging.Write(KnownTracer.Application, TracingLevel.Debug, "NW VM: DeleteElement {0}", childElement.ElementAddress);
             switch (childElement.ElementAddress.AddressType)
             {
-                case AddressType.Node:
+                case AddressType.NodeAddress:
                     TableRemoveElement(childElement, parentElement);
                     if (MyGraphLayered.ElementInGraph(childElement))
                     {
@@ -2476,22 +2476,22 @@ namespace BELROBEX.EvveLia
                         GraphRemoveNode(childElement);
                     }
                     break;
-                case AddressType.Card:
+                case AddressType.CardAddress:
                     if (Equals(deviceFollowMe, childElement))
                         ElementFollowMe(parentElement);
                     TableRemoveElement(childElement, parentElement);
                     break;
-                case AddressType.Port:
+                case AddressType.PortAddress:
                     if (Equals(deviceFollowMe, childElement))
                         ElementFollowMe(parentElement.Parent);
                     TableRemoveElement(childElement, parentElement);
                     break;
-                case AddressType.Link:
+                case AddressType.LinkAddress:
                     TableRemoveElement(childElement as ConfiguredLink);
                     GraphRemoveLink(childElement);
                     break;
-                case AddressType.Connection:
-                    if (parentElement == null || parentElement.ElementAddress.AddressType != AddressType.Service)
+                case AddressType.ExternalLanAddress:
+                    if (parentElement == null || parentElement.ElementAddress.AddressType != AddressType.ServiceAddress)
                     {
                         Connection connection = childElement as Connection;
                         if (connection != null && connectionRowTag.ContainsKey(connection))
@@ -2503,8 +2503,8 @@ namespace BELROBEX.EvveLia
                         }
                     }
                     break;
-                case AddressType.Service:
-                    if (parentElement == null || parentElement.ElementAddress.AddressType != AddressType.Connection)
+                case AddressType.ServiceAddress:
+                    if (parentElement == null || parentElement.ElementAddress.AddressType != AddressType.ExternalLanAddress)
                     {
                         Service service = childElement as Service;
                         if (service != null && serviceRowTag.ContainsKey(service))
@@ -2521,7 +2521,7 @@ namespace BELROBEX.EvveLia
         public void UpdateElement(IElement parentElement, IElement childElement)
         {
             // 2020-05-27 Do not respond on VirtualNode 
-            if (parentElement != null && parentElement.ElementAddress.AddressType == AddressType.VirtualNode)
+            if (parentElement != null && parentElement.ElementAddress.AddressType == AddressType.NodeAddress)
             {
                 return;
             }
@@ -2530,7 +2530,7 @@ namespace BELROBEX.EvveLia
                 "NW VM UpdateElement {0} {1}", childElement.ElementAddress, childElement.ElementStatus);
             switch (childElement.ElementAddress.AddressType)
             {
-                case AddressType.Node:
+                case AddressType.NodeAddress:
                     if (deviceRowTag.ContainsKey(childElement))
                     {
                         deviceRowTag[childElement].UpdateRow();
@@ -2538,15 +2538,15 @@ namespace BELROBEX.EvveLia
                     }
                     GraphUpdateAlarm(childElement);
                     break;
-                case AddressType.Card:
-                case AddressType.Port:
+                case AddressType.CardAddress:
+                case AddressType.PortAddress:
                     if (deviceRowTag.ContainsKey(childElement))
                     {
                         deviceRowTag[childElement].UpdateRow();
                         OnPropertyChanged("OverviewDeviceStatus");
                     }
                     break;
-                case AddressType.Link:
+                case AddressType.LinkAddress:
                     if (linkRowTag.ContainsKey(childElement))
                     {
                         linkRowTag[childElement].UpdateRow();
@@ -2554,7 +2554,7 @@ namespace BELROBEX.EvveLia
                     }
                     GraphUpdateAlarm(childElement);
                     break;
-                case AddressType.Connection:
+                case AddressType.ExternalLanAddress:
                     if (connectionRowTag.ContainsKey(childElement))
                     {
                         connectionRowTag[childElement].UpdateRow();
@@ -2568,7 +2568,7 @@ namespace BELROBEX.EvveLia
                         MonitorElement(connectionSelected);
                     }
                     break;
-                case AddressType.Service:
+                case AddressType.ServiceAddress:
                     if (serviceRowTag.ContainsKey(childElement))
                     {
                         serviceRowTag[childElement].UpdateRow();
@@ -2593,7 +2593,7 @@ namespace BELROBEX.EvveLia
         public void ElementNameChanged(IElement parentElement, IElement childElement)
         {
             // 2020-05-27 Do not respond on VirtualNode 
-            if (parentElement != null && parentElement.ElementAddress.AddressType == AddressType.VirtualNode)
+            if (parentElement != null && parentElement.ElementAddress.AddressType == AddressType.NodeAddress)
             {
                 return;
             }
@@ -2602,7 +2602,7 @@ namespace BELROBEX.EvveLia
                 "NW VM ElementNameChanged {0} {1}", childElement.ElementAddress, childElement.ElementStatus);
             switch (childElement.ElementAddress.AddressType)
             {
-                case AddressType.Node:
+                case AddressType.NodeAddress:
                     {
                         IModelItem item = null;
                         if (MyGraphLayered.GetElementFromGraph(childElement, ref item))
@@ -2617,11 +2617,11 @@ namespace BELROBEX.EvveLia
                             deviceRowTag[childElement].UpdateElementDisplayName();
                     }
                     break;
-                case AddressType.Link:
+                case AddressType.LinkAddress:
                     if (linkRowTag.ContainsKey(childElement))
                         linkRowTag[childElement].UpdateElementDisplayName();
                     break;
-                case AddressType.Connection:
+                case AddressType.ExternalLanAddress:
                     if (connectionRowTag.ContainsKey(childElement))
                     {
                         connectionRowTag[childElement].Id = childElement.ElementAddress.ToString();
@@ -2643,7 +2643,7 @@ namespace BELROBEX.EvveLia
                         }
                     }
                     break;
-                case AddressType.Service:
+                case AddressType.ServiceAddress:
                     if (serviceRowTag.ContainsKey(childElement))
                     {
                         serviceRowTag[childElement].Id = childElement.ElementAddress.ToString();
@@ -2834,7 +2834,7 @@ namespace BELROBEX.EvveLia
         private void TableAddElement(IElement element, IElement parent)
         {
             // do not add a child of a service
-            if (parent != null && parent.ElementAddress.AddressType == AddressType.Service)
+            if (parent != null && parent.ElementAddress.AddressType == AddressType.ServiceAddress)
             {
                 return;
             }
@@ -2904,7 +2904,7 @@ namespace BELROBEX.EvveLia
         private void TableRemoveElement(IElement element, IElement parent)
         {
             // do not remove a child element of a service
-            if (parent != null && parent.ElementAddress.AddressType == AddressType.Service)
+            if (parent != null && parent.ElementAddress.AddressType == AddressType.ServiceAddress)
             {
                 return;
             }
@@ -3336,20 +3336,20 @@ namespace BELROBEX.EvveLia
             if (element == null) return;
             switch (element.ElementAddress.AddressType)
             {
-                case AddressType.Node:
-                    case AddressType.Port:
-                    case AddressType.Card:
+                case AddressType.NodeAddress:
+                    case AddressType.PortAddress:
+                    case AddressType.CardAddress:
                     // The helper toggles follow-me: giving it the element already followed
                     // switches it off and returns the new value.
                     deviceFollowMe = CustomExtensions.ElementFollowMe(element, deviceFollowMe, null, MyGraphBase, false, true);
                     break;
-                case AddressType.Link:
+                case AddressType.LinkAddress:
                     linkFollowMe = CustomExtensions.ElementFollowMe(element, linkFollowMe, null, MyGraphBase, true, true);
                     break;
-                case AddressType.Connection:
+                case AddressType.ExternalLanAddress:
                     connectionFollowMe = CustomExtensions.ElementFollowMe(element, connectionFollowMe, null, MyGraphBase, false, true);
                     break;
-                case AddressType.Service:
+                case AddressType.ServiceAddress:
                     List<IModelItem> items = new List<IModelItem>();
                     // The port groups of nodes that belong to a service are opened before the
                     // service ports are followed.
@@ -3364,7 +3364,7 @@ namespace BELROBEX.EvveLia
                     MyGraphLayered.FollowServicePortsInGraph(serviceFollowMe as Service);
                     PortLayout();
                     break;
-                case AddressType.Protocol:
+                case AddressType.ProtocolAddress:
                     protocolFollowMe = CustomExtensions.ElementFollowMe(element, protocolFollowMe, null, MyGraphBase, false, true);
                     break;
             }
@@ -3386,30 +3386,30 @@ namespace BELROBEX.EvveLia
             if (element == null) return;
             switch (element.ElementAddress.AddressType)
             {
-                case AddressType.Node:
+                case AddressType.NodeAddress:
                     deviceSelected = CustomExtensions.ElementFollowMe(element, deviceSelected, deviceRowTag, true);
                     MonitoringControl = null; // 2021-07-06
                     break;
-                case AddressType.Card:
+                case AddressType.CardAddress:
                     cardSelected = CustomExtensions.ElementFollowMe(element, cardSelected, deviceRowTag, true);
                     MonitoringControl = null; // 2021-07-06
                     break;
-                case AddressType.Port:
+                case AddressType.PortAddress:
                     portSelected = CustomExtensions.ElementFollowMe(element, portSelected, deviceRowTag, true);
                     MonitoringControl = null; // 2021-07-06
                     break;
-                case AddressType.Link:
+                case AddressType.LinkAddress:
                     linkSelected = CustomExtensions.ElementFollowMe(element, linkSelected, linkRowTag, true);
                     MonitoringControl = null; // 2021-07-06
                     break;
-                case AddressType.Connection:
+                case AddressType.ExternalLanAddress:
                     connectionSelected = CustomExtensions.ElementFollowMe(element, connectionSelected, connectionRowTag, true);
                     if (connectionSelected != null)
                     {
                         MonitorElement(element);
                     }
                     break;
-                case AddressType.Service:
+                case AddressType.ServiceAddress:
                     List<IModelItem> items = new List<IModelItem>();
                     if (MyGraphLayered.GetElementXFromGraph(element, ref items))
                         foreach (var item in items)
@@ -3425,7 +3425,7 @@ namespace BELROBEX.EvveLia
                         MyGraphLayered.FollowServicePortsInGraph(serviceSelected as Service);
                     }
                     break;
-                case AddressType.Protocol:
+                case AddressType.ProtocolAddress:
                     protocolSelected = CustomExtensions.ElementFollowMe(element, protocolSelected, ProtocolListVM.ProtocolRowTags, true);
                     if (protocolSelected != null)
                     {
@@ -3460,7 +3460,7 @@ namespace BELROBEX.EvveLia
                 return;
             switch (element.ElementAddress.AddressType)
             {
-                case AddressType.Connection:
+                case AddressType.ExternalLanAddress:
                     if (element.IsExternalElement)
                     {
                         MonitoringControl = null;
@@ -3491,7 +3491,7 @@ namespace BELROBEX.EvveLia
                         }
                     }
                     break;
-                case AddressType.Service:
+                case AddressType.ServiceAddress:
                     if (element.IsExternalElement)
                     {
                         MonitoringControl = null;
@@ -3512,7 +3512,7 @@ namespace BELROBEX.EvveLia
                         } 
                     }
                     break;
-                case AddressType.Protocol:
+                case AddressType.ProtocolAddress:
                     MethodResult resProt;
                     MonitoringData dataProt = GUIModel.Statics.IWCF_NC.GetMonitoringProperties(element.ElementAddress, GUIModel.Statics.UserCookie, out resProt);
                     if (resProt.Success && GetGuiWizard(element.ElementAddress, out GuiWizard wizProt))
@@ -3760,7 +3760,7 @@ namespace BELROBEX.EvveLia
         /// </summary>
         public void NavigateToElement(Address elementAddress)
         {
-            if(elementAddress.AddressType == AddressType.Service)
+            if(elementAddress.AddressType == AddressType.ServiceAddress)
             {
                 Waiter.WaitFor(
                     () => linkGraphIsInitialized && layerGraphIsInitialized,
@@ -3769,7 +3769,7 @@ namespace BELROBEX.EvveLia
                         ServiceRowFollowMe = ServiceElements.FirstOrDefault(services => services.ItsElement.ElementAddress.Equals(elementAddress));
                     }), true, 100);
             }
-            else if(elementAddress.AddressType == AddressType.Connection)
+            else if(elementAddress.AddressType == AddressType.ExternalLanAddress)
             {
                 Waiter.WaitFor(
                     () => linkGraphIsInitialized && layerGraphIsInitialized,

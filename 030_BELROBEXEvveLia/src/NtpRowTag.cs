@@ -52,7 +52,7 @@ namespace BELROBEX.EvveLia
 
     public override void UpdateElementDisplayName()
     {
-      if (this.ItsElement.ElementAddress.AddressType == AddressType.Port)
+      if (this.ItsElement.ElementAddress.AddressType == AddressType.PortAddress)
       {
         ElementDisplayName = this.ItsElement.GetCardPortName();
       }

@@ -70,7 +70,7 @@ namespace BELROBEX.EvveLia
         /// </summary>
         public override void UpdateElementDisplayName()
         {
-            if (ItsElement.ElementAddress.AddressType == AddressType.PTPMGMT)
+            if (ItsElement.ElementAddress.AddressType == AddressType.ProtocolAddress)
             {
                 ElementDisplayName = ItsElement.GetCardPortName();
             }

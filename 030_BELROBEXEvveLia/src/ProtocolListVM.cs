@@ -620,7 +620,7 @@ namespace BELROBEX.EvveLia
             AddressType addressType = childElement.ElementAddress.AddressType;
 
             // Only protocol addresses are handled; other updated elements are ignored.
-            if (addressType == AddressType.P)
+            if (addressType == AddressType.PortAddress)
             {
                 var protocol = childElement as Protocol;
                 if (protocol != null)

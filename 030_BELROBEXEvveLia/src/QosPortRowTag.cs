@@ -153,7 +153,7 @@ namespace BELROBEX.EvveLia
 
         public override void UpdateElementDisplayName()
         {
-            if (ItsElement.ElementAddress.AddressType == BELROBEX.Common.AddressType.ADDRESS_TYPE_CARD__AD)
+            if (ItsElement.ElementAddress.AddressType == BELROBEX.Common.AddressType.CardAddress)
             {
                 ElementDisplayName = ItsElement.GetCardPortName();
                 TsElementType = ItsElement.ElementType;

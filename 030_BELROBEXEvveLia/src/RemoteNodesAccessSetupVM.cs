@@ -118,7 +118,7 @@ namespace BELROBEX.EvveLia
         /// </summary>
         public void AddElementToTableX(IElement element, bool selected)
         {
-            if (element.ElementAddress.AddressType == AddressType.Network)
+            if (element.ElementAddress.AddressType == AddressType.NetworkAddress)
             {
                 ElementRowTag rowTag = new ElementRowTag(element, null, false, false, string.Empty, string.Empty);
                 if (!this.elementRowTag.ContainsKey(element))

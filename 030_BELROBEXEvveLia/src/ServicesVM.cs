@@ -1334,13 +1334,13 @@ namespace BELROBEX.EvveLia
 
             switch (childElement.ElementAddress.AddressType)
             {
-                case AddressType.Node:
+                case AddressType.NodeAddress:
                     if (!MyGraphLinkOverview.ElementInGraph(childElement))
                     {
                         MyGraphLinkOverview.GraphAddElement(childElement);
                     }
                     break;
-                case AddressType.Link:
+                case AddressType.LinkAddress:
                     {
                         var rowTag = new LinkRowTag(childElement, null);
                         if (!linkRowTag.ContainsKey(childElement))
@@ -1359,11 +1359,11 @@ namespace BELROBEX.EvveLia
                     }
                     break;
 
-                case AddressType.Connection:
+                case AddressType.ExternalLanAddress:
                 {
                     // A connection reported as a child of a service is skipped, so only top-level
                     // connections get rows.
-                    if (parentElement == null || parentElement.ElementAddress.AddressType != AddressType.Service)
+                    if (parentElement == null || parentElement.ElementAddress.AddressType != AddressType.ServiceAddress)
                     {
                         var rowTag = new OverviewConnectionRowTag(childElement);
                         var connDataHandler = ((Connection)childElement).GetDatahandler() as ConnectionWizardDataHandler;
@@ -1411,11 +1411,11 @@ namespace BELROBEX.EvveLia
                 }
                     break;
 
-                case AddressType.Service:
+                case AddressType.ServiceAddress:
                 {
                     // A service reported as a child of a connection is skipped, mirroring the
                     // connection case.
-                    if (parentElement == null || parentElement.ElementAddress.AddressType != AddressType.Connection)
+                    if (parentElement == null || parentElement.ElementAddress.AddressType != AddressType.ExternalLanAddress)
                     {
                         var rowTag = new OverviewServiceRowTag(childElement);
                         var service = childElement as Service;
@@ -1449,9 +1449,9 @@ namespace BELROBEX.EvveLia
                 }
                     break;
 
-                case AddressType.Storage:
+                case AddressType.GenericAddress:
                     break;
-                case AddressType.Redis:
+                case AddressType.Unknown:
                     break;
             }
             allowClick = true;
@@ -1475,13 +1475,13 @@ namespace BELROBEX.EvveLia
             Logging.Write(KnownTracer.GUI, TracingLevel.Information, "DeleteTunnel begin: element {0}", childElement.ElementAddress.ToString());
             switch (childElement.ElementAddress.AddressType)
             {
-                case AddressType.Node:
+                case AddressType.NodeAddress:
                     if (MyGraphLinkOverview.ElementInGraph(childElement))
                     {
                         MyGraphLinkOverview.GraphRemoveElement(childElement);
                     }
                     break;
-                case AddressType.Link:
+                case AddressType.LinkAddress:
                 {
                     if (linkRowTag.ContainsKey(childElement))
                     {
@@ -1500,8 +1500,8 @@ namespace BELROBEX.EvveLia
                     }
                 }
                     break;
-                case AddressType.Connection:
-                    if (parentElement == null || parentElement.ElementAddress.AddressType != AddressType.Service)
+                case AddressType.ExternalLanAddress:
+                    if (parentElement == null || parentElement.ElementAddress.AddressType != AddressType.ServiceAddress)
                     {
                         if (connectionRowTag.ContainsKey(childElement))
                         {
@@ -1524,8 +1524,8 @@ namespace BELROBEX.EvveLia
                         }
                     }
                     break;
-                case AddressType.Service:
-                    if (parentElement == null || parentElement.ElementAddress.AddressType != AddressType.Connection)
+                case AddressType.ServiceAddress:
+                    if (parentElement == null || parentElement.ElementAddress.AddressType != AddressType.ExternalLanAddress)
                     {
                         if (serviceRowTag.ContainsKey(childElement))
                         {
@@ -1552,9 +1552,9 @@ namespace BELROBEX.EvveLia
                         }
                     }
                     break;
-                case AddressType.Storage:
+                case AddressType.GenericAddress:
                     break;
-                case AddressType.Redis:
+                case AddressType.Unknown:
                     break;
             }
             allowClick = true;
@@ -1564,7 +1564,7 @@ namespace BELROBEX.EvveLia
         {
             switch (element.ElementAddress.AddressType)
             {
-                case AddressType.Connection:
+                case AddressType.ExternalLanAddress:
                 {
                     if (connectionRowTag.ContainsKey(element))
                     {
@@ -1576,7 +1576,7 @@ namespace BELROBEX.EvveLia
                     }
                 }
                     break;
-                case AddressType.Service:
+                case AddressType.ServiceAddress:
                 {
                     RefreshBandwidthValues();
                     if (serviceRowTag.ContainsKey(element))
@@ -1595,8 +1595,8 @@ namespace BELROBEX.EvveLia
             // reflects the change.
             switch (element.ElementAddress.AddressType)
             {
-                case AddressType.Connection:
-                case AddressType.Service:
+                case AddressType.ExternalLanAddress:
+                case AddressType.ServiceAddress:
                     {
                     if (LinkVisible)
                     {
@@ -1615,7 +1615,7 @@ namespace BELROBEX.EvveLia
             Logging.Write(KnownTracer.GUI, TracingLevel.Information, "SER VM ElementNameChanged {0} {1}", childElement.ElementAddress.ToString(), childElement.ElementStatus);
             switch (childElement.ElementAddress.AddressType)
             {
-                case AddressType.Node:
+                case AddressType.NodeAddress:
                 {
                     IModelItem item = null;
                     if (MyGraphLinkOverview.GetElementFromGraph(childElement, ref item))
@@ -1638,7 +1638,7 @@ namespace BELROBEX.EvveLia
                     }
                 }
                     break;
-                case AddressType.Link:
+                case AddressType.LinkAddress:
                 {
                     if (linkRowTag.ContainsKey(childElement))
                     {
@@ -1646,7 +1646,7 @@ namespace BELROBEX.EvveLia
                     }
                 }
                     break;
-                case AddressType.Connection:
+                case AddressType.ExternalLanAddress:
                 {
                     if (connectionRowTag.ContainsKey(childElement))
                     {
@@ -1678,7 +1678,7 @@ namespace BELROBEX.EvveLia
                     }
                 }
                     break;
-                case AddressType.Service:
+                case AddressType.ServiceAddress:
                 {
                     if (serviceRowTag.ContainsKey(childElement))
                     {
@@ -1688,9 +1688,9 @@ namespace BELROBEX.EvveLia
                     }
                 }
                     break;
-                case AddressType.Storage:
+                case AddressType.GenericAddress:
                     break;
-                case AddressType.Redis:
+                case AddressType.Unknown:
                     break;
             }
             MyGraphPopupLinkDetail.ChangeElementLabel(childElement);
@@ -1787,8 +1787,8 @@ namespace BELROBEX.EvveLia
             foreach (IElement connection in connections)
             {
                 // Only tunnel and transparent-circuit connections are listed.
-                if (connection.ElementAddress.AddressSubtype == AddressSubtypes.Tunnel
-                    || connection.ElementAddress.AddressSubtype == AddressSubtypes.TransparentCircuit)
+                if (connection.ElementAddress.AddressSubtype == AddressSubtypes.TUNNEL
+                    || connection.ElementAddress.AddressSubtype == AddressSubtypes.SLAN)
                 {
                     AddElement(null, connection);
                 }
@@ -2216,7 +2216,7 @@ namespace BELROBEX.EvveLia
             }
 
             // External connections show no properties panel.
-            if (element.IsExternalElement && element.ElementAddress.AddressType == AddressType.Connection)
+            if (element.IsExternalElement && element.ElementAddress.AddressType == AddressType.ExternalLanAddress)
             {
                 PropertiesControl = null;
                 return;

@@ -37,7 +37,7 @@ namespace BELROBEX.EvveLia
         public override void UpdateElementDisplayName()
         {
             // Card ports use the card's port name instead of the default element name.
-            if (ItsElement.ElementAddress.AddressType == BELROBEX.Common.AddressType.ADDRESS_TYPE_CARD__AD)
+            if (ItsElement.ElementAddress.AddressType == BELROBEX.Common.AddressType.CardAddress)
             {
                 ElementDisplayName = ItsElement.GetCardPortName();
                 return;

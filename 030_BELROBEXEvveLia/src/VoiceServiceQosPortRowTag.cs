@@ -112,7 +112,7 @@ namespace BELROBEX.EvveLia
         {
             // Card ports take the card port name and record the element type. Other addresses use
             // the base naming.
-            if (ItsElement.ElementAddress.AddressType == Common.AddressType.ADDRESS_TYPE_CARD__AD)
+            if (ItsElement.ElementAddress.AddressType == Common.AddressType.CardAddress)
             {
                 ElementDisplayName = ItsElement.GetCardPortName();
                 TsElementType = ItsElement.ElementType;

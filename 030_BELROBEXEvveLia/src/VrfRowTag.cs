@@ -63,7 +63,7 @@ namespace BELROBEX.EvveLia
 
         public override void UpdateElementDisplayName()
         {
-            if (ItsElement.ElementAddress.AddressType == AddressType.PTPMGMT)
+            if (ItsElement.ElementAddress.AddressType == AddressType.ProtocolAddress)
             {
                 ElementDisplayName = ItsElement.GetCardPortName();
             }

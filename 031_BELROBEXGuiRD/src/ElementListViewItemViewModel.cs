@@ -33,7 +33,7 @@ namespace BELROBEX.GuiRD
             {
                 // Only physical entities show a status LED; any other address type reports
                 // Invisible. Element must be non-null here.
-                if (element.ElementAddress.AddressType == AddressType.PhysicalEntity)
+                if (element.ElementAddress.AddressType == AddressType.NodeAddress)
                 {
                     return element.ElementStatus;
                 }

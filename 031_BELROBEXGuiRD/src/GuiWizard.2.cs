@@ -82,7 +82,7 @@ namespace BELROBEX.GuiRD
         {
             WizardDataHandler weHelper = new WizardDataHandler();
 
-            addressSubtype = AddressSubtypes.Factory;
+            addressSubtype = AddressSubtypes.Unknown;
 
             // This may produce null, which is why InitGuiWizard checks before clearing.
             wizardData = weHelper.CreateWizardDataForType(wizardType);

@@ -935,7 +935,7 @@ namespace BELROBEX.GuiRD
                 // and the child key second. A card uses its own address as the parent and its CSM
                 // card address as the child. Any other address uses its parent address as the
                 // parent and itself as the child.
-                if (item.Key.AddressType == AddressType.CARD)
+                if (item.Key.AddressType == AddressType.CardAddress)
                 {
                     node = Address.CreateCardAddress(item.Key, "CSM").ToString();
                     onlyScenario = item.Key.ToString();
@@ -1140,7 +1140,7 @@ namespace BELROBEX.GuiRD
                 // otherwise it is the parent address.
                 var stringForCard = GetTreeItemString(scen.Address);
 
-                var stringForNode = scen.Address.AddressType == AddressType.CARD ? scenString : scen.Address.ParentAddress.ToString();
+                var stringForNode = scen.Address.AddressType == AddressType.CardAddress ? scenString : scen.Address.ParentAddress.ToString();
 
                 if (treeViewContent.ContainsKey(stringForCard) && treeViewContent[stringForCard].ElementStatus != EnumLedStatus.Active && CheckCardComplete(stringForNode, stringForCard))
                 {
@@ -1192,7 +1192,7 @@ namespace BELROBEX.GuiRD
         {
             if (itsElement != null)
             {
-                if (itsElement.ElementAddress.AddressType == AddressType.ELAN)
+                if (itsElement.ElementAddress.AddressType == AddressType.ExternalLanAddress)
                 {
                     // Nodes are added before the ports, which are then added per node.
                     GraphControlVM.GraphAddElements(content.ContentGetNodes());
@@ -1318,7 +1318,7 @@ namespace BELROBEX.GuiRD
         /// </summary>
         private StringTreeViewItemViewModel GetParentItem(Address scenAddress)
         {
-            var nodString = scenAddress.AddressType == AddressType.CARD ? scenAddress.ToString() : scenAddress.NodeAddress.ToString();
+            var nodString = scenAddress.AddressType == AddressType.CardAddress ? scenAddress.ToString() : scenAddress.NodeAddress.ToString();
 
             if (treeViewContent.ContainsKey(nodString))
             {
@@ -1450,7 +1450,7 @@ namespace BELROBEX.GuiRD
         /// </summary>
         private string GetTreeItemString(Address address)
         {
-            return address.AddressType == AddressType.CARD ? Address.CreateCardAddress(address, "CSM").ToString() : address.ToString();
+            return address.AddressType == AddressType.CardAddress ? Address.CreateCardAddress(address, "CSM").ToString() : address.ToString();
         }
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace BELROBEX.GuiYRD
                     double num = 0;
                     // For a LAG port, one red cross is drawn per child port, in a row centred on
                     // the port location. If there are no children, nothing is drawn.
-                    List<BELROBEX.GuiRD.IElement> allChildsOfType = port.GetAllChildsOfType(BELROBEX.Common.AddressType.Port);
+                    List<BELROBEX.GuiRD.IElement> allChildsOfType = port.GetAllChildsOfType(BELROBEX.Common.AddressType.PortAddress);
                     foreach (BELROBEX.GUIModel.Port port2 in allChildsOfType)
                     {
                         // This is half the row width. With 3 children and portSize 10, it is 15,

@@ -46,7 +46,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <returns>an address</returns>
         public static Address GetAddressFromDBNetworkElement(this Belrobex_Networkelement element)
         {
-            Address address = Address.CreateAddress(AddressType.AtmAddress);
+            Address address = Address.CreateAddress(AddressType.GenericAddress);
 
             if (element.Belrobex_Networkelement_Lnk_Belrobex_NetworkElements != null)
             {

@@ -461,12 +461,12 @@ namespace BELROBEX.InventoryManager
                 foreach (var pair in networkElements)
                 {
                     //Get all csm's in networkappliance 1
-                    if (pair.AddressType == AddressType.NetworkAppliance && !csmAddresses.Contains(pair))
+                    if (pair.AddressType == AddressType.NodeAddress && !csmAddresses.Contains(pair))
                     {
                         csmAddresses.Add(pair);
                     }
                     //Get csm
-                    else if (pair.AddressType == AddressType.NetworkElement && !csmAddresses.Contains(pair.ParentAddress))
+                    else if (pair.AddressType == AddressType.NodeAddress && !csmAddresses.Contains(pair.ParentAddress))
                     {
                         csmAddresses.Add(pair.ParentAddress);
                     }
@@ -502,7 +502,7 @@ namespace BELROBEX.InventoryManager
                         {
                             // An appliance address fans out to all of its NetworkElementIM
                             // children. Any other address is fetched on its own.
-                            if (ne.GetElementAddress().AddressType == Common.AddressType.NetworkAppliance)
+                            if (ne.GetElementAddress().AddressType == Common.AddressType.NodeAddress)
                             {   
                                 // Get Logfiles from all CSM
                                 var subres = MethodResult.OK;
@@ -581,7 +581,7 @@ namespace BELROBEX.InventoryManager
 
                     if (ne != null)
                     {
-                        if (ne.GetElementAddress().AddressType == Common.AddressType.NetworkAppliance)
+                        if (ne.GetElementAddress().AddressType == Common.AddressType.NodeAddress)
                         {
                             // Get Status Logfiles from all CSM
                             var subres = MethodResult.OK;

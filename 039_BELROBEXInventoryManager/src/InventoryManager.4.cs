@@ -253,7 +253,7 @@ namespace BELROBEX.InventoryManager
             INetworkElement n = null;
             try
             {
-                if (address.AddressType == AddressType.EntryPoint && !string.IsNullOrEmpty(address.Name))
+                if (address.AddressType == AddressType.NetworkAddress && !string.IsNullOrEmpty(address.Name))
                 {
                     n = entryPoints[address.Name];
                 }
@@ -448,7 +448,7 @@ namespace BELROBEX.InventoryManager
 
         private void ChangeSubscription(Address address, NotificationProfile profile, bool applyToChildren, SubscriptionType type, ref MethodResult result)
         {
-            if (address.AddressType == AddressType.DatabaseId)
+            if (address.AddressType == AddressType.AllNodesAddress)
             {
                 notificationHandlerLinksAndEntrypoints.ChangeSubscription(profile, type);
                 foreach (EntryPoint ep in entryPoints.Values)
@@ -477,7 +477,7 @@ namespace BELROBEX.InventoryManager
 
         private void ChangeSubscription(Address address, List<PropertyIdentifier> properties, NotificationProfile profile, bool applyToChildren, SubscriptionType type, ref MethodResult result)
         {
-            if (address.AddressType == AddressType.DatabaseId)
+            if (address.AddressType == AddressType.AllNodesAddress)
             {
                 foreach (IEntryPoint entry in entryPoints.Values)
                 {

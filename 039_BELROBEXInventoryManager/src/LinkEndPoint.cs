@@ -51,7 +51,7 @@ namespace BELROBEX.InventoryManager
         private const    int SetNeighbourNotUsedMagicValue = 10001;
 
         public LinkEndPoint(int mplsId, int portId, ICardMeasuredModel card) :
-            base("P" + portId, -1, AddressType.VIRTUAL, InventoryManager.TYPE_XTRAN_LINKENDPOINT, portId)
+            base("P" + portId, -1, AddressType.PortAddress, InventoryManager.TYPE_XTRAN_LINKENDPOINT, portId)
         {
             this.entryPoint = card.GetParent<IEntryPoint>();
 

@@ -17,7 +17,7 @@ namespace BELROBEX.InventoryManager
             try
             {
                 System.Type Type = null;
-                if ( data.ElementAddress.AddressType == AddressType.Node )
+                if ( data.ElementAddress.AddressType == AddressType.NodeAddress )
                     Type = typeof(NodeConfiguredModel);
 
                 // Any address type other than Node leaves result unchanged and creates nothing.

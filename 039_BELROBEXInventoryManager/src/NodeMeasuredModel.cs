@@ -32,7 +32,7 @@ namespace BELROBEX.InventoryManager
         /// The first node is reached through the entry point's own address. Other nodes use their
         /// deployment address.
         /// </summary>
-        public NodeMeasuredModel(int id, string deploymentIp, IEntryPoint parentEntryPoint, string nodeIdentifier, bool isFirstNode = false) : base(id.ToString(), -1, AddressType.NODE, InventoryManager.TYPE_XTRAN_NODE, id)
+        public NodeMeasuredModel(int id, string deploymentIp, IEntryPoint parentEntryPoint, string nodeIdentifier, bool isFirstNode = false) : base(id.ToString(), -1, AddressType.NodeAddress, InventoryManager.TYPE_XTRAN_NODE, id)
         {
             Information<string> deploymentIpProp = new Information<string>(this, new DeploymentIpAddress(), new CachedValueIM<string>());
             deploymentIpProp.Value = deploymentIp;
@@ -78,7 +78,7 @@ namespace BELROBEX.InventoryManager
             snmpDESUserAlarmState = new SnmpDESUserAlarmState(this);
 
             owningEntryPoint = parentEntryPoint;
-            Address nodeAddress = Address.CreateAddress(((IAddressedElement)parentEntryPoint).GetElementAddress(), Id, Name, Number, AddressType.NODE);
+            Address nodeAddress = Address.CreateAddress(((IAddressedElement)parentEntryPoint).GetElementAddress(), Id, Name, Number, AddressType.NodeAddress);
             // The IP translation is registered before the node joins its parent, so it exists even
             // if the add fails.
             InventoryManager.IM.RegisterNodeIpTranslation(ipProp.Value, nodeAddress, this);
@@ -1564,11 +1564,11 @@ namespace BELROBEX.InventoryManager
         {
             Address localEntryPoint = ((IAddressedElement)owningEntryPoint).GetElementAddress();
 
-            Address nodeAddress = Address.CreateAddress(localEntryPoint, nodeId, nodeId.ToString(), -1, AddressType.NODE);
+            Address nodeAddress = Address.CreateAddress(localEntryPoint, nodeId, nodeId.ToString(), -1, AddressType.NodeAddress);
             Address cardAddress = Address.CreateAddress(nodeAddress, GetCardIdFromLinkId(linkId), 
-                string.Concat("IFM-", (GetCardIdFromLinkId(linkId) + 1).ToString()), -1, AddressType.IFM);
+                string.Concat("IFM-", (GetCardIdFromLinkId(linkId) + 1).ToString()), -1, AddressType.CardAddress);
             return Address.CreateAddress(cardAddress, GetPortIdFromLinkId(linkId), 
-                string.Concat("P", GetPortIdFromLinkId(linkId)), -1, AddressType.PORT);
+                string.Concat("P", GetPortIdFromLinkId(linkId)), -1, AddressType.PortAddress);
         }
 
         /// <summary>

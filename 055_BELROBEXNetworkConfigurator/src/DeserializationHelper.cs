@@ -72,7 +72,7 @@ namespace BELROBEX.NetworkConfigurator
             AddressSubtypes conType = (AddressSubtypes)Enum.Parse(typeof(AddressSubtypes), dbExtLan.Connection_Type, true);
             IConnection connection = null;
             // Only Xtran connections carry a topology; every other type becomes an ExternalLan.
-            if (conType == AddressSubtypes.Xtran)
+            if (conType == AddressSubtypes.TUNNEL)
             {
                 NCDefinitions.TopologyTypes topologyType = (NCDefinitions.TopologyTypes)System.Enum.Parse(typeof(NCDefinitions.TopologyTypes), dbExtLan.Connection_Topology, true);
                 connection = XtranConnection.CreateConnection(neContainer, dbExtLan.Connection_Id, topologyType, ref intermedRes);
@@ -214,7 +214,7 @@ namespace BELROBEX.NetworkConfigurator
         {
             lock (database)
             {
-                Address upperLayer = Address.CreateAddress(AddressType.Unspecified);
+                Address upperLayer = Address.CreateAddress(AddressType.Unknown);
 
                 MethodResult result = MethodResult.OK;
 

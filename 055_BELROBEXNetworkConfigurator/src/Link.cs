@@ -220,7 +220,7 @@ namespace BELROBEX.NetworkConfigurator
     public override List<T> GetChildren<T>(IEnumerable<AddressType> addressTypes) {
       List<T> childAddresses = new List<T>();
 
-      if (addressTypes.Contains(AddressType.Port)) {
+      if (addressTypes.Contains(AddressType.PortAddress)) {
         // Both ports are dereferenced here and below, so these members expect a link with both
         // ends set.
         childAddresses.Add(FromPort.Address as T);

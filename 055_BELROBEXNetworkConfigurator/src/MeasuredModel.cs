@@ -146,8 +146,8 @@ namespace BELROBEX.NetworkConfigurator
         /// <returns>returns true if the address is a network element address, else false</returns>
         private bool IsNetworkElementAddress(Address address)
         {
-            return (address.AddressType == AddressType.Node || address.AddressType == AddressType.Card ||
-                    address.AddressType == AddressType.Port);
+            return (address.AddressType == AddressType.NodeAddress || address.AddressType == AddressType.CardAddress ||
+                    address.AddressType == AddressType.PortAddress);
         }
 
         /// <summary>
@@ -391,7 +391,7 @@ namespace BELROBEX.NetworkConfigurator
                 Lnk_Belrobex_NetworkElements_MeasuredOwner =
                     parent == null || parent.DatabaseId == -1 ? owner.DatabaseId : (int?)null,
 
-                NetworkElement_TimeStamp = Timestamp + (element.AddressType == AddressType.Node && Persisted ? PERSISTED : "")
+                NetworkElement_TimeStamp = Timestamp + (element.AddressType == AddressType.NodeAddress && Persisted ? PERSISTED : "")
             };
         }
 

@@ -526,7 +526,7 @@ namespace BELROBEX.NetworkConfigurator
               var elementFileIdentifier = nc.GetElementFileIdentifier();
               // Subscenario files are named by element file id, chassis id and node id followed by
               // the subscenario guid, which must match the names the files were written with.
-              var subscenarioGuidPrefix = string.Format("{0}_{1}_{2}_", elementFileIdentifier, nc.GetParentAddress(AddressType.Chassis).Id, nc.Id);
+              var subscenarioGuidPrefix = string.Format("{0}_{1}_{2}_", elementFileIdentifier, nc.GetParentAddress(AddressType.NodeAddress).Id, nc.Id);
               // Paths are regex-escaped because the archive filter treats each entry as a regular
               // expression, and the leading backslash anchors the match to a path separator.
               filenames += Regex.Escape("\\" + filename) + ";";

@@ -341,28 +341,28 @@ namespace BELROBEX.NetworkConfigurator
             // A null address returns null; an address type not listed here also returns null.
             if (elementAddress != null)
             {
-                if (elementAddress.AddressType == AddressType.Node)
+                if (elementAddress.AddressType == AddressType.NodeAddress)
                 {
                     foundElement = FindNode(elementAddress);
                 }
-                else if (elementAddress.AddressType == AddressType.Port)
+                else if (elementAddress.AddressType == AddressType.PortAddress)
                 {
                     foundElement = FindPort(elementAddress);
                 }
-                else if (elementAddress.AddressType == AddressType.Card)
+                else if (elementAddress.AddressType == AddressType.CardAddress)
                 {
                     foundElement = FindCard(elementAddress);
                 }
-                else if (elementAddress.AddressType == AddressType.Link)
+                else if (elementAddress.AddressType == AddressType.LinkAddress)
                 {
                     // A Link address that is not a LinkAddress is passed on as null.
                     foundElement = FindLink(elementAddress as LinkAddress);
                 }
-                else if (elementAddress.AddressType == AddressType.Connection)
+                else if (elementAddress.AddressType == AddressType.ExternalLanAddress)
                 {
                     foundElement = FindConnection(elementAddress);
                 }
-                else if (elementAddress.AddressType == AddressType.Service)
+                else if (elementAddress.AddressType == AddressType.ServiceAddress)
                 {
                     if (elementAddress.IsServiceTypeAddress)
                     {
@@ -373,7 +373,7 @@ namespace BELROBEX.NetworkConfigurator
                         foundElement = FindService(elementAddress);
                     }
                 }
-                else if (elementAddress.AddressType == AddressType.Protocol)
+                else if (elementAddress.AddressType == AddressType.ProtocolAddress)
                 {
                     var protocolAddress = elementAddress;
                     if (protocolAddress.IsProtocolTypeAddress)
@@ -540,11 +540,11 @@ namespace BELROBEX.NetworkConfigurator
             {
                 AddNonSerializedElement(element);
             }
-            else if (element.AddressType == AddressType.Node)
+            else if (element.AddressType == AddressType.NodeAddress)
             {
                 AddNode(element as INode, ref result);
             }
-            else if (element.AddressType == AddressType.Port) //Interesting for NetworkConfigurator2 elements
+            else if (element.AddressType == AddressType.PortAddress) //Interesting for NetworkConfigurator2 elements
             {
                 var port = element as INCPort;
                 if (port.IsSwitchPort)
@@ -556,12 +556,12 @@ namespace BELROBEX.NetworkConfigurator
                     }
                 }
             }
-            else if (element.AddressType == AddressType.Connection)
+            else if (element.AddressType == AddressType.ExternalLanAddress)
             {
                 AddConnection(element as IConnection);
                 isProtocolOrService = true;
             }
-            else if (element.AddressType == AddressType.Service)
+            else if (element.AddressType == AddressType.ServiceAddress)
             {
                 IService service = element as IService;
                 // An element with a service address that is not an IService is silently skipped.
@@ -571,7 +571,7 @@ namespace BELROBEX.NetworkConfigurator
                     isProtocolOrService = true;
                 }
             }
-            else if (element.AddressType == AddressType.Protocol)
+            else if (element.AddressType == AddressType.ProtocolAddress)
             {
                 AddProtocol(element as NCProtocol, ref result);
                 isProtocolOrService = true;
@@ -664,9 +664,9 @@ namespace BELROBEX.NetworkConfigurator
             INCPort result = null;
             INode parent = null;
             // Only port addresses are resolved; any other type returns null without searching.
-            if (address.AddressType == AddressType.Port)
+            if (address.AddressType == AddressType.PortAddress)
             {
-                parent = FindNode(address.GetParentAddress(AddressType.Node));
+                parent = FindNode(address.GetParentAddress(AddressType.NodeAddress));
             }
             if (parent != null)
             {
@@ -683,7 +683,7 @@ namespace BELROBEX.NetworkConfigurator
         public Card FindCard(Address address)
         {
             Card result = null;
-            INode parent = FindNode(address.GetParentAddress(AddressType.Node));
+            INode parent = FindNode(address.GetParentAddress(AddressType.NodeAddress));
 
             if (parent != null)
             {

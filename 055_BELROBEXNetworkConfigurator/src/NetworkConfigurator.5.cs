@@ -50,7 +50,7 @@ namespace BELROBEX.NetworkConfigurator
             // The Root type is inserted first. The same result variable is reused for every insert
             // below, so one failure can still be present in the checks that follow; each failure
             // is only logged and registration goes on.
-            Database.InsertNetworkElementType(-1, networkElementType, AddressType.ROOTTYPE, ref result);
+            Database.InsertNetworkElementType(-1, networkElementType, AddressType.RootAddress, ref result);
             if (!result.Success)
             {
                 Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, "Type Root database write returned error {0}", result);
@@ -61,7 +61,7 @@ namespace BELROBEX.NetworkConfigurator
             {
                 Belrobex_Networkelement_Type astype = new Belrobex_Networkelement_Type();
                 astype.NetworkElement_Type_Descr = typeName;
-                Database.InsertNetworkElementType(-1, astype, AddressType.NODETYPE, ref result);
+                Database.InsertNetworkElementType(-1, astype, AddressType.NodeAddress, ref result);
                 if (!result.Success)
                 {
                     Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, "NodeType {0} database write returned error {1}", typeName, result);
@@ -75,7 +75,7 @@ namespace BELROBEX.NetworkConfigurator
             {
                 Belrobex_Networkelement_Type ptype = new Belrobex_Networkelement_Type();
                 ptype.NetworkElement_Type_Descr = typeName;
-                Database.InsertNetworkElementType(-1, ptype, AddressType.PORTTYPE, ref result);
+                Database.InsertNetworkElementType(-1, ptype, AddressType.PortAddress, ref result);
                 if (!result.Success)
                 {
                     Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, "PortType {0} database write returned error {1}", typeName, result);
@@ -87,7 +87,7 @@ namespace BELROBEX.NetworkConfigurator
             {
                 Belrobex_Networkelement_Type ptype = new Belrobex_Networkelement_Type();
                 ptype.NetworkElement_Type_Descr = typeName;
-                Database.InsertNetworkElementType(-1, ptype, AddressType.CARDTYPE, ref result);
+                Database.InsertNetworkElementType(-1, ptype, AddressType.CardAddress, ref result);
                 if (!result.Success)
                 {
                     Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, "CardType {0} database write returned error {1}", typeName, result);
@@ -425,7 +425,7 @@ namespace BELROBEX.NetworkConfigurator
                 try
                 {
                     List<IElementNc> subjectList = new List<IElementNc>();
-                    if (address.AddressType == AddressType.ROOT)
+                    if (address.AddressType == AddressType.AllNodesAddress)
                     {
                         result = MethodResult.OK;
                         // A root subscription first registers the profile network-wide and then
@@ -490,7 +490,7 @@ namespace BELROBEX.NetworkConfigurator
                     // error code together with whatever ChangeSubscriptionNC adds.
                     result.AddErrorCode(new NCMethodResult(NCErrorCode.MARKED_BAD_SINCE_ADAPT));
 
-                    if (address.AddressType == AddressType.ROOT)
+                    if (address.AddressType == AddressType.AllNodesAddress)
                     {
                         // For the root address, the network-wide subscription is changed and nodes
                         // are not visited, unlike in Subscribe.
@@ -535,7 +535,7 @@ namespace BELROBEX.NetworkConfigurator
             {
                 try
                 {
-                    if (address.AddressType == AddressType.ROOT)
+                    if (address.AddressType == AddressType.RootAddress)
                     {
                         // For a ROOT address, network-wide properties are looked up and no element
                         // is searched.
@@ -547,7 +547,7 @@ namespace BELROBEX.NetworkConfigurator
                         IElementNc element = this.FindElement<IElementNc>(address);
                         // Within this branch the address is never ROOT, so that part of the test
                         // always holds.
-                        if (element == null && address.AddressType != AddressType.ROOT)
+                        if (element == null && address.AddressType != AddressType.RootAddress)
                         {
                             result.AddErrorCode(new NCMethodResult(NCErrorCode.NW_ELEMENT_UNKNOWN, address));
                         }

@@ -58,14 +58,14 @@ namespace BELROBEX.NetworkConfigurator
             {
                 try
                 {
-                    if(address.AddressType == AddressType.NetworkElement)
+                    if(address.AddressType == AddressType.NodeAddress)
                     {
                         SetNetworkWideProperty(data);
                     }
                     else
                     {
                         var element = FindElement<IElementNc>(address);
-                        if (element == null && address.AddressType != AddressType.NetworkElement)
+                        if (element == null && address.AddressType != AddressType.NodeAddress)
                         {
                             result.AddErrorCode(new NCMethodResult(NCErrorCode.ELEMENT_ADDRESS_UNKNOWN, address));
                         }
@@ -130,7 +130,7 @@ namespace BELROBEX.NetworkConfigurator
                     var networkElement = FindElement<IElementNc>(parentAddress);
                     if (networkElement == null)
                     {
-                        if (parentAddress.Equals(Address.CreateAddress(AddressType.NetworkConfigurator)))
+                        if (parentAddress.Equals(Address.CreateAddress(AddressType.RootAddress)))
                         {
                             retval = NodeList.ToAddressList();
                         }
@@ -241,7 +241,7 @@ namespace BELROBEX.NetworkConfigurator
                     // Get node
                     if (result.Success)
                     {
-                        var node = FindElement<INode>(address.GetParentAddress(AddressType.Node));
+                        var node = FindElement<INode>(address.GetParentAddress(AddressType.NodeAddress));
 
                         if (node == null)
                         {
@@ -590,7 +590,7 @@ namespace BELROBEX.NetworkConfigurator
                     {
                         foreach (Address nodeAddress in nodeAddresses)
                         {
-                            if (nodeAddress.AddressType == AddressType.NetworkElement)
+                            if (nodeAddress.AddressType == AddressType.NodeAddress)
                             {
                                 nodes = NodeList;
                                 break;

@@ -37,7 +37,7 @@ namespace BELROBEX.NetworkConfigurator
                     // rolled back through committed staying false in the finally block.
                     transactionId = CreateDatabaseTransaction(ref result);
 
-                    Address address = Address.CreateServiceAddress(serviceName, AddressSubtypes.VirtualLan);
+                    Address address = Address.CreateServiceAddress(serviceName, AddressSubtypes.VLAN);
                     // A virtual LAN's address comes from its service name alone, so two services
                     // with the same name are rejected.
                     if (FindElement<IVirtualLan>(address) != null)

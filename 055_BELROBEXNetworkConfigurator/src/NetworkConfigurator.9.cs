@@ -346,7 +346,7 @@ namespace BELROBEX.NetworkConfigurator
                     // dictionary with an exception error.
                     foreach (ProtocolType protocolType in ProtocolFactory.RegisteredProtocolTypes)
                     {
-                        retval.Add(protocolType.Address, protocolType.GetChildren<Address>(AddressType.Protocol));
+                        retval.Add(protocolType.Address, protocolType.GetChildren<Address>(AddressType.ProtocolAddress));
                     }
 
                     result = MethodResult.OK;

@@ -877,7 +877,7 @@ namespace BELROBEX.NetworkMonitor
                 {
                     if (address != null)
                     {
-                        if (address.AddressType == AddressType.Group)
+                        if (address.AddressType == AddressType.GroupAddress)
                         {
                             if (groups.ContainsKey(address) == false)
                                 result.AddErrorCode(new NMMethodResult(NMErrorCode.GroupMgr_GroupNotFound, address));
@@ -910,7 +910,7 @@ namespace BELROBEX.NetworkMonitor
         {
             // Only a subscription addressed to the manager itself changes both the group and the
             // group-state notification handlers. Other address types are ignored.
-            if (address.AddressType == AddressType.GroupMgr)
+            if (address.AddressType == AddressType.AllGroupsAddress)
             {
                 GroupNotificationHandler.ChangeSubscription(profile, type);
                 StateNotificationHandler.ChangeSubscription(profile, type);

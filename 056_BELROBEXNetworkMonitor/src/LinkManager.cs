@@ -169,7 +169,7 @@ namespace BELROBEX.NetworkMonitor
         /// </summary>
         public void ChangeSubscription(Address address, NotificationProfile profile, SubscriptionType type, ref MethodResult result)
         {
-            if (address.AddressType == AddressType.LINK)
+            if (address.AddressType == AddressType.LinkAddress)
             {
                 StateNotificationHandler.ChangeSubscription(profile, type);
                 LinkNotificationHandler.ChangeSubscription(profile, type);

@@ -666,7 +666,7 @@ namespace BELROBEX.NetworkMonitor
                 {
                     // An element must both have a Node address type and implement INode to be
                     // listed; duplicates are ignored.
-                    if (monitoredElement.ElementAddress.AddressType == AddressType.Node)
+                    if (monitoredElement.ElementAddress.AddressType == AddressType.NodeAddress)
                     {
                         INode node = monitoredElement as INode;
 

@@ -383,7 +383,7 @@ namespace BELROBEX.NetworkMonitor
             //address must be Node
             var groupElementProvider = new GroupElementProvider((address) =>
             {
-                if (address.AddressType == AddressType.NODE)
+                if (address.AddressType == AddressType.NodeAddress)
                 {
                     MethodResult tempResult = MethodResult.OK;
                     return Root.GetElement<Node>(address, ref tempResult);
@@ -401,7 +401,7 @@ namespace BELROBEX.NetworkMonitor
         {
             var linkEndPointProvider = new LinkEndPointProvider((address) =>
             {
-                if (address.AddressType == AddressType.PORT)
+                if (address.AddressType == AddressType.PortAddress)
                 {
                     MethodResult result = MethodResult.OK;
                     return Root.GetElement<IPort>(address, ref result);
@@ -930,7 +930,7 @@ namespace BELROBEX.NetworkMonitor
 
         private bool IsXTranExternalLanConnection(ConnectionWizardDataHandler connectionWizardDataHandler)
         {
-            bool isXtranRequested = (connectionWizardDataHandler.ResultingAddress.AddressSubtype == AddressSubtypes.XTRAN);
+            bool isXtranRequested = (connectionWizardDataHandler.ResultingAddress.AddressSubtype == AddressSubtypes.TUNNEL);
             bool isLanRequested = (connectionWizardDataHandler.XTRANConnectionInfo.ConnLinks.Count > 0);
             return isXtranRequested && isLanRequested;
         }
@@ -2417,17 +2417,17 @@ namespace BELROBEX.NetworkMonitor
         {
             switch (address.AddressType)
             {
-                case AddressType.DOMAIN:
+                case AddressType.AllNodesAddress:
                     StateNotificationHandler.ChangeSubscription(profile, type);
                     AssuranceNotificationHandler.ChangeSubscription(profile, type);
                     break;
-                case AddressType.GROUP:
+                case AddressType.AllGroupsAddress:
                     GroupManager?.ChangeSubscription(address, profile, type, ref result);
                     break;
-                case AddressType.LINK:
+                case AddressType.AllLinksAddress:
                     LinkManager?.ChangeSubscription(address, profile, type, ref result);
                     break;
-                case AddressType.MEASUREMENT_RESULT:
+                case AddressType.ResultAddress:
                     var measurement = GetMeasurement(address.ParentAddress, ref result);
                     if (result.Success)
                     {
@@ -2446,7 +2446,7 @@ namespace BELROBEX.NetworkMonitor
 
         private IMonitoredElement GetMonitoredElement(Address address, ref MethodResult result)
         {
-            if (address.AddressType == AddressType.SERVICE)
+            if (address.AddressType == AddressType.ServiceAddress)
             {
                 if (address.HasId)
                 {
@@ -2480,7 +2480,7 @@ namespace BELROBEX.NetworkMonitor
 
                 return null;
             }
-            else if (address.AddressType == AddressType.CONNECTION)
+            else if (address.AddressType == AddressType.ExternalLanAddress)
             {
                 if (address.HasId)
                 {
@@ -2514,7 +2514,7 @@ namespace BELROBEX.NetworkMonitor
 
                 return null;
             }
-            else if (address.AddressType == AddressType.PROTOCOL)
+            else if (address.AddressType == AddressType.ProtocolAddress)
             {
                 if (address.HasId)
                 {
@@ -2548,15 +2548,15 @@ namespace BELROBEX.NetworkMonitor
 
                 return null;
             }
-            else if (address.AddressType == AddressType.NODE)
+            else if (address.AddressType == AddressType.NodeAddress)
             {
                 return Root.GetElement<Node>(address, ref result);
             }
-            else if (address.AddressType == AddressType.CARD)
+            else if (address.AddressType == AddressType.CardAddress)
             {
                 return Root.GetElement<Card>(address, ref result);
             }
-            else if (address.AddressType == AddressType.PORT)
+            else if (address.AddressType == AddressType.PortAddress)
             {
                 return Root.GetElement<Port>(address, ref result);
             }

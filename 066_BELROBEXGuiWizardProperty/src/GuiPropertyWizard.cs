@@ -60,7 +60,7 @@ namespace BELROBEX.Gui.WizardProperty
         /// </summary>
         public GuiPropertyWizard(Model owner)
             : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, GuiTranslation.Translate("SettingsWizard", ModuleType.PropertyWizard),
-                                    AddressType.DAC_DEVICE, "PropertyType", 
+                                    AddressType.NodeAddress, "PropertyType", 
                                     EnumWizardUsage.WIZARDUSAGE_NONE, EnumWizardCategory.CATEGORY_NONE)
         {
             WizardUsage = EnumWizardUsage.WIZARDUSAGE_MODIFICATION;

@@ -39,7 +39,7 @@ namespace BELROBEX.EvveLia
             // Only Node addresses add a row; other types are ignored.
             switch (type)
             {
-                case AddressType.Node:
+                case AddressType.NodeAddress:
                     OverviewNodeRowTag nodeData = new OverviewNodeRowTag(element, parentElement);
                     AllElements.Add(nodeData);
                     return;

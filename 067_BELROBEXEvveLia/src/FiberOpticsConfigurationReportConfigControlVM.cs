@@ -68,7 +68,7 @@ namespace BELROBEX.EvveLia
 
             switch (type)
             {
-                case AddressType.Node:
+                case AddressType.NodeAddress:
                     OverviewNodeRowTag nodeData = new OverviewNodeRowTag(element, parentElement);
                     AllElements.Add(nodeData);
                     return;

@@ -32,7 +32,7 @@ namespace BELROBEX.EvveLia
       // There is no duplicate check here, so a repeated address gives a repeated row.
       switch (element.ElementAddress.AddressType)
       {
-        case AddressType.UnitOnOmuLt:
+        case AddressType.NodeAddress:
           var tag = new OverviewNodeRowTag(element, parentElement);
           this.AllElements.Add(tag);
 

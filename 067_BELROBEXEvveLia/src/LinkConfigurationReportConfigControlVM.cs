@@ -31,7 +31,7 @@ namespace BELROBEX.EvveLia
             // The element must not be null, since it is dereferenced unchecked; only Node
             // addresses become rows.
             BELROBEX.Common.AddressType addressType = element.ElementAddress.AddressType;
-            if (addressType == Common.AddressType.Node)
+            if (addressType == Common.AddressType.NodeAddress)
             {
                 var row = new OverviewNodeRowTag(element, parentElement);
                 this.AllElements.Add(row);

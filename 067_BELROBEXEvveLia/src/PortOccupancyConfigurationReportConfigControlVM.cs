@@ -33,7 +33,7 @@ namespace BELROBEX.EvveLia
             // The element must not be null, since its address is read without a check; non-Node
             // addresses add no row.
             BELROBEX.Common.AddressType addressType = element.ElementAddress.AddressType;
-            if (addressType == Common.AddressType.Node)
+            if (addressType == Common.AddressType.NodeAddress)
             {
                 var row = new OverviewNodeRowTag(element, parentElement);
                 this.AllElements.Add(row);

@@ -36,7 +36,7 @@ namespace BELROBEX.EvveLia
 
             switch (type)
             {
-                case AddressType.Service:
+                case AddressType.ServiceAddress:
                     OverviewNodeRowTag serviceData = new OverviewNodeRowTag(element, parentElement);
                     AllElements.Add(serviceData);
                     return;

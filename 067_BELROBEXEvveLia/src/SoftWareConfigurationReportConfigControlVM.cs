@@ -29,7 +29,7 @@ namespace BELROBEX.EvveLia
             // anything.
             switch (type)
             {
-                case AddressType.Node:
+                case AddressType.NodeAddress:
                     OverviewNodeRowTag nodeData = new OverviewNodeRowTag(element, parentElement);
                     AllElements.Add(nodeData);
                     return;

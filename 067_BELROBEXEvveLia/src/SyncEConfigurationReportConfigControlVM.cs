@@ -24,7 +24,7 @@ namespace BELROBEX.EvveLia
             // Only Node addresses produce a row; every other address type is ignored.
             switch (type)
             {
-                case AddressType.Node:
+                case AddressType.NodeAddress:
                     OverviewNodeRowTag nodeData = new OverviewNodeRowTag(element, parentElement);
                     AllElements.Add(nodeData);
                     return;

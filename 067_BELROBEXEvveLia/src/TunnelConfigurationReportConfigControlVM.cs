@@ -28,7 +28,7 @@ namespace BELROBEX.EvveLia
 
             switch (type)
             {
-                case AddressType.Tunnel:
+                case AddressType.ExternalLanAddress:
                     OverviewNodeRowTag tunnelData = new OverviewNodeRowTag(element, parentElement);
                     AllElements.Add(tunnelData);
                     return;

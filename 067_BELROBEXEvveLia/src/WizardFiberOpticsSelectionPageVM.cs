@@ -210,7 +210,7 @@ namespace BELROBEX.EvveLia
         {
             var addressType = element.ElementAddress.AddressType;
             // Only Dac addressed elements appear in the table; all others are skipped.
-            if (addressType != AddressType.Dac) return;
+            if (addressType != AddressType.NodeAddress) return;
             
             var tag = new OverviewNodeRowTag(element, parentElement);
             // The row is built before the duplicate check, so a duplicate element still costs one

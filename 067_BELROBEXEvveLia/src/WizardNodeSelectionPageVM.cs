@@ -112,7 +112,7 @@ namespace BELROBEX.EvveLia
         if (this.AllNodesInvolved)
         {
           // All nodes is sent as one Any address rather than the list of every node.
-          config.NodeAddressList = new List<Address>() { Address.CreateAddress(AddressType.Any) };
+          config.NodeAddressList = new List<Address>() { Address.CreateAddress(AddressType.GenericAddress) };
         }
         else
         {
@@ -125,7 +125,7 @@ namespace BELROBEX.EvveLia
         var config = (this.ItsGuiInventory.Report as ReportTypeLinkConfiguration);
         if (this.AllNodesInvolved)
         {
-          config.NodeAddressList = new List<Address>() { Address.CreateAddress(AddressType.Any) };
+          config.NodeAddressList = new List<Address>() { Address.CreateAddress(AddressType.GenericAddress) };
         }
         else
         {
@@ -138,7 +138,7 @@ namespace BELROBEX.EvveLia
         var config = (this.ItsGuiInventory.Report as ReportTypeEventReport);
         if (this.AllNodesInvolved)
         {
-          config.AddressList = new List<Address>() { Address.CreateAddress(AddressType.Any) };
+          config.AddressList = new List<Address>() { Address.CreateAddress(AddressType.GenericAddress) };
         }
         else
         {
@@ -150,7 +150,7 @@ namespace BELROBEX.EvveLia
         var config = (this.ItsGuiInventory.Report as ReportTypeSoftwareReport);
         if (this.AllNodesInvolved)
         {
-          config.NodeAddressList = new List<Address>() { Address.CreateAddress(AddressType.Any) };
+          config.NodeAddressList = new List<Address>() { Address.CreateAddress(AddressType.GenericAddress) };
         }
         else
         {
@@ -162,7 +162,7 @@ namespace BELROBEX.EvveLia
         var config = (this.ItsGuiInventory.Report as ReportTypeTimedEventReport);
         if (this.AllNodesInvolved)
         {
-          config.AddressList = new List<Address>() { Address.CreateAddress(AddressType.Any) };
+          config.AddressList = new List<Address>() { Address.CreateAddress(AddressType.GenericAddress) };
         }
         else
         {
@@ -174,7 +174,7 @@ namespace BELROBEX.EvveLia
         var config = (this.ItsGuiInventory.Report as ReportTypePortOccupancyReport);
         if (this.AllNodesInvolved)
         {
-          config.NodeAddressList = new List<Address>() { Address.CreateAddress(AddressType.Any) };
+          config.NodeAddressList = new List<Address>() { Address.CreateAddress(AddressType.GenericAddress) };
         }
         else
         {
@@ -206,7 +206,7 @@ namespace BELROBEX.EvveLia
       // Only UnitOnOmuLt addresses become rows; any other address type is skipped without notice.
       switch (element.ElementAddress.AddressType)
       {
-        case AddressType.UnitOnOmuLt:
+        case AddressType.NodeAddress:
           var tag = new OverviewNodeRowTag(element, parentElement);
 
           // The first row for an element wins; a tag built for a repeat is dropped.

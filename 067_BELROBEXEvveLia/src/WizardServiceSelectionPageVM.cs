@@ -182,7 +182,7 @@ namespace BELROBEX.EvveLia
         private void AddElementToTableX(IElement element, IElement parentElement = null)
         {
             var a = element.ElementAddress.AddressType;
-            if (a == AddressType.Service)
+            if (a == AddressType.ServiceAddress)
             {
                 var tag = new OverviewNodeRowTag(element, parentElement);
                 if (!elementRowTag.ContainsKey(element))

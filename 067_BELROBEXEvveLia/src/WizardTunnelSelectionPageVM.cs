@@ -111,7 +111,7 @@ namespace BELROBEX.EvveLia
         private void AddElementToTableX(IElement element, IElement parentElement = null)
         {
             var a = element.ElementAddress.AddressType;
-            if (a == AddressType.Tunnel)
+            if (a == AddressType.ExternalLanAddress)
             {
                 var tag = new OverviewNodeRowTag(element, parentElement);
                 if (!elementRowTag.ContainsKey(element))

@@ -272,7 +272,7 @@ namespace BELROBEX.ReportServer {
                     parentAddress = GetElementAddress(database, (int)ne.Lnk_Belrobex_NetworkElements, ref result);
                 }
                 else {
-                    parentAddress = Address.CreateAddress(AddressType.Invalid);
+                    parentAddress = Address.CreateAddress(AddressType.Unknown);
                 }
 
                 return Address.CreateAddress(parentAddress, (int)ne.NetworkElement_XtranId, ne.NetworkElement_Name,

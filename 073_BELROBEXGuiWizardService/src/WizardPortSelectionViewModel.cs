@@ -77,7 +77,7 @@ namespace BELROBEX.Gui.WizardService
                 {
                     ElementFollowMe(nodeRowFollowMe);
 
-                    if (nodeRowFollowMe.ItsElement != null && nodeRowFollowMe.ItsElement.ElementAddress.AddressType == AddressType.AddressTypeNode)
+                    if (nodeRowFollowMe.ItsElement != null && nodeRowFollowMe.ItsElement.ElementAddress.AddressType == AddressType.NodeAddress)
                     {
                         // Following a node row clears the grid's multi-selection.
                         PortSelectionElementsSelection.Clear();
@@ -1396,7 +1396,7 @@ namespace BELROBEX.Gui.WizardService
 
         private bool CheckCardIconRemove(IElement card) //Check if any port selected so we can leave the card selected
         {
-            foreach (var port in card.GetAllChildsOfType(AddressType.AddressTypePort))
+            foreach (var port in card.GetAllChildsOfType(AddressType.PortAddress))
             {
                 if (elementSelected.Contains(port))
                 {
@@ -1415,7 +1415,7 @@ namespace BELROBEX.Gui.WizardService
             // itself.
             if (isLag)
             {
-                toUpdate = element.GetAllChildsOfType(AddressType.AddressTypePort);
+                toUpdate = element.GetAllChildsOfType(AddressType.PortAddress);
             }
             else
             {
@@ -1686,7 +1686,7 @@ namespace BELROBEX.Gui.WizardService
             // For a LAG, all member ports are updated, then the LAG itself.
             if (port != null && port.IsLag)
             {
-                var childs = port.GetAllChildsOfType(AddressType.AddressTypePort);
+                var childs = port.GetAllChildsOfType(AddressType.PortAddress);
                 foreach (var child in childs)
                 {
                     EnableDisableTwoStylesPortTag(child, enable);
@@ -1823,7 +1823,7 @@ namespace BELROBEX.Gui.WizardService
                     // plain port disables only the virtual ports on its card.
                     if (port.IsVirtualPort())
                     {
-                        foreach (var child in port.Parent.GetAllChildsOfType(AddressType.AddressTypePort))
+                        foreach (var child in port.Parent.GetAllChildsOfType(AddressType.PortAddress))
                         {
                             if (!child.Equals(port))
                             {
@@ -1838,7 +1838,7 @@ namespace BELROBEX.Gui.WizardService
                     }
                     else
                     {
-                        foreach (var child in port.Parent.GetAllChildsOfType(AddressType.AddressTypePort))
+                        foreach (var child in port.Parent.GetAllChildsOfType(AddressType.PortAddress))
                         {
                             if (!child.Equals(port))
                             {

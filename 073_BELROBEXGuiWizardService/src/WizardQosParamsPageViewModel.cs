@@ -326,7 +326,7 @@ namespace BELROBEX.Gui.WizardService
         {
             ServiceWizardDataHandler dataHandler = new ServiceWizardDataHandler(ItsGuiWizard.WizardData);
             // Node rows carry empty profiles, so only port rows are written back.
-            if (portRowFollowMe != null && portRowFollowMe.ItsElement.ElementAddress.AddressType == AddressType.PORT)
+            if (portRowFollowMe != null && portRowFollowMe.ItsElement.ElementAddress.AddressType == AddressType.PortAddress)
             {
                 BandwidthProfile bp = new BandwidthProfile(portRowFollowMe.QosData.BandWidth, portRowFollowMe.QosData.BurstSize);
                 dataHandler.SetPortAcBandwidth(portRowFollowMe.ItsElement.ElementAddress, bp);
@@ -550,7 +550,7 @@ namespace BELROBEX.Gui.WizardService
             // Address types other than NODE and PORT add no row.
             switch (element.ElementAddress.AddressType)
             {
-                case AddressType.NODE:
+                case AddressType.NodeAddress:
                     if (!elementRowTag.ContainsKey(element))
                     {
                         QosPortRowTag nodeRow = new QosPortRowTag(element, parentElement,
@@ -559,7 +559,7 @@ namespace BELROBEX.Gui.WizardService
                         elementRowTag.Add(element, nodeRow);
                     }
                     break;
-                case AddressType.PORT:
+                case AddressType.PortAddress:
                     if (!elementRowTag.ContainsKey(element))
                     {
                         BandwidthProfile bp = new BandwidthProfile(bandwidth, burstSize, peakBandwidth, peakBurstSize);

@@ -19,15 +19,15 @@ namespace BELROBEX.SNMPNorthbound
                 // Card type "CSM310-A-S" and port types "OMS Port", "Node 1G BE Port" and "Node
                 // 10G BE Port" get no concrete type, so no error is added and their subtrees are
                 // skipped.
-                if (data.ElementAddress.AddressType == AddressType.Node)
+                if (data.ElementAddress.AddressType == AddressType.NodeAddress)
                 {
                     concreteType = typeof(Node);
                 }
-                else if (data.ElementAddress.AddressType == AddressType.Card && data.Type != "CSM310-A-S")
+                else if (data.ElementAddress.AddressType == AddressType.CardAddress && data.Type != "CSM310-A-S")
                 {
                     concreteType = typeof(Card);
                 }
-                else if (data.ElementAddress.AddressType == AddressType.Port && data.Type != "OMS Port" &&
+                else if (data.ElementAddress.AddressType == AddressType.PortAddress && data.Type != "OMS Port" &&
                    data.Type != "Node 1G BE Port" && data.Type != "Node 10G BE Port")
                 {
                     concreteType = typeof(Port);

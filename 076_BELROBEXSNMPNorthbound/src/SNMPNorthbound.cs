@@ -814,14 +814,14 @@ namespace BELROBEX.SNMPNorthbound
         private void NetworkMonitor_AlarmSeverityChangedEvent(Address address, AlarmSeverity severity)
         {
             Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Debug, "Element {0} state changed, Value={1}", address, severity);
-            if (address.AddressType == AddressType.SERVICE)
+            if (address.AddressType == AddressType.ServiceAddress)
             {
                 if (services.ContainsKey(address))
                 {
                     services[address].AlarmState = severity;
                 }
             }
-            else if (address.AddressType == AddressType.CONNECTION)
+            else if (address.AddressType == AddressType.ExternalLanAddress)
             {
                 if (connections.ContainsKey(address))
                 {
@@ -945,7 +945,7 @@ namespace BELROBEX.SNMPNorthbound
         {
             Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Debug, "NC element {0} added.", address);
             MethodResult result;
-            if (address.AddressType == AddressType.SERVICE)
+            if (address.AddressType == AddressType.ServiceAddress)
             {
                 ServiceBasicInfo service = NetworkConfigurator.GetServiceBasicInfoByAddress(address, out result);
 
@@ -958,7 +958,7 @@ namespace BELROBEX.SNMPNorthbound
                     Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Error, "Did not find the basic info for service on address. ", address);
                 }
             }
-            else if (address.AddressType == AddressType.CONNECTION)
+            else if (address.AddressType == AddressType.ExternalLanAddress)
             {
                 ConnectionBasicInfo connection = NetworkConfigurator.GetConnectionBasicInfoByAddress(address, out result);
                 if (connection != null)
@@ -975,7 +975,7 @@ namespace BELROBEX.SNMPNorthbound
         {
             Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Debug, "NC element {0} deleted.", address);
 
-            if (address.AddressType == AddressType.SERVICE)
+            if (address.AddressType == AddressType.ServiceAddress)
             {
                 var serviceAddress = services.Keys.FirstOrDefault(x => x.Id == address.Id);
                 if (serviceAddress != null)
@@ -984,7 +984,7 @@ namespace BELROBEX.SNMPNorthbound
                     services.Remove(serviceAddress);
                 }
             }
-            else if (address.AddressType == AddressType.CONNECTION)
+            else if (address.AddressType == AddressType.ExternalLanAddress)
             {
                 var connectionAddress = connections.Keys.FirstOrDefault(x => x.Id == address.Id);
                 if (connectionAddress != null)
@@ -1565,7 +1565,7 @@ namespace BELROBEX.SNMPNorthbound
             link.NetworkMonitor = nm;
             links.Add(linkData.LinkAddress, link);
             var isOmsproxy = nm.IsOmsProxy(out result);
-            linkData.LinkAddress.AddressType = AddressType.LINK;
+            linkData.LinkAddress.AddressType = AddressType.LinkAddress;
             if (!isOmsproxy)
             {
                 this.SubscribeAddress(linkData.LinkAddress, ref result);

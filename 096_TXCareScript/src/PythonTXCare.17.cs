@@ -278,7 +278,7 @@ namespace TXCare_Script
          {
             var dataHandler = CreateDataHandlerOfType<VoiceAppDefaultConfigWizardDataHandler>(VoiceAppDefaultConfigWizard.WizardType);
             dataHandler.CardPropertiesDictionary.Clear();
-            dataHandler.CardPropertiesDictionary.Add(Address.CreateAddress(AddressType.Network), propertyList);
+            dataHandler.CardPropertiesDictionary.Add(Address.CreateAddress(AddressType.NetworkAddress), propertyList);
             TakeWizardStep(1, dataHandler, ref result);
             // The report for the all-cards case has five fields: an empty card and "True". This
             // matches the arguments of the exported common-property calls.

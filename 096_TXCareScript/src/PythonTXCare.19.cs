@@ -288,11 +288,11 @@ namespace TXCare_Script
                             var addr = addr1 ?? addr2;
                             switch (addr.AddressType)
                             {
-                                case AddressType.Module:
-                                case AddressType.Port:
+                                case AddressType.CardAddress:
+                                case AddressType.PortAddress:
                                     ImportStaticMacTableForServiceAndNode(null, addr, out result);
                                     break;
-                                case AddressType.Service:
+                                case AddressType.ServiceAddress:
                                     ImportStaticMacTableForService(addr, out result);
                                     break;
                                 default:
@@ -305,13 +305,13 @@ namespace TXCare_Script
                             result.AddErrorCode(new NCMethodResult(NCErrorCode.INVALID_PARAMETER));
                         }
                     }
-                    else if (addr1.AddressType == AddressType.Service &&
-                             (addr2.AddressType == AddressType.Port || addr2.AddressType == AddressType.Module))
+                    else if (addr1.AddressType == AddressType.ServiceAddress &&
+                             (addr2.AddressType == AddressType.PortAddress || addr2.AddressType == AddressType.CardAddress))
                     {
                         ImportStaticMacTableForServiceAndNode(addr1, addr2, out result);
                     }
-                    else if (addr2.AddressType == AddressType.Service &&
-                             (addr1.AddressType == AddressType.Port || addr1.AddressType == AddressType.Module))
+                    else if (addr2.AddressType == AddressType.ServiceAddress &&
+                             (addr1.AddressType == AddressType.PortAddress || addr1.AddressType == AddressType.CardAddress))
                     {
                         ImportStaticMacTableForServiceAndNode(addr2, addr1, out result);
                     }
@@ -427,28 +427,28 @@ namespace TXCare_Script
                         // as an error nor printed.
                         switch (addr.AddressType)
                         {
-                            case AddressType.Module:
-                            case AddressType.Port:
+                            case AddressType.CardAddress:
+                            case AddressType.PortAddress:
                                 PrintStaticMacTable(addr, out result);
                                 break;
-                            case AddressType.Service:
+                            case AddressType.ServiceAddress:
                                 PrintStaticMacTableForService(null, addr, out result);
                                 break;
                         }
                     }
-                    else if (addr1.AddressType == AddressType.Service && addr2.AddressType == AddressType.Port)
+                    else if (addr1.AddressType == AddressType.ServiceAddress && addr2.AddressType == AddressType.PortAddress)
                     {
                         PrintStaticMacTable(addr1, addr2, out result);
                     }
-                    else if (addr2.AddressType == AddressType.Service && addr1.AddressType == AddressType.Port)
+                    else if (addr2.AddressType == AddressType.ServiceAddress && addr1.AddressType == AddressType.PortAddress)
                     {
                         PrintStaticMacTable(addr2, addr1, out result);
                     }
-                    else if (addr1.AddressType == AddressType.Service && addr2.AddressType == AddressType.Module)
+                    else if (addr1.AddressType == AddressType.ServiceAddress && addr2.AddressType == AddressType.CardAddress)
                     {
                         PrintStaticMacTableForService(addr2, addr1, out result);
                     }
-                    else if (addr2.AddressType == AddressType.Service && addr1.AddressType == AddressType.Module)
+                    else if (addr2.AddressType == AddressType.ServiceAddress && addr1.AddressType == AddressType.CardAddress)
                     {
                         PrintStaticMacTableForService(addr1, addr2, out result);
                     }
@@ -482,11 +482,11 @@ namespace TXCare_Script
             var ports = serviceData.InsertedPorts;
             if (filterOnPortOrNode != null)
             {
-                if (filterOnPortOrNode.AddressType == AddressType.Port)
+                if (filterOnPortOrNode.AddressType == AddressType.PortAddress)
                 {
                     ports = ports.Where(p => p.Equals(filterOnPortOrNode)).ToList();
                 }
-                else if (filterOnPortOrNode.AddressType == AddressType.Module)
+                else if (filterOnPortOrNode.AddressType == AddressType.CardAddress)
                 {
                     ports = ports.Where(p => p.NodeAddress.Equals(filterOnPortOrNode)).ToList();
                 }

@@ -775,7 +775,7 @@ namespace TXCare_Script
                 BELROBEX.IWCFInventoryManager im = Context.WcfInventoryManagerClient;
 
                 // Nodes are always created under the network root address.
-                Address theAddress = im.CreateNode(Address.CreateAddress(AddressType.NETWORK), nodetype, name, ipAddress, number, Context.Cookie, out result);
+                Address theAddress = im.CreateNode(Address.CreateAddress(AddressType.NetworkAddress), nodetype, name, ipAddress, number, Context.Cookie, out result);
                 Report("CreateNode", new[] { nodetype, name, string.Empty, number.ToString() }, result);
                 if (result.Success)
                 {

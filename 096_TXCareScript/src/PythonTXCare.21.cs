@@ -266,7 +266,7 @@ namespace TXCare_Script
                     List<MethodResult> subResults;
                     // Each property write returns its own result, and all of them are merged so
                     // that one failed property marks the whole operation as failed.
-                    InventoryManager.SetPropertyValues(new Address() { AddressType = AddressType.DiscoveryEntry, Name = name }, properties, Context.Cookie, out subResults);
+                    InventoryManager.SetPropertyValues(new Address() { AddressType = AddressType.NetworkAddress, Name = name }, properties, Context.Cookie, out subResults);
                     foreach (MethodResult subResult in subResults)
                     {
                         result.AddErrorCodes(subResult);
@@ -301,7 +301,7 @@ namespace TXCare_Script
                 // Set static red ip address
                 var properties = new Dictionary<PropertyData, SetTo>() { { new GenericPropertyData<string>() { PropertyName = "RedundantIpAddress", Value = redIPAddress }, SetTo.SuppliedValue }};
                 List<MethodResult> subResults;
-                InventoryManager.SetPropertyValues(new Address() { AddressType = AddressType.DiscoveryEntry, Name = name }, properties, Context.Cookie, out subResults);
+                InventoryManager.SetPropertyValues(new Address() { AddressType = AddressType.NetworkAddress, Name = name }, properties, Context.Cookie, out subResults);
                 foreach (MethodResult subResult in subResults)
                 {
                     result.AddErrorCodes(subResult);

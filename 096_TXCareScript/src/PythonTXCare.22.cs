@@ -73,8 +73,8 @@ namespace TXCare_Script
             // SSAP-subtype addresses are exported; other children of the aggregated port are
             // skipped.
             var lagGroups = nodeElements.SelectMany(n => n.Children)
-                .Where(c => c.AddressType == AddressType.AggregatedPort)
-                .SelectMany(c => c.Children).Where(c => c.ElementAddress.AddressSubtype == AddressSubtypes.SSAP);
+                .Where(c => c.AddressType == AddressType.PortAddress)
+                .SelectMany(c => c.Children).Where(c => c.ElementAddress.AddressSubtype == AddressSubtypes.LAG);
 
             foreach (var eachLag in lagGroups)
             {
@@ -829,7 +829,7 @@ namespace TXCare_Script
             // Prepare result
             if (result.Success)
             {
-                returnValue = wc.GetNetworkElement(Address.CreateAddress(AddressType.Model),
+                returnValue = wc.GetNetworkElement(Address.CreateAddress(AddressType.RootAddress),
                     Selection.Measured, Context.Cookie, out result);
             }
 
@@ -897,12 +897,12 @@ namespace TXCare_Script
 
         internal static List<Address> GetNetworkConfiguratorNodes(out MethodResult result)
         {
-            return NetworkConfigurator.GetChildren(Address.CreateAddress( AddressType.Model), new AddressType[] { AddressType.ConfiguredNode }, Context.Cookie, out result);
+            return NetworkConfigurator.GetChildren(Address.CreateAddress( AddressType.RootAddress), new AddressType[] { AddressType.NodeAddress }, Context.Cookie, out result);
         }
 
         internal static List<Address> GetNetworkConfiguratorPorts(Address node, out MethodResult result)
         {
-            return NetworkConfigurator.GetChildren(node, new AddressType[] { AddressType.ConfiguredPort }, Context.Cookie, out result);
+            return NetworkConfigurator.GetChildren(node, new AddressType[] { AddressType.PortAddress }, Context.Cookie, out result);
         }
 
         public static List<NetworkElementData> GetConfigueredCards(Address node, out MethodResult result)

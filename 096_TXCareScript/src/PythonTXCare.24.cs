@@ -636,9 +636,9 @@ namespace TXCare_Script
         /// </summary>
         static bool IsHardwareElement(Address address)
         {
-            return address.AddressType == AddressType.NE ||
-                   address.AddressType == AddressType.NA ||
-                   address.AddressType == AddressType.CSM &&
+            return address.AddressType == AddressType.NodeAddress ||
+                   address.AddressType == AddressType.PortAddress ||
+                   address.AddressType == AddressType.CardAddress &&
                    address.AddressSubtype != AddressSubtypes.SIM;
         }
 

@@ -187,7 +187,7 @@ namespace TXCare_Script
             MethodResult result;
             // Nodes sit two levels down: the children of the network's top-level elements. Each
             // element's Children is flattened into one list.
-            List<NetworkElementData> topLevel = Context.FirstElementManager.GetChildren(new List<Address> { Address.CreateAddress(AddressType.SWNetwork) }, Context.Cookie, out result);
+            List<NetworkElementData> topLevel = Context.FirstElementManager.GetChildren(new List<Address> { Address.CreateAddress(AddressType.NetworkAddress) }, Context.Cookie, out result);
             return topLevel.SelectMany(item => item.Children).ToList();
         }
 
@@ -251,7 +251,7 @@ namespace TXCare_Script
             MethodResult result;
 
             var lines = new List<string>();
-            var topLevel = Context.FirstElementManager.GetChildren(new List<Address> { Address.CreateAddress(AddressType.SWNetwork) }, Context.Cookie, out result);
+            var topLevel = Context.FirstElementManager.GetChildren(new List<Address> { Address.CreateAddress(AddressType.NetworkAddress) }, Context.Cookie, out result);
             var children = topLevel.SelectMany(item => item.Children);
             foreach (NetworkElementData node in children.OrderBy((n) => n.Name))
             {
@@ -274,7 +274,7 @@ namespace TXCare_Script
             var exports = new List<string>();
             ExportProperties(node.ElementAddress, exports);
 
-            foreach (var card in node.Children.Where(c => c.AddressType == AddressType.Port).OrderBy(n => n.ElementAddress.FullName))
+            foreach (var card in node.Children.Where(c => c.AddressType == AddressType.PortAddress).OrderBy(n => n.ElementAddress.FullName))
             {
                 ExportCardProperties(card, exports, node);
             }
@@ -293,7 +293,7 @@ namespace TXCare_Script
             var nodeAddress = node.ElementAddress;
             if (delete)
             {
-                foreach (var card in node.Children.Where(c => c.AddressType == AddressType.Port).OrderBy(n => n.ElementAddress.FullName))
+                foreach (var card in node.Children.Where(c => c.AddressType == AddressType.PortAddress).OrderBy(n => n.ElementAddress.FullName))
                 {
                     exports.Add(string.Format("DeleteModule(\"{0}\")", card.ElementAddress.GetEscapeStringForScripting()));
                 }
@@ -305,7 +305,7 @@ namespace TXCare_Script
 
             // OrderBy on a bool puts false first, so base modules are created before extension
             // module types. Within each group, modules are sorted by full address.
-            foreach (var card in node.Children.Where(c => c.AddressType == AddressType.Port).OrderBy(c => extensionModuleTypes.Contains(c.Type)).ThenBy(n => n.ElementAddress.FullName))
+            foreach (var card in node.Children.Where(c => c.AddressType == AddressType.PortAddress).OrderBy(c => extensionModuleTypes.Contains(c.Type)).ThenBy(n => n.ElementAddress.FullName))
             {
                 ExportCard(card, exports, node);
             }
@@ -323,7 +323,7 @@ namespace TXCare_Script
                                         portIndex,
                                         cardData.Type));
 
-            foreach (var card in cardData.Children.Where(p => p.AddressType == AddressType.L3VirtualPort && p.Type.Equals(RegisteredTypes.TYPE_L3CARD_VIRTUALPORT)))
+            foreach (var card in cardData.Children.Where(p => p.AddressType == AddressType.PortAddress && p.Type.Equals(RegisteredTypes.TYPE_L3CARD_VIRTUALPORT)))
             {
                 // The virtual port name is expected to be LOOPBACK followed by digits. Any other
                 // remainder makes Convert.ToInt32 throw.

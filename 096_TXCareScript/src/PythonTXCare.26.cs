@@ -453,7 +453,7 @@ namespace TXCare_Script
             // the nodes. Nodes are sorted by name so the output order is stable.
             var nodes =
                 Context.FirstElementManager.GetChildren(
-                    new List<Address> { Address.CreateAddress(AddressType.ClusterContainer) }, Context.Cookie,
+                    new List<Address> { Address.CreateAddress(AddressType.NetworkAddress) }, Context.Cookie,
                     out result);
 
             // The result from GetChildren is not checked before nodes is used.

@@ -197,7 +197,7 @@ namespace TXCare_Script
             var address = GetAddress(addressString);
             // A null address is passed through as null, and an address of another type is also
             // turned into null. The same applies to the typed helpers below.
-            if (address != null && address.AddressType != AddressType.Node)
+            if (address != null && address.AddressType != AddressType.NodeAddress)
             {
                 Console.WriteLine("Warning: converting {0} to a node address resulted in null (address is not a node address)", addressString);
                 return null;
@@ -213,7 +213,7 @@ namespace TXCare_Script
         private static Address GetPortAddress(string addressString)
         {
             var address = GetAddress(addressString);
-            if (address != null && address.AddressType != AddressType.Physical)
+            if (address != null && address.AddressType != AddressType.PortAddress)
             {
                 Console.WriteLine("Warning: converting {0} to a port address resulted in null (address is not a port address)", addressString);
                 return null;
@@ -229,7 +229,7 @@ namespace TXCare_Script
         private static Address GetCardAddress(string addressString)
         {
             var address = GetAddress(addressString);
-            if (address != null && address.AddressType != AddressType.Card)
+            if (address != null && address.AddressType != AddressType.CardAddress)
             {
                 Console.WriteLine("Warning: converting {0} to a card address resulted in null (address is not a card address)", addressString);
                 return null;
@@ -245,7 +245,7 @@ namespace TXCare_Script
         private static Address GetTunnelAddress(string addressString)
         {
             var address = GetAddress(addressString);
-            if (address != null && address.AddressType != AddressType.Tunnel)
+            if (address != null && address.AddressType != AddressType.ExternalLanAddress)
             {
                 Console.WriteLine("Warning: converting {0} to a tunnel address resulted in null (address is not a tunnel address)", addressString);
                 return null;
@@ -261,7 +261,7 @@ namespace TXCare_Script
         private static Address GetServiceAddress(string addressString)
         {
             var address = GetAddress(addressString);
-            if (address != null && address.AddressType != AddressType.Service)
+            if (address != null && address.AddressType != AddressType.ServiceAddress)
             {
                 Console.WriteLine("Warning: converting {0} to a service address resulted in null (address is not a service address)", addressString);
                 return null;
@@ -277,7 +277,7 @@ namespace TXCare_Script
         private static Address GetProtocolAddress(string addressString)
         {
             var address = GetAddress(addressString);
-            if (address != null && address.AddressType != AddressType.Protocol)
+            if (address != null && address.AddressType != AddressType.ProtocolAddress)
             {
                 Console.WriteLine("Warning: converting {0} to a protocol address resulted in null (address is not a protocol address)", addressString);
                 return null;
@@ -295,7 +295,7 @@ namespace TXCare_Script
             var address = GetAddress(addressString);
             // Only protocol addresses are checked for the Application subtype. Addresses of any
             // other type are returned as they are.
-            if (address != null && address.AddressType == AddressType.Protocol && address.AddressSubtype != AddressSubtypes.Application)
+            if (address != null && address.AddressType == AddressType.ProtocolAddress && address.AddressSubtype != AddressSubtypes.APPLICATION)
             {
                 Console.WriteLine("Warning: converting {0} to a application address resulted in null (address is not a application address)", addressString);
                 return null;

@@ -753,13 +753,13 @@ namespace TXCare_Script
 				{
 					// An inserted element that is neither a port nor a virtual LAN is accepted by
 					// the check above but gets no IP address and no report.
-					if(pa != null && pa.AddressType == AddressType.Port)
+					if(pa != null && pa.AddressType == AddressType.PortAddress)
 					{
 						vrfWizard.SetPortIPAddress(pa, ipAddress);
 
 						Report("SetIPAddress", new string[] { pa.ToString(), ipAddress }, result);
 					}
-					else if (pa != null && pa.AddressType == AddressType.VirtualLan)
+					else if (pa != null && pa.AddressType == AddressType.ServiceAddress)
 					{
 						vrfWizard.SetVirtualLanIPAddress(pa, ipAddress);
 
@@ -1060,7 +1060,7 @@ namespace TXCare_Script
 
 					// In a VRF wizard only virtual LAN addresses are removed; any other address
 					// type is ignored without an error.
-					if(pa != null && pa.AddressType == AddressType.VirtualLan)
+					if(pa != null && pa.AddressType == AddressType.ServiceAddress)
 					{
 						vrfWizard.RemoveVirtualLan(pa);
 					}

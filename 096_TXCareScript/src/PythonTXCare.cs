@@ -534,7 +534,7 @@ namespace TXCare_Script
 				return RetrieveUserQos(ref result);
 			}
 			// MSTP instances are recognised by their parent protocol name, not by a prefix.
-			if (address.AddressType == AddressType.Protocol && 
+			if (address.AddressType == AddressType.ProtocolAddress && 
 				address.HasParentAddress && 
 				address.ParentAddress.Name == MSTP.ProtocolTypeName)
 			{

@@ -273,7 +273,7 @@ namespace BELROBEX
                 {
                     switch (element.ElementAddress.AddressType)
                     {
-                        case BELROBEX.Common.AddressType.Node:
+                        case BELROBEX.Common.AddressType.NodeAddress:
                             if (!elementRowTag.ContainsKey(element))
                             {
                                 BELROBEX.EvveLia.VoiceServiceQosPortRowTag nodeRow = new BELROBEX.EvveLia.VoiceServiceQosPortRowTag(element, parentElement) { IsVisible = false };
@@ -281,7 +281,7 @@ namespace BELROBEX
                                 elementRowTag.Add(element, nodeRow);
                             }
                             break;
-                        case BELROBEX.Common.AddressType.Port:
+                        case BELROBEX.Common.AddressType.PortAddress:
                             if (!elementRowTag.ContainsKey(element))
                             {
                                 // A port with no stored settings starts with 1 voice channel and
@@ -333,7 +333,7 @@ namespace BELROBEX
                 /// </summary>
                 private void ApplyPort()
                 {
-                    if (PortRowFollowMe != null && ((BELROBEX.EvveLia.ElementRowTag)PortRowFollowMe).ItsElement.ElementAddress.AddressType == BELROBEX.Common.AddressType.Port)
+                    if (PortRowFollowMe != null && ((BELROBEX.EvveLia.ElementRowTag)PortRowFollowMe).ItsElement.ElementAddress.AddressType == BELROBEX.Common.AddressType.PortAddress)
                     {
                         BELROBEX.NetworkConfigurator.VoiceServiceWizard.EthernetPortQosSettings settings = new BELROBEX.NetworkConfigurator.VoiceServiceWizard.EthernetPortQosSettings
                         {

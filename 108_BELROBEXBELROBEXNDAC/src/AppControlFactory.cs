@@ -40,11 +40,10 @@ namespace BELROBEX.BELROBEX_NDAC
                     string typeSubType = "";
                     switch (address.AddressType)
                     {
-                        case AddressType.Component:
+                        case AddressType.GenericAddress:
                             typeSubType = address.AddressSubtype.ToString();
                             break;
-                        case AddressType.SubAccount:
-                        case AddressType.Account:
+                        case AddressType.RightAddress:
                             typeSubType = address.AddressType.ToString();
                             break;
                         default:

@@ -56,7 +56,7 @@ namespace BELROBEX.WizardIpAcl
         /// </summary>
         public GuiIpAclWizard(BELROBEX.GUIModel.Model owner)
             : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, typeof(BELROBEX.NetworkConfigurator.Wizard.IpAclWizard).Name,
-                    AddressType.Protocol, typeof(BELROBEX.NetworkConfigurator.AclIpXtran.IPACL).Name, EnumWizardUsage.disabled, EnumWizardCategory.disabled)
+                    AddressType.ProtocolAddress, typeof(BELROBEX.NetworkConfigurator.AclIpXtran.IPACL).Name, EnumWizardUsage.disabled, EnumWizardCategory.disabled)
         {
             // The base constructor receives "disabled" usage and category; the real values are set
             // here.

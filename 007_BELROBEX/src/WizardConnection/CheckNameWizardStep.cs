@@ -48,7 +48,7 @@ namespace BELROBEX.WizardConnection
 
             if (result.Success && xtranConnection != null)
             {
-                var address = Address.CreateExternalLanAddress(AddressSubtypes.Connection, wizardDataHandler.ConnectionName);
+                var address = Address.CreateExternalLanAddress(AddressSubtypes.TUNNEL, wizardDataHandler.ConnectionName);
                 var sameName = this.FindElement<IXtranConnection>(address);
                 // A name clash counts only when the connection found is a different object from
                 // the one being edited or created.

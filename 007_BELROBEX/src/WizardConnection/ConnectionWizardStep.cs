@@ -129,7 +129,7 @@ namespace BELROBEX.WizardConnection
                 // Another connection under the same name as an external LAN address counts as a
                 // conflict unless it is this connection.
                 var anotherAddress = Address.CreateExternalLanAddress(
-                    AddressSubtypes.ExternalLanConnection, wizardDataHandler.ConnectionName);
+                    AddressSubtypes.TUNNEL, wizardDataHandler.ConnectionName);
                 var anotherConnection = FindElement<IXtranConnection>(anotherAddress);
 
                 if (anotherConnection != null && anotherConnection != xtranConnection)

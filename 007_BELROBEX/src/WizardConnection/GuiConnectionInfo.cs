@@ -234,7 +234,7 @@ namespace BELROBEX.WizardConnection
                         // Only node addresses are added here. Other address types from
                         // GetConnNodes are skipped on this path; the ring path does not filter
                         // them.
-                        if (address.AddressType == AddressType.Node)
+                        if (address.AddressType == AddressType.NodeAddress)
                         {
                             var node = Statics.ItsIModel.ModelGetConfiguredElementWithPolling<ConfiguredNode>(address);
                             if (node != null)

@@ -71,12 +71,12 @@ namespace BELROBEX.WizardConnection
         public GuiConnectionWizard(Model owner)
             : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE,
                 typeof(ConnectionWizard).Name,
-                AddressType.ExternalLan, typeof(XtranConnection).Name,
+                AddressType.ExternalLanAddress, typeof(XtranConnection).Name,
                 EnumWizardUsage.ServerOrCsm,
                 EnumWizardCategory.XtranConnection)
         {
             // These override the usage and category passed to the base constructor.
-            this.AddressSubtype = AddressSubtypes.Tunnel;
+            this.AddressSubtype = AddressSubtypes.TUNNEL;
             this.WizardUsage = EnumWizardUsage.ServiceWizard;
             this.WizardCategory = EnumWizardCategory.Tunnel;
 
@@ -115,11 +115,11 @@ namespace BELROBEX.WizardConnection
         public GuiConnectionWizard(IModel owner)
             : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE,
                 typeof(ConnectionWizard).Name,
-                AddressType.ExternalLan, typeof(XtranConnection).Name,
+                AddressType.ExternalLanAddress, typeof(XtranConnection).Name,
                 EnumWizardUsage.ServerOrCsm,
                 EnumWizardCategory.XtranConnection)
         {
-            this.AddressSubtype = AddressSubtypes.Tunnel;
+            this.AddressSubtype = AddressSubtypes.TUNNEL;
             this.WizardUsage = EnumWizardUsage.ServiceWizard;
             this.WizardCategory = EnumWizardCategory.Tunnel;
 

@@ -33,7 +33,7 @@ namespace BELROBEX.WizardConnection
         /// </summary>
         private void ModifyConnectionName(IConnectionWizardDataHandler wizardDataHandler, ref Common.MethodResult result)
         {
-            var XTRANAddress = Address.CreateExternalLanAddress(AddressSubtypes.Tunnel, wizardDataHandler.ConnectionName);
+            var XTRANAddress = Address.CreateExternalLanAddress(AddressSubtypes.TUNNEL, wizardDataHandler.ConnectionName);
             var testDouble = this.FindElement<IXtranConnection>(XTRANAddress);
             // Comparing against the tunnel being edited lets a save with an unchanged name pass
             // the duplicate check.

@@ -47,7 +47,7 @@ namespace BELROBEX.EvveLia.AcceptWizard
         /// </summary>
         /// <param name="network"></param>
         public GuiAcceptWizard(Network network)
-            : base(NUMBER_OF_PAGES, 2,"AcceptWizard",AddressType.Item, "ProtocolType?", 
+            : base(NUMBER_OF_PAGES, 2,"AcceptWizard",AddressType.GenericAddress, "ProtocolType?", 
             EnumWizardUsage.Offline, EnumWizardCategory.Commit)
         {
             if (network == null)

@@ -35,7 +35,7 @@ namespace BELROBEX.EvveLia.CommitWizard
 		#endregion
      	
         public GuiCommitWizard(Network network)
-            : base(NUMBER_OF_PAGES, 2, "CommitWizard", AddressType.Undefined, "ProtocolType?", EnumWizardUsage.PreDefinedPageNames, EnumWizardCategory.Accept)
+            : base(NUMBER_OF_PAGES, 2, "CommitWizard", AddressType.Unknown, "ProtocolType?", EnumWizardUsage.PreDefinedPageNames, EnumWizardCategory.Accept)
         {
             if (network == null)
             {

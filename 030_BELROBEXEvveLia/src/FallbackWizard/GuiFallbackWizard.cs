@@ -51,7 +51,7 @@ namespace BELROBEX.EvveLia.FallbackWizard
 
         private FallbackWizardModel model;
 
-        public GuiFallbackWizard(Network network) : base(NUMBER_OF_PAGES, 2, "FallbackWizard", AddressType.Equipment, "ProtocolType?", EnumWizardUsage.Direct, EnumWizardCategory.General)
+        public GuiFallbackWizard(Network network) : base(NUMBER_OF_PAGES, 2, "FallbackWizard", AddressType.NodeAddress, "ProtocolType?", EnumWizardUsage.Direct, EnumWizardCategory.General)
         {
             if (network == null)
             {

@@ -37,7 +37,7 @@ namespace BELROBEX.EvveLia.ResetWizard
         /// GuiResetWizard constructor
         /// </summary>
         /// <param name="network">Network model</param>
-        public GuiResetWizard(Network network) : base(NUMBER_OF_PAGES, 2, "ResetWizard", AddressType.CARD, "ProtocolType?", EnumWizardUsage.UNDEFINED, EnumWizardCategory.UNDEFINED)
+        public GuiResetWizard(Network network) : base(NUMBER_OF_PAGES, 2, "ResetWizard", AddressType.CardAddress, "ProtocolType?", EnumWizardUsage.UNDEFINED, EnumWizardCategory.UNDEFINED)
         {
             // Checked before any page is loaded so that pages never see a wizard without a model.
             if (network == null)

@@ -42,7 +42,7 @@ namespace BELROBEX.EvveLia.UpgradeWizard
         /// </summary>
         /// <param name="network">The network whose cards are upgraded; must not be null.</param>
          public GuiUpgradeWizard(Network network)
-             : base(NUMBER_OF_PAGES, 2, "UpgradeWizard", AddressType.Manual, "ProtocolType?", EnumWizardUsage.EXTERNAL, EnumWizardCategory.CG_FUNCTION)
+             : base(NUMBER_OF_PAGES, 2, "UpgradeWizard", AddressType.GenericAddress, "ProtocolType?", EnumWizardUsage.EXTERNAL, EnumWizardCategory.CG_FUNCTION)
         {
             if (network == null)
             {

@@ -36,7 +36,7 @@ namespace BELROBEX.WizardIgmp
 
         public override Dictionary<string, int> XTranWizardPageDefinitions => xTranWizardPageDefinitions;
 
-        public GuiIGMPWizard(Model owner) : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, typeof(IGMPWizard).Name, AddressType.VIRTUALROUTERFUNCTION,
+        public GuiIGMPWizard(Model owner) : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, typeof(IGMPWizard).Name, AddressType.ProtocolAddress,
             typeof(NetworkConfigurator.IGMP.IGMP).Name, EnumWizardUsage.EmsWizard, EnumWizardCategory.ProtWizard)
         {
             WizardData = new IgmpWizardData();

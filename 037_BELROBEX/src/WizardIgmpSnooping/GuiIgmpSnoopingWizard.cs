@@ -67,7 +67,7 @@ namespace BELROBEX.WizardIgmpSnooping
             : base(NUMBER_OF_PAGES,
             FIRST_MODIFY_PAGE,
             typeof(IgmpSnoopingWizard).Name,
-            AddressType.IGMPSNOOPING,
+            AddressType.ProtocolAddress,
             typeof(IGMPSnooping).Name,
             EnumWizardUsage.LEGACY,
             EnumWizardCategory.GENERAL)

@@ -50,7 +50,7 @@ namespace BELROBEX
             /// </summary>
             public CSMMeasuredModel(int csmId)
                 : base("CSM-" + (csmId + 1).ToString(), -1,
-                                    global::BELROBEX.Common.AddressType.CC, InventoryManager.TYPE_XTRAN_CSM,
+                                    global::BELROBEX.Common.AddressType.CardAddress, InventoryManager.TYPE_XTRAN_CSM,
                                     100 + csmId)
             {
                 AddProperty(new Indication<string>(this, new CSMType(), new CSMTypeSNMP(), new CSMTypeMeasuredValue()));

@@ -23,7 +23,7 @@ namespace BELROBEX
         /// <summary>
         /// slotId is zero based. Slot 0 gives the name "IFM-1".
         /// </summary>
-        public L3ExtensionCardMeasuredModel(int slotId, int parentSlotId) : base("IFM-" + (slotId+1), -1, global::BELROBEX.Common.AddressType.CC, InventoryManager.TYPE_L3_EXTENSION, slotId)
+        public L3ExtensionCardMeasuredModel(int slotId, int parentSlotId) : base("IFM-" + (slotId+1), -1, global::BELROBEX.Common.AddressType.CardAddress, InventoryManager.TYPE_L3_EXTENSION, slotId)
         {
           AddProperty(new Indication<int>(this, new Ifm9l3ExtMgrDetectedCardType(), new Ifm9l3ExtMgrDetectedCardTypeSNMP(), null));
           AddProperty(new ReadThrough<string>(this, new Ifm9l3ExtMgrPldStatusVersion(), new Ifm9l3ExtMgrPldStatusVersionSNMP()));

@@ -166,7 +166,7 @@ namespace BELROBEX.IWCF
             // Identifier part of the filename. This identifies what type of element has configuration to apply.
             var elementFileIdentifier = GetElementFileIdentifier(elementAddress);
             // create the filename for the element scenario
-            return string.Format("{0}_{1}_{2}.scenario", elementFileIdentifier, elementAddress.GetParentAddress(AddressType.Node).Id, elementAddress.Id);
+            return string.Format("{0}_{1}_{2}.scenario", elementFileIdentifier, elementAddress.GetParentAddress(AddressType.NodeAddress).Id, elementAddress.Id);
         }
 
         /// <summary>
@@ -177,9 +177,9 @@ namespace BELROBEX.IWCF
         {
             switch (elementAddress.AddressType)
             {
-                case AddressType.Node:
+                case AddressType.NodeAddress:
                     return "Node";
-                case AddressType.L3Card:
+                case AddressType.CardAddress:
                     return "L3Card";
                 default:
                     return "Unknown";
@@ -216,7 +216,7 @@ namespace BELROBEX.IWCF
             if (!subScenario.IsStrippedScenario)
             {
                 // create the filename
-                string filenamePartial = string.Format("{0}_{1}_{2}_", elementFileIdentifier, elementAddress.GetParentAddress(AddressType.Node).Id, elementAddress.Id);
+                string filenamePartial = string.Format("{0}_{1}_{2}_", elementFileIdentifier, elementAddress.GetParentAddress(AddressType.NodeAddress).Id, elementAddress.Id);
                 string filename = Path.Combine(SubScenariosPath, filenamePartial + subScenario.Guid + ".subscenario");
                 // The directory has to exist before the FileStream opens it.
                 CheckAndCreateDirectory(SubScenariosPath);
@@ -319,7 +319,7 @@ namespace BELROBEX.IWCF
             var elementFileIdentifier = GetElementFileIdentifier(elementAddress);
 
             // create the filename
-            string filenamePartial = string.Format("{0}_{1}_{2}_", elementFileIdentifier, elementAddress.GetParentAddress(AddressType.Node).Id, elementAddress.Id);
+            string filenamePartial = string.Format("{0}_{1}_{2}_", elementFileIdentifier, elementAddress.GetParentAddress(AddressType.NodeAddress).Id, elementAddress.Id);
             string filename = Path.Combine(pathToUse, filenamePartial + guid + ".subscenario");
             // Creates the directory even on a read, so a missing folder results in a null return
             // rather than an exception.
@@ -424,7 +424,7 @@ namespace BELROBEX.IWCF
 
                     // create the filename
                     // We select all for this element, including guid filename part.
-                    string pathToMatch = string.Format("{0}_{1}_{2}_*", elementFileIdentifier, elementAddress.GetParentAddress(AddressType.Node).Id, elementAddress.Id);
+                    string pathToMatch = string.Format("{0}_{1}_{2}_*", elementFileIdentifier, elementAddress.GetParentAddress(AddressType.NodeAddress).Id, elementAddress.Id);
                     foreach (var file in Directory.GetFiles(SubScenariosPath, pathToMatch))
                     {
                         File.Delete(file);

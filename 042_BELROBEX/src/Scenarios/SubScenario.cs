@@ -190,14 +190,14 @@ namespace BELROBEX.Scenarios
             if (!overruleAddressChecks)
             {
                 //Normal way of adding a description to a subscenario
-                if (step.Address.AddressType == BELROBEX.Common.AddressType.LoadAddress)
+                if (step.Address.AddressType == BELROBEX.Common.AddressType.GenericAddress)
                 {
                     if (!this.LoadOwnerAddress.Equals(step.Address))
                     {
                         throw new Exception("SubScenario AddStep : invalid address");
                     }
                 }
-                else if (step.Address.AddressType == BELROBEX.Common.AddressType.Node || step.Address.AddressType == BELROBEX.Common.AddressType.Equipment)
+                else if (step.Address.AddressType == BELROBEX.Common.AddressType.NodeAddress || step.Address.AddressType == BELROBEX.Common.AddressType.NodeAddress)
                 {
                     if (!this.LoadOwnerAddress.NodeAddress.Contains(step.Address))
                     {

@@ -73,7 +73,7 @@ namespace BELROBEX.LicenseManager
                 }
                 else
                 {
-                    parentAddress = Address.CreateAddress(AddressType.Client);
+                    parentAddress = Address.CreateAddress(AddressType.RightAddress);
                 }
 
                 return Address.CreateAddress(parentAddress, networkelement.NetworkElement_XtranId.Value, networkelement.NetworkElement_Name, networkelement.NetworkElement_Number, addressType);

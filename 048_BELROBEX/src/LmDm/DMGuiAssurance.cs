@@ -35,7 +35,7 @@ namespace BELROBEX.LmDm
         /// The measurement type name and the GUI type names given here must match the classes that
         /// are looked up by name.
         /// </summary>
-        public DmGuiAssurance() : base(NUMBER_OF_PAGES, 1, "AssuranceWizard", AddressType.Measurement, typeof(DmMeasurement).Name, new List<string> { typeof(DmGuiMeasurement).Name, typeof(DmGuiResult).Name })
+        public DmGuiAssurance() : base(NUMBER_OF_PAGES, 1, "AssuranceWizard", AddressType.MeasurementAddress, typeof(DmMeasurement).Name, new List<string> { typeof(DmGuiMeasurement).Name, typeof(DmGuiResult).Name })
         {
             LoadWizardPages(Assembly.GetExecutingAssembly());
             MeasurementParameters = new DmParameters();

@@ -47,7 +47,7 @@ namespace BELROBEX.LmDm
         /// This mirrors the delay-measurement assurance and shares its resource dictionary, but it
         /// uses the loss-measurement parameter, config and view types.
         /// </summary>
-        public LmGuiAssurance() : base(NUMBER_OF_PAGES, 1, "AssuranceWizard", AddressType.Measurement, typeof(LmMeasurement).Name, new List<string> { typeof(LmGuiMeasurement).Name, typeof(LmGuiResult).Name })
+        public LmGuiAssurance() : base(NUMBER_OF_PAGES, 1, "AssuranceWizard", AddressType.MeasurementAddress, typeof(LmMeasurement).Name, new List<string> { typeof(LmGuiMeasurement).Name, typeof(LmGuiResult).Name })
         {
             LoadWizardPages(Assembly.GetExecutingAssembly());
             MeasurementParameters = new LmParameters();

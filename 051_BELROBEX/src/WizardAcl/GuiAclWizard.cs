@@ -76,7 +76,7 @@ namespace BELROBEX.WizardAcl
         /// and the wizard data
         /// </summary>
         /// <param name="owner">IGUIModel for this wizard</param>
-        public GuiAclWizard(Model owner) : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, typeof(MACACLWizard).Name, AddressType.MAC_ACL, typeof(MACACL).Name, EnumWizardUsage.None, EnumWizardCategory.None)
+        public GuiAclWizard(Model owner) : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, typeof(MACACLWizard).Name, AddressType.ProtocolAddress, typeof(MACACL).Name, EnumWizardUsage.None, EnumWizardCategory.None)
         {
             // The base constructor receives None for usage and category; they become Online only
             // here, once the base has run.

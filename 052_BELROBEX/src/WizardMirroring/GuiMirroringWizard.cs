@@ -55,7 +55,7 @@ namespace BELROBEX.WizardMirroring
 				NUMBER_OF_PAGES,
 				FIRST_MODIFY_PAGE,
 				typeof (PortMirroringWizard).Name,
-				AddressType.MANAGEMENT,
+				AddressType.ProtocolAddress,
 				"PortMirroring?",
 				EnumWizardUsage.EW_Internal,
 				EnumWizardCategory.EWC_Generic)

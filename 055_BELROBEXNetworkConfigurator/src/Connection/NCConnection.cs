@@ -781,7 +781,7 @@ namespace BELROBEX.NetworkConfigurator.Connection
         public override List<T> GetChildren<T>(IEnumerable<AddressType> addressTypes)
         {
             List<T> ret = new List<T>();
-            if (addressTypes.Contains(AddressType.Port))
+            if (addressTypes.Contains(AddressType.PortAddress))
             {
                 foreach (INCPort l in portList)
                 {
@@ -792,7 +792,7 @@ namespace BELROBEX.NetworkConfigurator.Connection
                     }
                 }
             }
-            if (addressTypes.Contains(AddressType.Service))
+            if (addressTypes.Contains(AddressType.ServiceAddress))
             {
                 foreach (IServiceExternalLanTermination l in serviceExternalLanTerminationList)
                 {
@@ -829,11 +829,11 @@ namespace BELROBEX.NetworkConfigurator.Connection
         {
             get
             {
-                var connType = AddressSubtypes.ExternalLan;
+                var connType = AddressSubtypes.ELAN;
                 if (ConnectionType == NCDefinitions.ConnectionTypes.C1)
-                    connType = AddressSubtypes.ExternalLanC1;
+                    connType = AddressSubtypes.ELAN;
                 else if (ConnectionType == NCDefinitions.ConnectionTypes.C0)
-                    connType = AddressSubtypes.ExternalLanC0;
+                    connType = AddressSubtypes.ELAN;
 
                 return Address.CreateExternalLanAddress(connType, CloudId, ConnectionName);
             }

@@ -53,7 +53,7 @@ namespace BELROBEX.NetworkConfigurator.DDMib
         protected List<T> GetAllElements<T>(INode dependentNode, AddressType elementType) where T : class, IElementNc
         {
             List<T> filteredElements = new List<T>();
-            if (elementType == AddressType.Node)
+            if (elementType == AddressType.NodeAddress)
             {
                 foreach (INode node in owner.NodeList)
                 {
@@ -64,7 +64,7 @@ namespace BELROBEX.NetworkConfigurator.DDMib
                     }
                 }
             }
-            else if (elementType == AddressType.Connection)
+            else if (elementType == AddressType.ExternalLanAddress)
             {
                 foreach (IConnection con in owner.ConnectionList)
                 {
@@ -76,7 +76,7 @@ namespace BELROBEX.NetworkConfigurator.DDMib
 
                 }
             }
-            else if (elementType == AddressType.VirtualLAN)
+            else if (elementType == AddressType.ServiceAddress)
             {
                 foreach (IVirtualLan lan in owner.VirtualLanList)
                 {
@@ -87,7 +87,7 @@ namespace BELROBEX.NetworkConfigurator.DDMib
                     }
                 }
             }
-            else if (elementType == AddressType.Protocol)
+            else if (elementType == AddressType.ProtocolAddress)
             {
                 foreach (NCProtocol protocol in owner.ProtocolList)
                 {

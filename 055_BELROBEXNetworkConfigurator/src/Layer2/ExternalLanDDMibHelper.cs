@@ -61,7 +61,7 @@ namespace BELROBEX.NetworkConfigurator.Layer2
 
             // This list is consumed below: matched LANs are removed from it so that only
             // configured-but-unmeasured LANs remain for the add step.
-            var configuredExtLans = GetAllElements<ExternalLan>(node, AddressType.ExternalLan);
+            var configuredExtLans = GetAllElements<ExternalLan>(node, AddressType.ExternalLanAddress);
             var measuredExtLans = measuredModel.GetElements<ExternalLan>();
             foreach (var measExtLan in measuredExtLans)
             {

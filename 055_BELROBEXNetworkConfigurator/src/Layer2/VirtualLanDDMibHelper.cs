@@ -45,7 +45,7 @@ namespace BELROBEX.NetworkConfigurator.Layer2
             Scenario addScenario = new Scenario(node.Address, true);
             Scenario removeScenario = new Scenario(node.Address, true);
 
-            var configuredIVirtualLans = GetAllElements<IVirtualLan>(node, AddressType.IVirtualLan);
+            var configuredIVirtualLans = GetAllElements<IVirtualLan>(node, AddressType.ServiceAddress);
             var measuredIVirtualLan = measuredModel.GetElements<IVirtualLan>();
             foreach (IVirtualLan measuredVLan in measuredIVirtualLan)
             {

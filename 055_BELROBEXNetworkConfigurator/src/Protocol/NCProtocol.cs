@@ -1974,7 +1974,7 @@ namespace BELROBEX.NetworkConfigurator.Protocol
 
 
             //this is needed for delete of l2 network
-            if (removedChild.AddressType == AddressType.Lan)
+            if (removedChild.AddressType == AddressType.ExternalLanAddress)
             {
                 ExternalLan externalLan = removedChild as ExternalLan;
 
@@ -2171,7 +2171,7 @@ namespace BELROBEX.NetworkConfigurator.Protocol
         /// <returns></returns>
         public bool HasLoadOwnerPdePorts(ILoadableElementNC loadOwner)
         {
-            var pdes = this.GetDependentElements(AddressType.Port);
+            var pdes = this.GetDependentElements(AddressType.PortAddress);
             if (pdes.Count > 0 &&
                 pdes.Any(pde =>
                     pde.NcElement is INCPort &&

@@ -349,24 +349,24 @@ namespace BELROBEX.NetworkConfigurator.Protocol
 			{
 				switch (v.AddressType)
 				{
-					case BELROBEX.Common.AddressType.MS:
-					case BELROBEX.Common.AddressType.PHYS:
-					case BELROBEX.Common.AddressType.SWITCH:
+					case BELROBEX.Common.AddressType.CardAddress:
+					case BELROBEX.Common.AddressType.PortAddress:
+					case BELROBEX.Common.AddressType.NodeAddress:
 						{
 							propertyContainer.Lnk_Belrobex_NetworkElements = ((INCPropertyContainer)v).DatabaseId;
 							break;
 						}
-					case BELROBEX.Common.AddressType.SERVICE:
+					case BELROBEX.Common.AddressType.ServiceAddress:
 						{
 							propertyContainer.Lnk_Belrobex_Services = ((INCPropertyContainer)v).DatabaseId;
 							break;
 						}
-					case BELROBEX.Common.AddressType.ELAN:
+					case BELROBEX.Common.AddressType.ExternalLanAddress:
 						{
 							propertyContainer.Lnk_Belrobex_Connections = ((INCPropertyContainer)v).DatabaseId;
 							break;
 						}
-					case BELROBEX.Common.AddressType.PROTOCOL:
+					case BELROBEX.Common.AddressType.ProtocolAddress:
 						{
 							propertyContainer.Lnk_Belrobex_Protocols = ((INCPropertyContainer)v).DatabaseId;
 							break;
@@ -487,7 +487,7 @@ namespace BELROBEX.NetworkConfigurator.Protocol
 						{
 							// Physical, MS and switch elements are resolved by database id; node
 							// elements are resolved by address along with the other links below.
-							if (addressType == BELROBEX.Common.AddressType.PHYS.ToString() || addressType == BELROBEX.Common.AddressType.MS.ToString() || addressType == BELROBEX.Common.AddressType.SWITCH.ToString())
+							if (addressType == BELROBEX.Common.AddressType.PortAddress.ToString() || addressType == BELROBEX.Common.AddressType.CardAddress.ToString() || addressType == BELROBEX.Common.AddressType.NodeAddress.ToString())
 							{
 								IElementNc newElement = this.networkConfigurator.FindElementByDatabaseId<IElementNc>(propertyContainer.Belrobex_Networkelement,
 																		deserializationInfo, database);
@@ -501,7 +501,7 @@ namespace BELROBEX.NetworkConfigurator.Protocol
 									tempNeToAdd.Add(newElement);
 								}
 							}
-							else if (addressType == BELROBEX.Common.AddressType.NODE.ToString())
+							else if (addressType == BELROBEX.Common.AddressType.NodeAddress.ToString())
 							{
 								tempToAdd.Add(BELROBEX.Common.Address.CreateNodeAddress(propertyContainer.Lnk_Belrobex_NetworkElements.Value));
 							}

@@ -75,7 +75,7 @@ namespace BELROBEX.NetworkConfigurator.Protocol {
 		public override List<T> GetChildren<T>(IEnumerable<AddressType> addressTypes) {
 			List<T> children = new List<T>();
 
-			if (addressTypes.Contains(AddressType.Protocol)) {
+			if (addressTypes.Contains(AddressType.ProtocolAddress)) {
 				foreach (NCProtocol protocol in NetworkConfigurator.ProtocolList) {
 					// Only protocols handled by this instance count as children, whatever their
 					// type name.

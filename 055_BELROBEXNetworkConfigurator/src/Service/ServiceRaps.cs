@@ -204,7 +204,7 @@ namespace BELROBEX.NetworkConfigurator.Service
             var properties = base.CreatePropertiesForNetworkElement(propertyContainer, networkElement);
 
             // L2CP row IDs are kept only for IP-addressed elements.
-            if (networkElement.AddressType == AddressType.IpAddress)
+            if (networkElement.AddressType == AddressType.GenericAddress)
             {
                 properties.Add(new GenericNCProperty<int>(propertyContainer, new L2CPRowId1Property(), false));
                 properties.Add(new GenericNCProperty<int>(propertyContainer, new L2CPRowId2Property(), false));

@@ -53,7 +53,7 @@ namespace BELROBEX.NetworkConfigurator.Service
         public override List<T> GetChildren<T>(IEnumerable<AddressType> addressTypes)
         {
             var children = new List<T>();
-            if (addressTypes.Contains(AddressType.Service))
+            if (addressTypes.Contains(AddressType.ServiceAddress))
             {
                 foreach (var currentService in GetAllServices<IService>())
                 {

@@ -129,7 +129,7 @@ namespace BELROBEX.NetworkConfigurator.Service
         {
             var properties = base.CreatePropertiesForNetworkElement(propertyContainer, networkElement);
 
-            if (networkElement.AddressType == AddressType.Node)
+            if (networkElement.AddressType == AddressType.NodeAddress)
             {
                 properties.Add(new GenericNCProperty<int>(propertyContainer, new AutoVlanProperty()));
                 properties.Add(new GenericNCProperty<int>(propertyContainer, new UserVlanProperty()));
@@ -583,7 +583,7 @@ namespace BELROBEX.NetworkConfigurator.Service
                     foreach (var mstPModificationInfo in wizardDataHandler.MstpModifications)
                     {
                         INetworkElementElementNc element = null;
-                        if (mstPModificationInfo.ElementAddress.AddressType == AddressType.Card)
+                        if (mstPModificationInfo.ElementAddress.AddressType == AddressType.CardAddress)
                         {
                             var card = Owner.FindElement<ICard>(mstPModificationInfo.ElementAddress);
                             // A card counts only if one of its ports has a VLAN entry. A port
@@ -593,7 +593,7 @@ namespace BELROBEX.NetworkConfigurator.Service
                                 element = card;
                             }
                         }
-                        else if (mstPModificationInfo.ElementAddress.AddressType == AddressType.Port)
+                        else if (mstPModificationInfo.ElementAddress.AddressType == AddressType.PortAddress)
                         {
                             var port = Owner.FindElement<INCPort>(mstPModificationInfo.ElementAddress);
                             if (addedPorts.Contains(port))

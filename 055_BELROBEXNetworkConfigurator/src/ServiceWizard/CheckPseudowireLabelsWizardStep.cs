@@ -37,7 +37,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
 
       // Labels already held by the applied service of the same name count as valid, so editing a
       // service does not reject its own labels.
-      IService service = FindElement<IService>(Address.CreateServiceAddress(ServiceWizard.ServiceTypeName, wizardDataHandler.ServiceName, AddressSubtypes.ServiceApplied));
+      IService service = FindElement<IService>(Address.CreateServiceAddress(ServiceWizard.ServiceTypeName, wizardDataHandler.ServiceName, AddressSubtypes.Unknown));
       List<int> validLabels = new List<int>();
       if (service != null)
       {

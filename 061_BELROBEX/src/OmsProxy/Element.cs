@@ -134,7 +134,7 @@ namespace BELROBEX.OmsProxy
                     tmpResult.Clear();
                 }
             }
-            if (AddressType == AddressType.Element)
+            if (AddressType == AddressType.NodeAddress)
             {
                 Logging.Write(KnownTracer.WCF, TracingLevel.Debug, "Deserialize node {0} finished : result = {1}", GetElementAddress(), result);
             }

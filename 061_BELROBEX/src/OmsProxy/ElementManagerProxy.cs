@@ -212,7 +212,7 @@ namespace BELROBEX.OmsProxy {
             nodeAddress.Id = nodeData.Id;
             nodeAddress.Name = FormatNodeName (subnet.Name, nodeData.Name);
             nodeAddress.Number = id;
-            nodeAddress.AddressType = AddressType.NODE;
+            nodeAddress.AddressType = AddressType.NodeAddress;
             nodeAddress.ParentAddress = root.GetElementAddress ();
 
             // Addresses are made unique with this proxy's id before the lookup. The callback
@@ -342,7 +342,7 @@ namespace BELROBEX.OmsProxy {
                            dbResult.Clear ();
                         }
 
-						if(element.AddressType == AddressType.NODE) {
+						if(element.AddressType == AddressType.NodeAddress) {
 						  var node = element as INode;
 						  if(node != null) {
 							  node.NodeNumber = element.Number;
@@ -879,7 +879,7 @@ namespace BELROBEX.OmsProxy {
          AddressType addressType = address.AddressType;
          // Only network-level subscriptions are supported. The subscription is applied to the
          // whole tree.
-         if (addressType == AddressType.NETWORK) {
+         if (addressType == AddressType.AllNodesAddress) {
             root.ChangeSubscription (profile, type, ref result);
             if (profile == NotificationProfile.StateChanges) {
                ElementStateNotificationHandler.ChangeSubscription (profile, type);

@@ -84,7 +84,7 @@ namespace BELROBEX.WizardOSPF
             : base(NUMBER_OF_PAGES,
                   FIRST_MODIFY_PAGE,
                   typeof(OSPFWizard).Name,
-                  AddressType.k_OSPF,
+                  AddressType.ProtocolAddress,
                   typeof(BELROBEX.NetworkConfigurator.OSPF.OSPF).Name)
         {
             // Set before the pages are loaded, so page setup already sees modify mode.

@@ -45,7 +45,7 @@ namespace BELROBEX.WizardPIM
         public override System.Collections.Generic.Dictionary<string, int> XTranWizardPageDefinitions => xTranWizardPageDefinitions;
 
         public GuiPIMWizard(Model owner)
-            : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, typeof(PIMWizard).Name, AddressType.VrfPim, typeof(PIM).Name, EnumWizardUsage.CONFIG)
+            : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, typeof(PIMWizard).Name, AddressType.ProtocolAddress, typeof(PIM).Name, EnumWizardUsage.CONFIG)
         {
             // The base constructor receives CONFIG. It is raised to CONFIGANDMODIFY here so the
             // wizard also serves the Modify command.

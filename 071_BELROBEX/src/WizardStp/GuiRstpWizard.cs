@@ -62,7 +62,7 @@ namespace BELROBEX.WizardStp
         /// MstpProtocol.
         /// </summary>
         public GuiRstpWizard( Model owner) : 
-            base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, typeof(RstpWizard).Name, ( AddressType.Protocol ), typeof(MstpProtocol).Name,
+            base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, typeof(RstpWizard).Name, ( AddressType.ProtocolAddress ), typeof(MstpProtocol).Name,
                  EnumWizardUsage.ProjectModeOnly, EnumWizardCategory.Configuration)
         {
             // A failure to load the XAML resource dictionary is only written to the console, and

@@ -43,7 +43,7 @@ namespace BELROBEX.WizardVirtualLan
 			}
 
 			// Prüfung 2: Falls ein Service unter der gegebenen Adresse bereits existiert, wird ein Fehler geworfen
-			if (FindElement<IVirtualLan>(Address.CreateServiceAddress(wizardDataHandler.VirtualLanName, AddressSubtypes.VirtualLan)) != null)
+			if (FindElement<IVirtualLan>(Address.CreateServiceAddress(wizardDataHandler.VirtualLanName, AddressSubtypes.VLAN)) != null)
 			{
 				result.AddErrorCode(new NCMethodResult(NCErrorCode.ObjectWithAddressAlreadyConfigured, wizardDataHandler.VirtualLanName));
 			}

@@ -59,7 +59,7 @@ namespace BELROBEX.WizardVirtualLan
 			{
 				// A rename is allowed unless a different VLAN already uses the name. The VLAN
 				// finding itself under its own name is fine.
-				VirtualLan serviceUsingNewName = FindElement<VirtualLan>(Address.CreateServiceAddress(VirtualLan.VirtualLanServiceType,wizardDataHandler.VirtualLanName,AddressSubtypes.VirtualLan));
+				VirtualLan serviceUsingNewName = FindElement<VirtualLan>(Address.CreateServiceAddress(VirtualLan.VirtualLanServiceType,wizardDataHandler.VirtualLanName,AddressSubtypes.VLAN));
 				if ((serviceUsingNewName != null) && (serviceUsingNewName != Protocol))
 					result.AddErrorCode(new NCMethodResult(NCErrorCode.ObjectWithAddressAlreadyConfigured, wizardDataHandler.VirtualLanName));
 

@@ -148,7 +148,7 @@ namespace BELROBEX.WizardVirtualLan
         {
             get
             {
-                return Address.CreateServiceAddress(DatabaseId, ServiceTypeHandler.DatabaseId, ServiceType, ServiceName, AddressSubtypes.L2);
+                return Address.CreateServiceAddress(DatabaseId, ServiceTypeHandler.DatabaseId, ServiceType, ServiceName, AddressSubtypes.VLAN);
             }
         }
 

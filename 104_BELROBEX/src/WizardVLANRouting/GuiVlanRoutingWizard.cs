@@ -55,7 +55,7 @@ namespace BELROBEX.WizardVLANRouting
         public GuiVlanRoutingWizard(Model owner)
             : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE,
             typeof(VLANRoutingWizard).Name, // Wizard name
-            AddressType.NODE_GROUP,
+            AddressType.ProtocolAddress,
             typeof(VlanRouting).Name,
             GuiWizard.EnumWizardUsage.common,
             GuiWizard.EnumWizardCategory.other)

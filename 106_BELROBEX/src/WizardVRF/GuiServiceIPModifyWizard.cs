@@ -49,7 +49,7 @@ namespace BELROBEX.WizardVRF
         /// </summary>
         /// <param name="owner"></param>
         public GuiServiceIPModifyWizard(Model owner)
-            : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, "GuiServiceIPModifyWizard", Common.AddressType.ClassElement, null, EnumWizardUsage.Global, EnumWizardCategory.XTran)
+            : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, "GuiServiceIPModifyWizard", Common.AddressType.ProtocolAddress, null, EnumWizardUsage.Global, EnumWizardCategory.XTran)
         {
             // Overrides the Global usage passed to the base constructor, so this wizard always
             // starts in modify mode.

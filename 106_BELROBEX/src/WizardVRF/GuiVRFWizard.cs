@@ -60,7 +60,7 @@ namespace BELROBEX.WizardVRF
         /// </summary>
         /// <param name="owner"></param>
         public GuiVRFWizard(Model owner)
-            : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, typeof(VRFWizard).Name, Common.AddressType.Node,
+            : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, typeof(VRFWizard).Name, Common.AddressType.NodeAddress,
                    typeof(VirtualRouter).Name, EnumWizardUsage.Global, EnumWizardCategory.XTran)
         {
             // Replaces the Global usage passed to the base constructor.

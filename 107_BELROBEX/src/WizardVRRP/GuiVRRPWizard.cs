@@ -57,7 +57,7 @@ namespace BELROBEX.WizardVRRP
         /// Constructor of the class, it initializes the class and set all related parameters
         /// </summary>
         /// <param name="owner">The browser model object</param>
-        public GuiVRRPWizard(Model owner) : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, typeof(VRRPWizard).Name, AddressType.Efm, typeof(NetworkConfigurator.VRRP.VRRP).Name)
+        public GuiVRRPWizard(Model owner) : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, typeof(VRRPWizard).Name, AddressType.ProtocolAddress, typeof(NetworkConfigurator.VRRP.VRRP).Name)
         {
             // A throwaway handler builds fresh wizard data of the VRRP wizard type before any
             // device data is loaded.

@@ -442,14 +442,14 @@ namespace BELROBEX.Gui.WizardIpAclXtran
             var elementType = element.ElementAddress.AddressType;
             switch (elementType)
             {
-                case AddressType.SWITCH:
+                case AddressType.NodeAddress:
                     var defaultRowElement = new AclRowTag(element.ElementShortName);
                     if (!PortElements.Any(e => e.DisplayName.Equals(defaultRowElement.DisplayName)))
                     {
                         PortElements.Add(defaultRowElement);
                     }
                     break;
-                case AddressType.PORT:
+                case AddressType.PortAddress:
                     if (rule != null)
                     {
                         if (allPorts.ContainsKey(element))

@@ -447,7 +447,7 @@ namespace BELROBEX.Gui.WizardIpAclXtran
 
       switch (type)
       {
-        case AddressType._Node:
+        case AddressType.NodeAddress:
           // handle node variables here
           if (elementRowTag.ContainsKey(element) == false)
           {
@@ -457,7 +457,7 @@ namespace BELROBEX.Gui.WizardIpAclXtran
           }
           break;
 
-        case AddressType._Port:
+        case AddressType.PortAddress:
           // handle port variables here
           {
             if (!elementRowTag.ContainsKey(element))

@@ -65,7 +65,7 @@ namespace BELROBEX.NetworkConfigurator.AclIpXtran
             get
             {
                 IService ret = null;
-                var services = GetDependentNetworkElements<IService>(AddressType.Service);
+                var services = GetDependentNetworkElements<IService>(AddressType.ServiceAddress);
                 // Null when no service has been attached yet.
                 if (services.Count > 0)
                 {
@@ -78,7 +78,7 @@ namespace BELROBEX.NetworkConfigurator.AclIpXtran
             private set
             {
                 // Only the first service is kept. Later assignments are ignored.
-                if (GetDependentNetworkElements<IService>(AddressType.Service).Count == 0)
+                if (GetDependentNetworkElements<IService>(AddressType.ServiceAddress).Count == 0)
                 {
                     AddProtocolDependentElement(value);
                 }
@@ -89,7 +89,7 @@ namespace BELROBEX.NetworkConfigurator.AclIpXtran
         {
             get
             {
-                return GetDependentNetworkElements<INCPort>(AddressType.Port);
+                return GetDependentNetworkElements<INCPort>(AddressType.PortAddress);
             }
         }
 
@@ -158,7 +158,7 @@ namespace BELROBEX.NetworkConfigurator.AclIpXtran
             {
                 List<IpAclPort> configuration = new List<IpAclPort>();
 
-                foreach (INCPort port in GetDependentNetworkElements<INCPort>(AddressType.Port))
+                foreach (INCPort port in GetDependentNetworkElements<INCPort>(AddressType.PortAddress))
                 {
                     var result = MethodResult.OK;
                     var isEnabled = this.GetPortEnabled(port);
@@ -297,7 +297,7 @@ namespace BELROBEX.NetworkConfigurator.AclIpXtran
         /// <param name="service">The service.</param>
         private void InitializeService(IService service)
         {
-            if (GetDependentNetworkElements<IService>(AddressType.Service).Count == 0)
+            if (GetDependentNetworkElements<IService>(AddressType.ServiceAddress).Count == 0)
             {
                 this.Service = service;
                 if (!this.Service.IsParentService)
@@ -423,7 +423,7 @@ namespace BELROBEX.NetworkConfigurator.AclIpXtran
             List<IProperty> properties = new List<IProperty>();
             // Per-port properties are created only for a single port element: the enabled flag
             // (default false) and the ordered list of rule strings.
-            if (elementList.Count == 1 && elementList[0].AddressType == AddressType.Port)
+            if (elementList.Count == 1 && elementList[0].AddressType == AddressType.PortAddress)
             {
                 properties.Add(new GenericNCProperty<bool>(null, new PortIpAclEnabledProperty(), false));
                 properties.Add(new GenericNCSequentialListProperty<string>(null, new IPAclRule()));
@@ -736,7 +736,7 @@ namespace BELROBEX.NetworkConfigurator.AclIpXtran
 
                 // Ports neither loaded nor modified pass their rules as unchanged, so the device
                 // receives the complete rule set alongside the changes.
-                foreach (var pde in this.GetDependentElements(AddressType.Port))
+                foreach (var pde in this.GetDependentElements(AddressType.PortAddress))
                 {
                     if (!pdesToModify.Any(p => p.ExpectedPDE == pde) && !pdesToLoad.Contains(pde))
                     {
@@ -762,8 +762,8 @@ namespace BELROBEX.NetworkConfigurator.AclIpXtran
         {
             // At most one IPACL per element, except on ports, load owners and links, where any
             // number is allowed.
-            if (element.AddressType != AddressType.Port &&
-                element.AddressType != AddressType.LoadOwner && element.AddressType != AddressType.Link)
+            if (element.AddressType != AddressType.PortAddress &&
+                element.AddressType != AddressType.GenericAddress && element.AddressType != AddressType.LinkAddress)
             {
                 return 1;
             }
@@ -844,7 +844,7 @@ namespace BELROBEX.NetworkConfigurator.AclIpXtran
         public override void NotifyDependentElementChildAdded(IElementNc dependentElement, IElementNc addedChild)
         {
             base.NotifyDependentElementChildAdded(dependentElement, addedChild);
-            if (dependentElement.AddressType == AddressType.Service && addedChild.AddressType == AddressType.Port)
+            if (dependentElement.AddressType == AddressType.ServiceAddress && addedChild.AddressType == AddressType.PortAddress)
             {
                 var portAdded = addedChild as INCPort;
                 AddPort(portAdded);

@@ -71,7 +71,7 @@ namespace BELROBEX.Gui.WizardConnection
         {
             get
             {                
-                if (nodePortSelected != null && nodePortSelected.ItsElement.ElementAddress.AddressType == AddressType.LS)
+                if (nodePortSelected != null && nodePortSelected.ItsElement.ElementAddress.AddressType == AddressType.NodeAddress)
                 {
                     return NodeProtectionCommandList.GetRange(0, 1);
                 }
@@ -367,7 +367,7 @@ namespace BELROBEX.Gui.WizardConnection
             AddressType addressType = element.ElementAddress.AddressType;            
             switch (addressType)
             {
-                case AddressType.LS:
+                case AddressType.NodeAddress:
                     if (!nodePortRowTag.ContainsKey(element))
                     {
                         RingActionRowTag rowTag = new RingActionRowTag(element, this.NodeProtectionCommand, parentElement);
@@ -376,7 +376,7 @@ namespace BELROBEX.Gui.WizardConnection
                     }
 
                     break;
-                case AddressType.Port:
+                case AddressType.PortAddress:
                     if (!nodePortRowTag.ContainsKey(element))
                     {
                         RingActionRowTag rowTag = new RingActionRowTag(element, this.PortProtectionCommand, parentElement);
@@ -398,10 +398,10 @@ namespace BELROBEX.Gui.WizardConnection
         {
             switch (nodePortSelected.ItsElement.ElementAddress.AddressType)
             {
-                case AddressType.LS:
+                case AddressType.NodeAddress:
                     MyGraphExtensions.AddHiglight(MyGraphBase, nodePortSelected.ItsElement);
                     break;
-                case AddressType.Port:
+                case AddressType.PortAddress:
                     ItsConnectionInfo.SetPortFollowMe(nodePortSelected.ItsElement, true);
                     break;
                 default:
@@ -412,10 +412,10 @@ namespace BELROBEX.Gui.WizardConnection
         {
             switch (nodePortSelected.ItsElement.ElementAddress.AddressType)
             {
-                case AddressType.LS:
+                case AddressType.NodeAddress:
                     MyGraphExtensions.RemoveHiglight(MyGraphBase, nodePortSelected.ItsElement);
                     break;
-                case AddressType.Port:
+                case AddressType.PortAddress:
                     ItsConnectionInfo.SetPortFollowMe(nodePortSelected.ItsElement, false);
                     break;
                 default:

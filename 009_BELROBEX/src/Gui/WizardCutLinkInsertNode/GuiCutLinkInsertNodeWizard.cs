@@ -45,7 +45,7 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode
         };
 
     #endregion
-    public GuiCutLinkInsertNodeWizard(Model owner) : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, typeof(NetworkConfigurator.Wizard.CutLinkInsertNodeWizard).Name, Common.AddressType.CLink, "CutLinkInsertNodeType?", EnumWizardUsage.Hide, EnumWizardCategory.Processing)
+    public GuiCutLinkInsertNodeWizard(Model owner) : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, typeof(NetworkConfigurator.Wizard.CutLinkInsertNodeWizard).Name, Common.AddressType.LinkAddress, "CutLinkInsertNodeType?", EnumWizardUsage.Hide, EnumWizardCategory.Processing)
     {
       // Overwrites the Hide usage passed to the base constructor, so the wizard ends up usable as
       // a complete wizard.

@@ -962,7 +962,7 @@ namespace BELROBEX.NetworkConfigurator.Service
             List<IProperty> properties = base.CreatePropertiesForNetworkElement(propertyContainer, networkElement);
 
             // add properties for ports only in ethernet service
-            if (networkElement.AddressType == AddressType.Port)
+            if (networkElement.AddressType == AddressType.PortAddress)
             {
                 properties.Add(new GenericNCProperty<bool>(propertyContainer, new IngressPortConvertUntaggedToVlan(), false));
                 properties.Add(new GenericNCProperty<bool>(propertyContainer, new IngressPortConvertPrioritytaggedToVlan(), false));

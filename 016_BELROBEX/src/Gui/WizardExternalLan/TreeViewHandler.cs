@@ -24,7 +24,7 @@ namespace BELROBEX.Gui.WizardExternalLan
 		public bool GetChildren(ElementTreeViewItemViewModel parent, out List<IElement> children)
 		{
 			children = new List<IElement>();
-			if (parent.Element.ElementAddress.AddressType != AddressType.Node)
+			if (parent.Element.ElementAddress.AddressType != AddressType.NodeAddress)
 			{
 				return false;
 			}
@@ -80,7 +80,7 @@ namespace BELROBEX.Gui.WizardExternalLan
 			{
 				return false;
 			}
-			if (parent.Element.ElementAddress.AddressType != AddressType.Node)
+			if (parent.Element.ElementAddress.AddressType != AddressType.NodeAddress)
 			{
 				return false;
 			}

@@ -116,12 +116,12 @@ namespace BELROBEX.Gui.WizardExternalLan
                 TreeViewControlViewModel = new ElementTreeViewControlViewModel(false, null);
                 TreeViewControlViewModel.TreeViewLoadChildrenHandler = new TreeViewHandler(ItsGuiWizard);
                 // Ports and name can be edited only when the wizard's element is an external LAN.
-                TreeViewControlViewModel.IsEnabled = (ItsGuiWizard.ElementAddress.AddressSubtype == AddressSubtypes.ExternalLAN);
+                TreeViewControlViewModel.IsEnabled = (ItsGuiWizard.ElementAddress.AddressSubtype == AddressSubtypes.ELAN);
                 TreeViewControlViewModel.AddElements<IElement>(GUIModel.Statics.ItsIModel.GetConfiguredNodes());
                 TreeViewControlViewModel.SetCheckboxVisibility(true);
                 TreeViewControlViewModel.CheckedChanged += TreeViewControlViewModelCheckedChanged;
                 LanName = new TextBoxControlViewModel(true);
-                LanName.ContentIsEnabled = (ItsGuiWizard.ElementAddress.AddressSubtype == AddressSubtypes.ExternalLAN);
+                LanName.ContentIsEnabled = (ItsGuiWizard.ElementAddress.AddressSubtype == AddressSubtypes.ELAN);
                 LanName.BaseRequestChange += TextBoxControlViewModelRequestChange;
                 // The combo box starts from the frame types already held by the handler.
                 ItsComboBoxControlViewModel = new ContentSimpleVM(new GuiExtLanTrunking(handler.AcceptableFrameTypes));

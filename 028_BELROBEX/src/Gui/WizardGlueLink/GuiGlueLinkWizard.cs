@@ -52,7 +52,7 @@ namespace BELROBEX.Gui.WizardGlueLink
         #endregion
 
         public GuiGlueLinkWizard(Model owner) : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, typeof(global::BELROBEX.NetworkConfigurator.Wizard.GlueLinkWizard).Name,
-            AddressType.None, "GlueLinkWizardType?", EnumWizardUsage.Xtran, EnumWizardCategory.LSPConfiguration)
+            AddressType.Unknown, "GlueLinkWizardType?", EnumWizardUsage.Xtran, EnumWizardCategory.LSPConfiguration)
         {
             // Overrides the usage passed to the base constructor, so the wizard runs as
             // ModifyXTran rather than Xtran.

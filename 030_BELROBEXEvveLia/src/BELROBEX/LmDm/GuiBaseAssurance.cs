@@ -35,7 +35,7 @@ namespace BELROBEX.LmDm
         public override Dictionary<string, int> XTranWizardPageDefinitions => xTranWizardPageDefinitions;
 
         public GuiBaseAssurance()
-            : base(NUMBER_OF_PAGES, 1, "AssuranceWizard", AddressType.Assurance, string.Empty, new List<string>())
+            : base(NUMBER_OF_PAGES, 1, "AssuranceWizard", AddressType.MeasurementAddress, string.Empty, new List<string>())
         {
             // A failure to load the wizard pages only writes to the console, so the object is
             // still constructed but may have no pages.

@@ -38,13 +38,12 @@ namespace BELROBEX.EvveLia.ViewModel.HelperClasses
             // highlight. Other address types only get the row highlight.
             switch (element.ElementAddress.AddressType)
             {
-                case AddressType.Equipment:
+                case AddressType.NodeAddress:
                 {
                     if (myGraphBase != null) { myGraphBase.GraphAddIcon(element, MyStyles.FollowMeNodeIconStyle()); }
                     break;
                 }
-                case AddressType.Port:
-                case AddressType.AggregatedPort:
+                case AddressType.PortAddress:
                 {
                     if (myGraphBase != null) { myGraphBase.AddHiglight(element); }
                     break;
@@ -65,13 +64,12 @@ namespace BELROBEX.EvveLia.ViewModel.HelperClasses
             }
             switch (element.ElementAddress.AddressType)
             {
-                case AddressType.Equipment:
+                case AddressType.NodeAddress:
                 {
                     if (myGraphBase != null) { myGraphBase.GraphRemoveIcon(element); }
                     break;
                 }
-                case AddressType.Port:
-                case AddressType.AggregatedPort:
+                case AddressType.PortAddress:
                 {
                     if (myGraphBase != null) { myGraphBase.RemoveHiglight(element); }
                     break;
@@ -98,7 +96,7 @@ namespace BELROBEX.EvveLia.ViewModel.HelperClasses
             }
             switch (element.ElementAddress.AddressType)
             {
-                case AddressType.Connection:
+                case AddressType.ExternalLanAddress:
                     {
                         // The connection's follow-me info is added before the model item is
                         // flagged. ClearElementFollowMe does the reverse order: it unflags first,
@@ -107,7 +105,7 @@ namespace BELROBEX.EvveLia.ViewModel.HelperClasses
                         element.SetElementFollowMe(myGraphBase, true);
                         break;
                     }
-                case AddressType.IfmService:
+                case AddressType.ServiceAddress:
                     {
                         myGraphBase.AddServiceFollowMeInfo(element);
                         element.SetElementFollowMe(myGraphBase, true);
@@ -136,13 +134,13 @@ namespace BELROBEX.EvveLia.ViewModel.HelperClasses
             }
             switch (element.ElementAddress.AddressType)
             {
-                case AddressType.Connection:
+                case AddressType.ExternalLanAddress:
                     {
                         element.SetElementFollowMe(myGraphBase, false);
                         myGraphBase.RemoveConnectionFollowMeInfo(element);
                         break;
                     }
-                case AddressType.IfmService:
+                case AddressType.ServiceAddress:
                     {
                         element.SetElementFollowMe(myGraphBase, false);
                         myGraphBase.RemoveServiceFollowMeInfo(element);

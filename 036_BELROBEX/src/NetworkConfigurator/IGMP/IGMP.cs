@@ -143,7 +143,7 @@ namespace BELROBEX.NetworkConfigurator.IGMP
         {
             get
             {
-                var services = GetDependentNetworkElements<IService>(AddressType.VlanService);
+                var services = GetDependentNetworkElements<IService>(AddressType.ServiceAddress);
                 // Resolves only when exactly one VLAN service is a dependency. With none or
                 // several it yields null, and the later "as IVrfEnabledInterface" lookups then
                 // receive null.
@@ -170,7 +170,7 @@ namespace BELROBEX.NetworkConfigurator.IGMP
         {
             var result = MethodResult.OK;
 
-            var enabledVrIGMP = GetDependentNetworkElements<IVirtualRouter>(AddressType.VirtualRouter);
+            var enabledVrIGMP = GetDependentNetworkElements<IVirtualRouter>(AddressType.ProtocolAddress);
             var selectedVR = Owner.FindElements<IVirtualRouter>(selectedVirtualRouterAddresses, ref result);
             foreach (var vr in enabledVrIGMP)
             {
@@ -207,7 +207,7 @@ namespace BELROBEX.NetworkConfigurator.IGMP
 
         public List<IVirtualRouter> SelectedVirtualRouters
         {
-            get { return GetDependentNetworkElements<IVirtualRouter>(AddressType.VirtualRouter); }
+            get { return GetDependentNetworkElements<IVirtualRouter>(AddressType.ProtocolAddress); }
         }
 
         public bool ImmediateLeave

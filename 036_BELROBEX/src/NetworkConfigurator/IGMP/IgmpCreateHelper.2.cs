@@ -62,14 +62,14 @@ namespace BELROBEX.NetworkConfigurator.IGMP
             {
                 if (pde.IsRelatedToLoadableElement(LoadableElementNC))
                 {
-                    if (pde.NcElement != null && pde.NcElement.AddressType == AddressType.VirtualLanIpc)
+                    if (pde.NcElement != null && pde.NcElement.AddressType == AddressType.ServiceAddress)
                     {
                         SelectedVLAN = pde.NcElement.Address;
                         IVrfEnabledInterface vi = pde.NcElement as IVrfEnabledInterface;
                         var result = MethodResult.OK;
                         InterfaceId = vrf.GetUsedInterfaceID(vi, ref result);
                     }
-                    if (pde.NcElement != null && pde.NcElement.AddressType == AddressType.Vrf)
+                    if (pde.NcElement != null && pde.NcElement.AddressType == AddressType.ProtocolAddress)
                     {
                         VrfAction = IgmpModifyHelper.Action.Add;
                     }
@@ -79,14 +79,14 @@ namespace BELROBEX.NetworkConfigurator.IGMP
             {
                 if (pde.IsRelatedToLoadableElement(LoadableElementNC))
                 {
-                    if (pde.NcElement != null && pde.NcElement.AddressType == AddressType.VirtualLanIpc)
+                    if (pde.NcElement != null && pde.NcElement.AddressType == AddressType.ServiceAddress)
                     {
                         SelectedVLAN = pde.NcElement.Address;
                         IVrfEnabledInterface vi = pde.NcElement as IVrfEnabledInterface;
                         var result = MethodResult.OK;
                         InterfaceId = vrf.GetUsedInterfaceID(vi, ref result);
                     }
-                    if (pde.NcElement != null && pde.NcElement.AddressType == AddressType.Vrf)
+                    if (pde.NcElement != null && pde.NcElement.AddressType == AddressType.ProtocolAddress)
                     {
                         VrfAction = IgmpModifyHelper.Action.Remove;
                     }

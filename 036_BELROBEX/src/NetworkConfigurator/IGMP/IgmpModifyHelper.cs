@@ -77,7 +77,7 @@ namespace BELROBEX.NetworkConfigurator.IGMP
             {
                 if (pde.IsRelatedToLoadableElement(LoadableElementNC))
                 {
-                    if (pde.NcElement != null && pde.NcElement.AddressType == AddressType.VirtualLanIpc)
+                    if (pde.NcElement != null && pde.NcElement.AddressType == AddressType.ServiceAddress)
                     {
                         SelectedVLAN = pde.NcElement.Address;
                         // The as cast yields null when the element is not an IVrfEnabledInterface.
@@ -85,7 +85,7 @@ namespace BELROBEX.NetworkConfigurator.IGMP
                         var result = MethodResult.OK;
                         InterfaceId = vrf.GetUsedInterfaceID(vi, ref result);
                     }
-                    if (pde.NcElement != null && pde.NcElement.AddressType == AddressType.Vrf)
+                    if (pde.NcElement != null && pde.NcElement.AddressType == AddressType.ProtocolAddress)
                     {
                         VrfAction = Action.Add;
                     }
@@ -95,14 +95,14 @@ namespace BELROBEX.NetworkConfigurator.IGMP
             {
                 if (pde.IsRelatedToLoadableElement(LoadableElementNC))
                 {
-                    if (pde.NcElement != null && pde.NcElement.AddressType == AddressType.VirtualLanIpc)
+                    if (pde.NcElement != null && pde.NcElement.AddressType == AddressType.ServiceAddress)
                     {
                         SelectedVLAN = pde.NcElement.Address;
                         IVrfEnabledInterface vi = pde.NcElement as IVrfEnabledInterface;
                         var result = MethodResult.OK;
                         InterfaceId = vrf.GetUsedInterfaceID(vi, ref result);
                     }
-                    if (pde.NcElement != null && pde.NcElement.AddressType == AddressType.Vrf)
+                    if (pde.NcElement != null && pde.NcElement.AddressType == AddressType.ProtocolAddress)
                     {
                         VrfAction = Action.Remove;
                     }

@@ -170,7 +170,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
 
 		public override void UpdateElementDisplayName()
         {
-            if (ItsElement.ElementAddress.AddressType == BELROBEX.Common.AddressType.Port)
+            if (ItsElement.ElementAddress.AddressType == BELROBEX.Common.AddressType.PortAddress)
 			{
                 ElementDisplayName = ItsElement.GetCardPortName();
             }

@@ -243,7 +243,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
             {
                 // Null is returned unless exactly one service is attached; members that
                 // dereference Service then throw NullReferenceException.
-                var list = GetDependentNetworkElements<IVlanService>(AddressType.PacketService);
+                var list = GetDependentNetworkElements<IVlanService>(AddressType.ServiceAddress);
                 if (list.Count == 1)
                 {
                     return list[0];
@@ -325,7 +325,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
                 // Each port has two entries: the shared one holds the leave mode and the unshared
                 // one holds the three router flags. The two branches merge them into one
                 // IGMPSnoopingPortProperty per port, whichever comes first.
-                foreach (IProtocolDependentElement pde in GetDependentElements(AddressType.Layer2Port))
+                foreach (IProtocolDependentElement pde in GetDependentElements(AddressType.PortAddress))
                 {
                     if (pde.NcElement is INCPort port)
                     {
@@ -419,7 +419,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
                 var result = MethodResult.OK;
                 // Cards, like ports, carry a shared entry (mode and forwarding settings) and an
                 // unshared entry (VLAN snooping status).
-                foreach (IProtocolDependentElement pde in GetDependentElements(AddressType.Module))
+                foreach (IProtocolDependentElement pde in GetDependentElements(AddressType.CardAddress))
                 {
                     Address address = pde.NcElement.Address;
                     if (pde.Shared)
@@ -494,7 +494,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
             }
         }
 
-        public List<ICard> InterfaceModules => GetDependentNetworkElements<ICard>(AddressType.Module).ToList();
+        public List<ICard> InterfaceModules => GetDependentNetworkElements<ICard>(AddressType.CardAddress).ToList();
 
         internal void Initialize(ref MethodResult result)
         {
@@ -567,7 +567,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
 
         public override void AddElementToProtocol(IElementNc element, ref MethodResult result)
         {
-            if (element.AddressType == AddressType.PacketService)
+            if (element.AddressType == AddressType.ServiceAddress)
             {
                 var service = element as IService;
                 result = MethodResult.OK;
@@ -604,7 +604,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
             if (elementList.Count == 1)
             {
                 AddressType addressType = elementList[0].AddressType;
-                if (addressType == AddressType.PacketService)
+                if (addressType == AddressType.ServiceAddress)
                 {
                     ret.Add(
                         new GenericNCProperty<int>(null, new MaximumResponseTimeProperty()));
@@ -613,7 +613,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
                     ret.Add(
                         new GenericNCProperty<int>(null, new OperationalVersionProperty()));
                 }
-                else if (addressType == AddressType.Layer2Port)
+                else if (addressType == AddressType.PortAddress)
                 {
                     if (shared)
                     {
@@ -630,7 +630,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
                     }
                 }
 
-                else if (addressType == AddressType.Device || addressType == AddressType.Module)
+                else if (addressType == AddressType.NodeAddress || addressType == AddressType.CardAddress)
                 {
                     if (shared)
                     {
@@ -704,7 +704,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
         public override void RemoveElementFromProtocol(IElementNc element, ref MethodResult result)
         {
             result = MethodResult.OK;
-            if (element.AddressType == AddressType.PacketService)
+            if (element.AddressType == AddressType.ServiceAddress)
             {
                 IService service = element as IService;
                 // Port and card entries are removed before the service entry, so no child entry is
@@ -762,7 +762,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
             var result = MethodResult.OK;
             base.NotifyDependentElementChildAdded(dependentElement, addedChild);
             if (dependentElement is IService &&
-                addedChild.AddressType == AddressType.Layer2Port &&
+                addedChild.AddressType == AddressType.PortAddress &&
                 !IsDependentElement(addedChild))
             {
                 // A new port is taken in only when its load owner supports snooping; the owning
@@ -790,7 +790,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
             // The protocol is disabled on the removed child for every kind of child, before the
             // type check below.
             removedChild.DisableProtocol(this);
-            if (dependentElement is IService && removedChild.AddressType == AddressType.Layer2Port)
+            if (dependentElement is IService && removedChild.AddressType == AddressType.PortAddress)
             {
                 // delete the pde itself
                 if (IsDependentElement(removedChild))
@@ -979,7 +979,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
                 = false)
         {
             foreach (var port in
-                GetDependentNetworkElements<INCPort>(BELROBEX.Common.AddressType.Layer2Port)
+                GetDependentNetworkElements<INCPort>(BELROBEX.Common.AddressType.PortAddress)
                     .Where(p => p.LoadOwner == element && !p.IsVirtualPort).ToList())
             {
                 var prop = PortProperties[port.Address];
@@ -1022,7 +1022,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
                     .Where(p => p.GetAllInvolvedCards().Intersect(cards).Any()).ToList();
                 IgmpSnoopingLoadHelper load = new IgmpSnoopingLoadHelper();
                 load.VlanId = Service.DefaultVlan;
-                foreach (INCPort port in GetDependentNetworkElements<INCPort>(AddressType.Layer2Port)
+                foreach (INCPort port in GetDependentNetworkElements<INCPort>(AddressType.PortAddress)
                     .Where(p => p.LoadOwner == element && !p.IsVirtualPort).ToList())
                 {
                     // MaxBy picks the shared port entry with the most protocols in its list, so
@@ -1156,7 +1156,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
         private bool IsCardEnabled(ICard card)
         {
             IProtocolDependentElement cardPde =
-                GetDependentElements(AddressType.Module).SingleOrDefault(pde =>
+                GetDependentElements(AddressType.CardAddress).SingleOrDefault(pde =>
                     ReferenceEquals(pde.NcElement, card));
             // A card without an entry, or one whose status read fails, counts as disabled.
             if (cardPde != null)

@@ -334,8 +334,8 @@ namespace BELROBEX.Gui.WizardProperty
 
             switch (element.ElementAddress.AddressType)
             {
-                case AddressType.Swu:
-                case AddressType.Device:
+                case AddressType.CardAddress:
+                case AddressType.NodeAddress:
                     if (!rowEntriesRowTag.ContainsKey(element))
                     {
                         LanWanPortData portData = new LanWanPortData();
@@ -344,7 +344,7 @@ namespace BELROBEX.Gui.WizardProperty
                         rowEntriesRowTag.Add(element, rowTag);
                     }
                     break;
-                case AddressType.Port:
+                case AddressType.PortAddress:
                     var ipgui = element.GetProperty(propertyData.TableName, propertyData.RowIndex, propertyData.PropertyName);
                     if (ipgui != null)
                     {
@@ -468,7 +468,7 @@ namespace BELROBEX.Gui.WizardProperty
         private void ApplyPort()
         {
             if (LanWanRowSelected != null &&
-                LanWanRowSelected.ItsElement.ElementAddress.AddressType == AddressType.Port)
+                LanWanRowSelected.ItsElement.ElementAddress.AddressType == AddressType.PortAddress)
             {
                 // Get property data from table
                 var property = elementRowTag[LanWanRowSelected.ItsElement].LanWanPortData.PropData;
@@ -631,8 +631,8 @@ namespace BELROBEX.Gui.WizardProperty
 
             switch (element.ElementAddress.AddressType)
             {
-                case AddressType.Swu:
-                case AddressType.Device:
+                case AddressType.CardAddress:
+                case AddressType.NodeAddress:
                     if (!rowEntriesRowTag.ContainsKey(element))
                     {
                         LanWanPortData portData = new LanWanPortData();
@@ -641,7 +641,7 @@ namespace BELROBEX.Gui.WizardProperty
                         rowEntriesRowTag.Add(element, rowTag);
                     }
                     break;
-                case AddressType.Port:
+                case AddressType.PortAddress:
                     var ipgui = element.GetProperty(propertyData.TableName, propertyData.RowIndex, propertyData.PropertyName);
                     if (ipgui != null)
                     {

@@ -55,7 +55,7 @@ namespace BELROBEX.Gui.WizardLinkAggregation
         public GuiLinkAggregationWizard(Model owner)
             : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE,
                    typeof(LinkAggregationWizard).Name,
-                   AddressType.Port,
+                   AddressType.PortAddress,
                    string.Empty, EnumWizardUsage.Deactivated, GuiWizard.EnumWizardCategory.Service)
         {
             if (ElmenoFeatureToggle.IsFeatureEnabled<FeatureLinkAggregation>())

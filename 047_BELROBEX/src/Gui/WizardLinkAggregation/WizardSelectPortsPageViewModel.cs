@@ -607,14 +607,14 @@ namespace BELROBEX.Gui.WizardLinkAggregation
                     // A port already inside a LAG hangs under the LAG element, so the card row is
                     // taken from the LAG's parent instead.
                     IElement card = port.Parent != null &&
-                                    port.Parent.ElementAddress.AddressType == AddressType.LAG
+                                    port.Parent.ElementAddress.AddressType == AddressType.PortAddress
                         ? port.Parent.Parent
                         : port.Parent;
 
                     if (!lagPortSelectionRowTag.ContainsKey(card))
                         AddCard(node, card);
 
-                    if (port.Parent != null && port.Parent.ElementAddress.AddressType == AddressType.LAG)
+                    if (port.Parent != null && port.Parent.ElementAddress.AddressType == AddressType.PortAddress)
                         AddLag(card, port);
                     else
                         AddPort(port);

@@ -293,7 +293,7 @@ namespace BELROBEX.Gui.WizardLinkAggregation
             if (ItsGuiWizard.ModifyAction)
             {
                 Port lag = Statics.ItsIModel.ModelGetConfiguredElement<Port>(ItsGuiWizard.ElementAddress);
-                foreach (IElement memberPort in lag.GetAllChildsOfType(AddressType.Port))
+                foreach (IElement memberPort in lag.GetAllChildsOfType(AddressType.PortAddress))
                 {
                     if (!dataHandler.InsertedPorts.Contains(memberPort.ElementAddress))
                     {

@@ -154,7 +154,7 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation
 
         public override Address Address
         {
-            get { return Address.CreatePortAddress(AggregatableParentElement.Address, DatabaseId, PortName, PortNumber, AddressSubtypes.H); }
+            get { return Address.CreatePortAddress(AggregatableParentElement.Address, DatabaseId, PortName, PortNumber, AddressSubtypes.LAG); }
         }
 
         public IAggregatableElement AggregatableParentElement { get { return Parent as IAggregatableElement; } }
@@ -238,7 +238,7 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation
               
             // For port addresses, a matching member port takes precedence over the base lookup
             // result.
-            if(childAddress.AddressType == AddressType.Port)
+            if(childAddress.AddressType == AddressType.PortAddress)
             {
                 foreach(var port in this.AggregatedPorts)
                 {

@@ -413,7 +413,7 @@ namespace BELROBEX.Gui.WizardAcl
 
             switch (element.ElementAddress.AddressType)
             {
-                case AddressType.HOST:
+                case AddressType.NodeAddress:
                     {
                         AclRowTag defaultRowElement = new AclRowTag(element.ElementShortName);
 
@@ -426,7 +426,7 @@ namespace BELROBEX.Gui.WizardAcl
                         break;
                     }
 
-                case AddressType.NODE:
+                case AddressType.PortAddress:
                     {
                         if (macData != null)
                         {

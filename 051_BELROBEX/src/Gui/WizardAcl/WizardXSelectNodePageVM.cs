@@ -478,7 +478,7 @@ namespace BELROBEX.Gui.WizardAcl
 
             switch (element.ElementAddress.AddressType)
             {
-                case AddressType.Node:
+                case AddressType.NodeAddress:
                     if (!elementRowTag.ContainsKey(element))
                     {
                         var nodeRowTag = new MacPortRowTag(element)
@@ -488,7 +488,7 @@ namespace BELROBEX.Gui.WizardAcl
                         elementRowTag.Add(element, nodeRowTag);
                     }
                     break;
-                case AddressType.Port:
+                case AddressType.PortAddress:
                     if (!elementRowTag.ContainsKey(element))
                     {
                         var portRowTag = new MacPortRowTag(element, parentElement, portChecked, SetPortCommand, macData, SetMacCommand, true, false, null)

@@ -181,7 +181,7 @@ namespace BELROBEX.Gui.WizardAcl
                     double pos = 0.0;
                     // Only concrete member ports get a marker. A LAG with no such children draws
                     // nothing.
-                    var childs = port.GetAllChildsOfType(AddressType.ConcretePort);
+                    var childs = port.GetAllChildsOfType(AddressType.PortAddress);
                     foreach (var m in childs)
                     {
                         var member = (Port)m;

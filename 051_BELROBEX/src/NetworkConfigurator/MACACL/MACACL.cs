@@ -240,7 +240,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
         {
             get
             {
-                var services = GetDependentNetworkElements<IMacAclService>(AddressType.Service);
+                var services = GetDependentNetworkElements<IMacAclService>(AddressType.ServiceAddress);
                 // Null unless exactly one service is dependent. Members such as SetAllowedAclRules
                 // and the scenario builders use Service.Address or Service.GetVlanIdForElement and
                 // need the service present.
@@ -263,7 +263,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
                 var connectedPorts = new Dictionary<Address, MACACLPortDetailedProperty>();
                 var methodResult = MethodResult.OK;
 
-                foreach (var pde in GetDependentElements(AddressType.Port))
+                foreach (var pde in GetDependentElements(AddressType.PortAddress))
                 {
                     var p = pde.NcElement as IMACACLPort;
                     var isEnabled = pde.GetPropertyValue<bool>(typeof(ACLEnabledProperty).Name, ref methodResult);
@@ -307,7 +307,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
             {
                 var connectedPorts = new Dictionary<Address, MACACLPortEnabledProperty>();
                 var methodResult = MethodResult.OK;
-                foreach (var pde in GetDependentElements(AddressType.Port))
+                foreach (var pde in GetDependentElements(AddressType.PortAddress))
                 {
                     var p = pde.NcElement as IMACACLPort;
                     var isEnabled = pde.GetPropertyValue<bool>(typeof(ACLEnabledProperty).Name, ref methodResult);
@@ -337,7 +337,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
             {
                 var nodes = new List<MACACLNode>();
 
-                foreach (var p in GetDependentElements(AddressType.Node))
+                foreach (var p in GetDependentElements(AddressType.NodeAddress))
                 {
                     nodes.Add(new MACACLNode(p.NcElement.Address));
                 }
@@ -455,7 +455,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
             var rules = new Dictionary<string, MACACLRule>();
 
             var methodResult = MethodResult.OK;
-            foreach (var pde in GetDependentElements(AddressType.Port))
+            foreach (var pde in GetDependentElements(AddressType.PortAddress))
             {
                 var portEnabled = true;
 
@@ -494,7 +494,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
             var acLRulesPerPort = allRules.Values.GroupBy(r => r.Port)
                 .ToDictionary(g => g.Key, g => g);
 
-            foreach (var elementPde in GetDependentElements(AddressType.Card))
+            foreach (var elementPde in GetDependentElements(AddressType.CardAddress))
             {
                 var macAclCard = elementPde.NcElement as IMacAclEnabledElement;
                 // Card limits are checked for every card before any port property is written. If
@@ -516,7 +516,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
             // below.
             var ruleNumbersToRemove = cachedCombinedRules.ToDictionary(r => r.Key, r => new List<MACACLRule>(r.Value.Keys));
 
-            foreach (var pde in GetDependentElements(AddressType.Port))
+            foreach (var pde in GetDependentElements(AddressType.PortAddress))
             {
                 var port = pde.NcElement as IMACACLPort;
 
@@ -618,8 +618,8 @@ namespace BELROBEX.NetworkConfigurator.MACACL
 
             // Node and port elements with the element's address contribute both allowed and denied
             // rule numbers. These seed the used-number cache.
-            foreach (var pde in GetDependentElements(AddressType.Node)
-                .Concat(GetDependentElements(AddressType.Port)).ToList())
+            foreach (var pde in GetDependentElements(AddressType.NodeAddress)
+                .Concat(GetDependentElements(AddressType.PortAddress)).ToList())
             {
                 if (pde.NcElement.Address.Equals(element.Address))
                 {
@@ -761,7 +761,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
                 // Nodes get allowed and denied lists. Cards get only a denied list. Ports get the
                 // enabled flag and both lists. The card and port branches never overlap with the
                 // node branch, since an element has one address type.
-                if (element.AddressType == AddressType.Node)
+                if (element.AddressType == AddressType.NodeAddress)
                 {
                     properties.Add(
                         new GenericNCSequentialListProperty<string>(null, new AllowedMACAddressesProperty()));
@@ -769,12 +769,12 @@ namespace BELROBEX.NetworkConfigurator.MACACL
                        new GenericNCSequentialListProperty<string>(null, new DeniedMACAddressesProperty()));
                 }
 
-                if (element.AddressType == AddressType.Card)
+                if (element.AddressType == AddressType.CardAddress)
                 {
                     properties.Add(
                        new GenericNCSequentialListProperty<string>(null, new DeniedMACAddressesProperty()));
                 }
-                else if (element.AddressType == AddressType.Port)
+                else if (element.AddressType == AddressType.PortAddress)
                 {
                     properties.Add(new GenericNCProperty<bool>(null, new ACLEnabledProperty(), DEFAULT_ACL_ENABLED));
                     properties.Add(
@@ -863,7 +863,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
 
         public override void AddElementToProtocol(IElementNc element, ref MethodResult result)
         {
-            if (element.AddressType == AddressType.Service && element is IMacAclService)
+            if (element.AddressType == AddressType.ServiceAddress && element is IMacAclService)
             {
                 var virtualLan = element as IMacAclService;
 
@@ -893,7 +893,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
 
         public override void RemoveElementFromProtocol(IElementNc element, ref MethodResult result)
         {
-            if (element.AddressType == AddressType.Service)
+            if (element.AddressType == AddressType.ServiceAddress)
             {
                 //id is for all services but it is allowed to have only type virtual lan.
                 var virtualLan = element as IMacAclService;
@@ -1018,7 +1018,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
             // Add ports of service to model
             if (dependentElement is IMacAclService &&
                 !IsDependentElement(addedChild) &&
-                addedChild.AddressType == AddressType.Port)
+                addedChild.AddressType == AddressType.PortAddress)
             {
                 AddPortAsDependentElement(addedChild, false);
             }
@@ -1026,7 +1026,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
             // Add connections of service and their ports to model
             if (dependentElement is IMacAclService &&
                 !IsDependentElement(addedChild) &&
-                addedChild.AddressType == AddressType.Connection)
+                addedChild.AddressType == AddressType.ExternalLanAddress)
             {
                 var connection = addedChild as IConnection;
                 AddProtocolDependentElement(addedChild); // Add connection
@@ -1049,7 +1049,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
 
             if (dependentElement is IMacAclService &&
                !IsDependentElement(removedChild) &&
-               removedChild.AddressType == AddressType.Port)
+               removedChild.AddressType == AddressType.PortAddress)
             {
                 base.DeleteProtocolDependentElement(removedChild);
 
@@ -1085,7 +1085,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
                 }
             }
 
-            if (dependentElement is IMacAclService && !IsDependentElement(removedChild) && removedChild.AddressType == AddressType.Connection)
+            if (dependentElement is IMacAclService && !IsDependentElement(removedChild) && removedChild.AddressType == AddressType.ExternalLanAddress)
             {
                 var connection = removedChild as IConnection;
                 base.DeleteProtocolDependentElement(removedChild);

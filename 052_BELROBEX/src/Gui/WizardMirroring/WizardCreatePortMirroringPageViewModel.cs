@@ -561,7 +561,7 @@ namespace BELROBEX.Gui.WizardMirroring
             {
                 // Only port rows count, so parent header rows are ignored. A port set back to the
                 // empty entry does not enable Add on its own.
-                if ((row.ItsElement.ElementAddress.AddressType == AddressType.PORT) && (row.SelectedIndex > 0) && (this.CheckSourceSettings(row)))
+                if ((row.ItsElement.ElementAddress.AddressType == AddressType.PortAddress) && (row.SelectedIndex > 0) && (this.CheckSourceSettings(row)))
                 {
                     return true;
                 }

@@ -24,7 +24,7 @@ namespace BELROBEX.MRP.Wizard
         }
 
         protected GuiRingProtectionWizard(int nbrpages, int modifyPageNbr, string wizardType, string protocolType)
-            : base(nbrpages, modifyPageNbr, wizardType, AddressType.SERVICE, protocolType)
+            : base(nbrpages, modifyPageNbr, wizardType, AddressType.ServiceAddress, protocolType)
         {
             WizardUsage = EnumWizardUsage.WIZARDALWAYS;
             WizardCategory = EnumWizardCategory.SERVICE;

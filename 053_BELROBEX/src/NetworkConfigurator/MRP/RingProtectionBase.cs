@@ -100,7 +100,7 @@ namespace BELROBEX.NetworkConfigurator.MRP
             get
             {
                 var result = new MethodResult();
-                foreach (var s in GetDependentElements(AddressType.Service))
+                foreach (var s in GetDependentElements(AddressType.ServiceAddress))
                 {
                     var isDataService = s.GetPropertyValue<bool>(typeof(IsDataService).Name, ref result);
                     if (result.Success && !isDataService)
@@ -129,7 +129,7 @@ namespace BELROBEX.NetworkConfigurator.MRP
             {
                 var result = new MethodResult();
                 var retVal = new Dictionary<IVlanService, int>();
-                foreach (var wrapper in GetDependentElements(AddressType.Service))
+                foreach (var wrapper in GetDependentElements(AddressType.ServiceAddress))
                 {
                     var isDataService = wrapper.GetPropertyValue<bool>(typeof(IsDataService).Name, ref result);
                     if (result.Success && isDataService)
@@ -150,7 +150,7 @@ namespace BELROBEX.NetworkConfigurator.MRP
             get
             {
                 var retVal = new List<IXtranConnection>();
-                foreach (var wrapper in GetDependentElements(AddressType.Connection))
+                foreach (var wrapper in GetDependentElements(AddressType.ExternalLanAddress))
                 {
                     retVal.Add(wrapper.NcElement as IXtranConnection);
                 }
@@ -158,7 +158,7 @@ namespace BELROBEX.NetworkConfigurator.MRP
             }
         }
 
-        public List<INCPort> InsertedPorts => GetDependentNetworkElements<INCPort>(AddressType.PhysicalPort);
+        public List<INCPort> InsertedPorts => GetDependentNetworkElements<INCPort>(AddressType.PortAddress);
 
         public void InsertDataService(Address serviceAddress)
         {
@@ -226,7 +226,7 @@ namespace BELROBEX.NetworkConfigurator.MRP
 
         public void ClearInsertedPorts()
         {
-            var insertedPorts = GetDependentNetworkElements<INCPort>(AddressType.PhysicalPort);
+            var insertedPorts = GetDependentNetworkElements<INCPort>(AddressType.PortAddress);
             var tmpResult = new MethodResult();
             foreach (var port in insertedPorts)
             {
@@ -241,7 +241,7 @@ namespace BELROBEX.NetworkConfigurator.MRP
         /// </summary>
         public override void NotifyDependentElementChildRemoved(IElementNc dependentElement, IElementNc removedChild)
         {
-            if (dependentElement.AddressType == AddressType.Service && removedChild.AddressType == AddressType.PhysicalPort && !dependentElement.Equals(Service))
+            if (dependentElement.AddressType == AddressType.ServiceAddress && removedChild.AddressType == AddressType.PortAddress && !dependentElement.Equals(Service))
             {
                 var depSservice = dependentElement as IService;
                 if (depSservice != null && !depSservice.InsertedPorts.Intersect(InsertedPorts).Any())
@@ -399,7 +399,7 @@ namespace BELROBEX.NetworkConfigurator.MRP
             var retVal = new List<IProperty>();
             // Only a single service gets the IsDataService flag. Ports and connections get no
             // extra properties.
-            if (elementList.Count == 1 && elementList[0].AddressType == AddressType.Service)
+            if (elementList.Count == 1 && elementList[0].AddressType == AddressType.ServiceAddress)
             {
                 // is data service 
                 retVal.Add(new GenericNCProperty<bool>(null, new IsDataService()));

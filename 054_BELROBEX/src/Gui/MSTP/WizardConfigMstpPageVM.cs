@@ -328,7 +328,7 @@ namespace BELROBEX.Gui.MSTP
             MstpDataHandler handler = new MstpDataHandler((MstpWizardData)this.ItsGuiWizard.WizardData);
             foreach (MstpInstanceRowTag instanceRow in this.MstpInstanceProps)
             {
-                if (instanceRow.ItsElement.ElementAddress.AddressType == AddressType.CARD)
+                if (instanceRow.ItsElement.ElementAddress.AddressType == AddressType.CardAddress)
                 {
                     // The selected combo index maps into BridgePriorityIntList, so the index must
                     // stay inside the list that InitComboList filled.
@@ -338,7 +338,7 @@ namespace BELROBEX.Gui.MSTP
 
             foreach (MstpPortRowTag portRow in this.PortElements)
             {
-                if (portRow.ItsElement.ElementAddress.AddressType == AddressType.PORT)
+                if (portRow.ItsElement.ElementAddress.AddressType == AddressType.PortAddress)
                 {
                     handler.SetPathCost(portRow.ItsElement.ElementAddress, portRow.MstpProperties.PathCost);
                     handler.SetPortPriority(portRow.ItsElement.ElementAddress, portRow.MstpProperties.PortPriority);
@@ -452,7 +452,7 @@ namespace BELROBEX.Gui.MSTP
 
             switch (element.ElementAddress.AddressType)
             {
-                case AddressType.NE:
+                case AddressType.NodeAddress:
                     if (!this.portPropRowTag.ContainsKey(element))
                     {
                         row = new MstpPortRowTag(element, parentElement, null);
@@ -462,7 +462,7 @@ namespace BELROBEX.Gui.MSTP
                     }
                     break;
 
-                case AddressType.PORT:
+                case AddressType.PortAddress:
                     if (!this.portPropRowTag.ContainsKey(element))
                     {
                         row = new MstpPortRowTag(element, parentElement, mstpPortProperties);

@@ -768,7 +768,7 @@ namespace BELROBEX.Gui.MSTP
 
                 interfaceSelected.Remove(element);
 
-                if (element.ElementAddress.AddressType == AddressType.ConfiguredCard)
+                if (element.ElementAddress.AddressType == AddressType.CardAddress)
                 {
                     DataHandler.RemoveInterfaceModule(element.ElementAddress, ref result);
                 }
@@ -795,7 +795,7 @@ namespace BELROBEX.Gui.MSTP
 
                 interfaceSelected.Add(element);
 
-                if (element.ElementAddress.AddressType == AddressType.ConfiguredCard)
+                if (element.ElementAddress.AddressType == AddressType.CardAddress)
                 {
                     DataHandler.AddInterfaceModule(element.ElementAddress, ref result);
                 }
@@ -905,7 +905,7 @@ namespace BELROBEX.Gui.MSTP
             // ignored.
             switch (element.ElementAddress.AddressType)
             {
-                case AddressType.Device:
+                case AddressType.NodeAddress:
                     // dummy for parent
                     if (!elementRowTag.ContainsKey(element))
                     {
@@ -918,7 +918,7 @@ namespace BELROBEX.Gui.MSTP
                     }
                     break;
 
-                case AddressType.ConfiguredCard:
+                case AddressType.CardAddress:
                     // Module or Stack
                     {
                         // The first row added for an element wins; later services offering the
@@ -939,7 +939,7 @@ namespace BELROBEX.Gui.MSTP
                     }
                     break;
 
-                case AddressType.Port:
+                case AddressType.PortAddress:
                     // Port
                     {
                         if (!elementRowTag.ContainsKey(element))

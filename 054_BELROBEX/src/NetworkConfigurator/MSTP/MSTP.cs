@@ -299,7 +299,7 @@ namespace BELROBEX.NetworkConfigurator.MSTP
         {
             get
             {
-                return GetDependentNetworkElements<IService>(AddressType.S1).Where(s => s.CanBeUsedForMstp()).ToList();
+                return GetDependentNetworkElements<IService>(AddressType.ServiceAddress).Where(s => s.CanBeUsedForMstp()).ToList();
             }
         }
 
@@ -308,7 +308,7 @@ namespace BELROBEX.NetworkConfigurator.MSTP
             get
             {
                 var result = MethodResult.OK;
-                return GetDependentNetworkElements<IVlanService>(AddressType.S1)
+                return GetDependentNetworkElements<IVlanService>(AddressType.ServiceAddress)
                     .Where(s => GetPropertyValue<int>(s, typeof(VlanIdProperty).Name, ref result, false) > -1).ToList();
             }
         }
@@ -317,7 +317,7 @@ namespace BELROBEX.NetworkConfigurator.MSTP
         {
             get
             {
-                return GetDependentNetworkElements<ICard>(AddressType.IF).ToList();
+                return GetDependentNetworkElements<ICard>(AddressType.CardAddress).ToList();
             }
         }
 
@@ -327,7 +327,7 @@ namespace BELROBEX.NetworkConfigurator.MSTP
             {
                 // Only ports whose module supports MSTP ring protection count as MSTP ports; the
                 // rest appear under the L2CP lists.
-                return GetDependentNetworkElements<IMstpPort>(AddressType.P1)
+                return GetDependentNetworkElements<IMstpPort>(AddressType.PortAddress)
                     .Where(p => p.LoadOwner.SupportedRingProtectionTypes.Contains(RingProtectionProtocolType.MSTP)).ToList();
             }
         }
@@ -343,7 +343,7 @@ namespace BELROBEX.NetworkConfigurator.MSTP
             {
                 if (cachedL2CpPorts == null)
                 {
-                    cachedL2CpPorts = GetDependentNetworkElements<INCPort>(AddressType.P1)
+                    cachedL2CpPorts = GetDependentNetworkElements<INCPort>(AddressType.PortAddress)
                         .Where(p => !p.IsBackEndPort && !p.LoadOwner.SupportedRingProtectionTypes.Contains(RingProtectionProtocolType.MSTP))
                         .ToList();
                 }
@@ -359,7 +359,7 @@ namespace BELROBEX.NetworkConfigurator.MSTP
             {
                 if (cachedL2CpBePorts == null)
                 {
-                    cachedL2CpBePorts = GetDependentNetworkElements<INCPort>(AddressType.P1)
+                    cachedL2CpBePorts = GetDependentNetworkElements<INCPort>(AddressType.PortAddress)
                         .Where(p => p.IsBackEndPort && !p.LoadOwner.SupportedRingProtectionTypes.Contains(RingProtectionProtocolType.MSTP))
                         .ToList();
                 }
@@ -523,15 +523,15 @@ namespace BELROBEX.NetworkConfigurator.MSTP
             if (elementList.Count == 1)
             {
                 IElementNc element = elementList[0];
-                if (element.AddressType == AddressType.S1)
+                if (element.AddressType == AddressType.ServiceAddress)
                 {
                     pdeProperties.Add(new GenericNCProperty<int>(null, new VlanIdProperty()));
                 }
-                if (element.AddressType == AddressType.IF)
+                if (element.AddressType == AddressType.CardAddress)
                 {
                     pdeProperties.Add(new GenericNCProperty<int>(null, new BridgePriorityProperty()));
                 }
-                if (element.AddressType == AddressType.P1)
+                if (element.AddressType == AddressType.PortAddress)
                 {
                     if (((element as INCPort)?.LoadOwner as IMstpEnabledElement) != null)
                     {
@@ -605,18 +605,18 @@ namespace BELROBEX.NetworkConfigurator.MSTP
 
         public override void NotifyDependentElementChildRemoved(IElementNc dependentElement, IElementNc removedChild)
         {
-            if (IsDependentElement(removedChild) && dependentElement.AddressType == AddressType.S1)
+            if (IsDependentElement(removedChild) && dependentElement.AddressType == AddressType.ServiceAddress)
             {
                 var service = dependentElement as IService;
-                if (removedChild.AddressType == AddressType.CC)
+                if (removedChild.AddressType == AddressType.CardAddress)
                 {
                     DeleteProtocolDependentElement(removedChild);
                 }
-                if (removedChild.AddressType == AddressType.IF && service != null && service.ParentService == null)
+                if (removedChild.AddressType == AddressType.CardAddress && service != null && service.ParentService == null)
                 {
                     DeleteProtocolDependentElement(removedChild);
                 }
-                if (removedChild.AddressType == AddressType.P1)
+                if (removedChild.AddressType == AddressType.PortAddress)
                 {
                     var port = removedChild as IMstpPort;
                     if (port != null)
@@ -1042,7 +1042,7 @@ namespace BELROBEX.NetworkConfigurator.MSTP
                 foreach (var mstpModification in domainEvent.ServiceDatahandler.MstpModifications)
                 {
                     if (mstpModification.SelectedRegion.EqualsIgnoreCase(RegionName) &&
-                        mstpModification.ElementAddress.AddressType == AddressType.IF)
+                        mstpModification.ElementAddress.AddressType == AddressType.CardAddress)
                     {
                         var selectedCard = Owner.FindElement<ICard>(mstpModification.ElementAddress);
                         if (selectedCard == null)

@@ -24,7 +24,7 @@ namespace BELROBEX.NetworkConfigurator.MSTP
         /// </summary>
         public override List<INCProtocol> GetDefaultProtocol(IElementNc newElement)
         {
-            if(newElement.AddressType == AddressType.Vlan)
+            if(newElement.AddressType == AddressType.ServiceAddress)
             {
                 IVlanService newVlanService = newElement as IVlanService;
 
@@ -101,7 +101,7 @@ namespace BELROBEX.NetworkConfigurator.MSTP
                 {
                     // Child services are left out unless they are also parents, so only top-level
                     // services feed the measured label set.
-                    cistServicesGuidToLoad = cistMeasuredMstpInstances.SelectMany(p => p.GetDependentNetworkElements<IService>(AddressType.Vlan)).
+                    cistServicesGuidToLoad = cistMeasuredMstpInstances.SelectMany(p => p.GetDependentNetworkElements<IService>(AddressType.ServiceAddress)).
                         Where(s => (s.IsParentService || !s.IsChildService)).Select(s => s.Guid).Distinct().ToList();
                 }
                 List<IService> cistServicesToDelete = measuredModel.FindElements<IService>(cistServicesGuidToLoad, ref methodResult);

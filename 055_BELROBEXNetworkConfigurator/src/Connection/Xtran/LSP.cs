@@ -189,10 +189,10 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
         {
             get
             {
-                var typeAddress = Address.CreateAddress(AddressType.LSP);
+                var typeAddress = Address.CreateAddress(AddressType.ExternalLanAddress);
                 // Each read rebuilds the address and also refreshes cachedAddress.
                 return cachedAddress = Address.CreateAddress(typeAddress, DatabaseId, ToString(), DatabaseId,
-                    AddressType.LSPEndPoint);
+                    AddressType.ExternalLanAddress);
             }
         }
 

@@ -2737,7 +2737,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
         {
             // The address is built from the LSP address and DatabaseId. It is -1 until the
             // pseudowire has been saved.
-            get { return Address.CreateAddress(UsedLSP.Address, DatabaseId, PwName, DatabaseId, AddressType.PseudoWire); }
+            get { return Address.CreateAddress(UsedLSP.Address, DatabaseId, PwName, DatabaseId, AddressType.ExternalLanAddress); }
         }
 
         protected override void Dispose(bool disposing)

@@ -704,7 +704,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
         {
             get
             {
-                return Address.CreateExternalLanAddress(AddressSubtypes.XtranConnection, DatabaseId, ConnectionName);
+                return Address.CreateExternalLanAddress(AddressSubtypes.TUNNEL, DatabaseId, ConnectionName);
             }
         }
 

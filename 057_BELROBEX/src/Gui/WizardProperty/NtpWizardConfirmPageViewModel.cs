@@ -146,7 +146,7 @@ namespace BELROBEX.Gui.WizardProperty
             NtpRowTag addTag;
             switch (element.ElementAddress.AddressType)
             {
-                case AddressType.Shelf:
+                case AddressType.NodeAddress:
 
                     // Then it is a non-existing element, so a new plug-in unit can be added
                     addTag = new NtpRowTag(element, parentElement, new NtpData());
@@ -157,7 +157,7 @@ namespace BELROBEX.Gui.WizardProperty
                         elementRowTag.Add(element, addTag);
                     }
                     break;
-                case AddressType.Cpca:
+                case AddressType.CardAddress:
                     string ntpServerAddress1 = string.Empty, ntpServerAddress2 = string.Empty;
                     var prop = element.GetProperty(propNtpServeripAddressData.TableName, propNtpServeripAddressData.RowIndex, propNtpServeripAddressData.PropertyName);
                     var prop2 = element.GetProperty(propNtpServeripAddressData2.TableName, propNtpServeripAddressData2.RowIndex, propNtpServeripAddressData2.PropertyName);

@@ -229,7 +229,7 @@ namespace BELROBEX.Gui.WizardProperty
             switch (element.ElementAddress.AddressType)
             {
                 // Shelf rows carry an empty NtpData and only group the cards under them.
-                case AddressType.Shelf:
+                case AddressType.NodeAddress:
                     // Then it is a non-existing element, so a new plug-in unit can be added
                     addTag = new NtpRowTag(element, parentElement, new NtpData());
 
@@ -241,7 +241,7 @@ namespace BELROBEX.Gui.WizardProperty
                     break;
                 // Card rows need non-null property data for both server addresses; a null here
                 // throws.
-                case AddressType.Cpca:
+                case AddressType.CardAddress:
                     NtpWizardDataHandler dh = new NtpWizardDataHandler(ItsGuiWizard.WizardData);
                     string ntpServerAddress1 = string.Empty, ntpServerAddress2 = string.Empty;
                     var prop = element.GetProperty(propNtpServeripAddressData.TableName, propNtpServeripAddressData.RowIndex, propNtpServeripAddressData.PropertyName);
@@ -396,7 +396,7 @@ namespace BELROBEX.Gui.WizardProperty
         private void ApplyNtpType(NtpData ntpData)
         {
             if (ntpData != null)
-                if (ntpData.CsmElement.ElementAddress.AddressType == AddressType.Cpca)
+                if (ntpData.CsmElement.ElementAddress.AddressType == AddressType.CardAddress)
                 {
                     MethodResult methodResult = new MethodResult(MethodResult.OK);
                     NtpWizardDataHandler dh = new NtpWizardDataHandler(ItsGuiWizard.WizardData);
@@ -428,7 +428,7 @@ namespace BELROBEX.Gui.WizardProperty
             // Both server addresses are written back, each only when its property exists on the
             // card.
             if (ntpData != null)
-                if (ntpData.CsmElement.ElementAddress.AddressType == AddressType.Cpca)
+                if (ntpData.CsmElement.ElementAddress.AddressType == AddressType.CardAddress)
                 {
                     MethodResult methodResult = new MethodResult(MethodResult.OK);
                     NtpWizardDataHandler dataHandler = new NtpWizardDataHandler(ItsGuiWizard.WizardData);

@@ -105,7 +105,7 @@ namespace BELROBEX.NetworkConfigurator.Ntp
             {
                 // NTP properties are keyed by a sub-address, but the converter lives on the owning
                 // card, so the card address is looked up for each entry.
-                Address ntpNodeAddress = keyValuePair.Key.GetParentAddress(AddressType.Card);
+                Address ntpNodeAddress = keyValuePair.Key.GetParentAddress(AddressType.CardAddress);
                 var ntpNode = FindElement<INtpNode>(ntpNodeAddress);
                 // Entries whose card is not an INtpNode are dropped, so NtpTypeSettings can hold
                 // fewer entries than NtpProperties.
@@ -127,7 +127,7 @@ namespace BELROBEX.NetworkConfigurator.Ntp
             List<KeyValuePair<Address, PropertyData>> ntpTypes = new List<KeyValuePair<Address, PropertyData>>();
             foreach (KeyValuePair<Address, NtpWizardDataHandler.NtpType> keyValuePair in wizardDataHandler.NtpTypeSettings)
             {
-                Address ntpNodeAddress = keyValuePair.Key.GetParentAddress(AddressType.Card);
+                Address ntpNodeAddress = keyValuePair.Key.GetParentAddress(AddressType.CardAddress);
                 var ntpNode = FindElement<INtpNode>(ntpNodeAddress);
                 if (ntpNode != null)
                 {

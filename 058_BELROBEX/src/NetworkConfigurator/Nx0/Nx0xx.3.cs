@@ -57,7 +57,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             int vrrpTableIndex;
 
             // Add Vlan0 for VLAN interfaces.
-            if (interfaceAddress.AddressType == AddressType.Vlan)
+            if (interfaceAddress.AddressType == AddressType.ServiceAddress)
             {
                 // For VLAN interfaces the row index is shifted by Vlan0Index, so a VLAN and a
                 // physical interface with the same oper-table index never share a row. For a

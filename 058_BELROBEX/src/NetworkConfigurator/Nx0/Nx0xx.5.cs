@@ -611,7 +611,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             Dictionary<ProtocolAndInterfaceAddressKey, int> newInterfacesCopy = new Dictionary<ProtocolAndInterfaceAddressKey, int>(pimHelper.NewInterfaces);
             foreach (KeyValuePair<ProtocolAndInterfaceAddressKey, int> kvp in newInterfacesCopy)
             {
-                if (kvp.Key.InterfaceAddress.AddressType == AddressType.VLan)
+                if (kvp.Key.InterfaceAddress.AddressType == AddressType.ServiceAddress)
                 {
                     // Only VLAN interfaces are rebased: the stored value is taken to be offset by
                     // 1000, so it is shifted onto the element's VLAN index base. With Vlan0Index

@@ -528,7 +528,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
                     elementType = BELROBEX.ElementManager.Nx0.N70xx.VirtualPortName;
                 }
                 NetworkElementData elementData = new NetworkElementData(
-                    BELROBEX.Common.Address.CreateAddress(this.Address, -1, portName, portNumber, BELROBEX.Common.AddressType.Port),
+                    BELROBEX.Common.Address.CreateAddress(this.Address, -1, portName, portNumber, BELROBEX.Common.AddressType.PortAddress),
                     elementType
                     );
 

@@ -380,7 +380,7 @@ namespace BELROBEX.Gui.WizardOSPF
 
         public override void UpdateElementDisplayName()
         {
-            if (this.ItsElement.ElementAddress.AddressType == AddressType.RouterPort)
+            if (this.ItsElement.ElementAddress.AddressType == AddressType.PortAddress)
             {
                 if (this.VrfItfDetail != null && this.WizDataHandler != null)
                 {
@@ -395,7 +395,7 @@ namespace BELROBEX.Gui.WizardOSPF
                     }
                 }
             }
-            else if (this.ItsElement.ElementAddress.AddressType == AddressType.VirtualLan)
+            else if (this.ItsElement.ElementAddress.AddressType == AddressType.ServiceAddress)
             {
                 if (this.VrfItfDetail != null && this.WizDataHandler != null)
                 {
@@ -406,7 +406,7 @@ namespace BELROBEX.Gui.WizardOSPF
                     }
                 }
             }
-            else if (this.ItsElement.ElementAddress.AddressType == AddressType.TunnelPort)
+            else if (this.ItsElement.ElementAddress.AddressType == AddressType.PortAddress)
             {
                 // The tunnel branch casts the element to VirtualRouter and the data handler to
                 // IVrfDataHandler; a failed 'as' cast throws NullReferenceException.

@@ -28,14 +28,14 @@ namespace BELROBEX.Gui.WizardOSPF
 
         public override void UpdateElementDisplayName()
         {
-            if(ItsElement.ElementAddress.AddressType == AddressType.VirtualRouter)
+            if(ItsElement.ElementAddress.AddressType == AddressType.ProtocolAddress)
             {
                 // The cast assumes an element whose address type is VirtualRouter is a
                 // VirtualRouter whose data handler implements IVrfDataHandler; otherwise "as"
                 // yields null and this line throws.
                 ElementDisplayName = ItsElement?.GetElementName() + " (" + (((ItsElement as VirtualRouter).GetDatahandler() as IVrfDataHandler).SelectedOwner) + ")";
             }
-            else if (ItsElement.ElementAddress.AddressType == AddressType.CardPort)
+            else if (ItsElement.ElementAddress.AddressType == AddressType.PortAddress)
             {
                 // Ports show their node and card position so that ports from different nodes can
                 // be told apart.

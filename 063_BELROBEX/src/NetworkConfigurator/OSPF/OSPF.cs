@@ -286,7 +286,7 @@ namespace BELROBEX.NetworkConfigurator.OSPF
                 //VLAN IP Addresses
                 foreach (
                     var pde in
-                        GetDependentElements(AddressType.VRFEnabledInterface))
+                        GetDependentElements(AddressType.PortAddress))
                 {
                     // The entry's protocol element is assumed to be a VirtualRouter. Any other
                     // type gives null, and the next line throws.
@@ -302,7 +302,7 @@ namespace BELROBEX.NetworkConfigurator.OSPF
                 //Port IP Addresses
                 foreach (
                     var pde in
-                        GetDependentElements(AddressType.NcPort))
+                        GetDependentElements(AddressType.PortAddress))
                 {
                     var vr = pde.GetNetWorkElement<INCProtocol>() as VirtualRouter;
                     var routerAddress = vr.Address;
@@ -325,7 +325,7 @@ namespace BELROBEX.NetworkConfigurator.OSPF
             get
             {
                 var vrfToDetailMapping = new Dictionary<VirtualRouter, VRFDetail>();
-                foreach (var pde in GetDependentElements(AddressType.VirtualRouter))
+                foreach (var pde in GetDependentElements(AddressType.ProtocolAddress))
                 {
                     // we should only add the pde once, not twice
                     if (pde.NetworkElements.Count == 1 && !pde.Shared)
@@ -421,7 +421,7 @@ namespace BELROBEX.NetworkConfigurator.OSPF
                 // This assumes the protocol with the router's address is an IVirtualRouter.
                 // Otherwise vr is null and the loops below throw.
                 var vr = protocols.First() as IVirtualRouter;
-                if (key.InterfaceAddress.AddressType == AddressType.VRFEnabledInterface)
+                if (key.InterfaceAddress.AddressType == AddressType.PortAddress)
                 {
                     foreach (var vlanIP in vr.VlanIPAddresses)
                     {
@@ -510,7 +510,7 @@ namespace BELROBEX.NetworkConfigurator.OSPF
                 var e = elementList[0];
                 // The protocol-type check tells a virtual router apart from other protocols that
                 // share the VirtualRouter address type.
-                if (e.AddressType == AddressType.VirtualRouter && ((INCProtocol) e).ProtocolType == typeof(VirtualRouter).Name) //VRF - LoadArea Pde
+                if (e.AddressType == AddressType.ProtocolAddress && ((INCProtocol) e).ProtocolType == typeof(VirtualRouter).Name) //VRF - LoadArea Pde
                 {
                     if (shared)
                     {
@@ -542,11 +542,11 @@ namespace BELROBEX.NetworkConfigurator.OSPF
                 }
                 // A port or VLAN alone (the load-area entry) carries no OSPF properties. These
                 // branches and the fallthrough all return the empty list.
-                if (e.AddressType == AddressType.NcPort) //Port - LoadArea Pde
+                if (e.AddressType == AddressType.PortAddress) //Port - LoadArea Pde
                 {
                     return properties;
                 }
-                if (e.AddressType == AddressType.VRFEnabledInterface) //VlanID - LoadArea Pde
+                if (e.AddressType == AddressType.PortAddress) //VlanID - LoadArea Pde
                 {
                     return properties;
                 }
@@ -561,8 +561,8 @@ namespace BELROBEX.NetworkConfigurator.OSPF
 
                 // The pair qualifies if either element is a port or VLAN, so the order inside the
                 // pair does not matter here.
-                if (e1.AddressType == AddressType.VRFEnabledInterface || e1.AddressType == AddressType.NcPort ||
-                    e2.AddressType == AddressType.VRFEnabledInterface || e2.AddressType == AddressType.NcPort)
+                if (e1.AddressType == AddressType.PortAddress || e1.AddressType == AddressType.PortAddress ||
+                    e2.AddressType == AddressType.PortAddress || e2.AddressType == AddressType.PortAddress)
                 {
                     properties.Add(new GenericNCProperty<bool>(null, new AuthenticationProperty(), false));
                     properties.Add(new GenericNCProperty<string>(null, new AuthenticationKeyProperty(), false));

@@ -32,7 +32,7 @@ namespace BELROBEX.Gui.WizardPIM
                 ElementPropertyRowTag tag;
                 // Service addresses resolve to a Service element; every other address type is
                 // looked up as a Port.
-                if (item.Key.InterfaceAddress.AddressType == AddressType.Service)
+                if (item.Key.InterfaceAddress.AddressType == AddressType.ServiceAddress)
                 {
                     tag = new ElementPropertyRowTag(ItsIModel.ModelGetConfiguredElement<Service>(item.Key.InterfaceAddress));
                 }
@@ -65,7 +65,7 @@ namespace BELROBEX.Gui.WizardPIM
             foreach (var item in handler.SelectedBootstraps)
             {
                 ElementPropertyRowTag tag;
-                if (item.Key.InterfaceAddress.AddressType == AddressType.Service)
+                if (item.Key.InterfaceAddress.AddressType == AddressType.ServiceAddress)
                 {
                     tag = new ElementPropertyRowTag(ItsIModel.ModelGetConfiguredElement<Service>(item.Key.InterfaceAddress));
                 }

@@ -215,7 +215,7 @@ namespace BELROBEX.NetworkConfigurator.PIM
                 // A new dictionary on every get, so changes to it do not reach the PDEs until
                 // LoadSelectedInterfaces is called. Two PDEs with the same VRF and interface would
                 // make Add throw.
-                foreach (var pde in GetDependentElements(AddressType.VlanEnrolled))
+                foreach (var pde in GetDependentElements(AddressType.ServiceAddress))
                 {
                     Address vrfAddress = pde.GetNetWorkElement<INCProtocol>().Address;
 
@@ -226,7 +226,7 @@ namespace BELROBEX.NetworkConfigurator.PIM
                     selectedInterfaces.Add(new ProtocolAndInterfaceAddressKey(vrfAddress, vlanAddress), interfc);
                 }
 
-                foreach (var pde in GetDependentElements(AddressType.Port))
+                foreach (var pde in GetDependentElements(AddressType.PortAddress))
                 {
                     Address vrfAddress = pde.GetNetWorkElement<INCProtocol>().Address;
 
@@ -251,7 +251,7 @@ namespace BELROBEX.NetworkConfigurator.PIM
                 var result = MethodResult.OK;
                 Dictionary<ProtocolAndInterfaceAddressKey, PIMRvPoint> selectedRvPoints =
                     new Dictionary<ProtocolAndInterfaceAddressKey, PIMRvPoint>();
-                foreach (var pde in GetDependentElements(AddressType.VlanEnrolled))
+                foreach (var pde in GetDependentElements(AddressType.ServiceAddress))
                 {
                     Address vrfAddress = pde.GetNetWorkElement<INCProtocol>().Address;
 
@@ -268,7 +268,7 @@ namespace BELROBEX.NetworkConfigurator.PIM
                     }
                 }
 
-                foreach (var pde in GetDependentElements(AddressType.Port))
+                foreach (var pde in GetDependentElements(AddressType.PortAddress))
                 {
                     Address vrfAddress = pde.GetNetWorkElement<INCProtocol>().Address;
 
@@ -296,7 +296,7 @@ namespace BELROBEX.NetworkConfigurator.PIM
                 var result = MethodResult.OK;
                 Dictionary<ProtocolAndInterfaceAddressKey, PIMBootstrap> selectedBootstraps =
                     new Dictionary<ProtocolAndInterfaceAddressKey, PIMBootstrap>();
-                foreach (var pde in GetDependentElements(AddressType.VlanEnrolled))
+                foreach (var pde in GetDependentElements(AddressType.ServiceAddress))
                 {
                     Address vrfAddress = pde.GetNetWorkElement<INCProtocol>().Address;
 
@@ -313,7 +313,7 @@ namespace BELROBEX.NetworkConfigurator.PIM
 
                 }
 
-                foreach (var pde in GetDependentElements(AddressType.Port))
+                foreach (var pde in GetDependentElements(AddressType.PortAddress))
                 {
                     Address vrfAddress = pde.GetNetWorkElement<INCProtocol>().Address;
 
@@ -346,7 +346,7 @@ namespace BELROBEX.NetworkConfigurator.PIM
             {
                 var containingVrf = containingVrfs.First() as IVirtualRouter;
 
-                if (key.InterfaceAddress.AddressType == AddressType.VlanEnrolled)
+                if (key.InterfaceAddress.AddressType == AddressType.ServiceAddress)
                 {
                     foreach (var ipAddress in containingVrf.VlanIPAddresses)
                     {
@@ -603,7 +603,7 @@ namespace BELROBEX.NetworkConfigurator.PIM
                 var firstElement = elementList[0];
                 var secondElement = elementList[1];
 
-                if (firstElement.AddressType == AddressType.Port || firstElement.AddressType == AddressType.VlanEnrolled || secondElement.AddressType == AddressType.Port || secondElement.AddressType == AddressType.VlanEnrolled)
+                if (firstElement.AddressType == AddressType.PortAddress || firstElement.AddressType == AddressType.ServiceAddress || secondElement.AddressType == AddressType.PortAddress || secondElement.AddressType == AddressType.ServiceAddress)
                 {
                     properties.Add(new GenericNCProperty<string>(null, new IPAddressProperty(), false));
                     properties.Add(new GenericNCProperty<int>(null, new QueryIntervalProperty(), false));
@@ -879,7 +879,7 @@ namespace BELROBEX.NetworkConfigurator.PIM
 
             // Blocks deleting IGMP snooping while any VLAN PDE of this protocol depends on its
             // service. The refusal travels in the event's result; the return value is always true.
-            foreach (var protocol in GetDependentElements(AddressType.VlanEnrolled))
+            foreach (var protocol in GetDependentElements(AddressType.ServiceAddress))
             {
                 if(protocol.IsDependentOnNetworkElement(igmpSnoopingService))
                 {

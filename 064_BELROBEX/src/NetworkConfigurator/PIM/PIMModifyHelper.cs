@@ -96,7 +96,7 @@ namespace BELROBEX.NetworkConfigurator.PIM
                 // throws InvalidOperationException.
                 foreach (KeyValuePair<ProtocolAndInterfaceAddressKey, int> uut in new Dictionary<ProtocolAndInterfaceAddressKey,int>(NewInterfaces))
                 {
-                    if (uut.Key.InterfaceAddress.AddressType == AddressType.Ethernet)
+                    if (uut.Key.InterfaceAddress.AddressType == AddressType.PortAddress)
                     {
                         NewInterfaces[uut.Key] = uut.Value + offset;
                     }
@@ -108,7 +108,7 @@ namespace BELROBEX.NetworkConfigurator.PIM
             {
                 foreach (KeyValuePair<ProtocolAndInterfaceAddressKey, int> uut in new Dictionary<ProtocolAndInterfaceAddressKey, int>(AdjustedInterfaces))
                 {
-                    if (uut.Key.InterfaceAddress.AddressType == AddressType.Ethernet)
+                    if (uut.Key.InterfaceAddress.AddressType == AddressType.PortAddress)
                     {
                         AdjustedInterfaces[uut.Key] = uut.Value + offset;
                     }
@@ -120,7 +120,7 @@ namespace BELROBEX.NetworkConfigurator.PIM
             {
                 foreach (KeyValuePair<ProtocolAndInterfaceAddressKey, int> uut in new Dictionary<ProtocolAndInterfaceAddressKey, int>(RemovedInterfaces))
                 {
-                    if (uut.Key.InterfaceAddress.AddressType == AddressType.Ethernet)
+                    if (uut.Key.InterfaceAddress.AddressType == AddressType.PortAddress)
                     {
                         RemovedInterfaces[uut.Key] = uut.Value + offset;
                     }

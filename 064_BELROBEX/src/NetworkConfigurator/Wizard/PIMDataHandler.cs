@@ -239,7 +239,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 				if (parentVrf != null)
 				{
 					if (parentVrf.Vlans.FirstOrDefault(v => v.VirtualLanAddress.Equals(interfaceAddress)) != null
-						|| interfaceAddress.AddressType == AddressType.LogicalLoopback)
+						|| interfaceAddress.AddressType == AddressType.PortAddress)
 					{
 						selectedInterfaces.Add(interfaceKey, new PIMInterface(vrfAddress, interfaceAddress));
 						SelectedInterfaces = selectedInterfaces;

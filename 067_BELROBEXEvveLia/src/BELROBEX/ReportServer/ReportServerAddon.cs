@@ -56,7 +56,7 @@ namespace BELROBEX.ReportServer
         #endregion
 
         public PortOccupancy() :
-            base(NUMBER_OF_PAGES, 1, "ReportWizard", AddressType.ComputeUnit, "PortOccupancy")
+            base(NUMBER_OF_PAGES, 1, "ReportWizard", AddressType.ReportAddress, "PortOccupancy")
         {
             // GetExecutingAssembly is the assembly that holds this class, so pages are looked up
             // in this add-on rather than in the host.
@@ -123,7 +123,7 @@ namespace BELROBEX.ReportServer
         #endregion
 
         public LinkConfiguration() :
-            base(NUMBER_OF_PAGES, 1, "ReportWizard", AddressType.ComputeUnit, "LinkConfiguration")
+            base(NUMBER_OF_PAGES, 1, "ReportWizard", AddressType.ReportAddress, "LinkConfiguration")
         {
             LoadWizardPages(Assembly.GetExecutingAssembly());
             try
@@ -183,7 +183,7 @@ namespace BELROBEX.ReportServer
         #endregion
 
         public HWInventory() :
-            base(NUMBER_OF_PAGES, 1, "ReportWizard", AddressType.ComputeUnit, "test")
+            base(NUMBER_OF_PAGES, 1, "ReportWizard", AddressType.ReportAddress, "test")
         {
             LoadWizardPages(Assembly.GetExecutingAssembly());
             try

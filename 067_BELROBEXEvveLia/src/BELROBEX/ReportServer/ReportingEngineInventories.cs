@@ -28,7 +28,7 @@ namespace BELROBEX.ReportServer
 
 		public GuiBaseInventory( WCFReportServerClient wcfReportServerClient )
 			:
-			base( NUMBER_OF_PAGES, 1, typeof( GuiBaseInventory ).Name, AddressType.ReportServerGui, string.Empty )
+			base( NUMBER_OF_PAGES, 1, typeof( GuiBaseInventory ).Name, AddressType.ReportAddress, string.Empty )
 		{
 			// The client is assigned to WCFServer and not to the WCFReportServerClient property,
 			// which remains unset here.
@@ -62,7 +62,7 @@ namespace BELROBEX.ReportServer
 		public override Dictionary<string, int> FemWizardPageDefinitions { get { return new Dictionary<string, int>(); } }
 		public override Dictionary<string, int> XTranWizardPageDefinitions { get { return xTranWizardPageDefinitions; } }
 
-		public EventReport() : base( NUMBER_OF_PAGES, 1, "ReportWizard", AddressType.ReportServer, "EventReport" )
+		public EventReport() : base( NUMBER_OF_PAGES, 1, "ReportWizard", AddressType.ReportAddress, "EventReport" )
 		{
 			// Page loading sits outside the try below, so its exceptions propagate. Only a failure
 			// loading the resource dictionary is caught.
@@ -95,7 +95,7 @@ namespace BELROBEX.ReportServer
 		public override Dictionary<string, int> FemWizardPageDefinitions { get { return new Dictionary<string, int>(); } }
 		public override Dictionary<string, int> XTranWizardPageDefinitions { get { return xTranWizardPageDefinitions; } }
 
-		public FiberOpticsReport() : base( NUMBER_OF_PAGES, 1, "ReportWizard", AddressType.ReportServer, "FiberOpticsReport" )
+		public FiberOpticsReport() : base( NUMBER_OF_PAGES, 1, "ReportWizard", AddressType.ReportAddress, "FiberOpticsReport" )
 		{
 			LoadWizardPages( Assembly.GetExecutingAssembly() );
 			try
@@ -125,7 +125,7 @@ namespace BELROBEX.ReportServer
 
 		public override Dictionary<string, int> XTranWizardPageDefinitions { get { return xTranWizardPageDefinitions; } }
 
-		public SoftWareReport() : base( NUMBER_OF_PAGES, 1, "ReportWizard", AddressType.ReportServer, "SoftWareReport" )
+		public SoftWareReport() : base( NUMBER_OF_PAGES, 1, "ReportWizard", AddressType.ReportAddress, "SoftWareReport" )
 		{
 			LoadWizardPages( Assembly.GetExecutingAssembly() );
 			try
@@ -158,7 +158,7 @@ namespace BELROBEX.ReportServer
 		/// The last constructor argument is the inventory key handed to the base and differs in
 		/// case from the class name.
 		/// </summary>
-		public SynceReport() : base( NUMBER_OF_PAGES, 1, "ReportWizard", AddressType.ReportServer, "SyncEReport" )
+		public SynceReport() : base( NUMBER_OF_PAGES, 1, "ReportWizard", AddressType.ReportAddress, "SyncEReport" )
 		{
 			LoadWizardPages( Assembly.GetExecutingAssembly() );
 			try
@@ -192,7 +192,7 @@ namespace BELROBEX.ReportServer
 		/// <summary>
 		/// Passes the same key as EventReport, so both classes register under one service-side key.
 		/// </summary>
-		public TimedEventReport() : base( NUMBER_OF_PAGES, 1, "ReportWizard", AddressType.ReportServer, "EventReport" )
+		public TimedEventReport() : base( NUMBER_OF_PAGES, 1, "ReportWizard", AddressType.ReportAddress, "EventReport" )
 		{
 			LoadWizardPages( Assembly.GetExecutingAssembly() );
 			try
@@ -221,7 +221,7 @@ namespace BELROBEX.ReportServer
 		public override Dictionary<string, int> FemWizardPageDefinitions { get { return new Dictionary<string, int>(); } }
 		public override Dictionary<string, int> XTranWizardPageDefinitions { get { return xTranWizardPageDefinitions; } }
 
-		public TunnelConfiguration() : base( NUMBER_OF_PAGES, 1, "ReportWizard", AddressType.ReportServer, "TunnelConfiguration" )
+		public TunnelConfiguration() : base( NUMBER_OF_PAGES, 1, "ReportWizard", AddressType.ReportAddress, "TunnelConfiguration" )
 		{
 			LoadWizardPages( Assembly.GetExecutingAssembly() );
 			try
@@ -250,7 +250,7 @@ namespace BELROBEX.ReportServer
 		public override Dictionary<string, int> FemWizardPageDefinitions { get { return new Dictionary<string, int>(); } }
 		public override Dictionary<string, int> XTranWizardPageDefinitions { get { return xTranWizardPageDefinitions; } }
 
-		public ServiceConfiguration() : base( NUMBER_OF_PAGES, 1, "ReportWizard", AddressType.ReportServer, "ServiceConfiguration" )
+		public ServiceConfiguration() : base( NUMBER_OF_PAGES, 1, "ReportWizard", AddressType.ReportAddress, "ServiceConfiguration" )
 		{
 			LoadWizardPages( Assembly.GetExecutingAssembly() );
 			try

@@ -109,7 +109,7 @@ namespace BELROBEX.NetworkConfigurator.Routing
 
 				// Returns null unless exactly one virtual router is attached, so callers that
 				// dereference it need that single router in place.
-				var elements = GetDependentNetworkElements<IVirtualRouter>(AddressType.VRP);
+				var elements = GetDependentNetworkElements<IVirtualRouter>(AddressType.ProtocolAddress);
 				if (elements.Count == 1)
 				{
 					virtualRouter = elements[0];
@@ -197,7 +197,7 @@ namespace BELROBEX.NetworkConfigurator.Routing
 			if (elementList.Count == 1)
 			{
 				var element = elementList[0];
-				if ((element.AddressType == AddressType.VRP && element is IVirtualRouter))
+				if ((element.AddressType == AddressType.ProtocolAddress && element is IVirtualRouter))
 				{
 
 					//Static routing is configurable per virtual router
@@ -217,11 +217,11 @@ namespace BELROBEX.NetworkConfigurator.Routing
 		public override int GetMaximumAllowedProtocolsOfThisType(Common.IElementNc element)
 		{
 			var maxAllowed = 0;
-			if (element.AddressType == AddressType.VRP)
+			if (element.AddressType == AddressType.ProtocolAddress)
 			{
 				maxAllowed = 1;
 			}
-			if (element.AddressType == AddressType.Card)
+			if (element.AddressType == AddressType.CardAddress)
 			{
 				maxAllowed = Int32.MaxValue;
 			}
@@ -239,12 +239,12 @@ namespace BELROBEX.NetworkConfigurator.Routing
 			IElementNc reArrangedElement = null;
 			// Only virtual routers and cards can join; any other type is reported with the same
 			// already-present error as a duplicate.
-			if (element.AddressType == AddressType.VRP)
+			if (element.AddressType == AddressType.ProtocolAddress)
 			{
 				reArrangedElement = element as IVirtualRouter;
 			} else
 
-				if (element.AddressType == AddressType.Card)
+				if (element.AddressType == AddressType.CardAddress)
 			{
 				reArrangedElement = element as ICard;
 			}

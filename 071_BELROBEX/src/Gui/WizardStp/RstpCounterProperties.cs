@@ -153,10 +153,10 @@ namespace BELROBEX.Gui.WizardStp
             DDataGridVM targetControl = null;
             switch (item.Element.ElementAddress.AddressType)
             {
-                case AddressType.Port:
+                case AddressType.PortAddress:
                     targetControl = itsMonitorPart1;
                     break;
-                case AddressType.VirtualLan:
+                case AddressType.ServiceAddress:
                     targetControl = itsMonitorPart2;
                     break;
             }

@@ -353,7 +353,7 @@ namespace BELROBEX.NetworkConfigurator.STP
 
         public List<IVirtualLan> VirtualLans
         {
-            get { return GetDependentNetworkElements<IVirtualLan>(AddressType.IService); }
+            get { return GetDependentNetworkElements<IVirtualLan>(AddressType.ServiceAddress); }
         }
 
         public int InstanceId
@@ -449,15 +449,15 @@ namespace BELROBEX.NetworkConfigurator.STP
             {
                 Dictionary<INode, bool> returnValue = new Dictionary<INode, bool>();
                 MethodResult res = MethodResult.OK;
-                var ncElements = GetDependentElements(AddressType.Node, true);
+                var ncElements = GetDependentElements(AddressType.NodeAddress, true);
                 if (ncElements.Count == 0)
                 {
-                    ncElements = GetDependentElements(AddressType.Node);
+                    ncElements = GetDependentElements(AddressType.NodeAddress);
                     foreach (var protocolDependentElement in ncElements)
                     {
                         AddProtocolDependentElement(protocolDependentElement.NetworkElements[0], true);
                     }
-                    ncElements = GetDependentElements(AddressType.Node, true);
+                    ncElements = GetDependentElements(AddressType.NodeAddress, true);
                 }
 
                 foreach (var protocolDependentElement in ncElements)
@@ -513,7 +513,7 @@ namespace BELROBEX.NetworkConfigurator.STP
             {
                 var returnValue = new Dictionary<Node, int>();
                 MethodResult res = MethodResult.OK;
-                foreach (var protocolDependentElement in GetDependentElements(AddressType.Node))
+                foreach (var protocolDependentElement in GetDependentElements(AddressType.NodeAddress))
                 {
                     if (!protocolDependentElement.Shared)
                     {
@@ -594,7 +594,7 @@ namespace BELROBEX.NetworkConfigurator.STP
                 // The foreach cast throws InvalidCastException if a dependent port is not an
                 // IRstpPort. All lookups share one result that is then dropped, so a port without
                 // an entry shows up as -1 rather than as an error.
-                foreach (IRstpPort port in GetDependentNetworkElements<NCPort>(AddressType.Port))
+                foreach (IRstpPort port in GetDependentNetworkElements<NCPort>(AddressType.PortAddress))
                 {
                     returnValue.Add(port, GetPortPriority(port, ref result));
                 }
@@ -647,7 +647,7 @@ namespace BELROBEX.NetworkConfigurator.STP
                 var returnValue = new Dictionary<INCPort, MStpLinkType>();
                 MethodResult result = MethodResult.OK;
                 // Same pattern as PortPriorities; a port without an entry shows up as Auto.
-                foreach (IRstpPort port in GetDependentNetworkElements<NCPort>(AddressType.Port))
+                foreach (IRstpPort port in GetDependentNetworkElements<NCPort>(AddressType.PortAddress))
                 {
                     returnValue.Add(port, GetMstpLinkType(port, ref result));
                 }
@@ -690,7 +690,7 @@ namespace BELROBEX.NetworkConfigurator.STP
                 var returnValue = new Dictionary<INCPort, bool>();
                 MethodResult result = MethodResult.OK;
                 // Same pattern as PortPriorities; a port without an entry shows up as false.
-                foreach (IRstpPort port in GetDependentNetworkElements<NCPort>(AddressType.Port))
+                foreach (IRstpPort port in GetDependentNetworkElements<NCPort>(AddressType.PortAddress))
                 {
                     returnValue.Add(port, GetPortFastValue(port, ref result));
                 }
@@ -734,7 +734,7 @@ namespace BELROBEX.NetworkConfigurator.STP
                 MethodResult result = MethodResult.OK;
                 // Same pattern as PortPriorities; a port without an entry shows up as 200, which
                 // cannot be told apart from a stored default.
-                foreach (IRstpPort port in GetDependentNetworkElements<NCPort>(AddressType.Port))
+                foreach (IRstpPort port in GetDependentNetworkElements<NCPort>(AddressType.PortAddress))
                 {
                     returnValue.Add(port, GetPortHelloTime(port, ref result));
                 }
@@ -781,7 +781,7 @@ namespace BELROBEX.NetworkConfigurator.STP
             {
                 var returnValue = new Dictionary<IConnection, int>();
                 MethodResult result = MethodResult.OK;
-                foreach (var protocolDependentElement in GetDependentElements(AddressType.Connection))
+                foreach (var protocolDependentElement in GetDependentElements(AddressType.ExternalLanAddress))
                 {
                     returnValue.Add((protocolDependentElement.NcElement as IConnection),
                         (protocolDependentElement).GetPropertyValue<int>(
@@ -963,7 +963,7 @@ namespace BELROBEX.NetworkConfigurator.STP
         /// </summary>
         internal void InitializeVirtualLan(IVirtualLan virtLan, ref MethodResult result)
         {
-            //3. Add all involved Nodes Elements(AddressType.NETWORK_ELEMENT) of the Virtual Lan from step one
+            //3. Add all involved Nodes Elements(AddressType.NodeAddress) of the Virtual Lan from step one
             if (result.Success)
             {
                 foreach (var networkNode in virtLan.GetInvolvedNodesToLoad())
@@ -972,7 +972,7 @@ namespace BELROBEX.NetworkConfigurator.STP
                 }
             }
 
-            //5. Add all involved Port(AddressType.PORT) of the Virtual Lan from step one
+            //5. Add all involved Port(AddressType.PortAddress) of the Virtual Lan from step one
             if (result.Success)
             {
                 foreach (var networkPort in virtLan.AllInvolvedPorts)
@@ -985,7 +985,7 @@ namespace BELROBEX.NetworkConfigurator.STP
                 }
             }
 
-            //7. Add all involved ExternalLan(AddressType.CONNECTION) to the protocol
+            //7. Add all involved ExternalLan(AddressType.ExternalLanAddress) to the protocol
             if (result.Success)
             {
                 foreach (var connection in virtLan.ConnectionList)
@@ -1068,14 +1068,14 @@ namespace BELROBEX.NetworkConfigurator.STP
         {
             int returnValue = 0;
 
-            if (element.AddressType == AddressType.IService
-                && element.Address.AddressSubtype == AddressSubtypes.VIRTUALLAN)
+            if (element.AddressType == AddressType.ServiceAddress
+                && element.Address.AddressSubtype == AddressSubtypes.VLAN)
             {
                 returnValue = 1;
             }
-            else if (element.AddressType == AddressType.Node
-                || element.AddressType == AddressType.Connection
-                || element.AddressType == AddressType.Port)
+            else if (element.AddressType == AddressType.NodeAddress
+                || element.AddressType == AddressType.ExternalLanAddress
+                || element.AddressType == AddressType.PortAddress)
             {
                 returnValue = Int32.MaxValue;
             }
@@ -1097,7 +1097,7 @@ namespace BELROBEX.NetworkConfigurator.STP
             // NOT_ABLE_TO_ADD_VIRTUAL_LAN_TO_MANAGED_OBJECT. A VLAN arriving with an already
             // failed result adds the second code. A node must be the concrete Node type. Other
             // address types are ignored.
-            if (element.AddressType == AddressType.IService && element is IVirtualLan)
+            if (element.AddressType == AddressType.ServiceAddress && element is IVirtualLan)
             {
                 var virtLan = element as IVirtualLan;
                 //1. Check that virtual lan was not already part of this protocol
@@ -1120,7 +1120,7 @@ namespace BELROBEX.NetworkConfigurator.STP
                     result.AddErrorCode(new NCMethodResult(NCErrorCode.NOT_ABLE_TO_ADD_VIRTUAL_LAN_TO_MANAGED_OBJECT, element));
                 }
             }
-            if (element.AddressType == AddressType.Node)
+            if (element.AddressType == AddressType.NodeAddress)
             {
                 Node networkElement = element as Node;
                 if (networkElement != null)
@@ -1143,14 +1143,14 @@ namespace BELROBEX.NetworkConfigurator.STP
         public override void RemoveElementFromProtocol(IElementNc element, ref MethodResult result)
         {
             // Only virtual LANs and nodes are handled; other elements are ignored.
-            if (element.AddressType == AddressType.IService)
+            if (element.AddressType == AddressType.ServiceAddress)
             {
                 var virtLan = element as IVirtualLan;
                 RemoveVirtualLan(virtLan);
                 DeleteProtocolDependentElement(element);
                 element.DisableProtocol(this);
             }
-            else if (element.AddressType == AddressType.Node)
+            else if (element.AddressType == AddressType.NodeAddress)
             {
                 var networkElement = element as INode;
                 RemoveNode(networkElement);
@@ -1184,7 +1184,7 @@ namespace BELROBEX.NetworkConfigurator.STP
             if (elementList.Count == 1)
             {
                 IElementNc element = elementList[0];
-                if (element.AddressType == AddressType.Node)
+                if (element.AddressType == AddressType.NodeAddress)
                 {
                     if (!shared)
                     {
@@ -1197,7 +1197,7 @@ namespace BELROBEX.NetworkConfigurator.STP
                             new LoopAwarenessProperty()));
                     }
                 }
-                else if (element.AddressType == AddressType.Port)
+                else if (element.AddressType == AddressType.PortAddress)
                 {
                     returnValue.Add(new GenericNCProperty<int>(null,
                         new PortPriorityProperty()));
@@ -1208,7 +1208,7 @@ namespace BELROBEX.NetworkConfigurator.STP
                     returnValue.Add(new GenericNCProperty<int>(null,
                         new PortHelloTimeProperty()));
                 }
-                else if (element.AddressType == AddressType.Connection)
+                else if (element.AddressType == AddressType.ExternalLanAddress)
                 {
                     returnValue.Add(new GenericNCProperty<int>(null,
                         new LinkCostProperty()));
@@ -1232,7 +1232,7 @@ namespace BELROBEX.NetworkConfigurator.STP
             if (!DefaultMstpProtocol)
             {
                 // Load all VLANs of this instance
-                foreach (var pde in GetDependentElements(AddressType.IService))
+                foreach (var pde in GetDependentElements(AddressType.ServiceAddress))
                 {
                     VLan usedNodeVLan = ((pde.NcElement) as IVirtualLan).GetUsedVLanForNode(networkElement);
                     if (usedNodeVLan != null)
@@ -1243,7 +1243,7 @@ namespace BELROBEX.NetworkConfigurator.STP
                 }
             }
 
-            foreach (var pde in GetDependentElements(AddressType.Node))
+            foreach (var pde in GetDependentElements(AddressType.NodeAddress))
             {
                 if ((pde.NcElement as Node) == networkElement)
                 {
@@ -1271,7 +1271,7 @@ namespace BELROBEX.NetworkConfigurator.STP
             }
 
             // Load properties of path cost PDE
-            foreach (var pde in GetDependentElements(AddressType.Connection))
+            foreach (var pde in GetDependentElements(AddressType.ExternalLanAddress))
             {
                 var connection = pde.NcElement as IConnection;
                 if (connection != null && connection.ConnectedNodes.Contains(networkElement))
@@ -1282,7 +1282,7 @@ namespace BELROBEX.NetworkConfigurator.STP
             // Ports of the node that are not loaded below remain in this list and are handled at
             // the end.
             List<INCPort> remainingPortsOfDevice = new List<INCPort> (networkElement.PortList);
-            var portPriorityPDEs = GetDependentElements(AddressType.Port);
+            var portPriorityPDEs = GetDependentElements(AddressType.PortAddress);
             foreach (var pde in portPriorityPDEs)
             {
                 var port = pde.NcElement as INCPort;
@@ -1390,7 +1390,7 @@ namespace BELROBEX.NetworkConfigurator.STP
                 returnValue.Combine(ProtocolTypeHandler.LoadElement(networkElement));
 
 
-                foreach (var pde in GetDependentElements(AddressType.IService))
+                foreach (var pde in GetDependentElements(AddressType.ServiceAddress))
                 {
                     VLan usedNodeVLan = ((pde.NcElement) as IVirtualLan).GetUsedVLanForNode(networkElement);
                     if (usedNodeVLan != null)
@@ -1551,14 +1551,14 @@ namespace BELROBEX.NetworkConfigurator.STP
         {
             base.NotifyDependentElementChildRemoved(dependentElement, removedChild);
             // A port removed from a node always leaves the instance.
-            if (dependentElement.AddressType == AddressType.Node && removedChild.AddressType == AddressType.Port)
+            if (dependentElement.AddressType == AddressType.NodeAddress && removedChild.AddressType == AddressType.PortAddress)
             {
                 DeleteProtocolDependentElement(removedChild);
             }
             // A port removed from a VLAN leaves only non-default instances, because the default
             // keeps every port of its nodes.
-            if (dependentElement.AddressType == AddressType.IService
-                 && removedChild.AddressType == AddressType.Port && !DefaultMstpProtocol)
+            if (dependentElement.AddressType == AddressType.ServiceAddress
+                 && removedChild.AddressType == AddressType.PortAddress && !DefaultMstpProtocol)
             {
                 DeleteProtocolDependentElement(removedChild);
             }
@@ -1581,8 +1581,8 @@ namespace BELROBEX.NetworkConfigurator.STP
             // CANNOT_AUTOREMOVE_VIRTUAL_LAN_FROM_MSTP_PROTOCOL_INSTANCE_GREATER_ZERO.
             if (!DefaultMstpProtocol)
             {
-                if (elementNc.AddressType == AddressType.Connection
-                    || elementNc.AddressType == AddressType.IService)
+                if (elementNc.AddressType == AddressType.ExternalLanAddress
+                    || elementNc.AddressType == AddressType.ServiceAddress)
                 {
                     result.AddErrorCode(new NCMethodResult(
                         NCErrorCode.CANNOT_AUTOREMOVE_VIRTUAL_LAN_FROM_MSTP_PROTOCOL_INSTANCE_GREATER_ZERO,

@@ -249,7 +249,7 @@ namespace BELROBEX.NetworkConfigurator.STP
         {
             List<Protocol.INCProtocol> returnList = new List<Protocol.INCProtocol>();
 
-            if (newElement.AddressType == AddressType.PORT || newElement.AddressType == AddressType.BRIDGE)
+            if (newElement.AddressType == AddressType.PortAddress || newElement.AddressType == AddressType.NodeAddress)
             {
                 if (null == this.protocolInstance0)
                 {
@@ -277,7 +277,7 @@ namespace BELROBEX.NetworkConfigurator.STP
                 returnList.Add(this.protocolInstance0);
 
                 // We also provide already existing other protocol instances for selection: This allows to "copy" the MSTP-VLAN mapping when a new bridge is added to the network by copy-paste.
-                if (newElement.AddressType == AddressType.BRIDGE)
+                if (newElement.AddressType == AddressType.NodeAddress)
                 {
                     // Only bridges get the non-default instances, which follow the default one in
                     // the list.

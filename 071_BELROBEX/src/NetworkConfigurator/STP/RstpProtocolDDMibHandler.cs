@@ -150,10 +150,10 @@ namespace BELROBEX.NetworkConfigurator.STP
                 }
 
                 // Create copy of measured ports and remove all from this list, which are inluded in Expected values. Rest will be removed from device (it is not supported to remove protocol, which contains protocol-dependent elements)
-                List<IProtocolDependentElement> measuredPorts = measuredProtocol.GetDependentElements(AddressType.Port);
+                List<IProtocolDependentElement> measuredPorts = measuredProtocol.GetDependentElements(AddressType.PortAddress);
                 // Every expected port that is matched is removed from measuredPorts, so after this
                 // loop that list holds only the outdated ports.
-                foreach (IProtocolDependentElement expElement in expectedProtocol.GetDependentElements(AddressType.Port))
+                foreach (IProtocolDependentElement expElement in expectedProtocol.GetDependentElements(AddressType.PortAddress))
                 {
                     INCPort expectedPort = expElement.NcElement as INCPort;
                     IRstpPort expectedRstpPort = expElement.NcElement as IRstpPort;
@@ -288,10 +288,10 @@ namespace BELROBEX.NetworkConfigurator.STP
                 }
 
                 // Get measured external LANs
-                List<ExternalLan> measuredExternalLans = measuredProtocol.GetDependentNetworkElements<ExternalLan>(AddressType.ExternalLan);
+                List<ExternalLan> measuredExternalLans = measuredProtocol.GetDependentNetworkElements<ExternalLan>(AddressType.ExternalLanAddress);
 
                 // Check all external LANs and see if they need to be removed from protocol.
-                foreach (ExternalLan expectedExternalLan in expectedProtocol.GetDependentNetworkElements<ExternalLan>(AddressType.ExternalLan))
+                foreach (ExternalLan expectedExternalLan in expectedProtocol.GetDependentNetworkElements<ExternalLan>(AddressType.ExternalLanAddress))
                 {
                     ExternalLan measuredExternalLan = measuredModel.FindNetworkElement<ExternalLan>(expectedExternalLan.Guid);
                     // If the measured model has no LAN with this Guid, null is passed, and

@@ -514,7 +514,7 @@ namespace BELROBEX.NetworkConfigurator.STP
             get
             {
                 List<MSTPPort> result = null;
-                DataTable mstpPortList = WizardData.GetDataTable(AddressType.Port.ToString());
+                DataTable mstpPortList = WizardData.GetDataTable(AddressType.PortAddress.ToString());
                 if (mstpPortList != null)
                 {
                     result = mstpPortList.ToList<MSTPPort>();
@@ -527,13 +527,13 @@ namespace BELROBEX.NetworkConfigurator.STP
             set
             {
                 // convert list objects to a table
-                DataTable tblPortData = value.ToDataTable<MSTPPort>(AddressType.Port.ToString());
+                DataTable tblPortData = value.ToDataTable<MSTPPort>(AddressType.PortAddress.ToString());
 
                 // assign a PrimaryKey column to the DataTable
                 tblPortData.PrimaryKey = new DataColumn[] {tblPortData.Columns["PortAddress"]};
 
                 // assign the new table to the wizard data
-                WizardData.RemoveDataTable(AddressType.Port.ToString());
+                WizardData.RemoveDataTable(AddressType.PortAddress.ToString());
                 WizardData.AddDataTable(tblPortData);
             }
         }

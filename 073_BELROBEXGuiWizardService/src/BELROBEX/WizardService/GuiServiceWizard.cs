@@ -68,7 +68,7 @@ namespace BELROBEX.WizardService
 
         public GuiServiceWizard(IModel owner)
             : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, "ServiceWizard",
-                AddressType.eService, typeof(ServiceNC).Name, EnumWizardUsage.ePreconfiguration, EnumWizardCategory.eNone)
+                AddressType.ServiceAddress, typeof(ServiceNC).Name, EnumWizardUsage.ePreconfiguration, EnumWizardCategory.eNone)
         {
             // Overrides the usage and category passed to the base constructor, so the base sees
             // ePreconfiguration only during its own construction.

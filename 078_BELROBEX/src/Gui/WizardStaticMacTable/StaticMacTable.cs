@@ -89,7 +89,7 @@ namespace BELROBEX.Gui.WizardStaticMacTable
                 NUMBER_OF_PAGES,
                 FIRST_MODIFY_PAGE,
                 typeof(NetworkConfigurator.Wizard.StaticMacTableWizard).Name,
-                AddressType.StaticMacTableType
+                AddressType.ProtocolAddress
                 )
         {
             this.WizardUsage        = EnumWizardUsage.XTran;

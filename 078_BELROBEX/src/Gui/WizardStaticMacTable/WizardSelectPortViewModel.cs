@@ -413,7 +413,7 @@ public class WizardSelectPortViewModel : WizardBasePageViewModel
 
         var addrType = element.ElementAddress.AddressType;
 
-        if (addrType == AddressType.SERVICEADDRESS)
+        if (addrType == AddressType.ServiceAddress)
         {
             this.serviceFollowMe = element.ElementFollowMe(
                 this.serviceFollowMe,

@@ -447,7 +447,7 @@ namespace BELROBEX.Gui.WizardProperty
         {
             switch (element.ElementAddress.AddressType)
             {
-                case AddressType.SHELF:
+                case AddressType.NodeAddress:
                     {
                         var syncEPropsRowTag = new SyncEPropsRowTag(
                             element.ElementAddress.ToString(),
@@ -459,7 +459,7 @@ namespace BELROBEX.Gui.WizardProperty
                         }
                         break;
                     }
-                case AddressType.SLOT:
+                case AddressType.CardAddress:
                     {
                         // If the parent row is missing, the slot row is added with an empty parent
                         // id and shows at top level.
@@ -491,8 +491,8 @@ namespace BELROBEX.Gui.WizardProperty
         {
             switch (element.ElementAddress.AddressType)
             {
-                case AddressType.SHELF:
-                case AddressType.SLOT:
+                case AddressType.NodeAddress:
+                case AddressType.CardAddress:
                     {
                         if (!rowEntriesPortRowTag.ContainsKey(element))
                         {
@@ -505,7 +505,7 @@ namespace BELROBEX.Gui.WizardProperty
                         }
                         break;
                     }
-                case AddressType.PORT:
+                case AddressType.PortAddress:
                     {
                         if (!rowEntriesPortRowTag.ContainsKey(element))
                         {

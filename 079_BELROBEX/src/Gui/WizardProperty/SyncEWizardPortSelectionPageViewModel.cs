@@ -127,8 +127,7 @@ namespace BELROBEX.Gui.WizardProperty
         {
             switch (element.ElementAddress.AddressType)
             {
-                case AddressType.Device:
-                case AddressType.NetworkSwitch:
+                case AddressType.NodeAddress:
                     if (!rowEntriesRowTag.ContainsKey(element))
                     {
                         syncEPortData = new SyncEPortData();
@@ -139,7 +138,7 @@ namespace BELROBEX.Gui.WizardProperty
                     }
                     else
                         break;
-                case AddressType.Port:
+                case AddressType.PortAddress:
                     if (!rowEntriesRowTag.ContainsKey(element))
                     {
                         SyncEPortRowTag rowEntry = new SyncEPortRowTag(element, parentElement, syncEPortData);
@@ -207,7 +206,7 @@ namespace BELROBEX.Gui.WizardProperty
         /// </summary>
         private void ApplyPort()
         {
-            if (SyncERowSelected != null && SyncERowSelected.ItsElement.ElementAddress.AddressType == AddressType.Port)
+            if (SyncERowSelected != null && SyncERowSelected.ItsElement.ElementAddress.AddressType == AddressType.PortAddress)
             {
                 SyncEWizardDataHandler newDataHandler = new SyncEWizardDataHandler(ItsGuiWizard.WizardData);
 

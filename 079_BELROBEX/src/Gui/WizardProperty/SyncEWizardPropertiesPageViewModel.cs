@@ -372,7 +372,7 @@ namespace BELROBEX.Gui.WizardProperty
         {
             switch (element.ElementAddress.AddressType)
             {
-                case AddressType.NODE:
+                case AddressType.NodeAddress:
                     SyncEPropsRowTag egroundelementtag = new SyncEPropsRowTag(element.ElementAddress.ToString(), string.Empty, element, null, syncEData);
 
                     if (!rowEntriesRowTag.ContainsKey((element.ElementAddress.ToString())))
@@ -381,7 +381,7 @@ namespace BELROBEX.Gui.WizardProperty
                         rowEntriesRowTag.Add(element.ElementAddress.ToString(), egroundelementtag);
                     }
                     break;
-                case AddressType.PORT:
+                case AddressType.PortAddress:
                     string parentrowkey = string.Empty;
                     if (rowEntriesRowTag.ContainsKey(((parentElement as IElement).ElementAddress.ToString())))
                     {
@@ -669,7 +669,7 @@ namespace BELROBEX.Gui.WizardProperty
             {
                 foreach (SyncEPropsRowTag rowtag in AllElements)
                 {
-                    if(rowtag.ItsElement.ElementAddress.AddressType == AddressType.PORT )
+                    if(rowtag.ItsElement.ElementAddress.AddressType == AddressType.PortAddress )
                     {
                         bool isEthernetCard = false;
 
@@ -763,7 +763,7 @@ namespace BELROBEX.Gui.WizardProperty
 
             SyncEWizardDataHandler synceHandler = new SyncEWizardDataHandler(ItsGuiWizard.WizardData);
 
-            if ((syncERowSelected != null) && (syncERowSelected.ItsElement.ElementAddress.AddressType == AddressType.PORT))
+            if ((syncERowSelected != null) && (syncERowSelected.ItsElement.ElementAddress.AddressType == AddressType.PortAddress))
             {
                 // Rows whose node has no entry in the row map are ignored, so no availability
                 // state is touched.
@@ -937,7 +937,7 @@ namespace BELROBEX.Gui.WizardProperty
 
             SyncEWizardDataHandler synceHandler = new SyncEWizardDataHandler(ItsGuiWizard.WizardData);
 
-            if (syncERowSelected != null && syncERowSelected.ItsElement.ElementAddress.AddressType == AddressType.PORT)
+            if (syncERowSelected != null && syncERowSelected.ItsElement.ElementAddress.AddressType == AddressType.PortAddress)
             {
                 bool isEthernetCard = false;
                 Dictionary<string, int> correctQLItemsDict = GetCorrectQLItemsDict(syncERowSelected.PortAddress, out isEthernetCard);

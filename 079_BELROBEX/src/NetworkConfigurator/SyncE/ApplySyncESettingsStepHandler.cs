@@ -39,7 +39,7 @@ namespace BELROBEX.NetworkConfigurator.SyncE
             foreach (KeyValuePair<Address, PropertyData> kvp in wizardDataHandler.SynceSsmPbmpDatabase)
             {
                 ISyncENode node =
-                    FindElement<ISyncENode>(kvp.Key.GetParentAddress(AddressType.Node));
+                    FindElement<ISyncENode>(kvp.Key.GetParentAddress(AddressType.NodeAddress));
 
                 if (node != null)
                 {
@@ -54,7 +54,7 @@ namespace BELROBEX.NetworkConfigurator.SyncE
             foreach (KeyValuePair<Address, PropertyData> kvp in wizardDataHandler.SynceSsmPbmp)
             {
                 ISyncENode node =
-                    FindElement<ISyncENode>(kvp.Key.GetParentAddress(AddressType.Node));
+                    FindElement<ISyncENode>(kvp.Key.GetParentAddress(AddressType.NodeAddress));
 
                 if (node != null)
                 {
@@ -80,7 +80,7 @@ namespace BELROBEX.NetworkConfigurator.SyncE
             foreach (KeyValuePair<Address, Dictionary<int, int>> kvp in wizardDataHandler.SyncESwitchRequests)
             {
                 ISyncENode node =
-                    FindElement<ISyncENode>(kvp.Key.GetParentAddress(AddressType.Node));
+                    FindElement<ISyncENode>(kvp.Key.GetParentAddress(AddressType.NodeAddress));
 
                 if (node != null)
                 {
@@ -112,7 +112,7 @@ namespace BELROBEX.NetworkConfigurator.SyncE
             foreach (KeyValuePair<Address, Dictionary<int, int>> kvp in wizardDataHandler.SyncESwitchRequests)
             {
                 ISyncENode node =
-                    FindElement<ISyncENode>(kvp.Key.GetParentAddress(AddressType.Node));
+                    FindElement<ISyncENode>(kvp.Key.GetParentAddress(AddressType.NodeAddress));
 
                 if (node != null)
                 {
@@ -169,7 +169,7 @@ namespace BELROBEX.NetworkConfigurator.SyncE
                         // It must match the real port addresses, or ContainsKey in the check
                         // fails.
                         Address cardAddress = Address.CreateAddress(nodeAddress, (slotNumber - 1), "IFM-" + slotNumber,
-                            -1, AddressType.Card);
+                            -1, AddressType.CardAddress);
                         configuredSlotPortCombinations.Add(
                             Address.CreatePortAddress(cardAddress, "P" + portNumber));
                     }

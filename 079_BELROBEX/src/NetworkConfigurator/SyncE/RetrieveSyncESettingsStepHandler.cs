@@ -45,7 +45,7 @@ namespace BELROBEX.NetworkConfigurator.SyncE
                 // The key is a property address, so its node ancestor is resolved first. A node
                 // that cannot be found makes the port loop throw.
                 ISyncENode node =
-                    FindElement<ISyncENode>(kvpSyncePorts.Key.GetParentAddress(AddressType.Node));
+                    FindElement<ISyncENode>(kvpSyncePorts.Key.GetParentAddress(AddressType.NodeAddress));
 
                 foreach (ISyncEPort port in node.PortList.OfType<ISyncEPort>())
                 {
@@ -82,7 +82,7 @@ namespace BELROBEX.NetworkConfigurator.SyncE
             foreach (KeyValuePair<Address, PropertyData> kvpPbmp in wizardDataHandler.SynceSsmPbmpDatabase)
             {
                 var node =
-                    FindElement<ISyncENode>(kvpPbmp.Key.GetParentAddress(AddressType.Node));
+                    FindElement<ISyncENode>(kvpPbmp.Key.GetParentAddress(AddressType.NodeAddress));
 
                 // Nodes not found are skipped here, unlike in the first pass.
                 if (node != null)

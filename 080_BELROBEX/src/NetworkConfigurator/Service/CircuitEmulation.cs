@@ -661,7 +661,7 @@ namespace BELROBEX.NetworkConfigurator.Service
       
       // Timeslots and short haul link exist per port, so they are added only to port-level
       // elements.
-      if (networkElement.AddressType == AddressType.Port) // used timeslots only on port level
+      if (networkElement.AddressType == AddressType.PortAddress) // used timeslots only on port level
       {
         serviceNetworkElementProperties.Add(new GenericNCListProperty<int>(propertyContainer, new UsedTimeslotsProperty()));
         serviceNetworkElementProperties.Add(new GenericNCProperty<bool>(propertyContainer, new ShortHaulLinkProperty(), true));

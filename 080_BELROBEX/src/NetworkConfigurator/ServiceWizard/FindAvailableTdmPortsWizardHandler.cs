@@ -103,7 +103,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
                     {
                         // The address is built from the service type and name, so it is the same
                         // on every loop pass.
-                        var serviceAddress = Address.CreateServiceAddress(wizardDataHandler.ServiceType, wizardDataHandler.ServiceName, AddressSubtypes.TerminatorsTransit);
+                        var serviceAddress = Address.CreateServiceAddress(wizardDataHandler.ServiceType, wizardDataHandler.ServiceName, AddressSubtypes.CHANNEL);
                         // Add throws if an address occurs twice in AvailablePorts; ports that
                         // cannot be found get no entry.
                         availableTimeSlotsPerPort.Add(portAddress, port.GetAvailableTimeslotsForService(serviceAddress, true));

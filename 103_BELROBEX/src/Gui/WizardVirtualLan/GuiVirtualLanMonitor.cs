@@ -14,7 +14,7 @@ namespace BELROBEX.Gui.WizardVirtualLan
         /// one found wins.
         /// </summary>
         public GuiVirtualLanMonitor()
-            : base(typeof(VirtualLanWizard).Name, Common.AddressType.Elan, string.Empty)
+            : base(typeof(VirtualLanWizard).Name, Common.AddressType.ServiceAddress, string.Empty)
         {
             Assembly ex = Assembly.GetExecutingAssembly();
             foreach (Type i in ex.GetTypes())

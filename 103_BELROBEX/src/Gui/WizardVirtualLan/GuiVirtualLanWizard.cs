@@ -56,7 +56,7 @@ namespace BELROBEX.Gui.WizardVirtualLan
 
         #region constructor
         public GuiVirtualLanWizard(GUIModel.Model owner)
-			: base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, typeof(VirtualLanWizard).Name, BELROBEX.Common.AddressType.Elan, 
+			: base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, typeof(VirtualLanWizard).Name, BELROBEX.Common.AddressType.ServiceAddress, 
 				typeof(VirtualLan).Name, EnumWizardUsage.manager,EnumWizardCategory.MONITORING)
 		{
 			WizardUsage = EnumWizardUsage.manager;

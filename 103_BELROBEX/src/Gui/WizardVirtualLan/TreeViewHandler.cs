@@ -22,7 +22,7 @@ namespace BELROBEX.Gui.WizardVirtualLan
 		{
 			children = new List<IElement>();
 
-			if (parent.Element.ElementAddress.AddressType != BELROBEX.Common.AddressType.Node)
+			if (parent.Element.ElementAddress.AddressType != BELROBEX.Common.AddressType.NodeAddress)
 				return false;
 
 			Common.MethodResult methodResult;
@@ -74,7 +74,7 @@ namespace BELROBEX.Gui.WizardVirtualLan
             if (!guiWizardData.ModifyAction)
                 return false;
 
-            if (parent.Element.ElementAddress.AddressType != BELROBEX.Common.AddressType.Node)
+            if (parent.Element.ElementAddress.AddressType != BELROBEX.Common.AddressType.NodeAddress)
                 return false;
 
             Common.Address checkedNodeAddress = parent.Element.ElementAddress;

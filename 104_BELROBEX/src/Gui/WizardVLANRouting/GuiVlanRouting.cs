@@ -642,14 +642,14 @@ namespace BELROBEX.Gui.WizardVLANRouting
                     var children = new List<IElement>();
                     // Terminal elements of the VLAN are collected directly and through its
                     // routers, each only once.
-                    foreach (var elem in ipAddress.VLan.GetAllChildsOfType(AddressType.TerminalElement))
+                    foreach (var elem in ipAddress.VLan.GetAllChildsOfType(AddressType.NodeAddress))
                     {
                         if (!children.Contains(elem))
                             children.Add(elem);
                     }
-                    foreach (var elem in ipAddress.VLan.GetAllChildsOfType(AddressType.Router))
+                    foreach (var elem in ipAddress.VLan.GetAllChildsOfType(AddressType.NodeAddress))
                     {
-                        foreach (var child in elem.GetAllChildsOfType(AddressType.TerminalElement))
+                        foreach (var child in elem.GetAllChildsOfType(AddressType.NodeAddress))
                         {
                             if (!children.Contains(child))
                                 children.Add(child);

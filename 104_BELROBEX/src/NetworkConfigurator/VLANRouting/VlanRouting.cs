@@ -68,7 +68,7 @@ namespace BELROBEX.NetworkConfigurator.VLANRouting
 
         internal List<Node> NodeList
         {
-            get { return GetDependentNetworkElements<Node>(AddressType.NODE); }
+            get { return GetDependentNetworkElements<Node>(AddressType.NodeAddress); }
         }
 
         /// <summary>
@@ -90,7 +90,7 @@ namespace BELROBEX.NetworkConfigurator.VLANRouting
 
         internal List<IVirtualLan> VirtualLanList
         {
-            get { return GetDependentNetworkElements<IVirtualLan>(AddressType.VLAN); }
+            get { return GetDependentNetworkElements<IVirtualLan>(AddressType.ServiceAddress); }
         }
 
         public bool GetRoutingEnabled(INode node, ref MethodResult result)
@@ -267,7 +267,7 @@ namespace BELROBEX.NetworkConfigurator.VLANRouting
             {
                 var result = MethodResult.OK;
                 DataTable dataTable = new DataTable();
-                dataTable.Columns.Add(AddressType.NODE.ToString(), typeof(string));
+                dataTable.Columns.Add(AddressType.NodeAddress.ToString(), typeof(string));
                 dataTable.Columns.Add(typeof(RoutingEnabledProperty).Name, typeof(bool));
                 List<IVirtualLan> networks = VirtualLanList;
 
@@ -276,11 +276,11 @@ namespace BELROBEX.NetworkConfigurator.VLANRouting
                     dataTable.Columns.Add(network.Address.ToString(), typeof(string));
                 }
 
-                dataTable.PrimaryKey = new DataColumn[] { dataTable.Columns[AddressType.NODE.ToString()] };
+                dataTable.PrimaryKey = new DataColumn[] { dataTable.Columns[AddressType.NodeAddress.ToString()] };
                 foreach (Node node in NodeList)
                 {
                     DataRow row = dataTable.NewRow();
-                    row[AddressType.NODE.ToString()] = node.Address.ToString();
+                    row[AddressType.NodeAddress.ToString()] = node.Address.ToString();
                     row[typeof(RoutingEnabledProperty).Name] = GetRoutingEnabled(node, ref result);
                     foreach (IVirtualLan network in networks)
                         row[network.Address.ToString()] = GetIpAddress(node, network, ref result);
@@ -314,7 +314,7 @@ namespace BELROBEX.NetworkConfigurator.VLANRouting
             }
             foreach (DataRow row in newConfigurationData.Rows)
             {
-                var nodeAddress = row[AddressType.NODE.ToString()].ToString();
+                var nodeAddress = row[AddressType.NodeAddress.ToString()].ToString();
                 IEnumerable<Node> matchingNodes = nodes.Where(node => node.Address.ToString() == nodeAddress);
                 if (matchingNodes.Count() == 1)
                 {
@@ -332,7 +332,7 @@ namespace BELROBEX.NetworkConfigurator.VLANRouting
                     // Every row must name a node that was matched above, or the dictionary lookup
                     // throws. A DBNull cell becomes null through "as string" and is then skipped
                     // by the check.
-                    var nodeAddress = row[AddressType.NODE.ToString()] as string;
+                    var nodeAddress = row[AddressType.NodeAddress.ToString()] as string;
                     var ipAddress = row[vlan.Address.ToString()] as string;
                     newValues.Add(nodeDictionary[nodeAddress], ipAddress);
                 }
@@ -368,7 +368,7 @@ namespace BELROBEX.NetworkConfigurator.VLANRouting
             {                
                 foreach (DataRow row in newConfigurationData.Rows)
                 {
-                    IEnumerable<Node> matchingNodes = nodes.Where(node => node.Address.ToString() == row[AddressType.NODE.ToString()].ToString());
+                    IEnumerable<Node> matchingNodes = nodes.Where(node => node.Address.ToString() == row[AddressType.NodeAddress.ToString()].ToString());
                     if (matchingNodes.Count() == 1)
                     {
                         Node n = matchingNodes.ElementAt(0);
@@ -399,14 +399,14 @@ namespace BELROBEX.NetworkConfigurator.VLANRouting
         public override List<IProperty> CreatePropertiesForDependentElement(List<IElementNc> elementList, bool shared)
         {
             var returnValue = new List<IProperty>();
-            if (elementList.Count == 1 && elementList[0].AddressType == AddressType.NODE)
+            if (elementList.Count == 1 && elementList[0].AddressType == AddressType.NodeAddress)
             {
                 returnValue.Add(new GenericNCProperty<bool>(null, new RoutingEnabledProperty(), false));
             }
             else if (elementList.Count == 2)
             {
                 var addressTypes = elementList.Select(element => element.AddressType).ToList();
-                if (addressTypes.Contains(AddressType.NODE) && (addressTypes.Contains(AddressType.VLAN)))
+                if (addressTypes.Contains(AddressType.NodeAddress) && (addressTypes.Contains(AddressType.ServiceAddress)))
                 {
                     returnValue.Add(new GenericNCProperty<string>(null, new IPAddressProperty(), false));
                 }
@@ -494,14 +494,14 @@ namespace BELROBEX.NetworkConfigurator.VLANRouting
         public override int GetMaximumAllowedProtocolsOfThisType(IElementNc element)
         {
             var returnValue = 0;
-            if (element.AddressType == AddressType.VLAN || element.AddressType == AddressType.NODE)
+            if (element.AddressType == AddressType.ServiceAddress || element.AddressType == AddressType.NodeAddress)
                 returnValue = 1;
             return returnValue;
         }
 
         public override void AddElementToProtocol(IElementNc element, ref MethodResult result)
         {
-            if (element.AddressType == AddressType.VLAN)
+            if (element.AddressType == AddressType.ServiceAddress)
             {
                 var vlan = element as IVirtualLan;
                 if (IsDependentElement(vlan))
@@ -513,7 +513,7 @@ namespace BELROBEX.NetworkConfigurator.VLANRouting
                     AddVirtualLan(vlan);
                 }
             }
-            else if (element.AddressType == AddressType.NODE)
+            else if (element.AddressType == AddressType.NodeAddress)
             {
                 var node = element as Node;
                 result = BELROBEX.Common.MethodResult.OK;
@@ -537,12 +537,12 @@ namespace BELROBEX.NetworkConfigurator.VLANRouting
 
         public override void RemoveElementFromProtocol(IElementNc element, ref MethodResult result)
         {
-            if (element.AddressType == AddressType.NODE)
+            if (element.AddressType == AddressType.NodeAddress)
             {
                 var node = element as Node;
                 RemoveNode(node);
             }
-            else if (element.AddressType == AddressType.VLAN)
+            else if (element.AddressType == AddressType.ServiceAddress)
             {
                 var virtualLan = element as IVirtualLan;
                 RemoveVirtualLan(virtualLan);

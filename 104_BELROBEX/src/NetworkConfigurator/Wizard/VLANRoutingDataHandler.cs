@@ -101,7 +101,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                 // flag and one per VLAN address. The primary key is set on every get so that
                 // Rows.Find by node address string works.
                 var table = WizardData.GetDataTable("ConfigurationData");
-                DataColumn idColumn = table.Columns[AddressType.NODE.ToString()];
+                DataColumn idColumn = table.Columns[AddressType.NodeAddress.ToString()];
                 table.PrimaryKey = new DataColumn[] { idColumn };
                 return table;
             }
@@ -136,7 +136,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                         // Every column except the node and flag columns is read as a VLAN address,
                         // in column order.
                         string colname = column.ColumnName;
-                        if (colname == AddressType.NODE.ToString() || colname == typeof(VlanRouting.RoutingEnabledProperty).Name) continue;
+                        if (colname == AddressType.NodeAddress.ToString() || colname == typeof(VlanRouting.RoutingEnabledProperty).Name) continue;
                         retValue.Add(Address.FromString(colname));
                     }
                 }
@@ -158,7 +158,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 
                     foreach (DataRow row in ct.Rows)
                     {
-                        string nodeaddress = row[AddressType.NODE.ToString()].ToString();
+                        string nodeaddress = row[AddressType.NodeAddress.ToString()].ToString();
                         retValue.Add(Address.FromString(nodeaddress));
                     }
                 }

@@ -296,7 +296,7 @@ namespace BELROBEX.Gui.VoiceProtocolAppWizard
         public override void UpdateElementDisplayName()
         {
             // Physical ports are named by card and port; other address types keep the base naming.
-            if (ItsElement.ElementAddress.AddressType == Common.AddressType.Physical)
+            if (ItsElement.ElementAddress.AddressType == Common.AddressType.PortAddress)
             {
                 this.ElementDisplayName = this.ItsElement.GetCardPortName();
                 return;

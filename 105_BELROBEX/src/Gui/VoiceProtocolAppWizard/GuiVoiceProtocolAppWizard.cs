@@ -59,7 +59,7 @@ namespace BELROBEX.Gui.VoiceProtocolAppWizard
         public GuiVoiceProtocolAppWizard(Model owner) :
             base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE,
                 typeof(NetworkConfigurator.VoiceProtocolAppWizard.VoiceProtocolAppWizard).Name,
-                AddressType.VoiceProtocolApp, typeof(NetworkConfigurator.VoiceProtocolApp.VoiceProtocolApp).Name,
+                AddressType.ProtocolAddress, typeof(NetworkConfigurator.VoiceProtocolApp.VoiceProtocolApp).Name,
                 EnumWizardUsage.NotUsed, default(EnumWizardCategory))
         {
             // The base constructor receives NotUsed and a default category; the real usage and

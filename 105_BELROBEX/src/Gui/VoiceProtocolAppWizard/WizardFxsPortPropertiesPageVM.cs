@@ -153,7 +153,7 @@ namespace BELROBEX.Gui.VoiceProtocolAppWizard
 
             switch (element.ElementAddress.AddressType)
             {
-                case AddressType.SHELF:
+                case AddressType.NodeAddress:
                     // One header row per shelf, no matter how many ports lie below it.
                     if (!elementRowTag.ContainsKey(element))
                     {
@@ -163,7 +163,7 @@ namespace BELROBEX.Gui.VoiceProtocolAppWizard
                     }
                     break;
 
-                case AddressType.PORT:
+                case AddressType.PortAddress:
                     if (!elementRowTag.ContainsKey(element))
                     {
                         // Properties are read when needed through the getter; Single throws unless

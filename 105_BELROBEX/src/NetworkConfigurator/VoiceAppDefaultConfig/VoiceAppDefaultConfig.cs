@@ -50,11 +50,11 @@ namespace BELROBEX.NetworkConfigurator.VoiceAppDefaultConfig
             if (elementList.Count == 1)
             {
                 var element = elementList[0];
-                if (element.AddressType == AddressType.Card)
+                if (element.AddressType == AddressType.CardAddress)
                 {
                     result.Add(new AutoExpandingNCProperty<string>());
                 }
-                else if (element.AddressType == AddressType.Port)
+                else if (element.AddressType == AddressType.PortAddress)
                 {
                     result.Add(new AutoExpandingNCProperty<string>());
                 }
@@ -67,9 +67,9 @@ namespace BELROBEX.NetworkConfigurator.VoiceAppDefaultConfig
 
         public static string ProtocolTypeName => typeof(VoiceAppDefaultConfig).Name;
 
-        public List<IVoiceServiceFxsCard> CardList => GetDependentNetworkElements<IVoiceServiceFxsCard>(AddressType.Card);
+        public List<IVoiceServiceFxsCard> CardList => GetDependentNetworkElements<IVoiceServiceFxsCard>(AddressType.CardAddress);
 
-        public List<INCVoiceServiceFxsPort> PortList => GetDependentNetworkElements<INCVoiceServiceFxsPort>(AddressType.Port);
+        public List<INCVoiceServiceFxsPort> PortList => GetDependentNetworkElements<INCVoiceServiceFxsPort>(AddressType.PortAddress);
 
         #endregion
 

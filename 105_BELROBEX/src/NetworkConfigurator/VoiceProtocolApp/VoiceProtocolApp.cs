@@ -197,7 +197,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceProtocolApp
 			List<Common.IProperty> properties = new List<Common.IProperty>();
 			// Per-port properties are only created for a single port element. Cards, nodes and
 			// multi-element selections get none.
-			if (elementList.Count == 1 && elementList[0].AddressType == Common.AddressType.Port)
+			if (elementList.Count == 1 && elementList[0].AddressType == Common.AddressType.PortAddress)
 			{
 			    properties.Add(new GenericNCProperty<string>(null, new DisplayNameProperty(), false));
 			    properties.Add(new GenericNCProperty<string>(null, new UserNameProperty(), false));
@@ -232,12 +232,12 @@ namespace BELROBEX.NetworkConfigurator.VoiceProtocolApp
         {
             get
             {
-                return GetDependentNetworkElements<VoiceService.IVoiceService>(Common.AddressType.Service).FirstOrDefault();
+                return GetDependentNetworkElements<VoiceService.IVoiceService>(Common.AddressType.ServiceAddress).FirstOrDefault();
             }
             // The setter only attaches the first service; later assignments are ignored.
             private set
             {
-                if (GetDependentNetworkElements<VoiceService.IVoiceService>(Common.AddressType.Service).Count == 0)
+                if (GetDependentNetworkElements<VoiceService.IVoiceService>(Common.AddressType.ServiceAddress).Count == 0)
                     AddProtocolDependentElement(value);
             }
         }
@@ -246,7 +246,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceProtocolApp
         {
             get
             {
-                return GetDependentNetworkElements<VoiceService.INCVoiceServiceFxsPort>(Common.AddressType.Port);
+                return GetDependentNetworkElements<VoiceService.INCVoiceServiceFxsPort>(Common.AddressType.PortAddress);
             }
         }
 
@@ -375,7 +375,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceProtocolApp
 		{
 			// The service and its ports are attached only once. A protocol that already has a
 			// service is left unchanged.
-			if (GetDependentNetworkElements<Service.IService>(Common.AddressType.Service).Count == 0)
+			if (GetDependentNetworkElements<Service.IService>(Common.AddressType.ServiceAddress).Count == 0)
 			{
 				Service = service;
 				foreach (var port in service.InsertedPorts)

@@ -673,7 +673,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceService
 
             // Cards get an IP address and a service instance, and Ethernet ports get their QoS
             // inputs. Other elements only get the base properties.
-            if (networkElement.AddressType == AddressType.Card)
+            if (networkElement.AddressType == AddressType.CardAddress)
             {
                 if (networkElement is IVoiceServiceFxsCard)
                 {
@@ -681,7 +681,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceService
                     properties.Add(new GenericNCProperty<int>(propertyContainer, new ServiceInstanceProperty(), false));
                 }
             }
-            else if (networkElement.AddressType == AddressType.Port && networkElement is INCVoiceServiceEthernetPort)
+            else if (networkElement.AddressType == AddressType.PortAddress && networkElement is INCVoiceServiceEthernetPort)
             {
                 properties.Add(new GenericNCProperty<int>(propertyContainer, new EthernetPortQoSVoiceChannelsProperty(), false));
                 properties.Add(new GenericNCProperty<int>(propertyContainer, new EthernetPortQoSUserBandwidthProperty(), false));

@@ -446,7 +446,7 @@ namespace BELROBEX.Gui.VRF
             {
                 // A card child only sets the extra text shown for the element; it is not added as
                 // a child, and the last card found wins.
-                if (childAddress.AddressType == AddressType.SingleCardElement)
+                if (childAddress.AddressType == AddressType.NodeAddress)
                 {
                     // We have a PRIMARY/ALT 10GbE. Coresponding slot is full with a card but only in the model. Time to add it to the model for real.
                     ConfiguredNode configuredCard = Statics.ItsIModel.ModelGetConfiguredElement<ConfiguredNode>(childAddress);
@@ -455,7 +455,7 @@ namespace BELROBEX.Gui.VRF
                         ElementExtraContent = configuredCard.ElementAddress.ToString();
                     }
                 }
-                else if (childAddress.AddressType == AddressType.Port)
+                else if (childAddress.AddressType == AddressType.PortAddress)
                 {
                     // We have a Port with VLAN's add it to the model for real.
                     Port portChild = Statics.ItsIModel.ModelGetConfiguredElement<Port>(childAddress);
@@ -465,7 +465,7 @@ namespace BELROBEX.Gui.VRF
                         AddToChildren(portChild, ref methodResult);
                     }
                 }
-                else if (childAddress.AddressType == AddressType.VLAN)
+                else if (childAddress.AddressType == AddressType.ServiceAddress)
                 {
                     // We have a VLAN. Add it to the model for real.
                     Vlan vlan = Statics.ItsIModel.ModelGetConfiguredElement<Vlan>(childAddress);

@@ -40,8 +40,8 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
                 return;
             }
 
-            var routerPorts = Protocol.GetDependentNetworkElements<IVrfPort>(AddressType.RouterPort);
-            var vlans = Protocol.GetDependentNetworkElements<IVrfEnabledInterface>(AddressType.GenericServiceVlanTag);
+            var routerPorts = Protocol.GetDependentNetworkElements<IVrfPort>(AddressType.PortAddress);
+            var vlans = Protocol.GetDependentNetworkElements<IVrfEnabledInterface>(AddressType.ServiceAddress);
 
             foreach (var port in routerPorts)
             {

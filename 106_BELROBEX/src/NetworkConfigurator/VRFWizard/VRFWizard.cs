@@ -410,11 +410,11 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
                     {
                         // Virtual front ports and LAGs without an instance map to their parent
                         // slot address instead of their own address.
-                        availablePorts.Add(vrfport.Address, vrfport.Address.GetParentAddress(AddressType.Slot));
+                        availablePorts.Add(vrfport.Address, vrfport.Address.GetParentAddress(AddressType.CardAddress));
                     }
                     else if (port.IsLag && vrfport.GetVrfInstance() == null)
                     {
-                        availablePorts.Add(vrfport.Address, vrfport.Address.GetParentAddress(AddressType.Slot));
+                        availablePorts.Add(vrfport.Address, vrfport.Address.GetParentAddress(AddressType.CardAddress));
                     }
 
                 }

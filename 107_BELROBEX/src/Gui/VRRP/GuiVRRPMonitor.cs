@@ -11,7 +11,7 @@ namespace BELROBEX.Gui.VRRP
 	public class GuiVRRPMonitor : GuiMonitor
     {
         public GuiVRRPMonitor() : 
-            base(typeof(GuiVRRPWizard).Name, AddressType.Efm, typeof(NetworkConfigurator.VRRP.VRRP).Name)
+            base(typeof(GuiVRRPWizard).Name, AddressType.ProtocolAddress, typeof(NetworkConfigurator.VRRP.VRRP).Name)
         {
             var myAssembly = Assembly.GetExecutingAssembly();
             // Every type whose direct base class is named PageMonitorVM is taken. If there are

@@ -111,12 +111,12 @@ namespace BELROBEX.NetworkConfigurator.VRRP
             {
                 var vrrpDetails = new List<VRRPDetail>();
 
-                foreach (var dependentElement in GetDependentElements(AddressType.Port))
+                foreach (var dependentElement in GetDependentElements(AddressType.PortAddress))
                 {
                     AddToList(vrrpDetails, dependentElement);
                 }
 
-                foreach (var dependentElement in GetDependentElements(AddressType.L3Vlan))
+                foreach (var dependentElement in GetDependentElements(AddressType.ServiceAddress))
                 {
                     AddToList(vrrpDetails, dependentElement);
                 }
@@ -201,7 +201,7 @@ namespace BELROBEX.NetworkConfigurator.VRRP
             get
             {
                 var selectedInterfaces = new List<SelectedInterface>();
-                foreach (var pde in GetDependentElements(AddressType.L3Vlan))
+                foreach (var pde in GetDependentElements(AddressType.ServiceAddress))
                 {
                     var methodResult = MethodResult.OK;
                     var selected = ((INCPropertyContainer)pde).GetPropertyValue<bool>(typeof(SelectedProperty).Name, ref methodResult);
@@ -212,7 +212,7 @@ namespace BELROBEX.NetworkConfigurator.VRRP
                     }
                 }
 
-                foreach (var pde in GetDependentElements(AddressType.Port))
+                foreach (var pde in GetDependentElements(AddressType.PortAddress))
                 {
                     var methodResult = MethodResult.OK;
                     var selected = ((INCPropertyContainer)pde).GetPropertyValue<bool>(typeof(SelectedProperty).Name, ref methodResult);
@@ -272,10 +272,10 @@ namespace BELROBEX.NetworkConfigurator.VRRP
                 var firstElement = elementList[0];
                 var secondElement = elementList[1];
 
-                if (firstElement.AddressType == AddressType.L3Vlan ||
-                    firstElement.AddressType == AddressType.Port ||
-                    secondElement.AddressType == AddressType.L3Vlan ||
-                    secondElement.AddressType == AddressType.Port)
+                if (firstElement.AddressType == AddressType.ServiceAddress ||
+                    firstElement.AddressType == AddressType.PortAddress ||
+                    secondElement.AddressType == AddressType.ServiceAddress ||
+                    secondElement.AddressType == AddressType.PortAddress)
                 {
                     properties.Add(new GenericNCProperty<int>(null, new IntervalProperty()));
                     properties.Add(new GenericNCProperty<string>(null, new IPV4Property()));
@@ -434,14 +434,14 @@ namespace BELROBEX.NetworkConfigurator.VRRP
             foreach (var vrrpDetail in VRRPDetails)
             {
                 //add all PDEs which are direct children from element
-                if (vrrpDetail.Address.AddressType == (AddressType.Port))
+                if (vrrpDetail.Address.AddressType == (AddressType.PortAddress))
                 {
                     var loadableElementAddr = vrrpDetail.Address;
 
                     if (elementAddress.Equals(loadableElementAddr.ParentAddress)) vrrpDetailsElement.Add(vrrpDetail);
                 }
                 //add PDEs whose interfaces involve the element
-                else if (vrrpDetail.Address.AddressType == (AddressType.L3Vlan))
+                else if (vrrpDetail.Address.AddressType == (AddressType.ServiceAddress))
                 {
                     var interfaceAddr = vrrpDetail.Address;
                     var loadOwners = Owner.FindElement<IVrfEnabledInterface>(interfaceAddr).AllInvolvedCards;
@@ -485,7 +485,7 @@ namespace BELROBEX.NetworkConfigurator.VRRP
 
         private int GetTableIndex(Address address, IElementNc element)
         {
-            return address.AddressType == AddressType.L3Vlan
+            return address.AddressType == AddressType.ServiceAddress
                        ? GetTableIndexForVLAN(address, element)
                        : GetTableIndexForPort(address, element);
         }
@@ -669,7 +669,7 @@ namespace BELROBEX.NetworkConfigurator.VRRP
                         }
                     }
                 }
-                else if (domainEvent.Port != null && selInterface.InterfaceAddress.AddressType == AddressType.Port)
+                else if (domainEvent.Port != null && selInterface.InterfaceAddress.AddressType == AddressType.PortAddress)
                 {
                     var loadablePort = Owner.FindElement<INCPort>(selInterface.InterfaceAddress);
                     // Ports are matched through their single connection. A port with more than one
@@ -855,7 +855,7 @@ namespace BELROBEX.NetworkConfigurator.VRRP
                     if (vrf.LoadOwner.Address.Equals(vrrpEnabledElement.Address))
                     {
                         var offset = 0;
-                        if (vrrpDetail.Address.AddressType == AddressType.L3Vlan)
+                        if (vrrpDetail.Address.AddressType == AddressType.ServiceAddress)
                         {
                             // An L3 VLAN row is its table index plus L3_Vlan0Index; for example,
                             // index 2 gives 2 + 37 = 39. Ports use offset 0. The key has to be

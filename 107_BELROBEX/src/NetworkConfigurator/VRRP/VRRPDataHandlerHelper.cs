@@ -279,7 +279,7 @@ namespace BELROBEX.NetworkConfigurator.VRRP
                         {
                             // Only VLAN keys are checked, so a router port's IP is also added to
                             // each VLAN its connection carries.
-                            if (keyValuePair.Key.AddressType == AddressType.Vlan)
+                            if (keyValuePair.Key.AddressType == AddressType.ServiceAddress)
                             {
                                 INCPort possibleVlan = nc.FindElement<INCPort>(keyValuePair.Key);
 

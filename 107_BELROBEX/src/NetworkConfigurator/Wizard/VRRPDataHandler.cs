@@ -390,7 +390,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 
             // Vlan interfaces are looked up among the VRF's vlans, everything else among its
             // router ports.
-            if (iA.AddressType == AddressType.VirtualLan)
+            if (iA.AddressType == AddressType.ServiceAddress)
             {
                 IEnumerable<VRFVirtualLan> vlan = d.Vlans.Where(vlan_ => vlan_.VirtualLanAddress.Equals(iA));
 

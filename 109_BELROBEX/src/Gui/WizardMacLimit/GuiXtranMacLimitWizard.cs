@@ -78,7 +78,7 @@ namespace BELROBEX.Gui.WizardMacLimit
             : base(NUMBER_OF_PAGES,
               FIRST_MODIFY_PAGE,
               typeof(XtranMacTableWizard).Name,
-              AddressType.None,
+              AddressType.Unknown,
               "MacLimitType?",
               EnumWizardUsage.None,
               EnumWizardCategory.OnlineOffline)

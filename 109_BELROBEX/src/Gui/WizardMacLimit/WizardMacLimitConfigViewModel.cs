@@ -805,7 +805,7 @@ namespace BELROBEX.Gui.WizardMacLimit
             // graph.
             switch (element.ElementAddress.AddressType)
             {
-                case AddressType.ConfiguredService:
+                case AddressType.ServiceAddress:
                     // The element argument is ignored here and macServiceRowFollowMe.ItsElement is
                     // used instead, so the MacServiceRowFollowMe setter must assign its field
                     // before calling this method.

@@ -61,7 +61,7 @@ namespace BELROBEX.Gui.WizardMacTable
         /// </summary>
 		/// <param name="owner">The GUI model.</param>
         public GuiXtranStickyMacWizard(Model owner)
-            : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, typeof(XtranStickyMacWizard).Name, AddressType.Subsystem, "StickyMacType?")
+            : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, typeof(XtranStickyMacWizard).Name, AddressType.ProtocolAddress, "StickyMacType?")
         {
             WizardUsage = EnumWizardUsage.ThisWizardUsesMacLimitation;
             WizardCategory = EnumWizardCategory.CategoryDefault;

@@ -425,7 +425,7 @@ namespace BELROBEX.Gui.WizardStickyMac
       switch (type)
       {
         #region Service
-        case AddressType.Service:
+        case AddressType.ServiceAddress:
             // The current followed service and the row map are passed in. The return value becomes
             // the followed service.
             serviceFollowMe = element.ElementFollowMe(serviceFollowMe, serviceRowTag, true);

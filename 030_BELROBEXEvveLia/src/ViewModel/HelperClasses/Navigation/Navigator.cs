@@ -172,13 +172,13 @@ namespace BELROBEX.EvveLia.ViewModel.HelperClasses.Navigation
                     GetNavigator<IDCNVMNavigator>().NavigateToElement(alarm.ElementAddress);
                     ShowView<IDCNVMNavigator>();
                 }
-                else if (alarm.ElementAddress.AddressType == AddressType.IfmService)
+                else if (alarm.ElementAddress.AddressType == AddressType.ServiceAddress)
                 {
                     //Its not a element that resides in the equipment tree
                     GetNavigator<INetworkVMNavigator>().NavigateToElement(alarm.ElementAddress);
                     ShowView<INetworkVMNavigator>();
                 }
-                else if (alarm.ElementAddress.AddressType == AddressType.Connection)
+                else if (alarm.ElementAddress.AddressType == AddressType.ExternalLanAddress)
                 {
                     //Its not a element that resides in the equipment tree
                     GetNavigator<INetworkVMNavigator>().NavigateToElement(alarm.ElementAddress);

@@ -84,7 +84,7 @@ namespace BELROBEX.StaticMacTable.NetworkConfigurator.Service
         {
             List<IProperty> result = base.InternalCreatePropertiesForAddedNetworkElement(propertyContainer, addedElement);
 
-            if (addedElement.AddressType.Equals(AddressType.Port))
+            if (addedElement.AddressType.Equals(AddressType.PortAddress))
             {
                 // The address list and the source list are kept index-aligned: entry i of one
                 // belongs to entry i of the other. They are read back by zipping them.

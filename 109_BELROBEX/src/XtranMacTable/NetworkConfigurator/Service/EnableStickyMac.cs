@@ -54,12 +54,12 @@ namespace BELROBEX.XtranMacTable.NetworkConfigurator.Service
 
             // A VFI gets the per-node sticky flag and an AC gets the trusted flag. Both default to
             // false, so a new element is neither sticky nor trusted.
-            if (addedElement.AddressType == AddressType.Vfi)
+            if (addedElement.AddressType == AddressType.ServiceAddress)
             {
                 returnList.Add(new GenericNCProperty<bool>(propertyContainer, new EnableStickyMacForVfiProperty(), false));
             }
 
-            if (addedElement.AddressType == AddressType.Ac)
+            if (addedElement.AddressType == AddressType.ServiceAddress)
             {
                 returnList.Add(new GenericNCProperty<bool>(propertyContainer, new TrustedPortProperty(), false));
             }

@@ -74,7 +74,7 @@ namespace BELROBEX.XtranMacTable.NetworkConfigurator.Service
             IElementNc addedElement)
         {
             var returnList = base.InternalCreatePropertiesForAddedNetworkElement(propertyContainer, addedElement);
-            if (addedElement.AddressType == AddressType.Vfi)
+            if (addedElement.AddressType == AddressType.ServiceAddress)
             {
                 // Only VFIs carry the limit, and it starts at 0.
                 returnList.Add(new GenericNCProperty<int>(propertyContainer, new MaxMacTableEntriesForVfiProperty(), false));

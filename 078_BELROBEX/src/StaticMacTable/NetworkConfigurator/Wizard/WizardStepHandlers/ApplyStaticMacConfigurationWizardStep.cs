@@ -65,7 +65,7 @@ namespace BELROBEX.StaticMacTable.NetworkConfigurator.Wizard.WizardStepHandlers
                 return;
             }
 
-            if (wizardDataHandler.SelectedServiceAddress.AddressType != AddressType.Service)
+            if (wizardDataHandler.SelectedServiceAddress.AddressType != AddressType.ServiceAddress)
             {
                 result.AddErrorCode(new NCMethodResult(NCErrorCode.SelectedServiceAddressIsNotService,
                     wizardDataHandler.SelectedServiceAddress));
@@ -98,7 +98,7 @@ namespace BELROBEX.StaticMacTable.NetworkConfigurator.Wizard.WizardStepHandlers
                 return;
             }
 
-            if (wizardDataHandler.SelectedPortAddress.AddressType != AddressType.Port)
+            if (wizardDataHandler.SelectedPortAddress.AddressType != AddressType.PortAddress)
             {
                 result.AddErrorCode(new NCMethodResult(NCErrorCode.SelectedPortAddressIsNotPort,
                             wizardDataHandler.SelectedPortAddress));

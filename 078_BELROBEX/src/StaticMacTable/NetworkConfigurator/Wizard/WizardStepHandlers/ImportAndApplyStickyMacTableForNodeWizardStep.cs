@@ -31,11 +31,11 @@ namespace BELROBEX.StaticMacTable.NetworkConfigurator.Wizard.WizardStepHandlers
             {
                 Address nodeAddress = null;
                 INCPort port = null;
-                if (wizardDataHandler.SelectedPortAddress.AddressType == AddressType.NODE)
+                if (wizardDataHandler.SelectedPortAddress.AddressType == AddressType.NodeAddress)
                 {
                     nodeAddress = wizardDataHandler.SelectedPortAddress;
                 }
-                else if (wizardDataHandler.SelectedPortAddress.AddressType == AddressType.PORT)
+                else if (wizardDataHandler.SelectedPortAddress.AddressType == AddressType.PortAddress)
                 {
                     // The port must resolve here; if it does not, nodeAddress stays null and the
                     // step fails with NodeAddressExected.
