@@ -112,7 +112,7 @@ namespace BELROBEX.EvveLia
         if (this.AllNodesInvolved)
         {
           // All nodes is sent as one Any address rather than the list of every node.
-          config.NodeAddressList = new List<Address>() { Address.CreateAddress(AddressType.GenericAddress) };
+          config.NodeAddressList = new List<Address>() { Address.CreateAddress(AddressType.AllNodesAddress) };
         }
         else
         {
@@ -125,7 +125,7 @@ namespace BELROBEX.EvveLia
         var config = (this.ItsGuiInventory.Report as ReportTypeLinkConfiguration);
         if (this.AllNodesInvolved)
         {
-          config.NodeAddressList = new List<Address>() { Address.CreateAddress(AddressType.GenericAddress) };
+          config.NodeAddressList = new List<Address>() { Address.CreateAddress(AddressType.AllNodesAddress) };
         }
         else
         {
@@ -138,7 +138,7 @@ namespace BELROBEX.EvveLia
         var config = (this.ItsGuiInventory.Report as ReportTypeEventReport);
         if (this.AllNodesInvolved)
         {
-          config.AddressList = new List<Address>() { Address.CreateAddress(AddressType.GenericAddress) };
+          config.AddressList = new List<Address>() { Address.CreateAddress(AddressType.AllNodesAddress) };
         }
         else
         {
@@ -150,7 +150,7 @@ namespace BELROBEX.EvveLia
         var config = (this.ItsGuiInventory.Report as ReportTypeSoftwareReport);
         if (this.AllNodesInvolved)
         {
-          config.NodeAddressList = new List<Address>() { Address.CreateAddress(AddressType.GenericAddress) };
+          config.NodeAddressList = new List<Address>() { Address.CreateAddress(AddressType.AllNodesAddress) };
         }
         else
         {
@@ -162,7 +162,7 @@ namespace BELROBEX.EvveLia
         var config = (this.ItsGuiInventory.Report as ReportTypeTimedEventReport);
         if (this.AllNodesInvolved)
         {
-          config.AddressList = new List<Address>() { Address.CreateAddress(AddressType.GenericAddress) };
+          config.AddressList = new List<Address>() { Address.CreateAddress(AddressType.AllNodesAddress) };
         }
         else
         {
@@ -174,7 +174,7 @@ namespace BELROBEX.EvveLia
         var config = (this.ItsGuiInventory.Report as ReportTypePortOccupancyReport);
         if (this.AllNodesInvolved)
         {
-          config.NodeAddressList = new List<Address>() { Address.CreateAddress(AddressType.GenericAddress) };
+          config.NodeAddressList = new List<Address>() { Address.CreateAddress(AddressType.AllNodesAddress) };
         }
         else
         {

@@ -56,7 +56,7 @@ namespace BELROBEX.LspPingAndTrace
             : base(NUMBER_OF_PAGES,
                     (int)AssuranceType.BelrobexFsLsppPing,
                     "AssuranceWizard",
-                    AddressType.NodeAddress,
+                    AddressType.MeasurementAddress,
                     typeof(LspPingMeasurement).Name,
                     new List<string> { typeof(LspPingGuiMeasurement).Name,
                                        typeof(LspPingGuiResult).Name })

@@ -45,7 +45,7 @@ namespace BELROBEX.LspPingAndTrace
             : base(NUMBER_OF_PAGES,
                     (int)AssuranceType.BelrobexFsLsppPing,
                     "AssuranceWizard",
-                    AddressType.NodeAddress,
+                    AddressType.MeasurementAddress,
                     typeof(LspTraceMeasurement).Name,
                     new List<string> { typeof(LspTraceGuiMeasurement).Name,
                                        typeof(LspTraceGuiResult).Name })
