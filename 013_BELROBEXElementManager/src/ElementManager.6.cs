@@ -254,7 +254,7 @@ namespace BELROBEX.ElementManager
                         return;
                     }
 
-                    Address cardAddress = address.GetParentAddress(AddressType.Card);
+                    Address cardAddress = address.GetParentAddress(AddressType.CardAddress);
                     if (cardAddress != null)
                     {
                         Card card = GetElement(cardAddress, ref result) as Card;
@@ -342,7 +342,7 @@ namespace BELROBEX.ElementManager
                                     if (result.Success == true)
                                     {
                                         AlarmState nodeTimestampAlarm = snmpTimestampProperty.GetAlarmState();
-                                        if (nodeTimestampAlarm.Severity != AlarmSeverity.Cleared)
+                                        if (nodeTimestampAlarm.Severity != AlarmSeverity.None)
                                         {
                                             result.AddErrorCode(
                                                 new EMMethodResult(EMErrorCode.NodeTimestampAlarm_1, nodeAddress.ToString()));
@@ -582,7 +582,7 @@ namespace BELROBEX.ElementManager
 
         private INode GetNode(Address address, ref MethodResult result)
         {
-            if (address != null && address.AddressType == AddressType.Node)
+            if (address != null && address.AddressType == AddressType.NodeAddress)
             {
                 return root.GetElement<INode>(address, ref result);
             }
@@ -712,14 +712,14 @@ namespace BELROBEX.ElementManager
 
         private void ChangeSubscription(Address address, NotificationProfile profile, bool applyToChildren, SubscriptionType type, ref MethodResult result)
         {
-            if (address.AddressType == AddressType.ElementManager)
+            if (address.AddressType == AddressType.AllNodesAddress)
             {
                 // this case Root, need to change sub for PropertyHandlers on every node
                 root.ChangeSubscription(profile, type, ref result);
 
                 root.NotificationHandlerStateChanges.ChangeSubscription(profile, type);
 
-                if (result.Success && profile != NotificationProfile.NoSubscriptions)
+                if (result.Success && profile != NotificationProfile.NoNotification)
                 {
                     IEnumerable<KeyValuePair<int, INetworkElement>> nodes = root.GetChildren(ref result);
                     if (result.Success)
@@ -746,7 +746,7 @@ namespace BELROBEX.ElementManager
         }
         private void ChangeSubscription(Address address, List<PropertyIdentifier> properties, NotificationProfile profile, bool applyToChildren, SubscriptionType type, ref MethodResult result)
         {
-            if (address.AddressType == AddressType.ElementManager)
+            if (address.AddressType == AddressType.AllNodesAddress)
             {
                 // this case Root, need to change sub for PropertyHandlers on every node
                 IEnumerable<KeyValuePair<int, INetworkElement>> nodes = root.GetChildren(ref result);

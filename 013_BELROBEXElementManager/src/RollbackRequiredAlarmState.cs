@@ -13,11 +13,11 @@ namespace BELROBEX.ElementManager
     {
         public RollbackRequiredAlarmState(IElement element) : base(element) { }
 
-        public override AlarmType Type { get { return AlarmType.Protection; } }
+        public override AlarmType Type { get { return AlarmType.RollbackRequired; } }
 
         public override AlarmCodes Code
         {
-            get { return Element.AddressType.Equals(AddressType.SlotIndex) ? AlarmCodes.CardRollbackRequiredAlarm : AlarmCodes.RollbackRequiredAlarm; }
+            get { return Element.AddressType.Equals(AddressType.CardAddress) ? AlarmCodes.CardRollbackRequiredAlarm : AlarmCodes.RollbackRequiredAlarm; }
         }
 
         public override string AlarmTypeName { get { return "rollback required"; } }

@@ -530,6 +530,7 @@ namespace BELROBEX.Common
         AllPropertyChanges,
         StateChanges,
         AssuranceChanges,
+        NoNotification,
     }
 
     /// <summary>
@@ -592,6 +593,7 @@ namespace BELROBEX.Common
     {
         Measured,
         Configured,
+        ForcedRead,
     }
 
     /// <summary>
@@ -605,6 +607,7 @@ namespace BELROBEX.Common
         Default,
         DefaultAndWrite,
         NoValue,
+        OnlyToMeasuredValue,
     }
 
     /// <summary>
@@ -656,6 +659,7 @@ namespace BELROBEX.Common
         Running = 13, // State used for a property where all variables have valid values
         Down = 14, // State used for a property where all subobjects are in the notrunning state, only used for the node element
         ProcessesDown = 15, // State used for a property where one or more  subobjects are in the notrunning state, used for the service element
+        NotReachableOverDCN = 16,
     }
 
     /// <summary>
@@ -832,7 +836,13 @@ namespace BELROBEX.Common
         Demo,
 
         [EnumMember]
-        Trap
+        Trap,
+
+        [EnumMember]
+        Equipment,
+
+        [EnumMember]
+        Quality
     }
 
     /// <summary>

@@ -179,7 +179,7 @@ namespace BELROBEX.EvveLia
                         properties.Value,
                         properties.Key.ElementAddress, EnumNdacServerId.Ndac0,
                         properties.Key.ElementManagerId,
-                        false, NotificationProfile.NotifyOnChange, Statics.UserCookie);
+                        false, NotificationProfile.AllPropertyChanges, Statics.UserCookie);
                     bw.RunWorkerAsync();
                 }
 
@@ -365,19 +365,19 @@ namespace BELROBEX.EvveLia
             string afterExecuteEvent;
             switch (rebootType)
             {
-                case RebootType.Software:
+                case RebootType.EntireNode:
                     afterExecuteEvent = "ConfirmRebootNodes";
                     break;
-                case RebootType.Controllers:
+                case RebootType.ThisControllerCard:
                     afterExecuteEvent = "ConfirmRebootControllers";
                     break;
-                case RebootType.OtherController:
+                case RebootType.OtherControllerCard:
                     afterExecuteEvent = "ConfirmRebootOtherController";
                     break;
-                case RebootType.AllInterfaces:
+                case RebootType.AllInterfaceCards:
                     afterExecuteEvent = "ConfirmRebootAllInterfaces";
                     break;
-                case RebootType.ColdAllInterfaces:
+                case RebootType.AllInterfaceCardsCold:
                     afterExecuteEvent = "ConfirmColdRebootAllInterfaces";
                     break;
                 default:
@@ -428,34 +428,34 @@ namespace BELROBEX.EvveLia
                 switch (card.ElementId)
                 {
                     case 0:
-                        rebootType = coldReboot ? RebootType.ColdInterface : RebootType.IFC0;
+                        rebootType = coldReboot ? RebootType.InterfaceSlot0Cold : RebootType.InterfaceSlot0;
                         break;
                     case 1:
-                        rebootType = coldReboot ? RebootType.ColdInterface2 : RebootType.IFC1;
+                        rebootType = coldReboot ? RebootType.InterfaceSlot1Cold : RebootType.InterfaceSlot1;
                         break;
                     case 2:
-                        rebootType = coldReboot ? RebootType.ColdInterface3 : RebootType.IFC2;
+                        rebootType = coldReboot ? RebootType.InterfaceSlot2Cold : RebootType.InterfaceSlot2;
                         break;
                     case 3:
-                        rebootType = coldReboot ? RebootType.ColdInterface4 : RebootType.IFC3;
+                        rebootType = coldReboot ? RebootType.InterfaceSlot3Cold : RebootType.InterfaceSlot3;
                         break;
                     case 4:
-                        rebootType = coldReboot ? RebootType.ColdInterface5 : RebootType.IFC4;
+                        rebootType = coldReboot ? RebootType.InterfaceSlot4Cold : RebootType.InterfaceSlot4;
                         break;
                     case 5:
-                        rebootType = coldReboot ? RebootType.ColdInterface6 : RebootType.IFC5;
+                        rebootType = coldReboot ? RebootType.InterfaceSlot5Cold : RebootType.InterfaceSlot5;
                         break;
                     case 6:
-                        rebootType = coldReboot ? RebootType.ColdInterface7 : RebootType.IFC6;
+                        rebootType = coldReboot ? RebootType.InterfaceSlot6Cold : RebootType.InterfaceSlot6;
                         break;
                     case 7:
-                        rebootType = coldReboot ? RebootType.ColdInterface8 : RebootType.IFC7;
+                        rebootType = coldReboot ? RebootType.InterfaceSlot7Cold : RebootType.InterfaceSlot7;
                         break;
                     case 8:
-                        rebootType = coldReboot ? RebootType.ColdInterface9 : RebootType.IFC8;
+                        rebootType = coldReboot ? RebootType.InterfaceSlot8Cold : RebootType.InterfaceSlot8;
                         break;
                     case 9:
-                        rebootType = coldReboot ? RebootType.ColdInterface10 : RebootType.IFC9;
+                        rebootType = coldReboot ? RebootType.InterfaceSlot9Cold : RebootType.InterfaceSlot9;
                         break;
                     default:
                         break;
@@ -475,37 +475,37 @@ namespace BELROBEX.EvveLia
         private ICommand rebootCommand;
 
         public ICommand RebootCommand => rebootCommand ?? (rebootCommand = new RelayCommand<object>(
-            x => { RebootNodes(RebootType.Software); }, x => HasSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Transceptor)));
+            x => { RebootNodes(RebootType.EntireNode); }, x => HasSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Transceptor)));
 
         private ICommand rebootNodeCommand;
 
         public ICommand RebootNodeCommand => rebootNodeCommand ?? (rebootNodeCommand =
-            new RelayCommand<object>(o => { RebootNodes(RebootType.Software); },
+            new RelayCommand<object>(o => { RebootNodes(RebootType.EntireNode); },
                 o => HasSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Transceptor)));
 
         private ICommand rebootThisControllerCommand;
 
         public ICommand RebootThisControllerCommand => rebootThisControllerCommand ?? (rebootThisControllerCommand =
-            new RelayCommand<object>(x => { RebootNodes(RebootType.Controllers); },
+            new RelayCommand<object>(x => { RebootNodes(RebootType.ThisControllerCard); },
                 x => HasSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Transceptor)));
 
         private ICommand rebootOtherControllerCommand;
 
         public ICommand RebootOtherControllerCommand => rebootOtherControllerCommand ?? (rebootOtherControllerCommand =
-            new RelayCommand<object>(x => { RebootNodes(RebootType.OtherController); },
+            new RelayCommand<object>(x => { RebootNodes(RebootType.OtherControllerCard); },
                 x => CanSwitchOver));
 
 
         private ICommand rebootInterfacesCommand;
 
         public ICommand RebootInterfacesCommand => rebootInterfacesCommand ?? (rebootInterfacesCommand =
-            new RelayCommand<object>(x => { RebootNodes(RebootType.AllInterfaces); },
+            new RelayCommand<object>(x => { RebootNodes(RebootType.AllInterfaceCards); },
                 x => HasSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Transceptor)));
 
         private ICommand coldRebootInterfacesCommand;
 
         public ICommand ColdRebootInterfacesCommand => coldRebootInterfacesCommand ?? (coldRebootInterfacesCommand =
-            new RelayCommand<object>(x => { RebootNodes(RebootType.ColdAllInterfaces); },
+            new RelayCommand<object>(x => { RebootNodes(RebootType.AllInterfaceCardsCold); },
                 x => HasSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Transceptor)));
 
         private ICommand rebootSingleInterfaceCommand;
@@ -568,7 +568,7 @@ namespace BELROBEX.EvveLia
                             properties.Value,
                             properties.Key.ElementAddress, EnumNdacServerId.Ndac0,
                             properties.Key.ElementManagerId,
-                            false, NotificationProfile.NotifyOnChange, Statics.UserCookie);
+                            false, NotificationProfile.AllPropertyChanges, Statics.UserCookie);
                         bw.RunWorkerAsync();
                     }
                 }
@@ -1467,13 +1467,13 @@ namespace BELROBEX.EvveLia
         {
             // A module port row needs a parent. Ports whose parent is not a card, a module port or
             // a node are skipped, so they never reach the table.
-            if (childElement.ElementAddress.AddressType == AddressType.ModulePort && parentElement == null) return;
+            if (childElement.ElementAddress.AddressType == AddressType.PortAddress && parentElement == null) return;
 
-            if (childElement.ElementAddress.AddressType == AddressType.ModulePort
+            if (childElement.ElementAddress.AddressType == AddressType.PortAddress
                 && parentElement != null
-                && parentElement.ElementAddress.AddressType != AddressType.Card
-                && parentElement.ElementAddress.AddressType != AddressType.ModulePort
-                && parentElement.ElementAddress.AddressType != AddressType.Node) return;
+                && parentElement.ElementAddress.AddressType != AddressType.CardAddress
+                && parentElement.ElementAddress.AddressType != AddressType.PortAddress
+                && parentElement.ElementAddress.AddressType != AddressType.NodeAddress) return;
 
 
             // The backing field is set directly, so no PropertyChanged is raised. While it is
@@ -1486,7 +1486,7 @@ namespace BELROBEX.EvveLia
             // comes up highlighted before any other row has been switched back to not highlighted.
             if (elementRowTag.ContainsKey(childElement)) elementRowTag[childElement].RowHighlighted = false;// Setting it false afterwards , otherwise when configured , it goes to highlighted but non of the rowtags have yet become "not highlighted"
 
-            if (childElement.ElementAddress.AddressType == AddressType.Service)
+            if (childElement.ElementAddress.AddressType == AddressType.ServiceAddress)
             {
                 foreach (var propertyNavBarVm in EquipmentDetail)
                 {
@@ -1512,13 +1512,13 @@ namespace BELROBEX.EvveLia
         {
             // The same parent filter as AddElement, so a delete is only applied to rows that
             // AddElement could have created.
-            if (childElement.ElementAddress.AddressType == AddressType.ModulePort && parentElement == null) return;
+            if (childElement.ElementAddress.AddressType == AddressType.PortAddress && parentElement == null) return;
 
-            if (childElement.ElementAddress.AddressType == AddressType.ModulePort
+            if (childElement.ElementAddress.AddressType == AddressType.PortAddress
                 && parentElement != null
-                && parentElement.ElementAddress.AddressType != AddressType.Card
-                && parentElement.ElementAddress.AddressType != AddressType.ModulePort
-                && parentElement.ElementAddress.AddressType != AddressType.Node) return;
+                && parentElement.ElementAddress.AddressType != AddressType.CardAddress
+                && parentElement.ElementAddress.AddressType != AddressType.PortAddress
+                && parentElement.ElementAddress.AddressType != AddressType.NodeAddress) return;
 
             // The property is used here instead of the field, so the view is notified. Selection
             // changes caused by removing the row are suppressed until it is reset.
@@ -1526,7 +1526,7 @@ namespace BELROBEX.EvveLia
             RemoveElementFromTableX(childElement);
             EquipmentTableChanging = false;
 
-            if (childElement.ElementAddress.AddressType == AddressType.Service)
+            if (childElement.ElementAddress.AddressType == AddressType.ServiceAddress)
             {
                 foreach (var propertyNavBarVm in EquipmentDetail)
                 {
@@ -1543,21 +1543,21 @@ namespace BELROBEX.EvveLia
                 childElement.ElementAddress.ToString(), childElement.ElementStatus);
             switch (childElement.ElementAddress.AddressType)
             {
-                case AddressType.Node:
+                case AddressType.NodeAddress:
                     if (elementRowTag.ContainsKey(childElement))
                     {
                         elementRowTag[childElement].UpdateRow();
                         LoadCommand.RaiseCanExecuteChanged();
                     }
                     break;
-                case AddressType.Card:
+                case AddressType.CardAddress:
                     RefreshCardMeasuredAndDetectedTypeProperties(childElement);
                     if (elementRowTag.ContainsKey(childElement)) elementRowTag[childElement].UpdateRow();
                     break;
-                case AddressType.ModulePort:
+                case AddressType.PortAddress:
                     if (elementRowTag.ContainsKey(childElement)) elementRowTag[childElement].UpdateRow();
                     break;
-                case AddressType.Link:
+                case AddressType.LinkAddress:
                     if (linkRowTag.ContainsKey(childElement))
                     {
                         linkRowTag[childElement].UpdateRow();
@@ -1630,7 +1630,7 @@ namespace BELROBEX.EvveLia
         {
             switch (element.ElementAddress.AddressType)
             {
-                case AddressType.Card:
+                case AddressType.CardAddress:
                     {
                         // Tree-view properties are processed once per element type. In debug mode
                         // an empty list is passed instead.
@@ -1693,7 +1693,7 @@ namespace BELROBEX.EvveLia
                                     statusList,
                                     element.ElementAddress, EnumNdacServerId.Ndac0,
                                     element.ElementManagerId,
-                                    false, NotificationProfile.NotifyOnChange, Statics.UserCookie);
+                                    false, NotificationProfile.AllPropertyChanges, Statics.UserCookie);
                                 bw.RunWorkerAsync();
 
                                 subscribeproperties.Add(element, statusList);
@@ -1706,7 +1706,7 @@ namespace BELROBEX.EvveLia
                         RefreshCardMeasuredAndDetectedTypeProperties(element);
                         break;
                     }
-                case AddressType.Node:
+                case AddressType.NodeAddress:
                     {
                         if (!equipmentTypes.Contains(element.ElementType))
                         {
@@ -1725,7 +1725,7 @@ namespace BELROBEX.EvveLia
                         }
                         break;
                     }
-                case AddressType.ModulePort:
+                case AddressType.PortAddress:
                     {
                         EquipmentTableChanging = true;
                         if (!equipmentTypes.Contains(element.ElementType))
@@ -1751,7 +1751,7 @@ namespace BELROBEX.EvveLia
                         EquipmentTableChanging = false;
                         break;
                     }
-                case AddressType.Link:
+                case AddressType.LinkAddress:
                     {
                         linkTableChanging = true;
                         // linkTableChanging is set through the field, so LinkTableChanging
@@ -1797,7 +1797,7 @@ namespace BELROBEX.EvveLia
                     if (elementConnection != null)
                     {
                         elementConnection.SubscribeProperties(statusList, element.ElementAddress,
-                            NotificationProfile.NotifyOnChange, false, Statics.UserCookie, out res);
+                            NotificationProfile.AllPropertyChanges, false, Statics.UserCookie, out res);
                         elementConnection.GetBothPropertyValues(element.ElementAddress, statusList,
                             out currentValues, out valueChanges, Statics.UserCookie, out res);
                     }
@@ -1835,9 +1835,9 @@ namespace BELROBEX.EvveLia
         {
             switch (childElement.ElementAddress.AddressType)
             {
-                case AddressType.Node:
-                case AddressType.Card:
-                case AddressType.ModulePort:
+                case AddressType.NodeAddress:
+                case AddressType.CardAddress:
+                case AddressType.PortAddress:
                 {
                     if (elementRowTag.ContainsKey(childElement))
                     {
@@ -1854,13 +1854,13 @@ namespace BELROBEX.EvveLia
 
                     // Only cards hold property subscriptions. The entry is removed at once, but
                     // the server-side unsubscribe runs asynchronously.
-                    if (childElement.ElementAddress.AddressType == AddressType.Card)
+                    if (childElement.ElementAddress.AddressType == AddressType.CardAddress)
                         if (subscribeproperties.ContainsKey(childElement))
                         {
                             var bw = new BWUnSubscribeProperties(
                                 subscribeproperties[childElement],
                                 childElement.ElementAddress, EnumNdacServerId.Ndac0,
-                                childElement.ElementManagerId, false, NotificationProfile.NotifyOnChange,
+                                childElement.ElementManagerId, false, NotificationProfile.AllPropertyChanges,
                                 Statics.UserCookie);
                             bw.RunWorkerAsync();
                             subscribeproperties.Remove(childElement);
@@ -1868,7 +1868,7 @@ namespace BELROBEX.EvveLia
 
                     break;
                 }
-                case AddressType.Link:
+                case AddressType.LinkAddress:
                 {
                     if (linkRowTag.ContainsKey(childElement))
                     {
@@ -1909,7 +1909,7 @@ namespace BELROBEX.EvveLia
             foreach (var node in configuredNodes.Where(node => node.ElementFamilyType != ElementFamilyType.Remote))
             {
                 var cards = node.GetListChildren(ref result);
-                var childModulePorts = node.GetAllChildsOfType(AddressType.ModulePort);
+                var childModulePorts = node.GetAllChildsOfType(AddressType.PortAddress);
                 if (childModulePorts.Count != 0)
                 {
                     foreach (var childModulePort in childModulePorts)
@@ -2002,7 +2002,7 @@ namespace BELROBEX.EvveLia
                     properties.Value,
                     properties.Key.ElementAddress, EnumNdacServerId.Ndac0,
                     properties.Key.ElementManagerId,
-                    false, NotificationProfile.NotifyOnChange, Statics.UserCookie);
+                    false, NotificationProfile.AllPropertyChanges, Statics.UserCookie);
                 bw.RunWorkerAsync();
             }
         }
@@ -2301,7 +2301,7 @@ namespace BELROBEX.EvveLia
 
         public void NavigateToElement(Address elementAddress)
         {
-            if (elementAddress.AddressType == AddressType.Link)
+            if (elementAddress.AddressType == AddressType.LinkAddress)
             {
                 var first = AllLinks.Where(link => link.ItsElement.ElementAddress.Equals(elementAddress));
                 foreach (var row in first)

@@ -47,7 +47,7 @@ namespace BELROBEX.InventoryManager
                     // Set value for FMFtpPathUpgradeLoad
                     var propertyValues = new Dictionary<PropertyData, SetTo>
                     {
-                        { new GenericPropertyData<string> { PropertyName = nameof(FmFtpPathUpgradeLoad), Value = "Firmware" }, SetTo.Value }
+                        { new GenericPropertyData<string> { PropertyName = nameof(FmFtpPathUpgradeLoad), Value = "Firmware" }, SetTo.SuppliedValueAndWrite }
                     };
                     List<MethodResult> subResults;
                     SetPropertyValues(netElemAdd, propertyValues, cookie, out subResults);
@@ -461,12 +461,12 @@ namespace BELROBEX.InventoryManager
                 foreach (var pair in networkElements)
                 {
                     //Get all csm's in networkappliance 1
-                    if (pair.AddressType == AddressType.NetworkAppliance && !csmAddresses.Contains(pair))
+                    if (pair.AddressType == AddressType.NodeAddress && !csmAddresses.Contains(pair))
                     {
                         csmAddresses.Add(pair);
                     }
                     //Get csm
-                    else if (pair.AddressType == AddressType.NetworkElement && !csmAddresses.Contains(pair.ParentAddress))
+                    else if (pair.AddressType == AddressType.NodeAddress && !csmAddresses.Contains(pair.ParentAddress))
                     {
                         csmAddresses.Add(pair.ParentAddress);
                     }
@@ -502,7 +502,7 @@ namespace BELROBEX.InventoryManager
                         {
                             // An appliance address fans out to all of its NetworkElementIM
                             // children. Any other address is fetched on its own.
-                            if (ne.GetElementAddress().AddressType == Common.AddressType.NetworkAppliance)
+                            if (ne.GetElementAddress().AddressType == Common.AddressType.NodeAddress)
                             {   
                                 // Get Logfiles from all CSM
                                 var subres = MethodResult.OK;
@@ -581,7 +581,7 @@ namespace BELROBEX.InventoryManager
 
                     if (ne != null)
                     {
-                        if (ne.GetElementAddress().AddressType == Common.AddressType.NetworkAppliance)
+                        if (ne.GetElementAddress().AddressType == Common.AddressType.NodeAddress)
                         {
                             // Get Status Logfiles from all CSM
                             var subres = MethodResult.OK;
@@ -653,7 +653,7 @@ namespace BELROBEX.InventoryManager
                 // Example: a slot value of 2 makes "CSM-2", which matches an address whose text
                 // contains CSM-2. This is a substring test, so "CSM-1" would also match an address
                 // containing "CSM-10".
-                activeControllerSlot = "CSM-" + pldCommandMgrActiveControllerSlot.GetValue(Selection.ActiveOffline).Value;
+                activeControllerSlot = "CSM-" + pldCommandMgrActiveControllerSlot.GetValue(Selection.Measured).Value;
 
                 if (csm.GetElementAddress().ToString().Contains(activeControllerSlot))
                 {
@@ -869,7 +869,7 @@ namespace BELROBEX.InventoryManager
             result.Clear();
             property.SetPropertyData(
                 propertyData,
-                SetTo.Value,
+                SetTo.SuppliedValueAndWrite,
                 ref result);
 
             if (!result.Success)

@@ -189,10 +189,10 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
         {
             get
             {
-                var typeAddress = Address.CreateAddress(AddressType.LSP);
+                var typeAddress = Address.CreateAddress(AddressType.ExternalLanAddress);
                 // Each read rebuilds the address and also refreshes cachedAddress.
                 return cachedAddress = Address.CreateAddress(typeAddress, DatabaseId, ToString(), DatabaseId,
-                    AddressType.LSPEndPoint);
+                    AddressType.ExternalLanAddress);
             }
         }
 
@@ -780,7 +780,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                         if (mp != null)
                         {
                             var r = MethodResult.OK;
-                            mp.SetPropertyData(prop.GetPropertyData(Selection.Configured, ref r), SetTo.Configured, ref r);
+                            mp.SetPropertyData(prop.GetPropertyData(Selection.Configured, ref r), SetTo.SuppliedValue, ref r);
                         }
                     }
                 }
