@@ -53,9 +53,9 @@ namespace BELROBEX.ElementManager
               // The row is always added as a candidate first. It is pushed to the agent over SNMP
               // only when ACTUAL is requested and adding succeeded. An SNMP failure leaves the
               // candidate row in place.
-              tapsTable.AddToRows(rowIndex, Selection.CANDIDATE, ref result);
+              tapsTable.AddToRows(rowIndex, Selection.Configured, ref result);
 
-              if (result.Success && select == Selection.ACTUAL)
+              if (result.Success && select == Selection.Measured)
               {
                 tapsTable.InternalCreateRowInSNMP(rowIndex, ref result);
               }
@@ -92,9 +92,9 @@ namespace BELROBEX.ElementManager
               // For ACTUAL, the row is staged as a candidate and deleted on the agent over SNMP
               // before it is removed from the database. For CANDIDATE, only the database and the
               // in-memory row are touched.
-              if (select == Selection.ACTUAL)
+              if (select == Selection.Measured)
               {
-                propertyTable.AddToRows(rowIndex, Selection.CANDIDATE, ref result);
+                propertyTable.AddToRows(rowIndex, Selection.Configured, ref result);
                 if (result.Success)
                 {
                   propertyTable.InternalDeleteRowInSNMP(rowIndex, ref result);
@@ -105,7 +105,7 @@ namespace BELROBEX.ElementManager
                 propertyTable.Unserialize(rowIndex, database, -1, ref result);
                 if (result.Success)
                 {
-                  propertyTable.RemoveFromRows(rowIndex, Selection.CANDIDATE, ref result);
+                  propertyTable.RemoveFromRows(rowIndex, Selection.Configured, ref result);
                 }
               }
             }
@@ -180,7 +180,7 @@ namespace BELROBEX.ElementManager
                   NetworkElementData networkElementData = new NetworkElementData(Address.CreateAddress(parentAddress: null,
                                                                                                        name: name,
                                                                                                        id: Id,
-                                                                                                       addressType: AddressType.NODE,
+                                                                                                       addressType: AddressType.NodeAddress,
                     // Using the parent's id does not work because the new node's id gets increased by one in AddToChildren even before the node has been serialized. The ids were already used this way in nearly all the wizards, with no serious effect
                                                                                                        number: number),
                                                                                                        type: type);
@@ -627,7 +627,7 @@ namespace BELROBEX.ElementManager
         Dictionary<int, INetworkElement> nodes = new Dictionary<int, INetworkElement>();
         if (addresses.Count == 1)
         {
-          if (addresses[0].AddressType == AddressType.ROOT)
+          if (addresses[0].AddressType == AddressType.RootAddress)
           {
             // A single ROOT address means every node under the root. Any other list is resolved
             // node by node, and lookup stops at the first failure.

@@ -254,7 +254,7 @@ namespace BELROBEX.ElementManager
                         return;
                     }
 
-                    Address cardAddress = address.GetParentAddress(AddressType.Card);
+                    Address cardAddress = address.GetParentAddress(AddressType.CardAddress);
                     if (cardAddress != null)
                     {
                         Card card = GetElement(cardAddress, ref result) as Card;
@@ -342,7 +342,7 @@ namespace BELROBEX.ElementManager
                                     if (result.Success == true)
                                     {
                                         AlarmState nodeTimestampAlarm = snmpTimestampProperty.GetAlarmState();
-                                        if (nodeTimestampAlarm.Severity != AlarmSeverity.Cleared)
+                                        if (nodeTimestampAlarm.Severity != AlarmSeverity.None)
                                         {
                                             result.AddErrorCode(
                                                 new EMMethodResult(EMErrorCode.NodeTimestampAlarm_1, nodeAddress.ToString()));
@@ -419,7 +419,7 @@ namespace BELROBEX.ElementManager
                         catch (Exception e)
                         {
                             Logging.Write(KnownTracer.WCF, TracingLevel.Warning, "PingCallback failed {0}", e.ToString());
-                            result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CallbackPingFailed));
+                            result.AddErrorCode(new WCFMethodResult(WCFErrorCode.callbackFailed));
                         }
                     }
                 }
@@ -446,7 +446,7 @@ namespace BELROBEX.ElementManager
             server.Ping(guid, out pingResult);
             if (pingResult.Success == false)
             {
-                if (pingResult.Contains(ErrorCode.ErrorDomain.WCFMethodResult, (int)WCFErrorCode.CallbackPingFailed))
+                if (pingResult.Contains(ErrorCode.ErrorDomain.Wcf, (int)WCFErrorCode.callbackFailed))
                 {
                     Logging.Write(KnownTracer.WCF, TracingLevel.Warning, "Callback {0} => EM failed", serverName);
                 }
@@ -582,7 +582,7 @@ namespace BELROBEX.ElementManager
 
         private INode GetNode(Address address, ref MethodResult result)
         {
-            if (address != null && address.AddressType == AddressType.Node)
+            if (address != null && address.AddressType == AddressType.NodeAddress)
             {
                 return root.GetElement<INode>(address, ref result);
             }
@@ -650,7 +650,7 @@ namespace BELROBEX.ElementManager
                             {
                                 res.Add(propertyData);
                                 valuesAreValid = false;
-                                if (tmpResult.Contains(ErrorCode.ErrorDomain.IMMethodResult, ((int)IMErrorCode.CallingThreadDoesNotOwnTheLock_3)))
+                                if (tmpResult.Contains(ErrorCode.ErrorDomain.InventoryManagement, ((int)IMErrorCode.CallingThreadDoesNotOwnTheLock_3)))
                                 {
                                     break;
                                 }
@@ -712,14 +712,14 @@ namespace BELROBEX.ElementManager
 
         private void ChangeSubscription(Address address, NotificationProfile profile, bool applyToChildren, SubscriptionType type, ref MethodResult result)
         {
-            if (address.AddressType == AddressType.ElementManager)
+            if (address.AddressType == AddressType.AllNodesAddress)
             {
                 // this case Root, need to change sub for PropertyHandlers on every node
                 root.ChangeSubscription(profile, type, ref result);
 
                 root.NotificationHandlerStateChanges.ChangeSubscription(profile, type);
 
-                if (result.Success && profile != NotificationProfile.NoSubscriptions)
+                if (result.Success && profile != NotificationProfile.NoNotification)
                 {
                     IEnumerable<KeyValuePair<int, INetworkElement>> nodes = root.GetChildren(ref result);
                     if (result.Success)
@@ -746,7 +746,7 @@ namespace BELROBEX.ElementManager
         }
         private void ChangeSubscription(Address address, List<PropertyIdentifier> properties, NotificationProfile profile, bool applyToChildren, SubscriptionType type, ref MethodResult result)
         {
-            if (address.AddressType == AddressType.ElementManager)
+            if (address.AddressType == AddressType.AllNodesAddress)
             {
                 // this case Root, need to change sub for PropertyHandlers on every node
                 IEnumerable<KeyValuePair<int, INetworkElement>> nodes = root.GetChildren(ref result);

@@ -107,7 +107,7 @@ namespace BELROBEX.ElementManager
             // Alarm checks are suppressed during the base set, so the transient mismatch between
             // the new configured value and the old measured value does not raise an alarm. This is
             // skipped when a rollback is pending or for temporary measured-only sets.
-            if (!SNMPElement.GetRollbackRequired() && setTo != SetTo.OnlyToMeasuredValueTemporarily)
+            if (!SNMPElement.GetRollbackRequired() && setTo != SetTo.OnlyToMeasuredValue)
             {
                 DelayAlarmCheck = true;
             }
@@ -117,10 +117,10 @@ namespace BELROBEX.ElementManager
             base.SetPropertyData(data, setTo, ref dummy, forced);
             foreach (var error in dummy.Errors)
             {
-                if (error.Domain == ErrorCode.ErrorDomain.EM ||
+                if (error.Domain == ErrorCode.ErrorDomain.ElementManager ||
                     (error.Domain == ErrorCode.ErrorDomain.Common && error.SimpleCode == (int) CommonErrorCode.HWConnect) ||
                     (error.Domain == ErrorCode.ErrorDomain.Common && error.SimpleCode == (int) CommonErrorCode.RollbackRequired) ||
-                    (error.Domain == ErrorCode.ErrorDomain.EESMtp && error.SimpleCode == (int) EESmtpErrorCode.AsyncConnectFailure))
+                    (error.Domain == ErrorCode.ErrorDomain.SnmpServer && error.SimpleCode == (int) EESmtpErrorCode.AsyncConnectFailure))
                 {
                     synchronousResult.AddErrorCode(error);
                 }
@@ -137,7 +137,7 @@ namespace BELROBEX.ElementManager
             {
                 // Only full sets mirror the value into MeasuredValue. Sets that target a single
                 // square just re-check the alarm.
-                if (setTo != SetTo.OnlyToMeasuredValueTemporarily && setTo != SetTo.OnlyToConfiguredValue && setTo != SetTo.OnlyToMeasuredValue)
+                if (setTo != SetTo.OnlyToMeasuredValue && setTo != SetTo.SuppliedValue && setTo != SetTo.OnlyToMeasuredValue)
                 {
                     if (asynchronousResult.Success)
                     {
@@ -166,7 +166,7 @@ namespace BELROBEX.ElementManager
                         // because the software didn't reboot
                         ((MeasuredValue<T>) MeasuredValue).ForceAlarmCheck();
 
-                        result.AddErrorCode(new CommonMethodResult(CommonErrorCode.PropertySetFailure, Name));
+                        result.AddErrorCode(new CommonMethodResult(CommonErrorCode.setSuccessWriteFailed, Name));
                     }
                 }
                 else

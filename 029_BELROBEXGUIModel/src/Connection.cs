@@ -133,12 +133,12 @@ namespace BELROBEX.GUIModel
 
             // The address subtype chooses the summary step. Other subtypes send the handler with
             // its default step.
-            if (ElementAddress.AddressSubtype == AddressSubtypes.AccessLeg)
+            if (ElementAddress.AddressSubtype == AddressSubtypes.TUNNEL)
             {
                 dataHandler.XTRANConnection = ElementAddress;
                 dataHandler.WizardData.WizardStep = (int)ConnectionWizardSteps.XGSPONAccessConnectionSummary;
             }
-            else if (ElementAddress.AddressSubtype == AddressSubtypes.ServiceLeg)
+            else if (ElementAddress.AddressSubtype == AddressSubtypes.ELAN)
             {
                 dataHandler.ELANConnection = ElementAddress;
                 dataHandler.WizardData.WizardStep = (int)ConnectionWizardSteps.ELANServiceConnectionSummary;
@@ -358,7 +358,7 @@ namespace BELROBEX.GUIModel
 
                     // The element notification subscription is dropped only on an explicit
                     // dispose, not from the finalizer path.
-                    Statics.IWCF_NC.Unsubscribe(this.ElementAddress, NotificationProfile.Element, Statics.UserCookie, out result);
+                    Statics.IWCF_NC.Unsubscribe(this.ElementAddress, NotificationProfile.AllChanges, Statics.UserCookie, out result);
                 }
 
                 IsDisposed = true;

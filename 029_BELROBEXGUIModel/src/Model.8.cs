@@ -106,7 +106,7 @@ namespace BELROBEX.GUIModel
 				{
 					if (guiMonitor.AddressType == address.AddressType)
 					{
-						if (guiMonitor.AddressType != AddressType.Protocol)
+						if (guiMonitor.AddressType != AddressType.ProtocolAddress)
 						{
 							return guiMonitor;
 						}
@@ -150,7 +150,7 @@ namespace BELROBEX.GUIModel
 				return wcfWizardData;
 			}
 			result = new MethodResult();
-			result.AddErrorCode(new LOGMethodResult(LOGErrorCode.LockException));
+			result.AddErrorCode(new LOGMethodResult(LOGErrorCode.lockTimeout));
 			return null;
 		}
 

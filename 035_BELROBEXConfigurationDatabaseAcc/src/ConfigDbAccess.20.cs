@@ -58,7 +58,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			}
 			catch (Exception e)
 			{
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION, new object[] { "GetGuiConfig", e.Message }));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "GetGuiConfig", e.Message }));
 				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetGuiConfig : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 
 				return null;
@@ -90,7 +90,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 						dataContext.SubmitChanges();
 					else 
 					{
-						result.AddErrorCode(new DBMethodResult(DBErrorCode.NO_RESULT));
+						result.AddErrorCode(new DBMethodResult(DBErrorCode.DBNotFound));
 						Logging.Write(KnownTracer.Database, TracingLevel.Warning, "UpdateGuiSettings", "Requested setting not found");
 					}
 
@@ -98,7 +98,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			}
 			catch (Exception e)
 			{
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION, new object[] { "UpdateGuiSettings", e.Message }));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[] { "UpdateGuiSettings", e.Message }));
 				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "UpdateGuiSettings : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 			}
 		}
@@ -126,7 +126,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
 				if (naming.Count > 0)
 				{
-					result.AddErrorCode(new DBMethodResult(DBErrorCode.COMPONENT_ALREADY_EXIST, new object[] { comp.Comp_Name }));
+					result.AddErrorCode(new DBMethodResult(DBErrorCode.componentAlreadyExists, new object[] { comp.Comp_Name }));
 					Logging.Write(KnownTracer.Database, TracingLevel.Warning, "InsertBelrobexComponent", "Component already exist {0} {1}", comp.Comp_Name);
 					return -1;
 				}
@@ -144,7 +144,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 					return comp.Comp_Id;
 				}
 						
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.COMPONENT_TYPE_NOT_FOUND));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.componentTypeNotFound));
 				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "InsertBelrobexComponent", "Requested component type not found");
 				return -1;
 			}
@@ -173,14 +173,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 					return tbl[0];
 				}
 
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.COMPONENT_NOT_FOUND));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.componentNotFound));
 				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetBelrobexComponent", "Requested component not found");
 
 				return null;
 			}
 			catch (Exception e)
 			{
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION, new object[]{ "GetBelrobexComponent", e.Message }));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[]{ "GetBelrobexComponent", e.Message }));
 				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetBelrobexComponent : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 
 				return null;
@@ -210,7 +210,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			}
 			catch (Exception e)
 			{
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION, new object[]{ "DeleteComponent", e.Message }));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[]{ "DeleteComponent", e.Message }));
 				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "DeleteComponent : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 			}
 		}
@@ -236,7 +236,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 					return tbl[0];
 				}
 
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.COMPONENT_NOT_FOUND));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.componentNotFound));
 				return null;  
 			}
 			return null;
@@ -254,8 +254,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetConfiguredElementManagers"); 
 
 			List<Belrobex_Component> componentTable = CacheManager.GetTableFromCache<Belrobex_Component>(-1, null, i =>
-				i.Belrobex_Component_Type.Component_ShortName == ComponentType.RESOURCEMANAGER.ToString()
-				|| i.Belrobex_Component_Type.Component_ShortName == ComponentType.OMSELITERESOURCEMANAGER.ToString(), ref result);
+				i.Belrobex_Component_Type.Component_ShortName == ComponentType.EM.ToString()
+				|| i.Belrobex_Component_Type.Component_ShortName == ComponentType.EMP.ToString(), ref result);
 
 			if (result.Success && componentTable != null)
 			{
@@ -263,7 +263,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 				return;
 			}
 
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.COMPONENT_NOT_FOUND));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.componentNotFound));
 		}
 
 
@@ -282,7 +282,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			if (result.Success && dataContext != null)
 			{
                 List<Belrobex_Component> componentTable = dataContext.Belrobex_Components.Where
-                    (i => i.Belrobex_Component_Type.Component_ShortName == ComponentType.OMSELITERESMGR.ToString()).ToList();
+                    (i => i.Belrobex_Component_Type.Component_ShortName == ComponentType.OMS.ToString()).ToList();
 
 				tbl = componentTable; 
 			}
@@ -296,8 +296,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetConfiguredNetworkMonitors"); 
 
 			List<Belrobex_Component> componentTable = CacheManager.GetTableFromCache<Belrobex_Component>(-1, null, i =>
-				i.Belrobex_Component_Type.Component_ShortName == ComponentType.NETWORKMONITOR.ToString()
-				|| i.Belrobex_Component_Type.Component_ShortName == ComponentType.OMSELITENWMINTERFACE.ToString(), ref result);
+				i.Belrobex_Component_Type.Component_ShortName == ComponentType.NM.ToString()
+				|| i.Belrobex_Component_Type.Component_ShortName == ComponentType.NMP.ToString(), ref result);
 
 			if(result.Success && componentTable != null)
 			{
@@ -305,7 +305,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 				return;
 			}
 
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.COMPONENT_NOT_FOUND));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.componentNotFound));
 		}
 
 
@@ -320,7 +320,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			if (result.Success && dataContext != null)
 			{
                 List<Belrobex_Component> componentTable = dataContext.Belrobex_Components.Where
-                    (i => i.Belrobex_Component_Type.Component_ShortName == ComponentType.ALARMSERVER.ToString()).ToList();
+                    (i => i.Belrobex_Component_Type.Component_ShortName == ComponentType.ALARM.ToString()).ToList();
 
 				tbl = componentTable;
 			}
@@ -333,14 +333,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetConfiguredLogServer"); 
 
 			List<Belrobex_Component> tbl = CacheManager.GetTableFromCache<Belrobex_Component>(-1, null, i =>
-				i.Belrobex_Component_Type.Component_ShortName == ComponentType.LOGSERVER.ToString(), ref result);
+				i.Belrobex_Component_Type.Component_ShortName == ComponentType.LOG.ToString(), ref result);
 
 			if (result.Success && tbl != null && tbl.Any())
 			{
 				return tbl.FirstOrDefault();
 			}
 
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.COMPONENT_NOT_FOUND));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.componentNotFound));
 			return null;
 		}
 		
@@ -359,7 +359,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			{
                 List<Belrobex_Component> tbl = (from comp in dataContext.Belrobex_Components
 											join daemon in dataContext.Belrobex_Daemons on comp.Lnk_Belrobex_Daemons equals daemon.Daemon_Id
-											where (comp.Belrobex_Component_Type.Component_ShortName == ComponentType.ALARMSERVER.ToString()) && !daemon.Daemon_IsGhost
+											where (comp.Belrobex_Component_Type.Component_ShortName == ComponentType.ALARM.ToString()) && !daemon.Daemon_IsGhost
 											select comp).ToList();
 
                 if (tbl.Count > 0)
@@ -367,7 +367,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 					return tbl[0];
 				}
 
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.COMPONENT_NOT_FOUND));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.componentNotFound));
 				return null;
 			}
 			return null;
@@ -380,14 +380,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetConfiguredInventoryManager"); 
 
 			List<Belrobex_Component> tbl = CacheManager.GetTableFromCache<Belrobex_Component>(-1, null, i =>
-				i.Belrobex_Component_Type.Component_ShortName == ComponentType.INVENTORYMANAGER.ToString(), ref result);
+				i.Belrobex_Component_Type.Component_ShortName == ComponentType.IM.ToString(), ref result);
 
 			if (result.Success && tbl != null && tbl.Any())
 			{
 				return tbl[0];
 			}
 
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.COMPONENT_NOT_FOUND));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.componentNotFound));
 			return null;
 		}
 
@@ -399,14 +399,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
 			List<Belrobex_Component> tbl = 
 				CacheManager.GetTableFromCache<Belrobex_Component>(-1, null, i =>
-				i.Belrobex_Component_Type.Component_ShortName == ComponentType.FTPSERVER.ToString(), ref result);
+				i.Belrobex_Component_Type.Component_ShortName == ComponentType.FTP.ToString(), ref result);
 
 			if (result.Success && tbl != null && tbl.Any())
 			{
 				return tbl[0];
 			}
 
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.COMPONENT_NOT_FOUND));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.componentNotFound));
 			return null;
 		}
 
@@ -416,14 +416,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetConfiguredNetWorkConfigurator"); 
 
 			List<Belrobex_Component> tbl = CacheManager.GetTableFromCache<Belrobex_Component>(-1, null, i =>
-				i.Belrobex_Component_Type.Component_ShortName == ComponentType.NWMCONFIGURATOR.ToString(), ref result);
+				i.Belrobex_Component_Type.Component_ShortName == ComponentType.NC.ToString(), ref result);
 
 			if (result.Success && tbl != null && tbl.Any())
 			{
 				return tbl[0];
 			}
 
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.COMPONENT_NOT_FOUND));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.componentNotFound));
 			return null;
 		}
 
@@ -436,14 +436,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			if (result.Success && dataContext != null)
 			{
                 List<Belrobex_Component> tbl = dataContext.Belrobex_Components.Where(i => i.Belrobex_Component_Type.Component_ShortName == 
-					ComponentType.SNMPNORTHBOUND.ToString()).ToList();				
+					ComponentType.SN.ToString()).ToList();				
 
 				if (tbl.Count > 0)
 				{
 					return tbl[0];
 				}
 
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.COMPONENT_NOT_FOUND));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.componentNotFound));
 				return null;
 			}
 			return null;
@@ -454,14 +454,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             Logging.Write(KnownTracer.Database, TracingLevel.Debug, "GetConfiguredUMA"); 
 
 			List<Belrobex_Component> tbl = CacheManager.GetTableFromCache<Belrobex_Component>(-1, null, i =>
-				i.Belrobex_Component_Type.Component_ShortName == ComponentType.UMA.ToString(), ref result);
+				i.Belrobex_Component_Type.Component_ShortName == ComponentType.UM.ToString(), ref result);
 
 			if (result.Success && tbl != null && tbl.Any())
 			{
 				return tbl[0];
 			}
 
-			result.AddErrorCode(new DBMethodResult(DBErrorCode.COMPONENT_NOT_FOUND));
+			result.AddErrorCode(new DBMethodResult(DBErrorCode.componentNotFound));
 			return null;
         }
 
@@ -575,7 +575,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			catch (Exception e)
 			{
 				sw.Stop();
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION, new object[]{ "InsertService", e.Message }));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[]{ "InsertService", e.Message }));
 				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "InsertService : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 
 				return -1;
@@ -603,7 +603,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 				}
 
 				sw.Stop();
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.SERVICE_NOT_FOUND));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.L2ServiceNotFound));
 				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetService", "Requested L2 service not found");
 
 				return null;
@@ -611,7 +611,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			catch (Exception e)
 			{
 				sw.Stop();
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION, new object[]{ "GetService", e.Message }));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[]{ "GetService", e.Message }));
 				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetService : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 
 				return null;
@@ -651,7 +651,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 			catch (Exception e)
 			{
 				sw.Stop();
-				result.AddErrorCode(new DBMethodResult(DBErrorCode.EXCEPTION, new object[]{ "DeleteService", e.Message }));
+				result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[]{ "DeleteService", e.Message }));
 				Logging.Write(KnownTracer.Database, TracingLevel.Warning, "DeleteService : {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
 			}
 			finally

@@ -49,7 +49,7 @@ namespace BELROBEX.InventoryManager
                             catch (Exception ex)
                             {
                                 Logging.Write(KnownTracers.CommunicationIM, TracingLevel.Warning, "PingCallback failed {0}", ex.ToString());
-                                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CALLBACK_TIMEOUT_ON_SERVER_SIDE));
+                                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.callbackFailed));
                             }
                         }
                     }
@@ -93,7 +93,7 @@ namespace BELROBEX.InventoryManager
                         catch (Exception ex)
                         {
                             Logging.Write(KnownTracers.CommunicationIM, TracingLevel.Warning, "PingCallback failed {0}", ex.ToString());
-                            result.AddErrorCode(new WCFMethodResult(WCFErrorCode.CALLBACK_TIMEOUT_ON_SERVER_SIDE));
+                            result.AddErrorCode(new WCFMethodResult(WCFErrorCode.callbackFailed));
                         }
                     }
                 }
@@ -185,7 +185,7 @@ namespace BELROBEX.InventoryManager
             server.Ping(guid, out methodResult);
             if (!methodResult.Success)
             {
-                if (methodResult.Contains(ErrorCode.ErrorDomain.WCF, (int)WCFErrorCode.CALLBACK_TIMEOUT_ON_SERVER_SIDE))
+                if (methodResult.Contains(ErrorCode.ErrorDomain.Wcf, (int)WCFErrorCode.callbackFailed))
                 {
                     Logging.Write(KnownTracers.CommunicationIM, TracingLevel.Warning, "Callback {0} => IM failed", serverName);
                 }
@@ -253,7 +253,7 @@ namespace BELROBEX.InventoryManager
             INetworkElement n = null;
             try
             {
-                if (address.AddressType == AddressType.EntryPoint && !string.IsNullOrEmpty(address.Name))
+                if (address.AddressType == AddressType.NetworkAddress && !string.IsNullOrEmpty(address.Name))
                 {
                     n = entryPoints[address.Name];
                 }
@@ -349,9 +349,9 @@ namespace BELROBEX.InventoryManager
                 {
                     if (ep.MyPollState != PollState.Values.Standby)
                     {
-                        useSNMPv2 = ep.GetPropertyValue<UseSNMPv2Network, bool>(Selection.Setting);
-                        snmpCommunity = ep.GetPropertyValue<SNMPCommunityNetwork, string>(Selection.Setting);
-                        snmpUser = ep.GetPropertyValue<SNMPUserNetwork, string>(Selection.Setting);
+                        useSNMPv2 = ep.GetPropertyValue<UseSNMPv2Network, bool>(Selection.Configured);
+                        snmpCommunity = ep.GetPropertyValue<SNMPCommunityNetwork, string>(Selection.Configured);
+                        snmpUser = ep.GetPropertyValue<SNMPUserNetwork, string>(Selection.Configured);
                         snmpAuthPassword = ep.GetAuthPassword();
                         snmpPrivPassword = ep.GetPrivPassword();
 
@@ -405,7 +405,7 @@ namespace BELROBEX.InventoryManager
                 PropertyData pd = p.GetPropertyData(select, ref internalResult);                
                 if (!internalResult.Success)
                 {
-                    if (internalResult.Contains(ErrorCode.ErrorDomain.Model, (int)ModelErrorCode.SetterNotImplemented))
+                    if (internalResult.Contains(ErrorCode.ErrorDomain.Common, (int)ModelErrorCode.SetterNotImplemented))
                     {
                         result = internalResult;
                         return null;
@@ -448,14 +448,14 @@ namespace BELROBEX.InventoryManager
 
         private void ChangeSubscription(Address address, NotificationProfile profile, bool applyToChildren, SubscriptionType type, ref MethodResult result)
         {
-            if (address.AddressType == AddressType.DatabaseId)
+            if (address.AddressType == AddressType.AllNodesAddress)
             {
                 notificationHandlerLinksAndEntrypoints.ChangeSubscription(profile, type);
                 foreach (EntryPoint ep in entryPoints.Values)
                 {
                     ep.ChangeSubscription(profile, type, ref result);
                     ep.NotificationHandlerStateChanges.ChangeSubscription(profile, type);
-                    if (result.Success && profile != NotificationProfile.All)
+                    if (result.Success && profile != NotificationProfile.AllChanges)
                     {
                         ep.ChangeSubscriptionIM(profile, applyToChildren, type, ref result);
                         if (!result.Success)
@@ -477,7 +477,7 @@ namespace BELROBEX.InventoryManager
 
         private void ChangeSubscription(Address address, List<PropertyIdentifier> properties, NotificationProfile profile, bool applyToChildren, SubscriptionType type, ref MethodResult result)
         {
-            if (address.AddressType == AddressType.DatabaseId)
+            if (address.AddressType == AddressType.AllNodesAddress)
             {
                 foreach (IEntryPoint entry in entryPoints.Values)
                 {
@@ -597,7 +597,7 @@ namespace BELROBEX.InventoryManager
                     if (status != null)
                     {
                         status.SwitchActiveAndStandbySnmp(thisCardIsActiveCsm);
-                        PropertyData data = status.GetValue(Selection.ToBeProcessed);
+                        PropertyData data = status.GetValue(Selection.Measured);
                         ret = (((int?)data.Value) == DEFINES.VALUE_INTEGER_1);
                     }
                 }

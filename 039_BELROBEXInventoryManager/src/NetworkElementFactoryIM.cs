@@ -17,7 +17,7 @@ namespace BELROBEX.InventoryManager
             try
             {
                 System.Type Type = null;
-                if ( data.ElementAddress.AddressType == AddressType.Node )
+                if ( data.ElementAddress.AddressType == AddressType.NodeAddress )
                     Type = typeof(NodeConfiguredModel);
 
                 // Any address type other than Node leaves result unchanged and creates nothing.
@@ -51,13 +51,13 @@ namespace BELROBEX.InventoryManager
                             return;
                         }
                     }
-                    result.AddErrorCode(new CommonMethodResult(CommonErrorCode.NETWORK_ELEMENT_FACTORY_CANNOT_CREATE_TYPE, new object[] { data.Type }));
+                    result.AddErrorCode(new CommonMethodResult(CommonErrorCode.createNetworkElementFailed, new object[] { data.Type }));
                 }
             }
             catch (System.Exception ex)
             {
                 Logging.Write(KnownTracer.Common, TracingLevel.Error, "CreateNetworkElement failed " + ex);
-                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.NETWORK_ELEMENT_FACTORY_CANNOT_CREATE_TYPE, new object[] { data.Type }));
+                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.createNetworkElementFailed, new object[] { data.Type }));
             }
         }
 

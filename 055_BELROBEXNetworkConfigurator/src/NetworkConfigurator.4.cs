@@ -528,7 +528,7 @@ namespace BELROBEX.NetworkConfigurator
                         // factory.
                         em.InitializeSynchronousModelCallback(root, networkElementFactory);
                         // subscribe all events
-                        em.Subscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.All, false, new Cookie(), out result);
+                        em.Subscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.AllChanges, false, new Cookie(), out result);
                     }
                     
                     // Dictionary.Add throws if two configured components share the same Comp_Id.
@@ -636,7 +636,7 @@ namespace BELROBEX.NetworkConfigurator
                             // A ping whose only error is RemotedInterfaceMismatch counts as
                             // connected; any other error, or that error together with others,
                             // keeps the loop retrying.
-                            if (1 == result.Errors.Count && result.HasError(ErrorCode.ErrorDomain.NetworkConfiguratorWCF,
+                            if (1 == result.Errors.Count && result.HasError(ErrorCode.ErrorDomain.Wcf,
                                                                             (int)ErrorCode.NetworkConfiguratorWcfModule.RemotedInterfaceMismatch))
                             {
                                 // mismatch is OK. Method returns eventually.

@@ -383,7 +383,7 @@ namespace BELROBEX.NetworkMonitor
             //address must be Node
             var groupElementProvider = new GroupElementProvider((address) =>
             {
-                if (address.AddressType == AddressType.NODE)
+                if (address.AddressType == AddressType.NodeAddress)
                 {
                     MethodResult tempResult = MethodResult.OK;
                     return Root.GetElement<Node>(address, ref tempResult);
@@ -401,7 +401,7 @@ namespace BELROBEX.NetworkMonitor
         {
             var linkEndPointProvider = new LinkEndPointProvider((address) =>
             {
-                if (address.AddressType == AddressType.PORT)
+                if (address.AddressType == AddressType.PortAddress)
                 {
                     MethodResult result = MethodResult.OK;
                     return Root.GetElement<IPort>(address, ref result);
@@ -422,7 +422,7 @@ namespace BELROBEX.NetworkMonitor
         {
             MethodResult result;
             MethodResult tempResult = new MethodResult();
-            NetworkElementData netmonChildren = InventoryManager.GetNetworkElement(Root.GetElementAddress(), Selection.SIMPLE_SELECTION, new Cookie(), out result);
+            NetworkElementData netmonChildren = InventoryManager.GetNetworkElement(Root.GetElementAddress(), Selection.Measured, new Cookie(), out result);
 
             networkElementFactory.CreateChildren(netmonChildren, Root, ref tempResult);
 
@@ -556,14 +556,14 @@ namespace BELROBEX.NetworkMonitor
                         elementManager.InitializeModelCallback(Root, networkElementFactory);
 
                         // Subscribe to create and delete updates on all Nodes
-                        elementManager.Subscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.NodeCreatedDeleted, false, new Cookie(), out result);
+                        elementManager.Subscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.CompositionChanges, false, new Cookie(), out result);
                         // Subscribe on configured property changes all Nodes
                         elementManager.ConfiguredPropertyChangeEvent += new WCFElementManagerClient.ConfiguredPropertyChangeDelegate(ModelNotifier_ConfiguredPropertyChangeEvent);
 
                         // Subscribe on measured property changed
                         elementManager.MeasuredPropertyChangeEvent += new WCFElementManagerClient.MeasuredPropertyChangeDelegate(ModelNotifier_MeasuredPropertyChangeEvent);
                         // Subscribe to Measurement state updates on all Nodes
-                        elementManager.Subscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.MeasurementState, false, new Cookie(), out result);
+                        elementManager.Subscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.StateChanges, false, new Cookie(), out result);
                     }
 
                     elementManagersById.Add(elementManagerComponent.Comp_Id, elementManager);
@@ -668,7 +668,7 @@ namespace BELROBEX.NetworkMonitor
                 {
                     List<PropertyIdentifier> properties = new List<PropertyIdentifier>();
                     properties.Add(new PropertyIdentifier(typeof(LinkState).Name));
-                    parentNode.ElementManager.SubscribeProperties(properties, port.GetElementAddress(), NotificationProfile.LinkStateChanged, false, new Cookie(), out result);
+                    parentNode.ElementManager.SubscribeProperties(properties, port.GetElementAddress(), NotificationProfile.StateChanges, false, new Cookie(), out result);
                 }
             }
 
@@ -709,7 +709,7 @@ namespace BELROBEX.NetworkMonitor
             Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "OnPropertyChanged.ModelNotifier_Configured: Address={0}, PropName={1}, RowIndex={2}", address, data.PropertyName, data.RowIndex);
 
             // NetMon should only receive configured state change for links from element manager.
-            propertyCallbacks.Enqueue(new PropertyCallbackData(address, data, Selection.SIMPLE_SELECTION));
+            propertyCallbacks.Enqueue(new PropertyCallbackData(address, data, Selection.Configured));
 
         }
 
@@ -719,7 +719,7 @@ namespace BELROBEX.NetworkMonitor
 
             // NetMon should only receive measured signal changes for PORTS from element manager.
             // For CARDS these are Rx/Tx Optical Power updates, and for LINKS these are BER and Bandwidth status updates.
-            propertyCallbacks.Enqueue(new PropertyCallbackData(address, data, Selection.SIMPLE_SELECTION));
+            propertyCallbacks.Enqueue(new PropertyCallbackData(address, data, Selection.Measured));
 
         }
         #endregion
@@ -930,7 +930,7 @@ namespace BELROBEX.NetworkMonitor
 
         private bool IsXTranExternalLanConnection(ConnectionWizardDataHandler connectionWizardDataHandler)
         {
-            bool isXtranRequested = (connectionWizardDataHandler.ResultingAddress.AddressSubtype == AddressSubtypes.XTRAN);
+            bool isXtranRequested = (connectionWizardDataHandler.ResultingAddress.AddressSubtype == AddressSubtypes.TUNNEL);
             bool isLanRequested = (connectionWizardDataHandler.XTRANConnectionInfo.ConnLinks.Count > 0);
             return isXtranRequested && isLanRequested;
         }
@@ -1261,7 +1261,7 @@ namespace BELROBEX.NetworkMonitor
 
             result = new MethodResult();
 
-            AlarmSeverity severity = AlarmSeverity.NONE;
+            AlarmSeverity severity = AlarmSeverity.None;
 
             try
             {
@@ -1295,7 +1295,7 @@ namespace BELROBEX.NetworkMonitor
 
             try
             {
-                this.ChangeSubscription(address, profile, SubscriptionType.REGISTER, ref result);
+                this.ChangeSubscription(address, profile, SubscriptionType.Subscribe, ref result);
             }
             catch (Exception ex)
             {
@@ -1318,7 +1318,7 @@ namespace BELROBEX.NetworkMonitor
 
             try
             {
-                this.ChangeSubscription(address, profile, SubscriptionType.UNREGISTER, ref result);
+                this.ChangeSubscription(address, profile, SubscriptionType.Unsubscribe, ref result);
             }
             catch (Exception ex)
             {
@@ -2251,7 +2251,7 @@ namespace BELROBEX.NetworkMonitor
                     catch (Exception ex)
                     {
                         Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Error, "PingCallback failed {0}", ex.ToString());
-                        result.AddErrorCode(new WCFMethodResult(WCFErrorCode.ELEMENTMANAGER_CALLBACK));
+                        result.AddErrorCode(new WCFMethodResult(WCFErrorCode.callbackFailed));
 
                     }
                 }
@@ -2313,7 +2313,7 @@ namespace BELROBEX.NetworkMonitor
 
             if (!pingResult.Success)
             {
-                if (pingResult.Contains(WCFErrorDomain.ERROR_DOMAIN, (int)WCFErrorCode.ELEMENTMANAGER_CALLBACK))
+                if (pingResult.Contains(WCFErrorDomain.ERROR_DOMAIN, (int)WCFErrorCode.callbackFailed))
                 {
                     Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Error, "Callback {0} => NM failed", serverName);
                 }
@@ -2417,17 +2417,17 @@ namespace BELROBEX.NetworkMonitor
         {
             switch (address.AddressType)
             {
-                case AddressType.DOMAIN:
+                case AddressType.AllNodesAddress:
                     StateNotificationHandler.ChangeSubscription(profile, type);
                     AssuranceNotificationHandler.ChangeSubscription(profile, type);
                     break;
-                case AddressType.GROUP:
+                case AddressType.AllGroupsAddress:
                     GroupManager?.ChangeSubscription(address, profile, type, ref result);
                     break;
-                case AddressType.LINK:
+                case AddressType.AllLinksAddress:
                     LinkManager?.ChangeSubscription(address, profile, type, ref result);
                     break;
-                case AddressType.MEASUREMENT_RESULT:
+                case AddressType.ResultAddress:
                     var measurement = GetMeasurement(address.ParentAddress, ref result);
                     if (result.Success)
                     {
@@ -2446,7 +2446,7 @@ namespace BELROBEX.NetworkMonitor
 
         private IMonitoredElement GetMonitoredElement(Address address, ref MethodResult result)
         {
-            if (address.AddressType == AddressType.SERVICE)
+            if (address.AddressType == AddressType.ServiceAddress)
             {
                 if (address.HasId)
                 {
@@ -2480,7 +2480,7 @@ namespace BELROBEX.NetworkMonitor
 
                 return null;
             }
-            else if (address.AddressType == AddressType.CONNECTION)
+            else if (address.AddressType == AddressType.ExternalLanAddress)
             {
                 if (address.HasId)
                 {
@@ -2514,7 +2514,7 @@ namespace BELROBEX.NetworkMonitor
 
                 return null;
             }
-            else if (address.AddressType == AddressType.PROTOCOL)
+            else if (address.AddressType == AddressType.ProtocolAddress)
             {
                 if (address.HasId)
                 {
@@ -2548,21 +2548,21 @@ namespace BELROBEX.NetworkMonitor
 
                 return null;
             }
-            else if (address.AddressType == AddressType.NODE)
+            else if (address.AddressType == AddressType.NodeAddress)
             {
                 return Root.GetElement<Node>(address, ref result);
             }
-            else if (address.AddressType == AddressType.CARD)
+            else if (address.AddressType == AddressType.CardAddress)
             {
                 return Root.GetElement<Card>(address, ref result);
             }
-            else if (address.AddressType == AddressType.PORT)
+            else if (address.AddressType == AddressType.PortAddress)
             {
                 return Root.GetElement<Port>(address, ref result);
             }
             else
             {
-                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.UNKNWON_ADDRESS_TYPE, address));
+                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.illegalAddress, address));
                 return null;
             }
         }
@@ -2584,7 +2584,7 @@ namespace BELROBEX.NetworkMonitor
                 {
                     return monitoredElement;
                 }
-                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.FAILED_CAST, typeof(IMonitoredElement).Name, typeof(T).Name));
+                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.unableToCast, typeof(IMonitoredElement).Name, typeof(T).Name));
             }
             return null;
         }

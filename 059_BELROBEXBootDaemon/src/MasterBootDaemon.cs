@@ -46,7 +46,7 @@ namespace BELROBEX.BootDaemon
                 {
                     fullStatus.Status = value;
                     notificationHandlerStatusChange.StatusChange(CombinedStatus);
-                    if (fullStatus.Status == Status.Troubled &&
+                    if (fullStatus.Status == Status.Failed &&
                         RedundancyStatus != Status.NotConfigured)
                     {
                         ((IWCFMasterBootDaemon) OtherLANClient).HeartBeat(fullStatus, out var heartBeatResult);
@@ -226,14 +226,14 @@ namespace BELROBEX.BootDaemon
                 if (IsMaster)
                 {
                     fullStatus.Name = "* Master on " + masterLANClient.EndpointAddressUri;
-                    fullStatus.RedundancySetup = RedundancySetup.StarMaster;
+                    fullStatus.RedundancySetup = RedundancySetup.Master;
                     fullStatus.NamePrefixKey = "StarMasterOn";
                     fullStatus.EndpointAddressUri =  masterLANClient.EndpointAddressUri;
                 }
                 else
                 {
                     fullStatus.Name = "* Redundant on " + redundantLANClient.EndpointAddressUri;
-                    fullStatus.RedundancySetup = RedundancySetup.StarRedundant;
+                    fullStatus.RedundancySetup = RedundancySetup.Redundant;
                     fullStatus.NamePrefixKey = "StarRedundantOn";
                     fullStatus.EndpointAddressUri = redundantLANClient.EndpointAddressUri;
                 }
@@ -593,11 +593,11 @@ namespace BELROBEX.BootDaemon
                         {
                             InitializeRoutes();
                             StartRedundancyThread();
-                            RedundancyStatus = Status.RedundancyRunning;
+                            RedundancyStatus = Status.Running;
                         }
                         else
                         {
-                            RedundancyStatus = Status.ConfiguredNotRunning;
+                            RedundancyStatus = Status.NotRunning;
                         }
                     }
                 }
@@ -691,7 +691,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "PingStatus finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -717,13 +717,13 @@ namespace BELROBEX.BootDaemon
                     catch (Exception e)
                     {
                         Logging.Write(KnownTracer.WCF, TracingLevel.Error, "PingCallback failed {0}", e.ToString());
-                        result.AddErrorCode(new WCFMethodResult(WCFErrorCode.NotifyClientFailed));
+                        result.AddErrorCode(new WCFMethodResult(WCFErrorCode.callbackFailed));
                     }
                 }
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Ping finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -738,7 +738,7 @@ namespace BELROBEX.BootDaemon
             {
                 if (Status == Status.Stopped)
                 {
-                    if (RedundancyStatus == Status.ConfiguredNotRunning || RedundancyStatus == Status.NotConfigured)
+                    if (RedundancyStatus == Status.NotRunning || RedundancyStatus == Status.NotConfigured)
                     {
                         ChangeDatabase(databaseSettings);
                         if (start)
@@ -748,19 +748,19 @@ namespace BELROBEX.BootDaemon
                     }
                     else
                     {
-                        result.AddErrorCode(new BDMethodResult(BDErrorCode.InitializingNotNeeded));
+                        result.AddErrorCode(new BDMethodResult(BDErrorCode.changeDBRedundancyRunning));
                         Logging.Write(KnownTracer.BootDaemon, TracingLevel.Warning, "Sent Initialize to agent, but redundancy status was {0}, should've been NotRunning or NotConfigured.", RedundancyStatus);
                     }
                 }
                 else
                 {
-                    result.AddErrorCode(new BDMethodResult(BDErrorCode.WrongStatus));
+                    result.AddErrorCode(new BDMethodResult(BDErrorCode.changeDBServersRunning));
                     Logging.Write(KnownTracer.BootDaemon, TracingLevel.Warning, "Sent Initialize to agent, but status was {0}, should've been stopped.", Status);
                 }
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Initialize finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -781,7 +781,7 @@ namespace BELROBEX.BootDaemon
             BELROBEX.Common.MethodResult result;
             dbsServer.SetDatabaseSettings(databaseSettings, trustedCookie, out result);
             lmServer.ChangeDatabase(trustedCookie, out result);
-            Status = Status.Initializing;
+            Status = Status.DatabaseChanged;
             ChildrenStatus = new List<ServerStatus>();
             Status = Status.Stopped;
         }
@@ -796,8 +796,8 @@ namespace BELROBEX.BootDaemon
                 if (RedundancyStatus == Status.NotConfigured ||
                    fullStatusOtherMasterBootDaemon.Status == Status.Stopped ||
                    fullStatusOtherMasterBootDaemon.Status == Status.NotRunning ||
-                   fullStatusOtherMasterBootDaemon.Status == Status.Troubled ||
-                   fullStatusOtherMasterBootDaemon.Status == Status.Switching)
+                   fullStatusOtherMasterBootDaemon.Status == Status.Failed ||
+                   fullStatusOtherMasterBootDaemon.Status == Status.Standby)
                 {
                     if (Status != Status.Running)
                     {
@@ -814,7 +814,7 @@ namespace BELROBEX.BootDaemon
 
                             if (configDatabase > ourPackage)
                             {
-                                result.AddErrorCode(new BDMethodResult(BDErrorCode.InvalidDatabaseVersion, dbVersion, exeVersion));
+                                result.AddErrorCode(new BDMethodResult(BDErrorCode.dbIncorrectDatabaseVersion, dbVersion, exeVersion));
 
                                 Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Selected database (version {0}) is not compatible with this software (version {1}). Servers are not started", dbVersion, exeVersion);
                                 return;
@@ -855,12 +855,12 @@ namespace BELROBEX.BootDaemon
                 }
                 else
                 {
-                    result.AddErrorCode(new BDMethodResult(BDErrorCode.NotActiveMasterServer));
+                    result.AddErrorCode(new BDMethodResult(BDErrorCode.daemonNotConfiguredAsMaster));
                 }
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Start finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -897,7 +897,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Stop finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -941,7 +941,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetWcfEndpoints finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -960,7 +960,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetConfiguredComponents finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -986,23 +986,23 @@ namespace BELROBEX.BootDaemon
 
             switch (componentType)
             {
-                case BELROBEX.Common.ComponentType.SNMPNorthbound:
+                case BELROBEX.Common.ComponentType.SN:
                     settings.Name = "SN";
                     settings.ClientEndpointName = "WCFSnmpNorthboundClientConfig";
                     settings.CriticalProcess = false;
                     break;
-                case BELROBEX.Common.ComponentType.CARIP:
+                case BELROBEX.Common.ComponentType.CI:
                     settings.Name = "CI";
                     settings.ClientEndpointName = "WCFCarIpClientConfig";
                     settings.CriticalProcess = false;
                     break;
-                case BELROBEX.Common.ComponentType.ReportServer:
+                case BELROBEX.Common.ComponentType.REP:
                     settings.Name = "REP";
                     settings.ClientEndpointName = "WCFReportServerClientConfig";
                     settings.CriticalProcess = false;
                     break;
                 default:
-                    result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownProcess));
+                    result.AddErrorCode(new BDMethodResult(BDErrorCode.invalidComponentType));
                     break;
             }
             if (result.Success)
@@ -1027,7 +1027,7 @@ namespace BELROBEX.BootDaemon
                 createComponentSettings.DaemonId = Daemons.First().Key;
                 if (!Daemons.ContainsKey(createComponentSettings.DaemonId))
                 {
-                    result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownManagedAgent, createComponentSettings.DaemonId));
+                    result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownDaemonId, createComponentSettings.DaemonId));
                 }
                 else
                 {
@@ -1056,7 +1056,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
 
             watch.Stop();
@@ -1084,7 +1084,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "RemoveWcfEndpoint finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1102,7 +1102,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetComponentSetting finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1121,7 +1121,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetComponentSettings finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1139,7 +1139,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "AddOrUpdateComponentSetting finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1160,7 +1160,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "AddOrUpdateComponentSettings finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1177,7 +1177,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "RemoveComponentSetting finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1194,7 +1194,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "RemoveComponentSettings finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1212,7 +1212,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetConnectionsettings finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1230,7 +1230,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SetBootDaemonIpAddress finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1257,7 +1257,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SetDatabaseIpAddress finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1282,7 +1282,7 @@ namespace BELROBEX.BootDaemon
                     }
                     catch (Exception e)
                     {
-                        result.AddErrorCode(new WCFMethodResult(WCFErrorCode.Execute, "UserRepositoryConfigured", e.ToString()));
+                        result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalBDException, "UserRepositoryConfigured", e.ToString()));
                     }
                     finally
                     {
@@ -1294,7 +1294,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Debug, "UserRepositoryConfigured finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1318,7 +1318,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SetUserRepository finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1336,7 +1336,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetBootDaemonIpAddress finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1350,11 +1350,11 @@ namespace BELROBEX.BootDaemon
             result = new BELROBEX.Common.MethodResult();
             try
             {
-                notificationHandlerStatusChange.ChangeSubscription(profile, SubscriptionType.Add);
+                notificationHandlerStatusChange.ChangeSubscription(profile, SubscriptionType.Subscribe);
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Subscribe finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1367,11 +1367,11 @@ namespace BELROBEX.BootDaemon
             result = new BELROBEX.Common.MethodResult();
             try
             {
-                notificationHandlerStatusChange.ChangeSubscription(profile, SubscriptionType.Remove);
+                notificationHandlerStatusChange.ChangeSubscription(profile, SubscriptionType.Unsubscribe);
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Unsubscribe finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1389,7 +1389,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetCurrentFeatureToggleOverrules finished : {2} toggles; result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds, toggles.Count);
@@ -1425,7 +1425,7 @@ namespace BELROBEX.BootDaemon
                     {
                         if (RedundancyStatus != Status.NotConfigured)
                         {
-                            if (RedundancyStatus == Status.ConfiguredNotRunning)
+                            if (RedundancyStatus == Status.NotRunning)
                             {
                                 OtherLANClient.CloseChannel();
                                 OtherLANClient.Ping(Guid.Empty, out BELROBEX.Common.MethodResult pingResult);
@@ -1448,7 +1448,7 @@ namespace BELROBEX.BootDaemon
                                                 {
                                                     lmServer.CheckAndUseLicenses(null, cookie, out result);
                                                     StartRedundancyThread(); //Start the redundancy thread after the user repository has been saved. Otherwise is can crash the BD by passing another user repository config
-                                                    RedundancyStatus = Status.RedundancyRunning;
+                                                    RedundancyStatus = Status.Running;
                                                 }
                                             }
                                         }
@@ -1456,28 +1456,28 @@ namespace BELROBEX.BootDaemon
                                 }
                                 else
                                 {
-                                    result.AddErrorCode(new BDMethodResult(BDErrorCode.HeartbeatFailed, redundantIPAddresses.LANIpAddress));
+                                    result.AddErrorCode(new BDMethodResult(BDErrorCode.redundantBootDaemonNotReachable, redundantIPAddresses.LANIpAddress));
                                 }
                             }
                             else
                             {
-                                result.AddErrorCode(new BDMethodResult(BDErrorCode.AlreadyStarted));
+                                result.AddErrorCode(new BDMethodResult(BDErrorCode.redundancyAlreadyRunning));
                             }
                         }
                         else
                         {
-                            result.AddErrorCode(new BDMethodResult(BDErrorCode.RedundancyNotConfigured));
+                            result.AddErrorCode(new BDMethodResult(BDErrorCode.redundantBootDaemonNotConfigured));
                         }
                     }
                     else
                     {
-                        result.AddErrorCode(new BDMethodResult(BDErrorCode.NotAllowed));
+                        result.AddErrorCode(new BDMethodResult(BDErrorCode.daemonNotConfiguredAsMaster));
                     }
                 }
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "StartRedundancy finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1505,8 +1505,8 @@ namespace BELROBEX.BootDaemon
                             (OtherLANClient as IWCFMasterBootDaemon).StopRedundancy(trustedCookie, out otherResult);
                             fullStatusOtherMasterBootDaemon = new ServerStatus();
                             rootStatus = new ServerStatus();
-                            RedundancyStatus = Status.ConfiguredNotRunning;
-                            if (Status == Status.Switching)
+                            RedundancyStatus = Status.NotRunning;
+                            if (Status == Status.Standby)
                             {
                                 Status = Status.Stopped;
                             }
@@ -1523,12 +1523,12 @@ namespace BELROBEX.BootDaemon
                 }
                 else
                 {
-                    result.AddErrorCode(new BDMethodResult(BDErrorCode.NoMaster));
+                    result.AddErrorCode(new BDMethodResult(BDErrorCode.daemonNotConfiguredAsMaster));
                 }
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "StopRedundancy finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1554,14 +1554,14 @@ namespace BELROBEX.BootDaemon
                             CommonDbAccess.SaveReplicationGuids(redundantIPAddresses.LANIpAddress);
                             InitializeRoutes();
                             StartRedundancyThread();
-                            RedundancyStatus = Status.RedundancyRunning;
+                            RedundancyStatus = Status.Running;
                         }
                     }
                 }
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "InitializeAsRedundantBootDaemon finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1578,7 +1578,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SetupReplication finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1595,19 +1595,19 @@ namespace BELROBEX.BootDaemon
                     FullStatusOtherMasterBootDaemon = redundantStatus;
                     tempFullStatus = fullStatus;
 
-                    if (fullStatusOtherMasterBootDaemon.Status == Status.Troubled && Status == Status.Switching)
+                    if (fullStatusOtherMasterBootDaemon.Status == Status.Failed && Status == Status.Standby)
                     {
                         Start(out BELROBEX.Common.MethodResult startResult);
                     }
                 }
                 else
                 {
-                    result.AddErrorCode(new BDMethodResult(BDErrorCode.RedundancyNotConfigured));
+                    result.AddErrorCode(new BDMethodResult(BDErrorCode.redundantBootDaemonNotConfigured));
                 }
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             return tempFullStatus;
         }
@@ -1638,19 +1638,19 @@ namespace BELROBEX.BootDaemon
                         {
                             RedundantIPAddresses = ipAddresses;
                             fullStatusOtherMasterBootDaemon = new ServerStatus();
-                            RedundancyStatus = Status.ConfiguredNotRunning;
+                            RedundancyStatus = Status.NotRunning;
                             lmServer.ConsumeLicense(LicenseType.MasterBdLan1Lan2, null, true, trustedCookie, out result);
                         }
                     }
                 }
                 else
                 {
-                    result.AddErrorCode(new BDMethodResult(BDErrorCode.AlreadyConfigured));
+                    result.AddErrorCode(new BDMethodResult(BDErrorCode.redundantBootDaemonAlreadyConfigured));
                 }
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "ConfigureRedundantBootDaemon finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1665,7 +1665,7 @@ namespace BELROBEX.BootDaemon
             {
                 if (RedundancyStatus != Status.NotConfigured)
                 {
-                    if (RedundancyStatus == Status.ConfiguredNotRunning)
+                    if (RedundancyStatus == Status.NotRunning)
                     {
                         int redundantId = GetRedundantMasterBootDaemonId(ref result);
                         if (result.Success)
@@ -1706,17 +1706,17 @@ namespace BELROBEX.BootDaemon
                     }
                     else
                     {
-                        result.AddErrorCode(new BDMethodResult(BDErrorCode.CurrentlyRunning));
+                        result.AddErrorCode(new BDMethodResult(BDErrorCode.redundancyRunning));
                     }
                 }
                 else
                 {
-                    result.AddErrorCode(new BDMethodResult(BDErrorCode.RedundancyNotConfigured));
+                    result.AddErrorCode(new BDMethodResult(BDErrorCode.redundantBootDaemonNotConfigured));
                 }
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "RemoveRedundantBootDaemon finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1729,7 +1729,7 @@ namespace BELROBEX.BootDaemon
             result = new BELROBEX.Common.MethodResult();
             try
             {
-                if (RedundancyStatus == Status.ConfiguredNotRunning || RedundancyStatus == Status.NotConfigured)
+                if (RedundancyStatus == Status.NotRunning || RedundancyStatus == Status.NotConfigured)
                 {
                     if (isMaster)
                     {
@@ -1765,12 +1765,12 @@ namespace BELROBEX.BootDaemon
                 }
                 else
                 {
-                    result.AddErrorCode(new BDMethodResult(BDErrorCode.CurrentlyRunning));
+                    result.AddErrorCode(new BDMethodResult(BDErrorCode.redundancyRunning));
                 }
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "ChangeRedundancyIPAddresses finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1790,7 +1790,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetRedundancyIPAddresses finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1805,12 +1805,12 @@ namespace BELROBEX.BootDaemon
             {
                 if (RedundancyStatus != Status.NotConfigured)
                 {
-                    if (RedundancyStatus == Status.RedundancyRunning)
+                    if (RedundancyStatus == Status.Running)
                     {
                         if (!ReplicationNOK && !DatabasesCantBeSynced)
                         {
-                            if ((Status == Status.Running || Status == Status.PartiallyRunning) &&
-                                fullStatusOtherMasterBootDaemon.Status == Status.Switching)
+                            if ((Status == Status.Running || Status == Status.ProcessesDown) &&
+                                fullStatusOtherMasterBootDaemon.Status == Status.Standby)
                             {
                                 Stop(out result);
                                 if (result.Success)
@@ -1830,8 +1830,8 @@ namespace BELROBEX.BootDaemon
                                     } while (i <= 60);
                                 }
                             }
-                            else if (Status == Status.Switching &&
-                                     (fullStatusOtherMasterBootDaemon.Status == Status.Running || fullStatusOtherMasterBootDaemon.Status == Status.PartiallyRunning))
+                            else if (Status == Status.Standby &&
+                                     (fullStatusOtherMasterBootDaemon.Status == Status.Running || fullStatusOtherMasterBootDaemon.Status == Status.ProcessesDown))
                             {
                                 OtherLANClient.CloseChannel();
                                 OtherLANClient.Ping(Guid.Empty, out result);
@@ -1858,22 +1858,22 @@ namespace BELROBEX.BootDaemon
                         }
                         else
                         {
-                            result.AddErrorCode(new BDMethodResult(BDErrorCode.NotCorrectStatus));
+                            result.AddErrorCode(new BDMethodResult(BDErrorCode.redundancyNotStable));
                         }
                     }
                     else
                     {
-                        result.AddErrorCode(new BDMethodResult(BDErrorCode.NotCurrentlyRunning));
+                        result.AddErrorCode(new BDMethodResult(BDErrorCode.redundancyNotRunning));
                     }
                 }
                 else
                 {
-                    result.AddErrorCode(new BDMethodResult(BDErrorCode.RedundancyNotConfigured));
+                    result.AddErrorCode(new BDMethodResult(BDErrorCode.redundantBootDaemonNotConfigured));
                 }
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SwitchOver finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -1888,7 +1888,7 @@ namespace BELROBEX.BootDaemon
             {
                 if (RedundancyStatus != Status.NotConfigured)
                 {
-                    if (RedundancyStatus == Status.RedundancyRunning)
+                    if (RedundancyStatus == Status.Running)
                     {
                         if (!selectingActiveServer)
                         {
@@ -1961,14 +1961,14 @@ namespace BELROBEX.BootDaemon
                                         CommonDbAccess.SaveReplicationGuids(redundantIPAddresses.LANIpAddress);
                                         if (master == IsMaster)
                                         {
-                                            if (Status == Status.Stopped || Status == Status.Switching)
+                                            if (Status == Status.Stopped || Status == Status.Standby)
                                             {
                                                 Start(out result);
                                             }
                                         }
                                         if (master != IsMaster)
                                         {
-                                            if (fullStatusOtherMasterBootDaemon.Status == Status.Stopped || fullStatusOtherMasterBootDaemon.Status == Status.Switching)
+                                            if (fullStatusOtherMasterBootDaemon.Status == Status.Stopped || fullStatusOtherMasterBootDaemon.Status == Status.Standby)
                                             {
                                                 (OtherLANClient as IWCFMasterBootDaemon).Start(out result);
                                             }
@@ -1981,22 +1981,22 @@ namespace BELROBEX.BootDaemon
                         }
                         else
                         {
-                            result.AddErrorCode(new BDMethodResult(BDErrorCode.AlreadySelecting));
+                            result.AddErrorCode(new BDMethodResult(BDErrorCode.selectingActiveServer));
                         }
                     }
                     else
                     {
-                        result.AddErrorCode(new BDMethodResult(BDErrorCode.NotCurrentlyRunning));
+                        result.AddErrorCode(new BDMethodResult(BDErrorCode.redundancyNotRunning));
                     }
                 }
                 else
                 {
-                    result.AddErrorCode(new BDMethodResult(BDErrorCode.RedundancyNotConfigured));
+                    result.AddErrorCode(new BDMethodResult(BDErrorCode.redundantBootDaemonNotConfigured));
                 }
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SelectActiveServer finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -2013,7 +2013,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SetSelectingActiveServer finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -2035,7 +2035,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "ChangeDCNPath finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -2050,7 +2050,7 @@ namespace BELROBEX.BootDaemon
             var genericDeviceDescriptions = new List<GenericDeviceDescription>();
             try
             {
-                if (RedundancyStatus == Status.RedundancyRunning && !IsMaster)
+                if (RedundancyStatus == Status.Running && !IsMaster)
                 {
                     genericDeviceDescriptions = (masterLANClient as IWCFMasterBootDaemon).GetGenericDeviceDescriptions(out result);
                 }
@@ -2061,7 +2061,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetGenericDeviceDescriptions finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -2075,7 +2075,7 @@ namespace BELROBEX.BootDaemon
             result = BELROBEX.Common.MethodResult.OK;
             try
             {
-                if (RedundancyStatus == Status.RedundancyRunning && !IsMaster)
+                if (RedundancyStatus == Status.Running && !IsMaster)
                 {
                     (masterLANClient as IWCFMasterBootDaemon).SaveGenericDeviceDescriptions(genericDeviceDescriptions, out result);
                 }
@@ -2086,7 +2086,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SaveGenericDeviceDescriptions finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -2099,7 +2099,7 @@ namespace BELROBEX.BootDaemon
             result = BELROBEX.Common.MethodResult.OK;
             try
             {
-                if (RedundancyStatus == Status.RedundancyRunning && !IsMaster)
+                if (RedundancyStatus == Status.Running && !IsMaster)
                 {
                     (masterLANClient as IWCFMasterBootDaemon).GenerateGenericDevices(out result);
                 }
@@ -2110,7 +2110,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GenerateGenericDevices finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -2124,7 +2124,7 @@ namespace BELROBEX.BootDaemon
             var generatedGenericDeviceFileHashes = new Dictionary<string, string>();
             try
             {
-                if (RedundancyStatus == Status.RedundancyRunning && !IsMaster)
+                if (RedundancyStatus == Status.Running && !IsMaster)
                 {
                     generatedGenericDeviceFileHashes = (masterLANClient as IWCFMasterBootDaemon).GetGeneratedGenericDeviceFileHashes(out result);
                 }
@@ -2135,7 +2135,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetGeneratedGenericDeviceFileHashes finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -2150,7 +2150,7 @@ namespace BELROBEX.BootDaemon
             var generatedGenericDeviceFiles = new Dictionary<string, byte[]>();
             try
             {
-                if (RedundancyStatus == Status.RedundancyRunning && !IsMaster)
+                if (RedundancyStatus == Status.Running && !IsMaster)
                 {
                     generatedGenericDeviceFiles = (masterLANClient as IWCFMasterBootDaemon).GetGeneratedGenericDeviceFiles(generatedGenericDeviceFilePaths, out result);
                 }
@@ -2161,7 +2161,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetGeneratedGenericDeviceFiles finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -2176,7 +2176,7 @@ namespace BELROBEX.BootDaemon
             var genericDeviceImages = new Dictionary<string, byte[]>();
             try
             {
-                if (RedundancyStatus == Status.RedundancyRunning && !IsMaster)
+                if (RedundancyStatus == Status.Running && !IsMaster)
                 {
                     genericDeviceImages = (masterLANClient as IWCFMasterBootDaemon).GetGenericDeviceImages(out result);
                 }
@@ -2187,7 +2187,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetGenericDeviceImages finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -2202,7 +2202,7 @@ namespace BELROBEX.BootDaemon
             byte[] bytes = null;
             try
             {
-                if (RedundancyStatus == Status.RedundancyRunning && !IsMaster)
+                if (RedundancyStatus == Status.Running && !IsMaster)
                 {
                     bytes = (masterLANClient as IWCFMasterBootDaemon).GetGenericDeviceImage(fileName, out result);
                 }
@@ -2213,7 +2213,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "GetGenericDeviceImage finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -2227,7 +2227,7 @@ namespace BELROBEX.BootDaemon
             result = BELROBEX.Common.MethodResult.OK;
             try
             {
-                if (RedundancyStatus == Status.RedundancyRunning && !IsMaster)
+                if (RedundancyStatus == Status.Running && !IsMaster)
                 {
                     (masterLANClient as IWCFMasterBootDaemon).SaveGenericDeviceImage(fileName, bytes, out result);
                 }
@@ -2238,7 +2238,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "SaveGenericDeviceImage finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -2251,7 +2251,7 @@ namespace BELROBEX.BootDaemon
             result = BELROBEX.Common.MethodResult.OK;
             try
             {
-                if (RedundancyStatus == Status.RedundancyRunning && !IsMaster)
+                if (RedundancyStatus == Status.Running && !IsMaster)
                 {
                     (masterLANClient as IWCFMasterBootDaemon).DeleteGenericDeviceImage(fileName, out result);
                 }
@@ -2262,7 +2262,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "DeleteGenericDeviceImage finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -2275,7 +2275,7 @@ namespace BELROBEX.BootDaemon
             result = BELROBEX.Common.MethodResult.OK;
             try
             {
-                if (RedundancyStatus == Status.RedundancyRunning && !IsMaster)
+                if (RedundancyStatus == Status.Running && !IsMaster)
                 {
                     (masterLANClient as IWCFMasterBootDaemon).DeleteUnusedGenericDeviceImages(out result);
                 }
@@ -2286,7 +2286,7 @@ namespace BELROBEX.BootDaemon
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new BDMethodResult(BDErrorCode.UnknownError, e.ToString()));
+                result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
             }
             watch.Stop();
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "DeleteUnusedGenericDeviceImages finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -2302,7 +2302,7 @@ namespace BELROBEX.BootDaemon
             {
                 if (ipAddress == toCheckAgainst.LANIpAddress || ipAddress == toCheckAgainst.DCNIpAddress || ipAddress == toCheckAgainst.NodeIpAddress || ipAddress == toCheckAgainst.BackupDCNIpAddress || ipAddress == toCheckAgainst.BackupNodeIpAddress)
                 {
-                    result.AddErrorCode(new BDMethodResult(BDErrorCode.NotUnique, ipAddress));
+                    result.AddErrorCode(new BDMethodResult(BDErrorCode.ipAddressNotUnique, ipAddress));
                 }
             }
         }
@@ -2324,7 +2324,7 @@ namespace BELROBEX.BootDaemon
                 }
                 else
                 {
-                    result.AddErrorCode(new BDMethodResult(BDErrorCode.RedundancyNotConfigured));
+                    result.AddErrorCode(new BDMethodResult(BDErrorCode.redundantBootDaemonNotConfigured));
                 }
             }
             return -1;
@@ -2410,14 +2410,14 @@ namespace BELROBEX.BootDaemon
                     if (Status == Status.Stopped)
                     {
                         if (tempServerStatus.Status == Status.Running ||
-                            tempServerStatus.Status == Status.PartiallyRunning)
+                            tempServerStatus.Status == Status.ProcessesDown)
                         {
-                            Status = Status.Switching;
+                            Status = Status.Standby;
                         }
                     }
-                    if (Status == Status.Switching &&
+                    if (Status == Status.Standby &&
                         tempServerStatus.Status != Status.Running &&
-                        tempServerStatus.Status != Status.PartiallyRunning)
+                        tempServerStatus.Status != Status.ProcessesDown)
                     {
                         Status = Status.Stopped;
                     }
@@ -2441,7 +2441,7 @@ namespace BELROBEX.BootDaemon
 
                     NotReachableOverDCN = false;
                     tryBackupPath = hasBackupPath;
-                    if (fullStatusOtherMasterBootDaemon.Status == Status.Troubled && Status == Status.Switching)
+                    if (fullStatusOtherMasterBootDaemon.Status == Status.Failed && Status == Status.Standby)
                     {
                         Start(out result);
                     }
@@ -2460,7 +2460,7 @@ namespace BELROBEX.BootDaemon
                             FullStatusOtherMasterBootDaemon = tempServerStatus;
                             NotReachableOverDCN = true;
                         }
-                        if (Status == Status.Switching)
+                        if (Status == Status.Standby)
                         {
                             Start(out result);
                         }
@@ -2606,7 +2606,7 @@ namespace BELROBEX.BootDaemon
 
         private IDaemon ReallocateProcesses(IDaemon daemon, bool startProcesses = false)
         {
-            if (Status == Status.Troubled)
+            if (Status == Status.Failed)
             {
                 return daemon;
             }
@@ -2617,7 +2617,7 @@ namespace BELROBEX.BootDaemon
                 {
                     overrideProcesDaemons[p.Id] = availableDaemon.Id;
                 }
-                Status = Status.Reallocating;
+                Status = Status.Recovering;
                 int oldDaemonId = daemon.Id;
                 daemon.Id = availableDaemon.Id;
                 availableDaemon.Id = oldDaemonId;
@@ -2636,7 +2636,7 @@ namespace BELROBEX.BootDaemon
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "No replacement found for agent {0}", daemon.Id + " - " + daemon.DaemonAddress);
             if (Status != Status.Stopping && Status != Status.Stopped)
             {
-                Status = Status.Troubled;
+                Status = Status.Failed;
             }
             UpdateStatus();
             return daemon;
@@ -2732,7 +2732,7 @@ namespace BELROBEX.BootDaemon
                 }
                 else
                 {
-                    if (Status == Status.Troubled && resultStatus.Status == Status.Running)
+                    if (Status == Status.Failed && resultStatus.Status == Status.Running)
                     {
                         Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Agent {0} recovered!", daemon.Id);
                         daemon.IsActive = true;
@@ -2752,7 +2752,7 @@ namespace BELROBEX.BootDaemon
                 if (!res)
                 {
                     umStarted = false;
-                    Status = Status.Troubled;
+                    Status = Status.Failed;
                     BELROBEX.Common.MethodResult stopResult;
                     Stop(out stopResult);
                 }
@@ -2770,7 +2770,7 @@ namespace BELROBEX.BootDaemon
                 if (!res || !licenseServerOperational)
                 {
                     dbsStarted = false;
-                    Status = Status.Troubled;
+                    Status = Status.Failed;
                     BELROBEX.Common.MethodResult stopResult;
                     Stop(out stopResult);
                 }
@@ -2783,13 +2783,13 @@ namespace BELROBEX.BootDaemon
 
         private void ProcessPingResults(ServerStatus newPingResults, ServerStatus pingResultsOfActiveDaemons)
         {
-            if (Status == Status.Starting || Status == Status.Reallocating || Status == Status.Troubled)
+            if (Status == Status.Starting || Status == Status.Recovering || Status == Status.Failed)
             {
                 if (pingResultsOfActiveDaemons.Children.Count > 0)
                 {
                     if (pingResultsOfActiveDaemons.Children.TrueForAll(res => res.Status == Status.Running))
                     {
-                        Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, Status == Status.Troubled ? "All endpoints are online again!" : "All agents are ready");
+                        Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, Status == Status.Failed ? "All endpoints are online again!" : "All agents are ready");
                         MethodResult result = new MethodResult();
                         AutoBackupDatabase(ref result);
                         CleanupOldBackupsWizardStepsAndViewsLogFiles();
@@ -2801,7 +2801,7 @@ namespace BELROBEX.BootDaemon
 
             if (Status == Status.Stopping)
             {
-                if (pingResultsOfActiveDaemons.Children.TrueForAll(res => res.Status == Status.Stopped || res.Status == Status.NotReachable || res.Status == Status.Troubled))
+                if (pingResultsOfActiveDaemons.Children.TrueForAll(res => res.Status == Status.Stopped || res.Status == Status.Unreachable || res.Status == Status.Failed))
                 {
                     Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Stopping completed");
                     Status = Status.Stopped;
@@ -2858,11 +2858,11 @@ namespace BELROBEX.BootDaemon
         {
             if (daemon.IsActive && Status != Status.Stopping)
             {
-                if (status.Status == Status.NotReachable)
+                if (status.Status == Status.Unreachable)
                 {
                     ProcessUnreachableDaemon(daemon);
                 }
-                else if (status.Status == Status.Troubled)
+                else if (status.Status == Status.Failed)
                 {
                     ProcessStoppedDaemon(daemon);
                 }
@@ -2884,7 +2884,7 @@ namespace BELROBEX.BootDaemon
             if (daemon.ProcessesCanBeRevived)
             {
                 Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Restarting processes...");
-                Status = Status.Reallocating;
+                Status = Status.Recovering;
                 daemon.Restart(daemon.Id, out result);
             }
             else
@@ -2892,7 +2892,7 @@ namespace BELROBEX.BootDaemon
                 Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Processes not eligible for recovery!");
                 if (Status != Status.Stopping && Status != Status.Stopped)
                 {
-                    Status = Status.Troubled;
+                    Status = Status.Failed;
                 }
                 Stop(out result);
                 daemon.IsActive = false;
@@ -2919,7 +2919,7 @@ namespace BELROBEX.BootDaemon
                     Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Processes not eligible for recovery!");
                     if (Status != Status.Stopping && Status != Status.Stopped)
                     {
-                        Status = Status.Troubled;
+                        Status = Status.Failed;
                         return;
                     }
                 }

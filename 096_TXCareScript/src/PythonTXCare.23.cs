@@ -220,7 +220,7 @@ namespace TXCare_Script
                 if (Context.IsAuthenticated)
                     return Context.FirstElementManager;
 
-                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.NotAuthenticated));
+                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.notAuthenticated));
             }
 
             return null;
@@ -733,9 +733,9 @@ namespace TXCare_Script
         {
             Try(result =>
             {
-                // An empty or unreadable type falls back to PasswordType.Local.
+                // An empty or unreadable type falls back to PasswordType.Both.
                 Context.WcfInventoryManagerClient.ChangeSnmpPassword(entryPointName, adminPassword.GetEncryptedPassword(), userPassword.GetEncryptedPassword(),
-                    ToEnum(type, PasswordType.Local), Context.Cookie, out result);
+                    ToEnum(type, PasswordType.Both), Context.Cookie, out result);
 
                 // Passwords are reported as asterisks of the same length so the report never shows
                 // them.

@@ -36,7 +36,7 @@ namespace BELROBEX.UserManager
                     localUserManager.Dispose();
                     if (remoteUserManager != null)
                     {
-                        remoteUserManager.Unsubscribe(NotificationProfile.All, new Cookie(){IsTrusted = true}, out _);
+                        remoteUserManager.Unsubscribe(NotificationProfile.AllChanges, new Cookie(){IsTrusted = true}, out _);
                         remoteUserManager.Dispose();
                     }
 
@@ -72,7 +72,7 @@ namespace BELROBEX.UserManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.E_EXCEPTION_OCCURED, ex.ToString()));
+                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UnknownException, ex.ToString()));
             }
 
             stopWatch.Stop();
@@ -102,7 +102,7 @@ namespace BELROBEX.UserManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.E_EXCEPTION_OCCURED, ex.ToString()));
+                result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UnknownException, ex.ToString()));
             }
 
             stopWatch.Stop();
@@ -141,7 +141,7 @@ namespace BELROBEX.UserManager
                 remoteUserManager.SwitchoverEvent += RemoteUserManager_SwitchoverEvent;
             }
 
-            remoteUserManager.Subscribe(NotificationProfile.All, new Cookie() { IsTrusted = true }, out _);
+            remoteUserManager.Subscribe(NotificationProfile.AllChanges, new Cookie() { IsTrusted = true }, out _);
             remoteUserManager.UseLocalUserManager(new Cookie() { IsTrusted = true }, out _);
             Logging.Write(KnownTracer.UserManager, TracingLevel.Information, "Connected remote user manager.");
 
@@ -247,7 +247,7 @@ namespace BELROBEX.UserManager
             localUserManager.Subscribe(profile, cookie, out result);
             if (cookie == null || !cookie.IsTrusted)
             {
-                NotificationHandler.ChangeSubscription(profile, SubscriptionType.SUBSCRIBE);
+                NotificationHandler.ChangeSubscription(profile, SubscriptionType.Subscribe);
             }
         }
 
@@ -256,7 +256,7 @@ namespace BELROBEX.UserManager
             localUserManager.Unsubscribe(profile, cookie, out result);
             if (cookie == null || !cookie.IsTrusted)
             {
-                NotificationHandler.ChangeSubscription(profile, SubscriptionType.UNSUBSCRIBE);
+                NotificationHandler.ChangeSubscription(profile, SubscriptionType.Unsubscribe);
             }
         }
 
@@ -378,7 +378,7 @@ namespace BELROBEX.UserManager
                 server.Ping(guid, out MethodResult pingResult);
                 if (!pingResult.Success)
                 {
-                    if (pingResult.Contains(ErrorCode.ErrorDomain.CommunicationInterface, 13))
+                    if (pingResult.Contains(ErrorCode.ErrorDomain.Wcf, 13))
                     {
                         Logging.Write(KnownTracer.UserManager, TracingLevel.Warning, "Callback {0} => Local_UM failed", serverName);
                     }

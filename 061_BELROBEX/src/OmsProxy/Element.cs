@@ -61,13 +61,13 @@ namespace BELROBEX.OmsProxy
                     }
                     else
                     {
-                        result.AddErrorCode(new CommonMethodResult(CommonErrorCode.NoPublicConstructorFoundForType));
+                        result.AddErrorCode(new CommonMethodResult(CommonErrorCode.elementTypeDoesNotContainConstructorWithData));
                     }
                 }
             }
             else
             {
-                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.UnknownElementType, data.Type));
+                result.AddErrorCode(new CommonMethodResult(CommonErrorCode.unknownElementType, data.Type));
             }
             return element;
         }
@@ -134,7 +134,7 @@ namespace BELROBEX.OmsProxy
                     tmpResult.Clear();
                 }
             }
-            if (AddressType == AddressType.Element)
+            if (AddressType == AddressType.NodeAddress)
             {
                 Logging.Write(KnownTracer.WCF, TracingLevel.Debug, "Deserialize node {0} finished : result = {1}", GetElementAddress(), result);
             }

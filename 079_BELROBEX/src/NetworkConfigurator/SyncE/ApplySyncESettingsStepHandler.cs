@@ -39,7 +39,7 @@ namespace BELROBEX.NetworkConfigurator.SyncE
             foreach (KeyValuePair<Address, PropertyData> kvp in wizardDataHandler.SynceSsmPbmpDatabase)
             {
                 ISyncENode node =
-                    FindElement<ISyncENode>(kvp.Key.GetParentAddress(AddressType.Node));
+                    FindElement<ISyncENode>(kvp.Key.GetParentAddress(AddressType.NodeAddress));
 
                 if (node != null)
                 {
@@ -54,7 +54,7 @@ namespace BELROBEX.NetworkConfigurator.SyncE
             foreach (KeyValuePair<Address, PropertyData> kvp in wizardDataHandler.SynceSsmPbmp)
             {
                 ISyncENode node =
-                    FindElement<ISyncENode>(kvp.Key.GetParentAddress(AddressType.Node));
+                    FindElement<ISyncENode>(kvp.Key.GetParentAddress(AddressType.NodeAddress));
 
                 if (node != null)
                 {
@@ -80,7 +80,7 @@ namespace BELROBEX.NetworkConfigurator.SyncE
             foreach (KeyValuePair<Address, Dictionary<int, int>> kvp in wizardDataHandler.SyncESwitchRequests)
             {
                 ISyncENode node =
-                    FindElement<ISyncENode>(kvp.Key.GetParentAddress(AddressType.Node));
+                    FindElement<ISyncENode>(kvp.Key.GetParentAddress(AddressType.NodeAddress));
 
                 if (node != null)
                 {
@@ -112,7 +112,7 @@ namespace BELROBEX.NetworkConfigurator.SyncE
             foreach (KeyValuePair<Address, Dictionary<int, int>> kvp in wizardDataHandler.SyncESwitchRequests)
             {
                 ISyncENode node =
-                    FindElement<ISyncENode>(kvp.Key.GetParentAddress(AddressType.Node));
+                    FindElement<ISyncENode>(kvp.Key.GetParentAddress(AddressType.NodeAddress));
 
                 if (node != null)
                 {
@@ -169,7 +169,7 @@ namespace BELROBEX.NetworkConfigurator.SyncE
                         // It must match the real port addresses, or ContainsKey in the check
                         // fails.
                         Address cardAddress = Address.CreateAddress(nodeAddress, (slotNumber - 1), "IFM-" + slotNumber,
-                            -1, AddressType.Card);
+                            -1, AddressType.CardAddress);
                         configuredSlotPortCombinations.Add(
                             Address.CreatePortAddress(cardAddress, "P" + portNumber));
                     }
@@ -292,7 +292,7 @@ namespace BELROBEX.NetworkConfigurator.SyncE
                                 // without any port or property entry.
                                 propertyData.Value = writeSyncEEnabled[node.GetElementAddress()] ? 1 : 2;
                             }
-                            propertyDatas.Add(propertyData, SetTo.CurrentAndDefault);
+                            propertyDatas.Add(propertyData, SetTo.SuppliedValueAndWrite);
 
                             // NVS2-11389 Legacy: EecMode may not exist in old firmware, only write changes
                             if (writeSyncEEnabled.ContainsKey(node.GetElementAddress()))
@@ -305,7 +305,7 @@ namespace BELROBEX.NetworkConfigurator.SyncE
                                 };
                                 driverPropertyData.SetValue(wizardDataHandler.SynceEecModeIndex);
 
-                                propertyDatas.Add(driverPropertyData, SetTo.CurrentAndDefault);
+                                propertyDatas.Add(driverPropertyData, SetTo.SuppliedValueAndWrite);
                             }
 
                             // If disabling Sync-E, we need to reset SyncE Timing Mode to 0 first
@@ -319,7 +319,7 @@ namespace BELROBEX.NetworkConfigurator.SyncE
                                     PropertyId = syncETimingModePropertyIdentifier.Property
                                 };
                                 syncETimingModePropertyData.SetValue(0);
-                                propertyDatas.Add(syncETimingModePropertyData, SetTo.CurrentAndDefault);
+                                propertyDatas.Add(syncETimingModePropertyData, SetTo.SuppliedValueAndWrite);
                             }
 
                             if (writeSyncEEnabled.ContainsKey(node.GetElementAddress()) &&
@@ -338,7 +338,7 @@ namespace BELROBEX.NetworkConfigurator.SyncE
                                 // entry when SyncE is disabled.
                                 if (!propertyDatas.ContainsKey(syncETimingModePropertyData))
                                 {
-                                    propertyDatas.Add(syncETimingModePropertyData, SetTo.CurrentAndDefault);
+                                    propertyDatas.Add(syncETimingModePropertyData, SetTo.SuppliedValueAndWrite);
                                 }
                             }
 
@@ -352,7 +352,7 @@ namespace BELROBEX.NetworkConfigurator.SyncE
                             // Commit is added last so it follows the enable, EEC and timing values
                             // in the same SetDefaults batch.
                             propertyData.SetValue(1);
-                            propertyDatas.Add(propertyData, SetTo.CurrentAndDefault);
+                            propertyDatas.Add(propertyData, SetTo.SuppliedValueAndWrite);
                             SetDefaults(syncENode.CSM, propertyDatas);
 
                         }

@@ -661,7 +661,7 @@ namespace BELROBEX.NetworkConfigurator.Service
       
       // Timeslots and short haul link exist per port, so they are added only to port-level
       // elements.
-      if (networkElement.AddressType == AddressType.Port) // used timeslots only on port level
+      if (networkElement.AddressType == AddressType.PortAddress) // used timeslots only on port level
       {
         serviceNetworkElementProperties.Add(new GenericNCListProperty<int>(propertyContainer, new UsedTimeslotsProperty()));
         serviceNetworkElementProperties.Add(new GenericNCProperty<bool>(propertyContainer, new ShortHaulLinkProperty(), true));
@@ -1288,7 +1288,7 @@ namespace BELROBEX.NetworkConfigurator.Service
           // another service. The error is added only once, even if several ports are shared.
           if (TdmType == TdmDefines.TdmType.Cesop
               && DifferentialClocking != tdmWizardData.DifferentialClocking && insertedPort.Services.Count > 1
-              && !result.Contains(ErrorCode.ErrorDomain.NetworkConfigurator, (int)NCErrorCode.DifferentialClockingModificationNotAllowed))
+              && !result.Contains(ErrorCode.ErrorDomain.NetworkConfiguration, (int)NCErrorCode.DifferentialClockingModificationNotAllowed))
           {
             result.AddErrorCode(new NCMethodResult(NCErrorCode.DifferentialClockingModificationNotAllowed));
           }
