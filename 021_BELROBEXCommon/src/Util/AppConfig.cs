@@ -224,7 +224,8 @@ namespace BELROBEX.Common.Util
                         else
                         {
                             // as xmlNode.InnerXml does not support SelectNodes() we may use this workaround by use of += as getter returns empty string
-                            appSettingsNode.InnerXml += string.Format("<add key=\"{0}\" value=\"{1}\" />", setting.Key, setting.Value);
+                            // The key and value are escaped: a value holding & < > or quotes would make the text invalid XML.
+                            appSettingsNode.InnerXml += string.Format("<add key=\"{0}\" value=\"{1}\" />", System.Security.SecurityElement.Escape(setting.Key), System.Security.SecurityElement.Escape(setting.Value));
                         }
                     }
                 }
