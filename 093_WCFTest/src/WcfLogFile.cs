@@ -37,9 +37,6 @@ namespace WCFTest
                     line += currentLine;
                 }
 
-                // After a record closes, any further line that does not open a new record is
-                // appended and the closing-tag test stays true, so that text is parsed again with
-                // the record attached.
                 if (line.Contains("</MessageLogTraceRecord>"))
                 {
                     var msg = GetMessage(line);
@@ -49,6 +46,10 @@ namespace WCFTest
                         var logRecord = new LoggedWcfCommand(msg, dateTime, Endpoint);
                         commands.Add(logRecord);
                     }
+
+                    // The record is done: a line after it that opens no new record (a blank line)
+                    // must not be read with the record again, which would replay it twice.
+                    line = "";
                 }
             }
         }

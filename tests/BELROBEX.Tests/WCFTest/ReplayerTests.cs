@@ -100,10 +100,11 @@ namespace BELROBEX.Tests
         {
             string folder = NewFolder();
             string endpoint = "net.tcp://127.0.0.1:" + FreePort() + "/Target";
-            // Two requests logged out of time order, a reply (not a request: not replayed) and an
-            // ignored action.
+            // Two requests logged out of time order, a blank line, a reply (not a request: not
+            // replayed) and an ignored action.
             File.WriteAllText(Path.Combine(folder, "target.svclog"),
                 Record("2024-03-01T10:00:02.0000000+01:00", "ServiceLevelReceiveRequest", "Ping", "<Ping xmlns=\"http://tempuri.org/\"><text>second</text></Ping>")
+                + "\n"
                 + Record("2024-03-01T10:00:01.0000000+01:00", "ServiceLevelReceiveRequest", "Ping", "<Ping xmlns=\"http://tempuri.org/\"><text>first</text></Ping>")
                 + Record("2024-03-01T10:00:01.5000000+01:00", "ServiceLevelSendReply", "PingResponse", "<PingResponse xmlns=\"http://tempuri.org/\"><PingResult>pong first</PingResult></PingResponse>")
                 + Record("2024-03-01T10:00:03.0000000+01:00", "ServiceLevelReceiveRequest", "Store", "<Store xmlns=\"http://tempuri.org/\"><value>42</value></Store>"));
