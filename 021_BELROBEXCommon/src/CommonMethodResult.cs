@@ -22,7 +22,7 @@ namespace BELROBEX.Common
         {
             foreach (CommonErrorCode code in Enum.GetValues(typeof(CommonErrorCode)))
             {
-                var targetText = GuiTranslation.TranslateOrNull(typeof(CommonErrorCode).Name + Enum.GetName(typeof(CommonErrorCode), code), ModuleType.Base);
+                var targetText = GuiTranslation.TranslateOrNull(typeof(CommonErrorCode).Name + Enum.GetName(typeof(CommonErrorCode), code), ModuleType.Common);
                 if (targetText is null)
                 {
                     targetText = Enum.GetName(typeof(CommonErrorCode), code);

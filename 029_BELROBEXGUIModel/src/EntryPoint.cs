@@ -573,8 +573,8 @@ namespace BELROBEX.GUIModel {
             /// </summary>
             private static readonly Dictionary<int, string> EnumToString = new Dictionary<int, string>
             {
-                {(int) Values.DiscoveringPhase, GuiTranslation.Translate("DiscoveringPhase", ModuleType.GuiModel)},
-                {(int) Values.OperationalPhase, GuiTranslation.Translate("OperationalPhase", ModuleType.GuiModel)}
+                {(int) Values.DiscoveringPhase, GuiTranslation.Translate("DiscoveringPhase", ModuleType.MainApp)},
+                {(int) Values.OperationalPhase, GuiTranslation.Translate("OperationalPhase", ModuleType.MainApp)}
             };
 
             public override PropertyType GetPropertyType() {

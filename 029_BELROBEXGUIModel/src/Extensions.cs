@@ -237,7 +237,7 @@ namespace BELROBEX.GUIModel
 
             if (result.ErrorCodes.Count > maxNumberErrorTexts)
             {
-                errors.Add(String.Format(GuiTranslation.Translate("MoreHiddenErrorMessages", ModuleType.Gui), result.ErrorCodes.Count - maxNumberErrorTexts));
+                errors.Add(String.Format(GuiTranslation.Translate("MoreHiddenErrorMessages", ModuleType.MainApp), result.ErrorCodes.Count - maxNumberErrorTexts));
             }
 
             // Messages are separated by a blank line.
@@ -251,7 +251,7 @@ namespace BELROBEX.GUIModel
         /// <returns>The translated yes or no value</returns>
         public static string ToYesNoLabel(this bool value)
         {
-            return GuiTranslation.Translate(value ? "Yes" : "No", ModuleType.Gui);
+            return GuiTranslation.Translate(value ? "Yes" : "No", ModuleType.MainApp);
         }
     }
 }

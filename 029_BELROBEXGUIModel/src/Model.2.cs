@@ -408,8 +408,8 @@ namespace BELROBEX.GUIModel
                 if (Statics.BlockActionsWindowViewModel == null)
                 {
                     Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "CheckLoadBusy ShowMessage");
-                    Statics.BlockActionsWindowViewModel = new BlockActionsWindowViewModel(GuiTranslation.Translate("GuiBlockedLoadTitle", ModuleType.GuiSdk),
-                                                                                                                   GuiTranslation.Translate("GuiBlockedLoadMessage", ModuleType.GuiSdk));
+                    Statics.BlockActionsWindowViewModel = new BlockActionsWindowViewModel(GuiTranslation.Translate("GuiBlockedLoadTitle", ModuleType.MainApp),
+                                                                                                                   GuiTranslation.Translate("GuiBlockedLoadMessage", ModuleType.MainApp));
                     Statics.BlockActionsWindowViewModel.ShowWindow(null);
                     Logging.Write(KnownTracer.GUI, TracingLevel.Information, "CheckLoadBusy ShowMessage End");
                 }

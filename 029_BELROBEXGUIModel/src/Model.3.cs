@@ -272,8 +272,8 @@ namespace BELROBEX.GUIModel
             {
                 if (bwDelEa.Result.Success)
                 {
-                    DXMessageBox.Show(GuiTranslation.Translate("ECDeleteCardTextOk", ModuleType.NC),
-                        GuiTranslation.Translate("ECDeleteCardOk", ModuleType.NC), 
+                    DXMessageBox.Show(GuiTranslation.Translate("ECDeleteCardTextOk", ModuleType.MainApp),
+                        GuiTranslation.Translate("ECDeleteCardOk", ModuleType.MainApp), 
                         MessageBoxButton.OK, MessageBoxImage.Information);
                 }
                 else
@@ -366,8 +366,8 @@ namespace BELROBEX.GUIModel
                 {
                     if (bwDelEa.ShowOutcome)
                     {
-                        DXMessageBox.Show(GuiTranslation.Translate("ECDeleteLinkTextOk", ModuleType.NC),
-                            GuiTranslation.Translate("ECDeleteLinkOk", ModuleType.NC),
+                        DXMessageBox.Show(GuiTranslation.Translate("ECDeleteLinkTextOk", ModuleType.MainApp),
+                            GuiTranslation.Translate("ECDeleteLinkOk", ModuleType.MainApp),
                             MessageBoxButton.OK, MessageBoxImage.Information);
                     }
                 }
@@ -404,7 +404,7 @@ namespace BELROBEX.GUIModel
                 if (!bwCrN.Result.Success || bwCrN.Result.HasWarnings)   // there were errors or warnings
                 {
                     var isWarn = bwCrN.Result.Success && bwCrN.Result.HasWarnings;
-                    var msg = GuiTranslation.Translate("ErrorCode", ModuleType.NC) + " : " +
+                    var msg = GuiTranslation.Translate("ErrorCode", ModuleType.MainApp) + " : " +
                                            bwCrN.Result.SimpleCode.ToString() + " " + bwCrN.Result.ToString();
                     Logging.Write(KnownTracer.ElementManager, (isWarn ? TracingLevel.Information : TracingLevel.Warning), msg);
 
@@ -413,7 +413,7 @@ namespace BELROBEX.GUIModel
 
                      var _errormsg =
                         new ToolWindowViewModel(
-                            GuiTranslation.Translate((isWarn ? "Warning" : "Error"), ModuleType.MODEL),
+                            GuiTranslation.Translate((isWarn ? "Warning" : "Error"), ModuleType.Download),
                             "",
                             GuiTranslation.Translate("ButtonOK"), tx,
                             ToolWindowViewModel.ToolWindowType.Information, Statics.Icon);
@@ -451,8 +451,8 @@ namespace BELROBEX.GUIModel
                 if (bwDelEa.Result.Success)
                 {
                     DXMessageBox.Show(Application.Current.MainWindow, 
-                        GuiTranslation.Translate("ECDeleteDeviceTextOk", ModuleType.NC),
-                        GuiTranslation.Translate("ECDeleteDeviceOk", ModuleType.NC), 
+                        GuiTranslation.Translate("ECDeleteDeviceTextOk", ModuleType.MainApp),
+                        GuiTranslation.Translate("ECDeleteDeviceOk", ModuleType.MainApp), 
                         MessageBoxButton.OK, MessageBoxImage.Information);
                 }
                 else
@@ -635,8 +635,8 @@ namespace BELROBEX.GUIModel
                 if (bwDelEa.Result.Success)
                 {
                     DXMessageBox.Show(Application.Current.MainWindow, 
-                        GuiTranslation.Translate("ECDeleteDeviceTextOk", ModuleType.NC),
-                        GuiTranslation.Translate("ECDeleteDeviceOk", ModuleType.NC), 
+                        GuiTranslation.Translate("ECDeleteDeviceTextOk", ModuleType.MainApp),
+                        GuiTranslation.Translate("ECDeleteDeviceOk", ModuleType.MainApp), 
                         MessageBoxButton.OK, MessageBoxImage.Information);
                 }
                 else

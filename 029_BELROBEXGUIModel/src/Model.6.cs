@@ -736,7 +736,7 @@ namespace BELROBEX.GUIModel
         // view model keeps a second blocking window from opening.
         if (cookie.SessionId != Statics.UserCookie.SessionId && Statics.BlockActionsWindowViewModel == null)
         {
-            Statics.BlockActionsWindowViewModel = BlockActionsWindowViewModel.ShowMessage(GuiTranslation.Translate("GuiBlockedLoadTitle", ModuleType.GUI_MODEL), GuiTranslation.Translate("GuiBlockedLoadMessage", ModuleType.GUI_MODEL));
+            Statics.BlockActionsWindowViewModel = BlockActionsWindowViewModel.ShowMessage(GuiTranslation.Translate("GuiBlockedLoadTitle", ModuleType.MainApp), GuiTranslation.Translate("GuiBlockedLoadMessage", ModuleType.MainApp));
         }
     }
 

@@ -435,7 +435,7 @@ namespace BELROBEX.GUIModel
                                 // A rejected NC value is reported to the user. OnPropertyChanged
                                 // refreshes the form, so it can show the value again. The other
                                 // properties are still sent.
-                                DXMessageBox.Show(BELROBEX.GuiRD.GuiTranslation.Translate("NcIllegalValueUsed", ModuleType.Gui), BELROBEX.GuiRD.GuiTranslation.Translate("Error"), MessageBoxButton.OK, MessageBoxImage.Hand);
+                                DXMessageBox.Show(BELROBEX.GuiRD.GuiTranslation.Translate("NcIllegalValueUsed", ModuleType.MainApp), BELROBEX.GuiRD.GuiTranslation.Translate("Error"), MessageBoxButton.OK, MessageBoxImage.Hand);
                                 prop.Key.OnPropertyChanged();
                             }
                             break;

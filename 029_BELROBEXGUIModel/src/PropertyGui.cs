@@ -610,7 +610,7 @@ namespace BELROBEX.GUIModel
     {
       if (PropertyBehaviours[ActiveBehaviour].TranslateValue)
       {
-        value = GuiTranslation.Translate(value, ModuleType.NETWORKCONFIGURATOR);
+        value = GuiTranslation.Translate(value, ModuleType.Properties);
       }
       return value;
     }
@@ -1453,8 +1453,8 @@ namespace BELROBEX.GUIModel
         wizard.WizardData.WizardType = propImplGui.GetGuiPropertyWizardType();
         WizardDialogViewModel viewModel = new WizardDialogViewModel(wizard, Statics.Icon);
         viewModel.ItsWizardControlViewModel.SetPageNumber(2);
-        viewModel.ItsWizardControlViewModel.WizardPageTitle = GuiTranslation.Translate("SettingsWizard", ModuleType.ELEMENTMANAGERGUI) + " -";
-        viewModel.WizardTitle = GuiTranslation.Translate("SettingsWizard", ModuleType.ELEMENTMANAGERGUI);
+        viewModel.ItsWizardControlViewModel.WizardPageTitle = GuiTranslation.Translate("SettingsWizard", ModuleType.Wizard) + " -";
+        viewModel.WizardTitle = GuiTranslation.Translate("SettingsWizard", ModuleType.Wizard);
         viewModel.ShowWindow(null);
         GcCommandExecute();
       }

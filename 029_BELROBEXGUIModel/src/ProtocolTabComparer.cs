@@ -24,7 +24,7 @@ namespace BELROBEX.GUIModel
 
             // The tab order comes from the translation table in the Gui module and is compared as
             // text, so numbers with unequal digit counts need padding.
-            return GuiTranslation.Translate(string.Concat("TabNumber", x.GetElementName()), ModuleType.Gui).CompareTo(GuiTranslation.Translate(string.Concat("TabNumber", y.GetElementName()), ModuleType.Gui));
+            return GuiTranslation.Translate(string.Concat("TabNumber", x.GetElementName()), ModuleType.MainApp).CompareTo(GuiTranslation.Translate(string.Concat("TabNumber", y.GetElementName()), ModuleType.MainApp));
         }
     }
 }

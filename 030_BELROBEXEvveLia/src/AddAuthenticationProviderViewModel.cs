@@ -101,7 +101,7 @@ namespace BELROBEX.EvveLia
             if (this.ExistingAuthenticationProviderNames.Any(n => n.Equals(input, System.StringComparison.OrdinalIgnoreCase)))
             {
                 e.SetError(
-                    GuiRD.GuiTranslation.Translate("UMAErrorCodeAuthenticationProviderNameExistsAlready", ModuleType.UMA),
+                    GuiRD.GuiTranslation.Translate("UMAErrorCodeAuthenticationProviderNameExistsAlready", ModuleType.ErrorCodes),
                     DevExpress.XtraEditors.DXErrorProvider.ErrorType.Critical);
                 this.isValid = false;
             }

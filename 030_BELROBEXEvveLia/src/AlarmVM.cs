@@ -185,7 +185,7 @@ namespace BELROBEX.EvveLia
 
         public string AlarmCount
         {
-            get { return BELROBEX.GuiRD.GuiTranslation.Translate("AlarmVMAlarmCount", ModuleType.EvveLia) + " = " + Alarms.Count; }
+            get { return BELROBEX.GuiRD.GuiTranslation.Translate("AlarmVMAlarmCount", ModuleType.MainApp) + " = " + Alarms.Count; }
         }
 
         public ObservableCollection<AlarmModel> SelectedAlarms { get; set; }
@@ -214,7 +214,7 @@ namespace BELROBEX.EvveLia
         public string SysLogCount
         {
             get {
-                return BELROBEX.GuiRD.GuiTranslation.Translate("AlarmVMSysLogCount", ModuleType.EvveLia) + " = " + SysLogs.Count; }
+                return BELROBEX.GuiRD.GuiTranslation.Translate("AlarmVMSysLogCount", ModuleType.MainApp) + " = " + SysLogs.Count; }
         }
 
         public ObservableCollection<AlarmModel> SelectedSysLogs { get; set; }
@@ -253,7 +253,7 @@ namespace BELROBEX.EvveLia
                 // its old value and nothing is sent to the servers.
                 if (!value)
                 {
-                    if (DXMessageBox.Show(Application.Current.MainWindow, BELROBEX.GuiRD.GuiTranslation.Translate("AlarmVMWriteAlarmLogQuestionText", ModuleType.EvveLia), BELROBEX.GuiRD.GuiTranslation.Translate("AlarmVMWriteAlarmLogQuestion", ModuleType.EvveLia), MessageBoxButton.OKCancel, MessageBoxImage.Question) ==
+                    if (DXMessageBox.Show(Application.Current.MainWindow, BELROBEX.GuiRD.GuiTranslation.Translate("AlarmVMWriteAlarmLogQuestionText", ModuleType.MainApp), BELROBEX.GuiRD.GuiTranslation.Translate("AlarmVMWriteAlarmLogQuestion", ModuleType.MainApp), MessageBoxButton.OKCancel, MessageBoxImage.Question) ==
                             MessageBoxResult.OK)
                     {
                         writeAlarmLog = value;
@@ -278,7 +278,7 @@ namespace BELROBEX.EvveLia
                 // does.
                 if (!value)
                 {
-                    if (DXMessageBox.Show(Application.Current.MainWindow, BELROBEX.GuiRD.GuiTranslation.Translate("AlarmVMNoAlarmsDuringLastHourQuestionText", ModuleType.EvveLia), BELROBEX.GuiRD.GuiTranslation.Translate("AlarmVMNoAlarmsDuringLastHourQuestion", ModuleType.EvveLia), MessageBoxButton.OKCancel, MessageBoxImage.Question) ==
+                    if (DXMessageBox.Show(Application.Current.MainWindow, BELROBEX.GuiRD.GuiTranslation.Translate("AlarmVMNoAlarmsDuringLastHourQuestionText", ModuleType.MainApp), BELROBEX.GuiRD.GuiTranslation.Translate("AlarmVMNoAlarmsDuringLastHourQuestion", ModuleType.MainApp), MessageBoxButton.OKCancel, MessageBoxImage.Question) ==
                             MessageBoxResult.OK)
                     {
                         checkNoAlarmTimeout = value;

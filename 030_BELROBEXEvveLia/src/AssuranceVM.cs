@@ -212,8 +212,8 @@ namespace BELROBEX.EvveLia
 
         private void DeleteMeasurement()
         {
-            MessageBoxResult res = DXMessageBox.Show(GuiRD.GuiTranslation.Translate("ASDeleteMeasurementText", ModuleType.GuiNDAC),
-                GuiRD.GuiTranslation.Translate("ASDeleteMeasurementQuestion", ModuleType.GuiNDAC),
+            MessageBoxResult res = DXMessageBox.Show(GuiRD.GuiTranslation.Translate("ASDeleteMeasurementText", ModuleType.MainApp),
+                GuiRD.GuiTranslation.Translate("ASDeleteMeasurementQuestion", ModuleType.MainApp),
                 MessageBoxButton.OKCancel, MessageBoxImage.Question);
             if (res == MessageBoxResult.OK)
             {
@@ -363,7 +363,7 @@ namespace BELROBEX.EvveLia
             // The flag is set before the worker starts and cleared in the completion handler,
             // which runs back on the UI thread. It is never cleared in DoWork.
             measurementRunning = true;
-            BusyIndicatorBusyContent = "     " + GuiRD.GuiTranslation.Translate("ASStartingMeasurement", ModuleType.GuiNDAC) + "     ";
+            BusyIndicatorBusyContent = "     " + GuiRD.GuiTranslation.Translate("ASStartingMeasurement", ModuleType.MainApp) + "     ";
             BusyIndicatorIsBusy = true;
             Mouse.OverrideCursor = Cursors.Wait;
             BackgroundWorker bgWorker1 = new BackgroundWorker();
@@ -376,8 +376,8 @@ namespace BELROBEX.EvveLia
         {
 
 
-            if (DXMessageBox.Show(GuiRD.GuiTranslation.Translate("ASStartMeasurementText", ModuleType.GuiNDAC),
-                GuiRD.GuiTranslation.Translate("ASStartMeasurementQuestion", ModuleType.GuiNDAC),
+            if (DXMessageBox.Show(GuiRD.GuiTranslation.Translate("ASStartMeasurementText", ModuleType.MainApp),
+                GuiRD.GuiTranslation.Translate("ASStartMeasurementQuestion", ModuleType.MainApp),
                 MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.OK)
             {
                 StartMeasureInternal();
@@ -588,8 +588,8 @@ namespace BELROBEX.EvveLia
             }
 
             AssuranceScheduleMeasurementVM alpha = new AssuranceScheduleMeasurementVM(measurementName);
-            ToolWindowViewModel t = new ToolWindowViewModel(GuiRD.GuiTranslation.Translate("ASCreateScheduledMeasurementContent", ModuleType.GuiNDAC), alpha, Statics.Icon);
-            t.AddButtonsLevel(GuiRD.GuiTranslation.Translate("ASSchedule", ModuleType.GuiNDAC), true, true, "Cancel", true, true);
+            ToolWindowViewModel t = new ToolWindowViewModel(GuiRD.GuiTranslation.Translate("ASCreateScheduledMeasurementContent", ModuleType.MainApp), alpha, Statics.Icon);
+            t.AddButtonsLevel(GuiRD.GuiTranslation.Translate("ASSchedule", ModuleType.MainApp), true, true, "Cancel", true, true);
 
             t.PreOKButtonEvent += OkEventHandler;
             t.ShowWindow(Statics.MainWindow);
@@ -647,8 +647,8 @@ namespace BELROBEX.EvveLia
 
         private void StopMeasure()
         {
-            if (DXMessageBox.Show(GuiRD.GuiTranslation.Translate("ASStopMeasurementText", ModuleType.GuiNDAC),
-                GuiRD.GuiTranslation.Translate("ASStopMeasurementQuestion", ModuleType.GuiNDAC),
+            if (DXMessageBox.Show(GuiRD.GuiTranslation.Translate("ASStopMeasurementText", ModuleType.MainApp),
+                GuiRD.GuiTranslation.Translate("ASStopMeasurementQuestion", ModuleType.MainApp),
                 MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.OK)
             {
                 Mouse.OverrideCursor = Cursors.Wait;
@@ -662,7 +662,7 @@ namespace BELROBEX.EvveLia
                 // shown.
                 if ((MeasurementRowFollowMe as MeasurmentRowTag).MeasurementStatus != MeasurementStatus.Configured)
                 {
-                    BusyIndicatorBusyContent = "      " + GuiRD.GuiTranslation.Translate("ASStoppingMeasurement", ModuleType.GuiNDAC) + "      ";
+                    BusyIndicatorBusyContent = "      " + GuiRD.GuiTranslation.Translate("ASStoppingMeasurement", ModuleType.MainApp) + "      ";
                     BusyIndicatorIsBusy = true;
                 }
             }
@@ -786,8 +786,8 @@ namespace BELROBEX.EvveLia
 
         private void DeleteResult()
         {
-            MessageBoxResult res = DXMessageBox.Show(GuiRD.GuiTranslation.Translate("ASDeleteResultText", ModuleType.GuiNDAC),
-                GuiRD.GuiTranslation.Translate("ASDeleteResultQuestion", ModuleType.GuiNDAC),
+            MessageBoxResult res = DXMessageBox.Show(GuiRD.GuiTranslation.Translate("ASDeleteResultText", ModuleType.MainApp),
+                GuiRD.GuiTranslation.Translate("ASDeleteResultQuestion", ModuleType.MainApp),
                 MessageBoxButton.OKCancel, MessageBoxImage.Question);
             if (res == MessageBoxResult.OK)
             {
@@ -850,7 +850,7 @@ namespace BELROBEX.EvveLia
         {
             List<Address> selectedRecords = new List<Address>();
 
-            BusyIndicatorBusyContent = "     " + GuiRD.GuiTranslation.Translate("ASExportMeasurementBusy", ModuleType.GuiNDAC) + "     ";
+            BusyIndicatorBusyContent = "     " + GuiRD.GuiTranslation.Translate("ASExportMeasurementBusy", ModuleType.MainApp) + "     ";
             BusyIndicatorIsBusy = true;
             Mouse.OverrideCursor = Cursors.Wait;
             foreach (ElementRowTag result in AllResultsSelection)
@@ -921,7 +921,7 @@ namespace BELROBEX.EvveLia
             {
                 DXMessageBox.Show(
                    Application.Current.MainWindow,
-                   string.Format(GuiRD.GuiTranslation.Translate("FailedSaveCSV", ModuleType.GuiCommon), exception.Message),
+                   string.Format(GuiRD.GuiTranslation.Translate("FailedSaveCSV", ModuleType.Download), exception.Message),
                    GuiRD.GuiTranslation.Translate("Error"),
                    MessageBoxButton.OK,
                    MessageBoxImage.Hand);
@@ -930,7 +930,7 @@ namespace BELROBEX.EvveLia
 
             DXMessageBox.Show(
                 Application.Current.MainWindow,
-                string.Format(GuiRD.GuiTranslation.Translate("SavedCSV", ModuleType.GuiCommon), fullExportReportPath),
+                string.Format(GuiRD.GuiTranslation.Translate("SavedCSV", ModuleType.Download), fullExportReportPath),
                 GuiRD.GuiTranslation.Translate("Success"),
                 MessageBoxButton.OK,
                 MessageBoxImage.Asterisk);
@@ -1105,7 +1105,7 @@ namespace BELROBEX.EvveLia
                 case AddressType.Measurement:
 
                     GuiMeasurement m = childElement as GuiMeasurement;
-                    string measurementInfo = m != null ? GuiRD.GuiTranslation.Translate("AssuranceName" + m.MeasurementParameters.Summary.Type, ModuleType.GuiAssurance) : string.Empty;
+                    string measurementInfo = m != null ? GuiRD.GuiTranslation.Translate("AssuranceName" + m.MeasurementParameters.Summary.Type, ModuleType.Wizard) : string.Empty;
                     // m is dereferenced here even though the line above allows it to be null.
                     MeasurmentRowTag mrt = new MeasurmentRowTag(childElement, measurementInfo, m.MeasurementParameters.Summary.Status);
                     if (!measurementRowTag.ContainsKey(childElement))

@@ -35,12 +35,12 @@ namespace BELROBEX.EvveLia
         /// <summary>
         /// Translated text of the master label.
         /// </summary>
-        private readonly string masterTextLabel = GuiTranslation.Translate("BDMasterLabel", ModuleType.Nodac);
+        private readonly string masterTextLabel = GuiTranslation.Translate("BDMasterLabel", ModuleType.MainApp);
 
         /// <summary>
         /// Translated text of the redundant label.
         /// </summary>
-        private readonly string redundantTextLabel = GuiTranslation.Translate("BDRedundantLabel", ModuleType.Nodac);
+        private readonly string redundantTextLabel = GuiTranslation.Translate("BDRedundantLabel", ModuleType.MainApp);
 
         /// <summary>
         /// Start the full setup command.
@@ -1109,8 +1109,8 @@ namespace BELROBEX.EvveLia
         private void DeleteRedundancy()
         {
             if (DevExpress.Xpf.Core.DXMessageBox.Show(
-                    GuiTranslation.Translate("BDDeleteRedundantText", ModuleType.Nodac),
-                    GuiTranslation.Translate("BDDeleteRedundantQuestion", ModuleType.Nodac),
+                    GuiTranslation.Translate("BDDeleteRedundantText", ModuleType.MainApp),
+                    GuiTranslation.Translate("BDDeleteRedundantQuestion", ModuleType.MainApp),
                     MessageBoxButton.OKCancel,
                     MessageBoxImage.Question) == MessageBoxResult.OK)
             {
@@ -1260,7 +1260,7 @@ namespace BELROBEX.EvveLia
             {
                 // empty Ip Address found!
                 DevExpress.Xpf.Core.DXMessageBox.Show(
-                       GuiTranslation.Translate("StartRedundancyInvalidIpAddress", ModuleType.Nodac),
+                       GuiTranslation.Translate("StartRedundancyInvalidIpAddress", ModuleType.MainApp),
                        GuiTranslation.Translate("Failure"),
                        MessageBoxButton.OK,
                        MessageBoxImage.Error);
@@ -1277,14 +1277,14 @@ namespace BELROBEX.EvveLia
                 this.redundantXtranNodeLabelTag.InEditMode)
             {
                 DevExpress.Xpf.Core.DXMessageBox.Show(
-                       GuiTranslation.Translate("StartRedundancySaveIpAddress", ModuleType.Nodac),
+                       GuiTranslation.Translate("StartRedundancySaveIpAddress", ModuleType.MainApp),
                        GuiTranslation.Translate("Failure"),
                        MessageBoxButton.OK,
                        MessageBoxImage.Error);
                 return;
             }
 
-            this.BusyIndicatorBusyContent = GuiTranslation.Translate("BDStartRedundancyWait", ModuleType.Nodac);
+            this.BusyIndicatorBusyContent = GuiTranslation.Translate("BDStartRedundancyWait", ModuleType.MainApp);
             // While busy, CanStartRedundancy and CanUserAction return false, so the command cannot
             // be started twice.
             this.BusyIndicatorIsBusy = true;
@@ -1426,7 +1426,7 @@ namespace BELROBEX.EvveLia
             if (result.Success)
             {
                 DevExpress.Xpf.Core.DXMessageBox.Show(
-                    GuiTranslation.Translate("BDSwitchOverRedundancySuccess", ModuleType.Nodac),
+                    GuiTranslation.Translate("BDSwitchOverRedundancySuccess", ModuleType.MainApp),
                     GuiTranslation.Translate("Success"),
                     MessageBoxButton.OK,
                     MessageBoxImage.Information);
@@ -1449,8 +1449,8 @@ namespace BELROBEX.EvveLia
             // The question names the server the GUI will move to: the redundant one when currently
             // on the master, and the master otherwise.
             if (DevExpress.Xpf.Core.DXMessageBox.Show(
-                    string.Format(GuiTranslation.Translate("BDGuiSwitchoverText", ModuleType.Nodac), this.isConnectedToMaster ? this.redundantTextLabel : this.masterTextLabel),
-                    GuiTranslation.Translate("BDGuiSwitchoverQuestion", ModuleType.Nodac),
+                    string.Format(GuiTranslation.Translate("BDGuiSwitchoverText", ModuleType.MainApp), this.isConnectedToMaster ? this.redundantTextLabel : this.masterTextLabel),
+                    GuiTranslation.Translate("BDGuiSwitchoverQuestion", ModuleType.MainApp),
                     MessageBoxButton.OKCancel,
                     MessageBoxImage.Question) == MessageBoxResult.OK)
             {
@@ -1471,8 +1471,8 @@ namespace BELROBEX.EvveLia
             if (!Statics.IsRedundantSetupUsed)
             {
                 DevExpress.Xpf.Core.DXMessageBox.Show(
-                       GuiTranslation.Translate("BDGuiSwitchoverWarning", ModuleType.Nodac),
-                       GuiTranslation.Translate("BDGuiSwitchoverQuestion", ModuleType.Nodac),
+                       GuiTranslation.Translate("BDGuiSwitchoverWarning", ModuleType.MainApp),
+                       GuiTranslation.Translate("BDGuiSwitchoverQuestion", ModuleType.MainApp),
                        MessageBoxButton.OK,
                        MessageBoxImage.Warning);
                 return;
@@ -1632,7 +1632,7 @@ namespace BELROBEX.EvveLia
         /// </summary>
         private void UserAction()
         {
-            this.BusyIndicatorBusyContent = this.StoppingServers ? GuiTranslation.Translate("BDUserActionStoppingServersWait", ModuleType.Nodac) : GuiTranslation.Translate("BDUserActionDataBaseWait", ModuleType.Nodac);
+            this.BusyIndicatorBusyContent = this.StoppingServers ? GuiTranslation.Translate("BDUserActionStoppingServersWait", ModuleType.MainApp) : GuiTranslation.Translate("BDUserActionDataBaseWait", ModuleType.MainApp);
             this.BusyIndicatorIsBusy = true;
 
             BackgroundWorker bgWorkerUserAction = new BackgroundWorker();
@@ -1702,7 +1702,7 @@ namespace BELROBEX.EvveLia
             // The cloud stands at x 450 between the master at 0 and the redundant server at 900.
             this.cloudNodeView = this.MyGraphBase.ItsGraphVM.CreateNode(new RectD(this.xMargin, 300, 100, 100), MyStyles.CloudNodeStyle());
             InteriorLabelModel ilm = new InteriorLabelModel { Insets = new InsetsD(15) };
-            this.MyGraphBase.ItsGraphVM.AddLabel(this.cloudNodeView, ilm.CreateParameter(InteriorLabelModel.Position.South), this.commonLabelStyle, GuiTranslation.Translate("XTRAN", ModuleType.Nodac));
+            this.MyGraphBase.ItsGraphVM.AddLabel(this.cloudNodeView, ilm.CreateParameter(InteriorLabelModel.Position.South), this.commonLabelStyle, GuiTranslation.Translate("XTRAN", ModuleType.MainApp));
 
             this.xtranSourceEdgeView = this.MyGraphBase.ItsGraphVM.CreateEdge(this.masterNodeView, this.cloudNodeView, this.xtranEdgeStyle);
             this.edgeMapper[this.xtranSourceEdgeView] = new ModelItemTag("XtranSourceEdge");
@@ -1807,7 +1807,7 @@ namespace BELROBEX.EvveLia
             this.dualAccessLabelTag = new TextLabelTag(this.DualAccessCommand, !changeInvisible);
             // This tag carries the dual-access checkbox. Its command receives the tag, and
             // DualAccess reads CheckBoxLabelIsChecked from it.
-            this.dualAccessLabelTag.SetInitText(GuiTranslation.Translate("BDDualAccessLabel", ModuleType.Nodac));
+            this.dualAccessLabelTag.SetInitText(GuiTranslation.Translate("BDDualAccessLabel", ModuleType.MainApp));
             this.MyGraphBase.ItsGraphVM.AddLabel(this.cloudNodeView, ExteriorLabelModel.South, this.myCheckboxLabelStyle, string.Empty, this.dualAccessLabelTag);
 
             if (this.MyGraphBase.ItsGraphControl != null)
@@ -2057,7 +2057,7 @@ namespace BELROBEX.EvveLia
             if (!result.Success)
             {
                 DevExpress.Xpf.Core.DXMessageBox.Show(
-                       GuiTranslation.Translate("BDGetRedundancyIPAddressesFailed: ", ModuleType.Nodac) + result.ToString(),
+                       GuiTranslation.Translate("BDGetRedundancyIPAddressesFailed: ", ModuleType.MainApp) + result.ToString(),
                        GuiTranslation.Translate("Failure"),
                        MessageBoxButton.OK,
                        MessageBoxImage.Error);
@@ -2124,7 +2124,7 @@ namespace BELROBEX.EvveLia
             if (!result.Success)
             {
                 DevExpress.Xpf.Core.DXMessageBox.Show(
-                       GuiTranslation.Translate("BDGetRedundancyIPAddressesFailed: ", ModuleType.Nodac) + result.ToString(),
+                       GuiTranslation.Translate("BDGetRedundancyIPAddressesFailed: ", ModuleType.MainApp) + result.ToString(),
                        GuiTranslation.Translate("Failure"),
                        MessageBoxButton.OK,
                        MessageBoxImage.Error);
@@ -2343,7 +2343,7 @@ namespace BELROBEX.EvveLia
             // later status is merged into that row.
             if (this.DaemonStatus.Count == 0)
             {
-                status.Name = GuiTranslation.Translate("RedundancyStatus", ModuleType.Nodac);
+                status.Name = GuiTranslation.Translate("RedundancyStatus", ModuleType.MainApp);
                 status.NamePrefixKey = "RedundancyStatus";
                 this.DaemonStatus.Add(status.ToModel());
             }
@@ -2428,11 +2428,11 @@ namespace BELROBEX.EvveLia
             {
                 // The order of these five rows fixes the indices used below: 0 DCN, 1 LAN, 2
                 // replication, 3 database sync, 4 both running.
-                this.RedundantStats.Add(new RedundantStatus(GuiTranslation.Translate("BDRedundantStatusNotReachableOverDCN", ModuleType.Nodac), null));
-                this.RedundantStats.Add(new RedundantStatus(GuiTranslation.Translate("BDRedundantStatusNotReachableOverLAN", ModuleType.Nodac), null));
-                this.RedundantStats.Add(new RedundantStatus(GuiTranslation.Translate("BDRedundantStatusReplicationNOK", ModuleType.Nodac), null));
-                this.RedundantStats.Add(new RedundantStatus(GuiTranslation.Translate("BDRedundantStatusDatabasesCantBeSynced", ModuleType.Nodac), null));
-                this.RedundantStats.Add(new RedundantStatus(GuiTranslation.Translate("BDRedundantStatusBothServersRunning", ModuleType.Nodac), null));
+                this.RedundantStats.Add(new RedundantStatus(GuiTranslation.Translate("BDRedundantStatusNotReachableOverDCN", ModuleType.MainApp), null));
+                this.RedundantStats.Add(new RedundantStatus(GuiTranslation.Translate("BDRedundantStatusNotReachableOverLAN", ModuleType.MainApp), null));
+                this.RedundantStats.Add(new RedundantStatus(GuiTranslation.Translate("BDRedundantStatusReplicationNOK", ModuleType.MainApp), null));
+                this.RedundantStats.Add(new RedundantStatus(GuiTranslation.Translate("BDRedundantStatusDatabasesCantBeSynced", ModuleType.MainApp), null));
+                this.RedundantStats.Add(new RedundantStatus(GuiTranslation.Translate("BDRedundantStatusBothServersRunning", ModuleType.MainApp), null));
             }
 
             // Rows are added only when the table is empty, so the index access needs this guard if
@@ -2507,7 +2507,7 @@ namespace BELROBEX.EvveLia
                 {
                     // db inconsistency, question servers must be stopped (redundant or master)
                     this.UserActionQuestionVisible = true;
-                    this.UserActionQuestion = GuiTranslation.Translate("BDRedundantStatusDatabasesCantBeSyncedQuestion", ModuleType.Nodac);
+                    this.UserActionQuestion = GuiTranslation.Translate("BDRedundantStatusDatabasesCantBeSyncedQuestion", ModuleType.MainApp);
                     // StoppingServers only chooses the busy text shown in UserAction. It is false
                     // for the database case and true when both servers run.
                     this.StoppingServers = false;
@@ -2518,7 +2518,7 @@ namespace BELROBEX.EvveLia
                     if (status.BothServersRunning)
                     {
                         this.UserActionQuestionVisible = true;
-                        this.UserActionQuestion = GuiTranslation.Translate("BDRedundantStatusBothServersRunningQuestion", ModuleType.Nodac);
+                        this.UserActionQuestion = GuiTranslation.Translate("BDRedundantStatusBothServersRunningQuestion", ModuleType.MainApp);
                         this.StoppingServers = true;
                     }
                 }
@@ -2576,8 +2576,8 @@ namespace BELROBEX.EvveLia
             else
             {
                 DevExpress.Xpf.Core.DXMessageBox.Show(
-                    GuiTranslation.Translate(message, ModuleType.Nodac),
-                    GuiTranslation.Translate(title, ModuleType.Nodac),
+                    GuiTranslation.Translate(message, ModuleType.MainApp),
+                    GuiTranslation.Translate(title, ModuleType.MainApp),
                     MessageBoxButton.OK,
                     image);
             }
@@ -2588,7 +2588,7 @@ namespace BELROBEX.EvveLia
         /// </summary>
         private void Start()
         {
-            this.BusyIndicatorBusyContent = GuiTranslation.Translate("CommonPleaseWait", ModuleType.Nodac);
+            this.BusyIndicatorBusyContent = GuiTranslation.Translate("CommonPleaseWait", ModuleType.MainApp);
             this.BusyIndicatorIsBusy = true;
             Mouse.OverrideCursor = Cursors.Wait;
 
@@ -2664,8 +2664,8 @@ namespace BELROBEX.EvveLia
                 }
 
                 if (DevExpress.Xpf.Core.DXMessageBox.Show(
-                    GuiTranslation.Translate("StopServersQuestion", ModuleType.Nodac),
-                    GuiTranslation.Translate("StopServers", ModuleType.Nodac),
+                    GuiTranslation.Translate("StopServersQuestion", ModuleType.MainApp),
+                    GuiTranslation.Translate("StopServers", ModuleType.MainApp),
                     MessageBoxButton.YesNo,
                     MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
@@ -2896,7 +2896,7 @@ namespace BELROBEX.EvveLia
             MasterbootDaemonSetupVM masterbootdaemonsetup = new MasterbootDaemonSetupVM(masterIp, redundantIp);
 
             ToolWindowViewModel setup = new ToolWindowViewModel(GuiTranslation.Translate("RemoteClientSetup"), masterbootdaemonsetup, Statics.Icon, SizeToContent.WidthAndHeight, ResizeMode.NoResize);
-            setup.AddButtonsLevel(GuiTranslation.Translate("BDSaveRemoteAndGuiShutdown", ModuleType.Nodac), true, true, GuiTranslation.Translate("ButtonCancel"), true, true);
+            setup.AddButtonsLevel(GuiTranslation.Translate("BDSaveRemoteAndGuiShutdown", ModuleType.MainApp), true, true, GuiTranslation.Translate("ButtonCancel"), true, true);
 
             if (setup.ShowWindow(Statics.MainWindow))
             {

@@ -74,13 +74,13 @@ namespace BELROBEX.EvveLia {
 
         public override string Name {
             get {
-                return GuiTranslation.Translate("AVNodeInfoToolName", ModuleType.EvveLia);
+                return GuiTranslation.Translate("AVNodeInfoToolName", ModuleType.MainApp);
             }
         }
 
         public override string Description {
             get {
-                return GuiTranslation.Translate("AVNodeInfoDescription", ModuleType.EvveLia);
+                return GuiTranslation.Translate("AVNodeInfoDescription", ModuleType.MainApp);
             }
         }
 
@@ -264,9 +264,9 @@ namespace BELROBEX.EvveLia {
                 // report a CLI interface. Other elements get no message and keep the previous
                 // command file.
                 if (ItsElement is ConfiguredNode) {
-                    AddOutputMessage(GuiTranslation.Translate("AVSelectedDeviceOutput", ModuleType.EvveLia) + " " + selectedElement + ", using cli.xml as input");
+                    AddOutputMessage(GuiTranslation.Translate("AVSelectedDeviceOutput", ModuleType.MainApp) + " " + selectedElement + ", using cli.xml as input");
                 } else if (ItsElement is ISwitchCard && (ItsElement as ISwitchCard).HasCliInterface) {
-                    AddOutputMessage(GuiTranslation.Translate("AVSelectedDeviceOutput", ModuleType.EvveLia) + " " + selectedElement + ", using " + (ItsElement as ISwitchCard).CliFile + " as input");
+                    AddOutputMessage(GuiTranslation.Translate("AVSelectedDeviceOutput", ModuleType.MainApp) + " " + selectedElement + ", using " + (ItsElement as ISwitchCard).CliFile + " as input");
                 }
                 // Runs before the change notification so that the new categories, commands and
                 // history are in place when the view reacts.

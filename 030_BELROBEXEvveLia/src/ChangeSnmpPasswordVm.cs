@@ -17,9 +17,9 @@ namespace BELROBEX.EvveLia
         {
             this.PasswordTypes = new Dictionary<PasswordType, string>()
             {
-                { PasswordType.Both, GuiTranslation.Translate("PasswordTypeBoth", ModuleType.FaultMgmt) },
-                { PasswordType.Auth, GuiTranslation.Translate("PasswordTypeAuth", ModuleType.FaultMgmt) },
-                { PasswordType.Priv, GuiTranslation.Translate("PasswordTypePriv", ModuleType.FaultMgmt) },
+                { PasswordType.Both, GuiTranslation.Translate("PasswordTypeBoth", ModuleType.MainApp) },
+                { PasswordType.Auth, GuiTranslation.Translate("PasswordTypeAuth", ModuleType.MainApp) },
+                { PasswordType.Priv, GuiTranslation.Translate("PasswordTypePriv", ModuleType.MainApp) },
             };
 
             // Both is the default, which is one of the keys present in PasswordTypes.

@@ -304,7 +304,7 @@ namespace BELROBEX.EvveLia
             if (!GraphChanged)
                 return;
 
-            if (askConfirmation && DXMessageBox.Show(GuiTranslation.Translate("CVSaveLayoutText", ModuleType.EvveLia), GuiTranslation.Translate("CVSaveLayoutTitle", ModuleType.EvveLia), System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Question) != System.Windows.MessageBoxResult.Yes)
+            if (askConfirmation && DXMessageBox.Show(GuiTranslation.Translate("CVSaveLayoutText", ModuleType.MainApp), GuiTranslation.Translate("CVSaveLayoutTitle", ModuleType.MainApp), System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Question) != System.Windows.MessageBoxResult.Yes)
                 return;
 
             // The change flags are reset only on success. After a failure the graph stays marked
@@ -312,7 +312,7 @@ namespace BELROBEX.EvveLia
             if (MyGraphBase.SaveView(false))
             {
                 if (showResultMessage)
-                    DXMessageBox.Show(GuiTranslation.Translate("CVSaveViewSuccessTooltip", ModuleType.EvveLia), GuiTranslation.Translate("CVSaveViewSuccessTitleText", ModuleType.EvveLia), System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk);
+                    DXMessageBox.Show(GuiTranslation.Translate("CVSaveViewSuccessTooltip", ModuleType.MainApp), GuiTranslation.Translate("CVSaveViewSuccessTitleText", ModuleType.MainApp), System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk);
                 // Resetting composition to false leaves undo history alone. The setter clears undo
                 // only when the value is true.
                 GraphLayoutChanged = false;
@@ -321,7 +321,7 @@ namespace BELROBEX.EvveLia
             else
             {
                 if (showResultMessage)
-                    DXMessageBox.Show(GuiTranslation.Translate("CVSaveViewFailureTooltip", ModuleType.EvveLia), GuiTranslation.Translate("CVSaveViewFailureTitleText", ModuleType.EvveLia), System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
+                    DXMessageBox.Show(GuiTranslation.Translate("CVSaveViewFailureTooltip", ModuleType.MainApp), GuiTranslation.Translate("CVSaveViewFailureTitleText", ModuleType.MainApp), System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
             }
         }
 

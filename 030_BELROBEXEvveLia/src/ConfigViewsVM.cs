@@ -378,7 +378,7 @@ namespace BELROBEX.EvveLia
             using (ViewCreateVM vm = new ViewCreateVM(string.Empty))
             {
                 ToolWindowViewModel toolWindowViewModel = new ToolWindowViewModel(
-                    GuiTranslation.Translate("CVCreateLayoutContent", ModuleType.NDAC),
+                    GuiTranslation.Translate("CVCreateLayoutContent", ModuleType.MainApp),
                     vm,
                     Statics.Icon,
                     SizeToContent.WidthAndHeight,
@@ -429,7 +429,7 @@ namespace BELROBEX.EvveLia
             using (ViewCreateVM vm = new ViewCreateVM(GroupRowFollowMe.ItsGroupNode.Name, GroupRowFollowMe.GraphForThisGroup.MyGraphBase.CurrentBackgroundImageByteArray, true))
             {
                 ToolWindowViewModel toolWindowViewModel = new ToolWindowViewModel(
-                    GuiTranslation.Translate("CVModifyGroupContent", ModuleType.NDAC),
+                    GuiTranslation.Translate("CVModifyGroupContent", ModuleType.MainApp),
                     vm,
                     Statics.Icon,
                     SizeToContent.WidthAndHeight,
@@ -471,7 +471,7 @@ namespace BELROBEX.EvveLia
             // Only a top-level group with no subgroups may become the default layout.
             if (group.HasGroups() || !group.IsTopGroup)
             {
-                DXMessageBox.Show(GuiTranslation.Translate("CVSetDefaultLayoutErrorChildGroupsText", ModuleType.NDAC), GuiTranslation.Translate("CVSetDefaultLayoutErrorCaption", ModuleType.NDAC), MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                DXMessageBox.Show(GuiTranslation.Translate("CVSetDefaultLayoutErrorChildGroupsText", ModuleType.MainApp), GuiTranslation.Translate("CVSetDefaultLayoutErrorCaption", ModuleType.MainApp), MessageBoxButton.OK, MessageBoxImage.Exclamation);
                 return;
             }
 
@@ -555,14 +555,14 @@ namespace BELROBEX.EvveLia
             // Check if layout is the default layout. Do not create group.
             if (GroupRowFollowMe.IsDefaultLayout)
             {
-                DXMessageBox.Show(GuiTranslation.Translate("CVCreateGroupErrorDefaultLayout", ModuleType.NDAC), GuiTranslation.Translate("CVCreateGroupErrorCaption", ModuleType.NDAC), MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                DXMessageBox.Show(GuiTranslation.Translate("CVCreateGroupErrorDefaultLayout", ModuleType.MainApp), GuiTranslation.Translate("CVCreateGroupErrorCaption", ModuleType.MainApp), MessageBoxButton.OK, MessageBoxImage.Exclamation);
                 return;
             }
 
             using (ViewCreateVM vm = new ViewCreateVM(string.Empty))
             {
                 ToolWindowViewModel toolWindowViewModel = new ToolWindowViewModel(
-                    GuiTranslation.Translate("CVCreateGroupContent", ModuleType.NDAC),
+                    GuiTranslation.Translate("CVCreateGroupContent", ModuleType.MainApp),
                     vm,
                     Statics.Icon,
                     SizeToContent.WidthAndHeight,
@@ -618,7 +618,7 @@ namespace BELROBEX.EvveLia
                 return;
             }
 
-            if (DXMessageBox.Show(GuiTranslation.Translate("CVDeleteGroupText", ModuleType.NDAC), GuiTranslation.Translate("CVDeleteGroupContent", ModuleType.NDAC), MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.OK)
+            if (DXMessageBox.Show(GuiTranslation.Translate("CVDeleteGroupText", ModuleType.MainApp), GuiTranslation.Translate("CVDeleteGroupContent", ModuleType.MainApp), MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.OK)
             {
                 List<GroupNode> groupsToDelete = GetGroupsToDelete();
                 foreach (GroupNode group in groupsToDelete)
@@ -765,7 +765,7 @@ namespace BELROBEX.EvveLia
         {
             ReparentGroupVM vm = new ReparentGroupVM(AllGroupsSelection.Select(v => v.ItsGroupNode).ToList());
             ToolWindowViewModel toolWindowViewModel = new ToolWindowViewModel(
-                GuiTranslation.Translate("CVReparentGroupContent", ModuleType.NDAC),
+                GuiTranslation.Translate("CVReparentGroupContent", ModuleType.MainApp),
                 vm,
                 Statics.Icon,
                 SizeToContent.WidthAndHeight,
@@ -1328,7 +1328,7 @@ namespace BELROBEX.EvveLia
             cgVM.AddNodeInGroupCommand = AddNodeInGroupCommand;
             rt.GraphForThisGroup = cgVM;
 
-            rt.ResetIcon(GuiTranslation.Translate("CVNonSelectedView", ModuleType.NDAC));
+            rt.ResetIcon(GuiTranslation.Translate("CVNonSelectedView", ModuleType.MainApp));
             groupRowTag.Add(group, rt);
             AllGroups.Add(rt);
 
@@ -1690,7 +1690,7 @@ namespace BELROBEX.EvveLia
 
             // Layout changes are saved only after the user agrees; composition changes are saved
             // without asking.
-            if (showPrompt && DXMessageBox.Show(GuiTranslation.Translate("CVSSaveLayoutsText", ModuleType.NDAC), GuiTranslation.Translate("CVSSaveLayoutsCaption", ModuleType.NDAC), MessageBoxButton.YesNo,
+            if (showPrompt && DXMessageBox.Show(GuiTranslation.Translate("CVSSaveLayoutsText", ModuleType.MainApp), GuiTranslation.Translate("CVSSaveLayoutsCaption", ModuleType.MainApp), MessageBoxButton.YesNo,
                     MessageBoxImage.Question) == MessageBoxResult.Yes)
             {
                 foreach (GroupRowTag rt in groupRowTag.Values)

@@ -364,7 +364,7 @@ namespace BELROBEX.EvveLia
             return;
          }
 
-         DXMessageBox.Show(GuiTranslation.Translate(message, ModuleType.FaultMgmt), GuiTranslation.Translate(title, ModuleType.FaultMgmt), MessageBoxButton.OK, image);
+         DXMessageBox.Show(GuiTranslation.Translate(message, ModuleType.MainApp), GuiTranslation.Translate(title, ModuleType.MainApp), MessageBoxButton.OK, image);
       }
       delegate void ShowMessageDelagate(string message, string title, MessageBoxImage image);
 
@@ -463,14 +463,14 @@ namespace BELROBEX.EvveLia
 
          if (this.SQLPassword != this.RetypedSQLPassword)
          {
-            this.Message2 = GuiTranslation.Translate("PasswordsDoNotMatch", ModuleType.FaultMgmt);
+            this.Message2 = GuiTranslation.Translate("PasswordsDoNotMatch", ModuleType.MainApp);
             return false;
          }
 
          // this limitation is inherited from previous version of NDAC
          if (this.SQLPassword.Contains(";"))
          {
-            this.Message2 = GuiTranslation.Translate("IllegalCharInPassword", ModuleType.FaultMgmt);
+            this.Message2 = GuiTranslation.Translate("IllegalCharInPassword", ModuleType.MainApp);
             return false;
          }
 

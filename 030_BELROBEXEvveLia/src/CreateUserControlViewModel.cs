@@ -230,7 +230,7 @@ namespace BELROBEX.EvveLia
             
             if (SelectedAuthenticationProvider == null)
             {
-                this.Message = GuiRD.GuiTranslation.Translate("UmNoAuthenticationProviderForUser", ModuleType.Gui);
+                this.Message = GuiRD.GuiTranslation.Translate("UmNoAuthenticationProviderForUser", ModuleType.MainApp);
                 return false;
             }
 
@@ -239,7 +239,7 @@ namespace BELROBEX.EvveLia
             // Compared even when no password is needed, so differing values still block saving.
             if (this.UserPassword != this.UserPasswordRetyped) 
             {
-                this.Message = GuiRD.GuiTranslation.Translate("PasswordDoNotMatch", ModuleType.Gui);
+                this.Message = GuiRD.GuiTranslation.Translate("PasswordDoNotMatch", ModuleType.MainApp);
                 return false;
             }
             // A login message is required only while it is enabled.

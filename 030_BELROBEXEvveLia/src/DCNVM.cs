@@ -493,7 +493,7 @@ namespace BELROBEX.EvveLia
             BELROBEX.GUIModel.Statics.ItsIModel.IWCF_IM.RepollEntryPoint(AllEntryPointsSelection.Select(ep => ep.Name).ToList(), BELROBEX.GUIModel.Statics.UserCookie, out repollResult);
             if (!repollResult.Success)
             {
-                DXMessageBox.Show(Application.Current.MainWindow, String.Format(GuiRD.GuiTranslation.Translate("RepollEntryPointFailed", GuiRD.ModuleType.Ndac), repollResult.GetAggregatedLocalizedErrorMessages(GuiRD.ModuleType.Ndac)), GuiRD.GuiTranslation.Translate("Error"), MessageBoxButton.OK, MessageBoxImage.Error);
+                DXMessageBox.Show(Application.Current.MainWindow, String.Format(GuiRD.GuiTranslation.Translate("RepollEntryPointFailed", GuiRD.ModuleType.MainApp), repollResult.GetAggregatedLocalizedErrorMessages(GuiRD.ModuleType.ErrorCodes)), GuiRD.GuiTranslation.Translate("Error"), MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
         #endregion
@@ -539,7 +539,7 @@ namespace BELROBEX.EvveLia
             waitWindowBackgroundWorker = new System.ComponentModel.BackgroundWorker() { WorkerSupportsCancellation = true };
             waitWindowBackgroundWorker.DoWork += (s, ea) => BWClearNodeIpDeploymentRange();
             waitWindowBackgroundWorker.RunWorkerAsync();
-            waitWindow = new WaitWindow("      " + GuiRD.GuiTranslation.Translate("DCNClearNodeIpDeploymentRange", GuiRD.ModuleType.Ndac) + "      ");
+            waitWindow = new WaitWindow("      " + GuiRD.GuiTranslation.Translate("DCNClearNodeIpDeploymentRange", GuiRD.ModuleType.MainApp) + "      ");
             waitWindow.ShowDialog();
         }
 
@@ -557,7 +557,7 @@ namespace BELROBEX.EvveLia
             {
                 Application.Current.Dispatcher.BeginInvoke((Action)(() =>
                 {
-                    DXMessageBox.Show(Application.Current.MainWindow, GuiRD.GuiTranslation.Translate("ClearDeploymentRangeFail") + ":\r\n" + clearDeploymentRangeResult.GetAggregatedLocalizedErrorMessages(GuiRD.ModuleType.Ndac), GuiRD.GuiTranslation.Translate("Error"), MessageBoxButton.OK, MessageBoxImage.Error);
+                    DXMessageBox.Show(Application.Current.MainWindow, GuiRD.GuiTranslation.Translate("ClearDeploymentRangeFail") + ":\r\n" + clearDeploymentRangeResult.GetAggregatedLocalizedErrorMessages(GuiRD.ModuleType.ErrorCodes), GuiRD.GuiTranslation.Translate("Error"), MessageBoxButton.OK, MessageBoxImage.Error);
                 }));
             }
             else
@@ -611,7 +611,7 @@ namespace BELROBEX.EvveLia
             // its content.
             waitWindowBackgroundWorker.DoWork += (s, ea) => BWChangeNodeIpDeploymentRange(sender);
             waitWindowBackgroundWorker.RunWorkerAsync();
-            waitWindow = new WaitWindow("      " + GuiRD.GuiTranslation.Translate("DCNChangeNodeIpDeploymentRange", GuiRD.ModuleType.Ndac) + "      ");
+            waitWindow = new WaitWindow("      " + GuiRD.GuiTranslation.Translate("DCNChangeNodeIpDeploymentRange", GuiRD.ModuleType.MainApp) + "      ");
             waitWindow.ShowDialog();
         }
 
@@ -633,7 +633,7 @@ namespace BELROBEX.EvveLia
                 {
                     Application.Current.Dispatcher.BeginInvoke((Action)(() =>
                    {
-                       DXMessageBox.Show(Application.Current.MainWindow, GuiRD.GuiTranslation.Translate("ChangeDeploymentRangeFail") + ":\r\n" + result.GetAggregatedLocalizedErrorMessages(GuiRD.ModuleType.Ndac), GuiRD.GuiTranslation.Translate("Error"), MessageBoxButton.OK, MessageBoxImage.Error);
+                       DXMessageBox.Show(Application.Current.MainWindow, GuiRD.GuiTranslation.Translate("ChangeDeploymentRangeFail") + ":\r\n" + result.GetAggregatedLocalizedErrorMessages(GuiRD.ModuleType.ErrorCodes), GuiRD.GuiTranslation.Translate("Error"), MessageBoxButton.OK, MessageBoxImage.Error);
                    }));
                 }
                 else
@@ -733,7 +733,7 @@ namespace BELROBEX.EvveLia
 
         private void DeleteEntryPoint()
         {
-            MessageBoxResult result = DXMessageBox.Show(GuiRD.GuiTranslation.Translate("DCNDeleteEntryPointText", GuiRD.ModuleType.Ndac) + " '" + AllEntryPointsSelection.Select(e => e.Name).ToCommaSeparatedString() + "'?", GuiRD.GuiTranslation.Translate("DCNDeleteEntryPointQuestion", GuiRD.ModuleType.Ndac), MessageBoxButton.OKCancel, MessageBoxImage.Question);
+            MessageBoxResult result = DXMessageBox.Show(GuiRD.GuiTranslation.Translate("DCNDeleteEntryPointText", GuiRD.ModuleType.MainApp) + " '" + AllEntryPointsSelection.Select(e => e.Name).ToCommaSeparatedString() + "'?", GuiRD.GuiTranslation.Translate("DCNDeleteEntryPointQuestion", GuiRD.ModuleType.MainApp), MessageBoxButton.OKCancel, MessageBoxImage.Question);
             if (result == MessageBoxResult.OK)
             {
                 // The selection is copied before the loop so that each delete runs on a fixed list
@@ -855,7 +855,7 @@ namespace BELROBEX.EvveLia
             foreach (EntryPointsRowTag epRowTag in AllEntryPointsSelection)
             {
                 String text = epRowTag.Name;
-                MessageBoxResult result = DXMessageBox.Show(GuiRD.GuiTranslation.Translate("DCNActivateEntryPointText", GuiRD.ModuleType.Ndac) + " '" + text + "'?", GuiRD.GuiTranslation.Translate("DCNActivateEntryPointQuestion", GuiRD.ModuleType.Ndac), MessageBoxButton.OKCancel, MessageBoxImage.Question);
+                MessageBoxResult result = DXMessageBox.Show(GuiRD.GuiTranslation.Translate("DCNActivateEntryPointText", GuiRD.ModuleType.MainApp) + " '" + text + "'?", GuiRD.GuiTranslation.Translate("DCNActivateEntryPointQuestion", GuiRD.ModuleType.MainApp), MessageBoxButton.OKCancel, MessageBoxImage.Question);
                 if (result == MessageBoxResult.OK)
                 {
                     // The node and link tables are emptied before the switch, because the devices
@@ -953,7 +953,7 @@ namespace BELROBEX.EvveLia
 				bwImClearAllDcnExpectedValues.RunWorkerAsync();
                 // One modal wait window is opened per selected entry point, and each blocks until
                 // its job's done handler closes it, so the jobs run one after another.
-                waitWindow = new WaitWindow("      " + BELROBEX.GuiRD.GuiTranslation.Translate("DCNClearAllDcnExpectedValues", GuiRD.ModuleType.Ndac) + "      ");
+                waitWindow = new WaitWindow("      " + BELROBEX.GuiRD.GuiTranslation.Translate("DCNClearAllDcnExpectedValues", GuiRD.ModuleType.MainApp) + "      ");
                 waitWindow.ShowDialog();
             }
         }
@@ -971,7 +971,7 @@ namespace BELROBEX.EvveLia
             }
             else
             {
-                DXMessageBox.Show(Application.Current.MainWindow, GuiRD.GuiTranslation.Translate("ClearAllDcnExpectedValuesFail") + ":\r\n" + myE.Result.GetAggregatedLocalizedErrorMessages(GuiRD.ModuleType.Ndac), GuiRD.GuiTranslation.Translate("Error"), MessageBoxButton.OK, MessageBoxImage.Error);
+                DXMessageBox.Show(Application.Current.MainWindow, GuiRD.GuiTranslation.Translate("ClearAllDcnExpectedValuesFail") + ":\r\n" + myE.Result.GetAggregatedLocalizedErrorMessages(GuiRD.ModuleType.ErrorCodes), GuiRD.GuiTranslation.Translate("Error"), MessageBoxButton.OK, MessageBoxImage.Error);
                 BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Error, "DCNVM: ClearAllDcnExpectedValues error: {0}", myE.Result.ToString());
             }
         }
@@ -1008,7 +1008,7 @@ namespace BELROBEX.EvveLia
 				bwImSetAllDcnExpectedValues.RunWorkerAsync();
                 // Same pattern as clearing: each modal window waits for its own job before the
                 // next entry point starts.
-                waitWindow = new WaitWindow("      " + BELROBEX.GuiRD.GuiTranslation.Translate("DCNSetAllDcnExpectedValues", GuiRD.ModuleType.Ndac) + "      ");
+                waitWindow = new WaitWindow("      " + BELROBEX.GuiRD.GuiTranslation.Translate("DCNSetAllDcnExpectedValues", GuiRD.ModuleType.MainApp) + "      ");
                 waitWindow.ShowDialog();
             }
         }
@@ -1024,7 +1024,7 @@ namespace BELROBEX.EvveLia
             }
             else
             {
-                DXMessageBox.Show(Application.Current.MainWindow, GuiRD.GuiTranslation.Translate("SetAllDcnExpectedValuesFail") + ":\r\n" + myE.Result.GetAggregatedLocalizedErrorMessages(GuiRD.ModuleType.Ndac), GuiRD.GuiTranslation.Translate("Error"), MessageBoxButton.OK, MessageBoxImage.Error);
+                DXMessageBox.Show(Application.Current.MainWindow, GuiRD.GuiTranslation.Translate("SetAllDcnExpectedValuesFail") + ":\r\n" + myE.Result.GetAggregatedLocalizedErrorMessages(GuiRD.ModuleType.ErrorCodes), GuiRD.GuiTranslation.Translate("Error"), MessageBoxButton.OK, MessageBoxImage.Error);
                 BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Error, "DCNVM: SetAllDcnExpectedValues error: {0}", myE.Result.ToString());
             }
         }
@@ -1078,7 +1078,7 @@ namespace BELROBEX.EvveLia
             waitWindowBackgroundWorker = new System.ComponentModel.BackgroundWorker() { WorkerSupportsCancellation = true };
             waitWindowBackgroundWorker.DoWork += (s, e) => BWClearDcnExpectedValues();
             waitWindowBackgroundWorker.RunWorkerAsync();
-            waitWindow = new WaitWindow("      " + BELROBEX.GuiRD.GuiTranslation.Translate("DCNClearAllDcnExpectedValues", GuiRD.ModuleType.Ndac) + "      ");
+            waitWindow = new WaitWindow("      " + BELROBEX.GuiRD.GuiTranslation.Translate("DCNClearAllDcnExpectedValues", GuiRD.ModuleType.MainApp) + "      ");
             waitWindow.ShowDialog();
         }
 
@@ -1123,7 +1123,7 @@ namespace BELROBEX.EvveLia
             {
                 Application.Current.Dispatcher.BeginInvoke((Action)(() =>
                {
-                   DXMessageBox.Show(Application.Current.MainWindow, GuiRD.GuiTranslation.Translate("ClearDcnExpectedValuesFail") + ":\r\n" + clearDcnExpectedValuesResult.GetAggregatedLocalizedErrorMessages(GuiRD.ModuleType.Ndac), GuiRD.GuiTranslation.Translate("Error"), MessageBoxButton.OK, MessageBoxImage.Error);
+                   DXMessageBox.Show(Application.Current.MainWindow, GuiRD.GuiTranslation.Translate("ClearDcnExpectedValuesFail") + ":\r\n" + clearDcnExpectedValuesResult.GetAggregatedLocalizedErrorMessages(GuiRD.ModuleType.ErrorCodes), GuiRD.GuiTranslation.Translate("Error"), MessageBoxButton.OK, MessageBoxImage.Error);
                }));
                 BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Error, "DCNVM: ClearDcnExpectedValues error: {0}", clearDcnExpectedValuesResult.ToString());
             }
@@ -1179,7 +1179,7 @@ namespace BELROBEX.EvveLia
             waitWindowBackgroundWorker = new System.ComponentModel.BackgroundWorker() { WorkerSupportsCancellation = true };
             waitWindowBackgroundWorker.DoWork += (s, e) => BWSetDcnExpectedValues();
             waitWindowBackgroundWorker.RunWorkerAsync();
-            waitWindow = new WaitWindow("      " + BELROBEX.GuiRD.GuiTranslation.Translate("DCNSetAllDcnExpectedValues", GuiRD.ModuleType.Ndac) + "      ");
+            waitWindow = new WaitWindow("      " + BELROBEX.GuiRD.GuiTranslation.Translate("DCNSetAllDcnExpectedValues", GuiRD.ModuleType.MainApp) + "      ");
             waitWindow.ShowDialog();
         }
 
@@ -1213,7 +1213,7 @@ namespace BELROBEX.EvveLia
             {
                 Application.Current.Dispatcher.BeginInvoke((Action)(() =>
                {
-                   DXMessageBox.Show(Application.Current.MainWindow, GuiRD.GuiTranslation.Translate("SetDcnExpectedValuesFail") + ":\r\n" + setDcnExpectedValuesResult.GetAggregatedLocalizedErrorMessages(GuiRD.ModuleType.Ndac), GuiRD.GuiTranslation.Translate("Error"), MessageBoxButton.OK, MessageBoxImage.Error);
+                   DXMessageBox.Show(Application.Current.MainWindow, GuiRD.GuiTranslation.Translate("SetDcnExpectedValuesFail") + ":\r\n" + setDcnExpectedValuesResult.GetAggregatedLocalizedErrorMessages(GuiRD.ModuleType.ErrorCodes), GuiRD.GuiTranslation.Translate("Error"), MessageBoxButton.OK, MessageBoxImage.Error);
                }));
                 BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Database, BELROBEX.Common.TracingLevel.Error, "DCNVM: SetDcnExpectedValues error: {0}", setDcnExpectedValuesResult.ToString());
             }
@@ -1238,7 +1238,7 @@ namespace BELROBEX.EvveLia
         {
             var changeSnmpDcnPasswordVm = new ChangeSnmpPasswordVm();
             var snmpPasswordTw = new BELROBEX.GuiRD.ToolWindowViewModel(
-                BELROBEX.GuiRD.GuiTranslation.Translate("ChangeSnmpPassword", BELROBEX.GuiRD.ModuleType.Ndac),
+                BELROBEX.GuiRD.GuiTranslation.Translate("ChangeSnmpPassword", BELROBEX.GuiRD.ModuleType.MainApp),
                 changeSnmpDcnPasswordVm,
                 BELROBEX.GUIModel.Statics.Icon, SizeToContent.WidthAndHeight, ResizeMode.NoResize);
             snmpPasswordTw.AddButtonsLevel(BELROBEX.GuiRD.GuiTranslation.Translate("ButtonOK"), true, true,
@@ -1252,7 +1252,7 @@ namespace BELROBEX.EvveLia
             waitWindowBackgroundWorker = new System.ComponentModel.BackgroundWorker() { WorkerSupportsCancellation = true };
             waitWindowBackgroundWorker.DoWork += (s, ea) => BWChangePasswords(sender);
             waitWindowBackgroundWorker.RunWorkerAsync();
-            waitWindow = new WaitWindow("      " + BELROBEX.GuiRD.GuiTranslation.Translate("DCNChangePasswords", BELROBEX.GuiRD.ModuleType.Ndac) + "      ");
+            waitWindow = new WaitWindow("      " + BELROBEX.GuiRD.GuiTranslation.Translate("DCNChangePasswords", BELROBEX.GuiRD.ModuleType.MainApp) + "      ");
             waitWindow.ShowDialog();
         }
 
@@ -1276,7 +1276,7 @@ namespace BELROBEX.EvveLia
                 {
                     Application.Current.Dispatcher.BeginInvoke((Action)(() =>
                    {
-                       DXMessageBox.Show(Application.Current.MainWindow, result.GetAggregatedLocalizedErrorMessages(GuiRD.ModuleType.Ndac), GuiRD.GuiTranslation.Translate("Error"), MessageBoxButton.OK, MessageBoxImage.Error);
+                       DXMessageBox.Show(Application.Current.MainWindow, result.GetAggregatedLocalizedErrorMessages(GuiRD.ModuleType.ErrorCodes), GuiRD.GuiTranslation.Translate("Error"), MessageBoxButton.OK, MessageBoxImage.Error);
                    }));
                 }
                 else
@@ -1351,7 +1351,7 @@ namespace BELROBEX.EvveLia
             waitWindowBackgroundWorker = new System.ComponentModel.BackgroundWorker() { WorkerSupportsCancellation = true };
             waitWindowBackgroundWorker.DoWork += (s, ea) => BWApplyPasswords();
             waitWindowBackgroundWorker.RunWorkerAsync();
-            waitWindow = new WaitWindow("      " + BELROBEX.GuiRD.GuiTranslation.Translate("DCNApplyPasswords", BELROBEX.GuiRD.ModuleType.Ndac) + "      ");
+            waitWindow = new WaitWindow("      " + BELROBEX.GuiRD.GuiTranslation.Translate("DCNApplyPasswords", BELROBEX.GuiRD.ModuleType.MainApp) + "      ");
             waitWindow.ShowDialog();
         }
 
@@ -1370,7 +1370,7 @@ namespace BELROBEX.EvveLia
             {
                 Application.Current.Dispatcher.BeginInvoke((Action)(() =>
                 {
-                    DXMessageBox.Show(Application.Current.MainWindow, result.GetAggregatedLocalizedErrorMessages(GuiRD.ModuleType.Ndac), GuiRD.GuiTranslation.Translate("Error"), MessageBoxButton.OK, MessageBoxImage.Error);
+                    DXMessageBox.Show(Application.Current.MainWindow, result.GetAggregatedLocalizedErrorMessages(GuiRD.ModuleType.ErrorCodes), GuiRD.GuiTranslation.Translate("Error"), MessageBoxButton.OK, MessageBoxImage.Error);
                 }));
             }
             else
@@ -1692,7 +1692,7 @@ namespace BELROBEX.EvveLia
 			// once the worker finishes, whether it succeeds or throws.
 			waitWindowBackgroundWorker.RunWorkerCompleted += WaitWindowBackBackgroundWorker_RunWorkerCompleted;
 			waitWindowBackgroundWorker.RunWorkerAsync();
-            waitWindow = new WaitWindow("      " + BELROBEX.GuiRD.GuiTranslation.Translate("DCNPromoteDevices", BELROBEX.GuiRD.ModuleType.Ndac) + "      ");
+            waitWindow = new WaitWindow("      " + BELROBEX.GuiRD.GuiTranslation.Translate("DCNPromoteDevices", BELROBEX.GuiRD.ModuleType.MainApp) + "      ");
             // ShowDialog blocks until the window is closed, which is why the worker is started
             // before it.
             waitWindow.ShowDialog();
@@ -1780,7 +1780,7 @@ namespace BELROBEX.EvveLia
             waitWindowBackgroundWorker.DoWork += (s, e) => BWPromoteLinks();
             waitWindowBackgroundWorker.RunWorkerCompleted += WaitWindowBackBackgroundWorker_RunWorkerCompleted;
             waitWindowBackgroundWorker.RunWorkerAsync();
-            waitWindow = new WaitWindow("      " + BELROBEX.GuiRD.GuiTranslation.Translate("DCNPromoteLinks", BELROBEX.GuiRD.ModuleType.Ndac) + "      ");
+            waitWindow = new WaitWindow("      " + BELROBEX.GuiRD.GuiTranslation.Translate("DCNPromoteLinks", BELROBEX.GuiRD.ModuleType.MainApp) + "      ");
             waitWindow.ShowDialog();
         }
 

@@ -23,10 +23,10 @@ namespace BELROBEX.EvveLia
         /// </summary>
         public static string NoButtonTextKey { get; set; } = "ButtonNo";
 
-        public static ModuleType NoButtonTextModuleType { get; set; } = ModuleType.Unknown;
+        public static ModuleType NoButtonTextModuleType { get; set; } = ModuleType.Default;
 
         public static string YesButtonTextKey { get; set; } = "ButtonYes";
 
-        public static ModuleType YesButtonTextModuleType { get; set; } = ModuleType.Unknown;
+        public static ModuleType YesButtonTextModuleType { get; set; } = ModuleType.Default;
     }
 }

@@ -179,42 +179,42 @@ namespace BELROBEX.EvveLia
 
         public string LabelConfiguration
         {
-            get { return GuiTranslation.Translate("DashboardConfiguration", ModuleType.GuiRD).ToUpper(); }
+            get { return GuiTranslation.Translate("DashboardConfiguration", ModuleType.Dashboard).ToUpper(); }
         }
 
         public string LabelViewMonitor
         {
-            get { return GuiTranslation.Translate("DashboardViewMonitor", ModuleType.GuiRD).ToUpper(); }
+            get { return GuiTranslation.Translate("DashboardViewMonitor", ModuleType.Dashboard).ToUpper(); }
         }
 
         public string LabelAdministration
         {
-            get { return GuiTranslation.Translate("DashboardAdministration", ModuleType.GuiRD).ToUpper(); }
+            get { return GuiTranslation.Translate("DashboardAdministration", ModuleType.Dashboard).ToUpper(); }
         }
 
         public string LabelTools
         {
-            get { return GuiTranslation.Translate("DashboardTools", ModuleType.GuiRD).ToUpper(); }
+            get { return GuiTranslation.Translate("DashboardTools", ModuleType.Dashboard).ToUpper(); }
         }
 
         public string LabelCustom
         {
-            get { return GuiTranslation.Translate("DashboardCustom", ModuleType.GuiRD).ToUpper(); }
+            get { return GuiTranslation.Translate("DashboardCustom", ModuleType.Dashboard).ToUpper(); }
         }
 
         public string DashBoardLogonButton
         {
-            get { return GuiTranslation.Translate("DashBoardLogonButton", ModuleType.GuiRD).ToUpper(); }
+            get { return GuiTranslation.Translate("DashBoardLogonButton", ModuleType.Dashboard).ToUpper(); }
         }
 
         public string DashBoardLogoffButton
         {
-            get { return GuiTranslation.Translate("DashBoardLogoffButton", ModuleType.GuiRD).ToUpper(); }
+            get { return GuiTranslation.Translate("DashBoardLogoffButton", ModuleType.Dashboard).ToUpper(); }
         }
 
         public string DashBoardAboutButton
         {
-            get { return GuiTranslation.Translate("DashBoardAboutButton", ModuleType.GuiRD).ToUpper(); }
+            get { return GuiTranslation.Translate("DashBoardAboutButton", ModuleType.Dashboard).ToUpper(); }
         }
 
         public bool LogonButtonEnabled
@@ -466,8 +466,8 @@ namespace BELROBEX.EvveLia
             }
             else
             {
-                DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("MaxLnmsReached", ModuleType.GuiRD),
-                    GuiTranslation.Translate("MaxLnmsReachedTitle", ModuleType.GuiRD),
+                DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("MaxLnmsReached", ModuleType.Dashboard),
+                    GuiTranslation.Translate("MaxLnmsReachedTitle", ModuleType.Dashboard),
                     MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
         }
@@ -561,7 +561,7 @@ namespace BELROBEX.EvveLia
                 about.DarumaImageVisible = this.AppInterface.CurrentUserName.Equals("daruma", StringComparison.OrdinalIgnoreCase);
             }
 
-            ToolWindowViewModel viewModel = new ToolWindowViewModel(GuiTranslation.Translate("TXCareInfo", ModuleType.EvveLia), about, Statics.Icon, SizeToContent.WidthAndHeight, ResizeMode.NoResize);
+            ToolWindowViewModel viewModel = new ToolWindowViewModel(GuiTranslation.Translate("TXCareInfo", ModuleType.MainApp), about, Statics.Icon, SizeToContent.WidthAndHeight, ResizeMode.NoResize);
             viewModel.OKButtonVisible = false;
             viewModel.AddButtonsLevel(string.Empty, false, false, GuiTranslation.Translate("ButtonOK"), true, true);
             viewModel.ShowWindow();
@@ -671,13 +671,13 @@ namespace BELROBEX.EvveLia
                     UpdateMiniAppAlarmDict(Enum_MiniApp.MiniApp_BootDaemon, false);
                     systemAdminTileVM.UpperRightColor1 = Colors.Black.ToString();
                 }
-                SetUpperRightText1SystemAdminTile(DaemonStatus.ToString(), ModuleType.GuiRD);
+                SetUpperRightText1SystemAdminTile(DaemonStatus.ToString(), ModuleType.Dashboard);
             }
             else
             {
                 systemAdminTileVM.BackColor = (Brush)Application.Current.TryFindResource("DashBoardAdminGroupAlarmColor");
                 systemAdminTileVM.UpperRightColor1 = Colors.Black.ToString();
-                SetUpperRightText1SystemAdminTile("BDTileRedundantError", ModuleType.EvveLia);
+                SetUpperRightText1SystemAdminTile("BDTileRedundantError", ModuleType.MainApp);
             }
 
             CheckForStartUpWarnings();
@@ -708,8 +708,8 @@ namespace BELROBEX.EvveLia
             if (unknownElementDescriptions.Count > 0)
             {
                 string unknownElementList = string.Join(", ", unknownElementDescriptions);
-                string message = string.Format(GuiTranslation.Translate("UnknownDatabaseElements", ModuleType.EvveLia), unknownElementList);
-                DXMessageBox.Show(Application.Current.MainWindow, message, GuiTranslation.Translate("UnknownExternalDeviceTypes", ModuleType.EvveLia), MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                string message = string.Format(GuiTranslation.Translate("UnknownDatabaseElements", ModuleType.MainApp), unknownElementList);
+                DXMessageBox.Show(Application.Current.MainWindow, message, GuiTranslation.Translate("UnknownExternalDeviceTypes", ModuleType.MainApp), MessageBoxButton.OK, MessageBoxImage.Exclamation);
             }
         }
 
@@ -781,7 +781,7 @@ namespace BELROBEX.EvveLia
 
             if (result.Success)
             {
-                SetUpperRightText1SystemAdminTile("Connecting", ModuleType.GuiRD);
+                SetUpperRightText1SystemAdminTile("Connecting", ModuleType.Dashboard);
                 // This thread is held only in a local. The pingThread field aborted above is the
                 // status-poll thread that StartPinging starts.
                 Thread pingThread = new Thread(() =>
@@ -966,8 +966,8 @@ namespace BELROBEX.EvveLia
             // process outright.
             Action restartFunction = () =>
                 {
-                    if (DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("ADGenericDeviceRestartRemoteGuiContent", ModuleType.EvveLia),
-                        GuiTranslation.Translate("ADGenericDeviceRestartRemoteGuiTitle", ModuleType.EvveLia),
+                    if (DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("ADGenericDeviceRestartRemoteGuiContent", ModuleType.MainApp),
+                        GuiTranslation.Translate("ADGenericDeviceRestartRemoteGuiTitle", ModuleType.MainApp),
                         MessageBoxButton.YesNo, MessageBoxImage.Warning) == MessageBoxResult.Yes)
                     {
                         Process.GetCurrentProcess().Kill();
@@ -1038,8 +1038,8 @@ namespace BELROBEX.EvveLia
                 if (AppInterface.RemoteGui)
                 {
                     Logging.Write(KnownTracer.GUI, TracingLevel.Information, "BootDaemonPing failed for Remote GUI: {0}", result);
-                    DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("RemoteGuiConnection", ModuleType.GuiRD),
-                        GuiTranslation.Translate("RemoteGuiConnectionTitle", ModuleType.GuiRD),
+                    DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("RemoteGuiConnection", ModuleType.Dashboard),
+                        GuiTranslation.Translate("RemoteGuiConnectionTitle", ModuleType.Dashboard),
                         MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     systemAdminTileVM.ForceEnable = true;
                     CheckTileUserRights();
@@ -1201,8 +1201,8 @@ namespace BELROBEX.EvveLia
                 // With no master address at all, the system tile is force-enabled so the server
                 // settings stay reachable.
                 result.AddErrorCode(new GuiMethodResult(GuiErrorCode.CouldNotConnectToBootDaemon));
-                DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("RemoteGuiConnection", ModuleType.GuiRD),
-                        GuiTranslation.Translate("RemoteGuiConnectionTitle", ModuleType.GuiRD),
+                DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("RemoteGuiConnection", ModuleType.Dashboard),
+                        GuiTranslation.Translate("RemoteGuiConnectionTitle", ModuleType.Dashboard),
                         MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 systemAdminTileVM.ForceEnable = true;
                 CheckTileUserRights();
@@ -1245,10 +1245,10 @@ namespace BELROBEX.EvveLia
 
             CreateMySqlUserDatabaseControlViewModel createMySqlUserDatabaseControlViewModel = new CreateMySqlUserDatabaseControlViewModel(dbSettings);
 
-            ToolWindowViewModel viewModel = new ToolWindowViewModel(GuiTranslation.Translate("DBUserDatabaseCreationSelection", ModuleType.EvveLia),
+            ToolWindowViewModel viewModel = new ToolWindowViewModel(GuiTranslation.Translate("DBUserDatabaseCreationSelection", ModuleType.MainApp),
                 createMySqlUserDatabaseControlViewModel, Statics.Icon, SizeToContent.WidthAndHeight, ResizeMode.CanResize);
             viewModel.AddButtonsLevel(GuiTranslation.Translate("WPFWizardButtonNext"), true, true, GuiTranslation.Translate("ButtonCancel"), true, true);
-            viewModel.AddButtonsLevel(GuiTranslation.Translate("SelectCreateUserDatabase", ModuleType.GuiRD), true, true, GuiTranslation.Translate("ButtonCancel"), true, true);
+            viewModel.AddButtonsLevel(GuiTranslation.Translate("SelectCreateUserDatabase", ModuleType.Dashboard), true, true, GuiTranslation.Translate("ButtonCancel"), true, true);
 
             viewModel.OKButtonEvent+=(s, e) =>
                                          {
@@ -1332,8 +1332,8 @@ namespace BELROBEX.EvveLia
 
             if (userDatabaseFound)
             {
-                if (DXMessageBox.Show(string.Format(GuiTranslation.Translate("DBQuestionUserdatabaseExists", ModuleType.EvveLia), selectedDatabase, selectedServer),
-                    GuiTranslation.Translate("DbTitleUserDatabaseExists", ModuleType.EvveLia), MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.Cancel)
+                if (DXMessageBox.Show(string.Format(GuiTranslation.Translate("DBQuestionUserdatabaseExists", ModuleType.MainApp), selectedDatabase, selectedServer),
+                    GuiTranslation.Translate("DbTitleUserDatabaseExists", ModuleType.MainApp), MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.Cancel)
                 {
                     actionOk = false;
                     return;
@@ -1467,12 +1467,12 @@ namespace BELROBEX.EvveLia
                 var noButtonTextKey = DXMessageBoxButtonsHelper.NoButtonTextKey;
                 var noButtonTextModuleType = DXMessageBoxButtonsHelper.NoButtonTextModuleType;
                 DXMessageBoxButtonsHelper.YesButtonTextKey = "LogoffWithSaving";
-                DXMessageBoxButtonsHelper.YesButtonTextModuleType = ModuleType.GuiRD;
+                DXMessageBoxButtonsHelper.YesButtonTextModuleType = ModuleType.Dashboard;
                 DXMessageBoxButtonsHelper.NoButtonTextKey = "LogoffWithNoSaving";
-                DXMessageBoxButtonsHelper.NoButtonTextModuleType = ModuleType.GuiRD;
+                DXMessageBoxButtonsHelper.NoButtonTextModuleType = ModuleType.Dashboard;
 
-                var logoffMessageBoxResult = DXMessageBox.Show(GuiTranslation.Translate("DashBoardLogoffQuestionText", ModuleType.GuiRD),
-                                    GuiTranslation.Translate("DashBoardLogoffQuestionQuestion", ModuleType.GuiRD),
+                var logoffMessageBoxResult = DXMessageBox.Show(GuiTranslation.Translate("DashBoardLogoffQuestionText", ModuleType.Dashboard),
+                                    GuiTranslation.Translate("DashBoardLogoffQuestionQuestion", ModuleType.Dashboard),
                                     MessageBoxButton.YesNoCancel, MessageBoxImage.Question);
 
                 DXMessageBoxButtonsHelper.YesButtonTextKey = yesButtonTextKey;
@@ -1499,8 +1499,8 @@ namespace BELROBEX.EvveLia
             {
                 if (!Statics.ItsServersStarted || !umOk)
                 {
-                    if (DXMessageBox.Show(GuiTranslation.Translate("DashBoardLogoffQuestionText", ModuleType.GuiRD),
-                                          GuiTranslation.Translate("DashBoardLogoffQuestionQuestion", ModuleType.GuiRD),
+                    if (DXMessageBox.Show(GuiTranslation.Translate("DashBoardLogoffQuestionText", ModuleType.Dashboard),
+                                          GuiTranslation.Translate("DashBoardLogoffQuestionQuestion", ModuleType.Dashboard),
                                           MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                     {
                         Statics.IWCF_UM.LogOff(Statics.UserCookie, out result);
@@ -1738,7 +1738,7 @@ namespace BELROBEX.EvveLia
                     if (result.Success)
                     {
                         FeatureToggleOverrules.ConfigureCurrentOverruledFeatures(Statics.IWCF_MBD.GetCurrentFeatureToggleOverrules(out result));
-                        SetUpperRightText1SystemAdminTile("StartingGUI", ModuleType.GuiRD);
+                        SetUpperRightText1SystemAdminTile("StartingGUI", ModuleType.Dashboard);
                         ConnectToAlarmServer();
                         ConnectToLicenseManagerLicenses();
                         StartCheckingWCF();
@@ -1812,7 +1812,7 @@ namespace BELROBEX.EvveLia
                     UpdateMiniAppAlarmDict(Enum_MiniApp.MiniApp_BootDaemon, InAlarm);
                 }
                 systemAdminTileVM.UpperRightColor1 = Colors.Black.ToString();
-                SetUpperRightText1SystemAdminTile(status.ToString(), ModuleType.GuiRD);
+                SetUpperRightText1SystemAdminTile(status.ToString(), ModuleType.Dashboard);
 
                 SetUpperRightText1AlarmViewTile(0);
                 alarmViewTileVM.BackColor = (Brush)Application.Current.TryFindResource("DashBoardViewGroupColor");
@@ -1869,91 +1869,91 @@ namespace BELROBEX.EvveLia
         private void FillItems(bool lnmMode)
         {
             Brush adminColor = (Brush)Application.Current.TryFindResource("DashBoardAdminGroupColor");
-            this.databaseAdminTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headerdatabaseadmintilekey, ModuleType.GuiRD), adminColor, "../Icons/dashboard_icon_database.png",
+            this.databaseAdminTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headerdatabaseadmintilekey, ModuleType.Dashboard), adminColor, "../Icons/dashboard_icon_database.png",
                 this.StartDatabaseMiniApp, StaticPrivileges.Database_Administration, Enum_MiniApp.MiniApp_Database);
             if (!lnmMode || Enum_MiniApp_Extensions.AvailableInLnmMode(Enum_MiniApp.MiniApp_Database))
                 this.administrationItems.Add(this.databaseAdminTileVM);
-            this.systemAdminTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headersystemadmintilekey, ModuleType.GuiRD), adminColor, "../Icons/dashboard_icon_system.png",
+            this.systemAdminTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headersystemadmintilekey, ModuleType.Dashboard), adminColor, "../Icons/dashboard_icon_system.png",
                 this.StartBdMiniApp, StaticPrivileges.System_Administration, Enum_MiniApp.MiniApp_BootDaemon);
             if (!lnmMode || Enum_MiniApp_Extensions.AvailableInLnmMode(Enum_MiniApp.MiniApp_BootDaemon))
                 this.administrationItems.Add(this.systemAdminTileVM);
-            this.usersAdminTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headerusersadmintilekey, ModuleType.GuiRD), adminColor, "../Icons/dashboard_icon_users.png",
+            this.usersAdminTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headerusersadmintilekey, ModuleType.Dashboard), adminColor, "../Icons/dashboard_icon_users.png",
                 this.StartUsersMiniApp, StaticPrivileges.User_Administration, Enum_MiniApp.MiniApp_Users);
             if (!lnmMode || Enum_MiniApp_Extensions.AvailableInLnmMode(Enum_MiniApp.MiniApp_Users))
                 this.administrationItems.Add(this.usersAdminTileVM);
-            this.licensesAdminTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headerlicensesadmintilekey, ModuleType.GuiRD), adminColor, "../Icons/dashboard_icon_licenses.png",
+            this.licensesAdminTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headerlicensesadmintilekey, ModuleType.Dashboard), adminColor, "../Icons/dashboard_icon_licenses.png",
                 this.StartLicensesMiniApp, StaticPrivileges.License_Administration, Enum_MiniApp.MiniApp_Licenses);
             if (!lnmMode || Enum_MiniApp_Extensions.AvailableInLnmMode(Enum_MiniApp.MiniApp_Licenses))
                 this.administrationItems.Add(this.licensesAdminTileVM);
             Brush configColor = (Brush)Application.Current.TryFindResource("DashBoardConfigGroupColor");
-            this.dcnConfigTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headerdnconfigtilekey, ModuleType.GuiRD), configColor, "../Icons/dashboard_icon_links.png",
+            this.dcnConfigTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headerdnconfigtilekey, ModuleType.Dashboard), configColor, "../Icons/dashboard_icon_links.png",
                 this.StartDcnMiniApp, StaticPrivileges.DCN_Configuration, Enum_MiniApp.MiniApp_DCN);
             if (!lnmMode || Enum_MiniApp_Extensions.AvailableInLnmMode(Enum_MiniApp.MiniApp_DCN))
                 this.configurationItems.Add(this.dcnConfigTileVM);
-            this.networkHardWareConfigTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headernetworkhardwareconfigtilekey, ModuleType.GuiRD), configColor, "../Icons/dashboard_icon_equipment.png",
+            this.networkHardWareConfigTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headernetworkhardwareconfigtilekey, ModuleType.Dashboard), configColor, "../Icons/dashboard_icon_equipment.png",
                 this.StartEqMiniApp, StaticPrivileges.Network_Hardware_Configuration, Enum_MiniApp.MiniApp_Equipment);
             if (!lnmMode || Enum_MiniApp_Extensions.AvailableInLnmMode(Enum_MiniApp.MiniApp_Equipment))
                 this.configurationItems.Add(this.networkHardWareConfigTileVM);
-            this.servicesConfigTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headerservicesconfigtilekey, ModuleType.GuiRD), configColor, "../Icons/dashboard_icon_services.png",
+            this.servicesConfigTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headerservicesconfigtilekey, ModuleType.Dashboard), configColor, "../Icons/dashboard_icon_services.png",
                 this.StartServMiniApp, StaticPrivileges.Service_Configuration, Enum_MiniApp.MiniApp_Services);
             if (!lnmMode || Enum_MiniApp_Extensions.AvailableInLnmMode(Enum_MiniApp.MiniApp_Services))
                 this.configurationItems.Add(this.servicesConfigTileVM);
-            this.viewsConfigTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headerviewsconfigtilekey, ModuleType.GuiRD), configColor, "../Icons/dashboard_icon_configuration_logical_views.png",
+            this.viewsConfigTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headerviewsconfigtilekey, ModuleType.Dashboard), configColor, "../Icons/dashboard_icon_configuration_logical_views.png",
                 this.StartConfViewsMiniApp, StaticPrivileges.Custom_View_Configuration, Enum_MiniApp.MiniApp_ConfigViews);
             if (!lnmMode || Enum_MiniApp_Extensions.AvailableInLnmMode(Enum_MiniApp.MiniApp_ConfigViews))
                 this.configurationItems.Add(this.viewsConfigTileVM);
-            this.protocolsConfigTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headerprotocolsconfigtilekey, ModuleType.GuiRD), configColor, "../Icons/dashboard_icon_protocols.png",
+            this.protocolsConfigTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headerprotocolsconfigtilekey, ModuleType.Dashboard), configColor, "../Icons/dashboard_icon_protocols.png",
                 this.StartProtocolsConfigMiniApp, StaticPrivileges.Protocols_Configuration, Enum_MiniApp.MiniApp_Protocols);
             if (!lnmMode || Enum_MiniApp_Extensions.AvailableInLnmMode(Enum_MiniApp.MiniApp_Protocols))
                 this.configurationItems.Add(this.protocolsConfigTileVM);
             Brush viewColor = (Brush)Application.Current.TryFindResource("DashBoardViewGroupColor");
-            this.networkViewTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headernetworkviewtilekey, ModuleType.GuiRD), viewColor, "../Icons/dashboard_icon_network.png",
+            this.networkViewTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headernetworkviewtilekey, ModuleType.Dashboard), viewColor, "../Icons/dashboard_icon_network.png",
                 this.StartNetworkVwMiniApp, StaticPrivileges.View_Network, Enum_MiniApp.MiniApp_Network);
             if (!lnmMode || Enum_MiniApp_Extensions.AvailableInLnmMode(Enum_MiniApp.MiniApp_Network))
                 this.viewMonitorItems.Add(this.networkViewTileVM);
-            this.largeNetworkViewTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headerlargenetworkviewtilekey, ModuleType.GuiRD), viewColor, "../Icons/dashboard_icon_large_networks.png",
+            this.largeNetworkViewTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headerlargenetworkviewtilekey, ModuleType.Dashboard), viewColor, "../Icons/dashboard_icon_large_networks.png",
                 this.StartLargeNetworkVwMiniApp, StaticPrivileges.View_Network, Enum_MiniApp.MiniApp_LargeNetwork1,
                 this.ShowLNM1MiniApp, this.ShowLNM2MiniApp, this.ShowLNM3MiniApp, this.ShowLNM4MiniApp);
             if (!lnmMode || Enum_MiniApp_Extensions.AvailableInLnmMode(Enum_MiniApp.MiniApp_LargeNetwork1))
                 this.viewMonitorItems.Add(this.largeNetworkViewTileVM);
-            this.oamViewTileItemVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headeroamviewtilekey, ModuleType.GuiRD), viewColor, "../Icons/dashboard_icon_counters.png",
+            this.oamViewTileItemVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headeroamviewtilekey, ModuleType.Dashboard), viewColor, "../Icons/dashboard_icon_counters.png",
                 this.StartOamCommandMiniApp, StaticPrivileges.View_OAM, Enum_MiniApp.MiniApp_Oam);
             if (!lnmMode || Enum_MiniApp_Extensions.AvailableInLnmMode(Enum_MiniApp.MiniApp_Oam))
                 this.viewMonitorItems.Add(this.oamViewTileItemVM);
-            this.eventLogViewTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headereventlogviewtilekey, ModuleType.GuiRD), viewColor, "../Icons/dashboard_icon_events.png",
+            this.eventLogViewTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headereventlogviewtilekey, ModuleType.Dashboard), viewColor, "../Icons/dashboard_icon_events.png",
                 this.StartEventMiniApp, StaticPrivileges.View_Event_logging, Enum_MiniApp.MiniApp_EventLog);
             if (!lnmMode || Enum_MiniApp_Extensions.AvailableInLnmMode(Enum_MiniApp.MiniApp_EventLog))
                 this.viewMonitorItems.Add(this.eventLogViewTileVM);
-            this.assuranceViewTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headerassuranceviewtilekey, ModuleType.GuiRD), viewColor, "../Icons/dashboard_icon_assurance.png",
+            this.assuranceViewTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headerassuranceviewtilekey, ModuleType.Dashboard), viewColor, "../Icons/dashboard_icon_assurance.png",
                 this.StartAssuranceMiniApp, StaticPrivileges.View_Active_alarms, Enum_MiniApp.MiniApp_Assurance);
             if (!lnmMode || Enum_MiniApp_Extensions.AvailableInLnmMode(Enum_MiniApp.MiniApp_Assurance))
                 this.viewMonitorItems.Add(this.assuranceViewTileVM);
-            this.alarmViewTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headeralarmviewtilekey, ModuleType.GuiRD), viewColor, "../Icons/dashboard_icon_alarms.png",
+            this.alarmViewTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headeralarmviewtilekey, ModuleType.Dashboard), viewColor, "../Icons/dashboard_icon_alarms.png",
                 this.StartAlMiniApp, StaticPrivileges.View_Active_alarms, Enum_MiniApp.MiniApp_Alarm);
             if (!lnmMode || Enum_MiniApp_Extensions.AvailableInLnmMode(Enum_MiniApp.MiniApp_Alarm))
                 this.viewMonitorItems.Add(this.alarmViewTileVM);
-            this.protocolsMonitorTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headerprotocolsmonitortilekey, ModuleType.GuiRD), viewColor, "../Icons/dashboard_icon_protocols_monitor.png",
+            this.protocolsMonitorTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headerprotocolsmonitortilekey, ModuleType.Dashboard), viewColor, "../Icons/dashboard_icon_protocols_monitor.png",
                 this.StartProtocolsMonitorMiniApp, StaticPrivileges.ProtocolsMonitor, Enum_MiniApp.MiniApp_ProtocolsMonitor);
             if (!lnmMode || Enum_MiniApp_Extensions.AvailableInLnmMode(Enum_MiniApp.MiniApp_ProtocolsMonitor))
                 this.viewMonitorItems.Add(this.protocolsMonitorTileVM);
             Brush toolsColor = (Brush)Application.Current.TryFindResource("DashBoardToolsGroupColor");
-            this.downloadToolTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headerdownloadtooltilekey, ModuleType.GuiRD), toolsColor, "../Icons/dashboard_icon_download.png",
+            this.downloadToolTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headerdownloadtooltilekey, ModuleType.Dashboard), toolsColor, "../Icons/dashboard_icon_download.png",
                 this.StartDLMiniApp, StaticPrivileges.Software_Downloading, Enum_MiniApp.MiniApp_DownLoad);
             if (!lnmMode || Enum_MiniApp_Extensions.AvailableInLnmMode(Enum_MiniApp.MiniApp_DownLoad))
                 this.toolsItems.Add(this.downloadToolTileVM);
-            this.advancedToolTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headeradvancedtooltilekey, ModuleType.GuiRD), toolsColor, "../Icons/dashboard_icon_notes.png",
+            this.advancedToolTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headeradvancedtooltilekey, ModuleType.Dashboard), toolsColor, "../Icons/dashboard_icon_notes.png",
                 this.StartAdvancedMiniApp, StaticPrivileges.Advanced_Configuration, Enum_MiniApp.MiniApp_Advanced);
             if (!lnmMode || Enum_MiniApp_Extensions.AvailableInLnmMode(Enum_MiniApp.MiniApp_Advanced))
                 this.toolsItems.Add(this.advancedToolTileVM);
-            this.inventoryToolTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headerinventorytooltilekey, ModuleType.GuiRD), toolsColor, "../Icons/dashboard_icon_inventory.png",
+            this.inventoryToolTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headerinventorytooltilekey, ModuleType.Dashboard), toolsColor, "../Icons/dashboard_icon_inventory.png",
                 this.StartInventoryMiniApp, StaticPrivileges.Inventory_Tool, Enum_MiniApp.MiniApp_Inventory);
             if (!lnmMode || Enum_MiniApp_Extensions.AvailableInLnmMode(Enum_MiniApp.MiniApp_Test))
                 this.toolsItems.Add(this.inventoryToolTileVM);
-            this.addonsToolTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headeraddonstooltilekey, ModuleType.GuiRD), toolsColor, "../Icons/dashboard_icon_addons.png",
+            this.addonsToolTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headeraddonstooltilekey, ModuleType.Dashboard), toolsColor, "../Icons/dashboard_icon_addons.png",
                 this.StartAddonsMiniApp, StaticPrivileges.MonitorTools, Enum_MiniApp.MiniApp_Addons);
             if (!lnmMode || Enum_MiniApp_Extensions.AvailableInLnmMode(Enum_MiniApp.MiniApp_Addons))
                 this.toolsItems.Add(this.addonsToolTileVM);
-            this.helpToolTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headerhelptooltilekey, ModuleType.GuiRD), toolsColor, "../Icons/dashboard_icon_help.png",
+            this.helpToolTileVM = new TileItemVM(GuiTranslation.Translate(DashBoardVM.headerhelptooltilekey, ModuleType.Dashboard), toolsColor, "../Icons/dashboard_icon_help.png",
                 this.StartHelpMiniApp, StaticPrivileges.MonitorTools, Enum_MiniApp.MiniApp_Help);
             if (!lnmMode || Enum_MiniApp_Extensions.AvailableInLnmMode(Enum_MiniApp.MiniApp_Help))
                 this.toolsItems.Add(this.helpToolTileVM);
@@ -1968,7 +1968,7 @@ namespace BELROBEX.EvveLia
         /// The raw key and module are kept so UpdateTileUpperTexts can translate them again after a
         /// language change.
         /// </summary>
-        private void SetUpperRightText1SystemAdminTile(string status, ModuleType module = ModuleType.GuiRD)
+        private void SetUpperRightText1SystemAdminTile(string status, ModuleType module = ModuleType.Dashboard)
         {
             this.statusForGui = status;
             this.moduleType = module;
@@ -1988,7 +1988,7 @@ namespace BELROBEX.EvveLia
             else
             {
                 string eventOrEventsKey = amountOfEvents == 1 ? "Event" : "Events";
-                this.eventLogViewTileVM.UpperRightText1 = string.Format("{0} {1}", amountOfEvents, GuiTranslation.Translate(eventOrEventsKey, ModuleType.GuiRD));
+                this.eventLogViewTileVM.UpperRightText1 = string.Format("{0} {1}", amountOfEvents, GuiTranslation.Translate(eventOrEventsKey, ModuleType.Dashboard));
             }
         }
 
@@ -2002,21 +2002,21 @@ namespace BELROBEX.EvveLia
             else
             {
                 var alarmOrAlarmsKey = amountOfAlarms == 1 ? "Alarm" : "Alarms";
-                this.alarmViewTileVM.UpperRightText1 = string.Format("{0} {1}", amountOfAlarms, GuiTranslation.Translate(alarmOrAlarmsKey, ModuleType.GuiRD));
+                this.alarmViewTileVM.UpperRightText1 = string.Format("{0} {1}", amountOfAlarms, GuiTranslation.Translate(alarmOrAlarmsKey, ModuleType.Dashboard));
             }
         }
 
         private void SetUpperRightText1dcnConfigTile(int deviceCount)
         {
             this.deviceCount = deviceCount;
-            var deviceCountString = deviceCount == 0 ? String.Empty : GuiTranslation.Translate("UnconfiguredDevices", ModuleType.GuiRD) + ": " + deviceCount;
+            var deviceCountString = deviceCount == 0 ? String.Empty : GuiTranslation.Translate("UnconfiguredDevices", ModuleType.Dashboard) + ": " + deviceCount;
             this.dcnConfigTileVM.UpperRightText1 = deviceCountString;
         }
 
         private void SetUpperRightText2dcnConfigTile(int linkCount)
         {
             this.linkCount = linkCount;
-            var linkCountString = linkCount == 0 ? String.Empty : GuiTranslation.Translate("UnconfiguredLinks", ModuleType.GuiRD) + ": " + linkCount;
+            var linkCountString = linkCount == 0 ? String.Empty : GuiTranslation.Translate("UnconfiguredLinks", ModuleType.Dashboard) + ": " + linkCount;
             this.dcnConfigTileVM.UpperRightText2 = linkCountString;
         }
 
@@ -2032,14 +2032,14 @@ namespace BELROBEX.EvveLia
         private void SetUpperRightText1AssuranceViewTile(int amountOfRunningMeasurements)
         {
             this.amountOfRunningMeasurements = amountOfRunningMeasurements;
-            var amountOfRunningMeasurementsString = amountOfRunningMeasurements == 0 ? String.Empty : GuiTranslation.Translate("RunningMeasurements", ModuleType.GuiRD) + ": " + amountOfRunningMeasurements;
+            var amountOfRunningMeasurementsString = amountOfRunningMeasurements == 0 ? String.Empty : GuiTranslation.Translate("RunningMeasurements", ModuleType.Dashboard) + ": " + amountOfRunningMeasurements;
             this.assuranceViewTileVM.UpperRightText1 = amountOfRunningMeasurementsString;
         }
 
         private void SetUpperRightText2AssuranceViewTile(int amountOfFailedMeasurements)
         {
             this.amountOfFailedMeasurements = amountOfFailedMeasurements;
-            var amountOfFailedMeasurementsString = amountOfFailedMeasurements == 0 ? String.Empty : GuiTranslation.Translate("FailedMeasurements", ModuleType.GuiRD) + ": " + amountOfFailedMeasurements;
+            var amountOfFailedMeasurementsString = amountOfFailedMeasurements == 0 ? String.Empty : GuiTranslation.Translate("FailedMeasurements", ModuleType.Dashboard) + ": " + amountOfFailedMeasurements;
             this.assuranceViewTileVM.UpperRightText2 = amountOfFailedMeasurementsString;
         }
 
@@ -2055,7 +2055,7 @@ namespace BELROBEX.EvveLia
             {
                 return;
             }
-            this.databaseAdminTileVM.UpperRightText1 = needsToBeTranslated ? GuiTranslation.Translate(textKey, ModuleType.GuiRD) : textKey;
+            this.databaseAdminTileVM.UpperRightText1 = needsToBeTranslated ? GuiTranslation.Translate(textKey, ModuleType.Dashboard) : textKey;
         }
 
         private void UpdateTextTiles()
@@ -2079,30 +2079,30 @@ namespace BELROBEX.EvveLia
 
         private void UpdateTileHeaders()
         {
-            this.helpToolTileVM.Header = GuiTranslation.Translate(DashBoardVM.headerhelptooltilekey, ModuleType.GuiRD);
-            this.addonsToolTileVM.Header = GuiTranslation.Translate(DashBoardVM.headeraddonstooltilekey, ModuleType.GuiRD);
-            this.inventoryToolTileVM.Header = GuiTranslation.Translate(DashBoardVM.headerinventorytooltilekey, ModuleType.GuiRD);
-            this.advancedToolTileVM.Header = GuiTranslation.Translate(DashBoardVM.headeradvancedtooltilekey, ModuleType.GuiRD);
-            this.downloadToolTileVM.Header = GuiTranslation.Translate(DashBoardVM.headerdownloadtooltilekey, ModuleType.GuiRD);
+            this.helpToolTileVM.Header = GuiTranslation.Translate(DashBoardVM.headerhelptooltilekey, ModuleType.Dashboard);
+            this.addonsToolTileVM.Header = GuiTranslation.Translate(DashBoardVM.headeraddonstooltilekey, ModuleType.Dashboard);
+            this.inventoryToolTileVM.Header = GuiTranslation.Translate(DashBoardVM.headerinventorytooltilekey, ModuleType.Dashboard);
+            this.advancedToolTileVM.Header = GuiTranslation.Translate(DashBoardVM.headeradvancedtooltilekey, ModuleType.Dashboard);
+            this.downloadToolTileVM.Header = GuiTranslation.Translate(DashBoardVM.headerdownloadtooltilekey, ModuleType.Dashboard);
 
-            this.alarmViewTileVM.Header = GuiTranslation.Translate(DashBoardVM.headeralarmviewtilekey, ModuleType.GuiRD);
-            this.assuranceViewTileVM.Header = GuiTranslation.Translate(DashBoardVM.headerassuranceviewtilekey, ModuleType.GuiRD);
-            this.eventLogViewTileVM.Header = GuiTranslation.Translate(DashBoardVM.headereventlogviewtilekey, ModuleType.GuiRD);
-            this.oamViewTileItemVM.Header = GuiTranslation.Translate(DashBoardVM.headeroamviewtilekey, ModuleType.GuiRD);
-            this.largeNetworkViewTileVM.Header = GuiTranslation.Translate(DashBoardVM.headerlargenetworkviewtilekey, ModuleType.GuiRD);
-            this.networkViewTileVM.Header = GuiTranslation.Translate(DashBoardVM.headernetworkviewtilekey, ModuleType.GuiRD);
-            this.protocolsConfigTileVM.Header = GuiTranslation.Translate(DashBoardVM.headerprotocolsconfigtilekey, ModuleType.GuiRD);
-            this.protocolsMonitorTileVM.Header = GuiTranslation.Translate(DashBoardVM.headerprotocolsmonitortilekey, ModuleType.GuiRD);
+            this.alarmViewTileVM.Header = GuiTranslation.Translate(DashBoardVM.headeralarmviewtilekey, ModuleType.Dashboard);
+            this.assuranceViewTileVM.Header = GuiTranslation.Translate(DashBoardVM.headerassuranceviewtilekey, ModuleType.Dashboard);
+            this.eventLogViewTileVM.Header = GuiTranslation.Translate(DashBoardVM.headereventlogviewtilekey, ModuleType.Dashboard);
+            this.oamViewTileItemVM.Header = GuiTranslation.Translate(DashBoardVM.headeroamviewtilekey, ModuleType.Dashboard);
+            this.largeNetworkViewTileVM.Header = GuiTranslation.Translate(DashBoardVM.headerlargenetworkviewtilekey, ModuleType.Dashboard);
+            this.networkViewTileVM.Header = GuiTranslation.Translate(DashBoardVM.headernetworkviewtilekey, ModuleType.Dashboard);
+            this.protocolsConfigTileVM.Header = GuiTranslation.Translate(DashBoardVM.headerprotocolsconfigtilekey, ModuleType.Dashboard);
+            this.protocolsMonitorTileVM.Header = GuiTranslation.Translate(DashBoardVM.headerprotocolsmonitortilekey, ModuleType.Dashboard);
 
-            this.viewsConfigTileVM.Header = GuiTranslation.Translate(DashBoardVM.headerviewsconfigtilekey, ModuleType.GuiRD);
-            this.servicesConfigTileVM.Header = GuiTranslation.Translate(DashBoardVM.headerservicesconfigtilekey, ModuleType.GuiRD);
-            this.networkHardWareConfigTileVM.Header = GuiTranslation.Translate(DashBoardVM.headernetworkhardwareconfigtilekey, ModuleType.GuiRD);
-            this.dcnConfigTileVM.Header = GuiTranslation.Translate(DashBoardVM.headerdnconfigtilekey, ModuleType.GuiRD);
+            this.viewsConfigTileVM.Header = GuiTranslation.Translate(DashBoardVM.headerviewsconfigtilekey, ModuleType.Dashboard);
+            this.servicesConfigTileVM.Header = GuiTranslation.Translate(DashBoardVM.headerservicesconfigtilekey, ModuleType.Dashboard);
+            this.networkHardWareConfigTileVM.Header = GuiTranslation.Translate(DashBoardVM.headernetworkhardwareconfigtilekey, ModuleType.Dashboard);
+            this.dcnConfigTileVM.Header = GuiTranslation.Translate(DashBoardVM.headerdnconfigtilekey, ModuleType.Dashboard);
 
-            this.licensesAdminTileVM.Header = GuiTranslation.Translate(DashBoardVM.headerlicensesadmintilekey, ModuleType.GuiRD);
-            this.usersAdminTileVM.Header = GuiTranslation.Translate(DashBoardVM.headerusersadmintilekey, ModuleType.GuiRD);
-            this.systemAdminTileVM.Header = GuiTranslation.Translate(DashBoardVM.headersystemadmintilekey, ModuleType.GuiRD);
-            this.databaseAdminTileVM.Header = GuiTranslation.Translate(DashBoardVM.headerdatabaseadmintilekey, ModuleType.GuiRD);
+            this.licensesAdminTileVM.Header = GuiTranslation.Translate(DashBoardVM.headerlicensesadmintilekey, ModuleType.Dashboard);
+            this.usersAdminTileVM.Header = GuiTranslation.Translate(DashBoardVM.headerusersadmintilekey, ModuleType.Dashboard);
+            this.systemAdminTileVM.Header = GuiTranslation.Translate(DashBoardVM.headersystemadmintilekey, ModuleType.Dashboard);
+            this.databaseAdminTileVM.Header = GuiTranslation.Translate(DashBoardVM.headerdatabaseadmintilekey, ModuleType.Dashboard);
         }
 
         private void UpdateTitleLabels()
@@ -2254,8 +2254,8 @@ namespace BELROBEX.EvveLia
                 return;
             }
 
-            DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("ScriptingExeConfigNotFound", ModuleType.GuiRD),
-                GuiTranslation.Translate("ScriptingExeConfigNotFoundTitle", ModuleType.GuiRD),
+            DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("ScriptingExeConfigNotFound", ModuleType.Dashboard),
+                GuiTranslation.Translate("ScriptingExeConfigNotFoundTitle", ModuleType.Dashboard),
                 MessageBoxButton.OK, MessageBoxImage.Error);
         }
 
@@ -2308,8 +2308,8 @@ namespace BELROBEX.EvveLia
 
         private static void ShowMessageUMNotReachable()
         {
-            DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("UserMgrNotReachable", ModuleType.GuiRD),
-                GuiTranslation.Translate("UserMgrNotReachableTitle", ModuleType.GuiRD),
+            DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("UserMgrNotReachable", ModuleType.Dashboard),
+                GuiTranslation.Translate("UserMgrNotReachableTitle", ModuleType.Dashboard),
                 MessageBoxButton.OK, MessageBoxImage.Error);
         }
 
@@ -2444,8 +2444,8 @@ namespace BELROBEX.EvveLia
                 Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new IpPingFailedDelegate(IpPingFailed));
                 return;
             }
-            KillGui(GuiTranslation.Translate("ServerNotReachable", ModuleType.GuiRD),
-                    GuiTranslation.Translate("ServerNotReachableTitle", ModuleType.GuiRD));
+            KillGui(GuiTranslation.Translate("ServerNotReachable", ModuleType.Dashboard),
+                    GuiTranslation.Translate("ServerNotReachableTitle", ModuleType.Dashboard));
         }
 
         /// <summary>
@@ -2556,7 +2556,7 @@ namespace BELROBEX.EvveLia
                     this.systemAdminTileVM.BackColor = (Brush)Application.Current.TryFindResource("DashBoardAdminGroupAlarmColor");
                     UpdateMiniAppAlarmDict(Enum_MiniApp.MiniApp_BootDaemon, InAlarm);
                     this.systemAdminTileVM.UpperRightColor1 = Colors.Black.ToString();
-                    SetUpperRightText1SystemAdminTile(status.Children[0].Status.ToString(), ModuleType.GuiRD);
+                    SetUpperRightText1SystemAdminTile(status.Children[0].Status.ToString(), ModuleType.Dashboard);
                 }
                 else if (this.prevStatus != this.DaemonStatus || this.firstStatusUpdate)
                 {
@@ -2584,7 +2584,7 @@ namespace BELROBEX.EvveLia
                 {
                     this.systemAdminTileVM.BackColor = (Brush)Application.Current.TryFindResource("DashBoardAdminGroupAlarmColor");
                     this.systemAdminTileVM.UpperRightColor1 = Colors.Black.ToString();
-                    SetUpperRightText1SystemAdminTile("BDTileRedundantError", ModuleType.EvveLia);
+                    SetUpperRightText1SystemAdminTile("BDTileRedundantError", ModuleType.MainApp);
                     redundancyErrors = true;
                     UpdateMiniAppAlarmDict(Enum_MiniApp.MiniApp_BootDaemon, InAlarm);
                 }
@@ -2604,7 +2604,7 @@ namespace BELROBEX.EvveLia
                     UpdateMiniAppAlarmDict(Enum_MiniApp.MiniApp_BootDaemon, InAlarm);
                 }
                 this.systemAdminTileVM.UpperRightColor1 = Colors.Black.ToString();
-                SetUpperRightText1SystemAdminTile(status.Children[0].Status.ToString(), ModuleType.GuiRD);
+                SetUpperRightText1SystemAdminTile(status.Children[0].Status.ToString(), ModuleType.Dashboard);
                 redundancyErrors = false;
             }
         }
@@ -3035,8 +3035,8 @@ namespace BELROBEX.EvveLia
                 Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new MasterUnReachableDelegate(MasterUnReachable));
                 return;
             }
-            KillGui(GuiTranslation.Translate("ServerNotReachable", ModuleType.GuiRD),
-                    GuiTranslation.Translate("ServerNotReachableTitle", ModuleType.GuiRD));
+            KillGui(GuiTranslation.Translate("ServerNotReachable", ModuleType.Dashboard),
+                    GuiTranslation.Translate("ServerNotReachableTitle", ModuleType.Dashboard));
         }
 
         public void AddLogLine(string time, string user, string address, string text)
@@ -3598,8 +3598,8 @@ namespace BELROBEX.EvveLia
                 return;
             }
 
-            if (DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate(message, ModuleType.GuiRD),
-                                  GuiTranslation.Translate(title, ModuleType.GuiRD), MessageBoxButton.OK, MessageBoxImage.Error) == MessageBoxResult.OK)
+            if (DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate(message, ModuleType.Dashboard),
+                                  GuiTranslation.Translate(title, ModuleType.Dashboard), MessageBoxButton.OK, MessageBoxImage.Error) == MessageBoxResult.OK)
             {
                 foreach (Process p in Process.GetProcessesByName(Application.ResourceAssembly.GetName().Name))
                 {
@@ -3628,8 +3628,8 @@ namespace BELROBEX.EvveLia
             Statics.IWCF_UM.LogOff(Statics.UserCookie, out result);
             GotoDashBoardState_LogOff();
 
-            if (DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate(message, ModuleType.GuiRD),
-                                  GuiTranslation.Translate(title, ModuleType.GuiRD), MessageBoxButton.OK, MessageBoxImage.Error) == MessageBoxResult.OK)
+            if (DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate(message, ModuleType.Dashboard),
+                                  GuiTranslation.Translate(title, ModuleType.Dashboard), MessageBoxButton.OK, MessageBoxImage.Error) == MessageBoxResult.OK)
             {
                 foreach (Process p in Process.GetProcessesByName(Application.ResourceAssembly.GetName().Name))
                 {
@@ -3647,8 +3647,8 @@ namespace BELROBEX.EvveLia
                 Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ShowMessageDelagate(ShowMessage), message, title, image);
                 return;
             }
-            DXMessageBox.Show(GuiTranslation.Translate(message, ModuleType.EvveLia),
-                              GuiTranslation.Translate(title, ModuleType.EvveLia), MessageBoxButton.OK, image);
+            DXMessageBox.Show(GuiTranslation.Translate(message, ModuleType.MainApp),
+                              GuiTranslation.Translate(title, ModuleType.MainApp), MessageBoxButton.OK, image);
         }
 
         private bool DeleteUserDatabase(string databaseServer, string datebaseName, string userName, string password, ref MethodResult result)
@@ -3803,7 +3803,7 @@ namespace BELROBEX.EvveLia
 
             if (Statics.UserCookie != null && Statics.UserCookie.SessionId != Guid.Empty && Statics.UserCookie.SessionId == sessionId)
             {
-                ShowMessage(string.Format(GuiTranslation.Translate("DbUserLogonAtOtherLocation", ModuleType.EvveLia), userName), "Logoff");
+                ShowMessage(string.Format(GuiTranslation.Translate("DbUserLogonAtOtherLocation", ModuleType.MainApp), userName), "Logoff");
                 GotoDashBoardState_LogOff();
             }
         }
@@ -3815,7 +3815,7 @@ namespace BELROBEX.EvveLia
         {
             if (Statics.UserCookie != null && Statics.UserCookie.SessionId != Guid.Empty)
             {
-                ShowMessage(String.Format(GuiTranslation.Translate("SwitchedOver", ModuleType.EvveLia)),
+                ShowMessage(String.Format(GuiTranslation.Translate("SwitchedOver", ModuleType.MainApp)),
                     GuiTranslation.Translate("SwitchedOverMessageBoxTitle"));
                 GotoDashBoardState_LogOff();
             }
@@ -3920,8 +3920,8 @@ namespace BELROBEX.EvveLia
             else
             {
                 Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "SerializeOpenMiniApps, servers not started");
-                DXMessageBox.Show(GuiTranslation.Translate("SaveOnlyWhenServersAreRunning", ModuleType.EvveLia),
-                    GuiTranslation.Translate("Info", ModuleType.EvveLia), MessageBoxButton.OK, MessageBoxImage.Information);
+                DXMessageBox.Show(GuiTranslation.Translate("SaveOnlyWhenServersAreRunning", ModuleType.MainApp),
+                    GuiTranslation.Translate("Info", ModuleType.MainApp), MessageBoxButton.OK, MessageBoxImage.Information);
             }
         }
 

@@ -341,7 +341,7 @@ namespace BELROBEX.EvveLia
         {
             if (BusyIndicatorIsBusy)
             {
-                cannotCloseReason = GuiTranslation.Translate("DatabaseMiniAppCannotBeClosedActionOngoingInfo", ModuleType.EvveLia);
+                cannotCloseReason = GuiTranslation.Translate("DatabaseMiniAppCannotBeClosedActionOngoingInfo", ModuleType.MainApp);
             }
             else
             {
@@ -582,8 +582,8 @@ namespace BELROBEX.EvveLia
             }else
             {
                 //Inputdialog to send to restore
-                var myViewModel = new InputDialogControlViewModel(GuiTranslation.Translate("DBDatabaseName", ModuleType.EvveLia), "\\w{0,23}");
-                var toolWindow = new ToolWindowViewModel(GuiTranslation.Translate("DBDatabaseRestore", ModuleType.EvveLia), myViewModel, Statics.Icon, System.Windows.SizeToContent.WidthAndHeight, ResizeMode.CanResize);
+                var myViewModel = new InputDialogControlViewModel(GuiTranslation.Translate("DBDatabaseName", ModuleType.MainApp), "\\w{0,23}");
+                var toolWindow = new ToolWindowViewModel(GuiTranslation.Translate("DBDatabaseRestore", ModuleType.MainApp), myViewModel, Statics.Icon, System.Windows.SizeToContent.WidthAndHeight, ResizeMode.CanResize);
                 toolWindow.AddButtonsLevel(GuiTranslation.Translate("ButtonOK"), true, true, GuiTranslation.Translate("ButtonCancel"), true, true);
                 toolWindow.OKButtonEvent += (object s, EventArgs e) => 
                 {
@@ -639,17 +639,17 @@ namespace BELROBEX.EvveLia
             backupTimeString = splittedText[splittedText.Length - 1].Insert(2, ":");
             backupTimeString = backupTimeString.Insert(5, ":");
 
-            string questionText = string.Format(GuiTranslation.Translate("DbRestoreDatabaseQuestion", ModuleType.EvveLia), dateString, backupDateString, backupTimeString, databaseName);
+            string questionText = string.Format(GuiTranslation.Translate("DbRestoreDatabaseQuestion", ModuleType.MainApp), dateString, backupDateString, backupTimeString, databaseName);
                 
-            if (DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate(questionText, ModuleType.EvveLia),
-                GuiTranslation.Translate("DbRestoreDatabaseQuestionContinue", ModuleType.EvveLia),
+            if (DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate(questionText, ModuleType.MainApp),
+                GuiTranslation.Translate("DbRestoreDatabaseQuestionContinue", ModuleType.MainApp),
                 MessageBoxButton.OKCancel) == MessageBoxResult.Cancel)
             { return; }
 
             try
             {
                 SetCursor(Cursors.Wait);
-                BusyIndicatorBusyContent = GuiTranslation.Translate("DatabaseRestoringIndication", ModuleType.EvveLia);
+                BusyIndicatorBusyContent = GuiTranslation.Translate("DatabaseRestoringIndication", ModuleType.MainApp);
                 // Setting the busy flag disables most commands and blocks closing until
                 // RunWorkerCompleted clears it.
                 BusyIndicatorIsBusy = true;
@@ -750,7 +750,7 @@ namespace BELROBEX.EvveLia
             if (string.IsNullOrEmpty(databaseVersion))
             {
                 Logging.Write(KnownTracer.Database, TracingLevel.Debug, "Is database valid? No: no database version found");
-                DXMessageBox.Show(Application.Current.MainWindow, string.Format(GuiTranslation.Translate("NoDatabaseVersion", ModuleType.GuiNDAC), this.SelectedDatabase), GuiTranslation.Translate("InvalidDatabaseVersionTitle", ModuleType.GuiNDAC), MessageBoxButton.OK, MessageBoxImage.Error);
+                DXMessageBox.Show(Application.Current.MainWindow, string.Format(GuiTranslation.Translate("NoDatabaseVersion", ModuleType.Dashboard), this.SelectedDatabase), GuiTranslation.Translate("InvalidDatabaseVersionTitle", ModuleType.Dashboard), MessageBoxButton.OK, MessageBoxImage.Error);
                 return false;
             }
 
@@ -768,11 +768,11 @@ namespace BELROBEX.EvveLia
                 // migrated if the user confirms.
                 if (dbVersion > exeVersion)
                 {
-                    DXMessageBox.Show(Application.Current.MainWindow, string.Format(GuiTranslation.Translate("InvalidDatabaseVersion2", ModuleType.GuiNDAC), databaseVersion, appVersion), GuiTranslation.Translate("InvalidDatabaseVersionTitle", ModuleType.GuiNDAC), MessageBoxButton.OK, MessageBoxImage.Error);
+                    DXMessageBox.Show(Application.Current.MainWindow, string.Format(GuiTranslation.Translate("InvalidDatabaseVersion2", ModuleType.Dashboard), databaseVersion, appVersion), GuiTranslation.Translate("InvalidDatabaseVersionTitle", ModuleType.Dashboard), MessageBoxButton.OK, MessageBoxImage.Error);
                 }
                 else
                 {
-                    if (DXMessageBox.Show(Application.Current.MainWindow, string.Format(GuiTranslation.Translate("InvalidDatabaseVersion", ModuleType.GuiNDAC), databaseVersion, appVersion), GuiTranslation.Translate("InvalidDatabaseVersionTitle", ModuleType.GuiNDAC), MessageBoxButton.OKCancel, MessageBoxImage.Error) == MessageBoxResult.OK)
+                    if (DXMessageBox.Show(Application.Current.MainWindow, string.Format(GuiTranslation.Translate("InvalidDatabaseVersion", ModuleType.Dashboard), databaseVersion, appVersion), GuiTranslation.Translate("InvalidDatabaseVersionTitle", ModuleType.Dashboard), MessageBoxButton.OKCancel, MessageBoxImage.Error) == MessageBoxResult.OK)
                     {
                         this.MigrateDatabase();
                     }
@@ -837,7 +837,7 @@ namespace BELROBEX.EvveLia
             }
 
             MySqlDatabaseCredentialsControlViewModel myViewModel = new MySqlDatabaseCredentialsControlViewModel(this.dbSettings);
-            var toolWindow = new ToolWindowViewModel(GuiTranslation.Translate("DBDatabaseServerSelection", ModuleType.EvveLia), myViewModel, Statics.Icon, SizeToContent.WidthAndHeight, ResizeMode.CanResize);
+            var toolWindow = new ToolWindowViewModel(GuiTranslation.Translate("DBDatabaseServerSelection", ModuleType.MainApp), myViewModel, Statics.Icon, SizeToContent.WidthAndHeight, ResizeMode.CanResize);
             toolWindow.AddButtonsLevel(GuiTranslation.Translate("ButtonOK"), true, true, GuiTranslation.Translate("ButtonCancel"), true, true);
             toolWindow.OKButtonEvent += (object s, EventArgs e) =>
             {
@@ -865,8 +865,8 @@ namespace BELROBEX.EvveLia
 
             // Same 0–23 word-character name rule as restore. The name is lowercased before it is
             // passed on.
-            var myViewModel = new InputDialogControlViewModel(GuiTranslation.Translate("DBDatabaseName", ModuleType.EvveLia), "\\w{0,23}");
-            var toolWindow = new ToolWindowViewModel(GuiTranslation.Translate("DBDatabaseCreate", ModuleType.EvveLia), myViewModel, Statics.Icon, SizeToContent.WidthAndHeight, ResizeMode.CanResize);
+            var myViewModel = new InputDialogControlViewModel(GuiTranslation.Translate("DBDatabaseName", ModuleType.MainApp), "\\w{0,23}");
+            var toolWindow = new ToolWindowViewModel(GuiTranslation.Translate("DBDatabaseCreate", ModuleType.MainApp), myViewModel, Statics.Icon, SizeToContent.WidthAndHeight, ResizeMode.CanResize);
             toolWindow.AddButtonsLevel(GuiTranslation.Translate("ButtonOK"), true, true, GuiTranslation.Translate("ButtonCancel"), true, true);
             toolWindow.OKButtonEvent += (object s, EventArgs e) =>
             {
@@ -944,15 +944,15 @@ namespace BELROBEX.EvveLia
                 if (dbLfmSizeOk == false)
                 {
                     SetCursor(null);
-                    string errorString = string.Format(GuiTranslation.Translate("DbBackupToNodeToManyBackups", ModuleType.EvveLia), nodesNotBackupedDueToLFMSize.ToSeparatedString(", "));                    
-                    DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate(errorString, ModuleType.EvveLia), GuiTranslation.Translate("DBError", ModuleType.EvveLia), MessageBoxButton.OK, MessageBoxImage.Error);
+                    string errorString = string.Format(GuiTranslation.Translate("DbBackupToNodeToManyBackups", ModuleType.MainApp), nodesNotBackupedDueToLFMSize.ToSeparatedString(", "));                    
+                    DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate(errorString, ModuleType.MainApp), GuiTranslation.Translate("DBError", ModuleType.MainApp), MessageBoxButton.OK, MessageBoxImage.Error);
                     return;
                 }
 
                 // When no card qualified, the dialog just closes with no message.
                 if (this.nodeDict.Count != 0)
                 {
-                    this.BusyIndicatorBusyContent = GuiTranslation.Translate("CommonPleaseWait", ModuleType.EvveLia);
+                    this.BusyIndicatorBusyContent = GuiTranslation.Translate("CommonPleaseWait", ModuleType.MainApp);
                     this.BusyIndicatorIsBusy = true;
                     Mouse.OverrideCursor = Cursors.Wait;
 
@@ -1023,7 +1023,7 @@ namespace BELROBEX.EvveLia
                 return;
             }
 
-            DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate(message, ModuleType.EvveLia), GuiTranslation.Translate(title, ModuleType.EvveLia), MessageBoxButton.OK, image);
+            DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate(message, ModuleType.MainApp), GuiTranslation.Translate(title, ModuleType.MainApp), MessageBoxButton.OK, image);
         }
 
         //in use
@@ -1051,7 +1051,7 @@ namespace BELROBEX.EvveLia
                 return;
             }
 
-            this.NodeDatabaseText = GuiTranslation.Translate("DBRetrieveInfoFromNodes", ModuleType.EvveLia);
+            this.NodeDatabaseText = GuiTranslation.Translate("DBRetrieveInfoFromNodes", ModuleType.MainApp);
 
             // Queued on the current dispatcher, so the clear runs after this method returns and
             // before the rows that FillNodeDatabases queues at the same priority.
@@ -1111,7 +1111,7 @@ namespace BELROBEX.EvveLia
                         // The node row first shows a "getting file list" comment.
                         // BWGetDatabaseListFromNode_BwDoneEvent replaces it with empty, error, or
                         // blank.
-                        NodeDatabaseData nodeData = new NodeDatabaseData(GuiTranslation.Translate("DbGettingFileList", ModuleType.EvveLia));
+                        NodeDatabaseData nodeData = new NodeDatabaseData(GuiTranslation.Translate("DbGettingFileList", ModuleType.MainApp));
                         NodeDatabaseRowTag nodeTag = new NodeDatabaseRowTag(node.ElementAddressName, string.Empty, nodeData);
                         AllNodeDatabases.Add(nodeTag);
                         foreach (MeasuredCard csm in csms)
@@ -1172,7 +1172,7 @@ namespace BELROBEX.EvveLia
 					{
 						if (args.DatabaseList.Count == 0)
 						{
-							nodeTag.NodeDatabaseData.Comment = GuiTranslation.Translate("DbGettingFileListEmpty", ModuleType.EvveLia);
+							nodeTag.NodeDatabaseData.Comment = GuiTranslation.Translate("DbGettingFileListEmpty", ModuleType.MainApp);
 						}
 						else
 						{
@@ -1196,14 +1196,14 @@ namespace BELROBEX.EvveLia
 					}
 					else
 					{
-						nodeTag.NodeDatabaseData.Comment = GuiTranslation.Translate("DbGettingFileListEmpty", ModuleType.EvveLia);
+						nodeTag.NodeDatabaseData.Comment = GuiTranslation.Translate("DbGettingFileListEmpty", ModuleType.MainApp);
 					}
 				}
 				else
 				{
 					if (nodeTag != null)
 					{
-						nodeTag.NodeDatabaseData.Comment = GuiTranslation.Translate("DbGettingFileListError", ModuleType.EvveLia);
+						nodeTag.NodeDatabaseData.Comment = GuiTranslation.Translate("DbGettingFileListError", ModuleType.MainApp);
 					}
 				}
             }
@@ -1597,7 +1597,7 @@ namespace BELROBEX.EvveLia
 
             if (IsDatabaseValid())
             {
-                this.BusyIndicatorBusyContent = GuiTranslation.Translate("CommonPleaseWait", ModuleType.EvveLia);
+                this.BusyIndicatorBusyContent = GuiTranslation.Translate("CommonPleaseWait", ModuleType.MainApp);
 
                 this.BusyIndicatorIsBusy = true;
                 Mouse.OverrideCursor = Cursors.Wait;
@@ -1684,7 +1684,7 @@ namespace BELROBEX.EvveLia
         private void MigrateDatabase()
         {
             MigrateDatabaseViewModel myViewModel = new MigrateDatabaseViewModel(this.dbSettings, this.AllDatabasesSelection[0].DatabaseData.Version, GetExeVersion());
-            var toolWindow = new ToolWindowViewModel(GuiTranslation.Translate("MigrateDatabase", ModuleType.EvveLia), myViewModel, Statics.Icon, SizeToContent.WidthAndHeight, ResizeMode.CanResize);
+            var toolWindow = new ToolWindowViewModel(GuiTranslation.Translate("MigrateDatabase", ModuleType.MainApp), myViewModel, Statics.Icon, SizeToContent.WidthAndHeight, ResizeMode.CanResize);
             toolWindow.AddButtonsLevel(GuiTranslation.Translate("ButtonClose"), true, true, GuiTranslation.Translate("ButtonCancel"), true, false);
             toolWindow.ShowWindow(null);
 
@@ -1731,7 +1731,7 @@ namespace BELROBEX.EvveLia
                 if (result.Success)
                 {
                     MyDatabaseServerOptionsViewModel myViewModel = new MyDatabaseServerOptionsViewModel(path);
-                    var toolWindow = new ToolWindowViewModel(GuiTranslation.Translate("Options", ModuleType.EvveLia), myViewModel, Statics.Icon, SizeToContent.WidthAndHeight, ResizeMode.NoResize);
+                    var toolWindow = new ToolWindowViewModel(GuiTranslation.Translate("Options", ModuleType.MainApp), myViewModel, Statics.Icon, SizeToContent.WidthAndHeight, ResizeMode.NoResize);
                     toolWindow.AddButtonsLevel(GuiTranslation.Translate("ButtonOK"), true, true, GuiTranslation.Translate("ButtonCancel"), true, false);
                     if (toolWindow.ShowWindow(null))
                     {
@@ -1851,7 +1851,7 @@ namespace BELROBEX.EvveLia
         //in use
         private void DeleteDb()
         {
-            if (DXMessageBox.Show(string.Format(GuiTranslation.Translate("DBQuestionDeleteDatabase", ModuleType.EvveLia), this.SelectedDatabase, this.SelectedServer), GuiTranslation.Translate("DbTitleDeleteDatabase", ModuleType.EvveLia), MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.OK)
+            if (DXMessageBox.Show(string.Format(GuiTranslation.Translate("DBQuestionDeleteDatabase", ModuleType.MainApp), this.SelectedDatabase, this.SelectedServer), GuiTranslation.Translate("DbTitleDeleteDatabase", ModuleType.MainApp), MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.OK)
             {
                 DeleteDatabaseAsync();
             }
@@ -1888,8 +1888,8 @@ namespace BELROBEX.EvveLia
         private void BackupDatabaseRequestComment()
         {
             // The comment may be 0 to 150 characters of any kind.
-            var myViewModel = new InputDialogControlViewModel(GuiTranslation.Translate("DBBackupCommment", ModuleType.EvveLia), ".{0,150}");
-            var toolWindow = new ToolWindowViewModel(GuiTranslation.Translate("DBDatabaseBackup", ModuleType.EvveLia), myViewModel, Statics.Icon, SizeToContent.WidthAndHeight, ResizeMode.CanResize);
+            var myViewModel = new InputDialogControlViewModel(GuiTranslation.Translate("DBBackupCommment", ModuleType.MainApp), ".{0,150}");
+            var toolWindow = new ToolWindowViewModel(GuiTranslation.Translate("DBDatabaseBackup", ModuleType.MainApp), myViewModel, Statics.Icon, SizeToContent.WidthAndHeight, ResizeMode.CanResize);
             toolWindow.AddButtonsLevel(GuiTranslation.Translate("ButtonOK"), true, true, GuiTranslation.Translate("ButtonCancel"), true, true);
             toolWindow.OKButtonEvent += (object s, EventArgs e) =>
             {
@@ -1945,7 +1945,7 @@ namespace BELROBEX.EvveLia
                 {
                     result.AddErrorCode(new NCMethodResult(NCErrorCode.ItemsConstUpgraded));
                     string UpgradingErrorMessage = result.ErrorCodes[0].ErrorText;
-                    if (DXMessageBox.Show(Application.Current.MainWindow, UpgradingErrorMessage, GuiTranslation.Translate("DbRestoreDatabaseQuestionContinue", ModuleType.EvveLia), MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.Cancel)
+                    if (DXMessageBox.Show(Application.Current.MainWindow, UpgradingErrorMessage, GuiTranslation.Translate("DbRestoreDatabaseQuestionContinue", ModuleType.MainApp), MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.Cancel)
                     { return; }
                 }
             }
@@ -2015,7 +2015,7 @@ namespace BELROBEX.EvveLia
                 {
                     errorResult.AddErrorCode(new NCMethodResult(NCErrorCode.ItemsConstUpgraded));
                     string UpgradingErrorMessage = errorResult.ErrorCodes[0].ErrorText;
-                    if (DXMessageBox.Show(Application.Current.MainWindow, UpgradingErrorMessage, GuiTranslation.Translate("DbRestoreDatabaseQuestionContinue", ModuleType.EvveLia), MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.Cancel)
+                    if (DXMessageBox.Show(Application.Current.MainWindow, UpgradingErrorMessage, GuiTranslation.Translate("DbRestoreDatabaseQuestionContinue", ModuleType.MainApp), MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.Cancel)
                     { return; }
                 }
             }
@@ -2039,11 +2039,11 @@ namespace BELROBEX.EvveLia
                     {
                         if (backupDb.DatabaseFile == data.DatabaseBackupFile && backupDb.BackupDate == data.BackupDate && backupDb.BackupTime == data.BackupTime)
                         {                            
-                            string messageString = string.Format(GuiTranslation.Translate("DbRestoreNodeDatabaseQuestion", ModuleType.EvveLia), this.fileName);
+                            string messageString = string.Format(GuiTranslation.Translate("DbRestoreNodeDatabaseQuestion", ModuleType.MainApp), this.fileName);
                             // OK keeps retrieve true and Cancel sets it false. Either way the
                             // search stops at the first match.
-                            if (DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate(messageString, ModuleType.EvveLia),
-                                                  GuiTranslation.Translate("DbRestoreDatabaseQuestionContinue", ModuleType.EvveLia),
+                            if (DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate(messageString, ModuleType.MainApp),
+                                                  GuiTranslation.Translate("DbRestoreDatabaseQuestionContinue", ModuleType.MainApp),
                                                   MessageBoxButton.OKCancel, MessageBoxImage.Question) != MessageBoxResult.Cancel)
                             { break; }
                             else
@@ -2058,7 +2058,7 @@ namespace BELROBEX.EvveLia
             { return; }
 
 
-            this.BusyIndicatorBusyContent = GuiTranslation.Translate("CommonPleaseWait", ModuleType.EvveLia);
+            this.BusyIndicatorBusyContent = GuiTranslation.Translate("CommonPleaseWait", ModuleType.MainApp);
 
             this.BusyIndicatorIsBusy = true;
             Mouse.OverrideCursor = Cursors.Wait;
@@ -2284,7 +2284,7 @@ namespace BELROBEX.EvveLia
             fileName = fileName + "_" + data.BackupDate.Replace("/", "");
             fileName = fileName + "_" + data.BackupTime.Replace(":", "");
 
-            if (DXMessageBox.Show(string.Format(GuiTranslation.Translate("DBQuestionDeleteNodeDatabaseFile", ModuleType.EvveLia), fileName, data.NodeAddress.ToString()), GuiTranslation.Translate("DbTitleDeleteNodeDatabaseFile", ModuleType.EvveLia), MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.Cancel)
+            if (DXMessageBox.Show(string.Format(GuiTranslation.Translate("DBQuestionDeleteNodeDatabaseFile", ModuleType.MainApp), fileName, data.NodeAddress.ToString()), GuiTranslation.Translate("DbTitleDeleteNodeDatabaseFile", ModuleType.MainApp), MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.Cancel)
             { return; }
 
             this.SetCursor(Cursors.Wait);
@@ -2372,7 +2372,7 @@ namespace BELROBEX.EvveLia
 
                 string fileName = this.AllBackupDatabasesSelection[0].NodeDatabaseData.DatabaseBackupFile;
 
-                if (DXMessageBox.Show(string.Format(GuiTranslation.Translate("DBQuestionDeleteDatabaseFile", ModuleType.EvveLia), fileName, this.SelectedServer), GuiTranslation.Translate("DbTitleDeleteDatabaseFile", ModuleType.EvveLia), MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.Cancel)
+                if (DXMessageBox.Show(string.Format(GuiTranslation.Translate("DBQuestionDeleteDatabaseFile", ModuleType.MainApp), fileName, this.SelectedServer), GuiTranslation.Translate("DbTitleDeleteDatabaseFile", ModuleType.MainApp), MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.Cancel)
                 { return; }
 
                 fileName = fileName + "_" + this.AllBackupDatabasesSelection[0].NodeDatabaseData.BackupDate.Replace("/", "");

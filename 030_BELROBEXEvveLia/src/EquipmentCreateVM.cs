@@ -176,9 +176,9 @@ namespace BELROBEX.EvveLia
             CardCreationToolBoxVM = new MyToolBoxVM(Orientation.Vertical);
 
             // define Palette tabs
-            ifcPage = new PalettePageVM(GuiTranslation.Translate("ECToolBoxGroupIFM", ModuleType.NDACRDButtons), PalettePageVM.PalettePageType.Cards);
-            controllerPage = new PalettePageVM(GuiTranslation.Translate("ECToolBoxGroupControllers", ModuleType.NDACRDButtons), PalettePageVM.PalettePageType.Cards);
-            otherPage = new PalettePageVM(GuiTranslation.Translate("ECToolBoxGroupOthers", ModuleType.NDACRDButtons), PalettePageVM.PalettePageType.Cards);
+            ifcPage = new PalettePageVM(GuiTranslation.Translate("ECToolBoxGroupIFM", ModuleType.MainApp), PalettePageVM.PalettePageType.Cards);
+            controllerPage = new PalettePageVM(GuiTranslation.Translate("ECToolBoxGroupControllers", ModuleType.MainApp), PalettePageVM.PalettePageType.Cards);
+            otherPage = new PalettePageVM(GuiTranslation.Translate("ECToolBoxGroupOthers", ModuleType.MainApp), PalettePageVM.PalettePageType.Cards);
 
             CardCreationToolBoxVM.AddPalettePage(ifcPage);
             CardCreationToolBoxVM.AddPalettePage(controllerPage);
@@ -369,7 +369,7 @@ namespace BELROBEX.EvveLia
             MethodResult methodResult = MethodResult.OK;
             Logging.Write(KnownTracer.GUI, TracingLevel.Information, "DeleteCardRequest for Card {0}", tag.ItsElement.ElementAddress);
             // The card is deleted in the model only after the user confirms with OK.
-            if (DXMessageBox.Show(GuiTranslation.Translate("ECDeleteCardText", ModuleType.NDACRDButtons) + tag.ItsElement.ElementAddress + " ?", GuiTranslation.Translate("ECDeleteNodeQuestion", ModuleType.NDACRDButtons), MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.OK)
+            if (DXMessageBox.Show(GuiTranslation.Translate("ECDeleteCardText", ModuleType.MainApp) + tag.ItsElement.ElementAddress + " ?", GuiTranslation.Translate("ECDeleteNodeQuestion", ModuleType.MainApp), MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.OK)
             {
                 // The graph and table update through the ElementsDeleted event.
                 methodResult = Statics.ItsIModel.DeleteCard(tag.ItsElement.ElementAddress);
@@ -499,12 +499,12 @@ namespace BELROBEX.EvveLia
         {
             if (string.IsNullOrEmpty(NodeName))
             {
-                DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("ECCreateNodeFailedNodeNameInvalid", ModuleType.NDACRDButtons), GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Hand);
+                DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("ECCreateNodeFailedNodeNameInvalid", ModuleType.MainApp), GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Hand);
                 return false;
             }
             if (selectedNodeType == null)
             {
-                DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("ECCreateNodeFailedNodeTypeInvalid", ModuleType.NDACRDButtons), GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Hand);
+                DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("ECCreateNodeFailedNodeTypeInvalid", ModuleType.MainApp), GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Hand);
                 return false;
             }
             GuiNodeNumber guiNodeNumber = new GuiNodeNumber("1");
@@ -512,7 +512,7 @@ namespace BELROBEX.EvveLia
             // follows the same limits as the editor.
             if (NodeNumber.ItsContent.IntValue > guiNodeNumber.MaxIntValue || NodeNumber.ItsContent.IntValue < guiNodeNumber.MinIntValue)
             {
-                DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("ECCreateNodeFailedNodeIdInvalid", ModuleType.NDACRDButtons), GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Hand);
+                DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("ECCreateNodeFailedNodeIdInvalid", ModuleType.MainApp), GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Hand);
                 return false;
             }
             // Name and number must both be unique among configured nodes; the name comparison is
@@ -521,12 +521,12 @@ namespace BELROBEX.EvveLia
             {
                 if (existingNode.Name.Equals(NodeName))
                 {
-                    DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("ECCreateNodeFailedNodeNameExists", ModuleType.NDACRDButtons), GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Hand);
+                    DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("ECCreateNodeFailedNodeNameExists", ModuleType.MainApp), GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Hand);
                     return false;
                 }
                 if (existingNode.Id.Equals(NodeNumber.ItsContent.IntValue))
                 {
-                    DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("ECCreateNodeFailedNodeIdAlreadyUsed", ModuleType.NDACRDButtons), GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Hand);
+                    DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("ECCreateNodeFailedNodeIdAlreadyUsed", ModuleType.MainApp), GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Hand);
                     return false;
                 }
             }

@@ -327,7 +327,7 @@ namespace BELROBEX.EvveLia
 
         private void ClearElements()
         {
-            if (ShowMessagebox("ConfirmClearNodes", MessageBoxButton.YesNo, MessageBoxImage.Question, ModuleType.NdacSettings) == MessageBoxResult.No)
+            if (ShowMessagebox("ConfirmClearNodes", MessageBoxButton.YesNo, MessageBoxImage.Question, ModuleType.Dashboard) == MessageBoxResult.No)
                 return;
 
             Logging.Write(KnownTracer.GUI, TracingLevel.Information, "EqMiniApp: Clear selected elements Commmand");
@@ -348,7 +348,7 @@ namespace BELROBEX.EvveLia
 
         private void ClearNodesDcn()
         {
-            if (ShowMessagebox("ConfirmClearNodesDcn", MessageBoxButton.YesNo, MessageBoxImage.Question, ModuleType.NdacSettings) == MessageBoxResult.No)
+            if (ShowMessagebox("ConfirmClearNodesDcn", MessageBoxButton.YesNo, MessageBoxImage.Question, ModuleType.Dashboard) == MessageBoxResult.No)
                 return;
 
             Logging.Write(KnownTracer.GUI, TracingLevel.Information, "EqMiniApp: Clear Nodes DCN Commmand");
@@ -385,7 +385,7 @@ namespace BELROBEX.EvveLia
                     break;
             }
 
-            if (ShowMessagebox(afterExecuteEvent, MessageBoxButton.YesNo, MessageBoxImage.Question, ModuleType.NdacSettings) == MessageBoxResult.No)
+            if (ShowMessagebox(afterExecuteEvent, MessageBoxButton.YesNo, MessageBoxImage.Question, ModuleType.Dashboard) == MessageBoxResult.No)
                 return;
 
             Logging.Write(KnownTracer.GUI, TracingLevel.Information, "EqMiniApp: Reboot Nodes Commmand - {0}", rebootType);
@@ -407,7 +407,7 @@ namespace BELROBEX.EvveLia
             var number = 0;
             var rebootTypesPerAddress = new Dictionary<Address, List<RebootType>>();
             var afterExecuteEvent = coldReboot ? "ConfirmColdRebootSingleInterface" : "ConfirmRebootSingleInterface";
-            if (ShowMessagebox(afterExecuteEvent, MessageBoxButton.YesNo, MessageBoxImage.Question, ModuleType.NdacSettings) == MessageBoxResult.No)
+            if (ShowMessagebox(afterExecuteEvent, MessageBoxButton.YesNo, MessageBoxImage.Question, ModuleType.Dashboard) == MessageBoxResult.No)
                 return;
 
             Logging.Write(KnownTracer.GUI, TracingLevel.Information,
@@ -573,7 +573,7 @@ namespace BELROBEX.EvveLia
                     }
                 }
 
-                var result = DXMessageBox.Show(GuiTranslation.Translate("ECSwitchOverQuestionText", ModuleType.EquipmentConfig), GuiTranslation.Translate("ECSwitchOverQuestionCaption", ModuleType.EquipmentConfig),
+                var result = DXMessageBox.Show(GuiTranslation.Translate("ECSwitchOverQuestionText", ModuleType.MainApp), GuiTranslation.Translate("ECSwitchOverQuestionCaption", ModuleType.MainApp),
                     MessageBoxButton.OKCancel, MessageBoxImage.Question);
                 if (result == MessageBoxResult.OK)
                 {
@@ -709,7 +709,7 @@ namespace BELROBEX.EvveLia
 
         private void DeleteXElementsRequest()
         {
-            var result = DXMessageBox.Show(GuiTranslation.Translate("ECDeleteNodeText", ModuleType.EquipmentConfig), GuiTranslation.Translate("ECDeleteNodeQuestion", ModuleType.EquipmentConfig),
+            var result = DXMessageBox.Show(GuiTranslation.Translate("ECDeleteNodeText", ModuleType.MainApp), GuiTranslation.Translate("ECDeleteNodeQuestion", ModuleType.MainApp),
                 MessageBoxButton.OKCancel, MessageBoxImage.Question);
             if (result == MessageBoxResult.OK)
             {
@@ -835,7 +835,7 @@ namespace BELROBEX.EvveLia
                 return;
             }
 
-            var result = DXMessageBox.Show(GuiTranslation.Translate("ECDeleteLagText", ModuleType.EquipmentConfig), GuiTranslation.Translate("ECDeleteLagQuestion", ModuleType.EquipmentConfig),MessageBoxButton.OKCancel, MessageBoxImage.Question);
+            var result = DXMessageBox.Show(GuiTranslation.Translate("ECDeleteLagText", ModuleType.MainApp), GuiTranslation.Translate("ECDeleteLagQuestion", ModuleType.MainApp),MessageBoxButton.OKCancel, MessageBoxImage.Question);
             if (result == MessageBoxResult.OK)
             {
                 var res = Statics.ItsIModel.DeleteLag(equipmentHighlight.ItsElement.ElementAddress);
@@ -927,7 +927,7 @@ namespace BELROBEX.EvveLia
 
         private void DeleteVirtualPort()
         {
-            var result = DXMessageBox.Show(GuiTranslation.Translate("ECDeleteLoopbackText", ModuleType.EquipmentConfig), GuiTranslation.Translate("ECDeleteLoopbackQuestion", ModuleType.EquipmentConfig),
+            var result = DXMessageBox.Show(GuiTranslation.Translate("ECDeleteLoopbackText", ModuleType.MainApp), GuiTranslation.Translate("ECDeleteLoopbackQuestion", ModuleType.MainApp),
                 MessageBoxButton.OKCancel, MessageBoxImage.Question);
             if (result == MessageBoxResult.OK)
             {
@@ -943,7 +943,7 @@ namespace BELROBEX.EvveLia
 
         private void ShowLanWanWizard()
         {
-            var wizard = Statics.ItsIModel.GuiWizardFactory.FindWizardsByName(GuiTranslation.Translate("SettingsWizard", ModuleType.WizardNdac));
+            var wizard = Statics.ItsIModel.GuiWizardFactory.FindWizardsByName(GuiTranslation.Translate("SettingsWizard", ModuleType.Wizard));
             if (wizard != null)
             {
                 wizard.AppControlFactory = MainFactory;
@@ -968,7 +968,7 @@ namespace BELROBEX.EvveLia
 
         private void ShowPortMirroringWizard()
         {
-            var wizard = Statics.ItsIModel.GuiWizardFactory.FindWizardsByName(GuiTranslation.Translate("PortMirroringWizard", ModuleType.WizardNdac));
+            var wizard = Statics.ItsIModel.GuiWizardFactory.FindWizardsByName(GuiTranslation.Translate("PortMirroringWizard", ModuleType.Default));
             if (wizard != null)
             {
                 wizard.AppControlFactory = MainFactory;
@@ -1065,7 +1065,7 @@ namespace BELROBEX.EvveLia
 
         private void DeleteXLinksRequest()
         {
-            var result = DXMessageBox.Show(GuiTranslation.Translate("ECDeleteLinkText", ModuleType.EquipmentConfig), GuiTranslation.Translate("ECDeleteLinkQuestion", ModuleType.EquipmentConfig),
+            var result = DXMessageBox.Show(GuiTranslation.Translate("ECDeleteLinkText", ModuleType.MainApp), GuiTranslation.Translate("ECDeleteLinkQuestion", ModuleType.MainApp),
                 MessageBoxButton.OKCancel, MessageBoxImage.Question);
             if (result == MessageBoxResult.OK)
             {
@@ -1097,7 +1097,7 @@ namespace BELROBEX.EvveLia
                 wizard.ClearData = true;
 
                 var dialog = new WizardDialogViewModel(wizard, Statics.Icon);
-                dialog.WizardTitle = GuiTranslation.Translate("CutLinkInsertNodeWizard", ModuleType.WizardNdac);
+                dialog.WizardTitle = GuiTranslation.Translate("CutLinkInsertNodeWizard", ModuleType.Wizard);
                 dialog.ShowWindow(AppInterface.GetGuiMainWindow());
                 GcCommandExecute();
             }
@@ -1123,7 +1123,7 @@ namespace BELROBEX.EvveLia
                 wizard.ClearData = true;
 
                 var dialog = new WizardDialogViewModel(wizard, Statics.Icon);
-                dialog.WizardTitle = GuiTranslation.Translate("GlueLinkWizard", ModuleType.WizardNdac);
+                dialog.WizardTitle = GuiTranslation.Translate("GlueLinkWizard", ModuleType.Wizard);
                 dialog.ShowWindow(AppInterface.GetGuiMainWindow());
                 GcCommandExecute();
             }
@@ -2345,7 +2345,7 @@ namespace BELROBEX.EvveLia
 
         #endregion
 
-        private MessageBoxResult ShowMessagebox(string key, MessageBoxButton buttons = MessageBoxButton.OK, MessageBoxImage image = MessageBoxImage.Information, ModuleType moduleType = ModuleType.NdacSettings)
+        private MessageBoxResult ShowMessagebox(string key, MessageBoxButton buttons = MessageBoxButton.OK, MessageBoxImage image = MessageBoxImage.Information, ModuleType moduleType = ModuleType.Dashboard)
         {
             // Translation keys are built from the suffixes "Body" and "Title". For example,
             // "ConfirmClearNodes" uses "ConfirmClearNodesBody" and "ConfirmClearNodesTitle".
@@ -2355,7 +2355,7 @@ namespace BELROBEX.EvveLia
                 buttons, image);
         }
 
-        private string Translate(string key, ModuleType moduleType = ModuleType.NdacSettings)
+        private string Translate(string key, ModuleType moduleType = ModuleType.Dashboard)
         {
             return GuiTranslation.Translate(key, moduleType);
         }

@@ -72,8 +72,8 @@ namespace BELROBEX.EvveLia
                 {
                     if (DXMessageBox.Show(
                         Application.Current.MainWindow,
-                        GuiTranslation.Translate("EventVMWriteAlarmLogQuestionText", ModuleType.RDGui),
-                        GuiTranslation.Translate("EventVMWriteAlarmLogQuestion", ModuleType.RDGui),
+                        GuiTranslation.Translate("EventVMWriteAlarmLogQuestionText", ModuleType.MainApp),
+                        GuiTranslation.Translate("EventVMWriteAlarmLogQuestion", ModuleType.MainApp),
                         MessageBoxButton.OKCancel,
                         MessageBoxImage.Question) != MessageBoxResult.OK)
                     {
@@ -269,7 +269,7 @@ namespace BELROBEX.EvveLia
 
             var toolWndViewModel =
                 new ToolWindowViewModel(
-                    GuiTranslation.Translate("InsertManualEvent", ModuleType.RDGui),
+                    GuiTranslation.Translate("InsertManualEvent", ModuleType.MainApp),
                     content,
                     Statics.Icon,
                     SizeToContent.WidthAndHeight,

@@ -198,7 +198,7 @@ namespace BELROBEX.EvveLia
 
         public string PortsMessage
         {
-            get { return GuiTranslation.Translate("ADGenericDevicePortConfigurationChangedMessage", ModuleType.EvveLia); }
+            get { return GuiTranslation.Translate("ADGenericDevicePortConfigurationChangedMessage", ModuleType.MainApp); }
         }
 
         private DeviceMode Mode { get; set; }
@@ -231,9 +231,9 @@ namespace BELROBEX.EvveLia
             // Files over 2 097 152 bytes (2 MB) are rejected before being read into memory.
             if (fileInfo.Length > MaximumImageFileSize)
             {
-                DXMessageBox.Show(string.Format(GuiTranslation.Translate("FileSizeTooBig", ModuleType.EvveLia),
+                DXMessageBox.Show(string.Format(GuiTranslation.Translate("FileSizeTooBig", ModuleType.MainApp),
                     "2 MB"),
-                    GuiTranslation.Translate("FileSizeTooBigTitle", ModuleType.EvveLia),
+                    GuiTranslation.Translate("FileSizeTooBigTitle", ModuleType.MainApp),
                     MessageBoxButton.OK, MessageBoxImage.Hand);
 
                 return;
@@ -255,8 +255,8 @@ namespace BELROBEX.EvveLia
             
             if (tempImage == null)
             {
-                DXMessageBox.Show(GuiTranslation.Translate("InvalidFile", ModuleType.EvveLia), 
-                    GuiTranslation.Translate("InvalidFileTitle", ModuleType.EvveLia),
+                DXMessageBox.Show(GuiTranslation.Translate("InvalidFile", ModuleType.MainApp), 
+                    GuiTranslation.Translate("InvalidFileTitle", ModuleType.MainApp),
                     MessageBoxButton.OK, MessageBoxImage.Hand);
 
                 return;
@@ -336,7 +336,7 @@ namespace BELROBEX.EvveLia
 
         private void EditPort()
         {
-            var toolWindowViewModel = new ToolWindowViewModel(GuiTranslation.Translate("ADGenericDeviceEditPortTitle", ModuleType.EvveLia), this.SelectedPortDescription,
+            var toolWindowViewModel = new ToolWindowViewModel(GuiTranslation.Translate("ADGenericDeviceEditPortTitle", ModuleType.MainApp), this.SelectedPortDescription,
                 Statics.Icon, SizeToContent.WidthAndHeight, ResizeMode.NoResize);
 
             toolWindowViewModel.AddButtonsLevel(GuiTranslation.Translate("ButtonClose"), true, true, GuiTranslation.Translate("ButtonCancel"), false,
@@ -672,7 +672,7 @@ namespace BELROBEX.EvveLia
             }
             else
             {
-                DXMessageBox.Show(result.Errors[0].ErrorText, GuiTranslation.Translate("ErrorTitle", ModuleType.EvveLia),
+                DXMessageBox.Show(result.Errors[0].ErrorText, GuiTranslation.Translate("ErrorTitle", ModuleType.MainApp),
                     MessageBoxButton.OK, MessageBoxImage.Hand);
             }
         }
@@ -689,7 +689,7 @@ namespace BELROBEX.EvveLia
         /// </summary>
         private string GetAvailablePortName()
         {
-            var defaultName = GuiTranslation.Translate("ADGenericDevicesPortLabel", ModuleType.EvveLia);
+            var defaultName = GuiTranslation.Translate("ADGenericDevicesPortLabel", ModuleType.MainApp);
 
             for (var i = 1; i < int.MaxValue; i++)
             {

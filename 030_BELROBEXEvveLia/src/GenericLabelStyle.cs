@@ -653,7 +653,7 @@ namespace BELROBEX.EvveLia
             followBarItem.Command = this.followCommand;
             // Both commands receive the label itself as their parameter, not the tag.
             followBarItem.CommandParameter = label;
-            followBarItem.Hint = GuiTranslation.Translate("NWDetailGraphShowButton", ModuleType.Inventory);
+            followBarItem.Hint = GuiTranslation.Translate("NWDetailGraphShowButton", ModuleType.MainApp);
 
             System.Windows.Data.Binding bindingShowElement = new System.Windows.Data.Binding("ShowElement");
             bindingShowElement.Source = tag;
@@ -666,7 +666,7 @@ namespace BELROBEX.EvveLia
             var navigateBarItem = new BarButtonItem();
             navigateBarItem.Command = this.navigateCommand;
             navigateBarItem.CommandParameter = label;
-            navigateBarItem.Hint = GuiTranslation.Translate("NWDetailGraphNavigateButton", ModuleType.Inventory);
+            navigateBarItem.Hint = GuiTranslation.Translate("NWDetailGraphNavigateButton", ModuleType.MainApp);
             navigateBarItem.Glyph = new System.Windows.Media.Imaging.BitmapImage(new Uri("pack://application:,,,/EvveLia;component/Icons/viewlayout.png"));
             navigateBarItem.GlyphSize = GlyphSize.Large;
 

@@ -383,10 +383,10 @@ namespace BELROBEX.EvveLia
             // The old model, legend text, label maps and both mappers are reset before drawing, so
             // a second Draw does not mix in items from the element shown before.
             MyGraphBase.RemoveGraphModel();
-            MyGraphBase.LegendList.Add(GuiTranslation.Translate("LinkDetailGraphPriorityShort", ModuleType.NDAC_RD) + " = " + GuiTranslation.Translate("LinkDetailGraphPriority", ModuleType.NDAC_RD));
+            MyGraphBase.LegendList.Add(GuiTranslation.Translate("LinkDetailGraphPriorityShort", ModuleType.MainApp) + " = " + GuiTranslation.Translate("LinkDetailGraphPriority", ModuleType.MainApp));
             if (TxcareFeatureToggle.IsFeatureEnabled<FeatureHQos>())
             {
-                MyGraphBase.LegendList.Add(GuiTranslation.Translate("LinkDetailGraphHQosPriorityShort", ModuleType.NDAC_RD) + " = " + GuiTranslation.Translate("LinkDetailGraphHQosPriority", ModuleType.NDAC_RD));
+                MyGraphBase.LegendList.Add(GuiTranslation.Translate("LinkDetailGraphHQosPriorityShort", ModuleType.MainApp) + " = " + GuiTranslation.Translate("LinkDetailGraphHQosPriority", ModuleType.MainApp));
             }
             MyGraphBase.LegendVisible = true;
 
@@ -431,7 +431,7 @@ namespace BELROBEX.EvveLia
             double dcnBw = dataHandler.GetReservedBandwidth(element.ElementAddress) is null ? 0 : ((double)dataHandler.GetReservedBandwidth(element.ElementAddress).Value) / 1000;
             // dcnBw is already divided by 1000 once above, so it is divided again here for the
             // text; e.g. a reserved value of 2,000,000 gives dcnBw 2000 and the label "2.0 Mbps".
-            string dCNBwText = String.Format("{0:N1} {1}", dcnBw / 1000, GuiTranslation.Translate("Mbps", ModuleType.COMMON));
+            string dCNBwText = String.Format("{0:N1} {1}", dcnBw / 1000, GuiTranslation.Translate("Mbps", ModuleType.Common));
 
             // The forward pass with true builds the source-side chain: for each service, then each
             // connection, a pair of small nodes joined by a bandwidth edge whose tags the layouter
@@ -472,14 +472,14 @@ namespace BELROBEX.EvveLia
 
                             // Whole numbers are shown without decimals and fractional ones with
                             // three; e.g. 12 gives "12 Mbps" and 12.5 gives "12.500 Mbps".
-                            string serviceLabelText = (serviceBW - (int)serviceBW) > 0 ? string.Format("{0:N3} {1}", serviceBW, GuiTranslation.Translate("Mbps", ModuleType.COMMON))
-                                : string.Format("{0:N0} {1}", serviceBW, GuiTranslation.Translate("Mbps", ModuleType.COMMON));
+                            string serviceLabelText = (serviceBW - (int)serviceBW) > 0 ? string.Format("{0:N3} {1}", serviceBW, GuiTranslation.Translate("Mbps", ModuleType.Common))
+                                : string.Format("{0:N0} {1}", serviceBW, GuiTranslation.Translate("Mbps", ModuleType.Common));
 
                             // The priority is shown only for services without HQoS; HQoS priority
                             // is shown on the connection label.
                             if (!itsService.UseHQos)
                             {
-                                serviceLabelText += $" / {GuiTranslation.Translate("LinkDetailGraphPriorityShort", ModuleType.NDAC_RD)}{itsService.ServicePriorityFromDatahandler}";
+                                serviceLabelText += $" / {GuiTranslation.Translate("LinkDetailGraphPriorityShort", ModuleType.MainApp)}{itsService.ServicePriorityFromDatahandler}";
                             }
                             this.ItsBaseGraphVM.AddLabel(servBwEndNode, this.serviceBWLabelModel.CreateDefaultParameter(), this.servBwLabelStyle, serviceLabelText);
                         }
@@ -499,7 +499,7 @@ namespace BELROBEX.EvveLia
                     string conLabelName = connection.GetShortName();
                     if (connection.UseHQos)
                     {
-                        conLabelName += $" / {GuiTranslation.Translate("LinkDetailGraphHQosPriorityShort", ModuleType.NDAC_RD)}{connection.HQosApplicationPriority}";
+                        conLabelName += $" / {GuiTranslation.Translate("LinkDetailGraphHQosPriorityShort", ModuleType.MainApp)}{connection.HQosApplicationPriority}";
                     }
                     var connectionLabel = this.ItsBaseGraphVM.AddLabel(
                         connectionEdge,
@@ -522,7 +522,7 @@ namespace BELROBEX.EvveLia
             this.nodeMapper[sourceNodeTarget] = dcnTargetTag;
             var dcnEdge = this.ItsBaseGraphVM.CreateEdge(sourceNodeSource, sourceNodeTarget, this.myBandwidthEdgeStyle, dcnSourceTag);
             this.ItsBaseGraphVM.AddLabel(sourceNodeTarget, this.serviceBWLabelModel.CreateDefaultParameter(), this.servBwLabelStyle, dCNBwText);
-            this.ItsBaseGraphVM.AddLabel(dcnEdge, NinePositionsEdgeLabelModel.CenterCentered, this.connLabelStyle, GuiTranslation.Translate("DCN", ModuleType.NDAC_RD));
+            this.ItsBaseGraphVM.AddLabel(dcnEdge, NinePositionsEdgeLabelModel.CenterCentered, this.connLabelStyle, GuiTranslation.Translate("DCN", ModuleType.MainApp));
             // The L1 capacity label is anchored to the forward DCN start node.
             var beforeMiddleNode = sourceNodeSource;
 
@@ -560,8 +560,8 @@ namespace BELROBEX.EvveLia
             double linkL2Bw = dataHandler.GetLinkCapacityL2(configuredLink.ElementAddress) is null ? 0 : ((double)dataHandler.GetLinkCapacityL2(configuredLink.ElementAddress).Value) / 1000;
             // With a known L2 capacity the label reads "used / capacity", otherwise only the used
             // value is shown.
-            string bwText = linkL2Bw > 0 ? string.Format("{0:N3} {2} / {1:N3} {2}", totalbandwidth / 1000, linkL2Bw / 1000, GuiTranslation.Translate("Mbps", ModuleType.COMMON))
-                    : string.Format("{0:N3} {1}", totalbandwidth / 1000, GuiTranslation.Translate("Mbps", ModuleType.COMMON));
+            string bwText = linkL2Bw > 0 ? string.Format("{0:N3} {2} / {1:N3} {2}", totalbandwidth / 1000, linkL2Bw / 1000, GuiTranslation.Translate("Mbps", ModuleType.Common))
+                    : string.Format("{0:N3} {1}", totalbandwidth / 1000, GuiTranslation.Translate("Mbps", ModuleType.Common));
             this.ItsBaseGraphVM.AddLabel(
                 beforeCenterNode,
                 linkBWLabelModel.CreateDefaultParameter(),
@@ -570,7 +570,7 @@ namespace BELROBEX.EvveLia
 
             double linkL1Bw = dataHandler.GetLinkCapacityL1(configuredLink.ElementAddress) is null ? 0 : ((double)dataHandler.GetLinkCapacityL1(configuredLink.ElementAddress).Value) / 1000;
             // The L1 label is shown only when an L2 capacity exists and is empty otherwise.
-            string text = linkL2Bw > 0 ? string.Format("{0:N0} {1}", linkL1Bw, GuiTranslation.Translate("Mbps", ModuleType.COMMON)) : string.Empty;
+            string text = linkL2Bw > 0 ? string.Format("{0:N0} {1}", linkL1Bw, GuiTranslation.Translate("Mbps", ModuleType.Common)) : string.Empty;
             this.ItsBaseGraphVM.AddLabel(
                 beforeMiddleNode,
                 linkReverseBWLabelModel.CreateDefaultParameter(),
@@ -617,12 +617,12 @@ namespace BELROBEX.EvveLia
 
                             this.SaveElementLabel(itsService, serviceNameLabel);
 
-                            string serviceLabelText = (serviceBW - (int)serviceBW) > 0 ? string.Format("{0:N3} {1}", serviceBW, GuiTranslation.Translate("Mbps", ModuleType.COMMON))
-                                : string.Format("{0:N0} {1}", serviceBW, GuiTranslation.Translate("Mbps", ModuleType.COMMON));
+                            string serviceLabelText = (serviceBW - (int)serviceBW) > 0 ? string.Format("{0:N3} {1}", serviceBW, GuiTranslation.Translate("Mbps", ModuleType.Common))
+                                : string.Format("{0:N0} {1}", serviceBW, GuiTranslation.Translate("Mbps", ModuleType.Common));
 
                             if (!itsService.UseHQos)
                             {
-                                serviceLabelText = $"{GuiTranslation.Translate("LinkDetailGraphPriorityShort", ModuleType.NDAC_RD)}{itsService.ServicePriorityFromDatahandler}" + $" / {serviceLabelText}";
+                                serviceLabelText = $"{GuiTranslation.Translate("LinkDetailGraphPriorityShort", ModuleType.MainApp)}{itsService.ServicePriorityFromDatahandler}" + $" / {serviceLabelText}";
                             }
 
                             this.ItsBaseGraphVM.AddLabel(servBwStartNode, this.serviceReverseBWLabelModel.CreateDefaultParameter(), this.servBwLabelStyle, serviceLabelText);
@@ -640,7 +640,7 @@ namespace BELROBEX.EvveLia
                     string conLabelName = connection.GetShortName();
                     if (connection.UseHQos)
                     {
-                        conLabelName = $"{GuiTranslation.Translate("LinkDetailGraphHQosPriorityShort", ModuleType.NDAC_RD)}{connection.HQosApplicationPriority}" + $" / {conLabelName}";
+                        conLabelName = $"{GuiTranslation.Translate("LinkDetailGraphHQosPriorityShort", ModuleType.MainApp)}{connection.HQosApplicationPriority}" + $" / {conLabelName}";
                     }
 
                     var connectionLabel = this.ItsBaseGraphVM.AddLabel(
@@ -661,7 +661,7 @@ namespace BELROBEX.EvveLia
             this.nodeMapper[sourceNodeTargetReverse] = dcnTargetTagReverse;
             var dcnEdgeReverse = this.ItsBaseGraphVM.CreateEdge(sourceNodeSourceReverse, sourceNodeTargetReverse, this.myBandwidthEdgeStyle, dcnSourceTagReverse);
             this.ItsBaseGraphVM.AddLabel(sourceNodeSourceReverse, this.serviceReverseBWLabelModel.CreateDefaultParameter(), this.servBwLabelStyle, dCNBwText);
-            this.ItsBaseGraphVM.AddLabel(dcnEdgeReverse, NinePositionsEdgeLabelModel.CenterCentered, this.connLabelStyle, GuiTranslation.Translate("DCN", ModuleType.NDAC_RD));
+            this.ItsBaseGraphVM.AddLabel(dcnEdgeReverse, NinePositionsEdgeLabelModel.CenterCentered, this.connLabelStyle, GuiTranslation.Translate("DCN", ModuleType.MainApp));
 
             INode afterCenterNode = null;
             {
@@ -690,8 +690,8 @@ namespace BELROBEX.EvveLia
                 double linkTotalForwardBandwidth = dataHandler.GetTotalUsedForwardBandwidth(configuredLink.ElementAddress, false).Cir + dcnBw;
                 double linkCapacity = dataHandler.GetLinkCapacityL2(configuredLink.ElementAddress) is null ? 0 : ((double)dataHandler.GetLinkCapacityL2(configuredLink.ElementAddress).Value) / 1000;
 
-                string bwLabelText = linkCapacity > 0 ? string.Format("{0:N3} {2} / {1:N3} {2}", linkTotalForwardBandwidth / 1000, linkCapacity / 1000, GuiTranslation.Translate("Mbps", ModuleType.COMMON))
-                    : string.Format("{0:N3} {1}", linkTotalForwardBandwidth / 1000, GuiTranslation.Translate("Mbps", ModuleType.COMMON));
+                string bwLabelText = linkCapacity > 0 ? string.Format("{0:N3} {2} / {1:N3} {2}", linkTotalForwardBandwidth / 1000, linkCapacity / 1000, GuiTranslation.Translate("Mbps", ModuleType.Common))
+                    : string.Format("{0:N3} {1}", linkTotalForwardBandwidth / 1000, GuiTranslation.Translate("Mbps", ModuleType.Common));
                 this.ItsBaseGraphVM.AddLabel(
                     afterCenterNode,
                     linkReverseBWLabelModel.CreateDefaultParameter(),

@@ -46,11 +46,11 @@ namespace BELROBEX.EvveLia
                 // the base icon.
                 if (this.IsDefaultLayout == true)
                 {
-                    SetIcon(MyIcons.SelectedGrayIcon(), GuiTranslation.Translate("CVSelectedView", ModuleType.Configuration));
+                    SetIcon(MyIcons.SelectedGrayIcon(), GuiTranslation.Translate("CVSelectedView", ModuleType.MainApp));
                 }
                 else
                 {
-                    this.ResetIcon(GuiTranslation.Translate("CVNonSelectedView", ModuleType.Configuration));
+                    this.ResetIcon(GuiTranslation.Translate("CVNonSelectedView", ModuleType.MainApp));
                 }
             }
         }

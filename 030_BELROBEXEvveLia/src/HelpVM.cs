@@ -84,7 +84,7 @@ namespace BELROBEX.EvveLia
                         if (pdfCount >= 5)
                         {
                             Mouse.OverrideCursor = null;
-                            DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("MaximumOpenDocReached", ModuleType.IdSystem), "Info", MessageBoxButton.OK, MessageBoxImage.Information);
+                            DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("MaximumOpenDocReached", ModuleType.Dashboard), "Info", MessageBoxButton.OK, MessageBoxImage.Information);
                             return;
                         }
                         if (this.pdfTranslation.ContainsKey(value.DisplayName))
@@ -376,12 +376,12 @@ namespace BELROBEX.EvveLia
                 }
                 else
                 {
-                    DXMessageBox.Show(string.Format(GuiTranslation.Translate("HelpNoPdfFilesFound", ModuleType.IdHelp), fileDirectory), GuiTranslation.Translate("HelpNoPdfFilesFoundTitle", ModuleType.IdHelp), MessageBoxButton.OK, MessageBoxImage.Error);
+                    DXMessageBox.Show(string.Format(GuiTranslation.Translate("HelpNoPdfFilesFound", ModuleType.MainApp), fileDirectory), GuiTranslation.Translate("HelpNoPdfFilesFoundTitle", ModuleType.MainApp), MessageBoxButton.OK, MessageBoxImage.Error);
                 }
             }
             else
             {
-                DXMessageBox.Show(string.Format(GuiTranslation.Translate("HelpNoPdfFilesDir", ModuleType.IdHelp), fileDirectory), GuiTranslation.Translate("HelpNoPdfFilesDirTitle", ModuleType.IdHelp), MessageBoxButton.OK, MessageBoxImage.Error);
+                DXMessageBox.Show(string.Format(GuiTranslation.Translate("HelpNoPdfFilesDir", ModuleType.MainApp), fileDirectory), GuiTranslation.Translate("HelpNoPdfFilesDirTitle", ModuleType.MainApp), MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 

@@ -220,7 +220,7 @@ namespace BELROBEX.EvveLia
 
             if (string.IsNullOrEmpty(ipAclSource) && string.IsNullOrEmpty(ipAclDest))
             {
-                    error = GuiTranslation.Translate("IpAclWizardAddressEmpty", ModuleType.Ndac);
+                    error = GuiTranslation.Translate("IpAclWizardAddressEmpty", ModuleType.Wizard);
                     result = true;
             }
             else if (!SourceValid && !string.IsNullOrEmpty(sourceError))

@@ -157,8 +157,8 @@ namespace BELROBEX.EvveLia
             // save local layout configuration for all alarm views
             LargeNetworkViewVM.SaveLayoutSettings();
 
-            DXMessageBox.Show(GuiRD.GuiTranslation.Translate("CVSaveViewSuccessTooltip", GuiRD.ModuleType.ClientView),
-                GuiRD.GuiTranslation.Translate("CVSaveViewSuccessTitleText", GuiRD.ModuleType.ClientView),
+            DXMessageBox.Show(GuiRD.GuiTranslation.Translate("CVSaveViewSuccessTooltip", GuiRD.ModuleType.MainApp),
+                GuiRD.GuiTranslation.Translate("CVSaveViewSuccessTitleText", GuiRD.ModuleType.MainApp),
                 MessageBoxButton.OK, MessageBoxImage.Information);
         }
 

@@ -92,7 +92,7 @@ namespace BELROBEX.EvveLia
             }
         }
 
-        public string LabelLargeNetworkMonitorLicenseExeeded => GuiTranslation.Translate(@"LabelLargeNetworkMonitorLicenseExeeded", ModuleType.Caoss);
+        public string LabelLargeNetworkMonitorLicenseExeeded => GuiTranslation.Translate(@"LabelLargeNetworkMonitorLicenseExeeded", ModuleType.MainApp);
 
         #endregion
 
@@ -171,7 +171,7 @@ namespace BELROBEX.EvveLia
         {
             if (!closeByCode)
             {
-                var result = DXMessageBox.Show(GuiTranslation.Translate(@"CVSaveLayoutText", ModuleType.Caoss), GuiTranslation.Translate(@"CVSaveLayoutTitle", ModuleType.Caoss), MessageBoxButton.YesNo, MessageBoxImage.Question);
+                var result = DXMessageBox.Show(GuiTranslation.Translate(@"CVSaveLayoutText", ModuleType.MainApp), GuiTranslation.Translate(@"CVSaveLayoutTitle", ModuleType.MainApp), MessageBoxButton.YesNo, MessageBoxImage.Question);
                 if (result == MessageBoxResult.Yes)
                 {
                     var myTempView = ItsView as LargeNetworkView;
@@ -180,7 +180,7 @@ namespace BELROBEX.EvveLia
                         myTempView.SaveLayoutSettings();
                     }
                     SaveLayoutSettings();
-                    result = DXMessageBox.Show(GuiTranslation.Translate(@"CVSaveViewSuccessTooltip", ModuleType.Caoss), GuiTranslation.Translate(@"CVSaveViewSuccessTitleText", ModuleType.Caoss), MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                    result = DXMessageBox.Show(GuiTranslation.Translate(@"CVSaveViewSuccessTooltip", ModuleType.MainApp), GuiTranslation.Translate(@"CVSaveViewSuccessTitleText", ModuleType.MainApp), MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 }
             }
 

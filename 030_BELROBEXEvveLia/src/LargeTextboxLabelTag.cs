@@ -64,7 +64,7 @@ namespace BELROBEX.EvveLia
         {
             if (!showText)
             {
-                return GuiTranslation.Translate("ClickOnPortToOpen", ModuleType.NdacRD);
+                return GuiTranslation.Translate("ClickOnPortToOpen", ModuleType.MainApp);
             }
             return string.Empty;
         }

@@ -206,18 +206,18 @@ namespace BELROBEX.EvveLia
         private void InitPalette()
         {
             LinkTypes.Add(new SelectTypeRowTag("LANWAN1GLink",
-                GuiTranslation.Translate("LANWAN1GLink", ModuleType.GuiNDAC), null));
+                GuiTranslation.Translate("LANWAN1GLink", ModuleType.MainApp), null));
             LinkTypes.Add(new SelectTypeRowTag("LANWAN10GLink",
-                GuiTranslation.Translate("LANWAN10GLink", ModuleType.GuiNDAC), null));
+                GuiTranslation.Translate("LANWAN10GLink", ModuleType.MainApp), null));
             if(TxcareFeatureToggle.IsFeatureEnabled<FeatureHighCapacity>())
             {
                 LinkTypes.Add(new SelectTypeRowTag("LANWAN40GLink",
-                    GuiTranslation.Translate("LANWAN40GLink", ModuleType.GuiNDAC), null));
+                    GuiTranslation.Translate("LANWAN40GLink", ModuleType.MainApp), null));
             }
             LinkTypes.Add(new SelectTypeRowTag("OLSE1WanLink",
-                GuiTranslation.Translate("OLSE1WanLink", ModuleType.GuiNDAC), null));
+                GuiTranslation.Translate("OLSE1WanLink", ModuleType.MainApp), null));
             LinkTypes.Add(new SelectTypeRowTag("MonitoredLink",
-                GuiTranslation.Translate("MonitoredLink", ModuleType.GuiNDAC), null));
+                GuiTranslation.Translate("MonitoredLink", ModuleType.MainApp), null));
         }
 
         public ObservableCollection<CheckItemVM> GraphOptions { get; set; }
@@ -717,7 +717,7 @@ namespace BELROBEX.EvveLia
         }
         private void DeleteLinks()
         {
-            if (DXMessageBox.Show(GuiTranslation.Translate("ECDeleteLinkText", ModuleType.EvveLia), GuiTranslation.Translate("ECDeleteNodeQuestion", ModuleType.EvveLia),
+            if (DXMessageBox.Show(GuiTranslation.Translate("ECDeleteLinkText", ModuleType.MainApp), GuiTranslation.Translate("ECDeleteNodeQuestion", ModuleType.MainApp),
                 MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.OK)
             {
                 this.SourceCreatedLink = "";

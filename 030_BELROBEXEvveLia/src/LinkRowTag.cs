@@ -41,7 +41,7 @@ namespace BELROBEX.EvveLia
             if (configuredLink != null)
             {
                 this.LinkName = configuredLink.LinkName;
-                this.LinkType = GuiRD.GuiTranslation.Translate(itsElement.ElementType, ModuleType.LINK);
+                this.LinkType = GuiRD.GuiTranslation.Translate(itsElement.ElementType, ModuleType.MainApp);
 
                 // The subscription is undone in OnDispose; a row that is not disposed stays
                 // reachable from the property.

@@ -83,11 +83,11 @@ namespace BELROBEX.EvveLia
         {
           if (LspInfo.IsProtection)
           {
-            return GuiTranslation.Translate("ConnectionActionProtectionPath", ModuleType.NtNgin);
+            return GuiTranslation.Translate("ConnectionActionProtectionPath", ModuleType.Wizard);
           }
           else
           {
-            return GuiTranslation.Translate("ConnectionActionWorkingPath", ModuleType.NtNgin);
+            return GuiTranslation.Translate("ConnectionActionWorkingPath", ModuleType.Wizard);
           }
         }
         return "";
@@ -105,7 +105,7 @@ namespace BELROBEX.EvveLia
         }
         if (StatusActive)
         {
-          return GuiTranslation.Translate("ConnectionActionActive", ModuleType.NtNgin);
+          return GuiTranslation.Translate("ConnectionActionActive", ModuleType.Wizard);
         }
         return "";
       }

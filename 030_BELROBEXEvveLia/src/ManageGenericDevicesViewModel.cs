@@ -27,9 +27,9 @@ namespace BELROBEX.EvveLia
 
         #region Properties
 
-        public override string Name => GuiTranslation.Translate("AVManageGenericDevicesToolName", ModuleType.Ndac);
+        public override string Name => GuiTranslation.Translate("AVManageGenericDevicesToolName", ModuleType.MainApp);
 
-        public override string Description => GuiTranslation.Translate("AVManageGenericDevicesDescription", ModuleType.Ndac);
+        public override string Description => GuiTranslation.Translate("AVManageGenericDevicesDescription", ModuleType.MainApp);
 
         /// <summary>
         /// Set by every add, copy, rename and delete and by changes inside a description; cleared
@@ -73,7 +73,7 @@ namespace BELROBEX.EvveLia
             GenericDeviceDescriptions.Add(newGenericDevice);
 
             ConfigurationChanged = true;
-            AddOutputMessage(String.Format(GuiTranslation.Translate("ADGenericDeviceAdded", ModuleType.Ndac), newGenericDevice.Name));
+            AddOutputMessage(String.Format(GuiTranslation.Translate("ADGenericDeviceAdded", ModuleType.MainApp), newGenericDevice.Name));
             // Selects the new entry so that rename, copy and delete act on it next.
             GenericDeviceDescriptionFollowMe = newGenericDevice;
         }
@@ -101,7 +101,7 @@ namespace BELROBEX.EvveLia
             GenericDeviceDescriptions.Add(copiedGenericDevice);
 
             ConfigurationChanged = true;
-            AddOutputMessage(String.Format(GuiTranslation.Translate("ADGenericDeviceAdded", ModuleType.Ndac), copiedGenericDevice.Name));
+            AddOutputMessage(String.Format(GuiTranslation.Translate("ADGenericDeviceAdded", ModuleType.MainApp), copiedGenericDevice.Name));
             GenericDeviceDescriptionFollowMe = copiedGenericDevice;
         }
 
@@ -129,7 +129,7 @@ namespace BELROBEX.EvveLia
             GenericDeviceDescriptionFollowMe.Name = name;
 
             ConfigurationChanged = true;
-            AddOutputMessage(String.Format(GuiTranslation.Translate("ADGenericDeviceRenamed", ModuleType.Ndac), oldName, GenericDeviceDescriptionFollowMe.Name));
+            AddOutputMessage(String.Format(GuiTranslation.Translate("ADGenericDeviceRenamed", ModuleType.MainApp), oldName, GenericDeviceDescriptionFollowMe.Name));
         }
 
         private ICommand _deleteGenericDeviceCommand = null;
@@ -143,8 +143,8 @@ namespace BELROBEX.EvveLia
                 return;
             }
 
-            MessageBoxResult result = DXMessageBox.Show(GuiTranslation.Translate("ADGenericDeviceDeleteConfirmationText", ModuleType.Ndac),
-                                                        GuiTranslation.Translate("ADGenericDeviceDeleteConfirmationContent", ModuleType.Ndac),
+            MessageBoxResult result = DXMessageBox.Show(GuiTranslation.Translate("ADGenericDeviceDeleteConfirmationText", ModuleType.MainApp),
+                                                        GuiTranslation.Translate("ADGenericDeviceDeleteConfirmationContent", ModuleType.MainApp),
                                                         MessageBoxButton.OKCancel,
                                                         MessageBoxImage.Question);
 
@@ -159,7 +159,7 @@ namespace BELROBEX.EvveLia
             GenericDeviceDescriptions.Remove(GenericDeviceDescriptionFollowMe);
 
             ConfigurationChanged = true;
-            AddOutputMessage(String.Format(GuiTranslation.Translate("ADGenericDeviceDeleted", ModuleType.Ndac), name));
+            AddOutputMessage(String.Format(GuiTranslation.Translate("ADGenericDeviceDeleted", ModuleType.MainApp), name));
             GenericDeviceDescriptionFollowMe = null;
         }
 
@@ -180,15 +180,15 @@ namespace BELROBEX.EvveLia
             Statics.IWCF_MBD.SaveGenericDeviceDescriptions(genDeviceDescriptions, out result);
             if (result.Success)
             {
-                AddOutputMessage(GuiTranslation.Translate("ADGenericDevicesSaveSuccess", ModuleType.Ndac));
+                AddOutputMessage(GuiTranslation.Translate("ADGenericDevicesSaveSuccess", ModuleType.MainApp));
                 ConfigurationChanged = false;
             }
             else
             {
-                AddOutputMessage(GuiTranslation.Translate("ADGenericDevicesSaveFailed", ModuleType.Ndac));
+                AddOutputMessage(GuiTranslation.Translate("ADGenericDevicesSaveFailed", ModuleType.MainApp));
                 // On failure only the first reported error is shown, which assumes a failed result
                 // holds at least one error.
-                DXMessageBox.Show(result.Errors[0].ErrorText, GuiTranslation.Translate("ADGenericDevicesSaveFailedTitle", ModuleType.Ndac), MessageBoxButton.OK, MessageBoxImage.Error);
+                DXMessageBox.Show(result.Errors[0].ErrorText, GuiTranslation.Translate("ADGenericDevicesSaveFailedTitle", ModuleType.MainApp), MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
@@ -215,15 +215,15 @@ namespace BELROBEX.EvveLia
                 // The ports message is shown once, even when several descriptions ask for it.
                 if (GenericDeviceDescriptions.Any(gdd => gdd.ShowPortsMessage))
                 {
-                    AddOutputMessage(GuiTranslation.Translate("ADGenericDevicePortConfigurationChangedCompileTimeMessage", ModuleType.Ndac));
+                    AddOutputMessage(GuiTranslation.Translate("ADGenericDevicePortConfigurationChangedCompileTimeMessage", ModuleType.MainApp));
                 }
-                AddOutputMessage(GuiTranslation.Translate("ADGenericDevicesGenerateSuccess", ModuleType.Ndac));
-                DXMessageBox.Show(GuiTranslation.Translate("ADGenericDevicesGenerateSuccessContent", ModuleType.Ndac), GuiTranslation.Translate("ADGenericDevicesGenerateSuccessTitle", ModuleType.Ndac), MessageBoxButton.OK, MessageBoxImage.Information);
+                AddOutputMessage(GuiTranslation.Translate("ADGenericDevicesGenerateSuccess", ModuleType.MainApp));
+                DXMessageBox.Show(GuiTranslation.Translate("ADGenericDevicesGenerateSuccessContent", ModuleType.MainApp), GuiTranslation.Translate("ADGenericDevicesGenerateSuccessTitle", ModuleType.MainApp), MessageBoxButton.OK, MessageBoxImage.Information);
             }
             else
             {
-                AddOutputMessage(GuiTranslation.Translate("ADGenericDevicesGenerateFailed", ModuleType.Ndac));
-                DXMessageBox.Show(result.Errors[0].ErrorText, GuiTranslation.Translate("ADGenericDevicesGenerateFailedTitle", ModuleType.Ndac), MessageBoxButton.OK, MessageBoxImage.Error);
+                AddOutputMessage(GuiTranslation.Translate("ADGenericDevicesGenerateFailed", ModuleType.MainApp));
+                DXMessageBox.Show(result.Errors[0].ErrorText, GuiTranslation.Translate("ADGenericDevicesGenerateFailedTitle", ModuleType.MainApp), MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
         #endregion //Commands
@@ -254,7 +254,7 @@ namespace BELROBEX.EvveLia
             }
             else
             {
-                AddOutputMessage(GuiTranslation.Translate("ADGenericDevicesLoadFailed", ModuleType.Ndac));
+                AddOutputMessage(GuiTranslation.Translate("ADGenericDevicesLoadFailed", ModuleType.MainApp));
             }
 
             // The first description is selected if there is one; after a failed load the list
@@ -302,8 +302,8 @@ namespace BELROBEX.EvveLia
         private string RequestNameForNewGenericDeviceDescription(GenericDeviceDescriptionViewModel genericDeviceDescription = null)
         {
             string result = null;
-            string title = (genericDeviceDescription != null) ? GuiTranslation.Translate("ADGenericDeviceRequestNewNameTitle", ModuleType.Ndac) : GuiTranslation.Translate("ADGenericDeviceRequestNameTitle", ModuleType.Ndac);
-            string message = (genericDeviceDescription != null) ? GuiTranslation.Translate("ADGenericDeviceRequestNewNameContent", ModuleType.Ndac) : GuiTranslation.Translate("ADGenericDeviceRequestNameContent", ModuleType.Ndac);
+            string title = (genericDeviceDescription != null) ? GuiTranslation.Translate("ADGenericDeviceRequestNewNameTitle", ModuleType.MainApp) : GuiTranslation.Translate("ADGenericDeviceRequestNameTitle", ModuleType.MainApp);
+            string message = (genericDeviceDescription != null) ? GuiTranslation.Translate("ADGenericDeviceRequestNewNameContent", ModuleType.MainApp) : GuiTranslation.Translate("ADGenericDeviceRequestNameContent", ModuleType.MainApp);
             InputDialogControlViewModel viewModel =
                 new InputDialogControlViewModel(message, "[^<>]{0,50}");
             if (genericDeviceDescription != null)
@@ -316,7 +316,7 @@ namespace BELROBEX.EvveLia
             // The validator checks only the name, without the renamed description, so a name
             // matching the description's own name in another case is reported as already used.
             viewModel.Validator = ((string tempResult, ref string errorMessage) =>
-            { if (!IsNameAvailable(tempResult)) { errorMessage = GuiTranslation.Translate("ADGenericDeviceDeviceNameAlreadyUsed", ModuleType.Ndac); return false; } return true; });
+            { if (!IsNameAvailable(tempResult)) { errorMessage = GuiTranslation.Translate("ADGenericDeviceDeviceNameAlreadyUsed", ModuleType.MainApp); return false; } return true; });
             toolWindow.ShowWindow();
             return result;
         }

@@ -25,7 +25,7 @@ namespace BELROBEX.EvveLia
         /// </summary>
         public override string Name
         {
-            get { return GuiTranslation.Translate("AVManageNodeIpToolName", ModuleType.AlarmView); }
+            get { return GuiTranslation.Translate("AVManageNodeIpToolName", ModuleType.MainApp); }
         }
 
         /// <summary>
@@ -33,7 +33,7 @@ namespace BELROBEX.EvveLia
         /// </summary>
         public override string Description
         {
-            get { return GuiTranslation.Translate("AVManageNodeIpDescription", ModuleType.AlarmView); }
+            get { return GuiTranslation.Translate("AVManageNodeIpDescription", ModuleType.MainApp); }
         }
 
         /// <summary>
@@ -41,7 +41,7 @@ namespace BELROBEX.EvveLia
         /// </summary>
         public override string DisabledReasonText
         {
-            get { return GuiTranslation.Translate("AdvancedToolLockedRoutedDcnDisabled", ModuleType.AlarmView); }
+            get { return GuiTranslation.Translate("AdvancedToolLockedRoutedDcnDisabled", ModuleType.MainApp); }
         }
 
         private string nodeIpAddress = string.Empty;
@@ -204,7 +204,7 @@ namespace BELROBEX.EvveLia
         /// </summary>
         private void PingNode()
         {
-            AddOutputMessage(string.Format(GuiTranslation.Translate("AVPingNodeIpAddress", ModuleType.AlarmView), NodeIpAddress));
+            AddOutputMessage(string.Format(GuiTranslation.Translate("AVPingNodeIpAddress", ModuleType.MainApp), NodeIpAddress));
             var bgWorkerPingNode = new BackgroundWorker();
             bgWorkerPingNode.DoWork += BgWorkerPingNode_DoWork;
             bgWorkerPingNode.RunWorkerCompleted += BgWorkerPingNode_RunWorkerCompleted;
@@ -237,7 +237,7 @@ namespace BELROBEX.EvveLia
                 this.RedSubnetMask = pingIpSettings.RedFrontPortNetworkMask;
                 this.RedDefaultGateway = pingIpSettings.RedGatewayIpAddress;
 
-                AddOutputMessage(string.Format(GuiTranslation.Translate("AVPingResultSuccess", ModuleType.AlarmView), NodeIpAddress));
+                AddOutputMessage(string.Format(GuiTranslation.Translate("AVPingResultSuccess", ModuleType.MainApp), NodeIpAddress));
             }
             else
             {
@@ -252,7 +252,7 @@ namespace BELROBEX.EvveLia
 
                 // A null methodResult also lands here; ShowError is built with it as given.
                 ShowError er = new ShowError(methodResult);
-                AddOutputMessage(string.Format(GuiTranslation.Translate("AVPingResultFailed", ModuleType.AlarmView), NodeIpAddress));
+                AddOutputMessage(string.Format(GuiTranslation.Translate("AVPingResultFailed", ModuleType.MainApp), NodeIpAddress));
                 AddOutputMessage(er.GetMessageOutput());
             }
         } 
@@ -284,13 +284,13 @@ namespace BELROBEX.EvveLia
         /// </summary>
         private void ApplyIp()
         {
-            AddOutputMessage(string.Format(GuiTranslation.Translate("AVApplyNodeIpAddress", ModuleType.AlarmView), NodeIpAddress));
-            AddOutputMessage(string.Format(GuiTranslation.Translate("AVApplyNewNodeIpAddress", ModuleType.AlarmView), NodeNewIpAddress));
-            AddOutputMessage(string.Format(GuiTranslation.Translate("AVApplySubnetMask", ModuleType.AlarmView), SubnetMask));
-            AddOutputMessage(string.Format(GuiTranslation.Translate("AVApplyDefaultGateway", ModuleType.AlarmView), DefaultGateway));
-            AddOutputMessage(string.Format(GuiTranslation.Translate("AVApplyRedNewNodeIpAddress", ModuleType.AlarmView), RedNodeNewIpAddress));
-            AddOutputMessage(string.Format(GuiTranslation.Translate("AVApplyRedSubnetMask", ModuleType.AlarmView), RedSubnetMask));
-            AddOutputMessage(string.Format(GuiTranslation.Translate("AVApplyRedDefaultGateway", ModuleType.AlarmView), RedDefaultGateway));
+            AddOutputMessage(string.Format(GuiTranslation.Translate("AVApplyNodeIpAddress", ModuleType.MainApp), NodeIpAddress));
+            AddOutputMessage(string.Format(GuiTranslation.Translate("AVApplyNewNodeIpAddress", ModuleType.MainApp), NodeNewIpAddress));
+            AddOutputMessage(string.Format(GuiTranslation.Translate("AVApplySubnetMask", ModuleType.MainApp), SubnetMask));
+            AddOutputMessage(string.Format(GuiTranslation.Translate("AVApplyDefaultGateway", ModuleType.MainApp), DefaultGateway));
+            AddOutputMessage(string.Format(GuiTranslation.Translate("AVApplyRedNewNodeIpAddress", ModuleType.MainApp), RedNodeNewIpAddress));
+            AddOutputMessage(string.Format(GuiTranslation.Translate("AVApplyRedSubnetMask", ModuleType.MainApp), RedSubnetMask));
+            AddOutputMessage(string.Format(GuiTranslation.Translate("AVApplyRedDefaultGateway", ModuleType.MainApp), RedDefaultGateway));
             var bgWorkerApplyIp = new BackgroundWorker();
             bgWorkerApplyIp.DoWork += BgWorkerApplyIp_DoWork;
             bgWorkerApplyIp.RunWorkerCompleted += BgWorkerApplyIp_RunWorkerCompleted;
@@ -328,12 +328,12 @@ namespace BELROBEX.EvveLia
             }
             if (methodResult.Success)
             {
-                AddOutputMessage(string.Format(GuiTranslation.Translate("AVApplyResultSuccess", ModuleType.AlarmView), NodeIpAddress));
+                AddOutputMessage(string.Format(GuiTranslation.Translate("AVApplyResultSuccess", ModuleType.MainApp), NodeIpAddress));
             }
             else
             {
                 ShowError er = new ShowError(methodResult);
-                AddOutputMessage(string.Format(GuiTranslation.Translate("AVApplyResultFailed", ModuleType.AlarmView), NodeIpAddress));
+                AddOutputMessage(string.Format(GuiTranslation.Translate("AVApplyResultFailed", ModuleType.MainApp), NodeIpAddress));
                 AddOutputMessage(er.GetMessageOutput());
             }
         } 
@@ -412,12 +412,12 @@ namespace BELROBEX.EvveLia
             // The factory reset needs explicit confirmation, and Cancel or closing the box sends
             // nothing and logs nothing.
             var messageBoxResult = DXMessageBox.Show(
-                String.Format(GuiTranslation.Translate("AVQuestionIpToFactory", ModuleType.AlarmView)),
-                GuiTranslation.Translate("AVTitleIpToFactory", ModuleType.AlarmView),
+                String.Format(GuiTranslation.Translate("AVQuestionIpToFactory", ModuleType.MainApp)),
+                GuiTranslation.Translate("AVTitleIpToFactory", ModuleType.MainApp),
                 MessageBoxButton.OKCancel, MessageBoxImage.Question);
             if (messageBoxResult == MessageBoxResult.OK)
             {
-                AddOutputMessage(string.Format(GuiTranslation.Translate("AVResetToFactoryIpAddress", ModuleType.AlarmView), NodeIpAddress));
+                AddOutputMessage(string.Format(GuiTranslation.Translate("AVResetToFactoryIpAddress", ModuleType.MainApp), NodeIpAddress));
                 var bgWorkerFactoryIp = new BackgroundWorker();
                 bgWorkerFactoryIp.DoWork += BgWorkerFactoryIp_DoWork;
                 bgWorkerFactoryIp.RunWorkerCompleted += BgWorkerFactoryIp_RunWorkerCompleted;
@@ -447,12 +447,12 @@ namespace BELROBEX.EvveLia
                 this.RedDefaultGateway = string.Empty;
                 this.RedSubnetMask = string.Empty;
 
-                AddOutputMessage(string.Format(GuiTranslation.Translate("AVResetToFactoryResultSuccess", ModuleType.AlarmView), NodeIpAddress));
+                AddOutputMessage(string.Format(GuiTranslation.Translate("AVResetToFactoryResultSuccess", ModuleType.MainApp), NodeIpAddress));
             }
             else
             {
                 ShowError er = new ShowError(methodResult);
-                AddOutputMessage(string.Format(GuiTranslation.Translate("AVResetToFactoryResultFailed", ModuleType.AlarmView), NodeIpAddress));
+                AddOutputMessage(string.Format(GuiTranslation.Translate("AVResetToFactoryResultFailed", ModuleType.MainApp), NodeIpAddress));
                 AddOutputMessage(er.GetMessageOutput());
             }
         }
@@ -480,12 +480,12 @@ namespace BELROBEX.EvveLia
         {
             // A reboot also needs OK in the confirmation box before anything is logged or sent.
             var messageBoxResult = DXMessageBox.Show(
-                String.Format(GuiTranslation.Translate("AVQuestionReboot", ModuleType.AlarmView)),
-                GuiTranslation.Translate("AVTitleReboot", ModuleType.AlarmView),
+                String.Format(GuiTranslation.Translate("AVQuestionReboot", ModuleType.MainApp)),
+                GuiTranslation.Translate("AVTitleReboot", ModuleType.MainApp),
                 MessageBoxButton.OKCancel, MessageBoxImage.Question);
             if (messageBoxResult == MessageBoxResult.OK)
             {
-                AddOutputMessage(string.Format(GuiTranslation.Translate("AVRebootNode", ModuleType.AlarmView), NodeIpAddress));
+                AddOutputMessage(string.Format(GuiTranslation.Translate("AVRebootNode", ModuleType.MainApp), NodeIpAddress));
                 var bgWorkerReboot = new BackgroundWorker();
                 bgWorkerReboot.DoWork += BgWorkerReboot_DoWork;
                 bgWorkerReboot.RunWorkerCompleted += BgWorkerReboot_RunWorkerCompleted;
@@ -515,12 +515,12 @@ namespace BELROBEX.EvveLia
             var methodResult = e.Result as MethodResult;
             if ((methodResult != null) && methodResult.Success)
             {
-                AddOutputMessage(string.Format(GuiTranslation.Translate("AVRebootNodeResultSuccess", ModuleType.AlarmView), NodeIpAddress));
+                AddOutputMessage(string.Format(GuiTranslation.Translate("AVRebootNodeResultSuccess", ModuleType.MainApp), NodeIpAddress));
             }
             else
             {
                 ShowError er = new ShowError(methodResult);
-                AddOutputMessage(string.Format(GuiTranslation.Translate("AVRebootNodeResultFailed", ModuleType.AlarmView), NodeIpAddress));
+                AddOutputMessage(string.Format(GuiTranslation.Translate("AVRebootNodeResultFailed", ModuleType.MainApp), NodeIpAddress));
                 AddOutputMessage(er.GetMessageOutput());
             }
         }

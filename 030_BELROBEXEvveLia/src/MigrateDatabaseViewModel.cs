@@ -100,24 +100,24 @@ namespace BELROBEX.EvveLia
             successInd = true;
 
             AddToOutputWithNewline("");
-            AddToOutputWithNewline(GuiRD.GuiTranslation.Translate("DBStartMigration", ModuleType.Gui));
+            AddToOutputWithNewline(GuiRD.GuiTranslation.Translate("DBStartMigration", ModuleType.MainApp));
             
             MethodResult mr;
             // The backup result is only reported; a failed or skipped backup does not stop the
             // migration scripts from running.
             BackupLocalDatabase(dbSettings.DatabaseServer, dbSettings.DatabaseFile, dbSettings.User, dbSettings.Password , out mr);
             if (mr.Success)
-                AddToOutputWithNewline(string.Format(GuiRD.GuiTranslation.Translate("DBExecAutoBackupSuccess", ModuleType.Gui) + " ", dbSettings.DatabaseFile));
+                AddToOutputWithNewline(string.Format(GuiRD.GuiTranslation.Translate("DBExecAutoBackupSuccess", ModuleType.MainApp) + " ", dbSettings.DatabaseFile));
             else
-                AddToOutputWithNewline(string.Format(GuiRD.GuiTranslation.Translate("DBExecAutoBackupFailed", ModuleType.Gui) + " ", dbSettings.DatabaseFile));
+                AddToOutputWithNewline(string.Format(GuiRD.GuiTranslation.Translate("DBExecAutoBackupFailed", ModuleType.MainApp) + " ", dbSettings.DatabaseFile));
             
-            AddToOutputWithNewline(GuiRD.GuiTranslation.Translate("DBStartMigrationScripts", ModuleType.Gui));
+            AddToOutputWithNewline(GuiRD.GuiTranslation.Translate("DBStartMigrationScripts", ModuleType.MainApp));
             
             // Scripts run in dictionary enumeration order; the first one returning an error stops
             // the loop and leaves later scripts unrun.
             foreach(KeyValuePair<CustomVersion, DatabaseMigrationScript> pair in migrationScripts)
             {
-                AddToOutputWithNewline(string.Format(" " + GuiRD.GuiTranslation.Translate("DBExecMigrationScript", ModuleType.Gui) + " ", pair.Value.FullPath));
+                AddToOutputWithNewline(string.Format(" " + GuiRD.GuiTranslation.Translate("DBExecMigrationScript", ModuleType.MainApp) + " ", pair.Value.FullPath));
                 string error = DatabaseMigration.ExecuteMigrationScript(pair.Value, dbSettings.ToConnectionString());
                 if (string.IsNullOrEmpty(error))
                 {
@@ -127,7 +127,7 @@ namespace BELROBEX.EvveLia
                 }
                 else
                 {
-                    AddToOutputWithNewline(string.Format(GuiRD.GuiTranslation.Translate("DBExecMigrationScriptError", ModuleType.Gui), error));
+                    AddToOutputWithNewline(string.Format(GuiRD.GuiTranslation.Translate("DBExecMigrationScriptError", ModuleType.MainApp), error));
                     successInd = false;
                     break;
                 }
@@ -136,7 +136,7 @@ namespace BELROBEX.EvveLia
             // Pauses the worker for 5 seconds (5*1000 ms) before the closing lines are written.
             System.Threading.Thread.Sleep(5*1000);
 
-            AddToOutputWithNewline(GuiRD.GuiTranslation.Translate("DBEndMigrationScripts", ModuleType.Gui));
+            AddToOutputWithNewline(GuiRD.GuiTranslation.Translate("DBEndMigrationScripts", ModuleType.MainApp));
             AddToOutputWithNewline(string.Empty);
         }
         private void BgWorkerMigrateRunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -150,12 +150,12 @@ namespace BELROBEX.EvveLia
                 if (string.IsNullOrEmpty(error))
                 {
                     AddToOutputWithNewline("");
-                    AddToOutputWithNewline(string.Format(GuiRD.GuiTranslation.Translate("DBExecMigrationScriptSuccess", ModuleType.Gui), exeVersion));
+                    AddToOutputWithNewline(string.Format(GuiRD.GuiTranslation.Translate("DBExecMigrationScriptSuccess", ModuleType.MainApp), exeVersion));
                     AddToOutputWithNewline("");
                 }
                 else
                 {
-                    AddToOutputWithNewline(string.Format(GuiRD.GuiTranslation.Translate("DBExecMigrationScriptError", ModuleType.Gui), error));
+                    AddToOutputWithNewline(string.Format(GuiRD.GuiTranslation.Translate("DBExecMigrationScriptError", ModuleType.MainApp), error));
                 }    
             }
 
@@ -184,7 +184,7 @@ namespace BELROBEX.EvveLia
                 // so the caller reports success without a backup being made.
                 if (!string.IsNullOrEmpty(dbBackupDir))
                     Statics.IWCF_DBS.BackupDatabase(databaseServer, databaseName, userName, password, dbBackupDir,
-                        GuiRD.GuiTranslation.Translate("BackupBeforeDatabaseMigration", ModuleType.General), Statics.UserCookie, ref result);
+                        GuiRD.GuiTranslation.Translate("BackupBeforeDatabaseMigration", ModuleType.Default), Statics.UserCookie, ref result);
             }
             catch (Exception ex)
             {
@@ -218,9 +218,9 @@ namespace BELROBEX.EvveLia
         /// </summary>
         private void BgWorkerGetMigrationScriptsDoWork(object sender, DoWorkEventArgs e)
         {
-            AddToOutputWithNewline(string.Format(GuiRD.GuiTranslation.Translate("DBMigratingdatabase", ModuleType.Gui), dbSettings.DatabaseFile, databaseVersion, exeVersion));
+            AddToOutputWithNewline(string.Format(GuiRD.GuiTranslation.Translate("DBMigratingdatabase", ModuleType.MainApp), dbSettings.DatabaseFile, databaseVersion, exeVersion));
             AddToOutputWithNewline("");
-            AddToOutputWithNewline(GuiRD.GuiTranslation.Translate("DBGettingMigrationScripts", ModuleType.Gui));
+            AddToOutputWithNewline(GuiRD.GuiTranslation.Translate("DBGettingMigrationScripts", ModuleType.MainApp));
 
             // we always export to MS SQL
             migrationScripts = DatabaseMigration.GetMigrationsScripts(dbSettings, databaseVersion, exeVersion, DatabaseMigration.DatabaseType.MSSql, "");
@@ -229,7 +229,7 @@ namespace BELROBEX.EvveLia
         {
             if (migrationScripts.Count == 0)
             {
-                AddToOutputWithNewline(GuiRD.GuiTranslation.Translate("DBNoMigrationScriptsFound", ModuleType.Gui));
+                AddToOutputWithNewline(GuiRD.GuiTranslation.Translate("DBNoMigrationScriptsFound", ModuleType.MainApp));
             }
             else
             {
@@ -238,7 +238,7 @@ namespace BELROBEX.EvveLia
                     AddToOutputWithNewline("   * " + script.FullPath);
                 }
 
-                AddToOutputWithNewline(string.Format(GuiRD.GuiTranslation.Translate("DBMigrationScriptsFound", ModuleType.Gui), migrationScripts.Count));
+                AddToOutputWithNewline(string.Format(GuiRD.GuiTranslation.Translate("DBMigrationScriptsFound", ModuleType.MainApp), migrationScripts.Count));
             }
 
             // Enabled even when no scripts were found; a run then only backs up and stamps the

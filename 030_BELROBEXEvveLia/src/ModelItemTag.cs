@@ -48,22 +48,22 @@ namespace BELROBEX.EvveLia {
 		/// <summary>
 		/// Used in context menu
 		/// </summary>
-		public string DeleteText => BELROBEX.GuiRD.GuiTranslation.Translate("Delete", ModuleType.Gui);
+		public string DeleteText => BELROBEX.GuiRD.GuiTranslation.Translate("Delete", ModuleType.Wizard);
 
 		/// <summary>
 		/// Used in context menu
 		/// </summary>
-		public string EditText => BELROBEX.GuiRD.GuiTranslation.Translate("Edit", ModuleType.Gui);
+		public string EditText => BELROBEX.GuiRD.GuiTranslation.Translate("Edit", ModuleType.Wizard);
 
 		/// <summary>
 		/// Used in context menu
 		/// </summary>
-		public string ApplyText => BELROBEX.GuiRD.GuiTranslation.Translate("Apply", ModuleType.Gui);
+		public string ApplyText => BELROBEX.GuiRD.GuiTranslation.Translate("Apply", ModuleType.Wizard);
 
 		/// <summary>
 		/// Used in context menu
 		/// </summary>
-		public string CancelText => BELROBEX.GuiRD.GuiTranslation.Translate("Cancel", ModuleType.Gui);
+		public string CancelText => BELROBEX.GuiRD.GuiTranslation.Translate("Cancel", ModuleType.Wizard);
 
 		public bool ElementExtraHighlight { get; set; }
 		public Brush ExtraHighlightBrush { get; set; }

@@ -26,7 +26,7 @@ namespace BELROBEX.EvveLia
         {
             get
             {
-                return GuiTranslation.Translate("AVModuleLogInfoToolName", ModuleType.Av);
+                return GuiTranslation.Translate("AVModuleLogInfoToolName", ModuleType.MainApp);
             }
         }
 
@@ -34,7 +34,7 @@ namespace BELROBEX.EvveLia
         {
             get
             {
-                return GuiTranslation.Translate("AVModuleLogInfoDescription", ModuleType.Av);
+                return GuiTranslation.Translate("AVModuleLogInfoDescription", ModuleType.MainApp);
             }
         }
 
@@ -158,7 +158,7 @@ namespace BELROBEX.EvveLia
                     return;
                 }
 
-                AddOutputMessage(GuiTranslation.Translate("Success. ") + string.Format(GuiTranslation.Translate("AVDownloadSuccessText", ModuleType.Av), "Logs"));                
+                AddOutputMessage(GuiTranslation.Translate("Success. ") + string.Format(GuiTranslation.Translate("AVDownloadSuccessText", ModuleType.MainApp), "Logs"));                
                 // A successful download is followed by a re-query of per-device results, so the
                 // status and time columns show the new state.
                 RefreshDownLoadResult();

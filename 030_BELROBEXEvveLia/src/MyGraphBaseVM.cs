@@ -2932,7 +2932,7 @@ namespace BELROBEX.EvveLia
                 catch (Exception)
                 {
                     // clear background data, the image could not be loaded
-                    DXMessageBox.Show(string.Format(GuiTranslation.Translate("CVLoadBackgroundFailedText", ModuleType.gui_dist2), LayoutName), GuiTranslation.Translate("CVLoadBackgroundFailedTitle", ModuleType.gui_dist2), MessageBoxButton.OK, MessageBoxImage.Error);
+                    DXMessageBox.Show(string.Format(GuiTranslation.Translate("CVLoadBackgroundFailedText", ModuleType.MainApp), LayoutName), GuiTranslation.Translate("CVLoadBackgroundFailedTitle", ModuleType.MainApp), MessageBoxButton.OK, MessageBoxImage.Error);
                     CurrentBackgroundImageByteArray = null;
                     ImageVisualCreator.Clear();
                     BackgroundVisible = false;

@@ -184,7 +184,7 @@ namespace BELROBEX.EvveLia
             }
             else
             {
-                DXMessageBox.Show(GuiTranslation.Translate(message, ModuleType.Config), GuiTranslation.Translate(title, ModuleType.Config), MessageBoxButton.OK, image);
+                DXMessageBox.Show(GuiTranslation.Translate(message, ModuleType.MainApp), GuiTranslation.Translate(title, ModuleType.MainApp), MessageBoxButton.OK, image);
             }
         }
 

@@ -82,7 +82,7 @@ namespace BELROBEX.EvveLia
             this.BfdSelection = new List<string>();
             foreach (string enumName in Enum.GetNames(typeof(Bfdvalues)))
             {
-                string result = GuiTranslation.Translate("NetworkSetting" + enumName, ModuleType.Ndac);
+                string result = GuiTranslation.Translate("NetworkSetting" + enumName, ModuleType.MainApp);
                 this.BfdSelection.Add(result);
             }
 

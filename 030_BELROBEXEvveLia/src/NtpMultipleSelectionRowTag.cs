@@ -43,7 +43,7 @@ namespace BELROBEX.EvveLia
       get
       {
         // Shows a label followed by the count, for example "...: 3" for three selected cards.
-        return GuiTranslation.Translate("NtpMultipleSelectionCount", ModuleType.NtNgin) + ": " + this.SelectedCards.Count.ToString();
+        return GuiTranslation.Translate("NtpMultipleSelectionCount", ModuleType.Wizard) + ": " + this.SelectedCards.Count.ToString();
       }
     }
 

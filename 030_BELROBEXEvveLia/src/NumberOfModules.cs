@@ -67,7 +67,7 @@ namespace BELROBEX.EvveLia
             {
                 // Write-only input: the number is not kept, only the label built from it, e.g.
                 // value 12 gives "<translated DLConfiguredElements>: 12".
-                NrOfConfiguredElements = GuiTranslation.Translate("DLConfiguredElements", ModuleType.Ndac) + ": " + value;
+                NrOfConfiguredElements = GuiTranslation.Translate("DLConfiguredElements", ModuleType.Download) + ": " + value;
             }
         }
 
@@ -80,7 +80,7 @@ namespace BELROBEX.EvveLia
             {
                 // Translation runs on every set, so the label follows the current translation of
                 // the measured-elements text at the moment of setting.
-                NrOfMeasuredElements = GuiTranslation.Translate("DLMeasuredElements", ModuleType.Ndac) + ": " + value;
+                NrOfMeasuredElements = GuiTranslation.Translate("DLMeasuredElements", ModuleType.Download) + ": " + value;
             }
         }
 
@@ -90,7 +90,7 @@ namespace BELROBEX.EvveLia
             {
                 // Setting this always raises a change for NrOfSelectedElements, even when the
                 // count is unchanged.
-                NrOfSelectedElements = GuiTranslation.Translate("DLSelectedElements", ModuleType.Ndac) + ": " + value;
+                NrOfSelectedElements = GuiTranslation.Translate("DLSelectedElements", ModuleType.Download) + ": " + value;
             }
         }
         #endregion

@@ -69,12 +69,12 @@ namespace BELROBEX.EvveLia
             // Both lists are fetched fresh on every call, so the labels reflect the model only as
             // of the last CalcNumbers call.
             List<IElement> nodes = Statics.ItsIModel.GetConfiguredXtranNodes();
-            NumberOfConfiguredNodes = GuiTranslation.Translate("DLConfiguredDevices", ModuleType.Ndac) + ": " + nodes.Count;
+            NumberOfConfiguredNodes = GuiTranslation.Translate("DLConfiguredDevices", ModuleType.Download) + ": " + nodes.Count;
             List<IElement> measuredNodes = Statics.ItsIModel.GetMeasuredNodes();
-            NumberOfMeasuredNodes = GuiTranslation.Translate("DLMeasuredDevices", ModuleType.Ndac) + ": " + measuredNodes.Count;
+            NumberOfMeasuredNodes = GuiTranslation.Translate("DLMeasuredDevices", ModuleType.Download) + ": " + measuredNodes.Count;
             // The difference has no sign, so 5 configured and 8 measured shows 3, the same as 8
             // configured and 5 measured.
-            DiffNumberNodes = GuiTranslation.Translate("DLDifferenceDevices", ModuleType.Ndac) + ": " + Math.Abs(nodes.Count - measuredNodes.Count);
+            DiffNumberNodes = GuiTranslation.Translate("DLDifferenceDevices", ModuleType.Download) + ": " + Math.Abs(nodes.Count - measuredNodes.Count);
         }
     }
 }

@@ -31,11 +31,11 @@ namespace BELROBEX.EvveLia
                     isExternalLan = connection.IsExternalElement;
                     if (connection.IsExternalElement)
                     {
-                        TopologyType = GuiRD.GuiTranslation.Translate("TunnelTypeExternal", ModuleType.TUNNEL);
+                        TopologyType = GuiRD.GuiTranslation.Translate("TunnelTypeExternal", ModuleType.Wizard);
                     }
                     else
                     {
-                        TopologyType = GuiRD.GuiTranslation.Translate(connection.TypeFromDatahandler, ModuleType.TUNNEL);
+                        TopologyType = GuiRD.GuiTranslation.Translate(connection.TypeFromDatahandler, ModuleType.Wizard);
                     }
                 }
             }

@@ -23,18 +23,18 @@ namespace BELROBEX.EvveLia
                 // type.
                 if (conn.IsExternalElement)
                 {
-                    TopologyType = GuiTranslation.Translate("TunnelTypeExternal", ModuleType.Ndac);
+                    TopologyType = GuiTranslation.Translate("TunnelTypeExternal", ModuleType.Wizard);
                 }
                 else
                 {
-                    TopologyType = GuiTranslation.Translate(conn.TypeFromDatahandler, ModuleType.Ndac);
+                    TopologyType = GuiTranslation.Translate(conn.TypeFromDatahandler, ModuleType.Wizard);
                 }
             }
 
             var service = element as BELROBEX.GUIModel.Service;
             if (service != null)
             {
-                ServiceType = GuiTranslation.Translate(service.TypeFromDatahandler, ModuleType.Ndac);
+                ServiceType = GuiTranslation.Translate(service.TypeFromDatahandler, ModuleType.IWCF);
             }
         }
     }

@@ -22,7 +22,7 @@ namespace BELROBEX.EvveLia
             {
                 // The translation key is "ServiceWizard" plus the service's TypeFromDatahandler
                 // value, looked up in the NetworkDesign module.
-                ServiceType = GuiTranslation.Translate("ServiceWizard" + service.TypeFromDatahandler, ModuleType.NetworkDesign);
+                ServiceType = GuiTranslation.Translate("ServiceWizard" + service.TypeFromDatahandler, ModuleType.Wizard);
             }
         }
     }

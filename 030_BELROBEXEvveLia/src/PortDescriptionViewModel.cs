@@ -229,7 +229,7 @@ namespace BELROBEX.EvveLia
             if (Owner != null && Owner.Ports.Any((p) => p != this && p.Name.Equals(Name, StringComparison.OrdinalIgnoreCase)))
             {
                 // The message is a translated text looked up by key for the Pelletor module.
-                message = BELROBEX.GuiRD.GuiTranslation.Translate("ADGenericDevicePortNameAlreadyUsed", BELROBEX.GuiRD.ModuleType.Pelletor);
+                message = BELROBEX.GuiRD.GuiTranslation.Translate("ADGenericDevicePortNameAlreadyUsed", BELROBEX.GuiRD.ModuleType.MainApp);
                 return false;
             }
 

@@ -703,7 +703,7 @@ namespace BELROBEX.EvveLia
         public string ElementDisplayName
         {
             // The translation key is "Category" followed by the enum name.
-            get { return GuiTranslation.Translate("Category" + ProtocolCategory, ModuleType.Ndac); }
+            get { return GuiTranslation.Translate("Category" + ProtocolCategory, ModuleType.MainApp); }
         }
 
         public ProtocolCategoryRowTag(ProtocolCategory protocolCategory)
@@ -734,7 +734,7 @@ namespace BELROBEX.EvveLia
             // and an info line is logged.
             if (attribute != null && !String.IsNullOrWhiteSpace(attribute.DisplayNameKey))
             {
-                ElementDisplayName = GuiTranslation.Translate(attribute.DisplayNameKey, ModuleType.Ndac);
+                ElementDisplayName = GuiTranslation.Translate(attribute.DisplayNameKey, ModuleType.MainApp);
             }
             else
             {

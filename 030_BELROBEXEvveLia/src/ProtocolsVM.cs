@@ -488,12 +488,12 @@ namespace BELROBEX.EvveLia
                 }
                 else
                 {
-                    DXMessageBox.Show(GuiTranslation.Translate("ProtocolNotAvailable", ModuleType.EvveLia), GuiTranslation.Translate("Warning"), MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                    DXMessageBox.Show(GuiTranslation.Translate("ProtocolNotAvailable", ModuleType.MainApp), GuiTranslation.Translate("Warning"), MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 }
             }
             else
             {
-                DXMessageBox.Show(GuiTranslation.Translate("ProtocolNotAvailable", ModuleType.EvveLia), GuiTranslation.Translate("Warning"), MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                DXMessageBox.Show(GuiTranslation.Translate("ProtocolNotAvailable", ModuleType.MainApp), GuiTranslation.Translate("Warning"), MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "WizardControlViewModel: ConnectionWizard Not Found");
             }
         }
@@ -519,12 +519,12 @@ namespace BELROBEX.EvveLia
                 }
                 else
                 {
-                    DXMessageBox.Show(GuiTranslation.Translate("ProtocolNotAvailable", ModuleType.EvveLia), GuiTranslation.Translate("Warning"), MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                    DXMessageBox.Show(GuiTranslation.Translate("ProtocolNotAvailable", ModuleType.MainApp), GuiTranslation.Translate("Warning"), MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 }
             }
             else
             {
-                DXMessageBox.Show(GuiTranslation.Translate("ProtocolNotAvailable", ModuleType.EvveLia), GuiTranslation.Translate("Warning"), MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                DXMessageBox.Show(GuiTranslation.Translate("ProtocolNotAvailable", ModuleType.MainApp), GuiTranslation.Translate("Warning"), MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "WizardControlViewModel: ConnectionWizard Not Found");
             }
         }

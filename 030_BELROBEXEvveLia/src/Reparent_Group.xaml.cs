@@ -42,7 +42,7 @@ namespace BELROBEX.EvveLia
                 TargetGroup = TargetGroups[0];
         }
 
-        public string SourceGroupNameLabel { get { return GuiTranslation.Translate("RGSourceGroupNameLabel", ModuleType.Ndac); } }
-        public string SelectTargetGroupLabel { get { return GuiTranslation.Translate("RGSelectTargetGroupLabel", ModuleType.Ndac); } }
+        public string SourceGroupNameLabel { get { return GuiTranslation.Translate("RGSourceGroupNameLabel", ModuleType.MainApp); } }
+        public string SelectTargetGroupLabel { get { return GuiTranslation.Translate("RGSelectTargetGroupLabel", ModuleType.MainApp); } }
     }
 }

@@ -41,15 +41,15 @@ namespace BELROBEX.EvveLia
                 // both are set, and Name is returned only when no prefix source is set.
                 if (EndpointAddressUri != null)
                 {
-                    return string.Format(GuiTranslation.Translate(NamePrefixKey, ModuleType.EvveLia), EndpointAddressUri);
+                    return string.Format(GuiTranslation.Translate(NamePrefixKey, ModuleType.MainApp), EndpointAddressUri);
                 }
                 else if (DaemonId != null && DaemonAddress != null)
                 {
-                    return string.Format(GuiTranslation.Translate(NamePrefixKey, ModuleType.EvveLia), DaemonId, DaemonAddress);
+                    return string.Format(GuiTranslation.Translate(NamePrefixKey, ModuleType.MainApp), DaemonId, DaemonAddress);
                 }
                 else if (NamePrefixKey != null)
                 {
-                    return GuiTranslation.Translate(NamePrefixKey, ModuleType.EvveLia);
+                    return GuiTranslation.Translate(NamePrefixKey, ModuleType.MainApp);
                 }
                
                 return Name;
@@ -76,7 +76,7 @@ namespace BELROBEX.EvveLia
         {
             get
             {
-                return GuiTranslation.Translate(Status.ToString(), ModuleType.GuiCommon);
+                return GuiTranslation.Translate(Status.ToString(), ModuleType.Dashboard);
             }
         }
       

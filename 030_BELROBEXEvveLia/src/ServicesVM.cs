@@ -433,7 +433,7 @@ namespace BELROBEX.EvveLia
         private void NetworkSettingsCommandExecute()
         {
             var viewModel = new NetworkSettingsVM();
-            var settingsView = new ToolWindowViewModel(BELROBEX.GuiRD.GuiTranslation.Translate("NetworkSettingTitle", ModuleType.Resources), viewModel, Statics.Icon, SizeToContent.WidthAndHeight, ResizeMode.CanResizeWithGrip); 
+            var settingsView = new ToolWindowViewModel(BELROBEX.GuiRD.GuiTranslation.Translate("NetworkSettingTitle", ModuleType.MainApp), viewModel, Statics.Icon, SizeToContent.WidthAndHeight, ResizeMode.CanResizeWithGrip); 
             settingsView.AddButtonsLevel("", false, false, BELROBEX.GuiRD.GuiTranslation.Translate("ECButtonClose"), true, true);
             settingsView.ShowWindow(Statics.MainWindow);
         }
@@ -1135,7 +1135,7 @@ namespace BELROBEX.EvveLia
                 controlValueWizard.ElementAddress = null;
                 controlValueWizard.ClearData = true;
                 var wizardView = new WizardDialogViewModel(controlValueWizard, Statics.Icon);
-                wizardView.WizardTitle = BELROBEX.GuiRD.GuiTranslation.Translate("GuiStaticMacTableWizard",ModuleType.Configuration);
+                wizardView.WizardTitle = BELROBEX.GuiRD.GuiTranslation.Translate("GuiStaticMacTableWizard",ModuleType.Wizard);
                 wizardView.ShowWindow(AppInterface.GetGuiMainWindow());
                 GcCommandExecute();
 
@@ -1171,7 +1171,7 @@ namespace BELROBEX.EvveLia
                 controlValueWizard.ElementAddress = null;
                 controlValueWizard.ClearData = true;
                 var wizardView = new WizardDialogViewModel(controlValueWizard, Statics.Icon);
-                wizardView.WizardTitle = BELROBEX.GuiRD.GuiTranslation.Translate("StickyMacWizard",ModuleType.Configuration);
+                wizardView.WizardTitle = BELROBEX.GuiRD.GuiTranslation.Translate("StickyMacWizard",ModuleType.Wizard);
                 wizardView.ShowWindow(AppInterface.GetGuiMainWindow());
                 GcCommandExecute();
 
@@ -1207,7 +1207,7 @@ namespace BELROBEX.EvveLia
                 controlValueWizard.ElementAddress = null;
                 controlValueWizard.ClearData = true;
                 var wizardView = new WizardDialogViewModel(controlValueWizard, Statics.Icon);
-                wizardView.WizardTitle = BELROBEX.GuiRD.GuiTranslation.Translate("MacLimitWizard",ModuleType.Configuration);
+                wizardView.WizardTitle = BELROBEX.GuiRD.GuiTranslation.Translate("MacLimitWizard",ModuleType.Wizard);
                 wizardView.ShowWindow(AppInterface.GetGuiMainWindow());
                 GcCommandExecute();
             }

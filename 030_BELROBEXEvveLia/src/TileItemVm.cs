@@ -383,7 +383,7 @@ namespace BELROBEX.EvveLia
             { command(); }
             else
             {
-                DevExpress.Xpf.Core.DXMessageBox.Show(GuiRD.GuiTranslation.Translate("InsufficientRights", GuiRD.ModuleType.MainWindow), GuiRD.GuiTranslation.Translate("InsufficientRightsTitle", GuiRD.ModuleType.MainWindow), System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
+                DevExpress.Xpf.Core.DXMessageBox.Show(GuiRD.GuiTranslation.Translate("InsufficientRights", GuiRD.ModuleType.Dashboard), GuiRD.GuiTranslation.Translate("InsufficientRightsTitle", GuiRD.ModuleType.Dashboard), System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
             }
         }
 

@@ -105,7 +105,7 @@ namespace BELROBEX.EvveLia
             get
             {
                 // Group names are used as translation keys in the UserManagement module.
-                return GuiTranslation.Translate(GroupName, ModuleType.UserManagement);
+                return GuiTranslation.Translate(GroupName, ModuleType.MainApp);
             }
         }
 
@@ -166,7 +166,7 @@ namespace BELROBEX.EvveLia
             get
             {
                 // The upper-cased culture is the translation key, so "de" is looked up as "DE".
-                return GuiTranslation.Translate(culture.ToUpper(), ModuleType.UserManagement);
+                return GuiTranslation.Translate(culture.ToUpper(), ModuleType.MainApp);
             }
         }
 

@@ -300,9 +300,9 @@ namespace BELROBEX.EvveLia
 
             // An empty data string means the translated text is shown as it is. Otherwise data
             // fills the {0} slot of the translated format string.
-            var additionalDataMessage = data == "" ? GuiTranslation.Translate(message, ModuleType.NdacRD) : string.Format(GuiTranslation.Translate(message, ModuleType.NdacRD), data);
+            var additionalDataMessage = data == "" ? GuiTranslation.Translate(message, ModuleType.MainApp) : string.Format(GuiTranslation.Translate(message, ModuleType.MainApp), data);
 
-            DXMessageBox.Show(Application.Current.MainWindow, additionalDataMessage, GuiTranslation.Translate(title, ModuleType.NdacRD), MessageBoxButton.OK, image);
+            DXMessageBox.Show(Application.Current.MainWindow, additionalDataMessage, GuiTranslation.Translate(title, ModuleType.MainApp), MessageBoxButton.OK, image);
         }
 
         private delegate void SetCursorDelagate(Cursor cursor);
@@ -366,7 +366,7 @@ namespace BELROBEX.EvveLia
 
             var viewModel = new CreateUserControlViewModel(groups.Values.ToList(), result, DEFINES.GetPossibleCultures(Statics.ItsIModel?.AppDebugEnabled).Values.ToList());
 
-            var tool = new ToolWindowViewModel(GuiTranslation.Translate("UserCreateUser", ModuleType.NdacRD), viewModel, Statics.Icon, SizeToContent.WidthAndHeight, ResizeMode.CanResize);
+            var tool = new ToolWindowViewModel(GuiTranslation.Translate("UserCreateUser", ModuleType.MainApp), viewModel, Statics.Icon, SizeToContent.WidthAndHeight, ResizeMode.CanResize);
 
             tool.AddButtonsLevel(GuiTranslation.Translate("ButtonOK"), true, true, GuiTranslation.Translate("ButtonCancel"), true, true);
 
@@ -439,7 +439,7 @@ namespace BELROBEX.EvveLia
             // user.
             var viewModel = new CreateUserControlViewModel(groups.Values.ToList(), result, DEFINES.GetPossibleCultures(Statics.ItsIModel?.AppDebugEnabled).Values.ToList(), this.SelectedUserRowTag.UserData);
 
-            var tool = new ToolWindowViewModel(GuiTranslation.Translate("UserModifyUser", ModuleType.NdacRD), viewModel, Statics.Icon, SizeToContent.WidthAndHeight, ResizeMode.CanResize);
+            var tool = new ToolWindowViewModel(GuiTranslation.Translate("UserModifyUser", ModuleType.MainApp), viewModel, Statics.Icon, SizeToContent.WidthAndHeight, ResizeMode.CanResize);
 
             tool.AddButtonsLevel(GuiTranslation.Translate("ButtonOK"), true, true, GuiTranslation.Translate("ButtonCancel"), true, true);
 
@@ -489,7 +489,7 @@ namespace BELROBEX.EvveLia
 
             var viewModel = new ModifyUserGroupViewModel(this.SelectedUserRowTag.UserData);
 
-            var tool = new ToolWindowViewModel(GuiTranslation.Translate("UserModifyGroup", ModuleType.NdacRD), viewModel, Statics.Icon, SizeToContent.WidthAndHeight, ResizeMode.CanResize);
+            var tool = new ToolWindowViewModel(GuiTranslation.Translate("UserModifyGroup", ModuleType.MainApp), viewModel, Statics.Icon, SizeToContent.WidthAndHeight, ResizeMode.CanResize);
 
             tool.AddButtonsLevel(GuiTranslation.Translate("ButtonOK"), true, true, GuiTranslation.Translate("ButtonCancel"), true, true);
 
@@ -714,10 +714,10 @@ namespace BELROBEX.EvveLia
         {
             if (DXMessageBox.Show(
                 string.Format(
-                    GuiTranslation.Translate("DBQuestionDeleteUser", ModuleType.NdacRD),
+                    GuiTranslation.Translate("DBQuestionDeleteUser", ModuleType.MainApp),
                     this.SelectedUserRowTag.DisplayName,
                     this.SelectedUserRowTag.UserData.GroupNameDisplay),
-                GuiTranslation.Translate("DbTitleDeleteUserFile", ModuleType.NdacRD),
+                GuiTranslation.Translate("DbTitleDeleteUserFile", ModuleType.MainApp),
                 MessageBoxButton.OKCancel,
                 MessageBoxImage.Question) == MessageBoxResult.Cancel)
             {
@@ -937,9 +937,9 @@ namespace BELROBEX.EvveLia
             if (DXMessageBox.Show(
                 Application.Current.MainWindow,
                 string.Format(
-                    GuiTranslation.Translate("ClearUserLayoutQuestionText", ModuleType.NdacRD),
+                    GuiTranslation.Translate("ClearUserLayoutQuestionText", ModuleType.MainApp),
                     this.SelectedUserRowTag.UserData.Name),
-                GuiTranslation.Translate("ClearUserLayoutQuestion", ModuleType.NdacRD),
+                GuiTranslation.Translate("ClearUserLayoutQuestion", ModuleType.MainApp),
                 MessageBoxButton.OKCancel,
                 MessageBoxImage.Question) == MessageBoxResult.OK)
             {
@@ -1012,7 +1012,7 @@ namespace BELROBEX.EvveLia
                 // A MaxConfigUsers value of 0 means no limit, so it turns the limit checkbox off.
                 var viewModel = new UsersMiniAppOptionsViewModel(maxConfigUsers != 0, maxConfigUsers, providers);
 
-                ToolWindowViewModel toolWindow = new ToolWindowViewModel(GuiTranslation.Translate("Options", ModuleType.NdacRD), viewModel, Statics.Icon, SizeToContent.WidthAndHeight, ResizeMode.NoResize);
+                ToolWindowViewModel toolWindow = new ToolWindowViewModel(GuiTranslation.Translate("Options", ModuleType.MainApp), viewModel, Statics.Icon, SizeToContent.WidthAndHeight, ResizeMode.NoResize);
 
                 toolWindow.AddButtonsLevel(GuiTranslation.Translate("ButtonOK"), true, true, GuiTranslation.Translate("ButtonCancel"), true, false);
 

@@ -177,7 +177,7 @@ namespace BELROBEX.EvveLia
         {
             // The existing names are passed so the dialog can check the new name against them.
             AddAuthenticationProviderViewModel vm = new AddAuthenticationProviderViewModel(AuthenticationProviders.Select(p => p.Name).ToList());
-            ToolWindowViewModel twvm = new ToolWindowViewModel(GuiTranslation.Translate("UMAuthenticationProvidersAddTitle", ModuleType.Config), vm, Statics.Icon, SizeToContent.WidthAndHeight, ResizeMode.NoResize);
+            ToolWindowViewModel twvm = new ToolWindowViewModel(GuiTranslation.Translate("UMAuthenticationProvidersAddTitle", ModuleType.MainApp), vm, Statics.Icon, SizeToContent.WidthAndHeight, ResizeMode.NoResize);
             twvm.AddButtonsLevel(GuiTranslation.Translate("ButtonOK"), true, true, GuiTranslation.Translate("ButtonCancel"), true, false);
             // A name that is blank or only whitespace adds nothing, even after OK. The stored name
             // is trimmed.
@@ -207,11 +207,11 @@ namespace BELROBEX.EvveLia
             // it by reference.
             if (SelectedAuthenticationProvider == LoggedOnUserAuthenticationProvider)
             {
-                DXMessageBox.Show(GuiTranslation.Translate("UMAuthenticationProvidersCannotDeleteProviderOfLoggedOnUserText", ModuleType.Config), GuiTranslation.Translate("UMAuthenticationProvidersCannotDeleteProviderOfLoggedOnUserCaption", ModuleType.Config), MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                DXMessageBox.Show(GuiTranslation.Translate("UMAuthenticationProvidersCannotDeleteProviderOfLoggedOnUserText", ModuleType.MainApp), GuiTranslation.Translate("UMAuthenticationProvidersCannotDeleteProviderOfLoggedOnUserCaption", ModuleType.MainApp), MessageBoxButton.OK, MessageBoxImage.Exclamation);
                 return;
             }
 
-            if (DXMessageBox.Show(GuiTranslation.Translate("UMAuthenticationProvidersDeleteConfirmationText", ModuleType.Config), GuiTranslation.Translate("UMAuthenticationProvidersDeleteConfirmationCaption", ModuleType.Config), MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.OK)
+            if (DXMessageBox.Show(GuiTranslation.Translate("UMAuthenticationProvidersDeleteConfirmationText", ModuleType.MainApp), GuiTranslation.Translate("UMAuthenticationProvidersDeleteConfirmationCaption", ModuleType.MainApp), MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.OK)
             {
                 AuthenticationProviders.Remove(SelectedAuthenticationProvider);
                 // After a delete the selection moves to the first remaining provider, or null when
@@ -534,11 +534,11 @@ namespace BELROBEX.EvveLia
             Boolean success = await Statics.IWCF_UM.PingRadiusServerAsync(data.HostName, data.SharedSecret, data.Port ?? 1812, data.SocketTimeout ?? 3000);
             if (success)
             {
-                DXMessageBox.Show(GuiTranslation.Translate("UMServerSuccessfullyPingedText", ModuleType.Config), GuiTranslation.Translate("UMServerSuccessfullyPingedCaption", ModuleType.Config), MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                DXMessageBox.Show(GuiTranslation.Translate("UMServerSuccessfullyPingedText", ModuleType.MainApp), GuiTranslation.Translate("UMServerSuccessfullyPingedCaption", ModuleType.MainApp), MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
             else
             {
-                DXMessageBox.Show(GuiTranslation.Translate("UMServerNotSuccessfullyPingedText", ModuleType.Config), GuiTranslation.Translate("UMServerNotSuccessfullyPingedCaption", ModuleType.Config), MessageBoxButton.OK, MessageBoxImage.Hand);
+                DXMessageBox.Show(GuiTranslation.Translate("UMServerNotSuccessfullyPingedText", ModuleType.MainApp), GuiTranslation.Translate("UMServerNotSuccessfullyPingedCaption", ModuleType.MainApp), MessageBoxButton.OK, MessageBoxImage.Hand);
             }
             TestingConnection = false;
         }

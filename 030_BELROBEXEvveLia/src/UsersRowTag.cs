@@ -13,7 +13,7 @@ namespace BELROBEX.EvveLia
         public string TranslatedDisplayName {
             get
             {
-                return GuiTranslation.Translate(DisplayName, ModuleType.UserManagement);
+                return GuiTranslation.Translate(DisplayName, ModuleType.MainApp);
             }
         }
 

@@ -71,7 +71,7 @@ namespace BELROBEX.EvveLia
 
         public override string DisplayName
         {
-            get { return GuiTranslation.Translate("TitleWizardMeasureTypeSelection", ModuleType.Titles); }
+            get { return GuiTranslation.Translate("TitleWizardMeasureTypeSelection", ModuleType.Wizard); }
         }
 
         public List<string> MeasureTypeSelection { get; set; }
@@ -232,7 +232,7 @@ namespace BELROBEX.EvveLia
             // two types translate to the same text.
             foreach (var item in (Statics.ItsIModel).GuiAssuranceFactory.GetAllAssurances())
             {
-                this.assuranceNameTranslate.Add(item.Key, GuiTranslation.Translate("AssuranceName" + item.Key, ModuleType.Titles));
+                this.assuranceNameTranslate.Add(item.Key, GuiTranslation.Translate("AssuranceName" + item.Key, ModuleType.Wizard));
             }
 
             foreach (var item in this.assuranceNameTranslate)
@@ -288,7 +288,7 @@ namespace BELROBEX.EvveLia
             if (isDouble)
             {
                 // The message text is expected to hold a {0} placeholder for the duplicate name.
-                e.SetError(string.Format(GuiTranslation.Translate("AssuranceDoubleName", ModuleType.Messages), e.Value.ToString()), DevExpress.XtraEditors.DXErrorProvider.ErrorType.Default);
+                e.SetError(string.Format(GuiTranslation.Translate("AssuranceDoubleName", ModuleType.Wizard), e.Value.ToString()), DevExpress.XtraEditors.DXErrorProvider.ErrorType.Default);
                 isValid = false;
             }
             else

@@ -292,7 +292,7 @@ namespace BELROBEX.EvveLia
                     {
                         Command = followCommand,
                         CommandParameter = child.Tag,
-                        ToolTip = GuiRD.GuiTranslation.Translate("NWDetailGraphShowButton",GuiRD.ModuleType.Module_NWDetailGraph),
+                        ToolTip = GuiRD.GuiTranslation.Translate("NWDetailGraphShowButton",GuiRD.ModuleType.MainApp),
                         GlyphKind = GlyphKind.Regular,
                         Content = new Image()
                         {
@@ -311,7 +311,7 @@ namespace BELROBEX.EvveLia
                     {
                         Command = navigateCommand,
                         CommandParameter = child.Tag,
-                        ToolTip = GuiRD.GuiTranslation.Translate("NWDetailGraphNavigateButton", GuiRD.ModuleType.Module_NWDetailGraph),
+                        ToolTip = GuiRD.GuiTranslation.Translate("NWDetailGraphNavigateButton", GuiRD.ModuleType.MainApp),
                         GlyphKind = GlyphKind.Regular,
                         Content = new Image()
                         {

@@ -24,7 +24,7 @@ namespace BELROBEX.GuiRD
 
 		public virtual string DisabledReasonText
 		{
-			get { return GuiTranslation.Translate("AddonLocked", ModuleType.IocContainer); }
+			get { return GuiTranslation.Translate("AddonLocked", ModuleType.MainApp); }
 		}
 
 		static AddonViewModel()

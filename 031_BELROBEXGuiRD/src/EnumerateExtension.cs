@@ -32,7 +32,7 @@ namespace BELROBEX.GuiRD
             var dictionary = new Dictionary<string, string>();
             foreach (var name in names)
             {
-                dictionary[name] = GuiTranslation.Translate(this.Type.FullName + "_" + name, ModuleType.GuiResources);
+                dictionary[name] = GuiTranslation.Translate(this.Type.FullName + "_" + name, ModuleType.Common);
             }
             return dictionary;
         }

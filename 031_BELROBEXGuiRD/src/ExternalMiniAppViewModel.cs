@@ -16,7 +16,7 @@ namespace BELROBEX.GuiRD
 
 		public virtual string DisabledReasonText
 		{
-			get { return GuiTranslation.Translate("ExternalMiniAppLocked", ModuleType.IocContainer); }
+			get { return GuiTranslation.Translate("ExternalMiniAppLocked", ModuleType.MainApp); }
 		}
 
 		/// <summary>

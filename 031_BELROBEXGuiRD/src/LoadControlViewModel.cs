@@ -106,21 +106,21 @@ namespace BELROBEX.GuiRD
 
         #region Text Constants
 
-        public string ContentExpandAll => GuiTranslation.Translate("DLContentExpandAll", ModuleType.DeviceLibrary);
+        public string ContentExpandAll => GuiTranslation.Translate("DLContentExpandAll", ModuleType.Download);
 
-        public string TooltipExpandAll => GuiTranslation.Translate("DLTooltipExpandAll", ModuleType.DeviceLibrary);
+        public string TooltipExpandAll => GuiTranslation.Translate("DLTooltipExpandAll", ModuleType.Download);
 
-        public string ContentCollapseAll => GuiTranslation.Translate("DLContentCollapseAll", ModuleType.DeviceLibrary);
+        public string ContentCollapseAll => GuiTranslation.Translate("DLContentCollapseAll", ModuleType.Download);
 
-        public string TooltipCollapseAll => GuiTranslation.Translate("DLTooltipCollapseAll", ModuleType.DeviceLibrary);
+        public string TooltipCollapseAll => GuiTranslation.Translate("DLTooltipCollapseAll", ModuleType.Download);
 
-        public string ContentNextError => GuiTranslation.Translate("ContentNextError", ModuleType.CommonGUIResources);
+        public string ContentNextError => GuiTranslation.Translate("ContentNextError", ModuleType.Wizard);
 
-        public string TooltipNextError => GuiTranslation.Translate("TooltipNextError", ModuleType.CommonGUIResources);
+        public string TooltipNextError => GuiTranslation.Translate("TooltipNextError", ModuleType.Wizard);
 
-        public string ContentPrevError => GuiTranslation.Translate("ContentPrevError", ModuleType.CommonGUIResources);
+        public string ContentPrevError => GuiTranslation.Translate("ContentPrevError", ModuleType.Wizard);
 
-        public string TooltipPrevError => GuiTranslation.Translate("TooltipPrevError", ModuleType.CommonGUIResources);
+        public string TooltipPrevError => GuiTranslation.Translate("TooltipPrevError", ModuleType.Wizard);
         #endregion
 
         #region Public Properties
@@ -481,7 +481,7 @@ namespace BELROBEX.GuiRD
                     ControlValid = false;
                     break;
                 case EnumAction.LoadElement:
-                    BusyIndicatorBusyContent = GuiTranslation.Translate("CommonPleaseWait", ModuleType.GuiCommonResources);
+                    BusyIndicatorBusyContent = GuiTranslation.Translate("CommonPleaseWait", ModuleType.MainApp);
                     BusyIndicatorIsBusy = true;
                     MessageText = GuiTranslation.Translate("LoadControlGettingLoadScenarios");
                     break;
@@ -560,7 +560,7 @@ namespace BELROBEX.GuiRD
 
             Mouse.OverrideCursor = Cursors.Wait;
 
-            BusyIndicatorBusyContent = GuiTranslation.Translate("CommonPleaseWait", ModuleType.GuiCommonResources);
+            BusyIndicatorBusyContent = GuiTranslation.Translate("CommonPleaseWait", ModuleType.MainApp);
 
             BusyIndicatorIsBusy = true;
 
@@ -577,7 +577,7 @@ namespace BELROBEX.GuiRD
         {
             Mouse.OverrideCursor = Cursors.Wait;
 
-            BusyIndicatorBusyContent = GuiTranslation.Translate("CommonPleaseWait", ModuleType.GuiCommonResources);
+            BusyIndicatorBusyContent = GuiTranslation.Translate("CommonPleaseWait", ModuleType.MainApp);
 
             BusyIndicatorIsBusy = true;
 
@@ -1544,14 +1544,14 @@ namespace BELROBEX.GuiRD
                 }
             }
 
-            NumberOfErrors = GuiTranslation.Translate("LoadwindowNumberOfErrors", ModuleType.CommonGUIResources) + ": " + error;
-            NumberOfWarnings = GuiTranslation.Translate("LoadwindowNumberOfWarnings", ModuleType.CommonGUIResources) + ": " + warning;
-            NumberOfSelected = GuiTranslation.Translate("LoadwindowNumberOfSelected", ModuleType.CommonGUIResources) + ": " + (loadableElements - deselected) + " / " + loadableElements;
+            NumberOfErrors = GuiTranslation.Translate("LoadwindowNumberOfErrors", ModuleType.Wizard) + ": " + error;
+            NumberOfWarnings = GuiTranslation.Translate("LoadwindowNumberOfWarnings", ModuleType.Wizard) + ": " + warning;
+            NumberOfSelected = GuiTranslation.Translate("LoadwindowNumberOfSelected", ModuleType.Wizard) + ": " + (loadableElements - deselected) + " / " + loadableElements;
         }
 
         private void SetNumbersSelected(int loadableElements, int deselected)
         {
-            NumberOfSelected = GuiTranslation.Translate("LoadwindowNumberOfSelected", ModuleType.CommonGUIResources) + ": " + (loadableElements - deselected) + " / " + loadableElements;
+            NumberOfSelected = GuiTranslation.Translate("LoadwindowNumberOfSelected", ModuleType.Wizard) + ": " + (loadableElements - deselected) + " / " + loadableElements;
         }
 
         #endregion

@@ -66,12 +66,12 @@ namespace BELROBEX.GuiRD
 
             // PublicReleaseVersion fills the {0} slot of the translated format. The file version
             // is added separately, through the brand.
-            string releaseNumberText = String.Format(GuiTranslation.GuiTranslation.Translate("XTranReleaseVersion", ModuleType.About),
+            string releaseNumberText = String.Format(GuiTranslation.GuiTranslation.Translate("XTranReleaseVersion", ModuleType.MainApp),
                 PublicReleaseVersion);
             
             TextValue = releaseNumberText + brand.GetFormattedExtraTextForReleaseNumber() + " " + brand.GetFormattedProgramVersionText(fileVersion);
 
-            CopyrightInfo = GuiTranslation.GuiTranslation.Translate("Copyright", ModuleType.About);
+            CopyrightInfo = GuiTranslation.GuiTranslation.Translate("Copyright", ModuleType.MainApp);
             CopyrightInfo = CopyrightInfo + Environment.NewLine + brand.CompanyAddress;
             
             // The serial key line is added only for a non-blank key, so the null default leaves it

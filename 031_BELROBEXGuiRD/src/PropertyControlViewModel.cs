@@ -226,7 +226,7 @@ namespace BELROBEX.GuiRD
 			}
 			else
 			{
-                GuiPropertyWizardLabel = GuiTranslation.GuiTranslation.Translate(property.PropertyImplementationGUI.GetGuiPropertyWizardType(), ModuleType.PropertyWizard);
+                GuiPropertyWizardLabel = GuiTranslation.GuiTranslation.Translate(property.PropertyImplementationGUI.GetGuiPropertyWizardType(), ModuleType.Wizard);
 			}
 			Expanded = false;
 

@@ -603,7 +603,7 @@ namespace BELROBEX.GuiRD
             if (vm.IsLoading)
             {
               DXMessageBox.Show(
-                GuiTranslation.Translate("LoadControlCanNotClose", ModuleType.ModuleNetConfigurator),
+                GuiTranslation.Translate("LoadControlCanNotClose", ModuleType.MainApp),
                 GuiTranslation.Translate("Warning"),
                 MessageBoxButton.OK,
                 MessageBoxImage.Exclamation);

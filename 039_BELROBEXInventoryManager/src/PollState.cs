@@ -15,10 +15,10 @@ namespace BELROBEX.InventoryManager
         /// </summary>
         static Dictionary<int, string> enumToString = new Dictionary<int, string>()
         {
-            { (int)Values.Discovering, GUIres.GuiTranslation.Translate("Discovering", GUIres.ModuleType.ModInventoryManager) },
-            { (int)Values.Connecting, GUIres.GuiTranslation.Translate("Connecting", GUIres.ModuleType.ModInventoryManager) },
-            { (int)Values.UpToDate, GUIres.GuiTranslation.Translate("Ready", GUIres.ModuleType.ModInventoryManager) },
-            { (int)Values.Standby, GUIres.GuiTranslation.Translate("Standby", GUIres.ModuleType.ModInventoryManager) }
+            { (int)Values.Discovering, GUIres.GuiTranslation.Translate("Discovering", GUIres.ModuleType.Dashboard) },
+            { (int)Values.Connecting, GUIres.GuiTranslation.Translate("Connecting", GUIres.ModuleType.Dashboard) },
+            { (int)Values.UpToDate, GUIres.GuiTranslation.Translate("Ready", GUIres.ModuleType.Dashboard) },
+            { (int)Values.Standby, GUIres.GuiTranslation.Translate("Standby", GUIres.ModuleType.Dashboard) }
         };
 
         /// <summary>

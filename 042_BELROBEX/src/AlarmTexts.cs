@@ -18,7 +18,7 @@ namespace BELROBEX
             // Key uses the integer value of the enum, so renumbering an AlarmCodes member changes
             // which translation is found. Code 12 gives "Alarm_2_12_msg".
             string databaseCode = $"Alarm_2_{(int)code}_msg";
-            return GuiRD.GuiTranslation.Translate(databaseCode, ModuleType.Gui);
+            return GuiRD.GuiTranslation.Translate(databaseCode, ModuleType.IWCF);
         }
 
         /// <summary>
@@ -30,7 +30,7 @@ namespace BELROBEX
         {
             // Same key scheme as GetMessage, with the "_txt" suffix instead of "_msg".
             string databaseCode = $"Alarm_2_{(int)code}_txt";
-            return GuiRD.GuiTranslation.Translate(databaseCode, ModuleType.Gui);
+            return GuiRD.GuiTranslation.Translate(databaseCode, ModuleType.IWCF);
         }
 
         /// <summary>
@@ -42,7 +42,7 @@ namespace BELROBEX
         {
             // Same key scheme, with the "_hlp" suffix.
             string databaseCode = $"Alarm_2_{(int)code}_hlp";
-            return GuiRD.GuiTranslation.Translate(databaseCode, ModuleType.Gui);
+            return GuiRD.GuiTranslation.Translate(databaseCode, ModuleType.IWCF);
         }
     }
 }

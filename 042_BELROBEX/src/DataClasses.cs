@@ -174,7 +174,7 @@ namespace BELROBEX
         /// </summary>
         public string ComponentName
         {
-            get{ return GuiTranslation.Translate(this.ComponentNameKey, ModuleType.GuiRD); }
+            get{ return GuiTranslation.Translate(this.ComponentNameKey, ModuleType.Dashboard); }
         }
 
         public string Version

@@ -180,7 +180,7 @@ namespace BELROBEX
 
         static public string Translate(string key)
         {
-            return GuiTranslation.Translate(key, ModuleType.WCFLogEvent);
+            return GuiTranslation.Translate(key, ModuleType.IWCF);
         }
 
         #endregion

@@ -59,7 +59,7 @@ namespace BELROBEX.Gui.WizardProperty
         /// The base gets WIZARDUSAGE_NONE, and the body then switches usage to modification.
         /// </summary>
         public GuiPropertyWizard(Model owner)
-            : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, GuiTranslation.Translate("SettingsWizard", ModuleType.PropertyWizard),
+            : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, GuiTranslation.Translate("SettingsWizard", ModuleType.Wizard),
                                     AddressType.DAC_DEVICE, "PropertyType", 
                                     EnumWizardUsage.WIZARDUSAGE_NONE, EnumWizardCategory.CATEGORY_NONE)
         {

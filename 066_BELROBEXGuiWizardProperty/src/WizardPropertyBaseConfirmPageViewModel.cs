@@ -19,7 +19,7 @@ namespace BELROBEX.Gui.WizardProperty
         {
             get
             {
-                return GuiTranslation.Translate("BaseWizardConfirmDisplayName", ModuleType.PropertyWizard);
+                return GuiTranslation.Translate("BaseWizardConfirmDisplayName", ModuleType.Wizard);
             }
         }
 
@@ -34,7 +34,7 @@ namespace BELROBEX.Gui.WizardProperty
         public override void LoadPage()
         {
             // The Next button on this page shows the commit text instead of the default label.
-            NextButtonCustomContent = GuiTranslation.Translate("BasePropertyWizardCommit", ModuleType.PropertyWizard);   
+            NextButtonCustomContent = GuiTranslation.Translate("BasePropertyWizardCommit", ModuleType.Wizard);   
         }
 
     }

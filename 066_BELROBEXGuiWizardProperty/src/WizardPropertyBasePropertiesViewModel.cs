@@ -26,7 +26,7 @@ namespace BELROBEX.Gui.WizardProperty
         {
             get
             {
-                return GuiTranslation.Translate("BaseWizardPropertiesDisplayName", ModuleType.PropertyWizard);
+                return GuiTranslation.Translate("BaseWizardPropertiesDisplayName", ModuleType.Wizard);
             }
         }
 

@@ -49,7 +49,7 @@ namespace BELROBEX.Gui.WizardProperty
         {
             get
             {
-                return GuiTranslation.Translate("TitleWizardPropertyWizardTypeSelection", ModuleType.PropertyWizard);
+                return GuiTranslation.Translate("TitleWizardPropertyWizardTypeSelection", ModuleType.Wizard);
             }
         }
 
@@ -57,7 +57,7 @@ namespace BELROBEX.Gui.WizardProperty
         {
             get
             {
-                return GuiTranslation.Translate("PropertyWizardLabelTypeSelect", ModuleType.PropertyWizard);
+                return GuiTranslation.Translate("PropertyWizardLabelTypeSelect", ModuleType.Wizard);
 
             }
         }
@@ -180,11 +180,11 @@ namespace BELROBEX.Gui.WizardProperty
                 {
                     // When the resources are not filled, the key element itself is returned, when the key is unknown an empty string is returned
                     // So, sometimes you do not need the resource strings translated --> P03-291
-                    propertyWizardTypesTranslate.Add(propertywizardname,GuiTranslation.Translate(propertywizardname, ModuleType.PropertyWizard));
-                    propertyWizardTypesTranslateBack.Add(GuiTranslation.Translate(propertywizardname, ModuleType.PropertyWizard), propertywizardname);
+                    propertyWizardTypesTranslate.Add(propertywizardname,GuiTranslation.Translate(propertywizardname, ModuleType.Wizard));
+                    propertyWizardTypesTranslateBack.Add(GuiTranslation.Translate(propertywizardname, ModuleType.Wizard), propertywizardname);
 
                     // add the translated name
-                    PropertyWizardPropertyTypeSelection.Add(GuiTranslation.Translate(propertywizardname, ModuleType.PropertyWizard));
+                    PropertyWizardPropertyTypeSelection.Add(GuiTranslation.Translate(propertywizardname, ModuleType.Wizard));
                 }
             }
         }

@@ -21,7 +21,7 @@ namespace BELROBEX.EvveLia
             {
                 // The enum name serves as the translation key, so renaming a ServiceType member
                 // changes which text is looked up.
-                ServiceType = GuiTranslation.Translate(serviceReport.ServiceType.ToString(), ModuleType.GuiNdac);
+                ServiceType = GuiTranslation.Translate(serviceReport.ServiceType.ToString(), ModuleType.IWCF);
                 foreach (var address in serviceReport.ServiceAddressList)
                 {
                     Service service = Statics.ItsIModel.ModelGetConfiguredElement<Service>(address);

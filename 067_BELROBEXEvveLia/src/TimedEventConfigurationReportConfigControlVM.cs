@@ -34,8 +34,8 @@ namespace BELROBEX.EvveLia
 
             // Example: timeFrame 90 gives "90", the minutes label, then "(1" and the hours label;
             // integer division makes 59 show 0 hours.
-            TimeFrame = timeFrame.ToString() + " " + GuiTranslation.Translate("SchedulerMinutesInterval", ModuleType.GuiNdac) +
-                             " (" + (timeFrame/60) + " " + GuiTranslation.Translate("SchedulerHoursInterval", ModuleType.GuiNdac) + ")";
+            TimeFrame = timeFrame.ToString() + " " + GuiTranslation.Translate("SchedulerMinutesInterval", ModuleType.MainApp) +
+                             " (" + (timeFrame/60) + " " + GuiTranslation.Translate("SchedulerHoursInterval", ModuleType.MainApp) + ")";
         }
 
         private void AddElementToTableX(IElement element, IElement parentElement = null)

@@ -100,7 +100,7 @@ namespace BELROBEX.EvveLia
         {
             get
             {
-                return GuiTranslation.Translate("TitleWizardIMEventFilterSelection", ModuleType.ReportServer);
+                return GuiTranslation.Translate("TitleWizardIMEventFilterSelection", ModuleType.Wizard);
             }
         }
 

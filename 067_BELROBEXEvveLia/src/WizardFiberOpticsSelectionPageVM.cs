@@ -115,7 +115,7 @@ namespace BELROBEX.EvveLia
         {
             get
             {
-                return GuiTranslation.Translate("TitleWizardIMNodeSelection", ModuleType.ReportServer);
+                return GuiTranslation.Translate("TitleWizardIMNodeSelection", ModuleType.Wizard);
             }
         }
 

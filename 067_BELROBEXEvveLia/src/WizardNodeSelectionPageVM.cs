@@ -57,7 +57,7 @@ namespace BELROBEX.EvveLia
     {
       get
       {
-        return GuiTranslation.Translate("TitleWizardIMNodeSelection" , ModuleType.NetworkDiagnostic);
+        return GuiTranslation.Translate("TitleWizardIMNodeSelection" , ModuleType.Wizard);
       }
     }
 

@@ -240,7 +240,7 @@ namespace BELROBEX.EvveLia
     {
       get
       {
-        return GuiTranslation.Translate("TitleWizardReportParameters" , ModuleType.NetworkDiagnostic);
+        return GuiTranslation.Translate("TitleWizardReportParameters" , ModuleType.Wizard);
       }
     }
 
@@ -289,7 +289,7 @@ namespace BELROBEX.EvveLia
           if (this.ReportTemplatesSelection.Count == 0)
           {
             this.isSuccess = false;
-            DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("InventoryNoTemplateFilesFound" , ModuleType.CoreFramework), GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Information);
+            DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("InventoryNoTemplateFilesFound" , ModuleType.MainApp), GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Information);
             Logging.Write(KnownTracer.GUI, TracingLevel.Error, "No Template files found for this report type {0}", (this.ItsGuiInventory.Report as ReportType).GetReportFileTemplateName());
             return;
           }

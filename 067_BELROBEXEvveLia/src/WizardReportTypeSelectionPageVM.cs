@@ -94,7 +94,7 @@ namespace BELROBEX.EvveLia
 
         public override string DisplayName
         {
-            get { return GuiTranslation.Translate("TitleWizardReportTypeSelection", ModuleType.NDACReportGenerator); }
+            get { return GuiTranslation.Translate("TitleWizardReportTypeSelection", ModuleType.Wizard); }
         }
 
         public override bool IsValid()
@@ -142,7 +142,7 @@ namespace BELROBEX.EvveLia
 
             foreach (var invtype in Statics.ItsIModel.GuiInventoryFactory.GetAllInventories())
             {
-                inventoryNameTranslate.Add(invtype.Key, GuiTranslation.Translate("InventoryName" + invtype.Key, ModuleType.NDACReportGenerator));
+                inventoryNameTranslate.Add(invtype.Key, GuiTranslation.Translate("InventoryName" + invtype.Key, ModuleType.Wizard));
             }
 
             foreach (var transItem in inventoryNameTranslate)
@@ -185,7 +185,7 @@ namespace BELROBEX.EvveLia
             // check for duplicate report name
             if (reportList.ContainsKey(e.Value.ToString()))
             {
-                e.SetError(GuiTranslation.Translate("IMDuplicatedReportName", ModuleType.NDACReportGenerator), ErrorType.Default);
+                e.SetError(GuiTranslation.Translate("IMDuplicatedReportName", ModuleType.Wizard), ErrorType.Default);
                 this.isValid = false;
                 return;
             }

@@ -54,7 +54,7 @@ namespace BELROBEX.EvveLia
                     // Keyed by the unupper-cased type name, which NextPage compares against
                     // "EthernetType" and "CircuitEmulationType".
                     serviceTypes.Add(serviceType.GetType().Name, serviceType);
-                    serviceTypeTranslate.Add(serviceType.GetType().Name, GuiTranslation.Translate(serviceType.GetType().Name, ModuleType.Nda));
+                    serviceTypeTranslate.Add(serviceType.GetType().Name, GuiTranslation.Translate(serviceType.GetType().Name, ModuleType.Wizard));
                 }
             }
 
@@ -121,7 +121,7 @@ namespace BELROBEX.EvveLia
 
         public RangeObservableCollection<ElementRowTag> AllElementsSelection { get; set; }
 
-        public override string DisplayName => GuiTranslation.Translate("TitleWizardServiceSelection", ModuleType.Nda);
+        public override string DisplayName => GuiTranslation.Translate("TitleWizardServiceSelection", ModuleType.Wizard);
 
         /// <summary>
         /// Next is allowed only once at least one row is selected.

@@ -78,7 +78,7 @@ namespace BELROBEX.EvveLia
 
         public RangeObservableCollection<ElementRowTag> AllElementsSelection { get; set; }
 
-        public override string DisplayName => GuiTranslation.Translate("TitleWizardNodeSelection", ModuleType.Nda);
+        public override string DisplayName => GuiTranslation.Translate("TitleWizardNodeSelection", ModuleType.Wizard);
 
         /// <summary>
         /// Next is allowed only once at least one row is selected.

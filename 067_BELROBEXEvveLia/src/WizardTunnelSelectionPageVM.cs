@@ -61,7 +61,7 @@ namespace BELROBEX.EvveLia
 
         public RangeObservableCollection<ElementRowTag> AllElementsSelection { get; set; }
 
-        public override string DisplayName => GuiTranslation.Translate("TitleWizardTunnelSelection", ModuleType.Nda);
+        public override string DisplayName => GuiTranslation.Translate("TitleWizardTunnelSelection", ModuleType.Wizard);
 
         /// <summary>
         /// Next is allowed only once at least one tunnel is selected.

@@ -189,8 +189,8 @@ namespace BELROBEX.Gui.WizardService
         {
             get
             {
-                var speed1 = GuiTranslation.Translate("VlanTagUntagDrop", ModuleType.LANDefines);
-                var speed2 = GuiTranslation.Translate("VlanTagUntagTag", ModuleType.LANDefines);
+                var speed1 = GuiTranslation.Translate("VlanTagUntagDrop", ModuleType.MainApp);
+                var speed2 = GuiTranslation.Translate("VlanTagUntagTag", ModuleType.MainApp);
                 return new List<string> { speed1, speed2 };
             }
         }

@@ -71,7 +71,7 @@ namespace BELROBEX.Gui.WizardService
             var serviceCollection = new ObservableCollection<ElementPropertyRowTag>();
             var row = new ElementPropertyRowTag(service, null);
             row.AddValue("ServiceName", handler.ServiceName);
-            row.AddValue("ServiceType", GuiTranslation.Translate("ServiceWizard" + handler.ServiceType, ModuleType.MODULE_GUI_UCAST));
+            row.AddValue("ServiceType", GuiTranslation.Translate("ServiceWizard" + handler.ServiceType, ModuleType.Wizard));
             row.AddValue("Priority", handler.ServicePriority.ToString());
             row.AddValue("PacketSize", handler.AveragePacketSize.ToString());
             if (handler.WizardData is ServiceWizardEthernetWizardData)
@@ -79,7 +79,7 @@ namespace BELROBEX.Gui.WizardService
                 var cast = new DatahandlerServiceWizardEthernet(handler.WizardData);
                 if (cast.VlanBased)
                 {
-                    row.AddValue("EthernetType", GuiTranslation.Translate("ServiceWizardLabelEthernetUsageVLANBased", ModuleType.MODULE_GUI_UCAST));
+                    row.AddValue("EthernetType", GuiTranslation.Translate("ServiceWizardLabelEthernetUsageVLANBased", ModuleType.Wizard));
                     // Any per-node VLAN entry means the VLAN differs across nodes, so "Multiple"
                     // is shown instead of the default VLAN.
                     if (cast.VlanPerNode.Any())
@@ -93,7 +93,7 @@ namespace BELROBEX.Gui.WizardService
                 }
                 else
                 {
-                    row.AddValue("EthernetType", GuiTranslation.Translate("ServiceWizardLabelEthernetUsagePortBased", ModuleType.MODULE_GUI_UCAST));
+                    row.AddValue("EthernetType", GuiTranslation.Translate("ServiceWizardLabelEthernetUsagePortBased", ModuleType.Wizard));
                     row.AddValue("UsedVlanId", "");
                 }
             }
@@ -118,8 +118,8 @@ namespace BELROBEX.Gui.WizardService
                 }
             }
             var stickyMacTranslation = stickyMacEnabled
-                ? GuiTranslation.Translate("CommonEnabled", ModuleType.MODULE_GUI_SSH)
-                : GuiTranslation.Translate("CommonDisabled", ModuleType.MODULE_GUI_SSH);
+                ? GuiTranslation.Translate("CommonEnabled", ModuleType.MainApp)
+                : GuiTranslation.Translate("CommonDisabled", ModuleType.MainApp);
             row.AddValue("StickyMac", stickyMacTranslation);
 
             serviceCollection.Add(row);
@@ -164,7 +164,7 @@ namespace BELROBEX.Gui.WizardService
             var service = Statics.ItsIModel.ModelGetConfiguredElement<Service>(handler.CreatedService);
 
             var smallPacketsRow = new ElementPropertyRowTag(service, "small");
-            smallPacketsRow.AddValue("Mode", GuiTranslation.Translate("ServiceWizardComboSmallPackets", ModuleType.MODULE_GUI_UCAST));
+            smallPacketsRow.AddValue("Mode", GuiTranslation.Translate("ServiceWizardComboSmallPackets", ModuleType.Wizard));
             smallPacketsRow.AddValue("Percentage", smallPackets.ToString());
             // Small packets are always shown as 64 bytes, while medium uses the custom size and
             // large uses the service maximum frame size.
@@ -172,13 +172,13 @@ namespace BELROBEX.Gui.WizardService
             packetSizeCollection.Add(smallPacketsRow);
 
             var mediumPacketsRow = new ElementPropertyRowTag(service, "medium");
-            mediumPacketsRow.AddValue("Mode", GuiTranslation.Translate("ServiceWizardComboCustomPackets", ModuleType.MODULE_GUI_UCAST));
+            mediumPacketsRow.AddValue("Mode", GuiTranslation.Translate("ServiceWizardComboCustomPackets", ModuleType.Wizard));
             mediumPacketsRow.AddValue("Percentage", mediumPackets.ToString());
             mediumPacketsRow.AddValue("PacketSize", handler.CustomPacketSizeMediumPacketsSize.ToString());
             packetSizeCollection.Add(mediumPacketsRow);
 
             var largePacketsRow = new ElementPropertyRowTag(service, "large");
-            largePacketsRow.AddValue("Mode", GuiTranslation.Translate("ServiceWizardComboLargePackets", ModuleType.MODULE_GUI_UCAST));
+            largePacketsRow.AddValue("Mode", GuiTranslation.Translate("ServiceWizardComboLargePackets", ModuleType.Wizard));
             largePacketsRow.AddValue("Percentage", largePackets.ToString());
             largePacketsRow.AddValue("PacketSize", handler.ServiceMaximumFrameSize.ToString());
             packetSizeCollection.Add(largePacketsRow);

@@ -20,8 +20,8 @@ namespace BELROBEX.Gui.WizardService
         public string EgressVlanId { get; private set; }
         public EthernetServiceBasePropertiesControlVM ItsParentVM { get; private set; }
 
-        private readonly string dropString = GuiTranslation.Translate("VlanTagUntagDrop", ModuleType.DataModel);
-        private readonly string tagString = GuiTranslation.Translate("VlanTagUntagTag", ModuleType.DataModel);
+        private readonly string dropString = GuiTranslation.Translate("VlanTagUntagDrop", ModuleType.MainApp);
+        private readonly string tagString = GuiTranslation.Translate("VlanTagUntagTag", ModuleType.MainApp);
 
         public VlanTagUntagConfigVM( DatahandlerServiceWizardEthernet handler ,EthernetPortVlanTagUntagConfig vlanTagUntagConfig, EthernetServiceBasePropertiesControlVM itsParentVM)
 		{
@@ -46,22 +46,22 @@ namespace BELROBEX.Gui.WizardService
             switch ( mode )
             {
                 case  EthernetDefines.VlanTagConversionMode.KeepAll :
-                    transConvertMode = GuiTranslation.Translate("VlanTagUntagModeKeep", ModuleType.DataModel);
+                    transConvertMode = GuiTranslation.Translate("VlanTagUntagModeKeep", ModuleType.MainApp);
                     break;
                 case EthernetDefines.VlanTagConversionMode.ForceToUntag:
-                    transConvertMode = GuiTranslation.Translate("VlanTagUntagModeUntag", ModuleType.DataModel);
+                    transConvertMode = GuiTranslation.Translate("VlanTagUntagModeUntag", ModuleType.MainApp);
                     break;
                 case EthernetDefines.VlanTagConversionMode.ForceToPriority:
-                    transConvertMode = GuiTranslation.Translate("VlanTagUntagModePrioTag", ModuleType.DataModel);
+                    transConvertMode = GuiTranslation.Translate("VlanTagUntagModePrioTag", ModuleType.MainApp);
                     break;
                 case EthernetDefines.VlanTagConversionMode.ConvertSingleToDouble:
-                    transConvertMode = GuiTranslation.Translate("VlanTagUntagModeDoubleTag", ModuleType.DataModel);
+                    transConvertMode = GuiTranslation.Translate("VlanTagUntagModeDoubleTag", ModuleType.MainApp);
                     break;
                 case EthernetDefines.VlanTagConversionMode.ConvertOtherToSingle:
-                    transConvertMode =GuiTranslation.Translate("VlanTagUntagModeOtherTag", ModuleType.DataModel);
+                    transConvertMode =GuiTranslation.Translate("VlanTagUntagModeOtherTag", ModuleType.MainApp);
                     break;
                 case EthernetDefines.VlanTagConversionMode.ForceToVid:
-                    transConvertMode = GuiTranslation.Translate("VlanTagUntagModeAddTag", ModuleType.DataModel);
+                    transConvertMode = GuiTranslation.Translate("VlanTagUntagModeAddTag", ModuleType.MainApp);
                     break;
             }
             return transConvertMode;

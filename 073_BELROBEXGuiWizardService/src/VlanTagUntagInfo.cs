@@ -76,7 +76,7 @@ namespace BELROBEX.Gui.WizardService
         private string CreateToolTip(IngressType frametype, Address service)
         {
             string message = string.Empty;
-            const ModuleType type = ModuleType.WizardVlan;
+            const ModuleType type = ModuleType.Wizard;
             switch (frametype)
             {
                 case IngressType.Untagged:
@@ -110,8 +110,8 @@ namespace BELROBEX.Gui.WizardService
                 // are rebuilt.
                 var items = new List<string>
                     {
-                        GuiTranslation.Translate("VlanTagUntagDrop", ModuleType.LANDefines),
-                        GuiTranslation.Translate("VlanTagUntagTag", ModuleType.LANDefines) + " (VLAN ID " + portVlan + " )"
+                        GuiTranslation.Translate("VlanTagUntagDrop", ModuleType.MainApp),
+                        GuiTranslation.Translate("VlanTagUntagTag", ModuleType.MainApp) + " (VLAN ID " + portVlan + " )"
                     };
 
                 return items;

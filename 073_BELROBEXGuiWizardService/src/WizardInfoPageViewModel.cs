@@ -11,7 +11,7 @@ namespace BELROBEX.Gui.WizardService
     public class WizardInfoPageViewModel : WizardBasePageViewModel
     {
         public BitmapImage ImageSource => ImageHelpMethods.GetLocalizedImage("ServiceWizard_Info",
-            ModuleType.NdacWizardService);
+            ModuleType.Wizard);
 
         public WizardInfoPageViewModel(GuiWizard gWiz)
             : base(gWiz)

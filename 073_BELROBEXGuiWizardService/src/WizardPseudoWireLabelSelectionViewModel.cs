@@ -26,15 +26,15 @@ namespace BELROBEX.Gui.WizardService
     {
         private ObservableCollection<LabelInfo> pseudoWireLabels = new ObservableCollection<LabelInfo>();
         private bool isSuccess;
-        public override string DisplayName { get { return GuiTranslation.Translate("TitleServiceWizardPseudoWireLabelSelection", ModuleType.MODULE_GUI_UCAST); } }
-        public string EdgeNode1ColumnHeader { get { return GuiTranslation.Translate("ServiceWizardEdgeNode1ColumnHeader", ModuleType.MODULE_GUI_UCAST); } }
-        public string EdgeNode2ColumnHeader { get { return GuiTranslation.Translate("ServiceWizardEdgeNode2ColumnHeader", ModuleType.MODULE_GUI_UCAST); } }
-        public string LspIdColumnHeader { get { return GuiTranslation.Translate("ServiceWizardLspIdColumnHeader", ModuleType.MODULE_GUI_UCAST); } }
-        public string PseudoWireNameColumnHeader { get { return GuiTranslation.Translate("ServiceWizardPseudoWireNameColumnHeader", ModuleType.MODULE_GUI_UCAST); } }
-        public string PseudoWireColumnHeader { get { return GuiTranslation.Translate("ServiceWizardPseudoWireColumnHeader", ModuleType.MODULE_GUI_UCAST); } }
-        public string ReverseLabelColumnHeader { get { return GuiTranslation.Translate("CommonReversLabelColumnHeader", ModuleType.MODULE_GUI_SSH); } }
-        public string ForwardLabelColumnHeader { get { return GuiTranslation.Translate("CommonForwardLabelColumnHeader", ModuleType.MODULE_GUI_SSH); } }
-        public string LinkAddressColumnHeader { get { return GuiTranslation.Translate("ServiceWizardPseudoWireLabelColumnHeader", ModuleType.MODULE_GUI_UCAST); } }
+        public override string DisplayName { get { return GuiTranslation.Translate("TitleServiceWizardPseudoWireLabelSelection", ModuleType.Wizard); } }
+        public string EdgeNode1ColumnHeader { get { return GuiTranslation.Translate("ServiceWizardEdgeNode1ColumnHeader", ModuleType.Wizard); } }
+        public string EdgeNode2ColumnHeader { get { return GuiTranslation.Translate("ServiceWizardEdgeNode2ColumnHeader", ModuleType.Wizard); } }
+        public string LspIdColumnHeader { get { return GuiTranslation.Translate("ServiceWizardLspIdColumnHeader", ModuleType.Wizard); } }
+        public string PseudoWireNameColumnHeader { get { return GuiTranslation.Translate("ServiceWizardPseudoWireNameColumnHeader", ModuleType.Wizard); } }
+        public string PseudoWireColumnHeader { get { return GuiTranslation.Translate("ServiceWizardPseudoWireColumnHeader", ModuleType.Wizard); } }
+        public string ReverseLabelColumnHeader { get { return GuiTranslation.Translate("CommonReversLabelColumnHeader", ModuleType.MainApp); } }
+        public string ForwardLabelColumnHeader { get { return GuiTranslation.Translate("CommonForwardLabelColumnHeader", ModuleType.MainApp); } }
+        public string LinkAddressColumnHeader { get { return GuiTranslation.Translate("ServiceWizardPseudoWireLabelColumnHeader", ModuleType.Wizard); } }
 
         public ObservableCollection<LabelInfo> PseudoWireLabels
         {

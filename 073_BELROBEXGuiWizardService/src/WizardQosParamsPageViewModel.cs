@@ -203,7 +203,7 @@ namespace BELROBEX.Gui.WizardService
 
         public override string DisplayName
         {
-            get { return GuiTranslation.Translate("TitleWizardQosParams", ModuleType.Service); }
+            get { return GuiTranslation.Translate("TitleWizardQosParams", ModuleType.Wizard); }
         }
         public override bool IsValid()
         {

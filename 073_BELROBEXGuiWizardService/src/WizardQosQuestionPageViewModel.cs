@@ -91,7 +91,7 @@ namespace BELROBEX.Gui.WizardService
         {
             get
             {
-                return GuiTranslation.Translate(this.PortQosMode ? "ServiceWizardLabelPortBandwidth" : "ServiceWizardLabelServiceBandwidth", ModuleType.ServiceWizard);
+                return GuiTranslation.Translate(this.PortQosMode ? "ServiceWizardLabelPortBandwidth" : "ServiceWizardLabelServiceBandwidth", ModuleType.Wizard);
             }
         }
 
@@ -99,7 +99,7 @@ namespace BELROBEX.Gui.WizardService
         {
             get
             {
-                return GuiTranslation.Translate(this.PortQosMode ? "ServiceWizardLabelPortBurstsize" : "ServiceWizardLabelServiceBurstsize", ModuleType.ServiceWizard);
+                return GuiTranslation.Translate(this.PortQosMode ? "ServiceWizardLabelPortBurstsize" : "ServiceWizardLabelServiceBurstsize", ModuleType.Wizard);
             }
         }
 
@@ -166,8 +166,8 @@ namespace BELROBEX.Gui.WizardService
         {
             get
             {
-                return Convert.ToString(this.QosPrioMinValue) + " = " + GuiTranslation.Translate("ServiceWizardTooltipQosLowestPriority", ModuleType.ServiceWizard) + ", " +
-                        Convert.ToString(this.QosPrioMaxValue) + " = " + GuiTranslation.Translate("ServiceWizardTooltipQosHighestPriority", ModuleType.ServiceWizard);
+                return Convert.ToString(this.QosPrioMinValue) + " = " + GuiTranslation.Translate("ServiceWizardTooltipQosLowestPriority", ModuleType.Wizard) + ", " +
+                        Convert.ToString(this.QosPrioMaxValue) + " = " + GuiTranslation.Translate("ServiceWizardTooltipQosHighestPriority", ModuleType.Wizard);
             }
         }
         #region Default Qos
@@ -440,7 +440,7 @@ namespace BELROBEX.Gui.WizardService
         {
             get 
             {
-                return string.Format(GuiTranslation.Translate("ServiceWizardTooltipPacketSizeMode", ModuleType.ServiceWizard),
+                return string.Format(GuiTranslation.Translate("ServiceWizardTooltipPacketSizeMode", ModuleType.Wizard),
                     this.MinPacketSize,
                     this.MaxFrameSize,
                     this.MediumPacketSize,
@@ -530,13 +530,13 @@ namespace BELROBEX.Gui.WizardService
         {
             this.QosModeSelection = new List<string>
             {
-                GuiTranslation.Translate("ServiceWizardQosPortMode", ModuleType.ServiceWizard),
-                GuiTranslation.Translate("ServiceWizardQosServiceMode", ModuleType.ServiceWizard)
+                GuiTranslation.Translate("ServiceWizardQosPortMode", ModuleType.Wizard),
+                GuiTranslation.Translate("ServiceWizardQosServiceMode", ModuleType.Wizard)
             };
 
             this.PacketSizeModes = new Dictionary<BELROBEX.NetworkConfigurator.Service.PacketSizePreset, string>();
             foreach (var s in Enum.GetValues(typeof(BELROBEX.NetworkConfigurator.Service.PacketSizePreset)).Cast<BELROBEX.NetworkConfigurator.Service.PacketSizePreset>())
-                this.PacketSizeModes.Add(s, GuiTranslation.Translate("ServiceWizardCombo" + s.ToString(), ModuleType.ServiceWizard));
+                this.PacketSizeModes.Add(s, GuiTranslation.Translate("ServiceWizardCombo" + s.ToString(), ModuleType.Wizard));
             
         }
 
@@ -549,7 +549,7 @@ namespace BELROBEX.Gui.WizardService
 
         public override string DisplayName
         {
-            get { return GuiTranslation.Translate("TitleWizardQosQuestions", ModuleType.ServiceWizard); }
+            get { return GuiTranslation.Translate("TitleWizardQosQuestions", ModuleType.Wizard); }
         }
 
         public override bool IsValid()
@@ -642,7 +642,7 @@ namespace BELROBEX.Gui.WizardService
             this.CalculatePercentage();
             #endregion
 
-            this.qosMode = GuiTranslation.Translate(this.QosModeSelection[dhs.PortBasedCalculation ? 0 : 1], ModuleType.ServiceWizard);
+            this.qosMode = GuiTranslation.Translate(this.QosModeSelection[dhs.PortBasedCalculation ? 0 : 1], ModuleType.Wizard);
             this.OnPropertyChanged("QosMode");
             this.PortQosMode = dhs.PortBasedCalculation;
             this.overhead = this.PortQosMode ? 0 : 22 + dhs.ServiceRelatedOverhead;

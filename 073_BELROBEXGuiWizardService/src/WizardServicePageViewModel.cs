@@ -56,7 +56,7 @@ namespace BELROBEX.Gui.WizardService
         public string AcPeakBandWidthErrorText
         {
             // The lower limit for peak bandwidth is shown as text, not as a number.
-            get { return GuiTranslation.Translate("ValueOutOfRange") + ", " + GuiTranslation.Translate("MinValue") + " = " + GuiTranslation.Translate("QosMinValueIsBandwidth", ModuleType.NdacWizardService) + " / " + GuiTranslation.Translate("MaxValue") + " = " + Convert.ToString(ACBANDWIDTHMAXVALUE); }
+            get { return GuiTranslation.Translate("ValueOutOfRange") + ", " + GuiTranslation.Translate("MinValue") + " = " + GuiTranslation.Translate("QosMinValueIsBandwidth", ModuleType.Wizard) + " / " + GuiTranslation.Translate("MaxValue") + " = " + Convert.ToString(ACBANDWIDTHMAXVALUE); }
         }
 
         public string AcBurstSizeErrorText
@@ -66,7 +66,7 @@ namespace BELROBEX.Gui.WizardService
 
         public string AcPeakBurstSizeErrorText
         {
-            get { return GuiTranslation.Translate("ValueOutOfRange") + ", " + GuiTranslation.Translate("MinValue") + " = " + GuiTranslation.Translate("QosMinValueIsBurstsize", ModuleType.NdacWizardService) + " / " + GuiTranslation.Translate("MaxValue") + " = " + Convert.ToString(ACBURSTSIZEMAXVALUE); }
+            get { return GuiTranslation.Translate("ValueOutOfRange") + ", " + GuiTranslation.Translate("MinValue") + " = " + GuiTranslation.Translate("QosMinValueIsBurstsize", ModuleType.Wizard) + " / " + GuiTranslation.Translate("MaxValue") + " = " + Convert.ToString(ACBURSTSIZEMAXVALUE); }
         }
 
         public string MaxFrameSizeErrorText

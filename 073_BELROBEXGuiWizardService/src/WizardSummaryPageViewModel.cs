@@ -35,7 +35,7 @@ namespace BELROBEX.Gui.WizardService
         
 
 
-        public string ServiceWizardLabelServiceName => GuiTranslation.Translate("ServiceWizardLabelServiceName", ModuleType.NdacWizardService);
+        public string ServiceWizardLabelServiceName => GuiTranslation.Translate("ServiceWizardLabelServiceName", ModuleType.Wizard);
 
         public List<ErrorCode> ServiceWizardRemarks
         {
@@ -54,7 +54,7 @@ namespace BELROBEX.Gui.WizardService
 
         public bool ShowWarning => ServiceWizardRemarks.Any();
 
-        public string ServiceWizardLabelTypeSelect => GuiTranslation.Translate("ServiceWizardLabelTypeSelect", ModuleType.NdacWizardService);
+        public string ServiceWizardLabelTypeSelect => GuiTranslation.Translate("ServiceWizardLabelTypeSelect", ModuleType.Wizard);
 
 
         public string ServiceName
@@ -290,7 +290,7 @@ namespace BELROBEX.Gui.WizardService
             {
                 ServiceWizardDataHandler handler = new ServiceWizardDataHandler(ItsGuiWizard.WizardData);
                 ServiceName = handler.ServiceName;
-                SelectedType = GuiTranslation.Translate(handler.ServiceType, ModuleType.NdacWizardService);
+                SelectedType = GuiTranslation.Translate(handler.ServiceType, ModuleType.IWCF);
                 ServiceWizardRemarks = handler.Remarks;
                 // Name, type and remarks are refreshed every time; the graph is fetched only the
                 // first time.

@@ -43,18 +43,18 @@ namespace BELROBEX.Gui.WizardService
         /// </summary>
         public override string DisplayName
         {
-            get { return GuiTranslation.Translate("TitleWizardTypeSelection", ModuleType.NdacWizardService); }
+            get { return GuiTranslation.Translate("TitleWizardTypeSelection", ModuleType.Wizard); }
         }
 
         public string ServiceWizardLabelServiceName
         {
-            get { return GuiTranslation.Translate("ServiceWizardLabelServiceName", ModuleType.NdacWizardService); }
+            get { return GuiTranslation.Translate("ServiceWizardLabelServiceName", ModuleType.Wizard); }
         }
 
 
         public string ServiceWizardLabelTypeSelect
         {
-            get { return GuiTranslation.Translate("ServiceWizardLabelTypeSelect", ModuleType.NdacWizardService); }
+            get { return GuiTranslation.Translate("ServiceWizardLabelTypeSelect", ModuleType.Wizard); }
         }
 
         public IServiceTypeControl ServiceTypeControl
@@ -282,9 +282,9 @@ namespace BELROBEX.Gui.WizardService
 
                 // Add throws on a duplicate key; this part is only reached on the first load,
                 // because later loads return early above.
-                serviceWizardTranslate.Add(serviceWizard, GuiTranslation.Translate(serviceWizard, ModuleType.NdacWizardService));
-                serviceWizardTranslateBack.Add(GuiTranslation.Translate(serviceWizard, ModuleType.NdacWizardService), serviceWizard);
-                ServiceWizardServiceTypeSelection.Add(GuiTranslation.Translate(serviceWizard, ModuleType.NdacWizardService));
+                serviceWizardTranslate.Add(serviceWizard, GuiTranslation.Translate(serviceWizard, ModuleType.Wizard));
+                serviceWizardTranslateBack.Add(GuiTranslation.Translate(serviceWizard, ModuleType.Wizard), serviceWizard);
+                ServiceWizardServiceTypeSelection.Add(GuiTranslation.Translate(serviceWizard, ModuleType.Wizard));
             }
 
             // Runs after the type list is built, because both branches select from it.

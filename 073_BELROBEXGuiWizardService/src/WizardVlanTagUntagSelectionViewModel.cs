@@ -61,7 +61,7 @@ namespace BELROBEX.Gui.WizardService
             get
             {
                 var dataHandler = new DatahandlerServiceWizardEthernet(((WizardBasePageViewModel) this).ItsGuiWizard.WizardData);
-                return string.Format(GuiTranslation.Translate("ServiceVLAN", ModuleType.ServiceWizard), dataHandler.DefaultVlan);
+                return string.Format(GuiTranslation.Translate("ServiceVLAN", ModuleType.Wizard), dataHandler.DefaultVlan);
             }
         }
 
@@ -99,14 +99,14 @@ namespace BELROBEX.Gui.WizardService
             get
             {
                 string ret;
-                ret = GuiTranslation.Translate("ServiceWizardVlanOutOfRangeErrorTooltip", ModuleType.ServiceWizard);
+                ret = GuiTranslation.Translate("ServiceWizardVlanOutOfRangeErrorTooltip", ModuleType.Wizard);
                 return ret;
             }
         }
 
         public override string DisplayName
         {
-            get { return GuiTranslation.Translate("TitleServiceWizardVlanTagUntagSelection", ModuleType.ServiceWizard); }
+            get { return GuiTranslation.Translate("TitleServiceWizardVlanTagUntagSelection", ModuleType.Wizard); }
         }
 
         private MultipleSelectionTag multipleSelectionRowTag;
@@ -565,27 +565,27 @@ namespace BELROBEX.Gui.WizardService
             egressSelectionToMode = new Dictionary<int, int>();
             int counter = 0;
 
-            egressConversionModeItems.Add(GuiTranslation.Translate("VlanTagUntagModeKeep", ModuleType.EthernetWizard));
+            egressConversionModeItems.Add(GuiTranslation.Translate("VlanTagUntagModeKeep", ModuleType.MainApp));
             egressSelectionToMode.Add(counter++, (int)VlanTagConversionMode.Keep);
 
-            egressConversionModeItems.Add(GuiTranslation.Translate("VlanTagUntagModeUntag", ModuleType.EthernetWizard));
+            egressConversionModeItems.Add(GuiTranslation.Translate("VlanTagUntagModeUntag", ModuleType.MainApp));
             egressSelectionToMode.Add(counter++, (int)VlanTagConversionMode.Untag);
 
-            egressConversionModeItems.Add(GuiTranslation.Translate("VlanTagUntagModePrioTag", ModuleType.EthernetWizard));
+            egressConversionModeItems.Add(GuiTranslation.Translate("VlanTagUntagModePrioTag", ModuleType.MainApp));
             egressSelectionToMode.Add(counter++, (int)VlanTagConversionMode.PriorityTag);
 
             if (doubleTaggingSupported)
             {
-                egressConversionModeItems.Add(GuiTranslation.Translate("VlanTagUntagModeDoubleTag", ModuleType.EthernetWizard));
+                egressConversionModeItems.Add(GuiTranslation.Translate("VlanTagUntagModeDoubleTag", ModuleType.MainApp));
                 egressSelectionToMode.Add(counter++, (int)VlanTagConversionMode.DoubleTag);
             }
 
             if (portBased)
             {
-                egressConversionModeItems.Add(GuiTranslation.Translate("VlanTagUntagModeOtherTag", ModuleType.EthernetWizard));
+                egressConversionModeItems.Add(GuiTranslation.Translate("VlanTagUntagModeOtherTag", ModuleType.MainApp));
                 egressSelectionToMode.Add(counter++, (int)VlanTagConversionMode.OtherTag);
 
-                egressConversionModeItems.Add(GuiTranslation.Translate("VlanTagUntagModeAddTag", ModuleType.EthernetWizard));
+                egressConversionModeItems.Add(GuiTranslation.Translate("VlanTagUntagModeAddTag", ModuleType.MainApp));
                 egressSelectionToMode.Add(counter++, (int)VlanTagConversionMode.AddVlanTag);
             }
         }
@@ -908,7 +908,7 @@ namespace BELROBEX.Gui.WizardService
 
             if (multipleSelectionRowTag.MultipleSelectionPortAddresses.Count == 0)
             {
-                DXMessageBox.Show(GuiTranslation.Translate("VlanTagUntagMultipleSelectionNoElementsSelected", ModuleType.ServiceWizard), GuiTranslation.Translate("Warning"),
+                DXMessageBox.Show(GuiTranslation.Translate("VlanTagUntagMultipleSelectionNoElementsSelected", ModuleType.Wizard), GuiTranslation.Translate("Warning"),
                     MessageBoxButton.OK, MessageBoxImage.Warning);
                 return;
             }
@@ -924,7 +924,7 @@ namespace BELROBEX.Gui.WizardService
                 hasError = CheckVlanSettings(tagVlan);
                 if (!hasError)
                 {
-                    DXMessageBox.Show(GuiTranslation.Translate("VlanTagUntagMultipleSelectionInvalidVlanSelected", ModuleType.ServiceWizard),
+                    DXMessageBox.Show(GuiTranslation.Translate("VlanTagUntagMultipleSelectionInvalidVlanSelected", ModuleType.Wizard),
                         GuiTranslation.Translate("Warning"), MessageBoxButton.OK, MessageBoxImage.Warning);
                     return;
                 }
@@ -932,7 +932,7 @@ namespace BELROBEX.Gui.WizardService
                 hasError = CheckIngressUntagged(tagIngressUntaggedSelection);
                 if (!hasError)
                 {
-                    DXMessageBox.Show(GuiTranslation.Translate("VlanTagUntagMultipleSelectionInvalidIngressUntaggedSelected", ModuleType.ServiceWizard),
+                    DXMessageBox.Show(GuiTranslation.Translate("VlanTagUntagMultipleSelectionInvalidIngressUntaggedSelected", ModuleType.Wizard),
                         GuiTranslation.Translate("Warning"), MessageBoxButton.OK, MessageBoxImage.Warning);
                     return;
                 }
@@ -940,7 +940,7 @@ namespace BELROBEX.Gui.WizardService
                 hasError = CheckIngressPriorityTagged(tagIngressPriorityTaggedSelection);
                 if (!hasError)
                 {
-                    DXMessageBox.Show(GuiTranslation.Translate("VlanTagUntagMultipleSelectionInvalidIngressPriorityTaggedSelected", ModuleType.ServiceWizard),
+                    DXMessageBox.Show(GuiTranslation.Translate("VlanTagUntagMultipleSelectionInvalidIngressPriorityTaggedSelected", ModuleType.Wizard),
                         GuiTranslation.Translate("Warning"), MessageBoxButton.OK, MessageBoxImage.Warning);
                     return;
                 }
@@ -949,7 +949,7 @@ namespace BELROBEX.Gui.WizardService
             hasError = CheckEgressMode(tagEgressMode);
             if (!hasError)
             {
-                DXMessageBox.Show(GuiTranslation.Translate("VlanTagUntagMultipleSelectionInvalidEgressModeSelected", ModuleType.ServiceWizard),
+                DXMessageBox.Show(GuiTranslation.Translate("VlanTagUntagMultipleSelectionInvalidEgressModeSelected", ModuleType.Wizard),
                     GuiTranslation.Translate("Warning"), MessageBoxButton.OK, MessageBoxImage.Warning);
                 return;
             }
@@ -960,7 +960,7 @@ namespace BELROBEX.Gui.WizardService
                 hasError = CheckEgressVlan(egressVlan);
                 if (!hasError)
                 {
-                    DXMessageBox.Show(GuiTranslation.Translate("VlanTagUntagMultipleSelectionInvalidEgressVlanSelected", ModuleType.ServiceWizard),
+                    DXMessageBox.Show(GuiTranslation.Translate("VlanTagUntagMultipleSelectionInvalidEgressVlanSelected", ModuleType.Wizard),
                         GuiTranslation.Translate("Warning"), MessageBoxButton.OK, MessageBoxImage.Warning);
                     return;
                 }

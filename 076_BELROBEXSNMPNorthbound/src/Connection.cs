@@ -93,7 +93,7 @@ namespace BELROBEX.SNMPNorthbound
             {
                 RowIndex,
                 name,
-                GuiTranslation.Translate(topologyType, ModuleType.BasicModule, SNMPNorthbound.CultureInfo),
+                GuiTranslation.Translate(topologyType, ModuleType.Wizard, SNMPNorthbound.CultureInfo),
                 ((int)alarmState).ToString()
             };
             SNMPNorthbound.AddRowToSNMPTable(xtranTunnelTable, RowIndex, values);

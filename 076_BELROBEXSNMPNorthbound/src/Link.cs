@@ -105,7 +105,7 @@ namespace BELROBEX.SNMPNorthbound
                 {
                     RowIndex,
                     Name,
-                    GuiTranslation.Translate(LinkData.LinkType, ModuleType.Link, SNMPNorthbound.CultureInfo),
+                    GuiTranslation.Translate(LinkData.LinkType, ModuleType.MainApp, SNMPNorthbound.CultureInfo),
                     firstEnd,
                     secondEnd,
                     ((int)alarmState).ToString()

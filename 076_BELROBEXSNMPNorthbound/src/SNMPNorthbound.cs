@@ -1297,7 +1297,7 @@ namespace BELROBEX.SNMPNorthbound
             }
             else
             {
-                this.addonState.Info = GuiTranslation.Translate("CommonErrorCodegeneralWCFException", ModuleType.SNMPNORTHBOUND_ADDON, this.CultureInfo);
+                this.addonState.Info = GuiTranslation.Translate("CommonErrorCodegeneralWCFException", ModuleType.Common, this.CultureInfo);
                 this.addonState.IsNormal = false;
             }
 

@@ -96,7 +96,7 @@ namespace BELROBEX.SNMPNorthbound
                           name,
                           GuiTranslation.Translate(
                               serviceType,
-                              ModuleType.CommonAlarmServer,
+                              ModuleType.IWCF,
                               SNMPNorthbound.CultureInfo),
                           ((int) alarmState).ToString()
                       };

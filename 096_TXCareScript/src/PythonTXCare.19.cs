@@ -519,7 +519,7 @@ namespace TXCare_Script
             {
                 // The source type is shown through the translation key "StaticMacTableSourceType_"
                 // followed by the enum name.
-                Console.WriteLine("\t{0} ({1})", mac.MacData, GuiTranslation.Translate("StaticMacTableSourceType_" + mac.SourceType, ModuleType.NCManager));
+                Console.WriteLine("\t{0} ({1})", mac.MacData, GuiTranslation.Translate("StaticMacTableSourceType_" + mac.SourceType, ModuleType.Wizard));
             }
             Console.WriteLine();
         }

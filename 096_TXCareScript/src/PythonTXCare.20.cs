@@ -575,7 +575,7 @@ namespace TXCare_Script
                 // Execute scripts
                 foreach (var script in migrationScripts)
                 {
-                    Console.Write(string.Format(" " + BELROBEX.GuiRD.GuiTranslation.Translate("DBExecMigrationScript", ModuleType.DatabaseMigration) + " ", script.Value.FullPath));
+                    Console.Write(string.Format(" " + BELROBEX.GuiRD.GuiTranslation.Translate("DBExecMigrationScript", ModuleType.MainApp) + " ", script.Value.FullPath));
                     string executeResult = BELROBEX.CommonDatabase.DatabaseMigration.ExecuteMigrationScript(script.Value, dbAccess.ConnectionString);
 
                     if (string.IsNullOrEmpty(executeResult))
@@ -584,7 +584,7 @@ namespace TXCare_Script
                     }
                     else
                     {
-                        Console.WriteLine(string.Format(BELROBEX.GuiRD.GuiTranslation.Translate("DBExecMigrationScriptError", ModuleType.DatabaseMigration), executeResult));
+                        Console.WriteLine(string.Format(BELROBEX.GuiRD.GuiTranslation.Translate("DBExecMigrationScriptError", ModuleType.MainApp), executeResult));
                         success = false;
                         break;
                     }
@@ -608,7 +608,7 @@ namespace TXCare_Script
                 if (string.IsNullOrEmpty(updateResult) == false)
                 {
                     // Show result
-                    Console.WriteLine(string.Format(BELROBEX.GuiRD.GuiTranslation.Translate("DBExecMigrationScriptError", ModuleType.DatabaseMigration), updateResult));
+                    Console.WriteLine(string.Format(BELROBEX.GuiRD.GuiTranslation.Translate("DBExecMigrationScriptError", ModuleType.MainApp), updateResult));
                     result.AddErrorCode(new BELROBEX.Common.DBMethodResult(BELROBEX.Common.DBErrorCode.GET_DB_VERSION_FAILED, string.Empty));
                     return;
                 }

@@ -157,9 +157,9 @@ namespace BELROBEX
                         switch (DataHandler.SelectedMode)
                         {
                             case BELROBEX.NetworkConfigurator.VoiceServiceWizard.Mode.Server:
-                                return BELROBEX.GuiRD.GuiTranslation.Translate("VoiceServiceWizardLabelAdditionalUserBandwidthServerModeTooltip", BELROBEX.GuiRD.ModuleType.NetworkConfigurator);
+                                return BELROBEX.GuiRD.GuiTranslation.Translate("VoiceServiceWizardLabelAdditionalUserBandwidthServerModeTooltip", BELROBEX.GuiRD.ModuleType.Wizard);
                             case BELROBEX.NetworkConfigurator.VoiceServiceWizard.Mode.RemoteExtension:
-                                return BELROBEX.GuiRD.GuiTranslation.Translate("VoiceServiceWizardLabelAdditionalUserBandwidthRemoteExtensionModeTooltip", BELROBEX.GuiRD.ModuleType.NetworkConfigurator);
+                                return BELROBEX.GuiRD.GuiTranslation.Translate("VoiceServiceWizardLabelAdditionalUserBandwidthRemoteExtensionModeTooltip", BELROBEX.GuiRD.ModuleType.Wizard);
                             default:
                                 return string.Empty;
                         }
@@ -411,7 +411,7 @@ namespace BELROBEX
 
                 public override string VlanIdOutOfRangeErrorToolTip
                 {
-                    get { return BELROBEX.GuiRD.GuiTranslation.Translate("VoiceServiceWizardVlanOutOfRangeErrorTooltip", BELROBEX.GuiRD.ModuleType.NetworkConfigurator); }
+                    get { return BELROBEX.GuiRD.GuiTranslation.Translate("VoiceServiceWizardVlanOutOfRangeErrorTooltip", BELROBEX.GuiRD.ModuleType.Wizard); }
                 }
 
                 public override string WizardPageSubTitle
@@ -528,7 +528,7 @@ namespace BELROBEX
 
                 public override string DisplayName
                 {
-                    get { return BELROBEX.GuiRD.GuiTranslation.Translate("TitleWizardAddressAssignments", BELROBEX.GuiRD.ModuleType.NetworkConfigurator); }
+                    get { return BELROBEX.GuiRD.GuiTranslation.Translate("TitleWizardAddressAssignments", BELROBEX.GuiRD.ModuleType.Wizard); }
                 }
 
                 /// <summary>
@@ -688,8 +688,8 @@ namespace BELROBEX
                 {
                     if (UserSpecifiedCustomIpAddress
                         && DevExpress.Xpf.Core.DXMessageBox.Show(
-                            BELROBEX.GuiRD.GuiTranslation.Translate("VoiceServiceWizardOverwriteAddressAssignmentsText", BELROBEX.GuiRD.ModuleType.NetworkConfigurator),
-                            BELROBEX.GuiRD.GuiTranslation.Translate("VoiceServiceWizardOverwriteAddressAssignmentsCaption", BELROBEX.GuiRD.ModuleType.NetworkConfigurator),
+                            BELROBEX.GuiRD.GuiTranslation.Translate("VoiceServiceWizardOverwriteAddressAssignmentsText", BELROBEX.GuiRD.ModuleType.Wizard),
+                            BELROBEX.GuiRD.GuiTranslation.Translate("VoiceServiceWizardOverwriteAddressAssignmentsCaption", BELROBEX.GuiRD.ModuleType.Wizard),
                             System.Windows.MessageBoxButton.YesNo,
                             System.Windows.MessageBoxImage.Exclamation) == System.Windows.MessageBoxResult.No)
                     {

@@ -167,7 +167,7 @@ namespace BELROBEX.BELROBEX_NDAC
                 if (Statics.IWCF_UM.CheckUserLogon(UserNameText, out result))
                 {
                     // there is an active session for this user
-                    if (DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate(Translate_UserManagement.UserLoggedOnElseWhere, ModuleType.UserManagement), GuiTranslation.Translate(Translate_UserManagement.UserLogonQuestion, ModuleType.UserManagement), MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.OK) 
+                    if (DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate(Translate_UserManagement.UserLoggedOnElseWhere, ModuleType.MainApp), GuiTranslation.Translate(Translate_UserManagement.UserLogonQuestion, ModuleType.MainApp), MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.OK) 
                     { 
                         // user confirmed warning
                         result = UserLogon(out message, false);
@@ -229,7 +229,7 @@ namespace BELROBEX.BELROBEX_NDAC
             {
                 return;
             }
-            String caption = GuiTranslation.Translate("LoginBoard", ModuleType.UserManagement, System.Globalization.CultureInfo.GetCultureInfo(userInfo.Culture)); ;
+            String caption = GuiTranslation.Translate("LoginBoard", ModuleType.MainApp, System.Globalization.CultureInfo.GetCultureInfo(userInfo.Culture)); ;
             ShowLoginMessageInCulture(userInfo.Culture, message, caption, MessageBoxImage.None, FloatingMode.Adorner);
         }
         /// <summary>
@@ -304,7 +304,7 @@ namespace BELROBEX.BELROBEX_NDAC
             // if it matches the app language. GetCultureInfo throws for an unknown culture name.
             if (!Statics.IWCF_LM.HasLicenseForLanguage(System.Globalization.CultureInfo.GetCultureInfo(userInfo.Culture), Statics.UserCookie, out result))
             {
-                errorMessage = GuiTranslation.Translate(Translate_UserManagement.UserLoginNoLanguageLicense, ModuleType.UserManagement, System.Globalization.CultureInfo.GetCultureInfo(userInfo.Culture));
+                errorMessage = GuiTranslation.Translate(Translate_UserManagement.UserLoginNoLanguageLicense, ModuleType.MainApp, System.Globalization.CultureInfo.GetCultureInfo(userInfo.Culture));
                 errorCaption = GuiTranslation.Translate(Translate_DashBoard.DashBoardLogonFailure, ModuleType.Dashboard, System.Globalization.CultureInfo.GetCultureInfo(userInfo.Culture));
                 return false;
             }
@@ -318,7 +318,7 @@ namespace BELROBEX.BELROBEX_NDAC
                 { // allow different culture if itsi is down or starting/stopping
                     return true;
                 }
-                errorMessage = GuiTranslation.Translate(Translate_UserManagement.UserLoginInvalidLanguage, ModuleType.UserManagement, System.Globalization.CultureInfo.GetCultureInfo(userInfo.Culture));
+                errorMessage = GuiTranslation.Translate(Translate_UserManagement.UserLoginInvalidLanguage, ModuleType.MainApp, System.Globalization.CultureInfo.GetCultureInfo(userInfo.Culture));
                 errorCaption = GuiTranslation.Translate(Translate_DashBoard.DashBoardLogonFailure, ModuleType.Dashboard, System.Globalization.CultureInfo.GetCultureInfo(userInfo.Culture));
                 return false;
             }

@@ -97,9 +97,9 @@ namespace BELROBEX.BELROBEX_NDAC
             {
                 // The title is built on every read. Example: LNM mode with expert mode gives the
                 // LNM title, then a space, then the expert-mode suffix.
-                var windowTitle = GuiTranslation_.Translate(App.LnmMode ? "TXCareClientLNMMode" : "TXCareClient", ModuleType.Main);
+                var windowTitle = GuiTranslation_.Translate(App.LnmMode ? "TXCareClientLNMMode" : "TXCareClient", ModuleType.MainApp);
                 if (App.ExpertMode)
-                    windowTitle += " " + GuiTranslation_.Translate("TXCareClientExpertMode", ModuleType.Main);
+                    windowTitle += " " + GuiTranslation_.Translate("TXCareClientExpertMode", ModuleType.MainApp);
                 return windowTitle;
             }
         }
@@ -701,8 +701,8 @@ namespace BELROBEX.BELROBEX_NDAC
                         if (mydocumentVM.MyCaption == GuiTranslation_.Translate(Enum_MiniApp.DashBoard.ToString()))
                         {
                             DXMessageBox.Show(Application.Current.MainWindow,
-                                GuiTranslation_.Translate("MainAppDashboardMiniAppCannotBeClosedInfo", ModuleType.Main),
-                                GuiTranslation_.Translate("MainAppDashboardMiniAppCannotBeClosed", ModuleType.Main),
+                                GuiTranslation_.Translate("MainAppDashboardMiniAppCannotBeClosedInfo", ModuleType.MainApp),
+                                GuiTranslation_.Translate("MainAppDashboardMiniAppCannotBeClosed", ModuleType.MainApp),
                                 MessageBoxButton.OKCancel, MessageBoxImage.Information);
                             args.Cancel = true;
 
@@ -713,7 +713,7 @@ namespace BELROBEX.BELROBEX_NDAC
                             if (!mydocumentVM.MyContent.CanClose(out errorMessage))
                             {
                                 DXMessageBox.Show(Application.Current.MainWindow, errorMessage,
-                                    GuiTranslation_.Translate("MainAppDashboardMiniAppCannotBeClosed", ModuleType.Main),
+                                    GuiTranslation_.Translate("MainAppDashboardMiniAppCannotBeClosed", ModuleType.MainApp),
                                     MessageBoxButton.OK, MessageBoxImage.Information);
                                 args.Cancel = true;
                                 return;
@@ -753,12 +753,12 @@ namespace BELROBEX.BELROBEX_NDAC
                 string no = DXMessageBoxButtonsHelper.NoButtonTextKey;
                 ModuleType notype = DXMessageBoxButtonsHelper.NoButtonTextModuleType;
                 DXMessageBoxButtonsHelper.YesButtonTextKey = "ExitWithSaving";
-                DXMessageBoxButtonsHelper.YesButtonTextModuleType = ModuleType.Main;
+                DXMessageBoxButtonsHelper.YesButtonTextModuleType = ModuleType.MainApp;
                 DXMessageBoxButtonsHelper.NoButtonTextKey = "ExitWithNoSaving";
-                DXMessageBoxButtonsHelper.NoButtonTextModuleType = ModuleType.Main;
+                DXMessageBoxButtonsHelper.NoButtonTextModuleType = ModuleType.MainApp;
 
-                var res = DXMessageBox.Show(GuiTranslation_.Translate("MainAppCloseQuestion", ModuleType.Main),
-                        GuiTranslation_.Translate("MainAppCloseMainApp", ModuleType.Main), MessageBoxButton.YesNoCancel,
+                var res = DXMessageBox.Show(GuiTranslation_.Translate("MainAppCloseQuestion", ModuleType.MainApp),
+                        GuiTranslation_.Translate("MainAppCloseMainApp", ModuleType.MainApp), MessageBoxButton.YesNoCancel,
                         MessageBoxImage.Question);
 
                 DXMessageBoxButtonsHelper.YesButtonTextKey = yes;
@@ -797,7 +797,7 @@ namespace BELROBEX.BELROBEX_NDAC
                     // the close continue. No cancels it, but only when event args were passed.
                     if (Statics.UserCookie == null || !Statics.ItsServersStarted)
                     {
-                        var res = DXMessageBox.Show(GuiTranslation_.Translate("MainAppCloseQuestion", ModuleType.Main), GuiTranslation_.Translate("MainAppCloseMainApp", ModuleType.Main), MessageBoxButton.YesNo, MessageBoxImage.Question);
+                        var res = DXMessageBox.Show(GuiTranslation_.Translate("MainAppCloseQuestion", ModuleType.MainApp), GuiTranslation_.Translate("MainAppCloseMainApp", ModuleType.MainApp), MessageBoxButton.YesNo, MessageBoxImage.Question);
 
                         if (res == MessageBoxResult.Yes)
                         {  

@@ -151,8 +151,8 @@ namespace BELROBEX.WizardIpAcl
             GraphBaseVM.LegendList.Clear();
             // Added source first, then destination, so the entries line up with "[1]" and "[2]" in
             // the labels.
-            GraphBaseVM.LegendList.Add(GuiTranslation.Translate("IpAclWizardSourceNetworkAddress", ModuleType.ipaclxtran));
-            GraphBaseVM.LegendList.Add(GuiTranslation.Translate("IpAclWizardDestNetworkAddress", ModuleType.ipaclxtran));
+            GraphBaseVM.LegendList.Add(GuiTranslation.Translate("IpAclWizardSourceNetworkAddress", ModuleType.Wizard));
+            GraphBaseVM.LegendList.Add(GuiTranslation.Translate("IpAclWizardDestNetworkAddress", ModuleType.Wizard));
             GraphBaseVM.LegendVisible = true;
         }
 
@@ -289,15 +289,15 @@ namespace BELROBEX.WizardIpAcl
                 var permitAll = rules.Where(x => x.Filter == global::BELROBEX.NetworkConfigurator.AclIpXtran.IPACL.Filter.Permit).ToList();
                 if (permitAll.Any())
                 {
-                    permitRules += GuiTranslation.Translate("IpAclPermit", ModuleType.wizardcore);
+                    permitRules += GuiTranslation.Translate("IpAclPermit", ModuleType.MainApp);
                     permitRules += "\r\n";
                     foreach (var rule in permitAll)
                     {
                         var sourceAddress = string.IsNullOrEmpty(rule.SourceNetworkAddress)
-                            ? GuiTranslation.Translate("Any", ModuleType.wizardcore)
+                            ? GuiTranslation.Translate("Any", ModuleType.Wizard)
                             : rule.SourceNetworkAddress;
                         var destAddress = string.IsNullOrEmpty(rule.DestinationNetworkAddress)
-                            ? GuiTranslation.Translate("Any", ModuleType.wizardcore)
+                            ? GuiTranslation.Translate("Any", ModuleType.Wizard)
                             : rule.DestinationNetworkAddress;
 
                         // Set uses the ADDRESSLABELSTRING global
@@ -310,15 +310,15 @@ namespace BELROBEX.WizardIpAcl
                 var denyAll = rules.Where(x => x.Filter == global::BELROBEX.NetworkConfigurator.AclIpXtran.IPACL.Filter.Deny).ToList();
                 if (denyAll.Any())
                 {
-                    denyRules += GuiTranslation.Translate("IpAclDeny", ModuleType.wizardcore);
+                    denyRules += GuiTranslation.Translate("IpAclDeny", ModuleType.MainApp);
                     denyRules += "\r\n";
                     foreach (var rule in denyAll)
                     {
                         var sourceAddress = string.IsNullOrEmpty(rule.SourceNetworkAddress)
-                            ? GuiTranslation.Translate("Any", ModuleType.wizardcore)
+                            ? GuiTranslation.Translate("Any", ModuleType.Wizard)
                             : rule.SourceNetworkAddress;
                         var destAddress = string.IsNullOrEmpty(rule.DestinationNetworkAddress)
-                            ? GuiTranslation.Translate("Any", ModuleType.wizardcore)
+                            ? GuiTranslation.Translate("Any", ModuleType.Wizard)
                             : rule.DestinationNetworkAddress;
 
                         // Set uses the ADDRESSLABELSTRING global

@@ -144,11 +144,11 @@ namespace BELROBEX.WizardService
                             // port shows the translated "PORT" text.
                             if (ethernetServiceWizardData.VlanBased)
                             {
-                                tag.ExtraInfo = $"{GuiRD.GuiTranslation.Translate("VLAN", GuiRD.ModuleType.NetworkElement)} {ethernetServiceWizardData.GetNodeVlan(selectedPort.ElementAddress.NodeAddress)}";
+                                tag.ExtraInfo = $"{GuiRD.GuiTranslation.Translate("VLAN", GuiRD.ModuleType.MainApp)} {ethernetServiceWizardData.GetNodeVlan(selectedPort.ElementAddress.NodeAddress)}";
                             }
                             else
                             {
-                                tag.ExtraInfo = GuiRD.GuiTranslation.Translate("PORT", GuiRD.ModuleType.NetworkElement);
+                                tag.ExtraInfo = GuiRD.GuiTranslation.Translate("PORT", GuiRD.ModuleType.MainApp);
                             }
                             DatahandlerServiceWizardEthernet dh = ServiceDataHandler as DatahandlerServiceWizardEthernet;
                             // The owner icon appears only when E-Tree is on and this port has a
@@ -288,11 +288,11 @@ namespace BELROBEX.WizardService
                         PortAsNodeTag portTagInfo = new PortAsNodeTag(ExtendedPortAsNodeStyle, false);
                         if (ethernetServiceWizardData.VlanBased)
                         {
-                            portTagInfo.ExtraInfo = $"{GuiRD.GuiTranslation.Translate("VLAN", GuiRD.ModuleType.NetworkElement)} {ethernetServiceWizardData.GetNodeVlan(portAddress.NodeAddress)}";
+                            portTagInfo.ExtraInfo = $"{GuiRD.GuiTranslation.Translate("VLAN", GuiRD.ModuleType.MainApp)} {ethernetServiceWizardData.GetNodeVlan(portAddress.NodeAddress)}";
                         }
                         else
                         {
-                            portTagInfo.ExtraInfo = GuiRD.GuiTranslation.Translate("PORT", GuiRD.ModuleType.NetworkElement);
+                            portTagInfo.ExtraInfo = GuiRD.GuiTranslation.Translate("PORT", GuiRD.ModuleType.MainApp);
                         }
                         portTagInfo.ItsElement = selectedPort;
                         portTagInfo.IhlLayer = 4;

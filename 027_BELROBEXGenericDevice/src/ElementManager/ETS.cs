@@ -174,9 +174,9 @@ namespace BELROBEX.GenericDevice.ElementManager
             public static readonly Dictionary<int, string> EnumToString
                 = new Dictionary<int, string>
                 {
-                    { (int)Values.Disabled, GuiTranslation.Translate("Disabled", ModuleType.ElementManagerText) },
-                    { (int)Values.RedundancyManager, GuiTranslation.Translate("RedundancyManager", ModuleType.ElementManagerText) },
-                    { (int)Values.NonRedundancyManager, GuiTranslation.Translate("NonRedundancyManager", ModuleType.ElementManagerText) }
+                    { (int)Values.Disabled, GuiTranslation.Translate("Disabled", ModuleType.MainApp) },
+                    { (int)Values.RedundancyManager, GuiTranslation.Translate("RedundancyManager", ModuleType.Default) },
+                    { (int)Values.NonRedundancyManager, GuiTranslation.Translate("NonRedundancyManager", ModuleType.Default) }
                 };
 
             public override PropertyType GetPropertyType()
@@ -309,9 +309,9 @@ namespace BELROBEX.GenericDevice.ElementManager
             public static readonly Dictionary<int, string> EnumToString
                 = new Dictionary<int, string>
                 {
-                    { (int)Values.Disabled, GuiTranslation.Translate("Disabled", ModuleType.ElementManagerText) },
-                    { (int)Values.Normal, GuiTranslation.Translate("Normal", ModuleType.ElementManagerText) },
-                    { (int)Values.Abnormal, GuiTranslation.Translate("Abnormal", ModuleType.ElementManagerText) }
+                    { (int)Values.Disabled, GuiTranslation.Translate("Disabled", ModuleType.MainApp) },
+                    { (int)Values.Normal, GuiTranslation.Translate("Normal", ModuleType.Default) },
+                    { (int)Values.Abnormal, GuiTranslation.Translate("Abnormal", ModuleType.Default) }
                 };
 
             public override PropertyType GetPropertyType()

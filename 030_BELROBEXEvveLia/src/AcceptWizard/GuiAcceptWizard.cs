@@ -82,7 +82,7 @@ namespace BELROBEX.EvveLia.AcceptWizard
             {
                 return
                     GuiTranslation.Translate(
-                        "AcceptWizardName", ModuleType.EvveLia);
+                        "AcceptWizardName", ModuleType.Wizard);
             }
         }
 

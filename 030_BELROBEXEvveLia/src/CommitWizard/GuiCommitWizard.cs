@@ -68,7 +68,7 @@ namespace BELROBEX.EvveLia.CommitWizard
 		{
 			get
 			{
-				return GuiTranslation.Translate("CommitWizardName", ModuleType.NDAC_RD);
+				return GuiTranslation.Translate("CommitWizardName", ModuleType.Wizard);
 			}
 		}
 

@@ -27,7 +27,7 @@ namespace BELROBEX.EvveLia.FallbackWizard
         {
             get
             {
-                return GuiTranslation.Translate("FallbackWizardName", ModuleType.EvveLia);
+                return GuiTranslation.Translate("FallbackWizardName", ModuleType.Wizard);
             }
         }
 

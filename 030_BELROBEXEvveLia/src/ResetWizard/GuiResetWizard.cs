@@ -71,7 +71,7 @@ namespace BELROBEX.EvveLia.ResetWizard
         {
             get
             {
-                return BELROBEX.GuiRD.GuiTranslation.Translate("ResetWizardName", BELROBEX.GuiRD.ModuleType.PelletorRD);
+                return BELROBEX.GuiRD.GuiTranslation.Translate("ResetWizardName", BELROBEX.GuiRD.ModuleType.Wizard);
             }
         }
 

@@ -69,7 +69,7 @@ namespace BELROBEX.EvveLia.UpgradeWizard
 
          public override string WizardName
         {
-            get { return GuiTranslation.Translate("UpgradeWizardName", ModuleType.IBK_FEM); }
+            get { return GuiTranslation.Translate("UpgradeWizardName", ModuleType.Wizard); }
         }
 
         public override Dictionary<string, int> XTranWizardPageDefinitions

@@ -90,13 +90,13 @@ namespace BELROBEX.WizardIgmpSnooping
             RetrieveServiceGraph();
 
             GraphBaseVM.LegendListExtended.Clear();
-            GraphBaseVM.LegendListExtended.Add(new LegendListItem("■", GuiTranslation.Translate("IgmpSnoopingWizardBlockedPort", ModuleType.Ndac), Brushes.Red));
-            GraphBaseVM.LegendListExtended.Add(new LegendListItem("■", GuiTranslation.Translate("IgmpSnoopingWizardStaticRouterPort", ModuleType.Ndac), Brushes.Orange));
-            GraphBaseVM.LegendListExtended.Add(new LegendListItem("x", GuiTranslation.Translate("IgmpSnoopingWizardRouterPortLearningDisabled", ModuleType.Ndac), Brushes.Red));
-            GraphBaseVM.LegendListExtended.Add(new LegendListItem("[F]", GuiTranslation.Translate("IgmpSnoopingLeaveModeIsFast", ModuleType.Ndac), null));
-            GraphBaseVM.LegendListExtended.Add(new LegendListItem("[N]", GuiTranslation.Translate("IgmpSnoopingLeaveModeIsNormal", ModuleType.Ndac), null));
-            GraphBaseVM.LegendListExtended.Add(new LegendListItem("[0]", GuiTranslation.Translate("IgmpSnoopingWizardReportProcess", ModuleType.Ndac), null));
-            GraphBaseVM.LegendListExtended.Add(new LegendListItem("[1]", GuiTranslation.Translate("IgmpSnoopingWizardReportFwd", ModuleType.Ndac), null));
+            GraphBaseVM.LegendListExtended.Add(new LegendListItem("■", GuiTranslation.Translate("IgmpSnoopingWizardBlockedPort", ModuleType.Wizard), Brushes.Red));
+            GraphBaseVM.LegendListExtended.Add(new LegendListItem("■", GuiTranslation.Translate("IgmpSnoopingWizardStaticRouterPort", ModuleType.Wizard), Brushes.Orange));
+            GraphBaseVM.LegendListExtended.Add(new LegendListItem("x", GuiTranslation.Translate("IgmpSnoopingWizardRouterPortLearningDisabled", ModuleType.Wizard), Brushes.Red));
+            GraphBaseVM.LegendListExtended.Add(new LegendListItem("[F]", GuiTranslation.Translate("IgmpSnoopingLeaveModeIsFast", ModuleType.Wizard), null));
+            GraphBaseVM.LegendListExtended.Add(new LegendListItem("[N]", GuiTranslation.Translate("IgmpSnoopingLeaveModeIsNormal", ModuleType.Wizard), null));
+            GraphBaseVM.LegendListExtended.Add(new LegendListItem("[0]", GuiTranslation.Translate("IgmpSnoopingWizardReportProcess", ModuleType.Wizard), null));
+            GraphBaseVM.LegendListExtended.Add(new LegendListItem("[1]", GuiTranslation.Translate("IgmpSnoopingWizardReportFwd", ModuleType.Wizard), null));
             GraphBaseVM.LegendExtendedVisible = true;
 
             stopwatch.Stop();
@@ -117,9 +117,9 @@ namespace BELROBEX.WizardIgmpSnooping
             SetGraphProperties();
 
             GraphBaseVM.LegendListExtended.Clear();
-            GraphBaseVM.LegendListExtended.Add(new LegendListItem("■", GuiTranslation.Translate("IgmpSnoopingMonitorBlockedPort", ModuleType.Ndac), Brushes.Red));
-            GraphBaseVM.LegendListExtended.Add(new LegendListItem("■", GuiTranslation.Translate("IgmpSnoopingMonitorStaticRouterPort", ModuleType.Ndac), Brushes.Orange));
-            GraphBaseVM.LegendListExtended.Add(new LegendListItem("■", GuiTranslation.Translate("IgmpSnoopingMonitorDynamicRouterPort", ModuleType.Ndac), Brushes.Green));
+            GraphBaseVM.LegendListExtended.Add(new LegendListItem("■", GuiTranslation.Translate("IgmpSnoopingMonitorBlockedPort", ModuleType.Wizard), Brushes.Red));
+            GraphBaseVM.LegendListExtended.Add(new LegendListItem("■", GuiTranslation.Translate("IgmpSnoopingMonitorStaticRouterPort", ModuleType.Wizard), Brushes.Orange));
+            GraphBaseVM.LegendListExtended.Add(new LegendListItem("■", GuiTranslation.Translate("IgmpSnoopingMonitorDynamicRouterPort", ModuleType.Wizard), Brushes.Green));
             GraphBaseVM.LegendExtendedVisible = true;
         }
 
@@ -289,11 +289,11 @@ namespace BELROBEX.WizardIgmpSnooping
             // Any mode other than Normal is shown with the fast-leave character.
             if (portRowTag.SelectedLeaveMode == IGMPSnoopingLeaveMode.Normal)
             {
-                protocolPortTag.OnlyOneChar = GuiTranslation.Translate("IgmpSnoopingWizardOnlyOneCharForNormal", ModuleType.Ndac);
+                protocolPortTag.OnlyOneChar = GuiTranslation.Translate("IgmpSnoopingWizardOnlyOneCharForNormal", ModuleType.Wizard);
             }
             else
             {
-                protocolPortTag.OnlyOneChar = GuiTranslation.Translate("IgmpSnoopingWizardOnlyOneCharForFast", ModuleType.Ndac);
+                protocolPortTag.OnlyOneChar = GuiTranslation.Translate("IgmpSnoopingWizardOnlyOneCharForFast", ModuleType.Wizard);
             }
         }
 
@@ -560,7 +560,7 @@ namespace BELROBEX.WizardIgmpSnooping
         private void ShowConfigProtocolType()
         {
             BaseControl control = new ProtocolTypePropertyControlVM(SelectedProtocolType);
-            ToolWindowViewModel toolWindowVm = new ToolWindowViewModel(GuiTranslation.Translate("PRTitleConfigIgmpSnoopingTypeProperties", ModuleType.Function),
+            ToolWindowViewModel toolWindowVm = new ToolWindowViewModel(GuiTranslation.Translate("PRTitleConfigIgmpSnoopingTypeProperties", ModuleType.MainApp),
                                                                        control,
                                                                        Statics.Icon,
                                                                        SizeToContent.WidthAndHeight,

@@ -284,7 +284,7 @@ namespace BELROBEX.LspPingAndTrace
 
                 // Status is cast to the Values enum so its name can serve as the translation key.
                 // A value that is not defined yields its number as the key.
-                string lsppStatus = GuiTranslation.Translate(((Values)((LspPingResultDetails)currResult.Details).LsppStatus).ToString(), ModuleType.NetworkElement);
+                string lsppStatus = GuiTranslation.Translate(((Values)((LspPingResultDetails)currResult.Details).LsppStatus).ToString(), ModuleType.Wizard);
                 resultRow.Add(lsppStatus);
 
                 resultRow.Add(((LspPingResultDetails)currResult.Details).LsppMaxRtt.ToString());
@@ -327,22 +327,22 @@ namespace BELROBEX.LspPingAndTrace
         /// </summary>
         public override void CheckCreationParameters(ref MethodResult result)
         {
-            this.MinMaxCheck(base.Parameters.NumberOfEchoRequests, GuiTranslation.Translate("LspPingAndTraceWizardLabelNbrOfEchoRequests", ModuleType.NetworkElement), MIN_NBRECHOREQ, MAX_NBRECHOREQ, ref result);
-            this.MinMaxCheck(base.Parameters.PacketSize, GuiTranslation.Translate("LspPingAndTraceWizardLabelPacketSize", ModuleType.NetworkElement), MIN_PACKETSIZE, MAX_PACKETSIZE, ref result);
-            this.MinMaxCheck(base.Parameters.TtlValue, GuiTranslation.Translate("LspPingAndTraceWizardLabelTtl", ModuleType.NetworkElement), MIN_TTL, MAX_TTL, ref result);
-            this.MinMaxCheck(base.Parameters.ReceiveTimeout, GuiTranslation.Translate("LspPingAndTraceWizardLabelReceiveTimeOut", ModuleType.NetworkElement), MIN_TIME, MAX_TIME, ref result);
+            this.MinMaxCheck(base.Parameters.NumberOfEchoRequests, GuiTranslation.Translate("LspPingAndTraceWizardLabelNbrOfEchoRequests", ModuleType.Wizard), MIN_NBRECHOREQ, MAX_NBRECHOREQ, ref result);
+            this.MinMaxCheck(base.Parameters.PacketSize, GuiTranslation.Translate("LspPingAndTraceWizardLabelPacketSize", ModuleType.Wizard), MIN_PACKETSIZE, MAX_PACKETSIZE, ref result);
+            this.MinMaxCheck(base.Parameters.TtlValue, GuiTranslation.Translate("LspPingAndTraceWizardLabelTtl", ModuleType.Wizard), MIN_TTL, MAX_TTL, ref result);
+            this.MinMaxCheck(base.Parameters.ReceiveTimeout, GuiTranslation.Translate("LspPingAndTraceWizardLabelReceiveTimeOut", ModuleType.Wizard), MIN_TIME, MAX_TIME, ref result);
             // Unit 1 raises the minimum to 10 while the maximum stays 1000. For example, a send
             // interval of 5 passes in one unit and fails in unit 1.
             if (base.Parameters.LspPingSendIntervalTimeUnit == 1)
             {
-                this.MinMaxCheck(base.Parameters.SendInterval, GuiTranslation.Translate("LspPingAndTraceWizardLabelSendInterval", ModuleType.NetworkElement), MIN_TIME_MSEC, MAX_TIME, ref result);
+                this.MinMaxCheck(base.Parameters.SendInterval, GuiTranslation.Translate("LspPingAndTraceWizardLabelSendInterval", ModuleType.Wizard), MIN_TIME_MSEC, MAX_TIME, ref result);
             }
             else
             {
-                this.MinMaxCheck(base.Parameters.SendInterval, GuiTranslation.Translate("LspPingAndTraceWizardLabelSendInterval", ModuleType.NetworkElement), MIN_TIME, MAX_TIME, ref result);
+                this.MinMaxCheck(base.Parameters.SendInterval, GuiTranslation.Translate("LspPingAndTraceWizardLabelSendInterval", ModuleType.Wizard), MIN_TIME, MAX_TIME, ref result);
             }
 
-            this.MinMaxCheck(base.Parameters.TrafficClassField, GuiTranslation.Translate("LspPingTraceTrafficClassField", ModuleType.NetworkElement), 0, 5, ref result);
+            this.MinMaxCheck(base.Parameters.TrafficClassField, GuiTranslation.Translate("LspPingTraceTrafficClassField", ModuleType.Wizard), 0, 5, ref result);
 
         }
 

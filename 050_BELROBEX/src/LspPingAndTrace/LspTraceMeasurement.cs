@@ -289,7 +289,7 @@ namespace BELROBEX.LspPingAndTrace
                 List<string> resultData = new List<string>();
                 resultData.Add(resultItem.Details.Summary.Started.ToString());
                 resultData.Add(resultItem.Details.Summary.Stopped.ToString());
-                var lsppStatus = GuiTranslation.Translate(((MELREMEX.FsLsppStatus.Values)(resultItem.Details as LspTraceResultDetails).LsppStatus).ToString(), ModuleType.ElementManagerFs);
+                var lsppStatus = GuiTranslation.Translate(((MELREMEX.FsLsppStatus.Values)(resultItem.Details as LspTraceResultDetails).LsppStatus).ToString(), ModuleType.Wizard);
                 resultData.Add(lsppStatus);
                 resultData.Add((resultItem.Details as LspTraceResultDetails).LsppMaxRtt.ToString());
                 resultData.Add((resultItem.Details as LspTraceResultDetails).LsppMinRtt.ToString());
@@ -341,13 +341,13 @@ namespace BELROBEX.LspPingAndTrace
         /// </summary>
         public override void CheckCreationParameters(ref MethodResult result)
         {
-            MinMaxCheck(Parameters.NumberOfEchoRequests, GuiTranslation.Translate("LspPingAndTraceWizardLabelNbrOfEchoRequests", ModuleType.ElementManagerFs), MIN_NBRECHOREQ, MAX_NBRECHOREQ, ref result);
-            MinMaxCheck(Parameters.PacketSize, GuiTranslation.Translate("LspPingAndTraceWizardLabelPacketSize", ModuleType.ElementManagerFs), MIN_PACKETSIZE, MAX_PACKETSIZE, ref result);
-            MinMaxCheck(Parameters.ReceiveTimeout, GuiTranslation.Translate("LspPingAndTraceWizardLabelReceiveTimeOut", ModuleType.ElementManagerFs), MIN_TIME, MAX_TIME, ref result);
-            MinMaxCheck(Parameters.SendInterval, GuiTranslation.Translate("LspPingAndTraceWizardLabelSendInterval", ModuleType.ElementManagerFs), MIN_TIME, MAX_TIME, ref result);
+            MinMaxCheck(Parameters.NumberOfEchoRequests, GuiTranslation.Translate("LspPingAndTraceWizardLabelNbrOfEchoRequests", ModuleType.Wizard), MIN_NBRECHOREQ, MAX_NBRECHOREQ, ref result);
+            MinMaxCheck(Parameters.PacketSize, GuiTranslation.Translate("LspPingAndTraceWizardLabelPacketSize", ModuleType.Wizard), MIN_PACKETSIZE, MAX_PACKETSIZE, ref result);
+            MinMaxCheck(Parameters.ReceiveTimeout, GuiTranslation.Translate("LspPingAndTraceWizardLabelReceiveTimeOut", ModuleType.Wizard), MIN_TIME, MAX_TIME, ref result);
+            MinMaxCheck(Parameters.SendInterval, GuiTranslation.Translate("LspPingAndTraceWizardLabelSendInterval", ModuleType.Wizard), MIN_TIME, MAX_TIME, ref result);
             // The traffic class range comes from the ExpSelectionValues list, so changing that
             // list changes what is accepted.
-            MinMaxCheck(Parameters.TrafficClassField, GuiTranslation.Translate("LspPingTraceTrafficClassField", ModuleType.ElementManagerFs), LspPingGuiAssurance.ExpSelectionValues.Min(), LspPingGuiAssurance.ExpSelectionValues.Max(), ref result);
+            MinMaxCheck(Parameters.TrafficClassField, GuiTranslation.Translate("LspPingTraceTrafficClassField", ModuleType.Wizard), LspPingGuiAssurance.ExpSelectionValues.Min(), LspPingGuiAssurance.ExpSelectionValues.Max(), ref result);
         }
 
         public override bool IsServiceModificationAllowed(Address address, ServiceModificationType modificationType)

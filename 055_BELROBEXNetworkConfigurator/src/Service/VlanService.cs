@@ -54,12 +54,12 @@ namespace BELROBEX.NetworkConfigurator.Service
             }
             static Dictionary<int, string> enumToString = new Dictionary<int, string>()
             {
-                {(int)ConvertTagMode.Keep, GuiTranslation.Translate("Keep", ModuleType.Undefined)},
-                {(int)ConvertTagMode.Untag, GuiTranslation.Translate("UnTag", ModuleType.Undefined)},
-                {(int)ConvertTagMode.PriorityTag, GuiTranslation.Translate("PriorityTag", ModuleType.Undefined)},
-                {(int)ConvertTagMode.DoubleTag, GuiTranslation.Translate("DoubleTag", ModuleType.Undefined)},
-                {(int)ConvertTagMode.OtherTag, GuiTranslation.Translate("OtherTag", ModuleType.Undefined)},
-                {(int)ConvertTagMode.AddTag, GuiTranslation.Translate("AddTag", ModuleType.Undefined)}
+                {(int)ConvertTagMode.Keep, GuiTranslation.Translate("Keep", ModuleType.Default)},
+                {(int)ConvertTagMode.Untag, GuiTranslation.Translate("UnTag", ModuleType.Default)},
+                {(int)ConvertTagMode.PriorityTag, GuiTranslation.Translate("PriorityTag", ModuleType.Default)},
+                {(int)ConvertTagMode.DoubleTag, GuiTranslation.Translate("DoubleTag", ModuleType.Default)},
+                {(int)ConvertTagMode.OtherTag, GuiTranslation.Translate("OtherTag", ModuleType.Default)},
+                {(int)ConvertTagMode.AddTag, GuiTranslation.Translate("AddTag", ModuleType.Default)}
             };
             private static int egressPortConvertTagModeDefault = (int)ConvertTagMode.Keep;
 

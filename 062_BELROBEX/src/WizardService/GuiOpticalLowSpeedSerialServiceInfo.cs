@@ -31,7 +31,7 @@ namespace BELROBEX.WizardService
         {
             get
             {
-                return GuiTranslation.Translate("ServiceWizardLabelSerialSync", ModuleType.ITU_TRAN);
+                return GuiTranslation.Translate("ServiceWizardLabelSerialSync", ModuleType.Wizard);
             }
         }
 
@@ -39,7 +39,7 @@ namespace BELROBEX.WizardService
         {
             get
             {
-                return GuiTranslation.Translate("ServiceWizardLabelSericalAsync", ModuleType.ITU_TRAN);
+                return GuiTranslation.Translate("ServiceWizardLabelSericalAsync", ModuleType.Wizard);
             }
         }
 
@@ -47,7 +47,7 @@ namespace BELROBEX.WizardService
         {
             get
             {
-                return GuiTranslation.Translate("ServiceWizardLabelSerialRS232", ModuleType.ITU_TRAN);
+                return GuiTranslation.Translate("ServiceWizardLabelSerialRS232", ModuleType.Wizard);
             }
         }
 
@@ -55,7 +55,7 @@ namespace BELROBEX.WizardService
         {
             get
             {
-                return GuiTranslation.Translate("ServiceWizardLabelSerialRS422", ModuleType.ITU_TRAN);
+                return GuiTranslation.Translate("ServiceWizardLabelSerialRS422", ModuleType.Wizard);
             }
         }
 
@@ -63,7 +63,7 @@ namespace BELROBEX.WizardService
         {
             get
             {
-                return GuiTranslation.Translate("ServiceWizardLabelSerialRS485", ModuleType.ITU_TRAN);
+                return GuiTranslation.Translate("ServiceWizardLabelSerialRS485", ModuleType.Wizard);
             }
         }
 
@@ -71,7 +71,7 @@ namespace BELROBEX.WizardService
         {
             get
             {
-                return GuiTranslation.Translate("ServiceWizardLabelSerialX21", ModuleType.ITU_TRAN);
+                return GuiTranslation.Translate("ServiceWizardLabelSerialX21", ModuleType.Wizard);
             }
         }
 
@@ -79,7 +79,7 @@ namespace BELROBEX.WizardService
         {
             get
             {
-                return GuiTranslation.Translate("ServiceWizardLabelSerialV35", ModuleType.ITU_TRAN);
+                return GuiTranslation.Translate("ServiceWizardLabelSerialV35", ModuleType.Wizard);
             }
         }
 
@@ -87,7 +87,7 @@ namespace BELROBEX.WizardService
         {
             get
             {
-                return GuiTranslation.Translate("ServiceWizardLabelSerialDce", ModuleType.ITU_TRAN);
+                return GuiTranslation.Translate("ServiceWizardLabelSerialDce", ModuleType.Wizard);
             }
         }
 
@@ -95,7 +95,7 @@ namespace BELROBEX.WizardService
         {
             get
             {
-                return GuiTranslation.Translate("ServiceWizardLabelSerialDte", ModuleType.ITU_TRAN);
+                return GuiTranslation.Translate("ServiceWizardLabelSerialDte", ModuleType.Wizard);
             }
         }
 
@@ -103,7 +103,7 @@ namespace BELROBEX.WizardService
         {
             get
             {
-                return GuiTranslation.Translate("ServiceWizardLabelSerialNoParity", ModuleType.ITU_TRAN);
+                return GuiTranslation.Translate("ServiceWizardLabelSerialNoParity", ModuleType.Wizard);
             }
         }
 
@@ -111,7 +111,7 @@ namespace BELROBEX.WizardService
         {
             get
             {
-                return GuiTranslation.Translate("ServiceWizardLabelSerialParityOdd", ModuleType.ITU_TRAN);
+                return GuiTranslation.Translate("ServiceWizardLabelSerialParityOdd", ModuleType.Wizard);
             }
         }
 
@@ -119,7 +119,7 @@ namespace BELROBEX.WizardService
         {
             get
             {
-                return GuiTranslation.Translate("ServiceWizardLabelSerialParityEven", ModuleType.ITU_TRAN);
+                return GuiTranslation.Translate("ServiceWizardLabelSerialParityEven", ModuleType.Wizard);
             }
         }
 
@@ -127,7 +127,7 @@ namespace BELROBEX.WizardService
         {
             get
             {
-                return GuiTranslation.Translate("ServiceWizardLabelSerialParityMark", ModuleType.ITU_TRAN);
+                return GuiTranslation.Translate("ServiceWizardLabelSerialParityMark", ModuleType.Wizard);
             }
         }
 
@@ -135,7 +135,7 @@ namespace BELROBEX.WizardService
         {
             get
             {
-                return GuiTranslation.Translate("ServiceWizardLabelSerialParitySpace", ModuleType.ITU_TRAN);
+                return GuiTranslation.Translate("ServiceWizardLabelSerialParitySpace", ModuleType.Wizard);
             }
         }
 

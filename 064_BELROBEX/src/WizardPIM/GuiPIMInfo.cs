@@ -78,7 +78,7 @@ namespace BELROBEX.WizardPIM
             // entries.
             GraphBaseVM.LegendListExtended.Clear();
             GraphBaseVM.LegendListExtended.Add(new LegendListItem("■",
-                GuiTranslation.Translate("PIMWizardBsRouter", ModuleType.CORE),
+                GuiTranslation.Translate("PIMWizardBsRouter", ModuleType.Wizard),
                 this.bsRouterBrush));            
             GraphBaseVM.LegendExtendedVisible = true;
         }

@@ -57,7 +57,7 @@ namespace BELROBEX.WizardService
         /// </summary>
         public static string ServiceWizardLabelTdmUsagePortBased
         {
-            get { return GuiTranslation.Translate("ServiceWizardLabelTdmUsagePortBased", ModuleType.ServiceWizard); }
+            get { return GuiTranslation.Translate("ServiceWizardLabelTdmUsagePortBased", ModuleType.Wizard); }
         }
 
         /// <summary>
@@ -65,7 +65,7 @@ namespace BELROBEX.WizardService
         /// </summary>
         public static string ServiceWizardLabelTdmUsageTSBased
         {
-            get { return GuiTranslation.Translate("ServiceWizardLabelTdmUsageTSBased", ModuleType.ServiceWizard); }
+            get { return GuiTranslation.Translate("ServiceWizardLabelTdmUsageTSBased", ModuleType.Wizard); }
         }
 
         /// <summary>
@@ -73,7 +73,7 @@ namespace BELROBEX.WizardService
         /// </summary>
         public static string ServiceWizardLabelTdmProtocolE1
         {
-            get { return GuiTranslation.Translate("ServiceWizardLabelTdmProtocolE1", ModuleType.ServiceWizard); }
+            get { return GuiTranslation.Translate("ServiceWizardLabelTdmProtocolE1", ModuleType.Wizard); }
         }
 
         /// <summary>
@@ -81,7 +81,7 @@ namespace BELROBEX.WizardService
         /// </summary>
         public static string ServiceWizardLabelTdmProtocolT1
         {
-            get { return GuiTranslation.Translate("ServiceWizardLabelTdmProtocolT1", ModuleType.ServiceWizard); }
+            get { return GuiTranslation.Translate("ServiceWizardLabelTdmProtocolT1", ModuleType.Wizard); }
         }
 
         /// <summary>
@@ -89,7 +89,7 @@ namespace BELROBEX.WizardService
         /// </summary>
         public static string ServiceWizardLabelTdmProtocolC3794
         {
-            get { return GuiTranslation.Translate("ServiceWizardLabelTdmProtocolC3794", ModuleType.ServiceWizard); }
+            get { return GuiTranslation.Translate("ServiceWizardLabelTdmProtocolC3794", ModuleType.Wizard); }
         }
 
         /// <summary>
@@ -97,7 +97,7 @@ namespace BELROBEX.WizardService
         /// </summary>
         public static string ServiceWizardLabelTdmProtocolFourWire
         {
-            get { return GuiTranslation.Translate("ServiceWizardLabelTdmProtocolFourWire", ModuleType.ServiceWizard); }
+            get { return GuiTranslation.Translate("ServiceWizardLabelTdmProtocolFourWire", ModuleType.Wizard); }
         }
 
         /// <summary>
@@ -105,7 +105,7 @@ namespace BELROBEX.WizardService
         /// </summary>
         public static string ServiceWizardLabelTdmProtocolFourCodir
         {
-            get { return GuiTranslation.Translate("ServiceWizardLabelTdmProtocolFourCodir", ModuleType.ServiceWizard); }
+            get { return GuiTranslation.Translate("ServiceWizardLabelTdmProtocolFourCodir", ModuleType.Wizard); }
         }
 
         /// <summary>
@@ -113,7 +113,7 @@ namespace BELROBEX.WizardService
         /// </summary>
         public static string ServiceWizardLabelTdmProtocolOpticalLowSpeed
         {
-            get { return GuiTranslation.Translate("ServiceWizardLabelTdmProtocolOpticalLowSpeedSerial", ModuleType.ServiceWizard); }
+            get { return GuiTranslation.Translate("ServiceWizardLabelTdmProtocolOpticalLowSpeedSerial", ModuleType.Wizard); }
         }
 
         /// <summary>
@@ -121,7 +121,7 @@ namespace BELROBEX.WizardService
         /// </summary>
         public static string ServiceWizardLabelTdmProtocolSerial
         {
-            get { return GuiTranslation.Translate("ServiceWizardLabelTdmProtocolSerial", ModuleType.ServiceWizard); }
+            get { return GuiTranslation.Translate("ServiceWizardLabelTdmProtocolSerial", ModuleType.Wizard); }
         }
 
         /// <summary>
@@ -129,7 +129,7 @@ namespace BELROBEX.WizardService
         /// </summary>
         public static string ServiceWizardLabelSerialSync
         {
-            get { return GuiTranslation.Translate("ServiceWizardLabelSerialSync", ModuleType.ServiceWizard); }
+            get { return GuiTranslation.Translate("ServiceWizardLabelSerialSync", ModuleType.Wizard); }
         }
 
         /// <summary>
@@ -137,7 +137,7 @@ namespace BELROBEX.WizardService
         /// </summary>
         public static string ServiceWizardLabelOlsFm0Disabled
         {
-            get { return GuiTranslation.Translate("ServiceWizardLabelOlsFm0Disabled", ModuleType.ServiceWizard); }
+            get { return GuiTranslation.Translate("ServiceWizardLabelOlsFm0Disabled", ModuleType.Wizard); }
         }
 
         /// <summary>
@@ -145,7 +145,7 @@ namespace BELROBEX.WizardService
         /// </summary>
         public static string ServiceWizardLabelOlsFm0Enabled
         {
-            get { return GuiTranslation.Translate("ServiceWizardLabelOlsFm0Enabled", ModuleType.ServiceWizard); }
+            get { return GuiTranslation.Translate("ServiceWizardLabelOlsFm0Enabled", ModuleType.Wizard); }
         }
 
         /// <summary>
@@ -153,7 +153,7 @@ namespace BELROBEX.WizardService
         /// </summary>
         public static string ServiceWizardLabelSericalAsync
         {
-            get { return GuiTranslation.Translate("ServiceWizardLabelSericalAsync", ModuleType.ServiceWizard); }
+            get { return GuiTranslation.Translate("ServiceWizardLabelSericalAsync", ModuleType.Wizard); }
         }
 
         /// <summary>
@@ -161,7 +161,7 @@ namespace BELROBEX.WizardService
         /// </summary>
         public static string ServiceWizardLabelSerialRS232
         {
-            get { return GuiTranslation.Translate("ServiceWizardLabelSerialRS232", ModuleType.ServiceWizard); }
+            get { return GuiTranslation.Translate("ServiceWizardLabelSerialRS232", ModuleType.Wizard); }
         }
 
         /// <summary>
@@ -169,7 +169,7 @@ namespace BELROBEX.WizardService
         /// </summary>
         public static string ServiceWizardLabelSerialRS422
         {
-            get { return GuiTranslation.Translate("ServiceWizardLabelSerialRS422", ModuleType.ServiceWizard); }
+            get { return GuiTranslation.Translate("ServiceWizardLabelSerialRS422", ModuleType.Wizard); }
         }
 
         /// <summary>
@@ -177,7 +177,7 @@ namespace BELROBEX.WizardService
         /// </summary>
         public static string ServiceWizardLabelSerialRS485
         {
-            get { return GuiTranslation.Translate("ServiceWizardLabelSerialRS485", ModuleType.ServiceWizard); }
+            get { return GuiTranslation.Translate("ServiceWizardLabelSerialRS485", ModuleType.Wizard); }
         }
 
         /// <summary>
@@ -185,7 +185,7 @@ namespace BELROBEX.WizardService
         /// </summary>
         public static string ServiceWizardLabelSerialX21
         {
-            get { return GuiTranslation.Translate("ServiceWizardLabelSerialX21", ModuleType.ServiceWizard); }
+            get { return GuiTranslation.Translate("ServiceWizardLabelSerialX21", ModuleType.Wizard); }
         }
 
         /// <summary>
@@ -193,7 +193,7 @@ namespace BELROBEX.WizardService
         /// </summary>
         public static string ServiceWizardLabelSerialV35
         {
-            get { return GuiTranslation.Translate("ServiceWizardLabelSerialV35", ModuleType.ServiceWizard); }
+            get { return GuiTranslation.Translate("ServiceWizardLabelSerialV35", ModuleType.Wizard); }
         }
 
         #endregion

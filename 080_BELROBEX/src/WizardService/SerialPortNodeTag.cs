@@ -115,19 +115,19 @@ namespace BELROBEX.WizardService
                     this.BackgroundColor = Brushes.PowderBlue;
                     break;
                 case 5:
-                    this.ExtraInfo = GuiTranslation.Translate("SyncSerialOptimisedMode", ModuleType.ServiceWizard) + " - " + GuiTdmServiceInfo.ServiceWizardLabelSerialX21;
+                    this.ExtraInfo = GuiTranslation.Translate("SyncSerialOptimisedMode", ModuleType.Wizard) + " - " + GuiTdmServiceInfo.ServiceWizardLabelSerialX21;
                     this.BackgroundColor = Brushes.LightSkyBlue;
                     break;
                 case 6:
-                    this.ExtraInfo = GuiTranslation.Translate("SyncSerialFullMode", ModuleType.ServiceWizard) + " - " + GuiTdmServiceInfo.ServiceWizardLabelSerialX21;
+                    this.ExtraInfo = GuiTranslation.Translate("SyncSerialFullMode", ModuleType.Wizard) + " - " + GuiTdmServiceInfo.ServiceWizardLabelSerialX21;
                     this.BackgroundColor = Brushes.LightSkyBlue;
                     break;
                 case 7:
-                    this.ExtraInfo = GuiTranslation.Translate("SyncSerialOptimisedMode", ModuleType.ServiceWizard) + " - " + GuiTdmServiceInfo.ServiceWizardLabelSerialV35;
+                    this.ExtraInfo = GuiTranslation.Translate("SyncSerialOptimisedMode", ModuleType.Wizard) + " - " + GuiTdmServiceInfo.ServiceWizardLabelSerialV35;
                     this.BackgroundColor = Brushes.LightSteelBlue;
                     break;
                 case 8:
-                    this.ExtraInfo = GuiTranslation.Translate("SyncSerialFullMode", ModuleType.ServiceWizard) + " - " + GuiTdmServiceInfo.ServiceWizardLabelSerialV35;
+                    this.ExtraInfo = GuiTranslation.Translate("SyncSerialFullMode", ModuleType.Wizard) + " - " + GuiTdmServiceInfo.ServiceWizardLabelSerialV35;
                     this.BackgroundColor = Brushes.LightSteelBlue;
                     break;
             }

@@ -21,7 +21,7 @@ namespace BELROBEX.Gui.WizardIpAclXtran
             var strValue = value.ToString();
             if (string.IsNullOrEmpty(strValue))
             {
-                return GuiTranslation.Translate("Any", ModuleType.WIDGET);
+                return GuiTranslation.Translate("Any", ModuleType.Wizard);
             }
 
             return strValue;

@@ -49,7 +49,7 @@ namespace BELROBEX.Gui.WizardIpAclXtran
                         childRow.ParentId = row.Id;
                         // Rule numbers are 1-based, so the first rule in the list is shown as rule
                         // 1.
-                        childRow.ElementDisplayName = string.Format(GuiTranslation.Translate("IpAclWizardRuleNumber", ModuleType.CONFIGURATION_WIZARD), port.Rules.IndexOf(rule) + 1);
+                        childRow.ElementDisplayName = string.Format(GuiTranslation.Translate("IpAclWizardRuleNumber", ModuleType.Wizard), port.Rules.IndexOf(rule) + 1);
                         // Prefixing the port address keeps ids unique when different ports share a
                         // rule number.
                         childRow.Id = port.PortAddress + childRow.ElementDisplayName;

@@ -104,7 +104,7 @@ namespace BELROBEX.Gui.WizardIpAclXtran
     {
       get
       {
-        return GuiTranslation.Translate("TitleWizardXAclSelectServicePage", ModuleType.Local);
+        return GuiTranslation.Translate("TitleWizardXAclSelectServicePage", ModuleType.Wizard);
       }
     }
 

@@ -75,8 +75,8 @@ namespace BELROBEX.Gui.WizardIpAclXtran
             {
                 return new List<string>
                 {
-                    GuiTranslation.Translate("IpAclWizardPermit", ModuleType.CONFIGURATION_WIZARD),
-                    GuiTranslation.Translate("IpAclWizardDeny", ModuleType.CONFIGURATION_WIZARD)
+                    GuiTranslation.Translate("IpAclWizardPermit", ModuleType.Wizard),
+                    GuiTranslation.Translate("IpAclWizardDeny", ModuleType.Wizard)
                 };
             }
         }
@@ -291,7 +291,7 @@ namespace BELROBEX.Gui.WizardIpAclXtran
 
         public override string DisplayName
         {
-            get { return GuiTranslation.Translate("TitleWizardXACLSwitchPortSelectionPage", ModuleType.CONFIGURATION_WIZARD); }
+            get { return GuiTranslation.Translate("TitleWizardXACLSwitchPortSelectionPage", ModuleType.Wizard); }
         }
 
         /// <summary>
@@ -365,7 +365,7 @@ namespace BELROBEX.Gui.WizardIpAclXtran
                                   ? "TitleActionModify"
                                   : "TitleActionCreate") + " " + GuiTranslation.Translate("TitleActionResultFailed");
 
-                string message = GuiTranslation.Translate("ErrorCode", ModuleType.WIDGET) + ": " + result.SimpleCode + "\r\n\r\n";
+                string message = GuiTranslation.Translate("ErrorCode", ModuleType.MainApp) + ": " + result.SimpleCode + "\r\n\r\n";
 
                 foreach (ErrorCode ec in result.ErrorCodes)
                 {
@@ -456,7 +456,7 @@ namespace BELROBEX.Gui.WizardIpAclXtran
                         {
                             var row = new AclRowTag(
                                 string.Format(
-                                    GuiTranslation.Translate("IpAclWizardRuleNumber", ModuleType.CONFIGURATION_WIZARD),
+                                    GuiTranslation.Translate("IpAclWizardRuleNumber", ModuleType.Wizard),
                                     ruleNumber + 1), allPorts[element].Id, portChecked,
                                 rule.SourceNetworkAddress, rule.DestinationNetworkAddress)
                             {

@@ -197,7 +197,7 @@ namespace BELROBEX.Gui.WizardIpAclXtran
     {
       get
       {
-        return GuiTranslation.Translate("TitleWizardXACLPortSelectionPage", ModuleType.Local);
+        return GuiTranslation.Translate("TitleWizardXACLPortSelectionPage", ModuleType.Wizard);
       }
     }
 

@@ -181,7 +181,7 @@ namespace BELROBEX.Gui.WizardIpAclXtran
 
 				// The text reads "<ErrorCode>: <code>", then a blank line, then one translated
 				// line per error code.
-				var strBld = new System.Text.StringBuilder(GuiTranslation.Translate( "ErrorCode", ModuleType.WIZARD ) + ": " + methodResult.SimpleCode.ToString() + "\r\n\r\n");
+				var strBld = new System.Text.StringBuilder(GuiTranslation.Translate( "ErrorCode", ModuleType.MainApp ) + ": " + methodResult.SimpleCode.ToString() + "\r\n\r\n");
 				foreach ( ErrorCode item in methodResult.ErrorCodes )
 				{
 					strBld.AppendLine(GuiTranslation.Translate( item.ErrorText ));

@@ -14,7 +14,7 @@ namespace BELROBEX.GUI.CarIP
 {
     public class CarIPAddon : AddonBase
     {
-        public CarIPAddon() : base(GuiTranslation.Translate("AddonsCarIP", ModuleType.Addons), "RD_CarIPAddon.xaml", "CarIPAddon")
+        public CarIPAddon() : base(GuiTranslation.Translate("AddonsCarIP", ModuleType.MainApp), "RD_CarIPAddon.xaml", "CarIPAddon")
         {
 
         }
@@ -51,11 +51,11 @@ namespace BELROBEX.GUI.CarIP
                 // one shown.
                 if (Statics.IWCF_LM == null)
                 {
-                    return GuiTranslation.Translate("AddonLockedLicenseManagerNotLoaded", ModuleType.Addons);
+                    return GuiTranslation.Translate("AddonLockedLicenseManagerNotLoaded", ModuleType.MainApp);
                 }
                 else if (Statics.SelectedDatabaseSettings == null)
                 {
-                    return GuiTranslation.Translate("AddonLockedNoDatabaseSelected", ModuleType.Addons);
+                    return GuiTranslation.Translate("AddonLockedNoDatabaseSelected", ModuleType.MainApp);
                 }
                 else
                 {
@@ -224,13 +224,13 @@ namespace BELROBEX.GUI.CarIP
             // from the read, add, remove or settings write.
             if (!success.Success)
             {
-                DevExpress.Xpf.Core.DXMessageBox.Show(success.Errors[0].ErrorText, GuiTranslation.Translate("SaveSettingsFailed", ModuleType.Addons), MessageBoxButton.OK, MessageBoxImage.Error);
+                DevExpress.Xpf.Core.DXMessageBox.Show(success.Errors[0].ErrorText, GuiTranslation.Translate("SaveSettingsFailed", ModuleType.MainApp), MessageBoxButton.OK, MessageBoxImage.Error);
             }
             else if (Statics.ItsServersStarted || Statics.ItsServersStartingStopping)
             {
                 // A running or changing server state needs a restart to pick up the change, so
                 // success is shown as a warning.
-                DevExpress.Xpf.Core.DXMessageBox.Show(GuiTranslation.Translate("RestartMessage", ModuleType.Addons), GuiTranslation.Translate("SaveSuccess"), MessageBoxButton.OK, MessageBoxImage.Warning);
+                DevExpress.Xpf.Core.DXMessageBox.Show(GuiTranslation.Translate("RestartMessage", ModuleType.MainApp), GuiTranslation.Translate("SaveSuccess"), MessageBoxButton.OK, MessageBoxImage.Warning);
             }
 
             // Cleared even after a failure, so Save stays disabled until the toggle is changed

@@ -171,8 +171,8 @@ namespace BELROBEX.Gui.WizardConnection
             // SelectedProtection is used both as an index into ProtectionCommandList and as the
             // enum value. This works because the list is filled from Enum.GetNames in declaration
             // order.
-            string qText = string.Format(GuiTranslation.Translate("ConnectionActionElpsControlVMQuestionText", ModuleType.WIZARD_CONNECTION), this.ProtectionCommandList[row.SelectedProtection], addr);
-            if (DXMessageBox.Show(Application.Current.MainWindow, qText, GuiTranslation.Translate("ConnectionActionElpsControlVMQuestion", ModuleType.WIZARD_CONNECTION), MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.OK)
+            string qText = string.Format(GuiTranslation.Translate("ConnectionActionElpsControlVMQuestionText", ModuleType.MainApp), this.ProtectionCommandList[row.SelectedProtection], addr);
+            if (DXMessageBox.Show(Application.Current.MainWindow, qText, GuiTranslation.Translate("ConnectionActionElpsControlVMQuestion", ModuleType.MainApp), MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.OK)
             {
                 MethodResult res = MethodResult.OK;
                 // Both edge nodes are always passed on, and SendProtectionCommandToSourceNode
@@ -224,7 +224,7 @@ namespace BELROBEX.Gui.WizardConnection
             this.ProtectionCommandList = new List<string>();
             foreach (var value in Enum.GetNames(typeof(BELROBEX.NetworkConfigurator.ServiceWizard.ProtectionCommand)))
             {
-                string msg = GuiTranslation.Translate("ConnectionAction" + value, ModuleType.CONNECTION);
+                string msg = GuiTranslation.Translate("ConnectionAction" + value, ModuleType.Wizard);
                 this.ProtectionCommandList.Add(msg);
             }
 

@@ -159,8 +159,8 @@ namespace BELROBEX.Gui.WizardConnection
 
             // A node row's index is cast to the enum unshifted, as node commands start at position
             // 0.
-            var message = string.Format(GuiTranslation.Translate("NodeActionElpsControlVMQuestionText", ModuleType.DataOutsideView), (RingProtectionCommand)ringActionRowTag.SelectedProtection, ringActionRowTag.ItsElement.ElementAddress);
-            if (DXMessageBox.Show(Application.Current.MainWindow, message, GuiTranslation.Translate("ConnectionActionElpsControlVMQuestion", ModuleType.DataOutsideView), MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.OK)
+            var message = string.Format(GuiTranslation.Translate("NodeActionElpsControlVMQuestionText", ModuleType.MainApp), (RingProtectionCommand)ringActionRowTag.SelectedProtection, ringActionRowTag.ItsElement.ElementAddress);
+            if (DXMessageBox.Show(Application.Current.MainWindow, message, GuiTranslation.Translate("ConnectionActionElpsControlVMQuestion", ModuleType.MainApp), MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.OK)
             {                
                 MethodResult result = MethodResult.OK;
                 // The wizard handler carries the command and target address; setting the step to
@@ -235,8 +235,8 @@ namespace BELROBEX.Gui.WizardConnection
 
             // The command name is translated here, unlike the node message, which formats the raw
             // enum value.
-            var message = string.Format(GuiTranslation.Translate("PortActionElpsControlVMQuestionText", ModuleType.DataOutsideView), GuiTranslation.Translate(((RingProtectionCommand)(ringActionRowTag.SelectedProtection + PORTOFFSET)).ToString(), ModuleType.DataOutsideView), ringActionRowTag.ItsElement.ElementAddress);
-            if (DXMessageBox.Show(Application.Current.MainWindow, message, GuiTranslation.Translate("ConnectionActionElpsControlVMQuestion", ModuleType.DataOutsideView), MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.OK)
+            var message = string.Format(GuiTranslation.Translate("PortActionElpsControlVMQuestionText", ModuleType.MainApp), GuiTranslation.Translate(((RingProtectionCommand)(ringActionRowTag.SelectedProtection + PORTOFFSET)).ToString(), ModuleType.MainApp), ringActionRowTag.ItsElement.ElementAddress);
+            if (DXMessageBox.Show(Application.Current.MainWindow, message, GuiTranslation.Translate("ConnectionActionElpsControlVMQuestion", ModuleType.MainApp), MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.OK)
             {
                 MethodResult result = MethodResult.OK;
                 WizardDataHandler.RingProtectionCommand = (RingProtectionCommand)(ringActionRowTag.SelectedProtection + PORTOFFSET);
@@ -287,7 +287,7 @@ namespace BELROBEX.Gui.WizardConnection
             {
                 // Entries are added in enum order, so a list index equals the enum value that the
                 // execute methods cast back.
-                var translation = GuiTranslation.Translate("ConnectionAction" + value, ModuleType.NewDataView);
+                var translation = GuiTranslation.Translate("ConnectionAction" + value, ModuleType.Wizard);
                 NodeProtectionCommandList.Add(translation);
             }
 

@@ -67,7 +67,7 @@ namespace BELROBEX.Gui.WizardConnection
                         this.IsBfdProtected = lsp.MaintenanceId > 0;
                         rowTag.AddValue("IsShared", lsp.IsShareableLsp);
                         rowTag.AddValue("IsSharedString",
-                            GuiTranslation.Translate(lsp.IsShareableLsp ? "Yes" : "No", ModuleType.Connection));
+                            GuiTranslation.Translate(lsp.IsShareableLsp ? "Yes" : "No", ModuleType.MainApp));
                         rowTag.AddValue("ConnectionsHeaderString",
                             string.Format(GuiTranslation.Translate("SharedLspSharedWithOthers"), lsp.ConnectionList.Count));
                         rowTag.AddValue("ConnectionsMultilineString", lsp.ConnectionList.ToSeparatedString("\r\n"));
@@ -132,7 +132,7 @@ namespace BELROBEX.Gui.WizardConnection
                             // no RPL port.
                             if (configNode.ElementAddress.Equals(handler.ProtectNode))
                             {
-                                role = GuiTranslation.Translate("Owner", ModuleType.Connection);
+                                role = GuiTranslation.Translate("Owner", ModuleType.MainApp);
                                 if (pw != null)
                                 {
                                     rpl = pw.PwName;
@@ -140,7 +140,7 @@ namespace BELROBEX.Gui.WizardConnection
                             }
                             else if (configNode.ElementAddress.Equals(handler.NeighborNode))
                             {
-                                role = GuiTranslation.Translate("Neighbor", ModuleType.Connection);
+                                role = GuiTranslation.Translate("Neighbor", ModuleType.MainApp);
                                 if (pw != null)
                                 {
                                     rpl = pw.PwName;
@@ -148,15 +148,15 @@ namespace BELROBEX.Gui.WizardConnection
                             }
                             else
                             {
-                                role = GuiTranslation.Translate("--", ModuleType.Connection);
+                                role = GuiTranslation.Translate("--", ModuleType.MainApp);
                             }
                             var rowTag = new ElementPropertyRowTag(configNode);
                             rowTag.AddValue("Role", role);
                             rowTag.AddValue("RplPort", rpl);
                             rowTag.AddValue("WtrTimer", handler.WtrTime.ToString());
-                            rowTag.AddValue("Revertive", GuiTranslation.Translate(handler.IsProtectionRevertive.ToString(), ModuleType.Connection));
+                            rowTag.AddValue("Revertive", GuiTranslation.Translate(handler.IsProtectionRevertive.ToString(), ModuleType.MainApp));
                             rowTag.AddValue("BfdInterval", handler.BfdSessionInterval.ToString());
-                            rowTag.AddValue("RingPriority", GuiTranslation.Translate(handler.RingPriority.ToString(), ModuleType.Connection));
+                            rowTag.AddValue("RingPriority", GuiTranslation.Translate(handler.RingPriority.ToString(), ModuleType.MainApp));
                             // The ring ID comes from the first R-APS pseudowire found, so every
                             // row shows the same value.
                             var pw_it = handler.PseudoWires.OfType<RapsPseudowireInfo>().FirstOrDefault();

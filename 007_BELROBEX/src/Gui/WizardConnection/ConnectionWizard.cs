@@ -30,9 +30,9 @@ using BELROBEX.WizardConnection;
 namespace BELROBEX.Gui.WizardConnection {
 public class WizardSummaryPageViewModel : BELROBEX.GuiRD.WizardBasePageViewModel
 {
-    public string ConnectionWizardLabelConnectionName { get { return GuiTranslation.Translate("ConnectionWizardLabelConnectionName",ModuleType.WizardNC); } }
+    public string ConnectionWizardLabelConnectionName { get { return GuiTranslation.Translate("ConnectionWizardLabelConnectionName",ModuleType.Wizard); } }
 
-    public string ConnectionWizardLabelTopologySelect { get { return GuiTranslation.Translate("ConnectionWizardLabelTopologyTypeSelect", ModuleType.WizardNC); } }
+    public string ConnectionWizardLabelTopologySelect { get { return GuiTranslation.Translate("ConnectionWizardLabelTopologyTypeSelect", ModuleType.Wizard); } }
 
     private string selectedTopologyType = string.Empty;
     public string ConnectionName
@@ -294,7 +294,7 @@ public class WizardSummaryPageViewModel : BELROBEX.GuiRD.WizardBasePageViewModel
 
             // If the stored topology is not available, the previous text is kept.
             if (currConnectionWizardTopologyTypeSelection.ContainsKey(dataHandler.SelectedTopology))
-                SelectedTopologyType = GuiTranslation.Translate(currConnectionWizardTopologyTypeSelection[dataHandler.SelectedTopology], ModuleType.WizardNC);
+                SelectedTopologyType = GuiTranslation.Translate(currConnectionWizardTopologyTypeSelection[dataHandler.SelectedTopology], ModuleType.Wizard);
 
             // The graph is retrieved only once. It is flagged as loaded only after RetrieveGraph
             // returns without an exception.
@@ -335,15 +335,15 @@ public class WizardTopologyTypeSelectionViewModel : WizardConnectionPageViewMode
     {
         get
         {
-            return GuiTranslation.Translate("TitleConnectionWizardTopologyTypeSelection", ModuleType.WizardNC);
+            return GuiTranslation.Translate("TitleConnectionWizardTopologyTypeSelection", ModuleType.Wizard);
         }
     }
 
-    public string ConnectionWizardLabelConnectionName { get { return GuiTranslation.Translate("ConnectionWizardLabelConnectionName", ModuleType.WizardNC); } }
+    public string ConnectionWizardLabelConnectionName { get { return GuiTranslation.Translate("ConnectionWizardLabelConnectionName", ModuleType.Wizard); } }
 
-    public string ConnectionWizardLabelTopologySelect { get { return GuiTranslation.Translate("ConnectionWizardLabelTopologyTypeSelect", ModuleType.WizardNC); } }
+    public string ConnectionWizardLabelTopologySelect { get { return GuiTranslation.Translate("ConnectionWizardLabelTopologyTypeSelect", ModuleType.Wizard); } }
 
-    public string ConnectionWizardLabelProtectionType { get { return GuiTranslation.Translate("ConnectionWizardLabelProtectionType", ModuleType.WizardNC); } }
+    public string ConnectionWizardLabelProtectionType { get { return GuiTranslation.Translate("ConnectionWizardLabelProtectionType", ModuleType.Wizard); } }
 
     #region connection name
     private string connectionName = string.Empty;
@@ -596,7 +596,7 @@ public class WizardTopologyTypeSelectionViewModel : WizardConnectionPageViewMode
         {
             // A duplicate topology in AvailableTopologies throws here, and LoadPage does not catch
             // it.
-            ConnectionWizardTopologyTypeSelection.Add(topologyType, GuiTranslation.Translate(((NCDefinitions.TopologyTypes)topologyType).ToString(), ModuleType.WizardNC));
+            ConnectionWizardTopologyTypeSelection.Add(topologyType, GuiTranslation.Translate(((NCDefinitions.TopologyTypes)topologyType).ToString(), ModuleType.Wizard));
         }
 
         if (this.ItsGuiWizard.ModifyAction)

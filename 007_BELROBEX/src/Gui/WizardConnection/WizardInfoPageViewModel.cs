@@ -16,7 +16,7 @@ namespace BELROBEX.Gui.WizardConnection
 
         public BitmapImage ImageSource
         {
-            get { return ImageHelpMethods.GetLocalizedImage("ConnectionWizard_Info", ModuleType.ConnectionWizard); }
+            get { return ImageHelpMethods.GetLocalizedImage("ConnectionWizard_Info", ModuleType.Wizard); }
         }
 
         public override string DisplayName

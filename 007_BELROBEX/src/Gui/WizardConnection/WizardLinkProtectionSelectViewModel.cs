@@ -228,7 +228,7 @@ namespace BELROBEX.Gui.WizardConnection
 
         public override string DisplayName
         {
-            get { return GuiTranslation.Translate("TitleConnectionWizardProtectionSetup", ModuleType.ConfWizard); }
+            get { return GuiTranslation.Translate("TitleConnectionWizardProtectionSetup", ModuleType.Wizard); }
         }
 
         public override bool IsValid()
@@ -265,7 +265,7 @@ namespace BELROBEX.Gui.WizardConnection
 
             foreach (var moduleCode in dataHandler.AvailableProtectionModes)
             {
-                this.ProtectionModes.Add(moduleCode, GuiTranslation.Translate(((PathProtectionType)moduleCode).ToString(), ModuleType.ConfWizard));
+                this.ProtectionModes.Add(moduleCode, GuiTranslation.Translate(((PathProtectionType)moduleCode).ToString(), ModuleType.Wizard));
             }
 
             // Init Local Variables
@@ -1022,7 +1022,7 @@ namespace BELROBEX.Gui.WizardConnection
             if (this.lspSelected == null || !this.lspInfos.ContainsKey(this.lspSelected.LspCounter))
             {
                 string caption = GuiTranslation.Translate(this.ItsGuiWizard.WizardName) + " " + GuiTranslation.Translate("Warning");
-                DXMessageBox.Show(GuiTranslation.Translate("ConnectionWizardSelectLspToProtect", ModuleType.ConfWizard), caption, MessageBoxButton.OK, MessageBoxImage.Warning);
+                DXMessageBox.Show(GuiTranslation.Translate("ConnectionWizardSelectLspToProtect", ModuleType.Wizard), caption, MessageBoxButton.OK, MessageBoxImage.Warning);
                 return;
             }
 

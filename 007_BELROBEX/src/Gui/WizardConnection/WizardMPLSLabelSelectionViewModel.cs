@@ -36,7 +36,7 @@ namespace BELROBEX.Gui.WizardConnection
         {
             get
             {
-                return GuiTranslation.Translate("TitleConnectionWizardMPLSLabelSelection", ModuleType.ConnectionWizard);
+                return GuiTranslation.Translate("TitleConnectionWizardMPLSLabelSelection", ModuleType.Wizard);
             }
         }
 
@@ -47,7 +47,7 @@ namespace BELROBEX.Gui.WizardConnection
         {
             get
             {
-                return GuiTranslation.Translate("CommonReversLabelColumnHeader", ModuleType.MPLSWizard);
+                return GuiTranslation.Translate("CommonReversLabelColumnHeader", ModuleType.MainApp);
             }
         }
 
@@ -58,7 +58,7 @@ namespace BELROBEX.Gui.WizardConnection
         {
             get
             {
-                return GuiTranslation.Translate("CommonForwardLabelColumnHeader", ModuleType.MPLSWizard);
+                return GuiTranslation.Translate("CommonForwardLabelColumnHeader", ModuleType.MainApp);
             }
         }
 
@@ -69,7 +69,7 @@ namespace BELROBEX.Gui.WizardConnection
         {
             get
             {
-                return GuiTranslation.Translate("ConnectionWizardMPLSLabelColumnHeader", ModuleType.ConnectionWizard);
+                return GuiTranslation.Translate("ConnectionWizardMPLSLabelColumnHeader", ModuleType.Wizard);
             }
         }
 

@@ -31,7 +31,7 @@ namespace BELROBEX.Gui.WizardConnection
 
         public string LabelWtrTime
         {
-            get { return GuiTranslation.Translate("ConnectionWizardLabelWtrTime", ModuleType.Ndac); }
+            get { return GuiTranslation.Translate("ConnectionWizardLabelWtrTime", ModuleType.Wizard); }
 
         }
 
@@ -170,7 +170,7 @@ namespace BELROBEX.Gui.WizardConnection
             {
                 // The translated format string takes the minimum, maximum and default priority as
                 // arguments {0}, {1} and {2}, in that order.
-                return string.Format(GuiTranslation.Translate("ConnectionWizardTooltipRingPriority", ModuleType.Ndac), MinRingPriority, MaxRingPriority, DefaultRingPriority);
+                return string.Format(GuiTranslation.Translate("ConnectionWizardTooltipRingPriority", ModuleType.Wizard), MinRingPriority, MaxRingPriority, DefaultRingPriority);
             }
         }
 
@@ -288,7 +288,7 @@ namespace BELROBEX.Gui.WizardConnection
         {
             get
             {
-                return GuiTranslation.Translate("TitleConnectionWizardProtectionParams", ModuleType.Ndac);
+                return GuiTranslation.Translate("TitleConnectionWizardProtectionParams", ModuleType.Wizard);
             }
         }
 

@@ -134,7 +134,7 @@ namespace BELROBEX.Gui.WizardConnection
 
     public override string DisplayName
     {
-      get { return GuiTranslation.Translate("TitleConnectionWizardQos", ModuleType.WvEmc); }
+      get { return GuiTranslation.Translate("TitleConnectionWizardQos", ModuleType.Wizard); }
     }
 
 

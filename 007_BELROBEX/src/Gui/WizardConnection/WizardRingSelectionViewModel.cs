@@ -114,7 +114,7 @@ namespace BELROBEX.Gui.WizardConnection
 
     public override string DisplayName
     {
-      get { return GuiTranslation.Translate("TitleWizardRingSelection", ModuleType.WvEmc); }
+      get { return GuiTranslation.Translate("TitleWizardRingSelection", ModuleType.Wizard); }
     }
 
     public override bool IsValid()

@@ -31,7 +31,7 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode
         /// <summary>
         /// Wizard page image explaining the wizard step
         /// </summary>
-        public BitmapImage ImageSource => ImageHelpMethods.GetLocalizedImage("CutLinkInsertNode_Info", ModuleType.CutLinkInsertNodeConfiguration);
+        public BitmapImage ImageSource => ImageHelpMethods.GetLocalizedImage("CutLinkInsertNode_Info", ModuleType.Wizard);
 
         /// <summary>
         /// Wizard page is valid

@@ -115,7 +115,7 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode
 
         public override string DisplayName
         {
-            get { return GuiTranslation.Translate("TitleWizardCutLinkInsertNodeSelectLink", ModuleType.Ndac); }
+            get { return GuiTranslation.Translate("TitleWizardCutLinkInsertNodeSelectLink", ModuleType.Wizard); }
         }
 
         public override bool IsValid()

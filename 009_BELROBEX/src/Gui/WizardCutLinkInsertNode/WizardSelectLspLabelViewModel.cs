@@ -42,7 +42,7 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode
 
         public override string DisplayName
         {
-            get { return GuiTranslation.Translate("TitleWizardCutLinkInsertNodeSelectLspLabel", ModuleType.Ndac); }
+            get { return GuiTranslation.Translate("TitleWizardCutLinkInsertNodeSelectLspLabel", ModuleType.Wizard); }
         }
 
         public override bool IsValid()
@@ -93,27 +93,27 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode
 
         public string NewReverseLabelColumnHeader
         {
-            get { return GuiTranslation.Translate("CommonNewReversLabelColumnHeader", ModuleType.Ndac); }
+            get { return GuiTranslation.Translate("CommonNewReversLabelColumnHeader", ModuleType.Wizard); }
         }
 
         public string OriginalReverseLabelColumnHeader
         {
-            get { return GuiTranslation.Translate("CommonOriginalReversLabelColumnHeader", ModuleType.Ndac); }
+            get { return GuiTranslation.Translate("CommonOriginalReversLabelColumnHeader", ModuleType.Wizard); }
         }
 
         public string NewForwardLabelColumnHeader
         {
-            get { return GuiTranslation.Translate("CommonNewForwardLabelColumnHeader", ModuleType.Ndac); }
+            get { return GuiTranslation.Translate("CommonNewForwardLabelColumnHeader", ModuleType.Wizard); }
         }
 
         public string OriginalForwardLabelColumnHeader
         {
-            get { return GuiTranslation.Translate("CommonOriginalForwardLabelColumnHeader", ModuleType.Ndac); }
+            get { return GuiTranslation.Translate("CommonOriginalForwardLabelColumnHeader", ModuleType.Wizard); }
         }
 
         public string LinkAddressColumnHeader
         {
-            get { return GuiTranslation.Translate("ConnectionWizardMPLSLabelColumnHeader", ModuleType.Ndac); }
+            get { return GuiTranslation.Translate("ConnectionWizardMPLSLabelColumnHeader", ModuleType.Wizard); }
         }
 
         public ObservableCollection<LabelInfo> MplsLabels { get; private set; }

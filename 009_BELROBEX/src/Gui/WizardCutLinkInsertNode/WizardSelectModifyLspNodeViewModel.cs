@@ -19,7 +19,7 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode
 
         public override string DisplayName
         {
-            get { return GuiTranslation.Translate("TitleWizardCutLinkInsertNodeSelectModifyLspNodeLabel", ModuleType.Ndac); }
+            get { return GuiTranslation.Translate("TitleWizardCutLinkInsertNodeSelectModifyLspNodeLabel", ModuleType.Wizard); }
         }
 
         public override bool IsValid()

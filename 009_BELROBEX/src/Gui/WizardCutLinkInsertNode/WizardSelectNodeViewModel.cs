@@ -22,7 +22,7 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode {
         /// </summary>
         public override string DisplayName {
             get {
-                return GuiTranslation.Translate("TitleWizardCutLinkInsertNodeSelectNode", ModuleType.CutLinkInsertNodeConfiguration);
+                return GuiTranslation.Translate("TitleWizardCutLinkInsertNodeSelectNode", ModuleType.Wizard);
             }
         }
 

@@ -319,7 +319,7 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode
             var linkName = configuredLink.GetType().Name;
             // The palette only ever offers the type of the cut link, so new links are of the same
             // kind as the one replaced.
-            this.LinkTypes.Add(new SelectTypeRowTag(linkName, GuiTranslation.Translate(linkName, ModuleType.NetworkElement), null));
+            this.LinkTypes.Add(new SelectTypeRowTag(linkName, GuiTranslation.Translate(linkName, ModuleType.MainApp), null));
         }
 
         private void InitBars()

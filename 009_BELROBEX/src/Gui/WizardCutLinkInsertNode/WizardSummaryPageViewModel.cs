@@ -26,7 +26,7 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode {
         /// </summary>
         public string CutLinkInsertNodeWizardLabelCutLink {
             get {
-                return GuiTranslation.Translate("CutLinkInsertNodeWizardLabelCutLink", ModuleType.CutLinkInsertNodeConfiguration);
+                return GuiTranslation.Translate("CutLinkInsertNodeWizardLabelCutLink", ModuleType.Wizard);
             }
         }
 
@@ -35,7 +35,7 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode {
         /// </summary>
         public string CutLinkInsertNodeWizardLabelInsertNode {
             get {
-                return GuiTranslation.Translate("CutLinkInsertNodeWizardLabelInsertNode", ModuleType.CutLinkInsertNodeConfiguration);
+                return GuiTranslation.Translate("CutLinkInsertNodeWizardLabelInsertNode", ModuleType.Wizard);
             }
         }
 
@@ -44,7 +44,7 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode {
         /// </summary>
         public string CutLinkInsertNodeWizardLabelModifyNode {
             get {
-                return GuiTranslation.Translate("CutLinkInsertNodeWizardLabelModifyNode", ModuleType.CutLinkInsertNodeConfiguration);
+                return GuiTranslation.Translate("CutLinkInsertNodeWizardLabelModifyNode", ModuleType.Wizard);
             }
         }
 

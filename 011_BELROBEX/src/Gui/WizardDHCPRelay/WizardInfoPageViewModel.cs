@@ -20,7 +20,7 @@ namespace BELROBEX.Gui.WizardDHCPRelay
         {
             get
             {
-                return ImageHelpMethods.GetLocalizedImage(@"DHCPRelay_Info", ModuleType.NETWORKING);
+                return ImageHelpMethods.GetLocalizedImage(@"DHCPRelay_Info", ModuleType.Wizard);
             }
         }
 

@@ -194,7 +194,7 @@ namespace BELROBEX.Gui.WizardDHCPServer
             OptionTypeItems.Clear();
             foreach (var type in System.Enum.GetValues(typeof(DHCPOption.DhcpOptionsType)))
             {
-                string valueType = GuiTranslation.Translate("DhcpOptionType" + type, ModuleType.VRF);
+                string valueType = GuiTranslation.Translate("DhcpOptionType" + type, ModuleType.Wizard);
                 OptionTypeItems.Add(valueType);
             }
         }
@@ -210,7 +210,7 @@ namespace BELROBEX.Gui.WizardDHCPServer
             NetBiosTypeItemsEnums.Clear();
             foreach (var type in System.Enum.GetValues(typeof(DHCPPool.NetBiosNodeTypes)))
             {
-                string valueType = GuiTranslation.Translate("DhcpNetbiosType" + type, ModuleType.VRF);
+                string valueType = GuiTranslation.Translate("DhcpNetbiosType" + type, ModuleType.Wizard);
                 NetBiosTypeItems.Add(valueType);
                 NetBiosTypeItemsEnums.Add((int)type);
             }

@@ -16,7 +16,7 @@ namespace BELROBEX.Gui.WizardDHCPServer
         {
             get
             {
-                return ImageHelpMethods.GetLocalizedImage("DHCPServer_Info", ModuleType.NetworkConfigurator);
+                return ImageHelpMethods.GetLocalizedImage("DHCPServer_Info", ModuleType.Wizard);
             }
         }
 

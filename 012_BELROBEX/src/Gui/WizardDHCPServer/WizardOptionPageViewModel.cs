@@ -59,7 +59,7 @@ namespace BELROBEX.Gui.WizardDHCPServer
 
         public override string DisplayName
         {
-            get { return GuiTranslation.Translate("TitleWizardDhcpPoolOptions", ModuleType.DHCP); }
+            get { return GuiTranslation.Translate("TitleWizardDhcpPoolOptions", ModuleType.Wizard); }
         }
 
         public override bool IsValid()
@@ -141,7 +141,7 @@ namespace BELROBEX.Gui.WizardDHCPServer
             // no pool.
             CreateOptionControlViewModel viewModel = new CreateOptionControlViewModel(DataHandler, selectedDhcpPool ?? new DHCPPool());
 
-            ToolWindowViewModel toolVM = new ToolWindowViewModel(GuiTranslation.Translate("TitleWizardDhcpAddOptions", ModuleType.DHCP), viewModel, GUIModel.Statics.Icon, SizeToContent.WidthAndHeight, ResizeMode.CanResize);
+            ToolWindowViewModel toolVM = new ToolWindowViewModel(GuiTranslation.Translate("TitleWizardDhcpAddOptions", ModuleType.Wizard), viewModel, GUIModel.Statics.Icon, SizeToContent.WidthAndHeight, ResizeMode.CanResize);
             toolVM.AddButtonsLevel(GuiTranslation.Translate("ButtonOK"), true, true, GuiTranslation.Translate("ButtonCancel"), false, false);
             toolVM.OKButtonEvent += (s, e) =>
             {
@@ -182,7 +182,7 @@ namespace BELROBEX.Gui.WizardDHCPServer
         {
             ExcludeRangesControlViewModel viewModel = new ExcludeRangesControlViewModel(DataHandler, selectedDhcpPool ?? new DHCPPool());
 
-            ToolWindowViewModel toolVM = new ToolWindowViewModel(GuiTranslation.Translate("TitleWizardDhcpAddExcludeRanges", ModuleType.DHCP), viewModel, GUIModel.Statics.Icon, SizeToContent.WidthAndHeight, ResizeMode.CanResize);
+            ToolWindowViewModel toolVM = new ToolWindowViewModel(GuiTranslation.Translate("TitleWizardDhcpAddExcludeRanges", ModuleType.Wizard), viewModel, GUIModel.Statics.Icon, SizeToContent.WidthAndHeight, ResizeMode.CanResize);
             toolVM.AddButtonsLevel(GuiTranslation.Translate("ButtonOK"), true, true, GuiTranslation.Translate("ButtonCancel"), false, false);
             toolVM.OKButtonEvent += (s, e) =>
             {

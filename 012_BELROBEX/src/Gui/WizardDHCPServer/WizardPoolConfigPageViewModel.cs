@@ -50,7 +50,7 @@ namespace BELROBEX.Gui.WizardDHCPServer
                 // This runs before the field is updated, so CanSaveCommand still checks the edits
                 // against the previously selected pool. Yes saves them to that pool; No discards
                 // them.
-                if (CanSaveCommand && DXMessageBox.Show(GuiTranslation.Translate("DhcpSaveDhcpPoolText", ModuleType.DHCP), GuiTranslation.Translate("DhcpSaveDhcpPoolCaption", ModuleType.DHCP), MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
+                if (CanSaveCommand && DXMessageBox.Show(GuiTranslation.Translate("DhcpSaveDhcpPoolText", ModuleType.Wizard), GuiTranslation.Translate("DhcpSaveDhcpPoolCaption", ModuleType.Wizard), MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
                     SaveCommandExecute();
                 }
@@ -134,7 +134,7 @@ namespace BELROBEX.Gui.WizardDHCPServer
 
         public override string DisplayName
         {
-            get { return GuiTranslation.Translate("TitleWizardDhcpPoolConfig", ModuleType.DHCP); }
+            get { return GuiTranslation.Translate("TitleWizardDhcpPoolConfig", ModuleType.Wizard); }
         }
 
         public override bool IsValid()

@@ -51,8 +51,8 @@ namespace BELROBEX.Gui.WizardService
             set { DataHandler.ETreeEnabled = value; }
         }
 
-        private readonly string portBased = GuiTranslation.Translate("ServiceWizardLabelEthernetUsagePortBased", ModuleType.SERVICE_WIZARD);
-        private readonly string vlanBased = GuiTranslation.Translate("ServiceWizardLabelEthernetUsageVLANBased", ModuleType.SERVICE_WIZARD);
+        private readonly string portBased = GuiTranslation.Translate("ServiceWizardLabelEthernetUsagePortBased", ModuleType.Wizard);
+        private readonly string vlanBased = GuiTranslation.Translate("ServiceWizardLabelEthernetUsageVLANBased", ModuleType.Wizard);
 
         public bool LocalServiceChecked
         {
@@ -118,7 +118,7 @@ namespace BELROBEX.Gui.WizardService
         public string InvalidVlanIdResult
         {
             get => isVlanValid || String.IsNullOrWhiteSpace(invalidVlanIdResult)
-                ? GuiTranslation.Translate("ServiceWizardVlanOutOfRangeErrorTooltip", ModuleType.SERVICE_WIZARD)
+                ? GuiTranslation.Translate("ServiceWizardVlanOutOfRangeErrorTooltip", ModuleType.Wizard)
                 : invalidVlanIdResult;
             set => invalidVlanIdResult = value;
         }

@@ -31,7 +31,7 @@ namespace BELROBEX.Gui.WizardService
         public const int MIN_VLANID = 2;
 
         private bool isValid = true;
-        private string pageMessage = GuiTranslation.Translate("L3VlanSelectionError", ModuleType.Service);
+        private string pageMessage = GuiTranslation.Translate("L3VlanSelectionError", ModuleType.Wizard);
 
         private int vlanId = 2;
 
@@ -73,7 +73,7 @@ namespace BELROBEX.Gui.WizardService
 
         public sealed override string DisplayName
         {
-            get { return GuiTranslation.Translate("TitleWizardL3VlanSelection", ModuleType.Service); }
+            get { return GuiTranslation.Translate("TitleWizardL3VlanSelection", ModuleType.Wizard); }
         }
 
         public int VlanId
@@ -112,13 +112,13 @@ namespace BELROBEX.Gui.WizardService
                 .Count() > 0)
             {
                 isValid = false;
-                pageMessage = GuiTranslation.Translate("L3VlanDuplicateVlanNamesError", ModuleType.Service);
+                pageMessage = GuiTranslation.Translate("L3VlanDuplicateVlanNamesError", ModuleType.Wizard);
                 return false;
             }
 
             // The generic message is restored before CheckValid, so a port without any VLAN
             // reports it and not an earlier duplicate-name message.
-            pageMessage = GuiTranslation.Translate("L3VlanSelectionError", ModuleType.Service);
+            pageMessage = GuiTranslation.Translate("L3VlanSelectionError", ModuleType.Wizard);
             isValid = CheckValid();
             return isValid;
         }
@@ -451,7 +451,7 @@ namespace BELROBEX.Gui.WizardService
                 var selectionList = new Dictionary<string, int>();
                 // "Don't use" is added first, so it is entry 0 of the list. Index 0 stands for it
                 // elsewhere.
-                selectionList.Add(GuiTranslation.Translate("VlanSelectionDontuse", ModuleType.Service), -1);
+                selectionList.Add(GuiTranslation.Translate("VlanSelectionDontuse", ModuleType.Wizard), -1);
                 foreach (VlanIdNameRowTag vlan in AllVlans)
                 {
                     // DisplayName must be the numeric VLAN ID as text, because it is parsed back
@@ -460,7 +460,7 @@ namespace BELROBEX.Gui.WizardService
                     // Only VLANs checked on this row are offered as a tag for untagged traffic.
                     if (portVlanSelectionMatrix[vlanSelectionData.ItsElement].ContainsKey(vlanId) && portVlanSelectionMatrix[vlanSelectionData.ItsElement][vlanId])
                     {
-                        selectionList.Add(GuiTranslation.Translate("VlanSelectionTagWithVlan", ModuleType.Service) + " " + vlan.DisplayName, Convert.ToInt32(vlan.DisplayName));
+                        selectionList.Add(GuiTranslation.Translate("VlanSelectionTagWithVlan", ModuleType.Wizard) + " " + vlan.DisplayName, Convert.ToInt32(vlan.DisplayName));
                     }
                 }
 
@@ -633,14 +633,14 @@ namespace BELROBEX.Gui.WizardService
             // isVlanValid, which CanAddVlan returns.
             if ((value < 2) || (value > 4000))
             {
-                s = GuiTranslation.Translate("ServiceWizardVlanOutOfRangeErrorTooltip", ModuleType.Service);
-                InvalidVlanIdResult = GuiTranslation.Translate("ServiceWizardVlanOutOfRangeErrorTooltip", ModuleType.Service);
+                s = GuiTranslation.Translate("ServiceWizardVlanOutOfRangeErrorTooltip", ModuleType.Wizard);
+                InvalidVlanIdResult = GuiTranslation.Translate("ServiceWizardVlanOutOfRangeErrorTooltip", ModuleType.Wizard);
                 isVlanValid = false;
             }
             else if ((value >= 3700) && (value < 3802))
             {
-                s = GuiTranslation.Translate("ServiceWizardL3VlanOutOfRangeErrorTooltip", ModuleType.Service);
-                InvalidVlanIdResult = GuiTranslation.Translate("ServiceWizardL3VlanOutOfRangeErrorTooltip", ModuleType.Service);
+                s = GuiTranslation.Translate("ServiceWizardL3VlanOutOfRangeErrorTooltip", ModuleType.Wizard);
+                InvalidVlanIdResult = GuiTranslation.Translate("ServiceWizardL3VlanOutOfRangeErrorTooltip", ModuleType.Wizard);
                 isVlanValid = false;
             }
             else
@@ -684,7 +684,7 @@ namespace BELROBEX.Gui.WizardService
 
         private void Step_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            var selectionStatus = GuiTranslation.Translate("CommonLoadingTable", ModuleType.Service);
+            var selectionStatus = GuiTranslation.Translate("CommonLoadingTable", ModuleType.Wizard);
             SetGrid(selectionStatus);
 
             // Rows are numbered from 1 in the order they are first seen: node, then port.Parent,
@@ -792,7 +792,7 @@ namespace BELROBEX.Gui.WizardService
                         VlanSelectionData rowData =
                             new VlanSelectionData(
                                 port,
-                                new List<string>() {GuiTranslation.Translate("VlanSelectionDontuse", ModuleType.Service)},
+                                new List<string>() {GuiTranslation.Translate("VlanSelectionDontuse", ModuleType.Wizard)},
                                 true);
                         newRowTag = new VlanSelectionRowTag(
                             port,
@@ -819,7 +819,7 @@ namespace BELROBEX.Gui.WizardService
                 }
             }
 
-            selectionStatus = GuiTranslation.Translate("CommonLoadingTable", ModuleType.Service);
+            selectionStatus = GuiTranslation.Translate("CommonLoadingTable", ModuleType.Wizard);
             SetGrid(selectionStatus);
 
             // The ID entry is reset to the minimum and checked, so that isVlanValid matches the
@@ -873,12 +873,12 @@ namespace BELROBEX.Gui.WizardService
 
             WizardL3VlanSelectionPage.BuildVlanColumMatrix(PortSelectionElements.Count, involvedPorts, knownVlanIds, dh.GetPortVlanIdList());
 
-            SetGrid(GuiTranslation.Translate("CommonLoadingSettings", ModuleType.Service));
+            SetGrid(GuiTranslation.Translate("CommonLoadingSettings", ModuleType.Wizard));
             BuildVlanColumMatrix(sortedVlanIDs, dh.GetPortVlanIdList());
 
             RefreshUntaggedTrafficSelection();
 
-            SetGrid(GuiTranslation.Translate("CommonLoadingStep", ModuleType.Service));
+            SetGrid(GuiTranslation.Translate("CommonLoadingStep", ModuleType.Wizard));
             // This runs last, after the cells exist, so that locked port and VLAN cells can be
             // disabled.
             ExcludePortVlanCombination();
@@ -893,12 +893,12 @@ namespace BELROBEX.Gui.WizardService
             // The keys are display texts and the values are VLAN IDs, with -1 for "don't use".
             // They are rebuilt from AllVlans on every refresh so that saving can map the selected
             // text back to an ID.
-            UnTaggedTrafficSelectionItems.Add(GuiTranslation.Translate("VlanSelectionDontuse", ModuleType.Service), -1);
+            UnTaggedTrafficSelectionItems.Add(GuiTranslation.Translate("VlanSelectionDontuse", ModuleType.Wizard), -1);
             foreach (VlanIdNameRowTag vlan in AllVlans)
             {
                 // Dictionary.Add throws if two rows share a DisplayName. CanAddVlan keeps IDs in
                 // AllVlans unique.
-                UnTaggedTrafficSelectionItems.Add(GuiTranslation.Translate("VlanSelectionTagWithVlan", ModuleType.Service) + " " + vlan.DisplayName, Convert.ToInt32(vlan.DisplayName));
+                UnTaggedTrafficSelectionItems.Add(GuiTranslation.Translate("VlanSelectionTagWithVlan", ModuleType.Wizard) + " " + vlan.DisplayName, Convert.ToInt32(vlan.DisplayName));
             }
 
             RefreshAllComboBoxLists();
@@ -932,7 +932,7 @@ namespace BELROBEX.Gui.WizardService
                 if (vlanTagUntagConfigPair.Value.IngressConvertUntagged == EthernetDefines.IngressConvertMode.InsTag)
                 {
                     untaggedVlanTagUntagConfig = vlanTagUntagConfigPair.Value;
-                    rowText = GuiTranslation.Translate("VlanSelectionTagWithVlan", ModuleType.Service) + " " +
+                    rowText = GuiTranslation.Translate("VlanSelectionTagWithVlan", ModuleType.Wizard) + " " +
                               vlanTagUntagConfigPair.Value.EgressConvertVlan;
                     break;
                 }
@@ -1074,7 +1074,7 @@ namespace BELROBEX.Gui.WizardService
                         {
                             vlanCells.Value.CheckBoxIsEnabled = false;
 
-                            vlanCells.Value.HelpIconTooltip = String.Format(GuiTranslation.Translate("ServiceWizardL3VlanSelectionTooltip", ModuleType.Service),
+                            vlanCells.Value.HelpIconTooltip = String.Format(GuiTranslation.Translate("ServiceWizardL3VlanSelectionTooltip", ModuleType.Wizard),
                                 vlanCells.Key,
                                 availablePort.Key.Parent.ElementAddress,
                                 excludeVlans[availablePort.Key][vlanCells.Key]);

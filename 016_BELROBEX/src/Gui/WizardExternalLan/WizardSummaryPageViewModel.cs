@@ -130,7 +130,7 @@ namespace BELROBEX.Gui.WizardExternalLan
 			// window shows the code and translated message.
 			this.isValid = false;
 			this.success = false;
-			ToolWindowViewModel toolWindowViewModel = new ToolWindowViewModel(GuiTranslation.Translate(base.ItsGuiWizard.WizardName) + " " + GuiTranslation.Translate(base.ItsGuiWizard.ModifyAction ? "TitleActionModify" : "TitleActionCreate") + " " + GuiTranslation.Translate("TitleActionResultFailed"), "", GuiTranslation.Translate("ButtonOK"), GuiTranslation.Translate("ErrorCode", ModuleType.UserInterface) + ": " + result.SimpleCode.ToString() + "\r\n\r\n" + GuiTranslation.Translate(result.ToString()), ToolWindowViewModel.ToolWindowType.Error, Statics.Icon);
+			ToolWindowViewModel toolWindowViewModel = new ToolWindowViewModel(GuiTranslation.Translate(base.ItsGuiWizard.WizardName) + " " + GuiTranslation.Translate(base.ItsGuiWizard.ModifyAction ? "TitleActionModify" : "TitleActionCreate") + " " + GuiTranslation.Translate("TitleActionResultFailed"), "", GuiTranslation.Translate("ButtonOK"), GuiTranslation.Translate("ErrorCode", ModuleType.MainApp) + ": " + result.SimpleCode.ToString() + "\r\n\r\n" + GuiTranslation.Translate(result.ToString()), ToolWindowViewModel.ToolWindowType.Error, Statics.Icon);
 			toolWindowViewModel.ShowWindow(Statics.MainWindow);
 		}
 

@@ -11,7 +11,7 @@ namespace BELROBEX.Gui.WizardGlueLink
     {
         public BitmapImage ImageSource
         {
-            get { return ImageHelpMethods.GetLocalizedImage("GlueLinkDropNode_Info", ModuleType.NetworkConfigurator); }
+            get { return ImageHelpMethods.GetLocalizedImage("GlueLinkDropNode_Info", ModuleType.Wizard); }
         }
 
         public WizardInfoPageViewModel(GuiWizard gWiz) 

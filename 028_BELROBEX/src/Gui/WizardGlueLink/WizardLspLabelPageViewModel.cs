@@ -37,7 +37,7 @@ namespace BELROBEX.Gui.WizardGlueLink
 
         public override string DisplayName
         {
-            get { return GuiTranslation.Translate("TitleWizardGlueLinkLspLabel", ModuleType.NetworkConfigurator); }
+            get { return GuiTranslation.Translate("TitleWizardGlueLinkLspLabel", ModuleType.Wizard); }
         }
 
         public override bool IsValid()
@@ -92,17 +92,17 @@ namespace BELROBEX.Gui.WizardGlueLink
 
         public string ReverseLabelColumnHeader
         {
-            get { return GuiTranslation.Translate("CommonReversLabelColumnHeader", ModuleType.Plugin_SpanSetNewSlotRangeX); }
+            get { return GuiTranslation.Translate("CommonReversLabelColumnHeader", ModuleType.MainApp); }
         }
 
         public string ForwardLabelColumnHeader
         {
-            get { return GuiTranslation.Translate("CommonForwardLabelColumnHeader", ModuleType.Plugin_SpanSetNewSlotRangeX); }
+            get { return GuiTranslation.Translate("CommonForwardLabelColumnHeader", ModuleType.MainApp); }
         }
 
         public string LinkAddressColumnHeader
         {
-            get { return GuiTranslation.Translate("ConnectionWizardMPLSLabelColumnHeader", ModuleType.NetworkConfigurator); }
+            get { return GuiTranslation.Translate("ConnectionWizardMPLSLabelColumnHeader", ModuleType.Wizard); }
         }
 
         public ObservableCollection<LspLabel> MplsLabels { get; private set; }

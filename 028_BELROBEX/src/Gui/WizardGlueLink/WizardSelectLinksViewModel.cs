@@ -115,7 +115,7 @@ namespace BELROBEX.Gui.WizardGlueLink
 
         public override string DisplayName
         {
-            get { return GuiTranslation.Translate("TitleWizardGlueLinkSelectLink", ModuleType.NetworkConfigurator); }
+            get { return GuiTranslation.Translate("TitleWizardGlueLinkSelectLink", ModuleType.Wizard); }
         }
 
         public override bool IsValid()

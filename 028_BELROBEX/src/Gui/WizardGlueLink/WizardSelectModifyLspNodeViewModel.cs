@@ -20,7 +20,7 @@ namespace BELROBEX.Gui.WizardGlueLink
 
         public override string DisplayName
         {
-            get { return GuiTranslation.Translate("TitleWizardGlueLinkSelectModifyLspNodeLabel", ModuleType.NetworkConfigurator); }
+            get { return GuiTranslation.Translate("TitleWizardGlueLinkSelectModifyLspNodeLabel", ModuleType.Wizard); }
         }
 
         public override bool IsValid()

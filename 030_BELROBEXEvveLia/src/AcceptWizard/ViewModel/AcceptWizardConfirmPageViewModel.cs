@@ -32,7 +32,7 @@ namespace BELROBEX.EvveLia.AcceptWizard.ViewModel
 		{
 			get
 			{
-				return GuiTranslation.Translate("AcceptWizardConfirmDisplayName", ModuleType.NDAC_RD);
+				return GuiTranslation.Translate("AcceptWizardConfirmDisplayName", ModuleType.Wizard);
 			}
 		}
 
@@ -41,7 +41,7 @@ namespace BELROBEX.EvveLia.AcceptWizard.ViewModel
 			get
 			{
 				var keyString = "AcceptWizardConfirmTextFormatSelectedCards";
-				var format = GuiTranslation.Translate(keyString, ModuleType.NDAC_RD);
+				var format = GuiTranslation.Translate(keyString, ModuleType.Wizard);
 				// A translated format with bad placeholders makes string.Format throw; the key
 				// itself is shown then, so the page still renders.
 				try
@@ -70,7 +70,7 @@ namespace BELROBEX.EvveLia.AcceptWizard.ViewModel
 			// comes back here.
 			filteredNetwork = this.BuildFilteredNetwork(c => c.SelectedForAccept);
 
-			this.NextButtonCustomContent = GuiTranslation.Translate("AcceptWizardConfirmNextButtonCustomContent", ModuleType.NDAC_RD);
+			this.NextButtonCustomContent = GuiTranslation.Translate("AcceptWizardConfirmNextButtonCustomContent", ModuleType.Wizard);
 		}
 
 		/// <summary>
@@ -107,7 +107,7 @@ namespace BELROBEX.EvveLia.AcceptWizard.ViewModel
 		{
 			get
 			{
-				return GuiTranslation.Translate("AcceptWizardInfoDisplayName", ModuleType.NDAC_RD);
+				return GuiTranslation.Translate("AcceptWizardInfoDisplayName", ModuleType.Wizard);
 			}
 		}
 

@@ -60,7 +60,7 @@ namespace BELROBEX.EvveLia.AcceptWizard.ViewModel
 		{
 			get
 			{
-				return GuiTranslation.Translate("AcceptWizardResultDisplayName", ModuleType.NDAC_RD);
+				return GuiTranslation.Translate("AcceptWizardResultDisplayName", ModuleType.Wizard);
 			}
 		}
 

@@ -58,7 +58,7 @@ namespace BELROBEX.EvveLia.AcceptWizard.ViewModel
 		{
 			get
 			{
-				return GuiTranslation.Translate("AcceptWizardSelectCardsDisplayName", ModuleType.NDAC_RD);
+				return GuiTranslation.Translate("AcceptWizardSelectCardsDisplayName", ModuleType.Wizard);
 			}
 		}
 		
@@ -66,7 +66,7 @@ namespace BELROBEX.EvveLia.AcceptWizard.ViewModel
 		{
 			get
 			{
-				return GuiTranslation.Translate("AcceptWizardSelectCardsContentSelectCard", ModuleType.NDAC_RD);
+				return GuiTranslation.Translate("AcceptWizardSelectCardsContentSelectCard", ModuleType.Wizard);
 			}
 		}
 
@@ -74,7 +74,7 @@ namespace BELROBEX.EvveLia.AcceptWizard.ViewModel
 		{
 			get
 			{
-				return GuiTranslation.Translate("AcceptWizardSelectCardsContentUnselectCard", ModuleType.NDAC_RD);
+				return GuiTranslation.Translate("AcceptWizardSelectCardsContentUnselectCard", ModuleType.Wizard);
 			}
 		}
 
@@ -82,7 +82,7 @@ namespace BELROBEX.EvveLia.AcceptWizard.ViewModel
 		{
 			get
 			{
-				return GuiTranslation.Translate("AcceptWizardSelectCardsTooltipSelectCard", ModuleType.NDAC_RD);
+				return GuiTranslation.Translate("AcceptWizardSelectCardsTooltipSelectCard", ModuleType.Wizard);
 			}
 		}
 
@@ -90,7 +90,7 @@ namespace BELROBEX.EvveLia.AcceptWizard.ViewModel
 		{
 			get
 			{
-				return GuiTranslation.Translate("AcceptWizardSelectCardsTooltipUnselectCard", ModuleType.NDAC_RD);
+				return GuiTranslation.Translate("AcceptWizardSelectCardsTooltipUnselectCard", ModuleType.Wizard);
 			}
 		}
 

@@ -24,7 +24,7 @@ namespace BELROBEX.GuiRD
 
         public virtual bool IsEnabled => true;
 
-        public virtual string DisabledReasonText => GuiTranslation.Translate("AdvancedToolLocked", ModuleType.Ndac);
+        public virtual string DisabledReasonText => GuiTranslation.Translate("AdvancedToolLocked", ModuleType.MainApp);
 
         protected AdvancedToolViewModel()
         {

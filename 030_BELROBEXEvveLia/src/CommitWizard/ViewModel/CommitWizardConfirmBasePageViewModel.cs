@@ -14,7 +14,7 @@ namespace BELROBEX.EvveLia.CommitWizard.ViewModel
 
         public override string DisplayName
         {
-            get { return GuiTranslation.Translate("CommitWizardInfoDisplayName", ModuleType.Pdd); }
+            get { return GuiTranslation.Translate("CommitWizardInfoDisplayName", ModuleType.Wizard); }
         }
     }
 }

@@ -17,7 +17,7 @@ namespace BELROBEX.EvveLia.CommitWizard.ViewModel
 
         public override string DisplayName
         {
-            get { return GuiTranslation.Translate("CommitWizardConfirmDisplayName", ModuleType.Pdd); }
+            get { return GuiTranslation.Translate("CommitWizardConfirmDisplayName", ModuleType.Wizard); }
         }
 
         public string TextSelectedCards
@@ -25,7 +25,7 @@ namespace BELROBEX.EvveLia.CommitWizard.ViewModel
             get
             {
                 const string Key = "CommitWizardConfirmTextFormatSelectedCards";
-                var format = GuiTranslation.Translate(Key, ModuleType.Pdd);
+                var format = GuiTranslation.Translate(Key, ModuleType.Wizard);
                 try
                 {
                     // A translation whose placeholders do not fit the two arguments makes
@@ -50,7 +50,7 @@ namespace BELROBEX.EvveLia.CommitWizard.ViewModel
             // Rebuilt on every load so the confirmation tree reflects the selection as it stands
             // when this page opens.
             this.filteredNetwork = this.BuildFilteredNetwork(c => c.SelectedForCommit);
-            this.NextButtonCustomContent = GuiTranslation.Translate("CommitWizardConfirmNextButtonCustomContent", ModuleType.Pdd);
+            this.NextButtonCustomContent = GuiTranslation.Translate("CommitWizardConfirmNextButtonCustomContent", ModuleType.Wizard);
         }
 
         public override bool IsValid()

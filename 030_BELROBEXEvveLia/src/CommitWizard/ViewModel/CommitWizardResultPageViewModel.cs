@@ -42,7 +42,7 @@ namespace BELROBEX.EvveLia.CommitWizard.ViewModel
 
         public override string DisplayName
         {
-            get { return GuiTranslation.Translate("CommitWizardResultDisplayName", ModuleType.Pdd); }
+            get { return GuiTranslation.Translate("CommitWizardResultDisplayName", ModuleType.Wizard); }
         }
 
         public bool BusyIndicatorIsBusy
@@ -91,19 +91,19 @@ namespace BELROBEX.EvveLia.CommitWizard.ViewModel
                 {
                     this.doCommit = false;
 
-                    string resultText = GuiTranslation.Translate("CommitWizardCommitText", ModuleType.Pdd);
+                    string resultText = GuiTranslation.Translate("CommitWizardCommitText", ModuleType.Wizard);
 
                     // The extra warning is appended when any visible, selected card has an action
                     // that clears or resets.
                     if (this.ModulesWithClearReset())
                     {
-                        resultText += Environment.NewLine + Environment.NewLine + GuiTranslation.Translate("CommitWizardCommitWarningText", ModuleType.Pdd);
+                        resultText += Environment.NewLine + Environment.NewLine + GuiTranslation.Translate("CommitWizardCommitWarningText", ModuleType.Wizard);
                     }
 
                     // The commit is armed only when the user confirms with OK; on Cancel the
                     // property stays false and doCommit stays false, so the background work
                     // reports a failed result without sending anything.
-                    var result = DXMessageBox.Show(resultText, GuiTranslation.Translate("CommitWizardCommitTitle", ModuleType.Pdd), System.Windows.MessageBoxButton.OKCancel, System.Windows.MessageBoxImage.Question);
+                    var result = DXMessageBox.Show(resultText, GuiTranslation.Translate("CommitWizardCommitTitle", ModuleType.Wizard), System.Windows.MessageBoxButton.OKCancel, System.Windows.MessageBoxImage.Question);
                     if (result == MessageBoxResult.OK)
                     {
                         this.doCommit = true;

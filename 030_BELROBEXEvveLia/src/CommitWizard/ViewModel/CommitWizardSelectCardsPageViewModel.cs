@@ -53,7 +53,7 @@ namespace BELROBEX.EvveLia.CommitWizard.ViewModel
 
                 foreach (CcConfigurationAction.Values configurationAction in Enum.GetValues(typeof(CcConfigurationAction.Values)))
                 {
-                    returnConfigSelectionList.Add(GuiTranslation.Translate(configurationAction.ToString(), ModuleType.Pdd));
+                    returnConfigSelectionList.Add(GuiTranslation.Translate(configurationAction.ToString(), ModuleType.Wizard));
                 }
 
                 return returnConfigSelectionList;
@@ -62,14 +62,14 @@ namespace BELROBEX.EvveLia.CommitWizard.ViewModel
 
         public override string DisplayName
         {
-            get { return GuiTranslation.Translate("CommitWizardSelectCardsDisplayName", ModuleType.Pdd); }
+            get { return GuiTranslation.Translate("CommitWizardSelectCardsDisplayName", ModuleType.Wizard); }
         }
 
         public string ContentSelectCard
         {
             get
             {
-                return GuiTranslation.Translate("CommitWizardSelectCardsContentSelectCard", ModuleType.Pdd);
+                return GuiTranslation.Translate("CommitWizardSelectCardsContentSelectCard", ModuleType.Wizard);
             }
         }
 
@@ -77,7 +77,7 @@ namespace BELROBEX.EvveLia.CommitWizard.ViewModel
         {
             get
             {
-                return GuiTranslation.Translate("CommitWizardSelectCardsContentUnselectCard", ModuleType.Pdd);
+                return GuiTranslation.Translate("CommitWizardSelectCardsContentUnselectCard", ModuleType.Wizard);
             }
         }
 
@@ -85,7 +85,7 @@ namespace BELROBEX.EvveLia.CommitWizard.ViewModel
         {
             get
             {
-                return GuiTranslation.Translate("CommitWizardSelectCardsTooltipSelectCard", ModuleType.Pdd);
+                return GuiTranslation.Translate("CommitWizardSelectCardsTooltipSelectCard", ModuleType.Wizard);
             }
         }
 
@@ -93,7 +93,7 @@ namespace BELROBEX.EvveLia.CommitWizard.ViewModel
         {
             get
             {
-                return GuiTranslation.Translate("CommitWizardSelectCardsTooltipUnselectCard", ModuleType.Pdd);
+                return GuiTranslation.Translate("CommitWizardSelectCardsTooltipUnselectCard", ModuleType.Wizard);
             }
         }
 

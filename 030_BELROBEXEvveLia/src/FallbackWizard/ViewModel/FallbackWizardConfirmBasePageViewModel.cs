@@ -11,7 +11,7 @@ namespace BELROBEX.EvveLia.FallbackWizard.ViewModel
         {
             get
             {
-                return GuiTranslation.Translate("FallbackWizardInfoDisplayName", ModuleType.EvveLia);
+                return GuiTranslation.Translate("FallbackWizardInfoDisplayName", ModuleType.Wizard);
             }
         }
 

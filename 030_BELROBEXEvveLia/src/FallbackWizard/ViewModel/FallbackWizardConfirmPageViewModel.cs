@@ -22,7 +22,7 @@ namespace BELROBEX.EvveLia.FallbackWizard.ViewModel
         {
             get
             {
-                return GuiTranslation.Translate("FallbackWizardConfirmDisplayName", ModuleType.EvveLia);
+                return GuiTranslation.Translate("FallbackWizardConfirmDisplayName", ModuleType.Wizard);
             }
         }
 
@@ -31,7 +31,7 @@ namespace BELROBEX.EvveLia.FallbackWizard.ViewModel
             get
             {
                 string key = "FallbackWizardConfirmTextFormatSelectedCards";
-                string format = GuiTranslation.Translate(key, ModuleType.EvveLia);
+                string format = GuiTranslation.Translate(key, ModuleType.Wizard);
                 try
                 {
                     // A translated format with placeholders the two values cannot fill throws
@@ -74,7 +74,7 @@ namespace BELROBEX.EvveLia.FallbackWizard.ViewModel
             // create filtered tree
             this.filteredNetwork = BuildFilteredNetwork(c => c.SelectedForFallback);
 
-            this.NextButtonCustomContent = GuiTranslation.Translate("FallbackWizardConfirmNextButtonCustomContent", ModuleType.EvveLia);
+            this.NextButtonCustomContent = GuiTranslation.Translate("FallbackWizardConfirmNextButtonCustomContent", ModuleType.Wizard);
         }
 
         public override bool IsValid()

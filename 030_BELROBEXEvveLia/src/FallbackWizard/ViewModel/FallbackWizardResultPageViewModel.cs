@@ -63,7 +63,7 @@ namespace BELROBEX.EvveLia.FallbackWizard.ViewModel
             {
                 return
                     GuiTranslation.Translate(
-                        "FallbackWizardResultDisplayName", ModuleType.EvveLia);
+                        "FallbackWizardResultDisplayName", ModuleType.Wizard);
             }
         }
 

@@ -65,7 +65,7 @@ namespace BELROBEX.EvveLia.FallbackWizard.ViewModel
             {
                 return
                     GuiTranslation.Translate(
-                        "FallbackWizardSelectCardsDisplayName", ModuleType.EvveLia);
+                        "FallbackWizardSelectCardsDisplayName", ModuleType.Wizard);
             }
         }
 
@@ -77,7 +77,7 @@ namespace BELROBEX.EvveLia.FallbackWizard.ViewModel
             get
             {
                 return GuiTranslation.Translate(
-                    "FallbackWizardSelectCardsContentSelectCard", ModuleType.EvveLia);
+                    "FallbackWizardSelectCardsContentSelectCard", ModuleType.Wizard);
             }
         }
 
@@ -89,7 +89,7 @@ namespace BELROBEX.EvveLia.FallbackWizard.ViewModel
             get
             {
                 return GuiTranslation.Translate(
-                    "FallbackWizardSelectCardsContentUnselectCard", ModuleType.EvveLia);
+                    "FallbackWizardSelectCardsContentUnselectCard", ModuleType.Wizard);
             }
         }
 
@@ -101,7 +101,7 @@ namespace BELROBEX.EvveLia.FallbackWizard.ViewModel
             get
             {
                 return GuiTranslation.Translate(
-                    "FallbackWizardSelectCardsTooltipSelectCard", ModuleType.EvveLia);
+                    "FallbackWizardSelectCardsTooltipSelectCard", ModuleType.Wizard);
             }
         }
 
@@ -113,7 +113,7 @@ namespace BELROBEX.EvveLia.FallbackWizard.ViewModel
             get
             {
                 return GuiTranslation.Translate(
-                    "FallbackWizardSelectCardsTooltipUnselectCard", ModuleType.EvveLia);
+                    "FallbackWizardSelectCardsTooltipUnselectCard", ModuleType.Wizard);
             }
         }
 

@@ -22,7 +22,7 @@ namespace BELROBEX.EvveLia.ResetWizard.ViewModel
         public override string DisplayName
         {
             // Only the title differs; validation and navigation come from the reset base page.
-            get { return GuiRD.GuiTranslation.Translate("ResetWizardInfoDisplayName", GuiRD.ModuleType.PelletorRD); }
+            get { return GuiRD.GuiTranslation.Translate("ResetWizardInfoDisplayName", GuiRD.ModuleType.Wizard); }
         }
     }
 }

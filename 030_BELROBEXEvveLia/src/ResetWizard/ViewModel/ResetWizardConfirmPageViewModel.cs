@@ -31,7 +31,7 @@ namespace BELROBEX.EvveLia.ResetWizard.ViewModel
         /// </summary>
         public override string DisplayName
         {
-            get { return GuiRD.GuiTranslation.Translate("ResetWizardConfirmDisplayName", GuiRD.ModuleType.PelletorRD); }
+            get { return GuiRD.GuiTranslation.Translate("ResetWizardConfirmDisplayName", GuiRD.ModuleType.Wizard); }
         }
 
         /// <summary>
@@ -42,7 +42,7 @@ namespace BELROBEX.EvveLia.ResetWizard.ViewModel
             get
             {
                 string format = "ResetWizardConfirmTextFormatSelectedCards";
-                string translation = GuiRD.GuiTranslation.Translate(format, GuiRD.ModuleType.PelletorRD);
+                string translation = GuiRD.GuiTranslation.Translate(format, GuiRD.ModuleType.Wizard);
                 try
                 {
                     // Falls back to the resource key when the translated text is not a valid
@@ -79,7 +79,7 @@ namespace BELROBEX.EvveLia.ResetWizard.ViewModel
             this.filteredNetwork = this.BuildFilteredNetwork(c => c.SelectedForReset);
 
             // Change next button out put
-            NextButtonCustomContent = GuiRD.GuiTranslation.Translate("ResetWizardConfirmNextButtonCustomContent", GuiRD.ModuleType.PelletorRD);
+            NextButtonCustomContent = GuiRD.GuiTranslation.Translate("ResetWizardConfirmNextButtonCustomContent", GuiRD.ModuleType.Wizard);
         }
         /// <summary>
         /// Indicates if the current page is valid.

@@ -47,7 +47,7 @@ namespace BELROBEX.EvveLia.ResetWizard.ViewModel
         /// </summary>
         public override string DisplayName
         {
-            get { return GuiRD.GuiTranslation.Translate("ResetWizardResultDisplayName", GuiRD.ModuleType.PelletorRD); }
+            get { return GuiRD.GuiTranslation.Translate("ResetWizardResultDisplayName", GuiRD.ModuleType.Wizard); }
         }
 
         /// <summary>

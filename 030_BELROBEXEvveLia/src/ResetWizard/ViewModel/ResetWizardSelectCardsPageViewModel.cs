@@ -35,7 +35,7 @@ namespace BELROBEX.EvveLia.ResetWizard.ViewModel
         {
             get
             {
-                return GuiTranslation.Translate("ResetWizardSelectCardsDisplayName", ModuleType.EvveLia);
+                return GuiTranslation.Translate("ResetWizardSelectCardsDisplayName", ModuleType.Wizard);
             }
         }
 
@@ -43,7 +43,7 @@ namespace BELROBEX.EvveLia.ResetWizard.ViewModel
         {
             get
             {
-                return GuiTranslation.Translate("ResetWizardSelectCardsContentSelectCard", ModuleType.EvveLia);
+                return GuiTranslation.Translate("ResetWizardSelectCardsContentSelectCard", ModuleType.Wizard);
             }
         }
 
@@ -51,7 +51,7 @@ namespace BELROBEX.EvveLia.ResetWizard.ViewModel
         {
             get
             {
-                return GuiTranslation.Translate("ResetWizardSelectCardsContentUnselectCard", ModuleType.EvveLia);
+                return GuiTranslation.Translate("ResetWizardSelectCardsContentUnselectCard", ModuleType.Wizard);
             }
         }
 
@@ -59,7 +59,7 @@ namespace BELROBEX.EvveLia.ResetWizard.ViewModel
         {
             get
             {
-                return GuiTranslation.Translate("ResetWizardSelectCardsTooltipSelectCard", ModuleType.EvveLia);
+                return GuiTranslation.Translate("ResetWizardSelectCardsTooltipSelectCard", ModuleType.Wizard);
             }
         }
 
@@ -67,7 +67,7 @@ namespace BELROBEX.EvveLia.ResetWizard.ViewModel
         {
             get
             {
-                return GuiTranslation.Translate("ResetWizardSelectCardsTooltipUnselectCard", ModuleType.EvveLia);
+                return GuiTranslation.Translate("ResetWizardSelectCardsTooltipUnselectCard", ModuleType.Wizard);
             }
         }
 

@@ -33,7 +33,7 @@ namespace BELROBEX.EvveLia.UpgradeWizard.ViewModel
     /// </summary>
     public override string DisplayName
     {
-      get { return GuiTranslation.Translate("UpgradeWizardConfirmDisplayName", ModuleType.Ndac); }
+      get { return GuiTranslation.Translate("UpgradeWizardConfirmDisplayName", ModuleType.Wizard); }
     }
 
     #endregion
@@ -43,7 +43,7 @@ namespace BELROBEX.EvveLia.UpgradeWizard.ViewModel
       get
       {
         string nonFormattedString = "UpgradeWizardConfirmTextFormatSelectedCards";
-        string translation = GuiTranslation.Translate(nonFormattedString, ModuleType.Ndac);
+        string translation = GuiTranslation.Translate(nonFormattedString, ModuleType.Wizard);
         try
         {
           // A translation whose placeholders do not match the arguments makes string.Format throw,
@@ -72,7 +72,7 @@ namespace BELROBEX.EvveLia.UpgradeWizard.ViewModel
       // Rebuilt on every load so the summary matches the current selection after the user goes
       // back and changes it.
       filteredNetwork = BuildFilteredNetwork(c => c.SelectedForUpgrade);
-      NextButtonCustomContent = GuiTranslation.Translate("UpgradeWizardConfirmNextButtonCustomContent", ModuleType.Ndac);
+      NextButtonCustomContent = GuiTranslation.Translate("UpgradeWizardConfirmNextButtonCustomContent", ModuleType.Wizard);
     }
 
     public override bool IsValid()

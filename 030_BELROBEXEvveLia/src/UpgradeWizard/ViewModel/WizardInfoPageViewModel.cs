@@ -19,12 +19,12 @@ namespace BELROBEX.EvveLia.UpgradeWizard.ViewModel
     /// </summary>
     public override string DisplayName
     {
-      get { return GuiTranslation.Translate("UpgradeWizardInfoDisplayName", ModuleType.Ndac); }
+      get { return GuiTranslation.Translate("UpgradeWizardInfoDisplayName", ModuleType.Wizard); }
     }
 
     public string BodyText
     {
-      get { return GuiTranslation.Translate("UpgradeWizardInfoBodyText", ModuleType.Ndac); }
+      get { return GuiTranslation.Translate("UpgradeWizardInfoBodyText", ModuleType.Wizard); }
     }
   }
 }

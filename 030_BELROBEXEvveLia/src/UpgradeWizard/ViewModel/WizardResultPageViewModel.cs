@@ -57,7 +57,7 @@ namespace BELROBEX.EvveLia.UpgradeWizard.ViewModel
     /// </summary>
     public override string DisplayName
     {
-      get { return GuiTranslation.Translate("UpgradeWizardResultDisplayName", ModuleType.Ndac); }
+      get { return GuiTranslation.Translate("UpgradeWizardResultDisplayName", ModuleType.Wizard); }
     }
     #endregion
 

@@ -67,7 +67,7 @@ namespace BELROBEX.EvveLia.UpgradeWizard.ViewModel
     /// </summary>
     public override string DisplayName
     {
-      get { return GuiTranslation.Translate("UpgradeWizardSelectCardsDisplayName", ModuleType.Ndac); }
+      get { return GuiTranslation.Translate("UpgradeWizardSelectCardsDisplayName", ModuleType.Wizard); }
     }
 
     #endregion
@@ -79,7 +79,7 @@ namespace BELROBEX.EvveLia.UpgradeWizard.ViewModel
       get
       {
         string nonFormattedString = "UpgradeWizardSelectCardsTextFormatSelectCards";
-        string translation = GuiTranslation.Translate(nonFormattedString, ModuleType.Ndac);
+        string translation = GuiTranslation.Translate(nonFormattedString, ModuleType.Wizard);
         try
         {
           // A translation whose placeholders do not match the arguments makes string.Format throw,
@@ -95,22 +95,22 @@ namespace BELROBEX.EvveLia.UpgradeWizard.ViewModel
 
     public string ContentSelectCard
     {
-      get { return GuiTranslation.Translate("UpgradeWizardSelectCardsContentSelectCard", ModuleType.Ndac); }
+      get { return GuiTranslation.Translate("UpgradeWizardSelectCardsContentSelectCard", ModuleType.Wizard); }
     }
 
     public string ContentUnselectCard
     {
-      get { return GuiTranslation.Translate("UpgradeWizardSelectCardsContentUnselectCard", ModuleType.Ndac); }
+      get { return GuiTranslation.Translate("UpgradeWizardSelectCardsContentUnselectCard", ModuleType.Wizard); }
     }
 
     public string TooltipSelectCard
     {
-      get { return GuiTranslation.Translate("UpgradeWizardSelectCardsTooltipSelectCard", ModuleType.Ndac); }
+      get { return GuiTranslation.Translate("UpgradeWizardSelectCardsTooltipSelectCard", ModuleType.Wizard); }
     }
 
     public string TooltipUnselectCard
     {
-      get { return GuiTranslation.Translate("UpgradeWizardSelectCardsTooltipUnselectCard", ModuleType.Ndac); }
+      get { return GuiTranslation.Translate("UpgradeWizardSelectCardsTooltipUnselectCard", ModuleType.Wizard); }
     }
 
     /// <summary>
@@ -302,8 +302,8 @@ namespace BELROBEX.EvveLia.UpgradeWizard.ViewModel
         {
           if (
           DXMessageBox.Show(
-            GuiTranslation.Translate("DownGradeWarning", ModuleType.Ndac),
-            GuiTranslation.Translate("DownGradeWarningTitle", ModuleType.Ndac),
+            GuiTranslation.Translate("DownGradeWarning", ModuleType.Wizard),
+            GuiTranslation.Translate("DownGradeWarningTitle", ModuleType.Wizard),
             System.Windows.MessageBoxButton.OKCancel,
             System.Windows.MessageBoxImage.Exclamation) == System.Windows.MessageBoxResult.Cancel)
           {
@@ -319,8 +319,8 @@ namespace BELROBEX.EvveLia.UpgradeWizard.ViewModel
         {
           if (
             DXMessageBox.Show(
-              GuiTranslation.Translate("SameVersionWarning", ModuleType.Ndac),
-              GuiTranslation.Translate("SameVersionWarningTitle", ModuleType.Ndac),
+              GuiTranslation.Translate("SameVersionWarning", ModuleType.Wizard),
+              GuiTranslation.Translate("SameVersionWarningTitle", ModuleType.Wizard),
               System.Windows.MessageBoxButton.OKCancel,
               System.Windows.MessageBoxImage.Exclamation) == System.Windows.MessageBoxResult.Cancel)
           {

@@ -58,7 +58,7 @@ namespace BELROBEX.EvveLia.UpgradeWizard.ViewModel
         /// </summary>
         public override string DisplayName
         {
-            get { return GuiRD.GuiTranslation.Translate("UpgradeWizardSelectTypeAndFirmwareImagDisplayName", GuiRD.ModuleType.PelletorRD); }
+            get { return GuiRD.GuiTranslation.Translate("UpgradeWizardSelectTypeAndFirmwareImagDisplayName", GuiRD.ModuleType.Wizard); }
         }
 
         /// <summary>
@@ -66,7 +66,7 @@ namespace BELROBEX.EvveLia.UpgradeWizard.ViewModel
         /// </summary>
         public string TextSelectCardType
         {
-            get { return GuiRD.GuiTranslation.Translate("UpgradeWizardSelectTypeAndFirmwareImagTextSelectCardType", GuiRD.ModuleType.PelletorRD); }
+            get { return GuiRD.GuiTranslation.Translate("UpgradeWizardSelectTypeAndFirmwareImagTextSelectCardType", GuiRD.ModuleType.Wizard); }
         }
 
         /// <summary>
@@ -74,7 +74,7 @@ namespace BELROBEX.EvveLia.UpgradeWizard.ViewModel
         /// </summary>
         public string TextSelectFirmwareImage
         {
-            get { return GuiRD.GuiTranslation.Translate("UpgradeWizardSelectTypeAndFirmwareImagTextSelectFirmwareImage", GuiRD.ModuleType.PelletorRD); }
+            get { return GuiRD.GuiTranslation.Translate("UpgradeWizardSelectTypeAndFirmwareImagTextSelectFirmwareImage", GuiRD.ModuleType.Wizard); }
         }
 
         /// <summary>

@@ -585,7 +585,7 @@ namespace BELROBEX.EvveLia.ViewModel.Download
                 var list = new List<string>();
                 foreach (var value in Enum.GetValues(typeof(CcConfigurationAction.Values)))
                 {
-                    list.Add(GuiTranslation.Translate(value.ToString(), ModuleType.Inventory));
+                    list.Add(GuiTranslation.Translate(value.ToString(), ModuleType.Download));
                 }
 
                 return list;
@@ -993,14 +993,14 @@ namespace BELROBEX.EvveLia.ViewModel.Download
             {
                 Logging.Write(KnownTracer.GUI, TracingLevel.Information, "DetermineConfigAction fromVersion.Major < 3");
                 ConfigSelectionEnabled = false;
-                ConfigSelectionString = GuiTranslation.Translate(CcConfigurationAction.Values.Overtake.ToString(), ModuleType.Inventory);
+                ConfigSelectionString = GuiTranslation.Translate(CcConfigurationAction.Values.Overtake.ToString(), ModuleType.Download);
             }
             // CC R4
             else if (sourceVersion.Major < 4)
             {
                 Logging.Write(KnownTracer.GUI, TracingLevel.Information, "DetermineConfigAction fromVersion.Major < 4");
                 ConfigSelectionEnabled = false;
-                ConfigSelectionString = GuiTranslation.Translate(CcConfigurationAction.Values.ConfigureOnSimilar.ToString(), ModuleType.Inventory);
+                ConfigSelectionString = GuiTranslation.Translate(CcConfigurationAction.Values.ConfigureOnSimilar.ToString(), ModuleType.Download);
             }
             else if (sourceVersion.Major >= 4)//includes equal and higher than R5
             {
@@ -1024,9 +1024,9 @@ namespace BELROBEX.EvveLia.ViewModel.Download
                     string configOptionString = string.Empty;
                     if (configSelectionValue == (int)CcConfigurationAction.Values.NoAction)
                     {
-                        ConfigSelectionList.Add(GuiTranslation.Translate(CcConfigurationAction.Values.NoAction.ToString(), ModuleType.Inventory));
+                        ConfigSelectionList.Add(GuiTranslation.Translate(CcConfigurationAction.Values.NoAction.ToString(), ModuleType.Download));
                         configOptionString = CcConfigurationAction.Values.NoAction.ToString();
-                        ConfigSelectionString = GuiTranslation.Translate(configOptionString, ModuleType.Inventory);
+                        ConfigSelectionString = GuiTranslation.Translate(configOptionString, ModuleType.Download);
                         ConfigSelectionEnabled = false;
                         // The offset states how the shortened list lines up with the full enum
                         // order.
@@ -1034,22 +1034,22 @@ namespace BELROBEX.EvveLia.ViewModel.Download
                     }
                     else if (configSelectionValue == (int)CcConfigurationAction.Values.Overtake)
                     {
-                        ConfigSelectionList.Add(GuiTranslation.Translate(CcConfigurationAction.Values.Overtake.ToString(), ModuleType.Inventory));
-                        ConfigSelectionList.Add(GuiTranslation.Translate(CcConfigurationAction.Values.NoAction.ToString(), ModuleType.Inventory));
+                        ConfigSelectionList.Add(GuiTranslation.Translate(CcConfigurationAction.Values.Overtake.ToString(), ModuleType.Download));
+                        ConfigSelectionList.Add(GuiTranslation.Translate(CcConfigurationAction.Values.NoAction.ToString(), ModuleType.Download));
                         configOptionString = CcConfigurationAction.Values.Overtake.ToString();
-                        ConfigSelectionString = GuiTranslation.Translate(configOptionString, ModuleType.Inventory);
+                        ConfigSelectionString = GuiTranslation.Translate(configOptionString, ModuleType.Download);
                         configSelectionListOffset = 1;
                     }
                     else
                     {
                         foreach (var value in Enum.GetValues(typeof(CcConfigurationAction.Values)))
                         {
-                            ConfigSelectionList.Add(GuiTranslation.Translate(value.ToString(), ModuleType.Inventory));
+                            ConfigSelectionList.Add(GuiTranslation.Translate(value.ToString(), ModuleType.Download));
                         }
                         // Any other measured value offers the full action list, with the measured
                         // action preselected.
                         configOptionString = ((CcConfigurationAction.Values)configSelectionValue).ToString();
-                        ConfigSelectionString = GuiTranslation.Translate(configOptionString, ModuleType.Inventory);
+                        ConfigSelectionString = GuiTranslation.Translate(configOptionString, ModuleType.Download);
                         configSelectionListOffset = 0;
                     }
                     Logging.Write(KnownTracer.GUI, TracingLevel.Information, "DetermineConfigAction GetBothPropertyValues, measured {0}, {1}, {2}, {3} ", configSelectionValue, configOptionString, ConfigSelectionString, ConfigSelectionIndex);
@@ -1058,7 +1058,7 @@ namespace BELROBEX.EvveLia.ViewModel.Download
                 {
                     Logging.Write(KnownTracer.GUI, TracingLevel.Information, "DetermineConfigAction GetBothPropertyValues, {0}, {1}", ConfigSelectionString, ConfigSelectionIndex);
                     // default
-                    ConfigSelectionString = GuiTranslation.Translate(CcConfigurationAction.Values.ConfigureOnSimilar.ToString(), ModuleType.Inventory);
+                    ConfigSelectionString = GuiTranslation.Translate(CcConfigurationAction.Values.ConfigureOnSimilar.ToString(), ModuleType.Download);
                     ConfigSelectionEnabled = false;
                 }
             }

@@ -14,7 +14,7 @@ namespace BELROBEX.EvveLia.ViewModel.Download
         }
         public override string DisplayName
         {
-            get { return GuiTranslation.Translate(Name, ModuleType.Swdl); }
+            get { return GuiTranslation.Translate(Name, ModuleType.Download); }
         }
     }
 }

@@ -39,7 +39,7 @@ namespace BELROBEX.EvveLia.ViewModel.Download
 
         public override string DisplayName
         {
-            get { return GuiTranslation.Translate(Name, ModuleType.Swdl); }
+            get { return GuiTranslation.Translate(Name, ModuleType.Download); }
         }
 
         public override ObservableCollection<VersionTreeItem> Children

@@ -38,8 +38,8 @@ namespace BELROBEX.Gui.WizardIgmp
 
             // The leave mode is derived from ImmediateLeave: true shows as Fast and false as
             // Normal.
-            if (handler.ImmediateLeave) tag.AddValue("LeaveMode", GuiTranslation.Translate("IGMPPropLeaveModeFast", ModuleType.Ndac));
-            else tag.AddValue("LeaveMode", GuiTranslation.Translate("IGMPPropLeaveModeNormal", ModuleType.Ndac));
+            if (handler.ImmediateLeave) tag.AddValue("LeaveMode", GuiTranslation.Translate("IGMPPropLeaveModeFast", ModuleType.Wizard));
+            else tag.AddValue("LeaveMode", GuiTranslation.Translate("IGMPPropLeaveModeNormal", ModuleType.Wizard));
 
             tag.AddValue("GroupQueryInterval", handler.LastMemberQueryInterval.ToString());
             tag.AddValue("QueryInterval", handler.QueryInterval.ToString());
@@ -70,7 +70,7 @@ namespace BELROBEX.Gui.WizardIgmp
             {
                 var guiVrf = Statics.ItsIModel.ModelGetConfiguredElement<Protocol>(vrf);
                 var tag = new ElementPropertyRowTag(guiVrf);
-                var igmp = string.Format(GuiTranslation.Translate("IgmpInstancePropertiesGroupHeaderFormat", ModuleType.Ndac), igmpProtocol.GetShortName());
+                var igmp = string.Format(GuiTranslation.Translate("IgmpInstancePropertiesGroupHeaderFormat", ModuleType.Wizard), igmpProtocol.GetShortName());
                 tag.AddValue("InstanceName", igmp);
                 // Only VirtualRouter instances get an owner suffix, as in "name (owner)". Other
                 // elements show the short name alone.

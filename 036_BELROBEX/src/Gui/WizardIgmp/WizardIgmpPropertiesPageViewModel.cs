@@ -136,8 +136,8 @@ namespace BELROBEX.Gui.WizardIgmp
             versionProperty = new GuiIgmpVersion(0);
             IgmpVersions = versionProperty.VisibleInfoValues;
             LeaveModeList = new List<string>() { 
-                GuiTranslation.Translate("IGMPPropLeaveModeNormal", ModuleType.Ndac) , 
-                GuiTranslation.Translate("IGMPPropLeaveModeFast", ModuleType.Ndac)
+                GuiTranslation.Translate("IGMPPropLeaveModeNormal", ModuleType.Wizard) , 
+                GuiTranslation.Translate("IGMPPropLeaveModeFast", ModuleType.Wizard)
             };
         }
 
@@ -149,7 +149,7 @@ namespace BELROBEX.Gui.WizardIgmp
         {
             get
             {
-                return GuiTranslation.Translate("TitleWizardIGMPPropsPage", ModuleType.Ndac);
+                return GuiTranslation.Translate("TitleWizardIGMPPropsPage", ModuleType.Wizard);
             }
         }
 

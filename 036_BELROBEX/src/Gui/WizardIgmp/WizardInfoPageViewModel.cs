@@ -17,7 +17,7 @@ namespace BELROBEX.Gui.WizardIgmp
         {
             get
             {
-                return ImageHelpMethods.GetLocalizedImage("IGMPSnoopingPim_Info", ModuleType.Ndac);
+                return ImageHelpMethods.GetLocalizedImage("IGMPSnoopingPim_Info", ModuleType.Wizard);
             }
         }
 

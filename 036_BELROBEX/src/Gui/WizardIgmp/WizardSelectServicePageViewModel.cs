@@ -60,7 +60,7 @@ namespace BELROBEX.Gui.WizardIgmp
         {
             get
             {
-                return GuiTranslation.Translate("TitleWizardIgmpSelectServicePage", ModuleType.Ndac);
+                return GuiTranslation.Translate("TitleWizardIgmpSelectServicePage", ModuleType.Wizard);
             }
         }
 

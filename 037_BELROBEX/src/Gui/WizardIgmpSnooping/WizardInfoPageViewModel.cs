@@ -15,7 +15,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
         {
             get
             {
-                return ImageHelpMethods.GetLocalizedImage("IGMPSnoopingPim_Info", ModuleType.IGMPSNOOPING);
+                return ImageHelpMethods.GetLocalizedImage("IGMPSnoopingPim_Info", ModuleType.Wizard);
             }
         }
 

@@ -139,7 +139,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
                 isValid = false;
                 success = false;
                 string title = GuiTranslation.Translate(ItsGuiWizard.WizardName) + " " + GuiTranslation.Translate(ItsGuiWizard.ModifyAction ? "TitleActionModify" : "TitleActionCreate") + " " + GuiTranslation.Translate("TitleActionResultFailed");
-                string msg = GuiTranslation.Translate("ErrorCode", ModuleType.GUICONTENT) + ": " + result.SimpleCode.ToString() + "\r\n\r\n" + GuiTranslation.Translate(result.ToString());
+                string msg = GuiTranslation.Translate("ErrorCode", ModuleType.MainApp) + ": " + result.SimpleCode.ToString() + "\r\n\r\n" + GuiTranslation.Translate(result.ToString());
                 ToolWindowViewModel windowViewModel = new ToolWindowViewModel(title, "", GuiTranslation.Translate("ButtonOK"), msg, ToolWindowViewModel.ToolWindowType.Information, Statics.Icon);
                 windowViewModel.ShowWindow(Statics.MainWindow);
             }

@@ -136,7 +136,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
 
         public override string DisplayName
         {
-            get { return GuiTranslation.Translate("TitleWizardXIgmpSnoopingNodePortPropertiesPage", ModuleType.Igmp); }
+            get { return GuiTranslation.Translate("TitleWizardXIgmpSnoopingNodePortPropertiesPage", ModuleType.Wizard); }
 
         }
 

@@ -90,7 +90,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
 
         public override string DisplayName
         {
-            get { return GuiTranslation.Translate("TitleWizardXIgmpSnoopingPropertiesPage", ModuleType.Node); }
+            get { return GuiTranslation.Translate("TitleWizardXIgmpSnoopingPropertiesPage", ModuleType.Wizard); }
         }
 
         public override bool IsValid()

@@ -100,7 +100,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
         {
             get
             {
-                return GuiTranslation.Translate("TitleWizardXIgmpSnoopingSelectServicePage", ModuleType.Node);
+                return GuiTranslation.Translate("TitleWizardXIgmpSnoopingSelectServicePage", ModuleType.Wizard);
             }
         }
 

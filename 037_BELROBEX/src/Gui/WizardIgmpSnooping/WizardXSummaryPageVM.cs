@@ -138,7 +138,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
                 var caption = GuiTranslation.Translate(ItsGuiWizard.WizardName) + " " + GuiTranslation.Translate(ItsGuiWizard.ModifyAction ? "TitleActionModify" : "TitleActionCreate") + " " + GuiTranslation.Translate("TitleActionResultFailed");
                 // The message lists the code first, then one translated line for each error code;
                 // with no error codes only the code is shown.
-                var text = GuiTranslation.Translate("ErrorCode", ModuleType.GuiCommon) + ": " + result.SimpleCode + "\r\n\r\n";
+                var text = GuiTranslation.Translate("ErrorCode", ModuleType.MainApp) + ": " + result.SimpleCode + "\r\n\r\n";
                 foreach (var errorCode in result.ErrorCodes)
                     text += GuiTranslation.Translate(errorCode.ErrorText) + "\r\n";
                 DXMessageBox.Show(text, caption, MessageBoxButton.OK, MessageBoxImage.Hand);

@@ -268,7 +268,7 @@ namespace BELROBEX.Gui.WizardProperty
 
         public override String DisplayName
         {
-            get { return Translate("LanWanWizardPropertiesDisplayName", ModuleType.NetworkConfigurator); }
+            get { return Translate("LanWanWizardPropertiesDisplayName", ModuleType.Wizard); }
         }
 
         public override void LoadPage()
@@ -545,7 +545,7 @@ namespace BELROBEX.Gui.WizardProperty
 
         public override String DisplayName
         {
-            get { return Translate("LanWanWizardConfirmDisplayName", ModuleType.NetworkConfigurator); }
+            get { return Translate("LanWanWizardConfirmDisplayName", ModuleType.Wizard); }
         }
 
         public override Boolean IsValid()

@@ -16,7 +16,7 @@ namespace BELROBEX.Gui.WizardLinkAggregation
 
         public override string DisplayName { get { return GuiTranslation.Translate("TitleWizardInfoPage"); } }
 
-        public BitmapImage ImageSource { get { return ImageHelpMethods.GetLocalizedImage("LAG_Info", ModuleType.LinkAggregation); } }
+        public BitmapImage ImageSource { get { return ImageHelpMethods.GetLocalizedImage("LAG_Info", ModuleType.Wizard); } }
 
         public WizardInfoPageViewModel(GuiWizard gWiz) : base(gWiz)
         {

@@ -250,7 +250,7 @@ namespace BELROBEX.Gui.LmDmAssurance
                 var label = graphBaseVM.ItsGraphVM.AddLabel(node,
                     ExteriorLabelModel.North,
                     graphBaseVM.ItsGraphVM.NodeDefaults.Labels.Style,
-                    GuiTranslation.Translate("AssuranceGraphSourceNode", ModuleType.Assurance));
+                    GuiTranslation.Translate("AssuranceGraphSourceNode", ModuleType.Wizard));
                 sourceDestIcons.Add(element, label);
             }
             else
@@ -260,7 +260,7 @@ namespace BELROBEX.Gui.LmDmAssurance
                 var label = graphBaseVM.ItsGraphVM.AddLabel(node,
                     ExteriorLabelModel.North,
                     graphBaseVM.ItsGraphVM.NodeDefaults.Labels.Style,
-                    GuiTranslation.Translate("AssuranceGraphDestNode", ModuleType.Assurance))
+                    GuiTranslation.Translate("AssuranceGraphDestNode", ModuleType.Wizard))
                     ;
                 sourceDestIcons.Add(element, label);
             }

@@ -443,7 +443,7 @@ namespace BELROBEX.Gui.LmDmAssurance
     {
       get
       {
-        return GuiTranslation.Translate("TitleWizardConfigMeasure", ModuleType.GENERAL);
+        return GuiTranslation.Translate("TitleWizardConfigMeasure", ModuleType.Wizard);
       }
     }
 
@@ -840,7 +840,7 @@ namespace BELROBEX.Gui.LmDmAssurance
     {
       get
       {
-        return GuiTranslation.Translate("TitleWizardConfigMeasure", ModuleType.GENERAL);
+        return GuiTranslation.Translate("TitleWizardConfigMeasure", ModuleType.Wizard);
       }
     }
 

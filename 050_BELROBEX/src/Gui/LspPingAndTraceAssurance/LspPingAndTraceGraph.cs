@@ -145,13 +145,13 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
       {
         // This style is built but the label uses the default node label style.
         MyIconLabelStyle sourceStyle = new MyIconLabelStyle(MyIcons.OwnerIcon(), ExteriorLabelModel.North, "");
-        iLabel = graphBaseVM.ItsGraphVM.AddLabel(node, ExteriorLabelModel.North, graphBaseVM.ItsGraphVM.NodeDefaults.Labels.Style, GuiTranslation.Translate("AssuranceGraphSourceNode", ModuleType.Ndac));
+        iLabel = graphBaseVM.ItsGraphVM.AddLabel(node, ExteriorLabelModel.North, graphBaseVM.ItsGraphVM.NodeDefaults.Labels.Style, GuiTranslation.Translate("AssuranceGraphSourceNode", ModuleType.Wizard));
         sourceDestIcons.Add(element, iLabel);
       }
       else
       {
         MyIconLabelStyle destStyle = new MyIconLabelStyle(MyIcons.NeighbourIcon(), ExteriorLabelModel.North, "");
-        iLabel = graphBaseVM.ItsGraphVM.AddLabel(node, ExteriorLabelModel.North, graphBaseVM.ItsGraphVM.NodeDefaults.Labels.Style, GuiTranslation.Translate("AssuranceGraphDestNode", ModuleType.Ndac));
+        iLabel = graphBaseVM.ItsGraphVM.AddLabel(node, ExteriorLabelModel.North, graphBaseVM.ItsGraphVM.NodeDefaults.Labels.Style, GuiTranslation.Translate("AssuranceGraphDestNode", ModuleType.Wizard));
         sourceDestIcons.Add(element, iLabel);
       }
     }

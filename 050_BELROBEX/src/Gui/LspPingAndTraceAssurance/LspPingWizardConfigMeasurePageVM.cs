@@ -37,7 +37,7 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
         {
             get
             {
-                return GuiTranslation.Translate("TitleWizardConfigMeasure", ModuleType.LspPingAndTrace);
+                return GuiTranslation.Translate("TitleWizardConfigMeasure", ModuleType.Wizard);
             }
         }
 

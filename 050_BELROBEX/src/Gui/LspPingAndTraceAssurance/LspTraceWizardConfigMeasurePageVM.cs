@@ -51,7 +51,7 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
       get
       {
         // The title is translated under the ndacBFD module key.
-        return GuiTranslation.Translate("TitleWizardConfigMeasure", ModuleType.ndacBFD);
+        return GuiTranslation.Translate("TitleWizardConfigMeasure", ModuleType.Wizard);
       }
     }
 

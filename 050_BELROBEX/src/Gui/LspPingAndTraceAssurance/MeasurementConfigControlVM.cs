@@ -140,7 +140,7 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
         private void FillServiceTable()
         {
             // The "All" row is always first, and InitControl selects it as the default.
-            StringRowTag allRow = new StringRowTag(GuiTranslation.Translate("All", ModuleType.LspPingAndTrace), "-1");
+            StringRowTag allRow = new StringRowTag(GuiTranslation.Translate("All", ModuleType.Wizard), "-1");
             ServiceElements.Add(allRow);
 
             List<IElement> services = Statics.ItsIModel.GetServices();

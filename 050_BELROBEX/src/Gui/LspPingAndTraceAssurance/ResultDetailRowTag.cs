@@ -23,7 +23,7 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
         /// The Ping properties assume the detail is LspPingResultDetails; on a trace row, reading
         /// them throws a NullReferenceException, so bind only the matching group.
         /// </summary>
-        public string LspPingLsppStatus { get { return GuiTranslation.Translate(((FsLsppStatus.Values)(resultDetail as LspPingResultDetails).LsppStatus).ToString(), ModuleType.LspPingAndTrace); } }
+        public string LspPingLsppStatus { get { return GuiTranslation.Translate(((FsLsppStatus.Values)(resultDetail as LspPingResultDetails).LsppStatus).ToString(), ModuleType.Wizard); } }
         public int LspPingLsppMaxRtt { get { return (resultDetail as LspPingResultDetails).LsppMaxRtt; } }
         public int LspPingLsppMinRtt { get { return (resultDetail as LspPingResultDetails).LsppMinRtt; } }
         public int LspPingLsppAverageRtt { get { return (resultDetail as LspPingResultDetails).LsppAverageRtt; } }
@@ -35,7 +35,7 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
         /// The Trace group has the same rule: it works only when the detail is
         /// LspTraceResultDetails, and it adds the actual hop count.
         /// </summary>
-        public string LspTraceLsppStatus { get { return GuiTranslation.Translate(((FsLsppStatus.Values)(resultDetail as LspTraceResultDetails).LsppStatus).ToString(), ModuleType.LspPingAndTrace); } }
+        public string LspTraceLsppStatus { get { return GuiTranslation.Translate(((FsLsppStatus.Values)(resultDetail as LspTraceResultDetails).LsppStatus).ToString(), ModuleType.Wizard); } }
         public int LspTraceLsppMaxRtt { get { return (resultDetail as LspTraceResultDetails).LsppMaxRtt; } }
         public int LspTraceLsppMinRtt { get { return (resultDetail as LspTraceResultDetails).LsppMinRtt; } }
         public int LspTraceLsppAverageRtt { get { return (resultDetail as LspTraceResultDetails).LsppAverageRtt; } }

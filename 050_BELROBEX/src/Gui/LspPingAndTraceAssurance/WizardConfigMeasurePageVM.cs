@@ -212,7 +212,7 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
 
         public override string DisplayName
         {
-            get { return GuiTranslation.Translate("TitleWizardConfigMeasure", ModuleType.LspPingAndTrace); }
+            get { return GuiTranslation.Translate("TitleWizardConfigMeasure", ModuleType.Wizard); }
         }
 
         public override bool IsValid()

@@ -275,7 +275,7 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
 
         public override string DisplayName
         {
-            get { return GuiTranslation.Translate("TitleWizardAssuranceSelectNodes", ModuleType.Assurance); }
+            get { return GuiTranslation.Translate("TitleWizardAssuranceSelectNodes", ModuleType.Wizard); }
         }
 
         public override bool IsValid()
@@ -300,8 +300,8 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
         {
             AssuranceNodeRowTag.SourceDestSelection = new List<string>
             {
-                GuiTranslation.Translate("AssuranceWizardSourceNode", ModuleType.Assurance),
-                GuiTranslation.Translate("AssuranceWizardDestNode", ModuleType.Assurance)
+                GuiTranslation.Translate("AssuranceWizardSourceNode", ModuleType.Wizard),
+                GuiTranslation.Translate("AssuranceWizardDestNode", ModuleType.Wizard)
             };
             // State is reset only when the connection changed. Going back and returning with the
             // same connection keeps the nodes and LSPs already chosen.
@@ -811,12 +811,12 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
                         // becomes the source and the second the destination.
                         if (row0Tag.SourceDestIndex == 0 && row1Tag.SourceDestIndex == 0)
                         {
-                            pageMessage = GuiTranslation.Translate("AssuranceWizardSelectADestNode", ModuleType.Assurance);
+                            pageMessage = GuiTranslation.Translate("AssuranceWizardSelectADestNode", ModuleType.Wizard);
                         }
 
                         if (row0Tag.SourceDestIndex == 1 && row1Tag.SourceDestIndex == 1)
                         {
-                            pageMessage = GuiTranslation.Translate("AssuranceWizardSelectASourceNode", ModuleType.Assurance);
+                            pageMessage = GuiTranslation.Translate("AssuranceWizardSelectASourceNode", ModuleType.Wizard);
                         }
 
                         sourceNode = row0Tag.SourceDestIndex == 0 ? row0Tag.ItsElement : row1Tag.ItsElement;
@@ -846,7 +846,7 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
             }
             else
             {
-                pageMessage = GuiTranslation.Translate("AssuranceWizardSelectTwoNodes", ModuleType.Assurance);
+                pageMessage = GuiTranslation.Translate("AssuranceWizardSelectTwoNodes", ModuleType.Wizard);
             }
 
             // Any message clears the LSP list and highlight, so an LSP chosen for an earlier pair

@@ -14,10 +14,10 @@ namespace BELROBEX.LspPingAndTrace.NetworkMonitor
             if (domainEvent != null && measurement.IsMonitoring(domainEvent.ModifiedConnection))
             {
                 if (domainEvent.ModificationType == ConnectionModificationType.CutLink)
-                    measurement.InvalidateMeasurement(GuiTranslation.Translate("CutLinkInsertNodeWizardInvalidateTunnelMeasurement", ModuleType.NetworkElement));
+                    measurement.InvalidateMeasurement(GuiTranslation.Translate("CutLinkInsertNodeWizardInvalidateTunnelMeasurement", ModuleType.Wizard));
 
                 if (domainEvent.ModificationType == ConnectionModificationType.GlueLink)
-                    measurement.InvalidateMeasurement(GuiTranslation.Translate("GlueLinkWizardInvalidateTunnelMeasurement", ModuleType.NetworkElement));
+                    measurement.InvalidateMeasurement(GuiTranslation.Translate("GlueLinkWizardInvalidateTunnelMeasurement", ModuleType.Wizard));
 
                 return true;
             }

@@ -51,7 +51,7 @@ namespace BELROBEX.Gui.WizardAcl
                         ElementPropertyRowTag child = new ElementPropertyRowTag(ptiProtocol)
                         {
                             ParentId = parent.Id,
-                            ElementDisplayName = string.Format(GuiTranslation.Translate("MacAclWizardRuleNumber", ModuleType.NdacWizard), rule.RuleNumber)
+                            ElementDisplayName = string.Format(GuiTranslation.Translate("MacAclWizardRuleNumber", ModuleType.Wizard), rule.RuleNumber)
                         };
                         // The Id joins the port address with the translated rule label. Rule 1 on
                         // two different ports therefore gets two distinct ids.

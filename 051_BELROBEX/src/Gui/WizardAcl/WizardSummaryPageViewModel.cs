@@ -130,7 +130,7 @@ namespace BELROBEX.Gui.WizardAcl
 
                     headLine += " " + GuiTranslation.Translate((ItsGuiWizard.ModifyAction ? "TitleActionModify" : "TitleActionCreate"));
                     headLine += " " + GuiTranslation.Translate("TitleActionResultFailed");
-                    string text = GuiTranslation.Translate("ErrorCode", ModuleType.RESOURCE) + ": " + mr.SimpleCode.ToString() + "\r\n\r\n" + GuiTranslation.Translate(mr.ToString());
+                    string text = GuiTranslation.Translate("ErrorCode", ModuleType.MainApp) + ": " + mr.SimpleCode.ToString() + "\r\n\r\n" + GuiTranslation.Translate(mr.ToString());
 
                     var tool = new ToolWindowViewModel(headLine, "", GuiTranslation.Translate("ButtonOK"), text, ToolWindowViewModel.ToolWindowType.RESULT, Statics.Icon);
 

@@ -78,7 +78,7 @@ namespace BELROBEX.Gui.WizardAcl
         {
             get
             {
-                return GuiTranslation.Translate("TitleWizardXACLSwitchPortSelectionPage", ModuleType.NdacWizard);
+                return GuiTranslation.Translate("TitleWizardXACLSwitchPortSelectionPage", ModuleType.Wizard);
             }
         }
 
@@ -148,7 +148,7 @@ namespace BELROBEX.Gui.WizardAcl
                 string title = GuiTranslation.Translate(ItsGuiWizard.WizardName) + " "
                                + GuiTranslation.Translate(ItsGuiWizard.ModifyAction ? "TitleActionModify" : "TitleActionCreate") + " "
                                + GuiTranslation.Translate("TitleActionResultFailed");
-                string text = GuiTranslation.Translate("ErrorCode", ModuleType.Global) + ": " + result.SimpleCode + "\r\n\r\n";
+                string text = GuiTranslation.Translate("ErrorCode", ModuleType.MainApp) + ": " + result.SimpleCode + "\r\n\r\n";
 
                 foreach (ErrorCode error in result.ErrorCodes)
                 {
@@ -436,7 +436,7 @@ namespace BELROBEX.Gui.WizardAcl
                             {
                                 AclRowTag defaultRowElement = new AclRowTag(
                                     string.Format(
-                                        GuiTranslation.Translate("MacAclWizardRuleNumber", ModuleType.NdacWizard),
+                                        GuiTranslation.Translate("MacAclWizardRuleNumber", ModuleType.Wizard),
                                         ruleNumber + 1), this.allPorts[element].Id, portCanBeChecked, isPortEnabled, macData) {IsRule = true, PortAddress = element.ElementAddress};
 
                                 if (!this.PortElements.Contains(defaultRowElement))

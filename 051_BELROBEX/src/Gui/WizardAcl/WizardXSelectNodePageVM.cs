@@ -223,7 +223,7 @@ namespace BELROBEX.Gui.WizardAcl
         {
             get
             {
-                return GuiTranslation.Translate("TitleWizardXACLPortSelectionPage", ModuleType.Acl);
+                return GuiTranslation.Translate("TitleWizardXACLPortSelectionPage", ModuleType.Wizard);
             }
         }
 

@@ -37,7 +37,7 @@ namespace BELROBEX.Gui.WizardAcl
         {
             get
             {
-                return GuiTranslation.Translate("TitleWizardXAclSelectServicePage", ModuleType.Acl);
+                return GuiTranslation.Translate("TitleWizardXAclSelectServicePage", ModuleType.Wizard);
             }
         }
 

@@ -8,7 +8,7 @@ namespace BELROBEX.Gui.WizardMirroring
     {
         public BitmapImage ImageSource
         {
-            get { return ImageHelpMethods.GetLocalizedImage("PortMirroring_Info", ModuleType.Configuration); }
+            get { return ImageHelpMethods.GetLocalizedImage("PortMirroring_Info", ModuleType.Wizard); }
         }
 
         public WizardInfoPageViewModel(GuiWizard gWiz)

@@ -16,7 +16,7 @@ namespace BELROBEX.Gui.MRP
         /// </summary>
         public override string InfoPageText
         {
-            get { return GuiTranslation.Translate("MRPWizardInfoPageText", ModuleType.MRP); }
+            get { return GuiTranslation.Translate("MRPWizardInfoPageText", ModuleType.Wizard); }
         }
     }
 }

@@ -13,7 +13,7 @@ namespace BELROBEX.Gui.MRP
         /// </summary>
         public override string RingProtectionServiceRequirementsTooltip
         {
-            get { return GuiTranslation.Translate("MRPServiceRequirementToolTip", ModuleType.MRP);}
+            get { return GuiTranslation.Translate("MRPServiceRequirementToolTip", ModuleType.Wizard);}
         }
 
         public WizardMRPSelectVLANServiceVM(GuiWizard gWiz)

@@ -16,7 +16,7 @@ namespace BELROBEX.Gui.MRP
         /// </summary>
         public override string InfoPageText
         {
-            get { return GuiTranslation.Translate("RGERPWizardInfoPageText", ModuleType.MRP); }
+            get { return GuiTranslation.Translate("RGERPWizardInfoPageText", ModuleType.Wizard); }
         }
     }
 }

@@ -61,7 +61,7 @@ namespace BELROBEX.Gui.MRP
                 // While the id is valid this yields the out-of-range tooltip text, not the stored
                 // server message.
                 if (isRingIdValid)
-                    return GuiTranslation.Translate("RGERPRingIdOutOfRangeErrorTooltip", ModuleType.MRP);
+                    return GuiTranslation.Translate("RGERPRingIdOutOfRangeErrorTooltip", ModuleType.Wizard);
 
                 return invalidRingIdResult;
             }
@@ -76,7 +76,7 @@ namespace BELROBEX.Gui.MRP
         /// </summary>
         public override string RingProtectionServiceRequirementsTooltip
         {
-            get { return GuiTranslation.Translate("RGERPServiceRequirementToolTip", ModuleType.MRP);}
+            get { return GuiTranslation.Translate("RGERPServiceRequirementToolTip", ModuleType.Wizard);}
         }
 
         public WizardRGERPSelectVLANServiceVM (GuiWizard gWiz)

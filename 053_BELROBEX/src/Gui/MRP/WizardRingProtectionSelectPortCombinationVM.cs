@@ -98,7 +98,7 @@ namespace BELROBEX.Gui.MRP
 
         public override string DisplayName
         {
-            get { return GuiTranslation.Translate("TitleWizardRingProtectionPortCombinationPage", ModuleType.Mrp); }
+            get { return GuiTranslation.Translate("TitleWizardRingProtectionPortCombinationPage", ModuleType.Wizard); }
         }
 
         public override bool IsValid()

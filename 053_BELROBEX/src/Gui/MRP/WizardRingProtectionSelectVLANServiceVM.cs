@@ -167,7 +167,7 @@ namespace BELROBEX.Gui.MRP
                 // The translated out-of-range tooltip is returned while the id is valid. The
                 // server's error text is returned only while the id is invalid.
                 if (isVlanIdValid)
-                    return GuiTranslation.Translate("RingProtectionVlanIdOutOfRangeErrorTooltip", ModuleType.Mrp);
+                    return GuiTranslation.Translate("RingProtectionVlanIdOutOfRangeErrorTooltip", ModuleType.Wizard);
                         
                 return invalidVlanIdResult;
             }
@@ -194,7 +194,7 @@ namespace BELROBEX.Gui.MRP
         {
             get
             {
-                return GuiTranslation.Translate("TitleWizardRingProtectionSelectVlanServicePage", ModuleType.Mrp);
+                return GuiTranslation.Translate("TitleWizardRingProtectionSelectVlanServicePage", ModuleType.Wizard);
             }
         }
 

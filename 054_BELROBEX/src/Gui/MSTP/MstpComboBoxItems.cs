@@ -21,7 +21,7 @@ namespace BELROBEX.Gui.MSTP
             // MstpPortRowTag relies on.
             foreach (MstpLinkType linkType in System.Enum.GetValues(typeof (MstpLinkType)))
             {
-                var description = GuiTranslation.Translate("MstpLinkType" + linkType, ModuleType.GuiSingleModule);
+                var description = GuiTranslation.Translate("MstpLinkType" + linkType, ModuleType.Wizard);
                 LinkTypeItems.Add(description);
                 EnumLinkTypeValues.Add((int) linkType);
             }

@@ -86,7 +86,7 @@ namespace BELROBEX.Gui.MSTP
 
                 //Now open the window
                 WizardDialogViewModel vm = new WizardDialogViewModel(wizard, Statics.Icon);
-                vm.WizardTitle = $"{GuiTranslation.Translate("RegionWizard", ModuleType.Gui)}";
+                vm.WizardTitle = $"{GuiTranslation.Translate("RegionWizard", ModuleType.Wizard)}";
                 vm.ShowWindow(Statics.MainWindow);
             }
             else
@@ -127,7 +127,7 @@ namespace BELROBEX.Gui.MSTP
                 wizard.ElementAddress = protocolsInRegion.Last().ItsElement.ElementAddress;
                 wizard.ClearData = false;
 
-                string windowTitle = string.Format(GuiTranslation.Translate("DeleteRegionTitle", ModuleType.Wpf), SelectedRowTag.Id);
+                string windowTitle = string.Format(GuiTranslation.Translate("DeleteRegionTitle", ModuleType.MainApp), SelectedRowTag.Id);
                 ShowDeleteWindow(wizard, windowTitle);
             }
         }

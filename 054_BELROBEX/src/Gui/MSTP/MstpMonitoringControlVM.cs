@@ -33,8 +33,8 @@ namespace BELROBEX.Gui.MSTP
                 // Instance 0 uses the IST header text; every other instance id uses the plain
                 // bridge role header.
                 return instanceId == 0
-                    ? GuiTranslation.Translate("MstpModuleBridgeRoleISTColumnHeader", ModuleType.Hp)
-                    : GuiTranslation.Translate("MstpModuleBridgeRoleColumnHeader", ModuleType.Hp);
+                    ? GuiTranslation.Translate("MstpModuleBridgeRoleISTColumnHeader", ModuleType.MainApp)
+                    : GuiTranslation.Translate("MstpModuleBridgeRoleColumnHeader", ModuleType.MainApp);
             }
         }
 
@@ -57,7 +57,7 @@ namespace BELROBEX.Gui.MSTP
             {
                 var row = new ElementPropertyRowTag(string.Empty, handler.ProtocolAddress.ToString());
                 row.AddValue("IST", GetInstanceGroupHeader(handler));
-                row.AddValue("VlanId", GuiTranslation.Translate("MstpInstancePropertiesNoVlansConfigured", ModuleType.NetworkConfigurator));
+                row.AddValue("VlanId", GuiTranslation.Translate("MstpInstancePropertiesNoVlansConfigured", ModuleType.Wizard));
                 collection.Add(row);
             }
             else
@@ -81,7 +81,7 @@ namespace BELROBEX.Gui.MSTP
 
                     var row = new ElementPropertyRowTag(service, (string)null);
                     row.AddValue("IST", GetInstanceGroupHeader(handler));
-                    row.AddValue("VlanId", string.Format(GuiTranslation.Translate("MstpInstancePropertiesVlanIdFormat", ModuleType.NetworkConfigurator), defaultVlanIndicator));
+                    row.AddValue("VlanId", string.Format(GuiTranslation.Translate("MstpInstancePropertiesVlanIdFormat", ModuleType.Wizard), defaultVlanIndicator));
                     collection.Add(row);
                 }
             }
@@ -95,7 +95,7 @@ namespace BELROBEX.Gui.MSTP
         private string GetInstanceGroupHeader(MstpMonitoringDataHandler handler)
         {
             return string.Format(
-                GuiTranslation.Translate("MstpInstancePropertiesGroupHeaderFormat", ModuleType.NetworkConfigurator),
+                GuiTranslation.Translate("MstpInstancePropertiesGroupHeaderFormat", ModuleType.Wizard),
                 handler.InstanceName, handler.InstanceId);
         }
 

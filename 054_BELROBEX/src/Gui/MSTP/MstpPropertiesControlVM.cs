@@ -27,7 +27,7 @@ namespace BELROBEX.Gui.MSTP
             {
                 var row = new ElementPropertyRowTag(string.Empty, protocol.ElementAddress.ToString());
                 row.AddValue("IST", GetInstanceGroupHeader(handler));
-                row.AddValue("VlanId", GuiRD.GuiTranslation.Translate("MstpInstancePropertiesNoVlansConfigured", GuiRD.ModuleType.NetworkConfigurator));
+                row.AddValue("VlanId", GuiRD.GuiTranslation.Translate("MstpInstancePropertiesNoVlansConfigured", GuiRD.ModuleType.Wizard));
                 collection.Add(row);
             }
             else
@@ -45,7 +45,7 @@ namespace BELROBEX.Gui.MSTP
 
                     var row = new ElementPropertyRowTag(service, protocol);
                     row.AddValue("IST", GetInstanceGroupHeader(handler));
-                    row.AddValue("VlanId", string.Format(GuiRD.GuiTranslation.Translate("MstpInstancePropertiesVlanIdFormat", GuiRD.ModuleType.NetworkConfigurator), defaultVlanIndicator));
+                    row.AddValue("VlanId", string.Format(GuiRD.GuiTranslation.Translate("MstpInstancePropertiesVlanIdFormat", GuiRD.ModuleType.Wizard), defaultVlanIndicator));
                     collection.Add(row);
                 }
             }
@@ -55,7 +55,7 @@ namespace BELROBEX.Gui.MSTP
         private string GetInstanceGroupHeader(MstpDataHandler handler)
         {
             return string.Format(
-                GuiRD.GuiTranslation.Translate("MstpInstancePropertiesGroupHeaderFormat", GuiRD.ModuleType.NetworkConfigurator),
+                GuiRD.GuiTranslation.Translate("MstpInstancePropertiesGroupHeaderFormat", GuiRD.ModuleType.Wizard),
                 handler.Name, handler.InstanceId);
         }
 
@@ -101,7 +101,7 @@ namespace BELROBEX.Gui.MSTP
                         row.AddValue("Priority", portPropertyKeyValuePair.Value.PortPriority.ToString());
                         // The link type value is appended to the key "MstpLinkType" to pick a
                         // translation, so each value needs a matching translation key.
-                        row.AddValue("LinkType", GuiRD.GuiTranslation.Translate("MstpLinkType" + portPropertyKeyValuePair.Value.LinkType, GuiRD.ModuleType.NetworkConfigurator));
+                        row.AddValue("LinkType", GuiRD.GuiTranslation.Translate("MstpLinkType" + portPropertyKeyValuePair.Value.LinkType, GuiRD.ModuleType.Wizard));
                         row.AddValue("PortFast", portPropertyKeyValuePair.Value.PortFast);
                         row.AddValue("RootGuard", portPropertyKeyValuePair.Value.RootGuard);
                         row.AddValue("BPDUGuard", portPropertyKeyValuePair.Value.BpduGuard);

@@ -21,11 +21,11 @@ namespace BELROBEX.Gui.MSTP
                 var configElement = Statics.ItsIModel.ModelGetConfiguredElement<Service>(service);
                 ElementPropertyRowTag tag = new ElementPropertyRowTag(configElement, null);
 
-                string header = string.Format(GuiTranslation.Translate("MstpRegionPropertiesGroupHeaderFormat", ModuleType.Gui), handler.RegionName, handler.RegionRevision);
+                string header = string.Format(GuiTranslation.Translate("MstpRegionPropertiesGroupHeaderFormat", ModuleType.Wizard), handler.RegionName, handler.RegionRevision);
                 // The column keys "IST" and "VlanId" must match the columns the table defines.
                 tag.AddValue("IST", header);
 
-                string serviceName = string.Format(GuiTranslation.Translate("MstpRegionPropertiesServiceNameFormat", ModuleType.Gui), service.Name);
+                string serviceName = string.Format(GuiTranslation.Translate("MstpRegionPropertiesServiceNameFormat", ModuleType.Wizard), service.Name);
                 tag.AddValue("VlanId", serviceName);
 
                 elementTable.Add(tag);

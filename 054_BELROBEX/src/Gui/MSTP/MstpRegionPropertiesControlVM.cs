@@ -25,9 +25,9 @@ namespace BELROBEX.Gui.MSTP
             {
                 Service service = Statics.ItsIModel.ModelGetConfiguredElement<Service>(serviceAddress);
                 var row = new ElementPropertyRowTag(service, protocol);
-                string header = string.Format(GuiRD.GuiTranslation.Translate("MstpRegionPropertiesGroupHeaderFormat", GuiRD.ModuleType.NetworkConfigurator), handler.RegionName, handler.RegionRevision);
+                string header = string.Format(GuiRD.GuiTranslation.Translate("MstpRegionPropertiesGroupHeaderFormat", GuiRD.ModuleType.Wizard), handler.RegionName, handler.RegionRevision);
                 row.AddValue("IST", header);
-                row.AddValue("Name", string.Format(GuiRD.GuiTranslation.Translate("MstpRegionPropertiesServiceNameFormat", GuiRD.ModuleType.NetworkConfigurator), serviceAddress.Name));                
+                row.AddValue("Name", string.Format(GuiRD.GuiTranslation.Translate("MstpRegionPropertiesServiceNameFormat", GuiRD.ModuleType.Wizard), serviceAddress.Name));                
                 collection.Add(row);
             }
             return collection;

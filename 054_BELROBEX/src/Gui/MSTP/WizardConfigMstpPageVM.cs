@@ -265,7 +265,7 @@ namespace BELROBEX.Gui.MSTP
         {
             get
             {
-                return GuiTranslation.Translate("TitleWizardMstpConfigPage", ModuleType.MSTP);
+                return GuiTranslation.Translate("TitleWizardMstpConfigPage", ModuleType.Wizard);
             }
         }
 

@@ -15,7 +15,7 @@ namespace BELROBEX.Gui.MSTP
         /// <summary>
         /// The image is looked up again on every read, in the localized form for the MSTP module.
         /// </summary>
-        public BitmapImage ImageSource { get { return ImageHelpMethods.GetLocalizedImage(@"MSTP_Info", ModuleType.MSTP); } }
+        public BitmapImage ImageSource { get { return ImageHelpMethods.GetLocalizedImage(@"MSTP_Info", ModuleType.Wizard); } }
         #endregion Observable properties
 
 

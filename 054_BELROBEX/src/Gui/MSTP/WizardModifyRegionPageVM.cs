@@ -101,7 +101,7 @@ namespace BELROBEX.Gui.MSTP
 
         public override string DisplayName
         {
-            get { return GuiTranslation.Translate("TitleWizardMstpModifyRegionPage", ModuleType.MSTP); }
+            get { return GuiTranslation.Translate("TitleWizardMstpModifyRegionPage", ModuleType.Wizard); }
         }
 
         public override bool IsSuccess()
@@ -179,7 +179,7 @@ namespace BELROBEX.Gui.MSTP
             if (this.regionList.Contains(e.Value.ToString()))
             {
                 this.isValid = false;
-                e.SetError(GuiTranslation.Translate("MstpDuplicatedRegionName", ModuleType.MSTP), ErrorType.Default);
+                e.SetError(GuiTranslation.Translate("MstpDuplicatedRegionName", ModuleType.Wizard), ErrorType.Default);
             }
             else
             {

@@ -224,7 +224,7 @@ namespace BELROBEX.Gui.MSTP
         {
             get
             {
-                return GuiTranslation.Translate("TitleWizardRingProtectionConfigRegionPage", ModuleType.RD);
+                return GuiTranslation.Translate("TitleWizardRingProtectionConfigRegionPage", ModuleType.Wizard);
             }
         }
 
@@ -614,7 +614,7 @@ namespace BELROBEX.Gui.MSTP
             // This runs on the UI thread after the worker ends. If the step failed, e.Result was
             // never set, so result is null and the page stays empty; the busy indicator is not
             // removed and the page is not marked as loaded on that path.
-            string msg1 = GuiTranslation.Translate("CommonLoadingTable", ModuleType.RD);
+            string msg1 = GuiTranslation.Translate("CommonLoadingTable", ModuleType.Wizard);
             SetGrid(msg1);
 
             var result = e.Result as BWWizardDataResultEventArgs;
@@ -655,12 +655,12 @@ namespace BELROBEX.Gui.MSTP
                 SetGrid(msg1 + ServiceElements.Count);
             }
 
-            string msg2 = GuiTranslation.Translate("CommonLoadingGraph", ModuleType.RD);
+            string msg2 = GuiTranslation.Translate("CommonLoadingGraph", ModuleType.Wizard);
             SetGrid(msg2);
 
             ItsRegionInfo.RetrieveGraph(MyGraphBase, ItsGuiWizard.WizardData);
 
-            string msg3 = GuiTranslation.Translate("CommonLoadingSettings", ModuleType.RD);
+            string msg3 = GuiTranslation.Translate("CommonLoadingSettings", ModuleType.Wizard);
             SetGrid(msg3);
 
             EnableElements();
@@ -689,7 +689,7 @@ namespace BELROBEX.Gui.MSTP
 
             OnPropertyChanged("ServiceElements");
 
-            string msg4 = GuiTranslation.Translate("CommonLoadingChecking", ModuleType.RD);
+            string msg4 = GuiTranslation.Translate("CommonLoadingChecking", ModuleType.Wizard);
             SetGrid(msg4);
 
             // Validity is computed here so that IsValid and PageMessage reflect the loaded state

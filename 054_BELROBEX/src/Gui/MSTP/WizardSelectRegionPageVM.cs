@@ -243,7 +243,7 @@ namespace BELROBEX.Gui.MSTP
         /// </summary>
         public override string DisplayName
         {
-            get { return GuiTranslation.Translate("TitleWizardRingProtectionSelectRegionPage", ModuleType.NDA); }
+            get { return GuiTranslation.Translate("TitleWizardRingProtectionSelectRegionPage", ModuleType.Wizard); }
         }
 
         #region BasePageViewModel
@@ -457,7 +457,7 @@ namespace BELROBEX.Gui.MSTP
                 if (regionList.Contains(e.Value.ToString()))
                 {
                     regionValid = false;
-                    e.SetError(GuiTranslation.Translate("MstpDuplicatedRegionName", ModuleType.NDA), DevExpress.XtraEditors.DXErrorProvider.ErrorType.Default);
+                    e.SetError(GuiTranslation.Translate("MstpDuplicatedRegionName", ModuleType.Wizard), DevExpress.XtraEditors.DXErrorProvider.ErrorType.Default);
                     return;
                 }
             }
@@ -530,7 +530,7 @@ namespace BELROBEX.Gui.MSTP
             }
 
             this.CreateRegion = false;
-            regionList.Add(GuiTranslation.Translate("MstpCreateNewRegion", ModuleType.NDA));
+            regionList.Add(GuiTranslation.Translate("MstpCreateNewRegion", ModuleType.Wizard));
 
             if (!CreateCist)
             {

@@ -140,7 +140,7 @@ namespace BELROBEX.Gui.MSTP
         /// </summary>
         public override string DisplayName
         {
-            get { return GuiTranslation.Translate("TitleWizardRingProtectionSelectVlanPage", ModuleType.NDA); }
+            get { return GuiTranslation.Translate("TitleWizardRingProtectionSelectVlanPage", ModuleType.Wizard); }
         }
 
         /// <summary>

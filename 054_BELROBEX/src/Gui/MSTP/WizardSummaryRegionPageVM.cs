@@ -154,7 +154,7 @@ namespace BELROBEX.Gui.MSTP
                 string s0 = GuiTranslation.Translate(ItsGuiWizard.WizardName) + " " + GuiTranslation.Translate(ItsGuiWizard.ModifyAction ? "TitleActionModify" : "TitleActionCreate") + " " + GuiTranslation.Translate("TitleActionResultFailed");
                 // The message is the simple code, a blank line, then one translated line for each
                 // error code. With no error codes, only the simple code is shown.
-                string s1 = GuiTranslation.Translate("ErrorCode", ModuleType.MSTPApp) + ": " + mres.SimpleCode.ToString() + "\r\n\r\n";
+                string s1 = GuiTranslation.Translate("ErrorCode", ModuleType.MainApp) + ": " + mres.SimpleCode.ToString() + "\r\n\r\n";
                 foreach (ErrorCode err in mres.ErrorCodes)
                 {
                     s1 = s1 + GuiTranslation.Translate(err.ErrorText) + "\r\n";

@@ -39,7 +39,7 @@ namespace BELROBEX.Gui.WizardProperty
         /// </summary>
         public override string DisplayName
         {
-            get { return GuiTranslation.Translate("NtpWizardConfirmDisplayName", ModuleType.EMNCN); }
+            get { return GuiTranslation.Translate("NtpWizardConfirmDisplayName", ModuleType.Wizard); }
         }
 
         /// <summary>

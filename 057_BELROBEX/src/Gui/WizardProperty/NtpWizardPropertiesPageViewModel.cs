@@ -141,7 +141,7 @@ namespace BELROBEX.Gui.WizardProperty
         /// </summary>
         public override string DisplayName
         {
-            get { return GuiTranslation.Translate("NtpWizardPropertiesDisplayName", ModuleType.EMNCN); }
+            get { return GuiTranslation.Translate("NtpWizardPropertiesDisplayName", ModuleType.Wizard); }
         }
 
         /// <summary>
@@ -479,7 +479,7 @@ namespace BELROBEX.Gui.WizardProperty
             if (multipleSelectionRowTag.SelectedCards.Count == 0)
             {
                 DXMessageBox.Show(GuiTranslation.Translate("NTPMulitpleSelectionNoElementsSelected",
-                    ModuleType.EMNCN),
+                    ModuleType.Wizard),
                     GuiTranslation.Translate("Warning"),
                     MessageBoxButton.OK, MessageBoxImage.Warning);
 

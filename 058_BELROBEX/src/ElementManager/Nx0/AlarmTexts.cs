@@ -12,17 +12,17 @@ namespace BELROBEX.ElementManager.Nx0
 
         public static string GetMessage(AlarmCodes code)
         {
-            return GuiTranslation.Translate(string.Format("Alarm_{0}_{1}_msg", AlarmUnit, (int)code), ModuleType.Nx0);
+            return GuiTranslation.Translate(string.Format("Alarm_{0}_{1}_msg", AlarmUnit, (int)code), ModuleType.Nx0xx);
         }
 
         public static string GetText(AlarmCodes code)
         {
-            return GuiTranslation.Translate(string.Format("Alarm_{0}_{1}_txt", AlarmUnit, (int)code), ModuleType.Nx0);
+            return GuiTranslation.Translate(string.Format("Alarm_{0}_{1}_txt", AlarmUnit, (int)code), ModuleType.Nx0xx);
         }
 
         public static string GetHelp(AlarmCodes code)
         {
-            return GuiTranslation.Translate(string.Format("Alarm_{0}_{1}_hlp", AlarmUnit, (int)code), ModuleType.Nx0);
+            return GuiTranslation.Translate(string.Format("Alarm_{0}_{1}_hlp", AlarmUnit, (int)code), ModuleType.Nx0xx);
         }
     }
 

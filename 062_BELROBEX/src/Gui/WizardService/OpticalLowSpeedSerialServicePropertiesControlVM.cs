@@ -94,11 +94,11 @@ namespace BELROBEX.Gui.WizardService
       ItsTag.AddValue("E1Port1", InternalLoopedE1PortAddres(handler.InsertedPorts[0]).ToString());
       ItsTag.AddValue("E1Port2", InternalLoopedE1PortAddres(handler.InsertedPorts[1]).ToString());
       ItsTag.AddValue("LoopbackMode", BELROBEX.GuiRD.GuiTranslation.Translate(OpticalLowSpeedSerialDefines.OLSLoopbackMode.LoopbackEnabled.ToString(), ModuleType.Common));
-      ItsTag.AddValue("Synchronisation", BELROBEX.GuiRD.GuiTranslation.Translate(handler.Synchronisation.ToString(), ModuleType.NetworkConfigurator));
+      ItsTag.AddValue("Synchronisation", BELROBEX.GuiRD.GuiTranslation.Translate(handler.Synchronisation.ToString(), ModuleType.Wizard));
       ItsTag.AddValue("Bitrate", handler.Baudrate.ToString());
       ItsTag.AddValue("ClockingMode", isAsynchronous ? handler.ClockingAsync.ToString() : handler.ClockingSync.ToString());
       // In async mode the FM0 row shows the translated "NA" key instead of a mode.
-      ItsTag.AddValue("Fm0Mode", BELROBEX.GuiRD.GuiTranslation.Translate(isAsynchronous ? "NA" : handler.Fm0Mode.ToString(), ModuleType.NetworkConfigurator));
+      ItsTag.AddValue("Fm0Mode", BELROBEX.GuiRD.GuiTranslation.Translate(isAsynchronous ? "NA" : handler.Fm0Mode.ToString(), ModuleType.Wizard));
       ItsTag.AddValue("ShortHaulPort1", handler.IsShortHaulLink(handler.InsertedPorts[0]));
       ItsTag.AddValue("ShortHaulPort2", handler.IsShortHaulLink(handler.InsertedPorts[1]));
       collection.Add(ItsTag);

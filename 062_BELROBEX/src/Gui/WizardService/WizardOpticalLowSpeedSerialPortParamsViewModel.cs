@@ -23,7 +23,7 @@ namespace BELROBEX.Gui.WizardService
         {
             get
             {
-                return GuiTranslation.Translate("WizardOpticalLowSpeedSerialPortParamsPage", ModuleType.ITU_TRAN);
+                return GuiTranslation.Translate("WizardOpticalLowSpeedSerialPortParamsPage", ModuleType.Wizard);
             }
         }
 

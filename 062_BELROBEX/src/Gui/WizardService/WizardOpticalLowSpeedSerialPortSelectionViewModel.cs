@@ -27,7 +27,7 @@ namespace BELROBEX.Gui.WizardService
 
     public override string DisplayName
     {
-      get { return GuiTranslation.Translate("TitleWizardPortSelection", ModuleType.NetworkConfigurator); }
+      get { return GuiTranslation.Translate("TitleWizardPortSelection", ModuleType.Wizard); }
     }
 
     #endregion

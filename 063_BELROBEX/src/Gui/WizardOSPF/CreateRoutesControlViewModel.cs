@@ -185,7 +185,7 @@ namespace BELROBEX.Gui.WizardOSPF {
 		}
 
 		private string Translate(string key) {
-			return GuiTranslation.Translate(key, ModuleType.OSPF);
+			return GuiTranslation.Translate(key, ModuleType.Wizard);
 		}
 	}
 }

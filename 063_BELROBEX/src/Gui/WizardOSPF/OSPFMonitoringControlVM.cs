@@ -188,10 +188,10 @@ namespace BELROBEX.Gui.WizardOSPF
                                     int state = Convert.ToInt32(dataRow[neighborTable.Columns.IndexOf(properties[3].Value)].ToString());
 
                                     ElementPropertyRowTag neighborProp = new ElementPropertyRowTag(generalInformationElement);
-                                    neighborProp.AddValue(GuiTranslation.Translate("NeigborIPAddress", ModuleType.OSPF), this.GetPartFromRowIndex(rowIndex, 1, 4)); // The second till the fifth part of the rowindex is the Ipaddr of the neighbor
-                                    neighborProp.AddValue(GuiTranslation.Translate("NeigborRouterId", ModuleType.OSPF), neighborID);
-                                    neighborProp.AddValue(GuiTranslation.Translate("State", ModuleType.OSPF), handler.GetFsMIStdOspfNbrStateValues()[state]);
-                                    neighborProp.AddValue(GuiTranslation.Translate("Priority", ModuleType.OSPF), priority);
+                                    neighborProp.AddValue(GuiTranslation.Translate("NeigborIPAddress", ModuleType.MainApp), this.GetPartFromRowIndex(rowIndex, 1, 4)); // The second till the fifth part of the rowindex is the Ipaddr of the neighbor
+                                    neighborProp.AddValue(GuiTranslation.Translate("NeigborRouterId", ModuleType.MainApp), neighborID);
+                                    neighborProp.AddValue(GuiTranslation.Translate("State", ModuleType.MainApp), handler.GetFsMIStdOspfNbrStateValues()[state]);
+                                    neighborProp.AddValue(GuiTranslation.Translate("Priority", ModuleType.MainApp), priority);
 
                                     neighborProperties.Add(neighborProp);
                                 }
@@ -313,15 +313,15 @@ namespace BELROBEX.Gui.WizardOSPF
                                     string routeCost = dataRow[routingTable.Columns.IndexOf(properties[3].Value)].ToString();
 
                                     ElementPropertyRowTag routingProp = new ElementPropertyRowTag(generalInformationElement);
-                                    routingProp.AddValue(GuiTranslation.Translate("Destination", ModuleType.OSPF), this.GetPartFromRowIndex(rowIndex, 1, 4)); // The second till the fifth part of the rowindex is the Ipaddr
-                                    routingProp.AddValue(GuiTranslation.Translate("SubnetMask", ModuleType.OSPF), this.GetPartFromRowIndex(rowIndex, 5, 8)); // The sixth till the ninth part of the rowindex is the subnet
-                                    routingProp.AddValue(GuiTranslation.Translate("NextHop", ModuleType.OSPF), this.GetPartFromRowIndex(rowIndex, 10, 13)); // The tenth till thirteenth of the rowindex is the NextHop
-                                    routingProp.AddValue(GuiTranslation.Translate("Area", ModuleType.OSPF), area);
-                                    routingProp.AddValue(GuiTranslation.Translate("RouteType", ModuleType.OSPF), handler.GetFsMIOspfRouteTypeValues()[routeType]);
-                                    routingProp.AddValue(GuiTranslation.Translate("RouteCost", ModuleType.OSPF), routeCost);
+                                    routingProp.AddValue(GuiTranslation.Translate("Destination", ModuleType.MainApp), this.GetPartFromRowIndex(rowIndex, 1, 4)); // The second till the fifth part of the rowindex is the Ipaddr
+                                    routingProp.AddValue(GuiTranslation.Translate("SubnetMask", ModuleType.MainApp), this.GetPartFromRowIndex(rowIndex, 5, 8)); // The sixth till the ninth part of the rowindex is the subnet
+                                    routingProp.AddValue(GuiTranslation.Translate("NextHop", ModuleType.MainApp), this.GetPartFromRowIndex(rowIndex, 10, 13)); // The tenth till thirteenth of the rowindex is the NextHop
+                                    routingProp.AddValue(GuiTranslation.Translate("Area", ModuleType.MainApp), area);
+                                    routingProp.AddValue(GuiTranslation.Translate("RouteType", ModuleType.MainApp), handler.GetFsMIOspfRouteTypeValues()[routeType]);
+                                    routingProp.AddValue(GuiTranslation.Translate("RouteCost", ModuleType.MainApp), routeCost);
                                     // The TOS is the single part at index 9, lying between the
                                     // mask and the next hop.
-                                    routingProp.AddValue(GuiTranslation.Translate("Tos", ModuleType.OSPF), this.GetPartFromRowIndex(rowIndex, 9, 9)); // The ninth part of the rowindex is the tos
+                                    routingProp.AddValue(GuiTranslation.Translate("Tos", ModuleType.MainApp), this.GetPartFromRowIndex(rowIndex, 9, 9)); // The ninth part of the rowindex is the tos
 
                                     routingProperties.Add(routingProp);
                                 }
@@ -418,7 +418,7 @@ namespace BELROBEX.Gui.WizardOSPF
                 this.Tables.Clear();
 
                 // Create neighbor table
-                this.NeighborTableProperties = new Monitoring(GuiTranslation.Translate("OspfNeigborProperties", ModuleType.OSPF))
+                this.NeighborTableProperties = new Monitoring(GuiTranslation.Translate("OspfNeigborProperties", ModuleType.MainApp))
                 {
                     Collection = this.GetNeighborPropertiesTable(this.ospfMonitoringDataHandler)
                 };
@@ -426,7 +426,7 @@ namespace BELROBEX.Gui.WizardOSPF
                 this.Tables.Add(this.NeighborTableProperties);
 
                 // Create routing table
-                this.RoutingProperties = new Monitoring(GuiTranslation.Translate("OspfRoutingProperties", ModuleType.OSPF))
+                this.RoutingProperties = new Monitoring(GuiTranslation.Translate("OspfRoutingProperties", ModuleType.MainApp))
                 {
                     Collection = this.GetRoutingPropertiesTable(this.ospfMonitoringDataHandler)
                 };

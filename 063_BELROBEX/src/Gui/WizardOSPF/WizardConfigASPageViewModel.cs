@@ -248,7 +248,7 @@ namespace BELROBEX.Gui.WizardOSPF
             if (createNewAs && autonomousSystemsList.Contains(e.Value.ToString()))
             {
                 isValid = false;
-                e.SetError(GuiTranslation.Translate("OspfDuplicatedAutonomousSystemName", ModuleType.NetworkConfigurator), ErrorType.Default);
+                e.SetError(GuiTranslation.Translate("OspfDuplicatedAutonomousSystemName", ModuleType.Wizard), ErrorType.Default);
                 return;
             }
 
@@ -282,7 +282,7 @@ namespace BELROBEX.Gui.WizardOSPF
             CreateNewAs = false;
 
             var systems = new List<string>();
-            systems.Add(GuiTranslation.Translate("OspfCreateNewAutonomousSystem", ModuleType.NetworkConfigurator));
+            systems.Add(GuiTranslation.Translate("OspfCreateNewAutonomousSystem", ModuleType.Wizard));
 
             // Dictionary keys match positions in the displayed list, which is offset by one for
             // the "create new" entry; with systems A and B, index 1 is A and index 2 is B.

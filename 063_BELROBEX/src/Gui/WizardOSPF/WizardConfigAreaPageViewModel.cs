@@ -454,7 +454,7 @@ namespace BELROBEX.Gui.WizardOSPF
         private void SetError(string error)
         {
             ShowError = !string.IsNullOrEmpty(error);
-            ErrorText = GuiRD.GuiTranslation.Translate(error, ModuleType.OSPF);
+            ErrorText = GuiRD.GuiTranslation.Translate(error, ModuleType.ErrorCodes);
         }
 
         private void UpdateSelection(AreaTypeSelection selection)

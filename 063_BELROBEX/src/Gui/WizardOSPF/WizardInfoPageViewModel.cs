@@ -22,7 +22,7 @@ namespace BELROBEX.Gui.WizardOSPF
             {
                 // The image is looked up again on each read, so it follows the current UI
                 // language.
-                return BELROBEX.GuiRD.ImageHelpMethods.GetLocalizedImage("OSPF_Info", GuiRD.ModuleType.Protocol);
+                return BELROBEX.GuiRD.ImageHelpMethods.GetLocalizedImage("OSPF_Info", GuiRD.ModuleType.Wizard);
             }
         }
 

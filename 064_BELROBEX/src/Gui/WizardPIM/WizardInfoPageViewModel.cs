@@ -15,7 +15,7 @@ namespace BELROBEX.Gui.WizardPIM
         {
             get
             {
-                return ImageHelpMethods.GetLocalizedImage("IGMPSnoopingPim_Info", ModuleType.Pimsm);
+                return ImageHelpMethods.GetLocalizedImage("IGMPSnoopingPim_Info", ModuleType.Wizard);
             }
         }
 

@@ -59,7 +59,7 @@ namespace BELROBEX.ReportServer
 		/// </summary>
 		public string ReportTypeDisplay
 		{
-			get { return GuiTranslation.Translate( ReportType.ToString(), ModuleType.ReportServer ); }
+			get { return GuiTranslation.Translate( ReportType.ToString(), ModuleType.MainApp ); }
 		}
 
 		/// <summary>
@@ -67,7 +67,7 @@ namespace BELROBEX.ReportServer
 		/// </summary>
 		public string ReportStatusDisplay
 		{
-			get { return GuiTranslation.Translate( ReportStatus.ToString(), ModuleType.ReportServer ); }
+			get { return GuiTranslation.Translate( ReportStatus.ToString(), ModuleType.MainApp ); }
 		}
 
 		/// <summary>

@@ -105,7 +105,7 @@ namespace BELROBEX.Gui.WizardRouting
                     + " "
                     + GuiTranslation.Translate("TitleActionResultFailed");
 
-                    string content = GuiTranslation.Translate("ErrorCode", ModuleType.Gui) + ": "
+                    string content = GuiTranslation.Translate("ErrorCode", ModuleType.MainApp) + ": "
                     + methodResult.SimpleCode + "\r\n\r\n"
                     + GuiTranslation.Translate(methodResult.ToString());
 

@@ -330,7 +330,7 @@ namespace BELROBEX.Gui.WizardStp
                     string title = GuiTranslation.Translate("TitleActionFailed");
                     // The message is the translated error code label and the simple code, then a
                     // blank line, then the translated result text.
-                    string message = GuiTranslation.Translate("ErrorCode", ModuleType.WizardSTP) + ": " + result.SimpleCode + "\r\n\r\n" + GuiTranslation.Translate(result.ToString());
+                    string message = GuiTranslation.Translate("ErrorCode", ModuleType.MainApp) + ": " + result.SimpleCode + "\r\n\r\n" + GuiTranslation.Translate(result.ToString());
                     ToolWindowViewModel win = new ToolWindowViewModel(title, string.Empty, GuiTranslation.Translate("ButtonOK"), message, ToolWindowViewModel.ToolWindowType.Error, Statics.Icon);
                     win.ShowWindow(Statics.MainWindow);
                 }
@@ -667,7 +667,7 @@ namespace BELROBEX.Gui.WizardStp
                 string title = GuiTranslation.Translate(ItsGuiWizard.WizardName) + " " +
                 GuiTranslation.Translate(ItsGuiWizard.ModifyAction ? "TitleActionModify" : "TitleActionCreate") + " " +
                 GuiTranslation.Translate("TitleActionResultFailed");
-                string message = GuiTranslation.Translate("ErrorCode", ModuleType.WizardSTP) + ": " + result.SimpleCode + "\r\n\r\n" + GuiTranslation.Translate(result.ToString());
+                string message = GuiTranslation.Translate("ErrorCode", ModuleType.MainApp) + ": " + result.SimpleCode + "\r\n\r\n" + GuiTranslation.Translate(result.ToString());
                 ToolWindowViewModel win = new ToolWindowViewModel(title, string.Empty, GuiTranslation.Translate("ButtonOK"), message, ToolWindowViewModel.ToolWindowType.Error, Statics.Icon);
                 win.ShowWindow(Statics.MainWindow);
             }

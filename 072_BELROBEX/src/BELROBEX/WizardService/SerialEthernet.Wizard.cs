@@ -122,20 +122,20 @@ namespace BELROBEX.WizardService
         /// <summary>
         /// These are translated on every read, so a change of language shows up on the next access.
         /// </summary>
-        public static string ServiceWizardLabelSerialSync { get { return GuiTranslation.Translate("ServiceWizardLabelSerialSync", BELROBEX.GuiRD.ModuleType.Service); } }
-        public static string ServiceWizardLabelSericalAsync { get { return GuiTranslation.Translate("ServiceWizardLabelSericalAsync", BELROBEX.GuiRD.ModuleType.Service); } }
-        public static string ServiceWizardLabelSerialRS232 { get { return GuiTranslation.Translate("ServiceWizardLabelSerialRS232", BELROBEX.GuiRD.ModuleType.Service); } }
-        public static string ServiceWizardLabelSerialRS422 { get { return GuiTranslation.Translate("ServiceWizardLabelSerialRS422", BELROBEX.GuiRD.ModuleType.Service); } }
-        public static string ServiceWizardLabelSerialRS485 { get { return GuiTranslation.Translate("ServiceWizardLabelSerialRS485", BELROBEX.GuiRD.ModuleType.Service); } }
-        public static string ServiceWizardLabelSerialX21 { get { return GuiTranslation.Translate("ServiceWizardLabelSerialX21", BELROBEX.GuiRD.ModuleType.Service); } }
-        public static string ServiceWizardLabelSerialV35 { get { return GuiTranslation.Translate("ServiceWizardLabelSerialV35", BELROBEX.GuiRD.ModuleType.Service); } }
-        public static string ServiceWizardLabelSerialDce { get { return GuiTranslation.Translate("ServiceWizardLabelSerialDce", BELROBEX.GuiRD.ModuleType.Service); } }
-        public static string ServiceWizardLabelSerialDte { get { return GuiTranslation.Translate("ServiceWizardLabelSerialDte", BELROBEX.GuiRD.ModuleType.Service); } }
-        public static string ServiceWizardLabelSerialNoParity { get { return GuiTranslation.Translate("ServiceWizardLabelSerialNoParity", BELROBEX.GuiRD.ModuleType.Service); } }
-        public static string ServiceWizardLabelSerialParityOdd { get { return GuiTranslation.Translate("ServiceWizardLabelSerialParityOdd", BELROBEX.GuiRD.ModuleType.Service); } }
-        public static string ServiceWizardLabelSerialParityEven { get { return GuiTranslation.Translate("ServiceWizardLabelSerialParityEven", BELROBEX.GuiRD.ModuleType.Service); } }
-        public static string ServiceWizardLabelSerialParityMark { get { return GuiTranslation.Translate("ServiceWizardLabelSerialParityMark", BELROBEX.GuiRD.ModuleType.Service); } }
-        public static string ServiceWizardLabelSerialParitySpace { get { return GuiTranslation.Translate("ServiceWizardLabelSerialParitySpace", BELROBEX.GuiRD.ModuleType.Service); } }
+        public static string ServiceWizardLabelSerialSync { get { return GuiTranslation.Translate("ServiceWizardLabelSerialSync", BELROBEX.GuiRD.ModuleType.Wizard); } }
+        public static string ServiceWizardLabelSericalAsync { get { return GuiTranslation.Translate("ServiceWizardLabelSericalAsync", BELROBEX.GuiRD.ModuleType.Wizard); } }
+        public static string ServiceWizardLabelSerialRS232 { get { return GuiTranslation.Translate("ServiceWizardLabelSerialRS232", BELROBEX.GuiRD.ModuleType.Wizard); } }
+        public static string ServiceWizardLabelSerialRS422 { get { return GuiTranslation.Translate("ServiceWizardLabelSerialRS422", BELROBEX.GuiRD.ModuleType.Wizard); } }
+        public static string ServiceWizardLabelSerialRS485 { get { return GuiTranslation.Translate("ServiceWizardLabelSerialRS485", BELROBEX.GuiRD.ModuleType.Wizard); } }
+        public static string ServiceWizardLabelSerialX21 { get { return GuiTranslation.Translate("ServiceWizardLabelSerialX21", BELROBEX.GuiRD.ModuleType.Wizard); } }
+        public static string ServiceWizardLabelSerialV35 { get { return GuiTranslation.Translate("ServiceWizardLabelSerialV35", BELROBEX.GuiRD.ModuleType.Wizard); } }
+        public static string ServiceWizardLabelSerialDce { get { return GuiTranslation.Translate("ServiceWizardLabelSerialDce", BELROBEX.GuiRD.ModuleType.Wizard); } }
+        public static string ServiceWizardLabelSerialDte { get { return GuiTranslation.Translate("ServiceWizardLabelSerialDte", BELROBEX.GuiRD.ModuleType.Wizard); } }
+        public static string ServiceWizardLabelSerialNoParity { get { return GuiTranslation.Translate("ServiceWizardLabelSerialNoParity", BELROBEX.GuiRD.ModuleType.Wizard); } }
+        public static string ServiceWizardLabelSerialParityOdd { get { return GuiTranslation.Translate("ServiceWizardLabelSerialParityOdd", BELROBEX.GuiRD.ModuleType.Wizard); } }
+        public static string ServiceWizardLabelSerialParityEven { get { return GuiTranslation.Translate("ServiceWizardLabelSerialParityEven", BELROBEX.GuiRD.ModuleType.Wizard); } }
+        public static string ServiceWizardLabelSerialParityMark { get { return GuiTranslation.Translate("ServiceWizardLabelSerialParityMark", BELROBEX.GuiRD.ModuleType.Wizard); } }
+        public static string ServiceWizardLabelSerialParitySpace { get { return GuiTranslation.Translate("ServiceWizardLabelSerialParitySpace", BELROBEX.GuiRD.ModuleType.Wizard); } }
 
         /// <summary>
         /// Two north-side label positions, 30 and 60 units out. The first is the default parameter,
@@ -479,22 +479,22 @@ namespace BELROBEX.WizardService
                     BackgroundColor = System.Windows.Media.Brushes.PowderBlue;
                     break;
                 case 5:
-                    ExtraInfo = GuiTranslation.Translate("SyncSerialOptimisedMode", BELROBEX.GuiRD.ModuleType.Service) + " - " +
+                    ExtraInfo = GuiTranslation.Translate("SyncSerialOptimisedMode", BELROBEX.GuiRD.ModuleType.Wizard) + " - " +
                       GuiSerialEthernetServiceInfo.ServiceWizardLabelSerialX21;
                     BackgroundColor = System.Windows.Media.Brushes.LightSkyBlue;
                     break;
                 case 6:
-                    ExtraInfo = GuiTranslation.Translate("SyncSerialFullMode", BELROBEX.GuiRD.ModuleType.Service) + " - " +
+                    ExtraInfo = GuiTranslation.Translate("SyncSerialFullMode", BELROBEX.GuiRD.ModuleType.Wizard) + " - " +
                       GuiSerialEthernetServiceInfo.ServiceWizardLabelSerialX21;
                     BackgroundColor = System.Windows.Media.Brushes.LightSkyBlue;
                     break;
                 case 7:
-                    ExtraInfo = GuiTranslation.Translate("SyncSerialOptimisedMode", BELROBEX.GuiRD.ModuleType.Service) + " - " +
+                    ExtraInfo = GuiTranslation.Translate("SyncSerialOptimisedMode", BELROBEX.GuiRD.ModuleType.Wizard) + " - " +
                       GuiSerialEthernetServiceInfo.ServiceWizardLabelSerialV35;
                     BackgroundColor = System.Windows.Media.Brushes.LightSteelBlue;
                     break;
                 case 8:
-                    ExtraInfo = GuiTranslation.Translate("SyncSerialFullMode", BELROBEX.GuiRD.ModuleType.Service) + " - " +
+                    ExtraInfo = GuiTranslation.Translate("SyncSerialFullMode", BELROBEX.GuiRD.ModuleType.Wizard) + " - " +
                       GuiSerialEthernetServiceInfo.ServiceWizardLabelSerialV35;
                     BackgroundColor = System.Windows.Media.Brushes.LightSteelBlue;
                     break;

@@ -1391,12 +1391,12 @@ namespace BELROBEX.WizardService
             }
 
             GraphBaseVM.LegendList.Add(
-                GuiTranslation.Translate("ServiceWizardAcBandWidth", ModuleType.GuiService));
-            GraphBaseVM.LegendList.Add(GuiTranslation.Translate("ServiceWizardAcBurstSize", ModuleType.GuiService));
+                GuiTranslation.Translate("ServiceWizardAcBandWidth", ModuleType.Wizard));
+            GraphBaseVM.LegendList.Add(GuiTranslation.Translate("ServiceWizardAcBurstSize", ModuleType.Wizard));
             GraphBaseVM.LegendList.Add(
-                GuiTranslation.Translate("ServiceWizardAcBandWidthAdvanced", ModuleType.GuiService));
+                GuiTranslation.Translate("ServiceWizardAcBandWidthAdvanced", ModuleType.Wizard));
             GraphBaseVM.LegendList.Add(
-                GuiTranslation.Translate("ServiceWizardAcBurstSizeAdvanced", ModuleType.GuiService));
+                GuiTranslation.Translate("ServiceWizardAcBurstSizeAdvanced", ModuleType.Wizard));
 
             GraphBaseVM.LegendVisible = true;
 

@@ -7,7 +7,7 @@ namespace BELROBEX.GUI.SNMPNorthbound
     public class SNMPNorthboundAddon : GuiRD.AddonBase
     {
         public SNMPNorthboundAddon()
-            : base(GuiRD.GuiTranslation.Translate("AddonsSNMPNorthbound", GuiRD.ModuleType.MaintenanceData),
+            : base(GuiRD.GuiTranslation.Translate("AddonsSNMPNorthbound", GuiRD.ModuleType.MainApp),
             "RD_SNMPNorthboundAddon.xaml",
             "SNMPNorthboundAddon")
         {

@@ -108,7 +108,7 @@ namespace BELROBEX.GUI.SNMPNorthbound
                     Grid.SetColumn(label, 0);
                     Grid.SetRow(label, i);
                     label.Margin = new Thickness(5);
-                    label.Content = GuiTranslation.Translate("SnmpManagersIpAddressAndPort", ModuleType.Snmp);
+                    label.Content = GuiTranslation.Translate("SnmpManagersIpAddressAndPort", ModuleType.MainApp);
                     // Every control here follows IsSnmpNorthboundServiceEnabled, so nothing is
                     // editable while the service is disabled.
                     label.SetBinding(Label.IsEnabledProperty, new Binding()
@@ -182,7 +182,7 @@ namespace BELROBEX.GUI.SNMPNorthbound
             // Count - 1 is 10 here, the row added just above, after the ten manager rows.
             Grid.SetRow(heartbeatLabel, ManagersGrid.RowDefinitions.Count - 1);
             heartbeatLabel.Margin = new Thickness(5);
-            heartbeatLabel.Content = GuiTranslation.Translate("SnmpHeartbeatEnabled", ModuleType.Snmp);
+            heartbeatLabel.Content = GuiTranslation.Translate("SnmpHeartbeatEnabled", ModuleType.MainApp);
             heartbeatLabel.SetBinding(Label.IsEnabledProperty, new Binding()
             {
                 Source = vm,

@@ -51,11 +51,11 @@ namespace BELROBEX.GUI.SNMPNorthbound
                 // so this takes priority.
                 if (Statics.IWCF_LM == null)
                 {
-                    return GuiTranslation.Translate("AddonLockedLicenseManagerNotLoaded", ModuleType.SNMPNorthbound);
+                    return GuiTranslation.Translate("AddonLockedLicenseManagerNotLoaded", ModuleType.MainApp);
                 }
                 else if (Statics.SelectedDatabaseSettings == null)
                 {
-                    return GuiTranslation.Translate("AddonLockedNoDatabaseSelected", ModuleType.SNMPNorthbound);
+                    return GuiTranslation.Translate("AddonLockedNoDatabaseSelected", ModuleType.MainApp);
                 }
                 return base.DisabledReasonText;
             }
@@ -244,7 +244,7 @@ namespace BELROBEX.GUI.SNMPNorthbound
         /// </summary>
         public string AuthPasswordNullText
         {
-            get => string.Format(GuiTranslation.Translate("PasswordNullText", ModuleType.SNMPNorthbound), defaultAuthPassword);
+            get => string.Format(GuiTranslation.Translate("PasswordNullText", ModuleType.MainApp), defaultAuthPassword);
         }
 
         private PrivacyProtocol encrProtocol;
@@ -274,7 +274,7 @@ namespace BELROBEX.GUI.SNMPNorthbound
 
         public string EncrPasswordNullText
         {
-            get => string.Format(GuiTranslation.Translate("PasswordNullText", ModuleType.SNMPNorthbound), defaultEncrPassword);
+            get => string.Format(GuiTranslation.Translate("PasswordNullText", ModuleType.MainApp), defaultEncrPassword);
         }
 
         private AuthenticationProtocol authProtocolAdmin;
@@ -307,7 +307,7 @@ namespace BELROBEX.GUI.SNMPNorthbound
 
         public string AuthPasswordAdminNullText
         {
-            get => string.Format(GuiTranslation.Translate("PasswordNullText", ModuleType.SNMPNorthbound), defaultAuthPasswordAdmin);
+            get => string.Format(GuiTranslation.Translate("PasswordNullText", ModuleType.MainApp), defaultAuthPasswordAdmin);
         }
 
         private PrivacyProtocol encrProtocolAdmin;
@@ -337,7 +337,7 @@ namespace BELROBEX.GUI.SNMPNorthbound
 
         public string EncrPasswordAdminNullText
         {
-            get => string.Format(GuiTranslation.Translate("PasswordNullText", ModuleType.SNMPNorthbound), defaultEncrPasswordAdmin);
+            get => string.Format(GuiTranslation.Translate("PasswordNullText", ModuleType.MainApp), defaultEncrPasswordAdmin);
         }
 
         /// <summary>
@@ -840,7 +840,7 @@ namespace BELROBEX.GUI.SNMPNorthbound
                 // Only the first error is shown.
                 DXMessageBox.Show(
                     result.Errors[0].ErrorText,
-                    GuiTranslation.Translate("SaveSettingsFailed", ModuleType.SNMPNorthbound),
+                    GuiTranslation.Translate("SaveSettingsFailed", ModuleType.MainApp),
                     MessageBoxButton.OK,
                     MessageBoxImage.Error);
             }
@@ -848,7 +848,7 @@ namespace BELROBEX.GUI.SNMPNorthbound
                      Statics.ItsServersStartingStopping)
             {
                 DXMessageBox.Show(
-                    GuiTranslation.Translate("RestartMessage", ModuleType.SNMPNorthbound),
+                    GuiTranslation.Translate("RestartMessage", ModuleType.MainApp),
                     GuiTranslation.Translate("SaveSuccess"),
                     MessageBoxButton.OK,
                     MessageBoxImage.Exclamation);
@@ -873,8 +873,8 @@ namespace BELROBEX.GUI.SNMPNorthbound
                 !IsSnmpV3Enabled)
             {
                 DXMessageBox.Show(
-                    GuiTranslation.Translate("SnmpV2NorV3Enabled", ModuleType.SNMPNorthbound),
-                    GuiTranslation.Translate("SnmpSaveSettingsFailed", ModuleType.SNMPNorthbound),
+                    GuiTranslation.Translate("SnmpV2NorV3Enabled", ModuleType.MainApp),
+                    GuiTranslation.Translate("SnmpSaveSettingsFailed", ModuleType.MainApp),
                     MessageBoxButton.OK,
                     MessageBoxImage.Error);
                 return false;
@@ -891,8 +891,8 @@ namespace BELROBEX.GUI.SNMPNorthbound
                 ip.GetAddressBytes().SequenceEqual(broadcastIpAddress))
             {
                 DXMessageBox.Show(
-                    GuiTranslation.Translate("SnmpInvalidIpAddress", ModuleType.SNMPNorthbound),
-                    GuiTranslation.Translate("SnmpSaveSettingsFailed", ModuleType.SNMPNorthbound),
+                    GuiTranslation.Translate("SnmpInvalidIpAddress", ModuleType.MainApp),
+                    GuiTranslation.Translate("SnmpSaveSettingsFailed", ModuleType.MainApp),
                     MessageBoxButton.OK,
                     MessageBoxImage.Error);
                 return false;
@@ -902,8 +902,8 @@ namespace BELROBEX.GUI.SNMPNorthbound
                 ip.GetAddressBytes().SequenceEqual(broadcastIpAddress))
             {
                 DXMessageBox.Show(
-                    GuiTranslation.Translate("SnmpInvalidRedundantIpAddress", ModuleType.SNMPNorthbound),
-                    GuiTranslation.Translate("SnmpSaveSettingsFailed", ModuleType.SNMPNorthbound),
+                    GuiTranslation.Translate("SnmpInvalidRedundantIpAddress", ModuleType.MainApp),
+                    GuiTranslation.Translate("SnmpSaveSettingsFailed", ModuleType.MainApp),
                     MessageBoxButton.OK,
                     MessageBoxImage.Error);
                 return false;
@@ -916,8 +916,8 @@ namespace BELROBEX.GUI.SNMPNorthbound
                     ip.GetAddressBytes().SequenceEqual(broadcastIpAddress))
                 {
                     DXMessageBox.Show(
-                        GuiTranslation.Translate("SnmpInvalidManagerIpAddress", ModuleType.SNMPNorthbound),
-                        GuiTranslation.Translate("SnmpSaveSettingsFailed", ModuleType.SNMPNorthbound),
+                        GuiTranslation.Translate("SnmpInvalidManagerIpAddress", ModuleType.MainApp),
+                        GuiTranslation.Translate("SnmpSaveSettingsFailed", ModuleType.MainApp),
                         MessageBoxButton.OK,
                         MessageBoxImage.Error);
                     return false;
@@ -933,7 +933,7 @@ namespace BELROBEX.GUI.SNMPNorthbound
         /// </summary>
         private static string GetOutOfRangeErrorTooltip(decimal minimum, decimal maximum)
         {
-            return string.Format(GuiTranslation.Translate($"OutOfRangeErrorTooltip", ModuleType.SNMPNorthbound), minimum, maximum);
+            return string.Format(GuiTranslation.Translate($"OutOfRangeErrorTooltip", ModuleType.MainApp), minimum, maximum);
         }
     }
 }

@@ -302,7 +302,7 @@ namespace BELROBEX.Gui.WizardStaticMacTable
             get
             {
                 return string.Format(
-                    GuiTranslation.Translate("StaticMacTableNumberOfStaticMacs", ModuleType.Fem),
+                    GuiTranslation.Translate("StaticMacTableNumberOfStaticMacs", ModuleType.Wizard),
                     this.numberOfStaticMacs,
                     MAXIMUM_MACS_ON_PORT);
             }
@@ -326,7 +326,7 @@ namespace BELROBEX.Gui.WizardStaticMacTable
             get
             {
                 return string.Format(
-                    GuiTranslation.Translate("StaticMacTableNumberOfStaticMacsTooltip", ModuleType.Fem),
+                    GuiTranslation.Translate("StaticMacTableNumberOfStaticMacsTooltip", ModuleType.Wizard),
                     this.numberOfStaticMacs,
                     MAXIMUM_MACS_ON_PORT,
                     this.numberOfStaticMacsOnNode,
@@ -339,7 +339,7 @@ namespace BELROBEX.Gui.WizardStaticMacTable
         /// the port limit or the node limit would block another row.
         /// </summary>
         public bool IsTableLimitReached { get { return !CanAddMac(null); } }
-        public string StaticMacTableNodeLimitReached { get { return string.Format(GuiTranslation.Translate("StaticMacTableNodeLimitReached", ModuleType.Fem), MAXIMUM_MACS_ON_PORT); } }
+        public string StaticMacTableNodeLimitReached { get { return string.Format(GuiTranslation.Translate("StaticMacTableNodeLimitReached", ModuleType.Wizard), MAXIMUM_MACS_ON_PORT); } }
 
         private ICommand addMacCommand = null;
         private ICommand removeMacCommand = null;
@@ -437,7 +437,7 @@ namespace BELROBEX.Gui.WizardStaticMacTable
 
         #region from GuiWizardBasePage
 
-        public override string DisplayName { get { return GuiTranslation.Translate("TitleWizardStaticMacTable", ModuleType.Fem); } }
+        public override string DisplayName { get { return GuiTranslation.Translate("TitleWizardStaticMacTable", ModuleType.Wizard); } }
         public override bool IsValid() { return true; }
         public override bool IsPreviousPageValid() { return true; }
         public override bool IsSuccess() { return this.success; }
@@ -597,21 +597,21 @@ namespace BELROBEX.Gui.WizardStaticMacTable
                     if (result.HasError(ErrorCode.ErrorDomain.GuiError, (int) GuiErrors.NodeIsOffline))
                     {
                         var msgWindowHeader = GuiTranslation.Translate(ItsGuiWizard.WizardName) + " " + GuiTranslation.Translate("TitleActionResultFailed");
-                        var msgText = GuiTranslation.Translate("StaticMacTableImportedFailedNodeOffline", ModuleType.Fem);
+                        var msgText = GuiTranslation.Translate("StaticMacTableImportedFailedNodeOffline", ModuleType.Wizard);
 
                         DXMessageBox.Show(Application.Current.MainWindow, msgText, msgWindowHeader, MessageBoxButton.OK, MessageBoxImage.Warning);
                     }
                     else if (result.HasError(ErrorCode.ErrorDomain.GuiError, (int)IntraProcessErrors.RouterIsOffline))
                     {
                         var msgWindowHeader = GuiTranslation.Translate(ItsGuiWizard.WizardName) + " " + GuiTranslation.Translate("TitleActionResultFailed");
-                        var msgText = GuiTranslation.Translate("StaticMacTableImportedFailedNodeUnreachable", ModuleType.Fem);
+                        var msgText = GuiTranslation.Translate("StaticMacTableImportedFailedNodeUnreachable", ModuleType.Wizard);
 
                         DXMessageBox.Show(Application.Current.MainWindow, msgText, msgWindowHeader, MessageBoxButton.OK, MessageBoxImage.Warning);
                     }
                     else
                     {
                         var msgWindowHeader = GuiTranslation.Translate(ItsGuiWizard.WizardName) + " " + GuiTranslation.Translate("TitleActionResultFailed");
-                        var msgText = GuiTranslation.Translate("StaticMacTableImportedFailed", ModuleType.Fem);
+                        var msgText = GuiTranslation.Translate("StaticMacTableImportedFailed", ModuleType.Wizard);
 
                         DXMessageBox.Show(Application.Current.MainWindow, msgText, msgWindowHeader, MessageBoxButton.OK, MessageBoxImage.Error);
                     }
@@ -624,7 +624,7 @@ namespace BELROBEX.Gui.WizardStaticMacTable
                     if (DataHandler.NewRetrievedMacTable.Any())
                     {
                         var msgWindowHeader = GuiTranslation.Translate(ItsGuiWizard.WizardName);
-                        var msgText = string.Format(GuiTranslation.Translate("StaticMacTableImportedNMacs", ModuleType.Fem), DataHandler.NewRetrievedMacTable.Count);
+                        var msgText = string.Format(GuiTranslation.Translate("StaticMacTableImportedNMacs", ModuleType.Wizard), DataHandler.NewRetrievedMacTable.Count);
 
                         DXMessageBox.Show(Application.Current.MainWindow, msgText, msgWindowHeader, MessageBoxButton.OK, MessageBoxImage.Information);
 
@@ -633,7 +633,7 @@ namespace BELROBEX.Gui.WizardStaticMacTable
                     else
                     {
                         var msgWindowHeader = GuiTranslation.Translate(ItsGuiWizard.WizardName);
-                        var msgText = GuiTranslation.Translate("StaticMacTableImportedNone", ModuleType.Fem);
+                        var msgText = GuiTranslation.Translate("StaticMacTableImportedNone", ModuleType.Wizard);
 
                         DXMessageBox.Show(Application.Current.MainWindow, msgText, msgWindowHeader, MessageBoxButton.OK, MessageBoxImage.Warning);
                     }

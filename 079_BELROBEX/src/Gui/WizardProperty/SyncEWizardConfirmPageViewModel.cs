@@ -144,12 +144,12 @@ namespace BELROBEX.Gui.WizardProperty
         /// </summary>
         public string SyncEenabledLabelString
         {
-            get { return GuiTranslation.Translate("SyncEenabledLabelString", ModuleType.CORE); }
+            get { return GuiTranslation.Translate("SyncEenabledLabelString", ModuleType.Wizard); }
         }
 
         public string SyncEecModeLabelString
         {
-            get { return GuiTranslation.Translate("SyncEecModeLabelString", ModuleType.CORE); }
+            get { return GuiTranslation.Translate("SyncEecModeLabelString", ModuleType.Wizard); }
         }
 
 
@@ -175,81 +175,81 @@ namespace BELROBEX.Gui.WizardProperty
             : base(guiWizard)
         {
             SyncePortInvoldedItems = new List<string>();
-            SyncePortInvoldedItems.Add(GuiTranslation.Translate("False", ModuleType.CORE));
-            SyncePortInvoldedItems.Add(GuiTranslation.Translate("True", ModuleType.CORE));
+            SyncePortInvoldedItems.Add(GuiTranslation.Translate("False", ModuleType.MainApp));
+            SyncePortInvoldedItems.Add(GuiTranslation.Translate("True", ModuleType.MainApp));
             LockoutItems = new List<string>();
-            LockoutItems.Add(GuiTranslation.Translate("SyncEWizardLabelLockoutFalse", ModuleType.CORE));
-            LockoutItems.Add(GuiTranslation.Translate("SyncEWizardLabelLockoutTrue", ModuleType.CORE));
+            LockoutItems.Add(GuiTranslation.Translate("SyncEWizardLabelLockoutFalse", ModuleType.Wizard));
+            LockoutItems.Add(GuiTranslation.Translate("SyncEWizardLabelLockoutTrue", ModuleType.Wizard));
 
             ProvisionedQLItemsDict = new Dictionary<string, int>();
             // The display text is the key and the value is the device code. Auto maps to 11 while
             // the rest run 0 to 10, so order in the list is not the code.
             ProvisionedQLItemsDict.Add(GuiTranslation.Translate(
-                SyncEWizardDataHandler.SyncEProvisionedQLEnum.AutoQL.ToString(), ModuleType.CORE),
+                SyncEWizardDataHandler.SyncEProvisionedQLEnum.AutoQL.ToString(), ModuleType.Wizard),
                 11);
             ProvisionedQLItemsDict.Add(GuiTranslation.Translate(
-                SyncEWizardDataHandler.SyncEProvisionedQLEnum.StuQL.ToString(), ModuleType.CORE),
+                SyncEWizardDataHandler.SyncEProvisionedQLEnum.StuQL.ToString(), ModuleType.Wizard),
                 0);
             ProvisionedQLItemsDict.Add(GuiTranslation.Translate(
-                SyncEWizardDataHandler.SyncEProvisionedQLEnum.PrsQL.ToString(), ModuleType.CORE),
+                SyncEWizardDataHandler.SyncEProvisionedQLEnum.PrsQL.ToString(), ModuleType.Wizard),
                 1);
             ProvisionedQLItemsDict.Add(GuiTranslation.Translate(
-                SyncEWizardDataHandler.SyncEProvisionedQLEnum.ST2QL.ToString(), ModuleType.CORE),
+                SyncEWizardDataHandler.SyncEProvisionedQLEnum.ST2QL.ToString(), ModuleType.Wizard),
                 2);
             ProvisionedQLItemsDict.Add(GuiTranslation.Translate(
-                SyncEWizardDataHandler.SyncEProvisionedQLEnum.ST3QL.ToString(), ModuleType.CORE),
+                SyncEWizardDataHandler.SyncEProvisionedQLEnum.ST3QL.ToString(), ModuleType.Wizard),
                 3);
             ProvisionedQLItemsDict.Add(GuiTranslation.Translate(
-                SyncEWizardDataHandler.SyncEProvisionedQLEnum.SicQL.ToString(), ModuleType.CORE),
+                SyncEWizardDataHandler.SyncEProvisionedQLEnum.SicQL.ToString(), ModuleType.Wizard),
                 4);
             ProvisionedQLItemsDict.Add(GuiTranslation.Translate(
-                SyncEWizardDataHandler.SyncEProvisionedQLEnum.ResQL.ToString(), ModuleType.CORE),
+                SyncEWizardDataHandler.SyncEProvisionedQLEnum.ResQL.ToString(), ModuleType.Wizard),
                 5);
             ProvisionedQLItemsDict.Add(GuiTranslation.Translate(
-                SyncEWizardDataHandler.SyncEProvisionedQLEnum.PrcQL.ToString(), ModuleType.CORE),
+                SyncEWizardDataHandler.SyncEProvisionedQLEnum.PrcQL.ToString(), ModuleType.Wizard),
                 6);
             ProvisionedQLItemsDict.Add(GuiTranslation.Translate(
-                SyncEWizardDataHandler.SyncEProvisionedQLEnum.SsutQL.ToString(), ModuleType.CORE),
+                SyncEWizardDataHandler.SyncEProvisionedQLEnum.SsutQL.ToString(), ModuleType.Wizard),
                 7);
             ProvisionedQLItemsDict.Add(GuiTranslation.Translate(
-                SyncEWizardDataHandler.SyncEProvisionedQLEnum.SsulQL.ToString(), ModuleType.CORE),
+                SyncEWizardDataHandler.SyncEProvisionedQLEnum.SsulQL.ToString(), ModuleType.Wizard),
                 8);
             ProvisionedQLItemsDict.Add(GuiTranslation.Translate(
-                SyncEWizardDataHandler.SyncEProvisionedQLEnum.SecQL.ToString(), ModuleType.CORE),
+                SyncEWizardDataHandler.SyncEProvisionedQLEnum.SecQL.ToString(), ModuleType.Wizard),
                 9);
             ProvisionedQLItemsDict.Add(GuiTranslation.Translate(
-                SyncEWizardDataHandler.SyncEProvisionedQLEnum.DusQL.ToString(), ModuleType.CORE),
+                SyncEWizardDataHandler.SyncEProvisionedQLEnum.DusQL.ToString(), ModuleType.Wizard),
                 10);
 
             SwitchRequestItemsDict = new Dictionary<string, int>();
             // The codes jump from 0 to 2 and 3. FillElements matches on the value, so a code with
             // no entry shows as an empty string.
             SwitchRequestItemsDict.Add(GuiTranslation.Translate(
-                SyncEWizardDataHandler.SyncESwitchRequestEnum.Clear.ToString(), ModuleType.CORE), 0);
+                SyncEWizardDataHandler.SyncESwitchRequestEnum.Clear.ToString(), ModuleType.MainApp), 0);
             SwitchRequestItemsDict.Add(GuiTranslation.Translate(
-                SyncEWizardDataHandler.SyncESwitchRequestEnum.Force.ToString(), ModuleType.CORE), 2);
+                SyncEWizardDataHandler.SyncESwitchRequestEnum.Force.ToString(), ModuleType.Wizard), 2);
             SwitchRequestItemsDict.Add(GuiTranslation.Translate(
-                SyncEWizardDataHandler.SyncESwitchRequestEnum.Manual.ToString(), ModuleType.CORE), 3);
+                SyncEWizardDataHandler.SyncESwitchRequestEnum.Manual.ToString(), ModuleType.Wizard), 3);
 
             SsmEnabledItems = new List<string>();
-            SsmEnabledItems.Add(GuiTranslation.Translate("SyncEWizardLabelSsmEnabledFalse", ModuleType.CORE));
-            SsmEnabledItems.Add(GuiTranslation.Translate("SyncEWizardLabelSsmEnabledTrue", ModuleType.CORE));
+            SsmEnabledItems.Add(GuiTranslation.Translate("SyncEWizardLabelSsmEnabledFalse", ModuleType.Wizard));
+            SsmEnabledItems.Add(GuiTranslation.Translate("SyncEWizardLabelSsmEnabledTrue", ModuleType.Wizard));
 
             UsesPduItems = new List<string>();
-            UsesPduItems.Add(GuiTranslation.Translate("SyncEWizardLabelUsesPduFalse", ModuleType.CORE));
-            UsesPduItems.Add(GuiTranslation.Translate("SyncEWizardLabelUsesPduTrue", ModuleType.CORE));
+            UsesPduItems.Add(GuiTranslation.Translate("SyncEWizardLabelUsesPduFalse", ModuleType.Wizard));
+            UsesPduItems.Add(GuiTranslation.Translate("SyncEWizardLabelUsesPduTrue", ModuleType.Wizard));
 
             ClearWTRItems = new List<string>();
-            ClearWTRItems.Add(GuiTranslation.Translate("SyncEWizardLabelClearWTRFalse", ModuleType.CORE));
-            ClearWTRItems.Add(GuiTranslation.Translate("SyncEWizardLabelClearWTRTrue", ModuleType.CORE));
+            ClearWTRItems.Add(GuiTranslation.Translate("SyncEWizardLabelClearWTRFalse", ModuleType.Wizard));
+            ClearWTRItems.Add(GuiTranslation.Translate("SyncEWizardLabelClearWTRTrue", ModuleType.Wizard));
 
             EecModeItems = new List<string>();
             EecModeItems.Add(GuiTranslation.Translate(
-                SyncEWizardDataHandler.SyncEEecModeEnum.DISABLED.ToString(), ModuleType.CORE));
+                SyncEWizardDataHandler.SyncEEecModeEnum.DISABLED.ToString(), ModuleType.Wizard));
             EecModeItems.Add(GuiTranslation.Translate(
-                SyncEWizardDataHandler.SyncEEecModeEnum.EEC1.ToString(), ModuleType.CORE));
+                SyncEWizardDataHandler.SyncEEecModeEnum.EEC1.ToString(), ModuleType.Wizard));
             EecModeItems.Add(GuiTranslation.Translate(
-                SyncEWizardDataHandler.SyncEEecModeEnum.EEC2.ToString(), ModuleType.CORE));
+                SyncEWizardDataHandler.SyncEEecModeEnum.EEC2.ToString(), ModuleType.Wizard));
 
             // Must keep the same order as EecModeItems, because EecModeString maps between them by
             // index.
@@ -267,7 +267,7 @@ namespace BELROBEX.Gui.WizardProperty
 
         public override string DisplayName
         {
-            get { return GuiTranslation.Translate("SyncEWizardConfirmDisplayName", ModuleType.CORE); }
+            get { return GuiTranslation.Translate("SyncEWizardConfirmDisplayName", ModuleType.Wizard); }
         }
 
         public override void NextPage()

@@ -218,12 +218,12 @@ namespace BELROBEX.Gui.WizardProperty
 
         public string SyncEenabledLabelString
         {
-            get { return GuiTranslation.Translate("SyncEenabledLabelString", ModuleType.WIZARDPROPERTY); }
+            get { return GuiTranslation.Translate("SyncEenabledLabelString", ModuleType.Wizard); }
         }
 
         public string SyncEecModeLabelString
         {
-            get { return GuiTranslation.Translate("SyncEecModeLabelString", ModuleType.WIZARDPROPERTY); }
+            get { return GuiTranslation.Translate("SyncEecModeLabelString", ModuleType.Wizard); }
         }
 
         public SyncEWizardPropertiesPageViewModel(GuiWizard guiWizard)
@@ -235,28 +235,28 @@ namespace BELROBEX.Gui.WizardProperty
             synceRowPortAdrressDict.Clear();
 
             LockoutItems = new List<string>();
-            LockoutItems.Add(GuiTranslation.Translate("SyncEWizardLabelLockoutFalse", ModuleType.WIZARDPROPERTY));
-            LockoutItems.Add(GuiTranslation.Translate("SyncEWizardLabelLockoutTrue", ModuleType.WIZARDPROPERTY));
+            LockoutItems.Add(GuiTranslation.Translate("SyncEWizardLabelLockoutFalse", ModuleType.Wizard));
+            LockoutItems.Add(GuiTranslation.Translate("SyncEWizardLabelLockoutTrue", ModuleType.Wizard));
 
             this.ProvisionedQLEEC1ItemsDict = new Dictionary<string, int>();
             // Each key is the translated label shown in the combobox. Each value is the number
             // written through SetSyncEProps. AutoQL is 11 in both modes, and DusQL is 10 in both.
-            this.ProvisionedQLEEC1ItemsDict.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.AutoQL.ToString(), ModuleType.WIZARDPROPERTY), 11);
-            this.ProvisionedQLEEC1ItemsDict.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.PrcQL.ToString(), ModuleType.WIZARDPROPERTY), 6);
-            this.ProvisionedQLEEC1ItemsDict.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.SsutQL.ToString(), ModuleType.WIZARDPROPERTY), 7);
-            this.ProvisionedQLEEC1ItemsDict.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.SsulQL.ToString(), ModuleType.WIZARDPROPERTY), 8);
-            this.ProvisionedQLEEC1ItemsDict.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.SecQL.ToString(), ModuleType.WIZARDPROPERTY), 9);
-            this.ProvisionedQLEEC1ItemsDict.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.DusQL.ToString(), ModuleType.WIZARDPROPERTY), 10);
+            this.ProvisionedQLEEC1ItemsDict.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.AutoQL.ToString(), ModuleType.Wizard), 11);
+            this.ProvisionedQLEEC1ItemsDict.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.PrcQL.ToString(), ModuleType.Wizard), 6);
+            this.ProvisionedQLEEC1ItemsDict.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.SsutQL.ToString(), ModuleType.Wizard), 7);
+            this.ProvisionedQLEEC1ItemsDict.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.SsulQL.ToString(), ModuleType.Wizard), 8);
+            this.ProvisionedQLEEC1ItemsDict.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.SecQL.ToString(), ModuleType.Wizard), 9);
+            this.ProvisionedQLEEC1ItemsDict.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.DusQL.ToString(), ModuleType.Wizard), 10);
             
             this.ProvisionedQLEEC2ItemsDict = new Dictionary<string, int>();
-            this.ProvisionedQLEEC2ItemsDict.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.AutoQL.ToString(), ModuleType.WIZARDPROPERTY), 11);
-            this.ProvisionedQLEEC2ItemsDict.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.PrsQL.ToString(), ModuleType.WIZARDPROPERTY), 1);
-            this.ProvisionedQLEEC2ItemsDict.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.StuQL.ToString(), ModuleType.WIZARDPROPERTY), 0);
-            this.ProvisionedQLEEC2ItemsDict.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.ST2QL.ToString(), ModuleType.WIZARDPROPERTY), 2);
-            this.ProvisionedQLEEC2ItemsDict.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.ST3QL.ToString(), ModuleType.WIZARDPROPERTY), 3);
-            this.ProvisionedQLEEC2ItemsDict.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.SicQL.ToString(), ModuleType.WIZARDPROPERTY), 4);
-            this.ProvisionedQLEEC2ItemsDict.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.DusQL.ToString(), ModuleType.WIZARDPROPERTY), 10);
-            this.ProvisionedQLEEC2ItemsDict.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.ResQL.ToString(), ModuleType.WIZARDPROPERTY), 5);
+            this.ProvisionedQLEEC2ItemsDict.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.AutoQL.ToString(), ModuleType.Wizard), 11);
+            this.ProvisionedQLEEC2ItemsDict.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.PrsQL.ToString(), ModuleType.Wizard), 1);
+            this.ProvisionedQLEEC2ItemsDict.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.StuQL.ToString(), ModuleType.Wizard), 0);
+            this.ProvisionedQLEEC2ItemsDict.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.ST2QL.ToString(), ModuleType.Wizard), 2);
+            this.ProvisionedQLEEC2ItemsDict.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.ST3QL.ToString(), ModuleType.Wizard), 3);
+            this.ProvisionedQLEEC2ItemsDict.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.SicQL.ToString(), ModuleType.Wizard), 4);
+            this.ProvisionedQLEEC2ItemsDict.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.DusQL.ToString(), ModuleType.Wizard), 10);
+            this.ProvisionedQLEEC2ItemsDict.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.ResQL.ToString(), ModuleType.Wizard), 5);
 
 
             // QL WITHOUT AUTO QL for ethernet boards that no support AUTOQL 
@@ -264,50 +264,50 @@ namespace BELROBEX.Gui.WizardProperty
             // These are the same entries without AutoQL, used for ports whose parent card is not
             // an IEthernetCard. Because AutoQL is absent, positions shift by one compared with the
             // full lists.
-            this.ProvisionedQLEEC1ItemsDictWithoutAutoQL.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.PrcQL.ToString(), ModuleType.WIZARDPROPERTY), 6);
-            this.ProvisionedQLEEC1ItemsDictWithoutAutoQL.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.SsutQL.ToString(), ModuleType.WIZARDPROPERTY), 7);
-            this.ProvisionedQLEEC1ItemsDictWithoutAutoQL.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.SsulQL.ToString(), ModuleType.WIZARDPROPERTY), 8);
-            this.ProvisionedQLEEC1ItemsDictWithoutAutoQL.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.SecQL.ToString(), ModuleType.WIZARDPROPERTY), 9);
-            this.ProvisionedQLEEC1ItemsDictWithoutAutoQL.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.DusQL.ToString(), ModuleType.WIZARDPROPERTY), 10);
+            this.ProvisionedQLEEC1ItemsDictWithoutAutoQL.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.PrcQL.ToString(), ModuleType.Wizard), 6);
+            this.ProvisionedQLEEC1ItemsDictWithoutAutoQL.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.SsutQL.ToString(), ModuleType.Wizard), 7);
+            this.ProvisionedQLEEC1ItemsDictWithoutAutoQL.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.SsulQL.ToString(), ModuleType.Wizard), 8);
+            this.ProvisionedQLEEC1ItemsDictWithoutAutoQL.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.SecQL.ToString(), ModuleType.Wizard), 9);
+            this.ProvisionedQLEEC1ItemsDictWithoutAutoQL.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.DusQL.ToString(), ModuleType.Wizard), 10);
 
             this.ProvisionedQLEEC2ItemsDictWithoutAutoQL = new Dictionary<string, int>();
-            this.ProvisionedQLEEC2ItemsDictWithoutAutoQL.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.PrsQL.ToString(), ModuleType.WIZARDPROPERTY), 1);
-            this.ProvisionedQLEEC2ItemsDictWithoutAutoQL.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.StuQL.ToString(), ModuleType.WIZARDPROPERTY), 0);
-            this.ProvisionedQLEEC2ItemsDictWithoutAutoQL.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.ST2QL.ToString(), ModuleType.WIZARDPROPERTY), 2);
-            this.ProvisionedQLEEC2ItemsDictWithoutAutoQL.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.ST3QL.ToString(), ModuleType.WIZARDPROPERTY), 3);
-            this.ProvisionedQLEEC2ItemsDictWithoutAutoQL.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.SicQL.ToString(), ModuleType.WIZARDPROPERTY), 4);
-            this.ProvisionedQLEEC2ItemsDictWithoutAutoQL.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.DusQL.ToString(), ModuleType.WIZARDPROPERTY), 10);
-            this.ProvisionedQLEEC2ItemsDictWithoutAutoQL.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.ResQL.ToString(), ModuleType.WIZARDPROPERTY), 5);
+            this.ProvisionedQLEEC2ItemsDictWithoutAutoQL.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.PrsQL.ToString(), ModuleType.Wizard), 1);
+            this.ProvisionedQLEEC2ItemsDictWithoutAutoQL.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.StuQL.ToString(), ModuleType.Wizard), 0);
+            this.ProvisionedQLEEC2ItemsDictWithoutAutoQL.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.ST2QL.ToString(), ModuleType.Wizard), 2);
+            this.ProvisionedQLEEC2ItemsDictWithoutAutoQL.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.ST3QL.ToString(), ModuleType.Wizard), 3);
+            this.ProvisionedQLEEC2ItemsDictWithoutAutoQL.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.SicQL.ToString(), ModuleType.Wizard), 4);
+            this.ProvisionedQLEEC2ItemsDictWithoutAutoQL.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.DusQL.ToString(), ModuleType.Wizard), 10);
+            this.ProvisionedQLEEC2ItemsDictWithoutAutoQL.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.ResQL.ToString(), ModuleType.Wizard), 5);
 
             // Switch Request Enum
             this.SwitchRequestItemsDict = new Dictionary<string, int>();
             // A label's position and its value differ. For example, Force is at position 1 but is
             // written as 2, and Manual is at position 2 but written as 3. Always convert through
             // the dictionary, never through the index.
-            this.SwitchRequestItemsDict.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncESwitchRequestEnum.Clear.ToString(), ModuleType.WIZARDPROPERTY), 0);
-            this.SwitchRequestItemsDict.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncESwitchRequestEnum.Force.ToString(), ModuleType.WIZARDPROPERTY), 2);
-            this.SwitchRequestItemsDict.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncESwitchRequestEnum.Manual.ToString(), ModuleType.WIZARDPROPERTY), 3);
+            this.SwitchRequestItemsDict.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncESwitchRequestEnum.Clear.ToString(), ModuleType.MainApp), 0);
+            this.SwitchRequestItemsDict.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncESwitchRequestEnum.Force.ToString(), ModuleType.Wizard), 2);
+            this.SwitchRequestItemsDict.Add(GuiTranslation.Translate(SyncEWizardDataHandler.SyncESwitchRequestEnum.Manual.ToString(), ModuleType.Wizard), 3);
 
             // Ssm List
             this.SsmEnabledItems = new List<string>();
-            SsmEnabledItems.Add(GuiTranslation.Translate("SyncEWizardLabelSsmEnabledFalse", ModuleType.WIZARDPROPERTY));
-            SsmEnabledItems.Add(GuiTranslation.Translate("SyncEWizardLabelSsmEnabledTrue", ModuleType.WIZARDPROPERTY));
+            SsmEnabledItems.Add(GuiTranslation.Translate("SyncEWizardLabelSsmEnabledFalse", ModuleType.Wizard));
+            SsmEnabledItems.Add(GuiTranslation.Translate("SyncEWizardLabelSsmEnabledTrue", ModuleType.Wizard));
 
             // UsePdu List
             this.UsesPduItems = new List<string>();
-            UsesPduItems.Add(GuiTranslation.Translate("SyncEWizardLabelUsesPduFalse", ModuleType.WIZARDPROPERTY));
-            UsesPduItems.Add(GuiTranslation.Translate("SyncEWizardLabelUsesPduTrue", ModuleType.WIZARDPROPERTY));
+            UsesPduItems.Add(GuiTranslation.Translate("SyncEWizardLabelUsesPduFalse", ModuleType.Wizard));
+            UsesPduItems.Add(GuiTranslation.Translate("SyncEWizardLabelUsesPduTrue", ModuleType.Wizard));
 
             // ClearWTR List
             this.ClearWTRItems = new List<string>();
-            ClearWTRItems.Add(GuiTranslation.Translate("SyncEWizardLabelClearWTRFalse", ModuleType.WIZARDPROPERTY));
-            ClearWTRItems.Add(GuiTranslation.Translate("SyncEWizardLabelClearWTRTrue", ModuleType.WIZARDPROPERTY));
+            ClearWTRItems.Add(GuiTranslation.Translate("SyncEWizardLabelClearWTRFalse", ModuleType.Wizard));
+            ClearWTRItems.Add(GuiTranslation.Translate("SyncEWizardLabelClearWTRTrue", ModuleType.Wizard));
 
             // EecMode Items
             this.EecModeItems = new List<string>();
-            this.EecModeItems.Add(GuiTranslation.Translate((SyncEWizardDataHandler.SyncEEecModeEnum.DISABLED).ToString(), ModuleType.WIZARDPROPERTY));
-            this.EecModeItems.Add(GuiTranslation.Translate((SyncEWizardDataHandler.SyncEEecModeEnum.EEC1).ToString(), ModuleType.WIZARDPROPERTY));
-            this.EecModeItems.Add(GuiTranslation.Translate((SyncEWizardDataHandler.SyncEEecModeEnum.EEC2).ToString(), ModuleType.WIZARDPROPERTY));
+            this.EecModeItems.Add(GuiTranslation.Translate((SyncEWizardDataHandler.SyncEEecModeEnum.DISABLED).ToString(), ModuleType.Wizard));
+            this.EecModeItems.Add(GuiTranslation.Translate((SyncEWizardDataHandler.SyncEEecModeEnum.EEC1).ToString(), ModuleType.Wizard));
+            this.EecModeItems.Add(GuiTranslation.Translate((SyncEWizardDataHandler.SyncEEecModeEnum.EEC2).ToString(), ModuleType.Wizard));
 
             // This runs the EecModeString setter. It writes index 1 to the wizard data and applies
             // the general settings. AllElements is still null at this point, so the QL reset is
@@ -321,7 +321,7 @@ namespace BELROBEX.Gui.WizardProperty
 
         public override string DisplayName
         {
-            get { return GuiTranslation.Translate("SyncEWizardPropertiesDisplayName", ModuleType.WIZARDPROPERTY); }
+            get { return GuiTranslation.Translate("SyncEWizardPropertiesDisplayName", ModuleType.Wizard); }
         }
 
         public override void LoadPage()
@@ -679,11 +679,11 @@ namespace BELROBEX.Gui.WizardProperty
 
                         if (isEthernetCard)
                         {
-                            rowtag.SyncEData.ProvisionedQLString = GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.AutoQL.ToString(), ModuleType.WIZARDPROPERTY);
+                            rowtag.SyncEData.ProvisionedQLString = GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.AutoQL.ToString(), ModuleType.Wizard);
                         }
                         else
                         {
-                            rowtag.SyncEData.ProvisionedQLString = GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.PrcQL.ToString(), ModuleType.WIZARDPROPERTY);
+                            rowtag.SyncEData.ProvisionedQLString = GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.PrcQL.ToString(), ModuleType.Wizard);
                         }
                     }
                 }
@@ -779,11 +779,11 @@ namespace BELROBEX.Gui.WizardProperty
                 if (isEthernetCard)
                 {
                     // A newly picked port always starts at the default QL for its card type.
-                    syncERowSelected.SyncEData.ProvisionedQLString = GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.AutoQL.ToString(), ModuleType.WIZARDPROPERTY);
+                    syncERowSelected.SyncEData.ProvisionedQLString = GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.AutoQL.ToString(), ModuleType.Wizard);
                 }
                 else
                 {
-                    syncERowSelected.SyncEData.ProvisionedQLString = GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.PrcQL.ToString(), ModuleType.WIZARDPROPERTY);
+                    syncERowSelected.SyncEData.ProvisionedQLString = GuiTranslation.Translate(SyncEWizardDataHandler.SyncEProvisionedQLEnum.PrcQL.ToString(), ModuleType.Wizard);
                 }
 
                 Dictionary<int, Address> pcportAddressPairs = synceRowPortAdrressDict[syncERowSelected.ItsParentElement.ElementAddress];
@@ -801,7 +801,7 @@ namespace BELROBEX.Gui.WizardProperty
                     syncERowSelected.SyncEData.LockoutString = "False";
                     syncERowSelected.SyncEData.UsesPduString = "False";
                     syncERowSelected.SyncEData.SsmEnabledString = "False";
-                    syncERowSelected.SyncEData.SwitchRequestString = GuiTranslation.Translate(SyncEWizardDataHandler.SyncESwitchRequestEnum.Clear.ToString(), ModuleType.WIZARDPROPERTY);
+                    syncERowSelected.SyncEData.SwitchRequestString = GuiTranslation.Translate(SyncEWizardDataHandler.SyncESwitchRequestEnum.Clear.ToString(), ModuleType.MainApp);
                     syncERowSelected.SyncEData.ClearWTRString = "False";
                     // Lowering the minimum to 0 lets the priority editor accept the 0 given to a
                     // cleared row. A bound row raises the minimum back to 1.
@@ -833,7 +833,7 @@ namespace BELROBEX.Gui.WizardProperty
                             if (portaddress != null && portaddress.ParentAddress.Equals(info.ParentAddress))
                             {
                                 DXMessageBox.Show(Application.Current.MainWindow,
-                                                    GuiTranslation.Translate("SynceErrorOnly1PortPerIfm", ModuleType.WIZARDPROPERTY),
+                                                    GuiTranslation.Translate("SynceErrorOnly1PortPerIfm", ModuleType.Wizard),
                                                     GuiTranslation.Translate("Error"),
                                                     MessageBoxButton.OK,
                                                     MessageBoxImage.Error);

@@ -212,8 +212,8 @@ namespace BELROBEX.Gui.WizardService
 
             AvailableFullModes = new List<string>()
             {
-                GuiTranslation.Translate("ServiceWizardLabelIsFull", ModuleType.WIZARD_SERVICE),
-                GuiTranslation.Translate("ServiceWizardLabelIsOptimised", ModuleType.WIZARD_SERVICE)
+                GuiTranslation.Translate("ServiceWizardLabelIsFull", ModuleType.Wizard),
+                GuiTranslation.Translate("ServiceWizardLabelIsOptimised", ModuleType.Wizard)
             };
         }
 

@@ -27,7 +27,7 @@ namespace BELROBEX.Gui.WizardService
 
         public override string DisplayName
         {
-            get { return GuiTranslation.Translate("TitleWizardTdmParamsPage", ModuleType.GuiTdmService); }
+            get { return GuiTranslation.Translate("TitleWizardTdmParamsPage", ModuleType.Wizard); }
         }
 
         public override bool IsValid()
@@ -655,7 +655,7 @@ namespace BELROBEX.Gui.WizardService
             {
                 // When hitless switching is on, the label key gets a "Twice" suffix.
                 return GuiTranslation.Translate("ServiceWizardLabelNetworkBandwidth" + (hitlessSwitching ? "Twice" : ""),
-                                                ModuleType.GuiTdmService);
+                                                ModuleType.Wizard);
             }
         }
 

@@ -56,7 +56,7 @@ namespace BELROBEX.Gui.WizardService
 		{
 			get
 			{
-				return GuiTranslation.Translate("TitleWizardPortSelection", ModuleType.SERVICE);
+				return GuiTranslation.Translate("TitleWizardPortSelection", ModuleType.Wizard);
 			}
 		}
 

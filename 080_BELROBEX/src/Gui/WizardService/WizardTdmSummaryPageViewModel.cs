@@ -29,7 +29,7 @@ namespace BELROBEX.Gui.WizardService
             {
                 TdmWizardDataHandler wizardDataH = new TdmWizardDataHandler(ItsGuiWizard.WizardData);
                 ServiceName = wizardDataH.ServiceName;
-                SelectedType = GuiTranslation.Translate(wizardDataH.ServiceType, ModuleType.SHDSL);
+                SelectedType = GuiTranslation.Translate(wizardDataH.ServiceType, ModuleType.IWCF);
                 // Once this page has been loaded, remarks and the graph are kept as they are;
                 // other pages reset the flag to force a rebuild.
                 if (ItsGuiWizard.IsPageContentLoaded(ItsGuiWizard.GetWizardPageNumber(GetType().Name)))

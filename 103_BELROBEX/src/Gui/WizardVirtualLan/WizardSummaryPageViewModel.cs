@@ -233,7 +233,7 @@ namespace BELROBEX.Gui.WizardVirtualLan
 				this.isValid = false;
 				this.success = false;
 				string title = GuiTranslation.Translate(this.ItsGuiWizard.WizardName) + " " + GuiTranslation.Translate(this.ItsGuiWizard.ModifyAction ? "TitleActionModify" : "TitleActionCreate") + " " + GuiTranslation.Translate("TitleActionResultFailed");
-				string message = GuiTranslation.Translate("ErrorCode", ModuleType.GUI) + ": " + setResult.SimpleCode.ToString() + "\r\n\r\n" + GuiTranslation.Translate(setResult.ToString());
+				string message = GuiTranslation.Translate("ErrorCode", ModuleType.MainApp) + ": " + setResult.SimpleCode.ToString() + "\r\n\r\n" + GuiTranslation.Translate(setResult.ToString());
 
 				var fail = new ToolWindowViewModel(title, string.Empty, GuiTranslation.Translate("ButtonOK"), message, ToolWindowViewModel.ToolWindowType.WARNING, Statics.Icon);
 				fail.ShowWindow(Statics.MainWindow);

@@ -202,7 +202,7 @@ namespace BELROBEX.Gui.WizardVLANRouting
             string toolKey = GuiTranslation.Translate(ItsGuiWizard.WizardName) + " " + GuiTranslation.Translate(ItsGuiWizard.ModifyAction ? "TitleActionModify" : "TitleActionCreate");
             
             string caption = toolKey + " " + GuiTranslation.Translate("TitleActionResultFailed");
-            string toolMsg = GuiTranslation.Translate("ErrorCode", ModuleType.GUI) + ": " + result.SimpleCode.ToString() +
+            string toolMsg = GuiTranslation.Translate("ErrorCode", ModuleType.MainApp) + ": " + result.SimpleCode.ToString() +
                 Environment.NewLine + Environment.NewLine + GuiTranslation.Translate(result.ToString());
             ToolWindowViewModel windowViewModel = new ToolWindowViewModel(caption, "", GuiTranslation.Translate("ButtonOK"),
                 toolMsg, ToolWindowViewModel.ToolWindowType.MSG_ERROR, Statics.Icon);

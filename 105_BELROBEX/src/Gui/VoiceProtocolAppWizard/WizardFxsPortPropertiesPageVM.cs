@@ -55,7 +55,7 @@ namespace BELROBEX.Gui.VoiceProtocolAppWizard
         //Name of the page as seen as it is placed in the treeView.
         public override string DisplayName
         {
-            get { return (GuiTranslation.Translate("TitleWizardXVoiceProtocolAppFxsPortPropertiesPage", ModuleType.VoiceProtocolApp)); }
+            get { return (GuiTranslation.Translate("TitleWizardXVoiceProtocolAppFxsPortPropertiesPage", ModuleType.Wizard)); }
         }
 
         public string SipServerIpAddressColumnHeader
@@ -66,7 +66,7 @@ namespace BELROBEX.Gui.VoiceProtocolAppWizard
                 var label = SelectedServiceMode == Mode.RemoteExtension ? 
                     "VoiceProtocolAppWizardSipServerIpAddressRemoteExtensionModeColumnHeader" :
                     "VoiceProtocolAppWizardSipServerIpAddressColumnHeader";
-                return GuiTranslation.Translate(label, ModuleType.VoiceProtocolApp);
+                return GuiTranslation.Translate(label, ModuleType.Wizard);
             }
         }
 
@@ -111,7 +111,7 @@ namespace BELROBEX.Gui.VoiceProtocolAppWizard
             else
             {
                 isSuccess = false;
-                string message = GuiTranslation.Translate(ItsGuiWizard.WizardName, ModuleType.VoiceProtocolApp) + " " + GuiTranslation.Translate("TitleActionFailed") + " ";
+                string message = GuiTranslation.Translate(ItsGuiWizard.WizardName, ModuleType.Wizard) + " " + GuiTranslation.Translate("TitleActionFailed") + " ";
                 DXMessageBox.Show(mr.GetAggregatedLocalizedErrorMessages(), message, MessageBoxButton.OK, MessageBoxImage.Error);        //text, title, button, icon
             }
         }

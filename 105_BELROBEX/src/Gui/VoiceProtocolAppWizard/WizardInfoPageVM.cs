@@ -15,7 +15,7 @@ namespace BELROBEX.Gui.VoiceProtocolAppWizard
         private IVoiceProtocolAppWizardDataHandler dataHandler;
 
         public System.Windows.Media.Imaging.BitmapImage ImageSource 
-            => ImageHelpMethods.GetLocalizedImage("VoiceService_Info", ModuleType.VoiceProtocolApp);
+            => ImageHelpMethods.GetLocalizedImage("VoiceService_Info", ModuleType.Wizard);
 
         public IVoiceProtocolAppWizardDataHandler DataHandler
         {

@@ -76,7 +76,7 @@ namespace BELROBEX.Gui.VoiceProtocolAppWizard
         //Name of the page as seen as it is placed in the treeView.
         public override string DisplayName
         {
-            get { return (GuiTranslation.Translate("TitleWizardXVoiceProtocolAppSelectServicePage", ModuleType.VoiceProtocolApp)); }
+            get { return (GuiTranslation.Translate("TitleWizardXVoiceProtocolAppSelectServicePage", ModuleType.Wizard)); }
         }
 
         private bool isSuccess;

@@ -115,7 +115,7 @@ namespace BELROBEX.Gui.VoiceProtocolAppWizard
 
         public override string DisplayName
         {
-            get { return GuiTranslation.Translate("TitleWizardXVoiceProtocolAppVoiceServicePropertiesPage", ModuleType.NetworkConfigurator); }
+            get { return GuiTranslation.Translate("TitleWizardXVoiceProtocolAppVoiceServicePropertiesPage", ModuleType.Wizard); }
         }
 
         public override bool IsSuccess()
@@ -224,7 +224,7 @@ namespace BELROBEX.Gui.VoiceProtocolAppWizard
         {
             var createValidInputPatternVM = new CreateValidInputPatternVM(DataHandler.SelectedServiceMode, DataHandler.ServiceProperties.ValidInputPattern);
             var d = new ToolWindowViewModel(
-                GuiTranslation.Translate("VoiceProtocolAppWizardCreateValidInputPatternTitle", ModuleType.NetworkConfigurator), 
+                GuiTranslation.Translate("VoiceProtocolAppWizardCreateValidInputPatternTitle", ModuleType.Wizard), 
                 createValidInputPatternVM, 
                 Statics.Icon, SizeToContent.WidthAndHeight, ResizeMode.NoResize);
             d.AddButtonsLevel(GuiTranslation.Translate("ButtonOK"), true, true, GuiTranslation.Translate("ButtonCancel"), true, true);

@@ -84,7 +84,7 @@ namespace BELROBEX.Gui.VoiceServiceWizard
                 // While the VLAN is valid or no backend message exists, the tooltip shows the
                 // generic out-of-range text.
                 if (isVlanValid || String.IsNullOrWhiteSpace(invalidVlanIdResult))
-                    return Translate("VoiceServiceWizardVlanOutOfRangeErrorTooltip", ModuleType.VoiceServiceWizard);
+                    return Translate("VoiceServiceWizardVlanOutOfRangeErrorTooltip", ModuleType.Wizard);
                 return invalidVlanIdResult;
             }
             set

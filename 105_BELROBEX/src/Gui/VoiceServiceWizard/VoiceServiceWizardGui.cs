@@ -97,11 +97,11 @@ namespace BELROBEX.Gui.VoiceServiceWizard
 
 	public class GuiVoiceServiceInfo : GuiServiceInfo
     {
-		public static string ServiceWizardLabelSerialRS232 { get { return GuiTranslation.Translate("ServiceWizardLabelSerialRS232", ModuleType.ServiceWizard); } }
-		public static string ServiceWizardLabelSerialRS422 { get { return GuiTranslation.Translate("ServiceWizardLabelSerialRS422", ModuleType.ServiceWizard); } }
-		public static string ServiceWizardLabelSerialRS485 { get { return GuiTranslation.Translate("ServiceWizardLabelSerialRS485", ModuleType.ServiceWizard); } }
-		public static string ServiceWizardLabelSerialX21 { get { return GuiTranslation.Translate("ServiceWizardLabelSerialX21", ModuleType.ServiceWizard); } }
-		public static string ServiceWizardLabelSerialV35 { get { return GuiTranslation.Translate("ServiceWizardLabelSerialV35", ModuleType.ServiceWizard); } }
+		public static string ServiceWizardLabelSerialRS232 { get { return GuiTranslation.Translate("ServiceWizardLabelSerialRS232", ModuleType.Wizard); } }
+		public static string ServiceWizardLabelSerialRS422 { get { return GuiTranslation.Translate("ServiceWizardLabelSerialRS422", ModuleType.Wizard); } }
+		public static string ServiceWizardLabelSerialRS485 { get { return GuiTranslation.Translate("ServiceWizardLabelSerialRS485", ModuleType.Wizard); } }
+		public static string ServiceWizardLabelSerialX21 { get { return GuiTranslation.Translate("ServiceWizardLabelSerialX21", ModuleType.Wizard); } }
+		public static string ServiceWizardLabelSerialV35 { get { return GuiTranslation.Translate("ServiceWizardLabelSerialV35", ModuleType.Wizard); } }
 					   
 	    /// <summary>
 	    /// Always empty in the code shown, because only Clear touches it, so AddInfoToElement loops

@@ -310,7 +310,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceServiceWizard
         {
             // The key is built from the Mode name, so each Mode value needs a matching translation
             // entry.
-            return GuiRD.GuiTranslation.Translate($"VoiceServiceWizardLabel{mode}Mode", GuiRD.ModuleType.ConfigWiz);
+            return GuiRD.GuiTranslation.Translate($"VoiceServiceWizardLabel{mode}Mode", GuiRD.ModuleType.Wizard);
         }
     }
 }

@@ -207,7 +207,7 @@ namespace BELROBEX.Gui.VRF
                     // ClearData is false so the data already loaded in the wizard is kept when the
                     // dialog opens.
                     guiWizard.ClearData = false;
-                    new WizardDialogViewModel(guiWizard, Statics.Icon) { WizardTitle = GuiTranslation.Translate("WizardVrfGlobalServiceIPModify", ModuleType.RD) }.ShowWindow(Statics.MainWindow);
+                    new WizardDialogViewModel(guiWizard, Statics.Icon) { WizardTitle = GuiTranslation.Translate("WizardVrfGlobalServiceIPModify", ModuleType.Wizard) }.ShowWindow(Statics.MainWindow);
                 }
                 else
                 {

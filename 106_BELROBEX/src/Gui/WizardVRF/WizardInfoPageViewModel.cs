@@ -26,7 +26,7 @@ namespace BELROBEX.Gui.WizardVRF
             get
             {
                 // The localized image is fetched again on every read of this property.
-                return ImageHelpMethods.GetLocalizedImage("Vrf_Info", ModuleType.NetworkConfigurator);
+                return ImageHelpMethods.GetLocalizedImage("Vrf_Info", ModuleType.Wizard);
             }
         }
 

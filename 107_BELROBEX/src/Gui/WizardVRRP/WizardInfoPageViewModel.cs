@@ -16,7 +16,7 @@ namespace BELROBEX.Gui.WizardVRRP
 
         public BitmapImage ImageSource
         {
-            get { return ImageHelpMethods.GetLocalizedImage("VRRP_Info", ModuleType.WIZARD); }
+            get { return ImageHelpMethods.GetLocalizedImage("VRRP_Info", ModuleType.Wizard); }
         }
 
         public override string DisplayName

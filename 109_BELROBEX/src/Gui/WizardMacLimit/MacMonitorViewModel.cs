@@ -149,7 +149,7 @@ namespace BELROBEX.Gui.WizardMacLimit
 
             // start call and busy indicating
             BusyIndicatorIsBusy = true;
-            BusyIndicatorBusyContent = "      " + GuiTranslation.Translate("DownloadMiniAppStartWait", ModuleType.GuiDownload) + "      ";
+            BusyIndicatorBusyContent = "      " + GuiTranslation.Translate("DownloadMiniAppStartWait", ModuleType.MainApp) + "      ";
 
             BackgroundWorker bgWorker = new BackgroundWorker();
             bgWorker.WorkerSupportsCancellation = true;
@@ -249,7 +249,7 @@ namespace BELROBEX.Gui.WizardMacLimit
             get
             {
                 // E.g. a translated label followed by ": 12" when twelve rows are listed.
-                return string.Format("{0}: {1}",GuiTranslation.Translate("MacMonitorNrMacContent", ModuleType.GuiXtranMacTable), this.MacSelectionElements.Count);
+                return string.Format("{0}: {1}",GuiTranslation.Translate("MacMonitorNrMacContent", ModuleType.Wizard), this.MacSelectionElements.Count);
             }
         }
 

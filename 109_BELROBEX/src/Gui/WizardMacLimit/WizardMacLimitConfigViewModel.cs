@@ -57,7 +57,7 @@ namespace BELROBEX.Gui.WizardMacLimit
 
         public override string DisplayName
         {
-            get { return GuiTranslation.Translate("TitleWizardMacLimit", ModuleType.XtranMacTable); } //Mac Limit configuration viewmodel  
+            get { return GuiTranslation.Translate("TitleWizardMacLimit", ModuleType.Wizard); } //Mac Limit configuration viewmodel  
         }
         public EvveLia.IMyGraphBase MyGraphBase { get { return MyGraphMac; } }
         public EvveLia.IMyGraphBase MyGraphMac { get; private set; }
@@ -134,12 +134,12 @@ namespace BELROBEX.Gui.WizardMacLimit
 
         public string TotalMacLimitString
         {
-            get { return GuiTranslation.Translate("TotalMacLimit", ModuleType.XtranMacTable) + ": " + string.Format("{0:N0}", TotalMacLimit); }
+            get { return GuiTranslation.Translate("TotalMacLimit", ModuleType.Wizard) + ": " + string.Format("{0:N0}", TotalMacLimit); }
         }
 
         public string TotalMacLimitTooltip
         {
-            get { return string.Format(GuiTranslation.Translate("TotalMacLimitTooltip", ModuleType.XtranMacTable), 32767); }
+            get { return string.Format(GuiTranslation.Translate("TotalMacLimitTooltip", ModuleType.Wizard), 32767); }
         }
 
         bool totalMacLimitVisible = false;

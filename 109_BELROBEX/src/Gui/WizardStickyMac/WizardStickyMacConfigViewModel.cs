@@ -98,7 +98,7 @@ namespace BELROBEX.Gui.WizardStickyMac
 
     public override string DisplayName
     {
-      get { return GuiTranslation.Translate("TitleWizardStickyMac", ModuleType.XMacTable); }
+      get { return GuiTranslation.Translate("TitleWizardStickyMac", ModuleType.Wizard); }
     }
     #endregion
 

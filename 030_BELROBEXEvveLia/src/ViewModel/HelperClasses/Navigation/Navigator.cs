@@ -92,16 +92,16 @@ namespace BELROBEX.EvveLia.ViewModel.HelperClasses.Navigation
                 if (!result.Success || claim != null)
                 {
                     DXMessageBox.Show(Application.Current.MainWindow,
-                        GuiTranslation.Translate("MiniappNoAccessRightsText", ModuleType.GuiCommon),
-                        GuiTranslation.Translate("MiniappNoAccessRightsCaption", ModuleType.GuiCommon),
+                        GuiTranslation.Translate("MiniappNoAccessRightsText", ModuleType.MainApp),
+                        GuiTranslation.Translate("MiniappNoAccessRightsCaption", ModuleType.MainApp),
                         MessageBoxButton.OK, MessageBoxImage.Hand);
                     return;
                 }
                 if (mainWindowVM.LnmMode && !registeredMiniapps[type].Item1.AvailableInLnmMode())
                 {
                     DXMessageBox.Show(Application.Current.MainWindow,
-                        GuiTranslation.Translate("MiniappNotAvailableInLnmModeText", ModuleType.GuiCommon),
-                        GuiTranslation.Translate("MiniappNotAvailableInLnmModeCaption", ModuleType.GuiCommon),
+                        GuiTranslation.Translate("MiniappNotAvailableInLnmModeText", ModuleType.MainApp),
+                        GuiTranslation.Translate("MiniappNotAvailableInLnmModeCaption", ModuleType.MainApp),
                         MessageBoxButton.OK, MessageBoxImage.Hand);
                     return;
                 }

@@ -16,7 +16,7 @@ namespace BELROBEX.GUI.ReportServer
 {
 	public class ReportServerAddon : AddonBase
 	{
-		public ReportServerAddon() : base( GuiTranslation.Translate("AddonsReportServer", ModuleType.ReportServer), "RD_ReportServerAddon.xaml", "ReportServerAddon" )
+		public ReportServerAddon() : base( GuiTranslation.Translate("AddonsReportServer", ModuleType.MainApp), "RD_ReportServerAddon.xaml", "ReportServerAddon" )
 		{
 		}
 
@@ -101,9 +101,9 @@ namespace BELROBEX.GUI.ReportServer
 			{
 				// The license manager is checked first, so its message wins when both are missing.
 				if ( Statics.IWCF_LM == null )
-					return GuiTranslation.Translate( "AddonLockedLicenseManagerNotLoaded", ModuleType.ReportServer );
+					return GuiTranslation.Translate( "AddonLockedLicenseManagerNotLoaded", ModuleType.MainApp );
 				if ( Statics.SelectedDatabaseSettings == null )
-					return GuiTranslation.Translate( "AddonLockedNoDatabaseSelected", ModuleType.ReportServer );
+					return GuiTranslation.Translate( "AddonLockedNoDatabaseSelected", ModuleType.MainApp );
 				return base.DisabledReasonText;
 			}
 		}
@@ -314,12 +314,12 @@ namespace BELROBEX.GUI.ReportServer
 			// while servers run or change state asks for a restart.
 			if ( !result.Success )
 			{
-				DXMessageBox.Show( result.Errors[0].ErrorText, GuiTranslation.Translate( "SaveSettingsFailed", ModuleType.ReportServer ),
+				DXMessageBox.Show( result.Errors[0].ErrorText, GuiTranslation.Translate( "SaveSettingsFailed", ModuleType.MainApp ),
 					MessageBoxButton.OK, MessageBoxImage.Hand );
 			}
 			else if ( Statics.ItsServersStarted || Statics.ItsServersStartingStopping )
 			{
-				DXMessageBox.Show( GuiTranslation.Translate( "RestartMessage", ModuleType.ReportServer ), GuiTranslation.Translate( "SaveSuccess" ),
+				DXMessageBox.Show( GuiTranslation.Translate( "RestartMessage", ModuleType.MainApp ), GuiTranslation.Translate( "SaveSuccess" ),
 					MessageBoxButton.OK, MessageBoxImage.Exclamation );
 			}
 

@@ -111,7 +111,7 @@ namespace BELROBEX.Gui.WizardService
 			}
 			else
 			{
-                elementTag.AddValue("AdvancedModeTimerTimeout", GuiTranslation.Translate("NA", ModuleType.eGuiNdac));
+                elementTag.AddValue("AdvancedModeTimerTimeout", GuiTranslation.Translate("NA", ModuleType.Wizard));
 			}
 
 			if (handler.AdvancedMode == SerialMode.DelimiterLineTerminationCharacter)
@@ -120,7 +120,7 @@ namespace BELROBEX.Gui.WizardService
 			}
 			else
 			{
-                elementTag.AddValue("AdvancedModeLineTerminationCharacter", GuiTranslation.Translate("NA", ModuleType.eGuiNdac));
+                elementTag.AddValue("AdvancedModeLineTerminationCharacter", GuiTranslation.Translate("NA", ModuleType.Wizard));
 			}
 
 			// FixedTransmitTimer is left out here, so its byte count shows as "NA".
@@ -132,7 +132,7 @@ namespace BELROBEX.Gui.WizardService
 			}
 			else
 			{
-                elementTag.AddValue("AdvancedModeNumberOfBytes", GuiTranslation.Translate("NA", ModuleType.eGuiNdac));
+                elementTag.AddValue("AdvancedModeNumberOfBytes", GuiTranslation.Translate("NA", ModuleType.Wizard));
 			}
 
 			result.Add(elementTag);

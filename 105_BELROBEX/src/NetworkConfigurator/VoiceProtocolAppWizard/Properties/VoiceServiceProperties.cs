@@ -52,7 +52,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceProtocolAppWizard.Properties
         {
             // The translation key is built from the enum name, so renaming a DtmfTransmitModes
             // member changes which label is looked up.
-            return GuiTranslation.Translate(string.Format("VoiceProtocolAppWizardLabelDtmfTransmitMode{0}", dtmfTransmitMode), ModuleType.BELROBEX);
+            return GuiTranslation.Translate(string.Format("VoiceProtocolAppWizardLabelDtmfTransmitMode{0}", dtmfTransmitMode), ModuleType.Wizard);
 
         }
     }

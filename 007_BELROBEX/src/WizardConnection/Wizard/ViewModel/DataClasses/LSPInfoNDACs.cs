@@ -93,26 +93,26 @@ namespace BELROBEX.WizardConnection.Wizard.ViewModel.DataClasses
             AllowEditing = lsp.LspId == -1;
             // The stored interval is in tenths, e.g. 35 becomes "3.5 ms". The "n1" format follows
             // the current culture.
-            BfdInterval = (lsp.BfdInterval / 10f).ToString("n1") + " " + GuiTranslation.Translate("ms", ModuleType.WizardConnection);
-            OthersString = string.Format(GuiTranslation.Translate("SharedLspShareWithOthers", ModuleType.WizardConnection), lsp.ConnectionList.Count);
+            BfdInterval = (lsp.BfdInterval / 10f).ToString("n1") + " " + GuiTranslation.Translate("ms", ModuleType.Wizard);
+            OthersString = string.Format(GuiTranslation.Translate("SharedLspShareWithOthers", ModuleType.Wizard), lsp.ConnectionList.Count);
             ConnectionString = AllowEditing
-                ? string.Format(GuiTranslation.Translate("SharedLspShareWithNew", ModuleType.WizardConnection))
+                ? string.Format(GuiTranslation.Translate("SharedLspShareWithNew", ModuleType.Wizard))
                 : string.Join<Address>("\r\n", lsp.ConnectionList);
             IsSharedWithMoreThenOne = lsp.ConnectionList.Count > 1;
-            IsShareableLspString = GuiTranslation.Translate(lsp.IsShareableLsp ? "Yes" : "No", ModuleType.WizardConnection);
+            IsShareableLspString = GuiTranslation.Translate(lsp.IsShareableLsp ? "Yes" : "No", ModuleType.MainApp);
             // Number of connections besides the first, e.g. 3 connections give 2. Paths that are
             // not new need a non-empty ConnectionList, because [0] is read below.
             int otherCount = lsp.ConnectionList.Count - 1;
             ShareWithString = AllowEditing
-                ? string.Format(GuiTranslation.Translate("SharedLspShareWithNewBfd", ModuleType.WizardConnection), BfdInterval)
+                ? string.Format(GuiTranslation.Translate("SharedLspShareWithNewBfd", ModuleType.Wizard), BfdInterval)
                 : otherCount == 0
-                    ? string.Format(GuiTranslation.Translate("SharedLspShareWithNone", ModuleType.WizardConnection), lsp.ConnectionList[0], BfdInterval)
-                    : string.Format(GuiTranslation.Translate("SharedLspShareWith", ModuleType.WizardConnection), lsp.ConnectionList[0], otherCount, BfdInterval);
+                    ? string.Format(GuiTranslation.Translate("SharedLspShareWithNone", ModuleType.Wizard), lsp.ConnectionList[0], BfdInterval)
+                    : string.Format(GuiTranslation.Translate("SharedLspShareWith", ModuleType.Wizard), lsp.ConnectionList[0], otherCount, BfdInterval);
             ShortName = AllowEditing
-                ? string.Format(GuiTranslation.Translate("SharedLspShareWithNewBfd", ModuleType.WizardConnection), BfdInterval)
+                ? string.Format(GuiTranslation.Translate("SharedLspShareWithNewBfd", ModuleType.Wizard), BfdInterval)
                 : otherCount == 0
-                    ? string.Format(GuiTranslation.Translate("SharedLspShareWithNoneShortName", ModuleType.WizardConnection), lsp.ConnectionList[0], BfdInterval)
-                    : string.Format(GuiTranslation.Translate("SharedLspShareWithShortName", ModuleType.WizardConnection), lsp.ConnectionList[0], otherCount, BfdInterval);
+                    ? string.Format(GuiTranslation.Translate("SharedLspShareWithNoneShortName", ModuleType.Wizard), lsp.ConnectionList[0], BfdInterval)
+                    : string.Format(GuiTranslation.Translate("SharedLspShareWithShortName", ModuleType.Wizard), lsp.ConnectionList[0], otherCount, BfdInterval);
         }
 
         public override bool Equals(object obj)
