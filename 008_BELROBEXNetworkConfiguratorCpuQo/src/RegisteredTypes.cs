@@ -16,7 +16,7 @@ namespace BELROBEX.NetworkConfigurator.CpuQos
         public override Dictionary<string, Type> GetTypes(TypeDestination destination)
         {
             Dictionary<string, Type> ret_val = new Dictionary<string, Type>();
-            if (TxcareFeatureToggle.IsFeatureEnabled<FeatureCpuQos>() && destination == TypeDestination.PC)
+            if (TxcareFeatureToggle.IsFeatureEnabled<FeatureCpuQos>() && destination == TypeDestination.NetworkConfiguratorWizard)
             {
                 ret_val.Add(typeof(CpuQosWizard).Name, typeof(CpuQosWizard));
             }

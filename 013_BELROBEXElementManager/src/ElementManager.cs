@@ -198,9 +198,9 @@ namespace BELROBEX.ElementManager
             // rules.
             AddFirewallRules();
 
-            registeredTypes.LoadAssemblies(TypeDestination.Alarm);
-            registeredTypes.LoadAssemblies(TypeDestination.NetworkElement);
-            registeredTypes.LoadAssemblies(TypeDestination.Property);
+            registeredTypes.LoadAssemblies(TypeDestination.ElementManagerPort);
+            registeredTypes.LoadAssemblies(TypeDestination.ElementManagerNode);
+            registeredTypes.LoadAssemblies(TypeDestination.ElementManagerCard);
             root.NotificationHandlerStateChanges = new EMNotificationHandlerStateChanges();
 
             // deserialize elements

@@ -36,7 +36,7 @@ namespace BELROBEX.GUIModel
                     return;
                 }
 
-                var registeredTypeCollection = new RegisteredTypeCollection(TypeDestination.GuiAddOn);
+                var registeredTypeCollection = new RegisteredTypeCollection(TypeDestination.GuiAddon);
                 // Discards entries left by an earlier attempt that threw before AddonsLoaded was
                 // set.
                 this.Addons.Clear();

@@ -23,19 +23,19 @@ namespace BELROBEX.GUIModel
     {
         public int TransactionId { get; set; } = -1;
 
-        public RegisteredTypeCollection RegisteredCardProperties { get; } = new RegisteredTypeCollection(TypeDestination.CardProperty);
+        public RegisteredTypeCollection RegisteredCardProperties { get; } = new RegisteredTypeCollection(TypeDestination.GUICardProps);
         private Dictionary<string, ConstructorInfo> monitoringInfosConstructors = new Dictionary<string, ConstructorInfo>();
         private readonly Dictionary<string, DllInfo> dllInfos = new Dictionary<string, DllInfo>();
 
-        private readonly RegisteredTypeCollection registeredNodeTypes = new RegisteredTypeCollection(TypeDestination.Node);
-        private readonly RegisteredTypeCollection registeredPortTypes = new RegisteredTypeCollection(TypeDestination.Port);
-        private readonly RegisteredTypeCollection registeredProtocolTypes = new RegisteredTypeCollection(TypeDestination.Protocol);
-        private readonly RegisteredTypeCollection registeredProtocolTypeTypes = new RegisteredTypeCollection(TypeDestination.ProtocolType);
-        private readonly RegisteredTypeCollection registeredServiceTypeTypes = new RegisteredTypeCollection(TypeDestination.ServiceType);
-        private readonly RegisteredTypeCollection registeredServiceTypes = new RegisteredTypeCollection(TypeDestination.Service);
-        private readonly RegisteredTypeCollection registeredConfiguredLinkProperties = new RegisteredTypeCollection(TypeDestination.Link);
-        private readonly RegisteredTypeCollection registeredMeasurementTypes = new RegisteredTypeCollection(TypeDestination.MeasurementTypes);
-        private readonly RegisteredTypeCollection registeredResultTypes = new RegisteredTypeCollection(TypeDestination.ResultTypes);
+        private readonly RegisteredTypeCollection registeredNodeTypes = new RegisteredTypeCollection(TypeDestination.GUINode);
+        private readonly RegisteredTypeCollection registeredPortTypes = new RegisteredTypeCollection(TypeDestination.GUIPort);
+        private readonly RegisteredTypeCollection registeredProtocolTypes = new RegisteredTypeCollection(TypeDestination.GUIProtocol);
+        private readonly RegisteredTypeCollection registeredProtocolTypeTypes = new RegisteredTypeCollection(TypeDestination.GUIProtocolType);
+        private readonly RegisteredTypeCollection registeredServiceTypeTypes = new RegisteredTypeCollection(TypeDestination.GUIServiceType);
+        private readonly RegisteredTypeCollection registeredServiceTypes = new RegisteredTypeCollection(TypeDestination.GUIService);
+        private readonly RegisteredTypeCollection registeredConfiguredLinkProperties = new RegisteredTypeCollection(TypeDestination.GuiConfiguredLink);
+        private readonly RegisteredTypeCollection registeredMeasurementTypes = new RegisteredTypeCollection(TypeDestination.GuiAssuranceMeasurement);
+        private readonly RegisteredTypeCollection registeredResultTypes = new RegisteredTypeCollection(TypeDestination.GuiAssuranceResult);
         private readonly Dictionary<string, GuiMonitor> monitorList = new Dictionary<string, GuiMonitor>();
         private readonly ThreadsafeDictionary<Type, Dictionary<int, PropertyGroup>> expanderGroupDefs = new ThreadsafeDictionary<Type, Dictionary<int, PropertyGroup>>();
         private readonly ConcurrentQueue<DBS_WCF_Command_Object> dbsEventQueue = new ConcurrentQueue<DBS_WCF_Command_Object>();

@@ -153,12 +153,12 @@ namespace BELROBEX.GUIModel
         {
             GuiNetworkElementFactory = new NetworkElementFactory();
 
-            GuiNetworkElementFactory.LoadAssemblies(TypeDestination.ED);
-            GuiNetworkElementFactory.LoadAssemblies(TypeDestination.GD);
-            GuiNetworkElementFactory.LoadAssemblies(TypeDestination.NE);
-            GuiNetworkElementFactory.LoadAssemblies(TypeDestination.ND);
-            GuiNetworkElementFactory.LoadAssemblies(TypeDestination.ES);
-            GuiNetworkElementFactory.LoadAssemblies(TypeDestination.PT);
+            GuiNetworkElementFactory.LoadAssemblies(TypeDestination.GUIeLan);
+            GuiNetworkElementFactory.LoadAssemblies(TypeDestination.GUIvLan);
+            GuiNetworkElementFactory.LoadAssemblies(TypeDestination.GUICard);
+            GuiNetworkElementFactory.LoadAssemblies(TypeDestination.GUIMeasuredNode);
+            GuiNetworkElementFactory.LoadAssemblies(TypeDestination.GUIMeasuredCard);
+            GuiNetworkElementFactory.LoadAssemblies(TypeDestination.GUIMeasuredLinkEndPoint);
             
             GuiNetworkElementFactory.LoadPortLinkCombinations();
         }

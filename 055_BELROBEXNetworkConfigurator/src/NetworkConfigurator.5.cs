@@ -70,7 +70,7 @@ namespace BELROBEX.NetworkConfigurator
             }
 
             // Port types
-            RegisteredTypeCollection porttypes = new RegisteredTypeCollection(TypeDestination.PORTTYPE);
+            RegisteredTypeCollection porttypes = new RegisteredTypeCollection(TypeDestination.NetworkConfiguratorPort);
             foreach (string typeName in porttypes.GetAllKnownTypeNames())
             {
                 Belrobex_Networkelement_Type ptype = new Belrobex_Networkelement_Type();
@@ -82,7 +82,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
             }
             // Card types
-            RegisteredTypeCollection cardtypes = new RegisteredTypeCollection(TypeDestination.CARDTYPE);
+            RegisteredTypeCollection cardtypes = new RegisteredTypeCollection(TypeDestination.NetworkConfiguratorCard);
             foreach (string typeName in cardtypes.GetAllKnownTypeNames())
             {
                 Belrobex_Networkelement_Type ptype = new Belrobex_Networkelement_Type();
@@ -97,7 +97,7 @@ namespace BELROBEX.NetworkConfigurator
             Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Known wizard types: ");
             Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "-----------------");
 
-            RegisteredTypeCollection wizards = new RegisteredTypeCollection(TypeDestination.WIZARDTYPE);
+            RegisteredTypeCollection wizards = new RegisteredTypeCollection(TypeDestination.NetworkConfiguratorWizard);
             foreach (string wizardType in wizards.GetAllKnownTypeNames())
             {
                 // A wizard type is used only if it has a public constructor that takes an
@@ -116,7 +116,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
             }
 
-            RegisteredTypeCollection links = new RegisteredTypeCollection(TypeDestination.LINKTYPE);
+            RegisteredTypeCollection links = new RegisteredTypeCollection(TypeDestination.NetworkConfiguratorLink);
             foreach (string LinkType in links.GetAllKnownTypeNames())
             {
                 Type lt = links.GetType(LinkType);
@@ -148,9 +148,9 @@ namespace BELROBEX.NetworkConfigurator
             // The factory is created again each time this runs, which replaces any earlier
             // instance.
             networkElementFactory = new NCNetworkElementFactory(this);
-            networkElementFactory.LoadAssemblies(TypeDestination.NCNODETYPE);
-            networkElementFactory.LoadAssemblies(TypeDestination.NCPORTTYPE);
-            networkElementFactory.LoadAssemblies(TypeDestination.NCCARDTYPE);
+            networkElementFactory.LoadAssemblies(TypeDestination.NetworkConfiguratorNode);
+            networkElementFactory.LoadAssemblies(TypeDestination.NetworkConfiguratorPort);
+            networkElementFactory.LoadAssemblies(TypeDestination.NetworkConfiguratorCard);
 
             // Port-link combinations are loaded after the node, port and card assemblies.
             networkElementFactory.LoadPortLinkCombinations();

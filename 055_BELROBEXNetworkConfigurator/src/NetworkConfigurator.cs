@@ -96,7 +96,7 @@ namespace BELROBEX.NetworkConfigurator
         private INetworkElement root = new NetworkElement();
 
         private int deleteTransactionId = -1;
-        private RegisteredTypeCollection typeCollection = new RegisteredTypeCollection(Common.TypeDestination.NetworkConfigurator);
+        private RegisteredTypeCollection typeCollection = new RegisteredTypeCollection(Common.TypeDestination.NetworkConfiguratorNode);
         private Dictionary<int, IWCFElementManager> elementManagersById = new Dictionary<int, IWCFElementManager>();
         private Dictionary<int, IWCFNetworkMonitor> networkMonitorsById = new Dictionary<int, IWCFNetworkMonitor>();
         private Dictionary<int, IConnection> connectionList = new Dictionary<int, IConnection>();

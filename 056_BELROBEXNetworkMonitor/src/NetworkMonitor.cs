@@ -219,18 +219,18 @@ namespace BELROBEX.NetworkMonitor
             wcfCommunicationAlarmState = new WCFCommunicationAlarmState(AlarmServer);
 
             networkElementFactory = startupParameters.Factory ?? new NetworkElementFactory();
-            networkElementFactory.LoadAssemblies(TypeDestination.Cards);
-            networkElementFactory.LoadAssemblies(TypeDestination.Links);
-            networkElementFactory.LoadAssemblies(TypeDestination.Ports);
+            networkElementFactory.LoadAssemblies(TypeDestination.NetworkMonitorCard);
+            networkElementFactory.LoadAssemblies(TypeDestination.NetworkMonitorNode);
+            networkElementFactory.LoadAssemblies(TypeDestination.NetworkMonitorPort);
 
             serviceFactory = startupParameters.ServiceFactory ?? new ServiceFactory();
-            serviceFactory.LoadAssemblies(TypeDestination.Services);
+            serviceFactory.LoadAssemblies(TypeDestination.NetworkMonitorService);
 
             protocolFactory = startupParameters.ProtocolFactory ?? new BELROBEX.NetworkMonitor.Protocol.ProtocolFactory();
-            protocolFactory.LoadAssemblies(TypeDestination.Protocols);
+            protocolFactory.LoadAssemblies(TypeDestination.NetworkMonitorProtocol);
 
             measurementFactory = startupParameters.MeasurementFactory ?? new MeasurementFactory();
-            measurementFactory.LoadAssemblies(TypeDestination.Measurements);
+            measurementFactory.LoadAssemblies(TypeDestination.NetworkMonitorMeasurement);
 
             Root.ModelNotifier = new ModelNotifier();
             Root.ModelNotifier.ElementAddedEvent += new ModelNotifier.ElementAddedDelegate(ModelNotifier_ElementAddedEvent);

@@ -10,7 +10,7 @@ namespace BELROBEX.NetworkMonitor
     {
         public ResultFactory()
         {
-            LoadAssemblies(TypeDestination.ServiceLayer);
+            LoadAssemblies(TypeDestination.NetworkMonitorResult);
         }
 
         /// <summary>

@@ -276,8 +276,8 @@ namespace BELROBEX.SNMPNorthbound
             foreach (Type registeredInterfacesType in AssemblyScanner.GetAllDerivedTypesFrom(typeof(IRegisteredTypes), true))
             {
                 IRegisteredTypes loadedTypes = Activator.CreateInstance(registeredInterfacesType) as IRegisteredTypes;
-                var loadedInterfaces = loadedTypes.GetTypes(TypeDestination.SwitchCore);
-                loadedInterfaces.AddRange(loadedTypes.GetTypes(TypeDestination.GUI));
+                var loadedInterfaces = loadedTypes.GetTypes(TypeDestination.OmsProxyNode);
+                loadedInterfaces.AddRange(loadedTypes.GetTypes(TypeDestination.OmsProxyPort));
                 foreach (KeyValuePair<string, Type> keyValuePair in loadedInterfaces)
                 {
                     Logging.Write(default(KnownTracer), TracingLevel.Debug, " --> Loaded type : name={0} class={1}", keyValuePair.Key, keyValuePair.Value != null ? keyValuePair.Value.FullName : "(null)");

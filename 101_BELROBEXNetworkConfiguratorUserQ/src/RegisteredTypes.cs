@@ -26,7 +26,7 @@ namespace BELROBEX.NetworkConfigurator.UserQos
         public override Dictionary<string, Type> GetTypes(TypeDestination destination)
         {
             var returnValue = new Dictionary<string, Type>();
-            if (TxcareFeatureToggle.IsFeatureEnabled<FeatureUserQos>() && destination == TypeDestination.NbInterface)
+            if (TxcareFeatureToggle.IsFeatureEnabled<FeatureUserQos>() && destination == TypeDestination.NetworkConfiguratorWizard)
                 returnValue.Add(typeof(UserQosWizard).Name, typeof(UserQosWizard));
             return returnValue;
         }

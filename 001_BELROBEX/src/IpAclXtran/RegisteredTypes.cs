@@ -23,16 +23,16 @@ namespace BELROBEX.IpAclXtran
             // null.
             switch (destination)
             {
-                case TypeDestination.NetworkConfigurator:
+                case TypeDestination.NetworkConfiguratorWizard:
                     types.Add(typeof(IpAclWizard).Name, typeof(IpAclWizard));
                     break;
-                case TypeDestination.WizardsGui:
+                case TypeDestination.GuiWizard:
                     types.Add(typeof(GuiIpAclWizard).Name, typeof(GuiIpAclWizard));
                     break;
-                case TypeDestination.GuiModel:
+                case TypeDestination.GUIProtocol:
                     types.Add(typeof(IPACL).Name, typeof(IPACL));
                     break;   
-                case TypeDestination.GuiView:
+                case TypeDestination.GUIProtocolType:
                     types.Add(typeof(IPACLType).Name, typeof(IPACLType));
                     break;
                 default:

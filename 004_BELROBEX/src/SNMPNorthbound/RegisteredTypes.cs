@@ -14,7 +14,7 @@ namespace BELROBEX.SNMPNorthbound
             Dictionary<string, Type> types = new Dictionary<string, Type>();
             // Only the add-on destination gets an entry; any other destination yields an empty
             // dictionary, never null.
-            if (destination == TypeDestination.GUI_RDU_Add_on)
+            if (destination == TypeDestination.GuiAddon)
             {
                 types.Add("CarIPAddon", typeof(CarIPAddon));
             }

@@ -171,7 +171,7 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
                 return;
             }
 
-            RegisteredTypeCollection registeredTypeCollection = new RegisteredTypeCollection(TypeDestination.Device);
+            RegisteredTypeCollection registeredTypeCollection = new RegisteredTypeCollection(TypeDestination.NetworkConfiguratorNode);
 
             // Validation stops at the first failing rule, so only one error code is ever added,
             // even when several descriptions are invalid.

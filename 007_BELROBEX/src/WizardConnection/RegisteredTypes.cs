@@ -21,10 +21,10 @@ namespace BELROBEX.WizardConnection
             Dictionary<string, Type> toReturn = new Dictionary<string, Type>();
             switch (destination)
             {
-                case TypeDestination.Server:
+                case TypeDestination.NetworkConfiguratorWizard:
                     toReturn.Add(typeof(ConnectionWizard).Name, typeof(ConnectionWizard));
                     break;
-                case TypeDestination.GuiRD:
+                case TypeDestination.GuiWizard:
                     toReturn.Add(typeof(GuiConnectionWizard).Name, typeof(GuiConnectionWizard));
                     break;
             }

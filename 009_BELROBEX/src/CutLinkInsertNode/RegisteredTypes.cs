@@ -17,11 +17,11 @@ namespace BELROBEX.CutLinkInsertNode
             var types = new Dictionary<string, Type>();
 
             // Any other destination gets an empty dictionary, so nothing is registered for it.
-            if (destination == TypeDestination.Server)
+            if (destination == TypeDestination.NetworkConfiguratorWizard)
             {
                 types.Add(CutLinkInsertNodeWizard.WizardType, typeof(CutLinkInsertNodeWizard));
             }
-            else if (destination == TypeDestination.Gui)
+            else if (destination == TypeDestination.GuiWizard)
             {
                 types.Add(typeof(GuiCutLinkInsertNodeWizard).Name, typeof(GuiCutLinkInsertNodeWizard));
             }

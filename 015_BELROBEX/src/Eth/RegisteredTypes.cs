@@ -21,24 +21,24 @@ namespace BELROBEX.Eth
         public override Dictionary<String, Type> GetTypes(TypeDestination destination)
         {
             Dictionary<string, Type> types = new Dictionary<string, Type>();
-            if (destination == TypeDestination.ServiceWizardManager)
+            if (destination == TypeDestination.NetworkConfiguratorWizard)
             {
                 types.Add(typeof(ServiceWizardEthernet).Name, typeof(ServiceWizardEthernet));
             }
-            else if (destination == TypeDestination.GuiServiceWizardManager)
+            else if (destination == TypeDestination.GuiWizard)
             {
                 types.Add(typeof(GuiEthernetServiceWizard).Name, typeof(GuiEthernetServiceWizard));
             }
 
-            else if (destination == TypeDestination.GuiServiceTypeManager)
+            else if (destination == TypeDestination.GUIServiceType)
             {
                 types.Add(typeof(Gui.Service.EthernetType).Name, typeof(Gui.Service.EthernetType));
             }
-            else if (destination == TypeDestination.GuiServiceManager)
+            else if (destination == TypeDestination.GUIService)
             {
                 types.Add(typeof(Gui.Service.Ethernet).Name, typeof(Gui.Service.Ethernet));
             }
-            else if (destination == TypeDestination.ConfiguratorServiceFactory)
+            else if (destination == TypeDestination.NetworkMonitorService)
             {
                 // The key is the configurator Ethernet type's name, but the value is the
                 // monitor-side type, so a lookup by configurator name yields

@@ -14,11 +14,11 @@ namespace BELROBEX.WizardExternalLan
 		{
 			Dictionary<string, Type> dictionary = new Dictionary<string, Type>();
 			TypeDestination typeDestination = destination;
-			if (typeDestination == TypeDestination.NetworkConfiguratorWizardTypes)
+			if (typeDestination == TypeDestination.NetworkConfiguratorWizard)
 			{
 				dictionary.Add(typeof (ExternalLanWizard).Name, typeof (ExternalLanWizard));
 			}
-			else if (typeDestination == TypeDestination.GUIWizardTypes)
+			else if (typeDestination == TypeDestination.GuiWizard)
 			{
 				dictionary.Add(typeof (GuiExternalLanWizard).Name, typeof (GuiExternalLanWizard));
 			}

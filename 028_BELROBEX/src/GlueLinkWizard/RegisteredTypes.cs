@@ -15,11 +15,11 @@ namespace BELROBEX.GlueLinkWizard
             var types = new Dictionary<string, Type>();
 
             // Every other destination gets an empty dictionary.
-            if (destination == TypeDestination.WIZARD_COMMAND)
+            if (destination == TypeDestination.NetworkConfiguratorWizard)
             {
                 types.Add(BELROBEX.NetworkConfigurator.Wizard.GlueLinkWizard.WizardType, typeof(BELROBEX.NetworkConfigurator.Wizard.GlueLinkWizard));
             }
-            else if (destination == TypeDestination.GUI_WIZARD)
+            else if (destination == TypeDestination.GuiWizard)
             {
                 // GUI wizards are keyed by their type name. Command wizards are keyed by the
                 // WizardType constant.

@@ -15,19 +15,19 @@ namespace BELROBEX.Igmp
                 return dict;
             // Each destination adds one type keyed by its type name. Since destination is a single
             // value, at most one branch applies per call.
-            if (destination == TypeDestination.dtWizGUI) // Create wizard type
+            if (destination == TypeDestination.NetworkConfiguratorWizard) // Create wizard type
             {
                 dict.Add(typeof(NetworkConfigurator.Wizard.IGMPWizard).Name, typeof(NetworkConfigurator.Wizard.IGMPWizard));
             }
-            if (destination == TypeDestination.dtWGui) // Create wizard type
+            if (destination == TypeDestination.GuiWizard) // Create wizard type
             {
                 dict.Add(typeof(WizardIgmp.GuiIGMPWizard).Name, typeof(WizardIgmp.GuiIGMPWizard));
             }
-            if (destination == TypeDestination.dtGui) // WPF Application GUI types
+            if (destination == TypeDestination.GUIProtocol) // WPF Application GUI types
             {
                 dict.Add(typeof(Gui.Igmp.IGMP).Name, typeof(Gui.Igmp.IGMP));
             }
-            if (destination == TypeDestination.dtLnG) //wpf LangTool
+            if (destination == TypeDestination.GUIProtocolType) //wpf LangTool
             {
                 dict.Add(typeof(Gui.Igmp.IGMPType).Name, typeof(Gui.Igmp.IGMPType));
             }

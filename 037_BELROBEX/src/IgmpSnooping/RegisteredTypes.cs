@@ -28,7 +28,7 @@ namespace IgmpSnooping
             {
                 switch (destination)
                 {
-                    case TypeDestination.NetworkConfigurator:
+                    case TypeDestination.NetworkConfiguratorWizard:
                         // Each key is the type's short name, so only one type is registered per
                         // destination.
                         noTypes.Add(typeof(IgmpSnoopingWizard).Name, typeof(IgmpSnoopingWizard));
@@ -37,10 +37,10 @@ namespace IgmpSnooping
                         noTypes.Add(typeof(GuiIgmpSnoopingWizard).Name, typeof(GuiIgmpSnoopingWizard));
                         break;
 
-                    case TypeDestination.GuiProtocol:
+                    case TypeDestination.GUIProtocol:
                         noTypes.Add(typeof(IGMPSnooping).Name, typeof(IGMPSnooping));
                         break;
-                    case TypeDestination.GuiProtocolType:
+                    case TypeDestination.GUIProtocolType:
                         noTypes.Add(typeof(IGMPSnoopingType).Name, typeof(IGMPSnoopingType));
                         break;
                 }

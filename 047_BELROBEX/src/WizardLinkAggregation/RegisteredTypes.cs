@@ -26,15 +26,15 @@ namespace BELROBEX.WizardLinkAggregation
             if (ElmenoFeatureToggle.IsFeatureEnabled<FeatureLinkAggregation>())
             {
                 // Each destination receives only the one type it hosts, keyed by a type name.
-                if (destination == TypeDestination.NetworkConfigurator) // GUI
+                if (destination == TypeDestination.NetworkConfiguratorWizard) // GUI
                 {
                     types.Add(typeof(LinkAggregationWizard).Name, typeof(LinkAggregationWizard));
                 }
-                else if (destination == TypeDestination.GuiData) // GUI
+                else if (destination == TypeDestination.GuiWizard) // GUI
                 {
                     types.Add(typeof(GuiLinkAggregationWizard).Name, typeof(GuiLinkAggregationWizard));
                 }
-                else if (destination == TypeDestination.IModelMaster) // Server
+                else if (destination == TypeDestination.NetworkConfiguratorPort) // Server
                 {
                     types.Add(typeof(LinkAggregationDDMibHelper).Name, typeof(LinkAggregation));
                 }

@@ -16,29 +16,29 @@ namespace BELROBEX.LmDmWizard
             var types = new Dictionary<string, System.Type>();
 
             // Wizards
-            if (destination == TypeDestination.WizardManager)
+            if (destination == TypeDestination.NetworkConfiguratorWizard)
                 types.Add(typeof(LmDmWizard).Name, typeof(LmDmWizard));
 
             // Measurement (ILmDmMeasurement)
-            if (destination == TypeDestination.HardwareManager)
+            if (destination == TypeDestination.NetworkMonitorMeasurement)
             {
                 types.Add(typeof(LmMeasurement).Name, typeof(LmMeasurement));
                 types.Add(typeof(DmMeasurement).Name, typeof(DmMeasurement));
             }
             // Result
-            if (destination == TypeDestination.ResultManager)
+            if (destination == TypeDestination.NetworkMonitorResult)
             {
                 types.Add(typeof(LmResultDetails).Name, typeof(LmResultDetails));
                 types.Add(typeof(DmResultDetails).Name, typeof(DmResultDetails));
             }
             // Assurance 
-            if (destination == TypeDestination.Assurance)
+            if (destination == TypeDestination.GuiAssurance)
             {
                 types.Add(typeof(LmGuiAssurance).Name, typeof(LmGuiAssurance));
                 types.Add(typeof(DmGuiAssurance).Name, typeof(DmGuiAssurance));
             }
             // GUI Measurement (ILmDmMeasurement)
-            if (destination == TypeDestination.GuiHardwareManager)
+            if (destination == TypeDestination.GuiAssuranceMeasurement)
             {
                 // The GUI types are keyed by the base measurement and result names, so a lookup by
                 // the same name gives the GUI class in the GUI containers.
@@ -46,7 +46,7 @@ namespace BELROBEX.LmDmWizard
                 types.Add(typeof(DmMeasurement).Name, typeof(DmGuiMeasurement));
             }
             // GUI Result
-            if (destination == TypeDestination.GuiResultManager)
+            if (destination == TypeDestination.GuiAssuranceResult)
             {
                 types.Add(typeof(LmResultDetails).Name, typeof(LmGuiResult));
                 types.Add(typeof(DmResultDetails).Name, typeof(DmGuiResult));

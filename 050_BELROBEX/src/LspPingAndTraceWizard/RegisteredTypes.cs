@@ -16,7 +16,7 @@ namespace BELROBEX.LspPingAndTraceWizard
             Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "BELROBEX.LspPingAndTraceWizard.RegisteredTypes.GetTypes({0}: {1})", new object[] { destination.ToString(), (int)destination });
             Dictionary<string, Type> dictionary = new Dictionary<string, Type>();
 
-            if (destination == TypeDestination.CanManagementWizard)
+            if (destination == TypeDestination.NetworkConfiguratorWizard)
             {
                 dictionary.Add(typeof(LspPingAndTraceWizard).Name, typeof(LspPingAndTraceWizard));
             }
@@ -37,14 +37,14 @@ namespace BELROBEX.LspPingAndTraceWizard
                 dictionary.Add(typeof(LspPingGuiAssurance).Name, typeof(LspPingGuiAssurance));
                 dictionary.Add(typeof(LspTraceGuiAssurance).Name, typeof(LspTraceGuiAssurance));
             }
-            else if (destination == TypeDestination.GuiMeasurement)
+            else if (destination == TypeDestination.GuiAssuranceMeasurement)
             {
                 // The GUI maps are keyed by the server-side type names, so each GUI type is found
                 // through its model counterpart.
                 dictionary.Add(typeof (LspPingMeasurement).Name, typeof (LspPingGuiMeasurement));
                 dictionary.Add(typeof(LspTraceMeasurement).Name, typeof(LspTraceGuiMeasurement));
             }
-            else if (destination == TypeDestination.GuiResult)
+            else if (destination == TypeDestination.GuiAssuranceResult)
             {
                 dictionary.Add(typeof(LspPingResultDetails).Name, typeof(LspPingGuiResult));
                 dictionary.Add(typeof(LspTraceResultDetails).Name, typeof(LspTraceGuiResult));

@@ -17,7 +17,7 @@ namespace BELROBEX.MACACL
         public override Dictionary<string, Type> GetTypes(TypeDestination destination)
         {
             Dictionary<string, Type> types = new Dictionary<string, Type>();
-            if (destination == TypeDestination.NetworkConfiguratorWizards)
+            if (destination == TypeDestination.NetworkConfiguratorWizard)
             {
                 types.Add(typeof(MACACLWizard).Name, typeof(MACACLWizard));
             }
@@ -25,11 +25,11 @@ namespace BELROBEX.MACACL
             {
                 types.Add(typeof(GuiAclWizard).Name, typeof(GuiAclWizard));
             }
-            else if (destination == TypeDestination.GuiProtocols)
+            else if (destination == TypeDestination.GUIProtocol)
             {
                 types.Add(typeof(Gui.MACACL.MACACL).Name, typeof(Gui.MACACL.MACACL));
             }
-            else if (destination == TypeDestination.GuiProtocolsTypes)
+            else if (destination == TypeDestination.GUIProtocolType)
             {
                 types.Add(typeof(Gui.MACACL.MACACLType).Name, typeof(Gui.MACACL.MACACLType));
             }

@@ -32,21 +32,21 @@ namespace BELROBEX.Mirroring
 			// Returns an empty dictionary for any destination not handled below.
 			var registeredTypes = new Dictionary<string, System.Type>();
 
-			if (destination == TypeDestination.NETWORK_CONFIGURATOR)
+			if (destination == TypeDestination.NetworkConfiguratorWizard)
 			{
 				// Keys are plain type names, so they must stay the same as the names used
 				// elsewhere, e.g. typeof(PortMirroringWizard).Name in GuiMirroringWizard.
 				registeredTypes.Add(typeof(PortMirroringWizard).Name, typeof(PortMirroringWizard));
 			}
-			else if (destination == TypeDestination.WIZARD)
+			else if (destination == TypeDestination.GuiWizard)
 			{
 				registeredTypes.Add(typeof(GuiMirroringWizard).Name, typeof(GuiMirroringWizard));
 			}
-			else if (destination == TypeDestination.PROTOCOL)
+			else if (destination == TypeDestination.GUIProtocol)
 			{
 				registeredTypes.Add(typeof(PortMirroring).Name, typeof(PortMirroring));
 			}
-			else if (destination == TypeDestination.PROTOCOLTYPE)
+			else if (destination == TypeDestination.GUIProtocolType)
 			{
 				registeredTypes.Add(typeof(PortMirroringType).Name, typeof(PortMirroringType));
 			}

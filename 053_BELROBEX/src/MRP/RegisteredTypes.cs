@@ -20,24 +20,24 @@ namespace BELROBEX.MRP
         {
             var result = new Dictionary<string, Type>();
 
-            if (destination == TypeDestination.NWCElementWizards)
+            if (destination == TypeDestination.NetworkConfiguratorWizard)
             {
                 // Keys are the unqualified type names, so two registered types with the same Name
                 // would make Add throw.
                 result.Add(typeof(MRPWizard).Name, typeof(MRPWizard));
                 result.Add(typeof(RGERPWizard).Name, typeof(RGERPWizard));
             }
-            else if (destination == TypeDestination.NWCElementGuiWizards)
+            else if (destination == TypeDestination.GuiWizard)
             {
                 result.Add(typeof(GuiMRPWizard).Name, typeof(GuiMRPWizard));
                 result.Add(typeof(GuiRGERPWizard).Name, typeof(GuiRGERPWizard));
             }
-            else if (destination == TypeDestination.GuiElements)
+            else if (destination == TypeDestination.GUIProtocol)
             {
                 result.Add(typeof(Gui.MRP.MRP).Name, typeof(Gui.MRP.MRP));
                 result.Add(typeof(Gui.MRP.RGERP).Name, typeof(Gui.MRP.RGERP));
             }
-            else if (destination == TypeDestination.GuiElementTypes)
+            else if (destination == TypeDestination.GUIProtocolType)
             {
                 result.Add(typeof(MRPType).Name, typeof(MRPType));
                 result.Add(typeof(RGERPType).Name, typeof(RGERPType));

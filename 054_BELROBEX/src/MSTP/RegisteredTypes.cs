@@ -17,22 +17,22 @@ namespace BELROBEX.MSTP
         {
             var registeredTypes = new Dictionary<string, Type>();
 
-            if (destination == TypeDestination.NetworkConfigurator)
+            if (destination == TypeDestination.NetworkConfiguratorWizard)
             {
                 registeredTypes.Add(typeof(MstpWizard).Name, typeof(MstpWizard));
             }
-            else if (destination == TypeDestination.WizardGui)
+            else if (destination == TypeDestination.GuiWizard)
             {
                 registeredTypes.Add(typeof(GuiMstpWizard).Name, typeof(GuiMstpWizard));
                 registeredTypes.Add(typeof(GuiRegionWizard).Name, typeof(GuiRegionWizard));
             }
-            else if (destination == TypeDestination.GuiShared)
+            else if (destination == TypeDestination.GUIProtocol)
             {
                 // Fully qualified because the class MSTP would otherwise clash with this
                 // namespace.
                 registeredTypes.Add(typeof(BELROBEX.Gui.MSTP.MSTP).Name, typeof(BELROBEX.Gui.MSTP.MSTP));
             }
-            else if (destination == TypeDestination.MiniAppType)
+            else if (destination == TypeDestination.GUIProtocolType)
             {
                 registeredTypes.Add(typeof(MSTPType).Name, typeof(MSTPType));
             }

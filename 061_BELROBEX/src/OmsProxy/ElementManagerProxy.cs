@@ -52,8 +52,8 @@ namespace BELROBEX.OmsProxy {
          oms.OmsConnectionStateChangedEvent (this);
          oms.OmsOperationalStateChangedEvent (this);
 
-         RegisteredTypes.LoadAssemblies (TypeDestination.OUTSIDE_WIZARD);
-         RegisteredTypes.LoadAssemblies (TypeDestination.INSIDE_NWL_CENTER);
+         RegisteredTypes.LoadAssemblies (TypeDestination.OmsProxyNode);
+         RegisteredTypes.LoadAssemblies (TypeDestination.OmsProxyPort);
          InitInventoryManager ();
          InitLicenseManager ();
          // Order matters: the database cache is loaded first, then the model notifier is attached,

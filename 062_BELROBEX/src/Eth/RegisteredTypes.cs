@@ -18,19 +18,19 @@ namespace BELROBEX.Eth
         {
             Dictionary<string, Type> types = new Dictionary<string, Type>();
           
-            if (destination == TypeDestination.ServiceWizardModel)
+            if (destination == TypeDestination.NetworkConfiguratorWizard)
             {
                 types.Add(typeof(ServiceWizardOpticalLowSpeedSerial).Name, typeof(ServiceWizardOpticalLowSpeedSerial));
             }
-            else if (destination == TypeDestination.ServiceWizardView)
+            else if (destination == TypeDestination.GuiWizard)
             {
                 types.Add(typeof(GuiOpticalLowSpeedSerialServiceWizard).Name, typeof(GuiOpticalLowSpeedSerialServiceWizard));
             }
-            else if (destination == TypeDestination.GuiNdacServiceTypeCommon)
+            else if (destination == TypeDestination.GUIServiceType)
             {
                 types.Add(typeof(GuiService.OpticalLowSpeedSerialType).Name, typeof(GuiService.OpticalLowSpeedSerialType));
             }
-            else if (destination == TypeDestination.GuiNdacServiceCommon)
+            else if (destination == TypeDestination.GUIService)
             {
                 types.Add(typeof(GuiService.OpticalLowSpeedSerial).Name, typeof(GuiService.OpticalLowSpeedSerial));
             }

@@ -25,19 +25,19 @@ namespace BELROBEX.OSPF
 
             // Only the server side gets the wizard data type; the GUI destinations below get their
             // own types.
-            if (destination == TypeDestination.EM)
+            if (destination == TypeDestination.NetworkConfiguratorWizard)
             {
                 ret.Add(typeof(NetworkConfigurator.Wizard.OSPFWizard).Name, typeof(NetworkConfigurator.Wizard.OSPFWizard));
             }
-            else if (destination == TypeDestination.Gui)
+            else if (destination == TypeDestination.GuiWizard)
             {
                 ret.Add(typeof(WizardOSPF.GuiOSPFWizard).Name, typeof(WizardOSPF.GuiOSPFWizard));
             }
-            else if (destination == TypeDestination.NdcGui)
+            else if (destination == TypeDestination.GUIProtocol)
             {
                 ret.Add(typeof(Gui.OSPF.OSPF).Name, typeof(Gui.OSPF.OSPF));
             }
-            else if (destination == TypeDestination.GuiTab)
+            else if (destination == TypeDestination.GUIProtocolType)
             {
                 // Keyed by type name, so two registered types with the same name would collide in
                 // the core.

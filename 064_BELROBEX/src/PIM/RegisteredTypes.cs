@@ -27,19 +27,19 @@ namespace BELROBEX.PIM
             {
                 // Each destination gets at most one type, keyed by the type's simple name, and any
                 // other destination gets none.
-                if (destination == TypeDestination.Wizard)
+                if (destination == TypeDestination.NetworkConfiguratorWizard)
                 {
                     returnedTypes.Add(typeof(PIMWizard).Name, typeof(PIMWizard));
                 }
-                else if (destination == TypeDestination.WizardGui)
+                else if (destination == TypeDestination.GuiWizard)
                 {
                     returnedTypes.Add(typeof(GuiPIMWizard).Name, typeof(GuiPIMWizard));
                 }
-                else if (destination == TypeDestination.GuiClient)
+                else if (destination == TypeDestination.GUIProtocol)
                 {
                     returnedTypes.Add(typeof(BELROBEX.Gui.PIM.PIM).Name, typeof(BELROBEX.Gui.PIM.PIM));
                 }
-                else if (destination == TypeDestination.PrimeConfig)
+                else if (destination == TypeDestination.GUIProtocolType)
                 {
                     returnedTypes.Add(typeof(BELROBEX.Gui.PIM.PIMType).Name, typeof(BELROBEX.Gui.PIM.PIMType));
                 }

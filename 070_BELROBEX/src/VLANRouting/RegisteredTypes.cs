@@ -16,16 +16,16 @@ namespace BELROBEX.VLANRouting {
 
       // Unlisted destination values fall through, so the plug-in registers nothing for them.
       switch (destination) {
-        case TypeDestination.ConfigurationWizard:
+        case TypeDestination.NetworkConfiguratorWizard:
           retValue.Add(typeof(RoutingWizard).Name, typeof(RoutingWizard));
           break;
         case TypeDestination.GuiWizard:
           retValue.Add(typeof(GuiRoutingWizard).Name, typeof(GuiRoutingWizard));
           break;
-        case TypeDestination.Protocol:
+        case TypeDestination.GUIProtocol:
           retValue.Add(typeof(StaticRouting).Name, typeof(StaticRouting));
           break;
-        case TypeDestination.ProtocolType:
+        case TypeDestination.GUIProtocolType:
           retValue.Add(typeof(StaticRoutingType).Name, typeof(StaticRoutingType));
           break;
       }

@@ -15,7 +15,7 @@ namespace BELROBEX.SNMPNorthbound
             var conf = new Dictionary<string, Type>();
 
             // Any other destination gets an empty dictionary, never null.
-            if (destination == TypeDestination.All)
+            if (destination == TypeDestination.GuiAddon)
             {
                 conf.Add("SNMPNorthboundAddon", typeof(GUI.SNMPNorthbound.SNMPNorthboundAddon));
             }

@@ -17,7 +17,7 @@ namespace BELROBEX.StaticMacTable
         {
             var registeredTypes = new Dictionary<string, Type>();
 
-            if (destination == TypeDestination.Wizard)
+            if (destination == TypeDestination.NetworkConfiguratorWizard)
             {
                 registeredTypes.Add(StaticMacTableWizard.WizardType, typeof (StaticMacTableWizard));
             }

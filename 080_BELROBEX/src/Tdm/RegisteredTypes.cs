@@ -16,23 +16,23 @@ namespace BELROBEX.Tdm
       {
          var result = new Dictionary<string, Type>();
 
-         if (destination == TypeDestination.NetworkConfigurator)
+         if (destination == TypeDestination.NetworkConfiguratorWizard)
          {
             result.Add(TdmServiceWizard.WizardType, typeof(TdmServiceWizard));
          }
-         if (destination == TypeDestination.Gui)
+         if (destination == TypeDestination.GuiWizard)
          {
             result.Add(typeof(WizardService.GuiTdmServiceWizard).Name, typeof(WizardService.GuiTdmServiceWizard));
          }
-         if (destination == TypeDestination.GuiServiceAdapter)
+         if (destination == TypeDestination.GUIServiceType)
          {
             result.Add(typeof(CircuitEmulationType).Name, typeof(CircuitEmulationType));
          }
-         if (destination == TypeDestination.GuiMessageAdapter)
+         if (destination == TypeDestination.GUIService)
          {
             result.Add(typeof(CircuitEmulation).Name, typeof(CircuitEmulation));
          }
-         if (destination == TypeDestination.NetworkMonitor)
+         if (destination == TypeDestination.NetworkMonitorService)
          {
             // The monitor looks up the service class by the configurator's CircuitEmulation name,
             // so TdmService is registered under that name.

@@ -17,15 +17,15 @@ namespace BELROBEX.WizardVirtualLan
             // destination returns an empty dictionary.
             Dictionary<string, Type> result = new Dictionary<string, Type>();
 
-            if (destination == TypeDestination.NetworkConfigurator)
+            if (destination == TypeDestination.NetworkConfiguratorWizard)
             {
                 result.Add(typeof(VirtualLanWizard).Name, typeof(VirtualLanWizard));
             }
-            else if (destination == TypeDestination.GuiNC)
+            else if (destination == TypeDestination.GuiWizard)
             {
                 result.Add(typeof(GuiVirtualLanWizard).Name, typeof(GuiVirtualLanWizard));
             }
-            else if (destination == TypeDestination.GuiNCMonitoring)
+            else if (destination == TypeDestination.GuiMonitor)
             {
                 result.Add(typeof(GuiVirtualLanMonitor).Name, typeof(GuiVirtualLanMonitor));
             }

@@ -15,7 +15,7 @@ namespace BELROBEX.VLANRouting
             var result = new Dictionary<string, Type>();
 
             //Dynamische Wizard Referenzen
-            if (destination == Common.TypeDestination.WIZARD)
+            if (destination == Common.TypeDestination.NetworkConfiguratorWizard)
             {
                 result.Add(typeof(VLANRoutingWizard).Name, typeof(VLANRoutingWizard));
             }

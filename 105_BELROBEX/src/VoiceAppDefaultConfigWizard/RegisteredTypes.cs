@@ -18,7 +18,7 @@ namespace BELROBEX.VoiceAppDefaultConfigWizard
 
             switch (destination)
             {
-                case TypeDestination.NetworkConfigurator_Components:
+                case TypeDestination.NetworkConfiguratorWizard:
                     // Dictionary.Add throws on a duplicate key, so this type name must stay unique
                     // within the destination.
                     returnDict.Add(typeof(BELROBEX.NetworkConfigurator.VoiceAppDefaultConfigWizard.VoiceAppDefaultConfigWizard).Name, typeof(BELROBEX.NetworkConfigurator.VoiceAppDefaultConfigWizard.VoiceAppDefaultConfigWizard));

@@ -15,19 +15,19 @@ namespace BELROBEX.VoiceProtocolApp
             var types = new Dictionary<string, System.Type>();
             switch (destination)
             {
-                case TypeDestination.ModelWizardProtocolApp:
+                case TypeDestination.NetworkConfiguratorWizard:
                     types.Add(typeof(NetworkConfigurator.VoiceProtocolAppWizard.VoiceProtocolAppWizard).Name, typeof(NetworkConfigurator.VoiceProtocolAppWizard.VoiceProtocolAppWizard));
                     break;
-                case TypeDestination.GuiWizardProtocolApp:
+                case TypeDestination.GuiWizard:
                     types.Add(typeof(Gui.VoiceProtocolAppWizard.GuiVoiceProtocolAppWizard).Name, typeof(Gui.VoiceProtocolAppWizard.GuiVoiceProtocolAppWizard));
                     break;
-                case TypeDestination.GuiElement:
+                case TypeDestination.GUIProtocol:
                     types.Add(typeof(Gui.VoiceProtocolApp.VoiceProtocolApp).Name, typeof(Gui.VoiceProtocolApp.VoiceProtocolApp));
                     break;
-                case TypeDestination.GuiElementType:
+                case TypeDestination.GUIProtocolType:
                     types.Add(typeof(Gui.VoiceProtocolApp.VoiceProtocolAppType).Name, typeof(Gui.VoiceProtocolApp.VoiceProtocolAppType));
                     break;
-                case TypeDestination.NetworkMonitorElement:
+                case TypeDestination.NetworkMonitorProtocol:
                     // This entry is keyed by ProtocolTypeName rather than the type's class name,
                     // so the monitor finds it by protocol type.
                     types.Add(NetworkConfigurator.VoiceProtocolApp.VoiceProtocolApp.ProtocolTypeName, typeof(NetworkMonitor.VoiceProtocolApp));

@@ -22,22 +22,22 @@ namespace BELROBEX.VoiceService
 
             switch (destination)
             {
-                case TypeDestination.NetworkConfigurator_Components:
+                case TypeDestination.NetworkConfiguratorWizard:
                     returnDict.Add(typeof(BELROBEX.NetworkConfigurator.VoiceServiceWizard.VoiceServiceWizard).Name, typeof(BELROBEX.NetworkConfigurator.VoiceServiceWizard.VoiceServiceWizard));
 
                     break;
 
-                case TypeDestination.Gui_ServiceWizards:
+                case TypeDestination.GuiWizard:
                     returnDict.Add(typeof(BELROBEX.Gui.VoiceServiceWizard.GuiVoiceServiceWizard).Name, typeof(BELROBEX.Gui.VoiceServiceWizard.GuiVoiceServiceWizard));
 
                     break;
 
-                case TypeDestination.Gui_ServiceTypes:
+                case TypeDestination.GUIServiceType:
                     returnDict.Add(typeof(BELROBEX.Gui.VoiceService.VoiceServiceType).Name, typeof(BELROBEX.Gui.VoiceService.VoiceServiceType));
 
                     break;
 
-                case TypeDestination.Gui_Services:
+                case TypeDestination.GUIService:
                     returnDict.Add(typeof(BELROBEX.Gui.VoiceService.VoiceService).Name, typeof(BELROBEX.Gui.VoiceService.VoiceService));
 
                     break;
@@ -45,7 +45,7 @@ namespace BELROBEX.VoiceService
                 // The key is the configurator's VoiceService type name but the value is the
                 // monitor's VoiceService type, so the monitor looks up its element by the
                 // configurator's name.
-                case TypeDestination.NetworkMonitor_Components:
+                case TypeDestination.NetworkMonitorService:
                     returnDict.Add(typeof(BELROBEX.NetworkConfigurator.VoiceService.VoiceService).Name, typeof(BELROBEX.VoiceService.NetworkMonitor.VoiceService));
                     
                     break;

@@ -21,23 +21,23 @@ namespace BELROBEX.VRF
             Dictionary<string, Type> result = new Dictionary<string, Type>();
             // Each destination gets a fresh dictionary, so an unknown destination yields an empty
             // map rather than null.
-            if (destination == TypeDestination.NetworkConfigurator)
+            if (destination == TypeDestination.NetworkConfiguratorWizard)
             {
                 result.Add(typeof(BELROBEX.NetworkConfigurator.VRFWizard.VRFWizard).Name, typeof(BELROBEX.NetworkConfigurator.VRFWizard.VRFWizard));                
             }
-            else if (destination == TypeDestination.Wizards)
+            else if (destination == TypeDestination.GuiWizard)
             {
                 // Both wizard types share one destination, so their short names must stay distinct
                 // or Add throws.
                 result.Add(typeof(GuiVRFWizard).Name, typeof(GuiVRFWizard));
                 result.Add(typeof(GuiServiceIPModifyWizard).Name, typeof(GuiServiceIPModifyWizard));                
             }
-            else if (destination == TypeDestination.NetworkTreeGui)
+            else if (destination == TypeDestination.GUIProtocol)
             {
                 result.Add(typeof(VirtualRouter).Name, typeof(VirtualRouter));
             }
             else 
-            if (destination == TypeDestination.DevicePropertyPane)
+            if (destination == TypeDestination.GUIProtocolType)
             {
                 result.Add(typeof(VirtualRouterType).Name, typeof(VirtualRouterType));
             }

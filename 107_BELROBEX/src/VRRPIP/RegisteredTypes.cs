@@ -13,7 +13,7 @@ namespace BELROBEX.VRRPIP
         {
             Dictionary<string, Type> dictReturn = new Dictionary<string, Type>();
 
-            if (destination == Common.TypeDestination.NetworkConfigurator)
+            if (destination == Common.TypeDestination.NetworkConfiguratorWizard)
             {
                 dictReturn.Add(typeof(NetworkConfigurator.Wizard.VRRPWizard).Name, typeof(NetworkConfigurator.Wizard.VRRPWizard));
             }
@@ -21,11 +21,11 @@ namespace BELROBEX.VRRPIP
             {
                 dictReturn.Add(typeof(WizardVRRP.GuiVRRPWizard).Name, typeof(WizardVRRP.GuiVRRPWizard));
             }
-            else if (destination == Common.TypeDestination.GuiElementManage)
+            else if (destination == Common.TypeDestination.GUIProtocol)
             {
                 dictReturn.Add(typeof(Gui.VRRP.VRRP).Name, typeof(Gui.VRRP.VRRP));
             }
-            else if (destination == Common.TypeDestination.GuiElementManageType)
+            else if (destination == Common.TypeDestination.GUIProtocolType)
             {
                 dictReturn.Add(typeof(Gui.VRRP.VRRPType).Name, typeof(Gui.VRRP.VRRPType));
             }

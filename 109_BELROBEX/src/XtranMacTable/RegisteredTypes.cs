@@ -19,12 +19,12 @@ namespace BELROBEX.XtranMacTable
         public override Dictionary<string, Type> GetTypes(TypeDestination destination)
         {
             var types = new Dictionary<string, Type>();
-            if (destination == TypeDestination.Server)
+            if (destination == TypeDestination.NetworkConfiguratorWizard)
             {
                 types.Add(XtranMacTableWizard.WizardType, typeof(XtranMacTableWizard));
                 types.Add(XtranStickyMacWizard.WizardType, typeof(XtranStickyMacWizard));
             }
-            else if (destination == TypeDestination.Client)
+            else if (destination == TypeDestination.GuiWizard)
             {
                 types.Add(typeof(GuiXtranMacLimitWizard).Name, typeof(GuiXtranMacLimitWizard));
                 types.Add(typeof(GuiXtranStickyMacWizard).Name, typeof(GuiXtranStickyMacWizard));

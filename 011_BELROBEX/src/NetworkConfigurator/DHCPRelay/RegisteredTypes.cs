@@ -27,10 +27,10 @@ namespace BELROBEX.NetworkConfigurator.DHCPRelay
             {
                 switch (destination)
                 {
-                    case TypeDestination.NETWORKCONFIGURATOR: types.Add(typeof (DHCPRelayWizard).Name, typeof (DHCPRelayWizard)); break;
-                    case TypeDestination.GUI: types.Add(typeof (GuiDHCPRelayWizard).Name, typeof(GuiDHCPRelayWizard)); break;
-                    case TypeDestination.GUI_PROTOCOL: types.Add(typeof (DHCPRelayGui).Name, typeof (DHCPRelayGui)); break;
-                    case TypeDestination.GUI_PROTOCOL_TYPE: types.Add(typeof (DHCPRelayTypeGui).Name, typeof (DHCPRelayTypeGui)); break;
+                    case TypeDestination.NetworkConfiguratorWizard: types.Add(typeof (DHCPRelayWizard).Name, typeof (DHCPRelayWizard)); break;
+                    case TypeDestination.GuiWizard: types.Add(typeof (GuiDHCPRelayWizard).Name, typeof(GuiDHCPRelayWizard)); break;
+                    case TypeDestination.GUIProtocol: types.Add(typeof (DHCPRelayGui).Name, typeof (DHCPRelayGui)); break;
+                    case TypeDestination.GUIProtocolType: types.Add(typeof (DHCPRelayTypeGui).Name, typeof (DHCPRelayTypeGui)); break;
                 }
             }
 

@@ -26,7 +26,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
             {
                 switch (destination)
                 {
-                    case TypeDestination.NCWizard:
+                    case TypeDestination.NetworkConfiguratorWizard:
                         // The key equals DHCPServerWizard.WizardName, because that property
                         // returns WizardType.
                         result.Add(DHCPServerWizard.WizardType, typeof(DHCPServerWizard));
@@ -36,13 +36,13 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
                         result.Add("GuiDHCPServerWizard", typeof(GuiDHCPServerWizard));
                         break;
 
-                    case TypeDestination.GuiElement:
+                    case TypeDestination.GUIProtocol:
                         // The global:: qualification is needed because, inside this namespace,
                         // DHCPServer would resolve to the protocol class rather than the Gui type.
                         result.Add("DHCPServer", typeof(global::BELROBEX.Gui.DHCPServer.DHCPServer));
                         break;
 
-                    case TypeDestination.GuiElementType:
+                    case TypeDestination.GUIProtocolType:
                         result.Add("DHCPServerType", typeof(global::BELROBEX.Gui.DHCPServer.DHCPServerType));
                         break;
                 }

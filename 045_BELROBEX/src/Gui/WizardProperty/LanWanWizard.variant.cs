@@ -23,11 +23,11 @@ namespace BELROBEX.Gui.WizardProperty
         {
             Dictionary<String, Type> types = new Dictionary<String, Type>();
 
-            if (destination == TypeDestination.ClassLib)
+            if (destination == TypeDestination.NetworkConfiguratorWizard)
             {
                 types.Add(typeof(NetworkConfigurator.LanWan.LanWanWizard).Name, typeof(NetworkConfigurator.LanWan.LanWanWizard));
             }
-            else if (destination == TypeDestination.Gui)
+            else if (destination == TypeDestination.GuiWizard)
             {
                 types.Add(typeof(GuiLanWanWizard).Name, typeof(GuiLanWanWizard));
             }

@@ -15,12 +15,12 @@ namespace BELROBEX.Gui.WizardProperty
         {
             Dictionary<string, Type> types = new Dictionary<string, Type>();
 
-            if (destination == TypeDestination.GUI)
+            if (destination == TypeDestination.NetworkConfiguratorWizard)
             {
                 types.Add(typeof(NtpWizard).Name, typeof(NtpWizard));
 
             }
-            else if (destination == TypeDestination.GUIINTERFACE)
+            else if (destination == TypeDestination.GuiWizard)
             {
                 // Any destination other than GUI or GUIINTERFACE gets an empty dictionary.
                 types.Add(typeof(GuiNtpWizard).Name, typeof(GuiNtpWizard));

@@ -15,7 +15,7 @@ namespace BELROBEX.PacMan
 
             switch (destination)
             {
-                case Common.TypeDestination.Gui:
+                case Common.TypeDestination.GuiAddon:
                     {
                         types.Add("PacManAddon", typeof(GUI.PacMan.PacManAddon));
                     }

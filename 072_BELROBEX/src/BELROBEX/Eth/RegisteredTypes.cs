@@ -18,27 +18,27 @@ namespace BELROBEX.Eth
         {
             Dictionary<String, System.Type> retCode = new Dictionary<String, System.Type>();
 
-            if (destination == TypeDestination.ConfigWizard)
+            if (destination == TypeDestination.NetworkConfiguratorWizard)
             {
                 retCode.Add(typeof(ServiceWizardSerialEthernet).Name,
                   typeof(ServiceWizardSerialEthernet));
             }
-            else if (destination == TypeDestination.WizardService)
+            else if (destination == TypeDestination.GuiWizard)
             {
                 retCode.Add(typeof(GuiSerialEthernetServiceWizard).Name,
                   typeof(GuiSerialEthernetServiceWizard));
             }
-            else if (destination == TypeDestination.GuiElementType)
+            else if (destination == TypeDestination.GUIServiceType)
             {
                 retCode.Add(typeof(BELROBEX.Gui.Service.SerialEthernetType).Name,
                   typeof(BELROBEX.Gui.Service.SerialEthernetType));
             }
-            else if (destination == TypeDestination.GuiElement)
+            else if (destination == TypeDestination.GUIService)
             {
                 retCode.Add(typeof(BELROBEX.Gui.Service.SerialEthernet).Name,
                   typeof(BELROBEX.Gui.Service.SerialEthernet));
             }
-            else if (destination == TypeDestination.IWCFService)
+            else if (destination == TypeDestination.NetworkMonitorService)
             {
                 // Here the key and the value are different types. The key is the configurator
                 // service's name, and the value is the monitor's SerialEthernetService.

@@ -18,7 +18,7 @@ namespace BELROBEX.Gui.WizardProperty
         public override Dictionary<string, Type> GetTypes(TypeDestination destination)
         {
             Dictionary<string, Type> Result = new Dictionary<string, Type>();
-            if (destination == TypeDestination.ExtendedOperations)
+            if (destination == TypeDestination.NetworkConfiguratorWizard)
             {
                 Result.Add(typeof(SyncEWizard).Name, typeof(SyncEWizard));
             }

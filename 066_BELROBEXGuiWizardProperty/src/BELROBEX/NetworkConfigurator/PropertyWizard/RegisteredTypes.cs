@@ -25,7 +25,7 @@ namespace BELROBEX.NetworkConfigurator.PropertyWizard
 
             switch (destination)
             {
-                case TypeDestination.GUI:
+                case TypeDestination.GuiWizard:
                      dictionary.Add(typeof(GuiPropertyWizard).Name, typeof(GuiPropertyWizard)); 
                     break;
                 

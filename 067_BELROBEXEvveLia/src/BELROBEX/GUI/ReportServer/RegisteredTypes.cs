@@ -26,14 +26,14 @@ namespace BELROBEX.GUI.ReportServer
 			// dictionary.
 			switch ( destination )
 			{
-				case TypeDestination.Addon:
+				case TypeDestination.GuiAddon:
 					types.Add( "ReportServerAddon", typeof( ReportServerAddon ) );
 					break;
-				case TypeDestination.MiniApp:
+				case TypeDestination.GuiExternalMiniApp:
 					// these ultimately need to be equal to the business side types names for GUI<->Service connections to work
 					types.Add( "InventoryExtMiniAppVM", typeof( InventoryExtMiniAppVM ) );
 					break;
-					case TypeDestination.Inventory:
+					case TypeDestination.GuiInventory:
 					// these ultimately need to be equal to the business side types names for GUI<->Service connections to work
 					types.Add( typeof( EventReport ).Name, typeof( EventReport ) );
 					types.Add( typeof( TimedEventReport ).Name, typeof( TimedEventReport ) );

@@ -25,7 +25,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
             // never null.
             switch (destination)
             {
-                case TypeDestination.UiWizards:
+                case TypeDestination.GuiWizard:
                     {
                         // The key is the simple type name, so adding a second type with the same
                         // name would make Add throw.
