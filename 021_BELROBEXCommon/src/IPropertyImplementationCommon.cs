@@ -144,7 +144,9 @@ namespace BELROBEX.Common
             PasswordBox,
 			SimpleMacTextbox,
             AlphaNumericTextBox,
-            MultiLineTextBox
+            MultiLineTextBox,
+            GuiTypeNone,
+            MonitoringChart
 		}
 
 		public virtual string GetGuiLabel()

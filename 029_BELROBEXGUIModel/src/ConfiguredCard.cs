@@ -19,8 +19,8 @@ namespace BELROBEX.GUIModel
                 base.StateChangeProperty = true;
                 // To Text cell
                 var supportedText = new GuiPropertyBehaviour(
-                    EGuiType.Text,
-                    EGuiType.Text,
+                    EGuiType.TextBox,
+                    EGuiType.TextBox,
                     false,
                     true,
                     true,

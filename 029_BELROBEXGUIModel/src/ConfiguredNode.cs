@@ -247,8 +247,8 @@ namespace BELROBEX.GUIModel
                 // Marking this as a state change property sets it apart from
                 // GuiMelremexConfigRestoreStatus, which does not set the flag.
                 StateChangeProperty = true;
-                GuiPropertyBehaviour textblock = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.Text,
-                    IPropertyImplementationGUI.EGuiType.Text, false, true, true, EmType.Text__Int__Const,
+                GuiPropertyBehaviour textblock = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox,
+                    IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.Text__Int__Const,
                     EIndicatorStatus.Green, EmPropertyType, null, true, false, 80);
                 PropertyBehaviours.Add(textblock);
 
@@ -260,8 +260,8 @@ namespace BELROBEX.GUIModel
             public override void LoadPropertyBehaviours()
             {
                 StateChangeProperty = true;
-                GuiPropertyBehaviour textblock = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.Text,
-                    IPropertyImplementationGUI.EGuiType.Text, false, true, true, EmType.Text__Int__Const,
+                GuiPropertyBehaviour textblock = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox,
+                    IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.Text__Int__Const,
                     EIndicatorStatus.Green, EmPropertyType, null, true, false, 80);
                 PropertyBehaviours.Add(textblock);
 
@@ -272,8 +272,8 @@ namespace BELROBEX.GUIModel
         {
             public override void LoadPropertyBehaviours()
             {
-                GuiPropertyBehaviour textblock = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.Text,
-                    IPropertyImplementationGUI.EGuiType.Text, false, true, true, EmType.Text__Int__Const,
+                GuiPropertyBehaviour textblock = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox,
+                    IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.Text__Int__Const,
                     EIndicatorStatus.Green, EmPropertyType, null, true, false, 80);
                 PropertyBehaviours.Add(textblock);
 

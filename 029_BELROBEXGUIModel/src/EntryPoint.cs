@@ -452,35 +452,35 @@ namespace BELROBEX.GUIModel {
 
         public class GuiPollState : PropertyImplementationGUI<int> {
             public override void LoadPropertyBehaviours() {
-                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.GuiTypeLabel, EGuiType.GuiTypeNone, false, true, true, EmType.None, EIndicatorStatus.Disabled, EmPropertyType);
+                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.Label, EGuiType.GuiTypeNone, false, true, true, EmType.None, EIndicatorStatus.Disabled, EmPropertyType);
                 PropertyBehaviours.Add(propertyBehaviour);
             }
         }
 
         public class GuiActiveDcnIpAddress : PropertyImplementationGUI<string> {
             public override void LoadPropertyBehaviours() {
-                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.GuiTypeLabel, EGuiType.GuiTypeNone, false, true, true, EmType.Red, EIndicatorStatus.Disabled, EmPropertyType);
+                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.Label, EGuiType.GuiTypeNone, false, true, true, EmType.Red, EIndicatorStatus.Disabled, EmPropertyType);
                 PropertyBehaviours.Add(propertyBehaviour);
             }
         }
 
         public class GuiActiveDcnGateway : PropertyImplementationGUI<string> {
             public override void LoadPropertyBehaviours() {
-                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.GuiTypeLabel, EGuiType.GuiTypeNone, false, true, true, EmType.Red, EIndicatorStatus.Disabled, EmPropertyType);
+                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.Label, EGuiType.GuiTypeNone, false, true, true, EmType.Red, EIndicatorStatus.Disabled, EmPropertyType);
                 PropertyBehaviours.Add(propertyBehaviour);
             }
         }
 
         public class GuiBackupEntryPointName : PropertyImplementationGUI<string> {
             public override void LoadPropertyBehaviours() {
-                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.GuiTypeLabel, EGuiType.GuiTypeNone, false, true, true, EmType.Red, EIndicatorStatus.Disabled, EmPropertyType);
+                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.Label, EGuiType.GuiTypeNone, false, true, true, EmType.Red, EIndicatorStatus.Disabled, EmPropertyType);
                 PropertyBehaviours.Add(propertyBehaviour);
             }
         }
 
         public class GuiConfiguredGateway : PropertyImplementationGUI<string> {
             public override void LoadPropertyBehaviours() {
-                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.GuiTypeLabel, EGuiType.GuiTypeNone, false, true, true, EmType.Red, EIndicatorStatus.Disabled, EmPropertyType);
+                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.Label, EGuiType.GuiTypeNone, false, true, true, EmType.Red, EIndicatorStatus.Disabled, EmPropertyType);
                 PropertyBehaviours.Add(propertyBehaviour);
             }
         }
@@ -488,7 +488,7 @@ namespace BELROBEX.GUIModel {
         public class GuiRedundantGateway : PropertyImplementationGUI<string> {
             public override void LoadPropertyBehaviours() {
                 //Disable
-                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.GuiTypeLabel, EGuiType.GuiTypeNone, false, false, false, EmType.Red, EIndicatorStatus.Disabled, EmPropertyType);
+                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.Label, EGuiType.GuiTypeNone, false, false, false, EmType.Red, EIndicatorStatus.Disabled, EmPropertyType);
                 PropertyBehaviours.Add(propertyBehaviour);
             }
         }
@@ -515,7 +515,7 @@ namespace BELROBEX.GUIModel {
 
         public class GuiEpName : PropertyImplementationGUI<string> {
             public override void LoadPropertyBehaviours() {
-                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.GuiTypeLabel,
+                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.Label,
                     EGuiType.GuiTypeNone, false, true, true, EmType.Red, EIndicatorStatus.Disabled, EmPropertyType);
                 PropertyBehaviours.Add(propertyBehaviour);
             }
@@ -529,7 +529,7 @@ namespace BELROBEX.GUIModel {
 
         public class GuiEpSubRange : PropertyImplementationGUI<string> {
             public override void LoadPropertyBehaviours() {
-                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.GuiTypeLabel, EGuiType.GuiTypeNone, false, true, true, EmType.Red, EIndicatorStatus.Disabled, EmPropertyType);
+                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.Label, EGuiType.GuiTypeNone, false, true, true, EmType.Red, EIndicatorStatus.Disabled, EmPropertyType);
                 PropertyBehaviours.Add(propertyBehaviour);
             }
         }
@@ -537,7 +537,7 @@ namespace BELROBEX.GUIModel {
         public class GuiRedundantIpAddress : PropertyImplementationGUI<string> {
             public override void LoadPropertyBehaviours() {
                 //Disable
-                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.GuiTypeLabel,
+                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.Label,
                     EGuiType.GuiTypeNone, false, false, false, EmType.Red, EIndicatorStatus.Disabled, EmPropertyType);
                 PropertyBehaviours.Add(propertyBehaviour);
             }
@@ -555,7 +555,7 @@ namespace BELROBEX.GUIModel {
 
         public class GuiConfiguredIpAddress : PropertyImplementationGUI<string> {
             public override void LoadPropertyBehaviours() {
-                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.GuiTypeLabel,
+                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.Label,
                     EGuiType.GuiTypeNone, false, true, true, EmType.Red, EIndicatorStatus.Disabled, EmPropertyType);
                 PropertyBehaviours.Add(propertyBehaviour);
             }
@@ -595,7 +595,7 @@ namespace BELROBEX.GUIModel {
 
         public class GuiEpPhase : PropertyImplementationGUI<int> {
             public override void LoadPropertyBehaviours() {
-                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.GuiTypeCombo,
+                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.ComboBox,
                     EGuiType.GuiTypeNone, false, false, true, EmType.None, EIndicatorStatus.Disabled, EmPropertyType) ;
                 PropertyBehaviours.Add(propertyBehaviour);
             }

@@ -380,8 +380,8 @@ namespace BELROBEX.GUIModel
             base.StateChangeProperty = true;
 
             var supportedText = new GuiPropertyBehaviour(
-                EGuiType.RepresentingImage,
-                EGuiType.RepresentingImage,
+                EGuiType.ImageButton,
+                EGuiType.ImageButton,
                 false,
                 true,
                 true,

@@ -26,8 +26,8 @@ namespace BELROBEX.GUIModel
             PropertyType = propertyType;
             ExpanderDefinition = expanderDefinition;
             Values = values;
-            IPropertyImplementationGUI.EGuiType guiType = IPropertyImplementationGUI.EGuiType.ComboWithCustomText;
-            IPropertyImplementationGUI.EGuiType defaultGuiType = IPropertyImplementationGUI.EGuiType.ComboWithCustomText;
+            IPropertyImplementationGUI.EGuiType guiType = IPropertyImplementationGUI.EGuiType.ComboBox;
+            IPropertyImplementationGUI.EGuiType defaultGuiType = IPropertyImplementationGUI.EGuiType.ComboBox;
             
 
             // Only these two names mark the property as a state change property.
@@ -47,11 +47,11 @@ namespace BELROBEX.GUIModel
             // with one enum slot per value.
             if (values.Count == 0)
             {
-                guiType = IPropertyImplementationGUI.EGuiType.ComboWithCustomText;
+                guiType = IPropertyImplementationGUI.EGuiType.ComboBox;
             }
             else
             {
-                guiType = IPropertyImplementationGUI.EGuiType.Indicator;
+                guiType = IPropertyImplementationGUI.EGuiType.ComboBox;
                 emTypeTemp = EmType.Indicator;
                 int cnt = 0;
                 foreach (KeyValuePair<int, string> t in values)
@@ -74,13 +74,13 @@ namespace BELROBEX.GUIModel
 
                     indicatorStatus = EIndicatorStatus.GreenYellow;
                     defaultGuiType = guiType;
-                    guiType = IPropertyImplementationGUI.EGuiType.ComboWithCustomText;
+                    guiType = IPropertyImplementationGUI.EGuiType.ComboBox;
                     defaultGreyValue = false;
                     break;
 
                     case PropertyType.Setting:
                     indicatorStatus = EIndicatorStatus.GreenYellow;
-                    defaultGuiType = IPropertyImplementationGUI.EGuiType.ComboWithCustomText;
+                    defaultGuiType = IPropertyImplementationGUI.EGuiType.ComboBox;
                     defaultGreyValue = true;
                     showGreyValue = false;
                     break;

@@ -34,8 +34,8 @@ namespace BELROBEX.GUIModel
                 // Marked as a state change property, so a change in its value refreshes the
                 // caption icon and name. The final 80 is passed as given.
                 GuiPropertyBehaviour property = new GuiPropertyBehaviour
-                    (IPropertyImplementationGUI.EGuiType.Text,  // UIElement type
-                    IPropertyImplementationGUI.EGuiType.None, // PropertyInfo type
+                    (IPropertyImplementationGUI.EGuiType.TextBox,  // UIElement type
+                    IPropertyImplementationGUI.EGuiType.GuiTypeNone, // PropertyInfo type
                      false,  // Can't Edit
                      true,  // Can read
                      true, // Gui only
@@ -70,8 +70,8 @@ namespace BELROBEX.GUIModel
                 StateChangeProperty = true;                 //this is the property that is checked for the change in pgCaption (Icon and Name)
                 // Read-only and GUI-only, and a change in its value triggers a caption refresh.
                 GuiPropertyBehaviour property = new GuiPropertyBehaviour
-                    (IPropertyImplementationGUI.EGuiType.Text,  // UIElement type
-                    IPropertyImplementationGUI.EGuiType.None, // PropertyInfo type
+                    (IPropertyImplementationGUI.EGuiType.TextBox,  // UIElement type
+                    IPropertyImplementationGUI.EGuiType.GuiTypeNone, // PropertyInfo type
                      false,  // Can't Edit
                      true,  // Can read
                      true, // Gui only
@@ -108,8 +108,8 @@ namespace BELROBEX.GUIModel
                 // Read-only GUI-only state change property; the argument order must match the
                 // other two.
                 GuiPropertyBehaviour property = new GuiPropertyBehaviour
-                    (IPropertyImplementationGUI.EGuiType.Text,  // UIElement type
-                    IPropertyImplementationGUI.EGuiType.None, // PropertyInfo type
+                    (IPropertyImplementationGUI.EGuiType.TextBox,  // UIElement type
+                    IPropertyImplementationGUI.EGuiType.GuiTypeNone, // PropertyInfo type
                      false,  // Can't Edit
                      true,  // Can read
                      true, // Gui only

@@ -34,8 +34,8 @@ namespace BELROBEX.GUIModel
                 // The connection state is read-only and GUI-only; a change in its value refreshes
                 // the caption.
                 GuiPropertyBehaviour property = new GuiPropertyBehaviour
-                    (IPropertyImplementationGUI.EGuiType.Text,  // UIElement type
-                    IPropertyImplementationGUI.EGuiType.None, // PropertyInfo type
+                    (IPropertyImplementationGUI.EGuiType.TextBox,  // UIElement type
+                    IPropertyImplementationGUI.EGuiType.GuiTypeNone, // PropertyInfo type
                      false,  // Can't Edit
                      true,  // Can read
                      true, // Gui only
@@ -72,8 +72,8 @@ namespace BELROBEX.GUIModel
                 StateChangeProperty = true;                 //this is the property that is checked for the change in pgCaption (Icon and Name)
                 // Same layout as the connection state, using the measured node alarm state type.
                 GuiPropertyBehaviour property = new GuiPropertyBehaviour
-                    (IPropertyImplementationGUI.EGuiType.Text,  // UIElement type
-                    IPropertyImplementationGUI.EGuiType.None, // PropertyInfo type
+                    (IPropertyImplementationGUI.EGuiType.TextBox,  // UIElement type
+                    IPropertyImplementationGUI.EGuiType.GuiTypeNone, // PropertyInfo type
                      false,  // Can't Edit
                      true,  // Can read
                      true, // Gui only

@@ -242,7 +242,7 @@ namespace BELROBEX.GUIModel
             public override void LoadPropertyBehaviours()
             {
                 StateChangeProperty = true;
-                GuiPropertyBehaviour textblock = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.Text, IPropertyImplementationGUI.EGuiType.Text,
+                GuiPropertyBehaviour textblock = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox, IPropertyImplementationGUI.EGuiType.TextBox,
                     false, true, true, EmType.Text__Int__Const, EIndicatorStatus.Green, EmPropertyType, null, true, false, 80);
                 PropertyBehaviours.Add(textblock);
 
@@ -254,7 +254,7 @@ namespace BELROBEX.GUIModel
             public override void LoadPropertyBehaviours()
             {
                 StateChangeProperty = true;
-                GuiPropertyBehaviour textblock = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.Text, IPropertyImplementationGUI.EGuiType.Text,
+                GuiPropertyBehaviour textblock = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox, IPropertyImplementationGUI.EGuiType.TextBox,
                     false, true, true, EmType.Text__Int__Const, EIndicatorStatus.Green, EmPropertyType, null, true, false, 80);
                 PropertyBehaviours.Add(textblock);
 

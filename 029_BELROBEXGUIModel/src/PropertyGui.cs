@@ -480,11 +480,11 @@ namespace BELROBEX.GUIModel
         case PropertyType.CONTROL:
           if (valueValid)
           {
-            if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.ENUM && (PropertyBehaviours[ActiveBehaviour].GuiType == IPropertyImplementationGUI.EGuiType.COMBO))
+            if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.ENUM && (PropertyBehaviours[ActiveBehaviour].GuiType == IPropertyImplementationGUI.EGuiType.ComboBox))
             {
               PropertyImplementationGUI.VisibleInfoValue = PropertyImplementationGUI.VisibleInfoValues[TranslateEnumValueToIndex(Convert.ToInt32((propdata as GenericPropertyData<int>).Value))];
             }
-            else if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.ENUM && (PropertyBehaviours[ActiveBehaviour].GuiType == IPropertyImplementationGUI.EGuiType.WATERMARK_COMBO))
+            else if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.ENUM && (PropertyBehaviours[ActiveBehaviour].GuiType == IPropertyImplementationGUI.EGuiType.ComboBox))
             {
               PropertyImplementationGUI.VisibleInfoValue = PropertyImplementationGUI.VisibleInfoValues[TranslateEnumValueToIndex(Convert.ToInt32((propdata as GenericPropertyData<int>).Value))];
             }
@@ -493,7 +493,7 @@ namespace BELROBEX.GUIModel
               PropertyImplementationGUI.VisibleInfoValue = value;
             }
 
-            if (PropertyBehaviours[ActiveBehaviour].GuiType == IPropertyImplementationGUI.EGuiType.EDIT)
+            if (PropertyBehaviours[ActiveBehaviour].GuiType == IPropertyImplementationGUI.EGuiType.ComboBox)
             {
               if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.ENUM)
               {
@@ -525,12 +525,12 @@ namespace BELROBEX.GUIModel
         case PropertyType.CON_EXTRATXT:
           if (valueValid)
           {
-            if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.ENUM && (PropertyBehaviours[ActiveBehaviour].GuiType == IPropertyImplementationGUI.EGuiType.COMBO))
+            if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.ENUM && (PropertyBehaviours[ActiveBehaviour].GuiType == IPropertyImplementationGUI.EGuiType.ComboBox))
             {
               PropertyImplementationGUI.SetSelectedVisibleItemsIndex(TranslateEnumValueToIndex(Convert.ToInt32((propdata as GenericPropertyData<int>).Value)));
               PropertyImplementationGUI.VisibleInfoValue = PropertyImplementationGUI.VisibleInfoValues[TranslateEnumValueToIndex(Convert.ToInt32((propdata as GenericPropertyData<int>).Value))];
             }
-            else if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.ENUM && (PropertyBehaviours[ActiveBehaviour].GuiType == IPropertyImplementationGUI.EGuiType.WATERMARK_COMBO))
+            else if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.ENUM && (PropertyBehaviours[ActiveBehaviour].GuiType == IPropertyImplementationGUI.EGuiType.ComboBox))
             {
               PropertyImplementationGUI.SetSelectedVisibleItemsIndex(TranslateEnumValueToIndex(Convert.ToInt32((propdata as GenericPropertyData<int>).Value)));
               PropertyImplementationGUI.VisibleInfoValue = PropertyImplementationGUI.VisibleInfoValues[TranslateEnumValueToIndex(Convert.ToInt32((propdata as GenericPropertyData<int>).Value))];
@@ -540,7 +540,7 @@ namespace BELROBEX.GUIModel
               PropertyImplementationGUI.VisibleInfoValue = value;
             }
 
-            if (PropertyBehaviours[ActiveBehaviour].GuiType == IPropertyImplementationGUI.EGuiType.EDIT)
+            if (PropertyBehaviours[ActiveBehaviour].GuiType == IPropertyImplementationGUI.EGuiType.ComboBox)
             {
               if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.ENUM)
               {
@@ -1185,7 +1185,7 @@ namespace BELROBEX.GUIModel
     {
       if (DependantParent)
       {
-        if (GetActiveGuiType() == IPropertyImplementationGUI.EGuiType.EDIT)
+        if (GetActiveGuiType() == IPropertyImplementationGUI.EGuiType.ComboBox)
         {
           ProcessDependantProperties(((IProperty)GuiBaseContent.ParentProperty).GetCommonImplementationType(), Convert.ToString(TranslateEnumIndexToValue(Convert.ToInt32(changedValue))));
         }

@@ -392,14 +392,14 @@ namespace BELROBEX.EvveLia {
                             // free text. The label is the parameter name, which ExecCmd uses to
                             // match values back.
                             if (cliParam.HasAllowedValues) {
-                                paramContent = new ContentControlViewModel(cliParam.ParameterName, string.Empty, IPropertyImplementationGUI.EGuiType.TYPE_ENUMERATION);
+                                paramContent = new ContentControlViewModel(cliParam.ParameterName, string.Empty, IPropertyImplementationGUI.EGuiType.ComboBox);
                                 ComboBoxControlViewModel cb_model = paramContent.ItsContent as ComboBoxControlViewModel;
                                 if (cb_model != null) {
                                     cb_model.NewComboItems(cliParam.AllowedValues, -1);
                                     cb_model.NoSelection();
                                 }
                             } else if (cliParam.HasMinMaxValue) {
-                                paramContent = new ContentControlViewModel(cliParam.ParameterName, string.Empty, IPropertyImplementationGUI.EGuiType.TYPE_UINT);
+                                paramContent = new ContentControlViewModel(cliParam.ParameterName, string.Empty, IPropertyImplementationGUI.EGuiType.NumericTextbox);
                                 NumericTextBoxControlViewModel t_model = paramContent.ItsContent as NumericTextBoxControlViewModel;
                                 if (t_model != null) {
                                     t_model.MinValue = cliParam.MinValue;
@@ -407,7 +407,7 @@ namespace BELROBEX.EvveLia {
                                     t_model.DoValidation = true;
                                 }
                             } else {
-                                paramContent = new ContentControlViewModel(cliParam.ParameterName, string.Empty, IPropertyImplementationGUI.EGuiType.TYPE_STRING);
+                                paramContent = new ContentControlViewModel(cliParam.ParameterName, string.Empty, IPropertyImplementationGUI.EGuiType.TextBox);
                             }
                             this.CliParams.AddContent(paramContent);
                         }

@@ -49,7 +49,7 @@ namespace BELROBEX.EvveLia
             public GuiNodeNumber(string number)
             {
                 VisibleInfoValue = number;
-                GuiType = IPropertyImplementationGUI.EGuiType.Id;
+                GuiType = IPropertyImplementationGUI.EGuiType.NumericUpDown;
                 StepValue = 1;
                 MinIntValue = 1;
                 // Node numbers are limited to 1 to 8999 in steps of 1; CreateNode checks the same

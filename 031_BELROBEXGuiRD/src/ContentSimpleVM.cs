@@ -56,7 +56,7 @@ namespace BELROBEX.GuiRD
                     case EGuiType.Label:
                         ItsContent = new LabelControlViewModel();
                         break;
-                    case EGuiType.NumericTextBox:
+                    case EGuiType.NumericTextbox:
                         ItsContent = new NumericTextBoxControlViewModel();
                         break;
                     case EGuiType.ComboBox:
@@ -80,16 +80,16 @@ namespace BELROBEX.GuiRD
                     case EGuiType.NumericUpDown:
                         ItsContent = new NumericUpDownControlViewModel(true);
                         break;
-                    case EGuiType.IconButton:
+                    case EGuiType.ImageButton:
                         ItsContent = new IconButtonItemVM();
                         break;
-                    case EGuiType.IPV4:
+                    case EGuiType.IpAddress:
                         ItsContent = new IpBoxControlViewModel("123.456.789.200/31", true, true);
                         break;
                     case EGuiType.RadioButton:
                         ItsContent = new RadioButtonControlViewModel(true);
                         break;
-                    case EGuiType.MacBox:
+                    case EGuiType.MacTextbox:
                         ItsContent = new MacTextBoxControlViewModel();
                         break;
                     default:
@@ -122,7 +122,7 @@ namespace BELROBEX.GuiRD
                     case EGuiType.Label:
                         ItsContent = new LabelControlViewModel(content.VisibleInfoValue);
                         break;
-                    case EGuiType.NumericTextBox:
+                    case EGuiType.NumericTextbox:
                         ItsContent = new NumericTextBoxControlViewModel(content.VisibleInfoValue);
                         break;
                     case EGuiType.TextBox:
@@ -148,10 +148,10 @@ namespace BELROBEX.GuiRD
                         ItsContent = new NumericUpDownControlViewModel(content.VisibleInfoValue);
                         ItsContent.SetValidation(content);
                         break;
-                    case EGuiType.IconButton:
+                    case EGuiType.ImageButton:
                         ItsContent = new IconButtonItemVM();
                         break;
-                    case EGuiType.IPV4:
+                    case EGuiType.IpAddress:
                         ItsContent = new IpBoxControlViewModel(content.VisibleInfoValue);   // With Mask
                         // Only IP boxes forward focus changes to this control's
                         // OnGotFocus/OnLostFocus; focus in other control types is not passed on.
@@ -164,7 +164,7 @@ namespace BELROBEX.GuiRD
                             OnLostFocus();
                         });
                         break;
-                    case EGuiType.IPV6:
+                    case EGuiType.IpAddressNoMask:
                         // IPV6 uses the three-argument form with false as the last flag, the
                         // no-mask case.
                         ItsContent = new IpBoxControlViewModel(content.VisibleInfoValue, true, false);   // No Mask
@@ -177,7 +177,7 @@ namespace BELROBEX.GuiRD
                             OnLostFocus();
                         });
                         break;
-                    case EGuiType.Combobox2Label:
+                    case EGuiType.TwoLabel:
                         ItsContent = new TwoLabelControlViewModel();
                         break;
                     default:
@@ -246,7 +246,7 @@ namespace BELROBEX.GuiRD
             EGuiType guiType = BaseContent.GuiType;
             switch (guiType)
             {
-                case EGuiType.IPV4:
+                case EGuiType.IpAddress:
                     IpBoxControlViewModel ipV4Box = new IpBoxControlViewModel(BaseContent.VisibleInfoValue, true);
                     // Handlers are attached before the box becomes ItsContent, so it is fully
                     // wired when the view receives it.
@@ -268,7 +268,7 @@ namespace BELROBEX.GuiRD
                     }
                     ItsContent = ipV4Box;
                     break;
-                case EGuiType.IPV6:
+                case EGuiType.IpAddressNoMask:
                     IpBoxControlViewModel ipV6Box = new IpBoxControlViewModel(BaseContent.VisibleInfoValue, true, false);   // No Mask
                     ipV6Box.BaseRequestChange += ContentBaseRequestChange;
                     ipV6Box.BaseGotFocus += ((c, d) =>

@@ -259,7 +259,7 @@ namespace BELROBEX.GuiRD
     {
         public GuiCheckBox(bool fastIndication = false)
         {
-            this.GuiType = IPropertyImplementationGUI.EGuiType.CHECKBOX;
+            this.GuiType = IPropertyImplementationGUI.EGuiType.CheckBox;
             // Stored as the text "True" or "False".
             this.VisibleInfoValue = fastIndication.ToString();
         }

@@ -408,7 +408,7 @@ namespace BELROBEX.GuiRD
 			currentActiveGuiType = property.GetActiveGuiType();
 			switch (property.GetActiveGuiType())
 			{
-				case IPropertyImplementationGUI.EGuiType.Numeric:
+				case IPropertyImplementationGUI.EGuiType.NumericTextbox:
 					// Branches that read PropertyBehaviours[ActiveBehaviour] need that index to be
 					// in range. SetVisibility checks it, but these branches do not.
 					ItsContent = new NumericTextBoxControlViewModel(
@@ -424,32 +424,32 @@ namespace BELROBEX.GuiRD
 						!property.GetActiveReadOnlyProp());
 					ItsContent.SetValidation(BaseContent);
 					break;
-				case IPropertyImplementationGUI.EGuiType.Text:
+				case IPropertyImplementationGUI.EGuiType.TextBox:
 					ItsContent = new TextBoxControlViewModel(
 						property.PropertyImplementationGUI.VisibleInfoValue,
 						 property.PropertyImplementationGUI.PropertyBehaviours[property.ActiveBehaviour],
 						!property.GetActiveReadOnlyProp(), property.PropertyImplementationGUI.PropertyBehaviours[property.ActiveBehaviour].ValueConverter);
 					break;
 
-                case IPropertyImplementationGUI.EGuiType.Password:
+                case IPropertyImplementationGUI.EGuiType.PasswordBox:
                     ItsContent = new PasswordBoxControlViewModel(
                         property.PropertyImplementationGUI.VisibleInfoValue,
                         !property.GetActiveReadOnlyProp(), property.PropertyImplementationGUI.PropertyBehaviours[property.ActiveBehaviour].ValueConverter);
                     break;
 
-                case IPropertyImplementationGUI.EGuiType.AlphaNumericText:
+                case IPropertyImplementationGUI.EGuiType.AlphaNumericTextBox:
 					ItsContent = new AlphaNumericTextBoxControlViewModel(
 						property.PropertyImplementationGUI.VisibleInfoValue,
 						!property.GetActiveReadOnlyProp(), property.PropertyImplementationGUI.PropertyBehaviours[property.ActiveBehaviour].ValueConverter);
 					break;
 
-				case IPropertyImplementationGUI.EGuiType.MultiLineText:
+				case IPropertyImplementationGUI.EGuiType.MultiLineTextBox:
 					ItsContent = new MultiLineTextBoxControlViewModel(
 						property.PropertyImplementationGUI.VisibleInfoValue,
 						!property.GetActiveReadOnlyProp(), property.PropertyImplementationGUI.PropertyBehaviours[property.ActiveBehaviour].ValueConverter);
 					break;
 
-				case IPropertyImplementationGUI.EGuiType.Combo:
+				case IPropertyImplementationGUI.EGuiType.ComboBox:
 					ItsContent = new ComboBoxControlViewModel(property.PropertyImplementationGUI.GetSelectedVisibleItemsIndex(),
 						property.PropertyImplementationGUI.VisibleInfoValues, !property.GetActiveReadOnlyProp());
 					break;
@@ -473,7 +473,7 @@ namespace BELROBEX.GuiRD
 					}
 					break;
 
-				case IPropertyImplementationGUI.EGuiType.IpMask:
+				case IPropertyImplementationGUI.EGuiType.IpAddressNoMask:
 					ItsContent = new IpBoxControlViewModel(
 						property.PropertyImplementationGUI.VisibleInfoValue,
 						!property.GetActiveReadOnlyProp(), false);
@@ -484,13 +484,13 @@ namespace BELROBEX.GuiRD
 					}
 					break;
 
-				case IPropertyImplementationGUI.EGuiType.Timestamp:
+				case IPropertyImplementationGUI.EGuiType.TimeStamp:
 					ItsContent = new TimeStampControlViewModel(
 						property.PropertyImplementationGUI.VisibleInfoValue,
 						!property.GetActiveReadOnlyProp());
 					break;
 
-				case IPropertyImplementationGUI.EGuiType.MacAddressSimpleText:
+				case IPropertyImplementationGUI.EGuiType.SimpleMacTextbox:
 					ItsContent = new SimpleMacTextBoxControlViewModel(
 						property.PropertyImplementationGUI.VisibleInfoValue,
 						!property.GetActiveReadOnlyProp());
@@ -515,34 +515,34 @@ namespace BELROBEX.GuiRD
 			// after this switch.
 			switch (property.GetActiveExtraGuiType())
 			{
-				case IPropertyImplementationGUI.EGuiType.Numeric:
+				case IPropertyImplementationGUI.EGuiType.NumericTextbox:
 					// Assigned through the property so that the ExtraPropertyContent change is
 					// raised.
 					ExtraPropertyContent = new NumericTextBoxControlViewModel(
 						property.PropertyImplementationGUI.GetExtraInfoValue(),
 						!property.GetActiveExtraReadOnlyProp(), property.PropertyImplementationGUI.PropertyBehaviours[property.ActiveBehaviour].ValueConverter);
 					break;
-				case IPropertyImplementationGUI.EGuiType.AlphaNumericText:
+				case IPropertyImplementationGUI.EGuiType.AlphaNumericTextBox:
 					ExtraPropertyContent = new AlphaNumericTextBoxControlViewModel(
 						property.PropertyImplementationGUI.GetExtraInfoValue(),
 						!property.GetActiveExtraReadOnlyProp(), property.PropertyImplementationGUI.PropertyBehaviours[property.ActiveBehaviour].ValueConverter);
 					break;
-				case IPropertyImplementationGUI.EGuiType.MultiLineText:
+				case IPropertyImplementationGUI.EGuiType.MultiLineTextBox:
 					ExtraPropertyContent = new MultiLineTextBoxControlViewModel(
 						property.PropertyImplementationGUI.GetExtraInfoValue(),
 						!property.GetActiveExtraReadOnlyProp(), property.PropertyImplementationGUI.PropertyBehaviours[property.ActiveBehaviour].ValueConverter);
 					break;
-				case IPropertyImplementationGUI.EGuiType.Text:
+				case IPropertyImplementationGUI.EGuiType.TextBox:
 					ExtraPropertyContent = new TextBoxControlViewModel(
 						property.PropertyImplementationGUI.GetExtraInfoValue(),
 						!property.GetActiveExtraReadOnlyProp(), property.PropertyImplementationGUI.PropertyBehaviours[property.ActiveBehaviour].ValueConverter);
 					break;
-				case IPropertyImplementationGUI.EGuiType.Password:
+				case IPropertyImplementationGUI.EGuiType.PasswordBox:
 					ExtraPropertyContent = new PasswordBoxControlViewModel(
 						property.PropertyImplementationGUI.GetExtraInfoValue(),
 						!property.GetActiveExtraReadOnlyProp(), property.PropertyImplementationGUI.PropertyBehaviours[property.ActiveBehaviour].ValueConverter);
 					break;
-				case IPropertyImplementationGUI.EGuiType.Combo:
+				case IPropertyImplementationGUI.EGuiType.ComboBox:
 					ExtraPropertyContent = new ComboBoxControlViewModel(
 						property.PropertyImplementationGUI.GetSelectedExtraItemsIndex(),
 						property.PropertyImplementationGUI.GetExtraInfoValues(),
@@ -557,11 +557,11 @@ namespace BELROBEX.GuiRD
 					ExtraPropertyContent = new IpBoxControlViewModel(
 						property.PropertyImplementationGUI.GetExtraInfoValue(), !property.GetActiveExtraReadOnlyProp(), true);
 					break;
-				case IPropertyImplementationGUI.EGuiType.IpMask:
+				case IPropertyImplementationGUI.EGuiType.IpAddressNoMask:
 					ExtraPropertyContent = new IpBoxControlViewModel(
 						property.PropertyImplementationGUI.GetExtraInfoValue(), !property.GetActiveExtraReadOnlyProp(), true);
 					break;
-				case IPropertyImplementationGUI.EGuiType.Timestamp:
+				case IPropertyImplementationGUI.EGuiType.TimeStamp:
 					ExtraPropertyContent = new TimeStampControlViewModel(
 						property.PropertyImplementationGUI.GetExtraInfoValue(), !property.GetActiveExtraReadOnlyProp());
 					break;

@@ -111,8 +111,8 @@ namespace BELROBEX.Gui.Service {
       }
 
       public override void LoadPropertyBehaviours() {
-        PropertyBehaviours.Add(new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.Text,
-          IPropertyImplementationGUI.EGuiType.Text, false, true, true, EmType.Nemo, EIndicatorStatus.Undefined,
+        PropertyBehaviours.Add(new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox,
+          IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.Nemo, EIndicatorStatus.Undefined,
           EmPropertyType, enumWidth: 80));
       }
     }
@@ -127,8 +127,8 @@ namespace BELROBEX.Gui.Service {
       }
 
       public override void LoadPropertyBehaviours() {
-        PropertyBehaviours.Add(new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.Text,
-          IPropertyImplementationGUI.EGuiType.Text, false, true, true, EmType.Old, EIndicatorStatus.NoIndicator,
+        PropertyBehaviours.Add(new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox,
+          IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.Old, EIndicatorStatus.NoIndicator,
           EmPropertyType, enumWidth: 80));
       }
     }

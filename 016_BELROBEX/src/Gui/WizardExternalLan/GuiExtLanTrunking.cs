@@ -9,7 +9,7 @@ namespace BELROBEX.Gui.WizardExternalLan
 		public GuiExtLanTrunking(ExternalLan.TrunkingMode value)
 		{
 			GuiLabel = GuiTranslation.Translate("Trunking");
-			SetGuiType(IPropertyImplementationGUI.EGuiType.DataView);
+			SetGuiType(IPropertyImplementationGUI.EGuiType.ComboBox);
 			VisibleInfoValues.Add(GuiTranslation.Translate("TrunkingModeAll"));
 			VisibleInfoValues.Add(GuiTranslation.Translate("TrunkingModeTagged"));
 			VisibleInfoValues.Add(GuiTranslation.Translate("TrunkingModeUntaggedAndPriorityTagged"));

@@ -14,7 +14,7 @@ namespace BELROBEX.Gui.WizardIgmp
             SetMinValue(1);
             SetMaxValue(255);
             this.VisibleInfoValue = interval.ToString();
-            this.GuiType = IPropertyImplementationGUI.EGuiType.NumberComboBox;
+            this.GuiType = IPropertyImplementationGUI.EGuiType.NumericTextbox;
         }
     }
 }

@@ -15,7 +15,7 @@ namespace BELROBEX.Gui.WizardIgmp
             this.GuiLabel = GuiTranslation.Translate("QueryMaxResponseTime");
             this.GuiUnitLabel = GuiTranslation.Translate("dSec");
             this.VisibleInfoValue = time.ToString();
-            this.GuiType = IPropertyImplementationGUI.EGuiType.NumberComboBox;
+            this.GuiType = IPropertyImplementationGUI.EGuiType.NumericTextbox;
         }
     }
 }

@@ -14,7 +14,7 @@ namespace BELROBEX.Gui.WizardIgmp
             this.GuiLabel = GuiTranslation.Translate("QueryInterval");
             this.GuiUnitLabel = GuiTranslation.Translate("Sec");
             this.VisibleInfoValue = interval.ToString();
-            this.GuiType = IPropertyImplementationGUI.EGuiType.NumberComboBox;
+            this.GuiType = IPropertyImplementationGUI.EGuiType.NumericTextbox;
         }
     }
 }

@@ -12,7 +12,7 @@ namespace BELROBEX.Gui.WizardIgmp
             SetMaxValue(255);
             this.GuiLabel = GuiTranslation.Translate("Robustness"); 
             this.VisibleInfoValue = value.ToString();
-            this.GuiType = IPropertyImplementationGUI.EGuiType.NumberComboBox;
+            this.GuiType = IPropertyImplementationGUI.EGuiType.NumericTextbox;
         }
     }
 }

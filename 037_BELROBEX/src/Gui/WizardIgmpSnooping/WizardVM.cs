@@ -16,7 +16,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
         public GuiIgmpSnoopingEnabled(IModelElement element, bool enabled)
         {
             GuiLabel = GuiRD.GuiTranslation.Translate("Enabled");
-            SetGuiType(EGuiType.GUI_Boolean);
+            SetGuiType(EGuiType.CheckBox);
             VisibleInfoValue = enabled.ToString();
         }
     }
@@ -29,7 +29,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
         public GuiNodeRemark(bool enabled)
         {
             GuiLabel = GuiRD.GuiTranslation.Translate("Remark");
-            SetGuiType(EGuiType.GUI_Remarked);
+            SetGuiType(EGuiType.Label);
             VisibleInfoValue = string.Empty;
             if (enabled)
             {
@@ -46,7 +46,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
 		public GuiIgmpSnoopingRole(IGMPSnoopingMode value)
 		{
 			GuiLabel = GuiRD.GuiTranslation.Translate("Role");
-			SetGuiType(EGuiType.GUI_Enum);
+			SetGuiType(EGuiType.ComboBox);
 
             VisibleInfoValues.Add(GuiRD.GuiTranslation.Translate("Passive"));
             VisibleInfoValues.Add(GuiRD.GuiTranslation.Translate("Proxy"));
@@ -64,7 +64,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
         public GuiIgmpSnoopingBlockedPort(IModelElement element, bool enabled)
         {
             GuiLabel = GuiRD.GuiTranslation.Translate("IGMPBlockedPort");
-            SetGuiType(EGuiType.GUI_Boolean);
+            SetGuiType(EGuiType.CheckBox);
             VisibleInfoValue = enabled.ToString();
         }
     }
@@ -74,7 +74,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
         public GuiIgmpSnoopingStaticRouterPort(IModelElement element, bool enabled)
         {
             GuiLabel = GuiRD.GuiTranslation.Translate("IGMPRouterPort");
-            SetGuiType(EGuiType.GUI_Boolean);
+            SetGuiType(EGuiType.CheckBox);
             VisibleInfoValue = enabled.ToString();
         }
     }
@@ -88,7 +88,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
         public GuiIgmpSnoopingLeaveMode(IModelElement element, IGMPSnoopingLeaveMode value)
         {
             GuiLabel = GuiRD.GuiTranslation.Translate("IGMPLeaveMode");
-            SetGuiType(EGuiType.GUI_Enum);
+            SetGuiType(EGuiType.ComboBox);
 
             VisibleInfoValues.Add(GuiRD.GuiTranslation.Translate("Normal"));
             VisibleInfoValues.Add(GuiRD.GuiTranslation.Translate("Fast"));
@@ -130,7 +130,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
             // The label is the enum member's name passed through translation, so renaming a member
             // changes the translation key.
             GuiLabel = GuiRD.GuiTranslation.Translate(Enum.GetName(typeof(IGMPSnoopingVlanWideProperties), label));
-            SetGuiType(EGuiType.GUI_Value);
+            SetGuiType(EGuiType.NumericTextbox);
             VisibleInfoValue = value;
         }
     }
@@ -143,7 +143,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
         public GuiIgmpSnoopingOperationalVersion(string label, IGMPSnoopingOperationalVersion value)
         {
             GuiLabel = GuiRD.GuiTranslation.Translate(label);
-            SetGuiType(EGuiType.GUI_Enum);
+            SetGuiType(EGuiType.ComboBox);
             VisibleInfoValues.Add(GuiRD.GuiTranslation.Translate("V1"));
             VisibleInfoValues.Add(GuiRD.GuiTranslation.Translate("V2"));
             VisibleInfoValues.Add(GuiRD.GuiTranslation.Translate("V3"));
@@ -162,7 +162,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
         public GuiIgmpSnoopingReportProcessConfigLevel(IGMPSnoopingReportProcessConfigLevel value)
         {
             GuiLabel = GuiRD.GuiTranslation.Translate("IGMPReportProcessConfigLevel");
-            SetGuiType(EGuiType.GUI_Enum);
+            SetGuiType(EGuiType.ComboBox);
             VisibleInfoValues.Add(GuiRD.GuiTranslation.Translate("NonRouterPorts"));
             VisibleInfoValues.Add(GuiRD.GuiTranslation.Translate("AllPorts"));
             AddToEnumTranslation(0, 1);
@@ -180,7 +180,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
         public GuiIgmpSnoopingReportFwdOnAllPorts(IGMPSnoopingReportFwdOnAllPorts value)
         {
             GuiLabel = GuiRD.GuiTranslation.Translate("IGMPReportFwdOnAllPorts");
-            SetGuiType(EGuiType.GUI_Enum);
+            SetGuiType(EGuiType.ComboBox);
             VisibleInfoValues.Add(GuiRD.GuiTranslation.Translate("RouterPorts"));
             VisibleInfoValues.Add(GuiRD.GuiTranslation.Translate("AllPorts"));
             VisibleInfoValues.Add(GuiRD.GuiTranslation.Translate("NonEdgePorts"));
@@ -199,7 +199,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
         public GuiIgmpSnoopingQueryFwdOnAllPorts(IGMPSnoopingQueryFwdOnAllPorts value)
         {
             GuiLabel = GuiRD.GuiTranslation.Translate("IGMPQueryFwdOnAllPorts");
-            SetGuiType(EGuiType.GUI_Enum);
+            SetGuiType(EGuiType.ComboBox);
             VisibleInfoValues.Add(GuiRD.GuiTranslation.Translate("NonRouterPorts"));
             VisibleInfoValues.Add(GuiRD.GuiTranslation.Translate("AllPorts"));
             AddToEnumTranslation(0, 2);
@@ -216,7 +216,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
         public GuiXIgmpSnoopingLeaveMode(IGMPSnoopingLeaveMode value)
         {
             GuiLabel = GuiRD.GuiTranslation.Translate("IGMPLeaveMode");
-            SetGuiType(EGuiType.GUI_Enum);
+            SetGuiType(EGuiType.ComboBox);
             VisibleInfoValues.Add(GuiRD.GuiTranslation.Translate("Normal"));
             VisibleInfoValues.Add(GuiRD.GuiTranslation.Translate("Fast"));
             AddToEnumTranslation(0, 3);

@@ -37,11 +37,11 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
                     dataHandler.AllCardModes.Contains(IGMPSnoopingMode.ProxyReportingWithQuerier))
                 {
                     vlanWideProperties.Add(new IGMPSnoopingVlanWideProperty(IGMPSnoopingVlanWideProperties.MaxResponseTime,
-                                                                            IPropertyImplementationGUI.EGuiType.OctetString));
+                                                                            IPropertyImplementationGUI.EGuiType.NumericTextbox));
                     vlanWideProperties.Add(new IGMPSnoopingVlanWideProperty(IGMPSnoopingVlanWideProperties.QueryInterval,
-                                                                            IPropertyImplementationGUI.EGuiType.OctetString));
+                                                                            IPropertyImplementationGUI.EGuiType.NumericTextbox));
                     vlanWideProperties.Add(new IGMPSnoopingVlanWideProperty(IGMPSnoopingVlanWideProperties.OperationalVersion,
-                                                                            IPropertyImplementationGUI.EGuiType.Enum));
+                                                                            IPropertyImplementationGUI.EGuiType.ComboBox));
                 }
             }
             dataHandler.VlanWidePropertiesToShow = vlanWideProperties;

@@ -145,7 +145,7 @@ namespace BELROBEX.Gui.WizardAcl
             if (!Loaded)
             {
                 portListViewControlViewModel = new ListViewControlViewModel(true);
-                macControlViewModel = new ContentSimpleVM(IPropertyImplementationGUI.EGuiType.gt_MACAddresses);
+                macControlViewModel = new ContentSimpleVM(IPropertyImplementationGUI.EGuiType.MacTextbox);
                 macControlViewModel.ItsContent.DoValidation = true;
                 nodeComboBoxControlViewModel = new ComboBoxControlViewModel(true);
 

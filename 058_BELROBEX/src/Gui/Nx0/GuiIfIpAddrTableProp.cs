@@ -30,8 +30,8 @@ namespace BELROBEX.Gui.Nx0
         public override void LoadPropertyBehaviours()
         {
             // Each call appends one more behaviour and clears nothing added earlier.
-            GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.ReadOnly,
-                IPropertyImplementationGUI.EGuiType.ReadOnly, true, true, true, EmType.GroupXml,
+            GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.Label,
+                IPropertyImplementationGUI.EGuiType.Label, true, true, true, EmType.GroupXml,
                 EIndicatorStatus.None, PropertyType.String, null, true, false, 80);
 
             this.PropertyBehaviours.Add(propertyBehaviour);

@@ -29,8 +29,8 @@ namespace BELROBEX.Gui.Nx0
         {
             // This uses EmType.GroupLong for its Int32 value, where the string port properties use
             // GroupXml. Each call appends one behaviour and clears nothing earlier.
-            GuiPropertyBehaviour PropertyBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.ReadOnly,
-                IPropertyImplementationGUI.EGuiType.ReadOnly, false, true, true, EmType.GroupLong, EIndicatorStatus.None, EmPropertyType, null, true, false, 80);
+            GuiPropertyBehaviour PropertyBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.Label,
+                IPropertyImplementationGUI.EGuiType.Label, false, true, true, EmType.GroupLong, EIndicatorStatus.None, EmPropertyType, null, true, false, 80);
 
             this.PropertyBehaviours.Add(PropertyBehaviour);
         }

@@ -32,8 +32,8 @@ namespace BELROBEX.Gui.Nx0
         /// </summary>
         public override void LoadPropertyBehaviours()
         {
-            GuiPropertyBehaviour PropertyBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.ReadOnly,
-                IPropertyImplementationGUI.EGuiType.ReadOnly, false, true, true, EmType.GroupXml, EIndicatorStatus.None, EmPropertyType, null, true, false, 80);
+            GuiPropertyBehaviour PropertyBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.Label,
+                IPropertyImplementationGUI.EGuiType.Label, false, true, true, EmType.GroupXml, EIndicatorStatus.None, EmPropertyType, null, true, false, 80);
 
             this.PropertyBehaviours.Add(PropertyBehaviour);
         }

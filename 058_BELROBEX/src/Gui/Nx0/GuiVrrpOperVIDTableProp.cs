@@ -36,8 +36,8 @@ namespace BELROBEX.Gui.Nx0
         {
             // This is read-only like the address rows, but uses EmType.GroupLong for the int
             // value. Each call appends one behaviour and clears nothing earlier.
-            GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.ReadOnly,
-                IPropertyImplementationGUI.EGuiType.ReadOnly, true, true, true, EmType.GroupLong,
+            GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.Label,
+                IPropertyImplementationGUI.EGuiType.Label, true, true, true, EmType.GroupLong,
                 EIndicatorStatus.None, PropertyType.String, null, true, false, 80);
 
             this.PropertyBehaviours.Add(propertyBehaviour);

@@ -36,8 +36,8 @@ namespace BELROBEX.Gui.Nx0
             // This matches the behaviour of the IP address rows, although this class derives from
             // ReadThrough rather than WriteThrough. Each call appends one behaviour and clears
             // nothing earlier.
-            GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.ReadOnly,
-                IPropertyImplementationGUI.EGuiType.ReadOnly, true, true, true, EmType.GroupXml,
+            GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.Label,
+                IPropertyImplementationGUI.EGuiType.Label, true, true, true, EmType.GroupXml,
                 EIndicatorStatus.None, PropertyType.String, null, true, false, 80);
 
             this.PropertyBehaviours.Add(propertyBehaviour);

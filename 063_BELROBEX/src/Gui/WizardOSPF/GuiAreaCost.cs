@@ -10,7 +10,7 @@ namespace BELROBEX.Gui.WizardOSPF{
 			SetMinValue(0);
 			SetMaxValue(30);
 			this.VisibleInfoValue = cost.ToString();
-			this.GuiType = IPropertyImplementationGUI.EGuiType.eNumericInput;
+			this.GuiType = IPropertyImplementationGUI.EGuiType.NumericTextbox;
 		}
 	}
 }

@@ -8,7 +8,7 @@ namespace BELROBEX.Gui.WizardOSPF{
 		/// </summary>
 		public GuiAreaItfAuthentication(bool auth) {
 			this.VisibleInfoValue = auth.ToString();
-			this.GuiType = IPropertyImplementationGUI.EGuiType.eCheckBox;
+			this.GuiType = IPropertyImplementationGUI.EGuiType.CheckBox;
 		}
 	}
 }

@@ -10,7 +10,7 @@ namespace BELROBEX.Gui.WizardOSPF{
 		public GuiAreaItfAuthenticationField(string key) {
 			SetCheckDelegate(OSPFDataHandler.CheckAuthenticationKey);
 			this.VisibleInfoValue = key;
-			this.GuiType = IPropertyImplementationGUI.EGuiType.eTextInput;
+			this.GuiType = IPropertyImplementationGUI.EGuiType.TextBox;
 		}
 	}
 }

@@ -10,7 +10,7 @@ namespace BELROBEX.Gui.WizardOSPF{
 			SetMinValue(1);
 			SetMaxValue(65535);
 			this.VisibleInfoValue = interval.ToString();
-			this.GuiType = IPropertyImplementationGUI.EGuiType.eMaskedInput;
+			this.GuiType = IPropertyImplementationGUI.EGuiType.NumericTextbox;
 		}
 	}
 }

@@ -8,7 +8,7 @@ namespace BELROBEX.Gui.WizardOSPF{
 	public class GuiAreaItfPassiveInterface : GuiBaseContent {
 		public GuiAreaItfPassiveInterface(bool pass) {
 			this.VisibleInfoValue = pass.ToString();
-			this.GuiType = IPropertyImplementationGUI.EGuiType.eCheckBox;
+			this.GuiType = IPropertyImplementationGUI.EGuiType.CheckBox;
 		}
 	}
 }

@@ -10,7 +10,7 @@ namespace BELROBEX.Gui.WizardOSPF{
 			SetMinValue(0);
 			SetMaxValue(3600);
 			this.VisibleInfoValue = interval.ToString();
-			this.GuiType = IPropertyImplementationGUI.EGuiType.eMaskedInput;
+			this.GuiType = IPropertyImplementationGUI.EGuiType.NumericTextbox;
 		}
 	}
 }

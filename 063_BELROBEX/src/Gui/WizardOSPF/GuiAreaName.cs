@@ -10,7 +10,7 @@ namespace BELROBEX.Gui.WizardOSPF
         public GuiAreaName(string name)
         {
             VisibleInfoValue = name;
-            GuiType = Common.IPropertyImplementationGUI.EGuiType.STRING;
+            GuiType = Common.IPropertyImplementationGUI.EGuiType.TextBox;
         }
     }
 }

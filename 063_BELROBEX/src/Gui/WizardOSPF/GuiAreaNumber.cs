@@ -13,7 +13,7 @@ namespace BELROBEX.Gui.WizardOSPF
         {
             SetCheckDelegate(OSPFDataHandler.CheckAreaNumber);
             VisibleInfoValue = address;
-            GuiType = Common.IPropertyImplementationGUI.EGuiType.ADDRESS;
+            GuiType = Common.IPropertyImplementationGUI.EGuiType.IpAddressNoMask;
         }
     }
 }

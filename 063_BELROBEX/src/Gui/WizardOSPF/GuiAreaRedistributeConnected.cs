@@ -8,7 +8,7 @@ namespace BELROBEX.Gui.WizardOSPF{
 	public class GuiAreaRedistributeConnected : GuiBaseContent {
 		public GuiAreaRedistributeConnected(bool enabled) {
 			this.VisibleInfoValue = enabled.ToString();
-			this.GuiType = IPropertyImplementationGUI.EGuiType.eCheckBox;
+			this.GuiType = IPropertyImplementationGUI.EGuiType.CheckBox;
 		}
 	}
 }

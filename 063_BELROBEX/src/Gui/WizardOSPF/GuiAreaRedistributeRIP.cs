@@ -8,7 +8,7 @@ namespace BELROBEX.Gui.WizardOSPF{
 	public class GuiAreaRedistributeRIP : GuiBaseContent {
 		public GuiAreaRedistributeRIP(bool enabled) {
 			this.VisibleInfoValue = enabled.ToString();
-			this.GuiType = IPropertyImplementationGUI.EGuiType.eCheckBox;
+			this.GuiType = IPropertyImplementationGUI.EGuiType.CheckBox;
 		}
 	}
 }

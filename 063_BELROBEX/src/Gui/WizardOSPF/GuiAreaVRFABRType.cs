@@ -5,7 +5,7 @@ using BELROBEX.NetworkConfigurator.Wizard;
 namespace BELROBEX.Gui.WizardOSPF{
 	public class GuiAreaVRFABRType : GuiBaseContent {
 		public GuiAreaVRFABRType(ABRType type) {
-			this.GuiType = IPropertyImplementationGUI.EGuiType.eComboBox;
+			this.GuiType = IPropertyImplementationGUI.EGuiType.ComboBox;
 			// The order of these entries must match the enum translation below, which maps enum
 			// values to stored keys 1, 2 and 3.
 			this.VisibleInfoValues.Add(GuiTranslation.Translate("OspfStandard"));

@@ -8,7 +8,7 @@ namespace BELROBEX.Gui.WizardOSPF{
 		/// </summary>
 		public GuiAreaVRFASBRRouter(bool enabled) {
 			this.VisibleInfoValue = enabled.ToString();
-			this.GuiType = IPropertyImplementationGUI.EGuiType.eCheckBox;
+			this.GuiType = IPropertyImplementationGUI.EGuiType.CheckBox;
 		}
 	}
 }

@@ -8,7 +8,7 @@ namespace BELROBEX.Gui.WizardOSPF{
 			// The check delegate validates the typed router ID before it is accepted.
 			SetCheckDelegate(OSPFDataHandler.CheckIpAddressAndSubnetMaskAddress);
 			this.VisibleInfoValue = id;
-			this.GuiType = IPropertyImplementationGUI.EGuiType.eIpInput;
+			this.GuiType = IPropertyImplementationGUI.EGuiType.IpAddress;
 		}
 	}
 }

@@ -8,7 +8,7 @@ namespace BELROBEX.Gui.WizardOSPF{
 			// Entries are checked as network addresses before they are accepted.
 			SetCheckDelegate(OSPFDataHandler.CheckNetworkAddress);
 			this.VisibleInfoValue = entry;
-			this.GuiType = IPropertyImplementationGUI.EGuiType.eNetworkInput;
+			this.GuiType = IPropertyImplementationGUI.EGuiType.IpAddress;
 		}
 	}
 }

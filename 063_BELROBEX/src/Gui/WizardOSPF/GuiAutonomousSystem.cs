@@ -8,7 +8,7 @@ namespace BELROBEX.Gui.WizardOSPF{
 			this.VisibleInfoValues = items;
 			// Index -1 leaves the combo box with no entry selected initially.
 			this.SelectedVisibleItemsIndex = -1;
-			this.GuiType = IPropertyImplementationGUI.EGuiType.eComboBox;
+			this.GuiType = IPropertyImplementationGUI.EGuiType.ComboBox;
 		}
 	}
 }

@@ -19,7 +19,7 @@ namespace BELROBEX.Gui.WizardOSPF
                 VisibleInfoValue = string.Empty;
             else
                 VisibleInfoValue = GuiTranslation.Translate("ErrorOnPage");
-            GuiType = Common.IPropertyImplementationGUI.EGuiType.error;
+            GuiType = Common.IPropertyImplementationGUI.EGuiType.Label;
         }
     }
 }

@@ -8,7 +8,7 @@ namespace BELROBEX.Gui.WizardOSPF{
 		/// </summary>
 		public GuiNewAutonomousSystem(string entry) {
 			this.VisibleInfoValue = entry;
-			this.GuiType = IPropertyImplementationGUI.EGuiType.eTextInput;
+			this.GuiType = IPropertyImplementationGUI.EGuiType.TextBox;
 		}
 	}
 }

@@ -4,7 +4,7 @@ using BELROBEX.Common;
 namespace BELROBEX.Gui.WizardOSPF{
 	public class GuiOspfAuthenticationType : GuiBaseContent {
 		public GuiOspfAuthenticationType(int type) {
-			this.GuiType = IPropertyImplementationGUI.EGuiType.eComboBox;
+			this.GuiType = IPropertyImplementationGUI.EGuiType.ComboBox;
 			// The order of these entries must match the translation below, mapping enum values to
 			// keys 0, 1 and 2.
 			this.VisibleInfoValues.Add(GuiTranslation.Translate("None"));

@@ -25,7 +25,7 @@ namespace BELROBEX.Gui.WizardPIM
             {
                 VisibleInfoValue = GuiTranslation.Translate("ErrorOnPage");
             }
-            GuiType = IPropertyImplementationGUI.EGuiType.IconWithText;
+            GuiType = IPropertyImplementationGUI.EGuiType.Label;
         }
     }
 }

@@ -17,7 +17,7 @@ namespace BELROBEX.Gui.WizardPIM
         {
             GuiLabel = GuiTranslation.Translate(Label);
             VisibleInfoValue = address;
-            GuiType = IPropertyImplementationGUI.EGuiType.IPV4address;
+            GuiType = IPropertyImplementationGUI.EGuiType.IpAddressNoMask;
         }
     }
 }

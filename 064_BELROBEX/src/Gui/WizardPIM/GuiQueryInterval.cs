@@ -11,7 +11,7 @@ namespace BELROBEX.Gui.WizardPIM
             SetMinValue(0);
             SetMaxValue(65535);
             VisibleInfoValue = interval.ToString();
-            GuiType = IPropertyImplementationGUI.EGuiType.IntegerTextBox;
+            GuiType = IPropertyImplementationGUI.EGuiType.NumericTextbox;
         }
     }
 }

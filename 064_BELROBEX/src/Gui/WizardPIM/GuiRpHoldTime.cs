@@ -12,7 +12,7 @@ namespace BELROBEX.Gui.WizardPIM
             SetMaxValue(255);
             GuiUnitLabel = GuiTranslation.Translate("Sec");
             VisibleInfoValue = time.ToString();
-            GuiType = IPropertyImplementationGUI.EGuiType.IntegerTextBox;
+            GuiType = IPropertyImplementationGUI.EGuiType.NumericTextbox;
         }
     }
 }

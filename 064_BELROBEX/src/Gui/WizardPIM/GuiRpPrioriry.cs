@@ -11,7 +11,7 @@ namespace BELROBEX.Gui.WizardPIM
             SetMinValue(1);
             SetMaxValue(255);
             VisibleInfoValue = priority.ToString();
-            GuiType = IPropertyImplementationGUI.EGuiType.IntegerTextBox;
+            GuiType = IPropertyImplementationGUI.EGuiType.NumericTextbox;
         }
     }
 }

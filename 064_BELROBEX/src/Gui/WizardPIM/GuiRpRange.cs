@@ -11,7 +11,7 @@ namespace BELROBEX.Gui.WizardPIM
             // Each entry must pass PIMDataHandler's address-and-mask check.
             SetCheckDelegate(CheckIpAddressAndSubnetMask);
             VisibleInfoValue = entry;
-            GuiType = IPropertyImplementationGUI.EGuiType.IPAddressWithMask;
+            GuiType = IPropertyImplementationGUI.EGuiType.IpAddress;
         }
     }
 }

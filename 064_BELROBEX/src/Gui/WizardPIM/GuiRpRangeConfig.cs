@@ -10,7 +10,7 @@ namespace BELROBEX.Gui.WizardPIM
             // Validation accepts any non-empty comma-separated text.
             SetCheckDelegate(CheckRanges);
             VisibleInfoValue = entry;
-            GuiType = IPropertyImplementationGUI.EGuiType.CommaSeparatedList;
+            GuiType = IPropertyImplementationGUI.EGuiType.TextBox;
         }
 
         /// <summary>

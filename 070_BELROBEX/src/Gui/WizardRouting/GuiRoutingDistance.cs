@@ -14,7 +14,7 @@ namespace BELROBEX.Gui.WizardRouting {
       VisibleInfoValue = distance;
       SetMinValue(1);
       SetMaxValue(254);
-      SetGuiType(IPropertyImplementationGUI.EGuiType.Number);
+      SetGuiType(IPropertyImplementationGUI.EGuiType.NumericTextbox);
     }
   }
 }

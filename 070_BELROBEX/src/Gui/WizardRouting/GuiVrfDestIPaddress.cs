@@ -14,7 +14,7 @@ namespace BELROBEX.Gui.WizardRouting {
       SetCheckDelegate(StaticRoutingDataHandler.CheckIpAddressAndSubnetMaskDestinationAddress);
       VisibleInfoValue = address;
       // Shown as an address field, unlike the via field.
-      SetGuiType(IPropertyImplementationGUI.EGuiType.Address);
+      SetGuiType(IPropertyImplementationGUI.EGuiType.IpAddress);
     }
   }
 }

@@ -14,7 +14,7 @@ namespace BELROBEX.Gui.WizardRouting {
       SetCheckDelegate(StaticRoutingDataHandler.CheckIpAddressAndSubnetMaskViaAddress);
       VisibleInfoValue = address;
       // Uses the name field type, so free text reaches the check delegate.
-      SetGuiType(IPropertyImplementationGUI.EGuiType.Name);
+      SetGuiType(IPropertyImplementationGUI.EGuiType.TextBox);
     }
   }
 }

@@ -34,7 +34,7 @@ namespace BELROBEX.Gui.Service
             public override void LoadPropertyBehaviours()
             {
                 // Edit box in both modes with a limit of 80 characters.
-                GuiPropertyBehaviour guiPropertyBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.EditBox, IPropertyImplementationGUI.EGuiType.EditBox, false,
+                GuiPropertyBehaviour guiPropertyBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox, IPropertyImplementationGUI.EGuiType.TextBox, false,
                                                                     true, true, EmType.Both, EIndicatorStatus.NORMAL, this.EmPropertyType, null, true, false, 80);
 
                 PropertyBehaviours.Add(guiPropertyBehaviour);

@@ -28,7 +28,7 @@ namespace BELROBEX.Gui.WizardVLANRouting
         {
             ItsElement = element;
             GuiLabel = GuiTranslation.Translate("enable");
-            SetGuiType(IPropertyImplementationGUI.EGuiType.BOOLEAN);
+            SetGuiType(IPropertyImplementationGUI.EGuiType.CheckBox);
             // Stored as "True" or "False", which bool.TryParse in Cell_BaseRequestChange reads
             // back when the switch changes.
             VisibleInfoValue = enabled.ToString();
@@ -71,7 +71,7 @@ namespace BELROBEX.Gui.WizardVLANRouting
             // Initial text of the cell, taken from the stored wizard data for this node and VLAN.
             VisibleInfoValue = address;
 
-            SetGuiType(IPropertyImplementationGUI.EGuiType.IP_ADDRESS);
+            SetGuiType(IPropertyImplementationGUI.EGuiType.IpAddress);
         }
     }
 

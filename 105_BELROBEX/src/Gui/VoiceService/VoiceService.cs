@@ -178,8 +178,8 @@ namespace BELROBEX.Gui.VoiceService
             public override void LoadPropertyBehaviours()
             {
                 // Vertical table with an eId2 editor, no indicator and a width value of 80.
-                GuiPropertyBehaviour back = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.VerticalTable,
-                                                                     IPropertyImplementationGUI.EGuiType.VerticalTable,
+                GuiPropertyBehaviour back = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox,
+                                                                     IPropertyImplementationGUI.EGuiType.TextBox,
                                                                      false,
                                                                      true,
                                                                      true,
@@ -220,8 +220,8 @@ namespace BELROBEX.Gui.VoiceService
             {
                 // Same layout as the name field, but with an integer editor and a progress
                 // indicator.
-                GuiPropertyBehaviour back = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.VerticalTable,
-                                                                     IPropertyImplementationGUI.EGuiType.VerticalTable,
+                GuiPropertyBehaviour back = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox,
+                                                                     IPropertyImplementationGUI.EGuiType.TextBox,
                                                                      false,
                                                                      true,
                                                                      true,

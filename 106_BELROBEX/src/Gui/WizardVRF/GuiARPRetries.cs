@@ -19,7 +19,7 @@ namespace BELROBEX.Gui.WizardVRF
             // change both together.
             SetMinValue(2);
             SetMaxValue(10);
-            SetGuiType(IPropertyImplementationGUI.EGuiType.INTEGER);
+            SetGuiType(IPropertyImplementationGUI.EGuiType.NumericTextbox);
         }
 
         #endregion

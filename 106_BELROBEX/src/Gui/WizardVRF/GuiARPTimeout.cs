@@ -20,7 +20,7 @@ namespace BELROBEX.Gui.WizardVRF
             SetMinValue(30);
             SetMaxValue(86400);
             GuiUnitLabel = GuiTranslation.Translate("Sec");
-            SetGuiType(IPropertyImplementationGUI.EGuiType.SINGLEINT);
+            SetGuiType(IPropertyImplementationGUI.EGuiType.NumericTextbox);
         }
 
         #endregion

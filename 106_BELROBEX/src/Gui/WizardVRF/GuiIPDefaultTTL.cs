@@ -20,7 +20,7 @@ namespace BELROBEX.Gui.WizardVRF
             SetMinValue(1);
             SetMaxValue(255);
             GuiUnitLabel = GuiTranslation.Translate("Sec");
-            SetGuiType(IPropertyImplementationGUI.EGuiType.SINGLEINT);
+            SetGuiType(IPropertyImplementationGUI.EGuiType.NumericTextbox);
         }
 
         #endregion

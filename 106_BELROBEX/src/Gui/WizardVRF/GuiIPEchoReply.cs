@@ -19,7 +19,7 @@ namespace BELROBEX.Gui.WizardVRF
         {
             GuiLabel = GuiTranslation.Translate("VRFEchoReply");
             VisibleInfoValue = echoreply.ToString();
-            SetGuiType(IPropertyImplementationGUI.EGuiType.CHECKBOX);
+            SetGuiType(IPropertyImplementationGUI.EGuiType.CheckBox);
         }
 
         #endregion

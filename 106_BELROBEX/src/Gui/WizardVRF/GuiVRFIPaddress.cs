@@ -27,7 +27,7 @@ namespace BELROBEX.Gui.WizardVRF
             // Entered text is checked through VrfDataHandler.CheckIpAddressAndSubnetMask.
             SetCheckDelegate(VrfDataHandler.CheckIpAddressAndSubnetMask);
             VisibleInfoValue = address;
-            SetGuiType(IPropertyImplementationGUI.EGuiType.IPADDRESS);
+            SetGuiType(IPropertyImplementationGUI.EGuiType.IpAddress);
         }
 
         #endregion

@@ -15,7 +15,7 @@ namespace BELROBEX.Gui.WizardVRF
             GuiLabel = GuiTranslation.Translate("VRFIPRedirects");
             VisibleInfoValue = ipRedirect.ToString();
 
-            SetGuiType(EGuiType.Readonly);
+            SetGuiType(EGuiType.Label);
         }
     }
 
@@ -29,7 +29,7 @@ namespace BELROBEX.Gui.WizardVRF
             GuiLabel = GuiTranslation.Translate("VRFIPUnreachables");
             VisibleInfoValue = unreachable.ToString();
 
-            SetGuiType(EGuiType.Readonly);
+            SetGuiType(EGuiType.Label);
         }
     }
 
@@ -43,7 +43,7 @@ namespace BELROBEX.Gui.WizardVRF
             GuiLabel = GuiTranslation.Translate("VRFIPMaskReply");
             VisibleInfoValue = maskreply.ToString();
 
-            SetGuiType(EGuiType.Readonly);
+            SetGuiType(EGuiType.Label);
         }
     }
 }

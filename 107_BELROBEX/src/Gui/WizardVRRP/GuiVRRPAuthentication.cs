@@ -14,7 +14,7 @@ namespace BELROBEX.Gui.WizardVRRP
             // Authentication text is checked by the data handler before it is accepted.
             base.SetCheckDelegate(VRRPDataHandler.CheckAuthentication);
             this.VisibleInfoValue = auth;
-            SetGuiType(IPropertyImplementationGUI.EGuiType.String);
+            SetGuiType(IPropertyImplementationGUI.EGuiType.TextBox);
         }
     }
 }

@@ -15,7 +15,7 @@ namespace BELROBEX.Gui.WizardVRRP
             SetCheckDelegate(VRRPDataHandler.CheckIpAddressAndSubnetMask);
 
             this.VisibleInfoValue = address;
-            SetGuiType(IPropertyImplementationGUI.EGuiType.Address);
+            SetGuiType(IPropertyImplementationGUI.EGuiType.IpAddress);
         }
     }
 }

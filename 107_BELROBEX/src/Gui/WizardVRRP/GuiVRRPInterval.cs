@@ -13,7 +13,7 @@ namespace BELROBEX.Gui.WizardVRRP
             MaxIntValue = 10000;
             base.StepValue = 100;
             this.VisibleInfoValue = interval.ToString();
-            SetGuiType(IPropertyImplementationGUI.EGuiType.Int);
+            SetGuiType(IPropertyImplementationGUI.EGuiType.NumericTextbox);
         }
     }
 }

@@ -9,7 +9,7 @@ namespace BELROBEX.Gui.WizardVRRP
         {
             // A bool is shown as "True" or "False" through ToString.
             this.VisibleInfoValue = preempt.ToString();
-            SetGuiType(IPropertyImplementationGUI.EGuiType.Bool);
+            SetGuiType(IPropertyImplementationGUI.EGuiType.CheckBox);
         }
     }
 }

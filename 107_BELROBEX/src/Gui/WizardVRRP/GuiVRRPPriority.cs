@@ -11,7 +11,7 @@ namespace BELROBEX.Gui.WizardVRRP
             base.SetMinValue(1);
             base.SetMaxValue(254);
             this.VisibleInfoValue = priority.ToString();
-            SetGuiType(IPropertyImplementationGUI.EGuiType.Int);
+            SetGuiType(IPropertyImplementationGUI.EGuiType.NumericTextbox);
         }
     }
 }

@@ -136,8 +136,8 @@ namespace BELROBEX.Gui.Service
 
             public override void LoadPropertyBehaviours()
             {
-                var propGuiBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.Property,
-                IPropertyImplementationGUI.EGuiType.Property, false, true, true, EmType.Dropdown,
+                var propGuiBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox,
+                IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.Dropdown,
                 EIndicatorStatus.EnabledConfigured, EmPropertyType, null, true, false, 80);
                 PropertyBehaviours.Add(propGuiBehaviour);
             }
@@ -158,8 +158,8 @@ namespace BELROBEX.Gui.Service
 
             public override void LoadPropertyBehaviours()
             {
-                var propGuiBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.Property,
-                IPropertyImplementationGUI.EGuiType.Property, false, true, true, EmType.TextBox,
+                var propGuiBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox,
+                IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.TextBox,
                 EIndicatorStatus.Disabled, EmPropertyType, null, true, false, 80);
                 PropertyBehaviours.Add(propGuiBehaviour);
             }
