@@ -24,7 +24,7 @@ namespace BELROBEX.GUIModel
                     false,
                     true,
                     true,
-                    Common.EmType.EmTypeB,
+                    Common.EmType.eint,
                     EIndicatorStatus.None,
                     base.EmPropertyType,
                     null,

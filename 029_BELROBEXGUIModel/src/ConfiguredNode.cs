@@ -248,7 +248,7 @@ namespace BELROBEX.GUIModel
                 // GuiMelremexConfigRestoreStatus, which does not set the flag.
                 StateChangeProperty = true;
                 GuiPropertyBehaviour textblock = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox,
-                    IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.Text__Int__Const,
+                    IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.eint,
                     EIndicatorStatus.Green, EmPropertyType, null, true, false, 80);
                 PropertyBehaviours.Add(textblock);
 
@@ -261,7 +261,7 @@ namespace BELROBEX.GUIModel
             {
                 StateChangeProperty = true;
                 GuiPropertyBehaviour textblock = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox,
-                    IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.Text__Int__Const,
+                    IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.eint,
                     EIndicatorStatus.Green, EmPropertyType, null, true, false, 80);
                 PropertyBehaviours.Add(textblock);
 
@@ -273,7 +273,7 @@ namespace BELROBEX.GUIModel
             public override void LoadPropertyBehaviours()
             {
                 GuiPropertyBehaviour textblock = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox,
-                    IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.Text__Int__Const,
+                    IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.eint,
                     EIndicatorStatus.Green, EmPropertyType, null, true, false, 80);
                 PropertyBehaviours.Add(textblock);
 

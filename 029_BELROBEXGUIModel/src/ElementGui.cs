@@ -563,8 +563,8 @@ namespace BELROBEX.GUIModel
 					// other elements of that type can reuse it.
 					switch (emType)
 					{
-						case EmType.INT8:
-						case EmType.INT16:
+						case EmType.eint:
+						case EmType.eenum:
 							{
 								GuiUnknownProperty<int> prop8 = new GuiUnknownProperty<int>(this, configuredPropData.PropertyName, this.GetType(), emType, propType, Model.GROUP_EXPERT_KEY, dic);
 								AddProperty(prop8);
@@ -580,8 +580,8 @@ namespace BELROBEX.GUIModel
 								break;
 							}
 
-						case EmType.UINT8:
-						case EmType.UINT32:
+						case EmType.euint:
+						case EmType.euintReadEnumWrite:
 							{
 								GuiUnknownProperty<uint> propu = new GuiUnknownProperty<uint>(this, configuredPropData.PropertyName, this.GetType(), emType, propType, Model.GROUP_EXPERT_KEY, dic);
 								AddProperty(propu);
@@ -597,7 +597,7 @@ namespace BELROBEX.GUIModel
 								break;
 							}
 
-						case EmType.UINT64:
+						case EmType.eulong:
 							{
 								GuiUnknownProperty<ulong> prop64 = new GuiUnknownProperty<ulong>(this, configuredPropData.PropertyName, this.GetType(), emType, propType, Model.GROUP_EXPERT_KEY, dic);
 								AddProperty(prop64);
@@ -613,7 +613,7 @@ namespace BELROBEX.GUIModel
 								break;
 							}
 
-						case EmType.STRING:
+						case EmType.estring:
 							{
 								GuiUnknownProperty<string> propString = new GuiUnknownProperty<string>(this, configuredPropData.PropertyName, this.GetType(), emType, propType, Model.GROUP_EXPERT_KEY, dic);
 								AddProperty(propString);
@@ -629,7 +629,7 @@ namespace BELROBEX.GUIModel
 								break;
 							}
 
-						case EmType.BOOL:
+						case EmType.eboolean:
 							{
 								GuiUnknownProperty<bool> propBool = new GuiUnknownProperty<bool>(this, configuredPropData.PropertyName, this.GetType(), emType, propType, Model.GROUP_EXPERT_KEY, dic);
 								AddProperty(propBool);

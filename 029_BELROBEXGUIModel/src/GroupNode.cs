@@ -385,7 +385,7 @@ namespace BELROBEX.GUIModel
                 false,
                 true,
                 true,
-                Common.EmType.EmTypeA,
+                Common.EmType.eint,
                 EIndicatorStatus.None,
                 base.EmPropertyType,
                 null,

@@ -52,7 +52,7 @@ namespace BELROBEX.GUIModel
             else
             {
                 guiType = IPropertyImplementationGUI.EGuiType.ComboBox;
-                emTypeTemp = EmType.Indicator;
+                emTypeTemp = EmType.eenum;
                 int cnt = 0;
                 foreach (KeyValuePair<int, string> t in values)
                 {

@@ -39,7 +39,7 @@ namespace BELROBEX.GUIModel
                      false,  // Can't Edit
                      true,  // Can read
                      true, // Gui only
-                     EmType.GUI_INTEGER_LinkEndPointAlarmState,  //GUI property type
+                     EmType.eint,  //GUI property type
                      EIndicatorStatus.None,     // Does not matter at this point
                      EmPropertyType,      // Get get EmPropertyType from parent (this case PropertyImplementationGUI) 
                      null,      // Don't need a converter
@@ -75,7 +75,7 @@ namespace BELROBEX.GUIModel
                      false,  // Can't Edit
                      true,  // Can read
                      true, // Gui only
-                     EmType.GUI_INTEGER_LinkEndPointExpectedState,  // GUI property type
+                     EmType.eint,  // GUI property type
                      EIndicatorStatus.None,     // Does not matter at this point
                      EmPropertyType,      // Get get EmPropertyType from parent (this case PropertyImplementationGUI) 
                      null,      // Don't need a converter
@@ -113,7 +113,7 @@ namespace BELROBEX.GUIModel
                      false,  // Can't Edit
                      true,  // Can read
                      true, // Gui only
-                     EmType.GUI_INTEGER_LinkEndPointNeighbourState,  // GUI property type
+                     EmType.eint,  // GUI property type
                      EIndicatorStatus.None,     // Does not matter at this point
                      EmPropertyType,      // Get get EmPropertyType from parent (this case PropertyImplementationGUI) 
                      null,      // Don't need a converter

@@ -165,7 +165,7 @@ namespace BELROBEX.GUIModel
                 // The behaviour sets state propagation with the value 80; the other arguments keep
                 // their defaults.
                 var p = new GuiPropertyBehaviour(default(IPropertyImplementationGUI.EGuiType),
-                    default(IPropertyImplementationGUI.EGuiType), false, true, true, EmType.StatePropagation,
+                    default(IPropertyImplementationGUI.EGuiType), false, true, true, EmType.eint,
                     default(EIndicatorStatus), EmPropertyType, null, true, false, 80);
                 PropertyBehaviours.Add(p);
             }

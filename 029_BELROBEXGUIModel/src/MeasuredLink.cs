@@ -29,7 +29,7 @@ namespace BELROBEX.GUIModel
                 StateChangeProperty = true;
 
                 var p = new GuiPropertyBehaviour(default(IPropertyImplementationGUI.EGuiType),
-                    default(IPropertyImplementationGUI.EGuiType), false, true, true, EmType.StatePropagation,
+                    default(IPropertyImplementationGUI.EGuiType), false, true, true, EmType.eint,
                     default(EIndicatorStatus), EmPropertyType, null, true, false, 80);
                 PropertyBehaviours.Add(p);
             }

@@ -39,7 +39,7 @@ namespace BELROBEX.GUIModel
                      false,  // Can't Edit
                      true,  // Can read
                      true, // Gui only
-                     EmType.GUI_INTEGER_StatusConnectionState,   // GUI property type
+                     EmType.eint,   // GUI property type
                      EIndicatorStatus.None,     // Does not matter at this point
                      EmPropertyType,      // Get get EmPropertyType from parent (this case PropertyImplementationGUI) 
                      null,      // Don't need a converter
@@ -77,7 +77,7 @@ namespace BELROBEX.GUIModel
                      false,  // Can't Edit
                      true,  // Can read
                      true, // Gui only
-                     EmType.GUI_INTEGER_StatusMeasuredNodeAlarmState,   // GUI property type
+                     EmType.eint,   // GUI property type
                      EIndicatorStatus.None,     // Does not matter at this point
                      EmPropertyType,      // Get get EmPropertyType from parent (this case PropertyImplementationGUI) 
                      null,      // Don't need a converter

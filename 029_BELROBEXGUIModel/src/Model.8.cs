@@ -193,7 +193,7 @@ namespace BELROBEX.GUIModel
 			}
 			bool flag = false;
 			propertyType = PropertyType.Common;
-			emType = EmType.Unknown;
+			emType = EmType.eunknown;
 			values = new Dictionary<int, string>();
 			foreach (string text in array)
 			{
@@ -214,23 +214,23 @@ namespace BELROBEX.GUIModel
 							{
 								if (type.BaseType.ToString().ToUpper().Contains("SYSTEM.INT32"))
 								{
-									emType = EmType.Integer;
+									emType = EmType.eint;
 								}
 								else if (type.BaseType.ToString().ToUpper().Contains("SYSTEM.UINT32"))
 								{
-									emType = EmType.UInteger;
+									emType = EmType.euint;
 								}
 								else if (type.BaseType.ToString().ToUpper().Contains("SYSTEM.UINT64"))
 								{
-									emType = EmType.ULong;
+									emType = EmType.eulong;
 								}
 								else if (type.BaseType.ToString().ToUpper().Contains("SYSTEM.STRING"))
 								{
-									emType = EmType.String;
+									emType = EmType.estring;
 								}
 								else if (type.BaseType.ToString().ToUpper().Contains("SYSTEM.BOOL"))
 								{
-									emType = EmType.Bool;
+									emType = EmType.eboolean;
 									values.Add(0, "False");
 									values.Add(1, "True");
 								}
@@ -253,23 +253,23 @@ namespace BELROBEX.GUIModel
 										propertyType = (PropertyType)obj2;
 										if (type.BaseType.ToString().ToUpper().Contains("SYSTEM.INT32"))
 										{
-											emType = EmType.Integer;
+											emType = EmType.eint;
 										}
 										else if (type.BaseType.ToString().ToUpper().Contains("SYSTEM.UINT32"))
 										{
-											emType = EmType.UInteger;
+											emType = EmType.euint;
 										}
 										else if (type.BaseType.ToString().ToUpper().Contains("SYSTEM.UINT64"))
 										{
-											emType = EmType.ULong;
+											emType = EmType.eulong;
 										}
 										else if (type.BaseType.ToString().ToUpper().Contains("SYSTEM.STRING"))
 										{
-											emType = EmType.String;
+											emType = EmType.estring;
 										}
 										else if (type.BaseType.ToString().ToUpper().Contains("SYSTEM.BOOL"))
 										{
-											emType = EmType.Bool;
+											emType = EmType.eboolean;
 											values.Add(0, "False");
 											values.Add(1, "True");
 										}

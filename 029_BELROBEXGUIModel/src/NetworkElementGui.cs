@@ -607,7 +607,7 @@ namespace BELROBEX.GUIModel
             }
             else
             {
-                EmType emType = EmType.INT32;
+                EmType emType = EmType.eint;
                 PropertyType type = PropertyType.TypeNotSupported;
                 Dictionary<Int32, String> idNameMapping = new Dictionary<int, string>();
                 // If the name cannot be inspected, nothing is added and the value is dropped after
@@ -619,8 +619,8 @@ namespace BELROBEX.GUIModel
                         // The switch maps each server encoding to a GUI value type: INT32 and
                         // floating point become Int32, Int and Float become UInt32, INT64 becomes
                         // UInt64. Anything unrecognised falls back to Int32.
-                        case EmType.INT32:
-                        case EmType.floatingpointnumber:
+                        case EmType.eint:
+                        case EmType.eenum:
                             GuiUnknownProperty<Int32> unknownInt32Property = new GuiUnknownProperty<Int32>(this, configuredPropData.PropertyName, this.GetType(), emType, type, Model.GROUP_EXPERT_KEY, idNameMapping);
                             AddProperty(unknownInt32Property);
                             Statics.ItsIModel.AddToUnknowPropertyPerType(ElementType, unknownInt32Property);
@@ -629,8 +629,8 @@ namespace BELROBEX.GUIModel
                             else
                                 ProcessPropertyBothValues(unknownInt32Property, configuredPropData, measuredPropData, out result);
                             break;
-                        case EmType.Int:
-                        case EmType.Float:
+                        case EmType.euint:
+                        case EmType.euintReadEnumWrite:
                             GuiUnknownProperty<UInt32> unknownUInt32Property = new GuiUnknownProperty<UInt32>(this, configuredPropData.PropertyName, this.GetType(), emType, type, Model.GROUP_EXPERT_KEY, idNameMapping);
                             AddProperty(unknownUInt32Property);
                             Statics.ItsIModel.AddToUnknowPropertyPerType(ElementType, unknownUInt32Property);
@@ -639,7 +639,7 @@ namespace BELROBEX.GUIModel
                             else
                                 ProcessPropertyBothValues(unknownUInt32Property, configuredPropData, measuredPropData, out result);
                             break;
-                        case EmType.INT64:
+                        case EmType.eulong:
                             GuiUnknownProperty<UInt64> unknownUInt64Property = new GuiUnknownProperty<UInt64>(this, configuredPropData.PropertyName, this.GetType(), emType, type, Model.GROUP_EXPERT_KEY, idNameMapping);
                             AddProperty(unknownUInt64Property);
                             Statics.ItsIModel.AddToUnknowPropertyPerType(ElementType, unknownUInt64Property);
@@ -648,7 +648,7 @@ namespace BELROBEX.GUIModel
                             else
                                 ProcessPropertyBothValues(unknownUInt64Property, configuredPropData, measuredPropData, out result);
                             break;
-                        case EmType.String:
+                        case EmType.estring:
                             GuiUnknownProperty<String> unknownStringProperty = new GuiUnknownProperty<String>(this, configuredPropData.PropertyName, this.GetType(), emType, type, Model.GROUP_EXPERT_KEY, idNameMapping);
                             AddProperty(unknownStringProperty);
                             Statics.ItsIModel.AddToUnknowPropertyPerType(ElementType, unknownStringProperty);
@@ -657,7 +657,7 @@ namespace BELROBEX.GUIModel
                             else
                                 ProcessPropertyBothValues(unknownStringProperty, configuredPropData, measuredPropData, out result);
                             break;
-                        case EmType.Bool:
+                        case EmType.eboolean:
                             GuiUnknownProperty<bool> unknownBoolProperty = new GuiUnknownProperty<bool>(this, configuredPropData.PropertyName, this.GetType(), emType, type, Model.GROUP_EXPERT_KEY, idNameMapping);
                             AddProperty(unknownBoolProperty);
                             Statics.ItsIModel.AddToUnknowPropertyPerType(ElementType, unknownBoolProperty);
@@ -666,7 +666,7 @@ namespace BELROBEX.GUIModel
                             else
                                 ProcessPropertyBothValues(unknownBoolProperty, configuredPropData, measuredPropData, out result);
                             break;
-                        case EmType.UNKNOWN:
+                        case EmType.eunknown:
                         default:
                             property = new GuiUnknownProperty<Int32>(this, configuredPropData.PropertyName, this.GetType(), emType, type, Model.GROUP_EXPERT_KEY, idNameMapping);
                             AddProperty((IProperty)property);

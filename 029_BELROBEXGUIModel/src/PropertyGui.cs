@@ -333,7 +333,7 @@ namespace BELROBEX.GUIModel
         EmType emType = PropertyBehaviours[ActiveBehaviour].EmType;
         switch (emType)
         {
-          case EmType.ENUM:
+          case EmType.eenum:
             if (propertyValueType == typeof(int))
             {
               valueValid = !(propdata as GenericPropertyData<int>).ValueNotValid;
@@ -353,7 +353,7 @@ namespace BELROBEX.GUIModel
               }
             }
             break;
-          case EmType.UNDEF:
+          case EmType.euintReadEnumWrite:
             // For UNDEF, a configured value is turned into a list index so it can select a combo
             // entry. A measured value is passed through as the raw number.
             if (changedPropertyType == ChangedPropertyType.CONFIGURED)
@@ -371,27 +371,27 @@ namespace BELROBEX.GUIModel
               valueString = (propdata as GenericPropertyData<uint>).Value.ToString();
             }
             break;
-          case EmType.INT:
+          case EmType.eint:
             valueValid = !(propdata as GenericPropertyData<int>).ValueNotValid;
             valueString = (propdata as GenericPropertyData<int>).Value.ToString();
             break;
-          case EmType.UINT:
+          case EmType.euint:
             valueValid = !(propdata as GenericPropertyData<uint>).ValueNotValid;
             valueString = (propdata as GenericPropertyData<uint>).Value.ToString();
             break;
-          case EmType.ULONG:
+          case EmType.eulong:
             valueValid = !(propdata as GenericPropertyData<ulong>).ValueNotValid;
             valueString = (propdata as GenericPropertyData<ulong>).Value.ToString();
             break;
-          case EmType.STRING:
+          case EmType.estring:
             valueValid = !(propdata as GenericPropertyData<string>).ValueNotValid;
             valueString = (propdata as GenericPropertyData<string>).Value;
             break;
-          case EmType.BOOL:
+          case EmType.eboolean:
             valueValid = !(propdata as GenericPropertyData<bool>).ValueNotValid;
             valueString = (propdata as GenericPropertyData<bool>).Value.ToString();
             break;
-          case EmType.UNION:
+          case EmType.eunknown:
             // The union member type is read from the generic argument of the incoming data. This
             // needs propdata to be a constructed GenericPropertyData<X>.
             Type uniontype = propdata.GetType().GetGenericArguments()[0];
@@ -444,7 +444,7 @@ namespace BELROBEX.GUIModel
         case PropertyType.CON_TOGGLE:
           if (valueValid)
           {
-            if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.ENUM)
+            if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.eenum)
             {
               if (propertyValueType == typeof(int))
               {
@@ -480,11 +480,11 @@ namespace BELROBEX.GUIModel
         case PropertyType.CONTROL:
           if (valueValid)
           {
-            if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.ENUM && (PropertyBehaviours[ActiveBehaviour].GuiType == IPropertyImplementationGUI.EGuiType.ComboBox))
+            if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.eenum && (PropertyBehaviours[ActiveBehaviour].GuiType == IPropertyImplementationGUI.EGuiType.ComboBox))
             {
               PropertyImplementationGUI.VisibleInfoValue = PropertyImplementationGUI.VisibleInfoValues[TranslateEnumValueToIndex(Convert.ToInt32((propdata as GenericPropertyData<int>).Value))];
             }
-            else if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.ENUM && (PropertyBehaviours[ActiveBehaviour].GuiType == IPropertyImplementationGUI.EGuiType.ComboBox))
+            else if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.eenum && (PropertyBehaviours[ActiveBehaviour].GuiType == IPropertyImplementationGUI.EGuiType.ComboBox))
             {
               PropertyImplementationGUI.VisibleInfoValue = PropertyImplementationGUI.VisibleInfoValues[TranslateEnumValueToIndex(Convert.ToInt32((propdata as GenericPropertyData<int>).Value))];
             }
@@ -495,7 +495,7 @@ namespace BELROBEX.GUIModel
 
             if (PropertyBehaviours[ActiveBehaviour].GuiType == IPropertyImplementationGUI.EGuiType.ComboBox)
             {
-              if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.ENUM)
+              if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.eenum)
               {
                 if (propertyValueType == typeof(int))
                 {
@@ -525,12 +525,12 @@ namespace BELROBEX.GUIModel
         case PropertyType.CON_EXTRATXT:
           if (valueValid)
           {
-            if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.ENUM && (PropertyBehaviours[ActiveBehaviour].GuiType == IPropertyImplementationGUI.EGuiType.ComboBox))
+            if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.eenum && (PropertyBehaviours[ActiveBehaviour].GuiType == IPropertyImplementationGUI.EGuiType.ComboBox))
             {
               PropertyImplementationGUI.SetSelectedVisibleItemsIndex(TranslateEnumValueToIndex(Convert.ToInt32((propdata as GenericPropertyData<int>).Value)));
               PropertyImplementationGUI.VisibleInfoValue = PropertyImplementationGUI.VisibleInfoValues[TranslateEnumValueToIndex(Convert.ToInt32((propdata as GenericPropertyData<int>).Value))];
             }
-            else if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.ENUM && (PropertyBehaviours[ActiveBehaviour].GuiType == IPropertyImplementationGUI.EGuiType.ComboBox))
+            else if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.eenum && (PropertyBehaviours[ActiveBehaviour].GuiType == IPropertyImplementationGUI.EGuiType.ComboBox))
             {
               PropertyImplementationGUI.SetSelectedVisibleItemsIndex(TranslateEnumValueToIndex(Convert.ToInt32((propdata as GenericPropertyData<int>).Value)));
               PropertyImplementationGUI.VisibleInfoValue = PropertyImplementationGUI.VisibleInfoValues[TranslateEnumValueToIndex(Convert.ToInt32((propdata as GenericPropertyData<int>).Value))];
@@ -542,7 +542,7 @@ namespace BELROBEX.GUIModel
 
             if (PropertyBehaviours[ActiveBehaviour].GuiType == IPropertyImplementationGUI.EGuiType.ComboBox)
             {
-              if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.ENUM)
+              if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.eenum)
               {
                 if (propertyValueType == typeof(int))
                 {
@@ -575,7 +575,7 @@ namespace BELROBEX.GUIModel
             // The translated text is the fallback. For enums it is replaced by the list entry at
             // the translated index.
             ExtraInfoValue = value;
-            if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.ENUM)
+            if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.eenum)
             {
               if (propertyValueType == typeof(int))
               {
@@ -636,7 +636,7 @@ namespace BELROBEX.GUIModel
           if (valueValid)
           {
             ExtraInfoValue = value;
-            if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.ENUM)
+            if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.eenum)
             {
               if (propertyValueType == typeof(int))
               {
@@ -661,7 +661,7 @@ namespace BELROBEX.GUIModel
         case PropertyType.CONF_PROP:
           if (valueValid)
           {
-            if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.ENUM)
+            if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.eenum)
             {
               if (propertyValueType == typeof(int))
               {
@@ -694,7 +694,7 @@ namespace BELROBEX.GUIModel
           {
             if (valueValid)
             {
-              if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.ENUM)
+              if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.eenum)
               {
                 if (propertyValueType == typeof(int))
                 {
@@ -1231,8 +1231,8 @@ namespace BELROBEX.GUIModel
       EmType emType = PropertyBehaviours[ActiveBehaviour].EmType;
       switch (emType)
       {
-        case EmType.ENUM:
-        case EmType.UNDEF: // this converts incoming int value
+        case EmType.eenum:
+        case EmType.euintReadEnumWrite: // this converts incoming int value
           if (propertyValueType == typeof(int))
           {
             GenericPropertyData<int> enumPropdata = new GenericPropertyData<int>();
@@ -1279,7 +1279,7 @@ namespace BELROBEX.GUIModel
             propdata = enumPropdata;
           }
           break;
-        case EmType.INT:
+        case EmType.eint:
           int intvalue;
           GenericPropertyData<int> intPropdata = new GenericPropertyData<int>();
           intPropdata.PropertyName = GetNetworkDefinition();
@@ -1302,7 +1302,7 @@ namespace BELROBEX.GUIModel
           }
           propdata = intPropdata;
           break;
-        case EmType.UINT:
+        case EmType.euint:
           uint uintvalue;
           GenericPropertyData<uint> uintPropdata = new GenericPropertyData<uint>();
           uintPropdata.PropertyName = GetNetworkDefinition();
@@ -1317,7 +1317,7 @@ namespace BELROBEX.GUIModel
           }
           propdata = uintPropdata;
           break;
-        case EmType.ULONG:
+        case EmType.eulong:
           uint ulongdvalue;
           GenericPropertyData<ulong> ulongPropdata = new GenericPropertyData<ulong>();
           ulongPropdata.PropertyName = GetNetworkDefinition();
@@ -1332,13 +1332,13 @@ namespace BELROBEX.GUIModel
           }
           propdata = ulongPropdata;
           break;
-        case EmType.STRING:
+        case EmType.estring:
           GenericPropertyData<string> strPropdata = new GenericPropertyData<string>();
           strPropdata.PropertyName = GetNetworkDefinition();
           strPropdata.Value = changedValue;
           propdata = strPropdata;
           break;
-        case EmType.BOOL:
+        case EmType.eboolean:
           GenericPropertyData<bool> boolPropdata = new GenericPropertyData<bool>();
           boolPropdata.PropertyName = GetNetworkDefinition();
           boolPropdata.Value = Convert.ToBoolean(changedValue);
@@ -1360,7 +1360,7 @@ namespace BELROBEX.GUIModel
       EmType emType = PropertyBehaviours[ActiveBehaviour].EmType;
       switch (emType)
       {
-        case EmType.ENUM:
+        case EmType.eenum:
           GenericPropertyData<int> enumPropData = new GenericPropertyData<int>();
           enumPropData.PropertyName = GetNetworkDefinition();
           // changedValue must be a numeric list index. Convert.ToInt32 throws on other text
@@ -1368,7 +1368,7 @@ namespace BELROBEX.GUIModel
           enumPropData.Value = TranslateEnumIndexToValue(Convert.ToInt32(changedValue));
           propdata = enumPropData;
           break;
-        case EmType.INT:
+        case EmType.eint:
           GenericPropertyData<int> intPropData = new GenericPropertyData<int>();
           intPropData.PropertyName = GetNetworkDefinition();
           int intvalue;
@@ -1383,8 +1383,8 @@ namespace BELROBEX.GUIModel
           }
           break;
         // UNDEF values are sent as plain uint here, without enum translation.
-        case EmType.UINT:
-        case EmType.UNDEF:
+        case EmType.euint:
+        case EmType.euintReadEnumWrite:
           GenericPropertyData<uint> uintPropData = new GenericPropertyData<uint>();
           uintPropData.PropertyName = GetNetworkDefinition();
           uint uintvalue;
@@ -1398,7 +1398,7 @@ namespace BELROBEX.GUIModel
             result.AddErrorCode(new GuiMethodResult(GuiErrorCode.ARGUMENT_PARSE_ERROR));
           }
           break;
-        case EmType.ULONG:
+        case EmType.eulong:
           GenericPropertyData<ulong> ulongPropData = new GenericPropertyData<ulong>();
           ulongPropData.PropertyName = GetNetworkDefinition();
           uint ulonguvalue;
@@ -1413,13 +1413,13 @@ namespace BELROBEX.GUIModel
             result.AddErrorCode(new GuiMethodResult(GuiErrorCode.ARGUMENT_PARSE_ERROR));
           }
           break;
-        case EmType.STRING:
+        case EmType.estring:
           GenericPropertyData<string> strPropData = new GenericPropertyData<string>();
           strPropData.PropertyName = GetNetworkDefinition();
           strPropData.Value = changedValue;
           propdata = strPropData;
           break;
-        case EmType.BOOL:
+        case EmType.eboolean:
           GenericPropertyData<bool> boolPropData = new GenericPropertyData<bool>();
           boolPropData.PropertyName = GetNetworkDefinition();
           boolPropData.Value = Convert.ToBoolean(changedValue);
@@ -1802,7 +1802,7 @@ namespace BELROBEX.GUIModel
           // The dirty flag is only updated for valid values. An invalid value leaves it unchanged.
           PropertyImplementationGUI.Dirty = dirty;
           
-          if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.ENUM)
+          if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.eenum)
           {
             if (PropertyValueType == typeof(int))
             {
@@ -1820,7 +1820,7 @@ namespace BELROBEX.GUIModel
               PropertyImplementationGUI.VisibleInfoValue = PropertyImplementationGUI.VisibleInfoValues[TranslateEnumValueToIndex(Convert.ToInt32((propdata as GenericPropertyData<uint>).Value))];
             }
           }
-          else if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.UNDEF && PropertyValueType == typeof(uint))
+          else if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.euintReadEnumWrite && PropertyValueType == typeof(uint))
           {
               PropertyImplementationGUI.SetSelectedVisibleItemsIndex(TranslateEnumValueToIndex(Convert.ToInt32((propdata as GenericPropertyData<uint>).Value)));
               PropertyImplementationGUI.VisibleInfoValue = PropertyImplementationGUI.VisibleInfoValues[TranslateEnumValueToIndex(Convert.ToInt32((propdata as GenericPropertyData<uint>).Value))];
@@ -1854,7 +1854,7 @@ namespace BELROBEX.GUIModel
         }
 
         PropertyImplementationGUI.SetExtraInfoValue(value);
-        if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.ENUM)
+        if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.eenum)
         {
           if (PropertyValueType == typeof(int))
           {

@@ -112,7 +112,7 @@ namespace BELROBEX.Gui.Service {
 
       public override void LoadPropertyBehaviours() {
         PropertyBehaviours.Add(new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox,
-          IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.Nemo, EIndicatorStatus.Undefined,
+          IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.estring, EIndicatorStatus.Undefined,
           EmPropertyType, enumWidth: 80));
       }
     }
@@ -128,7 +128,7 @@ namespace BELROBEX.Gui.Service {
 
       public override void LoadPropertyBehaviours() {
         PropertyBehaviours.Add(new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox,
-          IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.Old, EIndicatorStatus.NoIndicator,
+          IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.eint, EIndicatorStatus.NoIndicator,
           EmPropertyType, enumWidth: 80));
       }
     }

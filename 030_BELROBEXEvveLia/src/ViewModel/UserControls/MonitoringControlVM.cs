@@ -278,7 +278,7 @@ namespace BELROBEX.EvveLia.ViewModel.UserControls
       }
 
       // The enum type is set after the values are filled and before the GUI type is applied.
-      result.PropertyImplementationGUI.PropertyBehaviours[0].EmType = EmType.Enum;
+      result.PropertyImplementationGUI.PropertyBehaviours[0].EmType = EmType.eenum;
       result.PropertyImplementationGUI.SetGuiType((result as PropertyGui<int>).PropertyBehaviours[0].GuiType);
 
       return result;

@@ -27,10 +27,10 @@ namespace BELROBEX.Gui.Nx0
         /// </summary>
         public override void LoadPropertyBehaviours()
         {
-            // This uses EmType.GroupLong for its Int32 value, where the string port properties use
-            // GroupXml. Each call appends one behaviour and clears nothing earlier.
+            // This uses EmType.eint for its Int32 value, where the string port properties use
+            // estring. Each call appends one behaviour and clears nothing earlier.
             GuiPropertyBehaviour PropertyBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.Label,
-                IPropertyImplementationGUI.EGuiType.Label, false, true, true, EmType.GroupLong, EIndicatorStatus.None, EmPropertyType, null, true, false, 80);
+                IPropertyImplementationGUI.EGuiType.Label, false, true, true, EmType.eint, EIndicatorStatus.None, EmPropertyType, null, true, false, 80);
 
             this.PropertyBehaviours.Add(PropertyBehaviour);
         }

@@ -37,7 +37,7 @@ namespace BELROBEX.Gui.Nx0
             // Both GUI types are ReadOnly even though the class derives from WriteThrough. Each
             // call appends one behaviour, so calling it twice leaves two entries.
             GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.Label,
-                IPropertyImplementationGUI.EGuiType.Label, true, true, true, EmType.GroupXml,
+                IPropertyImplementationGUI.EGuiType.Label, true, true, true, EmType.estring,
                 EIndicatorStatus.None, PropertyType.String, null, true, false, 80);
 
             this.PropertyBehaviours.Add(propertyBehaviour);

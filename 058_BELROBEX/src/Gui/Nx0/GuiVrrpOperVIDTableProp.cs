@@ -34,10 +34,10 @@ namespace BELROBEX.Gui.Nx0
         /// </summary>
         public override void LoadPropertyBehaviours()
         {
-            // This is read-only like the address rows, but uses EmType.GroupLong for the int
+            // This is read-only like the address rows, but uses EmType.eint for the int
             // value. Each call appends one behaviour and clears nothing earlier.
             GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.Label,
-                IPropertyImplementationGUI.EGuiType.Label, true, true, true, EmType.GroupLong,
+                IPropertyImplementationGUI.EGuiType.Label, true, true, true, EmType.eint,
                 EIndicatorStatus.None, PropertyType.String, null, true, false, 80);
 
             this.PropertyBehaviours.Add(propertyBehaviour);

@@ -37,7 +37,7 @@ namespace BELROBEX.Gui.Nx0
             // ReadThrough rather than WriteThrough. Each call appends one behaviour and clears
             // nothing earlier.
             GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.Label,
-                IPropertyImplementationGUI.EGuiType.Label, true, true, true, EmType.GroupXml,
+                IPropertyImplementationGUI.EGuiType.Label, true, true, true, EmType.estring,
                 EIndicatorStatus.None, PropertyType.String, null, true, false, 80);
 
             this.PropertyBehaviours.Add(propertyBehaviour);

@@ -36,7 +36,7 @@ namespace BELROBEX.Gui.Nx0
             // The counters use the Spin GUI type with UnsignedInt, where the address rows use
             // ReadOnly with String. Each call appends one behaviour and clears nothing earlier.
             GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.NumericUpDown,
-                IPropertyImplementationGUI.EGuiType.NumericUpDown, true, true, true, EmType.GroupLong,
+                IPropertyImplementationGUI.EGuiType.NumericUpDown, true, true, true, EmType.eint,
                 EIndicatorStatus.None, PropertyType.UnsignedInt, null, true, false, 80);
 
             this.PropertyBehaviours.Add(propertyBehaviour);

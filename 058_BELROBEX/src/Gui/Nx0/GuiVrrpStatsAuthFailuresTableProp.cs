@@ -37,7 +37,7 @@ namespace BELROBEX.Gui.Nx0
             // The Spin GUI types and UnsignedInt match the other counter rows, not the ReadOnly
             // string rows. Each call appends one behaviour and clears nothing earlier.
             GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.NumericUpDown,
-                IPropertyImplementationGUI.EGuiType.NumericUpDown, true, true, true, EmType.GroupLong,
+                IPropertyImplementationGUI.EGuiType.NumericUpDown, true, true, true, EmType.eint,
                 EIndicatorStatus.None, PropertyType.UnsignedInt, null, true, false, 80);
 
             this.PropertyBehaviours.Add(propertyBehaviour);

@@ -37,7 +37,7 @@ namespace BELROBEX.Gui.Nx0
             // The counters share Spin GUI types and UnsignedInt, unlike the ReadOnly address rows.
             // Each call appends one behaviour, so a second call leaves a duplicate entry.
             GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.NumericUpDown,
-                IPropertyImplementationGUI.EGuiType.NumericUpDown, true, true, true, EmType.GroupLong,
+                IPropertyImplementationGUI.EGuiType.NumericUpDown, true, true, true, EmType.eint,
                 EIndicatorStatus.None, PropertyType.UnsignedInt, null, true, false, 80);
 
             this.PropertyBehaviours.Add(propertyBehaviour);

@@ -137,7 +137,7 @@ namespace BELROBEX.Gui.Service
             public override void LoadPropertyBehaviours()
             {
                 var propGuiBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox,
-                IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.Dropdown,
+                IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.estring,
                 EIndicatorStatus.EnabledConfigured, EmPropertyType, null, true, false, 80);
                 PropertyBehaviours.Add(propGuiBehaviour);
             }
@@ -159,7 +159,7 @@ namespace BELROBEX.Gui.Service
             public override void LoadPropertyBehaviours()
             {
                 var propGuiBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox,
-                IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.TextBox,
+                IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.eint,
                 EIndicatorStatus.Disabled, EmPropertyType, null, true, false, 80);
                 PropertyBehaviours.Add(propGuiBehaviour);
             }
