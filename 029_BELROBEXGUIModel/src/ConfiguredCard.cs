@@ -25,7 +25,7 @@ namespace BELROBEX.GUIModel
                     true,
                     true,
                     Common.EmType.eint,
-                    EIndicatorStatus.None,
+                    EIndicatorStatus.eIndicatorOff,
                     base.EmPropertyType,
                     null,
                     true,

@@ -249,7 +249,7 @@ namespace BELROBEX.GUIModel
                 StateChangeProperty = true;
                 GuiPropertyBehaviour textblock = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox,
                     IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.eint,
-                    EIndicatorStatus.Green, EmPropertyType, null, true, false, 80);
+                    EIndicatorStatus.eIndicatorOn, EmPropertyType, null, true, false, 80);
                 PropertyBehaviours.Add(textblock);
 
             }
@@ -262,7 +262,7 @@ namespace BELROBEX.GUIModel
                 StateChangeProperty = true;
                 GuiPropertyBehaviour textblock = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox,
                     IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.eint,
-                    EIndicatorStatus.Green, EmPropertyType, null, true, false, 80);
+                    EIndicatorStatus.eIndicatorOn, EmPropertyType, null, true, false, 80);
                 PropertyBehaviours.Add(textblock);
 
             }
@@ -274,7 +274,7 @@ namespace BELROBEX.GUIModel
             {
                 GuiPropertyBehaviour textblock = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox,
                     IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.eint,
-                    EIndicatorStatus.Green, EmPropertyType, null, true, false, 80);
+                    EIndicatorStatus.eIndicatorOn, EmPropertyType, null, true, false, 80);
                 PropertyBehaviours.Add(textblock);
 
             }

@@ -452,35 +452,35 @@ namespace BELROBEX.GUIModel {
 
         public class GuiPollState : PropertyImplementationGUI<int> {
             public override void LoadPropertyBehaviours() {
-                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.Label, EGuiType.GuiTypeNone, false, true, true, EmType.eenum, EIndicatorStatus.Disabled, EmPropertyType);
+                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.Label, EGuiType.GuiTypeNone, false, true, true, EmType.eenum, EIndicatorStatus.eIndicatorOff, EmPropertyType);
                 PropertyBehaviours.Add(propertyBehaviour);
             }
         }
 
         public class GuiActiveDcnIpAddress : PropertyImplementationGUI<string> {
             public override void LoadPropertyBehaviours() {
-                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.Label, EGuiType.GuiTypeNone, false, true, true, EmType.estring, EIndicatorStatus.Disabled, EmPropertyType);
+                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.Label, EGuiType.GuiTypeNone, false, true, true, EmType.estring, EIndicatorStatus.eIndicatorOff, EmPropertyType);
                 PropertyBehaviours.Add(propertyBehaviour);
             }
         }
 
         public class GuiActiveDcnGateway : PropertyImplementationGUI<string> {
             public override void LoadPropertyBehaviours() {
-                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.Label, EGuiType.GuiTypeNone, false, true, true, EmType.estring, EIndicatorStatus.Disabled, EmPropertyType);
+                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.Label, EGuiType.GuiTypeNone, false, true, true, EmType.estring, EIndicatorStatus.eIndicatorOff, EmPropertyType);
                 PropertyBehaviours.Add(propertyBehaviour);
             }
         }
 
         public class GuiBackupEntryPointName : PropertyImplementationGUI<string> {
             public override void LoadPropertyBehaviours() {
-                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.Label, EGuiType.GuiTypeNone, false, true, true, EmType.estring, EIndicatorStatus.Disabled, EmPropertyType);
+                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.Label, EGuiType.GuiTypeNone, false, true, true, EmType.estring, EIndicatorStatus.eIndicatorOff, EmPropertyType);
                 PropertyBehaviours.Add(propertyBehaviour);
             }
         }
 
         public class GuiConfiguredGateway : PropertyImplementationGUI<string> {
             public override void LoadPropertyBehaviours() {
-                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.Label, EGuiType.GuiTypeNone, false, true, true, EmType.estring, EIndicatorStatus.Disabled, EmPropertyType);
+                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.Label, EGuiType.GuiTypeNone, false, true, true, EmType.estring, EIndicatorStatus.eIndicatorOff, EmPropertyType);
                 PropertyBehaviours.Add(propertyBehaviour);
             }
         }
@@ -488,7 +488,7 @@ namespace BELROBEX.GUIModel {
         public class GuiRedundantGateway : PropertyImplementationGUI<string> {
             public override void LoadPropertyBehaviours() {
                 //Disable
-                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.Label, EGuiType.GuiTypeNone, false, false, false, EmType.estring, EIndicatorStatus.Disabled, EmPropertyType);
+                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.Label, EGuiType.GuiTypeNone, false, false, false, EmType.estring, EIndicatorStatus.eIndicatorOff, EmPropertyType);
                 PropertyBehaviours.Add(propertyBehaviour);
             }
         }
@@ -516,7 +516,7 @@ namespace BELROBEX.GUIModel {
         public class GuiEpName : PropertyImplementationGUI<string> {
             public override void LoadPropertyBehaviours() {
                 GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.Label,
-                    EGuiType.GuiTypeNone, false, true, true, EmType.estring, EIndicatorStatus.Disabled, EmPropertyType);
+                    EGuiType.GuiTypeNone, false, true, true, EmType.estring, EIndicatorStatus.eIndicatorOff, EmPropertyType);
                 PropertyBehaviours.Add(propertyBehaviour);
             }
         }
@@ -529,7 +529,7 @@ namespace BELROBEX.GUIModel {
 
         public class GuiEpSubRange : PropertyImplementationGUI<string> {
             public override void LoadPropertyBehaviours() {
-                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.Label, EGuiType.GuiTypeNone, false, true, true, EmType.estring, EIndicatorStatus.Disabled, EmPropertyType);
+                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.Label, EGuiType.GuiTypeNone, false, true, true, EmType.estring, EIndicatorStatus.eIndicatorOff, EmPropertyType);
                 PropertyBehaviours.Add(propertyBehaviour);
             }
         }
@@ -538,7 +538,7 @@ namespace BELROBEX.GUIModel {
             public override void LoadPropertyBehaviours() {
                 //Disable
                 GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.Label,
-                    EGuiType.GuiTypeNone, false, false, false, EmType.estring, EIndicatorStatus.Disabled, EmPropertyType);
+                    EGuiType.GuiTypeNone, false, false, false, EmType.estring, EIndicatorStatus.eIndicatorOff, EmPropertyType);
                 PropertyBehaviours.Add(propertyBehaviour);
             }
         }
@@ -556,7 +556,7 @@ namespace BELROBEX.GUIModel {
         public class GuiConfiguredIpAddress : PropertyImplementationGUI<string> {
             public override void LoadPropertyBehaviours() {
                 GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.Label,
-                    EGuiType.GuiTypeNone, false, true, true, EmType.estring, EIndicatorStatus.Disabled, EmPropertyType);
+                    EGuiType.GuiTypeNone, false, true, true, EmType.estring, EIndicatorStatus.eIndicatorOff, EmPropertyType);
                 PropertyBehaviours.Add(propertyBehaviour);
             }
         }
@@ -596,7 +596,7 @@ namespace BELROBEX.GUIModel {
         public class GuiEpPhase : PropertyImplementationGUI<int> {
             public override void LoadPropertyBehaviours() {
                 GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.ComboBox,
-                    EGuiType.GuiTypeNone, false, false, true, EmType.eenum, EIndicatorStatus.Disabled, EmPropertyType) ;
+                    EGuiType.GuiTypeNone, false, false, true, EmType.eenum, EIndicatorStatus.eIndicatorOff, EmPropertyType) ;
                 PropertyBehaviours.Add(propertyBehaviour);
             }
         }

@@ -39,7 +39,7 @@ namespace BELROBEX.GUIModel
             bool showGreyValue = true;
             bool defaultGreyValue = true;
 
-            EIndicatorStatus indicatorStatus = EIndicatorStatus.NoStatus;
+            EIndicatorStatus indicatorStatus = EIndicatorStatus.eIndicatorOff;
 
             EmType emTypeTemp = emType;
 
@@ -72,14 +72,14 @@ namespace BELROBEX.GUIModel
                     case PropertyType.Reading:
                     case PropertyType.ReadThrough:
 
-                    indicatorStatus = EIndicatorStatus.GreenYellow;
+                    indicatorStatus = EIndicatorStatus.eIndicatorOn;
                     defaultGuiType = guiType;
                     guiType = IPropertyImplementationGUI.EGuiType.ComboBox;
                     defaultGreyValue = false;
                     break;
 
                     case PropertyType.Setting:
-                    indicatorStatus = EIndicatorStatus.GreenYellow;
+                    indicatorStatus = EIndicatorStatus.eIndicatorOn;
                     defaultGuiType = IPropertyImplementationGUI.EGuiType.ComboBox;
                     defaultGreyValue = true;
                     showGreyValue = false;

@@ -40,7 +40,7 @@ namespace BELROBEX.GUIModel
                      true,  // Can read
                      true, // Gui only
                      EmType.eint,  //GUI property type
-                     EIndicatorStatus.None,     // Does not matter at this point
+                     EIndicatorStatus.eIndicatorOff,     // Does not matter at this point
                      EmPropertyType,      // Get get EmPropertyType from parent (this case PropertyImplementationGUI) 
                      null,      // Don't need a converter
                      true,      // This is a state change property
@@ -76,7 +76,7 @@ namespace BELROBEX.GUIModel
                      true,  // Can read
                      true, // Gui only
                      EmType.eint,  // GUI property type
-                     EIndicatorStatus.None,     // Does not matter at this point
+                     EIndicatorStatus.eIndicatorOff,     // Does not matter at this point
                      EmPropertyType,      // Get get EmPropertyType from parent (this case PropertyImplementationGUI) 
                      null,      // Don't need a converter
                      true,      // This is a state change property
@@ -114,7 +114,7 @@ namespace BELROBEX.GUIModel
                      true,  // Can read
                      true, // Gui only
                      EmType.eint,  // GUI property type
-                     EIndicatorStatus.None,     // Does not matter at this point
+                     EIndicatorStatus.eIndicatorOff,     // Does not matter at this point
                      EmPropertyType,      // Get get EmPropertyType from parent (this case PropertyImplementationGUI) 
                      null,      // Don't need a converter
                      true,      // This is a state change property

@@ -243,7 +243,7 @@ namespace BELROBEX.GUIModel
             {
                 StateChangeProperty = true;
                 GuiPropertyBehaviour textblock = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox, IPropertyImplementationGUI.EGuiType.TextBox,
-                    false, true, true, EmType.eint, EIndicatorStatus.Green, EmPropertyType, null, true, false, 80);
+                    false, true, true, EmType.eint, EIndicatorStatus.eIndicatorOn, EmPropertyType, null, true, false, 80);
                 PropertyBehaviours.Add(textblock);
 
             }
@@ -255,7 +255,7 @@ namespace BELROBEX.GUIModel
             {
                 StateChangeProperty = true;
                 GuiPropertyBehaviour textblock = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox, IPropertyImplementationGUI.EGuiType.TextBox,
-                    false, true, true, EmType.eint, EIndicatorStatus.Green, EmPropertyType, null, true, false, 80);
+                    false, true, true, EmType.eint, EIndicatorStatus.eIndicatorOn, EmPropertyType, null, true, false, 80);
                 PropertyBehaviours.Add(textblock);
 
             }

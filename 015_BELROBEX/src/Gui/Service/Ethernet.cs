@@ -112,7 +112,7 @@ namespace BELROBEX.Gui.Service {
 
       public override void LoadPropertyBehaviours() {
         PropertyBehaviours.Add(new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox,
-          IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.estring, EIndicatorStatus.Undefined,
+          IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.estring, EIndicatorStatus.eIndicatorOff,
           EmPropertyType, enumWidth: 80));
       }
     }
@@ -128,7 +128,7 @@ namespace BELROBEX.Gui.Service {
 
       public override void LoadPropertyBehaviours() {
         PropertyBehaviours.Add(new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox,
-          IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.eint, EIndicatorStatus.NoIndicator,
+          IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.eint, EIndicatorStatus.eIndicatorOff,
           EmPropertyType, enumWidth: 80));
       }
     }

@@ -220,7 +220,7 @@ namespace BELROBEX.Gui.IgmpSnoopingProtocol
 		public override void LoadPropertyBehaviours()
 		{
 			var guiPropertyBehaviour = new Common.GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.ComboBox,
-				IPropertyImplementationGUI.EGuiType.ComboBox, false, false, false, Common.EmType.eenum, Common.EIndicatorStatus.None, EmPropertyType);
+				IPropertyImplementationGUI.EGuiType.ComboBox, false, false, false, Common.EmType.eenum, Common.EIndicatorStatus.eIndicatorOff, EmPropertyType);
 			PropertyBehaviours.Add(guiPropertyBehaviour);
 		}
 

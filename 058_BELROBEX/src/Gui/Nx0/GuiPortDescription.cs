@@ -30,7 +30,7 @@ namespace BELROBEX.Gui.Nx0
             // A read-only string shown through estring, like the port name. Each call appends one
             // behaviour and clears nothing earlier.
             GuiPropertyBehaviour PropertyBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.Label,
-                IPropertyImplementationGUI.EGuiType.Label, false, true, true, EmType.estring, EIndicatorStatus.None, EmPropertyType, null, true, false, 80);
+                IPropertyImplementationGUI.EGuiType.Label, false, true, true, EmType.estring, EIndicatorStatus.eIndicatorOff, EmPropertyType, null, true, false, 80);
 
             this.PropertyBehaviours.Add(PropertyBehaviour);
         }

@@ -30,7 +30,7 @@ namespace BELROBEX.Gui.Nx0
             // The third argument is false for the port properties and true for the table rows.
             // Each call appends one behaviour and clears nothing earlier.
             GuiPropertyBehaviour PropertyBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.Label,
-                IPropertyImplementationGUI.EGuiType.Label, false, true, true, EmType.estring, EIndicatorStatus.None, EmPropertyType, null, true, false, 80);
+                IPropertyImplementationGUI.EGuiType.Label, false, true, true, EmType.estring, EIndicatorStatus.eIndicatorOff, EmPropertyType, null, true, false, 80);
 
             this.PropertyBehaviours.Add(PropertyBehaviour);
         }

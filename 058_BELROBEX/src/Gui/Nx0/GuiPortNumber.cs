@@ -30,7 +30,7 @@ namespace BELROBEX.Gui.Nx0
             // This uses EmType.eint for its Int32 value, where the string port properties use
             // estring. Each call appends one behaviour and clears nothing earlier.
             GuiPropertyBehaviour PropertyBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.Label,
-                IPropertyImplementationGUI.EGuiType.Label, false, true, true, EmType.eint, EIndicatorStatus.None, EmPropertyType, null, true, false, 80);
+                IPropertyImplementationGUI.EGuiType.Label, false, true, true, EmType.eint, EIndicatorStatus.eIndicatorOff, EmPropertyType, null, true, false, 80);
 
             this.PropertyBehaviours.Add(PropertyBehaviour);
         }

@@ -110,7 +110,7 @@ namespace BELROBEX.Gui.Service
 
             public override void LoadPropertyBehaviours()
             {
-                GuiPropertyBehaviour pb = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox, IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.estring, EIndicatorStatus.STATE_OK, base.EmPropertyType, null, true, false, 80);
+                GuiPropertyBehaviour pb = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox, IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.estring, EIndicatorStatus.eIndicatorOn, base.EmPropertyType, null, true, false, 80);
                 base.PropertyBehaviours.Add(pb);
             }
         }
@@ -127,7 +127,7 @@ namespace BELROBEX.Gui.Service
 
             public override void LoadPropertyBehaviours()
             {
-                GuiPropertyBehaviour pb = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox, IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.eint, EIndicatorStatus.STATE_UNKNOWN, base.EmPropertyType, null, true, false, 80);
+                GuiPropertyBehaviour pb = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox, IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.eint, EIndicatorStatus.eIndicatorOff, base.EmPropertyType, null, true, false, 80);
                 base.PropertyBehaviours.Add(pb);
             }
         }

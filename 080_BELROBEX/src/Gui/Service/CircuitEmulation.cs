@@ -35,7 +35,7 @@ namespace BELROBEX.Gui.Service
             {
                 // Edit box in both modes with a limit of 80 characters.
                 GuiPropertyBehaviour guiPropertyBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox, IPropertyImplementationGUI.EGuiType.TextBox, false,
-                                                                    true, true, EmType.estring, EIndicatorStatus.NORMAL, this.EmPropertyType, null, true, false, 80);
+                                                                    true, true, EmType.estring, EIndicatorStatus.eIndicatorOn, this.EmPropertyType, null, true, false, 80);
 
                 PropertyBehaviours.Add(guiPropertyBehaviour);
             }

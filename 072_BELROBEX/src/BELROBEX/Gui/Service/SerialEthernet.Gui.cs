@@ -138,7 +138,7 @@ namespace BELROBEX.Gui.Service
             {
                 var propGuiBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox,
                 IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.estring,
-                EIndicatorStatus.EnabledConfigured, EmPropertyType, null, true, false, 80);
+                EIndicatorStatus.eIndicatorOn, EmPropertyType, null, true, false, 80);
                 PropertyBehaviours.Add(propGuiBehaviour);
             }
         }
@@ -160,7 +160,7 @@ namespace BELROBEX.Gui.Service
             {
                 var propGuiBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox,
                 IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.eint,
-                EIndicatorStatus.Disabled, EmPropertyType, null, true, false, 80);
+                EIndicatorStatus.eIndicatorOff, EmPropertyType, null, true, false, 80);
                 PropertyBehaviours.Add(propGuiBehaviour);
             }
         }
