@@ -9,7 +9,7 @@ namespace BELROBEX.ElementManager
     {
         public override PropertyType GetPropertyType()
         {
-            return PropertyType.Configuration;
+            return PropertyType.Information;
         }
     }
 }

@@ -1291,7 +1291,7 @@ namespace BELROBEX.ElementManager
     {
       // ReadThroughs are typed as Throughput, not Reading, so they take no part in reading-only
       // handling such as cyclic alarm checks.
-      return PropertyType.Throughput;
+      return PropertyType.ReadThrough;
     }
   }
 }

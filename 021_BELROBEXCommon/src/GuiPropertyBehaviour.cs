@@ -145,11 +145,11 @@ namespace BELROBEX.Common
             switch (propType)
             {
                 case PropertyType.DatabaseProperty:
-                case PropertyType.Label:
-                case PropertyType.CategorizedComboBox:
+                case PropertyType.Information:
+                case PropertyType.Indication:
                     return EIndicatorStatus.eIndicatorOff;
-                case PropertyType.ItemProperty:
-                case PropertyType.Member:
+                case PropertyType.Setting:
+                case PropertyType.Reading:
                     return EIndicatorStatus.eIndicatorOn;
                 default:
                     return EIndicatorStatus.eIndicatorOff;

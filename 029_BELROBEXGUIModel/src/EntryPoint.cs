@@ -495,7 +495,7 @@ namespace BELROBEX.GUIModel {
 
         public class ActiveDcnIpAddress : IPropertyImplementationCommon<string> {
             public override PropertyType GetPropertyType() {
-                return PropertyType.TypeIpAddress;
+                return PropertyType.Information;
             }
 
             public override string GetDefaultValue() {
@@ -505,7 +505,7 @@ namespace BELROBEX.GUIModel {
 
         public class EpName : IPropertyImplementationCommon<string> {
             public override PropertyType GetPropertyType() {
-                return PropertyType.TypeString;
+                return PropertyType.DatabaseProperty;
             }
 
             public override string GetDefaultValue() {
@@ -523,7 +523,7 @@ namespace BELROBEX.GUIModel {
 
         public class EpSubRange : IPropertyImplementationCommon<string> {
             public override PropertyType GetPropertyType() {
-                return PropertyType.TypeString;
+                return PropertyType.DatabaseProperty;
             }
         }
 
@@ -545,7 +545,7 @@ namespace BELROBEX.GUIModel {
 
         public class ConfiguredIpAddress : IPropertyImplementationCommon<string> {
             public override PropertyType GetPropertyType() {
-                return PropertyType.TypeString;
+                return PropertyType.DatabaseProperty;
             }
 
             public override string GetDefaultValue() {
@@ -578,7 +578,7 @@ namespace BELROBEX.GUIModel {
             };
 
             public override PropertyType GetPropertyType() {
-                return PropertyType.TypeString;
+                return PropertyType.DatabaseProperty;
             }
 
             public override int GetDefaultValue() {

@@ -85,7 +85,7 @@ namespace BELROBEX.GUIModel
                     showGreyValue = false;
                     break;
 
-                    case PropertyType.Database:
+                    case PropertyType.DatabaseProperty:
                     showGreyValue = false;
                     break;
 
@@ -119,7 +119,7 @@ namespace BELROBEX.GUIModel
 
             switch (PropertyType)
             {
-                case PropertyType.Database:
+                case PropertyType.DatabaseProperty:
                     Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "UNKNOWNPROPERTY DATABASE UpdateMeasuredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4} NO ACTION!", Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
                     break;
 
@@ -175,7 +175,7 @@ namespace BELROBEX.GUIModel
             value = this.GetTranslatedValue(value);
             switch (PropertyType)
             {
-                case PropertyType.Database:
+                case PropertyType.DatabaseProperty:
                     Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "UNKNOWNPROPERTY DATABASE UpdateConfiguredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}", Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
                     this.UpdateConfiguredPropertyValueToVisibleValues(value, propdata, valueValid);
                     break;

@@ -192,7 +192,7 @@ namespace BELROBEX.GUIModel
 					break;
 			}
 			bool flag = false;
-			propertyType = PropertyType.Common;
+			propertyType = PropertyType.DatabaseProperty;
 			emType = EmType.eunknown;
 			values = new Dictionary<int, string>();
 			foreach (string text in array)

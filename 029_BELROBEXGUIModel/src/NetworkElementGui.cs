@@ -608,7 +608,7 @@ namespace BELROBEX.GUIModel
             else
             {
                 EmType emType = EmType.eint;
-                PropertyType type = PropertyType.TypeNotSupported;
+                PropertyType type = PropertyType.DatabaseProperty;
                 Dictionary<Int32, String> idNameMapping = new Dictionary<int, string>();
                 // If the name cannot be inspected, nothing is added and the value is dropped after
                 // the debug log line.

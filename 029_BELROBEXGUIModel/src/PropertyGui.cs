@@ -441,7 +441,7 @@ namespace BELROBEX.GUIModel
 
       switch (PropertyBehaviours[ActiveBehaviour].EmPropertyType)
       {
-        case PropertyType.CON_TOGGLE:
+        case PropertyType.WriteThrough:
           if (valueValid)
           {
             if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.eenum)
@@ -477,7 +477,7 @@ namespace BELROBEX.GUIModel
             GuiBaseContent.SetSelectedVisibleItemsIndex(-1);
           }
           break;
-        case PropertyType.CONTROL:
+        case PropertyType.DatabaseProperty:
           if (valueValid)
           {
             if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.eenum && (PropertyBehaviours[ActiveBehaviour].GuiType == IPropertyImplementationGUI.EGuiType.ComboBox))
@@ -522,7 +522,7 @@ namespace BELROBEX.GUIModel
             PropertyImplementationGUI.SetSelectedVisibleItemsIndex(-1);
           }
           break;
-        case PropertyType.CON_EXTRATXT:
+        case PropertyType.Setting:
           if (valueValid)
           {
             if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.eenum && (PropertyBehaviours[ActiveBehaviour].GuiType == IPropertyImplementationGUI.EGuiType.ComboBox))
@@ -569,7 +569,7 @@ namespace BELROBEX.GUIModel
             PropertyImplementationGUI.SetSelectedVisibleItemsIndex(-1);
           }
           break;
-        case PropertyType.CONF_PROP:
+        case PropertyType.Reading:
           if (valueValid)
           {
             // The translated text is the fallback. For enums it is replaced by the list entry at
@@ -632,7 +632,7 @@ namespace BELROBEX.GUIModel
 
       switch (propertyBehaviours[ActiveBehaviour].EmPropertyType)
       {
-        case PropertyType.CON_EXTRATXT:
+        case PropertyType.Setting:
           if (valueValid)
           {
             ExtraInfoValue = value;
@@ -656,9 +656,9 @@ namespace BELROBEX.GUIModel
             SelectedExtraItemsIndex = -1;
           }
           break;
-        case PropertyType.CON_TOGGLE:
-        case PropertyType.STATUSPROP:
-        case PropertyType.CONF_PROP:
+        case PropertyType.WriteThrough:
+        case PropertyType.Indication:
+        case PropertyType.Reading:
           if (valueValid)
           {
             if (PropertyBehaviours[ActiveBehaviour].EmType == EmType.eenum)
@@ -685,9 +685,9 @@ namespace BELROBEX.GUIModel
             GuiBaseContent.SetSelectedVisibleItemsIndex(-1);
           }
           break;
-        case PropertyType.CON_EXTREQ:
-        case PropertyType.CONF_EXTRA:
-        case PropertyType.CON_CHECK:
+        case PropertyType.CachedWriteThrough:
+        case PropertyType.Information:
+        case PropertyType.CachedReadThrough:
           // These property kinds only update their display when application debugging is enabled.
           // Otherwise measured values for them are ignored here.
           if (Statics.ItsIModel.AppDebugEnabled)
@@ -1218,7 +1218,7 @@ namespace BELROBEX.GUIModel
       result = MethodResult.OK;
       // CON_EXTREQ properties are sent as REQUIRED. All others start as SET and may be downgraded
       // below.
-      if (EmPropertyType == PropertyType.CON_EXTREQ)
+      if (EmPropertyType == PropertyType.CachedWriteThrough)
       {
         setToValue = SetTo.REQUIRED;
       }

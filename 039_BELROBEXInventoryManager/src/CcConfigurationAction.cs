@@ -29,7 +29,7 @@ namespace BELROBEX.InventoryManager
 
         public override PropertyType GetPropertyType()
         {
-            return PropertyType.UnitProperty;
+            return PropertyType.ReadThrough;
         }
 
         /// <summary>

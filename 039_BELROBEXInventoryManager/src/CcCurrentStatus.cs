@@ -11,7 +11,7 @@ namespace BELROBEX.InventoryManager
     {
         public override PropertyType GetPropertyType()
         {
-            return PropertyType.UnitProperty;
+            return PropertyType.ReadThrough;
         }
 
         public enum Values

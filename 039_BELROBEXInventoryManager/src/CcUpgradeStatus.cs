@@ -35,7 +35,7 @@ namespace BELROBEX.InventoryManager
 
         public override PropertyType GetPropertyType()
         {
-            return PropertyType.UnitProperty;
+            return PropertyType.ReadThrough;
         }
 
         /// <summary>

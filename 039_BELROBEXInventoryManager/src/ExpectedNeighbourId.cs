@@ -76,7 +76,7 @@ namespace BELROBEX.InventoryManager
     public class ExpectedNeighbourId : IPropertyImplementationCommon<int>
     {
         
-        public override PropertyType GetPropertyType() { return PropertyType.Parameter; }         
+        public override PropertyType GetPropertyType() { return PropertyType.CachedWriteThrough; }         
     }
 
     public class ExpectedNeighbourIdSNMP : IPropertyImplementationSNMP

@@ -48,7 +48,7 @@ namespace BELROBEX.InventoryManager
     public class ExpectedNeighbourLinkId : IPropertyImplementationCommon<int>
     {
         
-        public override PropertyType GetPropertyType() { return PropertyType.Parameter; } 
+        public override PropertyType GetPropertyType() { return PropertyType.CachedWriteThrough; } 
     }
 
     /// <summary>    

@@ -45,6 +45,6 @@ namespace BELROBEX.InventoryManager
         /// </summary>
         public override int GetDefaultValue() { return (int)Values.NotExpected; }
         
-        public override PropertyType GetPropertyType() { return PropertyType.WriteCommissioning; }        
+        public override PropertyType GetPropertyType() { return PropertyType.Information; }        
     }
 }

@@ -10,7 +10,7 @@ namespace BELROBEX.InventoryManager
     {
         public override PropertyType GetPropertyType()
         {
-            return PropertyType.Status;
+            return PropertyType.Indication;
         }
 
         /// <summary>

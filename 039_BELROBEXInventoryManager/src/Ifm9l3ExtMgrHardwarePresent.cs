@@ -11,7 +11,7 @@ namespace BELROBEX.InventoryManager
     {
         public override PropertyType GetPropertyType()
         {
-            return PropertyType.Status;
+            return PropertyType.Indication;
         }
 
         public enum Values

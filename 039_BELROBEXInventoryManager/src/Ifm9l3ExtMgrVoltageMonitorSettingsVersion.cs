@@ -9,7 +9,7 @@ namespace BELROBEX.InventoryManager
     {
         public override PropertyType GetPropertyType()
         {
-            return PropertyType.UnitProperty;
+            return PropertyType.ReadThrough;
         }
     }
 }

@@ -8,7 +8,7 @@ namespace BELROBEX.InventoryManager
     public class LocalIp : IPropertyImplementationCommon<string>
     {
         
-        public override PropertyType GetPropertyType() { return PropertyType.WriteCommissioning; }
+        public override PropertyType GetPropertyType() { return PropertyType.Information; }
     }
     
     /// <summary>

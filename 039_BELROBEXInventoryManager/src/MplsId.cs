@@ -10,7 +10,7 @@ namespace BELROBEX.InventoryManager
         /// <summary>
         /// Write-commissioning type, so this value is configured by the user rather than polled.
         /// </summary>
-        public override PropertyType GetPropertyType() { return PropertyType.WriteCommissioning; }
+        public override PropertyType GetPropertyType() { return PropertyType.Information; }
     }
    
 }

@@ -8,7 +8,7 @@ namespace BELROBEX.InventoryManager
     public class NeighbourIp : IPropertyImplementationCommon<string>
     {
         
-        public override PropertyType GetPropertyType() { return PropertyType.WriteCommissioning; }
+        public override PropertyType GetPropertyType() { return PropertyType.Information; }
         
     }
 

@@ -8,7 +8,7 @@ namespace BELROBEX.InventoryManager
     /// </summary>
     public class NeighbourIpAddress : IPropertyImplementationCommon<string>
     {        
-        public override PropertyType GetPropertyType() { return PropertyType.Parameter; }        
+        public override PropertyType GetPropertyType() { return PropertyType.CachedWriteThrough; }        
     }
     
     /// <summary>

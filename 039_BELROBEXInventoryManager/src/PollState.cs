@@ -35,7 +35,7 @@ namespace BELROBEX.InventoryManager
 
         public override PropertyType GetPropertyType()
         {
-            return PropertyType.State;
+            return PropertyType.Information;
         }
 
         public override Dictionary<int, string> GetEnums()

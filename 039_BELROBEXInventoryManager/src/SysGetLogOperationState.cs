@@ -25,7 +25,7 @@ namespace BELROBEX.InventoryManager
 
         public override PropertyType GetPropertyType()
         {
-            return PropertyType.Configuration;
+            return PropertyType.CachedWriteThrough;
         }
 
         public override Dictionary<int, string> GetEnums()

@@ -45,7 +45,7 @@ namespace BELROBEX.InventoryManager
 
         public override PropertyType GetPropertyType()
         {
-            return PropertyType.UnitProperty;
+            return PropertyType.ReadThrough;
         }
 
         /// <summary>

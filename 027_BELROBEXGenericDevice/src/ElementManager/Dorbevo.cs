@@ -73,7 +73,7 @@ namespace BELROBEX.GenericDevice.ElementManager
 
 			public override PropertyType GetPropertyType()
 			{
-				return PropertyType.OidTable;
+				return PropertyType.DatabaseProperty;
 			}
 
 			public override string GetDefaultValue()
@@ -167,7 +167,7 @@ namespace BELROBEX.GenericDevice.ElementManager
 		{
 			public override PropertyType GetPropertyType()
 			{
-				return PropertyType.OidTableColumn;
+				return PropertyType.ReadThrough;
 			}
 		}
 
@@ -215,7 +215,7 @@ namespace BELROBEX.GenericDevice.ElementManager
 		{
 			public override PropertyType GetPropertyType()
 			{
-				return PropertyType.OidTableColumn;
+				return PropertyType.ReadThrough;
 			}
 		}
 
@@ -284,7 +284,7 @@ namespace BELROBEX.GenericDevice.ElementManager
 
 			public override PropertyType GetPropertyType()
 			{
-				return PropertyType.OidTableColumn;
+				return PropertyType.ReadThrough;
 			}
 
 			public override Dictionary<int, string> GetEnums()
@@ -349,7 +349,7 @@ namespace BELROBEX.GenericDevice.ElementManager
 
 			public override PropertyType GetPropertyType()
 			{
-				return PropertyType.OidTableColumn;
+				return PropertyType.ReadThrough;
 			}
 
 			public override Dictionary<int, string> GetEnums()
@@ -398,7 +398,7 @@ namespace BELROBEX.GenericDevice.ElementManager
 		{
 			public override PropertyType GetPropertyType()
 			{
-				return PropertyType.OidTableColumn;
+				return PropertyType.ReadThrough;
 			}
 		}
 
@@ -455,7 +455,7 @@ namespace BELROBEX.GenericDevice.ElementManager
 
 			public override PropertyType GetPropertyType()
 			{
-				return PropertyType.OidTableColumn;
+				return PropertyType.ReadThrough;
 			}
 
 			public override Dictionary<int, string> GetEnums()
@@ -518,7 +518,7 @@ namespace BELROBEX.GenericDevice.ElementManager
 
 			public override PropertyType GetPropertyType()
 			{
-				return PropertyType.OidTableColumn;
+				return PropertyType.ReadThrough;
 			}
 
 			public override Dictionary<int, string> GetEnums()
@@ -581,7 +581,7 @@ namespace BELROBEX.GenericDevice.ElementManager
 
 			public override PropertyType GetPropertyType()
 			{
-				return PropertyType.OidTableColumn;
+				return PropertyType.ReadThrough;
 			}
 
 			public override Dictionary<int, string> GetEnums()
@@ -642,7 +642,7 @@ namespace BELROBEX.GenericDevice.ElementManager
 
 			public override PropertyType GetPropertyType()
 			{
-				return PropertyType.OidTableColumn;
+				return PropertyType.ReadThrough;
 			}
 
 			public override Dictionary<int, string> GetEnums()
@@ -703,7 +703,7 @@ namespace BELROBEX.GenericDevice.ElementManager
 
 			public override PropertyType GetPropertyType()
 			{
-				return PropertyType.OidTableColumn;
+				return PropertyType.ReadThrough;
 			}
 
 			public override Dictionary<int, string> GetEnums()
@@ -768,7 +768,7 @@ namespace BELROBEX.GenericDevice.ElementManager
 
 			public override PropertyType GetPropertyType()
 			{
-				return PropertyType.OidTableColumn;
+				return PropertyType.ReadThrough;
 			}
 
 			public override Dictionary<int, string> GetEnums()
@@ -869,7 +869,7 @@ namespace BELROBEX.GenericDevice.ElementManager
 		{
 			public override PropertyType GetPropertyType()
 			{
-				return PropertyType.OidTableColumn;
+				return PropertyType.ReadThrough;
 			}
 		}
 
@@ -911,7 +911,7 @@ namespace BELROBEX.GenericDevice.ElementManager
 		{
 			public override PropertyType GetPropertyType()
 			{
-				return PropertyType.OidTableColumn;
+				return PropertyType.ReadThrough;
 			}
 		}
 
@@ -968,7 +968,7 @@ namespace BELROBEX.GenericDevice.ElementManager
 
 			public override PropertyType GetPropertyType()
 			{
-				return PropertyType.OidTableColumn;
+				return PropertyType.ReadThrough;
 			}
 
 			public override Dictionary<int, string> GetEnums()
@@ -1030,7 +1030,7 @@ namespace BELROBEX.GenericDevice.ElementManager
 
 			public override PropertyType GetPropertyType()
 			{
-				return PropertyType.OidTableColumn;
+				return PropertyType.ReadThrough;
 			}
 
 			public override Dictionary<int, string> GetEnums()
@@ -1076,7 +1076,7 @@ namespace BELROBEX.GenericDevice.ElementManager
 		{
 			public override PropertyType GetPropertyType()
 			{
-				return PropertyType.OidTableColumn;
+				return PropertyType.ReadThrough;
 			}
 		}
 
@@ -1132,7 +1132,7 @@ namespace BELROBEX.GenericDevice.ElementManager
 
 			public override PropertyType GetPropertyType()
 			{
-				return PropertyType.OidTableColumn;
+				return PropertyType.ReadThrough;
 			}
 
 			public override Dictionary<int, string> GetEnums()
@@ -1195,7 +1195,7 @@ namespace BELROBEX.GenericDevice.ElementManager
 
 			public override PropertyType GetPropertyType()
 			{
-				return PropertyType.OidTableColumn;
+				return PropertyType.ReadThrough;
 			}
 
 			public override Dictionary<int, string> GetEnums()
@@ -1255,7 +1255,7 @@ namespace BELROBEX.GenericDevice.ElementManager
 
 			public override PropertyType GetPropertyType()
 			{
-				return PropertyType.OidTableColumn;
+				return PropertyType.ReadThrough;
 			}
 
 			public override Dictionary<int, string> GetEnums()
@@ -1316,7 +1316,7 @@ namespace BELROBEX.GenericDevice.ElementManager
 
 			public override PropertyType GetPropertyType()
 			{
-				return PropertyType.OidTableColumn;
+				return PropertyType.ReadThrough;
 			}
 
 			public override Dictionary<int, string> GetEnums()
@@ -1374,7 +1374,7 @@ namespace BELROBEX.GenericDevice.ElementManager
 
 			public override PropertyType GetPropertyType()
 			{
-				return PropertyType.OidTableColumn;
+				return PropertyType.ReadThrough;
 			}
 
 			public override Dictionary<int, string> GetEnums()
@@ -1439,7 +1439,7 @@ namespace BELROBEX.GenericDevice.ElementManager
 
 			public override PropertyType GetPropertyType()
 			{
-				return PropertyType.OidTableColumn;
+				return PropertyType.ReadThrough;
 			}
 
 			public override Dictionary<int, string> GetEnums()

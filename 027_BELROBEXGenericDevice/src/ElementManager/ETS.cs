@@ -127,7 +127,7 @@ namespace BELROBEX.GenericDevice.ElementManager
         {
             public override PropertyType GetPropertyType()
             {
-                return PropertyType.RangeInteger;
+                return PropertyType.ReadThrough;
             }
         }
 
@@ -181,7 +181,7 @@ namespace BELROBEX.GenericDevice.ElementManager
 
             public override PropertyType GetPropertyType()
             {
-                return PropertyType.RangeInteger;
+                return PropertyType.ReadThrough;
             }
 
             /// <summary>
@@ -226,7 +226,7 @@ namespace BELROBEX.GenericDevice.ElementManager
         {
             public override PropertyType GetPropertyType()
             {
-                return PropertyType.RangeInteger;
+                return PropertyType.ReadThrough;
             }
         }
 
@@ -263,7 +263,7 @@ namespace BELROBEX.GenericDevice.ElementManager
         {
             public override PropertyType GetPropertyType()
             {
-                return PropertyType.RangeInteger;
+                return PropertyType.ReadThrough;
             }
         }
 
@@ -316,7 +316,7 @@ namespace BELROBEX.GenericDevice.ElementManager
 
             public override PropertyType GetPropertyType()
             {
-                return PropertyType.RangeInteger;
+                return PropertyType.ReadThrough;
             }
 
             public override Dictionary<int, string> GetEnums()
@@ -356,7 +356,7 @@ namespace BELROBEX.GenericDevice.ElementManager
         {
             public override PropertyType GetPropertyType()
             {
-                return PropertyType.RangeInteger;
+                return PropertyType.ReadThrough;
             }
         }
 
@@ -393,7 +393,7 @@ namespace BELROBEX.GenericDevice.ElementManager
         {
             public override PropertyType GetPropertyType()
             {
-                return PropertyType.RangeInteger;
+                return PropertyType.ReadThrough;
             }
         }
 
@@ -427,7 +427,7 @@ namespace BELROBEX.GenericDevice.ElementManager
         {
             public override PropertyType GetPropertyType()
             {
-                return PropertyType.RangeInteger;
+                return PropertyType.ReadThrough;
             }
         }
 
@@ -461,7 +461,7 @@ namespace BELROBEX.GenericDevice.ElementManager
         {
             public override PropertyType GetPropertyType()
             {
-                return PropertyType.RangeInteger;
+                return PropertyType.ReadThrough;
             }
         }
 

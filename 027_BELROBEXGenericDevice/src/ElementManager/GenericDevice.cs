@@ -517,7 +517,7 @@ namespace BELROBEX.GenericDevice.ElementManager
         public class SnmpVersion : IPropertyImplementationCommon<bool>
         {
             /// <inheritdoc />
-            public override PropertyType GetPropertyType() { return PropertyType.ReadWrite; }
+            public override PropertyType GetPropertyType() { return PropertyType.DatabaseProperty; }
             /// <inheritdoc />
             public override bool GetDefaultValue() { return true; }
         }
@@ -556,7 +556,7 @@ namespace BELROBEX.GenericDevice.ElementManager
         public class SnmpCommunity : IPropertyImplementationCommon<string>
         {
             /// <inheritdoc />
-            public override PropertyType GetPropertyType() { return PropertyType.ReadWrite; }
+            public override PropertyType GetPropertyType() { return PropertyType.DatabaseProperty; }
             /// <inheritdoc />
             public override string GetDefaultValue() { return snmpCommunity; }
             /// <summary>
@@ -599,7 +599,7 @@ namespace BELROBEX.GenericDevice.ElementManager
         public class SnmpUser : IPropertyImplementationCommon<string>
         {
             /// <inheritdoc />
-            public override PropertyType GetPropertyType() { return PropertyType.ReadWrite; }
+            public override PropertyType GetPropertyType() { return PropertyType.DatabaseProperty; }
             /// <inheritdoc />
             public override string GetDefaultValue() { return snmpUser; }
             private static readonly string snmpUser = "admin";
@@ -637,7 +637,7 @@ namespace BELROBEX.GenericDevice.ElementManager
         public class SnmpAuthProtocol : IPropertyImplementationCommon<int>
         {
             /// <inheritdoc />
-            public override PropertyType GetPropertyType() { return PropertyType.ReadWrite; }
+            public override PropertyType GetPropertyType() { return PropertyType.DatabaseProperty; }
             /// <inheritdoc />
             public override int GetDefaultValue() { return 0; }
             /// <inheritdoc />
@@ -657,7 +657,7 @@ namespace BELROBEX.GenericDevice.ElementManager
         public class SnmpAuthPassword : IPropertyImplementationCommon<string>
         {
             /// <inheritdoc />
-            public override PropertyType GetPropertyType() { return PropertyType.ReadWrite; }
+            public override PropertyType GetPropertyType() { return PropertyType.DatabaseProperty; }
         }
 
         /// <summary>
@@ -747,7 +747,7 @@ namespace BELROBEX.GenericDevice.ElementManager
         public class SnmpPrivProtocol : IPropertyImplementationCommon<int>
         {
             /// <inheritdoc />
-            public override PropertyType GetPropertyType() { return PropertyType.ReadWrite; }
+            public override PropertyType GetPropertyType() { return PropertyType.DatabaseProperty; }
             /// <inheritdoc />
             public override int GetDefaultValue() { return 0; }
             /// <inheritdoc />
@@ -770,7 +770,7 @@ namespace BELROBEX.GenericDevice.ElementManager
         public class SnmpPrivPassword : IPropertyImplementationCommon<string>
         {
             /// <inheritdoc />
-            public override PropertyType GetPropertyType() { return PropertyType.ReadWrite; }
+            public override PropertyType GetPropertyType() { return PropertyType.DatabaseProperty; }
         }
 
         /// <summary>

@@ -10,7 +10,7 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
     {
         public override PropertyType GetPropertyType()
         {
-            return PropertyType.PropertyList;
+            return PropertyType.DatabaseProperty;
         }
 
         public INCPropertyContainer Owner

@@ -195,7 +195,7 @@ namespace BELROBEX.OmsProxy
     {
         public override PropertyType GetPropertyType()
         {
-            return PropertyType.NodeName;
+            return PropertyType.DatabaseProperty;
         }
     }
 
@@ -258,7 +258,7 @@ namespace BELROBEX.OmsProxy
     {
         public override PropertyType GetPropertyType()
         {
-            return PropertyType.NodeName;
+            return PropertyType.DatabaseProperty;
         }
     }
 
@@ -294,7 +294,7 @@ namespace BELROBEX.OmsProxy
     {
         public override PropertyType GetPropertyType()
         {
-            return PropertyType.NodeName;
+            return PropertyType.Information;
         }
     }
 
@@ -302,7 +302,7 @@ namespace BELROBEX.OmsProxy
     {
         public override PropertyType GetPropertyType()
         {
-            return PropertyType.NodeName;
+            return PropertyType.Information;
         }
     }
 }

@@ -106,7 +106,7 @@ namespace BELROBEX.Gui.Service {
 
     public class GuiServiceEthernetName : PropertyGui<string> {
       public GuiServiceEthernetName(IModelElement parent, Type type, string expanderDefinition)
-        : base(parent, type, expanderDefinition, typeof(NetworkConfigurator.Service.VirtualLanName).Name, EPropertyOwner.Element, PropertyType.STRG) {
+        : base(parent, type, expanderDefinition, typeof(NetworkConfigurator.Service.VirtualLanName).Name, EPropertyOwner.Element, PropertyType.DatabaseProperty) {
         PropertyImplementationGUI.SetGuiLabel(GuiTranslation.Translate("ServiceEthernetName"));
       }
 
@@ -122,7 +122,7 @@ namespace BELROBEX.Gui.Service {
     /// </summary>
     public class GuiServiceEthernetId : PropertyGui<int> {
       public GuiServiceEthernetId(IModelElement parent, Type type, string expanderDefinition)
-        : base(parent, type, expanderDefinition, typeof(NetworkConfigurator.Service.UsedVIDProperty).Name, EPropertyOwner.Element, PropertyType.INT) {
+        : base(parent, type, expanderDefinition, typeof(NetworkConfigurator.Service.UsedVIDProperty).Name, EPropertyOwner.Element, PropertyType.DatabaseProperty) {
         PropertyImplementationGUI.SetGuiLabel(GuiTranslation.Translate("ServiceEthernetId"));
       }
 

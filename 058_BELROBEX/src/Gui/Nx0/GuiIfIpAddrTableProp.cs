@@ -32,7 +32,7 @@ namespace BELROBEX.Gui.Nx0
             // Each call appends one more behaviour and clears nothing added earlier.
             GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.Label,
                 IPropertyImplementationGUI.EGuiType.Label, true, true, true, EmType.estring,
-                EIndicatorStatus.eIndicatorOff, PropertyType.String, null, true, false, 80);
+                EIndicatorStatus.eIndicatorOff, PropertyType.WriteThrough, null, true, false, 80);
 
             this.PropertyBehaviours.Add(propertyBehaviour);
         }

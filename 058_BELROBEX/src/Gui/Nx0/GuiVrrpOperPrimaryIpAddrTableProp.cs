@@ -38,7 +38,7 @@ namespace BELROBEX.Gui.Nx0
             // call appends one behaviour, so calling it twice leaves two entries.
             GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.Label,
                 IPropertyImplementationGUI.EGuiType.Label, true, true, true, EmType.estring,
-                EIndicatorStatus.eIndicatorOff, PropertyType.String, null, true, false, 80);
+                EIndicatorStatus.eIndicatorOff, PropertyType.WriteThrough, null, true, false, 80);
 
             this.PropertyBehaviours.Add(propertyBehaviour);
         }

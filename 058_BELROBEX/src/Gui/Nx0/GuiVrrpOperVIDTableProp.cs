@@ -38,7 +38,7 @@ namespace BELROBEX.Gui.Nx0
             // value. Each call appends one behaviour and clears nothing earlier.
             GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.Label,
                 IPropertyImplementationGUI.EGuiType.Label, true, true, true, EmType.eint,
-                EIndicatorStatus.eIndicatorOff, PropertyType.String, null, true, false, 80);
+                EIndicatorStatus.eIndicatorOff, PropertyType.WriteThrough, null, true, false, 80);
 
             this.PropertyBehaviours.Add(propertyBehaviour);
         }

@@ -38,7 +38,7 @@ namespace BELROBEX.Gui.Nx0
             // nothing earlier.
             GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.Label,
                 IPropertyImplementationGUI.EGuiType.Label, true, true, true, EmType.estring,
-                EIndicatorStatus.eIndicatorOff, PropertyType.String, null, true, false, 80);
+                EIndicatorStatus.eIndicatorOff, PropertyType.ReadThrough, null, true, false, 80);
 
             this.PropertyBehaviours.Add(propertyBehaviour);
         }

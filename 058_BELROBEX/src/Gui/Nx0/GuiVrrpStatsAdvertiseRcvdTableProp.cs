@@ -37,7 +37,7 @@ namespace BELROBEX.Gui.Nx0
             // ReadOnly with String. Each call appends one behaviour and clears nothing earlier.
             GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.NumericUpDown,
                 IPropertyImplementationGUI.EGuiType.NumericUpDown, true, true, true, EmType.eint,
-                EIndicatorStatus.eIndicatorOff, PropertyType.UnsignedInt, null, true, false, 80);
+                EIndicatorStatus.eIndicatorOff, PropertyType.ReadThrough, null, true, false, 80);
 
             this.PropertyBehaviours.Add(propertyBehaviour);
         }

@@ -38,7 +38,7 @@ namespace BELROBEX.Gui.Nx0
             // Each call appends one behaviour, so a second call leaves a duplicate entry.
             GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.NumericUpDown,
                 IPropertyImplementationGUI.EGuiType.NumericUpDown, true, true, true, EmType.eint,
-                EIndicatorStatus.eIndicatorOff, PropertyType.UnsignedInt, null, true, false, 80);
+                EIndicatorStatus.eIndicatorOff, PropertyType.ReadThrough, null, true, false, 80);
 
             this.PropertyBehaviours.Add(propertyBehaviour);
         }

@@ -103,7 +103,7 @@ namespace BELROBEX.Gui.Service
         /// </summary>
         public class GuiServiceEthernetName : PropertyGui<string>
         {
-            public GuiServiceEthernetName(IModelElement parent, Type type, string expanderDefinition) : base(parent, type, expanderDefinition, typeof(NetworkConfigurator.Service.VirtualLanName).Name, EPropertyOwner.Service, PropertyType.String)
+            public GuiServiceEthernetName(IModelElement parent, Type type, string expanderDefinition) : base(parent, type, expanderDefinition, typeof(NetworkConfigurator.Service.VirtualLanName).Name, EPropertyOwner.Service, PropertyType.DatabaseProperty)
             {
                 base.PropertyImplementationGUI.SetGuiLabel(GuiTranslation.Translate("ServiceEthernetName"));
             }
@@ -120,7 +120,7 @@ namespace BELROBEX.Gui.Service
         /// </summary>
         public class GuiServiceEthernetId : PropertyGui<int>
         {
-            public GuiServiceEthernetId(IModelElement parent, Type type, string expanderDefinition) : base(parent, type, expanderDefinition, typeof(UsedVIDProperty).Name, EPropertyOwner.Service, PropertyType.Integer)
+            public GuiServiceEthernetId(IModelElement parent, Type type, string expanderDefinition) : base(parent, type, expanderDefinition, typeof(UsedVIDProperty).Name, EPropertyOwner.Service, PropertyType.DatabaseProperty)
             {
                 base.PropertyImplementationGUI.SetGuiLabel(GuiTranslation.Translate("ServiceEthernetId"));
             }

@@ -26,7 +26,7 @@ namespace BELROBEX.Gui.Service
             /// service name text.
             /// </summary>
             public GuiServiceTdmName(IModelElement parent, Type type, string expanderDefinition)
-            : base(parent, type, expanderDefinition, typeof(VirtualLanName).Name, EPropertyOwner.ServiceMemberElement, PropertyType.CharacterString)
+            : base(parent, type, expanderDefinition, typeof(VirtualLanName).Name, EPropertyOwner.ServiceMemberElement, PropertyType.DatabaseProperty)
             {
                 PropertyImplementationGUI.SetGuiLabel(GuiTranslation.Translate("ServiceEthernetName"));
             }

@@ -166,7 +166,7 @@ namespace BELROBEX.Gui.VoiceService
             /// <param name="parent"></param>
             public GuiServiceEthernetName(IModelElement parent, Type type, string expanderDefinition) :
                 base(parent, type, expanderDefinition, typeof(VirtualLanName).Name,
-                        EPropertyOwner.Service, PropertyType.READ_ONLY)
+                        EPropertyOwner.Service, PropertyType.Reading)
             {
                 // Read-only field showing the virtual LAN name.
                 PropertyImplementationGUI.SetGuiLabel(GuiTranslation.Translate("ServiceEthernetName"));
@@ -205,7 +205,7 @@ namespace BELROBEX.Gui.VoiceService
             /// <param name="parent"></param>
             public GuiServiceEthernetId(IModelElement parent, Type type, string expanderDefinition) :
                 base(parent, type, expanderDefinition, typeof(UsedVIDProperty).Name,
-                        EPropertyOwner.Service, PropertyType.READ_WRITE)
+                        EPropertyOwner.Service, PropertyType.WriteThrough)
             {
                 // Although declared read-write, this field shows the used VID under the
                 // ServiceEthernetId label.

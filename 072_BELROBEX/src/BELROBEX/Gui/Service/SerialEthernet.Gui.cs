@@ -129,7 +129,7 @@ namespace BELROBEX.Gui.Service
         {
             public GuiServiceEthernetName(IModelElement parent, Type type, String expanderDefinition)
                 : base(parent, type, expanderDefinition, typeof(NetworkConfigurator.Service.VirtualLanName).Name,
-                EPropertyOwner.Service, PropertyType.String)
+                EPropertyOwner.Service, PropertyType.DatabaseProperty)
             {
                 PropertyImplementationGUI.SetGuiLabel(GuiTranslation.Translate("ServiceEthernetName"));
             }
@@ -151,7 +151,7 @@ namespace BELROBEX.Gui.Service
         {
             public GuiServiceEthernetId(IModelElement parent, Type type, String expanderDefinition)
                 : base(parent, type, expanderDefinition, typeof(NetworkConfigurator.Service.UsedVIDProperty).Name,
-                EPropertyOwner.Service, PropertyType.Integer)
+                EPropertyOwner.Service, PropertyType.DatabaseProperty)
             {
                 PropertyImplementationGUI.SetGuiLabel(GuiTranslation.Translate("ServiceEthernetId"));
             }
