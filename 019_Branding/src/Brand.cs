@@ -57,7 +57,7 @@ namespace Branding
 
         public Brands GetBrand()
         {
-            return Brands.DORBEVO;
+            return Brands.HiProVision;
         }
 
         /// <summary>

@@ -300,7 +300,7 @@ namespace BELROBEX.GUIModel
 
 		public virtual ElementFamilyType ElementFamilyType
 		{
-			get { return ElementFamilyType.GENERIC; }
+			get { return ElementFamilyType.XTran; }
 		}
 
 		public string UserDescription { get; set; }

@@ -21,7 +21,7 @@ namespace BELROBEX.GUIModel {
         }
 
         public bool IsExternalElement => false;
-        public virtual ElementFamilyType ElementFamilyType => ElementFamilyType.FamilyType3;
+        public virtual ElementFamilyType ElementFamilyType => ElementFamilyType.XTran;
 
         private IPropertyContainer propertyContainer = new PropertyContainer();
 

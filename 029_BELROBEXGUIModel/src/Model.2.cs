@@ -200,7 +200,7 @@ namespace BELROBEX.GUIModel
 
         public List<IElement> GetConfiguredXtranNodes()
         {
-            return ConfiguredRoot.GetAllChildrenOfType<ConfiguredNode>(true).Where(x => x.ElementFamilyType == ElementFamilyType.Xtran).Cast<IElement>().ToList();
+            return ConfiguredRoot.GetAllChildrenOfType<ConfiguredNode>(true).Where(x => x.ElementFamilyType == ElementFamilyType.XTran).Cast<IElement>().ToList();
         }
 
         public IElement GetConfiguredNodeById(int nodeId)

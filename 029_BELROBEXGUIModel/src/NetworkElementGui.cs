@@ -168,7 +168,7 @@ namespace BELROBEX.GUIModel
 
         public virtual ElementFamilyType ElementFamilyType
         {
-            get { return ElementFamilyType.Unknown; }
+            get { return ElementFamilyType.XTran; }
         }
 
         /// <summary>

@@ -180,7 +180,7 @@ namespace BELROBEX.GUIModel
       TableName = string.Empty;
       TableRow = string.Empty;
       DependantParent = false;
-      DependantBehaviour = EnumGuiDependantBehaviour.VISIBILITY;
+      DependantBehaviour = EnumGuiDependantBehaviour.eGetValues;
       Name = networkDefinition;
       ConfiguredValue = new CachedValue<T>();
       MeasuredValue = new CachedValue<T>();
@@ -1150,7 +1150,7 @@ namespace BELROBEX.GUIModel
 
             switch (dependantProp.DependantBehaviour)
             {
-              case EnumGuiDependantBehaviour.VISIBILITY:
+              case EnumGuiDependantBehaviour.eGetValues:
                 IModelElement guiElement = dependantProp.Element as IModelElement;
 
                 // A visibility change is applied by reprocessing the dependant property from the
@@ -1159,13 +1159,13 @@ namespace BELROBEX.GUIModel
                   { new PropertyIdentifier(dependantProp.TableName, dependantProp.GetNetworkDefinition(), dependantProp.TableRow)}
                   , Selection.CONFIRMED);
                 break;
-              case EnumGuiDependantBehaviour.READONLY:
+              case EnumGuiDependantBehaviour.eClearValues:
                 (dependantProp as IProperty).PropertyImplementationGUI.VisibleInfoValue = string.Empty;
                 (dependantProp as IProperty).PropertyImplementationGUI.SetExtraInfoValue(string.Empty);
                 (dependantProp as IProperty).PropertyImplementationGUI.SetSelectedExtraItemsIndex(-1);
                 (dependantProp as IProperty).PropertyImplementationGUI.SetSelectedVisibleItemsIndex(-1);
                 break;
-              case EnumGuiDependantBehaviour.ENABLE:
+              case EnumGuiDependantBehaviour.eNoAction:
                 break;
               default:
                 break;

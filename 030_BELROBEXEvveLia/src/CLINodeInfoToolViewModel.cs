@@ -670,7 +670,7 @@ namespace BELROBEX.EvveLia {
             if (equipmentRowTag.ContainsKey(element)) {
                 return;
             }
-            if (element.ElementFamilyType != ElementFamilyType.EQUIPMENT) {
+            if (element.ElementFamilyType != ElementFamilyType.XTran) {
                 return;
             }
             OverviewNodeRowTag rowTag = new OverviewNodeRowTag(element, parent);

@@ -190,7 +190,7 @@ namespace BELROBEX.EvveLia
             {
                 // Only equipment-family types are taken. Node types (palette group eNon or e3p) go
                 // to the type list; cards (eIfc, eCtrl, eOther) are stored for InitPalette.
-                if (info.Value.GetConfigInfo(DllInfo.EnumInfoFor.Parent) is EquipmentData && ((EquipmentData)info.Value.GetConfigInfo(DllInfo.EnumInfoFor.Parent)).ElementFamilyType == ElementFamilyType.Equipment)
+                if (info.Value.GetConfigInfo(DllInfo.EnumInfoFor.Parent) is EquipmentData && ((EquipmentData)info.Value.GetConfigInfo(DllInfo.EnumInfoFor.Parent)).ElementFamilyType == ElementFamilyType.XTran)
                 {
                     ((EquipmentData)info.Value.GetConfigInfo(DllInfo.EnumInfoFor.Parent)).MyGraph = MyGraphNodeCreation;
                     if (((EquipmentData)info.Value.GetConfigInfo(DllInfo.EnumInfoFor.Parent)).InPaletteGroup == EquipmentData.EnumPaletteGroup.eNon ||
@@ -230,7 +230,7 @@ namespace BELROBEX.EvveLia
                 // The high capacity flag is passed to GetConfigInfo, so card data can differ
                 // between high capacity and normal nodes.
                 if (info.GetConfigInfo(DllInfo.EnumInfoFor.Parent, slotContainer != null ? slotContainer.IsHighCapacityNode : false) is EquipmentData &&
-                    ((EquipmentData)info.GetConfigInfo(DllInfo.EnumInfoFor.Parent, slotContainer != null ? slotContainer.IsHighCapacityNode : false)).ElementFamilyType == ElementFamilyType.Equipment)
+                    ((EquipmentData)info.GetConfigInfo(DllInfo.EnumInfoFor.Parent, slotContainer != null ? slotContainer.IsHighCapacityNode : false)).ElementFamilyType == ElementFamilyType.XTran)
                 {
                     ((EquipmentData)info.GetConfigInfo(DllInfo.EnumInfoFor.Parent, slotContainer != null ? slotContainer.IsHighCapacityNode : false)).MyGraph = MyGraphNodeCreation;
                     // A card appears only if its palette group has a page and it fits at least one

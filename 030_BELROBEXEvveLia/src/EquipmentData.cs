@@ -60,7 +60,7 @@ namespace BELROBEX.EvveLia
         /// <summary>
         /// The initializer runs before either constructor body, so both start with eFlexiGroup.
         /// </summary>
-        public ElementFamilyType ElementFamilyType { get; set; } = ElementFamilyType.eFlexiGroup;
+        public ElementFamilyType ElementFamilyType { get; set; } = ElementFamilyType.XTran;
         public Dictionary<String, ISlotContainer> SlotContainers { get; set; }
 
         public IMyGraphBase MyGraph { get; set; }

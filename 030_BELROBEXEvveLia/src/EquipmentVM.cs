@@ -247,14 +247,14 @@ namespace BELROBEX.EvveLia
 
         public ICommand ConnectCommand =>
             connectCommand ?? (connectCommand = new RelayCommand<object>(x => { ConnectNodes(); },
-                x => HasSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Node)));
+                x => HasSelectedNodesOfFamilyType(ElementFamilyType.XTran)));
 
         private void ConnectNodes()
         {
             Logging.Write(KnownTracer.GUI, TracingLevel.Information, "EqMiniApp: ConnectNodes Commmand");
             if (SelectedNodes.Count != 0)
             {
-                var bw = new BWConnectSystem(GetSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Node));
+                var bw = new BWConnectSystem(GetSelectedNodesOfFamilyType(ElementFamilyType.XTran));
                 bw.BwDoneEvent += ShowErrors;
                 bw.RunWorkerAsync();
             }
@@ -271,7 +271,7 @@ namespace BELROBEX.EvveLia
         {
             if (AllNodes.Count != 0)
             {
-                var bw = new BWConnectSystem(GetAllNodesOfFamilyType(ElementFamilyType.Telecom_Node));
+                var bw = new BWConnectSystem(GetAllNodesOfFamilyType(ElementFamilyType.XTran));
                 bw.BwDoneEvent += ShowErrors;
                 bw.RunWorkerAsync();
             }
@@ -281,13 +281,13 @@ namespace BELROBEX.EvveLia
 
         public ICommand DisConnectCommand =>
             disconnectCommand ?? (disconnectCommand = new RelayCommand<object>(x => { DisConnectNodes(); },
-                x => HasSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Node)));
+                x => HasSelectedNodesOfFamilyType(ElementFamilyType.XTran)));
 
         private void DisConnectNodes()
         {
             if (SelectedNodes.Count != 0)
             {
-                var bw = new BWDisConnectSystem(GetSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Node));
+                var bw = new BWDisConnectSystem(GetSelectedNodesOfFamilyType(ElementFamilyType.XTran));
                 bw.BwDoneEvent += ShowErrors;
                 bw.RunWorkerAsync();
             }
@@ -303,7 +303,7 @@ namespace BELROBEX.EvveLia
         {
             if (AllNodes.Count != 0)
             {
-                var bw = new BWDisConnectSystem(GetAllNodesOfFamilyType(ElementFamilyType.Telecom_Node));
+                var bw = new BWDisConnectSystem(GetAllNodesOfFamilyType(ElementFamilyType.XTran));
                 bw.BwDoneEvent += ShowErrors;
                 bw.RunWorkerAsync();
             }
@@ -323,7 +323,7 @@ namespace BELROBEX.EvveLia
 
         public ICommand ClearCommand =>
             clearCommand ?? (clearCommand = new RelayCommand<object>(x => { ClearElements(); },
-                x => HasSelectedClearableElementsOfFamilyType(ElementFamilyType.Telecom_Transceptor)));
+                x => HasSelectedClearableElementsOfFamilyType(ElementFamilyType.XTran)));
 
         private void ClearElements()
         {
@@ -344,7 +344,7 @@ namespace BELROBEX.EvveLia
 
         public ICommand ClearDcnCommand =>
             clearDcnCommand ?? (clearDcnCommand = new RelayCommand<object>(x => { ClearNodesDcn(); },
-                x => HasSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Transceptor)));
+                x => HasSelectedNodesOfFamilyType(ElementFamilyType.XTran)));
 
         private void ClearNodesDcn()
         {
@@ -475,19 +475,19 @@ namespace BELROBEX.EvveLia
         private ICommand rebootCommand;
 
         public ICommand RebootCommand => rebootCommand ?? (rebootCommand = new RelayCommand<object>(
-            x => { RebootNodes(RebootType.Software); }, x => HasSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Transceptor)));
+            x => { RebootNodes(RebootType.Software); }, x => HasSelectedNodesOfFamilyType(ElementFamilyType.XTran)));
 
         private ICommand rebootNodeCommand;
 
         public ICommand RebootNodeCommand => rebootNodeCommand ?? (rebootNodeCommand =
             new RelayCommand<object>(o => { RebootNodes(RebootType.Software); },
-                o => HasSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Transceptor)));
+                o => HasSelectedNodesOfFamilyType(ElementFamilyType.XTran)));
 
         private ICommand rebootThisControllerCommand;
 
         public ICommand RebootThisControllerCommand => rebootThisControllerCommand ?? (rebootThisControllerCommand =
             new RelayCommand<object>(x => { RebootNodes(RebootType.Controllers); },
-                x => HasSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Transceptor)));
+                x => HasSelectedNodesOfFamilyType(ElementFamilyType.XTran)));
 
         private ICommand rebootOtherControllerCommand;
 
@@ -500,13 +500,13 @@ namespace BELROBEX.EvveLia
 
         public ICommand RebootInterfacesCommand => rebootInterfacesCommand ?? (rebootInterfacesCommand =
             new RelayCommand<object>(x => { RebootNodes(RebootType.AllInterfaces); },
-                x => HasSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Transceptor)));
+                x => HasSelectedNodesOfFamilyType(ElementFamilyType.XTran)));
 
         private ICommand coldRebootInterfacesCommand;
 
         public ICommand ColdRebootInterfacesCommand => coldRebootInterfacesCommand ?? (coldRebootInterfacesCommand =
             new RelayCommand<object>(x => { RebootNodes(RebootType.ColdAllInterfaces); },
-                x => HasSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Transceptor)));
+                x => HasSelectedNodesOfFamilyType(ElementFamilyType.XTran)));
 
         private ICommand rebootSingleInterfaceCommand;
 
@@ -704,7 +704,7 @@ namespace BELROBEX.EvveLia
 
         public ICommand DeleteXElementsCommand => deleteXElementsCommand ?? (deleteXElementsCommand =
             new RelayCommand<object>(x => { DeleteXElementsRequest(); },
-                x => HasSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Node)));
+                x => HasSelectedNodesOfFamilyType(ElementFamilyType.XTran)));
 
 
         private void DeleteXElementsRequest()
@@ -713,7 +713,7 @@ namespace BELROBEX.EvveLia
                 MessageBoxButton.OKCancel, MessageBoxImage.Question);
             if (result == MessageBoxResult.OK)
             {
-                foreach (var address in GetSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Node))
+                foreach (var address in GetSelectedNodesOfFamilyType(ElementFamilyType.XTran))
                 {
                     var res = Statics.ItsIModel.DeleteNode(address);
                     ShowErrors(res);
@@ -1060,7 +1060,7 @@ namespace BELROBEX.EvveLia
 
         public ICommand DeleteXLinksCommand => deleteXLinksCommand ?? (deleteXLinksCommand =
             new RelayCommand<object>(x => { DeleteXLinksRequest(); },
-                x => HasSelectedLinksOfFamilyType(ElementFamilyType.Telecom_Node)));
+                x => HasSelectedLinksOfFamilyType(ElementFamilyType.XTran)));
 
 
         private void DeleteXLinksRequest()
@@ -1073,7 +1073,7 @@ namespace BELROBEX.EvveLia
                 // DeleteLink call in the loop.
                 var last = AllLinksSelection.Count <= 1;
 
-                foreach (var address in GetSelectedLinksOfFamilyType(ElementFamilyType.Telecom_Node)
+                foreach (var address in GetSelectedLinksOfFamilyType(ElementFamilyType.XTran)
                     .OfType<LinkAddress>())
                 {
                     Statics.ItsIModel.DeleteLink(address.FirstEndPoint, address.SecondEndPoint, last);
@@ -1334,7 +1334,7 @@ namespace BELROBEX.EvveLia
             .Select(row => row.ItsElement)
             .OfType<ConfiguredNode>()
             .Where(node => node.ElementStatus != EnumLedStatus.Off &&
-                           node.ElementFamilyType == ElementFamilyType.Telecom_Transceptor)
+                           node.ElementFamilyType == ElementFamilyType.XTran)
             .Select(node => node.GetElementAddress()).ToList();
 
         /// <summary>
@@ -1344,7 +1344,7 @@ namespace BELROBEX.EvveLia
         private ConfiguredNode FirstNode => (AllElementsSelection.Count == 1
                                                 ? AllElementsSelection[0].ItsElement as ConfiguredNode
                                                 : null) is ConfiguredNode node && node.ElementFamilyType ==
-                                            ElementFamilyType.Telecom_Transceptor
+                                            ElementFamilyType.XTran
             ? node
             : null;
 
@@ -1403,7 +1403,7 @@ namespace BELROBEX.EvveLia
         private Dictionary<int, List<Address>> GetXtranNodesPerEm()
         {
             var xtranPerEm = new Dictionary<int, List<Address>>();
-            foreach (var selectedAddress in GetSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Transceptor))
+            foreach (var selectedAddress in GetSelectedNodesOfFamilyType(ElementFamilyType.XTran))
             {
                 if (!xtranPerEm.ContainsKey(selectedAddress.Number))
                 {
@@ -1430,7 +1430,7 @@ namespace BELROBEX.EvveLia
         {
             var xtranPerEm = new Dictionary<int, List<Address>>();
             foreach (var selectedAddress in GetSelectedClearableElementsOfFamilyType(
-                ElementFamilyType.Telecom_Transceptor))
+                ElementFamilyType.XTran))
             {
                 if (!xtranPerEm.ContainsKey(selectedAddress.NodeAddress.Number))
                 {
@@ -1906,7 +1906,7 @@ namespace BELROBEX.EvveLia
             AllElements.SuppressNotifications = true;
             // Remote nodes get no child rows. If a node exposes module ports directly, those are
             // used instead of the card/port hierarchy.
-            foreach (var node in configuredNodes.Where(node => node.ElementFamilyType != ElementFamilyType.Remote))
+            foreach (var node in configuredNodes.Where(node => node.ElementFamilyType != ElementFamilyType.OMS))
             {
                 var cards = node.GetListChildren(ref result);
                 var childModulePorts = node.GetAllChildsOfType(AddressType.ModulePort);

@@ -159,7 +159,7 @@ namespace BELROBEX.EvveLia
         {
             MethodResult mr = MethodResult.OK;
             // Logical network elements have no detail view, so nothing is added for them.
-            if (node.ElementFamilyType == ElementFamilyType.NETWORK_LOGICAL)
+            if (node.ElementFamilyType == ElementFamilyType.OMS)
             {
                 return;
             }
@@ -281,7 +281,7 @@ namespace BELROBEX.EvveLia
         public void AddDetailL3CardInGraph(IElement card, List<IElement> fePorts, List<IElement> bePorts, bool allowPortActions)
         {
             MethodResult mr = MethodResult.OK;
-            if (card.ElementFamilyType != ElementFamilyType.NETWORK_HARDWARE)
+            if (card.ElementFamilyType != ElementFamilyType.XTran)
             {
                 return;
             }

@@ -322,7 +322,7 @@ namespace BELROBEX.EvveLia
                 return;
 
             //Add only Devices to device info list.
-            if (element.ElementFamilyType != ElementFamilyType.Device)
+            if (element.ElementFamilyType != ElementFamilyType.XTran)
                 return;
 
             var otRowTag = new OverviewNodeAdvancedRowTag(element, parent);

@@ -451,7 +451,7 @@ namespace BELROBEX.NetworkConfigurator
                     {
                         notificationId = CreateDatabaseTransaction(ref result);
 
-                        var children = RootNetworkElement.GetChildren<Node>(ref result).Where(n => n.GetElementFamilyType() != ElementFamilyType.Cisco);
+                        var children = RootNetworkElement.GetChildren<Node>(ref result).Where(n => n.GetElementFamilyType() != ElementFamilyType.GenericDevice);
                         if (result.Success)
                         {
                             lastLoadElementResult = new Dictionary<Address, MethodResult>();

@@ -608,7 +608,7 @@ namespace BELROBEX.Gui.WizardConnection
                 ModelItemTag myTag = tmpEdge.Tag as ModelItemTag;
                 // An edge counts only if its tag carries a Link element; other edges, such as
                 // those without a tag, do nothing.
-                if (myTag == null || myTag.ItsElement == null || myTag.ItsElement.ElementFamilyType != ElementFamilyType.Link)
+                if (myTag == null || myTag.ItsElement == null || myTag.ItsElement.ElementFamilyType != ElementFamilyType.XTran)
                 {
                     return;
                 }
@@ -750,7 +750,7 @@ namespace BELROBEX.Gui.WizardConnection
             get
             {
                // The command is enabled only for a non-null row whose element is a link.
-               return selectCommand ?? (selectCommand = new RelayCommand<ElementRowTag>(this.SelectCommandExecute, rowTag => (rowTag != null) && (rowTag.ItsElement.ElementFamilyType == ElementFamilyType.Link)));
+               return selectCommand ?? (selectCommand = new RelayCommand<ElementRowTag>(this.SelectCommandExecute, rowTag => (rowTag != null) && (rowTag.ItsElement.ElementFamilyType == ElementFamilyType.XTran)));
             }
         }
         
@@ -788,12 +788,12 @@ namespace BELROBEX.Gui.WizardConnection
             {
                 // Enabled when the table selection holds a link, or when the pointer tracks a
                 // link.
-                if (this.LinkSelectionElementsSelection.Any(n => n.ItsElement.ElementFamilyType == ElementFamilyType.Link))
+                if (this.LinkSelectionElementsSelection.Any(n => n.ItsElement.ElementFamilyType == ElementFamilyType.XTran))
                 {
                     return true;
                 }
 
-                return linkFollowMe != null && linkFollowMe.ElementFamilyType == ElementFamilyType.Link;
+                return linkFollowMe != null && linkFollowMe.ElementFamilyType == ElementFamilyType.XTran;
             }
         }
 
@@ -804,12 +804,12 @@ namespace BELROBEX.Gui.WizardConnection
         {
             // Selecting is additive: links already selected are skipped, because LinkSelected
             // toggles and would otherwise deselect them.
-            if (this.linkFollowMe != null && this.linkFollowMe.ElementFamilyType == ElementFamilyType.Link && !this.linkSelected.Contains(this.linkFollowMe))
+            if (this.linkFollowMe != null && this.linkFollowMe.ElementFamilyType == ElementFamilyType.XTran && !this.linkSelected.Contains(this.linkFollowMe))
             {
                 this.LinkSelected(linkFollowMe);
             }
 
-            foreach (LinkRowTag tag in this.LinkSelectionElementsSelection.Where(l => l.ItsElement.ElementFamilyType == ElementFamilyType.Link))
+            foreach (LinkRowTag tag in this.LinkSelectionElementsSelection.Where(l => l.ItsElement.ElementFamilyType == ElementFamilyType.XTran))
             {
                 if (tag.ItsElement != null && !this.linkSelected.Contains(tag.ItsElement))
                 {
@@ -836,12 +836,12 @@ namespace BELROBEX.Gui.WizardConnection
         {
             // Mirror of SelectLink: only links currently selected are passed on, so the toggle
             // always deselects.
-            if (this.linkFollowMe != null && this.linkFollowMe.ElementFamilyType == ElementFamilyType.Link && this.linkSelected.Contains(this.linkFollowMe))
+            if (this.linkFollowMe != null && this.linkFollowMe.ElementFamilyType == ElementFamilyType.XTran && this.linkSelected.Contains(this.linkFollowMe))
             {
                 this.LinkSelected(linkFollowMe);
             }
 
-            foreach (LinkRowTag tag in this.LinkSelectionElementsSelection.Where(l => l.ItsElement.ElementFamilyType == ElementFamilyType.Link))
+            foreach (LinkRowTag tag in this.LinkSelectionElementsSelection.Where(l => l.ItsElement.ElementFamilyType == ElementFamilyType.XTran))
             {
                 if (tag.ItsElement != null && this.linkSelected.Contains(tag.ItsElement))
                 {
@@ -975,7 +975,7 @@ namespace BELROBEX.Gui.WizardConnection
                 {
                     // External links, or elements that are not of the Link family, stay in the
                     // graph but are hidden and cannot be clicked.
-                    if (configuredLink.IsExternalElement || configuredLink.ElementFamilyType != ElementFamilyType.Link)
+                    if (configuredLink.IsExternalElement || configuredLink.ElementFamilyType != ElementFamilyType.XTran)
                     {
                         tag.CanSelectEdge = false;
                         tag.EdgeStatus = NetworkLinkTag.EnumEdgeStatus.Invisible;

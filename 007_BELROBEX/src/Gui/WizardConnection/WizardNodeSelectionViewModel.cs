@@ -367,7 +367,7 @@ namespace BELROBEX.Gui.WizardConnection
                 {
                     return;
                 }
-                if (modelItemTag.ItsElement.ElementFamilyType != ElementFamilyType.Node)
+                if (modelItemTag.ItsElement.ElementFamilyType != ElementFamilyType.XTran)
                 {
                     return;
                 }
@@ -488,7 +488,7 @@ namespace BELROBEX.Gui.WizardConnection
                 // Only enabled for rows whose element is a node. The follow focus is moved without
                 // clearing the previous one.
                 return selectCommand ?? (selectCommand = new RelayCommand<ElementRowTag>(SelectCommandExecute,
-                    rowTag => rowTag != null && rowTag.ItsElement.ElementFamilyType == ElementFamilyType.Node));
+                    rowTag => rowTag != null && rowTag.ItsElement.ElementFamilyType == ElementFamilyType.XTran));
             }
         }
 
@@ -515,8 +515,8 @@ namespace BELROBEX.Gui.WizardConnection
         /// True when any selected table row is a node, or when the focused element is a node.
         /// </summary>
         private bool CanSelectOrDeselectNode => 
-            NodeSelectionElementsSelection.Any(n => n.ItsElement.ElementFamilyType == ElementFamilyType.Node) ||
-            elementFollowMe?.ElementFamilyType == ElementFamilyType.Node;
+            NodeSelectionElementsSelection.Any(n => n.ItsElement.ElementFamilyType == ElementFamilyType.XTran) ||
+            elementFollowMe?.ElementFamilyType == ElementFamilyType.XTran;
 
         /// <summary>
         /// Adds to the selection only and never toggles off, because ElementSelected is called only
@@ -525,13 +525,13 @@ namespace BELROBEX.Gui.WizardConnection
         private void SelectNode()
         {
             if (elementFollowMe != null &&
-                elementFollowMe.ElementFamilyType == ElementFamilyType.Node &&
+                elementFollowMe.ElementFamilyType == ElementFamilyType.XTran &&
                 !elementSelected.Contains(elementFollowMe))
             {
                 ElementSelected(elementFollowMe);
             }
 
-            foreach (var row in NodeSelectionElementsSelection.Where(n => n.ItsElement.ElementFamilyType == ElementFamilyType.Node))
+            foreach (var row in NodeSelectionElementsSelection.Where(n => n.ItsElement.ElementFamilyType == ElementFamilyType.XTran))
             {
                 if (row.ItsElement != null && !elementSelected.Contains(row.ItsElement))
                 {
@@ -552,13 +552,13 @@ namespace BELROBEX.Gui.WizardConnection
         private void DeselectNode()
         {
             if (elementFollowMe != null &&
-                elementFollowMe.ElementFamilyType == ElementFamilyType.Node &&
+                elementFollowMe.ElementFamilyType == ElementFamilyType.XTran &&
                 elementSelected.Contains(elementFollowMe))
             {
                 ElementSelected(elementFollowMe);
             }
 
-            foreach (var row in NodeSelectionElementsSelection.Where(n => n.ItsElement.ElementFamilyType == ElementFamilyType.Node))
+            foreach (var row in NodeSelectionElementsSelection.Where(n => n.ItsElement.ElementFamilyType == ElementFamilyType.XTran))
             {
                 if (row.ItsElement != null && elementSelected.Contains(row.ItsElement))
                 {
@@ -621,8 +621,8 @@ namespace BELROBEX.Gui.WizardConnection
                 if (nnTag != null)
                 {
                     // Elements that are not nodes are drawn as disabled and cannot be selected.
-                    nnTag.NodeEnabledStatus = node.ElementFamilyType == ElementFamilyType.Node;
-                    nnTag.CanSelectThisNode = node.ElementFamilyType == ElementFamilyType.Node ;
+                    nnTag.NodeEnabledStatus = node.ElementFamilyType == ElementFamilyType.XTran;
+                    nnTag.CanSelectThisNode = node.ElementFamilyType == ElementFamilyType.XTran ;
                     nnTag.ElementSelectedStatus = nodeSelected;
                 }
                 // The row check follows the wizard data, so a node drawn as unselected also shows

@@ -119,7 +119,7 @@ namespace BELROBEX.Gui.WizardMacLimit
 
         private void FillNodeTable()
         {
-            var nodes = Statics.ItsIModel.GetConfiguredNodes().Where(n => n.ElementFamilyType == ElementFamilyType.Node);
+            var nodes = Statics.ItsIModel.GetConfiguredNodes().Where(n => n.ElementFamilyType == ElementFamilyType.XTran);
             this.elementRowTag.Clear();
             foreach (IElement node in nodes)
             {
