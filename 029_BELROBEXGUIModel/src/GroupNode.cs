@@ -380,13 +380,13 @@ namespace BELROBEX.GUIModel
             base.StateChangeProperty = true;
 
             var supportedText = new GuiPropertyBehaviour(
-                EGuiType.RepresentingImage,
-                EGuiType.RepresentingImage,
+                EGuiType.ImageButton,
+                EGuiType.ImageButton,
                 false,
                 true,
                 true,
-                Common.EmType.EmTypeA,
-                EIndicatorStatus.None,
+                Common.EmType.eint,
+                EIndicatorStatus.eIndicatorOff,
                 base.EmPropertyType,
                 null,
                 true,

@@ -26,8 +26,8 @@ namespace BELROBEX.GUIModel
             PropertyType = propertyType;
             ExpanderDefinition = expanderDefinition;
             Values = values;
-            IPropertyImplementationGUI.EGuiType guiType = IPropertyImplementationGUI.EGuiType.ComboWithCustomText;
-            IPropertyImplementationGUI.EGuiType defaultGuiType = IPropertyImplementationGUI.EGuiType.ComboWithCustomText;
+            IPropertyImplementationGUI.EGuiType guiType = IPropertyImplementationGUI.EGuiType.ComboBox;
+            IPropertyImplementationGUI.EGuiType defaultGuiType = IPropertyImplementationGUI.EGuiType.ComboBox;
             
 
             // Only these two names mark the property as a state change property.
@@ -39,7 +39,7 @@ namespace BELROBEX.GUIModel
             bool showGreyValue = true;
             bool defaultGreyValue = true;
 
-            EIndicatorStatus indicatorStatus = EIndicatorStatus.NoStatus;
+            EIndicatorStatus indicatorStatus = EIndicatorStatus.eIndicatorOff;
 
             EmType emTypeTemp = emType;
 
@@ -47,12 +47,12 @@ namespace BELROBEX.GUIModel
             // with one enum slot per value.
             if (values.Count == 0)
             {
-                guiType = IPropertyImplementationGUI.EGuiType.ComboWithCustomText;
+                guiType = IPropertyImplementationGUI.EGuiType.ComboBox;
             }
             else
             {
-                guiType = IPropertyImplementationGUI.EGuiType.Indicator;
-                emTypeTemp = EmType.Indicator;
+                guiType = IPropertyImplementationGUI.EGuiType.ComboBox;
+                emTypeTemp = EmType.eenum;
                 int cnt = 0;
                 foreach (KeyValuePair<int, string> t in values)
                 {
@@ -72,20 +72,20 @@ namespace BELROBEX.GUIModel
                     case PropertyType.Reading:
                     case PropertyType.ReadThrough:
 
-                    indicatorStatus = EIndicatorStatus.GreenYellow;
+                    indicatorStatus = EIndicatorStatus.eIndicatorOn;
                     defaultGuiType = guiType;
-                    guiType = IPropertyImplementationGUI.EGuiType.ComboWithCustomText;
+                    guiType = IPropertyImplementationGUI.EGuiType.ComboBox;
                     defaultGreyValue = false;
                     break;
 
                     case PropertyType.Setting:
-                    indicatorStatus = EIndicatorStatus.GreenYellow;
-                    defaultGuiType = IPropertyImplementationGUI.EGuiType.ComboWithCustomText;
+                    indicatorStatus = EIndicatorStatus.eIndicatorOn;
+                    defaultGuiType = IPropertyImplementationGUI.EGuiType.ComboBox;
                     defaultGreyValue = true;
                     showGreyValue = false;
                     break;
 
-                    case PropertyType.Database:
+                    case PropertyType.DatabaseProperty:
                     showGreyValue = false;
                     break;
 
@@ -119,7 +119,7 @@ namespace BELROBEX.GUIModel
 
             switch (PropertyType)
             {
-                case PropertyType.Database:
+                case PropertyType.DatabaseProperty:
                     Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "UNKNOWNPROPERTY DATABASE UpdateMeasuredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4} NO ACTION!", Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
                     break;
 
@@ -175,7 +175,7 @@ namespace BELROBEX.GUIModel
             value = this.GetTranslatedValue(value);
             switch (PropertyType)
             {
-                case PropertyType.Database:
+                case PropertyType.DatabaseProperty:
                     Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "UNKNOWNPROPERTY DATABASE UpdateConfiguredPropertyValue: {0}, {1}, ValueValid: {2}, value {3}, Behaviour: {4}", Element.ElementAddress, NetworkDefinition, valueValid, value, PropertyBehaviours[ActiveBehaviour].EmPropertyType.ToString());
                     this.UpdateConfiguredPropertyValueToVisibleValues(value, propdata, valueValid);
                     break;

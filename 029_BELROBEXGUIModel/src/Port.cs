@@ -242,8 +242,8 @@ namespace BELROBEX.GUIModel
             public override void LoadPropertyBehaviours()
             {
                 StateChangeProperty = true;
-                GuiPropertyBehaviour textblock = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.Text, IPropertyImplementationGUI.EGuiType.Text,
-                    false, true, true, EmType.Text__Int__Const, EIndicatorStatus.Green, EmPropertyType, null, true, false, 80);
+                GuiPropertyBehaviour textblock = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox, IPropertyImplementationGUI.EGuiType.TextBox,
+                    false, true, true, EmType.eint, EIndicatorStatus.eIndicatorOn, EmPropertyType, null, true, false, 80);
                 PropertyBehaviours.Add(textblock);
 
             }
@@ -254,8 +254,8 @@ namespace BELROBEX.GUIModel
             public override void LoadPropertyBehaviours()
             {
                 StateChangeProperty = true;
-                GuiPropertyBehaviour textblock = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.Text, IPropertyImplementationGUI.EGuiType.Text,
-                    false, true, true, EmType.Text__Int__Const, EIndicatorStatus.Green, EmPropertyType, null, true, false, 80);
+                GuiPropertyBehaviour textblock = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox, IPropertyImplementationGUI.EGuiType.TextBox,
+                    false, true, true, EmType.eint, EIndicatorStatus.eIndicatorOn, EmPropertyType, null, true, false, 80);
                 PropertyBehaviours.Add(textblock);
 
             }

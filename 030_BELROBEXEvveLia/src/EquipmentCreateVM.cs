@@ -49,7 +49,7 @@ namespace BELROBEX.EvveLia
             public GuiNodeNumber(string number)
             {
                 VisibleInfoValue = number;
-                GuiType = IPropertyImplementationGUI.EGuiType.Id;
+                GuiType = IPropertyImplementationGUI.EGuiType.NumericUpDown;
                 StepValue = 1;
                 MinIntValue = 1;
                 // Node numbers are limited to 1 to 8999 in steps of 1; CreateNode checks the same
@@ -176,9 +176,9 @@ namespace BELROBEX.EvveLia
             CardCreationToolBoxVM = new MyToolBoxVM(Orientation.Vertical);
 
             // define Palette tabs
-            ifcPage = new PalettePageVM(GuiTranslation.Translate("ECToolBoxGroupIFM", ModuleType.NDACRDButtons), PalettePageVM.PalettePageType.Cards);
-            controllerPage = new PalettePageVM(GuiTranslation.Translate("ECToolBoxGroupControllers", ModuleType.NDACRDButtons), PalettePageVM.PalettePageType.Cards);
-            otherPage = new PalettePageVM(GuiTranslation.Translate("ECToolBoxGroupOthers", ModuleType.NDACRDButtons), PalettePageVM.PalettePageType.Cards);
+            ifcPage = new PalettePageVM(GuiTranslation.Translate("ECToolBoxGroupIFM", ModuleType.MainApp), PalettePageVM.PalettePageType.Cards);
+            controllerPage = new PalettePageVM(GuiTranslation.Translate("ECToolBoxGroupControllers", ModuleType.MainApp), PalettePageVM.PalettePageType.Cards);
+            otherPage = new PalettePageVM(GuiTranslation.Translate("ECToolBoxGroupOthers", ModuleType.MainApp), PalettePageVM.PalettePageType.Cards);
 
             CardCreationToolBoxVM.AddPalettePage(ifcPage);
             CardCreationToolBoxVM.AddPalettePage(controllerPage);
@@ -190,7 +190,7 @@ namespace BELROBEX.EvveLia
             {
                 // Only equipment-family types are taken. Node types (palette group eNon or e3p) go
                 // to the type list; cards (eIfc, eCtrl, eOther) are stored for InitPalette.
-                if (info.Value.GetConfigInfo(DllInfo.EnumInfoFor.Parent) is EquipmentData && ((EquipmentData)info.Value.GetConfigInfo(DllInfo.EnumInfoFor.Parent)).ElementFamilyType == ElementFamilyType.Equipment)
+                if (info.Value.GetConfigInfo(DllInfo.EnumInfoFor.Parent) is EquipmentData && ((EquipmentData)info.Value.GetConfigInfo(DllInfo.EnumInfoFor.Parent)).ElementFamilyType == ElementFamilyType.XTran)
                 {
                     ((EquipmentData)info.Value.GetConfigInfo(DllInfo.EnumInfoFor.Parent)).MyGraph = MyGraphNodeCreation;
                     if (((EquipmentData)info.Value.GetConfigInfo(DllInfo.EnumInfoFor.Parent)).InPaletteGroup == EquipmentData.EnumPaletteGroup.eNon ||
@@ -230,7 +230,7 @@ namespace BELROBEX.EvveLia
                 // The high capacity flag is passed to GetConfigInfo, so card data can differ
                 // between high capacity and normal nodes.
                 if (info.GetConfigInfo(DllInfo.EnumInfoFor.Parent, slotContainer != null ? slotContainer.IsHighCapacityNode : false) is EquipmentData &&
-                    ((EquipmentData)info.GetConfigInfo(DllInfo.EnumInfoFor.Parent, slotContainer != null ? slotContainer.IsHighCapacityNode : false)).ElementFamilyType == ElementFamilyType.Equipment)
+                    ((EquipmentData)info.GetConfigInfo(DllInfo.EnumInfoFor.Parent, slotContainer != null ? slotContainer.IsHighCapacityNode : false)).ElementFamilyType == ElementFamilyType.XTran)
                 {
                     ((EquipmentData)info.GetConfigInfo(DllInfo.EnumInfoFor.Parent, slotContainer != null ? slotContainer.IsHighCapacityNode : false)).MyGraph = MyGraphNodeCreation;
                     // A card appears only if its palette group has a page and it fits at least one
@@ -369,7 +369,7 @@ namespace BELROBEX.EvveLia
             MethodResult methodResult = MethodResult.OK;
             Logging.Write(KnownTracer.GUI, TracingLevel.Information, "DeleteCardRequest for Card {0}", tag.ItsElement.ElementAddress);
             // The card is deleted in the model only after the user confirms with OK.
-            if (DXMessageBox.Show(GuiTranslation.Translate("ECDeleteCardText", ModuleType.NDACRDButtons) + tag.ItsElement.ElementAddress + " ?", GuiTranslation.Translate("ECDeleteNodeQuestion", ModuleType.NDACRDButtons), MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.OK)
+            if (DXMessageBox.Show(GuiTranslation.Translate("ECDeleteCardText", ModuleType.MainApp) + tag.ItsElement.ElementAddress + " ?", GuiTranslation.Translate("ECDeleteNodeQuestion", ModuleType.MainApp), MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.OK)
             {
                 // The graph and table update through the ElementsDeleted event.
                 methodResult = Statics.ItsIModel.DeleteCard(tag.ItsElement.ElementAddress);
@@ -499,12 +499,12 @@ namespace BELROBEX.EvveLia
         {
             if (string.IsNullOrEmpty(NodeName))
             {
-                DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("ECCreateNodeFailedNodeNameInvalid", ModuleType.NDACRDButtons), GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Hand);
+                DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("ECCreateNodeFailedNodeNameInvalid", ModuleType.MainApp), GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Hand);
                 return false;
             }
             if (selectedNodeType == null)
             {
-                DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("ECCreateNodeFailedNodeTypeInvalid", ModuleType.NDACRDButtons), GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Hand);
+                DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("ECCreateNodeFailedNodeTypeInvalid", ModuleType.MainApp), GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Hand);
                 return false;
             }
             GuiNodeNumber guiNodeNumber = new GuiNodeNumber("1");
@@ -512,7 +512,7 @@ namespace BELROBEX.EvveLia
             // follows the same limits as the editor.
             if (NodeNumber.ItsContent.IntValue > guiNodeNumber.MaxIntValue || NodeNumber.ItsContent.IntValue < guiNodeNumber.MinIntValue)
             {
-                DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("ECCreateNodeFailedNodeIdInvalid", ModuleType.NDACRDButtons), GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Hand);
+                DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("ECCreateNodeFailedNodeIdInvalid", ModuleType.MainApp), GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Hand);
                 return false;
             }
             // Name and number must both be unique among configured nodes; the name comparison is
@@ -521,12 +521,12 @@ namespace BELROBEX.EvveLia
             {
                 if (existingNode.Name.Equals(NodeName))
                 {
-                    DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("ECCreateNodeFailedNodeNameExists", ModuleType.NDACRDButtons), GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Hand);
+                    DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("ECCreateNodeFailedNodeNameExists", ModuleType.MainApp), GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Hand);
                     return false;
                 }
                 if (existingNode.Id.Equals(NodeNumber.ItsContent.IntValue))
                 {
-                    DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("ECCreateNodeFailedNodeIdAlreadyUsed", ModuleType.NDACRDButtons), GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Hand);
+                    DXMessageBox.Show(Application.Current.MainWindow, GuiTranslation.Translate("ECCreateNodeFailedNodeIdAlreadyUsed", ModuleType.MainApp), GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Hand);
                     return false;
                 }
             }

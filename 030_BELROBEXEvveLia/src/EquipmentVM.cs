@@ -247,14 +247,14 @@ namespace BELROBEX.EvveLia
 
         public ICommand ConnectCommand =>
             connectCommand ?? (connectCommand = new RelayCommand<object>(x => { ConnectNodes(); },
-                x => HasSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Node)));
+                x => HasSelectedNodesOfFamilyType(ElementFamilyType.XTran)));
 
         private void ConnectNodes()
         {
             Logging.Write(KnownTracer.GUI, TracingLevel.Information, "EqMiniApp: ConnectNodes Commmand");
             if (SelectedNodes.Count != 0)
             {
-                var bw = new BWConnectSystem(GetSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Node));
+                var bw = new BWConnectSystem(GetSelectedNodesOfFamilyType(ElementFamilyType.XTran));
                 bw.BwDoneEvent += ShowErrors;
                 bw.RunWorkerAsync();
             }
@@ -271,7 +271,7 @@ namespace BELROBEX.EvveLia
         {
             if (AllNodes.Count != 0)
             {
-                var bw = new BWConnectSystem(GetAllNodesOfFamilyType(ElementFamilyType.Telecom_Node));
+                var bw = new BWConnectSystem(GetAllNodesOfFamilyType(ElementFamilyType.XTran));
                 bw.BwDoneEvent += ShowErrors;
                 bw.RunWorkerAsync();
             }
@@ -281,13 +281,13 @@ namespace BELROBEX.EvveLia
 
         public ICommand DisConnectCommand =>
             disconnectCommand ?? (disconnectCommand = new RelayCommand<object>(x => { DisConnectNodes(); },
-                x => HasSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Node)));
+                x => HasSelectedNodesOfFamilyType(ElementFamilyType.XTran)));
 
         private void DisConnectNodes()
         {
             if (SelectedNodes.Count != 0)
             {
-                var bw = new BWDisConnectSystem(GetSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Node));
+                var bw = new BWDisConnectSystem(GetSelectedNodesOfFamilyType(ElementFamilyType.XTran));
                 bw.BwDoneEvent += ShowErrors;
                 bw.RunWorkerAsync();
             }
@@ -303,7 +303,7 @@ namespace BELROBEX.EvveLia
         {
             if (AllNodes.Count != 0)
             {
-                var bw = new BWDisConnectSystem(GetAllNodesOfFamilyType(ElementFamilyType.Telecom_Node));
+                var bw = new BWDisConnectSystem(GetAllNodesOfFamilyType(ElementFamilyType.XTran));
                 bw.BwDoneEvent += ShowErrors;
                 bw.RunWorkerAsync();
             }
@@ -323,11 +323,11 @@ namespace BELROBEX.EvveLia
 
         public ICommand ClearCommand =>
             clearCommand ?? (clearCommand = new RelayCommand<object>(x => { ClearElements(); },
-                x => HasSelectedClearableElementsOfFamilyType(ElementFamilyType.Telecom_Transceptor)));
+                x => HasSelectedClearableElementsOfFamilyType(ElementFamilyType.XTran)));
 
         private void ClearElements()
         {
-            if (ShowMessagebox("ConfirmClearNodes", MessageBoxButton.YesNo, MessageBoxImage.Question, ModuleType.NdacSettings) == MessageBoxResult.No)
+            if (ShowMessagebox("ConfirmClearNodes", MessageBoxButton.YesNo, MessageBoxImage.Question, ModuleType.Dashboard) == MessageBoxResult.No)
                 return;
 
             Logging.Write(KnownTracer.GUI, TracingLevel.Information, "EqMiniApp: Clear selected elements Commmand");
@@ -344,11 +344,11 @@ namespace BELROBEX.EvveLia
 
         public ICommand ClearDcnCommand =>
             clearDcnCommand ?? (clearDcnCommand = new RelayCommand<object>(x => { ClearNodesDcn(); },
-                x => HasSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Transceptor)));
+                x => HasSelectedNodesOfFamilyType(ElementFamilyType.XTran)));
 
         private void ClearNodesDcn()
         {
-            if (ShowMessagebox("ConfirmClearNodesDcn", MessageBoxButton.YesNo, MessageBoxImage.Question, ModuleType.NdacSettings) == MessageBoxResult.No)
+            if (ShowMessagebox("ConfirmClearNodesDcn", MessageBoxButton.YesNo, MessageBoxImage.Question, ModuleType.Dashboard) == MessageBoxResult.No)
                 return;
 
             Logging.Write(KnownTracer.GUI, TracingLevel.Information, "EqMiniApp: Clear Nodes DCN Commmand");
@@ -385,7 +385,7 @@ namespace BELROBEX.EvveLia
                     break;
             }
 
-            if (ShowMessagebox(afterExecuteEvent, MessageBoxButton.YesNo, MessageBoxImage.Question, ModuleType.NdacSettings) == MessageBoxResult.No)
+            if (ShowMessagebox(afterExecuteEvent, MessageBoxButton.YesNo, MessageBoxImage.Question, ModuleType.Dashboard) == MessageBoxResult.No)
                 return;
 
             Logging.Write(KnownTracer.GUI, TracingLevel.Information, "EqMiniApp: Reboot Nodes Commmand - {0}", rebootType);
@@ -407,7 +407,7 @@ namespace BELROBEX.EvveLia
             var number = 0;
             var rebootTypesPerAddress = new Dictionary<Address, List<RebootType>>();
             var afterExecuteEvent = coldReboot ? "ConfirmColdRebootSingleInterface" : "ConfirmRebootSingleInterface";
-            if (ShowMessagebox(afterExecuteEvent, MessageBoxButton.YesNo, MessageBoxImage.Question, ModuleType.NdacSettings) == MessageBoxResult.No)
+            if (ShowMessagebox(afterExecuteEvent, MessageBoxButton.YesNo, MessageBoxImage.Question, ModuleType.Dashboard) == MessageBoxResult.No)
                 return;
 
             Logging.Write(KnownTracer.GUI, TracingLevel.Information,
@@ -475,19 +475,19 @@ namespace BELROBEX.EvveLia
         private ICommand rebootCommand;
 
         public ICommand RebootCommand => rebootCommand ?? (rebootCommand = new RelayCommand<object>(
-            x => { RebootNodes(RebootType.EntireNode); }, x => HasSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Transceptor)));
+            x => { RebootNodes(RebootType.EntireNode); }, x => HasSelectedNodesOfFamilyType(ElementFamilyType.XTran)));
 
         private ICommand rebootNodeCommand;
 
         public ICommand RebootNodeCommand => rebootNodeCommand ?? (rebootNodeCommand =
             new RelayCommand<object>(o => { RebootNodes(RebootType.EntireNode); },
-                o => HasSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Transceptor)));
+                o => HasSelectedNodesOfFamilyType(ElementFamilyType.XTran)));
 
         private ICommand rebootThisControllerCommand;
 
         public ICommand RebootThisControllerCommand => rebootThisControllerCommand ?? (rebootThisControllerCommand =
             new RelayCommand<object>(x => { RebootNodes(RebootType.ThisControllerCard); },
-                x => HasSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Transceptor)));
+                x => HasSelectedNodesOfFamilyType(ElementFamilyType.XTran)));
 
         private ICommand rebootOtherControllerCommand;
 
@@ -500,13 +500,13 @@ namespace BELROBEX.EvveLia
 
         public ICommand RebootInterfacesCommand => rebootInterfacesCommand ?? (rebootInterfacesCommand =
             new RelayCommand<object>(x => { RebootNodes(RebootType.AllInterfaceCards); },
-                x => HasSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Transceptor)));
+                x => HasSelectedNodesOfFamilyType(ElementFamilyType.XTran)));
 
         private ICommand coldRebootInterfacesCommand;
 
         public ICommand ColdRebootInterfacesCommand => coldRebootInterfacesCommand ?? (coldRebootInterfacesCommand =
             new RelayCommand<object>(x => { RebootNodes(RebootType.AllInterfaceCardsCold); },
-                x => HasSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Transceptor)));
+                x => HasSelectedNodesOfFamilyType(ElementFamilyType.XTran)));
 
         private ICommand rebootSingleInterfaceCommand;
 
@@ -573,7 +573,7 @@ namespace BELROBEX.EvveLia
                     }
                 }
 
-                var result = DXMessageBox.Show(GuiTranslation.Translate("ECSwitchOverQuestionText", ModuleType.EquipmentConfig), GuiTranslation.Translate("ECSwitchOverQuestionCaption", ModuleType.EquipmentConfig),
+                var result = DXMessageBox.Show(GuiTranslation.Translate("ECSwitchOverQuestionText", ModuleType.MainApp), GuiTranslation.Translate("ECSwitchOverQuestionCaption", ModuleType.MainApp),
                     MessageBoxButton.OKCancel, MessageBoxImage.Question);
                 if (result == MessageBoxResult.OK)
                 {
@@ -704,16 +704,16 @@ namespace BELROBEX.EvveLia
 
         public ICommand DeleteXElementsCommand => deleteXElementsCommand ?? (deleteXElementsCommand =
             new RelayCommand<object>(x => { DeleteXElementsRequest(); },
-                x => HasSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Node)));
+                x => HasSelectedNodesOfFamilyType(ElementFamilyType.XTran)));
 
 
         private void DeleteXElementsRequest()
         {
-            var result = DXMessageBox.Show(GuiTranslation.Translate("ECDeleteNodeText", ModuleType.EquipmentConfig), GuiTranslation.Translate("ECDeleteNodeQuestion", ModuleType.EquipmentConfig),
+            var result = DXMessageBox.Show(GuiTranslation.Translate("ECDeleteNodeText", ModuleType.MainApp), GuiTranslation.Translate("ECDeleteNodeQuestion", ModuleType.MainApp),
                 MessageBoxButton.OKCancel, MessageBoxImage.Question);
             if (result == MessageBoxResult.OK)
             {
-                foreach (var address in GetSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Node))
+                foreach (var address in GetSelectedNodesOfFamilyType(ElementFamilyType.XTran))
                 {
                     var res = Statics.ItsIModel.DeleteNode(address);
                     ShowErrors(res);
@@ -835,7 +835,7 @@ namespace BELROBEX.EvveLia
                 return;
             }
 
-            var result = DXMessageBox.Show(GuiTranslation.Translate("ECDeleteLagText", ModuleType.EquipmentConfig), GuiTranslation.Translate("ECDeleteLagQuestion", ModuleType.EquipmentConfig),MessageBoxButton.OKCancel, MessageBoxImage.Question);
+            var result = DXMessageBox.Show(GuiTranslation.Translate("ECDeleteLagText", ModuleType.MainApp), GuiTranslation.Translate("ECDeleteLagQuestion", ModuleType.MainApp),MessageBoxButton.OKCancel, MessageBoxImage.Question);
             if (result == MessageBoxResult.OK)
             {
                 var res = Statics.ItsIModel.DeleteLag(equipmentHighlight.ItsElement.ElementAddress);
@@ -927,7 +927,7 @@ namespace BELROBEX.EvveLia
 
         private void DeleteVirtualPort()
         {
-            var result = DXMessageBox.Show(GuiTranslation.Translate("ECDeleteLoopbackText", ModuleType.EquipmentConfig), GuiTranslation.Translate("ECDeleteLoopbackQuestion", ModuleType.EquipmentConfig),
+            var result = DXMessageBox.Show(GuiTranslation.Translate("ECDeleteLoopbackText", ModuleType.MainApp), GuiTranslation.Translate("ECDeleteLoopbackQuestion", ModuleType.MainApp),
                 MessageBoxButton.OKCancel, MessageBoxImage.Question);
             if (result == MessageBoxResult.OK)
             {
@@ -943,7 +943,7 @@ namespace BELROBEX.EvveLia
 
         private void ShowLanWanWizard()
         {
-            var wizard = Statics.ItsIModel.GuiWizardFactory.FindWizardsByName(GuiTranslation.Translate("SettingsWizard", ModuleType.WizardNdac));
+            var wizard = Statics.ItsIModel.GuiWizardFactory.FindWizardsByName(GuiTranslation.Translate("SettingsWizard", ModuleType.Wizard));
             if (wizard != null)
             {
                 wizard.AppControlFactory = MainFactory;
@@ -968,7 +968,7 @@ namespace BELROBEX.EvveLia
 
         private void ShowPortMirroringWizard()
         {
-            var wizard = Statics.ItsIModel.GuiWizardFactory.FindWizardsByName(GuiTranslation.Translate("PortMirroringWizard", ModuleType.WizardNdac));
+            var wizard = Statics.ItsIModel.GuiWizardFactory.FindWizardsByName(GuiTranslation.Translate("PortMirroringWizard", ModuleType.Default));
             if (wizard != null)
             {
                 wizard.AppControlFactory = MainFactory;
@@ -1060,12 +1060,12 @@ namespace BELROBEX.EvveLia
 
         public ICommand DeleteXLinksCommand => deleteXLinksCommand ?? (deleteXLinksCommand =
             new RelayCommand<object>(x => { DeleteXLinksRequest(); },
-                x => HasSelectedLinksOfFamilyType(ElementFamilyType.Telecom_Node)));
+                x => HasSelectedLinksOfFamilyType(ElementFamilyType.XTran)));
 
 
         private void DeleteXLinksRequest()
         {
-            var result = DXMessageBox.Show(GuiTranslation.Translate("ECDeleteLinkText", ModuleType.EquipmentConfig), GuiTranslation.Translate("ECDeleteLinkQuestion", ModuleType.EquipmentConfig),
+            var result = DXMessageBox.Show(GuiTranslation.Translate("ECDeleteLinkText", ModuleType.MainApp), GuiTranslation.Translate("ECDeleteLinkQuestion", ModuleType.MainApp),
                 MessageBoxButton.OKCancel, MessageBoxImage.Question);
             if (result == MessageBoxResult.OK)
             {
@@ -1073,7 +1073,7 @@ namespace BELROBEX.EvveLia
                 // DeleteLink call in the loop.
                 var last = AllLinksSelection.Count <= 1;
 
-                foreach (var address in GetSelectedLinksOfFamilyType(ElementFamilyType.Telecom_Node)
+                foreach (var address in GetSelectedLinksOfFamilyType(ElementFamilyType.XTran)
                     .OfType<LinkAddress>())
                 {
                     Statics.ItsIModel.DeleteLink(address.FirstEndPoint, address.SecondEndPoint, last);
@@ -1097,7 +1097,7 @@ namespace BELROBEX.EvveLia
                 wizard.ClearData = true;
 
                 var dialog = new WizardDialogViewModel(wizard, Statics.Icon);
-                dialog.WizardTitle = GuiTranslation.Translate("CutLinkInsertNodeWizard", ModuleType.WizardNdac);
+                dialog.WizardTitle = GuiTranslation.Translate("CutLinkInsertNodeWizard", ModuleType.Wizard);
                 dialog.ShowWindow(AppInterface.GetGuiMainWindow());
                 GcCommandExecute();
             }
@@ -1123,7 +1123,7 @@ namespace BELROBEX.EvveLia
                 wizard.ClearData = true;
 
                 var dialog = new WizardDialogViewModel(wizard, Statics.Icon);
-                dialog.WizardTitle = GuiTranslation.Translate("GlueLinkWizard", ModuleType.WizardNdac);
+                dialog.WizardTitle = GuiTranslation.Translate("GlueLinkWizard", ModuleType.Wizard);
                 dialog.ShowWindow(AppInterface.GetGuiMainWindow());
                 GcCommandExecute();
             }
@@ -1334,7 +1334,7 @@ namespace BELROBEX.EvveLia
             .Select(row => row.ItsElement)
             .OfType<ConfiguredNode>()
             .Where(node => node.ElementStatus != EnumLedStatus.Off &&
-                           node.ElementFamilyType == ElementFamilyType.Telecom_Transceptor)
+                           node.ElementFamilyType == ElementFamilyType.XTran)
             .Select(node => node.GetElementAddress()).ToList();
 
         /// <summary>
@@ -1344,7 +1344,7 @@ namespace BELROBEX.EvveLia
         private ConfiguredNode FirstNode => (AllElementsSelection.Count == 1
                                                 ? AllElementsSelection[0].ItsElement as ConfiguredNode
                                                 : null) is ConfiguredNode node && node.ElementFamilyType ==
-                                            ElementFamilyType.Telecom_Transceptor
+                                            ElementFamilyType.XTran
             ? node
             : null;
 
@@ -1403,7 +1403,7 @@ namespace BELROBEX.EvveLia
         private Dictionary<int, List<Address>> GetXtranNodesPerEm()
         {
             var xtranPerEm = new Dictionary<int, List<Address>>();
-            foreach (var selectedAddress in GetSelectedNodesOfFamilyType(ElementFamilyType.Telecom_Transceptor))
+            foreach (var selectedAddress in GetSelectedNodesOfFamilyType(ElementFamilyType.XTran))
             {
                 if (!xtranPerEm.ContainsKey(selectedAddress.Number))
                 {
@@ -1430,7 +1430,7 @@ namespace BELROBEX.EvveLia
         {
             var xtranPerEm = new Dictionary<int, List<Address>>();
             foreach (var selectedAddress in GetSelectedClearableElementsOfFamilyType(
-                ElementFamilyType.Telecom_Transceptor))
+                ElementFamilyType.XTran))
             {
                 if (!xtranPerEm.ContainsKey(selectedAddress.NodeAddress.Number))
                 {
@@ -1906,7 +1906,7 @@ namespace BELROBEX.EvveLia
             AllElements.SuppressNotifications = true;
             // Remote nodes get no child rows. If a node exposes module ports directly, those are
             // used instead of the card/port hierarchy.
-            foreach (var node in configuredNodes.Where(node => node.ElementFamilyType != ElementFamilyType.Remote))
+            foreach (var node in configuredNodes.Where(node => node.ElementFamilyType != ElementFamilyType.OMS))
             {
                 var cards = node.GetListChildren(ref result);
                 var childModulePorts = node.GetAllChildsOfType(AddressType.PortAddress);
@@ -2345,7 +2345,7 @@ namespace BELROBEX.EvveLia
 
         #endregion
 
-        private MessageBoxResult ShowMessagebox(string key, MessageBoxButton buttons = MessageBoxButton.OK, MessageBoxImage image = MessageBoxImage.Information, ModuleType moduleType = ModuleType.NdacSettings)
+        private MessageBoxResult ShowMessagebox(string key, MessageBoxButton buttons = MessageBoxButton.OK, MessageBoxImage image = MessageBoxImage.Information, ModuleType moduleType = ModuleType.Dashboard)
         {
             // Translation keys are built from the suffixes "Body" and "Title". For example,
             // "ConfirmClearNodes" uses "ConfirmClearNodesBody" and "ConfirmClearNodesTitle".
@@ -2355,7 +2355,7 @@ namespace BELROBEX.EvveLia
                 buttons, image);
         }
 
-        private string Translate(string key, ModuleType moduleType = ModuleType.NdacSettings)
+        private string Translate(string key, ModuleType moduleType = ModuleType.Dashboard)
         {
             return GuiTranslation.Translate(key, moduleType);
         }

@@ -127,7 +127,7 @@ namespace BELROBEX.GenericDevice.ElementManager
         {
             public override PropertyType GetPropertyType()
             {
-                return PropertyType.RangeInteger;
+                return PropertyType.ReadThrough;
             }
         }
 
@@ -174,14 +174,14 @@ namespace BELROBEX.GenericDevice.ElementManager
             public static readonly Dictionary<int, string> EnumToString
                 = new Dictionary<int, string>
                 {
-                    { (int)Values.Disabled, GuiTranslation.Translate("Disabled", ModuleType.ElementManagerText) },
-                    { (int)Values.RedundancyManager, GuiTranslation.Translate("RedundancyManager", ModuleType.ElementManagerText) },
-                    { (int)Values.NonRedundancyManager, GuiTranslation.Translate("NonRedundancyManager", ModuleType.ElementManagerText) }
+                    { (int)Values.Disabled, GuiTranslation.Translate("Disabled", ModuleType.MainApp) },
+                    { (int)Values.RedundancyManager, GuiTranslation.Translate("RedundancyManager", ModuleType.Default) },
+                    { (int)Values.NonRedundancyManager, GuiTranslation.Translate("NonRedundancyManager", ModuleType.Default) }
                 };
 
             public override PropertyType GetPropertyType()
             {
-                return PropertyType.RangeInteger;
+                return PropertyType.ReadThrough;
             }
 
             /// <summary>
@@ -226,7 +226,7 @@ namespace BELROBEX.GenericDevice.ElementManager
         {
             public override PropertyType GetPropertyType()
             {
-                return PropertyType.RangeInteger;
+                return PropertyType.ReadThrough;
             }
         }
 
@@ -263,7 +263,7 @@ namespace BELROBEX.GenericDevice.ElementManager
         {
             public override PropertyType GetPropertyType()
             {
-                return PropertyType.RangeInteger;
+                return PropertyType.ReadThrough;
             }
         }
 
@@ -309,14 +309,14 @@ namespace BELROBEX.GenericDevice.ElementManager
             public static readonly Dictionary<int, string> EnumToString
                 = new Dictionary<int, string>
                 {
-                    { (int)Values.Disabled, GuiTranslation.Translate("Disabled", ModuleType.ElementManagerText) },
-                    { (int)Values.Normal, GuiTranslation.Translate("Normal", ModuleType.ElementManagerText) },
-                    { (int)Values.Abnormal, GuiTranslation.Translate("Abnormal", ModuleType.ElementManagerText) }
+                    { (int)Values.Disabled, GuiTranslation.Translate("Disabled", ModuleType.MainApp) },
+                    { (int)Values.Normal, GuiTranslation.Translate("Normal", ModuleType.Default) },
+                    { (int)Values.Abnormal, GuiTranslation.Translate("Abnormal", ModuleType.Default) }
                 };
 
             public override PropertyType GetPropertyType()
             {
-                return PropertyType.RangeInteger;
+                return PropertyType.ReadThrough;
             }
 
             public override Dictionary<int, string> GetEnums()
@@ -356,7 +356,7 @@ namespace BELROBEX.GenericDevice.ElementManager
         {
             public override PropertyType GetPropertyType()
             {
-                return PropertyType.RangeInteger;
+                return PropertyType.ReadThrough;
             }
         }
 
@@ -393,7 +393,7 @@ namespace BELROBEX.GenericDevice.ElementManager
         {
             public override PropertyType GetPropertyType()
             {
-                return PropertyType.RangeInteger;
+                return PropertyType.ReadThrough;
             }
         }
 
@@ -427,7 +427,7 @@ namespace BELROBEX.GenericDevice.ElementManager
         {
             public override PropertyType GetPropertyType()
             {
-                return PropertyType.RangeInteger;
+                return PropertyType.ReadThrough;
             }
         }
 
@@ -461,7 +461,7 @@ namespace BELROBEX.GenericDevice.ElementManager
         {
             public override PropertyType GetPropertyType()
             {
-                return PropertyType.RangeInteger;
+                return PropertyType.ReadThrough;
             }
         }
 

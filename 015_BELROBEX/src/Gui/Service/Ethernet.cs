@@ -106,13 +106,13 @@ namespace BELROBEX.Gui.Service {
 
     public class GuiServiceEthernetName : PropertyGui<string> {
       public GuiServiceEthernetName(IModelElement parent, Type type, string expanderDefinition)
-        : base(parent, type, expanderDefinition, typeof(NetworkConfigurator.Service.VirtualLanName).Name, EPropertyOwner.Element, PropertyType.STRG) {
+        : base(parent, type, expanderDefinition, typeof(NetworkConfigurator.Service.VirtualLanName).Name, EPropertyOwner.Element, PropertyType.DatabaseProperty) {
         PropertyImplementationGUI.SetGuiLabel(GuiTranslation.Translate("ServiceEthernetName"));
       }
 
       public override void LoadPropertyBehaviours() {
-        PropertyBehaviours.Add(new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.Text,
-          IPropertyImplementationGUI.EGuiType.Text, false, true, true, EmType.Nemo, EIndicatorStatus.Undefined,
+        PropertyBehaviours.Add(new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox,
+          IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.estring, EIndicatorStatus.eIndicatorOff,
           EmPropertyType, enumWidth: 80));
       }
     }
@@ -122,13 +122,13 @@ namespace BELROBEX.Gui.Service {
     /// </summary>
     public class GuiServiceEthernetId : PropertyGui<int> {
       public GuiServiceEthernetId(IModelElement parent, Type type, string expanderDefinition)
-        : base(parent, type, expanderDefinition, typeof(NetworkConfigurator.Service.UsedVIDProperty).Name, EPropertyOwner.Element, PropertyType.INT) {
+        : base(parent, type, expanderDefinition, typeof(NetworkConfigurator.Service.UsedVIDProperty).Name, EPropertyOwner.Element, PropertyType.DatabaseProperty) {
         PropertyImplementationGUI.SetGuiLabel(GuiTranslation.Translate("ServiceEthernetId"));
       }
 
       public override void LoadPropertyBehaviours() {
-        PropertyBehaviours.Add(new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.Text,
-          IPropertyImplementationGUI.EGuiType.Text, false, true, true, EmType.Old, EIndicatorStatus.NoIndicator,
+        PropertyBehaviours.Add(new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox,
+          IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.eint, EIndicatorStatus.eIndicatorOff,
           EmPropertyType, enumWidth: 80));
       }
     }

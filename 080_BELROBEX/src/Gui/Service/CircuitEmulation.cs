@@ -26,7 +26,7 @@ namespace BELROBEX.Gui.Service
             /// service name text.
             /// </summary>
             public GuiServiceTdmName(IModelElement parent, Type type, string expanderDefinition)
-            : base(parent, type, expanderDefinition, typeof(VirtualLanName).Name, EPropertyOwner.ServiceMemberElement, PropertyType.CharacterString)
+            : base(parent, type, expanderDefinition, typeof(VirtualLanName).Name, EPropertyOwner.ServiceMemberElement, PropertyType.DatabaseProperty)
             {
                 PropertyImplementationGUI.SetGuiLabel(GuiTranslation.Translate("ServiceEthernetName"));
             }
@@ -34,8 +34,8 @@ namespace BELROBEX.Gui.Service
             public override void LoadPropertyBehaviours()
             {
                 // Edit box in both modes with a limit of 80 characters.
-                GuiPropertyBehaviour guiPropertyBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.EditBox, IPropertyImplementationGUI.EGuiType.EditBox, false,
-                                                                    true, true, EmType.Both, EIndicatorStatus.NORMAL, this.EmPropertyType, null, true, false, 80);
+                GuiPropertyBehaviour guiPropertyBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox, IPropertyImplementationGUI.EGuiType.TextBox, false,
+                                                                    true, true, EmType.estring, EIndicatorStatus.eIndicatorOn, this.EmPropertyType, null, true, false, 80);
 
                 PropertyBehaviours.Add(guiPropertyBehaviour);
             }

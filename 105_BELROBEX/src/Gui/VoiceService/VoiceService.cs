@@ -166,7 +166,7 @@ namespace BELROBEX.Gui.VoiceService
             /// <param name="parent"></param>
             public GuiServiceEthernetName(IModelElement parent, Type type, string expanderDefinition) :
                 base(parent, type, expanderDefinition, typeof(VirtualLanName).Name,
-                        EPropertyOwner.Service, PropertyType.READ_ONLY)
+                        EPropertyOwner.Service, PropertyType.Reading)
             {
                 // Read-only field showing the virtual LAN name.
                 PropertyImplementationGUI.SetGuiLabel(GuiTranslation.Translate("ServiceEthernetName"));
@@ -178,13 +178,13 @@ namespace BELROBEX.Gui.VoiceService
             public override void LoadPropertyBehaviours()
             {
                 // Vertical table with an eId2 editor, no indicator and a width value of 80.
-                GuiPropertyBehaviour back = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.VerticalTable,
-                                                                     IPropertyImplementationGUI.EGuiType.VerticalTable,
+                GuiPropertyBehaviour back = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox,
+                                                                     IPropertyImplementationGUI.EGuiType.TextBox,
                                                                      false,
                                                                      true,
                                                                      true,
-                                                                     EmType.eId2,
-                                                                     Common.EIndicatorStatus.None,
+                                                                     EmType.estring,
+                                                                     Common.EIndicatorStatus.eIndicatorOff,
                                                                      EmPropertyType,
                                                                      null,
                                                                      true,
@@ -205,7 +205,7 @@ namespace BELROBEX.Gui.VoiceService
             /// <param name="parent"></param>
             public GuiServiceEthernetId(IModelElement parent, Type type, string expanderDefinition) :
                 base(parent, type, expanderDefinition, typeof(UsedVIDProperty).Name,
-                        EPropertyOwner.Service, PropertyType.READ_WRITE)
+                        EPropertyOwner.Service, PropertyType.WriteThrough)
             {
                 // Although declared read-write, this field shows the used VID under the
                 // ServiceEthernetId label.
@@ -220,13 +220,13 @@ namespace BELROBEX.Gui.VoiceService
             {
                 // Same layout as the name field, but with an integer editor and a progress
                 // indicator.
-                GuiPropertyBehaviour back = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.VerticalTable,
-                                                                     IPropertyImplementationGUI.EGuiType.VerticalTable,
+                GuiPropertyBehaviour back = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox,
+                                                                     IPropertyImplementationGUI.EGuiType.TextBox,
                                                                      false,
                                                                      true,
                                                                      true,
-                                                                     EmType.eInt,
-                                                                     Common.EIndicatorStatus.Progress,
+                                                                     EmType.eint,
+                                                                     Common.EIndicatorStatus.eIndicatorOn,
                                                                      EmPropertyType,
                                                                      null,
                                                                      true,
