@@ -19,13 +19,13 @@ namespace BELROBEX.GUIModel
                 base.StateChangeProperty = true;
                 // To Text cell
                 var supportedText = new GuiPropertyBehaviour(
-                    EGuiType.Text,
-                    EGuiType.Text,
+                    EGuiType.TextBox,
+                    EGuiType.TextBox,
                     false,
                     true,
                     true,
-                    Common.EmType.EmTypeB,
-                    EIndicatorStatus.None,
+                    Common.EmType.eint,
+                    EIndicatorStatus.eIndicatorOff,
                     base.EmPropertyType,
                     null,
                     true,

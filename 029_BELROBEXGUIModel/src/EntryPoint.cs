@@ -21,7 +21,7 @@ namespace BELROBEX.GUIModel {
         }
 
         public bool IsExternalElement => false;
-        public virtual ElementFamilyType ElementFamilyType => ElementFamilyType.FamilyType3;
+        public virtual ElementFamilyType ElementFamilyType => ElementFamilyType.XTran;
 
         private IPropertyContainer propertyContainer = new PropertyContainer();
 
@@ -452,35 +452,35 @@ namespace BELROBEX.GUIModel {
 
         public class GuiPollState : PropertyImplementationGUI<int> {
             public override void LoadPropertyBehaviours() {
-                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.GuiTypeLabel, EGuiType.GuiTypeNone, false, true, true, EmType.None, EIndicatorStatus.Disabled, EmPropertyType);
+                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.Label, EGuiType.GuiTypeNone, false, true, true, EmType.eenum, EIndicatorStatus.eIndicatorOff, EmPropertyType);
                 PropertyBehaviours.Add(propertyBehaviour);
             }
         }
 
         public class GuiActiveDcnIpAddress : PropertyImplementationGUI<string> {
             public override void LoadPropertyBehaviours() {
-                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.GuiTypeLabel, EGuiType.GuiTypeNone, false, true, true, EmType.Red, EIndicatorStatus.Disabled, EmPropertyType);
+                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.Label, EGuiType.GuiTypeNone, false, true, true, EmType.estring, EIndicatorStatus.eIndicatorOff, EmPropertyType);
                 PropertyBehaviours.Add(propertyBehaviour);
             }
         }
 
         public class GuiActiveDcnGateway : PropertyImplementationGUI<string> {
             public override void LoadPropertyBehaviours() {
-                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.GuiTypeLabel, EGuiType.GuiTypeNone, false, true, true, EmType.Red, EIndicatorStatus.Disabled, EmPropertyType);
+                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.Label, EGuiType.GuiTypeNone, false, true, true, EmType.estring, EIndicatorStatus.eIndicatorOff, EmPropertyType);
                 PropertyBehaviours.Add(propertyBehaviour);
             }
         }
 
         public class GuiBackupEntryPointName : PropertyImplementationGUI<string> {
             public override void LoadPropertyBehaviours() {
-                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.GuiTypeLabel, EGuiType.GuiTypeNone, false, true, true, EmType.Red, EIndicatorStatus.Disabled, EmPropertyType);
+                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.Label, EGuiType.GuiTypeNone, false, true, true, EmType.estring, EIndicatorStatus.eIndicatorOff, EmPropertyType);
                 PropertyBehaviours.Add(propertyBehaviour);
             }
         }
 
         public class GuiConfiguredGateway : PropertyImplementationGUI<string> {
             public override void LoadPropertyBehaviours() {
-                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.GuiTypeLabel, EGuiType.GuiTypeNone, false, true, true, EmType.Red, EIndicatorStatus.Disabled, EmPropertyType);
+                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.Label, EGuiType.GuiTypeNone, false, true, true, EmType.estring, EIndicatorStatus.eIndicatorOff, EmPropertyType);
                 PropertyBehaviours.Add(propertyBehaviour);
             }
         }
@@ -488,14 +488,14 @@ namespace BELROBEX.GUIModel {
         public class GuiRedundantGateway : PropertyImplementationGUI<string> {
             public override void LoadPropertyBehaviours() {
                 //Disable
-                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.GuiTypeLabel, EGuiType.GuiTypeNone, false, false, false, EmType.Red, EIndicatorStatus.Disabled, EmPropertyType);
+                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.Label, EGuiType.GuiTypeNone, false, false, false, EmType.estring, EIndicatorStatus.eIndicatorOff, EmPropertyType);
                 PropertyBehaviours.Add(propertyBehaviour);
             }
         }
 
         public class ActiveDcnIpAddress : IPropertyImplementationCommon<string> {
             public override PropertyType GetPropertyType() {
-                return PropertyType.TypeIpAddress;
+                return PropertyType.Information;
             }
 
             public override string GetDefaultValue() {
@@ -505,7 +505,7 @@ namespace BELROBEX.GUIModel {
 
         public class EpName : IPropertyImplementationCommon<string> {
             public override PropertyType GetPropertyType() {
-                return PropertyType.TypeString;
+                return PropertyType.DatabaseProperty;
             }
 
             public override string GetDefaultValue() {
@@ -515,21 +515,21 @@ namespace BELROBEX.GUIModel {
 
         public class GuiEpName : PropertyImplementationGUI<string> {
             public override void LoadPropertyBehaviours() {
-                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.GuiTypeLabel,
-                    EGuiType.GuiTypeNone, false, true, true, EmType.Red, EIndicatorStatus.Disabled, EmPropertyType);
+                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.Label,
+                    EGuiType.GuiTypeNone, false, true, true, EmType.estring, EIndicatorStatus.eIndicatorOff, EmPropertyType);
                 PropertyBehaviours.Add(propertyBehaviour);
             }
         }
 
         public class EpSubRange : IPropertyImplementationCommon<string> {
             public override PropertyType GetPropertyType() {
-                return PropertyType.TypeString;
+                return PropertyType.DatabaseProperty;
             }
         }
 
         public class GuiEpSubRange : PropertyImplementationGUI<string> {
             public override void LoadPropertyBehaviours() {
-                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.GuiTypeLabel, EGuiType.GuiTypeNone, false, true, true, EmType.Red, EIndicatorStatus.Disabled, EmPropertyType);
+                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.Label, EGuiType.GuiTypeNone, false, true, true, EmType.estring, EIndicatorStatus.eIndicatorOff, EmPropertyType);
                 PropertyBehaviours.Add(propertyBehaviour);
             }
         }
@@ -537,15 +537,15 @@ namespace BELROBEX.GUIModel {
         public class GuiRedundantIpAddress : PropertyImplementationGUI<string> {
             public override void LoadPropertyBehaviours() {
                 //Disable
-                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.GuiTypeLabel,
-                    EGuiType.GuiTypeNone, false, false, false, EmType.Red, EIndicatorStatus.Disabled, EmPropertyType);
+                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.Label,
+                    EGuiType.GuiTypeNone, false, false, false, EmType.estring, EIndicatorStatus.eIndicatorOff, EmPropertyType);
                 PropertyBehaviours.Add(propertyBehaviour);
             }
         }
 
         public class ConfiguredIpAddress : IPropertyImplementationCommon<string> {
             public override PropertyType GetPropertyType() {
-                return PropertyType.TypeString;
+                return PropertyType.DatabaseProperty;
             }
 
             public override string GetDefaultValue() {
@@ -555,8 +555,8 @@ namespace BELROBEX.GUIModel {
 
         public class GuiConfiguredIpAddress : PropertyImplementationGUI<string> {
             public override void LoadPropertyBehaviours() {
-                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.GuiTypeLabel,
-                    EGuiType.GuiTypeNone, false, true, true, EmType.Red, EIndicatorStatus.Disabled, EmPropertyType);
+                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.Label,
+                    EGuiType.GuiTypeNone, false, true, true, EmType.estring, EIndicatorStatus.eIndicatorOff, EmPropertyType);
                 PropertyBehaviours.Add(propertyBehaviour);
             }
         }
@@ -573,12 +573,12 @@ namespace BELROBEX.GUIModel {
             /// </summary>
             private static readonly Dictionary<int, string> EnumToString = new Dictionary<int, string>
             {
-                {(int) Values.DiscoveringPhase, GuiTranslation.Translate("DiscoveringPhase", ModuleType.GuiModel)},
-                {(int) Values.OperationalPhase, GuiTranslation.Translate("OperationalPhase", ModuleType.GuiModel)}
+                {(int) Values.DiscoveringPhase, GuiTranslation.Translate("DiscoveringPhase", ModuleType.MainApp)},
+                {(int) Values.OperationalPhase, GuiTranslation.Translate("OperationalPhase", ModuleType.MainApp)}
             };
 
             public override PropertyType GetPropertyType() {
-                return PropertyType.TypeString;
+                return PropertyType.DatabaseProperty;
             }
 
             public override int GetDefaultValue() {
@@ -595,8 +595,8 @@ namespace BELROBEX.GUIModel {
 
         public class GuiEpPhase : PropertyImplementationGUI<int> {
             public override void LoadPropertyBehaviours() {
-                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.GuiTypeCombo,
-                    EGuiType.GuiTypeNone, false, false, true, EmType.None, EIndicatorStatus.Disabled, EmPropertyType) ;
+                GuiPropertyBehaviour propertyBehaviour = new GuiPropertyBehaviour(EGuiType.ComboBox,
+                    EGuiType.GuiTypeNone, false, false, true, EmType.eenum, EIndicatorStatus.eIndicatorOff, EmPropertyType) ;
                 PropertyBehaviours.Add(propertyBehaviour);
             }
         }

@@ -34,13 +34,13 @@ namespace BELROBEX.GUIModel
                 // The connection state is read-only and GUI-only; a change in its value refreshes
                 // the caption.
                 GuiPropertyBehaviour property = new GuiPropertyBehaviour
-                    (IPropertyImplementationGUI.EGuiType.Text,  // UIElement type
-                    IPropertyImplementationGUI.EGuiType.None, // PropertyInfo type
+                    (IPropertyImplementationGUI.EGuiType.TextBox,  // UIElement type
+                    IPropertyImplementationGUI.EGuiType.GuiTypeNone, // PropertyInfo type
                      false,  // Can't Edit
                      true,  // Can read
                      true, // Gui only
-                     EmType.GUI_INTEGER_StatusConnectionState,   // GUI property type
-                     EIndicatorStatus.None,     // Does not matter at this point
+                     EmType.eint,   // GUI property type
+                     EIndicatorStatus.eIndicatorOff,     // Does not matter at this point
                      EmPropertyType,      // Get get EmPropertyType from parent (this case PropertyImplementationGUI) 
                      null,      // Don't need a converter
                      true,      // This is a state change property
@@ -72,13 +72,13 @@ namespace BELROBEX.GUIModel
                 StateChangeProperty = true;                 //this is the property that is checked for the change in pgCaption (Icon and Name)
                 // Same layout as the connection state, using the measured node alarm state type.
                 GuiPropertyBehaviour property = new GuiPropertyBehaviour
-                    (IPropertyImplementationGUI.EGuiType.Text,  // UIElement type
-                    IPropertyImplementationGUI.EGuiType.None, // PropertyInfo type
+                    (IPropertyImplementationGUI.EGuiType.TextBox,  // UIElement type
+                    IPropertyImplementationGUI.EGuiType.GuiTypeNone, // PropertyInfo type
                      false,  // Can't Edit
                      true,  // Can read
                      true, // Gui only
-                     EmType.GUI_INTEGER_StatusMeasuredNodeAlarmState,   // GUI property type
-                     EIndicatorStatus.None,     // Does not matter at this point
+                     EmType.eint,   // GUI property type
+                     EIndicatorStatus.eIndicatorOff,     // Does not matter at this point
                      EmPropertyType,      // Get get EmPropertyType from parent (this case PropertyImplementationGUI) 
                      null,      // Don't need a converter
                      true,      // This is a state change property

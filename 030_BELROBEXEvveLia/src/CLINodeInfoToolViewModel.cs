@@ -74,13 +74,13 @@ namespace BELROBEX.EvveLia {
 
         public override string Name {
             get {
-                return GuiTranslation.Translate("AVNodeInfoToolName", ModuleType.EvveLia);
+                return GuiTranslation.Translate("AVNodeInfoToolName", ModuleType.MainApp);
             }
         }
 
         public override string Description {
             get {
-                return GuiTranslation.Translate("AVNodeInfoDescription", ModuleType.EvveLia);
+                return GuiTranslation.Translate("AVNodeInfoDescription", ModuleType.MainApp);
             }
         }
 
@@ -264,9 +264,9 @@ namespace BELROBEX.EvveLia {
                 // report a CLI interface. Other elements get no message and keep the previous
                 // command file.
                 if (ItsElement is ConfiguredNode) {
-                    AddOutputMessage(GuiTranslation.Translate("AVSelectedDeviceOutput", ModuleType.EvveLia) + " " + selectedElement + ", using cli.xml as input");
+                    AddOutputMessage(GuiTranslation.Translate("AVSelectedDeviceOutput", ModuleType.MainApp) + " " + selectedElement + ", using cli.xml as input");
                 } else if (ItsElement is ISwitchCard && (ItsElement as ISwitchCard).HasCliInterface) {
-                    AddOutputMessage(GuiTranslation.Translate("AVSelectedDeviceOutput", ModuleType.EvveLia) + " " + selectedElement + ", using " + (ItsElement as ISwitchCard).CliFile + " as input");
+                    AddOutputMessage(GuiTranslation.Translate("AVSelectedDeviceOutput", ModuleType.MainApp) + " " + selectedElement + ", using " + (ItsElement as ISwitchCard).CliFile + " as input");
                 }
                 // Runs before the change notification so that the new categories, commands and
                 // history are in place when the view reacts.
@@ -392,14 +392,14 @@ namespace BELROBEX.EvveLia {
                             // free text. The label is the parameter name, which ExecCmd uses to
                             // match values back.
                             if (cliParam.HasAllowedValues) {
-                                paramContent = new ContentControlViewModel(cliParam.ParameterName, string.Empty, IPropertyImplementationGUI.EGuiType.TYPE_ENUMERATION);
+                                paramContent = new ContentControlViewModel(cliParam.ParameterName, string.Empty, IPropertyImplementationGUI.EGuiType.ComboBox);
                                 ComboBoxControlViewModel cb_model = paramContent.ItsContent as ComboBoxControlViewModel;
                                 if (cb_model != null) {
                                     cb_model.NewComboItems(cliParam.AllowedValues, -1);
                                     cb_model.NoSelection();
                                 }
                             } else if (cliParam.HasMinMaxValue) {
-                                paramContent = new ContentControlViewModel(cliParam.ParameterName, string.Empty, IPropertyImplementationGUI.EGuiType.TYPE_UINT);
+                                paramContent = new ContentControlViewModel(cliParam.ParameterName, string.Empty, IPropertyImplementationGUI.EGuiType.NumericTextbox);
                                 NumericTextBoxControlViewModel t_model = paramContent.ItsContent as NumericTextBoxControlViewModel;
                                 if (t_model != null) {
                                     t_model.MinValue = cliParam.MinValue;
@@ -407,7 +407,7 @@ namespace BELROBEX.EvveLia {
                                     t_model.DoValidation = true;
                                 }
                             } else {
-                                paramContent = new ContentControlViewModel(cliParam.ParameterName, string.Empty, IPropertyImplementationGUI.EGuiType.TYPE_STRING);
+                                paramContent = new ContentControlViewModel(cliParam.ParameterName, string.Empty, IPropertyImplementationGUI.EGuiType.TextBox);
                             }
                             this.CliParams.AddContent(paramContent);
                         }
@@ -670,7 +670,7 @@ namespace BELROBEX.EvveLia {
             if (equipmentRowTag.ContainsKey(element)) {
                 return;
             }
-            if (element.ElementFamilyType != ElementFamilyType.EQUIPMENT) {
+            if (element.ElementFamilyType != ElementFamilyType.XTran) {
                 return;
             }
             OverviewNodeRowTag rowTag = new OverviewNodeRowTag(element, parent);

@@ -103,14 +103,14 @@ namespace BELROBEX.Gui.Service
         /// </summary>
         public class GuiServiceEthernetName : PropertyGui<string>
         {
-            public GuiServiceEthernetName(IModelElement parent, Type type, string expanderDefinition) : base(parent, type, expanderDefinition, typeof(NetworkConfigurator.Service.VirtualLanName).Name, EPropertyOwner.Service, PropertyType.String)
+            public GuiServiceEthernetName(IModelElement parent, Type type, string expanderDefinition) : base(parent, type, expanderDefinition, typeof(NetworkConfigurator.Service.VirtualLanName).Name, EPropertyOwner.Service, PropertyType.DatabaseProperty)
             {
                 base.PropertyImplementationGUI.SetGuiLabel(GuiTranslation.Translate("ServiceEthernetName"));
             }
 
             public override void LoadPropertyBehaviours()
             {
-                GuiPropertyBehaviour pb = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.NoEGui, IPropertyImplementationGUI.EGuiType.NoEGui, false, true, true, EmType.EmLabel, EIndicatorStatus.STATE_OK, base.EmPropertyType, null, true, false, 80);
+                GuiPropertyBehaviour pb = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox, IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.estring, EIndicatorStatus.eIndicatorOn, base.EmPropertyType, null, true, false, 80);
                 base.PropertyBehaviours.Add(pb);
             }
         }
@@ -120,14 +120,14 @@ namespace BELROBEX.Gui.Service
         /// </summary>
         public class GuiServiceEthernetId : PropertyGui<int>
         {
-            public GuiServiceEthernetId(IModelElement parent, Type type, string expanderDefinition) : base(parent, type, expanderDefinition, typeof(UsedVIDProperty).Name, EPropertyOwner.Service, PropertyType.Integer)
+            public GuiServiceEthernetId(IModelElement parent, Type type, string expanderDefinition) : base(parent, type, expanderDefinition, typeof(UsedVIDProperty).Name, EPropertyOwner.Service, PropertyType.DatabaseProperty)
             {
                 base.PropertyImplementationGUI.SetGuiLabel(GuiTranslation.Translate("ServiceEthernetId"));
             }
 
             public override void LoadPropertyBehaviours()
             {
-                GuiPropertyBehaviour pb = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.NoEGui, IPropertyImplementationGUI.EGuiType.NoEGui, false, true, true, EmType.EmValue, EIndicatorStatus.STATE_UNKNOWN, base.EmPropertyType, null, true, false, 80);
+                GuiPropertyBehaviour pb = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox, IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.eint, EIndicatorStatus.eIndicatorOff, base.EmPropertyType, null, true, false, 80);
                 base.PropertyBehaviours.Add(pb);
             }
         }

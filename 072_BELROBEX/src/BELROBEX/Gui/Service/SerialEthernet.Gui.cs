@@ -129,16 +129,16 @@ namespace BELROBEX.Gui.Service
         {
             public GuiServiceEthernetName(IModelElement parent, Type type, String expanderDefinition)
                 : base(parent, type, expanderDefinition, typeof(NetworkConfigurator.Service.VirtualLanName).Name,
-                EPropertyOwner.Service, PropertyType.String)
+                EPropertyOwner.Service, PropertyType.DatabaseProperty)
             {
                 PropertyImplementationGUI.SetGuiLabel(GuiTranslation.Translate("ServiceEthernetName"));
             }
 
             public override void LoadPropertyBehaviours()
             {
-                var propGuiBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.Property,
-                IPropertyImplementationGUI.EGuiType.Property, false, true, true, EmType.Dropdown,
-                EIndicatorStatus.EnabledConfigured, EmPropertyType, null, true, false, 80);
+                var propGuiBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox,
+                IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.estring,
+                EIndicatorStatus.eIndicatorOn, EmPropertyType, null, true, false, 80);
                 PropertyBehaviours.Add(propGuiBehaviour);
             }
         }
@@ -151,16 +151,16 @@ namespace BELROBEX.Gui.Service
         {
             public GuiServiceEthernetId(IModelElement parent, Type type, String expanderDefinition)
                 : base(parent, type, expanderDefinition, typeof(NetworkConfigurator.Service.UsedVIDProperty).Name,
-                EPropertyOwner.Service, PropertyType.Integer)
+                EPropertyOwner.Service, PropertyType.DatabaseProperty)
             {
                 PropertyImplementationGUI.SetGuiLabel(GuiTranslation.Translate("ServiceEthernetId"));
             }
 
             public override void LoadPropertyBehaviours()
             {
-                var propGuiBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.Property,
-                IPropertyImplementationGUI.EGuiType.Property, false, true, true, EmType.TextBox,
-                EIndicatorStatus.Disabled, EmPropertyType, null, true, false, 80);
+                var propGuiBehaviour = new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox,
+                IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.eint,
+                EIndicatorStatus.eIndicatorOff, EmPropertyType, null, true, false, 80);
                 PropertyBehaviours.Add(propGuiBehaviour);
             }
         }
