@@ -1302,7 +1302,7 @@ namespace BELROBEX.DatabaseServer
 				result.AddErrorCode(new DBSMethodResult(DBSErrorCode._17016, ""));
 				RunningWcfCallStateHelper.SetResults(communicationId, new List<MethodResult> { result });
 				// tell the client the call is ready
-				RunningWcfCallStateHelper.SetRunningState(communicationId, LongRunningWcfState.Ready);
+				RunningWcfCallStateHelper.SetRunningState(communicationId, LongRunningWcfState.finished);
 
 				return;
 			}
@@ -1310,7 +1310,7 @@ namespace BELROBEX.DatabaseServer
 			{
 				SetPutBackupDatabaseOnNodesExecuting(true, cookie);
 				RunningWcfCallStateHelper.ClearResultAndStateAndReturnValue(communicationId);
-				RunningWcfCallStateHelper.SetRunningState(communicationId, LongRunningWcfState.Running);
+				RunningWcfCallStateHelper.SetRunningState(communicationId, LongRunningWcfState.running);
 
 				Stopwatch m_Stopwatch = Stopwatch.StartNew();
 
@@ -1379,7 +1379,7 @@ namespace BELROBEX.DatabaseServer
 						RunningWcfCallStateHelper.SetReturnValue(communicationId, result);
 						RunningWcfCallStateHelper.SetResults(communicationId, new List<MethodResult> { result });
 						// tell the client the call is ready
-						RunningWcfCallStateHelper.SetRunningState(communicationId, LongRunningWcfState.Ready);
+						RunningWcfCallStateHelper.SetRunningState(communicationId, LongRunningWcfState.finished);
 						SetPutBackupDatabaseOnNodesExecuting(false, cookie);
 						RunningWcfCallStateHelper.WaitForClientToGetResults(communicationId, 5000);
 					}

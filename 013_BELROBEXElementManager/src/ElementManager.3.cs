@@ -221,7 +221,7 @@ namespace BELROBEX.ElementManager
                             id = newNode.Id;
                             NotificationHandler<IWCFModelSynchronisationCallback>.CommitCallbacks();
 
-                            LogHelper.AddLogEvent(cookie, LogEventCode.NMS_Tx_CreateNode, ((IAddressedElement)newNode).GetElementAddress(), new object[] { type, result });
+                            LogHelper.AddLogEvent(cookie, LogEventCode.EMCreateNode, ((IAddressedElement)newNode).GetElementAddress(), new object[] { type, result });
                           }
                         }
                       }
@@ -311,7 +311,7 @@ namespace BELROBEX.ElementManager
 
                   // log event with node number and name instead of address because address is invalid by now
                   Address addressForLog = Address.CreateNodeAddress(nodeId, nodeName);
-                  LogHelper.AddLogEvent(cookie, LogEventCode.NMS_Tx_DeleteNode, addressForLog, new object[] { node.Type, result });
+                  LogHelper.AddLogEvent(cookie, LogEventCode.EMDeleteNode, addressForLog, new object[] { node.Type, result });
                 }
               }
             }
@@ -454,7 +454,7 @@ namespace BELROBEX.ElementManager
           // so every thread clears its own element.
           ThreadManager.CreateThread(threadName, () => element.ClearSNMPAgent(clearDcn), ref methodResultTemp);
           ThreadManager.StartThread(threadName, ref methodResultTemp, clearDcn);
-          LogHelper.AddLogEvent(cookie, LogEventCode.NMS_Tx_ClearNode_wDcn, element.GetElementAddress(), new object[] { string.Format("{0}", clearDcn ? "with discovery" : "") });
+          LogHelper.AddLogEvent(cookie, LogEventCode.EMClearNode, element.GetElementAddress(), new object[] { string.Format("{0}", clearDcn ? "with discovery" : "") });
 
           result.AddErrorCode(methodResultTemp.ErrorCodes);
         }
@@ -502,7 +502,7 @@ namespace BELROBEX.ElementManager
                 string threadName = "Reboot thread for node " + node.Name;
                 ThreadManager.CreateThread(threadName, node.RebootSNMPAgent, ref methodResultTemp);
                 ThreadManager.StartThread(threadName, ref methodResultTemp, null);
-                LogHelper.AddLogEvent(cookie, LogEventCode.NMS_Tx_SW_Reboot ,node.GetElementAddress(), new object[]{result});
+                LogHelper.AddLogEvent(cookie, LogEventCode.EMRebootNode ,node.GetElementAddress(), new object[]{result});
               }
               else
               {
@@ -705,7 +705,7 @@ namespace BELROBEX.ElementManager
                     if (methodResultPerNode.Success && licenseisOk)
                     {
                       node.Connect(true);
-                      LogHelper.AddLogEvent(cookie, LogEventCode.NMS_Tx_ConnectNode, node.GetElementAddress(), new object[] { methodResultPerNode } );
+                      LogHelper.AddLogEvent(cookie, LogEventCode.NCConnectNode, node.GetElementAddress(), new object[] { methodResultPerNode } );
 
                     }
                     if (!methodResultPerNode.Success)

@@ -108,7 +108,7 @@ namespace BELROBEX.ElementManager
                                 if (node != null && node.GetSNMPElement().GetRecoveryState() == RecoverState.Values.NotStarted)
                                 {
                                     node.Disconnect();
-                                    LogHelper.AddLogEvent(cookie, LogEventCode.DISCONNECT_NODE_SUCCESSFUL, node.GetElementAddress());
+                                    LogHelper.AddLogEvent(cookie, LogEventCode.NCDisconnectNode, node.GetElementAddress());
                                 }
                             });
 
@@ -203,7 +203,7 @@ namespace BELROBEX.ElementManager
             // The success log event records the start of the rollback, not its completion.
             if (result.Success)
             {
-                LogHelper.AddLogEvent(cookie, LogEventCode.ROLLBACK_SNMPA_SUCCESSFUL, address);
+                LogHelper.AddLogEvent(cookie, LogEventCode.EMRollbackNode, address);
             }
 
             Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "RollbackNode finished : result = {0} (time in method: {1})", new object[] { result, sw.ElapsedMilliseconds });
@@ -330,7 +330,7 @@ namespace BELROBEX.ElementManager
                             node.SwitchoverSNMPAgent(true, ref result);
                             if (result.Success)
                             {
-                                LogHelper.AddLogEvent(cookie, LogEventCode.SWITCH_OVER_SUCCESSFUL, address);
+                                LogHelper.AddLogEvent(cookie, LogEventCode.EMSwitchedoverCSM, address);
                             }
                         }
                         else
@@ -595,7 +595,7 @@ namespace BELROBEX.ElementManager
         public override void RunScenarios(List<Address> elements, string fromSyncStep, string toSyncStep, FeedbackData feedback, Cookie cookie, Guid communicationId)
         {
             RunningWcfCallStateHelper.ClearResultAndStateAndReturnValue(communicationId);
-            RunningWcfCallStateHelper.SetRunningState(communicationId, LongRunningWcfState.Running);
+            RunningWcfCallStateHelper.SetRunningState(communicationId, LongRunningWcfState.running);
             Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "RunScenarios({0}, {1} -> {2})", new object[] { elements.Count, fromSyncStep, toSyncStep });
 
             var sw = Stopwatch.StartNew();
@@ -750,7 +750,7 @@ namespace BELROBEX.ElementManager
             // Results are set before the state becomes Finished, so a caller polling for Finished
             // always finds them.
             RunningWcfCallStateHelper.SetResults(communicationId, results);
-            RunningWcfCallStateHelper.SetRunningState(communicationId, LongRunningWcfState.Finished);
+            RunningWcfCallStateHelper.SetRunningState(communicationId, LongRunningWcfState.finished);
         }
 
         #endregion IWcfElementManager Members

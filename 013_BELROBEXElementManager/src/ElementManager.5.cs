@@ -590,7 +590,7 @@ namespace BELROBEX.ElementManager
                                         newCardAddress = newCard.GetElementAddress();
                                         // Commit callbacks (future callbacks should be delayed until transaction is committed).
                                         NotificationHandler<IWCFModelSynchronisationCallback>.CommitCallbacks();
-                                        LogHelper.AddLogEvent(cookie, LogEventCode.ElementCreatedFmt, newCardAddress, cardType);
+                                        LogHelper.AddLogEvent(cookie, LogEventCode.EMCreateCard, newCardAddress, cardType);
                                     }
                                 }
                             }
@@ -655,7 +655,7 @@ namespace BELROBEX.ElementManager
                                     card.Dispose();
                                     // Commit callbacks (future callbacks should be delayed until transaction is committed).
                                     NotificationHandler<IWCFModelSynchronisationCallback>.CommitCallbacks();
-                                    LogHelper.AddLogEvent(cookie, LogEventCode.ElementRemovedFmt, address, card.Type, result);
+                                    LogHelper.AddLogEvent(cookie, LogEventCode.EMDeleteCard, address, card.Type, result);
                                 }
                             }
                         }

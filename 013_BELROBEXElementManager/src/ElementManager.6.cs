@@ -211,7 +211,7 @@ namespace BELROBEX.ElementManager
                             if (result.Success == true)
                             {
                                 NotificationHandler<IWCFModelSynchronisationCallback>.CommitCallbacks();
-                                LogHelper.AddLogEvent(cookie, LogEventCode.VirtualPortAdded, virtualPortAddress);
+                                LogHelper.AddLogEvent(cookie, LogEventCode.EMCreateLoopback, virtualPortAddress);
                             }
                         }
                     }
@@ -279,7 +279,7 @@ namespace BELROBEX.ElementManager
                                 if (result.Success == true)
                                 {
                                     NotificationHandler<IWCFModelSynchronisationCallback>.CommitCallbacks();
-                                    LogHelper.AddLogEvent(cookie, LogEventCode.VirtualPortRemoved, address);
+                                    LogHelper.AddLogEvent(cookie, LogEventCode.EMDeleteLoopback, address);
                                 }
                             }
                         }

@@ -263,28 +263,28 @@ namespace BELROBEX.ElementManager
             LogEventCode logEvent;
             if (rebootType == RebootType.OtherPU)
             {
-                logEvent = LogEventCode.LogRebootOtherPU;
+                logEvent = LogEventCode.EMStandbyCSM;
                 address = nodeAddress;
             }
             else if (rebootType == RebootType.ActivePU)
             {
-                logEvent = LogEventCode.LogRebootActivePU;
+                logEvent = LogEventCode.EMActiveCSM;
                 address = nodeAddress;
             }
             else if (rebootType == RebootType.Master)
             {
-                logEvent = LogEventCode.LogRebootMaster;
+                logEvent = LogEventCode.EMRebootAllIFMs;
                 address = nodeAddress;
             }
             else if (rebootType == RebootType.Slave)
             {
-                logEvent = LogEventCode.LogRebootSlave;
+                logEvent = LogEventCode.EMColdRebootAllIFMs;
                 address = nodeAddress;
             }
             else if (rebootType >= RebootType.IFMCardSlix && rebootType <= RebootType.IFMCardOSN26)
             {
                 //this is a IFM or OSN card
-                logEvent = LogEventCode.LogRebootIn;
+                logEvent = LogEventCode.EMRebootIFM;
                 // Card number is 1-based from the first enum member of the range, e.g. IFMCardSlix
                 // gives "IFM-1", the next member "IFM-2".
                 address = Address.CreateCardAddress(nodeAddress.Name, "IFM-" + (rebootType - RebootType.IFMCardSlix + 1));
@@ -292,14 +292,14 @@ namespace BELROBEX.ElementManager
             else if (rebootType >= RebootType.ODFCardSlix && rebootType <= RebootType.ODFCardOSN26)
             {
                 //this is a ODF or OSN card
-                logEvent = LogEventCode.LogRebootOut;
+                logEvent = LogEventCode.EMColdRebootIFM;
                 // ODF cards are numbered the same way and also get the "IFM-" prefix.
                 address = Address.CreateCardAddress(nodeAddress.Name, "IFM-" + (rebootType - RebootType.ODFCardSlix + 1));
             }
             else
             {
                 address = nodeAddress;
-                logEvent = LogEventCode.LogRebootNode;
+                logEvent = LogEventCode.EMRebootNode;
             }
 
             LogHelper.AddLogEvent(cookie, logEvent, address);

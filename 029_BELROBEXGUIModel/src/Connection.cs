@@ -111,7 +111,7 @@ namespace BELROBEX.GUIModel
                     }
                 }
 
-                if (ConnectionInfoFromDataHandler.TopologyType == TopologyTypes.AccessRing && this.MasterRingElement != null)
+                if (ConnectionInfoFromDataHandler.TopologyType == TopologyTypes.SubRing && this.MasterRingElement != null)
                 {
                     ConnectionWizardDataHandler tempDataHandler = this.MasterRingElement.GetDatahandler() as ConnectionWizardDataHandler;
 
@@ -232,7 +232,7 @@ namespace BELROBEX.GUIModel
 
                 // A master ring reloads its child access rings so their connection info stays in
                 // step with it.
-                if (ConnectionInfoFromDataHandler.TopologyType == TopologyTypes.MasterRing)
+                if (ConnectionInfoFromDataHandler.TopologyType == TopologyTypes.Ring)
                 {
                     foreach (KeyValuePair<Address, IElement> kvp in this.ItsChildren)
                     {

@@ -354,7 +354,7 @@ namespace BELROBEX.EvveLia
                     return false;
                 }
 
-                return (MeasurementRowFollowMe as MeasurmentRowTag).MeasurementStatus == MeasurementStatus.Configured;
+                return (MeasurementRowFollowMe as MeasurmentRowTag).MeasurementStatus == MeasurementStatus.Idle;
             }
         }
 
@@ -641,7 +641,7 @@ namespace BELROBEX.EvveLia
                 }
 
                 MeasurmentRowTag row = MeasurementRowFollowMe as MeasurmentRowTag;
-                return (row.MeasurementStatus == MeasurementStatus.Running) || (row.MeasurementStatus == MeasurementStatus.Unknown);
+                return (row.MeasurementStatus == MeasurementStatus.Running) || (row.MeasurementStatus == MeasurementStatus.ConnectionLost);
             }
         }
 
@@ -660,7 +660,7 @@ namespace BELROBEX.EvveLia
                 // The busy indicator is shown only when the measurement is not merely Configured.
                 // In that case the stop request is still sent, but with only the wait cursor
                 // shown.
-                if ((MeasurementRowFollowMe as MeasurmentRowTag).MeasurementStatus != MeasurementStatus.Configured)
+                if ((MeasurementRowFollowMe as MeasurmentRowTag).MeasurementStatus != MeasurementStatus.Idle)
                 {
                     BusyIndicatorBusyContent = "      " + GuiRD.GuiTranslation.Translate("ASStoppingMeasurement", ModuleType.GuiNDAC) + "      ";
                     BusyIndicatorIsBusy = true;

@@ -625,7 +625,7 @@ namespace BELROBEX.EvveLia
                 {
                     // Top-level groups push their elements to the root group; nested groups hand
                     // both elements and subgroups to their parent.
-                    Statics.ItsIModel.DeleteGroup(group, @group.IsTopGroup ? GroupElementMoveMode.ELEMENTS_TO_ROOT_GROUP : GroupElementMoveMode.ELEMENTS_AND_GROUPS_TO_PARENT_GROUP);
+                    Statics.ItsIModel.DeleteGroup(group, @group.IsTopGroup ? GroupElementMoveMode.MoveToRootGroups : GroupElementMoveMode.MoveToOwningGroups);
                 }
             }
         }
@@ -722,7 +722,7 @@ namespace BELROBEX.EvveLia
 
         private void MultipleRemove(List<IElement> elements)
         {
-            Statics.ItsIModel.MoveGroupElementsFromGroup(GroupRowFollowMe.ItsGroupNode, elements, GroupElementMoveMode.ELEMENTS_TO_PARENT_GROUP);
+            Statics.ItsIModel.MoveGroupElementsFromGroup(GroupRowFollowMe.ItsGroupNode, elements, GroupElementMoveMode.MoveToOwningGroups);
         }
 
         #endregion

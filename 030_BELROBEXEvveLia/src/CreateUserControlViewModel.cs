@@ -103,7 +103,7 @@ namespace BELROBEX.EvveLia
             {
                 // With no provider chosen a password is still demanded; only a non-BelrobexDb
                 // provider drops the need.
-                return SelectedAuthenticationProvider == null || SelectedAuthenticationProvider.AuthenticationProviderType == AuthenticationProviderType.BelrobexDb;
+                return SelectedAuthenticationProvider == null || SelectedAuthenticationProvider.AuthenticationProviderType == AuthenticationProviderType.TXCare;
             }
         }
 

@@ -710,7 +710,7 @@ namespace BELROBEX.EvveLia
                 // LargeNetworkMonitor licence. A null status or a zero count hides them. Without
                 // the expected client type, ShowStatuses keeps its current value, which starts as
                 // true.
-                ShowStatuses = methodResult.Success && licenseStatus?.GetNumberOfAvailableLicenses(LicenseType.LargeNetworkMonitor) > 0;
+                ShowStatuses = methodResult.Success && licenseStatus?.GetNumberOfAvailableLicenses(LicenseType.LargeNetworkMonitorFeature) > 0;
 
             }
         }

@@ -281,8 +281,8 @@ namespace BELROBEX.EvveLia
                 {
                     // Linear and circular connections come after all sub-rings, so they only
                     // receive nodes the sub-rings left.
-                    if (datahandler.XTRANConnectionInfo.TopologyType == NCDefinitions.TopologyTypes.Linear ||
-                        datahandler.XTRANConnectionInfo.TopologyType == NCDefinitions.TopologyTypes.Circular)
+                    if (datahandler.XTRANConnectionInfo.TopologyType == NCDefinitions.TopologyTypes.Point2Point ||
+                        datahandler.XTRANConnectionInfo.TopologyType == NCDefinitions.TopologyTypes.Ring)
                     {
                         LayoutInfoSubRingNodes(datahandler, circularCustomMap, subRingId);
                     }

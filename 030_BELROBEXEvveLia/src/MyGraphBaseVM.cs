@@ -2453,7 +2453,7 @@ namespace BELROBEX.EvveLia
                             var outNode = connectionInfo.ConnEdgeNodes.Contains(secondEndPoint.GetNode().ElementAddress);
                             if (asConnectionInNetwork)
                                 networkLinkTag.RemoveConnection(inNode, outNode);
-                            else if (connectionInfo.TopologyType == NCDefinitions.TopologyTypes.pp)
+                            else if (connectionInfo.TopologyType == NCDefinitions.TopologyTypes.Point2Point)
                                 networkLinkTag.DisableEdge();
                             else if (redundant)
                                 networkLinkTag.RemoveRedConnectionInfo(inNode, outNode);

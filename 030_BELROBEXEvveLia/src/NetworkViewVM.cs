@@ -1312,12 +1312,11 @@ namespace BELROBEX.EvveLia
             {
                 switch (info.TopologyType)
                 {
-                    case NCDefinitions.TopologyTypes.Direct:
-                    case NCDefinitions.TopologyTypes.Linear:
+                    case NCDefinitions.TopologyTypes.Point2Point:
                         ShowLinearProtectionInGraph(info);
                         break;
                     case NCDefinitions.TopologyTypes.Ring:
-                    case NCDefinitions.TopologyTypes.LinearRing:
+                    case NCDefinitions.TopologyTypes.SubRing:
                         ShowRingProtectionInGraph(info);
                         break;
                 }

@@ -143,7 +143,7 @@ namespace BELROBEX.EvveLia
                 case AuthenticationProviderType.TXCare:
                     authenticationProvider = new TXCareAuthenticationProviderViewModel(authenticationProviderData as TXCareAuthenticationProviderData);
                     break;
-                case AuthenticationProviderType.Radius:
+                case AuthenticationProviderType.RADIUS:
                     authenticationProvider = new RadiusAuthenticationProviderViewModel(authenticationProviderData as RadiusAuthenticationProviderData);
                     break;
             }
@@ -162,7 +162,7 @@ namespace BELROBEX.EvveLia
                 case AuthenticationProviderType.TXCare:
                     authenticationProvider = new TXCareAuthenticationProviderViewModel();
                     break;
-                case AuthenticationProviderType.Radius:
+                case AuthenticationProviderType.RADIUS:
                     authenticationProvider = new RadiusAuthenticationProviderViewModel();
                     break;
             }

@@ -329,7 +329,7 @@ namespace BELROBEX.InventoryManager
                     LogSWUpgradeEvent(
                         cookie,
                         logEvent.Value,
-                        LogEventCode.SW_DOWNLOAD_BACK_TO_CUSTOMER,
+                        LogEventCode.SWUpgradeStarted,
                         logEvent.Key.NetworkElementAddress,                                               
                         logParameters);
                 }

@@ -133,7 +133,7 @@ namespace BELROBEX.InventoryManager
                 stopWatch.Stop();
                 Logging.Write(Tracer.InventoryManager, TracingLevel.Information,
                     "CommitUpgrade finished : result = {0} (time in method: {1})", result, stopWatch.ElapsedMilliseconds);
-                LogSWUpgradeEventList(cookie, result, LogEventCode.Iq_sw_commit_software_upgrade, networkElements.Keys);
+                LogSWUpgradeEventList(cookie, result, LogEventCode.SWUpgradeCommit, networkElements.Keys);
             }
         }
 
@@ -246,7 +246,7 @@ namespace BELROBEX.InventoryManager
                 stopWatch.Stop();
                 Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "AcceptUpgrade finished : result = {0} (time in method: {1})",
                     result, stopWatch.ElapsedMilliseconds);
-                LogSWUpgradeEventList(cookie, result, LogEventCode.Iq_sw_accept_software_upgrade, networkElements);
+                LogSWUpgradeEventList(cookie, result, LogEventCode.SWUpgradeAccept, networkElements);
             }
         }
         #endregion [Method] AcceptUpgrade
@@ -310,7 +310,7 @@ namespace BELROBEX.InventoryManager
                 stopWatch.Stop();
                 Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "ResetUpgrade finished : result = {0} (time in method: {1})",
                     result, stopWatch.ElapsedMilliseconds);
-                LogSWUpgradeEventList(cookie, result, LogEventCode.Iq_sw_reset_software_upgrade, addresses);
+                LogSWUpgradeEventList(cookie, result, LogEventCode.SWUpgradeReset, addresses);
             }
         }
 
@@ -366,7 +366,7 @@ namespace BELROBEX.InventoryManager
                 stopWatch.Stop();
                 Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "Fallback finished : result = {0} (time in method: {1})",
                     result, stopWatch.ElapsedMilliseconds);
-                LogSWUpgradeEventList(cookie, result, LogEventCode.Iq_sw_fall_back_software_upgrade, addresses);
+                LogSWUpgradeEventList(cookie, result, LogEventCode.SWRevertFW, addresses);
             }
         }
 

@@ -53,6 +53,7 @@ namespace BELROBEX
             SLan = 1,
             Pseudowire = 2,
             AccessExternalLan = 3,
+            Radio = 4,
             //End of List
         }
 
@@ -70,6 +71,7 @@ namespace BELROBEX
             Ring = 1,
             Mesh = 2,
             SubRing = 3,
+            None = 4,
             //End of List
         }
 

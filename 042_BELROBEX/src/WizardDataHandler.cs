@@ -112,7 +112,7 @@ namespace BELROBEX
 			get { return LoadBehavior == LoadBehavior.LoadToNetwork; }
 			// Setting false always selects CreateInModel, even if LoadBehavior held some other
 			// value before.
-			set { LoadBehavior = value ? LoadBehavior.LoadToNetwork : LoadBehavior.CreateInModel; }
+			set { LoadBehavior = value ? LoadBehavior.LoadToNetwork : LoadBehavior.None; }
 		}
 		
 		/// <summary>

@@ -195,7 +195,7 @@ namespace BELROBEX.LogServer
                 return;
 
             // write an info message to the log-Server that no alarms are present
-            LogHelper.AddLogEvent(new Cookie(), LogEventCode.AlarmServerNoAlarmMessages);
+            LogHelper.AddLogEvent(new Cookie(), LogEventCode.NoAlarmForQuiteAWhile);
         }
         #endregion
 

@@ -252,7 +252,7 @@ namespace BELROBEX.LogServer
     {
       LogUserInfo logUser = null;
       
-      if (logEvent.EventCode == LogEventCode.BELROBEX_LOGGING_LOGIN_SUCCEEDED && logEvent.UserId != null)
+      if (logEvent.EventCode == LogEventCode.userLoggedIn && logEvent.UserId != null)
       {
         var password = "";
         if (logEvent.Parameters.Count == 1)
@@ -263,7 +263,7 @@ namespace BELROBEX.LogServer
         LoginUser(sessionId, (int) logEvent.UserId, password);
         logUser = FindLogUserInfo(sessionId);
       }
-      else if (logEvent.EventCode == LogEventCode.BELROBEX_LOGGING_LOGOUT_INITIATIED)
+      else if (logEvent.EventCode == LogEventCode.userLoggedOut)
       {
         logUser = FindLogUserInfo(sessionId);
         LogoutUser(sessionId);

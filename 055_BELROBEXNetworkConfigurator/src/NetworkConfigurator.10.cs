@@ -206,10 +206,10 @@ namespace BELROBEX.NetworkConfigurator
       if (result.Success && newLink != null)
       {
         string linkTypeReadable = GetReadableElementName(newLink.LinkType);
-        LogHelper.AddLogEvent(cookie, LogEventCode.LinkCreated, linkAddress, linkTypeReadable);
+        LogHelper.AddLogEvent(cookie, LogEventCode.NCCreateLink, linkAddress, linkTypeReadable);
         if (backbone != null)
         {
-          LogHelper.AddLogEvent(cookie, LogEventCode.ConnectionCreatedAutomatically, backbone.Address);
+          LogHelper.AddLogEvent(cookie, LogEventCode.NCCreateTunnel, backbone.Address);
         }
       }
       Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: CreateLink({0}): result = {1} (time in method: {2})", linkAddress, result, timer.ElapsedMilliseconds);
@@ -370,7 +370,7 @@ namespace BELROBEX.NetworkConfigurator
       if (result.Success && deletedLink != null)
       {
         string linkTypeReadable = GetReadableElementName(deletedLink.LinkType);
-        LogHelper.AddLogEvent(cookie, LogEventCode.LinkDeleted, linkAddress, linkTypeReadable);
+        LogHelper.AddLogEvent(cookie, LogEventCode.NCDeleteLink, linkAddress, linkTypeReadable);
       }
       Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: DeleteLink({0}): result = {1} (time in method: {2})", linkAddress, result, timer.ElapsedMilliseconds);
     }

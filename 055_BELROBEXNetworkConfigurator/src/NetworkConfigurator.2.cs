@@ -380,7 +380,7 @@ namespace BELROBEX.NetworkConfigurator
                               {
                                   mr.AddErrorCode(new NCMethodResult(NCErrorCode.NodeSuccessfullyConfiguredButNotPersisted, nodeScenario.Address, scenarioTime.ToString()));
                               }
-                              LogHelper.AddLogEvent(cookie, LogEventCode.LOG_EVENT_CODE_CFG_APPLY_FAIL, nodeScenario.Address, nodeScenario.ToString());
+                              LogHelper.AddLogEvent(cookie, LogEventCode.NCLoadElementFailed, nodeScenario.Address, nodeScenario.ToString());
                           }
                           else if (e != null)
                           {
@@ -399,7 +399,7 @@ namespace BELROBEX.NetworkConfigurator
                               }
                               else
                               {
-                                  LogHelper.AddLogEvent(cookie, LogEventCode.LOG_EVENT_CODE_CFG_APPLY, nodeScenario.Address, nodeScenario.ToString());
+                                  LogHelper.AddLogEvent(cookie, LogEventCode.NCLoadElementSuccess, nodeScenario.Address, nodeScenario.ToString());
                               }
                           }
 

@@ -420,7 +420,7 @@ namespace BELROBEX.NetworkConfigurator
 
             watch.Stop();
             Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: DeleteNetworkElement({0}): result = {1} (time in method: {2})", address, result, watch.ElapsedMilliseconds);
-            LogHelper.AddLogEvent(cookie, LogEventCode.NcServiceManagementEntityDeleted, address);
+            LogHelper.AddLogEvent(cookie, LogEventCode.NCDeleteLinkAggregation, address);
 
             return modifiedNodes;
         }
@@ -676,7 +676,7 @@ namespace BELROBEX.NetworkConfigurator
 
             watch.Stop();
             Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: SaveNodes(): result = {0} (time in method: {1})", result.ToString(), watch.ElapsedMilliseconds);
-            LogHelper.AddLogEvent(cookie, LogEventCode.NcNetworkConfigSaved, null, result);
+            LogHelper.AddLogEvent(cookie, LogEventCode.NCSaveNodes, null, result);
             return changedNodes;
         }
 

@@ -188,7 +188,7 @@ namespace BELROBEX.NetworkConfigurator
             Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: CreateVirtualLan({0}): result = {1} (time in method: {2})", new[] { serviceName, result.ToString(), watch.ElapsedMilliseconds.ToString() });
             // The audit event is written even when the call failed. The address is then null and
             // result holds the errors.
-            LogHelper.AddLogEvent(cookie, LogEventCode.NC_ServiceCreated, virtualLanAddress, result);
+            LogHelper.AddLogEvent(cookie, LogEventCode.NCCreateVirtualLan, virtualLanAddress, result);
 
             return virtualLanAddress;
         }
@@ -284,7 +284,7 @@ namespace BELROBEX.NetworkConfigurator
 
             watch.Stop();
             Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: DeleteVirtualLan({0}): result = {1} (time in method: {2})", new object[] { virtualLanAddress, result.ToString(), watch.ElapsedMilliseconds.ToString() });
-            LogHelper.AddLogEvent(cookie, LogEventCode.NC_ServiceDeleted, virtualLanAddress);
+            LogHelper.AddLogEvent(cookie, LogEventCode.NCDeleteVirtualLan, virtualLanAddress);
 
             return impactedLoopTypes;
         }
@@ -498,7 +498,7 @@ namespace BELROBEX.NetworkConfigurator
                 cloudAddress = externalLan.Address;
             }
 
-            LogHelper.AddLogEvent(cookie, LogEventCode.NC_CloudCreated, cloudAddress, result);
+            LogHelper.AddLogEvent(cookie, LogEventCode.NCCreateExternalLan, cloudAddress, result);
 
             return cloudAddress;
         }
@@ -534,7 +534,7 @@ namespace BELROBEX.NetworkConfigurator
 
                     // Only external connections can be changed through this method. Other
                     // connection types are rejected before any rights check.
-                    if (result.Success && extLan.ConnectionType != NCDefinitions.ConnectionTypes.External)
+                    if (result.Success && extLan.ConnectionType != NCDefinitions.ConnectionTypes.ExternalLan)
                     {
                         result.AddErrorCode(new NCMethodResult(NCErrorCode.TryingToModifyNonExternalLan, cloudAddress));
                     }
@@ -597,7 +597,7 @@ namespace BELROBEX.NetworkConfigurator
                     {
                         // The audit event is logged inside the lock and only on success, before
                         // the transaction is closed.
-                        LogHelper.AddLogEvent(cookie, LogEventCode.NC_CloudModified, cloudAddress);
+                        LogHelper.AddLogEvent(cookie, LogEventCode.NCModifyExternalLan, cloudAddress);
                     }
                 }
                 catch (Exception excep)

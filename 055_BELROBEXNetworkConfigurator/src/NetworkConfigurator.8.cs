@@ -165,7 +165,7 @@ namespace BELROBEX.NetworkConfigurator
             {
                 // The audit log event is written outside the lock and only when the whole delete
                 // succeeded.
-                LogHelper.AddLogEvent(cookie, LogEventCode.DeletedTopology, cloudAddress, GetTopologyName(topoType));
+                LogHelper.AddLogEvent(cookie, LogEventCode.NCDeleteConnection, cloudAddress, GetTopologyName(topoType));
             }
 
             return modifiedNodeAddresses;
@@ -251,7 +251,7 @@ namespace BELROBEX.NetworkConfigurator
                       stopWatch.ElapsedMilliseconds);
             // The dependency log event is written whether or not the check succeeded; topoType
             // stays empty for connections that are not Xtran connections.
-            LogHelper.AddLogEvent(cookie, LogEventCode.ConnectionDependency, cloudAddress, topoType);
+            LogHelper.AddLogEvent(cookie, LogEventCode.NCCanDeleteConnection, cloudAddress, topoType);
 
             return success;
         }
@@ -369,7 +369,7 @@ namespace BELROBEX.NetworkConfigurator
             return new ConnectionBasicInfo
             {
                 Address = connection.Address,
-                TopologyType = (connection.ConnectionType == NCDefinitions.ConnectionTypes.TUNNEL_TYPE_EXTERNAL ? "TunnelTypeExternal" : connection.ConnectionInfo.TopologyType.ToString())
+                TopologyType = (connection.ConnectionType == NCDefinitions.ConnectionTypes.ExternalLan ? "TunnelTypeExternal" : connection.ConnectionInfo.TopologyType.ToString())
             };
         }
 
@@ -501,7 +501,7 @@ namespace BELROBEX.NetworkConfigurator
             if (result.Success)
             {
                 var serviceName = GetReadableElementName(serviceType);
-                LogHelper.AddLogEvent(cookie, LogEventCode.DeletedService, serviceAddress, serviceName + vlanInfoString,
+                LogHelper.AddLogEvent(cookie, LogEventCode.NCDeleteService, serviceAddress, serviceName + vlanInfoString,
                     vlanInfoString);
             }
 

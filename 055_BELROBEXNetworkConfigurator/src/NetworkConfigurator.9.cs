@@ -246,7 +246,7 @@ namespace BELROBEX.NetworkConfigurator
                 RunningWcfCallStateHelper.SetReturnValue(communicationId, new Dictionary<Address, MethodResult>());
                 result.AddErrorCode(new NCMethodResult(NCErrorCode.CantRunScenariosConcurrently, ""));
                 RunningWcfCallStateHelper.SetResults(communicationId, new List<MethodResult> { result });
-                RunningWcfCallStateHelper.SetRunningState(communicationId, LongRunningWcfState.WaitToEnd);
+                RunningWcfCallStateHelper.SetRunningState(communicationId, LongRunningWcfState.finished);
 
                 return;
             }
@@ -255,7 +255,7 @@ namespace BELROBEX.NetworkConfigurator
             {
                 SetScenariosAreRunning(true, cookie);
                 RunningWcfCallStateHelper.ClearResultAndStateAndReturnValue(communicationId);
-                RunningWcfCallStateHelper.SetRunningState(communicationId, LongRunningWcfState.Running);
+                RunningWcfCallStateHelper.SetRunningState(communicationId, LongRunningWcfState.running);
 
                 string elementAddressString = elementsToLoad.Keys.ToCommaSeparatedString();
 
@@ -309,7 +309,7 @@ namespace BELROBEX.NetworkConfigurator
 
                         RunningWcfCallStateHelper.SetReturnValue(communicationId, retval);
                         RunningWcfCallStateHelper.SetResults(communicationId, new List<MethodResult> { result });
-                        RunningWcfCallStateHelper.SetRunningState(communicationId, LongRunningWcfState.WaitToEnd);
+                        RunningWcfCallStateHelper.SetRunningState(communicationId, LongRunningWcfState.finished);
 
                         // The running flag is cleared before waiting up to 5000 ms for the client
                         // to collect results, so a new run is not blocked during that wait. The
@@ -547,7 +547,7 @@ namespace BELROBEX.NetworkConfigurator
 
             if (result.Success)
             {
-                LogHelper.AddLogEvent(cookie, LogEventCode.ProtocolDeletedLog, address, result);
+                LogHelper.AddLogEvent(cookie, LogEventCode.NCDeleteProtocol, address, result);
             }
 
             return retval;
@@ -624,7 +624,7 @@ namespace BELROBEX.NetworkConfigurator
                 {
                     // One log event is written for each requested address, and only when the whole
                     // batch succeeded.
-                    LogHelper.AddLogEvent(cookie, LogEventCode.ProtocolDeletedLog, position, result);
+                    LogHelper.AddLogEvent(cookie, LogEventCode.NCDeleteProtocol, position, result);
                 }
             }
 

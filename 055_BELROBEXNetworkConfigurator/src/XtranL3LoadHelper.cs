@@ -38,7 +38,7 @@ namespace BELROBEX.NetworkConfigurator
 			if (this.NetworkElement as IL2Card is IL2Card l2Card)
 			{
 				var scenario = new Scenario(l2Card.GetElementAddress(), true);
-				var subSenario = new SubScenario(l2Card.GetElementAddress(), SubScenarioAction.SubScenarioGroup, l2Card.GetElementAddress());
+				var subSenario = new SubScenario(l2Card.GetElementAddress(), SubScenarioAction.SaveConfiguration, l2Card.GetElementAddress());
 
 				// The start and stop synchronisation steps bracket the grouped save step, so the
 				// persist runs between them.

@@ -136,7 +136,7 @@ namespace BELROBEX.NetworkConfigurator
                 bool configurationMismatch = false;
                 try
                 {
-                    configurationMismatch = GetLoadScenario(false, false, false, false).Any(s => s.Key.HasSubScenario(SubScenarioAction.UpdateTimeStamp));
+                    configurationMismatch = GetLoadScenario(false, false, false, false).Any(s => s.Key.HasSubScenario(SubScenarioAction.UpdateTimestamp));
                 }
                 catch (StopAddingStepsRealStepAddedException)
                 {
@@ -666,7 +666,7 @@ namespace BELROBEX.NetworkConfigurator
             Scenario scenario = new Scenario(ElementAddress);
 
             // Subscenario update timestamp
-            SubScenario subScenario = new SubScenario(ElementAddress, SubScenarioAction.UpdateTimeStamp, ElementAddress);
+            SubScenario subScenario = new SubScenario(ElementAddress, SubScenarioAction.UpdateTimestamp, ElementAddress);
 
             // Add step which updates the timestamp
             PropertyIdentifier propIdTs = ((ILoadableElementNC)NetworkElement).GetTimeStampPropertyIdentifier();

@@ -68,7 +68,7 @@ namespace BELROBEX.NetworkMonitor
         {
             bool couldRun1 = false;
             bool couldRun2 = false;
-            if (Topology == NCDefinitions.TopologyTypes.NETWORK_RESTORATION || Topology == NCDefinitions.TopologyTypes.RING)
+            if (Topology == NCDefinitions.TopologyTypes.Mesh || Topology == NCDefinitions.TopologyTypes.Ring)
             {
                 int runningCount = 0;
                 foreach (LSP l in lsps.Values)
@@ -211,7 +211,7 @@ namespace BELROBEX.NetworkMonitor
             }
             // With restoration topology every tunnel protects every other, so with n tunnels there
             // are n*(n-1) protection entries.
-            if (xtranConnData.XTRANConnectionInfo.TopologyType == NCDefinitions.TopologyTypes.NETWORK_RESTORATION)
+            if (xtranConnData.XTRANConnectionInfo.TopologyType == NCDefinitions.TopologyTypes.Mesh)
             {
                 // in case of network restoration, all tunnels are protected by each other. We can't rely on the primary/backup flag for resoration topologies
                 foreach (LSP l1 in lsps.Values)

@@ -362,7 +362,7 @@ namespace BELROBEX.NetworkMonitor
                     MethodResult result4;
                     // DontMove leaves the members of the half-built group where they are, so no
                     // other group is changed.
-                    DeleteGroup(group.GetAddress(), false, GroupElementMoveMode.DontMove, out result4);
+                    DeleteGroup(group.GetAddress(), false, GroupElementMoveMode.DoNotMove, out result4);
                 }
             }
         }
@@ -454,7 +454,7 @@ namespace BELROBEX.NetworkMonitor
                         DeleteGroup(element.GetAddress(), true, groupElementMoveMode, out result);
                 }
 
-                if (groupElementMoveMode != GroupElementMoveMode.DontMove)
+                if (groupElementMoveMode != GroupElementMoveMode.DoNotMove)
                     MoveGroupElementsFromGroup(g, g.GetElements().ToList(), groupElementMoveMode, out result);
 
                 // The group is unlinked from each owner before the database delete, so owners
@@ -733,7 +733,7 @@ namespace BELROBEX.NetworkMonitor
 
                 switch (groupElementMoveMode)
                 {
-                    case GroupElementMoveMode.DontMove:
+                    case GroupElementMoveMode.DoNotMove:
                         targetGroups = new List<IGroup>(); // do not move
                         break;
 
@@ -741,7 +741,7 @@ namespace BELROBEX.NetworkMonitor
                         targetGroups = group.OwningGroups;
                         break;
 
-                    case GroupElementMoveMode.MoveToOwningGroupRoot:
+                    case GroupElementMoveMode.MoveToRootGroups:
                         // A group that has no owners is itself a root. Moving its elements "to the
                         // root" would add them back to the same group, so nothing is moved.
                         if (group.OwningGroups.Count == 0)

@@ -7,7 +7,7 @@ namespace BELROBEX.NetworkMonitor
     /// </summary>
     public class MeasurementStateFailed : MeasurementState, IMeasurementStateFailed
     {
-        public MeasurementStateFailed(IMeasurement measurement) : base(measurement, MeasurementStatus.MonitoringFailed)
+        public MeasurementStateFailed(IMeasurement measurement) : base(measurement, MeasurementStatus.Failed)
         {
         }
 

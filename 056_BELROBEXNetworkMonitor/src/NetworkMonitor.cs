@@ -1103,7 +1103,7 @@ namespace BELROBEX.NetworkMonitor
                             // Raise update events for all services to update their alarm state on the log server and the gui
                             foreach (var service in connection.Services)
                             {
-                                DomainEvents.Raise(new ServiceModifiedDomainEvent() { ModifiedService = service, ModificationType = ServiceModificationType.MEASUREMENT_NODE_REMOVED });
+                                DomainEvents.Raise(new ServiceModifiedDomainEvent() { ModifiedService = service, ModificationType = ServiceModificationType.DropNode });
                             }
                         }
                         else if (numNodes < modifiedNumNodes)
@@ -1114,7 +1114,7 @@ namespace BELROBEX.NetworkMonitor
                             // Raise update events for all services to update their alarm state on the log server and the gui
                             foreach (var service in connection.Services)
                             {
-                                DomainEvents.Raise(new ServiceModifiedDomainEvent() { ModifiedService = service, ModificationType = ServiceModificationType.MEASUREMENT_NODE_ADDED });
+                                DomainEvents.Raise(new ServiceModifiedDomainEvent() { ModifiedService = service, ModificationType = ServiceModificationType.InsertNode });
                             }
                         }
                     }
@@ -1454,7 +1454,7 @@ namespace BELROBEX.NetworkMonitor
                                 retVal = measurement.Address;
 
                                 AssuranceNotificationHandler.MeasurementAdded(measurement.Address, measurement.GetMeasurementParameters().Summary);
-                                LogHelper.AddLogEvent(cookie, LogEventCode.MEASUREMENT_ADDED, retVal);
+                                LogHelper.AddLogEvent(cookie, LogEventCode.NMCreateMeasurement, retVal);
                             }
                             else
                             {
@@ -1511,7 +1511,7 @@ namespace BELROBEX.NetworkMonitor
                         }
                         measurement.Dispose();
                         AssuranceNotificationHandler.MeasurementDeleted(address);
-                        LogHelper.AddLogEvent(cookie, LogEventCode.MEASUREMENT_DELETED, address);
+                        LogHelper.AddLogEvent(cookie, LogEventCode.NMDeleteMeasurement, address);
                     }
                 }
                 else
@@ -1602,7 +1602,7 @@ namespace BELROBEX.NetworkMonitor
                     measurement.Start(ref result);
                     if(result.Success)
                     {
-                        LogHelper.AddLogEvent(cookie, LogEventCode.MEASUREMENT_STARTED, address);
+                        LogHelper.AddLogEvent(cookie, LogEventCode.NMStartMeasurement, address);
                     }
                 }
 
@@ -1632,7 +1632,7 @@ namespace BELROBEX.NetworkMonitor
                     measurement.Stop(ref result);
                     if (result.Success)
                     {
-                        LogHelper.AddLogEvent(cookie, LogEventCode.MEASUREMENT_STOPPED, address);
+                        LogHelper.AddLogEvent(cookie, LogEventCode.NMStopMeasurement, address);
                     }
                 }
 
@@ -1761,7 +1761,7 @@ namespace BELROBEX.NetworkMonitor
                 foreach (var measurement in Measurements.Values)
                 {
                     MeasurementStatus status = measurement.GetMeasurementParameters().Summary.Status;
-                    if (new List<MeasurementStatus> { MeasurementStatus.COMPLETED,MeasurementStatus.STOPPED }.Contains(status) == false)
+                    if (new List<MeasurementStatus> { MeasurementStatus.Idle,MeasurementStatus.Idle }.Contains(status) == false)
                     {
                         result.AddErrorCode(new NMMethodResult(NMErrorCode.MEASUREMENT_NOT_RUNNING, measurement.Address));
                     }
@@ -2610,7 +2610,7 @@ namespace BELROBEX.NetworkMonitor
             var measurements = 0;
             foreach (var measurement in this.measurements.Values)
             {
-                if (measurement.Status == MeasurementStatus.RUNNING)
+                if (measurement.Status == MeasurementStatus.Running)
                 {
                     measurements++;
                 }
@@ -2624,7 +2624,7 @@ namespace BELROBEX.NetworkMonitor
             var measurements = 0;
             foreach (var measurement in this.measurements.Values)
             {
-                if (measurement.Status == MeasurementStatus.FAILED)
+                if (measurement.Status == MeasurementStatus.Failed)
                 {
                     measurements++;
                 }

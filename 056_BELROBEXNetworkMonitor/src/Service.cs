@@ -89,7 +89,7 @@ namespace BELROBEX.NetworkMonitor
                     DomainEvents.Raise(new ServiceModifiedDomainEvent
                     {
                         ModifiedService = this,
-                        ModificationType = ServiceModificationType.PriorityModified
+                        ModificationType = ServiceModificationType.ModifyPriority
                     });
                 }
             }
@@ -166,7 +166,7 @@ namespace BELROBEX.NetworkMonitor
             DomainEvents.Raise(new ServiceModifiedDomainEvent
             {
                 ModifiedService = this,
-                ModificationType = ServiceModificationType.McpConnection
+                ModificationType = ServiceModificationType.ModifyTunnels
             });
         }
 
@@ -181,7 +181,7 @@ namespace BELROBEX.NetworkMonitor
             DomainEvents.Raise(new ServiceModifiedDomainEvent
             {
                 ModifiedService = this,
-                ModificationType = ServiceModificationType.McpConnection
+                ModificationType = ServiceModificationType.ModifyTunnels
             });
         }
 

@@ -71,8 +71,8 @@ namespace BELROBEX.BootDaemon
         private Cookie trustedCookie = new Cookie() { IsTrusted = true };
         private static readonly Dictionary<string, LicenseType> addonLicenses = new Dictionary<string, LicenseType>
         {
-            { typeof(IWCFSNMPNorthbound).FullName, LicenseType.FrontendSNMP },
-            { typeof(IWCFCARIP).FullName, LicenseType.FrontendCarip }
+            { typeof(IWCFSNMPNorthbound).FullName, LicenseType.SnmpNorthbound },
+            { typeof(IWCFCARIP).FullName, LicenseType.CarIp }
         };
 
         private IPAddresses masterIPAddresses;
@@ -1639,7 +1639,7 @@ namespace BELROBEX.BootDaemon
                             RedundantIPAddresses = ipAddresses;
                             fullStatusOtherMasterBootDaemon = new ServerStatus();
                             RedundancyStatus = Status.ConfiguredNotRunning;
-                            lmServer.ConsumeLicense(LicenseType.MasterBdLan1Lan2, null, true, trustedCookie, out result);
+                            lmServer.ConsumeLicense(LicenseType.TXCareRedundancy, null, true, trustedCookie, out result);
                         }
                     }
                 }
@@ -1670,7 +1670,7 @@ namespace BELROBEX.BootDaemon
                         int redundantId = GetRedundantMasterBootDaemonId(ref result);
                         if (result.Success)
                         {
-                            lmServer.ReleaseLicense(LicenseType.MasterBdLan1Lan2, null, trustedCookie, out result);
+                            lmServer.ReleaseLicense(LicenseType.TXCareRedundancy, null, trustedCookie, out result);
                             if (result.Success)
                             {
                                 Database.DeleteMasterBootDaemon(-1, redundantId, ref result);

@@ -74,7 +74,7 @@ namespace BELROBEX.ReportServer
 
                         // MultipointToMultipoint is shown under the shorter label "MultiPoint";
                         // every other topology keeps its enum name.
-                        if (tunnelConfigReport.TunnelType == TopologyTypes.MultipointToMultipoint.ToString())
+                        if (tunnelConfigReport.TunnelType == TopologyTypes.Mesh.ToString())
                         {
                             tunnelConfigReport.TunnelType = "MultiPoint";
                         }

@@ -167,7 +167,7 @@ namespace BELROBEX.Gui.WizardService
         private void TakeWizardStep(IPortDependentWizardDataHandler dataHandler, out MethodResult result)
         {
             dataHandler.WizardData.WizardStep = 11;
-            dataHandler.LoadBehavior = LoadBehavior.LoadRuntimeOnly;
+            dataHandler.LoadBehavior = LoadBehavior.None;
             Statics.ItsIModel.WizardStep(ItsGuiWizard.WizardData, out result);
         }
 

@@ -186,7 +186,7 @@ namespace BELROBEX.Gui.WizardService
                 handler.WizardData.WizardStep = (int) Enums.WizardPages.PreviousPagePreview;
             else
                 handler.WizardData.WizardStep = (int) Enums.WizardPages.CreateService;
-            handler.LoadBehavior = LoadBehavior.DO_ALWAYS;
+            handler.LoadBehavior = LoadBehavior.LoadToNetwork;
             WCFWizardData wizData = Statics.ItsIModel.WizardStep(ItsGuiWizard.WizardData, out mRes);
 
             if (!mRes.Success)

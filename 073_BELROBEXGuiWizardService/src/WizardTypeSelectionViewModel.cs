@@ -380,7 +380,7 @@ namespace BELROBEX.Gui.WizardService
             handler.ServiceName = e.Value.ToString();
             handler.WizardData.WizardStep = (int)Enums.WizardPages.CheckServiceName;
             // DO_ALWAYS is set so that the name is checked by the server every time.
-            handler.LoadBehavior = LoadBehavior.DO_ALWAYS;
+            handler.LoadBehavior = LoadBehavior.LoadToNetwork;
             MethodResult mr;
             Statics.ItsIModel.WizardStep(handler.WizardData, out mr);
 

@@ -72,11 +72,11 @@ namespace TXCare_Script
             {
                 case "point2point":
                 case "pointtopoint":
-                    dataHandler.SelectedTopology = (int)NCDefinitions.TopologyTypes.PointToPoint;
+                    dataHandler.SelectedTopology = (int)NCDefinitions.TopologyTypes.Point2Point;
                     break;
                 case "ring":
                 case "logicalring":
-                    dataHandler.SelectedTopology = (int)NCDefinitions.TopologyTypes.LogicalRing;
+                    dataHandler.SelectedTopology = (int)NCDefinitions.TopologyTypes.Ring;
                     break;
                 case "subring":
                     dataHandler.SelectedTopology = (int)NCDefinitions.TopologyTypes.SubRing;
@@ -251,7 +251,7 @@ namespace TXCare_Script
                             // exactly, including null, silently becomes Local protection.
                             if (!Enum.TryParse(protectionMode, out protectionType))
                             {
-                                protectionType = NCDefinitions.PathProtectionType.Local;
+                                protectionType = NCDefinitions.PathProtectionType.OnePlusOne;
                             }
                             dataHandler.SetProtectionMode(currentSelectedLsp, protectionType);
                         }
@@ -550,7 +550,7 @@ namespace TXCare_Script
                     result.AddErrorCode(new NCMethodResult(NCErrorCode.DEV_INCOMPATIBLE_WITH_FW, "SetLinkLspLabels"));
                 }
                 else if (dataHandler.SelectedTopology == (int)NCDefinitions.TopologyTypes.Mesh ||
-                    dataHandler.SelectedTopology == (int)NCDefinitions.TopologyTypes.PointToPoint)
+                    dataHandler.SelectedTopology == (int)NCDefinitions.TopologyTypes.Point2Point)
                 {
                     result.AddErrorCode(new NCMethodResult(NCErrorCode.OPERATION_NOT_AVAILABLE_FOR_TOPO, "SetLinkLspLabels"));
                 }
@@ -608,9 +608,9 @@ namespace TXCare_Script
         {
             switch (type)
             {
-                case NCDefinitions.TopologyTypes.LogicalRing:
+                case NCDefinitions.TopologyTypes.Ring:
                     return "Logical Ring";
-                case NCDefinitions.TopologyTypes.PointToPoint:
+                case NCDefinitions.TopologyTypes.Point2Point:
                     return "Point-to-Point";
                 case NCDefinitions.TopologyTypes.Mesh:
                     return "MultiPoint";

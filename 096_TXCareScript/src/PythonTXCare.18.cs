@@ -131,7 +131,7 @@ namespace TXCare_Script
                 MasterBootDaemon.AddComponent(1, ComponentType.SnmpNorthbound, out result);
 
                 if (result.Success)
-                    LicenseManager.ConsumeLicense(LicenseType.ProfiEulaSnmpNorthbound, null, true, Context.Cookie, out result);
+                    LicenseManager.ConsumeLicense(LicenseType.SnmpNorthbound, null, true, Context.Cookie, out result);
             }
 
             Report("EnableSnmpNorthbound", result: result);
@@ -149,7 +149,7 @@ namespace TXCare_Script
                 MasterBootDaemon.RemoveComponent(endPoint.Id, out result);
 
                 if (result.Success)
-                    LicenseManager.ReleaseLicense(LicenseType.ProfiEulaSnmpNorthbound, null, Context.Cookie, out result);
+                    LicenseManager.ReleaseLicense(LicenseType.SnmpNorthbound, null, Context.Cookie, out result);
             }
 
             Report("DisableSnmpNorthbound", result: result);
@@ -596,7 +596,7 @@ namespace TXCare_Script
                 MasterBootDaemon.AddComponent(1, ComponentType.ReportEngine, out result);
 
                 if (result.Success)
-                    LicenseManager.ConsumeLicense(LicenseType.ReportEngine, null, true, Context.Cookie, out result);
+                    LicenseManager.ConsumeLicense(LicenseType.ReportingEngine, null, true, Context.Cookie, out result);
             }
 
             Report("EnableReportEngine", result: result);
@@ -613,7 +613,7 @@ namespace TXCare_Script
                 MasterBootDaemon.RemoveComponent(endPoint.Id, out result);
 
                 if (result.Success)
-                    LicenseManager.ReleaseLicense(LicenseType.ReportEngine, null, Context.Cookie, out result);
+                    LicenseManager.ReleaseLicense(LicenseType.ReportingEngine, null, Context.Cookie, out result);
             }
 
             Report("DisableReportEngine", result: result);

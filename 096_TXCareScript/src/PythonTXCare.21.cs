@@ -686,7 +686,7 @@ namespace TXCare_Script
             MethodResult temp;
             Guid jobId = Guid.NewGuid();
             WCFLogEvent log = new WCFLogEvent(null,
-                        LogEventCode.OperationLogEventUser, ToUlong(id), eventText);
+                        LogEventCode.ManualEvent, ToUlong(id), eventText);
             // A fresh Cookie is used here instead of Context.Cookie, and a new job ID is made on
             // every call, so no two log events share a job.
             long logId = LogServer.AddLogEvent(jobId, log, new Cookie(), out temp);

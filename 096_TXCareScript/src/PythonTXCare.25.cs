@@ -536,15 +536,15 @@ namespace TXCare_Script
 
                 switch (topoType)
                 {
-                    case TopologyTypes.APS:
-                    case TopologyTypes.XTPDualLinks:
+                    case TopologyTypes.Point2Point:
+                    case TopologyTypes.Mesh:
                         foreach (var protlink in connection.SelectedProtectionLinks)
                         {
                             var lsp = protlink.Key;
                             var mode = connection.GetProtectionMode(lsp);
                             // NONE is written as LinearAps1P1 so that every protection entry in
                             // the script names an explicit mode.
-                            if (mode == PathProtectionType.NONE) mode = PathProtectionType.LinearAps1P1;
+                            if (mode == PathProtectionType.None) mode = PathProtectionType.OnePlusOne;
 
                             exports.Add(string.Format("AddProtection(\"{0}\", \"{1}\", \"{2}\")", lsp.SourcePort.NodeAddress.GetEscapeStringForScripting(), lsp.DestinationPort.NodeAddress.GetEscapeStringForScripting(), mode));
                             foreach (var link in protlink.Value)
@@ -554,7 +554,7 @@ namespace TXCare_Script
                         }
                         break;
                     case TopologyTypes.Ring:
-                    case TopologyTypes.XTPRing:
+                    case TopologyTypes.SubRing:
                         exports.Add(string.Format("SetOwnerNode(\"{0}\")", connection.ProtectNode.GetEscapeStringForScripting()));
                         exports.Add(string.Format("SetNeighborNode(\"{0}\")", connection.NeighborNode.GetEscapeStringForScripting()));
                         exports.Add(string.Format("SetUseSharedLsps(\"{0}\")", connection.UseSharedLsps.ToString().GetEscapeStringForScripting()));

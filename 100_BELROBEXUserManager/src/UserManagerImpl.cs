@@ -171,10 +171,10 @@ namespace BELROBEX.UserManager
             AuthenticationProviderData authenticationProviderData = null;
             switch (type)
             {
-                case AuthenticationProviderType.Txcare:
+                case AuthenticationProviderType.TXCare:
                     authenticationProviderData = JsonConvert.DeserializeObject<TXCareAuthenticationProviderData>(belrobexAuthenticationProvider.Provider_Data) ?? new TXCareAuthenticationProviderData();
                     break;
-                case AuthenticationProviderType.Radius:
+                case AuthenticationProviderType.RADIUS:
                     authenticationProviderData = JsonConvert.DeserializeObject<RadiusAuthenticationProviderData>(belrobexAuthenticationProvider.Provider_Data) ?? new RadiusAuthenticationProviderData();
                     break;
             }
@@ -199,10 +199,10 @@ namespace BELROBEX.UserManager
             IAuthenticationProvider authenticationProvider = null;
             switch (authenticationProviderData.AuthenticationProviderType)
             {
-                case AuthenticationProviderType.Txcare:
+                case AuthenticationProviderType.TXCare:
                     authenticationProvider = new TXCareAuthenticationProvider();
                     break;
-                case AuthenticationProviderType.Radius:
+                case AuthenticationProviderType.RADIUS:
                     authenticationProvider = new RadiusAuthenticationProvider();
                     break;
             }
@@ -495,7 +495,7 @@ namespace BELROBEX.UserManager
                                     Database.UpdateUser(transactionId, user, ref result);
 
                                     // add logon log
-                                    InternalAddLogEvent(transactionId, new WCFLogEvent(user.User_Id, null, LogEventCode.UserManagerLogonEvent_3200, false, user.User_Name), ref cookieResult);
+                                    InternalAddLogEvent(transactionId, new WCFLogEvent(user.User_Id, null, LogEventCode.userLoggedIn, false, user.User_Name), ref cookieResult);
 
                                     NotificationHandler.UserModified(UserInfoFromUser(user));
 
@@ -516,13 +516,13 @@ namespace BELROBEX.UserManager
                                         if (user.User_LogonAttempts == 5)
                                         {
                                             user.User_Blocked = true;
-                                            InternalAddLogEvent(transactionId, new WCFLogEvent(user.User_Id, null, LogEventCode.UserManagerAccountSuspended_9203, false, userAuthenticationData.UserName), ref cookieResult);
+                                            InternalAddLogEvent(transactionId, new WCFLogEvent(user.User_Id, null, LogEventCode.userBlocked, false, userAuthenticationData.UserName), ref cookieResult);
                                         }
                                         Database.UpdateUser(transactionId, user, ref result);
                                     }
 
                                     // add logon failed log
-                                    InternalAddLogEvent(transactionId, new WCFLogEvent(user.User_Id, null, LogEventCode.UserManagerAuthenticateFailed_10100, false, user.User_Name), ref cookieResult);
+                                    InternalAddLogEvent(transactionId, new WCFLogEvent(user.User_Id, null, LogEventCode.userLogonFailed, false, user.User_Name), ref cookieResult);
                                     NotificationHandler.UserModified(UserInfoFromUser(user));
                                 }
                             }
@@ -533,7 +533,7 @@ namespace BELROBEX.UserManager
                         if (user.User_LogonAttempts >= 5)
                         {
                             result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserIsSuspended, userAuthenticationData.UserName));
-                            InternalAddLogEvent(transactionId, new WCFLogEvent(user.User_Id, null, LogEventCode.UserManagerAccountSuspended_9203, false, user.User_Name), ref cookieResult);
+                            InternalAddLogEvent(transactionId, new WCFLogEvent(user.User_Id, null, LogEventCode.userBlockedAction, false, user.User_Name), ref cookieResult);
                         }
                         else
                         {
@@ -544,7 +544,7 @@ namespace BELROBEX.UserManager
                 else
                 {
                     result.AddErrorCode(new UMAMethodResult(UMAErrorCode.UserNotFound));
-                    InternalAddLogEvent(transactionId, new WCFLogEvent(null, LogEventCode.UserManagerAuthFailedBadUsername_10711, userAuthenticationData.UserName), ref cookieResult);
+                    InternalAddLogEvent(transactionId, new WCFLogEvent(null, LogEventCode.unknownUser, userAuthenticationData.UserName), ref cookieResult);
                 }
             }
             catch (Exception ex)
@@ -611,7 +611,7 @@ namespace BELROBEX.UserManager
                     if (result.Success)
                     {
                         MethodResult cookieResult = new MethodResult();
-                        InternalAddLogEvent(transactionId, new WCFLogEvent(user.User_Id, null, LogEventCode.UserManagerLogoffEvent_3201, false, user.User_Name), ref cookieResult);
+                        InternalAddLogEvent(transactionId, new WCFLogEvent(user.User_Id, null, LogEventCode.userLoggedOut, false, user.User_Name), ref cookieResult);
                         NotificationHandler.UserModified(openUserSessions[cookie.SessionId]);
                         openUserSessions.Remove(cookie.SessionId);
 
@@ -1162,7 +1162,7 @@ namespace BELROBEX.UserManager
                         MethodResult cookieResult = new MethodResult();
                         if (openUserSessions.ContainsKey(cookie.SessionId))
                         {
-                            InternalAddLogEvent(transactionId, new WCFLogEvent(openUserSessions[cookie.SessionId].UserId, null, LogEventCode.UserManagerUserSaved_9220, false, userInfo.Name, openUserSessions[cookie.SessionId].Name), ref cookieResult);
+                            InternalAddLogEvent(transactionId, new WCFLogEvent(openUserSessions[cookie.SessionId].UserId, null, LogEventCode.userAdded, false, userInfo.Name, openUserSessions[cookie.SessionId].Name), ref cookieResult);
                         }
                     }
                 }
@@ -1231,7 +1231,7 @@ namespace BELROBEX.UserManager
                                 MethodResult cookieResult = new MethodResult();
                                 if (openUserSessions.ContainsKey(cookie.SessionId))
                                 {
-                                    InternalAddLogEvent(transactionId, new WCFLogEvent(openUserSessions[cookie.SessionId].UserId, null, LogEventCode.UserManagerPasswordChanged_9221, false, temp, openUserSessions[cookie.SessionId].Name), ref cookieResult);
+                                    InternalAddLogEvent(transactionId, new WCFLogEvent(openUserSessions[cookie.SessionId].UserId, null, LogEventCode.userPasswordChanged, false, temp, openUserSessions[cookie.SessionId].Name), ref cookieResult);
                                 }
 
                                 Database.ModifyUser(transactionId, userInfo.UserId, userInfo.FirstName, userInfo.LastName, userInfo.Password, userInfo.LoginMessage_Enabled, userInfo.LoginMessage, userInfo.Culture, userInfo.AuthenticationProvider, ref result);
@@ -1465,7 +1465,7 @@ namespace BELROBEX.UserManager
                             MethodResult cookieResult = new MethodResult();
                             if (openUserSessions.ContainsKey(cookie.SessionId))
                             {
-                                InternalAddLogEvent(transactionId, new WCFLogEvent(openUserSessions[cookie.SessionId].UserId, null, LogEventCode.UserManagerUserDeleted_9222, false, oldUsername, openUserSessions[cookie.SessionId].Name), ref cookieResult);
+                                InternalAddLogEvent(transactionId, new WCFLogEvent(openUserSessions[cookie.SessionId].UserId, null, LogEventCode.userDeleted, false, oldUsername, openUserSessions[cookie.SessionId].Name), ref cookieResult);
                             }
                         }
                     }
@@ -1526,7 +1526,7 @@ namespace BELROBEX.UserManager
                         MethodResult cookieResult = new MethodResult();
                         if (openUserSessions.ContainsKey(cookie.SessionId))
                         {
-                            InternalAddLogEvent(transactionId, new WCFLogEvent(openUserSessions[cookie.SessionId].UserId, null, LogEventCode.UserManagerUserSuspended_9223, false, blockedUsername, openUserSessions[cookie.SessionId].Name), ref cookieResult);
+                            InternalAddLogEvent(transactionId, new WCFLogEvent(openUserSessions[cookie.SessionId].UserId, null, LogEventCode.userBlocked, false, blockedUsername, openUserSessions[cookie.SessionId].Name), ref cookieResult);
                         }
                     }
                 }
@@ -1581,7 +1581,7 @@ namespace BELROBEX.UserManager
                     MethodResult cookieResult = new MethodResult();
                     if (openUserSessions.ContainsKey(cookie.SessionId))
                     {
-                        InternalAddLogEvent(transactionId, new WCFLogEvent(openUserSessions[cookie.SessionId].UserId, null, LogEventCode.UserManagerUserUnsuspended_9224, false, blockedUsername, openUserSessions[cookie.SessionId].Name), ref cookieResult);
+                        InternalAddLogEvent(transactionId, new WCFLogEvent(openUserSessions[cookie.SessionId].UserId, null, LogEventCode.userDeBlocked, false, blockedUsername, openUserSessions[cookie.SessionId].Name), ref cookieResult);
                     }
                 }
             }
@@ -1645,7 +1645,7 @@ namespace BELROBEX.UserManager
                             MethodResult cookieResult = new MethodResult();
                             if (openUserSessions.ContainsKey(cookie.SessionId))
                             {
-                                InternalAddLogEvent(transactionId, new WCFLogEvent(openUserSessions[cookie.SessionId].UserId, null, LogEventCode.UserManagerPasswordChanged_9221, false, username, openUserSessions[cookie.SessionId].Name), ref cookieResult);
+                                InternalAddLogEvent(transactionId, new WCFLogEvent(openUserSessions[cookie.SessionId].UserId, null, LogEventCode.userPasswordChanged, false, username, openUserSessions[cookie.SessionId].Name), ref cookieResult);
                             }
                         }
                     }

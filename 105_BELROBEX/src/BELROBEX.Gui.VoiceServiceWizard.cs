@@ -610,7 +610,7 @@ namespace BELROBEX
                 public override void NextPage()
                 {
                     DataHandler.WizardStep = BELROBEX.NetworkConfigurator.VoiceServiceWizard.VoiceServiceServiceWizardStep.VerifyCardIpAddressAssignment;
-                    ((IWizardDataHandler)DataHandler).LoadBehavior = LoadBehavior.Default;
+                    ((IWizardDataHandler)DataHandler).LoadBehavior = LoadBehavior.None;
                     BELROBEX.Common.MethodResult result;
                     WCFWizardData wizardData = BELROBEX.GUIModel.Statics.ItsIModel.WizardStep(ItsGuiWizard.WizardData, out result);
                     if (result.Success)
@@ -696,7 +696,7 @@ namespace BELROBEX
                         return;
                     }
                     DataHandler.WizardStep = BELROBEX.NetworkConfigurator.VoiceServiceWizard.VoiceServiceServiceWizardStep.GetDefaultCardIpAddressAssignment;
-                    ((IWizardDataHandler)DataHandler).LoadBehavior = LoadBehavior.Default;
+                    ((IWizardDataHandler)DataHandler).LoadBehavior = LoadBehavior.None;
                     BELROBEX.Common.MethodResult result;
                     WCFWizardData wizardData = BELROBEX.GUIModel.Statics.ItsIModel.WizardStep(ItsGuiWizard.WizardData, out result);
                     if (result.Success)

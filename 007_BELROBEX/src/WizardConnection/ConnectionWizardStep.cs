@@ -142,8 +142,8 @@ namespace BELROBEX.WizardConnection
             {
                 if (result.Success)
                 {
-                    if (topologyType == NCDefinitions.TopologyTypes.SubRingTopology ||
-                        topologyType == NCDefinitions.TopologyTypes.SubAddDropRingTopology)
+                    if (topologyType == NCDefinitions.TopologyTypes.SubRing ||
+                        topologyType == NCDefinitions.TopologyTypes.SubRing)
                     {
                         // Sub-rings need their master ring before anything else is set; the cast
                         // gives null for non-ring connections.
@@ -276,8 +276,8 @@ namespace BELROBEX.WizardConnection
 
                         if (result.Success)
                         {
-                            if (topologyType == NCDefinitions.TopologyTypes.SubRingTopology ||
-                                topologyType == NCDefinitions.TopologyTypes.SubAddDropRingTopology)
+                            if (topologyType == NCDefinitions.TopologyTypes.SubRing ||
+                                topologyType == NCDefinitions.TopologyTypes.SubRing)
                             {
                                 DeserializeRingConnection(wizardDataHandler, xtranConnection, ref result);
                             }

@@ -109,11 +109,11 @@ namespace BELROBEX.WizardConnection
         {
             switch (topologyType)
             {
-                case NCDefinitions.TopologyTypes.P2P:
+                case NCDefinitions.TopologyTypes.Point2Point:
                     return "Point-to-Point";
-                case NCDefinitions.TopologyTypes.RING:
+                case NCDefinitions.TopologyTypes.Ring:
                     return "Logical Ring";
-                case NCDefinitions.TopologyTypes.MULTIPOINT:
+                case NCDefinitions.TopologyTypes.Mesh:
                     return "Multipoint";
                 default:
                     // Topologies without a display name fall back to the enum name.

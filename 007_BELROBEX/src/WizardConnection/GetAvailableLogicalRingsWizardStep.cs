@@ -38,7 +38,7 @@ namespace BELROBEX.WizardConnection
             wizardDataHandler.AvailableLogicalRings =
                 NetworkConfigurator.ConnectionList.Where(
                     c =>
-                        c is IRingXtranConnection && ((IXtranConnection) (c as IRingXtranConnection)).TopologyType == NCDefinitions.TopologyTypes.RING && (c as IRingXtranConnection).SubRings.Count() < BELROBEX.NetworkConfigurator.NetworkConfigurator.NC.AppSettings.GetSetting<int>("MaxNumSubringsPerLogicalRing")).Select(c => c.Address).ToList();
+                        c is IRingXtranConnection && ((IXtranConnection) (c as IRingXtranConnection)).TopologyType == NCDefinitions.TopologyTypes.Ring && (c as IRingXtranConnection).SubRings.Count() < BELROBEX.NetworkConfigurator.NetworkConfigurator.NC.AppSettings.GetSetting<int>("MaxNumSubringsPerLogicalRing")).Select(c => c.Address).ToList();
 
             // An empty list is an error, as a subring cannot be created without a master ring.
             if (wizardDataHandler.AvailableLogicalRings.Count == 0)

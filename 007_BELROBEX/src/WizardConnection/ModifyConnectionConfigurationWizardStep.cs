@@ -54,8 +54,8 @@ namespace BELROBEX.WizardConnection
                 if (result.Success)
                 {
                     // Only the two protected logical ring topologies carry a ring priority.
-                    if (ringType == NCDefinitions.TopologyTypes.LogicalRingSourceProtected ||
-                        ringType == NCDefinitions.TopologyTypes.LogicalRingSinkProtected)
+                    if (ringType == NCDefinitions.TopologyTypes.Ring ||
+                        ringType == NCDefinitions.TopologyTypes.SubRing)
                     {
                         (this.CreatedXtranConnection as IRingXtranConnection).RingPriority = wizardDataHandler.RingPriority;
                     }
@@ -122,7 +122,7 @@ namespace BELROBEX.WizardConnection
             }
             // The log entry is written even when an earlier stage failed, as long as the tunnel
             // was found.
-            this.AddLogEvent(cookie, LogEventCode.WziConnectionModified, this.CreatedXtranConnection.Address,
+            this.AddLogEvent(cookie, LogEventCode.NCModifyTunnel, this.CreatedXtranConnection.Address,
                 this.GetTopologyName(this.CreatedXtranConnection.TopologyType));
         }
 
@@ -134,11 +134,11 @@ namespace BELROBEX.WizardConnection
         {
             switch (type)
             {
-                case NCDefinitions.TopologyTypes.LogicalRingSourceProtected:
+                case NCDefinitions.TopologyTypes.Ring:
                     return "Logical Ring";
-                case NCDefinitions.TopologyTypes.PointToPoint:
+                case NCDefinitions.TopologyTypes.Point2Point:
                     return "Point-to-Point";
-                case NCDefinitions.TopologyTypes.Multipoint:
+                case NCDefinitions.TopologyTypes.Mesh:
                     return "MultiPoint";
                 default:
                     return type.ToString();

@@ -47,10 +47,10 @@ namespace BELROBEX.WizardConnection
             this.SerializeToDatahandler(wizardDataHandler);
 
             // All four topologies are offered, whatever the topology of the found connection.
-            wizardDataHandler.AvailableTopologies = new List<int> { (int)NCDefinitions.TopologyTypes.P2P,
-                                                                    (int)NCDefinitions.TopologyTypes.RING,
-                                                                    (int)NCDefinitions.TopologyTypes.MULTIPOINT,
-                                                                    (int)NCDefinitions.TopologyTypes.SUBRING };
+            wizardDataHandler.AvailableTopologies = new List<int> { (int)NCDefinitions.TopologyTypes.Point2Point,
+                                                                    (int)NCDefinitions.TopologyTypes.Ring,
+                                                                    (int)NCDefinitions.TopologyTypes.Mesh,
+                                                                    (int)NCDefinitions.TopologyTypes.SubRing };
 
             // QoS indexes are collected only for ring connections and only when the extended
             // retrieval was requested.

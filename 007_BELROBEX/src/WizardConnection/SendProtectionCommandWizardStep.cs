@@ -85,13 +85,13 @@ namespace BELROBEX.WizardConnection
             switch (protectionCommand)
             {
                 case ProtectionCommand.Lockout:
-                    return new WCFLogEvent(tunnelAddress, LogEventCode.WziLockoutSend, address.Name, name);
+                    return new WCFLogEvent(tunnelAddress, LogEventCode.NCTunnelPtpSwitchManualWorking, address.Name, name);
                 case ProtectionCommand.Clear:
-                    return new WCFLogEvent(tunnelAddress, LogEventCode.WziClear, address.Name, name);
+                    return new WCFLogEvent(tunnelAddress, LogEventCode.NCTunnelPtpClear, address.Name, name);
                 case ProtectionCommand.ForceSwitch:
-                    return new WCFLogEvent(tunnelAddress, LogEventCode.WziForceSwitch, address.Name, name);
+                    return new WCFLogEvent(tunnelAddress, LogEventCode.NCTunnelPtpSwitchForced, address.Name, name);
                 case ProtectionCommand.ManualSwitch:
-                    return new WCFLogEvent(tunnelAddress, LogEventCode.WziManualSwitch, address.Name, name);
+                    return new WCFLogEvent(tunnelAddress, LogEventCode.NCTunnelPtpSwitchManualProtection, address.Name, name);
             }
             return null;
         }

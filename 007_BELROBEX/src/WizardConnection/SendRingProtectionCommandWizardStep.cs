@@ -116,11 +116,11 @@ namespace BELROBEX.WizardConnection
             switch (ringProtectionCommand)
             {
                 case RingProtectionCommand.Clear:
-                    return new WCFLogEvent(tunnelAddress, LogEventCode.WziRingClear, address.Name);
+                    return new WCFLogEvent(tunnelAddress, LogEventCode.NCTunnelRingClear, address.Name);
                 case RingProtectionCommand.ForceSwitch:
-                    return new WCFLogEvent(tunnelAddress, LogEventCode.WziRingForceSwitch, GetNicePortAddress(address));
+                    return new WCFLogEvent(tunnelAddress, LogEventCode.NCTunnelRingwitchForced, GetNicePortAddress(address));
                 case RingProtectionCommand.ManualSwitch:
-                    return new WCFLogEvent(tunnelAddress, LogEventCode.WziRingManualSwitch, GetNicePortAddress(address));
+                    return new WCFLogEvent(tunnelAddress, LogEventCode.NCTunnelRingSwitchManual, GetNicePortAddress(address));
             }
             return null;
         }

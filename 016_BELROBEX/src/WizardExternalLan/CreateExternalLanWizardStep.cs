@@ -33,7 +33,7 @@ namespace BELROBEX.WizardExternalLan
 			{
 				wizardDataHandler.CreatedExternalLan = createdExtLan.Address;
 				AddChangedElement(createdExtLan);
-				AddLogEvent(cookie, LogEventCode.ExtLanCreate, createdExtLan.Address, new object[0]);
+				AddLogEvent(cookie, LogEventCode.NCCreateExternalLan, createdExtLan.Address, new object[0]);
 			}
 			else if (createdExtLan != null)
 			{

@@ -75,7 +75,7 @@ namespace BELROBEX.WizardExternalLan
 			if (result.Success)
 			{
 				AddChangedElement(this.extLan);
-				AddLogEvent(cookie, LogEventCode.ExtLanModify, wizardDataHandler.CreatedExternalLan, new object[0]);
+				AddLogEvent(cookie, LogEventCode.NCModifyExternalLan, wizardDataHandler.CreatedExternalLan, new object[0]);
 			}
 		}
 

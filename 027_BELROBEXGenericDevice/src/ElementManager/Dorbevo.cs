@@ -54,7 +54,7 @@ namespace BELROBEX.GenericDevice.ElementManager
 		/// </summary>
 		public override LicenseType GetNodeLicenseType()
 		{
-			return LicenseType.Dorbevo;
+			return LicenseType.DorbevoDevice;
 		}
 
 		#region MonitoringTableRowIndex

@@ -20,7 +20,7 @@ namespace BELROBEX.GenericDevice.ElementManager
         public override LicenseType GetNodeLicenseType()
         {
             // Names the licence type a node of this kind needs.
-            return LicenseType.ECS530;
+            return LicenseType.EtsDevice;
         }
 
         public class RedundantGigabitEthernetRingStatusTable : PropertyTable

@@ -198,7 +198,7 @@ namespace BELROBEX.GenericDevice.ElementManager
         /// <inheritdoc/>
         public override LicenseType GetNodeLicenseType()
         {
-            return LicenseType.PerGenericDevice;
+            return LicenseType.GenericDevice;
         }
 
         /// <inheritdoc/>

@@ -216,7 +216,8 @@ namespace BELROBEX
         NCGlueLinkRemoveNode_NodeRemoved,
         NCGlueLinkRemoveNode_TunnelImpacted,
         NCGlueLinkRemoveNode_ServiceImpacted,
-        NCGlueLinkRemoveNode_NodeLabelsChanged
+        NCGlueLinkRemoveNode_NodeLabelsChanged,
+        NC_CouldCloudBeModified
 
 
     }

@@ -6,6 +6,7 @@ namespace BELROBEX.UserManagement
     public enum AuthenticationProviderType
     {
         TXCare = 1,
-        RADIUS = 2
+        RADIUS = 2,
+        Invalid = 3
     }
 }

@@ -405,8 +405,8 @@ namespace BELROBEX.LmDm
         {
             // If the service does not belong to this measurement, modification always allowed
             // If the service is part of the measurement and the measurement is running, then never allow modification of the service
-            return (!modificationType.Equals(ServiceModificationType.SERVICE_UPDATED)
-                    && !modificationType.Equals(ServiceModificationType.SERVICE_ACTIVATED))
+            return (!modificationType.Equals(ServiceModificationType.ModifyTunnels)
+                    && !modificationType.Equals(ServiceModificationType.ModifyPriority))
                    || (!UsedService.ElementAddress.Equals(address) || (State != StateRunning));
         }
 

@@ -520,8 +520,8 @@ namespace BELROBEX.LmDm
         /// </summary>
         public override bool IsServiceModificationAllowed(Address address, ServiceModificationType modificationType)
         {
-            if (!modificationType.Equals(ServiceModificationType.PseudowiresModified) &&
-                !modificationType.Equals(ServiceModificationType.PriorityModified))
+            if (!modificationType.Equals(ServiceModificationType.ModifyTunnels) &&
+                !modificationType.Equals(ServiceModificationType.ModifyPriority))
             {
                 return true;
             }

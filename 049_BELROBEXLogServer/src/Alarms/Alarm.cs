@@ -265,7 +265,7 @@ namespace BELROBEX.LogServer.Alarms
                       this.alarmData.ElementAddress.ToStringWithoutNodeName(), this.AlarmData.AlarmCode,
                       this.Severity, message, text, help);
       }
-      LogHelper.AddLogEvent(cookie ?? new Cookie(), LogEventCode.AlarmServer_AlarmStatusChange, this.AlarmData.ElementAddress,
+      LogHelper.AddLogEvent(cookie ?? new Cookie(), LogEventCode.AlarmServerAlarmChange, this.AlarmData.ElementAddress,
                                                      status, message);
     }
 

@@ -440,7 +440,7 @@ namespace BELROBEX.NetworkConfigurator.Connection
             foreach (var connection in partition)
             {
                 var cast = connection as IXtranConnection;
-                if (cast != null && cast.TopologyType == NCDefinitions.TopologyTypes.Simple)
+                if (cast != null && cast.TopologyType == NCDefinitions.TopologyTypes.Point2Point)
                 {
                     success = false;
                     result.AddErrorCode(new NCMethodResult(NCErrorCode.XTRAN_CONNECTION_NOT_ALLOWED_FOR_ETHERNET_SERVICES, cast.Address));

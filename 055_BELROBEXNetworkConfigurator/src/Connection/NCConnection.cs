@@ -455,7 +455,7 @@ namespace BELROBEX.NetworkConfigurator.Connection
                         break;
                     }
                     else
-                        if (port != p && port.Node == p.Node && this.ConnectionType != NCDefinitions.ConnectionTypes.C2)
+                        if (port != p && port.Node == p.Node && this.ConnectionType != NCDefinitions.ConnectionTypes.Pseudowire)
                         {
                             result.AddErrorCode(new NCMethodResult(NCErrorCode.CanNotAddToNC, port.ToString(), p.ToString(), ConnectionType.ToString()));
                         }
@@ -830,9 +830,9 @@ namespace BELROBEX.NetworkConfigurator.Connection
             get
             {
                 var connType = AddressSubtypes.ExternalLan;
-                if (ConnectionType == NCDefinitions.ConnectionTypes.C1)
+                if (ConnectionType == NCDefinitions.ConnectionTypes.SLan)
                     connType = AddressSubtypes.ExternalLanC1;
-                else if (ConnectionType == NCDefinitions.ConnectionTypes.C0)
+                else if (ConnectionType == NCDefinitions.ConnectionTypes.ExternalLan)
                     connType = AddressSubtypes.ExternalLanC0;
 
                 return Address.CreateExternalLanAddress(connType, CloudId, ConnectionName);

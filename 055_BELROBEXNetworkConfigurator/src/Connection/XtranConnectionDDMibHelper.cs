@@ -79,34 +79,34 @@ namespace BELROBEX.NetworkConfigurator.Connection
       // Load the new connections in the order from the core network to the edge
       foreach (var connection in connectionsNeedReload.OrderBy((c) => c is RingXtranConnection ? (c as RingXtranConnection).SubRingLevel : 0))
       {
-        loadScenario.AddSubScenario(new SubScenario(requestNode.Address, SubScenarioAction.LoadConnection, connection.Address));
+        loadScenario.AddSubScenario(new SubScenario(requestNode.Address, SubScenarioAction.Load, connection.Address));
         loadScenario.Combine(connection.LoadToNode(requestNode, ref result));
       }
 
       // Unload existing connections which were not matched with a connection in the latest configuration
       foreach (var measuredConnection in measuredParticipatingConnections.OrderBy((c) => c is RingXtranConnection ? (c as RingXtranConnection).SubRingLevel : 0))
       {
-        unloadScenario.AddSubScenario(new SubScenario(requestNode.Address, SubScenarioAction.UnloadConnection, measuredConnection.Address));
+        unloadScenario.AddSubScenario(new SubScenario(requestNode.Address, SubScenarioAction.Unload, measuredConnection.Address));
         unloadScenario.Combine(measuredConnection.UnloadFromNode(measureNode, NetworkConfigurator, ref result));
       }
 
       // Fix mismatches in existing connections which need to be fixed before the connection version fix
       foreach (var connectionPair in latestMeasuredConnectionsToModify.Where(pair => !Equals(pair.Key.VersionGuid, pair.Value.VersionGuid)))
       {
-        modifyScenario.AddSubScenario(new SubScenario(requestNode.Address, SubScenarioAction.ModifyNodeMismatchFix, connectionPair.Key.Address));
+        modifyScenario.AddSubScenario(new SubScenario(requestNode.Address, SubScenarioAction.Modify, connectionPair.Key.Address));
         modifyScenario.Combine(connectionPair.Key.FixNodeMismatchesBeforeConnectionModify(requestNode, connectionPair.Value, ref result));
       }
 
       // Modify measured connections to reflect the latest connection's structure
       foreach (var connectionPair in latestMeasuredConnectionsToModify.Where(pair => !Equals(pair.Key.VersionGuid, pair.Value.VersionGuid)))
       {
-        modifyScenario.AddSubScenario(new SubScenario(requestNode.Address, SubScenarioAction.ModifyNodeMismatchFix, connectionPair.Key.Address));
+        modifyScenario.AddSubScenario(new SubScenario(requestNode.Address, SubScenarioAction.Modify, connectionPair.Key.Address));
         modifyScenario.Combine(connectionPair.Key.FixNodeMismatchesConnectionModify(requestNode, connectionPair.Value, ref result));
       }
 
       // This extra UnloadConnection step names the node itself and is always added to the load
       // scenario, even when no connection was loaded.
-      loadScenario.AddSubScenario(new SubScenario(requestNode.Address, SubScenarioAction.UnloadConnection, requestNode.Address));
+      loadScenario.AddSubScenario(new SubScenario(requestNode.Address, SubScenarioAction.Unload, requestNode.Address));
       // The order of the returned scenarios is unload, then modify, then load.
       return new List<Scenario>() { unloadScenario, modifyScenario, loadScenario };
     }

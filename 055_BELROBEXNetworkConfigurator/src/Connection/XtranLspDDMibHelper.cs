@@ -75,7 +75,7 @@ namespace BELROBEX.NetworkConfigurator.Connection
                                      where myMeasConns.FindLspFromOtherLsp(clsp) == null
                                      select clsp).ToList();
            
-            loadScenario.AddSubScenario(new SubScenario(configuredNode.Address, SubScenarioAction.DBADD, element.Address));
+            loadScenario.AddSubScenario(new SubScenario(configuredNode.Address, SubScenarioAction.Load, element.Address));
             #region shared clsp load
             // LSP loading
             foreach (var clsp in lspsToLoad)
@@ -96,7 +96,7 @@ namespace BELROBEX.NetworkConfigurator.Connection
             List<ILSP> lspsToUnload = (from mlsp in measuredConns.Except(myConfConns, comparer).ToList().Lsps().SharedLsps(configuredNode).MyLsps(configuredNode).ToList()
                                        where myConfConns.FindLspFromOtherLsp(mlsp) == null
                                        select mlsp).ToList();
-            unloadScenario.AddSubScenario(new SubScenario(configuredNode.Address, SubScenarioAction.DBLINK_DELETE, configuredNode.Address));
+            unloadScenario.AddSubScenario(new SubScenario(configuredNode.Address, SubScenarioAction.Unload, configuredNode.Address));
           
             #region shared lsp unload
             // LSP unloading

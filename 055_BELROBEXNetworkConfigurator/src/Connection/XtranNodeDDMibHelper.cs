@@ -58,7 +58,7 @@ namespace BELROBEX.NetworkConfigurator.Connection
                 ILoadableElementNC measuredParent = measuredModel.FindNetworkElement<ILoadableElementNC>(element.Address);
                 Scenario sc = new Scenario(element.Address, true);
                 sc.AddSubScenario(
-                    new SubScenario(element.Address, SubScenarioAction.DBADD, element.Address));
+                    new SubScenario(element.Address, SubScenarioAction.Load, element.Address));
                 sc.Combine(CreateL2CpScenarioForLldpOnL2(element, measuredParent));
                 return new List<Scenario>() { sc };
             }
@@ -113,7 +113,7 @@ namespace BELROBEX.NetworkConfigurator.Connection
                 // The database add comes first in the load scenario, ahead of the device steps
                 // that follow.
                 loadScenario.AddSubScenario(new SubScenario(conNode.Address,
-                            SubScenarioAction.DBADD, conNode.Address));
+                            SubScenarioAction.Load, conNode.Address));
 
                 loadScenario.Combine(
                    FixNodeIdMismatches(conNode, configuredLocalNodeIds, measuredLocalNodeIds));
@@ -129,7 +129,7 @@ namespace BELROBEX.NetworkConfigurator.Connection
                 // Unloading unlinks the node in the database and removes the ERPS context; the
                 // list order puts unload before load.
                 unloadScenario.AddSubScenario(new SubScenario(conNode.Address,
-                    SubScenarioAction.DBLINK_DELETE, conNode.Address));
+                    SubScenarioAction.Unload, conNode.Address));
 
                 unloadScenario.Combine(RapsServiceTypeHelper().RemoveErpsContext(conNode, measuredModel));
                 return new List<Scenario>() { unloadScenario, scenario, loadScenario };

@@ -235,7 +235,7 @@ namespace BELROBEX.NetworkConfigurator.ExtensionMethods
                     originallyEmptyScenario = true;
                 }
 
-                SubScenario persist = new SubScenario(scenario.Address, SubScenarioAction.PersistAll, scenario.Address);
+                SubScenario persist = new SubScenario(scenario.Address, SubScenarioAction.PersistConfiguration, scenario.Address);
                 // Add the synchronisation steps from the second up to the second-last, one at a time; the first and last are not added here
                 if (originallyEmptyScenario)
                 {

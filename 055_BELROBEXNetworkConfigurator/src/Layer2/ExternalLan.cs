@@ -131,7 +131,7 @@ namespace BELROBEX.NetworkConfigurator.Layer2
                 Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Constructing cloud {0}", cloudName);
 
                 // An ACCESS LAN is built as AccessExternalLan, which is not given trunking or vid.
-                if (connectionType == NCDefinitions.ConnectionTypes.ACCESS)
+                if (connectionType == NCDefinitions.ConnectionTypes.AccessExternalLan)
                 {
                     createdCloud = new AccessExternalLan(nc, cloudName, connectionType, portList);
                 }

@@ -112,7 +112,7 @@ namespace BELROBEX.NetworkConfigurator.Layer2
             }
 
             Scenario scenario = new Scenario(node.Address, true);
-            scenario.AddSubScenario(new SubScenario(scenario.Address, SubScenarioAction.REMOVE, externalLan.Address));
+            scenario.AddSubScenario(new SubScenario(scenario.Address, SubScenarioAction.Unload, externalLan.Address));
             scenario.Combine(UnloadExternalLan(node, usedId, portNumbersForExternalLan));
             return scenario;
         }
@@ -124,7 +124,7 @@ namespace BELROBEX.NetworkConfigurator.Layer2
         private Scenario CompareExternalLan(INode node, ExternalLan configured, ExternalLan measured, int measuredId)
         {
             Scenario scenario = new Scenario(node.Address, true);
-            scenario.AddSubScenario(new SubScenario(scenario.Address, SubScenarioAction.MODIFY, configured.Address));
+            scenario.AddSubScenario(new SubScenario(scenario.Address, SubScenarioAction.Modify, configured.Address));
             if (configured.Vid != measured.Vid)
             {
                 bool upDatePortsInOldVlan = false;
@@ -216,7 +216,7 @@ namespace BELROBEX.NetworkConfigurator.Layer2
         public static Scenario LoadExternalLan(INode node, ExternalLan extLan)
         {
             Scenario scenario = new Scenario(node.Address, true);
-            scenario.AddSubScenario(new SubScenario(scenario.Address, SubScenarioAction.LOAD, extLan.Address));
+            scenario.AddSubScenario(new SubScenario(scenario.Address, SubScenarioAction.Load, extLan.Address));
             
             return scenario;
         }

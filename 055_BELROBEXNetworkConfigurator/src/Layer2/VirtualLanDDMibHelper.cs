@@ -202,7 +202,7 @@ namespace BELROBEX.NetworkConfigurator.Layer2
         private Scenario RemoveMeasuredVirtualLan(INode node, IVirtualLan virtualLan, int vid, int ifTableIndex)
         {
             Scenario scenario = new Scenario(node.Address, true);
-            scenario.AddSubScenario(new SubScenario(scenario.Address, SubScenarioAction.REMOVE, virtualLan.Address));
+            scenario.AddSubScenario(new SubScenario(scenario.Address, SubScenarioAction.Unload, virtualLan.Address));
 
             // A VLan is built from the measured VID and interface index so that the device entry
             // is addressed by its measured values. For example, VID 10 at index 5 gives VLan(node,
@@ -241,7 +241,7 @@ namespace BELROBEX.NetworkConfigurator.Layer2
             {
                 List<INCPort> insertedPorts = new List<INCPort>();
                 List<INCPort> removedPorts = new List<INCPort>();
-                scenario.AddSubScenario(new SubScenario(scenario.Address, SubScenarioAction.MODIFY, configured.Address));
+                scenario.AddSubScenario(new SubScenario(scenario.Address, SubScenarioAction.Modify, configured.Address));
 
                 VLan vlan = new VLan(node, measuredVID, ifTableIndex, -1);
 
@@ -314,7 +314,7 @@ namespace BELROBEX.NetworkConfigurator.Layer2
         private Scenario AddConfiguredVirtualLan(INode node, IVirtualLan virtualLan)
         {
             Scenario scenario = new Scenario(node.Address, true);
-            scenario.AddSubScenario(new SubScenario(scenario.Address, SubScenarioAction.LOAD, virtualLan.Address));
+            scenario.AddSubScenario(new SubScenario(scenario.Address, SubScenarioAction.Load, virtualLan.Address));
 
             VLan vlan = virtualLan.GetUsedVLanForNode(node);
 

@@ -2436,7 +2436,7 @@ namespace BELROBEX.NetworkConfigurator.Protocol
         public void DoPostModificationActions(Cookie cookie, ref MethodResult result)
         {
             EnableProtocol(ref result);
-            AddLogEvent(cookie, LogEventCode.ProtocolModified, Address);
+            AddLogEvent(cookie, LogEventCode.NCModifyProtocol, Address);
 
             if (this.SupportsMonitoring)
             {
@@ -2467,7 +2467,7 @@ namespace BELROBEX.NetworkConfigurator.Protocol
         public void DoPostCreationActions(Cookie cookie, ref MethodResult result)
         {
             EnableProtocol(ref result);
-            AddLogEvent(cookie, LogEventCode.ProtocolCreated, Address);
+            AddLogEvent(cookie, LogEventCode.NCCreateProtocol, Address);
             Owner.UnregisterElementForPostSerializationActions(this);
         }
 

@@ -40,7 +40,7 @@ namespace BELROBEX.NetworkConfigurator.Service
       foreach (var typeHandler in typeHandlers)
       {
         // first phase, unload
-        srcUnloadScenario.AddSubScenario(new SubScenario(element.Address, SubScenarioAction.UnloadElement, typeHandler.Address));
+        srcUnloadScenario.AddSubScenario(new SubScenario(element.Address, SubScenarioAction.Unload, typeHandler.Address));
         // Each handler's fixes are combined after its unload sub-scenario, keeping them grouped
         // per handler.
         srcUnloadScenario.Combine(typeHandler.FixMismatchesBeforeProtocolUnload(element, measuredModel, ref result));
@@ -49,7 +49,7 @@ namespace BELROBEX.NetworkConfigurator.Service
       foreach (var typeHandler in typeHandlers)
       {
         // second phase, load
-        srcLoadScenario.AddSubScenario(new SubScenario(element.Address, SubScenarioAction.LoadElement, typeHandler.Address));
+        srcLoadScenario.AddSubScenario(new SubScenario(element.Address, SubScenarioAction.Load, typeHandler.Address));
         srcLoadScenario.Combine(typeHandler.FixMismatchesAfterProtocolLoad(element, measuredModel, ref result));
       }
 

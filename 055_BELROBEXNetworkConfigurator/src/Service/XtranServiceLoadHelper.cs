@@ -52,7 +52,7 @@ namespace BELROBEX.NetworkConfigurator.Service
 
             foreach (var serviceTypeHandler in serviceTypeHandlerList)
             {
-                unLoadScenario.AddSubScenario(new SubScenario(element.Address, SubScenarioAction.UnLoad, serviceTypeHandler.Address));
+                unLoadScenario.AddSubScenario(new SubScenario(element.Address, SubScenarioAction.Unload, serviceTypeHandler.Address));
                 unLoadScenario.Combine(serviceTypeHandler.FixMismatchesBeforeServiceUnLoad(element, measuredModel, ref result));
             }
 
@@ -63,7 +63,7 @@ namespace BELROBEX.NetworkConfigurator.Service
 
             foreach (var serviceTypeHandler in serviceTypeHandlerList)
             {
-                unLoadScenario.AddSubScenario(new SubScenario(element.Address, SubScenarioAction.UnLoad, serviceTypeHandler.Address));
+                unLoadScenario.AddSubScenario(new SubScenario(element.Address, SubScenarioAction.Unload, serviceTypeHandler.Address));
                 unLoadScenario.Combine(serviceTypeHandler.FixMismatchesAfterServiceUnLoad(element, measuredModel, ref result));
             }
 

@@ -128,7 +128,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
 
                   string serviceType = WCFLogEvent.Translate(CreatedService.ServiceType) + vlanInfoString;
 
-                  AddLogEvent(cookie, LogEventCode.CreatedService, wizardDataHandler.CreatedService, serviceType);
+                  AddLogEvent(cookie, LogEventCode.NCCreateService, wizardDataHandler.CreatedService, serviceType);
 
          // Labels are written only after the service and its pseudowires exist, since the
          // pseudowires are looked up on the created service.

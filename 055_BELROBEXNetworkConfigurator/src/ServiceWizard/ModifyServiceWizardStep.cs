@@ -399,7 +399,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
                 }
 
                 string serviceType = CreatedService.ServiceType.Translate() + additionalInformation;
-                AddLogEvent(cookie, LogEventCode.SERVICE_MODIFIED, wizardDataHandler.CreatedService, serviceType);
+                AddLogEvent(cookie, LogEventCode.NCModifyService, wizardDataHandler.CreatedService, serviceType);
 
                 CreateServiceWizardStep<TPortType, TDatahandlerType, TServiceType>.CheckPseudoWireLabels(wizardDataHandler.PseudowireSettings, CreatedService, ref result);
                 if (!createdServiceName.Equals(CreatedService.Address.Name))

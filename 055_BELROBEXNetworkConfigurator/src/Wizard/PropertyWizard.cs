@@ -380,10 +380,10 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 
                         if (localResult.Success)
                         {
-                            SubScenario subScenario = new SubScenario(node.Address, SubScenarioAction.DEFERRED_PERFORM, node.Address);
+                            SubScenario subScenario = new SubScenario(node.Address, SubScenarioAction.PreLoad, node.Address);
                             subScenario.AddStep(new PreLoadElementStep(node.Address));
                             scenario.AddSubScenario(subScenario);
-                            scenario.AddSubScenario(new SubScenario(node.Address, SubScenarioAction.PERFORM,
+                            scenario.AddSubScenario(new SubScenario(node.Address, SubScenarioAction.Load,
                                                                     node.Address));
                         }
 

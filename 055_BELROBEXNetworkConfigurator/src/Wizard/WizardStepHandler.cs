@@ -104,7 +104,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
         {
             // Validation only runs when changes are kept in memory; for any other load behavior
             // the data comes back unchanged.
-            if (wizardData.LoadBehavior == LoadBehavior.ModifyInMemory)
+            if (wizardData.LoadBehavior == LoadBehavior.None)
             {
                 List<INode> nodeList = NetworkConfigurator.NodeList;
                 if (nodeList != null)

@@ -286,9 +286,9 @@ namespace BELROBEX.OmsProxy {
                   MethodResult tempResult;
                   // A licence is reserved for the new node. State updates are enabled only if the
                   // follow-up check grants it, so unlicensed nodes exist but do not report state.
-                  LicenseManager.ConsumeLicense (LicenseType.PATH_STATE, ne.GetElementAddress (), true, cookie, out tempResult);
+                  LicenseManager.ConsumeLicense (LicenseType.OtnDevice, ne.GetElementAddress (), true, cookie, out tempResult);
                   if (tempResult.Success) {
-                     ne.StateUpdatesEnabled = LicenseManager.CheckAndUseLicense (LicenseType.PATH_STATE, ne.GetElementAddress (), cookie, out tempResult);
+                     ne.StateUpdatesEnabled = LicenseManager.CheckAndUseLicense (LicenseType.OtnDevice, ne.GetElementAddress (), cookie, out tempResult);
                   }
                   NotificationHandler<IWCFModelSynchronisationCallback>.CommitCallbacks ();
                }
@@ -303,7 +303,7 @@ namespace BELROBEX.OmsProxy {
          MethodResult temp;
          // The licence is released first, and its result is ignored, so the licence is freed even
          // when the database removal fails and the node stays in the tree.
-         LicenseManager.ReleaseLicense (LicenseType.PATH_STATE, node.GetElementAddress (), cookie, out temp);
+         LicenseManager.ReleaseLicense (LicenseType.OtnDevice, node.GetElementAddress (), cookie, out temp);
 
          node.Unserialize (Database, -1, ref result);
          if (result.Success) {
@@ -350,7 +350,7 @@ namespace BELROBEX.OmsProxy {
 							  // Number and their Number replaced by the ComponentId.
 							  node.Number = element.ComponentId;
 							  MethodResult tempResult;
-							  node.StateUpdatesEnabled = LicenseManager.CheckAndUseLicense (LicenseType.PATH_STATE, node.GetElementAddress (), cookie, out tempResult);
+							  node.StateUpdatesEnabled = LicenseManager.CheckAndUseLicense (LicenseType.OtnDevice, node.GetElementAddress (), cookie, out tempResult);
 						  }
 						}
 

@@ -72,7 +72,7 @@ namespace BELROBEX.WizardVirtualLan
 				wizardDataHandler.CreatedVirtualLan = resultingService.Address;
 
 				AddChangedElement(resultingService);
-				AddLogEvent(cookie, LogEventCode.ServiceCreated, wizardDataHandler.CreatedVirtualLan);
+				AddLogEvent(cookie, LogEventCode.NCCreateVirtualLan, wizardDataHandler.CreatedVirtualLan);
 			}
 			else if (resultingService != null)
 			{

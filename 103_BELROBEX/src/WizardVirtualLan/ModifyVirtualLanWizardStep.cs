@@ -305,7 +305,7 @@ namespace BELROBEX.WizardVirtualLan
 
 				// Cookie aktualisieren
 				AddChangedElement(Protocol);
-				AddLogEvent(cookie, LogEventCode.ServiceModified, Protocol.Address);
+				AddLogEvent(cookie, LogEventCode.NCModifyVirtualLan, Protocol.Address);
 			}
 		}
 

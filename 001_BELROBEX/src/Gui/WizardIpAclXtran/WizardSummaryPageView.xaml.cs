@@ -155,7 +155,7 @@ namespace BELROBEX.Gui.WizardIpAclXtran
 			// This is a fresh handler over the current wizard data, separate from the DataHandler
 			// property.
 			var wzdData = new IpAclDataHandler( ItsGuiWizard.WizardData );
-			wzdData.LoadBehavior = LoadBehavior.LB_TEST;
+			wzdData.LoadBehavior = LoadBehavior.None;
 			wzdData.WizardStep = ItsGuiWizard.ModifyAction ? IpAclDataHandler.IpAclWizardStep.ModifyIpAcl : IpAclDataHandler.IpAclWizardStep.CreateIpAcl;
 
 			// The OK result created above is always overwritten by this out parameter.

@@ -194,7 +194,7 @@ namespace BELROBEX.GUI.CarIP
 
                 if (success.Success)
                 {
-                    Statics.IWCF_LM.ConsumeLicense(LicenseType.LICENSETYPE_RUB_CARIP_COUNT, (Address)null, true, Statics.UserCookie, out MethodResult consumeSuccess);
+                    Statics.IWCF_LM.ConsumeLicense(LicenseType.CarIp, (Address)null, true, Statics.UserCookie, out MethodResult consumeSuccess);
                 }
             }
             else if (!IsCarIpServiceEnabled && carIpEp != null)
@@ -207,7 +207,7 @@ namespace BELROBEX.GUI.CarIP
                 {
                     // The licence is returned only after a successful removal, and the release
                     // result is not checked.
-                    Statics.IWCF_LM.ReleaseLicense(LicenseType.LICENSETYPE_RUB_CARIP_COUNT, (Address)null, Statics.UserCookie, out MethodResult releaseSuccess);
+                    Statics.IWCF_LM.ReleaseLicense(LicenseType.CarIp, (Address)null, Statics.UserCookie, out MethodResult releaseSuccess);
                 }
             }
 

@@ -111,7 +111,7 @@ namespace BELROBEX.Gui.WizardConnection
             ConnectionWizardDataHandler handler)
         {
             var tableSource = new ObservableCollection<ElementPropertyRowTag>();
-            if (handler.XTRANConnectionInfo.TopologyType == NCDefinitions.TopologyTypes.Ring || handler.XTRANConnectionInfo.TopologyType == NCDefinitions.TopologyTypes.RingSlave)
+            if (handler.XTRANConnectionInfo.TopologyType == NCDefinitions.TopologyTypes.Ring || handler.XTRANConnectionInfo.TopologyType == NCDefinitions.TopologyTypes.SubRing)
             {
                 if (handler.XTRANConnectionInfo.ConnLinks != null && handler.PseudoWires != null)
                 {
@@ -378,7 +378,7 @@ namespace BELROBEX.Gui.WizardConnection
                 Boolean success;
                 // In a ring-slave topology, the graph item is looked up by the link together with
                 // its connection rather than by the link alone.
-                if (connectionDataHandler.XTRANConnectionInfo.TopologyType == NCDefinitions.TopologyTypes.RingSlave)
+                if (connectionDataHandler.XTRANConnectionInfo.TopologyType == NCDefinitions.TopologyTypes.SubRing)
                 {
                     var connection = GUIModel.Statics.ItsIModel.ModelGetConfiguredElement<Connection>(connectionDataHandler.XTRANConnectionInfo.ConnAddress);
                     graphBaseVM.AddHiglight(link, connection);
@@ -552,7 +552,7 @@ namespace BELROBEX.Gui.WizardConnection
                             var link2 = GUIModel.Statics.ItsIModel.ModelGetConfiguredElement<ConfiguredLink>(link);
 
                             Boolean success;
-                            if (connectionDataHandler.XTRANConnectionInfo.TopologyType == NCDefinitions.TopologyTypes.RingSlave)
+                            if (connectionDataHandler.XTRANConnectionInfo.TopologyType == NCDefinitions.TopologyTypes.SubRing)
                             {
                                 graphBaseVM.AddHiglight(link2, connection);
                                 success = graphBaseVM.GetElementPairFromGraph(link2, connection, ref pathItem);

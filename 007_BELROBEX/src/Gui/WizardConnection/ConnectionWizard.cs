@@ -180,7 +180,7 @@ public class WizardSummaryPageViewModel : BELROBEX.GuiRD.WizardBasePageViewModel
             dataHandler.WizardData.WizardStep = 4;
         }
 
-        dataHandler.LoadBehavior = LoadBehavior.LoadAndDelete;
+        dataHandler.LoadBehavior = LoadBehavior.None;
         
         var wizardData = Statics.ItsIModel.WizardStep(ItsGuiWizard.WizardData, out methodResult);
 
@@ -266,7 +266,7 @@ public class WizardSummaryPageViewModel : BELROBEX.GuiRD.WizardBasePageViewModel
             {
                 var dataHandlerTopology = new ConnectionWizardDataHandler(ItsGuiWizard.WizardData as ConnectionWizardData);
                 dataHandlerTopology.WizardData.WizardStep = 16;
-                dataHandlerTopology.LoadBehavior = LoadBehavior.LoadAndDelete;
+                dataHandlerTopology.LoadBehavior = LoadBehavior.None;
                 dataHandlerTopology.IsModifying = ItsGuiWizard.ModifyAction;
                 MethodResult methodResult;
                 ItsGuiWizard.WizardData = Statics.ItsIModel.WizardStep(ItsGuiWizard.WizardData, out methodResult);
@@ -412,7 +412,7 @@ public class WizardTopologyTypeSelectionViewModel : WizardConnectionPageViewMode
         // the connection domain rejects the name here; any other failure is ignored and the name
         // is accepted. The returned data is not stored; only the result is read.
         cData.WizardData.WizardStep = 13; //DO NOT REMOVE PLEASE OK REVERSAL
-        cData.LoadBehavior = LoadBehavior.LoadAndDelete;
+        cData.LoadBehavior = LoadBehavior.None;
         var wizardData = Statics.ItsIModel.WizardStep(ItsGuiWizard.WizardData, out result);
 
         if (result.Contains(ErrorCode.ErrorDomain.CONNECTIONDOMAIN, 331))
@@ -454,7 +454,7 @@ public class WizardTopologyTypeSelectionViewModel : WizardConnectionPageViewMode
                     // Only the two mesh topologies use shared LSPs. Every other topology turns
                     // them off and resets the ring priority to its default.
                     if (conWizDatHan.SelectedTopology != (int)NCDefinitions.TopologyTypes.Mesh &&
-                        conWizDatHan.SelectedTopology != (int)NCDefinitions.TopologyTypes.MeshWithPathProtectionDiversity)
+                        conWizDatHan.SelectedTopology != (int)NCDefinitions.TopologyTypes.SubRing)
                     {
                         conWizDatHan.UseSharedLsps = false;
                         conWizDatHan.RingPriority = conWizDatHan.DefaultRingPriority;
@@ -514,7 +514,7 @@ public class WizardTopologyTypeSelectionViewModel : WizardConnectionPageViewMode
         get
         {
             // The protection switch applies only to ring-based topologies.
-            return (SelectedTopologyType == (int)NCDefinitions.TopologyTypes.Ring || SelectedTopologyType == (int)NCDefinitions.TopologyTypes.RingAndMesh);
+            return (SelectedTopologyType == (int)NCDefinitions.TopologyTypes.Ring || SelectedTopologyType == (int)NCDefinitions.TopologyTypes.Ring);
         }
     }
 
@@ -629,7 +629,7 @@ public class WizardTopologyTypeSelectionViewModel : WizardConnectionPageViewMode
             {
                 // The switch is on if any mode is not Unprotected. The backing field is written
                 // directly, so the setter's PagesVisibilityChange call is not made.
-                if (protection.Value != NCDefinitions.PathProtectionType.Unprotected)
+                if (protection.Value != NCDefinitions.PathProtectionType.None)
                 {
                     selectedProtectionModeOnOff = true;
                     OnPropertyChanged("SelectedProtectionModeOnOff");
@@ -672,7 +672,7 @@ public class WizardTopologyTypeSelectionViewModel : WizardConnectionPageViewMode
             return 5;
         }
 
-        if (SelectedTopologyType == (int)NCDefinitions.TopologyTypes.MeshWithPathProtectionDiversity)
+        if (SelectedTopologyType == (int)NCDefinitions.TopologyTypes.SubRing)
         {
             return 1;
         }
@@ -701,7 +701,6 @@ public class WizardTopologyTypeSelectionViewModel : WizardConnectionPageViewMode
                 pageChanges.Add(index_RingSelectionPage, BasePageViewModel.PageVisibility.VisibleDisabled);
                 break;
             case (int)NCDefinitions.TopologyTypes.Ring:
-            case (int)NCDefinitions.TopologyTypes.RingAndMesh:
                 // For ring topologies, both link protection pages are enabled only while the
                 // protection switch is on.
                 if (SelectedProtectionModeOnOff)
@@ -720,7 +719,7 @@ public class WizardTopologyTypeSelectionViewModel : WizardConnectionPageViewMode
                 pageChanges.Add(index_RingSelectionPage, BasePageViewModel.PageVisibility.VisibleDisabled);
                 break;
 
-            case (int)NCDefinitions.TopologyTypes.MeshWithPathProtectionDiversity:
+            case (int)NCDefinitions.TopologyTypes.SubRing:
                 pageChanges.Add(index_LinkProtectionPage, BasePageViewModel.PageVisibility.VisibleDisabled);
                 pageChanges.Add(index_LinkProtectionParametersPage, BasePageViewModel.PageVisibility.VisibleDisabled);
                 pageChanges.Add(index_ConnectionProtectionPage, BasePageViewModel.PageVisibility.VisibleEnabled);

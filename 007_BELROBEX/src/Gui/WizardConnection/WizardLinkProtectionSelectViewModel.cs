@@ -390,7 +390,7 @@ namespace BELROBEX.Gui.WizardConnection
                 // Erase protection information (if user modify it force 'review page' to be reloaded again)
                 foreach (LSPInfo info in dataHandler.XTRANConnectionInfo.LSPs)
                 {
-                    dataHandler.SetProtectionMode(info, PathProtectionType.AUTOMATIC);
+                    dataHandler.SetProtectionMode(info, PathProtectionType.None);
                 }
 
                 dataHandler.ClearSelectedProtectionLinks();

@@ -409,7 +409,7 @@ namespace BELROBEX.Gui.WizardConnection
 
             // Broadcast tree and disjunct topologies jump two pages ahead, past the page that
             // follows this one.
-            if (selectedTopo == NCDefinitions.TopologyTypes.BROADCAST_TREE  || selectedTopo == NCDefinitions.TopologyTypes.DISJUNCT)
+            if (selectedTopo == NCDefinitions.TopologyTypes.Mesh  || selectedTopo == NCDefinitions.TopologyTypes.SubRing)
             {
                 return 2;
             }
@@ -549,7 +549,7 @@ namespace BELROBEX.Gui.WizardConnection
 
                 // For a disjunct topology the master ring and its wizard-created child connections
                 // are overlaid as context; the children are drawn with their own brush.
-                if (cwDataHandler.SelectedTopology == (int)NCDefinitions.TopologyTypes.DISJUNCT)
+                if (cwDataHandler.SelectedTopology == (int)NCDefinitions.TopologyTypes.SubRing)
                 {
                     Connection masterTrail = Statics.ItsIModel.ModelGetConfiguredElement<Connection>(cwDataHandler.MasterRing);
                     if (masterTrail != null && masterTrail.ConnectionInfoFromDataHandler != null)

@@ -316,7 +316,7 @@ namespace BELROBEX.Gui.WizardConnection
             // Step 8 makes the backend check the changed labels. The wizard data the backend
             // returns is not stored; only the result is passed back.
             dataHandler.WizardData.WizardStep = 8;
-            dataHandler.LoadBehavior = LoadBehavior.LastValueReset;
+            dataHandler.LoadBehavior = LoadBehavior.None;
             Statics.ItsIModel.WizardStep(ItsGuiWizard.WizardData, out result);
         }
         #endregion
@@ -364,7 +364,7 @@ namespace BELROBEX.Gui.WizardConnection
         {
             var dataHandler = new ConnectionWizardDataHandler(ItsGuiWizard.WizardData as ConnectionWizardData);
             dataHandler.WizardData.WizardStep = 2;
-            dataHandler.LoadBehavior = LoadBehavior.LastValueReset;
+            dataHandler.LoadBehavior = LoadBehavior.None;
             MethodResult result;
             var wizardData = Statics.ItsIModel.WizardStep(ItsGuiWizard.WizardData, out result);
 
@@ -395,7 +395,7 @@ namespace BELROBEX.Gui.WizardConnection
             // newest data.
             ConnectionWizardDataHandler nextDataHandler = new ConnectionWizardDataHandler(ItsGuiWizard.WizardData as ConnectionWizardData);
             nextDataHandler.WizardData.WizardStep = 3;
-            nextDataHandler.LoadBehavior = LoadBehavior.LastValueReset;
+            nextDataHandler.LoadBehavior = LoadBehavior.None;
             var secondwizardData = Statics.ItsIModel.WizardStep(ItsGuiWizard.WizardData, out result);
             if (result.Success)
             {
@@ -425,7 +425,7 @@ namespace BELROBEX.Gui.WizardConnection
         {
             var dataHandler = new ConnectionWizardDataHandler(ItsGuiWizard.WizardData as ConnectionWizardData);
             dataHandler.WizardData.WizardStep = 8;
-            dataHandler.LoadBehavior = LoadBehavior.LastValueReset;
+            dataHandler.LoadBehavior = LoadBehavior.None;
             MethodResult result;
             Statics.ItsIModel.WizardStep(ItsGuiWizard.WizardData, out result);
 
@@ -450,7 +450,7 @@ namespace BELROBEX.Gui.WizardConnection
             ConnectionWizardDataHandler dataHandler = new ConnectionWizardDataHandler(ItsGuiWizard.WizardData as ConnectionWizardData);
 
             TopologyTypes topology = (TopologyTypes)dataHandler.SelectedTopology;
-            if (topology == TopologyTypes.Ethernet_LambdaRing || topology == TopologyTypes.G8032_RingErps)
+            if (topology == TopologyTypes.Ring || topology == TopologyTypes.SubRing)
                 return 1;
 
             if (!(ItsGuiWizard as GuiConnectionWizard).ProtectionOnOff)

@@ -379,7 +379,7 @@ namespace BELROBEX.Gui.WizardConnection
             {
                 ConnectionWizardDataHandler cpn = new ConnectionWizardDataHandler(ItsGuiWizard.WizardData as ConnectionWizardData);
                 cpn.WizardData.WizardStep = (int)WizardSteps.ConnectionWizardCheckDistributeRouteChange;
-                cpn.LoadBehavior = LoadBehavior.RebuildWizard;
+                cpn.LoadBehavior = LoadBehavior.None;
                 Statics.ItsIModel.WizardStep(ItsGuiWizard.WizardData, out result);
             }
 

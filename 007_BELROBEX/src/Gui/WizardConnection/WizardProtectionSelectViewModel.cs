@@ -189,7 +189,7 @@ namespace BELROBEX.Gui.WizardConnection
             cp.NeighborNode = null;
 
             cp.WizardData.WizardStep = (int)WizardSteps.ConnectionWizardGetPossibleNeighborNodes;
-            cp.LoadBehavior = LoadBehavior.RebuildWizard;
+            cp.LoadBehavior = LoadBehavior.None;
 
             wd = Statics.ItsIModel.WizardStep(ItsGuiWizard.WizardData, out result);
 
@@ -415,7 +415,7 @@ namespace BELROBEX.Gui.WizardConnection
             ConnectionWizardDataHandler cp = new ConnectionWizardDataHandler(ItsGuiWizard.WizardData as ConnectionWizardData);
  
             cp.WizardData.WizardStep = (int)WizardSteps.ConnectionWizardCheckDistributeRouteChange;
-            cp.LoadBehavior = LoadBehavior.RebuildWizard;
+            cp.LoadBehavior = LoadBehavior.None;
 
 
             MethodResult result;

@@ -212,8 +212,8 @@ namespace BELROBEX.Gui.WizardConnection
       NCDefinitions.TopologyTypes topology = (NCDefinitions.TopologyTypes)cData.SelectedTopology;
       // Point-to-point topologies take their own route past the pages that only other topologies
       // use.
-      if (topology == NCDefinitions.TopologyTypes.P2PLine
-        || topology == NCDefinitions.TopologyTypes.P2PRing)
+      if (topology == NCDefinitions.TopologyTypes.Point2Point
+        || topology == NCDefinitions.TopologyTypes.Ring)
       {
         if (ItsGuiWizard.ModifyAction && cData.UseSharedLsps)
           return 1;

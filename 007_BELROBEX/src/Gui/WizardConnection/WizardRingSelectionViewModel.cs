@@ -185,7 +185,7 @@ namespace BELROBEX.Gui.WizardConnection
           {
             ConnectionWizardDataHandler cwdh = connection.GetDatahandler(false) as ConnectionWizardDataHandler;
             // Only connections whose topology is P2PRing become selectable rows.
-            if (cwdh != null && (NCDefinitions.TopologyTypes)cwdh.SelectedTopology == NCDefinitions.TopologyTypes.P2PRing)
+            if (cwdh != null && (NCDefinitions.TopologyTypes)cwdh.SelectedTopology == NCDefinitions.TopologyTypes.Ring)
             {
               ElementRowTag row = new ElementRowTag(connection, null, false, false, "", "");
               row.SelectCommand = SelectCommand;

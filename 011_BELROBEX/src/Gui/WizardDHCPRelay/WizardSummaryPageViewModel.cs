@@ -82,7 +82,7 @@ namespace BELROBEX.Gui.WizardDHCPRelay
                 DataHandler.WizardStep = DHCPRelayWizardStep.CreateModifyDHCPRelay;
                 // One step handles both create and modify, chosen by IsModifying.
                 DataHandler.IsModifying = ItsGuiWizard.ModifyAction;
-                DataHandler.LoadBehavior = LoadBehavior.NONE;
+                DataHandler.LoadBehavior = LoadBehavior.None;
                 var result = MethodResult.OK;
                 var ret = Statics.ItsIModel.WizardStep(DataHandler.WizardData, out result);
                 

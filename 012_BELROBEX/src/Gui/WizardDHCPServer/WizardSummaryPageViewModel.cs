@@ -128,7 +128,7 @@ namespace BELROBEX.Gui.WizardDHCPServer
 
                 DataHandler.WizardStep = DHCPServerWizardStep.CreateModifyDHCPServer;
                 DataHandler.IsModifying = ItsGuiWizard.ModifyAction;
-                DataHandler.LoadBehavior = LoadBehavior.LOAD_AND_EXECUTE;    // It is not possible to configure other load behavior in wizard 
+                DataHandler.LoadBehavior = LoadBehavior.LoadToNetwork;    // It is not possible to configure other load behavior in wizard 
 
                 MethodResult result = MethodResult.OK;
                 var resultData = Statics.ItsIModel.WizardStep(DataHandler.WizardData, out result);

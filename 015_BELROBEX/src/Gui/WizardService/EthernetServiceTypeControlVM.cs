@@ -195,7 +195,7 @@ namespace BELROBEX.Gui.WizardService
             handler.ReconfigureVlanTagUntagWithNewDefaultVlan(vlanId);
             handler.DefaultVlan = vlanId;
 
-            handler.LoadBehavior = LoadBehavior.LOAD_STANDARD;
+            handler.LoadBehavior = LoadBehavior.None;
             handler.WizardData.WizardStep = (int)eServiceWizardStep.STEP_VLAN_SELECTION;
 
             var mResult = MethodResult.OK;

@@ -573,7 +573,7 @@ namespace BELROBEX.Gui.WizardService
             // run as RmepConfigSelection with OnlyModify. This happens whether or not the name
             // turns out to be valid.
             datahandlerServiceWizard.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.RmepConfigSelection;
-            datahandlerServiceWizard.LoadBehavior = LoadBehavior.OnlyModify;
+            datahandlerServiceWizard.LoadBehavior = LoadBehavior.None;
             // The edited value is taken from ValidationArgs rather than from VlanName.
             datahandlerServiceWizard.SetMixedVlanName(vlanIdNameRowTag.VlanId, vlanIdNameRowTag.ValidationArgs.Value.ToString());
 

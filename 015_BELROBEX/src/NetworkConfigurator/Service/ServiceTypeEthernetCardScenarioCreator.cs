@@ -85,9 +85,9 @@ namespace BELROBEX.NetworkConfigurator.Service
             List<IService> configuredServices = XtranServiceBaseLoadHelper.FilterXtranServices(measuredModel.GetElements<IService>(), includeRaps) as List<IService>;
             Dictionary<SubScenarioAction, List<IService>> services = new Dictionary<SubScenarioAction, List<IService>>
                                                                             {
-                                                                                { SubScenarioAction.NONE, new List<IService>(configuredServices) },
-                                                                                { SubScenarioAction.CREATE, new List<IService>() },
-                                                                                { SubScenarioAction.COMPARE, new List<IService>() }
+                                                                                { SubScenarioAction.Unload, new List<IService>(configuredServices) },
+                                                                                { SubScenarioAction.Load, new List<IService>() },
+                                                                                { SubScenarioAction.Modify, new List<IService>() }
                                                                             };
 
             IEnumerable<IService> newServices = new List<IService>(XtranServiceBaseLoadHelper.FilterXtranServices(nc.ServiceList, includeRaps)).Where(s => !s.IsParentService).ToList();
@@ -100,15 +100,15 @@ namespace BELROBEX.NetworkConfigurator.Service
                     IService configuredService = measuredModel.FindNetworkElement<IService>(newService.Guid);
                     if (configuredService == null)
                     {
-                        services[SubScenarioAction.CREATE].Add(newService);
+                        services[SubScenarioAction.Load].Add(newService);
                     }
                     else
                     {
-                        services[SubScenarioAction.NONE].Remove(configuredService);
+                        services[SubScenarioAction.Unload].Remove(configuredService);
                         // COMPARE holds both sides, so callers tell them apart by IsMeasured and
                         // match them by Guid.
-                        services[SubScenarioAction.COMPARE].Add(newService);
-                        services[SubScenarioAction.COMPARE].Add(configuredService);
+                        services[SubScenarioAction.Modify].Add(newService);
+                        services[SubScenarioAction.Modify].Add(configuredService);
                     }
                 }
             }
@@ -258,9 +258,9 @@ namespace BELROBEX.NetworkConfigurator.Service
             SetAllUnusedPortsAdminStateDown(il2Card, measuredModel, scenario, nc);
             SetAllPortsWithOnlyNewServicesAdminStateDown(il2Card, measuredModel, scenario, nc);            
 
-            foreach (IService measuredService in services[SubScenarioAction.COMPARE].Where(s => s.IsMeasured))
+            foreach (IService measuredService in services[SubScenarioAction.Modify].Where(s => s.IsMeasured))
             {
-                IService configuredService = services[SubScenarioAction.COMPARE].Where(s => s.IsMeasured == false && s.Guid.Equals(measuredService.Guid)).FirstOrDefault();
+                IService configuredService = services[SubScenarioAction.Modify].Where(s => s.IsMeasured == false && s.Guid.Equals(measuredService.Guid)).FirstOrDefault();
                 if (configuredService != null)
                 {
                     SetPortsNotInService(il2Card, scenario, measuredService, configuredService);
@@ -269,7 +269,7 @@ namespace BELROBEX.NetworkConfigurator.Service
 
             // NONE holds measured services with no configured match for this element, so their
             // ports go out of service entirely.
-            foreach (IService removeParentService in services[SubScenarioAction.NONE])
+            foreach (IService removeParentService in services[SubScenarioAction.Unload])
             {
                 SetPortsNotInService(il2Card, scenario, removeParentService);
             }
@@ -305,7 +305,7 @@ namespace BELROBEX.NetworkConfigurator.Service
             scenario.AddStep(new ScenarioSynchronisationStep(il2Card.GetScenarioAddress(), NetworkConfigurator.SYNC_START_L3PORTS));
             Dictionary<SubScenarioAction, List<IService>> services = GetServices(nc, il2Card, measuredModel, true);
             List<INCPort> portsToSetAdminStateUp = new List<INCPort>();
-            foreach (IService addService in services[SubScenarioAction.CREATE])
+            foreach (IService addService in services[SubScenarioAction.Load])
             {
                 portsToSetAdminStateUp.AddRange(addService.GetInsertedPhysicalPorts().Where(p => p.LoadOwner.Equals(il2Card) && !portsToSetAdminStateUp.Contains(p)).ToList());
             }
@@ -329,9 +329,9 @@ namespace BELROBEX.NetworkConfigurator.Service
             }
             // Only measured entries drive the loop. The configured partner with the same Guid is
             // looked up in the same bucket.
-            foreach (IService measuredService in services[SubScenarioAction.COMPARE].Where(s => s.IsMeasured))
+            foreach (IService measuredService in services[SubScenarioAction.Modify].Where(s => s.IsMeasured))
             {
-                IService configuredService = services[SubScenarioAction.COMPARE].Where(s => s.IsMeasured == false && s.Guid.Equals(measuredService.Guid)).FirstOrDefault();
+                IService configuredService = services[SubScenarioAction.Modify].Where(s => s.IsMeasured == false && s.Guid.Equals(measuredService.Guid)).FirstOrDefault();
                 if (configuredService != null)
                 {
                     SetPortsInService(il2Card, scenario, measuredService, configuredService);

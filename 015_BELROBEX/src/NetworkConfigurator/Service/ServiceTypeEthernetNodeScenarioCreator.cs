@@ -48,10 +48,10 @@ namespace BELROBEX.NetworkConfigurator.Service
 
             // RESERVE holds both copies of each service, so measured ones are picked by IsMeasured
             // and paired by Guid. A differing VersionGuid marks a modification.
-            foreach (IService measuredService in serviceDict[SubScenarioAction.COMMENTRESERVE].Where(s => s.IsMeasured))
+            foreach (IService measuredService in serviceDict[SubScenarioAction.Modify].Where(s => s.IsMeasured))
             {
                 IService configuredService =
-                    serviceDict[SubScenarioAction.COMMENTRESERVE].FirstOrDefault(
+                    serviceDict[SubScenarioAction.Modify].FirstOrDefault(
                         s => !s.IsMeasured && s.Guid.Equals(measuredService.Guid));
                 if (configuredService != null && !Equals(configuredService.VersionGuid, measuredService.VersionGuid))
                 {
@@ -59,7 +59,7 @@ namespace BELROBEX.NetworkConfigurator.Service
                 }
             }
 
-            foreach (IService measuredService in serviceDict[SubScenarioAction.COMMENTDELETE])
+            foreach (IService measuredService in serviceDict[SubScenarioAction.Unload])
             {
                 SetPortsNotInService(node, scenario, measuredService);
             }
@@ -201,14 +201,14 @@ namespace BELROBEX.NetworkConfigurator.Service
             INetworkConfigurator nc = owner as INetworkConfigurator;
             Dictionary<SubScenarioAction, List<IService>> serviceDict = GetServices(nc, node, measuredModel, true);
 
-            IEnumerable<IService> measuredServices = serviceDict[SubScenarioAction.COMMENTRESERVE].Where(s => s.IsMeasured);
+            IEnumerable<IService> measuredServices = serviceDict[SubScenarioAction.Modify].Where(s => s.IsMeasured);
 
             ICSM csm = node.CSM;
 
             //1. Reverse QoS for modified services.
             foreach (IService measuredService in measuredServices)
             {
-                IService configuredService = serviceDict[SubScenarioAction.COMMENTRESERVE].FirstOrDefault(s => !s.IsMeasured
+                IService configuredService = serviceDict[SubScenarioAction.Modify].FirstOrDefault(s => !s.IsMeasured
                                     && s.Guid.Equals(measuredService.Guid));
                 if (configuredService != null && !Equals(configuredService.VersionGuid, measuredService.VersionGuid))
                 {
@@ -320,15 +320,15 @@ namespace BELROBEX.NetworkConfigurator.Service
             Dictionary<SubScenarioAction, List<IService>> serviceDict = new Dictionary<SubScenarioAction, List<IService>>
                                                                             {
                                                                                 {
-                                                                                    SubScenarioAction.COMMENTDELETE,
+                                                                                    SubScenarioAction.Unload,
                                                                                     new List<IService>(measuredServices)
                                                                                     },
                                                                                 {
-                                                                                    SubScenarioAction.COMMENTSKIP,
+                                                                                    SubScenarioAction.Load,
                                                                                     new List<IService>()
                                                                                     },
                                                                                 {
-                                                                                    SubScenarioAction.COMMENTRESERVE,
+                                                                                    SubScenarioAction.Modify,
                                                                                     new List<IService>()
                                                                                     }
                                                                             };
@@ -342,13 +342,13 @@ namespace BELROBEX.NetworkConfigurator.Service
                     IService measuredService = measuredModel.FindNetworkElement<IService>(configuredService.Guid);
                     if (measuredService == null)
                     {
-                        serviceDict[SubScenarioAction.COMMENTSKIP].Add(configuredService);
+                        serviceDict[SubScenarioAction.Load].Add(configuredService);
                     }
                     else
                     {
-                        serviceDict[SubScenarioAction.COMMENTDELETE].Remove(measuredService);
-                        serviceDict[SubScenarioAction.COMMENTRESERVE].Add(configuredService);
-                        serviceDict[SubScenarioAction.COMMENTRESERVE].Add(measuredService);
+                        serviceDict[SubScenarioAction.Unload].Remove(measuredService);
+                        serviceDict[SubScenarioAction.Modify].Add(configuredService);
+                        serviceDict[SubScenarioAction.Modify].Add(measuredService);
                     }
                 }
             }
@@ -653,15 +653,15 @@ namespace BELROBEX.NetworkConfigurator.Service
 
             Dictionary<SubScenarioAction, List<IService>> serviceDict = GetServices(nc, node, measuredModel, true);
 
-            foreach (IService configuredService in serviceDict[SubScenarioAction.COMMENTSKIP])
+            foreach (IService configuredService in serviceDict[SubScenarioAction.Load])
             {
                 var serviceCreator = configuredService.GetScenarioCreator();
                 scenario.Combine(serviceCreator.SetAllPortsUp(node, true));
             }
 
-            foreach (IVlanService measuredService in serviceDict[SubScenarioAction.COMMENTRESERVE].Where(s => s.IsMeasured).OfType<IVlanService>())
+            foreach (IVlanService measuredService in serviceDict[SubScenarioAction.Modify].Where(s => s.IsMeasured).OfType<IVlanService>())
             {
-                IVlanService configuredService = serviceDict[SubScenarioAction.COMMENTRESERVE].FirstOrDefault(
+                IVlanService configuredService = serviceDict[SubScenarioAction.Modify].FirstOrDefault(
                     s => !s.IsMeasured && s.Guid.Equals(measuredService.Guid)) as IVlanService;
                 if (configuredService != null && !Equals(configuredService.VersionGuid, measuredService.VersionGuid))
                 {
@@ -686,9 +686,9 @@ namespace BELROBEX.NetworkConfigurator.Service
 
             Dictionary<SubScenarioAction, List<IService>> serviceDict = GetServices(nc, node, measuredModel, true);
 
-            foreach (IService measuredService in serviceDict[SubScenarioAction.COMMENTRESERVE].Where(s => s.IsMeasured))
+            foreach (IService measuredService in serviceDict[SubScenarioAction.Modify].Where(s => s.IsMeasured))
             {
-                IService configuredService = serviceDict[SubScenarioAction.COMMENTRESERVE].FirstOrDefault(
+                IService configuredService = serviceDict[SubScenarioAction.Modify].FirstOrDefault(
                     s =>
                     !s.IsMeasured &&
                     s.Address.Equals(measuredService.Address));
@@ -698,7 +698,7 @@ namespace BELROBEX.NetworkConfigurator.Service
                 }
             }
 
-            foreach (IService measuredService in serviceDict[SubScenarioAction.COMMENTDELETE])
+            foreach (IService measuredService in serviceDict[SubScenarioAction.Unload])
             {
                 SetRemovedPortsDownIfNoServicesOnPort(node, scenario, measuredService, null);
             }

@@ -115,7 +115,7 @@ namespace BELROBEX.Gui.WizardExternalLan
 				externalLanWizardDataHandler.ExternalLanWizardStepSelection = ExternalLanWizardDataHandler.ExternalLanWizardStep.createExternalLanStep;
 			}
 			// Synchronous, so the step result is available when WizardStep returns.
-			externalLanWizardDataHandler.LoadBehavior = LoadBehavior.Synchronous;
+			externalLanWizardDataHandler.LoadBehavior = LoadBehavior.None;
 			WCFWizardData result2 = Statics.ItsIModel.WizardStep(externalLanWizardDataHandler.WizardData, out result);
 			if (result.Success)
 			{

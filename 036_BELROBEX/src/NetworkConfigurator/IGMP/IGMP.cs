@@ -544,7 +544,7 @@ namespace BELROBEX.NetworkConfigurator.IGMP
         {
             get
             {
-                return LicenseType.IGMP;
+                return LicenseType.L3;
             }
         }
 

@@ -124,7 +124,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
             wizDataHandler.IgmpSnoopingWizardStep = IgmpSnoopingWizardStep.CreateIGMPSnooping;
             // Runs the create step with default load behaviour. On success the returned data
             // replaces the wizard data that the load page uses.
-            wizDataHandler.LoadBehavior = LoadBehavior.Default;
+            wizDataHandler.LoadBehavior = LoadBehavior.None;
             WCFWizardData data = Statics.ItsIModel.WizardStep(wizDataHandler.WizardData, out result);
             if (result.Success)
             {

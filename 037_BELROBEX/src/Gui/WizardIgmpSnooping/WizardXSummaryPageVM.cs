@@ -117,7 +117,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
             var handler = new IGMPSnoopingWizardDataHandler(ItsGuiWizard.WizardData)
             {
                 IgmpSnoopingWizardStep = IgmpSnoopingWizardStep.CreateIGMPSnooping,
-                LoadBehavior = LoadBehavior.Default
+                LoadBehavior = LoadBehavior.None
             };
             // On failure the old WizardData is kept and success stays false, so IsSuccess keeps
             // the wizard from completing.

@@ -229,7 +229,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
             {
                 if (atLeastOneNodeInScenarioPresent)
                 {
-                    scenario.AddSubScenario(new BELROBEX.Scenarios.SubScenario(element.Address, BELROBEX.Scenarios.SubScenarioAction.PreLoadAndModification, this.Address));
+                    scenario.AddSubScenario(new BELROBEX.Scenarios.SubScenario(element.Address, BELROBEX.Scenarios.SubScenarioAction.PreLoad, this.Address));
                     var oldProtocol = measuredModel.FindNetworkElement<IGMPSnoopingType>(this.Address);
                     // Without a measured protocol at this address every value is sent; otherwise
                     // only values that differ from the measured ones.

@@ -298,11 +298,11 @@ namespace BELROBEX.NetworkConfigurator.LanWan
                         var lanWanValue = FindElement<ILanWanPort>(pair.Key).ConvertFromPropertyData(pair.Value[0]);
                         if (lanWanValue == LanWanValue.Lan)
                         {
-                            LogHelper.AddLogEvent(cookie, LogEventCode.PRCLOG00018, pair.Key, "LAN");
+                            LogHelper.AddLogEvent(cookie, LogEventCode.NCLanWanWizardPortModeChange, pair.Key, "LAN");
                         }
                         else
                         {
-                            LogHelper.AddLogEvent(cookie, LogEventCode.PRCLOG00018, pair.Key, "WAN");
+                            LogHelper.AddLogEvent(cookie, LogEventCode.NCLanWanWizardPortModeChange, pair.Key, "WAN");
                         }
                     }
                 }

@@ -144,7 +144,7 @@ namespace BELROBEX.Gui.WizardLinkAggregation
                 }
             }
 
-            dataHandler.LoadBehavior = LoadBehavior.Cancel;
+            dataHandler.LoadBehavior = LoadBehavior.None;
 
             MethodResult methodResult;
             var result = Statics.ItsIModel.WizardStep(dataHandler.WizardData, out methodResult);

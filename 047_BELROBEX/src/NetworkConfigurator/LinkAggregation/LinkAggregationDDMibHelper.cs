@@ -121,7 +121,7 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation
 
             //  Restore
             scenarioAggregatorToBeRemoved.AddSubScenario(new SubScenario(element.Address,
-                SubScenarioAction.AddressableDDMIBUpdated, Address.CreateProtocolTypeAddress("LinkAggregation")));
+                SubScenarioAction.Modify, Address.CreateProtocolTypeAddress("LinkAggregation")));
             
             // For each mismatched pair, ports present in the measured group but absent from the
             // configured one are taken out of the group, e.g. measured {1,2,3} and configured
@@ -180,7 +180,7 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation
 
             var scenario = new Scenario(measuredParent.Address, true);
             scenario.AddSubScenario(new SubScenario(scenario.Address,
-                SubScenarioAction.AddressableDDMIBCreated, aggregation.Address));
+                SubScenarioAction.Load, aggregation.Address));
             scenario.Combine(measuredParent.LoadAggregation(aggregation,false));
             return scenario;
         }
@@ -193,7 +193,7 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation
             IAggregatableElement measuredParent = aggregation.AggregatableParentElement;
             var scenario = new Scenario(measuredParent.Address, true);
             scenario.AddSubScenario(new SubScenario(scenario.Address,
-               SubScenarioAction.AddressableDDMIBRemoved, aggregation.Address));
+               SubScenarioAction.Unload, aggregation.Address));
 
             scenario.Combine(measuredParent.UnloadAggregation(aggregation));
             return scenario;
@@ -209,7 +209,7 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation
             var parentConfigured = configuredAggregation.AggregatableParentElement;
             var scenario = new Scenario(parentConfigured.Address, true);
             scenario.AddSubScenario(new SubScenario(scenario.Address, 
-                SubScenarioAction.AddressableDDMIBUpdated, configuredAggregation.Address));
+                SubScenarioAction.Modify, configuredAggregation.Address));
            
             scenario.Combine(parentConfigured.ModifyAggregation(configuredAggregation,measuredAggregation));
 

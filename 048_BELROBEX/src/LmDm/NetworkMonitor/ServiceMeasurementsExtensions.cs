@@ -15,21 +15,21 @@ namespace BELROBEX.LmDm.NetworkMonitor
         {
             if (measurement.IsMonitoring(domainEvent.ModifiedService))
             {
-                if (domainEvent.ModificationType == ServiceModificationType.PriorityModified)
+                if (domainEvent.ModificationType == ServiceModificationType.ModifyPriority)
                 {
                     // Priority and pseudowire changes use fixed English reasons; protection
                     // changes use translated text.
                     measurement.InvalidateMeasurement("Service priority changed");
                 }
-                else if (domainEvent.ModificationType == ServiceModificationType.PseudowiresModified)
+                else if (domainEvent.ModificationType == ServiceModificationType.ModifyTunnels)
                 {
                     measurement.InvalidateMeasurement("Service tunnels changed");
                 }
-                else if (domainEvent.ModificationType == ServiceModificationType.ProtectionStateChanged)
+                else if (domainEvent.ModificationType == ServiceModificationType.InsertNode)
                 {
                     measurement.InvalidateMeasurement(GuiTranslation.Translate("CutLinkInsertNodeWizardInvalidateTunnelMeasurement", ModuleType.NetworkMonitor));
                 }
-                else if (domainEvent.ModificationType == ServiceModificationType.ProtectionStateRevert)
+                else if (domainEvent.ModificationType == ServiceModificationType.DropNode)
                 {
                     measurement.InvalidateMeasurement(GuiTranslation.Translate("GlueLinkWizardInvalidateTunnelMeasurement", ModuleType.NetworkMonitor));
                 }                

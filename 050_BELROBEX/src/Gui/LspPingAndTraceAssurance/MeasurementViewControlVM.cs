@@ -238,7 +238,7 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
       int lspId = -1;
       // A pseudowire topology needs the connection to pick the right edge pair; other topologies
       // look the link up directly.
-      bool isPseudowire = this.configData.SelectedConnection.ConnectionInfoFromDataHandler.TopologyType == NCDefinitions.TopologyTypes.PseudowireEnd2End;
+      bool isPseudowire = this.configData.SelectedConnection.ConnectionInfoFromDataHandler.TopologyType == NCDefinitions.TopologyTypes.Point2Point;
       if (!this.configData.GetSelectedLspInfo(out lspId))
       {
         return;

@@ -106,7 +106,7 @@ namespace BELROBEX.Gui.WizardAcl
 
                 // The list is created or changed with the LoadConfig behavior.
                 dataHandler.WizardStep = MACACLWizardStep.CreateAcl;
-                dataHandler.LoadBehavior = LoadBehavior.LoadConfig;
+                dataHandler.LoadBehavior = LoadBehavior.LoadToNetwork;
 
                 WCFWizardData newXmlData = Statics.ItsIModel.WizardStep(dataHandler.WizardData, out mr);
 

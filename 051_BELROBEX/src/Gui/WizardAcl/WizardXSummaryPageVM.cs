@@ -88,7 +88,7 @@ namespace BELROBEX.Gui.WizardAcl
 
             MACACLDataHandler wp = new MACACLDataHandler((MacAclWizardData)ItsGuiWizard.WizardData);
             wp.WizardStep = MACACLWizardStep.CreateAcl;
-            wp.LoadBehavior = LoadBehavior.Default;
+            wp.LoadBehavior = LoadBehavior.None;
             wp.ModifyMode = ItsGuiWizard.ModifyAction;
 
             WCFWizardData wizarddata = Statics.ItsIModel.WizardStep(wp.WizardData, out mr);

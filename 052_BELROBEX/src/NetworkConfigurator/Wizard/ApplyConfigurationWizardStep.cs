@@ -85,7 +85,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                             wizardDataHandler.SessionElements.GetSessionLike(wizardDataHandler.ActiveSession));
                         scenario = SelectedElement.ModifyMirroring(loadOld, loadNew,
                             wizardDataHandler.ActiveSession.SessionId);
-                        AddLogEvent(cookie, LogEventCode.Mirroring_0013, loadNew.DestinationPort?.Address);
+                        AddLogEvent(cookie, LogEventCode.NCModifyPortMirroring, loadNew.DestinationPort?.Address);
                     }
                     else
                     {
@@ -102,7 +102,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                         loadOld = new MirroringLoadConfiguration(NetworkConfigurator, rSession);
                         loadNew = new MirroringLoadConfiguration(NetworkConfigurator, omptySession);
                         scenario = SelectedElement.DisableMirroring(loadOld, loadNew, omptySession.SessionId);
-                        AddLogEvent(cookie, LogEventCode.Mirroring_0014, loadOld.DestinationPort?.Address);
+                        AddLogEvent(cookie, LogEventCode.NCDeletePortMirroring, loadOld.DestinationPort?.Address);
                     }
                 }
                 else
@@ -119,7 +119,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                     loadOld = new MirroringLoadConfiguration(NetworkConfigurator, rSession);
                     loadNew = new MirroringLoadConfiguration(NetworkConfigurator, sSession);
                     scenario = SelectedElement.EnableMirroring(loadOld, loadNew, rSession.SessionId);
-                    AddLogEvent(cookie, LogEventCode.Mirroring_0012, rSession.DestinationPort);
+                    AddLogEvent(cookie, LogEventCode.NCCreatePortMirroring, rSession.DestinationPort);
                 }
 
                 var destNode = SelectedElement.GetNode();

@@ -121,7 +121,7 @@ namespace BELROBEX.Gui.MSTP
             WCFWizardData wData = null;
 
             MstpDataHandler w = new MstpDataHandler((MstpWizardData)ItsGuiWizard.WizardData);
-            w.LoadBehavior = LoadBehavior.AddRemoveMstpInstance;
+            w.LoadBehavior = LoadBehavior.None;
             // ModifyAction chooses between modifying and creating an instance. Both steps use the
             // same load behavior.
             if (ItsGuiWizard.ModifyAction)

@@ -123,7 +123,7 @@ namespace BELROBEX.Gui.MSTP
             MstpDataHandler w = new MstpDataHandler((MstpWizardData)ItsGuiWizard.WizardData);
             // The load behavior is the same as in the instance wizard. Only the wizard step
             // differs.
-            w.LoadBehavior = LoadBehavior.AddRemoveMstpInstance;
+            w.LoadBehavior = LoadBehavior.None;
             if (ItsGuiWizard.ModifyAction)
             {
                 w.WizardStep = MstpDataHandler.WizardSteps.ModifyRegion;

@@ -77,7 +77,7 @@ namespace BELROBEX.NetworkConfigurator.MSTP
             if (configuredNode != null)
             {
                 MethodResult methodResult = MethodResult.OK;
-                result.AddSubScenario(new SubScenario(element.Address, SubScenarioAction.LoadSubSection, Address));
+                result.AddSubScenario(new SubScenario(element.Address, SubScenarioAction.PreLoad, Address));
 
                 var mstpInstances = NetworkConfigurator.ProtocolList.OfType<MSTP>().Where(p => p.IsRelatedToLoadableElement(element)).ToList();
 

@@ -516,7 +516,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                 if (Enum.IsDefined(typeof(NCDefinitions.PathProtectionType), ordinal))
                     return (NCDefinitions.PathProtectionType)ordinal;
                 else
-                    return NCDefinitions.PathProtectionType.PathProtectionTypeNone;
+                    return NCDefinitions.PathProtectionType.None;
             }
             set
             {
@@ -529,7 +529,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
         {
             public override int GetDefaultValue()
             {
-                return (int)NCDefinitions.PathProtectionType.PathProtectionTypeNone;
+                return (int)NCDefinitions.PathProtectionType.None;
             }
         }
 

@@ -87,7 +87,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
         private Dictionary<IWanLink, int> GetUsedErpsBfdSessionsByLink(List<ILSP> newLsps)
         {
             return FilterLspForConnectionByLink(newLsps,
-                lsp => lsp.ConnectionTopologyType == NCDefinitions.TopologyTypes.ERP_RING || lsp.ConnectionTopologyType == NCDefinitions.TopologyTypes.MULTI_ERP_RING);
+                lsp => lsp.ConnectionTopologyType == NCDefinitions.TopologyTypes.Ring || lsp.ConnectionTopologyType == NCDefinitions.TopologyTypes.SubRing);
         }
 
         private Dictionary<IWanLink, int> GetUsedLpsBfdSessionsByLink(List<ILSP> newLsps)

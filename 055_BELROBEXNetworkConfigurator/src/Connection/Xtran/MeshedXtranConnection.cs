@@ -79,7 +79,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             {
                 var matchingWorkingLsps = protectionLsps.Where(lsp => lsp.SourceNode.Address.Equals(workingLsp.SourceNode.Address) && lsp.DestinationNode.Address.Equals(workingLsp.DestinationNode.Address)).ToList();
 
-                if (workingLsp.ProtectionType == NCDefinitions.PathProtectionType.Unprotected)
+                if (workingLsp.ProtectionType == NCDefinitions.PathProtectionType.None)
                 {
                     if (matchingWorkingLsps.Any())
                     {

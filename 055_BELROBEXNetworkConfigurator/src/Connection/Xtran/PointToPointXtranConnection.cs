@@ -66,7 +66,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             {
                 // A single LSP must be unprotected; returns at once since no other check applies.
                 case 1:
-                    if (lspList.First().ProtectionType != NCDefinitions.PathProtectionType.Unprotected)
+                    if (lspList.First().ProtectionType != NCDefinitions.PathProtectionType.None)
                     {
                         result.AddErrorCode(new NCMethodResult(NCErrorCode.PointToPointTunnelAmount));
                         return;
@@ -74,7 +74,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                     break;
                 case 2:
                     // With two LSPs, the first in collection order must be protected.
-                    if (lspList.First().ProtectionType == NCDefinitions.PathProtectionType.Unprotected)
+                    if (lspList.First().ProtectionType == NCDefinitions.PathProtectionType.None)
                     {
                         result.AddErrorCode(new NCMethodResult(NCErrorCode.PointToPointTunnelAmount));
                     }
@@ -111,7 +111,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             // With old database version we didn't save protection LSP
             if (LSPs.Count > 0)
             {
-                var internalLsp = LSPs.FirstOrDefault(x => !x.IsProtectionLsp && x.ProtectionType == NCDefinitions.PathProtectionType.Unprotected);
+                var internalLsp = LSPs.FirstOrDefault(x => !x.IsProtectionLsp && x.ProtectionType == NCDefinitions.PathProtectionType.None);
                 if (internalLsp != null)
                 {
                     return;

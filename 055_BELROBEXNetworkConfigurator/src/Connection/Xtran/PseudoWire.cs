@@ -137,7 +137,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                 InitLabels(excludeLabels);
                 InitAcIDs();
                 // only set the VfiIDs and PW indexes if it is not the default topology
-                if (usedLSP != null && usedLSP.Connection != null && usedLSP.Connection.TopologyType != NCDefinitions.TopologyTypes.Default)
+                if (usedLSP != null && usedLSP.Connection != null && usedLSP.Connection.TopologyType != NCDefinitions.TopologyTypes.Point2Point)
                     InitVplsIDs(nodesWithVfiIdAlreadyAssigned);
             }
         }
@@ -848,7 +848,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                 // The default topology loads as point-to-point VPWS and sends no VFI or PW index.
                 // Other topologies load as E-Tree when the service enables it and as VPLS
                 // otherwise.
-                if (UsedLSP.Connection.TopologyType == NCDefinitions.TopologyTypes.Default)
+                if (UsedLSP.Connection.TopologyType == NCDefinitions.TopologyTypes.Point2Point)
                 {
                     data.PseudoWireMode = PseudoWireMode.Vpws;
                 }
@@ -862,7 +862,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
 
                 data.RapsPseudowire = Service is ServiceRaps;
                 data.ErpsOwned = UsedLSP.Connection.TopologyType == NCDefinitions.TopologyTypes.Ring
-                                 || UsedLSP.Connection.TopologyType == NCDefinitions.TopologyTypes.RingMulticast;
+                                 || UsedLSP.Connection.TopologyType == NCDefinitions.TopologyTypes.SubRing;
                 // The two ends swap labels. The source receives on RemoteLabel and sends on
                 // LocalLabel, and the destination does the reverse, so what one end sends is what
                 // the other expects.
@@ -922,7 +922,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
 
                     // The VFI ID and PW index are sent only for non-default topologies, matching
                     // what LoadToNode sent when the pseudowire was loaded.
-                    if (UsedLSP.Connection.TopologyType != NCDefinitions.TopologyTypes.Default)
+                    if (UsedLSP.Connection.TopologyType != NCDefinitions.TopologyTypes.Point2Point)
                     {
                         if (isSource)
                         {
@@ -2630,7 +2630,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             {
                     /* Despite checks in the node where this method is called,
                      * in case there are no ports in service, this method is called in vain */
-                if (UsedLSP.Connection.TopologyType == NCDefinitions.TopologyTypes.Default || UsedLSP.Connection.TopologyType == NCDefinitions.TopologyTypes.Multicast)
+                if (UsedLSP.Connection.TopologyType == NCDefinitions.TopologyTypes.Point2Point || UsedLSP.Connection.TopologyType == NCDefinitions.TopologyTypes.Mesh)
                     return scenario;
             }
             
@@ -2651,7 +2651,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
 
                     // The VFI ID and PW index are added only for non-default topologies, matching
                     // LoadToNode and UnloadFromNode.
-                    if (UsedLSP.Connection.TopologyType != NCDefinitions.TopologyTypes.Default)
+                    if (UsedLSP.Connection.TopologyType != NCDefinitions.TopologyTypes.Point2Point)
                     {
                         if (isSource)
                         {

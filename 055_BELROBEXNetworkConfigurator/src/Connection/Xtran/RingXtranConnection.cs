@@ -551,7 +551,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
         {
             get
             {
-                return TopologyType == NCDefinitions.TopologyTypes.Subring;
+                return TopologyType == NCDefinitions.TopologyTypes.SubRing;
             }
         }
 

@@ -305,7 +305,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
         /// <param name="name"> The name of the connection</param>
         /// <param name="topologyType">The connection topology type e. g. ring or p2p</param>
         protected XtranConnection(INetworkElementContainer nc, string name, NCDefinitions.TopologyTypes topologyType)
-            : base(nc, name, NCDefinitions.ConnectionTypes.Generic, new List<INCPort>())
+            : base(nc, name, NCDefinitions.ConnectionTypes.Pseudowire, new List<INCPort>())
         {
             InitProperties();
             TopologyType = topologyType;
@@ -351,7 +351,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             {
                 switch (topologyType)
                 {
-                    case NCDefinitions.TopologyTypes.P2P:
+                    case NCDefinitions.TopologyTypes.Point2Point:
                         conn = new PointToPointXtranConnection(nc, name, topologyType);
                         break;
                     case NCDefinitions.TopologyTypes.Ring:
@@ -360,7 +360,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                     case NCDefinitions.TopologyTypes.Mesh:
                         conn = new MeshedXtranConnection(nc, name, topologyType);
                         break;
-                    case NCDefinitions.TopologyTypes.RingMst:
+                    case NCDefinitions.TopologyTypes.SubRing:
                         conn = new RingXtranConnection(nc, name, topologyType);
                         break;
                 }
@@ -382,7 +382,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
 
             switch (topologyType)
             {
-                case NCDefinitions.TopologyTypes.P2P:
+                case NCDefinitions.TopologyTypes.Point2Point:
                     conn = new PointToPointXtranConnection(nc, databaseId);
                     break;
                 case NCDefinitions.TopologyTypes.Ring:
@@ -391,7 +391,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                 case NCDefinitions.TopologyTypes.Mesh:
                     conn = new MeshedXtranConnection(nc, databaseId);
                     break;
-                case NCDefinitions.TopologyTypes.RingMst:
+                case NCDefinitions.TopologyTypes.SubRing:
                     conn = new RingXtranConnection(nc, databaseId);
                     break;
             }
@@ -810,7 +810,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
 
             // Ring topologies report the protection settings even when no protection LSP was
             // found.
-            if (TopologyType == NCDefinitions.TopologyTypes.Ring || TopologyType == NCDefinitions.TopologyTypes.RingMst)
+            if (TopologyType == NCDefinitions.TopologyTypes.Ring || TopologyType == NCDefinitions.TopologyTypes.SubRing)
             {
                 dataHandler.WtrTime = ProtectionWtrTime;
                 dataHandler.BfdSessionInterval = RequestedBfdSessionInterval;
@@ -1830,7 +1830,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                 {
                     var ringXtran = xtran;
                     // A measured copy of a RingMst connection starts with no master ring.
-                    if (ret.TopologyType == NCDefinitions.TopologyTypes.RingMst)
+                    if (ret.TopologyType == NCDefinitions.TopologyTypes.SubRing)
                     {
                         ringXtran.SetMasterRing(null, ref res);
                     }

@@ -152,7 +152,7 @@ namespace BELROBEX.NetworkConfigurator.Service.ScenarioCreators
                     IXtranConnection xtranConnection = connection as IXtranConnection;
                     // Removing a P2P connection marks that a VFI must be created before the next
                     // newly loaded connection on this node.
-                    if (xtranConnection != null && xtranConnection.TopologyType == NCDefinitions.TopologyTypes.P2P)
+                    if (xtranConnection != null && xtranConnection.TopologyType == NCDefinitions.TopologyTypes.Point2Point)
                     {
                         isVfiCreated = true;
                     }
@@ -226,7 +226,7 @@ namespace BELROBEX.NetworkConfigurator.Service.ScenarioCreators
                 // another type in the list throws InvalidCastException.
                 foreach (IXtranConnection xtranConnection in this.Service.ConnectionList)
                 {
-                    if (xtranConnection.TopologyType != NCDefinitions.TopologyTypes.P2P)
+                    if (xtranConnection.TopologyType != NCDefinitions.TopologyTypes.Point2Point)
                     {
                         foreach (ILSP lsp in xtranConnection.LSPs)
                         {

@@ -109,7 +109,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard.DAO
             {
                 // If the TopologyType is HotStandby and the connection contains exactly two LSPs,
                 //   the result is whether the second LSP is the same as "this" one
-                if (connection.LSPs.Count == 2 && connection.TopologyType == NCDefinitions.TopologyTypes.HotStandby)
+                if (connection.LSPs.Count == 2 && connection.TopologyType == NCDefinitions.TopologyTypes.Ring)
                 {
                     return connection.LSPs[1].Equals(this);
                 }

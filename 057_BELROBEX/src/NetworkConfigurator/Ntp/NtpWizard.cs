@@ -283,7 +283,7 @@ namespace BELROBEX.NetworkConfigurator.Ntp
                         }
 
                         var element = FindElement<IElementNc>(valuePair.Key);
-                        LogHelper.AddLogEvent(cookie, LogEventCode.ChangeNtpSettings, valuePair.Key, iaManual ? "Manual" : "NTP " + ipAddress);
+                        LogHelper.AddLogEvent(cookie, LogEventCode.NCNTPChanged, valuePair.Key, iaManual ? "Manual" : "NTP " + ipAddress);
                         SetDefaults(element, GetExtraPropertiesToSet(element, wizardDataHandler));
                     }
                 }

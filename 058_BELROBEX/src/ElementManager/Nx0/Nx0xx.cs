@@ -443,7 +443,7 @@ namespace BELROBEX.ElementManager.Nx0
             LicenseType licenseType = GetPoELicenseType();
             // Any licence type other than the two PoE types adds InternalError, and no licence
             // call is made.
-            if (licenseType == LicenseType.POE || licenseType == LicenseType.POEINTERNAL)
+            if (licenseType == LicenseType.PoE24 || licenseType == LicenseType.PoE48)
             {
                 // Check whether any PoE enabled ports are present on any element other than the modified one
                 var children = GetChildren(ref result);

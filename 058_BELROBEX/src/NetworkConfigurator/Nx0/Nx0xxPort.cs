@@ -26,7 +26,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
 		public override bool IsCompatibleWith(ConnectionTypes externallanType)
 		{
 			bool ret = base.IsCompatibleWith(externallanType);
-			if (externallanType == ConnectionTypes.virtualport)
+			if (externallanType == ConnectionTypes.SLan)
 				ret = false;
 			return ret;
 		}
@@ -60,7 +60,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
 		public override bool IsCompatibleWith(ConnectionTypes externallanType)
 		{
 			bool ret = base.IsCompatibleWith(externallanType);
-			if (externallanType == ConnectionTypes.virtualport)
+			if (externallanType == ConnectionTypes.SLan)
 				ret = false;
 			return ret;
 		}
@@ -90,7 +90,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
 		public override bool IsCompatibleWith(ConnectionTypes externallanType)
 		{
 			bool ret = base.IsCompatibleWith(externallanType);
-			if (externallanType == ConnectionTypes.virtualport)
+			if (externallanType == ConnectionTypes.SLan)
 				ret = false;
 			return ret;
 		}
@@ -134,7 +134,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
 		public override bool IsCompatibleWith(ConnectionTypes externallanType)
 		{
 			bool ret = base.IsCompatibleWith(externallanType);
-			if (externallanType != ConnectionTypes.virtualport)
+			if (externallanType != ConnectionTypes.SLan)
 				ret = false;
 			return ret;
 		}

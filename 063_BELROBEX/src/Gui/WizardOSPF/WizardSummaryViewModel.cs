@@ -177,7 +177,7 @@ namespace BELROBEX.Gui.WizardOSPF
                 OSPFDataHandler dataHandler = new OSPFDataHandler(ItsGuiWizard.WizardData);
                 dataHandler.WizardStep = OSPFWizardStep.CreateOSPF;
                 dataHandler.IsModifying = ItsGuiWizard.ModifyAction;
-                dataHandler.LoadBehavior = LoadBehavior.Immediate;
+                dataHandler.LoadBehavior = LoadBehavior.LoadToNetwork;
 
                 MethodResult res = MethodResult.OK;
                 WCFWizardData wizData = Statics.ItsIModel.WizardStep(dataHandler.WizardData, out res);

@@ -1246,7 +1246,7 @@ namespace BELROBEX.NetworkConfigurator.OSPF
 
         protected override LicenseType? UsedLicenseType
         {
-            get { return LicenseType.OSPF; }
+            get { return LicenseType.L3; }
         }
 
         #endregion

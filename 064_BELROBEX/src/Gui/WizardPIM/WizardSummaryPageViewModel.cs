@@ -135,7 +135,7 @@ namespace BELROBEX.Gui.WizardPIM
                 PIMDataHandler dataHandler = new PIMDataHandler(this.ItsGuiWizard.WizardData);
                 dataHandler.WizardStep = PIMWizardStep.CreatePIM;
                 dataHandler.ModifyMode = ItsGuiWizard.ModifyAction;
-                dataHandler.LoadBehavior = LoadBehavior.Normal;
+                dataHandler.LoadBehavior = LoadBehavior.None;
                 MethodResult methodResult = MethodResult.OK;
                 var copy = Statics.ItsIModel.WizardStep(dataHandler.WizardData, out methodResult);
                 // The result window opens on failure and also on success with warnings. Warnings

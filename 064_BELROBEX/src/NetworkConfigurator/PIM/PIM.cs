@@ -1125,7 +1125,7 @@ namespace BELROBEX.NetworkConfigurator.PIM
 
         protected override LicenseType? UsedLicenseType
         {
-            get { return LicenseType.PIM; }
+            get { return LicenseType.L3; }
         }
         #endregion
         #region Validation

@@ -89,7 +89,7 @@ namespace BELROBEX.Gui.WizardRouting
                 wizHandler.WizardStep = ((GuiWizardBase)ItsGuiWizard).ModifyAction ?
                     StaticRoutingDataHandler.StaticRoutingWizardStep.requestForManagedElementChanges :
                     StaticRoutingDataHandler.StaticRoutingWizardStep.requestForManagedElementCreation;
-                wizHandler.LoadBehavior = LoadBehavior.execute;
+                wizHandler.LoadBehavior = LoadBehavior.LoadToNetwork;
 
                 MethodResult methodResult = new MethodResult();
                 WCFWizardData wisRetData = GUIModel.Statics.ItsIModel.WizardStep(wizHandler.WizardData, out methodResult);

@@ -64,7 +64,7 @@ namespace BELROBEX.NetworkConfigurator.STP
             if (node != null)
             {
                 // Add new protocol at first, all set values will overwrite actual by reapplying
-                scenario.AddSubScenario(new SubScenario(scenario.Address, SubScenarioAction.Add, expectedProtocol.Address));
+                scenario.AddSubScenario(new SubScenario(scenario.Address, SubScenarioAction.Load, expectedProtocol.Address));
 
                 // SetProtocolDependentProperty for any property, that has not default value, will end up in error, because we do not know, which LB type to choose
                 #region VLANS

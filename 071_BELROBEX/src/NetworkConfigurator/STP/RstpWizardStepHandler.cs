@@ -457,7 +457,7 @@ namespace BELROBEX.NetworkConfigurator.STP
                 // Stored so that later retrieve or change steps can find the new protocol by
                 // address.
                 wizardDataHandler.CreatedProtocol = Protocol.Address;
-                AddLogEvent(cookie, LogEventCode.STpEnable, Protocol.Address);
+                AddLogEvent(cookie, LogEventCode.NCCreateProtocol, Protocol.Address);
             }
         }
     }
@@ -781,7 +781,7 @@ namespace BELROBEX.NetworkConfigurator.STP
             if (result.Success)
             {
                 AddChangedElement(Protocol);
-                AddLogEvent(cookie, LogEventCode.STpConfigurationChange, Protocol.Address);
+                AddLogEvent(cookie, LogEventCode.NCModifyProtocol, Protocol.Address);
             }
         }
     }

@@ -786,7 +786,7 @@ namespace BELROBEX.GUI.SNMPNorthbound
                 snmp = Statics.IWCF_MBD.AddComponent(1, ComponentType.SnmpNorthbound, out result);
                 if (result.Success)
                 {
-                    Statics.IWCF_LM.ConsumeLicense(LicenseType.SNMPNorthbound, null, true, Statics.UserCookie, out _);
+                    Statics.IWCF_LM.ConsumeLicense(LicenseType.SnmpNorthbound, null, true, Statics.UserCookie, out _);
                 }
             }
             else if (!IsSnmpNorthboundServiceEnabled &&
@@ -800,7 +800,7 @@ namespace BELROBEX.GUI.SNMPNorthbound
                 if (result.Success)
                 {
                     // The licence is returned only after a successful removal.
-                    Statics.IWCF_LM.ReleaseLicense(LicenseType.SNMPNorthbound, null, Statics.UserCookie, out _);
+                    Statics.IWCF_LM.ReleaseLicense(LicenseType.SnmpNorthbound, null, Statics.UserCookie, out _);
                 }
             }
 

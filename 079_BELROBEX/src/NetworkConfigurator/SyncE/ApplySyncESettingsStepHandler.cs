@@ -367,7 +367,7 @@ namespace BELROBEX.NetworkConfigurator.SyncE
                     {
                         // Only addresses with at least one change are logged, and that happens
                         // before they are written.
-                        LogHelper.AddLogEvent(cookie, LogEventCode.ApEnhancementChange, kvp.Key, result);
+                        LogHelper.AddLogEvent(cookie, LogEventCode.NCSyncEWizardChange, kvp.Key, result);
                     }
 
                 }

@@ -1339,7 +1339,7 @@ namespace BELROBEX.NetworkConfigurator.Service
     {
       if (connection != null)
       {
-        if (connection.TopologyType != TopologyTypes.Spoke)
+        if (connection.TopologyType != TopologyTypes.Point2Point)
         {
           result.AddErrorCode(new NCMethodResult(NCErrorCode.OnlySpokeConnectionAllowed));
         }

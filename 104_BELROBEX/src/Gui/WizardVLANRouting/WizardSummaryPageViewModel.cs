@@ -179,7 +179,7 @@ namespace BELROBEX.Gui.WizardVLANRouting
 
             VLANRoutingDataHandler handler = new VLANRoutingDataHandler(ItsGuiWizard.WizardData);
             handler.WizardStep = VLANRoutingDataHandler.VLANRoutingWizardStep.changeConfiguration;
-            handler.LoadBehavior = LoadBehavior.IGNORE_WARNINGS;
+            handler.LoadBehavior = LoadBehavior.None;
             // The changeConfiguration step makes the server-side wizard commit the edited table.
             WCFWizardData rtn = Statics.ItsIModel.WizardStep(handler.WizardData, out MethodResult result);
 

@@ -29,7 +29,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                 // write both succeed.
                 AddChangedElement(Protocol);
 
-                AddLogEvent(cookie, LogEventCode.LOGEVENT_VLANROUTING_CONFIGURED_VLANROUTING, wizardDataHandler.CreatedProtocol);
+                AddLogEvent(cookie, LogEventCode.NCModifyProtocol, wizardDataHandler.CreatedProtocol);
             }
         }
     }

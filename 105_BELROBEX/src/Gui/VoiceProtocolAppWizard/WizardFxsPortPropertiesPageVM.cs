@@ -97,7 +97,7 @@ namespace BELROBEX.Gui.VoiceProtocolAppWizard
             }
 
             DataHandler.WizardStep = VoiceProtocolAppWizardStep.RetrieveFxsPortPropertiesForService;
-            DataHandler.LoadBehavior = LoadBehavior.Shallow;
+            DataHandler.LoadBehavior = LoadBehavior.None;
             MethodResult mr;
             WCFWizardData data = Statics.ItsIModel.WizardStep(ItsGuiWizard.WizardData, out mr);
             if (mr.Success)
@@ -193,7 +193,7 @@ namespace BELROBEX.Gui.VoiceProtocolAppWizard
             // The server verifies the edited port settings while the wizard leaves the page; a
             // failure sets isSuccess false and shows the errors.
             DataHandler.WizardStep = VoiceProtocolAppWizardStep.VerifyFxsPortPropertiesForService;
-            DataHandler.LoadBehavior = LoadBehavior.Shallow;
+            DataHandler.LoadBehavior = LoadBehavior.None;
             MethodResult mr;
             WCFWizardData data = Statics.ItsIModel.WizardStep(ItsGuiWizard.WizardData, out mr);
             if (mr.Success)

@@ -106,7 +106,7 @@ namespace BELROBEX.Gui.VoiceProtocolAppWizard
         public override void LoadPage()
         {
             DataHandler.WizardStep = VoiceProtocolAppWizardStep.GetAvailableVoiceServices;
-            DataHandler.LoadBehavior = LoadBehavior.Shallow;
+            DataHandler.LoadBehavior = LoadBehavior.None;
             MethodResult mr;
             WCFWizardData data = Statics.ItsIModel.WizardStep(ItsGuiWizard.WizardData, out mr);
             if(mr.Success)

@@ -110,7 +110,7 @@ namespace BELROBEX.Gui.VoiceProtocolAppWizard
         {
             // Moving forward applies the service; isSuccess reports whether the model accepted it.
             DataHandler.WizardStep = VoiceProtocolAppWizardStep.ApplyVoiceProtocolApp;
-            DataHandler.LoadBehavior = LoadBehavior.AsShown;
+            DataHandler.LoadBehavior = LoadBehavior.None;
             MethodResult retVal;
             var wizardData = Statics.ItsIModel.WizardStep(ItsGuiWizard.WizardData, out retVal);
             if (retVal.Success)

@@ -156,7 +156,7 @@ namespace BELROBEX.Gui.VoiceProtocolAppWizard
             {
                 // data retrieval
                 DataHandler.WizardStep = VoiceProtocolAppWizardStep.RetrieveVoiceServicePropertiesForService;
-                DataHandler.LoadBehavior = LoadBehavior.AsShown;
+                DataHandler.LoadBehavior = LoadBehavior.None;
                 MethodResult retVal;
                 // Asks the model to fill the service properties; on failure isSuccess stays false
                 // and the error is shown, but the controls are still initialised from whatever

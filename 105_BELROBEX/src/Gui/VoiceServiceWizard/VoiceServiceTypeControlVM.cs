@@ -256,7 +256,7 @@ namespace BELROBEX.Gui.VoiceServiceWizard
         public bool IsValidControl()
         {
             DataHandler.WizardStep = VoiceServiceServiceWizardStep.VerifyVoiceServiceParameters;
-            DataHandler.LoadBehavior = LoadBehavior.ApplyOnLoad;
+            DataHandler.LoadBehavior = LoadBehavior.None;
             var loaded = Statics.ItsIModel.WizardStep(ItsGuiWizard.WizardData, out MethodResult result);
             if (result.Success)
             {
@@ -301,7 +301,7 @@ namespace BELROBEX.Gui.VoiceServiceWizard
 
             var datahandler = DataHandler;
             datahandler.DefaultVlan = vlan;
-            datahandler.LoadBehavior = LoadBehavior.ApplyOnLoad;
+            datahandler.LoadBehavior = LoadBehavior.None;
             // Runs the backend step with the raw step number 11.
             datahandler.WizardData.WizardStep = 11;
             Statics.ItsIModel.WizardStep(datahandler.WizardData, out MethodResult result);

@@ -138,7 +138,7 @@ namespace BELROBEX.Gui.WizardVRF
 
                 // DontSave is set on the finish request. The shown code does not say what the
                 // server does with it.
-                wizardModel.LoadBehavior = LoadBehavior.DontSave;
+                wizardModel.LoadBehavior = LoadBehavior.None;
 
                 MethodResult methodResult;
                 WCFWizardData divaWizardData = Statics.ItsIModel.WizardStep(wizardModel.WizardData, out methodResult);

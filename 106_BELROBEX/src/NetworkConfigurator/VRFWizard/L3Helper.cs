@@ -103,7 +103,7 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
                 // port in an ELAN, anything else an SLAN.
                 if (portIP.Key.Connections.Count == 1)
                 {
-                    if (portIP.Key.Connections[0].ConnectionType == ConnectionTypes.Layer2)
+                    if (portIP.Key.Connections[0].ConnectionType == ConnectionTypes.ExternalLan)
                     {
                         type = L3InterfaceType.PortInElan;
                     }

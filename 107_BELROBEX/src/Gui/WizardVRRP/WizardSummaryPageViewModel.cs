@@ -62,7 +62,7 @@ namespace BELROBEX.Gui.WizardVRRP
                 // fails.
                 success = false;
 
-                VRRPDataHandler datahandler = new VRRPDataHandler(ItsGuiWizard.WizardData) { WizardStep = VRRPWizardStep.CreateModifyVRRP, IsModifying = ItsGuiWizard.ModifyAction, LoadBehavior = LoadBehavior.All };
+                VRRPDataHandler datahandler = new VRRPDataHandler(ItsGuiWizard.WizardData) { WizardStep = VRRPWizardStep.CreateModifyVRRP, IsModifying = ItsGuiWizard.ModifyAction, LoadBehavior = LoadBehavior.LoadToNetwork };
                 
                 MethodResult wizardResult;
                 //invoke wizard

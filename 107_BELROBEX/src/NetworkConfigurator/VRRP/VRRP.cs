@@ -762,7 +762,7 @@ namespace BELROBEX.NetworkConfigurator.VRRP
         #endregion
 
 
-        protected override LicenseType? UsedLicenseType { get { return LicenseType.VRRP; } }
+        protected override LicenseType? UsedLicenseType { get { return LicenseType.L3; } }
 
 
         /// <summary>

@@ -207,7 +207,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                         {
                             logTranslation = "enabled";
                         }
-                        AddLogEvent(cookie, LogEventCode.Changed_mac_limit_from_to,
+                        AddLogEvent(cookie, LogEventCode.NCNodeStickyMacFeatureChange,
                                     service.Address, service.ServiceType, GuiTranslation.Translate(logTranslation));
                         AddChangedElement(service);
                     }

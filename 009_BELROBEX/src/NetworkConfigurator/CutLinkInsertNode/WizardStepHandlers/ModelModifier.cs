@@ -368,30 +368,30 @@ namespace BELROBEX.NetworkConfigurator.CutLinkInsertNode.WizardStepHandlers
         private void SendLogEvents()
         {
             // Deleted objects
-            LogHelper.AddLogEvent(cookie, LogEventCode.CutLinkInsertNode_CutLink_0, wizardDataHandler.CutLinkAddress);
+            LogHelper.AddLogEvent(cookie, LogEventCode.NCCutLinkInsertNode_LinkDeleted, wizardDataHandler.CutLinkAddress);
 
             // Created links
             foreach (var read in newLinks)
             {
-                LogHelper.AddLogEvent(cookie, LogEventCode.CutLinkInsertNode_CreatedLink_1, read.Address);
+                LogHelper.AddLogEvent(cookie, LogEventCode.NCCutLinkInsertNode_LinkCreated, read.Address);
             }
 
-            LogHelper.AddLogEvent(cookie, LogEventCode.CutLinkInsertNode_InsertedNode_1, wizardDataHandler.InsertNodeAddress);
+            LogHelper.AddLogEvent(cookie, LogEventCode.NCCutLinkInsertNode_NodeInserted, wizardDataHandler.InsertNodeAddress);
 
             // Connections and services
             foreach (var connection in lsps.SelectMany(lsp => lsp.Connections).Distinct())
             {
-                LogHelper.AddLogEvent(cookie, LogEventCode.CutLinkInsertNode_ModifiedConnection_1, connection.Address);
+                LogHelper.AddLogEvent(cookie, LogEventCode.NCCutLinkInsertNode_TunnelImpacted, connection.Address);
             }
             // IServiceRaps services still get update notifications but are not logged.
             foreach (var service in lsps.SelectMany(lsp => lsp.Connections.SelectMany(c => c.ConnectedServices)).Distinct()
                 .Where(s => !(s is IServiceRaps)))
             {
-                LogHelper.AddLogEvent(cookie, LogEventCode.CutLinkInsertNode_ModifiedService_1, service.Address);
+                LogHelper.AddLogEvent(cookie, LogEventCode.NCCutLinkInsertNode_ServiceImpacted, service.Address);
             }
 
             // Node with changed LSP-label.
-            LogHelper.AddLogEvent(cookie, LogEventCode.CutLinkInsertNode_NodeWithChangedLspLabel_1, wizardDataHandler.ModifyLspLabelNodeAddress);
+            LogHelper.AddLogEvent(cookie, LogEventCode.NCCutLinkInsertNode_NodeLabelsChanged, wizardDataHandler.ModifyLspLabelNodeAddress);
         }
     }
 }

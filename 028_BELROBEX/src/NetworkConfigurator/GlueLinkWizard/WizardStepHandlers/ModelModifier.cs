@@ -325,20 +325,20 @@ namespace BELROBEX.NetworkConfigurator.GlueLinkWizard.WizardStepHandlers
         {
             foreach (var oldLink in oldLinks)
             {
-                LogHelper.AddLogEvent(cookie, LogEventCode.LinkDeleted, oldLink.Address);
+                LogHelper.AddLogEvent(cookie, LogEventCode.NCGlueLinkRemoveNode_LinkDeleted, oldLink.Address);
             }
-            LogHelper.AddLogEvent(cookie, LogEventCode.LinkAdded, wizardDataHandler.NewLinkAddress);
-            LogHelper.AddLogEvent(cookie, LogEventCode.LinkGlueCommon, wizardDataHandler.CommonNodeAddress);
+            LogHelper.AddLogEvent(cookie, LogEventCode.NCGlueLinkRemoveNode_LinkCreated, wizardDataHandler.NewLinkAddress);
+            LogHelper.AddLogEvent(cookie, LogEventCode.NCGlueLinkRemoveNode_NodeRemoved, wizardDataHandler.CommonNodeAddress);
             foreach (var xtranConnection in lsps.SelectMany(lsp => lsp.Connections).Distinct())
             {
-                LogHelper.AddLogEvent(cookie, LogEventCode.ConnectionChanged, xtranConnection.Address);
+                LogHelper.AddLogEvent(cookie, LogEventCode.NCGlueLinkRemoveNode_TunnelImpacted, xtranConnection.Address);
             }
             // Services of type IServiceRaps get no ServiceChanged log entry.
             foreach (var service in lsps.SelectMany(lsp => lsp.Connections).SelectMany(c => c.ConnectedServices).Where(s => !(s is IServiceRaps)).Distinct())
             {
-                LogHelper.AddLogEvent(cookie, LogEventCode.ServiceChanged, service.Address);
+                LogHelper.AddLogEvent(cookie, LogEventCode.NCGlueLinkRemoveNode_ServiceImpacted, service.Address);
             }
-            LogHelper.AddLogEvent(cookie, LogEventCode.ModifiedLspNodeLabel, wizardDataHandler.ModifyLspLabelNodeAddress);
+            LogHelper.AddLogEvent(cookie, LogEventCode.NCGlueLinkRemoveNode_NodeLabelsChanged, wizardDataHandler.ModifyLspLabelNodeAddress);
         }
     }
 }

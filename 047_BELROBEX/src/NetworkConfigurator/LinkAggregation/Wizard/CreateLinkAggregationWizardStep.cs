@@ -298,7 +298,7 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation.Wizard
             #region Logging
             if (result.Success)
             {
-                AddLogEvent(cookie, LogEventCode.SUCCESS_CREATE_LINK_AGGREGATION, wizardDataHandler.CreatedLinkAggregation);
+                AddLogEvent(cookie, LogEventCode.NCCreateLinkAggregation, wizardDataHandler.CreatedLinkAggregation);
             }
             #endregion
 

@@ -212,7 +212,7 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation.Wizard
                 Protocol.LagProtocol = wizardDataHandler.Protocol;
 
                 #region Logging
-                AddLogEvent(cookie, LogEventCode.SUCCESS_MODIFY_LINK_AGGREGATION, Protocol.Address);
+                AddLogEvent(cookie, LogEventCode.NCModifyLinkAggregation, Protocol.Address);
                 #endregion
             }
             #endregion

@@ -281,7 +281,7 @@ namespace BELROBEX.GUI.ReportServer
 				if ( result.Success )
 				{
 					MethodResult consumeResult;
-					Statics.IWCF_LM.ConsumeLicense( LicenseType.ReportServer, null, true, Statics.UserCookie, out consumeResult );
+					Statics.IWCF_LM.ConsumeLicense( LicenseType.ReportingEngine, null, true, Statics.UserCookie, out consumeResult );
 				}
 			}
 			else if ( !IsReportServerServiceEnabled && endPoint != null )
@@ -292,7 +292,7 @@ namespace BELROBEX.GUI.ReportServer
 				if ( result.Success )
 				{
 					MethodResult releaseResult;
-					Statics.IWCF_LM.ReleaseLicense( LicenseType.ReportServer, null, Statics.UserCookie, out releaseResult );
+					Statics.IWCF_LM.ReleaseLicense( LicenseType.ReportingEngine, null, Statics.UserCookie, out releaseResult );
 				}
 			}
 

@@ -78,7 +78,7 @@ namespace BELROBEX.XtranMacTable.NetworkConfigurator.Wizard
                 {
                     key = "updated";
                 }
-                AddLogEvent( cookie, LogEventCode.xtran_UpdatedMaxMacTableEntries, Node.Address, GuiTranslation.Translate(key));
+                AddLogEvent( cookie, LogEventCode.NCNodeMacLimitFeatureChange, Node.Address, GuiTranslation.Translate(key));
             }
         }
 
