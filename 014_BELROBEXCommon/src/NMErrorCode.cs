@@ -54,6 +54,7 @@ namespace BELROBEX.Common
         invalidLinkAddress,
         unknownLink,
         protocolNotFound,
-        createProtocolFailed
+        createProtocolFailed,
+        ALM_UnsuccessfulRequestToNetworkNode
     }
 }

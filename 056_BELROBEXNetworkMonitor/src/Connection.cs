@@ -376,7 +376,7 @@ namespace BELROBEX.NetworkMonitor
             var linkedMeasurements = LinkedMeasurements;
             if (linkedMeasurements.Count > 0)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.MONITORED_ELEMENT_IN_USE, ElementAddress, linkedMeasurements[0].Address));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.deleteConnectionFailedDeteleLinkedMeasurementsFirst, ElementAddress, linkedMeasurements[0].Address));
                 return;
             }
         }

@@ -172,12 +172,12 @@ namespace BELROBEX.NetworkMonitor
             result = MethodResult.OK;
             if (string.IsNullOrWhiteSpace(groupName))
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.ParameterInvalid));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.groupNameInvalid));
                 return false;
             }
             if (groupName.Length > 50)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.ParameterOutOfRange));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.groupNameTooLong));
                 return false;
             }
             return true;
@@ -197,7 +197,7 @@ namespace BELROBEX.NetworkMonitor
             }
             if (this.CheckForCyclicalAssociation(element))
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.ParameterCyclicalAssociationViolation, element, this));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.addingElementToGroupCausesCyclicalAssociation, element, this));
                 return false;
             }
 
@@ -210,7 +210,7 @@ namespace BELROBEX.NetworkMonitor
             }
             if (this.GetRootGroups().Any(rg => descendantsToCheck.Contains(rg)))
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.RootGroupViolation, element));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.addingElementToGroupCausesCyclicalAssociation, element));
                 return false;
             }
 
@@ -222,12 +222,12 @@ namespace BELROBEX.NetworkMonitor
                 {
                     if ((this.CheckForMaxNumberGroupDescendantsReachedViolation(element as IGroup, GroupManager.MaxNumberGroupDescendants)))
                     {
-                        result.AddErrorCode(new NMMethodResult(NMErrorCode.NumberGroupDescendantsViolation, GroupManager.MaxNumberGroupDescendants));
+                        result.AddErrorCode(new NMMethodResult(NMErrorCode.maxNumberGroupDescendantsReached, GroupManager.MaxNumberGroupDescendants));
                         return false;
                     }
                     if ((this.CheckForMaxGroupDepthViolation(element as IGroup, GroupManager.MaxGroupDepth)))
                     {
-                        result.AddErrorCode(new NMMethodResult(NMErrorCode.GroupDepthViolation, GroupManager.MaxGroupDepth));
+                        result.AddErrorCode(new NMMethodResult(NMErrorCode.maxGroupDepthReached, GroupManager.MaxGroupDepth));
                         return false;
                     }
                 }

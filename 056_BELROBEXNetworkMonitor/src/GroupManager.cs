@@ -176,7 +176,7 @@ namespace BELROBEX.NetworkMonitor
             // skipped. Limits read above still apply.
             if (groupElementProvider == null)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GroupMgr_ElementProviderNotInitialized));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.noGroupElementProviderSet));
 
                 return;
             }
@@ -271,7 +271,7 @@ namespace BELROBEX.NetworkMonitor
             var group = groups.FirstOrDefault(kvp => kvp.Key.Name.Equals(groupName, StringComparison.OrdinalIgnoreCase)).Value;
             if (group == null)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GroupMgr_GroupNotFound, groupName ?? "(null)"));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownGroup, groupName ?? "(null)"));
                 return null;
             }
 
@@ -306,7 +306,7 @@ namespace BELROBEX.NetworkMonitor
 
                 if (groups.Any(kvp => kvp.Key.Name.Equals(groupName, StringComparison.OrdinalIgnoreCase)))
                 {
-                    result.AddErrorCode(new NMMethodResult(NMErrorCode.GroupMgr_GroupExists, groupName));
+                    result.AddErrorCode(new NMMethodResult(NMErrorCode.groupNameAlreadyExists, groupName));
                     return;
                 }
 
@@ -314,7 +314,7 @@ namespace BELROBEX.NetworkMonitor
                 // limit.
                 if (groups.Count >= MaxNumberGroups)
                 {
-                    result.AddErrorCode(new NMMethodResult(NMErrorCode.GroupMgr_TooManyGroups, MaxNumberGroups));
+                    result.AddErrorCode(new NMMethodResult(NMErrorCode.maxNumberGroupsReached, MaxNumberGroups));
                     return;
                 }
 
@@ -381,7 +381,7 @@ namespace BELROBEX.NetworkMonitor
 
                 if (group == null || groups.ContainsKey(group) == false)
                 {
-                    result.AddErrorCode(new NMMethodResult(NMErrorCode.GroupMgr_GroupNotFound, group != null ? group.ToString() : "(null)"));
+                    result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownGroup, group != null ? group.ToString() : "(null)"));
                     return;
                 }
 
@@ -396,13 +396,13 @@ namespace BELROBEX.NetworkMonitor
                 // case does not report "exists".
                 if (groups.Any(kvp => kvp.Key.Name.Equals(newName, StringComparison.OrdinalIgnoreCase)))
                 {
-                    result.AddErrorCode(new NMMethodResult(NMErrorCode.GroupMgr_GroupExists, newName));
+                    result.AddErrorCode(new NMMethodResult(NMErrorCode.groupNameAlreadyExists, newName));
                     return;
                 }
 
                 if (String.IsNullOrWhiteSpace(newName))
                 {
-                    result.AddErrorCode(new NMMethodResult(NMErrorCode.GroupMgr_NewGroupNameIsInvalid));
+                    result.AddErrorCode(new NMMethodResult(NMErrorCode.groupNameInvalid));
                     return;
                 }
 
@@ -437,7 +437,7 @@ namespace BELROBEX.NetworkMonitor
 
                 if (group == null || groups.ContainsKey(group) == false)
                 {
-                    result.AddErrorCode(new NMMethodResult(NMErrorCode.GroupMgr_GroupNotFound, group != null ? group.ToString() : "(null)"));
+                    result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownGroup, group != null ? group.ToString() : "(null)"));
                     return;
                 }
 
@@ -501,7 +501,7 @@ namespace BELROBEX.NetworkMonitor
 
             if (group == null || groups.ContainsKey(group) == false)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GroupMgr_GroupNotFound, group != null ? group.ToString() : "(null)"));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownGroup, group != null ? group.ToString() : "(null)"));
                 return new List<Address>();
             }
             // Addresses that cannot be resolved are reported in result and dropped. The rest are
@@ -604,7 +604,7 @@ namespace BELROBEX.NetworkMonitor
 
             if (group == null || groups.ContainsKey(group) == false)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GroupMgr_GroupNotFound, group != null ? group.ToString() : "(null)"));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownGroup, group != null ? group.ToString() : "(null)"));
                 return new List<Address>();
             }
 
@@ -707,7 +707,7 @@ namespace BELROBEX.NetworkMonitor
 
             if (group == null || groups.ContainsKey(group) == false)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GroupMgr_GroupNotFound, group != null ? group.ToString() : "(null)"));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownGroup, group != null ? group.ToString() : "(null)"));
                 return new List<Address>();
             }
 
@@ -790,7 +790,7 @@ namespace BELROBEX.NetworkMonitor
 
             if (group == null || groups.ContainsKey(group) == false)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GroupMgr_GroupNotFound, group != null ? group.ToString() : "(null)"));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownGroup, group != null ? group.ToString() : "(null)"));
                 return new List<Address>();
             }
 
@@ -880,7 +880,7 @@ namespace BELROBEX.NetworkMonitor
                         if (address.AddressType == AddressType.Group)
                         {
                             if (groups.ContainsKey(address) == false)
-                                result.AddErrorCode(new NMMethodResult(NMErrorCode.GroupMgr_GroupNotFound, address));
+                                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownGroup, address));
                             else
                                 g.Add(groups[address]);
                         }
@@ -888,7 +888,7 @@ namespace BELROBEX.NetworkMonitor
                         {
                             var element = GroupElementProvider(address);
                             if (element == null)
-                                result.AddErrorCode(new NMMethodResult(NMErrorCode.GroupMgr_GroupElementNotFound, address));
+                                result.AddErrorCode(new NMMethodResult(NMErrorCode.invalidGroupElementAddress, address));
                             else
                                 g.Add(element);
                         }

@@ -65,7 +65,7 @@ namespace BELROBEX.NetworkMonitor
 
                             if (measurement.PseudowireIds.Intersect(runningPws).Any())
                             {
-                                result.AddErrorCode(new NMMethodResult(NMErrorCode.Connection_Measurement_Failed_PW, measurement.Name, m.Name));
+                                result.AddErrorCode(new NMMethodResult(NMErrorCode.measurementRunning, measurement.Name, m.Name));
                                 return;
                             }
                         }

@@ -94,7 +94,7 @@ namespace BELROBEX.NetworkMonitor
             }
             else
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.LINK_ADDRESS_INVALID, linkAddress));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.invalidLinkAddress, linkAddress));
             }
             return -1;
         }
@@ -194,7 +194,7 @@ namespace BELROBEX.NetworkMonitor
                     return link;
                 }
             }
-            result.AddErrorCode(new NMMethodResult(NMErrorCode.LINK_ADDRESS_NOT_FOUND, linkAddress));
+            result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownLink, linkAddress));
             return null;
         }
 

@@ -248,7 +248,7 @@ namespace BELROBEX.NetworkMonitor
                 return results[address.Id];
             }
 
-            result.AddErrorCode(new NMMethodResult(NMErrorCode.AssuranceResultNotFound, new object[] { address }));
+            result.AddErrorCode(new NMMethodResult(NMErrorCode.resultDoesNotExist, new object[] { address }));
 
             return null;
         }
@@ -265,7 +265,7 @@ namespace BELROBEX.NetworkMonitor
             }
             else
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.AssuranceResultNotFound, new object[] { address }));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.resultDoesNotExist, new object[] { address }));
             }
         }
 
@@ -287,7 +287,7 @@ namespace BELROBEX.NetworkMonitor
             // States are compared by reference to the instances made in InitState.
             var isValid = State != StateInvalid;
             if (!isValid)
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.MeasurementInvalid));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.cannotRunInvalidatedMeasurement));
             return isValid;
         }
 
@@ -356,7 +356,7 @@ namespace BELROBEX.NetworkMonitor
             if (temp.Length > 0)
             {
                 var nodeName = string.Join(", ", temp);
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.AssuranceNodesAlreadyUsedException, nodeName, Name, maxMeasurementsPerNode));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.maxMeasurementsPerNodeReached, nodeName, Name, maxMeasurementsPerNode));
             }
         }
 

@@ -53,7 +53,7 @@ namespace BELROBEX.NetworkMonitor
                 Logging.Write(KnownTracer.NetworkMonitor, KnownTracingLevels.Error, "CreateMeasurement failed " + ex);
             }
 
-            result.AddErrorCode(new NMMethodResult(NMErrorCode.AssuranceMeasurementCreationFailed, param.Summary.Type, name));
+            result.AddErrorCode(new NMMethodResult(NMErrorCode.createMeasurementFailed, param.Summary.Type, name));
             return null;
         }
 
@@ -88,7 +88,7 @@ namespace BELROBEX.NetworkMonitor
                 Logging.Write(KnownTracer.NetworkMonitor, KnownTracingLevels.Error, "CreateMeasurement failed " + ex);
             }
 
-            result.AddErrorCode(new NMMethodResult(NMErrorCode.AssuranceMeasurementCreationFailed, measurementType, name));
+            result.AddErrorCode(new NMMethodResult(NMErrorCode.createMeasurementFailed, measurementType, name));
             return null;
         }
     }

@@ -10,7 +10,7 @@ namespace BELROBEX.NetworkMonitor
 
         public void GoToIdle(ref MethodResult result)
         {
-            result.AddErrorCode(new NMMethodResult(NMErrorCode.StateTransitionNotPossible, StatusEnum));
+            result.AddErrorCode(new NMMethodResult(NMErrorCode.goToIdleFailed, StatusEnum));
         }
 
         /// <summary>

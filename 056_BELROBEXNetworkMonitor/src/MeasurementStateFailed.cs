@@ -40,7 +40,7 @@ namespace BELROBEX.NetworkMonitor
 
         public void GoToRunning(ref MethodResult result)
         {
-            result.AddErrorCode(new NMMethodResult(NMErrorCode.StateTransitionPermittedFromIdleOrFailed,
+            result.AddErrorCode(new NMMethodResult(NMErrorCode.goToRunningFailed,
                                                    StatusEnum));
         }
 
@@ -53,7 +53,7 @@ namespace BELROBEX.NetworkMonitor
 
         public void GoToConnectionLost(ref MethodResult result)
         {
-            result.AddErrorCode(new NMMethodResult(NMErrorCode.StateTransitionToConnectionLostNotPossible, StatusEnum));
+            result.AddErrorCode(new NMMethodResult(NMErrorCode.goToConnectionLostFailed, StatusEnum));
         }
 
         public void GoToInvalid(ref MethodResult result)

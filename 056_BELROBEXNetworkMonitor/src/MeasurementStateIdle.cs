@@ -13,7 +13,7 @@ namespace BELROBEX.NetworkMonitor
         /// </summary>
         public void GoToIdle(ref MethodResult result)
         {
-            result.AddErrorCode(new NMMethodResult(NMErrorCode.StateTransitionNotPossible, StatusEnum));
+            result.AddErrorCode(new NMMethodResult(NMErrorCode.goToIdleFailed, StatusEnum));
         }
 
         public void GoToRunning(ref MethodResult result)
@@ -49,7 +49,7 @@ namespace BELROBEX.NetworkMonitor
 
         public void GoToConnectionLost(ref MethodResult result)
         {
-            result.AddErrorCode(new NMMethodResult(NMErrorCode.StateTransitionToConnectionLostNotPossible, StatusEnum));
+            result.AddErrorCode(new NMMethodResult(NMErrorCode.goToConnectionLostFailed, StatusEnum));
         }
 
         public void GoToInvalid(ref MethodResult result)

@@ -13,24 +13,24 @@ namespace BELROBEX.NetworkMonitor
 
         public void GoToIdle(ref MethodResult result)
         {
-            result.AddErrorCode(new NMMethodResult(NMErrorCode.StateTransitionNotPossible, StatusEnum));
+            result.AddErrorCode(new NMMethodResult(NMErrorCode.goToIdleFailed, StatusEnum));
         }
 
         public void GoToRunning(ref MethodResult result)
         {
-            result.AddErrorCode(new NMMethodResult(NMErrorCode.StateTransitionPermittedFromIdleOrFailed,
+            result.AddErrorCode(new NMMethodResult(NMErrorCode.goToRunningFailed,
                                                    StatusEnum));
         }
 
         public void GoToFailed(ref MethodResult result)
         {
-            result.AddErrorCode(new NMMethodResult(NMErrorCode.StateTransitionPermittedFromIdleOrFailed,
+            result.AddErrorCode(new NMMethodResult(NMErrorCode.goToRunningFailed,
                                                    StatusEnum));
         }
 
         public void GoToConnectionLost(ref MethodResult result)
         {
-            result.AddErrorCode(new NMMethodResult(NMErrorCode.StateTransitionToConnectionLostNotPossible, StatusEnum));
+            result.AddErrorCode(new NMMethodResult(NMErrorCode.goToConnectionLostFailed, StatusEnum));
         }
 
         /// <summary>

@@ -53,7 +53,7 @@ namespace BELROBEX.NetworkMonitor
 
         public void GoToRunning(ref MethodResult result)
         {
-            result.AddErrorCode(new NMMethodResult(NMErrorCode.StateTransitionPermittedFromIdleOrFailed,
+            result.AddErrorCode(new NMMethodResult(NMErrorCode.goToRunningFailed,
                                                    StatusEnum));
         }
 
@@ -72,7 +72,7 @@ namespace BELROBEX.NetworkMonitor
 
         public void GoToInvalid(ref MethodResult result)
         {
-            result.AddErrorCode(new NMMethodResult(NMErrorCode.StateTransitionToInvalidNotPossible, StatusEnum));
+            result.AddErrorCode(new NMMethodResult(NMErrorCode.goToInvalidFailed, StatusEnum));
         }
     }
 }

@@ -804,12 +804,12 @@ namespace BELROBEX.NetworkMonitor
                 }
                 else
                 {
-                    result.AddErrorCode(new NMMethodResult(NMErrorCode.UNTRUSTED));
+                    result.AddErrorCode(new NMMethodResult(NMErrorCode.insufficientRights));
                 }
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -841,12 +841,12 @@ namespace BELROBEX.NetworkMonitor
                 }
                 else
                 {
-                    result.AddErrorCode(new NMMethodResult(NMErrorCode.UNTRUSTED));
+                    result.AddErrorCode(new NMMethodResult(NMErrorCode.insufficientRights));
                 }
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -871,19 +871,19 @@ namespace BELROBEX.NetworkMonitor
                         service.CheckRemoval(ref result);
                     }
                     // Ignore address errors
-                    else if (result.Contains((int)NMErrorCode.SERVICE_NOT_FOUND))
+                    else if (result.Contains((int)NMErrorCode.serviceNotFound))
                     {
                         result.ClearErrors();
                     }
                 }
                 else
                 {
-                    result.AddErrorCode(new NMMethodResult(NMErrorCode.UNTRUSTED));
+                    result.AddErrorCode(new NMMethodResult(NMErrorCode.insufficientRights));
                 }
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -909,19 +909,19 @@ namespace BELROBEX.NetworkMonitor
                         serviceToModify.UpdateLocalAlarmSeverity();
                     }
                     // Ignore address errors
-                    else if (result.Contains((int)NMErrorCode.SERVICE_NOT_FOUND))
+                    else if (result.Contains((int)NMErrorCode.serviceNotFound))
                     {
                         result.ClearErrors();
                     }
                 }
                 else
                 {
-                    result.AddErrorCode(new NMMethodResult(NMErrorCode.UNTRUSTED));
+                    result.AddErrorCode(new NMMethodResult(NMErrorCode.insufficientRights));
                 }
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -949,7 +949,7 @@ namespace BELROBEX.NetworkMonitor
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
                 return false;
             }
             finally
@@ -1019,13 +1019,13 @@ namespace BELROBEX.NetworkMonitor
                 }
                 else
                 {
-                    result.AddErrorCode(new NMMethodResult(NMErrorCode.UNTRUSTED));
+                    result.AddErrorCode(new NMMethodResult(NMErrorCode.insufficientRights));
                 }
             
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -1119,19 +1119,19 @@ namespace BELROBEX.NetworkMonitor
                         }
                     }
                     // Ignore address errors
-                    else if (result.Contains((int)NMErrorCode.CONNECTION_NOT_FOUND))
+                    else if (result.Contains((int)NMErrorCode.connectionNotFound))
                     {
                         result.ClearErrors();
                     }
                 }
                 else
                 {
-                    result.AddErrorCode(new NMMethodResult(NMErrorCode.UNTRUSTED));
+                    result.AddErrorCode(new NMMethodResult(NMErrorCode.insufficientRights));
                 }
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -1163,17 +1163,17 @@ namespace BELROBEX.NetworkMonitor
                     }
                     else
                     {
-                        result.AddErrorCode(new NMMethodResult(NMErrorCode.CONNECTION_NOT_FOUND, address.Id));
+                        result.AddErrorCode(new NMMethodResult(NMErrorCode.connectionNotFound, address.Id));
                     }
                 }
                 else
                 {
-                    result.AddErrorCode(new NMMethodResult(NMErrorCode.UNTRUSTED));
+                    result.AddErrorCode(new NMMethodResult(NMErrorCode.insufficientRights));
                 }
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -1203,17 +1203,17 @@ namespace BELROBEX.NetworkMonitor
                     }
                     else
                     {
-                        result.AddErrorCode(new NMMethodResult(NMErrorCode.CONNECTION_NOT_FOUND, address.Id));
+                        result.AddErrorCode(new NMMethodResult(NMErrorCode.connectionNotFound, address.Id));
                     }                    
                 }
                 else
                 {
-                    result.AddErrorCode(new NMMethodResult(NMErrorCode.UNTRUSTED));
+                    result.AddErrorCode(new NMMethodResult(NMErrorCode.insufficientRights));
                 }
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -1236,12 +1236,12 @@ namespace BELROBEX.NetworkMonitor
                 }
                 else
                 {
-                    result.AddErrorCode(new NMMethodResult(NMErrorCode.UNTRUSTED));
+                    result.AddErrorCode(new NMMethodResult(NMErrorCode.insufficientRights));
                 }
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -1274,7 +1274,7 @@ namespace BELROBEX.NetworkMonitor
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -1299,7 +1299,7 @@ namespace BELROBEX.NetworkMonitor
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -1322,7 +1322,7 @@ namespace BELROBEX.NetworkMonitor
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -1344,7 +1344,7 @@ namespace BELROBEX.NetworkMonitor
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -1366,7 +1366,7 @@ namespace BELROBEX.NetworkMonitor
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -1391,17 +1391,17 @@ namespace BELROBEX.NetworkMonitor
                     }
                     else
                     {
-                        result.AddErrorCode(new NMMethodResult(NMErrorCode.CONNECTION_NOT_FOUND, newAddress.Id));
+                        result.AddErrorCode(new NMMethodResult(NMErrorCode.connectionNotFound, newAddress.Id));
                     }
                 }
                 else
                 {
-                    result.AddErrorCode(new NMMethodResult(NMErrorCode.UNTRUSTED));
+                    result.AddErrorCode(new NMMethodResult(NMErrorCode.insufficientRights));
                 }
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -1458,7 +1458,7 @@ namespace BELROBEX.NetworkMonitor
                             }
                             else
                             {
-                                result.AddErrorCode(new NMMethodResult(NMErrorCode.MEASUREMENT_EXISTS, name));
+                                result.AddErrorCode(new NMMethodResult(NMErrorCode.measurementAlreadyExists, name));
                             }
                         }
 
@@ -1469,7 +1469,7 @@ namespace BELROBEX.NetworkMonitor
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             finally
@@ -1516,14 +1516,14 @@ namespace BELROBEX.NetworkMonitor
                 }
                 else
                 {
-                    result.AddErrorCode(new NMMethodResult(NMErrorCode.MEASUREMENT_NOT_FOUND, address));
+                    result.AddErrorCode(new NMMethodResult(NMErrorCode.measurementDoesNotExist, address));
                 }
                 
                 AssuranceNotificationHandler.TileNotification(GetRunningMeasurements(), GetFailedMeasurements());
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
             finally
             {
@@ -1552,7 +1552,7 @@ namespace BELROBEX.NetworkMonitor
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -1578,7 +1578,7 @@ namespace BELROBEX.NetworkMonitor
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -1609,7 +1609,7 @@ namespace BELROBEX.NetworkMonitor
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
 
@@ -1639,7 +1639,7 @@ namespace BELROBEX.NetworkMonitor
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -1668,7 +1668,7 @@ namespace BELROBEX.NetworkMonitor
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -1700,7 +1700,7 @@ namespace BELROBEX.NetworkMonitor
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -1738,7 +1738,7 @@ namespace BELROBEX.NetworkMonitor
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
             finally
             {
@@ -1763,13 +1763,13 @@ namespace BELROBEX.NetworkMonitor
                     MeasurementStatus status = measurement.GetMeasurementParameters().Summary.Status;
                     if (new List<MeasurementStatus> { MeasurementStatus.Idle,MeasurementStatus.Idle }.Contains(status) == false)
                     {
-                        result.AddErrorCode(new NMMethodResult(NMErrorCode.MEASUREMENT_NOT_RUNNING, measurement.Address));
+                        result.AddErrorCode(new NMMethodResult(NMErrorCode.measurementRunning, measurement.Address));
                     }
                 }
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -1794,7 +1794,7 @@ namespace BELROBEX.NetworkMonitor
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -1821,7 +1821,7 @@ namespace BELROBEX.NetworkMonitor
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -1848,7 +1848,7 @@ namespace BELROBEX.NetworkMonitor
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -1873,7 +1873,7 @@ namespace BELROBEX.NetworkMonitor
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -1896,7 +1896,7 @@ namespace BELROBEX.NetworkMonitor
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -1919,7 +1919,7 @@ namespace BELROBEX.NetworkMonitor
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -1942,7 +1942,7 @@ namespace BELROBEX.NetworkMonitor
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -1965,7 +1965,7 @@ namespace BELROBEX.NetworkMonitor
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -1988,7 +1988,7 @@ namespace BELROBEX.NetworkMonitor
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -2011,7 +2011,7 @@ namespace BELROBEX.NetworkMonitor
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -2034,7 +2034,7 @@ namespace BELROBEX.NetworkMonitor
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -2057,7 +2057,7 @@ namespace BELROBEX.NetworkMonitor
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -2080,7 +2080,7 @@ namespace BELROBEX.NetworkMonitor
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -2103,7 +2103,7 @@ namespace BELROBEX.NetworkMonitor
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -2125,7 +2125,7 @@ namespace BELROBEX.NetworkMonitor
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -2147,7 +2147,7 @@ namespace BELROBEX.NetworkMonitor
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -2167,7 +2167,7 @@ namespace BELROBEX.NetworkMonitor
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -2190,7 +2190,7 @@ namespace BELROBEX.NetworkMonitor
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -2213,7 +2213,7 @@ namespace BELROBEX.NetworkMonitor
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -2229,13 +2229,13 @@ namespace BELROBEX.NetworkMonitor
             {
                 if (!started)
                 {
-                    result.AddErrorCode(new NMMethodResult(NMErrorCode.NOT_INIT));
+                    result.AddErrorCode(new NMMethodResult(NMErrorCode.networkMonitorNotFullyStarted));
                     return;
                 }
 
                 if(!deserialized)
                 {
-                    result.AddErrorCode(new NMMethodResult(NMErrorCode.NOT_DESERIALIZED));
+                    result.AddErrorCode(new NMMethodResult(NMErrorCode.networkMonitorNotFullyDeserialized));
                     return;
                 }
 
@@ -2258,7 +2258,7 @@ namespace BELROBEX.NetworkMonitor
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
         }
@@ -2274,13 +2274,13 @@ namespace BELROBEX.NetworkMonitor
         public override void UpdateComponentSetting(string settingKey, string value, out MethodResult result)
         {
             result = MethodResult.OK;
-            result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, "This method has not been implemented yet."));
+            result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, "This method has not been implemented yet."));
         }
 
         public override string GetComponentSetting(string settingKey, out MethodResult result)
         {
             result = MethodResult.OK;
-            result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, "This method has not been implemented yet."));
+            result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, "This method has not been implemented yet."));
             return string.Empty;
         }
 
@@ -2439,7 +2439,7 @@ namespace BELROBEX.NetworkMonitor
                     }
                     break;
                 default:
-                    result.AddErrorCode(new NMMethodResult(NMErrorCode.UNKNOWN));
+                    result.AddErrorCode(new NMMethodResult(NMErrorCode.invalidElement));
                     break;
             }
         }
@@ -2456,7 +2456,7 @@ namespace BELROBEX.NetworkMonitor
                     }
                     else
                     {
-                        result.AddErrorCode(new NMMethodResult(NMErrorCode.SERVICE_NOT_FOUND, address.Id));
+                        result.AddErrorCode(new NMMethodResult(NMErrorCode.serviceNotFound, address.Id));
 
                         return null;
                     }
@@ -2471,12 +2471,12 @@ namespace BELROBEX.NetworkMonitor
                         }
                     }
 
-                    result.AddErrorCode(new NMMethodResult(NMErrorCode.SERVICE_NOT_FOUND, address.Name));
+                    result.AddErrorCode(new NMMethodResult(NMErrorCode.serviceNotFound, address.Name));
 
                     return null;
                 }
 
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.SERVICE_NOT_FOUND, address));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.serviceNotFound, address));
 
                 return null;
             }
@@ -2490,7 +2490,7 @@ namespace BELROBEX.NetworkMonitor
                     }
                     else
                     {
-                        result.AddErrorCode(new NMMethodResult(NMErrorCode.CONNECTION_NOT_FOUND, address.Id));
+                        result.AddErrorCode(new NMMethodResult(NMErrorCode.connectionNotFound, address.Id));
 
                         return null;
                     }
@@ -2505,12 +2505,12 @@ namespace BELROBEX.NetworkMonitor
                         }
                     }
 
-                    result.AddErrorCode(new NMMethodResult(NMErrorCode.CONNECTION_NOT_FOUND, address.Name));
+                    result.AddErrorCode(new NMMethodResult(NMErrorCode.connectionNotFound, address.Name));
 
                     return null;
                 }
 
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.CONNECTION_NOT_FOUND, address));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.connectionNotFound, address));
 
                 return null;
             }
@@ -2524,7 +2524,7 @@ namespace BELROBEX.NetworkMonitor
                     }
                     else
                     {
-                        result.AddErrorCode(new NMMethodResult(NMErrorCode.PROTOCOL_NOT_FOUND, address.Id));
+                        result.AddErrorCode(new NMMethodResult(NMErrorCode.protocolNotFound, address.Id));
 
                         return null;
                     }
@@ -2539,12 +2539,12 @@ namespace BELROBEX.NetworkMonitor
                         }
                     }
 
-                    result.AddErrorCode(new NMMethodResult(NMErrorCode.PROTOCOL_NOT_FOUND, address.Name));
+                    result.AddErrorCode(new NMMethodResult(NMErrorCode.protocolNotFound, address.Name));
 
                     return null;
                 }
 
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.PROTOCOL_NOT_FOUND, address));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.protocolNotFound, address));
 
                 return null;
             }
@@ -2597,7 +2597,7 @@ namespace BELROBEX.NetworkMonitor
             }
             else
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.MEASUREMENT_NOT_FOUND, address));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.measurementDoesNotExist, address));
                 return null;
             }
         }
@@ -2664,7 +2664,7 @@ namespace BELROBEX.NetworkMonitor
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -2701,12 +2701,12 @@ namespace BELROBEX.NetworkMonitor
                 }
                 else
                 {
-                    result.AddErrorCode(new NMMethodResult(NMErrorCode.UNTRUSTED));
+                    result.AddErrorCode(new NMMethodResult(NMErrorCode.insufficientRights));
                 }
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -2744,12 +2744,12 @@ namespace BELROBEX.NetworkMonitor
                 }
                 else
                 {
-                    result.AddErrorCode(new NMMethodResult(NMErrorCode.UNTRUSTED));
+                    result.AddErrorCode(new NMMethodResult(NMErrorCode.insufficientRights));
                 }
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();
@@ -2782,19 +2782,19 @@ namespace BELROBEX.NetworkMonitor
                         protocol.Initialize(wizardData, monitoringProperties);
                     }
                     // Ignore address errors
-                    else if (result.Contains((int)NMErrorCode.PROTOCOL_NOT_FOUND))
+                    else if (result.Contains((int)NMErrorCode.protocolNotFound))
                     {
                         result.ClearErrors();
                     }
                 }
                 else
                 {
-                    result.AddErrorCode(new NMMethodResult(NMErrorCode.UNTRUSTED));
+                    result.AddErrorCode(new NMMethodResult(NMErrorCode.insufficientRights));
                 }
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.GENERAL, ex.ToString()));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
             }
 
             stopwatch.Stop();

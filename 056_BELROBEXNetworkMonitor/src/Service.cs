@@ -472,7 +472,7 @@ namespace BELROBEX.NetworkMonitor
             {
                 // Only the first measurement that still monitors the service is named in the
                 // error, even when there are several.
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.ElementIsUsed, ElementAddress, lmForService[0].Address));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.deleteServiceFailedDeteleLinkedMeasurementsFirst, ElementAddress, lmForService[0].Address));
             }
         }
     }

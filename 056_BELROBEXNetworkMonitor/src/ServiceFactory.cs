@@ -60,7 +60,7 @@ namespace BELROBEX.NetworkMonitor
             }
 
             // Return an error to the caller. The service type could not be found in the factory.
-            result.AddErrorCode(new NMMethodResult(NMErrorCode.CouldNotCreateSpecificService, typeName, address));
+            result.AddErrorCode(new NMMethodResult(NMErrorCode.createServiceFailed, typeName, address));
             return null;
         }
     }

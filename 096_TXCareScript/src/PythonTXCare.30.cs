@@ -610,7 +610,7 @@ namespace TXCare_Script
                 }
                 catch (Exception e)
                 {
-                    result.AddErrorCode(new NMMethodResult(NMErrorCode.CastException, e));
+                    result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, e));
                 }
             }
             // The service errors are added after the file step, so a failed export reports its

@@ -416,7 +416,7 @@ namespace BELROBEX.LmDm
             // passes, and 2 adds a ValueOutOfBounds error.
             if (minimum > value || value > maximum)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.ValueOutOfBounds, new object[] { stringValue, minimum, maximum }));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.minMaxCheck, new object[] { stringValue, minimum, maximum }));
             }
         }
 

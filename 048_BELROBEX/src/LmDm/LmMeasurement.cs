@@ -74,7 +74,7 @@ namespace BELROBEX.LmDm
                 // rejects.
                 if (Parameters.PseudowireIds.Count > 1)
                 {
-                    result.AddErrorCode(new NMMethodResult(NMErrorCode.OAM_IsNotSupportedInStitchedPseudowireServices));
+                    result.AddErrorCode(new NMMethodResult(NMErrorCode.measurementOnMultiplePseudowiresNotUsefull));
                 }
 
                 L2CpHelpers.CheckForRunningMeasurementsOnSamePseudowire(NetworkMonitor, this, ref result);
@@ -228,7 +228,7 @@ namespace BELROBEX.LmDm
                 sourceNode.ElementManager.AssuranceNodeChecks(sourceNode.GetElementAddress(), trustedCookie, out result);
 
                 if (result.Contains(ErrorCode.ErrorDomain.NM, (int) NMErrorCode.ALM_UnsuccessfulRequestToNetworkNode) || 
-                    result.Contains(ErrorCode.ErrorDomain.NM, (int) NMErrorCode.Unknown_ElementReference))
+                    result.Contains(ErrorCode.ErrorDomain.NM, (int) NMErrorCode.invalidElement))
                 {
                     // If source node will not answer, don't wait dest node answere, just go out.
                     // The measurements will be removed from list in NM anyway.
@@ -238,7 +238,7 @@ namespace BELROBEX.LmDm
                 destinationNode.ElementManager.AssuranceNodeChecks(destinationNode.GetElementAddress(), trustedCookie, out result);
 
                 if (result.Contains(ErrorCode.ErrorDomain.NM, (int) NMErrorCode.ALM_UnsuccessfulRequestToNetworkNode) || 
-                    result.Contains(ErrorCode.ErrorDomain.NM, (int) NMErrorCode.Unknown_ElementReference))
+                    result.Contains(ErrorCode.ErrorDomain.NM, (int) NMErrorCode.invalidElement))
                 {
                     // If source node did not see that the node is unreachable return now.
                     // The measurements will be removed from list in NM anyway.
@@ -573,7 +573,7 @@ namespace BELROBEX.LmDm
                 (
                     new NMMethodResult
                     (
-                        NMErrorCode.ALM_InvalidMeasurementParametersInInputRequest,
+                        NMErrorCode.minMaxCheck,
                         stringValue,
                         minimum,
                         maximum

@@ -88,7 +88,7 @@ namespace BELROBEX.LspPingAndTrace
 
                                     if (compareLspParameters.LspId == base.Parameters.LspId)
                                     {
-                                        result.AddErrorCode(new NMMethodResult(NMErrorCode.ISM_GSM_CONNECTIONMONITORING, new object[] { base.Name, compareTo.Name }));
+                                        result.AddErrorCode(new NMMethodResult(NMErrorCode.measurementRunning, new object[] { base.Name, compareTo.Name }));
                                         return;
                                     }
                                 }
@@ -361,7 +361,7 @@ namespace BELROBEX.LspPingAndTrace
         private void MinMaxCheck(int value, string stringValue, int minimum, int maximum, ref MethodResult result)
         {
             if (minimum > value || value > maximum)
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.ISM_LSP_WRONGVALUE, new object[] { stringValue, minimum, maximum }));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.minMaxCheck, new object[] { stringValue, minimum, maximum }));
         }
 
         #endregion

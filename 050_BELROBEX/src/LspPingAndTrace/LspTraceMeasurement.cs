@@ -92,7 +92,7 @@ namespace BELROBEX.LspPingAndTrace
                             // matches only if this LspId is null too.
                             if (pingParams?.LspId == Parameters.LspId)
                             {
-                                result.AddErrorCode(new NMMethodResult(NMErrorCode.MeasurementProblemLspIdAlreadyInUse, Name, monitorMeasurement.Name));
+                                result.AddErrorCode(new NMMethodResult(NMErrorCode.measurementRunning, Name, monitorMeasurement.Name));
                                 // Stops at the first clash, so only one conflicting measurement is
                                 // named in the error.
                                 return;
@@ -360,7 +360,7 @@ namespace BELROBEX.LspPingAndTrace
             // Both bounds are inclusive; e.g. packet sizes 116 and 1450 pass, 115 fails.
             if (minimum > value || value > maximum)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.InvalidIntParameter, stringValue, minimum, maximum));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.minMaxCheck, stringValue, minimum, maximum));
             }
         }
 

@@ -60,7 +60,7 @@ namespace BELROBEX.NetworkMonitor.Protocol
             }
 
             // Return an error to the caller. The protocol type could not be found in the factory.
-            result.AddErrorCode(new NMMethodResult(NMErrorCode.CouldNotCreateSpecificProtocol, typeName, address));
+            result.AddErrorCode(new NMMethodResult(NMErrorCode.createProtocolFailed, typeName, address));
             return null;
         }
     }
