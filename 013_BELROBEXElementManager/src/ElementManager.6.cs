@@ -650,7 +650,7 @@ namespace BELROBEX.ElementManager
                             {
                                 res.Add(propertyData);
                                 valuesAreValid = false;
-                                if (tmpResult.Contains(ErrorCode.ErrorDomain.IMMethodResult, ((int)IMErrorCode.CallingThreadDoesNotOwnTheLock_3)))
+                                if (tmpResult.Contains(ErrorCode.ErrorDomain.IMMethodResult, ((int)IMErrorCode.snmpManagerLockTimeout)))
                                 {
                                     break;
                                 }

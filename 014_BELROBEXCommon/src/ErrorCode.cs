@@ -94,7 +94,9 @@ namespace BELROBEX.Common
         deploymentRangeIsTooSmall,
         deploymentRangeLinkEndPointNotFound,
         deploymentRangeNeighbourNodeNotFound,
-        deploymentRangeIpReadFailure
+        deploymentRangeIpReadFailure,
+        InvalidRemoteUser,
+        IpTranslationNotFound
     }
 
     /// <summary>

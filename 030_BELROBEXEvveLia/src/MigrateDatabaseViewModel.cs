@@ -188,7 +188,7 @@ namespace BELROBEX.EvveLia
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new IMMethodResult(IMErrorCode.UncheckedException, ex.Message));
+                result.AddErrorCode(new IMMethodResult(IMErrorCode.unknownException, ex.Message));
             }
         }
         private void AddToOutputWithNewline(string text)

@@ -167,7 +167,7 @@ namespace BELROBEX.EvveLia
                 switch (errorCode.Domain)
                 {
                     case ErrorCode.ErrorDomain.IM:
-                        if (errorCode.SimpleCode == (int)IMErrorCode.LicenseLimitExceeded)
+                        if (errorCode.SimpleCode == (int)IMErrorCode.ErrorTooManyConfiguredLicensesForLicenseType)
                         {
                             ParseAndReconstructLicenseErrorResult();
                             return;
@@ -185,7 +185,7 @@ namespace BELROBEX.EvveLia
             var reconstuctedMethodResult = MethodResult.OK;
             // Each license-limit code is followed by the per-node-type codes whose second
             // parameter matches its first, which groups the related messages.
-            foreach (var errorCode in this.result.ErrorCodes.Where(e => e.SimpleCode == (int)IMErrorCode.LicenseLimitExceeded))
+            foreach (var errorCode in this.result.ErrorCodes.Where(e => e.SimpleCode == (int)IMErrorCode.ErrorTooManyConfiguredLicensesForLicenseType))
             {
                 reconstuctedMethodResult.AddErrorCode(errorCode);
                 var nodeTypeName = errorCode.Parameters[0];
@@ -199,7 +199,7 @@ namespace BELROBEX.EvveLia
 
             // All unrelated codes are kept and go after the grouped license codes, in their
             // original order.
-            foreach (var error in this.result.ErrorCodes.Where(err => err.SimpleCode != (int)IMErrorCode.LicenseLimitExceeded && err.SimpleCode != (int)NCErrorCode.LicensesForNodeTypeExceeded))
+            foreach (var error in this.result.ErrorCodes.Where(err => err.SimpleCode != (int)IMErrorCode.ErrorTooManyConfiguredLicensesForLicenseType && err.SimpleCode != (int)NCErrorCode.LicensesForNodeTypeExceeded))
             {
                 reconstuctedMethodResult.AddErrorCode(error);
             }

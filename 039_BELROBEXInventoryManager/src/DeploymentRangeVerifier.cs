@@ -51,11 +51,11 @@ namespace BELROBEX.InventoryManager
 
             if (!maskedIp.GetNetworkAddress().Equals(range.IpRangeStart))
             {
-                result.AddErrorCode(new IMMethodResult(IMErrorCode.InvalidDeploymentRangeUseNetworkAddress, range.ToString()));
+                result.AddErrorCode(new IMMethodResult(IMErrorCode.deploymentRangeIsNotANetworkAddress, range.ToString()));
             }
             else if (maskedIp.Mask.GetCidr() < 16)
             {
-                result.AddErrorCode(new IMMethodResult(IMErrorCode.InvalidDeploymentRangeMinCidr, maskedIp.ToString(), 16));
+                result.AddErrorCode(new IMMethodResult(IMErrorCode.deploymentRangeMaskTooSmall, maskedIp.ToString(), 16));
             }
             else
             {
@@ -67,7 +67,7 @@ namespace BELROBEX.InventoryManager
                 // are usable.
                 if (maskedIp.Mask.GetCidr() >= 31) // 30 requires 4 IPs
                 {
-                    result.AddErrorCode(new IMMethodResult(IMErrorCode.RangeTooSmallForedgeNodes, range.ToString(), thisElement?.GetAllChildrenOfType<INodeMeasuredModel>().Count(), 0));
+                    result.AddErrorCode(new IMMethodResult(IMErrorCode.deploymentRangeIsTooSmall, range.ToString(), thisElement?.GetAllChildrenOfType<INodeMeasuredModel>().Count(), 0));
                     return;
                 }
 
@@ -75,7 +75,7 @@ namespace BELROBEX.InventoryManager
                 {
                     if (excludedRange.IntersectsSubnet(maskedIp))
                     {
-                        result.AddErrorCode(new IMMethodResult(IMErrorCode.DeploymentIPClashWithFixedRange, range.ToString(), excludedRange.ToString()));
+                        result.AddErrorCode(new IMMethodResult(IMErrorCode.deploymentRangeIntersectsWithReservedRange, range.ToString(), excludedRange.ToString()));
                         return;
                     }
                 }
@@ -89,7 +89,7 @@ namespace BELROBEX.InventoryManager
                     if ((startIpValue >= System.Net.IPAddress.Parse("10.0.0.0").ToInt()) &&
                         (startIpValue <= System.Net.IPAddress.Parse("10.140.255.255").ToInt()))
                     {
-                        result.AddErrorCode(new IMMethodResult(IMErrorCode.DeploymentIPClashWithFixedRange, range.ToString(), "10.0.0.0 - 10.140.255.255"));
+                        result.AddErrorCode(new IMMethodResult(IMErrorCode.deploymentRangeIntersectsWithReservedRange, range.ToString(), "10.0.0.0 - 10.140.255.255"));
                     }
                 }
 
@@ -99,7 +99,7 @@ namespace BELROBEX.InventoryManager
                 {
                     if (!entrypoint.DeploymentRange.IsEmpty && new MaskedIpAddress(entrypoint.DeploymentRange.ToString()).IntersectsSubnet(maskedIp))
                     {
-                        result.AddErrorCode(new IMMethodResult(IMErrorCode.DeploymentIPClashWithEntrypoint, range.ToString(), entrypoint.EntryPointName, entrypoint.DeploymentRange.ToString()));
+                        result.AddErrorCode(new IMMethodResult(IMErrorCode.deploymentRangeIntersectsExistingEntrypoint, range.ToString(), entrypoint.EntryPointName, entrypoint.DeploymentRange.ToString()));
                         return;
                     }
                 }
@@ -111,14 +111,14 @@ namespace BELROBEX.InventoryManager
                     //config addr
                     if (!string.IsNullOrEmpty(entrypoint.ConfiguredIpAddress) && IpAddressExtensions.IsInSameSubnet(maskedIp, System.Net.IPAddress.Parse(entrypoint.ConfiguredIpAddress)))
                     {
-                        result.AddErrorCode(new IMMethodResult(IMErrorCode.EntrypointIPClashWithDeploymentIP, range.ToString(), entrypoint.EntryPointName, entrypoint.ConfiguredIpAddress));
+                        result.AddErrorCode(new IMMethodResult(IMErrorCode.deploymentRangeIntersectsExistingEntrypointFrontIpRange, range.ToString(), entrypoint.EntryPointName, entrypoint.ConfiguredIpAddress));
                         return;
                     }
 
                     //red addr
                     if (!string.IsNullOrEmpty(entrypoint.RedundantIpAddress) && IpAddressExtensions.IsInSameSubnet(maskedIp, System.Net.IPAddress.Parse(entrypoint.RedundantIpAddress)))
                     {
-                        result.AddErrorCode(new IMMethodResult(IMErrorCode.EntrypointIPClashWithDeploymentIP, range.ToString(), entrypoint.EntryPointName, entrypoint.RedundantIpAddress));
+                        result.AddErrorCode(new IMMethodResult(IMErrorCode.deploymentRangeIntersectsExistingEntrypointFrontIpRange, range.ToString(), entrypoint.EntryPointName, entrypoint.RedundantIpAddress));
                         return;
                     }
                 }
@@ -128,7 +128,7 @@ namespace BELROBEX.InventoryManager
                 {
                     if (maskedIp.IntersectsSubnet(ipDictEntry.Value))
                     {
-                        result.AddErrorCode(new IMMethodResult(IMErrorCode.MaskIntersectsWithNetwork, range.ToString(), ipDictEntry.Key.Name, ipDictEntry.Value.ToString()));
+                        result.AddErrorCode(new IMMethodResult(IMErrorCode.deploymentRangeIntersectsExistingNic, range.ToString(), ipDictEntry.Key.Name, ipDictEntry.Value.ToString()));
                         return;
                     }
                 }
@@ -139,7 +139,7 @@ namespace BELROBEX.InventoryManager
                 // edgeNodes is a nullable int, so this comparison is false when it is null.
                 if (ThisEntryPoint != null && edgeNodes > usableHosts)
                 {
-                    result.AddErrorCode(new IMMethodResult(IMErrorCode.RangeTooSmallForedgeNodes, range.ToString(), edgeNodes, usableHosts));
+                    result.AddErrorCode(new IMMethodResult(IMErrorCode.deploymentRangeIsTooSmall, range.ToString(), edgeNodes, usableHosts));
                     return;
                 }
 
@@ -149,7 +149,7 @@ namespace BELROBEX.InventoryManager
                 if (startIpValue >= System.Net.IPAddress.Parse("172.16.0.0").ToInt() &&
                     startIpValue <= System.Net.IPAddress.Parse("172.20.101.31").ToInt())
                 {
-                    result.AddErrorCode(new IMMethodResult(IMErrorCode.DeploymentMaskInFixedIpRange, range.ToString(), fixedIpRange1));
+                    result.AddErrorCode(new IMMethodResult(IMErrorCode.deploymentRangeIntersectsWithDefaultRangeWarning, range.ToString(), fixedIpRange1));
                 }
                 else
                 {
@@ -157,7 +157,7 @@ namespace BELROBEX.InventoryManager
                     if (startIpValue >= System.Net.IPAddress.Parse("10.255.0.0").ToInt() &&
                         startIpValue <= System.Net.IPAddress.Parse("10.255.90.1").ToInt())
                     {
-                        result.AddErrorCode(new IMMethodResult(IMErrorCode.DeploymentMaskInReservedIpRange, range.ToString(), fixedIpRange2));
+                        result.AddErrorCode(new IMMethodResult(IMErrorCode.deploymentRangeIntersectsWithDefaultDeploymentRangeWarning, range.ToString(), fixedIpRange2));
                     }
                 }
             }

@@ -115,7 +115,7 @@ namespace BELROBEX.InventoryManager
 
 			if(string.IsNullOrEmpty(deploymentIpAddress) || deploymentIpAddress == "0.0.0.0")
 			{
-				result.AddErrorCode(new IMMethodResult(IMErrorCode.FrontNodeNoDeploymentIp, nodeId, this.IpAddress));
+				result.AddErrorCode(new IMMethodResult(IMErrorCode.deploymentRangeIpReadFailure, nodeId, this.IpAddress));
 			}
 
 			if(result.Success)
@@ -584,7 +584,7 @@ namespace BELROBEX.InventoryManager
 				var allNodes = this.GetAllChildrenOfType<INodeMeasuredModel>(false).ToList<INodeMeasuredModel>();
 				if(assignments == null)
 				{
-					result.AddErrorCode(new IMMethodResult(IMErrorCode.DeploymentIPassignmentFailed, range.ToString(), allNodes.Count, 0));
+					result.AddErrorCode(new IMMethodResult(IMErrorCode.deploymentRangeIsTooSmall, range.ToString(), allNodes.Count, 0));
 					return;
 				}
 
@@ -612,7 +612,7 @@ namespace BELROBEX.InventoryManager
 						// below before anything is written to a node.
 						if(addressChangeNeighbours.Any(kvp => kvp.Value == null))
 						{
-							result.AddErrorCode(new IMMethodResult(IMErrorCode.NoNodeToCommitDeployemntIP, addressChangeNeighbours.First().Key));
+							result.AddErrorCode(new IMMethodResult(IMErrorCode.deploymentRangeNeighbourNodeNotFound, addressChangeNeighbours.First().Key));
 						}
 					}
 
@@ -990,7 +990,7 @@ namespace BELROBEX.InventoryManager
 					}
 					else
 					{
-						result.AddErrorCode(new IMMethodResult(IMErrorCode.DownloadAlreadyRunningOnNode, address));
+						result.AddErrorCode(new IMMethodResult(IMErrorCode.downloadInProgress, address));
 						break;
 					}
 				}

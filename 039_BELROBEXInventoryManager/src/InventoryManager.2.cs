@@ -57,7 +57,7 @@ namespace BELROBEX.InventoryManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                result.AddErrorCode(new IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
             stopwatch.Stop();
 
@@ -113,7 +113,7 @@ namespace BELROBEX.InventoryManager
             {
                 // Exceptions thrown inside the parallel loops come out wrapped in an
                 // AggregateException, and that is what gets reported here.
-                result.AddErrorCode(new IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                result.AddErrorCode(new IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
             stopwatch.Stop();
 
@@ -307,7 +307,7 @@ namespace BELROBEX.InventoryManager
                 Logging.Write(KnownTracer.InventoryManager,
                               TracingLevel.Error,
                               "StartUpgrade Error: {0}", ex.Message);
-                result.AddErrorCode(new IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                result.AddErrorCode(new IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
             finally
             {
@@ -361,7 +361,7 @@ namespace BELROBEX.InventoryManager
                 Logging.Write(KnownTracer.InventoryManager,
                               TracingLevel.Error,
                               "CheckUpgradeIsValid Error: {0}", ex.Message);
-                result.AddErrorCode(new IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                result.AddErrorCode(new IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
             finally
             {
@@ -396,7 +396,7 @@ namespace BELROBEX.InventoryManager
                 Logging.Write(KnownTracer.InventoryManager,
                               TracingLevel.Error,
                               "CheckRevertToBackupIsValid Error: {0}", ex.Message);
-                result.AddErrorCode(new IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                result.AddErrorCode(new IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
             finally
             {
@@ -430,7 +430,7 @@ namespace BELROBEX.InventoryManager
                 Logging.Write(KnownTracer.InventoryManager,
                               TracingLevel.Error,
                               "CheckAcceptIsValid Error: {0}", ex.Message);
-                result.AddErrorCode(new IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                result.AddErrorCode(new IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
             finally
             {
@@ -502,7 +502,7 @@ namespace BELROBEX.InventoryManager
             }
             catch (FormatException ex)
             {
-                result.AddErrorCode(new IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                result.AddErrorCode(new IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
                 return false;
             }
             // On success, result is reset to OK, so errors gathered by lookups during the loop are
@@ -598,7 +598,7 @@ namespace BELROBEX.InventoryManager
             }
             catch (FormatException ex)
             {
-                result.AddErrorCode(new IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                result.AddErrorCode(new IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
                 return false;
             }
             result = MethodResult.OK;
@@ -692,7 +692,7 @@ namespace BELROBEX.InventoryManager
             }
             catch (FormatException ex)
             {
-                result.AddErrorCode(new IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                result.AddErrorCode(new IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
                 return false;
             }
             result = MethodResult.OK;
@@ -815,7 +815,7 @@ namespace BELROBEX.InventoryManager
             {
                 // An exception while configuring is added to result, so the caller's Success check
                 // stops the batch.
-                result.AddErrorCode(new IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                result.AddErrorCode(new IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
                 return;
             }
         }

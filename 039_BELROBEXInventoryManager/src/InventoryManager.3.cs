@@ -57,7 +57,7 @@ namespace BELROBEX.InventoryManager
                         // are not checked.
                         if (!subResult.Success)
                         {
-                            result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.SetProperyFailed));
+                            result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.failedToSetFtpServerProperties));
                             return;
                         }
                     }
@@ -65,7 +65,7 @@ namespace BELROBEX.InventoryManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
         }
 
@@ -126,7 +126,7 @@ namespace BELROBEX.InventoryManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
             finally
             {
@@ -239,7 +239,7 @@ namespace BELROBEX.InventoryManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
             finally
             {
@@ -303,7 +303,7 @@ namespace BELROBEX.InventoryManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
             finally
             {
@@ -359,7 +359,7 @@ namespace BELROBEX.InventoryManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
             finally
             {
@@ -424,7 +424,7 @@ namespace BELROBEX.InventoryManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
             finally
             {
@@ -526,14 +526,14 @@ namespace BELROBEX.InventoryManager
                         {
                             // An address that no entry point resolves gets its own error, and the
                             // remaining addresses are still processed.
-                            result.AddErrorCode(new IMMethodResult(IMErrorCode.FailToGetLogfiles, pair.ToString()));
+                            result.AddErrorCode(new IMMethodResult(IMErrorCode.downloadFileFails, pair.ToString()));
                         }
                     }
                 }
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
             finally
             {
@@ -626,7 +626,7 @@ namespace BELROBEX.InventoryManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
                 return logfileResults;
             }
             finally
@@ -707,7 +707,7 @@ namespace BELROBEX.InventoryManager
             catch (Exception e)
             {
                 Logging.Write(Tracer.InventoryManager, TracingLevel.Information, e.Message);
-                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.UnexpectedException, e.ToString()));
+                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.unknownException, e.ToString()));
                 return availableVersions;
             }
             finally
@@ -904,7 +904,7 @@ namespace BELROBEX.InventoryManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
 
             stopWatch.Stop();

@@ -32,7 +32,7 @@ namespace BELROBEX.InventoryManager
                 {
                     if (pendingElementManagers.Count > 0)
                     {
-                        result.AddErrorCode(new IMMethodResult(IMErrorCode.NotStartedCorrectly));
+                        result.AddErrorCode(new IMMethodResult(IMErrorCode.inventoryManagerNotFullyStarted));
                     }
                     else
                     {
@@ -56,12 +56,12 @@ namespace BELROBEX.InventoryManager
                 }
                 else
                 {
-                    result.AddErrorCode(new IMMethodResult(IMErrorCode.NotStartedCorrectly));
+                    result.AddErrorCode(new IMMethodResult(IMErrorCode.inventoryManagerNotFullyStarted));
                 }
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                result.AddErrorCode(new IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
         }
 
@@ -77,7 +77,7 @@ namespace BELROBEX.InventoryManager
             {
                 if (!started)
                 {
-                    result.AddErrorCode(new IMMethodResult(IMErrorCode.NotStartedCorrectly));
+                    result.AddErrorCode(new IMMethodResult(IMErrorCode.inventoryManagerNotFullyStarted));
                 }
                 else
                 {                    
@@ -100,7 +100,7 @@ namespace BELROBEX.InventoryManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                result.AddErrorCode(new IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
         }
 
@@ -119,13 +119,13 @@ namespace BELROBEX.InventoryManager
         public override void UpdateComponentSetting(string settingKey, string value, out MethodResult result)
         {
             result = MethodResult.OK;
-            result.AddErrorCode(new IMMethodResult(IMErrorCode.UnexpectedException, "This method has not been implemented yet."));
+            result.AddErrorCode(new IMMethodResult(IMErrorCode.unknownException, "This method has not been implemented yet."));
         }
 
         public override string GetComponentSetting(string settingKey, out MethodResult result)
         {
             result = MethodResult.OK;
-            result.AddErrorCode(new IMMethodResult(IMErrorCode.UnexpectedException, "This method has not been implemented yet."));
+            result.AddErrorCode(new IMMethodResult(IMErrorCode.unknownException, "This method has not been implemented yet."));
             return string.Empty;
         }
 
@@ -149,12 +149,12 @@ namespace BELROBEX.InventoryManager
                 }
                 else
                 {
-                    result.AddErrorCode(new IMMethodResult(IMErrorCode.EmNotInDictionaryForClient, componentId));
+                    result.AddErrorCode(new IMMethodResult(IMErrorCode.elementManagerNotFound, componentId));
                 }
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                result.AddErrorCode(new IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
             w.Stop();
             Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "SwitchServer finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
@@ -297,7 +297,7 @@ namespace BELROBEX.InventoryManager
                 for (int i = 0; i < data.Count + 1; i++)
                 {
                     MethodResult res = new MethodResult();
-                    res.AddErrorCode(new IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                    res.AddErrorCode(new IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
                     result.Add(res);
                 }
             }
@@ -361,7 +361,7 @@ namespace BELROBEX.InventoryManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                result.AddErrorCode(new IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
             w.Stop();
             Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "GetNetworkSecurityParameters finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
@@ -424,7 +424,7 @@ namespace BELROBEX.InventoryManager
 
             if (!methodResultOk)
             {
-                result.AddErrorCode(new IMMethodResult(IMErrorCode.NoDataReadYet));
+                result.AddErrorCode(new IMMethodResult(IMErrorCode.somePropertyValuesNotValid));
             }
 
             return list;
@@ -442,7 +442,7 @@ namespace BELROBEX.InventoryManager
                     return n as NetworkElementIM;
                 }
             }
-            result.AddErrorCode(new IMMethodResult(IMErrorCode.UnknownMeasuredElement, address.ToString()));
+            result.AddErrorCode(new IMMethodResult(IMErrorCode.elementNotFound, address.ToString()));
             return null;
         }
 
@@ -547,7 +547,7 @@ namespace BELROBEX.InventoryManager
                                 }
                                 else
                                 {
-                                    result.AddErrorCode(new IMMethodResult(IMErrorCode.EntryPointExistDeserializeIgnored, ep.EntryPointName));
+                                    result.AddErrorCode(new IMMethodResult(IMErrorCode.entryPointAlreadyExists, ep.EntryPointName));
                                 }
                             }
                             else
@@ -572,7 +572,7 @@ namespace BELROBEX.InventoryManager
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new IMMethodResult(IMErrorCode.DeserializionFailed));
+                result.AddErrorCode(new IMMethodResult(IMErrorCode.deserializeFailed));
                 Logging.Write(KnownTracers.IMClientManager, TracingLevel.Warning, "Exception while deserializing IM from database: {0}", e.ToString());
             }
             w.Stop();
@@ -604,7 +604,7 @@ namespace BELROBEX.InventoryManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                result.AddErrorCode(new IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
             w.Stop();
             Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "MemoryCardPresentOnCsm finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
@@ -638,7 +638,7 @@ namespace BELROBEX.InventoryManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                result.AddErrorCode(new IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
             w.Stop();
             Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "GetIpAddressForNode finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
@@ -660,7 +660,7 @@ namespace BELROBEX.InventoryManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                result.AddErrorCode(new IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
             w.Stop();
             Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "ClearNodeFrontPortIpAddressSettings finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
@@ -671,12 +671,12 @@ namespace BELROBEX.InventoryManager
         {
             if (!entryPoints.Any())
             {
-                result.AddErrorCode(new IMMethodResult(IMErrorCode.NodeNotPresentOnAnyEntrypoints, ipAddress));
+                result.AddErrorCode(new IMMethodResult(IMErrorCode.noEntrypointConfigured, ipAddress));
                 return null;
             }
             var node = entryPoints.SelectMany(e => e.Value.GetAllChildrenOfType<INodeMeasuredModel>(false)).FirstOrDefault(n => n.IpAddress.Equals(ipAddress));
             if (node == null)
-                result.AddErrorCode(new IMMethodResult(IMErrorCode.NodeNotKnowOnGivenIp, ipAddress));
+                result.AddErrorCode(new IMMethodResult(IMErrorCode.elementNotFoundByIpAddress, ipAddress));
 
             return node;
         }
@@ -695,7 +695,7 @@ namespace BELROBEX.InventoryManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                result.AddErrorCode(new IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
             w.Stop();
             Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "PingNodeFrontPortIpAddressSettings finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
@@ -717,7 +717,7 @@ namespace BELROBEX.InventoryManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                result.AddErrorCode(new IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
             w.Stop();
             Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "SetNodeFrontPortIpAddressSettings finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);

@@ -90,7 +90,7 @@ namespace BELROBEX.InventoryManager
                 // Any exception from the lookup or the reboot is recorded as an error code on
                 // result rather than thrown. That way the caller always gets a MethodResult back
                 // and the closing log line still runs.
-                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.CaughtException, e.ToString()));
+                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.unknownException, e.ToString()));
             }
             // The stopwatch is stopped after the try/catch, so the logged time also covers failed
             // calls and exceptions.

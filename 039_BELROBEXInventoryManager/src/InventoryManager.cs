@@ -899,7 +899,7 @@ namespace BELROBEX.InventoryManager
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new IMMethodResult(IMErrorCode.SystemError, e.ToString()));
+                result.AddErrorCode(new IMMethodResult(IMErrorCode.unknownException, e.ToString()));
             }
 
             timer.Stop();
@@ -982,17 +982,17 @@ namespace BELROBEX.InventoryManager
                     // successful read that returns null also ends here.
                     if (result.Success && string.IsNullOrWhiteSpace(subnetRange))
                     {
-                        result.AddErrorCode(new IMMethodResult(IMErrorCode.SubnetRangeNotDetected));
+                        result.AddErrorCode(new IMMethodResult(IMErrorCode.noSubnetRangeDetected));
                     }
                 }
                 else
                 {
-                    result.AddErrorCode(new IMMethodResult(IMErrorCode.InsufficientUserRights));
+                    result.AddErrorCode(new IMMethodResult(IMErrorCode.insufficientRights));
                 }
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new IMMethodResult(IMErrorCode.SystemError, e.ToString()));
+                result.AddErrorCode(new IMMethodResult(IMErrorCode.unknownException, e.ToString()));
             }
 
             timer.Stop();

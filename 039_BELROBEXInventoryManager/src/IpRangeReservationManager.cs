@@ -209,16 +209,16 @@ namespace BELROBEX.InventoryManager
                             return deploymentRange;
                         }
 
-                        result.AddErrorCode(new IMMethodResult(IMErrorCode.BadDeploymentRangeFormat, range.IpAddress, range.Mask));
+                        result.AddErrorCode(new IMMethodResult(IMErrorCode.ipAddressIllegalInvalidRange, range.IpAddress, range.Mask));
                     }
                     else
                     {
-                        result.AddErrorCode(new IMMethodResult(IMErrorCode.OverlappingDeploymentIp));
+                        result.AddErrorCode(new IMMethodResult(IMErrorCode.noSpanningSubnetFound));
                     }
                 }
                 else
                 {
-                    result.AddErrorCode(new IMMethodResult(IMErrorCode.InvalidEmptyListDeploymentRange));
+                    result.AddErrorCode(new IMMethodResult(IMErrorCode.deploymentRangeIpReadFailure));
                 }
             }
 

@@ -438,7 +438,7 @@ namespace BELROBEX.InventoryManager
                         // call itself succeeded.
                         if (String.IsNullOrEmpty(neighbourDeploymentIpAddress) || neighbourDeploymentIpAddress == "0.0.0.0")
                         {
-                            result.AddErrorCode(new IMMethodResult(IMErrorCode.ReadDeploymentIpAddressViaIdFailed, node, GetElementAddress()));
+                            result.AddErrorCode(new IMMethodResult(IMErrorCode.deploymentRangeIpReadFailure, node, GetElementAddress()));
                         }
                         if (result.Success)
                         {
@@ -684,12 +684,12 @@ namespace BELROBEX.InventoryManager
         {
             if (this.HasDuplicateNodeNumberAlarmActive)
             {
-                result.AddErrorCode(new IMMethodResult(IMErrorCode.WriteConfigurationFailedDuplicatedNodeIdentifier, GetElementAddress()));
+                result.AddErrorCode(new IMMethodResult(IMErrorCode.approveLinkWithDuplicateNodeNumber, GetElementAddress()));
                 return;
             }
             if (this.HasDuplicateNodeIpAddressAlarmActive)
             {
-                result.AddErrorCode(new IMMethodResult(IMErrorCode.WriteConfigurationFailedDuplicatedNodeIpAddress, GetElementAddress()));
+                result.AddErrorCode(new IMMethodResult(IMErrorCode.approveLinkWithDuplicateIpAddress, GetElementAddress()));
                 return;
             }
             lock (this.expectedNeighbourIdSetLock)

@@ -280,7 +280,7 @@ namespace BELROBEX.ReportServer {
 
             }
             catch (Exception) {
-                result.AddErrorCode(new IMMethodResult(IMErrorCode.ERR_DESERIALIZATION, "deserializationError"));
+                result.AddErrorCode(new IMMethodResult(IMErrorCode.deserializeFailed, "deserializationError"));
                 return null;
             }
         }
@@ -332,7 +332,7 @@ namespace BELROBEX.ReportServer {
                     serviceType.Service_Type_Description, virtualLanName);
             }
             catch (Exception) {
-                result.AddErrorCode(new IMMethodResult(IMErrorCode.ERR_DESERIALIZATION, "deserializationError"));
+                result.AddErrorCode(new IMMethodResult(IMErrorCode.deserializeFailed, "deserializationError"));
                 return null;
             }
         }
@@ -380,7 +380,7 @@ namespace BELROBEX.ReportServer {
                 return Address.CreateExternalLanAddress((AddressSubtypes)Enum.Parse(typeof(AddressSubtypes), conn.Connection_Type), conn.Connection_Id, virtualLanName);
             }
             catch (Exception) {
-                result.AddErrorCode(new IMMethodResult(IMErrorCode.ERR_DESERIALIZATION, "deserializationError"));
+                result.AddErrorCode(new IMMethodResult(IMErrorCode.deserializeFailed, "deserializationError"));
                 return null;
             }
         }

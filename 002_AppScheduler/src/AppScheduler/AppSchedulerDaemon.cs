@@ -284,7 +284,7 @@ namespace AppScheduler
 		public override void SwitchServer(int componentId, string ipAddress, int port, out MethodResult result)
 		{
 			result = new MethodResult();
-			result.AddErrorCode(new IMMethodResult(IMErrorCode.INTERNAL_ERROR, "Unexpected request to switch server (EM)?"));
+			result.AddErrorCode(new IMMethodResult(IMErrorCode.unknownException, "Unexpected request to switch server (EM)?"));
 		}
 
 		/// <summary>
@@ -363,7 +363,7 @@ namespace AppScheduler
 			}
 			catch (Exception ex)
 			{
-				result.AddErrorCode(new IMMethodResult(IMErrorCode.INTERNAL_ERROR, ex.ToString()));
+				result.AddErrorCode(new IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
 			}
 		}
 

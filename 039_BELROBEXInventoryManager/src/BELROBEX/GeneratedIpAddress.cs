@@ -91,13 +91,13 @@ namespace BELROBEX
             {
                 if (slash8Part != 10)
                 {
-                    result.AddErrorCode(new IMMethodResult(IMErrorCode.ERROR_CODE_GENERATED_IP_ADDRESS_INVALID));
+                    result.AddErrorCode(new IMMethodResult(IMErrorCode.illegalIpAddress));
                 }
 
                 // Only mini subnets 1 and 2 are valid. 0 and 3 are rejected.
                 if (miniSubnet != 1 && miniSubnet != 2)
                 {
-                    result.AddErrorCode(new IMMethodResult(IMErrorCode.ERROR_CODE_GENERATED_IP_ADDRESS_INVALID));
+                    result.AddErrorCode(new IMMethodResult(IMErrorCode.illegalIpAddress));
                 }
             }
 
@@ -112,17 +112,17 @@ namespace BELROBEX
             {
                 if (slash8Part != 10)
                 {
-                    result.AddErrorCode(new IMMethodResult(IMErrorCode.ERROR_CODE_GENERATED_IP_ADDRESS_INVALID));
+                    result.AddErrorCode(new IMMethodResult(IMErrorCode.illegalIpAddress));
                 }
 
                 if (this.nodeId != localNodeId)
                 {
-                    result.AddErrorCode(new IMMethodResult(IMErrorCode.ERROR_CODE_GENERATED_IP_ADDRESS_INVALID));
+                    result.AddErrorCode(new IMMethodResult(IMErrorCode.illegalIpAddress));
                 }
 
                 if (miniSubnet != 1 && miniSubnet != 2)
                 {
-                    result.AddErrorCode(new IMMethodResult(IMErrorCode.ERROR_CODE_GENERATED_IP_ADDRESS_INVALID));
+                    result.AddErrorCode(new IMMethodResult(IMErrorCode.illegalIpAddress));
                 }
             }
 
@@ -140,22 +140,22 @@ namespace BELROBEX
             {
                 if (slash8Part != 10)
                 {
-                    result.AddErrorCode(new IMMethodResult(IMErrorCode.ERROR_CODE_GENERATED_IP_ADDRESS_INVALID));
+                    result.AddErrorCode(new IMMethodResult(IMErrorCode.illegalIpAddress));
                 }
 
                 if (nodeId != localNodeId && nodeId != neighbourNodeId)
                 {
-                    result.AddErrorCode(new IMMethodResult(IMErrorCode.ERROR_CODE_GENERATED_IP_ADDRESS_INVALID));
+                    result.AddErrorCode(new IMMethodResult(IMErrorCode.illegalIpAddress));
                 }
 
                 if (this.userDefined != subnetRange)
                 {
-                    result.AddErrorCode(new IMMethodResult(IMErrorCode.ERROR_CODE_GENERATED_IP_ADDRESS_INVALID));
+                    result.AddErrorCode(new IMMethodResult(IMErrorCode.illegalIpAddress));
                 }
 
                 if (miniSubnet != 1 && miniSubnet != 2)
                 {
-                    result.AddErrorCode(new IMMethodResult(IMErrorCode.ERROR_CODE_GENERATED_IP_ADDRESS_INVALID));
+                    result.AddErrorCode(new IMMethodResult(IMErrorCode.illegalIpAddress));
                 }
             }
 
@@ -174,22 +174,22 @@ namespace BELROBEX
                 // Throws if counterPartIpAddress is null.
                 if (this.slash8Part != counterPartIpAddress.slash8Part)
                 {
-                    result.AddErrorCode(new IMMethodResult(IMErrorCode.ERROR_CODE_COUNTERPART_GENERATED_IP_ADDRESS_INVALID));
+                    result.AddErrorCode(new IMMethodResult(IMErrorCode.ipAddressMismatch));
                 }
 
                 if (this.userDefined != counterPartIpAddress.userDefined)
                 {
-                    result.AddErrorCode(new IMMethodResult(IMErrorCode.ERROR_CODE_COUNTERPART_GENERATED_IP_ADDRESS_INVALID));
+                    result.AddErrorCode(new IMMethodResult(IMErrorCode.ipAddressMismatch));
                 }
 
                 if (this.nodeId != counterPartIpAddress.nodeId)
                 {
-                    result.AddErrorCode(new IMMethodResult(IMErrorCode.ERROR_CODE_COUNTERPART_GENERATED_IP_ADDRESS_INVALID));
+                    result.AddErrorCode(new IMMethodResult(IMErrorCode.ipAddressMismatch));
                 }
 
                 if (this.wanId != counterPartIpAddress.wanId)
                 {
-                    result.AddErrorCode(new IMMethodResult(IMErrorCode.ERROR_CODE_COUNTERPART_GENERATED_IP_ADDRESS_INVALID));
+                    result.AddErrorCode(new IMMethodResult(IMErrorCode.ipAddressMismatch));
                 }
 
                 // The two ends of a link must use opposite mini subnets, one using 1 and the other
@@ -197,7 +197,7 @@ namespace BELROBEX
                 if ((this.miniSubnet != 1 || counterPartIpAddress.miniSubnet != 2)
                     && (this.miniSubnet != 2 || counterPartIpAddress.miniSubnet != 1))
                 {
-                    result.AddErrorCode(new IMMethodResult(IMErrorCode.ERROR_CODE_COUNTERPART_GENERATED_IP_ADDRESS_INVALID));
+                    result.AddErrorCode(new IMMethodResult(IMErrorCode.ipAddressMismatch));
                 }
             }
 

@@ -80,7 +80,7 @@ namespace BELROBEX.LicenseManager
             }
             catch (Exception)
             {
-                result.AddErrorCode((ErrorCode)new IMMethodResult(IMErrorCode.DeserializationError, "deserializationError"));
+                result.AddErrorCode((ErrorCode)new IMMethodResult(IMErrorCode.deserializeFailed, "deserializationError"));
                 return null;
             }
         }
@@ -119,7 +119,7 @@ namespace BELROBEX.LicenseManager
             Belrobex_License licenseRecord = deserializationInfo[0] as Belrobex_License;
             // The error is recorded first and only replaced by OK when the record matches this id
             // and holds a defined licence type.
-            result.AddErrorCode((ErrorCode)new IMMethodResult(IMErrorCode.DeserializationError, "deserializationError"));
+            result.AddErrorCode((ErrorCode)new IMMethodResult(IMErrorCode.deserializeFailed, "deserializationError"));
             if (licenseRecord != null && licenseRecord.License_Id == this.databaseId && Enum.IsDefined(typeof(LicenseType), licenseRecord.License_Type))
             {
                 result = MethodResult.OK;
