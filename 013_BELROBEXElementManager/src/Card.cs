@@ -66,7 +66,7 @@ namespace BELROBEX.ElementManager
             }
             else
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.PortNumberNotSupported, type));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.illegalPortNumber, type));
                 Logging.Write(KnownTracer.ElementManager, TracingLevel.Error, "AddPort: Port number can not be zero.", type);
             }
             return port;
@@ -94,7 +94,7 @@ namespace BELROBEX.ElementManager
             portId = -1;
             portType = "";
             portName = "";
-            result.AddErrorCode(new EMMethodResult(EMErrorCode.PortNumberNotSupported, portNumber));
+            result.AddErrorCode(new EMMethodResult(EMErrorCode.illegalPortNumber, portNumber));
         }
 
         /// <summary>
@@ -102,7 +102,7 @@ namespace BELROBEX.ElementManager
         /// </summary>
         public virtual int GetFreeVirtualPortNumber(ref MethodResult result)
         {
-            result.AddErrorCode(new EMMethodResult(EMErrorCode.UnsupportedCardType));
+            result.AddErrorCode(new EMMethodResult(EMErrorCode.cardMaxVirtualPorts));
             return 0;
         }
 
@@ -112,7 +112,7 @@ namespace BELROBEX.ElementManager
 
         public virtual int ReserveVirtualPortWithIndex(int index, ref MethodResult result)
         {
-            result.AddErrorCode(new EMMethodResult(EMErrorCode.UnsupportedCardType));
+            result.AddErrorCode(new EMMethodResult(EMErrorCode.cardMaxVirtualPorts));
             return 0;
         }
 

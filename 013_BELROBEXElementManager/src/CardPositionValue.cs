@@ -33,7 +33,7 @@ namespace BELROBEX.ElementManager
 
         public bool Set(NullableValue<int> nullableValue, ref MethodResult result)
         {
-            result.AddErrorCode(new EMMethodResult(EMErrorCode.ReadOnlyProperty, owningProperty.Name));
+            result.AddErrorCode(new EMMethodResult(EMErrorCode.propertyNotSettable, owningProperty.Name));
             return false;
         }
 

@@ -34,7 +34,7 @@ namespace BELROBEX.ElementManager
 
         public bool Set(NullableValue<string> nullableValue, ref MethodResult result)
         {
-            result.AddErrorCode(new EMMethodResult(EMErrorCode.ReadOnlyProperty, owningProperty.Name));
+            result.AddErrorCode(new EMMethodResult(EMErrorCode.propertyNotSettable, owningProperty.Name));
             return false;
 
         }

@@ -154,7 +154,7 @@ namespace BELROBEX.ElementManager
                 return propertyTables[tableName];
             }
 
-            result.AddErrorCode(new EMMethodResult(EMErrorCode.IndexNotFound));
+            result.AddErrorCode(new EMMethodResult(EMErrorCode.tableNotFound));
             Logging.Write(KnownTracer.ElementManager, TracingLevel.Debug, "GetPropertyTable: Table {0} not found.", tableName);
             return null;
         }
@@ -709,7 +709,7 @@ namespace BELROBEX.ElementManager
 
         public virtual INetworkElement GetExtensionChild(ref MethodResult result)
         {
-            result.AddErrorCode(new EMMethodResult(EMErrorCode.ExtensionElementNotSupported));
+            result.AddErrorCode(new EMMethodResult(EMErrorCode.noExtensionChildPresent));
             return null;
         }
 

@@ -51,11 +51,11 @@ namespace BELROBEX.ElementManager
           }
         }
         if (!innerResult)
-          result.AddErrorCode(new EMMethodResult(EMErrorCode.GetPropertyValueFailed));
+          result.AddErrorCode(new EMMethodResult(EMErrorCode.propertyNotLoaded));
       }
       catch (Exception ex)
       {
-        result.AddErrorCode(new EMMethodResult(EMErrorCode.InternalError, ex.ToString()));
+        result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, ex.ToString()));
       }
 
       methodWatch.Stop();
@@ -91,7 +91,7 @@ namespace BELROBEX.ElementManager
       }
       catch (Exception ex)
       {
-        result.AddErrorCode(new EMMethodResult(EMErrorCode.InternalError, ex.ToString()));
+        result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, ex.ToString()));
       }
 
       methodWatch.Stop();
@@ -132,7 +132,7 @@ namespace BELROBEX.ElementManager
       }
       catch (Exception ex)
       {
-        result.AddErrorCode(new EMMethodResult(EMErrorCode.InternalError, ex.ToString()));
+        result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, ex.ToString()));
       }
 
       methodWatch.Stop();
@@ -154,7 +154,7 @@ namespace BELROBEX.ElementManager
         var propDescr = this.GetExpertPropertyDescription(data);
         if (propDescr == null)
         {
-          result.AddErrorCode(new EMMethodResult(EMErrorCode.InvalidExpertPropertyName, data.PropertyName, address));
+          result.AddErrorCode(new EMMethodResult(EMErrorCode.expertPropertyNameNotFound, data.PropertyName, address));
         }
         else
         {
@@ -177,11 +177,11 @@ namespace BELROBEX.ElementManager
               if (int.TryParse(indexstring, out indexOrSlot))
               {
                 if (indexOrSlot > propDescr.MaxRowIndex || indexOrSlot <= 0)
-                  result.AddErrorCode(new EMMethodResult(EMErrorCode.MalformedRowIndex, data.PropertyName, indexOrSlot.ToString(), 0, propDescr.MaxRowIndex));
+                  result.AddErrorCode(new EMMethodResult(EMErrorCode.expertPropertyRowIndexNotInRange, data.PropertyName, indexOrSlot.ToString(), 0, propDescr.MaxRowIndex));
               }
               else
               {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.MalformedRowIndexString, data.PropertyName, indexstring));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.expertPropertyRowIndexIsNoInt, data.PropertyName, indexstring));
               }
             }
 
@@ -192,11 +192,11 @@ namespace BELROBEX.ElementManager
             {
               var slot = element.SlotNumber;
               if (indexOrSlot != slot)
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.WrongSlot, data.PropertyName, indexOrSlot.ToString(), slot, element.GetElementAddress()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.expertPropertyUnexpectedSlotIndex, data.PropertyName, indexOrSlot.ToString(), slot, element.GetElementAddress()));
             }
             else
             {
-              result.AddErrorCode(new EMMethodResult(EMErrorCode.MalformedRowIndexString, data.PropertyName, slotstring));
+              result.AddErrorCode(new EMMethodResult(EMErrorCode.expertPropertyRowIndexIsNoInt, data.PropertyName, slotstring));
             }
 
             if (result.Success)
@@ -256,7 +256,7 @@ namespace BELROBEX.ElementManager
         return retVal;
 
       // Reached when the expected type is not int, uint or string and differs from the sent type.
-      result.AddErrorCode(new EMMethodResult(EMErrorCode.ExpertPropertyDataTypeMismatch, propDescr.PropertyName, type.Name, propDescr.GenericArgumentType.Name));
+      result.AddErrorCode(new EMMethodResult(EMErrorCode.expertPropertyValueCannotBeSetInvalidDataType, propDescr.PropertyName, type.Name, propDescr.GenericArgumentType.Name));
       return null;
     }
 
@@ -322,7 +322,7 @@ namespace BELROBEX.ElementManager
       }
       catch (Exception ex)
       {
-        result.AddErrorCode(new EMMethodResult(EMErrorCode.InternalError, ex.ToString()));
+        result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, ex.ToString()));
       }
 
       methodWatch.Stop();
@@ -452,7 +452,7 @@ namespace BELROBEX.ElementManager
         for (var i = 0; i < (data.Count + 1); i++)
         {
           var tempResult = new MethodResult();
-          tempResult.AddErrorCode(new EMMethodResult(EMErrorCode.InternalError, e.ToString()));
+          tempResult.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, e.ToString()));
           result.Add(tempResult);
         }
       }
@@ -515,7 +515,7 @@ namespace BELROBEX.ElementManager
       }
       catch (Exception ex)
       {
-        result.AddErrorCode(new EMMethodResult(EMErrorCode.InternalError, ex.ToString()));
+        result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, ex.ToString()));
       }
 
       methodWatch.Stop();
@@ -581,7 +581,7 @@ namespace BELROBEX.ElementManager
       }
       catch (Exception ex)
       {
-        result.AddErrorCode(new EMMethodResult(EMErrorCode.InternalError, ex.ToString()));
+        result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, ex.ToString()));
       }
 
       methodWatch.Stop();
@@ -631,7 +631,7 @@ namespace BELROBEX.ElementManager
       }
       catch (Exception ex)
       {
-        result.AddErrorCode(new EMMethodResult(EMErrorCode.InternalError, ex.ToString()));
+        result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, ex.ToString()));
       }
 
       methodWatch.Stop();
@@ -656,7 +656,7 @@ namespace BELROBEX.ElementManager
       }
       catch (Exception ex)
       {
-        result.AddErrorCode(new EMMethodResult(EMErrorCode.InternalError, ex.ToString()));
+        result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, ex.ToString()));
       }
 
       methodWatch.Stop();
@@ -679,7 +679,7 @@ namespace BELROBEX.ElementManager
       }
       catch (Exception ex)
       {
-        result.AddErrorCode(new EMMethodResult(EMErrorCode.InternalError, ex.ToString()));
+        result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, ex.ToString()));
       }
 
       methodWatch.Stop();
@@ -711,7 +711,7 @@ namespace BELROBEX.ElementManager
       }
       catch (Exception ex)
       {
-        result.AddErrorCode(new EMMethodResult(EMErrorCode.InternalError, ex.ToString()));
+        result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, ex.ToString()));
       }
 
       methodWatch.Stop();
@@ -743,7 +743,7 @@ namespace BELROBEX.ElementManager
       }
       catch (Exception ex)
       {
-        result.AddErrorCode(new EMMethodResult(EMErrorCode.InternalError, ex.ToString()));
+        result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, ex.ToString()));
         return null;
       }
       finally

@@ -64,12 +64,12 @@ namespace BELROBEX.ElementManager
         }
         else
         {
-          result.AddErrorCode(new EMMethodResult(EMErrorCode.NoWriteAccess));
+          result.AddErrorCode(new EMMethodResult(EMErrorCode.insufficientRights));
         }
       }
       catch (Exception ex)
       {
-        result.AddErrorCode(new EMMethodResult(EMErrorCode.UnknownProblem, ex.ToString()));
+        result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, ex.ToString()));
       }
       watch.Stop();
       Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "CreatePropertyTableRow finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -113,12 +113,12 @@ namespace BELROBEX.ElementManager
         }
         else
         {
-          result.AddErrorCode(new EMMethodResult(EMErrorCode.NoWriteAccess));
+          result.AddErrorCode(new EMMethodResult(EMErrorCode.insufficientRights));
         }
       }
       catch (Exception ex)
       {
-        result.AddErrorCode(new EMMethodResult(EMErrorCode.UnknownProblem, ex.ToString()));
+        result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, ex.ToString()));
       }
       watch.Stop();
       Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "DeletePropertyTableRow finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -231,24 +231,24 @@ namespace BELROBEX.ElementManager
                 }
                 else
                 {
-                  result.AddErrorCode(new EMMethodResult(EMErrorCode.NodeNameTooLong, NodeName.MaximumLength));
+                  result.AddErrorCode(new EMMethodResult(EMErrorCode.nodeNameTooLong, NodeName.MaximumLength));
                 }
               }
             }
             else
             {
-              result.AddErrorCode(new EMMethodResult(EMErrorCode.WrongNodeNumber));
+              result.AddErrorCode(new EMMethodResult(EMErrorCode.invalidNodeNumber));
             }
           }
           else
           {
-            result.AddErrorCode(new EMMethodResult(EMErrorCode.NoWriteAccess));
+            result.AddErrorCode(new EMMethodResult(EMErrorCode.insufficientRights));
           }
         }
       }
       catch (Exception ex)
       {
-        result.AddErrorCode(new EMMethodResult(EMErrorCode.UnknownProblem, ex.ToString()));
+        result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, ex.ToString()));
       }
       finally
       {
@@ -319,12 +319,12 @@ namespace BELROBEX.ElementManager
         }
         else
         {
-          result.AddErrorCode(new EMMethodResult(EMErrorCode.NoWriteAccess));
+          result.AddErrorCode(new EMMethodResult(EMErrorCode.insufficientRights));
         }
       }
       catch (Exception ex)
       {
-        result.AddErrorCode(new EMMethodResult(EMErrorCode.UnknownProblem, ex.ToString()));
+        result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, ex.ToString()));
       }
       watch.Stop();
       Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "DeleteNode finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -343,7 +343,7 @@ namespace BELROBEX.ElementManager
       }
       catch (Exception ex)
       {
-        result.AddErrorCode(new EMMethodResult(EMErrorCode.UnknownProblem, ex.ToString()));
+        result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, ex.ToString()));
       }
       watch.Stop();
       Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "GetNodeIds finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -373,7 +373,7 @@ namespace BELROBEX.ElementManager
       }
       catch (Exception ex)
       {
-        result.AddErrorCode(new EMMethodResult(EMErrorCode.UnknownProblem, ex.ToString()));
+        result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, ex.ToString()));
       }
       watch.Stop();
       Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "GetNodeNames finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -423,13 +423,13 @@ namespace BELROBEX.ElementManager
                   }
                   else
                   {
-                    methodResultTemp.AddErrorCode(new EMMethodResult(EMErrorCode.ElementNotReachable, address.ToString()));
+                    methodResultTemp.AddErrorCode(new EMMethodResult(EMErrorCode.networkElementIsNotReachable, address.ToString()));
                     Logging.Write(KnownTracer.ElementManager, TracingLevel.Warning, "ClearNode failed: Node {0} is not reachable", address);
                   }
                 }
                 else
                 {
-                  methodResultTemp.AddErrorCode(new EMMethodResult(EMErrorCode.NodeOfflineRemoteOperationNotPossible, address.ToString()));
+                  methodResultTemp.AddErrorCode(new EMMethodResult(EMErrorCode.networkElementIsOffline, address.ToString()));
                   Logging.Write(KnownTracer.ElementManager, TracingLevel.Warning, "ClearNode failed: Node {0} is offline", address);
                 }
               }
@@ -474,7 +474,7 @@ namespace BELROBEX.ElementManager
       }
       catch (Exception ex)
       {
-        result.AddErrorCode(new EMMethodResult(EMErrorCode.UnknownProblem, ex.ToString()));
+        result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, ex.ToString()));
       }
 
       watch.Stop();
@@ -506,13 +506,13 @@ namespace BELROBEX.ElementManager
               }
               else
               {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.ElementNotReachable, address.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.networkElementIsNotReachable, address.ToString()));
                 Logging.Write(KnownTracer.ElementManager, TracingLevel.Warning, "RebootNode failed: Node {0} is not reachable", address);
               }
             }
             else
             {
-              result.AddErrorCode(new EMMethodResult(EMErrorCode.NodeOfflineRemoteOperationNotPossible, address.ToString()));
+              result.AddErrorCode(new EMMethodResult(EMErrorCode.networkElementIsOffline, address.ToString()));
               Logging.Write(KnownTracer.ElementManager, TracingLevel.Warning, "RebootNode failed: Node {0} is offline", address);
             }
           }
@@ -520,7 +520,7 @@ namespace BELROBEX.ElementManager
       }
       catch (Exception ex)
       {
-        result.AddErrorCode(new EMMethodResult(EMErrorCode.UnknownProblem, ex.ToString()));
+        result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, ex.ToString()));
       }
       watch.Stop();
       Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Rebooting Node finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -552,13 +552,13 @@ namespace BELROBEX.ElementManager
                 }
                 else
                 {
-                  methodResultTemp.AddErrorCode(new EMMethodResult(EMErrorCode.ElementNotReachable, address.ToString()));
+                  methodResultTemp.AddErrorCode(new EMMethodResult(EMErrorCode.networkElementIsNotReachable, address.ToString()));
                   Logging.Write(KnownTracer.ElementManager, TracingLevel.Warning, "RebootNode: Node {0} is not reachable", address);
                 }
               }
               else
               {
-                methodResultTemp.AddErrorCode(new EMMethodResult(EMErrorCode.NodeOfflineRemoteOperationNotPossible, address.ToString()));
+                methodResultTemp.AddErrorCode(new EMMethodResult(EMErrorCode.networkElementIsOffline, address.ToString()));
                 Logging.Write(KnownTracer.ElementManager, TracingLevel.Warning, "RebootNode failed: Node {0} is offline", address);
               }
             }
@@ -592,7 +592,7 @@ namespace BELROBEX.ElementManager
       }
       catch (Exception ex)
       {
-        result.AddErrorCode(new EMMethodResult(EMErrorCode.UnknownProblem, ex.ToString()));
+        result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, ex.ToString()));
       }
       watch.Stop();
       Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "Rebooting Node finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);
@@ -723,7 +723,7 @@ namespace BELROBEX.ElementManager
               AddErrorCodeNodeConnect(result, problemNode.Value);
               // Every failing node is reported as a licence problem, whatever its actual error
               // was.
-              result.AddErrorCode(new EMMethodResult(EMErrorCode.NoValidOrTooLowLicense, problemNode.Key.GetElementAddress(), problemNode.Key.GetNodeLicenseTypeFriendlyName()));
+              result.AddErrorCode(new EMMethodResult(EMErrorCode.failNodeConnectDueToLicense, problemNode.Key.GetElementAddress(), problemNode.Key.GetNodeLicenseTypeFriendlyName()));
               Logging.Write(KnownTracer.ElementManager, TracingLevel.Warning, "ConnectNodes: Invalid or oversubscribed license. Connecting the node not possible.");
             }
 
@@ -737,7 +737,7 @@ namespace BELROBEX.ElementManager
       }
       catch (Exception ex)
       {
-        result.AddErrorCode(new EMMethodResult(EMErrorCode.UnknownProblem, ex.ToString()));
+        result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, ex.ToString()));
       }
       watch.Stop();
       Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "ConnectNodes finished : result = {0} (time in method: {1})", result, watch.ElapsedMilliseconds);

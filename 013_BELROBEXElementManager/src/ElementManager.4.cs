@@ -96,7 +96,7 @@ namespace BELROBEX.ElementManager
                             // failure.
                             if (node.GetSNMPElement().GetRecoveryState() != RecoverState.Values.NotStarted)
                             {
-                                result.AddErrorCode(new EMMethodResult(EMErrorCode.ROLLBACK_NOT_ALLOWED, node.GetElementAddress().ToString()));
+                                result.AddErrorCode(new EMMethodResult(EMErrorCode.nodeIsBeingRecovered, node.GetElementAddress().ToString()));
                             }
                         }
 
@@ -126,7 +126,7 @@ namespace BELROBEX.ElementManager
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.GENERAL_ERROR, e.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, e.ToString()));
             }
 
             sw.Stop();
@@ -176,19 +176,19 @@ namespace BELROBEX.ElementManager
                                 else
                                 {
                                     // do not persist a rollback, because the node is not yet in service
-                                    result.AddErrorCode(new EMMethodResult(EMErrorCode.NODE_IS_NOT_CONNECTED, address.ToString()));
+                                    result.AddErrorCode(new EMMethodResult(EMErrorCode.networkElementIsNotReachable, address.ToString()));
                                     Logging.Write(KnownTracer.ElementManager, TracingLevel.Warning, "RollbackNode failed: Node {0} is not reachable", new[] { address.ToString() });
                                 }
                             }
                             else
                             {
-                                result.AddErrorCode(new EMMethodResult(EMErrorCode.NODE_IS_OFFLINE, address.ToString()));
+                                result.AddErrorCode(new EMMethodResult(EMErrorCode.networkElementIsOffline, address.ToString()));
                                 Logging.Write(KnownTracer.ElementManager, TracingLevel.Warning, "RollbackNode failed: Node {0} is offline", new[] { address.ToString() });
                             }
                         }
                         else
                         {
-                            result.AddErrorCode(new EMMethodResult(EMErrorCode.ROLLBACK_NOT_REQUIRED));
+                            result.AddErrorCode(new EMMethodResult(EMErrorCode.noNodeRollbackRequired));
                             Logging.Write(KnownTracer.ElementManager, TracingLevel.Warning, "RollbackNode: This node {0} does not require a rollback.", new[] { address.ToString() });
                         }
                     }
@@ -196,7 +196,7 @@ namespace BELROBEX.ElementManager
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.GENERAL_ERROR, e.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, e.ToString()));
             }
             sw.Stop();
 
@@ -239,20 +239,20 @@ namespace BELROBEX.ElementManager
                                 }
                                 else
                                 {
-                                    result.AddErrorCode(new EMMethodResult(EMErrorCode.CANNOT_SAVE_AFTER_ROLLBACK, snmpElement.GetElementAddress().ToString()));
+                                    result.AddErrorCode(new EMMethodResult(EMErrorCode.nodeRollbackRequired, snmpElement.GetElementAddress().ToString()));
                                 }
                             }
                         }
                         else
                         {
-                            result.AddErrorCode(new EMMethodResult(EMErrorCode.NODE_IS_OFFLINE, snmpElement.GetElementAddress().ToString()));
+                            result.AddErrorCode(new EMMethodResult(EMErrorCode.networkElementIsOffline, snmpElement.GetElementAddress().ToString()));
                         }
                     }
                 }
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.GENERAL_ERROR, e.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, e.ToString()));
             }
             sw.Stop();
 
@@ -290,7 +290,7 @@ namespace BELROBEX.ElementManager
                             }
                             else
                             {
-                                result.AddErrorCode(new EMMethodResult(EMErrorCode.CANNOT_SAVE_AFTER_ROLLBACK, snmpElement.GetElementAddress().ToString()));
+                                result.AddErrorCode(new EMMethodResult(EMErrorCode.nodeRollbackRequired, snmpElement.GetElementAddress().ToString()));
                             }
                         }
                     }
@@ -298,7 +298,7 @@ namespace BELROBEX.ElementManager
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.GENERAL_ERROR, e.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, e.ToString()));
             }
 
             sw.Stop();
@@ -335,14 +335,14 @@ namespace BELROBEX.ElementManager
                         }
                         else
                         {
-                            result.AddErrorCode(new EMMethodResult(EMErrorCode.NODE_IS_OFFLINE, node.GetElementAddress().ToString()));
+                            result.AddErrorCode(new EMMethodResult(EMErrorCode.networkElementIsOffline, node.GetElementAddress().ToString()));
                         }
                     }
                 }
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.GENERAL_ERROR, e.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, e.ToString()));
             }
             sw.Stop();
 
@@ -380,14 +380,14 @@ namespace BELROBEX.ElementManager
                         }
                         else
                         {
-                            result.AddErrorCode(new EMMethodResult(EMErrorCode.NODE_IS_OFFLINE, node.GetElementAddress().ToString()));
+                            result.AddErrorCode(new EMMethodResult(EMErrorCode.networkElementIsOffline, node.GetElementAddress().ToString()));
                         }
                     }
                 }
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.GENERAL_ERROR, e.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, e.ToString()));
             }
             sw.Stop();
 
@@ -416,17 +416,17 @@ namespace BELROBEX.ElementManager
                     else
                     {
                         // This is added on top of the error already set by GetNode.
-                        result.AddErrorCode(new EMMethodResult(EMErrorCode.SNMP_ELEMENT_NOT_FOUND));
+                        result.AddErrorCode(new EMMethodResult(EMErrorCode.illegalAddress));
                     }
                 }
                 else
                 {
-                    result.AddErrorCode(new EMMethodResult(EMErrorCode.COOKIE_NOT_TRUSTED));
+                    result.AddErrorCode(new EMMethodResult(EMErrorCode.insufficientRights));
                 }
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.GENERAL_ERROR, e.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, e.ToString()));
             }
             sw.Stop();
 
@@ -517,9 +517,9 @@ namespace BELROBEX.ElementManager
                                 if ((snmpElement.GetLineState() == LineState.Values.Online)
                                     && !snmpElement.GetRollbackRequired()
                                     && !result.Success && scenario.NeedsToBePersisted
-                                    && !result.Contains(ErrorCode.ErrorDomain.ELEMENT_MANAGER, (int)EMErrorCode.MISSING_USER_RIGHTS)
-                                    && !result.Contains(ErrorCode.ErrorDomain.ELEMENT_MANAGER, (int)EMErrorCode.USER_NOT_LOGGED_IN) 
-                                    && !result.Contains(ErrorCode.ErrorDomain.ELEMENT_MANAGER, (int)EMErrorCode.INVALID_COOKIE))
+                                    && !result.Contains(ErrorCode.ErrorDomain.ELEMENT_MANAGER, (int)EMErrorCode.insufficientRights)
+                                    && !result.Contains(ErrorCode.ErrorDomain.ELEMENT_MANAGER, (int)EMErrorCode.insufficientRights) 
+                                    && !result.Contains(ErrorCode.ErrorDomain.ELEMENT_MANAGER, (int)EMErrorCode.insufficientRights))
                                 {
                                     // The thread name is used both as the log source and as the
                                     // key of the buffered log flushed by WriteBufferedLogs below.
@@ -577,7 +577,7 @@ namespace BELROBEX.ElementManager
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.GENERAL_ERROR, e.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, e.ToString()));
             }
             sw.Stop();
 
@@ -622,12 +622,12 @@ namespace BELROBEX.ElementManager
                                 elementsToProcess.AddIfNotInList(snmpElement);
                                 break;
                             case ConnectionState.Values.Unreachable:
-                                localResult.AddErrorCode(new EMMethodResult(EMErrorCode.NODE_IS_UNREACHABLE, snmpElement));
+                                localResult.AddErrorCode(new EMMethodResult(EMErrorCode.unreachableNode, snmpElement));
                                 results.Add(localResult);
                                 prevalidationFailed = true;
                                 break;
                             case ConnectionState.Values.Offline:
-                                localResult.AddErrorCode(new EMMethodResult(EMErrorCode.NODE_IS_OFFLINE, snmpElement));
+                                localResult.AddErrorCode(new EMMethodResult(EMErrorCode.networkElementIsOffline, snmpElement));
                                 results.Add(localResult);
                                 break;
                         }
@@ -731,7 +731,7 @@ namespace BELROBEX.ElementManager
             catch (Exception e)
             {
                 var localResult = new MethodResult();
-                localResult.AddErrorCode(new EMMethodResult(EMErrorCode.GENERAL_ERROR, e.ToString()));
+                localResult.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, e.ToString()));
                 results.Add(localResult);
             }
             finally
@@ -816,7 +816,7 @@ namespace BELROBEX.ElementManager
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.GENERAL_ERROR, e.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, e.ToString()));
             }
             finally
             {
@@ -912,7 +912,7 @@ namespace BELROBEX.ElementManager
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.GENERAL_ERROR, e.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, e.ToString()));
             }
 
             sw.Stop();

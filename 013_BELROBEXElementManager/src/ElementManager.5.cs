@@ -32,7 +32,7 @@ namespace BELROBEX.ElementManager
             }
             catch (Exception exc)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.InternalError1, exc.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, exc.ToString()));
             }
 
             stopwatch.Stop();
@@ -51,7 +51,7 @@ namespace BELROBEX.ElementManager
             }
             catch (Exception exc)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.InternalError1, exc.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, exc.ToString()));
             }
 
             stopwatch.Stop();
@@ -70,7 +70,7 @@ namespace BELROBEX.ElementManager
             }
             catch (Exception exc)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.InternalError1, exc.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, exc.ToString()));
             }
 
             stopwatch.Stop();
@@ -89,7 +89,7 @@ namespace BELROBEX.ElementManager
             }
             catch (Exception exc)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.InternalError1, exc.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, exc.ToString()));
             }
 
             stopwatch.Stop();
@@ -114,7 +114,7 @@ namespace BELROBEX.ElementManager
             }
             catch (Exception e)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.InternalError1, e.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, e.ToString()));
             }
             stopwatch.Stop();
             Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "GetCliOutput finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
@@ -187,12 +187,12 @@ namespace BELROBEX.ElementManager
                 }
                 else
                 {
-                    result.AddErrorCode(new EMMethodResult(EMErrorCode.NoPermission));
+                    result.AddErrorCode(new EMMethodResult(EMErrorCode.insufficientRights));
                 }
             }
             catch (Exception exc)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.InternalError1, exc.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, exc.ToString()));
             }
 
             stopwatch.Stop();
@@ -243,13 +243,13 @@ namespace BELROBEX.ElementManager
                     }
                     else
                     {
-                        result.AddErrorCode(new EMMethodResult(EMErrorCode.NoPermission));
+                        result.AddErrorCode(new EMMethodResult(EMErrorCode.insufficientRights));
                     }
                 }
             }
             catch (Exception exc)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.InternalError1, exc.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, exc.ToString()));
             }
             finally
             {
@@ -287,17 +287,17 @@ namespace BELROBEX.ElementManager
                     }
                     else
                     {
-                        result.AddErrorCode(new EMMethodResult(EMErrorCode.AddressDoesntExist));
+                        result.AddErrorCode(new EMMethodResult(EMErrorCode.illegalAddress));
                     }
                 }
                 else
                 {
-                    result.AddErrorCode(new EMMethodResult(EMErrorCode.NoPermission));
+                    result.AddErrorCode(new EMMethodResult(EMErrorCode.insufficientRights));
                 }
             }
             catch (Exception exc)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.InternalError1, exc.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, exc.ToString()));
             }
 
             stopwatch.Stop();
@@ -387,29 +387,29 @@ namespace BELROBEX.ElementManager
                                     }
                                     else
                                     {
-                                        result.AddErrorCode(new EMMethodResult(EMErrorCode.NoPortGroupOrAvailablePorts));
+                                        result.AddErrorCode(new EMMethodResult(EMErrorCode.illegalAddress));
                                     }
                                 }
                             }
                             else
                             {
-                                result.AddErrorCode(new EMMethodResult(EMErrorCode.NoPortsSelected));
+                                result.AddErrorCode(new EMMethodResult(EMErrorCode.invalidPortsParameter));
                             }
                         }
                         else
                         {
-                            result.AddErrorCode(new EMMethodResult(EMErrorCode.AddressDoesntExist));
+                            result.AddErrorCode(new EMMethodResult(EMErrorCode.illegalAddress));
                         }
                     }
                     else
                     {
-                        result.AddErrorCode(new EMMethodResult(EMErrorCode.NoPermission));
+                        result.AddErrorCode(new EMMethodResult(EMErrorCode.insufficientRights));
                     }
                 }
             }
             catch (Exception exc)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.InternalError1, exc.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, exc.ToString()));
             }
             finally
             {
@@ -504,29 +504,29 @@ namespace BELROBEX.ElementManager
                                     }
                                     else
                                     {
-                                        result.AddErrorCode(new EMMethodResult(EMErrorCode.NoPortGroupOrAvailablePorts));
+                                        result.AddErrorCode(new EMMethodResult(EMErrorCode.illegalAddress));
                                     }
                                 }
                             }
                             else
                             {
-                                result.AddErrorCode(new EMMethodResult(EMErrorCode.NoPortsSelected));
+                                result.AddErrorCode(new EMMethodResult(EMErrorCode.invalidPortsParameter));
                             }
                         }
                         else
                         {
-                            result.AddErrorCode(new EMMethodResult(EMErrorCode.AddressDoesntExist));
+                            result.AddErrorCode(new EMMethodResult(EMErrorCode.illegalAddress));
                         }
                     }
                     else
                     {
-                        result.AddErrorCode(new EMMethodResult(EMErrorCode.NoPermission));
+                        result.AddErrorCode(new EMMethodResult(EMErrorCode.insufficientRights));
                     }
                 }
             }
             catch (Exception exc)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.InternalError1, exc.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, exc.ToString()));
             }
             finally
             {
@@ -598,13 +598,13 @@ namespace BELROBEX.ElementManager
                     }
                     else
                     {
-                        result.AddErrorCode(new EMMethodResult(EMErrorCode.NoPermission));
+                        result.AddErrorCode(new EMMethodResult(EMErrorCode.insufficientRights));
                     }
                 }
             }
             catch (Exception exc)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.InternalError1, exc.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, exc.ToString()));
             }
             finally
             {
@@ -663,12 +663,12 @@ namespace BELROBEX.ElementManager
                 }
                 else
                 {
-                    result.AddErrorCode(new EMMethodResult(EMErrorCode.NoPermission));
+                    result.AddErrorCode(new EMMethodResult(EMErrorCode.insufficientRights));
                 }
             }
             catch (Exception exc)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.InternalError1, exc.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, exc.ToString()));
             }
 
             stopwatch.Stop();
@@ -695,7 +695,7 @@ namespace BELROBEX.ElementManager
             }
             catch (Exception exc)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.InternalError1, exc.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, exc.ToString()));
             }
 
             stopwatch.Stop();

@@ -32,13 +32,13 @@ namespace BELROBEX.ElementManager
                     // needed for rollback of SNMP instances
                     if (element.GetRollbackRequired())
                     {
-                        result.AddErrorCode(new EMMethodResult(EMErrorCode.ConnectedRollbackRequired, element.GetElementAddress()));
+                        result.AddErrorCode(new EMMethodResult(EMErrorCode.nodeRollbackRequired, element.GetElementAddress()));
                     }
                     else
                     {
                         if (element.GetConnectionState() == ConnectionState.Values.Offline)
                         {
-                            result.AddErrorCode(new EMMethodResult(EMErrorCode.NodeStateIsNotOnline_1, element.GetElementAddress()));
+                            result.AddErrorCode(new EMMethodResult(EMErrorCode.networkElementIsOffline, element.GetElementAddress()));
                         }
                         else
                         {
@@ -50,7 +50,7 @@ namespace BELROBEX.ElementManager
             catch (Exception exception)
             {
                 needsToLoad = false;
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.UnknownEM_1, exception.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, exception.ToString()));
             }
 
             timeMethod.Stop();
@@ -150,7 +150,7 @@ namespace BELROBEX.ElementManager
             catch (Exception exception)
             {
                 needsSave = false;
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.UnknownEM_1, exception.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, exception.ToString()));
             }
 
             timeMethod.Stop();
@@ -217,13 +217,13 @@ namespace BELROBEX.ElementManager
                     }
                     else
                     {
-                        result.AddErrorCode(new EMMethodResult(EMErrorCode.FailedToCreateVirtualPort));
+                        result.AddErrorCode(new EMMethodResult(EMErrorCode.cardMaxVirtualPorts));
                     }
                 }
             }
             catch (Exception exception)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.UnknownEM_1, exception.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, exception.ToString()));
             }
             finally
             {
@@ -250,7 +250,7 @@ namespace BELROBEX.ElementManager
                 {
                     if (cookie.IsAdmin == false)
                     {
-                        result.AddErrorCode(new EMMethodResult(EMErrorCode.OperationNotAllowed));
+                        result.AddErrorCode(new EMMethodResult(EMErrorCode.insufficientRights));
                         return;
                     }
 
@@ -288,7 +288,7 @@ namespace BELROBEX.ElementManager
             }
             catch (Exception exception)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.UnknownEM_1, exception.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, exception.ToString()));
             }
             finally
             {
@@ -312,7 +312,7 @@ namespace BELROBEX.ElementManager
             }
             catch (Exception exception)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.UnknownEM_1, exception.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, exception.ToString()));
             }
 
             timeMethod.Stop();
@@ -345,36 +345,36 @@ namespace BELROBEX.ElementManager
                                         if (nodeTimestampAlarm.Severity != AlarmSeverity.Cleared)
                                         {
                                             result.AddErrorCode(
-                                                new EMMethodResult(EMErrorCode.NodeTimestampAlarm_1, nodeAddress.ToString()));
+                                                new EMMethodResult(EMErrorCode.nodeNeedsToBeLoaded, nodeAddress.ToString()));
                                         }
                                     }
                                 }
                                 else
                                 {
-                                    result.AddErrorCode(new EMMethodResult(EMErrorCode.ConnectedRollbackRequired, nodeAddress));
+                                    result.AddErrorCode(new EMMethodResult(EMErrorCode.nodeRollbackRequired, nodeAddress));
                                 }
                             }
                             else
                             {
                                 result.AddErrorCode(
-                                    new EMMethodResult(EMErrorCode.NodeConnectionStateIsNotOnline_1, nodeAddress.ToString()));
+                                    new EMMethodResult(EMErrorCode.networkElementIsNotReachable, nodeAddress.ToString()));
                             }
                         }
                         else
                         {
                             result.AddErrorCode(
-                                new EMMethodResult(EMErrorCode.NodeStateIsNotOnline_1, nodeAddress.ToString()));
+                                new EMMethodResult(EMErrorCode.networkElementIsOffline, nodeAddress.ToString()));
                         }
                     }
                 }
                 else
                 {
-                    result.AddErrorCode(new EMMethodResult(EMErrorCode.OperationNotAllowed));
+                    result.AddErrorCode(new EMMethodResult(EMErrorCode.insufficientRights));
                 }
             }
             catch (Exception exception)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.UnknownEM_1, exception.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, exception.ToString()));
             }
 
             timeMethod.Stop();
@@ -403,7 +403,7 @@ namespace BELROBEX.ElementManager
             {
                 if (started == false)
                 {
-                    result.AddErrorCode(new EMMethodResult(EMErrorCode.EmIsStarting));
+                    result.AddErrorCode(new EMMethodResult(EMErrorCode.elementManagerNotFullyStarted));
                 }
                 else
                 {
@@ -426,7 +426,7 @@ namespace BELROBEX.ElementManager
             }
             catch (Exception exception)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.UnknownEM_1, exception.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, exception.ToString()));
             }
         }
 
@@ -487,7 +487,7 @@ namespace BELROBEX.ElementManager
         public override void UpdateComponentSetting(string settingKey, string value, out MethodResult result)
         {
             result = MethodResult.OK;
-            result.AddErrorCode(new EMMethodResult(EMErrorCode.UnknownEM_1, "This method has not been implemented yet."));
+            result.AddErrorCode(new EMMethodResult(EMErrorCode.invalidElement, "This method has not been implemented yet."));
         }
 
         public override string GetComponentSetting(string settingKey, out MethodResult result)
@@ -549,24 +549,24 @@ namespace BELROBEX.ElementManager
                                 }
                                 else
                                 {
-                                    result.AddErrorCode(new EMMethodResult(EMErrorCode.ConnectedRollbackRequired, element.GetElementAddress().ToString()));
+                                    result.AddErrorCode(new EMMethodResult(EMErrorCode.nodeRollbackRequired, element.GetElementAddress().ToString()));
                                 }
                             }
                         }
                         else
                         {
-                            result.AddErrorCode(new EMMethodResult(EMErrorCode.NodeStateIsNotOnline_1, element.GetElementAddress().ToString()));
+                            result.AddErrorCode(new EMMethodResult(EMErrorCode.networkElementIsOffline, element.GetElementAddress().ToString()));
                         }
                     }
                 }
                 else
                 {
-                    result.AddErrorCode(new EMMethodResult(EMErrorCode.OperationNotAllowed));
+                    result.AddErrorCode(new EMMethodResult(EMErrorCode.insufficientRights));
                 }
             }
             catch (Exception exception)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.UnknownEM_1, exception.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, exception.ToString()));
             }
         }
 
@@ -586,7 +586,7 @@ namespace BELROBEX.ElementManager
             {
                 return root.GetElement<INode>(address, ref result);
             }
-            result.AddErrorCode(new EMMethodResult(EMErrorCode.AddressDoesNotRefereToANode));
+            result.AddErrorCode(new EMMethodResult(EMErrorCode.illegalAddress));
             return null;
         }
 
@@ -635,7 +635,7 @@ namespace BELROBEX.ElementManager
                             if (ForTestingOnly.IsEnabled == true)
                             {
                                 if (select == Selection.ForcedRead &&
-                                    tmpResult.Contains(ErrorCode.ErrorDomain.ElementManager, ((int)EMErrorCode.NodeConnectionProblems_1)) == true &&
+                                    tmpResult.Contains(ErrorCode.ErrorDomain.ElementManager, ((int)EMErrorCode.networkElementIsNotReachable)) == true &&
                                     ForTestingOnly.DebugNodeState != ForTestingOnly.NodesState.Offline)
                                 {
                                     // clear node connection alarm for some modules as it's already tested with system integration test
@@ -676,7 +676,7 @@ namespace BELROBEX.ElementManager
                         if (ForTestingOnly.IsEnabled == true)
                         {
                             if (select == Selection.ForcedRead &&
-                                        tmpResult.Contains(ErrorCode.ErrorDomain.ElementManager, ((int)EMErrorCode.NodeConnectionProblems_1)) == true &&
+                                        tmpResult.Contains(ErrorCode.ErrorDomain.ElementManager, ((int)EMErrorCode.networkElementIsNotReachable)) == true &&
                                         ForTestingOnly.DebugNodeState != ForTestingOnly.NodesState.Offline)
                             {
                                 // clear node connection alarm for some modules as it's already tested with system integration test
@@ -702,7 +702,7 @@ namespace BELROBEX.ElementManager
             }
             if (valuesAreValid == false)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.PropertyManagerSessionReportsLowConnectivity));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.somePropertyValuesNotValid));
             }
 
             return res;

@@ -118,7 +118,7 @@ namespace BELROBEX.ElementManager
             {
                 // Errors merged before the exception stay in methodResult; the exception adds one
                 // DeserializeExceptional code.
-                methodResult.AddErrorCode(new EMMethodResult(EMErrorCode.DeserializeExceptional));
+                methodResult.AddErrorCode(new EMMethodResult(EMErrorCode.deserializeFailed));
                 Logging.Write(KnownTracer.ElementManager, TracingLevel.Error, "Exception while deserializing EM from database: {0}", ex.ToString());
             }
 
@@ -164,7 +164,7 @@ namespace BELROBEX.ElementManager
                     if ( !result.Success || result_lst.Count != 0 )
                     {
                         allowed = false;
-                        result.AddErrorCode(new EMMethodResult(EMErrorCode.InvalidClaim));
+                        result.AddErrorCode(new EMMethodResult(EMErrorCode.insufficientRights));
                         foreach (var claim in result_lst)
                         {
                             Logging.Write(KnownTracer.ElementManager, TracingLevel.Error, "CheckUserRights: invalid claim {0}.", claim.ToString());
@@ -175,7 +175,7 @@ namespace BELROBEX.ElementManager
                 {
                     Logging.Write(KnownTracer.ElementManager, TracingLevel.Error, "CheckUserRights: UM-server not available");
                     allowed = false;
-                    result.AddErrorCode(new EMMethodResult(EMErrorCode.UMServerNotAvailable));
+                    result.AddErrorCode(new EMMethodResult(EMErrorCode.umServerNotAvailable));
                 }
             }
 
@@ -196,7 +196,7 @@ namespace BELROBEX.ElementManager
             else
             {
                 Logging.Write(KnownTracer.ElementManager, TracingLevel.Error, "TransactionLock timeout {0}", LockTimeout);
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.LockTimeout, LockTimeout));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.transactionLockTimeout, LockTimeout));
             }
         }
 

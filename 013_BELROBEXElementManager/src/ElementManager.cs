@@ -622,7 +622,7 @@ namespace BELROBEX.ElementManager
             {
                 // Exceptions are returned as an Exception error code in result, not rethrown to
                 // the WCF caller.
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.Exception, ex.ToString()));    
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, ex.ToString()));    
             }
 
             sw.Stop();
@@ -659,7 +659,7 @@ namespace BELROBEX.ElementManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.Exception, ex.ToString()));    
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, ex.ToString()));    
             }
 
             sw.Stop();
@@ -725,12 +725,12 @@ namespace BELROBEX.ElementManager
                 // and NotAllPropertyValues.
                 if (!success)
                 {
-                    result.AddErrorCode(new EMMethodResult(EMErrorCode.NotAllPropertyValues));
+                    result.AddErrorCode(new EMMethodResult(EMErrorCode.somePropertyValuesNotValid));
                 }
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.Exception, ex.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, ex.ToString()));
             }
 
             sw.Stop();
@@ -776,7 +776,7 @@ namespace BELROBEX.ElementManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.Exception, ex.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, ex.ToString()));
             }
 
             sw.Stop();

@@ -128,7 +128,7 @@ namespace BELROBEX.ElementManager
                         catch (Exception exp)
                         {
                             currentElement.ReportRunError(exp);
-                            result.AddErrorCode(new EMMethodResult(EMErrorCode.ApiGenericError, new object[] { exp.ToString() }));
+                            result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, new object[] { exp.ToString() }));
                         }
                         finally
                         {

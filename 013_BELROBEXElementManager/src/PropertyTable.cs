@@ -173,13 +173,13 @@ namespace BELROBEX.ElementManager
           // caller.
           BELROBEX.Common.Logging.Write(KnownTracer.ElementManager, TracingLevel.Error, $"{nameof(AddToRows)} failed : invalid {nameof(rowIndex)}");
 
-				  result.AddErrorCode(new EMMethodResult(EMErrorCode.InvalidRowIndex));
+				  result.AddErrorCode(new EMMethodResult(EMErrorCode.invalidRowIndex));
 				}				
 			}
 			catch (ArgumentException argexception)
 			{
         BELROBEX.Common.Logging.Write(KnownTracer.ElementManager, TracingLevel.Error, nameof(AddToRows) + " failed : {0}", argexception.ToString());
-				result.AddErrorCode(new EMMethodResult(EMErrorCode.AddToRowsFailed));
+				result.AddErrorCode(new EMMethodResult(EMErrorCode.addRowFailed));
 			}
 		}
 
@@ -226,7 +226,7 @@ namespace BELROBEX.ElementManager
 			catch (ArgumentException argexception)
 			{
         BELROBEX.Common.Logging.Write(KnownTracer.ElementManager, TracingLevel.Error, nameof(RemoveFromRows) + " failed : {0}", argexception.ToString());
-        result.AddErrorCode(new EMMethodResult(EMErrorCode.RemoveFromRowsFailed));
+        result.AddErrorCode(new EMMethodResult(EMErrorCode.removeRowFailed));
 			}
       finally
 			{
@@ -299,7 +299,7 @@ namespace BELROBEX.ElementManager
 				// Without createRowIfNotExists an unknown row is an error and null is returned.
 				if (!createRowIfNotExists)
 				{
-					result.AddErrorCode(new EMMethodResult(EMErrorCode.RetrieveRowPropertyFailed));
+					result.AddErrorCode(new EMMethodResult(EMErrorCode.rowNotFound));
 				}
 				else
 				{
@@ -315,7 +315,7 @@ namespace BELROBEX.ElementManager
 						ownRows = GetRows(ref result);
 						return ownRows[rowIndex].GetProperty(propertyName, ref result);
 					}
-					result.AddErrorCode(new EMMethodResult(EMErrorCode.RetrieveRowPropertyFailed));
+					result.AddErrorCode(new EMMethodResult(EMErrorCode.rowNotFound));
 				}
 			}
 			return null;
@@ -443,11 +443,11 @@ namespace BELROBEX.ElementManager
 			// link-down even if the connection is also down.
 			if (ParentElement.GetSNMPElement().GetLineState() != LineState.Operational)
 			{
-				result.AddErrorCode(new EMMethodResult(EMErrorCode.SNMPNotPossibleLinkdown, ParentElement.GetElementAddress().ToString()));
+				result.AddErrorCode(new EMMethodResult(EMErrorCode.networkElementIsOffline, ParentElement.GetElementAddress().ToString()));
 			}
 			else if (ParentElement.GetSNMPElement().GetConnectionState() != ConnectionState.Operational)
 			{
-				result.AddErrorCode(new EMMethodResult(EMErrorCode.SNMPNotPossible, ParentElement.GetElementAddress().ToString()));
+				result.AddErrorCode(new EMMethodResult(EMErrorCode.networkElementIsNotReachable, ParentElement.GetElementAddress().ToString()));
 			}
 
 			// When the device can't be reached the table is still returned, with columns but no
@@ -700,7 +700,7 @@ namespace BELROBEX.ElementManager
 			}
 			else
 			{
-				result.AddErrorCode(new EMMethodResult(EMErrorCode.SNMPNotPossibleLinkdown, ParentElement.GetElementAddress().ToString()));
+				result.AddErrorCode(new EMMethodResult(EMErrorCode.networkElementIsOffline, ParentElement.GetElementAddress().ToString()));
 			}
 
 			if (result.Success)
@@ -790,7 +790,7 @@ namespace BELROBEX.ElementManager
 
             if (error)
 			{
-				result.AddErrorCode(new EMMethodResult(EMErrorCode.DeserializingFailed));
+				result.AddErrorCode(new EMMethodResult(EMErrorCode.deserializeFailed));
 			}
 		}
 

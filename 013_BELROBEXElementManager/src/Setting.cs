@@ -204,7 +204,7 @@ namespace BELROBEX.ElementManager
                         }
                         else
                         {
-                            result.AddErrorCode(new EMMethodResult(EMErrorCode.IncorrectPropertyLoad,
+                            result.AddErrorCode(new EMMethodResult(EMErrorCode.propertyNotLoaded,
                             ((IAddressedElement)ParentElement).GetElementAddress(), Name));
                         }
                     }
@@ -235,7 +235,7 @@ namespace BELROBEX.ElementManager
                             }
                             else
                             {
-                                result.AddErrorCode(new EMMethodResult(EMErrorCode.IncorrectPropertyLoad, 
+                                result.AddErrorCode(new EMMethodResult(EMErrorCode.propertyNotLoaded, 
                                     ((IAddressedElement)ParentElement).GetElementAddress(), Name));
                             }
                         }
@@ -266,7 +266,7 @@ namespace BELROBEX.ElementManager
                     ConfiguredValue.Set(new NullableValue<T>(convertedData.Value), ref getResult);
                     if (!getResult.Success)
                     {
-                        result.AddErrorCode(new EMMethodResult(EMErrorCode.IncorrectPropertySave,
+                        result.AddErrorCode(new EMMethodResult(EMErrorCode.propertyNotSaved,
                         ((IAddressedElement)ParentElement).GetElementAddress(), Name));
                     }
                 }

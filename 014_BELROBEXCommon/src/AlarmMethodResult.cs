@@ -1766,7 +1766,12 @@ namespace BELROBEX.Common
         /// <summary>
         /// Card Extension can not be removed before Card
         /// </summary>
-        cannotDeleteCardExtension
+        cannotDeleteCardExtension,
+
+        /// <summary>
+        /// The alarm to clear is not known (any more); callers count it as cleared
+        /// </summary>
+        AlarmDoesNotExist
     }
 
     /// <summary>

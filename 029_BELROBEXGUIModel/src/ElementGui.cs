@@ -1193,7 +1193,7 @@ namespace BELROBEX.GUIModel
 			{
 				return (propertyTables[tableName]);
 			}
-			result.AddErrorCode(new EMMethodResult(EMErrorCode.NO_TABLE));
+			result.AddErrorCode(new EMMethodResult(EMErrorCode.tableNotFound));
 			Logging.Write(KnownTracer.ElementManager, TracingLevel.Error, "GetPropertyTable: Table {0} not found.", tableName);
 			return null;
 		}
@@ -1212,7 +1212,7 @@ namespace BELROBEX.GUIModel
 			}
 			catch (Exception e)
 			{
-				result.AddErrorCode(new EMMethodResult(EMErrorCode.TABLE_ADD, new object[] { e.ToString() }));
+				result.AddErrorCode(new EMMethodResult(EMErrorCode.addRowFailed, new object[] { e.ToString() }));
 			}
 		}
 

@@ -885,7 +885,7 @@ namespace BELROBEX.GUIModel
             if (propertyTables.ContainsKey(tableName))
                 return propertyTables[tableName];
 
-            result.AddErrorCode(new EMMethodResult(EMErrorCode.EMELEMENTTABLE_NOT_FOUND));
+            result.AddErrorCode(new EMMethodResult(EMErrorCode.tableNotFound));
             Logging.Write(KnownTracer.GUI, TracingLevel.Error, "GetPropertyTable: Table {0} not found.", tableName);
             return null;
         }
@@ -986,7 +986,7 @@ namespace BELROBEX.GUIModel
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.EXCEPTION_CAUGHT, ex.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, ex.ToString()));
             }
         }
 

@@ -146,7 +146,7 @@ namespace BELROBEX.GUIModel
                 }
                 else
                 {
-                    result.AddErrorCode(new EMMethodResult(EMErrorCode.FmRowNotFound));
+                    result.AddErrorCode(new EMMethodResult(EMErrorCode.rowNotFound));
                     Logging.Write(KnownTracer.ElementManager, TracingLevel.Error, "DeleteRowInModel: Row {0} not found.", new object[] { rowIndex });
                 }
             }
@@ -172,7 +172,7 @@ namespace BELROBEX.GUIModel
                     // GetProperty assigns result, replacing anything GetRows added.
                     return allrows[rowIndex].GetProperty(propertyName, out result);
                 }
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.FmRowNotFound));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.rowNotFound));
             }
             return null;
         }

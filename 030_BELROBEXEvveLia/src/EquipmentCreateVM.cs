@@ -446,7 +446,7 @@ namespace BELROBEX.EvveLia
             if (e.Value.ToString().Trim().Length > MaxNodeNameLength)
             {
                 MethodResult errors = new MethodResult();
-                errors.AddErrorCode(new EMMethodResult(EMErrorCode.ElementNameTooLong, new object[] { MaxNodeNameLength }));
+                errors.AddErrorCode(new EMMethodResult(EMErrorCode.nodeNameTooLong, new object[] { MaxNodeNameLength }));
                 e.SetError(errors.Errors[0].ErrorText, ErrorType.Default);
                 return;
             }

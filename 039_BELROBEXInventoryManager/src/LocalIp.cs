@@ -29,13 +29,13 @@ namespace BELROBEX.InventoryManager
         {
             // Writes are always rejected, because the value is owned by the end point's IP
             // property.
-            result.AddErrorCode(new EMMethodResult(EMErrorCode.WriteNotAllowed, owningProperty.Name));
+            result.AddErrorCode(new EMMethodResult(EMErrorCode.propertyNotSettable, owningProperty.Name));
             return false;
         }
         public void Delete(bool setToDefault, ref MethodResult result)
         {
             // Delete is rejected the same way, so the value cannot be reset to a default here.
-            result.AddErrorCode(new EMMethodResult(EMErrorCode.WriteNotAllowed, owningProperty.Name));
+            result.AddErrorCode(new EMMethodResult(EMErrorCode.propertyNotSettable, owningProperty.Name));
         }
     }
 

@@ -28,12 +28,12 @@ namespace BELROBEX.InventoryManager
         public bool Set(NullableValue<string> nullableValue, ref MethodResult result)
         {
             // Always rejected; the neighbour IP is set through the end point's IP property.
-            result.AddErrorCode(new EMMethodResult(EMErrorCode.WriteNotAllowed, owningProperty.Name));
+            result.AddErrorCode(new EMMethodResult(EMErrorCode.propertyNotSettable, owningProperty.Name));
             return false;
         }
         public void Delete(bool setToDefault, ref MethodResult result)
         {
-            result.AddErrorCode(new EMMethodResult(EMErrorCode.WriteNotAllowed, owningProperty.Name));
+            result.AddErrorCode(new EMMethodResult(EMErrorCode.propertyNotSettable, owningProperty.Name));
         }
     }
 }

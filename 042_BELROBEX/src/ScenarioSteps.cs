@@ -38,7 +38,7 @@ namespace BELROBEX
             if (result.Success)
                 return;
 
-            result.AddErrorCode(new EMMethodResult(EMErrorCode.CouldNotLoadLiveConfigFile, Address));
+            result.AddErrorCode(new EMMethodResult(EMErrorCode.loadElementFailed, Address));
         }
 
         public override string ToString()
@@ -88,7 +88,7 @@ namespace BELROBEX
             elementManager.LoadNetworkElement(Address, cookie, out result);
             if (result.Success)
                 return;
-            result.AddErrorCode(new EMMethodResult(EMErrorCode.CouldNotLoadLiveConfigFile, Address));
+            result.AddErrorCode(new EMMethodResult(EMErrorCode.loadElementFailed, Address));
         }
 
         public override string ToString()
@@ -135,7 +135,7 @@ namespace BELROBEX
             elementManager.CommitNetworkElement(Address, cookie, out result);
             if (result.Success)
                 return;
-            result.AddErrorCode(new EMMethodResult(EMErrorCode.CouldNotCommitLiveConfigFile, Address));
+            result.AddErrorCode(new EMMethodResult(EMErrorCode.commitElementFailed, Address));
         }
 
         public override string ToString()
@@ -179,7 +179,7 @@ namespace BELROBEX
             elementManager.PostLoadNetworkElement(Address, cookie, out result);
             if (result.Success)
                 return;
-            result.AddErrorCode(new EMMethodResult(EMErrorCode.CouldNotLoadLiveConfigFile, Address));
+            result.AddErrorCode(new EMMethodResult(EMErrorCode.loadElementFailed, Address));
         }
 
         public override string ToString()
@@ -226,7 +226,7 @@ namespace BELROBEX
             elementManager.SaveSNMPAgent(Address, cookie, out result);
             if (result.Success)
                 return;
-            result.AddErrorCode(new EMMethodResult(EMErrorCode.culdNotSaveSNMPAgentVar, Address));
+            result.AddErrorCode(new EMMethodResult(EMErrorCode.saveSnmpAgentFailed, Address));
         }
 
         public override string ToString()
@@ -271,7 +271,7 @@ namespace BELROBEX
             elementManager.SaveConfiguration(Address, cookie, out result);
             if (result.Success)
                 return;
-            result.AddErrorCode(new EMMethodResult(EMErrorCode.CouldNotSaveConfigurationOnElement, Address));
+            result.AddErrorCode(new EMMethodResult(EMErrorCode.saveConfigurationFailed, Address));
         }
 
         public override string ToString()
@@ -393,7 +393,7 @@ namespace BELROBEX
             }
             catch
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.FailedToClearCachedValues, Address));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.clearValueCacheFailed, Address));
             }
         }
 

@@ -416,13 +416,13 @@ namespace BELROBEX.NetworkConfigurator
             ConnectionState.Values oldState = OwnerNode.ConnectionState;
             if (oldState == ConnectionState.Values.Controlled)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.ConnectionNotActive,
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.networkElementIsOffline,
                                                        ElementAddress));
                 return model;
             }
             if (oldState != ConnectionState.Values.Connected)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.ImpossibleToConnect,
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unreachableNode,
                                                        ElementAddress));
                 return model;
             }
@@ -470,7 +470,7 @@ namespace BELROBEX.NetworkConfigurator
             
             // A dead controlling channel still lets the remembered timestamp be used to choose a
             // model.
-            if (measuredResult.Success || measuredResult.Contains(ErrorCode.ErrorDomain.EM, (int)EMErrorCode.ControllingChannelDead))
+            if (measuredResult.Success || measuredResult.Contains(ErrorCode.ErrorDomain.EM, (int)EMErrorCode.networkElementIsNotReachable))
             {
                 // The timestamp picks the cache: the non-persisted one first, then the persisted
                 // one. An empty timestamp means a fresh empty model, so everything gets loaded.
@@ -492,14 +492,14 @@ namespace BELROBEX.NetworkConfigurator
                     result.AddErrorCode(new NCMethodResult(NCErrorCode.MeasuredModelMisMatch, NetworkElement.Address, measuredTimestamp, ExpectedTimestamp));
                 }
             }
-            else if (measuredResult.Contains(ErrorCode.ErrorDomain.EM, (int)EMErrorCode.ElementManagerNotAvailable))
+            else if (measuredResult.Contains(ErrorCode.ErrorDomain.EM, (int)EMErrorCode.elementManagerNotFullyStarted))
             {
                 // In case the elementmanager refuses to communicate.. propagate the result..
                 result.AddErrorCodes(measuredResult);
             }
             else
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.ImpossibleToConnect, ElementAddress));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unreachableNode, ElementAddress));
             }
 
             return model;

@@ -91,7 +91,7 @@ namespace AppScheduler
             }
             catch ( Exception ex)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.UNKNOWN_ERROR, ex.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, ex.ToString()));
             }
 
         }
@@ -116,7 +116,7 @@ namespace AppScheduler
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.UNKNOWN_ERROR, ex.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, ex.ToString()));
             }
         }
 
@@ -226,7 +226,7 @@ namespace AppScheduler
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.UNKNOWN_ERROR, ex.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, ex.ToString()));
             }
             
             return wcfTimeInfo;

@@ -398,7 +398,7 @@ namespace BELROBEX.GenericDevice.ElementManager
 
             // The base device knows no ports, so every port number is reported as out of range.
             // Derived devices override this.
-            result.AddErrorCode(EMErrorCode.PortIndexOutOfRange, portNumber);
+            result.AddErrorCode(EMErrorCode.illegalPortNumber, portNumber);
         }
 
         /// <inheritdoc />

@@ -777,7 +777,7 @@ namespace BELROBEX.OmsProxy {
                }
             }
          } catch (Exception e) {
-            result.AddErrorCode (new EMMethodResult (EMErrorCode.EXCEPTION, e.ToString ()));
+            result.AddErrorCode (new EMMethodResult (EMErrorCode.unknownException, e.ToString ()));
          }
       }
       #endregion
@@ -815,7 +815,7 @@ namespace BELROBEX.OmsProxy {
                consistencyPoll--;
             }
          } catch (Exception e) {
-            result.AddErrorCode (new EMMethodResult (EMErrorCode.EXCEPTION, e.ToString ()));
+            result.AddErrorCode (new EMMethodResult (EMErrorCode.unknownException, e.ToString ()));
          }
       }
       #endregion

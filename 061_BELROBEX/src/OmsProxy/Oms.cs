@@ -218,7 +218,7 @@ namespace BELROBEX.OmsProxy
             {
                 // The error goes into a local result that is thrown away; only the false return
                 // value reports it.
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.General, ex.ToString()));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException, ex.ToString()));
             }
             return false;
         }

@@ -154,7 +154,7 @@ namespace BELROBEX.ElementManager.Nx0
                                 if (restoreStatusValue != 2)
                                 {
                                     KnownTracer.ElementManager.Write(TracingLevel.Error, "PingAfterRestore node {0} ({1}) failed restoreStatus= {2}", Name, GetIpAddress(), restoreStatusValue);
-                                    result.AddErrorCode(new EMMethodResult(EMErrorCode.NodeBootFail, GetElementAddress().ToString()));
+                                    result.AddErrorCode(new EMMethodResult(EMErrorCode.nodeIsBeingRecovered, GetElementAddress().ToString()));
                                 }
                                 // This line is also written after a failing status, because it is
                                 // not inside an else.
@@ -166,7 +166,7 @@ namespace BELROBEX.ElementManager.Nx0
                         else
                         {
                             KnownTracer.ElementManager.Write(TracingLevel.Error, "PingAfterRestore node {0} ({1}) failed restartStatus= {2}", Name, GetIpAddress(), restart);
-                            result.AddErrorCode(new EMMethodResult(EMErrorCode.NodeBootFail, GetElementAddress().ToString()));
+                            result.AddErrorCode(new EMMethodResult(EMErrorCode.nodeIsBeingRecovered, GetElementAddress().ToString()));
                         }
                     }
                     else
@@ -210,7 +210,7 @@ namespace BELROBEX.ElementManager.Nx0
                                 }
                                 else
                                 {
-                                    result.AddErrorCode(new EMMethodResult(EMErrorCode.NodeInitializationFail,
+                                    result.AddErrorCode(new EMMethodResult(EMErrorCode.nodeRollbackRequired,
                                         GetElementAddress().ToString()));
                                 }
                             }
@@ -428,7 +428,7 @@ namespace BELROBEX.ElementManager.Nx0
             }
             else
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.InternalError));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException));
             }
         }
 
@@ -514,7 +514,7 @@ namespace BELROBEX.ElementManager.Nx0
             else
             {
                 // License type is not found. There might be some problem with getting LicenseType using configuration database. Internal Error.
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.InternalError));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.unknownException));
             }
         }
 
@@ -873,20 +873,20 @@ namespace BELROBEX.ElementManager.Nx0
                 // watts and any remainder is truncated.
                 if (totalConfiguredCritical > totalAvailableCritical)
                 {
-                    result.AddErrorCode(new EMMethodResult(EMErrorCode.PoeBudgetError, "Critical", (totalConfiguredCritical / 1000), totalAvailableCritical / 1000));
+                    result.AddErrorCode(new EMMethodResult(EMErrorCode.poePowerBudgetExceeded, "Critical", (totalConfiguredCritical / 1000), totalAvailableCritical / 1000));
                 }
                 else if (totalConfiguredHigh > totalAvailableHigh)
                 {
-                    result.AddErrorCode(new EMMethodResult(EMErrorCode.PoeBudgetError, "High", (totalConfiguredHigh / 1000), totalAvailableHigh / 1000));
+                    result.AddErrorCode(new EMMethodResult(EMErrorCode.poePowerBudgetExceeded, "High", (totalConfiguredHigh / 1000), totalAvailableHigh / 1000));
                 }
                 else if (totalConfiguredLow > totalAvailableLow)
                 {
-                    result.AddErrorCode(new EMMethodResult(EMErrorCode.PoeBudgetError, "Low", (totalConfiguredLow / 1000), totalAvailableLow / 1000));
+                    result.AddErrorCode(new EMMethodResult(EMErrorCode.poePowerBudgetExceeded, "Low", (totalConfiguredLow / 1000), totalAvailableLow / 1000));
                 }
             }
             else
             {
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.PoeBudgetValidationError));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.poePowerBudgetCheckFailed));
             }
         }
 
