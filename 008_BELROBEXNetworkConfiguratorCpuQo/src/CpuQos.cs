@@ -103,7 +103,7 @@ namespace BELROBEX.NetworkConfigurator.CpuQos
                 return;
             }
 
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.INVALID_TOGGLE_NAME, element));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotAddElementToProtocol, element));
         }
         private IProtocolDependentElement AddCard(ICpuQosCard card)
         {

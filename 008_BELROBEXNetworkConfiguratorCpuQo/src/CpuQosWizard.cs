@@ -177,7 +177,7 @@ namespace BELROBEX.NetworkConfigurator.CpuQos
             // only one of them.
             if (!maxBurstValue.IsValidRateOrBurstValue() || !maxRateValue.IsValidRateOrBurstValue())
             {
-                result.AddNcErrorCode(NCErrorCode.CpuQosRateOrBurstValueOutOfRange, CpuQosValueValidationExtensions.MinRateLimit, CpuQosValueValidationExtensions.MaxRateLimit);
+                result.AddNcErrorCode(NCErrorCode.CpuQosInvalidRateValue, CpuQosValueValidationExtensions.MinRateLimit, CpuQosValueValidationExtensions.MaxRateLimit);
                 return;
             }
 
@@ -212,14 +212,14 @@ namespace BELROBEX.NetworkConfigurator.CpuQos
         {
             if (!maxRate.IsValidRateOrBurstValue() || !maxBurst.IsValidRateOrBurstValue())
             {
-                result.AddNcErrorCode(NCErrorCode.CpuQosRateOrBurstValueOutOfRange, CpuQosValueValidationExtensions.MinRateLimit, CpuQosValueValidationExtensions.MaxRateLimit);
+                result.AddNcErrorCode(NCErrorCode.CpuQosInvalidRateValue, CpuQosValueValidationExtensions.MinRateLimit, CpuQosValueValidationExtensions.MaxRateLimit);
                 return;
             }
             // The queue is a byte here, so the byte overload applies and the range is 0–47.
             // Changing the parameter to int would switch it to the 0–39 check.
             if (!queue.IsValidQueueValue())
             {
-                result.AddNcErrorCode(NCErrorCode.CpuQosQueueValueOutOfRange, 0, 47);
+                result.AddNcErrorCode(NCErrorCode.CpuQosInvalidQueueValue, 0, 47);
                 return;
             }
 
@@ -230,13 +230,13 @@ namespace BELROBEX.NetworkConfigurator.CpuQos
         {
             if (!protocol.IsValidProtocol())
             {
-                result.AddNcErrorCode(NCErrorCode.CpuQosUnknownProtocol);
+                result.AddNcErrorCode(NCErrorCode.CpuQosInvalidProtocol);
                 return;
             }
             // The int overload applies here, so ingress queues must be 0–39.
             if (!queue.IsValidQueueValue())
             {
-                result.AddNcErrorCode(NCErrorCode.CpuQosQueueValueOutOfRange, 0, 39);
+                result.AddNcErrorCode(NCErrorCode.CpuQosInvalidQueueValue, 0, 39);
                 return;
             }
 
@@ -248,12 +248,12 @@ namespace BELROBEX.NetworkConfigurator.CpuQos
         {
             if (!protocol.IsValidEgressProtocol())
             {
-                result.AddNcErrorCode(NCErrorCode.CpuQosUnknownProtocol);
+                result.AddNcErrorCode(NCErrorCode.CpuQosInvalidProtocol);
                 return;
             }
             if (!priorityType.IsValidPriorityType())
             {
-                result.AddNcErrorCode(NCErrorCode.CpuQosUnknownPriorityType);
+                result.AddNcErrorCode(NCErrorCode.CpuQosInvalidPriorityType);
                 return;
             }
             var protocolInternal = protocol.GetProtocolEnum();
@@ -263,22 +263,22 @@ namespace BELROBEX.NetworkConfigurator.CpuQos
             // allows 0–7. Egress queues are limited to 0–7.
             if (priorityTypeInternal == CpuQos.PriorityType.IpDscp && !priority.IsValidValue(0, 63))
             {
-                result.AddNcErrorCode(NCErrorCode.CpuQosPriorityValueOutOfRange, 0, 63);
+                result.AddNcErrorCode(NCErrorCode.CpuQosInvalidPriorityValue, 0, 63);
                 return;
             }
             if (priorityTypeInternal != CpuQos.PriorityType.IpDscp && !priority.IsValidValue(0, 7))
             {
-                result.AddNcErrorCode(NCErrorCode.CpuQosPriorityValueOutOfRange, 0, 7);
+                result.AddNcErrorCode(NCErrorCode.CpuQosInvalidPriorityValue, 0, 7);
                 return;
             }
             if (!queue.IsValidValue(0, 7))
             {
-                result.AddNcErrorCode(NCErrorCode.CpuQosQueueValueOutOfRange, 0, 7);
+                result.AddNcErrorCode(NCErrorCode.CpuQosInvalidQueueValue, 0, 7);
                 return;
             }
             if (!priorityType.IsValidPriorityType())
             {
-                result.AddNcErrorCode(NCErrorCode.CpuQosUnknownPriorityType);
+                result.AddNcErrorCode(NCErrorCode.CpuQosInvalidPriorityType);
                 return;
             }
 
@@ -305,7 +305,7 @@ namespace BELROBEX.NetworkConfigurator.CpuQos
         {
             if (!queue.IsValidQueueValue())
             {
-                result.AddNcErrorCode(NCErrorCode.CpuQosQueueValueOutOfRange, 0, 39);
+                result.AddNcErrorCode(NCErrorCode.CpuQosInvalidQueueValue, 0, 39);
                 return;
             }
             this.GetCardPropertyForAddress(address).MacMoveQueue = queue;
@@ -318,7 +318,7 @@ namespace BELROBEX.NetworkConfigurator.CpuQos
         {
             if (!maxRate.IsValidMacMoveRateOrBurstValue() || !maxBurst.IsValidMacMoveRateOrBurstValue())
             {
-                result.AddNcErrorCode(NCErrorCode.CpuQosRateOrBurstValueOutOfRange,
+                result.AddNcErrorCode(NCErrorCode.CpuQosInvalidRateValue,
                     CpuQosValueValidationExtensions.MinMacMoveRateLimit, CpuQosValueValidationExtensions.MaxMacMoveRateLimit);
                 return;
             }

@@ -68,12 +68,12 @@ namespace BELROBEX.NetworkConfigurator.CpuQos
                 catch (ArgumentNullException)
                 {
                     // The protocol's cards are left unchanged when any card cannot be found.
-                    result.AddNcErrorCode(NCErrorCode.CpuQosConfigurationIncomplete);
+                    result.AddNcErrorCode(NCErrorCode.moduleNotFound);
                     return;
                 }
                 if (cardAndProperties.Where(p => p.Key == null).Select(p => p.Key).FirstOrDefault() != null)
                 {
-                    result.AddNcErrorCode(NCErrorCode.CpuQosConfigurationIncomplete);
+                    result.AddNcErrorCode(NCErrorCode.moduleNotFound);
                     return;
                 }
 

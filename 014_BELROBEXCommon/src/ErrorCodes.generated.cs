@@ -796,6 +796,13 @@ namespace BELROBEX.Common
       /// <summary>
       /// This is the highest value, 718. The next new code should use 719.
       /// </summary>
-      summarizeInterAreaRouteAlreadyUsed=718
+      summarizeInterAreaRouteAlreadyUsed=718,
+      CreateLmDmMepError=719,
+      LicensesForNodeTypeExceeded=720,
+      ONLY_WAN_PORTS_ON_NODE=721,
+      PropertyIsNotReadOnly=722,
+      ScenarioLoadCancelRequested=723,
+      ScenarioSuccessfullyAppliedWithWarnings=724,
+      NodeLocked=725
    }
 }

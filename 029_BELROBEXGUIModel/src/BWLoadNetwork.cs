@@ -70,7 +70,7 @@ namespace BELROBEX.GUIModel
             // itself is ignored.
             if (Statics.IWCF_IM.CheckUpgradeStatus(cookie, out res).Count > 0)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NC_ERROR_ARCHIVING_IN_PROGRESS));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.upgradeInProgress));
             }
 
             return rcvList;

@@ -1943,7 +1943,7 @@ namespace BELROBEX.EvveLia
                 var upgradingHwItemCsms = Statics.IWCF_IM.CheckUpgradeStatus(Statics.UserCookie, out result);
                 if (upgradingHwItemCsms.Count != 0)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ItemsConstUpgraded));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.upgradeInProgress));
                     string UpgradingErrorMessage = result.ErrorCodes[0].ErrorText;
                     if (DXMessageBox.Show(Application.Current.MainWindow, UpgradingErrorMessage, GuiTranslation.Translate("DbRestoreDatabaseQuestionContinue", ModuleType.EvveLia), MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.Cancel)
                     { return; }
@@ -2013,7 +2013,7 @@ namespace BELROBEX.EvveLia
                 var upgradingHwItemCsms = Statics.IWCF_IM.CheckUpgradeStatus(Statics.UserCookie, out errorResult);
                 if (upgradingHwItemCsms.Count != 0)
                 {
-                    errorResult.AddErrorCode(new NCMethodResult(NCErrorCode.ItemsConstUpgraded));
+                    errorResult.AddErrorCode(new NCMethodResult(NCErrorCode.upgradeInProgress));
                     string UpgradingErrorMessage = errorResult.ErrorCodes[0].ErrorText;
                     if (DXMessageBox.Show(Application.Current.MainWindow, UpgradingErrorMessage, GuiTranslation.Translate("DbRestoreDatabaseQuestionContinue", ModuleType.EvveLia), MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.Cancel)
                     { return; }

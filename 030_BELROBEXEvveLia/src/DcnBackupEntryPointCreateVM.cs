@@ -82,7 +82,7 @@ namespace BELROBEX.EvveLia
                 address = IPAddressHelper.FromStringNoSuffix(ipAddress, ref result);
                 if ((address != null) && address.IP.ToString().Equals(IPAddress.Any.ToString()))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.IPAddressInvalid, ipAddress));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalIPAddress, ipAddress));
                 }
             }
         }

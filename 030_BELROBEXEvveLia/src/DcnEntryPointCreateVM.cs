@@ -450,7 +450,7 @@ namespace BELROBEX.EvveLia
                 ipToCheck = IPAddressHelper.FromStringNoSuffix(ipAddress, ref result);
                 if (ipToCheck != null && ipToCheck.IP.ToString().Equals("0.0.0.0"))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.WriteBadIpAddressFormat, ipAddress));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalIPAddress, ipAddress));
                 }
             }
 
@@ -459,7 +459,7 @@ namespace BELROBEX.EvveLia
                 ipToCheck = IPAddressHelper.FromStringNoSuffix(gateway, ref result);
                 if (ipToCheck == null || ipToCheck.IP.ToString().Equals("0.0.0.0"))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.WriteBadIpAddressFormat, gateway));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalIPAddress, gateway));
                 }
             }
         }

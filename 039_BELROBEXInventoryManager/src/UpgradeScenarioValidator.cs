@@ -71,13 +71,13 @@ namespace BELROBEX.InventoryManager
             // both apply.
             if (problemWithCard)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.FwUpdValidateDeviceUnstableCard));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.FirmWareUpgradeStatusNotValid));
                 return false;
             }
 
             if (problemWithIfm || unsafeCarrierBoardFound || problemWithCarrierBoard)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.FwUpdValidateDownGradeNotSafe));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.IFMCardHasWrongVersionToPerformCSMUpgrade));
                 return false;
             }
 
@@ -183,13 +183,13 @@ namespace BELROBEX.InventoryManager
             if ((problemWithCardNoUpgradePlanned || unsafeCarrierBoardFound || unsafeCards))
             {
                 Logging.Write(KnownTracer.InventoryManager, TracingLevel.Warning, "FirmwareUpdate element {0} IsValidUpgradeForCsm problem with cards detected", elementFirmwareStatusInfo.ElementAddress);
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.FwUpdValidateUpgradeNotSafe));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.IFMCardHasWrongVersionToPerformCSMUpgrade));
                 return false;
             }
 
             if (problemWithCardUnstable)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.FwUpdValidateDeviceUnstableCard));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.FirmWareUpgradeStatusNotValid));
                 return false;
             }
 

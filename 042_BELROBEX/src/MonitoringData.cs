@@ -87,7 +87,7 @@ namespace BELROBEX
             foreach (ErrorCode ec in result.ErrorCodes)
             {
                 // First() throws if a matching-code error has no parameters.
-                if (ec.Domain == ErrorCode.ErrorDomain.NcError && ec.SimpleCode == (int) NCErrorCode.LABEL_UNAVAILABLE &&
+                if (ec.Domain == ErrorCode.ErrorDomain.NcError && ec.SimpleCode == (int) NCErrorCode.mplsLabelNotAvailable &&
                     (ec.Parameters.First() == label.ToString()))
 
                 {
@@ -96,7 +96,7 @@ namespace BELROBEX
             }
             if (!isEcAlreadyThere)
             {
-                result.AddErrorCode(new NCMethodResult( NCErrorCode.LABEL_UNAVAILABLE, label));
+                result.AddErrorCode(new NCMethodResult( NCErrorCode.mplsLabelNotAvailable, label));
             }
         }
     }

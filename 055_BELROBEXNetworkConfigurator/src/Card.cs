@@ -103,7 +103,7 @@ namespace BELROBEX.NetworkConfigurator
 			}
 			if (port.Parent != null && port.Parent != this)
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.PortAlreadyHasParent, new object[] { port }));
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.portAlreadyInserted, new object[] { port }));
 			}
             if (result.Success)
             {

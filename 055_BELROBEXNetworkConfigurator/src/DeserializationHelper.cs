@@ -39,7 +39,7 @@ namespace BELROBEX.NetworkConfigurator
             {
                 fromPort = neContainer.FindNetworkElement<IFrontPort>(DeserializationHelper.GetAddressFromDBNetworkElement(database, belrobexLink.Belrobex_Networkelement_Lnk_Belrobex_NetworkElements_Endpoint1));
                 if (fromPort == null)
-                    intermedRes.AddErrorCode(new NCMethodResult(NCErrorCode.ShortcutPortCouldNotBeFound, belrobexLink.Belrobex_Networkelement_Lnk_Belrobex_NetworkElements_Endpoint1.NetworkElement_Name));
+                    intermedRes.AddErrorCode(new NCMethodResult(NCErrorCode.linkEndpointDoesntExist, belrobexLink.Belrobex_Networkelement_Lnk_Belrobex_NetworkElements_Endpoint1.NetworkElement_Name));
             }
 
             IFrontPort toPort = null;
@@ -47,7 +47,7 @@ namespace BELROBEX.NetworkConfigurator
             {
                 toPort = neContainer.FindNetworkElement<IFrontPort>(DeserializationHelper.GetAddressFromDBNetworkElement(database, belrobexLink.Belrobex_Networkelement_Lnk_Belrobex_NetworkElements_Endpoint2));
                 if (toPort == null)
-                    intermedRes.AddErrorCode(new NCMethodResult(NCErrorCode.ShortcutPortCouldNotBeFound, belrobexLink.Belrobex_Networkelement_Lnk_Belrobex_NetworkElements_Endpoint2.NetworkElement_Name));
+                    intermedRes.AddErrorCode(new NCMethodResult(NCErrorCode.linkEndpointDoesntExist, belrobexLink.Belrobex_Networkelement_Lnk_Belrobex_NetworkElements_Endpoint2.NetworkElement_Name));
             }
             
             // Both endpoint lookups report before this check, so a caller sees every missing port,
@@ -118,7 +118,7 @@ namespace BELROBEX.NetworkConfigurator
             deserialized = false;
             if (protocol == null)
             {
-                intermedRes.AddErrorCode(new NCMethodResult(NCErrorCode.UnknownProtocol, protocolType));
+                intermedRes.AddErrorCode(new NCMethodResult(NCErrorCode.protocolTypeNotRegistered, protocolType));
             }
             else
             {

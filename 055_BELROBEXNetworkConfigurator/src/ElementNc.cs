@@ -538,9 +538,9 @@ namespace BELROBEX.NetworkConfigurator {
           Int32 maxCount = protocol.GetMaximumAllowedProtocolsOfThisType(ActualElement);
 
           if (!protocol.IsDependentElement(ActualElement)) {
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.NotAllowedChildInParent, Address.ToString(), protocol.ToString()));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.elementIsNotDependentOnProtocol, Address.ToString(), protocol.ToString()));
           } else if (GetEnabledProtocols<NCProtocol>(protocol.ProtocolType).Count >= maxCount) {
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.ProtocolLimitReached, protocol.ProtocolType, maxCount, Address));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.maximumAllowedProtocolsForThisTypeExceeded, protocol.ProtocolType, maxCount, Address));
           }
         }
 
@@ -658,7 +658,7 @@ namespace BELROBEX.NetworkConfigurator {
       MonitoringData monitoringData = null;
       // The base always reports InvalidElement and returns null. Elements that support monitoring
       // must override this.
-      result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidElement, Address));
+      result.AddErrorCode(new NCMethodResult(NCErrorCode.elementMonitoringNotSupported, Address));
       return monitoringData;
     }
 

@@ -38,7 +38,7 @@ namespace BELROBEX.NetworkConfigurator
             ILink link = null;
 
             if (from != null && to != null && from.Node == to.Node)
-                result.AddErrorCode(NCErrorCode.FromAndToPortsBelongToSameNode);
+                result.AddErrorCode(NCErrorCode.cannotLinkNodeToItself);
 
             if (linkType == null)
                 linkType = string.Empty;
@@ -54,14 +54,14 @@ namespace BELROBEX.NetworkConfigurator
                         if (string.IsNullOrWhiteSpace(linkType))
                             linkType = from.GetValidLinksForPort(from.Type).FirstOrDefault();
                         if (string.IsNullOrWhiteSpace(linkType) || !from.IsValidLinkForPort(linkType, null))
-                            result.AddErrorCode(NCErrorCode.PortsInvalidLinkType, from);
+                            result.AddErrorCode(NCErrorCode.cannotAttachLinkNonLinkablePort, from);
                     }
                     if (from == null)
                     {
                         if (string.IsNullOrWhiteSpace(linkType))
                             linkType = to.GetValidLinksForPort(to.Type).FirstOrDefault();
                         if (string.IsNullOrWhiteSpace(linkType) || !to.IsValidLinkForPort(linkType, null))
-                            result.AddErrorCode(NCErrorCode.PortsInvalidLinkType, to);
+                            result.AddErrorCode(NCErrorCode.cannotAttachLinkNonLinkablePort, to);
                     }
                     if (from != null && to != null)
                     {
@@ -70,11 +70,11 @@ namespace BELROBEX.NetworkConfigurator
                         if (string.IsNullOrWhiteSpace(linkType))
                             linkType = from.GetValidLinksForPort(from.Type)?.Intersect(to.GetValidLinksForPort(to.Type))?.FirstOrDefault();
                         if (string.IsNullOrWhiteSpace(linkType))
-                            result.AddErrorCode(NCErrorCode.FromAndToPortInvalidLinkType, from, to);
+                            result.AddErrorCode(NCErrorCode.cannotAttachLinkIncompatiblePorts, from, to);
 
                         // Runs even when no type was found, in addition to the error above.
                         if (!from.IsValidLinkForPort(linkType, to))
-                            result.AddErrorCode(NCErrorCode.PortsInvalidLinkType, from, to);
+                            result.AddErrorCode(NCErrorCode.cannotAttachLinkNonLinkablePort, from, to);
                     }
                 }
             }
@@ -116,7 +116,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
 
                 if (link == null)
-                    result.AddErrorCode(NCErrorCode.CantBuildLink, from, to);
+                    result.AddErrorCode(NCErrorCode.cannotAttachLinkUnknownLinkType, from, to);
             }
 
 

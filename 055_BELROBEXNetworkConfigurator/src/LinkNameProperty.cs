@@ -30,7 +30,7 @@ namespace BELROBEX.NetworkConfigurator
                 return;
 
             if (node.NC.FindLink(new LinkAddress(value)) != null)
-                result.AddErrorCode(NCErrorCode.LinkNameUnique);
+                result.AddErrorCode(NCErrorCode.linkNameNotUnique);
         }
 
         /// <summary>

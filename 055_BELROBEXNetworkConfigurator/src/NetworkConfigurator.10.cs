@@ -29,13 +29,13 @@ namespace BELROBEX.NetworkConfigurator
       IFrontPort fromPort = RootNetworkElement.GetElement<IFrontPort>(linkAddress.FirstEndPoint, ref methodResult);
       if (!methodResult.Success)
       {
-        result.AddErrorCode(new NCMethodResult(NCErrorCode.UnknownPort, linkAddress.FirstEndPoint));
+        result.AddErrorCode(new NCMethodResult(NCErrorCode.linkEndpointDoesntExist, linkAddress.FirstEndPoint));
         methodResult = new MethodResult();
       }
       IFrontPort toPort = RootNetworkElement.GetElement<IFrontPort>(linkAddress.SecondEndPoint, ref methodResult);
       if (!methodResult.Success)
       {
-        result.AddErrorCode(new NCMethodResult(NCErrorCode.UnknownPort, linkAddress.SecondEndPoint));
+        result.AddErrorCode(new NCMethodResult(NCErrorCode.linkEndpointDoesntExist, linkAddress.SecondEndPoint));
       }
 
       // Check that the MSE in which this FrontPort exists is owned by the user
@@ -49,9 +49,9 @@ namespace BELROBEX.NetworkConfigurator
       if (result.Success)
       {
         if (fromPort.MyLink != null)
-          result.AddErrorCode(new NCMethodResult(NCErrorCode.AlreadyHaveLink, linkAddress.FirstEndPoint));
+          result.AddErrorCode(new NCMethodResult(NCErrorCode.alreadyLinkOnPort, linkAddress.FirstEndPoint));
         if (toPort.MyLink != null)
-          result.AddErrorCode(new NCMethodResult(NCErrorCode.AlreadyHaveLink, linkAddress.SecondEndPoint));
+          result.AddErrorCode(new NCMethodResult(NCErrorCode.alreadyLinkOnPort, linkAddress.SecondEndPoint));
       }
 
       if (result.Success)
@@ -64,10 +64,10 @@ namespace BELROBEX.NetworkConfigurator
         // The limit compare uses >=, so a node may hold exactly MaxWanLinksPerNode WAN links. Both
         // end nodes are checked, and each one that is full adds its own error.
         if (addresses.Count(n => n.Equals(node1)) >= AppSettings.GetSetting<int>("MaxWanLinksPerNode"))
-          result.AddErrorCode(new NCMethodResult(NCErrorCode.CannotCreateMoreLinksOnNode, AppSettings.GetSetting<int>("MaxWanLinksPerNode"), node1));
+          result.AddErrorCode(new NCMethodResult(NCErrorCode.maxLinksOnNodeExceeded, AppSettings.GetSetting<int>("MaxWanLinksPerNode"), node1));
         Address node2 = linkAddress.SecondEndPoint.NodeAddress;
         if (addresses.Count(n => n.Equals(node2)) >= AppSettings.GetSetting<int>("MaxWanLinksPerNode"))
-          result.AddErrorCode(new NCMethodResult(NCErrorCode.CannotCreateMoreLinksOnNode, AppSettings.GetSetting<int>("MaxWanLinksPerNode"), node2));
+          result.AddErrorCode(new NCMethodResult(NCErrorCode.maxLinksOnNodeExceeded, AppSettings.GetSetting<int>("MaxWanLinksPerNode"), node2));
       }
       // Create and return the link
       if (result.Success)
@@ -175,7 +175,7 @@ namespace BELROBEX.NetworkConfigurator
               if (!closeDbMethodResult.Success)
               {
                 Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: CreateLink ({0}) succeeded but failed to create Connection automatically", linkAddress);
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.CreateLinkSuccessCreateConnectionFailed, newLink.ToString()));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.autoConnectionCreationFailedAtLinkCreation, newLink.ToString()));
                 //Do not delete the link; Keep the UI as it is
               }
               else if (backbone != null)
@@ -190,7 +190,7 @@ namespace BELROBEX.NetworkConfigurator
         } 
         catch (Exception ex)
         {
-          result.AddErrorCode(new NCMethodResult(NCErrorCode.Exception, ex.ToString()));
+          result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, ex.ToString()));
         }
         finally
         {
@@ -231,7 +231,7 @@ namespace BELROBEX.NetworkConfigurator
       Interface.ILink link = FindLink(linkAddress);
       if (link == null)
       {
-        result.AddErrorCode(new NCMethodResult(NCErrorCode.LinkNotFound, linkAddress));
+        result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownLink, linkAddress));
       }
       else
       {
@@ -250,14 +250,14 @@ namespace BELROBEX.NetworkConfigurator
         {
           if (test != null && test.LSPs.Count != 0)
           {
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.CannotDeleteLink));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.linkStillInUse));
           }
         }
         else
         {
           // Not allowed to delete a Link used by services.
           if (link.AutoConnection != null && ServiceList.Where(s => s.ContainsConnection(link.AutoConnection.Address)).Any())
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.CannotDeleteLink));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.linkStillInUse));
         }
       }
       return link;
@@ -298,7 +298,7 @@ namespace BELROBEX.NetworkConfigurator
             deletedLink.AutoConnection.Unserialize(Database, lastTransactionId, ref result);
             if (!result.Success)
             {
-              result.AddErrorCode(new NCMethodResult(NCErrorCode.UnableToDeleteConnection, deletedLink.ToString()));
+              result.AddErrorCode(new NCMethodResult(NCErrorCode.autoConnectionDeletionFailed, deletedLink.ToString()));
             }
             else
             {
@@ -357,7 +357,7 @@ namespace BELROBEX.NetworkConfigurator
         } 
         catch (Exception ex)
         {
-          result.AddErrorCode(new NCMethodResult(NCErrorCode.Exception, ex.ToString()));
+          result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, ex.ToString()));
         }
         finally
         {
@@ -398,7 +398,7 @@ namespace BELROBEX.NetworkConfigurator
         } 
         catch (Exception ex)
         {
-          result.AddErrorCode(new NCMethodResult(NCErrorCode.Exception, ex.ToString()));
+          result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, ex.ToString()));
         }
       }
       timer.Stop();
@@ -431,14 +431,14 @@ namespace BELROBEX.NetworkConfigurator
         } 
         catch (Exception ex)
         {
-          result.AddErrorCode(new NCMethodResult(NCErrorCode.Exception, ex.ToString()));
+          result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, ex.ToString()));
         }
       }
       // This reports LinkNotFound both when the link is missing and when the address is not a
       // LinkAddress. If an exception already occurred, LinkNotFound is added as well.
       if (linkData == null)
       {
-        result.AddErrorCode(new NCMethodResult(NCErrorCode.LinkNotFound, linkAddress));
+        result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownLink, linkAddress));
       }
       timer.Stop();
       Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: GetLink(): result = {0} (time in method: {1})", result, timer.ElapsedMilliseconds);
@@ -457,14 +457,14 @@ namespace BELROBEX.NetworkConfigurator
     {
       result = MethodResult.OK;
       
-      result.AddErrorCode(new NCMethodResult(NCErrorCode.Exception, "This method has not been implemented yet."));
+      result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, "This method has not been implemented yet."));
     }
 
     public override string GetComponentSetting(string settingKey, out MethodResult result)
     {
       result = MethodResult.OK;
       
-      result.AddErrorCode(new NCMethodResult(NCErrorCode.Exception, "This method has not been implemented yet."));
+      result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, "This method has not been implemented yet."));
       return string.Empty;
     }
 
@@ -492,11 +492,11 @@ namespace BELROBEX.NetworkConfigurator
         // tested and registered for notifications.
         if (!started)
         {
-          result.AddErrorCode(new NCMethodResult(NCErrorCode.NotStarted));
+          result.AddErrorCode(new NCMethodResult(NCErrorCode.networkConfiguratorNotFullyStarted));
         }
         else if (databaseRestorationResult.Any(res => res.Success == false))
         {
-          result.AddErrorCode(new NCMethodResult(NCErrorCode.DatabaseRestorationFailed));
+          result.AddErrorCode(new NCMethodResult(NCErrorCode.networkConfiguratorDeserializationFailed));
           Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, "NetworkConfigurator startup failed: {0}!", result);
         }
         else
@@ -521,7 +521,7 @@ namespace BELROBEX.NetworkConfigurator
       }
       catch (Exception ex)
       {
-        result.AddErrorCode(new NCMethodResult(NCErrorCode.Exception, ex.ToString()));
+        result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, ex.ToString()));
       }
     }
     public override void SwitchServer(int componentId, string ipAddress, int port, out MethodResult result)

@@ -159,13 +159,13 @@ namespace BELROBEX.NetworkConfigurator
                         IFrontPort rfp1 = this.FindNetworkElement<IFrontPort>(link.LinkAddress.FirstEndPoint);
                         if (null == rfp1)
                         {
-                            localResult.AddErrorCode((ErrorCode)new NCMethodResult(NCErrorCode.ERR_NC_REMOTE_ELEMENT_NOT_FOUND, link.LinkAddress.FirstEndPoint));
+                            localResult.AddErrorCode((ErrorCode)new NCMethodResult(NCErrorCode.linkEndpointDoesntExist, link.LinkAddress.FirstEndPoint));
                         }
 
                         IFrontPort rfp2 = this.FindNetworkElement<IFrontPort>(link.LinkAddress.SecondEndPoint);
                         if (null == rfp2)
                         {
-                            localResult.AddErrorCode((ErrorCode)new NCMethodResult(NCErrorCode.ERR_NC_REMOTE_ELEMENT_NOT_FOUND, link.LinkAddress.SecondEndPoint));
+                            localResult.AddErrorCode((ErrorCode)new NCMethodResult(NCErrorCode.linkEndpointDoesntExist, link.LinkAddress.SecondEndPoint));
                         }
 
                         if (localResult.Success)
@@ -397,7 +397,7 @@ namespace BELROBEX.NetworkConfigurator
                 Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, "Exception while deserializing NC from database: {0}", e.ToString());
 
                 MethodResult localResult = new MethodResult();
-                localResult.AddErrorCode((ErrorCode)new NCMethodResult(NCErrorCode.ERR_NC_INTERNAL_ERROR, e.ToString()));
+                localResult.AddErrorCode((ErrorCode)new NCMethodResult(NCErrorCode.unknownException, e.ToString()));
                 result.Add(new MethodResult(localResult));
             }
             finally
@@ -459,7 +459,7 @@ namespace BELROBEX.NetworkConfigurator
             catch (Exception e)
             {
                 Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, "Exception while GetUsedLabels NC: {0}", e.ToString());
-                result.AddErrorCode((ErrorCode)new NCMethodResult(NCErrorCode.ERR_NC_INTERNAL_ERROR, e.ToString()));
+                result.AddErrorCode((ErrorCode)new NCMethodResult(NCErrorCode.unknownException, e.ToString()));
             }
             return new List<string>();
         }
@@ -480,7 +480,7 @@ namespace BELROBEX.NetworkConfigurator
             catch (Exception e)
             {
                 Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, "Exception in IsValidEgressVlanId: {0}", e.ToString());
-                result.AddErrorCode((ErrorCode)new NCMethodResult(NCErrorCode.ERR_NC_INTERNAL_ERROR, e.ToString()));
+                result.AddErrorCode((ErrorCode)new NCMethodResult(NCErrorCode.unknownException, e.ToString()));
             }
             // This is reached only after an exception, such as a missing or unreadable setting,
             // and reports the id as invalid.
@@ -498,7 +498,7 @@ namespace BELROBEX.NetworkConfigurator
             catch (Exception e)
             {
                 Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, "Exception in IsLoadBusy: {0}", e.ToString());
-                result.AddErrorCode((ErrorCode)new NCMethodResult(NCErrorCode.ERR_NC_INTERNAL_ERROR, e.ToString()));
+                result.AddErrorCode((ErrorCode)new NCMethodResult(NCErrorCode.unknownException, e.ToString()));
             }
             return false;
         }

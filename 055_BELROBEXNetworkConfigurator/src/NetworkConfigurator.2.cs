@@ -295,7 +295,7 @@ namespace BELROBEX.NetworkConfigurator
                           else
                           {
                               var temp = new MethodResult();
-                              temp.AddErrorCode(new NCMethodResult(NCErrorCode.LoadScenarioFileInvalid, element.Address));
+                              temp.AddErrorCode(new NCMethodResult(NCErrorCode.scenariosAreOutOfDate, element.Address));
                               loadResults.Add(address, temp);
                           }
                       }
@@ -368,7 +368,7 @@ namespace BELROBEX.NetworkConfigurator
                               // without touching the measured model.
                               if (!nodeScenario.NeedsToBePersisted)
                               {
-                                  mr.AddErrorCode(new NCMethodResult(NCErrorCode.ConfigurationFailed, nodeScenario.Address, scenarioTime.ToMultiLineString()));
+                                  mr.AddErrorCode(new NCMethodResult(NCErrorCode.loadNodeFailedNoRollbackNeeded, nodeScenario.Address, scenarioTime.ToMultiLineString()));
                               } 
                               else if (scenarioTime.Contains(48) ||
                                        scenarioTime.Contains(49))
@@ -378,7 +378,7 @@ namespace BELROBEX.NetworkConfigurator
                               }
                               else
                               {
-                                  mr.AddErrorCode(new NCMethodResult(NCErrorCode.NodeSuccessfullyConfiguredButNotPersisted, nodeScenario.Address, scenarioTime.ToString()));
+                                  mr.AddErrorCode(new NCMethodResult(NCErrorCode.loadNodeSucceededButSaveFailed, nodeScenario.Address, scenarioTime.ToString()));
                               }
                               LogHelper.AddLogEvent(cookie, LogEventCode.NCLoadElementFailed, nodeScenario.Address, nodeScenario.ToString());
                           }
@@ -436,12 +436,12 @@ namespace BELROBEX.NetworkConfigurator
                           if (!lr.Success)
                               ++error_count;
                   if (error_count > 0)
-                      result.AddErrorCode(new NCMethodResult(NCErrorCode.SeveralScenarioLoadErrors, error_count));
+                      result.AddErrorCode(new NCMethodResult(NCErrorCode.loadFailedForANumberOfNodes, error_count));
 
               }
               else
               {
-                  result.AddErrorCode(new NCMethodResult(NCErrorCode.ElementManagerIsBusy));
+                  result.AddErrorCode(new NCMethodResult(NCErrorCode.lmDmIsRunning));
               }
               return loadResults;
           }
@@ -557,7 +557,7 @@ namespace BELROBEX.NetworkConfigurator
           catch (Exception ex)
           {
               var temp = new MethodResult();
-              temp.AddErrorCode(new NCMethodResult(NCErrorCode.General, ex.ToString()));
+              temp.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, ex.ToString()));
               scenarioResults.Add(temp);
           }
           finally

@@ -579,7 +579,7 @@ namespace BELROBEX.NetworkConfigurator
             else
             {
                 // Any other address type leaves the element unstored and marks result as failed.
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.UnknownAddressType, element.Address.ToString()));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownAddressType, element.Address.ToString()));
             }
             // Default protocols and mismatch notifications apply only to connections, services and
             // protocols, and only after start-up; before that they are left for the start-up path.

@@ -327,14 +327,14 @@ namespace BELROBEX.NetworkConfigurator
                     }
                     else
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.NO_VALID_CLAIM, userClaims[0].ToString()));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.insufficientRights, userClaims[0].ToString()));
                     }
 
                 }
                 else
                 {
                     // Without a user-management server, non-admin sessions are always refused.
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.CANT_CONNECT_UM));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.umserverNotFound));
                 }
             }
 
@@ -442,7 +442,7 @@ namespace BELROBEX.NetworkConfigurator
                         IElementNc subject = this.FindElement<IElementNc>(address);
                         if (subject == null)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.NW_ELEMENT_UNKNOWN, address));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, address));
                         }
                         else
                         {
@@ -458,14 +458,14 @@ namespace BELROBEX.NetworkConfigurator
                         // rolled back.
                         if (!result.Success)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.MARKED_BAD_SINCE_ADAPT));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.subscriptionError));
                             break;
                         }
                     }
                 }
                 catch (Exception e)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.EXCEPTION_CAUGHT, e.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, e.ToString()));
                 }
             }
             watch.Stop();
@@ -488,7 +488,7 @@ namespace BELROBEX.NetworkConfigurator
                     // MARKED_BAD_SINCE_ADAPT is added before any work is done. Only the root
                     // branch replaces the result with OK, so an element unsubscribe reports this
                     // error code together with whatever ChangeSubscriptionNC adds.
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.MARKED_BAD_SINCE_ADAPT));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.subscriptionError));
 
                     if (address.AddressType == AddressType.ROOT)
                     {
@@ -503,7 +503,7 @@ namespace BELROBEX.NetworkConfigurator
                         IElementNc subject = this.FindElement<IElementNc>(address);
                         if (subject == null)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.NW_ELEMENT_UNKNOWN, address));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, address));
                         }
                         else
                         {
@@ -513,7 +513,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception e)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.EXCEPTION_CAUGHT, e.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, e.ToString()));
                 }
             }
             watch.Stop();
@@ -549,7 +549,7 @@ namespace BELROBEX.NetworkConfigurator
                         // always holds.
                         if (element == null && address.AddressType != AddressType.ROOT)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.NW_ELEMENT_UNKNOWN, address));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, address));
                         }
                         else if (element != null)
                         {
@@ -559,7 +559,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception e)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.EXCEPTION_CAUGHT, e.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, e.ToString()));
                 }
             }
             watch.Stop();
@@ -594,7 +594,7 @@ namespace BELROBEX.NetworkConfigurator
 
                     if (element == null)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.NW_ELEMENT_UNKNOWN, address));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, address));
                     }
                     else
                     {
@@ -605,7 +605,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception e)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.EXCEPTION_CAUGHT, e.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, e.ToString()));
                 }
             }
             watch.Stop();
@@ -652,7 +652,7 @@ namespace BELROBEX.NetworkConfigurator
 
                     if (element == null)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.NW_ELEMENT_UNKNOWN, address));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, address));
                     }
                     else
                     {
@@ -661,7 +661,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception e)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.EXCEPTION_CAUGHT, e.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, e.ToString()));
                 }
             }
             watch.Stop();
@@ -712,7 +712,7 @@ namespace BELROBEX.NetworkConfigurator
 
                     if (element == null)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.NW_ELEMENT_UNKNOWN, address));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, address));
                     }
                     else
                     {
@@ -757,7 +757,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception e)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.EXCEPTION_CAUGHT, e.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, e.ToString()));
                 }
                 finally
                 {
@@ -792,7 +792,7 @@ namespace BELROBEX.NetworkConfigurator
 
                     if (element == null)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.NW_ELEMENT_UNKNOWN, networkAddress));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, networkAddress));
                     }
                     else
                     {
@@ -808,7 +808,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception e)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.EXCEPTION_CAUGHT, e.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, e.ToString()));
                     return "";
                 }
             }

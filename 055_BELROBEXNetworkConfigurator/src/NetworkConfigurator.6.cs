@@ -67,7 +67,7 @@ namespace BELROBEX.NetworkConfigurator
                         var element = FindElement<IElementNc>(address);
                         if (element == null && address.AddressType != AddressType.NetworkElement)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.ELEMENT_ADDRESS_UNKNOWN, address));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, address));
                         }
                         else
                         {
@@ -102,7 +102,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception e)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.UNKNOWN, e.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, e.ToString()));
                 }
                 finally
                 {
@@ -136,7 +136,7 @@ namespace BELROBEX.NetworkConfigurator
                         }
                         else
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.ELEMENT_ADDRESS_UNKNOWN, parentAddress.ToString()));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, parentAddress.ToString()));
                         }
                     }
                     else
@@ -147,7 +147,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception e)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.UNKNOWN, e.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, e.ToString()));
                 }
             }
 
@@ -177,7 +177,7 @@ namespace BELROBEX.NetworkConfigurator
 
                         if (node == null)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.NODE_ADDRESS_UNKNOWN, address));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.nodeNotFound, address));
                         }
                         if (result.Success)
                         {
@@ -215,7 +215,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception e)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.UNKNOWN, e.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, e.ToString()));
                 }
                 finally
                 {
@@ -245,7 +245,7 @@ namespace BELROBEX.NetworkConfigurator
 
                         if (node == null)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.NODE_ADDRESS_UNKNOWN, address));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.nodeNotFound, address));
                         }
 
                         if (result.Success)
@@ -261,7 +261,7 @@ namespace BELROBEX.NetworkConfigurator
                             {
                                 if (card.GetAllEnabledProtocols().Count > 0)
                                 {
-                                    result.AddErrorCode(new NCMethodResult(NCErrorCode.CANT_DELETE_NODE_EXISTING_WIFS, address));
+                                    result.AddErrorCode(new NCMethodResult(NCErrorCode.deleteFailedRemoveEnabledProtocolsFirst, address));
                                 }
 
                                 foreach (INCPort port in ((NetworkElement)card).GetAllChildrenOfType<INCPort>(true))
@@ -269,11 +269,11 @@ namespace BELROBEX.NetworkConfigurator
                                     IFrontPort phyPort = port as FrontPort;
                                     if (!port.IsAvailable || ((IElementNc)port).Services.Count > 0)
                                     {
-                                        result.AddErrorCode(new NCMethodResult(NCErrorCode.CANT_DELETE_NODE_EXISTING_WIFS, address));
+                                        result.AddErrorCode(new NCMethodResult(NCErrorCode.deleteFailedRemoveEnabledProtocolsFirst, address));
                                     }
                                     else if (phyPort != null && phyPort.MyLink != null)
                                     {
-                                        result.AddErrorCode(new NCMethodResult(NCErrorCode.CARD_HAS_PORTS_WITH_LINKS, address));
+                                        result.AddErrorCode(new NCMethodResult(NCErrorCode.deleteFailedLinkedToOtherNodes, address));
                                     }
                                 }
                             }
@@ -306,7 +306,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception e)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.UNKNOWN, e.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, e.ToString()));
                 }
             }
 
@@ -333,7 +333,7 @@ namespace BELROBEX.NetworkConfigurator
                     var port = FindElement<INCPort>(address);
                     if (port == null)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.UNKNOWN_ADDRESS, address));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.portNotFound, address));
                     }
 
                     var isLag = port != null && port.AggregatedPorts.Count > 0;
@@ -409,7 +409,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception e)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.UNKNOWN, e.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, e.ToString()));
                 }
                 finally
                 {
@@ -439,7 +439,7 @@ namespace BELROBEX.NetworkConfigurator
             var result = MethodResult.OK;
             if (ScenariosAreRunning)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SCRIPTS_ARE_RUNNING, ""));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.scenariosAreRunning, ""));
             }
 
             if (result.Success)
@@ -497,7 +497,7 @@ namespace BELROBEX.NetworkConfigurator
                     catch (Exception e)
                     {
                         lastLoadElementResult = new Dictionary<Address, MethodResult>();
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.UNKNOWN, e.ToString()));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, e.ToString()));
                     }
                     finally
                     {
@@ -599,7 +599,7 @@ namespace BELROBEX.NetworkConfigurator
                             var node = FindElement<Node>(nodeAddress);
                             if (node == null)
                             {
-                                result.AddErrorCode(new NCMethodResult(NCErrorCode.NODE_ADDRESS_UNKNOWN, nodeAddress.ToString()));
+                                result.AddErrorCode(new NCMethodResult(NCErrorCode.nodeNotFound, nodeAddress.ToString()));
                                 break;
                             }
 
@@ -665,7 +665,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception e)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.UNKNOWN, e.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, e.ToString()));
                 }
                 finally
                 {

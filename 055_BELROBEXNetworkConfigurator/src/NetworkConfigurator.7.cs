@@ -42,7 +42,7 @@ namespace BELROBEX.NetworkConfigurator
                     // with the same name are rejected.
                     if (FindElement<IVirtualLan>(address) != null)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.VirtualLanAlreadyExists, address.ToString()));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.virtualLanAlreadyExists, address.ToString()));
                     }
 
                     if (result.Success)
@@ -62,7 +62,7 @@ namespace BELROBEX.NetworkConfigurator
                                 IVLanConnectedPort port = null;
                                 if (element == null)
                                 {
-                                    result.AddErrorCode(new NCMethodResult(NCErrorCode.PortWithIdXDoesNotExist, linkaggAddress));
+                                    result.AddErrorCode(new NCMethodResult(NCErrorCode.portNotFound, linkaggAddress));
                                 }
                                 else
                                 {
@@ -72,7 +72,7 @@ namespace BELROBEX.NetworkConfigurator
                                     port = element as IVLanConnectedPort;
                                     if (port == null)
                                     {
-                                        result.AddErrorCode(new NCMethodResult(NCErrorCode.AddressXHasWrongElementType, linkaggAddress));
+                                        result.AddErrorCode(new NCMethodResult(NCErrorCode.portTypeNotSupported, linkaggAddress));
                                     }
                                 }
                                 if (result.Success)
@@ -96,7 +96,7 @@ namespace BELROBEX.NetworkConfigurator
                                 IConnection connection = FindElement<IConnection>(address);
                                 if (connection == null)
                                 {
-                                    result.AddErrorCode(new NCMethodResult(NCErrorCode.NoElementWithThisAddress, address));
+                                    result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, address));
                                 }
                                 else
                                 {
@@ -172,7 +172,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception excep)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.UnexpectedException, excep.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, excep.ToString()));
                 }
                 finally
                 {
@@ -224,7 +224,7 @@ namespace BELROBEX.NetworkConfigurator
                         IVirtualLan virtualLan = FindElement<IVirtualLan>(virtualLanAddress);
                         if (virtualLan == null)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.NoVirtualLanWithThisAddress, virtualLanAddress));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.virtualLanNotFound, virtualLanAddress));
                         }
 
                         if (result.Success)
@@ -273,7 +273,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception excep)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.UnexpectedException, excep.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, excep.ToString()));
                 }
                 finally
                 {
@@ -325,7 +325,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception excep)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.UnexpectedException, excep.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, excep.ToString()));
                 }
             }
 
@@ -351,7 +351,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception excep)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.UnexpectedException, excep.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, excep.ToString()));
                 }
             }
 
@@ -379,7 +379,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception excep)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.UnexpectedException, excep.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, excep.ToString()));
                 }
             }
 
@@ -432,7 +432,7 @@ namespace BELROBEX.NetworkConfigurator
                             if (port == null)
                             {
                                 Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Warning, "Can't find port {0}; quitting...", new object[] { portId });
-                                result.AddErrorCode(new NCMethodResult(NCErrorCode.PortWithIdXDoesNotExist, portId));
+                                result.AddErrorCode(new NCMethodResult(NCErrorCode.portNotFound, portId));
                                 break;
                             }
                             else
@@ -480,7 +480,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception excep)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.UnexpectedException, excep.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, excep.ToString()));
                 }
                 finally
                 {
@@ -525,7 +525,7 @@ namespace BELROBEX.NetworkConfigurator
 
                     if (extLan == null)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.NoConnectionWithThisAddress, cloudAddress));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.connectionNotFound, cloudAddress));
                     }
                     else
                     {
@@ -536,7 +536,7 @@ namespace BELROBEX.NetworkConfigurator
                     // connection types are rejected before any rights check.
                     if (result.Success && extLan.ConnectionType != NCDefinitions.ConnectionTypes.ExternalLan)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.TryingToModifyNonExternalLan, cloudAddress));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.externalLanNotFound, cloudAddress));
                     }
 
                     if (result.Success)
@@ -551,7 +551,7 @@ namespace BELROBEX.NetworkConfigurator
                         // keeps the current name still succeeds.
                         if ((tmpExtLan != null) && (tmpExtLan != extLan))
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.ExternalLanWithNameXAlreadyExists, cloudName));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.externalLanAlreadyExists, cloudName));
                         }
                     }
 
@@ -602,7 +602,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception excep)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.UnexpectedException, excep.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, excep.ToString()));
                 }
                 finally
                 {
@@ -635,7 +635,7 @@ namespace BELROBEX.NetworkConfigurator
 
                     if (extLan == null)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.NoElementWithThisAddress, cloudAddress));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, cloudAddress));
                     }
                     else
                     {
@@ -661,7 +661,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception excep)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.UnexpectedException, excep.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, excep.ToString()));
                 }
             }
 
@@ -693,7 +693,7 @@ namespace BELROBEX.NetworkConfigurator
                 {
                     list.Clear();
                     // The error code is always NoConnectionWithThisAddress, whatever U is.
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.NoConnectionWithThisAddress, address.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.connectionNotFound, address.ToString()));
                     break;
                 }
             }

@@ -61,7 +61,7 @@ namespace BELROBEX.NetworkConfigurator
                         var connection = FindElement<IConnection>(cloudAddress);
                         if (connection == null)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.ConnectionNotFound, cloudAddress));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.connectionNotFound, cloudAddress));
                         }
                         else
                         {
@@ -144,7 +144,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception e)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InternalError, e.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, e.ToString()));
                 }
                 finally
                 {
@@ -219,7 +219,7 @@ namespace BELROBEX.NetworkConfigurator
                     var connection = FindElement<IConnection>(cloudAddress);
                     if (connection == null)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.ObjectNotFound, cloudAddress));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.connectionNotFound, cloudAddress));
                     }
                     else
                     {
@@ -241,7 +241,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception e)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InternalError, e.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, e.ToString()));
                 }
             }
 
@@ -279,7 +279,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception e)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InternalError, e.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, e.ToString()));
                 }
             }
 
@@ -314,7 +314,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception e)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InternalError, e.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, e.ToString()));
                 }
             }
 
@@ -351,7 +351,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception e)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InternalError, e.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, e.ToString()));
                 }
             }
             Logging.Write(KnownTracer.WCF, TracingLevel.Information,
@@ -456,11 +456,11 @@ namespace BELROBEX.NetworkConfigurator
                         var serviceToDelete = FindElement<IService>(serviceAddress);
                         if (serviceToDelete == null)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.ServiceNotFound, serviceAddress));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.serviceNotFound, serviceAddress));
                         }
                         else if (serviceToDelete.IsChildService)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.ServiceIsChildService, serviceAddress));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.childServiceMustBeDeletedByDeletingTheParent, serviceAddress));
                         }
                         else
                         {
@@ -485,7 +485,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception e)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InternalError, e.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, e.ToString()));
                 }
                 finally
                 {
@@ -670,7 +670,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception e)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InternalError, e.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, e.ToString()));
                 }
             }
             stopWatch.Stop();
@@ -699,7 +699,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception e)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InternalError, e.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, e.ToString()));
                 }
             }
             stopWatch.Stop();

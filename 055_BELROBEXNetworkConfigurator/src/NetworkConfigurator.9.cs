@@ -65,7 +65,7 @@ namespace BELROBEX.NetworkConfigurator
 
                         if (wizard == null)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidNetworkConfiguratorWizard));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.noWizardFoundForWizardData));
                         }
                     }
 
@@ -110,7 +110,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception exception)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.MiscellaneousException, exception.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, exception.ToString()));
                 }
                 finally
                 {
@@ -191,7 +191,7 @@ namespace BELROBEX.NetworkConfigurator
             }
             catch (Exception exception)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.MiscellaneousException, exception.ToString()));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, exception.ToString()));
             }
 
             stopwatch.Stop();
@@ -224,7 +224,7 @@ namespace BELROBEX.NetworkConfigurator
 
             catch (Exception exception)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.MiscellaneousException, exception.ToString()));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, exception.ToString()));
             }
             finally
             {
@@ -244,7 +244,7 @@ namespace BELROBEX.NetworkConfigurator
             if (ScenariosAreRunning)
             {
                 RunningWcfCallStateHelper.SetReturnValue(communicationId, new Dictionary<Address, MethodResult>());
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.CantRunScenariosConcurrently, ""));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.scenariosAreRunning, ""));
                 RunningWcfCallStateHelper.SetResults(communicationId, new List<MethodResult> { result });
                 RunningWcfCallStateHelper.SetRunningState(communicationId, LongRunningWcfState.finished);
 
@@ -285,7 +285,7 @@ namespace BELROBEX.NetworkConfigurator
                             }
                             else
                             {
-                                result.AddErrorCode(new NCMethodResult(NCErrorCode.ElementDoesNotExist, pair.Key));
+                                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, pair.Key));
                                 // The first unknown address stops the loop, and no element is
                                 // loaded at all because the run below requires result.Success.
                                 break;
@@ -299,7 +299,7 @@ namespace BELROBEX.NetworkConfigurator
                     }
                     catch (Exception exception)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.MiscellaneousException, exception.ToString()));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, exception.ToString()));
                     }
                     finally
                     {
@@ -353,7 +353,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception exception)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.MiscellaneousException, exception.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, exception.ToString()));
                 }
             }
 
@@ -380,7 +380,7 @@ namespace BELROBEX.NetworkConfigurator
 
                     if (protocol == null)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.ElementDoesNotExist, address));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, address));
                     }
                     else
                     {
@@ -397,13 +397,13 @@ namespace BELROBEX.NetworkConfigurator
                         }
                         else
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.UnknownProtocolType, protocol.ProtocolType));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.protocolTypeNotRegistered, protocol.ProtocolType));
                         }
                     }
                 }
                 catch (Exception exception)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.MiscellaneousException, exception.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, exception.ToString()));
                 }
             }
 
@@ -493,7 +493,7 @@ namespace BELROBEX.NetworkConfigurator
 
             if (protocol == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ElementDoesNotExist, address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, address));
             }
 
             if (result.Success)
@@ -520,7 +520,7 @@ namespace BELROBEX.NetworkConfigurator
                     }
                     catch (Exception exception)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.MiscellaneousException, exception.ToString()));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, exception.ToString()));
                     }
                     finally
                     {
@@ -596,7 +596,7 @@ namespace BELROBEX.NetworkConfigurator
                     }
                     catch (Exception exception)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.MiscellaneousException, exception.ToString()));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, exception.ToString()));
                     }
                     finally
                     {
@@ -648,7 +648,7 @@ namespace BELROBEX.NetworkConfigurator
 
                     if (element == null)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.ElementDoesNotExist, elementAddress));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, elementAddress));
                     }
                     else
                     {
@@ -657,7 +657,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception exception)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.MiscellaneousException, exception.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, exception.ToString()));
                 }
             }
 
@@ -716,7 +716,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception exception)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.MiscellaneousException, exception.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, exception.ToString()));
                 }
             }
 

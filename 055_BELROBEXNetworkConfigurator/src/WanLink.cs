@@ -206,8 +206,8 @@ namespace BELROBEX.NetworkConfigurator
 
 			        if (!result.Success)
 			        {
-			            result.ChangeErrorCode(ErrorCode.ErrorDomain.NC, (int)NCErrorCode.InvalidPropertyValue,
-			                                   new NCMethodResult(NCErrorCode.DcnReducedOnLinkNotPossible,
+			            result.ChangeErrorCode(ErrorCode.ErrorDomain.NC, (int)NCErrorCode.illegalValue,
+			                                   new NCMethodResult(NCErrorCode.dcnBandwidthProfileModificationFailedNotEnoughBandwidthAvailable,
 			                                                      new object[] {linkOwner.Address}));
 			        }
 
@@ -217,7 +217,7 @@ namespace BELROBEX.NetworkConfigurator
 			        int maxBfdSessions = linkOwner.GetMaxNumberOfBfdSessions((LinkDcnBandwidthProfile)value);
 			        if (numberOfBfdSessions > maxBfdSessions)
 			        {
-			            result.AddErrorCode(new NCMethodResult(NCErrorCode.BfdSessionWithARSOnLinkNotPossible,
+			            result.AddErrorCode(new NCMethodResult(NCErrorCode.dcnBandwidthProfileModificationFailedNotEnoughBandwidthAvailable,
 			                                                   new object[] {maxBfdSessions, linkOwner.Address}));
 			        }
 			    }

@@ -69,7 +69,7 @@ namespace BELROBEX.NetworkConfigurator
                 if (l3Card.HasConflictingDetectedCardTypes())
                 {
                     var methodResult = new MethodResult();
-                    methodResult.AddErrorCode(new NCMethodResult(NCErrorCode.ConflictingCardTypes, this.NetworkElement.Address));
+                    methodResult.AddErrorCode(new NCMethodResult(NCErrorCode.cardTypeConflict, this.NetworkElement.Address));
 
                     // A conflicting card gets an empty scenario paired with a ConflictingCardTypes
                     // error in place of its load.

@@ -489,7 +489,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 else
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.MeasuredModelMisMatch, NetworkElement.Address, measuredTimestamp, ExpectedTimestamp));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.timestampMismatchClearNodeFirst, NetworkElement.Address, measuredTimestamp, ExpectedTimestamp));
                 }
             }
             else if (measuredResult.Contains(ErrorCode.ErrorDomain.EM, (int)EMErrorCode.elementManagerNotFullyStarted))

@@ -138,7 +138,7 @@ namespace TXCare_Script
                 {
                     // Structural changes are refused in modifying mode. The refusal is recorded as
                     // DEV_INCOMPATIBLE_WITH_FW, and Report still runs.
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.DEV_INCOMPATIBLE_WITH_FW, "AddNode"));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.IllegalTunnelModification, "AddNode"));
                 }
                 else
                 {
@@ -160,7 +160,7 @@ namespace TXCare_Script
                 //If we are modifing we do not accept SetMasterRing
                 if (dataHandler.IsModifying)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.DEV_INCOMPATIBLE_WITH_FW, "SetMasterRing"));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.IllegalTunnelModification, "SetMasterRing"));
                 }
                 else
                 {
@@ -185,7 +185,7 @@ namespace TXCare_Script
                 //If we are modifing we do not accept AddLink
                 if (dataHandler.IsModifying)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.DEV_INCOMPATIBLE_WITH_FW, "AddLink"));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.IllegalTunnelModification, "AddLink"));
                 }
                 else
                 {
@@ -213,7 +213,7 @@ namespace TXCare_Script
                 //If we are modifing we do not accept AddProtection
                 if (dataHandler.IsModifying)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.DEV_INCOMPATIBLE_WITH_FW, "AddProtection"));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.IllegalTunnelModification, "AddProtection"));
                 }
                 else
                 {
@@ -274,7 +274,7 @@ namespace TXCare_Script
                 //If we are modifing we do not accept AddProtectionLink
                 if (dataHandler.IsModifying)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.DEV_INCOMPATIBLE_WITH_FW, "AddProtectionLink"));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.IllegalTunnelModification, "AddProtectionLink"));
                 }
                 else
                 {
@@ -372,7 +372,7 @@ namespace TXCare_Script
                 //If we are modifing we do not accept SetOwnerNode
                 if (dataHandler.IsModifying)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.DEV_INCOMPATIBLE_WITH_FW, "SetOwnerNode"));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.IllegalTunnelModification, "SetOwnerNode"));
                 }
                 else
                 {
@@ -390,7 +390,7 @@ namespace TXCare_Script
                 //If we are modifing we do not accept SetNeighborNode
                 if (dataHandler.IsModifying)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.DEV_INCOMPATIBLE_WITH_FW, "SetNeighborNode"));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.IllegalTunnelModification, "SetNeighborNode"));
                 }
                 else
                 {
@@ -408,7 +408,7 @@ namespace TXCare_Script
                 //If we are modifing we do not accept SetBfdInterval
                 if (dataHandler.IsModifying)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.DEV_INCOMPATIBLE_WITH_FW, "SetBfdInterval"));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.IllegalTunnelModification, "SetBfdInterval"));
                 }
                 else
                 {
@@ -428,7 +428,7 @@ namespace TXCare_Script
                 //If we are modifing we do not accept SetWaitToRestoreTime
                 if (dataHandler.IsModifying)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.DEV_INCOMPATIBLE_WITH_FW, "SetWaitToRestoreTime"));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.IllegalTunnelModification, "SetWaitToRestoreTime"));
                 }
                 else
                 {
@@ -448,7 +448,7 @@ namespace TXCare_Script
                 //If we are modifing we do not accept SetRevertive
                 if (dataHandler.IsModifying)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.DEV_INCOMPATIBLE_WITH_FW, "SetRevertive"));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.IllegalTunnelModification, "SetRevertive"));
                 }
                 else
                 {
@@ -467,7 +467,7 @@ namespace TXCare_Script
                 //If we are modifing we do not accept SetUseSharedLsps
                 if (dataHandler.IsModifying)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.DEV_INCOMPATIBLE_WITH_FW, "SetUseSharedLsps"));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.IllegalTunnelModification, "SetUseSharedLsps"));
                 }
                 else
                 {
@@ -547,12 +547,12 @@ namespace TXCare_Script
                 //If we are modifing we do not accept SetLinkLspLabels
                 if (dataHandler.IsModifying)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.DEV_INCOMPATIBLE_WITH_FW, "SetLinkLspLabels"));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.IllegalTunnelModification, "SetLinkLspLabels"));
                 }
                 else if (dataHandler.SelectedTopology == (int)NCDefinitions.TopologyTypes.Mesh ||
                     dataHandler.SelectedTopology == (int)NCDefinitions.TopologyTypes.Point2Point)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.OPERATION_NOT_AVAILABLE_FOR_TOPO, "SetLinkLspLabels"));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.IllegalTunnelAction, "SetLinkLspLabels"));
                 }
                 else
                 {

@@ -274,7 +274,7 @@ namespace TXCare_Script
                         }
                         else
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.INVALID_PARAMETER));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.StaticMacTableImportInvalidInputAddress));
                         }
                     }
                     else if (addr1 == null || addr2 == null)
@@ -296,13 +296,13 @@ namespace TXCare_Script
                                     ImportStaticMacTableForService(addr, out result);
                                     break;
                                 default:
-                                    result.AddErrorCode(new NCMethodResult(NCErrorCode.INVALID_PARAMETER));
+                                    result.AddErrorCode(new NCMethodResult(NCErrorCode.StaticMacTableImportInvalidInputAddress));
                                     break;
                             }
                         }
                         else
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.INVALID_PARAMETER));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.StaticMacTableImportInvalidInputAddress));
                         }
                     }
                     else if (addr1.AddressType == AddressType.Service &&
@@ -317,7 +317,7 @@ namespace TXCare_Script
                     }
                     else
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.INVALID_PARAMETER));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.StaticMacTableImportInvalidInputAddress));
                     }
                 }
                 // A Report always follows the address-based path. The data-handler path above

@@ -1131,7 +1131,7 @@ namespace TXCare_Script
             else
             {
                 result = new MethodResult();
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.INVALID_ADDRESS, address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.invalidAddress, address));
             }
             Report("PrintAllProperties", new[] { address }, result);
             Console.WriteLine(Environment.NewLine);

@@ -445,7 +445,7 @@ namespace TXCare_Script
                     // the result, yet the insert below still runs.
                     if (!handler.IsExternalLanAvailableForTagging(add) && !handler.IsExternalLanlectedForTagging(add))
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.ExternalLanDoesNotContainTaggedPorts, add));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.ExternalLanIsNotAvailableForAdding, add));
                     }
 
                     if (!handler.IsExternalLanlectedForTagging(add))

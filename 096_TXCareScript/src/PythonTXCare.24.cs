@@ -120,7 +120,7 @@ namespace TXCare_Script
             // thrown away, and a running upgrade is added to the load result as an error.
             if (InventoryManager.CheckUpgradeStatus(cookie, out methodResult).Count > 0)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.s_read_upgrading_in_progress));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.upgradeInProgress));
             }
 
             return scenariosList;

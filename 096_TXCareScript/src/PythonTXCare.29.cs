@@ -487,7 +487,7 @@ namespace TXCare_Script
             // A new result is built so that the report shows not-found instead of the service's
             // own error codes.
             var errorCodes = new MethodResult();
-            errorCodes.AddErrorCode(new NCMethodResult(NCErrorCode.ELEMENT_NOT_FOUND, elementAddress));
+            errorCodes.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, elementAddress));
             PythonTXCare.Report(functionName, new[] { elementAddress.ToString() }, errorCodes);
             return false;
         }
@@ -508,7 +508,7 @@ namespace TXCare_Script
                 return true;
             }
             var errorCodes = new MethodResult();
-            errorCodes.AddErrorCode(new NCMethodResult(NCErrorCode.ELEMENT_NOT_FOUND, linkAddress));
+            errorCodes.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, linkAddress));
             PythonTXCare.Report(functionName, new[] { linkAddress.ToString() }, errorCodes);
             return false;
         }

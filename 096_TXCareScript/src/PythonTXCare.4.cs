@@ -50,7 +50,7 @@ namespace TXCare_Script
                 // start step.
                 if (!data.AvailableVlans.Contains(vlanAddress))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.VlanDoesNotExistError, new object[] { vlanAddress }));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.virtualLanNotFound, new object[] { vlanAddress }));
                     Report(result: result);
                     return;
                 }
@@ -882,7 +882,7 @@ namespace TXCare_Script
                 }
                 else
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.CouldNotSetProperty, "Default Information Originate Always"));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalProtocolPropertyValue, "Default Information Originate Always"));
                 }
 
                 Report(arguments: new string[] { ((vrfAddress)).ToString(), value.ToString() }, result: result);
@@ -917,7 +917,7 @@ namespace TXCare_Script
                 }
                 else
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.CouldNotSetProperty, "Default Information Originate Always cost"));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalProtocolPropertyValue, "Default Information Originate Always cost"));
                 }
 
                 Report(arguments: new string[] { ((vrfAddress)).ToString(), value.ToString() }, result: result);

@@ -32,7 +32,7 @@ namespace TXCare_Script
                 }
                 else
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.E_WRONG_WIZARD_CHOICE, "ASBR Router"));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalProtocolPropertyValue, "ASBR Router"));
                 }
                 Report("SetVirtualRouterASBRRouter", new[] { vrfAddress.ToString(), value.ToString() }, result);
             }
@@ -71,7 +71,7 @@ namespace TXCare_Script
                 }
                 else
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.E_WRONG_WIZARD_CHOICE, "ABR Router"));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalProtocolPropertyValue, "ABR Router"));
                 }
                 Report("SetVirtualRouterABRRouter", new[] { vrfAddress.ToString(), value.ToString() }, result);
             }
@@ -104,7 +104,7 @@ namespace TXCare_Script
                 }
                 else
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.E_WRONG_WIZARD_CHOICE, "RedistributeConnected"));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalProtocolPropertyValue, "RedistributeConnected"));
                 }
                 Report("SetVirtualRouterRedistributeConnected", new[] { vrfAddress.ToString(), value.ToString() }, result);
             }
@@ -135,7 +135,7 @@ namespace TXCare_Script
                 }
                 else
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.E_WRONG_WIZARD_CHOICE, "Redistribute Static"));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalProtocolPropertyValue, "Redistribute Static"));
                 }
                 Report("SetVirtualRouterRedistributeStatic", new[] { vrfAddress.ToString(), value.ToString() }, result);
             }
@@ -166,7 +166,7 @@ namespace TXCare_Script
                 }
                 else
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.E_WRONG_WIZARD_CHOICE, "Redistribute RIP"));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalProtocolPropertyValue, "Redistribute RIP"));
                 }
                 Report("SetVirtualRouterRedistributeRIP", new[] { vrfAddress.ToString(), value.ToString() }, result);
             }
@@ -197,7 +197,7 @@ namespace TXCare_Script
                 }
                 else
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.E_WRONG_WIZARD_CHOICE, "Redistribute BGP"));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalProtocolPropertyValue, "Redistribute BGP"));
                 }
                 Report("SetVirtualRouterRedistributeBGP", new[] { vrfAddress.ToString(), value.ToString() }, result);
             }
@@ -228,7 +228,7 @@ namespace TXCare_Script
                 }
                 else
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.E_WRONG_WIZARD_CHOICE, "ABR Type"));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalProtocolPropertyValue, "ABR Type"));
                 }
                 Report("SetVirtualRouterABRType", new[] { vrfAddress.ToString(), value.ToString() }, result);
             }
@@ -288,7 +288,7 @@ namespace TXCare_Script
                 }
                 else
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.E_WRONG_WIZARD_CHOICE, "Range"));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalProtocolPropertyValue, "Range"));
                 }
                 Report("AddVirtualRouterSummInterAreaRoutes", new[] { vrfAddress.ToString(), value }, result);
             }
@@ -322,7 +322,7 @@ namespace TXCare_Script
                 }
                 else
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.E_WRONG_WIZARD_CHOICE, "Range"));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalProtocolPropertyValue, "Range"));
                 }
                 Report("RemoveVirtualRouterSummInterAreaRoutes", new[] { vrfAddress.ToString(), value }, result);
             }
@@ -353,7 +353,7 @@ namespace TXCare_Script
                 }
                 else
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.E_WRONG_WIZARD_CHOICE, "Summary Address"));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalProtocolPropertyValue, "Summary Address"));
                 }
                 Report("AddVirtualRouterSummExtRoutes", new[] { vrfAddress.ToString(), value }, result);
             }
@@ -386,7 +386,7 @@ namespace TXCare_Script
                 }
                 else
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.E_WRONG_WIZARD_CHOICE, "Summary Address"));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalProtocolPropertyValue, "Summary Address"));
                 }
                 Report("RemoveVirtualRouterSummExtRoutes", new[] { vrfAddress.ToString(), value }, result);
             }

@@ -894,7 +894,7 @@ namespace TXCare_Script
                         {
                             // The error code is added to the result returned by the selection
                             // step, so that step's own codes remain alongside it.
-                            result.AddErrorCode(new BELROBEX.Common.NCMethodResult(BELROBEX.Common.NCErrorCode.VLAN_NOT_FOUND));
+                            result.AddErrorCode(new BELROBEX.Common.NCMethodResult(BELROBEX.Common.NCErrorCode.virtualLanNotFound));
                             Report(nameof(CreateIGMPSnooping), null, result);
                             return;
                         }

@@ -220,7 +220,7 @@ namespace TXCare_Script
 					// only reaches the report.
 					if (dataHandler.MaxResponseTime / 10 > dataHandler.QueryInterval)
 					{
-						result.AddErrorCode(new NCMethodResult(NCErrorCode.MaxResponseTimeConstraints, dataHandler.MaxResponseTime, dataHandler.QueryInterval));
+						result.AddErrorCode(new NCMethodResult(NCErrorCode.MaxResponseTimeMustBeLessThanQueryInterval, dataHandler.MaxResponseTime, dataHandler.QueryInterval));
 					}
 					Report("SetMaximumResponseTime", new[] { value }, result);
 				}

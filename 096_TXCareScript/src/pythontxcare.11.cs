@@ -518,7 +518,7 @@ namespace TXCare_Script
                         // example "4000" passes and "4001" fails.
                         if (vlan == 0 || vlan == 1 || vlan > 4000)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.VLANIDIsNotValid, vlan));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.invalidVlanId, vlan));
                             return;
                         }
                         datahandler = CreateDataHandlerOfType<DatahandlerServiceWizardEthernet>(ServiceWizardEthernetBase<INCPortServiceEthernet, IDatahandlerServiceWizardEthernet, Ethernet>.WizardType);

@@ -49,7 +49,7 @@ namespace BELROBEX.NetworkConfigurator.UserQos
                     var port = FindElement<INCPort>(item.Key);
                     if (port == null)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.UserQos_PortNotFound, item.Key));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.portNotFound, item.Key));
                         return;
                     }
                     portProperties.Add(port, item.Value);
@@ -61,7 +61,7 @@ namespace BELROBEX.NetworkConfigurator.UserQos
                 {
                     foreach (var invalidPort in invalidPorts)
                     {
-                        result.AddNcErrorCode(NCErrorCode.IsNot_UserQosPort, invalidPort);
+                        result.AddNcErrorCode(NCErrorCode.UserQosOnlyFrontEndAndBackendSwitchPortsAreAllowed, invalidPort);
                     }
                     return;
                 }
@@ -73,7 +73,7 @@ namespace BELROBEX.NetworkConfigurator.UserQos
                 {
                     foreach (var aggregatedPort in aggregatedPortsWithouithLAFQos)
                     {
-                        result.AddNcErrorCode(NCErrorCode.IsNot_LADUserQosPort, aggregatedPort);
+                        result.AddNcErrorCode(NCErrorCode.UserQosInvalidQosConfigurationForLag, aggregatedPort);
                     }
                     return;
                 }
@@ -99,7 +99,7 @@ namespace BELROBEX.NetworkConfigurator.UserQos
                     BELROBEX.Common.DomainEvents.Raise(args);
                     if (args.ConflictingPorts.Any())
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.OverallQoS_QoSSettingsAlreadyApplied, args.ConflictingPorts.ToCommaSeparatedString()));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.VlanId2IntPrioMappingAndMacAclAreNotAllowedOnSamePort, args.ConflictingPorts.ToCommaSeparatedString()));
                     }
                 }
 

@@ -71,7 +71,7 @@ namespace BELROBEX.NetworkConfigurator.UserQos
         {
             if (!value.IsValidCosValue())
             {
-                result.AddNcErrorCode(NCErrorCode.OverallQoS_InvalidCos);
+                result.AddNcErrorCode(NCErrorCode.UserQosInvalidCosValue);
                 return;
             }
 
@@ -130,13 +130,13 @@ namespace BELROBEX.NetworkConfigurator.UserQos
             // reported.
             if (!priorityValue.IsValidPriorityValue())
             {
-                result.AddNcErrorCode(NCErrorCode.InternalPriorityNotInRange);
+                result.AddNcErrorCode(NCErrorCode.UserQosInvalidPriorityValue);
                 return;
             }
 
             if (!cosValue.IsValidCosValue())
             {
-                result.AddNcErrorCode(NCErrorCode.OverallQoS_InvalidCos);
+                result.AddNcErrorCode(NCErrorCode.UserQosInvalidCosValue);
                 return;
             }
 
@@ -147,14 +147,14 @@ namespace BELROBEX.NetworkConfigurator.UserQos
         {
             if (!queue.IsValidQueueNumber())
             {
-                result.AddNcErrorCode(NCErrorCode.OverallQoS_InvalidQueueNumber);
+                result.AddNcErrorCode(NCErrorCode.UserQosInvalidQueueNumber);
                 return;
             }
 
             if (!weight.IsValidWeightValue())
             {
                 // Only this single weight is range-checked here (1 to 127). No sum is computed.
-                result.AddNcErrorCode(NCErrorCode.OverallQoS_InvalidWeightSum);
+                result.AddNcErrorCode(NCErrorCode.UserQosInvalidQueueWeightValue);
                 return;
             }
 
@@ -164,7 +164,7 @@ namespace BELROBEX.NetworkConfigurator.UserQos
             // entry.
             if (!UserQosPorts.TryGetValue(address, out userQosPort) || userQosPort.QueueSchedulerAlgorithm == UserQos.QueueSchedulerAlgorithm.StrictPriority)
             {
-                result.AddNcErrorCode(NCErrorCode.QueueSchedulerAlgorithmIsNotWRR);
+                result.AddNcErrorCode(NCErrorCode.UserQosQueueWeightCanOnlyBeSetWhenQueueTypeIsWeightedRoundRobinOrWeightedDeficitRoundRobin);
                 return;
             }
 
@@ -175,13 +175,13 @@ namespace BELROBEX.NetworkConfigurator.UserQos
         {
             if (!priorityValue.IsValidPriorityValue())
             {
-                result.AddNcErrorCode(NCErrorCode.InternalPriorityNotInRange);
+                result.AddNcErrorCode(NCErrorCode.UserQosInvalidPriorityValue);
                 return;
             }
 
             if (!dscpValue.IsValidDscpValue())
             {
-                result.AddNcErrorCode(NCErrorCode.OverallQoS_InvalidDscp);
+                result.AddNcErrorCode(NCErrorCode.UserQosInvalidDscpValue);
                 return;
             }
 
@@ -192,13 +192,13 @@ namespace BELROBEX.NetworkConfigurator.UserQos
         {
             if (!priorityValue.IsValidPriorityValue())
             {
-                result.AddNcErrorCode(NCErrorCode.InternalPriorityNotInRange);
+                result.AddNcErrorCode(NCErrorCode.UserQosInvalidPriorityValue);
                 return;
             }
 
             if (!vlanId.IsValidVlanId())
             {
-                result.AddNcErrorCode(NCErrorCode.OverallQoS_InvalidVlanId);
+                result.AddNcErrorCode(NCErrorCode.UserQosInvalidVlanIdValue);
                 return;
             }
 
@@ -210,13 +210,13 @@ namespace BELROBEX.NetworkConfigurator.UserQos
         {
             if (!intPrio.IsValidPriorityValue())
             {
-                result.AddNcErrorCode(NCErrorCode.InternalPriorityNotInRange);
+                result.AddNcErrorCode(NCErrorCode.UserQosInvalidPriorityValue);
                 return;
             }
 
             if (!queue.IsValidQueueNumber())
             {
-                result.AddNcErrorCode(NCErrorCode.OverallQoS_InvalidQueueNumber);
+                result.AddNcErrorCode(NCErrorCode.UserQosInvalidQueueNumber);
                 return;
             }
 
@@ -274,14 +274,14 @@ namespace BELROBEX.NetworkConfigurator.UserQos
         {
             if (UserQosPorts == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SetUserQos_NoPortsAssigned));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.IPACLAtLeastOnePortMustBeSelected));
                 return null;
             }
 
             UserQosPortProperty property;
             if (!UserQosPorts.TryGetValue(portAddress, out property))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.PortIsNotInUserQos));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.portNotFound));
                 return null;
             }
 

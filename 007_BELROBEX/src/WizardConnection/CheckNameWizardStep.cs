@@ -54,7 +54,7 @@ namespace BELROBEX.WizardConnection
                 // the one being edited or created.
                 if (sameName != null && !ReferenceEquals(sameName, xtranConnection))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.L2SAlreadyExists, address));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.connectionAlreadyExists, address));
                 }
             }
         }

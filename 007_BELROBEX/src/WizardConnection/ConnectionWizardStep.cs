@@ -134,7 +134,7 @@ namespace BELROBEX.WizardConnection
 
                 if (anotherConnection != null && anotherConnection != xtranConnection)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.LanConnExists, anotherAddress));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.connectionAlreadyExists, anotherAddress));
                 }
             }
 
@@ -226,7 +226,7 @@ namespace BELROBEX.WizardConnection
                                     }
                                     else
                                     {
-                                        result.AddErrorCode(new NCMethodResult(NCErrorCode.ChosenLinkDontMatch));
+                                        result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalLSPNonAdjacentLinksInserted));
                                     }
                                 }
                             }
@@ -242,7 +242,7 @@ namespace BELROBEX.WizardConnection
                             wizardDataHandler.ConnectionWizardStepSelection ==
                             ConnectionWizardDataHandler.ConnectionWizardStep.VerifyConnection)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.ChosenLinkDontMatch));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalLSPNonAdjacentLinksInserted));
                         }
 
                         if (result.Success)
@@ -295,14 +295,14 @@ namespace BELROBEX.WizardConnection
                     {
                         // The given nodes or links could not all be resolved, or an earlier check
                         // failed.
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.ConnectionNotAllowed));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.connectionNotAvailable));
                         return;
                     }
                 }
                 else
                 {
                     // A connection needs at least one node and one link.
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ConnectionNotAllowed));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.connectionNotAvailable));
                 }
             }
         }

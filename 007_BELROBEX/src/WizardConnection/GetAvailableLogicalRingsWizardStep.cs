@@ -43,7 +43,7 @@ namespace BELROBEX.WizardConnection
             // An empty list is an error, as a subring cannot be created without a master ring.
             if (wizardDataHandler.AvailableLogicalRings.Count == 0)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NoConnectionAvailableForMasterRing));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.noLogicalRingsAvailableToAddSubRings));
             }
         }
     }

@@ -39,7 +39,7 @@ namespace BELROBEX.WizardConnection
             // the duplicate check.
             if (testDouble != null && testDouble != this.CreatedXtranConnection)
             {
-                result.AddErrorCode(new Common.NCMethodResult(NCErrorCode.WizardConnectionDoubleName, XTRANAddress));
+                result.AddErrorCode(new Common.NCMethodResult(NCErrorCode.connectionAlreadyExists, XTRANAddress));
                 return;
             }
 
@@ -91,7 +91,7 @@ namespace BELROBEX.WizardConnection
             this.CreatedXtranConnection = this.FindElement<IXtranConnection>(wizardDataHandler.XTRANConnection);
             if (this.CreatedXtranConnection == null)
             {
-                result.AddErrorCode(new Common.NCMethodResult(NCErrorCode.XTranConnectionNotFound, wizardDataHandler.XTRANConnection));
+                result.AddErrorCode(new Common.NCMethodResult(NCErrorCode.connectionNotFound, wizardDataHandler.XTRANConnection));
                 return;
             }
 

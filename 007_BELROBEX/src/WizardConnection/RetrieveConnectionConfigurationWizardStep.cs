@@ -40,7 +40,7 @@ namespace BELROBEX.WizardConnection
             // Nothing is written to the wizard data when the connection cannot be found.
             if (this.CreatedXtranConnection == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NoElementFound, wizardDataHandler.XTRANConnection));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, wizardDataHandler.XTRANConnection));
                 return;
             }
 

@@ -37,7 +37,7 @@ namespace BELROBEX.WizardConnection
             this.CreatedElanConnection = connection as ExternalLan;
             if (this.CreatedElanConnection == null)
             {
-                result.AddErrorCode(new Common.NCMethodResult(NCErrorCode.XTranConnectionNotFound, wizardDataHandler.ELANConnection));
+                result.AddErrorCode(new Common.NCMethodResult(NCErrorCode.connectionNotFound, wizardDataHandler.ELANConnection));
                 return;
             }
             SerializeElanToDatahandler(wizardDataHandler);

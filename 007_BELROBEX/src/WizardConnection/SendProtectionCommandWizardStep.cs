@@ -26,7 +26,7 @@ namespace BELROBEX.WizardConnection
             var tunnel = this.FindElement<XtranConnection>(wizardDataHandler.XTRANConnection);
             if (tunnel == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.XTranConnectionNotFound, wizardDataHandler.XTRANConnection));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.connectionNotFound, wizardDataHandler.XTRANConnection));
             }
 
             // The tunnel null check is repeated because the error branch above does not return.
@@ -41,14 +41,14 @@ namespace BELROBEX.WizardConnection
 
                 if (lsp == null)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.LspForTunnelNotFound, sourceNode, destinationNode));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.noLspBetweenNodes, sourceNode, destinationNode));
                 }
 
                 // A missing revert LSP is only reported when the working LSP exists, so one
                 // missing path gives one error.
                 if (lsp != null && revertLsp == null)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.RevertLspForTunnelNotFound, sourceNode, destinationNode));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.noLspBetweenNodes, sourceNode, destinationNode));
                 }
 
                 if (result.Success)
@@ -61,7 +61,7 @@ namespace BELROBEX.WizardConnection
                     {
                         if (node.ConnectionState != ConnectionState.Values.Connected)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.NodeNotConnected, node.Id));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.nodeIsOffline, node.Id));
                             return;
                         }
                         var scenario = csm.SendProtectionCommand(config, wizardDataHandler.ProtectionCommand);

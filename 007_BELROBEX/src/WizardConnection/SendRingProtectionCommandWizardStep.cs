@@ -27,7 +27,7 @@ namespace BELROBEX.WizardConnection
             var tunnel = this.FindElement<RingXtranConnection>(wizardDataHandler.XTRANConnection);
             if (tunnel == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.XTranConnectionNotFound, wizardDataHandler.XTRANConnection));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.connectionNotFound, wizardDataHandler.XTRANConnection));
             }
 
 
@@ -47,7 +47,7 @@ namespace BELROBEX.WizardConnection
                     {
                         if (csmDevice.ConnectionState != ConnectionState.Values.Connected)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.NodeNotConnected, csmDevice.Id));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.nodeIsOffline, csmDevice.Id));
                         }
                         else
                         {
@@ -62,11 +62,11 @@ namespace BELROBEX.WizardConnection
                     if (blockPort == null)
                     {
                         // A missing block port is reported with the tunnel-not-found code.
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.XTranConnectionNotFound, wizardDataHandler.RingProtectionBlockPort));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.connectionNotFound, wizardDataHandler.RingProtectionBlockPort));
                     }
                     else if (blockPort.Node.ConnectionState != ConnectionState.Values.Connected)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.NodeNotConnected, blockPort.Node.Id));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.nodeIsOffline, blockPort.Node.Id));
                     }
                     else
                     {

@@ -37,7 +37,7 @@ namespace BELROBEX.WizardConnection
 
             if (wizardDataHandler.IsModifying)
             {
-                var remark = new NCMethodResult(NCErrorCode.ConnectionChanged);
+                var remark = new NCMethodResult(NCErrorCode.connectionWillBeReceated);
                 // An empty GUID means there was nothing to compare against, so the remark is
                 // removed rather than added. CreatedXtranConnection can still hold an earlier
                 // object if this pass failed.

@@ -21,7 +21,7 @@ namespace BELROBEX.WizardExternalLan
 			ExternalLan externalLan = FindElement<ExternalLan>(wizardDataHandler.CreatedExternalLan);
 			if (externalLan == null)
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.UnknownELement, new object[]
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.externalLanNotFound, new object[]
 				{
 					wizardDataHandler.CreatedExternalLan
 				}));

@@ -28,7 +28,7 @@ namespace BELROBEX.WizardExternalLan
 			Address tagetAddress = Address.CreateExternalLanAddress(wizardDataHandler.ExternalLanName);
 			if (this.extLan == null)
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.UnknownELement, new object[]
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.externalLanNotFound, new object[]
 				{
 					wizardDataHandler.CreatedExternalLan
 				}));
@@ -39,7 +39,7 @@ namespace BELROBEX.WizardExternalLan
 				// Finding this same LAN is no clash, which lets an unchanged name pass.
 				if (externalLan != null && externalLan != this.extLan)
 				{
-					result.AddErrorCode(new NCMethodResult(NCErrorCode.ConnectionAlreadyExists, new object[]
+					result.AddErrorCode(new NCMethodResult(NCErrorCode.connectionAlreadyExists, new object[]
 					{
 						wizardDataHandler.ExternalLanName
 					}));
@@ -47,7 +47,7 @@ namespace BELROBEX.WizardExternalLan
 			}
 			if (result.Success && wizardDataHandler.AcceptableFrameTypes != this.extLan.AcceptableFrameTypes && this.extLan.ConnectedServices.Count > 0)
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.NotPossibleToChangeExtLanTrunkingMode));
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotChangeTrunkingValueForUsedExternalLan));
 			}
 			if (result.Success)
 			{

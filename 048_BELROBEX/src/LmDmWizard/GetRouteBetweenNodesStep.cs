@@ -100,33 +100,33 @@ namespace BELROBEX.LmDmWizard
             IService service = FindElement<IService>(wizardDataHandler.Service);
             if (service == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ElementNotFound, wizardDataHandler.Service));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, wizardDataHandler.Service));
                 return;
             }
 
             if (service.IsLocalService)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.OnlyNetworkServiceSupported, wizardDataHandler.Service));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.LmDmNotAllowedForLocalService, wizardDataHandler.Service));
                 return;
             }
 
             // First check LM type is allowed for the service
             if (service.ConnectionList.Any(conn => conn.ConnectionType == NCDefinitions.ConnectionTypes.Pseudowire))
             {
-                 result.AddErrorCode(new NCMethodResult(NCErrorCode.LmDmNotAllowedOnPseudowireService, wizardDataHandler.Service));
+                 result.AddErrorCode(new NCMethodResult(NCErrorCode.createMeasurementNotAllowedForService, wizardDataHandler.Service));
                  return;
             }
 
             INode sourceNode = FindElement<INode>(wizardDataHandler.SourceNode);
             if (sourceNode == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ElementNotFound, wizardDataHandler.SourceNode));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, wizardDataHandler.SourceNode));
                 return;
             }
             INode destinationNode = FindElement<INode>(wizardDataHandler.DestinationNode);
             if (destinationNode == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ElementNotFound, wizardDataHandler.DestinationNode));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, wizardDataHandler.DestinationNode));
                 return;
             }
 

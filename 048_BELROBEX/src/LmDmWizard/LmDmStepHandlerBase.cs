@@ -64,7 +64,7 @@ namespace BELROBEX.LmDmWizard
             }
             if (node.ConnectionState != ConnectionState.Values.InSync)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NodeOutOfSync, node.Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.nodeNeedsToBeLoaded, node.Address));
                 return;
             }
             var temp = new MethodResult();
@@ -76,7 +76,7 @@ namespace BELROBEX.LmDmWizard
             // be confirmed, so a warning is raised instead of an error.
             if (!temp.Success || !measuredTimeStamp.Equals(expectedTimeStamp) || measuredTimeStamp.Equals(Guid.Empty))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.VerifyLoadHelperWarning, node.Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.timestampMismatchClearNodeFirst, node.Address));
             }
         }
 

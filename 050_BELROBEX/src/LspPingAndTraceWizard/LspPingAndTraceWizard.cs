@@ -76,14 +76,14 @@ namespace BELROBEX.LspPingAndTraceWizard
             XtranConnection connection = FindElement<XtranConnection>(wizardDataHandler.Connection);
             if (connection == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ConnectionNotFound, wizardDataHandler.Connection));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.connectionNotFound, wizardDataHandler.Connection));
                 return;
             }
 
             INode sourceNode = FindElement<INode>(wizardDataHandler.SourceNode);
             if (sourceNode == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SourceNodeIsNotSelected, wizardDataHandler.SourceNode));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.nodeNotFound, wizardDataHandler.SourceNode));
                 return;
             }
 
@@ -92,7 +92,7 @@ namespace BELROBEX.LspPingAndTraceWizard
             {
                 // A missing destination node is reported with the same error code that a missing
                 // source node uses.
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SourceNodeIsNotSelected, wizardDataHandler.DestinationNode));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.nodeNotFound, wizardDataHandler.DestinationNode));
                 return;
             }
 
@@ -100,7 +100,7 @@ namespace BELROBEX.LspPingAndTraceWizard
             // the path search.
             if (destinationNode.Equals(sourceNode))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SourceEqualsDestination, wizardDataHandler.SourceNode, wizardDataHandler.DestinationNode, wizardDataHandler.Connection ));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotLinkNodeToItself, wizardDataHandler.SourceNode, wizardDataHandler.DestinationNode, wizardDataHandler.Connection ));
                 return;
             }
 
@@ -108,7 +108,7 @@ namespace BELROBEX.LspPingAndTraceWizard
             // rejected here.
             if (!SourceNodeLERcheck(connection, sourceNode))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SourceNodeHasToBeALer, wizardDataHandler.SourceNode, wizardDataHandler.Connection));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.sourceNodeIsNotAnLSR, wizardDataHandler.SourceNode, wizardDataHandler.Connection));
                 return;
             }
 
@@ -118,7 +118,7 @@ namespace BELROBEX.LspPingAndTraceWizard
             {
                 // A failed path search is reported with the same error code as the
                 // source-equals-destination case.
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SourceEqualsDestination, wizardDataHandler.SourceNode, wizardDataHandler.DestinationNode, wizardDataHandler.Connection));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotLinkNodeToItself, wizardDataHandler.SourceNode, wizardDataHandler.DestinationNode, wizardDataHandler.Connection));
                 return;
             }
         }
@@ -191,21 +191,21 @@ namespace BELROBEX.LspPingAndTraceWizard
             XtranConnection connection = FindElement<XtranConnection>(wizardDataHandler.Connection);
             if (connection == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ConnectionNotFound, wizardDataHandler.Connection));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.connectionNotFound, wizardDataHandler.Connection));
                 return;
             }
 
             INode sourceNode = FindElement<INode>(wizardDataHandler.SourceNode);
             if (sourceNode == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SourceNodeIsNotSelected, wizardDataHandler.SourceNode));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.nodeNotFound, wizardDataHandler.SourceNode));
                 return;
             }
 
             INode destinationNode = FindElement<INode>(wizardDataHandler.DestinationNode);
             if (destinationNode == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SourceNodeIsNotSelected, wizardDataHandler.DestinationNode));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.nodeNotFound, wizardDataHandler.DestinationNode));
                 return;
             }
 

@@ -64,7 +64,7 @@ namespace BELROBEX.NetworkConfigurator.Connection
             if (!port.IsAvailable)
             {
                 result.AddErrorCode(
-                   new NCMethodResult(BELROBEX.Common.NCErrorCode.LinkPortAlreadyUsed,
+                   new NCMethodResult(BELROBEX.Common.NCErrorCode.linkportAlreadyUsedForService,
                                       port.ToString()));                            
             }            
             base.AddPort(port, sendNotification, ref result);
@@ -179,7 +179,7 @@ namespace BELROBEX.NetworkConfigurator.Connection
                             var port = Owner.FindElement<INCPort>(networkElementAddress);
                             if (port == null)
                             {
-                                result.AddErrorCode(new NCMethodResult(BELROBEX.Common.NCErrorCode.CouldNotFindNEinNetwork, networkElementAddress));
+                                result.AddErrorCode(new NCMethodResult(BELROBEX.Common.NCErrorCode.elementNotFound, networkElementAddress));
                                 // Loading stops at the first port that cannot be found, and ports
                                 // linked before it stay attached.
                                 break;
@@ -193,7 +193,7 @@ namespace BELROBEX.NetworkConfigurator.Connection
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(BELROBEX.Common.NCErrorCode.ElementParameterIllegalInScenario, "Invalid database ID while deserializing"));
+                result.AddErrorCode(new NCMethodResult(BELROBEX.Common.NCErrorCode.networkConfiguratorDeserializationFailed, "Invalid database ID while deserializing"));
             }
             Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug,
                           "Deserialisation complete for external lan {0}: result = {1}", this, result);

@@ -44,7 +44,7 @@ namespace BELROBEX.NetworkConfigurator.Connection
                 {
                     // Only reached with two or more nodes, since a single node needs no
                     // connection.
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.NO_FITTING_CONNECTION_SELECTED));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.connectionNotAvailable));
                 }
             }
             
@@ -383,7 +383,7 @@ namespace BELROBEX.NetworkConfigurator.Connection
             int count = firstConnection.GetOverlappedNodesWithConnection(secondConnection).Count();
             if (count > 1)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.CONNECTIONS_OVERLAP, firstConnection.Address, secondConnection.Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.connectionListOverlapsMultipleNodes, firstConnection.Address, secondConnection.Address));
                 success = false;
             }
             // Two ring connections may not share even a single node; only non ring pairs may meet
@@ -396,7 +396,7 @@ namespace BELROBEX.NetworkConfigurator.Connection
                     xFirstConnection.TopologyType == NCDefinitions.TopologyTypes.Ring &&
                     xSecondConnection.TopologyType == NCDefinitions.TopologyTypes.Ring)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.XRING_CONNECTION_POINTS_MORE_THAN_ONE, firstConnection.Address, secondConnection.Address));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.connectionListOverlapsMultipleNodes, firstConnection.Address, secondConnection.Address));
                     success = false;
                 }
             }
@@ -443,7 +443,7 @@ namespace BELROBEX.NetworkConfigurator.Connection
                 if (cast != null && cast.TopologyType == NCDefinitions.TopologyTypes.Point2Point)
                 {
                     success = false;
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.XTRAN_CONNECTION_NOT_ALLOWED_FOR_ETHERNET_SERVICES, cast.Address));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.connectionListContainsInvalidConnectionType, cast.Address));
                 }
             }
             return success;

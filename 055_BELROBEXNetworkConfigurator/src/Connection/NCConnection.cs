@@ -269,7 +269,7 @@ namespace BELROBEX.NetworkConfigurator.Connection
         {
             if (serviceExternalLanTerminationList.Count > 0)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.IllegalDelete_SVCExists));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.connectionCannotBeDeletedHasServices));
                 return false;
             }
 
@@ -435,11 +435,11 @@ namespace BELROBEX.NetworkConfigurator.Connection
         {
             if (portList.Contains(port))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.AlreadyChild, port.ToString()));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.portAlreadyInserted, port.ToString()));
             }
             else if (!port.IsCompatibleWith(this.ConnectionType))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ElementTypesNotCompatibleCC, port.ToString(), this.ConnectionType.ToString()));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.portNotCompatibleWithExternalLanType, port.ToString(), this.ConnectionType.ToString()));
             }
 
             if (result.Success)
@@ -451,13 +451,13 @@ namespace BELROBEX.NetworkConfigurator.Connection
                     // be symmetric.
                     if (!p.IsCompatibleWith(port) || !port.IsCompatibleWith(p))
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.CanNotAddToNC, port.ToString(), p.ToString(), ConnectionType.ToString()));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.portsNotCompatible, port.ToString(), p.ToString(), ConnectionType.ToString()));
                         break;
                     }
                     else
                         if (port != p && port.Node == p.Node && this.ConnectionType != NCDefinitions.ConnectionTypes.Pseudowire)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.CanNotAddToNC, port.ToString(), p.ToString(), ConnectionType.ToString()));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.portsNotCompatible, port.ToString(), p.ToString(), ConnectionType.ToString()));
                         }
                 }
             }
@@ -571,7 +571,7 @@ namespace BELROBEX.NetworkConfigurator.Connection
                     //check cloud list
                     if (ConnectionEvaluation.IsFittingCloudList(service.ConnectionList, service.InsertedNodes) == false)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.ConnectionDesignInvalidCloudMissing));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.connectionListContainsInvalidNeighbouringConnections));
                         break;
                     }
                 }
@@ -650,7 +650,7 @@ namespace BELROBEX.NetworkConfigurator.Connection
                     //check cloud list
                     if (ConnectionEvaluation.IsFittingCloudList(service.ConnectionList, service.InsertedNodes) == false)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.ConnectionDesignInvalidCloudMissing));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.connectionListContainsInvalidNeighbouringConnections));
                         break;
                     }
                 }

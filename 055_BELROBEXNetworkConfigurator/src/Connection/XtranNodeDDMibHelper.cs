@@ -186,7 +186,7 @@ namespace BELROBEX.NetworkConfigurator.Connection
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NodeNotSupportedByNc, node.Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownNodeType, node.Address));
             }
 
             return scenario;

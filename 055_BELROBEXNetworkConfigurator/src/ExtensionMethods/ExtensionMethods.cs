@@ -168,7 +168,7 @@ namespace BELROBEX.NetworkConfigurator.ExtensionMethods
             bool illegal = name.IndexOfAny(illegalChars) >= 0;
             if (illegal)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.IllegalCharacterNotAllowedInName, name));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalCharactersInName, name));
             }
 
             return illegal;

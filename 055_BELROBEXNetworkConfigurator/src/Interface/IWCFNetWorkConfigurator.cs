@@ -30,7 +30,7 @@ namespace BELROBEX.NetworkConfigurator.Interface
                     // Clearing drops partial matches, so an empty result with an error added means
                     // at least one address was missing.
                     elementList.Clear();
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.OK_ElementWithAddressNotFound, address.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, address.ToString()));
                     break;
                 }
             }
@@ -60,7 +60,7 @@ namespace BELROBEX.NetworkConfigurator.Interface
                     // An empty list returned here means a guid was not found, not that the input
                     // was empty.
                     elementList.Clear();
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.OK_ElementWithAddressNotFound, guid.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, guid.ToString()));
                     break;
                 }
             }

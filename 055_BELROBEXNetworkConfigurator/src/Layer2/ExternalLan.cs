@@ -53,7 +53,7 @@ namespace BELROBEX.NetworkConfigurator.Layer2
                 ExternalLan externalLan = Owner as ExternalLan;
                 if ((externalLan == null) || (externalLan.ConnectedServices.Count > 0))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ChangeOnlyPossibleIfNoAccessConnectedToExternalLan));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotChangeTrunkingValueForUsedExternalLan));
                 }
             }
         }
@@ -78,12 +78,12 @@ namespace BELROBEX.NetworkConfigurator.Layer2
 
             if (nc.FindElement<IConnection>(Address.CreateExternalLanAddress(cloudName)) != null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ExternalLanExists, cloudName));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.externalLanAlreadyExists, cloudName));
             }
 
             if (portList.Count == 0)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.PortListEmpty));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotCreateEmptyCloud));
             }
 
             // The port loop stops after the first port that has errors, but that port's pair
@@ -92,13 +92,13 @@ namespace BELROBEX.NetworkConfigurator.Layer2
             {
                 if (!port.IsAvailable)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.PortNotAvailable, port.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.portAlreadyConnected, port.ToString()));
                 }
                 else
                 {
                     if (!port.IsCompatibleWith(connectionType))
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidPortForConnectionType, port.ToString(), connectionType.ToString()));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.portNotCompatibleWithExternalLanType, port.ToString(), connectionType.ToString()));
                     }
                 }
 
@@ -107,14 +107,14 @@ namespace BELROBEX.NetworkConfigurator.Layer2
                 {
                     if (!ReferenceEquals(port, otherPort) && (port.IsCompatibleWith(otherPort) == false))
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.PortNotCompatible, port.ToString(), otherPort.ToString(), connectionType.ToString()));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.portNotCompatible, port.ToString(), otherPort.ToString(), connectionType.ToString()));
                     }
 
                     // Two ports on the same node are also refused, reported with the same
                     // PortNotCompatible code.
                     if (!ReferenceEquals(port, otherPort) && (port.Node == otherPort.Node))
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.PortNotCompatible, port.ToString(), otherPort.ToString(), connectionType.ToString()));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.portNotCompatible, port.ToString(), otherPort.ToString(), connectionType.ToString()));
                     }
                 }
                 
@@ -354,7 +354,7 @@ namespace BELROBEX.NetworkConfigurator.Layer2
         {
             if (!port.IsAvailable)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.PortNotAvailable, port.ToString()));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.portAlreadyConnected, port.ToString()));
             }
             base.AddPort(port, sendNotification, ref result);
         }
@@ -466,7 +466,7 @@ namespace BELROBEX.NetworkConfigurator.Layer2
                             INCPort port = Owner.FindElementByDatabaseId<INCPort>(dbPort, deserializationInfo, database);
                             if (port == null)
                             {
-                                result.AddErrorCode(new NCMethodResult(NCErrorCode.CannotRetrievePortFromConnectionElement, dbPort.NetworkElement_Name));
+                                result.AddErrorCode(new NCMethodResult(NCErrorCode.portNotFound, dbPort.NetworkElement_Name));
                                 // The first port that cannot be found stops the load; ports added
                                 // before it stay in place.
                                 break;
@@ -487,7 +487,7 @@ namespace BELROBEX.NetworkConfigurator.Layer2
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.DbIllegalArgument, "Invalid database ID while deserializing"));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.networkConfiguratorDeserializationFailed, "Invalid database ID while deserializing"));
             }
 
 
@@ -556,7 +556,7 @@ namespace BELROBEX.NetworkConfigurator.Layer2
                 canBeDeleted = !IsAutoCreated;
                 if (!canBeDeleted)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.CannotDeleteAutoInstance));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unableToDeleteAutoCreatedConnection));
                 }
             }
             return canBeDeleted;

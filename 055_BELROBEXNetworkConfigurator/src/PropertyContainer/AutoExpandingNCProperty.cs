@@ -62,7 +62,7 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
             {
                 Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Warning,
                     "AutoExpandingNCProperty propertiesInDatabase is null.");
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ElementNotFound));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound));
             }
 
             // Set even after the not-found error, so a failed load is not tried again.

@@ -115,7 +115,7 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
             {
                 // Clears errors from the lookup so only PropertyNotFound remains.
                 result.Clear();
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.PropertyNotFound));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.propertyNotFound));
             }
             return val;
         }
@@ -129,7 +129,7 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.PropertyNotFound));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.propertyNotFound));
                 // Returns an empty list rather than null, so callers can chain on it.
                 return new List<T>();
             }
@@ -168,7 +168,7 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
             {
                 // map wrong error code (sometimes used by the EM) to NC specific error code
                 result.Clear();
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.PropertyNotFound));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.propertyNotFound));
             }
             return ok;
         }
@@ -190,7 +190,7 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.PropertyNotFound));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.propertyNotFound));
             }
             return successfullyDone;
         }
@@ -203,7 +203,7 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
                 return prop.GetPropertyData(Selection.UseConfiguredElseRunningElseDefault, ref result);
             }
             result.Clear();
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.PropertyNotFound));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.propertyNotFound));
             return null;
         }
 
@@ -214,7 +214,7 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
             {
                 return prop.GetPropertyValueAsString(Selection.UseConfiguredElseRunningElseDefault, ref result);
             }
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.PropertyNotFound));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.propertyNotFound));
             return null;
         }
 
@@ -256,7 +256,7 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
             else
             {
                 result.Clear();
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.PropertyNotFound));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.propertyNotFound));
             }
             return ok;
         }
@@ -268,7 +268,7 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
             {
                 return prop.GetPropertyValueAsString(Selection.UseConfiguredElseRunningElseDefault, ref result);
             }
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.PropertyNotFound));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.propertyNotFound));
             // Returns an empty string where GetPropertyDataString returns null.
             return "";
         }
@@ -283,7 +283,7 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.PropertyNotFound));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.propertyNotFound));
             }
         }
 
@@ -309,7 +309,7 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
                 }
                 else
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ElementNotFound, "Unexpected database ID while serializing ElementNc!"));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, "Unexpected database ID while serializing ElementNc!"));
                 }
             }
 

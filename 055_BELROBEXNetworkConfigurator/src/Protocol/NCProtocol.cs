@@ -214,7 +214,7 @@ namespace BELROBEX.NetworkConfigurator.Protocol
                 NCProtocol other = Owner.FindElement<NCProtocol>(Address);
                 if (other != null && !ReferenceEquals(other, this))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ProtocolAlreadyExists, Address.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.protocolAlreadyExists, Address.ToString()));
                 }
             }
 
@@ -309,7 +309,7 @@ namespace BELROBEX.NetworkConfigurator.Protocol
             INCProtocol other = Owner.FindElement<INCProtocol>(newAddress);
             if (other != null && !ReferenceEquals(other, this))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ProtocolAlreadyExists, newAddress));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.protocolAlreadyExists, newAddress));
             }
 
             if (result.Success)
@@ -486,7 +486,7 @@ namespace BELROBEX.NetworkConfigurator.Protocol
 
             if (returnValue == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ProtocolDependentElementNotFoundGeneric, elementAddresses.ToCommaSeparatedString()));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFoundAsDependantElement, elementAddresses.ToCommaSeparatedString()));
             }
 
             return returnValue;
@@ -517,7 +517,7 @@ namespace BELROBEX.NetworkConfigurator.Protocol
             if (returnValue == null)
             {
                 // Throws if element is null, since element.Address is read when nothing was found.
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ProtocolDependentElementNotFoundGeneric, element.Address.ToString()));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFoundAsDependantElement, element.Address.ToString()));
             }
 
             return returnValue;
@@ -590,7 +590,7 @@ namespace BELROBEX.NetworkConfigurator.Protocol
 
             if (returnValue == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ProtocolDependentElementNotFoundGeneric, expPde.NetworkElements.ToCommaSeparatedString()));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFoundAsDependantElement, expPde.NetworkElements.ToCommaSeparatedString()));
             }
 
             return returnValue;
@@ -1355,7 +1355,7 @@ namespace BELROBEX.NetworkConfigurator.Protocol
                 }
                 else
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidProperty));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.propertyNotFound));
                 }
             }
         }
@@ -1774,7 +1774,7 @@ namespace BELROBEX.NetworkConfigurator.Protocol
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.DeserializationException, "Invalid database ID while deserializing"));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.networkConfiguratorDeserializationFailed, "Invalid database ID while deserializing"));
             }
 
             if (result.Success)
@@ -2295,7 +2295,7 @@ namespace BELROBEX.NetworkConfigurator.Protocol
                         // licensed so it is released later.
                         if (!result.Success &&
                             !result.Contains(ErrorCode.ErrorDomain.ProtocolSpecific,
-                                             (int) BELROBEX.Common.NCErrorCode.LicenseInsufficientCapability))
+                                             (int) BELROBEX.Common.NCErrorCode.LicensesForNodeTypeExceeded))
                         {
                             hasFailed = true;
                             break;

@@ -314,7 +314,7 @@ namespace BELROBEX.NetworkConfigurator.Protocol
 			}
 			else
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.PROTOCOL_SHARING_FORBIDDEN, new object[] { this }));
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.dependentElementNeedsToBeSharedToAddProtocol, new object[] { this }));
 			}
 		}
 
@@ -494,7 +494,7 @@ namespace BELROBEX.NetworkConfigurator.Protocol
 								if (newElement == null)
 								{
 									Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Warning, "Error while deserializing service {0}: Can't find network element (id={1})", this, propertyContainer.Lnk_Belrobex_NetworkElements);
-									result.AddErrorCode(new NCMethodResult(NCErrorCode.ELEMENT_NOT_FOUND, propertyContainer.Lnk_Belrobex_NetworkElements));
+									result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, propertyContainer.Lnk_Belrobex_NetworkElements));
 								}
 								else
 								{
@@ -540,14 +540,14 @@ namespace BELROBEX.NetworkConfigurator.Protocol
 						}
 						else
 						{
-							result.AddErrorCode(new NCMethodResult(NCErrorCode.NO_ELEMENT_FOUND_FOR_UNIKEY, addr.ToString()));
+							result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, addr.ToString()));
 						}
 					}
 				}
 			}
 			else
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.INVALID_ARUGEMENT, "Invalid database ID while deserializing"));
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.networkConfiguratorDeserializationFailed, "Invalid database ID while deserializing"));
 			}
 
 			// Properties are created by the owner protocol only after the elements are known,

@@ -54,7 +54,7 @@ namespace BELROBEX.NetworkConfigurator.Protocol {
 				// Reference inequality skips the protocol itself, so renaming a protocol to its
 				// own name passes; the name comparison is case-sensitive.
 				if (protocol != existingProtocol && protocol.Name.Equals(existingProtocol.Name)) {
-					result.AddErrorCode(new NCMethodResult(NCErrorCode.NOTUNIQUE_PROTOCOLNAME, protocol.Address));
+					result.AddErrorCode(new NCMethodResult(NCErrorCode.protocolAlreadyExists, protocol.Address));
 					// One error is enough; further duplicates are not reported.
 					break;
 				}
@@ -148,7 +148,7 @@ namespace BELROBEX.NetworkConfigurator.Protocol {
 				if (isNodeDownExisted) {
 					// The warning names only the first changed property; propertyData is non-empty
 					// here because base reported a change.
-					result.AddErrorCode(new NCMethodResult(NCErrorCode.CHANGE_SAVE_RESTART_REQUIRED, propertyData[0].PropertyName));
+					result.AddErrorCode(new NCMethodResult(NCErrorCode.warningSetPropertySucceededLoadNeeded, propertyData[0].PropertyName));
 				}
 			}
 			return changed;

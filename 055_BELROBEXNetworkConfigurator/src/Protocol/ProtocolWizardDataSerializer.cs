@@ -42,7 +42,7 @@ namespace BELROBEX.NetworkConfigurator.Protocol
 				{
 					// Returns null together with the error code, so callers must check both the
 					// result and the protocol.
-					result.AddErrorCode(new NCMethodResult(NCErrorCode.NetworkElementIsNotFoundExpected, wizardDataHandler.CreatedProtocolAddress));
+					result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, wizardDataHandler.CreatedProtocolAddress));
 				}
 			}
 			else

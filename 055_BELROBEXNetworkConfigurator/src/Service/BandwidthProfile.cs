@@ -127,12 +127,12 @@ namespace BELROBEX.NetworkConfigurator.Service
 		    // Both checks always run, so one profile can add two error codes to the result.
 		    if (Cir > Pir || Cbs > Pbs)
 			{
-                result.AddErrorCode((BELROBEX.Common.ErrorCode)new BELROBEX.Common.NCMethodResult(BELROBEX.Common.NCErrorCode.CommittedBwMaxRate, ToString()));
+                result.AddErrorCode((BELROBEX.Common.ErrorCode)new BELROBEX.Common.NCMethodResult(BELROBEX.Common.NCErrorCode.illegalBandwidthProfilePeekSmallerThanCommitted, ToString()));
 				valid = false;
 			}
 		    if (Cir != Pir || Cbs != Pbs)
 			{
-                result.AddErrorCode((BELROBEX.Common.ErrorCode)new BELROBEX.Common.NCMethodResult(BELROBEX.Common.NCErrorCode.UnsupportedConut430, ToString()));
+                result.AddErrorCode((BELROBEX.Common.ErrorCode)new BELROBEX.Common.NCMethodResult(BELROBEX.Common.NCErrorCode.qosIllegalPercentagesForCustomPacketSize, ToString()));
 				valid = false;
 			}
 			return valid;

@@ -153,7 +153,7 @@ namespace BELROBEX.NetworkConfigurator.Service
             Type serviceType = GetServiceType(serviceTypeName);
             if (serviceType == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ServiceTypeUnknown, serviceTypeName));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.serviceFactoryUnknownServiceType, serviceTypeName));
             }
             else
             {
@@ -183,7 +183,7 @@ namespace BELROBEX.NetworkConfigurator.Service
                 }
                 if (newService == null)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.CreateServiceFailed, serviceName, serviceTypeName));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.serviceFactoryCreationFailed, serviceName, serviceTypeName));
                 }
             }
             return newService;
@@ -211,7 +211,7 @@ namespace BELROBEX.NetworkConfigurator.Service
             Type serviceType = GetServiceType(serviceTypeName);
             if (serviceType == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ServiceTypeUnknown, serviceTypeName));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.serviceFactoryUnknownServiceType, serviceTypeName));
             }
             else
             {
@@ -231,7 +231,7 @@ namespace BELROBEX.NetworkConfigurator.Service
                 }
                 if (newService == null)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.CreateServiceFailed, databaseID, serviceTypeName));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.serviceFactoryCreationFailed, databaseID, serviceTypeName));
                 }
             }
             return newService;

@@ -234,7 +234,7 @@ namespace BELROBEX.NetworkConfigurator.Service
                     List<int> maintId = reservationManager.FindAvailableLabels(pw.SourceNode, pw.DestinationNode, 1, maintIds.Values);
                     if (maintId.Count != 1)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.InsufficientMaintIdsForRaps, Address, pw.SourceNode, pw.DestinationNode));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.RapsMaintenanceIdsNotFfound, Address, pw.SourceNode, pw.DestinationNode));
                         // On the first failure the method returns without writing anything, so the
                         // stored IDs stay as they were.
                         return;
@@ -269,7 +269,7 @@ namespace BELROBEX.NetworkConfigurator.Service
             // than from generation.
             if (!IsMeasured && (MaintenanceIds.Count != Pseudowires.Count))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.InconsistentMaintIdCountForRaps, Address, MaintenanceIds.Count, Pseudowires.Count));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.RapsMaintenanceIdGenerationError, Address, MaintenanceIds.Count, Pseudowires.Count));
                 return;
             }
             var reservationManager = Owner.GetReservationManager(Interface.ReservationManagerTypes.RapsMaintenanceIdManager);
@@ -506,7 +506,7 @@ namespace BELROBEX.NetworkConfigurator.Service
 
                 if (vlan == -1)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.NoFreeVlanIndexOnAllEdgenodesAvailable));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.noFreeVlanIdsFound));
                     return;
                 }
 

@@ -152,7 +152,7 @@ namespace BELROBEX.NetworkConfigurator.Service
             // allowed values.
             if (NetworkConfigurator.IsReservedServiceVlan(vid))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SingleNodeVlanServiceIdInvalid,
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.invalidVlanId,
                     vid,
                     Address,
                     NetworkConfigurator.NC.AppSettings.GetSetting<int>("ServiceVlanIndexMin"),
@@ -247,14 +247,14 @@ namespace BELROBEX.NetworkConfigurator.Service
             var otherServices = port.GetServicesOnBackendPort<IVlanService>().Where(service => service != this && service.GetVlanIdForElement(port.LoadOwner) == vid);
             foreach (var otherService in otherServices)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.VlanAlreadyUsed, vid, port.Address, otherService.Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.vlanAlreadyInuseInPort, vid, port.Address, otherService.Address));
                 success = false;
             }
             // Checked even after conflicts are found, so both kinds of error are reported
             // together.
             if (NetworkConfigurator.IsReservedServiceVlan(vid))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SingleNodeVlanServiceIdInvalid,
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.invalidVlanId,
                     vid,
                     Address,
                     NetworkConfigurator.NC.AppSettings.GetSetting<int>("ServiceVlanIndexMin"),
@@ -605,7 +605,7 @@ namespace BELROBEX.NetworkConfigurator.Service
                         {
                             // Any modification that matches no element adds an error, and that
                             // error stops the domain event below.
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpModificationNotAssociatedWithService, mstPModificationInfo.ElementAddress, mstPModificationInfo.SelectedRegion));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpInvalidModification, mstPModificationInfo.ElementAddress, mstPModificationInfo.SelectedRegion));
                         }
                         else
                         {

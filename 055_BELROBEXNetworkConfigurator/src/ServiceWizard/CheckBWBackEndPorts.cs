@@ -64,7 +64,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
                 // required bandwidth.
                 if (firstPortWithAvailableBandwidth.Equals(default(KeyValuePair<Address, Tuple<double, int>>)))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.NotEnoughAvailableBandwidthOnAnyPortOnCard, card.Key));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.L3ServiceTooMuchBWNeeded, card.Key));
                 }
                 else
                 {

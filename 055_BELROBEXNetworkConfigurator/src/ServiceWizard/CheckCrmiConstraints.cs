@@ -62,7 +62,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
 						BandwidthProfile networkBwp = wizardDataHandler.ServiceNetworkBandwidthProfile.ToNetworkBandwidth(wizardDataHandler.AveragePacketSize, wizardDataHandler.ServiceRelatedOverhead);
 						wizardDataHandler.ServiceNetworkBurstSize = networkBwp.Cbs;
 					}
-					result.AddErrorCode(new NCMethodResult(NCErrorCode.BANDWIDTH_PROFILE_INVALID_CRMI,
+					result.AddErrorCode(new NCMethodResult(NCErrorCode.warningCrmiLimitVerificationChangedDefaults,
 						NC.AppSettings.GetSetting<int>("CrmiMin") / (float)1000, NC.AppSettings.GetSetting<int>("CrmiMax") / (float)1000,
 						wizardDataHandler.ServiceNetworkBurstSize, networkCbsOld, crmi));
 				}
@@ -80,7 +80,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
 					// CrmiMax limit.
 					int adjustedBurstSize = Math.Max(burstSize, portBased ? maxFrameSize : maxFrameSize + 22 + wizardDataHandler.ServiceRelatedOverhead);
 					wizardDataHandler.ServiceNetworkBurstSize = adjustedBurstSize;
-					result.AddErrorCode(new NCMethodResult(NCErrorCode.BANDWIDTH_PROFILE_INVALID_CRMI,
+					result.AddErrorCode(new NCMethodResult(NCErrorCode.warningCrmiLimitVerificationChangedDefaults,
 						NC.AppSettings.GetSetting<int>("CrmiMin") / (float)1000, NC.AppSettings.GetSetting<int>("CrmiMax") / (float)1000,
 						wizardDataHandler.ServiceNetworkBurstSize, netwCbsOld, crmi));
 				}
@@ -92,7 +92,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
 					BandwidthProfile acBandwidthProfile = portSettings.GetAcBandwidth();
 					if (acBandwidthProfile.Crmi < NC.AppSettings.GetSetting<int>("CrmiMin") / (float)1000 || acBandwidthProfile.Crmi > NC.AppSettings.GetSetting<int>("CrmiMax") / (float)1000)
 					{
-						result.AddErrorCode(new NCMethodResult(NCErrorCode.BANDWIDTH_PROFILE_PORT_INVALID_CRMI,
+						result.AddErrorCode(new NCMethodResult(NCErrorCode.warningCrmiLimitVerificationFailed,
 							portSettings.PortAddress, NC.AppSettings.GetSetting<int>("CrmiMin") / (float)1000,
 							NC.AppSettings.GetSetting<int>("CrmiMax") / (float)1000, acBandwidthProfile.Crmi));
 					}

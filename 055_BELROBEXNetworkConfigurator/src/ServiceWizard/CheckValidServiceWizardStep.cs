@@ -116,7 +116,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
 					string affectedElements = wizardDataHandler.MstpModifications.Select(m => m.ElementAddress).ToCommaSeparatedString();
 					// Any error code from the MSTP region check is replaced by one that lists the
 					// affected elements.
-					result.ChangeErrorCode(ErrorCode.ErrorDomain.Service, 646, new NCMethodResult(NCErrorCode.CHANGING_MSTP_REGION_NOT_ALLOWED, affectedElements));
+					result.ChangeErrorCode(ErrorCode.ErrorDomain.Service, 646, new NCMethodResult(NCErrorCode.MstpInvalidModification, affectedElements));
 				}
 			}
 
@@ -145,7 +145,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
 					// checks run.
 					if (conflictingElements.Any())
 					{
-						result.AddErrorCode(new NCMethodResult(NCErrorCode.CONFLICTING_VLAN_IDS_TRANSPARENT, ethernetDataHandler.DefaultVlan, conflictingElements.Select(e => e.Address).ToCommaSeparatedString()));
+						result.AddErrorCode(new NCMethodResult(NCErrorCode.vlanAlreadyInuseOnDevice, ethernetDataHandler.DefaultVlan, conflictingElements.Select(e => e.Address).ToCommaSeparatedString()));
 						return;
 					}
 				}
@@ -158,7 +158,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
 				// A value of -1 means there is no port limit.
 				if (CreatedService.MaximumNumberOfPorts != -1 && CreatedService.InsertedPorts.Count > CreatedService.MaximumNumberOfPorts)
 				{
-					result.AddErrorCode(new NCMethodResult(NCErrorCode.SERVICE_TOO_MANY_PORTS, CreatedService.MaximumNumberOfPorts, CreatedService.InsertedPorts.Count));
+					result.AddErrorCode(new NCMethodResult(NCErrorCode.tooMuchPortsInsertedIntoService, CreatedService.MaximumNumberOfPorts, CreatedService.InsertedPorts.Count));
 				}
 			}
 
@@ -166,7 +166,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
 			{
 				if (wizardDataHandler.IsModifying)
 				{
-					NCMethodResult remark = new NCMethodResult(NCErrorCode.SERVICE_RECREATED);
+					NCMethodResult remark = new NCMethodResult(NCErrorCode.serviceWillBeReceated);
 					// The "recreated" remark is added or removed, so it reflects only the current
 					// attempt and never appears twice.
 					if (IsRecreatedService(wizardDataHandler.CreatedService, existingServiceGuid))

@@ -404,12 +404,12 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
 		{
 			if (!InsertedPorts.Contains(portAddress))
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.PortNotBelongToService, portAddress));
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.portIsNotASelectedPortInThisService, portAddress));
 				return;
 			}
 			if (AllVirtualSwitchPortsInTheNetwork.Contains(portAddress) || AllBackendSwitchPortsInTheNetwork.Contains(portAddress))
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.VlanCannotBeSetOnAVirtualSwitchPortOrOnABackendSwitchPort));
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotAddNonSwitchPortToVlanInMixedServices));
 				return;
 			}
 			// Switch ports in a mixed service keep one config per VLAN ID; all other ports keep
@@ -442,7 +442,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
 			var egressConvertVlan = config.EgressConvertVlan;
 			if (AllSwitchPortsInTheNetwork.Contains(portAddress) && config.EgressConvertMode == VlanTagConversionMode.PriorityTag)
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.PriorityTaggingNotSupported, portAddress));
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.vlanTagUntagEgressPrioTagIsNotAvailableForSwitchPorts, portAddress));
 				return;
 			}
 			// A missing or non-positive egress VLAN drops the whole per-VLAN map for the port; a
@@ -463,7 +463,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
 		{
 			if (AllSwitchPortsInTheNetwork.Contains(portAddress) && config.EgressConvertMode == VlanTagConversionMode.PriorityTag)
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.PriorityTaggingNotSupported, portAddress));
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.vlanTagUntagEgressPrioTagIsNotAvailableForSwitchPorts, portAddress));
 				return;
 			}
 			// VlanTagUntagConfigPerPort returns fresh copies, so edits to this dictionary only
@@ -672,7 +672,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
         {
             if (!ETreeEnabled)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.CantSetETreeModeNotEnabledForService, portAddress));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.ETreeCanNotSetETreeModeForPortWhenETreeIsDisabled, portAddress));
                 return;
             }
             if (SelectedPorts.Contains(portAddress))
@@ -681,7 +681,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.CantSetETreeModeOnUnselectedPort, portAddress));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.portIsNotASelectedPortInThisService, portAddress));
             }
         }
 
@@ -795,7 +795,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
 		{
 			if (!InsertedPorts.Contains(address))
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.PortNotBelongToService));
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.portIsNotASelectedPortInThisService));
 				return;
 			}
 
@@ -815,14 +815,14 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
 		{
 			if (!InsertedPorts.Contains(address))
 			{
-				result.AddNcErrorCode(NCErrorCode.PortNotBelongToService);
+				result.AddNcErrorCode(NCErrorCode.portIsNotASelectedPortInThisService);
 				return;
 			}
 			// VLAN lists can only be set on switch or virtual switch ports; other ports get an
 			// error.
 			if (!AllSwitchPortsInTheNetwork.Contains(address) && !AllVirtualSwitchPortsInTheNetwork.Contains(address))
 			{
-				result.AddNcErrorCode(NCErrorCode.PortNotInVlanExpansionMode);
+				result.AddNcErrorCode(NCErrorCode.cannotAddNonSwitchPortToVlanInMixedServices);
 				return;
 			}
 			
@@ -876,12 +876,12 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
                 var portVlanIdList = GetPortVlanIdList();
                 if (switchPorts.Any(p => !portVlanIdList.ContainsKey(p) || !portVlanIdList[p].Any()))
                 {
-                    result.AddNcErrorCode(NCErrorCode.AtLeastOnePortInMixedManagedVlan);
+                    result.AddNcErrorCode(NCErrorCode.everyEndpointMustBeIncludedInAVLAN);
                 }
                 // Every VLAN ID used on a port must have a name in SelectedMixedVlanIDsAndNames.
                 if (portVlanIdList.SelectMany(p => p.Value).Except(SelectedMixedVlanIDsAndNames.Keys).Any())
                 {
-                    result.AddNcErrorCode(NCErrorCode.AtleastOnePortVlanIdNotBoundToAMixedVlanName);
+                    result.AddNcErrorCode(NCErrorCode.oneOrMoreEndpointVlansAreUndefined);
                 }
             }
 		}

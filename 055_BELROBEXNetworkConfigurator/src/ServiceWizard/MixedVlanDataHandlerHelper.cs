@@ -188,13 +188,13 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
             // Ingress convert mode of untagged to tagged shall only be allowed for one vlan per switch port in case of mixed services
             if (wizardDataHandler.VlanTagUntagConfigPerSwitchPortForMixedService.Where(kvp => kvp.Value.Count(v => v.Value.IngressConvertUntagged == EthernetDefines.IngressConvertMode.Tag) > 1).Select(kvp => kvp.Key).ToList().Any())
             {                
-               result.AddErrorCode(new NCMethodResult(NCErrorCode.TaggingMultipleVlanInSameSwitchPortNotAllowed));
+               result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotSetIngressTaggingMoreThanOnce));
                return false;
             }
             // Egress convert mode of tagged to untagged shall only be allowed for one vlan per switch port in case of mixed services
             if (wizardDataHandler.VlanTagUntagConfigPerSwitchPortForMixedService.Where(kvp => kvp.Value.Count(v => v.Value.EgressConvertMode == EthernetDefines.VlanTagConversionMode.Untag) > 1).Select(kvp => kvp.Key).ToList().Any())
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.UntaggingMultipleVlanInSameSwitchPortNotAllowed));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotSetEgressUnTaggingMoreThanOnce));
                 return false;
             }
             

@@ -290,7 +290,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
             else
             {
                 result.AddErrorCode(
-                    new NCMethodResult(NCErrorCode.SERVICE_WITH_ADDRESS_DID_NOT_EXIST,
+                    new NCMethodResult(NCErrorCode.serviceNotFound,
                                        string.Format("{0} (VLAN {1})", parentService, vlan)));
             }
         }
@@ -455,7 +455,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
             IService service = FindElement<IService>(address);
             if (service == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SERVICE_WITH_ADDRESS_DID_NOT_EXIST, address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.serviceNotFound, address));
             }
 
             return service;

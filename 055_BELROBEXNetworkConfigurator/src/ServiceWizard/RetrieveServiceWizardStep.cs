@@ -41,7 +41,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
             IService service = FindElement<IService>(wizardDataHandler.CreatedService);
             if(service == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ELEMENT_WITH_ADDRESSS_NOT_FOUND, wizardDataHandler.CreatedService));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, wizardDataHandler.CreatedService));
                 return;
             }
 

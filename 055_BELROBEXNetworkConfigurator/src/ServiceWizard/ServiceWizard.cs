@@ -303,7 +303,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
                             var con = Owner.FindElement<IXtranConnection>(conAddress);
                             if (con == null)
                             {
-                                result.AddErrorCode(new NCMethodResult(NCErrorCode.ERR_NC_NotValidDetailedConnection, conAddress));
+                                result.AddErrorCode(new NCMethodResult(NCErrorCode.connectionNotFound, conAddress));
                             }
                             else if (!createdService.ConnectionList.Contains(con))
                                 createdService.InsertConnection(con, ref result);
@@ -431,7 +431,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
                 foreach (var port in ports.Where(p => !wizardDataPortQosSettings.Any(pq => pq.PortAddress.Equals(p.Address))))
                 {
                     if (port.QosConfigurable)
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.ERR_NC_QoSSettings_PortPolicers, port.Address));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.qosPolicerNotSetForPort, port.Address));
                 }
             }
 
@@ -460,7 +460,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
                             createdService.SetPortAcBandwidthProfile(portToSetQos, profile, pmtu, wizardData.ServicePriority, ref result);
 
                         if (verifyShapersAndPolicers && port.QosConfigurable)
-                            CheckProfile(profile, portToSetQos, NCErrorCode.ERR_NC_QoSSettings_PortPolicers, ref result);
+                            CheckProfile(profile, portToSetQos, NCErrorCode.qosPolicerNotSetForPort, ref result);
                     }
                 }
             }
@@ -485,10 +485,10 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
 
                         if (verifyShapersAndPolicers)
                         {
-                            CheckProfile(lspFwPolicer, lsp.SourceNode, lsp.DestinationNode, NCErrorCode.ERR_NC_QoSSettings_LSPPolicers, ref result);
-                            CheckProfile(lspBwPolicer, lsp.DestinationNode, lsp.SourceNode, NCErrorCode.ERR_NC_QoSSettings_LSPPolicers, ref result);
-                            CheckProfile(lspFwShaper, lsp.SourceNode, lsp.DestinationNode, NCErrorCode.ERR_NC_QoSSettings_LSPShapers, ref result);
-							CheckProfile(lspBwShaper, lsp.DestinationNode, lsp.SourceNode, NCErrorCode.ERR_NC_QoSSettings_LSPShapers, ref result);
+                            CheckProfile(lspFwPolicer, lsp.SourceNode, lsp.DestinationNode, NCErrorCode.qosPolicerNotSet, ref result);
+                            CheckProfile(lspBwPolicer, lsp.DestinationNode, lsp.SourceNode, NCErrorCode.qosPolicerNotSet, ref result);
+                            CheckProfile(lspFwShaper, lsp.SourceNode, lsp.DestinationNode, NCErrorCode.qosShaperNotSet, ref result);
+							CheckProfile(lspBwShaper, lsp.DestinationNode, lsp.SourceNode, NCErrorCode.qosShaperNotSet, ref result);
                         }
 
                         // A pseudowire is only touched when at least one of the four profiles is
@@ -543,7 +543,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
                 if (profile.Crmi < NC.AppSettings.GetSetting<int>("CrmiMin") / 1000f
                     || profile.Crmi > NC.AppSettings.GetSetting<int>("CrmiMax") / 1000f)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ERR_NC_CrmiConstraint, port.Address, (NC.AppSettings.GetSetting<int>("CrmiMin") / (float)1000), (NC.AppSettings.GetSetting<int>("CrmiMax") / (float)1000), profile.Crmi));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.warningCrmiLimitVerificationFailed, port.Address, (NC.AppSettings.GetSetting<int>("CrmiMin") / (float)1000), (NC.AppSettings.GetSetting<int>("CrmiMax") / (float)1000), profile.Crmi));
                 }
             }
         }

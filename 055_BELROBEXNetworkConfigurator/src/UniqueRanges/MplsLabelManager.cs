@@ -44,7 +44,7 @@ namespace BELROBEX.NetworkConfigurator.UniqueRanges
 			// MinLabel and Maxabel read the settings on each access. The available list is built
 			// once at construction, so a later setting change moves the range check but not the
 			// list.
-			result.AddErrorCode(new NCMethodResult(NCErrorCode.MplsLabelAssignmentCanceledDueToOutOfRange, label, MinLabel, Maxabel));
+			result.AddErrorCode(new NCMethodResult(NCErrorCode.mplsLabelOutOfRange, label, MinLabel, Maxabel));
 		}
 	}
 }

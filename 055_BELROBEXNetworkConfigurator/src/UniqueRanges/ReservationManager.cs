@@ -69,7 +69,7 @@ namespace BELROBEX.NetworkConfigurator.UniqueRanges
 		/// <param name="result">The result to add the error to.</param>
 		protected virtual void AddLabelInUseErrorCode(int label, MethodResult result)
 		{
-			result.AddErrorCode(new NCMethodResult(NCErrorCode.LabelUnavailable, label));
+			result.AddErrorCode(new NCMethodResult(NCErrorCode.ReservationManagerLabelIsInUse, label));
 		}
 
 		/// <summary>
@@ -81,7 +81,7 @@ namespace BELROBEX.NetworkConfigurator.UniqueRanges
 		/// <param name="result">The result to add the error to.</param>
 		protected virtual void AddOutOfRangeErrorCode(int label, MethodResult result)
 		{
-			result.AddErrorCode(new NCMethodResult(NCErrorCode.LabelNotInRange, label, this.MinLabel, this.Maxabel));
+			result.AddErrorCode(new NCMethodResult(NCErrorCode.ReservationManagerLabelOutOfRange, label, this.MinLabel, this.Maxabel));
 		}
 
 		/// <summary>

@@ -25,7 +25,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             if (wizardDataHandler == null)
             {
                 Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Warning, "No wizardDataHandler found for Wizard {0}", WizardName);
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.WIZARD_CANNOT_FIND_STEP_HANDLER, input.ToString()));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.noHandlerFoundForWizardData, input.ToString()));
                 return input;
             }
 
@@ -35,7 +35,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 
             if (stepHandler == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.WIZARD_CANNOT_FIND_STEP_HANDLER, input.ToString()));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.noHandlerFoundForWizardData, input.ToString()));
                 return input;
             }
             

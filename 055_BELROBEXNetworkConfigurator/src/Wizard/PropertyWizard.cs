@@ -26,7 +26,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             PropertyWizardStepHandler<T> stepHandler = FindHandler(wizardDataHandler);
             if (stepHandler == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.WIZARD_CANNOT_FIND_STEP_HANDLER, input.ToString()));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.noHandlerFoundForWizardData, input.ToString()));
             }
             else
             {

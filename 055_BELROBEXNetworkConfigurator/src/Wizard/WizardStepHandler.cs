@@ -260,7 +260,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             else
             {
                 // Anything that is not an NCProtocol is reported as an unreachable node.
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.CannotContactNode));  
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.nodeIsNotReachable));  
             }
         }
 

@@ -39,13 +39,13 @@ namespace BELROBEX.WizardVirtualLan
 			if (wizardDataHandler.InsertedExternalLans.Count == 0 && wizardDataHandler.InsertedPorts.Count == 0)
 			{
 				// Both checks always run, so both errors can be reported together.
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.NothingConfigured, wizardDataHandler.VirtualLanName));
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotCreateEmptyCloud, wizardDataHandler.VirtualLanName));
 			}
 
 			// Prüfung 2: Falls ein Service unter der gegebenen Adresse bereits existiert, wird ein Fehler geworfen
 			if (FindElement<IVirtualLan>(Address.CreateServiceAddress(wizardDataHandler.VirtualLanName, AddressSubtypes.VirtualLan)) != null)
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.ObjectWithAddressAlreadyConfigured, wizardDataHandler.VirtualLanName));
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.virtualLanAlreadyExists, wizardDataHandler.VirtualLanName));
 			}
 
 			#endregion CHECKS

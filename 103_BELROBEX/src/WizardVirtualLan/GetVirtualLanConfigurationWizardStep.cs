@@ -33,7 +33,7 @@ namespace BELROBEX.WizardVirtualLan
 			VirtualLan selectedVLan = FindElement<VirtualLan>(wizardDataHandler.CreatedVirtualLan);
 			if (selectedVLan == null)
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.VirtualLanDoesNotExist, wizardDataHandler.CreatedVirtualLan));
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.virtualLanNotFound, wizardDataHandler.CreatedVirtualLan));
 			}
 
 			if (result.Success)

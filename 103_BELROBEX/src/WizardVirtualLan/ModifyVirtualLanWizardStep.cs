@@ -51,7 +51,7 @@ namespace BELROBEX.WizardVirtualLan
 
 			if (Protocol == null)
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.VirtualLanDoesNotExist, wizardDataHandler.CreatedVirtualLan));
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.virtualLanNotFound, wizardDataHandler.CreatedVirtualLan));
 			}
 
 			// Prüfung: Darf der gegebene Name nicht von einem anderen Service verwendet werden
@@ -61,7 +61,7 @@ namespace BELROBEX.WizardVirtualLan
 				// finding itself under its own name is fine.
 				VirtualLan serviceUsingNewName = FindElement<VirtualLan>(Address.CreateServiceAddress(VirtualLan.VirtualLanServiceType,wizardDataHandler.VirtualLanName,AddressSubtypes.VirtualLan));
 				if ((serviceUsingNewName != null) && (serviceUsingNewName != Protocol))
-					result.AddErrorCode(new NCMethodResult(NCErrorCode.ObjectWithAddressAlreadyConfigured, wizardDataHandler.VirtualLanName));
+					result.AddErrorCode(new NCMethodResult(NCErrorCode.virtualLanAlreadyExists, wizardDataHandler.VirtualLanName));
 
 				// Works on the VLAN's current nodes, before any port or connection changes are
 				// applied.
@@ -73,7 +73,7 @@ namespace BELROBEX.WizardVirtualLan
 			{
 				// The VID is fixed after creation. The tagging logic below compares connection
 				// VIDs against Protocol.UsedVID.
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.CannotAlterVirtualLanVlanID));
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.modifyVirtualLanVIDCannotBeModified));
 			}
 
 			#endregion CHECKS
@@ -191,7 +191,7 @@ namespace BELROBEX.WizardVirtualLan
 			// edits above have already been applied at this point.
 			if (result.Success && !ConnectionEvaluation.IsFittingConnectionList(involvedConnections, involvedNodes))
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.InsufficientHardwareResources));
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.connectionListContainsInvalidNeighbouringConnections));
 			}
 
 			#endregion Determine modifications

@@ -296,7 +296,7 @@ namespace BELROBEX.WizardVirtualLan
                 if (!vlanPort.IsVirtualLanEndPort)
                 {
                     // 81 - m_virtualLanConnectionPort_only_ports_allow_selection
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.m_virtualLanConnectionPort_only_ports_allow_selection, new object[] { port }));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalPortToAdd, new object[] { port }));
                     ret = false;
                 }
             }
@@ -409,7 +409,7 @@ namespace BELROBEX.WizardVirtualLan
             else
             {
                 // 80 - m_INVALID_VID_%1%
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.m_INVALID_VID, new object[] { vid }));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalVID, new object[] { vid }));
             }
 
             if (result.Success)
@@ -454,7 +454,7 @@ namespace BELROBEX.WizardVirtualLan
             if (!VLan.IsValidVid(UsedVID))
             {
                 ret = false;
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.m_INVALID_VID, new object[] { UsedVID }));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalVID, new object[] { UsedVID }));
             }
 
             return ret;
@@ -486,7 +486,7 @@ namespace BELROBEX.WizardVirtualLan
                     if (!node.IsFreeVid(UsedVID))
                     {
                         // 32 - m_VID_NOT_AVAILABLE_%1%_NODE_%2%
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.m_VID_NOT_AVAILABLE, new object[] { UsedVID, node.Address }));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.vidNotAvailable, new object[] { UsedVID, node.Address }));
                         break;
                     }
                 }
@@ -655,7 +655,7 @@ namespace BELROBEX.WizardVirtualLan
                         if (networkVLan == null)
                         {
                             // 43 - m_missingElementInDeserializationProcess_%1%
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.m_missingElementInDeserializationProcess, new object[] { dbVlan.Vlan_Id }));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.networkConfiguratorDeserializationFailed, new object[] { dbVlan.Vlan_Id }));
                             break;
                         }
 

@@ -156,7 +156,7 @@ namespace BELROBEX.WizardVirtualLan
         public void InsertConnection(Address externalLanAddress)
         {
             if (!AvailableExternalLans.Contains(externalLanAddress))
-                throw new Exception(new NCMethodResult(NCErrorCode.WizardExternalLanNotAvailable, externalLanAddress).ToString());
+                throw new Exception(new NCMethodResult(NCErrorCode.ExternalLanIsNotAvailableForAdding, externalLanAddress).ToString());
 
             WizardData.AddInvolvedElement<Address>("ExternalLans", externalLanAddress);
         }

@@ -220,7 +220,7 @@ namespace BELROBEX.WizardVRF
                         string messageBoxTtile = GuiTranslation.Translate("TitleWizardInfoPage");
                         // The NCMethodResult is built only to get its translated ErrorText for the
                         // warning body.
-                        DXMessageBox.Show(new NCMethodResult(NCErrorCode.NeedModuleWarning, string.Join(Environment.NewLine, dataHandler.ProtocolsThatNeedWarning.Select(p => p.ToString()))).ErrorText, messageBoxTtile, MessageBoxButton.OK, MessageBoxImage.Warning);
+                        DXMessageBox.Show(new NCMethodResult(NCErrorCode.vrfInterfaceIPModifyInterferesWithOtherProtocols, string.Join(Environment.NewLine, dataHandler.ProtocolsThatNeedWarning.Select(p => p.ToString()))).ErrorText, messageBoxTtile, MessageBoxButton.OK, MessageBoxImage.Warning);
                     }
                     // Set after the warning so the new data is in place whatever the user does
                     // with the message box.

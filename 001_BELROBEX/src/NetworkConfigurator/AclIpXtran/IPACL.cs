@@ -141,7 +141,7 @@ namespace BELROBEX.NetworkConfigurator.AclIpXtran
                 BELROBEX.Common.DomainEvents.Raise(domainEvent);
                 if (domainEvent.EnabledAclProtocol != null && domainEvent.EnabledAclProtocol != this)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ConfiguringIpAclIsNotAllowedE403, port, domainEvent.EnabledAclProtocol.Address));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.aclCannotUseDifferentAclsOnOneAc, port, domainEvent.EnabledAclProtocol.Address));
                 }
             }
             // Also false when the caller passed in a result that already carries an error. In that
@@ -193,7 +193,7 @@ namespace BELROBEX.NetworkConfigurator.AclIpXtran
                 // release pass below does not run.
                 if (cfg.EnableIpAcl && !(cfg.Rules.Any()))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.IpAclPortWithoutRules400, cfg.PortAddress));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ipAclNoRulesDefinedForPort, cfg.PortAddress));
                     return;
                 }
 
@@ -284,7 +284,7 @@ namespace BELROBEX.NetworkConfigurator.AclIpXtran
             // enough to pass.
             if (!Configuration.Any(c => c.Rules.Any()))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.AutomaticConfiguringNotPossible401));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.ipAclIllegalConfigurationNoRulesAreCreated));
                 return false;
             }
 
@@ -776,7 +776,7 @@ namespace BELROBEX.NetworkConfigurator.AclIpXtran
         public override void AddElementToProtocol(IElementNc element, ref MethodResult result)
         {
             // Elements cannot be added directly. Ports come only from the service through AddPort.
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.ProtocolAddOrReplaceElementNotPossibleE60, element));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotAddElementToProtocol, element));
         }
 
         public override void RemoveElementFromProtocol(IElementNc element, ref MethodResult result)
@@ -793,7 +793,7 @@ namespace BELROBEX.NetworkConfigurator.AclIpXtran
         public override bool CanBeAutoRemoved(IElementNc elementNc, ref MethodResult result)
         {
             // This protocol is never removed automatically.
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.ProtocolsCanNotBeAutoRemovedE79, elementNc, this));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.deleteFailedRemoveEnabledProtocolsFirst, elementNc, this));
             return false;
         }
 
@@ -882,7 +882,7 @@ namespace BELROBEX.NetworkConfigurator.AclIpXtran
             if (interSection.Any())
             {
                 var ports = interSection.ToCommaSeparatedString();
-                domainEvent.RaisedErrors.Add(new NCMethodResult(NCErrorCode.UnsuccessfulSettingServiceIpAclOfProtocolE271, ports, this));
+                domainEvent.RaisedErrors.Add(new NCMethodResult(NCErrorCode.lagCreationFailedCannotUsePortUsedInACLProtocol, ports, this));
             }
 
             return true;

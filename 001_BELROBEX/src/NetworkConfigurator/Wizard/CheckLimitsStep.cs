@@ -46,7 +46,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                     // Check whether the element supports all rules
                     if (element.MaxNumberIPAclRules - usedRules < 0)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.NOT_ENOUGH_MEMORY_FOR_IPACL_RULES,
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.ipAclMaxAmountOfRulesReached,
                             loadOwnerAddress, element.MaxNumberIPAclRules));
                     }
                 }

@@ -62,7 +62,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                 Protocol = FindElement<IPACL>(dataHandler.CreatedProtocol);
                 if (Protocol == null)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ELEMENT_NOT_FOUND, dataHandler.CreatedProtocol));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, dataHandler.CreatedProtocol));
                 }
             }
             else
@@ -70,11 +70,11 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                 var service = FindElement<BELROBEX.NetworkConfigurator.Service.IService>(dataHandler.SelectedService);
                 if (service == null)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ELEMENT_NOT_FOUND, dataHandler.SelectedService));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, dataHandler.SelectedService));
                 }
                 else if (service.GetEnabledProtocols<IPACL>(IPACL.ProtocolTypeName).Count > 0)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.SERVICE_ALREADY_USES_IP_ACL, service.Address));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ipAclOnlyOneProtocolAllowedPerService, service.Address));
                 }
                 else
                 {

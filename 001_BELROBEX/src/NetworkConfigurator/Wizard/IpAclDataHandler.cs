@@ -351,12 +351,12 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                 {
                     if ((!addr.HasSubnetmask) || (!addr.IsNetworkAdress))
                     {
-                        NCErrorCode errorCode = source ? NCErrorCode.FORMAT_OF_SOURCE_IP_ADDRESS_INVALID : NCErrorCode.FORMAT_OF_DESTINATION_IP_ADDRESS_INVALID;
+                        NCErrorCode errorCode = source ? NCErrorCode.IPACLillegalSourceIPAddress : NCErrorCode.IPACLillegalDestinationIPAddress;
                         result.AddErrorCode(new NCMethodResult(errorCode, ipAddress));
                     }
                     else if (addr.NetworkAddress.ToString() == "0.0.0.0")
                     {
-                        NCErrorCode errorCode = source ? NCErrorCode.SOURCE_IP_ADDRESS_CAN_NOT_BE_0_0_0_0 : NCErrorCode.DESTINATION_IP_ADDRESS_CAN_NOT_BE_0_0_0_0;
+                        NCErrorCode errorCode = source ? NCErrorCode.IPACLIPSourceAddressWouldResultInAny : NCErrorCode.IPACLIPDestinationAddressWouldResultInAny;
                         result.AddErrorCode(new NCMethodResult(errorCode, ipAddress));
                     }
                     else
@@ -366,7 +366,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                 }
                 else
                 {
-                    NCErrorCode errorCode = source ? NCErrorCode.FORMAT_OF_SOURCE_IP_ADDRESS_INVALID : NCErrorCode.FORMAT_OF_DESTINATION_IP_ADDRESS_INVALID;
+                    NCErrorCode errorCode = source ? NCErrorCode.IPACLillegalSourceIPAddress : NCErrorCode.IPACLillegalDestinationIPAddress;
                     result.AddErrorCode(new NCMethodResult(errorCode, ipAddress));
                 }
             }

@@ -29,7 +29,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                 wizardDataHandler.CreatedProtocol);
             if (this.Protocol == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.PROTOCOL_NOT_FOUND, wizardDataHandler.CreatedProtocol));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, wizardDataHandler.CreatedProtocol));
                 return;
             }
 

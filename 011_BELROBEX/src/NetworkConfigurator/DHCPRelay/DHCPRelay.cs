@@ -255,7 +255,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPRelay
         public override bool CanBeAutoRemoved(IElementNc networkElement, ref MethodResult result)
         {
             // Auto-removal is always refused, and an error is recorded on the result.
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.TotalyUnexpectedInternalError, networkElement, this));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.deleteFailedRemoveEnabledProtocolsFirst, networkElement, this));
             return false;
         }
 

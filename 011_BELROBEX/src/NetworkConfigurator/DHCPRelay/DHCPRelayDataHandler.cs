@@ -217,7 +217,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPRelay
             // address reports only the format error.
             if (DHCPServers.Contains(newServer))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.AlreadyExists));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPRelayServerAlreadyInList));
                 return;
             }
 
@@ -225,7 +225,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPRelay
             var interfaceContainingServerIp = VRFInterfaces.FirstOrDefault(i => i.Value.Split('/')[0].Equals(ipV4.Split('/')[0]));
             if (interfaceContainingServerIp.Key != null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPRelayServerIpCannotBeSameAsInterfaceIp, new object[] { ipV4, interfaceContainingServerIp.Key }));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPRelayDHCPServerIPIsSameAsVRFInterfaceIP, new object[] { ipV4, interfaceContainingServerIp.Key }));
                 return;
             }
 
@@ -258,7 +258,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPRelay
 
             if (servers.Count == DHCPServers.Count)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ElementNotFound));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound));
             }
 
             DHCPServers = servers;
@@ -278,7 +278,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPRelay
             else
             {
                 // An unknown VLAN adds an error without resetting result, so earlier errors stay.
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.VlanAddressNotValid, vlanAddress, SelectedRouter));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPRelayVlanNotIncludedInVRF, vlanAddress, SelectedRouter));
             }
         }
 
@@ -298,7 +298,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPRelay
                 // happens when a server is added.
                 if (string.IsNullOrEmpty(ipV4) || ipV4.Equals("0.0.0.0") || ipV4.StartsWith(".."))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.IPv4AddressInvalid, new object[] { new { ipV4 } }));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalIPAddress, new object[] { new { ipV4 } }));
                     return false;
                 }
 
@@ -311,7 +311,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPRelay
             // The name is required even when the server list is empty.
             if (string.IsNullOrEmpty(Name))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NamePropertyMustHaveAValue));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPNameCanNotBeEmpty));
                 return false;
             }
             return true;

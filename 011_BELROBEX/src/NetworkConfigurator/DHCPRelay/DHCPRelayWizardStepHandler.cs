@@ -52,7 +52,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPRelay
                 }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.VirtualRouterNotFoundById,dataHandler.SelectedRouter));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound,dataHandler.SelectedRouter));
             }
             return Protocol;
         }
@@ -103,7 +103,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPRelay
 
             if (Protocol == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.VirtualRouterNotFoundById,
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound,
                                                        wizardDataHandler.CreatedProtocol)
                                     );
                 // Nothing is copied back when no relay is found.

@@ -70,7 +70,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPRelay
                 {
                     // A router that has vanished since selection is reported and no interfaces are
                     // loaded.
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.VirtualRouterNotFoundById,
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound,
                                                            wizardDataHandler.SelectedRouter));
                 }
             }

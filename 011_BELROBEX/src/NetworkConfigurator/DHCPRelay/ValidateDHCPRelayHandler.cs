@@ -23,7 +23,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPRelay
                     p => !p.Address.Equals(wizardDataHandler.CreatedProtocol)).Any(
                         p => p.Name.ToLowerInvariant().Equals(wizardDataHandler.Name.ToLowerInvariant())))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPRelayNameDuplicit, wizardDataHandler.Name));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPRelayNameNotAvailable, wizardDataHandler.Name));
             }
         }
     }

@@ -244,19 +244,19 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
 
       if (this.StartIPAddress.IsEmptyIPAddress())
       {
-        result.AddErrorCode(new NCMethodResult(NCErrorCode.EPoolStartIPAddressMissing));
+        result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerStartIPAddressCanNotBeEmpty));
         return;
       }
 
       if (this.EndIPAddress.IsEmptyIPAddress())
       {
-        result.AddErrorCode(new NCMethodResult(NCErrorCode.EPoolEndIPAddressMissing));
+        result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerEndIPAddressCanNotBeEmpty));
         return;
       }
 
       if (this.DefaultGateway.IsEmptyIPAddress())
       {
-        result.AddErrorCode(new NCMethodResult(NCErrorCode.EPoolDefaultGatewayAddressMissing));
+        result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerDefaultRouterCanNotBeEmpty));
         return;
       }
 
@@ -265,19 +265,19 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
       // wrong IP address
       if (ip == null)
       {
-        result.AddErrorCode(new NCMethodResult(NCErrorCode.EPoolWrongStartIP, this.StartIPAddress));
+        result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerInvalidStartIPAddress, this.StartIPAddress));
         return;
       }
 
       if (ip.IsBroadcastAdress)
       {
-        result.AddErrorCode(new NCMethodResult(NCErrorCode.EPoolStartIPBroadcastIP, this.StartIPAddress, this.EndIPAddress));
+        result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerStartIPAddressIsABroadcastAddress, this.StartIPAddress, this.EndIPAddress));
         return;
       }
 
       if (ip.IsNetworkAdress)
       {
-        result.AddErrorCode(new NCMethodResult(NCErrorCode.EPoolStartIPNetworkIP, this.StartIPAddress, this.EndIPAddress));
+        result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerStartIPAddressIsANetworkAddress, this.StartIPAddress, this.EndIPAddress));
         return;
       }
 
@@ -294,19 +294,19 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
       // wrong IP address
       if (eip == null)
       {
-        result.AddErrorCode(new NCMethodResult(NCErrorCode.EPoolWrongEndIP, this.EndIPAddress));
+        result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerInvalidEndIPAddress, this.EndIPAddress));
         return;
       }
 
       if (eip.IsBroadcastAdress)
       {
-        result.AddErrorCode(new NCMethodResult(NCErrorCode.EPoolEndIPBroadcastIP, this.StartIPAddress, this.EndIPAddress));
+        result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerEndIPAddressIsABroadcastAddress, this.StartIPAddress, this.EndIPAddress));
         return;
       }
 
       if (eip.IsNetworkAdress)
       {
-        result.AddErrorCode(new NCMethodResult(NCErrorCode.EPoolEndIPNetworkIP, this.StartIPAddress, this.EndIPAddress));
+        result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerEndIPAddressIsANetworkAddress, this.StartIPAddress, this.EndIPAddress));
         return;
       }
 
@@ -322,18 +322,18 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
 
       if (gip == null)
       {
-        result.AddErrorCode(new NCMethodResult(NCErrorCode.EPoolWrongGatewayIP, this.DefaultGateway));
+        result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerInvalidDefaultGateway, this.DefaultGateway));
       }
 
       if (gip != null && gip.IsBroadcastAdress)
       {
-        result.AddErrorCode(new NCMethodResult(NCErrorCode.EPoolGatewayIPBroadcastIP, this.StartIPAddress, this.DefaultGateway));
+        result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerDefaultRouterIsABroadcastAddress, this.StartIPAddress, this.DefaultGateway));
         return;
       }
 
       if (gip != null && gip.IsNetworkAdress)
       {
-        result.AddErrorCode(new NCMethodResult(NCErrorCode.EPoolGatewayIPNetworkIP, this.StartIPAddress, this.DefaultGateway));
+        result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerDefaultRouterIsANetworkAddress, this.StartIPAddress, this.DefaultGateway));
         return;
       }
 
@@ -342,14 +342,14 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
       // message, so keep both in step.
       if (this.LeaseTime < 60 || this.LeaseTime > 78926340)
       {
-        result.AddErrorCode(new NCMethodResult(NCErrorCode.EPoolLeaseTimeWrongValue, 60, 78926340));
+        result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerInvalidLeaseTime, 60, 78926340));
         return;
       }
 
       // The allowed range is 0 to 100 inclusive.
       if (this.UtilizationThreshold <0 || this.UtilizationThreshold > 100)
       {
-        result.AddErrorCode(new NCMethodResult(NCErrorCode.EPoolUtilizationThresholdWrongValue, 0, 100));
+        result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerInvalidUtilizationThreshold, 0, 100));
         return;
       }
 
@@ -391,30 +391,30 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
             IPAddressHelper ipStart = IPAddressHelper.FromString(this.StartIPAddress, ref result);
             if (!result.Success)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.EPoolWrongStartIP, this.StartIPAddress));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerInvalidStartIPAddress, this.StartIPAddress));
                 return;
             }
             IPAddressHelper ipEnd = IPAddressHelper.FromStringNoSuffix(this.EndIPAddress, ref result);
             if (!result.Success)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.EPoolWrongEndIP, this.StartIPAddress));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerInvalidEndIPAddress, this.StartIPAddress));
                 return;
             }
             if (ipStart.SubnetMask.ToString() == "0.0.0.0")
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.EPoolMissingSubnetMask, ipStart.SubnetMask));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerInvalidSubnetMask, ipStart.SubnetMask));
                 return;
 
             }
             if (!ipStart.NetworkContainsIPAddress(ipEnd.IP))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.EStartIPBreaksSubnetMask));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerEndIPAddressNotInSameNetworkAsStartIPAddress));
                 return;
             }
             //endip nicht größer als startip
             if (!ipStart.IsSmallerIp(ipEnd.IP))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.EEndIPTooSmall));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerStartIPAddressMustBeSmallerThanEndIPAddress));
                 return;
             }
 
@@ -422,13 +422,13 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
 
             if (!result.Success)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.EPoolWrongGatewayIP, this.DefaultGateway));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerInvalidDefaultGateway, this.DefaultGateway));
                 return;
             }
 
             if (!this.DnsServer.IsEmptyIPAddress() &&  !this.DnsServer.IsValidIPAddress(false))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.EDnsNotInSubnet, this.DnsServer));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerInvalidDNSServer, this.DnsServer));
                 return;
             }
 
@@ -437,7 +437,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
                 IPAddressHelper nServer = IPAddressHelper.FromStringNoSuffix(this.NetBiosNameServer, ref result);
                 if (!result.Success)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.EPoolWrongNBNSIP));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerInvalidNetBiosNameServer));
                     return;
                 }
             }

@@ -305,7 +305,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
         public override bool CanBeAutoRemoved(IElementNc networkElement, ref MethodResult result)
         {
             // This never succeeds and always adds an error code to the result.
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.DependentElementCannotBeAutoRemovedInVirtualRouter, networkElement, this));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.deleteFailedRemoveEnabledProtocolsFirst, networkElement, this));
             return false;
         }
 

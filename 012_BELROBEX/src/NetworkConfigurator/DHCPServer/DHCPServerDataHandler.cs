@@ -243,7 +243,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.DhcpPoolAlreadyUsed));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerPoolAlreadyInList));
             }
         }
      
@@ -260,7 +260,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidDhcpPool, startIPAddress));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerPoolNotFound, startIPAddress));
             }
         }
 
@@ -291,12 +291,12 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
                 }
                 else
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ExcludedRangeAlreadyUsed, excludedRange.StartIPAddress));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerExcludedRangeAlreadyInList, excludedRange.StartIPAddress));
                 }
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidDhcpPool, excludedRange.IPPool));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerPoolNotFound, excludedRange.IPPool));
             }
         }
   
@@ -316,12 +316,12 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
                 }
                 else
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidExcludedRange, startIPAddress));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerExcludedRangeNotFound, startIPAddress));
                 }
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidDhcpPool, startIPAddressPool));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerPoolNotFound, startIPAddressPool));
             }
         }
 
@@ -350,12 +350,12 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
                 }
                 else
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.OptionAlreadyUsed, option.Number));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerOptionAlreadyInList, option.Number));
                 }
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidDhcpPool, option.IPPool));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerPoolNotFound, option.IPPool));
             }
         }
  
@@ -375,12 +375,12 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
                 }
                 else
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidOption));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerOptionInvalidNumber));
                 }
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidDhcpPool, startIPAddressPool));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerPoolNotFound, startIPAddressPool));
             }
         }
         #endregion
@@ -394,26 +394,26 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
 			// check is skipped when either the owner or the list is null.
 			if (LoadOwner != null && AvailableLoadOwners != null && !AvailableLoadOwners.Contains(LoadOwner))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidLoadOwnerInDHCPServer, LoadOwner));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerInvalidLoadOwner, LoadOwner));
                 return false;
             }
             // An empty boot server is accepted; anything else must parse as an IP address.
             if (!BootServer.IsEmptyIPAddress() && !BootServer.IsValidIPAddress(false))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidBootServerInDHCPServer));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerInvalidBootserverIPAddress));
                 return false;
             }
             // The boot file may be at most 63 characters; 64 fails.
             if (BootFile.Length > 63)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.FieldTooLong, 63));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerBootFileLengthExceeded, 63));
                 return false;
             }
             // The inclusive range is 1 to 120; the default of 5 set by DHCPServerWizardData.Init
             // passes.
             if (OfferReuseTimeout < 1 || OfferReuseTimeout > 120)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.MinMaxErrorInDHCPServer, 1, 120));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerInvalidOfferReuseTimeout, 1, 120));
                 return false;
             }
 
@@ -454,7 +454,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
                         if ((pool1.Key.IsSmallerIp(pool2.Value.IP) || pool1.Key.Equals(pool2.Value)) &&
                             (pool2.Key.IsSmallerIp(pool1.Value.IP) || pool2.Key.Equals(pool1.Value)))
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPPoolOverlapping, pool1.Key, pool1.Value, pool2.Key, pool2.Value));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerOverlappingPoolRanges, pool1.Key, pool1.Value, pool2.Key, pool2.Value));
                             return false;
                         }
                     }
@@ -466,7 +466,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
             {
                 // The name is checked only after the pool checks, so pool errors take precedence
                 // over a missing name.
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidName));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPNameCanNotBeEmpty));
                 return false;
             }
 
@@ -474,7 +474,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
             if (DhcpPools.Count > 15)
             {
                 // Fifteen pools are allowed; sixteen fail. This check runs last.
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.MaximumListItemsExceeded, DhcpPools.Count, 15));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerNumberOfPoolsExceeded, DhcpPools.Count, 15));
                 return false;
             }
 

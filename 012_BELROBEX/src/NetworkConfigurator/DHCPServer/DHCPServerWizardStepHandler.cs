@@ -45,7 +45,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
             else
             {
                 // load owner not found
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.UnknownLoadOwner, dataHandler.LoadOwner));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerInvalidLoadOwner, dataHandler.LoadOwner));
             }
 	    	// When the owner is not found, Protocol keeps its previous value and result carries
 	    	// UnknownLoadOwner, so callers check result.Success first, as

@@ -40,7 +40,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
             if (Protocol == null)
             {
                 // The missing address is reported, and nothing is copied into the data handler.
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.UnknownLoadOwner, wizardDataHandler.CreatedProtocol));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerInvalidLoadOwner, wizardDataHandler.CreatedProtocol));
                 return;
             }
 

@@ -259,7 +259,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
             // these option codes.
             if (Number == string.Empty)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SET_DHCP_POOL_OPTION_NO_NUMBER));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerOptionNumberCanNotBeEmpty));
                 return;
             }
 
@@ -267,13 +267,13 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
             // rather than adding an error code. The accepted range is 1 to 255 inclusive.
             if (Convert.ToInt32(Number) < 1 || Convert.ToInt32(Number) > 255)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SET_DHCP_POOL_OPTION_VALUE_OUT_OF_RANGE, 1, 255));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerOptionInvalidNumber, 1, 255));
                 return;
             }
 
             if (Value == string.Empty)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SET_DHCP_POOL_OPTION_NO_VALUE));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerOptionValueCanNotBeEmpty));
                 return;
             }
 
@@ -284,7 +284,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
                 IPAddressHelper.FromStringNoSuffix(Value, ref result);
                 if (!result.Success)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.SET_DHCP_POOL_OPTION_NOT_IP, Value));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerOptionValueShouldBeIpAddress, Value));
                     return;
                 }
             }
@@ -292,7 +292,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
             // The limit counts characters of the text: 256 characters pass and 257 fail.
             if (Type == DhcpOptionsType.hex && Value.Length > 256)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SET_DHCP_POOL_OPTION_MAX_HEX_SIZE, 256));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerOptionValueLengthExceeded, 256));
                 return;
             }
         }
@@ -474,27 +474,27 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
             // Broadcast addresses are rejected with the not-an-IP codes.
             if (StringExtensions.IsEmptyIPAddress(StartIPAddress))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SET_DHCP_POOL_EXCLUDED_RANGE_NO_START_ADDRESS));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerExcluderangeStartIPAddressCanNotBeEmpty));
                 return;
             }
 
             IPAddressHelper startIPAddress = IPAddressHelper.FromStringNoSuffix(StartIPAddress, ref result);
             if (!result.Success || (startIPAddress != null && startIPAddress.IsBroadcastAdress))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SET_DHCP_POOL_EXCLUDED_RANGE_NOT_IP, StartIPAddress));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerInvalidExcluderangeStartIPAddress, StartIPAddress));
                 return;
             }
 
             if (StringExtensions.IsEmptyIPAddress(EndIPAddress))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SET_DHCP_POOL_EXCLUDED_RANGE_NO_END_ADDRESS));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerExcluderangeEndIPAddressCanNotBeEmpty));
                 return;
             }
 
             IPAddressHelper endIPAddress = IPAddressHelper.FromStringNoSuffix(EndIPAddress, ref result);
             if (!result.Success || (endIPAddress != null && endIPAddress.IsBroadcastAdress))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SET_DHCP_POOL_EXCLUDED_RANGE_END_NOT_IP, EndIPAddress));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerInvalidExcluderangeEndIPAddress, EndIPAddress));
                 return;
             }
 
@@ -506,14 +506,14 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
             // inside dhcp pool
             if (startIPAddress.IsSmallerIp(poolStartIP.IP) || (!startIPAddress.IsSmallerIp(poolEndIP.IP) && !startIPAddress.IP.Equals(poolEndIP.IP)))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SET_DHCP_POOL_EXCLUDED_RANGE_NOT_VALID_RANGE));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerExcluderangeStartIPAddressNotInPoolNetwork));
                 return;
             }
 
             // Same inclusive bounds as for the start address, reported with the end-address code.
             if (endIPAddress.IsSmallerIp(poolStartIP.IP) || (!endIPAddress.IsSmallerIp(poolEndIP.IP) && !endIPAddress.IP.Equals(poolEndIP.IP)))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SET_DHCP_POOL_EXCLUDED_RANGE_END_NOT_VALID_RANGE));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerExcluderangeEndIPAddressNotInPoolNetwork));
                 return;
             }
         }

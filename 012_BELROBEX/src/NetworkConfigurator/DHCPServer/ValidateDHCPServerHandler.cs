@@ -33,7 +33,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
                 if (NetworkConfigurator.ProtocolList.OfType<IDHCPServer>().Where(p => !p.Address.Equals(wizardDataHandler.CreatedProtocol)).Any(p => p.Name.ToLowerInvariant().Equals(wizardDataHandler.Name.ToLowerInvariant())))
                 {
                     // Only an error is added; the step does not stop the wizard itself.
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ProtocolNameAlreadyExists, wizardDataHandler.Name));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerNameNotAvailable, wizardDataHandler.Name));
                 }
             }
         }

@@ -129,7 +129,7 @@ namespace BELROBEX.NetworkConfigurator.Service
                 {
                     if (port.IsSwitchPort || port.IsVirtualPort)
                     {
-                        result.AddNcErrorCode(NCErrorCode.ETREE_SWITCHPORT_NOT_ALLOWED);
+                        result.AddNcErrorCode(NCErrorCode.ETreeSwitchPortsNotAllowed);
                         return false;
                     }
                 }
@@ -138,13 +138,13 @@ namespace BELROBEX.NetworkConfigurator.Service
                 {
                     if (!port.IsSwitchPort || port.IsVirtualPort)
                     {
-                        result.AddNcErrorCode(NCErrorCode.LOCAL_ETH_SERVICE_ON_NON_SWITCHPORT_NOT_ALLOWED);
+                        result.AddNcErrorCode(NCErrorCode.LocalServicesOnlySupportNonVirtualSwitchports);
                         return false;
                     }
                 }
                 if (!port.IsSwitchPort && !port.IsVirtualPort && port.Services.Count > 0 && !IsVlanBased)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.OTHER_CUSTOMER_IN_USE, port));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.linkportAlreadyUsedForService, port));
                     return false;
                 }
                 // For a back-end port, this service and every non-child service already on the
@@ -449,13 +449,13 @@ namespace BELROBEX.NetworkConfigurator.Service
                 {
                     result.ChangeErrorCode(ErrorCode.ErrorDomain.COMMANDS,
                         432,
-                        new NCMethodResult(NCErrorCode.ETH_SERVICE_GIVEN_QOS_INSTEAD_OF_IES, serviceErrorCode));
+                        new NCMethodResult(NCErrorCode.qosIllegalServicePriorityQosSettingsDetermineMaxPrio, serviceErrorCode));
                 }
                 else if (serviceErrorCode == MAX_SERVICE_PRIO_ETHERNET_NON_SMALL_PACKETS)
                 {
                     result.ChangeErrorCode(ErrorCode.ErrorDomain.COMMANDS,
                         432,
-                        new NCMethodResult(NCErrorCode.ETH_SERVICE_GIVEN_QOS_INSTEAD_OF_ILC, serviceErrorCode));
+                        new NCMethodResult(NCErrorCode.qosIllegalServicePriorityPacketSizeDeterminesMaxPrio, serviceErrorCode));
                 }
             }
         }
@@ -471,7 +471,7 @@ namespace BELROBEX.NetworkConfigurator.Service
                 // an Ethernet handler skips this check.
                 if (IsVlanBased != datahandlerEth.VlanBased)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.SERVICE_CANNOT_CHANGE_SERVICE_TYPE));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.vlanModeCanNotBeModified));
                 }
             }
         }
@@ -608,7 +608,7 @@ namespace BELROBEX.NetworkConfigurator.Service
                 {
                     return true;
                 }
-                result.AddNcErrorCode(NCErrorCode.LOCAL_ETH_SERVICE_WITH_CONNECTION_NOT_ALLOWED);
+                result.AddNcErrorCode(NCErrorCode.LocalServicesCannotBeNotConnectedByTunnels);
                 return false;
             }
 
@@ -637,7 +637,7 @@ namespace BELROBEX.NetworkConfigurator.Service
                         // check cycles inside cloud
                         if (ConnectionEvaluation.PartitionContainsLoops(partition))
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.ERR_VALID_NC_LAN_CYCLICONNECTION));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.connectionListContainsLoops));
                             return false;
                         }
                     }
@@ -647,7 +647,7 @@ namespace BELROBEX.NetworkConfigurator.Service
             // check for connections leading to missing inserted nodes
             if (ConnectionEvaluation.HasMissingDependentConnections(ConnectionList))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ERR_VALID_NC_EXTERNALLANLINKS_MISSING_SERVICENODE));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.subRingConnectionListHasMissingDependentConnections));
                 return false;
             }
 
@@ -655,7 +655,7 @@ namespace BELROBEX.NetworkConfigurator.Service
             {
                 if (!ETreeAvailable)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ERR_VALID_NC_ETREE_NOT_AVAILABLE));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ETreeNotSupportedOnL3AndL2));
                     return false;
                 }
             }
@@ -748,7 +748,7 @@ namespace BELROBEX.NetworkConfigurator.Service
 
                                 if (!allValid)
                                 {
-                                    result.AddErrorCode(new NCMethodResult(NCErrorCode.PRIORITY_VALUE_OUT_OF_SERVICE_RANGE,
+                                    result.AddErrorCode(new NCMethodResult(NCErrorCode.qosIllegalServicePriorityForThisConfiguration,
                                         config.EgressConversionTag, Address,
                                         BELROBEX.NetworkConfigurator.NetworkConfigurator.NC.AppSettings.GetSetting<int>("ServiceVlanIndexMin"),
                                         BELROBEX.NetworkConfigurator.NetworkConfigurator.NC.AppSettings.GetSetting<int>("ServiceVlanIndexMax"),
@@ -774,7 +774,7 @@ namespace BELROBEX.NetworkConfigurator.Service
             // the base check or from the priority range check above suppresses it.
             if (!allValid && result.ErrorCodes.Count == 0)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ETHERNET_SERVICE_INVALID_TAG_CONFIG));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.vlanTagUntagConfigInvalid));
             }
 
             return returnValue && allValid;
@@ -804,7 +804,7 @@ namespace BELROBEX.NetworkConfigurator.Service
             // parent cards in use is reported as an error.
             if (!IsVlanBased && AllCardsWithInsertedSwitchPorts.Count == 1 && usedParentCards < 2)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ETHERNET_PORT_VLAN_SET_WITH_ONE_ELEMENT_NOT_ALLOWED));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.internalConnectionNotAllowed));
             }
 
             if (!IsLocalService && !IsChildService)
@@ -813,7 +813,7 @@ namespace BELROBEX.NetworkConfigurator.Service
                 // cards count as their parent card.
                 if (usedParentCards > 1 && AllInvolvedNodes.Count == 1)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ETHERNET_PORT_VLAN_SET_WITH_ONE_ELEMENT_NOT_ALLOWED));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.internalConnectionNotAllowed));
                 }
             }
 
@@ -898,7 +898,7 @@ namespace BELROBEX.NetworkConfigurator.Service
                 // well.
                 if (rootCount < CONST_MIN_NUMBER_OF_ETREE_ROOTS || rootCount > CONST_MAX_NUMBER_OF_ETREE_ROOTS)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ETREE_INVALID_ROOT_CONFIGURATION));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ETreeNumberOfRootsMustBeBetween1And4));
                     return false;
                 }
             }
@@ -918,7 +918,7 @@ namespace BELROBEX.NetworkConfigurator.Service
             // service does not contain any back end ports, but back end ports are needed
             if (!InsertedPorts.AllBackendPorts().Any())
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.BACKEND_PORTS_ARE_MISSING_ON_NC));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.tooFewPortsInsertedIntoService));
                 return false;
             }
 
@@ -928,7 +928,7 @@ namespace BELROBEX.NetworkConfigurator.Service
             {
                 if (insertedCardList.Contains(backPort.Card))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.TWO_BACKEND_PORTS_ON_SAME_CARD_SELECTED));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.L3MultipleBePortsSelected));
                     return false;
                 }
                 insertedCardList.Add(backPort.Card);
@@ -941,7 +941,7 @@ namespace BELROBEX.NetworkConfigurator.Service
                 // that card or on its extension parent card.
                 if (!insertedCardList.Contains(frontPort.Card) && !insertedCardList.Contains(frontPort.Card.GetExtensionParentCard()))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.BACKEND_PORTS_ARE_MISSING_ON_NC));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.tooFewPortsInsertedIntoService));
                     return false;
                 }
             }

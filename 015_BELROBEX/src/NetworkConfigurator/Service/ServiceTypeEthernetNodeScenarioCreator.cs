@@ -141,7 +141,7 @@ namespace BELROBEX.NetworkConfigurator.Service
                     if (xtranNode.UsedServiceVlanIndices.Any(s => s.Equals(NetworkConfigurator.NC.AppSettings.GetSetting<int>("DefaultETreeRootVlanId")) ||
                                                                    s.Equals(NetworkConfigurator.NC.AppSettings.GetSetting<int>("DefaultETreeLeafVlanId"))))
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.NODE_CONTAINS_ETREE_VLAN_INDICES, NetworkConfigurator.NC.AppSettings.GetSetting<int>("DefaultETreeRootVlanId"),
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.ETreeVlanIDsAlreadyInUse, NetworkConfigurator.NC.AppSettings.GetSetting<int>("DefaultETreeRootVlanId"),
                                             NetworkConfigurator.NC.AppSettings.GetSetting<int>("DefaultETreeLeafVlanId")));
                         return scenario;
                     }

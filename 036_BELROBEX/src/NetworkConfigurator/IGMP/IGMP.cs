@@ -357,7 +357,7 @@ namespace BELROBEX.NetworkConfigurator.IGMP
         /// </summary>
         public override bool CanBeAutoRemoved(IElementNc networkElement, ref MethodResult result)
         {
-            result.AddErrorCode(new NCMethodResult( NCErrorCode.ElementMayNotHaveBeenAutoRemoved, networkElement, this));
+            result.AddErrorCode(new NCMethodResult( NCErrorCode.deleteFailedRemoveEnabledProtocolsFirst, networkElement, this));
             return false;
         }
         
@@ -558,7 +558,7 @@ namespace BELROBEX.NetworkConfigurator.IGMP
             // router is one it uses.
             if(Service == domainEvent.RemovedService && SelectedVirtualRouters.Contains(domainEvent.VirtualRouter))
             {
-                domainEvent.Result.AddErrorCode(new NCMethodResult(NCErrorCode.ElementMayNotHaveBeenAutoRemoved, Service, this));
+                domainEvent.Result.AddErrorCode(new NCMethodResult(NCErrorCode.deleteFailedRemoveEnabledProtocolsFirst, Service, this));
             }
             return true;
         }

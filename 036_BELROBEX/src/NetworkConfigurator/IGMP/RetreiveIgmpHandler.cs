@@ -22,7 +22,7 @@ namespace BELROBEX.NetworkConfigurator.IGMP
             }
             if (Protocol == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidElement, wizardDataHandler.CreatedProtocol));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, wizardDataHandler.CreatedProtocol));
                 return;
             }
             // Resets result, dropping any errors passed in.

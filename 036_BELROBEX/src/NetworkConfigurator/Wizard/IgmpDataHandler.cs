@@ -118,34 +118,34 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 
             if (string.IsNullOrEmpty(this.Name))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.IGMP_MISSING_NAME));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.IgmpNameCanNotBeEmpty));
                 valid = false;
             }
 
             if (SelectedVRFs.Count == 0)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.IGMP_MISSING_VRFS));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.IgmpAtLeastOneVRFMustBeAdded));
                 valid = false;
             }
 
             // Check Last Member Query Interval
             if (this.LastMemberQueryInterval < 1 || this.LastMemberQueryInterval > 255)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.IGMP_LAST_MEMBER_QUERY_INTERVAL_OUT_OF_RANGE, new object[] { this.LastMemberQueryInterval }));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.IGMPLastMemberQueryIntervalInvalidValue, new object[] { this.LastMemberQueryInterval }));
                 valid = false;
             }
 
             // Check Query Interval
             if (this.QueryInterval < 1 || this.QueryInterval > 31744)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.IGMP_QUERY_INTERVAL_OUT_OF_RANGE, new object[] { this.QueryInterval }));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.IGMPQueryIntervalInvalidValue, new object[] { this.QueryInterval }));
                 valid = false;
             }
 
             // Check Query Max ResponseTime
             if (this.QueryMaxResponseTime < 1 || this.QueryMaxResponseTime > 255)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.IGMP_QUERY_MAX_RESPONSE_TIME_OUT_OF_RANGE, new object[] { this.QueryMaxResponseTime }));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.IGMPQueryMaxResponseTimeInvalidValue, new object[] { this.QueryMaxResponseTime }));
                 valid = false;
             }
 
@@ -154,21 +154,21 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             // allows at most 199.
             if (this.QueryMaxResponseTime >= this.QueryInterval * 10)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.IGMP_QUERY_MAX_RESPONSE_TIME_RANGE));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.IGMPQueryMaxResponseTimeMustBeLessThanQueryInterval));
                 valid = false;
             }
 
             // Check Robustness
             if (this.Robustness < 2 || this.Robustness > 7)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.IGMP_ROBUSTNESS_OUT_OF_RANGE, new object[] { this.Robustness }));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.IGMPRobustnessInvalidValue, new object[] { this.Robustness }));
                 valid = false;
             }
 
             // Check Version
             if (this.Version < 1 || this.Version > 2)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.IGMP_VERSION_OUT_OF_RANGE, new object[] { this.Version }));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.IGMPVersionInvalidValue, new object[] { this.Version }));
                 valid = false;
             }
 
@@ -176,7 +176,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             // list. A null selection fails here unless the list contains null.
             if (!AvailableVlans.Contains(SelectedVLAN))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.IGMP_SELECTED_VLAN_IS_NOT_AVAILABLE_ANYMORE, new object[] { this.SelectedVLAN }));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.vidNotAvailable, new object[] { this.SelectedVLAN }));
                 valid = false;
             }
 
@@ -185,7 +185,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             {
                 if (!AvailableVRFs.Contains(addr))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.IGMP_SELECTED_VRF_IS_NOT_AVAILABLE_ANYMORE, new object[] { addr }));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.IgmpWrongVRFAdded, new object[] { addr }));
                     valid = false;
                 }
             }

@@ -25,7 +25,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
             // fails before anything is created or changed.
             if (!wizardDataHandler.IGMPSnoopingCards.Any(c => c.Value.Enabled))
             {
-                result.AddNcErrorCode(NCErrorCode.IGMPSnoopingNoCardSelected);
+                result.AddNcErrorCode(NCErrorCode.IgmpSnoopingAtLeastOneCardMustHaveIgmpSnoopingEnabled);
                 return;
             }
             if (!wizardDataHandler.ModifyMode)

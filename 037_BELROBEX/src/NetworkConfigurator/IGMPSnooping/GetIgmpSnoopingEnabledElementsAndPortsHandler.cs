@@ -28,7 +28,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
             // stay as they were.
             if (wizardDataHandler.SelectedVLAN == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ObjectNotExist));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound));
                 return;
             }
 

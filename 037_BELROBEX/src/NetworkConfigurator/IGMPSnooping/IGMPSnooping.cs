@@ -574,7 +574,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
                 // Adding the same service twice is reported as an error and adds nothing.
                 if (IsDependentElement(service))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.CheckAndLogEM00258, service));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.elementIsAlreadyDependingOnProtocol, service));
                 }
 
                 if (result.Success)
@@ -592,7 +592,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
             {
                 // Only a packet service can be added directly; cards and ports are added through
                 // it.
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.CheckAndLogEM00259, element));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotAddElementToProtocol, element));
             }
         }
 
@@ -742,7 +742,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
         public override bool CanBeAutoRemoved(IElementNc elementNc, ref MethodResult result)
         {
             // Automatic removal is always refused and reported through the result.
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.CheckAndLogEM00265, elementNc, this));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.deleteFailedRemoveEnabledProtocolsFirst, elementNc, this));
             return false;
         }
 

@@ -395,14 +395,14 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
             if (IGMPSnoopingPorts == null)
             {
                 // Returns null so that the caller's null check adds its own error code as well.
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NoIGMPSnoopingPort));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.PortsNotLoaded));
                 return null;
             }
 
             IGMPSnoopingPortProperty port;
             if (!IGMPSnoopingPorts.TryGetValue(portAddress, out port))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.GeneralFailure, new object[0]));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.portNotFound, new object[0]));
                 return null;
             }
             // A successful lookup replaces the caller's result with OK, so any error codes added
@@ -428,7 +428,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
                 port.BlockMulticast = blockMulticast;
                 return;
             }
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.NoIGMPSnoopingPort));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.PortsNotLoaded));
         }
 
         /// <summary>
@@ -445,7 +445,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
                 port.RouterPortLearningDisabled = portLearningDisabled;
                 return;
             }
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.NoIGMPSnoopingPort));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.PortsNotLoaded));
         }
 
         /// <summary>
@@ -462,7 +462,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
                 port.IGMPLeaveMode = leaveMode;
                 return;
             }
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.NoIGMPSnoopingPort));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.PortsNotLoaded));
         }
 
         /// <summary>
@@ -479,7 +479,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
                 port.StaticRouterPort = staticRouterPort;
                 return;
             }
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.NoIGMPSnoopingPort));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.PortsNotLoaded));
         }
         #endregion
 
@@ -502,10 +502,10 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
                         SetAllRelatedPropertiesToDefault(address);
                 }
                 else
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidCardAddress, address));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.moduleNotFound, address));
             }
             else
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NoIGMPSnoopingCardsFound));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.igmpSnoopingCardListNotLoaded));
         }
 
 
@@ -541,10 +541,10 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
                     IGMPSnoopingCards[address].Enabled = enabled;
                 }
                 else
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidCardAddress, address));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.moduleNotFound, address));
             }
             else
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NoIGMPSnoopingCardsFound));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.igmpSnoopingCardListNotLoaded));
         }
 
         public void SetIGMPSnoopingMode(Address address, IGMPSnoopingMode snoopingMode, ref MethodResult result)
@@ -561,10 +561,10 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
                         IGMPSnoopingCards[address].Enabled = false;
                 }
                 else
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidCardAddress, address));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.moduleNotFound, address));
             }
             else
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NoIGMPSnoopingCardsFound));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.igmpSnoopingCardListNotLoaded));
         }
 
         public void SetIGMPSnoopingReportProcessConfigLevel(Address address, IGMPSnoopingReportProcessConfigLevel reportConfigLevel, ref MethodResult result)
@@ -576,10 +576,10 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
                     IGMPSnoopingCards[address].IGMPSnoopingReportProcessConfigLevel = reportConfigLevel;
                 }
                 else
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidCardAddress, address));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.moduleNotFound, address));
             }
             else
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NoIGMPSnoopingCardsFound));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.igmpSnoopingCardListNotLoaded));
         }
 
         public void SetIGMPSnoopingReportFwdOnAllPorts(Address address, IGMPSnoopingReportFwdOnAllPorts reportFwd, ref MethodResult result)
@@ -591,10 +591,10 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
                     IGMPSnoopingCards[address].IGMPSnoopingReportFwdOnAllPorts = reportFwd;
                 }
                 else
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidCardAddress, address));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.moduleNotFound, address));
             }
             else
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NoIGMPSnoopingCardsFound));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.igmpSnoopingCardListNotLoaded));
         }
 
         public void SetIGMPSnoopingQueryFwdOnAllPorts(Address address, IGMPSnoopingQueryFwdOnAllPorts queryFwd, ref MethodResult result)
@@ -606,10 +606,10 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
                     IGMPSnoopingCards[address].IGMPSnoopingQueryFwdOnAllPorts = queryFwd;
                 }
                 else
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidCardAddress, address));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.moduleNotFound, address));
             }
             else
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NoIGMPSnoopingCardsFound));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.igmpSnoopingCardListNotLoaded));
         }
         #endregion
 

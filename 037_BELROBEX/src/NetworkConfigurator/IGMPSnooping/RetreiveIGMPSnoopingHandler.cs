@@ -30,7 +30,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
             {
                 // Stops here without touching the wizard data when the stored address resolves to
                 // no snooping element.
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ParameterNotFound, new object[] { wizardDataHandler.CreatedProtocol }));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, new object[] { wizardDataHandler.CreatedProtocol }));
                 return;
             }
 

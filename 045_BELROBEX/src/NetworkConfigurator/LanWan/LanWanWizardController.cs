@@ -84,7 +84,7 @@ namespace BELROBEX.NetworkConfigurator.LanWan
                 if (fp.ConvertFromPropertyData(lanWanPropertyData) == LanWanValue.Wan)
                 {
 
-                    domainEvent.Result.AddErrorCode(new NCMethodResult(NCErrorCode.SERVICE_ON_WAN_PORT_NOT_ALLOWED, fp));
+                    domainEvent.Result.AddErrorCode(new NCMethodResult(NCErrorCode.lanWanWizardCannotSetServicePortToWan, fp));
 
                 }
 
@@ -106,13 +106,13 @@ namespace BELROBEX.NetworkConfigurator.LanWan
                 // IsMonitoredLink flag instead of the link type string.
                 if (value == LanWanValue.Lan && !domainEvent.IsMonitoredLink)
                 {
-                    domainEvent.Result.AddErrorCode(new NCMethodResult(NCErrorCode.WAN_LINK_TO_LAN_PORT_NOT_ALLOWED,
+                    domainEvent.Result.AddErrorCode(new NCMethodResult(NCErrorCode.lanWanWizardCannotSetLinkPortToLan,
                                                                        fp));
                 }
                 if (value == LanWanValue.Wan &&
                     domainEvent.IsMonitoredLink)
                 {
-                    domainEvent.Result.AddErrorCode(new NCMethodResult(NCErrorCode.MONITORED_LINK_TO_WAN_PORT_NOT_ALLOWED,
+                    domainEvent.Result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotLinkWanPorts,
                                                                        fp));
                 }
             }
@@ -190,7 +190,7 @@ namespace BELROBEX.NetworkConfigurator.LanWan
                     // port that already has this error is not checked for services.
                     if (fPort.MyLink != null && !fPort.MyLink.LinkType.Equals("MonitoredLink") && value == LanWanValue.Lan)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.WAN_LINKED, address));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.lanWanWizardCannotSetLinkPortToLan, address));
                     }
                     else
                         if (fPort.Services.Count > 0 && value == LanWanValue.Wan)
@@ -199,7 +199,7 @@ namespace BELROBEX.NetworkConfigurator.LanWan
                             {
                                 // One error is added per service, so a WAN port with three
                                 // services produces three FOUND_SERVICE_ON_WAN_PORT entries.
-                                result.AddErrorCode(new NCMethodResult(NCErrorCode.FOUND_SERVICE_ON_WAN_PORT, address, service.Address));
+                                result.AddErrorCode(new NCMethodResult(NCErrorCode.lanWanWizardCannotSetServicePortToWan, address, service.Address));
                             }
                         }
                 }

@@ -184,7 +184,7 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation
                 }
             }
             if(resultLagNumber == -1)
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.MAXIMUM_LAG_GROUP_REACHED, allLagCounts));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.aggregationImpossibleNoFreeLAGNumbers, allLagCounts));
             return resultLagNumber;
         }
         private static List<int> GetUsedLagNumbers(IAggregatableElement element)
@@ -301,7 +301,7 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation
             // Fails for an empty list as well, since zero distinct owners is not one.
             if(portList.Select(p => p.LoadOwner).Distinct().Count() != 1)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SELECTED_PORTS_OF_DIFFERENT_CARDS));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.aggregationImpossibleIllegalPortCombination));
                 return false;
             }
             return true;
@@ -314,7 +314,7 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation
             // A LAG needs 2 to 8 member ports; outside that range no per-port checks are done.
             if(portList.Count() > 8 || portList.Count() < 2)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.LAG_PORTS_MINMAX, this.Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.aggregationTooManyPorts, this.Address));
             }
             else
             {
@@ -322,27 +322,27 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation
                 {
                     if(!(port is IAggregatablePort))
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.LAG_PORT_NOT_AGGREGATABLE, port.Address));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.aggregationImpossibleNotAggregatablePort, port.Address));
                     }
                     else if (port.IsRouterPort)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.ROUTER_PORTS_CANT_BE_AGGREGATED, port.Address));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.routerPortCannotBeInsertedIntoLAG, port.Address));
                     }
                     else if (port.Connections.Count > 0)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.LAG_PORT_AREPART_OF_CONNECTION, port.Address));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.aggregationImpossiblePortInUse, port.Address));
                     }
                     else if (port.Node != this.Node || port.LoadOwner != this.LoadOwner)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.SELECTED_PORTS_OF_DIFFERENT_CARDS));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.aggregationImpossibleIllegalPortCombination));
                     }
                     else if (this.Card == null && port.Parent != Node && port.Parent != this)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.LAG_BELONGS_ONLY_CORRESPONDING_NODE, port.Address));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.aggregationMultipleLoadOwners, port.Address));
                     }
                     else if (this.Card != null && port.LoadOwner != this.Card && port.Parent != this)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.LAG_BELONGS_ONLY_CORRESPONDING_NODE, port.Address));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.aggregationMultipleLoadOwners, port.Address));
                     }
 
                     // Stops at the first failing port, so at most one per-port error is reported.
@@ -458,7 +458,7 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation
 
             if (this.Connections.Count > 0)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.PROTOCOL_LAG_PORT_ASSIGNED_TO_CONNECTION, this.Address, this.Connections[0].Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.aggregationImpossiblePortInUse, this.Address, this.Connections[0].Address));
             }
 
             foreach (INCProtocol protocol in this.GetAllEnabledProtocols())
@@ -517,7 +517,7 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation
                 // are not processed.
                 if (newServicePort == null)
                 {
-                    methodResult.AddErrorCode(new NCMethodResult(NCErrorCode.AGGREGATED_PORT_MISSING_AFTER_LAG_DELETION,
+                    methodResult.AddErrorCode(new NCMethodResult(NCErrorCode.portNotFound,
                         port.Address));
                     break;
                 }

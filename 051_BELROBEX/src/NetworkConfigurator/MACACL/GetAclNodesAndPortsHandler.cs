@@ -22,7 +22,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
          // A missing selection is reported as there being no VLANs, not as a bad address.
          if (dataHandler.SelectedVLAN == null)
          {
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.MACAclNoVlansInNetwork));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.NoVLANSelected));
             return;
          }
 
@@ -33,7 +33,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
          // Also null when the address resolves to an element that is not an IMacAclService.
          if (vlan == null)
          {
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.MACAclNoVlanWithAddressInNetwork, a));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.virtualLanNotFound, a));
             return;
          }
 
@@ -45,7 +45,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
 
          if (!res.Success)
          {
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.MACAclGetProtocolFailed));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotLoadAclDefaults));
             return;
          }
 

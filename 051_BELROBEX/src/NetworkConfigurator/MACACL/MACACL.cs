@@ -378,7 +378,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
             if (allRulesForEnabledPorts > maxNumberMacAddresses)
             {
                 var elementAddress = element.Address;
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.MacAclBulkSetErrorTooManyRulesDuetoPortMapping, elementAddress,
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.macAclTooManyRulesDefinedForCard, elementAddress,
                     maxNumberMacAddresses));
             }
         }
@@ -401,7 +401,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
                 BELROBEX.Common.DomainEvents.Raise(macAclCheck);
                 if (macAclCheck.EnabledAclProtocol != null && macAclCheck.EnabledAclProtocol != this)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.PortAssignedToAnotherMacAcl, port, macAclCheck.EnabledAclProtocol));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.aclCannotUseDifferentAclsOnOneAc, port, macAclCheck.EnabledAclProtocol));
                 }
             }
 
@@ -409,7 +409,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
             // addresses.
             if (numberOfRulesForPort > maxNumberOfMACAddresss)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.MacAclBulkSetErrorTooManyRulesDuetoPort, port.Address,
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.macAclTooManyRulesDefinedForPort, port.Address,
                     maxNumberOfMACAddresss));
             }
         }
@@ -871,7 +871,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
                 // general refusal error as well. Elements that are not MAC ACL services are
                 // ignored without an error.
                 if (IsDependentElement(virtualLan))
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.MacAclAlreadyHasASelectedVirtualLan, virtualLan));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.elementIsAlreadyDependingOnProtocol, virtualLan));
 
                 if (result.Success)
                 {
@@ -886,7 +886,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
                 }
                 else
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.MacAclMayNotBeAddedToAService, element));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotAddElementToProtocol, element));
                 }
             }
         }
@@ -972,7 +972,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
         public override bool CanBeAutoRemoved(IElementNc elementNc, ref MethodResult result)
         {
             // Never removed automatically. The error explains why to the caller.
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.MacAclMayNotBeAutoRemoved, elementNc, this));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.deleteFailedRemoveEnabledProtocolsFirst, elementNc, this));
             return false;
         }
 
@@ -1389,7 +1389,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
             if (enabledPorts.Any())
             {
                 var ports = enabledPorts.ToCommaSeparatedString();
-                domainEvent.RaisedErrors.Add(new NCMethodResult(NCErrorCode.MacAclIsEnabledForALagPort,
+                domainEvent.RaisedErrors.Add(new NCMethodResult(NCErrorCode.lagCreationFailedCannotUsePortUsedInACLProtocol,
                     ports, this));
             }
 

@@ -75,7 +75,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
       // Without a VLAN the node limits are left as they were.
       if (handler.SelectedVLAN == null)
       {
-        result.AddErrorCode(new NCMethodResult(NCErrorCode.VLANNotDefined));
+        result.AddErrorCode(new NCMethodResult(NCErrorCode.NoVLANSelected));
         return;
       }
 
@@ -141,7 +141,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
       {
         // protocol just contains empty mac address
         result.AddErrorCode(
-          new NCMethodResult(NCErrorCode.MacAddressShouldBeSet, Protocol.Address));
+          new NCMethodResult(NCErrorCode.illegalMacAclConfigurationWouldBeEmpty, Protocol.Address));
       }
 
       if (result.Success && Protocol != null)
@@ -170,7 +170,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
           {
             result.AddErrorCode(
               new NCMethodResult(
-                NCErrorCode.CannotHandleConflictingQoSSettings,
+                NCErrorCode.VlanId2IntPrioMappingAndMacAclAreNotAllowedOnSamePort,
                 hasConflictingQoSSettingsEvent.ConflictingPorts.ToCommaSeparatedString()));
           }
         }

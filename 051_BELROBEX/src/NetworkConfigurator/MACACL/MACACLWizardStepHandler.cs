@@ -26,7 +26,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
 
          if (vlan == null)
          {
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.MACAclNoVlanWithAddressInNetwork, dataHandler.SelectedVLAN));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.virtualLanNotFound, dataHandler.SelectedVLAN));
          }
          else
          {

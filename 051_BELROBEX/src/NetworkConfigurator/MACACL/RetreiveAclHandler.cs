@@ -25,7 +25,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
          //Need this check here in case we call from ACLWizard.
          if (Protocol == null)
          {
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.NNCGetElementFailedByAddress, wizardDataHandler.CreatedProtocol));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, wizardDataHandler.CreatedProtocol));
             return;
          }
 

@@ -313,13 +313,13 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                 }
                 else
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.AddressNotInDictionary, new object[0]));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, new object[0]));
                     return;
                 }
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.MACACLDictionaryNotInitialized));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException));
                 return;
             }
         }
@@ -341,13 +341,13 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                 }
                 else
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.AddressNotInDictionary, new object[0]));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, new object[0]));
                     return false;
                 }
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.MACACLDictionaryNotInitialized));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException));
                 return false;
             }
         }
@@ -367,13 +367,13 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                 }
                 else
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.AddressNotInDictionary, new object[0]));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, new object[0]));
                     return false;
                 }
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.MACACLDictionaryNotInitialized));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException));
                 return false;
             }
         }
@@ -430,7 +430,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 
                 if (hexValue == -1)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidMACAddress, new object[] { macAddress }));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.StaticMacTableMacNotValid, new object[] { macAddress }));
                 }
             }
         }

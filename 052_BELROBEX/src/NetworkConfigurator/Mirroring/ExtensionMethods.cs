@@ -65,7 +65,7 @@ namespace BELROBEX.NetworkConfigurator.Mirroring
 			}
             if (firstAvailable == -1)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NoSessionIdRemaining,
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.noSessionsAvailableForPortMirroring,
                     element.MaxSessionId, element.Address));
             }
 			return firstAvailable;

@@ -35,7 +35,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 
             if (destinationPort == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ReferencedElementNotFoundException,
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound,
                     wizardDataHandler.SelectedDestinationPort));
             }
             else

@@ -36,7 +36,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 
                 if (destNode == null)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ReferencedElementNotFoundException,
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound,
                         wizardDataHandler.SelectedNode.ToString()));
                 }
 

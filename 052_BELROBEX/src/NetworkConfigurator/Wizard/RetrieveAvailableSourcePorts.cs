@@ -38,7 +38,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 
                 if (srcNode == null)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ReferencedElementNotFoundException, 
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, 
                         ((INCPort)destPort).NodeAddress.ToString()));
                 }
 

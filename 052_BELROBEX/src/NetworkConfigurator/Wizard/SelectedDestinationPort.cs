@@ -29,7 +29,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 
             if (destinationPort == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ReferencedElementNotFoundException,
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound,
                     wizardDataHandler.SelectedDestinationPort));
             }
             else
@@ -53,7 +53,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 
             if (!wizardDataHandler.AvailableNodes.Contains(wizardDataHandler.SelectedDestinationPort.NodeAddress))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.DeviceNotAvailable));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalMirroringDestinationPort));
             }
 
             if (wizardDataHandler.AvailableDestinationPorts.Count == 0)
@@ -82,7 +82,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                     if (!wizardDataHandler.AvailableDestinationPorts.Contains(wizardDataHandler
                         .SelectedDestinationPort))
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.DeviceNotAvailable));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalMirroringDestinationPort));
                     }
                     int newSessionID;
 

@@ -197,7 +197,7 @@ namespace BELROBEX.NetworkConfigurator.MRP
                     // All offending node addresses go into one error, so the user sees every node
                     // over the limit at once.
                     string addresses = string.Join(", ", nodes.Select(n => n.Address));
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ExceedingMaximumInstanceNumber, this.ProtocolType, MaxAllowedProtocols, addresses));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.maximumAllowedRingProtectionProtocolsExceeded, this.ProtocolType, MaxAllowedProtocols, addresses));
                     // Returning without calling the base leaves the protocol disabled when the
                     // limit is exceeded.
                     return;

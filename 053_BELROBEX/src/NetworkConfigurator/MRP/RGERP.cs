@@ -177,7 +177,7 @@ namespace BELROBEX.NetworkConfigurator.MRP
                     string nodes = string.Join(", ", involvedNodes.Select(n => n.Address));
                     // Every offending node address goes into one error, and the method returns
                     // before the base enable runs, so the protocol stays disabled.
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.M_MRPInstanceMaxAllowedReached, ProtocolType, MaxAllowedProtocols, nodes));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.maximumAllowedRingProtectionProtocolsExceeded, ProtocolType, MaxAllowedProtocols, nodes));
                     return;
                 }
             }

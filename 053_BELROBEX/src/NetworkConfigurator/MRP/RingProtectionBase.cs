@@ -274,7 +274,7 @@ namespace BELROBEX.NetworkConfigurator.MRP
             var service = elementNc as IVlanService;
             if (service != null && service.Equals(Service))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.DeleteParentServiceToFromRingProtection, elementNc.Address, ProtocolType, Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.RingProtectionServiceCannotBeRemoved, elementNc.Address, ProtocolType, Address));
                 return false;
             }
             return true;
@@ -290,7 +290,7 @@ namespace BELROBEX.NetworkConfigurator.MRP
             // parent service (primary network)
             if (!service.IsChildService && InsertedPorts.Any(p => !wizardDataHandler.SelectedPorts.Contains(p.Address)))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.YouMustSelectEitherRingPortForPrimaryNetworkOfProtectionProtocol, service.Address, ProtocolType, Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.RingProtectionInvalidDataServicePorts, service.Address, ProtocolType, Address));
                 return;
             }
 
@@ -304,13 +304,13 @@ namespace BELROBEX.NetworkConfigurator.MRP
             {
                 if (InsertedPorts.All(p => !wizardDataHandler.SelectedPorts.Contains(p.Address)))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.YouMustSelectEitherRingPortForPrimaryNetworkOfProtectionProtocol, service.Address, ProtocolType, Address));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.RingProtectionInvalidDataServicePorts, service.Address, ProtocolType, Address));
                     return;
                 }
 
                 if (newPorts.Except(InsertedPorts).Any())
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidNumberOfPortsInProtectionProtocol, service.Address, ProtocolType, Address));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.RingProtectionCannotModifyServicePortsModify, service.Address, ProtocolType, Address));
                     return;
                 }
             }
@@ -322,14 +322,14 @@ namespace BELROBEX.NetworkConfigurator.MRP
                 // priority.
                 if (wizardDataHandler.AvailableConnections.Count > 0 && wizardDataHandler.ServicePriority < (int)ServicePriority.HighPriority)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.YouMustSelectEitherRingPortForShadowNetworkOfProtectionProtocol, service.Address, ProtocolType, Address));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.RingProtectionInvalidDataServicePorts, service.Address, ProtocolType, Address));
                     return;
                 }
 
                 var ethWdh = wizardDataHandler as IDatahandlerServiceWizardEthernet;
                 if (ethWdh != null && ethWdh.DefaultVlan != service.DefaultVlan)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.VlanBasedElementDefaultVlanChanged, service.Address, ProtocolType, Address));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.RingProtectionCannotModifyServiceVlanId, service.Address, ProtocolType, Address));
                     return;
                 }
 
@@ -337,7 +337,7 @@ namespace BELROBEX.NetworkConfigurator.MRP
                 {
                     if (wizardDataHandler.ConnectionsChanged)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.CannotChangeConnectionsInVlanBasedServiceInsideRingProtection, service.Address, ProtocolType, Address));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.RingProtectionCannotModifyServiceConnections, service.Address, ProtocolType, Address));
                         return;
                     }
                     var numberOfNodes = newPorts.Select(p => p.Node).Distinct().Count();
@@ -349,7 +349,7 @@ namespace BELROBEX.NetworkConfigurator.MRP
                     if (!(newPorts.Count == 2 ||
                           (isSameNode && newPorts.Count == 3 && numberOfNodes == 2)))
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidNumberOfPortsInProtectionProtocol, service.Address, ProtocolType, Address));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.RingProtectionInvalidDataServicePorts, service.Address, ProtocolType, Address));
                         return;
                     }
                 }
@@ -360,7 +360,7 @@ namespace BELROBEX.NetworkConfigurator.MRP
             ServiceCheck(ref tmpResult);
             if (!tmpResult.Success)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.CannotChangeConnectionsInVlanBasedServiceInsideRingProtection, service.Address, ProtocolType, Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.RingProtectionCannotModifyServiceConnections, service.Address, ProtocolType, Address));
             }
         }
 
@@ -438,7 +438,7 @@ namespace BELROBEX.NetworkConfigurator.MRP
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ProtocolHasNoPrimaryNetwork));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.RingProtectionNoValidServiceSelection));
             }
         }
 
@@ -461,7 +461,7 @@ namespace BELROBEX.NetworkConfigurator.MRP
                 // local protocol
                 if (InsertedPorts.Select(p => p.LoadOwner).Distinct().Count() > 1 && dataConnections.Any())
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.YouMustSelectCommonDataConnectionForDataServiceInLocalScenario, service.Address, ProtocolType, Address));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.RingProtectionInvalidDataService, service.Address, ProtocolType, Address));
                     return;
                 }
             }
@@ -471,7 +471,7 @@ namespace BELROBEX.NetworkConfigurator.MRP
                 if (InvolvedConnections.Except(dataConnections).Any())
                 {
                     // all Xtran connections must have a dependent dataService
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.YouMustSelectCommonDataConnectionForDataServiceInLocalScenario, service.Address, ProtocolType, Address));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.RingProtectionInvalidDataService, service.Address, ProtocolType, Address));
                 }
             }
         }
@@ -515,7 +515,7 @@ namespace BELROBEX.NetworkConfigurator.MRP
             var duplicatedPorts = domainEvent.Service.InsertedPorts.Intersect(InsertedPorts).ToList();
             if (duplicatedPorts.Count == 1)
             {
-                domainEvent.Result.AddErrorCode(new NCMethodResult(NCErrorCode.ServiceContainsBothRingPortsOfRingProtectionProtocol, ProtocolType, duplicatedPorts[0].Address));
+                domainEvent.Result.AddErrorCode(new NCMethodResult(NCErrorCode.RingProtectionCreatedServiceDoesnotContainAllPorts, ProtocolType, duplicatedPorts[0].Address));
             }
             return true; // do not stop other handlers
         }

@@ -48,13 +48,13 @@ namespace BELROBEX.NetworkConfigurator.MRP
             {
                 // Nothing is added to connections here, so the caller gets an empty list plus the
                 // error.
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NodeNotFound));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.nodeNotFound));
             }
 
             // Check that there is at most one master ring
             if (connections.OfType<IRingXtranConnection>().ToList().NonNulls().ToList().Count(r => !r.IsSubring) > 1)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidRingStructure));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.RingProtectionServiceContainsTooManyMainRings));
             }
 
             return connections;

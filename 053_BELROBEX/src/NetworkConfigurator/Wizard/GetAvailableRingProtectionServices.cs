@@ -68,7 +68,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             {
                 // The step still stores the empty list and the affected services after adding this
                 // error.
-                result.AddErrorCode (new NCMethodResult (NCErrorCode.RingProtctnSrvcAddrNoneAvlbl));
+                result.AddErrorCode (new NCMethodResult (NCErrorCode.RingProtectionNoAvailableServices));
             }
 
             // Set the available services.

@@ -246,7 +246,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                             ? protocolEntry.Service.ParentService.IsVlanBased : protocolEntry.Service.IsVlanBased;
             if (vlanService != isVlanBased)
             {
-              result.AddErrorCode(new NCMethodResult(NCErrorCode.ProtocolNodeMixedUp));
+              result.AddErrorCode(new NCMethodResult(NCErrorCode.RingProtectionProtocolOfDifferentServiceMode));
               return;
             }
           }
@@ -263,7 +263,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
         mrpProtocol = NetworkConfigurator.FindElement<MRP>(dataHandler.CreatedProtocol);
         if (mrpProtocol == null)
         {
-          result.AddErrorCode(new NCMethodResult(NCErrorCode.AddressNotFound, dataHandler.CreatedProtocol));
+          result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, dataHandler.CreatedProtocol));
         }
       }
       else
@@ -272,7 +272,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 
         if (service == null)
         {
-          result.AddErrorCode(new NCMethodResult(NCErrorCode.AddressNotFound, dataHandler.SelectedServiceAddress));
+          result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, dataHandler.SelectedServiceAddress));
         }
         else
         {
@@ -329,11 +329,11 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 
         if (avlRpServices.Count > 0 && !avlRpServices.ContainsKey(service.Address))
         {
-          result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidProtocolService, protocol.ProtocolType));
+          result.AddErrorCode(new NCMethodResult(NCErrorCode.RingProtectionInvalidService, protocol.ProtocolType));
         }
         else if (avlRpServices.Count == 0 && !affectedLocalServices.ContainsKey(service.Address))
         {
-          result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidProtocolService, protocol.ProtocolType));
+          result.AddErrorCode(new NCMethodResult(NCErrorCode.RingProtectionInvalidService, protocol.ProtocolType));
         }
       }
     }

@@ -31,7 +31,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                 protocol = NetworkConfigurator.FindElement<RGERP>(dataHandler.CreatedProtocol);
                 if (protocol == null)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.NC_ELEMENT_NOT_FOUND, dataHandler.CreatedProtocol));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, dataHandler.CreatedProtocol));
                 }
             }
             else
@@ -39,7 +39,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                 var service = NetworkConfigurator.FindElement<IVlanService>(dataHandler.SelectedServiceAddress);
                 if (service == null)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.NC_ELEMENT_NOT_FOUND, dataHandler.SelectedServiceAddress));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, dataHandler.SelectedServiceAddress));
                 }
                 else
                 {
@@ -116,13 +116,13 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             // created.
             if (existingProtocol != null && !existingProtocol.Equals(ownProtocol))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NC_PROTOCOL_EXISTS_FOR_NAME, protocolAddress));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.protocolAlreadyExists, protocolAddress));
                 return;
             }
 
             if ((wizardDataHandler.RingId < 0) || (wizardDataHandler.RingId > 31))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NC_INVALID_RING_ID));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.RGERPInvalidRingId));
                 return;
             }
 
@@ -150,7 +150,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 
                         if (Equals(handlingService.Address, p.Address) && (wizardDataHandler.RingId == protocol.RingId))
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.NC_DUPLICATE_RING_ID, protocol.Address));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.RGERPDuplicateRingId, protocol.Address));
                             return;
                         }
                     }
@@ -179,13 +179,13 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 
                 if ((availableServices.Count > 0) && !availableServices.ContainsKey(service.Address))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.NC_INVALID_SERVICE, protocol.ProtocolType));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.RingProtectionInvalidService, protocol.ProtocolType));
                     return;
                 }
 
                 if ((availableServices.Count == 0) && !availableVlanServices.ContainsKey(service.Address))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.NC_INVALID_SERVICE, protocol.ProtocolType));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.RingProtectionInvalidService, protocol.ProtocolType));
                     return;
                 }
             }

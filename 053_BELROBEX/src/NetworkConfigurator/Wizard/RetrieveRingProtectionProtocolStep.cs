@@ -52,7 +52,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             {
                 // The error carries the address that was searched for, so the message can name it.
                 result.AddErrorCode (new NCMethodResult (
-                    NCErrorCode.RingProtctnAddrNotFound,
+                    NCErrorCode.elementNotFound,
                     wizardDataHandler.CreatedProtocol));
                 // Returning here leaves the wizard data untouched when the protocol is missing.
                 return;

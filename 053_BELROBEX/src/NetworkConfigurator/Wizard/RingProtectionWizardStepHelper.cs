@@ -199,7 +199,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             // same address counts as a clash.
             if (existingProtocol != null && !(existingProtocol.Equals(originalProtocol)))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.RULE_NAME_IN_USE, address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.protocolAlreadyExists, address));
                 return;
             }
 
@@ -208,14 +208,14 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             // RULE_WRONG_VLAN_ID.
             if (wizardDataHandler.VlanId >= 3700 && wizardDataHandler.VlanId < 3802)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NOT_ALLOWED_VLAN_RANGE));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.RingProtectionInvalidVlanId));
                 return;
             }
 
             // Accepted range is 2 to 4000 inclusive, minus the reserved block above.
             if (wizardDataHandler.VlanId < 2 || wizardDataHandler.VlanId > 4000)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.RULE_WRONG_VLAN_ID));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.RingProtectionInvalidVlanId));
                 return;
             }
 
@@ -229,7 +229,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                     // ignored.
                     if (otherProtocol.IsPortBased && wizardDataHandler.VlanId == otherProtocol.VlanId)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.RULE_VLAN_ID_IN_USE, otherProtocol.Address));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.RingProtectionDuplicateVlanId, otherProtocol.Address));
                         return;
                     }
                 }
@@ -328,7 +328,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 
             if (existingProtocol != null && !(existingProtocol.Equals(originalProtocol)))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.RULE_NAME_IN_USE, address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.protocolAlreadyExists, address));
             }
         }
 
@@ -344,7 +344,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             var insertedPorts = wizardDataHandler.InsertedPorts;
             if (insertedPorts == null || insertedPorts.Count != 2)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.INSERT_INVALID_MRP_DEVICE_COMBINATION));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.RingProtectionInvalidDataServicePorts));
                 return;
             }
 
@@ -357,7 +357,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 
             if (firstSelectedPort == null || secondSelectedPort == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.INSERT_INVALID_MRP_DEVICE_COMBINATION));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.RingProtectionInvalidDataServicePorts));
                 return;
             }
 
@@ -372,7 +372,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             // port is valid only if the walk from the far end of the first port's link reaches it.
             if (firstSelectedPort.Node is TRingProtectionExternalDevice || allowedNode == null || !allowedNode.Contains(secondSelectedPort))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.INSERT_INVALID_MRP_DEVICE_COMBINATION));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.RingProtectionInvalidDataServicePorts));
             }
         }
 
@@ -394,7 +394,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             // A port already carrying MRP or RGERP cannot take part in another ring.
             if (enabledProtocols.OfType<MRP.MRP>().Any() || enabledProtocols.OfType<MRP.RGERP>().Any())
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NO_CIRCULAR_PROTOCOLS));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.RingProtectionAlreadyProtocolOnPortCombination));
             }
         }
 
@@ -422,7 +422,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             // is also passed as the minimum in the error.
             if (service != null && service.IsVlanBased && service.ConnectionList.Count > 0 && service.ServicePriority < 2)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.INVALID_SERVICE_PRIORITY_RPNA, protocol.ProtocolType, 2));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.RingProtectionServicePriority, protocol.ProtocolType, 2));
             }
         }
 
@@ -450,7 +450,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                 // missing one raises an error for that data service.
                 if (portsToCheckAgainst.Except(dataServicePorts).Any())
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.INVALID_SERVICE_PORTS, dataService.Address, protocol.ProtocolType, wizardDataHandler.CreatedProtocol));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.RingProtectionInvalidDataServicePorts, dataService.Address, protocol.ProtocolType, wizardDataHandler.CreatedProtocol));
                 }
             }
         }

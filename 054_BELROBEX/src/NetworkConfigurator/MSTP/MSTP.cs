@@ -438,7 +438,7 @@ namespace BELROBEX.NetworkConfigurator.MSTP
                     return true;
                 }
             }
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.MSTP_ADDING_IFM_SAME_AS_IST, elementNc, this));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.deleteFailedRemoveEnabledProtocolsFirst, elementNc, this));
             return false;
         }
 
@@ -507,7 +507,7 @@ namespace BELROBEX.NetworkConfigurator.MSTP
                 // The CIST cannot be deleted while any non-CIST instance remains in its region.
                 if (instancesInRegion.Any(p => !ReferenceEquals(p, this) && p.CIST == false))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.DELETING_CIST_WHEN_MULTIPLE_INSTANCES, this));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpDeleteFailedCannotDeleteIstInstance, this));
                     parentAllowDelete = false;
                 }
             }
@@ -1047,7 +1047,7 @@ namespace BELROBEX.NetworkConfigurator.MSTP
                         var selectedCard = Owner.FindElement<ICard>(mstpModification.ElementAddress);
                         if (selectedCard == null)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.ELEMENT_INSTANCE_NOT_FOUND_BY_ADDRESS, mstpModification.ElementAddress));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, mstpModification.ElementAddress));
                         }
                         else
                         {
@@ -1072,7 +1072,7 @@ namespace BELROBEX.NetworkConfigurator.MSTP
                         // have a backend port carrying the VLAN.
                         if (!domainEvent.Service.IsLocalService && !backendPorts.Any(p => p.Parent == card))
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.INCOMPLETE_VLAN_FOR_MSTP, card.Address, domainEvent.Service.Address, RegionName));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpInvalidConfigurationNotAllIfmsContainAllVlanIds, card.Address, domainEvent.Service.Address, RegionName));
                         }
                     }
                 }
@@ -1115,7 +1115,7 @@ namespace BELROBEX.NetworkConfigurator.MSTP
                             // instance on at least one port.
                             if (portVlanList.Where(kvp => kvp.Key.LoadOwner == card && kvp.Value.Contains(vlanService.DefaultVlan)).ToList().Count == 0)
                             {
-                                result.AddErrorCode(new NCMethodResult(NCErrorCode.INCOMPLETE_MSTP_VLAN, Address, card.Address, vlanService.Address));
+                                result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpInvalidConfigurationNotAllIfmsContainAllVlanIds, Address, card.Address, vlanService.Address));
                             }
                         }
                     }
@@ -1174,7 +1174,7 @@ namespace BELROBEX.NetworkConfigurator.MSTP
                     }
                     if (domainEvent.Result.Success && domainEvent.Regions.Any())
                     {
-                        domainEvent.Result.AddErrorCode(new NCMethodResult(NCErrorCode.RING_PROTECTION_PROTOCOL_NOT_ALLOWED_ON_IFM_DUE_TO_MSTP, domainEvent.AddedMstpElements.ToCommaSeparatedString()));
+                        domainEvent.Result.AddErrorCode(new NCMethodResult(NCErrorCode.serviceCannotBeUsedForRingProtection, domainEvent.AddedMstpElements.ToCommaSeparatedString()));
                     }
                 }
             }
@@ -1330,7 +1330,7 @@ namespace BELROBEX.NetworkConfigurator.MSTP
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SERVICE_NOT_TYPE_ON_RING_PROTECTION_PROTOCOL, service.Address, Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.ServiceCannotBeUsedForMstp, service.Address, Address));
             }
         }
 
@@ -1339,7 +1339,7 @@ namespace BELROBEX.NetworkConfigurator.MSTP
             // The last protocol service cannot be removed, since the region would be left empty.
             if (ProtocolServices.Contains(service) && ProtocolServices.Count == 1)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.UNABLE_TO_DELETE_REGION_ELEMENT_AS_THE_LAST_ELEMENT_OF_THE_TYPE, service.Address, Address, RegionName));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpCannotRemoveLastService, service.Address, Address, RegionName));
                 return;
             }
 
@@ -1466,7 +1466,7 @@ namespace BELROBEX.NetworkConfigurator.MSTP
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.MSTP_SERVICE_NOT_VLAN_BASED, vlanService.Address, Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.CannotAddNonVlanBasedServiceToMstpInstance, vlanService.Address, Address));
             }
         }
 
@@ -1537,7 +1537,7 @@ namespace BELROBEX.NetworkConfigurator.MSTP
             // A non-CIST instance must keep at least one VLAN service.
             if (!CIST && VlanServices.Count == 1)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.UNABLE_TO_DELETE_LAST_VLAN_SERVICE_OF_MSTP_INSTANCE, vlanService.Address, RegionName, Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpCannotRemoveLastVlanService, vlanService.Address, RegionName, Address));
                 return;
             }
 
@@ -1574,7 +1574,7 @@ namespace BELROBEX.NetworkConfigurator.MSTP
         {
             if (!ProtocolServices.SelectMany(s => s.AllInvolvedCards).Select(c => c.LoadOwner).OfType<ICard>().ToList().Contains(card))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ELEMENT_NOT_TYPE_ON_PROTOCOL, card.Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotAddElementToProtocol, card.Address));
                 return;
             }
 
@@ -1586,7 +1586,7 @@ namespace BELROBEX.NetworkConfigurator.MSTP
             // A module cannot be removed while it is the last one left in the instance.
             if (InterfaceModules.Contains(card) && InterfaceModules.Count == 1)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.UNABLE_TO_DELETE_LAST_INTERFACE_MODULE_OF_MSTP_INSTANCE, card.Address, Address, RegionName));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpCannotRemoveLastInterfaceModule, card.Address, Address, RegionName));
                 return;
             }
 
@@ -1648,7 +1648,7 @@ namespace BELROBEX.NetworkConfigurator.MSTP
         {
             if (!IsPortAllowed(port, verifyWithVlanServices))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ELEMENT_NOT_TYPE_ON_PROTOCOL, port.Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotAddElementToProtocol, port.Address));
                 return;
             }
             
@@ -1733,7 +1733,7 @@ namespace BELROBEX.NetworkConfigurator.MSTP
             // added afterwards.
             if (port is IMstpPort || port.Services.Any(s => s.IsVlanBased))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ELEMENT_NOT_TYPE_ON_PROTOCOL, port.Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotAddElementToProtocol, port.Address));
             }
             AddElementToProtocol(port, ref result);
         }
@@ -1922,7 +1922,7 @@ namespace BELROBEX.NetworkConfigurator.MSTP
                         // The error goes to the parent service when there is one, since that is
                         // where transport ports are set.
                         var vlanServiceToThrowErrorOn = vlanService.ParentService ?? vlanService;
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.SDH_TRANSPORT_SETTING_WITHOUT_PORT_INSIDE_VLAN_SERVICE, vlanServiceToThrowErrorOn.Address));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpInvalidConfigurationNotAllIfmsContainAllVlanIds, vlanServiceToThrowErrorOn.Address));
                     }
                 }
             }

@@ -51,7 +51,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                     IService service = FindElement<IService>(serviceAddress);
                     if (service == null)
                     {
-                        result.AddErrorCode( new NCMethodResult(NCErrorCode.NCERR_ELEMENT_DOESNT_EXIST, serviceAddress));
+                        result.AddErrorCode( new NCMethodResult(NCErrorCode.elementNotFound, serviceAddress));
                         continue;
                     }
 
@@ -167,7 +167,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             this.Protocol = FindElement<MSTP.MSTP>(wizardDataHandler.CreatedProtocol);
             if (Protocol == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NCERR_ELEMENT_DOESNT_EXIST, wizardDataHandler.CreatedProtocol));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, wizardDataHandler.CreatedProtocol));
                 return;
             }
             SerializeToWizardData(wizardDataHandler, ref result);
@@ -185,7 +185,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             // it.
             if (string.IsNullOrEmpty(wizardDataHandler.RegionName))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NCERR_INVALID_MSTP_REGION_NAME, region));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpIllegalNameException, region));
             }
 
             if (result.Success)
@@ -196,7 +196,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                     .SingleOrDefault(p => p.CIST && p.RegionName.EqualsIgnoreCase(region));
                 if (Protocol == null)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.NCERR_MSTP_INVALID_REGION, region));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpRegionNotProvided, region));
                     return;
                 }
                 SerializeToWizardData(wizardDataHandler, ref result);
@@ -235,7 +235,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                     IVlanService service = FindElement<IVlanService>(vlanService);
                     if (service == null)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.NCERR_ELEMENT_DOESNT_EXIST, vlanService));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, vlanService));
                     }
                     else if (!Protocol.VlanServices.Contains(service))
                     {
@@ -254,7 +254,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                     IVlanService service = FindElement<IVlanService>(vlanServiceAddress);
                     if (service == null)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.NCERR_ELEMENT_DOESNT_EXIST, vlanServiceAddress));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, vlanServiceAddress));
                     }
                     else
                     {
@@ -277,7 +277,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                     IMstpPort port = FindElement<IMstpPort>(portAdr);
                     if (port == null)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.NCERR_ELEMENT_DOESNT_EXIST, portAdr));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, portAdr));
                         continue;
                     }
 
@@ -295,7 +295,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                     ICard ifm = Protocol.InterfaceModules.SingleOrDefault(ifm2 => ifm2.Address.Equals(cardAddress));
                     if (ifm == null)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.NCERR_ELEMENT_DOESNT_EXIST, cardAddress));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, cardAddress));
                         continue;
                     }
                     Protocol.SetMstpBridgePriority(ifm, priority, ref result);

@@ -29,7 +29,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             // runs with a null or empty name.
             if (string.IsNullOrEmpty(wizardDataHandler.RegionName))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.MSTP_NOT_IN_ANY_REGION));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpRegionNotProvided));
             }
 
             // The region's IST instance is the source of the services, interface modules and L2CP

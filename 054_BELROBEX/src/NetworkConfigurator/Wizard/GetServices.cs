@@ -36,7 +36,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             // after recording the error.
             if (string.IsNullOrEmpty(wizardDataHandler.RegionName))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.MSTP_NOT_IN_ANY_REGION));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpRegionNotProvided));
                 return;
             }
 

@@ -40,7 +40,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             Protocol = FindElement<BELROBEX.NetworkConfigurator.MSTP.MSTP>(dataHandler.CreatedProtocol);
             if (Protocol == null)
             {
-                result.AddErrorCode(new Common.NCMethodResult(NCErrorCode.ADDRESS_NOT_FOUND, dataHandler.CreatedProtocol));
+                result.AddErrorCode(new Common.NCMethodResult(NCErrorCode.elementNotFound, dataHandler.CreatedProtocol));
                 return;
             }
             // Snapshot of every region in the network, taken before any renaming. Two instances
@@ -66,7 +66,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                     }
                     else
                     {
-                        result.AddErrorCode(new Common.NCMethodResult(NCErrorCode.INVALID_REGION_NAME, dataHandler.NewRegionName));
+                        result.AddErrorCode(new Common.NCMethodResult(NCErrorCode.MstpIllegalNameException, dataHandler.NewRegionName));
                     }
                 }
                 // The revision is applied to every instance even when the rename was rejected.
@@ -76,7 +76,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                 foreach (Address srvId in dataHandler.SelectedServices) {
                     IService service = FindElement<IService>(srvId);
                     if (service == null) {
-                        result.AddErrorCode(new Common.NCMethodResult(NCErrorCode.ADDRESS_NOT_FOUND, srvId));
+                        result.AddErrorCode(new Common.NCMethodResult(NCErrorCode.elementNotFound, srvId));
                     }
                     else {
                         if (!instance.ProtocolServices.Contains(service))
@@ -106,7 +106,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                 foreach (Address srvId in instance.ProtocolServices.ToAddressList().Except(dataHandler.SelectedServices)) {
                     IService service = FindElement<IService>(srvId);
                     if (service == null) {
-                        result.AddErrorCode(new Common.NCMethodResult(NCErrorCode.ADDRESS_NOT_FOUND, srvId));
+                        result.AddErrorCode(new Common.NCMethodResult(NCErrorCode.elementNotFound, srvId));
                     }
                     else {
                         instance.RemoveServiceFromProtocol(service, ref result);
@@ -125,14 +125,14 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                     ICard ifm = FindElement<ICard>(card);
                     if (ifm == null)
                     {
-                        result.AddErrorCode(new Common.NCMethodResult(NCErrorCode.ADDRESS_NOT_FOUND, card));
+                        result.AddErrorCode(new Common.NCMethodResult(NCErrorCode.elementNotFound, card));
                         continue;
                     }
                     // A module is accepted only if one of the instance's current services runs
                     // over it, so services must be updated before modules.
                     if (!instance.ProtocolServices.Any(s => s.AllInvolvedCards.Contains(ifm)))
                     {
-                        result.AddErrorCode(new Common.NCMethodResult(NCErrorCode.CARD_NOT_USED_BY_THIS_MSTP_SERVICE, card));
+                        result.AddErrorCode(new Common.NCMethodResult(NCErrorCode.MstpInvalidModification, card));
                     }
                     else
                     {
@@ -160,7 +160,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                     ICard ifm = FindElement<ICard>(ifmId);
                     if (ifm == null)
                     {
-                        result.AddErrorCode(new Common.NCMethodResult(NCErrorCode.ADDRESS_NOT_FOUND, ifmId));
+                        result.AddErrorCode(new Common.NCMethodResult(NCErrorCode.elementNotFound, ifmId));
                     }
                     else
                     {
@@ -174,7 +174,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                     INCPort port = FindElement<INCPort>(portId);
                     if (port == null)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.ADDRESS_NOT_FOUND, portId));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, portId));
                     }
                     else
                     {
@@ -188,14 +188,14 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                     INCPort port = FindElement<INCPort>(portId);
                     if (port == null)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.ADDRESS_NOT_FOUND, portId));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, portId));
                         continue;
                     }
                     // A control-protocol port must belong to one of the instance's services; this
                     // reuses the card error code.
                     if (!instance.ProtocolServices.Any(s => s.AllInvolvedPorts.Contains(port)))
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.CARD_NOT_USED_BY_THIS_MSTP_SERVICE, portId));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpInvalidModification, portId));
                     }
                     else
                     {

@@ -448,7 +448,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 			   !AvailableInstanceIds.Any() &&
 			   SelectedServices.Any() && VlanServices.Any() )
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.NoNewInstancesAvailable,new object[]{MaxAvailableInstanceIds, RegionName}));
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpMaxNumberOfInstancesReached,new object[]{MaxAvailableInstanceIds, RegionName}));
 			}
 			else
 			{
@@ -459,14 +459,14 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 					/// no instance if this is a cistInstance
 					if(!CIST)
 					{
-						result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidCistInstanceId));
+						result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpInstanceId0OnlyForCist));
 					}
 					else
 					{
 						/// We can not have proprties with it
 						if(instanceId != 0)
 						{
-							result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidCistInstanceId));
+							result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpInstanceId0OnlyForCist));
 						}
 					}
 				}
@@ -475,14 +475,14 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 					/// invalid if it is not between 1 and maxAvailableInstanceIds
 					if(instanceId < 1 || instanceId > MaxAvailableInstanceIds)
 					{
-						result.AddErrorCode(new NCMethodResult(NCErrorCode.InstanceIdOutOfLimits,new object[]{1,MaxAvailableInstanceIds, instanceId}));
+						result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpInstanceIdOutOfRange,new object[]{1,MaxAvailableInstanceIds, instanceId}));
 					}
 					/// invalid if is not one of the available ones
 					else if(AvailableInstanceIds.Any() &&
 					   !AvailableInstanceIds.Contains(instanceId) &&
 					   OriginalInstanceId != instanceId)
 					{
-						result.AddErrorCode(new NCMethodResult(NCErrorCode.InstanceIdNotAvailable, new object[]{instanceId}));
+						result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpInstanceIdNotAvailable, new object[]{instanceId}));
 					}
 				}
 			}

@@ -33,7 +33,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
         {
             if (string.IsNullOrEmpty(dataHandler.RegionName))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpMissingRegionName));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpRegionNotProvided));
                 return string.Empty;
             }
 
@@ -55,7 +55,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             maxAvailableInstanceIds = 0;
             if (string.IsNullOrEmpty(dataHandler.RegionName))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpMissingRegionName));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpRegionNotProvided));
                 return new List<int>();
             }
 
@@ -158,12 +158,12 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             // different instance with that address counts.
             if (alreadyUsedInstance != null && !alreadyUsedInstance.Equals(editInstance))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NetworkElementAlreadyExists, currentAddress));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.protocolAlreadyExists, currentAddress));
             }
 
             if (string.IsNullOrEmpty(dataHandler.Name))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpMissingInstanceName));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.MSTPNameCanNotBeEmpty));
             }
 
             if (!dataHandler.CIST && !string.IsNullOrEmpty(dataHandler.RegionName))
@@ -173,7 +173,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                 // already exists or is empty, this IST-name clash is not reported.
                 if (result.Success && dataHandler.Name.Equals(istInstanceName))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpCantUseIstInstanceName, dataHandler.Name));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpIllegalNameException, dataHandler.Name));
                 }
             }
 
@@ -186,7 +186,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 
             if (string.IsNullOrEmpty(dataHandler.RegionName))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpMissingRegionName));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpRegionNotProvided));
             }
 
             dataHandler.ValidateInstanceId(ref result);
@@ -198,13 +198,13 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 
                 if (service == null)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.NetworkElementNotAvailable, address));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, address));
                     continue;
                 }
 
                 if (!service.CanBeUsedForMstp())
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpCantUseServiceForInstance, address));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ServiceCannotBeUsedForMstp, address));
                 }
             }
 
@@ -214,7 +214,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                 if (!dataHandler.SelectedInterfaceModules.Any() &&
                    !dataHandler.SelectedL2CPPorts.Any())
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpMissingComponents, currentAddress));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpNoElementsSelected, currentAddress));
                 }
             }
 
@@ -232,7 +232,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 
                 if (dataHandler.CIST && istInSameRegion != null)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpIstInstanceInRegionAlreadyExists, istInSameRegion.Address));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpOnlyOneCistAllowedPerRegion, istInSameRegion.Address));
                 }
 
                 if (instancesInSameRegion.Any())
@@ -243,7 +243,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                     if (dataHandler.RegionRevision != existing)
                     {
                         result.AddErrorCode(new NCMethodResult(
-                            NCErrorCode.MstpSameRevisionNeededForRegion,
+                            NCErrorCode.invalidMstpRegionRevision,
                             currentAddress,
                             dataHandler.RegionRevision,
                             existing));
@@ -262,7 +262,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                     List<Address> collisions = selectedInterfaceModules.Where(c => existingL3Cards.Contains(c, eq)).ToList();
                     if (collisions.Any())
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpL3CardAlreadyUsedInAnotherRegion, string.Join(", ", collisions), currentAddress));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.duplicateL3CardsDetectedInMstpProtocol, string.Join(", ", collisions), currentAddress));
                     }
                 }
 
@@ -281,7 +281,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 
                         if (collisions.Any())
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpVlanAlreadyUsedInAnotherRegion, string.Join(", ", collisions), currentAddress));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.duplicateVlanIdsDetectedInMstpProtocol, string.Join(", ", collisions), currentAddress));
                         }
                     }
                 }
@@ -304,12 +304,12 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 
             if (string.IsNullOrEmpty(dataHandler.RegionName))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpMissingRegionName));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpRegionNotProvided));
             }
 
             if (!dataHandler.SelectedServices.Any())
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpMissingIstServices));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpRegionNoServicesSelected));
             }
 
             // Either interface modules or L2CP ports is enough. Only when both are empty is this
@@ -317,7 +317,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             if (!dataHandler.SelectedInterfaceModules.Any() &&
                !dataHandler.SelectedL2CPPorts.Any())
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpMissingIstComponents));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpRegionNoElementsSelected));
             }
         }
 
@@ -408,7 +408,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                 newInstance = FindElement<MSTP.MSTP>(dataHandler.CreatedProtocol);
                 if (newInstance == null)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.NetworkElementNotAvailable, dataHandler.CreatedProtocol));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, dataHandler.CreatedProtocol));
                     return newInstance;
                 }
             }
@@ -416,12 +416,12 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             {
                 if (string.IsNullOrEmpty(dataHandler.Name))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpMissingInstanceName));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.MSTPNameCanNotBeEmpty));
                 }
 
                 if (string.IsNullOrEmpty(dataHandler.RegionName))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpMissingRegionName));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpRegionNotProvided));
                 }
 
                 dataHandler.ValidateInstanceId(ref result);
@@ -444,7 +444,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                         IVlanService service = NetworkConfigurator.FindElement<IVlanService>(address);
                         if (service == null)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.NetworkElementNotAvailable, address));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, address));
                             continue;
                         }
 
@@ -459,7 +459,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                         IVlanService service = NetworkConfigurator.FindElement<IVlanService>(address);
                         if (service == null)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.NetworkElementNotAvailable, address));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, address));
                             continue;
                         }
 
@@ -472,7 +472,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                         ICard card = NetworkConfigurator.FindElement<ICard>(address);
                         if (card == null)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.NetworkElementNotAvailable, address));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, address));
                             continue;
                         }
 
@@ -495,7 +495,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                         INCPort port = NetworkConfigurator.FindElement<INCPort>(address);
                         if (port == null)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.NetworkElementNotAvailable, address));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, address));
                             continue;
                         }
 
@@ -520,7 +520,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                         IMstpPort port = NetworkConfigurator.FindElement<IMstpPort>(address);
                         if (port == null)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.NetworkElementNotAvailable, address));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, address));
                             continue;
                         }
 
@@ -536,7 +536,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                         ICard card = NetworkConfigurator.FindElement<ICard>(address);
                         if (card == null)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.NetworkElementNotAvailable, address));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, address));
                             continue;
                         }
 

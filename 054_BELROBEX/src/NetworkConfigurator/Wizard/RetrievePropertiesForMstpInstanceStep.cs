@@ -39,7 +39,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             // Every later lookup is keyed on the region, so the step ends here without one.
             if (string.IsNullOrEmpty(dataHandler.RegionName))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.MSTP_NOT_IN_ANY_REGION));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.MstpRegionNotProvided));
                 return;
             }
 
@@ -107,7 +107,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                     Protocol = FindElement<BELROBEX.NetworkConfigurator.MSTP.MSTP>(dataHandler.CreatedProtocol);
                     if (Protocol == null)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.PROTOCOL_NOT_FOUND, dataHandler.CreatedProtocol));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, dataHandler.CreatedProtocol));
                         return;
                     }
                 }

@@ -848,7 +848,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                 if (pseudoWireToAdd.Service != null && FindPseudowireForService(pseudoWireToAdd.Service) != null)
                 {
                     IXtranConnection connection = GetConnectionInLsp(pseudoWireToAdd);
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.CannotAddPseudoWireBecauseItAlreadyExistsInLSP, connection != null ? connection.Address.ToString() : "?", pseudoWireToAdd.Service.Address));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalPseudoWireAlreadyConnectedToService, connection != null ? connection.Address.ToString() : "?", pseudoWireToAdd.Service.Address));
                 }
 
                 pseudoWires.Add(pseudoWireToAdd);
@@ -916,7 +916,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                 return lspLink;
             }
             else
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.LinkAlreadyInLSP, link.Address, Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalLSPToAddAlreadyUsed, link.Address, Address));
 
             return null;
         }
@@ -932,7 +932,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.LinkNotInLSP, link.Address, Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalLSPToRemoveNotInserted, link.Address, Address));
             }
             return index;
         }
@@ -1132,7 +1132,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                 }
             }
             else
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NoLinkToSetMPLSlabel, link.Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotSetForwardLabelLinkNotConnected, link.Address));
 
             return changed;
         }
@@ -1189,7 +1189,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                 }
             }
             else
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NoLinkToSetReverseMPLSlabel, link.Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotSetReverseLabelLinkNotConnected, link.Address));
 
             return changed;
         }
@@ -1226,7 +1226,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             if (connections.Any() && IsShareableLsp == false)
             {
                 //neu anlegen!
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.CannotAddAConnectionDoCreation, xtranConnection));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.LspCannotAddConnectionLspIsNotShared, xtranConnection));
                 return;
             }
             // Duplicates are caught by reference and by address, since different instances may
@@ -1234,7 +1234,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             if (connections.ContainsReference(xtranConnection) || connections.ToAddressList().Contains(xtranConnection.Address))
             {
                 if (connections[0] != xtranConnection)
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.TheConnectionAlreadyHasThisLsp, xtranConnection));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.LspCannotAddConnectionAlreadyAdded, xtranConnection));
                 return;
             }
             connections.Add(xtranConnection);
@@ -1250,7 +1250,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
 
             if (connections.ContainsReference(xtranConnection) == false)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.CannotRemoveAConnectionNotInLsp, xtranConnection));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.LspCannotRemoveConnectionNotPresent, xtranConnection));
                 return;
             }
             connections.Remove(xtranConnection);
@@ -1804,7 +1804,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SystemException, "Invalid database ID while deserializing"));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.networkConfiguratorDeserializationFailed, "Invalid database ID while deserializing"));
             }
 
             NcCacheManager.CacheManager.ClearCachedItem(Guid, Route_CacheKey);
@@ -1816,7 +1816,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             // An LSP still used by a connection cannot be deleted.
             if (Connections.Any())
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.DeleteNotPossibleConnectionAssigned, Address, ConnectionsString));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.LspCannotUnserializeLspHasConnectionConfigured, Address, ConnectionsString));
                 return;
             }
 

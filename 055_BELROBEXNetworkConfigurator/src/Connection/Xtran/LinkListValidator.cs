@@ -23,7 +23,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
 
             if (links.Count < 1)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.INVALID_WAN_COUNT));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalLSPNoLinksInserted));
                 valid = false;
             }
 
@@ -51,12 +51,12 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                 if (connectedLsps.Count >= 512)
                 {
                     valid = false;
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.NODE_REACHES_MAX_LSPS, 512, node.Address));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.maximumAmountOfLspsPerNodeReached, 512, node.Address));
                 }
                 if(ServiceNC.GetLabelCount(node) >= 2048)
                 {
                     valid = false;
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.NODE_REACHES_LABEL_RANGE, 2048, node.Address));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.maximumAmountOfLabelsPerNodeReached, 2048, node.Address));
                 }
             }
 
@@ -86,7 +86,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                 if (!previousLink.IsAdjacentTo(currentLink))
                 {
                     valid = false;
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.WAN_ADJACENCY, previousLink, currentLink));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalLSPNonAdjacentLinksInserted, previousLink, currentLink));
                     break;
                 }
                 else
@@ -108,7 +108,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                 if (nodesInCurrentPath.Contains(nextFromNode))
                 {
                     valid = false;
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.CIRCULAR_LINKS, nextFromNode));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalLSPCycleInRoute, nextFromNode));
                     break;
                 }
                 nodesInCurrentPath.Add(nextFromNode);

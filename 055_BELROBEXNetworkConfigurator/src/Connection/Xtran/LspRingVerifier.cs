@@ -40,7 +40,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
 
                 if (ringsInNode > maxNumberOfRingsPerNode)
                     result.AddErrorCode(
-                        new NCMethodResult(NCErrorCode.ERR_NODE_RING_CROSS_LIMIT, maxNumberOfRingsPerNode, node));
+                        new NCMethodResult(NCErrorCode.maximumAmountOfRingTunnelsPerNodeReached, maxNumberOfRingsPerNode, node));
             }
         }
     }

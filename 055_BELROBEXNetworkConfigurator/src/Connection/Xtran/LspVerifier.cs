@@ -42,7 +42,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                     .Where(lsp => lsp.Route.Contains(node) && lsp.Connection.IsProtectiveInNode(node, new List<ILSP>())); // check is Protective or not just needed for old LSP not newLSP
 
                 if (nodeLSPs.Count() > maxNumberOfBfdSessionsPerNode)
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ERR_EXCEEDED_BFD_SESSION_LIMIT_PER_NODE, maxNumberOfBfdSessionsPerNode, node.Address));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.maximumAmountOfProtectedTunnelsPerNodeReached, maxNumberOfBfdSessionsPerNode, node.Address));
             }
         }
 
@@ -53,7 +53,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             // is shareable.
             foreach (var lsp in newLsps.Where(lsp => lsp.Connections.Count > maxConnectionsPerSharedLsp))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ERR_NODE_CANNOT_SHARE_PROTECTION_LSP_TIMES_ITS_ASSIGNED, maxConnectionsPerSharedLsp, lsp.SourceNode, lsp.DestinationNode));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.maximumAmountOfTunnelsPerSharedLspsReached, maxConnectionsPerSharedLsp, lsp.SourceNode, lsp.DestinationNode));
             }
         }
 
@@ -78,7 +78,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
 
                 if (erpsUsedBfdSessionsIteartion.Value + lpsCount > maxNumberOfSessionsPerLink)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ERR_EXCEEDED_BFD_SESSION_LIMIT_PER_LINK,
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.maximumAmountOfLpsAndErpsPerLinkReached,
                         maxNumberOfSessionsPerLink, erpsUsedBfdSessionsIteartion.Key.Address));
                 }
             }

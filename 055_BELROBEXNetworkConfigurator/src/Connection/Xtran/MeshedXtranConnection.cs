@@ -83,12 +83,12 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                 {
                     if (matchingWorkingLsps.Any())
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidTopology));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalLinkSelectionForMeshTopology));
                     }
                 }
                 else if (matchingWorkingLsps.Count > 1)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidTopology));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalLinkSelectionForMeshTopology));
                 }
                 else if (matchingWorkingLsps.Count == 1)
                 {
@@ -99,7 +99,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
 
                     if (usesOnlyWorkingLinks)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidTopology));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalLinkSelectionForMeshTopology));
                     }
                 }
             }
@@ -114,7 +114,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
 
             if (!isValid)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidTopology));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalLinkSelectionForMeshTopology));
             }
         }
 
@@ -247,7 +247,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             {
                 // Without a CSM only the error is recorded, and the base scenario is still
                 // returned.
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NodeCsmNotFound, node.Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.noConfiguredCSMFound, node.Address));
             }
             return returnMe;
         }
@@ -326,7 +326,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NodeCsmNotFound, node.Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.noConfiguredCSMFound, node.Address));
             }
             // Base teardown is appended last and runs even when the CSM is missing.
             returnMe.Combine(base.UnloadFromNode(node, nc, ref result));

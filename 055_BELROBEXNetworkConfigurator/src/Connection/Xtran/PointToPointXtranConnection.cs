@@ -58,7 +58,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             if (nodeList.Count != 2)
             {
                 // Recorded without returning, so the LSP count is still checked.
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.PointToPointNodesAmount));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalNumberOfConnectedNodesForPointToPointConnection));
             }
 
             //Verify that we have one or two LSPs.
@@ -68,7 +68,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                 case 1:
                     if (lspList.First().ProtectionType != NCDefinitions.PathProtectionType.None)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.PointToPointTunnelAmount));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalLinkSelectionForPointToPointTopology));
                         return;
                     }
                     break;
@@ -76,7 +76,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                     // With two LSPs, the first in collection order must be protected.
                     if (lspList.First().ProtectionType == NCDefinitions.PathProtectionType.None)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.PointToPointTunnelAmount));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalLinkSelectionForPointToPointTopology));
                     }
                     // True only when both LSPs start and end at selected nodes. The identity check
                     // needs this and a protection LSP, and is skipped otherwise.
@@ -86,13 +86,13 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
 
                     if (isMainPathExist && externalLsp != null && externalLsp.IsIdenticalTo(internalLsp))
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.PointToPointTunnelAmount));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalLinkSelectionForPointToPointTopology));
                     }
                     break;
                 // Zero or more than two LSPs; every count error uses the same code.
                 default:
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.PointToPointTunnelAmount));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalLinkSelectionForPointToPointTopology));
 
                     }
                     break;
@@ -222,7 +222,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             else
             {
                 // Only the error is recorded, and the base scenario is still returned.
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NodeCsmNotFound, node.Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.noConfiguredCSMFound, node.Address));
             }
             return returnMe;
         }
@@ -273,7 +273,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NodeCsmNotFound, node.Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.noConfiguredCSMFound, node.Address));
             }
             // Base teardown comes last and runs even without a CSM.
             returnMe.Combine(base.UnloadFromNode(node, nc, ref result));

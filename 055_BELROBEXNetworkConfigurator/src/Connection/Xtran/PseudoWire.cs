@@ -181,7 +181,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                 // InitPseudowireID leaves the ID at 0 when no ID up to 990 is free, so 0 marks a
                 // failed allocation. The pseudowire is still returned together with the error.
                 if (pw.PseudowireID == 0)
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.PseudowireIDNotSet, pw.PwName));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.noFreePseudowireFound, pw.PwName));
             }
 
             return pw;
@@ -943,7 +943,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             {
                 // Only a missing CSM is reported as an error. Calling this for a node that is not
                 // an endpoint adds no error.
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.CsmNotAvailable, node.Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.noConfiguredCSMFound, node.Address));
             }
 
             return scenario;
@@ -1169,7 +1169,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.UnknownErrorReason, "Invalid database ID while deserializing"));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.networkConfiguratorDeserializationFailed, "Invalid database ID while deserializing"));
             }
 
             Logging.Write(KnownTracer.Database, TracingLevel.Information, "Deserialisation complete for PseudoWire {0}: result = {1}", this, result);
@@ -1632,7 +1632,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             // A burst size of 0 is accepted and means "not set". Any other value must reach the
             // minimum. Example: with a minimum of 2000, 1000 is rejected and both 0 and 2000 pass.
             if (profile.Cbs != 0 && profile.Cbs < MinLspBurstLize)
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidBandwidthProfile, profile.Cbs, MinLspBurstLize));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.burstSizeValueBelowMinimum, profile.Cbs, MinLspBurstLize));
         }
 
         public void SetPolicerGrossBandwidthParameters(BandwidthProfile forwardBandwidthProfile, BandwidthProfile reverseBandwidthProfile, int servicePriority, ref MethodResult result)
@@ -1651,13 +1651,13 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             if (servicePriority > 0)
             {
                 if (forwardBandwidthProfile.Pir > forwardBandwidthProfile.Cir || forwardBandwidthProfile.Pbs > forwardBandwidthProfile.Cbs)
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidPolicerBandwidthGrossProfile, forwardBandwidthProfile));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalBandwidthProfileColorQosOnlyAllowedOnPrio0Services, forwardBandwidthProfile));
             }
 
             if (servicePriority > 0)
             {
                 if (reverseBandwidthProfile.Pir > reverseBandwidthProfile.Cir || reverseBandwidthProfile.Pbs > reverseBandwidthProfile.Cbs)
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidPolicerBandwidthGrossProfile, reverseBandwidthProfile));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalBandwidthProfileColorQosOnlyAllowedOnPrio0Services, reverseBandwidthProfile));
             }
 
             // The forward and reverse profiles are written together or not at all.
@@ -2287,13 +2287,13 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             if (servicePriority > 0)
             {
                 if (forwardBandwidthProfile.Pir > forwardBandwidthProfile.Cir || forwardBandwidthProfile.Pbs > forwardBandwidthProfile.Cbs)
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidPolicerBandwidthGrossProfile, forwardBandwidthProfile));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalBandwidthProfileColorQosOnlyAllowedOnPrio0Services, forwardBandwidthProfile));
             }
 
             if (servicePriority > 0)
             {
                 if (reverseBandwidthProfile.Pir > reverseBandwidthProfile.Cir || reverseBandwidthProfile.Pbs > reverseBandwidthProfile.Cbs)
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidPolicerBandwidthGrossProfile, reverseBandwidthProfile));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalBandwidthProfileColorQosOnlyAllowedOnPrio0Services, reverseBandwidthProfile));
             }
 
             if (result.Success)

@@ -242,7 +242,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.MaxNumberOfSubRingsReached));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.subRingMaxNumberOfSubRingsReached));
             }
         }
 
@@ -384,7 +384,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             // means another element depends on this ring.
             if (ConnectedServices.Count > 1)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ConnectionHasRelatedElements));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.connectionCannotBeDeletedHasServices));
                 return false;
             }
             foreach (var protocol in GetAllEnabledProtocols())
@@ -399,7 +399,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             // subrings or siblings that attach through its regular nodes.
             if (HasDependantSubRings())
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ConnectionHasAssociatedSubRings));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.subRingConnectionCannotBeDeletedHasSubRings));
                 return false;
             }
 
@@ -611,7 +611,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             // Otherwise nothing is changed and an error is added.
             if (LSPs.Any(lsp => lsp.IsBetweenNodes(protectNode, neighborNode)) == false)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.LspNodeNotFound, protectNode, neighborNode));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalProtectAndNeighborNodeCombination, protectNode, neighborNode));
                 return;
             }
             ProtectNodeId = protectNode.NodeId;
@@ -769,7 +769,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.CsmNotFound, node.Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.noConfiguredCSMFound, node.Address));
             }
 
             return scenario;

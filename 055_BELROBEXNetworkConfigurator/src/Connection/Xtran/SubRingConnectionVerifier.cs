@@ -16,9 +16,9 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             // The node-selection errors gate every later check, so link tests run only on a
             // selection with the right size, two interconnection points and allowed depth.
             if (result.Success && IsLogicalRing(lsps, nodeList))
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SubringContainsLogicalRing));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.subRingCanNotBeLogicalRing));
             if (result.Success && !MainPathVerifier.IsMainPathValid(lsps, nodeList))
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SubringInvalidConnection));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.subRingIllegalLinkSelectionForSubRingTopology));
 
             if (result.Success)
                 VerifyCorrectLinkSelection(lsps, nodeList, master, ref result);
@@ -40,7 +40,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             // More than two LSP ends on one node means a branch, not a single chain.
             if (countOfLsPsForNode.Any(n => n.numberOfLinks > 2))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SubringInvalidConnection));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.subRingIllegalLinkSelectionForSubRingTopology));
                 return;
             }
 
@@ -50,7 +50,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             // point of the path.
             if(countOfLsPsForNode.Any(n => interConnectionNodes.Contains(n.node) && n.numberOfLinks > 1))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SubringInvalidConnection));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.subRingIllegalLinkSelectionForSubRingTopology));
                 return;
             }
 
@@ -61,7 +61,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             int numberOfNodesUsedAgain = nodes.Intersect(nodesOfMasterAndSubRings).Distinct().ToList().Count();
 
             if (numberOfNodesUsedAgain > 2)
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SubringInvalidConnection));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.subRingIllegalLinkSelectionForSubRingTopology));
         }
 
         public void VerifyNodeSelection(ICollection<INode> nodeList, IRingXtranConnection master,
@@ -69,22 +69,22 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
         {
             // A sub-ring needs at least three nodes; the 3 is passed along for the error text.
             if (nodeList.Count < 3)
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SubringConnectionMinimum, 3));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.subRingMinimumAmountOfNodesForSubRing, 3));
 
             if (nodeList.Count > NC.AppSettings.GetSetting<int>("MaxNodesRing"))
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.TooManyNodesSelected,
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.maximumAmountOfNodesPerLogicalRingReached,
                     NC.AppSettings.GetSetting<int>("MaxNodesRing")));
 
             List<INode> interConnectionNodeList = master.GetInterConnectionNodes(nodeList);
 
             // A null list skips this check, and the level check below then receives null.
             if (interConnectionNodeList != null && interConnectionNodeList.Count != 2)
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SubringInvalidInterConnections, 2));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.subRingContainsInvalidNumberOfInterConnectedNodes, 2));
 
             // The depth check runs only once no earlier error exists, so it always gets exactly
             // two interconnection nodes or null.
             if (result.Success && IoContainer.Container.GetInstanceOf<ISubRingLevelCalculator>().CalculateSubRingLevel(true, master, interConnectionNodeList) > NC.AppSettings.GetSetting<int>("SubringMaxLevelsDeep"))
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.TooMuchSubRingLevels, NC.AppSettings.GetSetting<int>("SubringMaxLevelsDeep")));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.subRingMaxLevelDeepForSubRingsReached, NC.AppSettings.GetSetting<int>("SubringMaxLevelsDeep")));
         }
 
         /// <summary>

@@ -101,7 +101,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             {
                 // Any failure is reported as out of bounds with the range 1 to
                 // MaxProtectionWtrTime.
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.PropertyValueOutOfBounds, "1", MaxProtectionWtrTime.ToString()));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.protectionWTRInvalidSetting, "1", MaxProtectionWtrTime.ToString()));
             }
         }
 
@@ -117,7 +117,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             else
             {
                 // Intervals are shown divided by ten with one decimal, so 35 appears as "3.5".
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.XtranConnectionBfdOutOfBounds, $"{bfdSessionInterval / 10f:0.0}", $"{min / 10f:0.0}", $"{max / 10f:0.0}"));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.bfdIntervalOutOfRange, $"{bfdSessionInterval / 10f:0.0}", $"{min / 10f:0.0}", $"{max / 10f:0.0}"));
             }
         }
 
@@ -170,16 +170,16 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             // Enabled HQoS needs a priority from 0 to 6. Disabled HQoS needs -1.
             if (enabled && (prio < HQOS_MIN_PRIO || prio > HQOS_MAX_PRIO))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.XConLspHqosPrioOutOfRange, prio, HQOS_MIN_PRIO, HQOS_MAX_PRIO));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.hqosApplicationPriorityOutOfRange, prio, HQOS_MIN_PRIO, HQOS_MAX_PRIO));
             } else if (!enabled && prio != -1)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.XConLspHqosPrioOutOfRange, prio, -1, -1));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.hqosApplicationPriorityOutOfRange, prio, -1, -1));
             } else if (enabled && UseHQos == false)
             {
                 IService service = ConnectedServices.FirstOrDefault(s => s.AllowUseOfHQosTunnels == false);
                 if (service != null)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.XConEnableHQosFailedService, service.Address));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.hqosCannotBeEnabledBecauseOfConfiguredUnsupportedServices, service.Address));
                 }
             }
             // HQoS cannot be switched while any connected service spans more than one connection.
@@ -188,7 +188,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                 var service = ConnectedServices.FirstOrDefault(s => s.ConnectionList.Count > 1);
                 if (service != null)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.XConEnableHQosFailed, service.Address));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.hqosCannotBeChangedBecauseServiceUsesMultipleTunnels, service.Address));
                 }
             }
 
@@ -366,7 +366,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                 }
                 if (conn == null)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.XTRANConnectionNotCreated, topologyType));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownRouteTopology, topologyType));
                 }
             }
             return conn;
@@ -397,7 +397,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             }
             if (conn == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.XTRANConnectionNotCreated, topologyType));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownRouteTopology, topologyType));
             }
 			return conn;
         }
@@ -474,7 +474,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                 }
                 else if (linkList.Count > 0)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.NotAConnection));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalLSPNonAdjacentLinksInserted));
                 }
             }
 
@@ -482,7 +482,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             // selection is then not a single connection.
             if (remainingLinks.Count > 0)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NotAConnection));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalLSPNonAdjacentLinksInserted));
             }
 
             // On any failure no partial LSP list is returned. The list is cleared again after the
@@ -529,16 +529,16 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                 {
                     if (label.ForwardLabel != currentValues.ForwardLabel)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.XtranSharedLspForwardLabelMismatch, label.LspLinkInfo.Link, label.ForwardLabel, currentValues.ForwardLabel));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.SharedLspForwardLabelMismatch, label.LspLinkInfo.Link, label.ForwardLabel, currentValues.ForwardLabel));
                     }
                     if (label.ReverseLabel != currentValues.ReverseLabel)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.XtranSharedLspReverseLabelMismatch, label.LspLinkInfo.Link, label.ReverseLabel, currentValues.ReverseLabel));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.SharedLspReverseLabelMismatch, label.LspLinkInfo.Link, label.ReverseLabel, currentValues.ReverseLabel));
                     }
                 }
                 else if (lsps.SelectMany(lsp => lsp.Links).Any(link => label.LspLinkInfo.Link.Equals(link.LinkAddress)))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.XtranSharedLspLabelMismatch, label.LspLinkInfo.Link, label.ForwardLabel, label.ReverseLabel));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.SharedLspForwardLabelMismatch, label.LspLinkInfo.Link, label.ForwardLabel, label.ReverseLabel));
                 }
             }
         }
@@ -583,7 +583,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             // CheckCurrentLabels are ignored.
             if (innerResult.Contains((int)LspErrorCode.LabelPoolNodeManagerCanNotReserveRequestedLabel))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.XtranLspLabelsOutOfBounds, lsp.SourceNode, lsp.DestinationNode));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.mplsLabelOutOfRange, lsp.SourceNode, lsp.DestinationNode));
             }
         }
 
@@ -1032,7 +1032,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                         }
                         found |= lsp.SetForwardLabel(link, kv.Value, ref result);
                         
-                        if (!localResult.Contains(NCErrorCode.MissingLSPForForwardLabel))
+                        if (!localResult.Contains(NCErrorCode.LinkNotFoundInLabelInformationForward))
                         {
                             result.AddErrorCodes(localResult);
                         }
@@ -1051,7 +1051,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                         }
                         found |= lsp.SetReverseLabel(link, kv.Value, ref result);
 
-                        if (!localResult.Contains(NCErrorCode.MissingLSPForReverseLabel))
+                        if (!localResult.Contains(NCErrorCode.LinkNotFoundInLabelInformationReverse))
                         {
                             result.AddErrorCodes(localResult);
                         }
@@ -1076,7 +1076,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             // In the measured model an LSP may be added again without the duplicate error.
             if (!measuredModel && LSPs.Contains(lspToAdd))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.LSPAlreadyInConnection, lspToAdd));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.LspCannotAddConnectionAlreadyAdded, lspToAdd));
             }
             if (result.Success)
             {
@@ -1099,7 +1099,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
         {
             if (!LSPs.Contains(lspToRemove))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.LSPNotInConnection, lspToRemove));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.lspNotFoundInConnection, lspToRemove));
             }
             if (result.Success)
             {
@@ -1219,7 +1219,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.MissingLSPForForwardLabel, link.Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.LinkNotFoundInLabelInformationForward, link.Address));
             }
             return ret;
         }
@@ -1234,7 +1234,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.MissingLSPForReverseLabel, link.Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.LinkNotFoundInLabelInformationReverse, link.Address));
             }
             return ret;
         }
@@ -1410,7 +1410,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.LoadComponentCalledNotCSM, node.Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.loadElementNotPossible, node.Address));
             }
             return scenario;
         }
@@ -1432,7 +1432,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.UnloadComponentCalledNotCSM, node.Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.loadElementNotPossible, node.Address));
             }
             return scenario;
         }
@@ -1451,7 +1451,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.LoadComponentCalledNotCSM, node.Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.loadElementNotPossible, node.Address));
             }
             return scenario;
         }
@@ -1687,7 +1687,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.DeserializationInvalidDatabaseId, "Invalid database ID while deserializing"));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.networkConfiguratorDeserializationFailed, "Invalid database ID while deserializing"));
             }
             // some changes might have happened so reevaluate
             var unCommitedLSPs = LSPs.Where(lsp => lsp.Dirty).ToList();
@@ -2613,7 +2613,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
 
             if (nodeCSM == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.UnloadComponentCalledNotCSM, node.Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.loadElementNotPossible, node.Address));
                 return scenario;
             }
 
@@ -2692,7 +2692,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             var nodeCSM = node.CSM;
             if (nodeCSM == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.UnloadComponentCalledNotCSM, node.Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.loadElementNotPossible, node.Address));
                 return scenario;
             }
 

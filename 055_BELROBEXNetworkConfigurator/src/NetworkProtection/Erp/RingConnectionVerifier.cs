@@ -78,13 +78,13 @@ namespace BELROBEX.NetworkConfigurator.NetworkProtection.Erp
             // reported together.
             if (nodeList.Count > NetworkConfigurator.NC.AppSettings.GetSetting<int>("MaxNodesRing"))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.P_ERPS_RING_ERROR_TOO_MANY_NODES, NetworkConfigurator.NC.AppSettings.GetSetting<int>("MaxNodesRing")));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.maximumAmountOfNodesPerLogicalRingReached, NetworkConfigurator.NC.AppSettings.GetSetting<int>("MaxNodesRing")));
             }
 
             // Adding invalid ring connection erorr at the end
             if (hasError)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.P_ERPS_RING_INVALID_CONNECTION));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalLinkSelectionForRingTopology));
             }
         }
 

@@ -34,7 +34,7 @@ namespace BELROBEX.NetworkConfigurator.OSPF
                 // gives 5 and fails.
                 if (allOSPFProtocols.SelectMany(o => o.SelectedInterfaces.Where(i => i.Key.VRFAddress.Equals(vrfAddress))).Count() + wizardDataHandler.SelectedInterfaces.Count(i => i.Key.VRFAddress.Equals(vrfAddress))  > maxNumberOSPFInterfacesPerVRF)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.OSPFTooManyOSPFInterfaces, vrfAddress, maxNumberOSPFInterfacesPerVRF));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.OSPFMaxNumberOfInterfacesPerVRF, vrfAddress, maxNumberOSPFInterfacesPerVRF));
                 }
             }
 
@@ -51,7 +51,7 @@ namespace BELROBEX.NetworkConfigurator.OSPF
                             // conflicts.
                             if (vrfDetail.VrfAddress.Equals(newProtocolVrfDetail.Key) && vrfDetail.Range.Contains(range))
                             {
-                                result.AddErrorCode(new NCMethodResult(NCErrorCode.OSPFRangeConflict, range, existingOSPFProtocol.Name, vrfDetail.VrfAddress.Name));
+                                result.AddErrorCode(new NCMethodResult(NCErrorCode.summarizeInterAreaRouteAlreadyUsed, range, existingOSPFProtocol.Name, vrfDetail.VrfAddress.Name));
                                 break;
                             }
                         }
@@ -69,7 +69,7 @@ namespace BELROBEX.NetworkConfigurator.OSPF
                         {
                             if (vrfDetail.VrfAddress.Equals(newProtocolVrfDetail.Key) && vrfDetail.SummaryAddress.Contains(summaryNetAddress))
                             {
-                                result.AddErrorCode(new NCMethodResult(NCErrorCode.OSPFSummaryNetAddressConflict, summaryNetAddress, existingOSPFProtocol.Name, vrfDetail.VrfAddress.Name));
+                                result.AddErrorCode(new NCMethodResult(NCErrorCode.summarizeExternalRouteAlreadyUsed, summaryNetAddress, existingOSPFProtocol.Name, vrfDetail.VrfAddress.Name));
                                 break;
                             }
                         }

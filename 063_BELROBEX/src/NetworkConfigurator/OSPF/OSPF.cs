@@ -969,7 +969,7 @@ namespace BELROBEX.NetworkConfigurator.OSPF
         /// </summary>
         public override bool CanBeAutoRemoved(IElementNc networkElement, ref MethodResult result)
         {
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.AutoRemoveNotSupportedProtocolMsg, networkElement, this));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.deleteFailedRemoveEnabledProtocolsFirst, networkElement, this));
             return false;
         }
 

@@ -194,7 +194,7 @@ namespace BELROBEX.NetworkConfigurator.OSPF
                 if (numberOfOspfAreas >= ospfEnabledElement.MaxNumberOSPFAreasPerL3Card)
                 {
                     MethodResult errorResult = new MethodResult();
-                    errorResult.AddErrorCode(new NCMethodResult(NCErrorCode.OSPFMaximumAreasPerModuleReached, ospfEnabledElement.Address, ospfEnabledElement.MaxNumberOSPFAreasPerL3Card));
+                    errorResult.AddErrorCode(new NCMethodResult(NCErrorCode.OSPFMaxNumberOfAreasPerModule, ospfEnabledElement.Address, ospfEnabledElement.MaxNumberOSPFAreasPerL3Card));
                     // Plain Add is used because the dictionary was just cleared and each element
                     // address appears once; the later VRF check uses AddIfNotExists to avoid
                     // colliding with these entries.
@@ -223,7 +223,7 @@ namespace BELROBEX.NetworkConfigurator.OSPF
                 if (usedInterfacesPerVRF >= maximumOSPFInterfaces)
                 {
                     MethodResult errorResult = new MethodResult();
-                    errorResult.AddErrorCode(new NCMethodResult(NCErrorCode.OSPFMaximumInterfacesPerVrfReached, vrfAddress, maximumOSPFInterfaces));
+                    errorResult.AddErrorCode(new NCMethodResult(NCErrorCode.OSPFMaxNumberOfInterfacesPerVRF, vrfAddress, maximumOSPFInterfaces));
                     wizardDataHandler.ForbiddenModulesVRFsToInsert.AddIfNotExists(vrfAddress, errorResult);
                 }
             }

@@ -18,7 +18,7 @@ namespace BELROBEX.NetworkConfigurator.OSPF
             }
             if (Protocol == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ProtocolNotFoundInDatabase, wizardDataHandler.CreatedProtocol));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, wizardDataHandler.CreatedProtocol));
                 return;
             }
 

@@ -266,13 +266,13 @@ namespace BELROBEX.NetworkConfigurator.OSPF
             // More than 8 characters is rejected, so "abc12345" passes and "abc123456" fails.
             if (authenticationKey.Length > 8)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.MAX_AUTHENTICATION_CONSTRAINT, authenticationKey));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.OSPFAuthenticationMaxLength, authenticationKey));
             }
                 
 
             if(!authenticationKey.IsAlphanumericOnly())
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ONLY_ALPHANUMERIC_AUTHENTICATION_KEY, authenticationKey));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.OSPFAuthenticationAlphanumericOnly, authenticationKey));
             }
         }
 
@@ -285,36 +285,36 @@ namespace BELROBEX.NetworkConfigurator.OSPF
             // Hello interval and cost must be 1 to 65535; zero is rejected.
             if (this.HelloInterval < 1 || this.HelloInterval > Max16BitValue)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.HELLO_RANGE_CONSTRAINT, HelloInterval));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.OSPFInvalidHelloInterval, HelloInterval));
             }
 
             // Priority fits in 8 bits, 0 to 255.
             if (this.Priority < 0 || this.Priority > Max8BitValue)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.PRIORITY_RANGE_CONSTRAINT, this.Priority));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.OSPFInvalidPriority, this.Priority));
             }
 
             // An int can never exceed int.MaxValue, so in effect this only rejects negative
             // values.
             if (this.DeadInterval < 0 || this.DeadInterval > int.MaxValue)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.DEADINTERVAL_RANGE_CONSTRAINT, this.DeadInterval));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.OSPFInvalidDeadInterval, this.DeadInterval));
             }
 
             // Both delays are limited to 0 to 3600.
             if (this.TransmitDelay < 0 || this.TransmitDelay > 3600)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.TRANSMITDELAY_RANGE_CONSTRAINT, this.TransmitDelay));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.OSPFInvalidTransmitDelay, this.TransmitDelay));
             }
 
             if (this.RetransmitInterval < 0 || this.RetransmitInterval > 3600)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.RETRANSMITINTERVAL_RANGE_CONSTRAINT, this.RetransmitInterval));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.OSPFInvalidRetransmitInterval, this.RetransmitInterval));
             }
 
             if (this.Cost < 1 || this.Cost > Max16BitValue)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.COST_RANGE_CONTRAINT, this.Cost));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.OSPFInvalidCost, this.Cost));
             }
 
             // Both keys are checked even when empty, so an empty key must pass IsAlphanumericOnly

@@ -342,9 +342,9 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             if(!TheWizardData.SelectedVRFs[vrfAddress].Range.Remove(value))
             {
                 if(!TheWizardData.SelectedVRFs[vrfAddress].Range.Contains(value))
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.RemoveVirtualRouterSummInterAreaRouteFailed, value));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.OSPFRangeNotRemoved, value));
                 else
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.RemoveVirtualRouterSummInterAreaRouteNotFoundInContainer, value));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.OSPFRangeNotFound, value));
             }
         }
 
@@ -365,9 +365,9 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             if (!TheWizardData.SelectedVRFs[vrfAddress].SummaryAddress.Remove(value))
             {
                 if (!TheWizardData.SelectedVRFs[vrfAddress].SummaryAddress.Contains(value))
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.RemoveVirtualRouterSummExtRoutesFailed, value));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.OSPFSummaryAddressNotRemoved, value));
                 else
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.RemoveVirtualRouterSummExtRoutesNotFoundInContainer, value));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.OSPFSummaryAddressNotFound, value));
             }
         }
 
@@ -406,7 +406,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             // itself already in UsedAreaNumbers for its autonomous system.
             if (!IsModifying && UsedAreaNumbers.ContainsKey(AutonomousSystem) && this.UsedAreaNumbers[AutonomousSystem].Contains(AreaNo))
             {
-                result.AddNcErrorCode(NCErrorCode.OSPFAreaNoAlreadyExists, AreaNo, AutonomousSystem);
+                result.AddNcErrorCode(NCErrorCode.OSPFAreaNumberAlreadyUsedForAutonomousSystem, AreaNo, AutonomousSystem);
             }
         }
 
@@ -416,7 +416,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             foreach (Address vrfAddress in SelectedVRFs.Keys)
             {
                 if (!availableVRFAddressList.Contains(vrfAddress))
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.AddressIsIncorrect, vrfAddress));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.invalidAddress, vrfAddress));
 
                 ValidateVrfConfiguration(SelectedVRFs[vrfAddress], result);
             }
@@ -447,16 +447,16 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             if (!theVRF.ASBRRouter)
             {
                 if (theVRF.DefaultInformationOriginateAlways)
-                    result.AddNcErrorCode(NCErrorCode.AsbrDefaultInformationOriginateAlwaysForbidden);
+                    result.AddNcErrorCode(NCErrorCode.ospfDefaultInformationOriginateAlwaysCanOnlyBeSetForASBRRouters);
 
                 if (theVRF.RedistributeConnected)
-                    result.AddNcErrorCode(NCErrorCode.AsbrRedistributeConnectedForbidden);
+                    result.AddNcErrorCode(NCErrorCode.ospfRedistributeConnectedCanOnlyBeSetForASBRRouters);
 
                 if(theVRF.RedistributeStatic)
-                    result.AddNcErrorCode(NCErrorCode.AsbrRedistributeStaticForbidden);
+                    result.AddNcErrorCode(NCErrorCode.ospfRedistributeStaticCanOnlyBeSetForASBRRouters);
 
                 if (theVRF.SummaryAddress.Any())
-                    result.AddNcErrorCode(NCErrorCode.AsbrSummaryAddressForbidden);
+                    result.AddNcErrorCode(NCErrorCode.ospfSummExtRoutesAreOnlyAlowedForASBRRouters);
             }
             else
             {
@@ -467,7 +467,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                     if (theVRF.DefaultInformationOriginateAlwaysCost < 0 || theVRF.DefaultInformationOriginateAlwaysCost > 254)
                         result.AddErrorCode(
                             new NCMethodResult(
-                                NCErrorCode.OspfDefaultInformationOriginateCostIncorrect,
+                                NCErrorCode.OSPFInvalidDefaultInformationOriginateAlwaysCost,
                                 theVRF.DefaultInformationOriginateAlwaysCost));
                 }
             }
@@ -479,7 +479,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             // always accepted.
             if (!theVRF.ABRRouter && theVRF.Range.Any())
             {
-                result.AddNcErrorCode(NCErrorCode.AbrAreaRangeNotAllowed);
+                result.AddNcErrorCode(NCErrorCode.ospfSummInterAreaRoutesOnlyAlowedForABRRouters);
             }
         }
 
@@ -492,7 +492,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                 if (theVRF.DefaultRouteCost < 0 || theVRF.DefaultRouteCost > 30)
                 {
                     result.AddErrorCode(
-                        new NCMethodResult(NCErrorCode.OspfDefaultRouteIncorrect, theVRF.DefaultRouteCost));
+                        new NCMethodResult(NCErrorCode.OSPFInvalidCost, theVRF.DefaultRouteCost));
                 }
             }
         }
@@ -512,7 +512,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                     if (! helperResult.Success)
                         result.AddErrorCode(helperResult.ErrorCodes);
                     else if (! ipAddress.IsNetworkAdress)
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.SubnetMaskNonStandard, range));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalNetworkAddress, range));
                 }
             }
         }
@@ -525,7 +525,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                 // result as the other checks.
                 SelectedInterfaces[key].Validate(ref result);
                 if (!AvailablePorts.Contains(key.InterfaceAddress))
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InterfaceAddressIsIncorrect, key.InterfaceAddress));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.invalidAddress, key.InterfaceAddress));
             }
         }
 
@@ -768,7 +768,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                 {
                     if (validated.IsNetworkAdress || validated.IsBroadcastAdress)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.AddressIsReservedAddress, ipAddress));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalIPAddress, ipAddress));
                     }
                 }
             }
@@ -786,7 +786,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                 {
                     if (! validated.IsNetworkAdress)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.AddressIsNotNetworkAddress, ipAddress));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.OSPFRangeMustBeNetworkAddress, ipAddress));
                     }
                 }
             }

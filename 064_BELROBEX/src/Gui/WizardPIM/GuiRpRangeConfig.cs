@@ -21,7 +21,7 @@ namespace BELROBEX.Gui.WizardPIM
         {
             if (ranges == string.Empty)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.EMPTY_LIST, new object[] { "" }));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMRvPointNoRangesEntered, new object[] { "" }));
             }
         }
     }

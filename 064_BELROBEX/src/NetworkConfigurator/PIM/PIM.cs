@@ -671,7 +671,7 @@ namespace BELROBEX.NetworkConfigurator.PIM
         public override bool CanBeAutoRemoved(IElementNc networkElement, ref MethodResult result)
         {
             // Always refuses automatic removal and reports that the element needs this protocol.
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.ThisNetworkElementRequiresTheProtocol, networkElement, this));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.deleteFailedRemoveEnabledProtocolsFirst, networkElement, this));
             return false;
         }
 
@@ -883,7 +883,7 @@ namespace BELROBEX.NetworkConfigurator.PIM
             {
                 if(protocol.IsDependentOnNetworkElement(igmpSnoopingService))
                 {
-                    domainEvent.Result.AddErrorCode(new NCMethodResult(NCErrorCode.ThisNetworkElementRequiresTheProtocol,
+                    domainEvent.Result.AddErrorCode(new NCMethodResult(NCErrorCode.deleteFailedRemoveEnabledProtocolsFirst,
                                 ((ElementNc)domainEvent.IGMPSnoopingProtocol).Address, this));
                         
                 }
@@ -896,7 +896,7 @@ namespace BELROBEX.NetworkConfigurator.PIM
         {
             // Always adds the error, so the forward mode cannot change while a PIM protocol is
             // registered for events.
-            domainEvent.Result.AddErrorCode(new NCMethodResult(NCErrorCode.DisableAllPIMProtocolsBeforeYouChangeTheForwardMode, this));
+            domainEvent.Result.AddErrorCode(new NCMethodResult(NCErrorCode.IGMPSnoopingCannotChangeMulticastForwardMode, this));
 
             return domainEvent.Result.Success;
         }

@@ -88,7 +88,7 @@ namespace BELROBEX.NetworkConfigurator.PIM
 			// throwing.
 			if (Priority < 1 || Priority > 255)
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.VALUEOUTSIDERANGE,
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMBootstrapPriorityIsNotValid,
 					InterfaceAddress.ToString(), Priority.ToString(), 1.ToString(), 255.ToString()));
 			}
 		}

@@ -141,22 +141,22 @@ namespace BELROBEX.NetworkConfigurator.PIM
 		{
 			if (MessageInterval < 10 || MessageInterval > 600)
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMINTERFACEMSGINTVALUEINVALID,
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMInterfaceMessageIntervalIsNotValid,
 					InterfaceAddress.ToString(), MessageInterval.ToString()));
 			}
 			if (QueryInterval < 1 || QueryInterval > 18725)
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMINTERFACEQUERYINTVALUEINVALID,
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMInterfaceQueryIntervalIsNotValid,
 					InterfaceAddress.ToString(), QueryInterval.ToString()));
 			}
 			if (DrPriority < 1 || DrPriority > 65535)
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMINTERFACEDRPRIVALUEINVALID,
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMInterfaceDrPriorityIsNotValid,
 					InterfaceAddress.ToString(), DrPriority.ToString()));
 			}
 			if (HoldTime < 0 || HoldTime > int.MaxValue)
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMINTERFACEHOLDTIMEVALUEINVALID,
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMInterfaceHoldTimeIsNotValid,
 					InterfaceAddress.ToString(), HoldTime.ToString()));
 			}
 		}

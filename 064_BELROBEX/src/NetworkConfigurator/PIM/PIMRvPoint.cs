@@ -110,7 +110,7 @@ namespace BELROBEX.NetworkConfigurator.PIM
                 Priority > 255)
             {
                 // Invalid priority: #1 on interface #2. Valid range is #3 to #4.
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NC_PIM_INVALID_RV_POINT_PRIORITY,
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMRvPointPriorityIsNotValid,
                     InterfaceAddress.ToString(),
                     Priority.ToString(),
                     1.ToString(),
@@ -122,14 +122,14 @@ namespace BELROBEX.NetworkConfigurator.PIM
             if (Ranges.Count == 0)
             {
                 // No Multicast Ranges are configured on Rv-Point on interface #1.
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NC_PIM_RV_POINT_MC_RANGES_MUST_BE_SET_TO_CONFIGURE,
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMRvPointNoRangesEntered,
                     InterfaceAddress.ToString()));
             }
 
             // Validate the number of multicast ranges
             if (Ranges.Count > 20)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NC_PIM_INVALID_NUMBER_OF_MC_RANGES,
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMRvPointNumberOfAllowedRangesExceeded,
                     InterfaceAddress.ToString(),
                     20.ToString(),
                     Ranges.Count.ToString()));
@@ -144,7 +144,7 @@ namespace BELROBEX.NetworkConfigurator.PIM
                 if (IPAddressHelper.FromStringMulticastAddress(range, ref rangeResult) == null ||
                     !rangeResult.Success)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.NC_PIM_INVALID_MC_RANGES,
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMRvPointRangeHasNoValidIPAddress,
                         InterfaceAddress.ToString(),
                         range));
                 }

@@ -229,7 +229,7 @@ namespace BELROBEX.NetworkConfigurator.PIM
 
             // 0 lies outside 2 to 6, so callers can tell failure from the return value.
             // AvailableComponentNumbers keeps its previous value in this case.
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.PIM_NO_FREE_ID_AVAILABLE));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMNoFreeComponentNumberAvailable));
             return 0;
         }
     }

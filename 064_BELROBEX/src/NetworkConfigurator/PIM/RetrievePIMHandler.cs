@@ -36,7 +36,7 @@ namespace BELROBEX.NetworkConfigurator.PIM
 
             if (this.Protocol == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.PIM_MISSING, wizardDataHandler.CreatedProtocol));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, wizardDataHandler.CreatedProtocol));
                 return;
             }
 

@@ -27,7 +27,7 @@ namespace BELROBEX.NetworkConfigurator.PIM
                     // protocol adds its own error.
                     if (!pim.Address.Equals(wizardDataHandler.ResultingAddress) && pim.Name.ToLower().Equals(wizardDataHandler.Name.ToLower()))
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.PIM_NAME_ALREADY_EXISTS,
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMNameNotAvailable,
                             wizardDataHandler.Name));
                     }
                 }

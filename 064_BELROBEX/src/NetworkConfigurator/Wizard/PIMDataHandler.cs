@@ -115,7 +115,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 			}
 			else
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIM_PROTOCOL_NOT_AVAILABLE, number));
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMComponentNumberIsNotAvailable, number));
 			}
 		}
 
@@ -220,7 +220,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 				}
 			}
 			// This is reached only when no selected VRF has that name.
-			result.AddErrorCode(new NCMethodResult(NCErrorCode.VRF_NOT_SELECTED, Name, vrfAddress.ToString()));
+			result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMVrfNotAvailable, Name, vrfAddress.ToString()));
 		}
 		
 		/// <summary>
@@ -253,7 +253,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 			}
 			if (!wasAdded)
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIM_INTERFACE_NOT_AVAILABLE, interfaceAddress.ToString()));
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMInterfaceIsNotAvailable, interfaceAddress.ToString()));
 			}
 		}
 
@@ -321,7 +321,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 				}
 				else
 				{
-					result.AddErrorCode(new NCMethodResult(NCErrorCode.RVC_NOT_SELECTED, Name, vrfAddress.ToString(), vrfAddress.ToString()));
+					result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMRvPointNotAvailable, Name, vrfAddress.ToString(), vrfAddress.ToString()));
 				}
 			}
 			else
@@ -338,7 +338,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 				}
 				else
 				{
-					result.AddErrorCode(new NCMethodResult(NCErrorCode.PIM_INTERFACE_NOT_AVAILABLE, vrfAddress.ToString()));
+					result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMInterfaceIsNotAvailable, vrfAddress.ToString()));
 				}
 			}
 		}
@@ -364,7 +364,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 				}
 				else
 				{
-					result.AddErrorCode(new NCMethodResult(NCErrorCode.BSR_NOT_SELECTED, vrfAddress.ToString()));
+					result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMBootstrapNotAvailable, vrfAddress.ToString()));
 				}
 			}
 			else
@@ -381,7 +381,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 				}
 				else
 				{
-					result.AddErrorCode(new NCMethodResult(NCErrorCode.PIM_INTERFACE_NOT_AVAILABLE, vrfAddress.ToString()));
+					result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMInterfaceIsNotAvailable, vrfAddress.ToString()));
 				}
 			}
 		}
@@ -397,7 +397,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 			}
 			else
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIM_INTERFACE_NOT_AVAILABLE, vrfAddress.ToString()));
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMInterfaceIsNotAvailable, vrfAddress.ToString()));
 			}
 		}
 
@@ -412,7 +412,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 			}
 			else
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIM_INTERFACE_NOT_AVAILABLE, vrfAddress.ToString()));
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMInterfaceIsNotAvailable, vrfAddress.ToString()));
 			}
 		}
 
@@ -427,7 +427,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 			}
 			else
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIM_INTERFACE_NOT_AVAILABLE, vrfAddress.ToString()));
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMInterfaceIsNotAvailable, vrfAddress.ToString()));
 			}
 		}
 
@@ -446,7 +446,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 			}
 			else
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIM_INTERFACE_NOT_AVAILABLE, vrfAddress.ToString()));
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMInterfaceIsNotAvailable, vrfAddress.ToString()));
 			}
 		}
 
@@ -465,7 +465,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 			}
 			else
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.RVC_NOT_SELECTED, Name, vrfAddress.ToString(), vrfAddress.ToString()));
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMRvPointNotAvailable, Name, vrfAddress.ToString(), vrfAddress.ToString()));
 			}
 		}
 
@@ -484,7 +484,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 			}
 			else
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.BSR_NOT_SELECTED, Name, vrfAddress.ToString(), vrfAddress.ToString()));
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMBootstrapNotAvailable, Name, vrfAddress.ToString(), vrfAddress.ToString()));
 			}
 		}
 
@@ -504,7 +504,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 					// (20), the range is refused.
 					if (SelectedRvPoints.Where(rv => rv.Key.VRFAddress.Equals(vrfAddress)).SelectMany(rv => rv.Value.Ranges).Count() + AmountOfMCRangesPerVRF[vrfAddress] >= 20)
 					{
-						result.AddErrorCode(new NCMethodResult(NCErrorCode.MAXIMUM_NUMBER_MCRANGES, interfaceAddress, 20));
+						result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMRvPointNumberOfAllowedRangesExceeded, interfaceAddress, 20));
 					}
 					else
 					{
@@ -515,7 +515,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 						{
 							if (value.Split('.')[0].Equals("232"))
 							{
-								result.AddErrorCode(new NCMethodResult(NCErrorCode.WIZARD_INVISIBLE_INVALID_MAXRANGE, value, vrfAddress.ToString(), interfaceAddress.ToString()));
+								result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMRvPointRangeHasNoValidIPAddress, value, vrfAddress.ToString(), interfaceAddress.ToString()));
 							}
 							else
 							{
@@ -526,7 +526,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 									IPAddressHelper currRange = IPAddressHelper.FromStringMulticastAddress(range, ref result);
 									if (currRange.OverlapsWith(maxRange))
 									{
-										result.AddErrorCode(new NCMethodResult(NCErrorCode.WIZARD_INVISIBLE_VRFS_MAXRANGE_OVERLAP, maxRange, currRange));
+										result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMRangeOverlaps, maxRange, currRange));
 										return;
 									}
 								}
@@ -536,18 +536,18 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 						}
 						else
 						{
-							result.AddErrorCode(new NCMethodResult(NCErrorCode.WIZARD_INVISIBLE_INVALID_MAXRANGE, value, vrfAddress.ToString(), interfaceAddress.ToString()));
+							result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMRvPointRangeHasNoValidIPAddress, value, vrfAddress.ToString(), interfaceAddress.ToString()));
 						}
 					}
 				}
 				else
 				{
-					result.AddErrorCode(new NCMethodResult(NCErrorCode.WIZARD_INVISIBLE_INVALID_MAXRANGE, value, vrfAddress.ToString(), interfaceAddress.ToString()));
+					result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMRvPointRangeHasNoValidIPAddress, value, vrfAddress.ToString(), interfaceAddress.ToString()));
 				}
 			}
 			else
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIM_RVC_NOT_AVAILABLE, vrfAddress.ToString()));
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMRvPointNotAvailable, vrfAddress.ToString()));
 			}
 		}
 		
@@ -568,13 +568,13 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 					}
 					else
 					{
-						result.AddErrorCode(new NCMethodResult(NCErrorCode.PIM_MC_RANGE_NOT_AVAILABLE, value, vrfAddress.ToString()));
+						result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMRvPointRangeIsNotAvailable, value, vrfAddress.ToString()));
 					}
 				}
 			}
 			else
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIM_RVC_NOT_AVAILABLE, vrfAddress.ToString()));
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMRvPointNotAvailable, vrfAddress.ToString()));
 			}
 		}
 		
@@ -589,7 +589,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 			}
 			else
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIM_RVC_NOT_AVAILABLE, vrfAddress.ToString()));
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMRvPointNotAvailable, vrfAddress.ToString()));
 			}
 		}
 
@@ -692,7 +692,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 			{
 				if (selectedInterfaces.Where(i => (i.Key).VRFAddress.Equals(keyPair.Key)).Count() > keyPair.Value)
 				{
-					result.AddErrorCode(new NCMethodResult(NCErrorCode.PIM_WIZARD_TOO_MANY_INTERFACES_SELECTED, keyPair.Value, keyPair.Key, 16));
+					result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMNumberOfInterfacesPerComponentExceeded, keyPair.Value, keyPair.Key, 16));
 					return false;
 				}
 			}
@@ -713,18 +713,18 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 			// The valid range is 2 to 6 inclusive.
 			if (ComponentNumber > 6 || ComponentNumber < 2)
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIM_WIZARD_INVALID_COMPONENT_NO, ComponentNumber, 2, 6));
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMInvalidComponentNumber, ComponentNumber, 2, 6));
 			}
 			// In modify mode the current number is accepted even when it is not in
 			// AvailableComponentNumbers.
 			if (!AvailableComponentNumbers.Contains(ComponentNumber) && !this.ModifyMode)
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIM_PROTOCOL_NOT_AVAILABLE, ComponentNumber.ToString()));
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMComponentNumberIsNotAvailable, ComponentNumber.ToString()));
 			}
 
 			if (SelectedInterfaces.Count == 0)
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIM_WIZARD_NO_INTERFACES_SELECTED, Name));
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMNoInterfaceSelected, Name));
 			}
 			HasValidInterfaceSelectionCount(SelectedInterfaces, ref result);
 
@@ -742,18 +742,18 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 			{
 				if (!availableVRFs.Contains(vrf))
 				{
-					result.AddErrorCode(new NCMethodResult(NCErrorCode.VRF_NOT_SELECTED, vrf.ToString()));
+					result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMVrfNotAvailable, vrf.ToString()));
 				}
 			}
 			// The hold time must be 3 to 255 inclusive.
 			if ((HoldTime < 3) || (HoldTime > 255))
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.INVALID_HOLD_TIME, HoldTime.ToString()));
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMHoldTimeIsNotValid, HoldTime.ToString()));
 			}
 
 			if (SelectedRvPoints.Count == 0)
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.RVC_NOT_ELECTED, Name));
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMNoRendezVousPointsSelected, Name));
 			}
 			foreach (var rv in SelectedRvPoints.Values)
 			{
@@ -762,7 +762,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 
 			if (SelectedBootstraps.Count == 0)
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.BSR_NOT_ELECTED, Name));
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.PIMNoBootstrapsSelected, Name));
 			}
 			foreach (var selectedBootstrap in SelectedBootstraps.Values)
 			{

@@ -257,12 +257,12 @@ namespace BELROBEX.NetworkConfigurator.Routing
 				}
 				else
 				{
-					result.AddErrorCode(new NCMethodResult(NCErrorCode.ELEMENT_IN_PROTOCOL_ALREADY, element));
+					result.AddErrorCode(new NCMethodResult(NCErrorCode.elementIsAlreadyDependingOnProtocol, element));
 				}
 			}
 			else
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.ELEMENT_IN_PROTOCOL_ALREADY, element));
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.elementIsAlreadyDependingOnProtocol, element));
 			}
 		}
 
@@ -301,7 +301,7 @@ namespace BELROBEX.NetworkConfigurator.Routing
 		public override bool CanBeAutoRemoved(Common.IElementNc elementNc, ref MethodResult result)
 		{
 			// Never removed automatically; the caller always gets the associated-element error.
-			result.AddErrorCode(new NCMethodResult(NCErrorCode.PROTOCOL_IS_ASSOCIATED_ELEMENT, elementNc, this));
+			result.AddErrorCode(new NCMethodResult(NCErrorCode.deleteFailedRemoveEnabledProtocolsFirst, elementNc, this));
 			return false;
 		}
 

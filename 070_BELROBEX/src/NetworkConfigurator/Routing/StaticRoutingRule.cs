@@ -84,7 +84,7 @@ namespace BELROBEX.NetworkConfigurator.Routing
             {
                 // On a bad format the rule is still returned with its defaults, so callers must
                 // check result.
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ERR_VALUE_INVALID));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.staticRoutingInvalidRule));
             }
             return rule;
         }

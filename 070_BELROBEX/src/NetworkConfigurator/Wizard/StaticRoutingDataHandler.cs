@@ -44,7 +44,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                 {
                     if (!ipHelper.IsNetworkAdress)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.EC_IDAC_INVALIDIPADDRESS_FOR_STATIC_RT, ipAddress));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.staticRoutingDestinationAddressShouldBeANetworkAddress, ipAddress));
                     }
                 }
             }
@@ -82,7 +82,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                     {
                         if (ipHelper.IsNetworkAdress || ipHelper.IsBroadcastAdress)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.EC_IDAC_INVALIDVIAADDRESS_FOR_STATIC_RT, ipAddress));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.staticRoutingViaAddressShouldBeAValidIPAddress, ipAddress));
                         }
                     }
                 }
@@ -338,7 +338,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             // Short-circuit keeps helper from being dereferenced when parsing failed.
             if (!parseResult.Success || !helper.IsNetworkAdress)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.EC_IDAC_INVALIDIPADDRESS_FOR_STATIC_RT, newRule.DestinationAddress));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.staticRoutingDestinationAddressShouldBeANetworkAddress, newRule.DestinationAddress));
             }
 
             // Reuses the same result for the via so destination errors don't count against it.
@@ -346,28 +346,28 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             helper = IPAddressHelper.FromStringNoSuffix(newRule.ViaAddress, ref parseResult);
             if (!parseResult.Success || helper.IsNetworkAdress || helper.IsBroadcastAdress)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.EC_IDAC_INVALIDVIAADDRESS_FOR_STATIC_RT, newRule.ViaAddress));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.staticRoutingViaAddressShouldBeAValidIPAddress, newRule.ViaAddress));
             }
 
             // Administrative distance allowed range: 1 to 254 inclusive, so 0 and 255 are
             // rejected.
             if (newRule.Distance < 1 || newRule.Distance > 254)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.EC_IDAC_DISTANCE_OUTOFRANGE, newRule.Distance));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.staticRoutingIllegalDistanceForRule, newRule.Distance));
             }
 
             // The count is checked before adding, so with MaxAllowedRules 10 the eleventh rule is
             // refused.
             if (RoutingRules.Count >= MaxAllowedRules)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.EC_IDAC_TOO_MANY_ROUTING_RULES, SelectedVrfInstance, MaxAllowedRules));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.staticRoutingMaxAmountOfRulesPerVRFConfigured, SelectedVrfInstance, MaxAllowedRules));
             }
 
             // Duplicates are the same destination and via strings. A different distance does not
             // make a rule new.
             if (RoutingRules.Any(r => r.DestinationAddress.Equals(newRule.DestinationAddress) && r.ViaAddress.Equals(newRule.ViaAddress)))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.EC_IDAC_NEW_RULE_ALREADY_EXISTS_OR_PENDING, newRule));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.staticRoutingRuleAlreadyPresent, newRule));
             }
 
             //If all is good add
@@ -393,7 +393,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             }
             else 
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.EC_IDAC_CANNOT_REMOVE_RULE_IT_IS_NOT_IN_DATA, rule.ToString()));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.staticRoutingRuleNotFound, rule.ToString()));
             }
         }
 

@@ -41,7 +41,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                 Protocol = FindElement<IStaticRouting>(wizardDataHandler.CreatedProtocol);
                 if (Protocol is null)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ERR_REFERENCED_ELEMENT_NOT_FOUND, new object[] { wizardDataHandler.CreatedProtocol }));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, new object[] { wizardDataHandler.CreatedProtocol }));
                 }
                 else
                 {
@@ -56,13 +56,13 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                 VirtualRouter = FindElement<IVirtualRouter>(wizardDataHandler.SelectedVrfInstance);
                 if (VirtualRouter is null)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ERR_REFERENCED_ELEMENT_NOT_FOUND, new object[] { wizardDataHandler.SelectedVrfInstance }));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, new object[] { wizardDataHandler.SelectedVrfInstance }));
                 }
                 else if (!(VirtualRouter.LoadOwner is IStaticRoutingElement))
                 {
                     // The router exists but the element it runs on cannot carry static routing, so
                     // a protocol must not be created there.
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ERR_PROTOCOL_NOT_AVAILABLE_ON_NETWORKELEMENT, new object[] { VirtualRouter.LoadOwner.Address, StaticRouting.ProtocolTypeName }));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.protocolNotSupportedByNetworkElement, new object[] { VirtualRouter.LoadOwner.Address, StaticRouting.ProtocolTypeName }));
                 }
             }
 
@@ -83,7 +83,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                     // route.
                     if (VirtualRouter != null && VirtualRouter.HasDirectlyConnectedNetworkAddress(destAddress.NetworkAddress))
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.ERR_ROUTING_RULE_ALREADY_DIRECTLY_CONNECTED, new object[] { r, r.DestinationAddress }));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.staticRoutingDirectlyConnectedIPAddressShouldNotBeDestination, new object[] { r, r.DestinationAddress }));
                         return;
                     }
 
@@ -96,7 +96,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                     // The next hop has to be a neighbour, not one of the router's own addresses.
                     if (VirtualRouter != null && VirtualRouter.ContainsIPAddress(viaAddress))
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.ERR_VIA_ADDRESS_CONNECTED, new object[] { viaAddress.ToString() }));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.staticRoutingViaAddressCannotBeLocalInVirtualRouter, new object[] { viaAddress.ToString() }));
                         return;
                     }
 
@@ -104,7 +104,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                     // applies, so the rule is rejected.
                     if (destAddress.NetworkContainsIPAddress(viaAddress.IP))
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.ERR_VIA_ADDRESS_IN_ROUTING_RULE_INVALID, new object[] { r }));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.staticRoutingViaCannotBeInsideDestinationNetwork, new object[] { r }));
                     }
                 }
             }
@@ -154,7 +154,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 
             if (type is null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ERR_PROTOCOLTYPE_COULD_NOT_BE_FOUND, new object[] { StaticRouting.ProtocolTypeName }));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.protocolTypeNotRegistered, new object[] { StaticRouting.ProtocolTypeName }));
             }
             else
             {
@@ -200,7 +200,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             // wrong because no reference was given.
             if (Protocol is null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ERR_REFERENCED_ELEMENT_NOT_FOUND,new object[] { wizardDataHandler.CreatedProtocol }));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound,new object[] { wizardDataHandler.CreatedProtocol }));
                 return;
             }
             SerializeToDatahandler(wizardDataHandler);
@@ -231,7 +231,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             // protocol.
             if (VirtualRouter is null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ERR_REFERENCED_ELEMENT_NOT_FOUND, new object[] { wizardDataHandler.SelectedVrfInstance }));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, new object[] { wizardDataHandler.SelectedVrfInstance }));
             }
             else if (result.Success)
             {
@@ -247,7 +247,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                     Protocol.MaxAllowedRules = wizardDataHandler.MaxAllowedRules;
                 } else
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ERR_NO_ROUTING_RULES_CONFIGURED, new object[] { wizardDataHandler.SelectedVrfInstance }));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.staticRoutingNoRulesDefined, new object[] { wizardDataHandler.SelectedVrfInstance }));
                 }
             }
 
@@ -290,7 +290,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             // fail at AddChangedElement.
             if (result.Success && Protocol is null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ERR_REFERENCED_ELEMENT_NOT_FOUND, new object[] { wizardDataHandler.CreatedProtocol }));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, new object[] { wizardDataHandler.CreatedProtocol }));
             } else if (Protocol != null)
             {
                 Protocol.Rules = wizardDataHandler.RoutingRules;

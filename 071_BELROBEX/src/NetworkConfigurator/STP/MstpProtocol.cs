@@ -371,7 +371,7 @@ namespace BELROBEX.NetworkConfigurator.STP
             // and leave the stored id unchanged.
             if (newValue < -1 || newValue >= MAX_INSTANCE_ID)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.INSTANCE_OUT_OF_RANGE, newValue, 1, MAX_INSTANCE_ID));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.mstpIllegalInstanceIDNotAValidValue, newValue, 1, MAX_INSTANCE_ID));
                 return;
             }
 
@@ -395,7 +395,7 @@ namespace BELROBEX.NetworkConfigurator.STP
             {
                 if (mstpProtocol != this && mstpProtocol.InstanceId == instanceId)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.INSTANCE_ID_OCCUPIED, instanceId,
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.mstpIllegalInstanceIdAlreadyUsedByOtherProtocol, instanceId,
                         mstpProtocol));
                     return;
                 }
@@ -571,7 +571,7 @@ namespace BELROBEX.NetworkConfigurator.STP
         {
             if (!allowedBridgeIDs.Contains(bridgeId))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NOT_VALID_VALUE, bridgeId));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalProtocolPropertyValue, bridgeId));
                 return;
             }
             SetPropertyValue(node, typeof(BridgeIdentifierProperty).Name, bridgeId, ref result, false);
@@ -630,7 +630,7 @@ namespace BELROBEX.NetworkConfigurator.STP
             // fails the step check. For example, 128 is accepted and 100 is rejected.
             if ((portPriority > 255) || (portPriority < 0) || (portPriority % 16 != 0))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NOT_VALID_VALUE, portPriority));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalProtocolPropertyValue, portPriority));
                 return;
             }
             SetPropertyValue(port, typeof(PortPriorityProperty).Name, portPriority, ref result, false);
@@ -767,7 +767,7 @@ namespace BELROBEX.NetworkConfigurator.STP
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NOT_VALID_VALUE, newValue));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalProtocolPropertyValue, newValue));
             }
         }
 
@@ -808,13 +808,13 @@ namespace BELROBEX.NetworkConfigurator.STP
                     }
                     else
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.UNKNOWN_ERROR, ""));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, ""));
                     }
                 }
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.UNKNOWN_ERROR, ""));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, ""));
             }
 
             return returnValue;
@@ -1103,7 +1103,7 @@ namespace BELROBEX.NetworkConfigurator.STP
                 //1. Check that virtual lan was not already part of this protocol
                 if (IsDependentElement(virtLan))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.VIRTUAL_LAN_ALREADY_MANAGED_BY_PROTOCOL, virtLan));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotAddAVirtualLanToMoreThanOneMstpProtocols, virtLan));
                 }
                 //2. Add virtual lan to protocol
                 if (result.Success)
@@ -1117,7 +1117,7 @@ namespace BELROBEX.NetworkConfigurator.STP
                 }
                 else
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.NOT_ABLE_TO_ADD_VIRTUAL_LAN_TO_MANAGED_OBJECT, element));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotAddElementToProtocol, element));
                 }
             }
             if (element.AddressType == AddressType.Node)
@@ -1129,7 +1129,7 @@ namespace BELROBEX.NetworkConfigurator.STP
                 }
                 else
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.NOT_ABLE_TO_ADD_VIRTUAL_LAN_TO_MANAGED_OBJECT, element));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotAddElementToProtocol, element));
                 }
             }
         }
@@ -1585,7 +1585,7 @@ namespace BELROBEX.NetworkConfigurator.STP
                     || elementNc.AddressType == AddressType.IService)
                 {
                     result.AddErrorCode(new NCMethodResult(
-                        NCErrorCode.CANNOT_AUTOREMOVE_VIRTUAL_LAN_FROM_MSTP_PROTOCOL_INSTANCE_GREATER_ZERO,
+                        NCErrorCode.deleteFailedRemoveEnabledProtocolsFirst,
                         elementNc, this));
                     returnValue = false;
                 }
@@ -1601,7 +1601,7 @@ namespace BELROBEX.NetworkConfigurator.STP
             if (DefaultMstpProtocol)
             {
                returnValue = false;
-               result.AddErrorCode(new NCMethodResult(NCErrorCode.DELETE_MSTP_INST_ZERO_NOT_ALLOWED));
+               result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotDeleteDefaultMSTPInstance));
             }
             return returnValue;
         }
@@ -1615,7 +1615,7 @@ namespace BELROBEX.NetworkConfigurator.STP
                 //Name can not be changed
                 if (!Name.Equals(newValue))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.SET_NAME_MSTP_INST_ZERO_NOT_ALLOWED, Address));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalModificationForDefaultMSTPInstance, Address));
                 }
             }
             else

@@ -163,7 +163,7 @@ namespace BELROBEX.NetworkConfigurator.STP
                     // HelloTime is divided by 100 with integer division first. The default 200
                     // gives 2, so MaxAging must be at least 2 * (2 + 1) = 6. A HelloTime of 250
                     // also gives 2.
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ERR_MSTP_MAX_AGE_TIME, this.MaxAging, (this.HelloTime / 100)));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.mstpIllegalValuesForMaxAgingAndHelloTime, this.MaxAging, (this.HelloTime / 100)));
                 }
 
                 // forward_delay >= (max_age>>1) + 1
@@ -171,7 +171,7 @@ namespace BELROBEX.NetworkConfigurator.STP
                 {
                     // MaxAging / 2 truncates, so both 20 and 21 require a ForwardTime of at least
                     // 11. The default 15 passes.
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ERR_MSTP_FORWARD_DELAY_TIME, this.ForwardTime, this.MaxAging));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.mstpIllegalValuesForForwardTimeAndMaxAging, this.ForwardTime, this.MaxAging));
                 }
             }
             // The returned value comes from base validation only. A timer error shows up only as

@@ -58,7 +58,7 @@ namespace BELROBEX.NetworkConfigurator.STP
                     {
                         if (virtualLan.GetEnabledRstpProtocol() != oldRstpProtocol)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.ELEMENT_ALREADY_CONTAINED_IN_CONTAINER_OBJECT, virtualLan.Address, virtualLan.GetEnabledRstpProtocol().Address));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.elementIsAlreadyDependingOnProtocol, virtualLan.Address, virtualLan.GetEnabledRstpProtocol().Address));
                             break;
                         }
                     }
@@ -430,7 +430,7 @@ namespace BELROBEX.NetworkConfigurator.STP
             // one.
             if (wizardDataHandler.VirtualLanList.Count == 0)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.VIRTUAL_LAN_REQUIRED));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.NoVLANSelected));
                 return;
             }
 
@@ -489,7 +489,7 @@ namespace BELROBEX.NetworkConfigurator.STP
 
             if (Protocol == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.PROTOCOL_NOT_FOUND, wizardDataHandler.CreatedProtocol));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, wizardDataHandler.CreatedProtocol));
                 return;
             }
 
@@ -586,11 +586,11 @@ namespace BELROBEX.NetworkConfigurator.STP
                 {
                     if (!Protocol.Name.Equals(wizardDataHandler.Name))
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.DEFAULT_PROTOCOL_CANNOT_BE_CHANGED));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalModificationForDefaultMSTPInstance));
                     }
                     if (virtualLansAdded.Count > 0 || virtualLansRemoved.Count > 0)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.DEFAULT_PROTOCOL_CANNOT_BE_CHANGED));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalModificationForDefaultMSTPInstance));
                     }
                 }      
 
@@ -602,7 +602,7 @@ namespace BELROBEX.NetworkConfigurator.STP
                         // the default protocol may be moved in.
                         if (virtualLan.GetEnabledRstpProtocol() != Protocol && virtualLan.IsInsertedInDefaultMSTPProtocol() == false)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.ELEMENT_ALREADY_CONTAINED_IN_CONTAINER_OBJECT, virtualLan.Address, virtualLan.GetEnabledRstpProtocol().Address));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.elementIsAlreadyDependingOnProtocol, virtualLan.Address, virtualLan.GetEnabledRstpProtocol().Address));
                             break;
                         }
                     }
@@ -638,7 +638,7 @@ namespace BELROBEX.NetworkConfigurator.STP
                         var node = FindElement<Node>(item.Key);
                         if (node == null)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.PROTOCOL_NOT_FOUND, item.Key));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, item.Key));
                         }
                         else
                         {
@@ -659,7 +659,7 @@ namespace BELROBEX.NetworkConfigurator.STP
                         var node = FindElement<Node>(item.Key);
                         if (node == null)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.PROTOCOL_NOT_FOUND, item.Key));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, item.Key));
                         }
                         else
                         {
@@ -678,7 +678,7 @@ namespace BELROBEX.NetworkConfigurator.STP
                         var port = FindElement<INCPort>(item.Key);
                         if (port == null)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.PROTOCOL_NOT_FOUND, item.Key));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, item.Key));
                         }
                         else if(Protocol.IsDependentElement(port))
                         {
@@ -697,7 +697,7 @@ namespace BELROBEX.NetworkConfigurator.STP
                         var port = FindElement<INCPort>(item.Key);
                         if (port == null)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.PROTOCOL_NOT_FOUND, item.Key));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, item.Key));
                         }
                         else if(Protocol.IsDependentElement(port))
                         {
@@ -716,7 +716,7 @@ namespace BELROBEX.NetworkConfigurator.STP
                         var port = FindElement<INCPort>(item.Key);
                         if (port == null)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.PROTOCOL_NOT_FOUND, item.Key));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, item.Key));
                         }
                         else if (Protocol.IsDependentElement(port))
                         {
@@ -735,7 +735,7 @@ namespace BELROBEX.NetworkConfigurator.STP
                         var link = FindElement<IConnection>(item.Key);
                         if (link == null)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.PROTOCOL_NOT_FOUND, item.Key));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, item.Key));
                         }
                         else if(Protocol.IsDependentElement(link))
                         {
@@ -754,7 +754,7 @@ namespace BELROBEX.NetworkConfigurator.STP
                         var port = FindElement<INCPort>(item.Key);
                         if (port == null)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.PROTOCOL_NOT_FOUND, item.Key));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, item.Key));
                         }
                         else if (Protocol.IsDependentElement(port))
                         {
@@ -768,7 +768,7 @@ namespace BELROBEX.NetworkConfigurator.STP
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.PROTOCOL_NOT_FOUND, wizardDataHandler.CreatedProtocol));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, wizardDataHandler.CreatedProtocol));
             }
 
             // Runs only on success, so it is skipped when the protocol was not found. It

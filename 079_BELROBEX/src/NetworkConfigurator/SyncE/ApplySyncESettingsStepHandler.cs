@@ -69,7 +69,7 @@ namespace BELROBEX.NetworkConfigurator.SyncE
                         if (!portEnabledSettings.ContainsKey(address) || !portEnabledSettings[address])
                         {
                             result.AddErrorCode(
-                                new NCMethodResult(NCErrorCode.SyncESlotPortMismatch, new object[] {address}));
+                                new NCMethodResult(NCErrorCode.illegalSyncEConfigurationPortWasNotEnabled, new object[] {address}));
                         }
                     }
                 }
@@ -93,7 +93,7 @@ namespace BELROBEX.NetworkConfigurator.SyncE
                             if (nodeWithMoreThanOneMaster.Contains(node))
                             {
                                 result.AddErrorCode(
-                                    new NCMethodResult(NCErrorCode.SyncEMultiMaster, new object[] { node.Address.ToString() }));
+                                    new NCMethodResult(NCErrorCode.illegalSyncEConfigurationMoreThanOneSyncESwitchRequestForced, new object[] { node.Address.ToString() }));
                             }
                             else
                             {
@@ -123,7 +123,7 @@ namespace BELROBEX.NetworkConfigurator.SyncE
                             if (nodeWithMoreThanOneMaster.Contains(node))
                             {
                                 result.AddErrorCode(
-                                    new NCMethodResult(NCErrorCode.SyncEMultiIndependent, new object[] { node.Address.ToString() }));
+                                    new NCMethodResult(NCErrorCode.illegalSyncEConfigurationMoreThanOneSyncESwitchRequestManual, new object[] { node.Address.ToString() }));
                             }
                             else
                             {

@@ -468,7 +468,7 @@ namespace BELROBEX.NetworkConfigurator.Service
           }
           if (bufferDemand > (port.Card as ITdmServiceCard).MaxHitlessSwitchingBuffers)
           {
-              result.AddErrorCode(new NCMethodResult(NCErrorCode.MultipleBufferDemandExceedsLimit, bufferDemand, ((INetworkElement) port.Parent).GetElementAddress(), (port.Card as ITdmServiceCard).MaxHitlessSwitchingBuffers));
+              result.AddErrorCode(new NCMethodResult(NCErrorCode.circuitEmulationTooManyHitlessSwitchingBuffersConfiguredOnCard, bufferDemand, ((INetworkElement) port.Parent).GetElementAddress(), (port.Card as ITdmServiceCard).MaxHitlessSwitchingBuffers));
           }
       }
     }
@@ -685,7 +685,7 @@ namespace BELROBEX.NetworkConfigurator.Service
         // ClearUsedTimeSlots.
         if (usedTimeslots.Count == 0) // empty list of used timeslots
         {
-          result.AddErrorCode(new NCMethodResult(NCErrorCode.NoTimeslotAssigned, tdmPort.Address));
+          result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidTimeslotSelection, tdmPort.Address));
         }
         else
         {
@@ -696,7 +696,7 @@ namespace BELROBEX.NetworkConfigurator.Service
           {
             int noTimeslots = GetUsedTimeslots(p).Count;
             if (p != tdmPort && noTimeslots != 0 && noTimeslots != usedTimeslots.Count)
-              result.AddErrorCode(new NCMethodResult(NCErrorCode.SelectedTimeslotsNotTheSameAsOnLocalEnd, tdmPort.Address, p.Address));
+              result.AddErrorCode(new NCMethodResult(NCErrorCode.circuitEmulationServiceIncompatibleTimeslotAssignment, tdmPort.Address, p.Address));
           }
 
           var usedTimeslotsOnCurrentPort = GetUsedTimeslots(port);
@@ -706,7 +706,7 @@ namespace BELROBEX.NetworkConfigurator.Service
             //allow if the timeslot is either one of the selected ones or available
             if (!usedTimeslotsOnCurrentPort.Contains(timeslot) && !tdmPort.GetAvailableTimeslots(TdmType == TdmDefines.TdmType.Cesop).Contains(timeslot))
             {
-              result.AddErrorCode(new NCMethodResult(NCErrorCode.TimeslotNotAvailable, timeslot, tdmPort.Address));
+              result.AddErrorCode(new NCMethodResult(NCErrorCode.circuitEmulationServiceUnavailableTimeslotAssigned, timeslot, tdmPort.Address));
             }
           }
         }
@@ -774,7 +774,7 @@ namespace BELROBEX.NetworkConfigurator.Service
         {
             // The error carries the timeslot count next to the limits because the allowed frame
             // range is derived from it.
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.CESOPPacketSizeExceeded, numTimeslots, minFrames, maxFrames));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalValueForNumberOfFramesPerPacket, numTimeslots, minFrames, maxFrames));
         }
 
         SetPropertyValue<NumberOfFramesPerPacketProperty, int>(newValue, ref result);
@@ -1001,7 +1001,7 @@ namespace BELROBEX.NetworkConfigurator.Service
       var tdmServiceCard = port.Card as ITdmServiceCard;
       if (tdmServiceCard == null)
       {
-        result.AddErrorCode(new NCMethodResult(NCErrorCode.InsertFailed, port));
+        result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotEnableCircuitEmulationForPort, port));
         portAllowedToInsert = false;
       }
 
@@ -1015,7 +1015,7 @@ namespace BELROBEX.NetworkConfigurator.Service
         if (tdmServicePort == null || !tdmServicePort.IsServiceProtocolSupported(this.TdmProtocol, this.TdmType) ||
             port.Services.OfType<ITdmService>().Any(service => service.DifferentialClocking != this.DifferentialClocking))
         {
-          result.AddErrorCode(new NCMethodResult(NCErrorCode.InsertFailed, port));
+          result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotEnableCircuitEmulationForPort, port));
           portAllowedToInsert = false;
         }
         else
@@ -1023,13 +1023,13 @@ namespace BELROBEX.NetworkConfigurator.Service
           //not allowed if protection is in 1+1 mode (AllowedService is Segment)
           if (allowedService == TdmDefines.AllowedService.Segment)
           {
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.ServiceNotAllowedOnCard, port));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotEnableCircuitEmulationForPort, port));
             portAllowedToInsert = false;
           }
           //not allowed if PDH protection is in 1:1 mode and hitless mode is enabled on selected CES instance (AllowedService is PwWithHitlessSwitching)
           else if ((allowedService == TdmDefines.AllowedService.PwWithHitlessSwitching) && HitlessSwitching)
           {
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.ServiceNotAllowedOnCard, port));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotEnableCircuitEmulationForPort, port));
             portAllowedToInsert = false;
           }
 
@@ -1037,7 +1037,7 @@ namespace BELROBEX.NetworkConfigurator.Service
           // skips this check.
           if ((TdmType == TdmDefines.TdmType.Cesop) && (tdmServicePort.GetAvailableTimeslots(this.TdmType == TdmDefines.TdmType.Cesop).Count == 0))
           {
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.NoTimeslotAvailable, port));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.circuitEmulationServiceNoTimeslotsAvailable, port));
             portAllowedToInsert = false;
           }
 
@@ -1050,7 +1050,7 @@ namespace BELROBEX.NetworkConfigurator.Service
             // mode is refused on port number 1.
             if (FullMode && port.PortNumber == 1)
             {
-              result.AddErrorCode(new NCMethodResult(NCErrorCode.InsertFailed, port));
+              result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotEnableCircuitEmulationForPort, port));
               portAllowedToInsert = false;
             }
           }
@@ -1060,7 +1060,7 @@ namespace BELROBEX.NetworkConfigurator.Service
               (SerialSyncInterface == TdmDefines.SerialSyncInterface.EIA485) &&
               port.PortNumber == 1)
           {
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.InsertFailed, port));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotEnableCircuitEmulationForPort, port));
             portAllowedToInsert = false;
           }
         }
@@ -1072,7 +1072,7 @@ namespace BELROBEX.NetworkConfigurator.Service
           var connection = (tdmServicePort == null || tdmServicePort.PairedPort == null) ? null : tdmServicePort.PairedPort.Connections.FirstOrDefault();
           if (connection != null) //paired tdm port on reserved service
           {
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.PortReservedByAnotherService, port));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotEnableCircuitEmulationForPort, port));
             portAllowedToInsert = false;
           }
         }
@@ -1096,7 +1096,7 @@ namespace BELROBEX.NetworkConfigurator.Service
         // a node each add an error.
         if (usedNodes.Contains(port.Node))
         {
-          result.AddErrorCode(new NCMethodResult(NCErrorCode.DoubleApplicationOnSameLocation, port, port.Node));
+          result.AddErrorCode(new NCMethodResult(NCErrorCode.internalConnectionNotAllowed, port, port.Node));
           isValid = false;
         }
         else
@@ -1111,7 +1111,7 @@ namespace BELROBEX.NetworkConfigurator.Service
         // ports make the combination invalid.
         if (InsertedPorts.OfType<ITdmServicePort>().Count(tdmPort => tdmPort.TdmProtocol != TdmDefines.TdmProtocol.E1IF) > 1)
         {
-          result.AddErrorCode(new NCMethodResult(NCErrorCode.ProtocolNotCompatibleWithCard));
+          result.AddErrorCode(new NCMethodResult(NCErrorCode.nodeNotCompatibleWithProtocol));
           isValid = false;
         }
       }
@@ -1268,12 +1268,12 @@ namespace BELROBEX.NetworkConfigurator.Service
         // as an error.
         if (TdmType != tdmWizardData.TdmType)
         {
-          result.AddErrorCode(new NCMethodResult(NCErrorCode.TdmTypeModificationNotAllowed));
+          result.AddErrorCode(new NCMethodResult(NCErrorCode.tdmTypecanNotBeModified));
         }
 
         if (TdmProtocol != tdmWizardData.TdmProtocol)
         {
-          result.AddErrorCode(new NCMethodResult(NCErrorCode.TDMProtocolModificationNotAllowed));
+          result.AddErrorCode(new NCMethodResult(NCErrorCode.tdmProtocolcanNotBeModified));
         }
 
         foreach (var insertedPort in this.InsertedPorts)
@@ -1281,16 +1281,16 @@ namespace BELROBEX.NetworkConfigurator.Service
           //Check if the currently inserted port is also in the wizardPorts
           if (!tdmWizardData.InsertedPorts.Contains(insertedPort.Address))
           {
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.PortModificationNotAllowed));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.tdmPortsCannotBeModified));
           }
 
           // Differential clocking cannot change on a CESoP service whose port is shared with
           // another service. The error is added only once, even if several ports are shared.
           if (TdmType == TdmDefines.TdmType.Cesop
               && DifferentialClocking != tdmWizardData.DifferentialClocking && insertedPort.Services.Count > 1
-              && !result.Contains(ErrorCode.ErrorDomain.NetworkConfigurator, (int)NCErrorCode.DifferentialClockingModificationNotAllowed))
+              && !result.Contains(ErrorCode.ErrorDomain.NetworkConfigurator, (int)NCErrorCode.tdmDifferentialClockingCannotBeModified))
           {
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.DifferentialClockingModificationNotAllowed));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.tdmDifferentialClockingCannotBeModified));
           }
         }
       }
@@ -1341,14 +1341,14 @@ namespace BELROBEX.NetworkConfigurator.Service
       {
         if (connection.TopologyType != TopologyTypes.Point2Point)
         {
-          result.AddErrorCode(new NCMethodResult(NCErrorCode.OnlySpokeConnectionAllowed));
+          result.AddErrorCode(new NCMethodResult(NCErrorCode.circuitEmulationServiceCanOnlyBeConnectedByPointToPointServices));
         }
 
         // With hitless switching, each connection must carry exactly one LSP, because the
         // secondary check compares the first LSP of each path.
         if (result.Success && HitlessSwitching && (connection.LSPs.Count > 1))
         {
-          result.AddErrorCode(new NCMethodResult(NCErrorCode.ConnectionShallIncludeOnlyOneLSP));
+          result.AddErrorCode(new NCMethodResult(NCErrorCode.circuitEmulationServiceWithHitlessSwitchingCanOnlyBeConnectedByNonProtectedTunnels));
         }
       }
 
@@ -1367,7 +1367,7 @@ namespace BELROBEX.NetworkConfigurator.Service
         // Two paths over an identical LSP would give no second route, so this is rejected.
         if (primaryLsp.IsIdenticalTo(secondaryLsp))
         {
-          result.AddErrorCode(new NCMethodResult(NCErrorCode.TheSameConnectionForHitlessCanNotBeUsedMultipleTime));
+          result.AddErrorCode(new NCMethodResult(NCErrorCode.circuitEmulationServicePrimaryAndSecondaryConnectionsAreIdentical));
         }
 
         //check if connection nodes match service nodes
@@ -1375,7 +1375,7 @@ namespace BELROBEX.NetworkConfigurator.Service
             !AllInvolvedNodes.Contains(secondaryConnection.ConnectedNodes.ToList()[0]) ||
             !AllInvolvedNodes.Contains(secondaryConnection.ConnectedNodes.ToList()[1]))
         {
-          result.AddErrorCode(new NCMethodResult(NCErrorCode.ConnectionsAreNotCompatible));
+          result.AddErrorCode(new NCMethodResult(NCErrorCode.circuitEmulationServicePrimaryAndSecondaryConnectionsConnectDifferentNodes));
         }
 
       }
@@ -1480,7 +1480,7 @@ namespace BELROBEX.NetworkConfigurator.Service
         if ((NumberOfFramesPerPacket * NumSelectedTimeslots) < 2 && TdmType == TdmDefines.TdmType.Cesop)
         {
           isValid = false;
-          result.AddErrorCode(new NCMethodResult(NCErrorCode.BelowMinPacketLength));
+          result.AddErrorCode(new NCMethodResult(NCErrorCode.mustUseAtleast2TimeslotsInBundle));
         }
 
         //Check for BundleBandwith
@@ -1489,7 +1489,7 @@ namespace BELROBEX.NetworkConfigurator.Service
           var tdmServiceCard = port.Card as ITdmServiceCard;
           if(tdmServiceCard == null)
           {
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.InsertFailed, port));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotEnableCircuitEmulationForPort, port));
             // A port on a card that is not a TDM service card ends validation at once, and later
             // ports are not checked.
             return false;
@@ -1505,7 +1505,7 @@ namespace BELROBEX.NetworkConfigurator.Service
           if (totBundleBandwith > tdmServiceCard.GetBandwidthLimit())
           {
             isValid = false;
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.BundleBandwidthExceedsLimit, port.Parent.GetElementAddress()));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.insufficientTDMModuleBandwidthAvailable, port.Parent.GetElementAddress()));
           }
 
           var tdmPort = port as ITdmServicePort;
@@ -1522,7 +1522,7 @@ namespace BELROBEX.NetworkConfigurator.Service
               if (timeslot > usedTimeslots.Count)
               {
                 isValid = false;
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NoTimeslotAssigned, port.Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidTimeslotSelection, port.Address));
                 break;
               }
             }
@@ -2009,7 +2009,7 @@ namespace BELROBEX.NetworkConfigurator.Service
         {
           // A front port that is already one of this service's ports is reported as not paired to
           // the same service.
-          domainEvent.Result.AddErrorCode(new NCMethodResult(NCErrorCode.NotPairedToTheSameService, domainEvent.FrontPort, domainEvent.FrontPort, this.Address));
+          domainEvent.Result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidPortCombination, domainEvent.FrontPort, domainEvent.FrontPort, this.Address));
         }
         else
         {
@@ -2020,7 +2020,7 @@ namespace BELROBEX.NetworkConfigurator.Service
 
           if (tdmPort != null)
           {
-            domainEvent.Result.AddErrorCode(new NCMethodResult(NCErrorCode.NotPairedToTheSameService, domainEvent.FrontPort, tdmPort, this.Address));
+            domainEvent.Result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidPortCombination, domainEvent.FrontPort, tdmPort, this.Address));
           }
         }
       }

@@ -269,12 +269,12 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
             {
                 // A primary without a secondary is reported with the same code as two identical
                 // paths.
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.HitlessPathsIdentical));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.circuitEmulationServicePrimaryAndSecondaryConnectionsAreIdentical));
             }
 
             if ((created.PrimaryConnection == null) && (created.SecondaryConnection != null))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.IncompleteHitlessConnections));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.circuitEmulationServiceHitlessSwitchingWithoutPrimaryPath));
             }
 
             // Only the first LSP of each connection is compared; both are assumed to have at least
@@ -282,7 +282,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
             if ((created.PrimaryConnection != null) && (created.SecondaryConnection != null) &&
                 (created.PrimaryConnection.LSPs.First().IsIdenticalTo(created.SecondaryConnection.LSPs.First())))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.HitlessPathsCompletelyIdentical));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.circuitEmulationServicePrimaryAndSecondaryConnectionsAreIdentical));
             }
 
             //cleanup

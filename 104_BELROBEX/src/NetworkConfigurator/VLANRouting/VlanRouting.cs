@@ -151,14 +151,14 @@ namespace BELROBEX.NetworkConfigurator.VLANRouting
                                 //check any non-mathing  network
                                 if (!(GetNetworkAddress(mask, checkNetworkAddress).Equals(networkAddress) && ipAddress.Equals(checkNetworkAddress)))
                                 {
-                                    result.AddErrorCode(new NCMethodResult(NCErrorCode.IncorrectIpAddressConfiguration));
+                                    result.AddErrorCode(new NCMethodResult(NCErrorCode.VLANRoutingInvalidIPAddress));
                                 }
                             }
 
                             //check whether there are duplicate ip addresses
                             if (ipAddressList.Contains(mask))
                             {
-                                result.AddErrorCode(new NCMethodResult(NCErrorCode.IncorrectIpAddressConfiguration));
+                                result.AddErrorCode(new NCMethodResult(NCErrorCode.VLANRoutingInvalidIPAddress));
                             }
                             else
                             {
@@ -175,7 +175,7 @@ namespace BELROBEX.NetworkConfigurator.VLANRouting
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.IncorrectIpAddressConfiguration));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.VLANRoutingInvalidIPAddress));
             }
         }
 
@@ -198,7 +198,7 @@ namespace BELROBEX.NetworkConfigurator.VLANRouting
                     //check whether there are duplicate ip addresses
                     if (ipAddressList.Contains(mask))
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.IncorrectIpAddressConfiguration));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.VLANRoutingInvalidIPAddress));
                         return;
                     }
 
@@ -207,7 +207,7 @@ namespace BELROBEX.NetworkConfigurator.VLANRouting
                     {
                         if (OverlappingAddresses(mask, ipAddress, network.Key, network.Value))
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.IncorrectIpAddressConfiguration));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.VLANRoutingInvalidIPAddress));
                             break;
                         }
 
@@ -506,7 +506,7 @@ namespace BELROBEX.NetworkConfigurator.VLANRouting
                 var vlan = element as IVirtualLan;
                 if (IsDependentElement(vlan))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ElementIsAlreadyProtocolDependentError, vlan));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.elementIsAlreadyDependingOnProtocol, vlan));
                 }
                 else
                 {
@@ -520,7 +520,7 @@ namespace BELROBEX.NetworkConfigurator.VLANRouting
                 if (IsDependentElement(node))
                 {
                     result.AddErrorCode(
-                        new NCMethodResult(NCErrorCode.ElementIsAlreadyProtocolDependentError, node.Address));
+                        new NCMethodResult(NCErrorCode.elementIsAlreadyDependingOnProtocol, node.Address));
                 }
                 else
                 {
@@ -530,7 +530,7 @@ namespace BELROBEX.NetworkConfigurator.VLANRouting
             else
             {
                 result.AddErrorCode(
-                        new NCMethodResult(NCErrorCode.ProtocolDoesntDependOnThisElementType, element));
+                        new NCMethodResult(NCErrorCode.elementIsNotDependentOnProtocol, element));
                 return;
             }
         }
@@ -550,7 +550,7 @@ namespace BELROBEX.NetworkConfigurator.VLANRouting
             else
             {
                 result.AddErrorCode(new NCMethodResult(
-                    NCErrorCode.ElementNotFoundInProtocol, element.Address));
+                    NCErrorCode.elementIsNotDependentOnProtocol, element.Address));
             }
         }
 

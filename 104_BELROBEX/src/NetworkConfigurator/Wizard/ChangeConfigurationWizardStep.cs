@@ -16,7 +16,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             // The element is looked up again by address, not taken from the retrieve step.
             Protocol = FindElement<VlanRouting>(wizardDataHandler.CreatedProtocol);
             if (Protocol == null)
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.VLANROUTING_ELEMENT_NOT_FOUND, wizardDataHandler.CreatedProtocol));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, wizardDataHandler.CreatedProtocol));
 
             if (result.Success)
             {

@@ -15,7 +15,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             VlanRouting routing = FindElement<VlanRouting>(wizardDataHandler.CreatedProtocol);
 
             if (routing == null)
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.VLANROUTING_ELEMENT_NOT_FOUND, wizardDataHandler.CreatedProtocol));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, wizardDataHandler.CreatedProtocol));
 
             // This check also fails on errors already in result before the call, and then nothing
             // is copied.

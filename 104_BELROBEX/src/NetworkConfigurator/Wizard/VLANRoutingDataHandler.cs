@@ -240,12 +240,12 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                     // A first byte of 0 or above 223 is rejected, which leaves 1–223.
                     if (address[0] > 223 || address[0] == 0)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.request_contains_incorrect_values, ipAddress));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.VLANRoutingInvalidIPAddress, ipAddress));
                     }
                 }
                 catch (Exception)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.request_contains_incorrect_values, ipAddress));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.VLANRoutingInvalidIPAddress, ipAddress));
                 }
             }
 
@@ -257,7 +257,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             var split = ipAddress.Split('/');
             // The error is added up front. Result is then replaced by OK, not added to, only when
             // the prefix is an integer below 31.
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.request_contains_incorrect_values, ipAddress));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.VLANRoutingInvalidIPAddress, ipAddress));
             if (split.Length == 2)
             {
                 try

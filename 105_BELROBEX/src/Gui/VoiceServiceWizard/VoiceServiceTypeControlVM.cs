@@ -308,8 +308,8 @@ namespace BELROBEX.Gui.VoiceServiceWizard
             // Copy kept before filtering so tag/untag problems are logged as a warning instead of
             // marking the field invalid.
             var tagUntagResult = new MethodResult(result.ErrorCodes.ToList());
-            tagUntagResult.IgnoreErrorCode(NCErrorCode.InvalidTagUntag);
-            result.FilterErrorCodes(NCErrorCode.VlanValidRange, NCErrorCode.FlexPortSetsVerificationDisabled);
+            tagUntagResult.IgnoreErrorCode(NCErrorCode.vlanTagUntagConfigInvalid);
+            result.FilterErrorCodes(NCErrorCode.invalidVlanId, NCErrorCode.voiceServiceRequiredVlanId);
 
             // The first remaining error becomes both the editor error and the tooltip text.
             if (!result.Success)

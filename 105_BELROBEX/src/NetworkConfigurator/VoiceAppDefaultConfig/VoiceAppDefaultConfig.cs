@@ -134,7 +134,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceAppDefaultConfig
                 // that is still empty after a failed read.
                 if (this.knownExpertPropertiesCache == null || description == null)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ExpertPropertyNameNotFound, property.Name));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceAppDefaultConfigPropertyNameNotFound, property.Name));
                 }
                 else if (description.IsTableProperty)
                 {
@@ -144,17 +144,17 @@ namespace BELROBEX.NetworkConfigurator.VoiceAppDefaultConfig
                         // row are rejected.
                         if (index > description.MaxRowIndex || index < 1)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.ExpertPropertIndexNotInRange, index.ToString(), 1, description.MaxRowIndex, description.PropertyName));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceAppDefaultConfigPropertyRowIndexNotInRange, index.ToString(), 1, description.MaxRowIndex, description.PropertyName));
                         }
                     }
                     else
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.ImportFxsDefaultConfigInvalidIndex, property.RowIndex, description.PropertyName));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceAppDefaultConfigPropertyRowIndexIsNoInt, property.RowIndex, description.PropertyName));
                     }
                 }
                 else if (!description.IsTableProperty && (property.RowIndex != null))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ExpertPropertyWithNoTable, property.Name));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceAppDefaultConfigPropertyRowIndexNotInRange, property.Name));
                 }
 
                 // The description is returned only when no error was recorded; callers treat null
@@ -183,7 +183,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceAppDefaultConfig
                 // at least one card has joined.
                 if (vfxsCardManager == null)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.AEMWizardExpertPropertyFailure));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceAppDefaultConfigNoCardAddedElementManagerNotFound));
                 }
 
                 if (vfxsCardManager != null && result.Success)
@@ -451,7 +451,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceAppDefaultConfig
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ProtocolNCElementInvalid, element));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotAddElementToProtocol, element));
             }
         }
 
@@ -616,7 +616,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceAppDefaultConfig
         {
             // This shared default configuration can never be deleted directly; it is removed only
             // automatically, through its dependent elements.
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.DeletionOfProtocolDeniedThroughOtherElements));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceAppDefaultConfigCannotBeDeleted));
             return false;
         }
 

@@ -701,7 +701,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceProtocolApp
 		public override void AddElementToProtocol(IElementNc element, ref Common.MethodResult result)
 		{
 		    // Elements cannot be added by hand. Ports only come from the voice service.
-		    result.AddErrorCode(new Common.NCMethodResult(Common.NCErrorCode.MethodIsIllegalForProtocol, element));
+		    result.AddErrorCode(new Common.NCMethodResult(Common.NCErrorCode.cannotAddElementToProtocol, element));
         }
 
 		public override void RemoveElementFromProtocol(IElementNc element, ref Common.MethodResult result)
@@ -717,7 +717,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceProtocolApp
 		public override bool CanBeAutoRemoved(IElementNc elementNc, ref Common.MethodResult result)
 		{
             // Should never be called since we do not support the AddElementToProtocol function.
-            result.AddErrorCode(new Common.NCMethodResult(Common.NCErrorCode.MethodShouldNotBeCalled, elementNc, this));
+            result.AddErrorCode(new Common.NCMethodResult(Common.NCErrorCode.deleteFailedRemoveEnabledProtocolsFirst, elementNc, this));
 			return false;
 		}
 

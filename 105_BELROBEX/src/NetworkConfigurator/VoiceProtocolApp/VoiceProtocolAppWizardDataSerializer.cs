@@ -40,7 +40,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceProtocolApp
             {
                 // A protocol port with no wizard entry is reported, not skipped silently; ports
                 // present only in the wizard data are ignored.
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.MissingVoiceAppFxsPort, port.Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceApplicationFxsPortConfigurationNotFound, port.Address));
             }
           }
         }
@@ -56,7 +56,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceProtocolApp
 
       if (service == null)
       {
-        result.AddErrorCode(new NCMethodResult(NCErrorCode.ServiceTypeNotFound, wizardDataHandler.SelectedServiceAddress));
+        result.AddErrorCode(new NCMethodResult(NCErrorCode.serviceNotFound, wizardDataHandler.SelectedServiceAddress));
         return null;
       }
 
@@ -64,7 +64,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceProtocolApp
       // before construction.
       if (service.GetEnabledProtocols<IVoiceProtocolApp>(VoiceProtocolApp.ProtocolTypeName).Count > 0)
       {
-        result.AddErrorCode(new NCMethodResult(NCErrorCode.VoiceAppAlreadyCreated, service.Address));
+        result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceApplicationOnlyOneProtocolAllowedPerService, service.Address));
         return null;
       }
 

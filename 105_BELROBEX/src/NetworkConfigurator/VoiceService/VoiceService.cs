@@ -149,7 +149,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceService
                         {
                             // All four instances on this card are used by other voice services.
                             // The card stays at -1 and an error is recorded.
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.CardWithoutAvailableServiceInstance, fxsCard.Address, Address));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceServiceNoFreeServiceInstanceForCard, fxsCard.Address, Address));
                         }
                     }
                 }
@@ -225,7 +225,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceService
             // in ValidPortCombination.
             if (isSuperClassAllowed && SelectedMode == Mode.ServerLess && port is INCVoiceServiceEthernetPort)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.EthernetPortsOnlyForServerMode));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceServiceTooManyEthPortsSelectedServeslessMode));
                 return false;
             }
 
@@ -243,7 +243,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceService
 
                 if (existingSipCfgsOfPairedPort.Any())
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.AddedFxsPortRequiresSameSipConfigOnPairedPort,
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceServiceVoicePortPairsShouldBeInTheSameService,
                                                            fxsPort, fxsPort.Services.FirstOrDefault(),
                                                            pairedPort, existingSipCfgsOfPairedPort.First()));                     
                     return false;
@@ -522,18 +522,18 @@ namespace BELROBEX.NetworkConfigurator.VoiceService
 
             // service must only contain one or more ethernet and fxs ports
             if (!ethernetPorts.Any() && SelectedMode != Mode.ServerLess)
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NoEthernetPortAdded));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceServiceNoEthernetPortsSelected));
             if (!fxsPorts.Any())
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NoFxsPortAdded));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceServiceNoFxsPortsSelected));
 
             if (SelectedMode == Mode.ServerLess)
             {
                 // for serverless mode: max 40 ports allowed
                 if (fxsPorts.Count > MAX_FXS_PORTS_SERVERLESSMODE)
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.MaxNofFxsPortsExceeded, MAX_FXS_PORTS_SERVERLESSMODE));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceServiceTooManyFxsPortsSelected, MAX_FXS_PORTS_SERVERLESSMODE));
 
                 if (ethernetPorts.Any())
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.EthernetPortsInServerlessForbidden));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceServiceTooManyEthPortsSelectedServeslessMode));
             }
 
             // paired ports requirement
@@ -544,7 +544,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceService
                 // once for each port that lacks it.
                 if (!fxsPorts.ToAddressList().Contains(pairedPortAddress))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.NoPairedPortAdded, port, pairedPortAddress));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceServicePortShouldBeSelectedInPairs, port, pairedPortAddress));
                 }
             }
             

@@ -59,7 +59,7 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
 
             foreach (string conflict in conflicts)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NoIpAdressesConflictWithEachOther, conflict));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.vrfDuplicateIPAddressesUsed, conflict));
             }
 
             foreach (var loopbackPort in ports.Where(p => p.IsLoopbackPort))
@@ -74,7 +74,7 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
                 {
                     if (iPAddress.Suffix != "32" || iPAddress.IP.GetAddressBytes()[0] == 127)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.NoLoopBackWithWrongIpAddress, loopbackPort.Address));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.vrfInvalidLoopbackSubnetMask, loopbackPort.Address));
                     }
                 }
             }
@@ -170,7 +170,7 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
                 {
                     if (allIpAdds[i].IsNetworkAdress || allIpAdds[i].IsBroadcastAdress)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.NoNetworkAddressOnRouterPorts, allIpAdds[i]));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalIPAddress, allIpAdds[i]));
                     }
                 }
 
@@ -180,7 +180,7 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
                 {
                     if (allIpAdds[i].OverlapsWith(allIpAdds[j]))
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.IPAdressesOverlappingOnCard, allIpAdds[i], allIpAdds[j]));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.vrfInstanceOverlappingIPAddresses, allIpAdds[i], allIpAdds[j]));
                         break;
                     }
                 }
@@ -213,12 +213,12 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
                             // The same VLAN may not carry the same IP in two instances.
                             if (ipHelperTwo.IP.Equals(ipHelper.IP))
                             {
-                                result.AddErrorCode(new NCMethodResult(NCErrorCode.VlanIpAlreadyUsed, v.Address, ipHelper.IP));
+                                result.AddErrorCode(new NCMethodResult(NCErrorCode.vrfDuplicateIPAddressesUsed, v.Address, ipHelper.IP));
                             }
 
                             if (ipHelperTwo.SubnetMask.Equals(ipHelper.SubnetMask) && !ipHelperTwo.NetworkAddress.Equals(ipHelper.NetworkAddress))
                             {
-                                result.AddErrorCode(new NCMethodResult(NCErrorCode.VrfNetworksTooSmall, v.Address, ipHelper.IP));
+                                result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalNetworkAddress, v.Address, ipHelper.IP));
                             }
                         }
                     }

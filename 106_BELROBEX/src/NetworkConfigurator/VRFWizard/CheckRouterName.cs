@@ -38,7 +38,7 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
                 // An empty name and a name over 31 characters share one error code; the check does
                 // not return, so the duplicate-name loop below still runs and both errors can be
                 // reported together.
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.VrfNameTooLongOrNotSet, wizardDataHandler.InstanceName));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalVRFName, wizardDataHandler.InstanceName));
             }
 
             // Only virtual routers are compared, so a protocol of another kind may carry the same
@@ -51,7 +51,7 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
                 {
                     // One error is added per clashing instance, each carrying that instance's
                     // address.
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.VrfNameAlreadyInUse, protocol.Address));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.vrfAlreadyExists, protocol.Address));
                 }
             }
         }

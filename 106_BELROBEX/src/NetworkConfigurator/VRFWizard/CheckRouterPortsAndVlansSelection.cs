@@ -49,7 +49,7 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
                 // involve the owner card.
                 if (vlanService == null || !vlanService.GetAllInvolvedElementsToLoad().Contains(owner))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.NoServiceOnVrfOwner, vlan, wizardDataHandler.CreatedVRFInstance, wizardDataHandler.SelectedOwner));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.vrfCannotAddServiceToVRF, vlan, wizardDataHandler.CreatedVRFInstance, wizardDataHandler.SelectedOwner));
                 }
             }
 
@@ -61,7 +61,7 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
                 // for the selected owner.
                 if (nPort.LoadOwner != owner)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.NoPortOfVrfOwner, nPort, wizardDataHandler.CreatedVRFInstance, wizardDataHandler.SelectedOwner));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.vrfCannotAddPortToVRF, nPort, wizardDataHandler.CreatedVRFInstance, wizardDataHandler.SelectedOwner));
                 }
             }
 
@@ -88,7 +88,7 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
                 // Each affected protocol becomes a blocking error, not just a warning.
                 foreach (var proto in eventProtocolsParameter.AffectedProtocols)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InterfaceRemovalAffectsOtherProtocol, proto.Value));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.vrfCantDeleteInterfacesBecauseOfAssociatedProtocols, proto.Value));
                 }
             }
 
@@ -105,7 +105,7 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
             // of 8 the total of 9 is rejected.
             if (instancesAmount + wizardDataHandler.InsertedVirtualLans.Count + wizardDataHandler.InsertedRouterPorts.Count > owner.MaxNumberVRFInterfacesPerL3Card)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.TooMuchVrfElementsOnCard, ((IVRFEnabledElement)owner).Address, ((IVRFEnabledElement)owner).MaxNumberVRFInterfacesPerL3Card));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.vrfMaxNumberOfVRFInterfacesPerOwnerReached, ((IVRFEnabledElement)owner).Address, ((IVRFEnabledElement)owner).MaxNumberVRFInterfacesPerL3Card));
             }
         }
     }

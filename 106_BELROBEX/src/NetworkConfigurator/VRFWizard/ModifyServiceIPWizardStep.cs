@@ -35,7 +35,7 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
                 .Where(group => group.Count() > 1);
             foreach (var duplicatedIpAddress in duplicatedIpAddresses)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ProtocolIPAddressesAreDuplicated, new object[] { duplicatedIpAddress.First().Value }));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.vrfDuplicateIPAddressesUsed, new object[] { duplicatedIpAddress.First().Value }));
             }
 
             // Every interface of the instance except the selected service is compared, so the
@@ -53,7 +53,7 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
                 IPAddressHelper protocolIpAddress = IPAddressHelper.FromString(wizardDataHandler.DependentProtocolsForService[wizardDataHandler.CreatedVRFInstance], ref parseResult);
                 if (virtualLanIpAddress.OverlapsWith(protocolIpAddress))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.IPAddressOverlapsWithOtherInterface, new object[] { virtualLanIpAddress.ToString(), protocolIpAddress.ToString() }));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.vrfInterfaceIPModifyInterferesWithOtherProtocols, new object[] { virtualLanIpAddress.ToString(), protocolIpAddress.ToString() }));
                 }
             }
 

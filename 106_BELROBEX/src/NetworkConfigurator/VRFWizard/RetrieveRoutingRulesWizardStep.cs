@@ -34,7 +34,7 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
             // Null when no virtual router exists at the created-instance address.
             if (instance == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NoSuchVRFGroupExists));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound));
                 return;
             }
 
@@ -51,7 +51,7 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
             else
             {
                 // An instance without a load owner reports the same error as a missing instance.
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NoSuchVRFGroupExists));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound));
             }
         }
     }

@@ -36,7 +36,7 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
             // here.
             if (Protocol == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NoSuchVRFGroupExists, wizardDataHandler.CreatedVRFInstance));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, wizardDataHandler.CreatedVRFInstance));
                 return;
             }
 

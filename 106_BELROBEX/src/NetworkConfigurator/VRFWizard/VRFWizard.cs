@@ -141,7 +141,7 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
                 Protocol = FindElement<VirtualRouter>(wizardDataHandler.CreatedVRFInstance);
                 if (Protocol == null)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.CannotAddUnknownInstance, wizardDataHandler.CreatedVRFInstance));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, wizardDataHandler.CreatedVRFInstance));
                     // Returns at once. Protocol stays null and no ports or VLANs are resolved.
                     return;
                 }
@@ -153,7 +153,7 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
                 var temp = FindElement<IElementNc>(wizardDataHandler.SelectedOwner);
                 if (temp == null)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.CannotAddUnknownInstance, wizardDataHandler.SelectedOwner));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, wizardDataHandler.SelectedOwner));
                 }
                 else
                 {
@@ -163,13 +163,13 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
                     // check to make sure VRF Name is not too long for the device
                     if (LoadOwner != null && wizardDataHandler.InstanceName.Length > LoadOwner.MaximumVrfNameLength)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.VrfInstanceNameTooLong, wizardDataHandler.InstanceName, LoadOwner.MaximumVrfNameLength));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalVRFName, wizardDataHandler.InstanceName, LoadOwner.MaximumVrfNameLength));
                     }
                 }
 
                 if (result.Success && LoadOwner == null)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.CannotChooseProtocolInOwner, temp.Address, VirtualRouter.ProtocolTypeName));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.protocolNotSupportedByNetworkElement, temp.Address, VirtualRouter.ProtocolTypeName));
                 }
             }
 
@@ -197,7 +197,7 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
                         {
                             // A port that carries a service, directly or through a connection,
                             // stops the whole step at the first such port.
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.CannotModifyPortWithService, port.Address));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.vrfCannotAddPortToVRF, port.Address));
                             break;
                         }
                     }
@@ -228,7 +228,7 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
                                 var otherIp = IPAddressHelper.FromString(router.GetIPAddress(vlan), ref mr);
                                 if (ip.IP.Equals(otherIp.IP))
                                 {
-                                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InterfaceUsingDuplicateIP, vlan.Address, address));
+                                    result.AddErrorCode(new NCMethodResult(NCErrorCode.vrfDuplicateIPAddressesUsed, vlan.Address, address));
                                     // One duplicate is enough to reject the VLAN.
                                     break;
                                 }
@@ -247,7 +247,7 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
                         // instance being edited is allowed.
                         if (vrfOwners != null && vrfOwners != Protocol)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.CannotAddAlreadyOwnedVlan, vlan.Address));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.virtualLanCannotBeAddedToTwoVirtualRoutersInOneNode, vlan.Address));
                             return;
                         }
 
@@ -364,7 +364,7 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
                 // counts toward that limit.
                 if (!node.AvailableForVRF() && !wizardDataHandler.IsModifying)
                 {
-                    mr.AddErrorCode(new NCMethodResult(NCErrorCode.CommittedVrfLimitationReached, node.Address, node.MaxNumberVRFsPerL3Card));
+                    mr.AddErrorCode(new NCMethodResult(NCErrorCode.vrfMaxNumberOfInstancesPerOwnerReached, node.Address, node.MaxNumberVRFsPerL3Card));
                 }
                 availableNodes.Add(node.Address, mr);
             }
@@ -477,7 +477,7 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
             // settings dictionaries, not from the resolved lists.
             if(result.Success && wizardDataHandler.VirtualLanSettings.Count + wizardDataHandler.RouterPortSettings.Count < 1)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NotEnthPortsAndOrVlansHaveBeenSelectedForTheConfiguration));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.vrfIllegalConfigurationNoInterfaces));
             }
 
             // Runs even after an earlier error. When FindElements stopped early the lists are
@@ -488,7 +488,7 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
                 string address = wizardDataHandler.VirtualLanSettings[vlan.Address];
                 if (IsIpAddressesConflictingWithVRRP(vlan.Address, address, vlan, null))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InterfaceConflictsWithVRRP, new { address }));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.vrfInvalidIpAddressConflictsWithVRRP, new { address }));
                 }
             }
 
@@ -497,7 +497,7 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
                 string address = wizardDataHandler.RouterPortSettings[port.Address];
                 if (IsIpAddressesConflictingWithVRRP(port.Address, address, null, port))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InterfaceConflictsWithVRRP, new { address }));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.vrfInvalidIpAddressConflictsWithVRRP, new { address }));
                 }
             }
             if (result.Success)
@@ -585,7 +585,7 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
             Protocol = FindElement<VirtualRouter>(wizardDataHandler.CreatedVRFInstance);
             if (Protocol == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.CannotAddUnknownInstance, wizardDataHandler.CreatedVRFInstance));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, wizardDataHandler.CreatedVRFInstance));
                 return;
             }
             SerializeToDatahandler(wizardDataHandler);
@@ -607,19 +607,19 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
             // CreatedVRFInstance is given.
             if (Protocol == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.CannotAddUnknownInstance, wizardDataHandler.CreatedVRFInstance));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, wizardDataHandler.CreatedVRFInstance));
             }
 
             if (result.Success && wizardDataHandler.VirtualLanSettings.Count + wizardDataHandler.RouterPortSettings.Count < 1)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NotEnthPortsAndOrVlansHaveBeenSelectedForTheConfiguration));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.vrfIllegalConfigurationNoInterfaces));
             }
             foreach (IVrfEnabledInterface vlan in VirtualLans ?? new List<IVrfEnabledInterface>())
             {
                 string address = wizardDataHandler.VirtualLanSettings[vlan.Address];
                 if (IsIpAddressesConflictingWithVRRP(vlan.Address, address, vlan, null))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InterfaceConflictsWithVRRP, new { address }));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.vrfInvalidIpAddressConflictsWithVRRP, new { address }));
                 }
             }
 
@@ -628,7 +628,7 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
                 string address = wizardDataHandler.RouterPortSettings[port.Address];
                 if (IsIpAddressesConflictingWithVRRP(port.Address, address, null, port))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InterfaceConflictsWithVRRP, new { address }));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.vrfInvalidIpAddressConflictsWithVRRP, new { address }));
                 }
             }
 

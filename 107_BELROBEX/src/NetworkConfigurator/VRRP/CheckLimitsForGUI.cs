@@ -53,7 +53,7 @@ namespace BELROBEX.NetworkConfigurator.VRRP
                     // VRFs must contain an entry for every virtual router in the protocol list, or
                     // First throws.
                     wizardDataHandler.VRFs.First(v => v.VRFAddress.Equals(vrfInstance.Address)).CanBeUsedInVRRP = false;
-                    wizardDataHandler.VRFs.First(v => v.VRFAddress.Equals(vrfInstance.Address)).VRFUnuseableReason.AddErrorCode(new NCMethodResult(NCErrorCode.TooManyVrrpInstancesPerVrf, loadOwner.MaxNumberVRRPInstancesPerVRF, vrfInstance.Address));
+                    wizardDataHandler.VRFs.First(v => v.VRFAddress.Equals(vrfInstance.Address)).VRFUnuseableReason.AddErrorCode(new NCMethodResult(NCErrorCode.vrrpMaxNumberVRRPGroupsPerL3VRFReached, loadOwner.MaxNumberVRRPInstancesPerVRF, vrfInstance.Address));
                 }
             }
         }

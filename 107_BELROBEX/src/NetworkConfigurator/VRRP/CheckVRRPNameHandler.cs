@@ -38,7 +38,7 @@ namespace BELROBEX.NetworkConfigurator.VRRP
             // so both errors can be reported together.
             if (wizardDataHandler.Name.Length > 31)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NameTooLong, wizardDataHandler.Name));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.vrrpNameIllegal, wizardDataHandler.Name));
             }
 
             foreach (IVRRP p in this.NetworkConfigurator.ProtocolList.OfType<IVRRP>())
@@ -47,7 +47,7 @@ namespace BELROBEX.NetworkConfigurator.VRRP
                 // not count as a clash. The comparison is ordinal and case sensitive.
                 if (!p.Address.Equals(wizardDataHandler.CreatedProtocol) && p.Name == wizardDataHandler.Name)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.NameNotUnique, p.Address));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.vrrpAlreadyExists, p.Address));
                 }
             }
         }

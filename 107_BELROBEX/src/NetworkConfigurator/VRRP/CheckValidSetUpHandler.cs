@@ -48,7 +48,7 @@ namespace BELROBEX.NetworkConfigurator.VRRP
             {
                 if (string.IsNullOrEmpty(detail.IPv4))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.SecondIPRequired));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.vrrpAllIpAddressesMustBeFilledIn));
                 }
                 else
                 {
@@ -70,21 +70,21 @@ namespace BELROBEX.NetworkConfigurator.VRRP
                     {
                         if (ipv4.IsBroadcastAdress)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.BroadcastAddress, detail.IPv4));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.vrrpIPAddressCannotBeABroadcastAddress, detail.IPv4));
                         }
 
                         if (ipv4.IsNetworkAdress)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.NetworkAddress, detail.IPv4));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.vrrpIPAddressCannotBeANetworkAddress, detail.IPv4));
                         }
 
                         if (portIpv4.Equals(ipv4))
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.IpAdressConflict, detail.IPv4));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.vrrpIpAddressesCanNotBeTheSameAsTheVirtualRouterIpAddress, detail.IPv4));
                         }
                         else if (!portIpv4.NetworkAddress.Equals(ipv4.NetworkAddress))
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.IpAdressIsNotInCommentSubnet, detail.VrfIp, detail.IPv4));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.vrrpIPAddressNotInSameRangeAsVrfIp, detail.VrfIp, detail.IPv4));
                         }
                     }
                 }
@@ -95,12 +95,12 @@ namespace BELROBEX.NetworkConfigurator.VRRP
                     // errors can be reported together.
                     if (detail.TextAuthentication.Length > 8)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.TextAuthTooLong, detail.TextAuthentication));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.vrrpAuthenticationMaxLength8, detail.TextAuthentication));
                     }
 
                     if (!detail.TextAuthentication.IsAlphanumericOnly())
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.TextAuthOutsideValueRange, detail.TextAuthentication));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.vrrpAuthenticationAlphanumericOnly, detail.TextAuthentication));
                     }
                 }
 
@@ -108,31 +108,31 @@ namespace BELROBEX.NetworkConfigurator.VRRP
                 // fails and 1000 passes.
                 if (detail.Interval < 100 || detail.Interval > 255000 || detail.Interval % 100 > 0)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.AdvInterOutsideValueRange, new { detail.Interval }));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.vrrpInvalidInterval, new { detail.Interval }));
                 }
 
                 if (detail.Priority < 1 || detail.Priority > 254)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.PriorityOutsideValueRange, new { detail.Priority }));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.vrrpInvalidPriority, new { detail.Priority }));
                 }
 
                 // The id and name checks do not depend on the detail, so each failure is added
                 // once per detail.
                 if (wizardDataHandler.VRRPId < 1 || wizardDataHandler.VRRPId > 255)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.VRRPIdOutsideValueRange, new { wizardDataHandler.VRRPId }));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.vrrpIDOutOfRange, new { wizardDataHandler.VRRPId }));
                 }
 
                 // When modifying, the protocol's own id is not among the available ids, so the
                 // check applies only to new protocols.
                 if (!wizardDataHandler.IsModifying && !wizardDataHandler.AvailableVRRPIds.Contains(wizardDataHandler.VRRPId))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.VRRPIdIsUsed, new { wizardDataHandler.VRRPId }));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.vrrpIllegalVrID, new { wizardDataHandler.VRRPId }));
                 }
 
                 if (string.IsNullOrEmpty(wizardDataHandler.Name))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.NameRequired));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.vrrpNameCanNotBeEmpty));
                 }
             }
 
@@ -143,7 +143,7 @@ namespace BELROBEX.NetworkConfigurator.VRRP
             {
                 if ((from i in wizardDataHandler.SelectedInterfaces where i.GroupId.Equals(@group) select i.InterfaceAddress).Distinct().Count() > 1)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.TwoInterfacesInSameGroup, group));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.vrrpIllegalInterfaceCombinationInGroup, group));
                 }
             }
 
@@ -158,7 +158,7 @@ namespace BELROBEX.NetworkConfigurator.VRRP
                     VRFData vrf = wizardDataHandler.VRFs.First(v => v.VRFAddress.Equals(insertedInterface.ProtocolAddress));
                     if (vrfOwners.Contains(vrf.VRFOwner))
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.OneVrfPerCardAllowed));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.vrrpMultipleVrfsOfSameIFMSelected));
                         break;
                     }
 
@@ -190,7 +190,7 @@ namespace BELROBEX.NetworkConfigurator.VRRP
                 // wizard's own groups are already counted. A total equal to the limit is allowed.
                 if (number > maxNumber)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.TooManyVrrpInstancesPerVrf, maxNumber, vrfAddress));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.vrrpMaxNumberVRRPGroupsPerL3VRFReached, maxNumber, vrfAddress));
                 }
             }
 
@@ -214,7 +214,7 @@ namespace BELROBEX.NetworkConfigurator.VRRP
 
                 if (number > maxNumber)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.TooManyVrrpInstancesPerRouter, maxNumber, card.Address));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.vrrpMaxNumberVRRPGroupsPerL3Reached, maxNumber, card.Address));
                 }
             }
         }

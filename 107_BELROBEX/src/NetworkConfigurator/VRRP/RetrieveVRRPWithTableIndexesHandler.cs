@@ -34,7 +34,7 @@ namespace BELROBEX.NetworkConfigurator.VRRP
             if (Protocol == null)
             {
                 result.AddErrorCode(new NCMethodResult(
-                    NCErrorCode.ProtocolNotFound,
+                    NCErrorCode.elementNotFound,
                     wizardDataHandler.CreatedProtocol));
 
                 return;

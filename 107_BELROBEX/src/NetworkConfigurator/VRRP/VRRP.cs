@@ -415,7 +415,7 @@ namespace BELROBEX.NetworkConfigurator.VRRP
         /// </summary>
         public override bool CanBeAutoRemoved(IElementNc elementNc, ref MethodResult result)
         {
-            result.AddErrorCode(new NCMethodResult(NCErrorCode.CannotAutoRemoveDueToProtocolRules, elementNc, this));
+            result.AddErrorCode(new NCMethodResult(NCErrorCode.deleteFailedRemoveEnabledProtocolsFirst, elementNc, this));
             return false;
         }
 

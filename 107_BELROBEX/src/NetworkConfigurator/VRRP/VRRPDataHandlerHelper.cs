@@ -169,7 +169,7 @@ namespace BELROBEX.NetworkConfigurator.VRRP
                     p => !p.Address.Equals(vrrpAddress)).Count() >= element.MaxNumberVRRPInstancesPerVRF)
                 {
                     result.AddErrorCode(new NCMethodResult(
-                        NCErrorCode.HandlerMaxVrrpInstancesPerVrfReached,
+                        NCErrorCode.vrrpMaxNumberVRRPGroupsPerL3VRFReached,
                         element.MaxNumberVRRPInstancesPerVRF,
                         vrf.Address));
 
@@ -182,7 +182,7 @@ namespace BELROBEX.NetworkConfigurator.VRRP
                     p => !p.Address.Equals(vrrpAddress)).Count() >= element.MaxNumberVRRPInstances)
                 {
                     result.AddErrorCode(new NCMethodResult(
-                        NCErrorCode.HandlerMaxVrrpInstancesPerNode,
+                        NCErrorCode.vrrpMaxNumberVRRPGroupsPerL3Reached,
                         element.MaxNumberVRRPInstances,
                         element.Address));
 

@@ -178,7 +178,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.VRRP_INTERFACE_NOT_ADDED_TO_VRF, protocolAddress, address, Name));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.vrrpVrfServiceCombinationCannotBeFound, protocolAddress, address, Name));
             }
         }
 
@@ -211,7 +211,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                         }
                         else
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.VRRP_CANNOT_BE_CONFIGURED_USING_THIS_INTERFACE, address));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.vrrpInterfaceCannotBeAddedToVRRP, address));
                         }
                     }
                     else
@@ -222,12 +222,12 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                 }
                 else
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.VRRP_CANNOT_BE_CONFIGURED_USING_THIS_INTERFACE, address));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.vrrpInterfaceCannotBeAddedToVRRP, address));
                 }
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.VRRP_CANNOT_BE_CONFIGURED_USING_THIS_INTERFACE, address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.vrrpInterfaceCannotBeAddedToVRRP, address));
             }
         }
 
@@ -252,13 +252,13 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             // otherwise it counts as already existing.
             if (id < 1 || id > 255)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.VRRP_VRRP_ID_NOT_VALID, id, 1, 255));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.vrrpInvalidVrID, id, 1, 255));
             }
             else
             {
                 if (!AvailableVRRPIds.Contains(id))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.VRRP_FEATURE_ALREADY_EXISTING, id));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.vrrpAlreadyExists, id));
                 }
                 else
                 {
@@ -285,7 +285,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 
             if (groupId == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.VRRP_INTERFACE_NOT_ADDED_TO_VRF, protocolAddress, address, CreatedProtocol));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.vrrpVrfServiceCombinationCannotBeFound, protocolAddress, address, CreatedProtocol));
                 return;
             }
 
@@ -306,7 +306,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 
             if (d == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.VRRP_INTERFACE_NOT_ADDED_TO_VRF, protocolAddress, address, CreatedProtocol));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.vrrpVrfServiceCombinationCannotBeFound, protocolAddress, address, CreatedProtocol));
                 return;
             }
 
@@ -322,7 +322,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 
             if (groupId == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.VRRP_INTERFACE_NOT_ADDED_TO_VRF, protocolAddress, address, CreatedProtocol));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.vrrpVrfServiceCombinationCannotBeFound, protocolAddress, address, CreatedProtocol));
                 return;
             }
 
@@ -341,7 +341,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 
             if (groupId == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.VRRP_INTERFACE_NOT_ADDED_TO_VRF, protocolAddress, address, CreatedProtocol));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.vrrpVrfServiceCombinationCannotBeFound, protocolAddress, address, CreatedProtocol));
                 return;
             }
 
@@ -360,7 +360,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 
             if (groupId == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.VRRP_INTERFACE_NOT_ADDED_TO_VRF, protocolAddress, address, CreatedProtocol));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.vrrpVrfServiceCombinationCannotBeFound, protocolAddress, address, CreatedProtocol));
                 return;
             }
 
@@ -549,7 +549,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             // VRRP_AUTHENTICATION_EMPTY, and the text is wrapped as sensitive data.
             if (!vrrpAuthentication.IsAlphanumericOnly())
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.VRRP_AUTHENTICATION_EMPTY, new SensitiveData<string>(vrrpAuthentication)));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.vrrpAuthenticationAlphanumericOnly, new SensitiveData<string>(vrrpAuthentication)));
             }
         }
         #endregion

@@ -151,7 +151,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                     var service = FindElement<IService>(serviceConfig.Key);
                     if (service == null)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.Elem_address_not_available, serviceConfig.Key));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.serviceNotFound, serviceConfig.Key));
                         continue;
                     }   
                     var helper = StickyMacHelpers.FirstOrDefault(h => h.Service == service);
@@ -226,7 +226,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             {
                 if (FindElement<IService>(serviceConfig.Key) == null)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.Elem_address_not_available, serviceConfig.Key));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.serviceNotFound, serviceConfig.Key));
                 }
             }
             foreach (var trustedConfig in wizardDataHandler.TrustedPorts)
@@ -235,23 +235,23 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                 var addOn = service?.GetServiceAddon<IEnableStickyMac>();
                 if (service == null || addOn == null)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.Elem_address_not_available, trustedConfig.Key));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.serviceNotFound, trustedConfig.Key));
                     continue;
                 }
                 foreach (var portAdr in trustedConfig.Value)
                 {
                     if (FindElement<INCPort>(portAdr) == null)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.Elem_address_not_available, portAdr));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.serviceNotFound, portAdr));
                     }
                     // The enabled-port list is fetched again for each port checked.
                     if (!addOn.GetStickyMacEnabledPorts().ToAddressList().Contains(portAdr))
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.Trusted_port_not_available, portAdr, service));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.StickyMacPortCanNotBeTrustedWhenStickyMacIsDisabledOnService, portAdr, service));
                     }
                     if (!wizardDataHandler.ServiceStickyMacEnabled.ContainsKey(trustedConfig.Key) || !wizardDataHandler.ServiceStickyMacEnabled[trustedConfig.Key])
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.Service_not_configured_for_sticky_mac, portAdr, service));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.StickyMacPortNotInService, portAdr, service));
                     }
                 }
             }

@@ -23,7 +23,7 @@ namespace BELROBEX.NetworkConfigurator.CutLinkInsertNode.WizardStepHandlers
                 m.PortOnExistingNode.NodeAddress.Equals(wizardDataHandler.ModifyLspLabelNodeAddress));
             if (portMapping == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.CutLinkCantFindPortMapping));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.CutLinkInsertNodeNewLinkNotValid));
             }
 
             if (!result.Success)
@@ -36,7 +36,7 @@ namespace BELROBEX.NetworkConfigurator.CutLinkInsertNode.WizardStepHandlers
             var existingLsps = cutLink.LSPs.ToList();
             if (existingLsps.Count != wizardDataHandler.LspLabels.Count)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.CutLinkNoLspLabels));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.CutLinkInsertNodeNoLspLabelForAllConnection));
                 return;
             }
 
@@ -52,7 +52,7 @@ namespace BELROBEX.NetworkConfigurator.CutLinkInsertNode.WizardStepHandlers
                     l.LspAddress.Id.Equals(lsp.Address.Id) && l.ConnectionAddressList.IsEqualCollection(lspConnections));
                 if (lspLabels == null)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.CutLinkLspDoesntMatch, lsp.ConnectionsString));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.CutLinkInsertNodeNoLspLabelForConnection, lsp.ConnectionsString));
                     return;
                 }
                 // The forward and reverse labels are both checked before the result is tested, so
@@ -74,14 +74,14 @@ namespace BELROBEX.NetworkConfigurator.CutLinkInsertNode.WizardStepHandlers
             {
                 if (currentLabels.Contains(label.NewForwardLabel))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.CutLinkLabelInUse, label.NewForwardLabel));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.CutLinkInsertNodeLspLabelsNotValid, label.NewForwardLabel));
                     return;
                 }
                 currentLabels.Add(label.NewForwardLabel);
 
                 if (currentLabels.Contains(label.NewReverseLabel))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.CutLinkLabelInUse, label.NewReverseLabel));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.CutLinkInsertNodeLspLabelsNotValid, label.NewReverseLabel));
                     return;
                 }
                 currentLabels.Add(label.NewReverseLabel);

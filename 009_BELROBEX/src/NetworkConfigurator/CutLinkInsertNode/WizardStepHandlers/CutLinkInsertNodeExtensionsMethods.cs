@@ -22,7 +22,7 @@ namespace BELROBEX.NetworkConfigurator.CutLinkInsertNode.WizardStepHandlers
         {
             if (wizardDataHandler.CutLinkAddress == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.EmptyCutLinkAddress));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.CutLinkInsertNodeNoLinkSelected));
                 return null;
             }
             // Matches by address equality; if several links share the address, only the first is
@@ -30,7 +30,7 @@ namespace BELROBEX.NetworkConfigurator.CutLinkInsertNode.WizardStepHandlers
             var link = nc.WanLinks.FirstOrDefault((l) => l.Address.Equals(wizardDataHandler.CutLinkAddress));
             if (link == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.CutLinkNotFoundAtNode, wizardDataHandler.CutLinkAddress));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.CutLinkInsertNodeSelectedLinkNotValid, wizardDataHandler.CutLinkAddress));
                 return null;
             }
             return link;
@@ -41,13 +41,13 @@ namespace BELROBEX.NetworkConfigurator.CutLinkInsertNode.WizardStepHandlers
         {
             if (wizardDataHandler.InsertNodeAddress == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.CutLinkInsertNodeEmpty));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.CutLinkInsertNodeNoNodeSelected));
                 return null;
             }
             var insertNode = nc.FindNode(wizardDataHandler.InsertNodeAddress);
             if (insertNode == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.CutLinkInsertNodeNotFound, wizardDataHandler.InsertNodeAddress));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.CutLinkInsertNodeSelectedNodeNotValid, wizardDataHandler.InsertNodeAddress));
                 return null;
             }
             return insertNode;
@@ -58,14 +58,14 @@ namespace BELROBEX.NetworkConfigurator.CutLinkInsertNode.WizardStepHandlers
         {
             if (wizardDataHandler.ModifyLspLabelNodeAddress == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.CutLinkModifyNodeEmpty));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.CutLinkInsertNodeNoLspModifyNodeSelected));
                 return null;
             }
             var modifyNode = nc.FindNode(wizardDataHandler.ModifyLspLabelNodeAddress);
             if (modifyNode == null)
             {
                 result.AddErrorCode(
-                    new NCMethodResult(NCErrorCode.CutLinkModifyNodeNotFound,
+                    new NCMethodResult(NCErrorCode.CutLinkInsertNodeSelectedLspModifyNodeNotValid,
                         wizardDataHandler.ModifyLspLabelNodeAddress));
                 return null;
             }

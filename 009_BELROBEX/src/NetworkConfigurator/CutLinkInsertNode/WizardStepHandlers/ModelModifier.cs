@@ -299,7 +299,7 @@ namespace BELROBEX.NetworkConfigurator.CutLinkInsertNode.WizardStepHandlers
                     else
                     {
                         // Should never hit this else the code is wrong in GetUnchangedLink or GetChangedLink
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.CantFindUnchangedAndChanedLink, string.Format(
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.CutLinkInsertNodeInternalError, string.Format(
                             "Connection={0}: PORT Original={1} != (From1={2} OR From2={3})\r\nOriginal Link={4}\r\nUnchanged Link={5}\r\nChanged Link={6}",
                             sLspLinks.Key.Connection, oldLink.Link.FromNode.Address, unchangedLink.Link.FromNode.Address, changedLink.Link.FromNode.Address,
                             oldLink.Link, unchangedLink.Link, changedLink.Link)));
@@ -308,7 +308,7 @@ namespace BELROBEX.NetworkConfigurator.CutLinkInsertNode.WizardStepHandlers
                 }
                 else
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.CantFindUnchangedAndChanedLinkIndexNumber,
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.CutLinkInsertNodeInternalError,
                         lsp.ConnectionsString));
                     return;
                 }

@@ -29,7 +29,7 @@ namespace BELROBEX.NetworkConfigurator.CutLinkInsertNode.WizardStepHandlers
             }
             if (configState == ConfigState.Partial)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.BadConfig));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.CutLinkInsertNodeConfigurationNotValid));
             }
         }
 
@@ -56,7 +56,7 @@ namespace BELROBEX.NetworkConfigurator.CutLinkInsertNode.WizardStepHandlers
             // Checked after the retrieval step above has filled AvailableLinks.
             if (!datahandler.AvailableLinks.Contains(datahandler.CutLinkAddress))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.BadCutLink, datahandler.CutLinkAddress));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.CutLinkInsertNodeSelectedLinkNotValid, datahandler.CutLinkAddress));
             }
             return ConfigState.Full;
         }
@@ -85,7 +85,7 @@ namespace BELROBEX.NetworkConfigurator.CutLinkInsertNode.WizardStepHandlers
             c.HandleThisStep(datahandler, cookie, ref result);
             if (!datahandler.AvailableNodes.Contains(datahandler.InsertNodeAddress))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.BadInsertNodeAddress, datahandler.InsertNodeAddress));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.CutLinkInsertNodeSelectedNodeNotValid, datahandler.InsertNodeAddress));
             }
 
             return ConfigState.Full;
@@ -115,13 +115,13 @@ namespace BELROBEX.NetworkConfigurator.CutLinkInsertNode.WizardStepHandlers
                 // twice fail on its second mapping.
                 if (!availNodePorts.Contains(mapping.PortOnInsertedNode) || !availNodePorts.Remove(mapping.PortOnInsertedNode))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.BadPortOnInsertedNode, mapping.PortOnExistingNode, mapping.PortOnInsertedNode));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.CutLinkInsertNodeNewLinkInsertedPortNotValid, mapping.PortOnExistingNode, mapping.PortOnInsertedNode));
                     // Stops at the first bad mapping, so only one port error is reported.
                     break;
                 }
                 if (!availCutLinkPorts.Contains(mapping.PortOnExistingNode) || !availCutLinkPorts.Remove(mapping.PortOnExistingNode))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.BadPortOnCutLink, mapping.PortOnExistingNode, mapping.PortOnInsertedNode));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.CutLinkInsertNodeNewLinkExistingPortNotValid, mapping.PortOnExistingNode, mapping.PortOnInsertedNode));
                     break;
                 }
             }
@@ -152,7 +152,7 @@ namespace BELROBEX.NetworkConfigurator.CutLinkInsertNode.WizardStepHandlers
             c.HandleThisStep(datahandler, cookie, ref result);
             if (!datahandler.AvailableModifyLspLabelNodes.Contains(datahandler.ModifyLspLabelNodeAddress))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.BadLspModifyNode, datahandler.ModifyLspLabelNodeAddress));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.CutLinkInsertNodeSelectedLspModifyNodeNotValid, datahandler.ModifyLspLabelNodeAddress));
             }
 
             return ConfigState.Full;

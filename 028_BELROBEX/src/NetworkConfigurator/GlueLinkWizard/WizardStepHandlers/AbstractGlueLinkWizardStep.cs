@@ -98,20 +98,20 @@ namespace BELROBEX.NetworkConfigurator.GlueLinkWizard.WizardStepHandlers
             // check result.Success or null.
             if (wizardDataHandler.GlueLinkList.Count != 2)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.GL_NOT_2_GLUELINKS));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.GlueLinkListNotComplete));
                 return null;
             }
 
             Address commonNodeAddress = wizardDataHandler.CommonNodeAddress;
             if (commonNodeAddress == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.GL_CANT_FIND_COMMONLINKSNODE));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.GlueLinkListHasNoCommonNode));
                 return null;
             }
             INode commonNode = nc.FindNode(commonNodeAddress);
             if (commonNode == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.GL_CANT_FIND_COMMONNODE, commonNodeAddress));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.GlueLinkListCommonNodeNotValid, commonNodeAddress));
                 return null;
             }
             return commonNode;
@@ -133,7 +133,7 @@ namespace BELROBEX.NetworkConfigurator.GlueLinkWizard.WizardStepHandlers
             LinkAddress lnkAddress = wizardDataHandler.NewLinkAddress;
             if (lnkAddress == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.GL_CANT_CREATE_NEWLINK));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.GlueLinkListNoNewLinkFound));
                 return null;
             }
             return lnkAddress;
@@ -144,14 +144,14 @@ namespace BELROBEX.NetworkConfigurator.GlueLinkWizard.WizardStepHandlers
         {
             if (wizardDataHandler.ModifyLspLabelNodeAddress == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.GL_NO_MODIFYLSPNODE));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.GlueLinkNoLspModifyNodeSelected));
                 return null;
             }
             INode modifyLspLabelNode = nc.FindNode(wizardDataHandler.ModifyLspLabelNodeAddress);
 
             if (modifyLspLabelNode == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.GL_CANT_FIND_NODE, wizardDataHandler.ModifyLspLabelNodeAddress));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.GlueLinkNodeSelectedLspModifyNodeNotValid, wizardDataHandler.ModifyLspLabelNodeAddress));
                 return null;
             }
             return modifyLspLabelNode;
@@ -171,7 +171,7 @@ namespace BELROBEX.NetworkConfigurator.GlueLinkWizard.WizardStepHandlers
             var unchangedLink = nc.FindLink(unchangedLinkAddress) as IWanLink;
             if (unchangedLink == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.GL_MODIFYLSPNODE_NOTPRESENT, string.Format("Unchanged link part not valid: {0}", wizardDataHandler.UnchangedNodeAddress)));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.GlueLinkLinkNotValid, string.Format("Unchanged link part not valid: {0}", wizardDataHandler.UnchangedNodeAddress)));
                 return null;
             }
             return unchangedLink;
@@ -239,7 +239,7 @@ namespace BELROBEX.NetworkConfigurator.GlueLinkWizard.WizardStepHandlers
             var link = nc.FindLink(linkAddr) as IWanLink;
             if (link == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.LINK_NOT_FOUND, linkAddr));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownLink, linkAddr));
                 return null;
             }
             return link;

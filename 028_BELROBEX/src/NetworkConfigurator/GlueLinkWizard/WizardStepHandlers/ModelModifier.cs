@@ -87,7 +87,7 @@ namespace BELROBEX.NetworkConfigurator.GlueLinkWizard.WizardStepHandlers
                     lsps = link.LSPs.ToList();
                 else if (!lsps.IsEqualCollection(link.LSPs))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.LI_INVALID_CONFIGURATION));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.GlueLinkConfigurationNotValid));
                     return;
                 }
                 // The LSPs are detached from the link before it is deleted, so the delete call
@@ -201,7 +201,7 @@ namespace BELROBEX.NetworkConfigurator.GlueLinkWizard.WizardStepHandlers
                     var fromUnchangedLink = !unchangedLinkAddr.FirstEndPoint.Equals(unchangedLspLink.Link.LinkAddress.FirstEndPoint);
                     if (fromUnchangedLink && !unchangedLinkAddr.FirstEndPoint.Equals(unchangedLspLink.Link.LinkAddress.SecondEndPoint))
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.LI_INVALID_LINK_ADDRESS_FOR_CONNECTION,
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.GlueLinkInternalError,
                             new[] { String.Format("0. Connection={0}: PORT Original={1} != (From1={2} OR From2={3})\r\nLink1={4}\\nLink2={5}\r\nNew Link={6}",
                             involdedLsp.Connection.ToString(),
                             unchangedLinkAddr.FirstEndPoint,
@@ -236,7 +236,7 @@ namespace BELROBEX.NetworkConfigurator.GlueLinkWizard.WizardStepHandlers
                         }
                         else
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.LI_INVALID_LINK_ADDRESS_FOR_CONNECTION,
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.GlueLinkInternalError,
                             new[] { String.Format("1. for Connection={0}: PORT Original={1} != (From1={2} OR From2={3})\r\nLink1={4}\\nLink2={5}\r\nNew Link={6}",
                             involdedLsp.Connection.ToString(),
                             newLspLink.Link.ToNode,
@@ -268,7 +268,7 @@ namespace BELROBEX.NetworkConfigurator.GlueLinkWizard.WizardStepHandlers
                         }
                         else
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.LI_INVALID_LINK_ADDRESS_FOR_CONNECTION,
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.GlueLinkInternalError,
                             new[] { String.Format("2. for Connection={0}: PORT Original={1} != (From1={2} OR From2={3})\r\nLink1={4}\\nLink2={5}\r\nNew Link={6}",
                             involdedLsp.Connection.ToString(),
                             newLspLink.Link.FromNode,

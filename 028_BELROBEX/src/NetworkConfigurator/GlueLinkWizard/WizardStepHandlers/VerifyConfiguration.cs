@@ -32,7 +32,7 @@ namespace BELROBEX.NetworkConfigurator.GlueLinkWizard.WizardStepHandlers
 
             if (configurationState == ConfigState.Partial)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.LI_INCOMPLETE_DATAHANDLER));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.GlueLinkListNotComplete));
             }
 
         }
@@ -73,7 +73,7 @@ namespace BELROBEX.NetworkConfigurator.GlueLinkWizard.WizardStepHandlers
 
             if (!datahandler.AvailableLinks.Contains(datahandler.GlueLinkList[0]))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.LI_INVALID_FIRST_LINK_IN_DATAHANDLER, datahandler.GlueLinkList[0]));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.GlueLinkFirstLinkNotValid, datahandler.GlueLinkList[0]));
             }
 
             if (result.Success)
@@ -85,7 +85,7 @@ namespace BELROBEX.NetworkConfigurator.GlueLinkWizard.WizardStepHandlers
 
                 if (!datahandler.AvailableLinks.Contains(datahandler.GlueLinkList[1]))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.LI_INVALID_2ND_LINK_IN_DATAHANDLER,
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.GlueLinkSecondLinkNotValid,
                         datahandler.GlueLinkList[1], datahandler.GlueLinkList[0]));
                 }                
             }
@@ -106,7 +106,7 @@ namespace BELROBEX.NetworkConfigurator.GlueLinkWizard.WizardStepHandlers
                         lsps = link.LSPs.ToList();
                     else if (!lsps.IsEqualCollection(link.LSPs))
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.LI_INVALID_CONFIGURATION));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.GlueLinkConfigurationNotValid));
                         break;
                     }
 
@@ -127,7 +127,7 @@ namespace BELROBEX.NetworkConfigurator.GlueLinkWizard.WizardStepHandlers
             step.HandleThisStep(datahandler, cookie, ref result);
             if (!datahandler.AvailableModifyLspLabelNodes.Contains(datahandler.ModifyLspLabelNodeAddress))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.LI_INVALID_MODIFY_NODE, datahandler.ModifyLspLabelNodeAddress));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.GlueLinkNodeSelectedLspModifyNodeNotValid, datahandler.ModifyLspLabelNodeAddress));
             }
             return ConfigState.Full;
         }

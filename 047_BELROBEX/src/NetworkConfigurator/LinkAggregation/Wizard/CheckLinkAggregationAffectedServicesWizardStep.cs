@@ -61,7 +61,7 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation.Wizard
 
             if (affectedServices.Any())
             {
-                NCMethodResult warning = new NCMethodResult(NCErrorCode.LagWizardAffectedServicesMessage, string.Join(", ", affectedServices.Select(s => s.ServiceName)));
+                NCMethodResult warning = new NCMethodResult(NCErrorCode.serviceWillBeRecreatedForLag, string.Join(", ", affectedServices.Select(s => s.ServiceName)));
                 // AddIfNotInList keeps the warning from appearing twice when the step runs again.
                 wizardDataHandler.Remarks.AddIfNotInList(warning);
             }

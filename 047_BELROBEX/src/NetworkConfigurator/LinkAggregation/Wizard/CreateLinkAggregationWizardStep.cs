@@ -54,13 +54,13 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation.Wizard
 
             if (result.Success && insertedPorts.Count == 0)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.LinkAggregationWizardNoPortsSelected));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.aggregationImpossibleNothingToAggregate));
             }
 
             // A LAG holds at most 8 member ports; 9 selected ports stop the wizard here.
             if (result.Success && insertedPorts.Count > 8)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.LinkAggregationMaxNumberOfPortsPerLag));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.aggregationTooManyPorts));
             }
 
             if (result.Success)
@@ -82,13 +82,13 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation.Wizard
                 }
                 else
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ElementNotFound, wizardDataHandler.SelectedParentElement));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, wizardDataHandler.SelectedParentElement));
                 }
 
                 // Any load owner that differs from the first one means the ports span elements.
                 if (loadOwners.FirstOrDefault(x => x != loadOwners[0]) != null)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.LinkAggregationWizardPortsMustBeFromSameLoadOwner));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.aggregationMultipleLoadOwners));
                 }
             }
 
@@ -118,12 +118,12 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation.Wizard
                     // Only aggregatable ports with no connections may join a LAG.
                     if (!(port is IAggregatablePort) || port.Connections.Count > 0)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.LagMemmberPortMustBeStandalone, port.Address));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.aggregationImpossiblePortInUse, port.Address));
                     }
 
                     if (!GetAvailablePortsWizardStep.EqualServiceLists(port.Services, affectedServices))
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.LagInsertedPortsAreAssociatedWithDifferentServices, port.Address));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.aggregationImpossibleIllegalPortCombination, port.Address));
                     }
 
                     // Stops at the first bad port, so only that port's address is reported.
@@ -211,7 +211,7 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation.Wizard
 
                 if (createdLag == null)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ElementNotFound, createdLagAddress));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, createdLagAddress));
                 }
             }
 

@@ -115,7 +115,7 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation.Wizard
                 createdLag = FindElement<LinkAggregation>(wizardDataHandler.CreatedLinkAggregation);
             var element = FindElement<IElementNc>(wizardDataHandler.SelectedParentElement);
             if (element == null) {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ElementNotFound,
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound,
                    wizardDataHandler.SelectedParentElement.ToString()));
                 wizardDataHandler.AvailablePorts = availablePortsAddresses;
                 return;
@@ -159,7 +159,7 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation.Wizard
                 // share one parent card.
                 if (insertedPorts.Where(p => p.Parent != createdLag).GroupBy(p => p.Parent).Count() > 1)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.LagPortsFromDifferentCardsSelected));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.aggregationImpossibleIllegalPortCombination));
                     // When validation fails, the list that is returned is cleared.
                     availablePortsAddresses.Clear();
                 }
@@ -169,7 +169,7 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation.Wizard
                     foreach (INCPort selPort in insertedPorts) {
                         // Members of the existing group are exempt from the service check.
                         if (!EqualServiceLists(selPort.Services, lagSvcs) && selPort.Parent != createdLag) {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.PortHasDifferentServices, selPort.Address));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.aggregationImpossibleIllegalPortCombination, selPort.Address));
                             availablePortsAddresses.Clear();
                             break;
                         } else {
@@ -225,7 +225,7 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation.Wizard
             // from the group is skipped.
             if (linkAggregation == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ElementNotFound,wizardDataHandler.CreatedLinkAggregation));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound,wizardDataHandler.CreatedLinkAggregation));
             }
             if (result.Success)
             {
@@ -266,7 +266,7 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation.Wizard
                 }
                 else
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ElementNotFound,wizardDataHandler.SelectedParentElement));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound,wizardDataHandler.SelectedParentElement));
                 }
                 
             }

@@ -41,15 +41,15 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation.Wizard
 
             if (result.Success && wizardDataHandler.InsertedPorts.Count == 0)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.LinkAggregationWizardNoPortsSelected));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.aggregationImpossibleNothingToAggregate));
             }
             if (result.Success && wizardDataHandler.InsertedPorts.Count > 8)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.LinkAggregationMaxNumberOfPortsPerLag));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.aggregationTooManyPorts));
             }
             if (Protocol == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ElementNotFound, wizardDataHandler.CreatedLinkAggregation));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, wizardDataHandler.CreatedLinkAggregation));
             }
             else
             {
@@ -61,7 +61,7 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation.Wizard
 
             if (loadOwner == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ElementNotFound, wizardDataHandler.SelectedParentElement));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, wizardDataHandler.SelectedParentElement));
             }
             else
             {
@@ -80,7 +80,7 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation.Wizard
                         insertedPort = FindElement<INCPort>(portAddress);
                         if (insertedPort == null)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.ElementNotFound, portAddress));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, portAddress));
                             break;
                         }
                         includedPorts.Add(insertedPort);

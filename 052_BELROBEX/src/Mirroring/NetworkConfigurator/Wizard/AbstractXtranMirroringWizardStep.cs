@@ -61,13 +61,13 @@ namespace BELROBEX.Mirroring.NetworkConfigurator.Wizard
 			{
 				if (!node.ConnectionState.Equals(ConnectionState.Values.Connected))
 				{
-					result.AddErrorCode(new NCMethodResult(NCErrorCode.ID_391_CONN_LOST_SMART_WIZARD));
+					result.AddErrorCode(new NCMethodResult(NCErrorCode.nodeIsNotReachable));
 				}
 			}
 			else
 			{
 				// The node is null here, so the address expression always yields "(unknown)".
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.ID_19_NODE_UNKNOWN, SelectedElement?.GetNode()?.Address.ToString() ?? "(unknown)"));
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.nodeNotFound, SelectedElement?.GetNode()?.Address.ToString() ?? "(unknown)"));
 			}
 		}
 
@@ -76,7 +76,7 @@ namespace BELROBEX.Mirroring.NetworkConfigurator.Wizard
 			// Null, not empty, means the retrieve step has not run; an empty list passes.
 			if (wizardDataHandler.RetrievedSessionElements == null)
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.ID_609_PORT_MIRRORING_WIZARD_NO_DATA));
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.PortMirroringNotRetrieved));
 			}
 		}
 
@@ -95,7 +95,7 @@ namespace BELROBEX.Mirroring.NetworkConfigurator.Wizard
 				SelectedElement = FindElement<IMirroringElement>(wizardDataHandler.SelectedDestinationPort.NodeAddress);
 				if (SelectedElement == null)
 				{
-					result.AddErrorCode(new NCMethodResult(NCErrorCode.ID_46_MISSING_ELEMENT, wizardDataHandler.SelectedDestinationPort.NodeAddress));
+					result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, wizardDataHandler.SelectedDestinationPort.NodeAddress));
 				}
 			}
 
@@ -105,7 +105,7 @@ namespace BELROBEX.Mirroring.NetworkConfigurator.Wizard
 				// way.
 				if (wizardDataHandler.ActiveSession == null || wizardDataHandler.ActiveSession.SessionId < 1 || wizardDataHandler.ActiveSession.SessionId > SelectedElement.MaxSessionId)
 				{
-					result.AddErrorCode(new NCMethodResult(NCErrorCode.ID_680_MIRRORING_SESSION_EXCEEDED, SelectedElement.MaxSessionId, SelectedElement.Address));
+					result.AddErrorCode(new NCMethodResult(NCErrorCode.noSessionsAvailableForPortMirroring, SelectedElement.MaxSessionId, SelectedElement.Address));
 				}
 			}
 
@@ -139,7 +139,7 @@ namespace BELROBEX.Mirroring.NetworkConfigurator.Wizard
 				// Exceeded only when the count is strictly greater than MaxSimultaneousSessions.
 				if (sessionCountElement.ContainsKey(SelectedElement.Address) && sessionCountElement[SelectedElement.Address] > SelectedElement.MaxSimultaneousSessions)
 				{
-					result.AddErrorCode(new NCMethodResult(NCErrorCode.ID_681_MIRRORING_CONFIGURATION_EXCEEDED, SelectedElement.Address, SelectedElement.MaxSimultaneousSessions));
+					result.AddErrorCode(new NCMethodResult(NCErrorCode.maximumNumberOfSimultaneousSessionsReached, SelectedElement.Address, SelectedElement.MaxSimultaneousSessions));
 				}
 
 			}
@@ -149,11 +149,11 @@ namespace BELROBEX.Mirroring.NetworkConfigurator.Wizard
 				destinationPort = FindElement<IMirroringPort>(wizardDataHandler.GetSelectedDestinationPort(wizardDataHandler.ActiveSession));
 				if (destinationPort == null)
 				{
-					result.AddErrorCode(new NCMethodResult(NCErrorCode.ID_46_MISSING_ELEMENT, wizardDataHandler.GetSelectedDestinationPort(wizardDataHandler.ActiveSession)));
+					result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, wizardDataHandler.GetSelectedDestinationPort(wizardDataHandler.ActiveSession)));
 				}
 				else if (destinationPort.LoadOwner != SelectedElement.LoadOwner)
 				{
-					result.AddErrorCode(new NCMethodResult(NCErrorCode.ID_87_INCORRECT_VERSION_N_PORTS, destinationPort, SelectedElement));
+					result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotMirrorPortFromOtherNode, destinationPort, SelectedElement));
 				}
 			}
 
@@ -166,7 +166,7 @@ namespace BELROBEX.Mirroring.NetworkConfigurator.Wizard
 					{
 						if (element.LoadOwner != SelectedElement.LoadOwner)
 						{
-							result.AddErrorCode(new NCMethodResult(NCErrorCode.ID_87_INCORRECT_VERSION_N_PORTS, element, SelectedElement));
+							result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotMirrorPortFromOtherNode, element, SelectedElement));
 							// Stops at the first bad source port, so only one error is reported
 							// for the list.
 							break;
@@ -176,7 +176,7 @@ namespace BELROBEX.Mirroring.NetworkConfigurator.Wizard
 					}
 					else
 					{
-						result.AddErrorCode(new NCMethodResult(NCErrorCode.ID_46_MISSING_ELEMENT, ingressPort));
+						result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, ingressPort));
 						break;
 					}
 				}
@@ -192,14 +192,14 @@ namespace BELROBEX.Mirroring.NetworkConfigurator.Wizard
 
 						if (element.LoadOwner != SelectedElement.LoadOwner)
 						{
-							result.AddErrorCode(new NCMethodResult(NCErrorCode.ID_87_INCORRECT_VERSION_N_PORTS, element, SelectedElement));
+							result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotMirrorPortFromOtherNode, element, SelectedElement));
 							break;
 						}
 						egressPorts.Add(element);
 					}
 					else
 					{
-						result.AddErrorCode(new NCMethodResult(NCErrorCode.ID_46_MISSING_ELEMENT, egressPort));
+						result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, egressPort));
 						break;
 					}
 
@@ -213,14 +213,14 @@ namespace BELROBEX.Mirroring.NetworkConfigurator.Wizard
 				// A port may not be both destination and source.
 				if (ingressPorts.Contains(destinationPort) || egressPorts.Contains(destinationPort))
 				{
-					result.AddErrorCode(new NCMethodResult(NCErrorCode.ID_86_PORT_MIRRORING_WIZARD_SOURCE_IS_DESTINATION));
+					result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotMirrorDestinationPort));
 				}
 			}
 
 			// At least one ingress or egress source port is required.
 			if (result.Success && ingressPorts.Count == 0 && egressPorts.Count == 0)
 			{
-				result.AddErrorCode(new NCMethodResult(NCErrorCode.ID_88_PORT_MIRRORING_WIZARD_NO_SOURCE_PORT));
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotMirrorNoPorts));
 			}
 		}
 

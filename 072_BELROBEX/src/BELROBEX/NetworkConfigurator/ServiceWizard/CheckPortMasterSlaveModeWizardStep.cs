@@ -37,7 +37,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
             // No selected ports at all is reported as a missing slave, not a missing master.
             if (selectedMode == null || selectedMode.Count == 0)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SERIAL_ETHERNET_NO_SLAVE));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.serialEthernetAtLeastOneMasterAndOneSlavePortToBeDefined));
                 return;
             }
 
@@ -76,29 +76,29 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
             // only the master limit.
             if (numOfMasters == 0)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SERIAL_ETHERNET_NO_MASTER));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.serialEthernetAtLeastOneMasterPortToBeDefined));
                 return;
             }
             else if (numOfMasters > SerialEthernet.MaximumNumberOfMasters)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SERIAL_ETHERNET_MAX_NUMBER_OF_MASTERS, SerialEthernet.MaximumNumberOfMasters));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.serialEthernetTooMuchMasterPortsDefined, SerialEthernet.MaximumNumberOfMasters));
                 return;
             }
             else if (numOfSlaves == 0)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SERIAL_ETHERNET_NO_SLAVE));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.serialEthernetAtLeastOneMasterAndOneSlavePortToBeDefined));
                 return;
             }
             else if (numOfSlaves > SerialEthernet.MaximumNumberOfSlaves)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SERIAL_ETHERNET_MAX_NUMBER_OF_SLAVES, SerialEthernet.MaximumNumberOfSlaves));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.serialEthernetTooMuchSlavePortsDefined, SerialEthernet.MaximumNumberOfSlaves));
                 return;
             }
             // All counted ports on one node give no link between nodes, even when the master and
             // slave counts are fine.
             if (nodesInService.Count <= 1)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SERIAL_ETHERNET_NO_INTER_NODE_LINKS));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.serialEthernetAtLeastTwoPortsFromDifferentNodesToBeDefined));
                 return;
             }
         }

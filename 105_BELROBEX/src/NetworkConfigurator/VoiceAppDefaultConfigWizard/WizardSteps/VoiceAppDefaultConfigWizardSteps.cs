@@ -30,12 +30,12 @@ namespace BELROBEX.NetworkConfigurator.VoiceAppDefaultConfigWizard.WizardSteps
 
             if (voiceAppDefaultConfigList.Count == 0)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.Voice_AppDefaultConfigNotFound));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceAppDefaultConfigNotFound));
                 return null;
             }
             if (voiceAppDefaultConfigList.Count > 1)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.Voice_AppDefaultConfigMultipleFound));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceAppDefaultConfigMoreThen1Found));
                 return null;
             }
 

@@ -24,7 +24,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceProtocolAppWizard.WizardSteps
             if (Protocol == null)
             {
                 // Stops here so that serialization is never attempted without a protocol.
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SettingsProtocolVoiceProtocolAppOldAddressDoesNotExistInTheConfiguration, wizardDataHandler.CreatedProtocolAddress));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, wizardDataHandler.CreatedProtocolAddress));
                 return;
             }
             SerializeToWizardData(wizardDataHandler, ref result);

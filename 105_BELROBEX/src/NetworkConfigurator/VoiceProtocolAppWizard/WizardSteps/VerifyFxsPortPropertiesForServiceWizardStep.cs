@@ -48,32 +48,32 @@ namespace BELROBEX.NetworkConfigurator.VoiceProtocolAppWizard.WizardSteps
                         Address fxsAddress = pair.Key;
                         if (properties.DisplayName.Length > FieldMaxLength)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.SettingsProtocolAppVoiceFxsPortDisplayNameExceedsMaxLength, fxsAddress, FieldMaxLength));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceApplicationDisplayNameTooLong, fxsAddress, FieldMaxLength));
                         }
                         if (properties.UserName.Length > FieldMaxLength)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.SettingsProtocolAppVoiceFxsPortUserNameExceedsMaxLength, fxsAddress, FieldMaxLength));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceApplicationUserNameTooLong, fxsAddress, FieldMaxLength));
                         }
                         // Authentication fields only count when the service itself is not
                         // ServerLess, which is judged by the service's mode rather than the
                         // wizard's.
                         if (service.SelectedMode != Mode.ServerLess && properties.AuthUserName.Length > FieldMaxLength)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.SettingsProtocolAppVoiceFxsPortAuthUserNameExceedsMaxLength, fxsAddress, FieldMaxLength));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceApplicationAuthNameTooLong, fxsAddress, FieldMaxLength));
                         }
                         if (service.SelectedMode != Mode.ServerLess && properties.AuthUserPassword.Length > FieldMaxLength)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.SettingsProtocolAppVoiceFxsPortAuthUserPasswordExceedsMaxLength, fxsAddress, FieldMaxLength));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceApplicationAuthPasswordTooLong, fxsAddress, FieldMaxLength));
                         }
                         // The hot-line string is only checked while hot-line dialing is on, so a
                         // long leftover string is ignored when the feature is off.
                         if (properties.UseHotLineDialing == true && properties.HotLineDialingString.Length > FieldMaxLength)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.SettingsProtocolAppVoiceFxsPortHotLineDialingStringExceedsMaxLength, fxsAddress, FieldMaxLength));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceApplicationHotlineDialingStringTooLong, fxsAddress, FieldMaxLength));
                         }
                         if (properties.SipUdpPort < SipUdpPortMin || properties.SipUdpPort > SipUdpPortMax)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.SettingsProtocolAppVoiceFxsPortSipUdpPortOutOfRange, fxsAddress, properties.SipUdpPort, SipUdpPortMin, SipUdpPortMax));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceApplicationSipUdpPortOutOfRange, fxsAddress, properties.SipUdpPort, SipUdpPortMin, SipUdpPortMax));
                         }
                     }
                     // Subnet checks need a fixed card address range, so routable services and
@@ -89,11 +89,11 @@ namespace BELROBEX.NetworkConfigurator.VoiceProtocolAppWizard.WizardSteps
                             // reported as an error rather than skipped.
                             if (properties.SipServerIpAddress.DefaultToNull() == null)
                             {
-                                result.AddErrorCode(new NCMethodResult(NCErrorCode.SettingsProtocolAppVoiceFxsPortCannotVerifySubnetSipServerNull, fxsAddress, serviceMaskedIp.GetNetworkAddress(), serviceMaskedIp.Mask.GetCidr()));
+                                result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceApplicationSipServer1IsRequired, fxsAddress, serviceMaskedIp.GetNetworkAddress(), serviceMaskedIp.Mask.GetCidr()));
                             }
                             else if (!serviceMaskedIp.IsInSameSubnet(properties.SipServerIpAddress))
                             {
-                                result.AddErrorCode(new NCMethodResult(NCErrorCode.SettingsProtocolAppVoiceFxsPortSipServerNotInNetwork, fxsAddress, serviceMaskedIp.GetNetworkAddress(), serviceMaskedIp.Mask.GetCidr()));
+                                result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceApplicationSipServer1NotInFxsRange, fxsAddress, serviceMaskedIp.GetNetworkAddress(), serviceMaskedIp.Mask.GetCidr()));
                             }
 
                             // Redundant and registration servers are checked only in Normal mode,
@@ -102,15 +102,15 @@ namespace BELROBEX.NetworkConfigurator.VoiceProtocolAppWizard.WizardSteps
                             {
                                 if (properties.RedundantSipServerIpAddress.DefaultToNull() != null && !serviceMaskedIp.IsInSameSubnet(properties.RedundantSipServerIpAddress))
                                 {
-                                    result.AddErrorCode(new NCMethodResult(NCErrorCode.SettingsProtocolAppVoiceFxsPortRedundantSipServerNotInNetwork, fxsAddress, serviceMaskedIp.GetNetworkAddress(), serviceMaskedIp.Mask.GetCidr()));
+                                    result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceApplicationSipServer2NotInFxsRange, fxsAddress, serviceMaskedIp.GetNetworkAddress(), serviceMaskedIp.Mask.GetCidr()));
                                 }
                                 if (properties.RegistrationServerIpAddress.DefaultToNull() != null && !serviceMaskedIp.IsInSameSubnet(properties.RegistrationServerIpAddress))
                                 {
-                                    result.AddErrorCode(new NCMethodResult(NCErrorCode.SettingsProtocolAppVoiceFxsPortRegistrationServerNotInNetwork, fxsAddress, serviceMaskedIp.GetNetworkAddress(), serviceMaskedIp.Mask.GetCidr()));
+                                    result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceApplicationRegistrationServer1NotInFxsRange, fxsAddress, serviceMaskedIp.GetNetworkAddress(), serviceMaskedIp.Mask.GetCidr()));
                                 }
                                 if (properties.RedundantRegistrationServerIpAddress.DefaultToNull() != null && !serviceMaskedIp.IsInSameSubnet(properties.RedundantRegistrationServerIpAddress))
                                 {
-                                    result.AddErrorCode(new NCMethodResult(NCErrorCode.SettingsProtocolAppVoiceFxsPortRedundantRegistrationServerNotInNetwork, fxsAddress, serviceMaskedIp.GetNetworkAddress(), serviceMaskedIp.Mask.GetCidr()));
+                                    result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceApplicationRegistrationServer2NotInFxsRange, fxsAddress, serviceMaskedIp.GetNetworkAddress(), serviceMaskedIp.Mask.GetCidr()));
                                 }
                             }
                         }

@@ -32,7 +32,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceServiceWizard.WizardSteps
 			{
 				// Without a range start only serverless mode passes; other modes get an error.
 				if (wizardDataHandler.SelectedMode != Mode.ServerLess)
-					result.AddErrorCode(new NCMethodResult(NCErrorCode.VoiceServiceIpRangeStartIsNotSpecified));
+					result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceServiceIpRangeStartNotSet));
 				return;
 			}
 
@@ -60,7 +60,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceServiceWizard.WizardSteps
 			//For cards that have defaulted ips, assign them available ips
 			if(allCards.Count > available.Count )
 			{
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.VoiceServiceInsufficientIpsForCardsToGetDefaultedIp, wizardDataHandler.IpRangeStart, wizardDataHandler.IpAssignmentRangeNetworkMask.GetCidr(), allCards.Count, available.Count));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceServiceIpAssignmentRangeNetworkMaskTooSmall, wizardDataHandler.IpRangeStart, wizardDataHandler.IpAssignmentRangeNetworkMask.GetCidr(), allCards.Count, available.Count));
 				return;
 			}
 			foreach (var pair in allCards)

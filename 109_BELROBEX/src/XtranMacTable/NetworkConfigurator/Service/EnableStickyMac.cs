@@ -162,7 +162,7 @@ namespace BELROBEX.XtranMacTable.NetworkConfigurator.Service
             // so only the first conflict is reported. Disabling never raises it.
             if (result.Success && enableStickyMac && node.IsMacLimitationEnabled() && HasStickyMacEnabledPorts(node))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ErrorMacTableLimitationAndTheStickyMacExclusion, node.Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.StickyMacAndMacLimitCannotBeEnabledOnSameNode, node.Address));
             }
 
             // Nothing is written once result holds an error, whether that error comes from this
@@ -249,7 +249,7 @@ namespace BELROBEX.XtranMacTable.NetworkConfigurator.Service
                 // still written.
                 if (result.Success && stickyMacEnabled && !trusted && node.IsMacLimitationEnabled())
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ErrorMacTableLimitationAndTheStickyMacExclusion, node.Address));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.StickyMacAndMacLimitCannotBeEnabledOnSameNode, node.Address));
                     // Ports handled before the conflicting one are already written, and the
                     // remaining ones keep their previous flag.
                     return;
@@ -368,8 +368,8 @@ namespace BELROBEX.XtranMacTable.NetworkConfigurator.Service
         /// <param name="result">Contains the method result with error and remark info. Contains success as result, if the wizard datahandler does not have a remark telling the quiet fail result. Used to be set not successful, if an error occurs while processing this method.</param>
         public override void HandleWizardStep<TDatahandlerType>(TDatahandlerType wizardDataHandler, ref MethodResult result)
         {
-            var quietFailMacLimitEnabled = new NCMethodResult(NCErrorCode.QuietFailMacLimitationEnabled);
-            var macLimitWithStickyMac = new NCMethodResult(NCErrorCode.MacTableLimitationWithStickyMacEnabled);
+            var quietFailMacLimitEnabled = new NCMethodResult(NCErrorCode.StickyMacAndMacLimitCannotBeEnabledOnSameNode);
+            var macLimitWithStickyMac = new NCMethodResult(NCErrorCode.StickyMacAndMacLimitCannotBeEnabledOnSameNode);
 
             // The limitation-with-sticky remark is kept only while the quiet-fail remark is
             // present, the service is supported and at least one node is sticky. Otherwise a

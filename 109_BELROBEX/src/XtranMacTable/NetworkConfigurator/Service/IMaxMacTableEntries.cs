@@ -20,9 +20,9 @@ namespace BELROBEX.XtranMacTable.NetworkConfigurator.Service
         /// <param name="node">The node whose vfi is to be configured.</param>
         /// <param name="newMaxValue">the max mac address value for the service</param>
         /// <param name="result">Result of this operation contains the 
-        /// <see cref="BELROBEX.Common.NCErrorCode.MacTableLimitExceedsLimitation"/>
+        /// <see cref="BELROBEX.Common.NCErrorCode.MaximumNumberOfMacAddressesReached"/>
         /// when the selected value + the limits already configured for the node exceed the limits of the vfi.
-        /// Also contains the <see cref="BELROBEX.Common.NCErrorCode.ErrorMacTableLimitationAndTheStickyMacExclusion"/>
+        /// Also contains the <see cref="BELROBEX.Common.NCErrorCode.StickyMacAndMacLimitCannotBeEnabledOnSameNode"/>
         /// when the configured MaxMacValue > 0 and the <see cref="BELROBEX.XtranMacTable.NetworkConfigurator.Service.EnableStickyMac"/> option is enabled.
         /// </param>
         void SetMaxMacTableEntriesForVfi(INode node, int newMaxValue, ref MethodResult result);

@@ -112,7 +112,7 @@ namespace BELROBEX.XtranMacTable.NetworkConfigurator.Service
         /// </summary>
         /// <param name="node">The node whose vfi is to be configured.</param>
         /// <param name="newMaxValue">The maximum allowed amount of mac entries for the service.</param>
-        /// <param name="result">If the given configuration is not possible the result contains the <seealso cref="NCErrorCode.MacTableLimitExceedsLimitation"/></param>
+        /// <param name="result">If the given configuration is not possible the result contains the <seealso cref="NCErrorCode.MaximumNumberOfMacAddressesReached"/></param>
         public void SetMaxMacTableEntriesForVfi(INode node, int newMaxValue, ref MethodResult result)
         {
             int macTableCapacity = 0;
@@ -129,12 +129,12 @@ namespace BELROBEX.XtranMacTable.NetworkConfigurator.Service
             // fails.
             if (macTableCapacity > MaxMacTableEntriesForVfi)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.MacTableLimitExceedsLimitation, macTableCapacity, MaxMacTableEntriesForVfi, node.Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.MaximumNumberOfMacAddressesReached, macTableCapacity, MaxMacTableEntriesForVfi, node.Address));
                 return;
             }
             else if (result.Success && newMaxValue > 0 && node.IsStickyMacEnabled())
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ErrorMacTableLimitationAndTheStickyMacExclusion, node.Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.StickyMacAndMacLimitCannotBeEnabledOnSameNode, node.Address));
                 return;
             }
 

@@ -27,7 +27,7 @@ namespace BELROBEX.XtranMacTable.NetworkConfigurator.Wizard
                 {
                     // On failure MacTableHelpers stays null. Derived steps check Success,
                     // MacTableHelpers and Node before going on.
-                    result.AddErrorCode(new BELROBEX.Common.NCMethodResult(NCErrorCode.ElementNotFound, wizardDataHandler.NodeAddress));
+                    result.AddErrorCode(new BELROBEX.Common.NCMethodResult(NCErrorCode.elementNotFound, wizardDataHandler.NodeAddress));
                     return;
                 }
                 MacTableHelpers = Node.GetAllMacTableEntriesConfigurations();

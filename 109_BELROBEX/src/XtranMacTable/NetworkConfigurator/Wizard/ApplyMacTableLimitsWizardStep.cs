@@ -28,7 +28,7 @@ namespace BELROBEX.XtranMacTable.NetworkConfigurator.Wizard
                     var service = FindElement<BELROBEX.NetworkConfigurator.Service.IService>(limit.Key);
                     if (service == null)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.ElementNotFound, limit.Key));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, limit.Key));
                         continue;
                     }
                     var serviceHelper = MacTableHelpers.FirstOrDefault(h => h.Service == service);
@@ -38,7 +38,7 @@ namespace BELROBEX.XtranMacTable.NetworkConfigurator.Wizard
                         // failed result skips every write.
                         if (wizardDataHandler.MacLimitsEnabledForThisNode && limit.Value == 0)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidMacTableLimit, Node.Address));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalValue, Node.Address));
                             break;
                         }
                         // With limits disabled, every known service is written as 0, whatever
@@ -48,7 +48,7 @@ namespace BELROBEX.XtranMacTable.NetworkConfigurator.Wizard
                     }
                     else if (wizardDataHandler.MacLimitsEnabledForThisNode && limit.Value > 0)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.NotAssigned, service.Address, Node.Address));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.IllegalMacLimitConfigurationNotAllVfisAssigned, service.Address, Node.Address));
                     }
                 }
                 // Nothing is written unless every entry passed. The write loop itself does not

@@ -41,7 +41,7 @@ namespace BELROBEX.XtranMacTable.NetworkConfigurator.Wizard
             // stored table is left unchanged.
             if (Node == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ElementNotFound, wizardDataHandler.NodeAddress));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, wizardDataHandler.NodeAddress));
                 return;
             }
             var currentTable = GetEmptyDataTable();

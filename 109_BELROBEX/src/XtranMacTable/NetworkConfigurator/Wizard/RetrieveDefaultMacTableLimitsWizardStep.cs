@@ -25,7 +25,7 @@ namespace BELROBEX.XtranMacTable.NetworkConfigurator.Wizard
                 // dictionary is still stored.
                 if (MacTableHelpers.Count == 0)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.NotFound, Node.Address));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.nodeNotFound, Node.Address));
                 }
 
                 foreach (var helper in MacTableHelpers)

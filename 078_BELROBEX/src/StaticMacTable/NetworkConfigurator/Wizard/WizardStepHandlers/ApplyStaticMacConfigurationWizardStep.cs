@@ -61,13 +61,13 @@ namespace BELROBEX.StaticMacTable.NetworkConfigurator.Wizard.WizardStepHandlers
 
             if (wizardDataHandler.SelectedServiceAddress == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SelectedServiceAddressEmpty));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.StaticMacTableNoServiceSelected));
                 return;
             }
 
             if (wizardDataHandler.SelectedServiceAddress.AddressType != AddressType.Service)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SelectedServiceAddressIsNotService,
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.StaticMacTableNotAServiceSelected,
                     wizardDataHandler.SelectedServiceAddress));
                 return;
             }
@@ -82,7 +82,7 @@ namespace BELROBEX.StaticMacTable.NetworkConfigurator.Wizard.WizardStepHandlers
             if (!wizardDataHandler.AvailableServices.Contains(wizardDataHandler.SelectedServiceAddress))
             {
                 result.AddErrorCode(new NCMethodResult(
-                    NCErrorCode.SelectedServiceAddressNotAStaticMacTableEnabledService,
+                    NCErrorCode.StaticMacTableServiceNotValid,
                     wizardDataHandler.SelectedServiceAddress));
             }
         }
@@ -94,13 +94,13 @@ namespace BELROBEX.StaticMacTable.NetworkConfigurator.Wizard.WizardStepHandlers
 
             if (wizardDataHandler.SelectedPortAddress == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SelectedPortAddressEmpty));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.StaticMacTableNoPortSelected));
                 return;
             }
 
             if (wizardDataHandler.SelectedPortAddress.AddressType != AddressType.Port)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SelectedPortAddressIsNotPort,
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.StaticMacTableNotAPortSelected,
                             wizardDataHandler.SelectedPortAddress));
                 return;
             }
@@ -115,7 +115,7 @@ namespace BELROBEX.StaticMacTable.NetworkConfigurator.Wizard.WizardStepHandlers
             if (!wizardDataHandler.AvailablePorts.Contains(wizardDataHandler.SelectedPortAddress))
             {
                 result.AddErrorCode(new NCMethodResult(
-                    NCErrorCode.SelectedPortAddressNotAStaticMacTableEnabledPort,
+                    NCErrorCode.StaticMacTablePortNotValid,
                             wizardDataHandler.SelectedPortAddress, wizardDataHandler.SelectedServiceAddress));
             }
         }
@@ -141,7 +141,7 @@ namespace BELROBEX.StaticMacTable.NetworkConfigurator.Wizard.WizardStepHandlers
                 if (!IsValidMacAddress(macAddress))
                 {
                     result.AddErrorCode(new NCMethodResult(
-                                    NCErrorCode.SelectedSpecificMacAddressNotValid, macAddress.MacData));
+                                    NCErrorCode.StaticMacTableMacNotValid, macAddress.MacData));
                     return;
                 }
             }
@@ -194,7 +194,7 @@ namespace BELROBEX.StaticMacTable.NetworkConfigurator.Wizard.WizardStepHandlers
             var macTableSize = wizardDataHandler.StaticMacTable.GetNonDeleted().Count;
             if (macTableSize > 2000)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SelectedStaticMacTablePerPortLimit,
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.StaticMacTableMacTooManyStaticMacsOnVfiPort,
                     2000, wizardDataHandler.SelectedServiceAddress, wizardDataHandler.SelectedPortAddress));
             }
 
@@ -211,7 +211,7 @@ namespace BELROBEX.StaticMacTable.NetworkConfigurator.Wizard.WizardStepHandlers
             // example 1500 + 600 = 2100 fails.
             if ((macTableSize + wizardDataHandler.OtherMacsOnNode) > 2000)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.SelectedStaticMacTablePerNodeLimit,
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.StaticMacTableMacTooManyStaticMacsOnNode,
                 2000, wizardDataHandler.SelectedPortAddress.NodeAddress, wizardDataHandler.SelectedServiceAddress, wizardDataHandler.SelectedPortAddress));
             }
         }
@@ -242,7 +242,7 @@ namespace BELROBEX.StaticMacTable.NetworkConfigurator.Wizard.WizardStepHandlers
                     if (duplicate != null)
                     {
                         result.AddErrorCode(new NCMethodResult(
-                                    NCErrorCode.SelectedSpecificMacAddressDuplicateSameNode, 
+                                    NCErrorCode.StaticMacTableDuplicateMacOnNodeInDifferentPorts, 
                                     duplicate.MacData, selectedPort, port, nodeAddress));
                         return;
                     }

@@ -48,14 +48,14 @@ namespace BELROBEX.StaticMacTable.NetworkConfigurator.Wizard.WizardStepHandlers
 
                 if (nodeAddress == null)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.NodeAddressExected));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.invalidAddress));
                     return;
                 }
 
                 var wfNode = NetworkConfigurator.FindNode(nodeAddress);
                 if (wfNode == null)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.NodeNotFound, nodeAddress));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.nodeNotFound, nodeAddress));
                     return;
                 }
 
@@ -64,7 +64,7 @@ namespace BELROBEX.StaticMacTable.NetworkConfigurator.Wizard.WizardStepHandlers
                 var nodeCsm = wfNode.CSM as Service.IStaticMacTableCsm;
                 if (nodeCsm == null)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.NodeNotFound, nodeAddress));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.nodeNotFound, nodeAddress));
                     return;
                 }
                 

@@ -64,20 +64,20 @@ namespace BELROBEX.NetworkConfigurator.VoiceServiceWizard.WizardSteps.Helpers
             // itself.
             if (!wizardDataHandler.VlanBased || wizardDataHandler.DefaultVlan < 3)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.InvDefaultVlan));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceServiceRequiredVlanId));
             }
             foreach (var kvp in wizardDataHandler.VlanTagUntagConfigPerPort)
             {
                 if (kvp.Value.EgressConvertVlan < 3)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InvEgressVlanOnPort, kvp.Key, kvp.Value.EgressConvertVlan));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceServiceRequiredVlanTaggingUntaggingVlanId, kvp.Key, kvp.Value.EgressConvertVlan));
                 }
             }
             // A routable service needs a gateway; DefaultToNull treats a default address the same
             // as a missing one.
             if (wizardDataHandler.IsRoutableService && wizardDataHandler.GatewayIpAddress.DefaultToNull() == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NoGateway));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceServiceInvalidGatewayIpAddress));
             }
         }
 
@@ -114,7 +114,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceServiceWizard.WizardSteps.Helpers
                 var otherPortServices = otherPort.Services.Where(s => !s.Address.Equals(wizardDataHandler.CreatedService)).ToList();
                 if (otherPortServices.Any())
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.FxsPairedPortHasService, port, port.Services.FirstOrDefault(), otherPort, otherPortServices.First()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceServiceVoicePortPairsShouldBeInTheSameService, port, port.Services.FirstOrDefault(), otherPort, otherPortServices.First()));
                 }
             }
             var ethernetPorts = ports.GetEthernetPorts().ToList();
@@ -122,22 +122,22 @@ namespace BELROBEX.NetworkConfigurator.VoiceServiceWizard.WizardSteps.Helpers
             // Serverless mode is the only mode that may have no Ethernet port.
             if (!ethernetPorts.Any() && wizardDataHandler.SelectedMode != Mode.ServerLess)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.VSNoEthernetPort));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceServiceNoEthernetPortsSelected));
             }
             if (!fxsPorts.Any())
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.VSNoFxsPort));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceServiceNoFxsPortsSelected));
             }
             if (wizardDataHandler.SelectedMode == Mode.ServerLess)
             {
                 // Serverless mode allows at most 40 FXS ports and no Ethernet port at all.
                 if (fxsPorts.Count() > 40)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.VSServerlessTooManyFxsPorts, 40));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceServiceTooManyFxsPortsSelected, 40));
                 }
                 if (ethernetPorts.Any())
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.VSServerlessWrongEthernetPort));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceServiceTooManyEthPortsSelectedServeslessMode));
                 }
             }
             else if (wizardDataHandler.IsRoutableService)
@@ -151,7 +151,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceServiceWizard.WizardSteps.Helpers
                 var intersections = allCardsRoutableServices.Where(kvp => myCards.Contains(kvp.Key));
                 foreach (var kvp in intersections)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.VSNoIpRoutingPerFxsCard, kvp.Key.Address, kvp.Value.Address));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceServiceFxsCardTooManyRoutedVoiceServices, kvp.Key.Address, kvp.Value.Address));
                 }
             }
         }
@@ -171,7 +171,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceServiceWizard.WizardSteps.Helpers
             }
             if (wizardDataHandler.IpAssignmentRangeNetworkMask.DefaultToNull() == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.InvIpMask));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceServiceIpAssignmentRangeNetworkMaskNotSet));
                 return;
             }
             var cardCount = wizardDataHandler.CardIpAddressAssignments.Count();
@@ -179,7 +179,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceServiceWizard.WizardSteps.Helpers
             // too few for 7 cards.
             if (wizardDataHandler.IpAssignmentRangeNetworkMask.UseableHosts() < cardCount)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.InvIpMaskSize, cardCount));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceServiceIpAssignmentRangeNetworkMaskTooSmall, cardCount));
                 return;
             }
         }
@@ -206,13 +206,13 @@ namespace BELROBEX.NetworkConfigurator.VoiceServiceWizard.WizardSteps.Helpers
             //assignment for each card given
             foreach (var kvp in wizardDataHandler.CardIpAddressAssignments.Where(x => x.Value.DefaultToNull() == null))
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.MissingCardIp, kvp.Key));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceServiceCardIpAssignmentNotConfigured, kvp.Key));
             }
             var assignmentIpAddresses = wizardDataHandler.CardIpAddressAssignments.Select(x => x.Value).ToList();
             //duplicate ip-address check
             foreach (var ip in assignmentIpAddresses.GroupBy(s => s).SelectMany(g => g.Skip(1)).Distinct())
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.DuplicateIp, ip));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceServiceDuplicateIpAssignment, ip));
             }
             // The subnet is derived from the first card's address; every other card is then
             // checked against it.
@@ -223,15 +223,15 @@ namespace BELROBEX.NetworkConfigurator.VoiceServiceWizard.WizardSteps.Helpers
             {
                 if (assignmentIpAddresses.Contains(ipRange.GetNetworkAddress()))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.NetworkIpAsCardIp, ipRange.GetNetworkAddress()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceServiceIpAssignmentIsNetworkAddress, ipRange.GetNetworkAddress()));
                 }
                 if (assignmentIpAddresses.Contains(ipRange.GetBroadcastAddress()))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.BroadcastIpAsCardIp, ipRange.GetBroadcastAddress()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceServiceIpAssignmentIsBroadcastAddress, ipRange.GetBroadcastAddress()));
                 }
                 if (wizardDataHandler.IsRoutableService && assignmentIpAddresses.Contains(wizardDataHandler.GatewayIpAddress))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.GatewayAsCardIp, wizardDataHandler.GatewayIpAddress));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceServiceDuplicateIpAssignmentDefaultGateway, wizardDataHandler.GatewayIpAddress));
                 }
             }
 
@@ -243,7 +243,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceServiceWizard.WizardSteps.Helpers
                 {
                     if (!ipRange.IsInSameSubnet(new MaskedIpAddress(kvp.Value, (IPAddress)wizardDataHandler.IpAssignmentRangeNetworkMask)))
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.InvCardIpNotInRange, kvp));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceServiceIpAssignmentNotInTheSameSubnetRange, kvp));
                     }
                 }
             }
@@ -256,7 +256,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceServiceWizard.WizardSteps.Helpers
                     // Services using DHCP have no static range, so they cannot clash.
                     if (!service.UseDhcpIpConfiguration && ipRange.IntersectsSubnet(service.CardIpAssignmentRange))
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.CardIpRangeIntersectsService, service));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceServiceIpAssignmentInTheSameSubnetRangeAsotherService, service));
                     }
                 }
             }
@@ -267,7 +267,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceServiceWizard.WizardSteps.Helpers
                 {
                     if (excludedRange.IntersectsSubnet(ipRange))
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.CardKeyRangeIntersectsKeyRange, ipRange.ToString(), excludedRange.ToString()));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.voiceServiceIpAssignmentIntersectsWithReservedRange, ipRange.ToString(), excludedRange.ToString()));
                         // One excluded range hit is enough to reject the configuration.
                         break;
                     }
