@@ -42,7 +42,7 @@ namespace BELROBEX.NetworkConfigurator
                     // with the same name are rejected.
                     if (FindElement<IVirtualLan>(address) != null)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.VirtualLanAlreadyExists, address.ToString()));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.virtualLanAlreadyExists, address.ToString()));
                     }
 
                     if (result.Success)
@@ -62,7 +62,7 @@ namespace BELROBEX.NetworkConfigurator
                                 IVLanConnectedPort port = null;
                                 if (element == null)
                                 {
-                                    result.AddErrorCode(new NCMethodResult(NCErrorCode.PortWithIdXDoesNotExist, linkaggAddress));
+                                    result.AddErrorCode(new NCMethodResult(NCErrorCode.portNotFound, linkaggAddress));
                                 }
                                 else
                                 {
@@ -72,7 +72,7 @@ namespace BELROBEX.NetworkConfigurator
                                     port = element as IVLanConnectedPort;
                                     if (port == null)
                                     {
-                                        result.AddErrorCode(new NCMethodResult(NCErrorCode.AddressXHasWrongElementType, linkaggAddress));
+                                        result.AddErrorCode(new NCMethodResult(NCErrorCode.portTypeNotSupported, linkaggAddress));
                                     }
                                 }
                                 if (result.Success)
@@ -96,7 +96,7 @@ namespace BELROBEX.NetworkConfigurator
                                 IConnection connection = FindElement<IConnection>(address);
                                 if (connection == null)
                                 {
-                                    result.AddErrorCode(new NCMethodResult(NCErrorCode.NoElementWithThisAddress, address));
+                                    result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, address));
                                 }
                                 else
                                 {
@@ -172,7 +172,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception excep)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.UnexpectedException, excep.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, excep.ToString()));
                 }
                 finally
                 {
@@ -188,7 +188,7 @@ namespace BELROBEX.NetworkConfigurator
             Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: CreateVirtualLan({0}): result = {1} (time in method: {2})", new[] { serviceName, result.ToString(), watch.ElapsedMilliseconds.ToString() });
             // The audit event is written even when the call failed. The address is then null and
             // result holds the errors.
-            LogHelper.AddLogEvent(cookie, LogEventCode.NC_ServiceCreated, virtualLanAddress, result);
+            LogHelper.AddLogEvent(cookie, LogEventCode.NCCreateVirtualLan, virtualLanAddress, result);
 
             return virtualLanAddress;
         }
@@ -224,7 +224,7 @@ namespace BELROBEX.NetworkConfigurator
                         IVirtualLan virtualLan = FindElement<IVirtualLan>(virtualLanAddress);
                         if (virtualLan == null)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.NoVirtualLanWithThisAddress, virtualLanAddress));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.virtualLanNotFound, virtualLanAddress));
                         }
 
                         if (result.Success)
@@ -273,7 +273,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception excep)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.UnexpectedException, excep.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, excep.ToString()));
                 }
                 finally
                 {
@@ -284,7 +284,7 @@ namespace BELROBEX.NetworkConfigurator
 
             watch.Stop();
             Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: DeleteVirtualLan({0}): result = {1} (time in method: {2})", new object[] { virtualLanAddress, result.ToString(), watch.ElapsedMilliseconds.ToString() });
-            LogHelper.AddLogEvent(cookie, LogEventCode.NC_ServiceDeleted, virtualLanAddress);
+            LogHelper.AddLogEvent(cookie, LogEventCode.NCDeleteVirtualLan, virtualLanAddress);
 
             return impactedLoopTypes;
         }
@@ -325,7 +325,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception excep)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.UnexpectedException, excep.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, excep.ToString()));
                 }
             }
 
@@ -351,7 +351,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception excep)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.UnexpectedException, excep.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, excep.ToString()));
                 }
             }
 
@@ -379,7 +379,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception excep)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.UnexpectedException, excep.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, excep.ToString()));
                 }
             }
 
@@ -432,7 +432,7 @@ namespace BELROBEX.NetworkConfigurator
                             if (port == null)
                             {
                                 Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Warning, "Can't find port {0}; quitting...", new object[] { portId });
-                                result.AddErrorCode(new NCMethodResult(NCErrorCode.PortWithIdXDoesNotExist, portId));
+                                result.AddErrorCode(new NCMethodResult(NCErrorCode.portNotFound, portId));
                                 break;
                             }
                             else
@@ -480,7 +480,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception excep)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.UnexpectedException, excep.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, excep.ToString()));
                 }
                 finally
                 {
@@ -498,7 +498,7 @@ namespace BELROBEX.NetworkConfigurator
                 cloudAddress = externalLan.Address;
             }
 
-            LogHelper.AddLogEvent(cookie, LogEventCode.NC_CloudCreated, cloudAddress, result);
+            LogHelper.AddLogEvent(cookie, LogEventCode.NCCreateExternalLan, cloudAddress, result);
 
             return cloudAddress;
         }
@@ -525,7 +525,7 @@ namespace BELROBEX.NetworkConfigurator
 
                     if (extLan == null)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.NoConnectionWithThisAddress, cloudAddress));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.connectionNotFound, cloudAddress));
                     }
                     else
                     {
@@ -534,9 +534,9 @@ namespace BELROBEX.NetworkConfigurator
 
                     // Only external connections can be changed through this method. Other
                     // connection types are rejected before any rights check.
-                    if (result.Success && extLan.ConnectionType != NCDefinitions.ConnectionTypes.External)
+                    if (result.Success && extLan.ConnectionType != NCDefinitions.ConnectionTypes.ExternalLan)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.TryingToModifyNonExternalLan, cloudAddress));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.externalLanNotFound, cloudAddress));
                     }
 
                     if (result.Success)
@@ -551,7 +551,7 @@ namespace BELROBEX.NetworkConfigurator
                         // keeps the current name still succeeds.
                         if ((tmpExtLan != null) && (tmpExtLan != extLan))
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.ExternalLanWithNameXAlreadyExists, cloudName));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.externalLanAlreadyExists, cloudName));
                         }
                     }
 
@@ -597,12 +597,12 @@ namespace BELROBEX.NetworkConfigurator
                     {
                         // The audit event is logged inside the lock and only on success, before
                         // the transaction is closed.
-                        LogHelper.AddLogEvent(cookie, LogEventCode.NC_CloudModified, cloudAddress);
+                        LogHelper.AddLogEvent(cookie, LogEventCode.NCModifyExternalLan, cloudAddress);
                     }
                 }
                 catch (Exception excep)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.UnexpectedException, excep.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, excep.ToString()));
                 }
                 finally
                 {
@@ -635,7 +635,7 @@ namespace BELROBEX.NetworkConfigurator
 
                     if (extLan == null)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.NoElementWithThisAddress, cloudAddress));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, cloudAddress));
                     }
                     else
                     {
@@ -661,7 +661,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception excep)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.UnexpectedException, excep.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, excep.ToString()));
                 }
             }
 
@@ -693,7 +693,7 @@ namespace BELROBEX.NetworkConfigurator
                 {
                     list.Clear();
                     // The error code is always NoConnectionWithThisAddress, whatever U is.
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.NoConnectionWithThisAddress, address.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.connectionNotFound, address.ToString()));
                     break;
                 }
             }

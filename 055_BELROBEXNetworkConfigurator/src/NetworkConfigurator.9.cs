@@ -65,7 +65,7 @@ namespace BELROBEX.NetworkConfigurator
 
                         if (wizard == null)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidNetworkConfiguratorWizard));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.noWizardFoundForWizardData));
                         }
                     }
 
@@ -110,7 +110,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception exception)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.MiscellaneousException, exception.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, exception.ToString()));
                 }
                 finally
                 {
@@ -191,7 +191,7 @@ namespace BELROBEX.NetworkConfigurator
             }
             catch (Exception exception)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.MiscellaneousException, exception.ToString()));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, exception.ToString()));
             }
 
             stopwatch.Stop();
@@ -224,7 +224,7 @@ namespace BELROBEX.NetworkConfigurator
 
             catch (Exception exception)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.MiscellaneousException, exception.ToString()));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, exception.ToString()));
             }
             finally
             {
@@ -244,9 +244,9 @@ namespace BELROBEX.NetworkConfigurator
             if (ScenariosAreRunning)
             {
                 RunningWcfCallStateHelper.SetReturnValue(communicationId, new Dictionary<Address, MethodResult>());
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.CantRunScenariosConcurrently, ""));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.scenariosAreRunning, ""));
                 RunningWcfCallStateHelper.SetResults(communicationId, new List<MethodResult> { result });
-                RunningWcfCallStateHelper.SetRunningState(communicationId, LongRunningWcfState.WaitToEnd);
+                RunningWcfCallStateHelper.SetRunningState(communicationId, LongRunningWcfState.finished);
 
                 return;
             }
@@ -255,7 +255,7 @@ namespace BELROBEX.NetworkConfigurator
             {
                 SetScenariosAreRunning(true, cookie);
                 RunningWcfCallStateHelper.ClearResultAndStateAndReturnValue(communicationId);
-                RunningWcfCallStateHelper.SetRunningState(communicationId, LongRunningWcfState.Running);
+                RunningWcfCallStateHelper.SetRunningState(communicationId, LongRunningWcfState.running);
 
                 string elementAddressString = elementsToLoad.Keys.ToCommaSeparatedString();
 
@@ -285,7 +285,7 @@ namespace BELROBEX.NetworkConfigurator
                             }
                             else
                             {
-                                result.AddErrorCode(new NCMethodResult(NCErrorCode.ElementDoesNotExist, pair.Key));
+                                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, pair.Key));
                                 // The first unknown address stops the loop, and no element is
                                 // loaded at all because the run below requires result.Success.
                                 break;
@@ -299,7 +299,7 @@ namespace BELROBEX.NetworkConfigurator
                     }
                     catch (Exception exception)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.MiscellaneousException, exception.ToString()));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, exception.ToString()));
                     }
                     finally
                     {
@@ -309,7 +309,7 @@ namespace BELROBEX.NetworkConfigurator
 
                         RunningWcfCallStateHelper.SetReturnValue(communicationId, retval);
                         RunningWcfCallStateHelper.SetResults(communicationId, new List<MethodResult> { result });
-                        RunningWcfCallStateHelper.SetRunningState(communicationId, LongRunningWcfState.WaitToEnd);
+                        RunningWcfCallStateHelper.SetRunningState(communicationId, LongRunningWcfState.finished);
 
                         // The running flag is cleared before waiting up to 5000 ms for the client
                         // to collect results, so a new run is not blocked during that wait. The
@@ -353,7 +353,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception exception)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.MiscellaneousException, exception.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, exception.ToString()));
                 }
             }
 
@@ -380,7 +380,7 @@ namespace BELROBEX.NetworkConfigurator
 
                     if (protocol == null)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.ElementDoesNotExist, address));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, address));
                     }
                     else
                     {
@@ -397,13 +397,13 @@ namespace BELROBEX.NetworkConfigurator
                         }
                         else
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.UnknownProtocolType, protocol.ProtocolType));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.protocolTypeNotRegistered, protocol.ProtocolType));
                         }
                     }
                 }
                 catch (Exception exception)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.MiscellaneousException, exception.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, exception.ToString()));
                 }
             }
 
@@ -493,7 +493,7 @@ namespace BELROBEX.NetworkConfigurator
 
             if (protocol == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.ElementDoesNotExist, address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, address));
             }
 
             if (result.Success)
@@ -520,7 +520,7 @@ namespace BELROBEX.NetworkConfigurator
                     }
                     catch (Exception exception)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.MiscellaneousException, exception.ToString()));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, exception.ToString()));
                     }
                     finally
                     {
@@ -547,7 +547,7 @@ namespace BELROBEX.NetworkConfigurator
 
             if (result.Success)
             {
-                LogHelper.AddLogEvent(cookie, LogEventCode.ProtocolDeletedLog, address, result);
+                LogHelper.AddLogEvent(cookie, LogEventCode.NCDeleteProtocol, address, result);
             }
 
             return retval;
@@ -596,7 +596,7 @@ namespace BELROBEX.NetworkConfigurator
                     }
                     catch (Exception exception)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.MiscellaneousException, exception.ToString()));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, exception.ToString()));
                     }
                     finally
                     {
@@ -624,7 +624,7 @@ namespace BELROBEX.NetworkConfigurator
                 {
                     // One log event is written for each requested address, and only when the whole
                     // batch succeeded.
-                    LogHelper.AddLogEvent(cookie, LogEventCode.ProtocolDeletedLog, position, result);
+                    LogHelper.AddLogEvent(cookie, LogEventCode.NCDeleteProtocol, position, result);
                 }
             }
 
@@ -648,7 +648,7 @@ namespace BELROBEX.NetworkConfigurator
 
                     if (element == null)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.ElementDoesNotExist, elementAddress));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, elementAddress));
                     }
                     else
                     {
@@ -657,7 +657,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception exception)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.MiscellaneousException, exception.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, exception.ToString()));
                 }
             }
 
@@ -716,7 +716,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception exception)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.MiscellaneousException, exception.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, exception.ToString()));
                 }
             }
 

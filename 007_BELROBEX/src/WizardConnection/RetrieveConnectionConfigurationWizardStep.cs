@@ -40,17 +40,17 @@ namespace BELROBEX.WizardConnection
             // Nothing is written to the wizard data when the connection cannot be found.
             if (this.CreatedXtranConnection == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.NoElementFound, wizardDataHandler.XTRANConnection));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, wizardDataHandler.XTRANConnection));
                 return;
             }
 
             this.SerializeToDatahandler(wizardDataHandler);
 
             // All four topologies are offered, whatever the topology of the found connection.
-            wizardDataHandler.AvailableTopologies = new List<int> { (int)NCDefinitions.TopologyTypes.P2P,
-                                                                    (int)NCDefinitions.TopologyTypes.RING,
-                                                                    (int)NCDefinitions.TopologyTypes.MULTIPOINT,
-                                                                    (int)NCDefinitions.TopologyTypes.SUBRING };
+            wizardDataHandler.AvailableTopologies = new List<int> { (int)NCDefinitions.TopologyTypes.Point2Point,
+                                                                    (int)NCDefinitions.TopologyTypes.Ring,
+                                                                    (int)NCDefinitions.TopologyTypes.Mesh,
+                                                                    (int)NCDefinitions.TopologyTypes.SubRing };
 
             // QoS indexes are collected only for ring connections and only when the extended
             // retrieval was requested.

@@ -198,7 +198,7 @@ namespace BELROBEX.GenericDevice.ElementManager
         /// <inheritdoc/>
         public override LicenseType GetNodeLicenseType()
         {
-            return LicenseType.PerGenericDevice;
+            return LicenseType.GenericDevice;
         }
 
         /// <inheritdoc/>
@@ -398,7 +398,7 @@ namespace BELROBEX.GenericDevice.ElementManager
 
             // The base device knows no ports, so every port number is reported as out of range.
             // Derived devices override this.
-            result.AddErrorCode(EMErrorCode.PortIndexOutOfRange, portNumber);
+            result.AddErrorCode(EMErrorCode.illegalPortNumber, portNumber);
         }
 
         /// <inheritdoc />

@@ -405,8 +405,8 @@ namespace BELROBEX.LmDm
         {
             // If the service does not belong to this measurement, modification always allowed
             // If the service is part of the measurement and the measurement is running, then never allow modification of the service
-            return (!modificationType.Equals(ServiceModificationType.SERVICE_UPDATED)
-                    && !modificationType.Equals(ServiceModificationType.SERVICE_ACTIVATED))
+            return (!modificationType.Equals(ServiceModificationType.ModifyTunnels)
+                    && !modificationType.Equals(ServiceModificationType.ModifyPriority))
                    || (!UsedService.ElementAddress.Equals(address) || (State != StateRunning));
         }
 
@@ -416,7 +416,7 @@ namespace BELROBEX.LmDm
             // passes, and 2 adds a ValueOutOfBounds error.
             if (minimum > value || value > maximum)
             {
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.ValueOutOfBounds, new object[] { stringValue, minimum, maximum }));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.minMaxCheck, new object[] { stringValue, minimum, maximum }));
             }
         }
 

@@ -26,7 +26,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             PropertyWizardStepHandler<T> stepHandler = FindHandler(wizardDataHandler);
             if (stepHandler == null)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.WIZARD_CANNOT_FIND_STEP_HANDLER, input.ToString()));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.noHandlerFoundForWizardData, input.ToString()));
             }
             else
             {
@@ -380,10 +380,10 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 
                         if (localResult.Success)
                         {
-                            SubScenario subScenario = new SubScenario(node.Address, SubScenarioAction.DEFERRED_PERFORM, node.Address);
+                            SubScenario subScenario = new SubScenario(node.Address, SubScenarioAction.PreLoad, node.Address);
                             subScenario.AddStep(new PreLoadElementStep(node.Address));
                             scenario.AddSubScenario(subScenario);
-                            scenario.AddSubScenario(new SubScenario(node.Address, SubScenarioAction.PERFORM,
+                            scenario.AddSubScenario(new SubScenario(node.Address, SubScenarioAction.Load,
                                                                     node.Address));
                         }
 

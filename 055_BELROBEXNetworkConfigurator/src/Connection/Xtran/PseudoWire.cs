@@ -137,7 +137,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                 InitLabels(excludeLabels);
                 InitAcIDs();
                 // only set the VfiIDs and PW indexes if it is not the default topology
-                if (usedLSP != null && usedLSP.Connection != null && usedLSP.Connection.TopologyType != NCDefinitions.TopologyTypes.Default)
+                if (usedLSP != null && usedLSP.Connection != null && usedLSP.Connection.TopologyType != NCDefinitions.TopologyTypes.Point2Point)
                     InitVplsIDs(nodesWithVfiIdAlreadyAssigned);
             }
         }
@@ -181,7 +181,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                 // InitPseudowireID leaves the ID at 0 when no ID up to 990 is free, so 0 marks a
                 // failed allocation. The pseudowire is still returned together with the error.
                 if (pw.PseudowireID == 0)
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.PseudowireIDNotSet, pw.PwName));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.noFreePseudowireFound, pw.PwName));
             }
 
             return pw;
@@ -848,7 +848,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                 // The default topology loads as point-to-point VPWS and sends no VFI or PW index.
                 // Other topologies load as E-Tree when the service enables it and as VPLS
                 // otherwise.
-                if (UsedLSP.Connection.TopologyType == NCDefinitions.TopologyTypes.Default)
+                if (UsedLSP.Connection.TopologyType == NCDefinitions.TopologyTypes.Point2Point)
                 {
                     data.PseudoWireMode = PseudoWireMode.Vpws;
                 }
@@ -862,7 +862,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
 
                 data.RapsPseudowire = Service is ServiceRaps;
                 data.ErpsOwned = UsedLSP.Connection.TopologyType == NCDefinitions.TopologyTypes.Ring
-                                 || UsedLSP.Connection.TopologyType == NCDefinitions.TopologyTypes.RingMulticast;
+                                 || UsedLSP.Connection.TopologyType == NCDefinitions.TopologyTypes.SubRing;
                 // The two ends swap labels. The source receives on RemoteLabel and sends on
                 // LocalLabel, and the destination does the reverse, so what one end sends is what
                 // the other expects.
@@ -922,7 +922,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
 
                     // The VFI ID and PW index are sent only for non-default topologies, matching
                     // what LoadToNode sent when the pseudowire was loaded.
-                    if (UsedLSP.Connection.TopologyType != NCDefinitions.TopologyTypes.Default)
+                    if (UsedLSP.Connection.TopologyType != NCDefinitions.TopologyTypes.Point2Point)
                     {
                         if (isSource)
                         {
@@ -943,7 +943,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             {
                 // Only a missing CSM is reported as an error. Calling this for a node that is not
                 // an endpoint adds no error.
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.CsmNotAvailable, node.Address));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.noConfiguredCSMFound, node.Address));
             }
 
             return scenario;
@@ -1169,7 +1169,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             }
             else
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.UnknownErrorReason, "Invalid database ID while deserializing"));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.networkConfiguratorDeserializationFailed, "Invalid database ID while deserializing"));
             }
 
             Logging.Write(KnownTracer.Database, TracingLevel.Information, "Deserialisation complete for PseudoWire {0}: result = {1}", this, result);
@@ -1632,7 +1632,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             // A burst size of 0 is accepted and means "not set". Any other value must reach the
             // minimum. Example: with a minimum of 2000, 1000 is rejected and both 0 and 2000 pass.
             if (profile.Cbs != 0 && profile.Cbs < MinLspBurstLize)
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidBandwidthProfile, profile.Cbs, MinLspBurstLize));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.burstSizeValueBelowMinimum, profile.Cbs, MinLspBurstLize));
         }
 
         public void SetPolicerGrossBandwidthParameters(BandwidthProfile forwardBandwidthProfile, BandwidthProfile reverseBandwidthProfile, int servicePriority, ref MethodResult result)
@@ -1651,13 +1651,13 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             if (servicePriority > 0)
             {
                 if (forwardBandwidthProfile.Pir > forwardBandwidthProfile.Cir || forwardBandwidthProfile.Pbs > forwardBandwidthProfile.Cbs)
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidPolicerBandwidthGrossProfile, forwardBandwidthProfile));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalBandwidthProfileColorQosOnlyAllowedOnPrio0Services, forwardBandwidthProfile));
             }
 
             if (servicePriority > 0)
             {
                 if (reverseBandwidthProfile.Pir > reverseBandwidthProfile.Cir || reverseBandwidthProfile.Pbs > reverseBandwidthProfile.Cbs)
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidPolicerBandwidthGrossProfile, reverseBandwidthProfile));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalBandwidthProfileColorQosOnlyAllowedOnPrio0Services, reverseBandwidthProfile));
             }
 
             // The forward and reverse profiles are written together or not at all.
@@ -2287,13 +2287,13 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             if (servicePriority > 0)
             {
                 if (forwardBandwidthProfile.Pir > forwardBandwidthProfile.Cir || forwardBandwidthProfile.Pbs > forwardBandwidthProfile.Cbs)
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidPolicerBandwidthGrossProfile, forwardBandwidthProfile));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalBandwidthProfileColorQosOnlyAllowedOnPrio0Services, forwardBandwidthProfile));
             }
 
             if (servicePriority > 0)
             {
                 if (reverseBandwidthProfile.Pir > reverseBandwidthProfile.Cir || reverseBandwidthProfile.Pbs > reverseBandwidthProfile.Cbs)
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InvalidPolicerBandwidthGrossProfile, reverseBandwidthProfile));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalBandwidthProfileColorQosOnlyAllowedOnPrio0Services, reverseBandwidthProfile));
             }
 
             if (result.Success)
@@ -2630,7 +2630,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             {
                     /* Despite checks in the node where this method is called,
                      * in case there are no ports in service, this method is called in vain */
-                if (UsedLSP.Connection.TopologyType == NCDefinitions.TopologyTypes.Default || UsedLSP.Connection.TopologyType == NCDefinitions.TopologyTypes.Multicast)
+                if (UsedLSP.Connection.TopologyType == NCDefinitions.TopologyTypes.Point2Point || UsedLSP.Connection.TopologyType == NCDefinitions.TopologyTypes.Mesh)
                     return scenario;
             }
             
@@ -2651,7 +2651,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
 
                     // The VFI ID and PW index are added only for non-default topologies, matching
                     // LoadToNode and UnloadFromNode.
-                    if (UsedLSP.Connection.TopologyType != NCDefinitions.TopologyTypes.Default)
+                    if (UsedLSP.Connection.TopologyType != NCDefinitions.TopologyTypes.Point2Point)
                     {
                         if (isSource)
                         {

@@ -16,7 +16,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             // The element is looked up again by address, not taken from the retrieve step.
             Protocol = FindElement<VlanRouting>(wizardDataHandler.CreatedProtocol);
             if (Protocol == null)
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.VLANROUTING_ELEMENT_NOT_FOUND, wizardDataHandler.CreatedProtocol));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, wizardDataHandler.CreatedProtocol));
 
             if (result.Success)
             {
@@ -29,7 +29,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                 // write both succeed.
                 AddChangedElement(Protocol);
 
-                AddLogEvent(cookie, LogEventCode.LOGEVENT_VLANROUTING_CONFIGURED_VLANROUTING, wizardDataHandler.CreatedProtocol);
+                AddLogEvent(cookie, LogEventCode.NCModifyProtocol, wizardDataHandler.CreatedProtocol);
             }
         }
     }

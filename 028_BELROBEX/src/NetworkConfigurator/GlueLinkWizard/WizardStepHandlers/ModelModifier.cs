@@ -87,7 +87,7 @@ namespace BELROBEX.NetworkConfigurator.GlueLinkWizard.WizardStepHandlers
                     lsps = link.LSPs.ToList();
                 else if (!lsps.IsEqualCollection(link.LSPs))
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.LI_INVALID_CONFIGURATION));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.GlueLinkConfigurationNotValid));
                     return;
                 }
                 // The LSPs are detached from the link before it is deleted, so the delete call
@@ -201,7 +201,7 @@ namespace BELROBEX.NetworkConfigurator.GlueLinkWizard.WizardStepHandlers
                     var fromUnchangedLink = !unchangedLinkAddr.FirstEndPoint.Equals(unchangedLspLink.Link.LinkAddress.FirstEndPoint);
                     if (fromUnchangedLink && !unchangedLinkAddr.FirstEndPoint.Equals(unchangedLspLink.Link.LinkAddress.SecondEndPoint))
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.LI_INVALID_LINK_ADDRESS_FOR_CONNECTION,
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.GlueLinkInternalError,
                             new[] { String.Format("0. Connection={0}: PORT Original={1} != (From1={2} OR From2={3})\r\nLink1={4}\\nLink2={5}\r\nNew Link={6}",
                             involdedLsp.Connection.ToString(),
                             unchangedLinkAddr.FirstEndPoint,
@@ -236,7 +236,7 @@ namespace BELROBEX.NetworkConfigurator.GlueLinkWizard.WizardStepHandlers
                         }
                         else
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.LI_INVALID_LINK_ADDRESS_FOR_CONNECTION,
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.GlueLinkInternalError,
                             new[] { String.Format("1. for Connection={0}: PORT Original={1} != (From1={2} OR From2={3})\r\nLink1={4}\\nLink2={5}\r\nNew Link={6}",
                             involdedLsp.Connection.ToString(),
                             newLspLink.Link.ToNode,
@@ -268,7 +268,7 @@ namespace BELROBEX.NetworkConfigurator.GlueLinkWizard.WizardStepHandlers
                         }
                         else
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.LI_INVALID_LINK_ADDRESS_FOR_CONNECTION,
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.GlueLinkInternalError,
                             new[] { String.Format("2. for Connection={0}: PORT Original={1} != (From1={2} OR From2={3})\r\nLink1={4}\\nLink2={5}\r\nNew Link={6}",
                             involdedLsp.Connection.ToString(),
                             newLspLink.Link.FromNode,
@@ -325,20 +325,20 @@ namespace BELROBEX.NetworkConfigurator.GlueLinkWizard.WizardStepHandlers
         {
             foreach (var oldLink in oldLinks)
             {
-                LogHelper.AddLogEvent(cookie, LogEventCode.LinkDeleted, oldLink.Address);
+                LogHelper.AddLogEvent(cookie, LogEventCode.NCGlueLinkRemoveNode_LinkDeleted, oldLink.Address);
             }
-            LogHelper.AddLogEvent(cookie, LogEventCode.LinkAdded, wizardDataHandler.NewLinkAddress);
-            LogHelper.AddLogEvent(cookie, LogEventCode.LinkGlueCommon, wizardDataHandler.CommonNodeAddress);
+            LogHelper.AddLogEvent(cookie, LogEventCode.NCGlueLinkRemoveNode_LinkCreated, wizardDataHandler.NewLinkAddress);
+            LogHelper.AddLogEvent(cookie, LogEventCode.NCGlueLinkRemoveNode_NodeRemoved, wizardDataHandler.CommonNodeAddress);
             foreach (var xtranConnection in lsps.SelectMany(lsp => lsp.Connections).Distinct())
             {
-                LogHelper.AddLogEvent(cookie, LogEventCode.ConnectionChanged, xtranConnection.Address);
+                LogHelper.AddLogEvent(cookie, LogEventCode.NCGlueLinkRemoveNode_TunnelImpacted, xtranConnection.Address);
             }
             // Services of type IServiceRaps get no ServiceChanged log entry.
             foreach (var service in lsps.SelectMany(lsp => lsp.Connections).SelectMany(c => c.ConnectedServices).Where(s => !(s is IServiceRaps)).Distinct())
             {
-                LogHelper.AddLogEvent(cookie, LogEventCode.ServiceChanged, service.Address);
+                LogHelper.AddLogEvent(cookie, LogEventCode.NCGlueLinkRemoveNode_ServiceImpacted, service.Address);
             }
-            LogHelper.AddLogEvent(cookie, LogEventCode.ModifiedLspNodeLabel, wizardDataHandler.ModifyLspLabelNodeAddress);
+            LogHelper.AddLogEvent(cookie, LogEventCode.NCGlueLinkRemoveNode_NodeLabelsChanged, wizardDataHandler.ModifyLspLabelNodeAddress);
         }
     }
 }
