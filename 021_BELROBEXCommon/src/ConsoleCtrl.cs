@@ -34,7 +34,15 @@ namespace BELROBEX.Common
         public ConsoleCtrl()
         {
             eventHandler += Handler;
-            SetConsoleCtrlHandler(eventHandler, true);
+            // kernel32 exists only on Windows; elsewhere (Mono) Ctrl+C arrives through the console.
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+            {
+                SetConsoleCtrlHandler(eventHandler, true);
+            }
+            else
+            {
+                Console.CancelKeyPress += (sender, args) => { args.Cancel = true; Handler(ConsoleEvent.CtrlC); };
+            }
         }
 
         ~ConsoleCtrl()
@@ -49,7 +57,7 @@ namespace BELROBEX.Common
             if (!IsDisposed)
             {
                 // Cleanup
-                if (eventHandler != null)
+                if (eventHandler != null && Environment.OSVersion.Platform == PlatformID.Win32NT)
                 {
                     // Removal needs the same delegate instance that was registered.
                     SetConsoleCtrlHandler(eventHandler, false);
