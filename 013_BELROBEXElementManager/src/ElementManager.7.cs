@@ -118,7 +118,7 @@ namespace BELROBEX.ElementManager
             {
                 // Errors merged before the exception stay in methodResult; the exception adds one
                 // DeserializeExceptional code.
-                methodResult.AddErrorCode(new EMMethodResult(EMErrorCode.DeserializeExceptional));
+                methodResult.AddErrorCode(new EMMethodResult(EMErrorCode.deserializeFailed));
                 Logging.Write(KnownTracer.ElementManager, TracingLevel.Error, "Exception while deserializing EM from database: {0}", ex.ToString());
             }
 
@@ -164,7 +164,7 @@ namespace BELROBEX.ElementManager
                     if ( !result.Success || result_lst.Count != 0 )
                     {
                         allowed = false;
-                        result.AddErrorCode(new EMMethodResult(EMErrorCode.InvalidClaim));
+                        result.AddErrorCode(new EMMethodResult(EMErrorCode.insufficientRights));
                         foreach (var claim in result_lst)
                         {
                             Logging.Write(KnownTracer.ElementManager, TracingLevel.Error, "CheckUserRights: invalid claim {0}.", claim.ToString());
@@ -175,7 +175,7 @@ namespace BELROBEX.ElementManager
                 {
                     Logging.Write(KnownTracer.ElementManager, TracingLevel.Error, "CheckUserRights: UM-server not available");
                     allowed = false;
-                    result.AddErrorCode(new EMMethodResult(EMErrorCode.UMServerNotAvailable));
+                    result.AddErrorCode(new EMMethodResult(EMErrorCode.umServerNotAvailable));
                 }
             }
 
@@ -196,7 +196,7 @@ namespace BELROBEX.ElementManager
             else
             {
                 Logging.Write(KnownTracer.ElementManager, TracingLevel.Error, "TransactionLock timeout {0}", LockTimeout);
-                result.AddErrorCode(new EMMethodResult(EMErrorCode.LockTimeout, LockTimeout));
+                result.AddErrorCode(new EMMethodResult(EMErrorCode.transactionLockTimeout, LockTimeout));
             }
         }
 
@@ -263,28 +263,28 @@ namespace BELROBEX.ElementManager
             LogEventCode logEvent;
             if (rebootType == RebootType.InactiveCSM)
             {
-                logEvent = LogEventCode.LogRebootOtherPU;
+                logEvent = LogEventCode.EMStandbyCSM;
                 address = nodeAddress;
             }
             else if (rebootType == RebootType.ActiveCSM)
             {
-                logEvent = LogEventCode.LogRebootActivePU;
+                logEvent = LogEventCode.EMActiveCSM;
                 address = nodeAddress;
             }
             else if (rebootType == RebootType.ActiveCSM)
             {
-                logEvent = LogEventCode.LogRebootMaster;
+                logEvent = LogEventCode.EMRebootAllIFMs;
                 address = nodeAddress;
             }
             else if (rebootType == RebootType.InactiveCSM)
             {
-                logEvent = LogEventCode.LogRebootSlave;
+                logEvent = LogEventCode.EMColdRebootAllIFMs;
                 address = nodeAddress;
             }
             else if (rebootType >= RebootType.IFM1 && rebootType <= RebootType.IFM10)
             {
                 //this is a IFM or OSN card
-                logEvent = LogEventCode.LogRebootIn;
+                logEvent = LogEventCode.EMRebootIFM;
                 // Card number is 1-based from the first enum member of the range, e.g. IFMCardSlix
                 // gives "IFM-1", the next member "IFM-2".
                 address = Address.CreateCardAddress(nodeAddress.Name, "IFM-" + (rebootType - RebootType.IFM1 + 1));
@@ -292,14 +292,14 @@ namespace BELROBEX.ElementManager
             else if (rebootType >= RebootType.IFM1Cold && rebootType <= RebootType.IFM10Cold)
             {
                 //this is a ODF or OSN card
-                logEvent = LogEventCode.LogRebootOut;
+                logEvent = LogEventCode.EMColdRebootIFM;
                 // ODF cards are numbered the same way and also get the "IFM-" prefix.
                 address = Address.CreateCardAddress(nodeAddress.Name, "IFM-" + (rebootType - RebootType.IFM1Cold + 1));
             }
             else
             {
                 address = nodeAddress;
-                logEvent = LogEventCode.LogRebootNode;
+                logEvent = LogEventCode.EMRebootNode;
             }
 
             LogHelper.AddLogEvent(cookie, logEvent, address);

@@ -57,7 +57,7 @@ namespace BELROBEX.InventoryManager
                         // are not checked.
                         if (!subResult.Success)
                         {
-                            result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.SetProperyFailed));
+                            result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.failedToSetFtpServerProperties));
                             return;
                         }
                     }
@@ -65,7 +65,7 @@ namespace BELROBEX.InventoryManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
         }
 
@@ -126,14 +126,14 @@ namespace BELROBEX.InventoryManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
             finally
             {
                 stopWatch.Stop();
                 Logging.Write(Tracer.InventoryManager, TracingLevel.Information,
                     "CommitUpgrade finished : result = {0} (time in method: {1})", result, stopWatch.ElapsedMilliseconds);
-                LogSWUpgradeEventList(cookie, result, LogEventCode.Iq_sw_commit_software_upgrade, networkElements.Keys);
+                LogSWUpgradeEventList(cookie, result, LogEventCode.SWUpgradeCommit, networkElements.Keys);
             }
         }
 
@@ -239,14 +239,14 @@ namespace BELROBEX.InventoryManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
             finally
             {
                 stopWatch.Stop();
                 Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "AcceptUpgrade finished : result = {0} (time in method: {1})",
                     result, stopWatch.ElapsedMilliseconds);
-                LogSWUpgradeEventList(cookie, result, LogEventCode.Iq_sw_accept_software_upgrade, networkElements);
+                LogSWUpgradeEventList(cookie, result, LogEventCode.SWUpgradeAccept, networkElements);
             }
         }
         #endregion [Method] AcceptUpgrade
@@ -303,14 +303,14 @@ namespace BELROBEX.InventoryManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
             finally
             {
                 stopWatch.Stop();
                 Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "ResetUpgrade finished : result = {0} (time in method: {1})",
                     result, stopWatch.ElapsedMilliseconds);
-                LogSWUpgradeEventList(cookie, result, LogEventCode.Iq_sw_reset_software_upgrade, addresses);
+                LogSWUpgradeEventList(cookie, result, LogEventCode.SWUpgradeReset, addresses);
             }
         }
 
@@ -359,14 +359,14 @@ namespace BELROBEX.InventoryManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
             finally
             {
                 stopWatch.Stop();
                 Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "Fallback finished : result = {0} (time in method: {1})",
                     result, stopWatch.ElapsedMilliseconds);
-                LogSWUpgradeEventList(cookie, result, LogEventCode.Iq_sw_fall_back_software_upgrade, addresses);
+                LogSWUpgradeEventList(cookie, result, LogEventCode.SWRevertFW, addresses);
             }
         }
 
@@ -424,7 +424,7 @@ namespace BELROBEX.InventoryManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
             finally
             {
@@ -526,14 +526,14 @@ namespace BELROBEX.InventoryManager
                         {
                             // An address that no entry point resolves gets its own error, and the
                             // remaining addresses are still processed.
-                            result.AddErrorCode(new IMMethodResult(IMErrorCode.FailToGetLogfiles, pair.ToString()));
+                            result.AddErrorCode(new IMMethodResult(IMErrorCode.downloadFileFails, pair.ToString()));
                         }
                     }
                 }
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
             finally
             {
@@ -626,7 +626,7 @@ namespace BELROBEX.InventoryManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
                 return logfileResults;
             }
             finally
@@ -707,7 +707,7 @@ namespace BELROBEX.InventoryManager
             catch (Exception e)
             {
                 Logging.Write(Tracer.InventoryManager, TracingLevel.Information, e.Message);
-                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.UnexpectedException, e.ToString()));
+                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.unknownException, e.ToString()));
                 return availableVersions;
             }
             finally
@@ -904,7 +904,7 @@ namespace BELROBEX.InventoryManager
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.UnexpectedException, ex.ToString()));
+                result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
 
             stopWatch.Stop();

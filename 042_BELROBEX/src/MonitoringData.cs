@@ -53,6 +53,7 @@ namespace BELROBEX
             SLan = 1,
             Pseudowire = 2,
             AccessExternalLan = 3,
+            Radio = 4,
             //End of List
         }
 
@@ -70,6 +71,7 @@ namespace BELROBEX
             Ring = 1,
             Mesh = 2,
             SubRing = 3,
+            None = 4,
             //End of List
         }
 
@@ -85,7 +87,7 @@ namespace BELROBEX
             foreach (ErrorCode ec in result.ErrorCodes)
             {
                 // First() throws if a matching-code error has no parameters.
-                if (ec.Domain == ErrorCode.ErrorDomain.NetworkConfiguration && ec.SimpleCode == (int) NCErrorCode.LABEL_UNAVAILABLE &&
+                if (ec.Domain == ErrorCode.ErrorDomain.NetworkConfiguration && ec.SimpleCode == (int) NCErrorCode.mplsLabelNotAvailable &&
                     (ec.Parameters.First() == label.ToString()))
 
                 {
@@ -94,7 +96,7 @@ namespace BELROBEX
             }
             if (!isEcAlreadyThere)
             {
-                result.AddErrorCode(new NCMethodResult( NCErrorCode.LABEL_UNAVAILABLE, label));
+                result.AddErrorCode(new NCMethodResult( NCErrorCode.mplsLabelNotAvailable, label));
             }
         }
     }

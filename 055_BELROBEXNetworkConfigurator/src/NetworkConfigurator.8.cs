@@ -61,7 +61,7 @@ namespace BELROBEX.NetworkConfigurator
                         var connection = FindElement<IConnection>(cloudAddress);
                         if (connection == null)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.ConnectionNotFound, cloudAddress));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.connectionNotFound, cloudAddress));
                         }
                         else
                         {
@@ -144,7 +144,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception e)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InternalError, e.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, e.ToString()));
                 }
                 finally
                 {
@@ -165,7 +165,7 @@ namespace BELROBEX.NetworkConfigurator
             {
                 // The audit log event is written outside the lock and only when the whole delete
                 // succeeded.
-                LogHelper.AddLogEvent(cookie, LogEventCode.DeletedTopology, cloudAddress, GetTopologyName(topoType));
+                LogHelper.AddLogEvent(cookie, LogEventCode.NCDeleteConnection, cloudAddress, GetTopologyName(topoType));
             }
 
             return modifiedNodeAddresses;
@@ -219,7 +219,7 @@ namespace BELROBEX.NetworkConfigurator
                     var connection = FindElement<IConnection>(cloudAddress);
                     if (connection == null)
                     {
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.ObjectNotFound, cloudAddress));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.connectionNotFound, cloudAddress));
                     }
                     else
                     {
@@ -241,7 +241,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception e)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InternalError, e.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, e.ToString()));
                 }
             }
 
@@ -251,7 +251,7 @@ namespace BELROBEX.NetworkConfigurator
                       stopWatch.ElapsedMilliseconds);
             // The dependency log event is written whether or not the check succeeded; topoType
             // stays empty for connections that are not Xtran connections.
-            LogHelper.AddLogEvent(cookie, LogEventCode.ConnectionDependency, cloudAddress, topoType);
+            LogHelper.AddLogEvent(cookie, LogEventCode.NCCanDeleteConnection, cloudAddress, topoType);
 
             return success;
         }
@@ -279,7 +279,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception e)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InternalError, e.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, e.ToString()));
                 }
             }
 
@@ -314,7 +314,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception e)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InternalError, e.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, e.ToString()));
                 }
             }
 
@@ -351,7 +351,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception e)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InternalError, e.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, e.ToString()));
                 }
             }
             Logging.Write(KnownTracer.WCF, TracingLevel.Information,
@@ -369,7 +369,7 @@ namespace BELROBEX.NetworkConfigurator
             return new ConnectionBasicInfo
             {
                 Address = connection.Address,
-                TopologyType = (connection.ConnectionType == NCDefinitions.ConnectionTypes.TUNNEL_TYPE_EXTERNAL ? "TunnelTypeExternal" : connection.ConnectionInfo.TopologyType.ToString())
+                TopologyType = (connection.ConnectionType == NCDefinitions.ConnectionTypes.ExternalLan ? "TunnelTypeExternal" : connection.ConnectionInfo.TopologyType.ToString())
             };
         }
 
@@ -456,11 +456,11 @@ namespace BELROBEX.NetworkConfigurator
                         var serviceToDelete = FindElement<IService>(serviceAddress);
                         if (serviceToDelete == null)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.ServiceNotFound, serviceAddress));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.serviceNotFound, serviceAddress));
                         }
                         else if (serviceToDelete.IsChildService)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.ServiceIsChildService, serviceAddress));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.childServiceMustBeDeletedByDeletingTheParent, serviceAddress));
                         }
                         else
                         {
@@ -485,7 +485,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception e)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InternalError, e.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, e.ToString()));
                 }
                 finally
                 {
@@ -501,7 +501,7 @@ namespace BELROBEX.NetworkConfigurator
             if (result.Success)
             {
                 var serviceName = GetReadableElementName(serviceType);
-                LogHelper.AddLogEvent(cookie, LogEventCode.DeletedService, serviceAddress, serviceName + vlanInfoString,
+                LogHelper.AddLogEvent(cookie, LogEventCode.NCDeleteService, serviceAddress, serviceName + vlanInfoString,
                     vlanInfoString);
             }
 
@@ -670,7 +670,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception e)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InternalError, e.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, e.ToString()));
                 }
             }
             stopWatch.Stop();
@@ -699,7 +699,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 catch (Exception e)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.InternalError, e.ToString()));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.unknownException, e.ToString()));
                 }
             }
             stopWatch.Stop();

@@ -89,7 +89,7 @@ namespace BELROBEX.NetworkMonitor
                     DomainEvents.Raise(new ServiceModifiedDomainEvent
                     {
                         ModifiedService = this,
-                        ModificationType = ServiceModificationType.PriorityModified
+                        ModificationType = ServiceModificationType.ModifyPriority
                     });
                 }
             }
@@ -166,7 +166,7 @@ namespace BELROBEX.NetworkMonitor
             DomainEvents.Raise(new ServiceModifiedDomainEvent
             {
                 ModifiedService = this,
-                ModificationType = ServiceModificationType.McpConnection
+                ModificationType = ServiceModificationType.ModifyTunnels
             });
         }
 
@@ -181,7 +181,7 @@ namespace BELROBEX.NetworkMonitor
             DomainEvents.Raise(new ServiceModifiedDomainEvent
             {
                 ModifiedService = this,
-                ModificationType = ServiceModificationType.McpConnection
+                ModificationType = ServiceModificationType.ModifyTunnels
             });
         }
 
@@ -472,7 +472,7 @@ namespace BELROBEX.NetworkMonitor
             {
                 // Only the first measurement that still monitors the service is named in the
                 // error, even when there are several.
-                result.AddErrorCode(new NMMethodResult(NMErrorCode.ElementIsUsed, ElementAddress, lmForService[0].Address));
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.deleteServiceFailedDeteleLinkedMeasurementsFirst, ElementAddress, lmForService[0].Address));
             }
         }
     }

@@ -134,7 +134,7 @@ namespace BELROBEX.WizardConnection
 
                 if (anotherConnection != null && anotherConnection != xtranConnection)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.LanConnExists, anotherAddress));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.connectionAlreadyExists, anotherAddress));
                 }
             }
 
@@ -142,8 +142,8 @@ namespace BELROBEX.WizardConnection
             {
                 if (result.Success)
                 {
-                    if (topologyType == NCDefinitions.TopologyTypes.SubRingTopology ||
-                        topologyType == NCDefinitions.TopologyTypes.SubAddDropRingTopology)
+                    if (topologyType == NCDefinitions.TopologyTypes.SubRing ||
+                        topologyType == NCDefinitions.TopologyTypes.SubRing)
                     {
                         // Sub-rings need their master ring before anything else is set; the cast
                         // gives null for non-ring connections.
@@ -226,7 +226,7 @@ namespace BELROBEX.WizardConnection
                                     }
                                     else
                                     {
-                                        result.AddErrorCode(new NCMethodResult(NCErrorCode.ChosenLinkDontMatch));
+                                        result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalLSPNonAdjacentLinksInserted));
                                     }
                                 }
                             }
@@ -242,7 +242,7 @@ namespace BELROBEX.WizardConnection
                             wizardDataHandler.ConnectionWizardStepSelection ==
                             ConnectionWizardDataHandler.ConnectionWizardStep.VerifyConnection)
                         {
-                            result.AddErrorCode(new NCMethodResult(NCErrorCode.ChosenLinkDontMatch));
+                            result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalLSPNonAdjacentLinksInserted));
                         }
 
                         if (result.Success)
@@ -276,8 +276,8 @@ namespace BELROBEX.WizardConnection
 
                         if (result.Success)
                         {
-                            if (topologyType == NCDefinitions.TopologyTypes.SubRingTopology ||
-                                topologyType == NCDefinitions.TopologyTypes.SubAddDropRingTopology)
+                            if (topologyType == NCDefinitions.TopologyTypes.SubRing ||
+                                topologyType == NCDefinitions.TopologyTypes.SubRing)
                             {
                                 DeserializeRingConnection(wizardDataHandler, xtranConnection, ref result);
                             }
@@ -295,14 +295,14 @@ namespace BELROBEX.WizardConnection
                     {
                         // The given nodes or links could not all be resolved, or an earlier check
                         // failed.
-                        result.AddErrorCode(new NCMethodResult(NCErrorCode.ConnectionNotAllowed));
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.connectionNotAvailable));
                         return;
                     }
                 }
                 else
                 {
                     // A connection needs at least one node and one link.
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.ConnectionNotAllowed));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.connectionNotAvailable));
                 }
             }
         }

@@ -168,7 +168,7 @@ namespace BELROBEX.NetworkConfigurator.ExtensionMethods
             bool illegal = name.IndexOfAny(illegalChars) >= 0;
             if (illegal)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.IllegalCharacterNotAllowedInName, name));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalCharactersInName, name));
             }
 
             return illegal;
@@ -235,7 +235,7 @@ namespace BELROBEX.NetworkConfigurator.ExtensionMethods
                     originallyEmptyScenario = true;
                 }
 
-                SubScenario persist = new SubScenario(scenario.Address, SubScenarioAction.PersistAll, scenario.Address);
+                SubScenario persist = new SubScenario(scenario.Address, SubScenarioAction.PersistConfiguration, scenario.Address);
                 // Add the synchronisation steps from the second up to the second-last, one at a time; the first and last are not added here
                 if (originallyEmptyScenario)
                 {
