@@ -43,8 +43,9 @@ namespace BELROBEX.Common
             if (shortCategoryNames == null)
             {
                 // Levels are padded to seven characters and most tracers to five so the columns
-                // line up; a few entries are longer.
-                shortCategoryNames = new Dictionary<string, string>();
+                // line up; a few entries are longer. The table is filled before it is published, so
+                // a formatter on another thread never sees it half filled.
+                Dictionary<string, string> shortCategoryNames = new Dictionary<string, string>();
                 shortCategoryNames.Add(TracingLevel.Debug.ToString(), "DEBUG  ");
                 shortCategoryNames.Add(TracingLevel.Warning.ToString(), "WARNING");
                 shortCategoryNames.Add(TracingLevel.Information.ToString(), "INFO   ");
@@ -69,6 +70,7 @@ namespace BELROBEX.Common
                 shortCategoryNames.Add(KnownTracer.DatabaseServer.ToString(), "DBSRV ");                
                 shortCategoryNames.Add(KnownTracer.OmsConsole.ToString(), "CONS  ");                
                 shortCategoryNames.Add(KnownTracer.ElementPoller.ToString(), "EP   ");                
+                BelrobexLogFormatter.shortCategoryNames = shortCategoryNames;
             }
         }
 
