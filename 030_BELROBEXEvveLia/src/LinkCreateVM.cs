@@ -1,4 +1,3 @@
-using DevExpress.Data.Utils.ServiceIndicators;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 using GalaSoft.MvvmLight.Command;

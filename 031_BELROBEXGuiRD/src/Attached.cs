@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Windows;
-using DevExpress.Data.TreeList;
 using DevExpress.Xpf.Grid;
 
 namespace BELROBEX.GuiRD
