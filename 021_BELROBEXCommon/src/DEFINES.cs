@@ -9,5 +9,12 @@ namespace BELROBEX.Common
         /// Pause of the model updater thread between two passes, in milliseconds.
         /// </summary>
         public const int MODEL_UPDATER_INTERVAL = 100;
+
+        /// <summary>
+        /// The SNMPv3 user names (encrypted) of the standard and the DES device users; the element
+        /// manager sets them from its settings.
+        /// </summary>
+        public static string SNMP_USER_BUNKERHILL;
+        public static string SNMP_DES_USER_BUNKERHILL;
     }
 }

@@ -142,7 +142,7 @@ namespace BELROBEX.SNMP
         /// </summary>
         public void Addv3TrapUser(byte[] engineId, SNMPSecurityParameters securityParameters)
         {
-            manager_Dart.Addv3TrapUser(engineId, securityParameters.SNMPUser, securityParameters.SNMPAuthPassword, securityParameters.SNMPAuthProt, securityParameters.SNMPPrivPassword, securityParameters.SNMPPrivProt);
+            manager_Dart.Addv3TrapUser(engineId, securityParameters.SNMPUser, securityParameters.SNMPAuthPassword, (Dart.Snmp.AuthenticationProtocol)securityParameters.SNMPAuthProt, securityParameters.SNMPPrivPassword, (Dart.Snmp.PrivacyProtocol)securityParameters.SNMPPrivProt);
         }
 
         public void Removev3TrapUser(byte[] engineId)
@@ -160,7 +160,7 @@ namespace BELROBEX.SNMP
 
         public void SetSecurityParameters(SNMPSecurityParameters securityParameters)
         {
-            manager_Dart.SetSecurityParameters(securityParameters.UseSNMPv2, securityParameters.SNMPCommunity, securityParameters.SNMPUser, securityParameters.SNMPAuthPassword, securityParameters.SNMPAuthProt, securityParameters.SNMPPrivPassword, securityParameters.SNMPPrivProt, securityParameters.ContextName);
+            manager_Dart.SetSecurityParameters(securityParameters.UseSNMPv2, securityParameters.SNMPCommunity, securityParameters.SNMPUser, securityParameters.SNMPAuthPassword, (Dart.Snmp.AuthenticationProtocol)securityParameters.SNMPAuthProt, securityParameters.SNMPPrivPassword, (Dart.Snmp.PrivacyProtocol)securityParameters.SNMPPrivProt, securityParameters.ContextName);
         }
 
         /// <summary> Converts a value from a snmptype to a .net type </summary>

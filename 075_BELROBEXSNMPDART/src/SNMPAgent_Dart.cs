@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using Dart.Snmp;
+using IPEndPoint = System.Net.IPEndPoint;
+using SNMPType = BELROBEX.Common.SNMPType;
 
 namespace BELROBEX.SNMP.DART
 {

@@ -8,6 +8,7 @@ namespace BELROBEX.SNMP.DART
   /// </summary>
   public enum SNMPErrorCode
   {
+    Success                  = 0x0000,      //no error
     unknownException         = 0x0001,      //unexpected error    
     snmpConnectionException  = 0x0002,      //snmp library returns exception type   
     dartErrorCode            = 0x0003,      //snmp library return an error code  

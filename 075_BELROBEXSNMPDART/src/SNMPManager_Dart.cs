@@ -12,6 +12,7 @@ using System.Threading;
 using Dart.Snmp;
 
 using Microsoft.Practices.EnterpriseLibrary.Logging;
+using SNMPType = BELROBEX.Common.SNMPType;
 
 namespace BELROBEX.SNMP.DART
 {
@@ -347,7 +348,7 @@ namespace BELROBEX.SNMP.DART
             else
             {
                 // Unsupported types send nothing.
-                errorCode = (Int32)SnmpErrorCode.WriteCastingError;
+                errorCode = (Int32)SNMPErrorCode.invalidCastException;
             }
         }
 
@@ -414,7 +415,7 @@ namespace BELROBEX.SNMP.DART
                 ResponseMessage response = CommitMessages(getMessage, ipAddress, ref errorCode);
                 // Any failure returns default(T). Only errorCode tells a real zero or null from a
                 // failure.
-                if (errorCode == (Int32)SnmpErrorCode.Success && response != null)
+                if (errorCode == (Int32)SNMPErrorCode.Success && response != null)
                 {
                     if (response.Variables.Count > 0)
                     {
@@ -429,7 +430,7 @@ namespace BELROBEX.SNMP.DART
                                     "Returned wrong SNMP type for oid {0} : {1} from {2} Context {3}", oid,
                                     response.Variables[0].Value.GetType(), ipAddress, contextName);
                             }
-                            errorCode = (Int32)SnmpErrorCode.WrongSnmpVersion;
+                            errorCode = (Int32)SNMPErrorCode.noSuchInstance;
                         }
                         else
                         {
@@ -449,7 +450,7 @@ namespace BELROBEX.SNMP.DART
                             Logging.Write(KnownTracer.SNMP, TracingLevel.Error,
                                     "Dart returned no value for oid {0} from {1} Context {2}", oid, ipAddress, contextName);
                         }
-                        errorCode = (Int32)SnmpErrorCode.EmptyResponse;
+                        errorCode = (Int32)SNMPErrorCode.invalidResponseReceived;
                     }
                 }
 
@@ -498,7 +499,7 @@ namespace BELROBEX.SNMP.DART
                 getBulkMessage.Variables.Add(variable);
                 getBulkMessage.Repetitions = tableRepetitions;
                 ResponseMessage response = CommitMessages(getBulkMessage, ipAddress, ref errorCode);
-                if (errorCode != (Int32)SnmpErrorCode.Success || response == null)
+                if (errorCode != (Int32)SNMPErrorCode.Success || response == null)
                 {
                     break;
                 }
@@ -550,7 +551,7 @@ namespace BELROBEX.SNMP.DART
                 getBulkMessage.Variables.Add(variable);
                 getBulkMessage.Repetitions = tableRepetitions;
                 ResponseMessage response = CommitMessages(getBulkMessage, ipAddress, ref errorCode);
-                if (errorCode != (Int32)SnmpErrorCode.Success || response == null)
+                if (errorCode != (Int32)SNMPErrorCode.Success || response == null)
                 {
                     break;
                 }
@@ -643,7 +644,7 @@ namespace BELROBEX.SNMP.DART
                 getBulkMessage.Variables.Add(variable);
                 getBulkMessage.Repetitions = tableRepetitions;
                 ResponseMessage response = CommitMessages(getBulkMessage, ipAddress, ref errorCode);
-                if (errorCode != (Int32)SnmpErrorCode.Success || response == null)
+                if (errorCode != (Int32)SNMPErrorCode.Success || response == null)
                 {
                     break;
                 }
@@ -754,7 +755,7 @@ namespace BELROBEX.SNMP.DART
             {
                 Stopwatch stopWatch = new Stopwatch();
                 tryAgain = true;
-                errorCode = (Int32)SnmpErrorCode.Success;
+                errorCode = (Int32)SNMPErrorCode.Success;
 
                 if (retries > 0)
                 {
@@ -812,7 +813,7 @@ namespace BELROBEX.SNMP.DART
                             {
                                 // A non-empty report flag counts as a failure. tryAgain stays
                                 // true, so the request is resent while attempts remain.
-                                errorCode = (Int32)SnmpErrorCode.AuthenticationError;
+                                errorCode = (Int32)SNMPErrorCode.snmpSecurityException;
 
                                 if (loggingEnabled)
                                 {
@@ -827,7 +828,7 @@ namespace BELROBEX.SNMP.DART
                         case ErrorStatus.AuthorizationError:
                             // These error can occur in the agent when we are not allowed to write a certain value,
                             // And they are mapped to specific error codes in the driver.
-                            errorCode = (Int32)SnmpErrorCode.WriteValueRejected;
+                            errorCode = (Int32)SNMPErrorCode.authorizationException;
 
                             if (loggingEnabled)
                             {
@@ -840,7 +841,7 @@ namespace BELROBEX.SNMP.DART
                             break;
 
                         default:
-                            errorCode = (Int32)SnmpErrorCode.ServerException;
+                            errorCode = (Int32)SNMPErrorCode.dartErrorCode;
 
                             if (loggingEnabled)
                             {
@@ -858,7 +859,7 @@ namespace BELROBEX.SNMP.DART
                     stopWatch.Stop();
                     // Any exception, including a read timeout, is reported with this same code for
                     // reads and writes. response keeps whatever an earlier attempt produced.
-                    errorCode = (Int32)SnmpErrorCode.WriteValueRejected;
+                    errorCode = (Int32)SNMPErrorCode.authorizationException;
                     if (loggingEnabled)
                     {
                         String variables = message.Variables.ToCommaSeparatedString();
@@ -942,7 +943,7 @@ namespace BELROBEX.SNMP.DART
             }
             if (!isValid)
             {
-                errorCode = (Int32)SnmpErrorCode.InvalidResponse;
+                errorCode = (Int32)SNMPErrorCode.invalidResponseReceived;
             }
             return isValid;
         }
