@@ -24,6 +24,8 @@ using Tasks = System.Threading.Tasks;
 namespace BELROBEX.SNMPNorthbound
 {
     using Common = BELROBEX.Common;
+    using AuthenticationProtocol = Dart.Snmp.AuthenticationProtocol;
+    using PrivacyProtocol = Dart.Snmp.PrivacyProtocol;
 
     public class SNMPNorthbound : WCFSNMPNorthboundServer, ISNMPNorthbound
     {
@@ -181,9 +183,13 @@ namespace BELROBEX.SNMPNorthbound
                         alarmServer.Dispose();
                     }
                 }
-                Type type = Type.GetTypeFromProgID("HNetCfg.FwPolicy2");
-                INetFwPolicy2 policy = (INetFwPolicy2)Activator.CreateInstance(type);
-                policy.Rules.Remove(TrapRuleName);
+                // The Windows firewall (a COM server) exists only on Windows.
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                {
+                    Type type = Type.GetTypeFromProgID("HNetCfg.FwPolicy2");
+                    INetFwPolicy2 policy = (INetFwPolicy2)Activator.CreateInstance(type);
+                    policy.Rules.Remove(TrapRuleName);
+                }
                 this.IsDisposed = true;
             }
         }
@@ -249,6 +255,11 @@ namespace BELROBEX.SNMPNorthbound
                 port = this.SnmpRedundantPortNumber.ToString();
             }
             else
+            {
+                return;
+            }
+            // The Windows firewall (a COM server) exists only on Windows.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
             {
                 return;
             }
