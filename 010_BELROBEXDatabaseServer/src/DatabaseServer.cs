@@ -692,7 +692,7 @@ namespace BELROBEX.DatabaseServer
 			catch (Exception ex)
 			{
 				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "SaveGuiViewToDataBase: ERROR {0}", ex.Message);
-				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.ftpClientConnectFailed, ex.ToString()));
+				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.generalExceptionInMethod, ex.ToString()));
 			}
 			finally
 			{
@@ -766,7 +766,7 @@ namespace BELROBEX.DatabaseServer
 			catch (Exception ex)
 			{
 				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "GetAllGuiViews: ERROR {0}", ex.Message);
-				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.ftpClientConnectFailed, ex.ToString()));
+				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.generalExceptionInMethod, ex.ToString()));
 				return guiViewsInGui;
 			}
 		}
@@ -799,7 +799,7 @@ namespace BELROBEX.DatabaseServer
 			catch (Exception ex)
 			{
 				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "RetrieveDefaultGuiViewFromDataBase: ERROR {0}", ex.Message);
-				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.ftpClientConnectFailed, ex.ToString()));
+				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.generalExceptionInMethod, ex.ToString()));
 				return false;
 			}
 		}
@@ -846,7 +846,7 @@ namespace BELROBEX.DatabaseServer
 			}
 			catch (Exception ex)
 			{
-				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.ftpClientConnectFailed, ex.ToString()));
+				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.generalExceptionInMethod, ex.ToString()));
 			}
 			finally
 			{
@@ -924,7 +924,7 @@ namespace BELROBEX.DatabaseServer
 			catch (Exception ex)
 			{
 				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "RetrieveGuiViewFromDataBase: ERROR {0}", ex.Message);
-				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.ftpClientConnectFailed, ex.ToString()));
+				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.generalExceptionInMethod, ex.ToString()));
 			}
 		}
 
@@ -946,7 +946,7 @@ namespace BELROBEX.DatabaseServer
 			catch (Exception ex)
 			{
 				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "GetAllGroupsWithData: ERROR {0}", ex.Message);
-				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.ftpClientConnectFailed, ex.ToString()));
+				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.generalExceptionInMethod, ex.ToString()));
 				return new Dictionary<int, string>();
 			}
 		}
@@ -1164,7 +1164,7 @@ namespace BELROBEX.DatabaseServer
 			catch (Exception ex)
 			{
 				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "InsertUpdateLayoutForUser: ERROR {0}", ex.Message);
-				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.ftpClientConnectFailed, ex.ToString()));
+				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.generalExceptionInMethod, ex.ToString()));
 				return -1;
 			}
 		}
@@ -1189,7 +1189,7 @@ namespace BELROBEX.DatabaseServer
 			catch (Exception ex)
 			{
 				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "GetLayoutForUser: ERROR {0}", ex.Message);
-				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.ftpClientConnectFailed, ex.ToString()));
+				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.generalExceptionInMethod, ex.ToString()));
 				return null;
 			}
 		}
@@ -1208,7 +1208,7 @@ namespace BELROBEX.DatabaseServer
 			catch (Exception ex)
 			{
 				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "DeleteLayoutsForUser: ERROR {0}", ex.Message);
-				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.ftpClientConnectFailed, ex.ToString()));
+				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.generalExceptionInMethod, ex.ToString()));
 			}
 		}
 
@@ -1616,7 +1616,7 @@ namespace BELROBEX.DatabaseServer
 			else
 			{
 				Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Warning, "TransactionLock timeout {0}", LockTimeout);
-				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.ftpClientConnectFailed));
+				result.AddErrorCode(new DBSMethodResult(DBSErrorCode.generalExceptionInMethod));
 			}
 		}
 
