@@ -1,6 +1,6 @@
 using System.Windows;
 using DevExpress.Diagram.Core;
-using DevExpress.Mvvm.UI;
+using DevExpress.Mvvm.UI.Native;
 using DevExpress.Xpf.Diagram.Themes;
 
 namespace DevExpress.Xpf.Diagram {

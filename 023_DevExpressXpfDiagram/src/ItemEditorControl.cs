@@ -6,7 +6,7 @@ using System.Windows.Media;
 using DevExpress.Diagram.Core;
 using DevExpress.Diagram.Core.Native;
 using DevExpress.Mvvm.Native;
-using DevExpress.Mvvm.UI;
+using DevExpress.Mvvm.UI.Native;
 using DevExpress.Xpf.Diagram.Native;
 using DevExpress.Xpf.Diagram.Themes;
 
