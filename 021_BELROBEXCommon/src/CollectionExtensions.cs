@@ -27,6 +27,15 @@ namespace BELROBEX.Common
         }
 
         /// <summary>
+        /// The value of the key, or the given default when the key is missing.
+        /// </summary>
+        public static TValue GetOrDefault<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue defaultValue)
+        {
+            TValue value;
+            return dictionary.TryGetValue(key, out value) ? value : defaultValue;
+        }
+
+        /// <summary>
         /// Adds every pair; a key already present gets the new value.
         /// </summary>
         public static void AddRange<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, IEnumerable<KeyValuePair<TKey, TValue>> pairs)

@@ -9,5 +9,10 @@ namespace BELROBEX.Common
         /// Pause of the model updater thread between two passes, in milliseconds.
         /// </summary>
         public const int MODEL_UPDATER_INTERVAL = 100;
+
+        /// <summary>
+        /// Time-out of the components' lock waits, in milliseconds; the managers set it from their settings.
+        /// </summary>
+        public static int LOCK_TIMEOUT = 540000;
     }
 }

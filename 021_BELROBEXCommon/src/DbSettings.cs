@@ -58,6 +58,19 @@ namespace BELROBEX.Common
             };
         }
 
+        /// <summary>
+        /// The MySQL connection string of these settings (server, database, user, password); missing parts stay empty.
+        /// </summary>
+        public string ToConnectionString()
+        {
+            DbConnectionStringBuilder builder = new DbConnectionStringBuilder();
+            builder["Server"] = DatabaseServer ?? string.Empty;
+            builder["Database"] = DatabaseFile ?? string.Empty;
+            builder["uid"] = User ?? string.Empty;
+            builder["Password"] = Password ?? string.Empty;
+            return builder.ConnectionString;
+        }
+
         private static string GetValue(DbConnectionStringBuilder builder, params string[] keys)
         {
             foreach (string key in keys)

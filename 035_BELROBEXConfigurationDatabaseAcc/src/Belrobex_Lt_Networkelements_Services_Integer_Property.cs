@@ -7,7 +7,6 @@ using Devart.Data.Linq;
 using Devart.Data.Linq.Mapping;
 using Devart.Data.MySql;
 using Devart.Data.MySql.Linq;
-using Devart.Data.MySql.Linq.Dynamic;
 
 namespace BELROBEX.ConfigurationDatabaseAccess
 {

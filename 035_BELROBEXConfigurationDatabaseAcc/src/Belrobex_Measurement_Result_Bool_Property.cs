@@ -1,5 +1,3 @@
-using ICommonDataBase;
-using BelrobexExceptionHandler;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -9,8 +9,6 @@ using System.Data.Common;
 using System.Xml.Linq;
 using Devart.Data.MySql;
 using Devart.Data.MySql.Linq;
-using BelrobexExceptionHandler;
-using ICommonDataBase;
 using Microsoft.Practices.Unity;
 
 

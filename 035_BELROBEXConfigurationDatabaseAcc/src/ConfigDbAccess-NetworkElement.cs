@@ -1,5 +1,4 @@
 using Devart.Data.Linq;
-using Quavanex.Database;
 using Quavanex.Linq;
 using BELROBEX.Common;
 using System;

@@ -11,7 +11,7 @@ using System.Xml.Serialization;
 using System.Data.Common;
 using System.IO;
 using System.Security.Cryptography;
-using IocContainer;
+using BELROBEX.IocContainer;
 using System.Diagnostics;
 using System.Globalization;
 using System.Linq.Expressions;

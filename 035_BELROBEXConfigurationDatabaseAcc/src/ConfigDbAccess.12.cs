@@ -6,10 +6,8 @@ using System.Data.Odbc;
 using System.Linq.Expressions;
 using BELROBEX.Common;
 using System.Diagnostics;
-using BELROBEX.ConfigurationDatabaseAccess.ProcedureWrappers;
 using System.Data;
 using Devart.Data.MySql;
-using BELROBEX.ConfigurationDatabaseAccess.GroupingHelper;
 
 namespace BELROBEX.ConfigurationDatabaseAccess
 {

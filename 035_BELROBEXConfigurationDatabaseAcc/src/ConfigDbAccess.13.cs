@@ -4,11 +4,6 @@ using System.Linq;
 using BELROBEX.Common;
 using System.Runtime.Caching;
 using System.Diagnostics;
-using BELROBEX.Common.BOG;
-using BELROBEX.Common.BOG.Conversion;
-using BELROBEX.Common.ConfigurationData;
-using BELROBEX.Common.EventData;
-using ErrorCodes;
 using Devart.Data.Linq;
 
 namespace BELROBEX.ConfigurationDatabaseAccess

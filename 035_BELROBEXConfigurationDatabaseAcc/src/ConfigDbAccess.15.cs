@@ -5,7 +5,6 @@ using System.Linq;
 using Devart.Data.MySql;
 using System.Data;
 using BELROBEX.Common;
-using BELROBEX.IConfigurationDatabaseAccess;
 
 namespace BELROBEX.ConfigurationDatabaseAccess
 {

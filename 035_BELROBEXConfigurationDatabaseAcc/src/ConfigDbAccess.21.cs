@@ -5,7 +5,7 @@ using System.Linq;
 using System.Data;
 using Quavanex.Linq;
 using Devart.Data.Linq;
-using IocContainer;
+using BELROBEX.IocContainer;
 using BELROBEX.Common;
 using ICSharpCode.SharpZipLib;
 namespace BELROBEX.ConfigurationDatabaseAccess

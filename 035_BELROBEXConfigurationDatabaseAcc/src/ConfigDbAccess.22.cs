@@ -2,8 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Devart.Data.Linq;
-using BELROBEX.ErrorCodes;
-using Common;
+using BELROBEX.Common;
 using System.Xml.Serialization;
 using ICSharpCode.SharpZipLib.Zip;
 using ICSharpCode.SharpZipLib.Core;
@@ -139,29 +138,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         private static readonly Func<ConfigDatabaseDataContext, int, IQueryable<Belrobex_Lsp>> compiledGetLSPById =
             CompiledQuery.Compile((ConfigDatabaseDataContext ctx, int LSPId) =>
                 from i in ctx.Belrobex_Lsps where i.Lsp_Id == LSPId select i);
-        private static readonly Func<ConfigDatabaseDataContext, int, IQueryable<Belrobex_Servicedependantproperty>> compiledServiceDependantPropertyById =
-            CompiledQuery.Compile((ConfigDatabaseDataContext ctx, int serviceDepProp_Id) =>
-                from i in ctx.Belrobex_Servicedependantproperties where i.ServiceDepProp_Id == serviceDepProp_Id select i);
-        private static readonly Func<ConfigDatabaseDataContext, IQueryable<Belrobex_Servicedependantproperty>> compiledGetAllServiceDependantProperties =
-            CompiledQuery.Compile((ConfigDatabaseDataContext ctx) =>
-                from i in ctx.Belrobex_Servicedependantproperties select i);
 
-        private static readonly Func<ConfigDatabaseDataContext, int, IQueryable<Belrobex_Extlantermination>> compiledExternalLanTerminationById =
-            CompiledQuery.Compile((ConfigDatabaseDataContext ctx, int extLanTermId) =>
-                from i in ctx.Belrobex_Extlanterminations where i.ExtLanTerm_Id == extLanTermId select i);
-        private static readonly Func<ConfigDatabaseDataContext, IQueryable<Belrobex_Extlantermination>> compiledGetAllExternalLanTerminations =
-            CompiledQuery.Compile((ConfigDatabaseDataContext ctx) =>
-                from i in ctx.Belrobex_Extlanterminations select i);
-        private static readonly Func<ConfigDatabaseDataContext, IQueryable<Belrobex_Daemon>> compiledGetAllDaemons =
-            CompiledQuery.Compile((ConfigDatabaseDataContext ctx) =>
-                from i in ctx.Belrobex_Daemons select i);
-        /// <summary>
-        /// Returns the daemons that belong to one master boot daemon, via
-        /// Lnk_Belrobex_MasterBootDaemon.
-        /// </summary>
-        private static readonly Func<ConfigDatabaseDataContext, int, IQueryable<Belrobex_Daemon>> compiledGetAllDaemonsByMasterBootDaemonId =
-            CompiledQuery.Compile((ConfigDatabaseDataContext ctx, int masterBootDaemonId) =>
-                from i in ctx.Belrobex_Daemons where i.Lnk_Belrobex_MasterBootDaemon == masterBootDaemonId select i);
 
         private static readonly Func<ConfigDatabaseDataContext, IQueryable<Belrobex_Feature_Toggle>> compiledGetAllFeatureToggles =
             CompiledQuery.Compile((ConfigDatabaseDataContext ctx) =>
@@ -335,15 +312,6 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         private static readonly Func<ConfigDatabaseDataContext, IQueryable<Belrobex_Vlan>> compiledGetAllVlans =
             CompiledQuery.Compile((ConfigDatabaseDataContext ctx) =>
                 from i in ctx.Belrobex_Vlans select i);
-        #endregion
-        #region Backup & Restore
-
-        /// <summary>
-        /// Static readonly and set to false at declaration, so it stays false for the life of the
-        /// process. It is fixed for all instances and cannot be toggled at run time.
-        /// </summary>
-        private static readonly bool isMeasuredModelSerializing = false;
-
         #endregion
     }
 }

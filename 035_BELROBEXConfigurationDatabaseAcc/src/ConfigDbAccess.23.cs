@@ -2,16 +2,9 @@ using System;
 using System.Data.SqlClient;
 using System.Security.Authentication;
 using System.Runtime.Serialization.Formatters.Binary;
-using Common.Handlers;
-using Common.Types;
-using ErrorCodes;
-using BELROBEX.DatabaseModel.MySQL;
-using BELROBEX.DatabaseModel.MySQL.ViewConnections;
 using System.Data.OleDb;
 using Devart.Data.MySql.Linq;
-using Common.Exceptions.DbAccess;
 using Devart.Data.Linq.Mapping;
-using BELROBEX.DatabaseModel.MySQL.ViewViews;
 using Devart.Data.Linq;
 
 namespace BELROBEX.ConfigurationDatabaseAccess

@@ -1,16 +1,10 @@
 namespace BELROBEX.ConfigurationDatabaseAccess
 {
     using BELROBEX.Common;
-    using BELROBEX.Common.ExtensionMethods;
-    using BELROBEX.Common.FileRepository;
     using Devart.Data;
     using Devart.Data.Linq;
     using Devart.Data.Linq.Mapping;
-    using BELROBEX.Common.Globals;
-    using BELROBEX.Common.Modeling;
     using Quavanex.Linq;
-    using BELROBEX.Common.NetworkDataCache;
-using BELROBEX.Common.Monitoring;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -23,119 +17,31 @@ using System.Linq;
     {
         #region Compiled Queries
 
-        /// <summary>
-        /// Compiled once per process and shared by all instances; every call must pass a live
-        /// context, since the delegate holds none.
-        /// </summary>
-        static Func<ConfigDatabaseDataContext, int, IQueryable<Belrobex_Component_Setting>> compiledGetAllComponentSetting = CompiledQuery.Compile((ConfigDatabaseDataContext context, int componentId)
-            => (from compSetting in context.Belrobex_Component_Settings
-                where compSetting.Lnk_Belrobex_Components == componentId
-                select compSetting));
-
-        /// <summary>
-        /// Matches on both component and key; InsertBelrobexComponentSetting relies on it to decide
-        /// between insert and update.
-        /// </summary>
-        static Func<ConfigDatabaseDataContext, int, string, IQueryable<Belrobex_Component_Setting>> compiledGetComponentSettingByComponentAndKey = CompiledQuery.Compile((ConfigDatabaseDataContext context, int componentId, string key)
-            => (from compSetting in context.Belrobex_Component_Settings
-                where compSetting.Comp_Setting_Key == key && compSetting.Lnk_Belrobex_Components == componentId
-                select compSetting));
 
 
-        static Func<ConfigDatabaseDataContext, int, IQueryable<Belrobex_Accessexternallan>> compiledAccessExtLanById = CompiledQuery.Compile((ConfigDatabaseDataContext context, int id) => from accesExtLan in context.Belrobex_Accessexternallans where accesExtLan.AccessExtLan_Id == id select accesExtLan);
-        static Func<ConfigDatabaseDataContext, IQueryable<Belrobex_Accessexternallan>> compiledGetAllAccessExtLans = CompiledQuery.Compile((ConfigDatabaseDataContext context) => from accessExtLans in context.Belrobex_Accessexternallans select accessExtLans);
-        static Func<ConfigDatabaseDataContext, IQueryable<Belrobex_Masterbootdaemon>> compiledGetAllMasterBootDaemons = CompiledQuery.Compile((ConfigDatabaseDataContext context) => from masterBootDaemon in context.Belrobex_Masterbootdaemons select masterBootDaemon);
-
-        static Func<ConfigDatabaseDataContext, IQueryable<Belrobex_Measurement>> compiledGetMeasurements = CompiledQuery.Compile((ConfigDatabaseDataContext context) => from meas in context.Belrobex_Measurements select meas);
-        static Func<ConfigDatabaseDataContext, long, IQueryable<Belrobex_Measurement>> compiledGetMeasurementById = CompiledQuery.Compile((ConfigDatabaseDataContext context, long id) => from jmsm in context.Belrobex_Measurements where jmsm.Measurement_Id == id select jmsm);
-        static Func<ConfigDatabaseDataContext, long, IQueryable<Belrobex_Measurement_Result>> compiledGetMeasurementResultsForMeasurement = CompiledQuery.Compile((ConfigDatabaseDataContext context, long id) => from jmsmr in context.Belrobex_Measurement_Results
-                                                                                                                                                                                                                where jmsmr.Lnk_Belrobex_Measurement_Id == id
-                                                                                                                                                                                                                select jmsmr);
-        static Func<ConfigDatabaseDataContext, long, IQueryable<Belrobex_Measurement_Result>> compiledGetMeasurementResultById = CompiledQuery.Compile((ConfigDatabaseDataContext context, long id) => from jmsmr in context.Belrobex_Measurement_Results
-                                                                                                                                                                                                          where jmsmr.Measurement_Result_Id == id
-                                                                                                                                                                                                          select jmsmr);
-        static Func<ConfigDatabaseDataContext, long, IQueryable<Belrobex_Measurement_Linked_Element>> compiledGetMeasurementLinkedElementById = CompiledQuery.Compile((ConfigDatabaseDataContext context, long id) => from jmsml in context.Belrobex_Measurement_Linked_Elements
-                                                                                                                                                                                                                                    where jmsml.Linked_Element_Id == id
-                                                                                                                                                                                                                                    select jmsml);
-        static Func<ConfigDatabaseDataContext, long, IQueryable<Belrobex_Measurement_Linked_Element>> compiledGetMeasurementLinkedElementByLnkMeasurement = CompiledQuery.Compile((ConfigDatabaseDataContext context, long id) => from jmsml in context.Belrobex_Measurement_Linked_Elements
-                                                                                                                                                                                                                              where jmsml.Lnk_Belrobex_Measurement_Id == id
-                                                                                                                                                                                                                              select jmsml);
 
 
-        static Func<ConfigDatabaseDataContext, int, IQueryable<Belrobex_Service_Type>> compiledGetServiceTypeById = CompiledQuery.Compile((ConfigDatabaseDataContext context, int id) => from service in context.Belrobex_Service_Types where service.Service_Type_Id == id select service);
-        static Func<ConfigDatabaseDataContext, IQueryable<Belrobex_Service_Type>> compiledGetServiceTypes = CompiledQuery.Compile((ConfigDatabaseDataContext context) => from services in context.Belrobex_Service_Types select services);
-        static Func<ConfigDatabaseDataContext, string, IQueryable<Belrobex_Service_Type>> compiledGetServiceByServiceDescr = CompiledQuery.Compile((ConfigDatabaseDataContext context, string serviceDescr) => from service in context.Belrobex_Service_Types where service.Service_Type_Descr == serviceDescr select service);
 
 
-        static Func<ConfigDatabaseDataContext, int, IQueryable<Belrobex_Gui_View>> compiledGetGuiViewById = CompiledQuery.Compile((ConfigDatabaseDataContext context, int id) => from guiView in context.Belrobex_Gui_Views where guiView.GuiView_Id == id select guiView);
-        static Func<ConfigDatabaseDataContext, string, IQueryable<Belrobex_Gui_View>> compiledGetGuiViewByName = CompiledQuery.Compile((ConfigDatabaseDataContext context, string id) => from guiView in context.Belrobex_Gui_Views where guiView.GuiView_Name == id select guiView);
-        static Func<ConfigDatabaseDataContext, int, IQueryable<Belrobex_Gui_Viewnode>> compiledGetGuiViewNodesByGuiViewId = CompiledQuery.Compile((ConfigDatabaseDataContext context, int id) => from guiViewnode in context.Belrobex_Gui_Viewnodes where guiViewnode.Lnk_GuiView_Id == id select guiViewnode);
-        static Func<ConfigDatabaseDataContext, int, IQueryable<Belrobex_Gui_Viewgroup>> compiledGetGuiViewGroupsByGuiViewId = CompiledQuery.Compile((ConfigDatabaseDataContext context, int id) => from guiViewGroup in context.Belrobex_Gui_Viewgroups where guiViewGroup.Lnk_GuiView_Id == id select guiViewGroup);
-        static Func<ConfigDatabaseDataContext, int, IQueryable<Belrobex_Gui_Viewlink>> compiledGetGuiViewLinksByGuiViewId = CompiledQuery.Compile((ConfigDatabaseDataContext context, int id) => from guiViewlink in context.Belrobex_Gui_Viewlinks where guiViewlink.Lnk_GuiView_Id == id select guiViewlink);
-        static Func<ConfigDatabaseDataContext, int, IQueryable<Belrobex_Gui_Viewlinkbend>> compiledGetGuiViewLinkBendByGuiViewLinkId = CompiledQuery.Compile((ConfigDatabaseDataContext context, int id) => from guiViewlinkBend in context.Belrobex_Gui_Viewlinkbends where guiViewlinkBend.Lnk_GuiView_Link_Id == id select guiViewlinkBend);
-        static Func<ConfigDatabaseDataContext, IQueryable<Belrobex_Gui_View>> compiledGetAllGuiViews = CompiledQuery.Compile((ConfigDatabaseDataContext context) => from guiview in context.Belrobex_Gui_Views select guiview);
-
-        static Func<ConfigDatabaseDataContext, int, IQueryable<Belrobex_Lsp>> compiledGetLSPById = CompiledQuery.Compile((ConfigDatabaseDataContext context, int id) => from lsp in context.Belrobex_Lsps where lsp.Lsp_Id == id select lsp);
-
-        static Func<ConfigDatabaseDataContext, int, IQueryable<Belrobex_Servicedependantproperty>> compiledServiceDependantPropertyById =
-            CompiledQuery.Compile((ConfigDatabaseDataContext context, int id) => from serviceDependantProperty in context.Belrobex_Servicedependantproperties where serviceDependantProperty.Servicedependantprop_Id == id select serviceDependantProperty);
-        static Func<ConfigDatabaseDataContext, IQueryable<Belrobex_Servicedependantproperty>> compiledGetAllServiceDependantProperties =
-            CompiledQuery.Compile((ConfigDatabaseDataContext context) => from serviceDependantProperies in context.Belrobex_Servicedependantproperties select serviceDependantProperies);
-
-        static Func<ConfigDatabaseDataContext, int, IQueryable<Belrobex_Extlantermination>> compiledExternalLanTerminationById = CompiledQuery.Compile((ConfigDatabaseDataContext context, int id) => from extLanTermination in context.Belrobex_Extlanterminations where extLanTermination.ExtLan_Termination_Id == id select extLanTermination);
-        static Func<ConfigDatabaseDataContext, IQueryable<Belrobex_Extlantermination>> compiledGetAllExternalLanTerminations = CompiledQuery.Compile((ConfigDatabaseDataContext context) => from extLanTerminations in context.Belrobex_Extlanterminations select extLanTerminations);
-
-        static Func<ConfigDatabaseDataContext, IQueryable<Belrobex_Daemon>> compiledGetAllDaemons = CompiledQuery.Compile((ConfigDatabaseDataContext context) => from daemon in context.Belrobex_Daemons select daemon);
-        static Func<ConfigDatabaseDataContext, int, IQueryable<Belrobex_Daemon>> compiledGetAllDaemonsByMasterBootDaemonId = CompiledQuery.Compile((ConfigDatabaseDataContext context, int id) => from daemon in context.Belrobex_Daemons where daemon.Lnk_Masterbootdaemon_Id == id select daemon);
-
-        static Func<ConfigDatabaseDataContext, IQueryable<Belrobex_Feature_Toggle>> compiledGetAllFeatureToggles = CompiledQuery.Compile((ConfigDatabaseDataContext context) => from ft in context.Belrobex_Feature_Toggles select ft);
-
-        static Func<ConfigDatabaseDataContext, IQueryable<Belrobex_Networkelement_Addresstype>> compiledGetAllNetworkElementAddressTypes = CompiledQuery.Compile((ConfigDatabaseDataContext context) => from ippr in context.Belrobex_Networkelement_Addresstypes select ippr);
-        static Func<ConfigDatabaseDataContext, IQueryable<Belrobex_Networkelement_Type>> compiledGetAllNetworkElementTypes = CompiledQuery.Compile((ConfigDatabaseDataContext context) => from nt in context.Belrobex_Networkelement_Types select nt);
-        static Func<ConfigDatabaseDataContext, String, IQueryable<Belrobex_Networkelement_Type>> compiledGetAllNetworkElementTypesbyAddressType = CompiledQuery.Compile((ConfigDatabaseDataContext context, String addressType) => from nt in context.Belrobex_Networkelement_Types where nt.Networkelement_Addresstype  == addressType select nt);
-
-        static Func<ConfigDatabaseDataContext, int, IQueryable<Belrobex_Networkelement>> compiledGetNetworkElementById = CompiledQuery.Compile((ConfigDatabaseDataContext context, int id) => from nwe in context.Belrobex_Networkelements where nwe.Network_Element_Id == id select nwe);
-        static Func<ConfigDatabaseDataContext, String, IQueryable<Belrobex_Networkelement_Type>> compiledGetNetworkElementTypeByDescription = CompiledQuery.Compile((ConfigDatabaseDataContext context, String networkElementDescription) => from nwet in context.Belrobex_Networkelement_Types where nwet.Network_Element_Type_Description == networkElementDescription select nwet);
-        static Func<ConfigDatabaseDataContext, int, IQueryable<Belrobex_Networkelement>> compiledGetNetworkElementsByLnkBelrobexNetworkElement = CompiledQuery.Compile((ConfigDatabaseDataContext context, int id) => from nwe in context.Belrobex_Networkelements where nwe.Lnk_Network_Element == id select nwe);
-
-        static Func<ConfigDatabaseDataContext, int, IQueryable<Belrobex_Report>> compiledGetReportById = CompiledQuery.Compile((ConfigDatabaseDataContext context, int id) => from omsereport in context.Belrobex_Reports where omsereport.Report_Id == id select omsereport);
-        static Func<ConfigDatabaseDataContext, int, IQueryable<Belrobex_Lt_Reports_Link>> compiledGetReportLinksByReportById = CompiledQuery.Compile((ConfigDatabaseDataContext context, int id) => from reportlnk in context.Belrobex_Lt_Reports_Links where reportlnk.Lnk_Belrobex_Report_Id == id select reportlnk);
-        static Func<ConfigDatabaseDataContext, IQueryable<Belrobex_Report>> compiledGetReports = CompiledQuery.Compile((ConfigDatabaseDataContext context) => from omsereports in context.Belrobex_Reports select omsereports);
-
-        static Func<ConfigDatabaseDataContext, int, IQueryable<Belrobex_Schedule>> compiledGetScheduleById = CompiledQuery.Compile((ConfigDatabaseDataContext context, int id) => from sched in context.Belrobex_Schedules where sched.Schedule_Id == id select sched);
-        static Func<ConfigDatabaseDataContext, IQueryable<Belrobex_Schedule>> compiledGetSchedules = CompiledQuery.Compile((ConfigDatabaseDataContext context) => from sched in context.Belrobex_Schedules select sched);
-
-        static Func<ConfigDatabaseDataContext, int, IQueryable<Belrobex_Scheduleaction>> compiledGetScheduledActionById = CompiledQuery.Compile((ConfigDatabaseDataContext context, int id) => from sa in context.Belrobex_Scheduleactions where sa.Scheduleaction_Id == id select sa);
-        static Func<ConfigDatabaseDataContext, IQueryable<Belrobex_Scheduleaction>> compiledGetScheduledActions = CompiledQuery.Compile((ConfigDatabaseDataContext context) => from sa in context.Belrobex_Scheduleactions select sa);
-
-        static Func<ConfigDatabaseDataContext, int, IQueryable<Belrobex_License>> compiledGetLicenseById = CompiledQuery.Compile((ConfigDatabaseDataContext context, int id) => from license in context.Belrobex_Licenses where license.License_Id == id select license);
-        static Func<ConfigDatabaseDataContext, int, IQueryable<Belrobex_License>> compiledGetLicenseByNetworkId = CompiledQuery.Compile((ConfigDatabaseDataContext context, int id) => from license in context.Belrobex_Licenses where license.Lnk_Node_Element == id select license);
-        static Func<ConfigDatabaseDataContext, IQueryable<Belrobex_License>> compiledGetLicenses = CompiledQuery.Compile((ConfigDatabaseDataContext context) => from license in context.Belrobex_Licenses select license);
-
-        static Func<ConfigDatabaseDataContext, int, IQueryable<Belrobex_Protocol_Type>> compiledGetProtocolTypeById = CompiledQuery.Compile((ConfigDatabaseDataContext context, int id) => from protocolType in context.Belrobex_Protocol_Types where protocolType.Protocol_Type_Id == id select protocolType);
-        static Func<ConfigDatabaseDataContext, String, IQueryable<Belrobex_Protocol_Type>> compiledGetProtPropByProtDescr = CompiledQuery.Compile((ConfigDatabaseDataContext context, String protocolDescr) => from propProt in context.Belrobex_Protocol_Types where propProt.Protocol_Type_Descr == protocolDescr select propProt);
-        static Func<ConfigDatabaseDataContext, IQueryable<Belrobex_Protocol_Type>> compiledGetProtocolTypes = CompiledQuery.Compile((ConfigDatabaseDataContext context) => from protocolTypes in context.Belrobex_Protocol_Types select protocolTypes);
 
 
-        static Func<ConfigDatabaseDataContext, int, IQueryable<Belrobex_Protocol_Property_Container>> compiledGetProtPropContById = CompiledQuery.Compile((ConfigDatabaseDataContext context, int id) => from protPropCon in context.Belrobex_Protocol_Property_Containers where protPropCon.Protocol_Prop_Container_Id == id select protPropCon);
-        static Func<ConfigDatabaseDataContext, int, IQueryable<Belrobex_Lt_Protocol_Prop_Containers_Protocol>> compiledGetAllPropertyPropContainersForProtocol = CompiledQuery.Compile((ConfigDatabaseDataContext context, int id) => from protPropContProt in context.Belrobex_Lt_Protocol_Prop_Containers_Protocols where protPropContProt.Lnk_Belrobex_Protocol == id select protPropContProt);
-        static Func<ConfigDatabaseDataContext, int, IQueryable<Belrobex_Protocol_Property_Container>> compiledGetAllProtocolPropertyContainersForProtocol = CompiledQuery.Compile((ConfigDatabaseDataContext context, int id) => from protPropContProt in context.Belrobex_Protocol_Property_Containers where protPropContProt.Lnk_Belrobex_Protocol == id select protPropContProt);
-        static Func<ConfigDatabaseDataContext, int, IQueryable<Belrobex_Lt_Protocol_Prop_Containers_Protocol>> compiledGetAllPropertyPropContainersForProtocolPropContainer = CompiledQuery.Compile((ConfigDatabaseDataContext context, int id) => from protPropContProt in context.Belrobex_Lt_Protocol_Prop_Containers_Protocols where protPropContProt.Lnk_Belrobex_ProtocolPropertyContainer == id select protPropContProt);
-        /// <summary>
-        /// Both link columns must match, so this finds the link row for one container on one
-        /// protocol.
-        /// </summary>
-        static Func<ConfigDatabaseDataContext, int, int, IQueryable<Belrobex_Lt_Protocol_Prop_Containers_Protocol>> compiledGetAllPropertyPropContainersForProtocolPropContainerAndProtocol = CompiledQuery.Compile((ConfigDatabaseDataContext context, int propConId, int protocolId) => from protPropContProt in context.Belrobex_Lt_Protocol_Prop_Containers_Protocols where protPropContProt.Lnk_Belrobex_ProtocolPropertyContainer == propConId && protPropContProt.Lnk_Belrobex_Protocol == protocolId select protPropContProt);
-
-        static Func<ConfigDatabaseDataContext, int, IQueryable<Belrobex_Protocol>> compiledGetProtocolById = CompiledQuery.Compile((ConfigDatabaseDataContext context, int id) => from protocol in context.Belrobex_Protocols where protocol.Protocol_Id == id select protocol);
-        static Func<ConfigDatabaseDataContext, IQueryable<Belrobex_Protocol>> compiledGetProtocols = CompiledQuery.Compile((ConfigDatabaseDataContext context) => from protocols in context.Belrobex_Protocols select protocols);
 
 
-        /// <summary>
-        /// Filters on the container link only, returning every protocol entry that uses the given
-        /// container.
-        /// </summary>
-        static Func<ConfigDatabaseDataContext, int, IQueryable<Belrobex_Lt_Protocol_Prop_Containers_Protocol>> compiledGetPpcEntriesInBelrobex_Lt_Protocol_Prop_Containers_Protocols = CompiledQuery.Compile((ConfigDatabaseDataContext context, int id) => from entries in context.Belrobex_Lt_Protocol_Prop_Containers_Protocols where entries.Lnk_Belrobex_ProtocolPropertyContainer == id select entries);
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
         #endregion
         #region SettingKeywords for GetSetting
 
@@ -262,46 +168,15 @@ using System.Linq;
         /// </summary>
         private static bool isMeasuredModelSerializing = false;
 
-        static Func<ConfigDatabaseDataContext, IQueryable<Belrobex_Component>> compiledGetAllComponents = CompiledQuery.Compile((ConfigDatabaseDataContext context) => from component in context.Belrobex_Components select component);
-
-        static readonly Func<ConfigDatabaseDataContext, int, IQueryable<Belrobex_Connection>> compiledGetConnectionById = CompiledQuery.Compile((ConfigDatabaseDataContext context, int connectionId)
-            => from connections in context.Belrobex_Connections
-               where connections.Connection_Id == connectionId
-               select connections);
-
-        static readonly Func<ConfigDatabaseDataContext, IQueryable<Belrobex_Connection>> compiledGetAllConnections = CompiledQuery.Compile((ConfigDatabaseDataContext context)
-            => from connections in context.Belrobex_Connections select connections);
-
-        /// <summary>
-        /// Instance context field; the methods shown resolve a context through GetDatabaseContext
-        /// and shadow this field with a local of the same name.
-        /// </summary>
-        ConfigDatabaseDataContext context;
-        /// <summary>
-        /// Static and shared by all instances, keyed by an int, so access from several threads
-        /// would need outside locking.
-        /// </summary>
-        private static Dictionary<int, ConfigDatabaseDataContext> transactionContexts = new Dictionary<int, ConfigDatabaseDataContext>();
-        private static int count = 0;   
 
 
-        static Func<ConfigDatabaseDataContext, int, IQueryable<Belrobex_Vlan>> compiledVlanById = CompiledQuery.Compile((ConfigDatabaseDataContext context, int vlanId)
-            => from vlans in context.Belrobex_Vlans
-               where vlans.Vlan_Id == vlanId
-               select vlans);
 
-        static Func<ConfigDatabaseDataContext, int, IQueryable<Belrobex_Vlan>> compiledGetVlanByLnkBelrobexService = CompiledQuery.Compile((ConfigDatabaseDataContext context, int serviceId)
-            => from vlans in context.Belrobex_Vlans
-               where vlans.Lnk_Belrobex_Service == serviceId
-               select vlans);
 
-        static Func<ConfigDatabaseDataContext, int, IQueryable<Belrobex_Vlan>> compiledGetVlanByLnkBelrobexNode = CompiledQuery.Compile((ConfigDatabaseDataContext context, int networkElementId)
-            => from vlans in context.Belrobex_Vlans
-               where vlans.Lnk_Belrobex_Node == networkElementId
-               select vlans);
 
-        static Func<ConfigDatabaseDataContext, IQueryable<Belrobex_Vlan>> compiledGetAllVlans = CompiledQuery.Compile((ConfigDatabaseDataContext context)
-            => from vlans in context.Belrobex_Vlans select vlans);
+
+
+
+
 
         #region Component Settings
 

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Devart.Data.Linq;
-using ErrorCodes;
 using BELROBEX.Common;
-using BELROBEX.Data.ConfigDatabase;
 
 namespace BELROBEX.ConfigurationDatabaseAccess
 {

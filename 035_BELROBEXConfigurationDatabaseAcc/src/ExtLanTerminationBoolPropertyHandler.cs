@@ -23,7 +23,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
         public override bool Read(string name, List<INotifyPropertyChanged> properties, ref MethodResult result)
         {
-            return GetPropertyValue(properties, p => p.Prop_Bool_Descr == name,
+            return GetPropertyValue<Belrobex_Extlantermination_Bool_Property>(properties, p => p.Prop_Bool_Descr == name,
                 p => p.Prop_Bool_Value, ref result);
         }
 

@@ -3,9 +3,7 @@ using System.Linq;
 
 namespace BELROBEX.ConfigurationDatabaseAccess
 {
-    using BELROBEX.ConfigurationDatabaseAccess.Mapping;
     using BELROBEX.Common;
-    using MemberProperties;
     using System.Collections.Generic;
 
     /// <summary>

@@ -25,7 +25,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
         public override string Read(string name, List<INotifyPropertyChanged> properties, ref MethodResult result)
         {
-            return GetPropertyValue(properties, p => p.Prop_String_Descr == name,
+            return GetPropertyValue<Belrobex_Extlantermination_String_Property>(properties, p => p.Prop_String_Descr == name,
                 p => p.Prop_String_Value, ref result);
         }
 

@@ -33,7 +33,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             }
             catch (Exception ex)
             {
-                Logging.Write(Logging.KnownTracer.Database, Logging.TracingLevel.Warning, "ReadComponentSetting : {0}", ex.ToString());
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ReadComponentSetting : {0}", ex.ToString());
             }
 
             return value;

@@ -4,8 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using Devart.Data.Linq;
 
-using BELROBEX.SharedDataHandlers;
-using BELROBEX.DataStores.Common;
 using Quavanex.Linq;
 using BELROBEX.Common;
 

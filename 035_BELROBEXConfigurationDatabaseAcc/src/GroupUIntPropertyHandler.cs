@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Devart.Data.Linq;
 
-using BELROBEX.SharedDataHandlers;
-using BELROBEX.DataStores.Common;
 using BELROBEX.Common;
 namespace BELROBEX.ConfigurationDatabaseAccess
 {

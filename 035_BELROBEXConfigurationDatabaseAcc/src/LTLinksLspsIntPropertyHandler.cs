@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using BELROBEX.Common;
 using Devart.Data.Linq;
-using BELROBEX.SharedConfigData;
 
 namespace BELROBEX.ConfigurationDatabaseAccess
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using BELROBEX.Common;
 using Devart.Data.Linq;
-using BELROBEX.SharedConfigData;
 
 namespace BELROBEX.ConfigurationDatabaseAccess
 {

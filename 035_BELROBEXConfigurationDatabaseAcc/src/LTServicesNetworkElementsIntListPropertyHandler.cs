@@ -1,8 +1,6 @@
 using Devart.Data.Linq;
 using Quavanex.Linq;
 using BELROBEX.Common;
-using BELROBEX.ConfigurationDatabaseCommon;
-using BELROBEX.ConfigurationDatabaseCommon.DataSourceObjects;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -76,14 +76,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     // valid stays true on this path, so a null return together with result is the
                     // only sign the property was missing.
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
-                    Logging.Write(Logging.KnownTracer.Database, Logging.TracingLevel.Warning, "GetLTServicesNetworkElementsProperty, string value not found {0} for LT Services NetworkElements {1}", propDescr, dbId);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetLTServicesNetworkElementsProperty, string value not found {0} for LT Services NetworkElements {1}", propDescr, dbId);
                     return null;
                 }
             }
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetLTServicesNetworkElementsProperty::read string", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString())));
-                Logging.Write(Logging.KnownTracer.Database, Logging.TracingLevel.Warning, "GetLTServicesNetworkElementsProperty::read: string {0}", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetLTServicesNetworkElementsProperty::read: string {0}", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString()));
                 return null;
             }
         }
@@ -104,7 +104,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // null.
             valid = false;
             result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.PropertyHandlerNotImplemented));
-            Logging.Write(Logging.KnownTracer.Database, Logging.TracingLevel.Warning, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with long dbId not implemented for this handler");
             return null;
         }
 
@@ -155,7 +155,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // Any exception, including from context creation, is reported as
                 // DBConnectionFailed.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LTServicesNetworkElementsStringPropertyHandler::write string ", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString())));
-                Logging.Write(Logging.KnownTracer.Database, Logging.TracingLevel.Warning, "LTServicesNetworkElementsStringPropertyHandler::write string {0}", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "LTServicesNetworkElementsStringPropertyHandler::write string {0}", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString()));
             }
         }
 
@@ -172,7 +172,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, string value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.PropertyHandlerNotImplemented));
-            Logging.Write(Logging.KnownTracer.Database, Logging.TracingLevel.Warning, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with long dbId not implemented for this handler");
         }
 
         /// <summary>
@@ -208,7 +208,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LTServicesNetworkElementsPropertyHandler::delete string", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString())));
-                Logging.Write(Logging.KnownTracer.Database, Logging.TracingLevel.Warning, "LTServicesNetworkElementsPropertyHandler::delete string {0}", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "LTServicesNetworkElementsPropertyHandler::delete string {0}", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString()));
             }
         }
 
@@ -218,13 +218,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.PropertyHandlerNotImplemented));
-            Logging.Write(Logging.KnownTracer.Database, Logging.TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.PropertyHandlerNotImplemented));
-            Logging.Write(Logging.KnownTracer.Database, Logging.TracingLevel.Warning, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -234,7 +234,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(Logging.KnownTracer.Database, Logging.TracingLevel.Warning, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
     }

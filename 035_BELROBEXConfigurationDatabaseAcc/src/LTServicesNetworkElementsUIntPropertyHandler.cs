@@ -1,6 +1,5 @@
 using Devart.Data.Linq;
 using BELROBEX.Common;
-using BELROBEX.ConfigurationDatabaseCommon;
 using System;
 using System.Collections.Generic;
 using System.Linq;

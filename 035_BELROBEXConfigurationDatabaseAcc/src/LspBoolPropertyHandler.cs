@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using BELROBEX.Common.DataClasses;
-using BELROBEX.Common.DataClasses.BeanAttributes;
 
 namespace BELROBEX.ConfigurationDatabaseAccess
 {

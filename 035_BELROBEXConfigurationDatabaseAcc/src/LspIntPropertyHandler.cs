@@ -23,7 +23,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             // Reads from an already loaded property list; the first entry whose name matches
             // decides the value.
-            return GetPropertyValue(properties, p => p.Prop_Int_Descr == name, p => (Int32) p.Prop_Int_Value,
+            return GetPropertyValue<Belrobex_Lsp_Integer_Property>(properties, p => p.Prop_Int_Descr == name, p => (Int32) p.Prop_Int_Value,
                                     ref result);
         }
 

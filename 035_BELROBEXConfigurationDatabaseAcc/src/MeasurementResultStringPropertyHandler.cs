@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Common;
 using System.ComponentModel;
 using System.Linq;
 using BELROBEX.Common;
-using BELROBEX.Common.EventArguments;
 
 namespace BELROBEX.ConfigurationDatabaseAccess
 {

@@ -44,7 +44,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // A new context is built on every call, so rows loaded here are tracked only by
                 // this context and changes to them must be submitted through it.
                 BELROBEX.ConfigurationDatabaseAccess.ConfigDatabaseDataContext dbContext = configDbAccess.GetDatabaseContext(contextId, ref result);
-                List<BELROBEX.ConfigurationDatabaseAccess.Belrobex_Measurement_Integer_Property> props = (BELROBEX.ConfigurationDatabaseAccess.MeasurementULongPropertyHandler.compiledGetMeasurementIntProps)(dbContext, propDescr, dbId).ToList<BELROBEX.ConfigurationDatabaseAccess.Belrobex_Measurement_Integer_Property>();
+                List<BELROBEX.ConfigurationDatabaseAccess.Belrobex_Measurement_Integer_Property> props = BELROBEX.ConfigurationDatabaseAccess.MeasurementULongPropertyHandler.compiledGetMeasurementIntProps(dbContext, propDescr, dbId).ToList<BELROBEX.ConfigurationDatabaseAccess.Belrobex_Measurement_Integer_Property>();
                 // Exactly one matching row is required. No rows and duplicate rows both take the
                 // not-found path, so duplicates read as 0 with a PropertyNotFoundForNode error
                 // instead of one of the stored values.
@@ -121,7 +121,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 BELROBEX.ConfigurationDatabaseAccess.ConfigDbAccess configDbAccess = new BELROBEX.ConfigurationDatabaseAccess.ConfigDbAccess();
                 BELROBEX.ConfigurationDatabaseAccess.ConfigDatabaseDataContext dbContext = configDbAccess.GetDatabaseContext(contextId, ref result);
-                List<BELROBEX.ConfigurationDatabaseAccess.Belrobex_Measurement_Integer_Property> props = (BELROBEX.ConfigurationDatabaseAccess.MeasurementULongPropertyHandler.compiledGetMeasurementIntProps)(dbContext, propDescr, dbId).ToList<BELROBEX.ConfigurationDatabaseAccess.Belrobex_Measurement_Integer_Property>();
+                List<BELROBEX.ConfigurationDatabaseAccess.Belrobex_Measurement_Integer_Property> props = BELROBEX.ConfigurationDatabaseAccess.MeasurementULongPropertyHandler.compiledGetMeasurementIntProps(dbContext, propDescr, dbId).ToList<BELROBEX.ConfigurationDatabaseAccess.Belrobex_Measurement_Integer_Property>();
                 // Inserts when no row matches, otherwise updates the first match only. If
                 // duplicates exist, the others keep their old values. The valid argument is not
                 // checked here, so a call with valid false still stores the value.

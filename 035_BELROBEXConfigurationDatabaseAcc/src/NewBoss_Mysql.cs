@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Collections.Generic;
-using Devart.Common;
 using Devart.Data;
 using Devart.Data.MySql;
 using Devart.Data.MySql.Linq.Provider;

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Data;
 using System.Data.Common;
 using Devart;
-using Devart.Common;
 using Devart.Data;
 using Devart.Data.Linq;
 using Devart.Data.Linq.Mapping;

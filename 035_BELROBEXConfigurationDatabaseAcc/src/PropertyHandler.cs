@@ -3,25 +3,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using BELROBEX.Common;
-using Belrobex_Infrastructure_Units = IConfigurationDatabaseAccess.Belrobex_Infrastructure_Unit;
-using Belrobex_Applications = IConfigurationDatabaseAccess.Belrobex_Application;
-using Belrobex_Runtimedatasources = IConfigurationDatabaseAccess.Belrobex_Runtimedatasource;
-using Belrobex_Runtimevariables = IConfigurationDatabaseAccess.Belrobex_Runtimevariable;
-using Belrobex_Apptimeproviders = IConfigurationDatabaseAccess.Belrobex_Apptimeprovider;
-using Belrobex_Dfltmasktimeproviders = IConfigurationDatabaseAccess.Belrobex_Dfltmasktimeprovider;
-using Belrobex_Servicedependantpropertys = IConfigurationDatabaseAccess.Belrobex_Servicedependantproperty;
-using Belrobex_Infrastructure_Services = IConfigurationDatabaseAccess.Belrobex_Infrastructure_Service;
-using Belrobex_Stringproperties = IConfigurationDatabaseAccess.Belrobex_Stringproperty;
-using Belrobex_Integerproperties = IConfigurationDatabaseAccess.Belrobex_Integerproperty;
-using Belrobex_Cdavirtualactrelations = IConfigurationDatabaseAccess.Belrobex_Cdavirtualactrelation;
-using Belrobex_Apptimerelations = IConfigurationDatabaseAccess.Belrobex_Apptimerelation;
-using Belrobex_Applicationrelations = IConfigurationDatabaseAccess.Belrobex_Applicationrelation;
- using Belrobex_Infrastructure_Rels = IConfigurationDatabaseAccess.Belrobex_Infrastructure_Rel;
 using System.Data;
 using System.Linq.Expressions;
 using Devart.Data.Linq;
 
-using IConfigurationDatabaseAccess;
 using Quavanex.Linq;
 using Devart.Data.MySql;
 

@@ -8,7 +8,6 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
     using Common;
 
-    using DatabaseAutoGeneration.MySql;
 
     using Quavanex.Linq;
 

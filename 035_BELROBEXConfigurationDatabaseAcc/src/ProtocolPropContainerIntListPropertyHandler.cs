@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using Common;
 using Devart.Data.Linq;
-using ErrorCodes;
 using Quavanex.Linq;
 using BELROBEX.Common;
 

@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using BELROBEX.ConfigurationDatabaseAccess;
-using BELROBEX.ConfigurationDatabaseAccess.DatabaseAutoGeneration.MySql;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,11 +1,9 @@
 using System;
 using System.Diagnostics;
 using System.Linq;
-using Common;
 using Quavanex.Linq;
 using BELROBEX.Common;
 using Devart.Data.Linq;
-using ErrorCodes;
 using System.Collections.Generic;
 
 namespace BELROBEX.ConfigurationDatabaseAccess

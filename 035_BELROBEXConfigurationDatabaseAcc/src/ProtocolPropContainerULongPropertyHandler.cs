@@ -1,5 +1,4 @@
 using BELROBEX.Common;
-using BELROBEX.IConfigurationDatabaseAccess;
 using System;
 using System.Collections.Generic;
 using Devart.Data.Linq;

@@ -1,4 +1,3 @@
-using ConfigurationInterfaces;
 using Devart.Data.Linq;
 using Quavanex.Linq;
 using BELROBEX.Common;

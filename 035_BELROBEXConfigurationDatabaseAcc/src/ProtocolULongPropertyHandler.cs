@@ -1,4 +1,3 @@
-using Common.PropertyManager;
 using BELROBEX.Common;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.ComponentModel;
 using BELROBEX.Common;
 using System.Data;
-using Belrobex.CommonDataBase;
 using Devart.Data.Linq;
 using Quavanex.Linq;
 

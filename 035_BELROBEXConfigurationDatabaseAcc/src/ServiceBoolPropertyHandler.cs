@@ -1,6 +1,5 @@
 using Quavanex.Linq;
 using BELROBEX.Common;
-using BELROBEX.Common.MessageBroker;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -47,14 +47,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 else
                 {
-                    Logging.Write(Tracers.P19_Traces,TracingLevel.Error, "GetServiceProperty value not found {0} for L2 service {1}", propDescr, dbId);
+                    Logging.Write(KnownTracer.Database,TracingLevel.Error, "GetServiceProperty value not found {0} for L2 service {1}", propDescr, dbId);
                     return new List<string>();
                 }
             }
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetServiceProperty::read", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(Tracers.P19_Traces,TracingLevel.Error, "GetServiceProperty::read: {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database,TracingLevel.Error, "GetServiceProperty::read: {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
             // Reached only after an exception.
             return null;
@@ -64,7 +64,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         {
             valid = false;
             result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
-            Logging.Write(Tracers.P19_Traces,TracingLevel.Error, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database,TracingLevel.Error, "Read with long dbId not implemented for this handler");
             return null;
         }
         #endregion
@@ -106,20 +106,20 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 {
                      // The call returns normally here; the rejection shows up only in result.
                      result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ServiceStringListPropertyHandler::write: property already exists"));
-                     Logging.Write(Tracers.P19_Traces,TracingLevel.Error, "GetServiceProperty value not found {0} for L2 service {1}", propDescr, dbId); 
+                     Logging.Write(KnownTracer.Database,TracingLevel.Error, "GetServiceProperty value not found {0} for L2 service {1}", propDescr, dbId); 
                 }
             }
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ServiceStringListPropertyHandler::write", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(Tracers.P19_Traces,TracingLevel.Error, "ServiceStringListPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database,TracingLevel.Error, "ServiceStringListPropertyHandler::write {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
 
         public override void Write(int contextId, string propDescr, List<string> value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
-            Logging.Write(Tracers.P19_Traces,TracingLevel.Error, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database,TracingLevel.Error, "Write with long dbId not implemented for this handler");
         }
         #endregion
 
@@ -147,14 +147,14 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ServiceStringPropertyHandler::delete", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
-                Logging.Write(Tracers.P19_Traces,TracingLevel.Error, "ServiceStringPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                Logging.Write(KnownTracer.Database,TracingLevel.Error, "ServiceStringPropertyHandler::delete {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
         }
 
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
-            Logging.Write(Tracers.P19_Traces,TracingLevel.Error, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database,TracingLevel.Error, "Delete with long dbId not implemented for this handler");
         }
         #endregion
 
@@ -162,7 +162,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new DBMethodResult(DBErrorCode.PropertyHandlerNotImplemented));
-            Logging.Write(Tracers.P19_Traces,TracingLevel.Error, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database,TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -171,7 +171,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(Tracers.P19_Traces,TracingLevel.Error, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database,TracingLevel.Error, "SelectAllRows not implemented for this handler");
             return null;
         }
         #endregion

@@ -1,4 +1,3 @@
-using Common.PropertyManager;
 using Devart.Data.Linq;
 using Quavanex.Linq;
 using BELROBEX.Common;

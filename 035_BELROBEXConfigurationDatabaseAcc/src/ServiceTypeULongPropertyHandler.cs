@@ -61,7 +61,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     // Not found still leaves valid true and returns 0, so callers must check
                     // result to tell a missing property from a stored zero.
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
-                    Logging.Write(Logging.KnownTracer.Database, Logging.TracingLevel.Warning, "GetServiceTypeProperty value not found {0} for Service {1}", propDescr, dbId);
+                    Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetServiceTypeProperty value not found {0} for Service {1}", propDescr, dbId);
                     return 0;
                 }
             }
@@ -70,7 +70,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // Any exception, whatever its cause, is reported as DBConnectionFailed; the inner
                 // exception text is appended only when present.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ServiceTypeIntPropertyHandler::read", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString())));
-                Logging.Write(Logging.KnownTracer.Database, Logging.TracingLevel.Warning, "ServiceTypeIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ServiceTypeIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString()));
                 return 0;
             }
         }
@@ -91,7 +91,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // 0; this handler works only with int service type ids.
             valid = false;
             result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.PropertyHandlerNotImplemented));
-            Logging.Write(Logging.KnownTracer.Database, Logging.TracingLevel.Warning, "Read with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Read with long dbId not implemented for this handler");
             return 0;
         }
 
@@ -137,12 +137,12 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
 
                 sw.Stop();
-                Logging.Write(Logging.KnownTracer.Database, Logging.TracingLevel.Debug, " ServiceTypeIntPropertyHandler write : {0}", sw.ElapsedMilliseconds);
+                Logging.Write(KnownTracer.Database, TracingLevel.Debug, " ServiceTypeIntPropertyHandler write : {0}", sw.ElapsedMilliseconds);
             }
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ServiceTypeIntPropertyHandler::write", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString())));
-                Logging.Write(Logging.KnownTracer.Database, Logging.TracingLevel.Warning, "ServiceTypeIntPropertyHandler::write {0}", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ServiceTypeIntPropertyHandler::write {0}", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString()));
             }
         }
 
@@ -159,7 +159,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Write(int contextId, string propDescr, ulong value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.PropertyHandlerNotImplemented));
-            Logging.Write(Logging.KnownTracer.Database, Logging.TracingLevel.Warning, "Write with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Write with long dbId not implemented for this handler");
         }
 
         /// <summary>
@@ -193,7 +193,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             catch (Exception e)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ServiceTypeIntPropertyHandler::delete", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString())));
-                Logging.Write(Logging.KnownTracer.Database, Logging.TracingLevel.Warning, "ServiceTypeIntPropertyHandler::delete {0}", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString()));
+                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ServiceTypeIntPropertyHandler::delete {0}", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString()));
             }
         }
 
@@ -208,13 +208,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override void Delete(int contextId, string propDescr, long dbId, string rowId, ref MethodResult result)
         {
             result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.PropertyHandlerNotImplemented));
-            Logging.Write(Logging.KnownTracer.Database, Logging.TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "Delete with long dbId not implemented for this handler");
         }
 
         public override List<string> SelectAllRows(int contextId, string propDescr, long parentLink, ref MethodResult result)
         {
             result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.PropertyHandlerNotImplemented));
-            Logging.Write(Logging.KnownTracer.Database, Logging.TracingLevel.Warning, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
 
@@ -224,7 +224,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override List<string> SelectAllRows(int contextId, string propDescr, int parentLink, ref MethodResult result)
         {
-            Logging.Write(Logging.KnownTracer.Database, Logging.TracingLevel.Warning, "SelectAllRows not implemented for this handler");
+            Logging.Write(KnownTracer.Database, TracingLevel.Warning, "SelectAllRows not implemented for this handler");
             return null;
         }
     }

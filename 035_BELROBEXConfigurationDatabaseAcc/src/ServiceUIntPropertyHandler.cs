@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BELROBEX.Common;
-using BELROBEX.Configuration;
 using Devart.Data.Linq;
 using BELROBEX.ConfigurationDatabaseAccess;
 

@@ -1,8 +1,6 @@
 using Devart.Data.Linq;
 using Devart.Data.Linq.Metadata;
-using ErrorCodes;
 using BELROBEX.Common;
-using BELROBEX.Data.ConfigDatabase;
 using BELROBEX.CommonDatabaseAccess;
 using Devart.Data.MySql;
 
