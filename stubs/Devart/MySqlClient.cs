@@ -27,7 +27,8 @@ namespace Devart.Data.MySql
 
         /// <summary>
         /// Kept as given; MySqlConnector gets it with IgnoreCommandTransaction, since dotConnect runs every
-        /// command of a connection inside its open transaction.
+        /// command of a connection inside its open transaction, and AllowUserVariables, since it leaves @names
+        /// that no parameter defines to the server (as in procedure bodies).
         /// </summary>
         public override string ConnectionString
         {
@@ -48,6 +49,7 @@ namespace Devart.Data.MySql
                 builder[key.Trim()] = given[key];
             }
             builder.IgnoreCommandTransaction = true;
+            builder.AllowUserVariables = true;
             return builder.ConnectionString;
         }
 
