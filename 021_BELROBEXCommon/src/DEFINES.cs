@@ -14,5 +14,12 @@ namespace BELROBEX.Common
         /// Time-out of the components' lock waits, in milliseconds; the managers set it from their settings.
         /// </summary>
         public static int LOCK_TIMEOUT = 540000;
+
+        /// <summary>
+        /// The SNMPv3 user names (encrypted) of the standard and the DES device users; the element
+        /// manager sets them from its settings.
+        /// </summary>
+        public static string SNMP_USER_BUNKERHILL;
+        public static string SNMP_DES_USER_BUNKERHILL;
     }
 }
