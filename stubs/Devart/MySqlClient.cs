@@ -28,7 +28,8 @@ namespace Devart.Data.MySql
         /// <summary>
         /// Kept as given; MySqlConnector gets it with IgnoreCommandTransaction, since dotConnect runs every
         /// command of a connection inside its open transaction, and AllowUserVariables, since it leaves @names
-        /// that no parameter defines to the server (as in procedure bodies).
+        /// that no parameter defines to the server (as in procedure bodies). The code uses no TransactionScope:
+        /// connections do not enlist in an ambient one.
         /// </summary>
         public override string ConnectionString
         {
@@ -50,6 +51,7 @@ namespace Devart.Data.MySql
             }
             builder.IgnoreCommandTransaction = true;
             builder.AllowUserVariables = true;
+            builder.AutoEnlist = false;
             return builder.ConnectionString;
         }
 
