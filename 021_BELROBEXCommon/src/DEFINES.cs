@@ -11,6 +11,11 @@ namespace BELROBEX.Common
         public const int MODEL_UPDATER_INTERVAL = 100;
 
         /// <summary>
+        /// Time-out of the components' lock waits, in milliseconds; the managers set it from their settings.
+        /// </summary>
+        public static int LOCK_TIMEOUT = 540000;
+
+        /// <summary>
         /// The SNMPv3 user names (encrypted) of the standard and the DES device users; the element
         /// manager sets them from its settings.
         /// </summary>
