@@ -36,7 +36,7 @@ namespace BELROBEX
                 {
                     MethodResult methodResult;
                     ulong headAlarmId;
-                    AlarmCodes alarmCode = AlarmCodes.WCFCommunicationError;
+                    AlarmCodes alarmCode = AlarmCodes.WCFCommunication;
                     AlarmData newAlarm = new AlarmData(new AlarmCode(2, (int)alarmCode), AlarmSeverity.Major,
                         AlarmTexts.GetMessage(alarmCode), AlarmTexts.GetText(alarmCode), AlarmTexts.GetHelp(alarmCode));
                     newAlarm.AlarmType = AlarmType.Communication;

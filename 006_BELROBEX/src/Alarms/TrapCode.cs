@@ -1,6 +1,4 @@
 using System.Runtime.Serialization;
-using BELROBEX.Alarms.Interfaces;
-using BELROBEX.IWCF.DataContracts;
 
 namespace BELROBEX.Alarms
 {

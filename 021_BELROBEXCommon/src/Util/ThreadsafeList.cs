@@ -78,14 +78,26 @@ namespace BELROBEX.Common.Util
             lock (items) { items.RemoveAt(index); }
         }
 
-        public List<T> ToList()
+        /// <summary>
+        /// A copy of the items; with clear, the list is emptied in the same step, so no item added
+        /// meanwhile is lost.
+        /// </summary>
+        public List<T> ToList(bool clear)
         {
-            lock (items) { return items.ToList(); }
+            lock (items)
+            {
+                List<T> copy = items.ToList();
+                if (clear)
+                {
+                    items.Clear();
+                }
+                return copy;
+            }
         }
 
         public IEnumerator<T> GetEnumerator()
         {
-            return ToList().GetEnumerator();
+            return ToList(false).GetEnumerator();
         }
 
         IEnumerator IEnumerable.GetEnumerator()
