@@ -163,7 +163,7 @@ namespace BELROBEX.FtpServer
                 this.serverFTP = new Interop.zendeLio.solmenixFTPDComClass();
                 this.serverFTP.LicenseKey = SolmenixLicenseKey;
                 this.serverFTP.GreetingMessage = "OTN FTP Server @ " + Environment.MachineName + " ready";
-                this.serverFTP.Protocol = Interop.zendeLio.ProtocolsEnum.prtFTP;
+                this.serverFTP.Protocol = Interop.zendeLio.ProtocolsEnum.FTP;
                 this.serverFTP.Threads = false;
                 this.serverFTP.PasvPort = 20;
                 HookupEvents(this.serverFTP);
@@ -188,7 +188,7 @@ namespace BELROBEX.FtpServer
                 this.serverSFTP = new Interop.zendeLio.solmenixFTPDComClass();
                 this.serverSFTP.LicenseKey = SolmenixLicenseKey;
                 this.serverSFTP.GreetingMessage = "OTN SFTP Server @ " + Environment.MachineName + " ready";
-                this.serverSFTP.Protocol = Interop.zendeLio.ProtocolsEnum.prtSFTP;
+                this.serverSFTP.Protocol = Interop.zendeLio.ProtocolsEnum.SFTP;
                 this.serverSFTP.Threads = false;
                 this.serverSFTP.Certificate = key;
                 HookupEvents(this.serverSFTP);
@@ -204,9 +204,26 @@ namespace BELROBEX.FtpServer
 
         #region event handling
 
+        void HookupEvents(Interop.zendeLio.solmenixFTPDCom server)
+        {
+            server.Connecting += HandleServerConnecting;
+            server.LoginPassword += HandleServerLoginPassword;
+            server.Command += HandleServerCommand;
+            server.Response += HandleServerResponse;
+            server.Disconnected += HandleServerUserDisconnected;
+            server.UploadFile += HandleServerUploadFile;
+            server.DownloadFile += HandleServerDownloadFile;
+            server.DeleteFile += HandleServerDeleteFile;
+            server.MakeDir += HandleServerMakeDir;
+            server.RemoveDir += HandleServerRemoveDir;
+            server.Rename += HandleServerRename;
+            server.TransferStatus += HandleServerTransferStatus;
+            server.TransferComplete += HandleServerTransferComplete;
+        }
+
         void HandleServerConnecting(Interop.zendeLio.FtpUser user, ref Interop.zendeLio.FtpActions action)
         {
-            action = Interop.zendeLio.FtpActions.faAllow;
+            action = Interop.zendeLio.FtpActions.Allow;
             Log(user, action, "Connecting");
         }
 
@@ -251,7 +268,7 @@ namespace BELROBEX.FtpServer
         void HandleServerTransferStatus(Interop.zendeLio.FtpUser user, ref Interop.zendeLio.FtpActions action)
         {
             bool success = this.downloadAccounting.UnregisterDownloadSession(user);
-            action = Interop.zendeLio.FtpActions.faAllow;
+            action = Interop.zendeLio.FtpActions.Allow;
             Logging.Write(KnownTracer.FtpServer, TracingLevel.Information, "TransferStatus (Download Unregister? result={0})", success ? "OK" : "No download ... An upload?");
         }
 
@@ -287,7 +304,7 @@ namespace BELROBEX.FtpServer
         void HandleServerDownloadFile(Interop.zendeLio.FtpUser user, string relativePath, ref string resolvedPath, ref Interop.zendeLio.FtpActions action)
         {
             bool success = this.downloadAccounting.RegisterDownloadSession(user);
-            action = success ? Interop.zendeLio.FtpActions.faAllow : Interop.zendeLio.FtpActions.faDeny;
+            action = success ? Interop.zendeLio.FtpActions.Allow : Interop.zendeLio.FtpActions.Deny;
 
             Log(user, action, string.Format("DownloadFile - Path = '{0}' result={1}", relativePath, success ? "OK!" : "NOT OK!"));
         }
@@ -302,14 +319,14 @@ namespace BELROBEX.FtpServer
         {
             if (IsAuthenticatedUser(user) || IsAnonymousUser(user))
             {
-                action = Interop.zendeLio.FtpActions.faAllow;
+                action = Interop.zendeLio.FtpActions.Allow;
                 user.HomeDir = settings.FtpRootDirectory;
                 user.MaxTransferRate = settings.FtpMaxTransferRate;
                 Logging.Write(KnownTracer.FtpServer, TracingLevel.Information, "Successful password login - User IP = {0} - Protocol = {1} - Login = {2}", user.RemoteIP, user.Protocol, user.Login);
             }
             else
             {
-                action = Interop.zendeLio.FtpActions.faDeny;
+                action = Interop.zendeLio.FtpActions.Deny;
                 Logging.Write(KnownTracer.FtpServer, TracingLevel.Warning, "Unsuccessful password login - User IP = {0} - Protocol = {1} - Login = {2}", user.RemoteIP, user.Protocol, user.Login);
             }
         }
@@ -320,13 +337,13 @@ namespace BELROBEX.FtpServer
 
         void Log(Interop.zendeLio.FtpUser user, Interop.zendeLio.FtpActions action, string message)
         {
-            var level = action == Interop.zendeLio.FtpActions.faAllow ? TracingLevel.Information : TracingLevel.Warning;
+            var level = action == Interop.zendeLio.FtpActions.Allow ? TracingLevel.Information : TracingLevel.Warning;
             Logging.Write(KnownTracer.FtpServer, level, "{0} - User IP = {1} - Protocol = {2} - Login = {3} - {4}", message, user.RemoteIP, user.Protocol, user.Login, action);
         }
 
         Interop.zendeLio.FtpActions DenyForUnauthenticated(Interop.zendeLio.FtpUser user)
         {
-            var action = IsAuthenticatedUser(user) ? Interop.zendeLio.FtpActions.faAllow : Interop.zendeLio.FtpActions.faDeny;
+            var action = IsAuthenticatedUser(user) ? Interop.zendeLio.FtpActions.Allow : Interop.zendeLio.FtpActions.Deny;
             return action;
         }
 

@@ -35,6 +35,7 @@ namespace BELROBEX.BootDaemon
             IoContainer.Container.RegisterSingleton<IGenericDeviceManager, GenericDeviceManager>();
             IoContainer.Container.Register<IProcess, Process>();
             IoContainer.Container.Register<IAutoDatabaseBackupHelper, AutoDatabaseBackupHelper>();
+            IoContainer.Container.Register<IIOHelper, IOHelper>();
             IoContainer.Container.Register<IConfigDbAccess, ConfigDbAccess>(new InjectionConstructor());
 
             IoContainer.Container.RegisterSingleton<IThreadManager, ThreadManager>(new InjectionConstructor());

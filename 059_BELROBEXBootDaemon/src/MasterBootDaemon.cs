@@ -631,7 +631,7 @@ namespace BELROBEX.BootDaemon
             if (result == null || !result.Success)
                 return;
 
-            var filesToUpdate = GenericDeviceManager.GetGeneratedGenericDeviceFilesToUpdate(GenericDeviceFileLocation.File, masterFileHashes, out result);
+            var filesToUpdate = GenericDeviceManager.GetGeneratedGenericDeviceFilesToUpdate(GenericDeviceFileLocation.GeneratedTypesFolder, masterFileHashes, out result);
             if (filesToUpdate.Count == 0)
                 return;
 
@@ -661,7 +661,7 @@ namespace BELROBEX.BootDaemon
             {
                 if (daemon.Ping())
                 {
-                    var filesToDaemon = daemon.GetGeneratedGenericDeviceFilesToUpdate(GenericDeviceFileLocation.File, masterDaemonFileHashes, out var daemonResult);
+                    var filesToDaemon = daemon.GetGeneratedGenericDeviceFilesToUpdate(GenericDeviceFileLocation.GeneratedTypesFolder, masterDaemonFileHashes, out var daemonResult);
                     if (daemonResult.Success)
                     {
                         var filesToUpdate = masterFiles.Value.Where(kvp => filesToDaemon.Contains(kvp.Key)).ToDictionary();
@@ -712,7 +712,7 @@ namespace BELROBEX.BootDaemon
                     try
                     {
                         callback.PingCallback();
-                        var notificationHandler = NotificationHandler<IWCFMasterBootDaemonCallback>.AddStaticClient(callback, guid);
+                        NotificationHandler<IWCFMasterBootDaemonCallback>.AddStaticClient(callback, guid);
                     }
                     catch (Exception e)
                     {

@@ -2,7 +2,6 @@ using BELROBEX.BootDaemon.Database;
 using BELROBEX.BootDaemon.Util;
 using BELROBEX.CodeGeneration;
 using BELROBEX.Common;
-using BELROBEX.ErrorCodes;
 using System;
 using System.Threading;
 using System.Threading.Tasks;
@@ -145,6 +144,14 @@ namespace BELROBEX.BootDaemon.Models
 				this.AddressPort = uri.Port;
 				this.Suffix = uri.AbsolutePath;
 			}
+		}
+
+		/// <summary>
+		/// A plain copy of the endpoint's data, as it is sent over WCF.
+		/// </summary>
+		public EndPoint AsEndPoint()
+		{
+			return new EndPoint(this);
 		}
 
 		public void SwitchServer(int componentId, string ipAddress, int port)
