@@ -61,7 +61,10 @@ namespace Interop.zendeLio
 
             var collection = new ServiceCollection();
             collection.AddSingleton(this);
-            collection.Configure<FtpServerOptions>(o => o.Port = Port == null || Port is System.Reflection.Missing ? 21 : Convert.ToInt32(Port));
+            int port = Port == null || Port is System.Reflection.Missing ? 21 : Convert.ToInt32(Port);
+            collection.Configure<FtpServerOptions>(o => o.Port = port);
+            // The file system starts at the root of the drive; each user's HomeDir is a folder below it.
+            collection.Configure<DotNetFileSystemOptions>(o => o.RootPath = Path.GetPathRoot(Directory.GetCurrentDirectory()));
             collection.AddFtpServer(builder => builder.UseDotNetFileSystem());
             collection.AddScoped<IMembershipProvider, Login>();
             collection.AddSingleton<IAccountDirectoryQuery, HomeDirectory>();
@@ -70,11 +73,20 @@ namespace Interop.zendeLio
             collection.Decorate<IServerCommandHandler<SendResponseServerCommand>, ResponseEvents>();
 
             var provider = collection.BuildServiceProvider();
-            provider.GetRequiredService<IFtpServer>().ConfigureConnection += (sender, e) => Open(e.Connection);
+            var server = provider.GetRequiredService<IFtpServer>();
+            var listening = new ManualResetEventSlim();
+            server.ListenerStarted += (sender, e) => listening.Set();
+            server.ConfigureConnection += (sender, e) => Open(e.Connection);
             var starting = provider.GetRequiredService<IFtpServerHost>();
             try
             {
                 starting.StartAsync(CancellationToken.None).GetAwaiter().GetResult();
+                // The listener starts in the background; a port in use shows as no start.
+                if (!listening.Wait(TimeSpan.FromSeconds(10)))
+                {
+                    starting.StopAsync(CancellationToken.None).GetAwaiter().GetResult();
+                    throw new InvalidOperationException("The FTP server could not listen on port " + port + ".");
+                }
             }
             catch
             {
@@ -227,7 +239,8 @@ namespace Interop.zendeLio
 
             public IAccountDirectories GetDirectories(IAccountInformation accountInformation)
             {
-                return new FubarDev.FtpServer.AccountManagement.Directories.GenericAccountDirectories(accountInformation.FtpUser.FindFirst(ClaimType).Value, null);
+                var home = accountInformation.FtpUser.FindFirst(ClaimType).Value;
+                return new FubarDev.FtpServer.AccountManagement.Directories.GenericAccountDirectories(home.Substring(Path.GetPathRoot(home).Length), null);
             }
         }
 
