@@ -115,7 +115,7 @@ namespace BELROBEX.BootDaemon.Database
         }
 
         /// <summary>
-        /// The component's service: net.tcp://agent address:port/component name, reached through the
+        /// The component's service: net.tcp://agent address:port/component name (ChangeEndpointAddress puts the slash before the name), reached through the
         /// client endpoint of the boot daemon's config named by the component type's contract.
         /// </summary>
         public static EndPointClient GetEndpoint(Belrobex_Component component)
@@ -123,7 +123,7 @@ namespace BELROBEX.BootDaemon.Database
             MethodResult result = new MethodResult();
             var type = Database.GetBelrobexComponentType(-1, component.Lnk_Belrobex_Comp_Types, ref result);
             var daemon = Database.GetBelrobexDaemon(-1, component.Lnk_Belrobex_Daemons, ref result);
-            return new EndPointClient(type.Component_Contract, daemon.Daemon_IP_Address, component.Comp_WCF_Port, "/" + component.Comp_Name)
+            return new EndPointClient(type.Component_Contract, daemon.Daemon_IP_Address, component.Comp_WCF_Port, component.Comp_Name)
             {
                 Id = component.Comp_Id,
                 Name = component.Comp_WCF_ClientEndPointName,

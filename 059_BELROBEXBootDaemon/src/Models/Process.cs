@@ -88,7 +88,7 @@ namespace BELROBEX.BootDaemon.Models
         /// </summary>
         public void KillByName()
         {
-            foreach (var process in System.Diagnostics.Process.GetProcessesByName(ProcessName))
+            foreach (var process in System.Diagnostics.Process.GetProcessesByName(ProcessName).Concat(MonoProcesses()))
             {
                 using (process)
                 {
@@ -96,6 +96,24 @@ namespace BELROBEX.BootDaemon.Models
                     process.Kill();
                 }
             }
+        }
+
+        /// <summary>
+        /// Under Mono a program runs as the mono process with its file as the first argument (Linux /proc).
+        /// </summary>
+        private IEnumerable<System.Diagnostics.Process> MonoProcesses()
+        {
+            if (System.Type.GetType("Mono.Runtime") == null || !Directory.Exists("/proc"))
+            {
+                return Enumerable.Empty<System.Diagnostics.Process>();
+            }
+
+            return System.Diagnostics.Process.GetProcesses().Where(p =>
+            {
+                string commandLine = "/proc/" + p.Id + "/cmdline";
+                string[] arguments = File.Exists(commandLine) ? File.ReadAllText(commandLine).Split('\0') : new string[0];
+                return arguments.Length > 1 && string.Equals(Path.GetFileName(arguments[1]), Path.GetFileName(FilePath), System.StringComparison.OrdinalIgnoreCase);
+            });
         }
 
         /// <summary>
