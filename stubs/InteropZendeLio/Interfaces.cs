@@ -2,12 +2,9 @@
 // assembly declares and 038_InteropzendeLio does not hold, with the members its callers use.
 namespace Interop.zendeLio
 {
-    using System.Runtime.InteropServices;
-
     /// <summary>
     /// The FTP server (coclass interface of solmenixFTPDComClass).
     /// </summary>
-    [CoClass(typeof(solmenixFTPDComClass))]
     public interface solmenixFTPDCom : IwodFTPDCom, _IwodFTPDComEvents_Event
     {
         string LicenseKey { get; set; }
