@@ -1535,6 +1535,21 @@ namespace BELROBEX.DatabaseServer
 			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Information, "Disposed");
 		}
 
+		private readonly TraceListener<DatabaseServer> tracer = new TraceListener<DatabaseServer>();
+
+		public override string Trace(string tracer, string parameters)
+		{
+			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Information, "Trace({0}, {1})", tracer, parameters);
+			try
+			{
+				return this.tracer.Trace(this, tracer, parameters);
+			}
+			catch (Exception e)
+			{
+				return e.ToString();
+			}
+		}
+
 		#region NIST: no (longer) implemented WCF methods
 		public override void UpdateComponentSetting(string settingKey, string value, out MethodResult result)
 		{

@@ -20,4 +20,11 @@ namespace BELROBEX
     public interface IWCFMasterBootDaemonClient : IWCFMasterBootDaemon
     {
     }
+
+    /// <summary>
+    /// Client side of the licence manager service, as the boot daemon resolves it.
+    /// </summary>
+    public interface IWCFLicenseManagerClient : IWCFLicenseManager
+    {
+    }
 }

@@ -8,10 +8,9 @@ using System.Threading.Tasks;
 using BELROBEX.IocContainer;
 using BELROBEX.Common;
 using BELROBEX.Common.Util;
-using BELROBEX.CommonDatabase;
 using BELROBEX.CommonDatabaseAccess;
 using BELROBEX.UserDatabaseAccess;
-using BELROBEX.UserDatabaseAccess.Utils;
+using static BELROBEX.UserDatabaseAccess.Utils;
 using BELROBEX.UserManagement;
 using Newtonsoft.Json;
 

@@ -1,15 +1,11 @@
 using System.ServiceModel;
 
-using GUIResource;
-
-using BELROBEX.Helpers;
-
 namespace BELROBEX.LicenseManager
 {
 	/// <summary>
 	/// IWCF LicenseManager Interface.
 	/// </summary>
-	public interface ILicenseManager : BELROBEX.IWCF.IWCFLicenseManager, BELROBEX.IWCF.IWCFTracer, BELROBEX.IWCF.IWCFPingable, BELROBEX.IWCF.IWCFServer
+	public interface ILicenseManager : IWCFLicenseManager, IWCFTracer, IWCFPingable, IWCFServer
 	{
 		/// <summary>
 		/// Get-only: callers use the handler the service supplies and cannot replace it.

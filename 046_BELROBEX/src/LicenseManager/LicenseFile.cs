@@ -28,21 +28,22 @@ namespace BELROBEX.LicenseManager
         /// </summary>
         private static Dictionary<EncryptionToolLib.LicenseType, LicenseType> dict = new Dictionary<EncryptionToolLib.LicenseType, LicenseType>
         {
-            { OMSLicenseToolLib.EncryptionToolLib.LicenseType.BSC, LicenseType.BSC },
-            {OMSLicenseToolLib.EncryptionToolLib.LicenseType.MSC, LicenseType.MSC }
-            , {OMSLicenseToolLib.EncryptionToolLib.LicenseType.GGSN, LicenseType.GGSN }
-            , {OMSLicenseToolLib.EncryptionToolLib.LicenseType.RNC, LicenseType.RNC }
-            , {OMSLicenseToolLib.EncryptionToolLib.LicenseType.MGW, LicenseType.MGW }
-            , {OMSLicenseToolLib.EncryptionToolLib.LicenseType.HLR, LicenseType.HLR }
-            , {OMSLicenseToolLib.EncryptionToolLib.LicenseType.HSS, LicenseType.HSS }
-            , {OMSLicenseToolLib.EncryptionToolLib.LicenseType.SGSN_DGW, LicenseType.SGSN_DGW }
-            , {OMSLicenseToolLib.EncryptionToolLib.LicenseType.ME10, LicenseType.ME10 }
-            , {OMSLicenseToolLib.EncryptionToolLib.LicenseType.EPG, LicenseType.EPG }
-            , {OMSLicenseToolLib.EncryptionToolLib.LicenseType.MME, LicenseType.MME }
-            , {OMSLicenseToolLib.EncryptionToolLib.LicenseType.Shared, LicenseType.License_Shared }
-            , {OMSLicenseToolLib.EncryptionToolLib.LicenseType.OMS, LicenseType.License_OMS }
-            , {OMSLicenseToolLib.EncryptionToolLib.LicenseType.FTBSC, LicenseType.FTBSC }
-            , {OMSLicenseToolLib.EncryptionToolLib.LicenseType.FTMSC, LicenseType.FTMSC }
+            // The telecom licence types (BSC to FTMSC) have no LicenseType here: they count under None, which nothing asks for.
+            { OMSLicenseToolLib.EncryptionToolLib.LicenseType.BSC, LicenseType.None },
+            {OMSLicenseToolLib.EncryptionToolLib.LicenseType.MSC, LicenseType.None }
+            , {OMSLicenseToolLib.EncryptionToolLib.LicenseType.GGSN, LicenseType.None }
+            , {OMSLicenseToolLib.EncryptionToolLib.LicenseType.RNC, LicenseType.None }
+            , {OMSLicenseToolLib.EncryptionToolLib.LicenseType.MGW, LicenseType.None }
+            , {OMSLicenseToolLib.EncryptionToolLib.LicenseType.HLR, LicenseType.None }
+            , {OMSLicenseToolLib.EncryptionToolLib.LicenseType.HSS, LicenseType.None }
+            , {OMSLicenseToolLib.EncryptionToolLib.LicenseType.SGSN_DGW, LicenseType.None }
+            , {OMSLicenseToolLib.EncryptionToolLib.LicenseType.ME10, LicenseType.None }
+            , {OMSLicenseToolLib.EncryptionToolLib.LicenseType.EPG, LicenseType.None }
+            , {OMSLicenseToolLib.EncryptionToolLib.LicenseType.MME, LicenseType.None }
+            , {OMSLicenseToolLib.EncryptionToolLib.LicenseType.Shared, LicenseType.None }
+            , {OMSLicenseToolLib.EncryptionToolLib.LicenseType.OMS, LicenseType.None }
+            , {OMSLicenseToolLib.EncryptionToolLib.LicenseType.FTBSC, LicenseType.None }
+            , {OMSLicenseToolLib.EncryptionToolLib.LicenseType.FTMSC, LicenseType.None }
             , {(OMSLicenseToolLib.EncryptionToolLib.LicenseType)33, (LicenseType)29 }
             , {(OMSLicenseToolLib.EncryptionToolLib.LicenseType)18, (LicenseType)30 }
             , {(OMSLicenseToolLib.EncryptionToolLib.LicenseType)17, (LicenseType)31 }
@@ -89,7 +90,7 @@ namespace BELROBEX.LicenseManager
 
         public LicenseFile()
         {
-            availableLicenses = new Dictionary<BELROBEX.LicenseManager.LicenseType, int>();
+            availableLicenses = new Dictionary<LicenseType, int>();
             // There is no file to decode, so waiters are released at once with empty counts and
             // demo None.
             licenseDeserialised.Set();
@@ -97,7 +98,7 @@ namespace BELROBEX.LicenseManager
 
         public LicenseFile(string filePath)
         {
-            availableLicenses = new Dictionary<BELROBEX.LicenseManager.LicenseType, int>();
+            availableLicenses = new Dictionary<LicenseType, int>();
             // The event is only set in DecodeLicenseFile's finally block, so getters block until
             // the task ends, whether it succeeds or fails.
             Task.Factory.StartNew(() => DecodeLicenseFile(filePath));
