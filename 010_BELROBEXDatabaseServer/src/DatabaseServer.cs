@@ -14,6 +14,7 @@ using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.TxcareFeatureToggles;
 using BELROBEX.UserDatabaseAccess;
 using WeOnlyDo.Client;
+using Utils = BELROBEX.ConfigurationDatabaseAccess.Utils;
 
 namespace BELROBEX.DatabaseServer
 {
@@ -263,7 +264,7 @@ namespace BELROBEX.DatabaseServer
 			}
 			if (log)
 			{
-				LogHelper.AddLogEvent(cookie, DBSLogEventCode.ConfigDatabaseCreate, null, databaseName);
+				LogHelper.AddLogEvent(cookie, LogEventCode.DBSCreateConfigDatabase, null, databaseName);
 			}
 			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "CreateConfigurationDatabase end: result {0}, errors {1}", result.Success, result.ToString());
 		}
@@ -282,7 +283,7 @@ namespace BELROBEX.DatabaseServer
 			}
 			if (log)
 			{
-				LogHelper.AddLogEvent(cookie, DBSLogEventCode.ConfigDatabaseDelete, null, databaseName);
+				LogHelper.AddLogEvent(cookie, LogEventCode.DBSDeleteConfigDatabase, null, databaseName);
 			}
 			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "DeleteConfigurationDatabase end: result {0}, errors {1}", result.Success, result.ToString());
 		}
@@ -301,7 +302,7 @@ namespace BELROBEX.DatabaseServer
 			}
 			if (log)
 			{
-				LogHelper.AddLogEvent(cookie, DBSLogEventCode.UserDatabaseDelete, null, databaseName);
+				LogHelper.AddLogEvent(cookie, LogEventCode.DBSDeleteUserDatabase, null, databaseName);
 			}
 			Common.Logging.Write(Common.KnownTracer.DatabaseServer, Common.TracingLevel.Error, "DeleteUserDatabase end: result {0}, errors {1}", result.Success, result.ToString());
 		}
@@ -532,7 +533,7 @@ namespace BELROBEX.DatabaseServer
 				}
 				if (log)
 				{
-					LogHelper.AddLogEvent(cookie, DBSLogEventCode.UserDatabaseCreate, null, databaseName);
+					LogHelper.AddLogEvent(cookie, LogEventCode.DBSCreateUserDatabase, null, databaseName);
 				}
 			}
 			catch (Exception ex)
@@ -1047,7 +1048,7 @@ namespace BELROBEX.DatabaseServer
 				}
 				if (log)
 				{
-					LogHelper.AddLogEvent(cookie, DBSLogEventCode.DatabaseBackup, null, databaseName);
+					LogHelper.AddLogEvent(cookie, LogEventCode.DBSBackupLocalDatabase, null, databaseName);
 				}
 			}
 			catch (Exception ex)
@@ -1084,7 +1085,7 @@ namespace BELROBEX.DatabaseServer
 					}
 					if (log)
 					{
-						LogHelper.AddLogEvent(cookie, DBSLogEventCode.DatabaseRestore, null, databaseName);
+						LogHelper.AddLogEvent(cookie, LogEventCode.DBSRestoreLocalDatabase, null, databaseName);
 					}
 				}
 				else
@@ -1129,7 +1130,7 @@ namespace BELROBEX.DatabaseServer
 					}
 					if (log)
 					{
-						LogHelper.AddLogEvent(cookie, DBSLogEventCode.BackupDelete, null, filename);
+						LogHelper.AddLogEvent(cookie, LogEventCode.DBSDeleteLocalDatabase, null, filename);
 					}
 				}
 			}
@@ -1333,7 +1334,7 @@ namespace BELROBEX.DatabaseServer
 								}
 								if (log)
 								{
-									LogHelper.AddLogEvent(cookie, DBSLogEventCode.BackupUpload, null, filename, keyValue);
+									LogHelper.AddLogEvent(cookie, LogEventCode.DBSBackupDatabaseToNetwork, null, filename, keyValue);
 								}
 								if (!IsInBackupDirectory(ftpRootDatabaseBackupDirectory + filename + ".bak") ||
 									!IsInBackupDirectory(ftpRootDatabaseBackupDirectory + filename + ".xml"))
@@ -1413,7 +1414,7 @@ namespace BELROBEX.DatabaseServer
 					}
 					if (log)
 					{
-						LogHelper.AddLogEvent(cookie, DBSLogEventCode.BackupCopyToConnect, null, filename, ipAddress);
+						LogHelper.AddLogEvent(cookie, LogEventCode.DBSRestoreDatabaseFromNetwork, null, filename, ipAddress);
 					}
 					ftpClient.DownloadFile(ftpRootDatabaseBackupDirectory, remoteNodePath + filename + ".bak", ref result);
 					ftpClient.DownloadFile(ftpRootDatabaseBackupDirectory, remoteNodePath + filename + ".xml", ref result);
@@ -1450,7 +1451,7 @@ namespace BELROBEX.DatabaseServer
 					}
 					if (log)
 					{
-						LogHelper.AddLogEvent(cookie, DBSLogEventCode.BackupDeleteFromNode, null, filename, ipAddress);
+						LogHelper.AddLogEvent(cookie, LogEventCode.DBSDeleteDatabaseOnNetwork, null, filename, ipAddress);
 					}
 					ftpClient.DeleteFile(remoteNodePath + filename + ".bak", ref result);
 					ftpClient.DeleteFile(remoteNodePath + filename + ".xml", ref result);

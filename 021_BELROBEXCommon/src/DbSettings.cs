@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data.Common;
 using System.Runtime.Serialization;
 using ProtoBuf;
@@ -69,6 +70,21 @@ namespace BELROBEX.Common
             builder["uid"] = User ?? string.Empty;
             builder["Password"] = Password ?? string.Empty;
             return builder.ConnectionString;
+        }
+
+        /// <summary>
+        /// The five appSettings keys that AppConfig.GetDbSettings reads back.
+        /// </summary>
+        public Dictionary<string, string> ToAppSettings()
+        {
+            return new Dictionary<string, string>
+            {
+                { "DatabaseServer", DatabaseServer },
+                { "DatabaseFile", DatabaseFile },
+                { "User", User },
+                { "Password", Password },
+                { "Authentication", Authentication },
+            };
         }
 
         private static string GetValue(DbConnectionStringBuilder builder, params string[] keys)

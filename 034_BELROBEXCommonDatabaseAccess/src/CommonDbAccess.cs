@@ -17,7 +17,7 @@ namespace BELROBEX.CommonDatabaseAccess
     /// replication between the two servers of a redundant pair and the replication guids that tell whether their
     /// data is the same. Server statements run with the configuration database's user.
     /// </summary>
-    public class CommonDbAccess : ICommonDbAccess
+    public partial class CommonDbAccess : ICommonDbAccess
     {
         /// <summary>
         /// The registry key holding the suite's settings (database servers, users, encrypted passwords).
@@ -339,7 +339,7 @@ namespace BELROBEX.CommonDatabaseAccess
         /// </summary>
         private static void RunClient(string program, DbSettings dbSettings, string ipAddress, string arguments, string inputFile, string outputFile)
         {
-            ProcessStartInfo start = new ProcessStartInfo(program, string.Format("--host={0} --user={1} {2}", ipAddress, dbSettings.User, arguments))
+            ProcessStartInfo start = new ProcessStartInfo(ClientPath(program), string.Format("--host={0} --user={1} {2}", ipAddress, dbSettings.User, arguments))
             {
                 UseShellExecute = false,
                 RedirectStandardInput = inputFile != null,

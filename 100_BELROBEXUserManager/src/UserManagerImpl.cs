@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using BELROBEX.IocContainer;
 using BELROBEX.Common;
 using BELROBEX.Common.Util;
+using BELROBEX.CommonDatabase;
 using BELROBEX.CommonDatabaseAccess;
 using BELROBEX.UserDatabaseAccess;
 using static BELROBEX.UserDatabaseAccess.Utils;
@@ -480,10 +481,10 @@ namespace BELROBEX.UserManager
                                     }
 
                                     // generate session id only if credentials are correct
-                                    Guid sessionId = Guid.NewGuid();
+                                    Guid newSessionId = Guid.NewGuid();
                                     userInfo.SessionAlive = true;
-                                    openUserSessions.Add(sessionId, userInfo);
-                                    newCookie.SessionId = sessionId;
+                                    openUserSessions.Add(newSessionId, userInfo);
+                                    newCookie.SessionId = newSessionId;
                                     newCookie.UserName = userInfo.Name;
                                     var userGroup = Database.GetGroupOfUser(transactionId, user.User_Id, ref result);
 
@@ -577,7 +578,7 @@ namespace BELROBEX.UserManager
                 authenticationProvider = AuthenticationProviders.SingleOrDefault(p => p.DatabaseId == userInfo.AuthenticationProvider.Value);
 
             if (authenticationProvider == null)
-                result = new MethodResult(new UMAMethodResult(UMAErrorCode.NoAuthenticationProviderSetForUser));
+                result = new MethodResult(new List<ErrorCode> { new UMAMethodResult(UMAErrorCode.NoAuthenticationProviderSetForUser) });
             else
                 result = MethodResult.OK;
 

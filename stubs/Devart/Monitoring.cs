@@ -1,5 +1,5 @@
-// Stand-in for Devart.Data.Linq.Monitoring.LinqMonitor, which hands the SQL of LinqConnect contexts on to
-// the dbMonitor tool while it is active. There is no monitor tool here: IsActive is kept and nothing is sent.
+// Stand-in for Devart LinqConnect's LinqMonitor (Devart.Data.Linq.Monitoring.LinqMonitor), which hands the
+// SQL a context runs on to Devart's dbMonitor tool. There is no dbMonitor here: IsActive is kept and nothing is sent.
 namespace Devart.Data.Linq.Monitoring
 {
     public class LinqMonitor
