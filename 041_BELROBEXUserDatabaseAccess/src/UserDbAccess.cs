@@ -393,7 +393,7 @@ namespace BELROBEX.UserDatabaseAccess
             Run("ChangeUserPassword", contextId, ref result, context =>
             {
                 Belrobex_User user = FindUser(context, userId, r);
-                if (user != null && user.User_Password != oldPassword)
+                if (user != null && !string.IsNullOrEmpty(oldPassword) && user.User_Password != oldPassword)
                 {
                     r.AddErrorCode(new DBMethodResult(DBErrorCode.oldPasswordNotCorrect));
                 }
@@ -649,7 +649,16 @@ namespace BELROBEX.UserDatabaseAccess
 
         public Belrobex_Setting GetBelrobexSetting(int contextId, string key, ref MethodResult result)
         {
-            return Run("GetBelrobexSetting", contextId, ref result, null, context => context.Belrobex_Settings.FirstOrDefault(s => s.Setting_Key == key));
+            MethodResult r = result;
+            return Run("GetBelrobexSetting", contextId, ref result, null, context =>
+            {
+                Belrobex_Setting setting = context.Belrobex_Settings.FirstOrDefault(s => s.Setting_Key == key);
+                if (setting == null)
+                {
+                    r.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, key));
+                }
+                return setting;
+            });
         }
 
         public void DeleteSetting(int contextId, int compSettingId, ref MethodResult result)

@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.ServiceModel;
+using BELROBEX.Common;
+using BELROBEX.Common.Util;
+using BELROBEX.CommonDatabaseAccess;
+using BELROBEX.ConfigurationDatabaseAccess;
+using BELROBEX.Tests.Database;
+using Xunit;
+
+namespace BELROBEX.Tests.Servers
+{
+    /// <summary>
+    /// The database server as 087's Program hosts it, called through WCFDatabaseServerClient on the
+    /// app.config endpoint; its backups go to a fresh folder named by the registry value backupDir.
+    /// </summary>
+    [Collection("Database")]
+    public class DatabaseServerTests : IDisposable
+    {
+        private const string Server = "127.0.0.1";
+        private const string User = "TXCare_Admin";
+        private const string NewDatabase = "xtran_dbs_tests";
+        private readonly string backupDirectory = Path.Combine(Path.GetTempPath(), "belrobex-dbs-" + Guid.NewGuid().ToString("N"));
+        private readonly DatabaseServer.DatabaseServer server;
+        private readonly ServiceHost host;
+        private readonly WCFDatabaseServerClient client;
+        private readonly Cookie cookie = new Cookie();
+
+        public DatabaseServerTests()
+        {
+            AppCommon.Initialize(false);
+            CommonDbAccess.UpdateRegistrySettings(new Dictionary<string, string> { { "backupDir", backupDirectory } });
+            MethodResult result = new MethodResult();
+            new CommonDbAccess().DeleteDatabase(Utils.GetConnString(Server, NewDatabase, User, DatabaseFixture.Password), ref result);
+
+            server = new DatabaseServer.DatabaseServer();
+            host = ServiceHostHelper.Create(server);
+            host.Open();
+            client = new WCFDatabaseServerClient("WCFDatabaseServerClientConfig");
+            client.CreateChannel();
+        }
+
+        public void Dispose()
+        {
+            client.Dispose();
+            host.Close();
+            server.Dispose();
+            // Reading a database's version points the shared configuration cache at it: back to the tests' database.
+            new ConfigDbAccess();
+        }
+
+        [Fact]
+        public void CreatedConfigurationDatabaseIsValidAndReportsItsVersion()
+        {
+            MethodResult result = new MethodResult();
+            Assert.True(client.CheckValidDatabaseName(Server, "", User, DatabaseFixture.Password, NewDatabase, cookie, ref result));
+
+            client.CreateConfigurationDatabase(Server, NewDatabase, User, DatabaseFixture.Password, true, null, "1.0.0", cookie, ref result);
+            Assert.True(result.Success, result.ToString());
+
+            Assert.False(client.CheckValidDatabaseName(Server, "", User, DatabaseFixture.Password, NewDatabase, cookie, ref result));
+            Assert.True(client.CheckValidBelrobexDatabase(Server, "", User, DatabaseFixture.Password, NewDatabase, cookie, ref result));
+            Assert.Equal("1.0.0", client.GetDatabaseVersionForDatabase(Server, NewDatabase, User, DatabaseFixture.Password, cookie, ref result));
+            Assert.True(result.Success, result.ToString());
+        }
+
+        [Fact]
+        public void BackupWritesTheDumpAndItsDescriptionIntoTheBackupFolder()
+        {
+            client.BackupLocalDatabase(Server, "xtran_tests", User, DatabaseFixture.Password, "before the upgrade", cookie, out MethodResult result);
+
+            Assert.True(result.Success, result.ToString());
+            string description = Assert.Single(Directory.GetFiles(backupDirectory, "xtran_tests_*.xml"));
+            Assert.Contains("<Comment>before the upgrade</Comment>", File.ReadAllText(description));
+            Assert.Contains("CREATE TABLE `belrobex_components`", File.ReadAllText(Path.ChangeExtension(description, ".bak")));
+        }
+
+        [Fact]
+        public void VersionOfAMissingDatabaseIsAnError()
+        {
+            MethodResult result = new MethodResult();
+
+            Assert.Equal(string.Empty, client.GetDatabaseVersionForDatabase(Server, "xtran_no_such_database", User, DatabaseFixture.Password, cookie, ref result));
+            Assert.False(result.Success);
+        }
+    }
+}

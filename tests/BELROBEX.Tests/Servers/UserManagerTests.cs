@@ -1,0 +1,110 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.ServiceModel;
+using BELROBEX.Common;
+using BELROBEX.Common.Util;
+using BELROBEX.CommonDatabaseAccess;
+using BELROBEX.UserDatabaseAccess;
+using BELROBEX.UserManagement;
+using Xunit;
+
+namespace BELROBEX.Tests.Servers
+{
+    /// <summary>
+    /// The user manager as 099's Program hosts it, over a fresh user database, called through
+    /// WCFUserManagementClient. The local (TXCare) authentication provider is configured through the
+    /// service and an administrator of that provider is put in the database, as an installation does.
+    /// </summary>
+    [Collection("Database")]
+    public class UserManagerTests : IDisposable
+    {
+        private readonly UserManager.UserManager manager;
+        private readonly ServiceHost host;
+        private readonly WCFUserManagementClient client;
+        private readonly int providerId;
+
+        public UserManagerTests()
+        {
+            AppCommon.Initialize(false);
+            MethodResult result = new MethodResult();
+            new CommonDbAccess().DeleteDatabase(Utils.GetConnString(), ref result);
+            result = new MethodResult();
+            new UserDbAccess().CreateUserDatabase(Utils.GetConnString(), true, ref result);
+            Assert.True(result.Success, result.ToString());
+
+            manager = new UserManager.UserManager();
+            host = ServiceHostHelper.Create(manager);
+            host.Open();
+            client = new WCFUserManagementClient("WCFUserManagementClientConfig");
+            client.CreateChannel();
+
+            client.SetConfiguredAuthenticationProviders(new List<AuthenticationProviderData> { new TXCareAuthenticationProviderData { Name = "Local" } }, new Cookie(), out result);
+            Assert.True(result.Success, result.ToString());
+            providerId = client.GetConfiguredAuthenticationProviders(new Cookie(), out result).Single().DatabaseId;
+            new UserDbAccess().InsertUser(-1, "admin", "Ada", "Admin", Encryption.GetEncryptedPassword("secret"), false, null, "en-US", 1, providerId, ref result);
+            Assert.True(result.Success, result.ToString());
+        }
+
+        public void Dispose()
+        {
+            client.Dispose();
+            host.Close();
+            manager.Dispose();
+        }
+
+        private Cookie LogOn(string userName, string password, out MethodResult result)
+        {
+            return client.Authenticate(new UserAuthenticationData { UserName = userName, EncryptedPassword = Encryption.GetEncryptedPassword(password) }, out result, true);
+        }
+
+        [Fact]
+        public void AdministratorLogsOn()
+        {
+            Cookie cookie = LogOn("admin", "secret", out MethodResult result);
+
+            Assert.True(result.Success, result.ToString());
+            Assert.NotEqual(Guid.Empty, cookie.SessionId);
+            Assert.True(cookie.IsAdmin);
+        }
+
+        [Fact]
+        public void AddedUserLogsOnWithItsPassword()
+        {
+            Cookie admin = LogOn("admin", "secret", out MethodResult result);
+            UserInfo operatorInfo = new UserInfo { Name = "operator", FirstName = "Otto", LastName = "Operator", Password = Encryption.GetEncryptedPassword("op-pass"), Culture = "en-US", AuthenticationProvider = providerId };
+
+            client.AddUser(operatorInfo, 1, admin, out result);
+            Assert.True(result.Success, result.ToString());
+
+            LogOn("operator", "op-pass", out result);
+            Assert.True(result.Success, result.ToString());
+        }
+
+        [Fact]
+        public void ChangedPasswordReplacesTheOldOne()
+        {
+            Cookie admin = LogOn("admin", "secret", out MethodResult result);
+            int userId = client.GetUserInfoAllUsers(out result).Single(u => u.Name == "admin").UserId;
+
+            client.ChangePassword(userId, Encryption.GetEncryptedPassword("secret"), Encryption.GetEncryptedPassword("n3w"), admin, out result);
+            Assert.True(result.Success, result.ToString());
+
+            LogOn("admin", "secret", out result);
+            Assert.True(result.Contains(ErrorCode.ErrorDomain.UserManagementAuthentification, (int)UMAErrorCode.InvalidPassword));
+            LogOn("admin", "n3w", out result);
+            Assert.True(result.Success, result.ToString());
+        }
+
+        [Fact]
+        public void WrongPasswordAndUnknownUserAreRefused()
+        {
+            Cookie cookie = LogOn("admin", "not-the-password", out MethodResult wrong);
+            Assert.True(wrong.Contains(ErrorCode.ErrorDomain.UserManagementAuthentification, (int)UMAErrorCode.InvalidPassword));
+            Assert.Equal(Guid.Empty, cookie.SessionId);
+
+            LogOn("nobody", "secret", out MethodResult unknown);
+            Assert.True(unknown.Contains(ErrorCode.ErrorDomain.UserManagementAuthentification, (int)UMAErrorCode.UnknownUser));
+        }
+    }
+}
