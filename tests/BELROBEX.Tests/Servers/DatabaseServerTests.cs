@@ -15,21 +15,21 @@ namespace BELROBEX.Tests.Servers
     /// The database server as 087's Program hosts it, called through WCFDatabaseServerClient on the
     /// app.config endpoint; its backups go to a fresh folder named by the registry value backupDir.
     /// </summary>
-    [Collection("Database")]
-    public class DatabaseServerTests : IDisposable
+    public class HostedDatabaseServer : IDisposable
     {
-        private const string Server = "127.0.0.1";
-        private const string User = "TXCare_Admin";
-        private const string NewDatabase = "xtran_dbs_tests";
-        private readonly string backupDirectory = Path.Combine(Path.GetTempPath(), "belrobex-dbs-" + Guid.NewGuid().ToString("N"));
+        public const string Server = "127.0.0.1";
+        public const string User = "TXCare_Admin";
+        public const string NewDatabase = "xtran_dbs_tests";
+        public readonly string backupDirectory = Path.Combine(Path.GetTempPath(), "belrobex-dbs-" + Guid.NewGuid().ToString("N"));
         private readonly DatabaseServer.DatabaseServer server;
         private readonly ServiceHost host;
-        private readonly WCFDatabaseServerClient client;
-        private readonly Cookie cookie = new Cookie();
+        public readonly WCFDatabaseServerClient client;
 
-        public DatabaseServerTests()
+        public HostedDatabaseServer()
         {
+            new DatabaseFixture();
             AppCommon.Initialize(false);
+            Directory.CreateDirectory(backupDirectory);
             CommonDbAccess.UpdateRegistrySettings(new Dictionary<string, string> { { "backupDir", backupDirectory } });
             MethodResult result = new MethodResult();
             new CommonDbAccess().DeleteDatabase(Utils.GetConnString(Server, NewDatabase, User, DatabaseFixture.Password), ref result);
@@ -39,6 +39,7 @@ namespace BELROBEX.Tests.Servers
             host.Open();
             client = new WCFDatabaseServerClient("WCFDatabaseServerClientConfig");
             client.CreateChannel();
+            ((ICommunicationObject)client.Client).Open();
         }
 
         public void Dispose()
@@ -46,8 +47,26 @@ namespace BELROBEX.Tests.Servers
             client.Dispose();
             host.Close();
             server.Dispose();
+            CommonDbAccess.UpdateRegistrySettings(new Dictionary<string, string> { { "backupDir", string.Empty } });
             // Reading a database's version points the shared configuration cache at it: back to the tests' database.
             new ConfigDbAccess();
+        }
+    }
+
+    [Collection("Database")]
+    public class DatabaseServerTests : IClassFixture<HostedDatabaseServer>
+    {
+        private const string Server = HostedDatabaseServer.Server;
+        private const string User = HostedDatabaseServer.User;
+        private const string NewDatabase = HostedDatabaseServer.NewDatabase;
+        private readonly string backupDirectory;
+        private readonly WCFDatabaseServerClient client;
+        private readonly Cookie cookie = new Cookie();
+
+        public DatabaseServerTests(HostedDatabaseServer hosted)
+        {
+            backupDirectory = hosted.backupDirectory;
+            client = hosted.client;
         }
 
         [Fact]

@@ -12,17 +12,16 @@ namespace BELROBEX.Tests.Servers
     /// The licence manager as 087's Program hosts it, over an empty licence folder (no licence file can be
     /// made here), called through WCFLicenseManagerClient: it answers as an unlicensed system.
     /// </summary>
-    [Collection("Database")]
-    public class LicenseManagerTests : IDisposable
+    public class HostedLicenseManager : IDisposable
     {
-        private readonly string licenseDirectory = Path.Combine(Path.GetTempPath(), "belrobex-license-" + Guid.NewGuid().ToString("N"));
+        public readonly string licenseDirectory = Path.Combine(Path.GetTempPath(), "belrobex-license-" + Guid.NewGuid().ToString("N"));
         private readonly LicenseManager.LicenseManager manager;
         private readonly ServiceHost host;
-        private readonly WCFLicenseManagerClient client;
-        private readonly Cookie cookie = new Cookie();
+        public readonly WCFLicenseManagerClient client;
 
-        public LicenseManagerTests()
+        public HostedLicenseManager()
         {
+            new Database.DatabaseFixture();
             AppCommon.Initialize(false);
             Directory.CreateDirectory(licenseDirectory);
             manager = new LicenseManager.LicenseManager(licenseDirectory);
@@ -30,14 +29,33 @@ namespace BELROBEX.Tests.Servers
             host.Open();
             client = new WCFLicenseManagerClient("WCFLicenseManagerClientConfig");
             client.CreateChannel();
+            ((ICommunicationObject)client.Client).Open();
+        }
+
+        public void Dispose()
+        {
+            client.Dispose();
+            host.Close();
+            manager.Dispose();
+        }
+    }
+
+    [Collection("Database")]
+    public class LicenseManagerTests : IClassFixture<HostedLicenseManager>, IDisposable
+    {
+        private readonly string licenseDirectory;
+        private readonly WCFLicenseManagerClient client;
+        private readonly Cookie cookie = new Cookie();
+
+        public LicenseManagerTests(HostedLicenseManager hosted)
+        {
+            licenseDirectory = hosted.licenseDirectory;
+            client = hosted.client;
         }
 
         public void Dispose()
         {
             client.ReleaseLicense(LicenseType.SnmpNorthbound, null, cookie, out MethodResult result);
-            client.Dispose();
-            host.Close();
-            manager.Dispose();
         }
 
         [Fact]

@@ -16,16 +16,16 @@ namespace BELROBEX.Tests.Servers
     /// WCFUserManagementClient. The local (TXCare) authentication provider is configured through the
     /// service and an administrator of that provider is put in the database, as an installation does.
     /// </summary>
-    [Collection("Database")]
-    public class UserManagerTests : IDisposable
+    public class HostedUserManager : IDisposable
     {
         private readonly UserManager.UserManager manager;
         private readonly ServiceHost host;
-        private readonly WCFUserManagementClient client;
-        private readonly int providerId;
+        public readonly WCFUserManagementClient client;
+        public readonly int providerId;
 
-        public UserManagerTests()
+        public HostedUserManager()
         {
+            new Database.DatabaseFixture();
             AppCommon.Initialize(false);
             MethodResult result = new MethodResult();
             new CommonDbAccess().DeleteDatabase(Utils.GetConnString(), ref result);
@@ -38,6 +38,7 @@ namespace BELROBEX.Tests.Servers
             host.Open();
             client = new WCFUserManagementClient("WCFUserManagementClientConfig");
             client.CreateChannel();
+            ((ICommunicationObject)client.Client).Open();
 
             client.SetConfiguredAuthenticationProviders(new List<AuthenticationProviderData> { new TXCareAuthenticationProviderData { Name = "Local" } }, new Cookie(), out result);
             Assert.True(result.Success, result.ToString());
@@ -51,6 +52,19 @@ namespace BELROBEX.Tests.Servers
             client.Dispose();
             host.Close();
             manager.Dispose();
+        }
+    }
+
+    [Collection("Database")]
+    public class UserManagerTests : IClassFixture<HostedUserManager>
+    {
+        private readonly WCFUserManagementClient client;
+        private readonly int providerId;
+
+        public UserManagerTests(HostedUserManager hosted)
+        {
+            client = hosted.client;
+            providerId = hosted.providerId;
         }
 
         private Cookie LogOn(string userName, string password, out MethodResult result)
@@ -85,14 +99,15 @@ namespace BELROBEX.Tests.Servers
         public void ChangedPasswordReplacesTheOldOne()
         {
             Cookie admin = LogOn("admin", "secret", out MethodResult result);
-            int userId = client.GetUserInfoAllUsers(out result).Single(u => u.Name == "admin").UserId;
+            client.AddUser(new UserInfo { Name = "changer", Password = Encryption.GetEncryptedPassword("old"), Culture = "en-US", AuthenticationProvider = providerId }, 1, admin, out result);
+            int userId = client.GetUserInfoAllUsers(out result).Single(u => u.Name == "changer").UserId;
 
-            client.ChangePassword(userId, Encryption.GetEncryptedPassword("secret"), Encryption.GetEncryptedPassword("n3w"), admin, out result);
+            client.ChangePassword(userId, Encryption.GetEncryptedPassword("old"), Encryption.GetEncryptedPassword("n3w"), admin, out result);
             Assert.True(result.Success, result.ToString());
 
-            LogOn("admin", "secret", out result);
+            LogOn("changer", "old", out result);
             Assert.True(result.Contains(ErrorCode.ErrorDomain.UserManagementAuthentification, (int)UMAErrorCode.InvalidPassword));
-            LogOn("admin", "n3w", out result);
+            LogOn("changer", "n3w", out result);
             Assert.True(result.Success, result.ToString());
         }
 
