@@ -5,7 +5,6 @@ using BELROBEX.EvveLia.View.Base;
 using BELROBEX.GuiRD;
 using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Core;
-using DevExpress.Xpf.Core.ConditionalFormatting;
 using DevExpress.Xpf.Bars;
 using System.Windows;
 using DevExpress.Xpf.Grid;
@@ -28,7 +27,6 @@ using DevExpress.Xpf.Charts;
 using System.Windows.Media.TextFormatting;
 using BELROBEX.ViewModel.Equipment.NdacRD;
 using DevExpress.Xpf.NavBar;
-using DevExpress.Xpf.Grid.Printing;
 using DevExpress.Xpf.Gauges;
 
 namespace BELROBEX.EvveLia

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using DevExpress.Xpf.Bars;
-using DevExpress.Xpf.Bars.Native;
 using DevExpress.Xpf.Charts;
 
 namespace BELROBEX.EvveLia

@@ -1,5 +1,4 @@
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.TreeList;
 using DevExpress.Xpf.Grid.LookUp;
 using BELROBEX.GuiRD;
 using BELROBEX.GuiRD.WPF.ViewModel;

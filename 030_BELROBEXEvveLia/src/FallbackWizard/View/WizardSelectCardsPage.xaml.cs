@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using DevExpress.Xpf.Data;
 
 namespace BELROBEX.EvveLia.FallbackWizard.View {
     public partial class FallbackWizardSelectCardsPage : UserControl {

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.Editors.Validation;
 using BELROBEX.EvveLia.View.Base;
 using BELROBEX.GuiRD;
 

@@ -5,7 +5,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Input;
 using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.Editors.Validation.Native;
 using DevExpress.XtraEditors.DXErrorProvider;
 using GalaSoft.MvvmLight.Command;
 using BELROBEX.Common;
