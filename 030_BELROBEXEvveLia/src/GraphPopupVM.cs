@@ -195,10 +195,10 @@ namespace BELROBEX.EvveLia
             connLabelStyle = new MyBandwdithLabelStyle(this.SelectCommand, new SimpleLabelStyle(new System.Windows.Media.Typeface("Arial"), 30, Brushes.Black));
 
             // Styles and Labelmodels for bandwidth labels
-            ILabelStyle clickableLabelStyle = new SimpleLabelStyle(new System.Windows.Media.Typeface("Arial"), 25, Brushes.White);
+            var clickableLabelStyle = new SimpleLabelStyle(new System.Windows.Media.Typeface("Arial"), 25, Brushes.White);
             servBwLabelStyle = new MyHooverLabelStyle(clickableLabelStyle, MyBrushes.TransparentHooverLabelBrush());
 
-            ILabelStyle clickableLinkLabelStyle = new SimpleLabelStyle(new System.Windows.Media.Typeface("Arial"), 40, Brushes.White);
+            var clickableLinkLabelStyle = new SimpleLabelStyle(new System.Windows.Media.Typeface("Arial"), 40, Brushes.White);
             linkBwLabelStyle = new MyHooverLabelStyle(clickableLinkLabelStyle, MyBrushes.TransparentHooverLabelBrush());
 
             ExteriorLabelModel exteriorLabelModel = new ExteriorLabelModel() { Insets = new InsetsD(40) };

@@ -2,6 +2,7 @@ namespace BELROBEX.EvveLia
 {
     using System.Windows.Media;
     using yWorks.Support;
+    using yWorks.Canvas;
     using yWorks.Canvas.Drawing;
     using yWorks.Canvas.Geometry.Structs;
     using yWorks.Support.Extensions;

@@ -6,6 +6,7 @@ using System.Windows.Media;
 using BELROBEX.GuiRD;
 using yWorks.Canvas.Geometry;
 using yWorks.Canvas.Geometry.Structs;
+using yWorks.Canvas.Model;
 using yWorks.Support;
 using yWorks.Support.Extensions;
 using yWorks.yFiles.UI.Model;

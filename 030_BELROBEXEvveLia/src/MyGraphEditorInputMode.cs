@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using yWorks.Canvas.Model;
 using yWorks.yFiles.UI.Input;
+using yWorks.yFiles.UI.Model;
 
 namespace BELROBEX.EvveLia
 {

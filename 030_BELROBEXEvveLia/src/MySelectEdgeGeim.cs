@@ -2,6 +2,7 @@ using System.Windows.Input;
 using yWorks.Canvas.Input;
 using yWorks.Canvas.Model;
 using yWorks.yFiles.UI.Input;
+using yWorks.yFiles.UI.Model;
 using MouseAction = yWorks.Canvas.MouseAction;
 
 namespace BELROBEX.EvveLia

@@ -52,7 +52,7 @@ namespace BELROBEX.EvveLia
             var result = new SimpleNode
             {
                 Style = nodeStyle,
-                Layout = new Rectangle(PointD.Origin, defaultDragSize)
+                Layout = new MutableRectangle(PointD.Origin, defaultDragSize)
             };
             result.Tag = item.Tag;
             return result;

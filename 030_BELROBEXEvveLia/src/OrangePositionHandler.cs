@@ -12,11 +12,11 @@ namespace BELROBEX.EvveLia
     /// </summary>
     public class OrangePositionHandler : ConstrainedPositionHandler
     {
-        private readonly Rectangle boundaryRectangle;
+        private readonly MutableRectangle boundaryRectangle;
         private readonly INode node;
         private RectD boundaryPositionRectangle;
 
-        public OrangePositionHandler (Rectangle boundaryRectangle, INode node, IPositionHandler delegateHandler) : base(delegateHandler)
+        public OrangePositionHandler (MutableRectangle boundaryRectangle, INode node, IPositionHandler delegateHandler) : base(delegateHandler)
         {
             this.boundaryRectangle = boundaryRectangle;
             this.node = node;

@@ -14,14 +14,14 @@ namespace BELROBEX.EvveLia
     /// </summary>
     public class RedPositionHandler : IPositionHandler
     {
-        public Rectangle BoundaryRectangle { get; set; }
+        public MutableRectangle BoundaryRectangle { get; set; }
         readonly INode node;
         readonly IPositionHandler handler;
 
         RectD boundaryPositionRectangle;
         PointD lastLocation;
 
-        public RedPositionHandler (Rectangle boundaryRectangle, INode node, IPositionHandler handler)
+        public RedPositionHandler (MutableRectangle boundaryRectangle, INode node, IPositionHandler handler)
         {
             BoundaryRectangle = boundaryRectangle;
             this.node = node;

@@ -268,8 +268,8 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode {
 
         private void ConfigureInteraction() {
             // The summary graph is view only: nothing can be clicked or selected.
-            this.MyGraph.EditorInputMode.ClickableItems = GraphItemTypes.NONE;
-            this.MyGraph.EditorInputMode.SelectableItems = GraphItemTypes.NONE;
+            this.MyGraph.EditorInputMode.ClickableItems = GraphItemTypes.None;
+            this.MyGraph.EditorInputMode.SelectableItems = GraphItemTypes.None;
         }
 
         private void AddNodeInGraph(IElement node, bool nodeIsInserted, bool nodeWillBeLoaded) {

@@ -349,13 +349,13 @@ namespace BELROBEX.Gui.WizardService
             MyGraphPortSelection.EditIsChecked = true;
             // disable drag selection input mode
             MyGraphPortSelection.ViewerInputMode.MarqueeSelectionInputMode.Enabled = false;
-            MyGraphPortSelection.ViewerInputMode.MarqueeSelectableItems = GraphItemTypes.NONE;
+            MyGraphPortSelection.ViewerInputMode.MarqueeSelectableItems = GraphItemTypes.None;
             // move viewport
             MyGraphPortSelection.ViewerInputMode.MoveViewportInputMode.Enabled = true;
             // disable beginning of edge creation
-            MyGraphPortSelection.EditorInputMode.MovableItems = GraphItemTypes.NONE;
-            MyGraphPortSelection.EditorInputMode.ClickableItems = GraphItemTypes.NODE | GraphItemTypes.PORT; //needed to execute click event
-            MyGraphPortSelection.EditorInputMode.SelectableItems = GraphItemTypes.NONE;
+            MyGraphPortSelection.EditorInputMode.MovableItems = GraphItemTypes.None;
+            MyGraphPortSelection.EditorInputMode.ClickableItems = GraphItemTypes.Node | GraphItemTypes.Port; //needed to execute click event
+            MyGraphPortSelection.EditorInputMode.SelectableItems = GraphItemTypes.None;
             //Tool tips (selection paint show link name and thin kbyte)
             MyGraphPortSelection.ItsGraphControl.SelectionPaintManager.Enabled = false;
             MyGraphPortSelection.EditorInputMode.KeyboardInputMode.Enabled = false;
@@ -415,9 +415,9 @@ namespace BELROBEX.Gui.WizardService
                 if (!MyGraphPortSelection.EditIsChecked)
                     return;
 
-                var node = MyGraphPortSelection.EditorInputMode.FindItem(e.Location, GraphItemTypes.NODE) as INode;
-                var port = MyGraphPortSelection.EditorInputMode.FindItem(e.Location, GraphItemTypes.PORT) as IPort;
-                var label = MyGraphPortSelection.EditorInputMode.FindItem(e.Location, GraphItemTypes.NODE_LABEL | GraphItemTypes.EDGE_LABEL) as ILabel;
+                var node = MyGraphPortSelection.EditorInputMode.FindItem(e.Location, GraphItemTypes.Node) as INode;
+                var port = MyGraphPortSelection.EditorInputMode.FindItem(e.Location, GraphItemTypes.Port) as IPort;
+                var label = MyGraphPortSelection.EditorInputMode.FindItem(e.Location, GraphItemTypes.NodeLabel | GraphItemTypes.EdgeLabel) as ILabel;
 
                 if (port != null)
                 {

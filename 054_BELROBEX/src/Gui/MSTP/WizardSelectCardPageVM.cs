@@ -181,7 +181,7 @@ namespace BELROBEX.Gui.MSTP
 
         private void ClickInputMode_Clicked(object sender, ClickEventArgs e)
         {
-            IPort port = MyGraphBase.EditorInputMode.FindItem(e.Location, GraphItemTypes.PORT) as IPort;
+            IPort port = MyGraphBase.EditorInputMode.FindItem(e.Location, GraphItemTypes.Port) as IPort;
 
             if (port == null)
             {
@@ -556,11 +556,11 @@ namespace BELROBEX.Gui.MSTP
 
             // The graph is only for display; clicks reach the ClickInputMode handler, which finds
             // ports by location and forwards them to the table rows.
-            MyGraphBase.EditorInputMode.ClickableItems = GraphItemTypes.NONE;
-            MyGraphBase.EditorInputMode.SelectableItems = GraphItemTypes.NONE;
-            MyGraphBase.EditorInputMode.MovableItems = GraphItemTypes.NONE;
+            MyGraphBase.EditorInputMode.ClickableItems = GraphItemTypes.None;
+            MyGraphBase.EditorInputMode.SelectableItems = GraphItemTypes.None;
+            MyGraphBase.EditorInputMode.MovableItems = GraphItemTypes.None;
 
-            MyGraphBase.EditorInputMode.NavigationInputMode.AutoGroupNodeAlignmentPolicy = NodeAlignmentPolicy.MIXED;
+            MyGraphBase.EditorInputMode.NavigationInputMode.AutoGroupNodeAlignmentPolicy = NodeAlignmentPolicy.Mixed;
             MyGraphBase.ItsGraphVM.GetDecorator().PortDecorator.HighlightDecorator.SetImplementation(new PortHighlightFollowMeInstaller());
 
             MyGraphBase.ItsGraphVM.GetDecorator().NodeDecorator.SelectionDecorator.HideImplementation();

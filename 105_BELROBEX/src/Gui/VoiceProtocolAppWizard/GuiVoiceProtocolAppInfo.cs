@@ -57,9 +57,9 @@ namespace BELROBEX.Gui.VoiceProtocolAppWizard
             var myLabelModel1 = new ExteriorLabelModel {Insets = new yWorks.Canvas.Geometry.Structs.InsetsD(10)};
             var myLabelModel2 = new ExteriorLabelModel {Insets = new yWorks.Canvas.Geometry.Structs.InsetsD(30)};
             var myLabelModel3 = new ExteriorLabelModel {Insets = new yWorks.Canvas.Geometry.Structs.InsetsD(50)};
-            myMacLabelModel = new GenericLabelModel(myLabelModel1.CreateParameter(ExteriorLabelModel.Position.NORTH));
-            myMacLabelModel.AddParameter(myLabelModel2.CreateParameter(ExteriorLabelModel.Position.NORTH));
-            myMacLabelModel.AddParameter(myLabelModel3.CreateParameter(ExteriorLabelModel.Position.NORTH));
+            myMacLabelModel = new GenericLabelModel(myLabelModel1.CreateParameter(ExteriorLabelModel.Position.North));
+            myMacLabelModel.AddParameter(myLabelModel2.CreateParameter(ExteriorLabelModel.Position.North));
+            myMacLabelModel.AddParameter(myLabelModel3.CreateParameter(ExteriorLabelModel.Position.North));
         }
 
 
