@@ -21,14 +21,12 @@ namespace DevExpress.Xpf.Bars
 
     public class ItemClickEventArgs : RoutedEventArgs
     {
-        public ItemClickEventArgs(BarItem item, BarItemLink link)
+        public ItemClickEventArgs(BarItem item)
         {
             Item = item;
-            Link = link;
         }
 
         public BarItem Item { get; }
-        public BarItemLink Link { get; }
     }
 
     public abstract class BarItem : FrameworkContentElement
@@ -52,7 +50,6 @@ namespace DevExpress.Xpf.Bars
         public bool IsVisible { get => (bool)GetValue(IsVisibleProperty); set => SetValue(IsVisibleProperty, value); }
 
         public event ItemClickEventHandler ItemClick;
-
     }
 
     public class BarButtonItem : BarItem
@@ -74,11 +71,10 @@ namespace DevExpress.Xpf.Bars
 
         public event ItemClickEventHandler CheckedChanged;
 
-
         static void OnIsCheckedChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var item = (BarCheckItem)d;
-            item.CheckedChanged?.Invoke(item, new ItemClickEventArgs(item, null));
+            item.CheckedChanged?.Invoke(item, new ItemClickEventArgs(item));
         }
     }
 
