@@ -22,7 +22,13 @@ namespace BELROBEX.Tests.Servers
         public HostedLicenseManager()
         {
             new Database.DatabaseFixture();
+            // A fresh container with the bindings AppCommon.Initialize gives a program. Under Mono the scan of the
+            // core's types fails once a GuiPropertyBehaviour was loaded (PresentationFramework), as earlier tests
+            // do in this process: the bindings the service needs are loaded by name.
             AppCommon.Initialize(false);
+            IocContainer.IoContainer.Container.Clear();
+            IocContainer.IoContainer.Container.LoadBindingFromAssembly(AssemblyScanner.GetBrandAssembly());
+            new ConfigurationDatabaseAccess.DefaultBindings().LoadBindings();
             Directory.CreateDirectory(licenseDirectory);
             manager = new LicenseManager.LicenseManager(licenseDirectory);
             host = ServiceHostHelper.Create(manager);

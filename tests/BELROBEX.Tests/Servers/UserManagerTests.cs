@@ -26,7 +26,13 @@ namespace BELROBEX.Tests.Servers
         public HostedUserManager()
         {
             new Database.DatabaseFixture();
+            // A fresh container with the bindings AppCommon.Initialize gives a program. Under Mono the scan of the
+            // core's types fails once a GuiPropertyBehaviour was loaded (PresentationFramework), as earlier tests
+            // do in this process: the bindings the service needs are loaded by name.
             AppCommon.Initialize(false);
+            IocContainer.IoContainer.Container.Clear();
+            IocContainer.IoContainer.Container.LoadBindingFromAssembly(AssemblyScanner.GetBrandAssembly());
+            new UserManager.DefaultBindings().LoadBindings();
             MethodResult result = new MethodResult();
             new CommonDbAccess().DeleteDatabase(Utils.GetConnString(), ref result);
             result = new MethodResult();
@@ -52,6 +58,9 @@ namespace BELROBEX.Tests.Servers
             client.Dispose();
             host.Close();
             manager.Dispose();
+            // The user database access keeps one shared context: its cached users must not outlive this database.
+            MethodResult result = new MethodResult();
+            new UserDbAccess().RefreshDatabaseContext(-1, ref result);
         }
     }
 
