@@ -29,16 +29,14 @@ namespace BELROBEX.Tests.BootDaemon
 
         public BootDaemonTests()
         {
+            // The bindings a program gets, loaded by name (under Mono the scan of the core fails once a
+            // GuiPropertyBehaviour was loaded). 005's generic device manager is not built yet (its code templates are
+            // missing); the agent only keeps it.
             AppCommon.Initialize(false);
-            // 005's generic device manager is not built yet (its code templates are missing); the agent only keeps it.
-            try
-            {
-                IoContainer.Container.RegisterInstance<IGenericDeviceManager>(new NoGenericDevices());
-            }
-            catch (Exception)
-            {
-                // Registered by an earlier test.
-            }
+            IoContainer.Container.Clear();
+            IoContainer.Container.LoadBindingFromAssembly(AssemblyScanner.GetBrandAssembly());
+            new ConfigurationDatabaseAccess.DefaultBindings().LoadBindings();
+            IoContainer.Container.RegisterInstance<IGenericDeviceManager>(new NoGenericDevices());
             Directory.CreateDirectory(folder);
             daemon = new BELROBEX.BootDaemon.BootDaemon();
             host = ServiceHostHelper.Create(daemon);
@@ -97,7 +95,7 @@ namespace BELROBEX.Tests.BootDaemon
                 context.SubmitChanges();
                 context.Belrobex_Components.InsertOnSubmit(new Belrobex_Component
                 {
-                    Comp_Name = "Worker", Comp_WCF_Port = 18712, Comp_WCF_ClientEndPointName = "WorkerClientConfig", Comp_CanBeRevived = true,
+                    Comp_Name = "Worker", Comp_WCF_Port = 18722, Comp_WCF_ClientEndPointName = "WorkerClientConfig", Comp_CanBeRevived = true,
                     Comp_CriticalProcess = true, Comp_StartupArgs = arguments, Lnk_Belrobex_Comp_Types = type.Component_Type_Id, Lnk_Belrobex_Daemons = daemon.Daemon_Id
                 });
                 context.SubmitChanges();

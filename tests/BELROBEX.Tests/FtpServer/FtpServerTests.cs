@@ -22,7 +22,12 @@ namespace BELROBEX.Tests.FtpServer
 
         public FtpServerFixture()
         {
+            // The bindings the FTP program gets, loaded by name (under Mono the scan of the core fails once a
+            // GuiPropertyBehaviour was loaded).
             AppCommon.Initialize(false);
+            IocContainer.IoContainer.Container.Clear();
+            IocContainer.IoContainer.Container.LoadBindingFromAssembly(AssemblyScanner.GetBrandAssembly());
+            new BELROBEX.FtpServer.DefaultBindings().LoadBindings();
             SetFtpSetting("FtpRootDirectory", Root);
             SetFtpSetting("FtpPortFtp", Port.ToString());
             Server = new BELROBEX.FtpServer.FtpServer();
@@ -55,7 +60,7 @@ namespace BELROBEX.Tests.FtpServer
                 context.SubmitChanges();
                 var ftp = new Belrobex_Component
                 {
-                    Comp_Name = "FTP", Comp_WCF_Port = 18711, Comp_WCF_ClientEndPointName = "WCFFtpServerClientConfig", Comp_CanBeRevived = true,
+                    Comp_Name = "FTP", Comp_WCF_Port = 18721, Comp_WCF_ClientEndPointName = "WCFFtpServerClientConfig", Comp_CanBeRevived = true,
                     Comp_CriticalProcess = true, Comp_StartupArgs = "", Lnk_Belrobex_Comp_Types = type.Component_Type_Id, Lnk_Belrobex_Daemons = daemon.Daemon_Id
                 };
                 context.Belrobex_Components.InsertOnSubmit(ftp);
