@@ -3,7 +3,6 @@ using BELROBEX.Common.Model;
 namespace BELROBEX.GUIModel
 {
     using Common;
-    using GUIResources;
     using BELROBEX.GuiRD;
     using System;
     using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using NCDefinitions;
 using BELROBEX.Common;
 using BELROBEX.GuiRD;
 using BELROBEX.NetworkConfigurator.ServiceWizard;

@@ -3,8 +3,6 @@ using BELROBEX.Common.Model;
 using BELROBEX.GuiRD;
 using System.Collections.Generic;
 using System.Linq;
-using BELROBEX.IWCF.DCN.PropertyTypeModel;
-using BELROBEX.IWCF.DCN.EntityManagerTypeModel;
 
 namespace BELROBEX.GUIModel
 {

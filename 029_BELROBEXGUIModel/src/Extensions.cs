@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using GuiModel.DataAccess;
 using BELROBEX.Alarms;
 using BELROBEX.GUIModel;
 using BELROBEX.GuiRD;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using BELROBEX.Common;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiTranslation;
 
 namespace BELROBEX.GUIModel
 {

@@ -4,12 +4,8 @@ using System.Reflection;
 using IocContainer;
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
-using BELROBEX.ErrorCodes;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiRD.HelperMethods;
-using BELROBEX.GuiTranslation;
 using BELROBEX.Links;
-using BELROBEX.Measurements;
 using BELROBEX.UserFeedback;
 
 namespace BELROBEX.GUIModel

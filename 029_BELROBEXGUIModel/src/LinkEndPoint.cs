@@ -1,9 +1,7 @@
 using BELROBEX.Common;
-using BELROBEX.Common.Helper;
 using BELROBEX.Common.Model;
 using System;
 using System.Windows;
-using TranslationByMarkupExtension;
 
 namespace BELROBEX.GUIModel
 {

@@ -1,10 +1,8 @@
 using BELROBEX.Common;
-using BELROBEX.Common.Helper;
 using BELROBEX.Common.Model;
 using BELROBEX.GuiRD;
 using System;
 using System.Windows;
-using TranslationByMarkupExtension;
 
 namespace BELROBEX.GUIModel
 {

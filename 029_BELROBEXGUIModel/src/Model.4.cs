@@ -5,7 +5,6 @@ using System.Windows;
 using DevExpress.Xpf.Core;
 using BELROBEX.Common;
 using BELROBEX.Common.Util;
-using BELROBEX.Descriptors;
 using BELROBEX.GuiRD;
 using BELROBEX.IocContainer;
 

@@ -7,11 +7,7 @@ namespace BELROBEX.GUIModel
     using System.Threading.Tasks;
 
     using BELROBEX.Common;
-    using BELROBEX.Common.Domain.Work;
-    using BELROBEX.Common.ExtEventArgs;
-    using BELROBEX.Common.GuiExternalAddress;
     using BELROBEX.Common.Util;
-    using BELROBEX.GUIModel.Util;
     using BELROBEX.GuiRD;
 
     public partial class Model : IModel

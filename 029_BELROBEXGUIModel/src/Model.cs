@@ -13,35 +13,19 @@ namespace BELROBEX.GUIModel
     using System.Windows;
 
     using BELROBEX.Common;
-    using BELROBEX.Common.AlarmServer;
-    using BELROBEX.Common.Database;
-    using BELROBEX.Common.Enums;
-    using BELROBEX.Common.EventStream;
-    using BELROBEX.Common.Inventory;
-    using BELROBEX.Common.LogsServer;
     using BELROBEX.Common.Model;
-    using BELROBEX.Common.Scheduling;
-    using BELROBEX.Common.SNMPNorthbound;
     using BELROBEX.Common.Util;
     using BELROBEX.GUIModel;
-    using BELROBEX.GUIModel.Exceptions;
     using BELROBEX.GuiRD;
     using BELROBEX.IocContainer;
     using BELROBEX.NetworkConfigurator;
 
-    using GuiModel.DataAccess;
-    using GuiModel.Model;
 
-    using WaitingPopup;
 
     using CounterData = BELROBEX.GUIModel.CounterData;
 
-    using IoC;
 
-    using GuiTranslation;
 
-    using MeasuredLinkModel.Model;
-    using BELROBEX.OMSM.WCF.Client;
     #endregion
     #region DevExpress
 

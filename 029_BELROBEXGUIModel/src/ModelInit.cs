@@ -6,8 +6,6 @@ namespace BELROBEX.GUIModel
     using Common.Model;
     using BELROBEX.GuiRD;
     using BELROBEX.IWCF;
-    using BELROBEX.IWCF.DCN;
-    using BELROBEX.IWCF.DCN.ManagementTypeModel;
     using System;
     using System.Collections.Generic;
     /// <summary>

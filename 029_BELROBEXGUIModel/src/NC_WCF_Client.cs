@@ -1,6 +1,5 @@
 using BELROBEX.Common;
 using BELROBEX.GuiRD;
-using BELROBEX.NCP;
 using System.Collections.Generic;
 using System.Globalization;
 

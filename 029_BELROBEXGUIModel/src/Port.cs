@@ -3,8 +3,6 @@ namespace BELROBEX.GUIModel
     using System;
     using System.ComponentModel;
     using Common;
-    using GUIResources;
-    using GuiTranslation;
     using BELROBEX.GuiRD;
     using BELROBEX.Common.Model;
     using System.Text;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GuiModel.Model.HelperClasses;
 using System.Reflection;
 
 namespace BELROBEX.GUIModel

@@ -5,8 +5,6 @@ using BELROBEX.Common.Model;
 using BELROBEX.DatabaseServer;
 using BELROBEX.GuiRD;
 using BELROBEX.IocContainer;
-using BELROBEX.MasterBootDaemon;
-using BELROBEX.Schedule;
 using System;
 using System.Collections.Generic;
 using System.Net.NetworkInformation;

@@ -2,7 +2,6 @@ using BELROBEX.Common;
 using BELROBEX.Common.Model;
 using BELROBEX.Common.Util;
 using BELROBEX.GuiRD;
-using BELROBEX.NCP;
 using System.Collections.Generic;
 
 namespace BELROBEX.GUIModel

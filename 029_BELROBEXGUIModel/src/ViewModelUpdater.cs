@@ -2,7 +2,6 @@ using BELROBEX.Common;
 using BELROBEX.Common.Model;
 using BELROBEX.Common.Util;
 using BELROBEX.GuiRD;
-using BELROBEX.Protocol;
 using System;
 using System.Collections.Generic;
 using System.Linq;

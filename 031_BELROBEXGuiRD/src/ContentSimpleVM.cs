@@ -1,5 +1,4 @@
 using BELROBEX.Common;
-using BELROBEX.Common.IPropertyImplementationGUI;
 using System;
 using System.Windows;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
 using BELROBEX.Common;
-using BELROBEX.Rd.Measurement;
 
 
 namespace BELROBEX.GuiRD

@@ -12,10 +12,8 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using GalaSoft.MvvmLight.Command;
 using BELROBEX.Common;
-using BELROBEX.Scenario_Generator;
 using BELROBEX.Scenarios;
 using BELROBEX.UserFeedback;
-using BELROBEX.UserFeedback.Scenarios;
 
 #endregion
 

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.Windows.Media.Imaging;
-using GuiTranslation;
 using IocContainer;
 
 namespace BELROBEX.GuiRD

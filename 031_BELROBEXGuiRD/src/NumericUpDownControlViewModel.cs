@@ -1,4 +1,3 @@
-using GuiTranslation;
 
 namespace BELROBEX.GuiRD
 {

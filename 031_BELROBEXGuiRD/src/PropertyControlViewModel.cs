@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
 using GalaSoft.MvvmLight.Command;
-using GuiTranslation;
 using BELROBEX.Common;
 
 namespace BELROBEX.GuiRD

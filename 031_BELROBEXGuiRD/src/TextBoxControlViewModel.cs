@@ -1,4 +1,3 @@
-using GuiTranslation;
 using BELROBEX.Common;
 using System.Windows.Data;
 

@@ -1,5 +1,4 @@
 using BELROBEX.Common;
-using BELROBEX.Errors;
 using System;
 using System.Collections.Generic;
 using System.Windows;
