@@ -1,4 +1,5 @@
 using BELROBEX.Common;
+using static BELROBEX.Common.IPropertyImplementationGUI;
 using System;
 using System.Windows;
 

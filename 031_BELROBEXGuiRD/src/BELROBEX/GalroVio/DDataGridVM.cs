@@ -7,7 +7,7 @@ using System.Windows.Input;
 using GalaSoft.MvvmLight.Command;
 using BELROBEX.Common;
 
-namespace BELROBEX.GalroVio
+namespace BELROBEX.GuiRD
 {
     /// <summary>
     /// Grid of DataGridLine rows. Editing a cell while several rows are selected copies the value

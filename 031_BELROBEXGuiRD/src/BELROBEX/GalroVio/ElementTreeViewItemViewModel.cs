@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows.Media.Imaging;
 
 
-namespace BELROBEX.GalroVio
+namespace BELROBEX.GuiRD
 {
 
     /// <summary>

@@ -1,6 +1,6 @@
 using System;
 
-namespace BELROBEX.GalroVio
+namespace BELROBEX.GuiRD
 {
     /// <summary>
     /// Range control made of a lower and an upper slider inside min..max, plus a zoom slider that

@@ -1,6 +1,6 @@
 using BELROBEX.Common;
 
-namespace BELROBEX.GalroVio
+namespace BELROBEX.GuiRD
 {
     public class PasswordBoxControlViewModel : TextBoxControlViewModel
     {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 
-namespace BELROBEX.GalroVio
+namespace BELROBEX.GuiRD
 {
     /// <summary>
     /// Header for one grid row or column. LevelMargin indents by 20 per level, so level 2 gives 40.
