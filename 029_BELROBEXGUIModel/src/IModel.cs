@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using IocContainer;
+using BELROBEX.IocContainer;
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
 using BELROBEX.GuiRD;

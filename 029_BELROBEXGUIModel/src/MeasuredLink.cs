@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Windows;
 using DevExpress.Xpf.Core;
-using IocContainer;
+using BELROBEX.IocContainer;
 using BELROBEX.Common;
 using BELROBEX.GuiRD;
 

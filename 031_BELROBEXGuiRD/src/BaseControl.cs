@@ -1,5 +1,5 @@
 namespace BELROBEX.GuiRD {
-    using Common;
+    using BELROBEX.Common;
     using System;
     using System.ComponentModel;
     using System.Windows.Input;

@@ -13,6 +13,6 @@ namespace BELROBEX.GuiRD
         /// Report is typed object, so consumers must cast it to the concrete report type.
         /// </summary>
         object Report { get; set; }
-        ContentControl ReportConfigControl { get; set; }
+        System.Windows.Controls.ContentControl ReportConfigControl { get; set; }
     }
 }

@@ -12,7 +12,7 @@ namespace BELROBEX.GuiRD
     {
         private bool maskVisible;
 
-        public IpBoxControlViewModel(string content, bool isEnabled, bool maskVisible = true)
+        public IpBoxControlViewModel(string content, bool isEnabled = true, bool maskVisible = true)
             : base(isEnabled)
         {
             this.IpNumbers = new ObservableCollection<NumberControlViewModel>();

@@ -956,7 +956,7 @@ namespace BELROBEX.GuiRD
                     {
                         // A failed or warned result must carry at least one error code; the first
                         // one is shown.
-                        scenarioVM.AddResultIcon(item.Value.ErrorCodes[0].Code + "\r\n\r\n" + GuiTranslation.Translate(item.Value.ErrorCodes[0].ErrorText), warning);
+                        scenarioVM.AddResultIcon(item.Value.ErrorCodes[0].SimpleCode + "\r\n\r\n" + GuiTranslation.Translate(item.Value.ErrorCodes[0].ErrorText), warning);
                         // A failure gives MajorAlarm and a warning alone gives MinorAlarm. The
                         // parent item gets the same status.
                         UpdateElementStatus(scenarioVM, item.Value.Success ? EnumLedStatus.MinorAlarm : EnumLedStatus.MajorAlarm);
@@ -1230,7 +1230,7 @@ namespace BELROBEX.GuiRD
 
                 if (stringOfItem == itemWithChange.StringContent)
                 {
-                    if (itemWithChange.CheckboxChecked == EnumCheckBox.Unchecked && !deSelectedScenarios.Contains(scenario))
+                    if (itemWithChange.CheckboxChecked == EnumCheckBox.NotChecked && !deSelectedScenarios.Contains(scenario))
                     {
                         deSelectedScenarios.Add(scenario);
                     }
@@ -1279,7 +1279,7 @@ namespace BELROBEX.GuiRD
             {
                 treeViewItem.CheckboxVisible = true;
                 treeViewItem.CheckboxChangeByCode = true; 
-                treeViewItem.CheckboxChecked = checkboxChecked ? EnumCheckBox.Checked : EnumCheckBox.Unchecked;
+                treeViewItem.CheckboxChecked = checkboxChecked ? EnumCheckBox.Checked : EnumCheckBox.NotChecked;
             }
         }
 
@@ -1392,7 +1392,7 @@ namespace BELROBEX.GuiRD
                     // Certain error codes and HasWarnings count as warnings. Any other failure
                     // gets the error icon.
                     var warning = methodResult.Contains(ErrorCode.ErrorDomain.ElementManager, 17) || methodResult.Contains(ErrorCode.ErrorDomain.NetworkConfiguration, 374) || methodResult.HasWarnings;
-                    string test2 = methodResult.ErrorCodes[0].Code + "\r\n" + GuiTranslation.Translate(methodResult.ErrorCodes[0].ErrorText);
+                    string test2 = methodResult.ErrorCodes[0].SimpleCode + "\r\n" + GuiTranslation.Translate(methodResult.ErrorCodes[0].ErrorText);
                     scen.AddResultIcon(test2, !warning);
                     // Failed or warned scenarios are disabled and deselected, so they never run
                     // and cannot be checked again.

@@ -1,7 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Windows.Media.Imaging;
-using IocContainer;
+using BELROBEX.IocContainer;
 
 namespace BELROBEX.GuiRD
 {
@@ -65,19 +65,19 @@ namespace BELROBEX.GuiRD
 
             // PublicReleaseVersion fills the {0} slot of the translated format. The file version
             // is added separately, through the brand.
-            string releaseNumberText = String.Format(GuiTranslation.GuiTranslation.Translate("XTranReleaseVersion", ModuleType.MainApp),
+            string releaseNumberText = String.Format(GuiTranslation.Translate("XTranReleaseVersion", ModuleType.MainApp),
                 PublicReleaseVersion);
             
             TextValue = releaseNumberText + brand.GetFormattedExtraTextForReleaseNumber() + " " + brand.GetFormattedProgramVersionText(fileVersion);
 
-            CopyrightInfo = GuiTranslation.GuiTranslation.Translate("Copyright", ModuleType.MainApp);
+            CopyrightInfo = GuiTranslation.Translate("Copyright", ModuleType.MainApp);
             CopyrightInfo = CopyrightInfo + Environment.NewLine + brand.CompanyAddress;
             
             // The serial key line is added only for a non-blank key, so the null default leaves it
             // out.
             if (!String.IsNullOrWhiteSpace(serialKey))
             {
-                CopyrightInfo = CopyrightInfo + Environment.NewLine + GuiTranslation.GuiTranslation.Translate("GUISerialKey") + ": " + serialKey;
+                CopyrightInfo = CopyrightInfo + Environment.NewLine + GuiTranslation.Translate("GUISerialKey") + ": " + serialKey;
             }
         }
 	}

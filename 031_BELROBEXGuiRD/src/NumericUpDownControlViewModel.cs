@@ -68,7 +68,7 @@ namespace BELROBEX.GuiRD
         /// </summary>
         /// <param name="content">The content.</param>
         /// <param name="isEnabled">if set to <c>true</c> [is enabled].</param>
-        public NumericUpDownControlViewModel(string content, bool isEnabled)
+        public NumericUpDownControlViewModel(string content, bool isEnabled = true)
             : this(isEnabled)
         {
             StringValue = content;

@@ -225,7 +225,7 @@ namespace BELROBEX.GuiRD
 			}
 			else
 			{
-                GuiPropertyWizardLabel = GuiTranslation.GuiTranslation.Translate(property.PropertyImplementationGUI.GetGuiPropertyWizardType(), ModuleType.Wizard);
+                GuiPropertyWizardLabel = GuiTranslation.Translate(property.PropertyImplementationGUI.GetGuiPropertyWizardType(), ModuleType.Wizard);
 			}
 			Expanded = false;
 

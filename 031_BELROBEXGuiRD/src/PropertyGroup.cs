@@ -32,7 +32,7 @@ namespace BELROBEX.GuiRD
             get { return groupName; }
             // The value is treated as a translation key, so assigning text that is already
             // translated translates it once more.
-            set { groupName = GuiTranslation.Translate(value, Common.ModuleType.Properties); }
+            set { groupName = GuiTranslation.Translate(value, ModuleType.Properties); }
         }
 
         /// <summary>
@@ -89,7 +89,7 @@ namespace BELROBEX.GuiRD
             groupDefinition = groupDef;
             // Translated the same way as the GroupName setter, so a name from either path goes
             // through ConfDefiner translation.
-            groupName = GuiTranslation.Translate(groupNameKey, Common.ModuleType.Properties);
+            groupName = GuiTranslation.Translate(groupNameKey, ModuleType.Properties);
             this.expanded = expanded;
             this.expertExpanded = expertExpanded;
             this.visible = visible;

@@ -171,6 +171,14 @@ namespace yWorks.yFiles.UI.Drawing
         protected virtual bool IsHit(ILabel label, PointD location, ICanvasContext canvasContext) { return GetBounds(label, canvasContext).Contains(location, canvasContext.HitTestRadius); }
         protected virtual object Lookup(ILabel label, Type type) { return type.IsInstanceOfType(this) ? this : null; }
 
+        /// <summary>Places the visual at the upper left corner of the label's layout (no rotation or flipping is drawn).</summary>
+        protected static void ArrangeByLayout(System.Windows.UIElement visual, IOrientedRectangle layout, bool autoFlip = false)
+        {
+            if (visual == null || layout == null) return;
+            System.Windows.Controls.Canvas.SetLeft(visual, layout.AnchorX);
+            System.Windows.Controls.Canvas.SetTop(visual, layout.AnchorY - layout.Height);
+        }
+
         SizeD ILabelStyleRenderer.GetPreferredSize(ILabel label, ILabelStyle style) { return GetPreferredSize(label); }
 
         IVisualCreator IStyleRenderer<ILabel, ILabelStyle>.GetVisualCreator(ILabel item, ILabelStyle style)

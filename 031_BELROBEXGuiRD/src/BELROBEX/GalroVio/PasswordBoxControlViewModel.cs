@@ -11,7 +11,7 @@ namespace BELROBEX.GuiRD
             TextValue = "";
         }
 
-        public PasswordBoxControlViewModel(string content, bool enabled, System.Windows.Data.IValueConverter valueConverter = null)
+        public PasswordBoxControlViewModel(string content, bool enabled = true, System.Windows.Data.IValueConverter valueConverter = null)
             : base(enabled)
         {
             TextValue = content;

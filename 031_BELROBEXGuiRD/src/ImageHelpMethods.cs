@@ -1,0 +1,61 @@
+using System;
+using System.IO;
+using System.Windows;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
+
+namespace BELROBEX.GuiRD
+{
+    /// <summary>
+    /// Image helpers of the views: whether a pack URI names a resource, a JPG picture of a shown element,
+    /// and saving such a picture in a folder beside the local database file (the "Views" pictures of the
+    /// wizards' summaries).
+    /// </summary>
+    public static class ImageHelpMethods
+    {
+        public static bool IsUriValid(Uri uri)
+        {
+            try
+            {
+                return Application.GetResourceStream(uri) != null;
+            }
+            catch (IOException)
+            {
+                return false;
+            }
+        }
+
+        public static byte[] GetJpgImage(UIElement element)
+        {
+            var bitmap = new RenderTargetBitmap((int)Math.Max(1, element.RenderSize.Width), (int)Math.Max(1, element.RenderSize.Height), 96, 96, PixelFormats.Pbgra32);
+            bitmap.Render(element);
+            var encoder = new JpegBitmapEncoder();
+            encoder.Frames.Add(BitmapFrame.Create(bitmap));
+            using (var stream = new MemoryStream())
+            {
+                encoder.Save(stream);
+                return stream.ToArray();
+            }
+        }
+
+        /// <summary>
+        /// Writes the picture as "yyyyMMdd_HHmmss title.jpg" in the subfolder beside the database file.
+        /// </summary>
+        public static void SaveJpgImage(byte[] image, string title, string databaseFile, string subFolder)
+        {
+            if (image == null)
+            {
+                return;
+            }
+
+            string folder = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(databaseFile)) ?? string.Empty, subFolder);
+            Directory.CreateDirectory(folder);
+            string name = string.Format("{0:yyyyMMdd_HHmmss} {1}.jpg", DateTime.Now, title);
+            foreach (char c in Path.GetInvalidFileNameChars())
+            {
+                name = name.Replace(c, '_');
+            }
+            File.WriteAllBytes(Path.Combine(folder, name), image);
+        }
+    }
+}

@@ -1,0 +1,147 @@
+using BELROBEX.Common;
+
+namespace BELROBEX.GuiRD
+{
+    /// <summary>
+    /// One page of a wizard (or of an inventory or assurance dialog). The wizard dialog asks the shown
+    /// page whether it is valid (Next), whether going back is allowed (Previous) and whether its work
+    /// succeeded; LoadPage fills the page before it shows, PageLoaded runs when its view has loaded,
+    /// NextPage and PrevPage run when the page is left. GetNextPageDiff and GetPrevPageDiff give how
+    /// many pages the dialog moves (a page can skip the ones after it).
+    /// </summary>
+    public abstract class BasePageViewModel : BaseControl
+    {
+        public enum PageVisibility
+        {
+            Visible,
+            VisibleEnabled,
+            VisibleDisabled,
+            Disabled,
+            Hidden,
+            NotVisible
+        }
+
+        public virtual string DisplayName => string.Empty;
+
+        public virtual string WizardPageSubTitle => string.Empty;
+
+        public virtual PageVisibility IsPageVisible => PageVisibility.Visible;
+
+        /// <summary>
+        /// The picture of the page's result (the summary's graph), saved as a JPG when the wizard ends.
+        /// </summary>
+        public byte[] SummaryImageArray { get; set; }
+
+        public abstract bool IsValid();
+
+        public abstract bool IsPreviousPageValid();
+
+        public abstract bool IsSuccess();
+
+        public abstract void LoadPage();
+
+        public abstract void PageLoaded();
+
+        public abstract void NextPage();
+
+        public virtual void PrevPage()
+        {
+        }
+
+        public virtual int GetNextPageDiff()
+        {
+            return 1;
+        }
+
+        public virtual int GetPrevPageDiff()
+        {
+            return 1;
+        }
+
+        /// <summary>
+        /// A message the dialog shows for the page, none by default.
+        /// </summary>
+        public virtual string PageMessage()
+        {
+            return string.Empty;
+        }
+
+        public virtual bool CancelEnabled()
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// The page's own action when the dialog asks for one (IsPageCustomActionRequired); true when done.
+        /// </summary>
+        public virtual bool PerformCustomAction()
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// Whether the page shows the refresh grid itself, so the dialog does not.
+        /// </summary>
+        public virtual bool PageHandlesRefreshGrid()
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// The pack URI of the page's information picture, none by default.
+        /// </summary>
+        public virtual string RetrieveInfoPicture()
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Marks the pages of a reconstruct wizard as to be loaded again.
+        /// </summary>
+        public virtual void ReloadReconstructPages()
+        {
+        }
+    }
+
+    /// <summary>
+    /// A page of a GuiAssurance (a measurement dialog): each page type has a public constructor taking
+    /// the assurance (GuiAssurance.LoadWizardPages looks for it).
+    /// </summary>
+    public abstract class AssuranceBasePageViewModel : BasePageViewModel
+    {
+        public GuiAssurance ItsGuiAssurance { get; protected set; }
+
+        protected AssuranceBasePageViewModel(GuiAssurance guiAssurance)
+        {
+            ItsGuiAssurance = guiAssurance;
+        }
+    }
+
+    /// <summary>
+    /// Content shown in a page area of a control (LoadControlViewModel.PageControlVM).
+    /// </summary>
+    public abstract class PageControl : BaseControl
+    {
+    }
+
+    /// <summary>
+    /// What a wizard tells about the configuration it makes (GuiWizard.GetWizardInfo).
+    /// </summary>
+    public interface IWizardInfo
+    {
+    }
+
+    /// <summary>
+    /// The settings an inventory dialog passes to its report.
+    /// </summary>
+    public interface IReportConfigData
+    {
+    }
+
+    /// <summary>
+    /// The settings an assurance dialog passes to its measurement.
+    /// </summary>
+    public interface IMeasurementConfigData
+    {
+    }
+}
