@@ -41,7 +41,7 @@ namespace BELROBEX.GUIModel
 			{
                 // The message shows the error code and its translated text, separated by a blank
                 // line.
-                string message = this.result.ErrorCodes[0].Code.ToString() + "\r\n\r\n" + GuiTranslation.Translate(this.result.ErrorCodes[0].ErrorText.ToString());
+                string message = this.result.ErrorCodes[0].SimpleCode.ToString() + "\r\n\r\n" + GuiTranslation.Translate(this.result.ErrorCodes[0].ErrorText.ToString());
 				DXMessageBox.Show(Application.Current.MainWindow, message, GuiTranslation.Translate("TitleActionFailed") , MessageBoxButton.OK, MessageBoxImage.Information);
 				// On failure the done event is not raised, so subscribers must not wait on it to
 				// continue.

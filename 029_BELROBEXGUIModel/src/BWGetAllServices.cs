@@ -48,7 +48,7 @@ namespace BELROBEX.GUIModel
             sw.Start();
             if (!this.result.Success)
 			{
-                string message = this.result.ErrorCodes[0].Code.ToString() + "\r\n\r\n" + GuiTranslation.Translate(this.result.ErrorCodes[0].ErrorText.ToString());
+                string message = this.result.ErrorCodes[0].SimpleCode.ToString() + "\r\n\r\n" + GuiTranslation.Translate(this.result.ErrorCodes[0].ErrorText.ToString());
 				DXMessageBox.Show(Application.Current.MainWindow, message, GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Information);
 			}
             else

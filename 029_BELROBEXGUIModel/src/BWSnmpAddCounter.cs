@@ -35,7 +35,7 @@ namespace BELROBEX.GUIModel
             if (!result.Success)
             {
                 // The code is followed by a blank line and then the translated error text.
-                string text = result.ErrorCodes[0].Code + "\r\n\r\n" + GuiTranslation.Translate(result.ErrorCodes[0].ErrorText);
+                string text = result.ErrorCodes[0].SimpleCode + "\r\n\r\n" + GuiTranslation.Translate(result.ErrorCodes[0].ErrorText);
                 DevExpress.Xpf.Core.DXMessageBox.Show(System.Windows.Application.Current.MainWindow,
                     text, GuiTranslation.Translate("TitleActionFailed"),
                     System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk);

@@ -40,7 +40,7 @@ namespace BELROBEX.GUIModel
             {
                 // Only the first error code is shown, so any further codes returned by the server
                 // are not displayed.
-                string message = result.ErrorCodes[0].Code + "\r\n\r\n" + GuiTranslation.Translate(result.ErrorCodes[0].ErrorText.ToString());
+                string message = result.ErrorCodes[0].SimpleCode + "\r\n\r\n" + GuiTranslation.Translate(result.ErrorCodes[0].ErrorText.ToString());
                 DXMessageBox.Show(Application.Current.MainWindow, message, GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
             else

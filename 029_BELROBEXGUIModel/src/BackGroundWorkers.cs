@@ -961,7 +961,7 @@ namespace BELROBEX.GUIModel
             // first error code is shown, so a failed result needs at least one entry.
             if (!result.Success)
             {
-                string message = result.ErrorCodes[0].Code + "\r\n\r\n" + GuiTranslation.Translate(result.ErrorCodes[0].ErrorText.ToString());
+                string message = result.ErrorCodes[0].SimpleCode + "\r\n\r\n" + GuiTranslation.Translate(result.ErrorCodes[0].ErrorText.ToString());
                 // GetAllGroupsDone is not raised on this path, so listeners waiting for it get no
                 // signal after a failure.
                 DevExpress.Xpf.Core.DXMessageBox.Show(Application.Current.MainWindow, message, GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Information);

@@ -124,9 +124,9 @@ namespace BELROBEX.GUIModel
         /// </summary>
         /// <param name="alarmServers">A dictionary containing a AlarmServerClient per engine</param>
         /// <param name="handler">A event handler for the AlarmChange event</param>
-        public static void HandleAlarmChangesEvent(this Dictionary<Guid, IAlarmServer_WCF_Client> alarmServers, WCFAlarmServerClient.AlarmChangesOccuredDelegate handler)
+        public static void HandleAlarmChangesEvent(this Dictionary<Guid, WCFAlarmServerClient> alarmServers, WCFAlarmServerClient.AlarmChangesOccuredDelegate handler)
         {
-            foreach (KeyValuePair<Guid, IAlarmServer_WCF_Client> kvp in alarmServers)
+            foreach (KeyValuePair<Guid, WCFAlarmServerClient> kvp in alarmServers)
             {
                 kvp.Value.AlarmChangesEvent += handler;
             }
@@ -137,9 +137,9 @@ namespace BELROBEX.GUIModel
         /// </summary>
         /// <param name="alarmServers">A dictionary containing a AlarmServerClient per engine</param>
         /// <param name="handler">A event handler for the TileNotification event</param>
-        public static void HandleTileNotificationEvent(this Dictionary<Guid, IAlarmServer_WCF_Client> alarmServers, WCFAlarmServerClient.TileNotificationDelegate handler)
+        public static void HandleTileNotificationEvent(this Dictionary<Guid, WCFAlarmServerClient> alarmServers, WCFAlarmServerClient.TileNotificationDelegate handler)
         {
-            foreach (KeyValuePair<Guid, IAlarmServer_WCF_Client> kvp in alarmServers)
+            foreach (KeyValuePair<Guid, WCFAlarmServerClient> kvp in alarmServers)
             {
                 kvp.Value.TileNotificationEvent += handler;
             }
@@ -151,9 +151,9 @@ namespace BELROBEX.GUIModel
         /// <param name="alarmServers">A dictionary containing a AlarmServerClient per engine</param>
         /// <param name="id">The id of the alarmserver wanted</param>
         /// <returns>A AlarmServerClient with the id wanted</returns>
-        public static IAlarmServer_WCF_Client AlarmServerById(this Dictionary<Guid, IAlarmServer_WCF_Client> alarmServers, Guid id)
+        public static WCFAlarmServerClient AlarmServerById(this Dictionary<Guid, WCFAlarmServerClient> alarmServers, Guid id)
         {
-            IAlarmServer_WCF_Client alarmServer;
+            WCFAlarmServerClient alarmServer;
             // Returns null when no server is registered under the id.
             alarmServers.TryGetValue(id, out alarmServer);
 
@@ -167,10 +167,10 @@ namespace BELROBEX.GUIModel
         /// <param name="settingKey">The setting in the AlarmServer to change</param>
         /// <param name="value">The new value of the setting</param>
         /// <param name="result">The result of the operation</param>
-        public static void UpdateComponentSetting(this Dictionary<Guid, IAlarmServer_WCF_Client> alarmServers, string settingKey, string value, out MethodResult result)
+        public static void UpdateComponentSetting(this Dictionary<Guid, WCFAlarmServerClient> alarmServers, string settingKey, string value, out MethodResult result)
         {
             result = MethodResult.OK;
-            foreach (KeyValuePair<Guid, IAlarmServer_WCF_Client> kvp in alarmServers)
+            foreach (KeyValuePair<Guid, WCFAlarmServerClient> kvp in alarmServers)
             {
                 // Each call overwrites result, so the caller sees only the last server's outcome.
                 // An empty dictionary returns OK.
@@ -183,9 +183,9 @@ namespace BELROBEX.GUIModel
         /// </summary>
         /// <param name="alarmServers">A dictionary containing a AlarmServerClient per engine</param>
         /// <param name="handler">A event handler for the AlarmChange event</param>
-        public static void DisposeAlarmChangesEvent(this Dictionary<Guid, IAlarmServer_WCF_Client> alarmServers, WCFAlarmServerClient.AlarmChangesOccuredDelegate handler)
+        public static void DisposeAlarmChangesEvent(this Dictionary<Guid, WCFAlarmServerClient> alarmServers, WCFAlarmServerClient.AlarmChangesOccuredDelegate handler)
         {
-            foreach (KeyValuePair<Guid, IAlarmServer_WCF_Client> kvp in alarmServers)
+            foreach (KeyValuePair<Guid, WCFAlarmServerClient> kvp in alarmServers)
             {
                 kvp.Value.AlarmChangesEvent -= handler;
             }
@@ -196,9 +196,9 @@ namespace BELROBEX.GUIModel
         /// </summary>
         /// <param name="alarmServers">A dictionary containing a AlarmServerClient per engine</param>
         /// <param name="handler">A event handler for the TileNotification event</param>
-        public static void DisposeTileNotificationEvent(this Dictionary<Guid, IAlarmServer_WCF_Client> alarmServers, WCFAlarmServerClient.TileNotificationDelegate handler)
+        public static void DisposeTileNotificationEvent(this Dictionary<Guid, WCFAlarmServerClient> alarmServers, WCFAlarmServerClient.TileNotificationDelegate handler)
         {
-            foreach (KeyValuePair<Guid, IAlarmServer_WCF_Client> kvp in alarmServers)
+            foreach (KeyValuePair<Guid, WCFAlarmServerClient> kvp in alarmServers)
             {
                 kvp.Value.TileNotificationEvent -= handler;
             }
@@ -211,10 +211,10 @@ namespace BELROBEX.GUIModel
         /// <param name="subscriptionprofile">The profile of the subscription</param>
         /// <param name="cookie">The information about the subscriber; If it is a user or not</param>
         /// <param name="result">TThe result of the operation</param>
-        public static void Subscribe(this Dictionary<Guid, IAlarmServer_WCF_Client> alarmServers, SubscriptionProfile subscriptionprofile, Cookie cookie, out MethodResult result)
+        public static void Subscribe(this Dictionary<Guid, WCFAlarmServerClient> alarmServers, SubscriptionProfile subscriptionprofile, Cookie cookie, out MethodResult result)
         {
             result = MethodResult.OK;
-            foreach (KeyValuePair<Guid, IAlarmServer_WCF_Client> kvp in alarmServers)
+            foreach (KeyValuePair<Guid, WCFAlarmServerClient> kvp in alarmServers)
             {
                 // Each call overwrites result, so only the last server's outcome is returned. An
                 // empty dictionary returns OK.

@@ -198,7 +198,7 @@ namespace BELROBEX.GUIModel
         WCFLogServerQueuedCallbackClient IWCF_LogServer { get; set; }
         WCFAppSchedulerClient IWCF_SCH { get; set; }
         WCFSNMPNorthboundClient IWCF_SN { get; set; }
-        Dictionary<Guid, GuiModel.DataAccess.IAlarmServer_WCF_Client> IWCF_AlarmServers { get; set; }
+        Dictionary<Guid, WCFAlarmServerClient> IWCF_AlarmServers { get; set; }
         bool UnitTesting { get; set; }
 
         /// <summary>

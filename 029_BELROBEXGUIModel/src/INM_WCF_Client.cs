@@ -31,15 +31,15 @@ namespace BELROBEX.GUIModel
     /// Every remote operation reports its outcome through the out MethodResult rather than by
     /// return value alone, so callers must check it even when a value is returned.
     /// </summary>
-    void AddService(GUIModel.WCFWizardData wizardData, MonitoringData monitoringProperties, Common.Cookie cookie, out MethodResult result);
+    void AddService(WCFWizardData wizardData, MonitoringData monitoringProperties, Common.Cookie cookie, out MethodResult result);
     void DeleteService(Address address, Cookie cookie, out MethodResult result);
-    void ModifyService(Address address, GUIModel.WCFWizardData wizardData, MonitoringData monitoringProperties, Common.Cookie cookie, out MethodResult result);
+    void ModifyService(Address address, WCFWizardData wizardData, MonitoringData monitoringProperties, Common.Cookie cookie, out MethodResult result);
     /// <summary>
     /// Returns whether the given kind of modification may be applied to the service at this
     /// address; the reason for a refusal or failure travels in result.
     /// </summary>
     bool IsServiceModificationAllowed(Address address, ServiceModificationType modificationType, Cookie cookie, out MethodResult result);
-    void AddConnection(GUIModel.WCFWizardData wizardData, MonitoringData monitoringProperties, Common.Cookie cookie, out MethodResult result);
+    void AddConnection(WCFWizardData wizardData, MonitoringData monitoringProperties, Common.Cookie cookie, out MethodResult result);
     void DeleteConnection(Address address, Cookie cookie, out MethodResult result);
     void NetworkConfiguratorStarted(Cookie cookie, out MethodResult result);
     AlarmSeverity GetState(Address address, Cookie cookie, out MethodResult result);

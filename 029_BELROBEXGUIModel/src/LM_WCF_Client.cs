@@ -1,4 +1,4 @@
-using IWCF;
+using BELROBEX.IWCF;
 using BELROBEX.GUIModel;
 using BELROBEX.Common;
 

@@ -274,7 +274,7 @@ namespace BELROBEX.GUIModel
                 {
                     // The text shows the first error code, a blank line, and then its translated
                     // text. Later error codes are not shown.
-                    var tx = bwDelEa.Result.ErrorCodes[0].Code + "\r\n\r\n" +
+                    var tx = bwDelEa.Result.ErrorCodes[0].SimpleCode + "\r\n\r\n" +
                              GuiTranslation.Translate(bwDelEa.Result.ErrorCodes[0].ErrorText);
 
                     DXMessageBox.Show(tx, GuiTranslation.Translate("TitleActionFailed"), 
@@ -309,7 +309,7 @@ namespace BELROBEX.GUIModel
             {
                 if (!bwCr.Result.Success)
                 {
-                    var tx = bwCr.Result.ErrorCodes[0].Code + "\r\n\r\n" +
+                    var tx = bwCr.Result.ErrorCodes[0].SimpleCode + "\r\n\r\n" +
                              GuiTranslation.Translate(bwCr.Result.ErrorCodes[0].ErrorText);
 
                     DXMessageBox.Show(tx, GuiTranslation.Translate("TitleActionFailed"), 
@@ -367,7 +367,7 @@ namespace BELROBEX.GUIModel
                 }
                 else
                 {
-                    var tx = bwDelEa.Result.ErrorCodes[0].Code + "\r\n\r\n" +
+                    var tx = bwDelEa.Result.ErrorCodes[0].SimpleCode + "\r\n\r\n" +
                              GuiTranslation.Translate(bwDelEa.Result.ErrorCodes[0].ErrorText);
                     DXMessageBox.Show(tx, GuiTranslation.Translate("TitleActionFailed"), 
                         MessageBoxButton.OK, MessageBoxImage.Error);
@@ -402,7 +402,7 @@ namespace BELROBEX.GUIModel
                                            bwCrN.Result.SimpleCode.ToString() + " " + bwCrN.Result.ToString();
                     Logging.Write(KnownTracer.ElementManager, (isWarn ? TracingLevel.Information : TracingLevel.Warning), msg);
 
-                    var tx = bwCrN.Result.ErrorCodes[0].Code + "\r\n\r\n" +
+                    var tx = bwCrN.Result.ErrorCodes[0].SimpleCode + "\r\n\r\n" +
                              GuiTranslation.Translate(bwCrN.Result.ErrorCodes[0].ErrorText);
 
                      var _errormsg =
@@ -451,7 +451,7 @@ namespace BELROBEX.GUIModel
                 }
                 else
                 {
-                    var tx = bwDelEa.Result.ErrorCodes[0].Code + "\r\n\r\n" +
+                    var tx = bwDelEa.Result.ErrorCodes[0].SimpleCode + "\r\n\r\n" +
                              GuiTranslation.Translate(bwDelEa.Result.ErrorCodes[0].ErrorText);
 
                     DXMessageBox.Show(Application.Current.MainWindow, tx,
@@ -635,7 +635,7 @@ namespace BELROBEX.GUIModel
                 }
                 else
                 {
-                    var tx = bwDelEa.Result.ErrorCodes[0].Code + "\r\n\r\n" +
+                    var tx = bwDelEa.Result.ErrorCodes[0].SimpleCode + "\r\n\r\n" +
                              GuiTranslation.Translate(bwDelEa.Result.ErrorCodes[0].ErrorText);
 
                     DXMessageBox.Show(Application.Current.MainWindow, tx,

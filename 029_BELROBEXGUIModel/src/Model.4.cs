@@ -41,7 +41,7 @@ namespace BELROBEX.GUIModel
                 // Only the first error code is shown, and it is assumed that a failed result holds
                 // at least one. The code stays untranslated and the error text goes through
                 // GuiTranslation, with a blank line between them.
-                string message = args.Result.ErrorCodes[0].Code + "\r\n\r\n" + GuiTranslation.Translate(args.Result.ErrorCodes[0].ErrorText);
+                string message = args.Result.ErrorCodes[0].SimpleCode + "\r\n\r\n" + GuiTranslation.Translate(args.Result.ErrorCodes[0].ErrorText);
                 DXMessageBox.Show(message, GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }   
@@ -64,7 +64,7 @@ namespace BELROBEX.GUIModel
             BWResultEventArgs args = e as BWResultEventArgs;
             if (args != null && false == args.Result.Success)
             {
-                string message = args.Result.ErrorCodes[0].Code + "\r\n\r\n" + GuiTranslation.Translate(args.Result.ErrorCodes[0].ErrorText);
+                string message = args.Result.ErrorCodes[0].SimpleCode + "\r\n\r\n" + GuiTranslation.Translate(args.Result.ErrorCodes[0].ErrorText);
                 DXMessageBox.Show(message, GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
@@ -85,7 +85,7 @@ namespace BELROBEX.GUIModel
             BWResultEventArgs args = e as BWResultEventArgs;
             if (args != null && false == args.Result.Success)
             {
-                string message = args.Result.ErrorCodes[0].Code + "\r\n\r\n" + GuiTranslation.Translate(args.Result.ErrorCodes[0].ErrorText);
+                string message = args.Result.ErrorCodes[0].SimpleCode + "\r\n\r\n" + GuiTranslation.Translate(args.Result.ErrorCodes[0].ErrorText);
                 DXMessageBox.Show(message, GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
@@ -107,7 +107,7 @@ namespace BELROBEX.GUIModel
             BWResultEventArgs args = e as BWResultEventArgs;
             if (args != null && false == args.Result.Success)
             {
-                string message = args.Result.ErrorCodes[0].Code + "\r\n\r\n" + GuiTranslation.Translate(args.Result.ErrorCodes[0].ErrorText);
+                string message = args.Result.ErrorCodes[0].SimpleCode + "\r\n\r\n" + GuiTranslation.Translate(args.Result.ErrorCodes[0].ErrorText);
                 // Application.Current.MainWindow must exist when the worker finishes.
                 DXMessageBox.Show(Application.Current.MainWindow, message, GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Error);
             }
@@ -130,7 +130,7 @@ namespace BELROBEX.GUIModel
             BWResultEventArgs args = e as BWResultEventArgs;
             if (args != null && false == args.Result.Success)
             {
-                string message = args.Result.ErrorCodes[0].Code + "\r\n\r\n" + GuiTranslation.Translate(args.Result.ErrorCodes[0].ErrorText);
+                string message = args.Result.ErrorCodes[0].SimpleCode + "\r\n\r\n" + GuiTranslation.Translate(args.Result.ErrorCodes[0].ErrorText);
                 DXMessageBox.Show(message, GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
@@ -153,7 +153,7 @@ namespace BELROBEX.GUIModel
             BWResultEventArgs args = e as BWResultEventArgs;
             if (args != null && false == args.Result.Success)
             {
-                string message = args.Result.ErrorCodes[0].Code + "\r\n\r\n" + GuiTranslation.Translate(args.Result.ErrorCodes[0].ErrorText);
+                string message = args.Result.ErrorCodes[0].SimpleCode + "\r\n\r\n" + GuiTranslation.Translate(args.Result.ErrorCodes[0].ErrorText);
                 DXMessageBox.Show(message, GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
@@ -175,7 +175,7 @@ namespace BELROBEX.GUIModel
             BWResultEventArgs args = e as BWResultEventArgs;
             if (args != null && false == args.Result.Success)
             {
-                string message = args.Result.ErrorCodes[0].Code + "\r\n\r\n" + GuiTranslation.Translate(args.Result.ErrorCodes[0].ErrorText);
+                string message = args.Result.ErrorCodes[0].SimpleCode + "\r\n\r\n" + GuiTranslation.Translate(args.Result.ErrorCodes[0].ErrorText);
                 DXMessageBox.Show(message, GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
@@ -197,7 +197,7 @@ namespace BELROBEX.GUIModel
             BWResultEventArgs args = e as BWResultEventArgs;
             if (args != null && false == args.Result.Success)
             {
-                string message = args.Result.ErrorCodes[0].Code + "\r\n\r\n" + GuiTranslation.Translate(args.Result.ErrorCodes[0].ErrorText);
+                string message = args.Result.ErrorCodes[0].SimpleCode + "\r\n\r\n" + GuiTranslation.Translate(args.Result.ErrorCodes[0].ErrorText);
                 DXMessageBox.Show(message, GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
@@ -219,7 +219,7 @@ namespace BELROBEX.GUIModel
             BWResultEventArgs args = e as BWResultEventArgs;
             if (args != null && false == args.Result.Success)
             {
-                string message = args.Result.ErrorCodes[0].Code + "\r\n\r\n" + GuiTranslation.Translate(args.Result.ErrorCodes[0].ErrorText);
+                string message = args.Result.ErrorCodes[0].SimpleCode + "\r\n\r\n" + GuiTranslation.Translate(args.Result.ErrorCodes[0].ErrorText);
                 DXMessageBox.Show(message, GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
@@ -241,7 +241,7 @@ namespace BELROBEX.GUIModel
             BWResultEventArgs args = e as BWResultEventArgs;
             if (args != null && false == args.Result.Success)
             {
-                string message = args.Result.ErrorCodes[0].Code + "\r\n\r\n" + GuiTranslation.Translate(args.Result.ErrorCodes[0].ErrorText);
+                string message = args.Result.ErrorCodes[0].SimpleCode + "\r\n\r\n" + GuiTranslation.Translate(args.Result.ErrorCodes[0].ErrorText);
                 DXMessageBox.Show(message, GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
@@ -263,7 +263,7 @@ namespace BELROBEX.GUIModel
             BWResultEventArgs args = e as BWResultEventArgs;
             if (args != null && false == args.Result.Success)
             {
-                string message = args.Result.ErrorCodes[0].Code + "\r\n\r\n" + GuiTranslation.Translate(args.Result.ErrorCodes[0].ErrorText);
+                string message = args.Result.ErrorCodes[0].SimpleCode + "\r\n\r\n" + GuiTranslation.Translate(args.Result.ErrorCodes[0].ErrorText);
                 DXMessageBox.Show(message, GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
@@ -285,7 +285,7 @@ namespace BELROBEX.GUIModel
             BWResultEventArgs args = e as BWResultEventArgs;
             if (args != null && false == args.Result.Success)
             {
-                string message = args.Result.ErrorCodes[0].Code + "\r\n\r\n" + GuiTranslation.Translate(args.Result.ErrorCodes[0].ErrorText);
+                string message = args.Result.ErrorCodes[0].SimpleCode + "\r\n\r\n" + GuiTranslation.Translate(args.Result.ErrorCodes[0].ErrorText);
                 DXMessageBox.Show(message, GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
@@ -307,7 +307,7 @@ namespace BELROBEX.GUIModel
             BWResultEventArgs args = e as BWResultEventArgs;
             if (args != null && false == args.Result.Success)
             {
-                string message = args.Result.ErrorCodes[0].Code + "\r\n\r\n" + GuiTranslation.Translate(args.Result.ErrorCodes[0].ErrorText);
+                string message = args.Result.ErrorCodes[0].SimpleCode + "\r\n\r\n" + GuiTranslation.Translate(args.Result.ErrorCodes[0].ErrorText);
                 DXMessageBox.Show(message, GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
@@ -329,7 +329,7 @@ namespace BELROBEX.GUIModel
             BWResultEventArgs args = e as BWResultEventArgs;
             if (args != null && false == args.Result.Success)
             {
-                string message = args.Result.ErrorCodes[0].Code + "\r\n\r\n" + GuiTranslation.Translate(args.Result.ErrorCodes[0].ErrorText);
+                string message = args.Result.ErrorCodes[0].SimpleCode + "\r\n\r\n" + GuiTranslation.Translate(args.Result.ErrorCodes[0].ErrorText);
                 DXMessageBox.Show(message, GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }

@@ -22,7 +22,7 @@ namespace BELROBEX.GUIModel
 
 
 
-    using CounterData = BELROBEX.GUIModel.CounterData;
+    using CounterData = BELROBEX.CounterData;
 
 
 
@@ -753,7 +753,7 @@ namespace BELROBEX.GUIModel
 
         public WCFSNMPNorthboundClient IWCF_SN { get => Statics.IWCF_SN; set => Statics.IWCF_SN = value; }
 
-        public Dictionary<Guid, IAlarmServer_WCF_Client> IWCF_AlarmServers { get => Statics.IWCF_AlarmServers; set => Statics.IWCF_AlarmServers = value; }
+        public Dictionary<Guid, WCFAlarmServerClient> IWCF_AlarmServers { get => Statics.IWCF_AlarmServers; set => Statics.IWCF_AlarmServers = value; }
 
         public Dictionary<int, IEM_WCF_Client> IWCF_EMs => Statics.IWCF_EMs;
         public Dictionary<int, INM_WCF_Client> IWCF_NMs => Statics.IWCF_NMs;

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using IWCF;
+using BELROBEX.IWCF;
 using BELROBEX.Links;
 using BELROBEX.GUIModel;
 using BELROBEX.Common;

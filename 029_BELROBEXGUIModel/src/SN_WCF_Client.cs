@@ -1,4 +1,4 @@
-using IWCF;
+using BELROBEX.IWCF;
 using BELROBEX.Common;
 using System;
 using System.Collections.Generic;

@@ -215,7 +215,7 @@ namespace BELROBEX.GUIModel
         /// <summary>
         /// Property to contain WCF, Windows Communication Foundation for the Alarm Servers.
         /// </summary>
-        public static Dictionary<Guid, GuiModel.DataAccess.IAlarmServer_WCF_Client> IWCF_AlarmServers { get; set; }
+        public static Dictionary<Guid, WCFAlarmServerClient> IWCF_AlarmServers { get; set; }
 
         /// <summary>
         /// Property to contain WCF, Windows Communication Foundation for the Element Managers.
