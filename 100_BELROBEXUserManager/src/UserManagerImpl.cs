@@ -11,7 +11,7 @@ using BELROBEX.Common.Util;
 using BELROBEX.CommonDatabase;
 using BELROBEX.CommonDatabaseAccess;
 using BELROBEX.UserDatabaseAccess;
-using BELROBEX.UserDatabaseAccess.Utils;
+using static BELROBEX.UserDatabaseAccess.Utils;
 using BELROBEX.UserManagement;
 using Newtonsoft.Json;
 
@@ -481,10 +481,10 @@ namespace BELROBEX.UserManager
                                     }
 
                                     // generate session id only if credentials are correct
-                                    Guid sessionId = Guid.NewGuid();
+                                    Guid newSessionId = Guid.NewGuid();
                                     userInfo.SessionAlive = true;
-                                    openUserSessions.Add(sessionId, userInfo);
-                                    newCookie.SessionId = sessionId;
+                                    openUserSessions.Add(newSessionId, userInfo);
+                                    newCookie.SessionId = newSessionId;
                                     newCookie.UserName = userInfo.Name;
                                     var userGroup = Database.GetGroupOfUser(transactionId, user.User_Id, ref result);
 
@@ -578,7 +578,7 @@ namespace BELROBEX.UserManager
                 authenticationProvider = AuthenticationProviders.SingleOrDefault(p => p.DatabaseId == userInfo.AuthenticationProvider.Value);
 
             if (authenticationProvider == null)
-                result = new MethodResult(new UMAMethodResult(UMAErrorCode.NoAuthenticationProviderSetForUser));
+                result = new MethodResult(new List<ErrorCode> { new UMAMethodResult(UMAErrorCode.NoAuthenticationProviderSetForUser) });
             else
                 result = MethodResult.OK;
 
