@@ -9,15 +9,10 @@ using System.Text;
 using System.Security.Cryptography;
 using Microsoft.CSharp;
 using BELROBEX.Common;
-using BELROBEX.Common.ContentProfile;
-using BELROBEX.Common.ElementManager;
 using BELROBEX.Common.Util;
-using BELROBEX.Common.GUI;
 using BELROBEX.CodeGeneration.Templates;
 using BELROBEX.CodeGeneration.HelperClasses;
 using BELROBEX.Common.Resources;
-using BELROBEX.Resources.Managers;
-using BELROBEX.Resources.Errors;
 
 namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
 {
@@ -533,7 +528,7 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
                 "WindowsBase.dll",
                 Path.Combine(BinFolder, "PresentationCore.dll"),
                 Path.Combine(BinFolder, "PresentationFramework.dll"),
-                Path.Combine(BinFolder, "yWorks.yFilesWPF.Viewer.dll")
+                Path.Combine(BinFolder, "yWorks.yFiles.dll")
             };
 
             // Assemblies containing registered types will be used as referenced dlls to build the generated types assembly.

@@ -4,7 +4,7 @@ using BELROBEX.IocContainer;
 using Microsoft.Practices.Unity;
 using BELROBEX.LicenseManager;
 
-namespace BELROBEX.BootDaemon
+namespace BELROBEX.LicenseManager
 {
     /// <summary>
     /// Class defining the IOC-mappings.
