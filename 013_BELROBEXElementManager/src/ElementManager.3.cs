@@ -1,4 +1,4 @@
-using BELROBEX.Common.IoC;using System.Linq;
+using System.Linq;
 namespace BELROBEX.ElementManager
 {
   using System;
@@ -8,21 +8,14 @@ namespace BELROBEX.ElementManager
 
   using ICSharpCode.SharpZipLib.Zip;
 
-  using SnmpSharpNet;
 
   using BELROBEX.Common;
-  using BELROBEX.Common.IoC;
-  using BELROBEX.Common.License;
   using BELROBEX.Common.Model;
   using BELROBEX.Common.Property;
-  using BELROBEX.Common.Service;
   using BELROBEX.Common.Util;
-  using BELROBEX.ConfigurationDatabase.DbInJson;
   using BELROBEX.ConfigurationDatabaseAccess;
   using BELROBEX.IWCF;
 
-  using BELROBEX.Common.LogicalClock;
-  using BELROBEX.Common.Xtran;
   using System.Runtime.Serialization;
   //---------------------------------------------
 #pragma warning disable 612, 618
@@ -415,9 +408,9 @@ namespace BELROBEX.ElementManager
               var snmpElement = GetElement<ISNMPElement>(address, ref methodResultTemp);
               if (methodResultTemp.Success)
               {
-                if (snmpElement.GetLineState() == LineState.ONLINE)
+                if (snmpElement.GetLineState() == LineState.Values.Online)
                 {
-                  if (snmpElement.GetConnectionState() == ConnectionState.OK)
+                  if (snmpElement.GetConnectionState() == ConnectionState.Values.Reachable)
                   {
                     elementsToClear.Add(snmpElement);
                   }
@@ -493,9 +486,9 @@ namespace BELROBEX.ElementManager
           var node = GetNode(address, ref result);
           if (result.Success)
           {
-            if (node.GetSNMPElement().GetLineState() == LineState.ONLINE)
+            if (node.GetSNMPElement().GetLineState() == LineState.Values.Online)
             {
-              if (node.GetSNMPElement().GetConnectionState() == ConnectionState.OK)
+              if (node.GetSNMPElement().GetConnectionState() == ConnectionState.Values.Reachable)
               {
                 node.GetSNMPElement().StopPollingThread();
                 MethodResult methodResultTemp = new MethodResult();
@@ -544,9 +537,9 @@ namespace BELROBEX.ElementManager
             var node = GetNode(address, ref methodResultTemp);
             if (methodResultTemp.Success)
             {
-              if (node.GetSNMPElement().GetLineState() == LineState.ONLINE)
+              if (node.GetSNMPElement().GetLineState() == LineState.Values.Online)
               {
-                if (node.GetSNMPElement().GetConnectionState() == ConnectionState.OK)
+                if (node.GetSNMPElement().GetConnectionState() == ConnectionState.Values.Reachable)
                 {
                   rebootNodes.Add(node);
                 }

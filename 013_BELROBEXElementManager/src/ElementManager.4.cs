@@ -7,10 +7,8 @@ using System.Threading.Tasks;
 using System.Runtime.Serialization;
 
 using BELROBEX.Common;
-using BELROBEX.Common.Database;
 using BELROBEX.Common.Model;
 using BELROBEX.Common.Util;
-using BELROBEX.GuiTranslation;
 using BELROBEX.IWCF;
 using BELROBEX.SNMP;
 using BELROBEX.UserFeedback;

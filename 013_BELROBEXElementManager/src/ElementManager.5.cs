@@ -3,16 +3,12 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Runtime.Serialization;
-using ErrorCodes;
 using ICSharpCode.SharpZipLib.Core;
-using BELROBEX.AlarmServerInterfaces;
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
 using BELROBEX.Common.Property;
 using BELROBEX.Common.Util;
 using BELROBEX.ConfigurationDatabaseAccess;
-using BELROBEX.LoadingConfigurationFile;
-using BELROBEX.SNMPTemplateManager;
 
 // ReSharper disable once CheckNamespace
 namespace BELROBEX.ElementManager
@@ -582,7 +578,7 @@ namespace BELROBEX.ElementManager
                                     if (result.Success)
                                     {
                                         newCard.ConsumeCardLicense(ref result);
-                                        if (result.Success && spectraNode.GetSNMPElement().GetLineState() == LineState.Unknown)
+                                        if (result.Success && spectraNode.GetSNMPElement().GetLineState() == LineState.Values.Unknown)
                                         {
                                             newCard.CheckAndUseCardLicense(ref result);
                                         }

@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using BELROBEX.Common;
-using BELROBEX.Common.Logging;
 using BELROBEX.Common.Model;
 using BELROBEX.ConfigurationDatabaseAccess;
-using BELROBEX.ElementManager.Alarms;
-using BELROBEX.ElementManager.Database;
 
 namespace BELROBEX.ElementManager
 {
@@ -68,7 +65,7 @@ namespace BELROBEX.ElementManager
             }
             // If a module is offline, the IM can't read and write to it, so there is no need to load the module
             ISNMPElement sNMP = element as ISNMPElement;
-            if (sNMP != null && sNMP.GetConnectionState() != ConnectionState.Values.Online)
+            if (sNMP != null && sNMP.GetConnectionState() != ConnectionState.Values.Reachable)
             {
                 return false;
             }
@@ -332,9 +329,9 @@ namespace BELROBEX.ElementManager
                     INode node = root.GetElement<INode>(nodeAddress, ref result);
                     if (result.Success)
                     {
-                        if (node.GetSNMPElement().GetLineState() == LineState.Values.Up)
+                        if (node.GetSNMPElement().GetLineState() == LineState.Values.Online)
                         {
-                            if (node.GetSNMPElement().GetConnectionState() == ConnectionState.Values.Online)
+                            if (node.GetSNMPElement().GetConnectionState() == ConnectionState.Values.Reachable)
                             {
                                 if (node.GetSNMPElement().GetRollbackRequired() == false)
                                 {
@@ -539,7 +536,7 @@ namespace BELROBEX.ElementManager
                     IElement element = GetElement(address, ref result);
                     if (result.Success)
                     {
-                        if (element.GetSNMPElement().GetLineState() == LineState.Values.Up)
+                        if (element.GetSNMPElement().GetLineState() == LineState.Values.Online)
                         {
                             lock (element.GetSNMPElement().GetSnmpManager())
                             {

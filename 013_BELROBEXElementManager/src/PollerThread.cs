@@ -201,7 +201,7 @@ namespace BELROBEX.ElementManager
             }
         }
 
-        public void AddElement(IPolledElement element) => allElements.AddIfNotExists(element);
+        public void AddElement(IPolledElement element) => allElements.AddIfNotInList(element);
 
         public void RemoveElement(IPolledElement element) => allElements.Remove(element);
 

@@ -1,5 +1,6 @@
 using BELROBEX.Common;
 using BELROBEX.ConfigurationDatabaseAccess;
+using BELROBEX.Common.Model;
 
 namespace BELROBEX.ElementManager
 {

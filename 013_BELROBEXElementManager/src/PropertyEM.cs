@@ -479,7 +479,7 @@ namespace BELROBEX.ElementManager
             // Values are taken over only in the Measuring or Ok connection states. In any other
             // state the incoming value is dropped without a trace and the measured value keeps its
             // old content.
-            if (connectionState == ConnectionState.Values.Measuring || connectionState == ConnectionState.Values.Ok)
+            if (connectionState == ConnectionState.Values.Measuring || connectionState == ConnectionState.Values.Reachable)
             {
                 MethodResult result = MethodResult.OK;
                 // The conversion and the Set below share one result, which is never returned. A

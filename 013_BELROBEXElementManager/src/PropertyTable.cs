@@ -441,11 +441,11 @@ namespace BELROBEX.ElementManager
 
 			// Line state is checked before connection state, so a down line is reported as
 			// link-down even if the connection is also down.
-			if (ParentElement.GetSNMPElement().GetLineState() != LineState.Operational)
+			if (ParentElement.GetSNMPElement().GetLineState() != LineState.Values.Online)
 			{
 				result.AddErrorCode(new EMMethodResult(EMErrorCode.networkElementIsOffline, ParentElement.GetElementAddress().ToString()));
 			}
-			else if (ParentElement.GetSNMPElement().GetConnectionState() != ConnectionState.Operational)
+			else if (ParentElement.GetSNMPElement().GetConnectionState() != ConnectionState.Values.Reachable)
 			{
 				result.AddErrorCode(new EMMethodResult(EMErrorCode.networkElementIsNotReachable, ParentElement.GetElementAddress().ToString()));
 			}
@@ -689,7 +689,7 @@ namespace BELROBEX.ElementManager
 			var rowList = new List<string>();
 			// No read is attempted unless the line is operational; otherwise the row set is left
 			// unchanged.
-			if (ParentElement.GetSNMPElement().GetLineState() == LineState.Operational)
+			if (ParentElement.GetSNMPElement().GetLineState() == LineState.Values.Online)
 			{
 				// Serializes SNMP table reads on the shared manager with other tables of the same
 				// element.

@@ -3,9 +3,7 @@ using System.IO.Ports;
 
 using BELROBEX.Common;
 using BELROBEX.ElementManager;
-using BELROBEX.Logging;
 
-using BELROBEX.Configuration; 
 using BELROBEX.Alarms;
 
 /// File to write all properties needed for TestNode.

@@ -3,11 +3,8 @@ using System.IO.Ports;
 
 using BELROBEX.Common;
 using BELROBEX.ElementManager;
-using BELROBEX.Logging;
 
-using BELROBEX.Configuration;
 using BELROBEX.Alarms;
-using BELROBEX.SNMPAgent;
 
 
 namespace BELROBEX.ElementManager.TestNode

@@ -7,16 +7,12 @@ using System.Threading;
 
 using BELROBEX.Common;
 using BELROBEX.Common.AppSettings;
-using BELROBEX.Common.Codec;
 using BELROBEX.Common.Model;
 using BELROBEX.Common.Property;
 using BELROBEX.Common.Util;
 using BELROBEX.ConfigurationDatabaseAccess;
-using BELROBEX.ElementAssurance;
 using BELROBEX.ElementManager;
-using BELROBEX.ElementProxy.DefaultElementManager;
 using BELROBEX.IocContainer;
-using BELROBEX.OmsProxy.Tracer;
 using BELROBEX.UserFeedback;
 
 namespace BELROBEX.OmsProxy {
@@ -37,7 +33,7 @@ namespace BELROBEX.OmsProxy {
       private ConcurrentQueue<KeyValuePair<Address, string>> nameChanges = new ConcurrentQueue<KeyValuePair<Address, string>> ();
 
       public ElementManagerProxy (int id, int omsId, IOms oms) {
-         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Constructing ElementManagerProxy with id {0} and Guid {1}.", id, guid);
+         Logging.Write (KnownTracer.OmsProxy, TracingLevel.Debug, "Constructing ElementManagerProxy with id {0} and Guid {1}.", id, guid);
          this.id = id;
          this.oms = oms;
          this.omsId = omsId;
@@ -95,7 +91,7 @@ namespace BELROBEX.OmsProxy {
       }
 
       private void InitLicenseManager () {
-         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Connecting license manager.");
+         Logging.Write (KnownTracer.OmsProxy, TracingLevel.Debug, "Connecting license manager.");
          MethodResult result;
          // Retries every 50 ms with no limit, so construction blocks until the licence manager
          // answers a ping.
@@ -104,7 +100,7 @@ namespace BELROBEX.OmsProxy {
             Thread.Sleep (50);
          } while (!result.Success);
 
-         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Connected license manager.");
+         Logging.Write (KnownTracer.OmsProxy, TracingLevel.Debug, "Connected license manager.");
       }
 
       private void InitInventoryManager () {
@@ -116,7 +112,7 @@ namespace BELROBEX.OmsProxy {
             IoContainer.Container.GetInstanceOf<IWCFInventoryManager> (new Dictionary<string, object> () { { "endpointName", inventoryManager.Comp_WCF_ClientEndPointName } });
 
             // ping and create client connection to ElementManager
-            Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Connecting inventory manager.");
+            Logging.Write (KnownTracer.OmsProxy, TracingLevel.Debug, "Connecting inventory manager.");
 
             // Same unbounded retry for the inventory manager. It is skipped entirely when none is
             // configured in the database.
@@ -125,9 +121,9 @@ namespace BELROBEX.OmsProxy {
                Thread.Sleep (50);
             } while (!result.Success);
 
-            Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Connected inventory manager.");
+            Logging.Write (KnownTracer.OmsProxy, TracingLevel.Debug, "Connected inventory manager.");
          } else {
-            Logging.Write (Tracers.OMSPROX, TracingLevel.Information, "No inventory manager configured.");
+            Logging.Write (KnownTracer.OmsProxy, TracingLevel.Information, "No inventory manager configured.");
          }
       }
 
@@ -320,20 +316,20 @@ namespace BELROBEX.OmsProxy {
          string server = "";
          string dbName = "";
          database.GetDatabaseinfo (ref server, ref dbName, ref dbResult);
-         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Deserialize() : server={0} database={1}", server, dbName);
+         Logging.Write (KnownTracer.OmsProxy, TracingLevel.Debug, "Deserialize() : server={0} database={1}", server, dbName);
 
          var sw = Stopwatch.StartNew ();
          try {
             var em = database.GetModelFromNetworkTable (-1, id, ref dbResult);
-            Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Deserialize GetModelFromNetworkTable, result: {0}", dbResult.Errors.ToCommaSeparatedString ());
+            Logging.Write (KnownTracer.OmsProxy, TracingLevel.Debug, "Deserialize GetModelFromNetworkTable, result: {0}", dbResult.Errors.ToCommaSeparatedString ());
             if (dbResult.Success && em != null) {
                var emChildren = em.GetChildren<NetworkElement> (ref dbResult);
-               Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Deserialize children count {0}, result: {1}", emChildren.Count, dbResult.Errors.ToCommaSeparatedString ());
+               Logging.Write (KnownTracer.OmsProxy, TracingLevel.Debug, "Deserialize children count {0}, result: {1}", emChildren.Count, dbResult.Errors.ToCommaSeparatedString ());
                if (dbResult.Success) {
                   foreach (var child in emChildren) {
                      var element = Element.CreateElement (id, child.GetNetworkElementData (false), root, ref dbResult);
                      if (dbResult.Success) {
-                        Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Deserialize CreateElement : element={0}, {1}", element, element.GetElementAddress ());
+                        Logging.Write (KnownTracer.OmsProxy, TracingLevel.Debug, "Deserialize CreateElement : element={0}, {1}", element, element.GetElementAddress ());
                         element.Deserialize (database, ref dbResult, child);
                         if (!dbResult.Success) {
                            // Errors are collected into result and dbResult is cleared, so one bad
@@ -373,35 +369,35 @@ namespace BELROBEX.OmsProxy {
                dbResult.Clear ();
             }
          } catch (Exception e) {
-            Logging.Write (Tracers.OMSPROX, TracingLevel.Information, "Exception while deserializing EM from database: {0}", e.ToString ());
+            Logging.Write (KnownTracer.OmsProxy, TracingLevel.Information, "Exception while deserializing EM from database: {0}", e.ToString ());
          }
 
          sw.Stop ();
-         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Deserialize finished : result = {0} (time in method: {1})", result, sw.ElapsedMilliseconds);
+         Logging.Write (KnownTracer.OmsProxy, TracingLevel.Debug, "Deserialize finished : result = {0} (time in method: {1})", result, sw.ElapsedMilliseconds);
       }
       #endregion
 
       #region OIMCallbacks
       public void Oms_DataOmsOperationalStateChangedEvent (Address address, string value) {
-         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Operational State Changed {0} : {1}", address, value);
+         Logging.Write (KnownTracer.OmsProxy, TracingLevel.Debug, "Operational State Changed {0} : {1}", address, value);
          // Queue this command
          operationalStateChanges.Enqueue (new KeyValuePair<Address, string> (address.MakeUnique (id), value));
       }
 
       public void Oms_DataOmsConnectionStateChangedEvent (Address address, string value) {
-         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Connection State Changed {0} : {1}", address, value);
+         Logging.Write (KnownTracer.OmsProxy, TracingLevel.Debug, "Connection State Changed {0} : {1}", address, value);
          // Queue this command
          connectionStateChanges.Enqueue (new KeyValuePair<Address, string> (address.MakeUnique (id), value));
       }
 
       public void Oms_DataOmsNameChangedEvent (Address address, string value) {
-         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Name Changed {0} : {1}", address, value);
+         Logging.Write (KnownTracer.OmsProxy, TracingLevel.Debug, "Name Changed {0} : {1}", address, value);
          // Queue this command
          nameChanges.Enqueue (new KeyValuePair<Address, string> (address.MakeUnique (id), value));
       }
 
       public void Oms_DataOmsElementDeletedEvent (Address address) {
-         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Element Deleted {0}", address);
+         Logging.Write (KnownTracer.OmsProxy, TracingLevel.Debug, "Element Deleted {0}", address);
          // Queue this command
          deletedElements.Enqueue (address.MakeUnique (id));
       }
@@ -412,12 +408,12 @@ namespace BELROBEX.OmsProxy {
          // that is available.
          if (data.Children.Count == 1) {
             if (data.Children [0].Children.Count == 1) {
-               Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Element Added {0}", data.Children [0].Children [0].ElementAddress);
+               Logging.Write (KnownTracer.OmsProxy, TracingLevel.Debug, "Element Added {0}", data.Children [0].Children [0].ElementAddress);
             } else {
-               Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Element Added {0}", data.Children [0].ElementAddress);
+               Logging.Write (KnownTracer.OmsProxy, TracingLevel.Debug, "Element Added {0}", data.Children [0].ElementAddress);
             }
          } else {
-            Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Element Added {0}", data.ElementAddress);
+            Logging.Write (KnownTracer.OmsProxy, TracingLevel.Debug, "Element Added {0}", data.ElementAddress);
          }
 
          // Queue this command
@@ -505,12 +501,12 @@ namespace BELROBEX.OmsProxy {
                   // An unreachable node makes its port link states unknown. When it becomes
                   // reachable again, link states are re-read from the OMS for ports that have a
                   // link, using the NetworkMonitorProxy table to map them.
-                  if (connectionStateOmsToTXCare [changedConnectionState.Value] == ConnectionState.Values.NOT_REACHABLE) {
+                  if (connectionStateOmsToTXCare [changedConnectionState.Value] == ConnectionState.Values.Unreachable) {
                      foreach (IPort port in changedNode.GetAllChildrenOfType<IPort> (true)) {
-                        port.LinkState = AlarmStateProperty.Values.UNKNOWN;
+                        port.LinkState = AlarmStateProperty.Values.Unknown;
                      }
                   } else {
-                     if (previousConnectionState == ConnectionState.Values.NOT_REACHABLE) {
+                     if (previousConnectionState == ConnectionState.Values.Unreachable) {
                         //connection back reachable, try to update link states from OMS again
                         foreach (IPort port in changedNode.GetAllChildrenOfType<IPort> (true)) {
                            if (port.Link != null) {
@@ -626,7 +622,7 @@ namespace BELROBEX.OmsProxy {
 
       #region GetFunctions
       public override void GetBothPropertyValues (Address address, List<PropertyIdentifier> properties, out List<PropertyData> configuredValues, out List<PropertyData> measuredValues, Cookie cookie, out MethodResult result) {
-         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "GetBothPropertyValues({0},{1})", address.ToString (), properties.ToCommaSeparatedString ());
+         Logging.Write (KnownTracer.OmsProxy, TracingLevel.Debug, "GetBothPropertyValues({0},{1})", address.ToString (), properties.ToCommaSeparatedString ());
 
          Stopwatch sw = Stopwatch.StartNew ();
          result = new MethodResult ();
@@ -654,7 +650,7 @@ namespace BELROBEX.OmsProxy {
          }
 
          sw.Stop ();
-         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "GetBothPropertyValues finished : result = {0} (time in method: {1})", result, sw.ElapsedMilliseconds);
+         Logging.Write (KnownTracer.OmsProxy, TracingLevel.Debug, "GetBothPropertyValues finished : result = {0} (time in method: {1})", result, sw.ElapsedMilliseconds);
       }
 
       public override void ConnectNodes (List<Address> addresses, Cookie cookie, out MethodResult result) {
@@ -668,7 +664,7 @@ namespace BELROBEX.OmsProxy {
 
       #region Subscription
       public override void Subscribe (Address address, NotificationProfile profile, bool applyToChildren, Cookie cookie, out MethodResult result) {
-         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Subscribe({0},{1})", address, profile);
+         Logging.Write (KnownTracer.OmsProxy, TracingLevel.Debug, "Subscribe({0},{1})", address, profile);
 
          Stopwatch sw = Stopwatch.StartNew ();
          result = new MethodResult ();
@@ -680,11 +676,11 @@ namespace BELROBEX.OmsProxy {
          }
 
          sw.Stop ();
-         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Subscribe finished : result = {0} (time in method: {1})", result, sw.ElapsedMilliseconds);
+         Logging.Write (KnownTracer.OmsProxy, TracingLevel.Debug, "Subscribe finished : result = {0} (time in method: {1})", result, sw.ElapsedMilliseconds);
       }
 
       public override void Unsubscribe (Address address, NotificationProfile profile, bool applyToChildren, Cookie cookie, out MethodResult result) {
-         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Unsubscribe({0},{1})", address, profile);
+         Logging.Write (KnownTracer.OmsProxy, TracingLevel.Debug, "Unsubscribe({0},{1})", address, profile);
 
          Stopwatch sw = Stopwatch.StartNew ();
          result = new MethodResult ();
@@ -696,7 +692,7 @@ namespace BELROBEX.OmsProxy {
          }
 
          sw.Stop ();
-         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Unsubscribe finished : result = {0} (time in method: {1})", result, sw.ElapsedMilliseconds);
+         Logging.Write (KnownTracer.OmsProxy, TracingLevel.Debug, "Unsubscribe finished : result = {0} (time in method: {1})", result, sw.ElapsedMilliseconds);
       }
 
       public override void SubscribeProperties (List<PropertyIdentifier> properties, Address address, NotificationProfile profile, bool applyToChildren, Cookie cookie, out MethodResult result) {
@@ -710,7 +706,7 @@ namespace BELROBEX.OmsProxy {
 
       #region GUI
       public override List<NetworkElementData> GetChildren (List<Address> addresses, Cookie cookie, out MethodResult result) {
-         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "GetChildren({0})", addresses.Count);
+         Logging.Write (KnownTracer.OmsProxy, TracingLevel.Debug, "GetChildren({0})", addresses.Count);
          Stopwatch sw = Stopwatch.StartNew ();
          result = new MethodResult ();
          List<NetworkElementData> result1 = new List<NetworkElementData> ();
@@ -731,7 +727,7 @@ namespace BELROBEX.OmsProxy {
          }
 
          sw.Stop ();
-         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "GetChildren finished : result = {0} (time in method: {1})", result, sw.ElapsedMilliseconds);
+         Logging.Write (KnownTracer.OmsProxy, TracingLevel.Debug, "GetChildren finished : result = {0} (time in method: {1})", result, sw.ElapsedMilliseconds);
          return result1;
       }
       #endregion
@@ -744,7 +740,7 @@ namespace BELROBEX.OmsProxy {
 
       #region ElementManagerInterfaceBase
       public override bool IsOmsProxy (out MethodResult result) {
-         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "IsOmsProxy()");
+         Logging.Write (KnownTracer.OmsProxy, TracingLevel.Debug, "IsOmsProxy()");
          result = new MethodResult ();
          return true;
       }
@@ -784,10 +780,10 @@ namespace BELROBEX.OmsProxy {
 
       #region IWCFElementManagerCsb
       public override void Stop (out MethodResult result) {
-         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Disposing");
+         Logging.Write (KnownTracer.OmsProxy, TracingLevel.Debug, "Disposing");
          result = MethodResult.OK;
          Dispose ();
-         Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Disposed");
+         Logging.Write (KnownTracer.OmsProxy, TracingLevel.Debug, "Disposed");
       }
 
       #endregion
@@ -803,7 +799,7 @@ namespace BELROBEX.OmsProxy {
             // of 10 it runs on every 11th call. Setting the counter to 0 elsewhere forces a resync
             // on the next call.
             if (consistencyPoll == 0) {
-               Logging.Write (Tracers.OMSPROX, TracingLevel.Debug, "Run consistency check");
+               Logging.Write (KnownTracer.OmsProxy, TracingLevel.Debug, "Run consistency check");
                consistencyPoll = ConsistencyPollInterval;
                SyncWithOms ();
 
@@ -901,24 +897,24 @@ namespace BELROBEX.OmsProxy {
       /// </summary>
       public void ResetNodeStates (List<INode> nodes) {
          foreach (INode node in nodes) {
-            node.ConnectionState = ConnectionState.Values.NOT_REACHABLE;
-            node.AlarmState = AlarmStateProperty.Values.UNKNOWN;
+            node.ConnectionState = ConnectionState.Values.Unreachable;
+            node.AlarmState = AlarmStateProperty.Values.Unknown;
          }
       }
 
 
       // OMS operational state to TXCARE alarm state
       private static Dictionary<string, AlarmStateProperty.Values> alarmStateOmsToTXCare = new Dictionary<string, AlarmStateProperty.Values> {
-         { "IN SERVICE", AlarmStateProperty.Values.IN_SERVICE },
-         { "UNKNOWN", AlarmStateProperty.Values.UNKNOWN },
-         { "OUT OF SERVICE (MINOR)", AlarmStateProperty.Values.OUT_OF_SERVICE_MINOR },
-         { "OUT OF SERVICE (MAJOR)", AlarmStateProperty.Values.OUT_OF_SERVICE_MAJOR },
-         { "OUT OF SERVICE (CRITICAL)", AlarmStateProperty.Values.OUT_OF_SERVICE_CRITICAL },
+         { "IN SERVICE", AlarmStateProperty.Values.InService },
+         { "UNKNOWN", AlarmStateProperty.Values.Unknown },
+         { "OUT OF SERVICE (MINOR)", AlarmStateProperty.Values.OutOfServiceMinor },
+         { "OUT OF SERVICE (MAJOR)", AlarmStateProperty.Values.OutOfServiceMajor },
+         { "OUT OF SERVICE (CRITICAL)", AlarmStateProperty.Values.OutOfServiceCritical },
       };
 
       private static Dictionary<string, ConnectionState.Values> connectionStateOmsToTXCare = new Dictionary<string, ConnectionState.Values> {
-         { "REACHABLE", ConnectionState.Values.REACHABLE },
-         { "NOT REACHABLE", ConnectionState.Values.NOT_REACHABLE }
+         { "REACHABLE", ConnectionState.Values.Reachable },
+         { "NOT REACHABLE", ConnectionState.Values.Unreachable }
       };
    }
 }

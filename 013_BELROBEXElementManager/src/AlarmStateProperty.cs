@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using BELROBEX.Common;
+
+namespace BELROBEX.ElementManager
+{
+    /// <summary>
+    /// The alarm state every element carries: the highest severity of its own alarms and of its
+    /// children's states. The values are ordered by severity, so a higher value is a worse state.
+    /// </summary>
+    public class AlarmStateProperty : IPropertyImplementationCommon<int>
+    {
+        public enum Values
+        {
+            Unknown,
+            InService,
+            OutOfServiceMinor,
+            OutOfServiceMajor,
+            OutOfServiceCritical
+        }
+
+        public override PropertyType GetPropertyType()
+        {
+            return PropertyType.Information;
+        }
+
+        public override Dictionary<int, string> GetEnums()
+        {
+            return StateEnums.Of<Values>();
+        }
+    }
+
+    /// <summary>
+    /// The value-to-name table of a state's Values enum.
+    /// </summary>
+    internal static class StateEnums
+    {
+        public static Dictionary<int, string> Of<TValues>()
+        {
+            var enums = new Dictionary<int, string>();
+            foreach (var value in System.Enum.GetValues(typeof(TValues)))
+                enums[(int)value] = value.ToString();
+            return enums;
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using System.Collections.Generic;
+using BELROBEX.Common;
+
+namespace BELROBEX.ElementManager
+{
+    /// <summary>
+    /// The connection state of an SNMP element: Offline while not connected, Measuring while the
+    /// first values are read after connecting, then Reachable or Unreachable as the agent answers.
+    /// </summary>
+    public class ConnectionState : IPropertyImplementationCommon<int>
+    {
+        public enum Values
+        {
+            Offline,
+            Unreachable,
+            Measuring,
+            Reachable
+        }
+
+        public override PropertyType GetPropertyType()
+        {
+            return PropertyType.Information;
+        }
+
+        public override Dictionary<int, string> GetEnums()
+        {
+            return StateEnums.Of<Values>();
+        }
+    }
+}
