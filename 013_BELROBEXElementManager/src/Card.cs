@@ -168,7 +168,7 @@ namespace BELROBEX.ElementManager
 		{
 			if (null == extensionParentCard)
 			{
-				var node = Parent as Node;
+				var node = Parent as INode;
 			    if (node != null)
 			    {
 			        var result = MethodResult.OK;
@@ -186,7 +186,7 @@ namespace BELROBEX.ElementManager
 		{
 			if (null == extensionChildCard)
 			{
-				var node = Parent as Node;
+				var node = Parent as INode;
 				if (node != null)
 				{
 					var result = MethodResult.OK;

@@ -36,7 +36,7 @@ namespace BELROBEX.ElementManager
             MethodResult result = new MethodResult();
             // The handler is fetched once for type T, and errors from that lookup are not
             // reported.
-            propertyHandler = parent.EM.Database.GetPropertyHandler<T>(typeof(T), ConfigDbAccess.PropertyHandlerType.Both, ref result);
+            propertyHandler = parent.EM.Database.GetPropertyHandler<T>(typeof(T), ConfigDbAccess.PropertyHandlerType.NetworkElementPropertyHandler, ref result);
         }
         
         #region IConfiguredValue<T> members

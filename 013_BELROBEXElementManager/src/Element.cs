@@ -872,7 +872,7 @@ namespace BELROBEX.ElementManager
         {
             return database.GetConfiguredPropertiesForPropertyType(
                 -1,
-                ConfigDbAccess.PropertyHandlerType.All,
+                ConfigDbAccess.PropertyHandlerType.NetworkElementPropertyHandler,
                 DatabaseId, ref result);
         }
 

@@ -92,7 +92,7 @@ namespace BELROBEX.ElementManager
                             // These nodes get an error, but the loop goes on. The remaining nodes
                             // are still disconnected below even though result then reports
                             // failure.
-                            if (node.GetSNMPElement().GetRecoveryState() != RecoverState.Values.NotStarted)
+                            if (node.GetSNMPElement().GetRecoveryState() != RecoveryState.Values.idle)
                             {
                                 result.AddErrorCode(new EMMethodResult(EMErrorCode.nodeIsBeingRecovered, node.GetElementAddress().ToString()));
                             }
@@ -103,7 +103,7 @@ namespace BELROBEX.ElementManager
                                 var node = networkElement as INode;
                                 // The recovery state is read again here, so a node whose recovery
                                 // starts meanwhile is left connected without an error.
-                                if (node != null && node.GetSNMPElement().GetRecoveryState() == RecoverState.Values.NotStarted)
+                                if (node != null && node.GetSNMPElement().GetRecoveryState() == RecoveryState.Values.idle)
                                 {
                                     node.Disconnect();
                                     LogHelper.AddLogEvent(cookie, LogEventCode.NCDisconnectNode, node.GetElementAddress());

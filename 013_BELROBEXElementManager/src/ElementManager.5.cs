@@ -226,7 +226,7 @@ namespace BELROBEX.ElementManager
                                     if (result.Success)
                                     {
                                         aggregatableElement.AddToChildren(newPort, ref result);
-                                        networkElementData = newPort.GetNetworkElementData();
+                                        networkElementData = newPort.GetNetworkElementData(false);
                                         if (result.Success)
                                         {
                                             // Commit callbacks (future callbacks should be delayed until transaction is committed).
@@ -346,7 +346,7 @@ namespace BELROBEX.ElementManager
                                                 }
 
                                                 cardPorts.Add(address, card);
-                                                Port lagPort = lag.AddLagPort(id, type, port.Number, name, port.DatabaseId, ref result);
+                                                Port lagPort = lag.AddLagPort(type, id, port.Number, name, port.DatabaseId, ref result);
                                                 if (!result.Success)
                                                 {
                                                     break;
@@ -453,7 +453,7 @@ namespace BELROBEX.ElementManager
                                                     break;
                                                 }
 
-                                                IAggregatableElementProvider card = port.ParentCard;
+                                                IAggregatableElementProvider card = port.GetParent<IAggregatableElementProvider>();
                                                 if (card == null)
                                                 {
                                                     break;

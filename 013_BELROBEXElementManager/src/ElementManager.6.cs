@@ -113,7 +113,7 @@ namespace BELROBEX.ElementManager
                 }
             }
 
-            IDictionary<int, INetworkElement> children = element.GetChildren(ref result);
+            var children = element.GetChildren(ref result);
             foreach (var child in children)
             {
                 if (InternalNeedsToLoad(child.Value.GetElementAddress(), loadAllProperties, ref nbrOfPropertiesToLoad, initiator, ref result))

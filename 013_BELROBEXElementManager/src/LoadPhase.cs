@@ -13,6 +13,14 @@ namespace BELROBEX.ElementManager
         Load = 1,
         Commit = 2,
         [Obsolete]
-        PostLoad = 3
+        PostLoad = 3,
+        /// <summary>
+        /// Collects the properties to load as scenario steps without writing them.
+        /// </summary>
+        AddToScenario = 4,
+        /// <summary>
+        /// Checks what would be loaded without writing it.
+        /// </summary>
+        Check = 5
     }
 }

@@ -65,7 +65,7 @@ namespace BELROBEX.ElementManager
             // Invalidate always passes through, even when excluded from network polling. Otherwise
             // the value is refreshed only when polling is allowed, and then only on QuickPoll, or
             // on Full when something subscribes to it.
-            if (pollingMode == PollingMode.Invalidate || (!IsExcludedFromNetworkPolling && (pollingMode == PollingMode.QuickPoll || (pollingMode == PollingMode.Full && mv.HasSubscribers))))
+            if (pollingMode == PollingMode.Invalidate || (!IsExcludedFromNetworkPolling && (pollingMode == PollingMode.QuickPoll || (pollingMode == PollingMode.Normal && mv.HasSubscribers))))
             {
                 mv.Update(pollingMode, ref result);
             }

@@ -85,7 +85,7 @@ namespace BELROBEX.ElementManager
 
                     // An alarm the server says does not exist is treated as cleared. RecentAlarmId
                     // stays for reuse.
-                    if (result.Success || result.Contains(EMErrorCode.AlarmDoesNotExist))
+                    if (result.Success || result.Contains(ErrorCode.ErrorDomain.AlarmServer, (int)AlarmErrorCode.alarmNotFound))
                     {
                         Logging.Write(KnownTracer.ElementManager, TracingLevel.Information,
                             "Cleared {0} alarm {1} on {2}", AlarmTypeName, State.AlarmId, Element.GetElementAddress());

@@ -108,7 +108,7 @@ namespace BELROBEX.ElementManager
 
                 // An alarm the server no longer knows counts as cleared, so local state cannot
                 // stay stuck on a missing id. RecentAlarmId is kept for a later re-raise.
-                if (result.Success || result.Contains(EMErrorCode.AlarmDoesNotExist))
+                if (result.Success || result.Contains(ErrorCode.ErrorDomain.AlarmServer, (int)AlarmErrorCode.alarmNotFound))
                 {
                     Logging.Write(KnownTracer.ElementManager, TracingLevel.Information,
                         "Cleared {0} alarm {1} on {2}, property {3}", AlarmTypeName, state.AlarmId,

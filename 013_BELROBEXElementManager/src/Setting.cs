@@ -120,7 +120,7 @@ namespace BELROBEX.ElementManager
                 if (error.Domain == ErrorCode.ErrorDomain.ElementManager ||
                     (error.Domain == ErrorCode.ErrorDomain.Common && error.SimpleCode == (int) CommonErrorCode.HWConnect) ||
                     (error.Domain == ErrorCode.ErrorDomain.Common && error.SimpleCode == (int) CommonErrorCode.RollbackRequired) ||
-                    (error.Domain == ErrorCode.ErrorDomain.SnmpServer && error.SimpleCode == (int) EESmtpErrorCode.AsyncConnectFailure))
+                    (error.Domain == ErrorCode.ErrorDomain.SnmpServer && error.SimpleCode == (int) SNMPErrorCode.snmpConnectionException))
                 {
                     synchronousResult.AddErrorCode(error);
                 }
@@ -348,7 +348,7 @@ namespace BELROBEX.ElementManager
         {
             // If we are in ConsistencyPoll mode
             if (pollingMode == PollingMode.WritableOnly
-                || pollingMode == PollingMode.Whole)
+                || pollingMode == PollingMode.Normal)
             {
                 // Consistency polls skip this property for ConsistencyPoll cycles after each real
                 // update. For example, with ConsistencyPoll = 3 the device is read on every fourth

@@ -77,7 +77,7 @@ namespace BELROBEX.ElementManager
 
                     // A missing alarm on the server also counts as cleared, so the row cannot stay
                     // stuck on a missing id.
-                    if (result.Success || result.Contains(EMErrorCode.AlarmDoesNotExist))
+                    if (result.Success || result.Contains(ErrorCode.ErrorDomain.AlarmServer, (int)AlarmErrorCode.alarmNotFound))
                     {
                         Logging.Write(KnownTracer.ElementManager, TracingLevel.Information,
                             "Cleared table row mismatch alarm {0} on {1}, property table {2}", state.AlarmId,

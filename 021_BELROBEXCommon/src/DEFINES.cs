@@ -19,6 +19,17 @@ namespace BELROBEX.Common
         /// The SNMPv3 user names (encrypted) of the standard and the DES device users; the element
         /// manager sets them from its settings.
         /// </summary>
+        // Read from the settings when an element manager starts (ReadSettings).
+        public static int L3VIRTUALPORTMAX = 10;
+        public static string SYSTEM_OID = "1.3.6.1.4.1.2076";
+        public static string DDMIB_OID = "1.3.6.1.4.1.31850.1.1.1";
+        public static string ARICENT_COMMUNICATION_HOLDING_OID = "1.3.6.1.4.1.29601";
+
+        // The network's SNMP security parameters, from the inventory manager.
+        public static bool USE_SNMPv2_BUNKERHILL;
+        public static string SNMP_COMMUNITY_BUNKERHILL;
+        public static string SNMP_AUTHPASSWORD_BUNKERHILL;
+        public static string SNMP_PRIVPASSWORD_BUNKERHILL;
         public static string SNMP_USER_BUNKERHILL;
         public static string SNMP_DES_USER_BUNKERHILL;
     }

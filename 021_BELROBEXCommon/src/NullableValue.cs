@@ -13,6 +13,8 @@ namespace BELROBEX.Common
 
         public NullableValue() { }
 
+        public NullableValue(T value) : this(value, false) { }
+
         public NullableValue(T value, bool valueNotValid)
         {
             this.value = value;

@@ -7,7 +7,7 @@ namespace BELROBEX.Common.Model
     /// An element of the network model (node, card, port, ...), held in a tree of parents and
     /// children and addressed by its Address. NetworkElement is the base implementation.
     /// </summary>
-    public interface INetworkElement : IDisposable
+    public interface INetworkElement : IPropertyContainer, IAddressedElement
     {
         int Id { get; }
 
@@ -29,7 +29,9 @@ namespace BELROBEX.Common.Model
         /// </summary>
         IModelNotifier ModelNotifier { get; set; }
 
-        Address GetElementAddress();
+        int DatabaseId { get; set; }
+
+        AddressType AddressType { get; set; }
 
         T GetElement<T>(Address address, ref MethodResult result) where T : class, INetworkElement;
 
@@ -44,5 +46,13 @@ namespace BELROBEX.Common.Model
         void RemoveFromChildren(INetworkElement element, ref MethodResult result);
 
         NetworkElementData GetNetworkElementData(bool addChildren);
+
+        IEnumerable<KeyValuePair<int, INetworkElement>> GetChildren(ref MethodResult result);
+
+        List<T> GetChildren<T>(ref MethodResult result) where T : class, INetworkElement;
+
+        List<int> GetChildrenIds(ref MethodResult result);
+
+        void ChangeSubscription(NotificationProfile profile, SubscriptionType type, ref MethodResult result);
     }
 }
