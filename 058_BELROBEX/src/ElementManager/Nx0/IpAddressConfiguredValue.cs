@@ -50,7 +50,7 @@ namespace BELROBEX.ElementManager.Nx0
 
             // A missing database entry is not an error on load: the result is cleared and the
             // cached address stays unchanged.
-            if (result.Contains(MethodResult.ResultCode.DbNotExistError))
+            if (result.Contains(ErrorCode.ErrorDomain.Database, (int)DBErrorCode.propertyNotFound))
             {
                 result.Clear();
             }
