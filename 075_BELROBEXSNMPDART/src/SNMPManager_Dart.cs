@@ -796,7 +796,7 @@ namespace BELROBEX.SNMP.DART
                             {
                                 tryAgain = false;
                             }
-                            else if (response.Security.ReportFlag == ReportType.None)
+                            else if (response.Security.ReportFlag == Dart.Snmp.ReportType.None)
                             {
                                 if (IsValidResponse(response, message, ref errorCode))
                                 {
