@@ -17,6 +17,10 @@ namespace BELROBEX.Common
         invalidElement,
         omsNotReachable,
         redundantOmsNotFound,
-        DatabaseNotInitialized
+        DatabaseNotInitialized,
+        /// <summary>
+        /// The OMS proxy does not support the operation.
+        /// </summary>
+        operationNotSupported
     }
 }

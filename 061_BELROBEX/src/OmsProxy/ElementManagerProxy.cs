@@ -12,11 +12,13 @@ using BELROBEX.Common.Property;
 using BELROBEX.Common.Util;
 using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.ElementManager;
+using BELROBEX.ElementProxy.DefaultElementManager;
 using BELROBEX.IocContainer;
 using BELROBEX.UserFeedback;
+using ConnectionState = BELROBEX.ElementManager.ConnectionState;
 
 namespace BELROBEX.OmsProxy {
-   public class ElementManagerProxy : WCFElementManagerServer, IDisposable {
+   public class ElementManagerProxy : DefaultElementManager, IDisposable {
       private int id;
       private int omsId;
       private int consistencyPoll;
@@ -748,7 +750,7 @@ namespace BELROBEX.OmsProxy {
 
       #region ElementManagerInterfaceCsb
       public override List<Tuple<int, string, AddressType>> GetUnknownDatabaseElements (out MethodResult result) {
-         Logging.Write (Tracers.EMINTERFACE, TracingLevel.Debug, "GetUnknownDatabaseElements()");
+         Logging.Write (KnownTracer.ElementManager, TracingLevel.Debug, "GetUnknownDatabaseElements()");
          result = new MethodResult ();
          return null;
       }
@@ -768,7 +770,7 @@ namespace BELROBEX.OmsProxy {
                   NotificationHandler<IWCFElementManagerCallback>.AddStaticClient (callback, guid);
                   NotificationHandler<IWCFModelSynchronisationCallback>.AddStaticClient ((IWCFModelSynchronisationCallback) callback, guid);
                } catch (Exception e) {
-                  Logging.Write (Tracers.WCF, TracingLevel.Information, "PingCallback failed {0}", e.ToString ());
+                  Logging.Write (KnownTracer.WCF, TracingLevel.Information, "PingCallback failed {0}", e.ToString ());
                   result.AddErrorCode (new WCFMethodResult (WCFErrorCode.callbackFailed));
                }
             }

@@ -2,6 +2,7 @@ namespace BELROBEX.OmsProxy
 {
     using BELROBEX.Common;
     using BELROBEX.Common.AppSettings;
+    using BELROBEX.Common.Model;
     using BELROBEX.ConfigurationDatabaseAccess;
     using BELROBEX.IocContainer;
     using System;
