@@ -241,9 +241,9 @@ namespace BELROBEX.OmsProxy
             public string OmsAddress => Address.Name;
 
             /// <summary>
-            /// The OMS reports no link types.
+            /// The OMS reports no link types: its links are OMS links.
             /// </summary>
-            public string LinkType => "OMS Link";
+            public string LinkType => NodeDefines.OMS_LINK;
 
             public LinkData LinkData => new LinkData { LinkAddress = Address, LinkType = LinkType, LinkName = Address.Name };
 
