@@ -87,6 +87,19 @@ namespace BELROBEX.Common
             };
         }
 
+        /// <summary>
+        /// The registry values the configuration database settings are read from (ConfigurationDatabaseAccess.Utils).
+        /// </summary>
+        public Dictionary<string, string> ToRegistrySettings()
+        {
+            return new Dictionary<string, string>
+            {
+                { "ConfDatabaseServer", DatabaseServer },
+                { "ConfDatabaseUser", User },
+                { "ConfDatabasePassword", EncryptedPassword },
+            };
+        }
+
         private static string GetValue(DbConnectionStringBuilder builder, params string[] keys)
         {
             foreach (string key in keys)
