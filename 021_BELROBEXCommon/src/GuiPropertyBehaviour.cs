@@ -128,7 +128,13 @@ namespace BELROBEX.Common
         /// <summary>
         ///     ValueConverter, e.g. to format times correctly
         /// </summary>
-        public IValueConverter ValueConverter { get; private set; }
+        public IValueConverter ValueConverter { get { return (IValueConverter)valueConverter; } private set { valueConverter = value; } }
+
+        /// <summary>
+        /// Held as object, so that loading this class needs no PresentationFramework (absent under
+        /// Mono, where the servers run); only reading ValueConverter does.
+        /// </summary>
+        private object valueConverter;
 
         /// <summary>
         ///     TranslateValue is used for the combobox, if EmPropertyType=CategorizedComboBox
