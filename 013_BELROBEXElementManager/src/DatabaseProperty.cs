@@ -6,8 +6,27 @@ namespace BELROBEX.ElementManager
     /// <summary>
     /// A property kept only in the database: it has a configured value and nothing on the element.
     /// </summary>
-    public abstract class DatabaseProperty<T> : PropertyEM<T>
+    public class DatabaseProperty<T> : PropertyEM<T>
     {
+        /// <summary>
+        /// A database property of the given implementation, its value kept as a configured value.
+        /// </summary>
+        public DatabaseProperty(IElement parent, IPropertyImplementationCommon<T> propertyImplementationCommon)
+            : base(parent, propertyImplementationCommon)
+        {
+            CreateValue(parent);
+        }
+
+        /// <summary>
+        /// A database property whose value is kept by the given configured value.
+        /// </summary>
+        public DatabaseProperty(IElement parent, IPropertyImplementationCommon<T> propertyImplementationCommon, ConfiguredValue<T> configuredValue)
+            : base(parent, propertyImplementationCommon)
+        {
+            ConfiguredValue = configuredValue;
+            ConfiguredValue.OwningProperty = this;
+        }
+
         protected DatabaseProperty(IElement parent)
             : base(parent, PropertyType.DatabaseProperty)
         {

@@ -23,6 +23,11 @@ namespace BELROBEX.ElementManager
         {
         }
 
+        protected Indication(IElement parent, IPropertyImplementationCommon<T> propertyImplementationCommon, IPropertyImplementationSNMP propertyImplementationSnmp)
+            : base(parent, propertyImplementationCommon, propertyImplementationSnmp)
+        {
+        }
+
         public override void UpdateMeasuredValue(PollingMode pollingMode, ref MethodResult result)
         {
             var kept = new MethodResult();

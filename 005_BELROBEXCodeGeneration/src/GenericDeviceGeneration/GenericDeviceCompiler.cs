@@ -25,8 +25,8 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
         /// first used, not to the folder the executable lives in.
         /// </summary>
         public static readonly string BinFolder = Directory.GetCurrentDirectory();
-        public static readonly string GeneratedTypesFolder = Path.Combine(BinFolder, "GeneratedTypes\\Assemblies");
-        public static readonly string GeneratedSourceCodeFolder = Path.Combine(BinFolder, "GeneratedTypes\\SourceCode");
+        public static readonly string GeneratedTypesFolder = Path.Combine(BinFolder, "GeneratedTypes", "Assemblies");
+        public static readonly string GeneratedSourceCodeFolder = Path.Combine(BinFolder, "GeneratedTypes", "SourceCode");
         public static readonly string ModulesFolder = Path.Combine(BinFolder, "Modules");
 
         public const int DeviceNameMaximumLength = 50;

@@ -72,7 +72,9 @@ namespace BELROBEX.CodeGeneration.Templates
 
             if (pd is IntPropertyDescription ipd)
             {
-                WriteDefaultValue(valueType, ipd.DefaultValue.HasValue ? "unchecked((" + valueType + ")" + ipd.DefaultValue.Value.ToString(CultureInfo.InvariantCulture) + ")" : null);
+                // A negative default of an unsigned value wraps, as the device's bits read unsigned.
+                string defaultValue = ipd.DefaultValue?.ToString(CultureInfo.InvariantCulture);
+                WriteDefaultValue(valueType, defaultValue == null || valueType == "int" ? defaultValue : "unchecked((" + valueType + ")" + defaultValue + ")");
                 if (ipd.MinimumValue.HasValue)
                 {
                     WriteLine();

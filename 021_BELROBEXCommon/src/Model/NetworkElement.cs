@@ -599,6 +599,14 @@ namespace BELROBEX.Common.Model
       return PropertyContainerImpl.GetProperty(typeof(T).Name);
     }
 
+    /// <summary>
+    /// The configured value.
+    /// </summary>
+    public T GetPropertyValue<TProp, T>()
+    {
+      return GetPropertyValue<TProp, T>(Selection.Configured);
+    }
+
     public T GetPropertyValue<TProp, T>(Selection selection)
     {
       MethodResult result = MethodResult.OK;

@@ -2,7 +2,6 @@ using BELROBEX.Common;
 using BELROBEX.Common.Model;
 using BELROBEX.CodeGeneration.HelperClasses;
 using BELROBEX.ElementManager;
-using BELROBEX.ElementManager.SNMP;
 using BELROBEX.GuiRD;
 using System;
 using System.Collections.Generic;

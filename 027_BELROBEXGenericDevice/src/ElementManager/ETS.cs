@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using BELROBEX.Common;
-using BELROBEX.Common.Common;
 using BELROBEX.Common.Model;
 using BELROBEX.ElementManager;
 using BELROBEX.GuiRD;

@@ -10,7 +10,6 @@ using BELROBEX.SNMP;
 using System.Collections.Concurrent;
 using System.Linq;
 using System.Runtime.InteropServices;
-using BELROBEX.Alarm.ServerInterfaces;
 using BELROBEX.TxcareFeatureToggles;
 
 namespace BELROBEX.GenericDevice.ElementManager
@@ -187,7 +186,7 @@ namespace BELROBEX.GenericDevice.ElementManager
                 {
                     // Every exception is reported as a timeout code, so callers cannot tell a
                     // timeout apart from other failures. The log entry keeps the actual exception.
-                    result.AddErrorCode(SNMPErrorCode.Timeout);
+                    result.AddErrorCode(new SNMPMethodResult(SNMPErrorCode.snmpConnectionException));
                     Logging.Write(KnownTracer.GenericDevices, TracingLevel.Error, $"Error performing trap registration for OID '{oid}', row index '{rowIndex}', value '{value}' and SNMP type '{snmpType}'.{Environment.NewLine}{exception}");
                 }
             }
@@ -257,7 +256,7 @@ namespace BELROBEX.GenericDevice.ElementManager
         private void UpdateAllMeasuredValues()
         {
             MethodResult result = MethodResult.OK;
-            UpdateMeasuredValue(PollingMode.None, result: ref result);
+            UpdateMeasuredValue(PollingMode.Normal, result: ref result);
         }
 
         #endregion INode
@@ -346,7 +345,7 @@ namespace BELROBEX.GenericDevice.ElementManager
             {
                 // Retries are switched off so that one unreachable device does not hold the shared
                 // poller through repeated attempts.
-                SnmpManager.SetParameters(retries: 0);
+                SnmpManager.SetParameters(0, null, null, null);
                 EM.ElementPoller.ConnectElements(new[] { this });
             }
             else
@@ -398,7 +397,7 @@ namespace BELROBEX.GenericDevice.ElementManager
 
             // The base device knows no ports, so every port number is reported as out of range.
             // Derived devices override this.
-            result.AddErrorCode(EMErrorCode.illegalPortNumber, portNumber);
+            result.AddErrorCode(new EMMethodResult(EMErrorCode.illegalPortNumber, portNumber));
         }
 
         /// <inheritdoc />
@@ -502,7 +501,7 @@ namespace BELROBEX.GenericDevice.ElementManager
                 }
                 // A failed database transaction is cleared here, so loading goes on with an empty
                 // cached address.
-                if (result.Contains(ErrorCode.DatabaseTransactionFailed))
+                if (result.Contains(ErrorCode.ErrorDomain.Database, (int)DBErrorCode.generalExceptionInMethod))
                 {
                     result.Clear();
                 }
@@ -732,7 +731,7 @@ namespace BELROBEX.GenericDevice.ElementManager
                     SetInDatabase = true;
                     authPassword = methodResult;
                 }
-                else if (result.Contains(ErrorCode.LoginRequired))
+                else if (result.Contains(ErrorCode.ErrorDomain.UserManagementAuthentification, (int)UMAErrorCode.notAuthenticated))
                 {
                     result.Clear();
                 }
@@ -842,7 +841,7 @@ namespace BELROBEX.GenericDevice.ElementManager
                     SetInDatabase = true;
                     privPassword = methodResult;
                 }
-                else if (result.Contains(ErrorCode.LoginRequired))
+                else if (result.Contains(ErrorCode.ErrorDomain.UserManagementAuthentification, (int)UMAErrorCode.notAuthenticated))
                 {
                     result.Clear();
                 }
