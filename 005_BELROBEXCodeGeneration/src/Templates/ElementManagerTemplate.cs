@@ -76,16 +76,20 @@ namespace BELROBEX.CodeGeneration.Templates
             WriteLine();
             WriteLine("        public override void GetPortTypeAndName(int portNumber, bool isLagPort, out string portType, out string portName, ref global::BELROBEX.Common.MethodResult result)");
             WriteLine("        {");
-            WriteLine("            switch (portNumber)");
-            WriteLine("            {");
-            for (int i = 0; i < gdd.Ports.Count; i++)
+            // The compiler takes warnings for errors, so a device without ports gets no (empty) switch.
+            if (gdd.Ports.Count > 0)
             {
-                WriteLine("                case {0}:", (i + 1).ToString(CultureInfo.InvariantCulture));
-                WriteLine("                    portType = {0};", Literal(gdd.Ports[i].GetClassName()));
-                WriteLine("                    portName = {0};", Literal(gdd.Ports[i].Name));
-                WriteLine("                    return;");
+                WriteLine("            switch (portNumber)");
+                WriteLine("            {");
+                for (int i = 0; i < gdd.Ports.Count; i++)
+                {
+                    WriteLine("                case {0}:", (i + 1).ToString(CultureInfo.InvariantCulture));
+                    WriteLine("                    portType = {0};", Literal(gdd.Ports[i].GetClassName()));
+                    WriteLine("                    portName = {0};", Literal(gdd.Ports[i].Name));
+                    WriteLine("                    return;");
+                }
+                WriteLine("            }");
             }
-            WriteLine("            }");
             WriteLine("            base.GetPortTypeAndName(portNumber, isLagPort, out portType, out portName, ref result);");
             WriteLine("        }");
             WriteLine("    }");

@@ -30,13 +30,13 @@ namespace BELROBEX.Tests.BootDaemon
         public BootDaemonTests()
         {
             // The bindings a program gets, loaded by name (under Mono the scan of the core fails once a
-            // GuiPropertyBehaviour was loaded). 005's generic device manager is not built yet (its code templates are
-            // missing); the agent only keeps it.
+            // GuiPropertyBehaviour was loaded): the boot daemon's (its generic device manager among them), then the
+            // configuration database's.
             AppCommon.Initialize(false);
             IoContainer.Container.Clear();
             IoContainer.Container.LoadBindingFromAssembly(AssemblyScanner.GetBrandAssembly());
+            new BELROBEX.BootDaemon.DefaultBindings().LoadBindings();
             new ConfigurationDatabaseAccess.DefaultBindings().LoadBindings();
-            IoContainer.Container.RegisterInstance<IGenericDeviceManager>(new NoGenericDevices());
             Directory.CreateDirectory(folder);
             daemon = new BELROBEX.BootDaemon.BootDaemon();
             host = ServiceHostHelper.Create(daemon);
@@ -136,27 +136,6 @@ namespace BELROBEX.Tests.BootDaemon
             }
             Assert.NotEqual(default(T), found);
             return found;
-        }
-
-        private class NoGenericDevices : IGenericDeviceManager
-        {
-            public string ConfigPath => throw new NotSupportedException();
-            public string ResourcePath => throw new NotSupportedException();
-            public List<GenericDeviceDescription> GetGenericDeviceDescriptions(out MethodResult result) => throw new NotSupportedException();
-            public void SaveGenericDeviceDescriptions(List<GenericDeviceDescription> genericDeviceDescriptions, out MethodResult result) => throw new NotSupportedException();
-            public void GenerateGenericDevices(out MethodResult result) => throw new NotSupportedException();
-            public Dictionary<string, string> GetGeneratedGenericDeviceFileHashes(out MethodResult result) => throw new NotSupportedException();
-            public Dictionary<string, byte[]> GetGeneratedGenericDeviceFiles(out MethodResult result) => throw new NotSupportedException();
-            public Dictionary<string, byte[]> GetGeneratedGenericDeviceFiles(List<string> generatedGenericDeviceFilePaths, out MethodResult result) => throw new NotSupportedException();
-            public List<string> GetGeneratedGenericDeviceFilesToUpdate(GenericDeviceFileLocation genericDeviceFileLocation, Dictionary<string, string> fileHashes, out MethodResult result) => throw new NotSupportedException();
-            public void SaveGeneratedGenericDeviceFiles(Dictionary<string, byte[]> generatedGenericDeviceFiles, bool copyToModulesFolder, out MethodResult result) => throw new NotSupportedException();
-            public void CopyGeneratedGenericDeviceFilesToModulesFolder(out MethodResult result) => throw new NotSupportedException();
-            public Dictionary<string, byte[]> GetGenericDeviceImages(out MethodResult result) => throw new NotSupportedException();
-            public byte[] GetGenericDeviceImage(string fileName, out MethodResult result) => throw new NotSupportedException();
-            public void SaveGenericDeviceImage(string fileName, byte[] bytes, out MethodResult result) => throw new NotSupportedException();
-            public void DeleteGenericDeviceImage(string fileName, out MethodResult result) => throw new NotSupportedException();
-            public void DeleteUnusedGenericDeviceImages(out MethodResult result) => throw new NotSupportedException();
-            public void Dispose() { }
         }
     }
 }
