@@ -63,7 +63,7 @@ namespace BELROBEX.CodeGeneration.Templates
                 WriteLine("                return null;");
                 WriteLine("            }");
                 WriteLine();
-                WriteLine("            public override void DoConfigAction(global::BELROBEX.GUIModel.DllInfo.EnumInfoFor infoFor, global::BELROBEX.Common.Model.IElement element)");
+                WriteLine("            public override void DoConfigAction(global::BELROBEX.GUIModel.DllInfo.EnumInfoFor infoFor, global::BELROBEX.GuiRD.IElement element)");
                 WriteLine("            {");
                 WriteLine("            }");
                 WriteLine();
