@@ -3,7 +3,6 @@ using System.Windows;
 using DevExpress.Diagram.Core.Native;
 using DevExpress.Diagram.Core.Themes;
 using DevExpress.Internal;
-using DevExpress.XtraDiagram.Base;
 using DevExpress.Diagram.Core.Localization;
 
 namespace DevExpress.Diagram.Core {

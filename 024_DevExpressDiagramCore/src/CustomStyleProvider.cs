@@ -6,7 +6,6 @@ using System.Windows;
 using DevExpress.Diagram.Core.Native;
 using DevExpress.Diagram.Core.Themes;
 using DevExpress.Internal;
-using DevExpress.XtraDiagram.Base;
 
 namespace DevExpress.Diagram.Core {
 	internal static class CustomStyleProviderExtensions {

@@ -1,4 +1,3 @@
-using DevExpress.Diagram.Core.Graph;
 using DevExpress.Diagram.Core.Native;
 using DevExpress.Internal;
 using System;

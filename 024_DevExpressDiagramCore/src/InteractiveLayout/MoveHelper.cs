@@ -32,10 +32,10 @@ namespace DevExpress.Diagram.Core.InteractiveLayout {
 			if(!structureChanged && diagramDesiredBounds == null)
 				return false;
 
-			var adjustment = new CombinedAdjustment(
+			IAdjustment adjustment = new CombinedAdjustment(new[] {
 					diagram.RootItem().Controller.CreateLayoutAdjustment(diagramDesiredBounds.DiagramBounds, null, desiredDiagram),
-					diagram.RootItem().Controller.Layout.ArrangeChildren(new ItemAdjustmentInfo(diagramDesiredBounds), desiredDiagram)
-				);
+					diagram.RootItem().Controller.Layout.ArrangeChildren(new ItemAdjustmentInfo(diagramDesiredBounds, null), desiredDiagram)
+				});
 
 			if(!structureChanged && !adjustment.HasChanges)
 				return false;

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using DevExpress.Data.Filtering.Helpers;
 using DevExpress.Internal;
 
 namespace DevExpress.Diagram.Core.Native {

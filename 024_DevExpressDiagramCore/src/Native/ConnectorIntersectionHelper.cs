@@ -1,6 +1,4 @@
-using DevExpress.Diagram.Core.Lines;
 using DevExpress.Internal;
-using DevExpress.Diagram.Core.Lines.Native;
 using System;
 using System.Collections.Generic;
 using System.Linq;

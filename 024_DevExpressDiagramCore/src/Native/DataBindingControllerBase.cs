@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using DevExpress.Data.Helpers;
 using DevExpress.Internal;
 using DevExpress.Utils;
 
@@ -331,7 +330,7 @@ namespace DevExpress.Diagram.Core.Native {
             // A handler may run the supplied layout itself; the default layout runs only when the
             // result is Default.
             var customLayoutResult = behavior.RaiseCustomLayoutItems(items, connectors, applyAutoLayoutMethodCore);
-            if(customLayoutResult == DiagramApplyAutoLayoutMethod.Default)
+            if(customLayoutResult == HandledEventResult.Proceed)
                 applyAutoLayoutMethodCore();
         }
     }

@@ -41,7 +41,7 @@ namespace DevExpress.Diagram.Core.Native {
             var moveInfos = positions.Select(position => {
                 var itemPoint = MathHelper.OffsetPoint(position.Position, MathHelper.OffsetPoint(position.Item.ActualBounds().Location, MathHelper.InvertPoint(MathHelper.BoundedRect(position.Item.RotatedBounds()).Location)));
                 // The item keeps its current parent and rotation angle; only its location changes.
-                return DevExpress.Diagram.Core.InteractiveLayout.ItemMoveInfo.Move(position.Item, position.Item.ParentItem(), new Rect_Angle(MathHelper.SetLocation(position.Item.ActualBounds(), itemPoint), position.Item.RotatedDiagramBounds().Angle));
+                return DevExpress.Diagram.Core.InteractiveLayout.ItemMoveInfo.Move(position.Item, position.Item.ParentItem(), new Rect_Angle(MathHelper.SetLocation(position.Item.ActualBounds(), itemPoint), position.Item.RotatedDiagramBounds().Angle), Sides.All);
             }).ToArray();
             // ToArray has already computed every move, so each offset above comes from bounds read
             // before any item moves.

@@ -4,10 +4,10 @@ namespace DevExpress.Diagram.Core.Native {
 		/// HasFlag is true only when all bits of the flag are set.
 		/// </summary>
 		public static bool IsClosed(this GeometryKind kind) {
-			return kind.HasFlag(GeometryKind.IsClosed);
+			return kind.HasFlag(GeometryKind.Closed);
 		}
 		public static bool IsFilled(this GeometryKind kind) {
-			return kind.HasFlag(GeometryKind.IsFilled);
+			return kind.HasFlag(GeometryKind.Filled);
 		}
 	}
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DevExpress.Data.Filtering.Helpers;
 
 namespace DevExpress.Diagram.Core.Native {
 	/// <summary>

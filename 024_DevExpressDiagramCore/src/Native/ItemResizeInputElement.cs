@@ -1,7 +1,6 @@
 namespace DevExpress.Diagram.Core.Native {
 	using System;
 	using System.Windows;
-	using DevExpress.Diagram.Core.Snapping;
 
 	public static class ItemResizeInputElement {
 		public static IInputElement Create(ResizeMode mode, DefaultSelectionLayerHandler selectionHandler) {

@@ -1,9 +1,8 @@
 using System.Collections;
-using DevExpress.Data.Filtering.Helpers;
 
 namespace DevExpress.Diagram.Core.Native {
 	public class OrgChartController : DataBindingControllerBase {
-		IOrgChartBehavior behavior { get { return (IOrgChartBehavior)Owner; } }
+		IOrgChartBehavior behavior { get { return (IOrgChartBehavior)base.behavior; } }
 		public OrgChartController(IOrgChartBehavior behavior) : base(behavior) {
 		}
 		protected override DiagramLayoutKind LayoutKind { get { return behavior.LayoutKind; } }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DevExpress.Utils;
+using DevExpress.Internal;
 namespace DevExpress.Diagram.Core.Native {
     /// <summary>
     /// The private constructor means only the three nested kinds can exist.
@@ -105,7 +106,7 @@ namespace DevExpress.Diagram.Core.Native {
             return new WrappedExecuteHelper(diagram, t => t.Execute(diagram, UpdateProperties, x => x), t => t.Execute(diagram, x => x, UpdateProperties), allowMerge, rootTransaction);
         }
         static IDiagramControl UpdateProperties(IDiagramControl diagramControl) {
-            var multiModel = diagramControl.SelectionModel;
+            IMultiModel multiModel = diagramControl.SelectionModel;
             multiModel.Do(x => { x.PropertiesProvider.UpdateProperties(); });
             return diagramControl;
         }

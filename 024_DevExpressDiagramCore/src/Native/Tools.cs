@@ -2,20 +2,16 @@ using System;
 using System.Collections;
 using System.Collections.ObjectModel;
 using System.Linq;
-using DevExpress.Data.Async;
 using System.Windows;
 using System.Windows.Input;
 using System.Collections.Generic;
-using DevExpress.Diagram.Core.Sizing;
 using System.Drawing;
-using DevExpress.Utils.Internal;
 using DevExpress.Diagram.Core.Layout;
 using DevExpress.Diagram.Core.Themes;
 using DevExpress.Internal;
 using Rect = System.Windows.Rect;
 using Point = System.Windows.Point;
 using Size = System.Windows.Size;
-using DevExpress.Diagram.Core.Graph;
 
 namespace DevExpress.Diagram.Core.Native {
 	public sealed class MultipleSelectionAdornerInputElement : DefaultInputElement {

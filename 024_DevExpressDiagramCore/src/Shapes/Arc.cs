@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows;
 using System.Xml.Serialization;
 using DevExpress.Data.Filtering;
-using DevExpress.Diagram.Core.Serializing;
 using DevExpress.Diagram.Core.TypeConverters;
 
 namespace DevExpress.Diagram.Core.Shapes {

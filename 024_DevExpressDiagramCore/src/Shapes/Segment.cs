@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Xml.Serialization;
 using DevExpress.Data.Filtering;
-using DevExpress.Diagram.Core.Serializing;
 using DevExpress.Diagram.Core.TypeConverters;
 
 namespace DevExpress.Diagram.Core.Shapes {

@@ -5,7 +5,6 @@ using System.Xml.Serialization;
 using DevExpress.Data;
 using DevExpress.Diagram.Core.Localization;
 using DevExpress.Diagram.Core.Native;
-using DevExpress.Diagram.Core.Serializing;
 using DevExpress.Diagram.Core.TypeConverters;
 namespace DevExpress.Diagram.Core.Shapes {
 	/// <summary>

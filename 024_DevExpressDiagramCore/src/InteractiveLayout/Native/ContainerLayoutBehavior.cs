@@ -45,7 +45,7 @@ namespace DevExpress.Diagram.Core.InteractiveLayout.Native {
                 .Where(x => x.IsInvalidated(desiredDiagram))
                 .Select(x => ContainerLayoutBehaviorHelper.GetBoundedRect(x.DesiredMeasureInfo(desiredDiagram)) ?? x.DesiredBounds(desiredDiagram));
 
-            var originalItemBounds = new Rect_Angle_Sides(item.RotatedClientDiagramBounds());
+            var originalItemBounds = new Rect_Angle_Sides(item.RotatedClientDiagramBounds(), Sides.None);
             // Here only sides set to AutoAdjust may push the container outward; padding is added
             // afterwards so children end up inside it.
             AffectNestedItems(nestedItems, side => item.Controller.GetAdjustBoundaryBehavior(side) == AdjustBoundaryBehavior.AutoAdjust, 

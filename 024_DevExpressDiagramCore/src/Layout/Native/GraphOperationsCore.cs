@@ -14,7 +14,7 @@ namespace DevExpress.Diagram.Core.Layout.Native {
         /// In the other split mode, single-node components are dropped. Nodes the tree could not
         /// reach are returned next to it as loose items.
         /// </summary>
-        public static TreeAndItems<T>[] SplitToForest<T>(Graph<T> graph, SplitToConnectedComponentsMode splitMode) {
+        public static TreeAndItems<T>[] SplitToForest<T>(this Graph<T> graph, SplitToConnectedComponentsMode splitMode) {
             var itemToLinksMap = graph.GetAdjacentEdges();
             var connectedGraphs = graph.GetConnectedComponents();
             return
@@ -93,7 +93,7 @@ namespace DevExpress.Diagram.Core.Layout.Native {
         /// Wraps getSize so that a size that is not a real size throws InvalidOperationException
         /// instead of reaching the layout maths.
         /// </summary>
-        internal static Func<T, Size> CheckNotASize<T>(Func<T, Size> getSize) {
+        internal static Func<T, Size> CheckNotASize<T>(this Func<T, Size> getSize) {
             var originalGetSize = getSize;
             getSize = x => {
                 var size = originalGetSize(x);

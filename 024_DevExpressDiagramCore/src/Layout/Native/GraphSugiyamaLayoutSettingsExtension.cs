@@ -41,7 +41,7 @@ namespace DevExpress.Diagram.Core.Layout.Native {
         internal static Tuple<double, Point> GetOffsetAndAdvanceDepth(this GraphSugiyamaLayoutSettings settings, Size size, double totalDepth, double totalBreadth) {
             SugiyamaLayoutSettings layoutSettings = settings.SugiyamaLayout;
             double directedValue = layoutSettings.LogicalDirection.GetDirectedValue(layoutSettings.DepthOrientation.GetSize(size));
-            if (layoutSettings.LogicalDirection == LogicalDirectionKind.Reverse)
+            if (layoutSettings.LogicalDirection == LogicalDirectionKind.Backward)
                 totalDepth += directedValue;
             Point point = layoutSettings.BreadthOrientation.MakePoint(settings.GetPageOffset(size, totalBreadth), totalDepth);
             if (layoutSettings.LogicalDirection == LogicalDirectionKind.Forward)

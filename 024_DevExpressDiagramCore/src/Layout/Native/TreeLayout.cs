@@ -266,7 +266,7 @@ namespace DevExpress.Diagram.Core.Layout.Native {
 			totalSize.Height += getSize(currentNode).Height;
 			totalSize.Width = GetTotalBreadth(totalSize.Width, currentBreadth, getSize(currentNode).Width, settings.Direction);
 			currentBreadth += getDirectionValue(settings.Offset);
-			if(settings.OffsetMode == TipOverTreeOffsetMode.SameDepthNodes) {
+			if(settings.OffsetMode == TipOverOffsetMode.SameDepthNodes) {
 				currentBreadth += getDirectionValue(getSize(currentNode).Width / 2);
 			}
 			getChildren(currentNode)

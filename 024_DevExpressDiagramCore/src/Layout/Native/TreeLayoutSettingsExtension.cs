@@ -27,7 +27,7 @@ namespace DevExpress.Diagram.Core.Layout.Native {
         /// </summary>
         internal static Tuple<double, Point> GetOffsetAndAdvanceDepth(this TreeLayoutSettings settings, Size size, double totalDepth, double pageOffset) {
             var directedValue = settings.LogicalDirection.GetDirectedValue(settings.DepthOrientation.GetSize(size));
-            if (settings.LogicalDirection == LogicalDirectionKind.Reverse)
+            if (settings.LogicalDirection == LogicalDirectionKind.Backward)
                 totalDepth += directedValue;
             var result = settings.BreadthOrientation.MakePoint(pageOffset, totalDepth);
             if (settings.LogicalDirection == LogicalDirectionKind.Forward)

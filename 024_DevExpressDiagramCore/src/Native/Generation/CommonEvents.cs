@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DevExpress.Diagram.Core.Native;
-using DevExpress.Diagram.Core.Native.Predefined;
 using System.Reflection;
 using System.Linq.Expressions;
 using DevExpress.Internal;

@@ -8,7 +8,7 @@ namespace DevExpress.Diagram.Core.Native.Generation {
 	/// copied into the generated source verbatim, so a typo or a renamed member surfaces only when
 	/// the generated code is compiled, not here.
 	/// </summary>
-	public static class CommonProperties {
+	public static partial class CommonProperties {
 		static PropertyInfo[] CreateDiagramControlPropertyInfos() { return new PropertyInfo[] {
 			Property<IDiagramControl,object>(x => x.DocumentSource, onValueChanged: "Controller.OnDocumentSourceChanged({0})", hideFromDesigner: false, optionCategory: OptionCategory.Default),
 			Property<IDiagramControl,bool>(x => x.EnableProportionalResizing, onValueChanged: "Controller.OnEnableProportionalResizingChanged({0})", optionCategory: OptionCategory.Behavior),

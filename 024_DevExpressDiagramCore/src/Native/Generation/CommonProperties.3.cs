@@ -4,7 +4,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.ComponentModel;
 using DevExpress.Internal;
-using DevExpress.Diagram.Core.Docking;
 using System.Collections;
 using System.Windows;
 using DevExpress.Diagram.Core.Native;
@@ -45,8 +44,8 @@ namespace DevExpress.Diagram.Core.Native.Generation {
 		/// </summary>
 		public static PropertiesInfo CreateDiagramDataBindingBehaviorBaseProperties(string className){
 			return new PropertiesInfo(
-				id: className,
-				propertyInfos: new PropertyInfo[] {
+				ownerName: className,
+				properties: new PropertyInfo[] {
 					Property<IDataBindingBehaviorBase,string>(x => x.KeyMember, 
 						winAttributes: "TypeConverter(typeof(OrgChartBehaviorDataMemberConverter))", 
 						wpfAttributes: "TypeConverter(typeof(OrgChartBehaviorDataMemberConverter))", 
@@ -86,8 +85,8 @@ namespace DevExpress.Diagram.Core.Native.Generation {
 		/// </summary>
 		public static PropertiesInfo CreateDiagramOrgChartBehaviorProperties(string className){
 			return new PropertiesInfo(
-				id: className,
-				propertyInfos: new PropertyInfo[] {
+				ownerName: className,
+				properties: new PropertyInfo[] {
 				    Property<IOrgChartBehavior,string>(x => x.ChildrenPath, 
 						category: DiagramCategory.Data, 
 						@default: "null",
@@ -111,8 +110,8 @@ namespace DevExpress.Diagram.Core.Native.Generation {
 		}
 		public static PropertiesInfo CreateDiagramDataBindingBehaviorProperties(string className){
 			return new PropertiesInfo(
-				id: className,
-				propertyInfos: new PropertyInfo[] {
+				ownerName: className,
+				properties: new PropertyInfo[] {
 				    Property<IDataBindingBehavior,string>(x => x.ConnectorFromMember, 
 						category: DiagramCategory.Data,
 						@default: "null",
@@ -132,7 +131,12 @@ namespace DevExpress.Diagram.Core.Native.Generation {
 			);
 		}
 		#region PropertiesInfo creators
-		static PropertyInfo Property<T, TProperty>(Expression<Func<T, TProperty>> property,string @default = null, string changed = null, string coerce = null, string converter = null, string winAttributes = null, string defaultValueAttribute = null, string wpfAttributes = null, DiagramCategory? category = null, bool? browsable = null, string commonAttributes = null, PropertyModifier propertyModifier = PropertyModifier.Public, OptionCategory optionCategory = OptionCategory.Default, bool generateChangedEvent = false, DiagramCategory? changedEventCategory = null, Platform platform = Platform.All, Func<string, OptionCategory,string> updatePropertyName = null){
+		static PropertyInfo Property<T, TProperty>(Expression<Func<T, TProperty>> property,string @default = null, string changed = null, string coerce = null, string converter = null, string winAttributes = null, string defaultValueAttribute = null, string wpfAttributes = null, DiagramCategory? category = null, bool? browsable = null, string commonAttributes = null, PropertyModifier propertyModifier = PropertyModifier.Public, OptionCategory optionCategory = OptionCategory.Default, bool generateChangedEvent = false, DiagramCategory? changedEventCategory = null, Platform platform = Platform.All, Func<string, OptionCategory,string> updatePropertyName = null,
+			string onValueChanged = null, string defaultValue = null, bool? hideFromDesigner = null, DiagramCategory? dataCategory = null, string TypeConverter = null, DiagramCategory? Category = null, string CoerceValue = null, Platform? Platform = null, PropertyModifier? Modifier = null, OptionCategory? DesignerSerializationAction = null, string Action = null, bool AffectsRender = false, DiagramCategory? NotifyModel = null, bool CalculateDefaultValue = true, string Getter = null){
+			// The tables name some options under other names; those are taken as the options they stand for.
+			changed = changed ?? onValueChanged; @default = @default ?? defaultValue; browsable = browsable ?? !hideFromDesigner; category = category ?? dataCategory ?? Category;
+			converter = converter ?? TypeConverter; coerce = coerce ?? CoerceValue; platform = Platform ?? platform; propertyModifier = Modifier ?? propertyModifier;
+			optionCategory = DesignerSerializationAction ?? optionCategory; commonAttributes = commonAttributes ?? Action; changedEventCategory = changedEventCategory ?? NotifyModel;
 			// The lambda must be a direct member access such as x => x.KeyMember; anything else
 			// makes this cast throw InvalidCastException. The member must be declared on T itself,
 			// because GetProperty on an interface type does not search its base interfaces.
@@ -141,8 +145,10 @@ namespace DevExpress.Diagram.Core.Native.Generation {
 			var propertyInfo = typeof(T).GetProperty(name);
 			// An explicit argument always wins; the attribute-derived text is only a fallback.
 			// Both may be null when the interface property carries no [DefaultValue].
-			@default = @default ?? GetCustomDefaultValue(propertyInfo, type);
-			defaultValueAttribute = defaultValueAttribute ?? GetCustomDefaultValueAttribute(propertyInfo, type);
+			if(CalculateDefaultValue) {
+				@default = @default ?? GetCustomDefaultValue(propertyInfo, type);
+				defaultValueAttribute = defaultValueAttribute ?? GetCustomDefaultValueAttribute(propertyInfo, type);
+			}
 			var diagramCategoryAttributeValue = GetDiagramCategoryAttributeValue(propertyInfo);
 			// Lets a caller rename properties per option category; without it the interface member
 			// name is used unchanged.
@@ -230,17 +236,23 @@ namespace DevExpress.Diagram.Core.Native.Generation {
 				return String.Format("typeof({0}), \"{1}\"", GetTypeDisplayName(propertyType), defaultValueString);
 			});
 		}
-		static PropertyInfo Property(string name, string type, string @default = null, string changed = null, string coerce = null, string converter = null, string winAttributes = null, string defaultValueAttribute = null, string wpfAttributes = null, DiagramCategory? category = null, bool? browsable = null, string commonAttributes = null, PropertyModifier propertyModifier = PropertyModifier.Public, OptionCategory optionCategory = OptionCategory.Default, bool generateChangedEvent = false, DiagramCategory? changedEventCategory = null, Platform platform = Platform.All) {
+		static PropertyInfo Property(string name, string type, string @default = null, string changed = null, string coerce = null, string converter = null, string winAttributes = null, string defaultValueAttribute = null, string wpfAttributes = null, DiagramCategory? category = null, bool? browsable = null, string commonAttributes = null, PropertyModifier propertyModifier = PropertyModifier.Public, OptionCategory optionCategory = OptionCategory.Default, bool generateChangedEvent = false, DiagramCategory? changedEventCategory = null, Platform platform = Platform.All,
+			string onValueChanged = null, string Getter = null, OptionCategory? DesignerSerializationAction = null, bool CalculateDefaultValue = true) {
+			changed = changed ?? onValueChanged; optionCategory = DesignerSerializationAction ?? optionCategory;
 			return new PropertyInfo(name, type, @default, changed, coerce, converter, winAttributes, defaultValueAttribute, wpfAttributes, category, browsable, commonAttributes, propertyModifier, optionCategory, platform, generateChangedEvent, changedEventCategory);
 		}
-		static ReadOnlyPropertyInfo ReadOnlyProperty(string name, string type, Modifier modifier = Modifier.Private, string @default = null, bool? browsable = null, string commonAttributes = null, string changed = null, PropertyModifier propertyModifier = PropertyModifier.Public, OptionCategory optionCategory = OptionCategory.Default, bool generateChangedEvent = false, DiagramCategory? changedEventCategory = null, Platform platform = Platform.All) {
+		static ReadOnlyPropertyInfo ReadOnlyProperty(string name, string type, Modifier modifier = Modifier.Private, string @default = null, bool? browsable = null, string commonAttributes = null, string changed = null, PropertyModifier propertyModifier = PropertyModifier.Public, OptionCategory optionCategory = OptionCategory.Default, bool generateChangedEvent = false, DiagramCategory? changedEventCategory = null, Platform platform = Platform.All,
+			bool emitChanged = false, DiagramCategory? diagramCategory = null, string onChanged = null, string defaultValue = null, OptionCategory? DesignerSerializationAction = null, bool CalculateDefaultValue = true) {
+			generateChangedEvent |= emitChanged; changedEventCategory = changedEventCategory ?? diagramCategory; changed = changed ?? onChanged; @default = @default ?? defaultValue; optionCategory = DesignerSerializationAction ?? optionCategory;
 			return new ReadOnlyPropertyInfo(name, type, @default, modifier,browsable, commonAttributes, changed, propertyModifier, optionCategory, platform, generateChangedEvent, changedEventCategory);
 		}
 		/// <summary>
 		/// Unlike Property, this overload reads neither [DefaultValue] nor [DiagramCategory]; the
 		/// default and category come only from the arguments.
 		/// </summary>
-		static ReadOnlyPropertyInfo ReadOnlyProperty<T, TProperty>(Expression<Func<T, TProperty>> property, Modifier modifier = Modifier.Private, string @default = null, bool? browsable = null, string commonAttributes = null, string changed = null, PropertyModifier propertyModifier = PropertyModifier.Public, OptionCategory optionCategory = OptionCategory.Default, bool generateChangedEvent = false, DiagramCategory? changedEventCategory = null, Platform platform = Platform.All) {
+		static ReadOnlyPropertyInfo ReadOnlyProperty<T, TProperty>(Expression<Func<T, TProperty>> property, Modifier modifier = Modifier.Private, string @default = null, bool? browsable = null, string commonAttributes = null, string changed = null, PropertyModifier propertyModifier = PropertyModifier.Public, OptionCategory optionCategory = OptionCategory.Default, bool generateChangedEvent = false, DiagramCategory? changedEventCategory = null, Platform platform = Platform.All,
+			Platform? Platform = null, OptionCategory? DesignerSerializationAction = null, string Attributes = null, string DefaultValue = null, bool CalculateDefaultValue = true) {
+			platform = Platform ?? platform; optionCategory = DesignerSerializationAction ?? optionCategory; commonAttributes = commonAttributes ?? Attributes; @default = @default ?? DefaultValue;
 			string name = ((MemberExpression)property.Body).Member.Name;
 			string type = GetTypeDisplayName(typeof(TProperty));
 			return new ReadOnlyPropertyInfo(name, type, @default, modifier, browsable, commonAttributes, changed, propertyModifier, optionCategory, platform, generateChangedEvent, changedEventCategory);

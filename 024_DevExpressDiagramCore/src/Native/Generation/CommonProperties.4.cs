@@ -4,14 +4,9 @@ using System.ComponentModel.Design;
 using System.Drawing.Design;
 using DevExpress.Diagram.Core;
 using DevExpress.Diagram.Core.CustomActions;
-using DevExpress.Diagram.Core.Native.ShapeGeneration;
-using DevExpress.Diagram.Core.Native.DataAnnotations;
 using System.ComponentModel.DataAnnotations;
 using DevExpress.Diagram.Core.InteractiveLayout.Native;
-using DevExpress.Diagram.Core.UITypeEditors;
 using System.Windows;
-using DevExpress.Diagram.Core.Native.Geometry;
-using DevExpress.Diagram.Core.Native.StackLayout;
 using DevExpress.Utils.Design;
 namespace DevExpress.Diagram.Core.Native.Generation {
 #pragma warning disable 1591

@@ -25,7 +25,7 @@ namespace DevExpress.Diagram.Core.Native.Generation {
 			// handlers are strings written into generated code, not evaluated here. HasChanges is
 			// the only protected one, and the only one that also calls
 			// Controller.OnHasChangesChanged().
-			return new PropertiesInfo("DiagramControl", CreateDiagramControlPropertyInfos().Concat(CreateDiagramControlLayoutPropertyInfos(updateLayoutPropertiesName)).ToArray(),
+			return new PropertiesInfo("DiagramControl", CreateDiagramControlPropertyInfos().Concat(CreateDiagramControlLayoutPropertyInfos(updateLayoutPropertiesName)).ToArray(), new[] {
 				ReadOnlyProperty("RootToolsModel", "SelectionToolsModel<IDiagramItem>"),
 				ReadOnlyProperty("SelectionModel", "SelectionModel<IDiagramItem>"),
 				ReadOnlyProperty("SelectionToolsModel", "SelectionToolsModel<IDiagramItem>"),
@@ -38,7 +38,7 @@ namespace DevExpress.Diagram.Core.Native.Generation {
 				ReadOnlyProperty("LastShapeStyles", "ReadOnlyCollection<DiagramItemStyleId>", defaultValue: "DiagramShapeStyleId.Styles"),
 				ReadOnlyProperty("IsContainerToolsVisible", "bool"),
 				ReadOnlyProperty("IsImageToolsVisible", "bool")
-			);
+			});
 		}
 	}
 }

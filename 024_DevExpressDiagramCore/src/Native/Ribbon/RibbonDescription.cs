@@ -2,7 +2,6 @@ using DevExpress.Diagram.Core;
 using DevExpress.Diagram.Core.Localization;
 using DevExpress.Diagram.Core.Native.Generation;
 using DevExpress.Diagram.Core.Themes;
-using DevExpress.Diagram.Core.Themes.Generic;
 using DevExpress.Diagram.Core.Layout;
 using System.Collections.Generic;
 
