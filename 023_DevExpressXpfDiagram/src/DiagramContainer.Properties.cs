@@ -64,7 +64,7 @@ namespace DevExpress.Xpf.Diagram {
 			// for the added or removed header area.
 			ShowHeaderProperty = DependencyProperty.Register("ShowHeader", typeof(bool), typeof(DiagramContainer),
 				new PropertyMetadata(false, (d, e) => ((DiagramContainer)d).Controller.OnShowHeaderChanged()));
-			DragModeProperty = DependencyProperty.Register("DragMode", typeof(ContainerDragMode), typeof(DiagramContainer), new PropertyMetadata(ContainerDragMode.Default));
+			DragModeProperty = DependencyProperty.Register("DragMode", typeof(ContainerDragMode), typeof(DiagramContainer), new PropertyMetadata(ContainerDragMode.ByHeaderAndBounds));
 			// This and the other switches without a callback default to true and raise no
 			// notification. A change takes effect only when the flag is next read.
 			CanAddItemsProperty = DependencyProperty.Register("CanAddItems", typeof(bool), typeof(DiagramContainer), new PropertyMetadata(true));
@@ -112,12 +112,12 @@ namespace DevExpress.Xpf.Diagram {
 		}
 		#endregion
 		#region Dependency Properties
-		[DiagramCategory(DiagramCategory.Content)]
+		[DiagramCategory(DiagramCategory.Appearance)]
 		public ContainerShapeDescription Shape {
 			get { return (ContainerShapeDescription)GetValue(ShapeProperty); }
 			set { SetValue(ShapeProperty, value); }
 		}
-		[DiagramCategory(DiagramCategory.Text)]
+		[DiagramCategory(DiagramCategory.Common)]
 		public string Header {
 			get { return (string)GetValue(HeaderProperty); }
 			set { SetValue(HeaderProperty, value); }
@@ -131,7 +131,7 @@ namespace DevExpress.Xpf.Diagram {
 			get { return (Thickness)GetValue(HeaderPaddingProperty); }
 			set { SetValue(HeaderPaddingProperty, value); }
 		}
-		[DiagramCategory(DiagramCategory.Text)]
+		[DiagramCategory(DiagramCategory.Common)]
 		public bool ShowHeader {
 			get { return (bool)GetValue(ShowHeaderProperty); }
 			set { SetValue(ShowHeaderProperty, value); }

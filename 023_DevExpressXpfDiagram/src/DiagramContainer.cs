@@ -6,7 +6,6 @@ using DevExpress.Diagram.Core.Native;
 using DevExpress.Xpf.Core.Native;
 using DevExpress.Xpf.Diagram.Native;
 using DevExpress.Utils;
-using DevExpress.Utils.Native;
 namespace DevExpress.Xpf.Diagram {
 	partial class DiagramContainer : IDiagramContainer {
 		/// <summary>

@@ -48,58 +48,58 @@ namespace DevExpress.Xpf.Diagram {
                 case DiagramCursor.No:
                     return NoCursor;
 
-                case DiagramCursor.DragCopy:
-                case DiagramCursor.DragCopySingle:
+                case DiagramCursor.Add:
+                case DiagramCursor.Copy:
                     return CopyCursor;
 
-                case DiagramCursor.DragMove:
+                case DiagramCursor.Move:
                     return MoveCursor;
 
-                case DiagramCursor.Pen:
-                case DiagramCursor.Pencil:
+                case DiagramCursor.DrawSelection:
+                case DiagramCursor.DrawItem:
                     return CrossCursor;
 
-                case DiagramCursor.ChangeWidth:
-                case DiagramCursor.ChangeEdgeWidth:
+                case DiagramCursor.HoverSegmentPointWE:
+                case DiagramCursor.SizeWE:
                     return SizeWECursor;
 
-                case DiagramCursor.ChangeHeight:
-                case DiagramCursor.ChangeEdgeHeight:
+                case DiagramCursor.HoverSegmentPointNS:
+                case DiagramCursor.SizeNS:
                     return SizeNSCursor;
 
-                case DiagramCursor.ChangeMainDiagonal:
-                case DiagramCursor.ChangeEdgeMainDiagonal:
+                case DiagramCursor.HoverSegmentPointNESW:
+                case DiagramCursor.SizeNESW:
                     return SizeNESWCursor;
 
-                case DiagramCursor.ChangeOppositeDiagonal:
-                case DiagramCursor.ChangeEdgeOppositeDiagonal:
+                case DiagramCursor.HoverSegmentPointNWSE:
+                case DiagramCursor.SizeNWSE:
                     return SizeNWSECursor;
 
-                case DiagramCursor.ChangeLocation:
+                case DiagramCursor.HoverParameter:
                     return SizeAllCursor;
 
-                case DiagramCursor.ConnectorSource:
+                case DiagramCursor.ChangeParameter:
                     return CrossCursor;
 
-                case DiagramCursor.HoveredRotation:
+                case DiagramCursor.HoverRotation:
                     return HoverRotationCursor;
 
-                case DiagramCursor.PointRotation:
+                case DiagramCursor.Rotation:
                     return RotationCursor;
 
-                case DiagramCursor.ChangePoint:
+                case DiagramCursor.HoverConnectorPoint:
                     return SizeAllCursor;
 
-                case DiagramCursor.ConnectionSource:
+                case DiagramCursor.MoveConnectorPoint:
                     return CrossCursor;
 
-                case DiagramCursor.DrawFreeConnector:
+                case DiagramCursor.HoverFreeConnectorSource:
                     return DrawFreeConnectorCursor;
 
-                case DiagramCursor.DrawConnectedConnector:
+                case DiagramCursor.HoverConnectedConnectorSource:
                     return DrawConnectedConnectorCursor;
 
-                case DiagramCursor.DragHand:
+                case DiagramCursor.ClickBindingEditor:
                     return Cursors.Hand;
 
                 case DiagramCursor.HandPreview:

@@ -12,7 +12,6 @@ using DevExpress.Xpf.Diagram.Native;
 using DevExpress.Xpf.Core.Native;
 using DevExpress.Mvvm.Native;
 using DevExpress.Mvvm.UI.Native;
-using DevExpress.Xpf.Editors.Internal;
 
 namespace DevExpress.Xpf.Diagram {
     [TemplatePart(Name = PART_TextBlock, Type = typeof(TextBlock))]
@@ -188,7 +187,7 @@ namespace DevExpress.Xpf.Diagram {
             get { return (Transform)GetValue(ImageTransformProperty); }
             private set { SetValue(ImageTransformPropertyKey, value); }
         }
-        [DiagramCategory(DiagramCategory.Shape)]
+        [DiagramCategory(DiagramCategory.Behavior)]
         public ImageFlipMode FlipMode {
             get { return (ImageFlipMode)GetValue(FlipModeProperty); }
             set { SetValue(FlipModeProperty, value); }
@@ -199,7 +198,7 @@ namespace DevExpress.Xpf.Diagram {
             get { return GetValue(ImageProperty); }
             set { SetValue(ImageProperty, value); }
         }
-        [DiagramCategory(DiagramCategory.Shape)]
+        [DiagramCategory(DiagramCategory.Behavior)]
         public StretchMode StretchMode {
             get { return (StretchMode)GetValue(StretchModeProperty); }
             set { SetValue(StretchModeProperty, value); }

@@ -4,11 +4,8 @@ using System.ComponentModel;
 using DevExpress.Diagram.Core;
 using DevExpress.Utils.Serializing;
 using DevExpress.Diagram.Core.Native;
-using DevExpress.Xpf.Diagram.Extensions;
 using System.Windows.Media;
 using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.Editors.Internal;
-using DevExpress.Utils.Serializing.Helpers;
 namespace DevExpress.Xpf.Diagram {
 	/// <summary>
 	/// Members marked XtraSerializableProperty are written when the item is serialized. The

@@ -1,7 +1,5 @@
 using System.Windows;
 using DevExpress.Mvvm.UI.Native;
-using DevExpress.Xpf.Diagram.Adorners;
-using DevExpress.Xpf.Diagram.Native.Adorners.PageBorder;
 using DevExpress.Xpf.Diagram.Themes;
 
 namespace DevExpress.Xpf.Diagram {

@@ -43,7 +43,7 @@ namespace DevExpress.Xpf.Diagram.Native {
             set { SetValue(IsCollapsedProperty, value); }
         }
 
-        [DiagramCategory(DiagramCategory.Content)]
+        [DiagramCategory(DiagramCategory.Common)]
         public string Content {
             get { return (string)GetValue(ContentProperty); }
             set { SetValue(ContentProperty, value); }

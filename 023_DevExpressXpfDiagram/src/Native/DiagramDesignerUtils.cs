@@ -19,7 +19,6 @@ using DevExpress.Mvvm.UI;
 using DevExpress.Mvvm.UI.Interactivity.Internal;
 using DevExpress.Mvvm.UI.Native;
 using DevExpress.Mvvm.UI.Native.ViewGenerator.Model;
-using DevExpress.Utils.About;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Core.Native;
@@ -363,7 +362,7 @@ namespace DevExpress.Xpf.Diagram.Native {
                 .Concat(UICommand.GenerateFromMessageButton(MessageButton.OKCancel, new DefaultMessageButtonLocalizer()));
             AssignableServiceHelper2<DiagramControl, DialogService>.DoServiceAction(diagram,
                 diagram.FindResourceByThemeKey<BindingEditorThemeKeysExtension, BindingEditorThemeKeys, DataTemplate>(BindingEditorThemeKeys.DialogServiceTemplate),
-                service => result = service.ShowDialog(bindingEditorDialogCommands, DiagramControlLocalizer.GetString(DiagramControlStringId.Menu_ShowBindingEditor), viewModel));
+                service => result = service.ShowDialog(bindingEditorDialogCommands, DiagramControlLocalizer.GetString(DiagramControlStringId.BindingEditorDialogTitle), viewModel));
             // Clear Binding is neither cancel nor OK, so it also reaches GetBinding; a closed or
             // cancelled dialog returns the binding unchanged.
             if(result != null && !result.IsCancel)

@@ -7,9 +7,7 @@ using System.Windows.Markup;
 using DevExpress.Diagram.Core;
 using DevExpress.Diagram.Core.Native;
 using DevExpress.Mvvm.UI.Native;
-using DevExpress.Utils.Diagram.Internal;
 using DevExpress.Xpf.Diagram.Native;
-using DevExpress.Xpf.Native;
 using System.Diagnostics.CodeAnalysis;
 
 namespace DevExpress.Xpf.Diagram.Native {
@@ -20,7 +18,7 @@ namespace DevExpress.Xpf.Diagram.Native {
 
         public static readonly DependencyProperty OrientationProperty;
 
-        [DiagramCategoryAttribute(DiagramCategory.Diagram)]
+        [DiagramCategoryAttribute(DiagramCategory.Layout)]
         public Orientation Orientation {
             get { return (Orientation)GetValue(OrientationProperty); }
             set { SetValue(OrientationProperty, value); }

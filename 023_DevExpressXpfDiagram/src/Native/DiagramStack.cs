@@ -7,9 +7,7 @@ namespace DevExpress.Xpf.Diagram.Native {
     using DevExpress.Diagram.Core;
     using DevExpress.Diagram.Core.Native;
     using DevExpress.Mvvm.UI.Native;
-    using DevExpress.Utils.Diagram.Internal;
     using DevExpress.Xpf.Diagram.Native;
-    using DevExpress.Xpf.Native;
     [EditorBrowsable(EditorBrowsableState.Never)]
 	public class DiagramStack : DiagramContainerBase, IDiagramStack, IDiagramItem {
 		static DiagramStack() {

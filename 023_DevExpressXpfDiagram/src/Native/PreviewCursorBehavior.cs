@@ -25,13 +25,13 @@ namespace DevExpress.Xpf.Diagram.Native {
             AssociatedObject.PreviewMouseLeftButtonUp -= OnPreviewMouseLeftButtonUp;
         }
         private void OnPreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e) {
-            AssociatedObject.Cursor = DiagramCursors.ToCursor(DiagramCursor.Hand);
+            AssociatedObject.Cursor = DiagramCursors.ToCursor(DiagramCursor.HandPreview);
         }
         private void OnPreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e) {
-            AssociatedObject.Cursor = DiagramCursors.ToCursor(DiagramCursor.ClosedHand);
+            AssociatedObject.Cursor = DiagramCursors.ToCursor(DiagramCursor.HandDragPreview);
         }
         private void OnMouseEnter(object sender, MouseEventArgs e) {
-            AssociatedObject.Cursor = DiagramCursors.ToCursor(DiagramCursor.Hand);
+            AssociatedObject.Cursor = DiagramCursors.ToCursor(DiagramCursor.HandPreview);
         }
     }
 }

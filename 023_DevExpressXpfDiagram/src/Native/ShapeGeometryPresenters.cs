@@ -6,7 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
 using System.Windows.Media;
-using DevExpress.Diagram.Core.Tools;
+using LineSegment = DevExpress.Diagram.Core.LineSegment;
 
 namespace DevExpress.Xpf.Diagram.Native {
     public abstract class ShapeGeometryPresenter : Control {
@@ -71,7 +71,7 @@ namespace DevExpress.Xpf.Diagram.Native {
                 var linePoint = new Point(0, size.Height / 2);
                 // There is one junction at the centre of a horizontal line spanning the full
                 // width.
-                var junctionPoints = new Dictionary<ConnectorSegment, IEnumerable<Point>>() { { new ConnectorSegment(new DiagramConnector(), linePoint, linePoint.OffsetX(size.Width)), new Point[] { new Point(size.Width / 2, size.Height / 2) } } };
+                var junctionPoints = new Dictionary<ConnectorSegment, IEnumerable<Point>>() { { new ConnectorSegment(new DiagramConnector(), linePoint, linePoint.OffsetX(size.Width), 0), new Point[] { new Point(size.Width / 2, size.Height / 2) } } };
                 return PathElement.Create(linePoint, new ShapeSegmentCollection(new ShapeSegment[] { LineSegment.Create(size.Width, size.Height / 2) }))
                        .GetConnectorShapeWithLineJumps(junctionPoints, new Size(lineJumpWidth, lineJumpHeight), lineJumpDescription);
             }

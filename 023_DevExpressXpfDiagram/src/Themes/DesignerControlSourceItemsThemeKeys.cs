@@ -1,7 +1,5 @@
 using System.Windows;
-using DevExpress.Xpf.Themes;
 using System.Windows.Controls;
-using DevExpress.Xpf.Editors.DataPager;
 namespace DevExpress.Xpf.Diagram.Themes {
     /// <summary>
     /// Each option has a pair of keys: the ItemStyle for use and an ItemStyleBase it can build on.

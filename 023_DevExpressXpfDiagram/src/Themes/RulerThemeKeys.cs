@@ -1,5 +1,4 @@
 using System.Windows;
-using DevExpress.Xpf.Themes;
 using System.Windows.Controls;
 namespace DevExpress.Xpf.Diagram.Themes {
     /// <summary>

@@ -716,6 +716,15 @@ namespace DevExpress.Diagram.Core.Localization {
 		/// </summary>
 		Validation_Size,
 		ExportDiagram_ExportFailed,
-		ExportDiagram_ExportFailedMessage
+		ExportDiagram_ExportFailedMessage,
+		/// <summary>
+		/// Names and descriptions of the canvas size modes in the ribbon.
+		/// </summary>
+		BarItem_CanvasSizeNone,
+		BarItem_CanvasSizeNoneDescription,
+		BarItem_CanvasSizeAutosize,
+		BarItem_CanvasSizeAutosizeDescription,
+		BarItem_CanvasSizeStretchToFit,
+		BarItem_CanvasSizeStretchToFitDescription
 	}
 }

@@ -68,6 +68,14 @@ namespace DevExpress.Diagram.Core {
     }
     public static class DiagramItemExtensionsCore {
         public static IDiagramItem ParentItem(this IDiagramItem item) { return null; }
+        // The nested items below the item, depth first, each before its own nested items.
+        public static IEnumerable<IDiagramItem> GetChildren(this IDiagramItem item) {
+            foreach(IDiagramItem child in item.NestedItems) {
+                yield return child;
+                foreach(IDiagramItem grandChild in child.GetChildren())
+                    yield return grandChild;
+            }
+        }
         public static IDiagramItem OwnerCollection(this IDiagramItem item) { return item.ParentItem(); }
         public static int GetIndexInOwnerCollection(this IDiagramItem item) { return item.ParentItem()?.NestedItems.IndexOf(item) ?? -1; }
         public static IEnumerable<IDiagramItem> GetParentsIncludingSelf(this IDiagramItem item) {

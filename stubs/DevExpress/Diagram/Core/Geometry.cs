@@ -116,6 +116,25 @@ namespace DevExpress.Diagram.Core.Native {
         }
         public static Rect_Angle InflateRect(this Rect_Angle rect, ThicknessInfo thickness) { return new Rect_Angle(rect.Rect.InflateRect(thickness), rect.Angle); }
         public static ThicknessInfo Invert(this ThicknessInfo thickness) { return new ThicknessInfo(-thickness.Left, -thickness.Top, -thickness.Right, -thickness.Bottom); }
+        public static ThicknessInfo Scale(this ThicknessInfo t, double factor) { return new ThicknessInfo(t.Left * factor, t.Top * factor, t.Right * factor, t.Bottom * factor); }
+        // The room the thickness takes across and down.
+        public static Size ToSize(this ThicknessInfo t) { return new Size(Math.Max(0, t.Left + t.Right), Math.Max(0, t.Top + t.Bottom)); }
+        // The shift of the inner top left corner.
+        public static Point GetOffset(this ThicknessInfo t) { return new Point(t.Left, t.Top); }
+        public static Size InflateSize(this Size size, ThicknessInfo t) {
+            return new Size(Math.Max(0, size.Width + t.Left + t.Right), Math.Max(0, size.Height + t.Top + t.Bottom));
+        }
+        // The smallest rectangle made of whole cells of the grid (cells of cell's size, starting at its
+        // location) that holds rect.
+        public static Rect ProportionalRect(this Rect cell, Rect rect) {
+            if(cell.Width <= 0 || cell.Height <= 0 || rect.IsEmpty)
+                return rect;
+            double left = cell.X + Math.Floor((rect.Left - cell.X) / cell.Width) * cell.Width;
+            double top = cell.Y + Math.Floor((rect.Top - cell.Y) / cell.Height) * cell.Height;
+            double right = cell.X + Math.Ceiling((rect.Right - cell.X) / cell.Width) * cell.Width;
+            double bottom = cell.Y + Math.Ceiling((rect.Bottom - cell.Y) / cell.Height) * cell.Height;
+            return FromSides(left, top, right, bottom);
+        }
         public static ThicknessInfo SetLeft(this ThicknessInfo t, double value) { return new ThicknessInfo(value, t.Top, t.Right, t.Bottom); }
         public static ThicknessInfo SetTop(this ThicknessInfo t, double value) { return new ThicknessInfo(t.Left, value, t.Right, t.Bottom); }
         public static ThicknessInfo SetRight(this ThicknessInfo t, double value) { return new ThicknessInfo(t.Left, t.Top, value, t.Bottom); }
@@ -190,5 +209,19 @@ namespace DevExpress.Diagram.Core.Native {
         public static Point SetPoint(this OrientationKind orientation, Point point, double value) { return orientation == OrientationKind.Horizontal ? new Point(value, point.Y) : new Point(point.X, value); }
         public static Point OffsetPoint(this OrientationKind orientation, Point point, double offset) { return orientation.SetPoint(point, orientation.GetPoint(point) + offset); }
         public static Rect OffsetRect(this OrientationKind orientation, Rect rect, double offset) { return new Rect(orientation.OffsetPoint(rect.Location, offset), rect.Size); }
+    }
+}
+namespace DevExpress.Diagram.Core.Native {
+    // A horizontal or vertical line: where it starts and how long it runs.
+    public struct AxisLine {
+        public AxisLine(Point start, double length, OrientationKind orientation) {
+            Start = start;
+            Length = length;
+            Orientation = orientation;
+        }
+        public Point Start { get; }
+        public double Length { get; }
+        public OrientationKind Orientation { get; }
+        public Point End { get { return Orientation == OrientationKind.Horizontal ? new Point(Start.X + Length, Start.Y) : new Point(Start.X, Start.Y + Length); } }
     }
 }

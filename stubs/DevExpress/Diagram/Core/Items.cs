@@ -156,7 +156,7 @@ namespace DevExpress.Diagram.Core {
         void RaiseShowingSaveDialog(ref string filter, ref string title, ref string initialDirectory, ref string defaultFileName, ref object documentSourceToSave, ref int filterIndex);
         void RaiseCustomSaveDocument(object documentSource);
         void RaiseCustomLoadDocument(object documentSource);
-        void RaiseCustomLoadImage(IDiagramImage item, object imageSource, ref object imageData, DevExpress.Utils.ITransactionBase rootTransaction);
+        void RaiseCustomLoadImage(IDiagramImage item, object imageData, ref object imageSource, DevExpress.Utils.ITransactionBase rootTransaction);
         void RaiseDocumentLoaded(Version version);
         void RaiseShowingEditor(IDiagramItem item);
         void RaiseClosedEditor(IDiagramItem item, bool valueChanged, string oldValue, ref string newValue);
@@ -191,7 +191,20 @@ namespace DevExpress.Diagram.Core {
     }
     public interface ISelectionLayerHandler { }
     public interface ISupportId { }
-    public interface IInplaceEditorAdorner { }
+    public interface IInplaceEditorAdorner {
+        string SelectedText { get; set; }
+        string Text { get; }
+        bool CanUndo { get; }
+        bool CanRedo { get; }
+        void Undo();
+        void Redo();
+        void Cut();
+        void Copy();
+        void Paste();
+        event EventHandler TextChanged;
+        event EventHandler LostFocus;
+        void UpdateAppearance();
+    }
     public interface ISelectionPartAdorner { }
     public interface IAttachedFormBehavior { }
 

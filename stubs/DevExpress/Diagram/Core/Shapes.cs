@@ -104,6 +104,7 @@ namespace DevExpress.Diagram.Core {
         public ShapeElement Root { get; }
         public static ShapeGeometry Create(Point point) { return new ShapeGeometry(PathElement.Create(point, (ShapeSegmentCollection)null)); }
         public ShapeGeometry Transform(Matrix matrix) { return new ShapeGeometry(Root == null ? null : Root.Transform(matrix)); }
+        public ShapeGeometry Scale(Size factor) { return Transform(new Matrix(factor.Width, 0, 0, factor.Height, 0, 0)); }
         public static explicit operator ShapeGeometry(ShapeElement root) { return root == null ? null : new ShapeGeometry(root); }
     }
     public abstract class ShapeElement {
@@ -243,4 +244,33 @@ namespace DevExpress.Diagram.Core.Shapes.Native {
     public sealed class CreateSizeFunction : ICustomFunctionOperator { public string Name { get { return "CreateSize"; } } }
     public sealed class CreateRectFunction : ICustomFunctionOperator { public string Name { get { return "CreateRect"; } } }
     public sealed class CreatePaddingFunction : ICustomFunctionOperator { public string Name { get { return "CreatePadding"; } } }
+}
+namespace DevExpress.Diagram.Core.Native {
+    public static class LineJumpExtensions {
+        // The path with a jump of the style at each junction: where a line piece of the path is one of
+        // the connector segments, the jumps (jumpSize long, centred on the junction points) are put in
+        // from the piece's start onwards; everything else is kept.
+        public static ShapeGeometry GetConnectorShapeWithLineJumps(this PathElement path, IDictionary<ConnectorSegment, IEnumerable<Point>> junctions, Size jumpSize, LineJumpDescription style) {
+            var segments = new List<ShapeSegment>();
+            Point current = path.Start;
+            foreach(ShapeSegment segment in path.Segments) {
+                if(segment is LineSegment) {
+                    var pair = junctions.FirstOrDefault(x => x.Key.Start == current && x.Key.End == segment.Point);
+                    if(pair.Key != null) {
+                        Vector direction = segment.Point - current;
+                        direction.Normalize();
+                        double angle = Math.Atan2(direction.Y, direction.X) * 180 / Math.PI;
+                        foreach(Point junction in pair.Value.OrderBy(x => (x - current).Length)) {
+                            Point jumpStart = junction - direction * jumpSize.Width / 2;
+                            segments.Add(LineSegment.Create(jumpStart));
+                            segments.AddRange(style.GetSegments(jumpSize, jumpStart, angle));
+                        }
+                    }
+                }
+                segments.Add(segment);
+                current = segment.Point;
+            }
+            return new ShapeGeometry(PathElement.Create(path.Start, segments, path.Kind, path.IsSmoothJoin, path.Style));
+        }
+    }
 }

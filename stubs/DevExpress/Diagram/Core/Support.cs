@@ -139,8 +139,17 @@ namespace DevExpress.Diagram.Core.Native {
             public StandaloneCollectionModel(IList<IMultiModel> models) {
                 this.models = models;
             }
+            readonly List<TItem> items = new List<TItem>();
             public IEnumerator<IMultiModel> GetEnumerator() { return models.GetEnumerator(); }
             IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+            // The edited items (the models of items already in the list are not made here).
+            public void Add(TItem item) { items.Add(item); }
+            public void Insert(int index, TItem item) { items.Insert(index, item); }
+            public TItem RemoveAt(int index) {
+                TItem item = items[index];
+                items.RemoveAt(index);
+                return item;
+            }
         }
         public static StandaloneCollectionModel<TRoot, TList, TItem> BeginEditCollection<TRoot, TList, TItem>(TRoot root, ITransaction transaction, IMultiModel multiModel, Func<TRoot, IItemFinder<TRoot>> getFinder, IAddRemoveActions addRemoveActions) where TList : IList<TItem> {
             return new StandaloneCollectionModel<TRoot, TList, TItem>(new List<IMultiModel>());
@@ -235,6 +244,14 @@ namespace DevExpress.Diagram.Core.Native {
         public static IEnumerable<IDiagramItem> GetCopyableItems(IEnumerable<IDiagramItem> items) { return items.Where(x => x.CanCopy); }
         public static IDiagramItem[] CloneItems(IDiagramControl diagram, IDiagramItem[] items) { return items; }
         public static void MoveItemsCore(IDiagramControl diagram, ItemMoveInfo[] moveInfos) { }
+        // Whether every selected image is shown at scale times its source size.
+        public static bool IsScaleAppliedForSelectedImages(IDiagramControl diagram, double scale) {
+            var images = diagram.SelectedItems.OfType<IDiagramImage>().Where(x => x.Image != null).ToArray();
+            return images.Any() && images.All(x => MathHelper.AreEqual(x.ActualSize, MathHelper.ScaleSize(x.SourceImageSize, scale), 0.5));
+        }
+        public static bool CanSetSelectedImagesScale(IDiagramControl diagram) {
+            return diagram.SelectedItems.OfType<IDiagramImage>().Any(x => x.Image != null);
+        }
     }
     public static class DiagramControlChangeParameterActions {
         public static void ChangeParameter(IDiagramControl diagram, IDiagramShape shape, ParameterDescription parameter, Point point, SnapInfo snapInfo, ITransaction transaction) { }
@@ -363,7 +380,23 @@ namespace DevExpress.Diagram.Core.Native {
     }
     // The diagram's command registry.
     public sealed class DiagramCommands {
+        readonly IDiagramControl diagram;
+        public DiagramCommands(IDiagramControl diagram) {
+            this.diagram = diagram;
+            UseTool = new UseToolCommand(diagram);
+        }
         public void RegisterHandlers(Action<DiagramCommandsRegistrator> register, bool updateCommands) { register(new DiagramCommandsRegistrator()); }
+        // Makes the tool given as the parameter the diagram's active tool.
+        public System.Windows.Input.ICommand UseTool { get; }
+        sealed class UseToolCommand : System.Windows.Input.ICommand {
+            readonly IDiagramControl diagram;
+            public UseToolCommand(IDiagramControl diagram) {
+                this.diagram = diagram;
+            }
+            public event EventHandler CanExecuteChanged { add { } remove { } }
+            public bool CanExecute(object parameter) { return parameter is DiagramTool; }
+            public void Execute(object parameter) { diagram.ActiveTool = (DiagramTool)parameter; }
+        }
     }
     public sealed class DiagramCommandsRegistrator {
         public void RegisterHandler(DiagramCommand command, Action execute, Func<bool> canExecute) { }
@@ -372,7 +405,7 @@ namespace DevExpress.Diagram.Core.Native {
         public static readonly DiagramCommand SaveFileCommand = new DiagramCommand("SaveFile");
     }
     public static class DiagramCommandsExtensions {
-        public static DiagramCommands Commands(this IDiagramControl diagram) { return new DiagramCommands(); }
+        public static DiagramCommands Commands(this IDiagramControl diagram) { return new DiagramCommands(diagram); }
     }
     public class LayersHostController {
         public void ScrollToPoint(Point diagramPoint, HorizontalAlignmentKind? horizontalAlignment, VerticalAlignmentKind? verticalAlignment) { }
@@ -520,5 +553,31 @@ namespace DevExpress.Diagram.Core.Layout {
     }
     public static class CircularLayout {
         public static IEnumerable<PositionInfo<T>> LayoutGraph<T>(Graph<T> graph, Func<T, Size> getSize, GraphCircularLayoutSettings settings) { return Enumerable.Empty<PositionInfo<T>>(); }
+    }
+}
+namespace DevExpress.Diagram.Core.Native {
+    // The pages a diagram prints on: its page area cut into page-sized pieces (the margins taken off
+    // each page), row by row; a print range keeps only some of them.
+    public sealed class DiagramPrintPages {
+        readonly List<Rect> pages;
+        int from, to;
+
+        public DiagramPrintPages(IDiagramControl diagram, Size pageSize, ThicknessInfo pageMargin, double scale) {
+            pages = new List<Rect>();
+            Rect area = diagram.Controller.ActualPageBounds;
+            double width = Math.Max(1, (pageSize.Width - pageMargin.Left - pageMargin.Right) / scale);
+            double height = Math.Max(1, (pageSize.Height - pageMargin.Top - pageMargin.Bottom) / scale);
+            for(double y = area.Top; y < area.Bottom || pages.Count == 0 && y == area.Top; y += height)
+                for(double x = area.Left; x < area.Right || x == area.Left; x += width)
+                    pages.Add(new Rect(x, y, width, height));
+            TotalPageCount = pages.Count;
+            SetPrintRange(1, TotalPageCount);
+        }
+        public int TotalPageCount { get; }
+        public IEnumerable<Rect> Pages { get { return pages.Skip(from - 1).Take(to - from + 1); } }
+        public void SetPrintRange(int pageFrom, int pageTo) {
+            from = Math.Max(1, pageFrom);
+            to = Math.Min(TotalPageCount, pageTo);
+        }
     }
 }

@@ -172,7 +172,19 @@ namespace DevExpress.Diagram.Core {
         public void ClearFormBinding(TForm form, string formPropertyName) { clearFormBinding(form, formPropertyName); }
         public string GetTitlePropertyName(TForm form) { return getTitlePropertyName(form); }
     }
+    // Where deserialized diagram content goes: clearing the items, adding an item, setting and
+    // resetting a diagram property (each tells whether it was done).
     public class RootDeserializationContext {
+        public RootDeserializationContext(Func<bool> clearItems, Func<object, bool> addItem, Func<PropertyDescriptor, object, bool> setProperty, Func<PropertyDescriptor, object, bool> resetProperty) {
+            ClearItems = clearItems;
+            AddItem = addItem;
+            SetProperty = setProperty;
+            ResetProperty = resetProperty;
+        }
+        public Func<bool> ClearItems { get; }
+        public Func<object, bool> AddItem { get; }
+        public Func<PropertyDescriptor, object, bool> SetProperty { get; }
+        public Func<PropertyDescriptor, object, bool> ResetProperty { get; }
     }
     public class CustomRibbonGroupInfo {
         public string Name { get; set; }

@@ -29,7 +29,7 @@ namespace DevExpress.Xpf.Bars
         public BarItem Item { get; }
     }
 
-    public abstract class BarItem : FrameworkContentElement
+    public abstract partial class BarItem : FrameworkContentElement
     {
         public static readonly DependencyProperty ContentProperty = DependencyProperty.Register(nameof(Content), typeof(object), typeof(BarItem));
         public static readonly DependencyProperty GlyphProperty = DependencyProperty.Register(nameof(Glyph), typeof(ImageSource), typeof(BarItem));
@@ -52,7 +52,7 @@ namespace DevExpress.Xpf.Bars
         public event ItemClickEventHandler ItemClick;
     }
 
-    public class BarButtonItem : BarItem
+    public partial class BarButtonItem : BarItem
     {
     }
 
@@ -79,7 +79,7 @@ namespace DevExpress.Xpf.Bars
     }
 
     [ContentProperty(nameof(ItemLinks))]
-    public class BarSubItem : BarItem
+    public partial class BarSubItem : BarItem
     {
         public ObservableCollection<BarItemLink> ItemLinks { get; } = new ObservableCollection<BarItemLink>();
     }

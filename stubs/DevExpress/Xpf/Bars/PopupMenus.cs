@@ -12,7 +12,7 @@ namespace DevExpress.Xpf.Bars
     }
 
     [ContentProperty(nameof(ItemLinks))]
-    public class PopupMenu : Popup, IPopupControl
+    public partial class PopupMenu : Popup, IPopupControl
     {
         public ObservableCollection<BarItemLink> ItemLinks { get; } = new ObservableCollection<BarItemLink>();
     }
@@ -21,7 +21,7 @@ namespace DevExpress.Xpf.Bars
     {
     }
 
-    public class PopupControlContainerInfo : PopupControlContainer
+    public partial class PopupControlContainerInfo : PopupControlContainer
     {
     }
 }

@@ -10,7 +10,7 @@ using System.Windows.Markup;
 
 namespace DevExpress.Xpf.Docking
 {
-    public abstract class BaseLayoutItem : ContentControl
+    public abstract partial class BaseLayoutItem : ContentControl
     {
         /// <summary>Whether the item is the active one of its dock layout manager.</summary>
         public bool IsActive { get; internal set; }

@@ -7,7 +7,7 @@ using System.Windows.Media;
 
 namespace DevExpress.Xpf.Core.Native
 {
-    public static class LayoutHelper
+    public static partial class LayoutHelper
     {
         /// <summary>The nearest element of type T from the child upwards (the child included), through the logical
         /// tree or else the visual tree, stopping at stopSearchNode.</summary>

@@ -1,0 +1,29 @@
+// Stand-in for DevExpress.Xpf.Editors EditorLocalizer and EditorStringId: the captions the editors show
+// (English defaults).
+using System.Collections.Generic;
+
+namespace DevExpress.Xpf.Editors
+{
+    public enum EditorStringId
+    {
+        PopupColorEditShapePalette,
+        PopupColorEditStandardColors,
+        PopupColorEditRecentColors,
+        PopupColorEditMoreColors,
+        PopupColorEditNoColor
+    }
+
+    public static class EditorLocalizer
+    {
+        static readonly Dictionary<EditorStringId, string> strings = new Dictionary<EditorStringId, string>
+        {
+            { EditorStringId.PopupColorEditShapePalette, "Theme Colors" },
+            { EditorStringId.PopupColorEditStandardColors, "Standard Colors" },
+            { EditorStringId.PopupColorEditRecentColors, "Recent Colors" },
+            { EditorStringId.PopupColorEditMoreColors, "More Colors..." },
+            { EditorStringId.PopupColorEditNoColor, "No Color" },
+        };
+
+        public static string GetString(EditorStringId id) => strings.TryGetValue(id, out string value) ? value : id.ToString();
+    }
+}
