@@ -208,7 +208,6 @@ namespace DevExpress.Diagram.Core.Native {
     public static class DiagramValuesConverter {
         // Points are 1/72 inch, pixels 1/96 inch.
         public static double PointsToPixels(double points) { return points * 96d / 72d; }
-        public static double PixelsToPoints(double pixels) { return pixels * 72d / 96d; }
     }
     // Marks a class whose values the property grid stores as clones.
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Property)]

@@ -501,7 +501,6 @@ namespace DevExpress.Diagram.Core {
         public static DiagramContainerController Controller(this IDiagramContainer item) { return (DiagramContainerController)item.Controller; }
         public static DiagramConnectorController Controller(this IDiagramConnector item) { return (DiagramConnectorController)item.Controller; }
     }
-    public enum PropertyChangeKind { Value }
 }
 namespace DevExpress.Diagram.Core.Layout {
     // Tree layout settings: spacing, direction, compactness and alignment. Direction and the

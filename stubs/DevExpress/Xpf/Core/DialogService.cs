@@ -12,15 +12,13 @@ namespace DevExpress.Xpf.Core
     public class DialogService : Behavior<FrameworkElement>, IDialogService
     {
         public static readonly DependencyProperty ViewTemplateProperty = DependencyProperty.Register(nameof(ViewTemplate), typeof(DataTemplate), typeof(DialogService));
-        public static readonly DependencyProperty DialogStyleProperty = DependencyProperty.Register(nameof(DialogStyle), typeof(Style), typeof(DialogService));
 
         public DataTemplate ViewTemplate { get => (DataTemplate)GetValue(ViewTemplateProperty); set => SetValue(ViewTemplateProperty, value); }
-        public Style DialogStyle { get => (Style)GetValue(DialogStyleProperty); set => SetValue(DialogStyleProperty, value); }
 
         public UICommand ShowDialog(IEnumerable<UICommand> dialogCommands, string title, object viewModel)
         {
             UICommand result = null;
-            var window = new Window { Title = title, SizeToContent = SizeToContent.WidthAndHeight, Style = DialogStyle, ShowInTaskbar = false };
+            var window = new Window { Title = title, SizeToContent = SizeToContent.WidthAndHeight, ShowInTaskbar = false };
             var buttons = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Right };
             foreach (UICommand command in dialogCommands ?? Enumerable.Empty<UICommand>())
             {

@@ -6,11 +6,7 @@ namespace DevExpress.Xpf.Editors
 {
     public enum EditorStringId
     {
-        PopupColorEditShapePalette,
-        PopupColorEditStandardColors,
-        PopupColorEditRecentColors,
-        PopupColorEditMoreColors,
-        PopupColorEditNoColor
+        PopupColorEditShapePalette
     }
 
     public static class EditorLocalizer
@@ -18,10 +14,6 @@ namespace DevExpress.Xpf.Editors
         static readonly Dictionary<EditorStringId, string> strings = new Dictionary<EditorStringId, string>
         {
             { EditorStringId.PopupColorEditShapePalette, "Theme Colors" },
-            { EditorStringId.PopupColorEditStandardColors, "Standard Colors" },
-            { EditorStringId.PopupColorEditRecentColors, "Recent Colors" },
-            { EditorStringId.PopupColorEditMoreColors, "More Colors..." },
-            { EditorStringId.PopupColorEditNoColor, "No Color" },
         };
 
         public static string GetString(EditorStringId id) => strings.TryGetValue(id, out string value) ? value : id.ToString();
