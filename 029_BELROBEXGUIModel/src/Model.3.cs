@@ -7,17 +7,11 @@ using System.Threading;
 using System.Timers;
 using System.Windows;
 using DevExpress.Xpf.Core;
-using GUIResources;
 using NetworkConfigurator;
 using BELROBEX.Common;
-using BELROBEX.Common.AlarmConversion;
 using BELROBEX.Common.Model;
 using BELROBEX.Common.Util;
-using BELROBEX.Errorcodes;
-using BELROBEX.GuiModel;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiRD.AlarmView;
-using BELROBEX.CommonAlarmServerInterfaces.GuiAlarms;
 using Application = System.Windows.Application;
 using MessageBox = System.Windows.MessageBox;
 using Timer = System.Timers.Timer;
@@ -280,7 +274,7 @@ namespace BELROBEX.GUIModel
                 {
                     // The text shows the first error code, a blank line, and then its translated
                     // text. Later error codes are not shown.
-                    var tx = bwDelEa.Result.ErrorCodes[0].Code + "\r\n\r\n" +
+                    var tx = bwDelEa.Result.ErrorCodes[0].SimpleCode + "\r\n\r\n" +
                              GuiTranslation.Translate(bwDelEa.Result.ErrorCodes[0].ErrorText);
 
                     DXMessageBox.Show(tx, GuiTranslation.Translate("TitleActionFailed"), 
@@ -315,7 +309,7 @@ namespace BELROBEX.GUIModel
             {
                 if (!bwCr.Result.Success)
                 {
-                    var tx = bwCr.Result.ErrorCodes[0].Code + "\r\n\r\n" +
+                    var tx = bwCr.Result.ErrorCodes[0].SimpleCode + "\r\n\r\n" +
                              GuiTranslation.Translate(bwCr.Result.ErrorCodes[0].ErrorText);
 
                     DXMessageBox.Show(tx, GuiTranslation.Translate("TitleActionFailed"), 
@@ -373,7 +367,7 @@ namespace BELROBEX.GUIModel
                 }
                 else
                 {
-                    var tx = bwDelEa.Result.ErrorCodes[0].Code + "\r\n\r\n" +
+                    var tx = bwDelEa.Result.ErrorCodes[0].SimpleCode + "\r\n\r\n" +
                              GuiTranslation.Translate(bwDelEa.Result.ErrorCodes[0].ErrorText);
                     DXMessageBox.Show(tx, GuiTranslation.Translate("TitleActionFailed"), 
                         MessageBoxButton.OK, MessageBoxImage.Error);
@@ -408,7 +402,7 @@ namespace BELROBEX.GUIModel
                                            bwCrN.Result.SimpleCode.ToString() + " " + bwCrN.Result.ToString();
                     Logging.Write(KnownTracer.ElementManager, (isWarn ? TracingLevel.Information : TracingLevel.Warning), msg);
 
-                    var tx = bwCrN.Result.ErrorCodes[0].Code + "\r\n\r\n" +
+                    var tx = bwCrN.Result.ErrorCodes[0].SimpleCode + "\r\n\r\n" +
                              GuiTranslation.Translate(bwCrN.Result.ErrorCodes[0].ErrorText);
 
                      var _errormsg =
@@ -457,7 +451,7 @@ namespace BELROBEX.GUIModel
                 }
                 else
                 {
-                    var tx = bwDelEa.Result.ErrorCodes[0].Code + "\r\n\r\n" +
+                    var tx = bwDelEa.Result.ErrorCodes[0].SimpleCode + "\r\n\r\n" +
                              GuiTranslation.Translate(bwDelEa.Result.ErrorCodes[0].ErrorText);
 
                     DXMessageBox.Show(Application.Current.MainWindow, tx,
@@ -641,7 +635,7 @@ namespace BELROBEX.GUIModel
                 }
                 else
                 {
-                    var tx = bwDelEa.Result.ErrorCodes[0].Code + "\r\n\r\n" +
+                    var tx = bwDelEa.Result.ErrorCodes[0].SimpleCode + "\r\n\r\n" +
                              GuiTranslation.Translate(bwDelEa.Result.ErrorCodes[0].ErrorText);
 
                     DXMessageBox.Show(Application.Current.MainWindow, tx,

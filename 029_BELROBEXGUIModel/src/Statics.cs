@@ -5,8 +5,6 @@ using BELROBEX.Common.Model;
 using BELROBEX.DatabaseServer;
 using BELROBEX.GuiRD;
 using BELROBEX.IocContainer;
-using BELROBEX.MasterBootDaemon;
-using BELROBEX.Schedule;
 using System;
 using System.Collections.Generic;
 using System.Net.NetworkInformation;
@@ -217,7 +215,7 @@ namespace BELROBEX.GUIModel
         /// <summary>
         /// Property to contain WCF, Windows Communication Foundation for the Alarm Servers.
         /// </summary>
-        public static Dictionary<Guid, GuiModel.DataAccess.IAlarmServer_WCF_Client> IWCF_AlarmServers { get; set; }
+        public static Dictionary<Guid, WCFAlarmServerClient> IWCF_AlarmServers { get; set; }
 
         /// <summary>
         /// Property to contain WCF, Windows Communication Foundation for the Element Managers.

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
 using GalaSoft.MvvmLight.Command;
-using GuiTranslation;
 using BELROBEX.Common;
 
 namespace BELROBEX.GuiRD
@@ -226,7 +225,7 @@ namespace BELROBEX.GuiRD
 			}
 			else
 			{
-                GuiPropertyWizardLabel = GuiTranslation.GuiTranslation.Translate(property.PropertyImplementationGUI.GetGuiPropertyWizardType(), ModuleType.Wizard);
+                GuiPropertyWizardLabel = GuiTranslation.Translate(property.PropertyImplementationGUI.GetGuiPropertyWizardType(), ModuleType.Wizard);
 			}
 			Expanded = false;
 

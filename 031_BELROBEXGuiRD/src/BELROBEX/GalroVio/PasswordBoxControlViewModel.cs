@@ -1,6 +1,6 @@
 using BELROBEX.Common;
 
-namespace BELROBEX.GalroVio
+namespace BELROBEX.GuiRD
 {
     public class PasswordBoxControlViewModel : TextBoxControlViewModel
     {
@@ -11,7 +11,7 @@ namespace BELROBEX.GalroVio
             TextValue = "";
         }
 
-        public PasswordBoxControlViewModel(string content, bool enabled, System.Windows.Data.IValueConverter valueConverter = null)
+        public PasswordBoxControlViewModel(string content, bool enabled = true, System.Windows.Data.IValueConverter valueConverter = null)
             : base(enabled)
         {
             TextValue = content;
