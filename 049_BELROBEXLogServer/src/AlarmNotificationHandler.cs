@@ -116,7 +116,7 @@ namespace BELROBEX.LogServer
         {
             switch (profile.SubscriptionType)
             {
-                case SubscriptionProfile.AlarmSubscriptionType.Tile:
+                case SubscriptionProfile.AlarmSubscriptionType.TileNotifications:
                     this.tileNotificationHandler.ChangeSubscription(
                         Common.NotificationProfile.AllChanges,
                         Common.SubscriptionType.Subscribe);
@@ -126,7 +126,7 @@ namespace BELROBEX.LogServer
                         Common.NotificationProfile.AllChanges,
                         Common.SubscriptionType.Subscribe);
                     break;
-                case SubscriptionProfile.AlarmSubscriptionType.NonZeroOwnedAlarms:
+                case SubscriptionProfile.AlarmSubscriptionType.AlarmType:
                     // This case keys its handler by profile.Type, not by the client.
                     if (!this.typedAlarmsNotificationHandlers.ContainsKey(profile.Type))
                     {
@@ -136,7 +136,7 @@ namespace BELROBEX.LogServer
                         Common.NotificationProfile.AllChanges,
                         Common.SubscriptionType.Subscribe);
                     break;
-                case SubscriptionProfile.AlarmSubscriptionType.OwnedAlarmChanges:
+                case SubscriptionProfile.AlarmSubscriptionType.OnlyMyAlarms:
                     if (!this.ownedAlarmsNotificationHandlers.ContainsKey(client))
                     {
                         this.ownedAlarmsNotificationHandlers[client] = new WCFAlarmServerNotificationHandler();

@@ -9,10 +9,8 @@ using BELROBEX.Alarms;
 using BELROBEX.Common;
 using BELROBEX.Common.AppSettings;
 using BELROBEX.Common.Util;
-using BELROBEX.Common.PingService;
 using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.IocContainer;
-using BELROBEX.Utility;
 using BELROBEX.LogServer.Alarms;
 
 namespace BELROBEX.LogServer
@@ -195,7 +193,7 @@ namespace BELROBEX.LogServer
                 return;
 
             // write an info message to the log-Server that no alarms are present
-            LogHelper.AddLogEvent(new Cookie(), LogEventCode.NoAlarmForQuiteAWhile);
+            LogHelper.AddLogEvent(new Cookie(), LogEventCode.NoAlarmForQuiteAWhile, null);
         }
         #endregion
 
@@ -932,7 +930,7 @@ namespace BELROBEX.LogServer
                 try
                 {
                     alarmNotificationHandler.SubScribe(profile, GetClient());
-                    if (profile.SubscriptionType == SubscriptionProfile.AlarmSubscriptionType.Tile)
+                    if (profile.SubscriptionType == SubscriptionProfile.AlarmSubscriptionType.TileNotifications)
                     {
                         alarmNotificationHandler.SendTileNotifications(AlarmList, true);
                     }
@@ -1013,7 +1011,7 @@ namespace BELROBEX.LogServer
                         try
                         {
                             callback.PingCallback();
-                            AddStaticClient(callback, guid);
+                            WCFAlarmServerNotificationHandler.AddStaticClient(callback, guid);
                         }
                         catch (Exception exception)
                         {

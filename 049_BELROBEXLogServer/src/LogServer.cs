@@ -6,7 +6,6 @@ using BELROBEX.ConfigurationDatabaseAccess.AppSettings;
 using BELROBEX.IocContainer;
 using BELROBEX.UserManagement;
 using Devart.Data.Linq.Monitoring;
-using ErrorCodes;
 using System.Diagnostics;
 using System.Linq;
 using System.Collections.Generic;

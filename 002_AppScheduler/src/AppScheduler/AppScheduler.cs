@@ -1,7 +1,6 @@
 using Quartz;
 using System;
 using BELROBEX.Common;
-using BELROBEX.Common.Messaging;
 using System.Collections.Generic;
 using Quartz.Impl;
 using Quartz.Impl.Matchers;
@@ -115,7 +114,7 @@ namespace AppScheduler
                 if (trigger != null)
                 {
                     // Tell quartz to schedule the job using our trigger
-                    Scheduler.ScheduleJob(schedulerApp.GetJob(id), trigger);
+                    Scheduler.ScheduleJob(schedulerApp.GetJob(id), trigger).Wait();
                     isScheduled = true;
                 }
             }
@@ -159,7 +158,7 @@ namespace AppScheduler
 
             try
             {
-                isDeleted = Scheduler.UnscheduleJob(new TriggerKey(id, registeredApplications[type].ApplicationGroupName));
+                isDeleted = Scheduler.UnscheduleJob(new TriggerKey(id, registeredApplications[type].ApplicationGroupName)).Result;
             }
             catch( Exception ex)
             {
@@ -182,7 +181,7 @@ namespace AppScheduler
             {
                 if (Scheduler != null && registeredApplications.ContainsKey(type))
                 {
-                    ITrigger trigger = Scheduler.GetTrigger(new TriggerKey(id, registeredApplications[type].ApplicationGroupName));
+                    ITrigger trigger = Scheduler.GetTrigger(new TriggerKey(id, registeredApplications[type].ApplicationGroupName)).Result;
                     if (trigger != null)
                     {
                         DateTimeOffset? nextFire = trigger.GetNextFireTimeUtc();
@@ -232,7 +231,7 @@ namespace AppScheduler
 
             try
             {
-                Scheduler = factory.GetScheduler();
+                Scheduler = factory.GetScheduler().Result;
 
                 // new Guid() is always the all-zero Guid.
                 Guid = new Guid();
@@ -243,7 +242,7 @@ namespace AppScheduler
                 // Applications are registered before Start so that jobs can be scheduled as soon
                 // as the scheduler runs. If anything here throws, IsStarted stays false, and Ping
                 // reports the service as not initialized.
-                Scheduler.Start();
+                Scheduler.Start().Wait();
 
                 IsStarted = true;
             }
@@ -263,7 +262,7 @@ namespace AppScheduler
             IsStarted = false;
             try
             {
-                Scheduler.Shutdown();
+                Scheduler.Shutdown().Wait();
             }
             catch ( Exception ex)
             {

@@ -1,5 +1,7 @@
 using System;
 using Quartz;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace AppScheduler
 {
@@ -14,7 +16,7 @@ namespace AppScheduler
         TriggerCallbackFired CbFired { get; set; }
         object CbDataFired { get; set; }
 
-        public void TriggerFired(ITrigger trigger, IJobExecutionContext context)
+        public async Task TriggerFired(ITrigger trigger, IJobExecutionContext context, CancellationToken c)
         {
             Console.WriteLine("TriggerListener Fired: {0}", trigger.Key);
 
@@ -29,18 +31,18 @@ namespace AppScheduler
         /// <summary>
         /// Returning false never vetoes, so Quartz always runs the job.
         /// </summary>
-        public bool VetoJobExecution(ITrigger trigger, IJobExecutionContext context)
+        public async Task<bool> VetoJobExecution(ITrigger trigger, IJobExecutionContext context, CancellationToken c)
         {
             Console.WriteLine("TriggerListener Veto: {0} return false", trigger.Key);
             return false;
         }
 
-        public void TriggerMisfired(ITrigger trigger)
+        public async Task TriggerMisfired(ITrigger trigger, CancellationToken c)
         {
             Console.WriteLine("TriggerListener MisFired: {0}", trigger.Key);
         }
 
-        public void TriggerComplete(ITrigger trigger, IJobExecutionContext context, SchedulerInstruction triggerInstructionCode)
+        public async Task TriggerComplete(ITrigger trigger, IJobExecutionContext context, SchedulerInstruction triggerInstructionCode, CancellationToken c)
         {
             Console.WriteLine("TriggerListener Complete: {0}", trigger.Key);
         }

@@ -1,6 +1,8 @@
 using System;
 using BELROBEX.Common;
 using Quartz;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace AppScheduler
 {
@@ -18,23 +20,23 @@ namespace AppScheduler
 
         private Address measurementAddress;
             
-        public void TriggerFired(ITrigger trigger, IJobExecutionContext context)
+        public async Task TriggerFired(ITrigger trigger, IJobExecutionContext context, CancellationToken c)
         {
             numberOccurences++;
 
             AppScheduler.NotificationHandler.ScheduledMeasurementTriggerStats(DateTime.Now, measurementAddress, numberOccurences, numberOccurencesInit, false);
         }
 
-        public bool VetoJobExecution(ITrigger trigger, IJobExecutionContext context)
+        public async Task<bool> VetoJobExecution(ITrigger trigger, IJobExecutionContext context, CancellationToken c)
         {
             return false;
         }
 
-        public void TriggerMisfired(ITrigger trigger)
+        public async Task TriggerMisfired(ITrigger trigger, CancellationToken c)
         {
         }
 
-        public void TriggerComplete(ITrigger trigger, IJobExecutionContext context, SchedulerInstruction triggerInstructionCode)
+        public async Task TriggerComplete(ITrigger trigger, IJobExecutionContext context, SchedulerInstruction triggerInstructionCode, CancellationToken c)
         {
             // The last argument marks the final report, sent after the job has completed.
             AppScheduler.NotificationHandler.ScheduledMeasurementTriggerStats(DateTime.Now, measurementAddress, numberOccurences, numberOccurencesInit, true);

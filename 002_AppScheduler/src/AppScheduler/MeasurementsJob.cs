@@ -2,6 +2,7 @@ using BELROBEX.Common;
 using BELROBEX.Common.Util;
 using Quartz;
 using System;
+using System.Threading.Tasks;
 
 namespace AppScheduler
 {
@@ -20,7 +21,7 @@ namespace AppScheduler
             return triggerKeyString.Substring(indexStart + 1);
         }
 
-        public void Execute(IJobExecutionContext context)
+        public async Task Execute(IJobExecutionContext context)
         {
             MethodResult result = new MethodResult();
 

@@ -30,7 +30,7 @@ namespace BELROBEX.LogServer.Alarms
         Server.AddAlarm(this);
       }
       //Notify the changed state
-      SendCallbacks(AlarmChangeType.Add);
+      SendCallbacks(AlarmChangeType.AlarmAdded);
     }
 
     #region Public Methods
@@ -309,7 +309,7 @@ namespace BELROBEX.LogServer.Alarms
       this.AlarmData.Counter++;
       // Always Modify: after Cleared is reset above, the alarm can no longer be in the deletable
       // state.
-      SendCallbacks(AlarmChangeType.Modify);
+      SendCallbacks(AlarmChangeType.AlarmChanged);
     }
 
     #endregion
@@ -327,9 +327,9 @@ namespace BELROBEX.LogServer.Alarms
     {
       get
       {
-        AlarmChangeType type = AlarmChangeType.Modify;
+        AlarmChangeType type = AlarmChangeType.AlarmChanged;
         if (ShouldBeDeleted)
-          type = AlarmChangeType.Remove;
+          type = AlarmChangeType.AlarmDeleted;
         return type;
       }
     }
@@ -517,16 +517,16 @@ namespace BELROBEX.LogServer.Alarms
 
       if (Subscription != null)
       {
-        if (Subscription.SubscriptionType == SubscriptionProfile.AlarmSubscriptionType.SubscribeToAll)
+        if (Subscription.SubscriptionType == SubscriptionProfile.AlarmSubscriptionType.AllChanges)
         {
           retValue = true;
         }
-        else if (Subscription.SubscriptionType == SubscriptionProfile.AlarmSubscriptionType.SubscribeOnlyToOwnedAlarms)
+        else if (Subscription.SubscriptionType == SubscriptionProfile.AlarmSubscriptionType.OnlyMyAlarms)
         {
           // Compared by reference, so only alarms raised through this exact client instance match.
           retValue = (alarm.Owner == this);
         }
-        else if (Subscription.SubscriptionType == SubscriptionProfile.AlarmSubscriptionType.SubscribeToAlarmType)
+        else if (Subscription.SubscriptionType == SubscriptionProfile.AlarmSubscriptionType.AlarmType)
         {
           retValue = (alarm.AlarmType == Subscription.Type);
         }
