@@ -119,7 +119,7 @@ namespace BELROBEX
             {
                 // GetCallbackChannel only works on a duplex contract, so this relies on
                 // IWCFAlarmServer being bound to IWCFAlarmServerCallback as its callback contract.
-                callBackChannel = OperationContext.Current.GetCallbackChannel<IWCFAlarmServerCallback>();
+                callBackChannel = OperationContextWrapper.GetCurrentCallbackChannel<IWCFAlarmServerCallback>();
             }
             return callBackChannel;
         }

@@ -100,7 +100,9 @@ namespace BELROBEX
             {
                 if (staticclient.Value != null)
                 {
-                    if (staticclient.Value.Equals(client))
+                    // object.Equals compares references first: under Mono a callback proxy's own Equals
+                    // answers false even for itself.
+                    if (Equals(staticclient.Value, client))
                         return staticclient.Key;
                 }
             }

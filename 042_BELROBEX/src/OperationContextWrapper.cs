@@ -1,3 +1,4 @@
+using System.Collections.Concurrent;
 using System.ServiceModel;
 
 namespace BELROBEX
@@ -16,6 +17,13 @@ namespace BELROBEX
         public static object CachedChannel { get; set; }
 
         /// <summary>
+        /// The callback channel of each session (and callback type). Mono hands out a new callback proxy on every
+        /// call of a session, where .NET gives one a session, and the callers find their clients again by
+        /// comparing these channels; so the first one of a session is kept.
+        /// </summary>
+        private static readonly ConcurrentDictionary<string, object> sessionChannels = new ConcurrentDictionary<string, object>();
+
+        /// <summary>
         /// Use this method to access callback channel. DO NOT use OperationContext.Current.GetCurrentCallbackChannel()
         /// instead because OperationContext is not functional in model only environment.
         /// </summary>
@@ -29,7 +37,12 @@ namespace BELROBEX
             // takes precedence over the cached one.
             if (OperationContext.Current != null)
             {
-                return OperationContext.Current.GetCallbackChannel<T>();
+                string sessionId = OperationContext.Current.SessionId;
+                if (sessionId == null)
+                {
+                    return OperationContext.Current.GetCallbackChannel<T>();
+                }
+                return (T)sessionChannels.GetOrAdd(sessionId + typeof(T), key => OperationContext.Current.GetCallbackChannel<T>());
             }
             // The is check returns false for null or for a channel of another type, so no invalid
             // cast can happen.
