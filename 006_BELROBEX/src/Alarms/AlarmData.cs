@@ -9,7 +9,11 @@ namespace BELROBEX.Alarms
     /// Data contract for one alarm as it travels between clients and the alarm server; every public
     /// property below is serialized.
     /// </summary>
+    // The alarm codes that AlarmCode may hold, also named here: Mono's WCF ignores the ServiceKnownType
+    // attributes of IWCFAlarmServer.
     [DataContract]
+    [KnownType(typeof(AlarmCode))]
+    [KnownType(typeof(TrapCode))]
     public class AlarmData
     {
         [DataMember]

@@ -70,5 +70,50 @@ namespace BELROBEX.Tests.LogServer
                 Assert.Equal(new[] { "first", "2" }, stored.Parameters);
             });
         }
+    
+        private static long Add(WCFLogServerClient client, Guid sessionId, WCFLogEvent logEvent)
+        {
+            long eventId = client.AddLogEvent(sessionId, logEvent, new Cookie(), out MethodResult added);
+            Assert.True(added.Success, added.ToString());
+            return eventId;
+        }
+
+        [Fact]
+        public void EventsOfALoggedInSessionCarryItsUserUntilItLogsOut()
+        {
+            WithHostedLogServer(client =>
+            {
+                Guid session = Guid.NewGuid();
+                Address node = Address.CreateNodeAddress("Antwerp-1");
+                long loggedIn = Add(client, session, new WCFLogEvent(7, node, LogEventCode.userLoggedIn, "secret"));
+                long during = Add(client, session, new WCFLogEvent(node, LogEventCode.testLogEvent));
+                long loggedOut = Add(client, session, new WCFLogEvent(node, LogEventCode.userLoggedOut));
+                // Afterwards the server asks the user manager, which does not answer here.
+                long after = Add(client, session, new WCFLogEvent(node, LogEventCode.testLogEvent));
+
+                List<WCFLogEvent> events = client.RetrieveLogRange(loggedIn, 4, new Cookie(), out MethodResult retrieved);
+                Assert.True(retrieved.Success, retrieved.ToString());
+                Assert.Equal(new[] { loggedIn, during, loggedOut, after }, events.Select(e => e.EventId));
+                Assert.Equal(new int?[] { 7, 7, 7, null }, events.Select(e => e.UserId));
+            });
+        }
+
+        [Fact]
+        public void RangesEndAtTheNewestEventAndAnUnknownEventIsRefused()
+        {
+            WithHostedLogServer(client =>
+            {
+                Address node = Address.CreateNodeAddress("Antwerp-1");
+                long[] ids = Enumerable.Range(1, 3).Select(i => Add(client, Guid.Empty, new WCFLogEvent(node, LogEventCode.testLogEvent, i))).ToArray();
+
+                Assert.Equal(ids[2], client.GetTopEventId(new Cookie(), out MethodResult top));
+                Assert.Equal(ids.Skip(1), client.RetrieveLogRange(2, new Cookie(), out MethodResult newest).Select(e => e.EventId));
+                Assert.Equal(ids, client.RetrieveLogRange(ids[0], 100, new Cookie(), out MethodResult fromFirst).Select(e => e.EventId));
+                Assert.True(top.Success && newest.Success && fromFirst.Success, top + " " + newest + " " + fromFirst);
+
+                Assert.Empty(client.RetrieveLogRange(ids[2] + 1000, 1, new Cookie(), out MethodResult unknown));
+                Assert.True(unknown.Contains(ErrorCode.ErrorDomain.Logging, (int)LOGErrorCode.logEventNotFound), unknown.ToString());
+            });
+        }
     }
 }
