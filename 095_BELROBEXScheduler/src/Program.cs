@@ -11,7 +11,7 @@ namespace BELROBEX.Scheduler
     class Program
     {
         static ServiceHost host;
-        static AppScheduler.AppSchedulerDaemon appSchedulerDaemon;
+        static AppSchedulerDaemon appSchedulerDaemon;
         
         public static void Main(string[] args)
         {
