@@ -49,6 +49,8 @@ namespace Microsoft.Practices.EnterpriseLibrary.Logging
         public static void Write(LogEntry log) => Writer.Write(log);
 
         public static void Write(object message, IEnumerable<string> categories) => Write(new LogEntry(message, categories));
+
+        public static bool ShouldLog(LogEntry log) => Writer.ShouldLog(log);
     }
 
     /// <summary>A named source: the listeners an entry goes to when the source's level allows the entry's severity.</summary>
@@ -170,6 +172,9 @@ namespace Microsoft.Practices.EnterpriseLibrary.Logging
             }
             AllEventsTraceSource?.TraceData(log, done, ReportError);
         }
+
+        /// <summary>Whether tracing is on and every filter lets the entry through.</summary>
+        public bool ShouldLog(LogEntry log) => settings.TracingEnabled && filters.All(filter => filter.Filter(log));
 
         /// <summary>Flushes and closes every listener.</summary>
         public void Dispose()
