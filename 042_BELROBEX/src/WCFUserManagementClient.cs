@@ -19,7 +19,7 @@ using System.Threading.Tasks;
 	// UserManagement call interface and WCF client implementation of call interface
 	//
 	[CallbackBehavior(ConcurrencyMode = ConcurrencyMode.Multiple)]
-	public class WCFUserManagementClient : WCFClient<IWCFUserManagement>, IWCFUserManagement, IWCFUserManagementClient
+	public class WCFUserManagementClient : WCFClient<IWCFUserManagement>, IWCFUserManagement, IWCFUserManagementClient, IWCFUmServerCallback
 	{
 		public delegate void UserLogEventAddedDelegate(WCFLogEvent userlogEvent);
 		public delegate void UserAddedDelegate(UserInfo userInfo);

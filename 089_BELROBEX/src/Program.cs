@@ -86,7 +86,7 @@ namespace BELROBEX
                 new ThreadStart(() =>
                 {
                     hostAlarm.Close();
-                }).BeginInvoke(null, null);
+                }).BeginInvoke(new AsyncCallback(HostClosed), null);
             }
         }
     }
