@@ -3,16 +3,12 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Runtime.Serialization;
-using ErrorCodes;
 using ICSharpCode.SharpZipLib.Core;
-using BELROBEX.AlarmServerInterfaces;
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
 using BELROBEX.Common.Property;
 using BELROBEX.Common.Util;
 using BELROBEX.ConfigurationDatabaseAccess;
-using BELROBEX.LoadingConfigurationFile;
-using BELROBEX.SNMPTemplateManager;
 
 // ReSharper disable once CheckNamespace
 namespace BELROBEX.ElementManager
@@ -230,7 +226,7 @@ namespace BELROBEX.ElementManager
                                     if (result.Success)
                                     {
                                         aggregatableElement.AddToChildren(newPort, ref result);
-                                        networkElementData = newPort.GetNetworkElementData();
+                                        networkElementData = newPort.GetNetworkElementData(false);
                                         if (result.Success)
                                         {
                                             // Commit callbacks (future callbacks should be delayed until transaction is committed).
@@ -350,7 +346,7 @@ namespace BELROBEX.ElementManager
                                                 }
 
                                                 cardPorts.Add(address, card);
-                                                Port lagPort = lag.AddLagPort(id, type, port.Number, name, port.DatabaseId, ref result);
+                                                Port lagPort = lag.AddLagPort(type, id, port.Number, name, port.DatabaseId, ref result);
                                                 if (!result.Success)
                                                 {
                                                     break;
@@ -457,7 +453,7 @@ namespace BELROBEX.ElementManager
                                                     break;
                                                 }
 
-                                                IAggregatableElementProvider card = port.ParentCard;
+                                                IAggregatableElementProvider card = port.GetParent<IAggregatableElementProvider>();
                                                 if (card == null)
                                                 {
                                                     break;
@@ -582,7 +578,7 @@ namespace BELROBEX.ElementManager
                                     if (result.Success)
                                     {
                                         newCard.ConsumeCardLicense(ref result);
-                                        if (result.Success && spectraNode.GetSNMPElement().GetLineState() == LineState.Unknown)
+                                        if (result.Success && spectraNode.GetSNMPElement().GetLineState() == LineState.Values.Unknown)
                                         {
                                             newCard.CheckAndUseCardLicense(ref result);
                                         }

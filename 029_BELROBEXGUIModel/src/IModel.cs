@@ -1,15 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using IocContainer;
+using BELROBEX.IocContainer;
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
-using BELROBEX.ErrorCodes;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiRD.HelperMethods;
-using BELROBEX.GuiTranslation;
 using BELROBEX.Links;
-using BELROBEX.Measurements;
 using BELROBEX.UserFeedback;
 
 namespace BELROBEX.GUIModel
@@ -202,7 +198,7 @@ namespace BELROBEX.GUIModel
         WCFLogServerQueuedCallbackClient IWCF_LogServer { get; set; }
         WCFAppSchedulerClient IWCF_SCH { get; set; }
         WCFSNMPNorthboundClient IWCF_SN { get; set; }
-        Dictionary<Guid, GuiModel.DataAccess.IAlarmServer_WCF_Client> IWCF_AlarmServers { get; set; }
+        Dictionary<Guid, WCFAlarmServerClient> IWCF_AlarmServers { get; set; }
         bool UnitTesting { get; set; }
 
         /// <summary>
