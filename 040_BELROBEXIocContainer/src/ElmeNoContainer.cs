@@ -44,18 +44,7 @@ namespace BELROBEX.IocContainer
                 {
                     // Only public types whose direct base is ContainerBindings are picked up; a
                     // class deriving from such a subclass is skipped.
-                    Type[] exportedTypes;
-                    try
-                    {
-                        exportedTypes = assembly.GetExportedTypes();
-                    }
-                    catch (ReflectionTypeLoadException e)
-                    {
-                        // Under Mono one type whose field type cannot be loaded (a WPF type) fails the whole
-                        // call; the bindings are among the types that did load.
-                        exportedTypes = e.Types.Where(t => t != null).ToArray();
-                    }
-                    var types = exportedTypes.Where(t => t.BaseType != null && t.BaseType == typeof(ContainerBindings));
+                    var types = assembly.GetExportedTypes().Where(t => t.BaseType != null && t.BaseType == typeof(ContainerBindings));
                     foreach (var item in types)
                     {
                         var typeName = item.FullName;
