@@ -6,16 +6,11 @@ using System.Runtime.Serialization;
 using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.IWCF;
 using BELROBEX.Common;
-using BELROBEX.Common.ErrorCodes;
 using BELROBEX.Common.Extensions;
 using BELROBEX.NetworkConfigurator.Interface;
-using BELROBEX.NetworkConfigurator.MeasuredModel;
+using static BELROBEX.NetworkConfigurator.MeasuredModel;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
 using BELROBEX.NetworkConfigurator.Protocol;
-using BELROBEX.NetworkConfigurator.Providers;
-using BELROBEX.NetworkConfigurator.RegistryProvider;
-using BELROBEX.FeatureToggles;
-using BELROBEX.NetworkConfigurator.MonitoringProvider;
 
 namespace BELROBEX.NetworkConfigurator.CpuQos
 {
@@ -186,7 +181,7 @@ namespace BELROBEX.NetworkConfigurator.CpuQos
         /// Unloading restores the card defaults. The card settings are taken from the measured
         /// protocol with this Guid, and nothing is sent when the measured model lacks it.
         /// </summary>
-        protected override Scenario GetUnloadNCElementScenarios(ILoadableElementNC element, IMeasuredModel measuredModel, INetworkConfigurator nc)
+        protected internal override Scenario GetUnloadNCElementScenarios(ILoadableElementNC element, IMeasuredModel measuredModel, INetworkConfigurator nc)
         {
             var scenario = new Scenario(element.Address);
 
@@ -448,12 +443,12 @@ namespace BELROBEX.NetworkConfigurator.CpuQos
         /// </summary>
         public CpuQos(INetworkElementContainer nc, int databaseId) : base(nc, databaseId)
         {
-            ConfiguringState = ConfiguringState.Unknown;
+            ConfiguringState = Protocol.ConfiguringState.Unknown;
         }
 
         public CpuQos(INetworkElementContainer nc, string name, Guid guid) : base(nc, name, ProtocolTypeName, guid)
         {
-            ConfiguringState = ConfiguringState.Unknown;
+            ConfiguringState = Protocol.ConfiguringState.Unknown;
         }
 
         public static string ProtocolTypeName { get; } = "CpuQos";

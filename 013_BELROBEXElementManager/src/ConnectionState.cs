@@ -14,7 +14,14 @@ namespace BELROBEX.ElementManager
             Offline,
             Unreachable,
             Measuring,
-            Reachable
+            Reachable,
+            /// <summary>A card whose detected type differs from its configured type.</summary>
+            CONFLICTCARD,
+            // The network monitor's: an element without a connection state, and the states its
+            // group state calculator ranks.
+            NotMonitored,
+            Warning,
+            Error
         }
 
         public override PropertyType GetPropertyType()

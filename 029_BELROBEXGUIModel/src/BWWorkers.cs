@@ -36,20 +36,20 @@ namespace BELROBEX.GUIModel
             // different arguments.
             switch (element.NdacServerId)
             {
-                case EnumNdacServerId.EM:
+                case EnumNdacServerId.eNdacElementManager:
                     Statics.ItsIModel.GetElementManagerWCF(element.ElementManagerId).Subscribe(element.ElementAddress, notificationProfile, this.applyToChildren, cookie, out result);
                     break;
 
-                case EnumNdacServerId.NC:
+                case EnumNdacServerId.eNdacNetworkConfigurator:
                     ((IWCFNetworkConfigurator)Statics.IWCF_NC).Subscribe(element.ElementAddress, notificationProfile, cookie, out result);
                     break;
 
-                case EnumNdacServerId.IM:
+                case EnumNdacServerId.eNdacInventoryManager:
                     // The children flag is always true here, whatever applyToChildren was set to.
                     Statics.ItsIModel.IWCF_IM.Subscribe(element.ElementAddress, notificationProfile, true, cookie, out result);
                     break;
 
-                case EnumNdacServerId.LS:
+                case EnumNdacServerId.eNdacLogServer:
                     ((WCFLogServerClient)Statics.ItsIModel.IWCF_LogServer).Subscribe(NotificationProfile.AllChanges, cookie, out result);
                     break;
 
@@ -129,7 +129,7 @@ namespace BELROBEX.GUIModel
             // instead of throwing.
             switch (element.NdacServerId)
             {
-                case EnumNdacServerId.EM:
+                case EnumNdacServerId.eNdacElementManager:
                     if (Statics.ItsIModel != null)
                     {
                         IEM_WCF_Client emWcf = Statics.ItsIModel.GetElementManagerWCF(element.ElementManagerId);
@@ -138,17 +138,17 @@ namespace BELROBEX.GUIModel
                     }
                     break;
 
-                case EnumNdacServerId.NC:
+                case EnumNdacServerId.eNdacNetworkConfigurator:
                     if (Statics.ItsIModel != null && Statics.IWCF_NC != null)
                         ((IWCFNetworkConfigurator)Statics.IWCF_NC).Unsubscribe(element.ElementAddress, notificationProfile, cookie, out result);
                     break;
 
-                case EnumNdacServerId.IM:
+                case EnumNdacServerId.eNdacInventoryManager:
                     if (Statics.ItsIModel != null && Statics.ItsIModel.IWCF_IM != null)
                         Statics.ItsIModel.IWCF_IM.Unsubscribe(element.ElementAddress, notificationProfile, true, cookie, out result);
                     break;
 
-                case EnumNdacServerId.LS:
+                case EnumNdacServerId.eNdacLogServer:
                     if (Statics.ItsIModel != null && Statics.ItsIModel.IWCF_LogServer != null)
                         ((WCFLogServerClient)Statics.ItsIModel.IWCF_LogServer).Unsubscribe(NotificationProfile.AllChanges, cookie, out result);
                     break;
@@ -259,26 +259,26 @@ namespace BELROBEX.GUIModel
         {
             switch (ndacServerId)
             {
-                case EnumNdacServerId.EM:
+                case EnumNdacServerId.eNdacElementManager:
                     {
                         Statics.ItsIModel.GetElementManagerWCF(elementManagerid).Subscribe(this.elementAddress, notificationProfile, this.applyToChildren, cookie, out result);
                     }
                     break;
 
-                case EnumNdacServerId.MON:
+                case EnumNdacServerId.eNdacNetworkMonitor:
                     {
                         // The element manager id field also selects the network monitor here.
                         Statics.ItsIModel.GetNetworkMonitorWCF(elementManagerid).Subscribe(this.elementAddress, notificationProfile, cookie, out result);
                     }
                     break;
 
-                case EnumNdacServerId.NC:
+                case EnumNdacServerId.eNdacNetworkConfigurator:
                     {
                         ((IWCFNetworkConfigurator)Statics.IWCF_NC).Subscribe(this.elementAddress, notificationProfile, cookie, out result);
                     }
                     break;
 
-                case EnumNdacServerId.IM:
+                case EnumNdacServerId.eNdacInventoryManager:
                     {
                         // IM always subscribes to all nodes with no profile, whatever address and
                         // profile were given.
@@ -286,13 +286,13 @@ namespace BELROBEX.GUIModel
                     }
                     break;
 
-                case EnumNdacServerId.LS:
+                case EnumNdacServerId.eNdacLogServer:
                     {
                         ((WCFLogServerClient)Statics.IWCF_LogServer).Subscribe(NotificationProfile.AllChanges, cookie, out result);
                     }
                     break;
 
-                case EnumNdacServerId.SN:
+                case EnumNdacServerId.eNdacSnmpNorthbound:
                     // A missing SN connection is skipped silently and the result stays OK.
                     Statics.IWCF_SN?.Subscribe(notificationProfile, cookie, out result);
                     break;
@@ -374,38 +374,38 @@ namespace BELROBEX.GUIModel
         {
             switch (ndacServerId)
             {
-                case EnumNdacServerId.EM:
+                case EnumNdacServerId.eNdacElementManager:
                     {
                         Statics.ItsIModel.GetElementManagerWCF(serverId).Unsubscribe(this.elementAddress, notificationProfile, this.applyToChildren, cookie, out result);
                     }
                     break;
 
-                case EnumNdacServerId.NC:
+                case EnumNdacServerId.eNdacNetworkConfigurator:
                     {
                         ((IWCFNetworkConfigurator)Statics.IWCF_NC).Unsubscribe(this.elementAddress, notificationProfile, cookie, out result);
                     }
                     break;
 
-                case EnumNdacServerId.IM:
+                case EnumNdacServerId.eNdacInventoryManager:
                     {
                         // Mirrors the subscribe: IM always unsubscribes all nodes with no profile.
                         Statics.IWCF_IM.Unsubscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.AllChanges, true, cookie, out result);
                     }
                     break;
 
-                case EnumNdacServerId.MON:
+                case EnumNdacServerId.eNdacNetworkMonitor:
                     {
                         Statics.ItsIModel.GetNetworkMonitorWCF(serverId).Unsubscribe(this.elementAddress, notificationProfile, cookie, out result);
                     }
                     break;
 
-                case EnumNdacServerId.LS:
+                case EnumNdacServerId.eNdacLogServer:
                     {
                         ((WCFLogServerClient)Statics.IWCF_LogServer).Unsubscribe(NotificationProfile.AllChanges, cookie, out result);
                     }
                     break;
 
-                case EnumNdacServerId.SN:
+                case EnumNdacServerId.eNdacSnmpNorthbound:
                     Statics.IWCF_SN?.Unsubscribe(notificationProfile, cookie, out result);
                     break;
 
@@ -467,7 +467,7 @@ namespace BELROBEX.GUIModel
             // throws.
             switch (ndacServerId)
             {
-                case EnumNdacServerId.EM:
+                case EnumNdacServerId.eNdacElementManager:
                 {
                     Statics.ItsIModel.GetElementManagerWCF(elementManagerid).SubscribeProperties(propList, this.elementAddress, notificationProfile, this.applyToChildren, cookie, out result);
                 }
@@ -528,7 +528,7 @@ namespace BELROBEX.GUIModel
         {
             switch (ndacServerId)
             {
-                case EnumNdacServerId.EM:
+                case EnumNdacServerId.eNdacElementManager:
                     {
                         var emWcf = Statics.ItsIModel.GetElementManagerWCF(elementManagerid);
                         // A missing element manager connection is skipped and leaves the result

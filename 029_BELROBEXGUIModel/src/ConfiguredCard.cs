@@ -72,7 +72,7 @@ namespace BELROBEX.GUIModel
             this.SetExtraContent();
 
             // Init NDAC capabilities
-            NdacServerId = BELROBEX.GuiRD.EnumNdacServerId.Local;
+            NdacServerId = BELROBEX.GuiRD.EnumNdacServerId.eNdacNetworkConfigurator;
         }
         #endregion Public Constructors
 

@@ -35,7 +35,7 @@ namespace BELROBEX.GUIModel
             // implement that interface.
             ElementParent = parent as IModelElement;
             ElementType = networkElementData.Type;
-            NdacServerId = EnumNdacServerId.Core;
+            NdacServerId = EnumNdacServerId.eNdacNetworkConfigurator;
 
             // SetExtraContent runs after ElementType is set, so overrides can rely on it.
             SetExtraContent();

@@ -17,7 +17,7 @@ namespace BELROBEX.GUIModel
             // The element type is set before SetExtraContent runs.
             SetExtraContent();
 
-            NdacServerId = EnumNdacServerId.Dummy;
+            NdacServerId = EnumNdacServerId.Unknown;
         }
 
         /// <summary>

@@ -41,7 +41,7 @@ namespace BELROBEX.GUIModel
             // reads state from this element.
             ElementStatus = status;
             SetExtraContent();
-            NdacServerId = EnumNdacServerId.NetworkConfigurator;
+            NdacServerId = EnumNdacServerId.eNdacNetworkConfigurator;
 
             // Connection data is loaded during construction. ConnectionInfoFromDataHandler is
             // still null at that point, so the detach step inside RetrieveData is skipped.

@@ -6,7 +6,7 @@ using System.Windows.Media.Imaging;
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
 using BELROBEX.GuiRD;
-using BunkerHill;
+using BELROBEX.NetworkConfigurator.BunkerHill;
 
 namespace BELROBEX.GUIModel
 {

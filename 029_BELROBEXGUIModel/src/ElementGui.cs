@@ -269,6 +269,33 @@ namespace BELROBEX.GUIModel
 			get { return false; }
 		}
 
+		/// <summary>
+		/// An element that is not promotable has nothing to promote; subclasses that are override this.
+		/// </summary>
+		public virtual void Promote(ref MethodResult result)
+		{
+		}
+
+		/// <summary>
+		/// The element's address and type, with its children's data when addChildren is set.
+		/// </summary>
+		public NetworkElementData GetNetworkElementData(bool addChildren)
+		{
+			var data = new NetworkElementData(ElementAddress, ElementType);
+			if (addChildren)
+			{
+				foreach (IElement child in ItsChildren.Values)
+				{
+					var modelChild = child as IModelElement;
+					if (modelChild != null)
+					{
+						data.Children.Add(modelChild.GetNetworkElementData(true));
+					}
+				}
+			}
+			return data;
+		}
+
 		public virtual bool HasQosCounters
 		{
 			get { return false; }
@@ -318,7 +345,7 @@ namespace BELROBEX.GUIModel
 			this.ElementAddressName = address.ToString();
 			this.ElementType = address.AddressType.ToString();
 			this.ElementId = address.Id;
-			NdacServerId = EnumNdacServerId.CONFIGURATION;
+			NdacServerId = EnumNdacServerId.eNdacNetworkConfigurator;
 			this.propertyChangeSubscription.FirstSubscriberAddedEvent += this.PropertyChangeSubscription_FirstSubscriberAddedEvent;
 			this.propertyChangeSubscription.NoSubscribersLeftEvent += this.PropertyChangeSubscription_NoSubscribersLeftEvent;
 			uuidKey = Guid.NewGuid().ToString();
@@ -441,13 +468,13 @@ namespace BELROBEX.GUIModel
 			switch (NdacServerId)
 			{
 				// Also ID card attached to NCTEs may have configured info
-				case EnumNdacServerId.ELEMENT:
+				case EnumNdacServerId.eNdacElementManager:
 					BWGetBothPropertyValues backgroundWorkerbothElement = new BWGetBothPropertyValues(propIdList, this, selection, Statics.UserCookie);
 					backgroundWorkerbothElement.BwDoneEvent += this.BwGetBothPropertyValues_BwDoneEvent;
 					backgroundWorkerbothElement.RunWorkerAsync();
 					break;
 
-				case EnumNdacServerId.CONFIGURATION:
+				case EnumNdacServerId.eNdacNetworkConfigurator:
 					BWGetPropertyValues bw = new BWGetPropertyValues(propIdList, this, selection, Statics.UserCookie, false);
 					bw.BwDoneEvent += this.BwGetConfiguredPropertyValues_BwDoneEvent;
 					bw.RunWorkerAsync();
@@ -461,7 +488,7 @@ namespace BELROBEX.GUIModel
 					backgroundWorkerboth.RunWorkerAsync();
 					break;
 
-				case EnumNdacServerId.MEASUREMENT:
+				case EnumNdacServerId.eNdacNetworkMonitor:
 					break;
 
 				default:

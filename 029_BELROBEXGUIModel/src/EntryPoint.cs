@@ -34,7 +34,7 @@ namespace BELROBEX.GUIModel {
         /// ProcessElementProperties and kept current by ProcessProperty.
         /// </summary>
         public EntryPoint(EntryPointData entryPointData, bool measured) {
-            NdacServerId = EnumNdacServerId.Inventory;
+            NdacServerId = EnumNdacServerId.eNdacInventoryManager;
             this.entryPointData = entryPointData;
             measuredElement = measured;
             // The address has no parent and number -1 in the second argument. It is built once

@@ -4,6 +4,7 @@ namespace BELROBEX.GUIModel
     using BELROBEX.Common.Model;
     using BELROBEX.ElementManager;
     using BELROBEX.GuiRD;
+    using IElement = BELROBEX.GuiRD.IElement;
     using System;
     using System.Collections.Generic;
     using System.Linq;

@@ -3,7 +3,7 @@ using System.Windows;
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
 using BELROBEX.GuiRD;
-using BunkerHill;
+using BELROBEX.NetworkConfigurator.BunkerHill;
 
 namespace BELROBEX.GUIModel
 {

@@ -161,7 +161,7 @@ namespace BELROBEX.GUIModel
             // stays the empty list.
             switch (element.NdacServerId)
             {
-                case EnumNdacServerId.EM:
+                case EnumNdacServerId.eNdacElementManager:
                     {
                         // An ElementManagerId of -1 means no element manager, so the read is
                         // skipped.
@@ -177,7 +177,7 @@ namespace BELROBEX.GUIModel
                         }
                     }
                     break;
-                case EnumNdacServerId.NC:
+                case EnumNdacServerId.eNdacNetworkConfigurator:
                     {
                         if (Statics.IWCF_NC != null)
                             propData = (List<PropertyData>)Statics.IWCF_NC.GetPropertyValues(element.ElementAddress, propIdList, Statics.UserCookie, out result);
@@ -297,7 +297,7 @@ namespace BELROBEX.GUIModel
             // the two cases the other way round.
             switch (element.NdacServerId)
             {
-                case EnumNdacServerId.EM:
+                case EnumNdacServerId.eNdacElementManager:
                     {
                         if (element.ElementManagerId != -1)
                         {
@@ -317,7 +317,7 @@ namespace BELROBEX.GUIModel
                         Statics.ItsIModel.IWCF_IM.GetBothPropertyValues(element.ElementAddress,selection,propIdList, out configuredPropData, out measuredPropData, Statics.UserCookie, out result);
                     }                   
                     break;
-                case EnumNdacServerId.NC:
+                case EnumNdacServerId.eNdacNetworkConfigurator:
                     break;
 
                 default:

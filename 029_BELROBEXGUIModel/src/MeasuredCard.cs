@@ -1,4 +1,4 @@
-using BunkerHill;
+using BELROBEX.NetworkConfigurator.BunkerHill;
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
 using BELROBEX.GuiRD;
@@ -118,7 +118,7 @@ namespace BELROBEX.GUIModel
             ElementParent = parent as IModelElement;
             ElementType = networkElementData.Type;
             IsConfigured = false;
-            NdacServerId = EnumNdacServerId.measured;
+            NdacServerId = EnumNdacServerId.eNdacNetworkMonitor;
         }
 
         /// <summary>

@@ -45,7 +45,7 @@ namespace BELROBEX.GUIModel
             this.linkType = linkType;
             ElementEnabled = true;
             SetExtraContent();
-            NdacServerId = GuiRD.EnumNdacServerId.measured;
+            NdacServerId = GuiRD.EnumNdacServerId.eNdacNetworkMonitor;
             ExpectedState = EnumExpectedState.unknown;
 
             // Sets the culture of whichever thread runs this constructor to the application

@@ -113,7 +113,7 @@ namespace BELROBEX.GUIModel
             // Every new node starts unconfigured and assigned to the NDAC server id, whatever the
             // element data holds.
             IsConfigured = false;
-            NdacServerId = EnumNdacServerId.NDAC;
+            NdacServerId = EnumNdacServerId.eNdacElementManager;
         }
 
         #region IDisposable Members

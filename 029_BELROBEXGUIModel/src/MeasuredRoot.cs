@@ -14,7 +14,7 @@ namespace BELROBEX.GUIModel
             : base(new Common.Model.NetworkElementData(Address.CreateAddress(AddressType.RootAddress)), null)
         {
             ElementType = "Root";
-            NdacServerId = EnumNdacServerId.measured;
+            NdacServerId = EnumNdacServerId.eNdacNetworkMonitor;
             SetExtraContent();
         }
 

@@ -7,7 +7,7 @@ using System.Threading;
 using System.Timers;
 using System.Windows;
 using DevExpress.Xpf.Core;
-using NetworkConfigurator;
+using BELROBEX.NetworkConfigurator;
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
 using BELROBEX.Common.Util;

@@ -297,7 +297,7 @@ namespace BELROBEX.GUIModel
             }
 
             // Subscribe to upcoming events
-            var spopBw = new BWSubscribe(null, EnumNdacServerId.LogServer, 0, false, NotificationProfile.CompositionChanges, Statics.UserCookie);
+            var spopBw = new BWSubscribe(null, EnumNdacServerId.eNdacLogServer, 0, false, NotificationProfile.CompositionChanges, Statics.UserCookie);
             spopBw.BwDoneEvent += BwSubscribe_BwDoneEvent;
             spopBw.RunWorkerAsync();
         }
@@ -407,8 +407,8 @@ namespace BELROBEX.GUIModel
                 {
                     switch (dataForApply.NdacServerId)
                     {
-                        case EnumNdacServerId.EmServer:
-                        case EnumNdacServerId.ImServer:
+                        case EnumNdacServerId.eNdacElementManager:
+                        case EnumNdacServerId.eNdacInventoryManager:
                             // Construct an object for sending to the server
                             PropertyData data;
                             SetTo setTo;
@@ -424,7 +424,7 @@ namespace BELROBEX.GUIModel
                                 emSendList.Add(data, setTo);
                             }
                             break;
-                        case EnumNdacServerId.NcServer:
+                        case EnumNdacServerId.eNdacNetworkConfigurator:
                             prop.Key.GetNcPropData(prop.Value, out data, out res);
                             if (res.Success)
                             {
@@ -439,7 +439,7 @@ namespace BELROBEX.GUIModel
                                 prop.Key.OnPropertyChanged();
                             }
                             break;
-                        case EnumNdacServerId.NmServer:
+                        case EnumNdacServerId.eNdacNetworkMonitor:
                         default:
                             // Properties that belong to the NM server cannot be applied from here.
                             // The exception stops the loop, and nothing at all is sent.
@@ -621,7 +621,7 @@ namespace BELROBEX.GUIModel
         /// </summary>
         public List<string> GetMonitoringColumDefinitions(EnumCounterType counterType)
         {
-            if (counterType == EnumCounterType.PortMonitoring)
+            if (counterType == EnumCounterType.Port)
             {
                 return PORTCOUNTERS_COL_DEF.Values.ToList();
             }
@@ -633,7 +633,7 @@ namespace BELROBEX.GUIModel
 
         public List<string> GetMonitoringPropertyDefinitions(EnumCounterType counterType)
         {
-            if (counterType == EnumCounterType.PortMonitoring)
+            if (counterType == EnumCounterType.Port)
             {
                 return PORTCOUNTERS_COL_DEF.Keys.ToList();
             }
@@ -761,7 +761,7 @@ namespace BELROBEX.GUIModel
             //All subscribers for state changes are gone, tell the EM to stop sending state change notifications
             foreach (int key in IWCF_EMs.Keys)
             {
-                BWUnSubscribe bwPropertyValuesTask = new BWUnSubscribe(AllNodesAddress.CreateAllNodesAddress(), EnumNdacServerId.EmServer, key, true, NotificationProfile.ConfiguredPropertyChanges, Statics.UserCookie);
+                BWUnSubscribe bwPropertyValuesTask = new BWUnSubscribe(AllNodesAddress.CreateAllNodesAddress(), EnumNdacServerId.eNdacElementManager, key, true, NotificationProfile.ConfiguredPropertyChanges, Statics.UserCookie);
                 bwPropertyValuesTask.BwDoneEvent += BwUnSubscribe_BwDoneEvent;
                 bwPropertyValuesTask.RunWorkerAsync();
             }
@@ -775,7 +775,7 @@ namespace BELROBEX.GUIModel
             // First subscriberadded for state changes, tell the EM to start sending state change notifications
             foreach (int key in IWCF_EMs.Keys)
             {
-                BWSubscribe bwPropertyValuesTask = new BWSubscribe(AllNodesAddress.CreateAllNodesAddress(), EnumNdacServerId.EmServer, key, true, NotificationProfile.ConfiguredPropertyChanges, Statics.UserCookie);
+                BWSubscribe bwPropertyValuesTask = new BWSubscribe(AllNodesAddress.CreateAllNodesAddress(), EnumNdacServerId.eNdacElementManager, key, true, NotificationProfile.ConfiguredPropertyChanges, Statics.UserCookie);
                 bwPropertyValuesTask.BwDoneEvent += BwSubscribe_BwDoneEvent;
                 bwPropertyValuesTask.RunWorkerAsync();
             }
@@ -790,15 +790,15 @@ namespace BELROBEX.GUIModel
             // Nodes, groups and links are each unsubscribed as separate requests for every NM.
             foreach (int key in IWCF_NMs.Keys)
             {
-                BWUnSubscribe bwPropertyValuesTask = new BWUnSubscribe(AllNodesAddress.CreateAllNodesAddress(), EnumNdacServerId.NmServer, key, true, NotificationProfile.ConfiguredPropertyChanges, Statics.UserCookie);
+                BWUnSubscribe bwPropertyValuesTask = new BWUnSubscribe(AllNodesAddress.CreateAllNodesAddress(), EnumNdacServerId.eNdacNetworkMonitor, key, true, NotificationProfile.ConfiguredPropertyChanges, Statics.UserCookie);
                 bwPropertyValuesTask.BwDoneEvent += BwUnSubscribe_BwDoneEvent;
                 bwPropertyValuesTask.RunWorkerAsync();
 
-                BWUnSubscribe bwPropertyValuesTaskG = new BWUnSubscribe(AllGroupsAddress.CreateAllGroupsAddress(), EnumNdacServerId.NmServer, key, true, NotificationProfile.ConfiguredPropertyChanges, Statics.UserCookie);
+                BWUnSubscribe bwPropertyValuesTaskG = new BWUnSubscribe(AllGroupsAddress.CreateAllGroupsAddress(), EnumNdacServerId.eNdacNetworkMonitor, key, true, NotificationProfile.ConfiguredPropertyChanges, Statics.UserCookie);
                 bwPropertyValuesTaskG.BwDoneEvent += BwUnSubscribe_BwDoneEvent;
                 bwPropertyValuesTaskG.RunWorkerAsync();
 
-                BWUnSubscribe bwPropertyValuesTaskL = new BWUnSubscribe(AllLinksAddress.CreateAllLinksAddress(), EnumNdacServerId.NmServer, key, true, NotificationProfile.ConfiguredPropertyChanges, Statics.UserCookie);
+                BWUnSubscribe bwPropertyValuesTaskL = new BWUnSubscribe(AllLinksAddress.CreateAllLinksAddress(), EnumNdacServerId.eNdacNetworkMonitor, key, true, NotificationProfile.ConfiguredPropertyChanges, Statics.UserCookie);
                 bwPropertyValuesTaskL.BwDoneEvent += BwUnSubscribe_BwDoneEvent;
                 bwPropertyValuesTaskL.RunWorkerAsync();
 
@@ -821,15 +821,15 @@ namespace BELROBEX.GUIModel
                 bwUpdateAllLinkStates.BwDoneEvent += BwUpdateAllLinkStates_BwDoneEvent;
                 bwUpdateAllLinkStates.RunWorkerAsync();
 
-                 BWSubscribe bwPropertyValuesTask = new BWSubscribe(AllNodesAddress.CreateAllNodesAddress(), EnumNdacServerId.NmServer, key, true, NotificationProfile.ConfiguredPropertyChanges, Statics.UserCookie);
+                 BWSubscribe bwPropertyValuesTask = new BWSubscribe(AllNodesAddress.CreateAllNodesAddress(), EnumNdacServerId.eNdacNetworkMonitor, key, true, NotificationProfile.ConfiguredPropertyChanges, Statics.UserCookie);
                 bwPropertyValuesTask.BwDoneEvent += BwSubscribe_BwDoneEvent;
                 bwPropertyValuesTask.RunWorkerAsync();
 
-                BWSubscribe bwPropertyValuesTaskG = new BWSubscribe(AllGroupsAddress.CreateAllGroupsAddress(), EnumNdacServerId.NmServer, key, true, NotificationProfile.ConfiguredPropertyChanges, Statics.UserCookie);
+                BWSubscribe bwPropertyValuesTaskG = new BWSubscribe(AllGroupsAddress.CreateAllGroupsAddress(), EnumNdacServerId.eNdacNetworkMonitor, key, true, NotificationProfile.ConfiguredPropertyChanges, Statics.UserCookie);
                 bwPropertyValuesTaskG.BwDoneEvent += BwSubscribe_BwDoneEvent;
                 bwPropertyValuesTaskG.RunWorkerAsync();
 
-                BWSubscribe bwPropertyValuesTaskL = new BWSubscribe(AllLinksAddress.CreateAllLinksAddress(), EnumNdacServerId.NmServer, key, true, NotificationProfile.ConfiguredPropertyChanges, Statics.UserCookie);
+                BWSubscribe bwPropertyValuesTaskL = new BWSubscribe(AllLinksAddress.CreateAllLinksAddress(), EnumNdacServerId.eNdacNetworkMonitor, key, true, NotificationProfile.ConfiguredPropertyChanges, Statics.UserCookie);
                 bwPropertyValuesTaskL.BwDoneEvent += BwSubscribe_BwDoneEvent;
                 bwPropertyValuesTaskL.RunWorkerAsync();
     

@@ -4,7 +4,6 @@ using System.Reflection;
 
 using BELROBEX.Common;
 using BELROBEX.Common.Util;
-using BELROBEX.ElementManager;
 using BELROBEX.GuiRD;
 using BELROBEX.InventoryManager;
 using BELROBEX.NetworkConfigurator;
@@ -178,13 +177,13 @@ namespace BELROBEX.GUIModel
 			string[] array;
 			switch (ndacServerId)
 			{
-				case EnumNdacServerId.EM:
+				case EnumNdacServerId.eNdacElementManager:
 					array = Model.dllListEM;
 					break;
-				case EnumNdacServerId.NC:
+				case EnumNdacServerId.eNdacNetworkConfigurator:
 					array = Model.dllListNC;
 					break;
-				case EnumNdacServerId.IM:
+				case EnumNdacServerId.eNdacInventoryManager:
 					array = Model.dllListIM;
 					break;
 				default:

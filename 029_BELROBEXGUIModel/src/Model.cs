@@ -62,20 +62,6 @@ namespace BELROBEX.GUIModel
         private Cookie user_Cookie;
         private int serverPingInterval;
         private int allowedConsecutivePingErrors;
-        Dictionary<string, ConstructorInfo> monitoringInfosConstructors;
-
-        // Key -> The type Name, Value -> The Custom Information.
-        private readonly Dictionary<string, DllInfo> dllInfos = new Dictionary<string, DllInfo>();
-
-        // *** List of measured links ***
-        private readonly ThreadsafeList<MeasuredLink> measuredLinks = new ThreadsafeList<MeasuredLink>();
-
-        // *** List of configured links ***
-        private readonly ThreadsafeList<ConfiguredLink> configuredLinks = new ThreadsafeList<ConfiguredLink>();
-
-        // *** List of DCN entry points ***
-        private readonly ThreadsafeDictionary<String, EntryPoint> dcnEntryPoints =
-            new ThreadsafeDictionary<String, EntryPoint>();
 
         #endregion
 
@@ -763,9 +749,6 @@ namespace BELROBEX.GUIModel
         // ReSharper disable once UnusedAutoPropertyAccessor.Global
         public bool UnitTesting { get; set; }
 
-        #region Private members
-        private readonly ThreadsafeList<CounterData> countersAddedToSnmpNorthbound = new ThreadsafeList<CounterData>();
-        #endregion
 
         #region Public proeprties
         /// <summary>

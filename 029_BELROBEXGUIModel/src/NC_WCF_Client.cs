@@ -1,4 +1,5 @@
 using BELROBEX.Common;
+using BELROBEX.Common.Model;
 using BELROBEX.GuiRD;
 using System.Collections.Generic;
 using System.Globalization;

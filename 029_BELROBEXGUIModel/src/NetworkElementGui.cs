@@ -151,6 +151,13 @@ namespace BELROBEX.GUIModel
             }
         }
 
+        /// <summary>
+        /// Nothing to promote here; element types that can be promoted override this.
+        /// </summary>
+        public virtual void Promote(ref MethodResult result)
+        {
+        }
+
         public virtual bool HasQosCounters { get { return true; } }
         public virtual bool HasCpuQosCounters { get { return false; } }
 
@@ -251,7 +258,7 @@ namespace BELROBEX.GUIModel
             // Init properties
             ElementStatus = EnumLedStatus.OK;
             ElementEnabled = true;
-            NdacServerId = EnumNdacServerId.GENERIC;
+            NdacServerId = EnumNdacServerId.Unknown;
             propertyChangeSubscription.FirstSubscriberAddedEvent += PropertyChangeSubscription_FirstSubscriberAddedEvent;
             propertyChangeSubscription.NoSubscribersLeftEvent += PropertyChangeSubscription_NoSubscribersLeftEvent;
             

@@ -78,7 +78,7 @@ namespace BELROBEX.GUIModel
             ElementType = networkElementData.Type;
 
             SetExtraContent();
-            NdacServerId = EnumNdacServerId.Core;
+            NdacServerId = EnumNdacServerId.eNdacNetworkConfigurator;
         }
 
         /// <summary>

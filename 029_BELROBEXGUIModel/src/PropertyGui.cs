@@ -8,7 +8,6 @@ using System.Linq;
 
 using BELROBEX.Common;
 using BELROBEX.GuiRD;
-using BELROBEX.ElementManager;
 using DevExpress.Xpf.Core;
 
 namespace BELROBEX.GUIModel

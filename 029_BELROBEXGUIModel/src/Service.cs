@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
+using System.Windows.Controls;
 
 using BELROBEX.Common;
 using BELROBEX.GuiRD;
@@ -41,7 +42,7 @@ namespace BELROBEX.GUIModel
         {
             ElementStatus = status;
             SetExtraContent();
-            NdacServerId = EnumNdacServerId.NC;
+            NdacServerId = EnumNdacServerId.eNdacNetworkConfigurator;
             RetrieveData();
         }
 
@@ -49,7 +50,7 @@ namespace BELROBEX.GUIModel
         {
             ElementStatus = status;
             SetExtraContent();
-            NdacServerId = EnumNdacServerId.NC;
+            NdacServerId = EnumNdacServerId.eNdacNetworkConfigurator;
             LoadWizardDataIntoModel(wizardData);
         }
         #endregion

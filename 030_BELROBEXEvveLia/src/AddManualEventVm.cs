@@ -1,5 +1,4 @@
 using GalaSoft.MvvmLight.Threading;
-using BELROBEX.GuiManualEvents;
 using BELROBEX.GuiRD;
 using BELROBEX.GUIModel;
 using System;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using BELROBEX.Alarms;
 using BELROBEX.Common;
-using BELROBEX.GuiModels.TreeView;
 using BELROBEX.GuiRD;
 
 namespace BELROBEX.EvveLia

@@ -11,7 +11,6 @@ using GalaSoft.MvvmLight.Command;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Threading;
-using WCFAlarmServerClient = BELROBEX.GuiModel.DataAccess.IAlarmServer_WCF_Client;
 using System.Windows;
 using BELROBEX.EvveLia.ViewModel.HelperClasses.Navigation;
 using DevExpress.Xpf.CodeView;
@@ -103,7 +102,7 @@ namespace BELROBEX.EvveLia
 
             Statics.ItsIModel.IWCF_AlarmServers.HandleAlarmChangesEvent(AlarmsChanged);
             MethodResult mr;
-            Statics.ItsIModel.IWCF_AlarmServers.Subscribe(SubscriptionProfile.AllChanges(), Statics.UserCookie, out mr);
+            Statics.ItsIModel.IWCF_AlarmServers.Subscribe(Alarms.SubscriptionProfile.AllChanges(), Statics.UserCookie, out mr);
             try
             {
                 bool showSyslogValue = true;
@@ -792,7 +791,7 @@ namespace BELROBEX.EvveLia
         {
             Statics.ItsIModel.IWCF_AlarmServers.HandleAlarmChangesEvent(AlarmsChanged);
             MethodResult mr;
-            Statics.ItsIModel.IWCF_AlarmServers.Subscribe(SubscriptionProfile.AllChanges(), Statics.UserCookie, out mr);
+            Statics.ItsIModel.IWCF_AlarmServers.Subscribe(Alarms.SubscriptionProfile.AllChanges(), Statics.UserCookie, out mr);
         }
 
     }

@@ -984,12 +984,19 @@ namespace BELROBEX.EvveLia
 
         public void Subscribe()
         {
-            BELROBEX.GUIModel.Statics.ItsIModel.SubscribeViewModel(BELROBEX.GUIModel.SubscriptionProfile.Assurance_7, this);
+            BELROBEX.GUIModel.Statics.ItsIModel.SubscribeViewModel(BELROBEX.GUIModel.SubscriptionProfile.AssuranceElements, this);
         }
 
         public void UnSubscribe()
         {
-            BELROBEX.GUIModel.Statics.ItsIModel.UnsubscribeViewModel(BELROBEX.GUIModel.SubscriptionProfile.Assurance_7, this);
+            BELROBEX.GUIModel.Statics.ItsIModel.UnsubscribeViewModel(BELROBEX.GUIModel.SubscriptionProfile.AssuranceElements, this);
+        }
+
+        /// <summary>
+        /// The assurance mini app shows no log lines.
+        /// </summary>
+        public void AddLogLine(string time, string user, string address, string text)
+        {
         }
         /// <summary>
         /// Called by the scheduler client when a scheduled run starts. It records the outcome and

@@ -2,7 +2,7 @@ namespace BELROBEX.EvveLia
 {
     using BELROBEX.Common;
     using BELROBEX.GUIModel;
-    using BELROBEX.GUIModel.Statics;
+    using static BELROBEX.GUIModel.Statics;
     using BELROBEX.GuiRD;
     using System;
     using System.Collections.Generic;

@@ -754,8 +754,8 @@ namespace BELROBEX.EvveLia {
             if (Statics.ItsIModelIsNull) {
                 return;
             }
-            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.CONFIGURATION, this);
-            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.STATE, this);
+            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.ConfiguredModel, this);
+            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.MeasuredModel, this);
             Statics.ItsIModel.SubscribeStateChanges(this);
         }
 
@@ -766,8 +766,8 @@ namespace BELROBEX.EvveLia {
             if (Statics.ItsIModelIsNull) {
                 return;
             }
-            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.CONFIGURATION, this);
-            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.STATE, this);
+            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.ConfiguredModel, this);
+            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.MeasuredModel, this);
             Statics.ItsIModel.UnsubscribeStateChanges(this);
         }
 

@@ -1,8 +1,6 @@
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiRD.Content;
-using BELROBEX.GuiRD.HelperClass;
 using System.Windows;
 using System.Windows.Input;
 

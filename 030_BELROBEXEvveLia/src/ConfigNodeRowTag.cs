@@ -1,4 +1,3 @@
-using BELROBEX.Common.Helper.Tools;
 using BELROBEX.Common.Model;
 using BELROBEX.GuiRD;
 

@@ -9,9 +9,7 @@ using System.Windows.Threading;
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
 using BELROBEX.GUIModel;
-using BELROBEX.GUIModel.Model.Access;
 using BELROBEX.GuiRD;
-using BELROBEX.EvveLia.View.MiniApp.ConfigViews;
 using BELROBEX.EvveLia.ViewModel.HelperClasses;
 using DevExpress.Xpf.Core;
 using GalaSoft.MvvmLight.Command;
@@ -865,9 +863,9 @@ namespace BELROBEX.EvveLia
         {
             Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "CV Miniapp: Subscribing begin");
 
-            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.SA_RD_UNIT, this);
-            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.NODE_RD_UNIT, this);
-            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.ADMIN_RD_UNIT, this);
+            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.ConfiguredModel, this);
+            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.ConfiguredLinks, this);
+            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.nmElements, this);
             Statics.ItsIModel.SubscribeStateChanges(this);
 
             Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "CV  Miniapp: Subscribing end");
@@ -880,9 +878,9 @@ namespace BELROBEX.EvveLia
         {
             Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "CV  Miniapp: Unsubscribing begin");
 
-            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.SA_RD_UNIT, this);
-            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.NODE_RD_UNIT, this);
-            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.ADMIN_RD_UNIT, this);
+            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.ConfiguredModel, this);
+            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.ConfiguredLinks, this);
+            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.nmElements, this);
             Statics.ItsIModel.UnsubscribeStateChanges(this);
 
             Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "CV  Miniapp: Unsubscribing end");

@@ -1,7 +1,4 @@
-using BELROBEX.Common.Service;
-using BELROBEX.Config;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiRD.Content;
 using System.Collections.Generic;
 
 namespace BELROBEX.EvveLia

@@ -570,17 +570,17 @@ namespace BELROBEX.EvveLia
         /// </summary>
         public void Subscribe()
         {
-            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.EqptElements, this);
-            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.Monitoring, this);
-            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.Security, this);
+            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.ConfiguredModel, this);
+            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.nmElements, this);
+            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.ncElements, this);
             Statics.ItsIModel.SubscribeStateChanges(this);
         }
 
         public void UnSubscribe()
         {
-            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.EqptElements, this);
-            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.Monitoring, this);
-            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.Security, this);
+            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.ConfiguredModel, this);
+            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.nmElements, this);
+            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.ncElements, this);
             Statics.ItsIModel.UnsubscribeStateChanges(this);
         }
 

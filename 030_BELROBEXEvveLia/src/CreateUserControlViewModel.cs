@@ -1,8 +1,6 @@
 using BELROBEX.CommonDatabase;
 using BELROBEX.GUIModel;
-using BELROBEX.GUIModel.Translation;
 using BELROBEX.GuiRD;
-using BELROBEX.Resources;
 using BELROBEX.UserManagement;
 using System;
 using System.Collections.Generic;

@@ -2310,17 +2310,17 @@ namespace BELROBEX.EvveLia
         {
             // The view listens to measurements, NDAC configuration and expected values, plus state
             // changes; UnSubscribe must remove the same four.
-            BELROBEX.GUIModel.Statics.ItsIModel.SubscribeViewModel(BELROBEX.GUIModel.SubscriptionProfile.Measurements, this);
-            BELROBEX.GUIModel.Statics.ItsIModel.SubscribeViewModel(BELROBEX.GUIModel.SubscriptionProfile.NdacConfiguration, this);
-            BELROBEX.GUIModel.Statics.ItsIModel.SubscribeViewModel(BELROBEX.GUIModel.SubscriptionProfile.NdacExpectedValues, this);
+            BELROBEX.GUIModel.Statics.ItsIModel.SubscribeViewModel(BELROBEX.GUIModel.SubscriptionProfile.MeasuredModel, this);
+            BELROBEX.GUIModel.Statics.ItsIModel.SubscribeViewModel(BELROBEX.GUIModel.SubscriptionProfile.EntryPoints, this);
+            BELROBEX.GUIModel.Statics.ItsIModel.SubscribeViewModel(BELROBEX.GUIModel.SubscriptionProfile.MeasuredLinks, this);
             BELROBEX.GUIModel.Statics.ItsIModel.SubscribeStateChanges(this);
         }
 
         public void UnSubscribe()
         {
-            BELROBEX.GUIModel.Statics.ItsIModel.UnsubscribeViewModel(BELROBEX.GUIModel.SubscriptionProfile.Measurements, this);
-            BELROBEX.GUIModel.Statics.ItsIModel.UnsubscribeViewModel(BELROBEX.GUIModel.SubscriptionProfile.NdacConfiguration, this);
-            BELROBEX.GUIModel.Statics.ItsIModel.UnsubscribeViewModel(BELROBEX.GUIModel.SubscriptionProfile.NdacExpectedValues, this);
+            BELROBEX.GUIModel.Statics.ItsIModel.UnsubscribeViewModel(BELROBEX.GUIModel.SubscriptionProfile.MeasuredModel, this);
+            BELROBEX.GUIModel.Statics.ItsIModel.UnsubscribeViewModel(BELROBEX.GUIModel.SubscriptionProfile.EntryPoints, this);
+            BELROBEX.GUIModel.Statics.ItsIModel.UnsubscribeViewModel(BELROBEX.GUIModel.SubscriptionProfile.MeasuredLinks, this);
             BELROBEX.GUIModel.Statics.ItsIModel.UnsubscribeStateChanges(this);
         }
 

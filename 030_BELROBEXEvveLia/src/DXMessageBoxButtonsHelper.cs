@@ -2,7 +2,7 @@ using BELROBEX.GuiRD;
 
 namespace BELROBEX.EvveLia
 {
-    using GuiTranslation;
+    using static GuiTranslation;
 
     public static class DXMessageBoxButtonsHelper
     {

@@ -1,6 +1,4 @@
-using BELROBEX.EvveLia.WindowServices;
 using BELROBEX.EvveLia.View.Base;
-using BELROBEX.EvveLia.ViewModel.MiniApps;
 using System.Windows;
 
 namespace BELROBEX.EvveLia

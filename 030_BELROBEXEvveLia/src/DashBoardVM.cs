@@ -18,7 +18,6 @@ using DevExpress.Xpf.Core;
 using GalaSoft.MvvmLight.Command;
 using BELROBEX.Alarms;
 using BELROBEX.Common;
-using BELROBEX.Common.Endpoints;
 using BELROBEX.Common.Security;
 using BELROBEX.Common.Util;
 using BELROBEX.CommonDatabaseAccess;
@@ -28,7 +27,6 @@ using BELROBEX.GUIModel;
 using BELROBEX.IocContainer;
 using BELROBEX.UserManagement;
 using BELROBEX.TxcareFeatureToggles;
-using GuiModel.DataAccess;
 using BELROBEX.CodeGeneration.GenericDeviceGeneration;
 using SubscriptionProfile = BELROBEX.GUIModel.SubscriptionProfile;
 
@@ -3009,9 +3007,9 @@ namespace BELROBEX.EvveLia
         {
             if (!Statics.ItsIModelIsNull)
             {
-                Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.NotifyOnElementChange, this);
-                Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.NotifyOnElementDeleted, this);
-                Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.NotifyOnElementAdded, this);
+                Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.ConfiguredModel, this);
+                Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.ConfiguredLinks, this);
+                Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.ncElements, this);
             }
         }
 
@@ -3020,9 +3018,9 @@ namespace BELROBEX.EvveLia
         {
             if (!Statics.ItsIModelIsNull)
             {
-                Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.NotifyOnElementChange, this);
-                Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.NotifyOnElementDeleted, this);
-                Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.NotifyOnElementAdded, this);
+                Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.ConfiguredModel, this);
+                Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.ConfiguredLinks, this);
+                Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.ncElements, this);
             }
         }
 

@@ -2,13 +2,10 @@ using System.Collections.Generic;
 using GalaSoft.MvvmLight.Command;
 using BELROBEX.CommonDatabase;
 using BELROBEX.GUIModel;
-using BELROBEX.GUIModel.Translation;
 using BELROBEX.GuiRD;
-using BELROBEX.Resources;
 using BELROBEX.UserManagement;
 using System.Windows.Input;
 using System.Collections.ObjectModel;
-using BELROBEX.GuiTranslation;
 using BELROBEX.Common;
 
 namespace BELROBEX.EvveLia

@@ -15,7 +15,6 @@ using System.Reflection;
 using BELROBEX.GuiRD;
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
-using BELROBEX.Common.Interfaces;
 using BELROBEX.GUIModel;
 using BELROBEX.CommonDatabase;
 

@@ -1,12 +1,5 @@
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
-using BELROBEX.GuiCommon;
-using BELROBEX.GuiCommon.Events;
-using BELROBEX.GuiCommon.Networkconfigurator;
-using BELROBEX.GuiModel.Networkmodel;
-using BELROBEX.EvveLia.DataService;
-using BELROBEX.GuiResources;
-using BELROBEX.GuiTranslation;
 using System;
 using System.Net.Sockets;
 using System.Windows;

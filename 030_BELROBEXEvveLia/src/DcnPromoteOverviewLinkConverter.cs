@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Windows.Data;
-using DCNVM;
 
 namespace BELROBEX.EvveLia {
   /// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Windows.Data;
 using System.Windows.Media;
-using DCNVM;
 using BELROBEX.GuiRD;
 
 namespace BELROBEX.EvveLia {

@@ -1,4 +1,3 @@
-using BELROBEX.AllAddress;
 using BELROBEX.Common;
 using BELROBEX.GuiRD;
 using yWorks.yFiles.UI.Drawing;

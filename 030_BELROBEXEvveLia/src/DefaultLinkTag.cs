@@ -1,5 +1,4 @@
 using BELROBEX.GUIModel;
-using BELROBEX.EvveLia.Tools;
 using BELROBEX.GuiRD;
 using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
 using System.Collections.Generic;

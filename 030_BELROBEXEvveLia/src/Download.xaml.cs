@@ -1,6 +1,5 @@
 using System;
 using BELROBEX.Common;
-using BELROBEX.EvveLia.View.MiniApps;
 using BELROBEX.EvveLia.View.Base;
 using System.ComponentModel;
 using System.Windows;

@@ -1,9 +1,6 @@
-using GUIResources.TreeListView;
 using BELROBEX.Common;
-using BELROBEX.Common.Service;
 using BELROBEX.GUIModel;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiRD.HelperClass;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -897,8 +897,8 @@ namespace BELROBEX.EvveLia
         }
         public void Subscribe()
         {
-            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.Node_Equipment, this);
-            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.Backup, this);
+            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.ConfiguredModel, this);
+            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.MeasuredModel, this);
         }
         public void UnSubscribe()
         {
@@ -907,8 +907,8 @@ namespace BELROBEX.EvveLia
             {
                 prop.Dispose();
             }
-            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.Node_Equipment, this);
-            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.Backup, this);
+            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.ConfiguredModel, this);
+            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.MeasuredModel, this);
         }
 
         public void AddLogLine(string time, string user, string address, string text)

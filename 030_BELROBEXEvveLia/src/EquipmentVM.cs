@@ -2272,9 +2272,9 @@ namespace BELROBEX.EvveLia
         public void Subscribe()
         {
             Logging.Write(KnownTracer.GUI, TracingLevel.Information, "EQ Miniapp: Subscribing begin");
-            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.Telecom, this);
-            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.System, this);
-            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.Gui, this);
+            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.ConfiguredModel, this);
+            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.MeasuredModel, this);
+            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.ncElements, this);
             Statics.ItsIModel.SubscribeStateChanges(this);
             Statics.ItsIModel.SubscribeNmStateChanges(this);
             Logging.Write(KnownTracer.GUI, TracingLevel.Information, "EQ Miniapp: Subscribing end");
@@ -2283,9 +2283,9 @@ namespace BELROBEX.EvveLia
         public void UnSubscribe()
         {
             Logging.Write(KnownTracer.GUI, TracingLevel.Information, "EQ Miniapp: Unsubscribing begin");
-            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.Telecom, this);
-            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.System, this);
-            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.Gui, this);
+            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.ConfiguredModel, this);
+            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.MeasuredModel, this);
+            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.ncElements, this);
             Statics.ItsIModel.UnsubscribeStateChanges(this);
             Statics.ItsIModel.UnsubscribeNmStateChanges(this);
             Logging.Write(KnownTracer.GUI, TracingLevel.Information, "EQ Miniapp: Unsubscribing end");

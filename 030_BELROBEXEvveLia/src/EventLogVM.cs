@@ -19,7 +19,6 @@ namespace BELROBEX.EvveLia
 
     using GuiRD;
 
-    using GuiTranslation;
 
     using BELROBEX.GuiRD;
 

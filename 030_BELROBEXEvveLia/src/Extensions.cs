@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using BELROBEX.Alarms;
 using BELROBEX.GuiRD;
-using BELROBEX.Logging;
 
 namespace BELROBEX.EvveLia
 {

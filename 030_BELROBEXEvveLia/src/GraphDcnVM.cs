@@ -3,7 +3,7 @@ using yWorks.yFiles.UI.Model;
 
 using BELROBEX.Common;
 using BELROBEX.GUIModel;
-using BELROBEX.GUIModel.DllInfo;
+using static BELROBEX.GUIModel.DllInfo;
 
 namespace BELROBEX.EvveLia
 {
@@ -13,7 +13,7 @@ namespace BELROBEX.EvveLia
     public class GraphDcnVM : MyGraphBaseVM
     {
         public GraphDcnVM()
-            : base(EnumInfoFor.ConfiguratorDataProvider, false, false)
+            : base(EnumInfoFor.eDcn, false, false)
         {
             ItsGraphVM.GetDecorator().NodeDecorator.ReshapeHandleProviderDecorator.SetImplementation(new NoReshapeHandleProvider());
         }

@@ -3,7 +3,7 @@ using yWorks.yFiles.UI.Model;
 
 using BELROBEX.Common;
 using BELROBEX.GUIModel;
-using BELROBEX.GUIModel.DllInfo;
+using static BELROBEX.GUIModel.DllInfo;
 using System;
 
 namespace BELROBEX.EvveLia
@@ -15,7 +15,7 @@ namespace BELROBEX.EvveLia
     public class GraphDefaultLayerVM : MyGraphBaseVM, IGraphDefaultLayer
     {
         public GraphDefaultLayerVM(bool foldingEnabled = false)
-            : base(EnumInfoFor.ConfiguratorGraphDefautLayer
+            : base(EnumInfoFor.eLayered
                   , foldingEnabled, false)
         {
             this.EdgesInFront = true;

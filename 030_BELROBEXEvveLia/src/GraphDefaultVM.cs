@@ -4,7 +4,7 @@ using yWorks.yFiles.UI.Model;
 
 using BELROBEX.Common;
 using BELROBEX.GUIModel;
-using BELROBEX.GUIModel.DllInfo;
+using static BELROBEX.GUIModel.DllInfo;
 using System;
 
 namespace BELROBEX.EvveLia
@@ -15,7 +15,7 @@ namespace BELROBEX.EvveLia
     public class GraphDefaultVM : MyGraphBaseVM
     {
         public GraphDefaultVM(bool foldingEnabled = false, bool undoEnabled = false)
-            : base(EnumInfoFor.ConfiguratorGraphDefaut, foldingEnabled, undoEnabled)
+            : base(EnumInfoFor.eDefaultEnabled, foldingEnabled, undoEnabled)
         {
             ItsGraphVM.GetDecorator().NodeDecorator.ReshapeHandleProviderDecorator.SetImplementation(new NoReshapeHandleProvider());
         }

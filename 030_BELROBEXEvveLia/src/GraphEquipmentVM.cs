@@ -3,7 +3,7 @@ using yWorks.yFiles.UI.Model;
 
 using BELROBEX.Common;
 using BELROBEX.GUIModel;
-using BELROBEX.GUIModel.DllInfo;
+using static BELROBEX.GUIModel.DllInfo;
 
 namespace BELROBEX.EvveLia
 {
@@ -14,7 +14,7 @@ namespace BELROBEX.EvveLia
     public class GraphEquipmentVM : MyGraphBaseVM
     {
         public GraphEquipmentVM()
-            : base(EnumInfoFor.GraphEquipment, false, false)
+            : base(EnumInfoFor.eEquipmentConfig, false, false)
         {
             // group nodes are not automatically resized
             this.AutoAdjustGroupNodeBounds = false;

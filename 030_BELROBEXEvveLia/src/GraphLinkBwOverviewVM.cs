@@ -3,7 +3,7 @@ using yWorks.yFiles.UI.Model;
 
 using BELROBEX.Common;
 using BELROBEX.GUIModel;
-using BELROBEX.GUIModel.DllInfo;
+using static BELROBEX.GUIModel.DllInfo;
 
 namespace BELROBEX.EvveLia
 {
@@ -13,7 +13,7 @@ namespace BELROBEX.EvveLia
     public class GraphLinkBwOverviewVM : MyGraphBaseVM
     {
         public GraphLinkBwOverviewVM()
-            : base(EnumInfoFor.GraphLinkBwOverview, false, false)
+            : base(EnumInfoFor.eBandwidthOverview, false, false)
         {
             this.EdgesInFront = true;
 

@@ -5,8 +5,6 @@ using System.Windows.Media;
 using BELROBEX.Common;
 using BELROBEX.GUIModel;
 using BELROBEX.GuiRD;
-using BELROBEX.IConfigurationDatabaseAccess;
-using BELROBEX.ICommonDataBase.DBClassesLite;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using yWorks.Canvas.Geometry.Structs;
 using yWorks.Canvas.Model;
@@ -34,7 +32,7 @@ namespace BELROBEX.EvveLia
 		/// </summary>
 		private IMapper<INode, INodePlacer> nodePlacerMap;
 
-		public GraphNetworkDetailVM() : base(DllInfo.EnumInfoFor.NetworkConfigurator, false, false)
+		public GraphNetworkDetailVM() : base(DllInfo.EnumInfoFor.eNetworkDetail, false, false)
 		{
 			detailLayouter = new ServiceDetailLayouter();
 
@@ -729,7 +727,7 @@ namespace BELROBEX.EvveLia
 			if (!Statics.ItsIModel.GetDllInfoForType(port0.ElementType, ref port0DllInfo))
 				return false;
 			// The link's edge style comes from the first port's type only.
-			var defaultData0 = port0DllInfo.GetConfigInfo(DllInfo.EnumInfoFor.NetworkConfigurator) as IDefaultData;
+			var defaultData0 = port0DllInfo.GetConfigInfo(DllInfo.EnumInfoFor.eNetworkDetail) as IDefaultData;
 			var tagSource = new ModelItemTag(link) { ItsName = "LinkSource" };
 			var tagTarget = new ModelItemTag(link) { ItsName = "LinkTarget" };
 			sourceNodeView = ItsGraphVM.CreateNode(new RectD(0, 0, 45, 90), sourceNodeStyle, tagSource);

@@ -5,12 +5,9 @@ using System.Windows.Media;
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
 using BELROBEX.GUIModel;
-using BELROBEX.GuiNdacResources.Monitoring;
 using BELROBEX.GuiRD;
-using BELROBEX.NetworkConfigurator.ProtocolWizard;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
-using BELROBEX.NetworkConfigurator.UserControls.Graph.MyGraph;
 using yWorks.Canvas.Geometry.Structs;
 using yWorks.Canvas.Input;
 using yWorks.Canvas.Model;
@@ -56,7 +53,7 @@ namespace BELROBEX.EvveLia
 		private readonly Dictionary<ElementPair, INode> portsInGraph = new Dictionary<ElementPair, INode>();
 
 		public GraphNetworkLayerVM(bool foldingEnabled = false)
-			: base(DllInfo.EnumInfoFor.NetworkConfigurator, foldingEnabled)
+			: base(DllInfo.EnumInfoFor.eNetworkConnection, foldingEnabled)
 		{
 			EdgesInFront = true;
 			// Nodes in this view cannot be resized interactively.

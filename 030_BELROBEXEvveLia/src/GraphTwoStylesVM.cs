@@ -2,7 +2,7 @@ namespace BELROBEX.EvveLia
 {
     using BELROBEX.Common;
     using BELROBEX.GUIModel;
-    using BELROBEX.GUIModel.DllInfo;
+    using static BELROBEX.GUIModel.DllInfo;
     using BELROBEX.GuiRD;
     using System;
     using System.Collections.Generic;
@@ -52,7 +52,7 @@ namespace BELROBEX.EvveLia
         /// Konstruktor ohne Übergabe vom GraphControl des Bezugs-GraphVMs, für den separaten View, dieser muss erstellt werden
         /// </summary>
         public GraphTwoStylesVM()
-            : base(EnumInfoFor.eGUIGraph, false, false)
+            : base(EnumInfoFor.eTwoStyles, false, false)
         {
             // Nodes get no reshape handles, so the user cannot resize the size that the two styles
             // set.

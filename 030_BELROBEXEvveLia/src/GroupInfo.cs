@@ -2,13 +2,10 @@ namespace BELROBEX.EvveLia
 {
     using System.Windows.Media.Imaging;
 
-    using GuiTranslation;
 
     using BELROBEX.ConfigurationDatabaseAccess;
     using BELROBEX.GUIModel;
     using BELROBEX.GuiRD;
-    using BELROBEX.INtegratedBasicSoftware;
-    using BELROBEX.INtegratedBasicSoftware.CLINodeConfigData;
 
     using yWorks.Drawing;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Media;
-using BELROBEX.GuiModel.TreeDataProvider;
 using yWorks.Canvas;
 using yWorks.Canvas.Drawing;
 using yWorks.Canvas.Geometry.Structs;

@@ -6,11 +6,8 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Threading;
 using DevExpress.Xpf.Bars;
-using GuiModel;
 using BELROBEX.Common;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiRD.CommonObjects;
-using BELROBEX.GuiRD.RowTags;
 using BELROBEX.GUIModel;
 
 // ReSharper disable once CheckNamespace

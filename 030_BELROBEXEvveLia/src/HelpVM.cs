@@ -7,8 +7,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using DevExpress.Xpf.Core;
-using iTextSharp.text;
-using iTextSharp.text.pdf;
 using BELROBEX.Common;
 using BELROBEX.GuiRD;
 using BELROBEX.GuiRD.Common;

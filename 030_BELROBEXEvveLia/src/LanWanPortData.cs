@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using System.Windows.Input;
 using BELROBEX.Common;
-using BELROBEX.Common.NetworkConfigurator;
 using BELROBEX.GuiRD;
 using BELROBEX.GUIModel;
-using BELROBEX.GUIModel.Network;
 
 namespace BELROBEX.EvveLia
 {

@@ -1,7 +1,6 @@
 using BELROBEX.GuiRD;
 using BELROBEX.GUIModel;
 using BELROBEX.Common;
-using BELROBEX.GUIModel.Ethernet;
 
 namespace BELROBEX.EvveLia
 {

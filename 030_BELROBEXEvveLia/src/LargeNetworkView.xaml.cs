@@ -9,10 +9,8 @@ using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 using BELROBEX.Common;
-using BELROBEX.GuiModel;
 using BELROBEX.GUIModel;
 using BELROBEX.EvveLia.ViewModel;
-using BELROBEX.EvveLia.ViewModel.LargeNetworkMiniApp;
 
 namespace BELROBEX.EvveLia
 {

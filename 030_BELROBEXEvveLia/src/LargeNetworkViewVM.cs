@@ -10,7 +10,6 @@ using BELROBEX.Common;
 using BELROBEX.GUIModel;
 using BELROBEX.EvveLia.ViewModel.HelperClasses.Navigation;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiRD.Forms;
 using yWorks.yFiles.UI.Model;
 
 namespace BELROBEX.EvveLia
@@ -508,10 +507,10 @@ namespace BELROBEX.EvveLia
         public void Subscribe()
         {
             Logging.Write(KnownTracer.GUI, TracingLevel.Information, @"NW Miniapp: Subscribing begin");
-            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.ModelProfile, this);
-            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.AlarmProfile, this);
-            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.NceHMAProfile, this);
-            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.PANetworkServiceArea, this);
+            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.ConfiguredModel, this);
+            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.nmElements, this);
+            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.ncElements, this);
+            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.ConfiguredLinks, this);
             Statics.ItsIModel.SubscribeStateChanges(this);
             Statics.ItsIModel.SubscribeNmStateChanges(this);
             Logging.Write(KnownTracer.GUI, TracingLevel.Information, @"NW Miniapp: Subscribing end");
@@ -524,10 +523,10 @@ namespace BELROBEX.EvveLia
         {
             Logging.Write(KnownTracer.GUI, TracingLevel.Information, @"NW Miniapp: Unsubscribing begin");
 
-            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.ModelProfile, this);
-            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.AlarmProfile, this);
-            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.NceHMAProfile, this);
-            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.PANetworkServiceArea, this);
+            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.ConfiguredModel, this);
+            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.nmElements, this);
+            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.ncElements, this);
+            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.ConfiguredLinks, this);
             Statics.ItsIModel.UnsubscribeStateChanges(this);
             Statics.ItsIModel.UnsubscribeNmStateChanges(this);
             Logging.Write(KnownTracer.GUI, TracingLevel.Information, @"NW Miniapp: Unsubscribing end");

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using BELROBEX.Common;
 using BELROBEX.GUIModel;
-using BELROBEX.GUIResources;
 using BELROBEX.GuiRD;
 using yWorks.Canvas.Model;
 using yWorks.Support;

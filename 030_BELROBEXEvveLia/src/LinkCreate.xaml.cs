@@ -44,6 +44,7 @@ namespace BELROBEX.EvveLia
             // Null clears the application-wide cursor override, so each element shows its own
             // cursor again.
             Mouse.OverrideCursor = null;
+            (DataContext as GuiRD.BaseControl)?.ViewShown();
         }
     }
 }

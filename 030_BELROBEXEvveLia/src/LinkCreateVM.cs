@@ -1201,15 +1201,15 @@ namespace BELROBEX.EvveLia
 
         public void Subscribe()
         {
-            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.Global, this);
-            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.NodeTree, this);
+            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.ConfiguredModel, this);
+            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.ConfiguredLinks, this);
             Statics.ItsIModel.SubscribeStateChanges(this);
         }
 
         public void UnSubscribe()
         {
-            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.Global, this);
-            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.NodeTree, this);
+            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.ConfiguredModel, this);
+            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.ConfiguredLinks, this);
             Statics.ItsIModel.UnsubscribeStateChanges(this);
         }
 

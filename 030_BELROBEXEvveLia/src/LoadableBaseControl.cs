@@ -9,9 +9,7 @@ namespace BELROBEX.EvveLia
 
     using BELROBEX.Common;
     using BELROBEX.GUIModel;
-    using BELROBEX.GUIModel.ConfigurationWizard;
     using BELROBEX.GuiRD;
-    using BELROBEX.Helper;
     using BELROBEX.UserFeedback;
 
     public class LoadableBaseControl : BaseControl

@@ -4,8 +4,6 @@ using Common=BELROBEX.Common;
 using BELROBEX.GuiRD;
 using GuiRD=BELROBEX.GuiRD;
 using BELROBEX.GUIModel;
-using BELROBEX.GUIModelConnector;
-using BELROBEX.GUITranslation;
 using System.Linq;
 using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
 

@@ -1,6 +1,4 @@
 using DevExpress.Xpf.Bars;
-using BELROBEX.GuiModel.Tools;
-using BELROBEX.GuiModel.Tools.ViewModel;
 using BELROBEX.EvveLia.View.Base;
 using System.Windows.Controls;
 

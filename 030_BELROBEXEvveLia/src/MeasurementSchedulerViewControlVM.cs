@@ -2,13 +2,10 @@ using GalaSoft.MvvmLight;
 using BELROBEX.Common;
 using BELROBEX.CommonDatabase;
 using BELROBEX.GUIModel;
-using BELROBEX.GUIModel.Translation;
 using BELROBEX.GuiRD;
-using BELROBEX.Resources;
 using BELROBEX.UserManagement;
 using System.Collections.ObjectModel;
 using DevExpress.Utils;
-using BELROBEX.CommonAlarmServerInterfaces;
 
 namespace BELROBEX.EvveLia
 {

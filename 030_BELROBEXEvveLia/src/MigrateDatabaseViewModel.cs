@@ -6,9 +6,7 @@ using GalaSoft.MvvmLight.Command;
 using BELROBEX.Common;
 using BELROBEX.CommonDatabase;
 using BELROBEX.GUIModel;
-using BELROBEX.GUIModel.Translation;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiTranslation;
 using BELROBEX.UserManagement;
 
 namespace BELROBEX.EvveLia

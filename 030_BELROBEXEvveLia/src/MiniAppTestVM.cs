@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Threading;
 using BELROBEX.Common;
-using BELROBEX.COMMON.ErrorCodes;
 using BELROBEX.GUIModel;
 using BELROBEX.GuiRD;
 using yWorks.Canvas;

@@ -11,7 +11,6 @@ namespace BELROBEX.EvveLia
     using DevExpress.Xpf.Core;
     using GuiRD;
     using GUIModel;
-    using GuiTranslation;
     using System.Threading;
 
     /// <summary>

@@ -1,6 +1,5 @@
 using BELROBEX.Common;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiUserMgmt.VMs;
 using BELROBEX.GUIModel;
 using BELROBEX.UserManagement;
 using System;

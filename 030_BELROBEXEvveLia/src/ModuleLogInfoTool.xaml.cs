@@ -1,7 +1,4 @@
 using DevExpress.Xpf.Core;
-using GuiModels.General;
-using BELROBEX.GuiModel.Tools;
-using BELROBEX.GuiModel.Tools.ViewModel;
 using System.Windows;
 using System.Windows.Controls;
 

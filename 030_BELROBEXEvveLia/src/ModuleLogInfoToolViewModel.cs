@@ -409,8 +409,8 @@ namespace BELROBEX.EvveLia
 
             // Both layout and add/remove profiles are subscribed, along with state changes.
             // UnSubscribe must mirror all three calls.
-            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.FullLayout, this);
-            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.AddRemove, this);
+            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.ConfiguredModel, this);
+            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.Logging, this);
 
             Statics.ItsIModel.SubscribeStateChanges(this);
         }
@@ -420,8 +420,8 @@ namespace BELROBEX.EvveLia
             if (Statics.ItsIModelIsNull)
                 return;
 
-            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.FullLayout, this);
-            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.AddRemove, this);
+            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.ConfiguredModel, this);
+            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.Logging, this);
             Statics.ItsIModel.UnsubscribeStateChanges(this);
         }
 

@@ -13,10 +13,8 @@ using DevExpress.Xpf.Core;
 using GalaSoft.MvvmLight.Command;
 using BELROBEX.Common;
 using BELROBEX.GUIModel;
-using BELROBEX.GUIModel.ElementFactory;
 using BELROBEX.EvveLia;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiRD.ModelHandler;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
 using yWorks.Canvas;
@@ -382,7 +380,7 @@ namespace BELROBEX.EvveLia
 
         #region == Constructors ===============================================================
 
-        public MyGraphBaseVM(BELROBEX.GUIModel.DllInfo.EnumInfoFor infoFor = BELROBEX.GUIModel.DllInfo.EnumInfoFor.Ndac, bool foldingEnabled = false, bool undoEnabled = false)
+        public MyGraphBaseVM(BELROBEX.GUIModel.DllInfo.EnumInfoFor infoFor = BELROBEX.GUIModel.DllInfo.EnumInfoFor.eDefaultEnabled, bool foldingEnabled = false, bool undoEnabled = false)
         {
             NodeTagMapping = new TagOwnerMapper<INode, ModelItemTag>();
             NodeTagOwnerMapping = new DictionaryMapper<ModelItemTag, INode>();

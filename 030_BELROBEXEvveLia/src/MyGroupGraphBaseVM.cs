@@ -55,7 +55,7 @@ namespace BELROBEX.EvveLia
         protected Dictionary<IElement, INode> HierarchyLinkNodes { get; } = new Dictionary<IElement, INode>();
 
         #endregion
-        public MyGroupGraphBaseVM(GroupNode group, DllInfo.EnumInfoFor infoFor = DllInfo.EnumInfoFor.GROUP, bool foldingEnabled = false, bool undoEnabled = false) : base(infoFor, foldingEnabled, undoEnabled)
+        public MyGroupGraphBaseVM(GroupNode group, DllInfo.EnumInfoFor infoFor = DllInfo.EnumInfoFor.eConfigLayout, bool foldingEnabled = false, bool undoEnabled = false) : base(infoFor, foldingEnabled, undoEnabled)
         {
             Group = group;
         }

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Controls;
 using BELROBEX.Common;
 using BELROBEX.GUIModel;
-using BELROBEX.EvveLia.Controls;
 using yWorks.Canvas.Geometry.Structs;
 using yWorks.Canvas.Model;
 using yWorks.Support;

@@ -1,6 +1,5 @@
-using Common;
+using BELROBEX.Common;
 using BELROBEX.GuiRD;
-using BELROBEX.GUIModel.NodeElements.Node;
 using System;
 using System.Collections.Generic;
 using System.Windows;

@@ -1,6 +1,6 @@
 using DevExpress.Xpf.Core;
 using GalaSoft.MvvmLight.Command;
-using NetworkConfigurator;
+using BELROBEX.NetworkConfigurator;
 using BELROBEX.Common;
 using BELROBEX.GUIModel;
 using BELROBEX.EvveLia.ViewModel.HelperClasses;
@@ -2348,10 +2348,10 @@ namespace BELROBEX.EvveLia
         {
             Logging.Write(KnownTracer.Application, TracingLevel.Debug,
                 "NW Miniapp: Subscribing begin");
-            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.Object, this);
-            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.Attributes, this);
-            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.Links, this);
-            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.HostState, this);
+            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.ConfiguredModel, this);
+            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.ncElements, this);
+            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.ConfiguredLinks, this);
+            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.nmElements, this);
             Statics.ItsIModel.SubscribeStateChanges(this);
             Statics.ItsIModel.SubscribeNmStateChanges(this);
 			
@@ -2363,10 +2363,10 @@ namespace BELROBEX.EvveLia
         {
             Logging.Write(KnownTracer.Application, TracingLevel.Debug,
                 "NW Miniapp: Unsubscribing begin");
-            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.Object, this);
-            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.Attributes, this);
-            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.Links, this);
-            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.HostState, this);
+            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.ConfiguredModel, this);
+            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.ncElements, this);
+            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.ConfiguredLinks, this);
+            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.nmElements, this);
             Statics.ItsIModel.UnsubscribeStateChanges(this);
             Statics.ItsIModel.UnsubscribeNmStateChanges(this);
 			

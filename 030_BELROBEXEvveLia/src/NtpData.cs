@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Input;
 using BELROBEX.Common;
-using BELROBEX.Common.NetworkConfigurator;
 using BELROBEX.GuiRD;
 using BELROBEX.GUIModel;
-using BELROBEX.GUIModel.Network;
 
 namespace BELROBEX.EvveLia
 {

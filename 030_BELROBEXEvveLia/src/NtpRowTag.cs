@@ -1,8 +1,6 @@
 using BELROBEX.GuiRD;
 using BELROBEX.GUIModel;
-using BELROBEX.GUIModel.Network;
 using BELROBEX.Common;
-using BELROBEX.GUIModel.Ethernet;
 
 namespace BELROBEX.EvveLia
 {

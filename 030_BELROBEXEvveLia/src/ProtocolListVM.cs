@@ -599,13 +599,13 @@ namespace BELROBEX.EvveLia
 
         public void Subscribe()
         {
-            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.ViewProtocolTypes, this);
+            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.ncElements, this);
             Statics.ItsIModel.SubscribeStateChanges(this);
         }
 
         public void UnSubscribe()
         {
-            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.ViewProtocolTypes, this);
+            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.ncElements, this);
             Statics.ItsIModel.UnsubscribeStateChanges(this);
         }
 

@@ -1,14 +1,11 @@
 using System.Windows;
 using System.Windows.Controls;
-using BELROBEX.GuiRDCommunication.Communication;
 using DevExpress.Xpf.Grid;
-using BELROBEX.ErrorCodes;
 using DevExpress.Xpf.Charts;
 using DevExpress.Mvvm.UI;
 
 using DevExpress.Mvvm.GridSupport;
 using DevExpress.Xpf.Editors;
-using BELROBEX.EvveLia.ViewModel.LargeNetworkMiniApp;
 using DevExpress.Xpf.Bars;
 using BELROBEX.EvveLia.View.Base;
 

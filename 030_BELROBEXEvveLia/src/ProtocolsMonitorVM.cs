@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Threading;
 using GalaSoft.MvvmLight.Command;
-using BELROBEX.GUIResources.GuiControls;
 
 
 

@@ -8,7 +8,6 @@ using GalaSoft.MvvmLight.Command;
 using BELROBEX.Common;
 using BELROBEX.GUIModel;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiResources;
 using yWorks.Canvas;
 using yWorks.Canvas.Input;
 
@@ -297,7 +296,7 @@ namespace BELROBEX.EvveLia
         /// </summary>
         private void OnProtocolTypeSelected(object sender, ProtocolTypeSelectedEventArgs protocolTypeSelectedEventArgs)
         {
-            CanCreateProtocol = protocolTypeSelectedEventArgs.SelectedProtocolType != null;
+            CanCreateProtocol = protocolTypeSelectedEventArgs.ProtocolType != null;
 
             MyGraphBase.RemoveGraphModel();
             PropertiesControl = null;
@@ -309,9 +308,9 @@ namespace BELROBEX.EvveLia
 
             CleanGraphEvents();        
 
-            if (protocolTypeSelectedEventArgs.SelectedProtocolType != null)
+            if (protocolTypeSelectedEventArgs.ProtocolType != null)
             {
-                MiniAppInfo = GUIModel.Statics.ItsIModel.GuiWizardFactory.FindWizardsByElementType(protocolTypeSelectedEventArgs.SelectedProtocolType.ElementShortName).GetWizardInfo() as ProtocolWizardToMiniAppInfo;
+                MiniAppInfo = GUIModel.Statics.ItsIModel.GuiWizardFactory.FindWizardsByElementType(protocolTypeSelectedEventArgs.ProtocolType.ElementShortName).GetWizardInfo() as ProtocolWizardToMiniAppInfo;
 
                 if (MiniAppInfo != null)
                 {
@@ -396,7 +395,7 @@ namespace BELROBEX.EvveLia
 
         private void OnProtocolSelected(object sender, ProtocolSelectedEventArgs protocolSelectedEventArgs)
         {
-            ShowProtocolData(protocolSelectedEventArgs.SelectedProtocol);
+            ShowProtocolData(protocolSelectedEventArgs.Protocol);
         }
 
         private void Init()

@@ -1,7 +1,5 @@
 using System;
-using BELROBEX.Common.Commands;
 using BELROBEX.GuiRD;
-using BELROBEX.GUIModel.Ethernet;
 using BELROBEX.NetworkConfigurator.Service;
 
 namespace BELROBEX.EvveLia

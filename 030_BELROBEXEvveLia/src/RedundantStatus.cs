@@ -1,4 +1,3 @@
-using BELROBEX.GuiModel.Models.Base;
 
 namespace BELROBEX.EvveLia
 {

@@ -3,7 +3,6 @@ namespace BELROBEX.EvveLia
     using System.Collections.Generic;
     using System.Linq;
 
-    using Microsoft.Practices.Unity.Utility;
 
     using yWorks.yFiles.Algorithms;
     using yWorks.yFiles.Algorithms.Geometry;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using BELROBEX.Common;
 using BELROBEX.GUIModel;
 using BELROBEX.GuiRD;
@@ -90,6 +91,14 @@ namespace BELROBEX.EvveLia
                 FirstPortName = FirstPort?.ToString();
                 SecondPortName = SecondPort?.ToString();
             }
+        }
+
+        /// <summary>
+        /// A pair of ports has no children to expand.
+        /// </summary>
+        public override bool GetChildrenOnExpand(ref List<ElementRowTagWithExtra> children)
+        {
+            return false;
         }
     }
 }

@@ -1,5 +1,4 @@
 using BELROBEX.GuiRD;
-using BELROBEX.GuiRD.TableView.Controller;
 using System.Windows.Input;
 
 namespace BELROBEX.EvveLia

@@ -1,5 +1,4 @@
 using BELROBEX.GuiRD;
-using BELROBEX.GuiRD.TableView.Controller;
 
 namespace BELROBEX.EvveLia
 {

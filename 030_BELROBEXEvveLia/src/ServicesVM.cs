@@ -12,16 +12,10 @@ using System.Windows.Controls.Primitives;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using BELROBEX.Common;
-using BELROBEX.Common.Data;
-using BELROBEX.Common.File.Globals;
-using BELROBEX.Common.GlobalData;
 using BELROBEX.EvveLia.ViewModel.HelperClasses;
 using BELROBEX.GuiRD;
 using BELROBEX.GUIModel;
 using BELROBEX.EvveLia.View;
-using BELROBEX.EvveLia.View.NetworkConfigurator;
-using BELROBEX.GuiTranslation.File.Tags;
-using BELROBEX.NetworkConfigurator.AccessNetwork;
 using yWorks.Canvas;
 using yWorks.Canvas.Input;
 using yWorks.Canvas.Model;
@@ -31,14 +25,12 @@ using yWorks.yFiles.UI.Input;
 using yWorks.yFiles.UI.LabelModels;
 using yWorks.yFiles.UI.Model;
 using Connection = BELROBEX.GUIModel.Connection;
-using CustomLabelStyle = BELROBEX.EvveLia.ViewModel.HelperClasses.CustomLabelStyle;
 using Service = BELROBEX.GUIModel.Service;
-using BELROBEX.EvveLia.View.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using Extensions = BELROBEX.GUIModel.Extensions;
 using BELROBEX.NetworkConfigurator.Service;
 using yWorks.Canvas.Geometry.Structs;
-using BELROBEX.NetworkConfigurator.WanLink;
+using static BELROBEX.NetworkConfigurator.WanLink;
 using System.Windows.Threading;
 
 namespace BELROBEX.EvveLia
@@ -1297,16 +1289,16 @@ namespace BELROBEX.EvveLia
 
         public void Subscribe()
         {
-            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.SubscribeCalledByPlanningManager, this);
-            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.SubscribeCalledByUnlockElement, this);
-            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.SubscribeCalledByUX, this);
+            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.ncElements, this);
+            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.ConfiguredModel, this);
+            Statics.ItsIModel.SubscribeViewModel(SubscriptionProfile.ConfiguredLinks, this);
         }
 
         public void UnSubscribe()
         {
-            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.SubscribeCalledByPlanningManager, this);
-            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.SubscribeCalledByUnlockElement, this);
-            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.SubscribeCalledByUX, this);
+            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.ncElements, this);
+            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.ConfiguredModel, this);
+            Statics.ItsIModel.UnsubscribeViewModel(SubscriptionProfile.ConfiguredLinks, this);
         }
 
         #endregion

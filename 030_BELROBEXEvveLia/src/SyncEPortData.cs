@@ -4,8 +4,6 @@ using BELROBEX.Common;
 using BELROBEX.GuiRD;
 using GuiRD=BELROBEX.GuiRD;
 using BELROBEX.GUIModel;
-using BELROBEX.GUIModelConnector;
-using BELROBEX.GUITranslation;
 
 namespace BELROBEX.EvveLia
 {

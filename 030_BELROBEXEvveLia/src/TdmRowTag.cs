@@ -1,7 +1,6 @@
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiRD.TableView.Controller;
 
 namespace BELROBEX.EvveLia
 {

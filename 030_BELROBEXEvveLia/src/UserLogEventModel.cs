@@ -3,7 +3,6 @@ using GalaSoft.MvvmLight;
 using BELROBEX.Alarms;
 using BELROBEX.Common;
 using BELROBEX.GuiRD;
-using BELROBEX.Logging;
 
 namespace BELROBEX.EvveLia
 {

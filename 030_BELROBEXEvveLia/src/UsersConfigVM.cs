@@ -13,7 +13,7 @@ namespace BELROBEX.EvveLia
     using GalaSoft.MvvmLight.Command;
     using GuiRD;
     using GUIModel;
-    using WCFUserManagementClient;
+    using static WCFUserManagementClient;
 
     /// <summary>
     /// View model for the Users mini app: keeps a flat list of group rows followed by their user

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Resources;
-using BELROBEX.GuiModel.TreeDataProvider;
 using yWorks.Canvas;
 using yWorks.Canvas.Drawing;
 using yWorks.Canvas.Geometry.Structs;

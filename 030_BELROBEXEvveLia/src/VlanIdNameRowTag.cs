@@ -6,7 +6,7 @@ namespace BELROBEX.EvveLia
     /// <summary>
     /// Class which handles all interactions when using the GridMultiselectVlanRenderer in the NDAC GUI
     /// </summary>
-    public class VlanIdNameRowTag : GUIResources.TreeListView.StringRowTag
+    public class VlanIdNameRowTag : StringRowTag
     {
         #region Fields
 

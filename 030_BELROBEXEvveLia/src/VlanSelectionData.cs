@@ -1,6 +1,5 @@
 using BELROBEX.Common.Model;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiRD.HelperClass;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,5 @@
 using BELROBEX.Common.Model;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiRD.TableView.Controller;
 
 namespace BELROBEX.EvveLia
 {

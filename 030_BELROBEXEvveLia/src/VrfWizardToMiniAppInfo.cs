@@ -2,7 +2,6 @@ using GalaSoft.MvvmLight.Command;
 using BELROBEX.Common;
 using BELROBEX.GUIModel;
 using BELROBEX.GuiRD;
-using BELROBEX.NetworkConfigurator.VRFWizard;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;

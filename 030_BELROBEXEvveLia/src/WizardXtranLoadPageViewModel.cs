@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using IocContainer;
+using BELROBEX.IocContainer;
 using BELROBEX.Common;
 using BELROBEX.GUIModel;
 using BELROBEX.GuiRD;

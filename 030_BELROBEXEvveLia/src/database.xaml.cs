@@ -1,12 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
-using BELROBEX.EvveLia.ViewModel.Base;
 using BELROBEX.EvveLia.View.Base;
-using BELROBEX.EvveLia.Input;
-using BELROBEX.Common.Configuration.ConfigSettings;
-using ErrorCodesWCF;
 using BELROBEX.Common;
-using BELROBEX.EvveLia.ViewModel.Database;
 
 namespace BELROBEX.EvveLia
 {

@@ -265,6 +265,19 @@ namespace BELROBEX.GuiRD {
         /// <returns>True if control was loaded</returns>
         protected virtual bool Load(bool alreadyLoaded)
             => true;
+
+        /// <summary>
+        /// Called by the view once it is shown.
+        /// </summary>
+        public void ViewShown() {
+            OnViewShown();
+        }
+
+        /// <summary>
+        /// For controls that fit their content to the shown view.
+        /// </summary>
+        protected virtual void OnViewShown() {
+        }
         #endregion
 
     }

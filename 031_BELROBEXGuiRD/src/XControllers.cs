@@ -17,7 +17,9 @@ namespace BELROBEX.GuiRD
         eNdacNetworkMonitor,
         eNdacInventoryManager,
         eNdacLogServer,
-        eNdacSnmpNorthbound
+        eNdacSnmpNorthbound,
+        /// <summary>An element that no server holds (the configured root, a generic element).</summary>
+        Unknown
     }
 
     public enum EnumLedVisibility
@@ -108,7 +110,9 @@ namespace BELROBEX.GuiRD
         IEEE1588,
         HealthMonitorMemoryStatus,
         HealthMonitorCPUStatus,
-        HealthMonitorDiskStatus
+        HealthMonitorDiskStatus,
+        /// <summary>A row without counters (the row tags' default).</summary>
+        Undefined
     }
 
     /// <summary>

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using BELROBEX.Common;
 using BELROBEX.ConfigurationDatabaseAccess;
-using BELROBEX.ConfigurationDatabaseAccess.ConfigDbAccess;
+using static BELROBEX.ConfigurationDatabaseAccess.ConfigDbAccess;
 using BELROBEX.NetworkConfigurator;
 
 namespace BELROBEX.NetworkConfigurator
@@ -13,7 +13,7 @@ namespace BELROBEX.NetworkConfigurator
     public class ElementNcStub : ElementNc
     {
         internal ElementNcStub()
-            : base(PropertyHandlerType.ElementNcStub, false)
+            : base(PropertyHandlerType.NetworkElementPropertyHandler, false)
         {
         }
 

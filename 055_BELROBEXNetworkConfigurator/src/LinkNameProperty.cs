@@ -1,6 +1,6 @@
 using BELROBEX.Common;
+using BELROBEX.Common.Util;
 using BELROBEX.NetworkConfigurator.Interface;
-using BELROBEX.Common.ModelProperties;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
 
 

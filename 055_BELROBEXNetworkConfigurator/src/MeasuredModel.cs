@@ -7,7 +7,6 @@ using System.Linq;
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
 using BELROBEX.ConfigurationDatabaseAccess;
-using BELROBEX.NetworkConfigurator.Adapters;
 using BELROBEX.NetworkConfigurator.Connection;
 using BELROBEX.NetworkConfigurator.ExtensionMethods;
 using BELROBEX.NetworkConfigurator.Interface;
@@ -647,7 +646,7 @@ namespace BELROBEX.NetworkConfigurator
 
         private void UnregisterDomainEvent()
         {
-            DomainEvents.Unregister(this);
+            BELROBEX.Common.DomainEvents.Unregister(this);
         }
 
         public void PersistTimestamp(IConfigDbAccess database, int transactionId, ref MethodResult result)

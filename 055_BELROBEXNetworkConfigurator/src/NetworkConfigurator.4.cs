@@ -10,9 +10,7 @@ using BELROBEX.Common.Model;
 using BELROBEX.Common.Util;
 using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.IocContainer;
-using BELROBEX.PolymorphicActions;
 using BELROBEX.UserFeedback;
-using BELROBEX.ElementManager.ElementManagerFileProtocol;
 //
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
@@ -248,6 +246,20 @@ namespace BELROBEX.NetworkConfigurator
         {
             IVerification verification = Verification;
             verification.VerifyNetwork(newElements, ref result);
+        }
+
+        /// <summary>
+        /// Verifies the network again for elements a wizard changed (a node group conflict among
+        /// others); what the verification finds is logged, the change itself stands.
+        /// </summary>
+        public void ElementsChanged(IEnumerable<IElementNc> elements)
+        {
+            MethodResult result = MethodResult.OK;
+            PerformNetworkVerification(elements, ref result);
+            if (!result.Success)
+            {
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Warning, "Network verification after changing elements: {0}", result);
+            }
         }
 
         /// <summary>
@@ -637,7 +649,7 @@ namespace BELROBEX.NetworkConfigurator
                             // connected; any other error, or that error together with others,
                             // keeps the loop retrying.
                             if (1 == result.Errors.Count && result.HasError(ErrorCode.ErrorDomain.Wcf,
-                                                                            (int)ErrorCode.NetworkConfiguratorWcfModule.RemotedInterfaceMismatch))
+                                                                            (int)WCFErrorCode.RemotedInterfaceMismatch))
                             {
                                 // mismatch is OK. Method returns eventually.
                                 result = MethodResult.OK;

@@ -5,21 +5,18 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
-using IocContainer;
+using BELROBEX.IocContainer;
 using Microsoft.Practices.Unity;
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
 using BELROBEX.Common.Property;
 using BELROBEX.Common.Util;
 using BELROBEX.ConfigurationDatabaseAccess;
-using BELROBEX.ElementManagerAccess.IWCF;
 using BELROBEX.IWCF;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
-using BELROBEX.NetworkConfigurator.Ethernet;
 using BELROBEX.NetworkConfigurator.ExtensionMethods;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
-using BELROBEX.NetworkConfigurator.Layer3;
 using BELROBEX.NetworkConfigurator.Port;
 using BELROBEX.UserFeedback;
 using FrontPort = BELROBEX.NetworkConfigurator.Port.FrontPort;
@@ -388,7 +385,7 @@ namespace BELROBEX.NetworkConfigurator
                             getAffectedProtocols.AggregatedPorts = port.AggregatedPorts;
                             getAffectedProtocols.Port = ((IAddressable)port).Address;
                             getAffectedProtocols.AffectedProtocols = new List<string>();
-                            DomainEvents.Raise<DomaineventInterfaces.IDoesPortDeleteAffectExistingProtocols>(getAffectedProtocols);
+                            BELROBEX.Common.DomainEvents.Raise<DomaineventInterfaces.IDoesPortDeleteAffectExistingProtocols>(getAffectedProtocols);
                             affectedProtocols = getAffectedProtocols.AffectedProtocols;
                             port.Delete(Database, notificationId, ref result, aggregatedPorts);
 
@@ -476,7 +473,7 @@ namespace BELROBEX.NetworkConfigurator
 
                                 if (ncResult.Value.Success)
                                 {
-                                    var strippedScenario = ScenarioExtensions.WriteScenariosAndSubScenariosToFilesAndCreateStrippedScenario(ncResult);
+                                    var strippedScenario = IWCF.ScenarioExtensions.WriteScenariosAndSubScenariosToFilesAndCreateStrippedScenario(ncResult);
 
                                     if (ncResult.Key.StepsCount > 0 || !ncResult.Value.Success)
                                     {
@@ -534,8 +531,8 @@ namespace BELROBEX.NetworkConfigurator
 
         private void CleanupOldFiles()
         {
-            ScenarioExtensions.CleanupOldFiles();
-            ScenarioExtensions.DeleteAllFilesWithExtension("zip",".");
+            IWCF.ScenarioExtensions.CleanupOldFiles();
+            IWCF.ScenarioExtensions.DeleteAllFilesWithExtension("zip",".");
         }
 
         /// <summary>
@@ -562,7 +559,7 @@ namespace BELROBEX.NetworkConfigurator
 
         private static string GetNCScenarioFileNameForNode(Address nodeAddress)
         {
-            return ScenarioExtensions.GetScenarioFilenameFromElement(nodeAddress);
+            return IWCF.ScenarioExtensions.GetScenarioFilenameFromElement(nodeAddress);
         }
 
         public override ICollection<Address> SaveNodes(ICollection<Address> nodeAddresses, FeedbackData feedback, Cookie cookie, out MethodResult result)

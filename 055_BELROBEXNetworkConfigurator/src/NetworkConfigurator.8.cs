@@ -13,15 +13,10 @@ using BELROBEX.ElementManager;
 using BELROBEX.IocContainer;
 using BELROBEX.NetworkConfigurator.Connection;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
-using BELROBEX.NetworkConfigurator.Host;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator.SharedResourceManager;
-using BELROBEX.NetworkConfigurator.Validator;
-using BELROBEX.NetworkConfigurator.Validator.StaticAndAutomatic;
 using BELROBEX.NetworkConfigurator.Wizard;
-using BELROBEX.NetworkMonitor.IWCF;
-using BELROBEX.ObjectAlarmManagement.Interface;
 using BELROBEX.IWCF;
 
 namespace BELROBEX.NetworkConfigurator
@@ -135,7 +130,7 @@ namespace BELROBEX.NetworkConfigurator
                                         // mismatch raising still causes a rollback.
                                         success = true;
                                         RaiseConfigurationMismatch(mismatchNodes);
-                                        Util.Log2File.Write2FileWithTimestamp("DeleteConnection", Serialization.GetXMLSerializedValue(cloudAddress, new NetDataContractSerializer()), XtranTracingPath, WizardStepsDirectory, ".wdxml");
+                                        Common.Util.Log2File.Write2FileWithTimestamp("DeleteConnection", Serialization.GetXMLSerializedValue(cloudAddress, new NetDataContractSerializer()), XtranTracingPath, WizardStepsDirectory, ".wdxml");
                                     }
                                 }
                             }
@@ -420,7 +415,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
 
                 if(!noStepLogging)
-                    Util.Log2File.Write2FileWithTimestamp("DeleteService", Serialization.GetXMLSerializedValue(service.Address, new NetDataContractSerializer()), XtranTracingPath, WizardStepsDirectory, ".wdxml");
+                    Common.Util.Log2File.Write2FileWithTimestamp("DeleteService", Serialization.GetXMLSerializedValue(service.Address, new NetDataContractSerializer()), XtranTracingPath, WizardStepsDirectory, ".wdxml");
             }
 
             return modifiedNodeAddresses;

@@ -1,10 +1,9 @@
 namespace BELROBEX.NetworkConfigurator
 {
     using ConfigurationDatabaseAccess;
-    using ConfigurationDatabaseAccess.ConfigDbAccess;
+    using static ConfigurationDatabaseAccess.ConfigDbAccess;
     using BELROBEX.Common;
     using BELROBEX.Common.Model;
-    using BELROBEX.NetworkConfigurator.Configuration;
     using BELROBEX.NetworkConfigurator.Connection;
     using BELROBEX.NetworkConfigurator.Interface;
     using BELROBEX.NetworkConfigurator.PropertyContainer;
@@ -139,6 +138,22 @@ namespace BELROBEX.NetworkConfigurator
         public void UpdateVersionGuidElement()
         {
             //Hide the implementation of the interface IGuidProperties method UpdateVersionGuid
+        }
+
+        public Guid Guid
+        {
+            get { return ncElement.Guid; }
+            set { ncElement.Guid = value; }
+        }
+
+        public Guid VersionGuid
+        {
+            get { return ncElement.VersionGuid; }
+        }
+
+        public virtual void DoPostSerializationActions(ref MethodResult result)
+        {
+            this.ElementNcStub.DoPostSerializationActions(ref result);
         }
 
         public virtual Address Address

@@ -7,14 +7,11 @@ using System.Reflection;
 using BELROBEX.Common;
 using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.ElementManager;
-using BELROBEX.ElementManager.Constants;
-using BELROBEX.Error.Common;
 using BELROBEX.IocContainer;
 using BELROBEX.IWCF;
 using BELROBEX.NetworkConfigurator.DDMib;
 using BELROBEX.NetworkConfigurator.ExtensionMethods;
 using BELROBEX.NetworkConfigurator.Interface;
-using BELROBEX.NetworkConfigurator.Trace;
 using BELROBEX.Scenarios;
 
 namespace BELROBEX.NetworkConfigurator
@@ -166,7 +163,7 @@ namespace BELROBEX.NetworkConfigurator
 
             if (cleanupScenarioFiles)
             {
-                ScenarioExtensions.CleanupSubScenarioFilesForElement(NetworkElement.Address);
+                IWCF.ScenarioExtensions.CleanupSubScenarioFilesForElement(NetworkElement.Address);
             }
 
             IMeasuredModel model = GetMeasuredModel(ref result);
@@ -414,13 +411,13 @@ namespace BELROBEX.NetworkConfigurator
             IMeasuredModel model = null;
 
             ConnectionState.Values oldState = OwnerNode.ConnectionState;
-            if (oldState == ConnectionState.Values.Controlled)
+            if (oldState == ConnectionState.Values.Offline)
             {
                 result.AddErrorCode(new EMMethodResult(EMErrorCode.networkElementIsOffline,
                                                        ElementAddress));
                 return model;
             }
-            if (oldState != ConnectionState.Values.Connected)
+            if (oldState != ConnectionState.Values.Reachable)
             {
                 result.AddErrorCode(new EMMethodResult(EMErrorCode.unreachableNode,
                                                        ElementAddress));
@@ -671,7 +668,7 @@ namespace BELROBEX.NetworkConfigurator
             // Add step which updates the timestamp
             PropertyIdentifier propIdTs = ((ILoadableElementNC)NetworkElement).GetTimeStampPropertyIdentifier();
             GenericPropertyData<String> propGuid = new GenericPropertyData<string> { PropertyName = propIdTs.PropertyName, Value = measuredModel.Timestamp.ToString() };
-            subScenario.AddStep(new SetPropertyStep(NetworkElement.Address, propGuid));
+            subScenario.AddStep(new SetPropertyStep(NetworkElement.Address, propGuid, SetTo.SuppliedValue));
 
             scenario.AddSubScenario(subScenario);
 

@@ -7,17 +7,15 @@ using System.Collections.Concurrent;
 using System.ComponentModel;
 using System.Diagnostics;
 using Devart.Data.Linq.Monitoring;
-using Microsoft.Practices.ObjectBuilder2;
 using BELROBEX;
+using Microsoft.Practices.ObjectBuilder2;
 using BELROBEX.Common;
 using BELROBEX.Common.AppSettings;
 using BELROBEX.Common.Model;
 using BELROBEX.Common.Util;
 using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.ElementManager;
-using BELROBEX.ErrorCodes;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
-using TraceListener = BELROBEX.Common.TraceListener;
 using BELROBEX.IocContainer;
 using Quavanex.Linq;
 using BELROBEX.Common.Extensions;
@@ -796,7 +794,7 @@ namespace BELROBEX.NetworkMonitor
                     Service service = serviceFactory.CreateService(handler.ServiceType, handler.CreatedService, ref result);
                     if (result.Success)
                     {
-                        service.Initialize(wizardData, monitoringProperties);
+                        service.Initialize(wizardData, monitoringProperties as NetworkConfigurator.Service.ServiceMonitoringData);
                         services.Add(handler.CreatedService.Id, service);
 
                         service.UpdateAlarmState();
@@ -905,7 +903,7 @@ namespace BELROBEX.NetworkMonitor
 
                     if (serviceToModify != null)
                     {
-                        serviceToModify.Initialize(wizardData, monitoringProperties);
+                        serviceToModify.Initialize(wizardData, monitoringProperties as NetworkConfigurator.Service.ServiceMonitoringData);
                         serviceToModify.UpdateLocalAlarmSeverity();
                     }
                     // Ignore address errors
@@ -972,7 +970,7 @@ namespace BELROBEX.NetworkMonitor
             {
                 if (cookie.IsTrusted)
                 {
-                    var connectionWizardDataHandler = new ConnectionWizardDataHandler(wizardData as ConnectionWizardData);
+                    var connectionWizardDataHandler = new ConnectionWizardDataHandler(wizardData as NetworkConfigurator.ConnectionWizardData);
                     Connection connection = new Connection(connectionWizardDataHandler.XTRANConnection);
 
                     //add connection ports
@@ -1011,7 +1009,7 @@ namespace BELROBEX.NetworkMonitor
                     if (result.Success)
                     {
                         connection.Initialize(wizardData);
-                        connection.AddNodesInit(monitoringProperties);
+                        connection.AddNodesInit(monitoringProperties as NetworkConfigurator.Connection.Xtran.ConnectionMonitoringData);
                         connections.Add(connectionWizardDataHandler.XTRANConnection.Id, connection);
                         // Check/set connection state
                         connection.UpdateAlarmState();
@@ -1048,7 +1046,7 @@ namespace BELROBEX.NetworkMonitor
                     if (connection != null)
                     {
                         int numNodes = connection.Nodes.Count;
-                        var connectionWizardDataHandler = new ConnectionWizardDataHandler(wizardData as ConnectionWizardData);
+                        var connectionWizardDataHandler = new ConnectionWizardDataHandler(wizardData as NetworkConfigurator.ConnectionWizardData);
 
                         // Its an xtran connection -> handle ports
                         //   2 BLDs in P2P connection, OR 2 ports (1 in LC, 1 in LC) in E-LAN connection
@@ -1090,7 +1088,7 @@ namespace BELROBEX.NetworkMonitor
                         connection.Initialize(wizardData);
                         // Add nodes to connection and register addition/removal of nodes and push wanted/required monitoring events to the EMs to get a complete
                         // picture of the connections created/modified history.
-                        connection.AddNodesInit(monitoringProperties);
+                        connection.AddNodesInit(monitoringProperties as NetworkConfigurator.Connection.Xtran.ConnectionMonitoringData);
 
                         // Get (potentially) updated number of measurement nodes
                         int modifiedNumNodes = connection.Nodes.Count;
@@ -1098,23 +1096,23 @@ namespace BELROBEX.NetworkMonitor
                         if (numNodes > modifiedNumNodes)
                         {
                             // Raise connection modified event
-                            DomainEvents.Raise(new ConnectionModifiedDomainEvent() { ModifiedConnection = connection, ModificationType = ConnectionModificationType.NODE_REMOVED});
+                            Common.DomainEvents.Raise(new ConnectionModifiedDomainEvent() { ModifiedConnection = connection, ModificationType = ConnectionModificationType.DropNode});
 
                             // Raise update events for all services to update their alarm state on the log server and the gui
                             foreach (var service in connection.Services)
                             {
-                                DomainEvents.Raise(new ServiceModifiedDomainEvent() { ModifiedService = service, ModificationType = ServiceModificationType.DropNode });
+                                Common.DomainEvents.Raise(new ServiceModifiedDomainEvent() { ModifiedService = service, ModificationType = ServiceModificationType.DropNode });
                             }
                         }
                         else if (numNodes < modifiedNumNodes)
                         {
                             // Raise connection modified event
-                            DomainEvents.Raise(new ConnectionModifiedDomainEvent() { ModifiedConnection = connection, ModificationType = ConnectionModificationType.NODE_ADDED });
+                            Common.DomainEvents.Raise(new ConnectionModifiedDomainEvent() { ModifiedConnection = connection, ModificationType = ConnectionModificationType.InsertNode });
 
                             // Raise update events for all services to update their alarm state on the log server and the gui
                             foreach (var service in connection.Services)
                             {
-                                DomainEvents.Raise(new ServiceModifiedDomainEvent() { ModifiedService = service, ModificationType = ServiceModificationType.InsertNode });
+                                Common.DomainEvents.Raise(new ServiceModifiedDomainEvent() { ModifiedService = service, ModificationType = ServiceModificationType.InsertNode });
                             }
                         }
                     }
@@ -2176,6 +2174,30 @@ namespace BELROBEX.NetworkMonitor
             return retVal;
         }
 
+        public override LinkData GetLink(LinkAddress address, Cookie cookie, out MethodResult result)
+        {
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "GetLink({0})", address);
+            Stopwatch stopwatch = Stopwatch.StartNew();
+
+            result = MethodResult.OK;
+
+            LinkData retVal = null;
+            try
+            {
+                ILink link = LinkManager.FindLink(address, ref result);
+                retVal = link == null ? null : link.LinkData;
+            }
+            catch (Exception ex)
+            {
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
+            }
+
+            stopwatch.Stop();
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "GetLink finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+
+            return retVal;
+        }
+
         public override PropertyData GetLinkState(LinkAddress linkAddress, Cookie cookie, out MethodResult result)
         {
             Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "GetLinkState({0})", linkAddress);
@@ -2313,7 +2335,7 @@ namespace BELROBEX.NetworkMonitor
 
             if (!pingResult.Success)
             {
-                if (pingResult.Contains(WCFErrorDomain.ERROR_DOMAIN, (int)WCFErrorCode.callbackFailed))
+                if (pingResult.Contains(ErrorCode.ErrorDomain.Wcf, (int)WCFErrorCode.callbackFailed))
                 {
                     Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Error, "Callback {0} => NM failed", serverName);
                 }
@@ -2693,7 +2715,7 @@ namespace BELROBEX.NetworkMonitor
                     BELROBEX.NetworkMonitor.Protocol.IProtocol protocol = protocolFactory.CreateProtocol(handler.ProtocolType, handler.CreatedProtocolAddress, ref result);
                     if (result.Success)
                     {
-                        protocol.Initialize(wizardData, monitoringProperties);
+                        protocol.Initialize(wizardData as NetworkConfigurator.Protocol.ProtocolWizardData, monitoringProperties as NetworkConfigurator.Protocol.ProtocolMonitoringData);
                         protocols.Add(handler.CreatedProtocolAddress.Id, protocol);
 
                         protocol.UpdateAlarmState();
@@ -2779,7 +2801,7 @@ namespace BELROBEX.NetworkMonitor
 
                     if (protocol != null)
                     {
-                        protocol.Initialize(wizardData, monitoringProperties);
+                        protocol.Initialize(wizardData as NetworkConfigurator.Protocol.ProtocolWizardData, monitoringProperties as NetworkConfigurator.Protocol.ProtocolMonitoringData);
                     }
                     // Ignore address errors
                     else if (result.Contains((int)NMErrorCode.protocolNotFound))

@@ -3,16 +3,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BELROBEX.Common;
-using BELROBEX.Common.CommunicationInterfaces;
 using BELROBEX.Common.Model;
-using BELROBEX.Common.States;
 using BELROBEX.Common.Util;
 using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
-using BELROBEX.Common.Util.Interfaces;
 using BELROBEX.IocContainer;
 #endregion
 
@@ -86,7 +83,7 @@ namespace BELROBEX.NetworkMonitor
                 if (value != servicePriority)
                 {
                     servicePriority = value;
-                    DomainEvents.Raise(new ServiceModifiedDomainEvent
+                    Common.DomainEvents.Raise(new ServiceModifiedDomainEvent
                     {
                         ModifiedService = this,
                         ModificationType = ServiceModificationType.ModifyPriority
@@ -163,7 +160,7 @@ namespace BELROBEX.NetworkMonitor
             // the connection, and RemoveConnection undoes both sides.
             connection.AddService(this);
             connections.Add(connection.ElementAddress.Id, connection);
-            DomainEvents.Raise(new ServiceModifiedDomainEvent
+            Common.DomainEvents.Raise(new ServiceModifiedDomainEvent
             {
                 ModifiedService = this,
                 ModificationType = ServiceModificationType.ModifyTunnels
@@ -178,7 +175,7 @@ namespace BELROBEX.NetworkMonitor
         {
             connection.Services.Remove(this);
             connections.Remove(connection.ElementAddress.Id);
-            DomainEvents.Raise(new ServiceModifiedDomainEvent
+            Common.DomainEvents.Raise(new ServiceModifiedDomainEvent
             {
                 ModifiedService = this,
                 ModificationType = ServiceModificationType.ModifyTunnels

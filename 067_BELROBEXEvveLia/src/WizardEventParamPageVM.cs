@@ -2,7 +2,6 @@ namespace BELROBEX.EvveLia
 {
     using GalaSoft.MvvmLight.CommandWpf;
     using GalaSoft.MvvmLight.Command;
-    using GUIModel.Report;
     using BELROBEX.Common;
     using BELROBEX.GUIModel;
     using ReportServer;
@@ -10,7 +9,7 @@ namespace BELROBEX.EvveLia
     using System.Collections.Generic;
     using System.Linq;
     using System.Windows;
-    using GuiRD.GuiInventory;
+    using static GuiRD.GuiInventory;
     using GuiRD;
     using System.Windows.Input;
 

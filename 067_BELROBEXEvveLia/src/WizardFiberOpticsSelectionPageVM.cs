@@ -4,9 +4,8 @@ namespace BELROBEX.EvveLia
     using GalaSoft.MvvmLight.Command;
     using GalaSoft.MvvmLight.CommandWpf;
     using GuiRD;
-    using GuiRD.GuiInventory;
+    using static GuiRD.GuiInventory;
     using GUIModel;
-    using GUIModel.Report;
     using ReportServer;
     using System;
     using System.Collections.Generic;

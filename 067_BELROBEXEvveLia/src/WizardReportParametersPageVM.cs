@@ -8,7 +8,7 @@ namespace BELROBEX.EvveLia
   using DevExpress.Xpf.Core;
   using GUIModel;
   using GuiRD;
-  using GuiRD.GuiInventory;
+  using static GuiRD.GuiInventory;
   using ReportServer;
 
   /// <summary>

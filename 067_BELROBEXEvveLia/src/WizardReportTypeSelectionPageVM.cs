@@ -3,7 +3,7 @@ using DevExpress.XtraEditors.DXErrorProvider;
 using GalaSoft.MvvmLight.Command;
 using BELROBEX.Common;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiRD.GuiInventory;
+using static BELROBEX.GuiRD.GuiInventory;
 using BELROBEX.GUIModel;
 using BELROBEX.ReportServer;
 using System.Collections.Generic;

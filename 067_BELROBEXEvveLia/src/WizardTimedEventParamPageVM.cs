@@ -1,8 +1,7 @@
-using BELROBEX.Algorithms;
 using BELROBEX.Common;
 using BELROBEX.GUIModel;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiRD.GuiInventory;
+using static BELROBEX.GuiRD.GuiInventory;
 using BELROBEX.ReportServer;
 using System.Collections.Generic;
 using System.Linq;

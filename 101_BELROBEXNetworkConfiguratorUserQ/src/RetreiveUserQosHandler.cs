@@ -1,9 +1,7 @@
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Protocol;
-using System.Net;
 using BELROBEX.Common.Util;
-using BELROBEX.NetworkConfigurator.UserQosSoftware;
 
 namespace BELROBEX.NetworkConfigurator.UserQos
 {

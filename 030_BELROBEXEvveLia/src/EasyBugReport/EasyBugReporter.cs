@@ -8,7 +8,6 @@ using DevExpress.Xpf.Core;
 using BELROBEX.Common;
 using BELROBEX.IocContainer;
 using BELROBEX.TxcareFeatureToggles;
-using TxCareDesktop.MainApp;
 using Application = System.Windows.Application;
 
 namespace BELROBEX.EvveLia.EasyBugReport

@@ -2,7 +2,6 @@ namespace EvveLia
 {
     using System.Collections.ObjectModel;
 
-    using EvveLia.Graphs;
 
     using BELROBEX.GuiRD;
 

@@ -1,6 +1,4 @@
 using BELROBEX.Common;
-using BELROBEX.CommonAlarmServerInterfaces.CIIS;
-using BELROBEX.CommonAlarmServerInterfaces;
 using BELROBEX.GuiRD;
 using BELROBEX.EvveLia.ViewModel.Download;
 using System;

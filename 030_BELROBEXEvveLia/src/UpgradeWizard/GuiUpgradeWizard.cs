@@ -3,13 +3,9 @@ using System.Collections.Generic;
 using System.Windows;
 using BELROBEX.Common;
 using BELROBEX.GuiRD;
-using BELROBEX.EvveLia.UpgradeWizard.Common;
-using BELROBEX.EvveLia.UpgradeWizard.Model;
 using BELROBEX.EvveLia.UpgradeWizard.View;
-using BELROBEX.EvveLia.UpgradeWizard.View.Selection;
 using BELROBEX.EvveLia.UpgradeWizard.ViewModel;
 using BELROBEX.EvveLia.ViewModel.Download;
-using BELROBEX.YANG.modules.gpr;
 
 namespace BELROBEX.EvveLia.UpgradeWizard
 {

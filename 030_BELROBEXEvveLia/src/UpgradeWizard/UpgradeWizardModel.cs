@@ -8,13 +8,13 @@ namespace BELROBEX.EvveLia.UpgradeWizard
     /// </summary>
     public class UpgradeWizardModel : INotifyPropertyChanged
     {
-        private readonly ViewModel.Download.Network network;
+        private readonly EvveLia.ViewModel.Download.Network network;
         private string firmwareVersion;
         private string cardType;
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        public UpgradeWizardModel(ViewModel.Download.Network network)
+        public UpgradeWizardModel(EvveLia.ViewModel.Download.Network network)
         {
             // A null network is rejected here, so Network never returns null.
             if (network == null)
@@ -25,7 +25,7 @@ namespace BELROBEX.EvveLia.UpgradeWizard
             this.network = network;
         }
 
-        public ViewModel.Download.Network Network
+        public EvveLia.ViewModel.Download.Network Network
         {
             get
             {

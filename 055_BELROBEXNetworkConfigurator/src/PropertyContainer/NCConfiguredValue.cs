@@ -22,12 +22,12 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
         private bool dirty = false;
 
         
-        public NCConfiguredValue(GenericNCProperty<T> owningProperty, NCPropertyImplementation<T> propertyImplementation)
+        public NCConfiguredValue(GenericNCProperty<T> owningProperty, NCPropertyImplementation<T> propertyImplementation, bool setDefaultValue = true)
         {
             OwningProperty = owningProperty;
             // Both values start at the default, so Revert before any load yields the default.
-            this.value = propertyImplementation.GetDefaultValue();
-            this.serializedValue = propertyImplementation.GetDefaultValue();
+            this.value = setDefaultValue ? propertyImplementation.GetDefaultValue() : default(T);
+            this.serializedValue = this.value;
         }
 
 
@@ -65,6 +65,24 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
         public T Get(ref MethodResult result)
         {
             return value;
+        }
+
+        /// <summary>
+        /// Takes the value (a value marked not valid is not taken); a changed value marks the
+        /// property dirty, so the next Serialize writes it.
+        /// </summary>
+        public bool Set(NullableValue<T> nullableValue, ref MethodResult result)
+        {
+            if (nullableValue == null || nullableValue.ValueNotValid)
+            {
+                return false;
+            }
+            if (!Equals(value, nullableValue.Value))
+            {
+                value = nullableValue.Value;
+                Dirty = true;
+            }
+            return true;
         }
 
         public void Delete(bool setToDefault, ref MethodResult result)

@@ -1,4 +1,4 @@
-using BELROBEX.ConfigurationDatabaseAccess.ConfigDbAccess;
+using static BELROBEX.ConfigurationDatabaseAccess.ConfigDbAccess;
 using BELROBEX.NetworkConfigurator.Connection;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
 
@@ -11,7 +11,7 @@ namespace BELROBEX.NetworkConfigurator.Service
     public class ServiceExternalLanTermination :NCPropertyContainer, IServiceExternalLanTermination
     {
         public ServiceExternalLanTermination(IConnection externalLan, IService service) : 
-            base(PropertyHandlerType.SnowFlake)
+            base(PropertyHandlerType.ExtLanTerminationPropertyHandler)
         {
             ExternalLan = externalLan;
             Service = service;

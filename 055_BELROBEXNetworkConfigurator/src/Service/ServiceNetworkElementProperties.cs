@@ -1,7 +1,6 @@
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
 using BELROBEX.ConfigurationDatabaseAccess;
-using BELROBEX.NetworkConfigurator.FMPM.Data;
 
 namespace BELROBEX.NetworkConfigurator.Service
 {
@@ -15,7 +14,7 @@ namespace BELROBEX.NetworkConfigurator.Service
         readonly IElementNc element;
 
         public ServiceNetworkElementProperties(IService service, IElementNc networkElement)
-            : base(ConfigDbAccess.PropertyHandlerType.ServicePorts)
+            : base(ConfigDbAccess.PropertyHandlerType.LTNetworkElementServicePropertyHandler)
         {
             this.service = service;
             element = networkElement;

@@ -1,12 +1,12 @@
 using System;
 
 using BELROBEX.Common;
-using BELROBEX.NetworkConfigurator.Autofac;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
-using BELROBEX.NetworkConfigurator.NetworkConfigurator;
+using static BELROBEX.NetworkConfigurator.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.Port;
 using BELROBEX.NetworkConfigurator.Service;
+using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
 
 namespace BELROBEX.NetworkConfigurator.ServiceWizard
 {

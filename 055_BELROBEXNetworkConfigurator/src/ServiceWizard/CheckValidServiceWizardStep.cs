@@ -2,14 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BELROBEX.Common;
-using BELROBEX.Instrumentation.Common;
-using BELROBEX.Instrumentation.Common.Internal;
-using BELROBEX.NetworkConfigurator.Autofac;
 using BELROBEX.NetworkConfigurator.Connection;
-using BELROBEX.NetworkConfigurator.Connection.Backoffice;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
-using BELROBEX.NetworkConfigurator.Layer2.GeneralElement;
 using BELROBEX.NetworkConfigurator.Port;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
@@ -64,7 +59,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
 						if (childDataHandler.InsertedPorts.Count > 0)
 						{
 							this.HandleThisStep(childDataHandler, cookie, ref result);
-							this.PerformCleanup(childDataHandler, ((NetworkConfigurator.NetworkConfigurator)this.NetworkConfigurator).Database, false);
+							this.PerformCleanup(childDataHandler, ((BELROBEX.NetworkConfigurator.NetworkConfigurator)this.NetworkConfigurator).Database, false);
 							// The recursive call sets CreatedService for the child. It is cleared
 							// so the parent's own deserialization further down starts fresh.
 							CreatedService = null;

@@ -1,13 +1,11 @@
-using IWCF;
+using BELROBEX.IWCF;
 using BELROBEX.Common;
 using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.IWCF;
 using BELROBEX.NetworkConfigurator.ExtensionMethods;
 using BELROBEX.NetworkConfigurator.Interface;
-using BELROBEX.NetworkConfigurator.PropertyController;
 using BELROBEX.NetworkConfigurator.Protocol;
 using BELROBEX.Scenarios;
-using BELROBEX.Scenarios.MeasuredModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -40,7 +38,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                         Scenario scenario = cp.Value.Key;
                         scenario.TraceAllSteps(cp.Key.ToString(), KnownTracer.NetworkConfigurator, TracingLevel.Debug);
                         scenario.AddPeristStep();
-                        ScenarioExtensions.WriteScenariosAndSubScenariosToFilesAndCreateStrippedScenario(cp.Value);
+                        IWCF.ScenarioExtensions.WriteScenariosAndSubScenariosToFilesAndCreateStrippedScenario(cp.Value);
                     }
                     if (wizardDataHandler.LoadToNetwork)
                     {

@@ -5,7 +5,7 @@ namespace BELROBEX.GuiRD
     using System.Windows.Input;
     using System.Windows.Media.Imaging;
 
-    using GuiTranslation;
+    using static GuiTranslation;
 
     using GalaSoft.MvvmLight.Command;
 

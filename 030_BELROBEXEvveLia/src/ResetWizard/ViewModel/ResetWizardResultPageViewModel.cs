@@ -4,10 +4,8 @@ using BELROBEX.Common;
 using System.Collections.Generic;
 using BELROBEX.UserFeedback;
 using System.Resources;
-using BELROBEX.GuiRD.GuiUtility;
 using BELROBEX.EvveLia.ViewModel.Download;
 using System.Linq;
-using BELROBEX.GuiRD.Services;
 
 namespace BELROBEX.EvveLia.ResetWizard.ViewModel
 {

@@ -9,13 +9,9 @@ using BELROBEX.EvveLia.ViewModel.Download;
 using DevExpress.Xpf.Core;
 using GalaSoft.MvvmLight.Command;
 using BELROBEX.InventoryManager;
-using BELROBEX.EvveLia.ViewModel.Common;
 using System.Windows.Forms;
 using BELROBEX.GuiRD;
 using BELROBEX.GUIModel;
-using BELROBEX.EvveLia.ViewModel.UpgradeWizard;
-using BELROBEX.EvveLia.ViewModel.UnitHandling;
-using BELROBEX.EvveLia.View.UnitHandling;
 
 namespace BELROBEX.EvveLia.UpgradeWizard.ViewModel
 {

@@ -1,8 +1,6 @@
 using BELROBEX.Common;
 using BELROBEX.EvveLia.ViewModel.Download;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiRD.GuiUtility;
-using BELROBEX.GuiRD.Services;
 using BELROBEX.GUIModel;
 using System;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using DevExpress.Xpf.Core.Native;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Grid.TreeList;
-using BELROBEX.EvveLia.View.HelperClasses;
 using System;
 using System.Collections.Generic;
 using System.Linq;

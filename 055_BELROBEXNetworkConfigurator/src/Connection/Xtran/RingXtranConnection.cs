@@ -4,9 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using BELROBEX.Common;
 using BELROBEX.ConfigurationDatabaseAccess;
-using BELROBEX.FeatureToggles;
 using BELROBEX.IocContainer;
-using BELROBEX.NetworkConfigurator.Connection.Csm;
 using BELROBEX.NetworkConfigurator.ExtensionMethods;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
@@ -15,6 +13,7 @@ using BELROBEX.NetworkConfigurator.PropertyContainer;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
+using BELROBEX.NetworkConfigurator.NetworkProtection.Erp;
 
 namespace BELROBEX.NetworkConfigurator.Connection.Xtran
 {

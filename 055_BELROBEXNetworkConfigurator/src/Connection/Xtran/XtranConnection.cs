@@ -4,10 +4,10 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading.Tasks;
 using BELROBEX.Common;
-using BELROBEX.Common.Constants;
+using BELROBEX.Common.Util;
 using BELROBEX.Common.Extensions;
 using BELROBEX.ConfigurationDatabaseAccess;
-using BELROBEX.ConfigurationDatabaseAccess.Extensions;
+using static BELROBEX.ConfigurationDatabaseAccess.Extensions;
 using BELROBEX.NetworkConfigurator.ExtensionMethods;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
@@ -16,8 +16,6 @@ using BELROBEX.NetworkConfigurator.PropertyContainer;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
-using BELROBEX.NetworkConfigurator.ServiceWizard.Extensions;
-using BELROBEX.NetworkConfigurator.ServiceWizard.ScenarioExtensions;
 
 namespace BELROBEX.NetworkConfigurator.Connection.Xtran
 {
@@ -581,7 +579,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             lsp.CheckCurrentLabels(ref innerResult);
             // Only a label pool reservation failure becomes an error here; other findings of
             // CheckCurrentLabels are ignored.
-            if (innerResult.Contains((int)LspErrorCode.LabelPoolNodeManagerCanNotReserveRequestedLabel))
+            if (innerResult.Contains((int)NCErrorCode.ReservationManagerLabelIsInUse))
             {
                 result.AddErrorCode(new NCMethodResult(NCErrorCode.mplsLabelOutOfRange, lsp.SourceNode, lsp.DestinationNode));
             }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
+using BELROBEX.NetworkConfigurator.Connection.Xtran;
 
-using BELROBEX.Common.NCWebMethodResult;
-using BELROBEX.NetworkConfigurator.Protection;
 
 namespace BELROBEX.NetworkConfigurator.NetworkProtection.Erp
 {

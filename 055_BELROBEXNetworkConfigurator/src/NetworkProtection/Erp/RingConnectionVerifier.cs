@@ -1,9 +1,9 @@
+using BELROBEX.NetworkConfigurator.Connection.Xtran;
 namespace BELROBEX.NetworkConfigurator.NetworkProtection.Erp
 {
     using System.Collections.Generic;
 
     using BELROBEX.Common;
-    using BELROBEX.Common.NCWebMethodResult;
 
     public class RingConnectionVerifier
     {

@@ -1,0 +1,37 @@
+using BELROBEX.Common;
+using BELROBEX.GuiRD;
+
+namespace BELROBEX.GUIModel
+{
+    /// <summary>
+    /// A link configured in the network configurator. The model builds the registered link type
+    /// (a subclass) with (LinkAddress, link type, link name); connections over the link are kept
+    /// in its ContainingElements.
+    /// </summary>
+    [System.Diagnostics.DebuggerDisplay("{this.ElementAddress}")]
+    public class ConfiguredLink : ElementGui
+    {
+        public ConfiguredLink(LinkAddress address, string linkType, string linkName)
+            : base(address)
+        {
+            ElementType = linkType;
+            ElementEnabled = true;
+            NdacServerId = EnumNdacServerId.eNdacNetworkConfigurator;
+            SetExtraContent();
+        }
+
+        /// <summary>
+        /// Only another ConfiguredLink with an equal, non-null address counts as equal.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            var link = obj as ConfiguredLink;
+            return ElementAddress != null && link != null && ElementAddress.Equals(link.ElementAddress);
+        }
+
+        public override int GetHashCode()
+        {
+            return ElementAddress.GetHashCode();
+        }
+    }
+}

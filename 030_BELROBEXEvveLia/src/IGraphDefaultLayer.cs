@@ -1,0 +1,9 @@
+namespace BELROBEX.EvveLia
+{
+    /// <summary>
+    /// The graph of the default layer.
+    /// </summary>
+    public interface IGraphDefaultLayer : IMyGraphBase
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace BELROBEX.EvveLia
+{
+    /// <summary>
+    /// The graph of the network layer.
+    /// </summary>
+    public interface IGraphNetworkLayer : IMyGraphBase
+    {
+    }
+}

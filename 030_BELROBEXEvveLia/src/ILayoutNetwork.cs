@@ -1,0 +1,9 @@
+namespace BELROBEX.EvveLia
+{
+    /// <summary>
+    /// The graph layout of the network view.
+    /// </summary>
+    public interface ILayoutNetwork : ILayoutDefault
+    {
+    }
+}

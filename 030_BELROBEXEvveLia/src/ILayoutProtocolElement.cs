@@ -1,0 +1,9 @@
+namespace BELROBEX.EvveLia
+{
+    /// <summary>
+    /// The graph layout of a protocol's elements.
+    /// </summary>
+    public interface ILayoutProtocolElement : ILayoutElement
+    {
+    }
+}
