@@ -6,11 +6,8 @@ using DevExpress.XtraPrinting;
 
 namespace DevExpress.XtraReports.UI
 {
-    public class XtraReport
+    public partial class XtraReport
     {
-        /// <summary>The report's data: a list of row objects (or one object).</summary>
-        public object DataSource { get; set; }
-
         /// <summary>
         /// Reads the layout file, so a missing or unreadable file fails as it would in DevExpress;
         /// the layout itself is not applied, since nothing is rendered.

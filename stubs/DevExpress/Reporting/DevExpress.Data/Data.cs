@@ -1,0 +1,151 @@
+// Stands in for DevExpress.Data (data containers, data browsing and design-time binding, wizard services and
+// utilities), as the report designer's own classes use it. Plain: members keep their values.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+
+namespace DevExpress.Data
+{
+    public interface IDataContainerBase
+    {
+        object DataSource { get; }
+    }
+}
+
+namespace DevExpress.Data.Browsing
+{
+}
+
+namespace DevExpress.Data.Browsing.Design
+{
+    public enum TypeSpecifics
+    {
+        Default,
+        List,
+        ListSource,
+        ListOfParameters,
+        String,
+        Integer,
+        Float,
+        Decimal,
+        DateTime,
+        Boolean,
+        Guid,
+        CalcDefault,
+        CalcString,
+        CalcInteger,
+        CalcFloat,
+        CalcDecimal,
+        CalcDateTime,
+        CalcBoolean,
+        CalcGuid,
+        CalcBool = CalcBoolean,
+        CalcDate = CalcDateTime,
+    }
+}
+
+namespace DevExpress.Data.ChartDataSources
+{
+}
+
+namespace DevExpress.Data.Utils
+{
+}
+
+namespace DevExpress.Data.Wizard.Services
+{
+    public interface IDataSourceWizardCustomizationService { }
+}
+
+namespace DevExpress.Data.Entity
+{
+    public interface IConnectionStringsProvider { }
+}
+
+namespace DevExpress.Utils
+{
+    public struct PointFloat
+    {
+        public PointFloat(float x, float y) : this() { X = x; Y = y; }
+        public float X { get; set; }
+        public float Y { get; set; }
+    }
+
+    /// <summary>A data object whose values are set once, when it is made.</summary>
+    public abstract class ImmutableObject { }
+
+    public static class AssemblyHelper
+    {
+        /// <summary>The pack URI of a resource of the assembly.</summary>
+        public static Uri GetResourceUri(System.Reflection.Assembly assembly, string path)
+        {
+            return new Uri(string.Format("pack://application:,,,/{0};component/{1}", assembly.GetName().Name, path), UriKind.Absolute);
+        }
+
+        /// <summary>The assembly's resource of that name, or null; the name's case is ignored when asked.</summary>
+        public static System.IO.Stream GetResourceStream(System.Reflection.Assembly assembly, string path, bool ignoreCase)
+        {
+            string resourceName = path.Replace('/', '.');
+            string name = assembly.GetManifestResourceNames().FirstOrDefault(x => x.EndsWith(resourceName, ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal));
+            return name == null ? null : assembly.GetManifestResourceStream(name);
+        }
+    }
+
+    /// <summary>The display name of a property, taken from a resource when resources are used, else the given default.</summary>
+    public class DXDisplayNameAttribute : DisplayNameAttribute
+    {
+        public static bool UseResourceManager { get; set; }
+        readonly string defaultName;
+
+        public DXDisplayNameAttribute(Type resourceFinder, string resourceFileName, string resourceName, string defaultDisplayName)
+            : base(defaultDisplayName)
+        {
+            defaultName = defaultDisplayName;
+        }
+
+        public string GetLocalizedDisplayName() { return defaultName; }
+    }
+}
+
+namespace DevExpress.Utils.Design
+{
+    /// <summary>Converts the values of one enum type to and from their names.</summary>
+    public class EnumTypeConverter : EnumConverter
+    {
+        public EnumTypeConverter(Type enumType) : base(enumType) { }
+        public Type EnumType { get { return base.EnumType; } }
+    }
+
+    public class CollectionTypeConverter : TypeConverter
+    {
+        public const string DisplayName = "(Collection)";
+    }
+}
+
+namespace DevExpress.Office.Utils
+{
+}
+
+namespace DevExpress.Xpo.DB
+{
+    public class DBSchema
+    {
+        public DBTable[] Tables { get; set; } = new DBTable[0];
+        public DBTable[] Views { get; set; } = new DBTable[0];
+    }
+
+    public class DBTable
+    {
+        public string Name { get; set; }
+    }
+}
+
+namespace DevExpress.XtraEditors
+{
+    public class RangeControlRange
+    {
+        public object Minimum { get; set; }
+        public object Maximum { get; set; }
+    }
+}
