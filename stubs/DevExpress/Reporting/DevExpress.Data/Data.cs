@@ -51,6 +51,69 @@ namespace DevExpress.Data.ChartDataSources
 
 namespace DevExpress.Data.Utils
 {
+    /// <summary>
+    /// A small container: types, factories and instances are registered by the type asked for; Resolve gives the
+    /// instance, the factory's result, or a new object whose constructor's parameters are resolved in turn.
+    /// </summary>
+    public class IntegrityContainer : IServiceProvider
+    {
+        readonly Dictionary<Type, Func<IServiceProvider, object>> registrations = new Dictionary<Type, Func<IServiceProvider, object>>();
+
+        public Registration RegisterType<T>() { return RegisterType<T, T>(); }
+
+        public Registration RegisterType<TFrom, TTo>() where TTo : TFrom
+        {
+            registrations[typeof(TFrom)] = x => Create(typeof(TTo));
+            return new Registration();
+        }
+
+        public Registration RegisterFactory<T>(Func<IServiceProvider, T> factory)
+        {
+            registrations[typeof(T)] = x => factory(x);
+            return new Registration();
+        }
+
+        public Registration RegisterFactory<T>(Func<T> factory)
+        {
+            registrations[typeof(T)] = x => factory();
+            return new Registration();
+        }
+
+        public Registration RegisterInstance<T>(T instance)
+        {
+            registrations[typeof(T)] = x => instance;
+            return new Registration();
+        }
+
+        public T Resolve<T>() { return (T)GetService(typeof(T)); }
+
+        public object GetService(Type serviceType)
+        {
+            Func<IServiceProvider, object> factory;
+            if (registrations.TryGetValue(serviceType, out factory))
+                return factory(this);
+            return serviceType.IsAbstract || serviceType.IsInterface ? null : Create(serviceType);
+        }
+
+        protected virtual object Create(Type type)
+        {
+            var constructor = type.GetConstructors().OrderByDescending(x => x.GetParameters().Length).First();
+            return constructor.Invoke(constructor.GetParameters().Select(x => x.HasDefaultValue && !registrations.ContainsKey(x.ParameterType) ? x.DefaultValue : GetService(x.ParameterType)).ToArray());
+        }
+
+        protected void Register(Type type, Func<IServiceProvider, object> factory) { registrations[type] = factory; }
+
+        /// <summary>How a registration's objects live; every resolve here makes a new one.</summary>
+        public class Registration
+        {
+            public Registration AsTransient() { return this; }
+        }
+    }
+
+    public static class ServiceProviderExtensions
+    {
+        public static T GetService<T>(this IServiceProvider provider) { return (T)provider.GetService(typeof(T)); }
+    }
 }
 
 namespace DevExpress.Data.Wizard.Services
@@ -136,6 +199,11 @@ namespace DevExpress.Xpo.DB
     }
 
     public class DBTable
+    {
+        public string Name { get; set; }
+    }
+
+    public class DBStoredProcedure
     {
         public string Name { get; set; }
     }

@@ -250,6 +250,14 @@ namespace DevExpress.DataAccess.UI.Localization
 namespace DevExpress.DataAccess.Wizard
 {
     public interface IWizardRunnerContext { }
+
+    [Flags]
+    public enum SqlWizardOptions
+    {
+        None = 0,
+        EnableCustomSql = 1,
+        QueryBuilderLight = 2,
+    }
 }
 
 namespace DevExpress.DataAccess.Wizard.Model
@@ -283,6 +291,14 @@ namespace DevExpress.DataAccess.Wizard.Model
         public string ConnectionName { get; set; }
         public SqlDataConnection DataConnection { get; set; }
     }
+
+    public delegate void ModelGeneratedEventHandler(object sender, ModelGeneratedEventArgs e);
+
+    public class ModelGeneratedEventArgs : EventArgs
+    {
+        public ModelGeneratedEventArgs(IDataSourceModel model) { Model = model; }
+        public IDataSourceModel Model { get; private set; }
+    }
 }
 
 namespace DevExpress.DataAccess.Wizard.Native
@@ -309,6 +325,60 @@ namespace DevExpress.DataAccess.Wizard.Native
 
 namespace DevExpress.DataAccess.Wizard.Presenters
 {
+    using DevExpress.DataAccess.Wizard.Model;
+    using DevExpress.DataAccess.Wizard.Views;
+
+    /// <summary>A page of the data source wizard: its view, the wizard's context and where it leads.</summary>
+    public abstract class WizardPageBase<TView, TModel> where TModel : IDataSourceModel
+    {
+        protected WizardPageBase(TView view, IWizardRunnerContext context)
+        {
+            View = view;
+            Context = context;
+        }
+
+        public TView View { get; private set; }
+        public IWizardRunnerContext Context { get; private set; }
+        public virtual bool FinishEnabled { get { return false; } }
+        public virtual bool MoveNextEnabled { get { return false; } }
+        public virtual Type GetNextPageType() { return null; }
+    }
+
+    public class ChooseEFConnectionStringPage<TModel> : WizardPageBase<IChooseEFConnectionStringPageView, TModel> where TModel : IDataSourceModel
+    {
+        public ChooseEFConnectionStringPage(IChooseEFConnectionStringPageView view, IWizardRunnerContext context, DevExpress.Data.Entity.IConnectionStringsProvider connectionStringsProvider, IConnectionStorageService connectionStorageService)
+            : base(view, context) { }
+
+        /// <summary>Whether the page after this one (a new connection string) is shown.</summary>
+        protected bool ShouldShowNextPage { get; set; }
+        public override Type GetNextPageType() { return typeof(ConfigureEFConnectionStringPage<TModel>); }
+    }
+
+    public class ConfigureEFConnectionStringPage<TModel> : WizardPageBase<IConfigureEFConnectionStringPageView, TModel> where TModel : IDataSourceModel
+    {
+        protected bool shouldChooseStoredProcedure;
+
+        public ConfigureEFConnectionStringPage(IConfigureEFConnectionStringPageView view, IWizardRunnerContext context, IConnectionStorageService connectionStorage)
+            : base(view, context) { }
+
+        public override Type GetNextPageType() { return typeof(ChooseEFDataMemberPage<TModel>); }
+    }
+
+    public class ChooseEFDataMemberPage<TModel> : WizardPageBase<IChooseEFDataMemberPageView, TModel> where TModel : IDataSourceModel
+    {
+        public ChooseEFDataMemberPage(IChooseEFDataMemberPageView view, IWizardRunnerContext context) : base(view, context) { }
+
+        protected IEnumerable<DBTable> GetTables { get { return Enumerable.Empty<DBTable>(); } }
+        protected IEnumerable<DBStoredProcedure> GetProcedures { get { return Enumerable.Empty<DBStoredProcedure>(); } }
+        protected IEnumerable<string> StoredProcNames { get { return Enumerable.Empty<string>(); } }
+        protected string DataMember { get; set; }
+        protected virtual void InitializeView() { View.Initialize(GetTables, GetProcedures, DataMember); }
+    }
+
+    public class ConfigureQueryPage<TModel> : WizardPageBase<IConfigureQueryPageView, TModel> where TModel : IDataSourceModel
+    {
+        public ConfigureQueryPage(IConfigureQueryPageView view, IWizardRunnerContext context) : base(view, context) { }
+    }
 }
 
 namespace DevExpress.DataAccess.Wizard.Services
@@ -330,4 +400,22 @@ namespace DevExpress.DataAccess.Wizard.Services
 
 namespace DevExpress.DataAccess.Wizard.Views
 {
+    public interface IChooseEFDataMemberPageView
+    {
+        void Initialize(IEnumerable<DBTable> tables, IEnumerable<DBStoredProcedure> procedures, string dataMember);
+    }
+
+    public interface IChooseEFConnectionStringPageView { }
+    public interface IConfigureEFConnectionStringPageView { }
+    public interface IChooseDataSourceTypePageView { }
+    public interface IConfigureQueryPageView { }
+    public interface IConfigureParametersPageView { }
+    public interface IConfigureEFStoredProceduresPageView { }
+    public interface IChooseObjectBindingModePageView { }
+    public interface IChooseObjectConstructorPageView { }
+    public interface IObjectMemberParametersPageView { }
+    public interface IChooseObjectMemberPageView { }
+    public interface IChooseObjectTypePageView { }
+    public interface IObjectConstructorParametersPageView { }
+    public interface IConfigureExcelFileColumnsPageView { }
 }

@@ -18,6 +18,7 @@ namespace DevExpress.Xpf.Editors
     }
 
     public delegate void EditValueChangedEventHandler(object sender, EditValueChangedEventArgs e);
+    public delegate void ValidationEventHandler(object sender, ValidationEventArgs e);
 
     public class EditValueChangedEventArgs : RoutedEventArgs
     {
@@ -45,6 +46,7 @@ namespace DevExpress.Xpf.Editors
         public DataTemplate ErrorToolTipContentTemplate { get => (DataTemplate)GetValue(ErrorToolTipContentTemplateProperty); set => SetValue(ErrorToolTipContentTemplateProperty, value); }
 
         public event EditValueChangedEventHandler EditValueChanged;
+        public event ValidationEventHandler Validate;
 
         protected virtual void OnEditValueChanged(object newValue)
         {

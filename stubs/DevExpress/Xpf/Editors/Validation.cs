@@ -27,7 +27,7 @@ namespace DevExpress.Xpf.Editors
         public object Value { get; }
         public UpdateEditorSource UpdateSource { get; }
         public bool IsValid { get; set; } = true;
-        public object ErrorContent { get; private set; }
+        public object ErrorContent { get; set; }
         public ErrorType ErrorType { get; private set; }
 
         public void SetError(object errorContent) => SetError(errorContent, ErrorType.Default);

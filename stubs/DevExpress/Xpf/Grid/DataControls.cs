@@ -168,6 +168,15 @@ namespace DevExpress.Xpf.Grid
         protected override IEnumerable<ColumnBase> ColumnsCore => Columns;
 
         public event GridSelectionChangedEventHandler SelectionChanged;
+        public event GridColumnDataEventHandler CustomUnboundColumnData;
+
+        /// <summary>The handle of the row being added through the new item row.</summary>
+        public const int NewItemRowHandle = int.MinValue + 2;
+
+        /// <summary>The controller of the grid's data; the rows come from ItemsSource.</summary>
+        public DevExpress.Data.BaseGridController DataController { get; } = new DevExpress.Data.BaseGridController();
+
+        public object GetRowByListIndex(int listSourceRowIndex) => GetRow(listSourceRowIndex);
 
         // Rows are not grouped here: every row handle is a data row, and no group row exists.
         public bool IsGroupRowHandle(int rowHandle) => false;

@@ -46,6 +46,8 @@ namespace DevExpress.Xpf.Grid
         public bool AutoWidth { get => (bool)GetValue(AutoWidthProperty); set => SetValue(AutoWidthProperty, value); }
 
         public event ShowingEditorEventHandler ShowingEditor;
+        public event RowEventHandler RowUpdated;
+        public event CellValueChangedEventHandler CellValueChanged;
 
         public void BestFitColumns()
         {
