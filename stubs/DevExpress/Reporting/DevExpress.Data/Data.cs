@@ -19,6 +19,20 @@ namespace DevExpress.Data.Browsing
 
 namespace DevExpress.Data.Browsing.Design
 {
+    /// <summary>A data source and a member of it, as a designer binds a property to them.</summary>
+    public class DesignBinding
+    {
+        public DesignBinding() { }
+        public DesignBinding(object dataSource, string dataMember)
+        {
+            DataSource = dataSource;
+            DataMember = dataMember;
+        }
+
+        public object DataSource { get; private set; }
+        public string DataMember { get; private set; }
+    }
+
     public enum TypeSpecifics
     {
         Default,

@@ -135,6 +135,8 @@ namespace DevExpress.XtraReports.UI
         public ComponentStorage ComponentStorage { get; } = new ComponentStorage();
         public XRCrossBandControlCollection CrossBandControls { get; } = new XRCrossBandControlCollection();
         public ReportPrintOptions ReportPrintOptions { get; } = new ReportPrintOptions();
+        public DevExpress.XtraReports.Native.Parameters.ParametersDataSource ParametersDataSource { get { return parametersDataSource ?? (parametersDataSource = new DevExpress.XtraReports.Native.Parameters.ParametersDataSource(Parameters)); } }
+        DevExpress.XtraReports.Native.Parameters.ParametersDataSource parametersDataSource;
         public PrintingSystemBase PrintingSystem { get { return printingSystem ?? (printingSystem = new PrintingSystemBase()); } }
         PrintingSystemBase printingSystem;
 

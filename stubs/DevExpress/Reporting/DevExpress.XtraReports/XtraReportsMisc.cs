@@ -202,6 +202,13 @@ namespace DevExpress.XtraReports.Native.Parameters
         }
     }
 
+    /// <summary>The report's parameters as a data source, for the field list.</summary>
+    public class ParametersDataSource
+    {
+        public ParametersDataSource(IEnumerable<Parameter> parameters) { Parameters = parameters; }
+        public IEnumerable<Parameter> Parameters { get; private set; }
+    }
+
     public static class ParameterHelper
     {
         public static Parameter GetByName(IEnumerable<Parameter> parameters, string name)
@@ -261,8 +268,11 @@ namespace DevExpress.XtraReports.Serialization
 
 namespace DevExpress.XtraReports.Wizards
 {
-    public class XtraReportModel
+    public class XtraReportModel : DevExpress.DataAccess.Wizard.Model.IEFDataSourceModel
     {
+        public DevExpress.DataAccess.Sql.SqlQuery Query { get; set; }
+        public DevExpress.Xpo.DB.DBSchema DataSchema { get; set; }
+        public DevExpress.DataAccess.Wizard.Model.IEFDataConnection DataConnection { get; set; }
         public HashSet<ColumnNameSummaryOptions> SummaryOptions { get; set; } = new HashSet<ColumnNameSummaryOptions>();
     }
 
@@ -320,6 +330,9 @@ namespace DevExpress.XtraReports.Wizards
         public override bool Equals(object obj) { var other = obj as ColumnNameSummaryOptions; return other != null && other.ColumnName == ColumnName; }
         public override int GetHashCode() { return (ColumnName ?? string.Empty).GetHashCode(); }
     }
+
+    /// <summary>Where the wizard keeps the reports it makes.</summary>
+    public interface IReportStorage { }
 
     public enum ReportLayout
     {

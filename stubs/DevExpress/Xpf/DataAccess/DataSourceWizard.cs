@@ -11,6 +11,7 @@ using DevExpress.Data.Wizard.Services;
 using DevExpress.DataAccess.Wizard;
 using DevExpress.DataAccess.Wizard.Model;
 using DevExpress.DataAccess.Wizard.Services;
+using DevExpress.DataAccess.Wizard.Views;
 using DevExpress.Mvvm;
 using DevExpress.Mvvm.POCO;
 
@@ -81,13 +82,13 @@ namespace DevExpress.Xpf.DataAccess.DataSourceWizard
         protected void Navigate<TPage>() { }
     }
 
-    public class ChooseDataSourceTypePage : DataSourceWizardPageBase
+    public class ChooseDataSourceTypePage : DataSourceWizardPageBase, IChooseDataSourceTypePageView
     {
         public ChooseDataSourceTypePage(DataSourceWizardModel model, WizardModelParameters parameters, IServiceProvider serviceProvider, IWizardService wizardService)
             : base(model, parameters, serviceProvider, wizardService) { }
     }
 
-    public class ChooseEFDataMemberPage : DataSourceWizardPageBase
+    public class ChooseEFDataMemberPage : DataSourceWizardPageBase, IChooseEFDataMemberPageView
     {
         public ChooseEFDataMemberPage(DataSourceWizardModel model, WizardModelParameters parameters, IServiceProvider serviceProvider, IWizardService wizardService)
             : base(model, parameters, serviceProvider, wizardService) { }
@@ -95,9 +96,14 @@ namespace DevExpress.Xpf.DataAccess.DataSourceWizard
         public virtual bool CanFinish { get; protected set; }
         public virtual bool CanGoForward { get; protected set; }
         public object SelectedDataMember { get; set; }
+
+        void IChooseEFDataMemberPageView.Initialize(IEnumerable<DevExpress.Xpo.DB.DBTable> tables, IEnumerable<DevExpress.Xpo.DB.DBStoredProcedure> procedures, string dataMember)
+        {
+            SelectedDataMember = dataMember;
+        }
     }
 
-    public class ConfigureEFStoredProceduresPage : DataSourceWizardPageBase
+    public class ConfigureEFStoredProceduresPage : DataSourceWizardPageBase, IConfigureEFStoredProceduresPageView
     {
         public ConfigureEFStoredProceduresPage(DataSourceWizardModel model, IParameterService parameterService, WizardModelParameters parameters, IServiceProvider serviceProvider, IWizardService wizardService)
             : base(model, parameters, serviceProvider, wizardService) { }
@@ -113,7 +119,7 @@ namespace DevExpress.Xpf.DataAccess.DataSourceWizard
         public bool Checked { get; set; }
     }
 
-    public class ConfigureExcelFileColumnsPage : DataSourceWizardPageBase
+    public class ConfigureExcelFileColumnsPage : DataSourceWizardPageBase, IConfigureExcelFileColumnsPageView
     {
         public ConfigureExcelFileColumnsPage(DataSourceWizardModel model, WizardModelParameters parameters, IServiceProvider serviceProvider, IWizardService wizardService)
             : base(model, parameters, serviceProvider, wizardService) { }
@@ -122,7 +128,7 @@ namespace DevExpress.Xpf.DataAccess.DataSourceWizard
         public virtual bool CanGoForward { get; protected internal set; }
     }
 
-    public class ChooseObjectConstructorPage : DataSourceWizardPageBase
+    public class ChooseObjectConstructorPage : DataSourceWizardPageBase, IChooseObjectConstructorPageView
     {
         public ChooseObjectConstructorPage(DataSourceWizardModel model, WizardModelParameters parameters, IServiceProvider serviceProvider, IWizardService wizardService)
             : base(model, parameters, serviceProvider, wizardService) { }
@@ -131,7 +137,7 @@ namespace DevExpress.Xpf.DataAccess.DataSourceWizard
         public virtual bool CanGoForward { get; protected internal set; }
     }
 
-    public class ChooseObjectMemberPage : DataSourceWizardPageBase
+    public class ChooseObjectMemberPage : DataSourceWizardPageBase, IChooseObjectMemberPageView
     {
         public ChooseObjectMemberPage(DataSourceWizardModel model, WizardModelParameters parameters, IServiceProvider serviceProvider, IWizardService wizardService)
             : base(model, parameters, serviceProvider, wizardService) { }
@@ -140,7 +146,7 @@ namespace DevExpress.Xpf.DataAccess.DataSourceWizard
         public virtual bool CanGoForward { get; protected internal set; }
     }
 
-    public class ChooseObjectTypePage : DataSourceWizardPageBase
+    public class ChooseObjectTypePage : DataSourceWizardPageBase, IChooseObjectTypePageView
     {
         public ChooseObjectTypePage(DataSourceWizardModel model, WizardModelParameters parameters, IServiceProvider serviceProvider, IWizardService wizardService)
             : base(model, parameters, serviceProvider, wizardService) { }
@@ -150,7 +156,7 @@ namespace DevExpress.Xpf.DataAccess.DataSourceWizard
         public object SelectedItem { get; set; }
     }
 
-    public class ObjectMemberParametersPage : DataSourceWizardPageBase
+    public class ObjectMemberParametersPage : DataSourceWizardPageBase, IObjectMemberParametersPageView
     {
         public ObjectMemberParametersPage(DataSourceWizardModel model, IParameterService parameterService, WizardModelParameters parameters, IServiceProvider serviceProvider, IWizardService wizardService)
             : base(model, parameters, serviceProvider, wizardService) { }
@@ -159,7 +165,7 @@ namespace DevExpress.Xpf.DataAccess.DataSourceWizard
         public virtual bool CanGoForward { get; protected set; }
     }
 
-    public class ObjectConstructorParametersPage : DataSourceWizardPageBase
+    public class ObjectConstructorParametersPage : DataSourceWizardPageBase, IObjectConstructorParametersPageView
     {
         public ObjectConstructorParametersPage(DataSourceWizardModel model, IParameterService parameterService, WizardModelParameters parameters, IServiceProvider serviceProvider, IWizardService wizardService)
             : base(model, parameters, serviceProvider, wizardService) { }
