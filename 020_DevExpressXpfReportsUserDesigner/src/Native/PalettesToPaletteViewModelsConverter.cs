@@ -18,7 +18,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 			if (chart == null)
 				return null;
 			// Any setting other than Indicator uses the chart's main palette repository.
-			PaletteRepository paletteRepository = ChartRepository == ChartRepository.Indicator ? chart.IndicatorsPaletteRepository : chart.PaletteRepository;
+			PaletteRepository paletteRepository = ChartRepository == ChartRepository.IndicatorsPaletteRepository ? chart.IndicatorsPaletteRepository : chart.PaletteRepository;
 			return PaletteHelper.GetPaletteViewModels(paletteRepository);
 		}
 		public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture) {

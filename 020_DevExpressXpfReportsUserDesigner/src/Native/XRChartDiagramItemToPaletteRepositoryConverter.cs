@@ -36,7 +36,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native
 				return null;
 			XRChart xrChart = diagramItem.XRObject;
 			// Every repository other than Main falls through to the indicators palette.
-			if (ChartRepository == ChartRepository.Main)
+			if (ChartRepository == ChartRepository.PaletteRepository)
 				return xrChart.PaletteRepository;
 			return xrChart.IndicatorsPaletteRepository;
 		}

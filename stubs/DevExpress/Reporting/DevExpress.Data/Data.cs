@@ -168,21 +168,6 @@ namespace DevExpress.Utils
             return name == null ? null : assembly.GetManifestResourceStream(name);
         }
     }
-
-    /// <summary>The display name of a property, taken from a resource when resources are used, else the given default.</summary>
-    public class DXDisplayNameAttribute : DisplayNameAttribute
-    {
-        public static bool UseResourceManager { get; set; }
-        readonly string defaultName;
-
-        public DXDisplayNameAttribute(Type resourceFinder, string resourceFileName, string resourceName, string defaultDisplayName)
-            : base(defaultDisplayName)
-        {
-            defaultName = defaultDisplayName;
-        }
-
-        public string GetLocalizedDisplayName() { return defaultName; }
-    }
 }
 
 namespace DevExpress.Utils.Design

@@ -21,6 +21,21 @@ namespace DevExpress.XtraReports
         JScript,
     }
 
+    /// <summary>The display name of a property, taken from a resource when resources are used, else the given default.</summary>
+    public class DXDisplayNameAttribute : DisplayNameAttribute
+    {
+        public static bool UseResourceManager { get; set; }
+        readonly string defaultName;
+
+        public DXDisplayNameAttribute(Type resourceFinder, string resourceFileName, string resourceName, string defaultDisplayName)
+            : base(defaultDisplayName)
+        {
+            defaultName = defaultDisplayName;
+        }
+
+        public string GetLocalizedDisplayName() { return defaultName; }
+    }
+
     /// <summary>Marks where the XtraReports resources are found; here only passed along.</summary>
     public sealed class ResFinder
     {
