@@ -73,3 +73,212 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native
         public override object ProvideValue(IServiceProvider serviceProvider) { return new T(); }
     }
 }
+
+namespace DevExpress.Xpf.Reports.UserDesigner.Native
+{
+    using System.Collections;
+    using System.Collections.Generic;
+    using System.Globalization;
+    using System.Linq;
+    using System.Runtime.CompilerServices;
+    using System.Windows.Data;
+    using DevExpress.XtraCharts;
+    using DevExpress.XtraReports;
+
+    /// <summary>A value converter made of two functions; without the second one it converts one way only.</summary>
+    public static class GenericValueConverter
+    {
+        public static IValueConverter Create<TSource, TTarget>(Func<TSource, TTarget> convert, Func<TTarget, TSource> convertBack)
+        {
+            return new Converter<TSource, TTarget>(convert, convertBack);
+        }
+
+        class Converter<TSource, TTarget> : IValueConverter
+        {
+            readonly Func<TSource, TTarget> convert;
+            readonly Func<TTarget, TSource> convertBack;
+
+            public Converter(Func<TSource, TTarget> convert, Func<TTarget, TSource> convertBack)
+            {
+                this.convert = convert;
+                this.convertBack = convertBack;
+            }
+
+            public object Convert(object value, Type targetType, object parameter, CultureInfo culture) { return convert((TSource)value); }
+
+            public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+            {
+                if (convertBack == null)
+                    throw new NotSupportedException();
+                return convertBack((TTarget)value);
+            }
+        }
+    }
+
+    /// <summary>
+    /// For a binding that writes a designer value to a report object: a value of the wrong type (an editor's
+    /// value before it is committed) is not written; the object's current value is written instead.
+    /// </summary>
+    public static class IncorrectValuePreventer
+    {
+        public static IValueConverter Create<T>(Func<T> getCurrentValue) { return new Converter<T>(getCurrentValue); }
+
+        class Converter<T> : IValueConverter
+        {
+            readonly Func<T> getCurrentValue;
+
+            public Converter(Func<T> getCurrentValue) { this.getCurrentValue = getCurrentValue; }
+
+            public object Convert(object value, Type targetType, object parameter, CultureInfo culture) { return value; }
+
+            public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+            {
+                return value is T ? value : getCurrentValue();
+            }
+        }
+    }
+
+    /// <summary>Converts between System.Drawing colours (report side) and WPF colours (designer side).</summary>
+    public class DrawingColorToMediaColorConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            var color = (System.Drawing.Color)value;
+            return System.Windows.Media.Color.FromArgb(color.A, color.R, color.G, color.B);
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            var color = (System.Windows.Media.Color)value;
+            return System.Drawing.Color.FromArgb(color.A, color.R, color.G, color.B);
+        }
+    }
+
+    /// <summary>Keeps one wrapper object for each key object, for as long as the key lives.</summary>
+    public class WrappersManager<TKey, TWrapper> where TKey : class where TWrapper : class
+    {
+        readonly ConditionalWeakTable<TKey, TWrapper> wrappers = new ConditionalWeakTable<TKey, TWrapper>();
+
+        public TWrapper Wrap(TKey key, Func<TKey, TWrapper> createWrapper)
+        {
+            return wrappers.GetValue(key, x => createWrapper(x));
+        }
+    }
+
+    /// <summary>A report's scripts with their language.</summary>
+    public class ScriptContent
+    {
+        public ScriptContent(ScriptLanguage language, string script)
+        {
+            Language = language;
+            Script = script;
+        }
+
+        public ScriptLanguage Language { get; private set; }
+        public string Script { get; private set; }
+    }
+
+    /// <summary>A value read and written through assigned functions, that tells when it changed.</summary>
+    public class Observable<T>
+    {
+        Func<T> getValue;
+        Action<T> setValue;
+
+        public void Assign(Func<T> getValue, Action<T> setValue)
+        {
+            this.getValue = getValue;
+            this.setValue = setValue;
+            RaiseValueChanged();
+        }
+
+        public T Value
+        {
+            get { return getValue == null ? default(T) : getValue(); }
+            set { setValue?.Invoke(value); }
+        }
+
+        public event EventHandler ValueChanged;
+
+        public void RaiseValueChanged() { ValueChanged?.Invoke(this, EventArgs.Empty); }
+    }
+
+    /// <summary>The palettes of a chart's palette repository, as the palettes editor edits them.</summary>
+    public class PaletteCollection : IList<Palette>, IList
+    {
+        readonly PaletteRepository repository;
+
+        public PaletteCollection(PaletteRepository repository) { this.repository = repository; }
+
+        public Palette this[int index] { get { return repository[index]; } set { repository[index] = value; } }
+        object IList.this[int index] { get { return this[index]; } set { this[index] = (Palette)value; } }
+        public int Count { get { return repository.Count; } }
+        public bool IsReadOnly { get { return false; } }
+        bool IList.IsFixedSize { get { return false; } }
+        object ICollection.SyncRoot { get { return this; } }
+        bool ICollection.IsSynchronized { get { return false; } }
+        public void Add(Palette item) { repository.Add(item); }
+        int IList.Add(object value) { Add((Palette)value); return Count - 1; }
+        public void Clear() { repository.RemoveAll(x => !x.Predefined); }
+        public bool Contains(Palette item) { return repository.Contains(item); }
+        bool IList.Contains(object value) { return Contains(value as Palette); }
+        public void CopyTo(Palette[] array, int arrayIndex) { repository.CopyTo(array, arrayIndex); }
+        void ICollection.CopyTo(Array array, int index) { ((ICollection)repository).CopyTo(array, index); }
+        public IEnumerator<Palette> GetEnumerator() { return repository.GetEnumerator(); }
+        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+        public int IndexOf(Palette item) { return repository.IndexOf(item); }
+        int IList.IndexOf(object value) { return IndexOf(value as Palette); }
+        public void Insert(int index, Palette item) { repository.Insert(index, item); }
+        void IList.Insert(int index, object value) { Insert(index, (Palette)value); }
+        public bool Remove(Palette item) { return !item.Predefined && repository.Remove(item); }
+        void IList.Remove(object value) { Remove(value as Palette); }
+        public void RemoveAt(int index) { Remove(this[index]); }
+    }
+
+    /// <summary>A palette as the palette lists show it: its name and colours.</summary>
+    public class PaletteViewModel
+    {
+        public PaletteViewModel(Palette palette)
+        {
+            Palette = palette;
+            Colors = palette.Cast<PaletteEntry>().Select(x => System.Windows.Media.Color.FromArgb(x.Color.A, x.Color.R, x.Color.G, x.Color.B)).ToArray();
+        }
+
+        public Palette Palette { get; private set; }
+        public string Name { get { return Palette.DisplayName; } }
+        public System.Windows.Media.Color[] Colors { get; private set; }
+    }
+
+    public static class PaletteHelper
+    {
+        public static IEnumerable<PaletteViewModel> GetPaletteViewModels(PaletteRepository repository)
+        {
+            return repository.Select(x => new PaletteViewModel(x)).ToArray();
+        }
+
+        /// <summary>Where a user palette goes among the user palettes: in name order.</summary>
+        public static int GetInsertIndex(PaletteRepository repository, Palette palette)
+        {
+            return repository.Where(x => !x.Predefined).Count(x => string.CompareOrdinal(x.Name, palette.Name) < 0);
+        }
+    }
+
+    /// <summary>The tree of nodes a hierarchical list shows, with the templates of its items.</summary>
+    public class HierarchyCollectionViewSource
+    {
+        public IEnumerable Items { get; set; }
+    }
+
+    public static class StatusInfoHelper
+    {
+        /// <summary>What the status bar shows for the selected model: the report object's type and name.</summary>
+        public static object GetStatusInfo(object model)
+        {
+            var item = model as DevExpress.Xpf.Reports.UserDesigner.XRDiagram.IXRDiagramItem;
+            var component = item == null ? null : item.XRObject as System.ComponentModel.IComponent;
+            if (component == null)
+                return null;
+            string name = component.Site == null ? null : component.Site.Name;
+            return string.IsNullOrEmpty(name) ? component.GetType().Name : component.GetType().Name + " " + name;
+        }
+    }
+}

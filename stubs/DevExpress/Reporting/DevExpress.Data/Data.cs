@@ -61,6 +61,13 @@ namespace DevExpress.Data.Browsing.Design
 
 namespace DevExpress.Data.ChartDataSources
 {
+    /// <summary>A data source that tells a chart which of its members are the series, arguments and values.</summary>
+    public interface IChartDataSource
+    {
+        string SeriesDataMember { get; }
+        string ArgumentDataMember { get; }
+        string ValueDataMember { get; }
+    }
 }
 
 namespace DevExpress.Data.Utils
@@ -191,11 +198,6 @@ namespace DevExpress.Office.Utils
 
 namespace DevExpress.Xpo.DB
 {
-    public class DBSchema
-    {
-        public DBTable[] Tables { get; set; } = new DBTable[0];
-        public DBTable[] Views { get; set; } = new DBTable[0];
-    }
 
     public class DBTable
     {

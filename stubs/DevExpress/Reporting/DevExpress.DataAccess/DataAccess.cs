@@ -9,6 +9,7 @@ using System.Linq;
 using DevExpress.DataAccess.Sql;
 using DevExpress.DataAccess.Wizard.Services;
 using DevExpress.Xpo.DB;
+using DBSchema = DevExpress.DataAccess.Sql.DBSchema;
 
 namespace DevExpress.DataAccess.Sql
 {
@@ -170,6 +171,13 @@ namespace DevExpress.DataAccess.Sql
 
     /// <summary>Reads a connection's database schema; none here, as nothing connects.</summary>
     public class DBSchemaProviderEx { }
+
+    /// <summary>The tables and views of a database.</summary>
+    public class DBSchema
+    {
+        public DBTable[] Tables { get; set; } = new DBTable[0];
+        public DBTable[] Views { get; set; } = new DBTable[0];
+    }
 }
 
 namespace DevExpress.DataAccess.Native
@@ -199,7 +207,6 @@ namespace DevExpress.DataAccess.Native
         }
     }
 
-    public interface IConnectionProviderService { }
 }
 
 namespace DevExpress.DataAccess.Native.Sql
@@ -385,6 +392,7 @@ namespace DevExpress.DataAccess.Wizard.Services
 {
     public interface IParameterService { }
     public interface IConnectionStorageService { }
+    public interface IConnectionProviderService { }
 
     public interface IExceptionHandler
     {

@@ -72,6 +72,9 @@ namespace DevExpress.XtraCharts
 
     public class SeriesPoint : ChartElement, ISeriesPoint
     {
+        public string Argument { get; set; }
+        public double[] Values { get; set; } = new double[1];
+        public DateTime[] DateTimeValues { get; set; } = new DateTime[1];
         public Color Color { get; set; }
         public bool IsEmpty { get; set; }
         public AnnotationCollection Annotations { get; } = new AnnotationCollection();

@@ -423,5 +423,18 @@ namespace DevExpress.XtraReports.UI
     }
 
     public class ParameterBindingCollection : List<ParameterBinding> { }
-    public class ParameterBinding { }
+    public class ParameterBinding
+    {
+        public string ParameterName { get; set; }
+        public object DataSource { get; set; }
+        public string DataMember { get; set; }
+    }
+
+    /// <summary>A pivot grid control, which can be a chart's data source.</summary>
+    public class XRPivotGrid : XRControl, DevExpress.Data.ChartDataSources.IChartDataSource
+    {
+        public string SeriesDataMember { get { return "Series"; } }
+        public string ArgumentDataMember { get { return "Arguments"; } }
+        public string ValueDataMember { get { return "Values"; } }
+    }
 }

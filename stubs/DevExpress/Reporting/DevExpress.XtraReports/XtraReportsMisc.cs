@@ -131,6 +131,31 @@ namespace DevExpress.XtraReports.Native
         }
     }
 
+    /// <summary>Compares a subreport's parameter bindings with the parameters of the report it shows.</summary>
+    public class ParameterBindingHelper
+    {
+        readonly IList<DevExpress.XtraReports.Parameters.Parameter> parameters;
+        readonly IList<ParameterBinding> bindings;
+
+        public ParameterBindingHelper(IList<DevExpress.XtraReports.Parameters.Parameter> parameters, IList<ParameterBinding> bindings)
+        {
+            this.parameters = parameters;
+            this.bindings = bindings;
+        }
+
+        /// <summary>The bindings to parameters the report does not have.</summary>
+        public ParameterBinding[] GetOddBindings()
+        {
+            return bindings.Where(x => !parameters.Any(p => p.Name == x.ParameterName)).ToArray();
+        }
+
+        /// <summary>New bindings for the report's parameters that no binding names.</summary>
+        public ParameterBinding[] GetMissedBindings()
+        {
+            return parameters.Where(p => !bindings.Any(x => x.ParameterName == p.Name)).Select(p => new ParameterBinding { ParameterName = p.Name }).ToArray();
+        }
+    }
+
     public static class DataSourcesCollector
     {
         /// <summary>The report's data sources: its own, its detail reports' and its calculated fields'.</summary>
@@ -286,7 +311,7 @@ namespace DevExpress.XtraReports.Wizards
     public class XtraReportModel : DevExpress.DataAccess.Wizard.Model.IEFDataSourceModel
     {
         public DevExpress.DataAccess.Sql.SqlQuery Query { get; set; }
-        public DevExpress.Xpo.DB.DBSchema DataSchema { get; set; }
+        public DevExpress.DataAccess.Sql.DBSchema DataSchema { get; set; }
         public DevExpress.DataAccess.Wizard.Model.IEFDataConnection DataConnection { get; set; }
         public HashSet<ColumnNameSummaryOptions> SummaryOptions { get; set; } = new HashSet<ColumnNameSummaryOptions>();
     }
