@@ -13,35 +13,19 @@ namespace BELROBEX.GUIModel
     using System.Windows;
 
     using BELROBEX.Common;
-    using BELROBEX.Common.AlarmServer;
-    using BELROBEX.Common.Database;
-    using BELROBEX.Common.Enums;
-    using BELROBEX.Common.EventStream;
-    using BELROBEX.Common.Inventory;
-    using BELROBEX.Common.LogsServer;
     using BELROBEX.Common.Model;
-    using BELROBEX.Common.Scheduling;
-    using BELROBEX.Common.SNMPNorthbound;
     using BELROBEX.Common.Util;
     using BELROBEX.GUIModel;
-    using BELROBEX.GUIModel.Exceptions;
     using BELROBEX.GuiRD;
     using BELROBEX.IocContainer;
     using BELROBEX.NetworkConfigurator;
 
-    using GuiModel.DataAccess;
-    using GuiModel.Model;
 
-    using WaitingPopup;
 
-    using CounterData = BELROBEX.GUIModel.CounterData;
+    using CounterData = BELROBEX.CounterData;
 
-    using IoC;
 
-    using GuiTranslation;
 
-    using MeasuredLinkModel.Model;
-    using BELROBEX.OMSM.WCF.Client;
     #endregion
     #region DevExpress
 
@@ -769,7 +753,7 @@ namespace BELROBEX.GUIModel
 
         public WCFSNMPNorthboundClient IWCF_SN { get => Statics.IWCF_SN; set => Statics.IWCF_SN = value; }
 
-        public Dictionary<Guid, IAlarmServer_WCF_Client> IWCF_AlarmServers { get => Statics.IWCF_AlarmServers; set => Statics.IWCF_AlarmServers = value; }
+        public Dictionary<Guid, WCFAlarmServerClient> IWCF_AlarmServers { get => Statics.IWCF_AlarmServers; set => Statics.IWCF_AlarmServers = value; }
 
         public Dictionary<int, IEM_WCF_Client> IWCF_EMs => Statics.IWCF_EMs;
         public Dictionary<int, INM_WCF_Client> IWCF_NMs => Statics.IWCF_NMs;
