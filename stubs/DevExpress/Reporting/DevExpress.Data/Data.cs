@@ -156,25 +156,6 @@ namespace DevExpress.Utils
         public float Y { get; set; }
     }
 
-    /// <summary>A data object whose values are set once, when it is made.</summary>
-    public abstract class ImmutableObject { }
-
-    public static class AssemblyHelper
-    {
-        /// <summary>The pack URI of a resource of the assembly.</summary>
-        public static Uri GetResourceUri(System.Reflection.Assembly assembly, string path)
-        {
-            return new Uri(string.Format("pack://application:,,,/{0};component/{1}", assembly.GetName().Name, path), UriKind.Absolute);
-        }
-
-        /// <summary>The assembly's resource of that name, or null; the name's case is ignored when asked.</summary>
-        public static System.IO.Stream GetResourceStream(System.Reflection.Assembly assembly, string path, bool ignoreCase)
-        {
-            string resourceName = path.Replace('/', '.');
-            string name = assembly.GetManifestResourceNames().FirstOrDefault(x => x.EndsWith(resourceName, ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal));
-            return name == null ? null : assembly.GetManifestResourceStream(name);
-        }
-    }
 }
 
 namespace DevExpress.Utils.Design
