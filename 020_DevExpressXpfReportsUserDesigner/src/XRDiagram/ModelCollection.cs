@@ -26,7 +26,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {
             where TFactoryTargetBase : XRDiagramItem {
         }
     }
-    public sealed class XRControlModelFactory : ModelFactory<IComponent, XRDiagramItem> {
+    public sealed partial class XRControlModelFactory : ModelFactory<IComponent, XRDiagramItem> {
         public XtraReportDiagramItem ReportItem { get; private set; }
     }
 }

@@ -94,7 +94,7 @@ namespace DevExpress.Diagram.Core {
             return set.Where(x => !x.GetParents().Any(set.Contains));
         }
         public static bool IsInDiagram(this IDiagramItem item) { return item.GetParentsIncludingSelf().LastOrDefault() is IDiagramRoot; }
-        public static IItemFinder<IDiagramItem> GetFinder(this IDiagramItem item) { return new ItemReferenceFinder(item); }
+        public static DiagramItemFinder GetFinder(this IDiagramItem item) { return new DiagramItemFinder(item); }
         public static Rect ActualBounds(this IDiagramItem item) { return new Rect(item.Position, item.Size); }
         public static Rect ActualDiagramBounds(this IDiagramItem item) {
             Point position = item.GetParents().Aggregate(item.Position, (p, parent) => p.OffsetPoint(parent.Position));
@@ -157,9 +157,10 @@ namespace DevExpress.Diagram.Core {
 }
 namespace DevExpress.Diagram.Core.Native {
     // Finds an item again by holding it.
-    sealed class ItemReferenceFinder : IItemFinder<IDiagramItem> {
+    // Finds an item again after changes: here the item itself is kept.
+    public sealed class DiagramItemFinder : IItemFinder<IDiagramItem> {
         readonly IDiagramItem item;
-        public ItemReferenceFinder(IDiagramItem item) { this.item = item; }
+        public DiagramItemFinder(IDiagramItem item) { this.item = item; }
         public IDiagramItem FindItem() { return item; }
     }
     public sealed class SnapInfo {
