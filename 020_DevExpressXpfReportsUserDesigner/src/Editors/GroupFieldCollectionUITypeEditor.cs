@@ -4,7 +4,6 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Core.Native;
 using DevExpress.Xpf.Diagram.Native;
 using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.Native;
 using DevExpress.Xpf.PropertyGrid;
 using DevExpress.Xpf.Reports.UserDesigner;
 using DevExpress.Xpf.Reports.UserDesigner.XRDiagram;

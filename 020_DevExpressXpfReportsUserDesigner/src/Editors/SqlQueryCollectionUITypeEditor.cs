@@ -10,7 +10,7 @@ using DevExpress.DataAccess.Wizard.Native;
 using DevExpress.DataAccess.Wizard.Presenters;
 using DevExpress.DataAccess.Wizard.Services;
 using DevExpress.Diagram.Core;
-using DevExpress.Diagram.Core.Native.EditCollectionHelper;
+using static DevExpress.Diagram.Core.Native.EditCollectionHelper;
 using DevExpress.Mvvm;
 using DevExpress.Mvvm.DataAnnotations;
 using DevExpress.Mvvm.Native;
@@ -28,7 +28,6 @@ using DevExpress.Xpf.Reports.UserDesigner.Themes;
 using DevExpress.DataAccess.Sql;
 using DevExpress.Xpf.Reports.UserDesigner.Native.ReportExtension;
 using DevExpress.Xpf.Utils.Themes;
-using DevExpress.XtraReports.Design.Commands;
 
 namespace DevExpress.Xpf.Reports.UserDesigner.Editors {
     /// <summary>

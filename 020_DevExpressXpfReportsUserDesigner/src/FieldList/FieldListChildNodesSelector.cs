@@ -5,7 +5,7 @@ using System.Collections;
 
 namespace DevExpress.Xpf.Reports.UserDesigner.FieldList {
     public class FieldListChildNodesSelector : IChildNodesSelector {
-        public ReportExtensions.BindingData ExcludeValue { get; set; }
+        public UserDesigner.Native.ReportExtensions.BindingData ExcludeValue { get; set; }
 
         #region IChildNodesSelector Members
 

@@ -4,7 +4,6 @@ using System.Windows.Markup;
 using DevExpress.Xpf.CodeView;
 using DevExpress.Xpf.CodeView.Editing;
 using DevExpress.Xpf.CodeView.Selection;
-using DevExpress.Xpf.CodeView.ViewModel;
 
 namespace DevExpress.Xpf.Reports.UserDesigner.Native {
     public class SelectiveInputMultiBindingCommandInfoConverter : MarkupExtension, IValueConverter {

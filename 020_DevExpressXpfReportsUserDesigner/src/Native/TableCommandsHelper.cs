@@ -54,7 +54,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 			report.Diagram.UndoManager.Execute(transaction => {
 				// Table height grows by exactly one base-row height, e.g. 100 + 25 gives 125.
 				transaction.SetItemProperty(tableDiagramItem, new SizeF(origSize.Width, origSize.Height + baseRow.SizeF.Height), XRDiagramItemProperties.ControlSizeFProperty);
-				transaction.AddItem(newRowDiagramItem, tableDiagramItem, insertPosition == RowInsertPosition.Before ? baseRowIndex : baseRowIndex + 1);
+				transaction.AddItem(newRowDiagramItem, tableDiagramItem, insertPosition == RowInsertPosition.Above ? baseRowIndex : baseRowIndex + 1);
 			});
 		}
 		public void DeleteTableRow(XRComponentDiagramItemBase primarySelection) {

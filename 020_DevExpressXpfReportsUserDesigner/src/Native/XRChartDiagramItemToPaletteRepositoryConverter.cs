@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using DevExpress.Xpf.Reports.UserDesigner.XRDiagram;
 using DevExpress.XtraReports.UI;
-using DevExpress.XtraReports.UserDesigner;
 using System.Windows.Data;
 using System.Windows.Markup;
 namespace DevExpress.Xpf.Reports.UserDesigner.Native

@@ -1,7 +1,6 @@
 using DevExpress.Mvvm.Native;
 using DevExpress.Xpf.Reports.UserDesigner.XRDiagram;
 using DevExpress.XtraReports.UI;
-using DevExpress.XtraReports.UserDesigner;
 using DevExpress.Xpf.Diagram;
 namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 	public static class XRControlToReportExtensions {

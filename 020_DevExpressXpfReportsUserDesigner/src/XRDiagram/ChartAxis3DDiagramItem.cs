@@ -1,4 +1,3 @@
-using DevExpress.Xpf.Charts.Native;
 using DevExpress.Xpf.Diagram;
 using DevExpress.XtraCharts;
 namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {

@@ -21,7 +21,6 @@ using DevExpress.Xpf.Editors.Helpers;
 using DevExpress.Xpf.Reports.UserDesigner.ChartDesigner.Native;
 using DevExpress.Xpf.Reports.UserDesigner.Localization;
 using DevExpress.Xpf.Reports.UserDesigner.Native;
-using DevExpress.Xpf.Reports.UserDesigner.Native.Ribbon;
 using DevExpress.XtraCharts;
 using DevExpress.XtraCharts.Native;
 using DevExpress.XtraPrinting;
@@ -182,7 +181,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {
             finally {
                 interactionProvider.ObjectHotTracked -= handler;
             }
-            return IsChartElement(hotTrackedObject) ? DiagramCursor.Hand : (DiagramCursor?)null;
+            return IsChartElement(hotTrackedObject) ? DiagramCursor.HandPreview : (DiagramCursor?)null;
         }
 
         /// <summary>
@@ -356,10 +355,10 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {
                 XRDiagramControl diagram = Diagram;
 
                 var indexMap = DiagramItemIndicesHelper.Store(Item);
-                string content = diagram.SerializeItems(Item.YieldToArray(), StoreRelationsMode.StoreConnectedRelations);
+                string content = diagram.SerializeItems(Item.YieldToArray(), StoreRelationsMode.RelativeToSerializingItems);
                 return
                     () => {
-                        var item = diagram.DeserializeItems(content, StoreRelationsMode.StoreConnectedRelations).Single();
+                        var item = diagram.DeserializeItems(content, StoreRelationsMode.RelativeToSerializingItems).Single();
                         DiagramItemIndicesHelper.Restore(item, indexMap);
                         return item;
                     };

@@ -11,7 +11,6 @@ using DevExpress.Xpf.Diagram;
 using DevExpress.Xpf.Reports.UserDesigner.Native;
 using DevExpress.Xpf.Reports.UserDesigner.Native.ReportExtensions;
 using DevExpress.Xpf.Reports.UserDesigner.ReportExplorer;
-using DevExpress.XtraReports.UserDesigner;
 using System;
 using System.ComponentModel.Design;
 using System.Windows.Media;
@@ -35,7 +34,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {
 			DesignSite.OnRemoveFromDesignerHost();
 		}
 		protected DesignSite DesignSite { get { return (DesignSite)XRObject.Site; } }
-		public new System.ComponentModel.IComponent XRObject { get { return base.XRObject; } }
+		public new System.ComponentModel.IComponent XRObject { get { return (System.ComponentModel.IComponent)base.XRObject; } }
 		public XtraReportDiagramItem Report {
 			get { return (XtraReportDiagramItem)ModelOwner; }
 		}
@@ -69,7 +68,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {
 			var dpRegistrator = DependencyPropertyRegistrator<XRComponentDiagramItemBase>.New();
 			dpRegistrator.Register(d => d.ControlName, out ControlNameProperty, string.Empty, d => d.RaisePropertyChanged(() => d.ControlName));
 		}
-		[SRCategory(DevExpress.XtraReports.Localization.ReportStringId.CatDesign), DisplayName("Name"), ParenthesizePropertyName(true)]
+		[DevExpress.XtraReports.SRCategory(DevExpress.XtraReports.Localization.ReportStringId.CatDesign), DisplayName("Name"), ParenthesizePropertyName(true)]
 		public string ControlName {
 			get { return (string)GetValue(ControlNameProperty); }
 			set { SetValue(ControlNameProperty, value); }

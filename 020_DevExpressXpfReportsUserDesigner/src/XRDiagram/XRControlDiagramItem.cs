@@ -14,6 +14,7 @@ using DevExpress.XtraReports.UI;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Diagram;
 using DevExpress.Xpf.Diagram.Native;
+using DevExpress.Xpf.Utils;
 using DevExpress.Xpf.Reports.UserDesigner.Native;
 using DevExpress.Xpf.Reports.UserDesigner.Native.ReportExtensions;
 using DevExpress.Xpf.Reports.UserDesigner.XRDiagram.Native;

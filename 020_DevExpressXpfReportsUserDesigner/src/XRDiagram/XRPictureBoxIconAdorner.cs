@@ -2,7 +2,6 @@ using DevExpress.Mvvm.UI.Native;
 using DevExpress.Xpf.Diagram;
 using System.Windows.Controls;
 using System.Windows;
-using DevExpress.Xpf.Diagram.ViewModel;
 
 namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {
 	/// <summary>

@@ -120,6 +120,9 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {
         }
         protected internal class TableDiagramItemInputElement : DiagramItemInputElement {
             readonly XRTableDiagramItem item;
+            public TableDiagramItemInputElement(XRTableDiagramItem item, ItemInputElementKind kind) : base(() => item, kind) {
+                this.item = item;
+            }
         }
     }
 }

@@ -35,7 +35,6 @@ using DevExpress.XtraReports.Localization;
 using DevExpress.XtraReports.Parameters;
 using DevExpress.XtraReports.UI;
 using DevExpress.XtraPrinting;
-using DevExpress.XtraPrinting.Native;
 using System.ComponentModel;
 using DevExpress.XtraReports.Configuration;
 using DevExpress.XtraReports.Native;

@@ -25,7 +25,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native
 
         public static double ToDouble(float value, double dpi) { return value * WpfDpi / dpi; }
         public static double ToDouble(int value, double dpi) { return value * WpfDpi / dpi; }
-        public static float ToFloat(double value, double dpi) { return (float)(value * dpi / WpfDpi); }
+        public static float ToFloat(this double value, double dpi) { return (float)(value * dpi / WpfDpi); }
         public static int ToInt(double value, double dpi) { return (int)Math.Round(value * dpi / WpfDpi); }
         public static Size ToSize(SizeF size, double dpi) { return new Size(ToDouble(size.Width, dpi), ToDouble(size.Height, dpi)); }
         public static SizeF ToSizeF(Size size, double dpi) { return new SizeF(ToFloat(size.Width, dpi), ToFloat(size.Height, dpi)); }

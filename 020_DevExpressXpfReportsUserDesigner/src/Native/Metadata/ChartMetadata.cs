@@ -8,26 +8,16 @@ using DevExpress.Mvvm.UI;
 using DevExpress.Utils;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Core.Native;
-using DevExpress.Xpf.DataAccess.Service.Native;
 using DevExpress.Xpf.Diagram;
 using DevExpress.Xpf.Diagram.Native;
 using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.Editors.DataFormatString;
-using DevExpress.Xpf.Editors.Popups.Native;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Reports.UserDesigner;
 using DevExpress.Xpf.Reports.UserDesigner.ChartDesigner;
 using DevExpress.Xpf.Reports.UserDesigner.ChartDesigner.Native;
-using DevExpress.Xpf.Reports.UserDesigner.ChartDesigner.Native.AxisRangeEditor;
-using DevExpress.Xpf.Reports.UserDesigner.ChartDesigner.Native.DataSourceEditor;
-using DevExpress.Xpf.Reports.UserDesigner.ChartDesigner.Native.SeriesPoints;
-using DevExpress.Xpf.Reports.UserDesigner.Services;
 using DevExpress.Xpf.Reports.UserDesigner.Themes;
 using DevExpress.Xpf.Reports.UserDesigner.XRDiagram;
 using DevExpress.Xpf.Reports.UserDesigner.XRDiagram.Native;
-using DevExpress.Xpf.Reports.UserDesigner.XRDiagram.Native.Behaviors;
-using DevExpress.Xpf.Reports.UserDesigner.XRDiagram.Native.ShapesAndConnectors;
-using DevExpress.Xpf.Reports.UserDesigner.XRDiagram.Native.Shapes;
 using DevExpress.XtraCharts;
 using DevExpress.XtraReports;
 using DevExpress.XtraReports.Serialization;
@@ -41,7 +31,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native.Metadata {
 	public class AnnotationAnchorPointMetadata : IMetadataProvider<AnnotationAnchorPoint> {
 		public void BuildMetadata(MetadataBuilder<AnnotationAnchorPoint> builder) {
 			builder
-				.PropertyGridEditor(new PropertyGridEditorThemeKeyExtension() { ResourceKey = "DevExpress_Xpf_Reports_UserDesigner_PropertyGrid_PropertyDefinitions_AnchorPoint_PropertyGridEditor" })
+				.PropertyGridEditor(new PropertyGridEditorThemeKeyExtension("DevExpress_Xpf_Reports_UserDesigner_PropertyGrid_PropertyDefinitions_AnchorPoint_PropertyGridEditor"))
 				.CustomAction(typeof(ChangeAnnotationAnchorPointAction));
 		}
 	}
@@ -52,7 +42,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native.Metadata {
 	public class AnnotationCollectionMetadata : IMetadataProvider<AnnotationCollection> {
 		public void BuildMetadata(MetadataBuilder<AnnotationCollection> builder) {
 			builder
-				.PropertyGridEditor(new PropertyGridEditorThemeKeyExtension() { ResourceKey = "DevExpress_Xpf_Reports_UserDesigner_PropertyGrid_PropertyDefinitions_AnnotationCollection_PropertyGridEditor" })
+				.PropertyGridEditor(new PropertyGridEditorThemeKeyExtension("DevExpress_Xpf_Reports_UserDesigner_PropertyGrid_PropertyDefinitions_AnnotationCollection_PropertyGridEditor"))
 				.UseCollectionEditor();
 		}
 	}
@@ -64,7 +54,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native.Metadata {
 	public class AnnotationMetadata : IMetadataProvider<Annotation> {
 		public void BuildMetadata(MetadataBuilder<Annotation> builder) {
 			builder.Property(x => x.ShapeFillet)
-				.PropertyGridEditor(new PropertyGridEditorThemeKeyExtension() { ResourceKey = "DevExpress_Xpf_Reports_UserDesigner_PropertyGrid_PropertyDefinitions_BorderWidth_PropertyGridEditor" });
+				.PropertyGridEditor(new PropertyGridEditorThemeKeyExtension("DevExpress_Xpf_Reports_UserDesigner_PropertyGrid_PropertyDefinitions_BorderWidth_PropertyGridEditor"));
 			builder.Property(x => x.Border).PropertyGridKey(PropertyGridKey.HideInChartDesignerOptionsTab);
 			builder.Property(x => x.FillStyle).PropertyGridKey(PropertyGridKey.HideInChartDesignerOptionsTab);
 			builder.Property(x => x.Shadow).PropertyGridKey(PropertyGridKey.HideInChartDesignerOptionsTab);

@@ -6,7 +6,6 @@ using DevExpress.Diagram.Core;
 using DevExpress.Diagram.Core.Native;
 using DevExpress.Utils;
 using DevExpress.XtraCharts;
-using ff = DevExpress.Xpf.Reports.UserDesigner.ReportDesignerControlLocalizer;
 using System.Windows;
 using DevExpress.Data.Browsing.Design;
 using DevExpress.Data.Browsing;

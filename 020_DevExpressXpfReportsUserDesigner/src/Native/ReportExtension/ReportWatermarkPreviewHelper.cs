@@ -20,7 +20,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native.ReportExtension{
 			var visualizer = new BrickPageVisualizer(XtraPrinting.XamlExport.TextMeasurementSystem.GDIPlus);
 			var stream = visualizer.SaveToStream(page, 0, 0);
 			var canvasPage = (Canvas)XamlReaderHelper.Load(stream);
-			Grid place = new Grid {Height = report.PageSize.Height, Width = report.PageSize.Width};
+			var place = new System.Windows.Controls.Grid {Height = report.PageSize.Height, Width = report.PageSize.Width};
 			Border border = new Border();
 			border.BorderBrush = Brushes.Gray;
 			// The negative margin equals the border thickness, so the 12-pixel gray frame sits

@@ -2,7 +2,6 @@ using System;
 using DevExpress.DataAccess.Wizard.Views;
 using DevExpress.Mvvm;
 using DevExpress.Xpf.DataAccess.DataSourceWizard;
-using DevExpress.XtraReports.UserDesigner;
 using DevExpress.Mvvm.DataAnnotations;
 
 namespace DevExpress.Xpf.Reports.UserDesigner.ReportWizard.Pages {

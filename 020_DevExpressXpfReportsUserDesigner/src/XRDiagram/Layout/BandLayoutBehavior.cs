@@ -66,7 +66,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram.Layout {
                              ContainerLayoutBehaviorHelper.CalculateNestedItemAdjustedBounds(
                                  item, info.BoundsInfo, item.DesiredActualPadding(measuredDiagram), x, x.Anchors, AnchorsHelper.AnchorBounds, true))
                 .Where(x => x != null)
-                .Select(x => new ItemAdjustmentInfo(x))
+                .Select(x => new ItemAdjustmentInfo(x, null))
                 .ToAdjustment(measuredDiagram);
         }
         /// <summary>

@@ -9,6 +9,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram.Layout {
     using DevExpress.Diagram.Core.Native;
     using DevExpress.XtraReports.UI;
     using DevExpress.Xpf.Core;
+    using DevExpress.Xpf.Utils;
     using DevExpress.Xpf.Diagram;
     using DevExpress.Mvvm.UI.Native;
     using DevExpress.Mvvm.Native;

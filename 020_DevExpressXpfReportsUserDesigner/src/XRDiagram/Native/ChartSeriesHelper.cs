@@ -8,7 +8,6 @@ using DevExpress.Xpf.Diagram;
 using DevExpress.Xpf.Reports.UserDesigner.ChartDesigner.Native;
 using DevExpress.Xpf.Reports.UserDesigner.Native;
 using DevExpress.XtraCharts;
-using SizeHelper = DevExpress.Xpf.Reports.UserDesigner.Native.SizeHelper;
 using DevExpress.XtraReports.UI;
 namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram.Native {
     /// <summary>
@@ -55,7 +54,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram.Native {
     /// Custom property action that sends data source changes through an undoable transaction.
     /// </summary>
     abstract class AffectsDataMembersBase : ICustomAction {
-        void ICustomAction.SetPropertyValues<TRoot, T>(IDiagramControl diagram, Utils.ITransaction rootTransaction, bool allowMerge, System.Collections.Generic.IEnumerable<TRoot> components, System.ComponentModel.PropertyDescriptor property, System.Collections.Generic.IEnumerable<object> values, Func<TRoot, IItemFinder<TRoot>> getFinder, Func<TRoot, T> getComponent) {
+        void ICustomAction.SetPropertyValues<TRoot, T>(IDiagramControl diagram, DevExpress.Utils.ITransaction rootTransaction, bool allowMerge, System.Collections.Generic.IEnumerable<TRoot> components, System.ComponentModel.PropertyDescriptor property, System.Collections.Generic.IEnumerable<object> values, Func<TRoot, IItemFinder<TRoot>> getFinder, Func<TRoot, T> getComponent) {
             SelectionActions.ExecuteInTransaction(diagram, rootTransaction, allowMerge, (transaction) => {
                 var i = 0;
                 var valuesArray = values.ToArray();
@@ -71,7 +70,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram.Native {
         /// Finders are stored instead of object references so the state still resolves after items
         /// are rebuilt.
         /// </summary>
-        internal void SetDataSourceProperty(Utils.ITransaction transaction, IDiagramItem component, System.ComponentModel.PropertyDescriptor property, object dataSourceValue) {
+        internal void SetDataSourceProperty(DevExpress.Utils.ITransaction transaction, IDiagramItem component, System.ComponentModel.PropertyDescriptor property, object dataSourceValue) {
             var dataMembers = GetDataMembers(dataSourceValue);
             var chart = GetChartDiagramItem(component);
             var report = (chart is DesignerXRChartDiagramItem) ? ChartDesigner.ChartDesigner.GetEditor(chart).XRChartDiagramItem.Report : chart.Report;
@@ -86,7 +85,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram.Native {
             return (component as XRChartDiagramItem) ?? (XRChartDiagramItem)((ChartSeriesBaseDiagramItem)component).ParentItem();
         }
         protected abstract DataSourcePropertyState SetDataSourcePropertyState(DataSourcePropertyState state);
-        void ICustomAction.ResetPropertyValues<TRoot, T>(IDiagramControl diagram, Utils.ITransaction rootTransaction, bool allowMerge, System.Collections.Generic.IEnumerable<TRoot> components, System.ComponentModel.PropertyDescriptor property, Func<TRoot, IItemFinder<TRoot>> getFinder, Func<TRoot, T> getComponent) {
+        void ICustomAction.ResetPropertyValues<TRoot, T>(IDiagramControl diagram, DevExpress.Utils.ITransaction rootTransaction, bool allowMerge, System.Collections.Generic.IEnumerable<TRoot> components, System.ComponentModel.PropertyDescriptor property, Func<TRoot, IItemFinder<TRoot>> getFinder, Func<TRoot, T> getComponent) {
             SelectionActions.ExecuteInTransaction(diagram, rootTransaction, allowMerge, (transaction) => {
                 PropertyActions.ResetMultipleItemsPropertyValues(transaction, components, property, getFinder, getComponent);
             });

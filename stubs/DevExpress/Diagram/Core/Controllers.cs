@@ -11,7 +11,7 @@ using DevExpress.Diagram.Core.InteractiveLayout;
 using DevExpress.Diagram.Core.Native;
 
 namespace DevExpress.Diagram.Core {
-    public class DiagramItemController {
+    public partial class DiagramItemController {
         public const string ForegroundPropertyName = "Foreground";
         readonly IDiagramItem item;
 
@@ -37,9 +37,9 @@ namespace DevExpress.Diagram.Core {
         internal ItemTabOrderProvider TabOrderProvider { get { return new ItemTabOrderProvider(item); } }
         internal void UpdateShape(bool updateCustomStyle) { }
         internal void MoveToOwner(IDiagramItem newOwner, int index) { }
-        internal void OnDeleting(IDesiredDiagram desiredDiagram) { }
+        internal virtual void OnDeleting(IDesiredDiagram desiredDiagram) { }
         internal IAdorner CreateDragPreviewAdorner(IDiagramControl diagram) { return null; }
-        internal IAdjustment CreateLayoutAdjustment(Rect_Angle_Sides bounds, IActualPaddingInfo actualPadding, IMeasuredDiagram measuredDiagram) { return null; }
+        internal virtual IAdjustment CreateLayoutAdjustment(Rect_Angle_Sides bounds, IActualPaddingInfo actualPadding, IMeasuredDiagram measuredDiagram) { return null; }
         internal IEnumerable<Point> GetIntersectionPoints(Point from, Point to) { return Enumerable.Empty<Point>(); }
         protected PropertyDescriptor WithBindingCustomCallbacks(PropertyDescriptor property, Func<object, bool> shouldSerialize, Action<object> reset) { return property; }
 

@@ -94,7 +94,6 @@ namespace DevExpress.Diagram.Core {
             return set.Where(x => !x.GetParents().Any(set.Contains));
         }
         public static bool IsInDiagram(this IDiagramItem item) { return item.GetParentsIncludingSelf().LastOrDefault() is IDiagramRoot; }
-        public static DiagramItemFinder GetFinder(this IDiagramItem item) { return new DiagramItemFinder(item); }
         public static Rect ActualBounds(this IDiagramItem item) { return new Rect(item.Position, item.Size); }
         public static Rect ActualDiagramBounds(this IDiagramItem item) {
             Point position = item.GetParents().Aggregate(item.Position, (p, parent) => p.OffsetPoint(parent.Position));

@@ -10,7 +10,7 @@ using DevExpress.Diagram.Core.Layout;
 using DevExpress.Diagram.Core.Layout.Native;
 
 namespace DevExpress.Diagram.Core {
-    public interface IDiagramItem {
+    public partial interface IDiagramItem {
         DiagramItemController Controller { get; }
         object DataContext { get; set; }
         Size ActualSize { get; }

@@ -23,7 +23,7 @@ using DevExpress.Utils;
 
 namespace DevExpress.Diagram.Core.Native {
     // A property of another object: each call maps the component to that object first.
-    public sealed class ProxyPropertyDescriptor : PropertyDescriptor {
+    public sealed partial class ProxyPropertyDescriptor : PropertyDescriptor {
         readonly PropertyDescriptor property;
         readonly Func<object, object> getObject;
 
@@ -71,7 +71,7 @@ namespace DevExpress.Diagram.Core.Native {
         public override void SetValue(object component, object value) { setter((TOwner)component, (TProperty)value); }
         public override bool ShouldSerializeValue(object component) { return shouldSerialize((TOwner)component); }
     }
-    public static class PropertyDescriptorHelper {
+    public static partial class PropertyDescriptorHelper {
         // The value of a named member of an object, if the object has that member.
         public static MemberValue TryGetValue(object obj, string memberName) {
             PropertyDescriptor property = obj == null ? null : TypeDescriptor.GetProperties(obj)[memberName];

@@ -22,7 +22,7 @@ namespace DevExpress.Diagram.Core.InteractiveLayout {
     // The planned state of the items a move touches: owners, nested items, bounds and padding,
     // measured in rounds until nothing is left to measure.
     public class DesiredDiagram : IDesiredDiagram {
-        readonly IDiagramControl diagram;
+        internal readonly IDiagramControl diagram;
         readonly Dictionary<IDiagramItem, DesiredDiagramItem> items = new Dictionary<IDiagramItem, DesiredDiagramItem>();
         readonly List<ItemMoveInfo> moves = new List<ItemMoveInfo>();
 
@@ -150,6 +150,7 @@ namespace DevExpress.Diagram.Core.Native {
                 items.RemoveAt(index);
                 return item;
             }
+            public int IndexOf(IMultiModel model) { return models.IndexOf(model); }
         }
         public static StandaloneCollectionModel<TRoot, TList, TItem> BeginEditCollection<TRoot, TList, TItem>(TRoot root, ITransaction transaction, IMultiModel multiModel, Func<TRoot, IItemFinder<TRoot>> getFinder, IAddRemoveActions addRemoveActions) where TList : IList<TItem> {
             return new StandaloneCollectionModel<TRoot, TList, TItem>(new List<IMultiModel>());
@@ -194,7 +195,7 @@ namespace DevExpress.Diagram.Core.Native {
         public void UpdateProperties() { }
     }
     // Where a multi-model reads its value from each component.
-    public sealed class MultiModelContext<TRoot, TValue> {
+    public sealed partial class MultiModelContext<TRoot, TValue> {
         public MultiModelContext(Func<TRoot, TValue> getValue) {
             GetValue = getValue;
         }
@@ -260,7 +261,7 @@ namespace DevExpress.Diagram.Core.Native {
         public static void RemoveItems(ITransaction transaction, IDiagramControl diagram, IEnumerable<IDiagramItem> items) { }
         public static void AddItems(ITransaction transaction, IDiagramControl diagram, IEnumerable<ItemAddInfo> items) { }
     }
-    public static class PropertyActions {
+    public static partial class PropertyActions {
         // Records a property change of a component that the finder can find again.
         public static void SetProperty<T>(ITransaction transaction, object value, T component, PropertyDescriptor property, Func<T, IItemFinder<T>> getFinder, object context) {
             transaction.SetProperty(value, component, property, getFinder);
@@ -379,7 +380,7 @@ namespace DevExpress.Diagram.Core.Native {
         public Rect_Angle_Sides BoundedRect { get; }
     }
     // The diagram's command registry.
-    public sealed class DiagramCommands {
+    public sealed partial class DiagramCommands {
         readonly IDiagramControl diagram;
         public DiagramCommands(IDiagramControl diagram) {
             this.diagram = diagram;
@@ -401,13 +402,10 @@ namespace DevExpress.Diagram.Core.Native {
     public sealed class DiagramCommandsRegistrator {
         public void RegisterHandler(DiagramCommand command, Action execute, Func<bool> canExecute) { }
     }
-    public static class DiagramCommandsBase {
-        public static readonly DiagramCommand SaveFileCommand = new DiagramCommand("SaveFile");
-    }
     public static class DiagramCommandsExtensions {
         public static DiagramCommands Commands(this IDiagramControl diagram) { return new DiagramCommands(diagram); }
     }
-    public class LayersHostController {
+    public partial class LayersHostController {
         public void ScrollToPoint(Point diagramPoint, HorizontalAlignmentKind? horizontalAlignment, VerticalAlignmentKind? verticalAlignment) { }
     }
     // An input element given by delegates: its cursor, the state a press starts and its hit info.

@@ -73,7 +73,7 @@ namespace DevExpress.Diagram.Core {
         public static readonly DiagramItemStyleId Subtle1 = new DiagramItemStyleId("Subtle1");
         public static readonly ReadOnlyCollection<DiagramItemStyleId> Styles = new ReadOnlyCollection<DiagramItemStyleId>(new[] { DiagramItemStyleId.DefaultStyleId, Subtle1 });
     }
-    public class FontTraits {
+    public partial class FontTraits {
         public FontTraits(IDiagramItem item) {
             Item = item;
         }

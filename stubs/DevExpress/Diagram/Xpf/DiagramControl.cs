@@ -14,7 +14,7 @@ using DevExpress.Diagram.Core.Native;
 using DevExpress.Xpf.Diagram.Native;
 
 namespace DevExpress.Xpf.Diagram {
-    public class DiagramControl : Control, IDiagramControl {
+    public partial class DiagramControl : Control, IDiagramControl {
         public static readonly RoutedEvent SelectionChangedEvent = EventManager.RegisterRoutedEvent("SelectionChanged", RoutingStrategy.Direct, typeof(EventHandler<DiagramSelectionChangedEventArgs>), typeof(DiagramControl));
         public static readonly RoutedEvent ExceptionMessageEvent = EventManager.RegisterRoutedEvent("ExceptionMessage", RoutingStrategy.Direct, typeof(EventHandler<DiagramExceptionMessageEventArgs>), typeof(DiagramControl));
         public static readonly RoutedEvent ShowingOpenDialogEvent = EventManager.RegisterRoutedEvent("ShowingOpenDialog", RoutingStrategy.Direct, typeof(EventHandler<DiagramShowingOpenDialogEventArgs>), typeof(DiagramControl));

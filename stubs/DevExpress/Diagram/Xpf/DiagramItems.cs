@@ -14,7 +14,7 @@ using DevExpress.Diagram.Core.Native;
 using DevExpress.Xpf.Diagram.Native;
 
 namespace DevExpress.Xpf.Diagram {
-    public class DiagramItem : Control, IDiagramItem {
+    public partial class DiagramItem : Control, IDiagramItem {
         public static readonly DependencyProperty AngleProperty = DependencyProperty.Register("Angle", typeof(double), typeof(DiagramItem), new PropertyMetadata(0d));
         public static readonly DependencyProperty CanEditProperty = DependencyProperty.Register("CanEdit", typeof(bool?), typeof(DiagramItem), new PropertyMetadata(null));
         public static readonly DependencyProperty CanRotateProperty = DependencyProperty.Register("CanRotate", typeof(bool?), typeof(DiagramItem), new PropertyMetadata(null));

@@ -1,9 +1,8 @@
 // Stand-in for helpers of DevExpress.Xpf.Diagram.Native that 023 uses but does not hold: pens and colour
 // palettes of the theme (DiagramThemeHelper), page settings of the print preview (PrintPreviewHelper),
-// drawing of shapes and grid lines (StreamGeometryParser, GridPainter, DrawCorrectedLine), the zoom of
-// the adorner layer, the binding indicator of the template designer, the tool of a bar item, the input
-// element of an adorner, and Thickness arithmetic. Shapes and lines are drawn for real; the print
-// preview asks nothing when it closes.
+// drawing of shapes and grid lines (StreamGeometryParser, GridPainter, DrawCorrectedLine), the binding
+// indicator of the template designer, the tool of a bar item, the input element of an adorner, and
+// Thickness arithmetic. Shapes and lines are drawn for real; the print preview asks nothing when it closes.
 using System;
 using System.Collections.Generic;
 using System.Drawing.Printing;
@@ -129,13 +128,6 @@ namespace DevExpress.Xpf.Diagram.Native {
             Vector offset = line.Orientation == OrientationKind.Horizontal ? new Vector(0, shift) : new Vector(shift, 0);
             context.DrawLine(pen, line.Start + offset, line.End + offset);
         }
-    }
-    // The layer the adorners are shown on; Zoom is the diagram's zoom, inherited by the adorners.
-    public class AdornerLayer : Canvas {
-        public static readonly DependencyProperty ZoomProperty = DependencyProperty.RegisterAttached("Zoom", typeof(double), typeof(AdornerLayer),
-            new FrameworkPropertyMetadata(1d, FrameworkPropertyMetadataOptions.Inherits));
-        public static double GetZoom(DependencyObject element) { return (double)element.GetValue(ZoomProperty); }
-        public static void SetZoom(DependencyObject element, double value) { element.SetValue(ZoomProperty, value); }
     }
     // The mark on an item of the template designer that shows whether the item is bound.
     public class BindingIndicatorAdorner : Control, IBindingIndicatorAdorner {

@@ -1,6 +1,6 @@
 // Stand-in for further DevExpress.Xpf.Diagram types that 023 uses but does not hold: the attribute that
 // names an item's content property, the theme keys of the adorners, the print preview's zoom modes,
-// page and document view models, the collection editor and colour editor the property grid uses, the
+// page and document view models, the colour editor the property grid uses, the
 // data binding of an item's content, and the code WPF generates from DiagramRibbonControl.xaml and
 // PageSetupControl.xaml, which are not in the sources. Plain: they keep what they are given.
 using System;
@@ -63,14 +63,6 @@ namespace DevExpress.Xpf.Diagram.Native {
             Pages = Enumerable.Range(0, paginator.PageCount).Select(i => new DiagramPageViewModel(paginator.GetPage(i), paginator.PageSize, paginator.PageMargin)).ToArray();
         }
         public IEnumerable<IPage> Pages { get; }
-    }
-    // The property grid's editor of a list property: it edits the list through a model of its items.
-    public class CollectionEditorBase : Control {
-        public object EditValue { get; set; }
-        public IAddRemoveActions AddRemoveActions { get; set; }
-        public object EditableCollectionModel { get; set; }
-        public virtual object CreateItem() { return null; }
-        public virtual bool IsEditorItem(IMultiModel item) { return true; }
     }
     // A colour editor with a palette of the diagram's theme colours.
     public class ExtendedColorEdit : Control {

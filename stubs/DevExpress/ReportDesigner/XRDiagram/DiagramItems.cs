@@ -79,9 +79,23 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram
     /// <summary>The root item of a report designer's diagram.</summary>
     public abstract class XRDiagramRoot : XRDiagramItemBase
     {
-        protected XRDiagramRoot(XRDiagramControl diagram) { Diagram = diagram; }
+        public static readonly DependencyProperty ReportUnitProperty = DependencyProperty.Register("ReportUnit", typeof(ReportUnit), typeof(XRDiagramRoot), new PropertyMetadata(default(ReportUnit)));
+
+        protected XRDiagramRoot(XRDiagramControl diagram)
+        {
+            Diagram = diagram;
+            LayoutProperties = new RootLayoutProperties(this);
+            SetLayoutProperties(this, LayoutProperties);
+        }
 
         public XRDiagramControl Diagram { get; private set; }
+        /// <summary>The page and margins of the report, in its units and on screen.</summary>
+        public RootLayoutProperties LayoutProperties { get; private set; }
+        public ReportUnit ReportUnit
+        {
+            get { return (ReportUnit)GetValue(ReportUnitProperty); }
+            set { SetValue(ReportUnitProperty, value); }
+        }
     }
 
     /// <summary>An item a model factory makes.</summary>
@@ -93,10 +107,11 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram
     public abstract class XRObjectDiagramItem : XRDiagramItem, INotifyPropertyChanged
     {
         public object XRObject { get; private set; }
-        public IReportModelOwner ModelOwner { get; private set; }
+        /// <summary>What made the item: the report's item, or the chart's item for a chart element.</summary>
+        public object ModelOwner { get; private set; }
 
         /// <summary>Shows the report object: it is stored, initialized when new, then the item's bindings are made.</summary>
-        protected internal void Initialize(object xrObject, IReportModelOwner modelOwner)
+        protected internal void Initialize(object xrObject, object modelOwner)
         {
             XRObject = xrObject;
             ModelOwner = modelOwner;
@@ -148,6 +163,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram
         public XRDiagramItemControllerBase(IDiagramItem item) : base(item) { }
 
         protected new XRDiagramControl Diagram { get { return XRDiagramItemBase.GetDiagram((DependencyObject)Item); } }
+        protected internal override FontTraits GetFontTraits() { return new FontTraits(Item); }
     }
 
     public abstract class XRComponentDiagramItem : XRComponentDiagramItemBase { }
@@ -189,6 +205,11 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram
     public abstract class XRDiagramLogicRootItem : XRControlDiagramItem
     {
         protected XRDiagramLogicRootItem() : base(false) { }
+
+        /// <summary>The item of the part of the root at a point (a click selects it).</summary>
+        public Func<Point, DiagramItem> SelectItemAtCallback { get; set; }
+        /// <summary>The cursor over the part of the root at a point, if it has its own.</summary>
+        public Func<Point, DevExpress.Diagram.Core.Native.DiagramCursor?> HighlightItemAtCallback { get; set; }
 
         protected override XRDiagramItemControllerBase CreateXRItemController() { return new XRDiagramLogicRootItemController(this); }
     }

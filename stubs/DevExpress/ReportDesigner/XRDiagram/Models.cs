@@ -47,13 +47,23 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram
             throw new NotSupportedException("No diagram item is registered for " + source.GetType().FullName + ".");
         }
 
+        /// <summary>The items made so far.</summary>
+        public IEnumerable<TTarget> Models { get { return models.Values; } }
+
         public void MarkAsNew(object source) { newObjects.Add(source); }
         public bool IsNew(object source) { return newObjects.Contains(source); }
     }
 
     public sealed partial class XRControlModelFactory
     {
-        public XRControlModelFactory(XtraReportDiagramItem reportItem) { ReportItem = reportItem; }
+        /// <summary>The factory of the report's items: the registries of the report's model owner register their makers.</summary>
+        public XRControlModelFactory(XtraReportDiagramItem reportItem)
+        {
+            ReportItem = reportItem;
+            if (reportItem.ModelOwner != null && reportItem.ModelOwner.ModelRegistries != null)
+                foreach (var registry in reportItem.ModelOwner.ModelRegistries.OfType<IModelRegistry<XRControlModelFactory>>())
+                    registry.Register(this);
+        }
     }
 
     public class XRChartElementModelFactory : ModelFactory<DevExpress.XtraCharts.ChartElement, XRChartElementDiagramItem>

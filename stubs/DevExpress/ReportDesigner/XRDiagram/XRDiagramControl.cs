@@ -1,7 +1,7 @@
 // Stand-in for DevExpress.Xpf.Reports.UserDesigner.XRDiagram.XRDiagramControl (DevExpress.Xpf.ReportDesigner):
-// the report designer's diagram: its report root, the factory of items for report objects, the undo manager,
-// selection, tools and serialization callbacks the part's items and commands use. Plain: selection and tools keep
-// what is set; nothing is rendered.
+// the report designer's diagram: its report root, the factory of items for report objects, the selection, tools,
+// property grid key and serialization callbacks the part's items and commands use, and the table selection
+// adorner. Plain: selection and tools keep what is set; nothing is rendered.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -25,12 +25,13 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram
         public Func<IComponent, DiagramItem> ItemFactory { get; set; }
         public Action<IEnumerable<IDiagramItem>, Stream> SerializeCallback { get; set; }
         public Func<Stream, IEnumerable<DiagramItem>> DeserializeCallback { get; set; }
-        public UndoManager UndoManager { get; } = new UndoManager();
         public SelectionToolsModel<IDiagramItem> RootToolsModel { get; } = new SelectionToolsModel<IDiagramItem>();
         public new SelectionToolsModel<IDiagramItem> SelectionToolsModel { get; } = new SelectionToolsModel<IDiagramItem>();
         /// <summary>The space right of the bands that the page does not use.</summary>
         public double RightPadding { get; set; }
         public new DiagramItem PrimarySelection { get { return primarySelection; } }
+        /// <summary>Which properties the diagram's property grid hides (the chart designer's tabs).</summary>
+        public PropertyGridKey PropertyGridKey { get; set; }
 
         public void SelectItem(DiagramItem item)
         {
@@ -70,5 +71,12 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram
             using (var stream = new MemoryStream(Convert.FromBase64String(content)))
                 return DeserializeCallback(stream).Cast<IDiagramItem>().ToList();
         }
+    }
+
+    /// <summary>The frame a selected table shows over its rows and cells; plain, nothing is drawn.</summary>
+    public class TableSelectionAdorner : System.Windows.Controls.Control
+    {
+        public TableSelectionAdorner(XRTableDiagramItem item) { Item = item; }
+        public XRTableDiagramItem Item { get; private set; }
     }
 }

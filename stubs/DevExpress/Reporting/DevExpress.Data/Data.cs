@@ -149,6 +149,15 @@ namespace DevExpress.Data.Entity
 
 namespace DevExpress.Utils
 {
+    public static class MayBeExtensions
+    {
+        /// <summary>The evaluator's result for a value, the fallback's for null.</summary>
+        public static TResult MayBeReturn<TInput, TResult>(this TInput input, Func<TInput, TResult> evaluator, Func<TResult> fallback) where TInput : class
+        {
+            return input != null ? evaluator(input) : fallback();
+        }
+    }
+
     public struct PointFloat
     {
         public PointFloat(float x, float y) : this() { X = x; Y = y; }

@@ -80,7 +80,18 @@ namespace DevExpress.XtraCharts
         public AnnotationCollection Annotations { get; } = new AnnotationCollection();
     }
 
-    public class SeriesPointCollection : BindingList<SeriesPoint> { }
+    public class SeriesPointCollection : BindingList<SeriesPoint>, IList<ISeriesPoint>
+    {
+        ISeriesPoint IList<ISeriesPoint>.this[int index] { get { return this[index]; } set { this[index] = (SeriesPoint)value; } }
+        bool ICollection<ISeriesPoint>.IsReadOnly { get { return false; } }
+        int IList<ISeriesPoint>.IndexOf(ISeriesPoint item) { return IndexOf(item as SeriesPoint); }
+        void IList<ISeriesPoint>.Insert(int index, ISeriesPoint item) { Insert(index, (SeriesPoint)item); }
+        void ICollection<ISeriesPoint>.Add(ISeriesPoint item) { Add((SeriesPoint)item); }
+        bool ICollection<ISeriesPoint>.Contains(ISeriesPoint item) { return Contains(item as SeriesPoint); }
+        void ICollection<ISeriesPoint>.CopyTo(ISeriesPoint[] array, int arrayIndex) { foreach (SeriesPoint point in this) array[arrayIndex++] = point; }
+        bool ICollection<ISeriesPoint>.Remove(ISeriesPoint item) { return Remove(item as SeriesPoint); }
+        IEnumerator<ISeriesPoint> IEnumerable<ISeriesPoint>.GetEnumerator() { return this.Cast<ISeriesPoint>().GetEnumerator(); }
+    }
     public class SeriesCollection : List<Series> { }
     public class SeriesTitle : ChartElement { }
     public class SeriesTitleCollection : List<SeriesTitle> { }
@@ -368,6 +379,9 @@ namespace DevExpress.XtraCharts.Native
     public interface IAnnotationCollection
     {
         object Owner { get; }
+        Annotation this[int index] { get; }
+        int IndexOf(Annotation annotation);
+        bool Contains(Annotation annotation);
         void Remove(Annotation annotation);
     }
 

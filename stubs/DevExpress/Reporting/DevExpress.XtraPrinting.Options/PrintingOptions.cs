@@ -27,6 +27,8 @@ namespace DevExpress.XtraPrinting
         BottomJustify = 8192,
     }
 
+    public enum BorderDashStyle { Solid, Dash, Dot, DashDot, DashDotDot, Double }
+
     [Flags]
     public enum BorderSide
     {

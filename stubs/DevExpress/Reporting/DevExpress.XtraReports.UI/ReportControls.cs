@@ -30,6 +30,16 @@ namespace DevExpress.XtraReports.UI
         public PaddingInfo Padding { get; set; }
         public TextAlignment TextAlignment { get; set; }
         public BorderSide Borders { get; set; }
+        public float BorderWidth { get; set; } = 1f;
+        public Color BorderColor { get; set; }
+        public BorderDashStyle BorderDashStyle { get; set; }
+        public PointFloat LocationFloat { get; set; }
+        public VerticalAnchorStyles AnchorVertical { get; set; }
+        public HorizontalAnchorStyles AnchorHorizontal { get; set; }
+        int layoutSuspended;
+        /// <summary>Holds the control's own layout while several layout values change.</summary>
+        public void SuspendLayout() { layoutSuspended++; }
+        public void ResumeLayout() { if (layoutSuspended > 0) layoutSuspended--; }
         public float WidthF { get; set; }
         public float HeightF { get; set; }
         public SizeF SizeF
@@ -126,6 +136,9 @@ namespace DevExpress.XtraReports.UI
         public int PageWidth { get { return PageSize.Width; } set { PageSize = new Size(value, PageSize.Height); } }
         public int PageHeight { get { return PageSize.Height; } set { PageSize = new Size(PageSize.Width, value); } }
         public string PrinterName { get; set; } = string.Empty;
+        public string PaperName { get; set; } = string.Empty;
+        public SnappingMode SnappingMode { get; set; } = SnappingMode.SnapLines;
+        public float SnapGridSize { get; set; } = 12.5f;
         public ScriptLanguage ScriptLanguage { get; set; }
         public string ScriptsSource { get; set; } = string.Empty;
         public ParameterCollection Parameters { get; } = new ParameterCollection();
@@ -266,6 +279,12 @@ namespace DevExpress.XtraReports.UI
             return ReportSource != null ? Tuple.Create(this, ReportSource, false) : Tuple.Create(this, new XtraReport(), true);
         }
     }
+
+    [Flags]
+    public enum VerticalAnchorStyles { None = 0, Top = 1, Bottom = 2, Both = 3 }
+    [Flags]
+    public enum HorizontalAnchorStyles { None = 0, Left = 1, Right = 2, Both = 3 }
+    public enum SnappingMode { None, SnapLines, SnapToGrid, SnapToGridAndSnapLines }
 
     public enum CellInsertPosition
     {

@@ -86,6 +86,16 @@ namespace DevExpress.XtraReports.Native
         object GetEffectiveDataSource();
     }
 
+    public static class BandsOrderingHelper
+    {
+        /// <summary>Where the band stands when the report's bands are shown top to bottom: by kind, then as added.</summary>
+        public static int GetOrderedBandIndex(XtraReportBase report, Band band)
+        {
+            return report.Bands.Select((x, i) => new { Band = x, Index = i }).OrderBy(x => x.Band.BandKind).ThenBy(x => x.Index)
+                .Select(x => x.Band).ToList().IndexOf(band);
+        }
+    }
+
     public interface IDisplayNamePropertyContainer
     {
         string GetRealPropertyValue(string displayValue);
@@ -106,9 +116,9 @@ namespace DevExpress.XtraReports.Native
     public static class TableHelper
     {
         /// <summary>The table a table, row or cell belongs to.</summary>
-        public static XRTable GetTable(XRControl control)
+        public static XRTable GetTable(IComponent control)
         {
-            for (XRControl current = control; current != null; current = current.Parent)
+            for (XRControl current = control as XRControl; current != null; current = current.Parent)
             {
                 XRTable table = current as XRTable;
                 if (table != null)
@@ -218,10 +228,8 @@ namespace DevExpress.XtraReports.Native.Data
     }
 }
 
-namespace DevExpress.XtraReports.Native.Parameters
+namespace DevExpress.XtraReports
 {
-    using DevExpress.XtraReports.Parameters;
-
     public static class ParameterValueProcessor
     {
         /// <summary>The value converted to the parameter's type; a multi-value parameter gets an array of it.</summary>
@@ -241,6 +249,11 @@ namespace DevExpress.XtraReports.Native.Parameters
             return converter.CanConvertFrom(value.GetType()) ? converter.ConvertFrom(value) : Convert.ChangeType(value, type);
         }
     }
+}
+
+namespace DevExpress.XtraReports.Native.Parameters
+{
+    using DevExpress.XtraReports.Parameters;
 
     /// <summary>The report's parameters as a data source, for the field list.</summary>
     public class ParametersDataSource
@@ -397,18 +410,6 @@ namespace DevExpress.XtraReports.Wizards.Labels
         public ILabelProductRepository Create() { return new LabelProductRepository(); }
 
         class LabelProductRepository : ILabelProductRepository { }
-    }
-}
-
-namespace DevExpress.XtraReports.UserDesigner
-{
-    public static class DefaultNameHelper
-    {
-        /// <summary>The component's type name as the designer shows it.</summary>
-        public static string GetDisplayName(object component)
-        {
-            return component == null ? string.Empty : component.GetType().Name;
-        }
     }
 }
 

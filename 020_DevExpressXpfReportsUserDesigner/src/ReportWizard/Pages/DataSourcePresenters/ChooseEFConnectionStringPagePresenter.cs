@@ -4,7 +4,6 @@ using DevExpress.DataAccess.Wizard.Model;
 using DevExpress.DataAccess.Wizard.Presenters;
 using DevExpress.DataAccess.Wizard.Services;
 using DevExpress.DataAccess.Wizard.Views;
-using DevExpress.XtraReports.UserDesigner;
 
 namespace DevExpress.Xpf.Reports.UserDesigner.ReportWizard.Pages.DataSourcePresenters {
 	/// <summary>

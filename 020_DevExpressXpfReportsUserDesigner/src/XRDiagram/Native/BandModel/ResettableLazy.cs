@@ -5,13 +5,9 @@ using DevExpress.Diagram.Core.Layout;
 using DevExpress.Diagram.Core.Layout.Native;
 using DevExpress.Diagram.Core.Native;
 using DevExpress.Mvvm.Native;
-using DevExpress.Office.Utils;
-using DevExpress.Xpf.Reports.UserDesigner.Extensions;
+using DevExpress.Utils;
 using DevExpress.Xpf.Reports.UserDesigner.XRDiagram.Layout;
-using DevExpress.Xpf.Reports.UserDesigner.XRDiagram.Native.Wrappers;
-using DevExpress.XtraPrinting.Control;
 using DevExpress.XtraReports.UI;
-using DebugUtils = DevExpress.Xpf.Reports.UserDesigner.Native.DebugUtils;
 
 namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram.Native.BandModel {
     /// <summary>
