@@ -9,15 +9,10 @@ using System.Text;
 using System.Security.Cryptography;
 using Microsoft.CSharp;
 using BELROBEX.Common;
-using BELROBEX.Common.ContentProfile;
-using BELROBEX.Common.ElementManager;
 using BELROBEX.Common.Util;
-using BELROBEX.Common.GUI;
 using BELROBEX.CodeGeneration.Templates;
 using BELROBEX.CodeGeneration.HelperClasses;
 using BELROBEX.Common.Resources;
-using BELROBEX.Resources.Managers;
-using BELROBEX.Resources.Errors;
 
 namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
 {
@@ -30,8 +25,8 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
         /// first used, not to the folder the executable lives in.
         /// </summary>
         public static readonly string BinFolder = Directory.GetCurrentDirectory();
-        public static readonly string GeneratedTypesFolder = Path.Combine(BinFolder, "GeneratedTypes\\Assemblies");
-        public static readonly string GeneratedSourceCodeFolder = Path.Combine(BinFolder, "GeneratedTypes\\SourceCode");
+        public static readonly string GeneratedTypesFolder = Path.Combine(BinFolder, "GeneratedTypes", "Assemblies");
+        public static readonly string GeneratedSourceCodeFolder = Path.Combine(BinFolder, "GeneratedTypes", "SourceCode");
         public static readonly string ModulesFolder = Path.Combine(BinFolder, "Modules");
 
         public const int DeviceNameMaximumLength = 50;
@@ -533,7 +528,7 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
                 "WindowsBase.dll",
                 Path.Combine(BinFolder, "PresentationCore.dll"),
                 Path.Combine(BinFolder, "PresentationFramework.dll"),
-                Path.Combine(BinFolder, "yWorks.yFilesWPF.Viewer.dll")
+                Path.Combine(BinFolder, "yWorks.yFiles.dll")
             };
 
             // Assemblies containing registered types will be used as referenced dlls to build the generated types assembly.
