@@ -156,7 +156,6 @@ namespace DevExpress.Diagram.Core {
 }
 namespace DevExpress.Diagram.Core.Native {
     // Finds an item again by holding it.
-    // Finds an item again after changes: here the item itself is kept.
     public sealed class DiagramItemFinder : IItemFinder<IDiagramItem> {
         readonly IDiagramItem item;
         public DiagramItemFinder(IDiagramItem item) { this.item = item; }

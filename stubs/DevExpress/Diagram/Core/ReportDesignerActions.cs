@@ -1,10 +1,11 @@
 // Stand-in for further DevExpress.Diagram.Core members the report designer (020) uses that 023/024 do
-// not: the diagram's command registry (commands by key and the ones with a parameter), the item
-// controller's overridable steps (adorners, layout, copy/delete, input element), the layers host
-// controller's offsets, property descriptor wrappers and helpers, multi-item property actions, item
-// add/remove in a transaction, the index map kept across undo (plain: nothing is reordered), font
-// helpers and a few geometry helpers. Small working replacements; the commands of this stand-in
-// diagram are never enabled.
+// not: the diagram's command keys and registry (commands by key and those with a parameter), the item
+// controller's overridable steps (adorners, layout, copy/delete, input element), the pointer tool, the
+// layers host controller's offsets, property descriptor wrappers and helpers, the collection editor
+// and custom action marks of metadata, multi-item property actions, item add/remove in a transaction,
+// the index map kept across undo (plain: nothing is reordered), selection model values, font helpers
+// and a few geometry helpers. Small working replacements; the commands of this stand-in diagram are
+// never enabled.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
