@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using BELROBEX.Common;
-using BELROBEX.Common.BaseMib;
 using BELROBEX.Common.Util;
-using BELROBEX.NetworkConfigurator.BaseMib;
-using BELROBEX.NetworkConfigurator.BaseMib.DataTypes;
 using BELROBEX.NetworkConfigurator.DDMib;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Protocol;

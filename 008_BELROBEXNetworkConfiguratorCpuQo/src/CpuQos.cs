@@ -6,16 +6,11 @@ using System.Runtime.Serialization;
 using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.IWCF;
 using BELROBEX.Common;
-using BELROBEX.Common.ErrorCodes;
 using BELROBEX.Common.Extensions;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.MeasuredModel;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
 using BELROBEX.NetworkConfigurator.Protocol;
-using BELROBEX.NetworkConfigurator.Providers;
-using BELROBEX.NetworkConfigurator.RegistryProvider;
-using BELROBEX.FeatureToggles;
-using BELROBEX.NetworkConfigurator.MonitoringProvider;
 
 namespace BELROBEX.NetworkConfigurator.CpuQos
 {

@@ -1,7 +1,6 @@
 using System.Runtime.Serialization;
 
 using BELROBEX.Common;
-using BELROBEX.NetworkConfigurator.MonitoringHelpers;
 using BELROBEX.NetworkConfigurator.Wizard;
 
 

@@ -1,6 +1,5 @@
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.Interface;
-using BELROBEX.NetworkConfigurator.Protocols;
 using BELROBEX.NetworkConfigurator.Wizard;
 using System.Collections.Generic;
 using System.Net.Sockets;

@@ -8,8 +8,6 @@ using BELROBEX.NetworkConfigurator.Connection;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
 using BELROBEX.NetworkConfigurator.DDMib;
 using BELROBEX.NetworkConfigurator.Interface;
-using BELROBEX.NetworkConfigurator.MsegInterface;
-using BELROBEX.NetworkConfigurator.OpticTransport;
 using BELROBEX.NetworkConfigurator.Protocol;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator.Service.ScenarioCreators;

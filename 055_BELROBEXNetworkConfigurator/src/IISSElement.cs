@@ -1,7 +1,6 @@
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.Protocol;
-using BELROBEX.NetworkConfigurator.Protocol.ElementManager;
 using BELROBEX.NetworkConfigurator.Service;
 
 namespace BELROBEX.NetworkConfigurator

@@ -3,15 +3,12 @@ using System.Collections.Generic;
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
 using BELROBEX.ConfigurationDatabaseAccess;
-using BELROBEX.NetworkConfigurator.ConfigurationBackups;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
 using BELROBEX.NetworkConfigurator.Service;
-using BELROBEX.NetworkConfigurator.ConnectionsFacade;
 using BELROBEX.NetworkConfigurator.Protocol;
 using BELROBEX.NetworkConfigurator.Connection;
-using BELROBEX.NetworkConfigurator.MELREMEX.PortParameters;
 using BELROBEX.NetworkConfigurator.Port;
 
 namespace BELROBEX.NetworkConfigurator

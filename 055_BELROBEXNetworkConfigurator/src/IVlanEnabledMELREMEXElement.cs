@@ -1,7 +1,6 @@
 using System;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.Service;
-using BELROBEX.NetworkConfigurator.MELREMEX;
 
 namespace BELROBEX.NetworkConfigurator
 {

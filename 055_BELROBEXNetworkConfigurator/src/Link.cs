@@ -8,11 +8,8 @@ using BELROBEX.Links;
 using BELROBEX.NetworkConfigurator.Connection;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
-using BELROBEX.NetworkConfigurator.Layer3;
 using BELROBEX.NetworkConfigurator.Port;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
-using BELROBEX.NetworkConfigurator.PropertyContainer.DataTypes;
-using BELROBEX.NetworkConfigurator.PropertyContainer.Helper;
 
 namespace BELROBEX.NetworkConfigurator
 {

@@ -1,6 +1,5 @@
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.Interface;
-using BELROBEX.Common.ModelProperties;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
 
 

@@ -6,35 +6,20 @@ using System.Diagnostics;
 
 using BELROBEX.Common;
 using BELROBEX.Common.AppSettings;
-using BELROBEX.Common.Library;
 using BELROBEX.Common.Model;
-using BELROBEX.Common.Profiling;
 using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.IocContainer;
-using BELROBEX.ErrorCodes;
 using BELROBEX.Links;
-using BELROBEX.NetworkConfigurator.Command;
 using BELROBEX.NetworkConfigurator.Connection;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
-using BELROBEX.NetworkConfigurator.Exceptions;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
-using BELROBEX.NetworkConfigurator.Layer3;
-using BELROBEX.NetworkConfigurator.Layer4;
-using BELROBEX.NetworkConfigurator.Layer5;
-using BELROBEX.NetworkConfigurator.Layer7;
-using BELROBEX.NetworkConfigurator.Module;
-using BELROBEX.NetworkConfigurator.NetworkElement;
 using BELROBEX.NetworkConfigurator.Port;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
 using BELROBEX.NetworkConfigurator.Protocol;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator.SharedResourceManager;
 
-using IWCF.Server.Communication;
-using IWCF.Server.Lib;
-using IWCF.Tracing;
-using IWCF.Tracing.Model;
 
 namespace BELROBEX.NetworkConfigurator
 {

@@ -10,32 +10,18 @@ using Guid = System.Guid;
 
 using BELROBEX.Common;
 using BELROBEX.Common.AppSettings;
-using BELROBEX.Common.Interface;
-using BELROBEX.Common.Locking;
-using BELROBEX.XtranTracing;
 using BELROBEX.ConfigurationDatabaseAccess;
-using BELROBEX.ConfigurationDatabaseAccess.Converters;
-using BELROBEX.ElementManager.IWCF;
 using BELROBEX.IWCF;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Protocol;
 using BELROBEX.NetworkConfigurator.Service;
-using BELROBEX.NetworkConfigurator.Service.Consequence;
-using BELROBEX.NetworkConfigurator.Storage;
-using BELROBEX.NetworkConfigurator.XtranSettings;
 using BELROBEX.Scenarios;
 
 
-using BELROBEX.IWCF.XTran;
-using BELROBEX.Common.Licensing;
-using BELROBEX.Common.Unity;
 using Microsoft.Practices.Unity;
-using BELROBEX.Common.Io;
-using BELROBEX.NetworkConfigurator.Exceptions;
 using System.Diagnostics;
 using BELROBEX.Common.Util;
 using BELROBEX.UserFeedback;
-using BELROBEX.NetworkConfigurator.Storage.Load;
 using ICSharpCode.SharpZipLib.Zip;
 
 namespace BELROBEX.NetworkConfigurator

@@ -1,5 +1,4 @@
 using BELROBEX.Common;
-using BELROBEX.ErrorCodes;
 using BELROBEX.IocContainer;
 using BELROBEX.Common.AppSettings;
 using BELROBEX.Common.Model;
@@ -19,7 +18,6 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Threading;
-using BELROBEX.Common.FeatureToggles;
 
 namespace BELROBEX.NetworkConfigurator
 {

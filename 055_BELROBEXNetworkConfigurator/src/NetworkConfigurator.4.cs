@@ -10,9 +10,7 @@ using BELROBEX.Common.Model;
 using BELROBEX.Common.Util;
 using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.IocContainer;
-using BELROBEX.PolymorphicActions;
 using BELROBEX.UserFeedback;
-using BELROBEX.ElementManager.ElementManagerFileProtocol;
 //
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.ServiceWizard;

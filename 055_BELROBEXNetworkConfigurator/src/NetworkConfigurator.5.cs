@@ -10,11 +10,7 @@ using BELROBEX.Common.Property;
 using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.UserManagement.BE;
 using BELROBEX.NetworkConfigurator.Connection;
-using BELROBEX.Protocol;
-using BELROBEX.Common.IoCContainer;
 using BELROBEX.Common.Util;
-using BELROBEX.Common.ErrorCodes;
-using BELROBEX.Common.FeatureToggles;
 
 namespace BELROBEX.NetworkConfigurator
 {

@@ -1,6 +1,5 @@
-using IWCF;
+using BELROBEX.IWCF;
 using BELROBEX.Common;
-using BELROBEX.Common.WCF;
 using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.Connection;
 using BELROBEX.NetworkConfigurator.Interface;

@@ -13,15 +13,10 @@ using BELROBEX.ElementManager;
 using BELROBEX.IocContainer;
 using BELROBEX.NetworkConfigurator.Connection;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
-using BELROBEX.NetworkConfigurator.Host;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator.SharedResourceManager;
-using BELROBEX.NetworkConfigurator.Validator;
-using BELROBEX.NetworkConfigurator.Validator.StaticAndAutomatic;
 using BELROBEX.NetworkConfigurator.Wizard;
-using BELROBEX.NetworkMonitor.IWCF;
-using BELROBEX.ObjectAlarmManagement.Interface;
 using BELROBEX.IWCF;
 
 namespace BELROBEX.NetworkConfigurator

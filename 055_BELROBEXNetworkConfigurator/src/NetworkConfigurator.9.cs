@@ -7,7 +7,6 @@ using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.ElementManager;
 using BELROBEX.UserFeedback;
 using BELROBEX.Common;
-using BELROBEX.Common.Structures;
 using BELROBEX.NetworkConfigurator.Service;
 using System.Diagnostics;
 using Quavanex.Linq;
@@ -15,9 +14,7 @@ using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Protocol;
 using BELROBEX.Links;
 using BELROBEX.NetworkConfigurator.Wizard;
-using BELROBEX.FeatureToggles;
 using BELROBEX.Common.Util;
-using BELROBEX.Common.DataChange;
 using System.Data;
 using BELROBEX.IocContainer;
 

@@ -1,33 +1,25 @@
-using BELROBEX.Common.MethodResults;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using Common;
+using BELROBEX.Common;
 using Devart.Data.Linq;
 using Devart.Data.Linq.Monitoring;
 using ICSharpCode.SharpZipLib.Zip;
-using Interface;
-using IWCF;
-using IWCF.Interface;
-using IWCF.Types;
+using BELROBEX.NetworkConfigurator.Interface;
+using BELROBEX.IWCF;
 using Quavanex.Linq;
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
 using BELROBEX.Common.Util;
 using BELROBEX.ConfigurationDatabaseAccess;
-using BELROBEX.ConfigurationDatabaseAccess.Converters;
-using BELROBEX.ConfigurationDatabaseAccess.Types;
-using BELROBEX.ElementManager.Types;
 using BELROBEX.IocContainer;
 using BELROBEX.NetworkConfigurator.Connection;
-using BELROBEX.NetworkConfigurator.Connection.Esof;
 using BELROBEX.NetworkConfigurator.Wizard;
 using BELROBEX.UserFeedback;
 using System.Runtime.InteropServices;
 using BELROBEX.NetworkConfigurator.SharedResourceManager;
-using GuiTranslation;
 
 namespace BELROBEX.NetworkConfigurator
 {
@@ -35,8 +27,6 @@ namespace BELROBEX.NetworkConfigurator
     using BELROBEX.NetworkConfigurator.Service;
 
     using Quavanex;
-    using BELROBEX.NetworkConfigurator.Exceptions;
-    using BELROBEX.Common.Tracing;
     using System.Runtime.Remoting.Messaging;
 
     [Guid("8556AD27-E816-48B0-82DC-5B1B6516A8D1")]

@@ -4,7 +4,6 @@ namespace BELROBEX.NetworkConfigurator
     using ConfigurationDatabaseAccess.ConfigDbAccess;
     using BELROBEX.Common;
     using BELROBEX.Common.Model;
-    using BELROBEX.NetworkConfigurator.Configuration;
     using BELROBEX.NetworkConfigurator.Connection;
     using BELROBEX.NetworkConfigurator.Interface;
     using BELROBEX.NetworkConfigurator.PropertyContainer;

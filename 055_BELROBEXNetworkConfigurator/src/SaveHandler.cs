@@ -1,14 +1,10 @@
 using System.Collections.Generic;
 using BELROBEX.Common;
 using BELROBEX.ConfigurationDatabaseAccess;
-using BELROBEX.InterConnect.Protocols.ICProtocol;
 using BELROBEX.NetworkConfigurator.ExtensionMethods;
 using BELROBEX.NetworkConfigurator.Interface;
-using BELROBEX.NetworkConfigurator.PropertyController;
-using BELROBEX.NetworkConfigurator.PropertyController.PropertyControllers;
 using BELROBEX.NetworkConfigurator.Protocol;
 using BELROBEX.Scenarios;
-using BELROBEX.Scenarios.MeasuredModel;
 using BELROBEX.UserFeedback;
 using Quavanex.Linq;
 

@@ -7,14 +7,11 @@ using System.Reflection;
 using BELROBEX.Common;
 using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.ElementManager;
-using BELROBEX.ElementManager.Constants;
-using BELROBEX.Error.Common;
 using BELROBEX.IocContainer;
 using BELROBEX.IWCF;
 using BELROBEX.NetworkConfigurator.DDMib;
 using BELROBEX.NetworkConfigurator.ExtensionMethods;
 using BELROBEX.NetworkConfigurator.Interface;
-using BELROBEX.NetworkConfigurator.Trace;
 using BELROBEX.Scenarios;
 
 namespace BELROBEX.NetworkConfigurator

@@ -1,7 +1,6 @@
 using BELROBEX;
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.Service;
-using BELROBEX.NetworkConfigurator.Service.ServiceNC;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
 using BELROBEX.NetworkConfigurator.VoiceService;

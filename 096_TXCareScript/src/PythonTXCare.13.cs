@@ -4,32 +4,13 @@ using System.Collections.Generic;
 using System.ServiceModel;
 using System.Security;
 using BELROBEX.Common;
-using BELROBEX.Security.Authentication;
-using BELROBEX.ErrorCodes.FacadeInterface;
 using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.Service;
-using BELROBEX.NetworkConfigurator.Service.QosStructures;
 using BELROBEX.NetworkConfigurator.Service.SerialEthernetDefines;
-using BELROBEX.NetworkConfigurator.Service.Vrf;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
-using BELROBEX.NetworkConfigurator.Wizard.QosWizard;
-using BELROBEX.NetworkConfigurator.Wizard.QosWizard.UserQoS;
-using BELROBEX.NetworkConfigurator.Wizard.QosWizard.CpuQoS;
 using BELROBEX.NetworkConfigurator.VoiceServiceWizard;
-using CommonAlarmServer.Interfaces.DataContracts;
 using BELROBEX.Common.Logging.Extensions.ClientServiceLogger;
 using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
-using BELROBEX.NetworkConfigurator.Wizard.L2SwitchingWizard;
-using BELROBEX.Services.L2Interfaces.DataTypes;
-using BELROBEX.NetworkConfigurator.Service.CircuitEmulationService;
-using BELROBEX.NetworkConfigurator.ServiceWizard.TdmEmptySlots;
-using BELROBEX.NetworkConfigurator.Service.AlarmPolicy;
-using BELROBEX.NetworkConfigurator.Wizard.SyncEWizard;
-using BELROBEX.NetworkConfigurator.Service.SerialEthernet;
-using BELROBEX.NetworkConfigurator.Wizard.EthernetServiceWizard;
-using BELROBEX.NetworkConfigurator.VoiceServiceWizard.Telephony;
-using BELROBEX.NetworkConfigurator.VoiceServiceWizard.Telephony.DataContracts;
-using BELROBEX.NetworkConfigurator.Service.Routing;
 
 namespace TXCare_Script
 {

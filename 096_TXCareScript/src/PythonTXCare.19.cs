@@ -1,6 +1,6 @@
 using BELROBEX.Common.Util;
 using BELROBEX.GuiRD;
-using IWCF;
+using BELROBEX.IWCF;
 using BELROBEX;
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
@@ -9,20 +9,10 @@ using System.Linq;
 using System.Collections.Generic;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.NetworkConfigurator.VoiceServiceWizard;
-using BELROBEX.NetworkConfigurator.LanWanWizard;
-using BELROBEX.NetworkConfigurator.LanWanWizard.AtmSettings;
-using BELROBEX.NetworkConfigurator.LanWanWizard.BridgeDialog;
-using BELROBEX.NetworkConfigurator.LanWanWizard.GeneralEthernetWan;
-using BELROBEX.NetworkConfigurator.LanWanWizard.PvcAggregation;
-using BELROBEX.NetworkConfigurator.LanWanWizard.Qos;
-using BELROBEX.NetworkConfigurator.VirualLanWizard;
-using BELROBEX.NetworkConfigurator.ExternalLanWizard;
-using BELROBEX.NetworkConfigurator.SerialEthernetService;
 using BELROBEX.StaticMacTable.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.Wizard;
 using BELROBEX.StaticMacTable.NetworkConfigurator.Wizard;
-using BELROBEX.StaticMacTable.OpcActions;
 
 namespace TXCare_Script
 {

@@ -4,17 +4,12 @@ using System.Linq;
 
 using BELROBEX;
 using BELROBEX.Common;
-using BELROBEX.AlarmServer;
 using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.Wizard;
 using BELROBEX.NetworkConfigurator.Wizard.DAO;
 using BELROBEX.NetworkConfigurator.MACACL;
 using BELROBEX.NetworkConfigurator.VRRP;
 using BELROBEX.NetworkConfigurator.AclIpXtran;
-using BELROBEX.NetworkConfigurator.LspPingAndTrace;
-using BELROBEX.ScriptingService;
-using BELROBEX.Common.IocContainer;
-using BELROBEX.NetworkConfigurator.IUserDatabaseAccess;
 
 namespace TXCare_Script
 {

@@ -4,7 +4,6 @@ using BELROBEX.UserDatabaseAccess;
 using BELROBEX.Common;
 using BELROBEX.Common.Util;
 using BELROBEX.IWCF;
-using BELROBEX.Visual.Python;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -18,8 +17,6 @@ using BELROBEX.Common.Model;
 using ErrorCode = BELROBEX.Common.ErrorCode;
 using BELROBEX.StaticMacTable.NetworkConfigurator.Wizard;
 using BELROBEX.NetworkConfigurator.Wizard;
-using BELROBEX.Common.IO;
-using BELROBEX.Common.Reporting;
 using BELROBEX.IocContainer;
 using BELROBEX.GuiRD;
 

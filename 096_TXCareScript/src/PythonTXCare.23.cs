@@ -1,35 +1,14 @@
-using WizardWrapper;
 using BELROBEX;
 using BELROBEX.Common;
 using System.Linq;
-using BELROBEX.OSPFWizard;
-using BELROBEX.Firewall;
-using BELROBEX.EntryPoint;
-using BELROBEX.Protocols;
-using BELROBEX.StpTraits;
-using BELROBEX.UserQos;
-using BELROBEX.UMA.UserProfiles;
-using BELROBEX.UMA.UserGroups;
-using BELROBEX.UMA.Users;
 using BELROBEX.Scheduler;
-using BELROBEX.Rules;
-using BELROBEX.T5e;
 using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
-using WizardWrapper.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.NetworkConfigurator.VRFWizard;
-using BELROBEX.LSPPingAndTraceWizard;
-using BELROBEX.Mrp;
-using BELROBEX.Bgp;
-using BELROBEX.IpRan.HQoS;
-using BELROBEX.NetworkConfigurator.HybridRMEalarmatizer;
 using BELROBEX.InventoryManager;
-using BELROBEX.ConnectionWizard;
-using BELROBEX.AlarmManager;
-using BELROBEX.WccControl;
 
 namespace TXCare_Script
 {

@@ -4,80 +4,34 @@ using System.Linq;
 using System.IO;
 using System.ServiceModel;
 
-using GLOBALS;
-using NetworkConfigurator;
+using BELROBEX.NetworkConfigurator;
 
 using BELROBEX;
 using BELROBEX.Common;
-using BELROBEX.Common.Internals;
 
-using BELROBEX.DatabaseAccess;
 
 using BELROBEX.Gui;
 using BELROBEX.IWCF;
-using BELROBEX.IWCF.Core;
-using BELROBEX.IWCF.Exceptions;
 
 using BELROBEX.NetworkConfigurator;
-using BELROBEX.NetworkConfigurator.AAAService;
-using BELROBEX.NetworkConfigurator.AclIpForwarding;
-using BELROBEX.NetworkConfigurator.AclIpForwarding.Wizard;
-using BELROBEX.NetworkConfigurator.AclIpTransfer;
-using BELROBEX.NetworkConfigurator.DHCPRelayFeature;
 using BELROBEX.NetworkConfigurator.DHCPServer;
 using BELROBEX.NetworkConfigurator.ExtensionMethods;
-using BELROBEX.NetworkConfigurator.mROUTE;
 using BELROBEX.NetworkConfigurator.IGMP;
 using BELROBEX.NetworkConfigurator.IGMPSnooping;
-using BELROBEX.NetworkConfigurator.IPTranslation.AssignedPortRange;
-using BELROBEX.NetworkConfigurator.IPTranslation.AssignedPortRange.Builder;
-using BELROBEX.NetworkConfigurator.IPTranslation.Debug;
-using BELROBEX.NetworkConfigurator.IPTranslation.IPTDebug;
-using BELROBEX.NetworkConfigurator.IPTranslation.IPTUtil;
-using BELROBEX.NetworkConfigurator.IPTranslation.NCIPT;
-using BELROBEX.NetworkConfigurator.IPTranslation.Service;
-using BELROBEX.NetworkConfigurator.IPTranslation.Service.Builder;
-using BELROBEX.NetworkConfigurator.Lag;
 using BELROBEX.NetworkConfigurator.LinkAggregation.Wizard;
-using BELROBEX.NetworkConfigurator.LmDmMapping;
-using BELROBEX.NetworkConfigurator.LmDmMapping.Wizard;
-using BELROBEX.NetworkConfigurator.LOS;
 using BELROBEX.NetworkConfigurator.LanWan;
 using BELROBEX.NetworkConfigurator.MACACL;
 using BELROBEX.NetworkConfigurator.Ntp;
 using BELROBEX.NetworkConfigurator.OSPF;
-using BELROBEX.NetworkConfigurator.Osv;
-using BELROBEX.NetworkConfigurator.Ping;
-using BELROBEX.NetworkConfigurator.PipeOAM;
-using BELROBEX.NetworkConfigurator.PortMirroring;
-using BELROBEX.NetworkConfigurator.PortMirroring.Wizard;
-using BELROBEX.NetworkConfigurator.PortQoS;
-using BELROBEX.NetworkConfigurator.PseudoPortPimBinding;
-using BELROBEX.NetworkConfigurator.PseudoPortPingPim;
-using BELROBEX.NetworkConfigurator.Qos;
-using BELROBEX.NetworkConfigurator.RSTP;
-using BELROBEX.NetworkConfigurator.Route;
-using BELROBEX.NetworkConfigurator.SerialService;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
-using BELROBEX.NetworkConfigurator.Snmp;
-using BELROBEX.NetworkConfigurator.StaticMacTable;
 using BELROBEX.NetworkConfigurator.SyncE;
-using BELROBEX.NetworkConfigurator.SyncE.Wizard;
-using BELROBEX.NetworkConfigurator.TdmService;
-using BELROBEX.NetworkConfigurator.TimeAndQualityLevelMapping;
-using BELROBEX.NetworkConfigurator.TimingSource;
 using BELROBEX.NetworkConfigurator.VLANRouting;
-using BELROBEX.NetworkConfigurator.VLANRouting.Wizard;
 using BELROBEX.NetworkConfigurator.VoiceProtocolAppWizard;
 using BELROBEX.NetworkConfigurator.VRFWizard;
 using BELROBEX.NetworkConfigurator.VRRP;
 using BELROBEX.NetworkConfigurator.Wizard;
-using BELROBEX.NetworkConfigurator.XTRAN;
 
 using BELROBEX.NetworkConfigurator.STP;
-using BELROBEX.NetworkConfigurator.STP.Mstp;
-using BELROBEX.NetworkConfigurator.Syslog;
-using BELROBEX.NetworkConfigurator.TimingSource.Wizard;
 
 namespace TXCare_Script
 {

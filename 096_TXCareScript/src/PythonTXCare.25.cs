@@ -10,9 +10,7 @@ using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
 using IScriptingContext = BELROBEX.Common.IScriptingContext;
 using System.CodeDom.Compiler;
 using BELROBEX.IWCFNetworkConfigurator;
-using BELROBEX.Common.ServiceReporting.PostConditions;
 using System.IO;
-using BELROBEX.Common.BunkerHill;
 
 namespace TXCare_Script
 {

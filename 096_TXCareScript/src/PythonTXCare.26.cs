@@ -6,12 +6,9 @@ using BELROBEX.Common;
 using BELROBEX.Common.Model;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
-using BELROBEX.IWCFCommon; 
 using BELROBEX.NetworkConfigurator.Service;
-using BELROBEX.Wizard;
 using BELROBEX.XtranMacTable.NetworkConfigurator.Wizard;
 using BELROBEX.NetworkConfigurator.VoiceService;
-using BELROBEX.MACACL.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.VoiceServiceWizard;
 
 

@@ -2,25 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BELROBEX;
-using BELROBEX.Benchmark;
 using BELROBEX.Common;
 using BELROBEX.ElementManager;
-using BELROBEX.Inventory;
-using BELROBEX.Monitoring;
 using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.Wizard;
 using BELROBEX.NetworkConfigurator.Wizard.DAO;
 using BELROBEX.NetworkConfigurator.VRFWizard;
-using BELROBEX.Visualization.Wizard;
-using BELROBEX.Visualization.Wizard.DAO;
-using BELROBEX.WECAD.ElementManager;
-using BELROBEX.WECAD.NetworkConfigurator;
-using BELROBEX.WECAD.NetworkConfigurator.Wizard;
-using BELROBEX.WizardEngine;
-using BELROBEX.SWServicePack;
-using BELROBEX.WECAD.ElementManager.Wizard;
-using BELROBEX.NetworkConfigurator.Wizard.VirtualLan;
-using BELROBEX.WECAD.PCEngine;
 using BELROBEX.XtranMacTable.NetworkConfigurator.Wizard;
 	
 namespace TXCare_Script

@@ -1,17 +1,12 @@
 using BELROBEX;
-using BELROBEX.BunkerHill;
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
-using BELROBEX.Common.Model.Parameters;
-using BELROBEX.ErrorCodes;
 using BELROBEX.GuiRD;
 using BELROBEX.IWCF;
 using BELROBEX.LmDm;
 using BELROBEX.LspPingAndTrace;
 using BELROBEX.NetworkConfigurator;
-using BELROBEX.NetworkConfigurator.Base;
 using BELROBEX.NetworkConfigurator.SyncE;
-using BELROBEX.PermissionHandling;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -9,19 +9,12 @@ using System.Data;
 using System.Xml.Serialization;
 using BELROBEX;
 using BELROBEX.Common;
-using BELROBEX.Common.Interfaces;
-using BELROBEX.Configurator;
 using BELROBEX.GuiRD;
-using BELROBEX.FaultManager.Customer;
-using BELROBEX.AlarmHelper;
-using BELROBEX.NetworkConfigurator.VirtualLan;
 using BELROBEX.NetworkConfigurator.LinkAggregation;
-using BELROBEX.NetworkConfigurator.NetworkLanOam;
 using BELROBEX.LspPingAndTrace;
 using BELROBEX.LspPingAndTraceWizard;
 using BELROBEX.LmDm;
 using BELROBEX.LmDmWizard;
-using BELROBEX.ErrorCodes;
 #endregion
 
 namespace TXCare_Script

@@ -1,15 +1,9 @@
 using System;
 using BELROBEX;
-using BELROBEX.AutomationScripts;
 using BELROBEX.Common;
-using BELROBEX.NetworkConfigurator.ConnectionWizards.ErrorHandling;
-using BELROBEX.NetworkConfigurator.DeviceBase;
 using BELROBEX.NetworkConfigurator.IGMPSnooping;
 using BELROBEX.NetworkConfigurator.OSPF;
-using BELROBEX.NetworkConfigurator.VLANRouting.ErrorHandling;
 using BELROBEX.NetworkConfigurator.Wizard;
-using BELROBEX.NetworkConfigurator.Wizard.CommonExceptions;
-using BELROBEX.NetworkConfigurator.Wizard.ErrorHandling;
 
 namespace TXCare_Script
 {

@@ -1,7 +1,6 @@
 using System;
 
-using Common;
-using Common.AlarmInterface;
+using BELROBEX.Common;
 using BELROBEX;
 using BELROBEX.Common;
 using BELROBEX.ElementManager;

@@ -1,71 +1,30 @@
 using System;
-using GuiTranslation.Resources; 
 using System.ServiceModel;
 using System.Linq;
 using BELROBEX; 
 using BELROBEX.Common;  
-using BELROBEX.AlarmHandling; 
-using BELROBEX.CommonAlarmServerInterfaces.FaultHandling;
 using BELROBEX.IocContainer;
 using BELROBEX.IWCF;
-using BELROBEX.IUserDatabaseAccess;
 using BELROBEX.NetworkConfigurator; 
 using BELROBEX.NetworkConfigurator.AclIpXtran; 
-using BELROBEX.NetworkConfigurator.ConfigPlugImport; 
-using BELROBEX.NetworkConfigurator.CopyPlugInterface;
 using BELROBEX.NetworkConfigurator.CutLinkInsertNode; 
-using BELROBEX.NetworkConfigurator.ErrorHandling; 
-using BELROBEX.NetworkConfigurator.EthernetService; 
-using BELROBEX.NetworkConfigurator.ExternalLanWizard; 
 using BELROBEX.NetworkConfigurator.GlueLinkWizard;
-using BELROBEX.NetworkConfigurator.InventoryManager; 
-using BELROBEX.NetworkConfigurator.LmDmWizard; 
-using BELROBEX.NetworkConfigurator.LanWanWizard; 
-using BELROBEX.NetworkConfigurator.LinkAggregationWizard; 
-using BELROBEX.NetworkConfigurator.LspPingAndTraceWizard;
-using BELROBEX.NetworkConfigurator.NtpWizard; 
-using BELROBEX.NetworkConfigurator.OpticalSerialService; 
-using BELROBEX.NetworkConfigurator.SerialEthernetService; 
-using BELROBEX.NetworkConfigurator.StaticMacTable; 
-using BELROBEX.NetworkConfigurator.SyncEWizard;  
-using BELROBEX.NetworkConfigurator.TdmService; 
-using BELROBEX.NetworkConfigurator.Tests.Stubs; 
-using BELROBEX.NetworkConfigurator.VirtualLanWizard;
 using NodeDB = BELROBEX.NetworkConfigurator.NodeDB;  
-using BELROBEX.NetworkConfigurator.UserQosTable; 
 using BELROBEX.NetworkConfigurator.VoiceServiceWizard; 
-using BELROBEX.NetworkConfigurator.XtranMacTable; 
-using BELROBEX.NetworkConfigurator.Copy;
-using BELROBEX.NetworkConfigurator.Copy.PlugInterface;
-using BELROBEX.NetworkConfigurator.Copy.Resources;
-using BELROBEX.NetworkConfigurator.LinkMib; 
 
 // PIM
-using BELROBEX.NetworkConfigurator.Tests.Stubs.Wizard;
 using BELROBEX.NetworkConfigurator.Wizard;
-using BELROBEX.WholeSaleDataHandler;
 
 // IGMP
-using BELROBEX.NetworkConfigurator.MEF; 
-using BELROBEX.NetworkConfigurator.NodeDB;
-using BELROBEX.NetworkConfigurator.Services.IGMP;
 using BELROBEX.NetworkConfigurator.VRFWizard;
-using BELROBEX.NetworkConfigurator.Wizard.IgmpWizard;
 
 //VRRP
 using BELROBEX.NetworkConfigurator.VRRP;
-using BELROBEX.NetworkConfigurator.Wizard.VrrpWizard;
-using BELROBEX.NetworkConfigurator.Services.VRRP;
 
 // LAN QoS
-using BELROBEX.NetworkConfigurator.LanQosWizard;
-using BELROBEX.NetworkConfigurator.LanQosWizard.QosInterface;
-using TXCare_Script.Support;
 
 // MRP
-using BELROBEX.NetworkConfigurator.Rstp;
 using BELROBEX.NetworkConfigurator.STP;
-using BELROBEX.NetworkConfigurator.MrpDefiner;
 
 namespace TXCare_Script
 {

@@ -3,17 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using BELROBEX;
 using BELROBEX.Common;
-using BELROBEX.IWCF.CutLink;
-using BELROBEX.Mirroring.NetworkConfigurator.IWCF;
 using BELROBEX.Mirroring.NetworkConfigurator.Wizard;
 using BELROBEX.NetworkConfigurator;
-using BELROBEX.NetworkConfigurator.HighAvailabilityProtocol;
 using BELROBEX.NetworkConfigurator.IGMPSnooping;
-using BELROBEX.NetworkConfigurator.IGMPSnooping.Wizard;
 using BELROBEX.NetworkConfigurator.MRP;
 using BELROBEX.NetworkConfigurator.Mirroring;
-using BELROBEX.NetworkConfigurator.Rstp;
-using BELROBEX.NetworkConfigurator.Splitterless;
 using BELROBEX.NetworkConfigurator.Wizard;
 
 namespace TXCare_Script

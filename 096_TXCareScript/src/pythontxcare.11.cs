@@ -3,31 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using BELROBEX;
 using BELROBEX.Common;
-using BELROBEX.IOC;
-using BELROBEX.CommonAlarmServerInterfaces;
-using BELROBEX.IConfigurationDatabaseAccess;
-using BELROBEX.IUserDatabaseAccess;
-using BELROBEX.ICommonDataBase;
-using BELROBEX.InventoryManager.ElementObject;
-using BELROBEX.InventoryManager.ExtensionMethods;
 using BELROBEX.NetworkConfigurator;
-using BELROBEX.NetworkConfigurator.CutLinkWizard;
-using BELROBEX.NetworkConfigurator.ExternalLanWizard;
-using BELROBEX.NetworkConfigurator.GetWCFParameters;
 using BELROBEX.NetworkConfigurator.LanWan;
-using BELROBEX.NetworkConfigurator.LinkAggregationWizard;
-using BELROBEX.NetworkConfigurator.LspPingAndTraceWizard;
-using BELROBEX.NetworkConfigurator.NtpWizard;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
-using BELROBEX.NetworkConfigurator.SyncEWizard;
-using BELROBEX.NetworkConfigurator.VirtualLanWizard;
-using BELROBEX.NetworkConfigurator.VlanRouting;
 using BELROBEX.NetworkConfigurator.VoiceServiceWizard;
 using BELROBEX.NetworkConfigurator.Wizard;
 using Element = BELROBEX.InventoryManager.ElementObject.Element;
 using MethodResult = BELROBEX.Common.MethodResult;
-using BELROBEX.NetworkConfigurator.TxConfigurations;
 
 namespace TXCare_Script
 {

@@ -1,17 +1,12 @@
 using System.Collections.Generic;
 using System.Linq;
 using BELROBEX.Common;
-using BELROBEX.Common.ChangesTrackingCache;
 using BELROBEX.Common.Model;
 using BELROBEX.Common.Util;
 using BELROBEX.NetworkConfigurator.DomainEvents;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.Protocol;
-using BELROBEX.NetworkConfigurator.UserQosSoftware;
-using BELROBEX.Common.DDNeInterface;
-using BELROBEX.Common.Database.ConfigurationDatabase;
-using BELROBEX.Common.Database.Layer3Database;
 
 namespace BELROBEX.NetworkConfigurator.UserQos
 {

@@ -1,18 +1,12 @@
 using System;
 using BELROBEX.Common;
-using BELROBEX.Common.Database.Layer3Database;
-using BELROBEX.NeInterface;
-using BELROBEX.NetworkConfigurator.Extensions;
 using BELROBEX.NetworkConfigurator.Protocol;
 using System.Collections.Generic;
-using BELROBEX.Common.DDNeInterface;
 using BELROBEX.NetworkConfigurator.Interface;
-using BELROBEX.Common.Database.ConfigurationDatabase;
 using BELROBEX.Common.Model;
 using BELROBEX.Common.Util;
 using BELROBEX.NetworkConfigurator.DomainEvents;
 using BELROBEX.NetworkConfigurator.Layer2;
-using BELROBEX.NetworkConfigurator.UserQosSoftware;
 using BELROBEX.TxcareFeatureToggles;
 
 namespace BELROBEX.NetworkConfigurator.UserQos

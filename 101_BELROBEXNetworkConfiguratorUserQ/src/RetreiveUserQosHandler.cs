@@ -3,7 +3,6 @@ using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Protocol;
 using System.Net;
 using BELROBEX.Common.Util;
-using BELROBEX.NetworkConfigurator.UserQosSoftware;
 
 namespace BELROBEX.NetworkConfigurator.UserQos
 {

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using BELROBEX.Common;
-using BELROBEX.Common.Database.DDMibDatabase;
 using BELROBEX.NetworkConfigurator.DDMib;
 using BELROBEX.NetworkConfigurator.DomainEvents;
-using BELROBEX.NetworkConfigurator.Extensions;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.Protocol;

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.ExceptionServices;
 using BELROBEX.Common.Util;
-using BELROBEX.NetworkConfigurator.UserQosSoftware;
 
 namespace BELROBEX.NetworkConfigurator.UserQos
 {

@@ -4,7 +4,6 @@ using BELROBEX.NetworkConfigurator.Connection.Xtran;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Service;
 using ErrorCode = BELROBEX.Common.ErrorCode;
-using BELROBEX.NetworkConfigurator.Connection.Xtran.Ethernet;
 using VerificationRouting.ExtensionMethods;
 
 namespace VerificationRouting

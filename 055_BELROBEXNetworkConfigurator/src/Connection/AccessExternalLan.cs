@@ -5,11 +5,7 @@ using BELROBEX.Common;
 using Belrobex = BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.Service;
-using BELROBEX.NetworkConfigurator.RadioLink;
-using BELROBEX.NetworkConfigurator.Equipment;
-using BELROBEX.NetworkConfigurator.Equipment.AM;
 using BELROBEX.NetworkConfigurator.Interface;
-using BELROBEX.Utilities.Helpers;
 
 namespace BELROBEX.NetworkConfigurator.Connection
 {

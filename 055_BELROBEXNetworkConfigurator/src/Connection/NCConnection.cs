@@ -1,24 +1,17 @@
 using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.ConfigurationDatabaseAccess.ConfigDbAccess;
 using BELROBEX.Common;
-using BELROBEX.Common.CtpComponents;
-using BELROBEX.Common.DeviceComponents;
-using BELROBEX.NetworkConfigurator.NetworkComponentUtils;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
 using BELROBEX.Common.Model;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
-using BELROBEX.NetworkConfigurator.NetworkTrail;
 using BELROBEX.NetworkConfigurator.Protocol;
-using BELROBEX.NetworkConfigurator.Security;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
-using BELROBEX.NetworkConfigurator.NC_WCFs;
-using BELROBEX.NetworkConfigurator.Connection.ConnectionHelpers;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using NetworkConfigurator;
+using BELROBEX.NetworkConfigurator;
 
 namespace BELROBEX.NetworkConfigurator.Connection
 {

@@ -2,12 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BELROBEX.Common;
-using BELROBEX.NetworkConfigurator.AutoRecoveryGroup;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
 using BELROBEX.NetworkConfigurator.DDMib;
-using BELROBEX.NetworkConfigurator.RadioLink;
 using BELROBEX.NetworkConfigurator.Interface;
-using BELROBEX.NetworkConfigurator.Localization;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.Scenarios;
 

@@ -7,13 +7,8 @@ using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.DDMib;
-using BELROBEX.NetworkConfigurator.Equipment;
 using BELROBEX.NetworkConfigurator.Interface;
-using BELROBEX.NetworkConfigurator.Layer1;
-using BELROBEX.NetworkConfigurator.RadioLink;
 using BELROBEX.NetworkConfigurator.Service;
-using BELROBEX.NetworkConfigurator.Service.Layer2.ELine;
-using BELROBEX.NetworkConfigurator.TimingControl;
 using BELROBEX.Scenarios;
 
 namespace BELROBEX.NetworkConfigurator.Connection

@@ -1,17 +1,11 @@
-using ElementManager.Common;
-using ElementManager.Common.LoggingTypes;
-using ErrorCodes.Common;
-using ErrorCodes.NetworkConfigurator.DirectNetworkConfigurator;
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
 using BELROBEX.NetworkConfigurator.Protocol;
-using BELROBEX.NetworkConfigurator.UnitIntegration.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BELROBEX.NetworkConfigurator.UnitIntegration;
 
 
 namespace BELROBEX.NetworkConfigurator.DDMib

@@ -1,6 +1,5 @@
 namespace BELROBEX.NetworkConfigurator.DDMib
 {
-  using DD;
   using Layer2;
 
   /// <summary>

@@ -9,7 +9,6 @@ using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.Scenarios;
-using BELROBEX.Scenarios.Handler;
 using BELROBEX.UserFeedback;
 
 namespace BELROBEX.NetworkConfigurator.ExtensionMethods

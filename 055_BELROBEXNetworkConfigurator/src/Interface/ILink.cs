@@ -1,6 +1,5 @@
 using BELROBEX.Common;
 using BELROBEX.Links;
-using BELROBEX.NetworkConfigurator.LogType;
 using BELROBEX.NetworkConfigurator.Port;
 
 namespace BELROBEX.NetworkConfigurator.Interface

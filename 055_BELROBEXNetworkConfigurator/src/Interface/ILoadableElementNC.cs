@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
 using BELROBEX.ConfigurationDatabaseAccess;
-using BELROBEX.Identification;
-using BELROBEX.NetworkConfigurator.Hardware;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.Port;
 using BELROBEX.NetworkConfigurator.PropertyContainer;

@@ -1,5 +1,4 @@
 using BELROBEX.Common;
-using BELROBEX.Extensions;
 using BELROBEX.NetworkConfigurator.Connection;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
 using System.Collections.Generic;

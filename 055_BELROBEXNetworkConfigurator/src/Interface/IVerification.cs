@@ -1,5 +1,4 @@
 using BELROBEX.Common;
-using BELROBEX.NetworkConfigurator.Hardware;
 using BELROBEX.NetworkConfigurator.Protocol;
 
 namespace BELROBEX.NetworkConfigurator.Interface

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using BELROBEX.Common;
 using BELROBEX.Links;
-using BELROBEX.NetworkConfigurator.Chain;
 using BELROBEX.NetworkConfigurator.Connection;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
 

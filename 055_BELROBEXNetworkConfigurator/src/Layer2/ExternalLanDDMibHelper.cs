@@ -3,7 +3,6 @@ using ExternalLanNameProperty = BELROBEX.NetworkConfigurator.Connection.External
 using BELROBEX.Scenarios;
 using BELROBEX.Common;
 using System.Linq;
-using FaultMonitoringApplication.Service;
 using System.Collections.Generic;
 
 

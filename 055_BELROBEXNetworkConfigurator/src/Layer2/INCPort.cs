@@ -5,7 +5,6 @@ using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.NetworkConfigurator.Connection;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Port;
-using BELROBEX.Services;
 using IService = BELROBEX.NetworkConfigurator.Service.IService;
 
 namespace BELROBEX.NetworkConfigurator.Layer2

@@ -1,8 +1,5 @@
 using System;
-using BELROBEX.Common.Data;
 using BELROBEX.NetworkConfigurator.Interface;
-using BELROBEX.Common.Exception;
-using BELROBEX.NetworkConfigurator.ErrorCodes;
 using BELROBEX.Common.Model;
 
 namespace BELROBEX.NetworkConfigurator.Port

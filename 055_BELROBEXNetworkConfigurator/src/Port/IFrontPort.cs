@@ -1,11 +1,9 @@
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
-using BELROBEX.NetworkConfigurator.Connection.Accesses;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Connection;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
-using BELROBEX.NetworkConfigurator.Connection.Xtran.Internal;
 
 
 namespace BELROBEX.NetworkConfigurator.Port

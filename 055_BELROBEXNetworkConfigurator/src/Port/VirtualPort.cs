@@ -1,8 +1,4 @@
-using BELROBEX.Common.Data;
-using BELROBEX.Common.Exception;
-using BELROBEX.NetworkConfigurator.Common;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
-using BELROBEX.NetworkConfigurator.ErrorCodes;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.Common.Model;
 using BELROBEX.Common;

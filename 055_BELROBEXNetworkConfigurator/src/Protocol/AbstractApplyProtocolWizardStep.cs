@@ -1,6 +1,5 @@
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.Interface;
-using BELROBEX.NetworkConfigurator.Result;
 
 namespace BELROBEX.NetworkConfigurator.Protocol
 {

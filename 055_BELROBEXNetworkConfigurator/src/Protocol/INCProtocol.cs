@@ -2,13 +2,11 @@ using System;
 using System.Collections.Generic;
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.Connection;
-using BELROBEX.NetworkConfigurator.Configuration;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.NetworkConfigurator.Layer2;
-using BELROBEX.NetworkConfigurator.Connection.Accesses;
 
 namespace BELROBEX.NetworkConfigurator.Protocol
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using BELROBEX.Common;
 using BELROBEX.ConfigurationDatabaseAccess;
-using BELROBEX.NetworkConfigurator.Connection.Accesses;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
 using BELROBEX.NetworkConfigurator.Layer2;

@@ -2,9 +2,7 @@ using System.Runtime.Serialization.Json;
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.Interface;
-using BELROBEX.NetworkConfigurator.Property;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
-using BELROBEX.NetworkConfigurator.Result;
 
 namespace BELROBEX.NetworkConfigurator.Protocol
 {

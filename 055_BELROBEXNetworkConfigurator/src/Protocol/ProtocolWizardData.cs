@@ -1,6 +1,5 @@
 using System.Runtime.Serialization;
 using BELROBEX.Common;
-using BELROBEX.Abstractions;
 
 namespace BELROBEX.NetworkConfigurator.Protocol
 {

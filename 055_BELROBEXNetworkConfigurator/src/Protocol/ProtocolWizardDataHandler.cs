@@ -1,5 +1,4 @@
 using System;
-using BELROBEX.Abstractions;
 using BELROBEX.Common;
 
 namespace BELROBEX.NetworkConfigurator.Protocol

@@ -1,7 +1,5 @@
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
-using BELROBEX.NetworkConfigurator.Component.Detach;
-using BELROBEX.NetworkConfigurator.Configuration;
 
 namespace BELROBEX.NetworkConfigurator.Service
 {

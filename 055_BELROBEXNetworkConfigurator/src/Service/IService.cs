@@ -4,26 +4,16 @@ using System.Linq;
 using System.Runtime.Caching;
 using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.Common;
-using BELROBEX.Common.Helpers;
 using BELROBEX.Common.Model;
-using BELROBEX.ElementManager.NetworkElement.DataAccess.ELT_CardType;
-using BELROBEX.NetworkConfigurator.AlarmServer.Connection;
-using BELROBEX.NetworkConfigurator.AlarmServer.Maintenance.Ethernet;
 using BELROBEX.NetworkConfigurator.Connection;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
-using BELROBEX.NetworkConfigurator.Layer2.Conf;
 using BELROBEX.NetworkConfigurator.Port;
-using BELROBEX.NetworkConfigurator.Properties.GuiTranslation;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
-using BELROBEX.NetworkConfigurator.Service.ServiceHelpers;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
-using BELROBEX.NetworkConfigurator.Utilities;
-using BELROBEX.NetworkConfigurator.Configuration;
 using BELROBEX.NetworkConfigurator.Service.ScenarioCreators;
-using BELROBEX.NetworkConfigurator.TLayer;
 
 namespace BELROBEX.NetworkConfigurator.Service
 {

@@ -3,16 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 
 using BELROBEX.Common;
-using BELROBEX.Common.Math.Converter;
-using BELROBEX.Common.Math.Statistic;
 using BELROBEX.IocContainer;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
-using BELROBEX.NetworkConfigurator.FMPM.Data;
-using BELROBEX.NetworkConfigurator.Measurement;
-using BELROBEX.NetworkConfigurator.Measurement.Instructions;
 
 using BELROBEX.NetworkConfigurator.ServiceWizard;
-using BELROBEX.NetworkConfigurator.VlanAssoc;
 
 namespace BELROBEX.NetworkConfigurator.Service
 {

@@ -1,7 +1,6 @@
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
 using BELROBEX.ConfigurationDatabaseAccess;
-using BELROBEX.NetworkConfigurator.FMPM.Data;
 
 namespace BELROBEX.NetworkConfigurator.Service
 {

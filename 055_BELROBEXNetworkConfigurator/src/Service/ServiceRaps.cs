@@ -4,20 +4,15 @@ using System.Linq;
 
 using BELROBEX.Common;
 using BELROBEX.Common.Logging;
-using BELROBEX.Common.Math.Converter;
-using BELROBEX.Common.Math.Statistic;
 using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.IocContainer;
 using BELROBEX.NetworkConfigurator.Connection;
-using BELROBEX.NetworkConfigurator.Connection.Lsp;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
-using BELROBEX.NetworkConfigurator.FMPM.Data;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
 using BELROBEX.NetworkConfigurator.Service.ScenarioCreators;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.NetworkConfigurator.UniqueRanges;
-using BELROBEX.NetworkConfigurator.VlanAssoc;
 
 namespace BELROBEX.NetworkConfigurator.Service
 {

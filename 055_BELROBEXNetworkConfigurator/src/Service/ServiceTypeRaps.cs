@@ -1,4 +1,3 @@
-using BELROBEX.NetworkConfigurator.Configuration;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
 using System.Linq;
 

@@ -1,7 +1,6 @@
 using System;
 
 using BELROBEX.Common;
-using BELROBEX.NetworkConfigurator.Autofac;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.NetworkConfigurator;

@@ -2,15 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
-using Common;
+using BELROBEX.Common;
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.Service;
-using BELROBEX.Common.User;
 using BELROBEX.NetworkConfigurator;
-using BELROBEX.NetworkConfigurator.Db;
-using GuiTranslation;
-using BELROBEX.NetworkConfigurator.Util;
-using BELROBEX.NetworkConfigurator.Node;
 using BELROBEX.NetworkConfigurator.Service.EthernetDefines;
 using BELROBEX.Common.Util;
 

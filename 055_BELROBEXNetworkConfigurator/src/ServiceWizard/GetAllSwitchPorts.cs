@@ -1,6 +1,5 @@
 using System.Linq;
 using BELROBEX.Common;
-using BELROBEX.Common.Hardware;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.Service;

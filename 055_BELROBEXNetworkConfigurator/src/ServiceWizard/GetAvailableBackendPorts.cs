@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using BELROBEX.Common;
-using BELROBEX.NetworkConfigurator.Autofac;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.Port;

@@ -1,4 +1,3 @@
-using BELROBEX.NetworkConfigurator.Autofac;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using BELROBEX.Common;
-using BELROBEX.GuiTranslation;
 using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
 
 namespace BELROBEX.NetworkConfigurator.ServiceWizard

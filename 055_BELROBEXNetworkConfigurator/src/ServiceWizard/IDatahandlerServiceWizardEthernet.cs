@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 
 using BELROBEX.Common;
-using BELROBEX.FeatureToggles;
-using BELROBEX.NetworkConfigurator.NetworkElement;
 using BELROBEX.NetworkConfigurator.Service;
 
 namespace BELROBEX.NetworkConfigurator.ServiceWizard

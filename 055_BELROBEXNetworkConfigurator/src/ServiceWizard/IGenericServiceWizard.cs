@@ -1,6 +1,5 @@
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.Service;
-using BELROBEX.NetworkConfigurator.Service.GuiHelpers;
 using BELROBEX.NetworkConfigurator.Wizard;
 
 namespace BELROBEX.NetworkConfigurator.ServiceWizard

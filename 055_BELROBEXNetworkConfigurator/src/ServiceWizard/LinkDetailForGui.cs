@@ -1,6 +1,5 @@
 using System.Runtime.Serialization;
 using BELROBEX.Common;
-using BELROBEX.NetworkConfigurator.NetXml2;
 using BELROBEX.NetworkConfigurator.Service;
 
 namespace BELROBEX.NetworkConfigurator.ServiceWizard

@@ -1,5 +1,4 @@
 using BELROBEX.Common;
-using BELROBEX.NetworkConfigurator.Service.GuiHelpers;
 
 namespace BELROBEX.NetworkConfigurator.ServiceWizard
 {

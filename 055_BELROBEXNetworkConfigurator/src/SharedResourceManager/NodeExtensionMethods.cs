@@ -3,7 +3,6 @@ using System.Linq;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Service;
-using BELROBEX.NetworkConfigurator.Utilities;
 using BELROBEX.Common;
 using System;
 using BELROBEX.NetworkConfigurator.Layer2;

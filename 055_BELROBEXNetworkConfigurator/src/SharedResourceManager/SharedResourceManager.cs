@@ -2,11 +2,9 @@ using System.Collections.Generic;
 using System.Linq;
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.Interface;
-using CommonNetCo;
 using System.Xml.Serialization;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator.Connection;
-using BELROBEX.NetworkConfigurator.Connection.LagConnection;
 using BELROBEX.TxcareFeatureToggles;
 
 namespace BELROBEX.NetworkConfigurator.SharedResourceManager

@@ -1,9 +1,8 @@
-using IWCF;
+using BELROBEX.IWCF;
 using Quavanex.Linq;
 using BELROBEX.Common;
 using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.NetworkConfigurator.Interface;
-using BELROBEX.NetworkConfigurator.PropertyController;
 using BELROBEX.NetworkConfigurator.Protocol;
 using BELROBEX.Scenarios;
 using System.Collections.Generic;

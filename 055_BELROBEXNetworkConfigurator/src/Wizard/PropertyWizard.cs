@@ -1,13 +1,11 @@
-using IWCF;
+using BELROBEX.IWCF;
 using BELROBEX.Common;
 using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.IWCF;
 using BELROBEX.NetworkConfigurator.ExtensionMethods;
 using BELROBEX.NetworkConfigurator.Interface;
-using BELROBEX.NetworkConfigurator.PropertyController;
 using BELROBEX.NetworkConfigurator.Protocol;
 using BELROBEX.Scenarios;
-using BELROBEX.Scenarios.MeasuredModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;

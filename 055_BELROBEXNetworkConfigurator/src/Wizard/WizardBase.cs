@@ -1,10 +1,9 @@
-using IWCF;
+using BELROBEX.IWCF;
 using BELROBEX.Common;
 using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Protocol;
 using BELROBEX.Scenarios;
-using BELROBEX.Serialization;
 using System.Collections.Generic;
 
 namespace BELROBEX.NetworkConfigurator.Wizard

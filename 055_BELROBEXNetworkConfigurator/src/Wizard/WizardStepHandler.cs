@@ -6,8 +6,6 @@ using BELROBEX.IWCF;
 using BELROBEX.NetworkConfigurator.Connection;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Protocol;
-using BELROBEX.NetworkConfigurator.Utilities;
-using CommonNetCo;
 using System.Collections;
 
 namespace BELROBEX.NetworkConfigurator.Wizard

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using BELROBEX.Common.DataWrappers;
-using BELROBEX.NetworkConfigurator.Connection.Ecmp;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 

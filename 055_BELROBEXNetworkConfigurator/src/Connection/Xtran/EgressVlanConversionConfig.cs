@@ -1,4 +1,3 @@
-using BELROBEX.NetworkConfigurator.Connection.Ecmp;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 

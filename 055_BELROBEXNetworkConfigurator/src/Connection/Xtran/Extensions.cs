@@ -1,23 +1,7 @@
 using BELROBEX.Common;
-using BELROBEX.Common.Definitions;
-using BELROBEX.NetworkConfigurator.Connection.Xtran.ErpsNode8_8_12.ServiceReference.IConfigManagementServices;
-using BELROBEX.NetworkConfigurator.CrossConnection.Data;
-using BELROBEX.NetworkConfigurator.Equipment.NodeTemplate.Attribute;
-using BELROBEX.NetworkConfigurator.Equipment.NodeTemplate.Packages;
-using BELROBEX.NetworkConfigurator.Equipment.Port;
-using BELROBEX.NetworkConfigurator.Equipment.Port.Data;
-using BELROBEX.NetworkConfigurator.Equipment.Port.Repository;
-using BELROBEX.NetworkConfigurator.Equipment.Repository;
-using BELROBEX.NetworkConfigurator.Equipment.Service;
 using BELROBEX.NetworkConfigurator.Interface;
-using BELROBEX.NetworkConfigurator.Interface.Repository;
 using BELROBEX.NetworkConfigurator.Layer2;
-using BELROBEX.NetworkConfigurator.NodeLayer.Layer2.Interface;
-using BELROBEX.NetworkConfigurator.NodeLayer.Layer2.Interface.Interface;
-using BELROBEX.NetworkConfigurator.NodeLayer.Layer2.Interface.Node;
 using BELROBEX.NetworkConfigurator.Service;
-using BELROBEX.NetworkConfigurator.Service.Mpls.APS;
-using BELROBEX.NetworkConfigurator.Service.Repository;
 using System;
 using System.Collections.Generic;
 

@@ -5,7 +5,6 @@ using BELROBEX.Common;
 using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
 using BELROBEX.NetworkConfigurator.Service;
-using BELROBEX.ElementManager.Ecom;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.Port;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
 using BELROBEX.NetworkConfigurator.Interface;
-using BELROBEX.NetworkConfigurator.Repositories;
 using BELROBEX.NetworkConfigurator.Service;
 
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.Service;
-using BELROBEX.NetworkConfigurator.Repositories;
 
 namespace BELROBEX.NetworkConfigurator.Connection.Xtran
 {

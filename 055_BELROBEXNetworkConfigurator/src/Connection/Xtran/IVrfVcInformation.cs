@@ -1,4 +1,3 @@
-using BELROBEX.NetworkConfigurator.INCLogging;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Service;
 

@@ -5,7 +5,6 @@ using BELROBEX.Common.Model;
 using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.NetworkConfigurator.Connection;
 using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
-using BELROBEX.NetworkConfigurator.ServiceWizard.DAO.Mapper;
 using LinkLabels = BELROBEX.NetworkConfigurator.ServiceWizard.DAO.LinkLabels;
 using IService = BELROBEX.NetworkConfigurator.Service.IService;
 

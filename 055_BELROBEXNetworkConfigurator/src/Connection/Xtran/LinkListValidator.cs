@@ -5,7 +5,6 @@ using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
-using BELROBEX.NetworkConfigurator.DatabaseAccess;
 
 
 

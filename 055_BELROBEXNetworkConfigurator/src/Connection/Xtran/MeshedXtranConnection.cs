@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using BELROBEX.IWCF;
 using BELROBEX.NetworkConfigurator.Interface;
-using BELROBEX.NetworkConfigurator.SDP.Interface;
-using BELROBEX.NetworkConfigurator.Node;
 using Address = BELROBEX.Common.Address;
 using BELROBEX.Common;
 

@@ -3,8 +3,6 @@ using System.Linq;
 using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.IWCF;
 using BELROBEX.NetworkConfigurator.Interface;
-using BELROBEX.NetworkConfigurator.SDP.Interface;
-using BELROBEX.NetworkConfigurator.Node;
 using Address = BELROBEX.Common.Address;
 using BELROBEX.Common;
 

@@ -1,6 +1,5 @@
 namespace BELROBEX.NetworkConfigurator.Connection.Xtran
 {
-    using BELROBEX.NetworkConfigurator.Connection.Ecmp;
     using BELROBEX.NetworkConfigurator.ServiceWizard;
 
     /// <summary>

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using BELROBEX.Common;
-using NetworkConfigurator;
+using BELROBEX.NetworkConfigurator;
 using BELROBEX.IocContainer;
 
 namespace BELROBEX.NetworkConfigurator.Connection.Xtran

@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading.Tasks;
 using BELROBEX.Common;
-using BELROBEX.Common.Constants;
 using BELROBEX.Common.Extensions;
 using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.ConfigurationDatabaseAccess.Extensions;
@@ -16,8 +15,6 @@ using BELROBEX.NetworkConfigurator.PropertyContainer;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
-using BELROBEX.NetworkConfigurator.ServiceWizard.Extensions;
-using BELROBEX.NetworkConfigurator.ServiceWizard.ScenarioExtensions;
 
 namespace BELROBEX.NetworkConfigurator.Connection.Xtran
 {

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 
-using BELROBEX.Common.NCWebMethodResult;
-using BELROBEX.NetworkConfigurator.Protection;
 
 namespace BELROBEX.NetworkConfigurator.NetworkProtection.Erp
 {

@@ -3,7 +3,6 @@ namespace BELROBEX.NetworkConfigurator.NetworkProtection.Erp
     using System.Collections.Generic;
 
     using BELROBEX.Common;
-    using BELROBEX.Common.NCWebMethodResult;
 
     public class RingConnectionVerifier
     {

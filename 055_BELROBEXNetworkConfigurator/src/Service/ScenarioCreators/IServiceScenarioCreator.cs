@@ -1,5 +1,4 @@
 using BELROBEX.NetworkConfigurator.Interface;
-using BELROBEX.NetworkConfigurator.Service.ScenarioCreators.ServiceScenarioParts;
 
 namespace BELROBEX.NetworkConfigurator.Service.ScenarioCreators
 {

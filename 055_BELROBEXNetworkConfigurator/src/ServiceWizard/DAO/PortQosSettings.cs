@@ -1,7 +1,6 @@
 using System.Diagnostics;
 using System.Runtime.Serialization;
 using BELROBEX.Common;
-using BELROBEX.NetworkConfigurator.NetXml2;
 using BELROBEX.NetworkConfigurator.Service;
 
 namespace BELROBEX.NetworkConfigurator.ServiceWizard.DAO
