@@ -8,7 +8,7 @@ using BELROBEX.IWCF;
 using BELROBEX.Common;
 using BELROBEX.Common.Extensions;
 using BELROBEX.NetworkConfigurator.Interface;
-using BELROBEX.NetworkConfigurator.MeasuredModel;
+using static BELROBEX.NetworkConfigurator.MeasuredModel;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
 using BELROBEX.NetworkConfigurator.Protocol;
 

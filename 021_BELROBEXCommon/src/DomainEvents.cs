@@ -8,6 +8,7 @@ namespace BELROBEX.Common
     /// In-process domain events: objects register themselves, and a raised event is handed to
     /// every registered object implementing IDomainEventHandler&lt;T&gt; for the event's type (or a
     /// type it derives from or implements), in the order they registered, on the raising thread.
+    /// A single-action event goes no further once a handler reports (true) that it handled it.
     /// </summary>
     public static class DomainEvents
     {
@@ -30,6 +31,11 @@ namespace BELROBEX.Common
             }
         }
 
+        public static void Raise<T>(T domainEvent) where T : IDomainEvent
+        {
+            Raise((IDomainEvent)domainEvent);
+        }
+
         public static void Raise(IDomainEvent domainEvent)
         {
             List<object> registered;
@@ -44,7 +50,9 @@ namespace BELROBEX.Common
                     if (handlerInterface.IsGenericType && handlerInterface.GetGenericTypeDefinition() == typeof(IDomainEventHandler<>) &&
                         handlerInterface.GetGenericArguments()[0].IsInstanceOfType(domainEvent))
                     {
-                        handlerInterface.GetMethod("Handle").Invoke(handler, new object[] { domainEvent });
+                        object handled = handlerInterface.GetMethod("Handle").Invoke(handler, new object[] { domainEvent });
+                        if (domainEvent is ISingleActionDomainEvent && Equals(handled, true))
+                            return;
                     }
                 }
             }

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using BELROBEX.Common;
-using BELROBEX.NCDefinitions;
+using static BELROBEX.NCDefinitions;
 using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
 
 namespace BELROBEX.NetworkConfigurator

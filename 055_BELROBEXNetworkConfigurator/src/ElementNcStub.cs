@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using BELROBEX.Common;
 using BELROBEX.ConfigurationDatabaseAccess;
-using BELROBEX.ConfigurationDatabaseAccess.ConfigDbAccess;
+using static BELROBEX.ConfigurationDatabaseAccess.ConfigDbAccess;
 using BELROBEX.NetworkConfigurator;
 
 namespace BELROBEX.NetworkConfigurator

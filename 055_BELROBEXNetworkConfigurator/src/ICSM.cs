@@ -8,7 +8,6 @@ using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.Port;
 using BELROBEX.NetworkConfigurator.Service;
 
-using ErrorCodes = IConfigurationDatabaseAccess.ErrorCodes;
 
 namespace BELROBEX.NetworkConfigurator
 {

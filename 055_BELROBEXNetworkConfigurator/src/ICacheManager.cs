@@ -2,7 +2,6 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 
-using ErrorCodes = IConfigurationDatabaseAccess.ErrorCodes;
 
 using BELROBEX.Common;
 using BELROBEX.ConfigurationDatabaseAccess;

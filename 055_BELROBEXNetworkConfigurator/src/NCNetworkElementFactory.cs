@@ -3,7 +3,6 @@ using BELROBEX.Common.Model;
 using BELROBEX.NetworkConfigurator.Interface;
 using System;
 using System.Reflection;
-using SystemException = BELROBEX.Common.SystemException;
 
 namespace BELROBEX.NetworkConfigurator
 {

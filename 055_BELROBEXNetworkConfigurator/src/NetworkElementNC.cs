@@ -1,7 +1,7 @@
 namespace BELROBEX.NetworkConfigurator
 {
     using ConfigurationDatabaseAccess;
-    using ConfigurationDatabaseAccess.ConfigDbAccess;
+    using static ConfigurationDatabaseAccess.ConfigDbAccess;
     using BELROBEX.Common;
     using BELROBEX.Common.Model;
     using BELROBEX.NetworkConfigurator.Connection;

@@ -1,6 +1,6 @@
 using BELROBEX.Common;
 using BELROBEX.Common.Extensions;
-using BELROBEX.NCDefinitions;
+using static BELROBEX.NCDefinitions;
 using BELROBEX.NetworkConfigurator;
 using System.Collections.Generic;
 using System.Runtime.Serialization;

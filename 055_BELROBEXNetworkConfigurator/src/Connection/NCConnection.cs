@@ -1,5 +1,5 @@
 using BELROBEX.ConfigurationDatabaseAccess;
-using BELROBEX.ConfigurationDatabaseAccess.ConfigDbAccess;
+using static BELROBEX.ConfigurationDatabaseAccess.ConfigDbAccess;
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
 using BELROBEX.Common.Model;

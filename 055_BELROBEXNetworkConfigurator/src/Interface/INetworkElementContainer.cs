@@ -6,6 +6,7 @@ using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.Protocol;
 using BELROBEX.NetworkConfigurator.Service;
+using BELROBEX.NetworkConfigurator.Connection;
 
 namespace BELROBEX.NetworkConfigurator.Interface
 {

@@ -11,7 +11,7 @@ using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
-using INode = BELROBEX.NetworkConfigurator.Interface.INode;
+using INode = BELROBEX.NetworkConfigurator.INode;
 
 namespace BELROBEX.NetworkConfigurator.Protocol
 {

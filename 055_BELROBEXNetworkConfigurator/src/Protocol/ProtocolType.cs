@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text;
 using BELROBEX.Common;
 using BELROBEX.ConfigurationDatabaseAccess;
-using BELROBEX.ConfigurationDatabaseAccess.ConfigDbAccess;
+using static BELROBEX.ConfigurationDatabaseAccess.ConfigDbAccess;
 using BELROBEX.ElementManager;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.PropertyContainer;

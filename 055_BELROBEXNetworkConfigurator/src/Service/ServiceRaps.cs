@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using BELROBEX.Common;
-using BELROBEX.Common.Logging;
+using static BELROBEX.Common.Logging;
 using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.IocContainer;
 using BELROBEX.NetworkConfigurator.Connection;

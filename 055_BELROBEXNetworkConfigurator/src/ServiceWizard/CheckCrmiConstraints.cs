@@ -3,7 +3,7 @@ using System;
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
-using BELROBEX.NetworkConfigurator.NetworkConfigurator;
+using static BELROBEX.NetworkConfigurator.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.Port;
 using BELROBEX.NetworkConfigurator.Service;
 

@@ -6,7 +6,7 @@ using BELROBEX.Common;
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator;
-using BELROBEX.NetworkConfigurator.Service.EthernetDefines;
+using static BELROBEX.NetworkConfigurator.Service.EthernetDefines;
 using BELROBEX.Common.Util;
 
 namespace BELROBEX.NetworkConfigurator.ServiceWizard

@@ -1,6 +1,6 @@
 namespace BELROBEX.NetworkConfigurator.UniqueRanges
 {
-	using NetworkConfigurator;
+	using static NetworkConfigurator;
 
 	using BELROBEX.Common;
 

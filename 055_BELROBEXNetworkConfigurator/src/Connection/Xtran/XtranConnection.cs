@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using BELROBEX.Common;
 using BELROBEX.Common.Extensions;
 using BELROBEX.ConfigurationDatabaseAccess;
-using BELROBEX.ConfigurationDatabaseAccess.Extensions;
+using static BELROBEX.ConfigurationDatabaseAccess.Extensions;
 using BELROBEX.NetworkConfigurator.ExtensionMethods;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
