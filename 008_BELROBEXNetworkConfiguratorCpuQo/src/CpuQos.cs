@@ -181,7 +181,7 @@ namespace BELROBEX.NetworkConfigurator.CpuQos
         /// Unloading restores the card defaults. The card settings are taken from the measured
         /// protocol with this Guid, and nothing is sent when the measured model lacks it.
         /// </summary>
-        protected override Scenario GetUnloadNCElementScenarios(ILoadableElementNC element, IMeasuredModel measuredModel, INetworkConfigurator nc)
+        protected internal override Scenario GetUnloadNCElementScenarios(ILoadableElementNC element, IMeasuredModel measuredModel, INetworkConfigurator nc)
         {
             var scenario = new Scenario(element.Address);
 

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.Serialization;
+using static BELROBEX.NetworkConfigurator.CpuQos.CpuQos;
 
 namespace BELROBEX.NetworkConfigurator.CpuQos
 {

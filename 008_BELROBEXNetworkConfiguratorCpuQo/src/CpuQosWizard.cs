@@ -5,6 +5,7 @@ using System.Runtime.Serialization;
 using BELROBEX.Common;
 using BELROBEX.Common.Util;
 using BELROBEX.NetworkConfigurator.Wizard;
+using BELROBEX.NetworkConfigurator.Interface;
 
 
 namespace BELROBEX.NetworkConfigurator.CpuQos

@@ -16,7 +16,7 @@ namespace BELROBEX.NetworkConfigurator
 	/// </summary>
 	public abstract class Card : NetworkElementNC, ICard
 	{
-		protected Card(NetworkConfigurator.Interface.INetworkConfigurator owner, NetworkElementData networkElementData, INetworkElement parent) : base(owner, networkElementData, parent)
+		protected Card(Interface.INetworkConfigurator owner, NetworkElementData networkElementData, INetworkElement parent) : base(owner, networkElementData, parent)
 		{			
 		}
 

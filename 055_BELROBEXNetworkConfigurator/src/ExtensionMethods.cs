@@ -3,7 +3,7 @@ using BELROBEX.NetworkConfigurator;
 
 namespace BELROBEX.NetworkConfigurator
 {
-    public static class ExtensionMethods
+    public static class ElementNcExtensionMethods
     {
         /// <summary>
         /// A null sequence gives an empty list, never null; a null element in the sequence throws.

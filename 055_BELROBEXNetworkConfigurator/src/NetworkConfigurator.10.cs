@@ -379,18 +379,18 @@ namespace BELROBEX.NetworkConfigurator
     /// This wraps element lookup under the service lock. Any exception is turned into an error code
     /// instead of being thrown.
     /// </summary>
-    public override Model.NetworkElementData GetNetworkElement(Address elementAddress, Cookie cookie, out MethodResult result)
+    public override NetworkElementData GetNetworkElement(Address elementAddress, Cookie cookie, out MethodResult result)
     {
       Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NC: GetNetworkElement({0})", elementAddress);
       Stopwatch timer = Stopwatch.StartNew();
 
       result = MethodResult.OK;
-      Model.NetworkElementData networkElementData = null;
+      NetworkElementData networkElementData = null;
       lock(this)
       {
         try
         {
-          Model.INetworkElement element = RootNetworkElement.GetElement<Model.INetworkElement>(elementAddress, ref result);
+          INetworkElement element = RootNetworkElement.GetElement<INetworkElement>(elementAddress, ref result);
           if (result.Success)
           {
             networkElementData = element.GetNetworkElementData(true);

@@ -249,6 +249,20 @@ namespace BELROBEX.NetworkConfigurator
         }
 
         /// <summary>
+        /// Verifies the network again for elements a wizard changed (a node group conflict among
+        /// others); what the verification finds is logged, the change itself stands.
+        /// </summary>
+        public void ElementsChanged(IEnumerable<IElementNc> elements)
+        {
+            MethodResult result = MethodResult.OK;
+            PerformNetworkVerification(elements, ref result);
+            if (!result.Success)
+            {
+                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Warning, "Network verification after changing elements: {0}", result);
+            }
+        }
+
+        /// <summary>
         /// Returns a SharedResouceManager
         /// </summary>
         public ISharedResourceManager SharedResourceManager

@@ -20,6 +20,7 @@ using BELROBEX.NetworkConfigurator.Wizard;
 using BELROBEX.UserFeedback;
 using System.Runtime.InteropServices;
 using BELROBEX.NetworkConfigurator.SharedResourceManager;
+using BELROBEX.NetworkConfigurator.Protocol;
 
 namespace BELROBEX.NetworkConfigurator
 {

@@ -140,6 +140,22 @@ namespace BELROBEX.NetworkConfigurator
             //Hide the implementation of the interface IGuidProperties method UpdateVersionGuid
         }
 
+        public Guid Guid
+        {
+            get { return ncElement.Guid; }
+            set { ncElement.Guid = value; }
+        }
+
+        public Guid VersionGuid
+        {
+            get { return ncElement.VersionGuid; }
+        }
+
+        public virtual void DoPostSerializationActions(ref MethodResult result)
+        {
+            this.ElementNcStub.DoPostSerializationActions(ref result);
+        }
+
         public virtual Address Address
         {
             get

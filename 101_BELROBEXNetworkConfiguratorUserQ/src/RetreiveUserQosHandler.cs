@@ -1,7 +1,6 @@
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Protocol;
-using System.Net;
 using BELROBEX.Common.Util;
 
 namespace BELROBEX.NetworkConfigurator.UserQos

@@ -1,3 +1,4 @@
+using static BELROBEX.NetworkConfigurator.UserQos.UserQos;
 using BELROBEX.Common;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -59,6 +59,58 @@ namespace BELROBEX.NetworkConfigurator.DDMib
             this.protocolType = protocolType;
         }
 
+        /// <summary>
+        ///     Brings the protocols of type T on the element to what is configured: a configured
+        ///     protocol without a measured one (same GUID) is loaded, a measured one without a
+        ///     configured one is unloaded, and each pair is compared (dependencies first), the
+        ///     steps that must run before the modifications coming first.
+        /// </summary>
+        public override List<Scenario> FixMismatches(ILoadableElementNC element, IMeasuredModel measuredModel, ref MethodResult result)
+        {
+            var expectedProtocols = element.GetEnabledProtocols<T>().Cast<INCProtocol>().ToList();
+            var measuredElement = measuredModel.FindNetworkElement<ILoadableElementNC>(element.Address);
+            var measuredProtocols = measuredElement == null
+                ? new List<INCProtocol>()
+                : measuredElement.GetEnabledProtocols<T>().Cast<INCProtocol>().ToList();
+
+            var preModifications = new Scenario(element.Address, true);
+            var unloads = new Scenario(element.Address, true);
+            var loadsAndModifications = new Scenario(element.Address, true);
+            var compareList = new List<INCProtocol>();
+
+            foreach (INCProtocol expectedProtocol in expectedProtocols)
+            {
+                INCProtocol measuredProtocol = GetProtocolFromListByGuid(measuredProtocols, expectedProtocol.Guid);
+                if (measuredProtocol == null || DetectPDEMismatch(expectedProtocol, measuredProtocol, measuredModel))
+                {
+                    loadsAndModifications.Combine(expectedProtocol.LoadNCElement(element, ref result, measuredModel));
+                }
+                else
+                {
+                    compareList.Add(expectedProtocol);
+                    compareList.Add(measuredProtocol);
+                }
+            }
+
+            foreach (INCProtocol measuredProtocol in measuredProtocols)
+            {
+                if (GetProtocolFromListByGuid(expectedProtocols, measuredProtocol.Guid) == null)
+                {
+                    unloads.Combine(measuredProtocol.UnloadNCElement(element, ref result, measuredModel, NetworkConfigurator));
+                }
+            }
+
+            List<INCProtocol> sorted = SortCompareList(compareList);
+            for (int i = 0; i < sorted.Count; i += 2)
+            {
+                Tuple<Scenario, Scenario> comparison = CompareProtocols(element, sorted[i], sorted[i + 1], measuredModel);
+                loadsAndModifications.Combine(comparison.Item1);
+                preModifications.Combine(comparison.Item2);
+            }
+
+            return new List<Scenario> { preModifications, unloads, loadsAndModifications };
+        }
+
         protected ProtocolType ProtocolTypeHandler
         {
             // Resolved on each access from the factory, so the handler follows whatever the

@@ -67,6 +67,24 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
             return value;
         }
 
+        /// <summary>
+        /// Takes the value (a value marked not valid is not taken); a changed value marks the
+        /// property dirty, so the next Serialize writes it.
+        /// </summary>
+        public bool Set(NullableValue<T> nullableValue, ref MethodResult result)
+        {
+            if (nullableValue == null || nullableValue.ValueNotValid)
+            {
+                return false;
+            }
+            if (!Equals(value, nullableValue.Value))
+            {
+                value = nullableValue.Value;
+                Dirty = true;
+            }
+            return true;
+        }
+
         public void Delete(bool setToDefault, ref MethodResult result)
         {
             throw new NotImplementedException();

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
 using BELROBEX.NetworkConfigurator.Layer2;
+using BELROBEX.NetworkConfigurator.Interface;
 
 namespace BELROBEX.NetworkConfigurator.Protocol
 {

@@ -33,19 +33,19 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
 
         public static global::ServiceWizardData CreateWizardData()
         {
-            return new global::ServiceWizardEthernetWizardData("ServiceWizardEthernet");
+            return new ServiceWizardEthernetWizardData("ServiceWizardEthernet");
         }
 
         public override WCFWizardData CreateWizardDataForType(string type)
         {
-            return new global::ServiceWizardEthernetWizardData(type);
+            return new ServiceWizardEthernetWizardData(type);
         }
 
 
         public override void LoadWizardData(WCFWizardData wizardData)
         {
             base.LoadWizardData(wizardData);
-            var serviceWizardEthernetData = wizardData as global::ServiceWizardEthernetWizardData;
+            var serviceWizardEthernetData = wizardData as ServiceWizardEthernetWizardData;
             if (serviceWizardEthernetData != null)
             {
                 WizardData.ImportData(serviceWizardEthernetData);
@@ -127,11 +127,11 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
             }
         }
 
-        private global::ServiceWizardEthernetWizardData TheWizardData
+        private ServiceWizardEthernetWizardData TheWizardData
         {
             get
             {
-                return WizardData as global::ServiceWizardEthernetWizardData;
+                return WizardData as ServiceWizardEthernetWizardData;
             }
         }
 

@@ -9,7 +9,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
   /// </summary>
   /// <typeparam name="TDatahandlerType"></typeparam>
   /// <typeparam name="TServiceType"></typeparam>
-  public interface IGenericServiceWizard<TDatahandlerType, TServiceType> : IServiceWizard, INCWizard
+  public interface IGenericServiceWizard<TDatahandlerType, TServiceType> : IServiceWizard, IWizardBase
     where TDatahandlerType : class, IServiceWizardDataHandler
     where TServiceType : class, IService
   {

@@ -9,7 +9,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
   /// <summary>
   /// This is the interface description for a service wizard list/dictionary item
   /// </summary>
-  public interface IServiceWizard : INCWizard
+  public interface IServiceWizard : IWizardBase
   {
     /// <summary>
     /// Returns the DataHandler type, this service wizard uses by its nature

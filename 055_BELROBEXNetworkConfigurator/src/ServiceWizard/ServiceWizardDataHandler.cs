@@ -4,7 +4,7 @@ using System.Linq;
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
 using BELROBEX.NetworkConfigurator.Service;
-using BELROBEX.NetworkConfigurator.Wizard.DAO;
+
 using BELROBEX.Common.Util;
 
 namespace BELROBEX.NetworkConfigurator.ServiceWizard

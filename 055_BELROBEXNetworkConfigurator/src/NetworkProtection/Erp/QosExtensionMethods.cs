@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using BELROBEX.NetworkConfigurator.Connection.Xtran;
 
 
 namespace BELROBEX.NetworkConfigurator.NetworkProtection.Erp

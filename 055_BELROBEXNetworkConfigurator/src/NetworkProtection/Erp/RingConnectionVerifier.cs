@@ -1,3 +1,4 @@
+using BELROBEX.NetworkConfigurator.Connection.Xtran;
 namespace BELROBEX.NetworkConfigurator.NetworkProtection.Erp
 {
     using System.Collections.Generic;
