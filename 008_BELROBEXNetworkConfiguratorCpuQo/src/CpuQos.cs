@@ -443,12 +443,12 @@ namespace BELROBEX.NetworkConfigurator.CpuQos
         /// </summary>
         public CpuQos(INetworkElementContainer nc, int databaseId) : base(nc, databaseId)
         {
-            ConfiguringState = ConfiguringState.Unknown;
+            ConfiguringState = Protocol.ConfiguringState.Unknown;
         }
 
         public CpuQos(INetworkElementContainer nc, string name, Guid guid) : base(nc, name, ProtocolTypeName, guid)
         {
-            ConfiguringState = ConfiguringState.Unknown;
+            ConfiguringState = Protocol.ConfiguringState.Unknown;
         }
 
         public static string ProtocolTypeName { get; } = "CpuQos";

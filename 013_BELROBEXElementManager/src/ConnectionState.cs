@@ -14,7 +14,9 @@ namespace BELROBEX.ElementManager
             Offline,
             Unreachable,
             Measuring,
-            Reachable
+            Reachable,
+            /// <summary>A card whose detected type differs from its configured type.</summary>
+            CONFLICTCARD
         }
 
         public override PropertyType GetPropertyType()

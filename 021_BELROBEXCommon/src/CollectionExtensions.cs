@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace BELROBEX.Common
 {
@@ -15,6 +16,106 @@ namespace BELROBEX.Common
             }
             list.Add(item);
             return true;
+        }
+
+        /// <summary>
+        /// Adds each item the list does not hold yet.
+        /// </summary>
+        public static void AddRangeIfNotInList<T>(this IList<T> list, IEnumerable<T> items)
+        {
+            foreach (T item in items)
+            {
+                list.AddIfNotInList(item);
+            }
+        }
+
+        /// <summary>
+        /// Removes the element that is this very object (not just an equal one); true when found.
+        /// </summary>
+        public static bool RemoveReference<T>(this IList<T> list, T item)
+        {
+            for (int i = 0; i < list.Count; i++)
+            {
+                if (ReferenceEquals(list[i], item))
+                {
+                    list.RemoveAt(i);
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// The values that occur more than once, each given once.
+        /// </summary>
+        public static List<T> GetDuplicates<T>(this IEnumerable<T> items)
+        {
+            return items.GroupBy(i => i).Where(g => g.Count() > 1).Select(g => g.Key).ToList();
+        }
+
+        /// <summary>
+        /// Whether both hold the same elements as often, in any order (two nulls are the same).
+        /// </summary>
+        public static bool HaveSameContent<T>(this IEnumerable<T> first, IEnumerable<T> second)
+        {
+            if (first == null || second == null)
+            {
+                return first == null && second == null;
+            }
+            var counts = new Dictionary<T, int>();
+            int nulls = 0;
+            foreach (T item in first)
+            {
+                if (item == null) { nulls++; continue; }
+                counts[item] = counts.GetOrDefault(item) + 1;
+            }
+            foreach (T item in second)
+            {
+                if (item == null) { nulls--; continue; }
+                int count;
+                if (!counts.TryGetValue(item, out count) || count == 0)
+                {
+                    return false;
+                }
+                counts[item] = count - 1;
+            }
+            return nulls == 0 && counts.Values.All(c => c == 0);
+        }
+
+        /// <summary>
+        /// Whether both hold the same keys with equal values (two nulls are the same).
+        /// </summary>
+        public static bool HaveSameContent<TKey, TValue>(this IDictionary<TKey, TValue> first, IDictionary<TKey, TValue> second)
+        {
+            if (first == null || second == null)
+            {
+                return first == null && second == null;
+            }
+            TValue value;
+            return first.Count == second.Count && first.All(pair => second.TryGetValue(pair.Key, out value) && Equals(pair.Value, value));
+        }
+
+        /// <summary>
+        /// Adds the pair when the key is missing; returns the value the dictionary holds for the
+        /// key (the one already there, or the one just added).
+        /// </summary>
+        public static TValue AddIfNotExists<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue value)
+        {
+            TValue existing;
+            if (dictionary.TryGetValue(key, out existing))
+            {
+                return existing;
+            }
+            dictionary.Add(key, value);
+            return value;
+        }
+
+        /// <summary>
+        /// The keys of the pairs.
+        /// </summary>
+        public static IEnumerable<TKey> Keys<TKey, TValue>(this IEnumerable<KeyValuePair<TKey, TValue>> pairs)
+        {
+            return pairs.Select(pair => pair.Key);
         }
 
         /// <summary>

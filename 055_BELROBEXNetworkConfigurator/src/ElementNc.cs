@@ -18,7 +18,11 @@ namespace BELROBEX.NetworkConfigurator {
     #region Constructors
 
     //construct with needed data
-    protected ElementNc(ConfigDbAccess.PropertyHandlerType propertyHandlerType, bool hasGuid) {
+    /// <summary>
+    /// With useDelayedPropertyObjectInit the notification handlers are resolved from the container
+    /// on first use instead of here (for elements built before the container holds them).
+    /// </summary>
+    protected ElementNc(ConfigDbAccess.PropertyHandlerType propertyHandlerType, bool hasGuid = false, bool useDelayedPropertyObjectInit = false) {
       MethodResult result = MethodResult.OK;
 
       // The property container is created first because AddProperty below and the Guid and
@@ -27,8 +31,10 @@ namespace BELROBEX.NetworkConfigurator {
       enabledProtocols = new List<INCProtocol>();
       // Both notification handlers are resolved from the container on every construction. The
       // public setters further down can replace them later.
-      notificationHandlerProperties = IoContainer.Container.GetInstanceOf<INCElementNotificationHandlerPropertyChanges>();
-      notificationHandlerComposition = IoContainer.Container.GetInstanceOf<INCElementNotificationHandlerCompositionChanges>();
+      if (!useDelayedPropertyObjectInit) {
+        notificationHandlerProperties = IoContainer.Container.GetInstanceOf<INCElementNotificationHandlerPropertyChanges>();
+        notificationHandlerComposition = IoContainer.Container.GetInstanceOf<INCElementNotificationHandlerCompositionChanges>();
+      }
 
       // Only elements built with hasGuid get a GuidProperty. On other elements, reading Guid falls
       // into the catch and yields Guid.Empty.
@@ -345,7 +351,7 @@ namespace BELROBEX.NetworkConfigurator {
         // succeeded. They are notified in list order.
         if (result.Success) {
           foreach (PropertyData data in changedProps) {
-            notificationHandlerProperties.ElementPropertyChanged(Address, data);
+            NotificationHandlerProperties.ElementPropertyChanged(Address, data);
           }
         }
         else {
@@ -671,14 +677,14 @@ namespace BELROBEX.NetworkConfigurator {
       // All is forwarded to both handlers. CompositionChanges goes only to the composition
       // handler.
       if (profile == NotificationProfile.CompositionChanges || profile == NotificationProfile.AllChanges) {
-        notificationHandlerComposition.ChangeSubscription(profile, subscriptionType);
+        NotificationHandlerComposition.ChangeSubscription(profile, subscriptionType);
       }
       // ElementModelChanges and EventChanges reach only the property handler.
       switch (profile) {
         case NotificationProfile.AllPropertyChanges:
         case NotificationProfile.AllChanges:
         case NotificationProfile.ConfiguredPropertyChanges:
-          notificationHandlerProperties.ChangeSubscription(profile, subscriptionType);
+          NotificationHandlerProperties.ChangeSubscription(profile, subscriptionType);
           break;
       }
     }
@@ -710,7 +716,7 @@ namespace BELROBEX.NetworkConfigurator {
 
     public INCElementNotificationHandlerPropertyChanges NotificationHandlerProperties {
       get {
-        return notificationHandlerProperties;
+        return notificationHandlerProperties ?? (notificationHandlerProperties = IoContainer.Container.GetInstanceOf<INCElementNotificationHandlerPropertyChanges>());
       }
       set {
         notificationHandlerProperties = value;
@@ -719,7 +725,7 @@ namespace BELROBEX.NetworkConfigurator {
 
     public INCElementNotificationHandlerCompositionChanges NotificationHandlerComposition {
       get {
-        return notificationHandlerComposition;
+        return notificationHandlerComposition ?? (notificationHandlerComposition = IoContainer.Container.GetInstanceOf<INCElementNotificationHandlerCompositionChanges>());
       }
       set {
         notificationHandlerComposition = value;
@@ -729,7 +735,7 @@ namespace BELROBEX.NetworkConfigurator {
     protected internal virtual void NotifyChildAdded(IElementNc addedChild) {
       // The composition notice is always sent. Only the protocol forwarding depends on
       // ForwardModificationToProtocols.
-      notificationHandlerComposition.ElementChildAdded(Address, addedChild.Address);
+      NotificationHandlerComposition.ElementChildAdded(Address, addedChild.Address);
       if (ForwardModificationToProtocols) {
         foreach (INCProtocol protocol in GetAllEnabledProtocols()) {
           protocol.NotifyDependentElementChildAdded(ActualElement, addedChild);
@@ -738,7 +744,7 @@ namespace BELROBEX.NetworkConfigurator {
     }
 
     protected internal virtual void NotifyChildRemoved(IElementNc removedChild) {
-      notificationHandlerComposition.ElementChildRemoved(Address, removedChild.Address);
+      NotificationHandlerComposition.ElementChildRemoved(Address, removedChild.Address);
       if (ForwardModificationToProtocols) {
         foreach (INCProtocol protocol in GetAllEnabledProtocols()) {
           protocol.NotifyDependentElementChildRemoved(ActualElement, removedChild);

@@ -13,7 +13,7 @@ namespace BELROBEX.NetworkConfigurator
     public class ElementNcStub : ElementNc
     {
         internal ElementNcStub()
-            : base(PropertyHandlerType.ElementNcStub, false)
+            : base(PropertyHandlerType.NetworkElementPropertyHandler, false)
         {
         }
 

@@ -19,7 +19,7 @@ namespace BELROBEX.NetworkConfigurator
   /// <summary>
   /// Describes the behavior of a NetworkConfigurator a wireless element.
   /// </summary>
-  public interface IElementNc : INCPropertyContainer, ISerializable, IAddressable
+  public interface IElementNc : INCPropertyContainer, IAddressable
   {
     /// <summary>
     /// Finds all protocols that are currently enabled for this element

@@ -11,7 +11,7 @@ namespace BELROBEX.NetworkConfigurator
   /// Interface for a measured model container. This is the container holding
   /// the elements in the measured state.
   /// </summary>
-  public interface IMeasuredModel : INetworkElementContainer
+  public interface IMeasuredModel : INetworkElementContainer, ISerializable
   {
     /// <summary>
     /// Real elements are measured into this model container

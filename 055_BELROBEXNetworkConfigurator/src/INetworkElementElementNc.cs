@@ -14,5 +14,10 @@ namespace BELROBEX.NetworkConfigurator
     /// Contains the owner for the NC relation concept.
     /// </summary>
     ILoadableElementNC LoadOwner { get; }
+
+    /// <summary>
+    /// The element's row in the database (the network element and its NC properties share it).
+    /// </summary>
+    new int DatabaseId { get; set; }
   }
 }

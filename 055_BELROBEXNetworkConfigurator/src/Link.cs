@@ -29,7 +29,7 @@ namespace BELROBEX.NetworkConfigurator
     /// <summary>
     /// Either port may be null; the node id for that side then stays at its default of -1.
     /// </summary>
-    public Link(IFrontPort from, IFrontPort to) : base(ConfigDbAccess.PropertyHandlerType.Link) {
+    public Link(IFrontPort from, IFrontPort to) : base(ConfigDbAccess.PropertyHandlerType.LinkPropertyHandler) {
       // The properties must exist before the node ids are set below, since the setters look them
       // up by name.
       InitProperties();

@@ -411,13 +411,13 @@ namespace BELROBEX.NetworkConfigurator
             IMeasuredModel model = null;
 
             ConnectionState.Values oldState = OwnerNode.ConnectionState;
-            if (oldState == ConnectionState.Values.Controlled)
+            if (oldState == ConnectionState.Values.Offline)
             {
                 result.AddErrorCode(new EMMethodResult(EMErrorCode.networkElementIsOffline,
                                                        ElementAddress));
                 return model;
             }
-            if (oldState != ConnectionState.Values.Connected)
+            if (oldState != ConnectionState.Values.Reachable)
             {
                 result.AddErrorCode(new EMMethodResult(EMErrorCode.unreachableNode,
                                                        ElementAddress));

@@ -96,12 +96,12 @@ namespace BELROBEX.NetworkConfigurator.UserQos
 
         public UserQos(INetworkElementContainer nc, int databaseId) : base(nc, databaseId)
         {
-            ConfiguringState = ConfiguringState.Unknown;
+            ConfiguringState = Protocol.ConfiguringState.Unknown;
         }
 
         public UserQos(INetworkElementContainer nc, string name, Guid guid) : base(nc, name, ProtocolTypeName, guid)
         {
-            ConfiguringState = ConfiguringState.Unknown;
+            ConfiguringState = Protocol.ConfiguringState.Unknown;
         }
 
         public override void AddElementToProtocol(IElementNc element, ref MethodResult result)

@@ -65,7 +65,7 @@ namespace BELROBEX.NetworkConfigurator.Connection
         /// Creates a new external LAN
         /// </summary>
         /// <param name="nc">Owner</param>
-        protected NCConnection(Interface.INetworkElementContainer nc) : base(PropertyHandlerType.Creatable, true)
+        protected NCConnection(Interface.INetworkElementContainer nc) : base(PropertyHandlerType.ConnectionPropertyHandler, true)
         {
             this.Owner = nc;
             InitProperties();

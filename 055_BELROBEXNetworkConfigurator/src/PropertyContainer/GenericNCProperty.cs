@@ -10,7 +10,11 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
     [System.Diagnostics.DebuggerDisplay("{Name}={((NCConfiguredValue<T>)configuredValue).value}; Owner={Parent}")]
     public class GenericNCProperty<T> : Property<T>, BELROBEX.ConfigurationDatabaseAccess.ISerializable, INCProperty
     {
-        public GenericNCProperty(INCPropertyContainer propertyContainer, NCPropertyImplementation<T> propertyImplementation, bool shared = false)
+        /// <summary>
+        /// Without setDefaultValue the value starts empty (default of T) instead of at the
+        /// implementation's default, until it is set or read from the database.
+        /// </summary>
+        public GenericNCProperty(INCPropertyContainer propertyContainer, NCPropertyImplementation<T> propertyImplementation, bool shared = false, bool setDefaultValue = true)
             : base(propertyContainer, propertyImplementation)
         {
             if (shared)
@@ -36,7 +40,7 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
             }
             else
             {
-                ConfiguredValue = new NCConfiguredValue<T>(this, propertyImplementation);
+                ConfiguredValue = new NCConfiguredValue<T>(this, propertyImplementation, setDefaultValue);
             }
 
             if (propertyImplementation != null)

@@ -9,7 +9,7 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
     /// Property container stored in the NC database, with typed get and set calls that report
     /// through a MethodResult passed by reference.
     /// </summary>
-    public interface INCPropertyContainer : IPropertyContainer
+    public interface INCPropertyContainer : IPropertyContainer, ISerializable
     {
 
         /// <summary>

@@ -22,12 +22,12 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
         private bool dirty = false;
 
         
-        public NCConfiguredValue(GenericNCProperty<T> owningProperty, NCPropertyImplementation<T> propertyImplementation)
+        public NCConfiguredValue(GenericNCProperty<T> owningProperty, NCPropertyImplementation<T> propertyImplementation, bool setDefaultValue = true)
         {
             OwningProperty = owningProperty;
             // Both values start at the default, so Revert before any load yields the default.
-            this.value = propertyImplementation.GetDefaultValue();
-            this.serializedValue = propertyImplementation.GetDefaultValue();
+            this.value = setDefaultValue ? propertyImplementation.GetDefaultValue() : default(T);
+            this.serializedValue = this.value;
         }
 
 

@@ -31,7 +31,11 @@ namespace BELROBEX.NetworkConfigurator.Protocol
         /// <summary>
         /// Configuration has finished.
         /// </summary>
-        Done,        
+        Done,
+        /// <summary>
+        /// The protocol is being created (new, not yet stored).
+        /// </summary>
+        Creation,
     }
 
 

@@ -141,7 +141,7 @@ namespace BELROBEX.NetworkConfigurator.Protocol
         #region Konstruktoren
 
         protected NCProtocol(INetworkElementContainer nc)
-            : base(ConfigDbAccess.PropertyHandlerType.Protocol, true)
+            : base(ConfigDbAccess.PropertyHandlerType.ProtocolPropertyHandler, true)
         {
             this.owner = nc;
             regularDependentElements = new List<IProtocolDependentElement>();

@@ -39,7 +39,7 @@ namespace BELROBEX.NetworkConfigurator.Protocol
 		/// </summary>
 		public ProtocolDependentElement(INetworkElementContainer nc, INCProtocol protocol, IEnumerable<IElementNc> networkElements
 			, IEnumerable<BELROBEX.Common.IProperty> properties, bool shared)
-			: base(ConfigDbAccess.PropertyHandlerType.ProtProp)
+			: base(ConfigDbAccess.PropertyHandlerType.ProtocolPropertyContainerPropertyHandler)
 		{
 			owningProtocols = new List<INCProtocol>() { protocol };
 			this.networkElements = new List<IElementNc>(networkElements);
@@ -54,7 +54,7 @@ namespace BELROBEX.NetworkConfigurator.Protocol
 		/// stored container.
 		/// </summary>
 		public ProtocolDependentElement(INetworkElementContainer nc, INCProtocol protocol, int databaseId)
-			:base(ConfigDbAccess.PropertyHandlerType.ProtProp)
+			:base(ConfigDbAccess.PropertyHandlerType.ProtocolPropertyContainerPropertyHandler)
 		{
 			this.networkElements = new List<IElementNc>();
 			owningProtocols = new List<INCProtocol>() { protocol };
@@ -294,7 +294,7 @@ namespace BELROBEX.NetworkConfigurator.Protocol
 
 		public override BELROBEX.ConfigurationDatabaseAccess.ConfigDbAccess.PropertyHandlerType GetDatabasePropertyHandlerId()
 		{
-			return ConfigDbAccess.PropertyHandlerType.ProtProp;
+			return ConfigDbAccess.PropertyHandlerType.ProtocolPropertyContainerPropertyHandler;
 		}
 
 		/// <summary>

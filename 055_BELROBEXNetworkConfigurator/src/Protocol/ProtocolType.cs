@@ -15,7 +15,7 @@ namespace BELROBEX.NetworkConfigurator.Protocol {
 		private INetworkElementContainer nc;
 		private string typeName;
 
-		public ProtocolType(INetworkElementContainer nc, string protocolType) : base(PropertyHandlerType.ProtocolType, useDelayedPropertyObjectInit: true) {
+		public ProtocolType(INetworkElementContainer nc, string protocolType) : base(PropertyHandlerType.ProtocolTypePropertyHandler, useDelayedPropertyObjectInit: true) {
 			this.nc = nc;
 			this.typeName = protocolType;
 		}
@@ -140,7 +140,7 @@ namespace BELROBEX.NetworkConfigurator.Protocol {
 				bool isNodeDownExisted = false;
 				foreach (INode node in GetInvolvedNodesToLoad()) {
 					//Only check the highest level of the node: CCU
-					if (node.LineState == LineState.Values.OPERATIONAL) {
+					if (node.LineState == LineState.Values.Online) {
 						isNodeDownExisted = true;
 						break;
 					}

@@ -11,7 +11,7 @@ namespace BELROBEX.NetworkConfigurator.Service
     public class ServiceExternalLanTermination :NCPropertyContainer, IServiceExternalLanTermination
     {
         public ServiceExternalLanTermination(IConnection externalLan, IService service) : 
-            base(PropertyHandlerType.SnowFlake)
+            base(PropertyHandlerType.ExtLanTerminationPropertyHandler)
         {
             ExternalLan = externalLan;
             Service = service;

@@ -19,7 +19,7 @@ namespace BELROBEX.NetworkConfigurator.Service
     public abstract class ServiceNC : ElementNc, IService
     {
         public const int DEFAULT_SERVICE_PRIORITY = 0; public const int MAXIMUM_SERVICE_PRIORITY = 7; public const int MIN_AC_BURSTSIZE=0; public const int MIN_LSP_BURSTSIZE=0;
-        protected ServiceNC(INetworkElementContainer nc) : base(ConfigDbAccess.PropertyHandlerType.Service, true) {}
+        protected ServiceNC(INetworkElementContainer nc) : base(ConfigDbAccess.PropertyHandlerType.ServicePropertyHandler, true) {}
         protected ServiceNC(INetworkElementContainer nc, string serviceName) : this(nc) {}
         protected ServiceNC(INetworkElementContainer nc, int databaseId) : this(nc) {}
         protected virtual void InitProperties() {}

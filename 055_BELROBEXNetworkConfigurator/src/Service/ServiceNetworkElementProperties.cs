@@ -14,7 +14,7 @@ namespace BELROBEX.NetworkConfigurator.Service
         readonly IElementNc element;
 
         public ServiceNetworkElementProperties(IService service, IElementNc networkElement)
-            : base(ConfigDbAccess.PropertyHandlerType.ServicePorts)
+            : base(ConfigDbAccess.PropertyHandlerType.LTNetworkElementServicePropertyHandler)
         {
             this.service = service;
             element = networkElement;

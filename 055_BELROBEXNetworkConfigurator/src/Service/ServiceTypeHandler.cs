@@ -16,7 +16,7 @@ namespace BELROBEX.NetworkConfigurator.Service
         #region Constructor
 
         public ServiceTypeHandler(INetworkElementContainer owner, string serviceTypeName)
-            : base(ConfigDbAccess.PropertyHandlerType.Service_Type, false)
+            : base(ConfigDbAccess.PropertyHandlerType.ServiceTypePropertyHandler, false)
         {
             Owner = owner;
             ServiceTypeName = serviceTypeName;

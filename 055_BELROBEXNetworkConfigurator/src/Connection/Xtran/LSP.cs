@@ -564,7 +564,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             AddProperty(new GenericNCProperty<int>(this, new HQosApplicationPriorityProperty(), false));
         }
 
-        private LSP() : base(ConfigDbAccess.PropertyHandlerType.PropertyHandlerTypeLsp)
+        private LSP() : base(ConfigDbAccess.PropertyHandlerType.LspPropertyHandler)
         {
             InitProperties();
 

@@ -98,7 +98,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
         /// getter or setter runs.
         /// </summary>
         private PseudoWire()
-            : base(ConfigDbAccess.PropertyHandlerType.Pseudowire)
+            : base(ConfigDbAccess.PropertyHandlerType.PseudoWirePropertyHandler)
         {
             InitProperties();
             // Each instance gets a new Guid. Label reservations are keyed by this Guid, and
