@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BELROBEX.Common;
+using BELROBEX.Common.Util;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Protocol;
 using BELROBEX.NetworkConfigurator.DDMib;

@@ -803,6 +803,9 @@ namespace BELROBEX.Common
       PropertyIsNotReadOnly=722,
       ScenarioLoadCancelRequested=723,
       ScenarioSuccessfullyAppliedWithWarnings=724,
-      NodeLocked=725
+      NodeLocked=725,
+      noMoreAvailableIdsInRange=726,
+      idOutOfRange=727,
+      idNotAvailable=728
    }
 }

@@ -29,6 +29,10 @@ namespace BELROBEX.Common
         generalRSException,
         generalSCHException,
         generalGUIException,
-        generalWCFException
+        generalWCFException,
+        /// <summary>
+        /// The remote side offers another version of the interface than the caller.
+        /// </summary>
+        RemotedInterfaceMismatch
     }
 }

@@ -56,6 +56,11 @@ namespace BELROBEX.Common
             }
         }
 
+        public bool Fail
+        {
+            get { return !Success; }
+        }
+
         public bool HasWarnings
         {
             get

@@ -1,4 +1,5 @@
 using BELROBEX.Common;
+using BELROBEX.Common.Util;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
 

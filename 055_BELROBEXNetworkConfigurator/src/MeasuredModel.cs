@@ -646,7 +646,7 @@ namespace BELROBEX.NetworkConfigurator
 
         private void UnregisterDomainEvent()
         {
-            DomainEvents.Unregister(this);
+            BELROBEX.Common.DomainEvents.Unregister(this);
         }
 
         public void PersistTimestamp(IConfigDbAccess database, int transactionId, ref MethodResult result)

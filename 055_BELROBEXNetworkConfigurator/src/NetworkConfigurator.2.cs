@@ -518,7 +518,7 @@ namespace BELROBEX.NetworkConfigurator
               filenames += Regex.Escape("\\" + filename) + ";";
               foreach (SubScenario subScenario in scenario.Key.SubScenarios)
               {
-                var subscenarioFileName = Path.Combine(ScenarioExtensions.SubScenariosPath, subscenarioGuidPrefix + subScenario.Guid);
+                var subscenarioFileName = Path.Combine(IWCF.ScenarioExtensions.SubScenariosPath, subscenarioGuidPrefix + subScenario.Guid);
                 filenames += Regex.Escape("\\" + subscenarioFileName) + ".subscenario;";
               }
             }

@@ -649,7 +649,7 @@ namespace BELROBEX.NetworkConfigurator
                             // connected; any other error, or that error together with others,
                             // keeps the loop retrying.
                             if (1 == result.Errors.Count && result.HasError(ErrorCode.ErrorDomain.Wcf,
-                                                                            (int)ErrorCode.NetworkConfiguratorWcfModule.RemotedInterfaceMismatch))
+                                                                            (int)WCFErrorCode.RemotedInterfaceMismatch))
                             {
                                 // mismatch is OK. Method returns eventually.
                                 result = MethodResult.OK;

@@ -385,7 +385,7 @@ namespace BELROBEX.NetworkConfigurator
                             getAffectedProtocols.AggregatedPorts = port.AggregatedPorts;
                             getAffectedProtocols.Port = ((IAddressable)port).Address;
                             getAffectedProtocols.AffectedProtocols = new List<string>();
-                            DomainEvents.Raise<DomaineventInterfaces.IDoesPortDeleteAffectExistingProtocols>(getAffectedProtocols);
+                            BELROBEX.Common.DomainEvents.Raise<DomaineventInterfaces.IDoesPortDeleteAffectExistingProtocols>(getAffectedProtocols);
                             affectedProtocols = getAffectedProtocols.AffectedProtocols;
                             port.Delete(Database, notificationId, ref result, aggregatedPorts);
 
@@ -473,7 +473,7 @@ namespace BELROBEX.NetworkConfigurator
 
                                 if (ncResult.Value.Success)
                                 {
-                                    var strippedScenario = ScenarioExtensions.WriteScenariosAndSubScenariosToFilesAndCreateStrippedScenario(ncResult);
+                                    var strippedScenario = IWCF.ScenarioExtensions.WriteScenariosAndSubScenariosToFilesAndCreateStrippedScenario(ncResult);
 
                                     if (ncResult.Key.StepsCount > 0 || !ncResult.Value.Success)
                                     {
@@ -531,8 +531,8 @@ namespace BELROBEX.NetworkConfigurator
 
         private void CleanupOldFiles()
         {
-            ScenarioExtensions.CleanupOldFiles();
-            ScenarioExtensions.DeleteAllFilesWithExtension("zip",".");
+            IWCF.ScenarioExtensions.CleanupOldFiles();
+            IWCF.ScenarioExtensions.DeleteAllFilesWithExtension("zip",".");
         }
 
         /// <summary>
@@ -559,7 +559,7 @@ namespace BELROBEX.NetworkConfigurator
 
         private static string GetNCScenarioFileNameForNode(Address nodeAddress)
         {
-            return ScenarioExtensions.GetScenarioFilenameFromElement(nodeAddress);
+            return IWCF.ScenarioExtensions.GetScenarioFilenameFromElement(nodeAddress);
         }
 
         public override ICollection<Address> SaveNodes(ICollection<Address> nodeAddresses, FeedbackData feedback, Cookie cookie, out MethodResult result)

@@ -7,6 +7,7 @@ using BELROBEX.DomainEvents;
 using BELROBEX.ElementManager;
 using BELROBEX.IocContainer;
 using BELROBEX.NetworkConfigurator.Connection;
+using BELROBEX.NetworkConfigurator.DomaineventInterfaces;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.Port;

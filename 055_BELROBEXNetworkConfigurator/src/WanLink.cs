@@ -6,6 +6,7 @@ using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Port;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
 using BELROBEX.Common;
+using BELROBEX.Common.Util;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.Service;
 

@@ -163,7 +163,7 @@ namespace BELROBEX.NetworkConfigurator
 
             if (cleanupScenarioFiles)
             {
-                ScenarioExtensions.CleanupSubScenarioFilesForElement(NetworkElement.Address);
+                IWCF.ScenarioExtensions.CleanupSubScenarioFilesForElement(NetworkElement.Address);
             }
 
             IMeasuredModel model = GetMeasuredModel(ref result);

@@ -26,8 +26,8 @@ namespace VerificationRouting
         public Verification(BELROBEX.NetworkConfigurator.Interface.INetworkConfigurator nc)
         {
             //add link rules for CIR and EIR capacities for all priorities
-            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BELROBEX.NetworkConfigurator.Connection.Xtran.BwpProperty.CIR, BELROBEX.Common.ConnectionPriority.PRIO_ALL, cirCapacity));
-            linkRules.Add(new LinkRule_SumPWBWP_LinkShaperCapacity(BELROBEX.NetworkConfigurator.Connection.Xtran.BwpProperty.CIR, BELROBEX.Common.ConnectionPriority.PRIO_ALL, eirCapacity));
+            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BwpProperty.CIR, ConnectionPriority.PRIO_ALL, cirCapacity));
+            linkRules.Add(new LinkRule_SumPWBWP_LinkShaperCapacity(BwpProperty.CIR, ConnectionPriority.PRIO_ALL, eirCapacity));
 
             //add group/category specific rules
             nodeRules.Add(new NodeRule_BEPortsBandWidthConsumption());
@@ -79,30 +79,30 @@ namespace VerificationRouting
 
             //add link rules for CIR and EIR capacities for all priorities
             cirCapacity = 90;
-            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BELROBEX.NetworkConfigurator.Connection.Xtran.BwpProperty.CIR, BELROBEX.Common.ConnectionPriority.PRIO_ALL, cirCapacity));
+            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BwpProperty.CIR, ConnectionPriority.PRIO_ALL, cirCapacity));
             // The dictionary indexer throws KeyNotFoundException if a priority is missing from
             // cirCapacityForPrio. Each rule receives the int value at construction, so later edits
             // to the dictionary do not reach rules already created.
-            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BELROBEX.NetworkConfigurator.Connection.Xtran.BwpProperty.CIR, BELROBEX.Common.ConnectionPriority.PRIO_HIGH, cirCapacityForPrio[BELROBEX.Common.ConnectionPriority.PRIO_HIGH]));
-            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BELROBEX.NetworkConfigurator.Connection.Xtran.BwpProperty.CIR, BELROBEX.Common.ConnectionPriority.PRIO6, cirCapacityForPrio[BELROBEX.Common.ConnectionPriority.PRIO6]));
-            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BELROBEX.NetworkConfigurator.Connection.Xtran.BwpProperty.CIR, BELROBEX.Common.ConnectionPriority.PRIO5, cirCapacityForPrio[BELROBEX.Common.ConnectionPriority.PRIO5]));
-            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BELROBEX.NetworkConfigurator.Connection.Xtran.BwpProperty.CIR, BELROBEX.Common.ConnectionPriority.PRIO4, cirCapacityForPrio[BELROBEX.Common.ConnectionPriority.PRIO4]));
-            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BELROBEX.NetworkConfigurator.Connection.Xtran.BwpProperty.CIR, BELROBEX.Common.ConnectionPriority.PRIO3, cirCapacityForPrio[BELROBEX.Common.ConnectionPriority.PRIO3]));
-            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BELROBEX.NetworkConfigurator.Connection.Xtran.BwpProperty.CIR, BELROBEX.Common.ConnectionPriority.PRIO2, cirCapacityForPrio[BELROBEX.Common.ConnectionPriority.PRIO2]));
-            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BELROBEX.NetworkConfigurator.Connection.Xtran.BwpProperty.CIR, BELROBEX.Common.ConnectionPriority.PRIO1, cirCapacityForPrio[BELROBEX.Common.ConnectionPriority.PRIO1]));
-            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BELROBEX.NetworkConfigurator.Connection.Xtran.BwpProperty.CIR, BELROBEX.Common.ConnectionPriority.PRIO0, cirCapacityForPrio[BELROBEX.Common.ConnectionPriority.PRIO0]));
+            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BwpProperty.CIR, ConnectionPriority.PRIO_HIGH, cirCapacityForPrio[ConnectionPriority.PRIO_HIGH]));
+            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BwpProperty.CIR, ConnectionPriority.PRIO6, cirCapacityForPrio[ConnectionPriority.PRIO6]));
+            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BwpProperty.CIR, ConnectionPriority.PRIO5, cirCapacityForPrio[ConnectionPriority.PRIO5]));
+            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BwpProperty.CIR, ConnectionPriority.PRIO4, cirCapacityForPrio[ConnectionPriority.PRIO4]));
+            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BwpProperty.CIR, ConnectionPriority.PRIO3, cirCapacityForPrio[ConnectionPriority.PRIO3]));
+            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BwpProperty.CIR, ConnectionPriority.PRIO2, cirCapacityForPrio[ConnectionPriority.PRIO2]));
+            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BwpProperty.CIR, ConnectionPriority.PRIO1, cirCapacityForPrio[ConnectionPriority.PRIO1]));
+            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BwpProperty.CIR, ConnectionPriority.PRIO0, cirCapacityForPrio[ConnectionPriority.PRIO0]));
 
             // The EIR rules use the same policer rule type as the CIR rules above and differ only
             // in the BwpProperty and the capacity table.
-            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BELROBEX.NetworkConfigurator.Connection.Xtran.BwpProperty.EIR, BELROBEX.Common.ConnectionPriority.PRIO_ALL, eirCapacity));
-            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BELROBEX.NetworkConfigurator.Connection.Xtran.BwpProperty.EIR, BELROBEX.Common.ConnectionPriority.PRIO_HIGH, eirCapacityForPrio[BELROBEX.Common.ConnectionPriority.PRIO_HIGH]));
-            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BELROBEX.NetworkConfigurator.Connection.Xtran.BwpProperty.EIR, BELROBEX.Common.ConnectionPriority.PRIO6, eirCapacityForPrio[BELROBEX.Common.ConnectionPriority.PRIO6]));
-            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BELROBEX.NetworkConfigurator.Connection.Xtran.BwpProperty.EIR, BELROBEX.Common.ConnectionPriority.PRIO5, eirCapacityForPrio[BELROBEX.Common.ConnectionPriority.PRIO5]));
-            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BELROBEX.NetworkConfigurator.Connection.Xtran.BwpProperty.EIR, BELROBEX.Common.ConnectionPriority.PRIO4, eirCapacityForPrio[BELROBEX.Common.ConnectionPriority.PRIO4]));
-            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BELROBEX.NetworkConfigurator.Connection.Xtran.BwpProperty.EIR, BELROBEX.Common.ConnectionPriority.PRIO3, eirCapacityForPrio[BELROBEX.Common.ConnectionPriority.PRIO3]));
-            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BELROBEX.NetworkConfigurator.Connection.Xtran.BwpProperty.EIR, BELROBEX.Common.ConnectionPriority.PRIO2, eirCapacityForPrio[BELROBEX.Common.ConnectionPriority.PRIO2]));
-            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BELROBEX.NetworkConfigurator.Connection.Xtran.BwpProperty.EIR, BELROBEX.Common.ConnectionPriority.PRIO1, eirCapacityForPrio[BELROBEX.Common.ConnectionPriority.PRIO1]));
-            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BELROBEX.NetworkConfigurator.Connection.Xtran.BwpProperty.EIR, BELROBEX.Common.ConnectionPriority.PRIO0, eirCapacityForPrio[BELROBEX.Common.ConnectionPriority.PRIO0]));
+            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BwpProperty.EIR, ConnectionPriority.PRIO_ALL, eirCapacity));
+            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BwpProperty.EIR, ConnectionPriority.PRIO_HIGH, eirCapacityForPrio[ConnectionPriority.PRIO_HIGH]));
+            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BwpProperty.EIR, ConnectionPriority.PRIO6, eirCapacityForPrio[ConnectionPriority.PRIO6]));
+            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BwpProperty.EIR, ConnectionPriority.PRIO5, eirCapacityForPrio[ConnectionPriority.PRIO5]));
+            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BwpProperty.EIR, ConnectionPriority.PRIO4, eirCapacityForPrio[ConnectionPriority.PRIO4]));
+            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BwpProperty.EIR, ConnectionPriority.PRIO3, eirCapacityForPrio[ConnectionPriority.PRIO3]));
+            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BwpProperty.EIR, ConnectionPriority.PRIO2, eirCapacityForPrio[ConnectionPriority.PRIO2]));
+            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BwpProperty.EIR, ConnectionPriority.PRIO1, eirCapacityForPrio[ConnectionPriority.PRIO1]));
+            linkRules.Add(new LinkRule_SumPWBWP_LinkPolicerCapacity(BwpProperty.EIR, ConnectionPriority.PRIO0, eirCapacityForPrio[ConnectionPriority.PRIO0]));
 
             lspRules.Clear();
             lspRules.Add(new LSPRule_LSPCIR_SumPWCIR());

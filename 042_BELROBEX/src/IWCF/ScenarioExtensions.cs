@@ -161,7 +161,7 @@ namespace BELROBEX.IWCF
         /// Produces "&lt;type&gt;_&lt;nodeId&gt;_&lt;elementId&gt;.scenario". The address needs a
         /// Node parent so GetParentAddress can give the node id.
         /// </summary>
-        public static string GetScenarioFilenameFromElement(Address elementAddress)
+        public static string GetScenarioFilenameFromElement(this Address elementAddress)
         {
             // Identifier part of the filename. This identifies what type of element has configuration to apply.
             var elementFileIdentifier = GetElementFileIdentifier(elementAddress);
@@ -173,7 +173,7 @@ namespace BELROBEX.IWCF
         /// Any type other than Node or L3Card maps to "Unknown", so such elements share a name
         /// prefix.
         /// </summary>
-        public static string GetElementFileIdentifier(Address elementAddress)
+        public static string GetElementFileIdentifier(this Address elementAddress)
         {
             switch (elementAddress.AddressType)
             {

@@ -246,7 +246,7 @@ namespace BELROBEX.NetworkConfigurator.Protocol
         {
             if (!IsDisposed)
             {
-                DomainEvents.Unregister(this);
+                BELROBEX.Common.DomainEvents.Unregister(this);
                 IsDisposed = true;
             }
         }

@@ -540,10 +540,10 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
             {
                 // CrmiMin and CrmiMax are stored in thousandths and divided by 1000 before
                 // comparing; for example, a setting of 500 allows a Crmi as low as 0.5.
-                if (profile.Crmi < NC.AppSettings.GetSetting<int>("CrmiMin") / 1000f
-                    || profile.Crmi > NC.AppSettings.GetSetting<int>("CrmiMax") / 1000f)
+                if (profile.Crmi < NetworkConfigurator.NC.AppSettings.GetSetting<int>("CrmiMin") / 1000f
+                    || profile.Crmi > NetworkConfigurator.NC.AppSettings.GetSetting<int>("CrmiMax") / 1000f)
                 {
-                    result.AddErrorCode(new NCMethodResult(NCErrorCode.warningCrmiLimitVerificationFailed, port.Address, (NC.AppSettings.GetSetting<int>("CrmiMin") / (float)1000), (NC.AppSettings.GetSetting<int>("CrmiMax") / (float)1000), profile.Crmi));
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.warningCrmiLimitVerificationFailed, port.Address, (NetworkConfigurator.NC.AppSettings.GetSetting<int>("CrmiMin") / (float)1000), (NetworkConfigurator.NC.AppSettings.GetSetting<int>("CrmiMax") / (float)1000), profile.Crmi));
                 }
             }
         }

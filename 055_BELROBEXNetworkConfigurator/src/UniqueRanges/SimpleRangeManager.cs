@@ -35,7 +35,7 @@ namespace BELROBEX.NetworkConfigurator.UniqueRanges
             // the range.
             if (!availableIds.Any())
             {
-                result.AddErrorCode(new NCMethodResult(NCMethodResult.NO_MORE_AVAILABLE_IDS_IN_RANGE));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.noMoreAvailableIdsInRange));
                 return default(int);
             }
             // Always hands out the lowest free id, so ids freed earlier are reused first.
@@ -49,13 +49,13 @@ namespace BELROBEX.NetworkConfigurator.UniqueRanges
             // An out-of-range id gets two errors, since the removal below also fails.
             if (id > maxValue || id < minValue)
             {
-                result.AddErrorCode(new NCMethodResult(NCMethodResult.ID_OUT_OF_RANGE));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.idOutOfRange));
             }
             
             // Reserving an id already reserved adds ID_NOT_AVAILABLE.
             if (!availableIds.Remove(id))
             {
-                result.AddErrorCode(new NCMethodResult(NCMethodResult.ID_NOT_AVAILABLE));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.idNotAvailable));
             }
         }
 
@@ -63,7 +63,7 @@ namespace BELROBEX.NetworkConfigurator.UniqueRanges
         {
             if (id > maxValue || id < minValue)
             {
-                result.AddErrorCode(new NCMethodResult(NCMethodResult.ID_OUT_OF_RANGE));
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.idOutOfRange));
                 return;
             }
 

@@ -38,7 +38,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                         Scenario scenario = cp.Value.Key;
                         scenario.TraceAllSteps(cp.Key.ToString(), KnownTracer.NetworkConfigurator, TracingLevel.Debug);
                         scenario.AddPeristStep();
-                        ScenarioExtensions.WriteScenariosAndSubScenariosToFilesAndCreateStrippedScenario(cp.Value);
+                        IWCF.ScenarioExtensions.WriteScenariosAndSubScenariosToFilesAndCreateStrippedScenario(cp.Value);
                     }
                     if (wizardDataHandler.LoadToNetwork)
                     {

@@ -28,7 +28,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                 TunnelStartNode = lsp.SourceNode,
                 TunnelEndNode = lsp.DestinationNode,
                 BfdSessionId = lsp.BfdSessionId,
-                UseBfdOffload = NC.AppSettings.GetSetting<bool>("UseBfdOffload"),
+                UseBfdOffload = NetworkConfigurator.NC.AppSettings.GetSetting<bool>("UseBfdOffload"),
                 BfdSessionInterval = lsp.BfdSessionInterval
             };
         }

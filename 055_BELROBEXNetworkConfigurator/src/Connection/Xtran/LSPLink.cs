@@ -1,69 +1,198 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
+using BELROBEX.Common;
+using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.NetworkConfigurator.Interface;
+using BELROBEX.NetworkConfigurator.PropertyContainer;
 
 namespace BELROBEX.NetworkConfigurator.Connection.Xtran
 {
     /// <summary>
-    /// One WAN link of an LSP: the MPLS labels the LSP uses on it in both directions and the
-    /// interface (cross-connect) id the LSP has on each node at the link's ends.
+    /// One WAN link of an LSP: the MPLS labels the LSP uses on it in both directions and, for
+    /// each end of the link, what the node at that end configures for the LSP: its cross-connect
+    /// (with its in and out segments), its incoming and outgoing MPLS interfaces and the LSP index
+    /// of the port (QoS). A guid per end changes whenever that end's settings are given anew, so
+    /// a node whose settings changed is told apart. Stored as a row joining the link and the LSP,
+    /// the values as its properties.
     /// </summary>
-    public class LSPLink
+    public class LSPLink : NCPropertyContainer
     {
-        private readonly Dictionary<INode, int> interfaceIds = new Dictionary<INode, int>();
+        #region Properties
+
+        private class ForwardLabelProperty : NCPropertyImplementation<int> { public override int GetDefaultValue() { return 0; } }
+        private class ReverseLabelProperty : NCPropertyImplementation<int> { public override int GetDefaultValue() { return 0; } }
+        private class SourceNodeXConnIndexProperty : NCPropertyImplementation<int> { public override int GetDefaultValue() { return -1; } }
+        private class SourceNodeXConnInSegmentIndexProperty : NCPropertyImplementation<int> { public override int GetDefaultValue() { return -1; } }
+        private class SourceNodeXConnOutSegmentIndexProperty : NCPropertyImplementation<int> { public override int GetDefaultValue() { return -1; } }
+        private class SourceNodeIncomingInterfaceProperty : NCPropertyImplementation<int> { public override int GetDefaultValue() { return -1; } }
+        private class SourceNodeOutgoingInterfaceProperty : NCPropertyImplementation<int> { public override int GetDefaultValue() { return -1; } }
+        private class SourcePortLspIndexProperty : NCPropertyImplementation<int> { public override int GetDefaultValue() { return -1; } }
+        private class SourceGuidProperty : NCPropertyImplementation<string> { public override string GetDefaultValue() { return Guid.Empty.ToString(); } }
+        private class DestinationNodeXConnIndexProperty : NCPropertyImplementation<int> { public override int GetDefaultValue() { return -1; } }
+        private class DestinationNodeXConnInSegmentIndexProperty : NCPropertyImplementation<int> { public override int GetDefaultValue() { return -1; } }
+        private class DestinationNodeXConnOutSegmentIndexProperty : NCPropertyImplementation<int> { public override int GetDefaultValue() { return -1; } }
+        private class DestinationNodeIncomingInterfaceProperty : NCPropertyImplementation<int> { public override int GetDefaultValue() { return -1; } }
+        private class DestinationNodeOutgoingInterfaceProperty : NCPropertyImplementation<int> { public override int GetDefaultValue() { return -1; } }
+        private class DestinationPortLspIndexProperty : NCPropertyImplementation<int> { public override int GetDefaultValue() { return -1; } }
+        private class DestinationGuidProperty : NCPropertyImplementation<string> { public override string GetDefaultValue() { return Guid.Empty.ToString(); } }
+
+        #endregion
 
         public LSPLink(ILSP lsp, IWanLink link)
+            : this(lsp, -1)
+        {
+            Link = link;
+        }
+
+        /// <summary>
+        /// A stored link of the LSP; Deserialize finds its WAN link.
+        /// </summary>
+        public LSPLink(ILSP lsp, int databaseId)
+            : base(ConfigDbAccess.PropertyHandlerType.LTLinkLspPropertyHandler)
         {
             Lsp = lsp;
-            Link = link;
+            DatabaseId = databaseId;
+            AddProperty(new GenericNCProperty<int>(this, new ForwardLabelProperty()));
+            AddProperty(new GenericNCProperty<int>(this, new ReverseLabelProperty()));
+            AddProperty(new GenericNCProperty<int>(this, new SourceNodeXConnIndexProperty()));
+            AddProperty(new GenericNCProperty<int>(this, new SourceNodeXConnInSegmentIndexProperty()));
+            AddProperty(new GenericNCProperty<int>(this, new SourceNodeXConnOutSegmentIndexProperty()));
+            AddProperty(new GenericNCProperty<int>(this, new SourceNodeIncomingInterfaceProperty()));
+            AddProperty(new GenericNCProperty<int>(this, new SourceNodeOutgoingInterfaceProperty()));
+            AddProperty(new GenericNCProperty<int>(this, new SourcePortLspIndexProperty()));
+            AddProperty(new GenericNCProperty<string>(this, new SourceGuidProperty()));
+            AddProperty(new GenericNCProperty<int>(this, new DestinationNodeXConnIndexProperty()));
+            AddProperty(new GenericNCProperty<int>(this, new DestinationNodeXConnInSegmentIndexProperty()));
+            AddProperty(new GenericNCProperty<int>(this, new DestinationNodeXConnOutSegmentIndexProperty()));
+            AddProperty(new GenericNCProperty<int>(this, new DestinationNodeIncomingInterfaceProperty()));
+            AddProperty(new GenericNCProperty<int>(this, new DestinationNodeOutgoingInterfaceProperty()));
+            AddProperty(new GenericNCProperty<int>(this, new DestinationPortLspIndexProperty()));
+            AddProperty(new GenericNCProperty<string>(this, new DestinationGuidProperty()));
         }
 
         public ILSP Lsp { get; private set; }
 
         public IWanLink Link { get; private set; }
 
-        public int ForwardLabel { get; set; }
-
-        public int ReverseLabel { get; set; }
-
-        /// <summary>
-        /// The interface id on the given node, or -1 when none is assigned.
-        /// </summary>
-        public int GetInterfaceId(INode node)
+        private int Get(string propertyName)
         {
-            int id;
-            return node != null && interfaceIds.TryGetValue(node, out id) ? id : -1;
+            MethodResult result = MethodResult.OK;
+            return GetPropertyValue<int>(propertyName, ref result);
+        }
+
+        private void Set(string propertyName, int value)
+        {
+            MethodResult result = MethodResult.OK;
+            SetPropertyValue(propertyName, value, ref result);
+        }
+
+        private Guid GetGuid(string propertyName)
+        {
+            MethodResult result = MethodResult.OK;
+            Guid guid;
+            return Guid.TryParse(GetPropertyValue<string>(propertyName, ref result), out guid) ? guid : Guid.Empty;
+        }
+
+        #region Labels
+
+        public int ForwardLabel
+        {
+            get { return Get(typeof(ForwardLabelProperty).Name); }
+            set { Set(typeof(ForwardLabelProperty).Name, value); }
+        }
+
+        public int ReverseLabel
+        {
+            get { return Get(typeof(ReverseLabelProperty).Name); }
+            set { Set(typeof(ReverseLabelProperty).Name, value); }
         }
 
         /// <summary>
-        /// Gives each end node of the link an interface id: the one already assigned to that node
-        /// for this LSP, else the lowest id from 1 up that is not excluded; the node is then
-        /// recorded as assigned, so the LSP's other links reuse its id.
+        /// Checks a label of the link against the MPLS label manager: forward labels run from
+        /// the link's source node to its destination node, reverse labels the other way.
         /// </summary>
-        public void InitInterfaceIds(Dictionary<INode, int> nodesWithXConnIdAlreadyAssigned, List<int> excludedLspIds)
+        public void CheckLabel(int label, bool forward, ref MethodResult result)
         {
-            foreach (INode node in new[] { Link.FromNode, Link.ToNode })
+            IReservationManager labelManager = Lsp.NetworkConfigurator is INetworkConfigurator nc
+                ? nc.GetReservationManager(ReservationManagerTypes.MplsLabelManager)
+                : null;
+            if (labelManager != null)
             {
-                if (node == null)
-                {
-                    continue;
-                }
-                int id;
-                if (!nodesWithXConnIdAlreadyAssigned.TryGetValue(node, out id))
-                {
-                    id = 1;
-                    while (excludedLspIds.Contains(id))
-                    {
-                        id++;
-                    }
-                    nodesWithXConnIdAlreadyAssigned[node] = id;
-                }
-                interfaceIds[node] = id;
+                var from = (forward ? Link.FromNode : Link.ToNode) as IMPLSNode;
+                var to = (forward ? Link.ToNode : Link.FromNode) as IMPLSNode;
+                labelManager.IsValidLabel(label, from, to, ref result);
             }
         }
 
+        #endregion
+
+        #region Settings of the link's ends
+
+        public int SourceNodeXConnIndex => Get(typeof(SourceNodeXConnIndexProperty).Name);
+        public int SourceNodeXConnInSegmentIndex => Get(typeof(SourceNodeXConnInSegmentIndexProperty).Name);
+        public int SourceNodeXConnOutSegmentIndex => Get(typeof(SourceNodeXConnOutSegmentIndexProperty).Name);
+        public int SourceNodeIncomingInterface => Get(typeof(SourceNodeIncomingInterfaceProperty).Name);
+        public int SourceNodeOutgoingInterface => Get(typeof(SourceNodeOutgoingInterfaceProperty).Name);
+        public int SourcePortLspIndex => Get(typeof(SourcePortLspIndexProperty).Name);
+        public Guid SourceGuid => GetGuid(typeof(SourceGuidProperty).Name);
+
+        public int DestinationNodeXConnIndex => Get(typeof(DestinationNodeXConnIndexProperty).Name);
+        public int DestinationNodeXConnInSegmentIndex => Get(typeof(DestinationNodeXConnInSegmentIndexProperty).Name);
+        public int DestinationNodeXConnOutSegmentIndex => Get(typeof(DestinationNodeXConnOutSegmentIndexProperty).Name);
+        public int DestinationNodeIncomingInterface => Get(typeof(DestinationNodeIncomingInterfaceProperty).Name);
+        public int DestinationNodeOutgoingInterface => Get(typeof(DestinationNodeOutgoingInterfaceProperty).Name);
+        public int DestinationPortLspIndex => Get(typeof(DestinationPortLspIndexProperty).Name);
+        public Guid DestinationGuid => GetGuid(typeof(DestinationGuidProperty).Name);
+
         /// <summary>
-        /// Takes the interface ids of the given link (of another LSP model) for the nodes at the
-        /// same positions on this link.
+        /// Gives each end of the link its settings for the LSP. A node keeps one id for the LSP
+        /// on all its links (the one already assigned to it, else the lowest id from 1 up that is
+        /// not excluded, then recorded as assigned); the node's cross-connect, its interfaces and
+        /// the port's LSP index take that id, the in and out segments the two numbers derived
+        /// from it. Each end gets a new guid.
+        /// </summary>
+        public void InitInterfaceIds(Dictionary<INode, int> nodesWithXConnIdAlreadyAssigned, List<int> excludedLspIds)
+        {
+            SetEnd(true, AssignId(Link.FromNode, nodesWithXConnIdAlreadyAssigned, excludedLspIds));
+            SetEnd(false, AssignId(Link.ToNode, nodesWithXConnIdAlreadyAssigned, excludedLspIds));
+        }
+
+        private static int AssignId(INode node, Dictionary<INode, int> assigned, List<int> excluded)
+        {
+            if (node == null)
+            {
+                return -1;
+            }
+            int id;
+            if (!assigned.TryGetValue(node, out id))
+            {
+                id = 1;
+                while (excluded.Contains(id))
+                {
+                    id++;
+                }
+                assigned[node] = id;
+            }
+            return id;
+        }
+
+        private void SetEnd(bool source, int id)
+        {
+            string side = source ? "Source" : "Destination";
+            Set(side + "NodeXConnIndexProperty", id);
+            Set(side + "NodeXConnInSegmentIndexProperty", id < 0 ? -1 : 2 * id - 1);
+            Set(side + "NodeXConnOutSegmentIndexProperty", id < 0 ? -1 : 2 * id);
+            Set(side + "NodeIncomingInterfaceProperty", id);
+            Set(side + "NodeOutgoingInterfaceProperty", id);
+            Set(side + "PortLspIndexProperty", id);
+            MethodResult result = MethodResult.OK;
+            SetPropertyValue(side + "GuidProperty", Guid.NewGuid().ToString(), ref result);
+        }
+
+        /// <summary>
+        /// Takes the settings of the ends of the given link (of another model of the LSP) for the
+        /// ends at the same nodes of this link.
         /// </summary>
         public void CopyInteraceIdsFrom(LSPLink other)
         {
@@ -71,15 +200,83 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             {
                 return;
             }
-            interfaceIds.Clear();
-            if (Link.FromNode != null)
+            bool same = other.Link.FromNode == null || Link.FromNode == null || other.Link.FromNode.NodeId == Link.FromNode.NodeId;
+            CopyEnd(other, same ? "Source" : "Destination", "Source");
+            CopyEnd(other, same ? "Destination" : "Source", "Destination");
+        }
+
+        private void CopyEnd(LSPLink other, string fromSide, string toSide)
+        {
+            foreach (string name in new[] { "NodeXConnIndexProperty", "NodeXConnInSegmentIndexProperty", "NodeXConnOutSegmentIndexProperty",
+                "NodeIncomingInterfaceProperty", "NodeOutgoingInterfaceProperty", "PortLspIndexProperty" })
             {
-                interfaceIds[Link.FromNode] = other.GetInterfaceId(other.Link.FromNode);
+                Set(toSide + name, other.Get(fromSide + name));
             }
-            if (Link.ToNode != null)
+            MethodResult result = MethodResult.OK;
+            SetPropertyValue(toSide + "GuidProperty", other.GetPropertyValue<string>(fromSide + "GuidProperty", ref result), ref result);
+        }
+
+        #endregion
+
+        #region Database
+
+        /// <summary>
+        /// Joins the link to the LSP at its place among the LSP's links (a stored join gets its
+        /// place again), then writes the values.
+        /// </summary>
+        public override void Serialize(IConfigDbAccess database, int transactionId, ref MethodResult result, params object[] serializationInfo)
+        {
+            int order = Lsp.Links.IndexOf(Link);
+            if (DatabaseId == -1)
             {
-                interfaceIds[Link.ToNode] = other.GetInterfaceId(other.Link.ToNode);
+                DatabaseId = database.JoinLinkandLsp(transactionId, Link.DatabaseId, Lsp.DatabaseId, order, ref result);
+                Dirty = true;
             }
+            else
+            {
+                database.ModifyJoinLinkandLsp(transactionId, DatabaseId, order, ref result);
+            }
+            if (result.Success)
+            {
+                base.Serialize(database, transactionId, ref result, serializationInfo);
+            }
+        }
+
+        /// <summary>
+        /// Reads the values; the stored join (first argument) names the WAN link, found among the
+        /// links of the LSP's owner.
+        /// </summary>
+        public override void Deserialize(IConfigDbAccess database, ref MethodResult result, params object[] deserializationInfo)
+        {
+            var join = deserializationInfo.OfType<Belrobex_Lt_Links_Lsp>().FirstOrDefault();
+            if (join != null)
+            {
+                DatabaseId = join.Belrobex_LT5_Id;
+                IWanLink link = Lsp.NetworkConfigurator.GetElements<IWanLink>().FirstOrDefault(l => l.DatabaseId == join.Lnk_Belrobex_Links);
+                if (link == null)
+                {
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.networkConfiguratorDeserializationFailed, new object[] { join.Lnk_Belrobex_Links }));
+                    return;
+                }
+                Link = link;
+            }
+            base.Deserialize(database, ref result);
+        }
+
+        public override void Unserialize(IConfigDbAccess database, int transactionId, ref MethodResult result)
+        {
+            if (DatabaseId != -1)
+            {
+                database.UnJoinLinkandLsp(transactionId, Link.DatabaseId, Lsp.DatabaseId, ref result);
+                DatabaseId = -1;
+            }
+        }
+
+        #endregion
+
+        public override string ToString()
+        {
+            return string.Format("LSP link {0} ({1}/{2})", Link, ForwardLabel, ReverseLabel);
         }
     }
 }

@@ -25,6 +25,23 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
       return lsps.Where(lsp => lsp.IsShareableLsp);
     }
 
+    /// <summary>
+    /// The shareable LSPs that start or end at the given node.
+    /// </summary>
+    public static IEnumerable<ILSP> SharedLsps(this IEnumerable<ILSP> lsps, INode node)
+    {
+      return lsps.SharedLsps().Where(lsp => lsp.SourceNodeId == node.NodeId || lsp.DestinationNodeId == node.NodeId);
+    }
+
+    /// <summary>
+    /// The LSP of these connections that matches the given LSP of another model (see
+    /// IXtranConnection.FindLspFromOtherLsp); null when none does.
+    /// </summary>
+    public static ILSP FindLspFromOtherLsp(this List<IConnection> connections, ILSP lsp)
+    {
+      return connections.OfType<IXtranConnection>().Select(c => c.FindLspFromOtherLsp(lsp)).FirstOrDefault(found => found != null);
+    }
+
     public static IEnumerable<ILSP> PrivateLsps(this IEnumerable<ILSP> lsps)
     {
       return lsps.Where(lsp => !lsp.IsShareableLsp);

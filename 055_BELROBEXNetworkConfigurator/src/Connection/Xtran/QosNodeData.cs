@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.Layer2;
+using BELROBEX.NetworkConfigurator.NetworkProtection.Erp;
 
 namespace BELROBEX.NetworkConfigurator.Connection.Xtran
 {

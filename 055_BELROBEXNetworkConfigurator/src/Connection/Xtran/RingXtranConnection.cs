@@ -13,6 +13,7 @@ using BELROBEX.NetworkConfigurator.PropertyContainer;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
+using BELROBEX.NetworkConfigurator.NetworkProtection.Erp;
 
 namespace BELROBEX.NetworkConfigurator.Connection.Xtran
 {

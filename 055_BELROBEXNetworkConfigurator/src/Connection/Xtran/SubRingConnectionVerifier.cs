@@ -71,9 +71,9 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             if (nodeList.Count < 3)
                 result.AddErrorCode(new NCMethodResult(NCErrorCode.subRingMinimumAmountOfNodesForSubRing, 3));
 
-            if (nodeList.Count > NC.AppSettings.GetSetting<int>("MaxNodesRing"))
+            if (nodeList.Count > NetworkConfigurator.NC.AppSettings.GetSetting<int>("MaxNodesRing"))
                 result.AddErrorCode(new NCMethodResult(NCErrorCode.maximumAmountOfNodesPerLogicalRingReached,
-                    NC.AppSettings.GetSetting<int>("MaxNodesRing")));
+                    NetworkConfigurator.NC.AppSettings.GetSetting<int>("MaxNodesRing")));
 
             List<INode> interConnectionNodeList = master.GetInterConnectionNodes(nodeList);
 
@@ -83,8 +83,8 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
 
             // The depth check runs only once no earlier error exists, so it always gets exactly
             // two interconnection nodes or null.
-            if (result.Success && IoContainer.Container.GetInstanceOf<ISubRingLevelCalculator>().CalculateSubRingLevel(true, master, interConnectionNodeList) > NC.AppSettings.GetSetting<int>("SubringMaxLevelsDeep"))
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.subRingMaxLevelDeepForSubRingsReached, NC.AppSettings.GetSetting<int>("SubringMaxLevelsDeep")));
+            if (result.Success && IoContainer.Container.GetInstanceOf<ISubRingLevelCalculator>().CalculateSubRingLevel(true, master, interConnectionNodeList) > NetworkConfigurator.NC.AppSettings.GetSetting<int>("SubringMaxLevelsDeep"))
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.subRingMaxLevelDeepForSubRingsReached, NetworkConfigurator.NC.AppSettings.GetSetting<int>("SubringMaxLevelsDeep")));
         }
 
         /// <summary>

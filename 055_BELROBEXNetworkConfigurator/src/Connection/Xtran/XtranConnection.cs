@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading.Tasks;
 using BELROBEX.Common;
+using BELROBEX.Common.Util;
 using BELROBEX.Common.Extensions;
 using BELROBEX.ConfigurationDatabaseAccess;
 using static BELROBEX.ConfigurationDatabaseAccess.Extensions;
@@ -578,7 +579,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             lsp.CheckCurrentLabels(ref innerResult);
             // Only a label pool reservation failure becomes an error here; other findings of
             // CheckCurrentLabels are ignored.
-            if (innerResult.Contains((int)LspErrorCode.LabelPoolNodeManagerCanNotReserveRequestedLabel))
+            if (innerResult.Contains((int)NCErrorCode.ReservationManagerLabelIsInUse))
             {
                 result.AddErrorCode(new NCMethodResult(NCErrorCode.mplsLabelOutOfRange, lsp.SourceNode, lsp.DestinationNode));
             }

@@ -21,6 +21,24 @@ namespace BELROBEX.Common.Util
                 blacklistErrorCodes.Cast<int>());
         }
 
+        public static void AddErrorCode(this MethodResult result, NCErrorCode errorCode, params object[] parameters)
+        {
+            result.AddErrorCode(new NCMethodResult(errorCode, parameters));
+        }
+
+        public static void AddErrorCode(this MethodResult result, CommonErrorCode errorCode, params object[] parameters)
+        {
+            result.AddErrorCode(new CommonMethodResult(errorCode, parameters));
+        }
+
+        /// <summary>
+        /// Whether the result holds the NC error.
+        /// </summary>
+        public static bool Contains(this MethodResult result, NCErrorCode errorCode)
+        {
+            return result.Contains(ErrorCode.ErrorDomain.NetworkConfiguration, (int)errorCode);
+        }
+
         public static void AddNcErrorCode(this MethodResult result, NCErrorCode errorCode, params object[] parameters)
         {
             // The parameters are passed on to NCMethodResult, which builds the error entry.
