@@ -32,5 +32,15 @@ namespace BELROBEX.Common
         public static string SNMP_PRIVPASSWORD_BUNKERHILL;
         public static string SNMP_USER_BUNKERHILL;
         public static string SNMP_DES_USER_BUNKERHILL;
+
+        /// <summary>
+        /// Name of an LSP: its source and its destination node.
+        /// </summary>
+        public const string LSPNAME_FORMAT = "{0} -> {1}";
+
+        /// <summary>
+        /// Name of a tunnel: its connection, then its source and destination node.
+        /// </summary>
+        public const string TUNNELNAME_FORMAT = "{0}: {1} -> {2}";
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using BELROBEX.Common.Util;
 
 namespace BELROBEX.Common
@@ -23,6 +24,19 @@ namespace BELROBEX.Common
         public static bool IsEnabled { get; private set; }
 
         public static NodesState DebugNodeState { get; private set; } = NodesState.on;
+
+        /// <summary>
+        /// The nodes loaded while testing (a test node's load is only recorded).
+        /// </summary>
+        public static List<Address> LoadedNodes { get; } = new List<Address>();
+
+        public static void AddLoadedNode(Address node)
+        {
+            lock (LoadedNodes)
+            {
+                LoadedNodes.AddIfNotInList(node);
+            }
+        }
 
         public static void Initialize()
         {

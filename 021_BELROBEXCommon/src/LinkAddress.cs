@@ -25,6 +25,16 @@ namespace BELROBEX.Common
             SecondEndPoint = secondEndPoint;
         }
 
+        /// <summary>
+        /// A stored link between two end points, with its name and database id.
+        /// </summary>
+        public LinkAddress(Address firstEndPoint, Address secondEndPoint, string linkName, int id)
+            : base(null, -1, linkName, id, AddressType.LinkAddress, AddressSubtypes.Unknown)
+        {
+            FirstEndPoint = firstEndPoint;
+            SecondEndPoint = secondEndPoint;
+        }
+
         public LinkAddress(string linkName)
             : base(null, -1, linkName, -1, AddressType.LinkAddress, AddressSubtypes.Unknown)
         {

@@ -17,7 +17,7 @@ namespace BELROBEX.NetworkConfigurator
     /// Contract for a configurable network node: its VLANs, ports, connections and the measured
     /// models read back from the equipment.
     /// </summary>
-    public interface INode : ILicensedNetworkElement, INetworkElementElementNc
+    public interface INode : ILicensedNetworkElement, ILoadableElementNC
     {
         /// <summary>
         /// Returns one result per scenario, so a caller has to inspect every pair rather than
@@ -55,10 +55,6 @@ namespace BELROBEX.NetworkConfigurator
         /// independently.
         /// </summary>
         List<KeyValuePair<Scenario, MethodResult>> LoadNode(bool saveSnmpAgent, Cookie cookie);
-        /// <summary>
-        /// The ports of the node and of its cards.
-        /// </summary>
-        ICollection<INCPort> PortList { get; }
         INCPort FindPort(Address portAddress);
         /// <summary>
         /// Unlike the other FindPort overloads, this returns the concrete NCPort. Grandchild ports

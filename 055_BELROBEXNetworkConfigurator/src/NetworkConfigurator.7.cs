@@ -89,13 +89,13 @@ namespace BELROBEX.NetworkConfigurator
 
                         if (result.Success && connections != null)
                         {
-                            foreach (var address in connections)
+                            foreach (var lanAddress in connections)
                             {
-                                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Inserting external lan {0} into service {1}", new[] { address.ToString(), serviceName });
-                                IConnection connection = FindElement<IConnection>(address);
+                                Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug, "Inserting external lan {0} into service {1}", new[] { lanAddress.ToString(), serviceName });
+                                IConnection connection = FindElement<IConnection>(lanAddress);
                                 if (connection == null)
                                 {
-                                    result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, address));
+                                    result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, lanAddress));
                                 }
                                 else
                                 {

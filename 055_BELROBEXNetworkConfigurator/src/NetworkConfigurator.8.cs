@@ -130,7 +130,7 @@ namespace BELROBEX.NetworkConfigurator
                                         // mismatch raising still causes a rollback.
                                         success = true;
                                         RaiseConfigurationMismatch(mismatchNodes);
-                                        Util.Log2File.Write2FileWithTimestamp("DeleteConnection", Serialization.GetXMLSerializedValue(cloudAddress, new NetDataContractSerializer()), XtranTracingPath, WizardStepsDirectory, ".wdxml");
+                                        Common.Util.Log2File.Write2FileWithTimestamp("DeleteConnection", Serialization.GetXMLSerializedValue(cloudAddress, new NetDataContractSerializer()), XtranTracingPath, WizardStepsDirectory, ".wdxml");
                                     }
                                 }
                             }
@@ -415,7 +415,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
 
                 if(!noStepLogging)
-                    Util.Log2File.Write2FileWithTimestamp("DeleteService", Serialization.GetXMLSerializedValue(service.Address, new NetDataContractSerializer()), XtranTracingPath, WizardStepsDirectory, ".wdxml");
+                    Common.Util.Log2File.Write2FileWithTimestamp("DeleteService", Serialization.GetXMLSerializedValue(service.Address, new NetDataContractSerializer()), XtranTracingPath, WizardStepsDirectory, ".wdxml");
             }
 
             return modifiedNodeAddresses;

@@ -414,7 +414,7 @@ namespace BELROBEX.NetworkConfigurator
             var belrobexComponent = Database.GetConfiguredNetWorkConfigurator(ref result);
             if (result.Success)
             {
-                this.ComponentId = belrobexComponent.Comp_Id;
+                ComponentId = belrobexComponent.Comp_Id;
             }
 
             // Settings are read before logging and the services that may depend on them.

@@ -12,6 +12,7 @@ using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.Port;
 using BELROBEX.NetworkConfigurator.Protocol;
+using BELROBEX.NetworkConfigurator.PropertyContainer;
 using BELROBEX.NetworkConfigurator.Service;
 
 namespace BELROBEX.NetworkConfigurator
@@ -28,9 +29,53 @@ namespace BELROBEX.NetworkConfigurator
         private readonly List<ILoadHelper> loadHelpers = new List<ILoadHelper>();
         private readonly Dictionary<IElementNc, List<ILoadHelper>> elementLoadHelpers = new Dictionary<IElementNc, List<ILoadHelper>>();
 
+        /// <summary>
+        /// The configuration (its timestamp) last given to the device, kept with the node.
+        /// </summary>
+        public class ConfiguredTimestampProperty : NCPropertyImplementation<string>
+        {
+            public override string GetDefaultValue()
+            {
+                return Guid.Empty.ToString();
+            }
+        }
+
         protected Node(INetworkConfigurator owner, NetworkElementData networkElementData, INetworkElement parent)
             : base(owner, networkElementData, parent)
         {
+            AddProperty(new GenericNCProperty<string>(this, new ConfiguredTimestampProperty()));
+        }
+
+        /// <summary>
+        /// The family of devices the node belongs to; XTran nodes unless a device says otherwise.
+        /// </summary>
+        public virtual ElementFamilyType GetElementFamilyType()
+        {
+            return ElementFamilyType.XTran;
+        }
+
+        /// <summary>
+        /// A node can be deleted while none of its ports is used (by a service or an external LAN).
+        /// </summary>
+        public new bool CanBeDeleted(ref MethodResult result)
+        {
+            bool free = true;
+            foreach (INCPort port in PortList)
+            {
+                free &= port.CanBeDeleted(ref result);
+            }
+            return free;
+        }
+
+        /// <summary>
+        /// Takes the node out of the network model (after it was removed from the database and its
+        /// element manager).
+        /// </summary>
+        public void Delete()
+        {
+            MethodResult result = MethodResult.OK;
+            (Parent as NetworkElement)?.RemoveFromChildren(this, ref result);
+            Dispose();
         }
 
         #region Identity and management
@@ -118,6 +163,91 @@ namespace BELROBEX.NetworkConfigurator
         public virtual void RaiseConfigurationMismatch()
         {
             Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Configuration mismatch on node {0}", this);
+        }
+
+        #endregion
+
+        #region Loading (ILoadableElementNC)
+
+        /// <summary>Whether services on the node may use a VLAN id that another service uses.</summary>
+        public virtual bool SupportsReuseOfVlanIds
+        {
+            get { return false; }
+        }
+
+        /// <summary>The ring protection protocols the device runs; none here.</summary>
+        public virtual List<RingProtectionProtocolType> SupportedRingProtectionTypes
+        {
+            get { return new List<RingProtectionProtocolType>(); }
+        }
+
+        /// <summary>How many services the node takes; no limit here.</summary>
+        public virtual int MaxNumberServicesPerLoadOwner
+        {
+            get { return int.MaxValue; }
+        }
+
+        /// <summary>
+        /// The node's property in its element manager holding the timestamp of the configuration
+        /// the device runs.
+        /// </summary>
+        public virtual PropertyIdentifier GetTimeStampPropertyIdentifier()
+        {
+            return new PropertyIdentifier("Timestamp");
+        }
+
+        public GenericPropertyData<string> GetConfiguredTimestamp(ref MethodResult result)
+        {
+            return new GenericPropertyData<string>
+            {
+                PropertyName = typeof(ConfiguredTimestampProperty).Name,
+                Value = GetPropertyValue<string>(typeof(ConfiguredTimestampProperty).Name, ref result)
+            };
+        }
+
+        public void SetConfiguredTimestamp(string guid)
+        {
+            MethodResult result = MethodResult.OK;
+            SetPropertyValue(typeof(ConfiguredTimestampProperty).Name, guid, ref result);
+        }
+
+        public void NotifyConfiguredTimestampChanged()
+        {
+            MethodResult result = MethodResult.OK;
+            NotificationHandlerProperties?.ElementPropertyChanged(Address, GetConfiguredTimestamp(ref result));
+        }
+
+        /// <summary>
+        /// Whether the device runs another configuration than the one last given to it.
+        /// </summary>
+        public bool HasTimestampMismatch
+        {
+            get
+            {
+                MethodResult result = MethodResult.OK;
+                ILoadHelper helper = LoadHelpers[0];
+                Guid measured = helper.GetMeasuredTimestamp(ref result);
+                return result.Success && measured != helper.GetExpectedTimestamp(ref result);
+            }
+        }
+
+        public void UpdateConfiguredTimestampToMeasuredTimestamp()
+        {
+            MethodResult result = MethodResult.OK;
+            Guid measured = LoadHelpers[0].GetMeasuredTimestamp(ref result);
+            if (result.Success)
+            {
+                SetConfiguredTimestamp(measured.ToString());
+            }
+        }
+
+        /// <summary>
+        /// The steps that record on the device which database (and version) loaded it; none for a
+        /// device that keeps no such record.
+        /// </summary>
+        public virtual Scenario LoadDatabaseinfo(string currentDateTime, string dbName, string txcareversion)
+        {
+            return new Scenario(Address);
         }
 
         #endregion

@@ -668,7 +668,7 @@ namespace BELROBEX.NetworkConfigurator
             // Add step which updates the timestamp
             PropertyIdentifier propIdTs = ((ILoadableElementNC)NetworkElement).GetTimeStampPropertyIdentifier();
             GenericPropertyData<String> propGuid = new GenericPropertyData<string> { PropertyName = propIdTs.PropertyName, Value = measuredModel.Timestamp.ToString() };
-            subScenario.AddStep(new SetPropertyStep(NetworkElement.Address, propGuid));
+            subScenario.AddStep(new SetPropertyStep(NetworkElement.Address, propGuid, SetTo.SuppliedValue));
 
             scenario.AddSubScenario(subScenario);
 

@@ -284,7 +284,7 @@ namespace BELROBEX.IWCF
         /// <summary>
         /// Throws if the file is missing, unlike the subscenario reader, which returns null.
         /// </summary>
-        public static KeyValuePair<Scenario, MethodResult> ReadScenarioFromFile(string fileName)
+        public static KeyValuePair<Scenario, MethodResult> ReadScenarioFromFile(this string fileName)
         {
             //Read the result back in a stripped state.
             KeyValuePair<Scenario, MethodResult> scenarioResult;

@@ -54,7 +54,7 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
         {
             // Assumes the parent is an INCPort; any other parent makes the cast null and this line
             // throws.
-            if((this.Parent as INCPort).GetParent<INode>().IsMeasured)
+            if((this.Parent as INCPort).Node.IsMeasured)
             {
                 base.Serialize(database, transactionId, ref result, serializationInfo);
             }
@@ -82,7 +82,7 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
 
         public override void Deserialize(IConfigDbAccess database, ref MethodResult result, params object[] deserializationInfo)
         {
-            if ((this.Parent as INCPort).GetParent<INode>().IsMeasured)
+            if ((this.Parent as INCPort).Node.IsMeasured)
             {
                 base.Deserialize(database, ref result, deserializationInfo);
             }

@@ -109,7 +109,7 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
             if (prop != null)
             {
                 // A property of another value type fails the cast and is reported as not found.
-                val = prop.GetValue().Value;                
+                val = prop.GetValue(Selection.Configured).Value;                
             }
             else
             {

@@ -929,7 +929,7 @@ namespace BELROBEX.NetworkConfigurator.Protocol
         {
             // Reference equality removes duplicates when an element is in several PDEs, even if
             // Equals would match other objects.
-            HashSet<T> res = new HashSet<T>(ReferenceEqualityComparer<T>.Default);
+            HashSet<T> res = new HashSet<T>(Common.Extensions.ReferenceEqualityComparer<T>.Default);
             foreach (IProtocolDependentElement depElem in DependentElements)
             {
                 foreach (IElementNc elem in ((ProtocolDependentElement)depElem).NetworkElements)
@@ -2526,7 +2526,7 @@ namespace BELROBEX.NetworkConfigurator.Protocol
                 // Measured protocols are skipped, so measured copies never raise the sequence
                 // number. Example: configured protocols of this type numbered 3 and 5 give 6; with
                 // none, the default 0 stays.
-                var protocolsOfSameConfiguredType = this.owner.ProtocolList.Where(prot => !prot.IsMeasured && prot.GetType().Equals(this.GetType()));
+                var protocolsOfSameConfiguredType = this.owner.ProtocolList.Where(prot => !prot.IsMeasured() && prot.GetType().Equals(this.GetType()));
 
                 if(protocolsOfSameConfiguredType.Any())
                     this.ReCreationSequenceNumber = protocolsOfSameConfiguredType.Max(p => p.ReCreationSequenceNumber) + 1;

@@ -325,7 +325,7 @@ namespace BELROBEX.NetworkConfigurator.Protocol
 				this.owningProtocols.Remove(protocol);
 				// Disables the protocol on a network element only when no other element of that
 				// protocol still depends on it.
-				foreach (BELROBEX.NetworkConfigurator.Layer2.IElementNc networkElement in NetworkElements)
+				foreach (BELROBEX.NetworkConfigurator.IElementNc networkElement in NetworkElements)
 				{
 					if (!protocol.DependentElements.Any(pde => pde.NetworkElements.Contains(networkElement)))
 					{

@@ -6,6 +6,7 @@ using BELROBEX.NetworkConfigurator.Layer2;
 using static BELROBEX.NetworkConfigurator.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.Port;
 using BELROBEX.NetworkConfigurator.Service;
+using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
 
 namespace BELROBEX.NetworkConfigurator.ServiceWizard
 {

@@ -59,7 +59,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
 						if (childDataHandler.InsertedPorts.Count > 0)
 						{
 							this.HandleThisStep(childDataHandler, cookie, ref result);
-							this.PerformCleanup(childDataHandler, ((NetworkConfigurator.NetworkConfigurator)this.NetworkConfigurator).Database, false);
+							this.PerformCleanup(childDataHandler, ((BELROBEX.NetworkConfigurator.NetworkConfigurator)this.NetworkConfigurator).Database, false);
 							// The recursive call sets CreatedService for the child. It is cleared
 							// so the parent's own deserialization further down starts fresh.
 							CreatedService = null;

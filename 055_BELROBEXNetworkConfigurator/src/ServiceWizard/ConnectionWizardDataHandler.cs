@@ -288,6 +288,11 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
             Data.SelectedProtectionModes[lsp] = protectionMode;
         }
 
+        public void AddSelectedProtectionMode(LSPInfo lsp, NCDefinitions.PathProtectionType protectionMode)
+        {
+            SetProtectionMode(lsp, protectionMode);
+        }
+
         /// <summary>The protection mode chosen for the LSP, none if not chosen.</summary>
         public NCDefinitions.PathProtectionType GetProtectionMode(LSPInfo lsp)
         {
@@ -377,6 +382,12 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
 
         #region Labels
 
+        public List<PseudowireInfo> PseudoWires
+        {
+            get { return Data.PseudoWires; }
+            set { Data.PseudoWires = value; }
+        }
+
         public List<LinkLabels> LabelInformation
         {
             get { return Data.LabelInformation; }
@@ -412,7 +423,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
         /// <summary>Sets the forward label of every LSP on the link.</summary>
         public void SetForwardLabel(LinkAddress linkAddress, int fwLabel, ref MethodResult result)
         {
-            foreach (LinkLabels labels in LabelsOfLink(linkAddress, ref result))
+            foreach (LinkLabels labels in LabelsOfLink(linkAddress, NCErrorCode.LinkNotFoundInLabelInformationForward, ref result))
             {
                 labels.ForwardLabel = fwLabel;
             }
@@ -420,18 +431,18 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
 
         public void SetReverseLabel(LinkAddress linkAddress, int revLabel, ref MethodResult result)
         {
-            foreach (LinkLabels labels in LabelsOfLink(linkAddress, ref result))
+            foreach (LinkLabels labels in LabelsOfLink(linkAddress, NCErrorCode.LinkNotFoundInLabelInformationReverse, ref result))
             {
                 labels.ReverseLabel = revLabel;
             }
         }
 
-        private List<LinkLabels> LabelsOfLink(LinkAddress linkAddress, ref MethodResult result)
+        private List<LinkLabels> LabelsOfLink(LinkAddress linkAddress, NCErrorCode notFound, ref MethodResult result)
         {
             var labels = LabelInformation.Where(l => Equals(l.LspLinkInfo.Link, linkAddress)).ToList();
             if (labels.Count == 0)
             {
-                result.AddErrorCode(new NCMethodResult(NCErrorCode.linkNotFound, new object[] { linkAddress }));
+                result.AddErrorCode(new NCMethodResult(notFound, new object[] { linkAddress }));
             }
             return labels;
         }

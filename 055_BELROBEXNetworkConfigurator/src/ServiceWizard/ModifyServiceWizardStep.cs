@@ -398,7 +398,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
                     additionalInformation = " (E-Tree)" + additionalInformation;
                 }
 
-                string serviceType = CreatedService.ServiceType.Translate() + additionalInformation;
+                string serviceType = BELROBEX.GuiRD.GuiTranslation.Translate(CreatedService.ServiceType) + additionalInformation;
                 AddLogEvent(cookie, LogEventCode.NCModifyService, wizardDataHandler.CreatedService, serviceType);
 
                 CreateServiceWizardStep<TPortType, TDatahandlerType, TServiceType>.CheckPseudoWireLabels(wizardDataHandler.PseudowireSettings, CreatedService, ref result);

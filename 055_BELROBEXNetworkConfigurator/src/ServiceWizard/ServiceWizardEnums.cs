@@ -47,5 +47,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
     Reserve = 4,
     GetDefaultTdmParameters = 5,
     VerifyQos = 6,
+    GetDefaultQosSettings = 7,
+    FinalCleanup = 8,
   }
 }

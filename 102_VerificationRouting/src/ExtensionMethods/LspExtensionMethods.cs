@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
 using BELROBEX.NetworkConfigurator;
+using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.Common;
 
 namespace VerificationRouting.ExtensionMethods
