@@ -50,6 +50,7 @@ namespace BELROBEX.NetworkConfigurator.Service
         private int customMediumPercentage;
         private int customLargePercentage;
         private int customMediumSize = BandwidthProfile.MIN_PACKET_SIZE;
+        private int customLargeSize = BandwidthProfile.MAX_PACKET_SIZE;
 
         #region Priority and packet size
 
@@ -111,24 +112,24 @@ namespace BELROBEX.NetworkConfigurator.Service
 
         public int AveragePacketSize
         {
-            get { return CalculatePacketSize(PresetPacketSize, customSmallPercentage, customMediumPercentage, customLargePercentage, customMediumSize); }
+            get { return CalculatePacketSize(PresetPacketSize, customSmallPercentage, customMediumPercentage, customLargePercentage, customMediumSize, customLargeSize); }
         }
 
         /// <summary>
         /// The average packet size: the smallest or largest frame for those presets, else the
-        /// mix of small, medium (of the given size) and large frames by their percentages.
+        /// mix of small, medium (of the given size) and large (the service's largest) frames by their percentages.
         /// </summary>
-        public static int CalculatePacketSize(PacketSizePreset preset, int smallPercentage, int mediumPercentage, int largePercentage, int mediumSize)
+        public static int CalculatePacketSize(PacketSizePreset preset, int smallPercentage, int mediumPercentage, int largePercentage, int mediumSize, int serviceMaxFrameSize)
         {
             switch (preset)
             {
                 case PacketSizePreset.SmallPackets:
                     return BandwidthProfile.MIN_PACKET_SIZE;
                 case PacketSizePreset.LargePackets:
-                    return BandwidthProfile.MAX_PACKET_SIZE;
+                    return serviceMaxFrameSize;
                 default:
                     return (smallPercentage * BandwidthProfile.MIN_PACKET_SIZE + mediumPercentage * mediumSize
-                        + largePercentage * BandwidthProfile.MAX_PACKET_SIZE) / 100;
+                        + largePercentage * serviceMaxFrameSize) / 100;
             }
         }
 
@@ -152,6 +153,7 @@ namespace BELROBEX.NetworkConfigurator.Service
             customMediumPercentage = mediumPercentage;
             customLargePercentage = largePercentage;
             customMediumSize = mediumSize;
+            customLargeSize = serviceMaxFrameSize;
         }
 
         /// <summary>Bytes the service adds to each frame; none here.</summary>
