@@ -1,15 +1,6 @@
-using BELROBEX.NetworkConfigurator.Types;
-using BELROBEX.NetworkConfigurator.IED;
 using BELROBEX.Common.Model;
-using BELROBEX.NetworkConfigurator.Icons;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator;
-using BELROBEX.NetworkConfigurator.Element.Content;
-using BELROBEX.NetworkConfigurator.Strings;
-using BELROBEX.NetworkConfigurator.Element.Features;
-using BELROBEX.Common.Configuration;
-using BELROBEX.ElementManager.Element.Content;
-using BELROBEX.ElementManager.Element.Components;
 
 namespace BELROBEX.GenericDevice.NetworkConfigurator
 {
