@@ -96,12 +96,9 @@ namespace BELROBEX.NetworkConfigurator
 
             if (result.Success)
             {
-                var assemblies = AssemblyScanner.GetAllTxcareAssemblies();               
-
-                // Single throws unless exactly one loaded assembly matches each name.
-                var bston = assemblies.Single(a => a.FullName.Contains("BunkerHill"));
-                var gdxn3 = assemblies.Single(a => a.FullName.Contains("GenericDevice") 
-                                                && !a.FullName.Contains("GenericDeviceGeneration"));
+                // The BunkerHill and GenericDevice classes are built into the core (Common).
+                var bston = typeof(LinkFactory).Assembly;
+                var gdxn3 = bston;
 
                 // The BunkerHill namespace is tried before the GenericDevice one.
                 var classBston = bston.GetType("BELROBEX.NetworkConfigurator.BunkerHill." + linkType);

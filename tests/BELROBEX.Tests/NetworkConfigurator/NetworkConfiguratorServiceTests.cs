@@ -1,0 +1,58 @@
+using System.Linq;
+using BELROBEX.Common;
+using BELROBEX.Links;
+using Xunit;
+using static BELROBEX.Tests.NetworkConfigurator.NetworkConfiguratorFixture;
+
+namespace BELROBEX.Tests.NetworkConfigurator
+{
+    /// <summary>
+    /// The network configurator through its WCF service: the network it read at start, links between
+    /// its ports, and the requests it refuses.
+    /// </summary>
+    [Collection("Database")]
+    public class NetworkConfiguratorServiceTests : IClassFixture<NetworkConfiguratorFixture>
+    {
+        private readonly NetworkConfiguratorFixture nc;
+
+        public NetworkConfiguratorServiceTests(NetworkConfiguratorFixture nc)
+        {
+            this.nc = nc;
+        }
+
+        [Fact]
+        public void StartsWithTheNodesOfTheInventoryManager()
+        {
+            MethodResult result;
+            nc.Client.Ping(System.Guid.NewGuid(), out result);
+            Assert.True(result.Success, result.ToString());
+            var nodes = nc.Client.GetChildren(nc.Configurator.RootNetworkElement.GetElementAddress(), new[] { AddressType.NodeAddress }, nc.Cookie, out result);
+            Assert.True(result.Success, result.ToString());
+            Assert.Equal(new[] { "NE1", "NE2" }, nodes.Select(n => n.Name).OrderBy(n => n));
+        }
+
+        [Fact]
+        public void CreatesALinkBetweenTwoNodesAndReadsItBack()
+        {
+            MethodResult result;
+            var address = new LinkAddress(Port(1, 1), Port(2, 1));
+            nc.Client.CreateLink(address, "MonitoredLink", nc.Cookie, out result);
+            Assert.True(result.Success, result.ToString());
+
+            LinkData link = nc.Client.GetLink(address, nc.Cookie, out result);
+            Assert.True(result.Success, result.ToString());
+            Assert.Equal("MonitoredLink", link.LinkType);
+            Assert.Equal(new[] { Port(1, 1), Port(2, 1) }, new[] { link.LinkAddress.FirstEndPoint, link.LinkAddress.SecondEndPoint });
+        }
+
+        [Fact]
+        public void RefusesALinkToAnUnknownPort()
+        {
+            MethodResult result;
+            var link = nc.Client.CreateLink(new LinkAddress(Port(1, 2), Port(3, 1)), "MonitoredLink", nc.Cookie, out result);
+            Assert.Null(link);
+            Assert.False(result.Success);
+            Assert.Contains(result.Errors, e => e.ToString().Contains("linkEndpointDoesntExist"));
+        }
+    }
+}
