@@ -443,6 +443,18 @@ namespace BELROBEX.NetworkConfigurator
             return FindVLanByVID(vid) == null;
         }
 
+        /// <summary>The lowest VID from 2 up that no VLAN of the node uses; -1 with noVidAvailable when none is left.</summary>
+        public int FindFreeVid(ref MethodResult result)
+        {
+            int vid = Enumerable.Range(2, VLan.MAXVID - 1).FirstOrDefault(IsFreeVid);
+            if (vid == 0)
+            {
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.noVidAvailable, Address));
+                return -1;
+            }
+            return vid;
+        }
+
         /// <summary>The valid VIDs from 2 up that no VLAN of the node uses.</summary>
         public List<int> AvailableVlanIDs
         {

@@ -66,7 +66,7 @@ namespace BELROBEX.WizardVirtualLan
 						AddAvailableExternalLanToDatahandler(wizardDataHandler, externalLan);
 					}
 
-					if (externalLan.AcceptableFrameTypes == ExternalLan.TrunkingMode.TrunkedTagged)
+					if (externalLan.AcceptableFrameTypes == ExternalLan.TrunkingMode.Tagged)
 					{
 						// Only LANs still on VID 1 or already on this VLAN's ID qualify for
 						// tagging. LANs tagged with another VLAN's ID are excluded.
@@ -87,7 +87,7 @@ namespace BELROBEX.WizardVirtualLan
 					{
 						AddAvailableExternalLanToDatahandler(wizardDataHandler, externalLan);
 
-						if (externalLan.AcceptableFrameTypes == ExternalLan.TrunkingMode.TrunkedTagged)
+						if (externalLan.AcceptableFrameTypes == ExternalLan.TrunkingMode.Tagged)
 						{
 							if (externalLan.Vid == 1 || externalLan.Vid == wizardDataHandler.UsedVLanID)
 							{
@@ -106,7 +106,7 @@ namespace BELROBEX.WizardVirtualLan
 		private static void AddAvailableExternalLanToDatahandler(IVirtualLanWizardDataHandler wizardDataHandler, ExternalLan extLan)
 		{
 			wizardDataHandler.AddAvailableExternalLan(extLan.Address);
-			if (extLan.AcceptableFrameTypes == ExternalLan.TrunkingMode.TrunkedTaggedAndUntagged)
+			if (extLan.AcceptableFrameTypes == ExternalLan.TrunkingMode.All)
 				wizardDataHandler.InsertConnectionForTagging(extLan.Address);
 		}
 	}

@@ -31,7 +31,7 @@ namespace BELROBEX.WizardVirtualLan
         {
             // Registering here lets Handle receive loop-awareness changes. Delete unregisters
             // again.
-            DomainEvents.Register(this);
+            BELROBEX.Common.DomainEvents.Register(this);
 
             SetExpectedNumberOfPorts(0, -1);
         }
@@ -49,7 +49,7 @@ namespace BELROBEX.WizardVirtualLan
         public VirtualLan(INetworkElementContainer nc, string serviceName)
             : base(nc, serviceName)
         {
-            DomainEvents.Register(this);
+            BELROBEX.Common.DomainEvents.Register(this);
 
             SetExpectedNumberOfPorts(0, -1);
 
@@ -59,7 +59,7 @@ namespace BELROBEX.WizardVirtualLan
         public VirtualLan(INetworkElementContainer nc, int serviceId)
             : base(nc, serviceId)
         {
-            DomainEvents.Register(this);
+            BELROBEX.Common.DomainEvents.Register(this);
 
             VlanList = new List<VLan>();
         }
@@ -72,7 +72,7 @@ namespace BELROBEX.WizardVirtualLan
 
             // This instance is taken off the domain event list, so loop-awareness changes do not
             // reserve or release VLANs through it.
-            DomainEvents.Unregister(this);
+            BELROBEX.Common.DomainEvents.Unregister(this);
             VlanList = new List<VLan>();
         }
 
@@ -114,7 +114,7 @@ namespace BELROBEX.WizardVirtualLan
 
             // Unregistering comes last, so loop-awareness events can no longer reserve VLANs for a
             // deleted service.
-            DomainEvents.Unregister(this);
+            BELROBEX.Common.DomainEvents.Unregister(this);
         }
 
         #endregion
@@ -530,7 +530,7 @@ namespace BELROBEX.WizardVirtualLan
             foreach (VLan vlan in VlanList)
             {
                 Node node = vlan.Node;
-                Dictionary<Scenario, MethodResult> scenarios = node.LoadNode(true, new Cookie());
+                var scenarios = node.LoadNode(true, new Cookie());
                 foreach (KeyValuePair<Scenario, MethodResult> kvp in scenarios)
                 {
                     result.Add(node, kvp);
@@ -553,7 +553,7 @@ namespace BELROBEX.WizardVirtualLan
             foreach (VLan vlan in VlanList)
             {
                 Node node = vlan.Node;
-                Dictionary<Scenario, MethodResult> scenarios = node.LoadNode(true, new Cookie());
+                var scenarios = node.LoadNode(true, new Cookie());
                 foreach (KeyValuePair<Scenario, MethodResult> kvp in scenarios)
                 {
                     result.Add(node, kvp);
@@ -768,7 +768,7 @@ namespace BELROBEX.WizardVirtualLan
 
 
         #endregion monitoring
-        protected override void CopyToMeasuredElement(IElementNc copy, IElementNc element, INetworkElementContainer neContainer)
+        protected internal override void CopyToMeasuredElement(IElementNc copy, IElementNc element, INetworkElementContainer neContainer)
         {
             // The copy gets its own VLan on the matching node in neContainer, found by address,
             // with the VID and both interface table indexes carried over. Nothing is added when

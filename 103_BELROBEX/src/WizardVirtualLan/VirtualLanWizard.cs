@@ -37,7 +37,7 @@ namespace BELROBEX.WizardVirtualLan
             CommitChanges = false;
             WizardStepHandler<IVirtualLanWizardDataHandler, IVirtualLan> ret = null;
             
-            if (wizardDataHandler.VirtualLanWizardStepSelection == VirtualLanWizardDataHandler.VirtualLanWizardStep.getFreePorts)
+            if (wizardDataHandler.VirtualLanWizardStepSelection == VirtualLanWizardDataHandler.VirtualLanWizardStep.findFreePorts)
             {
                 ret = new GetFreePortsWizardStep(Owner);
             }

@@ -99,12 +99,12 @@ namespace BELROBEX.WizardVirtualLan
         public void AddAvailableExternalLan(Address externalLanAddress)
         {
             if (!AvailableExternalLans.Contains(externalLanAddress))
-                WizardData.AddInvolvedElement<Address>("AvailableExternalLans", externalLanAddress);
+                WizardData.AddInvolvedElement("AvailableExternalLans", externalLanAddress);
         }
 
         public void RemoveAvailableExternalLan(Address externalLanAddress)
         {
-            WizardData.RemoveInvolvedElement<Address>("AvailableExternalLans", externalLanAddress);
+            WizardData.RemoveInvolvedElement("AvailableExternalLans", externalLanAddress);
         }
 
         #endregion
@@ -122,12 +122,12 @@ namespace BELROBEX.WizardVirtualLan
 
         public void AddAvailableExternalLanForTagging(Address externalLanAddress)
         {
-            WizardData.AddInvolvedElement<Address>("AvailableExternalLansForTagging", externalLanAddress);
+            WizardData.AddInvolvedElement("AvailableExternalLansForTagging", externalLanAddress);
         }
 
         public void RemoveAvailableExternalLanForTagging(Address externalLanAddress)
         {
-            WizardData.RemoveInvolvedElement<Address>("AvailableExternalLansForTagging", externalLanAddress);
+            WizardData.RemoveInvolvedElement("AvailableExternalLansForTagging", externalLanAddress);
         }
 
         public Boolean IsExternalLanAvailableForTagging(Address elanAddress)
@@ -158,13 +158,13 @@ namespace BELROBEX.WizardVirtualLan
             if (!AvailableExternalLans.Contains(externalLanAddress))
                 throw new Exception(new NCMethodResult(NCErrorCode.ExternalLanIsNotAvailableForAdding, externalLanAddress).ToString());
 
-            WizardData.AddInvolvedElement<Address>("ExternalLans", externalLanAddress);
+            WizardData.AddInvolvedElement("ExternalLans", externalLanAddress);
         }
 
         public void RemoveExternalLan(Address externalLanAddress)
         {
             if (InsertedExternalLans.Contains(externalLanAddress))
-                WizardData.RemoveInvolvedElement<Address>("ExternalLans", externalLanAddress);
+                WizardData.RemoveInvolvedElement("ExternalLans", externalLanAddress);
         }
 
         public Boolean IsExternalLanlected(Address elanAddress)
@@ -191,13 +191,13 @@ namespace BELROBEX.WizardVirtualLan
         public void InsertConnectionForTagging(Address externalLanAddress)
         {
             if (!InsertedExternalLansForTagging.Contains(externalLanAddress))
-                WizardData.AddInvolvedElement<Address>("ExternalLan For Tagging", externalLanAddress);
+                WizardData.AddInvolvedElement("ExternalLan For Tagging", externalLanAddress);
         }
 
         public void RemoveExternalLanForTagging(Address externalLanAddress)
         {
             if (InsertedExternalLansForTagging.Contains(externalLanAddress))
-                WizardData.RemoveInvolvedElement<Address>("ExternalLan For Tagging", externalLanAddress);
+                WizardData.RemoveInvolvedElement("ExternalLan For Tagging", externalLanAddress);
         }
 
         public Boolean IsExternalLanlectedForTagging(Address elanAddress)
@@ -228,7 +228,7 @@ namespace BELROBEX.WizardVirtualLan
                 // The list is cleared first so the new address replaces the old one instead of
                 // being added after it.
                 WizardData.ClearInvolvedElementList("VirtualLan");
-                WizardData.AddInvolvedElement<Address>("VirtualLan", value);
+                WizardData.AddInvolvedElement("VirtualLan", value);
             }
         }
         #endregion

@@ -94,9 +94,9 @@ namespace BELROBEX.WizardVirtualLan
 					{
 						// Registration brackets only the setter, so only protocol saves caused by
 						// this change reach Handle.
-						DomainEvents.Register(this);
+						BELROBEX.Common.DomainEvents.Register(this);
 						node.LoopAware = true;
-						DomainEvents.Unregister(this);
+						BELROBEX.Common.DomainEvents.Unregister(this);
 					}
 				}
 			}

@@ -54,5 +54,27 @@ namespace BELROBEX.Tests.NetworkConfigurator
             Assert.False(result.Success);
             Assert.Contains(result.Errors, e => e.ToString().Contains("linkEndpointDoesntExist"));
         }
+        [Fact]
+        public void CreatesAVirtualLanAndListsItWithTheServices()
+        {
+            MethodResult result;
+            Address service = nc.Client.CreateVirtualLan("Office", null, null, 100, nc.Cookie, out result);
+            Assert.True(result.Success, result.ToString());
+            Assert.Contains(nc.Client.GetAllServiceBasicInfos(nc.Cookie, out result), s => s.Address.Equals(service));
+        }
+
+        /// <summary>
+        /// A virtual LAN takes only ports that carry VLANs (IVLanConnectedPort): a monitored port is
+        /// refused, and no service is left behind.
+        /// </summary>
+        [Fact]
+        public void RefusesAVirtualLanOnPortsWithoutVlans()
+        {
+            MethodResult result;
+            Address service = nc.Client.CreateVirtualLan("Plant", new[] { Port(1, 2), Port(2, 2) }, null, 200, nc.Cookie, out result);
+            Assert.False(result.Success);
+            Assert.Contains(result.Errors, e => e.ToString().Contains("portTypeNotSupported"));
+            Assert.DoesNotContain(nc.Client.GetAllServiceBasicInfos(nc.Cookie, out result), s => s.Address.Name == "Plant");
+        }
     }
 }
