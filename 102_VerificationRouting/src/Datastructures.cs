@@ -80,8 +80,8 @@ namespace VerificationRouting
 
                 // These paths rest on the current directory, not the application directory, so
                 // rules fail to compile if the process starts elsewhere.
+                // The rule classes (VerificationRouting.dll once) are built into Common.dll.
                 cp.ReferencedAssemblies.Add(Path.Combine(Directory.GetCurrentDirectory(), "Common.dll"));
-                cp.ReferencedAssemblies.Add(Path.Combine(Directory.GetCurrentDirectory(), "VerificationRouting.dll"));
                 cp.ReferencedAssemblies.Add("System.dll");
                 cp.ReferencedAssemblies.Add("System.Drawing.dll");
                 cp.ReferencedAssemblies.Add("System.Windows.Forms.dll");
