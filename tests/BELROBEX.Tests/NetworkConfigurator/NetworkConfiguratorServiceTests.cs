@@ -1,6 +1,9 @@
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using BELROBEX.Common;
 using BELROBEX.Links;
+using BELROBEX.NetworkConfigurator;
 using Xunit;
 using static BELROBEX.Tests.NetworkConfigurator.NetworkConfiguratorFixture;
 
@@ -75,6 +78,45 @@ namespace BELROBEX.Tests.NetworkConfigurator
             Assert.False(result.Success);
             Assert.Contains(result.Errors, e => e.ToString().Contains("portTypeNotSupported"));
             Assert.DoesNotContain(nc.Client.GetAllServiceBasicInfos(nc.Cookie, out result), s => s.Address.Name == "Plant");
+        }
+
+        /// <summary>
+        /// The routing verification (102): a rule file in the Rules folder is compiled when the
+        /// process makes its first verification (the cached list is cleared here to stand for that),
+        /// and its rule runs on every node after the built-in ones.
+        /// </summary>
+        [Fact]
+        public void RulesFromTheRulesFolderRunOnEveryNode()
+        {
+            var compiledRules = typeof(VerificationRouting.Verification).GetField("compiledRules", BindingFlags.NonPublic | BindingFlags.Static);
+            Directory.CreateDirectory("Rules");
+            File.WriteAllText(Path.Combine("Rules", "NodeNameRule.cs"), @"
+using BELROBEX.Common;
+using BELROBEX.NetworkConfigurator;
+public class NodeNameRule : VerificationRouting.NodeRule
+{
+    public override bool Verify(INode node, ref MethodResult mresults)
+    {
+        if (node.Name != ""NE2"") return true;
+        mresults.AddErrorCode(new VRMethodResult(VRErrorCode.NodeRuleError, node.Address, ""NE2 is not allowed""));
+        return false;
+    }
+}");
+            try
+            {
+                compiledRules.SetValue(null, null);
+                MethodResult result = MethodResult.OK;
+                nc.Configurator.PerformNetworkVerification(nc.Configurator.NodeList.Cast<IElementNc>(), ref result);
+
+                Assert.False(result.Success);
+                var error = Assert.Single(result.Errors);
+                Assert.Contains("NE2 is not allowed", error.Parameters);
+            }
+            finally
+            {
+                Directory.Delete("Rules", true);
+                compiledRules.SetValue(null, null);
+            }
         }
     }
 }
