@@ -1,0 +1,122 @@
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using BELROBEX.Common;
+using BELROBEX.Links;
+using BELROBEX.NetworkConfigurator;
+using Xunit;
+using static BELROBEX.Tests.NetworkConfigurator.NetworkConfiguratorFixture;
+
+namespace BELROBEX.Tests.NetworkConfigurator
+{
+    /// <summary>
+    /// The network configurator through its WCF service: the network it read at start, links between
+    /// its ports, and the requests it refuses.
+    /// </summary>
+    [Collection("Database")]
+    public class NetworkConfiguratorServiceTests : IClassFixture<NetworkConfiguratorFixture>
+    {
+        private readonly NetworkConfiguratorFixture nc;
+
+        public NetworkConfiguratorServiceTests(NetworkConfiguratorFixture nc)
+        {
+            this.nc = nc;
+        }
+
+        [Fact]
+        public void StartsWithTheNodesOfTheInventoryManager()
+        {
+            MethodResult result;
+            nc.Client.Ping(System.Guid.NewGuid(), out result);
+            Assert.True(result.Success, result.ToString());
+            var nodes = nc.Client.GetChildren(nc.Configurator.RootNetworkElement.GetElementAddress(), new[] { AddressType.NodeAddress }, nc.Cookie, out result);
+            Assert.True(result.Success, result.ToString());
+            Assert.Equal(new[] { "NE1", "NE2" }, nodes.Select(n => n.Name).OrderBy(n => n));
+        }
+
+        [Fact]
+        public void CreatesALinkBetweenTwoNodesAndReadsItBack()
+        {
+            MethodResult result;
+            var address = new LinkAddress(Port(1, 1), Port(2, 1));
+            nc.Client.CreateLink(address, "MonitoredLink", nc.Cookie, out result);
+            Assert.True(result.Success, result.ToString());
+
+            LinkData link = nc.Client.GetLink(address, nc.Cookie, out result);
+            Assert.True(result.Success, result.ToString());
+            Assert.Equal("MonitoredLink", link.LinkType);
+            Assert.Equal(new[] { Port(1, 1), Port(2, 1) }, new[] { link.LinkAddress.FirstEndPoint, link.LinkAddress.SecondEndPoint });
+        }
+
+        [Fact]
+        public void RefusesALinkToAnUnknownPort()
+        {
+            MethodResult result;
+            var link = nc.Client.CreateLink(new LinkAddress(Port(1, 2), Port(3, 1)), "MonitoredLink", nc.Cookie, out result);
+            Assert.Null(link);
+            Assert.False(result.Success);
+            Assert.Contains(result.Errors, e => e.ToString().Contains("linkEndpointDoesntExist"));
+        }
+        [Fact]
+        public void CreatesAVirtualLanAndListsItWithTheServices()
+        {
+            MethodResult result;
+            Address service = nc.Client.CreateVirtualLan("Office", null, null, 100, nc.Cookie, out result);
+            Assert.True(result.Success, result.ToString());
+            Assert.Contains(nc.Client.GetAllServiceBasicInfos(nc.Cookie, out result), s => s.Address.Equals(service));
+        }
+
+        /// <summary>
+        /// A virtual LAN takes only ports that carry VLANs (IVLanConnectedPort): a monitored port is
+        /// refused, and no service is left behind.
+        /// </summary>
+        [Fact]
+        public void RefusesAVirtualLanOnPortsWithoutVlans()
+        {
+            MethodResult result;
+            Address service = nc.Client.CreateVirtualLan("Plant", new[] { Port(1, 2), Port(2, 2) }, null, 200, nc.Cookie, out result);
+            Assert.False(result.Success);
+            Assert.Contains(result.Errors, e => e.ToString().Contains("portTypeNotSupported"));
+            Assert.DoesNotContain(nc.Client.GetAllServiceBasicInfos(nc.Cookie, out result), s => s.Address.Name == "Plant");
+        }
+
+        /// <summary>
+        /// The routing verification (102): a rule file in the Rules folder is compiled when the
+        /// process makes its first verification (the cached list is cleared here to stand for that),
+        /// and its rule runs on every node after the built-in ones.
+        /// </summary>
+        [Fact]
+        public void RulesFromTheRulesFolderRunOnEveryNode()
+        {
+            var compiledRules = typeof(VerificationRouting.Verification).GetField("compiledRules", BindingFlags.NonPublic | BindingFlags.Static);
+            Directory.CreateDirectory("Rules");
+            File.WriteAllText(Path.Combine("Rules", "NodeNameRule.cs"), @"
+using BELROBEX.Common;
+using BELROBEX.NetworkConfigurator;
+public class NodeNameRule : VerificationRouting.NodeRule
+{
+    public override bool Verify(INode node, ref MethodResult mresults)
+    {
+        if (node.Name != ""NE2"") return true;
+        mresults.AddErrorCode(new VRMethodResult(VRErrorCode.NodeRuleError, node.Address, ""NE2 is not allowed""));
+        return false;
+    }
+}");
+            try
+            {
+                compiledRules.SetValue(null, null);
+                MethodResult result = MethodResult.OK;
+                nc.Configurator.PerformNetworkVerification(nc.Configurator.NodeList.Cast<IElementNc>(), ref result);
+
+                Assert.False(result.Success);
+                var error = Assert.Single(result.Errors);
+                Assert.Contains("NE2 is not allowed", error.Parameters);
+            }
+            finally
+            {
+                Directory.Delete("Rules", true);
+                compiledRules.SetValue(null, null);
+            }
+        }
+    }
+}
