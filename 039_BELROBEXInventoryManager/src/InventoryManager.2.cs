@@ -5,10 +5,7 @@ using System.Linq;
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
 using BELROBEX.Common.Util;
-using BELROBEX.IConfigurationDatabaseAccess;
 using BELROBEX.SNMP;
-using BELROBEX.FeatureToggles.Common;
-using BELROBEX.FTPUpgrade;
 using BELROBEX.UserFeedback;
 using BELROBEX.InventoryManager.Download;
 

@@ -10,15 +10,12 @@ using System.Net;
 using System.Text.RegularExpressions;
 using BELROBEX.Common;
 using BELROBEX.Common.AppSettings;
-using BELROBEX.Common.Configuration;
 using BELROBEX.Common.Model;
 using System.Diagnostics;
 using BELROBEX.Common.Util;
-using BELROBEX.IWCF.Server;
 using ErrorCode = BELROBEX.Common.ErrorCode;
 using Cookie = BELROBEX.Common.Cookie;
 using BELROBEX.InventoryManager.Download;
-using BELROBEX.Common.DataAccess;
 
 namespace BELROBEX.InventoryManager
 {

@@ -5,11 +5,9 @@ using System.Text;
 using System.Diagnostics;
 using BELROBEX.Common;
 using BELROBEX.ConfigurationDatabaseAccess;
-using BELROBEX.Common.Elements;
 using BELROBEX.Common.Model;
 using BELROBEX.Common.Util;
 using BELROBEX.SNMP;
-using BELROBEX.Common.CommonAlarmServerInterfaces;
 
 namespace BELROBEX.InventoryManager
 {

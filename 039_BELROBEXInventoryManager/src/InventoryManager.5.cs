@@ -3,32 +3,10 @@ using System.Collections.Generic;
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
-using AutomaticOnlineUpgradeUtil;
 using BELROBEX.Common;
-using BELROBEX.IReleaseData;
-using BELROBEX.IReleaseData.IM;
-using BELROBEX.TxCare;
 using BELROBEX.SNMP;
-using BELROBEX.Model;
-using BELROBEX.CommonDAOs;
-using BELROBEX.IConfigurationDatabaseAccess;
-using BELROBEX.IDataAccessLayer;
-using BELROBEX.IDataAccessLayer.Base;
-using BELROBEX.IDataAccessLayer.DAO;
-using BELROBEX.IDataAccessLayer.Enums;
-using BELROBEX.IDataAccessLayer.Repository;
-using BELROBEX.IM.DataAccessLayer.DAO;
-using BELROBEX.IM.ObjectModel;
-using BELROBEX.InventoryManager.IM.DeviceHandler;
-using BELROBEX.InventoryManager.Queries;
 using BELROBEX.IWCF;
 using Microsoft.Practices.Unity;
-using BELROBEX.FeatureToggles;
-using BELROBEXFeatureToggles.Enums;
-using ActionResult = BELROBEX.TxCare.ActionResult;
-using ConnectionState = BELROBEX.TxCare.ConnectionState;
-using DirectoryInfo = BELROBEX.SNMP.DirectoryInfo;
-using FileInfo = BELROBEX.SNMP.FileInfo;
 
 namespace BELROBEX.InventoryManager
 {

@@ -4,17 +4,11 @@ using System.Linq;
 using System.Net;
 using System.Threading;
 using System.Threading.Tasks;
-using BELROBEX.AlarmHandling;
 using BELROBEX.Common;
 using BELROBEX.Common.Extensions;
 using BELROBEX.Common.Model;
-using BELROBEX.Common.NetworkDataAccess;
 using BELROBEX.Common.Util;
-using BELROBEX.Constants.ErrorCode.IM;
-using BELROBEX.Constants.InformationModel;
-using BELROBEX.Constants.InformationModel.PropertyValues;
 using BELROBEX.IocContainer;
-using BELROBEX.ModelNotification;
 using BELROBEX.SNMP;
 
 namespace BELROBEX.InventoryManager

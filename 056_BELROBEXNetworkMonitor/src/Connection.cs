@@ -4,7 +4,6 @@ using BELROBEX.Common;
 using BELROBEX.Common.Model;
 using BELROBEX.Common.Util;
 using BELROBEX.ElementManager;
-using BELROBEX.ElementManager.Component;
 using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
 using BELROBEX.NetworkConfigurator.ServiceWizard;

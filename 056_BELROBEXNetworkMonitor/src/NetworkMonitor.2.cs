@@ -171,7 +171,7 @@ namespace BELROBEX.NetworkMonitor
         /// Loads groups from the configuration database. The provider turns stored addresses into
         /// element instances.
         /// </summary>
-        void Init(AppSettings.IAppSettings appSettings,GroupElementProvider groupElementProvider,  out MethodResult result); // init from configuration database
+        void Init(Common.AppSettings.IAppSettings appSettings,GroupElementProvider groupElementProvider,  out MethodResult result); // init from configuration database
 
         void CreateGroup(string groupName, Address owningGroupAddress, List<Address> elements, out MethodResult result);
 

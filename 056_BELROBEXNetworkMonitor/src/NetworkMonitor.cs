@@ -7,7 +7,6 @@ using System.Collections.Concurrent;
 using System.ComponentModel;
 using System.Diagnostics;
 using Devart.Data.Linq.Monitoring;
-using Microsoft.Practices.ObjectBuilder2;
 using BELROBEX;
 using BELROBEX.Common;
 using BELROBEX.Common.AppSettings;
@@ -15,9 +14,7 @@ using BELROBEX.Common.Model;
 using BELROBEX.Common.Util;
 using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.ElementManager;
-using BELROBEX.ErrorCodes;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
-using TraceListener = BELROBEX.Common.TraceListener;
 using BELROBEX.IocContainer;
 using Quavanex.Linq;
 using BELROBEX.Common.Extensions;
@@ -2172,6 +2169,30 @@ namespace BELROBEX.NetworkMonitor
 
             stopwatch.Stop();
             Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "GetAllLinks finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
+
+            return retVal;
+        }
+
+        public override LinkData GetLink(LinkAddress address, Cookie cookie, out MethodResult result)
+        {
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "GetLink({0})", address);
+            Stopwatch stopwatch = Stopwatch.StartNew();
+
+            result = MethodResult.OK;
+
+            LinkData retVal = null;
+            try
+            {
+                ILink link = LinkManager.FindLink(address, ref result);
+                retVal = link == null ? null : link.LinkData;
+            }
+            catch (Exception ex)
+            {
+                result.AddErrorCode(new NMMethodResult(NMErrorCode.unknownException, ex.ToString()));
+            }
+
+            stopwatch.Stop();
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "GetLink finished : result = {0} (time in method: {1})", result, stopwatch.ElapsedMilliseconds);
 
             return retVal;
         }

@@ -3,16 +3,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BELROBEX.Common;
-using BELROBEX.Common.CommunicationInterfaces;
 using BELROBEX.Common.Model;
-using BELROBEX.Common.States;
 using BELROBEX.Common.Util;
 using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
-using BELROBEX.Common.Util.Interfaces;
 using BELROBEX.IocContainer;
 #endregion
 

@@ -3,7 +3,6 @@ using BELROBEX.Common;
 
 using System.Threading;
 using BELROBEX.InventoryManager.Download;
-using BELROBEX.Transaction;
 
 namespace BELROBEX
 {

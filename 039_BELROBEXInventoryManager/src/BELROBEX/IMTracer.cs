@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using BELROBEX.Common;
 using System.Text;
-using BELROBEX.IwcfInterface;
 
 namespace BELROBEX
 {

@@ -1,6 +1,4 @@
 using BELROBEX.Common;
-using BELROBEX.Transaction;
-using FeatureToggles;
 using BELROBEX.InventoryManager.Download;
 
 namespace BELROBEX

@@ -2,7 +2,6 @@
 
 using System.Collections.Generic;
 using BELROBEX.Common;
-using BELROBEX.Common.CommunicationInterfaces;
 using BELROBEX.Common.Util;
 using BELROBEX.IocContainer;
 using BELROBEX.NetworkConfigurator.Protocol;
