@@ -6,7 +6,7 @@ using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.ConfigurationDatabaseAccess.AppSettings;
 using BELROBEX.IocContainer;
 
-namespace BELROBEX.NetworkMonitor
+namespace BELROBEX.OmsProxy
 {
     public class DefaultBindings : ContainerBindings
     {
