@@ -15,7 +15,12 @@ namespace BELROBEX.ElementManager
             InService,
             OutOfServiceMinor,
             OutOfServiceMajor,
-            OutOfServiceCritical
+            OutOfServiceCritical,
+            // The alarm states the network monitor's group state calculator ranks.
+            Alarms,
+            AcknowledgedAlarms,
+            Warnings,
+            AcknowledgedWarnings
         }
 
         public override PropertyType GetPropertyType()

@@ -14,7 +14,12 @@ namespace BELROBEX.ElementManager
             Offline,
             Unreachable,
             Measuring,
-            Reachable
+            Reachable,
+            // The network monitor's: an element without a connection state, and the states its
+            // group state calculator ranks.
+            NotMonitored,
+            Warning,
+            Error
         }
 
         public override PropertyType GetPropertyType()

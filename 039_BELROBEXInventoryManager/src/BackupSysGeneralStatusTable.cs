@@ -11,7 +11,7 @@ namespace BELROBEX.InventoryManager
         public static string Oid
         {
             // Backup-side general status table, under ".6.2" instead of ".6.1".
-            get { return DEFINES.OTN_SYSTEM_OID + ".6.2.5.5.1"; }
+            get { return DEFINES.SYSTEM_OID + ".6.2.5.5.1"; }
         }
     }
 }

@@ -7,7 +7,7 @@ namespace BELROBEX.InventoryManager
         public static string Oid
         {
             // Backup-side copy of the voltage monitor table under the ".6.2" branch.
-            get { return DEFINES.OTN_SYSTEM_OID + ".6.2.10.1.1.2"; }
+            get { return DEFINES.SYSTEM_OID + ".6.2.10.1.1.2"; }
         }
     }
 }

@@ -208,7 +208,7 @@ namespace BELROBEX.InventoryManager
 
         IMNotificationHandlerStateChanges NotificationHandlerStateChanges { get; set; }
         void UpdateAlarmState();
-        AlarmStateProperty.Values GetAlarmSeverity();
+        ElementManager.AlarmStateProperty.Values GetAlarmSeverity();
         void InvalidateCachedPropertyValues(bool applyToChildren);
     }
 

@@ -13,7 +13,7 @@ namespace BELROBEX.InventoryManager
         /// </summary>
         public static string Oid
         {
-            get { return DEFINES.OTN_SYSTEM_OID + ".6.1.16.1.1"; }
+            get { return DEFINES.SYSTEM_OID + ".6.1.16.1.1"; }
         }
     }
 }

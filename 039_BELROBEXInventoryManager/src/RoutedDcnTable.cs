@@ -11,7 +11,7 @@ namespace BELROBEX.InventoryManager
         public static string Oid
         {
             // Prefix for the routed DCN port settings columns.
-            get { return DEFINES.OTN_SYSTEM_OID + ".6.1.17.1.1"; }
+            get { return DEFINES.SYSTEM_OID + ".6.1.17.1.1"; }
         }
     }
 }

@@ -11,7 +11,7 @@ namespace BELROBEX.InventoryManager
         public static string Oid
         {
             // Primary-side general status table.
-            get { return DEFINES.OTN_SYSTEM_OID + ".6.1.5.5.1"; }
+            get { return DEFINES.SYSTEM_OID + ".6.1.5.5.1"; }
         }
     }
 }

@@ -8,7 +8,7 @@ namespace BELROBEX.InventoryManager
         {
             // Primary-side voltage monitor table; the backup table differs only in the ".6.2"
             // branch.
-            get { return DEFINES.OTN_SYSTEM_OID + ".6.1.10.1.1.2"; }
+            get { return DEFINES.SYSTEM_OID + ".6.1.10.1.1.2"; }
         }
     }
 }

@@ -16,14 +16,14 @@ namespace BELROBEX.NetworkMonitor
             if (elements.Count == 0)
             {
                 // An empty group counts as failed, not ok.
-                return ConnectionState.Values.Failure;
+                return ConnectionState.Values.Unreachable;
             }
             // Order is severity, lowest first: Error outranks Measuring, which outranks Failure.
             List<ConnectionState.Values> connectionStates = new List<ConnectionState.Values>
             {
-                ConnectionState.Values.Ok,
+                ConnectionState.Values.Reachable,
                 ConnectionState.Values.Warning,
-                ConnectionState.Values.Failure,
+                ConnectionState.Values.Unreachable,
                 ConnectionState.Values.Measuring,
                 ConnectionState.Values.Error
             };
@@ -61,7 +61,7 @@ namespace BELROBEX.NetworkMonitor
             // above Ok; e.g. members Alarms and Warnings give Warnings.
             List<AlarmStateProperty.Values> alarmStates = new List<AlarmStateProperty.Values>
             {
-                AlarmStateProperty.Values.Ok,
+                AlarmStateProperty.Values.InService,
                 AlarmStateProperty.Values.Alarms,
                 AlarmStateProperty.Values.AcknowledgedAlarms,
                 AlarmStateProperty.Values.Warnings,

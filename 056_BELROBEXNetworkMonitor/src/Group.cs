@@ -97,10 +97,10 @@ namespace BELROBEX.NetworkMonitor
             // Each property is added before its setter runs, because the setters do nothing when
             // the property is missing.
             AddProperty(new Information<int>(this, new ConnectionState(), new ConnectionStatePropertyValueNM<int>()));
-            SetConnectionState(ConnectionState.Values.Disconnected);
+            SetConnectionState(ConnectionState.Values.Offline);
 
             AddProperty(new Information<int>(this, new AlarmStateProperty(), new AlarmStatePropertyValueNM<int>()));
-            SetAlarmState(AlarmStateProperty.Values.OK);
+            SetAlarmState(AlarmStateProperty.Values.InService);
 
         }
 
@@ -306,7 +306,7 @@ namespace BELROBEX.NetworkMonitor
             var connectionState = GetProperty(typeof(ConnectionState).Name) as Information<int>;
             // Without the property, a group reports Disconnected; the alarm getter likewise
             // reports OK.
-            if (connectionState == null) return ConnectionState.Values.Disconnected;
+            if (connectionState == null) return ConnectionState.Values.Offline;
             return (ConnectionState.Values)connectionState.Value;
         }
 
@@ -331,7 +331,7 @@ namespace BELROBEX.NetworkMonitor
         public AlarmStateProperty.Values GetAlarmState()
         {
             var alarmState = GetProperty(typeof(AlarmStateProperty).Name) as Information<int>;
-            if (alarmState == null) return AlarmStateProperty.Values.OK;
+            if (alarmState == null) return AlarmStateProperty.Values.InService;
             return (AlarmStateProperty.Values)alarmState.Value;
         }
 

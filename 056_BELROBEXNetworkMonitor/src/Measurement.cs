@@ -538,7 +538,7 @@ namespace BELROBEX.NetworkMonitor
                 allNodesOnline = true;
                 foreach (var node in MonitoredNodes)
                 {
-                    if (node.GetConnectionState() == ConnectionState.Values.Connected)
+                    if (node.GetConnectionState() == ConnectionState.Values.Measuring)
                     {
                         allNodesOnline = false;
                         break;
@@ -563,7 +563,7 @@ namespace BELROBEX.NetworkMonitor
                 bool? rebootResult = false;
                 foreach (var node in MonitoredNodes)
                 {
-                    if (node.GetConnectionState() == ConnectionState.Values.Online)
+                    if (node.GetConnectionState() == ConnectionState.Values.Reachable)
                     {
                         TimeSpan uptime = node.GetUptime(ref result);
                         if (result.Success)

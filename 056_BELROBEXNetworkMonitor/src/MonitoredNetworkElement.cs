@@ -89,7 +89,7 @@ namespace BELROBEX.NetworkMonitor
         public AlarmStateProperty.Values GetAlarmState()
         {
             var state = this.GetProperty(typeof(AlarmStateProperty).Name) as Information<int>;
-            return state == null ? AlarmStateProperty.Values.NotMonitored : (AlarmStateProperty.Values)state.Value;
+            return state == null ? AlarmStateProperty.Values.Unknown : (AlarmStateProperty.Values)state.Value;
         }
 
         protected virtual void SetAlarmState(AlarmStateProperty.Values alarmState)

@@ -5,7 +5,7 @@ namespace BELROBEX
         /// <summary>
         /// Feature toggle that is off unless it is enabled explicitly.
         /// </summary>
-        public class FreeReservedDcnRange : BELROBEX.ElmenoFeatureToggles.ElmenoFeatureToggle
+        public class FreeReservedDcnRange : BELROBEX.TxcareFeatureToggles.TxcareFeatureToggle
         {
             protected override bool EnabledByDefault
             {

@@ -1,0 +1,104 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+
+namespace BELROBEX.InventoryManager
+{
+    /// <summary>
+    /// An IPv4 address with its subnet mask ("a.b.c.d/n"): the subnet arithmetic of the deployment
+    /// ranges and of this machine's network interfaces.
+    /// </summary>
+    public class MaskedIpAddress
+    {
+        public MaskedIpAddress(IPAddress address, IPAddress mask)
+        {
+            Address = address;
+            Mask = mask;
+        }
+
+        /// <summary>
+        /// From "a.b.c.d/n"; throws FormatException on any other text.
+        /// </summary>
+        public MaskedIpAddress(string addressWithPrefix)
+        {
+            var parts = addressWithPrefix.Split('/');
+            if (parts.Length != 2) throw new FormatException(addressWithPrefix);
+            Address = IPAddress.Parse(parts[0]);
+            Mask = IpAddressMasks.FromCidr(int.Parse(parts[1]));
+        }
+
+        public IPAddress Address { get; private set; }
+
+        public IPAddress Mask { get; private set; }
+
+        public IPAddress GetNetworkAddress()
+        {
+            return IpAddressMasks.ToAddress(IpAddressMasks.ToUInt(Address) & IpAddressMasks.ToUInt(Mask));
+        }
+
+        /// <summary>
+        /// True when the two subnets share an address, that is when one contains the other.
+        /// </summary>
+        public bool IntersectsSubnet(MaskedIpAddress other)
+        {
+            uint widerMask = IpAddressMasks.ToUInt(Mask) & IpAddressMasks.ToUInt(other.Mask);
+            return (IpAddressMasks.ToUInt(Address) & widerMask) == (IpAddressMasks.ToUInt(other.Address) & widerMask);
+        }
+
+        /// <summary>
+        /// The number of host addresses, without the network and broadcast address.
+        /// </summary>
+        public long UseableHosts()
+        {
+            return Math.Max(0L, (1L << (32 - Mask.GetCidr())) - 2);
+        }
+
+        /// <summary>
+        /// The host addresses of the subnet in ascending order.
+        /// </summary>
+        public IEnumerable<IPAddress> GetUsableIpRange()
+        {
+            uint network = IpAddressMasks.ToUInt(GetNetworkAddress());
+            return Enumerable.Range(1, (int)UseableHosts()).Select(i => IpAddressMasks.ToAddress(network + (uint)i));
+        }
+
+        public override string ToString()
+        {
+            return $"{Address}/{Mask.GetCidr()}";
+        }
+    }
+
+    public static class IpAddressMasks
+    {
+        /// <summary>
+        /// The prefix length of a subnet mask: its number of leading one bits.
+        /// </summary>
+        public static int GetCidr(this IPAddress mask)
+        {
+            uint bits = ToUInt(mask);
+            int cidr = 0;
+            while (cidr < 32 && (bits & (0x80000000u >> cidr)) != 0)
+            {
+                cidr++;
+            }
+            return cidr;
+        }
+
+        internal static IPAddress FromCidr(int cidr)
+        {
+            return ToAddress(cidr == 0 ? 0u : 0xFFFFFFFFu << (32 - cidr));
+        }
+
+        internal static uint ToUInt(IPAddress address)
+        {
+            byte[] bytes = address.GetAddressBytes();
+            return ((uint)bytes[0] << 24) | ((uint)bytes[1] << 16) | ((uint)bytes[2] << 8) | bytes[3];
+        }
+
+        internal static IPAddress ToAddress(uint value)
+        {
+            return new IPAddress(new[] { (byte)(value >> 24), (byte)(value >> 16), (byte)(value >> 8), (byte)value });
+        }
+    }
+}
