@@ -24,7 +24,7 @@ namespace BELROBEX.NetworkMonitor
             AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(CurrentDomain_UnhandledException);
 
             var sw = Stopwatch.StartNew();
-            AppCommon.Initialize(initializeDB: true);
+            AppCommon.Initialize(true);
             new ConsoleCtrl().ControlEvent += InputHandler;
             int id = 7;
             if (args.Length > 0 && !String.IsNullOrEmpty(args[0]))
