@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 using ProtoBuf;
 
@@ -25,6 +26,17 @@ namespace BELROBEX.Common
             SecondEndPoint = secondEndPoint;
         }
 
+        /// <summary>
+        /// A stored link between two end points: id is its database id, componentId (the Number)
+        /// the component that owns it.
+        /// </summary>
+        public LinkAddress(Address firstEndPoint, Address secondEndPoint, int id, int componentId)
+            : base(null, id, null, componentId, AddressType.LinkAddress, AddressSubtypes.Unknown)
+        {
+            FirstEndPoint = firstEndPoint;
+            SecondEndPoint = secondEndPoint;
+        }
+
         public LinkAddress(string linkName)
             : base(null, -1, linkName, -1, AddressType.LinkAddress, AddressSubtypes.Unknown)
         {
@@ -39,6 +51,11 @@ namespace BELROBEX.Common
         public Address SecondEndPoint { get; set; }
 
         public bool HasEndPoints => FirstEndPoint != null && SecondEndPoint != null;
+
+        /// <summary>
+        /// The addresses of the nodes of the two end points; none for a link known by name.
+        /// </summary>
+        public IEnumerable<Address> Nodes => HasEndPoints ? new[] { FirstEndPoint.NodeAddress, SecondEndPoint.NodeAddress } : new Address[0];
 
         public override string ToString()
         {

@@ -25,7 +25,7 @@ namespace BELROBEX.InventoryManager
             var parts = addressWithPrefix.Split('/');
             if (parts.Length != 2) throw new FormatException(addressWithPrefix);
             Address = IPAddress.Parse(parts[0]);
-            Mask = IpAddressMasks.FromCidr(int.Parse(parts[1]));
+            Mask = IpAddressExtensions.FromCidr(int.Parse(parts[1]));
         }
 
         public IPAddress Address { get; private set; }
@@ -34,7 +34,7 @@ namespace BELROBEX.InventoryManager
 
         public IPAddress GetNetworkAddress()
         {
-            return IpAddressMasks.ToAddress(IpAddressMasks.ToUInt(Address) & IpAddressMasks.ToUInt(Mask));
+            return IpAddressExtensions.ToAddress(IpAddressExtensions.ToUInt(Address) & IpAddressExtensions.ToUInt(Mask));
         }
 
         /// <summary>
@@ -42,8 +42,8 @@ namespace BELROBEX.InventoryManager
         /// </summary>
         public bool IntersectsSubnet(MaskedIpAddress other)
         {
-            uint widerMask = IpAddressMasks.ToUInt(Mask) & IpAddressMasks.ToUInt(other.Mask);
-            return (IpAddressMasks.ToUInt(Address) & widerMask) == (IpAddressMasks.ToUInt(other.Address) & widerMask);
+            uint widerMask = IpAddressExtensions.ToUInt(Mask) & IpAddressExtensions.ToUInt(other.Mask);
+            return (IpAddressExtensions.ToUInt(Address) & widerMask) == (IpAddressExtensions.ToUInt(other.Address) & widerMask);
         }
 
         /// <summary>
@@ -59,8 +59,8 @@ namespace BELROBEX.InventoryManager
         /// </summary>
         public IEnumerable<IPAddress> GetUsableIpRange()
         {
-            uint network = IpAddressMasks.ToUInt(GetNetworkAddress());
-            return Enumerable.Range(1, (int)UseableHosts()).Select(i => IpAddressMasks.ToAddress(network + (uint)i));
+            uint network = IpAddressExtensions.ToUInt(GetNetworkAddress());
+            return Enumerable.Range(1, (int)UseableHosts()).Select(i => IpAddressExtensions.ToAddress(network + (uint)i));
         }
 
         public override string ToString()
@@ -69,8 +69,25 @@ namespace BELROBEX.InventoryManager
         }
     }
 
-    public static class IpAddressMasks
+    public static class IpAddressExtensions
     {
+        /// <summary>
+        /// The address as an unsigned number in network order, so addresses compare in order.
+        /// </summary>
+        public static uint ToInt(this IPAddress address)
+        {
+            return ToUInt(address);
+        }
+
+        /// <summary>
+        /// True when the address lies in the subnet.
+        /// </summary>
+        public static bool IsInSameSubnet(MaskedIpAddress subnet, IPAddress address)
+        {
+            uint mask = ToUInt(subnet.Mask);
+            return (ToUInt(subnet.Address) & mask) == (ToUInt(address) & mask);
+        }
+
         /// <summary>
         /// The prefix length of a subnet mask: its number of leading one bits.
         /// </summary>

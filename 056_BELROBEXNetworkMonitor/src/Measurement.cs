@@ -219,7 +219,7 @@ namespace BELROBEX.NetworkMonitor
                     // Dispose managed resources
                 }
                 // Unregister from DomainEvents
-                DomainEvents.Unregister(this);
+                Common.DomainEvents.Unregister(this);
                 IsDisposed = true;
             }
         }
@@ -274,7 +274,7 @@ namespace BELROBEX.NetworkMonitor
         /// </summary>
         public void InvalidateMeasurement(string reason = "unknown reason")
         {
-            Logging.Write(KnownTracer.NetworkMonitor, KnownTracingLevels.Debug, "Invalidating measurement {0} (type: {1}); Reason: {2}", Name, GetType().Name, reason);
+            Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "Invalidating measurement {0} (type: {1}); Reason: {2}", Name, GetType().Name, reason);
             State = StateInvalid;
         }
 
@@ -449,7 +449,7 @@ namespace BELROBEX.NetworkMonitor
                             }
                             else
                             {
-                                Logging.Write(KnownTracer.NetworkMonitor, KnownTracingLevels.Error, "Measurement {0} updating failed {1}", Name, result);
+                                Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Error, "Measurement {0} updating failed {1}", Name, result);
                                 State.GoToConnectionLost(ref result);
                             }
                         }
@@ -483,11 +483,11 @@ namespace BELROBEX.NetworkMonitor
             catch (ThreadAbortException)
             {
                 // An aborted thread leaves the state unchanged.
-                Logging.Write(KnownTracer.NetworkMonitor, KnownTracingLevels.Error, "Measurement {0} thread stopped.", Name);
+                Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Error, "Measurement {0} thread stopped.", Name);
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.NetworkMonitor, KnownTracingLevels.Error, "Measurement thread {0} stopped with exception: {1}", Name, ex.ToString());
+                Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Error, "Measurement thread {0} stopped with exception: {1}", Name, ex.ToString());
 
                 State.GoToFailed(ref result);
             }

@@ -50,7 +50,7 @@ namespace BELROBEX.NetworkMonitor
             {
                 // A constructor exception is logged here and reported through the same error code
                 // as a missing type.
-                Logging.Write(KnownTracer.NetworkMonitor, KnownTracingLevels.Error, "CreateMeasurement failed " + ex);
+                Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Error, "CreateMeasurement failed " + ex);
             }
 
             result.AddErrorCode(new NMMethodResult(NMErrorCode.createMeasurementFailed, param.Summary.Type, name));
@@ -85,7 +85,7 @@ namespace BELROBEX.NetworkMonitor
             }
             catch (Exception ex)
             {
-                Logging.Write(KnownTracer.NetworkMonitor, KnownTracingLevels.Error, "CreateMeasurement failed " + ex);
+                Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Error, "CreateMeasurement failed " + ex);
             }
 
             result.AddErrorCode(new NMMethodResult(NMErrorCode.createMeasurementFailed, measurementType, name));

@@ -8,6 +8,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using Devart.Data.Linq.Monitoring;
 using BELROBEX;
+using Microsoft.Practices.ObjectBuilder2;
 using BELROBEX.Common;
 using BELROBEX.Common.AppSettings;
 using BELROBEX.Common.Model;
@@ -793,7 +794,7 @@ namespace BELROBEX.NetworkMonitor
                     Service service = serviceFactory.CreateService(handler.ServiceType, handler.CreatedService, ref result);
                     if (result.Success)
                     {
-                        service.Initialize(wizardData, monitoringProperties);
+                        service.Initialize(wizardData, monitoringProperties as NetworkConfigurator.Service.ServiceMonitoringData);
                         services.Add(handler.CreatedService.Id, service);
 
                         service.UpdateAlarmState();
@@ -902,7 +903,7 @@ namespace BELROBEX.NetworkMonitor
 
                     if (serviceToModify != null)
                     {
-                        serviceToModify.Initialize(wizardData, monitoringProperties);
+                        serviceToModify.Initialize(wizardData, monitoringProperties as NetworkConfigurator.Service.ServiceMonitoringData);
                         serviceToModify.UpdateLocalAlarmSeverity();
                     }
                     // Ignore address errors
@@ -969,7 +970,7 @@ namespace BELROBEX.NetworkMonitor
             {
                 if (cookie.IsTrusted)
                 {
-                    var connectionWizardDataHandler = new ConnectionWizardDataHandler(wizardData as ConnectionWizardData);
+                    var connectionWizardDataHandler = new ConnectionWizardDataHandler(wizardData as NetworkConfigurator.ConnectionWizardData);
                     Connection connection = new Connection(connectionWizardDataHandler.XTRANConnection);
 
                     //add connection ports
@@ -1008,7 +1009,7 @@ namespace BELROBEX.NetworkMonitor
                     if (result.Success)
                     {
                         connection.Initialize(wizardData);
-                        connection.AddNodesInit(monitoringProperties);
+                        connection.AddNodesInit(monitoringProperties as NetworkConfigurator.Connection.Xtran.ConnectionMonitoringData);
                         connections.Add(connectionWizardDataHandler.XTRANConnection.Id, connection);
                         // Check/set connection state
                         connection.UpdateAlarmState();
@@ -1045,7 +1046,7 @@ namespace BELROBEX.NetworkMonitor
                     if (connection != null)
                     {
                         int numNodes = connection.Nodes.Count;
-                        var connectionWizardDataHandler = new ConnectionWizardDataHandler(wizardData as ConnectionWizardData);
+                        var connectionWizardDataHandler = new ConnectionWizardDataHandler(wizardData as NetworkConfigurator.ConnectionWizardData);
 
                         // Its an xtran connection -> handle ports
                         //   2 BLDs in P2P connection, OR 2 ports (1 in LC, 1 in LC) in E-LAN connection
@@ -1087,7 +1088,7 @@ namespace BELROBEX.NetworkMonitor
                         connection.Initialize(wizardData);
                         // Add nodes to connection and register addition/removal of nodes and push wanted/required monitoring events to the EMs to get a complete
                         // picture of the connections created/modified history.
-                        connection.AddNodesInit(monitoringProperties);
+                        connection.AddNodesInit(monitoringProperties as NetworkConfigurator.Connection.Xtran.ConnectionMonitoringData);
 
                         // Get (potentially) updated number of measurement nodes
                         int modifiedNumNodes = connection.Nodes.Count;
@@ -1095,23 +1096,23 @@ namespace BELROBEX.NetworkMonitor
                         if (numNodes > modifiedNumNodes)
                         {
                             // Raise connection modified event
-                            DomainEvents.Raise(new ConnectionModifiedDomainEvent() { ModifiedConnection = connection, ModificationType = ConnectionModificationType.NODE_REMOVED});
+                            Common.DomainEvents.Raise(new ConnectionModifiedDomainEvent() { ModifiedConnection = connection, ModificationType = ConnectionModificationType.DropNode});
 
                             // Raise update events for all services to update their alarm state on the log server and the gui
                             foreach (var service in connection.Services)
                             {
-                                DomainEvents.Raise(new ServiceModifiedDomainEvent() { ModifiedService = service, ModificationType = ServiceModificationType.DropNode });
+                                Common.DomainEvents.Raise(new ServiceModifiedDomainEvent() { ModifiedService = service, ModificationType = ServiceModificationType.DropNode });
                             }
                         }
                         else if (numNodes < modifiedNumNodes)
                         {
                             // Raise connection modified event
-                            DomainEvents.Raise(new ConnectionModifiedDomainEvent() { ModifiedConnection = connection, ModificationType = ConnectionModificationType.NODE_ADDED });
+                            Common.DomainEvents.Raise(new ConnectionModifiedDomainEvent() { ModifiedConnection = connection, ModificationType = ConnectionModificationType.InsertNode });
 
                             // Raise update events for all services to update their alarm state on the log server and the gui
                             foreach (var service in connection.Services)
                             {
-                                DomainEvents.Raise(new ServiceModifiedDomainEvent() { ModifiedService = service, ModificationType = ServiceModificationType.InsertNode });
+                                Common.DomainEvents.Raise(new ServiceModifiedDomainEvent() { ModifiedService = service, ModificationType = ServiceModificationType.InsertNode });
                             }
                         }
                     }
@@ -2334,7 +2335,7 @@ namespace BELROBEX.NetworkMonitor
 
             if (!pingResult.Success)
             {
-                if (pingResult.Contains(WCFErrorDomain.ERROR_DOMAIN, (int)WCFErrorCode.callbackFailed))
+                if (pingResult.Contains(ErrorCode.ErrorDomain.Wcf, (int)WCFErrorCode.callbackFailed))
                 {
                     Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Error, "Callback {0} => NM failed", serverName);
                 }
@@ -2714,7 +2715,7 @@ namespace BELROBEX.NetworkMonitor
                     BELROBEX.NetworkMonitor.Protocol.IProtocol protocol = protocolFactory.CreateProtocol(handler.ProtocolType, handler.CreatedProtocolAddress, ref result);
                     if (result.Success)
                     {
-                        protocol.Initialize(wizardData, monitoringProperties);
+                        protocol.Initialize(wizardData as NetworkConfigurator.Protocol.ProtocolWizardData, monitoringProperties as NetworkConfigurator.Protocol.ProtocolMonitoringData);
                         protocols.Add(handler.CreatedProtocolAddress.Id, protocol);
 
                         protocol.UpdateAlarmState();
@@ -2800,7 +2801,7 @@ namespace BELROBEX.NetworkMonitor
 
                     if (protocol != null)
                     {
-                        protocol.Initialize(wizardData, monitoringProperties);
+                        protocol.Initialize(wizardData as NetworkConfigurator.Protocol.ProtocolWizardData, monitoringProperties as NetworkConfigurator.Protocol.ProtocolMonitoringData);
                     }
                     // Ignore address errors
                     else if (result.Contains((int)NMErrorCode.protocolNotFound))

@@ -101,7 +101,7 @@ namespace BELROBEX.NetworkMonitor
                     // AlarmNotFound counts as cleared so local state cannot stay stuck on an alarm
                     // the server no longer holds.
                     if (result.Success ||
-                        result.Contains(Alarms.ErrorCodes.ExpectedError.AlarmNotFound))
+                        result.Contains(ErrorCode.ErrorDomain.AlarmServer, (int)AlarmErrorCode.alarmNotFound))
                     {
                         Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Information, "Cleared {0} alarm {1} on {2}", AlarmDescriptionForLogging, state.AlarmId, monitoredElement.ElementAddress);
 

@@ -83,7 +83,7 @@ namespace BELROBEX.NetworkMonitor
                 if (value != servicePriority)
                 {
                     servicePriority = value;
-                    DomainEvents.Raise(new ServiceModifiedDomainEvent
+                    Common.DomainEvents.Raise(new ServiceModifiedDomainEvent
                     {
                         ModifiedService = this,
                         ModificationType = ServiceModificationType.ModifyPriority
@@ -160,7 +160,7 @@ namespace BELROBEX.NetworkMonitor
             // the connection, and RemoveConnection undoes both sides.
             connection.AddService(this);
             connections.Add(connection.ElementAddress.Id, connection);
-            DomainEvents.Raise(new ServiceModifiedDomainEvent
+            Common.DomainEvents.Raise(new ServiceModifiedDomainEvent
             {
                 ModifiedService = this,
                 ModificationType = ServiceModificationType.ModifyTunnels
@@ -175,7 +175,7 @@ namespace BELROBEX.NetworkMonitor
         {
             connection.Services.Remove(this);
             connections.Remove(connection.ElementAddress.Id);
-            DomainEvents.Raise(new ServiceModifiedDomainEvent
+            Common.DomainEvents.Raise(new ServiceModifiedDomainEvent
             {
                 ModifiedService = this,
                 ModificationType = ServiceModificationType.ModifyTunnels

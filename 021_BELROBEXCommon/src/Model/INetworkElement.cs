@@ -25,6 +25,11 @@ namespace BELROBEX.Common.Model
         INetworkElement Parent { get; set; }
 
         /// <summary>
+        /// The nearest ancestor of type T, or null.
+        /// </summary>
+        T GetParent<T>() where T : class, INetworkElement;
+
+        /// <summary>
         /// The element's own notifier, or its parent's when it has none.
         /// </summary>
         IModelNotifier ModelNotifier { get; set; }

@@ -45,7 +45,7 @@ namespace BELROBEX.NetworkMonitor.Assurance
             var result = MethodResult.OK;
             if (t == PropertySerializationType.IntProp)
             {
-                var propHandler = Database.GetPropertyHandler<int>(typeof(int), ConfigDbAccess.PropertyHandlerType.MonitoringData, ref result);
+                var propHandler = Database.GetPropertyHandler<int>(typeof(int), ConfigDbAccess.PropertyHandlerType.MeasurementPropertyHandler, ref result);
                 if (propHandler != null)
                 {
                     var intProp = Convert.ToInt32(propValue);
@@ -54,7 +54,7 @@ namespace BELROBEX.NetworkMonitor.Assurance
             }
             else if (t == PropertySerializationType.BoolProp)
             {
-                var propHandler = Database.GetPropertyHandler<bool>(typeof(bool), ConfigDbAccess.PropertyHandlerType.MonitoringData, ref result);
+                var propHandler = Database.GetPropertyHandler<bool>(typeof(bool), ConfigDbAccess.PropertyHandlerType.MeasurementPropertyHandler, ref result);
                 if (propHandler != null)
                 {
                     var boolProp = Convert.ToBoolean(propValue);
@@ -63,7 +63,7 @@ namespace BELROBEX.NetworkMonitor.Assurance
             }
             else if (t == PropertySerializationType.StringProp)
             {
-                var propHandler = Database.GetPropertyHandler<string>(typeof(string), ConfigDbAccess.PropertyHandlerType.MonitoringData, ref result);
+                var propHandler = Database.GetPropertyHandler<string>(typeof(string), ConfigDbAccess.PropertyHandlerType.MeasurementPropertyHandler, ref result);
                 if (propHandler != null)
                 {
                     var stringProp = Convert.ToString(propValue);
@@ -72,7 +72,7 @@ namespace BELROBEX.NetworkMonitor.Assurance
             }
             else if (t == PropertySerializationType.IntListProp)
             {
-                var propHandler = Database.GetPropertyHandler<int>(typeof(int), ConfigDbAccess.PropertyHandlerType.MonitoringData, ref result);
+                var propHandler = Database.GetPropertyHandler<int>(typeof(int), ConfigDbAccess.PropertyHandlerType.MeasurementPropertyHandler, ref result);
                 var intList = propValue as List<int>;
                 if (propHandler != null && intList != null)
                 {
@@ -88,8 +88,8 @@ namespace BELROBEX.NetworkMonitor.Assurance
             }
             else if (t == PropertySerializationType.StringListProp)
             {
-                var intPropHandler = Database.GetPropertyHandler<int>(typeof(int), ConfigDbAccess.PropertyHandlerType.MonitoringData, ref result);
-                var stringPropHandler = Database.GetPropertyHandler<string>(typeof(string), ConfigDbAccess.PropertyHandlerType.MonitoringData, ref result);
+                var intPropHandler = Database.GetPropertyHandler<int>(typeof(int), ConfigDbAccess.PropertyHandlerType.MeasurementPropertyHandler, ref result);
+                var stringPropHandler = Database.GetPropertyHandler<string>(typeof(string), ConfigDbAccess.PropertyHandlerType.MeasurementPropertyHandler, ref result);
                 var stringList = propValue as List<string>;
                 if (stringPropHandler != null && stringList != null)
                 {
@@ -104,8 +104,8 @@ namespace BELROBEX.NetworkMonitor.Assurance
             }
             else if (t == PropertySerializationType.BoolListProp)
             {
-                var intPropHandler = Database.GetPropertyHandler<int>(typeof(int), ConfigDbAccess.PropertyHandlerType.MonitoringData, ref result);
-                var propHandler = Database.GetPropertyHandler<bool>(typeof(bool), ConfigDbAccess.PropertyHandlerType.MonitoringData, ref result);
+                var intPropHandler = Database.GetPropertyHandler<int>(typeof(int), ConfigDbAccess.PropertyHandlerType.MeasurementPropertyHandler, ref result);
+                var propHandler = Database.GetPropertyHandler<bool>(typeof(bool), ConfigDbAccess.PropertyHandlerType.MeasurementPropertyHandler, ref result);
                 var boolList = propValue as List<bool>;
                 if (propHandler != null && boolList != null)
                 {
@@ -139,7 +139,7 @@ namespace BELROBEX.NetworkMonitor.Assurance
             var result = MethodResult.OK;
             if (t == PropertySerializationType.IntProp)
             {
-                var propHandler = Database.GetPropertyHandler<int>(typeof(int), ConfigDbAccess.PropertyHandlerType.MonitoringData, ref result);
+                var propHandler = Database.GetPropertyHandler<int>(typeof(int), ConfigDbAccess.PropertyHandlerType.MeasurementPropertyHandler, ref result);
                 if (propHandler != null)
                 {
                     bool validRecord;
@@ -149,7 +149,7 @@ namespace BELROBEX.NetworkMonitor.Assurance
             }
             else if (t == PropertySerializationType.BoolProp)
             {
-                var propHandler = Database.GetPropertyHandler<bool>(typeof(bool), ConfigDbAccess.PropertyHandlerType.MonitoringData, ref result);
+                var propHandler = Database.GetPropertyHandler<bool>(typeof(bool), ConfigDbAccess.PropertyHandlerType.MeasurementPropertyHandler, ref result);
                 if (propHandler != null)
                 {
                     bool validRecord;
@@ -159,7 +159,7 @@ namespace BELROBEX.NetworkMonitor.Assurance
             }
             else if (t == PropertySerializationType.StringProp)
             {
-                var propHandler = Database.GetPropertyHandler<string>(typeof(string), ConfigDbAccess.PropertyHandlerType.MonitoringData, ref result);
+                var propHandler = Database.GetPropertyHandler<string>(typeof(string), ConfigDbAccess.PropertyHandlerType.MeasurementPropertyHandler, ref result);
                 if (propHandler != null)
                 {
                     bool validRecord;
@@ -175,7 +175,7 @@ namespace BELROBEX.NetworkMonitor.Assurance
             }
             else if (t == PropertySerializationType.IntListProp)
             {
-                var propHandler = Database.GetPropertyHandler<int>(typeof(int), ConfigDbAccess.PropertyHandlerType.MonitoringData, ref result);
+                var propHandler = Database.GetPropertyHandler<int>(typeof(int), ConfigDbAccess.PropertyHandlerType.MeasurementPropertyHandler, ref result);
                 if (propHandler != null)
                 {
                     bool validRecord;
@@ -193,8 +193,8 @@ namespace BELROBEX.NetworkMonitor.Assurance
             }
             else if (t == PropertySerializationType.BoolListProp)
             {
-                var intPropHandler = Database.GetPropertyHandler<int>(typeof(int), ConfigDbAccess.PropertyHandlerType.MonitoringData, ref result);
-                var propHandler = Database.GetPropertyHandler<bool>(typeof(bool), ConfigDbAccess.PropertyHandlerType.MonitoringData, ref result);
+                var intPropHandler = Database.GetPropertyHandler<int>(typeof(int), ConfigDbAccess.PropertyHandlerType.MeasurementPropertyHandler, ref result);
+                var propHandler = Database.GetPropertyHandler<bool>(typeof(bool), ConfigDbAccess.PropertyHandlerType.MeasurementPropertyHandler, ref result);
                 if (propHandler != null && intPropHandler != null)
                 {
                     bool validRecord;
@@ -210,8 +210,8 @@ namespace BELROBEX.NetworkMonitor.Assurance
             }
             else if (t == PropertySerializationType.StringListProp)
             {
-                var intPropHandler = Database.GetPropertyHandler<int>(typeof(int), ConfigDbAccess.PropertyHandlerType.MonitoringData, ref result);
-                var stringPropHandler = Database.GetPropertyHandler<string>(typeof(string), ConfigDbAccess.PropertyHandlerType.MonitoringData, ref result);
+                var intPropHandler = Database.GetPropertyHandler<int>(typeof(int), ConfigDbAccess.PropertyHandlerType.MeasurementPropertyHandler, ref result);
+                var stringPropHandler = Database.GetPropertyHandler<string>(typeof(string), ConfigDbAccess.PropertyHandlerType.MeasurementPropertyHandler, ref result);
                 if (stringPropHandler != null && intPropHandler != null)
                 {
                     bool validRecord;
