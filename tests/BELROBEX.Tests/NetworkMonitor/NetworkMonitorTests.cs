@@ -1,0 +1,260 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using System.ServiceModel;
+using System.Threading;
+using BELROBEX.Common;
+using BELROBEX.Common.Model;
+using BELROBEX.ConfigurationDatabaseAccess;
+using BELROBEX.ElementManager;
+using BELROBEX.ElementProxy.DefaultElementManager;
+using BELROBEX.IocContainer;
+using BELROBEX.NetworkMonitor;
+using Xunit;
+
+namespace BELROBEX.Tests.NetworkMonitor
+{
+    /// <summary>
+    /// An element manager holding one node with two ports, as the element manager would report a
+    /// node it manages (the element manager's own node class and the test node's elements are not in
+    /// the sources). Its Ping answers without calling back; the node's answers reach the monitor as
+    /// measured property changes through the callback channel the monitor pinged with.
+    /// </summary>
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple)]
+    public class TestNodeElementManager : DefaultElementManager
+    {
+        public static readonly Address Root = new NetworkElement().GetElementAddress();
+        public static readonly Address Node = Address.CreateAddress(Root, 5, "N5", 5, AddressType.NodeAddress);
+        public static readonly Address Port1 = Address.CreateAddress(Node, 1, "P1", 1, AddressType.PortAddress);
+        public static readonly Address Port2 = Address.CreateAddress(Node, 2, "P2", 2, AddressType.PortAddress);
+
+        private IWCFElementManagerCallback monitor;
+
+        public override void Ping(Guid guid, out MethodResult result)
+        {
+            monitor = OperationContext.Current.GetCallbackChannel<IWCFElementManagerCallback>();
+            result = MethodResult.OK;
+        }
+
+        public override void Subscribe(Address address, NotificationProfile profile, bool applyToChildren, Cookie cookie, out MethodResult result)
+        {
+            result = MethodResult.OK;
+        }
+
+        public override List<NetworkElementData> GetChildren(List<Address> addresses, Cookie cookie, out MethodResult result)
+        {
+            result = MethodResult.OK;
+            var node = new NetworkElementData(Node, "TestNode");
+            node.AddChild(new NetworkElementData(Port1, "TestPort"), ref result);
+            node.AddChild(new NetworkElementData(Port2, "TestPort"), ref result);
+            return new List<NetworkElementData> { node };
+        }
+
+        /// <summary>The node reports a new value of one of its state properties.</summary>
+        public void Report(Address address, string property, int value)
+        {
+            monitor.MeasuredPropertyChange(address, new GenericPropertyData<int> { PropertyId = new PropertyIdentifier(property), Value = value });
+        }
+    }
+
+    /// <summary>
+    /// Answers an interface's calls through a delegate; other calls return default values.
+    /// </summary>
+    public class Answering<T> : RealProxy
+    {
+        private readonly Func<string, object[], object> answer;
+
+        public Answering(Func<string, object[], object> answer) : base(typeof(T))
+        {
+            this.answer = answer;
+        }
+
+        public T Client => (T)GetTransparentProxy();
+
+        public override IMessage Invoke(IMessage msg)
+        {
+            var call = (IMethodCallMessage)msg;
+            var args = call.Args.ToArray();
+            var parameters = call.MethodBase.GetParameters();
+            for (int i = 0; i < parameters.Length; i++)
+                if (parameters[i].IsOut) args[i] = new MethodResult();
+            var returnType = ((System.Reflection.MethodInfo)call.MethodBase).ReturnType;
+            var value = answer(call.MethodName, call.Args) ?? (returnType.IsValueType && returnType != typeof(void) ? Activator.CreateInstance(returnType) : null);
+            return new ReturnMessage(value, args, args.Length, call.LogicalCallContext, call);
+        }
+    }
+
+    /// <summary>
+    /// The network monitor (056) as its program runs it: its element managers found in the
+    /// configuration database, hosted behind its WCF service. Its node list comes from the
+    /// inventory manager (here an answering stand-in: no program of the sources hosts the inventory
+    /// manager), the node's children from the element manager.
+    /// </summary>
+    public class MonitorFixture : IDisposable
+    {
+        public readonly TestNodeElementManager ElementManager = new TestNodeElementManager();
+        public readonly BELROBEX.NetworkMonitor.NetworkMonitor Monitor;
+        public readonly WCFNetworkMonitorClient Client;
+        private readonly List<ServiceHost> hosts = new List<ServiceHost>();
+
+        public MonitorFixture()
+        {
+            // The configuration database is the collection's (DatabaseFixture); the component types may be there already.
+            var database = new ConfigDbAccess();
+            foreach (var type in new[] { ComponentType.NM, ComponentType.EM })
+            {
+                var typeResult = new MethodResult();
+                database.InsertBelrobexComponentType(-1, new Belrobex_Component_Type { Component_ShortName = type.ToString(), Component_Descr = type.ToString(), Component_Exec = "", Component_Contract = "" }, ref typeResult);
+            }
+            var result = new MethodResult();
+            int monitorId = database.InsertBelrobexComponent(-1, new Belrobex_Component { Comp_Name = "NM-test", Comp_WCF_ClientEndPointName = "NmTestClient" }, ComponentType.NM, ref result);
+            int elementManagerId = database.InsertBelrobexComponent(-1, new Belrobex_Component { Comp_Name = "EM-test", Comp_WCF_ClientEndPointName = "NmTestElementManager" }, ComponentType.EM, ref result);
+            Assert.True(result.Success, result.ToString());
+
+            IoContainer.Container.OverrideRegistrations = true;
+            new BELROBEX.NetworkMonitor.DefaultBindings().LoadBindings();
+            IoContainer.Container.RegisterInstance<IWCFAlarmServer>(new Answering<IWCFAlarmServer>((m, a) => null).Client);
+
+            Host(ElementManager, typeof(IWCFElementManager), "net.tcp://127.0.0.1:18730/EM");
+
+            var inventoryManager = new Answering<IWCFInventoryManager>((method, args) =>
+            {
+                if (method == "GetNetworkElement")
+                {
+                    var root = new NetworkElementData((Address)args[0]);
+                    var addResult = MethodResult.OK;
+                    root.AddChild(new NetworkElementData(TestNodeElementManager.Node, "TestNode"), ref addResult);
+                    return root;
+                }
+                if (method == "GetElementManagerNodeAssignment")
+                    return new Dictionary<int, List<Address>> { { elementManagerId, new List<Address> { TestNodeElementManager.Node } } };
+                return null;
+            });
+            var factory = new NetworkElementFactory();
+            factory.AddKnownNetworkElementType("TestNode", typeof(Node), ref result);
+            factory.AddKnownNetworkElementType("TestPort", typeof(Port), ref result);
+
+            Monitor = new BELROBEX.NetworkMonitor.NetworkMonitor(new NetworkMonitorStartupParameters
+            {
+                Id = monitorId,
+                LogServer = new Answering<IWCFLogServer>((m, a) => null).Client,
+                AlarmServer = new Answering<IWCFAlarmServer>((m, a) => null).Client,
+                InventoryManager = inventoryManager.Client,
+                Factory = factory
+            });
+            Host(Monitor, typeof(IWCFNetworkMonitor), "net.tcp://127.0.0.1:18731/NM");
+            Client = new WCFNetworkMonitorClient("NmTestClient");
+        }
+
+        private void Host(object service, Type contract, string address)
+        {
+            var host = new ServiceHost(service);
+            host.AddServiceEndpoint(contract, new NetTcpBinding(SecurityMode.None), address);
+            host.Open();
+            hosts.Add(host);
+        }
+
+        public void Dispose()
+        {
+            foreach (var host in hosts) host.Abort();
+        }
+    }
+
+    [Collection("Database")]
+    public class NetworkMonitorTests : IClassFixture<MonitorFixture>
+    {
+        private readonly MonitorFixture fixture;
+
+        public NetworkMonitorTests(MonitorFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        private AlarmSeverity StateOf(Address address)
+        {
+            MethodResult result;
+            var severity = fixture.Client.GetState(address, new Cookie(), out result);
+            Assert.True(result.Success, result.ToString());
+            return severity;
+        }
+
+        private void AwaitState(Address address, AlarmSeverity expected)
+        {
+            Assert.True(SpinWait.SpinUntil(() => StateOf(address) == expected, 5000), $"{address} stayed {StateOf(address)}, expected {expected}");
+        }
+
+        [Fact]
+        public void TheMonitorReportsANodesStateAfterTheNodeAnswers()
+        {
+            var node = TestNodeElementManager.Node;
+            fixture.ElementManager.Report(node, nameof(AlarmStateProperty), (int)AlarmStateProperty.Values.OutOfServiceMajor);
+            AwaitState(node, AlarmSeverity.Major);
+
+            fixture.ElementManager.Report(node, nameof(AlarmStateProperty), (int)AlarmStateProperty.Values.InService);
+            AwaitState(node, AlarmSeverity.None);
+        }
+
+        /// <summary>
+        /// An address of no element of the model, or of a kind the monitor does not monitor, is
+        /// answered with an error and no state.
+        /// </summary>
+        [Fact]
+        public void StateOfAnUnknownElementIsAnError()
+        {
+            MethodResult result;
+            var unknown = Address.CreateAddress(TestNodeElementManager.Root, 9, "N9", 9, AddressType.NodeAddress);
+            Assert.Equal(AlarmSeverity.None, fixture.Client.GetState(unknown, new Cookie(), out result));
+            Assert.False(result.Success);
+
+            fixture.Client.GetState(Address.CreateAddress(null, 1, "x", 1, AddressType.GenericAddress), new Cookie(), out result);
+            Assert.True(result.Contains(ErrorCode.ErrorDomain.Common, (int)CommonErrorCode.illegalAddress), result.ToString());
+        }
+
+        /// <summary>
+        /// A link's state is the worse of its two end points' states; a link needs two ports of the
+        /// model.
+        /// </summary>
+        [Fact]
+        public void ALinkTakesTheWorseStateOfItsEndPoints()
+        {
+            MethodResult result;
+            var link = new LinkAddress(TestNodeElementManager.Port1, TestNodeElementManager.Port2);
+            fixture.Client.CreateLink(link, "Test Link", new Cookie(), out result);
+            Assert.True(result.Success, result.ToString());
+
+            fixture.ElementManager.Report(TestNodeElementManager.Port2, nameof(LinkState), (int)LinkState.Values.OutOfServiceCritical);
+            Assert.True(SpinWait.SpinUntil(() => (int)fixture.Client.GetLinkState(link, new Cookie(), out result).GetValue() == (int)AlarmStateProperty.Values.OutOfServiceCritical, 5000), result.ToString());
+            AwaitState(TestNodeElementManager.Port2, AlarmSeverity.Critical);
+
+            fixture.ElementManager.Report(TestNodeElementManager.Port2, nameof(LinkState), (int)LinkState.Values.InService);
+            Assert.True(SpinWait.SpinUntil(() => (int)fixture.Client.GetLinkState(link, new Cookie(), out result).GetValue() == (int)AlarmStateProperty.Values.InService, 5000));
+
+            fixture.Client.CreateLink(new LinkAddress(TestNodeElementManager.Port1, TestNodeElementManager.Node), "Test Link", new Cookie(), out result);
+            Assert.True(result.Contains(ErrorCode.ErrorDomain.NodeManager, (int)NMErrorCode.invalidLinkAddress), result.ToString());
+        }
+
+        /// <summary>
+        /// Group names must be given, at most 50 characters and unique; a group follows its node's
+        /// connection state.
+        /// </summary>
+        [Fact]
+        public void GroupNamesAreCheckedAndAGroupFollowsItsNode()
+        {
+            MethodResult result;
+            fixture.Client.CreateGroup(" ", null, new List<Address>(), new Cookie(), out result);
+            Assert.True(result.Contains(ErrorCode.ErrorDomain.NodeManager, (int)NMErrorCode.groupNameInvalid), result.ToString());
+            fixture.Client.CreateGroup(new string('g', 51), null, new List<Address>(), new Cookie(), out result);
+            Assert.True(result.Contains(ErrorCode.ErrorDomain.NodeManager, (int)NMErrorCode.groupNameTooLong), result.ToString());
+
+            fixture.Client.CreateGroup("Site A", null, new List<Address> { TestNodeElementManager.Node }, new Cookie(), out result);
+            Assert.True(result.Success, result.ToString());
+            fixture.Client.CreateGroup("site a", null, new List<Address>(), new Cookie(), out result);
+            Assert.True(result.Contains(ErrorCode.ErrorDomain.NodeManager, (int)NMErrorCode.groupNameAlreadyExists), result.ToString());
+
+            fixture.ElementManager.Report(TestNodeElementManager.Node, nameof(ConnectionState), (int)ConnectionState.Values.Unreachable);
+            Assert.True(SpinWait.SpinUntil(() => (int)fixture.Client.GetGroup("Site A", new Cookie(), out result).ConnectionState.GetValue() == (int)ConnectionState.Values.Unreachable, 5000), result.ToString());
+        }
+    }
+}
