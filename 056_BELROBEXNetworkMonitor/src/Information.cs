@@ -34,6 +34,15 @@ namespace BELROBEX.NetworkMonitor
             }
         }
 
+        /// <summary>
+        /// The monitor keeps one value, so the measured and the configured selection read the same
+        /// (the link manager reads link states as measured).
+        /// </summary>
+        public override PropertyData GetPropertyData(Selection select, ref MethodResult result)
+        {
+            return base.GetPropertyData(Selection.Configured, ref result);
+        }
+
         public IPropertyContainerNM ParentElement
         {
             get { return Parent as IPropertyContainerNM; }

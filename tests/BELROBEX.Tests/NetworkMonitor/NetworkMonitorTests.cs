@@ -52,6 +52,10 @@ namespace BELROBEX.Tests.NetworkMonitor
             return new List<NetworkElementData> { node };
         }
 
+        public override void Dispose()
+        {
+        }
+
         /// <summary>The node reports a new value of one of its state properties.</summary>
         public void Report(Address address, string property, int value)
         {
@@ -133,8 +137,8 @@ namespace BELROBEX.Tests.NetworkMonitor
                 return null;
             });
             var factory = new NetworkElementFactory();
-            factory.AddKnownNetworkElementType("TestNode", typeof(Node), ref result);
-            factory.AddKnownNetworkElementType("TestPort", typeof(Port), ref result);
+            factory.AddKnownNetworkElementType("TestNode", typeof(BELROBEX.NetworkMonitor.Node), ref result);
+            factory.AddKnownNetworkElementType("TestPort", typeof(BELROBEX.NetworkMonitor.Port), ref result);
 
             Monitor = new BELROBEX.NetworkMonitor.NetworkMonitor(new NetworkMonitorStartupParameters
             {
@@ -145,7 +149,14 @@ namespace BELROBEX.Tests.NetworkMonitor
                 Factory = factory
             });
             Host(Monitor, typeof(IWCFNetworkMonitor), "net.tcp://127.0.0.1:18731/NM");
+            // A client connects with a Ping (answered through the callback channel). Until the network
+            // configurator has told the monitor it started (as MIMENIX does), the monitor refuses it.
             Client = new WCFNetworkMonitorClient("NmTestClient");
+            Client.Ping(Guid.NewGuid(), out result);
+            Assert.True(result.Contains(ErrorCode.ErrorDomain.NodeManager, (int)NMErrorCode.networkMonitorNotFullyDeserialized), result.ToString());
+            Client.NetworkConfiguratorStarted(new Cookie { IsAdmin = true, IsTrusted = true }, out result);
+            Client.Ping(Guid.NewGuid(), out result);
+            Assert.True(result.Success, result.ToString());
         }
 
         private void Host(object service, Type contract, string address)
