@@ -16,7 +16,12 @@ namespace BELROBEX.ElementManager
             Measuring,
             Reachable,
             /// <summary>A card whose detected type differs from its configured type.</summary>
-            CONFLICTCARD
+            CONFLICTCARD,
+            // The network monitor's: an element without a connection state, and the states its
+            // group state calculator ranks.
+            NotMonitored,
+            Warning,
+            Error
         }
 
         public override PropertyType GetPropertyType()
