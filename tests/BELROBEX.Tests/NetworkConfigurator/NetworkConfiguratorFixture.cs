@@ -7,6 +7,7 @@ using System.Runtime.Remoting.Proxies;
 using System.ServiceModel;
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
+using BELROBEX.Common.Util;
 using BELROBEX.IocContainer;
 using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.Interface;
@@ -104,6 +105,8 @@ namespace BELROBEX.Tests.NetworkConfigurator
 
         public NetworkConfiguratorFixture()
         {
+            IoContainer.Container.Clear();
+            IoContainer.Container.LoadBindingFromAssembly(AssemblyScanner.GetBrandAssembly());
             new ConfigurationDatabaseAccess.DefaultBindings().LoadBindings();
             new BELROBEX.NetworkConfigurator.DefaultBindings().LoadBindings();
             new VerificationRouting.DefaultBindings().LoadBindings();
