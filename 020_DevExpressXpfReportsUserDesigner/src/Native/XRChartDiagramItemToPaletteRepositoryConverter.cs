@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using DevExpress.Xpf.Reports.UserDesigner.XRDiagram;
 using DevExpress.XtraReports.UI;
-using DevExpress.XtraReports.UserDesigner;
 using System.Windows.Data;
 using System.Windows.Markup;
 namespace DevExpress.Xpf.Reports.UserDesigner.Native
@@ -36,7 +35,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native
 				return null;
 			XRChart xrChart = diagramItem.XRObject;
 			// Every repository other than Main falls through to the indicators palette.
-			if (ChartRepository == ChartRepository.Main)
+			if (ChartRepository == ChartRepository.PaletteRepository)
 				return xrChart.PaletteRepository;
 			return xrChart.IndicatorsPaletteRepository;
 		}
