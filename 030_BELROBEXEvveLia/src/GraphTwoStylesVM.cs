@@ -242,7 +242,7 @@ namespace BELROBEX.EvveLia
                             double y = 0.0;
                             // A port keeps its default relative point if the detail style gives it
                             // no position.
-                            if (nodetag.DetailStyle.XYParamForPortLocationModel(port, out x, out y))
+                            if (nodetag.DetailStyle.XYParamForPortLocationModel(port, ref x, ref y))
                             {
                                 tag.RelativePointInDetailStyle = new PointD(x, y);
                             }
@@ -258,7 +258,7 @@ namespace BELROBEX.EvveLia
                     ILabelModelParameter lmp = ExteriorLabelModel.North;
                     // A card label is created only when the detail style gives both a position and
                     // a label parameter. Otherwise the card gets no label.
-                    if (nodetag.DetailStyle.XYParamForCardLabelLocation(card, out x, out y) && nodetag.DetailStyle.ModelParamForCardLabelLocation(card, out lmp))
+                    if (nodetag.DetailStyle.XYParamForCardLabelLocation(card, ref x, ref y) && nodetag.DetailStyle.ModelParamForCardLabelLocation(card, ref lmp))
                     {
 
                         TwoStylesLabelTag tag = new TwoStylesLabelTag(MyStyles.InvLabelStyle());
@@ -334,7 +334,7 @@ namespace BELROBEX.EvveLia
                         {
                             double x = 0.0;
                             double y = 0.0;
-                            if (cardTag.DetailStyle.XYParamForPortLocationModel(port, out x, out y))
+                            if (cardTag.DetailStyle.XYParamForPortLocationModel(port, ref x, ref y))
                             {
                                 tag.RelativePointInDetailStyle = new PointD(x, y);
                                 // ActionAllowed is set only for back-end ports that have a
@@ -368,7 +368,7 @@ namespace BELROBEX.EvveLia
                 {
                     double x = 0.0;
                     double y = 0.0;
-                    if (cardTag.DetailStyle.XYParamForCardLabelLocation(port, out x, out y))
+                    if (cardTag.DetailStyle.XYParamForCardLabelLocation(port, ref x, ref y))
                     {
                         TwoStylesLabelTag tag = new TwoStylesLabelTag(MyStyles.InvLabelStyle());
                         tag.LabelIsVisible = false;
@@ -667,7 +667,7 @@ namespace BELROBEX.EvveLia
 
             double x = 0.0;
             double y = 0.0;
-            if (cardTag.DetailStyle.XYParamForPortLocationModel(port, out x, out y) == false)
+            if (cardTag.DetailStyle.XYParamForPortLocationModel(port, ref x, ref y) == false)
             {
                 return;
             }

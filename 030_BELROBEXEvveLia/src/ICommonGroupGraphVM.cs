@@ -1,3 +1,5 @@
+using BELROBEX.GUIModel;
+
 namespace BELROBEX.EvveLia
 {
     /// <summary>
@@ -5,5 +7,7 @@ namespace BELROBEX.EvveLia
     /// </summary>
     public interface ICommonGroupGraphVM
     {
+        IMyGroupGraphBase MyGraphBase { get; }
+        void Init(GroupNode group);
     }
 }

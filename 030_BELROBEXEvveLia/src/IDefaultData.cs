@@ -5,5 +5,9 @@ namespace BELROBEX.EvveLia
     /// </summary>
     public interface IDefaultData
     {
+        DefaultElementTag NodeTag { get; set; }
+        DefaultPortTag PortTag { get; set; }
+        DefaultElementTag CardTag { get; set; }
+        DefaultLinkTag LinkTag { get; set; }
     }
 }

@@ -1,3 +1,6 @@
+using yWorks.Canvas.Geometry.Structs;
+using yWorks.yFiles.UI.Drawing;
+
 namespace BELROBEX.EvveLia
 {
     /// <summary>
@@ -5,5 +8,7 @@ namespace BELROBEX.EvveLia
     /// </summary>
     public interface IDefaultNodeStyle
     {
+        SizeD NodeSize { get; }
+        INodeStyle ItsStyle { get; }
     }
 }

@@ -1,3 +1,9 @@
+using System.Collections.Generic;
+using BELROBEX.GuiRD;
+using yWorks.Canvas.Geometry.Structs;
+using yWorks.yFiles.UI.Drawing;
+using yWorks.yFiles.UI.Model;
+
 namespace BELROBEX.EvveLia
 {
     /// <summary>
@@ -5,5 +11,11 @@ namespace BELROBEX.EvveLia
     /// </summary>
     public interface IDetailNodePortStyle
     {
+        SizeD NodeSize { get; }
+        INodeStyle ItsStyle { get; }
+        List<string> L3CardSlots { get; set; }
+        bool XYParamForPortLocationModel(IElement port, ref double portLocationX, ref double portLocationY);
+        bool XYParamForCardLabelLocation(IElement card, ref double cardLocationX, ref double cardLocationY);
+        bool ModelParamForCardLabelLocation(IElement card, ref ILabelModelParameter labelModelParameter);
     }
 }

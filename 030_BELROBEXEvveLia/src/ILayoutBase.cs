@@ -1,3 +1,6 @@
+using System.Windows.Input;
+using yWorks.yFiles.Layout;
+
 namespace BELROBEX.EvveLia
 {
     /// <summary>
@@ -5,5 +8,11 @@ namespace BELROBEX.EvveLia
     /// </summary>
     public interface ILayoutBase
     {
+        ICommand ActionBeforeLayoutCommand { get; set; }
+        bool FitGraphBoundsAfterLayout { get; set; }
+        bool RerenderGraphAfterLayout { get; set; }
+        void DoItsLayoutNetwork(int animationTime = 300, bool saveAfterLayout = false);
+        void DoCustomLayoutNetwork(ILayouter layout, int animationTime = 300, bool saveAfterLayout = false);
+        void ClearLayouters();
     }
 }

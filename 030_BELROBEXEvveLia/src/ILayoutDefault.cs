@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using BELROBEX.GuiRD;
+
 namespace BELROBEX.EvveLia
 {
     /// <summary>
@@ -5,5 +8,6 @@ namespace BELROBEX.EvveLia
     /// </summary>
     public interface ILayoutDefault : ILayoutBase
     {
+        void DoItsLayoutPartialForNewNodesLinks(List<IElement> partialNodeList, List<IElement> partialLinkList, int animationTime = 300, bool saveAfterLayout = false);
     }
 }

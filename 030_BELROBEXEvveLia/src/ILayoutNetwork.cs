@@ -5,5 +5,6 @@ namespace BELROBEX.EvveLia
     /// </summary>
     public interface ILayoutNetwork : ILayoutDefault
     {
+        void NetworkPortLayoutChange(int length, int animationTime = 100);
     }
 }

@@ -1,9 +1,55 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Input;
+using BELROBEX.GuiRD;
+using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
+using yWorks.Canvas.Model;
+using yWorks.Support;
+using yWorks.yFiles.Layout;
+using yWorks.yFiles.UI.Input;
+using yWorks.yFiles.UI.Model;
+
 namespace BELROBEX.EvveLia
 {
     /// <summary>
     /// A graph view model: the graph, its elements and their layout, as the layouts and mini apps use it.
     /// </summary>
-    public interface IMyGraphBase
+    public interface IMyGraphBase : IDisposable
     {
+        event EventHandler InitGraphModelDone;
+        AutomatableGraphControl ItsGraphControl { get; set; }
+        IGraph ItsGraphVM { get; }
+        ILayoutBase MyLayout { get; set; }
+        GraphEditorInputMode EditorInputMode { get; }
+        GraphViewerInputMode ViewerInputMode { get; }
+        IMapper<INode, ModelItemTag> NodeTagMapping { get; }
+        bool SameGraphControlOnReload { get; set; }
+        bool LayoutAndSaveNewElementsOnReload { get; set; }
+        bool ViewIsChecked { get; set; }
+        ICommand GraphClickCommand { get; set; }
+        ICommand FitCommand { get; }
+        ICommand RerenderCommand { get; }
+        void DoCustomLayoutNetwork(ILayouter layout, int animationTime = 200, bool fitsGraphBounds = true);
+        void DrawDefaultView(bool layoutAndSaveNewElements = true);
+        bool SaveView(bool setAsDefaultLayout);
+        void InvalidateDisplays();
+        void RemoveGraphModel();
+        bool GraphAddElement(IElement element);
+        void GraphAddElements(IElement element, List<IElement> elements);
+        bool GraphRemoveElement(IElement element);
+        ILabel GraphAddIcon(IElement element, MyIconLabelStyle style);
+        void GraphRemoveIcon(IElement element);
+        bool ElementInGraph(IElement element);
+        bool GetElementFromGraph(IElement element, ref IModelItem elementView);
+        bool GetElementPairFromGraph(IElement element1, IElement element2, ref IModelItem elementView);
+        bool GetElementXFromGraph(IElement element, ref List<IModelItem> elementViews);
+        bool GetElementXFollowMeFromGraph(IElement element, ref List<IModelItem> elementViews);
+        void ZoomInOnElement(IElement element);
+        void AddConnectionInfo(ConnectionInfo connectionInfo, MyGraphBaseVM.AddInfo addInfo = null);
+        void RemoveConnectionInfo(ConnectionInfo connectionInfo, bool redundant = false, bool enableNodes = true, bool asConnectionInNetwork = false);
+        void AddConnectionFollowMeInfo(IElement element);
+        void RemoveConnectionFollowMeInfo(IElement element);
+        void AddServiceFollowMeInfo(IElement element);
+        void RemoveServiceFollowMeInfo(IElement element);
     }
 }

@@ -1,3 +1,7 @@
+using BELROBEX.GUIModel;
+using BELROBEX.GuiRD;
+using yWorks.yFiles.UI.Model;
+
 namespace BELROBEX.EvveLia
 {
     /// <summary>
@@ -5,5 +9,20 @@ namespace BELROBEX.EvveLia
     /// </summary>
     public interface IMyGroupGraphBase : IMyGraphBase
     {
+        GroupNode Group { get; }
+        IGroupedGraph ItsGroupedGraph { get; }
+        string LayoutName { get; set; }
+        bool SelectionIsChecked { get; set; }
+        bool HasBackgroundData { get; }
+        byte[] CurrentBackgroundImageByteArray { get; }
+        double BackgroundOpacity { get; set; }
+        int BackgroundScale { get; set; }
+        void SetBackground(byte[] backgroundBytes);
+        bool Redrawgraph();
+        void LayoutAndSaveNewElements();
+        bool AddGroupAndItsLinksToGraph(GroupNode group);
+        bool DeleteGroupAndItsLinksFromGraph(GroupNode group);
+        bool AddNodeAndItsLinksToGraph(IElement node);
+        bool DeleteNodeAndItsLinksFromGraph(IElement node);
     }
 }

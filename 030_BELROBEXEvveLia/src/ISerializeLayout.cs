@@ -5,5 +5,6 @@ namespace BELROBEX.EvveLia
     /// </summary>
     public interface ISerializeLayout
     {
+        void SaveLayoutSettings();
     }
 }

@@ -1,3 +1,5 @@
+using BELROBEX.GuiRD;
+
 namespace BELROBEX.EvveLia
 {
     /// <summary>
@@ -5,5 +7,6 @@ namespace BELROBEX.EvveLia
     /// </summary>
     public interface IShowGroupGraphVM : ICommonGroupGraphVM
     {
+        void UpdateElement(IElement element);
     }
 }
