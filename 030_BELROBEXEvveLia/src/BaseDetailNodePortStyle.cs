@@ -249,7 +249,7 @@ namespace BELROBEX.EvveLia
             }
 
             MethodResult mr = MethodResult.OK;
-            var slot = this.SlotContainer.GetSlot(card.ElementAddress.Name, out mr);
+            var slot = this.SlotContainer.GetSlot(card.ElementAddress.Name, ref mr);
             PointD slotOrigin = this.FilledImageFirstCardOffset + this.SlotPosition(card.ElementAddress.Name);
             // This assumes the slot is found; unlike XYParamForCardLabelLocation, the lookup
             // result is not checked here.
@@ -313,7 +313,7 @@ namespace BELROBEX.EvveLia
             }
 
             MethodResult mr = MethodResult.OK;
-            var slot = this.SlotContainer.GetSlot(card.ElementAddress.Name, out mr);
+            var slot = this.SlotContainer.GetSlot(card.ElementAddress.Name, ref mr);
             if (slot == null || !mr.Success)
             {
                 return false;
@@ -438,7 +438,7 @@ namespace BELROBEX.EvveLia
                 // Add throws on a duplicate slot name, so GetAllSlots must return unique names.
                 this.SlotPositions.Add(slotName, new PointD(Y, 0));
                 MethodResult mr = MethodResult.OK;
-                var slot = this.SlotContainer.GetSlot(slotName, out mr);
+                var slot = this.SlotContainer.GetSlot(slotName, ref mr);
                 Y += this.SlotSize(slot.Type).Width + XSpaceBetweenSlots;
             }
         }

@@ -20,13 +20,13 @@ namespace BELROBEX.EvveLia
 
         public ICommand Command { get; private set; }
 
-        public bool IsChecked
+        public bool CheckItemIsChecked
         {
             get { return isChecked; }
             set
             {
                 isChecked = value;
-                OnPropertyChanged("IsChecked");
+                OnPropertyChanged("CheckItemIsChecked");
                 if (Command != null && Command.CanExecute(value))
                 {
                     Command.Execute(value);

@@ -166,10 +166,10 @@ namespace BELROBEX.EvveLia
 
             GraphAddElement(node);
             IModelItem item = null;
-            if (GetElementFromGraph(node, out item))
+            if (GetElementFromGraph(node, ref item))
             {
                 List<IElement> LPorts = node.GetAllChildsOfType(AddressType.PortAddress);
-                IList<IElement> children = node.GetListChildren(out mr);
+                IList<IElement> children = node.GetListChildren(ref mr);
                 List<IElement> addPorts = new List<IElement>();
                 // If the node has logical ports, only those are shown and the per-card port
                 // collection below is skipped.
@@ -184,7 +184,7 @@ namespace BELROBEX.EvveLia
                 {
                     foreach (IElement child in children)
                     {
-                        List<IElement> cardChildren = child.GetListChildren(out mr);
+                        List<IElement> cardChildren = child.GetListChildren(ref mr);
                         if (child is ISwitchCard)
                         {
                             // Bei Switch-Karten nur auswählbare Front- bzw. virtuelle Ports ohne Loopback übernehmen.
@@ -201,7 +201,7 @@ namespace BELROBEX.EvveLia
                                             // members are drawn and the LAG itself is not.
                                             if (switchPort.IsLag == true)
                                             {
-                                                foreach (IElement lagChild in ((NetworkElementGui)switchPort).GetListChildren(out mr))
+                                                foreach (IElement lagChild in ((NetworkElementGui)switchPort).GetListChildren(ref mr))
                                                 {
                                                     addPorts.Add(lagChild);
                                                 }
@@ -233,7 +233,7 @@ namespace BELROBEX.EvveLia
                 foreach (IElement port in addPorts)
                 {
                     IModelItem portItem = null;
-                    if (GetElementFromGraph(port, out portItem))
+                    if (GetElementFromGraph(port, ref portItem))
                     {
                         TwoStylesPortTag tag = portItem.Tag as TwoStylesPortTag;
                         if (tag != null)
@@ -287,7 +287,7 @@ namespace BELROBEX.EvveLia
             }
             GraphAddElement(card);
             IModelItem item = null;
-            if (GetElementFromGraph(card, out item))
+            if (GetElementFromGraph(card, ref item))
             {
                 // Union drops ports that appear in both lists, so a shared port is added once.
                 List<IElement> addPorts = fePorts.Union(bePorts).ToList();
@@ -327,7 +327,7 @@ namespace BELROBEX.EvveLia
                 foreach (IElement port in bePorts)
                 {
                     IModelItem portItem = null;
-                    if (GetElementFromGraph(port, out portItem))
+                    if (GetElementFromGraph(port, ref portItem))
                     {
                         TwoStylesPortTag tag = portItem.Tag as TwoStylesPortTag;
                         if (tag != null)
@@ -463,7 +463,7 @@ namespace BELROBEX.EvveLia
                 return;
             }
             IModelItem item = null;
-            if (GetElementFromGraph(node, out item))
+            if (GetElementFromGraph(node, ref item))
             {
                 TwoStylesTag tag = item.Tag as TwoStylesTag;
                 if (tag == null)
@@ -492,7 +492,7 @@ namespace BELROBEX.EvveLia
             }
 
             IModelItem item = null;
-            if (GetElementFromGraph(node, out item))
+            if (GetElementFromGraph(node, ref item))
             {
                 TwoStylesTag tag = item.Tag as TwoStylesTag;
                 if (tag == null)
@@ -544,7 +544,7 @@ namespace BELROBEX.EvveLia
             {
                 MethodResult mr = MethodResult.OK;
                 // Alle konfigurierten Links des Graphen durchgehen...
-                foreach (IElement configuredLink in Statics.ItsIModel.GetConfiguredLinks(out mr))
+                foreach (IElement configuredLink in Statics.ItsIModel.GetConfiguredLinks(ref mr))
                 {
                     // Monitored links are ignored, so their endpoints are never highlighted or
                     // moved.
@@ -555,7 +555,7 @@ namespace BELROBEX.EvveLia
                         // Addresses are compared as strings, so only endpoints that belong to the
                         // node being opened are highlighted. The endpoint on the far side of the
                         // link is left alone.
-                        if (fromPort != null && GetElementFromGraph(fromPort, out fromPortItem) && nodeTag.ItsElement.ElementAddress.ToString() == fromPort.GetNode().ElementAddress.ToString())
+                        if (fromPort != null && GetElementFromGraph(fromPort, ref fromPortItem) && nodeTag.ItsElement.ElementAddress.ToString() == fromPort.GetNode().ElementAddress.ToString())
                         {
                             // Highlight-Implementation auf den funktionalen Ports des Portmanager ersetzen.
                             TwoStylesPortTag tag = fromPortItem.Tag as TwoStylesPortTag;
@@ -575,7 +575,7 @@ namespace BELROBEX.EvveLia
 
                         Port toPort = Statics.ItsIModel.ModelGetConfiguredElement<Port>((configuredLink.ElementAddress as LinkAddress).SecondEndPoint);
                         IModelItem toPortItem = null;
-                        if (toPort != null && GetElementFromGraph(toPort, out toPortItem) && nodeTag.ItsElement.ElementAddress.ToString() == toPort.GetNode().ElementAddress.ToString())
+                        if (toPort != null && GetElementFromGraph(toPort, ref toPortItem) && nodeTag.ItsElement.ElementAddress.ToString() == toPort.GetNode().ElementAddress.ToString())
                         {
                             // Highlight-Implementation auf den funktionalen Ports des Portmanager ersetzen.
                             TwoStylesPortTag tag = toPortItem.Tag as TwoStylesPortTag;
@@ -652,7 +652,7 @@ namespace BELROBEX.EvveLia
         private void ConfigureFePort(IElement port, TwoStylesTag cardTag)
         {
             IModelItem portItem = null;
-            if (GetElementFromGraph(port, out portItem) == false)
+            if (GetElementFromGraph(port, ref portItem) == false)
             {
                 return;
             }

@@ -18,7 +18,7 @@ namespace BELROBEX.EvveLia
         {
             IModelItem item = null;
             List<IModelItem> modelItems = new List<IModelItem>();
-            if (myGraphBase.GetElementFromGraph(element, out item))
+            if (myGraphBase.GetElementFromGraph(element, ref item))
             {
                 // Skipping items already in the highlight selection keeps a repeated call from
                 // adding the same item twice.
@@ -27,7 +27,7 @@ namespace BELROBEX.EvveLia
                     myGraphBase.ItsGraphControl.HighlightPaintManager.AddHighlight(item);
                 }
             }
-            else if (myGraphBase.GetElementXFromGraph(element, out modelItems))
+            else if (myGraphBase.GetElementXFromGraph(element, ref modelItems))
             {
                 foreach (IModelItem modelItem in modelItems)
                 {
@@ -47,14 +47,14 @@ namespace BELROBEX.EvveLia
         {
             IModelItem item = null;
             List<IModelItem> modelItems = new List<IModelItem>();
-            if (myGraphBase.GetElementFromGraph(element, out item))
+            if (myGraphBase.GetElementFromGraph(element, ref item))
             {
                 if (myGraphBase.ItsGraphControl.HighlightPaintManager.SelectionModel.IsSelected(item))
                 {
                     myGraphBase.ItsGraphControl.HighlightPaintManager.RemoveHighlight(item);
                 }
             }
-            else if (myGraphBase.GetElementXFromGraph(element, out modelItems))
+            else if (myGraphBase.GetElementXFromGraph(element, ref modelItems))
             {
                 foreach (IModelItem modelItem in modelItems)
                 {
@@ -73,7 +73,7 @@ namespace BELROBEX.EvveLia
         public static void AddHiglight(this IMyGraphBase myGraphBase, IElement element1, IElement element2)
         {
             IModelItem item = null;
-            if (myGraphBase.GetElementPairFromGraph(element1, element2, out item))
+            if (myGraphBase.GetElementPairFromGraph(element1, element2, ref item))
             {
                 if (!myGraphBase.ItsGraphControl.HighlightPaintManager.SelectionModel.IsSelected(item))
                 {
@@ -88,7 +88,7 @@ namespace BELROBEX.EvveLia
         public static void RemoveHiglight(this IMyGraphBase myGraphBase, IElement element1, IElement element2)
         {
             IModelItem item = null;
-            if (myGraphBase.GetElementPairFromGraph(element1, element2, out item))
+            if (myGraphBase.GetElementPairFromGraph(element1, element2, ref item))
             {
                 if (myGraphBase.ItsGraphControl.HighlightPaintManager.SelectionModel.IsSelected(item))
                 {

@@ -22,6 +22,7 @@ using yWorks.Canvas.Model;
 using yWorks.yFiles.UI.LabelModels;
 using yWorks.yFiles.UI.Model;
 using yWorks.yFiles.UI.Drawing;
+using INode = yWorks.yFiles.UI.Model.INode;
 
 namespace BELROBEX.EvveLia
 {
@@ -600,7 +601,7 @@ namespace BELROBEX.EvveLia
 
         private void InitProtocolList()
         {
-            ProtocolListVM = new ProtocolListVM { Mode = ProtocolListMode.NetworkNoImg };
+            ProtocolListVM = new ProtocolListVM { Mode = ProtocolListMode.NetworkMonitor };
         }
 
         private void InitGraphStyles()
@@ -2220,26 +2221,26 @@ namespace BELROBEX.EvveLia
 
         private void DebugAlarmCommandExecute(object param)
         {
-            EnumLedStatus enumLedStatus = EnumLedStatus.GreenStable;
+            EnumLedStatus enumLedStatus = EnumLedStatus.Active;
             // The parameter has to be a string. Any value other than "0" to "4" falls back to
             // green stable.
             string par = (string)param;
             switch (par)
             {
                 case "0":
-                    enumLedStatus = EnumLedStatus.GreenStable;
+                    enumLedStatus = EnumLedStatus.Active;
                     break;
                 case "1":
-                    enumLedStatus = EnumLedStatus.RedStable;
+                    enumLedStatus = EnumLedStatus.CriticalAlarm;
                     break;
                 case "2":
-                    enumLedStatus = EnumLedStatus.RedBlinking;
+                    enumLedStatus = EnumLedStatus.CriticalAlarm;
                     break;
                 case "3":
-                    enumLedStatus = EnumLedStatus.YellowBlinking;
+                    enumLedStatus = EnumLedStatus.MinorAlarm;
                     break;
                 case "4":
-                    enumLedStatus = EnumLedStatus.YellowStable;
+                    enumLedStatus = EnumLedStatus.MinorAlarm;
                     break;
             }
 

@@ -232,7 +232,7 @@ namespace BELROBEX.EvveLia
         /// Guards the star/follow sort string so that it is set once until ResetIcon clears it.
         /// </summary>
         private bool iconSet = false;
-        public void SetIcon(bool star)
+        public void SetIcon(bool star = true)
         {
             // Later calls are ignored while a string is set, even if they ask for the other kind.
             if (!iconSet )

@@ -13,7 +13,7 @@ namespace BELROBEX.GuiRD
     /// </summary>
     public static class ImageHelpMethods
     {
-        public static bool IsUriValid(Uri uri)
+        public static bool IsUriValid(this Uri uri)
         {
             try
             {
@@ -23,6 +23,14 @@ namespace BELROBEX.GuiRD
             {
                 return false;
             }
+        }
+
+        /// <summary>
+        /// The image the pack URI names, or null when it names no resource.
+        /// </summary>
+        public static BitmapImage LoadImage(Uri uri)
+        {
+            return IsUriValid(uri) ? new BitmapImage(uri) : null;
         }
 
         public static byte[] GetJpgImage(UIElement element)

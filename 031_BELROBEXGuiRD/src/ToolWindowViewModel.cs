@@ -674,8 +674,8 @@ namespace BELROBEX.GuiRD
             bool okEnabled,
             bool okVisible,
             string cancelButton,
-            bool cancelEnabled,
-            bool cancelVisible)
+            bool cancelEnabled = true,
+            bool cancelVisible = true)
         {
             ButtonsInfo buttons;
             buttons.OKButton = okButton;

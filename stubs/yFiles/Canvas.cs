@@ -51,6 +51,7 @@ namespace yWorks.Canvas
     /// <summary>A group of canvas objects.</summary>
     public interface ICanvasObjectGroup : ICanvasObject, IEnumerable<ICanvasObject>
     {
+        int Count { get; }
     }
 
     /// <summary>Tells how the user object of a canvas object is drawn.</summary>
@@ -117,6 +118,8 @@ namespace yWorks.Canvas
             children.Add(child);
             return child;
         }
+
+        public int Count { get { return children.Count; } }
 
         public IEnumerator<ICanvasObject> GetEnumerator() { return children.ConvertAll(c => (ICanvasObject)c).GetEnumerator(); }
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return GetEnumerator(); }

@@ -9,8 +9,8 @@ namespace yWorks.yFiles.UI.Model
     /// <summary>Selected items of a graph control.</summary>
     public interface IGraphSelection : ISelectionModel<IModelItem>
     {
-        IEnumerable<INode> SelectedNodes { get; }
-        IEnumerable<IEdge> SelectedEdges { get; }
+        IReadOnlyCollection<INode> SelectedNodes { get; }
+        IReadOnlyCollection<IEdge> SelectedEdges { get; }
         IEnumerable<IBend> SelectedBends { get; }
         IEnumerable<ILabel> SelectedLabels { get; }
         IEnumerable<IPort> SelectedPorts { get; }
@@ -19,8 +19,8 @@ namespace yWorks.yFiles.UI.Model
     /// <summary>Plain graph selection.</summary>
     public class GraphSelection : DefaultSelectionModel<IModelItem>, IGraphSelection
     {
-        public IEnumerable<INode> SelectedNodes { get { return this.OfType<INode>().ToList(); } }
-        public IEnumerable<IEdge> SelectedEdges { get { return this.OfType<IEdge>().ToList(); } }
+        public IReadOnlyCollection<INode> SelectedNodes { get { return this.OfType<INode>().ToList(); } }
+        public IReadOnlyCollection<IEdge> SelectedEdges { get { return this.OfType<IEdge>().ToList(); } }
         public IEnumerable<IBend> SelectedBends { get { return this.OfType<IBend>().ToList(); } }
         public IEnumerable<ILabel> SelectedLabels { get { return this.OfType<ILabel>().ToList(); } }
         public IEnumerable<IPort> SelectedPorts { get { return this.OfType<IPort>().ToList(); } }

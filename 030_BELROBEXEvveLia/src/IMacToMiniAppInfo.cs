@@ -1,0 +1,12 @@
+using BELROBEX.GuiRD;
+
+namespace BELROBEX.EvveLia
+{
+    /// <summary>
+    /// What the MAC limit wizard hands on to a mini app: the view of the MAC table.
+    /// </summary>
+    public interface IMacToMiniAppInfo
+    {
+        BaseControl GetMacMonitorBaseControl { get; }
+    }
+}
