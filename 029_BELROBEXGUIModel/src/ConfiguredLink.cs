@@ -21,6 +21,18 @@ namespace BELROBEX.GUIModel
         }
 
         /// <summary>
+        /// The ports at the two end points of the link's address (null for a link known by name only)
+        /// and the nodes that hold them.
+        /// </summary>
+        public Port SourcePort => Statics.ItsIModel.ModelGetConfiguredElement<Port>((ElementAddress as LinkAddress)?.FirstEndPoint);
+
+        public Port TargetPort => Statics.ItsIModel.ModelGetConfiguredElement<Port>((ElementAddress as LinkAddress)?.SecondEndPoint);
+
+        public IElement SourceNode => SourcePort?.GetNode();
+
+        public IElement TargetNode => TargetPort?.GetNode();
+
+        /// <summary>
         /// Only another ConfiguredLink with an equal, non-null address counts as equal.
         /// </summary>
         public override bool Equals(object obj)

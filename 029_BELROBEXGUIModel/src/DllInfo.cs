@@ -34,7 +34,11 @@ namespace BELROBEX.GUIModel
             eBandwidthOverview,
             eConfigLayout,
             eLargeNetwork,
-            eL3Layout
+            eL3Layout,
+            // the data of a group's positions and of its body pictures (GroupInfo)
+            PossitionCollection,
+            BodyGraphicImage,
+            BodyShapeImage
         }
 
         /// <summary>

@@ -406,7 +406,7 @@ namespace BELROBEX.EvveLia
             {
                 case SlotType.Psu:
                     return PsuSlotSize;
-                case SlotType.Csm:
+                case SlotType.Nsm:
                     return CsmSlotSize;
                 default:
                     return IfcSlotSize;

@@ -887,7 +887,7 @@ namespace BELROBEX.EvveLia
         public override void Init(GroupNode group)
         {
             // MyGraphBase must be created before base.Init, which works on it.
-            MyGraphBase = new MyGroupGraphBaseVM(group, DllInfo.EnumInfoFor.eConfigLayout, fromTreeView: false, automatableGraphControl: true)
+            MyGraphBase = new MyGroupGraphBaseVM(group, DllInfo.EnumInfoFor.eConfigLayout, foldingEnabled: false, undoEnabled: true)
             {
                 SameGraphControlOnReload = false,
                 LayoutAndSaveNewElementsOnReload = true

@@ -1705,7 +1705,7 @@ namespace BELROBEX.EvveLia
 
         #region Graph event Handlers
 
-        private void GraphItemClicked(object sender, ItemEventArgs<IModelItem> e)
+        private void GraphItemClicked(object sender, ItemInputEventArgs<IModelItem> e)
         {
             try
             {

@@ -329,8 +329,8 @@ namespace BELROBEX.EvveLia
             // as it stands.
             foreach (IEdge edge in MyGraphBase.ItsGraphVM.Edges)
                 if (edge.Tag is LargeNetworkLinkTag tag) tag.EdgeStatus = ShowStatuses
-                    ? LargeNetworkLinkTag.EnumEdgeStatus.StatusNotActive
-                    : LargeNetworkLinkTag.EnumEdgeStatus.StatusActive;
+                    ? LargeNetworkLinkTag.EnumEdgeStatus.eDisabled
+                    : LargeNetworkLinkTag.EnumEdgeStatus.eLinkStatus;
             MyGraphBase?.InvalidateDisplays();
         }
     }

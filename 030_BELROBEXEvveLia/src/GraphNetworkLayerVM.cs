@@ -525,7 +525,7 @@ namespace BELROBEX.EvveLia
 			}
 			if (((ITagOwner)graphElement).Tag is NetworkLinkTag tagLink)
 			{
-				tagLink.AddService(false);
+				tagLink.AddService(false, false);
 				followMeModelItems.Add(graphElement);
 				if (lspInfo != null && !tagLink.LspInfoList.Contains(lspInfo))
 				{
@@ -696,7 +696,7 @@ namespace BELROBEX.EvveLia
 			}
 			if (((ITagOwner)graphElement).Tag is NetworkLinkTag tagLink)
 			{
-				tagLink.RemoveService(false);
+				tagLink.RemoveService(false, false);
 				if (tagLink.LspInfoList.Contains(lspInfo))
 				{
 					tagLink.LspInfoList.Remove(lspInfo);

@@ -88,7 +88,7 @@ namespace BELROBEX.EvveLia
         /// Base constructor with a proper element as input
         /// </summary>
         /// <param name="groupNode"></param>
-        public GroupRowTag(IElement groupNode, IElement parentElement)
+        public GroupRowTag(IElement groupNode, IElement parentElement = null)
             : base(groupNode, parentElement)
         {
             // The count is taken once here; callers must call UpdateNumberNodes after the group's

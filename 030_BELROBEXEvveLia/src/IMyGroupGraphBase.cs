@@ -1,3 +1,4 @@
+using System.Windows;
 using BELROBEX.GUIModel;
 using BELROBEX.GuiRD;
 using yWorks.yFiles.UI.Model;
@@ -13,12 +14,17 @@ namespace BELROBEX.EvveLia
         IGroupedGraph ItsGroupedGraph { get; }
         string LayoutName { get; set; }
         bool SelectionIsChecked { get; set; }
+        double? ZoomFactor { get; set; }
+        Point? CenterPoint { get; set; }
         bool HasBackgroundData { get; }
         byte[] CurrentBackgroundImageByteArray { get; }
         double BackgroundOpacity { get; set; }
         int BackgroundScale { get; set; }
         void SetBackground(byte[] backgroundBytes);
         bool Redrawgraph();
+        void UpdateElementLabels(IElement element, string labelText);
+        void DisconnectGraphControl();
+        void ConnectGraphModel(AutomatableGraphControl graphControl);
         void LayoutAndSaveNewElements();
         bool AddGroupAndItsLinksToGraph(GroupNode group);
         bool DeleteGroupAndItsLinksFromGraph(GroupNode group);

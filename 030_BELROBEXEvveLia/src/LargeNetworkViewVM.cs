@@ -1098,7 +1098,7 @@ namespace BELROBEX.EvveLia
         /// Clicking a graph item selects the matching table row. Items that have no ModelItemTag,
         /// or whose element has no row, are ignored. Errors are logged and not passed on.
         /// </summary>
-        private void GraphItemClicked(object sender, yWorks.Canvas.Model.ItemEventArgs<yWorks.Canvas.Model.IModelItem> e)
+        private void GraphItemClicked(object sender, yWorks.Support.ItemInputEventArgs<yWorks.Canvas.Model.IModelItem> e)
         {
             try
             {

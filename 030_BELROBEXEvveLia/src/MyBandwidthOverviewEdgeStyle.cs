@@ -161,7 +161,7 @@ namespace BELROBEX.EvveLia
             cache.EdgeRerender = false;
             container.SetRenderDataCache(cache);
             // Default highlight when the status matches no case below.
-            var highlightedBrush = Brushes.LightGray;
+            Brush highlightedBrush = Brushes.LightGray;
             // Only connection, sub-ring and override states switch to the enabled arrow; red and
             // mixed connection states keep the disabled one.
             var arrow = disabledArrow;

@@ -1798,7 +1798,7 @@ namespace BELROBEX.EvveLia
 
             if (IconsInGraph.ContainsKey(element))
                 return null;
-			var wizard = Statics.ItsIModel.GuiWizardFactory.FindWizardByAddressTypeAndUsage(element.ElementAddress, GuiWizard.EnumWizardUsage.ServiceActivation);
+			var wizard = Statics.ItsIModel.GuiWizardFactory.FindWizardByAddressTypeAndUsage(element.ElementAddress, GuiWizard.EnumWizardUsage.UsedInBothFemAndXtran);
 			if (wizard == null) return null;
 			var connInfo = wizard.GetConnectionInfo();
 			if (connInfo == null) return null;

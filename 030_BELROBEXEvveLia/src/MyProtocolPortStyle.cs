@@ -83,7 +83,7 @@ namespace BELROBEX.EvveLia
 
                     // The translucent fill is used only for a tagged port with no extra marking;
                     // untagged ports or those with markings get MainBrush.
-                    Brush tempBrush = (tag != null && tag.EExtraVisual == ProtocolPortTag.EnumExtraVisual.EVNone) ? testBrush : MainBrush;
+                    Brush tempBrush = (tag != null && tag.EExtraVisual == ProtocolPortTag.EnumExtraVisual.None) ? testBrush : MainBrush;
                     // A black border marks an enabled port; disabled or untagged ports get dark
                     // gray.
                     Brush tempBorderBrush = (tag != null && tag.PortEnabled) ? Brushes.Black : Brushes.DarkGray;
@@ -93,7 +93,7 @@ namespace BELROBEX.EvveLia
                     portView.Location.X - PortSize / 2, portView.Location.Y, PortSize, PortSize));
 
                     ///////////////////// extra visuals of ports ////////////////////////
-                    if (tag != null && (tag.EExtraVisual != ProtocolPortTag.EnumExtraVisual.EVNone))
+                    if (tag != null && (tag.EExtraVisual != ProtocolPortTag.EnumExtraVisual.None))
                     {
                         // The extra marking draws itself into the same context, after the base
                         // square so it lies on top.
@@ -138,7 +138,7 @@ namespace BELROBEX.EvveLia
             ProtocolPortTag tag = port.Tag as ProtocolPortTag;
             // The cache holds the extra-marking kind and the port location; an untagged port
             // counts as having no marking.
-            return new RenderDataCache((tag != null) ? tag.EExtraVisual : ProtocolPortTag.EnumExtraVisual.EVNone, port.Location);
+            return new RenderDataCache((tag != null) ? tag.EExtraVisual : ProtocolPortTag.EnumExtraVisual.None, port.Location);
         }
 
         /// <summary>

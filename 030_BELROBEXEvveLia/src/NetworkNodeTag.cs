@@ -31,7 +31,7 @@ namespace BELROBEX.EvveLia
         /// </summary>
         /// <param name="nodeStyle">Darstellung des Elements</param>
         /// <param name="nodeStatus">Allgemeiner Zustand (Normal, Verbindung, Dienst) des Elements</param>
-        public NetworkNodeTag(IDefaultNodeStyle nodeStyle, bool nodeEnabled, bool showElementStatus, EnumNodeStatus nodeStatus)
+        public NetworkNodeTag(IDefaultNodeStyle nodeStyle, bool nodeEnabled = true, bool showElementStatus = false, EnumNodeStatus nodeStatus = EnumNodeStatus.eNormal)
             : base(nodeStyle)
         {
             // The initial border state is taken as given. The counters start at zero, so a

@@ -3822,7 +3822,7 @@ namespace BELROBEX.EvveLia
             selectionBusy = true;
 
             BlockSorting = true;
-            IElement element = protocolSelectedEventArgs.SelectedProtocol;
+            IElement element = protocolSelectedEventArgs.Protocol;
             // Passing the current selection makes SelectProtocol treat this as a second click.
             SelectProtocol(element == null ? protocolSelected : element);
             BlockSorting = false;

@@ -16,7 +16,7 @@ namespace BELROBEX.EvveLia
         public override void Init(GroupNode group)
         {
             // These flags must be set before base.Init uses MyGraphBase.
-            MyGraphBase = new MyGroupGraphBaseVM(group, DllInfo.EnumInfoFor.WORKING_AREA)
+            MyGraphBase = new MyGroupGraphBaseVM(group, DllInfo.EnumInfoFor.eLargeNetwork)
             {
                 SameGraphControlOnReload = true,
                 LayoutAndSaveNewElementsOnReload = true,
@@ -28,7 +28,7 @@ namespace BELROBEX.EvveLia
             MyGraphBase.ItsGraphVM.GetDecorator().NodeDecorator.SelectionDecorator.HideImplementation();
             MyGraphBase.ItsGraphVM.GetDecorator().NodeDecorator.ReshapeHandleProviderDecorator.SetImplementation(new NoReshapeHandleProvider());
 
-            FillGroupInGraph(regardModelRefill: true);
+            FillGroupInGraph(showAlarmStates: true);
         }
 
         /// <summary>

@@ -185,7 +185,7 @@ namespace BELROBEX.GuiRD {
         /// Signals that the propertyName (or null for all) have changed
         /// </summary>
         /// <param name="propertyName"></param>
-        public virtual void OnPropertyChanged(string propertyName) {
+        public virtual void OnPropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string propertyName = null) {
             // A null propertyName tells bindings that all properties changed.
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }

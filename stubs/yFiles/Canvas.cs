@@ -219,6 +219,15 @@ namespace yWorks.Canvas
             return type.IsInstanceOfType(this) ? this : null;
         }
 
+        public event EventHandler UpdatedVisual;
+
+        /// <summary>Updates the visual at once (nothing is drawn here) and tells the listeners.</summary>
+        public void UpdateVisual()
+        {
+            var handler = UpdatedVisual;
+            if (handler != null) handler(this, EventArgs.Empty);
+        }
+
         public virtual void Invalidate() { }
         public virtual void UpdateContentRect() { }
         public virtual void FitContent() { }

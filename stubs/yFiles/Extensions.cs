@@ -181,9 +181,9 @@ namespace yWorks.yFiles.UI.Model
             return graph.AddLabel(item, defaults.LabelModelParameter, defaults.Style, text, SizeD.Zero, null);
         }
 
-        public static ILabel AddLabel(this IGraph graph, ILabeledItem item, ILabelModelParameter labelModelParameter, string text)
+        public static ILabel AddLabel(this IGraph graph, ILabeledItem item, ILabelModelParameter newLabelModel, string labelContents)
         {
-            return graph.AddLabel(item, labelModelParameter, LabelDefaults(graph, item).Style, text, SizeD.Zero, null);
+            return graph.AddLabel(item, newLabelModel, LabelDefaults(graph, item).Style, labelContents, SizeD.Zero, null);
         }
 
         public static ILabel AddLabel(this IGraph graph, ILabeledItem item, ILabelModelParameter labelModelParameter, ILabelStyle style, string text)

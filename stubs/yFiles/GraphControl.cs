@@ -67,7 +67,6 @@ namespace yWorks.yFiles.UI
         public PointD Center { get; set; }
 
         public event EventHandler<Mouse2DEventArgs> Mouse2DClicked;
-        public event EventHandler UpdatedVisual;
 
         public override object Lookup(Type type)
         {
@@ -118,13 +117,6 @@ namespace yWorks.yFiles.UI
 
         public void Undo() { }
         public void Redo() { }
-
-        /// <summary>Updates the visual at once (nothing is drawn here) and tells the listeners.</summary>
-        public void UpdateVisual()
-        {
-            var handler = UpdatedVisual;
-            if (handler != null) handler(this, EventArgs.Empty);
-        }
 
         /// <summary>Moves the view so that the rectangle shows (the view is its center here).</summary>
         public void EnsureVisible(RectD bounds)

@@ -337,7 +337,7 @@ namespace yWorks.yFiles.UI.Input
                 grouped.AdjustGroupNodeBounds(node);
         }
 
-        public event EventHandler<ItemEventArgs<INode>> NodeReparented;
+        public event EventHandler<HierarchyEventArgs<INode>> NodeReparented;
         public event EventHandler MultiSelectionFinished;
 
         /// <summary>Selects or deselects an item in the control's selection.</summary>
