@@ -99,9 +99,9 @@ namespace BELROBEX.EvveLia
         {
             switch (slotType)
             {
-                case SlotType.Csm:
+                case SlotType.Nsm:
                     return CsmLargeSlotSize;
-                case SlotType.Ifc:
+                case SlotType.Ifc_1G4G:
                     return IfcLargeSlotSize;
                 case SlotType.Psu:
                     return PsuLargeSlotSize;

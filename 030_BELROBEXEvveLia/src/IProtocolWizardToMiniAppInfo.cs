@@ -1,3 +1,6 @@
+using System.Windows.Input;
+using BELROBEX.GuiRD;
+
 namespace BELROBEX.EvveLia
 {
     /// <summary>
@@ -5,5 +8,8 @@ namespace BELROBEX.EvveLia
     /// </summary>
     public interface IProtocolWizardToMiniAppInfo : IWizardToMiniAppInfo
     {
+        ICommand ConfigProtocolTypeCommand { get; }
+        IElement SelectedProtocolType { get; set; }
+        BaseControl CustomProtocolControlVM();
     }
 }

@@ -75,7 +75,7 @@ namespace BELROBEX.EvveLia
 
         protected void ShowLoadWindow()
         {
-            var loadVM = new LoadControlViewModel(EnumAction.Load);
+            var loadVM = new LoadControlViewModel(EnumAction.LoadElement);
 
             this.toolWindowVM = new ToolWindowViewModel(GuiTranslation.Translate("TitleLoadNetwork"), loadVM, Statics.Icon, SizeToContent.Width, ResizeMode.CanResize);
             // Puts the window into its busy state before the scenarios are read;
@@ -165,7 +165,7 @@ namespace BELROBEX.EvveLia
 
         protected void ShowDeleteWindow(IElement element)
         {
-            var loadVM = new LoadControlViewModel(EnumAction.Delete);
+            var loadVM = new LoadControlViewModel(EnumAction.UnloadElement);
             loadVM.GetScenariosEvent += this.LoadControlVM_GetScenariosEvent;
 
             GuiWizard guiWiz;
@@ -199,7 +199,7 @@ namespace BELROBEX.EvveLia
 
         protected void ShowDeleteWindow(GuiWizard guiWiz, string title)
         {
-            var loadVM = new LoadControlViewModel(EnumAction.Delete);
+            var loadVM = new LoadControlViewModel(EnumAction.UnloadElement);
             loadVM.GetScenariosEvent += this.LoadControlVM_GetScenariosEvent;
 
             guiWiz.ModifyAction = false;

@@ -455,7 +455,7 @@ namespace BELROBEX.EvveLia
         {
             // Types without a category, types already listed and types not supporting the current
             // Mode are skipped. This keeps repeated AddElements calls for the same type harmless.
-            if (protocolType == null || protocolType.ProtocolCategory == ProtocolCategory.None || rowTagPerProtocolType.ContainsKey(protocolType))
+            if (protocolType == null || protocolType.ProtocolCategory == ProtocolCategory.Hidden || rowTagPerProtocolType.ContainsKey(protocolType))
                 return;
             if (!protocolType.SupportsProtocolListMode(Mode))
                 return;

@@ -167,7 +167,7 @@ namespace BELROBEX.EvveLia
 
         private void OnProtocolSelected(object sender, ProtocolSelectedEventArgs protocolSelectedEventArgs)
         {
-            ShowProtocolData(protocolSelectedEventArgs.SelectedProtocol);
+            ShowProtocolData(protocolSelectedEventArgs.Protocol);
         }
 
         /// <summary>
@@ -295,7 +295,7 @@ namespace BELROBEX.EvveLia
         /*************    private Functions    ******************/
         private void Init()
         {
-            ProtocolListVM = new ProtocolListVM { Mode = ProtocolListMode.MonitoringOnly };
+            ProtocolListVM = new ProtocolListVM { Mode = ProtocolListMode.Monitor };
         }
 
         private void GraphInitGraphModelDone(object sender, EventArgs e)

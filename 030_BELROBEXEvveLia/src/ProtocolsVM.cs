@@ -402,7 +402,7 @@ namespace BELROBEX.EvveLia
         {
             ProtocolListVM = new ProtocolListVM()
             {
-                Mode = ProtocolListMode.ViewModeOnly,
+                Mode = ProtocolListMode.Config,
                 LoadCommand = LoadCommand,
                 CreateProtocolCommand = CreateProtocolCommand,
                 ModifyProtocolCommand = ModifyProtocolCommand,
