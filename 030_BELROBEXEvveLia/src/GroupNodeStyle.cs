@@ -115,7 +115,7 @@ namespace BELROBEX.EvveLia
             var nodeTag = node.Tag as NetworkNodeTag;
             // A node with a border status gets a 6-unit margin on every side so hits on the border
             // decoration count; otherwise the margin is 1 unit, matching the disabled overlay.
-            if (nodeTag != null && nodeTag.NodeBorderStatus != BorderType.None)
+            if (nodeTag != null && nodeTag.NodeBorderStatus != NetworkNodeTag.EnumNodeStatus.eNormal)
             {
                 // Example: a 100 x 50 node at (0, 0) gets the hit outline (-6, -6, 112, 62).
                 rect.X -= 6.0;

@@ -11,6 +11,7 @@ namespace BELROBEX.EvveLia
         ICommand ActionBeforeLayoutCommand { get; set; }
         bool FitGraphBoundsAfterLayout { get; set; }
         bool RerenderGraphAfterLayout { get; set; }
+        bool DoActionAfterLayout { get; set; }
         void DoItsLayoutNetwork(int animationTime = 300, bool saveAfterLayout = false);
         void DoCustomLayoutNetwork(ILayouter layout, int animationTime = 300, bool saveAfterLayout = false);
         void ClearLayouters();

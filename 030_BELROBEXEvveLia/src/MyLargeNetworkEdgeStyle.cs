@@ -119,11 +119,11 @@ namespace BELROBEX.EvveLia
                     case LargeNetworkLinkTag.EnumEdgeStatus.eLinkStatus:
                         if (edgeTag.ItsElement.ElementType.Equals("ULM Link", StringComparison.OrdinalIgnoreCase))
                         {
-                            if (edgeTag.ItsElement.ElementStatus == EnumLedStatus.Gray)
+                            if (edgeTag.ItsElement.ElementStatus == EnumLedStatus.Unreachable)
                             {
                                 ItsBrush = new SolidColorBrush(Colors.Black);
                             }
-                            else if (edgeTag.ItsElement.ElementStatus == EnumLedStatus.Yellow)
+                            else if (edgeTag.ItsElement.ElementStatus == EnumLedStatus.MinorAlarm)
                             {
                                 ItsBrush = new SolidColorBrush(Colors.Black);
                                 dashed = true;

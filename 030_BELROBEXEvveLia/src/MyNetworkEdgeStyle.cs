@@ -292,11 +292,11 @@ namespace BELROBEX.EvveLia
         {
             if (edgeTag.ItsElement.ElementType.Equals("ULM Link", StringComparison.OrdinalIgnoreCase))
             {
-                if (edgeTag.ItsElement.ElementStatus == EnumLedStatus.Gray)
+                if (edgeTag.ItsElement.ElementStatus == EnumLedStatus.Unreachable)
                 {
                     return new SolidColorBrush(Colors.Black);
                 }
-                if (edgeTag.ItsElement.ElementStatus == EnumLedStatus.Yellow)
+                if (edgeTag.ItsElement.ElementStatus == EnumLedStatus.MinorAlarm)
                 {
                     dashed = true;
                     return new SolidColorBrush(Colors.Black);

@@ -219,13 +219,13 @@ namespace yWorks.Canvas
             return type.IsInstanceOfType(this) ? this : null;
         }
 
-        public event EventHandler UpdatedVisual;
+        public event RoutedEventHandler UpdatedVisual;
 
         /// <summary>Updates the visual at once (nothing is drawn here) and tells the listeners.</summary>
         public void UpdateVisual()
         {
             var handler = UpdatedVisual;
-            if (handler != null) handler(this, EventArgs.Empty);
+            if (handler != null) handler(this, new RoutedEventArgs());
         }
 
         public virtual void Invalidate() { }
