@@ -421,7 +421,7 @@ namespace BELROBEX.EvveLia
             VrfLabelTag tag = label.Tag as VrfLabelTag;
 
             // Labels without a VrfLabelTag cache as eNone, and Render draws nothing for them.
-            return new RenderDataCache(tag != null ? tag.LabelStatus : VrfLabelTag.EnumVrfLabelStatus.eNone);
+            return new RenderDataCache(tag != null ? tag.LabelStatus : VrfLabelTag.EnumVrfLabelStatus.eVrfNotUsed);
         }
 
         // render the actual label using shape primitives

@@ -212,6 +212,19 @@ namespace yWorks.yFiles.Algorithms
         public IEnumerable<object> DataProviderKeys { get { return dataProviders.Keys; } }
 
     }
+
+    /// <summary>Two values kept together.</summary>
+    public class Pair<TFirst, TSecond>
+    {
+        public Pair(TFirst first, TSecond second)
+        {
+            First = first;
+            Second = second;
+        }
+
+        public TFirst First { get; private set; }
+        public TSecond Second { get; private set; }
+    }
 }
 
 namespace yWorks.yFiles.Algorithms.Geometry
