@@ -25,6 +25,10 @@ namespace BELROBEX.NetworkMonitor
 
             var sw = Stopwatch.StartNew();
             AppCommon.Initialize(true);
+            // Every part's bindings are in the one core assembly here: the monitor's own go last, so they stand.
+            IoContainer.Container.OverrideRegistrations = true;
+            new DefaultBindings().LoadBindings();
+            IoContainer.Container.OverrideRegistrations = false;
             new ConsoleCtrl().ControlEvent += InputHandler;
             int id = 7;
             if (args.Length > 0 && !String.IsNullOrEmpty(args[0]))
