@@ -170,6 +170,12 @@ namespace BELROBEX.Tests.NetworkMonitor
         public void Dispose()
         {
             foreach (var host in hosts) host.Abort();
+            // The scheduler and the configurator wait for every network monitor of the database: its components go.
+            using (TxcareDataContext context = TxcareDataContext.CreateContext(Utils.GetConnString(), false))
+            {
+                context.Belrobex_Components.DeleteAllOnSubmit(context.Belrobex_Components.Where(c => c.Comp_Name == "NM-test" || c.Comp_Name == "EM-test").ToList());
+                context.SubmitChanges();
+            }
         }
     }
 
