@@ -15,10 +15,13 @@ namespace BELROBEX.GUIModel
             : base(address)
         {
             ElementType = linkType;
+            LinkName = linkName;
             ElementEnabled = true;
             NdacServerId = EnumNdacServerId.eNdacNetworkConfigurator;
             SetExtraContent();
         }
+
+        public string LinkName { get; private set; }
 
         /// <summary>
         /// The ports at the two end points of the link's address (null for a link known by name only)
