@@ -32,6 +32,24 @@ namespace BELROBEX.GuiRD
         /// </summary>
         public byte[] SummaryImageArray { get; set; }
 
+        /// <summary>
+        /// A custom page shows NextButtonCustomContent on the wizard's Next button.
+        /// </summary>
+        public bool IsCustomPage { get; set; }
+
+        private string nextButtonCustomContent;
+
+        public string NextButtonCustomContent
+        {
+            get { return nextButtonCustomContent; }
+            set { nextButtonCustomContent = value; OnPropertyChanged("NextButtonCustomContent"); }
+        }
+
+        /// <summary>
+        /// Set by a page once its content has been filled.
+        /// </summary>
+        public bool Loaded { get; set; }
+
         public abstract bool IsValid();
 
         public abstract bool IsPreviousPageValid();

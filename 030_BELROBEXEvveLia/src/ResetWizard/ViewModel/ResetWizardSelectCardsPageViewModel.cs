@@ -142,7 +142,7 @@ namespace BELROBEX.EvveLia.ResetWizard.ViewModel
                     // same translation; a card is preselected when its status matches any of these
                     // ten values.
                     card.SelectedForReset =
-                        card.UpgradeStatus == GuiTranslation.Translate(IfcUpgradeStatus.Values.upgradable.ToString()) ||
+                        card.UpgradeStatus == GuiTranslation.Translate(IfcUpgradeStatus.Values.Upgradable.ToString()) ||
                         card.UpgradeStatus == GuiTranslation.Translate(IfcUpgradeStatus.Values.downloadAborted.ToString()) ||
                         card.UpgradeStatus == GuiTranslation.Translate(IfcUpgradeStatus.Values.downloadCanFinish.ToString()) ||
                         card.UpgradeStatus == GuiTranslation.Translate(IfcUpgradeStatus.Values.error.ToString()) ||

@@ -1,5 +1,6 @@
 // Stand-in for DevExpress.Xpf.Editors BaseEdit and TextEdit: an editor holds its EditValue (for a text editor the
 // Text) and raises EditValueChanged; NullText stands for no value, a mask limits what a text editor takes.
+using DevExpress.Xpf.Editors.Validation.Native;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -47,6 +48,13 @@ namespace DevExpress.Xpf.Editors
 
         public event EditValueChangedEventHandler EditValueChanged;
         public event ValidationEventHandler Validate;
+
+        public bool DoValidate()
+        {
+            var args = new ValidationEventArgs(EditValue, UpdateEditorSource.DoValidate);
+            Validate?.Invoke(this, args);
+            return args.IsValid;
+        }
 
         protected virtual void OnEditValueChanged(object newValue)
         {
