@@ -52,12 +52,12 @@ namespace BELROBEX.GUIModel
                     var group = Statics.ItsIModel.ModelGetConfiguredElement<GroupNode>(groupData.GroupAddress);
                     if (group != null)
                     {
-                        group.UpdateElementProperty(groupData.ConnectionState, ChangedPropertyType.Value);
-                        group.UpdateElementProperty(groupData.AlarmState, ChangedPropertyType.Value);
+                        group.UpdateElementProperty(groupData.ConnectionState, ChangedPropertyType.eMeasuredProperty);
+                        group.UpdateElementProperty(groupData.AlarmState, ChangedPropertyType.eMeasuredProperty);
                     }
                     else
                     {
-                        Logging.Write((KnownTracer)DefaultTracer.TracerModuleGui, TracingLevel.Information, "BWUpdateAllGroupStates, group {0} not found", groupData.GroupAddress);
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Information, "BWUpdateAllGroupStates, group {0} not found", groupData.GroupAddress);
                     }
                 }
                 // Raised only on success; a failure shows the message box and never notifies

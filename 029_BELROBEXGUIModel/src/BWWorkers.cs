@@ -94,7 +94,7 @@ namespace BELROBEX.GUIModel
         {
             // Reads only the first error code; a failed result is expected to carry at least one.
             if (e is BWResultEventArgs && !((BWResultEventArgs)e).Result.Success)
-                Logging.Write(DefaultTracer.TracerModuleGui, TracingLevel.Warning, "Subscribe failed: {0}",
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "Subscribe failed: {0}",
                     (e as BWResultEventArgs).Result.ErrorCodes[0].ErrorText.ToString());
         }
     }
@@ -184,7 +184,7 @@ namespace BELROBEX.GUIModel
                 if (e is BWResultEventArgs && ((BWResultEventArgs)e).Result != null && !((BWResultEventArgs)e).Result.Success &&
                     ((e as BWResultEventArgs).Result.ErrorCodes[0].SimpleCode != (uint) NMSCommonErrorCodes.ERR_COOKIE_NOT_FOUND))
                 {
-                    Logging.Write(DefaultTracer.TracerModuleGui, TracingLevel.Warning, "UnSubscribe failed: {0}",
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "UnSubscribe failed: {0}",
                         (e as BWResultEventArgs).Result.ErrorCodes[0].ErrorText.ToString());
                 }
             }

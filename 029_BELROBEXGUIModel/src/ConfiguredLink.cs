@@ -21,6 +21,32 @@ namespace BELROBEX.GUIModel
         }
 
         /// <summary>
+        /// The configured nodes that hold the link's two end points (null when not in the model).
+        /// </summary>
+        public ConfiguredNode SourceNode
+        {
+            get { return NodeOf((ElementAddress as LinkAddress)?.FirstEndPoint); }
+        }
+
+        public ConfiguredNode TargetNode
+        {
+            get { return NodeOf((ElementAddress as LinkAddress)?.SecondEndPoint); }
+        }
+
+        private static ConfiguredNode NodeOf(Address endPoint)
+        {
+            for (Address address = endPoint; address != null; address = address.ParentAddress)
+            {
+                if (address.AddressType == AddressType.NodeAddress)
+                {
+                    return Statics.ItsIModel.ModelGetConfiguredElement<ConfiguredNode>(address);
+                }
+            }
+
+            return null;
+        }
+
+        /// <summary>
         /// Only another ConfiguredLink with an equal, non-null address counts as equal.
         /// </summary>
         public override bool Equals(object obj)

@@ -1,5 +1,6 @@
 using BELROBEX.Common;
 using BELROBEX.GuiRD;
+using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
 using System;
@@ -110,13 +111,13 @@ namespace BELROBEX.GUIModel
                     }
                 }
 
-                if (ConnectionInfoFromDataHandler.TopologyType == TopologyTypes.SubRing && this.MasterRingElement != null)
+                if (ConnectionInfoFromDataHandler.TopologyType == NCDefinitions.TopologyTypes.SubRing && this.MasterRingElement != null)
                 {
                     ConnectionWizardDataHandler tempDataHandler = this.MasterRingElement.GetDatahandler() as ConnectionWizardDataHandler;
 
                     // The link to the master ring is removed only when the master ring's handler
                     // really reports a MasterRing topology.
-                    if (tempDataHandler != null && tempDataHandler.SelectedTopology == (int)TopologyInts.MasterRing)
+                    if (tempDataHandler != null && tempDataHandler.SelectedTopology == (int)NCDefinitions.TopologyTypes.Ring)
                     {
                         if(this.MasterRingElement.ItsChildren.ContainsKey(ConnectionInfoFromDataHandler.ConnAddress))
                         {
@@ -128,19 +129,19 @@ namespace BELROBEX.GUIModel
 
             result = MethodResult.OK;
             ConnectionWizardDataHandler dataHandler =
-                        new ConnectionWizardDataHandler("ConnectionWizard");
+                        new ConnectionWizardDataHandler();
 
             // The address subtype chooses the summary step. Other subtypes send the handler with
             // its default step.
             if (ElementAddress.AddressSubtype == AddressSubtypes.TUNNEL)
             {
                 dataHandler.XTRANConnection = ElementAddress;
-                dataHandler.WizardData.WizardStep = (int)ConnectionWizardSteps.XGSPONAccessConnectionSummary;
+                dataHandler.ConnectionWizardStepSelection = ConnectionWizardDataHandler.ConnectionWizardStep.RetrieveSummaryConnectionConfig;
             }
             else if (ElementAddress.AddressSubtype == AddressSubtypes.ELAN)
             {
                 dataHandler.ELANConnection = ElementAddress;
-                dataHandler.WizardData.WizardStep = (int)ConnectionWizardSteps.ELANServiceConnectionSummary;
+                dataHandler.ConnectionWizardStepSelection = ConnectionWizardDataHandler.ConnectionWizardStep.RetrieveElanConnectionConfig;
             }
 
             // result is overwritten here. An error is logged and leaves the previous data in
@@ -206,7 +207,7 @@ namespace BELROBEX.GUIModel
                     }
                 }
 
-                if (dataHandlerNew.SelectedTopology == (int)TopologyInts.AccessRing)
+                if (dataHandlerNew.SelectedTopology == (int)NCDefinitions.TopologyTypes.SubRing)
                 {
                     Connection masterRingAccessRing = Statics.ItsIModel.ModelGetConfiguredElement<Connection>(dataHandlerNew.MasterRing);
 
@@ -217,7 +218,7 @@ namespace BELROBEX.GUIModel
 
                         // This access ring is registered as a child only when the referenced
                         // element is a master ring.
-                        if (masterRingAccessRingDataHandler != null && masterRingAccessRingDataHandler.SelectedTopology == (int)TopologyInts.MasterRing)
+                        if (masterRingAccessRingDataHandler != null && masterRingAccessRingDataHandler.SelectedTopology == (int)NCDefinitions.TopologyTypes.Ring)
                         {
                             if (masterRingAccessRing.ItsChildren.ContainsKey(this.ElementAddress))
                             {
@@ -231,7 +232,7 @@ namespace BELROBEX.GUIModel
 
                 // A master ring reloads its child access rings so their connection info stays in
                 // step with it.
-                if (ConnectionInfoFromDataHandler.TopologyType == TopologyTypes.Ring)
+                if (ConnectionInfoFromDataHandler.TopologyType == NCDefinitions.TopologyTypes.Ring)
                 {
                     foreach (KeyValuePair<Address, IElement> kvp in this.ItsChildren)
                     {
@@ -239,8 +240,8 @@ namespace BELROBEX.GUIModel
 
                         if (childConnection != null)
                         {
-                            ConnectionWizardDataHandler childDataHandler = new ConnectionWizardDataHandler("ConnectionWizard") { XTRANConnection = kvp.Key };
-                            childDataHandler.WizardData.WizardStep = (int)ConnectionWizardSteps.XGSPONAccessConnectionSummary;
+                            ConnectionWizardDataHandler childDataHandler = new ConnectionWizardDataHandler() { XTRANConnection = kvp.Key };
+                            childDataHandler.ConnectionWizardStepSelection = ConnectionWizardDataHandler.ConnectionWizardStep.RetrieveSummaryConnectionConfig;
                             WCFWizardData childWizardData = Statics.ItsIModel.WizardStep(childDataHandler.WizardData, out result);
 
                             if (!result.Success)

@@ -198,7 +198,7 @@ namespace BELROBEX.GUIModel
 		/// <summary>
 		/// Color according to your highest priority alarm
 		/// </summary>
-		private EnumLedStatus elementAlarmStatus = EnumLedStatus.STATUS_LED_GRAY;
+		private EnumLedStatus elementAlarmStatus = EnumLedStatus.Unreachable;
 
 		/// <summary>
 		/// The address of the element.
@@ -357,7 +357,7 @@ namespace BELROBEX.GUIModel
 		/// Use this method to insert received changed property values direct into type-specific element property.
 		/// This method is called when a ModifyConfigurationData message is received.
 		/// </summary>
-		public void UpdateElementProperty(PropertyData propData, ChangedPropertyType type)
+		public void UpdateElementProperty(PropertyData propData, ChangedPropertyType type = ChangedPropertyType.eMeasuredProperty)
 		{
 			IPropertyGui property = GetProperty(propData.TableName, propData.RowIndex, propData.PropertyName);
 			if (property != null)
@@ -401,7 +401,7 @@ namespace BELROBEX.GUIModel
 					IPropertyGui prop = GetProperty(data.TableName, data.RowIndex, data.PropertyName);
 					if (prop != null)
 					{
-						prop.UpdatePropertyValue(data, ChangedPropertyType.CONFIGURED);
+						prop.UpdatePropertyValue(data, ChangedPropertyType.eConfiguredProperty);
 					}
 					//this is unknown property
 					else if (Statics.ItsIModel.AppDebugEnabled)
@@ -421,7 +421,7 @@ namespace BELROBEX.GUIModel
 					IPropertyGui prop = GetProperty(domeasuredData.TableName, domeasuredData.RowIndex, domeasuredData.PropertyName);
 					if (prop != null)
 					{
-						prop.UpdatePropertyValue(domeasuredData, ChangedPropertyType.MEASURED);
+						prop.UpdatePropertyValue(domeasuredData, ChangedPropertyType.eMeasuredProperty);
 					}
 				}
 			}
@@ -542,8 +542,8 @@ namespace BELROBEX.GUIModel
 		private void ProcessPropertyBothValues(IPropertyGui guiProp, PropertyData configuredPropData, PropertyData measuredPropData, out MethodResult result)
 		{
 			result = MethodResult.OK;
-			guiProp.UpdatePropertyValue(configuredPropData, ChangedPropertyType.CONFIGURED);
-			guiProp.UpdatePropertyValue(measuredPropData, ChangedPropertyType.MEASURED);
+			guiProp.UpdatePropertyValue(configuredPropData, ChangedPropertyType.eConfiguredProperty);
+			guiProp.UpdatePropertyValue(measuredPropData, ChangedPropertyType.eMeasuredProperty);
 		}
 
 		/// <summary>
@@ -568,7 +568,7 @@ namespace BELROBEX.GUIModel
 				// configured value is set.
 				if (measuredPropData == null)
 				{
-					foundProp.UpdatePropertyValue(configuredPropData, ChangedPropertyType.CONFIGURED);
+					foundProp.UpdatePropertyValue(configuredPropData, ChangedPropertyType.eConfiguredProperty);
 				}
 				else
 				{
@@ -598,7 +598,7 @@ namespace BELROBEX.GUIModel
 								Statics.ItsIModel.AddToUnknowPropertyPerType(ElementType, prop8);
 								if (measuredPropData == null)
 								{
-									prop8.UpdatePropertyValue(configuredPropData, ChangedPropertyType.CONFIGURED);
+									prop8.UpdatePropertyValue(configuredPropData, ChangedPropertyType.eConfiguredProperty);
 								}
 								else
 								{
@@ -615,7 +615,7 @@ namespace BELROBEX.GUIModel
 								Statics.ItsIModel.AddToUnknowPropertyPerType(ElementType, propu);
 								if (measuredPropData == null)
 								{
-									propu.UpdatePropertyValue(configuredPropData, ChangedPropertyType.CONFIGURED);
+									propu.UpdatePropertyValue(configuredPropData, ChangedPropertyType.eConfiguredProperty);
 								}
 								else
 								{
@@ -631,7 +631,7 @@ namespace BELROBEX.GUIModel
 								Statics.ItsIModel.AddToUnknowPropertyPerType(ElementType, prop64);
 								if (measuredPropData == null)
 								{
-									prop64.UpdatePropertyValue(configuredPropData, ChangedPropertyType.CONFIGURED);
+									prop64.UpdatePropertyValue(configuredPropData, ChangedPropertyType.eConfiguredProperty);
 								}
 								else
 								{
@@ -647,7 +647,7 @@ namespace BELROBEX.GUIModel
 								Statics.ItsIModel.AddToUnknowPropertyPerType(ElementType, propString);
 								if (measuredPropData == null)
 								{
-									propString.UpdatePropertyValue(configuredPropData, ChangedPropertyType.CONFIGURED);
+									propString.UpdatePropertyValue(configuredPropData, ChangedPropertyType.eConfiguredProperty);
 								}
 								else
 								{
@@ -663,7 +663,7 @@ namespace BELROBEX.GUIModel
 								Statics.ItsIModel.AddToUnknowPropertyPerType(ElementType, propBool);
 								if (measuredPropData == null)
 								{
-									propBool.UpdatePropertyValue(configuredPropData, ChangedPropertyType.CONFIGURED);
+									propBool.UpdatePropertyValue(configuredPropData, ChangedPropertyType.eConfiguredProperty);
 								}
 								else
 								{
@@ -679,7 +679,7 @@ namespace BELROBEX.GUIModel
 								Statics.ItsIModel.AddToUnknowPropertyPerType(ElementType, propd);
 								if (measuredPropData == null)
 								{
-									propd.UpdatePropertyValue(configuredPropData, ChangedPropertyType.CONFIGURED);
+									propd.UpdatePropertyValue(configuredPropData, ChangedPropertyType.eConfiguredProperty);
 								}
 								else
 								{
@@ -724,19 +724,19 @@ namespace BELROBEX.GUIModel
 				case AlarmSeverity.None:
 				case AlarmSeverity.Minor:
 				case AlarmSeverity.Warning:
-					ElementStatus = EnumLedStatus.STATUS_LED_GREEN;
+					ElementStatus = EnumLedStatus.Active;
 					break;
 
 				case AlarmSeverity.Major:
-					ElementStatus = EnumLedStatus.STATUS_LED_ORANGE;
+					ElementStatus = EnumLedStatus.MajorAlarm;
 					break;
 
 				case AlarmSeverity.Critical:
-					ElementStatus = EnumLedStatus.STATUS_LED_RED;
+					ElementStatus = EnumLedStatus.CriticalAlarm;
 					break;
                 
 				case AlarmSeverity.Indeterminate:
-					ElementStatus = EnumLedStatus.STATUS_LED_UNKNOWN;
+					ElementStatus = EnumLedStatus.Init;
 					break;
 			}
 

@@ -43,7 +43,7 @@ namespace BELROBEX.GUIModel {
             elementAddress = Address.CreateAddress(null, -1, entryPointData.Name, entryPointData.Number, AddressType.NetworkAddress);
             // The generic expander group is registered for this type before any property refers to
             // it by that group key.
-            Statics.ItsIModel.AddExpanderGroup(GetType(), 0, Model.GROUP_DEF_GENERIC_KEY, Model.GROUP_DEF_GENERIC_KEY);
+            Statics.ItsIModel.AddExpanderGroup(GetType(), 0, Model.GROUP_DEF_GENERIC_KEY, Model.GROUP_DEF_GENERIC_KEY, true, false);
             AddProperty(new DatabaseProperty<string>(this, new EpName(), new GuiEpName(),
                 Model.GROUP_DEF_GENERIC_KEY));
             AddProperty(new DatabaseProperty<string>(this, new BackupEntryPointName(), new GuiBackupEntryPointName(),
@@ -101,7 +101,7 @@ namespace BELROBEX.GUIModel {
         }
 
         public EnumLedStatus ElementStatus {
-            get { return EnumLedStatus.LedNotReady; }
+            get { return EnumLedStatus.Init; }
             set { }
         }
 
@@ -154,7 +154,7 @@ namespace BELROBEX.GUIModel {
         }
 
         public EnumLedStatus ElementAlarmStatus {
-            get { return EnumLedStatus.LedNotReady; }
+            get { return EnumLedStatus.Init; }
             set { }
         }
 

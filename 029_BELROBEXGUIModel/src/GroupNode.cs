@@ -72,7 +72,7 @@ namespace BELROBEX.GUIModel
                     return (ConnectionState.Values)groupStateInfoValue;
                 }
 
-                return BELROBEX.ElementManager.ConnectionState.Values.None;
+                return BELROBEX.ElementManager.ConnectionState.Values.NotMonitored;
             }
         }
 
@@ -90,7 +90,7 @@ namespace BELROBEX.GUIModel
                     return (AlarmStateProperty.Values)groupAlarmStateInfoValue;
                 }
 
-                return AlarmStateProperty.Values.None;
+                return AlarmStateProperty.Values.Unknown;
             }
         }
 

@@ -64,14 +64,14 @@ namespace BELROBEX.GUIModel
                     {
                         if (w.AddressType == AddressType.ServiceAddress)
                         {
-                            if (w.ProtocolType == address.ProtocolType && (w.WizardUsage == usage || w.WizardUsage == GuiWizard.EnumWizardUsage.all))
+                            if (w.ProtocolType == address.ProtocolType && (w.WizardUsage == usage || w.WizardUsage == GuiWizard.EnumWizardUsage.UsedInBothFemAndXtran))
                             {
                                 return w;
                             }
                         }
                         else if (w.AddressType == AddressType.NodeAddress)
                         {
-                            if (usage.Equals(w.WizardUsage) || w.WizardUsage.Equals(GuiWizard.EnumWizardUsage.all))
+                            if (usage.Equals(w.WizardUsage) || w.WizardUsage.Equals(GuiWizard.EnumWizardUsage.UsedInBothFemAndXtran))
                             {
                                 return w;
                             }

@@ -20,7 +20,7 @@ namespace BELROBEX.GUIModel
         IModelElement ElementParent { get; set; }
         void SetExtraContent();
         void CreatePropertyTableRow(string tableName, string rowIndex, out MethodResult result);
-        void UpdateElementProperty(PropertyData propData, ChangedPropertyType type);
+        void UpdateElementProperty(PropertyData propData, ChangedPropertyType type = ChangedPropertyType.eMeasuredProperty);
         void ProcessBothPropData(List<PropertyData> configuredPropData, List<PropertyData> measuredPropData);
         void ProcessconfiguredPropData(List<PropertyData> configuredPropData);
         /// <summary>

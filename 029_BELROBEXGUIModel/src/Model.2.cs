@@ -377,7 +377,7 @@ namespace BELROBEX.GUIModel
 
         public void SetAlarm(ConfiguredNode node)
         {
-            node.ElementStatus = EnumLedStatus.Alarmed;
+            node.ElementStatus = EnumLedStatus.CriticalAlarm;
         }
 
         #region OPS-25492 : when action Deploy loadbusy event not set by NetworkConfigurator .

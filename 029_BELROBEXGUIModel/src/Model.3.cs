@@ -105,7 +105,7 @@ namespace BELROBEX.GUIModel
                     ToolWindowViewModel _errormsg = new ToolWindowViewModel(GuiTranslation.Translate("PingError"),
                         "",
                         GuiTranslation.Translate("ButtonOK"), GuiTranslation.Translate("NCserverPingFailed"),
-                        ToolWindowViewModel.ToolWindowType.Information, Statics.Icon);
+                        ToolWindowViewModel.ToolWindowType.Message, Statics.Icon);
                     _errormsg.ShowWindow(Statics.MainWindow);
                     // The WCF clients are disposed before Shutdown, so no calls are left open
                     // while the application closes.
@@ -119,7 +119,7 @@ namespace BELROBEX.GUIModel
                         ToolWindowViewModel _errormsg = new ToolWindowViewModel(GuiTranslation.Translate("PingError"),
                         "",
                         GuiTranslation.Translate("ButtonOK"), GuiTranslation.Translate("EMserverPingFailed"),
-                        ToolWindowViewModel.ToolWindowType.Information, Statics.Icon);
+                        ToolWindowViewModel.ToolWindowType.Message, Statics.Icon);
                         _errormsg.ShowWindow(Statics.MainWindow);
                         Statics.ItsIModel.DisposeAllWCFClients();
 
@@ -410,7 +410,7 @@ namespace BELROBEX.GUIModel
                             GuiTranslation.Translate((isWarn ? "Warning" : "Error"), ModuleType.Download),
                             "",
                             GuiTranslation.Translate("ButtonOK"), tx,
-                            ToolWindowViewModel.ToolWindowType.Information, Statics.Icon);
+                            ToolWindowViewModel.ToolWindowType.Message, Statics.Icon);
                     _errormsg.ShowWindow(Statics.MainWindow);
                 }
             }

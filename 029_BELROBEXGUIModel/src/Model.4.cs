@@ -343,7 +343,7 @@ namespace BELROBEX.GUIModel
             MethodResult methodResult = MethodResult.OK;
             try
             {
-                Vlan vlan = new Vlan(elementAddress, EnumLedStatus.Green);
+                Vlan vlan = new Vlan(elementAddress, EnumLedStatus.Active);
                 // Every exception is caught, so a failure here or during subscription makes the
                 // method return null.
                 Services.Add(vlan.ElementId, vlan);
@@ -375,7 +375,7 @@ namespace BELROBEX.GUIModel
             {
                 // The registered type must have a public constructor taking (Address,
                 // EnumLedStatus). Every new element starts with a green LED status.
-                Service service = ctype.GetConstructor(new[] { typeof(Address), typeof(EnumLedStatus) }).Invoke(new object[] { elementAddress, EnumLedStatus.Green }) as Service;
+                Service service = ctype.GetConstructor(new[] { typeof(Address), typeof(EnumLedStatus) }).Invoke(new object[] { elementAddress, EnumLedStatus.Active }) as Service;
                 service.ElementParent = parentElement;
                 // The subscribe results are not inspected.
                 MethodResult methodResult;
@@ -413,7 +413,7 @@ namespace BELROBEX.GUIModel
                         // Registered types used here need a (Address, EnumLedStatus,
                         // WCFWizardData) constructor, which receives the wizard data for that
                         // address.
-                        Service service = ctype.GetConstructor(new[] { typeof(Address), typeof(EnumLedStatus), typeof(WCFWizardData) }).Invoke(new object[] { serviceData.Key, EnumLedStatus.Green, serviceData.Value }) as Service;
+                        Service service = ctype.GetConstructor(new[] { typeof(Address), typeof(EnumLedStatus), typeof(WCFWizardData) }).Invoke(new object[] { serviceData.Key, EnumLedStatus.Active, serviceData.Value }) as Service;
                         service.ElementParent = parentElement;
                         MethodResult methodResult;
                         IWCF_NC.Subscribe(service.ElementAddress, NotificationProfile.AllPropertyChanges, Statics.UserCookie, out methodResult);
@@ -503,7 +503,7 @@ namespace BELROBEX.GUIModel
             MethodResult methodResult = MethodResult.OK;
             try
             {
-                Elan elan = new Elan(elementAddress, EnumLedStatus.Green);
+                Elan elan = new Elan(elementAddress, EnumLedStatus.Active);
                 Connections.Add(elan.ElementId, elan);
                 IWCF_NC.Subscribe(elan.ElementAddress, NotificationProfile.AllPropertyChanges, Statics.UserCookie, out methodResult);
                 return elan;
@@ -523,7 +523,7 @@ namespace BELROBEX.GUIModel
             MethodResult methodResult = MethodResult.OK;
             try
             {
-                XtranConnection xtranConnection = new XtranConnection(elementAddress, EnumLedStatus.Green);
+                XtranConnection xtranConnection = new XtranConnection(elementAddress, EnumLedStatus.Active);
                 Connections.Add(xtranConnection.ElementId, xtranConnection);
                 IWCF_NC.Subscribe(xtranConnection.ElementAddress, NotificationProfile.AllPropertyChanges, Statics.UserCookie, out methodResult);
                 IWCF_NC.Subscribe(xtranConnection.ElementAddress, NotificationProfile.CompositionChanges, Statics.UserCookie, out methodResult);
@@ -546,7 +546,7 @@ namespace BELROBEX.GUIModel
             // There is no try/catch here, so exceptions from construction, Add or Subscribe reach
             // the caller.
             MethodResult methodResult;
-            Slan slan = new Slan(elementAddress, EnumLedStatus.Green);
+            Slan slan = new Slan(elementAddress, EnumLedStatus.Active);
             Connections.Add(slan.ElementId, slan);
             IWCF_NC.Subscribe(slan.ElementAddress, NotificationProfile.AllPropertyChanges, Statics.UserCookie, out methodResult);
             return slan;

@@ -21,7 +21,7 @@ namespace BELROBEX.GUIModel
         /// <returns>The element for the given address (or null) of type T.</returns>
         public T ModelGetConfiguredElementWithPolling<T>(Address elementaddress, TimeSpan? maxPollTime = null) where T : class, IElement
         {
-            maxPollTime = maxPollTime ?? this.DefaultMaxPollTime;
+            maxPollTime = maxPollTime ?? DefaultMaxPollTime;
 
             IElement returnElement = null;
 
@@ -246,7 +246,7 @@ namespace BELROBEX.GUIModel
 
         public T ModelGetMeasuredElementWithPolling<T>(Address elementaddress, TimeSpan? maxPollTime = null) where T : class, IElement
         {
-            maxPollTime = maxPollTime ?? this.DefaultMaxPollTime;
+            maxPollTime = maxPollTime ?? DefaultMaxPollTime;
 
             var returnElement = default(T);
 
@@ -467,11 +467,11 @@ namespace BELROBEX.GUIModel
                         Logging.Write(KnownTracer.NetworkMonitor,TracingLevel.Information,@"EM Event: ConfiguredPropertyChange for {0}: {1}, Value: {2}", emw.CallbackAddress.ToString(), emw.CallbackData.PropertyName, emw.CallbackData.GetValue());
                         // Configured and measured changes from EM reach the same PropertyChanged
                         // entry point. They differ only in the property type passed.
-                        Statics.ItsIModel.PropertyChanged(emw.CallbackAddress, emw.CallbackData, ChangedPropertyType.CONFIGURED, EnumPropertyChangeOrigin.eEm);
+                        Statics.ItsIModel.PropertyChanged(emw.CallbackAddress, emw.CallbackData, ChangedPropertyType.eConfiguredProperty, EnumPropertyChangeOrigin.eEm);
                         break;
                     case EmEventType.MeasuredPropertyChange:
                         Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Information, @"EM Event: MeasuredPropertyChange for {0}: {1}, Value: {2}", emw.CallbackAddress.ToString(), emw.CallbackData.PropertyName, emw.CallbackData.GetValue());
-                        Statics.ItsIModel.PropertyChanged(emw.CallbackAddress, emw.CallbackData, ChangedPropertyType.MEASURED, EnumPropertyChangeOrigin.eEm);
+                        Statics.ItsIModel.PropertyChanged(emw.CallbackAddress, emw.CallbackData, ChangedPropertyType.eMeasuredProperty, EnumPropertyChangeOrigin.eEm);
                         break;
                 }
 
@@ -494,11 +494,11 @@ namespace BELROBEX.GUIModel
                         Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "NM Event: ConnectionStateChange for {0}: Property name: {1}", nmw.CallbackAddress.ToString(), nmw.PropData.PropertyName);
                         // Connection and alarm state changes from NM are applied as configured
                         // properties.
-                        Statics.ItsIModel.PropertyChanged(nmw.CallbackAddress, nmw.PropData, ChangedPropertyType.CONFIGURED, EnumPropertyChangeOrigin.eNm);
+                        Statics.ItsIModel.PropertyChanged(nmw.CallbackAddress, nmw.PropData, ChangedPropertyType.eConfiguredProperty, EnumPropertyChangeOrigin.eNm);
                         break;
                     case NmEventType.AlarmStateChange:
                         Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Debug, "NM Event: AlarmStateChange for {0}: Property name: {1}", nmw.CallbackAddress.ToString(), nmw.PropData.PropertyName);
-                        Statics.ItsIModel.PropertyChanged(nmw.CallbackAddress, nmw.PropData, ChangedPropertyType.CONFIGURED, EnumPropertyChangeOrigin.eNm);
+                        Statics.ItsIModel.PropertyChanged(nmw.CallbackAddress, nmw.PropData, ChangedPropertyType.eConfiguredProperty, EnumPropertyChangeOrigin.eNm);
                         break;
                     case NmEventType.MeasurementAdded:
                         Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "NM Dequeue Event: MeasurementAdded: {0}", nmw.CallbackAddress.ToString());
@@ -604,7 +604,7 @@ namespace BELROBEX.GUIModel
                         // Building this log entry reads PropData.GetValue, so a value that cannot
                         // be read ends the NC loop before the change is applied.
                         Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "NC Dequeue Event: ElementPropertyChanged: {0} ({1}.{2}={3})", ncw.ElementAddress.ToString(), ncw.PropData.PropertyName, ncw.PropData.RowIndex, ncw.PropData.GetValue());
-                        Statics.ItsIModel.PropertyChanged(ncw.ElementAddress, ncw.PropData, ChangedPropertyType.CONFIGURED, EnumPropertyChangeOrigin.eNc);
+                        Statics.ItsIModel.PropertyChanged(ncw.ElementAddress, ncw.PropData, ChangedPropertyType.eConfiguredProperty, EnumPropertyChangeOrigin.eNc);
                         break;
                     case NcEventType.ElementChildAdded:
                         Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "NC Dequeue Event: ElementChildAdded: Parent: {0} Child: {1}", ncw.ElementAddress.ToString(), ncw.ChildAddress.ToString());
@@ -654,16 +654,16 @@ namespace BELROBEX.GUIModel
                         Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "IM Event: MeasuredPropertyChange: {0} ({1}.{2}={3})", imw.Address.ToString(), imw.PropertyData.PropertyName, imw.PropertyData.RowIndex, imw.PropertyData.GetValue());
                         // Measured and configured IM changes go to this model directly, whereas
                         // entry-point changes go through the shared model instance.
-                        PropertyChanged(imw.Address, imw.PropertyData, ChangedPropertyType.MEASURED, EnumPropertyChangeOrigin.eIm);
+                        PropertyChanged(imw.Address, imw.PropertyData, ChangedPropertyType.eMeasuredProperty, EnumPropertyChangeOrigin.eIm);
                         break;
                     case ImEventType.ConfiguredPropertyChangeEvent:
                         Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "IM Event: ConfiguredPropertyChange: {0} ({1}.{2}={3})", imw.Address.ToString(), imw.PropertyData.PropertyName, imw.PropertyData.RowIndex, imw.PropertyData.GetValue());
-                        PropertyChanged(imw.Address, imw.PropertyData, ChangedPropertyType.CONFIGURED, EnumPropertyChangeOrigin.eIm);
+                        PropertyChanged(imw.Address, imw.PropertyData, ChangedPropertyType.eConfiguredProperty, EnumPropertyChangeOrigin.eIm);
                         break;
                     case ImEventType.EntryPointPropertyChange:
                         // The change is applied before it is logged, so a failure here leaves no
                         // log entry for the event.
-                        Statics.ItsIModel.PropertyChanged(imw.Address, imw.PropertyData, ChangedPropertyType.CONFIGURED, EnumPropertyChangeOrigin.eIm);
+                        Statics.ItsIModel.PropertyChanged(imw.Address, imw.PropertyData, ChangedPropertyType.eConfiguredProperty, EnumPropertyChangeOrigin.eIm);
                         Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "IM Event: EntryPointPropertyChange: {0} ({1}.{2}={3})", imw.Address, imw.PropertyData.PropertyName, imw.PropertyData.RowIndex, imw.PropertyData.GetValue());
                         break;
                 }

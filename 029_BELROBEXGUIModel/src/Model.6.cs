@@ -640,7 +640,7 @@ namespace BELROBEX.GUIModel
 
             // Update  / retrieve data for all affected services
 
-            List<Service> services = GetServices();
+            List<Service> services = GetServices().Cast<Service>().ToList();
             // Every service is visited and has IsModifying set on its data handler, whether or not
             // it references this connection. A service whose handler is not a
             // ServiceWizardDataHandler throws a NullReferenceException here.

@@ -256,7 +256,7 @@ namespace BELROBEX.GUIModel
         {
             ElementType = networkElementData.Type;
             // Init properties
-            ElementStatus = EnumLedStatus.OK;
+            ElementStatus = EnumLedStatus.Active;
             ElementEnabled = true;
             NdacServerId = EnumNdacServerId.Unknown;
             propertyChangeSubscription.FirstSubscriberAddedEvent += PropertyChangeSubscription_FirstSubscriberAddedEvent;
@@ -269,7 +269,7 @@ namespace BELROBEX.GUIModel
             : base()
         {
             // Init properties
-            ElementStatus = EnumLedStatus.OK;
+            ElementStatus = EnumLedStatus.Active;
             ElementEnabled = true;
 
             uuidKey = Guid.NewGuid().ToString();
@@ -309,7 +309,7 @@ namespace BELROBEX.GUIModel
             hasLogFileToDownload = hasDownloadableLogFile;
         }
 
-        public void UpdateElementProperty(PropertyData propData, ChangedPropertyType type)
+        public void UpdateElementProperty(PropertyData propData, ChangedPropertyType type = ChangedPropertyType.eMeasuredProperty)
         {
             IPropertyGui property = GetProperty(propData.TableName, propData.RowIndex, propData.PropertyName);
             if (property != null)
@@ -374,7 +374,7 @@ namespace BELROBEX.GUIModel
                 // in the properties list from the NeGui class
                 IPropertyGui property = GetProperty(data.TableName, data.RowIndex, data.PropertyName);
                 if (property != null)
-                    property.UpdatePropertyValue(data, ChangedPropertyType.CONFIGURED, false, false);
+                    property.UpdatePropertyValue(data, ChangedPropertyType.eConfiguredProperty, false, false);
                 else
                 {
                     // only report the error if debug is enabled
@@ -413,7 +413,7 @@ namespace BELROBEX.GUIModel
                         property = GetProperty("", "", data.PropertyName);
                     }
                     if (property != null)
-                        property.UpdatePropertyValue(data, ChangedPropertyType.MEASURED, false, isDirty);
+                        property.UpdatePropertyValue(data, ChangedPropertyType.eMeasuredProperty, false, isDirty);
                 }
             }
         }
@@ -543,8 +543,8 @@ namespace BELROBEX.GUIModel
                     guiProp.GetMeasuredValue<bool>().Set(new NullableValue<bool>(((GenericPropertyData<bool>)measuredPropData).Value, false), ref result);
                 }
                 // and reset everything after its done
-                guiProp.UpdatePropertyValue(configuredPropData, ChangedPropertyType.CONFIGURED, false, false);
-                guiProp.UpdatePropertyValue(measuredPropData, ChangedPropertyType.MEASURED, false, false);
+                guiProp.UpdatePropertyValue(configuredPropData, ChangedPropertyType.eConfiguredProperty, false, false);
+                guiProp.UpdatePropertyValue(measuredPropData, ChangedPropertyType.eMeasuredProperty, false, false);
             }
             catch (Exception ex)
             {
@@ -608,7 +608,7 @@ namespace BELROBEX.GUIModel
             {
                 AddProperty((IProperty)property);
                 if (measuredPropData == null)
-                    property.UpdatePropertyValue(configuredPropData, ChangedPropertyType.CONFIGURED, false, false);
+                    property.UpdatePropertyValue(configuredPropData, ChangedPropertyType.eConfiguredProperty, false, false);
                 else
                     ProcessPropertyBothValues(property, configuredPropData, measuredPropData, out result);
             }
@@ -632,7 +632,7 @@ namespace BELROBEX.GUIModel
                             AddProperty(unknownInt32Property);
                             Statics.ItsIModel.AddToUnknowPropertyPerType(ElementType, unknownInt32Property);
                             if (measuredPropData == null)
-                                unknownInt32Property.UpdatePropertyValue(configuredPropData, ChangedPropertyType.CONFIGURED, false, false);
+                                unknownInt32Property.UpdatePropertyValue(configuredPropData, ChangedPropertyType.eConfiguredProperty, false, false);
                             else
                                 ProcessPropertyBothValues(unknownInt32Property, configuredPropData, measuredPropData, out result);
                             break;
@@ -642,7 +642,7 @@ namespace BELROBEX.GUIModel
                             AddProperty(unknownUInt32Property);
                             Statics.ItsIModel.AddToUnknowPropertyPerType(ElementType, unknownUInt32Property);
                             if (measuredPropData == null)
-                                unknownUInt32Property.UpdatePropertyValue(configuredPropData, ChangedPropertyType.CONFIGURED, false, false);
+                                unknownUInt32Property.UpdatePropertyValue(configuredPropData, ChangedPropertyType.eConfiguredProperty, false, false);
                             else
                                 ProcessPropertyBothValues(unknownUInt32Property, configuredPropData, measuredPropData, out result);
                             break;
@@ -651,7 +651,7 @@ namespace BELROBEX.GUIModel
                             AddProperty(unknownUInt64Property);
                             Statics.ItsIModel.AddToUnknowPropertyPerType(ElementType, unknownUInt64Property);
                             if (measuredPropData == null)
-                                unknownUInt64Property.UpdatePropertyValue(configuredPropData, ChangedPropertyType.CONFIGURED, false, false);
+                                unknownUInt64Property.UpdatePropertyValue(configuredPropData, ChangedPropertyType.eConfiguredProperty, false, false);
                             else
                                 ProcessPropertyBothValues(unknownUInt64Property, configuredPropData, measuredPropData, out result);
                             break;
@@ -660,7 +660,7 @@ namespace BELROBEX.GUIModel
                             AddProperty(unknownStringProperty);
                             Statics.ItsIModel.AddToUnknowPropertyPerType(ElementType, unknownStringProperty);
                             if (measuredPropData == null)
-                                unknownStringProperty.UpdatePropertyValue(configuredPropData, ChangedPropertyType.CONFIGURED, false, false);
+                                unknownStringProperty.UpdatePropertyValue(configuredPropData, ChangedPropertyType.eConfiguredProperty, false, false);
                             else
                                 ProcessPropertyBothValues(unknownStringProperty, configuredPropData, measuredPropData, out result);
                             break;
@@ -669,7 +669,7 @@ namespace BELROBEX.GUIModel
                             AddProperty(unknownBoolProperty);
                             Statics.ItsIModel.AddToUnknowPropertyPerType(ElementType, unknownBoolProperty);
                             if (measuredPropData == null)
-                                unknownBoolProperty.UpdatePropertyValue(configuredPropData, ChangedPropertyType.CONFIGURED, false, false);
+                                unknownBoolProperty.UpdatePropertyValue(configuredPropData, ChangedPropertyType.eConfiguredProperty, false, false);
                             else
                                 ProcessPropertyBothValues(unknownBoolProperty, configuredPropData, measuredPropData, out result);
                             break;
@@ -679,7 +679,7 @@ namespace BELROBEX.GUIModel
                             AddProperty((IProperty)property);
                             Statics.ItsIModel.AddToUnknowPropertyPerType(ElementType, property);
                             if (measuredPropData == null)
-                                property.UpdatePropertyValue(configuredPropData, ChangedPropertyType.CONFIGURED, false, false);
+                                property.UpdatePropertyValue(configuredPropData, ChangedPropertyType.eConfiguredProperty, false, false);
                             else
                                 ProcessPropertyBothValues(property, configuredPropData, measuredPropData, out result);
                             break;

@@ -8,6 +8,8 @@ using System.Linq;
 
 using BELROBEX.Common;
 using BELROBEX.GuiRD;
+using BELROBEX.ElementManager;
+using IElement = BELROBEX.GuiRD.IElement;
 using DevExpress.Xpf.Core;
 
 namespace BELROBEX.GUIModel
@@ -130,7 +132,7 @@ namespace BELROBEX.GUIModel
 
       List<int> validEnumValues = propertyImplementationCommon.GetValidEnumValues();
       List<string> validStringValues = propertyImplementationCommon.GetValidStringValues();
-      IConfiguredValue<T> defaultValue = PropertyImplementationCommon.GetDefaultValue();
+      T defaultValue = PropertyImplementationCommon.GetDefaultValue();
       
       // Builds the index↔value mapping for enums. List position i is paired with enum value
       // validEnumValues[i]. For example, values [3, 7] give index 0→3 and 1→7. validStringValues
@@ -171,7 +173,7 @@ namespace BELROBEX.GUIModel
       propertyBehaviours = new List<GuiPropertyBehaviour>();
       SelectedExtraItemsIndex = 0;
       ExtraInfoValue = string.Empty;
-      PropertyOwner = EPropertyOwner.MODEL;
+      PropertyOwner = EPropertyOwner.eEm;
       ExtraInfoValues = new List<string>();
       ActiveBehaviour = 0;
       ValidProperty = false;
@@ -321,7 +323,7 @@ namespace BELROBEX.GUIModel
     /// incoming value 7 becomes "1". valueValid is the inverse of the incoming ValueNotValid flag,
     /// and it stays false for unhandled EmType values.
     /// </summary>
-    public string ProcessIncomingPropertyValue(PropertyData propdata, out bool valueValid, ChangedPropertyType changedPropertyType)
+    public string ProcessIncomingPropertyValue(PropertyData propdata, out bool valueValid, ChangedPropertyType changedPropertyType = ChangedPropertyType.eMeasuredProperty)
     {
       string valueString = string.Empty;
       valueValid = false;
@@ -355,7 +357,7 @@ namespace BELROBEX.GUIModel
           case EmType.euintReadEnumWrite:
             // For UNDEF, a configured value is turned into a list index so it can select a combo
             // entry. A measured value is passed through as the raw number.
-            if (changedPropertyType == ChangedPropertyType.CONFIGURED)
+            if (changedPropertyType == ChangedPropertyType.eConfiguredProperty)
             {
               // The cast assumes UNDEF data always arrives as GenericPropertyData<uint>. Any other
               // data type makes the as-cast null and the member access throws.
@@ -726,7 +728,7 @@ namespace BELROBEX.GUIModel
     /// <summary>
     /// Update from a PropertyData received from client (FOR NEW BASED ON PROPERTYDATA)
     /// </summary>
-    public void UpdatePropertyValue(PropertyData propdata, ChangedPropertyType type, bool processState, bool isDirty = false)
+    public void UpdatePropertyValue(PropertyData propdata, ChangedPropertyType type = ChangedPropertyType.eMeasuredProperty, bool processState = true, bool isDirty = false)
     {
       // Only data whose generic type matches T is processed. Anything else returns at once: no
       // cached value, display or alarm status is touched and no change notification is raised.
@@ -750,7 +752,7 @@ namespace BELROBEX.GUIModel
           Element.ElementAddress, NetworkDefinition, type.ToString(), isDirty);
       }
 
-      if (type == ChangedPropertyType.CONFIGURED)
+      if (type == ChangedPropertyType.eConfiguredProperty)
       {
         MethodResult result = new MethodResult();
         // The cached configured value is stored before the display update and the dependency
@@ -804,31 +806,31 @@ namespace BELROBEX.GUIModel
         switch (propdata.AlarmState.Severity)
         {
           case AlarmSeverity.None:
-            alarmStatus = EnumAlarmStatus.OFF;
+            alarmStatus = EnumAlarmStatus.None;
             break;
           case AlarmSeverity.Warning:
-            alarmStatus = EnumAlarmStatus.OFF;
+            alarmStatus = EnumAlarmStatus.None;
             break;
           case AlarmSeverity.Minor:
-            alarmStatus = EnumAlarmStatus.MINOR;
+            alarmStatus = EnumAlarmStatus.MinorAlarm;
             break;
           case AlarmSeverity.Major:
-            alarmStatus = EnumAlarmStatus.MINOR;
+            alarmStatus = EnumAlarmStatus.MinorAlarm;
             break;
           case AlarmSeverity.Critical:
-            alarmStatus = EnumAlarmStatus.MAJOR;
+            alarmStatus = EnumAlarmStatus.MajorAlarm;
             break;
           case AlarmSeverity.Indeterminate:
-            alarmStatus = EnumAlarmStatus.CRITICAL;
+            alarmStatus = EnumAlarmStatus.CriticalAlarm;
             break;
           default:
-            alarmStatus = EnumAlarmStatus.OFF;
+            alarmStatus = EnumAlarmStatus.None;
             break;
         }
       }
       else
       {
-        alarmStatus = EnumAlarmStatus.OFF;
+        alarmStatus = EnumAlarmStatus.None;
       }
       // Raised on every processed update, valid or not, so the bound view always refreshes,
       // including when it has to clear its content.
@@ -874,27 +876,27 @@ namespace BELROBEX.GUIModel
             {
               Logging.Write(KnownTracer.WCF, TracingLevel.Debug, "HandleAlarmStateUpdate on Element {0}, ConnectionState={1} AlarmState={2}",
                 mElem.ElementAddress.ToString(), connectionstate.Value, alarmstate.Value);
-              if (connectionstate.Value == (int)EnumLinkState.INIT || connectionstate.Value == (int)EnumLinkState.DOWN)
+              if (connectionstate.Value == (int)ConnectionState.Values.Measuring || connectionstate.Value == (int)ConnectionState.Values.Unreachable)
               {
-                Element.ElementStatus = EnumLedStatus.RED; // never mind about alarm state
+                Element.ElementStatus = EnumLedStatus.CriticalAlarm; // never mind about alarm state
               }
-              else if (connectionstate.Value == (int)EnumLinkState.DISABLED)
+              else if (connectionstate.Value == (int)ConnectionState.Values.Offline)
               {
-                Element.ElementStatus = EnumLedStatus.GREY; // never mind about alarm state
+                Element.ElementStatus = EnumLedStatus.Unreachable; // never mind about alarm state
               }
-              else if (connectionstate.Value == (int)EnumLinkState.UP) // connectionstate UP: then look at alarms:
+              else if (connectionstate.Value == (int)ConnectionState.Values.Reachable) // connectionstate UP: then look at alarms:
               {
                 if (alarmstate.Value == (int)AlarmSeverity.Critical)
                 {
-                  Element.ElementStatus = EnumLedStatus.PURPLE;
+                  Element.ElementStatus = EnumLedStatus.CriticalAlarm;
                 }
                 else if (alarmstate.Value == (int)AlarmSeverity.Major)
                 {
-                  Element.ElementStatus = EnumLedStatus.RED;
+                  Element.ElementStatus = EnumLedStatus.CriticalAlarm;
                 }
                 else
                 {
-                  Element.ElementStatus = EnumLedStatus.RED;
+                  Element.ElementStatus = EnumLedStatus.CriticalAlarm;
                 }
               }
               else // connectionstate ERROR: 
@@ -905,19 +907,19 @@ namespace BELROBEX.GUIModel
                 {
                   case (int)AlarmSeverity.None:          // none
                   case (int)AlarmSeverity.Warning:
-                    Element.ElementStatus = EnumLedStatus.GREEN;
+                    Element.ElementStatus = EnumLedStatus.Active;
                     break;
                   case (int)AlarmSeverity.Critical:         // critical
-                    Element.ElementStatus = EnumLedStatus.GREY;
+                    Element.ElementStatus = EnumLedStatus.Unreachable;
                     break;
                   case (int)AlarmSeverity.Major:            // major
-                    Element.ElementStatus = EnumLedStatus.ORANGE;
+                    Element.ElementStatus = EnumLedStatus.MajorAlarm;
                     break;
                   case (int)AlarmSeverity.Minor:            // warning
-                    Element.ElementStatus = EnumLedStatus.AMBER;
+                    Element.ElementStatus = EnumLedStatus.MinorAlarm;
                     break;
                   case (int)AlarmSeverity.Indeterminate:            // undefined
-                    Element.ElementStatus = EnumLedStatus.UNDEFINED;
+                    Element.ElementStatus = EnumLedStatus.Init;
                     break;
                   default:
                     break;
@@ -932,22 +934,22 @@ namespace BELROBEX.GUIModel
             switch (alarmstate.Value)
             {
               case (int)AlarmSeverity.None:          // none
-                Element.ElementStatus = EnumLedStatus.GREEN;
+                Element.ElementStatus = EnumLedStatus.Active;
                 break;
               case (int)AlarmSeverity.Warning:
-                Element.ElementStatus = EnumLedStatus.RED;
+                Element.ElementStatus = EnumLedStatus.CriticalAlarm;
                 break;
               case (int)AlarmSeverity.Critical:         // critical
-                Element.ElementStatus = EnumLedStatus.GREY;
+                Element.ElementStatus = EnumLedStatus.Unreachable;
                 break;
               case (int)AlarmSeverity.Major:            // major
-                Element.ElementStatus = EnumLedStatus.ORANGE;
+                Element.ElementStatus = EnumLedStatus.MajorAlarm;
                 break;
               case (int)AlarmSeverity.Minor:            // warning
-                Element.ElementStatus = EnumLedStatus.AMBER;
+                Element.ElementStatus = EnumLedStatus.MinorAlarm;
                 break;
               case (int)AlarmSeverity.Indeterminate:            // undefined
-                Element.ElementStatus = EnumLedStatus.UNDEFINED;
+                Element.ElementStatus = EnumLedStatus.Init;
                 break;
               default:
                 break;

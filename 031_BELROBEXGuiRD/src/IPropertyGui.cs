@@ -55,7 +55,7 @@ namespace BELROBEX.GuiRD
         /// <summary>
         /// isDirty defaults to false.
         /// </summary>
-        void UpdatePropertyValue(PropertyData propdata, ChangedPropertyType type, bool processState, bool isDirty = false);
+        void UpdatePropertyValue(PropertyData propdata, ChangedPropertyType type = ChangedPropertyType.eMeasuredProperty, bool processState = true, bool isDirty = false);
         void GetNcPropData(string changedValue, out PropertyData propdata, out MethodResult result);
         void StartPropertyWizard(IAppControlFactory mainFactory);
         bool IsInGroupDependency { get; set; }

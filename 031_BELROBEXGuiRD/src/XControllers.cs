@@ -19,7 +19,9 @@ namespace BELROBEX.GuiRD
         eNdacLogServer,
         eNdacSnmpNorthbound,
         /// <summary>An element that no server holds (the configured root, a generic element).</summary>
-        Unknown
+        Unknown,
+        /// <summary>An ID card whose configured and measured values come from the same element manager.</summary>
+        ID_CARD
     }
 
     public enum EnumLedVisibility
