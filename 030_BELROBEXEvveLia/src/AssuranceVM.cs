@@ -253,7 +253,7 @@ namespace BELROBEX.EvveLia
                     {
                         // Only the first error code is shown. This assumes that a failed result
                         // always carries at least one error code.
-                        string message = mr.ErrorCodes[0].Code.ToString() + "\r\n\r\n" + GuiRD.GuiTranslation.Translate(mr.ErrorCodes[0].ErrorText.ToString());
+                        string message = mr.ErrorCodes[0].SimpleCode.ToString() + "\r\n\r\n" + GuiRD.GuiTranslation.Translate(mr.ErrorCodes[0].ErrorText.ToString());
                         DXMessageBox.Show(Application.Current.MainWindow, message, GuiRD.GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     }
                 }
@@ -689,7 +689,7 @@ namespace BELROBEX.EvveLia
             // e.Result is null and this line throws.
             if (!(e.Result as MethodResult).Success)
             {
-                string message = (e.Result as MethodResult).ErrorCodes[0].Code.ToString() + "\r\n\r\n" + GuiRD.GuiTranslation.Translate((e.Result as MethodResult).ErrorCodes[0].ErrorText.ToString());
+                string message = (e.Result as MethodResult).ErrorCodes[0].SimpleCode.ToString() + "\r\n\r\n" + GuiRD.GuiTranslation.Translate((e.Result as MethodResult).ErrorCodes[0].ErrorText.ToString());
                 DXMessageBox.Show(Application.Current.MainWindow, message,
                     GuiRD.GuiTranslation.Translate("TitleActionFailed"),
                     MessageBoxButton.OK, MessageBoxImage.Asterisk);
@@ -805,7 +805,7 @@ namespace BELROBEX.EvveLia
                         if (!mr.Success)
                         {
                             Mouse.OverrideCursor = null;
-                            string message = mr.ErrorCodes[0].Code.ToString() + "\r\n\r\n" + GuiRD.GuiTranslation.Translate(mr.ErrorCodes[0].ErrorText.ToString());
+                            string message = mr.ErrorCodes[0].SimpleCode.ToString() + "\r\n\r\n" + GuiRD.GuiTranslation.Translate(mr.ErrorCodes[0].ErrorText.ToString());
                             DXMessageBox.Show(Application.Current.MainWindow, message, GuiRD.GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         }
                     }
@@ -876,7 +876,7 @@ namespace BELROBEX.EvveLia
             {
                 if (!exportArgs.Result.Success)
                 {
-                    string message = exportArgs.Result.ErrorCodes[0].Code.ToString() + "\r\n\r\n" + GuiRD.GuiTranslation.Translate(exportArgs.Result.ErrorCodes[0].ErrorText.ToString());
+                    string message = exportArgs.Result.ErrorCodes[0].SimpleCode.ToString() + "\r\n\r\n" + GuiRD.GuiTranslation.Translate(exportArgs.Result.ErrorCodes[0].ErrorText.ToString());
                     DXMessageBox.Show(Application.Current.MainWindow, message, GuiRD.GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     return;
                 }

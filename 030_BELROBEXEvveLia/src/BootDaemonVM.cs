@@ -1225,7 +1225,7 @@ namespace BELROBEX.EvveLia
             if (!result.Success)
             {
                 DevExpress.Xpf.Core.DXMessageBox.Show(
-                        result.ErrorCodes[0].Code + "\r\n\r\n" + GuiTranslation.Translate(result.ErrorCodes[0].ErrorText),
+                        result.ErrorCodes[0].SimpleCode + "\r\n\r\n" + GuiTranslation.Translate(result.ErrorCodes[0].ErrorText),
                         GuiTranslation.Translate("TitleActionFailed"),
                         MessageBoxButton.OK,
                         MessageBoxImage.Error);
@@ -1240,7 +1240,7 @@ namespace BELROBEX.EvveLia
             if (!result.Success)
             {
                 DevExpress.Xpf.Core.DXMessageBox.Show(
-                        result.ErrorCodes[0].Code + "\r\n\r\n" + GuiTranslation.Translate(result.ErrorCodes[0].ErrorText),
+                        result.ErrorCodes[0].SimpleCode + "\r\n\r\n" + GuiTranslation.Translate(result.ErrorCodes[0].ErrorText),
                         GuiTranslation.Translate("TitleActionFailed"),
                         MessageBoxButton.OK,
                         MessageBoxImage.Error);
@@ -1354,7 +1354,7 @@ namespace BELROBEX.EvveLia
                     Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Start Redundancy Failure {0}", result.ToString());
 
                     DevExpress.Xpf.Core.DXMessageBox.Show(
-                            result.ErrorCodes[0].Code + "\r\n\r\n" + result.ToMultiLineString(),
+                            result.ErrorCodes[0].SimpleCode + "\r\n\r\n" + result.ToMultiLineString(),
                             GuiTranslation.Translate("TitleActionFailed"),
                             MessageBoxButton.OK,
                             MessageBoxImage.Error);
@@ -1434,7 +1434,7 @@ namespace BELROBEX.EvveLia
             else
             {
                 DevExpress.Xpf.Core.DXMessageBox.Show(
-                    result.ErrorCodes[0].Code + "\r\n\r\n" + result.ToMultiLineString(),
+                    result.ErrorCodes[0].SimpleCode + "\r\n\r\n" + result.ToMultiLineString(),
                     GuiTranslation.Translate("TitleActionFailed"),
                     MessageBoxButton.OK,
                     MessageBoxImage.Error);

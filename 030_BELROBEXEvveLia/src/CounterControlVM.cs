@@ -141,7 +141,7 @@ namespace BELROBEX.EvveLia
             {
                 switch (monInfo.MonitoringType)
                 {
-                    case MonitoringInfo.EnumMonitoringType.ePortCounters:
+                    case MonitoringInfo.EnumMonitoringType.eMonitorPortCounters:
                         portCounterProps = monInfo.CounterProperties;
                         AllOams.Add(new OamRowTag(monInfo.MonitoringInfoDescription, portCounters.Id, portCounterProps));
                         if (Statics.ItsIModel.AppExportEnabled)
@@ -152,7 +152,7 @@ namespace BELROBEX.EvveLia
                             dictTypeCntr.Add(monInfo.MonitoringInfoDescription, portCounterProps.GetCounterDefs());
                         }
                         break;
-                    case MonitoringInfo.EnumMonitoringType.eMgmtE1ServiceCounters:
+                    case MonitoringInfo.EnumMonitoringType.eMonitorE1Counters:
                         e1ServiceCounterProps = monInfo.CounterProperties;
                         AllOams.Add(new OamRowTag(monInfo.MonitoringInfoDescription, serviceCounters.Id, e1ServiceCounterProps));
                         if (Statics.ItsIModel.AppExportEnabled)
@@ -160,7 +160,7 @@ namespace BELROBEX.EvveLia
                             dictTypeCntr.Add(monInfo.MonitoringInfoDescription, e1ServiceCounterProps.GetCounterDefs());
                         }
                         break;
-                    case MonitoringInfo.EnumMonitoringType.eMgmtSerialEthernetServiceCounters:
+                    case MonitoringInfo.EnumMonitoringType.eMonitorSerialEthernetCounters:
                         serialEthernetServiceCounterProps = monInfo.CounterProperties;
                         AllOams.Add(new OamRowTag(monInfo.MonitoringInfoDescription, serviceCounters.Id, serialEthernetServiceCounterProps));
                         if (Statics.ItsIModel.AppExportEnabled)
@@ -168,7 +168,7 @@ namespace BELROBEX.EvveLia
                             dictTypeCntr.Add(monInfo.MonitoringInfoDescription, serialEthernetServiceCounterProps.GetCounterDefs());
                         }
                         break;
-                    case MonitoringInfo.EnumMonitoringType.eMgmtE1PortCounters:
+                    case MonitoringInfo.EnumMonitoringType.eMonitorE1T1DebugCounters:
                         e1PortCounterProps = monInfo.CounterProperties;
                         AllOams.Add(new OamRowTag(monInfo.MonitoringInfoDescription, debugCounters.Id, e1PortCounterProps));
                         if (Statics.ItsIModel.AppExportEnabled)
@@ -176,7 +176,7 @@ namespace BELROBEX.EvveLia
                             dictTypeCntr.Add(monInfo.MonitoringInfoDescription, e1PortCounterProps.GetCounterDefs());
                         }
                         break;
-                    case MonitoringInfo.EnumMonitoringType.eMgmt3794PortCounters:
+                    case MonitoringInfo.EnumMonitoringType.eMonitorC3794DebugCounters:
                         c3794PortCounterProps = monInfo.CounterProperties;
                         AllOams.Add(new OamRowTag(monInfo.MonitoringInfoDescription, debugCounters.Id, c3794PortCounterProps));
                         if (Statics.ItsIModel.AppExportEnabled)
@@ -184,7 +184,7 @@ namespace BELROBEX.EvveLia
                             dictTypeCntr.Add(monInfo.MonitoringInfoDescription, c3794PortCounterProps.GetCounterDefs());
                         }
                         break;
-                    case MonitoringInfo.EnumMonitoringType.eMgmtOlsPortCounters:
+                    case MonitoringInfo.EnumMonitoringType.eMonitorOLSPortDebugCounters:
                         serialPortCounterProps = monInfo.CounterProperties;
                         AllOams.Add(new OamRowTag(monInfo.MonitoringInfoDescription, debugCounters.Id, serialPortCounterProps));
                         if (Statics.ItsIModel.AppExportEnabled)
@@ -192,7 +192,7 @@ namespace BELROBEX.EvveLia
                             dictTypeCntr.Add(monInfo.MonitoringInfoDescription, serialPortCounterProps.GetCounterDefs());
                         }
                         break;
-                    case MonitoringInfo.EnumMonitoringType.eMgmtC2W4WPortCounters:
+                    case MonitoringInfo.EnumMonitoringType.eMonitor2W4WDebugCounters:
                         c2W4WPortCounterProps = monInfo.CounterProperties;
                         AllOams.Add(new OamRowTag(monInfo.MonitoringInfoDescription, debugCounters.Id, c2W4WPortCounterProps));
                         if (Statics.ItsIModel.AppExportEnabled)
@@ -200,7 +200,7 @@ namespace BELROBEX.EvveLia
                             dictTypeCntr.Add(monInfo.MonitoringInfoDescription, c2W4WPortCounterProps.GetCounterDefs());
                         }
                         break;
-                    case MonitoringInfo.EnumMonitoringType.eMgmtCodirCardCounters:
+                    case MonitoringInfo.EnumMonitoringType.eMonitorCodirDebugCounters:
                         codirCardCounterProps = monInfo.CounterProperties;
                         AllOams.Add(new OamRowTag(monInfo.MonitoringInfoDescription, debugCounters.Id, codirCardCounterProps));
                         if (Statics.ItsIModel.AppExportEnabled)
@@ -208,7 +208,7 @@ namespace BELROBEX.EvveLia
                             dictTypeCntr.Add(monInfo.MonitoringInfoDescription, codirCardCounterProps.GetCounterDefs());
                         }
                         break;
-                    case MonitoringInfo.EnumMonitoringType.eMgmtCodirPortCounters:
+                    case MonitoringInfo.EnumMonitoringType.eMonitorCodirPortDebugCounters:
                         codirPortCounterProps = monInfo.CounterProperties;
                         AllOams.Add(new OamRowTag(monInfo.MonitoringInfoDescription, portCounters.Id, codirPortCounterProps));
                         if (Statics.ItsIModel.AppExportEnabled)
@@ -218,12 +218,12 @@ namespace BELROBEX.EvveLia
                         break;
                     // This type always gets a row but is never added to the export, even when
                     // export is on.
-                    case MonitoringInfo.EnumMonitoringType.eMgmtOlCounters:
+                    case MonitoringInfo.EnumMonitoringType.eMonitorOLSDebugCounters:
                         olSCounterProps = monInfo.CounterProperties;
                         AllOams.Add(new OamRowTag(monInfo.MonitoringInfoDescription, debugCounters.Id, olSCounterProps));
                         break;
 
-                    case MonitoringInfo.EnumMonitoringType.eMgmtSyncECounters:
+                    case MonitoringInfo.EnumMonitoringType.eMonitorSyncECounters:
                         syncECounterProps = monInfo.CounterProperties;
                         AllOams.Add(new OamRowTag(monInfo.MonitoringInfoDescription, syncECounters.Id, syncECounterProps));
                         if (Statics.ItsIModel.AppExportEnabled)
@@ -232,7 +232,7 @@ namespace BELROBEX.EvveLia
                         }
                         break;
 
-                    case MonitoringInfo.EnumMonitoringType.eMgmtMsQosStat:
+                    case MonitoringInfo.EnumMonitoringType.eMonitorQosPolicerCounters:
                         qosPolicerCounterProps = monInfo.CounterProperties;
                         AllOams.Add(new OamRowTag(monInfo.MonitoringInfoDescription, qosCounters.Id, qosPolicerCounterProps));
                         if (Statics.ItsIModel.AppExportEnabled)
@@ -240,7 +240,7 @@ namespace BELROBEX.EvveLia
                             dictTypeCntr.Add(monInfo.MonitoringInfoDescription, qosPolicerCounterProps.GetCounterDefs());
                         }
                         break;
-                    case MonitoringInfo.EnumMonitoringType.eMgmtQosQStat:
+                    case MonitoringInfo.EnumMonitoringType.eMonitorQosQueueCounters:
                         qosQueueCounterProps = monInfo.CounterProperties;
                         AllOams.Add(new OamRowTag(monInfo.MonitoringInfoDescription, qosCounters.Id, qosQueueCounterProps));
                         if (Statics.ItsIModel.AppExportEnabled)
@@ -248,7 +248,7 @@ namespace BELROBEX.EvveLia
                             dictTypeCntr.Add(monInfo.MonitoringInfoDescription, qosQueueCounterProps.GetCounterDefs());
                         }
                         break;
-                    case MonitoringInfo.EnumMonitoringType.eCpuQosQStat:
+                    case MonitoringInfo.EnumMonitoringType.eMonitorCpuQosQueueCounters:
                         cpuQosQueueCounterProps = monInfo.CounterProperties;
                         AllOams.Add(new OamRowTag(monInfo.MonitoringInfoDescription, qosCounters.Id, cpuQosQueueCounterProps));
                         if (Statics.ItsIModel.AppExportEnabled)
@@ -257,7 +257,7 @@ namespace BELROBEX.EvveLia
                         }
                         break;
 
-                    case MonitoringInfo.EnumMonitoringType.eMgmtHqosQStat:
+                    case MonitoringInfo.EnumMonitoringType.eMonitorHQosQueueCounters:
                         hqosQueueCounterProps = monInfo.CounterProperties;
                         AllOams.Add(new OamRowTag(monInfo.MonitoringInfoDescription, qosCounters.Id, hqosQueueCounterProps));
                         if (Statics.ItsIModel.AppExportEnabled)
@@ -265,7 +265,7 @@ namespace BELROBEX.EvveLia
                             dictTypeCntr.Add(monInfo.MonitoringInfoDescription, hqosQueueCounterProps.GetCounterDefs());
                         }
                         break;
-                    case MonitoringInfo.EnumMonitoringType.eMgmtIeee1588Counters:
+                    case MonitoringInfo.EnumMonitoringType.eMonitorIEEE1588Counters:
                         ieee1588CounterProps = monInfo.CounterProperties;
                         AllOams.Add(new OamRowTag(monInfo.MonitoringInfoDescription, ieee1588Counters.Id, ieee1588CounterProps));
                         if (Statics.ItsIModel.AppExportEnabled)
@@ -273,7 +273,7 @@ namespace BELROBEX.EvveLia
                             dictTypeCntr.Add(monInfo.MonitoringInfoDescription, ieee1588CounterProps.GetCounterDefs());
                         }
                         break;
-                    case MonitoringInfo.EnumMonitoringType.eMgmtHealthMonitorMemoryStatus:
+                    case MonitoringInfo.EnumMonitoringType.eMonitorHealthMonitorMemoryStatusCounters:
                         healthMonitorMemoryStatusCounterProps = monInfo.CounterProperties;
                         AllOams.Add(new OamRowTag(monInfo.MonitoringInfoDescription, healthMonitorCounters.Id, healthMonitorMemoryStatusCounterProps));
                         if (Statics.ItsIModel.AppExportEnabled)
@@ -281,7 +281,7 @@ namespace BELROBEX.EvveLia
                             dictTypeCntr.Add(monInfo.MonitoringInfoDescription, healthMonitorMemoryStatusCounterProps.GetCounterDefs());
                         }
                         break;
-                    case MonitoringInfo.EnumMonitoringType.eMgmtHealthMonitorCPUStatus:
+                    case MonitoringInfo.EnumMonitoringType.eMonitorHealthMonitorCPUStatusCounters:
                         healthMonitorCPUStatusCounterProps = monInfo.CounterProperties;
                         AllOams.Add(new OamRowTag(monInfo.MonitoringInfoDescription, healthMonitorCounters.Id, healthMonitorCPUStatusCounterProps));
                         if (Statics.ItsIModel.AppExportEnabled)
@@ -289,7 +289,7 @@ namespace BELROBEX.EvveLia
                             dictTypeCntr.Add(monInfo.MonitoringInfoDescription, healthMonitorCPUStatusCounterProps.GetCounterDefs());
                         }
                         break;
-                    case MonitoringInfo.EnumMonitoringType.eMgmtHealthMonitorDiskStatus:
+                    case MonitoringInfo.EnumMonitoringType.eMonitorHealthMonitorDiskStatusCounters:
                         healthMonitorDiskStatusCounterProps = monInfo.CounterProperties;
                         AllOams.Add(new OamRowTag(monInfo.MonitoringInfoDescription, healthMonitorCounters.Id, healthMonitorDiskStatusCounterProps));
                         if (Statics.ItsIModel.AppExportEnabled)

@@ -1575,17 +1575,17 @@ namespace BELROBEX.EvveLia
                 return;
             }
             var defaultMask = "255.255.255.240";
-            var nodeIp = new MaskedIpAddress(Statics.NodeIpAddress, defaultMask);
+            var nodeIp = new BELROBEX.InventoryManager.MaskedIpAddress(Statics.NodeIpAddress, defaultMask);
             // SingleOrDefault throws InvalidOperationException if two local addresses fall in the
             // node's /28.
             var localIpAddress = this.GetpossibleIpAddresses()
-                .Select(ip => new MaskedIpAddress(ip, defaultMask))
+                .Select(ip => new BELROBEX.InventoryManager.MaskedIpAddress(ip, defaultMask))
                 .SingleOrDefault(ip => ip.IsInSameSubnet(nodeIp));
             MethodResult result = MethodResult.OK;
             var networkAddress = IPAddressHelper.FromString(selectedIpAddress + "/28", ref result).NetworkAddress.ToString();
             if (localIpAddress != null && PingHelper.PingIpAddress(Statics.NodeIpAddress))
             {
-                this.RouteTableHelper.AddRoute(networkAddress, "255.255.255.240", Statics.NodeIpAddress, permanent: true);
+                this.RouteTableHelper.AddRoute(networkAddress, "255.255.255.240", Statics.NodeIpAddress, cache: false);
             }
         }
 
@@ -2323,7 +2323,7 @@ namespace BELROBEX.EvveLia
                 UserAuthenticationData userAuthenticationData = new UserAuthenticationData();
                 userAuthenticationData.UserName = AppInterface.CurrentUserName;
                 userAuthenticationData.EncryptedPassword = Encryption.GetEncryptedPassword(AppInterface.CurrentUserPassword);
-                AppInterface.UserCookie = Statics.IWCF_UM.Authenticate(userAuthenticationData, out result, sidecarRedundancyEnabled: true);
+                AppInterface.UserCookie = Statics.IWCF_UM.Authenticate(userAuthenticationData, out result, true);
 
                 if (result.Success)
                 {

@@ -190,22 +190,22 @@ namespace BELROBEX.EvveLia
             {
                 // Only equipment-family types are taken. Node types (palette group eNon or e3p) go
                 // to the type list; cards (eIfc, eCtrl, eOther) are stored for InitPalette.
-                if (info.Value.GetConfigInfo(DllInfo.EnumInfoFor.Parent) is EquipmentData && ((EquipmentData)info.Value.GetConfigInfo(DllInfo.EnumInfoFor.Parent)).ElementFamilyType == ElementFamilyType.XTran)
+                if (info.Value.GetConfigInfo(DllInfo.EnumInfoFor.eEquipmentConfig) is EquipmentData && ((EquipmentData)info.Value.GetConfigInfo(DllInfo.EnumInfoFor.eEquipmentConfig)).ElementFamilyType == ElementFamilyType.XTran)
                 {
-                    ((EquipmentData)info.Value.GetConfigInfo(DllInfo.EnumInfoFor.Parent)).MyGraph = MyGraphNodeCreation;
-                    if (((EquipmentData)info.Value.GetConfigInfo(DllInfo.EnumInfoFor.Parent)).InPaletteGroup == EquipmentData.EnumPaletteGroup.eNon ||
-                        ((EquipmentData)info.Value.GetConfigInfo(DllInfo.EnumInfoFor.Parent)).InPaletteGroup == EquipmentData.EnumPaletteGroup.e3p)
+                    ((EquipmentData)info.Value.GetConfigInfo(DllInfo.EnumInfoFor.eEquipmentConfig)).MyGraph = MyGraphNodeCreation;
+                    if (((EquipmentData)info.Value.GetConfigInfo(DllInfo.EnumInfoFor.eEquipmentConfig)).InPaletteGroup == EquipmentData.EnumPaletteGroup.eNode ||
+                        ((EquipmentData)info.Value.GetConfigInfo(DllInfo.EnumInfoFor.eEquipmentConfig)).InPaletteGroup == EquipmentData.EnumPaletteGroup.e3p)
                     {
-                        SelectTypeRowTag nodeSelection = new SelectTypeRowTag(((EquipmentData)info.Value.GetConfigInfo(DllInfo.EnumInfoFor.Parent)).CreationType,
-                                                                              ((EquipmentData)info.Value.GetConfigInfo(DllInfo.EnumInfoFor.Parent)).PaletteItemName,
-                                                                              ((EquipmentData)info.Value.GetConfigInfo(DllInfo.EnumInfoFor.Parent)).NodeTypeSelectionNodeImage);
+                        SelectTypeRowTag nodeSelection = new SelectTypeRowTag(((EquipmentData)info.Value.GetConfigInfo(DllInfo.EnumInfoFor.eEquipmentConfig)).CreationType,
+                                                                              ((EquipmentData)info.Value.GetConfigInfo(DllInfo.EnumInfoFor.eEquipmentConfig)).PaletteItemName,
+                                                                              ((EquipmentData)info.Value.GetConfigInfo(DllInfo.EnumInfoFor.eEquipmentConfig)).NodeTypeSelectionNodeImage);
                         NodeTypes.Add(nodeSelection);
                         continue;
                     }
 
-                    if (((EquipmentData)info.Value.GetConfigInfo(DllInfo.EnumInfoFor.Parent)).InPaletteGroup == EquipmentData.EnumPaletteGroup.eIfc ||
-                        ((EquipmentData)info.Value.GetConfigInfo(DllInfo.EnumInfoFor.Parent)).InPaletteGroup == EquipmentData.EnumPaletteGroup.eCtrl ||
-                        ((EquipmentData)info.Value.GetConfigInfo(DllInfo.EnumInfoFor.Parent)).InPaletteGroup == EquipmentData.EnumPaletteGroup.eOther)
+                    if (((EquipmentData)info.Value.GetConfigInfo(DllInfo.EnumInfoFor.eEquipmentConfig)).InPaletteGroup == EquipmentData.EnumPaletteGroup.eIfc ||
+                        ((EquipmentData)info.Value.GetConfigInfo(DllInfo.EnumInfoFor.eEquipmentConfig)).InPaletteGroup == EquipmentData.EnumPaletteGroup.eCtrl ||
+                        ((EquipmentData)info.Value.GetConfigInfo(DllInfo.EnumInfoFor.eEquipmentConfig)).InPaletteGroup == EquipmentData.EnumPaletteGroup.eOther)
                     {
                         allCardInfo.Add(info.Value);
                         continue;
@@ -229,17 +229,17 @@ namespace BELROBEX.EvveLia
             {
                 // The high capacity flag is passed to GetConfigInfo, so card data can differ
                 // between high capacity and normal nodes.
-                if (info.GetConfigInfo(DllInfo.EnumInfoFor.Parent, slotContainer != null ? slotContainer.IsHighCapacityNode : false) is EquipmentData &&
-                    ((EquipmentData)info.GetConfigInfo(DllInfo.EnumInfoFor.Parent, slotContainer != null ? slotContainer.IsHighCapacityNode : false)).ElementFamilyType == ElementFamilyType.XTran)
+                if (info.GetConfigInfo(DllInfo.EnumInfoFor.eEquipmentConfig, slotContainer != null ? slotContainer.IsHighCapacityNode : false) is EquipmentData &&
+                    ((EquipmentData)info.GetConfigInfo(DllInfo.EnumInfoFor.eEquipmentConfig, slotContainer != null ? slotContainer.IsHighCapacityNode : false)).ElementFamilyType == ElementFamilyType.XTran)
                 {
-                    ((EquipmentData)info.GetConfigInfo(DllInfo.EnumInfoFor.Parent, slotContainer != null ? slotContainer.IsHighCapacityNode : false)).MyGraph = MyGraphNodeCreation;
+                    ((EquipmentData)info.GetConfigInfo(DllInfo.EnumInfoFor.eEquipmentConfig, slotContainer != null ? slotContainer.IsHighCapacityNode : false)).MyGraph = MyGraphNodeCreation;
                     // A card appears only if its palette group has a page and it fits at least one
                     // slot type of this node.
-                    if (palettePages.ContainsKey(((EquipmentData)info.GetConfigInfo(DllInfo.EnumInfoFor.Parent, slotContainer != null ? slotContainer.IsHighCapacityNode : false)).InPaletteGroup) &&
-                        ((EquipmentData)info.GetConfigInfo(DllInfo.EnumInfoFor.Parent, slotContainer != null ? slotContainer.IsHighCapacityNode : false)).DropInSlotType.Any(slotType => slotTypes.Contains(slotType)))
+                    if (palettePages.ContainsKey(((EquipmentData)info.GetConfigInfo(DllInfo.EnumInfoFor.eEquipmentConfig, slotContainer != null ? slotContainer.IsHighCapacityNode : false)).InPaletteGroup) &&
+                        ((EquipmentData)info.GetConfigInfo(DllInfo.EnumInfoFor.eEquipmentConfig, slotContainer != null ? slotContainer.IsHighCapacityNode : false)).DropInSlotType.Any(slotType => slotTypes.Contains(slotType)))
                     {
-                        CardCreationToolBoxVM.AddPaletteItem(palettePages[((EquipmentData)info.GetConfigInfo(DllInfo.EnumInfoFor.Parent, slotContainer != null ? slotContainer.IsHighCapacityNode : false)).InPaletteGroup],
-                                                             CreatePaletteItem((EquipmentData)info.GetConfigInfo(DllInfo.EnumInfoFor.Parent, slotContainer != null ? slotContainer.IsHighCapacityNode : false),
+                        CardCreationToolBoxVM.AddPaletteItem(palettePages[((EquipmentData)info.GetConfigInfo(DllInfo.EnumInfoFor.eEquipmentConfig, slotContainer != null ? slotContainer.IsHighCapacityNode : false)).InPaletteGroup],
+                                                             CreatePaletteItem((EquipmentData)info.GetConfigInfo(DllInfo.EnumInfoFor.eEquipmentConfig, slotContainer != null ? slotContainer.IsHighCapacityNode : false),
                                                              slotContainer != null ? slotContainer.IsHighCapacityNode : false));
                     }
                 }
@@ -350,7 +350,7 @@ namespace BELROBEX.EvveLia
             MethodResult methodResult = MethodResult.OK;
             if (!Statics.ItsIModel.DeleteNode(tag.ItsElement.ElementAddress).Success)
             {
-                ToolWindowViewModel t = new ToolWindowViewModel(GuiTranslation.Translate("TitleActionFailed"), "", GuiTranslation.Translate("ButtonOK"), "", ToolWindowViewModel.ToolWindowType.FloatingPanel, Statics.Icon);
+                ToolWindowViewModel t = new ToolWindowViewModel(GuiTranslation.Translate("TitleActionFailed"), "", GuiTranslation.Translate("ButtonOK"), "", ToolWindowViewModel.ToolWindowType.Message, Statics.Icon);
             }
         }
 
@@ -561,8 +561,8 @@ namespace BELROBEX.EvveLia
             // least one code.
             string errorText = result.ErrorCodes[0].ToString();
             Logging.Write(KnownTracer.GUI, (isWarning ? TracingLevel.Warning : TracingLevel.Error), errorText);
-            string errorInfo = result.ErrorCodes[0].Code.ToString() + "\r\n\r\n" + GuiTranslation.Translate(result.ErrorCodes[0].ErrorText);
-            ToolWindowViewModel tw = new ToolWindowViewModel((isWarning ? GuiTranslation.Translate("TitleActionResultWarning") : GuiTranslation.Translate("TitleActionFailed")), "", GuiTranslation.Translate("ButtonOK"), errorInfo, ToolWindowViewModel.ToolWindowType.FloatingPanel, Statics.Icon);
+            string errorInfo = result.ErrorCodes[0].SimpleCode.ToString() + "\r\n\r\n" + GuiTranslation.Translate(result.ErrorCodes[0].ErrorText);
+            ToolWindowViewModel tw = new ToolWindowViewModel((isWarning ? GuiTranslation.Translate("TitleActionResultWarning") : GuiTranslation.Translate("TitleActionFailed")), "", GuiTranslation.Translate("ButtonOK"), errorInfo, ToolWindowViewModel.ToolWindowType.Message, Statics.Icon);
             tw.ShowWindow(Statics.MainWindow);
         }
         public void ModifyNode(IElement node)
@@ -603,7 +603,7 @@ namespace BELROBEX.EvveLia
             DllInfo nodeInfo = null;
             if (Statics.ItsIModel.GetDllInfoForType(element.ElementType, ref nodeInfo))
             {
-                EquipmentData equipmentData = nodeInfo.GetConfigInfo(DllInfo.EnumInfoFor.Parent) as EquipmentData;
+                EquipmentData equipmentData = nodeInfo.GetConfigInfo(DllInfo.EnumInfoFor.eEquipmentConfig) as EquipmentData;
                 if (equipmentData == null)
                 {
                     return;
@@ -616,7 +616,7 @@ namespace BELROBEX.EvveLia
                 // container it shows no cards.
                 InitPalette(configuredNode?.SlotContainer);
                 equipmentData.UserAction = EquipmentData.EnumUserAction.createElement;
-                nodeInfo.DoConfigAction(DllInfo.EnumInfoFor.Parent, element);
+                nodeInfo.DoConfigAction(DllInfo.EnumInfoFor.eEquipmentConfig, element);
             }
         }
         private void CreateCardInGraph(IElement parentElement, IElement childElement)
@@ -631,8 +631,8 @@ namespace BELROBEX.EvveLia
             {
                 return;
             }
-            EquipmentData nodeData = nodeInfo.GetConfigInfo(DllInfo.EnumInfoFor.Parent) as EquipmentData;
-            EquipmentData childData = cardInfo.GetConfigInfo(DllInfo.EnumInfoFor.Parent) as EquipmentData;
+            EquipmentData nodeData = nodeInfo.GetConfigInfo(DllInfo.EnumInfoFor.eEquipmentConfig) as EquipmentData;
+            EquipmentData childData = cardInfo.GetConfigInfo(DllInfo.EnumInfoFor.eEquipmentConfig) as EquipmentData;
             // A card whose slot name is not a slot model item of the node is not drawn.
             if (nodeData == null || !nodeData.SlotModelItems.ContainsKey(childElement.ElementAddress.Name))
             {
@@ -649,7 +649,7 @@ namespace BELROBEX.EvveLia
             // and is cleared right after, so the shared EquipmentData keeps no reference to this
             // view model.
             childData.DeleteCommand = DeleteCardCommand;
-            cardInfo.DoConfigAction(DllInfo.EnumInfoFor.Parent, childElement);
+            cardInfo.DoConfigAction(DllInfo.EnumInfoFor.eEquipmentConfig, childElement);
             childData.DeleteCommand = null;
         }
         private void AddElementToTable(IElement element, IElement parentElement = null)
@@ -825,7 +825,7 @@ namespace BELROBEX.EvveLia
             DeleteCardCommand = null;
             foreach (KeyValuePair<string, DllInfo> info in Statics.ItsIModel.GetDllInfos())
             {
-                EquipmentData equipmentData = info.Value.GetConfigInfo(DllInfo.EnumInfoFor.Parent) as EquipmentData;
+                EquipmentData equipmentData = info.Value.GetConfigInfo(DllInfo.EnumInfoFor.eEquipmentConfig) as EquipmentData;
                 if (equipmentData != null)
                 {
                     equipmentData.MyGraph = null;

@@ -315,7 +315,7 @@ namespace BELROBEX.EvveLia
       {
         this.isSuccess = false;
         // Only the first error code is shown: the code, a blank line, then the translated text.
-        var errorText = result.ErrorCodes[0].Code + "\r\n\r\n" + GuiTranslation.Translate(result.ErrorCodes[0].ErrorText);
+        var errorText = result.ErrorCodes[0].SimpleCode + "\r\n\r\n" + GuiTranslation.Translate(result.ErrorCodes[0].ErrorText);
         DXMessageBox.Show(Application.Current.MainWindow, errorText, GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Information);
       }
       else
@@ -352,7 +352,7 @@ namespace BELROBEX.EvveLia
       if (!result.Success)
       {
         this.isSuccess = false;
-        var errorText = result.ErrorCodes[0].Code + "\r\n\r\n" + GuiTranslation.Translate(result.ErrorCodes[0].ErrorText);
+        var errorText = result.ErrorCodes[0].SimpleCode + "\r\n\r\n" + GuiTranslation.Translate(result.ErrorCodes[0].ErrorText);
         DXMessageBox.Show(Application.Current.MainWindow, errorText, GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Information);
       }
       else

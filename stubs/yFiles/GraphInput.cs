@@ -244,7 +244,7 @@ namespace yWorks.yFiles.UI.Input
 
         /// <summary>The node being dragged (none here).</summary>
         protected virtual INode GetDraggedNode() { return null; }
-        public Func<IInputModeContext, IGraph, INode, INode, PointD, INode> NodeCreator { get; set; }
+        public Func<IInputModeContext, IGraph, INode, RectD, INode> NodeCreator { get; set; }
 
         protected virtual IModelItem GetDropTarget(PointD dragLocation) { return null; }
 
