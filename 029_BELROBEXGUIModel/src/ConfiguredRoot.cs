@@ -31,7 +31,7 @@ namespace BELROBEX.GUIModel
                 if (disposing)
                 {
                     MethodResult result = MethodResult.OK;
-                    Dictionary<int, INetworkElement> children = GetChildren(ref result);
+                    var children = GetChildren(ref result);
                     foreach(KeyValuePair<int, INetworkElement> child in children)
                     {
                         child.Value.Dispose();

@@ -211,7 +211,7 @@ namespace BELROBEX.GUIModel
         /// <param name="subscriptionprofile">The profile of the subscription</param>
         /// <param name="cookie">The information about the subscriber; If it is a user or not</param>
         /// <param name="result">TThe result of the operation</param>
-        public static void Subscribe(this Dictionary<Guid, WCFAlarmServerClient> alarmServers, SubscriptionProfile subscriptionprofile, Cookie cookie, out MethodResult result)
+        public static void Subscribe(this Dictionary<Guid, WCFAlarmServerClient> alarmServers, BELROBEX.Alarms.SubscriptionProfile subscriptionprofile, Cookie cookie, out MethodResult result)
         {
             result = MethodResult.OK;
             foreach (KeyValuePair<Guid, WCFAlarmServerClient> kvp in alarmServers)

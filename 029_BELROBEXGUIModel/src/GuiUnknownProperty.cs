@@ -19,7 +19,7 @@ namespace BELROBEX.GUIModel
         public string ExpanderDefinition { get; set; }
 
         public GuiUnknownProperty(IModelElement parent, string name, System.Type type, EmType emType, PropertyType propertyType, string expanderDefinition, Dictionary<int, string> values)
-            : base(parent, type, expanderDefinition, name, EPropertyOwner.Gui, propertyType)
+            : base(parent, type, expanderDefinition, name, EPropertyOwner.eEm, propertyType)
         {
             EmType = emType;
             PropertyType = propertyType;

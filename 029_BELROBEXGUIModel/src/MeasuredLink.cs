@@ -55,7 +55,7 @@ namespace BELROBEX.GUIModel
 
             // Registers the generic expander group for this link type every time a link is
             // created.
-            Statics.ItsIModel.AddExpanderGroup(GetType(), (int) Model.EGroupType.eGeneric, Model.GROUP_DEF_GENERIC_KEY,
+            Statics.ItsIModel.AddExpanderGroup(GetType(), 0, Model.GROUP_DEF_GENERIC_KEY,
                 Model.GROUP_DEF_GENERIC_KEY, true, false, true);
         }
 

@@ -549,7 +549,7 @@ namespace BELROBEX.GUIModel
             var childElement = vlan1.GetGuiModelChildById<IModelElement>(childElementAddress.Id, ref methodResult);
             if (childElement != null)
             {
-              vlan1.RemoveVlanChild(childElement);
+              vlan1.RemoveServiceChild(childElement);
               ncElementsNotifier.ElementDeleted(vlan1, childElement);
             }
           }

@@ -74,7 +74,7 @@ namespace BELROBEX.GUIModel
             // Scans loaded assemblies for every type that registers monitoring infos and keeps one
             // parameterless constructor per key. Each registering type is created with its default
             // constructor, so it must have one.
-            List<Type> monitoringInfoTypes = AssemblyScanner.GetAllDerivedTypesFrom(typeof(IGuiRegisteredMonitoringInfo), false);
+            List<Type> monitoringInfoTypes = AssemblyScanner.GetAllDerivedTypesFrom(typeof(IGuiRegisteredMonitoringInfo), false).ToList();
 
             foreach (Type type in monitoringInfoTypes)
             {
@@ -224,7 +224,7 @@ namespace BELROBEX.GUIModel
             // This mirrors the monitoring info scan, but stores the constructed DllInfo instance
             // itself rather than its constructor. Each key is therefore backed by a single shared
             // object for the life of the model.
-            List<Type> allDerivedTypesFrom = AssemblyScanner.GetAllDerivedTypesFrom(typeof(IGuiRegisteredInfo), false);
+            List<Type> allDerivedTypesFrom = AssemblyScanner.GetAllDerivedTypesFrom(typeof(IGuiRegisteredInfo), false).ToList();
 
             foreach (Type telnetModelComponent in allDerivedTypesFrom)
             {

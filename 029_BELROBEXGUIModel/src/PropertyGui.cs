@@ -10,6 +10,7 @@ using BELROBEX.Common;
 using BELROBEX.GuiRD;
 using BELROBEX.ElementManager;
 using IElement = BELROBEX.GuiRD.IElement;
+using ConnectionState = BELROBEX.ElementManager.ConnectionState;
 using DevExpress.Xpf.Core;
 
 namespace BELROBEX.GUIModel

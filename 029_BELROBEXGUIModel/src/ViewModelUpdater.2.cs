@@ -90,7 +90,7 @@ namespace BELROBEX.GUIModel
                 // it failed.
                 MeasuredLink ml = new MeasuredLink(address, "");
                 MethodResult result = MethodResult.OK;
-                Statics.ItsIModel.AddToMeasuredLinks(ml, out result);
+                Statics.ItsIModel.AddToMeasuredLinks(ml, ref result);
                 addedElements.Add(ml);
             }
             Statics.ItsIModel.MeasuredLinksNotifier.ElementsAdded(null, addedElements);
@@ -104,7 +104,7 @@ namespace BELROBEX.GUIModel
             foreach (IElement ele in deletedElements)
             {
                 MethodResult result = MethodResult.OK;
-                Statics.ItsIModel.RemoveFromMeasuredLinks(ele as MeasuredLink, out result);
+                Statics.ItsIModel.RemoveFromMeasuredLinks(ele as MeasuredLink, ref result);
             }
             Statics.ItsIModel.MeasuredLinksNotifier.ElementsDeleted(null, deletedElements);
         }
@@ -119,7 +119,7 @@ namespace BELROBEX.GUIModel
         private void RecursiveDelete(INetworkElement deletedNetworkElement)
         {
             MethodResult result = new MethodResult();
-            List<INetworkElement> childs = deletedNetworkElement.GetChildren<INetworkElement>(out result);
+            List<INetworkElement> childs = deletedNetworkElement.GetChildren<INetworkElement>(ref result);
             if (result.Success)
             {
                 foreach (INetworkElement child in childs)
@@ -151,7 +151,7 @@ namespace BELROBEX.GUIModel
             if (networkElementGui != null && networkElementGui.IsConfigured)
             {
                 MethodResult result = new MethodResult();
-                NetworkElementGui networkElementOnMeasured = Statics.ItsIModel.MeasuredRoot.GetElement<NetworkElementGui>(networkElement.GetElementAddress(), out result);
+                NetworkElementGui networkElementOnMeasured = Statics.ItsIModel.MeasuredRoot.GetElement<NetworkElementGui>(networkElement.GetElementAddress(), ref result);
                 if (result.Success)
                 {
                     (networkElementOnMeasured.ModelNotifier as ViewModelUpdater).ElementUpdated(networkElementOnMeasured);

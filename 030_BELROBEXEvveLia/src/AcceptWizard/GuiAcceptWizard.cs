@@ -48,14 +48,14 @@ namespace BELROBEX.EvveLia.AcceptWizard
         /// <param name="network"></param>
         public GuiAcceptWizard(Network network)
             : base(NUMBER_OF_PAGES, 2,"AcceptWizard",AddressType.GenericAddress, "ProtocolType?", 
-            EnumWizardUsage.Offline, EnumWizardCategory.Commit)
+            EnumWizardUsage.UsedInFEM, EnumWizardCategory.eEq)
         {
             if (network == null)
             {
                 throw new ArgumentNullException("network");
             }
 
-            WizardUsage = EnumWizardUsage.OnlineXTran;
+            WizardUsage = EnumWizardUsage.UsedInXtran;
             // Pages are found by reflection in this assembly and placed using the definitions
             // above.
             LoadWizardPages(GetType().Assembly);

@@ -35,7 +35,7 @@ namespace BELROBEX.EvveLia.CommitWizard
 		#endregion
      	
         public GuiCommitWizard(Network network)
-            : base(NUMBER_OF_PAGES, 2, "CommitWizard", AddressType.Unknown, "ProtocolType?", EnumWizardUsage.PreDefinedPageNames, EnumWizardCategory.Accept)
+            : base(NUMBER_OF_PAGES, 2, "CommitWizard", AddressType.Unknown, "ProtocolType?", EnumWizardUsage.UsedInFEM, EnumWizardCategory.eEq)
         {
             if (network == null)
             {
@@ -44,7 +44,7 @@ namespace BELROBEX.EvveLia.CommitWizard
 
 		    // Changes the PreDefinedPageNames passed to the base constructor, and is set before
 		    // the pages are loaded.
-		    this.WizardUsage = EnumWizardUsage.OwnDefinedPageNames;
+		    this.WizardUsage = EnumWizardUsage.UsedInXtran;
 			// Pages are found in this assembly, so every page class listed in the table must be
 			// defined in it.
 			this.LoadWizardPages(this.GetType().Assembly);

@@ -51,14 +51,14 @@ namespace BELROBEX.EvveLia.FallbackWizard
 
         private FallbackWizardModel model;
 
-        public GuiFallbackWizard(Network network) : base(NUMBER_OF_PAGES, 2, "FallbackWizard", AddressType.NodeAddress, "ProtocolType?", EnumWizardUsage.Direct, EnumWizardCategory.General)
+        public GuiFallbackWizard(Network network) : base(NUMBER_OF_PAGES, 2, "FallbackWizard", AddressType.NodeAddress, "ProtocolType?", EnumWizardUsage.UsedInFEM, EnumWizardCategory.eEq)
         {
             if (network == null)
             {
                 throw new ArgumentNullException("network");
             }
             // Replaces the usage passed to the base constructor before the pages are loaded.
-            WizardUsage = EnumWizardUsage.Wizard;
+            WizardUsage = EnumWizardUsage.UsedInXtran;
             LoadWizardPages(GetType().Assembly);
             // The model is created after LoadWizardPages, so page constructors must not read
             // Model.

@@ -35,7 +35,7 @@ namespace BELROBEX.EvveLia.ResetWizard
         /// GuiResetWizard constructor
         /// </summary>
         /// <param name="network">Network model</param>
-        public GuiResetWizard(Network network) : base(NUMBER_OF_PAGES, 2, "ResetWizard", AddressType.CardAddress, "ProtocolType?", EnumWizardUsage.UNDEFINED, EnumWizardCategory.UNDEFINED)
+        public GuiResetWizard(Network network) : base(NUMBER_OF_PAGES, 2, "ResetWizard", AddressType.CardAddress, "ProtocolType?", EnumWizardUsage.UsedInFEM, EnumWizardCategory.eEq)
         {
             // Checked before any page is loaded so that pages never see a wizard without a model.
             if (network == null)
@@ -43,7 +43,7 @@ namespace BELROBEX.EvveLia.ResetWizard
                 throw new ArgumentNullException("network");
             }
 
-            this.WizardUsage = EnumWizardUsage.CARD;
+            this.WizardUsage = EnumWizardUsage.UsedInXtran;
             // Pages are found in this assembly, and their constructors require a GuiResetWizard
             // instance.
             this.LoadWizardPages(GetType().Assembly);

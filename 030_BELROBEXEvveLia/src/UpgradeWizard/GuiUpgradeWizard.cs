@@ -38,7 +38,7 @@ namespace BELROBEX.EvveLia.UpgradeWizard
         /// </summary>
         /// <param name="network">The network whose cards are upgraded; must not be null.</param>
          public GuiUpgradeWizard(Network network)
-             : base(NUMBER_OF_PAGES, 2, "UpgradeWizard", AddressType.GenericAddress, "ProtocolType?", EnumWizardUsage.EXTERNAL, EnumWizardCategory.CG_FUNCTION)
+             : base(NUMBER_OF_PAGES, 2, "UpgradeWizard", AddressType.GenericAddress, "ProtocolType?", EnumWizardUsage.UsedInFEM, EnumWizardCategory.eEq)
         {
             if (network == null)
             {
@@ -46,7 +46,7 @@ namespace BELROBEX.EvveLia.UpgradeWizard
             }
 
             // Overrides the EXTERNAL usage passed to the base constructor.
-            WizardUsage = EnumWizardUsage.WIZARD;
+            WizardUsage = EnumWizardUsage.UsedInXtran;
 
             // Pages are discovered in this assembly, so the page view models listed above must
             // live here.
