@@ -15,10 +15,13 @@ namespace BELROBEX.GUIModel
             : base(address)
         {
             ElementType = linkType;
+            LinkName = linkName;
             ElementEnabled = true;
             NdacServerId = EnumNdacServerId.eNdacNetworkConfigurator;
             SetExtraContent();
         }
+
+        public string LinkName { get; private set; }
 
         /// <summary>
         /// The configured nodes that hold the link's two end points (null when not in the model).

@@ -695,11 +695,11 @@ namespace BELROBEX.EvveLia
         private void AlarmsChanged(WCFAlarmServerClient sender, List<AlarmCallback> callbacks)
         {
             Guid alarmServerId = sender.AlarmServerId;
-            var removedAlarms = callbacks.Where(callback => callback.ChangeType == AlarmChangeType.Removed).Select(alarm => alarm.AlarmID);
+            var removedAlarms = callbacks.Where(callback => callback.ChangeType == AlarmChangeType.AlarmDeleted).Select(alarm => alarm.AlarmID);
             RemoveAlarms(sender.AlarmServerId, removedAlarms);
             foreach (var callback in callbacks)
             {
-                if (callback.ChangeType != AlarmChangeType.Removed)
+                if (callback.ChangeType != AlarmChangeType.AlarmDeleted)
                 {
                     alarmIds.Enqueue(new AlarmIdData(callback.AlarmID, alarmServerId));
                 }

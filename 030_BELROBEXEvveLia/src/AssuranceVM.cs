@@ -238,7 +238,7 @@ namespace BELROBEX.EvveLia
 
                 // The local tables are not changed here. The row is removed when the model reports
                 // the deletion through ProcessUnhandledDeletedElements.
-                INM_WCF_Client networkMonitor = Statics.ItsIModel.GetNetworkMonitorWCF();
+                INM_WCF_Client networkMonitor = Statics.ItsIModel.GetNetworkMonitorWCF(-1);
 
 
 
@@ -388,7 +388,7 @@ namespace BELROBEX.EvveLia
         {
             MethodResult mr = MethodResult.OK;
 
-            INM_WCF_Client networkMonitor = Statics.ItsIModel.GetNetworkMonitorWCF();
+            INM_WCF_Client networkMonitor = Statics.ItsIModel.GetNetworkMonitorWCF(-1);
             if (networkMonitor != null)
             {
                 // This reads MeasurementRowFollowMe from the worker thread. If the selection
@@ -672,7 +672,7 @@ namespace BELROBEX.EvveLia
         {
             MethodResult mr = MethodResult.OK;
 
-            INM_WCF_Client networkMonitor = Statics.ItsIModel.GetNetworkMonitorWCF();
+            INM_WCF_Client networkMonitor = Statics.ItsIModel.GetNetworkMonitorWCF(-1);
             if (networkMonitor != null)
             {
                 networkMonitor.StopMeasurement(MeasurementRowFollowMe.ItsElement.ElementAddress, Statics.UserCookie, out mr);
@@ -798,7 +798,7 @@ namespace BELROBEX.EvveLia
                 foreach (ElementRowTag r in AllResultsSelection.Where(a => a.HasStopped == true).ToList())
                 {
                     Mouse.OverrideCursor = Cursors.Wait;
-                    INM_WCF_Client networkMonitor = Statics.ItsIModel.GetNetworkMonitorWCF();
+                    INM_WCF_Client networkMonitor = Statics.ItsIModel.GetNetworkMonitorWCF(-1);
                     if (networkMonitor != null)
                     {
                         networkMonitor.DeleteMeasurementResult(r.ItsElement.ElementAddress, Statics.UserCookie, out mr);

@@ -38,11 +38,11 @@ namespace BELROBEX.EvveLia {
       // This is a direct unboxing cast, so a null or any other type throws instead of falling back
       // to a colour.
       switch((EnumExpectedState)value) {
-        case EnumExpectedState.Ok:
+        case EnumExpectedState.expected:
           return gradient ? indeterminateAlarmBrushGradient : indeterminateAlarmBrush;
         // MajorAlarm and every value not named (for example NotApplicable) both map to the major
         // alarm brush. Only Ok gives the active colour.
-        case EnumExpectedState.MajorAlarm:
+        case EnumExpectedState.notExpected:
           return gradient ? majorAlarmBrushGradient : majorAlarmBrush;
         default:
           return gradient ? majorAlarmBrushGradient : majorAlarmBrush;

@@ -108,7 +108,7 @@ namespace BELROBEX.EvveLia
          // field only decides whether a change notification is raised.
          get
          {
-            return ItsElement?.ElementStatus ?? EnumLedStatus.Disconnect;
+            return ItsElement?.ElementStatus ?? EnumLedStatus.Unreachable;
          }
          set
          {

@@ -177,7 +177,7 @@ namespace BELROBEX.EvveLia
                 {
                     var bw = new BWUnSubscribeProperties(
                         properties.Value,
-                        properties.Key.ElementAddress, EnumNdacServerId.Ndac0,
+                        properties.Key.ElementAddress, EnumNdacServerId.eNdacElementManager,
                         properties.Key.ElementManagerId,
                         false, NotificationProfile.AllPropertyChanges, Statics.UserCookie);
                     bw.RunWorkerAsync();
@@ -566,7 +566,7 @@ namespace BELROBEX.EvveLia
                     {
                         var bw = new BWSubscribeProperties(
                             properties.Value,
-                            properties.Key.ElementAddress, EnumNdacServerId.Ndac0,
+                            properties.Key.ElementAddress, EnumNdacServerId.eNdacElementManager,
                             properties.Key.ElementManagerId,
                             false, NotificationProfile.AllPropertyChanges, Statics.UserCookie);
                         bw.RunWorkerAsync();
@@ -1277,7 +1277,7 @@ namespace BELROBEX.EvveLia
             return AllElements
                 .Select(row => row.ItsElement)
                 .OfType<ConfiguredNode>()
-                .Where(node => elementFamilyTypes.IsSet(node.ElementFamilyType))
+                .Where(node => elementFamilyTypes.HasFlag(node.ElementFamilyType))
                 .Select(node => node.GetElementAddress()).ToList();
         }
 
@@ -1298,7 +1298,7 @@ namespace BELROBEX.EvveLia
             return AllElementsSelection
                 .Select(row => row.ItsElement)
                 .OfType<ConfiguredNode>()
-                .Where(node => elementFamilyTypes.IsSet(node.ElementFamilyType))
+                .Where(node => elementFamilyTypes.HasFlag(node.ElementFamilyType))
                 .Select(node => node.GetElementAddress()).ToList();
         }
 
@@ -1307,7 +1307,7 @@ namespace BELROBEX.EvveLia
             return AllElementsSelection
                 .Select(row => row.ItsElement)
                 .OfType<NetworkElementGui>()
-                .Where(element => elementFamilyTypes.IsSet(element.ElementFamilyType))
+                .Where(element => elementFamilyTypes.HasFlag(element.ElementFamilyType))
                 .Select(element => element.GetElementAddress()).ToList();
         }
 
@@ -1316,7 +1316,7 @@ namespace BELROBEX.EvveLia
             return AllElementsSelection
                 .Select(row => row.ItsElement)
                 .OfType<IElementWithStack>()
-                .Where(node => elementFamilyTypes.IsSet(node.ElementFamilyType))
+                .Where(node => elementFamilyTypes.HasFlag(node.ElementFamilyType))
                 .Select(node => node.GetElementAddress()).ToList();
         }
 
@@ -1333,7 +1333,7 @@ namespace BELROBEX.EvveLia
         public List<Address> OnlineNodes => AllElements
             .Select(row => row.ItsElement)
             .OfType<ConfiguredNode>()
-            .Where(node => node.ElementStatus != EnumLedStatus.Off &&
+            .Where(node => node.ElementStatus != EnumLedStatus.Invisible &&
                            node.ElementFamilyType == ElementFamilyType.XTran)
             .Select(node => node.GetElementAddress()).ToList();
 
@@ -1362,7 +1362,7 @@ namespace BELROBEX.EvveLia
             return AllLinks
                 .Select(row => row.ItsElement)
                 .OfType<ConfiguredLink>()
-                .Where(link => elementFamilyTypes.IsSet(link.ElementFamilyType))
+                .Where(link => elementFamilyTypes.HasFlag(link.ElementFamilyType))
                 .Select(link => link.ElementAddress).ToList();
         }
 
@@ -1383,7 +1383,7 @@ namespace BELROBEX.EvveLia
             return AllLinksSelection
                 .Select(row => row.ItsElement)
                 .OfType<ConfiguredLink>()
-                .Where(link => elementFamilyTypes.IsSet(link.ElementFamilyType))
+                .Where(link => elementFamilyTypes.HasFlag(link.ElementFamilyType))
                 .Select(link => link.ElementAddress).ToList();
         }
 
@@ -1691,7 +1691,7 @@ namespace BELROBEX.EvveLia
                                     .Select(cardPropType => new PropertyIdentifier(cardPropType.Name)).ToList();
                                 var bw = new BWSubscribeProperties(
                                     statusList,
-                                    element.ElementAddress, EnumNdacServerId.Ndac0,
+                                    element.ElementAddress, EnumNdacServerId.eNdacElementManager,
                                     element.ElementManagerId,
                                     false, NotificationProfile.AllPropertyChanges, Statics.UserCookie);
                                 bw.RunWorkerAsync();
@@ -1859,7 +1859,7 @@ namespace BELROBEX.EvveLia
                         {
                             var bw = new BWUnSubscribeProperties(
                                 subscribeproperties[childElement],
-                                childElement.ElementAddress, EnumNdacServerId.Ndac0,
+                                childElement.ElementAddress, EnumNdacServerId.eNdacElementManager,
                                 childElement.ElementManagerId, false, NotificationProfile.AllPropertyChanges,
                                 Statics.UserCookie);
                             bw.RunWorkerAsync();
@@ -2000,7 +2000,7 @@ namespace BELROBEX.EvveLia
             {
                 var bw = new BWSubscribeProperties(
                     properties.Value,
-                    properties.Key.ElementAddress, EnumNdacServerId.Ndac0,
+                    properties.Key.ElementAddress, EnumNdacServerId.eNdacElementManager,
                     properties.Key.ElementManagerId,
                     false, NotificationProfile.AllPropertyChanges, Statics.UserCookie);
                 bw.RunWorkerAsync();

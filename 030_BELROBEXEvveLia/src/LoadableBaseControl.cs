@@ -75,7 +75,7 @@ namespace BELROBEX.EvveLia
 
         protected void ShowLoadWindow()
         {
-            var loadVM = new LoadControlViewModel(EnumAction.Load);
+            var loadVM = new LoadControlViewModel(EnumAction.LoadElement);
 
             this.toolWindowVM = new ToolWindowViewModel(GuiTranslation.Translate("TitleLoadNetwork"), loadVM, Statics.Icon, SizeToContent.Width, ResizeMode.CanResize);
             // Puts the window into its busy state before the scenarios are read;
@@ -85,8 +85,8 @@ namespace BELROBEX.EvveLia
             loadVM.LoadControlDoneEvent += this.LoadControlVM_LoadScenariosDoneEvent;
             // Two button levels: the first offers Load and Cancel, the second a disabled Load with
             // Close once loading has started.
-            this.toolWindowVM.AddButtonsLevel(GuiTranslation.Translate("ButtonLoad"), true, true, GuiTranslation.Translate("ButtonCancel"), true);
-            this.toolWindowVM.AddButtonsLevel(GuiTranslation.Translate("ButtonLoad"), false, true, GuiTranslation.Translate("ButtonClose"), true);
+            this.toolWindowVM.AddButtonsLevel(GuiTranslation.Translate("ButtonLoad"), true, true, GuiTranslation.Translate("ButtonCancel"), true, true);
+            this.toolWindowVM.AddButtonsLevel(GuiTranslation.Translate("ButtonLoad"), false, true, GuiTranslation.Translate("ButtonClose"), true, true);
             this.toolWindowVM.OKButtonEvent += this.LoadNodesCommand_OKButtonEvent;
             loadVM.GetScenariosEvent += this.LoadControlVM_GetScenariosEvent;
             loadVM.GetScenariosDoneEvent += this.LoadControlVM_GetScenariosDoneEvent;
@@ -165,7 +165,7 @@ namespace BELROBEX.EvveLia
 
         protected void ShowDeleteWindow(IElement element)
         {
-            var loadVM = new LoadControlViewModel(EnumAction.Delete);
+            var loadVM = new LoadControlViewModel(EnumAction.UnloadElement);
             loadVM.GetScenariosEvent += this.LoadControlVM_GetScenariosEvent;
 
             GuiWizard guiWiz;
@@ -183,11 +183,11 @@ namespace BELROBEX.EvveLia
                 var tool = new ToolWindowViewModel($"{GuiTranslation.Translate("TitleDelete")} {element.ElementAddressName}?", loadVM, Statics.Icon, SizeToContent.Manual, ResizeMode.CanResize);
                 tool.ReferenceObject = element;
                 loadVM.LoadControlDoneEvent += tool.BaseControlFinished;
-                tool.AddButtonsLevel(GuiTranslation.Translate("ButtonDelete"), true, true, GuiTranslation.Translate("ButtonCancel"), true);
+                tool.AddButtonsLevel(GuiTranslation.Translate("ButtonDelete"), true, true, GuiTranslation.Translate("ButtonCancel"), true, true);
                 // Three levels: level 1 deletes, level 2 unloads the related scenarios, and the
                 // last level only closes.
-                tool.AddButtonsLevel(GuiTranslation.Translate("ButtonUnLoad"), true, true, GuiTranslation.Translate("ButtonClose"), true);
-                tool.AddButtonsLevel(GuiTranslation.Translate("ButtonUnLoad"), false, true, GuiTranslation.Translate("ButtonClose"), true);
+                tool.AddButtonsLevel(GuiTranslation.Translate("ButtonUnLoad"), true, true, GuiTranslation.Translate("ButtonClose"), true, true);
+                tool.AddButtonsLevel(GuiTranslation.Translate("ButtonUnLoad"), false, true, GuiTranslation.Translate("ButtonClose"), true, true);
                 tool.OKButtonEvent += this.DeleteElementCommand_OKButtonEvent;
                 loadVM.GetScenariosDoneEvent += this.LoadControlVM_GetScenariosDoneEvent;
                 tool.ShowWindow(Application.Current.MainWindow);
@@ -199,7 +199,7 @@ namespace BELROBEX.EvveLia
 
         protected void ShowDeleteWindow(GuiWizard guiWiz, string title)
         {
-            var loadVM = new LoadControlViewModel(EnumAction.Delete);
+            var loadVM = new LoadControlViewModel(EnumAction.UnloadElement);
             loadVM.GetScenariosEvent += this.LoadControlVM_GetScenariosEvent;
 
             guiWiz.ModifyAction = false;
@@ -213,9 +213,9 @@ namespace BELROBEX.EvveLia
             // DeleteElementCommand_OKButtonEvent returns early if the lookup gives no IElement.
             tool.ReferenceObject = Statics.ItsIModel.ModelGetConfiguredElement<Protocol>(guiWiz.ElementAddress);
             loadVM.LoadControlDoneEvent += tool.BaseControlFinished;
-            tool.AddButtonsLevel(GuiTranslation.Translate("ButtonDelete"), true, true, GuiTranslation.Translate("ButtonCancel"), true);
-            tool.AddButtonsLevel(GuiTranslation.Translate("ButtonUnLoad"), true, true, GuiTranslation.Translate("ButtonClose"), true);
-            tool.AddButtonsLevel(GuiTranslation.Translate("ButtonUnLoad"), false, true, GuiTranslation.Translate("ButtonClose"), true);
+            tool.AddButtonsLevel(GuiTranslation.Translate("ButtonDelete"), true, true, GuiTranslation.Translate("ButtonCancel"), true, true);
+            tool.AddButtonsLevel(GuiTranslation.Translate("ButtonUnLoad"), true, true, GuiTranslation.Translate("ButtonClose"), true, true);
+            tool.AddButtonsLevel(GuiTranslation.Translate("ButtonUnLoad"), false, true, GuiTranslation.Translate("ButtonClose"), true, true);
             tool.OKButtonEvent += this.DeleteElementCommand_OKButtonEvent;
             loadVM.GetScenariosDoneEvent += this.LoadControlVM_GetScenariosDoneEvent;
             tool.ShowWindow(Application.Current.MainWindow);

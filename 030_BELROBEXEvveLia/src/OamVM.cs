@@ -30,7 +30,7 @@ namespace BELROBEX.EvveLia
         {
             MiniAppType = Enum_MiniApp.MiniApp_Oam;
             Logging.Write(KnownTracer.GUI, TracingLevel.Information, "MiniAppVM constructor {0}", MiniAppType);
-            CounterUserControl = new CounterControlVM() { Mode = CounterControlMode.ViewModeComplete };
+            CounterUserControl = new CounterControlVM() { Mode = CounterControlMode.Monitor };
 
         }
 

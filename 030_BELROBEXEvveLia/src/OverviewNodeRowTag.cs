@@ -210,7 +210,7 @@ namespace BELROBEX.EvveLia
 
             // A grey status blanks both types. This runs last so it wins over the values just
             // read. A later single-property notice can fill one in again.
-            if(this.ElementStatus == EnumLedStatus.Grey)
+            if(this.ElementStatus == EnumLedStatus.Unreachable)
             {
                 this.ProgrammedType = string.Empty;
                 this.MeasuredType = string.Empty;

@@ -434,7 +434,7 @@ namespace BELROBEX.EvveLia
                 }
 
                 // Types with no wizard, or a wizard not meant for the protocol list, never appear.
-                if (formWizard.WizardUsage == GuiWizard.EnumWizardUsage.ProtocolList || formWizard.WizardUsage == GuiWizard.EnumWizardUsage.Both)
+                if (formWizard.WizardUsage == GuiWizard.EnumWizardUsage.UsedInXtran || formWizard.WizardUsage == GuiWizard.EnumWizardUsage.UsedInBothFemAndXtran)
                 {
                     // Add only protocol types that can have an wizard with the right wizard usage
                     AddProtocolType(pt);
@@ -455,7 +455,7 @@ namespace BELROBEX.EvveLia
         {
             // Types without a category, types already listed and types not supporting the current
             // Mode are skipped. This keeps repeated AddElements calls for the same type harmless.
-            if (protocolType == null || protocolType.ProtocolCategory == ProtocolCategory.None || rowTagPerProtocolType.ContainsKey(protocolType))
+            if (protocolType == null || protocolType.ProtocolCategory == ProtocolCategory.Hidden || rowTagPerProtocolType.ContainsKey(protocolType))
                 return;
             if (!protocolType.SupportsProtocolListMode(Mode))
                 return;

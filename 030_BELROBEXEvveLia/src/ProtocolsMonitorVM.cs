@@ -295,7 +295,7 @@ namespace BELROBEX.EvveLia
         /*************    private Functions    ******************/
         private void Init()
         {
-            ProtocolListVM = new ProtocolListVM { Mode = ProtocolListMode.MonitoringOnly };
+            ProtocolListVM = new ProtocolListVM { Mode = ProtocolListMode.Monitor };
         }
 
         private void GraphInitGraphModelDone(object sender, EventArgs e)

@@ -402,7 +402,7 @@ namespace BELROBEX.EvveLia
         {
             ProtocolListVM = new ProtocolListVM()
             {
-                Mode = ProtocolListMode.ViewModeOnly,
+                Mode = ProtocolListMode.Config,
                 LoadCommand = LoadCommand,
                 CreateProtocolCommand = CreateProtocolCommand,
                 ModifyProtocolCommand = ModifyProtocolCommand,
@@ -476,7 +476,7 @@ namespace BELROBEX.EvveLia
 
                 // Only CreateOnly and CreateModify wizards are opened; ClearData starts the wizard
                 // empty for a new protocol.
-                if (connectionWizard.WizardUsage == GuiWizard.EnumWizardUsage.CreateOnly || connectionWizard.WizardUsage == GuiWizard.EnumWizardUsage.CreateModify)
+                if (connectionWizard.WizardUsage == GuiWizard.EnumWizardUsage.UsedInXtran || connectionWizard.WizardUsage == GuiWizard.EnumWizardUsage.UsedInBothFemAndXtran)
                 {
                     connectionWizard.AppControlFactory = MainFactory;
                     connectionWizard.ModifyAction = false;
@@ -506,7 +506,7 @@ namespace BELROBEX.EvveLia
             {
                 // Modify also accepts CreateOnly wizards here; ElementAddress and ClearData=false
                 // make the wizard load the existing protocol.
-                if (connectionWizard.WizardUsage == GuiWizard.EnumWizardUsage.CreateOnly || connectionWizard.WizardUsage == GuiWizard.EnumWizardUsage.CreateModify)
+                if (connectionWizard.WizardUsage == GuiWizard.EnumWizardUsage.UsedInXtran || connectionWizard.WizardUsage == GuiWizard.EnumWizardUsage.UsedInBothFemAndXtran)
                 {
                     connectionWizard.AppControlFactory = MainFactory;
                     connectionWizard.ModifyAction = true;

@@ -727,7 +727,7 @@ namespace BELROBEX.EvveLia
             if (Statics.IWCF_UM != null)
             {
                 // The selected row stays in the list until UserDeletedEvent refreshes it.
-                Statics.IWCF_UM.DeleteUser(this.SelectedUserRowTag.UserData.UseriD, UserDeleteMode.DeleteUser, Statics.UserCookie, out var methodResult);
+                Statics.IWCF_UM.DeleteUser(this.SelectedUserRowTag.UserData.UseriD, UserDeleteMode.Hard, Statics.UserCookie, out var methodResult);
 
                 if (methodResult.Success)
                 {

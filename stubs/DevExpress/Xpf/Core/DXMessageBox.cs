@@ -39,6 +39,9 @@ namespace DevExpress.Xpf.Core
         public static MessageBoxResult Show(Window owner, string messageBoxText, string caption, MessageBoxButton button, MessageBoxImage icon)
             => Show(owner, messageBoxText, caption, button, icon, MessageBoxResult.None);
 
+        public static MessageBoxResult Show(FrameworkElement owner, string messageBoxText, string caption, MessageBoxButton button, MessageBoxImage icon)
+            => Show(owner == null ? null : owner as Window ?? Window.GetWindow(owner), messageBoxText, caption, button, icon);
+
         public static MessageBoxResult Show(Window owner, string messageBoxText, string caption, MessageBoxButton button, MessageBoxImage icon, MessageBoxResult defaultResult)
             => Show(owner, messageBoxText, caption, button, icon, defaultResult, MessageBoxOptions.None);
 
