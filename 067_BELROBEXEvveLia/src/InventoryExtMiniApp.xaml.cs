@@ -9,7 +9,6 @@ using DevExpress.Xpf.PdfViewer;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using Microsoft.Windows.Controls;
-using BELROBEX.ReportServer;
 using DragEventArgs = System.Windows.DragEventArgs;
 using KeyEventArgs = System.Windows.Input.KeyEventArgs;
 using MessageBox = System.Windows.MessageBox;
