@@ -102,7 +102,7 @@ namespace BELROBEX.EvveLia
 
             Statics.ItsIModel.IWCF_AlarmServers.HandleAlarmChangesEvent(AlarmsChanged);
             MethodResult mr;
-            Statics.ItsIModel.IWCF_AlarmServers.Subscribe(Alarms.SubscriptionProfile.AllChanges(), Statics.UserCookie, out mr);
+            Statics.ItsIModel.IWCF_AlarmServers.Subscribe(BELROBEX.Alarms.SubscriptionProfile.AllChanges(), Statics.UserCookie, out mr);
             try
             {
                 bool showSyslogValue = true;
@@ -791,7 +791,7 @@ namespace BELROBEX.EvveLia
         {
             Statics.ItsIModel.IWCF_AlarmServers.HandleAlarmChangesEvent(AlarmsChanged);
             MethodResult mr;
-            Statics.ItsIModel.IWCF_AlarmServers.Subscribe(Alarms.SubscriptionProfile.AllChanges(), Statics.UserCookie, out mr);
+            Statics.ItsIModel.IWCF_AlarmServers.Subscribe(BELROBEX.Alarms.SubscriptionProfile.AllChanges(), Statics.UserCookie, out mr);
         }
 
     }
