@@ -15,7 +15,7 @@ namespace BELROBEX.GuiRD
     /// </summary>
     public class WizardControlViewModel : BaseControl
     {
-        private readonly GuiWizardBase wizard;
+        private GuiWizardBase wizard;
         private int pageNumber;
         private BasePageViewModel currentPage;
         private string wizardPageTitle = string.Empty;
@@ -89,6 +89,11 @@ namespace BELROBEX.GuiRD
 
             var page = (BasePageViewModel)constructor.Invoke(new object[] { wizard });
             page.PropertyChanged += (sender, e) => OnPropertyChanged("NextButtonContent");
+            if (page is AssuranceBasePageViewModel assurancePage)
+            {
+                // The pages after this one are those of the measurement type the page chose.
+                assurancePage.ReconstructPagesRequest += reconstructWizard => wizard = (GuiWizardBase)reconstructWizard;
+            }
             page.LoadPage();
             CurrentPage = page;
         }

@@ -1,3 +1,4 @@
+using System;
 using BELROBEX.Common;
 
 namespace BELROBEX.GuiRD
@@ -127,11 +128,26 @@ namespace BELROBEX.GuiRD
     /// </summary>
     public abstract class AssuranceBasePageViewModel : BasePageViewModel
     {
-        public GuiAssurance ItsGuiAssurance { get; protected set; }
+        public IGuiAssurance ItsGuiAssurance { get; protected set; }
 
-        protected AssuranceBasePageViewModel(GuiAssurance guiAssurance)
+        /// <summary>
+        /// The assurance whose pages follow this one once the page has chosen another measurement type.
+        /// </summary>
+        public IGuiAssurance ReconstructGuiAssurance { get; set; }
+
+        /// <summary>
+        /// Asks the wizard control to go on with the pages of the given wizard.
+        /// </summary>
+        public event Action<IGuiWizardBase> ReconstructPagesRequest;
+
+        protected AssuranceBasePageViewModel(IGuiAssurance guiAssurance)
         {
             ItsGuiAssurance = guiAssurance;
+        }
+
+        protected void OnReconstructPagesRequest(IGuiWizardBase guiWizard)
+        {
+            ReconstructPagesRequest?.Invoke(guiWizard);
         }
     }
 
