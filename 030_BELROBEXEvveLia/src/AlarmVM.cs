@@ -102,7 +102,7 @@ namespace BELROBEX.EvveLia
 
             Statics.ItsIModel.IWCF_AlarmServers.HandleAlarmChangesEvent(AlarmsChanged);
             MethodResult mr;
-            Statics.ItsIModel.IWCF_AlarmServers.Subscribe(Alarms.SubscriptionProfile.AllChanges(), Statics.UserCookie, out mr);
+            Statics.ItsIModel.IWCF_AlarmServers.Subscribe(BELROBEX.Alarms.SubscriptionProfile.AllChanges(), Statics.UserCookie, out mr);
             try
             {
                 bool showSyslogValue = true;
@@ -695,11 +695,11 @@ namespace BELROBEX.EvveLia
         private void AlarmsChanged(WCFAlarmServerClient sender, List<AlarmCallback> callbacks)
         {
             Guid alarmServerId = sender.AlarmServerId;
-            var removedAlarms = callbacks.Where(callback => callback.ChangeType == AlarmChangeType.Removed).Select(alarm => alarm.AlarmID);
+            var removedAlarms = callbacks.Where(callback => callback.ChangeType == AlarmChangeType.AlarmDeleted).Select(alarm => alarm.AlarmID);
             RemoveAlarms(sender.AlarmServerId, removedAlarms);
             foreach (var callback in callbacks)
             {
-                if (callback.ChangeType != AlarmChangeType.Removed)
+                if (callback.ChangeType != AlarmChangeType.AlarmDeleted)
                 {
                     alarmIds.Enqueue(new AlarmIdData(callback.AlarmID, alarmServerId));
                 }
@@ -791,7 +791,7 @@ namespace BELROBEX.EvveLia
         {
             Statics.ItsIModel.IWCF_AlarmServers.HandleAlarmChangesEvent(AlarmsChanged);
             MethodResult mr;
-            Statics.ItsIModel.IWCF_AlarmServers.Subscribe(Alarms.SubscriptionProfile.AllChanges(), Statics.UserCookie, out mr);
+            Statics.ItsIModel.IWCF_AlarmServers.Subscribe(BELROBEX.Alarms.SubscriptionProfile.AllChanges(), Statics.UserCookie, out mr);
         }
 
     }

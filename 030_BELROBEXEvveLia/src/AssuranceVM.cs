@@ -238,7 +238,7 @@ namespace BELROBEX.EvveLia
 
                 // The local tables are not changed here. The row is removed when the model reports
                 // the deletion through ProcessUnhandledDeletedElements.
-                INM_WCF_Client networkMonitor = Statics.ItsIModel.GetNetworkMonitorWCF();
+                INM_WCF_Client networkMonitor = Statics.ItsIModel.GetNetworkMonitorWCF(-1);
 
 
 
@@ -253,7 +253,7 @@ namespace BELROBEX.EvveLia
                     {
                         // Only the first error code is shown. This assumes that a failed result
                         // always carries at least one error code.
-                        string message = mr.ErrorCodes[0].Code.ToString() + "\r\n\r\n" + GuiRD.GuiTranslation.Translate(mr.ErrorCodes[0].ErrorText.ToString());
+                        string message = mr.ErrorCodes[0].SimpleCode.ToString() + "\r\n\r\n" + GuiRD.GuiTranslation.Translate(mr.ErrorCodes[0].ErrorText.ToString());
                         DXMessageBox.Show(Application.Current.MainWindow, message, GuiRD.GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     }
                 }
@@ -388,7 +388,7 @@ namespace BELROBEX.EvveLia
         {
             MethodResult mr = MethodResult.OK;
 
-            INM_WCF_Client networkMonitor = Statics.ItsIModel.GetNetworkMonitorWCF();
+            INM_WCF_Client networkMonitor = Statics.ItsIModel.GetNetworkMonitorWCF(-1);
             if (networkMonitor != null)
             {
                 // This reads MeasurementRowFollowMe from the worker thread. If the selection
@@ -672,7 +672,7 @@ namespace BELROBEX.EvveLia
         {
             MethodResult mr = MethodResult.OK;
 
-            INM_WCF_Client networkMonitor = Statics.ItsIModel.GetNetworkMonitorWCF();
+            INM_WCF_Client networkMonitor = Statics.ItsIModel.GetNetworkMonitorWCF(-1);
             if (networkMonitor != null)
             {
                 networkMonitor.StopMeasurement(MeasurementRowFollowMe.ItsElement.ElementAddress, Statics.UserCookie, out mr);
@@ -689,7 +689,7 @@ namespace BELROBEX.EvveLia
             // e.Result is null and this line throws.
             if (!(e.Result as MethodResult).Success)
             {
-                string message = (e.Result as MethodResult).ErrorCodes[0].Code.ToString() + "\r\n\r\n" + GuiRD.GuiTranslation.Translate((e.Result as MethodResult).ErrorCodes[0].ErrorText.ToString());
+                string message = (e.Result as MethodResult).ErrorCodes[0].SimpleCode.ToString() + "\r\n\r\n" + GuiRD.GuiTranslation.Translate((e.Result as MethodResult).ErrorCodes[0].ErrorText.ToString());
                 DXMessageBox.Show(Application.Current.MainWindow, message,
                     GuiRD.GuiTranslation.Translate("TitleActionFailed"),
                     MessageBoxButton.OK, MessageBoxImage.Asterisk);
@@ -798,14 +798,14 @@ namespace BELROBEX.EvveLia
                 foreach (ElementRowTag r in AllResultsSelection.Where(a => a.HasStopped == true).ToList())
                 {
                     Mouse.OverrideCursor = Cursors.Wait;
-                    INM_WCF_Client networkMonitor = Statics.ItsIModel.GetNetworkMonitorWCF();
+                    INM_WCF_Client networkMonitor = Statics.ItsIModel.GetNetworkMonitorWCF(-1);
                     if (networkMonitor != null)
                     {
                         networkMonitor.DeleteMeasurementResult(r.ItsElement.ElementAddress, Statics.UserCookie, out mr);
                         if (!mr.Success)
                         {
                             Mouse.OverrideCursor = null;
-                            string message = mr.ErrorCodes[0].Code.ToString() + "\r\n\r\n" + GuiRD.GuiTranslation.Translate(mr.ErrorCodes[0].ErrorText.ToString());
+                            string message = mr.ErrorCodes[0].SimpleCode.ToString() + "\r\n\r\n" + GuiRD.GuiTranslation.Translate(mr.ErrorCodes[0].ErrorText.ToString());
                             DXMessageBox.Show(Application.Current.MainWindow, message, GuiRD.GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         }
                     }
@@ -876,7 +876,7 @@ namespace BELROBEX.EvveLia
             {
                 if (!exportArgs.Result.Success)
                 {
-                    string message = exportArgs.Result.ErrorCodes[0].Code.ToString() + "\r\n\r\n" + GuiRD.GuiTranslation.Translate(exportArgs.Result.ErrorCodes[0].ErrorText.ToString());
+                    string message = exportArgs.Result.ErrorCodes[0].SimpleCode.ToString() + "\r\n\r\n" + GuiRD.GuiTranslation.Translate(exportArgs.Result.ErrorCodes[0].ErrorText.ToString());
                     DXMessageBox.Show(Application.Current.MainWindow, message, GuiRD.GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     return;
                 }

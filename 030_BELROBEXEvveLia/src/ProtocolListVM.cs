@@ -434,7 +434,7 @@ namespace BELROBEX.EvveLia
                 }
 
                 // Types with no wizard, or a wizard not meant for the protocol list, never appear.
-                if (formWizard.WizardUsage == GuiWizard.EnumWizardUsage.ProtocolList || formWizard.WizardUsage == GuiWizard.EnumWizardUsage.Both)
+                if (formWizard.WizardUsage == GuiWizard.EnumWizardUsage.UsedInXtran || formWizard.WizardUsage == GuiWizard.EnumWizardUsage.UsedInBothFemAndXtran)
                 {
                     // Add only protocol types that can have an wizard with the right wizard usage
                     AddProtocolType(pt);

@@ -1,3 +1,4 @@
+using System;
 using BELROBEX.Common;
 
 namespace BELROBEX.GuiRD
@@ -31,6 +32,24 @@ namespace BELROBEX.GuiRD
         /// The picture of the page's result (the summary's graph), saved as a JPG when the wizard ends.
         /// </summary>
         public byte[] SummaryImageArray { get; set; }
+
+        /// <summary>
+        /// A custom page shows NextButtonCustomContent on the wizard's Next button.
+        /// </summary>
+        public bool IsCustomPage { get; set; }
+
+        private string nextButtonCustomContent;
+
+        public string NextButtonCustomContent
+        {
+            get { return nextButtonCustomContent; }
+            set { nextButtonCustomContent = value; OnPropertyChanged("NextButtonCustomContent"); }
+        }
+
+        /// <summary>
+        /// Set by a page once its content has been filled.
+        /// </summary>
+        public bool Loaded { get; set; }
 
         public abstract bool IsValid();
 
@@ -109,11 +128,26 @@ namespace BELROBEX.GuiRD
     /// </summary>
     public abstract class AssuranceBasePageViewModel : BasePageViewModel
     {
-        public GuiAssurance ItsGuiAssurance { get; protected set; }
+        public IGuiAssurance ItsGuiAssurance { get; protected set; }
 
-        protected AssuranceBasePageViewModel(GuiAssurance guiAssurance)
+        /// <summary>
+        /// The assurance whose pages follow this one once the page has chosen another measurement type.
+        /// </summary>
+        public IGuiAssurance ReconstructGuiAssurance { get; set; }
+
+        /// <summary>
+        /// Asks the wizard control to go on with the pages of the given wizard.
+        /// </summary>
+        public event Action<IGuiWizardBase> ReconstructPagesRequest;
+
+        protected AssuranceBasePageViewModel(IGuiAssurance guiAssurance)
         {
             ItsGuiAssurance = guiAssurance;
+        }
+
+        protected void OnReconstructPagesRequest(IGuiWizardBase guiWizard)
+        {
+            ReconstructPagesRequest?.Invoke(guiWizard);
         }
     }
 
