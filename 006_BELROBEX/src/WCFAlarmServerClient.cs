@@ -20,6 +20,12 @@ namespace BELROBEX
         /// </summary>
         public Guid AlarmServerId { get; set; }
 
+        /// <summary>
+        /// Set by the GUI's ping round while a non-critical alarm server does not answer, so that it
+        /// reconnects once when the server answers again.
+        /// </summary>
+        public bool ConnectServers { get; set; }
+
         #endregion
 
         #region Methods
@@ -46,6 +52,15 @@ namespace BELROBEX
             // The copy constructor also makes a new Id instead of taking the passed client's, so
             // the copy is seen as a different client.
             AlarmServerId = Guid.NewGuid();
+        }
+
+        /// <summary>
+        /// A critical alarm server (the system's own) fails the GUI's start and ping round when it does not
+        /// answer; a subclass for other alarm servers says otherwise.
+        /// </summary>
+        public virtual bool IsCritical()
+        {
+            return true;
         }
 
         /// <summary>

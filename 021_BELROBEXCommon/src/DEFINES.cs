@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using BELROBEX.GuiRD;
+
 namespace BELROBEX.Common
 {
     /// <summary>
@@ -42,5 +45,30 @@ namespace BELROBEX.Common
         /// Name of a tunnel: its connection, then its source and destination node.
         /// </summary>
         public const string TUNNELNAME_FORMAT = "{0}: {1} -> {2}";
+
+        /// <summary>
+        /// Culture of the TXCare_Admin user that a new database gets (the brand's default culture).
+        /// </summary>
+        public const string TXCARE_ADMIN_DEFAULT_CULTURE = "en-GB";
+
+        /// <summary>
+        /// The cultures a user can be given, by culture name, each with its shown text (the text a user's
+        /// CultureDisplay shows): English, the licensed languages and Russian; in debug also en-ZW, the
+        /// culture that holds the translations' reference numbers.
+        /// </summary>
+        public static Dictionary<string, string> GetPossibleCultures(bool? debugEnabled)
+        {
+            var names = new List<string> { "en-GB", "de-DE", "zh-CN", "pl-PL", "ru" };
+            if (debugEnabled == true)
+            {
+                names.Add("en-ZW");
+            }
+            var cultures = new Dictionary<string, string>();
+            foreach (var name in names)
+            {
+                cultures.Add(name, GuiTranslation.Translate(name.ToUpper(), ModuleType.MainApp));
+            }
+            return cultures;
+        }
     }
 }

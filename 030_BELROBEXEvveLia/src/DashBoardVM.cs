@@ -946,7 +946,7 @@ namespace BELROBEX.EvveLia
                 return;
             }
 
-            var changedFiles = genericDeviceManager.GetGeneratedGenericDeviceFilesToUpdate(BELROBEX.CodeGeneration.HelperClasses.GenericDeviceFileLocation.Gui, generatedGenericDeviceHashes, out result);
+            var changedFiles = genericDeviceManager.GetGeneratedGenericDeviceFilesToUpdate(BELROBEX.CodeGeneration.HelperClasses.GenericDeviceFileLocation.ModulesFolder, generatedGenericDeviceHashes, out result);
             if (changedFiles.Count == 0)
             {
                 return;
@@ -2732,7 +2732,7 @@ namespace BELROBEX.EvveLia
         private void LicenseManagerClient_LicensesTileNotificationEvent(LicensesTileSeverity alarmLevel)
         {
             var severities = new[] { AlarmSeverity.Warning, AlarmSeverity.Critical, AlarmSeverity.Major };
-            if (alarmLevel == LicensesTileSeverity.NoLicenses)
+            if (alarmLevel == LicensesTileSeverity.None)
             {
                 this.licensesAdminTileVM.BackColor = (Brush)Application.Current.TryFindResource("DashBoardAdminGroupColor");
             }
@@ -3050,7 +3050,7 @@ namespace BELROBEX.EvveLia
         /// </summary>
         public void InitializeWCFClients(List<EndPoint> endpoints, ref MethodResult result)
         {
-            Statics.IWCF_AlarmServers = new Dictionary<Guid, IAlarmServer_WCF_Client>();
+            Statics.IWCF_AlarmServers = new Dictionary<Guid, WCFAlarmServerClient>();
             int alarmServerClientCount = 0;
 
             foreach (EndPoint ep in endpoints)
@@ -3078,12 +3078,12 @@ namespace BELROBEX.EvveLia
                 {
                     Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Alarm server configured with WCF endpoint {0} {1}", ep.Name, ep.AddressHost);
 
-                    IAlarmServer_WCF_Client alarmServer;
+                    WCFAlarmServerClient alarmServer;
                     // Only the first alarm server endpoint is resolved from the container; any
                     // further ones get an Alarmserver_oms_wcf_client.
                     if (alarmServerClientCount == 0)
                     {
-                        alarmServer = IoContainer.Container.GetInstanceOf<IAlarmServer_WCF_Client>(new Dictionary<string, object>
+                        alarmServer = IoContainer.Container.GetInstanceOf<WCFAlarmServerQueuedCallbackClient>(new Dictionary<string, object>
                         {
                             { "endpoint", ep.Name },
                             { "language", AppInterface.Language }
@@ -3419,7 +3419,7 @@ namespace BELROBEX.EvveLia
                     }
 
                     //AlarmServer
-                    foreach (KeyValuePair<Guid, IAlarmServer_WCF_Client> kvp in Statics.IWCF_AlarmServers)
+                    foreach (KeyValuePair<Guid, WCFAlarmServerClient> kvp in Statics.IWCF_AlarmServers)
                     {
                         // Only critical alarm servers count toward the round result. For
                         // non-critical ones, ConnectServers records that the server was lost. Its

@@ -519,7 +519,7 @@ namespace BELROBEX.EvveLia
                     DetectedDeploymentRange = range.ToString();
                 }
             }
-            else if (args.Result.Contains(ErrorCode.ErrorDomain.InventoryManagement, (int)ErrorCode.ImApiError.AuthenticationError))
+            else if (args.Result.Contains(ErrorCode.ErrorDomain.InventoryManagement, (int)IMErrorCode.InvalidRemoteUser))
             {
                 this.DetectedDeploymentRange = string.Empty;
                 // Clearing the IP after an authentication failure disables detection until the

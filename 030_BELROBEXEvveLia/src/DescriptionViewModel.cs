@@ -9,13 +9,12 @@ namespace BELROBEX.EvveLia
     /// Editable copy of a generic device Description (device, port, property, alarm, trap
     /// registration, enum value). Every change of a setting raises ConfigurationChanged, so the
     /// owner can track unsaved edits; Copy and ToModel give an independent copy and the model.
-    /// The editors validate the name through IDataErrorInfo.
+    /// The editors validate the name through IDataErrorInfo. A BaseControl, so that a tool window
+    /// shows it as its content (the port editor).
     /// </summary>
-    public abstract class DescriptionViewModel : INotifyPropertyChanged, IDataErrorInfo
+    public abstract class DescriptionViewModel : BaseControl, IDataErrorInfo
     {
         private string name = string.Empty;
-
-        public event PropertyChangedEventHandler PropertyChanged;
 
         public event EventHandler ConfigurationChanged;
 
@@ -85,11 +84,6 @@ namespace BELROBEX.EvveLia
                 }
                 return null;
             }
-        }
-
-        protected void OnPropertyChanged(string propertyName)
-        {
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
 
         protected void OnConfigurationChanged()

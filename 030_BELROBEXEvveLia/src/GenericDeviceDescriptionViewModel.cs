@@ -723,7 +723,7 @@ namespace BELROBEX.EvveLia
             }
 
             // The Dorbevo monitoring family applies only to the IEC61850Node base type.
-            return genericDeviceType == GenericDeviceBaseType.IEC61850Node ? Visibility.Visible : Visibility.Collapsed;
+            return genericDeviceType == GenericDeviceBaseType.Dorbevo ? Visibility.Visible : Visibility.Collapsed;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
@@ -744,7 +744,7 @@ namespace BELROBEX.EvveLia
             }
 
             // The monitoring table OID is shown for both IEC61850BCU and IEC61850Node base types.
-            return genericDeviceType == GenericDeviceBaseType.IEC61850BCU || genericDeviceType == GenericDeviceBaseType.IEC61850Node ? Visibility.Visible : Visibility.Collapsed;
+            return genericDeviceType == GenericDeviceBaseType.ETS || genericDeviceType == GenericDeviceBaseType.Dorbevo ? Visibility.Visible : Visibility.Collapsed;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

@@ -130,13 +130,13 @@ namespace BELROBEX.EvveLia
             {
                 MethodResult result = MethodResult.OK;
                 canConnectToDatabaseServer = Statics.IWCF_DBS.CheckConnectionMySqlServer(this.SelectedServer, this.UserName, this.Password, Statics.UserCookie, ref result);
-                if (result.Contains(ErrorCode.ErrorDomain.DatabaseServiceClient, ErrorCode.EDbConfigurator.DatabaseServerNotReachable))
+                if (result.Contains(ErrorCode.ErrorDomain.DatabaseServiceClient, (int)DBSErrorCode.mysqlServerNotReachable))
                 {
                     SetCursor(null);
                     ShowMessage("DatabaseServerNotReachable", "DBError", MessageBoxImage.Error);
                     return false;
                 }
-                else if (result.Contains(ErrorCode.ErrorDomain.DatabaseServiceClient, ErrorCode.EDbConfigurator.DbConfigDatabaseServerError))
+                else if (result.Contains(ErrorCode.ErrorDomain.DatabaseServiceClient, (int)DBSErrorCode.generalExceptionInMethod))
                 {
                     SetCursor(null);
                     ShowMessage("DbConfigDatabaseServerError", "DBError", MessageBoxImage.Error);

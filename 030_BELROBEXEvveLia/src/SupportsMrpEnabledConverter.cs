@@ -20,7 +20,7 @@ namespace BELROBEX.EvveLia
                 //End device as a default
                 return true;
             }
-            return deviceBaseType != GenericDeviceBaseType.Switch;
+            return deviceBaseType != GenericDeviceBaseType.Dorbevo;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

@@ -32,7 +32,7 @@ namespace BELROBEX.EvveLia
             }
             // Example: flag false with base type "switch" gives true, because the base type is
             // matched ignoring case.
-            return supportsMrp || (deviceBaseType == GenericDeviceBaseType.Switch);
+            return supportsMrp || (deviceBaseType == GenericDeviceBaseType.Dorbevo);
         }
 
         public object[] ConvertBack(object value, Type[] targetType, object parameter, CultureInfo culture)

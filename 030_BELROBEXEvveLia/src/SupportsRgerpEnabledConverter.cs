@@ -19,7 +19,7 @@ namespace BELROBEX.EvveLia
                 //End device as a default
                 return true;
             }
-            return deviceBaseType != GenericDeviceBaseType.Router;
+            return deviceBaseType != GenericDeviceBaseType.ETS;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

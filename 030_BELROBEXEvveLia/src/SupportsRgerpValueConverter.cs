@@ -32,7 +32,7 @@ namespace BELROBEX.EvveLia
             }
             // Example: flag false with base type "router" gives true, because the base type is
             // matched ignoring case.
-            return supportsRgerp || (deviceBaseType == GenericDeviceBaseType.Router);
+            return supportsRgerp || (deviceBaseType == GenericDeviceBaseType.ETS);
         }
 
         public object[] ConvertBack(object value, Type[] targetType, object parameter, CultureInfo culture)

@@ -33,6 +33,40 @@ namespace BELROBEX.GuiRD
             return IsUriValid(uri) ? new BitmapImage(uri) : null;
         }
 
+        /// <summary>
+        /// The bytes of the resource the pack URI names, or null when it names no resource.
+        /// </summary>
+        public static byte[] LoadImageByteArray(Uri uri)
+        {
+            if (!IsUriValid(uri))
+            {
+                return null;
+            }
+            using (var stream = Application.GetResourceStream(uri).Stream)
+            using (var memory = new MemoryStream())
+            {
+                stream.CopyTo(memory);
+                return memory.ToArray();
+            }
+        }
+
+        /// <summary>
+        /// Decodes an image file's bytes; throws when they are no image.
+        /// </summary>
+        public static BitmapImage BytesToBitmapImage(byte[] bytes)
+        {
+            var image = new BitmapImage();
+            using (var stream = new MemoryStream(bytes))
+            {
+                image.BeginInit();
+                image.CacheOption = BitmapCacheOption.OnLoad;
+                image.StreamSource = stream;
+                image.EndInit();
+            }
+            image.Freeze();
+            return image;
+        }
+
         public static byte[] GetJpgImage(UIElement element)
         {
             var bitmap = new RenderTargetBitmap((int)Math.Max(1, element.RenderSize.Width), (int)Math.Max(1, element.RenderSize.Height), 96, 96, PixelFormats.Pbgra32);

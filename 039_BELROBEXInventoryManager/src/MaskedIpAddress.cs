@@ -18,6 +18,14 @@ namespace BELROBEX.InventoryManager
         }
 
         /// <summary>
+        /// From an address and a mask in dotted text ("a.b.c.d"); throws FormatException on any other text.
+        /// </summary>
+        public MaskedIpAddress(string address, string mask)
+            : this(IPAddress.Parse(address), IPAddress.Parse(mask))
+        {
+        }
+
+        /// <summary>
         /// From "a.b.c.d/n"; throws FormatException on any other text.
         /// </summary>
         public MaskedIpAddress(string addressWithPrefix)
@@ -31,6 +39,14 @@ namespace BELROBEX.InventoryManager
         public IPAddress Address { get; private set; }
 
         public IPAddress Mask { get; private set; }
+
+        /// <summary>
+        /// True when the other's address lies in this subnet.
+        /// </summary>
+        public bool IsInSameSubnet(MaskedIpAddress other)
+        {
+            return IpAddressExtensions.IsInSameSubnet(this, other.Address);
+        }
 
         public IPAddress GetNetworkAddress()
         {

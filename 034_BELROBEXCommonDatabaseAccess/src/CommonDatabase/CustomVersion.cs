@@ -18,6 +18,14 @@ namespace BELROBEX.CommonDatabase
             parts = text.Split(separator).Select(p => { int n; return int.TryParse(p.Trim(), out n) ? n : 0; }).ToArray();
         }
 
+        /// <summary>
+        /// The first part ("3" of "3.2.1").
+        /// </summary>
+        public int Major
+        {
+            get { return Part(0); }
+        }
+
         public int CompareTo(CustomVersion other)
         {
             for (int i = 0; i < Math.Max(parts.Length, other.parts.Length); i++)

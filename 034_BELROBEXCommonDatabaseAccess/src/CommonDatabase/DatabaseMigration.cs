@@ -42,6 +42,15 @@ namespace BELROBEX.CommonDatabase
         }
 
         /// <summary>
+        /// True when there are scripts to bring the database from its version up to exeVersion (the
+        /// configuration database's scripts, those the GUI's migration runs).
+        /// </summary>
+        public static bool CheckMigration(DbSettings dbSettings, string databaseVersion, string exeVersion)
+        {
+            return GetMigrationsScripts(dbSettings, databaseVersion, exeVersion, DatabaseType.MSSql).Count > 0;
+        }
+
+        /// <summary>
         /// Runs the script on the database; null when it ran, else the error.
         /// </summary>
         public static string ExecuteMigrationScript(DatabaseMigrationScript script, string connectionString)

@@ -993,14 +993,14 @@ namespace BELROBEX.EvveLia.ViewModel.Download
             {
                 Logging.Write(KnownTracer.GUI, TracingLevel.Information, "DetermineConfigAction fromVersion.Major < 3");
                 ConfigSelectionEnabled = false;
-                ConfigSelectionString = GuiTranslation.Translate(CcConfigurationAction.Values.Overtake.ToString(), ModuleType.Download);
+                ConfigSelectionString = GuiTranslation.Translate(CcConfigurationAction.Values.Clearconfig.ToString(), ModuleType.Download);
             }
             // CC R4
             else if (sourceVersion.Major < 4)
             {
                 Logging.Write(KnownTracer.GUI, TracingLevel.Information, "DetermineConfigAction fromVersion.Major < 4");
                 ConfigSelectionEnabled = false;
-                ConfigSelectionString = GuiTranslation.Translate(CcConfigurationAction.Values.ConfigureOnSimilar.ToString(), ModuleType.Download);
+                ConfigSelectionString = GuiTranslation.Translate(CcConfigurationAction.Values.Keepconfig.ToString(), ModuleType.Download);
             }
             else if (sourceVersion.Major >= 4)//includes equal and higher than R5
             {
@@ -1022,21 +1022,21 @@ namespace BELROBEX.EvveLia.ViewModel.Download
                     var configSelectionValue = ((GenericPropertyData<int>)failedProperties[0]).Value;
                     ConfigSelectionList = new List<string>();
                     string configOptionString = string.Empty;
-                    if (configSelectionValue == (int)CcConfigurationAction.Values.NoAction)
+                    if (configSelectionValue == (int)CcConfigurationAction.Values.Resetconfig)
                     {
-                        ConfigSelectionList.Add(GuiTranslation.Translate(CcConfigurationAction.Values.NoAction.ToString(), ModuleType.Download));
-                        configOptionString = CcConfigurationAction.Values.NoAction.ToString();
+                        ConfigSelectionList.Add(GuiTranslation.Translate(CcConfigurationAction.Values.Resetconfig.ToString(), ModuleType.Download));
+                        configOptionString = CcConfigurationAction.Values.Resetconfig.ToString();
                         ConfigSelectionString = GuiTranslation.Translate(configOptionString, ModuleType.Download);
                         ConfigSelectionEnabled = false;
                         // The offset states how the shortened list lines up with the full enum
                         // order.
                         configSelectionListOffset = 2;
                     }
-                    else if (configSelectionValue == (int)CcConfigurationAction.Values.Overtake)
+                    else if (configSelectionValue == (int)CcConfigurationAction.Values.Clearconfig)
                     {
-                        ConfigSelectionList.Add(GuiTranslation.Translate(CcConfigurationAction.Values.Overtake.ToString(), ModuleType.Download));
-                        ConfigSelectionList.Add(GuiTranslation.Translate(CcConfigurationAction.Values.NoAction.ToString(), ModuleType.Download));
-                        configOptionString = CcConfigurationAction.Values.Overtake.ToString();
+                        ConfigSelectionList.Add(GuiTranslation.Translate(CcConfigurationAction.Values.Clearconfig.ToString(), ModuleType.Download));
+                        ConfigSelectionList.Add(GuiTranslation.Translate(CcConfigurationAction.Values.Resetconfig.ToString(), ModuleType.Download));
+                        configOptionString = CcConfigurationAction.Values.Clearconfig.ToString();
                         ConfigSelectionString = GuiTranslation.Translate(configOptionString, ModuleType.Download);
                         configSelectionListOffset = 1;
                     }
@@ -1058,7 +1058,7 @@ namespace BELROBEX.EvveLia.ViewModel.Download
                 {
                     Logging.Write(KnownTracer.GUI, TracingLevel.Information, "DetermineConfigAction GetBothPropertyValues, {0}, {1}", ConfigSelectionString, ConfigSelectionIndex);
                     // default
-                    ConfigSelectionString = GuiTranslation.Translate(CcConfigurationAction.Values.ConfigureOnSimilar.ToString(), ModuleType.Download);
+                    ConfigSelectionString = GuiTranslation.Translate(CcConfigurationAction.Values.Keepconfig.ToString(), ModuleType.Download);
                     ConfigSelectionEnabled = false;
                 }
             }
