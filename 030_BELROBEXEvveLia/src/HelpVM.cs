@@ -11,6 +11,7 @@ using BELROBEX.Common;
 using BELROBEX.GuiRD;
 using BELROBEX.GuiRD.Common;
 using System.Windows.Threading;
+using iTextSharp.text.pdf;
 
 namespace BELROBEX.EvveLia
 {

@@ -5,5 +5,9 @@ namespace BELROBEX.EvveLia
     /// </summary>
     public interface IServiceWizardToMiniAppInfo : IWizardToMiniAppInfo
     {
+        /// <summary>
+        /// Adds the service's information (its ports and their contents) to the service element shown.
+        /// </summary>
+        void AddInfoToElement(GuiRD.IElement serviceElement);
     }
 }

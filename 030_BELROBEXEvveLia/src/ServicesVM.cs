@@ -1809,7 +1809,7 @@ namespace BELROBEX.EvveLia
             Logging.Write(KnownTracer.GUI, TracingLevel.Information, "GetBandwidthValues");
             MethodResult methodResult;
             var dataHandler = new ServiceWizardDataHandler("ServiceWizard");
-            dataHandler.WizardData.WizardStep = (int)ServiceWizardDataHandler.WizardSteps.LinkDetail;
+            dataHandler.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.getDetailedLinkUsage;
             var wizardData = Statics.ItsIModel.WizardStep(dataHandler.WizardData, out methodResult);
             if (!methodResult.Success)
             {

@@ -22,7 +22,13 @@ namespace BELROBEX.GuiRD
         protected BaseContentControl(bool enabled = true)
         {
             contentIsEnabled = enabled;
+            BaseRequestChange += (sender, e) => ValueChanged = true;
         }
+
+        /// <summary>
+        /// Set when the view asks for a change of the value, cleared when the model's value is shown again.
+        /// </summary>
+        public bool ValueChanged { get; set; }
 
         public virtual int IntValue
         {
@@ -115,6 +121,7 @@ namespace BELROBEX.GuiRD
 
         public virtual void UpdateView(string value, int selectedIndex)
         {
+            ValueChanged = false;
             StringValue = value;
             OnPropertyChanged("StringValue");
         }
@@ -272,6 +279,11 @@ namespace BELROBEX.GuiRD
                 OnPropertyChanged("ComboBoxItems");
             }
         }
+
+        /// <summary>
+        /// The view of a property group dependency whose items the list holds; null for the property's own.
+        /// </summary>
+        public string CustomView { get; set; }
 
         public override string StringValue
         {

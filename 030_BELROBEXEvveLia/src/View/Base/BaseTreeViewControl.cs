@@ -11,6 +11,7 @@ using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using BELROBEX.EvveLia.View.HelperClasses;
 
 namespace BELROBEX.EvveLia.View.Base
 {
