@@ -87,7 +87,9 @@ namespace BELROBEX.CARIP
                 {
                     Logging.Write(KnownTracer.CARIP, TracingLevel.Information, "AlarmServer {0} configured with WCF endpoint {1}",
                             comp.Comp_Name, comp.Comp_WCF_ClientEndPointName);
-                    var client = new WCFAlarmServerClient(comp.Comp_WCF_ClientEndPointName);
+                    // Queued: the handler calls the alarm server back, which under Mono would wait for a reply on the
+                    // very thread that runs the callback.
+                    var client = new WCFAlarmServerQueuedCallbackClient(comp.Comp_WCF_ClientEndPointName, string.Empty);
                     Logging.Write(KnownTracer.CARIP, TracingLevel.Information, "Connecting AlarmServer {0}.", comp.Comp_Name);
                     // Retries every 50 ms with no limit, so the constructor blocks until every
                     // configured server answers a ping.
@@ -174,7 +176,7 @@ namespace BELROBEX.CARIP
             // northbound side before any add or change.
             foreach (var callback in callbacks)
             {
-                if (callback.ChangeType == AlarmChangeType.AlarmRemoved)
+                if (callback.ChangeType == AlarmChangeType.AlarmDeleted)
                 {
                     Logging.Write(KnownTracer.CARIP, TracingLevel.Debug, "Alarm deleted. Id = {0}.", callback.AlarmID);
                     this.caripImplementation.AlarmDeleted(callback.AlarmID);
@@ -228,12 +230,12 @@ namespace BELROBEX.CARIP
             {
                 if (!this.started)
                 {
-                    result.AddErrorCode(new CIMethodResult(CIErrorCode.CINotStarted));
+                    result.AddErrorCode(new CIMethodResult(CIErrorCode.caripNotFullyStarted));
                 }
             }
             catch (Exception ex)
             {
-                result.AddErrorCode(new CIMethodResult(CIErrorCode.InternalError, ex.ToString()));
+                result.AddErrorCode(new CIMethodResult(CIErrorCode.unknownException, ex.ToString()));
             }
         }
         public override void Stop(out MethodResult result)

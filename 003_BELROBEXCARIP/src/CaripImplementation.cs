@@ -1,6 +1,5 @@
 using BELROBEX.Alarms;
 using BELROBEX.Common;
-using BELROBEX.CommonAlarmServerInterfaces;
 using BELROBEX.IocContainer;
 using System;
 using System.Collections.Concurrent;

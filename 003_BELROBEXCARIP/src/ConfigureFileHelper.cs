@@ -13,6 +13,8 @@ namespace BELROBEX.CARIP
     public class ConfigureFileHelper: IConfigureFileHelper //读ini文件
     {
         private string sPath; 
+        // kernel32 is there on Windows only: elsewhere its profile functions are read in managed code.
+        private static readonly bool win32 = Environment.OSVersion.Platform == PlatformID.Win32NT;
 
         [DllImport("kernel32")]
         private static extern int GetPrivateProfileString(string section, string key,string def, byte[] retVal, int size, String filePath);
@@ -37,7 +39,10 @@ namespace BELROBEX.CARIP
             // Values longer than 254 characters come back cut short, because the buffer holds 255
             // characters including the terminator.
             StringBuilder temp = new StringBuilder(255);
-            GetPrivateProfileString(section, key, "", temp, 255, sPath);
+            if (win32)
+                GetPrivateProfileString(section, key, "", temp, 255, sPath);
+            else
+                Kernel32.PrivateProfile.GetPrivateProfileString(section, key, "", temp, 255, sPath);
             return temp.ToString();
         }
 
@@ -45,7 +50,7 @@ namespace BELROBEX.CARIP
         public int ReadIntValue(string section, string key)
         { 
             // A missing key gives 0, and so do zero and negative values.
-            int value = GetPrivateProfileInt(section, key, 0, sPath);
+            int value = win32 ? GetPrivateProfileInt(section, key, 0, sPath) : Kernel32.PrivateProfile.GetPrivateProfileInt(section, key, 0, sPath);
             if (value > 0)
                 return value;
             return 0;
@@ -60,7 +65,7 @@ namespace BELROBEX.CARIP
             // A null key makes the API return every key name in the section. The names are
             // separated by single zero bytes and the list ends with a double zero byte. The return
             // value counts the characters copied, not counting the final terminator.
-            bytesReturned = GetPrivateProfileString(section, null, null, buffer, (buffer.GetUpperBound(0)), sPath);
+            bytesReturned = win32 ? GetPrivateProfileString(section, null, null, buffer, (buffer.GetUpperBound(0)), sPath) : Kernel32.PrivateProfile.GetPrivateProfileString(section, null, null, buffer, (buffer.GetUpperBound(0)), sPath);
             GetStringsFromBuffer(section, buffer, bytesReturned, mapping);
         }
 
@@ -88,7 +93,7 @@ namespace BELROBEX.CARIP
                         // Code page 0 is the system ANSI code page, which matches how the ANSI API
                         // wrote the names.
                         strKey = Encoding.GetEncoding(0).GetString(buffer, start, i - start);
-                        nValue = GetPrivateProfileInt(section, strKey, 0, sPath);
+                        nValue = win32 ? GetPrivateProfileInt(section, strKey, 0, sPath) : Kernel32.PrivateProfile.GetPrivateProfileInt(section, strKey, 0, sPath);
                         try
                         {
                             if (nValue > 0)

@@ -22,7 +22,7 @@ namespace BELROBEX
 	/// method that does not follow this shape.
 	/// </summary>
 	[CallbackBehavior(ConcurrencyMode = ConcurrencyMode.Multiple, UseSynchronizationContext = false)]
-	public class WCFNetworkConfiguratorClient : WCFLongRunningClient<IWCFNetworkConfigurator>, IWCFNetworkConfiguratorCallback
+	public class WCFNetworkConfiguratorClient : WCFLongRunningClient<IWCFNetworkConfigurator>, IWCFNetworkConfiguratorCallback, IWCFNetworkConfigurator
 	{
 		/// <summary>
 		/// These events are raised from the callback methods below, so they fire on whatever thread

@@ -67,7 +67,7 @@ namespace BELROBEX.SNMPNorthbound
             // Row index extends the parent's row with the zero-based card id plus one, e.g. parent
             // "5" and card id 0 give "5.1".
             RowIndex = ((IElement)parent).RowIndex + "." + (networkElementData.Id + 1);
-            alarmState = AlarmStateProperty.Values.OK;
+            alarmState = AlarmStateProperty.Values.InService;
         }
 
         public void InitInSnmp()

@@ -90,7 +90,7 @@ namespace BELROBEX.SNMPNorthbound
                 ((Address)LinkData.LinkAddress).Name = LinkData.LinkName;
             }
 
-            alarmState = AlarmStateProperty.Values.OK;
+            alarmState = AlarmStateProperty.Values.InService;
         }
 
         public void InitInSnmp()

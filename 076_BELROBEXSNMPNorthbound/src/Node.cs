@@ -112,9 +112,9 @@ namespace BELROBEX.SNMPNorthbound
             // The row index is the plain element id, and ports build their own indexes from it,
             // for example node 7 with port 3 gives "7.3".
             RowIndex = networkElementData.Id.ToString();
-            lineState = BELROBEX.ElementManager.LineState.Values.Off;
-            alarmState = AlarmStateProperty.Values.Normal;
-            connectionState = BELROBEX.ElementManager.ConnectionState.Values.Disconnected;
+            lineState = BELROBEX.ElementManager.LineState.Values.Offline;
+            alarmState = AlarmStateProperty.Values.InService;
+            connectionState = BELROBEX.ElementManager.ConnectionState.Values.Offline;
         }
 
         /// <summary>

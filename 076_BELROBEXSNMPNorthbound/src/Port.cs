@@ -58,7 +58,7 @@ namespace BELROBEX.SNMPNorthbound
             // Parent must be an IElement; a parent of another type makes the cast yield null and
             // throw here.
             RowIndex = (parent as IElement).RowIndex + "." + networkElementData.Id;
-            alarmState = AlarmStateProperty.Values.Normal;
+            alarmState = AlarmStateProperty.Values.InService;
         }
 
         public void InitInSnmp()

@@ -691,7 +691,9 @@ namespace BELROBEX.SNMPNorthbound
                 foreach (var component in components)
                 {
                     Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "AlarmServer {0} configured with WCF endpoint {1}", component.Comp_Name, component.Comp_WCF_ClientEndPointName);
-                    WCFAlarmServerClient alarmServer = new WCFAlarmServerClient(component.Comp_WCF_ClientEndPointName);
+                    // Queued: the handler calls the alarm server back, which under Mono would wait for a reply on the
+                    // very thread that runs the callback.
+                    WCFAlarmServerClient alarmServer = new WCFAlarmServerQueuedCallbackClient(component.Comp_WCF_ClientEndPointName, string.Empty);
                     Logging.Write(KnownTracer.SNMPNorthbound, TracingLevel.Information, "Connecting AlarmServer {0}.", component.Comp_Name);
                     do
                     {
@@ -893,7 +895,7 @@ namespace BELROBEX.SNMPNorthbound
             MethodResult result;
             foreach (AlarmCallback callback in callbacks)
             {
-                if (callback.ChangeType == AlarmChangeType.REMOVED)
+                if (callback.ChangeType == AlarmChangeType.AlarmDeleted)
                 {
                     if (this.alarms.ContainsKey(sender.AlarmServerId) && this.alarms[sender.AlarmServerId].ContainsKey(callback.AlarmID))
                     {
@@ -903,7 +905,7 @@ namespace BELROBEX.SNMPNorthbound
                         this.UpdateAlarmCount(sender.AlarmServerId);
                     }
                 }
-                else if (callback.ChangeType == AlarmChangeType.CREATED)
+                else if (callback.ChangeType == AlarmChangeType.AlarmAdded)
                 {
                     createdIds.Add(callback.AlarmID);
                 }

@@ -1,4 +1,4 @@
-namespace BELROBEX.SNMPNorthbound
+namespace BELROBEX.CARIP
 {
     using Microsoft.Practices.Unity;
 
