@@ -48,7 +48,7 @@ namespace BELROBEX.Tests.NetworkConfigurator
     /// Answers calls on an interface of a component that is not in the sources here (the inventory
     /// manager 039, the network monitor 056) or not started (the element manager, the licence and
     /// user managers): a handler may answer by method name, else the default of the return type;
-    /// every out MethodResult is a success.
+    /// every out MethodResult is a success; it equals only itself.
     /// </summary>
     public class Answering<T> : RealProxy
     {
@@ -71,10 +71,20 @@ namespace BELROBEX.Tests.NetworkConfigurator
             for (int i = 0; i < parameters.Length; i++)
                 if (parameters[i].IsOut && parameters[i].ParameterType.GetElementType() == typeof(MethodResult)) args[i] = new MethodResult();
             var returnType = ((MethodInfo)call.MethodBase).ReturnType;
-            var returnValue = answer(call);
+            var returnValue = call.MethodName == "Equals" ? ReferenceEquals(args[0], Client) : call.MethodName == "GetHashCode" ? GetHashCode() : answer(call);
             if (returnValue == null && returnType != typeof(void) && returnType.IsValueType)
                 returnValue = Activator.CreateInstance(returnType);
             return new ReturnMessage(returnValue, args, args.Length, call.LogicalCallContext, call);
+        }
+
+        /// <summary>A handler answering an empty list or dictionary where the call returns a collection.</summary>
+        public static object Empty(IMethodCallMessage call)
+        {
+            Type type = ((MethodInfo)call.MethodBase).ReturnType;
+            if (!type.IsGenericType || !typeof(System.Collections.IEnumerable).IsAssignableFrom(type))
+                return null;
+            Type[] arguments = type.GetGenericArguments();
+            return Activator.CreateInstance(type.IsInterface ? (arguments.Length == 2 ? typeof(Dictionary<,>) : typeof(List<>)).MakeGenericType(arguments) : type);
         }
     }
 

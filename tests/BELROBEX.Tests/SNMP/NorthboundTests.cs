@@ -15,6 +15,7 @@ using BELROBEX.SNMP;
 using BELROBEX.SNMPNorthbound;
 using BELROBEX.Tests.Database;
 using BELROBEX.Tests.LogServer;
+using BELROBEX.Tests.NetworkConfigurator;
 using Dart.Snmp;
 using Xunit;
 using Northbound = BELROBEX.SNMPNorthbound.SNMPNorthbound;
@@ -58,20 +59,21 @@ namespace BELROBEX.Tests.SNMP
             IoContainer.Container.LoadBindingFromAssembly(AssemblyScanner.GetBrandAssembly());
             new BELROBEX.SNMPNorthbound.DefaultBindings().LoadBindings();
             IoContainer.Container.OverrideRegistrations = true;
-            IoContainer.Container.RegisterInstance(Fake<IWCFInventoryManager>.Of());
-            IoContainer.Container.RegisterInstance(Fake<IWCFNetworkConfigurator>.Of());
-            IoContainer.Container.RegisterInstance(Fake<IWCFNetworkMonitor>.Of());
+            IoContainer.Container.RegisterInstance(new Answering<IWCFInventoryManager>(Answering<IWCFInventoryManager>.Empty).Client);
+            IoContainer.Container.RegisterInstance(new Answering<IWCFNetworkConfigurator>(Answering<IWCFNetworkConfigurator>.Empty).Client);
+            IoContainer.Container.RegisterInstance(new Answering<IWCFNetworkMonitor>(Answering<IWCFNetworkMonitor>.Empty).Client);
             int elementManager = Components.Configure(ComponentType.EM, "North EM", "ElementManagerTestClient");
             Address nodeA = Address.CreateNodeAddress(7, "Node A");
             nodeA.Number = elementManager;
             var states = new Dictionary<string, int> { { "LineState", 2 }, { "ConnectionState", 3 }, { "AlarmStateProperty", 3 } };
-            IoContainer.Container.RegisterInstance(Fake<IWCFElementManager>.Of(new Dictionary<string, Func<object[], object>>
-            {
-                { "GetChildren", args => new List<NetworkElementData> { new NetworkElementData(((List<Address>)args[0])[0]) { Children = { new NetworkElementData(nodeA, "Nx010") } } } },
-                { "GetPropertyValue", args => new GenericPropertyData<int>(states[((PropertyIdentifier)args[1]).PropertyName]) },
-                { "GetPropertyValuesAsString", args => ((List<FullPropertyIdentifier>)args[0]).Select(p => new KeyValuePair<FullPropertyIdentifier, string>(p, "42")).ToList() },
-            }));
-            Components.Configure(ComponentType.ALARM, "North alarms", "AlarmServerTestClient");
+            IoContainer.Container.RegisterInstance(new Answering<IWCFElementManager>(call =>
+                call.MethodName == "GetChildren" ? new List<NetworkElementData> { new NetworkElementData(((List<Address>)call.Args[0])[0]) { Children = { new NetworkElementData(nodeA, "Nx010") } } }
+                : call.MethodName == "GetPropertyValue" ? new GenericPropertyData<int>(states[((PropertyIdentifier)call.Args[1]).PropertyName])
+                : call.MethodName == "GetPropertyValuesAsString" ? ((List<FullPropertyIdentifier>)call.Args[0]).Select(p => new KeyValuePair<FullPropertyIdentifier, string>(p, "42")).ToList()
+                : Answering<IWCFElementManager>.Empty(call)).Client);
+            // The CARIP tests' component for this alarm server: a second one at its endpoint would ping it with the
+            // northbound's guid again, taking the callbacks over from the first client (and the alarm table's row 1).
+            Components.Configure(ComponentType.ALARM, "Alarm server", "AlarmServerTestClient");
             Components.Configure(ComponentType.SN, "Northbound", "SNMPNorthboundTestClient", new Dictionary<string, string>
             {
                 { "SnmpIpAddress", AgentIp }, { "SnmpV2Enabled", "True" }, { "SnmpCommunity", "public" },
