@@ -284,7 +284,13 @@ namespace BELROBEX.Tests.SNMP
                 hosted.Raiser.ClearAlarms(new[] { alarmId }, new Cookie(), out result);
                 Assert.Equal(alarmId.ToString(), hosted.Trap("xtranAlarmDeleted", Oid("xtranAlarmId", "1." + alarmId)));
                 Assert.Null(ReadUntil(manager, Oid("xtranAlarmCode", "1." + alarmId), null));
-                Assert.Equal(count - 1, manager.Read<uint>(AgentIp, Oid("xtranAlarmNumber"), SNMPType.Gauge, ref result));
+                // The count is updated just after the row goes.
+                uint left = count;
+                for (int i = 0; i < 50 && left != count - 1; i++, System.Threading.Thread.Sleep(100))
+                {
+                    left = manager.Read<uint>(AgentIp, Oid("xtranAlarmNumber"), SNMPType.Gauge, ref result);
+                }
+                Assert.Equal(count - 1, left);
             }
         }
     }
