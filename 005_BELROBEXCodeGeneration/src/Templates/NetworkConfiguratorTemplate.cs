@@ -26,7 +26,7 @@ namespace BELROBEX.CodeGeneration.Templates
         {
             GenericDeviceDescription gdd = genericDeviceDescription;
             WriteLine("// Generated from the generic device descriptions; changes are lost when the devices are generated again.");
-            if (!IsLayerAvailable(NetworkConfiguratorBaseType))
+            if (!IsLayerAvailable(NetworkConfiguratorBaseTypeOf(gdd)))
             {
                 WriteLine("// {0}: the network configurator classes are not among the suite assemblies here.", Comment(gdd.Name));
                 return GenerationEnvironment.ToString();

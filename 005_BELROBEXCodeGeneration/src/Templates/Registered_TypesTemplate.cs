@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using BELROBEX.CodeGeneration.HelperClasses;
 
 namespace BELROBEX.CodeGeneration.Templates
@@ -45,7 +47,7 @@ namespace BELROBEX.CodeGeneration.Templates
             WriteDestination("ElementManager", elementManagerNamespace);
             if (IsLayerAvailable(NetworkConfiguratorBaseType))
             {
-                WriteDestination("NetworkConfigurator", networkConfiguratorNamespace);
+                WriteDestination("NetworkConfigurator", networkConfiguratorNamespace, gdd => IsLayerAvailable(NetworkConfiguratorBaseTypeOf(gdd)));
             }
             if (IsLayerAvailable(GuiBaseType))
             {
@@ -81,16 +83,17 @@ namespace BELROBEX.CodeGeneration.Templates
         /// The node and port registrations of one layer (TypeDestination {layer}Node and
         /// {layer}Port); each device's classes stand in the namespace of its class name.
         /// </summary>
-        private void WriteDestination(string layer, string layerNamespace)
+        private void WriteDestination(string layer, string layerNamespace, Func<GenericDeviceDescription, bool> generated = null)
         {
+            var devices = genericDeviceDescriptions.Where(generated ?? (gdd => true)).ToList();
             WriteLine("                case TypeDestination.{0}Node:", layer);
-            foreach (GenericDeviceDescription gdd in genericDeviceDescriptions)
+            foreach (GenericDeviceDescription gdd in devices)
             {
                 WriteLine("                    types.Add({0}, typeof(global::{1}.{2}.{2}));", Literal(gdd.Name), layerNamespace, gdd.GetClassName());
             }
             WriteLine("                    break;");
             WriteLine("                case TypeDestination.{0}Port:", layer);
-            foreach (GenericDeviceDescription gdd in genericDeviceDescriptions)
+            foreach (GenericDeviceDescription gdd in devices)
             {
                 foreach (PortDescription port in gdd.Ports)
                 {

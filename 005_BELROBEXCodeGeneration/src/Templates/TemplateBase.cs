@@ -68,6 +68,14 @@ namespace BELROBEX.CodeGeneration.Templates
         }
 
         /// <summary>
+        /// The network configurator class that a device's generated class derives from.
+        /// </summary>
+        internal static string NetworkConfiguratorBaseTypeOf(GenericDeviceDescription gdd)
+        {
+            return gdd.BaseType == GenericDeviceBaseType.ETS ? "BELROBEX.GenericDevice.NetworkConfigurator.ETS" : NetworkConfiguratorBaseType;
+        }
+
+        /// <summary>
         /// True when one of the suite assemblies the generated code is compiled against declares
         /// the given base type.
         /// </summary>

@@ -1240,6 +1240,11 @@ namespace BELROBEX.NetworkConfigurator.Service
         public override void Serialize(IConfigDbAccess database, int transactionId, ref MethodResult result, params object[] serializationInfo)
         {
             IServiceTypeHandler handler = ServiceTypeHandler;
+            if (handler != null && handler.DatabaseId == -1)
+            {
+                // The first service of a type stores the type's row, which the service row links to.
+                ((ISerializable)handler).Serialize(database, transactionId, ref result);
+            }
             if (DatabaseId == -1)
             {
                 var row = new Belrobex_Service

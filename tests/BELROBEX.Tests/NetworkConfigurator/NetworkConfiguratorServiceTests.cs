@@ -67,6 +67,22 @@ namespace BELROBEX.Tests.NetworkConfigurator
         }
 
         /// <summary>
+        /// A created service is stored under its service type's row, which the next start looks up
+        /// by id to read the service back.
+        /// </summary>
+        [Fact]
+        public void StoresACreatedServiceUnderItsServiceType()
+        {
+            MethodResult result;
+            nc.Client.CreateVirtualLan("Depot", null, null, 300, nc.Cookie, out result);
+            Assert.True(result.Success, result.ToString());
+            var database = new BELROBEX.ConfigurationDatabaseAccess.ConfigDbAccess();
+            MethodResult read = new MethodResult();
+            var typeIds = database.GetAllServiceTypes(-1, ref read).Select(t => t.Service_Type_Id).ToList();
+            Assert.All(database.GetAllServices(-1, ref read), s => Assert.Contains(s.Lnk_Belrobex_Service_Types, typeIds));
+        }
+
+        /// <summary>
         /// A virtual LAN takes only ports that carry VLANs (IVLanConnectedPort): a monitored port is
         /// refused, and no service is left behind.
         /// </summary>
