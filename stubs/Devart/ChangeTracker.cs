@@ -398,6 +398,68 @@ namespace Devart.Data.Linq
             EntityMeta.IsEntity(entity.GetType()) ? tracker.Materialized(entity) : entity;
     }
 
+    /// <summary>
+    /// A query opens the context's connection only for its own run, as a LinqConnect context does: when linq2db
+    /// has to open the connection, it is closed again once the query's result is read. A connection the program
+    /// opened itself (a transaction's) stays open.
+    /// </summary>
+    internal sealed class QueryConnectionCloser : IConnectionInterceptor, ICommandInterceptor
+    {
+        private bool openedForQuery;
+
+        public void ConnectionOpening(ConnectionEventData eventData, System.Data.Common.DbConnection connection) => openedForQuery = true;
+        public System.Threading.Tasks.Task ConnectionOpeningAsync(ConnectionEventData eventData, System.Data.Common.DbConnection connection, System.Threading.CancellationToken cancellationToken)
+        {
+            openedForQuery = true;
+            return System.Threading.Tasks.Task.CompletedTask;
+        }
+        public void ConnectionOpened(ConnectionEventData eventData, System.Data.Common.DbConnection connection) { }
+        public System.Threading.Tasks.Task ConnectionOpenedAsync(ConnectionEventData eventData, System.Data.Common.DbConnection connection, System.Threading.CancellationToken cancellationToken) => System.Threading.Tasks.Task.CompletedTask;
+
+        public System.Data.Common.DbCommand CommandInitialized(CommandEventData eventData, System.Data.Common.DbCommand command) => command;
+
+        public LinqToDB.Common.Option<object> ExecuteScalar(CommandEventData eventData, System.Data.Common.DbCommand command, LinqToDB.Common.Option<object> result)
+        {
+            if (!openedForQuery) return result;
+            try { return LinqToDB.Common.Option<object>.Some(command.ExecuteScalar()); }
+            finally { Close(command); }
+        }
+        public System.Threading.Tasks.Task<LinqToDB.Common.Option<object>> ExecuteScalarAsync(CommandEventData eventData, System.Data.Common.DbCommand command, LinqToDB.Common.Option<object> result, System.Threading.CancellationToken cancellationToken) =>
+            System.Threading.Tasks.Task.FromResult(ExecuteScalar(eventData, command, result));
+
+        public LinqToDB.Common.Option<int> ExecuteNonQuery(CommandEventData eventData, System.Data.Common.DbCommand command, LinqToDB.Common.Option<int> result)
+        {
+            if (!openedForQuery) return result;
+            try { return LinqToDB.Common.Option<int>.Some(command.ExecuteNonQuery()); }
+            finally { Close(command); }
+        }
+        public System.Threading.Tasks.Task<LinqToDB.Common.Option<int>> ExecuteNonQueryAsync(CommandEventData eventData, System.Data.Common.DbCommand command, LinqToDB.Common.Option<int> result, System.Threading.CancellationToken cancellationToken) =>
+            System.Threading.Tasks.Task.FromResult(ExecuteNonQuery(eventData, command, result));
+
+        public LinqToDB.Common.Option<System.Data.Common.DbDataReader> ExecuteReader(CommandEventData eventData, System.Data.Common.DbCommand command, System.Data.CommandBehavior commandBehavior, LinqToDB.Common.Option<System.Data.Common.DbDataReader> result) => result;
+        public System.Threading.Tasks.Task<LinqToDB.Common.Option<System.Data.Common.DbDataReader>> ExecuteReaderAsync(CommandEventData eventData, System.Data.Common.DbCommand command, System.Data.CommandBehavior commandBehavior, LinqToDB.Common.Option<System.Data.Common.DbDataReader> result, System.Threading.CancellationToken cancellationToken) =>
+            System.Threading.Tasks.Task.FromResult(result);
+        public void AfterExecuteReader(CommandEventData eventData, System.Data.Common.DbCommand command, System.Data.CommandBehavior commandBehavior, System.Data.Common.DbDataReader dataReader) { }
+
+        public void BeforeReaderDispose(CommandEventData eventData, System.Data.Common.DbCommand command, System.Data.Common.DbDataReader dataReader)
+        {
+            if (!openedForQuery) return;
+            dataReader.Dispose();
+            Close(command);
+        }
+        public System.Threading.Tasks.Task BeforeReaderDisposeAsync(CommandEventData eventData, System.Data.Common.DbCommand command, System.Data.Common.DbDataReader dataReader)
+        {
+            BeforeReaderDispose(eventData, command, dataReader);
+            return System.Threading.Tasks.Task.CompletedTask;
+        }
+
+        private void Close(System.Data.Common.DbCommand command)
+        {
+            openedForQuery = false;
+            command.Connection.Close();
+        }
+    }
+
     /// <summary>Gives linq2db the mapping that the LinqConnect attributes describe.</summary>
     internal sealed class DevartMetadataReader : IMetadataReader
     {

@@ -73,7 +73,8 @@ namespace Devart.Data.Linq
                         linq = new DataConnection(new DataOptions()
                             .UseConnection(provider, Inner, false)
                             .UseMappingSchema(schema)
-                            .UseInterceptor(new EntityInterceptor(Tracker)));
+                            .UseInterceptor(new EntityInterceptor(Tracker))
+                            .UseInterceptor(new QueryConnectionCloser()));
                     }
                     table = new Table<TEntity>(this, linq.GetTable<TEntity>());
                     tables[typeof(TEntity)] = table;
