@@ -28,7 +28,7 @@ namespace BELROBEX.InventoryManager
             // Removal is considered only when the previous value read successfully and was not
             // Invalid, or when the last read failed with a general SNMP poll error; this prevents
             // removing the link again on each repeated Invalid poll.
-            if (Get(ref r) != (int)NeighbourState.Values.Invalid && r.Success || r.Contains(ErrorCode.ErrorDomain.Common, (uint)EMErrorCode.unknownException))
+            if (Get(ref r) != (int)NeighbourState.Values.Invalid && r.Success || r.Contains(ErrorCode.ErrorDomain.Common, (int)EMErrorCode.unknownException))
             {
                 // Remove link
                 if (!nullableValue.ValueNotValid && nullableValue.Value == (int)NeighbourState.Values.Invalid)
