@@ -983,7 +983,7 @@ namespace BELROBEX.InventoryManager
 				var ne = this.GetElement<NetworkElementIM>(address, ref x);
 				if(x.Success)
 				{
-					if(ne.GetDownloadPhase() == DownloadPhase.Finished)
+					if(ne.GetDownloadPhase() == DownloadPhase.Done)
 					{
 						ne.SetDownloadPhase(downloadPhase);
 						validAddresses.Add(address);
@@ -1190,7 +1190,7 @@ namespace BELROBEX.InventoryManager
 
 		public List<string> GetPropertiesFromDb(IConfigDbAccess database, ref MethodResult result)
 		{
-			return database.GetConfiguredPropertiesForPropertyType(-1, ConfigDbAccess.PropertyHandlerType.CollectionPropertyHandler, DatabaseId, ref result);
+			return database.GetConfiguredPropertiesForPropertyType(-1, ConfigDbAccess.PropertyHandlerType.NetworkElementPropertyHandler, DatabaseId, ref result);
 		}
 
 		public void GetAllMeasuredLinkAddresses(List<LinkAddress> linkData)
@@ -1431,7 +1431,7 @@ namespace BELROBEX.InventoryManager
 				else
 				{
 					Logging.Write(KnownTracer.InventoryManager, TracingLevel.Warning, $"GetUserPassword(): {this.Name} result={result}.");
-					return DEFINES.SNMP_USERPASSWORD_BUNKERHILL;
+					return DEFINES.SNMP_AUTHPASSWORD_BUNKERHILL;
 				}
 			}
 		}

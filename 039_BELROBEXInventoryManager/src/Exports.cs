@@ -209,7 +209,7 @@ namespace BELROBEX.InventoryManager
         IMNotificationHandlerStateChanges NotificationHandlerStateChanges { get; set; }
         void UpdateAlarmState();
         ElementManager.AlarmStateProperty.Values GetAlarmSeverity();
-        void InvalidateCachedPropertyValues(bool applyToChildren);
+        void InvalidateCachedPropertyValues(bool applyToChildren = false);
     }
 
     public interface INicIpAddressResolver

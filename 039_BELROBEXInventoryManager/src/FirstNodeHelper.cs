@@ -132,7 +132,7 @@ namespace BELROBEX.InventoryManager
             // same instance.
             lock (FirstNode.SnmpManager)
             {
-                const string nodeNumOid = DEFINES.SYSTEM_OID + ".6.1.1.1.1.1.2.0";
+                string nodeNumOid = DEFINES.SYSTEM_OID + ".6.1.1.1.1.1.2.0";
                 nodenum = FirstNode.SnmpManager.Read<int>(nodeIp, nodeNumOid, SNMPType.Integer, ref result);
             }
 

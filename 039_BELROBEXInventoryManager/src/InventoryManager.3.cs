@@ -75,7 +75,7 @@ namespace BELROBEX.InventoryManager
         /// <param name="result"></param>
         public override void CommitUpgrade(Dictionary<Common.Address, int> networkElements, FeedbackData feedback, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "CommitUpgrade");
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "CommitUpgrade");
             var stopWatch = Stopwatch.StartNew();
             result = MethodResult.OK;
 
@@ -128,7 +128,7 @@ namespace BELROBEX.InventoryManager
             finally
             {
                 stopWatch.Stop();
-                Logging.Write(Tracer.InventoryManager, TracingLevel.Information,
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                     "CommitUpgrade finished : result = {0} (time in method: {1})", result, stopWatch.ElapsedMilliseconds);
                 LogSWUpgradeEventList(cookie, result, LogEventCode.SWUpgradeCommit, networkElements.Keys);
             }
@@ -193,7 +193,7 @@ namespace BELROBEX.InventoryManager
         public override void AcceptUpgrade(IEnumerable<Common.Address> networkElements, FeedbackData feedback, Cookie cookie, out MethodResult result)
         {
 
-            Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "AcceptUpgrade");
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "AcceptUpgrade");
             var stopWatch = Stopwatch.StartNew();
             result = MethodResult.OK;
 
@@ -241,7 +241,7 @@ namespace BELROBEX.InventoryManager
             finally
             {
                 stopWatch.Stop();
-                Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "AcceptUpgrade finished : result = {0} (time in method: {1})",
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "AcceptUpgrade finished : result = {0} (time in method: {1})",
                     result, stopWatch.ElapsedMilliseconds);
                 LogSWUpgradeEventList(cookie, result, LogEventCode.SWUpgradeAccept, networkElements);
             }
@@ -260,7 +260,7 @@ namespace BELROBEX.InventoryManager
         public override void ResetUpgrade(IEnumerable<Common.Address> networkElements, FeedbackData feedback, Cookie cookie, out MethodResult result)
         {
 
-            Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "ResetUpgrade");
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "ResetUpgrade");
             var stopWatch = Stopwatch.StartNew();
             // Filled inside the loop; if an exception stops the loop early, the event log only
             // lists the elements handled up to that point.
@@ -305,7 +305,7 @@ namespace BELROBEX.InventoryManager
             finally
             {
                 stopWatch.Stop();
-                Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "ResetUpgrade finished : result = {0} (time in method: {1})",
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "ResetUpgrade finished : result = {0} (time in method: {1})",
                     result, stopWatch.ElapsedMilliseconds);
                 LogSWUpgradeEventList(cookie, result, LogEventCode.SWUpgradeReset, addresses);
             }
@@ -313,7 +313,7 @@ namespace BELROBEX.InventoryManager
 
         public override void Fallback(IEnumerable<Common.Address> networkElements, FeedbackData feedback, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "Fallback");
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Fallback");
             var stopWatch = Stopwatch.StartNew();
             var addresses = new List<Common.Address>();
             result = MethodResult.OK;
@@ -361,7 +361,7 @@ namespace BELROBEX.InventoryManager
             finally
             {
                 stopWatch.Stop();
-                Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "Fallback finished : result = {0} (time in method: {1})",
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Fallback finished : result = {0} (time in method: {1})",
                     result, stopWatch.ElapsedMilliseconds);
                 LogSWUpgradeEventList(cookie, result, LogEventCode.SWRevertFW, addresses);
             }
@@ -380,7 +380,7 @@ namespace BELROBEX.InventoryManager
         public override void SetFtpServerParameters(IEnumerable<Common.Address> networkElements, Cookie cookie, out MethodResult result)
         {
 
-            Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "SetFtpServerParameters");
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "SetFtpServerParameters");
             var stopWatch = Stopwatch.StartNew();
             result = MethodResult.OK;
 
@@ -426,7 +426,7 @@ namespace BELROBEX.InventoryManager
             finally
             {
                 stopWatch.Stop();
-                Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "SetFtpServerParameters finished : result = {0} (time in method: {1})",
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "SetFtpServerParameters finished : result = {0} (time in method: {1})",
                 result, stopWatch.ElapsedMilliseconds);
             }
         }
@@ -443,7 +443,7 @@ namespace BELROBEX.InventoryManager
         /// <param name="result"></param>
         public override void GetLogfilesOverFtp(IEnumerable<Common.Address> networkElements, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "GetLogfilesOverFtp");
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "GetLogfilesOverFtp");
             var stopWatch = Stopwatch.StartNew();
             result = MethodResult.OK;
 
@@ -535,7 +535,7 @@ namespace BELROBEX.InventoryManager
             finally
             {
                 stopWatch.Stop();
-                Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "GetLogfilesOverFtp finished : result = {0} (time in method: {1})",
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "GetLogfilesOverFtp finished : result = {0} (time in method: {1})",
                 result, stopWatch.ElapsedMilliseconds);
             }
         }
@@ -552,7 +552,7 @@ namespace BELROBEX.InventoryManager
         /// <returns></returns>
         public override Dictionary<Common.Address, string> GetLogfileResults(IEnumerable<Common.Address> networkElements, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "GetLogfileResults");
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "GetLogfileResults");
             var stopWatch = Stopwatch.StartNew();
             result = MethodResult.OK;
 
@@ -629,7 +629,7 @@ namespace BELROBEX.InventoryManager
             finally
             {
                 stopWatch.Stop();
-                Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "GetLogfileResults finished : result = {0} (time in method: {1})",
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "GetLogfileResults finished : result = {0} (time in method: {1})",
                 result, stopWatch.ElapsedMilliseconds);
             }
         }
@@ -674,7 +674,7 @@ namespace BELROBEX.InventoryManager
         /// <returns></returns>
         public override IList<string> GetAvailableFirmwareVersions(List<string> loadNames, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "GetAvailableFirmwareVersions");
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "GetAvailableFirmwareVersions");
             var stopWatch = Stopwatch.StartNew();
             result = MethodResult.OK;
 
@@ -686,7 +686,7 @@ namespace BELROBEX.InventoryManager
                 var firmwareImageFiles = GetFirmwareImageFileNames("localhost");
                 if (firmwareImageFiles == null)
                 {
-                    Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "firmwareImageFiles == null");
+                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "firmwareImageFiles == null");
                     // Both null checks return an empty list and leave result OK, so callers can't
                     // tell "no files" apart from these cases.
                     return availableVersions;
@@ -695,7 +695,7 @@ namespace BELROBEX.InventoryManager
                 List<string> versions = GetAvailableVersionsForType(loadNames, firmwareImageFiles);
                 if (versions == null)
                 {
-                    Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "versions == null");
+                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "versions == null");
                     return availableVersions;
                 }
 
@@ -703,14 +703,14 @@ namespace BELROBEX.InventoryManager
             }
             catch (Exception e)
             {
-                Logging.Write(Tracer.InventoryManager, TracingLevel.Information, e.Message);
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, e.Message);
                 result.AddErrorCode(new Common.IMMethodResult(IMErrorCode.unknownException, e.ToString()));
                 return availableVersions;
             }
             finally
             {
                 stopWatch.Stop();
-                Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "GetAvailableFirmwareVersions finished : result = {0} (time in method: {1})",
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "GetAvailableFirmwareVersions finished : result = {0} (time in method: {1})",
                     result, stopWatch.ElapsedMilliseconds);
             }
         }
@@ -805,12 +805,12 @@ namespace BELROBEX.InventoryManager
             DownloadSettings settings = new DownloadSettings();
             try
             {
-                settings.VersionValidationPolicy = (AppSettings.GetSetting<VersionValidationPolicy>(DatabaseSettingVersionValidationPolicy, VersionValidationPolicy.FileNameVersion));
+                settings.VersionValidationPolicy = (AppSettings.GetSetting<VersionValidationPolicy>(DatabaseSettingVersionValidationPolicy, VersionValidationPolicy.Info));
                 settings.RaiseAlarmWhenVersionConflict = (AppSettings.GetSetting<bool>(DatabaseSettingRaiseAlarmWhenVersionConflict, true));
             }
             catch (Exception innerException)
             {
-                Logging.Write(Tracer.InventoryManager,TracingLevel.Warning, "TryLoadDownloadSettingsFromDatabase - Exception: {0}", innerException);
+                Logging.Write(KnownTracer.InventoryManager,TracingLevel.Warning, "TryLoadDownloadSettingsFromDatabase - Exception: {0}", innerException);
             }
             return settings;
         }
@@ -839,7 +839,7 @@ namespace BELROBEX.InventoryManager
 
             if (!result.Success || networkElement == null)
             {
-                Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "SetNetworkElementProperty - Couldn't find network element {0}", address);
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "SetNetworkElementProperty - Couldn't find network element {0}", address);
                 return false;
             }
 
@@ -853,7 +853,7 @@ namespace BELROBEX.InventoryManager
 
             if (property == null)
             {
-                Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "SetNetworkElementProperty - Network element {0} doesn't have the requested property", address);
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "SetNetworkElementProperty - Network element {0} doesn't have the requested property", address);
                 return false;
             }
 
@@ -871,11 +871,11 @@ namespace BELROBEX.InventoryManager
 
             if (!result.Success)
             {
-                Logging.Write(Tracer.InventoryManager, TracingLevel.Warning, "SetNetworkElementProperty - Network element '{0}' - Failed to set property to '{1}'", address, value);
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Warning, "SetNetworkElementProperty - Network element '{0}' - Failed to set property to '{1}'", address, value);
                 return false;
             }
 
-            Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "SetNetworkElementProperty - Network element '{0}' - Property set to '{1}'", address, value);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "SetNetworkElementProperty - Network element '{0}' - Property set to '{1}'", address, value);
 
             return true;
         }
@@ -891,7 +891,7 @@ namespace BELROBEX.InventoryManager
         /// <param name="name">'name' in the table EMS_AppSettings</param>
         private void SaveSetting<T>(T value, string name, out MethodResult result)
         {
-            Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "SaveSetting({0})", name);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "SaveSetting({0})", name);
             var stopWatch = Stopwatch.StartNew();
             result = MethodResult.OK;
 
@@ -905,7 +905,7 @@ namespace BELROBEX.InventoryManager
             }
 
             stopWatch.Stop();
-            Logging.Write(Tracer.InventoryManager, TracingLevel.Information, "SaveSetting({0}) finished : result = {1} (time in method: {2})",
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "SaveSetting({0}) finished : result = {1} (time in method: {2})",
                 name, result, stopWatch.ElapsedMilliseconds);
         }
 

@@ -46,7 +46,7 @@ namespace BELROBEX.InventoryManager
                             }
                             catch (Exception ex)
                             {
-                                Logging.Write(KnownTracers.CommunicationIM, TracingLevel.Warning, "PingCallback failed {0}", ex.ToString());
+                                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Warning, "PingCallback failed {0}", ex.ToString());
                                 result.AddErrorCode(new WCFMethodResult(WCFErrorCode.callbackFailed));
                             }
                         }
@@ -90,7 +90,7 @@ namespace BELROBEX.InventoryManager
                         }
                         catch (Exception ex)
                         {
-                            Logging.Write(KnownTracers.CommunicationIM, TracingLevel.Warning, "PingCallback failed {0}", ex.ToString());
+                            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Warning, "PingCallback failed {0}", ex.ToString());
                             result.AddErrorCode(new WCFMethodResult(WCFErrorCode.callbackFailed));
                         }
                     }
@@ -108,10 +108,10 @@ namespace BELROBEX.InventoryManager
         /// <param name="result"></param>
         public override void Stop(out MethodResult result)
         {
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "Disposing");
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Disposing");
             result = MethodResult.OK;
             Dispose();
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "Disposed");
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Disposed");
         }
 
         public override void UpdateComponentSetting(string settingKey, string value, out MethodResult result)
@@ -136,7 +136,7 @@ namespace BELROBEX.InventoryManager
         /// <param name="result">MethodResult with the result of the action.</param>
         public override void SwitchServer(int componentId, string ipAddress, int port, out MethodResult result)
         {
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "SwitchServer({0}, {1}, {2})", componentId, ipAddress, port);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "SwitchServer({0}, {1}, {2})", componentId, ipAddress, port);
             Stopwatch w = Stopwatch.StartNew();
             result = new MethodResult();
             try
@@ -155,7 +155,7 @@ namespace BELROBEX.InventoryManager
                 result.AddErrorCode(new IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
             w.Stop();
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "SwitchServer finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "SwitchServer finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
         }
 
         /// <summary>
@@ -185,18 +185,18 @@ namespace BELROBEX.InventoryManager
             {
                 if (methodResult.Contains(ErrorCode.ErrorDomain.Wcf, (int)WCFErrorCode.callbackFailed))
                 {
-                    Logging.Write(KnownTracers.CommunicationIM, TracingLevel.Warning, "Callback {0} => IM failed", serverName);
+                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.Warning, "Callback {0} => IM failed", serverName);
                 }
                 else
                 {
-                    Logging.Write(KnownTracers.CommunicationIM, TracingLevel.Warning, "Communication IM => {0} failed", serverName);
+                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.Warning, "Communication IM => {0} failed", serverName);
                 }
 
                 methodResult.Clear();
                 server.Ping(guid, out methodResult);
                 if (methodResult.Success)
                 {
-                    Logging.Write(KnownTracers.CommunicationIM, TracingLevel.Warning, "Restored communication IM => {0}", serverName);
+                    Logging.Write(KnownTracer.InventoryManager, TracingLevel.Warning, "Restored communication IM => {0}", serverName);
                 }
                 else
                 {
@@ -206,7 +206,7 @@ namespace BELROBEX.InventoryManager
                 wcfCommunicationAlarmState.Raise();
                 return;
             }
-            Logging.Write(KnownTracers.CommunicationIM, TracingLevel.Debug, "Communication IM => {0} OK", serverName);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Debug, "Communication IM => {0} OK", serverName);
         }
     
         /// <summary>
@@ -217,7 +217,7 @@ namespace BELROBEX.InventoryManager
         /// <returns>Name of the tracer on failure or the output the tracer generated on success.</returns>
         public override string Trace(string tracer, string parameters)
         {
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "Trace({0}, {1})", tracer, parameters);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Trace({0}, {1})", tracer, parameters);
             Stopwatch w = Stopwatch.StartNew();
             string trace = "";
             try
@@ -229,7 +229,7 @@ namespace BELROBEX.InventoryManager
                 trace = e.ToString();
             }
             w.Stop();
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "Trace() -> {0}. Time = {1}", trace, w.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Trace() -> {0}. Time = {1}", trace, w.ElapsedMilliseconds);
             return trace;
         }
 
@@ -244,7 +244,7 @@ namespace BELROBEX.InventoryManager
         /// <param name="result">Methodresult</param>
         public override void SetPropertyValues(Address address, Dictionary<BELROBEX.Common.PropertyData, SetTo> data, Cookie cookie, out List<MethodResult> result)
         {
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "SetPropertyValues({0},#{1})", address.ToString(), data.Count);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "SetPropertyValues({0},#{1})", address.ToString(), data.Count);
             Stopwatch w = Stopwatch.StartNew();
             MethodResult tempResult = new MethodResult();
             result = new List<MethodResult>();
@@ -300,7 +300,7 @@ namespace BELROBEX.InventoryManager
                 }
             }
             w.Stop();
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "SetPropertyValues finished : result = {0} (time in method: {1})", result.ToCommaSeparatedString(), w.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "SetPropertyValues finished : result = {0} (time in method: {1})", result.ToCommaSeparatedString(), w.ElapsedMilliseconds);
 
         }
         #endregion
@@ -333,7 +333,7 @@ namespace BELROBEX.InventoryManager
 
         public override void GetNetworkSecurityParameters(out bool useSNMPv2, out string snmpCommunity, out string snmpUser, out string snmpAuthPassword, out string snmpPrivPassword, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "GetNetworkSecurityParameters()");
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "GetNetworkSecurityParameters()");
             Stopwatch w = Stopwatch.StartNew();
             result = new MethodResult();
             useSNMPv2 = DEFINES.USE_SNMPv2_BUNKERHILL;
@@ -362,7 +362,7 @@ namespace BELROBEX.InventoryManager
                 result.AddErrorCode(new IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
             w.Stop();
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "GetNetworkSecurityParameters finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "GetNetworkSecurityParameters finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
         }
 
         #endregion
@@ -403,7 +403,7 @@ namespace BELROBEX.InventoryManager
                 PropertyData pd = p.GetPropertyData(select, ref internalResult);                
                 if (!internalResult.Success)
                 {
-                    if (internalResult.Contains(ErrorCode.ErrorDomain.Common, (int)ModelErrorCode.SetterNotImplemented))
+                    if (internalResult.Contains(ErrorCode.ErrorDomain.Common, (int)CommonErrorCode.illegalSetOnProperty))
                     {
                         result = internalResult;
                         return null;
@@ -504,7 +504,7 @@ namespace BELROBEX.InventoryManager
             String server = "";
             String dataBase = "";
             database.GetDatabaseinfo(ref server, ref dataBase, ref deserializeIMresult);
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "Deserialize() : server={0} database={1}", server, dataBase);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Deserialize() : server={0} database={1}", server, dataBase);
             Stopwatch w = Stopwatch.StartNew();
             try
             {
@@ -571,16 +571,16 @@ namespace BELROBEX.InventoryManager
             catch (Exception e)
             {
                 result.AddErrorCode(new IMMethodResult(IMErrorCode.deserializeFailed));
-                Logging.Write(KnownTracers.IMClientManager, TracingLevel.Warning, "Exception while deserializing IM from database: {0}", e.ToString());
+                Logging.Write(KnownTracer.InventoryManager, TracingLevel.Warning, "Exception while deserializing IM from database: {0}", e.ToString());
             }
             w.Stop();
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "Deserialize finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Deserialize finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
         }
 
         // CSM Memory Card SNMP
         public override bool MemoryCardPresentOnCsm(Address address, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "MemoryCardPresentOnCsm() : address={0}", address);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "MemoryCardPresentOnCsm() : address={0}", address);
             Stopwatch w = Stopwatch.StartNew();
             result = MethodResult.OK;
 
@@ -595,8 +595,8 @@ namespace BELROBEX.InventoryManager
                     if (status != null)
                     {
                         status.SwitchActiveAndStandbySnmp(thisCardIsActiveCsm);
-                        PropertyData data = status.GetValue(Selection.Measured);
-                        ret = (((int?)data.Value) == DEFINES.VALUE_INTEGER_1);
+                        var data = status.GetValue(Selection.Measured);
+                        ret = (((int?)data.Value) == 1);
                     }
                 }
             }
@@ -605,7 +605,7 @@ namespace BELROBEX.InventoryManager
                 result.AddErrorCode(new IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
             w.Stop();
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "MemoryCardPresentOnCsm finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "MemoryCardPresentOnCsm finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
             return ret;
         }
 
@@ -618,7 +618,7 @@ namespace BELROBEX.InventoryManager
                 addrsStr.Append(addr).Append(",");
             }
 
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "GetIpAddressForNodes() : addresses={0}", addrsStr.ToString());
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "GetIpAddressForNodes() : addresses={0}", addrsStr.ToString());
             Stopwatch w = Stopwatch.StartNew();
             result = MethodResult.OK;
             //Node IPAddress | GetIpAddressForNode
@@ -639,7 +639,7 @@ namespace BELROBEX.InventoryManager
                 result.AddErrorCode(new IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
             w.Stop();
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "GetIpAddressForNode finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "GetIpAddressForNode finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
             return res;
         }
 
@@ -647,7 +647,7 @@ namespace BELROBEX.InventoryManager
 
         public override void ClearNodeFrontPortIpAddressSettings(string ipAddress, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "ClearNodeFrontPortIpAddressSettings({0})", ipAddress);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "ClearNodeFrontPortIpAddressSettings({0})", ipAddress);
             Stopwatch w = Stopwatch.StartNew();
             result = MethodResult.OK;
             try
@@ -661,7 +661,7 @@ namespace BELROBEX.InventoryManager
                 result.AddErrorCode(new IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
             w.Stop();
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "ClearNodeFrontPortIpAddressSettings finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "ClearNodeFrontPortIpAddressSettings finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
 
         }
 
@@ -681,7 +681,7 @@ namespace BELROBEX.InventoryManager
 
         public override PortIpSettings PingNodeFrontPortIpAddressSettings(string ipAddress, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "PingNodeFrontPortIpAddressSettings({0})", ipAddress);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "PingNodeFrontPortIpAddressSettings({0})", ipAddress);
             Stopwatch w = Stopwatch.StartNew();
             result = MethodResult.OK;
             PortIpSettings ret = null;
@@ -696,13 +696,13 @@ namespace BELROBEX.InventoryManager
                 result.AddErrorCode(new IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
             w.Stop();
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "PingNodeFrontPortIpAddressSettings finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "PingNodeFrontPortIpAddressSettings finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
             return ret;
         }
 
         public override void SetNodeFrontPortIpAddressSettings(string ipAddress, PortIpSettings newSettings, Cookie cookie, out MethodResult result)
         {
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "SetNodeFrontPortIpAddressSettings({0}, {1}, {2}, {3}, {4}, {5}, {6})", 
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "SetNodeFrontPortIpAddressSettings({0}, {1}, {2}, {3}, {4}, {5}, {6})", 
                 ipAddress, newSettings.FrontPortIpAddress, newSettings.FrontPortNetworkMask, newSettings.GatewayIpAddress,
                 newSettings.RedFrontPortIpAddress, newSettings.RedFrontPortNetworkMask, newSettings.RedGatewayIpAddress);
             Stopwatch w = Stopwatch.StartNew();
@@ -718,7 +718,7 @@ namespace BELROBEX.InventoryManager
                 result.AddErrorCode(new IMMethodResult(IMErrorCode.unknownException, ex.ToString()));
             }
             w.Stop();
-            Logging.Write(KnownTracers.IMClientManager, TracingLevel.Information, "SetNodeFrontPortIpAddressSettings finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
+            Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "SetNodeFrontPortIpAddressSettings finished : result = {0} (time in method: {1})", result, w.ElapsedMilliseconds);
         }
         #endregion
     }

@@ -30,10 +30,6 @@ namespace BELROBEX.InventoryManager
         /// </summary>
         private static List<int> cardTypesThatNeedFirmwareUpgradeCheck = new List<int> { (int)CardType.Dpfp, (int)CardType.Quattro_DFP };
 
-        /// <summary>
-        /// field for IM ftp folder for firmware images
-        /// </summary>
-        private static string ftpDirectoryFirmwareImages = @"Firmware";
         #endregion
 
         #region IM Common Interface

@@ -265,7 +265,7 @@ namespace BELROBEX.InventoryManager
                 {
                     // A copy is returned so callers cannot change the stored link outside the
                     // lock.
-                    return this.myLink == null ? null : new BELROBEX.Common.LinkAddress(this.myLink);
+                    return this.myLink == null ? null : new BELROBEX.Common.LinkAddress(this.myLink.FirstEndPoint, this.myLink.SecondEndPoint, this.myLink.Name, this.myLink.Id);
                 }
             }
 
@@ -395,11 +395,11 @@ namespace BELROBEX.InventoryManager
 
                 if (this.ExpectedNeighbourId == 0)
                 {
-                    SetExpectedState(Constants.InformationModel.PropertyValues.ExpectedState.Values.NotExpected);
+                    SetExpectedState(ExpectedState.Values.NotExpected);
                 }
                 else
                 {
-                    SetExpectedState(Constants.InformationModel.PropertyValues.ExpectedState.Values.Expected);
+                    SetExpectedState(ExpectedState.Values.Expected);
                 }
 
                 int? node = this.NeighbourId;
@@ -627,7 +627,7 @@ namespace BELROBEX.InventoryManager
                 neighbourNode.ConnectionState = NodeConnectionState.Values.Connecting;
             // Both nodes are set to Connecting before the entry point is told about the change, so
             // the state it computes already includes them.
-            if (this.entryPoint.EntryPointStateHelper.NotifyChildrenStateChange(sourceNode, neighbourNode))
+            if (this.entryPoint.EntryPointStateHelper.NotifyChildrenStateChange(new[] { sourceNode, neighbourNode }))
             {
                 Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                     $"EntryPoint {this.entryPoint} state change to {this.entryPoint.MyPollState} because Clear Approvement on {sourceNode} and {neighbourNode}");
@@ -671,7 +671,7 @@ namespace BELROBEX.InventoryManager
                     this.SetPropertyValue<ExpectedNeighbourLinkId, int>(0, SetTo.SuppliedValue, ref result, false);
                 }
             }
-            SetExpectedState(Constants.InformationModel.PropertyValues.ExpectedState.Values.NotExpected);
+            SetExpectedState(ExpectedState.Values.NotExpected);
         }
 
         public void WriteExpectedValues(ref MethodResult result)
@@ -701,7 +701,7 @@ namespace BELROBEX.InventoryManager
                     this.SetPropertyValue<ExpectedNeighbourLinkId, int>(this.NeighbourLinkId, SetTo.SuppliedValue, ref result, false);
                 }
             }
-            SetExpectedState(Constants.InformationModel.PropertyValues.ExpectedState.Values.Expected);
+            SetExpectedState(ExpectedState.Values.Expected);
         }
 
         public bool RemoveLink(BELROBEX.Common.LinkAddress myLink)
@@ -789,7 +789,7 @@ namespace BELROBEX.InventoryManager
             return result;
         }
 
-        private void SetExpectedState(Constants.InformationModel.PropertyValues.ExpectedState.Values value)
+        private void SetExpectedState(ExpectedState.Values value)
         {
             ((Information<int>)this.GetProperty(typeof(ExpectedState).Name)).Value = (int) value;
         }

@@ -82,7 +82,7 @@ namespace BELROBEX.InventoryManager
         /// <summary>
         /// True when the address lies in the subnet.
         /// </summary>
-        public static bool IsInSameSubnet(MaskedIpAddress subnet, IPAddress address)
+        public static bool IsInSameSubnet(this MaskedIpAddress subnet, IPAddress address)
         {
             uint mask = ToUInt(subnet.Mask);
             return (ToUInt(subnet.Address) & mask) == (ToUInt(address) & mask);

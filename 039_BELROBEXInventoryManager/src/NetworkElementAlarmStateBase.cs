@@ -164,6 +164,13 @@ namespace BELROBEX.InventoryManager
         public override AlarmCodes Code { get { return AlarmCodes.LinkIpAddressOutOfNodeIpPool; } }
     }
 
+    public class VersionAlarmState : NetworkElementAlarmStateBase
+    {
+        public VersionAlarmState(INetworkElementIM element) : base(element) { }
+        public override AlarmCodes Code { get { return AlarmCodes.VersionAlarm; } }
+        public override AlarmSeverity Severity { get { return AlarmSeverity.Warning; } }
+    }
+
     public class DeploymentRangeAlarmState : NetworkElementAlarmStateBase
     {
         public DeploymentRangeAlarmState(INetworkElementIM element) : base(element) { }

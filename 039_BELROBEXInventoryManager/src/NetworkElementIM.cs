@@ -5,6 +5,7 @@ using System.Threading;
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
 using BELROBEX.ElementManager;
+using BELROBEX.InventoryManager.Download;
 using BELROBEX.SNMP;
 
 namespace BELROBEX.InventoryManager
@@ -29,6 +30,23 @@ namespace BELROBEX.InventoryManager
         }
 
         public IMNotificationHandlerStateChanges NotificationHandlerStateChanges { get; set; }
+
+        /// <summary>
+        /// Sets a text property; the value type is the property's (string).
+        /// </summary>
+        public void SetPropertyValue<TProp>(string value, SetTo setTo, ref MethodResult result, bool forced)
+        {
+            SetPropertyValue<TProp, string>(value, setTo, ref result, forced);
+        }
+
+        /// <summary>
+        /// The value of the named property in the selection its kind answers (see PropertyIM).
+        /// </summary>
+        public NullableValue<T> GetPropertyValue<T>(string propertyName)
+        {
+            var property = GetProperty(propertyName) as PropertyIM<T>;
+            return property == null ? new NullableValue<T>(default(T), true) : property.GetValue();
+        }
 
         public virtual ISNMP SnmpManager
         {
@@ -182,7 +200,7 @@ namespace BELROBEX.InventoryManager
             });
         }
 
-        public void InvalidateCachedPropertyValues(bool applyToChildren)
+        public void InvalidateCachedPropertyValues(bool applyToChildren = false)
         {
             foreach (IPropertyIM property in Properties.OfType<IPropertyIM>())
             {
@@ -209,6 +227,140 @@ namespace BELROBEX.InventoryManager
                 return result.Success ? children.Select(c => c.Value).OfType<INetworkElementIM>().ToList() : new List<INetworkElementIM>();
             }
         }
+
+        #region Firmware download
+        // Elements that hold firmware (the controller cards) override these; others have no
+        // version properties, keep no download phase and take no log requests.
+
+        public virtual PropertyIM<string> CurrentVersionProperty
+        {
+            get { return null; }
+        }
+
+        public virtual PropertyIM<string> UpgradeVersionProperty
+        {
+            get { return null; }
+        }
+
+        public virtual PropertyIM<string> BackupVersionProperty
+        {
+            get { return null; }
+        }
+
+        public virtual PropertyIM<int> AcceptTimeProperty
+        {
+            get { return null; }
+        }
+
+        public virtual PropertyIM<string> UpgradeVersionWriteProperty
+        {
+            get { return null; }
+        }
+
+        public virtual PropertyIM<int> NmsCommandWriteProperty
+        {
+            get { return null; }
+        }
+
+        public virtual PropertyIM<int> ConfigurationActionWriteProperty
+        {
+            get { return null; }
+        }
+
+        public virtual PropertyIM<int> CommitDelayProperty
+        {
+            get { return null; }
+        }
+
+        public virtual PropertyIM<int> CurrentUpgradeStateProperty
+        {
+            get { return null; }
+        }
+
+        public virtual PropertyIM<int> CsmMemoryCardStatusProperty
+        {
+            get { return null; }
+        }
+
+        public virtual PropertyIM<int> PldStatusThisControllerSlotProperty
+        {
+            get { return null; }
+        }
+
+        public virtual PropertyIM<string> SysVoltageMonitorSettingsVersionProperty
+        {
+            get { return null; }
+        }
+
+        public virtual void GetLogfilesOverFtp(ref MethodResult result)
+        {
+            result.AddErrorCode(new IMMethodResult(IMErrorCode.elementNotFound));
+        }
+
+        public virtual string GetDownloadLogResultStatus(ref MethodResult result)
+        {
+            result.AddErrorCode(new IMMethodResult(IMErrorCode.elementNotFound));
+            return string.Empty;
+        }
+
+        /// <summary>
+        /// Returns true once the current download phase is done.
+        /// </summary>
+        public virtual bool UpdateVersionStatusProperties(ref MethodResult result)
+        {
+            return true;
+        }
+
+        public virtual void SetDownloadPhase(DownloadPhase downloadPhase)
+        {
+        }
+
+        public virtual DownloadPhase GetDownloadPhase()
+        {
+            return DownloadPhase.Idle;
+        }
+
+        /// <summary>
+        /// The element's VersionState property, where it has one; NoVersion elsewhere.
+        /// </summary>
+        public global::BELROBEX.InventoryManager.VersionState.Values VersionState
+        {
+            get
+            {
+                var property = GetProperty(typeof(VersionState).Name) as Information<int>;
+                return property == null ? global::BELROBEX.InventoryManager.VersionState.Values.NoVersion : (global::BELROBEX.InventoryManager.VersionState.Values)property.Value;
+            }
+            set
+            {
+                var property = GetProperty(typeof(VersionState).Name) as Information<int>;
+                if (property != null)
+                {
+                    property.Value = (int)value;
+                }
+            }
+        }
+        /// <summary>
+        /// Raises or clears the element's version alarm (a version conflict with the others of
+        /// its type).
+        /// </summary>
+        public void SetVersionAlarmState(bool doAlarm)
+        {
+            if (versionAlarmState == null)
+            {
+                versionAlarmState = new VersionAlarmState(this);
+            }
+            if (doAlarm)
+            {
+                versionAlarmState.Raise(GetElementAddress());
+            }
+            else
+            {
+                versionAlarmState.Clear();
+            }
+        }
+
+        private VersionAlarmState versionAlarmState;
+        #endregion
 
         protected override void Dispose(bool disposing)
         {

@@ -385,7 +385,7 @@ namespace BELROBEX.InventoryManager
                                 "Detected IFC{0} on {1}, result={2}", i, GetElementAddress(), localResult);
                         }
                         // A newly added card starts in Validating before its first update.
-                        child.VersionState = VersionState.Values.Validating;
+                        child.VersionState = global::BELROBEX.InventoryManager.VersionState.Values.Validating;
                     }
 
                     child.Update(token, ref result);
@@ -1106,7 +1106,7 @@ namespace BELROBEX.InventoryManager
                             Update(token, ref localResult);
                         }
                     }
-                    else if (localResult.Contains(ErrorDomain.InventoryManagement, ErrorCode.MM_NOT_CONNECTED)
+                    else if (localResult.Contains(ErrorCode.ErrorDomain.SnmpServer, (int)SNMPErrorCode.snmpConnectionException)
                              && ConnectionState != NodeConnectionState.Values.Disconnected)
                     {
                         Logging.Write(KnownTracer.InventoryManager, TracingLevel.Warning,
@@ -1144,8 +1144,8 @@ namespace BELROBEX.InventoryManager
                 if (!result.Success)
                 {
                     // Retrying cannot fix an id mismatch, so the loop ends at once.
-                    if (result.Contains(ErrorDomain.InventoryManagement,
-                        TXCareIM.TXCAREIM_SNMP_NODE_ID_MISMATCH))
+                    if (result.Contains(ErrorCode.ErrorDomain.InventoryManagement,
+                        (int)IMErrorCode.wrongNodePinged))
                     {
                         break;
                     }
@@ -1155,7 +1155,7 @@ namespace BELROBEX.InventoryManager
                         // recompute its poll state. The log line appears only when that state
                         // actually changes.
                         if (ConnectionState != NodeConnectionState.Values.Disconnected &&
-                            (Parent as IEntryPoint).EntryPointStateHelper.NotifyChildrenStateChange(this))
+                            (Parent as IEntryPoint).EntryPointStateHelper.NotifyChildrenStateChange(new[] { this }))
                         {
                             Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information,
                                 $"EntryPoint {Parent} state change to {((IEntryPoint)Parent).MyPollState} because Node Connection State Changed on {this}");
@@ -1185,7 +1185,7 @@ namespace BELROBEX.InventoryManager
                         // An invalid-path error on the plain read is taken as a credential
                         // mismatch. It starts a walk through fallback credentials instead of
                         // failing at once.
-                        if (!result.Success && result.SimpleCode == ErrorCode.SM_INVALID_PATH)
+                        if (!result.Success && result.SimpleCode == (int)SNMPErrorCode.snmpSecurityException)
                         {
                             // RetryPing swaps SnmpManager and securityParameters for every set it
                             // tries. After it returns, the node keeps the last set that was tried,
@@ -1205,7 +1205,7 @@ namespace BELROBEX.InventoryManager
                             {
                                 Logging.Write(KnownTracer.InventoryManager, TracingLevel.Warning,
                                     $"Pinging wrong node : expected id={Id}, pinged id={id}");
-                                result.AddErrorCode(new IMMethodResult(ErrorCode.IM_SNMP_NODE_ID_MISMATCH, id, Id));
+                                result.AddErrorCode(new IMMethodResult(IMErrorCode.wrongNodePinged, id, Id));
                                 return;
                             }
 
@@ -1228,12 +1228,12 @@ namespace BELROBEX.InventoryManager
                 }
                 else
                 {
-                    result.AddErrorCode(new IMMethodResult(ErrorCode.IM_SNMP_UNINITIALIZED));
+                    result.AddErrorCode(new IMMethodResult(IMErrorCode.inventoryManagerNotFullyStarted));
                 }
             }
             else
             {
-                result.AddErrorCode(new IMMethodResult(ErrorCode.IM_EXPECTED_NODE_ID));
+                result.AddErrorCode(new IMMethodResult(IMErrorCode.nodeDoesNotExist));
             }
         }
 
@@ -1275,8 +1275,8 @@ namespace BELROBEX.InventoryManager
                     }
                     else
                     {
-                        nodeId = ReadNodeId(ipAddress, !useDES, DEFINES.SNMP_DES_AUTHPASSWORD_BUNKERHILL,
-                            DEFINES.SNMP_DES_PRIVPASSWORD_BUNKERHILL, ref result);
+                        nodeId = ReadNodeId(ipAddress, !useDES, DEFINES.SNMP_AUTHPASSWORD_BUNKERHILL,
+                            DEFINES.SNMP_PRIVPASSWORD_BUNKERHILL, ref result);
                         if (result.Success)
                         {
                             snmpDESUserAlarmState.Raise();
@@ -1316,7 +1316,7 @@ namespace BELROBEX.InventoryManager
         {
             SetPropertyValue<SysAdminSaveRequired, int>((int)SysAdminSaveRequired.Values.SAVE_CONFIGURATION, SetTo.SuppliedValueAndWrite, ref result);
             ConnectionState = NodeConnectionState.Values.Connecting;
-            if (((IEntryPoint)Parent).EntryPointStateHelper.NotifyChildrenStateChange(this))
+            if (((IEntryPoint)Parent).EntryPointStateHelper.NotifyChildrenStateChange(new[] { this }))
             {
                 Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, $"EntryPoint {Parent} state change to {((IEntryPoint)Parent).MyPollState} because Save DCN on node {this}");
             }
@@ -1388,7 +1388,7 @@ namespace BELROBEX.InventoryManager
             }
             else
             {
-                result.AddErrorCode(new IMMethodResult(ErrorCode.IM_CANT_FIND_LINK_BETWEEN_NODES, GetElementAddress(), neighbourNode));
+                result.AddErrorCode(new IMMethodResult(IMErrorCode.linkDoesNotExist, GetElementAddress(), neighbourNode));
             }
             return false;
         }
@@ -1428,7 +1428,7 @@ namespace BELROBEX.InventoryManager
             }
             else
             {
-                result.AddErrorCode(new IMMethodResult(ErrorCode.IM_CANT_FIND_LINK_BETWEEN_NODES, GetElementAddress(), neighbourNode));
+                result.AddErrorCode(new IMMethodResult(IMErrorCode.linkDoesNotExist, GetElementAddress(), neighbourNode));
             }
         }
 
@@ -1583,7 +1583,7 @@ namespace BELROBEX.InventoryManager
                     return lep;
                 }
             }
-            result.AddErrorCode(new IMMethodResult(ErrorCode.IM_CANT_FIND_LINK_END_POINT, mplsId));
+            result.AddErrorCode(new IMMethodResult(IMErrorCode.linkEndPointNotFound, mplsId));
             return null;
         }
 
@@ -1614,7 +1614,7 @@ namespace BELROBEX.InventoryManager
         {
             if (ConnectionState == NodeConnectionState.Values.Disconnected)
             {
-                SetAlarmSeverity(AlarmStateProperty.Values.Unknown);
+                SetAlarmSeverity(ElementManager.AlarmStateProperty.Values.Unknown);
             }
             else
             {

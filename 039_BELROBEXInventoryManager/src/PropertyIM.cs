@@ -28,6 +28,20 @@ namespace BELROBEX.InventoryManager
             }
         }
 
+        /// <summary>
+        /// The value of the selection this property's kind answers: the held value for database
+        /// and information properties, the measured one for the others.
+        /// </summary>
+        public NullableValue<T> GetValue()
+        {
+            return GetValue(DefaultSelection(PropertyImplementationCommon.GetPropertyType()));
+        }
+
+        internal static Selection DefaultSelection(PropertyType type)
+        {
+            return type == PropertyType.DatabaseProperty || type == PropertyType.Information ? Selection.Configured : Selection.Measured;
+        }
+
         public INetworkElementIM ParentElement
         {
             get { return Parent as INetworkElementIM; }

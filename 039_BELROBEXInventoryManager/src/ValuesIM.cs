@@ -265,7 +265,7 @@ namespace BELROBEX.InventoryManager
             set { OwningPropertyIM = value as PropertyIM<T>; }
         }
 
-        public T Get(ref MethodResult result)
+        public virtual T Get(ref MethodResult result)
         {
             if (CachedValue.ValueNotValid)
             {

@@ -13,7 +13,7 @@ namespace BELROBEX
       /// Model of one CSM controller card. The element id is 100 + csmId, and the SNMP row index is
       /// derived back from it.
       /// </summary>
-      public class CSMMeasuredModel : NetworkElementIM
+      public partial class CSMMeasuredModel : NetworkElementIM
       {
             /// <summary>
             /// Properties here are always read from row "1", whatever the CSM index.
@@ -237,7 +237,7 @@ namespace BELROBEX
                 GetProperty(typeof (SysGetLogResult).Name, ref internalResult);
                 if (internalResult.Success)
                 {
-                    int sysGetLogResult = GetPropertyValue<SysGetLogResult, int>(SelectionEnum.Active, ref result);
+                    int sysGetLogResult = GetPropertyValue<SysGetLogResult, int>(SelectionEnum.Measured, ref result);
                     if (result.Success)
                     {
                         // The returned value indexes EnumToString directly, so a value not in that
@@ -282,7 +282,7 @@ namespace BELROBEX
                     // Throws if CcUpgradeStatus is not found, because the cast result is
                     // dereferenced without a check.
                     upgradeCurrentStatus =
-                        (GetProperty(typeof (CcUpgradeStatus).Name, ref result) as PropertyIM<int>).GetValue(SelectionEnum.Active).Value;
+                        (GetProperty(typeof (CcUpgradeStatus).Name, ref result) as PropertyIM<int>).GetValue(SelectionEnum.Measured).Value;
 
                     switch (downloadPhase)
                     {
@@ -331,7 +331,7 @@ namespace BELROBEX
                 UpdateProperty<int>(typeof(PldStatusThisControllerSlot).Name);
 
                 NullableValue<int> activeSlot = GetPropertyValue<int>(typeof(PldStatusThisControllerSlot).Name,
-                    SelectionEnum.Active);
+                    SelectionEnum.Measured);
                 if (activeSlot != null && !activeSlot.ValueNotValid)
                 {
                     csmIsActive = (((Id - 100 + 1) == activeSlot.Value) ? true : false);

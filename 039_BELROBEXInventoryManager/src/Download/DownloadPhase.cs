@@ -13,5 +13,6 @@ namespace BELROBEX.InventoryManager.Download
         Commit,
         Accept,
         Reset,
+        Idle,
     }
 }

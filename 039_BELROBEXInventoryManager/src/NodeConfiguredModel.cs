@@ -1,0 +1,16 @@
+using BELROBEX.Common.Model;
+
+namespace BELROBEX.InventoryManager
+{
+    /// <summary>
+    /// A node of the configured model (as stored, not as measured), built from its data by the
+    /// network element factory.
+    /// </summary>
+    public class NodeConfiguredModel : NetworkElement
+    {
+        public NodeConfiguredModel(NetworkElementData data, INetworkElement parent)
+            : base(data)
+        {
+        }
+    }
+}
