@@ -10,8 +10,7 @@ namespace BELROBEX.Tests.InventoryManager
 {
     /// <summary>
     /// The rules an entry point's deployment range must follow before the inventory manager (039)
-    /// deploys node addresses from it (DeploymentRangeVerifier). The inventory manager itself is not
-    /// built: its element model, node model and MIB classes are not in the sources.
+    /// deploys node addresses from it (DeploymentRangeVerifier).
     /// </summary>
     public class DeploymentRangeTests
     {

@@ -1,0 +1,111 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using IPAddress = System.Net.IPAddress;
+using IPEndPoint = System.Net.IPEndPoint;
+using System.ServiceModel;
+using System.Threading;
+using BELROBEX.Common;
+using BELROBEX.Common.Model;
+using BELROBEX.Common.Util;
+using BELROBEX.ConfigurationDatabaseAccess;
+using BELROBEX.InventoryManager;
+using BELROBEX.IocContainer;
+using BELROBEX.SNMP.DART;
+using BELROBEX.SNMPNorthbound;
+using BELROBEX.Tests.NetworkConfigurator;
+using Dart.Snmp;
+using Xunit;
+
+namespace BELROBEX.Tests.InventoryManager
+{
+    /// <summary>
+    /// The inventory manager (039) hosted at the test service address of app.config, on the tests'
+    /// configuration database, reading a test node: an SNMP agent on its own loopback address
+    /// (the project's SNMP manager sends to port 161) that answers the node's DCN objects.
+    /// </summary>
+    [Collection("Database")]
+    public class InventoryReadTests : IDisposable
+    {
+        private const string NodeIp = "127.0.0.31";
+        private readonly Cookie cookie = new Cookie { IsAdmin = true, IsTrusted = true };
+        private readonly SnmpNorthboundAgent node = new SnmpNorthboundAgent();
+        private readonly BELROBEX.InventoryManager.InventoryManager manager;
+        private readonly ServiceHost host;
+        private readonly WCFInventoryManagerClient client;
+
+        public InventoryReadTests()
+        {
+            var database = new ConfigDbAccess();
+            var result = new MethodResult();
+            database.InsertBelrobexComponentType(-1, new Belrobex_Component_Type { Component_ShortName = "IM", Component_Descr = "IM", Component_Exec = "", Component_Contract = "" }, ref result);
+            // Entry points are stored as network elements of type Root (the types may be there already).
+            database.InsertNetworkElementType(-1, new Belrobex_Networkelement_Type { NetworkElement_Type_Descr = "Root" }, AddressType.RootAddress, ref result);
+            result = new MethodResult();
+            database.InsertBelrobexComponent(-1, new Belrobex_Component { Comp_Name = "IM-test", Comp_WCF_ClientEndPointName = "InventoryManagerTestClient" }, ComponentType.IM, ref result);
+            Assert.True(result.Success, result.ToString());
+
+            IoContainer.Container.Clear();
+            IoContainer.Container.LoadBindingFromAssembly(AssemblyScanner.GetBrandAssembly());
+            new ConfigurationDatabaseAccess.DefaultBindings().LoadBindings();
+            new BELROBEX.InventoryManager.DefaultBindings().LoadBindings();
+            IoContainer.Container.OverrideRegistrations = true;
+            IoContainer.Container.RegisterInstance<IWCFAlarmServer>(new Answering<IWCFAlarmServer>().Client);
+            IoContainer.Container.OverrideRegistrations = false;
+
+            // The test node: node id 7, reached at (and deployed on) its own address.
+            node.Variables.Add(new Variable(DcnFrontPortTable.Oid + ".1.2.0", new Dart.Snmp.SimpleType.Integer(7)));
+            node.Variables.Add(new Variable(DcnFrontPortTable.Oid + ".1.1.0", new Dart.Snmp.SimpleType.IpAddress(NodeIp)));
+            node.Start((a, request, state) => a.Send(a.CreateResponse(request), request.Origin),
+                new IPEndPoint(IPAddress.Parse(NodeIp), SNMPManager_Dart.NODE_SNMP_PORT), true, null);
+
+            manager = new BELROBEX.InventoryManager.InventoryManager(new InventoryManagerStartupParameters
+            {
+                LogServer = new Answering<IWCFLogServer>().Client,
+                AlarmServer = new Answering<IWCFAlarmServer>().Client,
+                UserManager = new Answering<IWCFUserManagement>().Client,
+                FtpServer = new Answering<IWCFFtpServer>().Client,
+                ElementManagers = new Dictionary<int, IWCFElementManager>(),
+            });
+            host = ServiceHostHelper.Create(manager);
+            host.Open();
+            client = new WCFInventoryManagerClient("InventoryManagerTestClient");
+            // A client opens its channel on its first ping, as the program's own clients do.
+            MethodResult pinged;
+            client.Ping(Guid.NewGuid(), out pinged);
+        }
+
+        public void Dispose()
+        {
+            var result = new MethodResult();
+            client.DeleteEntryPoint("EP1", cookie, out result);
+            host.Close();
+            manager.Dispose();
+        }
+
+        [Fact]
+        public void AnEntryPointFindsItsFirstNode()
+        {
+            MethodResult result;
+            client.CreateEntryPoint("EP1", NodeIp, "", "", "", true, "public", "", "", "", cookie, out result);
+            Assert.True(result.Success, result.ToString());
+
+            NetworkElementData entryPoint = null;
+            var watch = Stopwatch.StartNew();
+            while (watch.Elapsed < TimeSpan.FromSeconds(20))
+            {
+                entryPoint = client.GetNodesForEntryPoint("EP1", cookie, out result);
+                Assert.True(result.Success, result.ToString());
+                if (entryPoint.Children.Any())
+                {
+                    break;
+                }
+                Thread.Sleep(200);
+            }
+            var found = Assert.Single(entryPoint.Children);
+            Assert.Equal(7, found.Id);
+            Assert.Equal(BELROBEX.InventoryManager.InventoryManager.TYPE_XTRAN_NODE, found.Type);
+        }
+    }
+}
