@@ -43,8 +43,12 @@ namespace BELROBEX.Tests.InventoryManager
             // Entry points are stored as network elements of type Root (the types may be there already).
             database.InsertNetworkElementType(-1, new Belrobex_Networkelement_Type { NetworkElement_Type_Descr = "Root" }, AddressType.RootAddress, ref result);
             result = new MethodResult();
-            database.InsertBelrobexComponent(-1, new Belrobex_Component { Comp_Name = "IM-test", Comp_WCF_ClientEndPointName = "InventoryManagerTestClient" }, ComponentType.IM, ref result);
-            Assert.True(result.Success, result.ToString());
+            if (database.GetConfiguredInventoryManager(ref result) == null)
+            {
+                result = new MethodResult();
+                database.InsertBelrobexComponent(-1, new Belrobex_Component { Comp_Name = "IM-test", Comp_WCF_ClientEndPointName = "InventoryManagerTestClient" }, ComponentType.IM, ref result);
+                Assert.True(result.Success, result.ToString());
+            }
 
             IoContainer.Container.Clear();
             IoContainer.Container.LoadBindingFromAssembly(AssemblyScanner.GetBrandAssembly());
@@ -106,6 +110,18 @@ namespace BELROBEX.Tests.InventoryManager
             var found = Assert.Single(entryPoint.Children);
             Assert.Equal(7, found.Id);
             Assert.Equal(BELROBEX.InventoryManager.InventoryManager.TYPE_XTRAN_NODE, found.Type);
+        }
+
+        [Fact]
+        public void RefusesASecondEntryPointOfTheSameName()
+        {
+            MethodResult result;
+            client.CreateEntryPoint("EP1", NodeIp, "", "", "", true, "public", "", "", "", cookie, out result);
+            Assert.True(result.Success, result.ToString());
+
+            client.CreateEntryPoint("EP1", "127.0.0.32", "", "", "", true, "public", "", "", "", cookie, out result);
+            Assert.True(result.Contains(ErrorCode.ErrorDomain.InventoryManagement, (int)IMErrorCode.entryPointAlreadyExists), result.ToString());
+            Assert.Single(client.GetAllEntryPoints(cookie, out result));
         }
     }
 }
