@@ -111,6 +111,45 @@ namespace BELROBEX.Common
         }
 
         /// <summary>
+        /// The list held for the key, or a new empty list (not stored) when the key is missing.
+        /// </summary>
+        public static List<TValue> GetDictList<TKey, TValue>(this IDictionary<TKey, List<TValue>> dictionary, TKey key)
+        {
+            List<TValue> list;
+            return dictionary.TryGetValue(key, out list) ? list : new List<TValue>();
+        }
+
+        /// <summary>
+        /// Adds the value to the key's list (made when missing) unless the list already holds it.
+        /// </summary>
+        public static void AddToDictListIfNotExists<TKey, TValue>(this IDictionary<TKey, List<TValue>> dictionary, TKey key, TValue value)
+        {
+            dictionary.AddIfNotExists(key, new List<TValue>()).AddIfNotInList(value);
+        }
+
+        /// <summary>
+        /// Empties the key's list; a missing key is left missing.
+        /// </summary>
+        public static void ClearDictList<TKey, TValue>(this IDictionary<TKey, List<TValue>> dictionary, TKey key)
+        {
+            List<TValue> list;
+            if (dictionary.TryGetValue(key, out list))
+            {
+                list.Clear();
+            }
+        }
+
+        /// <summary>
+        /// Adds the amount to the key's count, which starts at 0.
+        /// </summary>
+        public static void AddToCounter<TKey>(this IDictionary<TKey, int> dictionary, TKey key, int amount)
+        {
+            int count;
+            dictionary.TryGetValue(key, out count);
+            dictionary[key] = count + amount;
+        }
+
+        /// <summary>
         /// The keys of the pairs.
         /// </summary>
         public static IEnumerable<TKey> Keys<TKey, TValue>(this IEnumerable<KeyValuePair<TKey, TValue>> pairs)

@@ -56,6 +56,14 @@ namespace BELROBEX.Common
         public const string KeyColumnName = "Key";
 
         /// <summary>
+        /// Adds a column of the name and type.
+        /// </summary>
+        public static DataColumn AddColumn(this DataTable table, string columnName, Type type)
+        {
+            return table.Columns.Add(columnName, type);
+        }
+
+        /// <summary>
         /// Key in DataColumn.ExtendedProperties of a column whose cells hold serializer XML.
         /// </summary>
         public const string SerializedColumnProperty = "SerializeInDataTable";

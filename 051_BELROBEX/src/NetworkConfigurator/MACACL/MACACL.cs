@@ -976,7 +976,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
             return false;
         }
 
-        protected override void DisableProtocol()
+        protected internal override void DisableProtocol()
         {
             foreach (var pde in DependentElements)
             {
@@ -1163,7 +1163,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
             return macEnabledElement.GenerateScenario(aclCreateHelper);
         }
 
-        protected override Scenario GetUnloadNCElementScenarios(ILoadableElementNC element, IMeasuredModel measuredModel, INetworkConfigurator nc)
+        protected internal override Scenario GetUnloadNCElementScenarios(ILoadableElementNC element, IMeasuredModel measuredModel, INetworkConfigurator nc)
         {
             var scenario = new Scenario(element.Address, true);
 
@@ -1317,7 +1317,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
             return new Scenario();
         }
 
-        protected override void EnableProtocol(ref MethodResult result)
+        protected internal override void EnableProtocol(ref MethodResult result)
         {
             base.EnableProtocol(ref result);
 

@@ -168,7 +168,7 @@ namespace BELROBEX.NetworkConfigurator.MRP
         /// <param name="measuredModel">The measured model.</param>
         /// <param name="nc">The NC.</param>
         /// <returns>The corresponding <see cref="Scenario" /> for the given element. <c>Null</c> if the element is not supported by this <see cref="Protocol" />.</returns>
-        protected override Scenario GetUnloadNCElementScenarios(ILoadableElementNC element, IMeasuredModel measuredModel, INetworkConfigurator nc)
+        protected internal override Scenario GetUnloadNCElementScenarios(ILoadableElementNC element, IMeasuredModel measuredModel, INetworkConfigurator nc)
         {
             var nde = element as IMRPLoadableElementNC;
             var unloadHelper = new MRPUnloadHelper(nc, this, Owner, measuredModel);
@@ -182,7 +182,7 @@ namespace BELROBEX.NetworkConfigurator.MRP
         /// Before enabling, refuses the instance if any of its nodes already carries the maximum
         /// number of other enabled MRP instances.
         /// </summary>
-        protected override void EnableProtocol(ref MethodResult result)
+        protected internal override void EnableProtocol(ref MethodResult result)
         {
             // The per-node limit only applies to the planned model; a measured model is enabled as
             // read from the devices.

@@ -142,7 +142,7 @@ namespace BELROBEX.NetworkConfigurator.MRP
         }
 
 
-        protected override Scenario GetUnloadNCElementScenarios(ILoadableElementNC element,
+        protected internal override Scenario GetUnloadNCElementScenarios(ILoadableElementNC element,
             IMeasuredModel measuredModel, INetworkConfigurator nc)
         {
             var loadableElement = (element as IRGERPLoadableElementNC);
@@ -158,7 +158,7 @@ namespace BELROBEX.NetworkConfigurator.MRP
             return loadableElement.GetUnloadNCElementScenarios(unloadHelper);
         }
 
-        protected override void EnableProtocol(ref MethodResult result)
+        protected internal override void EnableProtocol(ref MethodResult result)
         {
             // The per-node limit is checked only outside the measured model. In the measured model
             // the protocol is enabled without it.

@@ -476,7 +476,7 @@ namespace BELROBEX.NetworkConfigurator.MRP
             }
         }
 
-        protected override void EnableProtocol(ref MethodResult result)
+        protected internal override void EnableProtocol(ref MethodResult result)
         {
             base.EnableProtocol(ref result);
 
@@ -487,7 +487,7 @@ namespace BELROBEX.NetworkConfigurator.MRP
             }
         }
 
-        protected override void DisableProtocol()
+        protected internal override void DisableProtocol()
         {
             base.DisableProtocol();
             if (!MeasuredModel)

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using DevExpress.Mvvm.Native;
 using BELROBEX;
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator;
@@ -464,7 +463,7 @@ namespace BELROBEX.NetworkConfigurator.MSTP
             DeleteProtocolDependentElement(element);
         }
         
-        protected override void EnableProtocol(ref MethodResult result)
+        protected internal override void EnableProtocol(ref MethodResult result)
         {
             base.EnableProtocol(ref result);
 
@@ -476,7 +475,7 @@ namespace BELROBEX.NetworkConfigurator.MSTP
             }
         }
 
-        protected override void DisableProtocol()
+        protected internal override void DisableProtocol()
         {
             // A non-CIST instance hands its VLAN services back to the region's CIST before it is
             // disabled, so the VLANs stay protected. This assumes a CIST exists in the region;
@@ -901,7 +900,7 @@ namespace BELROBEX.NetworkConfigurator.MSTP
             return new Scenario(element.Address, true);
         }
 
-        protected override Scenario GetUnloadNCElementScenarios(ILoadableElementNC element, IMeasuredModel measuredModel, INetworkConfigurator nc)
+        protected internal override Scenario GetUnloadNCElementScenarios(ILoadableElementNC element, IMeasuredModel measuredModel, INetworkConfigurator nc)
         {
             var scenario = new Scenario(element.Address, true);
 

@@ -5,8 +5,6 @@ using BELROBEX.NetworkConfigurator.Service;
 namespace BELROBEX.NetworkConfigurator.Wizard
 {
     using Common;
-    using Common.Util.Extensions;
-    using GuiModel;
     using Interface;
     using Layer2;
     using MSTP;

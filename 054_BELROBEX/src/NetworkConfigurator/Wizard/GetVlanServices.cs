@@ -6,7 +6,6 @@ using BELROBEX.NetworkConfigurator.Service;
 namespace BELROBEX.NetworkConfigurator.Wizard
 {
     using Common;
-    using Common.Util.Extensions;
     using Interface;
 
     /// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using BELROBEX.Common.Util;
-using BELROBEX.NetworkConfigurator.GuiModel;
 using BELROBEX.NetworkConfigurator.MSTP;
 using BELROBEX.NetworkConfigurator.Service;
 

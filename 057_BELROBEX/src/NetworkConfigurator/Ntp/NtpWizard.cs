@@ -44,7 +44,7 @@ namespace BELROBEX.NetworkConfigurator.Ntp
             : base(owner)
         {
             // Registers this wizard for domain events for as long as it stays registered.
-            DomainEvents.Register(this);
+            BELROBEX.Common.DomainEvents.Register(this);
         }
 
         /// <summary>

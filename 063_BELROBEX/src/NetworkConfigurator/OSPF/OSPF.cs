@@ -1052,7 +1052,7 @@ namespace BELROBEX.NetworkConfigurator.OSPF
         /// Unloading is built by the element itself from a helper prepared against the
         /// configurator. Non-OSPF elements get an empty scenario.
         /// </summary>
-        protected override Scenario GetUnloadNCElementScenarios(ILoadableElementNC element, IMeasuredModel measuredModel,
+        protected internal override Scenario GetUnloadNCElementScenarios(ILoadableElementNC element, IMeasuredModel measuredModel,
             INetworkConfigurator nc)
         {
             var ospfEnabledElement = element as IOspfEnabledElement;
@@ -1231,7 +1231,7 @@ namespace BELROBEX.NetworkConfigurator.OSPF
         /// Disables the protocol on every element of every entry, then detaches each entry, and
         /// only then releases the OSPF license.
         /// </summary>
-        protected override void DisableProtocol()
+        protected internal override void DisableProtocol()
         {
             foreach (var o in DependentElements)
             {

@@ -765,7 +765,7 @@ namespace BELROBEX.NetworkConfigurator.PIM
             return new Scenario(element.Address, true);
         }
 
-        protected override Scenario GetUnloadNCElementScenarios(ILoadableElementNC element, IMeasuredModel measuredModel, INetworkConfigurator nc)
+        protected internal override Scenario GetUnloadNCElementScenarios(ILoadableElementNC element, IMeasuredModel measuredModel, INetworkConfigurator nc)
         {
             var result = new Scenario(element.Address, true);
 
@@ -1099,7 +1099,7 @@ namespace BELROBEX.NetworkConfigurator.PIM
             return returnString.Substring(0, returnString.Length - 1);
         }
 
-        protected override void DisableProtocol()
+        protected internal override void DisableProtocol()
         {
             // Any dependent element where our protocol has added elements
             // must be removed
@@ -1115,7 +1115,7 @@ namespace BELROBEX.NetworkConfigurator.PIM
             DomainEvents.Unregister(this);
         }
 
-        protected override void EnableProtocol(ref MethodResult result)
+        protected internal override void EnableProtocol(ref MethodResult result)
         {
             base.EnableProtocol(ref result);
             // Registration is what routes the IGMP snooping and VRF events to this instance.

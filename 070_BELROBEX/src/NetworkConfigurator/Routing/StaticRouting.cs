@@ -326,7 +326,7 @@ namespace BELROBEX.NetworkConfigurator.Routing
 		/// <summary>
 		/// Unloading sends every current rule for deletion and adds none.
 		/// </summary>
-		protected override Scenario GetUnloadNCElementScenarios(ILoadableElementNC element, IMeasuredModel measuredModel, INetworkConfigurator nc)
+		protected internal override Scenario GetUnloadNCElementScenarios(ILoadableElementNC element, IMeasuredModel measuredModel, INetworkConfigurator nc)
 		{
 			Scenario scenario = new Scenario(element.Address, true);
 			var StaticRoutingElement = element as IStaticRoutingElement;

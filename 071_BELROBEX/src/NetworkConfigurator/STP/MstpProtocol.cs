@@ -165,7 +165,7 @@ namespace BELROBEX.NetworkConfigurator.STP
         {
             AddProperty(new GenericNCProperty<int>(this, new InstanceIdProperty()));
         }
-        protected override void EnableProtocol(ref MethodResult result)
+        protected internal override void EnableProtocol(ref MethodResult result)
         {
             // Registered here and unregistered in DisableProtocol, so this instance answers
             // loop-awareness events only while it is enabled.
@@ -1158,7 +1158,7 @@ namespace BELROBEX.NetworkConfigurator.STP
         }
 
 
-        protected override void DisableProtocol()
+        protected internal override void DisableProtocol()
         {
             // Unregisters from domain events before the VLANs are removed, so loop-awareness
             // events stop reaching this instance first.

@@ -8,7 +8,6 @@ using BELROBEX.StaticMacTable.NetworkConfigurator.Wizard.WizardStepHandlers;
 
 namespace BELROBEX.NetworkConfigurator.Wizard
 {
-    using BELROBEX.WizardAcl;
 
     /// <summary>
     /// Maps each static MAC table wizard step to its handler and decides whether the step's changes

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
-using BELROBEX.Gui.WizardProperty.NetworkConfigurator.SyncE;
 using BELROBEX.NetworkConfigurator.Interface;
 
 namespace BELROBEX.NetworkConfigurator.SyncE

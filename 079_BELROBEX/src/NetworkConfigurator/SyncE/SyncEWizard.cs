@@ -17,7 +17,7 @@ namespace BELROBEX.NetworkConfigurator.SyncE
             : base(owner)
         {
             // Registers this instance so it receives domain events.
-            DomainEvents.Register(this);
+            BELROBEX.Common.DomainEvents.Register(this);
         }
 
         public static string WizardType
@@ -32,7 +32,7 @@ namespace BELROBEX.NetworkConfigurator.SyncE
 
             // Any step other than First or Finish finds no handler and returns null, and the
             // caller must handle that.
-            if (wizardDataHandler.WizardStep == SyncEWizardDataHandler.SyncEWizardStep.First)
+            if (wizardDataHandler.WizardStep == SyncEWizardDataHandler.SyncEWizardStep.RetrieveProperties)
             {
                 // No Database command from GUI needed, time to retrieve Sync Ethernet properties.
                 handler = new RetrieveSyncESettingsStepHandler(Owner);

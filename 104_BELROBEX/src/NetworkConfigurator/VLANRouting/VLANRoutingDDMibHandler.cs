@@ -7,7 +7,6 @@ using BELROBEX.NetworkConfigurator.DDMib;
 using BELROBEX.NetworkConfigurator.Protocol;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator.Wizard;
-using BELROBEX.NetworkConfigurator.GuiLocalization;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
 

@@ -5,7 +5,6 @@ using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.Protocol;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
 using BELROBEX.NetworkConfigurator.Service;
-using BELROBEX.NetworkConfigurator.Telnet;
 using BELROBEX.NetworkConfigurator.Wizard;
 using System;
 using System.Collections.Generic;
@@ -128,7 +127,7 @@ namespace BELROBEX.NetworkConfigurator.VLANRouting
                         IPAddress mask = null;
 
                         //first check, whether virtual LAN exists at node
-                        GetProtocolDependentElement(new Address[] { virtualLan.Address, keyValuePair.Key.Address }, ref result);
+                        GetProtocolDependentElement(new Address[] { virtualLan.Address, keyValuePair.Key.Address }, ref result, false);
                         if (result.Success)
                         {
                             mask = VLANRoutingDataHandler.ParseIpAddress(keyValuePair.Value, ref result);
@@ -590,7 +589,7 @@ namespace BELROBEX.NetworkConfigurator.VLANRouting
             throw new NotImplementedException();
         }
 
-        protected override Scenario GetUnloadNCElementScenarios(ILoadableElementNC element, IMeasuredModel measuredModel, INetworkConfigurator nc)
+        protected internal override Scenario GetUnloadNCElementScenarios(ILoadableElementNC element, IMeasuredModel measuredModel, INetworkConfigurator nc)
         {
             throw new NotImplementedException();
         }

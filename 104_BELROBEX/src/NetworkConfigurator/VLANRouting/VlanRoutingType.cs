@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Protocol;
+using BELROBEX.NetworkConfigurator.Wizard;
 
 namespace BELROBEX.NetworkConfigurator.VLANRouting
 {
@@ -18,6 +19,18 @@ namespace BELROBEX.NetworkConfigurator.VLANRouting
         public override List<INCProtocol> GetDefaultProtocol(IElementNc newElement)
         {
             return new List<INCProtocol>();
+        }
+
+        /// <summary>
+        /// The protocol's configuration as the wizard's retrieve step reads it.
+        /// </summary>
+        public override WCFWizardData GetProtocolData(NCProtocol protocol, Cookie cookie, ref MethodResult result)
+        {
+            var wizardDataHandler = new VLANRoutingDataHandler(VLANRoutingWizard.WizardType);
+            wizardDataHandler.WizardStep = VLANRoutingDataHandler.VLANRoutingWizardStep.retrieveCurrentConfiguration;
+            wizardDataHandler.CreatedProtocol = protocol.Address;
+            new RetrieveConfigurationStepHandler(NetworkConfigurator as INetworkConfigurator).HandleThisStep(wizardDataHandler, cookie, ref result);
+            return wizardDataHandler.WizardData;
         }
 
         /// <summary>

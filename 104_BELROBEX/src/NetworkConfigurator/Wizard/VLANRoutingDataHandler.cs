@@ -1,7 +1,6 @@
 namespace BELROBEX.NetworkConfigurator.Wizard
 {
     using BELROBEX.Common;
-    using BELROBEX.LowlevelCommands;
     using BELROBEX.NetworkConfigurator.Protocol;
     using BELROBEX.NetworkConfigurator.VLANRouting;
     using System;

@@ -258,7 +258,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceAppDefaultConfig
         /// <summary>
         /// Returns the scenarios for the unloading of the element
         /// </summary>
-        protected override Scenario GetUnloadNCElementScenarios(ILoadableElementNC node, IMeasuredModel measuredModel, INetworkConfigurator nc)
+        protected internal override Scenario GetUnloadNCElementScenarios(ILoadableElementNC node, IMeasuredModel measuredModel, INetworkConfigurator nc)
         {
             return new Scenario();
         }

@@ -426,7 +426,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceProtocolApp
 			return result;
 		}
 
-		protected override Scenario GetUnloadNCElementScenarios(Interface.ILoadableElementNC element, IMeasuredModel measuredModel, Interface.INetworkConfigurator nc)
+		protected internal override Scenario GetUnloadNCElementScenarios(Interface.ILoadableElementNC element, IMeasuredModel measuredModel, Interface.INetworkConfigurator nc)
 		{
 			var result = new Scenario(element.Address, true);
             if (element is INode)
@@ -721,13 +721,13 @@ namespace BELROBEX.NetworkConfigurator.VoiceProtocolApp
 			return false;
 		}
 
-        protected override void EnableProtocol(ref Common.MethodResult result)
+        protected internal override void EnableProtocol(ref Common.MethodResult result)
         {
             base.EnableProtocol(ref result);
             var measuredModel = MeasuredModel;
         }
 
-        protected override void DisableProtocol()
+        protected internal override void DisableProtocol()
         {
             base.DisableProtocol();
             var measuredModel = MeasuredModel;

@@ -547,7 +547,7 @@ namespace BELROBEX.NetworkConfigurator.VRRP
         /// The measured element is found in the given configurator by this element's address.
         /// IsLastVrrpInstance is true only when no VRRP is enabled there.
         /// </summary>
-        protected override Scenario GetUnloadNCElementScenarios(ILoadableElementNC element, IMeasuredModel measuredModel, INetworkConfigurator nc)
+        protected internal override Scenario GetUnloadNCElementScenarios(ILoadableElementNC element, IMeasuredModel measuredModel, INetworkConfigurator nc)
         {
             var scenario = new Scenario(element.Address);
             var loadableElement = element as IVRRPEnabledElement;
@@ -801,7 +801,7 @@ namespace BELROBEX.NetworkConfigurator.VRRP
         /// Unregisters from events before taking the protocol off every element, so no handler runs
         /// while the protocol is half removed.
         /// </summary>
-        protected override void DisableProtocol()
+        protected internal override void DisableProtocol()
         {
             DomainEvents.Unregister(this);
             foreach (var pde in DependentElements)

@@ -8,7 +8,6 @@ using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator.Wizard;
 using BELROBEX.XtranMacTable.NetworkConfigurator.Service;
 using BELROBEX.XtranMacTable.NetworkConfigurator.Wizard;
-using BELROBEX.GuiResources;
 using BELROBEX.GuiRD;
 using BELROBEX.Common;
 

@@ -106,7 +106,7 @@ namespace BELROBEX.StaticMacTable.NetworkConfigurator.Service
                 // Requires both the static-MAC-enabled service interface and a known topology on
                 // every Xtran connection. A service with no Xtran connections passes the second
                 // test, since All is true on an empty sequence.
-                return ((Service as IStaticMacTableEnabledService != null) && Service.ConnectionList.OfType<IXtranConnection>().All(c => !c.TopologyType.Equals(XtranConnectionTopologyType.Unknown)));
+                return ((Service as IStaticMacTableEnabledService != null) && Service.ConnectionList.OfType<IXtranConnection>().All(c => !c.TopologyType.Equals(NCDefinitions.TopologyTypes.None)));
             }
         }
 

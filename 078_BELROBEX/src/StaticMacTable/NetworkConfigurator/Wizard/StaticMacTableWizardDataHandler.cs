@@ -4,7 +4,6 @@ using BELROBEX.Common;
 
 namespace BELROBEX.StaticMacTable.NetworkConfigurator.Wizard
 {
-    using BELROBEX.WizardAcl;
 
     /// <summary>
     /// A typed view over StaticMacTableWizardData. Each property reads and writes the wrapped data

@@ -79,7 +79,7 @@ namespace BELROBEX.XtranMacTable.NetworkConfigurator.Service
             {
                 // Only Xtran connections with a topology other than None count. An empty
                 // connection list gives false.
-                return Service.ConnectionList.Any(c => c is IXtranConnection && (c as IXtranConnection).TopologyType != TopologyType.None);
+                return Service.ConnectionList.Any(c => c is IXtranConnection && (c as IXtranConnection).TopologyType != NCDefinitions.TopologyTypes.None);
             }
         }
 
@@ -397,7 +397,7 @@ namespace BELROBEX.XtranMacTable.NetworkConfigurator.Service
         {
             // Both steps are compared as integers. Only the CreateService step disables sticky MAC
             // on every node and clears all trusted ports.
-            if ((int)wizardDataHandler.WizardData.WizardStep == (int)ServiceWizardStepId.CreateService)
+            if ((int)wizardDataHandler.WizardData.WizardStep == (int)ServiceWizardDataHandler.ServiceWizardStep.createService)
             {
                 SetStickyMacEnabledForEntireService(false, ref result);
             }

@@ -44,7 +44,7 @@ namespace BELROBEX.XtranMacTable.NetworkConfigurator.Service
         {
             base.InitializePropertyValues(wizardStage, ref result);
             // Runs only from the EditService stage on, and only if the base call succeeded.
-            if (result.Success && wizardStage >= ServiceWizardStage.EditService)
+            if (result.Success && wizardStage >= ServiceWizardStage.Reserve)
             {
                 foreach (var node in Service.AllInvolvedNodes)
                 {
@@ -104,7 +104,7 @@ namespace BELROBEX.XtranMacTable.NetworkConfigurator.Service
         /// </summary>
         public bool IsSupportedService
         {
-            get { return Service.ConnectionList.Any(c => c is IXtranConnection && (c as IXtranConnection).TopologyType != TopologyType.None); }
+            get { return Service.ConnectionList.Any(c => c is IXtranConnection && (c as IXtranConnection).TopologyType != NCDefinitions.TopologyTypes.None); }
         }
 
         /// <summary>

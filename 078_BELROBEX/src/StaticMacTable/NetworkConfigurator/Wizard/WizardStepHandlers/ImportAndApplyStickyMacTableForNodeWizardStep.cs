@@ -11,7 +11,7 @@ namespace BELROBEX.StaticMacTable.NetworkConfigurator.Wizard.WizardStepHandlers
     /// <summary>
     /// <para>Wizard steps to import sticky mac table of the selected node</para>
     /// </summary>
-    public class ImportAndApplyStickyMacTableForNodeWizardStep : AbstractXtranStaticMacWizardStep
+    public class ImportAndApplyStickyMacTableForNodeWizardStep : AbstractGartavikStaticMacWizardStep
     {
         public ImportAndApplyStickyMacTableForNodeWizardStep(INetworkConfigurator nc)
             : base(nc)

@@ -1,6 +1,7 @@
 using System.Linq;
 
 using BELROBEX.Common;
+using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.StaticMacTable.NetworkConfigurator.Service;

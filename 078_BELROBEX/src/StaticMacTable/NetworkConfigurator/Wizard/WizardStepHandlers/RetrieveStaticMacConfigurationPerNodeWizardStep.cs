@@ -9,7 +9,7 @@ namespace BELROBEX.StaticMacTable.NetworkConfigurator.Wizard.WizardStepHandlers
     /// <summary>
     /// <para>Wizard step to count the static mac table entries per node</para>
     /// </summary>
-    public class RetrieveStaticMacConfigurationPerNodeWizardStep : AbstractXtranStaticMacWizardStep
+    public class RetrieveStaticMacConfigurationPerNodeWizardStep : AbstractGartavikStaticMacWizardStep
     {
         public RetrieveStaticMacConfigurationPerNodeWizardStep(INetworkConfigurator nc)
             : base(nc)

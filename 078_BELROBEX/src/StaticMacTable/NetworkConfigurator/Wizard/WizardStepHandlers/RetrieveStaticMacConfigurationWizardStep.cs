@@ -9,7 +9,7 @@ namespace BELROBEX.StaticMacTable.NetworkConfigurator.Wizard.WizardStepHandlers
     /// <summary>
     /// <para>Wizard step to retrieve static mac table configuration</para>
     /// </summary>
-    public class RetrieveStaticMacConfigurationWizardStep : AbstractXtranStaticMacWizardStep
+    public class RetrieveStaticMacConfigurationWizardStep : AbstractGartavikStaticMacWizardStep
     {
         public RetrieveStaticMacConfigurationWizardStep(INetworkConfigurator nc)
             : base(nc)
