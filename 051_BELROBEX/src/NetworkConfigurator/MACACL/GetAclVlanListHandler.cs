@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using BELROBEX.Common;
+using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator.Wizard;
 

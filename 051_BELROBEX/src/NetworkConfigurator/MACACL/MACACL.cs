@@ -71,7 +71,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
         /// </summary>
         public MACACL(INetworkElementContainer nc, int databaseId) : base(nc, databaseId)
         {
-            ConfiguringState = ConfiguringState.Ok;
+            ConfiguringState = Protocol.ConfiguringState.Done;
         }
 
         /// <summary>
@@ -79,7 +79,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
         /// </summary>
         public MACACL(INetworkElementContainer nc, string name, Guid guid) : base(nc, name, ProtocolTypeName, guid)
         {
-            ConfiguringState = ConfiguringState.Ok;
+            ConfiguringState = Protocol.ConfiguringState.Done;
         }
 
         internal void Initialize(ref MethodResult result)
@@ -187,7 +187,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
 
             if (result.Success)
             {
-                ConfiguringState = ConfiguringState.Ok;
+                ConfiguringState = Protocol.ConfiguringState.Done;
             }
         }
 
@@ -223,7 +223,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
             {
                 if (p.Value.MACACLEnabled)
                 {
-                    var incPort = GetDependentNetworkElement<INCPort>(p.Value.Address);
+                    var incPort = GetDependentNetworkElement<INCPort>(p.Value.Address, false);
                     if (incPort.LoadOwner == element)
                         port.Add(incPort);
                 }
@@ -291,7 +291,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
             {
                 foreach (var port in value)
                 {
-                    var incPort = GetDependentNetworkElement<INCPort>(port.Value.Address);
+                    var incPort = GetDependentNetworkElement<INCPort>(port.Value.Address, false);
                     var methodResult = MethodResult.OK;
                     SetPropertyValue(incPort, typeof(ACLEnabledProperty).Name, port.Value.MACACLEnabled, ref methodResult);
                 }
@@ -374,7 +374,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
             //get entries that are actually used -> equal mac address and enabled port
             var allRulesForEnabledPorts =
                 allRules.Where(r => enabledPorts.Contains(r.Port)).Select(r => r.MacAddress).Distinct().ToList().Count;
-            var maxNumberMacAddresses = element.GetMaxNumberOfMACAddresses(serviceAddress);
+            var maxNumberMacAddresses = element.GetMaxNumberOfMACAddresses(serviceAddress, enabledPorts.Count);
             if (allRulesForEnabledPorts > maxNumberMacAddresses)
             {
                 var elementAddress = element.Address;
@@ -879,7 +879,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
 
                     // While the protocol is still Uninitialized, the service's ports are picked up
                     // later by Initialize in AddElementAndInitialize instead of here.
-                    if (ConfiguringState != ConfiguringState.Uninitialized)
+                    if (ConfiguringState != Protocol.ConfiguringState.Unknown)
                     {
                         InitializeService(virtualLan, ref result);
                     }
@@ -1384,7 +1384,7 @@ namespace BELROBEX.NetworkConfigurator.MACACL
         {
             // LAG ports that are added and have MAC ACL enabled are reported as errors against
             // this protocol.
-            var enabledPorts = ExtensionMethods.ToAddressList(domainEvent.AddedPorts).Intersect(EnabledPorts).ToList();
+            var enabledPorts = ElementNcExtensionMethods.ToAddressList(domainEvent.AddedPorts).Intersect(EnabledPorts).ToList();
 
             if (enabledPorts.Any())
             {

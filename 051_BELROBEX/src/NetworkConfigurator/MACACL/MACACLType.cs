@@ -1,9 +1,5 @@
-using ErrorCodes;
-using BELROBEX.IConfigurationDatabaseAccess.MIBDefinitions;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Protocol;
-using BELROBEX.NetworkConfigurator.ToolHandling;
-using BELROBEX.NetworkConfigurator.WizardFramework;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -5,7 +5,6 @@ using BELROBEX.NetworkConfigurator.Service;
 using System.Collections.Generic;
 using System;
 
-using BELROBEXNetworkElementContainer = BELROBEX.NetworkConfigurator.Container.NetworkElementContainer;
 
 namespace BELROBEX.NetworkConfigurator.Wizard
 {

@@ -7,23 +7,11 @@ using BELROBEX.NetworkConfigurator.Protocol;
 namespace BELROBEX.NetworkConfigurator.Wizard
 {
     using Common;
-    using Container;
-    using DataHandler;
-    using Event;
-    using Function;
-    using Hardware;
     using Interface;
     using Layer2;
-    using Layer3;
     using MACACL;
-    using Management;
-    using NetworkDatabaseCore;
-    using NetworkDatabaseCore.Managers;
     using Protocol;
-    using Protocols;
     using Service;
-    using Tree;
-    using Utility;
     using Wizard;
 
     /// <summary>

@@ -24,6 +24,10 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 		/// <value>The active session identifier</value>
 		SessionObjectIdentifier ActiveSession { get; set;  }
 
+		List<Address> AvailableNodes { get; set; }
+
+		Address CreatedProtocol { get; set; }
+
 		/// <summary>
 		///     Gets or sets the selected node address. 
 		/// </summary>
@@ -563,7 +567,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 			}
 			else
 			{
-				result.AddErrorCode(NCMethodResult.NCNullDataMirroringWizardErrorCode);
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.PortMirroringMirrorSessionNotValid));
 			}
 
 		}
@@ -617,7 +621,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 				obj.EgressPorts.Clear();
 			}
 			else
-				result.AddErrorCode(NCMethodResult.NCNullDataMirroringWizardErrorCode);
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.PortMirroringMirrorSessionNotValid));
 		}
 
 		/// <summary>
@@ -640,12 +644,12 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 				}
 				else
 				{
-					result.AddErrorCode(NCMethodResult.NCPortIsNotValidSourcePortErrorCode);
+					result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalMirroringSourcePort));
 					return;
 				}
 			}
 			else
-				result.AddErrorCode(NCMethodResult.NCNullDataMirroringWizardErrorCode);
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.PortMirroringMirrorSessionNotValid));
 		}
 
 		/// <summary>
@@ -664,7 +668,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 				obj.EgressPorts.Remove(portAddress);
 			}
 			else
-				result.AddErrorCode(NCMethodResult.NCNullDataMirroringWizardErrorCode);
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.PortMirroringMirrorSessionNotValid));
 		}
 
 		/// <summary>
@@ -690,7 +694,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 			if (this.TryGetSession(mirrorSessionIdentifier, out obj))
 				obj.IngressPorts.Clear();
 			else
-				result.AddErrorCode(NCMethodResult.NCNullDataMirroringWizardErrorCode);
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.PortMirroringMirrorSessionNotValid));
 		}
 
 		/// <summary>
@@ -712,11 +716,11 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 				}
 				else
 				{
-					result.AddErrorCode(NCMethodResult.NCPortIsNotValidSourcePortErrorCode);
+					result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalMirroringSourcePort));
 				}
 			}
 			else
-				result.AddErrorCode(NCMethodResult.NCNullDataMirroringWizardErrorCode);
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.PortMirroringMirrorSessionNotValid));
 		}
 
 		/// <summary>
@@ -730,7 +734,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 			if (this.TryGetSession(mirrorSessionIdentifier, out obj))
 				obj.IngressPorts.Remove(portAddress);
 			else
-				result.AddErrorCode(NCMethodResult.NCNullDataMirroringWizardErrorCode);
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.PortMirroringMirrorSessionNotValid));
 		}
 
 		/// <summary>
@@ -758,7 +762,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 			if (this.TryGetSession(mirrorSessionIdentifier, out obj))
 				obj.IngressPorts = ingressAddresses;
 			else
-				result.AddErrorCode(NCMethodResult.NCNullDataMirroringWizardErrorCode);
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.PortMirroringMirrorSessionNotValid));
 
 		}
 
@@ -781,7 +785,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 					this.RemoveIngressPort(portAddress, mirrorSessionIdentifier, ref result);
 			}
 			else
-				result.AddErrorCode(NCMethodResult.NCNullDataMirroringWizardErrorCode);
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.PortMirroringMirrorSessionNotValid));
 		}
 
 		/// <summary>
@@ -805,7 +809,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 			if (this.TryGetSession(mirrorSessionIdentifier, out obj))
 				obj.EgressPorts.Clear();
 			else
-				result.AddErrorCode(NCMethodResult.NCNullDataMirroringWizardErrorCode);
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.PortMirroringMirrorSessionNotValid));
 
 		}
 
@@ -827,11 +831,11 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 				}
 				else
 				{
-					result.AddErrorCode(NCMethodResult.NCPortIsNotValidSourcePortErrorCode);
+					result.AddErrorCode(new NCMethodResult(NCErrorCode.illegalMirroringSourcePort));
 				}
 			}
 			else
-				result.AddErrorCode(NCMethodResult.NCNullDataMirroringWizardErrorCode);
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.PortMirroringMirrorSessionNotValid));
 		}
 
 		/// <summary>
@@ -845,7 +849,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 			if (this.TryGetSession(mirrorSessionIdentifier, out obj))
 				obj.EgressPorts.Remove(portAddress);
 			else
-				result.AddErrorCode(NCMethodResult.NCNullDataMirroringWizardErrorCode);
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.PortMirroringMirrorSessionNotValid));
 		}
 
 		/// <summary>
@@ -873,7 +877,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 			if (this.TryGetSession(mirrorSessionIdentifier, out obj))
 				obj.EgressPorts = egressAddresses;
 			else
-				result.AddErrorCode(NCMethodResult.NCNullDataMirroringWizardErrorCode);
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.PortMirroringMirrorSessionNotValid));
 		}
 
 		/// <summary>
@@ -894,7 +898,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 			}
 			else
 			{
-				result.AddErrorCode(NCMethodResult.NCNullDataMirroringWizardErrorCode);
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.PortMirroringMirrorSessionNotValid));
 			}
 		}
 

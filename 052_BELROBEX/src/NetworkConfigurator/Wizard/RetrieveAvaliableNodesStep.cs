@@ -30,7 +30,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             foreach (var node in AllNodesInModel)
             {
                 if (node != null && node is IMirroringElement
-                    && node.ConnectionState == ConnectionState.Values.Up)
+                    && node.ConnectionState == ConnectionState.Values.Reachable)
                 {
                     nodes.Add(((IAddressable)node).Address);
                 }

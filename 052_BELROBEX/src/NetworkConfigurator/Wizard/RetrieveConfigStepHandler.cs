@@ -82,7 +82,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 			}
 			else
 			{
-				result.AddErrorCode(NCMethodResult.NCNullNodeErrorCode);
+				result.AddErrorCode(new NCMethodResult(NCErrorCode.nodeNotFound));
 			}
 		}
 	}

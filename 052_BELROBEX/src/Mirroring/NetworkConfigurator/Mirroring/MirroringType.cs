@@ -26,6 +26,33 @@ namespace BELROBEX.Mirroring.NetworkConfigurator.Mirroring
 		}
 
 		/// <summary>
+		/// Mirroring is configured on the elements themselves: no element gets a mirroring
+		/// protocol by default.
+		/// </summary>
+		public override List<INCProtocol> GetDefaultProtocol(IElementNc newElement)
+		{
+			return new List<INCProtocol>();
+		}
+
+		/// <summary>
+		/// Mirroring has no protocol element, so there is no protocol data.
+		/// </summary>
+		public override WCFWizardData GetProtocolData(NCProtocol protocol, Cookie cookie, ref MethodResult result)
+		{
+			return null;
+		}
+
+		public override Scenario LoadElement(ILoadableElementNC node)
+		{
+			return new Scenario(node.Address, true);
+		}
+
+		public override List<string> GetSpecificDDMibPropertyNames()
+		{
+			return new List<string>();
+		}
+
+		/// <summary>
 		/// Adds NCPortInUseMirroringErrorCode to the event result once for each aggregated port
 		/// that is a destination, ingress or egress port of any session on the card's node. Always
 		/// returns true.
@@ -59,7 +86,7 @@ namespace BELROBEX.Mirroring.NetworkConfigurator.Mirroring
 			foreach (var port in domainEvent.AggregatedPorts)
 			{
 				if (allConnectedPorts.Contains(port.Address))
-					domainEvent.Result.AddErrorCode(NCMethodResult.NCPortInUseMirroringErrorCode);
+					domainEvent.Result.AddErrorCode(new NCMethodResult(NCErrorCode.lagCreationFailedCannotUseMirroringDestinationOrSourcePort));
 			}
 
 			return true;

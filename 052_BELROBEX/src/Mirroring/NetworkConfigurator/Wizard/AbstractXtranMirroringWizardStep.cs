@@ -59,7 +59,7 @@ namespace BELROBEX.Mirroring.NetworkConfigurator.Wizard
 			var node = SelectedElement?.GetNode();
 			if (node != null)
 			{
-				if (!node.ConnectionState.Equals(ConnectionState.Values.Connected))
+				if (!node.ConnectionState.Equals(ConnectionState.Values.Reachable))
 				{
 					result.AddErrorCode(new NCMethodResult(NCErrorCode.nodeIsNotReachable));
 				}
