@@ -1,0 +1,38 @@
+using BELROBEX.Common;
+using BELROBEX.NetworkConfigurator.Wizard;
+using Xunit;
+using static BELROBEX.Tests.NetworkConfigurator.NetworkConfiguratorFixture;
+
+namespace BELROBEX.Tests.NetworkConfigurator
+{
+    /// <summary>
+    /// The MAC ACL wizard (051) through the network configurator's service.
+    /// </summary>
+    [Collection("Database")]
+    public class MacAclWizardTests : IClassFixture<NetworkConfiguratorFixture>
+    {
+        private readonly NetworkConfiguratorFixture nc;
+
+        public MacAclWizardTests(NetworkConfiguratorFixture nc)
+        {
+            this.nc = nc;
+        }
+
+        /// <summary>
+        /// A MAC ACL is made on a virtual LAN that supports it: a switch is none.
+        /// </summary>
+        [Fact]
+        public void RefusesAnAclOnAnElementThatIsNoMacAclVirtualLan()
+        {
+            var data = new MACACLDataHandler(new MacAclWizardData());
+            data.WizardStep = MACACLWizardStep.CreateAcl;
+            data.Name = "ACL";
+            data.SelectedVLAN = Node(1);
+
+            MethodResult result;
+            nc.Client.TakeWizardStep(data.WizardData, nc.Cookie, out result);
+            Assert.False(result.Success);
+            Assert.Contains(result.Errors, e => e.ToString().Contains("virtualLanNotFound"));
+        }
+    }
+}
