@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using BELROBEX.Common;
-using BELROBEX.DDServices;
 
 namespace BELROBEX.NetworkConfigurator.Layer2
 {

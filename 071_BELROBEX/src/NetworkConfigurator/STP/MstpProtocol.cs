@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using BELROBEX.Common;
-using BELROBEX.NCDefinitions;
+using static BELROBEX.NCDefinitions;
 using BELROBEX.NetworkConfigurator;
 using System.Collections;
 using BELROBEX.NetworkConfigurator.Service;
@@ -139,7 +139,7 @@ namespace BELROBEX.NetworkConfigurator.STP
             if (result.Success)
             {
                 // Only a construction in which every step succeeded is marked Finished.
-                ConfiguringState = ConfiguringState.Finished;
+                ConfiguringState = Protocol.ConfiguringState.Done;
             }
         }
 
@@ -148,13 +148,13 @@ namespace BELROBEX.NetworkConfigurator.STP
             // These constructors add no VLANs and pick no instance number; they are marked
             // Finished at once.
             InitProperties();
-           ConfiguringState = ConfiguringState.Finished;
+           ConfiguringState = Protocol.ConfiguringState.Done;
         }
 
         public MstpProtocol(INetworkElementContainer nc, string name, Guid guid) : base(nc, name, ProtocolTypeName, guid)
         {
             InitProperties();
-            ConfiguringState = ConfiguringState.Finished;
+            ConfiguringState = Protocol.ConfiguringState.Done;
         }
 
         /// <summary>
@@ -1110,7 +1110,7 @@ namespace BELROBEX.NetworkConfigurator.STP
                 {
                     AddProtocolDependentElement(virtLan);
 
-                    if (ConfiguringState != ConfiguringState.Initializing)
+                    if (ConfiguringState != Protocol.ConfiguringState.Creation)
                     {
                         InitializeVirtualLan(virtLan, ref result);
                     }
@@ -1217,6 +1217,31 @@ namespace BELROBEX.NetworkConfigurator.STP
             return returnValue;
         }
 
+        /// <summary>
+        /// LoadNCElement and UnloadNCElement (below) build the whole scenario of an instance
+        /// themselves, so the scenario steps of the base class add nothing.
+        /// </summary>
+        public override Scenario GetLoadNCElementScenarios(ILoadableElementNC element)
+        {
+            return new Scenario(element.Address, true);
+        }
+
+        protected internal override Scenario GetUnloadNCElementScenarios(ILoadableElementNC element, IMeasuredModel measuredModel, INetworkConfigurator nc)
+        {
+            return new Scenario(element.Address, true);
+        }
+
+        public override Scenario GetModifyNCElementScenarios(ILoadableElementNC element, ICollection<string> changedProperties, IMeasuredModel measuredModel)
+        {
+            return new Scenario(element.Address, true);
+        }
+
+        public override Scenario GetPDEModificationScenarios(ILoadableElementNC element, ICollection<IProtocolDependentElement> pdesToLoad,
+            ICollection<IProtocolDependentElement> pdesToUnload, ICollection<PDEModificationInfo> modifiedPdes, IMeasuredModel measuredModel)
+        {
+            return new Scenario(element.Address, true);
+        }
+
         public override Scenario LoadNCElement(ILoadableElementNC element, ref MethodResult result, IMeasuredModel measuredModel)
         {
             // element must be an INode; anything else fails at the first use of networkElement.
@@ -1287,7 +1312,7 @@ namespace BELROBEX.NetworkConfigurator.STP
             {
                 var port = pde.NcElement as INCPort;
                 // Only this node's own ports are loaded, and never virtual front ports.
-                if ((port.Node == networkElement) && !(port is IVirtualFrontPort))
+                if ((port.Node == networkElement) && !(port is IVirtualPort))
                 {
                     returnValue.Combine(DDMibFactoryProtocolHelper<MstpProtocol>.LoadProtocolDependentElement(element,
                             pde, this));
@@ -1362,7 +1387,7 @@ namespace BELROBEX.NetworkConfigurator.STP
                 var rstpPort = port as IRstpPort;
                 // Router ports, virtual front ports and ports covered by another non-default
                 // instance are left alone. Every other remaining RSTP port is forced off.
-                if (rstpPort != null && !rstpPort.IsRouterPort && !(rstpPort is IVirtualFrontPort) && !portsWithAssignedPortFast.Contains(rstpPort))
+                if (rstpPort != null && !rstpPort.IsRouterPort && !(rstpPort is IVirtualPort) && !portsWithAssignedPortFast.Contains(rstpPort))
                 {
                     returnValue.Combine(RstpProtocolDDMibHandler.LoadPortForcedState(rstpNode, rstpPort as IRstpPort, this, false));
                 }

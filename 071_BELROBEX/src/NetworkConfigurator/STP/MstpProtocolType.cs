@@ -2,10 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BELROBEX.Common;
-using BELROBEX.DDServices;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
-using BELROBEX.NetworkConfigurator.Utilities;
+using BELROBEX.NetworkConfigurator.Protocol;
 
 namespace BELROBEX.NetworkConfigurator.STP
 {

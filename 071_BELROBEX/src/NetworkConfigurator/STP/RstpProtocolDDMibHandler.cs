@@ -119,7 +119,7 @@ namespace BELROBEX.NetworkConfigurator.STP
                     {
                         // Check if L2 service injected, if not, LB injection
                         if (!measuredProtocol.IsDependentElement(vlan.L2Service))
-                            scenario.Combine(LoadProtocolDependentElement(expectedNode, expectedProtocol.GetProtocolDependentElement(vlan.L2Address, ref mr, false), expectedProtocol));
+                            scenario.Combine(LoadProtocolDependentElement(expectedNode, expectedProtocol.GetProtocolDependentElement(vlan.L2Service.Address, ref mr, false), expectedProtocol));
 
                         // Power on VLAN in Instance
                         scenario.Combine(LoadVLANToInstance(node, expectedProtocol, vlan));
@@ -162,7 +162,7 @@ namespace BELROBEX.NetworkConfigurator.STP
                     IRstpPort measuredRstpPort = measuredModel.FindNetworkElement<IRstpPort>(expectedPort.Address);
 
                     // Process only ports correct node, do not process virtual front port
-                    if (expectedPort.Node == expectedNode && !(expectedPort is IVirtualFrontPort))
+                    if (expectedPort.Node == expectedNode && !(expectedPort is IVirtualPort))
                     {
                         // check existing port presence
                         if ((measuredRstpPort == null) || !measuredProtocol.IsDependentElement(measuredRstpPort))

@@ -4,7 +4,6 @@ namespace BELROBEX.NetworkConfigurator.STP
 	using Common;
 	using Interface;
 	using Layer2;
-	using Layer3;
 	using Protocol;
 	using Port;
 	using Wizard;
@@ -46,7 +45,7 @@ namespace BELROBEX.NetworkConfigurator.STP
             CommitChanges = false;
 			WizardStepHandler<IRstpWizardDataHandler, MstpProtocol> handler = null;
 
-			if (wizardDataHandler.RstpWizardStep == RstpWizardStep.getAvailableVirtalLans)
+			if (wizardDataHandler.RstpWizardStep == RstpWizardStep.getAvailableVirtualLans)
 			{
                 handler = new GetAvailableVirtualLansWizardStep(Owner);
 			}
