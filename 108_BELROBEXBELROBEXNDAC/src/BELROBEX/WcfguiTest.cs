@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ServiceModel;
 using BELROBEX.Common;
-using BELROBEX.WCFclient;
 using BELROBEX.BELROBEX_NDAC;
 using System.Windows;
 using System.Threading;
