@@ -111,6 +111,15 @@ namespace BELROBEX.Common
         }
 
         /// <summary>
+        /// The first item with the greatest key, or the type's default for an empty sequence
+        /// (as DevExpress.Mvvm.Native's MaxBy, which the network configurator's protocols call).
+        /// </summary>
+        public static T MaxBy<T, TKey>(this IEnumerable<T> source, System.Func<T, TKey> getKey)
+        {
+            return source.OrderByDescending(getKey).FirstOrDefault();
+        }
+
+        /// <summary>
         /// The keys of the pairs.
         /// </summary>
         public static IEnumerable<TKey> Keys<TKey, TValue>(this IEnumerable<KeyValuePair<TKey, TValue>> pairs)

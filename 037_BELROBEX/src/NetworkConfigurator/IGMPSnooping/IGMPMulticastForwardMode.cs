@@ -91,7 +91,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
             {
                 // The event gets the same MethodResult instance, so errors a handler adds are seen
                 // by the Success check below.
-                DomainEvents.Raise<ChangeIGMPSnoopingForwardMode>(new ChangeIGMPSnoopingForwardMode() { Result = result });
+                BELROBEX.Common.DomainEvents.Raise<ChangeIGMPSnoopingForwardMode>(new ChangeIGMPSnoopingForwardMode() { Result = result });
 
 
             }
@@ -110,7 +110,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
                     {
                         // Gets the classic snooping protocols that can no longer coexist with the
                         // new forwarding mode.
-                        List<INCProtocol> igmps_classic = igmpsParent.FindProtocols<IIgmpSnoopingProtocol>(IGMPSnooping.ProtocolTypeName);
+                        var igmps_classic = igmpsParent.FindProtocols<IIgmpSnoopingProtocol>(IGMPSnooping.ProtocolTypeName);
                         foreach (var igmpsp in igmps_classic)
                         {
                             var nc = igmpsParent.NetworkConfigurator as Interface.INetworkConfigurator;

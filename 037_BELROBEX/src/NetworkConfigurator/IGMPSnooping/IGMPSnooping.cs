@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 
-using DevExpress.Mvvm.Native;
 
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
@@ -11,7 +10,6 @@ using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.NetworkConfigurator.DDMib;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
-using BELROBEX.NetworkConfigurator.Model;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
 using BELROBEX.NetworkConfigurator.Protocol;
 using BELROBEX.NetworkConfigurator.Service;
@@ -205,13 +203,13 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
 
         public IGMPSnooping(INetworkElementContainer nc, int databaseId) : base(nc, databaseId)
         {
-            ConfiguringState = ConfiguringState.Finished;
+            ConfiguringState = Protocol.ConfiguringState.Done;
         }
 
         public IGMPSnooping(INetworkElementContainer nc, string name, Guid guid) : base(nc, name, ProtocolTypeName,
             guid)
         {
-            ConfiguringState = ConfiguringState.Finished;
+            ConfiguringState = Protocol.ConfiguringState.Done;
         }
 
         /// <summary>
@@ -228,7 +226,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
 
             if (result.Success)
             {
-                ConfiguringState = ConfiguringState.Finished;
+                ConfiguringState = Protocol.ConfiguringState.Done;
             }
         }
 
@@ -454,7 +452,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
                         // The status is read by its literal name, which must match
                         // typeof(IGMPSnoopingVLANStatus).Name used when it is written.
                         bool enabled = pde.GetPropertyValue<int>("IGMPSnoopingVLANStatus", ref result) ==
-                                       (int)Enabled.Enabled;
+                                       (int)TruthValueEnum.True;
                         if (ret.ContainsKey(address))
                         {
                             ret[address].Enabled = enabled;
@@ -481,7 +479,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
                     var card = Owner.FindElement<ICard>(keyValuePair.Value.Address);
                     var result = MethodResult.OK;
                     SetPropertyValue(card as IElementNc, typeof(IGMPSnoopingVLANStatus).Name,
-                        keyValuePair.Value.Enabled ? (int)Enabled.Enabled : (int)Enabled.Disabled, ref result);
+                        keyValuePair.Value.Enabled ? (int)TruthValueEnum.True : (int)TruthValueEnum.False, ref result);
                     SetPropertyValue(card as IElementNc, typeof(SnoopingMode).Name,
                         (int)keyValuePair.Value.IGMPSnoopingMode, ref result, true);
                     SetPropertyValue(card as IElementNc, typeof(ReportFwdOnAllPorts).Name,
@@ -517,7 +515,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
                             // all instances on the card, the unshared one this VLAN's status.
                             AddProtocolDependentElement(card, true);
                             AddProtocolDependentElement(card, false);
-                            SetPropertyValue(card, typeof(IGMPSnoopingVLANStatus).Name, (int)Enabled.Enabled,
+                            SetPropertyValue(card, typeof(IGMPSnoopingVLANStatus).Name, (int)TruthValueEnum.True,
                                 ref result);
                             // Each shared value is read and written back, which pins the shared
                             // entry's current or default value onto the card for this instance.
@@ -582,7 +580,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
                     AddProtocolDependentElement(service, false);
                     // During construction ConfiguringState is still default, so setup is left to
                     // Initialize, which the constructor calls after this method succeeds.
-                    if (ConfiguringState != default(ConfiguringState))
+                    if (ConfiguringState != default(Protocol.ConfiguringState))
                     {
                         InitializeService(service, ref result);
                     }
@@ -750,7 +748,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
         {
             // Handlers of the domain event can add errors to result, and those errors veto the
             // delete.
-            DomainEvents.Raise(new DeleteIgmpSnoopingDomainEvent()
+            BELROBEX.Common.DomainEvents.Raise(new DeleteIgmpSnoopingDomainEvent()
             {
                 Result = result, IGMPSnoopingProtocol = this
             });
@@ -1006,7 +1004,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
             return new Scenario(element.Address, true);
         }
 
-        protected override Scenario GetUnloadNCElementScenarios(ILoadableElementNC element, IMeasuredModel measuredModel,
+        protected internal override Scenario GetUnloadNCElementScenarios(ILoadableElementNC element, IMeasuredModel measuredModel,
             INetworkConfigurator nc)
         {
             var scenario = new Scenario(element.Address, true);
@@ -1165,7 +1163,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
                 int enabled = cardPde.GetPropertyValue<int>("IGMPSnoopingVLANStatus", ref result);
                 if (result.Success)
                 {
-                    return enabled == (int)Enabled.Enabled;
+                    return enabled == (int)TruthValueEnum.True;
                 }
             }
 

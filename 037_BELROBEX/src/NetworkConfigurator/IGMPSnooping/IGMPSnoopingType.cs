@@ -5,10 +5,10 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
 
     using Common;
 
-    using NetworkConfigurator.Interface;
-    using NetworkConfigurator.Layer2;
-    using NetworkConfigurator.PropertyContainer;
-    using NetworkConfigurator.Protocol;
+    using BELROBEX.NetworkConfigurator.Interface;
+    using BELROBEX.NetworkConfigurator.Layer2;
+    using BELROBEX.NetworkConfigurator.PropertyContainer;
+    using BELROBEX.NetworkConfigurator.Protocol;
 
     /// <summary>
     /// Device-wide settings of the IGMP snooping protocol, stored as named properties so that
@@ -155,7 +155,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
         {
             // Reads the snooping settings through a wizard data handler and returns what that
             // handler collected; problems are reported through result.
-            var retreiveIgmpSnoopingHandler = new RetreiveIGMPSnoopingHandler(this.NetworkConfigurator as NetworkConfigurator.Interface.INetworkConfigurator);
+            var retreiveIgmpSnoopingHandler = new RetreiveIGMPSnoopingHandler(this.NetworkConfigurator as BELROBEX.NetworkConfigurator.Interface.INetworkConfigurator);
             var wizardDataHandler = new IgmpSnoopingWizardDataHandler(IgmpSnoopingWizard.WizardType) { CreatedProtocol = ((ElementNc)protocol).Address };
             retreiveIgmpSnoopingHandler.HandleThisStep(wizardDataHandler, cookie, ref result);
             return wizardDataHandler.WizardData;

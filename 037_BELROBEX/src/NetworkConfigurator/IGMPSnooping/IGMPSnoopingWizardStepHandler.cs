@@ -55,7 +55,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
                 // The selected address is attached to the error so the user can see which
                 // selection was rejected; no protocol is built and Protocol keeps its earlier
                 // value.
-                result.AddNcErrorCode(EthernetServiceErrorCodes.INVALID_VLAN_SELECTION, dataHandler.SelectedVLAN);
+                result.AddNcErrorCode(NCErrorCode.NoVLANSelected, dataHandler.SelectedVLAN);
                 return null;
             }
 

@@ -6,7 +6,6 @@ using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.Protocol;
 using BELROBEX.NetworkConfigurator.Service;
 using System.Runtime.Serialization;
-using BELROBEX.NetworkConfigurator.Plugins.Interfaces;
 
 namespace BELROBEX.NetworkConfigurator.IGMPSnooping
 {

@@ -6,9 +6,9 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
 
     using DDMib;
 
-    using NetworkConfigurator.DDMib;
-    using NetworkConfigurator.Interface;
-    using NetworkConfigurator.Protocol;
+    using BELROBEX.NetworkConfigurator.DDMib;
+    using BELROBEX.NetworkConfigurator.Interface;
+    using BELROBEX.NetworkConfigurator.Protocol;
 
     /// <summary>
     /// Device-data helper for snooping; it runs after the VLAN helpers named in
