@@ -9,6 +9,10 @@ namespace BELROBEX.NetworkConfigurator.DomaineventInterfaces
     /// Modification is a change for the acceptable frame types and/or priority settings
     /// </summary>
     AcQosSettingsChanged,
+    /// <summary>
+    /// Modification touches a port of the service
+    /// </summary>
+    TouchingPort,
   }
 
 }

@@ -1,4 +1,3 @@
-using NetworkConfigurator.Translation;
 using Newtonsoft.Json;
 using BELROBEX.Common;
 using BELROBEX.ConfigurationDatabaseAccess;
@@ -10,7 +9,6 @@ using BELROBEX.NetworkConfigurator.Protocol;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator.Wizard.DAO;
-using BELROBEX.NetworkCrossCheckService.Bsmp.UUIDManager;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -49,7 +47,7 @@ namespace BELROBEX.NetworkConfigurator.AclIpXtran
         public IPACL(INetworkElementContainer owner, int databaseId)
             : base(owner, databaseId)
         {
-            this.ConfiguringState = ConfiguringState.Configured;//this element will be loaded only if its state is configured
+            this.ConfiguringState = Protocol.ConfiguringState.Done;//this element will be loaded only if its state is configured
         }
 
         /// <summary>
@@ -553,7 +551,7 @@ namespace BELROBEX.NetworkConfigurator.AclIpXtran
             return rules;
         }
 
-        protected override Scenario GetUnloadNCElementScenarios(ILoadableElementNC element, IMeasuredModel measuredModel, INetworkConfigurator nc)
+        protected internal override Scenario GetUnloadNCElementScenarios(ILoadableElementNC element, IMeasuredModel measuredModel, INetworkConfigurator nc)
         {
             var ret = new Scenario(element.Address);
             var ipAclEnabledElement = element as IIpAclEnabledElement;
@@ -797,7 +795,7 @@ namespace BELROBEX.NetworkConfigurator.AclIpXtran
             return false;
         }
 
-        protected override void EnableProtocol(ref MethodResult result)
+        protected internal override void EnableProtocol(ref MethodResult result)
         {
             base.EnableProtocol(ref result);
             // Only planned-model instances subscribe to domain events, so measured copies never
@@ -808,7 +806,7 @@ namespace BELROBEX.NetworkConfigurator.AclIpXtran
             }
         }
 
-        protected override void DisableProtocol()
+        protected internal override void DisableProtocol()
         {
             base.DisableProtocol();
             if (!this.MeasuredModel)

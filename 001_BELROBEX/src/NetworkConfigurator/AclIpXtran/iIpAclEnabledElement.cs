@@ -1,3 +1,4 @@
+using BELROBEX.Common;
 using System.Collections.Generic;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
