@@ -4,7 +4,6 @@ using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.Connection;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
-using BELROBEX.NetworkConfigurator.Sql;
 using BELROBEX.NetworkConfigurator.Wizard;
 
 namespace BELROBEX.WizardExternalLan

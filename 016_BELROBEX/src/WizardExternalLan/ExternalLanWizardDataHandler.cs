@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.Layer2;
-using BELROBEX.NetworkConfigurator.Sql;
 using BELROBEX.NetworkConfigurator.Wizard;
 
 namespace BELROBEX.WizardExternalLan

@@ -1,6 +1,6 @@
 using System;
 using BELROBEX.Common;
-using BELROBEX.NetworkConfigurator.Layer2.ExternalLan;
+using static BELROBEX.NetworkConfigurator.Layer2.ExternalLan;
 
 namespace BELROBEX.WizardExternalLan
 {
