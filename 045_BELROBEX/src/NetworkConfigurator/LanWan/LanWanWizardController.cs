@@ -1,28 +1,15 @@
-using GalaSoft.MvvmLight.Command;
 using BELROBEX;
-using BELROBEX.BaseGUI.ViewModels;
 using BELROBEX.Common;
 using BELROBEX.DomainEvents;
-using BELROBEX.GUI.ViewModels;
-using BELROBEX.GUI.Wizard;
-using BELROBEX.EvveLia.MajorContainer.Wizards;
-using BELROBEX.EvveLia.MajorContainer.Wizards.Wizardhandlers;
-using BELROBEX.EvveLia.ViewModels;
-using BELROBEX.EvveLia.Wizards;
-using BELROBEX.Network;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.LanWan;
 using BELROBEX.NetworkConfigurator.Layer2;
-using BELROBEX.NetworkConfigurator.Link;
 using BELROBEX.NetworkConfigurator.Port;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
 using BELROBEX.NetworkConfigurator.Service;
-using BELROBEX.NetworkConfigurator.Service.Port;
 using BELROBEX.NetworkConfigurator.Wizard;
-using BELROBEX.Translation;
 using System;
 using System.Collections.Generic;
-using System.Windows;
 
 namespace BELROBEX.NetworkConfigurator.LanWan
 {
@@ -362,7 +349,7 @@ namespace BELROBEX.NetworkConfigurator.LanWan
                     ILanWanPort fPort = nodePort as ILanWanPort;
                     if (fPort != null)
                     {
-                        BELROBEX.NetworkConfigurator.Link.IMyLink myLink = fPort.MyLink;
+                        ILink myLink = fPort.MyLink;
                         if (myLink == null)
                         {
                             BELROBEX.Common.PropertyData lanWanPropertyData = fPort.ConvertToPropertyData(LanWanValue.Lan);
