@@ -205,6 +205,15 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             CopyEnd(other, same ? "Destination" : "Source", "Destination");
         }
 
+        /// <summary>
+        /// Takes the settings of one end of the given link (of another model of the LSP) for one
+        /// end of this link, as the cut-link and glue-link wizards join links.
+        /// </summary>
+        public void CopySourceInteraceIdsFromOtherSource(LSPLink other) { CopyEnd(other, "Source", "Source"); }
+        public void CopySourceInteraceIdsFromOtherDestination(LSPLink other) { CopyEnd(other, "Destination", "Source"); }
+        public void CopyDestinationInteraceIdsFromOtherSource(LSPLink other) { CopyEnd(other, "Source", "Destination"); }
+        public void CopyDestinationInteraceIdsFromOtherDestination(LSPLink other) { CopyEnd(other, "Destination", "Destination"); }
+
         private void CopyEnd(LSPLink other, string fromSide, string toSide)
         {
             foreach (string name in new[] { "NodeXConnIndexProperty", "NodeXConnInSegmentIndexProperty", "NodeXConnOutSegmentIndexProperty",

@@ -2,7 +2,6 @@ using BELROBEX.Common;
 using BELROBEX.CutLinkInsertNode;
 using BELROBEX.CutLinkInsertNode.NetworkConfigurator.Wizard;
 using BELROBEX.NetworkConfigurator;
-using BELROBEX.NetworkConfigurator.CutLinkInsertNode.NetworkConfigurator.WizardStepHandlers;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Wizard;
 

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using BELROBEX.CutLinkInsertNode.NetworkConfigurator.Wizard;
 using BELROBEX.Common;
-using BELROBEX.NetworkConfigurator.BusinessLogic;
 using BELROBEX.NetworkConfigurator.Interface;
-using BELROBEX.NetworkConfigurator.Connection.Xtran.Scru;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
 
 namespace BELROBEX.NetworkConfigurator.CutLinkInsertNode.WizardStepHandlers

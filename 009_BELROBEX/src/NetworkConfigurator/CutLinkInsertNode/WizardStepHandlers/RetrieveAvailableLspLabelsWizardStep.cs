@@ -50,7 +50,7 @@ namespace BELROBEX.NetworkConfigurator.CutLinkInsertNode.WizardStepHandlers
                 // Asks for two free labels, the first for forward and the second for reverse.
                 // Passing currentLabels keeps them from clashing with labels already used or
                 // handed out earlier in this loop.
-                var availableLabels = NetworkConfigurator.GetReservationManager()
+                var availableLabels = NetworkConfigurator.GetReservationManager(Interface.ReservationManagerTypes.MplsLabelManager)
                     .FindAvailableLabels(lsp.SourceNode, lsp.DestinationNode, 2, currentLabels);
 
                 var newLabel = new LspLabel()

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 using BELROBEX.Common;
-using BELROBEX.GUIModel;
-using BELROBEX.GUIModel.InputWrapper;
-using BELROBEX.GUIModel.InputWrapper.Configuration;
 
 namespace BELROBEX.GlueLinkWizard.NetworkConfigurator.Wizard
 {
