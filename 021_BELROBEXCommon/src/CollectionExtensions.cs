@@ -120,6 +120,32 @@ namespace BELROBEX.Common
         }
 
         /// <summary>
+        /// The values of the items grouped under their keys, each list in the items' order.
+        /// </summary>
+        public static Dictionary<TKey, List<TValue>> ToListDictionary<TItem, TKey, TValue>(this IEnumerable<TItem> items, System.Func<TItem, TKey> getKey, System.Func<TItem, TValue> getValue)
+        {
+            return items.GroupBy(getKey).ToDictionary(g => g.Key, g => g.Select(getValue).ToList());
+        }
+
+        /// <summary>
+        /// A new dictionary with the keys of both, a key's list holding the first's values then the second's.
+        /// </summary>
+        public static Dictionary<TKey, List<TValue>> Merge<TKey, TValue>(this Dictionary<TKey, List<TValue>> first, Dictionary<TKey, List<TValue>> second)
+        {
+            var merged = first.ToDictionary(pair => pair.Key, pair => new List<TValue>(pair.Value));
+            foreach (var pair in second)
+            {
+                List<TValue> values;
+                if (!merged.TryGetValue(pair.Key, out values))
+                {
+                    merged.Add(pair.Key, values = new List<TValue>());
+                }
+                values.AddRange(pair.Value);
+            }
+            return merged;
+        }
+
+        /// <summary>
         /// The keys of the pairs.
         /// </summary>
         public static IEnumerable<TKey> Keys<TKey, TValue>(this IEnumerable<KeyValuePair<TKey, TValue>> pairs)

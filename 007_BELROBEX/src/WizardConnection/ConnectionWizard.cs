@@ -89,7 +89,7 @@ namespace BELROBEX.WizardConnection
         public override IConnectionWizardDataHandler GetWizardDataHandler(WCFWizardData wizardData)
         {
             // Because of "as", wizard data of any other type reaches the handler as null.
-            return new ConnectionWizardDataHandler(wizardData as global::ConnectionWizardData);
+            return new ConnectionWizardDataHandler(wizardData as NetworkConfigurator.ConnectionWizardData);
         }
     }
 }

@@ -178,9 +178,9 @@ namespace BELROBEX.WizardConnection
                             wizardDataHandler.HQosApplicationPriority;
 
                         var lspList = xtranConnection.CreatePseudiWiresForSelectedLinks(links, nodes,
-                            useReverseLabel: !wizardDataHandler.IsModifying,
-                            hqosAppPrio: applicationPriority,
-                            labelInformation: wizardDataHandler.LabelInformation, result: ref result);
+                            verifyConnection: !wizardDataHandler.IsModifying,
+                            hqosPrio: applicationPriority,
+                            labels: wizardDataHandler.LabelInformation, result: ref result);
 
                         // Protection modes are matched by LSPInfo key; LSPs with no entry keep the
                         // type they were built with.
@@ -211,9 +211,9 @@ namespace BELROBEX.WizardConnection
                                         FindElements<IWanLink>(
                                             wizardDataHandler.SelectedProtectionLinks[lspInfo], ref result);
                                     var protectionLsps = xtranConnection.CreatePseudiWiresForSelectedLinks(
-                                        lspLinks, lspNodes, useReverseLabel: false,
-                                        hqosAppPrio: wizardDataHandler.HQosApplicationPriority,
-                                        labelInformation: wizardDataHandler.LabelInformation, result: ref result);
+                                        lspLinks, lspNodes, verifyConnection: false,
+                                        hqosPrio: wizardDataHandler.HQosApplicationPriority,
+                                        labels: wizardDataHandler.LabelInformation, result: ref result);
                                     // The chosen protection links must give exactly one LSP. It
                                     // shares the working LSP's tunnel ID and uses instance 2 to
                                     // mark it as the backup.
@@ -238,7 +238,7 @@ namespace BELROBEX.WizardConnection
                                 xtranConnection.VerifyCorrectConnection(lspList, nodes, ref result);
                             }
                         }
-                        else if (lspList.Any(x => x.ProtectionType != ProtectionTypes.NotActive) &&
+                        else if (lspList.Any(x => x.ProtectionType != NCDefinitions.PathProtectionType.None) &&
                             wizardDataHandler.ConnectionWizardStepSelection ==
                             ConnectionWizardDataHandler.ConnectionWizardStep.VerifyConnection)
                         {

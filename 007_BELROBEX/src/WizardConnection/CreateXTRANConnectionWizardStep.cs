@@ -11,7 +11,6 @@ namespace BELROBEX.WizardConnection
     using NetworkConfigurator.Interface;
     using NetworkConfigurator.ServiceWizard;
     using NetworkConfigurator.ServiceWizard.DAO;
-    using LogEventCode = System.Int64;
 
     /// <summary>
     /// Create the Xtran Connection in the Network Configurator

@@ -5,7 +5,6 @@ namespace BELROBEX.WizardConnection
     using NetworkConfigurator;
     using NetworkConfigurator.Connection.Xtran;
     using NetworkConfigurator.Interface;
-    using NetworkConfigurator.Nodes.PhysicalNode.LogicalPorts;
     using NetworkConfigurator.ServiceWizard;
     using NetworkConfigurator.ServiceWizard.DAO;
 

@@ -1,5 +1,6 @@
 using BELROBEX.Common;
 using BELROBEX.ElementManager;
+using INode = BELROBEX.NetworkConfigurator.INode;
 using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.Connection;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
@@ -59,7 +60,7 @@ namespace BELROBEX.WizardConnection
                     var csm = node.CSM;
                     if (csm != null)
                     {
-                        if (node.ConnectionState != ConnectionState.Values.Connected)
+                        if (node.ConnectionState != ConnectionState.Values.Reachable)
                         {
                             result.AddErrorCode(new NCMethodResult(NCErrorCode.nodeIsOffline, node.Id));
                             return;
@@ -84,13 +85,13 @@ namespace BELROBEX.WizardConnection
             string name = LSPInfo.FromLsp(lsp).GetName();
             switch (protectionCommand)
             {
-                case ProtectionCommand.Lockout:
+                case ProtectionCommand.ManualSwitchToWorking:
                     return new WCFLogEvent(tunnelAddress, LogEventCode.NCTunnelPtpSwitchManualWorking, address.Name, name);
                 case ProtectionCommand.Clear:
                     return new WCFLogEvent(tunnelAddress, LogEventCode.NCTunnelPtpClear, address.Name, name);
-                case ProtectionCommand.ForceSwitch:
+                case ProtectionCommand.ForceSwitchToProtection:
                     return new WCFLogEvent(tunnelAddress, LogEventCode.NCTunnelPtpSwitchForced, address.Name, name);
-                case ProtectionCommand.ManualSwitch:
+                case ProtectionCommand.ManualSwitchToProtection:
                     return new WCFLogEvent(tunnelAddress, LogEventCode.NCTunnelPtpSwitchManualProtection, address.Name, name);
             }
             return null;

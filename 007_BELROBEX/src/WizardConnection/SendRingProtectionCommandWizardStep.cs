@@ -1,5 +1,6 @@
 using BELROBEX.Common;
 using BELROBEX.ElementManager;
+using INode = BELROBEX.NetworkConfigurator.INode;
 using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.Connection;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
@@ -45,7 +46,7 @@ namespace BELROBEX.WizardConnection
                     }
                     if (csmDevice != null && csmDevice.CSM != null)
                     {
-                        if (csmDevice.ConnectionState != ConnectionState.Values.Connected)
+                        if (csmDevice.ConnectionState != ConnectionState.Values.Reachable)
                         {
                             result.AddErrorCode(new NCMethodResult(NCErrorCode.nodeIsOffline, csmDevice.Id));
                         }
@@ -64,7 +65,7 @@ namespace BELROBEX.WizardConnection
                         // A missing block port is reported with the tunnel-not-found code.
                         result.AddErrorCode(new NCMethodResult(NCErrorCode.connectionNotFound, wizardDataHandler.RingProtectionBlockPort));
                     }
-                    else if (blockPort.Node.ConnectionState != ConnectionState.Values.Connected)
+                    else if (blockPort.Node.ConnectionState != ConnectionState.Values.Reachable)
                     {
                         result.AddErrorCode(new NCMethodResult(NCErrorCode.nodeIsOffline, blockPort.Node.Id));
                     }
