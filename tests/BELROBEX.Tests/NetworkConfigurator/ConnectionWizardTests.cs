@@ -1,0 +1,41 @@
+using BELROBEX.Common;
+using BELROBEX.NetworkConfigurator;
+using BELROBEX.NetworkConfigurator.ServiceWizard;
+using BELROBEX.WizardConnection;
+using Xunit;
+using Step = BELROBEX.NetworkConfigurator.ServiceWizard.ConnectionWizardDataHandler.ConnectionWizardStep;
+
+namespace BELROBEX.Tests.NetworkConfigurator
+{
+    /// <summary>
+    /// The connection wizard (007) through the network configurator's TakeWizardStep.
+    /// </summary>
+    [Collection("Database")]
+    public class ConnectionWizardTests : IClassFixture<NetworkConfiguratorFixture>
+    {
+        private readonly NetworkConfiguratorFixture nc;
+
+        public ConnectionWizardTests(NetworkConfiguratorFixture nc)
+        {
+            this.nc = nc;
+        }
+
+        /// <summary>
+        /// A connection is made over selected nodes and links: one without them is refused.
+        /// </summary>
+        [Fact]
+        public void RefusesAConnectionWithoutNodesAndLinks()
+        {
+            MethodResult result;
+            var handler = new ConnectionWizardDataHandler(new ConnectionWizardData(typeof(ConnectionWizard).Name))
+            {
+                ConnectionWizardStepSelection = Step.CreateXTRANConnection,
+                ConnectionName = "Backbone",
+                SelectedTopology = (int)NCDefinitions.TopologyTypes.Point2Point,
+            };
+            nc.Client.TakeWizardStep(handler.WizardData, nc.Cookie, out result);
+            Assert.False(result.Success);
+            Assert.Contains(result.Errors, e => e.ToString().Contains("connectionNotAvailable"));
+        }
+    }
+}
