@@ -9,6 +9,7 @@ namespace BELROBEX.Common
     public enum RSErrorCode
     {
         unknownException = 1,
-        reportServerNotFullyStarted
+        reportServerNotFullyStarted,
+        ERR_DESERIALIZATION
     }
 }

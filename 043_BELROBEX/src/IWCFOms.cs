@@ -182,8 +182,12 @@ namespace BELROBEX
     {
     }
 
-    /// <summary>The reports an OMS generates (GenerateReport).</summary>
-    public enum ReportType
+    namespace Common.Model
     {
+        /// <summary>The reports an OMS generates (GenerateReport). In Common.Model, which its callers
+        /// import, so that in namespace BELROBEX the name ReportType stays the report server's.</summary>
+        public enum ReportType
+        {
+        }
     }
 }

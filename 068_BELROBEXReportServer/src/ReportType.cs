@@ -8,7 +8,7 @@ namespace BELROBEX.ReportServer {
     using BELROBEX.Common;
     using BELROBEX.Common.Util;
     using BELROBEX.ConfigurationDatabaseAccess;
-    using BELROBEX.ConfigurationDatabaseAccess.ConfigDbAccess;
+    using static BELROBEX.ConfigurationDatabaseAccess.ConfigDbAccess;
 
     /// <summary>
     /// Abstract Report class that is inherited by all other reports
@@ -319,7 +319,7 @@ namespace BELROBEX.ReportServer {
                 var serviceType = database.GetServiceType(-1, service.Lnk_Belrobex_Service_Types, ref result);
 
                 var propertyHandlerString = database.GetPropertyHandler<string>(typeof(string),
-                    PropertyHandlerType.Service, ref result);
+                    PropertyHandlerType.ServicePropertyHandler, ref result);
 
                 string virtualLanName = string.Empty;
                 if (result.Success && propertyHandlerString != null)
@@ -369,7 +369,7 @@ namespace BELROBEX.ReportServer {
                 var conn = database.GetConnection(-1, connectionId, ref result);
 
                 var propertyHandlerString = database.GetPropertyHandler<string>(typeof(string),
-                    PropertyHandlerType.InternalLan, ref result);
+                    PropertyHandlerType.ConnectionPropertyHandler, ref result);
 
                 string virtualLanName = string.Empty;
                 if (result.Success && propertyHandlerString != null)

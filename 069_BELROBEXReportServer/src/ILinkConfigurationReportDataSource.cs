@@ -7,7 +7,7 @@ using BELROBEX.Common.Model;
 using BELROBEX.Links;
 using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
-using BELROBEX.NCDefinitions;
+using static BELROBEX.NCDefinitions;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.IocContainer;
 

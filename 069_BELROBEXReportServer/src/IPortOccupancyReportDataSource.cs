@@ -6,9 +6,7 @@ using BELROBEX.UserManagement;
 using BELROBEX.ReportServer.ReportServerDevExReport;
 using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
-using BELROBEX.Inventory.HardwareData;
-using BELROBEX.Inventory;
-using BELROBEX.NCDefinitions;
+using static BELROBEX.NCDefinitions;
 using BELROBEX.IocContainer;
 
 namespace BELROBEX.ReportServer

@@ -1,6 +1,5 @@
 using BELROBEX.Common;
 using BELROBEX.UserManagement;
-using SyncEWizard;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using DevExpress.XtraReports.UI;
