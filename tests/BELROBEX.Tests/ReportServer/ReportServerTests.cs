@@ -39,6 +39,7 @@ namespace BELROBEX.Tests.ReportServer
 
         public void Dispose()
         {
+            Client.Dispose();
             host.Close();
         }
     }
