@@ -13,6 +13,10 @@ namespace BELROBEX.NetworkConfigurator.DomaineventInterfaces
     /// A port is added to the service
     /// </summary>
     Added,
+    /// <summary>
+    /// Modification touches a port of the service
+    /// </summary>
+    TouchingPort,
   }
 
 }

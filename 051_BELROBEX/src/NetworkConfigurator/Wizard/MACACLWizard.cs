@@ -57,7 +57,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                 case MACACLWizardStep.UpdateMaxNbrMACAddressesToUse:
                     return new UpdateMaxNbrMACAddressesToUse(this.Owner);
                 case MACACLWizardStep.CheckLimits:
-                    return new CheckLimitsStep(this.Owner);
+                    return new BELROBEX.NetworkConfigurator.MACACL.CheckLimitsStep(this.Owner);
 
                 default:
                     // Unknown steps yield no handler.
