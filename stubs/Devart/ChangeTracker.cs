@@ -399,53 +399,60 @@ namespace Devart.Data.Linq
     }
 
     /// <summary>
-    /// A query opens the context's connection only for its own run, as a LinqConnect context does: when linq2db
-    /// has to open the connection, it is closed again once the query's result is read. A connection the program
-    /// opened itself (a transaction's) stays open.
+    /// A query opens the context's connection only for its own run, as a LinqConnect context does: unless the
+    /// program holds the connection open (a transaction's, SubmitChanges'), it is closed again once the query's
+    /// result is read.
     /// </summary>
-    internal sealed class QueryConnectionCloser : IConnectionInterceptor, ICommandInterceptor
+    internal sealed class QueryConnectionCloser : ICommandInterceptor
     {
-        private bool openedForQuery;
+        private readonly Devart.Data.MySql.MySqlConnection connection;
 
-        public void ConnectionOpening(ConnectionEventData eventData, System.Data.Common.DbConnection connection) => openedForQuery = true;
-        public System.Threading.Tasks.Task ConnectionOpeningAsync(ConnectionEventData eventData, System.Data.Common.DbConnection connection, System.Threading.CancellationToken cancellationToken)
+        public QueryConnectionCloser(Devart.Data.MySql.MySqlConnection connection)
         {
-            openedForQuery = true;
-            return System.Threading.Tasks.Task.CompletedTask;
+            this.connection = connection;
         }
-        public void ConnectionOpened(ConnectionEventData eventData, System.Data.Common.DbConnection connection) { }
-        public System.Threading.Tasks.Task ConnectionOpenedAsync(ConnectionEventData eventData, System.Data.Common.DbConnection connection, System.Threading.CancellationToken cancellationToken) => System.Threading.Tasks.Task.CompletedTask;
+
+        private bool ForQuery => !connection.OpenedByProgram;
 
         public System.Data.Common.DbCommand CommandInitialized(CommandEventData eventData, System.Data.Common.DbCommand command) => command;
 
         public LinqToDB.Common.Option<object> ExecuteScalar(CommandEventData eventData, System.Data.Common.DbCommand command, LinqToDB.Common.Option<object> result)
         {
-            if (!openedForQuery) return result;
+            if (!ForQuery) return result;
             try { return LinqToDB.Common.Option<object>.Some(command.ExecuteScalar()); }
-            finally { Close(command); }
+            finally { Close(); }
         }
         public System.Threading.Tasks.Task<LinqToDB.Common.Option<object>> ExecuteScalarAsync(CommandEventData eventData, System.Data.Common.DbCommand command, LinqToDB.Common.Option<object> result, System.Threading.CancellationToken cancellationToken) =>
             System.Threading.Tasks.Task.FromResult(ExecuteScalar(eventData, command, result));
 
         public LinqToDB.Common.Option<int> ExecuteNonQuery(CommandEventData eventData, System.Data.Common.DbCommand command, LinqToDB.Common.Option<int> result)
         {
-            if (!openedForQuery) return result;
+            if (!ForQuery) return result;
             try { return LinqToDB.Common.Option<int>.Some(command.ExecuteNonQuery()); }
-            finally { Close(command); }
+            finally { Close(); }
         }
         public System.Threading.Tasks.Task<LinqToDB.Common.Option<int>> ExecuteNonQueryAsync(CommandEventData eventData, System.Data.Common.DbCommand command, LinqToDB.Common.Option<int> result, System.Threading.CancellationToken cancellationToken) =>
             System.Threading.Tasks.Task.FromResult(ExecuteNonQuery(eventData, command, result));
 
-        public LinqToDB.Common.Option<System.Data.Common.DbDataReader> ExecuteReader(CommandEventData eventData, System.Data.Common.DbCommand command, System.Data.CommandBehavior commandBehavior, LinqToDB.Common.Option<System.Data.Common.DbDataReader> result) => result;
+        public LinqToDB.Common.Option<System.Data.Common.DbDataReader> ExecuteReader(CommandEventData eventData, System.Data.Common.DbCommand command, System.Data.CommandBehavior commandBehavior, LinqToDB.Common.Option<System.Data.Common.DbDataReader> result)
+        {
+            if (!ForQuery) return result;
+            try { return LinqToDB.Common.Option<System.Data.Common.DbDataReader>.Some(command.ExecuteReader(commandBehavior)); }
+            catch
+            {
+                Close();
+                throw;
+            }
+        }
         public System.Threading.Tasks.Task<LinqToDB.Common.Option<System.Data.Common.DbDataReader>> ExecuteReaderAsync(CommandEventData eventData, System.Data.Common.DbCommand command, System.Data.CommandBehavior commandBehavior, LinqToDB.Common.Option<System.Data.Common.DbDataReader> result, System.Threading.CancellationToken cancellationToken) =>
-            System.Threading.Tasks.Task.FromResult(result);
+            System.Threading.Tasks.Task.FromResult(ExecuteReader(eventData, command, commandBehavior, result));
         public void AfterExecuteReader(CommandEventData eventData, System.Data.Common.DbCommand command, System.Data.CommandBehavior commandBehavior, System.Data.Common.DbDataReader dataReader) { }
 
         public void BeforeReaderDispose(CommandEventData eventData, System.Data.Common.DbCommand command, System.Data.Common.DbDataReader dataReader)
         {
-            if (!openedForQuery) return;
+            if (!ForQuery) return;
             dataReader.Dispose();
-            Close(command);
+            Close();
         }
         public System.Threading.Tasks.Task BeforeReaderDisposeAsync(CommandEventData eventData, System.Data.Common.DbCommand command, System.Data.Common.DbDataReader dataReader)
         {
@@ -453,10 +460,9 @@ namespace Devart.Data.Linq
             return System.Threading.Tasks.Task.CompletedTask;
         }
 
-        private void Close(System.Data.Common.DbCommand command)
+        private void Close()
         {
-            openedForQuery = false;
-            command.Connection.Close();
+            connection.Inner.Close();
         }
     }
 

@@ -74,7 +74,7 @@ namespace Devart.Data.Linq
                             .UseConnection(provider, Inner, false)
                             .UseMappingSchema(schema)
                             .UseInterceptor(new EntityInterceptor(Tracker))
-                            .UseInterceptor(new QueryConnectionCloser()));
+                            .UseInterceptor(new QueryConnectionCloser((MySqlConnection)Connection)));
                     }
                     table = new Table<TEntity>(this, linq.GetTable<TEntity>());
                     tables[typeof(TEntity)] = table;

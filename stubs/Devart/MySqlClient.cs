@@ -60,8 +60,20 @@ namespace Devart.Data.MySql
         public override string ServerVersion => Inner.ServerVersion;
         public override ConnectionState State => Inner.State;
         public override void ChangeDatabase(string databaseName) => Inner.ChangeDatabase(databaseName);
-        public override void Open() => Inner.Open();
-        public override void Close() => Inner.Close();
+        public override void Open()
+        {
+            Inner.Open();
+            OpenedByProgram = true;
+        }
+
+        public override void Close()
+        {
+            OpenedByProgram = false;
+            Inner.Close();
+        }
+
+        /// <summary>True while the program holds the connection open; else a query opens it for its own run.</summary>
+        internal bool OpenedByProgram { get; private set; }
         protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel) => Inner.BeginTransaction(isolationLevel);
         protected override DbCommand CreateDbCommand() => Inner.CreateCommand();
 

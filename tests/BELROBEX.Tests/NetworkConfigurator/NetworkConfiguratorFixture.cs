@@ -165,6 +165,8 @@ namespace BELROBEX.Tests.NetworkConfigurator
         public void Dispose()
         {
             host.Close();
+            // Each test class has its own configurator: its threads and database connections go with it.
+            Configurator.Dispose();
         }
     }
 }
