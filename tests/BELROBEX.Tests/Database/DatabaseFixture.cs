@@ -18,6 +18,9 @@ namespace BELROBEX.Tests.Database
 
         public DatabaseFixture()
         {
+            // This one process hosts the servers of many programs at once; their blocking calls would starve the
+            // thread pool that Quartz jobs and the SNMP agent answer on, which grows only slowly under Mono.
+            System.Threading.ThreadPool.SetMinThreads(64, 64);
             CommonDbAccess.UpdateRegistrySettings(new Dictionary<string, string>
             {
                 { "ConfDatabaseServer", "127.0.0.1" },
