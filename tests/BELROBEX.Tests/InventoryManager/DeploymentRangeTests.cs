@@ -3,7 +3,7 @@ using BELROBEX.Common;
 using BELROBEX.InventoryManager;
 using BELROBEX.InventoryManager.Helpers;
 using BELROBEX.IocContainer;
-using BELROBEX.Tests.NetworkMonitor;
+using BELROBEX.Tests.NetworkConfigurator;
 using Xunit;
 
 namespace BELROBEX.Tests.InventoryManager
@@ -44,9 +44,9 @@ namespace BELROBEX.Tests.InventoryManager
         [Fact]
         public void ARangeMustNotOverlapAnotherEntryPointsRangeOrAddress()
         {
-            var other = new Answering<IEntryPoint>((method, args) =>
+            var other = new Answering<IEntryPoint>(call =>
             {
-                switch (method)
+                switch (call.MethodName)
                 {
                     case "get_EntryPointName": return "EP2";
                     case "get_DeploymentRange": return new DeploymentRange("192.168.80.0/22");

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using System.ServiceModel;
 using System.Threading;
 using BELROBEX.Common;
@@ -12,6 +10,7 @@ using BELROBEX.ElementManager;
 using BELROBEX.ElementProxy.DefaultElementManager;
 using BELROBEX.IocContainer;
 using BELROBEX.NetworkMonitor;
+using BELROBEX.Tests.NetworkConfigurator;
 using Xunit;
 
 namespace BELROBEX.Tests.NetworkMonitor
@@ -64,33 +63,6 @@ namespace BELROBEX.Tests.NetworkMonitor
     }
 
     /// <summary>
-    /// Answers an interface's calls through a delegate; other calls return default values.
-    /// </summary>
-    public class Answering<T> : RealProxy
-    {
-        private readonly Func<string, object[], object> answer;
-
-        public Answering(Func<string, object[], object> answer) : base(typeof(T))
-        {
-            this.answer = answer;
-        }
-
-        public T Client => (T)GetTransparentProxy();
-
-        public override IMessage Invoke(IMessage msg)
-        {
-            var call = (IMethodCallMessage)msg;
-            var args = call.Args.ToArray();
-            var parameters = call.MethodBase.GetParameters();
-            for (int i = 0; i < parameters.Length; i++)
-                if (parameters[i].IsOut) args[i] = new MethodResult();
-            var returnType = ((System.Reflection.MethodInfo)call.MethodBase).ReturnType;
-            var value = answer(call.MethodName, call.Args) ?? (returnType.IsValueType && returnType != typeof(void) ? Activator.CreateInstance(returnType) : null);
-            return new ReturnMessage(value, args, args.Length, call.LogicalCallContext, call);
-        }
-    }
-
-    /// <summary>
     /// The network monitor (056) as its program runs it: its element managers found in the
     /// configuration database, hosted behind its WCF service. Its node list comes from the
     /// inventory manager (here an answering stand-in: no program of the sources hosts the inventory
@@ -119,20 +91,20 @@ namespace BELROBEX.Tests.NetworkMonitor
 
             IoContainer.Container.OverrideRegistrations = true;
             new BELROBEX.NetworkMonitor.DefaultBindings().LoadBindings();
-            IoContainer.Container.RegisterInstance<IWCFAlarmServer>(new Answering<IWCFAlarmServer>((m, a) => null).Client);
+            IoContainer.Container.RegisterInstance<IWCFAlarmServer>(new Answering<IWCFAlarmServer>().Client);
 
             Host(ElementManager, typeof(IWCFElementManager), "net.tcp://127.0.0.1:18730/EM");
 
-            var inventoryManager = new Answering<IWCFInventoryManager>((method, args) =>
+            var inventoryManager = new Answering<IWCFInventoryManager>(call =>
             {
-                if (method == "GetNetworkElement")
+                if (call.MethodName == "GetNetworkElement")
                 {
-                    var root = new NetworkElementData((Address)args[0]);
+                    var root = new NetworkElementData((Address)call.Args[0]);
                     var addResult = MethodResult.OK;
                     root.AddChild(new NetworkElementData(TestNodeElementManager.Node, "TestNode"), ref addResult);
                     return root;
                 }
-                if (method == "GetElementManagerNodeAssignment")
+                if (call.MethodName == "GetElementManagerNodeAssignment")
                     return new Dictionary<int, List<Address>> { { elementManagerId, new List<Address> { TestNodeElementManager.Node } } };
                 return null;
             });
@@ -143,8 +115,8 @@ namespace BELROBEX.Tests.NetworkMonitor
             Monitor = new BELROBEX.NetworkMonitor.NetworkMonitor(new NetworkMonitorStartupParameters
             {
                 Id = monitorId,
-                LogServer = new Answering<IWCFLogServer>((m, a) => null).Client,
-                AlarmServer = new Answering<IWCFAlarmServer>((m, a) => null).Client,
+                LogServer = new Answering<IWCFLogServer>().Client,
+                AlarmServer = new Answering<IWCFAlarmServer>().Client,
                 InventoryManager = inventoryManager.Client,
                 Factory = factory
             });
