@@ -230,9 +230,17 @@ namespace BELROBEX.GUIModel
         /// <returns>The aggregated error texts</returns>
         public static string GetAggregatedLocalizedErrorMessages(this MethodResult result, int maxNumberErrorTexts = 4)
         {
+            return GetAggregatedLocalizedErrorMessages(result, ModuleType.Default, maxNumberErrorTexts);
+        }
+
+        /// <summary>
+        /// As above, the error texts translated with the resources of the given module
+        /// </summary>
+        public static string GetAggregatedLocalizedErrorMessages(this MethodResult result, ModuleType moduleType, int maxNumberErrorTexts = 4)
+        {
             // At most maxNumberErrorTexts texts are shown. With 6 errors and the default 4, four
             // texts are listed and one more line carries the hidden count, 2.
-            List<string> errors = result.ErrorCodes.Take(maxNumberErrorTexts).Select(ec => GuiTranslation.Translate(ec.ErrorText)).ToList();
+            List<string> errors = result.ErrorCodes.Take(maxNumberErrorTexts).Select(ec => GuiTranslation.Translate(ec.ErrorText, moduleType)).ToList();
 
             if (result.ErrorCodes.Count > maxNumberErrorTexts)
             {

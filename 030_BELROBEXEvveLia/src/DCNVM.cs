@@ -842,7 +842,7 @@ namespace BELROBEX.EvveLia
                 // The properties are refreshed first so that an entry point that has just dropped
                 // out is seen as NotReachable.
                 ep.ProcessElementProperties(new List<BELROBEX.Common.PropertyIdentifier>(), BELROBEX.Common.Selection.Configured);
-                if (ep.EntryPointData.PollState != BELROBEX.Common.DeviceState.NotReachable)
+                if (ep.EntryPointData.PollState != (int)BELROBEX.InventoryManager.PollState.Values.Discovering)
                 {
                     return false;
                 }
@@ -934,7 +934,7 @@ namespace BELROBEX.EvveLia
                 // The properties are reprocessed on every evaluation so that PollState is current.
                 // This runs each time WPF queries CanExecute.
                 ep.ProcessElementProperties(new List<BELROBEX.Common.PropertyIdentifier>(), BELROBEX.Common.Selection.Configured);
-                if (ep.EntryPointData.PollState != BELROBEX.Common.DeviceState.Reachable)
+                if (ep.EntryPointData.PollState != (int)BELROBEX.InventoryManager.PollState.Values.UpToDate)
                 {
                     return false;
                 }
@@ -1165,7 +1165,7 @@ namespace BELROBEX.EvveLia
                     }
                     // Expected values can only be set on links whose expected state is still
                     // notNDAC, so links that already have expected values cannot be set again.
-                    if ((row.ItsElement as BELROBEX.GUIModel.MeasuredLink).ExpectedState != BELROBEX.GUIModel.EnumExpectedState.notNDAC)
+                    if ((row.ItsElement as BELROBEX.GUIModel.MeasuredLink).ExpectedState != BELROBEX.GUIModel.EnumExpectedState.notExpected)
                     {
                         return false;
                     }
@@ -1320,7 +1320,7 @@ namespace BELROBEX.EvveLia
                 // The entry point properties are refreshed before reading PollState, so the
                 // enabled state follows the current poll result.
                 entryPoint.ProcessElementProperties(new List<BELROBEX.Common.PropertyIdentifier>(), BELROBEX.Common.Selection.Configured);
-                if (entryPoint.EntryPointData.PollState != BELROBEX.Common.DeviceState.Reachable)
+                if (entryPoint.EntryPointData.PollState != (int)BELROBEX.InventoryManager.PollState.Values.UpToDate)
                 {
                     return false;
                 }
@@ -1404,7 +1404,7 @@ namespace BELROBEX.EvveLia
                     return false;
                 }
                 entryPoint.ProcessElementProperties(new List<BELROBEX.Common.PropertyIdentifier>(), BELROBEX.Common.Selection.Configured);
-                if (entryPoint.EntryPointData.PollState != BELROBEX.Common.DeviceState.Reachable)
+                if (entryPoint.EntryPointData.PollState != (int)BELROBEX.InventoryManager.PollState.Values.UpToDate)
                 {
                     return false;
                 }

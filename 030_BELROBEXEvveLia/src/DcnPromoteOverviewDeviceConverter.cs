@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
+using static BELROBEX.EvveLia.DCNVM;
 using BELROBEX.GuiRD;
 
 namespace BELROBEX.EvveLia {
@@ -26,7 +27,7 @@ namespace BELROBEX.EvveLia {
       // both equality checks fail and gives the partial icon.
       foreach(KeyValuePair<IElement, PromoteState> promoteState in deviceDict) {
         switch(promoteState.Value) {
-          case PromoteState.None:
+          case PromoteState.NotInDb:
             notInDbCount++;
             break;
           case PromoteState.InDb:

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Windows.Data;
+using static BELROBEX.EvveLia.DCNVM;
 
 namespace BELROBEX.EvveLia {
   /// <summary>
@@ -23,7 +24,7 @@ namespace BELROBEX.EvveLia {
       // Other states count toward neither total, so one such entry forces the partial icon.
       foreach(KeyValuePair<MeasuredLinkRowTag, PromoteState> promoteState in deviceDict) {
         switch(promoteState.Value) {
-          case PromoteState.None:
+          case PromoteState.NotInDb:
             notInDbCount++;
             break;
           case PromoteState.InDb:

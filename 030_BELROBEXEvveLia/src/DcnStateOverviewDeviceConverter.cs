@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Windows.Data;
 using System.Windows.Media;
+using static BELROBEX.EvveLia.DCNVM;
 using BELROBEX.GuiRD;
 
 namespace BELROBEX.EvveLia {
@@ -29,14 +30,14 @@ namespace BELROBEX.EvveLia {
       // decides which of these colours is shown when several are present.
       foreach(KeyValuePair<IElement, PromoteState> kvpPromoteState in promoteStateDictionary) {
         switch(kvpPromoteState.Key.ElementStatus) {
-          case EnumLedStatus.Off:
-          case EnumLedStatus.Check:
-          case EnumLedStatus.NotApplicable:
+          case EnumLedStatus.Unreachable:
+          case EnumLedStatus.CriticalAlarm:
+          case EnumLedStatus.Init:
             return deviceLedConverter.Convert<Brush>(kvpPromoteState.Key.ElementStatus, null, null);
-          case EnumLedStatus.Ok:
+          case EnumLedStatus.Active:
             statusOk++;
             break;
-          case EnumLedStatus.Transparent:
+          case EnumLedStatus.Invisible:
             statusTransparent++;
             break;
         }
@@ -44,12 +45,12 @@ namespace BELROBEX.EvveLia {
       // Ok takes precedence over Transparent. If no key matched any listed status, the result
       // falls back to Ok as well.
       if(statusOk > 0) {
-        return deviceLedConverter.Convert<Brush>(EnumLedStatus.Ok, null, null);
+        return deviceLedConverter.Convert<Brush>(EnumLedStatus.Active, null, null);
       }
       if(statusTransparent > 0) {
-        return deviceLedConverter.Convert<Brush>(EnumLedStatus.Transparent, null, null);
+        return deviceLedConverter.Convert<Brush>(EnumLedStatus.Invisible, null, null);
       }
-      return deviceLedConverter.Convert<Brush>(EnumLedStatus.Ok, null, null);
+      return deviceLedConverter.Convert<Brush>(EnumLedStatus.Active, null, null);
     }
 
     public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Windows.Data;
 using System.Windows.Media;
+using static BELROBEX.EvveLia.DCNVM;
 using BELROBEX.GUIModel;
 
 namespace BELROBEX.EvveLia {
@@ -27,9 +28,9 @@ namespace BELROBEX.EvveLia {
         // Any MajorAlarm link returns the alarm colour at once. Ok links do not change the
         // counter.
         switch(promoteState.Key.ElementExpectedState) {
-          case EnumExpectedState.MajorAlarm:
+          case EnumExpectedState.notExpected:
             return linkLedConverter.Convert<Brush>(promoteState.Key.ElementExpectedState, null, null);
-          case EnumExpectedState.NotApplicable:
+          case EnumExpectedState.unknown:
             statusOk++;
             break;
         }
@@ -38,9 +39,9 @@ namespace BELROBEX.EvveLia {
       // there. One NotApplicable link with no MajorAlarm therefore still shows red. Only all-Ok
       // gives the active colour.
       if(statusOk > 0) {
-        return linkLedConverter.Convert<Brush>(EnumExpectedState.NotApplicable, null, null);
+        return linkLedConverter.Convert<Brush>(EnumExpectedState.unknown, null, null);
       }
-      return linkLedConverter.Convert<Brush>(EnumExpectedState.Ok, null, null);
+      return linkLedConverter.Convert<Brush>(EnumExpectedState.expected, null, null);
     }
 
     public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) {

@@ -6,6 +6,7 @@ using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
 using yWorks.Canvas.Model;
 using yWorks.Support;
 using yWorks.yFiles.Layout;
+using yWorks.yFiles.UI.Drawing;
 using yWorks.yFiles.UI.Input;
 using yWorks.yFiles.UI.Model;
 
@@ -17,6 +18,7 @@ namespace BELROBEX.EvveLia
     public interface IMyGraphBase : IDisposable
     {
         event EventHandler InitGraphModelDone;
+        event EventHandler GraphSelectionChanged;
         AutomatableGraphControl ItsGraphControl { get; set; }
         IGraph ItsGraphVM { get; }
         ILayoutBase MyLayout { get; set; }
@@ -39,6 +41,7 @@ namespace BELROBEX.EvveLia
         bool GraphRemoveElement(IElement element);
         ILabel GraphAddIcon(IElement element, MyIconLabelStyle style);
         void GraphRemoveIcon(IElement element);
+        void GraphUpdateIcon(IElement element, ILabelStyle style);
         bool ElementInGraph(IElement element);
         bool GetElementFromGraph(IElement element, ref IModelItem elementView);
         bool GetElementPairFromGraph(IElement element1, IElement element2, ref IModelItem elementView);

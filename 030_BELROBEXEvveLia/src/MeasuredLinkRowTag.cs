@@ -14,7 +14,7 @@ namespace BELROBEX.EvveLia
     [DebuggerDisplay("{DebuggerDisplayString}")]
     public class MeasuredLinkRowTag : ElementRowTagWithExtra
     {
-        private EnumExpectedState expectedState = EnumExpectedState.Unknown;
+        private EnumExpectedState expectedState = EnumExpectedState.unknown;
         private string DebuggerDisplayString
         {
             get
@@ -51,7 +51,7 @@ namespace BELROBEX.EvveLia
 
         public string LinkPortName { get; set; }
 
-        public MeasuredLinkRowTag(IElement itsElement, IElement parent) : base(itsElement, parent)
+        public MeasuredLinkRowTag(IElement itsElement, IElement parent = null) : base(itsElement, parent)
         {
             MeasuredLink measuredLink = itsElement as MeasuredLink;
             if (measuredLink != null)

@@ -25,16 +25,16 @@ namespace BELROBEX.EvveLia {
       bool ret = Enum.TryParse(value?.ToString(), out result);
       if(ret) {
         switch(result) {
-          case NeighbourState.Values.Warning:
-          case NeighbourState.Values.Unconfigured:
-          case NeighbourState.Values.Mismatch:
+          case NeighbourState.Values.ConfiguredNotPresent:
+          case NeighbourState.Values.UnconfiguredUnknownPresent:
+          case NeighbourState.Values.ConfiguredUnknownPresent:
             return mismatchBrush;
-          case NeighbourState.Values.Ok:
-          case NeighbourState.Values.AdminOk:
+          case NeighbourState.Values.ConfiguredPresent:
+          case NeighbourState.Values.ConfiguredPresentNoIp:
             return okBrush;
-          case NeighbourState.Values.None:
-          case NeighbourState.Values.AdminDisabled:
-          case NeighbourState.Values.NotConfigured:
+          case NeighbourState.Values.Invalid:
+          case NeighbourState.Values.ConfiguredNotUsed:
+          case NeighbourState.Values.UnconfiguredNotPresent:
             return transparentBrush;
         }
       }

@@ -31,15 +31,15 @@ namespace BELROBEX.EvveLia.Xpress
         /// </summary>
         private readonly List<NeighbourState.Values> severityOrder = new List<NeighbourState.Values>
         {
-            InventoryManager.NeighbourState.Values.LostProductMismatch,
-            InventoryManager.NeighbourState.Values.Lost,
-            InventoryManager.NeighbourState.Values.HwProductMismatch,
-            InventoryManager.NeighbourState.Values.SwProductMismatch,
-            InventoryManager.NeighbourState.Values.BadGain,
-            InventoryManager.NeighbourState.Values.Partial,
-            InventoryManager.NeighbourState.Values.Disabled,
-            InventoryManager.NeighbourState.Values.NotMonitored,
-            InventoryManager.NeighbourState.Values.Good
+            InventoryManager.NeighbourState.Values.ConfiguredUnknownPresent,
+            InventoryManager.NeighbourState.Values.ConfiguredNotPresent,
+            InventoryManager.NeighbourState.Values.ConfiguredUnknownPresent,
+            InventoryManager.NeighbourState.Values.ConfiguredUnknownPresent,
+            InventoryManager.NeighbourState.Values.Invalid,
+            InventoryManager.NeighbourState.Values.ConfiguredPresentNoIp,
+            InventoryManager.NeighbourState.Values.ConfiguredNotUsed,
+            InventoryManager.NeighbourState.Values.UnconfiguredNotPresent,
+            InventoryManager.NeighbourState.Values.ConfiguredPresent
         };
 
         private NeighbourState.Values neighbourState;
@@ -121,14 +121,14 @@ namespace BELROBEX.EvveLia.Xpress
             get
             {
                 //Override STATE of guilty ne's to gray/red
-                if(NodeConnectionState == InventoryManager.NodeConnectionState.Values.Unavailable)
+                if(NodeConnectionState == InventoryManager.NodeConnectionState.Values.Unreachable)
                 {
-                    return EnumLedStatus.RED;
+                    return EnumLedStatus.CriticalAlarm;
                 }
 
-                if(NodeConnectionState == InventoryManager.NodeConnectionState.Values.NodeDisabled)
+                if(NodeConnectionState == InventoryManager.NodeConnectionState.Values.Disconnected)
                 {
-                    return EnumLedStatus.GRAY;
+                    return EnumLedStatus.Unreachable;
                 }
 
                 //Else return actual fault/MO state
