@@ -99,7 +99,7 @@ namespace BELROBEX.BELROBEX_NDAC
 
             // A class handler on Window catches the key in every window, including ones opened
             // later.
-            EventManager.RegisterClassHandler(typeof(Window), PreviewKeyDownEvent, new KeyEventHandler(OnPreviewKeyDownEvent));
+            EventManager.RegisterClassHandler(typeof(Window), Keyboard.PreviewKeyDownEvent, new KeyEventHandler(OnPreviewKeyDownEvent));
 
             // Each switch is matched as a case-insensitive substring and every check runs for
             // every argument, so one argument can set more than one flag.
@@ -185,7 +185,7 @@ namespace BELROBEX.BELROBEX_NDAC
             // applied below.
             IoContainer.Container.LoadBindingFromAssemblies(AppDomain.CurrentDomain.GetAssemblies());
             var registeredTypeCollection = new RegisteredTypeCollection();
-            registeredTypeCollection.LoadAssemblies();
+            registeredTypeCollection.LoadAssemblies(null);
             registeredTypeCollection.LoadResourceManagers();
             GuiTranslation.ModuleResourceManagers = registeredTypeCollection.ResourceManagers;
 

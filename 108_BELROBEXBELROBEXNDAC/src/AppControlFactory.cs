@@ -16,7 +16,7 @@ namespace BELROBEX.BELROBEX_NDAC
         /// <returns></returns>
         public bool GetIconUri(Address address, ref Uri uri)
         {
-            GuiWizard guiWizard = Statics.ItsIModel.GuiWizardFactory.FindWizardByAddressTypeAndUsage(address, GuiRD.GuiWizard.EnumWizardUsage.AddressItem);
+            GuiWizard guiWizard = GUIModel.Statics.ItsIModel.GuiWizardFactory.FindWizardByAddressTypeAndUsage(address, GuiRD.GuiWizard.EnumWizardUsage.UsedInXtran);
             if (guiWizard != null)
             {
                 // A wizard icon that is set but invalid is only logged. The default icon is not

@@ -185,25 +185,25 @@ namespace BELROBEX.BELROBEX_NDAC
         private LargeNetworkViewVM _largeNetworkViewModel1;
         public LargeNetworkViewVM ItsLargeNetworkVM1
         {
-            get { return _largeNetworkViewModel1 ?? (_largeNetworkViewModel1 = new LargeNetworkViewVM(MainFactory, this, Enum_MiniApp.LargeNetwork1)); }
+            get { return _largeNetworkViewModel1 ?? (_largeNetworkViewModel1 = new LargeNetworkViewVM(MainFactory, this, Enum_MiniApp.MiniApp_LargeNetwork1)); }
         }
 
         private LargeNetworkViewVM _largeNetworkViewModel2;
         public LargeNetworkViewVM ItsLargeNetworkVM2
         {
-            get { return _largeNetworkViewModel2 ?? (_largeNetworkViewModel2 = new LargeNetworkViewVM(MainFactory, this, Enum_MiniApp.LargeNetwork2)); }
+            get { return _largeNetworkViewModel2 ?? (_largeNetworkViewModel2 = new LargeNetworkViewVM(MainFactory, this, Enum_MiniApp.MiniApp_LargeNetwork2)); }
         }
 
         private LargeNetworkViewVM _largeNetworkViewModel3;
         public LargeNetworkViewVM ItsLargeNetworkVM3
         {
-            get { return _largeNetworkViewModel3 ?? (_largeNetworkViewModel3 = new LargeNetworkViewVM(MainFactory, this, Enum_MiniApp.LargeNetwork3)); }
+            get { return _largeNetworkViewModel3 ?? (_largeNetworkViewModel3 = new LargeNetworkViewVM(MainFactory, this, Enum_MiniApp.MiniApp_LargeNetwork3)); }
         }
 
         private LargeNetworkViewVM _largeNetworkViewModel4;
         public LargeNetworkViewVM ItsLargeNetworkVM4
         {
-            get { return _largeNetworkViewModel4 ?? (_largeNetworkViewModel4 = new LargeNetworkViewVM(MainFactory, this, Enum_MiniApp.LargeNetwork4)); }
+            get { return _largeNetworkViewModel4 ?? (_largeNetworkViewModel4 = new LargeNetworkViewVM(MainFactory, this, Enum_MiniApp.MiniApp_LargeNetwork4)); }
         }
 
         private AdvancedVM _advancedViewModel;
@@ -400,7 +400,7 @@ namespace BELROBEX.BELROBEX_NDAC
 
             MainFactory = new AppControlFactory();
             Statics.MainFactory = MainFactory;
-            ShowMiniApp(Enum_MiniApp.DashBoard);
+            ShowMiniApp(Enum_MiniApp.MiniApp_DashBoard);
         }
 
         private ICommand _dockItemActivatedCommand;
@@ -488,11 +488,11 @@ namespace BELROBEX.BELROBEX_NDAC
                     {
                         mydocumentVM.ItsItem = item;
                         var content = mydocumentVM.MyContent;
-                        if (content != null && content.MiniAppType == Enum_MiniApp.DashBoard)
+                        if (content != null && content.MiniAppType == Enum_MiniApp.MiniApp_DashBoard)
                         {
                             foreach (DocumentViewModel item1 in _dockLayoutManagerViewModel.Workspaces)
                             {
-                                if (item1.MyContent.MiniAppType == Enum_MiniApp.DashBoard)
+                                if (item1.MyContent.MiniAppType == Enum_MiniApp.MiniApp_DashBoard)
                                 {
                                     App.Mainwin.DockLayoutManager1.Activate(item);
                                     break;
@@ -553,115 +553,115 @@ namespace BELROBEX.BELROBEX_NDAC
             if (documentViewModel.MyContent != null)
             {
                 documentViewModel.MyContent.Dispose();
-                if (documentViewModel.MyContent.MiniAppType != Enum_MiniApp.DashBoard)
+                if (documentViewModel.MyContent.MiniAppType != Enum_MiniApp.MiniApp_DashBoard)
                 {
                     Logging.Write(KnownTracer.GUI, TracingLevel.Information, "CloseDocumentViewModel {0}", documentViewModel.MyContent.MiniAppType.ToString());
                     switch (documentViewModel.MyContent.MiniAppType)
                     {
-                        case Enum_MiniApp.DCN:
+                        case Enum_MiniApp.MiniApp_DCN:
                             _dcnVM?.Dispose();
                             _dcnVM = null;
                             break;
-                        case Enum_MiniApp.DownLoad:
+                        case Enum_MiniApp.MiniApp_DownLoad:
                             _downLoadViewModel?.Dispose();
                             _downLoadViewModel = null;
                             break;
-                        case Enum_MiniApp.Network:
+                        case Enum_MiniApp.MiniApp_Network:
                             _networkViewModel?.Dispose();
                             _networkViewModel = null;
                             break;
-                        case Enum_MiniApp.LargeNetwork1:
+                        case Enum_MiniApp.MiniApp_LargeNetwork1:
                             _largeNetworkViewModel1?.Dispose();
                             _largeNetworkViewModel1 = null;
                             // The dashboard is told when a large network view closes.
                             // ItsDASHBOARDVM creates the dashboard view model if it does not exist
                             // yet.
-                            ItsDASHBOARDVM.LnmMiniAppClosed(Enum_MiniApp.LargeNetwork1);
+                            ItsDASHBOARDVM.LnmMiniAppClosed(Enum_MiniApp.MiniApp_LargeNetwork1);
                             break;
-                        case Enum_MiniApp.LargeNetwork2:
+                        case Enum_MiniApp.MiniApp_LargeNetwork2:
                             _largeNetworkViewModel2?.Dispose();
                             _largeNetworkViewModel2 = null;
-                            ItsDASHBOARDVM.LnmMiniAppClosed(Enum_MiniApp.LargeNetwork2);
+                            ItsDASHBOARDVM.LnmMiniAppClosed(Enum_MiniApp.MiniApp_LargeNetwork2);
                             break;
-                        case Enum_MiniApp.LargeNetwork3:
+                        case Enum_MiniApp.MiniApp_LargeNetwork3:
                             _largeNetworkViewModel3?.Dispose();
                             _largeNetworkViewModel3 = null;
-                            ItsDASHBOARDVM.LnmMiniAppClosed(Enum_MiniApp.LargeNetwork3);
+                            ItsDASHBOARDVM.LnmMiniAppClosed(Enum_MiniApp.MiniApp_LargeNetwork3);
                             break;
-                        case Enum_MiniApp.LargeNetwork4:
+                        case Enum_MiniApp.MiniApp_LargeNetwork4:
                             _largeNetworkViewModel4?.Dispose();
                             _largeNetworkViewModel4 = null;
-                            ItsDASHBOARDVM.LnmMiniAppClosed(Enum_MiniApp.LargeNetwork4);
+                            ItsDASHBOARDVM.LnmMiniAppClosed(Enum_MiniApp.MiniApp_LargeNetwork4);
                             break;
-                        case Enum_MiniApp.Advanced:
+                        case Enum_MiniApp.MiniApp_Advanced:
                             _advancedViewModel?.Dispose();
                             _advancedViewModel = null;
                             break;
-                        case Enum_MiniApp.Addons:
+                        case Enum_MiniApp.MiniApp_Addons:
                             _addonsViewModel?.Dispose();
                             _addonsViewModel = null;
                             break;
-                        case Enum_MiniApp.Help:
+                        case Enum_MiniApp.MiniApp_Help:
                             _helpViewModel?.Dispose();
                             _helpViewModel = null;
                             break;
-                        case Enum_MiniApp.Equipment:
+                        case Enum_MiniApp.MiniApp_Equipment:
                             _equipmentViewModel?.Dispose();
                             _equipmentViewModel = null;
                             break;
-                        case Enum_MiniApp.Services:
+                        case Enum_MiniApp.MiniApp_Services:
                             _servicesViewModel?.Dispose();
                             _servicesViewModel = null;
                             break;
-                        case Enum_MiniApp.Assurance:
+                        case Enum_MiniApp.MiniApp_Assurance:
                             _assuranceViewModel?.Dispose();
                             _assuranceViewModel = null;
                             break;
-                        case Enum_MiniApp.BootDaemonManagement:
+                        case Enum_MiniApp.MiniApp_BootDaemon:
                             _bootDaemonManagementViewModel?.Dispose();
                             _bootDaemonManagementViewModel = null;
                             break;
-                        case Enum_MiniApp.Alarm:
+                        case Enum_MiniApp.MiniApp_Alarm:
                             _alarmViewModel?.Dispose();
                             _alarmViewModel = null;
                             break;
-                        case Enum_MiniApp.Event:
+                        case Enum_MiniApp.MiniApp_EventLog:
                             _eventViewModel?.Dispose();
                             _eventViewModel = null;
                             break;
-                        case Enum_MiniApp.Licenses:
+                        case Enum_MiniApp.MiniApp_Licenses:
                             _licensesViewModel?.Dispose();
                             _licensesViewModel = null;
                             break;
-                        case Enum_MiniApp.Inventory:
+                        case Enum_MiniApp.MiniApp_Inventory:
                             _inventoryViewModel?.Dispose();
                             _inventoryViewModel = null;
                             break;
-                        case Enum_MiniApp.ConfigViews:
+                        case Enum_MiniApp.MiniApp_ConfigViews:
                             _configViewsViewModel?.Dispose();
                             _configViewsViewModel = null;
                             break;
-                        case Enum_MiniApp.OAM:
+                        case Enum_MiniApp.MiniApp_Oam:
                             _oamViewModel?.Dispose();
                             _oamViewModel = null;
                             break;
-                        case Enum_MiniApp.Test:
+                        case Enum_MiniApp.MiniApp_Test:
                             _testViewModel?.Dispose();
                             _testViewModel = null;
                             break;
-                        case Enum_MiniApp.Protocols:
+                        case Enum_MiniApp.MiniApp_Protocols:
                             _protocolsViewModel?.Dispose();
                             _protocolsViewModel = null;
                             break;
-                        case Enum_MiniApp.ProtocolsMonitor:
+                        case Enum_MiniApp.MiniApp_ProtocolsMonitor:
                             _protocolsMonitorViewModel?.Dispose();
                             _protocolsMonitorViewModel = null;
                             break;
-                        case Enum_MiniApp.Databases:
+                        case Enum_MiniApp.MiniApp_Database:
                             _databasesViewModel?.Dispose();
                             _databasesViewModel = null;
                             break;
-                        case Enum_MiniApp.UsersConfig:
+                        case Enum_MiniApp.MiniApp_Users:
                             _usersConfigViewModel?.Dispose();
                             _usersConfigViewModel = null;
                             break;
@@ -698,7 +698,7 @@ namespace BELROBEX.BELROBEX_NDAC
                     var mydocumentVM = ((FrameworkElement)item).DataContext as DocumentViewModel;
                     if (mydocumentVM != null)
                     {
-                        if (mydocumentVM.MyCaption == GuiTranslation_.Translate(Enum_MiniApp.DashBoard.ToString()))
+                        if (mydocumentVM.MyCaption == GuiTranslation_.Translate(Enum_MiniApp.MiniApp_DashBoard.ToString()))
                         {
                             DXMessageBox.Show(Application.Current.MainWindow,
                                 GuiTranslation_.Translate("MainAppDashboardMiniAppCannotBeClosedInfo", ModuleType.MainApp),
@@ -1062,7 +1062,7 @@ namespace BELROBEX.BELROBEX_NDAC
                     }
                 }
            
-            return Enum_MiniApp.DashBoard;
+            return Enum_MiniApp.MiniApp_DashBoard;
         }
 
         /// <summary>
@@ -1111,61 +1111,61 @@ namespace BELROBEX.BELROBEX_NDAC
             Logging.Write(KnownTracer.GUI, TracingLevel.Information, "GetMiniAppDocument {0}", miniApp.ToString());
             switch (miniApp)
             {
-                case Enum_MiniApp.DashBoard:
+                case Enum_MiniApp.MiniApp_DashBoard:
                     var docForDashBoard = GetMiniApp(miniApp, ItsDASHBOARDVM, "dashboard_normal", "Config", false);
                     docForDashBoard.MySelected = true;
                     docForDashBoard.MySelectedColor = Brushes.White;
                     docForDashBoard.DefaultSelectedColor = Brushes.White;
                     return docForDashBoard;
-                case Enum_MiniApp.DCN:
+                case Enum_MiniApp.MiniApp_DCN:
                     return GetMiniApp(miniApp, ItsDcnVm, "links", "Config");
-                case Enum_MiniApp.Equipment:
+                case Enum_MiniApp.MiniApp_Equipment:
                     return GetMiniApp(miniApp, ItsEquipmentVM, "equipment", "Config");
-                case Enum_MiniApp.Services:
+                case Enum_MiniApp.MiniApp_Services:
                     return GetMiniApp(miniApp, ItsServicesVM, "services", "Config");
-                case Enum_MiniApp.ConfigViews:
+                case Enum_MiniApp.MiniApp_ConfigViews:
                     return GetMiniApp(miniApp, ItsConfigViewsVM, "configuration_logical_views", "Config");
-                case Enum_MiniApp.Protocols:
+                case Enum_MiniApp.MiniApp_Protocols:
                     return GetMiniApp(miniApp, ItsProtocolsVM, "protocols", "Config");
-                case Enum_MiniApp.ProtocolsMonitor:
+                case Enum_MiniApp.MiniApp_ProtocolsMonitor:
                     return GetMiniApp(miniApp, ItsProtocolsMonitorVM, "protocols_monitor", "View");
-                case Enum_MiniApp.Test:
+                case Enum_MiniApp.MiniApp_Test:
                     return GetMiniApp(miniApp, ItsTestVM, "counters", "Config");
-                case Enum_MiniApp.Network:
+                case Enum_MiniApp.MiniApp_Network:
                     return GetMiniApp(miniApp, ItsNetworkVM, "network", "View");
-                case Enum_MiniApp.Alarm:
+                case Enum_MiniApp.MiniApp_Alarm:
                     return GetMiniApp(miniApp, ItsAlarmVM, "alarms", "View");
-                case Enum_MiniApp.Event:
+                case Enum_MiniApp.MiniApp_EventLog:
                     return GetMiniApp(miniApp, ItsEventLogVM, "events", "View");
-                case Enum_MiniApp.OAM:
+                case Enum_MiniApp.MiniApp_Oam:
                     return GetMiniApp(miniApp, ItsOamVM, "counters", "View");
-                case Enum_MiniApp.Assurance:
+                case Enum_MiniApp.MiniApp_Assurance:
                     return GetMiniApp(miniApp, ItsAssuranceVM, "assurance", "View");
-                case Enum_MiniApp.LargeNetwork1:
+                case Enum_MiniApp.MiniApp_LargeNetwork1:
                     return GetMiniApp(miniApp, ItsLargeNetworkVM1, "large_networks", "View");
-                case Enum_MiniApp.LargeNetwork2:
+                case Enum_MiniApp.MiniApp_LargeNetwork2:
                     return GetMiniApp(miniApp, ItsLargeNetworkVM2, "large_networks", "View");
-                case Enum_MiniApp.LargeNetwork3:
+                case Enum_MiniApp.MiniApp_LargeNetwork3:
                     return GetMiniApp(miniApp, ItsLargeNetworkVM3, "large_networks", "View");
-                case Enum_MiniApp.LargeNetwork4:
+                case Enum_MiniApp.MiniApp_LargeNetwork4:
                     return GetMiniApp(miniApp, ItsLargeNetworkVM4, "large_networks", "View");
-                case Enum_MiniApp.Advanced:
+                case Enum_MiniApp.MiniApp_Advanced:
                     return GetMiniApp(miniApp, ItsAdvancedVM, "notes", "Tools");
-                case Enum_MiniApp.Addons:
+                case Enum_MiniApp.MiniApp_Addons:
                     return GetMiniApp(miniApp, ItsAddonsVM, "addons", "Tools");
-                case Enum_MiniApp.Help:
+                case Enum_MiniApp.MiniApp_Help:
                     return GetMiniApp(miniApp, ItsHelpVM, "help", "Tools");
-                case Enum_MiniApp.DownLoad:
+                case Enum_MiniApp.MiniApp_DownLoad:
                     return GetMiniApp(miniApp, ItsDownLoadVM, "download", "Tools");
-                case Enum_MiniApp.Databases:
+                case Enum_MiniApp.MiniApp_Database:
                     return GetMiniApp(miniApp, ItsDatabasesVM, "databases", "Admin");
-                case Enum_MiniApp.Licenses:
+                case Enum_MiniApp.MiniApp_Licenses:
                     return GetMiniApp(miniApp, ItsLicensesVM, "licenses", "Admin");
-                case Enum_MiniApp.Inventory:
+                case Enum_MiniApp.MiniApp_Inventory:
                     return GetMiniApp(miniApp, ItsInventoryVM, "inventory", "Tools");
-                case Enum_MiniApp.UsersConfig:
+                case Enum_MiniApp.MiniApp_Users:
                     return GetMiniApp(miniApp, ItsUsersConfigVM, "usersconfig", "Admin");
-                case Enum_MiniApp.BootDaemonManagement:
+                case Enum_MiniApp.MiniApp_BootDaemon:
                     return GetMiniApp(miniApp, ItsBootDaemonManagementVM, "system", "Admin");
                 default:
                     return null;
@@ -1181,57 +1181,57 @@ namespace BELROBEX.BELROBEX_NDAC
         {
             switch (involvedMiniApp)
             {
-                case Enum_MiniApp.DashBoard:
+                case Enum_MiniApp.MiniApp_DashBoard:
                     return ItsDASHBOARDVM;
-                case Enum_MiniApp.DCN:
+                case Enum_MiniApp.MiniApp_DCN:
                     return ItsDcnVm;
-                case Enum_MiniApp.Equipment:
+                case Enum_MiniApp.MiniApp_Equipment:
                     return ItsEquipmentVM;
-                case Enum_MiniApp.Services:
+                case Enum_MiniApp.MiniApp_Services:
                     return ItsServicesVM;
-                case Enum_MiniApp.ConfigViews:
+                case Enum_MiniApp.MiniApp_ConfigViews:
                     return ItsConfigViewsVM;
-                case Enum_MiniApp.Protocols:
+                case Enum_MiniApp.MiniApp_Protocols:
                     return ItsProtocolsVM;
-                case Enum_MiniApp.ProtocolsMonitor:
+                case Enum_MiniApp.MiniApp_ProtocolsMonitor:
                     return ItsProtocolsMonitorVM;
-                case Enum_MiniApp.Test:
+                case Enum_MiniApp.MiniApp_Test:
                     return ItsTestVM;
-                case Enum_MiniApp.Network:
+                case Enum_MiniApp.MiniApp_Network:
                     return ItsNetworkVM;
-                case Enum_MiniApp.LargeNetwork1:
+                case Enum_MiniApp.MiniApp_LargeNetwork1:
                     return ItsLargeNetworkVM1;
-                case Enum_MiniApp.LargeNetwork2:
+                case Enum_MiniApp.MiniApp_LargeNetwork2:
                     return ItsLargeNetworkVM2;
-                case Enum_MiniApp.LargeNetwork3:
+                case Enum_MiniApp.MiniApp_LargeNetwork3:
                     return ItsLargeNetworkVM3;
-                case Enum_MiniApp.LargeNetwork4:
+                case Enum_MiniApp.MiniApp_LargeNetwork4:
                     return ItsLargeNetworkVM4;
-                case Enum_MiniApp.Alarm:
+                case Enum_MiniApp.MiniApp_Alarm:
                     return ItsAlarmVM;
-                case Enum_MiniApp.Event:
+                case Enum_MiniApp.MiniApp_EventLog:
                     return ItsEventLogVM;
-                case Enum_MiniApp.Licenses:
+                case Enum_MiniApp.MiniApp_Licenses:
                     return ItsLicensesVM;
-                case Enum_MiniApp.Inventory:
+                case Enum_MiniApp.MiniApp_Inventory:
                     return ItsInventoryVM;
-                case Enum_MiniApp.OAM:
+                case Enum_MiniApp.MiniApp_Oam:
                     return ItsOamVM;
-                case Enum_MiniApp.Advanced:
+                case Enum_MiniApp.MiniApp_Advanced:
                     return ItsAdvancedVM;
-                case Enum_MiniApp.Addons:
+                case Enum_MiniApp.MiniApp_Addons:
                     return ItsAddonsVM;
-                case Enum_MiniApp.Help:
+                case Enum_MiniApp.MiniApp_Help:
                     return ItsHelpVM;
-                case Enum_MiniApp.DownLoad:
+                case Enum_MiniApp.MiniApp_DownLoad:
                     return ItsDownLoadVM;
-                case Enum_MiniApp.Databases:
+                case Enum_MiniApp.MiniApp_Database:
                     return ItsDatabasesVM;
-                case Enum_MiniApp.BootDaemonManagement:
+                case Enum_MiniApp.MiniApp_BootDaemon:
                     return ItsBootDaemonManagementVM;
-                case Enum_MiniApp.UsersConfig:
+                case Enum_MiniApp.MiniApp_Users:
                     return ItsUsersConfigVM;
-                case Enum_MiniApp.Assurance:
+                case Enum_MiniApp.MiniApp_Assurance:
                     return ItsAssuranceVM;
             }
             return null;
@@ -1245,57 +1245,57 @@ namespace BELROBEX.BELROBEX_NDAC
         {
             switch (involvedMiniApp)
             {
-                case Enum_MiniApp.DashBoard:
+                case Enum_MiniApp.MiniApp_DashBoard:
                     return _dashBoardViewModel;
-                case Enum_MiniApp.DCN:
+                case Enum_MiniApp.MiniApp_DCN:
                     return _dcnVM;
-                case Enum_MiniApp.Equipment:
+                case Enum_MiniApp.MiniApp_Equipment:
                     return _equipmentViewModel;
-                case Enum_MiniApp.Services:
+                case Enum_MiniApp.MiniApp_Services:
                     return _servicesViewModel;
-                case Enum_MiniApp.ConfigViews:
+                case Enum_MiniApp.MiniApp_ConfigViews:
                     return _configViewsViewModel;
-                case Enum_MiniApp.Protocols:
+                case Enum_MiniApp.MiniApp_Protocols:
                     return _protocolsViewModel;
-                case Enum_MiniApp.ProtocolsMonitor:
+                case Enum_MiniApp.MiniApp_ProtocolsMonitor:
                     return _protocolsMonitorViewModel;
-                case Enum_MiniApp.Test:
+                case Enum_MiniApp.MiniApp_Test:
                     return _testViewModel;
-                case Enum_MiniApp.Network:
+                case Enum_MiniApp.MiniApp_Network:
                     return _networkViewModel;
-                case Enum_MiniApp.LargeNetwork1:
+                case Enum_MiniApp.MiniApp_LargeNetwork1:
                     return _largeNetworkViewModel1;
-                case Enum_MiniApp.LargeNetwork2:
+                case Enum_MiniApp.MiniApp_LargeNetwork2:
                     return _largeNetworkViewModel2;
-                case Enum_MiniApp.LargeNetwork3:
+                case Enum_MiniApp.MiniApp_LargeNetwork3:
                     return _largeNetworkViewModel3;
-                case Enum_MiniApp.LargeNetwork4:
+                case Enum_MiniApp.MiniApp_LargeNetwork4:
                     return _largeNetworkViewModel4;
-                case Enum_MiniApp.Alarm:
+                case Enum_MiniApp.MiniApp_Alarm:
                     return _alarmViewModel;
-                case Enum_MiniApp.Event:
+                case Enum_MiniApp.MiniApp_EventLog:
                     return _eventViewModel;
-                case Enum_MiniApp.Licenses:
+                case Enum_MiniApp.MiniApp_Licenses:
                     return _licensesViewModel;
-                case Enum_MiniApp.Inventory:
+                case Enum_MiniApp.MiniApp_Inventory:
                     return _inventoryViewModel;
-                case Enum_MiniApp.OAM:
+                case Enum_MiniApp.MiniApp_Oam:
                     return _oamViewModel;
-                case Enum_MiniApp.Advanced:
+                case Enum_MiniApp.MiniApp_Advanced:
                     return _advancedViewModel;
-                case Enum_MiniApp.Addons:
+                case Enum_MiniApp.MiniApp_Addons:
                     return _addonsViewModel;
-                case Enum_MiniApp.Help:
+                case Enum_MiniApp.MiniApp_Help:
                     return _helpViewModel;
-                case Enum_MiniApp.DownLoad:
+                case Enum_MiniApp.MiniApp_DownLoad:
                     return _downLoadViewModel;
-                case Enum_MiniApp.Databases:
+                case Enum_MiniApp.MiniApp_Database:
                     return _databasesViewModel;
-                case Enum_MiniApp.BootDaemonManagement:
+                case Enum_MiniApp.MiniApp_BootDaemon:
                     return _bootDaemonManagementViewModel;
-                case Enum_MiniApp.UsersConfig:
+                case Enum_MiniApp.MiniApp_Users:
                     return _usersConfigViewModel;
-                case Enum_MiniApp.Assurance:
+                case Enum_MiniApp.MiniApp_Assurance:
                     return _assuranceViewModel;
             }
             return null;
@@ -1361,7 +1361,7 @@ namespace BELROBEX.BELROBEX_NDAC
         {
             foreach (var value in Enum.GetValues(typeof(Enum_MiniApp)))
             {
-                if (!excludeMiniApps.Contains((Enum_MiniApp)value) && ((Enum_MiniApp)value != Enum_MiniApp.DashBoard))
+                if (!excludeMiniApps.Contains((Enum_MiniApp)value) && ((Enum_MiniApp)value != Enum_MiniApp.MiniApp_DashBoard))
                 {
                     var miniApp = GetOpenMiniAppVM((Enum_MiniApp)value);
                     if (miniApp != null)
@@ -1391,133 +1391,133 @@ namespace BELROBEX.BELROBEX_NDAC
                 switch (value)
                 {
 
-                    case Enum_MiniApp.DCN:
+                    case Enum_MiniApp.MiniApp_DCN:
                         if (_dcnVM != null)
                         {
                             _dcnVM.Dispose();
                             _dcnVM = null;
                         };
                         break;
-                    case Enum_MiniApp.DownLoad:
+                    case Enum_MiniApp.MiniApp_DownLoad:
                         if (_downLoadViewModel != null)
                         {
                             _downLoadViewModel.Dispose();
                             _downLoadViewModel = null;
                         }
                         break;
-                    case Enum_MiniApp.Network:
+                    case Enum_MiniApp.MiniApp_Network:
                         if (_networkViewModel != null)
                         {
                             _networkViewModel.Dispose();
                             _networkViewModel = null;
                         };
                         break;
-                    case Enum_MiniApp.LargeNetwork1:
+                    case Enum_MiniApp.MiniApp_LargeNetwork1:
                         if (_largeNetworkViewModel1 != null)
                         {
                             _largeNetworkViewModel1.Dispose();
                             _largeNetworkViewModel1 = null;
                         };
                         break;
-                    case Enum_MiniApp.LargeNetwork2:
+                    case Enum_MiniApp.MiniApp_LargeNetwork2:
                         if (_largeNetworkViewModel2 != null)
                         {
                             _largeNetworkViewModel2.Dispose();
                             _largeNetworkViewModel2 = null;
                         };
                         break;
-                    case Enum_MiniApp.LargeNetwork3:
+                    case Enum_MiniApp.MiniApp_LargeNetwork3:
                         if (_largeNetworkViewModel3 != null)
                         {
                             _largeNetworkViewModel3.Dispose();
                             _largeNetworkViewModel3 = null;
                         };
                         break;
-                    case Enum_MiniApp.LargeNetwork4:
+                    case Enum_MiniApp.MiniApp_LargeNetwork4:
                         if (_largeNetworkViewModel4 != null)
                         {
                             _largeNetworkViewModel4.Dispose();
                             _largeNetworkViewModel4 = null;
                         };
                         break;
-                    case Enum_MiniApp.Equipment:
+                    case Enum_MiniApp.MiniApp_Equipment:
                         if (_equipmentViewModel != null)
                         {
                             _equipmentViewModel.Dispose();
                             _equipmentViewModel = null;
                         };
                         break;
-                    case Enum_MiniApp.Services:
+                    case Enum_MiniApp.MiniApp_Services:
                         if (_servicesViewModel != null)
                         {
                             _servicesViewModel.Dispose();
                             _servicesViewModel = null;
                         };
                         break;
-                    case Enum_MiniApp.Assurance:
+                    case Enum_MiniApp.MiniApp_Assurance:
                         if (_assuranceViewModel != null)
                         {
                             _assuranceViewModel.Dispose();
                             _assuranceViewModel = null;
                         };
                         break;
-                    case Enum_MiniApp.Alarm:
+                    case Enum_MiniApp.MiniApp_Alarm:
                         if (_alarmViewModel != null)
                         {
                             _alarmViewModel.Dispose();
                             _alarmViewModel = null;
                         };
                         break;
-                    case Enum_MiniApp.Event:
+                    case Enum_MiniApp.MiniApp_EventLog:
                         if (_eventViewModel != null)
                         {
                             _eventViewModel.Dispose();
                             _eventViewModel = null;
                         };
                         break;
-                    case Enum_MiniApp.Licenses:
+                    case Enum_MiniApp.MiniApp_Licenses:
                         if (_licensesViewModel != null)
                         {
                             _licensesViewModel.Dispose();
                             _licensesViewModel = null;
                         };
                         break;
-                    case Enum_MiniApp.Inventory:
+                    case Enum_MiniApp.MiniApp_Inventory:
                         if (_inventoryViewModel != null)
                         {
                             _inventoryViewModel.Dispose();
                             _inventoryViewModel = null;
                         };
                         break;
-                    case Enum_MiniApp.ConfigViews:
+                    case Enum_MiniApp.MiniApp_ConfigViews:
                         if (_configViewsViewModel != null)
                         {
                             _configViewsViewModel.Dispose();
                             _configViewsViewModel = null;
                         };
                         break;
-                    case Enum_MiniApp.OAM:
+                    case Enum_MiniApp.MiniApp_Oam:
                         if (_oamViewModel != null)
                         {
                             _oamViewModel.Dispose();
                             _oamViewModel = null;
                         };
                         break;
-                    case Enum_MiniApp.Protocols:
+                    case Enum_MiniApp.MiniApp_Protocols:
                         if (_protocolsViewModel != null)
                         {
                             _protocolsViewModel.Dispose();
                             _protocolsViewModel = null;
                         };
                         break;
-                    case Enum_MiniApp.ProtocolsMonitor:
+                    case Enum_MiniApp.MiniApp_ProtocolsMonitor:
                         if (_protocolsMonitorViewModel != null)
                         {
                             _protocolsMonitorViewModel.Dispose();
                             _protocolsMonitorViewModel = null;
                         }
                         break;
-                    case Enum_MiniApp.UsersConfig:
+                    case Enum_MiniApp.MiniApp_Users:
                         if (_usersConfigViewModel != null)
                         {
                             _usersConfigViewModel.Dispose();
@@ -1551,7 +1551,7 @@ namespace BELROBEX.BELROBEX_NDAC
                 var miniApp = GetOpenMiniAppVM((Enum_MiniApp)value);
                 if (miniApp != null)
                 {
-                    if (miniApp.MiniAppType == Enum_MiniApp.Databases || miniApp.MiniAppType == Enum_MiniApp.UsersConfig)
+                    if (miniApp.MiniAppType == Enum_MiniApp.MiniApp_Database || miniApp.MiniAppType == Enum_MiniApp.MiniApp_Users)
                     {
                         var document = _dockLayoutManagerViewModel.Workspaces.FirstOrDefault(item => item.MyContent.MiniAppType == miniApp.MiniAppType);
                         if (document == null)
@@ -1577,7 +1577,7 @@ namespace BELROBEX.BELROBEX_NDAC
                 var miniApp = GetOpenMiniAppVM((Enum_MiniApp)value);
                 if (miniApp != null)
                 {
-                    if (miniApp.MiniAppType == Enum_MiniApp.Databases || miniApp.MiniAppType == Enum_MiniApp.UsersConfig)
+                    if (miniApp.MiniAppType == Enum_MiniApp.MiniApp_Database || miniApp.MiniAppType == Enum_MiniApp.MiniApp_Users)
                     {
                         var document = _dockLayoutManagerViewModel.Workspaces.FirstOrDefault(item => item.MyContent.MiniAppType == miniApp.MiniAppType);
                         if (document == null)
@@ -1654,7 +1654,7 @@ namespace BELROBEX.BELROBEX_NDAC
                 bool found = false;
                 if (App.Mainwin.DocumentHost.Items != null)
                 {   
-                    foreach (var mydocumentVM in App.Mainwin.DocumentHost.Items.Select(item => item.DataContext as DocumentViewModel).Where(dVM => dVM != null && dVM.MyContent.MiniAppType == Enum_MiniApp.DashBoard))
+                    foreach (var mydocumentVM in App.Mainwin.DocumentHost.Items.Select(item => item.DataContext as DocumentViewModel).Where(dVM => dVM != null && dVM.MyContent.MiniAppType == Enum_MiniApp.MiniApp_DashBoard))
                     {
                         if (alarm)
                         {
@@ -1675,7 +1675,7 @@ namespace BELROBEX.BELROBEX_NDAC
                 {
                     foreach (var floatingGroup in App.Mainwin.DockLayoutManager1.FloatGroups)
                     {
-                        foreach (var mydocumentVM in floatingGroup.GetItems().Select(item => item.DataContext as DocumentViewModel).Where(dVM => dVM != null && dVM.MyContent.MiniAppType == Enum_MiniApp.DashBoard))
+                        foreach (var mydocumentVM in floatingGroup.GetItems().Select(item => item.DataContext as DocumentViewModel).Where(dVM => dVM != null && dVM.MyContent.MiniAppType == Enum_MiniApp.MiniApp_DashBoard))
                         {
                             if (alarm)
                             { 
@@ -1718,61 +1718,61 @@ namespace BELROBEX.BELROBEX_NDAC
                     switch (miniApp.ToUpper())
                     {
                         case "DATABASE":
-                            ShowMiniApp(Enum_MiniApp.Databases);
+                            ShowMiniApp(Enum_MiniApp.MiniApp_Database);
                             break;
                         case "SERVERS":
-                            ShowMiniApp(Enum_MiniApp.BootDaemonManagement);
+                            ShowMiniApp(Enum_MiniApp.MiniApp_BootDaemon);
                             break;
                         case "USERS":
-                            ShowMiniApp(Enum_MiniApp.UsersConfig);
+                            ShowMiniApp(Enum_MiniApp.MiniApp_Users);
                             break;
                         case "LICENSES":
-                            ShowMiniApp(Enum_MiniApp.Licenses);
+                            ShowMiniApp(Enum_MiniApp.MiniApp_Licenses);
                             break;
                         case "DISCOVERY":
-                            ShowMiniApp(Enum_MiniApp.DCN);
+                            ShowMiniApp(Enum_MiniApp.MiniApp_DCN);
                             break;
                         case "NETWORKHARDWARE":
-                            ShowMiniApp(Enum_MiniApp.Equipment);
+                            ShowMiniApp(Enum_MiniApp.MiniApp_Equipment);
                             break;
                         case "CONNECTIONS":
-                            ShowMiniApp(Enum_MiniApp.Services);
+                            ShowMiniApp(Enum_MiniApp.MiniApp_Services);
                             break;
                         case "LAYOUTS":
-                            ShowMiniApp(Enum_MiniApp.ConfigViews);
+                            ShowMiniApp(Enum_MiniApp.MiniApp_ConfigViews);
                             break;
                         case "PROTOCOLS":
-                            ShowMiniApp(Enum_MiniApp.Protocols);
+                            ShowMiniApp(Enum_MiniApp.MiniApp_Protocols);
                             break;
                         case "NETWORK":
-                            ShowMiniApp(Enum_MiniApp.Network);
+                            ShowMiniApp(Enum_MiniApp.MiniApp_Network);
                             break;
                         case "LARGENETWORK":
-                            ShowMiniApp(Enum_MiniApp.LargeNetwork1);
+                            ShowMiniApp(Enum_MiniApp.MiniApp_LargeNetwork1);
                             break;
                         case "EVENTS":
-                            ShowMiniApp(Enum_MiniApp.Event);
+                            ShowMiniApp(Enum_MiniApp.MiniApp_EventLog);
                             break;
                         case "PERFORMANCE":
-                            ShowMiniApp(Enum_MiniApp.OAM);
+                            ShowMiniApp(Enum_MiniApp.MiniApp_Oam);
                             break;
                         case "ALARMS":
-                            ShowMiniApp(Enum_MiniApp.Alarm);
+                            ShowMiniApp(Enum_MiniApp.MiniApp_Alarm);
                             break;
                         case "PROTOCOLSMONITOR":
-                            ShowMiniApp(Enum_MiniApp.ProtocolsMonitor);
+                            ShowMiniApp(Enum_MiniApp.MiniApp_ProtocolsMonitor);
                             break;
                         case "SOFTWARE":
-                            ShowMiniApp(Enum_MiniApp.DownLoad);
+                            ShowMiniApp(Enum_MiniApp.MiniApp_DownLoad);
                             break;
                         case "ADVANCED":
-                            ShowMiniApp(Enum_MiniApp.Advanced);
+                            ShowMiniApp(Enum_MiniApp.MiniApp_Advanced);
                             break;
                         case "ADDONS":
-                            ShowMiniApp(Enum_MiniApp.Addons);
+                            ShowMiniApp(Enum_MiniApp.MiniApp_Addons);
                             break;
                         case "HELP":
-                            ShowMiniApp(Enum_MiniApp.Help);
+                            ShowMiniApp(Enum_MiniApp.MiniApp_Help);
                             break;
                     }
                 }
@@ -1940,21 +1940,21 @@ namespace BELROBEX.BELROBEX_NDAC
             {
 
 
-                case ModelInit.EnumLoad.LoadWCFdataDone:
+                case ModelInit.EnumLoad.WcfdataFinished:
                     Logging.Write(KnownTracer.GUI, TracingLevel.Information, "GUI MODEL INIT: Start load Wizard data");
                     _modelInit.LoadModelWizarddata();
                     break;
-                case ModelInit.EnumLoad.LoadWizarddataDone:
+                case ModelInit.EnumLoad.WizardDataFinished:
                     Logging.Write(KnownTracer.GUI, TracingLevel.Information, "GUI MODEL INIT: Start load configured model");
                     _modelInit.LoadModelConfiguredModel();
 
                     break;
-                case ModelInit.EnumLoad.LoadConfiguredModelDone:
+                case ModelInit.EnumLoad.LoadConfiguredModelFinished:
                     Logging.Write(KnownTracer.GUI, TracingLevel.Information, "GUI MODEL INIT: Start load measured model");
                     _modelInit.LoadModelMeasuredModel();
 
                     break;
-                case ModelInit.EnumLoad.LoadMeasuredModelDone:
+                case ModelInit.EnumLoad.LoadMeasuredModelFinished:
                     // The stopwatch spans only the call that starts loading connections. The
                     // logged milliseconds cover the time spent inside that call.
                     var sw = new Stopwatch();
@@ -1965,7 +1965,7 @@ namespace BELROBEX.BELROBEX_NDAC
                     Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Load Connections time={0}", sw.ElapsedMilliseconds);
 
                     break;
-                case ModelInit.EnumLoad.LoadConnectionsDone:
+                case ModelInit.EnumLoad.LoadConnectionsFinished:
                     var sw1 = new Stopwatch();
                     sw1.Start();
                     Logging.Write(KnownTracer.GUI, TracingLevel.Information, "GUI MODEL INIT: Start load services");
@@ -1973,20 +1973,20 @@ namespace BELROBEX.BELROBEX_NDAC
                     sw1.Stop();
                     Logging.Write(KnownTracer.GUI, TracingLevel.Information, "Load Services time={0}", sw1.ElapsedMilliseconds);
                     break;
-                case ModelInit.EnumLoad.LoadServicesDone:
+                case ModelInit.EnumLoad.LoadServicesFinished:
                     Logging.Write(KnownTracer.GUI, TracingLevel.Information, "GUI MODEL INIT: Start load measurements");
                     _modelInit.LoadModelMeasurements();
 
                     break;
-                case ModelInit.EnumLoad.LoadMeasurementsDone:
+                case ModelInit.EnumLoad.LoadMeasurementsFinished:
                     Logging.Write(KnownTracer.GUI, TracingLevel.Information, "GUI MODEL INIT: Start load groups");
                     _modelInit.LoadModelGroups();
                     break;
-                case ModelInit.EnumLoad.LoadGroupsDone:
+                case ModelInit.EnumLoad.LoadGroupsFinished:
                     Logging.Write(KnownTracer.GUI, TracingLevel.Information, "GUI MODEL INIT: Start load protocols");
                     _modelInit.LoadModelProtocols();
                     break;
-                case ModelInit.EnumLoad.LoadProtocolsDone:
+                case ModelInit.EnumLoad.LoadProtocolsFinished:
                     Logging.Write(KnownTracer.GUI, TracingLevel.Information, "GUI MODEL INIT: End");
 
                     // Marks the model as loaded before the event timers start, so the timers run

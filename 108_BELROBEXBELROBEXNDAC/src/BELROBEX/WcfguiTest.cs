@@ -192,9 +192,9 @@ namespace BELROBEX
                         // The view is opened before its view model is fetched and cast. A null
                         // model fails at the command call and an object of another type fails the
                         // cast; both end in the catch.
-                        mainWindowVM.ShowMiniApp(Enum_MiniApp.BootDaemon);
+                        mainWindowVM.ShowMiniApp(Enum_MiniApp.MiniApp_BootDaemon);
 
-                        BootDaemonVM bootVM = (BootDaemonVM)mainWindowVM.GetMiniAppVM(Enum_MiniApp.BootDaemon);
+                        BootDaemonVM bootVM = (BootDaemonVM)mainWindowVM.GetMiniAppVM(Enum_MiniApp.MiniApp_BootDaemon);
 
                         // Starting goes through the view's command, while stopping calls
                         // StartStopThread directly.
@@ -234,16 +234,16 @@ namespace BELROBEX
 
                     if (mainWindowVM != null)
                     {
-                        mainWindowVM.ShowMiniApp(Enum_MiniApp.Databases);
+                        mainWindowVM.ShowMiniApp(Enum_MiniApp.MiniApp_Database);
 
-                        DatabasesVM dbvm = (DatabasesVM)mainWindowVM.GetMiniAppVM(Enum_MiniApp.Databases);
+                        DatabasesVM dbvm = (DatabasesVM)mainWindowVM.GetMiniAppVM(Enum_MiniApp.MiniApp_Database);
 
                         // The selection is saved first, then the dashboard is told to reload its
                         // database settings, but only if a dashboard view model exists.
                         dbvm.SelectedDatabase = dbName;
                         dbvm.SaveDatabaseSettings();
 
-                        DashBoardVM dashboardVM = mainWindowVM.GetMiniAppVM(Enum_MiniApp.DashBoard) as DashBoardVM;
+                        DashBoardVM dashboardVM = mainWindowVM.GetMiniAppVM(Enum_MiniApp.MiniApp_DashBoard) as DashBoardVM;
                         if (dashboardVM != null)
                         {
                             dashboardVM.UpdateDatabaseSettings();
@@ -280,7 +280,7 @@ namespace BELROBEX
 
                 // Only the first child of the server status tree is read, and the text is
                 // lower-cased.
-                return (((BootDaemonVM)mainWindowVM.GetMiniAppVM((Enum_MiniApp)Enum_MiniApp.BootDaemon)).ServerStatus.Children[0].Status.ToString()).ToLower();
+                return (((BootDaemonVM)mainWindowVM.GetMiniAppVM((Enum_MiniApp)Enum_MiniApp.MiniApp_BootDaemon)).ServerStatus.Children[0].Status.ToString()).ToLower();
             }
             catch (Exception)
             {
@@ -313,7 +313,7 @@ namespace BELROBEX
 
                 if (miniApp.ToLower().Contains("services"))
                 {
-                    ServicesVM servicesVM = (ServicesVM)mainWindowVM.GetMiniAppVM((Enum_MiniApp)Enum_MiniApp.Services);
+                    ServicesVM servicesVM = (ServicesVM)mainWindowVM.GetMiniAppVM((Enum_MiniApp)Enum_MiniApp.MiniApp_Services);
                     // The order is fixed as link count, connection count, service count. Callers
                     // read the counts by position.
                     numbers.Add(servicesVM.LinkElements.Count);
@@ -322,7 +322,7 @@ namespace BELROBEX
                 }
                 else if (miniApp.ToLower().Contains("network"))
                 {
-                    NetworkViewVM networkViewVM = (NetworkViewVM)mainWindowVM.GetMiniAppVM((Enum_MiniApp)Enum_MiniApp.Networks);
+                    NetworkViewVM networkViewVM = (NetworkViewVM)mainWindowVM.GetMiniAppVM((Enum_MiniApp)Enum_MiniApp.MiniApp_Network);
                     numbers.Add(networkViewVM.LinkElements.Count);
                     numbers.Add(networkViewVM.ConnectionElements.Count);
                     numbers.Add(networkViewVM.ServiceElements.Count);
@@ -401,7 +401,7 @@ namespace BELROBEX
             MethodResult result = MethodResult.OK;
             MainWindowVM mainWindowVM = GetMainWindowVM(ref result);
 
-            DashBoardVM db = mainWindowVM?.GetMiniAppVM((Enum_MiniApp)Enum_MiniApp.DashBoard) as DashBoardVM;
+            DashBoardVM db = mainWindowVM?.GetMiniAppVM((Enum_MiniApp)Enum_MiniApp.MiniApp_DashBoard) as DashBoardVM;
             return db?.GuiStatus;
         }
 
