@@ -166,6 +166,12 @@ namespace BELROBEX.InventoryManager
         {
             result = MethodResult.OK;
             IEntryPoint entryPoint = GetEntryPoint(entrypointName, ref result);
+            // The client clears (factory resets) an entry point's range by sending 0.0.0.0 (DCN mini app).
+            if (entryPoint != null && deploymentRange == "0.0.0.0")
+            {
+                entryPoint.ClearDeploymentRange(ref result);
+                return;
+            }
             DeploymentRange range = DeploymentRange.TryParse(deploymentRange, ref result);
             if (entryPoint != null && result.Success)
             {

@@ -123,5 +123,23 @@ namespace BELROBEX.Tests.InventoryManager
             Assert.True(result.Contains(ErrorCode.ErrorDomain.InventoryManagement, (int)IMErrorCode.entryPointAlreadyExists), result.ToString());
             Assert.Single(client.GetAllEntryPoints(cookie, out result));
         }
+
+        [Fact]
+        public void ADeploymentRangeIsSetAndClearedAsTheDcnViewSendsIt()
+        {
+            // An entry point on an address where no node answers, so that no node is to be readdressed.
+            MethodResult result;
+            client.CreateEntryPoint("EP1", "127.0.0.33", "", "", "", true, "public", "", "", "", cookie, out result);
+            Assert.True(result.Success, result.ToString());
+
+            client.SetNewDeploymentRange("EP1", "192.168.77.0/24", cookie, out result);
+            Assert.True(result.Success, result.ToString());
+            Assert.Equal("192.168.77.0", client.GetAllEntryPoints(cookie, out result).Single().DeploymentRangeStartIpAddress);
+
+            // Clearing sends 0.0.0.0: the range goes back to the entry point's default.
+            client.SetNewDeploymentRange("EP1", "0.0.0.0", cookie, out result);
+            Assert.True(result.Success, result.ToString());
+            Assert.Equal("10.255.0.0", client.GetAllEntryPoints(cookie, out result).Single().DeploymentRangeStartIpAddress);
+        }
     }
 }
