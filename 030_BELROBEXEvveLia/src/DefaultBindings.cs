@@ -12,6 +12,8 @@ namespace BELROBEX.EvveLia
             // An empty InjectionConstructor makes Unity use the parameterless constructor, and a
             // single instance is shared by all resolves.
             IoContainer.Container.RegisterSingleton<IRouteTableHelper, RouteTableHelper>(new InjectionConstructor());
+            // Statics.GuiAddonFactory resolves the add-on factory here (the add-ons mini app lists what it loads).
+            IoContainer.Container.RegisterSingleton<GUIModel.IGuiAddonFactory, GUIModel.GuiAddonFactory>();
         }
     }
 }

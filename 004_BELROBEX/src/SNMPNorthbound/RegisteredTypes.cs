@@ -3,7 +3,7 @@ using BELROBEX.GUI.CarIP;
 using System;
 using System.Collections.Generic;
 
-namespace BELROBEX.SNMPNorthbound
+namespace BELROBEX.GUI.CarIP
 {
     public class RegisteredTypes : RegisteredTypesBase
     {

@@ -14,7 +14,7 @@ namespace BELROBEX.GUI.CarIP
 {
     public class CarIPAddon : AddonBase
     {
-        public CarIPAddon() : base(GuiTranslation.Translate("AddonsCarIP", ModuleType.MainApp), "RD_CarIPAddon.xaml", "CarIPAddon")
+        public CarIPAddon() : base(GuiTranslation.Translate("AddonsCarIP", ModuleType.MainApp), "RD_CarIPAddon.xaml", "EvveLia")
         {
 
         }

@@ -9,7 +9,7 @@ namespace BELROBEX.GUI.SNMPNorthbound
         public SNMPNorthboundAddon()
             : base(GuiRD.GuiTranslation.Translate("AddonsSNMPNorthbound", GuiRD.ModuleType.MainApp),
             "RD_SNMPNorthboundAddon.xaml",
-            "SNMPNorthboundAddon")
+            "EvveLia")
         {
         }
 

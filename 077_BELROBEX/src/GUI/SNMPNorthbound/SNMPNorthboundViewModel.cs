@@ -16,6 +16,7 @@ using BELROBEX.EvveLia;
 using BELROBEX.GuiRD;
 
 using ComponentSettings = BELROBEX.ConfigurationDatabaseAccess.AppSettings.ComponentSettings;
+using EndPoint = BELROBEX.Common.EndPoint;
 
 namespace BELROBEX.GUI.SNMPNorthbound
 {
@@ -466,7 +467,7 @@ namespace BELROBEX.GUI.SNMPNorthbound
         {
             if (Statics.IWCF_SN != null)
             {
-                BWUnSubscribe s = new BWUnSubscribe(EnumNdacServerId.NorthboundNDAC, NotificationProfile.AllChanges, Statics.UserCookie);
+                BWUnSubscribe s = new BWUnSubscribe(EnumNdacServerId.eNdacSnmpNorthbound, NotificationProfile.AllChanges, Statics.UserCookie);
                 s.RunWorkerAsync();
             }
             (CounterControl as BaseControl)?.Dispose();
@@ -504,7 +505,7 @@ namespace BELROBEX.GUI.SNMPNorthbound
                 // Create a counter control for the SNMP Northbound manager
                 CounterControl = new CounterControlVM()
                 {
-                    Mode = CounterControlMode.ViewTreeStyle
+                    Mode = CounterControlMode.SnmpNorthboundConfig
                 };
 
                 MonitorControl = new SNMPCountersMonitorVM();
@@ -514,7 +515,7 @@ namespace BELROBEX.GUI.SNMPNorthbound
                 c.RunWorkerAsync();
 
                 // Subscribe for counters
-                BWSubscribe s = new BWSubscribe(EnumNdacServerId.NorthboundNDAC, NotificationProfile.AllChanges, Statics.UserCookie);
+                BWSubscribe s = new BWSubscribe(EnumNdacServerId.eNdacSnmpNorthbound, NotificationProfile.AllChanges, Statics.UserCookie);
                 s.RunWorkerAsync();
             }
             else if (CounterControl != null && Statics.IWCF_SN == null)
