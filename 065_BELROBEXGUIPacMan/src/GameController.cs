@@ -254,7 +254,7 @@ namespace BELROBEX.GUI.PacMan
                 // Ghosts are updated with this flag, so they get false while PacMan is idle or
                 // dead. A null PacMan gives true, because both null comparisons differ from the
                 // enum values.
-                bool pacManCanInteract = PacMan?.CharacterState != CharacterState.Idle && PacMan?.CharacterState != CharacterState.Dead;
+                bool pacManCanInteract = PacMan?.CharacterState != CharacterState.Spawning && PacMan?.CharacterState != CharacterState.Dead;
 
                 foreach (CharacterGhost g in Ghosts)
                 {
@@ -313,10 +313,10 @@ namespace BELROBEX.GUI.PacMan
 
         private void CheckCollisions()
         {
-            if (PacMan == null || PacMan.CharacterState == CharacterState.Idle || PacMan.CharacterState == CharacterState.Dead) return;
+            if (PacMan == null || PacMan.CharacterState == CharacterState.Spawning || PacMan.CharacterState == CharacterState.Dead) return;
 
             // Detect ghost collisions
-            IEnumerable<CharacterGhost> canInteractGhosts = Ghosts.Where(g => g.CharacterState != CharacterState.Idle && g.CharacterState != CharacterState.Dead);
+            IEnumerable<CharacterGhost> canInteractGhosts = Ghosts.Where(g => g.CharacterState != CharacterState.Spawning && g.CharacterState != CharacterState.Dead);
             foreach (CharacterGhost g in canInteractGhosts)
             {
                 // A hit counts only when the ghost's center lies inside PacMan's bounds, not when
@@ -347,7 +347,7 @@ namespace BELROBEX.GUI.PacMan
         private void OnPacManStateChanged(object sender, CharacterStateChangedEventArgs e)
         {
             // PacMan just died
-            if (e.CurrentCharacterState == CharacterState.Idle && e.PreviousCharacterState == CharacterState.Dead)
+            if (e.CurrentCharacterState == CharacterState.Spawning && e.PreviousCharacterState == CharacterState.Dead)
             {
                 NumberLivesRemaining--;
                 // Start new game
