@@ -120,6 +120,16 @@ namespace BELROBEX.GuiRD
         public virtual void ReloadReconstructPages()
         {
         }
+
+        /// <summary>
+        /// Asks the wizard control to go on with the pages of the given wizard.
+        /// </summary>
+        public event Action<IGuiWizardBase> ReconstructPagesRequest;
+
+        protected void OnReconstructPagesRequest(IGuiWizardBase guiWizard)
+        {
+            ReconstructPagesRequest?.Invoke(guiWizard);
+        }
     }
 
     /// <summary>
@@ -135,19 +145,9 @@ namespace BELROBEX.GuiRD
         /// </summary>
         public IGuiAssurance ReconstructGuiAssurance { get; set; }
 
-        /// <summary>
-        /// Asks the wizard control to go on with the pages of the given wizard.
-        /// </summary>
-        public event Action<IGuiWizardBase> ReconstructPagesRequest;
-
         protected AssuranceBasePageViewModel(IGuiAssurance guiAssurance)
         {
             ItsGuiAssurance = guiAssurance;
-        }
-
-        protected void OnReconstructPagesRequest(IGuiWizardBase guiWizard)
-        {
-            ReconstructPagesRequest?.Invoke(guiWizard);
         }
     }
 
