@@ -3,8 +3,6 @@ using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.Protocol;
 using BELROBEX.NetworkConfigurator.DomaineventInterfaces;
 using BELROBEX.Common;
-using BELROBEX.NetworkConfigurator.Sap.VRF.Specification;
-
 namespace BELROBEX.DomainEvents
 {
     /// <summary>

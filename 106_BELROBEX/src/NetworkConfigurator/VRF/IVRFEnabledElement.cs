@@ -4,30 +4,10 @@ using System.Collections.Generic;
 using System.Linq;
 using BELROBEX.Common;
 using BELROBEX.ConfigurationDatabaseAccess;
-using BELROBEX.DeviceConnector;
 using BELROBEX.NetworkConfigurator.DomaineventInterfaces;
 using BELROBEX.NetworkConfigurator.Layer2;
-using BELROBEX.NetworkConfigurator.Layer2.Binder;
-using BELROBEX.NetworkConfigurator.Layer2.Binder.RapidSpanning;
-using BELROBEX.NetworkConfigurator.Layer3;
-using BELROBEX.NetworkConfigurator.Layer3.ServicePort;
 using BELROBEX.NetworkConfigurator.Protocol;
-
-using VrfInterfaceTable = BELROBEX.NetworkConfigurator.Layer3.Vrf.VrfInterfaceTable;
-using VrfRuleTable = BELROBEX.NetworkConfigurator.Layer3.Vrf.VrfRuleTable;
 // Parameters
-
-using VrfRuleTableParams = BELROBEX.NetworkConfigurator.Layer3.Vrf.VrfRuleTable.Params;
-using VrfInterfaceTableParams = BELROBEX.NetworkConfigurator.Layer3.Vrf.VrfInterfaceTable.Params;
-
-using VrfPropertiesTable = BELROBEX.NetworkConfigurator.Layer3.Vrf.VrfPropertiesTable;
-using SpanningTreeForTrkLACPVLanBindingTable = BELROBEX.NetworkConfigurator.Layer2.Vlan.SpanningTreeForTrkLACPVLanBindingTable;
-using VrfRouterTable = BELROBEX.NetworkConfigurator.Layer3.Vrf.VrfRouterTable;
-using VrfRouterTableParams = BELROBEX.NetworkConfigurator.Layer3.Vrf.VrfRouterTable.Params;
-using VrfRedundancyConfigurationTable = BELROBEX.NetworkConfigurator.Layer3.Vrf.VrfRedundancyConfigurationTable;
-using VrfRedundancyConfigurationTableIndex = BELROBEX.NetworkConfigurator.Layer3.Vrf.VrfRedundancyConfigurationTable.Index;
-using VrfRedundancyConfigurationTableParams = BELROBEX.NetworkConfigurator.Layer3.Vrf.VrfRedundancyConfigurationTable.Params;
-
 namespace BELROBEX.NetworkConfigurator.VRF
 {
     /// <summary> This interface specifies the VRFEnabledElement instance. All elements which are VRF capable have to 

@@ -1,17 +1,9 @@
 using System.Collections.Generic;
 using System.Net;
-using BELROBEX.DeviceConnector;
-using BELROBEX.NetworkConfigurator.Service.L2.Vlan;
 using BELROBEX.NetworkConfigurator.Protocol;
 using BELROBEX.Common;
 using BELROBEX.ConfigurationDatabaseAccess;
-using BELROBEX.NetworkConfigurator.Layer3.ServicePort;
-using BELROBEX.NetworkConfigurator.Layer3;
-using BELROBEX.NetworkConfigurator.Layer2.Binder.RapidSpanning;
 using BELROBEX.NetworkConfigurator.Layer2;
-using BELROBEX.NetworkConfigurator.Sap;
-using BELROBEX.NetworkConfigurator.Sap.VRF.Specification;
-
 namespace BELROBEX.NetworkConfigurator.VRF
 {
     /// <summary> This interface specifies the VRF instance.

@@ -2,7 +2,8 @@ using System.Collections.Generic;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Protocol;
 using BELROBEX.NetworkConfigurator.VRF;
-using BELROBEX.NetworkConfigurator.ManagementDomain;
+using BELROBEX.NetworkConfigurator.VRFWizard;
+using BELROBEX.Common;
 namespace BELROBEX.NetworkConfigurator.VRF
 {
     /// <summary>
@@ -22,6 +23,18 @@ namespace BELROBEX.NetworkConfigurator.VRF
         {
             return null;
         }
+        /// <summary>
+        /// The instance's configuration as the wizard's retrieve step reads it.
+        /// </summary>
+        public override WCFWizardData GetProtocolData(NCProtocol protocol, Cookie cookie, ref MethodResult result)
+        {
+            var wizardDataHandler = new VrfDataHandler(VRFWizard.VRFWizard.WizardType);
+            wizardDataHandler.WizardStep = VrfDataHandler.VrfWizardStep.retrieveCurrentConfiguration;
+            wizardDataHandler.CreatedVRFInstance = protocol.Address;
+            new RetrieveVRFStep(NetworkConfigurator as INetworkConfigurator).HandleThisStep(wizardDataHandler, cookie, ref result);
+            return wizardDataHandler.WizardData;
+        }
+
         public override Scenario LoadElement(ILoadableElementNC node)
         {
             // Loading an element only wraps its address in a new Scenario; nothing is read from

@@ -1,11 +1,7 @@
 using BELROBEX.Common;
-using BELROBEX.ErrorCodes;
 using BELROBEX.NetworkConfigurator.DDMib;
 using BELROBEX.NetworkConfigurator.Layer2;
-using BELROBEX.NetworkConfigurator.MibDefinition;
-using BELROBEX.NetworkConfigurator.Options;
 using BELROBEX.NetworkConfigurator.Protocol;
-using BELROBEX.NetworkConfigurator.SnmpMib;
 using System.Collections.Generic;
 
 

@@ -5,8 +5,6 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
     using System.Linq;
 
     using BELROBEX.Common;
-    using BELROBEX.ErrorCodes;
-    using BELROBEX.IWCF.ICD;
     using BELROBEX.NetworkConfigurator.Interface;
     using BELROBEX.NetworkConfigurator.Layer2;
     using BELROBEX.NetworkConfigurator.Protocol;

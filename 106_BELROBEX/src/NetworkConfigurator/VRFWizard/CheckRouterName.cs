@@ -2,7 +2,6 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
 {
     using System.Linq;
     using BELROBEX.Common;
-    using BELROBEX.ErrorCodes;
     using BELROBEX.NetworkConfigurator.Interface;
     using BELROBEX.NetworkConfigurator.Protocol;
     using BELROBEX.NetworkConfigurator.VRF;

@@ -6,8 +6,6 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
 
     using BELROBEX.Common;
     using BELROBEX.NetworkConfigurator.Interface;
-
-    using BELROBEX.ErrorCodes;
     using BELROBEX.NetworkConfigurator.Layer2;
     using BELROBEX.NetworkConfigurator.Protocol;
     using BELROBEX.NetworkConfigurator.VRF;

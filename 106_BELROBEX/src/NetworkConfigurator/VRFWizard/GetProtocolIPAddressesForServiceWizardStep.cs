@@ -1,7 +1,6 @@
 namespace BELROBEX.NetworkConfigurator.VRFWizard
 {
     using BELROBEX.Common;
-    using BELROBEX.ErrorCodes;
     using BELROBEX.NetworkConfigurator.Interface;
 
     /// <summary>

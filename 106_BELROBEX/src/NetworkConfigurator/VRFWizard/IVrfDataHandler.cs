@@ -1,23 +1,10 @@
 using System.Linq;
 using System.Collections.Generic;
 using BELROBEX.Common;
-using BELROBEX.DeviceConnector;
-using BELROBEX.NetworkConfigurator.UINCEvents;
-using BELROBEX.NetworkConfigurator.Extensions;
-using BELROBEX.NetworkConfigurator.Layer2.Binder;
-
 using BELROBEX.ConfigurationDatabaseAccess;
-using BELROBEX.NetworkConfigurator.Extensions.LoadingFilesAndProperties;
 using BELROBEX.NetworkConfigurator.Layer2;
-using BELROBEX.NetworkConfigurator.Layer3;
-using BELROBEX.NetworkConfigurator.Layer2.Binder.RapidSpanning;
-using BELROBEX.IWCFWizard;
-using BELROBEX.NetworkConfigurator.Service.L2.Vlan;
 using BELROBEX.NetworkConfigurator.VRF;
 using BELROBEX.NetworkConfigurator.VRFWizard.DAO;
-using BELROBEX.NetworkConfigurator.Layer3.ServicePort;
-using BELROBEX.NetworkConfigurator.Sap;
-
 namespace BELROBEX.NetworkConfigurator.VRFWizard
 {
     /// <summary>

@@ -1,13 +1,12 @@
 using System.Collections.Generic;
 using BELROBEX.NetworkConfigurator.VRF;
 using BELROBEX.Common;
-using BELROBEX.NetworkConfigurator.Layer3;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.Wizard;
 using BELROBEX.NetworkConfigurator.VRFWizard.DAO;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Port;
-using BELROBEX.NCDefinitions;
+using static BELROBEX.NCDefinitions;
 
 namespace BELROBEX.NetworkConfigurator.VRFWizard
 {

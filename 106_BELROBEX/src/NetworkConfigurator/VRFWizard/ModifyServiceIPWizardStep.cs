@@ -1,8 +1,5 @@
 using BELROBEX.Common;
 using BELROBEX.ConfigurationDatabaseAccess;
-using BELROBEX.DeviceConnector;
-using BELROBEX.NetworkConfigurator.Extensions.LoadingFilesAndProperties;
-using BELROBEX.NetworkConfigurator.Layer3;
 using System;
 using System.Linq;
 

@@ -1,8 +1,8 @@
 namespace BELROBEX.NetworkConfigurator.VRFWizard
 {
     using BELROBEX.Common;
-    using BELROBEX.ErrorCodes;
     using BELROBEX.NetworkConfigurator.Interface;
+    using BELROBEX.NetworkConfigurator.Layer2;
     using BELROBEX.NetworkConfigurator.Service;
     using BELROBEX.NetworkConfigurator.VRF;
 

@@ -7,7 +7,6 @@ using BELROBEX.NetworkConfigurator.VRF;
 using BELROBEX.NetworkConfigurator.Protocol;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.Port;
-using BELROBEX.NetworkConfigurator.SpanningTree;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator.VRFWizard.DAO;
 
@@ -324,7 +323,7 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
             DoesInterfaceIpAddressConflictsWithOtherProtocolEvent.IpAddress = ipAddress;
             DoesInterfaceIpAddressConflictsWithOtherProtocolEvent.Port = port;
             DoesInterfaceIpAddressConflictsWithOtherProtocolEvent.Vlan = vlan;
-            DomainEvents.Raise<IDoesInterfaceIpAddressConflictsWithOtherProtocol>(DoesInterfaceIpAddressConflictsWithOtherProtocolEvent);
+            Common.DomainEvents.Raise<IDoesInterfaceIpAddressConflictsWithOtherProtocol>(DoesInterfaceIpAddressConflictsWithOtherProtocolEvent);
 
             return DoesInterfaceIpAddressConflictsWithOtherProtocolEvent.IsConflicted;
         }
@@ -339,7 +338,7 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
             doesInterfaceIpAddressModificationInterfereWithOtherProtocolsEvent.IpAddresses = ipAddresses;
             // Starts with an empty list that the event handlers fill in.
             doesInterfaceIpAddressModificationInterfereWithOtherProtocolsEvent.Protocols = new List<Address>();
-            DomainEvents.Raise(doesInterfaceIpAddressModificationInterfereWithOtherProtocolsEvent);
+            Common.DomainEvents.Raise(doesInterfaceIpAddressModificationInterfereWithOtherProtocolsEvent);
             dataHandler.ProtocolsThatNeedWarning = doesInterfaceIpAddressModificationInterfereWithOtherProtocolsEvent.Protocols;
         }
         

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using BELROBEX;
 using BELROBEX.Common;
-using BELROBEX.NetworkConfigurator.Cloud;
 using BELROBEX.NetworkConfigurator.Port;
 using BELROBEX.NetworkConfigurator.Wizard;
 using BELROBEX.NetworkConfigurator.VRFWizard.DAO;

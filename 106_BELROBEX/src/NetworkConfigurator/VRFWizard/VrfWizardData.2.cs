@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using BELROBEX.NetworkConfigurator.Layer3;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.VRF;
