@@ -104,16 +104,21 @@ namespace BELROBEX.Tests.NetworkConfigurator
         public static Address Node(int id) => Address.CreateAddress(Address.CreateAddress(AddressType.RootAddress), id, "NE" + id, id, AddressType.NodeAddress);
         public static Address Port(int node, int port) => Address.CreateAddress(Node(node), node * 10 + port, "P" + port, port, AddressType.PortAddress);
 
-        private static NetworkElementData SwitchWithPorts(int id)
+        private static NetworkElementData SwitchWithPorts(int id, string nodeType, string portType)
         {
-            var data = new NetworkElementData(Node(id), "TestSwitch");
+            var data = new NetworkElementData(Node(id), nodeType);
             MethodResult result = new MethodResult();
-            data.AddChild(new NetworkElementData(Port(id, 1), "TestSwitchPort"), ref result);
-            data.AddChild(new NetworkElementData(Port(id, 2), "TestSwitchPort"), ref result);
+            data.AddChild(new NetworkElementData(Port(id, 1), portType), ref result);
+            data.AddChild(new NetworkElementData(Port(id, 2), portType), ref result);
             return data;
         }
 
-        public NetworkConfiguratorFixture()
+        public NetworkConfiguratorFixture() : this("TestSwitch", "TestSwitchPort")
+        {
+        }
+
+        /// <summary>The two nodes and their ports of the given registered types.</summary>
+        protected NetworkConfiguratorFixture(string nodeType, string portType)
         {
             IoContainer.Container.Clear();
             IoContainer.Container.LoadBindingFromAssembly(AssemblyScanner.GetBrandAssembly());
@@ -131,8 +136,8 @@ namespace BELROBEX.Tests.NetworkConfigurator
                     case "GetNetworkElement":
                         var root = new NetworkElementData(((Address)call.Args[0]), "Root");
                         MethodResult result = new MethodResult();
-                        root.AddChild(new NetworkElementData(Node(1), "TestSwitch"), ref result);
-                        root.AddChild(new NetworkElementData(Node(2), "TestSwitch"), ref result);
+                        root.AddChild(new NetworkElementData(Node(1), nodeType), ref result);
+                        root.AddChild(new NetworkElementData(Node(2), nodeType), ref result);
                         return root;
                     case "GetElementManagerNodeAssignment":
                         return new Dictionary<int, List<Address>> { { 1, new List<Address> { Node(1), Node(2) } } };
@@ -141,7 +146,7 @@ namespace BELROBEX.Tests.NetworkConfigurator
                 }
             });
             ElementManager = new Answering<IWCFElementManager>(call =>
-                call.MethodName == "GetChildren" ? new List<NetworkElementData> { SwitchWithPorts(1), SwitchWithPorts(2) } : null);
+                call.MethodName == "GetChildren" ? new List<NetworkElementData> { SwitchWithPorts(1, nodeType, portType), SwitchWithPorts(2, nodeType, portType) } : null);
             var networkMonitor = new Answering<IWCFNetworkMonitor>(call =>
                 call.MethodName == "GetAllLinks" ? new List<BELROBEX.Links.LinkData>() : null);
 

@@ -493,7 +493,7 @@ namespace BELROBEX.NetworkConfigurator.VRF
         {
             var scenario = new Scenario(element.Address, true);
             IVRFEnabledElement owner = LoadOwner;
-            if (owner != null && owner.LoadOwner == element)
+            if (IsLoadedBy(owner, element))
             {
                 scenario.Combine(owner.LoadVrfScenario(VRFId, Name));
                 scenario.Combine(owner.LoadVrfProperties(VRFId, GetPropertiesInformation(null)));
@@ -505,7 +505,7 @@ namespace BELROBEX.NetworkConfigurator.VRF
         {
             var scenario = new Scenario(element.Address, true);
             IVRFEnabledElement owner = LoadOwner;
-            if (owner != null && owner.LoadOwner == element)
+            if (IsLoadedBy(owner, element))
             {
                 var result = MethodResult.OK;
                 var vlans = VlanList;
@@ -522,7 +522,7 @@ namespace BELROBEX.NetworkConfigurator.VRF
         {
             var scenario = new Scenario(element.Address, true);
             IVRFEnabledElement owner = LoadOwner;
-            if (owner != null && owner.LoadOwner == element && changedProperties.Count > 0)
+            if (IsLoadedBy(owner, element) && changedProperties.Count > 0)
             {
                 scenario.Combine(owner.LoadVrfProperties(VRFId, GetPropertiesInformation(changedProperties)));
             }
@@ -538,7 +538,7 @@ namespace BELROBEX.NetworkConfigurator.VRF
         {
             var scenario = new Scenario(element.Address, true);
             IVRFEnabledElement owner = LoadOwner;
-            if (owner == null || owner.LoadOwner != element)
+            if (!IsLoadedBy(owner, element))
             {
                 return scenario;
             }
@@ -612,6 +612,15 @@ namespace BELROBEX.NetworkConfigurator.VRF
         #endregion
 
         #region Helpers
+
+        /// <summary>
+        /// True when the element loads the owner: the owner itself when it is loadable (a node),
+        /// else the owner's load owner.
+        /// </summary>
+        private static bool IsLoadedBy(IVRFEnabledElement owner, ILoadableElementNC element)
+        {
+            return owner != null && ReferenceEquals(owner as ILoadableElementNC ?? owner.LoadOwner, element);
+        }
 
         private T Get<T>(string propertyName)
         {
