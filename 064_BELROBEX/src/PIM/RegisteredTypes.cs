@@ -48,12 +48,4 @@ namespace BELROBEX.PIM
             return returnedTypes;
         }
     }
-
-    /// <summary>
-    /// EnabledByDefault is true, so PIM types register unless this toggle is switched off.
-    /// </summary>
-    public class FeaturePIM : TxcareFeatureToggles.TxcareFeatureToggle
-    {
-        protected override bool EnabledByDefault => true;
-    }
 }

@@ -28,6 +28,11 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
             /// Mac Based
             /// </summary>
             MacBased = 2,
+
+            /// <summary>
+            /// IGMP v2 proxy (the mode PIM interfaces conflict with)
+            /// </summary>
+            IGMPSNOOP_V2_PROXY = 3,
         }
 
         #endregion

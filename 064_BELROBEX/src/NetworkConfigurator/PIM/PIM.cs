@@ -69,7 +69,7 @@ namespace BELROBEX.NetworkConfigurator.PIM
         public PIM(INetworkElementContainer nc, string name, ref MethodResult result)
             : base(nc, name, ProtocolTypeName, ref result, true)
         {
-            // Only a newly created protocol starts in the SetSettings state. The loading
+            // Only a newly created protocol starts in the Creation state. The loading
             // constructors leave the state as the base class sets it.
             Initialize(ref result);
             InitProperties();
@@ -115,7 +115,7 @@ namespace BELROBEX.NetworkConfigurator.PIM
         /// </summary>
         internal void Initialize(ref MethodResult result)
         {
-            ConfiguringState = ConfiguringState.SetSettings;
+            ConfiguringState = Protocol.ConfiguringState.Creation;
         }
 
         #endregion
@@ -1112,7 +1112,7 @@ namespace BELROBEX.NetworkConfigurator.PIM
 
             DisableLicenses();
 
-            DomainEvents.Unregister(this);
+            BELROBEX.Common.DomainEvents.Unregister(this);
         }
 
         protected internal override void EnableProtocol(ref MethodResult result)
@@ -1120,7 +1120,7 @@ namespace BELROBEX.NetworkConfigurator.PIM
             base.EnableProtocol(ref result);
             // Registration is what routes the IGMP snooping and VRF events to this instance.
             // DisableProtocol unregisters it.
-            DomainEvents.Register(this);
+            BELROBEX.Common.DomainEvents.Register(this);
         }
 
         protected override LicenseType? UsedLicenseType

@@ -62,7 +62,7 @@ namespace BELROBEX.NetworkConfigurator.PIM
 				priority = value;
 				// Listeners get the name of the BootstrapPriorityProperty type, not "Priority", so
 				// they must match on that name.
-				OnPropertyChanged(typeof(BootstrapPriorityProperty).Name);
+				OnPropertyChanged(typeof(PIM.BootstrapPriorityProperty).Name);
 			}
 		}
 

@@ -67,7 +67,7 @@ namespace BELROBEX.NetworkConfigurator.PIM
 				queryInterval = value;
 				// The event name is the QueryIntervalProperty type name, not the property's own
 				// name.
-				OnPropertyChanged(typeof(QueryIntervalProperty).Name);
+				OnPropertyChanged(typeof(PIM.QueryIntervalProperty).Name);
 			}
 		}
 
@@ -77,7 +77,7 @@ namespace BELROBEX.NetworkConfigurator.PIM
 			set
 			{
 				drPriority = value;
-				OnPropertyChanged(typeof(DrPriorityProperty).Name);
+				OnPropertyChanged(typeof(PIM.DrPriorityProperty).Name);
 			}
 		}
 
@@ -87,7 +87,7 @@ namespace BELROBEX.NetworkConfigurator.PIM
 			set
 			{
 				messageInterval = value;
-				OnPropertyChanged(typeof(MessageIntervalProperty).Name);
+				OnPropertyChanged(typeof(PIM.MessageIntervalProperty).Name);
 			}
 		}
 

@@ -1,13 +1,6 @@
 using BELROBEX.Common;
-using BELROBEX.Common.Serialization;
-using BELROBEX.CommonGuiComponents;
 using BELROBEX.NetworkConfigurator.Interface;
-using BELROBEX.NetworkConfigurator.Multicast;
 using BELROBEX.NetworkConfigurator.Protocol;
-using BELROBEX.NetworkConfigurator.RPC;
-using BELROBEX.NetworkConfigurator.UndoRedoBackend;
-using BELROBEX.WCFWizardService.WCFWizardDataConfigurationElements;
-using BELROBEX.WCFWizardService.WCFWizardDataServices.PIMService;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Resources;

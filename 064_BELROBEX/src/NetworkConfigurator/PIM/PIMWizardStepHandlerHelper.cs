@@ -172,7 +172,7 @@ namespace BELROBEX.NetworkConfigurator.PIM
 
                         if (wizardDataHandler.AllowPorts)
                         {
-                            vrfData.AddRouterPortToList(new VRFWizard.DAO.VRFPort(vrfObject.Address, vrfAddress.Value));
+                            vrfData.AddRouterPortToList(new VRFWizard.DAO.VRFPort(vrfObject.Address, vrfAddress.Value, null));
                         }
                     }
 

@@ -18,7 +18,7 @@ namespace BELROBEX.NetworkConfigurator.PIM
             ref MethodResult result)
         {
             // Names are checked only once the wizard has reached step 2.
-            if (wizardDataHandler.WizardStep >= PIMWizardSteps.Step2)
+            if (wizardDataHandler.WizardStep >= PIMWizardStep.ValidateName)
             {
                 foreach (IPIM pim in NetworkConfigurator.ProtocolList.OfType<IPIM>())
                 {

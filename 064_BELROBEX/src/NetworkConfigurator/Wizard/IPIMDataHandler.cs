@@ -4,7 +4,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 
     using Common;
 
-    using NetworkConfigurator.PIM;
+    using BELROBEX.NetworkConfigurator.PIM;
 
     /// <summary>
     /// Steps the wizard can be asked to perform, selected through WizardStep. The members after the
