@@ -1,12 +1,14 @@
 namespace BELROBEX.GUIModel
 {
   /// <summary>
-  /// Chooses which kind of protocol list is shown: configuration, monitoring or network monitor.
+  /// Chooses which kind of protocol list is shown: configuration, monitoring, network monitor or
+  /// protection pairs (which the IP ACL type does not support).
   /// </summary>
   public enum ProtocolListMode
   {
     Config,
     Monitor,
-    NetworkMonitor
+    NetworkMonitor,
+    ProtectionPair
   }
 }

@@ -9,6 +9,8 @@ namespace BELROBEX.EvveLia
     public interface ILayoutBase
     {
         ICommand ActionBeforeLayoutCommand { get; set; }
+        ICommand ActionAfterLayoutCommand { get; set; }
+        bool DoActionBeforeLayout { get; set; }
         bool FitGraphBoundsAfterLayout { get; set; }
         bool RerenderGraphAfterLayout { get; set; }
         bool DoActionAfterLayout { get; set; }

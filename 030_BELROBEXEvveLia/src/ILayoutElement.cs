@@ -5,5 +5,8 @@ namespace BELROBEX.EvveLia
     /// </summary>
     public interface ILayoutElement : ILayoutBase
     {
+        void TunnelAsRingLayout(BELROBEX.NetworkConfigurator.ServiceWizard.ConnectionWizardDataHandler dataHandler);
+        void TunnelAsSubRingLayout(BELROBEX.NetworkConfigurator.ServiceWizard.ConnectionWizardDataHandler dataHandler);
+        void TunnelAsMpLayout();
     }
 }

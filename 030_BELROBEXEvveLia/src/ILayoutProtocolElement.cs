@@ -5,5 +5,7 @@ namespace BELROBEX.EvveLia
     /// </summary>
     public interface ILayoutProtocolElement : ILayoutElement
     {
+        void ProtocolBusLayout();
+        void ProtocolPortLabelLayout();
     }
 }

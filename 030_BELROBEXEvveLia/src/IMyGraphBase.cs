@@ -17,6 +17,17 @@ namespace BELROBEX.EvveLia
     public interface IMyGraphBase : IDisposable
     {
         event EventHandler InitGraphModelDone;
+        event EventHandler LayoutEvent;
+        event EventHandler GraphSelectionChanged;
+        System.Collections.ObjectModel.ObservableCollection<string> LegendList { get; set; }
+        System.Collections.ObjectModel.ObservableCollection<LegendListItem> LegendListExtended { get; set; }
+        bool LegendVisible { get; set; }
+        bool LegendExtendedVisible { get; set; }
+        bool CreatedOtherLayout { get; set; }
+        bool EditIsChecked { get; set; }
+        ICommand EditModeCommand { get; set; }
+        void GraphRemoveAllIcons();
+        void AddConnection(ConnectionInfo connectionInfo, MyGraphBaseVM.AddInfo addInfo = null);
         AutomatableGraphControl ItsGraphControl { get; set; }
         IGraph ItsGraphVM { get; }
         ILayoutBase MyLayout { get; set; }

@@ -9,5 +9,14 @@ namespace BELROBEX.EvveLia
         /// Adds the service's information (its ports and their contents) to the service element shown.
         /// </summary>
         void AddInfoToElement(GuiRD.IElement serviceElement);
+
+        bool ProtocolGraph { get; set; }
+        bool Layer3VisibleInProtocolGraph { get; set; }
+        bool Layer3PortVisibleInProtocolGraph { get; set; }
+        bool Layer3CardSelectableInProtocolGraph { get; set; }
+        bool ConnectionsOrServicePipeGraph { get; set; }
+        void RetrieveMultipleGraph(IMyGraphBase graphBaseVm, System.Collections.Generic.List<GuiRD.IElement> services);
+        void CheckElementInProtocolGraph(GuiRD.IElement element, bool isChecked);
+        void EnableElementInProtocolGraph(GuiRD.IElement element, bool enabled);
     }
 }

@@ -51,6 +51,24 @@ namespace BELROBEX.GuiRD
         }
 
         /// <summary>
+        /// The picture a module's translation resources hold under the name, in the current UI culture (a
+        /// wizard's information picture, "GlueLinkDropNode_Info"), or null when they hold none.
+        /// </summary>
+        public static BitmapImage GetLocalizedImage(string name, ModuleType module)
+        {
+            System.Drawing.Bitmap bitmap = GuiTranslation.GetBitmap(name, module);
+            if (bitmap == null)
+            {
+                return null;
+            }
+            using (var memory = new MemoryStream())
+            {
+                bitmap.Save(memory, System.Drawing.Imaging.ImageFormat.Png);
+                return BytesToBitmapImage(memory.ToArray());
+            }
+        }
+
+        /// <summary>
         /// Decodes an image file's bytes; throws when they are no image.
         /// </summary>
         public static BitmapImage BytesToBitmapImage(byte[] bytes)

@@ -89,11 +89,8 @@ namespace BELROBEX.GuiRD
 
             var page = (BasePageViewModel)constructor.Invoke(new object[] { wizard });
             page.PropertyChanged += (sender, e) => OnPropertyChanged("NextButtonContent");
-            if (page is AssuranceBasePageViewModel assurancePage)
-            {
-                // The pages after this one are those of the measurement type the page chose.
-                assurancePage.ReconstructPagesRequest += reconstructWizard => wizard = (GuiWizardBase)reconstructWizard;
-            }
+            // The pages after this one are those of the wizard the page chose (an assurance's measurement type, ...).
+            page.ReconstructPagesRequest += reconstructWizard => wizard = (GuiWizardBase)reconstructWizard;
             page.LoadPage();
             CurrentPage = page;
         }

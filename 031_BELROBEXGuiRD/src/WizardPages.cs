@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using BELROBEX.Common;
 
 namespace BELROBEX.GuiRD
@@ -45,6 +46,11 @@ namespace BELROBEX.GuiRD
             get { return nextButtonCustomContent; }
             set { nextButtonCustomContent = value; OnPropertyChanged("NextButtonCustomContent"); }
         }
+
+        /// <summary>
+        /// Set by a wizard's summary page (the last page, showing what the wizard made).
+        /// </summary>
+        public bool IsSummaryPage { get; set; }
 
         /// <summary>
         /// Set by a page once its content has been filled.
@@ -120,6 +126,25 @@ namespace BELROBEX.GuiRD
         public virtual void ReloadReconstructPages()
         {
         }
+
+        /// <summary>
+        /// The visibility the page gives other pages of its wizard (by page number) once it is left; none by default.
+        /// </summary>
+        /// <summary>
+        /// Asks the wizard control to go on with the pages of the given wizard (an assurance page's
+        /// measurement type, a property wizard's chosen type).
+        /// </summary>
+        public event Action<IGuiWizardBase> ReconstructPagesRequest;
+
+        protected void OnReconstructPagesRequest(IGuiWizardBase guiWizard)
+        {
+            ReconstructPagesRequest?.Invoke(guiWizard);
+        }
+
+        public virtual Dictionary<int, PageVisibility> GetPageChanges()
+        {
+            return new Dictionary<int, PageVisibility>();
+        }
     }
 
     /// <summary>
@@ -135,19 +160,9 @@ namespace BELROBEX.GuiRD
         /// </summary>
         public IGuiAssurance ReconstructGuiAssurance { get; set; }
 
-        /// <summary>
-        /// Asks the wizard control to go on with the pages of the given wizard.
-        /// </summary>
-        public event Action<IGuiWizardBase> ReconstructPagesRequest;
-
         protected AssuranceBasePageViewModel(IGuiAssurance guiAssurance)
         {
             ItsGuiAssurance = guiAssurance;
-        }
-
-        protected void OnReconstructPagesRequest(IGuiWizardBase guiWizard)
-        {
-            ReconstructPagesRequest?.Invoke(guiWizard);
         }
     }
 

@@ -5,7 +5,6 @@ using BELROBEX.GUIModel;
 using BELROBEX.Common;
 using System.Reflection;
 using System.Windows;
-using BELROBEX.GuiResources;
 
 namespace BELROBEX.Gui.WizardProperty
 {
@@ -61,10 +60,10 @@ namespace BELROBEX.Gui.WizardProperty
         public GuiPropertyWizard(Model owner)
             : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, GuiTranslation.Translate("SettingsWizard", ModuleType.Wizard),
                                     AddressType.NodeAddress, "PropertyType", 
-                                    EnumWizardUsage.WIZARDUSAGE_NONE, EnumWizardCategory.CATEGORY_NONE)
+                                    EnumWizardUsage.UsedInFEM, EnumWizardCategory.eDontCare)
         {
-            WizardUsage = EnumWizardUsage.WIZARDUSAGE_MODIFICATION;
-            WizardCategory = EnumWizardCategory.CATEGORY_NONE;
+            WizardUsage = EnumWizardUsage.UsedInXtran;
+            WizardCategory = EnumWizardCategory.eDontCare;
 
             // Page view models are searched only in this assembly, so every page listed above must
             // live here.

@@ -1,6 +1,5 @@
 using System.Linq.Expressions;
 using BELROBEX.GuiRD;
-using GuiResources;
 using BELROBEX.Common;
 using BELROBEX.GUIModel;
 using System.Windows;

@@ -4,7 +4,6 @@ using BELROBEX.GuiRD;
 using BELROBEX.Common;
 using System.Windows.Input;
 using System.Windows;
-using BELROBEX.GuiResources;
 
 namespace BELROBEX.Gui.WizardProperty
 {

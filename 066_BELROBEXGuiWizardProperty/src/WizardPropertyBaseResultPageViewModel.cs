@@ -9,7 +9,6 @@ using BELROBEX.GUIModel;
 using System.Windows.Automation;
 using System.Windows.Automation.Peers;
 using System.Windows.Controls;
-using GuiResources;
 
 namespace BELROBEX.Gui.WizardProperty
 {

@@ -4,8 +4,6 @@ using System.Windows.Controls;
 using BELROBEX.GuiRD;
 using BELROBEX.Common;
 using BELROBEX.GUIModel;
-using BELROBEX.GuiResources;
-using GuiResources;
 using DevExpress.Xpf.Core;
 
 namespace BELROBEX.Gui.WizardProperty

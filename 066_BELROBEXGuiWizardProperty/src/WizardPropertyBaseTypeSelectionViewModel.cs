@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using BELROBEX.GuiRD;
-using GuiResources;
 using BELROBEX.Common;
 using BELROBEX.GUIModel;
 using System.Windows;

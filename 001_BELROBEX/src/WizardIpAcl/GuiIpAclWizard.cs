@@ -56,18 +56,18 @@ namespace BELROBEX.WizardIpAcl
         /// </summary>
         public GuiIpAclWizard(BELROBEX.GUIModel.Model owner)
             : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, typeof(BELROBEX.NetworkConfigurator.Wizard.IpAclWizard).Name,
-                    AddressType.ProtocolAddress, typeof(BELROBEX.NetworkConfigurator.AclIpXtran.IPACL).Name, EnumWizardUsage.disabled, EnumWizardCategory.disabled)
+                    AddressType.ProtocolAddress, typeof(BELROBEX.NetworkConfigurator.AclIpXtran.IPACL).Name, EnumWizardUsage.UsedInFEM, EnumWizardCategory.eDontCare)
         {
             // The base constructor receives "disabled" usage and category; the real values are set
             // here.
-            WizardUsage = EnumWizardUsage.modification;
+            WizardUsage = EnumWizardUsage.UsedInXtran;
             var handler = new IpAclDataHandler();
             WizardData = handler.CreateWizardDataForType(typeof(BELROBEX.NetworkConfigurator.Wizard.IpAclWizard).Name);
             this.WizardName = typeof(BELROBEX.NetworkConfigurator.Wizard.IpAclWizard).Name;
             // Type.Name drops the namespace, so this is "IPACL", the same name passed to the base
             // constructor from the other namespace.
             ProtocolType = typeof(global::BELROBEX.Gui.IpAclXtran.IPACL).Name;
-            this.WizardCategory = EnumWizardCategory.ProtocolElementGeneral;
+            this.WizardCategory = EnumWizardCategory.eDontCare;
 
             // Scans the assembly for classes called WizardPage and initializes them into the wizard
             LoadWizardPages(Assembly.GetExecutingAssembly());

@@ -28,7 +28,7 @@ namespace BELROBEX.WizardExternalLan
 		/// wizard of that name. The wizard is board specific and works on local external LAN
 		/// elements.
 		/// </summary>
-		public GuiExternalLanWizard(Model owner) : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, typeof (ExternalLanWizard).Name, AddressType.ExternalLanAddress, typeof (ExternalLan).Name, EnumWizardUsage.BoardSpecific, EnumWizardCategory.ExtraRD1)
+		public GuiExternalLanWizard(Model owner) : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, typeof (ExternalLanWizard).Name, AddressType.ExternalLanAddress, typeof (ExternalLan).Name, EnumWizardUsage.UsedInXtran, EnumWizardCategory.eDontCare)
 		{
 			AddressSubtype = AddressSubtypes.ELAN;
 			// The XAML dictionary is found through the running assembly's own name. If loading

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using BELROBEX.Common;
-using BELROBEX.Common.Configuration;
 using BELROBEX.GUIModel;
 using BELROBEX.GuiRD;
 

@@ -15,7 +15,7 @@ namespace BELROBEX.Gui.IpAclXtran
 		//---------------------------------------------------------------------------------------------------------------
 
 		public IPACL( GUIModel.Model guimodel, int databaseId, string protocolName, Address protAdd )
-			: base(guimodel, EnumLedStatus.Green, protAdd)
+			: base(guimodel, EnumLedStatus.Active, protAdd)
 		{
 			
 		}

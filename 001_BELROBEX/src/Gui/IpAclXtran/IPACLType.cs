@@ -14,7 +14,7 @@ namespace BELROBEX.Gui.IpAclXtran
 	{
 		//---------------------------------------------------------------------------------------------------------------
 
-		public IPACLType( GUIModel.Model guimodel, Address elementAddress) : base(elementAddress, EnumLedStatus.Green)
+		public IPACLType( GUIModel.Model guimodel, Address elementAddress) : base(elementAddress, EnumLedStatus.Active)
 		{
 			// Each constructed instance registers the "Generic" expander group for this type with
 			// the model.
@@ -31,7 +31,7 @@ namespace BELROBEX.Gui.IpAclXtran
 
 		//---------------------------------------------------------------------------------------------------------------
 		
-		public override ProtocolCategory ProtocolCategory { get { return ProtocolCategory.LogicProtocol; } }
+		public override ProtocolCategory ProtocolCategory { get { return ProtocolCategory.Security; } }
 
 		//---------------------------------------------------------------------------------------------------------------
 		

@@ -70,7 +70,7 @@ namespace BELROBEX.Gui.WizardIpAclXtran
     public WizardSetIpAclPageVM(GuiWizard gWiz)
       : base(gWiz)
     {
-      MyGraphBase = new GraphDefaultVM(useMiniApp: true, showHighlights: false);
+      MyGraphBase = new GraphDefaultVM(true, false);
       MyGraphBase.InitGraphModelDone += ServiceGraph_InitGraphModelDone;
       MyGraphBase.LayoutEvent += MyGraphBase_LayoutEvent;
 

@@ -9,7 +9,6 @@ using System.Windows;
 using BELROBEX.CutLinkInsertNode.NetworkConfigurator.Wizard;
 using System.Collections.Generic;
 using System;
-using BELROBEX.GuiRD.CommonResources;
 
 namespace BELROBEX.Gui.WizardCutLinkInsertNode
 {
@@ -45,12 +44,12 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode
         };
 
     #endregion
-    public GuiCutLinkInsertNodeWizard(Model owner) : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, typeof(NetworkConfigurator.Wizard.CutLinkInsertNodeWizard).Name, Common.AddressType.LinkAddress, "CutLinkInsertNodeType?", EnumWizardUsage.Hide, EnumWizardCategory.Processing)
+    public GuiCutLinkInsertNodeWizard(Model owner) : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, typeof(NetworkConfigurator.Wizard.CutLinkInsertNodeWizard).Name, Common.AddressType.LinkAddress, "CutLinkInsertNodeType?", EnumWizardUsage.UsedInFEM, EnumWizardCategory.eDontCare)
     {
       // Overwrites the Hide usage passed to the base constructor, so the wizard ends up usable as
       // a complete wizard.
-      WizardUsage = EnumWizardUsage.WizardComplete;
-      WizardCategory = EnumWizardCategory.Processing;
+      WizardUsage = EnumWizardUsage.UsedInXtran;
+      WizardCategory = EnumWizardCategory.eDontCare;
 
       var handler = new CutLinkInsertNode.NetworkConfigurator.Wizard.CutLinkInsertNodeWizardDataHandler();
       this.WizardData = handler.CreateWizardDataForType(typeof(NetworkConfigurator.Wizard.CutLinkInsertNodeWizard).Name);
@@ -212,7 +211,7 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode
         AddRedCross(edge);
         // The status is set only when an edge exists for the mapping, so a red cross always
         // matches a Deleted tag.
-        GetTag(mapping).EdgeStatus = NetworkLinkTag.EnumEdgeStatus.Deleted;
+        GetTag(mapping).EdgeStatus = NetworkLinkTag.EnumEdgeStatus.eDisabled;
       }
     }
 
@@ -286,7 +285,7 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode
 
       graphVm.GraphAddElement(saveCopyElement);
 
-      saveCopyElement.SetEdgeStatus(graphVm, NetworkLinkTag.EnumEdgeStatus.ExistIndication);
+      saveCopyElement.SetEdgeStatus(graphVm, NetworkLinkTag.EnumEdgeStatus.eConnectionInfo);
       saveCopyElement.SetEdgeCanBeSelected(graphVm, true);
 
       yWorks.Canvas.Model.IModelItem ySaveCopyEdge = null;

@@ -1,5 +1,4 @@
 using BELROBEX.GuiRD;
-using BELROBEX.GuiRD.WPF.ViewModel;
 using System.CodeDom.Compiler;
 using System.Windows;
 using System.Windows.Controls;

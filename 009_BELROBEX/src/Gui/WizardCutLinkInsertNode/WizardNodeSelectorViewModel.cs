@@ -7,15 +7,11 @@ using System.Windows.Input;
 using DevExpress.Xpf.Core;
 using GalaSoft.MvvmLight.Command;
 using BELROBEX.Common;
-using BELROBEX.CutLinkInsertNode.Helper;
 using BELROBEX.CutLinkInsertNode.NetworkConfigurator.Wizard;
-using BELROBEX.CutLinkInsertNode.Properties;
 using BELROBEX.GUIModel;
 using BELROBEX.EvveLia;
-using BELROBEX.EvveLia.UserControls;
 using BELROBEX.EvveLia.ViewModel.HelperClasses;
 using BELROBEX.GuiRD;
-using BELROBEX.Trans.Converter;
 using yWorks.Canvas.Input;
 using yWorks.Canvas.Model;
 using yWorks.Controls;
@@ -93,7 +89,7 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode
             #region Node Selection Model
             // The graph builds its model on its own schedule; drawing happens in
             // InitGraphModelDone, which reads the rows filled by LoadPage.
-            this.MyGraphNodeSelection = new GraphDefaultLayerVM(isTrafficLink: false);
+            this.MyGraphNodeSelection = new GraphDefaultLayerVM();
             this.MyGraphNodeSelection.InitGraphModelDone += NodeSelectionGraph_InitGraphModelDone;
             #endregion
 
@@ -388,7 +384,7 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode
                 // External links keep their own status and are never marked selected.
                 if (editTag != null && !confLink.IsExternalElement)
                 { 
-                    editTag.EdgeStatus = edgeSelected ? NetworkLinkTag.EnumEdgeStatus.Selected : NetworkLinkTag.EnumEdgeStatus.Default;
+                    editTag.EdgeStatus = edgeSelected ? NetworkLinkTag.EnumEdgeStatus.eConnectionInfo : NetworkLinkTag.EnumEdgeStatus.eLink;
                 }
             }
         }

@@ -366,7 +366,7 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode
                     if (((ConfiguredLink)link).IsExternalElement)
                     {
                         edgeTag.CanSelectEdge = false;
-                        edgeTag.EdgeStatus = NetworkLinkTag.EnumEdgeStatus.NORMAL;
+                        edgeTag.EdgeStatus = NetworkLinkTag.EnumEdgeStatus.eLink;
                     }
                     else
                     {
@@ -376,9 +376,9 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode
                         edgeTag.EdgeStatus =
                             canSelectEdge
                                 ? (edgeSelected
-                                    ? NetworkLinkTag.EnumEdgeStatus.SELECTED
-                                    : NetworkLinkTag.EnumEdgeStatus.ENABLED)
-                                : NetworkLinkTag.EnumEdgeStatus.NORMAL;
+                                    ? NetworkLinkTag.EnumEdgeStatus.eLink
+                                    : NetworkLinkTag.EnumEdgeStatus.eSelectableLink)
+                                : NetworkLinkTag.EnumEdgeStatus.eLink;
                     }
                 }
             }
@@ -402,7 +402,7 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode
                 if (keyValuePair.Value.ElementSelectedEnable)
                 {
                     keyValuePair.Value.ElementSelected = false;
-                    keyValuePair.Key.SetEdgeStatus(MyGraphLinkSelection, NetworkLinkTag.EnumEdgeStatus.ENABLED);
+                    keyValuePair.Key.SetEdgeStatus(MyGraphLinkSelection, NetworkLinkTag.EnumEdgeStatus.eSelectableLink);
                 }
             }
 
@@ -421,7 +421,7 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode
                     {
                         linkRowTag[element].ElementSelected = true;
                     }
-                    element.SetEdgeStatus(MyGraphLinkSelection, NetworkLinkTag.EnumEdgeStatus.SELECTED);
+                    element.SetEdgeStatus(MyGraphLinkSelection, NetworkLinkTag.EnumEdgeStatus.eLink);
                     DataHandler.PortTerminationList.Clear();
                     DataHandler.CutLinkAddress = element.ElementAddress;
                     // The LSP node and the inserted node both depend on the cut link, so they are

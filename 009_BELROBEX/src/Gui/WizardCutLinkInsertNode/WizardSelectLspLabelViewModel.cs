@@ -137,7 +137,7 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode
             if (!methodResult.Success && showDialog)
             {
                 string dialogTitle = GuiTranslation.Translate(ItsGuiWizard.WizardName) + " " + GuiTranslation.Translate("Error");
-                DXMessageBox.Show(methodResult.GetAggregatedLocalizedErrorMessages(MessageLevel.Error), dialogTitle, MessageBoxButton.OK, MessageBoxImage.Hand);
+                DXMessageBox.Show(methodResult.GetAggregatedLocalizedErrorMessages(), dialogTitle, MessageBoxButton.OK, MessageBoxImage.Hand);
             }
             return methodResult.Success;
         }

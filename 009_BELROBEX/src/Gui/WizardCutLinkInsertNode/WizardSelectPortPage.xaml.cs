@@ -1,7 +1,6 @@
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Grid.LookUp;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiRD.WPF.ViewModel;
 using System.CodeDom.Compiler;
 using System.Windows;
 using System.Windows.Controls;

@@ -549,7 +549,7 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode
                     var linkTag = edge.Tag as NetworkLinkTag;
 
                     // The original (cut) link is never selectable for deletion.
-                    if ((linkTag != null) && (linkTag.EdgeStatus == NetworkLinkTag.EnumEdgeStatus.ORIGINAL_LINK))
+                    if ((linkTag != null) && (linkTag.EdgeStatus == NetworkLinkTag.EnumEdgeStatus.eLink))
                     {
                         // do not process links that can't be selected
                         return;
@@ -557,7 +557,7 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode
 
                     if ((linkTag != null) && (linkTag.CanSelectEdge))
                     {
-                        linkTag.EdgeStatus = NetworkLinkTag.EnumEdgeStatus.FAKE_LINK_CAN_BE_SELECTED;
+                        linkTag.EdgeStatus = NetworkLinkTag.EnumEdgeStatus.eSelectableLink;
                     }
 
                     // The handler also fires on deselection; only a selected fake link fills the
@@ -583,7 +583,7 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode
 
                     if ((linkTag != null) && (linkTag.CanSelectEdge))
                     {
-                        linkTag.EdgeStatus = NetworkLinkTag.EnumEdgeStatus.FAKE_LINK_SELECTED;
+                        linkTag.EdgeStatus = NetworkLinkTag.EnumEdgeStatus.eLink;
                     }
                 }
             }
@@ -1020,14 +1020,14 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode
                 {
                     var eg = linkTag.ItsElement.ElementType;
                     linkTag.CanSelectEdge = false;
-                    linkTag.EdgeStatus = NetworkLinkTag.EnumEdgeStatus.ORIGINAL_LINK;
+                    linkTag.EdgeStatus = NetworkLinkTag.EnumEdgeStatus.eLink;
 
                     // Only fake edges of the selected type can be picked for deletion; all others
                     // are shown as original links.
                     if (this.SelectedLinkType != null && this.myEdges.CanSelectFakeEdges.Values.Contains(edgeView) && string.Equals(eg, this.SelectedLinkType.DisplayName, StringComparison.OrdinalIgnoreCase))
                     {
                         linkTag.CanSelectEdge = true;
-                        linkTag.EdgeStatus = NetworkLinkTag.EnumEdgeStatus.FAKE_LINK_CAN_BE_SELECTED;
+                        linkTag.EdgeStatus = NetworkLinkTag.EnumEdgeStatus.eSelectableLink;
                     }
                 }
             }

@@ -1,6 +1,5 @@
 using DevExpress.Xpf.Grid;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiRD.WPF.ViewModel;
 using System.CodeDom.Compiler;
 using System.Windows;
 using System.Windows.Controls;

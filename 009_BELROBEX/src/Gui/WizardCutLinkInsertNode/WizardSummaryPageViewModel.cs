@@ -1,4 +1,3 @@
-using BELROBEX.Connector;
 using BELROBEX.Common;
 using BELROBEX.CutLinkInsertNode.NetworkConfigurator.Wizard;
 using BELROBEX.GUIModel;

@@ -115,7 +115,7 @@ namespace BELROBEX.Gui.WizardExternalLan
 
 		public virtual EnumLedStatus GetItemStatus(IElement element)
 		{
-			return EnumLedStatus.NotMonitored;
+			return EnumLedStatus.Invisible;
 		}
 	}
 }

@@ -3,8 +3,8 @@ using System.Windows;
 using System.Windows.Input;
 using BELROBEX.Common;
 using BELROBEX.GuiRD;
-using BELROBEX.NetworkConfigurator.Layer2.ExternalLan;
 using BELROBEX.WizardExternalLan;
+using static BELROBEX.NetworkConfigurator.Layer2.ExternalLan;
 
 namespace BELROBEX.Gui.WizardExternalLan
 {
@@ -231,7 +231,7 @@ namespace BELROBEX.Gui.WizardExternalLan
             var handler = new ExternalLanWizardDataHandler(ItsGuiWizard.WizardData);
             if (!handler.InsertedPorts.Contains(port.ElementAddress) && tv.CheckboxChecked == EnumCheckBox.Checked)
                 handler.InsertPort(port.ElementAddress);
-            if (handler.InsertedPorts.Contains(port.ElementAddress) && tv.CheckboxChecked == EnumCheckBox.Unchecked)
+            if (handler.InsertedPorts.Contains(port.ElementAddress) && tv.CheckboxChecked == EnumCheckBox.NotChecked)
                 handler.RemovePort(port.ElementAddress);
         }
     }

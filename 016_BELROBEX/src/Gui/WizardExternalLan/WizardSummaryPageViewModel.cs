@@ -26,7 +26,7 @@ namespace BELROBEX.Gui.WizardExternalLan
 		{
 			// The graph raises RequestInit when it needs filling. isValid is set only in that
 			// handler, so IsValid stays false until the graph is drawn.
-			this.networkControlViewModel = gWiz.AppControlFactory.CreateGraph(GraphControlType.GraphNC, this.DisplayName, 3);
+			this.networkControlViewModel = gWiz.AppControlFactory.CreateGraph(GraphControlType.MainNetwork, this.DisplayName, 3);
 			this.content = gWiz.AppControlFactory.CreateContent();
 			this.networkControlViewModel.RequestInit += this.NetworkControlViewModel_RequestInit;
 		}
@@ -130,7 +130,7 @@ namespace BELROBEX.Gui.WizardExternalLan
 			// window shows the code and translated message.
 			this.isValid = false;
 			this.success = false;
-			ToolWindowViewModel toolWindowViewModel = new ToolWindowViewModel(GuiTranslation.Translate(base.ItsGuiWizard.WizardName) + " " + GuiTranslation.Translate(base.ItsGuiWizard.ModifyAction ? "TitleActionModify" : "TitleActionCreate") + " " + GuiTranslation.Translate("TitleActionResultFailed"), "", GuiTranslation.Translate("ButtonOK"), GuiTranslation.Translate("ErrorCode", ModuleType.MainApp) + ": " + result.SimpleCode.ToString() + "\r\n\r\n" + GuiTranslation.Translate(result.ToString()), ToolWindowViewModel.ToolWindowType.Error, Statics.Icon);
+			ToolWindowViewModel toolWindowViewModel = new ToolWindowViewModel(GuiTranslation.Translate(base.ItsGuiWizard.WizardName) + " " + GuiTranslation.Translate(base.ItsGuiWizard.ModifyAction ? "TitleActionModify" : "TitleActionCreate") + " " + GuiTranslation.Translate("TitleActionResultFailed"), "", GuiTranslation.Translate("ButtonOK"), GuiTranslation.Translate("ErrorCode", ModuleType.MainApp) + ": " + result.SimpleCode.ToString() + "\r\n\r\n" + GuiTranslation.Translate(result.ToString()), ToolWindowViewModel.ToolWindowType.Result, Statics.Icon);
 			toolWindowViewModel.ShowWindow(Statics.MainWindow);
 		}
 

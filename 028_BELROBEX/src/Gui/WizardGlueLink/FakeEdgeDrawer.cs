@@ -166,7 +166,7 @@ namespace BELROBEX.Gui.WizardGlueLink
                 AddRedCross(edge);
                 // The status is set only when an edge exists for the mapping, because GetTag
                 // returns null otherwise.
-                GetTag(mapping).EdgeStatus = NetworkLinkTag.EnumEdgeStatus.IncrementMismatch;
+                GetTag(mapping).EdgeStatus = NetworkLinkTag.EnumEdgeStatus.eRedConnectionInfo;
             }
         }
 
@@ -316,7 +316,7 @@ namespace BELROBEX.Gui.WizardGlueLink
             //LINK ist nicht LinkAddress, sondern das ConfiguredObject i.e. ConfiguredLink
             _saveCopyElement = Statics.ItsIModel.ModelGetConfiguredElement<ConfiguredLink>(_styleBaseAddress);
             _graphVm.GraphAddElement(_saveCopyElement);
-            _saveCopyElement.SetEdgeStatus(_graphVm, NetworkLinkTag.EnumEdgeStatus.Edgy);
+            _saveCopyElement.SetEdgeStatus(_graphVm, NetworkLinkTag.EnumEdgeStatus.eSelectableLink);
             _saveCopyElement.SetEdgeCanBeSelected(_graphVm, true);
 
             IModelItem saveCopyLink = null;

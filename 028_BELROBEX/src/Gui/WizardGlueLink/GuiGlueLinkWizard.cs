@@ -52,12 +52,12 @@ namespace BELROBEX.Gui.WizardGlueLink
         #endregion
 
         public GuiGlueLinkWizard(Model owner) : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, typeof(global::BELROBEX.NetworkConfigurator.Wizard.GlueLinkWizard).Name,
-            AddressType.Unknown, "GlueLinkWizardType?", EnumWizardUsage.Xtran, EnumWizardCategory.LSPConfiguration)
+            AddressType.Unknown, "GlueLinkWizardType?", EnumWizardUsage.UsedInXtran, EnumWizardCategory.eDontCare)
         {
             // Overrides the usage passed to the base constructor, so the wizard runs as
             // ModifyXTran rather than Xtran.
-            base.WizardUsage = EnumWizardUsage.ModifyXTran;
-            base.WizardCategory = EnumWizardCategory.LSPConfiguration;
+            base.WizardUsage = EnumWizardUsage.UsedInXtran;
+            base.WizardCategory = EnumWizardCategory.eDontCare;
 
             var dataHandler = new GlueLinkWizardDataHandler();
             base.WizardData = dataHandler.CreateWizardDataForType(typeof (global::BELROBEX.NetworkConfigurator.Wizard.GlueLinkWizard).Name);

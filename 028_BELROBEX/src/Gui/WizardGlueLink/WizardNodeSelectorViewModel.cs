@@ -425,7 +425,7 @@ namespace BELROBEX.Gui.WizardGlueLink
                     // External links keep their status and are never marked as forming the term.
                     if (!cLink.IsExternalElement)
                     {
-                        networkLinkTag.EdgeStatus = edgeSelected ? NetworkLinkTag.EnumEdgeStatus.FormingTerm : NetworkLinkTag.EnumEdgeStatus.AddNormal;
+                        networkLinkTag.EdgeStatus = edgeSelected ? NetworkLinkTag.EnumEdgeStatus.eConnectionInfo : NetworkLinkTag.EnumEdgeStatus.eLink;
                     }
                 }
             }

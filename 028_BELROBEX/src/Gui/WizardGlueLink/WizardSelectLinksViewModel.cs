@@ -393,7 +393,7 @@ namespace BELROBEX.Gui.WizardGlueLink
             {
                 linkRowTag[element].ElementSelected = false;
 
-                element.SetEdgeStatus(MyGraphLinkSelection, EnumEdgeStatus.NOT_CONFIGURED);
+                element.SetEdgeStatus(MyGraphLinkSelection, EnumEdgeStatus.eSelectableLink);
                 DataHandler.GlueLinkList.Remove(element.ElementAddress as LinkAddress);
                 // Any change to the link pair invalidates the node chosen for changing the LSP
                 // labels.
@@ -403,7 +403,7 @@ namespace BELROBEX.Gui.WizardGlueLink
             {
                 linkRowTag[element].ElementSelected = true;
 
-                element.SetEdgeStatus(MyGraphLinkSelection, EnumEdgeStatus.SELECTED);
+                element.SetEdgeStatus(MyGraphLinkSelection, EnumEdgeStatus.eLink);
                 DataHandler.GlueLinkList.Add(element.ElementAddress as LinkAddress);
                 // as the links are both changed reset modify node
                 DataHandler.ModifyLspLabelNodeAddress = null;
@@ -463,7 +463,7 @@ namespace BELROBEX.Gui.WizardGlueLink
                 {
                     var selectable = availableLinks.Contains(element.Key.ElementAddress as LinkAddress);
                     element.Value.ElementSelectedEnable = selectable;
-                    element.Key.SetEdgeStatus(MyGraphLinkSelection, selectable ? EnumEdgeStatus.NOT_CONFIGURED : EnumEdgeStatus.DESELECTED);
+                    element.Key.SetEdgeStatus(MyGraphLinkSelection, selectable ? EnumEdgeStatus.eSelectableLink : EnumEdgeStatus.eDisabled);
                     element.Key.SetEdgeCanBeSelected(MyGraphLinkSelection, selectable);
                 }
             }

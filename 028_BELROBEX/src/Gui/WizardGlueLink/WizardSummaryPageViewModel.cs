@@ -331,7 +331,7 @@ namespace BELROBEX.Gui.WizardGlueLink
             }
 
             // Called even when the link was not added to the graph.
-            link.SetEdgeStatus(MyGraphBase, NetworkLinkTag.EnumEdgeStatus.UNCHANGED);
+            link.SetEdgeStatus(MyGraphBase, NetworkLinkTag.EnumEdgeStatus.eLink);
         }
 
         /// <summary>

@@ -82,8 +82,8 @@ namespace BELROBEX.Gui.WizardProperty
             ProtocolType = typeof(GuiLanWanWizard).Name;
 
             // Category
-            WizardUsage = EnumWizardUsage.Element;
-            WizardCategory = EnumWizardCategory.Unknown;
+            WizardUsage = EnumWizardUsage.UsedInXtran;
+            WizardCategory = EnumWizardCategory.eDontCare;
 
             // Load Pages
             LoadWizardPages(Assembly.GetExecutingAssembly());
@@ -674,68 +674,6 @@ namespace BELROBEX.Gui.WizardProperty
     #endregion
 }
 
-namespace BELROBEX.NetworkConfigurator.LanWan
-{
-    #region Data
-
-    [DataContract(Namespace = "BELROBEX")]
-    public class LanWanWizardData : WCFWizardData
-    {
-        #region Properties
-
-        [DataMember] public List<LanWanValueDao> LanWanValuesDao { get; set; }
-        
-        [DataMember] public List<Address> LinkPorts { get; set; } 
-
-        #endregion
-
-        #region Constructor
-
-        public LanWanWizardData() : base("LanWanWizard")
-        {
-            InitLists();
-        }
-
-        public LanWanWizardData(WCFWizardData sourceData) : base(sourceData)
-        {
-            InitLists();
-            var data = sourceData as LanWanWizardData;
-
-            if (data != null)
-            {
-                LanWanValuesDao = data.LanWanValuesDao;
-                LinkPorts = data.LinkPorts;
-
-            }
-        }
-
-        #endregion
-
-        #region Overrides
-
-        public override void ClearAllData()
-        {
-            base.ClearAllData();
-            InitLists();
-        }
-
-        #endregion
-        private void InitLists()
-        {
-            LanWanValuesDao = new List<LanWanValueDao>();
-            LinkPorts = new List<Address>();
-        }
-
-    }
-
-    [DataContract]
-    public class LanWanValueDao
-    {
-        [DataMember]
-        public Address PortAddress { get; set; }
-
-        [DataMember]
-        public Int32 LanWanValue { get; set; }
-}
-    #endregion
-}
+// LanWanWizardData and LanWanValueDao (BELROBEX.NetworkConfigurator.LanWan): built in the core, in
+// 045_BELROBEX/src/NetworkConfigurator/LanWan/LanWanWizardData.cs and LanWanValueDao.cs (the network configurator
+// reads them too), which hold them (the wizard data as it stood here).
