@@ -36,8 +36,8 @@ namespace BELROBEX.Gui.WizardProperty
             // ProtocolType is the simple class name, the same key RegisteredTypes uses for the
             // GUIINTERFACE destination.
             ProtocolType = typeof(GuiNtpWizard).Name;
-            WizardUsage = EnumWizardUsage.Modules;
-            WizardCategory = EnumWizardCategory.Basic;
+            WizardUsage = EnumWizardUsage.UsedInXtran;
+            WizardCategory = EnumWizardCategory.eDontCare;
 
             // Pages are looked up in the executing assembly, so the page view models listed in the
             // definitions must live in this assembly.
