@@ -89,7 +89,7 @@ namespace BELROBEX.GuiRD
 
             var page = (BasePageViewModel)constructor.Invoke(new object[] { wizard });
             page.PropertyChanged += (sender, e) => OnPropertyChanged("NextButtonContent");
-            // The pages after this one are those of the wizard the page chose (an assurance's measurement type, ...).
+            // The pages after this one are those of the wizard (or measurement type) the page chose.
             page.ReconstructPagesRequest += reconstructWizard => wizard = (GuiWizardBase)reconstructWizard;
             page.LoadPage();
             CurrentPage = page;

@@ -128,11 +128,7 @@ namespace BELROBEX.GuiRD
         }
 
         /// <summary>
-        /// The visibility the page gives other pages of its wizard (by page number) once it is left; none by default.
-        /// </summary>
-        /// <summary>
-        /// Asks the wizard control to go on with the pages of the given wizard (an assurance page's
-        /// measurement type, a property wizard's chosen type).
+        /// Asks the wizard control to go on with the pages of the given wizard.
         /// </summary>
         public event Action<IGuiWizardBase> ReconstructPagesRequest;
 
@@ -141,6 +137,9 @@ namespace BELROBEX.GuiRD
             ReconstructPagesRequest?.Invoke(guiWizard);
         }
 
+        /// <summary>
+        /// The visibility the page gives other pages of its wizard (by page number) once it is left; none by default.
+        /// </summary>
         public virtual Dictionary<int, PageVisibility> GetPageChanges()
         {
             return new Dictionary<int, PageVisibility>();

@@ -15,7 +15,8 @@ using BELROBEX.Common;
 
 namespace BELROBEX.Gui.WizardProperty
 {
-    public class RegisteredTypes : RegisteredTypesBase
+    // Named for its wizard: 057's and 079's RegisteredTypes stand in the same namespace of the one GUI library.
+    public class LanWanRegisteredTypes : RegisteredTypesBase
     {
         #region Public Members
 
