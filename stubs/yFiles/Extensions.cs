@@ -226,6 +226,19 @@ namespace yWorks.yFiles.UI.Model
         public static IListEnumerable<IEdge> InEdgesAt(this IGraph graph, IPort port) { return graph.EdgesAt(port, AdjacencyTypes.Incoming); }
         public static IListEnumerable<IEdge> OutEdgesAt(this IGraph graph, IPort port) { return graph.EdgesAt(port, AdjacencyTypes.Outgoing); }
 
+        /// <summary>The first edge from source to target, or null.</summary>
+        public static IEdge GetEdge(this IGraph graph, IPortOwner source, IPortOwner target)
+        {
+            foreach (IEdge edge in graph.EdgesAt(source, AdjacencyTypes.Outgoing))
+            {
+                if (edge.TargetPort.Owner == target)
+                {
+                    return edge;
+                }
+            }
+            return null;
+        }
+
         /// <summary>Removes every item of the graph.</summary>
         public static void Clear(this IGraph graph)
         {

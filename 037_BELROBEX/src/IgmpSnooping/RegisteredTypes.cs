@@ -6,6 +6,8 @@ using BELROBEX;
 using BELROBEX.Gui.IgmpSnoopingProtocol;
 using BELROBEX.NetworkConfigurator.IGMPSnooping;
 using BELROBEX.WizardIgmpSnooping;
+using IGMPSnooping = BELROBEX.Gui.IgmpSnoopingProtocol.IGMPSnooping;
+using IGMPSnoopingType = BELROBEX.Gui.IgmpSnoopingProtocol.IGMPSnoopingType;
 
 
 namespace IgmpSnooping

@@ -266,20 +266,20 @@ namespace BELROBEX.WizardIgmpSnooping
             {
                 if (portRowTag.RouterPortLearningDisabled)
                 {
-                    protocolPortTag.SetExtraVisual(ProtocolPortTag.EnumExtraVisual.BlockedPortAndRouderPortLearningDisabled);
+                    protocolPortTag.SetExtraVisual(ProtocolPortTag.EnumExtraVisual.RedWithCross);
                 }
                 else
                 {
-                    protocolPortTag.SetExtraVisual(ProtocolPortTag.EnumExtraVisual.BlockedPort);
+                    protocolPortTag.SetExtraVisual(ProtocolPortTag.EnumExtraVisual.Cross);
                 }
             }
             else if (portRowTag.StaticRouterPort)
             {
-                protocolPortTag.SetExtraVisual(ProtocolPortTag.EnumExtraVisual.StaticRouterPort);
+                protocolPortTag.SetExtraVisual(ProtocolPortTag.EnumExtraVisual.Green);
             }
             else if (portRowTag.RouterPortLearningDisabled)
             {
-                protocolPortTag.SetExtraVisual(ProtocolPortTag.EnumExtraVisual.RouderPortLearningDisabled);
+                protocolPortTag.SetExtraVisual(ProtocolPortTag.EnumExtraVisual.Red);
             }
             else
             {
@@ -328,7 +328,7 @@ namespace BELROBEX.WizardIgmpSnooping
             if (nodeTag != null)
             {
                 nodeTag.NodeEnabledStatus = enabled;
-                nodeTag.NodeBorderStatus = enabled ? NetworkNodeTag.EnumNodeStatus.Normal : NetworkNodeTag.EnumNodeStatus.Disabled;
+                nodeTag.NodeBorderStatus = enabled ? NetworkNodeTag.EnumNodeStatus.eNormal : NetworkNodeTag.EnumNodeStatus.eNormal;
             }
 
             // The edge to the card's parent uses the same enabled or disabled style as the edges
@@ -370,7 +370,7 @@ namespace BELROBEX.WizardIgmpSnooping
                             if (portNodeTag != null)
                             {
                                 portNodeTag.NodeEnabledStatus = enabled;
-                                portNodeTag.NodeBorderStatus = enabled ? NetworkNodeTag.EnumNodeStatus.Normal : NetworkNodeTag.EnumNodeStatus.Disabled;
+                                portNodeTag.NodeBorderStatus = enabled ? NetworkNodeTag.EnumNodeStatus.eNormal : NetworkNodeTag.EnumNodeStatus.eNormal;
                             }
                         }
                     }
@@ -559,7 +559,7 @@ namespace BELROBEX.WizardIgmpSnooping
 
         private void ShowConfigProtocolType()
         {
-            BaseControl control = new ProtocolTypePropertyControlVM(SelectedProtocolType);
+            BaseControl control = new Gui.IgmpSnoopingProtocol.ProtocolTypePropertyControlVM(SelectedProtocolType);
             ToolWindowViewModel toolWindowVm = new ToolWindowViewModel(GuiTranslation.Translate("PRTitleConfigIgmpSnoopingTypeProperties", ModuleType.MainApp),
                                                                        control,
                                                                        Statics.Icon,
@@ -777,11 +777,11 @@ namespace BELROBEX.WizardIgmpSnooping
                         // monitoring port list, so every key checked above is also present here.
                         if (configuredRouterPortTable[port.ElementAddress])
                         {
-                            SetPortVisual(port, ProtocolPortTag.EnumExtraVisual.StaticRouterPort);
+                            SetPortVisual(port, ProtocolPortTag.EnumExtraVisual.Green);
                         }
                         else
                         {
-                            SetPortVisual(port, ProtocolPortTag.EnumExtraVisual.DynamicRouterPort);
+                            SetPortVisual(port, ProtocolPortTag.EnumExtraVisual.Orange);
                         }
                     }
                     else
@@ -845,7 +845,7 @@ namespace BELROBEX.WizardIgmpSnooping
                     // because each one overwrites whatever mark the port already has.
                     if (blkRtrPortsList.Contains(hwPortNumber))
                     {
-                        SetPortVisual(port, ProtocolPortTag.EnumExtraVisual.BlockedPort);
+                        SetPortVisual(port, ProtocolPortTag.EnumExtraVisual.Cross);
                     }
                     else
                     {

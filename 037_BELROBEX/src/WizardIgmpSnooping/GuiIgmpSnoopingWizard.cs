@@ -6,10 +6,8 @@ using BELROBEX.Common;
 using BELROBEX.GuiRD;
 using BELROBEX.GUIModel;
 using BELROBEX.NetworkConfigurator.IGMPSnooping;
-using BELROBEX.ElmenoFeatureToggles;
 using BELROBEX.NetworkConfigurator.IgmpSnooping;
 using BELROBEX.Gui.WizardIgmpSnooping;
-using BELROBEX.GUIModel.ViewModel;
 
 namespace BELROBEX.WizardIgmpSnooping
 {
@@ -69,18 +67,18 @@ namespace BELROBEX.WizardIgmpSnooping
             typeof(IgmpSnoopingWizard).Name,
             AddressType.ProtocolAddress,
             typeof(IGMPSnooping).Name,
-            EnumWizardUsage.LEGACY,
-            EnumWizardCategory.GENERAL)
+            EnumWizardUsage.UsedInFEM,
+            EnumWizardCategory.eDontCare)
         {
             // The toggle only decides the usage until the unconditional assignment below, so the
             // wizard ends up offered as NEW_AND_LEGACY either way.
-            if (ElmenoFeatureToggle.IsFeatureEnabled<FeatureIgmpSnooping>())
+            if (TxcareFeatureToggles.TxcareFeatureToggle.IsFeatureEnabled<FeatureIgmpSnooping>())
             {
-                this.WizardUsage = EnumWizardUsage.NEW_AND_LEGACY;
+                this.WizardUsage = EnumWizardUsage.UsedInBothFemAndXtran;
             }
             else
             {
-                this.WizardUsage = EnumWizardUsage.LEGACY;
+                this.WizardUsage = EnumWizardUsage.UsedInFEM;
             }
 
             // Wizard data must exist before the pages are loaded, since the page view models are
@@ -88,7 +86,7 @@ namespace BELROBEX.WizardIgmpSnooping
             this.WizardData = new IgmpSnoopingWizardData();
 
             // This overrides whatever the feature toggle chose above.
-            WizardUsage = EnumWizardUsage.NEW_AND_LEGACY;
+            WizardUsage = EnumWizardUsage.UsedInBothFemAndXtran;
             // Pages are discovered by reflection in this assembly and matched against the page
             // definition dictionaries by view model type name.
             LoadWizardPages(Assembly.GetExecutingAssembly());
@@ -179,7 +177,7 @@ namespace BELROBEX.WizardIgmpSnooping
                 // Only the first error code is logged; this assumes a failed result always carries
                 // at least one error code.
                 Logging.Write(KnownTracer.Application, TracingLevel.Error,
-                    result.ErrorCodes[0].Code.ToString() + GuiTranslation.Translate(result.ErrorCodes[0].ErrorText.ToString()));
+                    result.ErrorCodes[0].SimpleCode.ToString() + GuiTranslation.Translate(result.ErrorCodes[0].ErrorText.ToString()));
                 return false;
             }
 

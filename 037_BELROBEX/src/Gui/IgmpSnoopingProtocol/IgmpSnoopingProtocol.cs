@@ -15,7 +15,7 @@ namespace BELROBEX.Gui.IgmpSnoopingProtocol
 						 int databaseId,
 						 string protocolName,						 
 						 Address protAdd) 
-		: base (guimodel, EnumLedStatus.None, protAdd)
+		: base (guimodel, EnumLedStatus.Invisible, protAdd)
 		{		
 		}
 
@@ -23,10 +23,10 @@ namespace BELROBEX.Gui.IgmpSnoopingProtocol
 		{
 			return new List<AMenuItem>()
 			{
-				new AMenuItem(GuiTranslation.Translate("ContextMenuView"), true, EnumCommand.eElementSingleView),
-				new AMenuItem(GuiTranslation.Translate("ContextMenuMonitor"), true, EnumCommand.eElementMonitor),
-				new AMenuItem(GuiTranslation.Translate("ContextMenuModify"), true, EnumCommand.eElementModify),
-				new AMenuItem(GuiTranslation.Translate("ContextMenuDelete"), true, EnumCommand.eElementDelete)
+				new AMenuItem(GuiTranslation.Translate("ContextMenuView"), true, EnumCommand.ncViewSelectedMap),
+				new AMenuItem(GuiTranslation.Translate("ContextMenuMonitor"), true, EnumCommand.ncViewSelectedMap),
+				new AMenuItem(GuiTranslation.Translate("ContextMenuModify"), true, EnumCommand.ncGeneralElementProperty),
+				new AMenuItem(GuiTranslation.Translate("ContextMenuDelete"), true, EnumCommand.ncDeleteNetworkElement)
 			};
 		}
 	}
@@ -38,7 +38,7 @@ namespace BELROBEX.Gui.IgmpSnoopingProtocol
 		/// The expander group is registered before the properties are added, because each property
 		/// is placed in Model.GROUP_DEF_GENERIC_KEY.
 		/// </summary>
-		public IGMPSnoopingType (Model guimodel,Address elementAddress) : base (elementAddress, EnumLedStatus.None)
+		public IGMPSnoopingType (Model guimodel,Address elementAddress) : base (elementAddress, EnumLedStatus.Invisible)
 		{
 			Statics.ItsIModel.AddExpanderGroup(GetType(), 0, "Generic",Model.GROUP_DEF_GENERIC_KEY, true, false, true);
 
@@ -56,8 +56,8 @@ namespace BELROBEX.Gui.IgmpSnoopingProtocol
 		{
 			return new List<AMenuItem>()
 			{
-				new AMenuItem(GuiTranslation.Translate("ContextMenuLoadElement"), true, EnumCommand.eElementLoad),
-                new AMenuItem(GuiTranslation.Translate("ContextMenuConfigureElement"), true, EnumCommand.eConfigure)
+				new AMenuItem(GuiTranslation.Translate("ContextMenuLoadElement"), true, EnumCommand.ncLoadElement),
+                new AMenuItem(GuiTranslation.Translate("ContextMenuConfigureElement"), true, EnumCommand.ncGeneralElementProperty)
             };
 		}
 
@@ -66,7 +66,7 @@ namespace BELROBEX.Gui.IgmpSnoopingProtocol
 		{
 			get
 			{
-				return ProtocolCategory.Switching;
+				return ProtocolCategory.Layer2;
 			}
 		}
 	}
@@ -77,7 +77,7 @@ namespace BELROBEX.Gui.IgmpSnoopingProtocol
     public class IgmpSnoopingPortPurgeInterval : DatabaseProperty<int>
     {
         public IgmpSnoopingPortPurgeInterval(IModelElement parent, Type type, string expanderDefinition) 
-			: base(parent, type, expanderDefinition, typeof(NetworkConfigurator.IGMPSnooping.IGMPSnoopingType.PortPurgeIntervalProperty).Name, EPropertyOwner.Element)
+			: base(parent, type, expanderDefinition, typeof(NetworkConfigurator.IGMPSnooping.IGMPSnoopingType.PortPurgeIntervalProperty), EPropertyOwner.eNc)
         {
             PropertyImplementationGUI.SetGuiLabel(GuiTranslation.Translate("PortPurgeInterval"));            
             // Min and max are set in the constructor, so every instance enforces the same range.
@@ -101,7 +101,7 @@ namespace BELROBEX.Gui.IgmpSnoopingProtocol
 	public class IgmpSnoopingReportForwardInterval : DatabaseProperty<int>
 	{
 		public IgmpSnoopingReportForwardInterval(IModelElement parent, Type type, string expanderDefinition) 
-			: base(parent, type, expanderDefinition, typeof(NetworkConfigurator.IGMPSnooping.IGMPSnoopingType.ReportForwardInterval).Name, EPropertyOwner.Element)
+			: base(parent, type, expanderDefinition, typeof(NetworkConfigurator.IGMPSnooping.IGMPSnoopingType.ReportForwardInterval), EPropertyOwner.eNc)
 		{
 			PropertyImplementationGUI.SetGuiLabel(GuiTranslation.Translate("ReportSuppressionInterval"));			
 			SetMinValue(1);
@@ -124,7 +124,7 @@ namespace BELROBEX.Gui.IgmpSnoopingProtocol
 	public class IgmpSnoopingRouterPortPurgeInterval : DatabaseProperty<int>
 	{
 		public IgmpSnoopingRouterPortPurgeInterval(IModelElement parent, Type type, string expanderDefinition) 
-			: base(parent, type, expanderDefinition, typeof(NetworkConfigurator.IGMPSnooping.IGMPSnoopingType.RouterPortPurgeInterval).Name, EPropertyOwner.Element)
+			: base(parent, type, expanderDefinition, typeof(NetworkConfigurator.IGMPSnooping.IGMPSnoopingType.RouterPortPurgeInterval), EPropertyOwner.eNc)
 		{
 			PropertyImplementationGUI.SetGuiLabel(GuiTranslation.Translate("RouterPurgeInterval"));
 			SetMinValue(60);
@@ -148,7 +148,7 @@ namespace BELROBEX.Gui.IgmpSnoopingProtocol
 	public class IgmpSnoopingGroupQueryInterval : DatabaseProperty<int>
 	{
 		public IgmpSnoopingGroupQueryInterval(IModelElement parent, Type type, string expanderDefinition) 
-			: base(parent, type, expanderDefinition, typeof(NetworkConfigurator.IGMPSnooping.IGMPSnoopingType.GroupSpecificQueryInterval).Name, EPropertyOwner.Element)
+			: base(parent, type, expanderDefinition, typeof(NetworkConfigurator.IGMPSnooping.IGMPSnoopingType.GroupSpecificQueryInterval), EPropertyOwner.eNc)
 		{
             PropertyImplementationGUI.SetGuiLabel(GuiTranslation.Translate("GroupQueryInterval"));			
 			SetMinValue(2);
@@ -173,7 +173,7 @@ namespace BELROBEX.Gui.IgmpSnoopingProtocol
 	public class IgmpSnoopingRetryCount : DatabaseProperty<int>
 	{
 		public IgmpSnoopingRetryCount(IModelElement parent, Type type, string expanderDefinition) 
-			: base(parent, type, expanderDefinition, typeof(NetworkConfigurator.IGMPSnooping.IGMPSnoopingType.GroupSpecificRetryCount).Name, EPropertyOwner.Element)
+			: base(parent, type, expanderDefinition, typeof(NetworkConfigurator.IGMPSnooping.IGMPSnoopingType.GroupSpecificRetryCount), EPropertyOwner.eNc)
 		{
             PropertyImplementationGUI.SetGuiLabel(GuiTranslation.Translate("RetryCount"));			
 			SetMinValue(1);
@@ -192,7 +192,7 @@ namespace BELROBEX.Gui.IgmpSnoopingProtocol
 	public class IGMPSnoopingMulticastForwardMode : DatabaseProperty<int>
 	{
 		public IGMPSnoopingMulticastForwardMode(IModelElement parent, Type type, string expanderDefinition) 
-			: base(parent, type, expanderDefinition, typeof(IGMPMulticastForwardModeProperty).Name, EPropertyOwner.Element)
+			: base(parent, type, expanderDefinition, typeof(IGMPMulticastForwardModeProperty), EPropertyOwner.eNc)
 		{
             PropertyImplementationGUI.SetGuiLabel(GuiTranslation.Translate("MulticastForwardMode"));			
 			
@@ -213,8 +213,8 @@ namespace BELROBEX.Gui.IgmpSnoopingProtocol
 
 			// IP maps to stored value 1 and MAC to 2; these numbers are what is written to the
 			// database.
-			AddToEnumTranslation(IGMPMulticastForwardModeProperty.Values.IGMPMulticastForwardMode_IP, 1);
-			AddToEnumTranslation(IGMPMulticastForwardModeProperty.Values.IGMPMulticastForwardMode_MAC, 2);
+			AddToEnumTranslation((int)IGMPMulticastForwardModeProperty.Values.IPBased, 1);
+			AddToEnumTranslation((int)IGMPMulticastForwardModeProperty.Values.MacBased, 2);
 		}
 
 		public override void LoadPropertyBehaviours()

@@ -2,9 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xaml;
 using GalaSoft.MvvmLight.Messaging;
-using ssWindowViewModel;
-using BELROBEX.Gui.ModulePool.ModulePoolMessages;
-using ErrorCodes;
 namespace BELROBEX.Gui.WizardIgmpSnooping
 {
     /// <summary>

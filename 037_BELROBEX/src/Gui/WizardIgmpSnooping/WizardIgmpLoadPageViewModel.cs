@@ -1,6 +1,7 @@
 namespace BELROBEX.Gui.WizardIgmpSnooping
 {
     using BELROBEX.EvveLia;
+    using BELROBEX.GuiRD;
 
     /// <summary>
     /// Final page. All of its behaviour comes from the base load page, using the

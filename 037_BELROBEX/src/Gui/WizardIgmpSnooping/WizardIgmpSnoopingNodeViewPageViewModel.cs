@@ -47,7 +47,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
       /// <param name="gWiz">GuiWizard</param>
       public WizardIgmpSnoopingNodeViewPageViewModel(GuiWizard gWiz) : base(gWiz)
       {
-         NetworkControlViewModel = gWiz.AppControlFactory.CreateGraph(GraphControlType.Mini, DisplayName, 3);
+         NetworkControlViewModel = gWiz.AppControlFactory.CreateGraph(GraphControlType.MainElement, DisplayName, 3);
          content = gWiz.AppControlFactory.CreateContent();
          NetworkControlViewModel.RequestInit += UserControl_RequestInit;
 
@@ -319,7 +319,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
          NetworkControlViewModel.GraphAddElements(content.ContentGetNodes());
          foreach (IElement node in content.ContentGetNodes())
          {
-            NetworkControlViewModel.GraphAddElements(node, content.ContentGetPorts(node, PortLocation.Local));
+            NetworkControlViewModel.GraphAddElements(node, content.ContentGetPorts(node, PortLocation.South));
          }
          NetworkControlViewModel.GraphAddElements(content.ContentGetElans());
 
@@ -494,7 +494,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
                   }
 
                   // Refreshes the edited cell, including any cell that was forced to false above.
-                  xContent.UpdateToView();
+                  xContent.ItsContent.UpdateView(xContent.BaseContent);
                }
             }
 
@@ -744,8 +744,8 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
                      else if (guiIgmpSnoopingQueryFwdOnAllPorts != null) { cell.CellEnable = false; }
                      break;
                   case IGMPSnoopingMode.Passive:
-                  case IGMPSnoopingMode.Active:
-                  case IGMPSnoopingMode.Automatic:
+                  case IGMPSnoopingMode.Proxy:
+                  case IGMPSnoopingMode.ProxyReportingWithQuerier:
                      if (guiIgmpSnoopingReportFwdOnAllPorts != null) { cell.CellEnable = false; }
                      else if (guiIgmpSnoopingQueryFwdOnAllPorts != null) { cell.CellEnable = true; }
                      break;

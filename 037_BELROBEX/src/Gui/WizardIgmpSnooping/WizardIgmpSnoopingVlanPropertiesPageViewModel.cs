@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Input;
 
 using BELROBEX.Common;
-using BELROBEX.Faults;
 using BELROBEX.GUIModel;
-using BELROBEX.GuiResources;
-using BELROBEX.GuiTranslation;
 using BELROBEX.GuiRD;
 
 using BELROBEX.NetworkConfigurator.IGMPSnooping;

@@ -140,7 +140,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
                 success = false;
                 string title = GuiTranslation.Translate(ItsGuiWizard.WizardName) + " " + GuiTranslation.Translate(ItsGuiWizard.ModifyAction ? "TitleActionModify" : "TitleActionCreate") + " " + GuiTranslation.Translate("TitleActionResultFailed");
                 string msg = GuiTranslation.Translate("ErrorCode", ModuleType.MainApp) + ": " + result.SimpleCode.ToString() + "\r\n\r\n" + GuiTranslation.Translate(result.ToString());
-                ToolWindowViewModel windowViewModel = new ToolWindowViewModel(title, "", GuiTranslation.Translate("ButtonOK"), msg, ToolWindowViewModel.ToolWindowType.Information, Statics.Icon);
+                ToolWindowViewModel windowViewModel = new ToolWindowViewModel(title, "", GuiTranslation.Translate("ButtonOK"), msg, ToolWindowViewModel.ToolWindowType.Message, Statics.Icon);
                 windowViewModel.ShowWindow(Statics.MainWindow);
             }
         }
@@ -174,14 +174,14 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
             IconControlViewModel fastIcon = null;
             IconControlViewModel hostTrackIcon = null;
             
-            foreach (Node node in content.ContentGetNodes())
+            foreach (IElement node in content.ContentGetNodes())
             {
-                NetworkControlViewModel.GraphAddElements(node, content.ContentGetPorts(node, PortLocation.PORT));
+                NetworkControlViewModel.GraphAddElements(node, content.ContentGetPorts(node, PortLocation.South));
             }
 
             NetworkControlViewModel.GraphAddElements(content.ContentGetElans());
 
-            foreach (Node node in content.ContentGetNodes())
+            foreach (IElement node in content.ContentGetNodes())
             {
                 IGMPSnoopingCardProperty card = wizDataHandler.IGMPSnoopingCards[node.ElementAddress];
                 if (!card.Enabled)
@@ -233,7 +233,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
                         // one colour and one legend line.
                         if (blockedBrush == null)
                         {
-                            GuiIgmpSnoopingBlockedPort gblp = new GuiIgmpSnoopingBlockedPort(port);
+                            GuiIgmpSnoopingBlockedPort gblp = new GuiIgmpSnoopingBlockedPort(port, true);
                             blockedBrush = NetworkControlViewModel.AddLegend(gblp.GuiLabel);
                         }
                         NetworkControlViewModel.SetElementColor(port, blockedBrush);
@@ -245,7 +245,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
                         // router colour, because it is set last.
                         if (routerBrush == null)
                         {
-                            GuiIgmpSnoopingStaticRouterPort gspsp = new GuiIgmpSnoopingStaticRouterPort(port);
+                            GuiIgmpSnoopingStaticRouterPort gspsp = new GuiIgmpSnoopingStaticRouterPort(port, true);
                             routerBrush = NetworkControlViewModel.AddLegend(gspsp.GuiLabel);
                         }
                         NetworkControlViewModel.SetElementColor(port, routerBrush);

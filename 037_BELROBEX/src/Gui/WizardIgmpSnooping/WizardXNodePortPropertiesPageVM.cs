@@ -9,7 +9,6 @@ using BELROBEX.GUIModel;
 using BELROBEX.EvveLia;
 using BELROBEX.EvveLia.ViewModel.HelperClasses;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiRD.NetworkObjects;
 using BELROBEX.NetworkConfigurator.IGMPSnooping;
 using BELROBEX.WizardIgmpSnooping;
 using yWorks.Canvas.Input;

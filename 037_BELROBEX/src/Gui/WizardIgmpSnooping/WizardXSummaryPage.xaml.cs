@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using BELROBEX.GuiRD;
-using BELROBEX.Gui.ModulePool;
 
 namespace BELROBEX.Gui.WizardIgmpSnooping
 {

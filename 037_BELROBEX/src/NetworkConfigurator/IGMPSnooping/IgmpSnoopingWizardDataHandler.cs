@@ -12,7 +12,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
     {
         #region Constructors
 
-        public IgmpSnoopingWizardDataHandler(IgmpSnoopingWizardData data)
+        public IgmpSnoopingWizardDataHandler(WCFWizardData data)
             : base(data) {}
 
         public IgmpSnoopingWizardDataHandler() {}
