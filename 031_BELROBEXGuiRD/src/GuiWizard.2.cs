@@ -170,7 +170,9 @@ namespace BELROBEX.GuiRD
                     {
                         if (wizardUsage == EnumWizardUsage.UsedInXtran || wizardUsage == EnumWizardUsage.UsedInBothFemAndXtran)
                         {
-                            if (XTranWizardPageDefinitions.ContainsKey(classType.Name))
+                            // The wizard parts are built into one library (EvveLia): a derived wizard's call
+                            // finds the pages its base wizard's call (GuiPropertyWizard's) has already added.
+                            if (XTranWizardPageDefinitions.ContainsKey(classType.Name) && !PagesConstructInfo.ContainsKey(XTranWizardPageDefinitions[classType.Name]))
                             {
                                 // GetConstructor returns null when the page has no public
                                 // constructor taking a single GuiWizard, and that null is what
@@ -181,7 +183,7 @@ namespace BELROBEX.GuiRD
                         }
                         else if (wizardUsage == EnumWizardUsage.UsedInFEM || wizardUsage == EnumWizardUsage.UsedInBothFemAndXtran)
                         {
-                            if (FemWizardPageDefinitions.ContainsKey(classType.Name))
+                            if (FemWizardPageDefinitions.ContainsKey(classType.Name) && !PagesConstructInfo.ContainsKey(FemWizardPageDefinitions[classType.Name]))
                             {
                                 ConstructorInfo constructor = classType.GetConstructor(new Type[] { typeof(GuiWizard) });
                                 AddPageConstructor(FemWizardPageDefinitions[classType.Name], constructor);

@@ -40,8 +40,8 @@ namespace BELROBEX.Gui.WizardProperty
         {
             WizardName = "SyncEWizard";
             ProtocolType = typeof(GuiSyncEWizard).Name;
-            WizardUsage = EnumWizardUsage.NetworkConfigurationWizard;
-            WizardCategory = EnumWizardCategory.RSTP;
+            WizardUsage = EnumWizardUsage.UsedInXtran;
+            WizardCategory = EnumWizardCategory.eL2;
             LoadWizardPages(Assembly.GetExecutingAssembly());
 
             // A failure to load the resource dictionary is only written to the console, and

@@ -7,9 +7,10 @@ namespace BELROBEX.Gui.WizardProperty
 {
     /// <summary>
     /// Maps type names to wizard types so the host can create the SyncE wizard either as an
-    /// extended operation or as a GUI wizard.
+    /// extended operation or as a GUI wizard. (Named for SyncE: the NTP and LAN/WAN wizards' RegisteredTypes
+    /// share this namespace in the GUI library; the registrations are found by their base type.)
     /// </summary>
-    public class RegisteredTypes : RegisteredTypesBase
+    public class SyncERegisteredTypes : RegisteredTypesBase
     {
         #region IGUIWizardType
         /// <summary>

@@ -354,7 +354,7 @@ namespace BELROBEX.Gui.WizardProperty
                 var port = Statics.ItsIModel.ModelGetConfiguredElement<Port>(syncPort.Key);
                 AddElementToPortTableX(port.Parent.Parent);
                 AddElementToPortTableX(port.Parent, port.Parent.Parent);
-                var syncPortData = new SyncEPortData(syncPort.Value, true, SyncePortInvoldedItems);
+                var syncPortData = new SyncEPortData(syncPort.Value, true, SyncePortInvoldedItems, null);
                 AddElementToPortTableX(port, port.Parent, syncPortData);
 
             }
@@ -425,7 +425,7 @@ namespace BELROBEX.Gui.WizardProperty
                                                 switchRequestItem,
                                                 Convert.ToInt32(handler.SyncESwitchRequests[syncNode.Key][i]),
                                                 ClearWTRItems[Convert.ToInt32(handler.SyncEClearWTRs[syncNode.Key][i])],
-                                                Convert.ToInt32(handler.SyncEClearWTRs[syncNode.Key][i]), portName);
+                                                Convert.ToInt32(handler.SyncEClearWTRs[syncNode.Key][i]), portName, null, null, null, null, 0);
                         // The router row is only added once per shelf, but this call is repeated
                         // for every clock.
                         AddElementToTableX(router);
