@@ -186,6 +186,14 @@ namespace BELROBEX.GuiRD
         {
         }
 
+        /// <summary>
+        /// Shows the values of the model content again (after the model content has changed).
+        /// </summary>
+        public void UpdateToView()
+        {
+            ItsContent?.UpdateView(BaseContent);
+        }
+
         protected void ContentBaseRequestChange(object sender, EventArgs e)
         {
             OnRequestChange();
@@ -537,6 +545,16 @@ namespace BELROBEX.GuiRD
         public List<BaseXContentControl> CellContent { get; private set; }
 
         public object ItsTag { get; set; }
+
+        /// <summary>
+        /// The expert area of the row: contents shown only when the row is expanded.
+        /// </summary>
+        public ContentExpanderControlViewModel ExpertProperties { get; private set; }
+
+        public void InitExpertProperties(ContentExpanderControlViewModel expertProperties)
+        {
+            ExpertProperties = expertProperties;
+        }
 
         public DataGridLine(string rowHeader, List<BaseXContentControl> cellContent, object itsTag)
         {

@@ -57,8 +57,8 @@ namespace BELROBEX.WizardVLANRouting
             typeof(VLANRoutingWizard).Name, // Wizard name
             AddressType.ProtocolAddress,
             typeof(VlanRouting).Name,
-            GuiWizard.EnumWizardUsage.common,
-            GuiWizard.EnumWizardCategory.other)
+            GuiWizard.EnumWizardUsage.UsedInFEM,
+            GuiWizard.EnumWizardCategory.eDontCare)
         {
 
             // Page view models are found in this assembly.

@@ -21,7 +21,7 @@ namespace BELROBEX.Gui.VlanRouting
         /// <param name="protocolName">Name of the protocol instance</param>
         /// <param name="protAdd">Address of the VLAN routing protocol instance</param>
         public VlanRouting(Model guimodel, int databaseId, string protocolName, Address protAdd)
-            : base(guimodel, EnumLedStatus.ITS_LED_MAXIMAL, protAdd)
+            : base(guimodel, EnumLedStatus.Active, protAdd)
         {
         }
 
@@ -35,8 +35,8 @@ namespace BELROBEX.Gui.VlanRouting
             // texts translated at that moment.
             return new List<AMenuItem>()
                             {
-                                new AMenuItem(GuiTranslation.Translate("ContextMenuView"), true, EnumCommand.VIEW),
-                                new AMenuItem(GuiTranslation.Translate("ContextMenuModify"), true, EnumCommand.MODIFY)
+                                new AMenuItem(GuiTranslation.Translate("ContextMenuView"), true, EnumCommand.ncViewSelectedMap),
+                                new AMenuItem(GuiTranslation.Translate("ContextMenuModify"), true, EnumCommand.ncGeneralElementProperty)
                             };
         }
     }

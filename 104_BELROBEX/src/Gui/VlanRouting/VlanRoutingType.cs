@@ -18,7 +18,7 @@ namespace BELROBEX.Gui.VlanRouting
         /// <param name="guimodel">Reference to the Data model</param>
         /// <param name="elementAddress">Element address</param>
         public VlanRoutingType(BELROBEX.GUIModel.Model guimodel, Address elementAddress)
-            : base(elementAddress, GuiRD.EnumLedStatus.ITS_LED_MAXIMAL)
+            : base(elementAddress, GuiRD.EnumLedStatus.Active)
         {
             // Adds this type's Generic expander group with every element constructed, so the group
             // exists before any of its properties are shown.
@@ -34,7 +34,7 @@ namespace BELROBEX.Gui.VlanRouting
             // The element type offers only Configure. A new list is built on each call, so callers
             // may change it freely.
             return new List<AMenuItem>()
-                { new AMenuItem(GuiRD.GuiTranslation.Translate("ContextMenuConfigureElement"), true, EnumCommand.CONFIGURE) };
+                { new AMenuItem(GuiRD.GuiTranslation.Translate("ContextMenuConfigureElement"), true, EnumCommand.ncGeneralElementProperty) };
         }
     }
 }

@@ -127,7 +127,7 @@ namespace BELROBEX.Gui.WizardVLANRouting
         public WizardCreateVlanRoutingPageViewModel(GuiWizard gWiz)
             : base(gWiz)
         {
-            networkControlViewModel = gWiz.AppControlFactory.CreateGraph(GraphControlType.ELEMENT_AND_CONTENT, DisplayName, 3);
+            networkControlViewModel = gWiz.AppControlFactory.CreateGraph(GraphControlType.ElementNetwork, DisplayName, 3);
             content = gWiz.AppControlFactory.CreateContent();
 
             // The same handler serves graph and table. Each raises the counter by one.
@@ -328,7 +328,7 @@ namespace BELROBEX.Gui.WizardVLANRouting
                 foreach (IElement node in content.ContentGetNodes())
                 {
                     // Ports are added per node, so the nodes must already be in the graph.
-                    networkControlViewModel.GraphAddElements(node, content.ContentGetPorts(node, PortLocation.SOUTH));
+                    networkControlViewModel.GraphAddElements(node, content.ContentGetPorts(node, PortLocation.South));
                 }
 
                 // add the links

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Input;
-using IWCF;
 using BELROBEX.Common;
 using BELROBEX.GuiRD;
 using BELROBEX.GUIModel;
@@ -45,7 +44,7 @@ namespace BELROBEX.Gui.WizardVLANRouting
         public WizardSummaryPageViewModel(GuiWizard gWiz)
             : base(gWiz)
         {
-            NetworkControlViewModel = gWiz.AppControlFactory.CreateGraph(GraphControlType.Wizard, DisplayName, BaseTab.Configure);
+            NetworkControlViewModel = gWiz.AppControlFactory.CreateGraph(GraphControlType.MainNetwork, DisplayName, 3);
             content = gWiz.AppControlFactory.CreateContent();
 
             // The graph and the table share this handler, so each must raise its init event once
@@ -205,7 +204,7 @@ namespace BELROBEX.Gui.WizardVLANRouting
             string toolMsg = GuiTranslation.Translate("ErrorCode", ModuleType.MainApp) + ": " + result.SimpleCode.ToString() +
                 Environment.NewLine + Environment.NewLine + GuiTranslation.Translate(result.ToString());
             ToolWindowViewModel windowViewModel = new ToolWindowViewModel(caption, "", GuiTranslation.Translate("ButtonOK"),
-                toolMsg, ToolWindowViewModel.ToolWindowType.MSG_ERROR, Statics.Icon);
+                toolMsg, ToolWindowViewModel.ToolWindowType.Message, Statics.Icon);
             windowViewModel.ShowWindow(Statics.MainWindow);
             // end error handling
         }
@@ -244,7 +243,7 @@ namespace BELROBEX.Gui.WizardVLANRouting
                 foreach (IElement node in content.ContentGetNodes())
                 {
                     // Only the ports at the top of each node are added.
-                    NetworkControlViewModel.GraphAddElements(node, content.ContentGetPorts(node, PortLocation.TOP));
+                    NetworkControlViewModel.GraphAddElements(node, content.ContentGetPorts(node, PortLocation.North));
                 }
                 NetworkControlViewModel.GraphAddElements(content.ContentGetElans());
 

@@ -1,7 +1,6 @@
 using BELROBEX.GuiRD;
 using System.Windows.Controls;
 using System.Windows;
-using BELROBEX.GuiTranslation;
 
 namespace BELROBEX.Gui.WizardVLANRouting
 {

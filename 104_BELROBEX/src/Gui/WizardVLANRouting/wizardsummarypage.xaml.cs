@@ -1,10 +1,7 @@
-using BELROBEX.GuiModel;
 using BELROBEX.GuiRD;
 using System;
 using System.Windows.Controls;
 using System.Windows;
-using BELROBEX.GuiResources;
-using BELROBEX.WCFGlobals.ApplicationErrorCode;
 
 namespace BELROBEX.Gui.WizardVLANRouting
 {
