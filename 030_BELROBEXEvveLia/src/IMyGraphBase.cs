@@ -46,6 +46,7 @@ namespace BELROBEX.EvveLia
         void InvalidateDisplays();
         void RemoveGraphModel();
         bool GraphAddElement(IElement element);
+        bool GraphAddElement(IElement element, ref IModelItem item);
         void GraphAddElements(IElement element, List<IElement> elements);
         bool GraphRemoveElement(IElement element);
         ILabel GraphAddIcon(IElement element, MyIconLabelStyle style);
@@ -57,6 +58,8 @@ namespace BELROBEX.EvveLia
         bool GetElementXFollowMeFromGraph(IElement element, ref List<IModelItem> elementViews);
         void ZoomInOnElement(IElement element);
         void AddConnectionInfo(ConnectionInfo connectionInfo, MyGraphBaseVM.AddInfo addInfo = null);
+        void AddServiceInfo(IElement element, MyGraphBaseVM.AddInfo addInfo = null);
+        void RemoveServiceInfo(IElement element);
         void RemoveConnectionInfo(ConnectionInfo connectionInfo, bool redundant = false, bool enableNodes = true, bool asConnectionInNetwork = false);
         void AddConnectionFollowMeInfo(IElement element);
         void RemoveConnectionFollowMeInfo(IElement element);

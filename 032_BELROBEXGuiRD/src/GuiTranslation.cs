@@ -13,6 +13,11 @@ namespace BELROBEX.GuiRD
     /// </summary>
     public static class GuiTranslation
     {
+        /// <summary>
+        /// The text shown for a value that is not there (a row's empty extra info).
+        /// </summary>
+        public const string DefaultNullValue = "";
+
         private static readonly ResourceManager resourceManagerDefault;
         private static readonly ResourceManager resourceManagerEM;
         private static readonly ResourceManager resourceManagerWizards;

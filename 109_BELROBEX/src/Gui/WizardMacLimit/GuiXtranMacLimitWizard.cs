@@ -80,14 +80,14 @@ namespace BELROBEX.Gui.WizardMacLimit
               typeof(XtranMacTableWizard).Name,
               AddressType.Unknown,
               "MacLimitType?",
-              EnumWizardUsage.None,
-              EnumWizardCategory.OnlineOffline)
+              EnumWizardUsage.UsedInFEM,
+              EnumWizardCategory.eDontCare)
         {
             // set wizard usage
-            this.WizardUsage = EnumWizardUsage.ServiceWizard;
+            this.WizardUsage = EnumWizardUsage.UsedInXtran;
             
             // set wizard category
-            this.WizardCategory = EnumWizardCategory.OnlineOffline;
+            this.WizardCategory = EnumWizardCategory.eDontCare;
             
             // set up wizard data
             XtranMacTableWizardDataHandler dataHandlerXtranMacTable = new XtranMacTableWizardDataHandler();

@@ -1,7 +1,6 @@
 using System.Windows.Input;
 using BELROBEX.EvveLia;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiResources;
 
 namespace BELROBEX.Gui.WizardMacLimit
 {

@@ -63,8 +63,8 @@ namespace BELROBEX.Gui.WizardMacTable
         public GuiXtranStickyMacWizard(Model owner)
             : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, typeof(XtranStickyMacWizard).Name, AddressType.ProtocolAddress, "StickyMacType?")
         {
-            WizardUsage = EnumWizardUsage.ThisWizardUsesMacLimitation;
-            WizardCategory = EnumWizardCategory.CategoryDefault;
+            WizardUsage = EnumWizardUsage.UsedInXtran;
+            WizardCategory = EnumWizardCategory.eDontCare;
 
             var handler = new XtranStickyMacWizardDataHandler();
             WizardData = handler.CreateWizardDataForType(typeof(XtranStickyMacWizard).Name);

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using BELROBEX.GuiRD;
-using BELROBEX.Gui.WizardStickyMac.ViewModel;
 
 namespace BELROBEX.Gui.WizardStickyMac
 {
