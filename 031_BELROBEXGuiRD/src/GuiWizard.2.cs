@@ -77,7 +77,7 @@ namespace BELROBEX.GuiRD
             int modifyPageNbr, 
             string wizardType, 
             AddressType addresstype, 
-            string protocolType, EnumWizardUsage wizardUsage = EnumWizardUsage.UsedInFEM,EnumWizardCategory wizardCategory = EnumWizardCategory.eDontCare)
+            string protocolType = "", EnumWizardUsage wizardUsage = EnumWizardUsage.UsedInFEM,EnumWizardCategory wizardCategory = EnumWizardCategory.eDontCare)
             : base(nbrpages, modifyPageNbr, wizardType, addresstype)
         {
             WizardDataHandler weHelper = new WizardDataHandler();

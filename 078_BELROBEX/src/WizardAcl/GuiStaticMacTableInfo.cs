@@ -2,12 +2,10 @@ using System;
 using System.Windows.Input;
 using GalaSoft.MvvmLight.Command;
 using BELROBEX.Common;
-using BELROBEX.DataAccess;
 using BELROBEX.GUIModel;
 using BELROBEX.EvveLia;
 using BELROBEX.GuiRD;
 using BELROBEX.StaticMacTable.NetworkConfigurator.Wizard;
-using BELROBEX.WizardAcl.MenuWizard;
 using yWorks.Canvas.Geometry.Structs;
 using yWorks.yFiles.UI.LabelModels;
 

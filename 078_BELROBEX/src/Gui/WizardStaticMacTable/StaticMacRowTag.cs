@@ -30,7 +30,7 @@ namespace BELROBEX.Gui.WizardStaticMacTable
         }
 
         public StaticMacRowTag(IElement element, IElement parent,StaticMacAddress mac, Action macAddedSuccesfully = null)
-            : base(element, parent, true, EmptyCommand, mac.MacData, EmptyCommand, isPort: true, portCanBeChecked: true)
+            : base(element, parent, true, EmptyCommand, mac.MacData, EmptyCommand)
         {
             this.IsPort = true;
             this.PortCanBeChecked = true;

@@ -92,8 +92,8 @@ namespace BELROBEX.Gui.WizardStaticMacTable
                 AddressType.ProtocolAddress
                 )
         {
-            this.WizardUsage        = EnumWizardUsage.XTran;
-            this.WizardCategory     = EnumWizardCategory.Configuration;
+            this.WizardUsage        = EnumWizardUsage.UsedInXtran;
+            this.WizardCategory     = EnumWizardCategory.eDontCare;
 
             var dataHandler = new StaticMacTableWizardDataHandler();
             this.WizardData         = dataHandler.CreateWizardDataForType(typeof(NetworkConfigurator.Wizard.StaticMacTableWizard).Name);
@@ -594,14 +594,14 @@ namespace BELROBEX.Gui.WizardStaticMacTable
                     // Offline and unreachable nodes show warnings with their own texts; any other
                     // failure shows a generic error. In every failure case the current table stays
                     // unchanged.
-                    if (result.HasError(ErrorCode.ErrorDomain.GraphicalUserInterface, (int) GuiErrors.NodeIsOffline))
+                    if (result.HasError(ErrorCode.ErrorDomain.NetworkConfiguration, (int)NCErrorCode.nodeIsOffline))
                     {
                         var msgWindowHeader = GuiTranslation.Translate(ItsGuiWizard.WizardName) + " " + GuiTranslation.Translate("TitleActionResultFailed");
                         var msgText = GuiTranslation.Translate("StaticMacTableImportedFailedNodeOffline", ModuleType.Wizard);
 
                         DXMessageBox.Show(Application.Current.MainWindow, msgText, msgWindowHeader, MessageBoxButton.OK, MessageBoxImage.Warning);
                     }
-                    else if (result.HasError(ErrorCode.ErrorDomain.GraphicalUserInterface, (int)IntraProcessErrors.RouterIsOffline))
+                    else if (result.HasError(ErrorCode.ErrorDomain.GraphicalUserInterface, (int)GuiErrorCode.GuiNotReachable))
                     {
                         var msgWindowHeader = GuiTranslation.Translate(ItsGuiWizard.WizardName) + " " + GuiTranslation.Translate("TitleActionResultFailed");
                         var msgText = GuiTranslation.Translate("StaticMacTableImportedFailedNodeUnreachable", ModuleType.Wizard);

@@ -12,14 +12,12 @@ using GUIModel;
 using Common;
 using BELROBEX.EvveLia;
 using BELROBEX.EvveLia.ViewModel.HelperClasses;
-using BELROBEX.EvveLia.ViewModel.Tools;
 using BELROBEX.GuiRD;
 using BELROBEX.StaticMacTable.NetworkConfigurator.Wizard;
 using yWorks.Canvas;
 using yWorks.Canvas.Input;
 using yWorks.Canvas.Model;
 using yWorks.yFiles.UI.Model;
-using Gui.StaticMacTable;
 using yWorks.Canvas.Events;
 
 public class WizardSelectPortViewModel : WizardBasePageViewModel
