@@ -53,6 +53,7 @@ namespace BELROBEX.EvveLia
         ILabel GraphAddIcon(IElement element, MyIconLabelStyle style);
         void GraphRemoveIcon(IElement element);
         void GraphUpdateIcon(IElement element, ILabelStyle style);
+        Dictionary<IElement, IModelItem> ElementsInGraph { get; }
         bool ElementInGraph(IElement element);
         bool GetElementFromGraph(IElement element, ref IModelItem elementView);
         bool GetElementPairFromGraph(IElement element1, IElement element2, ref IModelItem elementView);

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using BELROBEX.Common;
+
 namespace BELROBEX.EvveLia
 {
     /// <summary>
@@ -5,5 +8,6 @@ namespace BELROBEX.EvveLia
     /// </summary>
     public interface IVrfWizardToMiniAppInfo : IProtocolWizardToMiniAppInfo
     {
+        void RetrieveVrfBaseGraph(IMyGraphBase graphBaseVm, List<Address> routers);
     }
 }

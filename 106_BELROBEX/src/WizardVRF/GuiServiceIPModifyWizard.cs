@@ -49,14 +49,14 @@ namespace BELROBEX.WizardVRF
         /// </summary>
         /// <param name="owner"></param>
         public GuiServiceIPModifyWizard(Model owner)
-            : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, "GuiServiceIPModifyWizard", Common.AddressType.ProtocolAddress, null, EnumWizardUsage.Global, EnumWizardCategory.XTran)
+            : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, "GuiServiceIPModifyWizard", Common.AddressType.ProtocolAddress, null, EnumWizardUsage.UsedInBothFemAndXtran, EnumWizardCategory.eDontCare)
         {
             // Overrides the Global usage passed to the base constructor, so this wizard always
             // starts in modify mode.
-            WizardUsage = EnumWizardUsage.Modify;
+            WizardUsage = EnumWizardUsage.UsedInXtran;
             // The data is built for the VRF wizard type, so the backend treats this as a step of
             // the VRF wizard.
-            WizardData = new VrfWizardData(VRFWizard.WizardType);
+            WizardData = new VrfDataHandler().CreateWizardDataForType(VRFWizard.WizardType);
             LoadWizardPages(System.Reflection.Assembly.GetExecutingAssembly());
 
             try

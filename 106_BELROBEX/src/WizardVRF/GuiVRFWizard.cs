@@ -61,14 +61,14 @@ namespace BELROBEX.WizardVRF
         /// <param name="owner"></param>
         public GuiVRFWizard(Model owner)
             : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, typeof(VRFWizard).Name, Common.AddressType.NodeAddress,
-                   typeof(VirtualRouter).Name, EnumWizardUsage.Global, EnumWizardCategory.XTran)
+                   typeof(Gui.VRF.VirtualRouter).Name, EnumWizardUsage.UsedInBothFemAndXtran, EnumWizardCategory.eDontCare)
         {
             // Replaces the Global usage passed to the base constructor.
-            WizardUsage = EnumWizardUsage.Modify;
+            WizardUsage = EnumWizardUsage.UsedInXtran;
 
             // The name is built from the VirtualRouter type so that it lines up with the protocol
             // type given to the base constructor.
-            WizardName = typeof (VirtualRouter).Name + "wizard";
+            WizardName = typeof (Gui.VRF.VirtualRouter).Name + "wizard";
 
             // Build a wizard data handler based on the base handler
             VrfDataHandler DataHandler = new VrfDataHandler();

@@ -25,7 +25,7 @@ namespace BELROBEX.Gui.VRF
         /// <param name="guimodel"></param>
         /// <param name="elementAddress"></param>
         public VirtualRouterType(Model guimodel, Address elementAddress)
-            : base(elementAddress, EnumLedStatus.NotMonitored)
+            : base(elementAddress, EnumLedStatus.Init)
         {
             // Registers the Generic expander group for this type when the tree entry is created;
             // the three flags are passed through to AddExpanderGroup unchanged.
@@ -43,8 +43,8 @@ namespace BELROBEX.Gui.VRF
             // Context menu for the type node: configure a new instance or show the layer 3 view.
             return new List<AMenuItem>
             {
-                new AMenuItem(GuiTranslation.Translate("ContextMenuConfigureElement"), true, EnumCommand.ConfigureElement),
-                new AMenuItem(GuiTranslation.Translate("ContextMenuShowLayer3"), true, EnumCommand.ShowLayer3)
+                new AMenuItem(GuiTranslation.Translate("ContextMenuConfigureElement"), true, EnumCommand.ncGeneralElementProperty),
+                new AMenuItem(GuiTranslation.Translate("ContextMenuShowLayer3"), true, EnumCommand.ncViewSelectedMap)
             };
         }
         #endregion
@@ -53,7 +53,7 @@ namespace BELROBEX.Gui.VRF
 
         public override ProtocolCategory ProtocolCategory
         {
-            get { return ProtocolCategory.Network; }
+            get { return ProtocolCategory.Layer3; }
         }
 
         /// <summary>
@@ -374,7 +374,7 @@ namespace BELROBEX.Gui.VRF
         /// <param name="protocolName"></param>
         /// <param name="protAdd"></param>
         public VirtualRouter(BELROBEX.GUIModel.Model guimodel, int databaseId, string protocolName, Address protAdd)
-            : base(guimodel, EnumLedStatus.NotMonitored, protAdd)
+            : base(guimodel, EnumLedStatus.Init, protAdd)
         {
         }
         #endregion
@@ -426,9 +426,9 @@ namespace BELROBEX.Gui.VRF
         {
             return new List<AMenuItem>
             {
-                new AMenuItem(GuiTranslation.Translate("ContextMenuView"),          true, EnumCommand.OpenAnyWizard),
-                new AMenuItem(GuiTranslation.Translate("ContextMenuModify"),        true, EnumCommand.ModifyProtocol),
-                new AMenuItem(GuiTranslation.Translate("ContextMenuDelete"),        true, EnumCommand.DeleteProtocol)
+                new AMenuItem(GuiTranslation.Translate("ContextMenuView"),          true, EnumCommand.ncViewSelectedMap),
+                new AMenuItem(GuiTranslation.Translate("ContextMenuModify"),        true, EnumCommand.ncGeneralElementProperty),
+                new AMenuItem(GuiTranslation.Translate("ContextMenuDelete"),        true, EnumCommand.ncDeleteNetworkElement)
             };
         }
         /// <summary>

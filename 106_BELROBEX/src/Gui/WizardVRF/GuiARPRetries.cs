@@ -1,8 +1,6 @@
-using ErrorCodes;
 using BELROBEX.Common;
 using BELROBEX.GUIModel;
 using BELROBEX.GuiRD;
-using BELROBEX.ProtocolW6;
 using System.Xml.Serialization;
 
 namespace BELROBEX.Gui.WizardVRF

@@ -17,7 +17,6 @@ using BELROBEX.Gui.VRF;
 using BELROBEX.GUIModel;
 using BELROBEX.EvveLia;
 using BELROBEX.GuiRD;
-using BELROBEX.Gui.Wizard;
 using BELROBEX.NetworkConfigurator.VRFWizard.DAO;
 using BELROBEX.NetworkConfigurator.VRFWizard;
 using BELROBEX.NetworkConfigurator.Wizard;

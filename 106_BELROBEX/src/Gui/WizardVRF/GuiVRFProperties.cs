@@ -1,5 +1,5 @@
 using BELROBEX.Common;
-using BELROBEX.Common.IPropertyImplementationGUI;
+using static BELROBEX.Common.IPropertyImplementationGUI;
 using BELROBEX.EvveLia;
 using BELROBEX.GuiRD;
 

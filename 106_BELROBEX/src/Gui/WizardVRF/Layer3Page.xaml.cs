@@ -1,15 +1,6 @@
 using System.Windows.Controls;
-using BELROBEX.ViewModelV2.BaseViewModel;
-using BELROBEX.Gui.PortTypeConnection;
 using System.Windows;
 
-using BELROBEX.Gui.WizardVRF.Interface;
-using BELROBEX.Gui.Controls;
-using BELROBEX.Gui.Translation;
-using BELROBEX.ErrorCodes;
-using BELROBEX.Gui.WizardVRF.Basic;
-using BELROBEX.IWCF.VRFNetService;
-using BELROBEX.Gui.WizardVRF.ViewModel;
 
 namespace BELROBEX.Gui.WizardVRF
 {

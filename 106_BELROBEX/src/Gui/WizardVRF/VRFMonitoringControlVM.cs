@@ -5,7 +5,6 @@ using BELROBEX.GUIModel;
 using BELROBEX.EvveLia;
 using BELROBEX.EvveLia.ViewModel.UserControls;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiTranslation;
 using BELROBEX.NetworkConfigurator.VRF;
 using BELROBEX.NetworkConfigurator.Wizard;
 
@@ -65,7 +64,7 @@ namespace BELROBEX.Gui.WizardVRF
 
             foreach (RoutingRule rule in handler.Rules)
             {
-                ElementPropertyRowTag row = new ElementPropertyRowTag(prot, null);
+                ElementPropertyRowTag row = new ElementPropertyRowTag(prot, (string)null);
 
                 row.AddValue("Destination", rule.DestinationAddress);
                 row.AddValue("Via", rule.ViaAddress);

@@ -4,9 +4,7 @@ using BELROBEX.GUIModel;
 using BELROBEX.EvveLia;
 using BELROBEX.EvveLia.ViewModel.UserControls;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiTranslation;
 using BELROBEX.NetworkConfigurator.VRFWizard;
-using BELROBEX.ProtocolW6;
 using System.Collections.ObjectModel;
 
 namespace BELROBEX.Gui.WizardVRF
@@ -57,7 +55,7 @@ namespace BELROBEX.Gui.WizardVRF
             // with its IP value.
             foreach (var entry in handler.RouterPortSettings)
             {
-                ElementPropertyRowTag row = new ElementPropertyRowTag(prot, null);
+                ElementPropertyRowTag row = new ElementPropertyRowTag(prot, (string)null);
 
                 row.AddValue("DisplayName", entry.Key.ToString());
                 row.AddValue("IP", entry.Value);
@@ -66,7 +64,7 @@ namespace BELROBEX.Gui.WizardVRF
 
             foreach (var entry in handler.VirtualLanSettings)
             {
-                ElementPropertyRowTag row = new ElementPropertyRowTag(prot, null);
+                ElementPropertyRowTag row = new ElementPropertyRowTag(prot, (string)null);
 
                 row.AddValue("DisplayName", entry.Key.ToString());
                 row.AddValue("IP", entry.Value);

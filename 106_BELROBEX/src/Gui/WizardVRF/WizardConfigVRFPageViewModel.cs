@@ -3,9 +3,7 @@ using BELROBEX.Common;
 using BELROBEX.GUIModel;
 using BELROBEX.EvveLia;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiTranslation;
 using BELROBEX.NetworkConfigurator.VRFWizard;
-using BELROBEX.ProtocolW6;
 using BELROBEX.WizardVRF;
 using System;
 using System.Collections.ObjectModel;
@@ -98,7 +96,7 @@ namespace BELROBEX.Gui.WizardVRF
 
             // Runs the CheckIpAddresses step with performSetData true. The as cast expects the
             // wizard to be a GuiVRFWizard.
-            isSuccess = (this.ItsGuiWizard as GuiVRFWizard).DoValidStep(VrfDataHandler.VrfWizardStep.CheckIpAddresses, ref pageMessage, performSetData: true);
+            isSuccess = (this.ItsGuiWizard as GuiVRFWizard).DoValidStep(VrfDataHandler.VrfWizardStep.CheckIpAddresses, ref pageMessage, true);
 
             if (!isSuccess)
             {

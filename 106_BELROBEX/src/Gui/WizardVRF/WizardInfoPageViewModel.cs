@@ -1,5 +1,4 @@
 using BELROBEX.GuiRD;
-using BELROBEX.GuiTranslation;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;

@@ -11,9 +11,7 @@ using BELROBEX.Common;
 using BELROBEX.GUIModel;
 using BELROBEX.EvveLia;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiTranslation;
 using BELROBEX.NetworkConfigurator.VRFWizard;
-using BELROBEX.ProtocolW6;
 using BELROBEX.WizardVRF;
 
 namespace BELROBEX.Gui.WizardVRF

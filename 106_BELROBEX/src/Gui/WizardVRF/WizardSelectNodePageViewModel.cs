@@ -11,7 +11,6 @@ using BELROBEX.Common;
 using BELROBEX.GUIModel;
 using BELROBEX.EvveLia;
 using BELROBEX.GuiRD;
-using BELROBEX.ICDB;
 using BELROBEX.NetworkConfigurator.VRFWizard;
 using BELROBEX.WizardVRF;
 

@@ -6,10 +6,8 @@ using System.Windows.Input;
 using DevExpress.Xpf.Core;
 using BELROBEX.Common;
 using BELROBEX.GUIModel;
-using BELROBEX.GuiNdac;
 using BELROBEX.EvveLia;
 using BELROBEX.GuiRD;
-using BELROBEX.ICDB;
 using BELROBEX.IWCF;
 using BELROBEX.NetworkConfigurator.VRFWizard;
 
@@ -134,7 +132,7 @@ namespace BELROBEX.Gui.WizardVRF
                 VrfDataHandler wizardModel = new VrfDataHandler(ItsGuiWizard.WizardData);
 
                 wizardModel.WizardStep = (ItsGuiWizard.ModifyAction) ?
-                    VrfDataHandler.VrfWizardStep.FinishModify : VrfDataHandler.VrfWizardStep.FinishCreate;
+                    VrfDataHandler.VrfWizardStep.modifyVrfInstance : VrfDataHandler.VrfWizardStep.createVrfInstance;
 
                 // DontSave is set on the finish request. The shown code does not say what the
                 // server does with it.

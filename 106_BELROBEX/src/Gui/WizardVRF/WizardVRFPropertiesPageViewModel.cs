@@ -1,8 +1,6 @@
 using BELROBEX.GUIModel;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiTranslation;
 using BELROBEX.NetworkConfigurator.VRFWizard;
-using BELROBEX.ProtocolW6;
 using System;
 using System.Windows;
 using System.Windows.Input;
