@@ -39,18 +39,18 @@ namespace BELROBEX.WizardPIM
                 { typeof(WizardSelectRvPointPageViewModel).Name, 6 },
                 { typeof(WizardConfigRvPointPageViewModel).Name, 7 },
                 { typeof(WizardSummaryPageViewModel).Name, 8 },
-                { typeof(WizardLoadPageViewModel).Name, 9 }
+                { typeof(Gui.WizardPIM.WizardLoadPageViewModel).Name, 9 }
             };
         public override System.Collections.Generic.Dictionary<string, int> FemWizardPageDefinitions => femWizardPageDefinitions;
         public override System.Collections.Generic.Dictionary<string, int> XTranWizardPageDefinitions => xTranWizardPageDefinitions;
 
         public GuiPIMWizard(Model owner)
-            : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, typeof(PIMWizard).Name, AddressType.ProtocolAddress, typeof(PIM).Name, EnumWizardUsage.CONFIG)
+            : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, typeof(PIMWizard).Name, AddressType.ProtocolAddress, typeof(Gui.PIM.PIM).Name, EnumWizardUsage.UsedInXtran)
         {
             // The base constructor receives CONFIG. It is raised to CONFIGANDMODIFY here so the
             // wizard also serves the Modify command.
-            this.WizardUsage = EnumWizardUsage.CONFIGANDMODIFY;
-            this.WizardName = typeof(PIM).Name + "wizard";
+            this.WizardUsage = EnumWizardUsage.UsedInBothFemAndXtran;
+            this.WizardName = typeof(Gui.PIM.PIM).Name + "wizard";
 
             PIMDataHandler wizardData = new PIMDataHandler();
             WizardData = wizardData.CreateWizardDataForType(typeof(PIMWizard).Name);

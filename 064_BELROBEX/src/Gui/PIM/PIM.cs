@@ -16,7 +16,7 @@ namespace BELROBEX.Gui.PIM
         /// databaseId and protocolName are not used here. The LED starts grey.
         /// </summary>
         public PIM(Model guimodel, int databaseId, string protocolName, Address protAdd)
-            : base(guimodel, EnumLedStatus.GREY, protAdd)
+            : base(guimodel, EnumLedStatus.Init, protAdd)
         {
         }
 
@@ -24,9 +24,9 @@ namespace BELROBEX.Gui.PIM
         {
             return new List<AMenuItem>()
                        {
-                           new AMenuItem(GuiTranslation.Translate("ContextMenuView"), true, EnumCommand.VIEW),
-                           new AMenuItem(GuiTranslation.Translate("ContextMenuModify"), true, EnumCommand.MODIFY),
-                           new AMenuItem(GuiTranslation.Translate("ContextMenuDelete"), true, EnumCommand.DELETE),
+                           new AMenuItem(GuiTranslation.Translate("ContextMenuView"), true, EnumCommand.ncViewSelectedMap),
+                           new AMenuItem(GuiTranslation.Translate("ContextMenuModify"), true, EnumCommand.ncGeneralElementProperty),
+                           new AMenuItem(GuiTranslation.Translate("ContextMenuDelete"), true, EnumCommand.ncDeleteNetworkElement),
                        };
         }
 
@@ -107,7 +107,7 @@ namespace BELROBEX.Gui.PIM
     {
 
         public PIMType(Model guimodel, Address elementAddress)
-            : base(elementAddress, EnumLedStatus.GREY)
+            : base(elementAddress, EnumLedStatus.Init)
         {
             Statics.ItsIModel.AddExpanderGroup(this.GetType(), 0, "Generic", Model.GROUP_DEF_GENERIC_KEY, true, false, true);
         }
@@ -117,7 +117,7 @@ namespace BELROBEX.Gui.PIM
             return new List<AMenuItem>()
                        {
                            new AMenuItem(GuiTranslation.Translate("ContextMenuConfigureElement"), true,
-                                         EnumCommand.NEW)
+                                         EnumCommand.ncGeneralElementProperty)
                        };
         }
 
