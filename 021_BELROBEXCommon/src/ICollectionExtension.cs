@@ -12,6 +12,14 @@ namespace BELROBEX.Common
     /// </summary>
     public static class ICollectionExtension
     {
+        /// <summary>
+        /// The items' texts, in enumeration order.
+        /// </summary>
+        public static List<string> ToStringList<T>(this IEnumerable<T> collection)
+        {
+            return collection.Select(item => item.ToString()).ToList();
+        }
+
         public static string ToCommaSeparatedString(this IEnumerable collection)
         {
             return collection.ToSeparatedString(", ");

@@ -2,8 +2,8 @@ namespace BELROBEX.NetworkConfigurator.OSPF
 {
     using System.Collections.Generic;
     using Common;
-    using NetworkConfigurator.Protocol;
-    using NetworkConfigurator.VRF;
+    using BELROBEX.NetworkConfigurator.Protocol;
+    using BELROBEX.NetworkConfigurator.VRF;
     using Port;
 
     /// <summary>

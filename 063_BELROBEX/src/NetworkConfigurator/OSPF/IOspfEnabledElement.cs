@@ -6,7 +6,7 @@ namespace BELROBEX.NetworkConfigurator.OSPF
     /// Interface used only by OSPF protocol to force OSPF protocols to be inserted only on modules that are
     /// of type IOspfEnabledElement.
     /// </summary>
-    public interface IOspfEnabledElement : NetworkConfigurator.Interface.ILoadableElementNC
+    public interface IOspfEnabledElement : BELROBEX.NetworkConfigurator.Interface.ILoadableElementNC
     {
         /// <summary>
         /// Generates scenario for loading of own module type instance with the actual protocol type settings.

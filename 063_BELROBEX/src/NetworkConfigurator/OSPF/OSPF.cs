@@ -53,7 +53,7 @@ namespace BELROBEX.NetworkConfigurator.OSPF
         /// </summary>
         internal void Initialize(ref MethodResult result)
         {
-            ConfiguringState = ConfiguringState.NotCreated;
+            ConfiguringState = Protocol.ConfiguringState.Creation;
         }
 
         #endregion
@@ -71,7 +71,7 @@ namespace BELROBEX.NetworkConfigurator.OSPF
 
         public bool AreaSummarize
         {
-            get { return GetPropertyValue<bool>(typeof(AreaSummarizeProperty).Name, AreaSummarizeProperty.DEFAULT_AREA_SUMMARIZE); }
+            get { return GetPropertyValue<bool>(typeof(AreaSummarizeProperty).Name, DEFAULT_AREA_SUMMARIZE); }
 
             set
             {
@@ -82,7 +82,7 @@ namespace BELROBEX.NetworkConfigurator.OSPF
 
         public string AutonomousSystem
         {
-            get { return GetPropertyValue<string>(typeof(AutonomousSystemProperty).Name, AutonomousSystemProperty.DEFAULT_AREA_AUTONOMOUSSYSTEM); }
+            get { return GetPropertyValue<string>(typeof(AutonomousSystemProperty).Name, DEFAULT_AREA_AUTONOMOUSSYSTEM); }
 
             set
             {
@@ -262,7 +262,7 @@ namespace BELROBEX.NetworkConfigurator.OSPF
 
         public bool Rfc1583Compatible
         {
-            get { return GetPropertyValue<bool>(typeof(RFC1583CompatibleProperty).Name, RFC1583CompatibleProperty.DEFAULT_AREA_RFC1583_COMPATIBLE); }
+            get { return GetPropertyValue<bool>(typeof(RFC1583CompatibleProperty).Name, DEFAULT_AREA_RFC1583_COMPATIBLE); }
 
             set
             {
@@ -332,9 +332,9 @@ namespace BELROBEX.NetworkConfigurator.OSPF
                     {
                         var result = MethodResult.OK;
 
-                        // The lookup without the flag returns the shared counterpart of the same
+                        // The lookup with the shared flag returns the shared counterpart of the same
                         // router. Getting a null here would throw on the first read below.
-                        var pdeShared = GetProtocolDependentElement(pde.NcElement, ref result);
+                        var pdeShared = GetProtocolDependentElement(pde.NcElement, ref result, true);
 
                         var setVrf = new VRFDetail();
                         {
@@ -1077,6 +1077,19 @@ namespace BELROBEX.NetworkConfigurator.OSPF
         /// Keeps only entries whose every element belongs to the given OSPF element. An entry with
         /// no elements is dropped, because the flag starts false.
         /// </summary>
+        /// <summary>
+        /// An element of a dependent entry belongs to the OSPF element when it is that element, or a
+        /// virtual router or port loaded on it; an interface of no single node (a virtual LAN) goes
+        /// with the entry's virtual router.
+        /// </summary>
+        private static bool IsValidPde(IOspfEnabledElement ospfEnabledElement, IElementNc element)
+        {
+            var router = element as IVirtualRouter;
+            var port = element as INCPort;
+            ILoadableElementNC owner = router != null ? router.LoadOwner as ILoadableElementNC : port != null ? port.LoadOwner : ospfEnabledElement;
+            return ReferenceEquals(element, ospfEnabledElement) || ReferenceEquals(owner, ospfEnabledElement);
+        }
+
         private ICollection<IProtocolDependentElement> FilterPdeForElement(IOspfEnabledElement ospfEnabledElement,
             ICollection<IProtocolDependentElement> pdes)
         {

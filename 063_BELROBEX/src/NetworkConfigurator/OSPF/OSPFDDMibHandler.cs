@@ -9,7 +9,7 @@ namespace BELROBEX.NetworkConfigurator.OSPF
     [N50DDMIBHelper]
     public class OSPFDDMibHandler : DDMibFactoryProtocolHelper<OSPF>
     {
-        public OSPFDDMibHandler(NetworkConfigurator.NetworkConfigurator nc) : base(nc, typeof(OSPF).Name)
+        public OSPFDDMibHandler(BELROBEX.NetworkConfigurator.NetworkConfigurator nc) : base(nc, typeof(OSPF).Name)
         {
         }
 

@@ -4,8 +4,6 @@ using System.Linq;
 namespace BELROBEX.NetworkConfigurator.OSPF
 {
     using BELROBEX.Common;
-    using BELROBEX.Interface;
-    using BELROBEX.SWA;
     using BELROBEX.NetworkConfigurator.Interface;
     using Wizard;
     using VRF;

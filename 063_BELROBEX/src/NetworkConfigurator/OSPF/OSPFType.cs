@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 
 using BELROBEX.Common;
-using BELROBEX.Comm.Transport.IWCF;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Protocol;
 

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Net;
 using BELROBEX.Common;
 using BELROBEX.Common.Util;
-using BELROBEX.NetworkConfigurator.Gui;
 using BELROBEX.NetworkConfigurator.OSPF;
 using VRF = BELROBEX.NetworkConfigurator.OSPF.VRFData;
 
@@ -25,7 +24,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
         public OSPFDataHandler()
             : base()
         {
-            WizardData = CreateWizardDataForType(OSPF.OSPFWizard.WizardType);
+            WizardData = CreateWizardDataForType(OSPFWizard.WizardType);
         }
 
         public OSPFDataHandler(string wizardType)
@@ -425,7 +424,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
         private List<Address> GetVRFAddressList()
         {
             List<Address> availableVRFAddressList = new List<Address>();
-            foreach (VRF vrfData in AvailableVRFs)
+            foreach (VRFData vrfData in AvailableVRFs)
             {
                 availableVRFAddressList.Add(vrfData.VRFAddress);
             }
@@ -624,7 +623,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
         {
             // The settings are copied from the AvailableVRFs entry with the same address. If there
             // is no such entry, the VRFDetail keeps its constructor defaults.
-            foreach (VRF vrfData in AvailableVRFs)
+            foreach (VRFData vrfData in AvailableVRFs)
             {
                 if (vrfData.VRFAddress.Equals(vrfToAdd.VrfAddress))
                 {

@@ -1,4 +1,3 @@
-using BELROBEX.DataModel.DAO;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.OSPF;
 

@@ -1,5 +1,4 @@
 using BELROBEX.Common;
-using BELROBEX.DataModel.DAO;
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
