@@ -25,7 +25,7 @@ namespace BELROBEX.NetworkConfigurator.VRRP
         /// <inheritDoc/>
         public override void HandleThisStep(
             IVRRPDataHandler wizardDataHandler,
-            Cookie cookie,
+            Common.Cookie cookie,
             ref MethodResult result)
         {
             // First check 

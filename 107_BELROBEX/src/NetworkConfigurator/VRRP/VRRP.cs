@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using BELROBEX.Common;
 using BELROBEX.ConfigurationDatabaseAccess;
-using BELROBEX.Exceptions;
 using BELROBEX.NetworkConfigurator.DDMib;
 using BELROBEX.NetworkConfigurator.DomaineventInterfaces;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
-using BELROBEX.NetworkConfigurator.Linecard;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
 using BELROBEX.NetworkConfigurator.Protocol;
 using BELROBEX.NetworkConfigurator.Service;
@@ -28,7 +26,7 @@ namespace BELROBEX.NetworkConfigurator.VRRP
             // registers.
             if (!MeasuredModel)
             {
-                DomainEvents.Register(this);
+                BELROBEX.Common.DomainEvents.Register(this);
             }
 
             // The caller's result is not passed in, so an initialization failure is never reported
@@ -43,7 +41,7 @@ namespace BELROBEX.NetworkConfigurator.VRRP
         {
             if (!MeasuredModel)
             {
-                DomainEvents.Register(this);
+                BELROBEX.Common.DomainEvents.Register(this);
             }
             InitProperties();
 
@@ -54,7 +52,7 @@ namespace BELROBEX.NetworkConfigurator.VRRP
         {
             if (!MeasuredModel)
             {
-                DomainEvents.Register(this);
+                BELROBEX.Common.DomainEvents.Register(this);
             }
 
             InitProperties();
@@ -70,7 +68,7 @@ namespace BELROBEX.NetworkConfigurator.VRRP
         internal void Initialize(ref MethodResult result)
         {
             result = MethodResult.OK;
-            ConfiguringState = ConfiguringState.VirtualElement;
+            ConfiguringState = Protocol.ConfiguringState.Creation;
         }
 
         public static string ProtocolTypeName { get { return typeof(VRRP).Name; } }
@@ -137,7 +135,7 @@ namespace BELROBEX.NetworkConfigurator.VRRP
                         Owner.FindElement<INCProtocol>(vrrpDetail.ProtocolAddress),
                         Owner.FindElement<IElementNc>(vrrpDetail.Address)
                     };
-                    var pde = GetProtocolDependentElement(vrrpIf, out res);
+                    var pde = GetProtocolDependentElement(vrrpIf, ref res, false);
                     if (pde == null)
                     {
                         pde = AddProtocolDependentElement(vrrpIf);
@@ -147,7 +145,7 @@ namespace BELROBEX.NetworkConfigurator.VRRP
 
                     // This lookup uses the protocol address only, so it finds the element for the
                     // virtual router alone and not the interface pair made above.
-                    var vrifPde = GetProtocolDependentElement(vrrpDetail.ProtocolAddress, out res);
+                    var vrifPde = GetProtocolDependentElement(vrrpDetail.ProtocolAddress, ref res);
                     if (vrifPde == null)
                     {
                         var vrif = Owner.FindElement<IElementNc>(vrrpDetail.ProtocolAddress);
@@ -164,12 +162,12 @@ namespace BELROBEX.NetworkConfigurator.VRRP
                     // reserve it more than once.
                     var vrfElement = ((IVirtualRouter)vrifPde.NcElement).LoadOwner;
                     AddProtocolDependentElement(vrfElement);
-                    ((IVRRPEnabledElement)vrfElement).ReserveVRRPId(VRRPId, out res);
+                    ((IVRRPEnabledElement)vrfElement).ReserveVRRPId(VRRPId, ref res);
 
                     // The load owner's element is looked up again by address so it can be
                     // protected from the cleanup loop below. Contains stops it being listed twice
                     // when several details share one card.
-                    var pdeInVRF = GetProtocolDependentElement(vrfElement.Address, out res);
+                    var pdeInVRF = GetProtocolDependentElement(vrfElement.Address, ref res);
 
                     if (!dependentElementsInUse.Contains(pdeInVRF))
                     {
@@ -187,7 +185,7 @@ namespace BELROBEX.NetworkConfigurator.VRRP
                     {
                         foreach (var element in dependentElement.NetworkElements.OfType<IVRRPEnabledElement>())
                         {
-                            element.UnReserveVRRPId(VRRPId, out res);
+                            element.UnReserveVRRPId(VRRPId, ref res);
                         }
 
                         DeleteProtocolDependentElement(dependentElement);
@@ -336,7 +334,7 @@ namespace BELROBEX.NetworkConfigurator.VRRP
             var res = MethodResult.OK;
             foreach (var loadOwner in GetAllInvolvedLoadOwners().OfType<IVRRPEnabledElement>())
             {
-                loadOwner.ReserveVRRPId(VRRPId, out res);
+                loadOwner.ReserveVRRPId(VRRPId, ref res);
             }
         }
 
@@ -467,7 +465,7 @@ namespace BELROBEX.NetworkConfigurator.VRRP
             var res = MethodResult.OK;
             var vlan = Owner.FindElement<IVrfEnabledInterface>(address);
             var vrf = Owner.ProtocolList.OfType<VirtualRouter>().FirstOrDefault(p => p.LoadOwner.Equals(element) && p.VlanList.Any(v => v.Address.Equals(address)));
-            return vlan != null && vrf != null ? vrf.GetUsedInterfaceID(vlan, out res) : -1;
+            return vlan != null && vrf != null ? vrf.GetUsedInterfaceID(vlan, ref res) : -1;
         }
 
         /// <summary>
@@ -729,8 +727,8 @@ namespace BELROBEX.NetworkConfigurator.VRRP
             }
 
             var vrrpDetail = VRRPDetails.First(d => d.Address.Equals(domainEvent.ServiceAddress));
-            var subnetmask = IPAddressHelper.FromString(Owner.FindElement<IVirtualRouter>(vrrpDetail.ProtocolAddress).VlanIPAddresses.First(v => v.Key.Address.Equals(domainEvent.ServiceAddress)).Value, out res);
-            var vrrpIPAddress = IPAddressHelper.FromIPAddress(IPAddressHelper.FromStringNoSuffix(vrrpDetail.IPv4, out res).IP, subnetmask.SubnetMask, out res);
+            var subnetmask = IPAddressHelper.FromString(Owner.FindElement<IVirtualRouter>(vrrpDetail.ProtocolAddress).VlanIPAddresses.First(v => v.Key.Address.Equals(domainEvent.ServiceAddress)).Value, ref res);
+            var vrrpIPAddress = IPAddressHelper.FromIPAddress(IPAddressHelper.FromStringNoSuffix(vrrpDetail.IPv4, ref res).IP, subnetmask.SubnetMask, ref res);
             domainEvent.DependentProtocols.Add(Address, vrrpIPAddress.ToString());
             return true;
         }
@@ -778,7 +776,7 @@ namespace BELROBEX.NetworkConfigurator.VRRP
                 nclist.Add(parentCard);
                 nclist.Add(Owner.FindElement<IElementNc>(removedChild.Address));
                 var methodResult = MethodResult.OK;
-                var pde = GetProtocolDependentElement(nclist, out methodResult);
+                var pde = GetProtocolDependentElement(nclist, ref methodResult, false);
                 if (pde != null)
                 {
                     DeleteProtocolDependentElement(pde);
@@ -788,7 +786,7 @@ namespace BELROBEX.NetworkConfigurator.VRRP
                         if (selInterf.ProtocolAddress.Equals(parentCard.Address))
                         {
                             var result = MethodResult.OK;
-                            dependentElement.EnableProtocol(this, out result);
+                            dependentElement.EnableProtocol(this, ref result);
                         }
                     }
                 }
@@ -803,7 +801,7 @@ namespace BELROBEX.NetworkConfigurator.VRRP
         /// </summary>
         protected internal override void DisableProtocol()
         {
-            DomainEvents.Unregister(this);
+            BELROBEX.Common.DomainEvents.Unregister(this);
             foreach (var pde in DependentElements)
             {
                 foreach (var nc in pde.NetworkElements)
@@ -825,7 +823,7 @@ namespace BELROBEX.NetworkConfigurator.VRRP
         {
             foreach (var loadOwner in GetAllInvolvedLoadOwners().OfType<IVRRPEnabledElement>())
             {
-                loadOwner.UnReserveVRRPId(VRRPId, out result);
+                loadOwner.UnReserveVRRPId(VRRPId, ref result);
             }
             base.Unserialize(database, transactionId, ref result);
         }

@@ -1,7 +1,5 @@
 using BELROBEX.Common;
-using BELROBEX.GuiModel.Tools;
 using BELROBEX.NetworkConfigurator.Interface;
-using BELROBEX.NetworkConfigurator.NetworkElement;
 using BELROBEX.NetworkConfigurator.Protocol;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
