@@ -17,6 +17,13 @@ namespace BELROBEX.NetworkMonitor
             DatabaseType = databaseType;
         }
 
+        /// <summary>
+        /// Without a type the value is stored as an integer (the properties marked so are ints).
+        /// </summary>
+        public SerializeToDatabase() : this(PropertySerializationType.IntProp)
+        {
+        }
+
         public PropertySerializationType DatabaseType { get; private set; }
 
         public string DbPropertyName { get; set; }

@@ -285,6 +285,42 @@ namespace BELROBEX.LmDm
             }
         }
 
+        /// <summary>
+        /// Reads the DM results from the source node, which sends the messages, into the latest
+        /// result.
+        /// </summary>
+        public override void UpdateResults(ref MethodResult result)
+        {
+            Node sourceNode = SourceNode;
+            ICSM sourceCSM = sourceNode.GetActiveControllerCard(ref result);
+            if (result.Success)
+            {
+                LmDmData lmdmData = GetLmDmData();
+                lmdmData.MepId1IsSource = true;
+                sourceCSM.GetDmResults(sourceNode, ((IAddressedElement)sourceCSM).GetElementAddress(), lmdmData, ref result);
+                if (result.Success)
+                {
+                    UpdateResultDetails(lmdmData);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Asks the source node whether its DM measurement has finished.
+        /// </summary>
+        public override bool IsCompleted(ref MethodResult result)
+        {
+            Node sourceNode = SourceNode;
+            ICSM sourceCSM = sourceNode.GetActiveControllerCard(ref result);
+            if (!result.Success)
+            {
+                return false;
+            }
+            LmDmData lmdmData = GetLmDmData();
+            lmdmData.MepId1IsSource = true;
+            return sourceCSM.DMCompleted(sourceNode, ((IAddressedElement)sourceCSM).GetElementAddress(), lmdmData, ref result);
+        }
+
         public override string ResultDetailsTypeName { get { return typeof(DmResultDetails).Name; } }
 
         /// <summary>

@@ -10,31 +10,31 @@ namespace BELROBEX.LmDm
         /// vector-type columns and are copied unchanged into the CSV export.
         /// </summary>
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.PrimitiveType)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int DmMessagesOut { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.PrimitiveType)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int DmMessagesIn { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.VectorType)]
+        [SerializeToDatabase(PropertySerializationType.StringProp)]
         public string DmDelayAverage { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.VectorType)]
+        [SerializeToDatabase(PropertySerializationType.StringProp)]
         public string DmDelayMinimum { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.VectorType)]
+        [SerializeToDatabase(PropertySerializationType.StringProp)]
         public string DmDelayMaximum { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.VectorType)]
+        [SerializeToDatabase(PropertySerializationType.StringProp)]
         public string DmFrameDelayVariationAverage { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.VectorType)]
+        [SerializeToDatabase(PropertySerializationType.StringProp)]
         public string DmInterFrameDelayVariationAverage { get; set; }
     }
 }

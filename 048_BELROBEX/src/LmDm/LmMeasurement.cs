@@ -11,7 +11,6 @@ using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.LmDm.NetworkMonitor;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
 using BELROBEX.NetworkMonitor;
-using BELROBEX.NetworkMonitor.Util;
 
 using KnownTracer = BELROBEX.Common.KnownTracer;
 
@@ -324,6 +323,42 @@ namespace BELROBEX.LmDm
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Reads the LM results from the source node, which sends the messages, into the latest
+        /// result.
+        /// </summary>
+        public override void UpdateResults(ref MethodResult result)
+        {
+            Node sourceNode = SourceNode;
+            ICSM sourceCSM = sourceNode.GetActiveControllerCard(ref result);
+            if (result.Success)
+            {
+                LmDmData lmdmData = GetLmDmData();
+                lmdmData.MepId1IsSource = true;
+                sourceCSM.GetLmResults(sourceNode, ((IAddressedElement)sourceCSM).GetElementAddress(), lmdmData, ref result);
+                if (result.Success)
+                {
+                    UpdateResultDetails(lmdmData);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Asks the source node whether its LM measurement has finished.
+        /// </summary>
+        public override bool IsCompleted(ref MethodResult result)
+        {
+            Node sourceNode = SourceNode;
+            ICSM sourceCSM = sourceNode.GetActiveControllerCard(ref result);
+            if (!result.Success)
+            {
+                return false;
+            }
+            LmDmData lmdmData = GetLmDmData();
+            lmdmData.MepId1IsSource = true;
+            return sourceCSM.LMCompleted(sourceNode, ((IAddressedElement)sourceCSM).GetElementAddress(), lmdmData, ref result);
         }
 
         public override string ResultDetailsTypeName

@@ -5,7 +5,6 @@ using System.Runtime.Serialization;
 
 using BELROBEX.Common;
 using BELROBEX.NetworkMonitor;
-using BELROBEX.NetworkMonitor.Util;
 
 #endregion
 
@@ -46,7 +45,7 @@ namespace BELROBEX.LmDm
             }
         }
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.Xml)]
+        [SerializeToDatabase(PropertySerializationType.IntListProp)]
         public List<int> PseudowireIds { get; set; }
         [DataMember] public Address SourceNode { get; set; }
         [DataMember] public Address DestinationNode { get; set; }

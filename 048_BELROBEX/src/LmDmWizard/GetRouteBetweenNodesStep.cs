@@ -2,19 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BELROBEX.Common;
-using BELROBEX.Element;
-using BELROBEX.EM.Communication.Utilities;
 using BELROBEX.NetworkConfigurator;
-using BELROBEX.NetworkConfigurator.Base;
 using BELROBEX.NetworkConfigurator.Connection;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
-using BELROBEX.NetworkConfigurator.Equipment;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator.Wizard;
 using BELROBEX.LmDm;
 using Match = System.Text.RegularExpressions.Match;
-using IServiceResource = BELROBEX.NetworkConfigurator.Equipment.IServiceResource;
 
 namespace BELROBEX.LmDmWizard
 {

@@ -7,6 +7,7 @@ using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator.Wizard;
 using BELROBEX.UserFeedback;
+using INode = BELROBEX.NetworkConfigurator.INode;
 
 namespace BELROBEX.LmDmWizard
 {
@@ -57,12 +58,12 @@ namespace BELROBEX.LmDmWizard
         /// </summary>
         public void CheckNodeState(INode node, ref MethodResult result)
         {
-            if (node.LineState == LineState.Values.Locked)
+            if (node.LineState == LineState.Values.Offline)
             {
                 result.AddErrorCode(new NCMethodResult(NCErrorCode.NodeLocked, node.Address));
                 return;
             }
-            if (node.ConnectionState != ConnectionState.Values.InSync)
+            if (node.ConnectionState != ConnectionState.Values.Reachable)
             {
                 result.AddErrorCode(new NCMethodResult(NCErrorCode.nodeNeedsToBeLoaded, node.Address));
                 return;

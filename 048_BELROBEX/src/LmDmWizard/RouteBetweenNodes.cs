@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using BELROBEX.Common;
-using BELROBEX.Domain.Internal;
 using BELROBEX.Common.Model;
-using BELROBEX.GuiModel;
 
 namespace BELROBEX.LmDmWizard
 {

@@ -6,10 +6,10 @@ namespace BELROBEX.NetworkMonitor
     /// </summary>
     public class LmDmPersistentProperties : PersistentProperties
     {
-        [SerializeToDatabase(PropertySerializationType.PrimitiveType)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int MaintenanceDomainIdOffset { get; set; }
 
-        [SerializeToDatabase(PropertySerializationType.PrimitiveType)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int L2CpRowId { get; set; }
     }
 }
