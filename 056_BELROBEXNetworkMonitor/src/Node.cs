@@ -55,6 +55,27 @@ namespace BELROBEX.NetworkMonitor
         }
 
         /// <summary>
+        /// Runs a scenario (one of its controller card's) on this node through its element manager;
+        /// the errors are added to result.
+        /// </summary>
+        public void RunScenario(Scenario scenario, ref MethodResult result)
+        {
+            MethodResult scenarioResult;
+            ElementManager.RunScenario(scenario, null, "", "", new Cookie { IsAdmin = true, IsTrusted = true }, out scenarioResult);
+            result.AddErrorCodes(scenarioResult);
+        }
+
+        /// <summary>
+        /// Whether a ring connection of the network monitor runs through this node (its ring
+        /// protection, ERPS, decides how the node's MEPs are made and removed).
+        /// </summary>
+        public bool HasConfiguredRingConnection()
+        {
+            return IocContainer.IoContainer.Container.GetInstanceOf<INetworkMonitor>().Connections.Values
+                .Any(connection => connection.Topology == NCDefinitions.TopologyTypes.Ring && connection.Nodes.Contains(this));
+        }
+
+        /// <summary>
         /// The uptime as the active controller card reports it.
         /// </summary>
         public TimeSpan GetUptime(ref MethodResult result)

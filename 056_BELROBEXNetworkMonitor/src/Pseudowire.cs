@@ -1,3 +1,4 @@
+using System.Linq;
 using BELROBEX.Common;
 
 namespace BELROBEX.NetworkMonitor
@@ -24,6 +25,19 @@ namespace BELROBEX.NetworkMonitor
         public IPort SourcePort { get; private set; }
 
         public IPort DestinationPort { get; private set; }
+
+        /// <summary>
+        /// The LSP that carries the pseudowire: the one of its LspId among the LSPs of the owning
+        /// service's connections; null when none of them holds it.
+        /// </summary>
+        public LSP Lsp
+        {
+            get
+            {
+                Service service = Owner as Service;
+                return service == null ? null : service.Connections.SelectMany(c => c.Lsps).FirstOrDefault(lsp => lsp.LspId == LspId);
+            }
+        }
 
         public INode SourceNode
         {

@@ -7,6 +7,7 @@ using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
 using BELROBEX.NetworkMonitor;
+using LSP = BELROBEX.NetworkMonitor.LSP;
 using BELROBEX.Common.Util;
 using BELROBEX.LmDm.NetworkMonitor;
 

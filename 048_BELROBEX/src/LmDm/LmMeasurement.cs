@@ -11,6 +11,7 @@ using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.LmDm.NetworkMonitor;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
 using BELROBEX.NetworkMonitor;
+using LSP = BELROBEX.NetworkMonitor.LSP;
 
 using KnownTracer = BELROBEX.Common.KnownTracer;
 

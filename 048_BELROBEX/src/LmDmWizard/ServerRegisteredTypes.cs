@@ -22,6 +22,11 @@ namespace BELROBEX.LmDmWizard
             {
                 result.Add(typeof(LmDmWizard).Name, typeof(LmDmWizard));
             }
+            if (destination == TypeDestination.NetworkMonitorMeasurement)
+            {
+                result.Add(typeof(LmMeasurement).Name, typeof(LmMeasurement));
+                result.Add(typeof(DmMeasurement).Name, typeof(DmMeasurement));
+            }
             if (destination == TypeDestination.NetworkMonitorResult)
             {
                 result.Add(typeof(LmResultDetails).Name, typeof(LmResultDetails));
