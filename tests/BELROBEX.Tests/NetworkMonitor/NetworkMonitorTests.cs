@@ -9,6 +9,7 @@ using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.ElementManager;
 using BELROBEX.ElementProxy.DefaultElementManager;
 using BELROBEX.IocContainer;
+using BELROBEX.LmDm;
 using BELROBEX.NetworkMonitor;
 using BELROBEX.Tests.NetworkConfigurator;
 using Xunit;
@@ -120,6 +121,8 @@ namespace BELROBEX.Tests.NetworkMonitor
                 InventoryManager = inventoryManager.Client,
                 Factory = factory
             });
+            // The program resolves the monitor from the container, where its measurements find it.
+            IoContainer.Container.RegisterInstance<INetworkMonitor>(Monitor);
             Host(Monitor, typeof(IWCFNetworkMonitor), "net.tcp://127.0.0.1:18731/NM");
             // A client connects with a Ping (answered through the callback channel). Until the network
             // configurator has told the monitor it started (as MIMENIX does), the monitor refuses it.
@@ -244,6 +247,22 @@ namespace BELROBEX.Tests.NetworkMonitor
 
             fixture.ElementManager.Report(TestNodeElementManager.Node, nameof(ConnectionState), (int)ConnectionState.Values.Unreachable);
             Assert.True(SpinWait.SpinUntil(() => (int)fixture.Client.GetGroup("Site A", new Cookie(), out result).ConnectionState.GetValue() == (int)ConnectionState.Values.Unreachable, 5000), result.ToString());
+        }
+
+        /// <summary>
+        /// A delay measurement (048) names each value out of its range (both bounds included) in its
+        /// own error, all at once.
+        /// </summary>
+        [Fact]
+        public void RefusesADelayMeasurementWithValuesOutOfRange()
+        {
+            var node = TestNodeElementManager.Node;
+            var parameters = new DmParameters { ServiceAddress = Address.CreateServiceAddress("Assured", AddressSubtypes.VLAN), SourceNode = node, DestinationNode = node, Interval = 11, MaximumTime = 4, NumberOfMessages = 2 };
+            parameters.Summary.Type = typeof(DmMeasurement).Name;
+            MethodResult result;
+            fixture.Client.CreateMeasurement("Delay A-B", parameters, new Cookie { IsAdmin = true, IsTrusted = true }, out result);
+            Assert.False(result.Success);
+            Assert.Equal(new[] { "Interval", "Number of messages" }, result.Errors.Select(e => e.Parameters[0]));
         }
     }
 }
