@@ -5,6 +5,7 @@ using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Protocol;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator.Layer2;
+using ReforwardPolicy = BELROBEX.NetworkConfigurator.DHCPRelay.DHCPRelay.ReforwardPolicy;
 
 namespace BELROBEX.NetworkConfigurator.DHCPRelay
 {

@@ -84,7 +84,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPRelay
 
         internal void Initialize(ref MethodResult result)
         {
-            ConfiguringState = ConfiguringState.Enabled;
+            ConfiguringState = Protocol.ConfiguringState.Creation;
         }
 
         /// <summary>
@@ -259,7 +259,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPRelay
             return false;
         }
 
-        protected override void DisableProtocol()
+        protected internal override void DisableProtocol()
         {
             // Each element disables the protocol before its dependent element drops it; licenses
             // are released after all elements are done.
@@ -279,7 +279,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPRelay
             return new Scenario(element.Address, true);
         }
 
-        protected override Scenario GetUnloadNCElementScenarios
+        protected internal override Scenario GetUnloadNCElementScenarios
             (ILoadableElementNC element, IMeasuredModel measuredModel, INetworkConfigurator nc)
         {
             var scenario = new Scenario(element.Address, true);

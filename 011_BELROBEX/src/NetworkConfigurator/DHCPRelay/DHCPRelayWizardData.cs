@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using BELROBEX.Common;
+using ReforwardPolicy = BELROBEX.NetworkConfigurator.DHCPRelay.DHCPRelay.ReforwardPolicy;
 
 namespace BELROBEX.NetworkConfigurator.DHCPRelay
 {

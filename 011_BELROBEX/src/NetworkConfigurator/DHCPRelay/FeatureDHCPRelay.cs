@@ -1,7 +1,7 @@
-using BELROBEX.ElmenoFeatureToggles;
+using BELROBEX.TxcareFeatureToggles;
 namespace BELROBEX.NetworkConfigurator.DHCPRelay
 {
-    public class FeatureDHCPRelay : ElmenoFeatureToggle   // use the Feature toggle classes to encapsulate a new feature until it is finished.
+    public class FeatureDHCPRelay : TxcareFeatureToggle   // use the Feature toggle classes to encapsulate a new feature until it is finished.
     {
         /// <summary>
         /// On unless the toggle is switched off.

@@ -7,6 +7,7 @@ using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
 using BELROBEX.NetworkConfigurator.VRF;
+using ReforwardPolicy = BELROBEX.NetworkConfigurator.DHCPRelay.DHCPRelay.ReforwardPolicy;
 
 
 namespace BELROBEX.NetworkConfigurator.DHCPRelay

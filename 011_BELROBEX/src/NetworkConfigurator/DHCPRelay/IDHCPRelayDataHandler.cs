@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.Wizard;
+using ReforwardPolicy = BELROBEX.NetworkConfigurator.DHCPRelay.DHCPRelay.ReforwardPolicy;
 
 namespace BELROBEX.NetworkConfigurator.DHCPRelay
 {

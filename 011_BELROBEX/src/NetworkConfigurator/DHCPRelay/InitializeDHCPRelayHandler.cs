@@ -2,6 +2,7 @@ using System.Linq;
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.VRF;
+using ReforwardPolicy = BELROBEX.NetworkConfigurator.DHCPRelay.DHCPRelay.ReforwardPolicy;
 
 namespace BELROBEX.NetworkConfigurator.DHCPRelay
 {

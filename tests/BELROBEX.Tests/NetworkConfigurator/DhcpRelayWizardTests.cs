@@ -1,0 +1,50 @@
+using System.Collections.Generic;
+using BELROBEX.Common;
+using BELROBEX.NetworkConfigurator.DHCPRelay;
+using BELROBEX.NetworkConfigurator.VRFWizard;
+using BELROBEX.NetworkConfigurator.VRFWizard.DAO;
+using Xunit;
+using static BELROBEX.Tests.NetworkConfigurator.NetworkConfiguratorFixture;
+
+namespace BELROBEX.Tests.NetworkConfigurator
+{
+    /// <summary>
+    /// The DHCP relay wizard (011) through the network configurator's service.
+    /// </summary>
+    [Collection("Database")]
+    public class DhcpRelayWizardTests : IClassFixture<TestRouterFixture>
+    {
+        private readonly TestRouterFixture nc;
+
+        public DhcpRelayWizardTests(TestRouterFixture nc)
+        {
+            this.nc = nc;
+        }
+
+        private DHCPRelayDataHandler Take(DHCPRelayWizardStep step, Address router, out MethodResult result)
+        {
+            var data = new DHCPRelayDataHandler(DHCPRelayWizard.WizardType) { WizardStep = step, SelectedRouter = router };
+            return new DHCPRelayDataHandler(nc.Client.TakeWizardStep(data.WizardData, nc.Cookie, out result));
+        }
+
+        /// <summary>
+        /// A virtual router without a relay is offered for one; an address of no router is refused.
+        /// </summary>
+        [Fact]
+        public void OffersAVirtualRouterAndRefusesAnAddressOfNone()
+        {
+            MethodResult result;
+            var vrf = new VrfDataHandler(VRFWizard.WizardType) { WizardStep = VrfDataHandler.VrfWizardStep.createVrfInstance, SelectedOwner = Node(1), InstanceName = "Relayed" };
+            vrf.PortData = new List<VRFPort> { new VRFPort(Port(1, 2), "10.0.20.1/24", null) };
+            Address router = new VrfDataHandler(nc.Client.TakeWizardStep(vrf.WizardData, nc.Cookie, out result)).CreatedVRFInstance;
+            Assert.True(result.Success, result.ToString());
+
+            var offered = Take(DHCPRelayWizardStep.InitializeDHCPRelay, null, out result);
+            Assert.True(result.Success, result.ToString());
+            Assert.Contains(router, offered.AvailableRouters);
+
+            Take(DHCPRelayWizardStep.InitializeVirtualRouter, Node(9), out result);
+            Assert.Contains(result.Errors, e => e.ToString().Contains("elementNotFound"));
+        }
+    }
+}
