@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using BELROBEX.Common;
 
 namespace BELROBEX.GuiRD
@@ -45,6 +46,11 @@ namespace BELROBEX.GuiRD
             get { return nextButtonCustomContent; }
             set { nextButtonCustomContent = value; OnPropertyChanged("NextButtonCustomContent"); }
         }
+
+        /// <summary>
+        /// Set by a wizard's summary page (the last page, showing what the wizard made).
+        /// </summary>
+        public bool IsSummaryPage { get; set; }
 
         /// <summary>
         /// Set by a page once its content has been filled.
@@ -129,6 +135,14 @@ namespace BELROBEX.GuiRD
         protected void OnReconstructPagesRequest(IGuiWizardBase guiWizard)
         {
             ReconstructPagesRequest?.Invoke(guiWizard);
+        }
+
+        /// <summary>
+        /// The visibility the page gives other pages of its wizard (by page number) once it is left; none by default.
+        /// </summary>
+        public virtual Dictionary<int, PageVisibility> GetPageChanges()
+        {
+            return new Dictionary<int, PageVisibility>();
         }
     }
 
