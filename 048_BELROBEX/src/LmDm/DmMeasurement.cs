@@ -7,6 +7,7 @@ using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
 using BELROBEX.NetworkMonitor;
+using LSP = BELROBEX.NetworkMonitor.LSP;
 using BELROBEX.Common.Util;
 using BELROBEX.LmDm.NetworkMonitor;
 
@@ -283,6 +284,42 @@ namespace BELROBEX.LmDm
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Reads the DM results from the source node, which sends the messages, into the latest
+        /// result.
+        /// </summary>
+        public override void UpdateResults(ref MethodResult result)
+        {
+            Node sourceNode = SourceNode;
+            ICSM sourceCSM = sourceNode.GetActiveControllerCard(ref result);
+            if (result.Success)
+            {
+                LmDmData lmdmData = GetLmDmData();
+                lmdmData.MepId1IsSource = true;
+                sourceCSM.GetDmResults(sourceNode, ((IAddressedElement)sourceCSM).GetElementAddress(), lmdmData, ref result);
+                if (result.Success)
+                {
+                    UpdateResultDetails(lmdmData);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Asks the source node whether its DM measurement has finished.
+        /// </summary>
+        public override bool IsCompleted(ref MethodResult result)
+        {
+            Node sourceNode = SourceNode;
+            ICSM sourceCSM = sourceNode.GetActiveControllerCard(ref result);
+            if (!result.Success)
+            {
+                return false;
+            }
+            LmDmData lmdmData = GetLmDmData();
+            lmdmData.MepId1IsSource = true;
+            return sourceCSM.DMCompleted(sourceNode, ((IAddressedElement)sourceCSM).GetElementAddress(), lmdmData, ref result);
         }
 
         public override string ResultDetailsTypeName { get { return typeof(DmResultDetails).Name; } }
