@@ -85,9 +85,18 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
             return true;
         }
 
+        /// <summary>
+        /// Takes the default value (or the type's empty value); the next Serialize deletes the stored
+        /// value, as it does for any value equal to the default.
+        /// </summary>
         public void Delete(bool setToDefault, ref MethodResult result)
         {
-            throw new NotImplementedException();
+            T newValue = setToDefault ? DefaultValue : default(T);
+            if (!Equals(value, newValue))
+            {
+                value = newValue;
+                Dirty = true;
+            }
         }
 
         public void Update(ref MethodResult result)
