@@ -5,7 +5,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using BELROBEX.Common;
 using BELROBEX.ConfigurationDatabaseAccess;
-using BELROBEX.Common.DateTimeProvider;
 using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
 using System.Security;
@@ -14,6 +13,7 @@ using BELROBEX.NetworkMonitor;
 using BELROBEX.Common.Util;
 using BELROBEX.GuiRD;
 using BELROBEX.LspPingAndTrace.NetworkMonitor;
+using INode = BELROBEX.NetworkMonitor.INode;
 
 namespace BELROBEX.LspPingAndTrace
 {
@@ -418,7 +418,7 @@ namespace BELROBEX.LspPingAndTrace
             string timeoutUnitSelected = string.Empty;
             string intervalUnitSelected = string.Empty;
 
-            foreach (var item in LspPingGuiAssurance.LspPingAndTraceTimeUnit)
+            foreach (var item in LspPingAndTraceUnits.LspPingAndTraceTimeUnit)
             {
                 if (item.Value == base.Parameters.LspPingReceiveTimeOutTimeUnit)
                 {
@@ -427,7 +427,7 @@ namespace BELROBEX.LspPingAndTrace
                 }
             }
 
-            foreach (var item in LspPingGuiAssurance.LspPingAndTraceTimeUnit)
+            foreach (var item in LspPingAndTraceUnits.LspPingAndTraceTimeUnit)
             {
                 if (item.Value == base.Parameters.LspPingSendIntervalTimeUnit)
                 {

@@ -21,18 +21,18 @@ namespace BELROBEX.LspPingAndTrace
         public Address DestinationNode { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.Always)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int LspId { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.Always)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int TunnelIdentifier { get; set; }
 
         /// <summary>
         /// Unlike the other settings, TunnelIndex is stored only for patches and descendants.
         /// </summary>
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.PatchesAndDescendants)]
+        [SerializeToDatabase(PropertySerializationType.StringProp)]
         public string TunnelIndex { get; set; }
 
         /// <summary>
@@ -40,35 +40,35 @@ namespace BELROBEX.LspPingAndTrace
         /// export, and a value of 1 tightens the send-interval minimum.
         /// </summary>
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.Always)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int LspPingReceiveTimeOutTimeUnit { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.Always)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int LspPingSendIntervalTimeUnit { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.Always)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int NumberOfEchoRequests { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.Always)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int PacketSize { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.Always)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int TtlValue { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.Always)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int ReceiveTimeout { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.Always)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int SendInterval { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.Always)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int TrafficClassField { get; set; }
     }
 }

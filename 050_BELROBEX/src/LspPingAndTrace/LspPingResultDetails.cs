@@ -23,31 +23,31 @@ namespace BELROBEX.LspPingAndTrace
         }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.Always)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int LsppStatus { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.Always)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int LsppMaxRtt { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.Always)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int LsppMinRtt { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.Always)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int LsppAverageRtt { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.Always)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int LsppPktsTx { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.Always)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int LsppPktsRx { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.Always)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int LsppPktsUnSent { get; set; }
     }
 }

@@ -10,6 +10,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using MELREMEX = BELROBEX.ElementManager.MELREMEX;
+using INode = BELROBEX.NetworkMonitor.INode;
+using Node = BELROBEX.NetworkMonitor.Node;
 
 namespace BELROBEX.LspPingAndTrace
 {
@@ -24,7 +26,7 @@ namespace BELROBEX.LspPingAndTrace
         /// Stays notStarted until a status is stored here; IsCompleted treats any other value but
         /// inprogress as finished.
         /// </summary>
-        private int testStatus = (int)MELREMEX.FsLsppStatus.StatusValues.notStarted;
+        private int testStatus = (int)MELREMEX.FsLsppStatus.Values.notStarted;
 
         public const int MIN_NBRECHOREQ = 1;
         public const int MAX_NBRECHOREQ = 500;
@@ -213,8 +215,8 @@ namespace BELROBEX.LspPingAndTrace
         /// </summary>
         public override bool IsCompleted(ref MethodResult result)
         {
-            if ((testStatus != (int)MELREMEX.FsLsppStatus.StatusValues.notStarted) &&
-                 (testStatus != (int)MELREMEX.FsLsppStatus.StatusValues.inprogress))
+            if ((testStatus != (int)MELREMEX.FsLsppStatus.Values.notStarted) &&
+                 (testStatus != (int)MELREMEX.FsLsppStatus.Values.inprogress))
             {
                 return true;
             }
@@ -347,7 +349,7 @@ namespace BELROBEX.LspPingAndTrace
             MinMaxCheck(Parameters.SendInterval, GuiTranslation.Translate("LspPingAndTraceWizardLabelSendInterval", ModuleType.Wizard), MIN_TIME, MAX_TIME, ref result);
             // The traffic class range comes from the ExpSelectionValues list, so changing that
             // list changes what is accepted.
-            MinMaxCheck(Parameters.TrafficClassField, GuiTranslation.Translate("LspPingTraceTrafficClassField", ModuleType.Wizard), LspPingGuiAssurance.ExpSelectionValues.Min(), LspPingGuiAssurance.ExpSelectionValues.Max(), ref result);
+            MinMaxCheck(Parameters.TrafficClassField, GuiTranslation.Translate("LspPingTraceTrafficClassField", ModuleType.Wizard), LspPingAndTraceUnits.ExpSelectionValues.Min(), LspPingAndTraceUnits.ExpSelectionValues.Max(), ref result);
         }
 
         public override bool IsServiceModificationAllowed(Address address, ServiceModificationType modificationType)
@@ -370,7 +372,7 @@ namespace BELROBEX.LspPingAndTrace
             string sendIntervalTimeUnit = string.Empty;
             // Reverse lookup from unit code to its translated label; an unknown code leaves the
             // unit blank in the CSV.
-            foreach (var keyValuePair in LspPingGuiAssurance.LspPingAndTraceTimeUnit)
+            foreach (var keyValuePair in LspPingAndTraceUnits.LspPingAndTraceTimeUnit)
             {
                 if (keyValuePair.Value == Parameters.LspTraceReceiveTimeOutTimeUnit)
                 {
@@ -378,7 +380,7 @@ namespace BELROBEX.LspPingAndTrace
                     break;
                 }
             }
-            foreach (var keyValuePair in LspPingGuiAssurance.LspPingAndTraceTimeUnit)
+            foreach (var keyValuePair in LspPingAndTraceUnits.LspPingAndTraceTimeUnit)
             {
                 if (keyValuePair.Value == Parameters.LspTraceSendIntervalTimeUnit)
                 {
@@ -467,7 +469,7 @@ namespace BELROBEX.LspPingAndTrace
                 SendIntervalTimeUnit = Parameters.LspTraceSendIntervalTimeUnit,
                 MaintenanceDomainIdOffset = PersistentProps.MaintenanceDomainIdOffset,
                 L2CpRowId = PersistentProps.L2CpRowId,
-                LsppStatus = (int)MELREMEX.FsLsppStatus.StatusValues.notStarted
+                LsppStatus = (int)MELREMEX.FsLsppStatus.Values.notStarted
             };
         }
 

@@ -15,7 +15,7 @@ namespace BELROBEX.LspPingAndTrace
         public Address ConnectionAddress { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.Always)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int Interval { get; set; }
 
         [DataMember]
@@ -25,46 +25,46 @@ namespace BELROBEX.LspPingAndTrace
         public Address DestinationNode { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.Always)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int LspId { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.Always)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int TunnelIdentifier { get; set; }
 
         /// <summary>
         /// Stored only for patches and descendants, just as in LspPingParameters.
         /// </summary>
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.PatchesAndDescendants)]
+        [SerializeToDatabase(PropertySerializationType.StringProp)]
         public string TunnelIndex { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.Always)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int NumberOfEchoRequests { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.Always)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int PacketSize { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.Always)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int ReceiveTimeout { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.Always)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int SendInterval { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.Always)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int LspTraceReceiveTimeOutTimeUnit { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.Always)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int LspTraceSendIntervalTimeUnit { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.Always)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int TrafficClassField { get; set; }
     }
 }

@@ -12,7 +12,7 @@ namespace BELROBEX.LspPingAndTrace
         /// </summary>
         public LspTraceResultDetails()
         {
-            LsppStatus = (int)MELREMEX.FsLsppStatus.StatusValues.notStarted;
+            LsppStatus = (int)MELREMEX.FsLsppStatus.Values.notStarted;
             HopNodeRtts = new List<int>();
             HopNodeIds = new List<int>();
         }
@@ -23,35 +23,35 @@ namespace BELROBEX.LspPingAndTrace
         /// that enum.
         /// </summary>
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.Basic)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int LsppStatus { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.Basic)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int LsppMaxRtt { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.Basic)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int LsppMinRtt { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.Basic)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int LsppAverageRtt { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.Basic)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int LsppPktsTx { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.Basic)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int LsppPktsRx { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.Basic)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int LsppPktsUnSent { get; set; }
 
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.Basic)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int LsppActualHopCount { get; set; }
 
         /// <summary>
@@ -59,14 +59,14 @@ namespace BELROBEX.LspPingAndTrace
         /// order.
         /// </summary>
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.List)]
+        [SerializeToDatabase(PropertySerializationType.IntListProp)]
         public List<int> HopNodeIds { get; set; }
 
         /// <summary>
         /// Export reads this by the same index as HopNodeIds, so it must never be shorter.
         /// </summary>
         [DataMember]
-        [SerializeToDatabase(PropertySerializationType.List)]
+        [SerializeToDatabase(PropertySerializationType.IntListProp)]
         public List<int> HopNodeRtts { get; set; }
 
         #endregion

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using BELROBEX.NetworkConfigurator.Wizard;
 using BELROBEX.Common;
-using NetworkConfigurator;
+using BELROBEX.NetworkConfigurator;
 
 
 namespace BELROBEX.LspPingAndTraceWizard

@@ -7,7 +7,7 @@ using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Wizard;
 using System.Collections.Generic;
 using BELROBEX.Common;
-using NetworkConfigurator;
+using BELROBEX.NetworkConfigurator;
 
 namespace BELROBEX.LspPingAndTraceWizard
 {

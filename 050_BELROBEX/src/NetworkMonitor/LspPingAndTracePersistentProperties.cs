@@ -9,10 +9,10 @@ namespace BELROBEX.NetworkMonitor
     public class LspPingAndTracePersistentProperties : PersistentProperties
     {
 
-        [SerializeToDatabase(PropertySerializationType.Basic)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int MaintenanceDomainIdOffset { get; set; }
 
-        [SerializeToDatabase(PropertySerializationType.Basic)]
+        [SerializeToDatabase(PropertySerializationType.IntProp)]
         public int L2CpRowId { get; set; }
     }
 }

@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using BELROBEX.GuiRD;
+
+namespace BELROBEX.LspPingAndTrace
+{
+    /// <summary>
+    /// Time unit of an LSP ping or trace's receive timeout and send interval, as the parameters
+    /// store it; milliseconds (1) raise the send interval's minimum.
+    /// </summary>
+    public enum TimeUnit
+    {
+        MilliSeconds = 1,
+        Seconds = 2,
+        Minutes = 3
+    }
+
+    /// <summary>
+    /// The tables of LspPingGuiAssurance that the measurements read (the assurance itself is WPF and
+    /// is built with the GUI library): the time units by their label and the traffic class values.
+    /// </summary>
+    public static class LspPingAndTraceUnits
+    {
+        public static readonly Dictionary<string, int> LspPingAndTraceTimeUnit = new Dictionary<string, int>
+        {
+            { GuiTranslation.Translate("mSec"), (int)TimeUnit.MilliSeconds },
+            { GuiTranslation.Translate("Sec"), (int)TimeUnit.Seconds },
+            { GuiTranslation.Translate("Min"), (int)TimeUnit.Minutes }
+        };
+
+        public static readonly List<int> ExpSelectionValues = new List<int> { 0, 1, 2, 3, 4, 5 };
+    }
+}
