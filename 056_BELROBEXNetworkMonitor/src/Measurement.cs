@@ -25,6 +25,42 @@ namespace BELROBEX.NetworkMonitor
         /// </summary>
         private Cookie trustedCookie;
 
+        /// <summary>
+        /// A new measurement of the given parameters (their Summary names its type): idle, without
+        /// results, monitoring the elements its parameters name, and registered for the domain
+        /// events it handles (Dispose unregisters it). It gets a database id when serialized.
+        /// </summary>
+        protected Measurement(string name, MeasurementParameters param)
+        {
+            Name = name;
+            Parameters = (ParamType)param;
+            PersistentProps = Activator.CreateInstance<PersistentPropertiesType>();
+            DatabaseId = -1;
+            trustedCookie = new Cookie { IsAdmin = true, IsTrusted = true };
+            results = new ThreadsafeDictionary<int, IResult>();
+            monitoredElements = new ThreadsafeDictionary<string, IMonitoredElement>();
+            InitState();
+            InitMonitoredElements();
+            Common.DomainEvents.Register(this);
+        }
+
+        /// <summary>
+        /// A measurement stored in the database: Deserialize reads its parameters, properties,
+        /// elements and results.
+        /// </summary>
+        protected Measurement(string name, Belrobex_Measurement dbMeasurement)
+        {
+            Name = name;
+            Parameters = Activator.CreateInstance<ParamType>();
+            PersistentProps = Activator.CreateInstance<PersistentPropertiesType>();
+            DatabaseId = dbMeasurement.Measurement_Id;
+            trustedCookie = new Cookie { IsAdmin = true, IsTrusted = true };
+            results = new ThreadsafeDictionary<int, IResult>();
+            monitoredElements = new ThreadsafeDictionary<string, IMonitoredElement>();
+            InitState();
+            Common.DomainEvents.Register(this);
+        }
+
         public abstract bool IsServiceModificationAllowed(Address address, ServiceModificationType modificationType);
 
         #region state transition related methods

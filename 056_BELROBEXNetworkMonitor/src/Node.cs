@@ -55,6 +55,17 @@ namespace BELROBEX.NetworkMonitor
         }
 
         /// <summary>
+        /// Runs a scenario (one of its controller card's) on this node through its element manager;
+        /// the errors are added to result.
+        /// </summary>
+        public void RunScenario(Scenario scenario, ref MethodResult result)
+        {
+            MethodResult scenarioResult;
+            ElementManager.RunScenario(scenario, null, "", "", new Cookie { IsAdmin = true, IsTrusted = true }, out scenarioResult);
+            result.AddErrorCodes(scenarioResult);
+        }
+
+        /// <summary>
         /// The uptime as the active controller card reports it.
         /// </summary>
         public TimeSpan GetUptime(ref MethodResult result)

@@ -15,6 +15,18 @@ namespace BELROBEX.LspPingAndTrace
     }
 
     /// <summary>
+    /// Measurement interval codes, as the L2 measurements number them (1 is 100 msec, 5 is 10 min).
+    /// </summary>
+    public enum InternalMeasurementInterval
+    {
+        Dot100Second = 1,
+        Second = 2,
+        TenSeconds = 3,
+        Minute = 4,
+        TenMinutes = 5
+    }
+
+    /// <summary>
     /// The tables of LspPingGuiAssurance that the measurements read (the assurance itself is WPF and
     /// is built with the GUI library): the time units by their label and the traffic class values.
     /// </summary>

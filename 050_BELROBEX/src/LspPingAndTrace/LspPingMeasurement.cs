@@ -14,6 +14,8 @@ using BELROBEX.Common.Util;
 using BELROBEX.GuiRD;
 using BELROBEX.LspPingAndTrace.NetworkMonitor;
 using INode = BELROBEX.NetworkMonitor.INode;
+using ICSM = BELROBEX.NetworkMonitor.ICSM;
+using LSP = BELROBEX.NetworkMonitor.LSP;
 
 namespace BELROBEX.LspPingAndTrace
 {
@@ -47,7 +49,7 @@ namespace BELROBEX.LspPingAndTrace
         /// </summary>
         private int testStatus = 1;
 
-        public LspPingMeasurement(string name, BELROBEX.NetworkMonitor.MeasurementParameters param)
+        public LspPingMeasurement(string name, BELROBEX.MeasurementParameters param)
             : base(name, param)
         {
         }
@@ -168,6 +170,162 @@ namespace BELROBEX.LspPingAndTrace
             {
                 return new List<INode> { SourceNode, DestinationNode };
             }
+        }
+
+        /// <summary>
+        /// Reserves the ids and stores them, enables L2CP for the ping on the WAN ports of both
+        /// nodes, creates the test MEPs on both unless the source already holds a shared one, then
+        /// starts the ping on the source. Each step stops at the first failure.
+        /// </summary>
+        public override void StartMeasuring(ref MethodResult result)
+        {
+            BELROBEX.NetworkMonitor.Node sourceNode = SourceNode;
+            BELROBEX.NetworkMonitor.Node destinationNode = DestinationNode;
+            ICSM sourceCSM = sourceNode.GetActiveControllerCard(ref result);
+            ICSM destinationCSM = destinationNode.GetActiveControllerCard(ref result);
+
+            if (result.Success)
+            {
+                SetMaintenanceDomainIdOffset(L2CpHelpers.GetFreeMaintenanceDomainIdOffset(), ref result);
+                SetL2CpRowId(L2CpHelpers.GetFreeL2cPId(), ref result);
+                if (!result.Success) return;
+
+                LspPingAndTraceData lspPingAndTraceData = GetLspPingAndTraceData();
+
+                Scenario scenario = sourceCSM.EnableLspPingL2Cp(PersistentProps.L2CpRowId, SourceNodeWanPort);
+                sourceNode.RunScenario(scenario, ref result);
+                if (!result.Success) return;
+
+                scenario = destinationCSM.EnableLspPingL2Cp(PersistentProps.L2CpRowId, DestinationNodeWanPort);
+                destinationNode.RunScenario(scenario, ref result);
+                if (!result.Success) return;
+
+                bool sharedMepExists = SharedMepExists(sourceNode, sourceCSM, lspPingAndTraceData, ref result);
+                if (!result.Success) return;
+
+                if (!sharedMepExists)
+                {
+                    // The destination may be a switch node (LSR) of the LSP rather than its other end.
+                    lspPingAndTraceData.DestinationNodeIsLSR = ((BELROBEX.NetworkMonitor.Connection)UsedConnection).Lsps
+                        .Any(lsp => lsp.LspId == Parameters.LspId && lsp.SwitchNodes.Contains(destinationNode.ElementAddress));
+                    scenario = sourceCSM.CreateLspPingAndTraceMeps(lspPingAndTraceData);
+                    sourceNode.RunScenario(scenario, ref result);
+                    if (!result.Success) return;
+
+                    scenario = destinationCSM.CreateLspPingAndTraceMeps(lspPingAndTraceData, lspPingAndTraceData.DestinationNodeIsLSR);
+                    destinationNode.RunScenario(scenario, ref result);
+                    if (!result.Success) return;
+                }
+
+                scenario = sourceCSM.StartLspPing(lspPingAndTraceData, sharedMepExists);
+                sourceNode.RunScenario(scenario, ref result);
+                if (result.Success)
+                {
+                    testStatus = (int)Values.inprogress;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Deletes the ping, the test MEPs (unless shared) and L2CP on both nodes. As with the other
+        /// L2 measurements, an unreachable node ends the stop at once, and failures while removing
+        /// are not passed on.
+        /// </summary>
+        public override void StopMeasuring(ref MethodResult result)
+        {
+            BELROBEX.NetworkMonitor.Node sourceNode = SourceNode;
+            BELROBEX.NetworkMonitor.Node destinationNode = DestinationNode;
+
+            if (result.Success)
+            {
+                foreach (BELROBEX.NetworkMonitor.Node node in new[] { sourceNode, destinationNode })
+                {
+                    node.ElementManager.AssuranceNodeChecks(node.GetElementAddress(), trustedCookie, out result);
+                    if (result.Contains(ErrorCode.ErrorDomain.NodeManager, (int)NMErrorCode.ALM_UnsuccessfulRequestToNetworkNode) ||
+                        result.Contains(ErrorCode.ErrorDomain.NodeManager, (int)NMErrorCode.invalidElement))
+                    {
+                        return;
+                    }
+                }
+                result.Clear();
+
+                ICSM sourceCSM = sourceNode.GetActiveControllerCard(ref result);
+                ICSM destinationCSM = destinationNode.GetActiveControllerCard(ref result);
+                if (result.Success)
+                {
+                    LspPingAndTraceData lspPingAndTraceData = GetLspPingAndTraceData();
+                    MethodResult removeResult = new MethodResult();
+                    bool sharedMepExists = SharedMepExists(sourceNode, sourceCSM, lspPingAndTraceData, ref removeResult);
+
+                    sourceNode.RunScenario(sourceCSM.DeleteLspPing(lspPingAndTraceData), ref removeResult);
+                    if (!sharedMepExists)
+                    {
+                        sourceNode.RunScenario(sourceCSM.DeleteLspPingAndTraceMeps(lspPingAndTraceData), ref removeResult);
+                        destinationNode.RunScenario(destinationCSM.DeleteLspPingAndTraceMeps(lspPingAndTraceData), ref removeResult);
+                    }
+                    sourceNode.RunScenario(sourceCSM.DisableLspPingL2Cp(PersistentProps.L2CpRowId), ref removeResult);
+                    destinationNode.RunScenario(destinationCSM.DisableLspPingL2Cp(PersistentProps.L2CpRowId), ref removeResult);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Checks that both nodes no longer hold the test MEPs (only their ping entries when the
+        /// MEPs are shared); only then are the ids released and reset to -1.
+        /// </summary>
+        public override void VerifyStopMeasurement(ref MethodResult result)
+        {
+            BELROBEX.NetworkMonitor.Node sourceNode = SourceNode;
+            BELROBEX.NetworkMonitor.Node destinationNode = DestinationNode;
+
+            if (result.Success)
+            {
+                ICSM sourceCSM = sourceNode.GetActiveControllerCard(ref result);
+                ICSM destinationCSM = destinationNode.GetActiveControllerCard(ref result);
+                if (result.Success)
+                {
+                    LspPingAndTraceData lspPingAndTraceData = GetLspPingAndTraceData();
+                    bool verifyMeps = !SharedMepExists(sourceNode, sourceCSM, lspPingAndTraceData, ref result);
+                    sourceCSM.VerifyLspPingAndTraceMeps(lspPingAndTraceData, verifyMeps, ref result);
+                    destinationCSM.VerifyLspPingAndTraceMeps(lspPingAndTraceData, verifyMeps, ref result);
+
+                    if (result.Success)
+                    {
+                        L2CpHelpers.ReleaseMaintenanceDomainIdOffset(PersistentProps.MaintenanceDomainIdOffset);
+                        SetMaintenanceDomainIdOffset(-1, ref result);
+
+                        L2CpHelpers.ReleaseL2CpId(PersistentProps.L2CpRowId);
+                        SetL2CpRowId(-1, ref result);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Reads the ping's figures and status from the source node into the latest result.
+        /// </summary>
+        public override void UpdateResults(ref MethodResult result)
+        {
+            BELROBEX.NetworkMonitor.Node sourceNode = SourceNode;
+            ICSM sourceCSM = sourceNode.GetActiveControllerCard(ref result);
+            if (result.Success)
+            {
+                LspPingAndTraceData lspPingAndTraceData = GetLspPingAndTraceData();
+                sourceCSM.GetLspPingResults(sourceNode, ((IAddressedElement)sourceCSM).GetElementAddress(), lspPingAndTraceData, ref result);
+                if (result.Success)
+                {
+                    testStatus = lspPingAndTraceData.LsppStatus;
+                    UpdateResultDetails(lspPingAndTraceData);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Whether the source node already holds test MEPs for this LSP (of another ping or trace).
+        /// </summary>
+        private bool SharedMepExists(BELROBEX.NetworkMonitor.Node node, ICSM csm, LspPingAndTraceData lspPingAndTraceData, ref MethodResult result)
+        {
+            return csm.SharedLspPingAndTraceMepExists(node, ((IAddressedElement)csm).GetElementAddress(), lspPingAndTraceData, ref result);
         }
 
         public override string ResultDetailsTypeName
@@ -313,7 +471,7 @@ namespace BELROBEX.LspPingAndTrace
             }
             catch (Exception ex)
             {
-                Logging.Write((ulong)KnownTracer.NetworkMonitor, TracingLevel.Error, "ExportResult - Exception: " + ex.ToString());
+                Logging.Write(KnownTracer.NetworkMonitor, TracingLevel.Error, "ExportResult - Exception: " + ex.ToString());
             }
 
             return null;

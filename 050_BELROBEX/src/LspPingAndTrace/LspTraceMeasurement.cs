@@ -12,6 +12,7 @@ using System.Linq;
 using MELREMEX = BELROBEX.ElementManager.MELREMEX;
 using INode = BELROBEX.NetworkMonitor.INode;
 using Node = BELROBEX.NetworkMonitor.Node;
+using ICSM = BELROBEX.NetworkMonitor.ICSM;
 
 namespace BELROBEX.LspPingAndTrace
 {
@@ -198,6 +199,174 @@ namespace BELROBEX.LspPingAndTrace
             return new List<IPort>();
         }
 
+
+        /// <summary>
+        /// Reserves the ids and stores them, enables L2CP for the trace on the WAN ports of every
+        /// node of the LSP (its two ends and its LSR nodes), creates the test MEPs on them unless the
+        /// source already holds a shared one, then starts the trace on the source towards the
+        /// destination node. Each step stops at the first failure.
+        /// </summary>
+        public override void StartMeasuring(ref MethodResult result)
+        {
+            Node sourceNode = SourceNode;
+            ICSM sourceCSM = sourceNode.GetActiveControllerCard(ref result);
+            if (!result.Success) return;
+
+            SetMaintenanceDomainIdOffset(L2CpHelpers.GetFreeMaintenanceDomainIdOffset(), ref result);
+            SetL2CpRowId(L2CpHelpers.GetFreeL2cPId(), ref result);
+            if (!result.Success) return;
+
+            LspPingAndTraceData lspPingAndTraceData = GetLspPingAndTraceData();
+            List<KeyValuePair<Node, List<IPort>>> tracedNodes = TracedNodes();
+            foreach (var tracedNode in tracedNodes)
+            {
+                ICSM csm = tracedNode.Key.GetActiveControllerCard(ref result);
+                if (!result.Success) return;
+                tracedNode.Key.RunScenario(csm.EnableLspTraceL2Cp(PersistentProps.L2CpRowId, tracedNode.Value), ref result);
+                if (!result.Success) return;
+            }
+
+            bool sharedMepExists = SharedMepExists(sourceNode, sourceCSM, lspPingAndTraceData, ref result);
+            if (!result.Success) return;
+
+            if (!sharedMepExists)
+            {
+                List<Node> lsrNodes = GetLSRNodes();
+                foreach (var tracedNode in tracedNodes)
+                {
+                    ICSM csm = tracedNode.Key.GetActiveControllerCard(ref result);
+                    if (!result.Success) return;
+                    tracedNode.Key.RunScenario(csm.CreateLspPingAndTraceMeps(lspPingAndTraceData, lsrNodes.Contains(tracedNode.Key)), ref result);
+                    if (!result.Success) return;
+                }
+            }
+
+            sourceNode.RunScenario(sourceCSM.StartLspTrace(lspPingAndTraceData, sharedMepExists, DestinationNode.ElementAddress.Id), ref result);
+            if (result.Success)
+            {
+                testStatus = (int)MELREMEX.FsLsppStatus.Values.inprogress;
+            }
+        }
+
+        /// <summary>
+        /// Deletes the trace, the test MEPs (unless shared) and L2CP on the LSP's nodes. As with the
+        /// other L2 measurements, an unreachable source or destination ends the stop at once, and
+        /// failures while removing are not passed on.
+        /// </summary>
+        public override void StopMeasuring(ref MethodResult result)
+        {
+            if (result.Success)
+            {
+                foreach (Node node in new[] { SourceNode, DestinationNode })
+                {
+                    node.ElementManager.AssuranceNodeChecks(node.GetElementAddress(), trustedCookie, out result);
+                    if (result.Contains(ErrorCode.ErrorDomain.NodeManager, (int)NMErrorCode.ALM_UnsuccessfulRequestToNetworkNode) ||
+                        result.Contains(ErrorCode.ErrorDomain.NodeManager, (int)NMErrorCode.invalidElement))
+                    {
+                        return;
+                    }
+                }
+                result.Clear();
+
+                Node sourceNode = SourceNode;
+                ICSM sourceCSM = sourceNode.GetActiveControllerCard(ref result);
+                if (result.Success)
+                {
+                    LspPingAndTraceData lspPingAndTraceData = GetLspPingAndTraceData();
+                    MethodResult removeResult = new MethodResult();
+                    bool sharedMepExists = SharedMepExists(sourceNode, sourceCSM, lspPingAndTraceData, ref removeResult);
+
+                    sourceNode.RunScenario(sourceCSM.DeleteLspTrace(lspPingAndTraceData), ref removeResult);
+                    foreach (var tracedNode in TracedNodes())
+                    {
+                        ICSM csm = tracedNode.Key.GetActiveControllerCard(ref removeResult);
+                        if (csm == null) continue;
+                        if (!sharedMepExists)
+                        {
+                            tracedNode.Key.RunScenario(csm.DeleteLspPingAndTraceMeps(lspPingAndTraceData), ref removeResult);
+                        }
+                        tracedNode.Key.RunScenario(csm.DisableLspTraceL2Cp(PersistentProps.L2CpRowId), ref removeResult);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Checks that the LSP's nodes no longer hold the test MEPs (only the trace entry when the
+        /// MEPs are shared); only then are the ids released and reset to -1.
+        /// </summary>
+        public override void VerifyStopMeasurement(ref MethodResult result)
+        {
+            if (result.Success)
+            {
+                Node sourceNode = SourceNode;
+                ICSM sourceCSM = sourceNode.GetActiveControllerCard(ref result);
+                if (!result.Success) return;
+
+                LspPingAndTraceData lspPingAndTraceData = GetLspPingAndTraceData();
+                bool verifyMeps = !SharedMepExists(sourceNode, sourceCSM, lspPingAndTraceData, ref result);
+                foreach (var tracedNode in TracedNodes())
+                {
+                    ICSM csm = tracedNode.Key.GetActiveControllerCard(ref result);
+                    if (!result.Success) return;
+                    csm.VerifyLspPingAndTraceMeps(lspPingAndTraceData, verifyMeps, ref result);
+                }
+
+                if (result.Success)
+                {
+                    L2CpHelpers.ReleaseMaintenanceDomainIdOffset(PersistentProps.MaintenanceDomainIdOffset);
+                    SetMaintenanceDomainIdOffset(-1, ref result);
+
+                    L2CpHelpers.ReleaseL2CpId(PersistentProps.L2CpRowId);
+                    SetL2CpRowId(-1, ref result);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Reads the trace's figures, hops and status from the source node into the latest result.
+        /// </summary>
+        public override void UpdateResults(ref MethodResult result)
+        {
+            Node sourceNode = SourceNode;
+            ICSM sourceCSM = sourceNode.GetActiveControllerCard(ref result);
+            if (result.Success)
+            {
+                LspPingAndTraceData lspPingAndTraceData = GetLspPingAndTraceData();
+                sourceCSM.GetLspTraceResults(sourceNode, ((IAddressedElement)sourceCSM).GetElementAddress(), lspPingAndTraceData, ref result);
+                if (result.Success)
+                {
+                    testStatus = lspPingAndTraceData.LsppStatus;
+                    UpdateResultDetails(lspPingAndTraceData);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The nodes the trace configures, each with its WAN ports on the LSP: the source, the
+        /// LSP's destination end and its LSR nodes.
+        /// </summary>
+        private List<KeyValuePair<Node, List<IPort>>> TracedNodes()
+        {
+            var tracedNodes = new List<KeyValuePair<Node, List<IPort>>>
+            {
+                new KeyValuePair<Node, List<IPort>>(SourceNode, SourceNodeWanPort),
+                new KeyValuePair<Node, List<IPort>>(GetLspInvolvedDestNode(), DestinationNodeWanPort)
+            };
+            foreach (Node lsrNode in GetLSRNodes())
+            {
+                tracedNodes.Add(new KeyValuePair<Node, List<IPort>>(lsrNode, GetPortsforLSRNode(lsrNode)));
+            }
+            return tracedNodes;
+        }
+
+        /// <summary>
+        /// Whether the source node already holds test MEPs for this LSP (of another ping or trace).
+        /// </summary>
+        private bool SharedMepExists(Node node, ICSM csm, LspPingAndTraceData lspPingAndTraceData, ref MethodResult result)
+        {
+            return csm.SharedLspPingAndTraceMepExists(node, ((IAddressedElement)csm).GetElementAddress(), lspPingAndTraceData, ref result);
+        }
 
         public override string ResultDetailsTypeName
         {

@@ -87,7 +87,7 @@ namespace BELROBEX.LspPingAndTraceWizard
         {
             // The LspId value -1 means no specific LSP was chosen, so any path between the nodes
             // matches.
-            get { return WizardData.GetProperty<int>("LspId"); }
+            get { return WizardData.GetProperty<int>("LspId", 0); }
             set { WizardData.SetProperty("LspId", value); }
         }
 
@@ -125,7 +125,7 @@ namespace BELROBEX.LspPingAndTraceWizard
         {
             // The stored key is spelled "FullTunnelidentifier", so a rename must keep that exact
             // spelling or earlier saved values are lost.
-            get { return WizardData.GetProperty<int>("FullTunnelidentifier"); }
+            get { return WizardData.GetProperty<int>("FullTunnelidentifier", 0); }
             set { WizardData.SetProperty("FullTunnelidentifier", value); }
         }
     }

@@ -13,10 +13,10 @@ namespace BELROBEX.LspPingAndTrace.NetworkMonitor
         {
             if (domainEvent != null && measurement.IsMonitoring(domainEvent.ModifiedConnection))
             {
-                if (domainEvent.ModificationType == ConnectionModificationType.CutLink)
+                if (domainEvent.ModificationType == ConnectionModificationType.InsertNode)
                     measurement.InvalidateMeasurement(GuiTranslation.Translate("CutLinkInsertNodeWizardInvalidateTunnelMeasurement", ModuleType.Wizard));
 
-                if (domainEvent.ModificationType == ConnectionModificationType.GlueLink)
+                if (domainEvent.ModificationType == ConnectionModificationType.DropNode)
                     measurement.InvalidateMeasurement(GuiTranslation.Translate("GlueLinkWizardInvalidateTunnelMeasurement", ModuleType.Wizard));
 
                 return true;
