@@ -120,6 +120,8 @@ namespace BELROBEX.Tests.NetworkMonitor
                 InventoryManager = inventoryManager.Client,
                 Factory = factory
             });
+            // The program resolves the monitor from the container as a singleton: its elements and measurements find it there.
+            IoContainer.Container.RegisterInstance<INetworkMonitor>(Monitor);
             Host(Monitor, typeof(IWCFNetworkMonitor), "net.tcp://127.0.0.1:18731/NM");
             // A client connects with a Ping (answered through the callback channel). Until the network
             // configurator has told the monitor it started (as MIMENIX does), the monitor refuses it.
