@@ -7,25 +7,17 @@ using Xunit;
 namespace BELROBEX.Tests.NetworkMonitor
 {
     /// <summary>
-    /// The LSP ping and trace measurements (050) created through the network monitor's service.
+    /// The LSP ping and trace measurements (050) created through the network monitor's service (on
+    /// the monitor of the other network monitor tests: one monitor a test run).
     /// </summary>
-    [Collection("Database")]
-    public class LspPingAndTraceMeasurementTests : IClassFixture<MonitorFixture>
+    public partial class NetworkMonitorTests
     {
-        private readonly MonitorFixture fixture;
-        private readonly Cookie cookie = new Cookie { IsAdmin = true, IsTrusted = true };
-
-        public LspPingAndTraceMeasurementTests(MonitorFixture fixture)
-        {
-            this.fixture = fixture;
-        }
-
-        private static readonly Address Connection = Address.CreateExternalLanAddress(99);
+        private static readonly Address LspConnection = Address.CreateExternalLanAddress(99);
 
         private int RangeErrors(MeasurementParameters parameters, string name)
         {
             MethodResult result;
-            fixture.Client.CreateMeasurement(name, parameters, cookie, out result);
+            fixture.Client.CreateMeasurement(name, parameters, new Cookie { IsAdmin = true, IsTrusted = true }, out result);
             Assert.False(result.Success);
             return result.Errors.Count(e => e.ToString().Contains(nameof(NMErrorCode.minMaxCheck)));
         }
@@ -37,7 +29,7 @@ namespace BELROBEX.Tests.NetworkMonitor
         [Fact]
         public void RefusesAnLspPingWithSettingsOutOfRange()
         {
-            var ping = new LspPingParameters { ConnectionAddress = Connection, SourceNode = TestNodeElementManager.Node, DestinationNode = TestNodeElementManager.Node, NumberOfEchoRequests = 0, PacketSize = 1451, TtlValue = 1, ReceiveTimeout = 1, SendInterval = 5, LspPingSendIntervalTimeUnit = (int)TimeUnit.MilliSeconds, TrafficClassField = 6 };
+            var ping = new LspPingParameters { ConnectionAddress = LspConnection, SourceNode = TestNodeElementManager.Node, DestinationNode = TestNodeElementManager.Node, NumberOfEchoRequests = 0, PacketSize = 1451, TtlValue = 1, ReceiveTimeout = 1, SendInterval = 5, LspPingSendIntervalTimeUnit = (int)TimeUnit.MilliSeconds, TrafficClassField = 6 };
             ping.Summary.Type = nameof(LspPingMeasurement);
             Assert.Equal(4, RangeErrors(ping, "lsp ping"));
 
@@ -51,7 +43,7 @@ namespace BELROBEX.Tests.NetworkMonitor
         [Fact]
         public void RefusesAnLspTraceWithTooSmallPackets()
         {
-            var trace = new LspTraceParameters { ConnectionAddress = Connection, SourceNode = TestNodeElementManager.Node, DestinationNode = TestNodeElementManager.Node, NumberOfEchoRequests = 1, PacketSize = 115, ReceiveTimeout = 1, SendInterval = 1, TrafficClassField = 0 };
+            var trace = new LspTraceParameters { ConnectionAddress = LspConnection, SourceNode = TestNodeElementManager.Node, DestinationNode = TestNodeElementManager.Node, NumberOfEchoRequests = 1, PacketSize = 115, ReceiveTimeout = 1, SendInterval = 1, TrafficClassField = 0 };
             trace.Summary.Type = nameof(LspTraceMeasurement);
             Assert.Equal(1, RangeErrors(trace, "lsp trace"));
         }

@@ -154,7 +154,7 @@ namespace BELROBEX.Tests.NetworkMonitor
     }
 
     [Collection("Database")]
-    public class NetworkMonitorTests : IClassFixture<MonitorFixture>
+    public partial class NetworkMonitorTests : IClassFixture<MonitorFixture>
     {
         private readonly MonitorFixture fixture;
 
