@@ -6,6 +6,7 @@ using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
 using yWorks.Canvas.Model;
 using yWorks.Support;
 using yWorks.yFiles.Layout;
+using yWorks.yFiles.UI.Drawing;
 using yWorks.yFiles.UI.Input;
 using yWorks.yFiles.UI.Model;
 
@@ -17,6 +18,17 @@ namespace BELROBEX.EvveLia
     public interface IMyGraphBase : IDisposable
     {
         event EventHandler InitGraphModelDone;
+        event EventHandler LayoutEvent;
+        event EventHandler GraphSelectionChanged;
+        System.Collections.ObjectModel.ObservableCollection<string> LegendList { get; set; }
+        System.Collections.ObjectModel.ObservableCollection<LegendListItem> LegendListExtended { get; set; }
+        bool LegendVisible { get; set; }
+        bool LegendExtendedVisible { get; set; }
+        bool CreatedOtherLayout { get; set; }
+        bool EditIsChecked { get; set; }
+        ICommand EditModeCommand { get; set; }
+        void GraphRemoveAllIcons();
+        void AddConnection(ConnectionInfo connectionInfo, MyGraphBaseVM.AddInfo addInfo = null);
         AutomatableGraphControl ItsGraphControl { get; set; }
         IGraph ItsGraphVM { get; }
         ILayoutBase MyLayout { get; set; }
@@ -39,6 +51,7 @@ namespace BELROBEX.EvveLia
         bool GraphRemoveElement(IElement element);
         ILabel GraphAddIcon(IElement element, MyIconLabelStyle style);
         void GraphRemoveIcon(IElement element);
+        void GraphUpdateIcon(IElement element, ILabelStyle style);
         bool ElementInGraph(IElement element);
         bool GetElementFromGraph(IElement element, ref IModelItem elementView);
         bool GetElementPairFromGraph(IElement element1, IElement element2, ref IModelItem elementView);
