@@ -4,7 +4,8 @@ using BELROBEX.IocContainer;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator.Service.ScenarioCreators;
 
-namespace BELROBEX.NetworkConfigurator
+// In its part's namespace: the parts build in one core assembly, where BELROBEX.NetworkConfigurator.DefaultBindings is 055's.
+namespace EthernetService.NetworkConfigurator
 {
     public class DefaultBindings : ContainerBindings
     {

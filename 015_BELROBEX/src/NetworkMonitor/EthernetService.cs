@@ -1,7 +1,5 @@
 using BELROBEX.Common;
 using BELROBEX.IWCF;
-using BELROBEX.NetworkConfigurator.ComponentCommunicator;
-using BELROBEX.NetworkElementProxy;
 
 namespace BELROBEX.NetworkMonitor
 {

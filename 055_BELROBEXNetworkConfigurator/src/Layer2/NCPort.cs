@@ -18,6 +18,14 @@ namespace BELROBEX.NetworkConfigurator.Layer2
     /// </summary>
     public abstract class NCPort : NetworkElementNC, INCPort
     {
+        /// <summary>Whether both lists hold the same ports (by address), in any order.</summary>
+        public static bool IsEqualPortList<TPort>(IEnumerable<TPort> ports, IEnumerable<TPort> otherPorts) where TPort : INCPort
+        {
+            var addresses = ports.Select(p => p.Address).ToList();
+            var otherAddresses = otherPorts.Select(p => p.Address).ToList();
+            return addresses.Count == otherAddresses.Count && addresses.All(otherAddresses.Contains);
+        }
+
         private readonly List<IConnection> connections = new List<IConnection>();
 
         protected NCPort(INetworkConfigurator nc, NetworkElementData networkElementData, INetworkElement parent)

@@ -42,5 +42,20 @@ namespace BELROBEX.NetworkConfigurator.Service
       [EnumMember]
       Drop = 0
     }
+
+    /// <summary>The range of valid IngressConvertMode values.</summary>
+    public const int INGRESS_CONVERSION_MODE_MIN = (int)IngressConvertMode.ControlledByOtherService;
+    public const int INGRESS_CONVERSION_MODE_MAX = (int)IngressConvertMode.Tag;
+
+    /// <summary>The egress tag conversion modes of a port (VlanServiceTagUntagConversionConfig.EgressTagConversionMode).</summary>
+    public const int EGRESS_CONVERT_MODE_NONE = (int)VlanTagConversionMode.Keep;
+    public const int EGRESS_CONVERT_MODE_UNTAGGED = (int)VlanTagConversionMode.Untag;
+    public const int EGRESS_CONVERT_MODE_PRIORITYTAGGED = (int)VlanTagConversionMode.PriorityTag;
+    public const int EGRESS_CONVERT_MODE_TAGGED = (int)VlanTagConversionMode.OtherTag;
+    public const int EGRESS_CONVERT_MODE_SETPRIORITYTAGGED = (int)VlanTagConversionMode.AddTag;
+
+    /// <summary>The range of the egress conversion tag (a VLAN ID).</summary>
+    public const int TAG_PRIORITY_MIN = 0;
+    public const int TAG_PRIORITY_MAX = 4094;
   }
 }

@@ -104,6 +104,12 @@ namespace BELROBEX.NetworkConfigurator.Service
             Set(typeof(QosPriorityProperty).Name, newValue);
         }
 
+        /// <summary>Whether the QoS is set for the worst case: the smallest packets (largest overhead).</summary>
+        public bool HasWorstCaseQosSettings
+        {
+            get { return AveragePacketSize <= BandwidthProfile.MIN_PACKET_SIZE; }
+        }
+
         public PacketSizePreset PresetPacketSize
         {
             get { return (PacketSizePreset)Get<int>(typeof(PacketSizePresetProperty).Name); }
@@ -162,10 +168,18 @@ namespace BELROBEX.NetworkConfigurator.Service
             get { return 0; }
         }
 
-        public int MinLspBurstSize
+        public virtual int MinLspBurstSize
         {
             get { return MIN_LSP_BURSTSIZE; }
         }
+
+        public virtual int MinAcBurstSize
+        {
+            get { return MIN_AC_BURSTSIZE; }
+        }
+
+        /// <summary>The largest frame of the service, which its burst sizes allow for.</summary>
+        public int MaximumFrameSize { get; set; } = BandwidthProfile.MAX_PACKET_SIZE;
 
         #endregion
 
@@ -230,6 +244,15 @@ namespace BELROBEX.NetworkConfigurator.Service
             return stored >= 0 ? stored : GetInsertedPorts(port.Node).IndexOf(port);
         }
 
+        /// <summary>
+        /// The port's QoS index for the traffic of the hitless switching connection: after the
+        /// indexes of the service's ports of its node.
+        /// </summary>
+        public int GetRelativeQosHitlessIndexForPort(INCPort port)
+        {
+            return GetInsertedPorts(port.Node).Count + GetRelativeQosIndexForPort(port);
+        }
+
         /// <summary>The port whose QoS carries the given port's traffic: the port itself.</summary>
         public virtual INCPort GetQosPortToUse(INCPort port)
         {
@@ -254,7 +277,7 @@ namespace BELROBEX.NetworkConfigurator.Service
         /// Gives the ports without an access bandwidth the largest one set on a port of the
         /// service; false when no port has one.
         /// </summary>
-        public bool CalculateDefaultQosValues()
+        public virtual bool CalculateDefaultQosValues()
         {
             BandwidthProfile largest = PortAcBandwidths.Values.Where(b => !b.IsEmpty).OrderByDescending(b => b.Cir).FirstOrDefault();
             if (largest == null)
@@ -333,12 +356,12 @@ namespace BELROBEX.NetworkConfigurator.Service
         }
 
         /// <summary>The QoS on the node of the hitless switching connection; none without it.</summary>
-        public QosNodeData GetHitlessSwitchingQosDataForNode(INode node)
+        public virtual QosNodeData GetHitlessSwitchingQosDataForNode(INode node)
         {
             return GetHitlessConnection() != null ? GetQosDataForNode(node, true) : null;
         }
 
-        public bool IsProtectionLsp(ILSP lsp)
+        public virtual bool IsProtectionLsp(ILSP lsp)
         {
             return lsp.IsProtectionLsp;
         }
@@ -364,9 +387,11 @@ namespace BELROBEX.NetworkConfigurator.Service
 
         #region E-Tree
 
+        /// <summary>A service without E-Tree (the base) keeps it off; the Ethernet service stores it.</summary>
         public virtual bool ETreeEnabled
         {
             get { return false; }
+            set { }
         }
 
         public virtual Dictionary<INCPort, PortETreeMode> PortETreeModes
@@ -382,6 +407,32 @@ namespace BELROBEX.NetworkConfigurator.Service
         #endregion
 
         #region Pseudowires
+
+        /// <summary>
+        /// Reserves the local and remote labels of the service's pseudowires in the MPLS label
+        /// manager, under the service's Guid.
+        /// </summary>
+        protected void ReserveAllMplsLabels(ref MethodResult result)
+        {
+            IReservationManager labelManager = Owner.GetReservationManager(ReservationManagerTypes.MplsLabelManager);
+            if (labelManager != null)
+            {
+                foreach (IPseudoWire pseudowire in Pseudowires)
+                {
+                    labelManager.ReserveLabels(Guid, pseudowire.SourceNode, pseudowire.DestinationNode, new[] { pseudowire.LocalLabel, pseudowire.RemoteLabel }, ref result);
+                }
+            }
+        }
+
+        /// <summary>Releases the labels reserved under the service's Guid.</summary>
+        protected void UnreserveAllMplsLabels()
+        {
+            IReservationManager labelManager = Owner.GetReservationManager(ReservationManagerTypes.MplsLabelManager);
+            if (labelManager != null)
+            {
+                labelManager.UnreserveLabels(Guid);
+            }
+        }
 
         /// <summary>The pseudowires of the service on the LSPs of its connections.</summary>
         protected List<IPseudoWire> Pseudowires

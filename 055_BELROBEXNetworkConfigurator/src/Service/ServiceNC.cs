@@ -169,7 +169,7 @@ namespace BELROBEX.NetworkConfigurator.Service
             get { return !(Owner is INetworkConfigurator); }
         }
 
-        public bool HitlessEnabled
+        public virtual bool HitlessEnabled
         {
             get { return Get<bool>(typeof(HitlessEnabledProperty).Name); }
         }
@@ -187,6 +187,18 @@ namespace BELROBEX.NetworkConfigurator.Service
         #endregion
 
         #region Ports, nodes and cards
+
+        /// <summary>The cards of the inserted ports.</summary>
+        public IList<ICard> InsertedCards
+        {
+            get { return insertedPorts.Select(p => p.Card).Where(c => c != null).Distinct().ToList(); }
+        }
+
+        /// <summary>The cards holding inserted switch ports.</summary>
+        public IList<ICard> AllCardsWithInsertedSwitchPorts
+        {
+            get { return insertedPorts.Where(p => p.IsSwitchPort).Select(p => p.Card).Where(c => c != null).Distinct().ToList(); }
+        }
 
         public List<INCPort> InsertedPorts
         {
@@ -564,7 +576,7 @@ namespace BELROBEX.NetworkConfigurator.Service
         }
 
         /// <summary>The connection used for hitless switching: the first XTRAN one, if enabled.</summary>
-        public IConnection GetHitlessConnection()
+        public virtual IConnection GetHitlessConnection()
         {
             return HitlessEnabled ? connections.OfType<IXtranConnection>().FirstOrDefault() : null;
         }

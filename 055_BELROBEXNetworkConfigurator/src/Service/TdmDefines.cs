@@ -18,14 +18,31 @@ namespace BELROBEX.NetworkConfigurator.Service
             Serial,
             FourWire,
             FourCodir,
-            OpticalLowSpeedSerial
+            OpticalLowSpeedSerial,
+            // read by the TDM service (080): protocols of its ports and wizard
+            Unknown,
+            T1E1,
+            E1Unframed,
+            Ds0Bundle,
+            Nx64k,
+            VoicencE1,
+            LinpBlf,
+            LinpCif,
+            SerialEthernet,
+            SerialOpticalLowSpeedV11,
+            SerialOpticalLowSpeedX21,
+            SerialOpticalLowSpeedEia530,
+            CEoXoX,
+            CEloXoX,
+            _10GCEPoXoCoMUX
         }
 
         // MAKE SURE TO SET Constraint IN dl_service.xsd UP TO DATE !
         public enum TdmType
         {
             Satop,
-            Cesop
+            Cesop,
+            CEP
         }
 
         // MAKE SURE TO SET Constraint IN dl_service.xsd UP TO DATE !
@@ -37,7 +54,15 @@ namespace BELROBEX.NetworkConfigurator.Service
             [EnumMember]only16portsE1,
             [EnumMember]only16portsT1,
             [EnumMember]mixedE1,
-            [EnumMember]mixedT1
+            [EnumMember]mixedT1,
+            // read by the TDM service (080): which cards of the selected ports it uses
+            [EnumMember]None,
+            [EnumMember]UseSmallCardsOnly,
+            [EnumMember]UseLargeCardsOnly,
+            [EnumMember]MixedCardTypes,
+            [EnumMember]UseNoneButSmallCardsAvailable,
+            [EnumMember]UseNoneButBigCardsAvailable,
+            [EnumMember]NoTdmCardsAvailable
         }
 
         /// <summary>
@@ -48,7 +73,8 @@ namespace BELROBEX.NetworkConfigurator.Service
         {
             RS232,
             RS422,
-            RS485
+            RS485,
+            Loopback
         }
 
         public enum SerialSyncInterface
@@ -56,20 +82,30 @@ namespace BELROBEX.NetworkConfigurator.Service
             RS232,
             RS422,
             X21,
-            V35
+            V35,
+            EIA485,
+            RS_530A,
+            Master_Rtpm,
+            Slave_Rtps
         }
 
         public enum SerialSyncType
         {
             Async,
-            Sync
+            Sync,
+            V11,
+            X21_V35,
+            OpticalLowSpeedFm0
         }
 
         // MAKE SURE TO SET Constraint IN dl_port.xsd UP TO DATE !
         public enum CardType
         {
             portx16,
-            portx4
+            portx4,
+            FrontPanel,
+            BackPanel,
+            Ns2
         }
 
         // this is not persisted, needed for handling through the gui

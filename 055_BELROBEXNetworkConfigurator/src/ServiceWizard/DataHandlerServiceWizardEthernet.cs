@@ -103,6 +103,12 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
             }
         }
 
+        public bool IsReconfigurationCreatedFromPort
+        {
+            get { return WizardData.GetProperty("IsReconfigurationCreatedFromPort", false); }
+            set { WizardData.SetProperty("IsReconfigurationCreatedFromPort", value); }
+        }
+
         public override void ClearSelectedPorts()
         {
             base.ClearSelectedPorts();

@@ -33,6 +33,12 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
     int DefaultVlan { get; set; }
 
     /// <summary>
+    /// true when the wizard reconfigures a service that was created from a port; its ports keep
+    /// their tag/untag setup instead of the VLAN-based defaults
+    /// </summary>
+    bool IsReconfigurationCreatedFromPort { get; set; }
+
+    /// <summary>
     /// Is a E-Tree service?
     /// </summary>
     bool ETreeEnabled { get; set; }

@@ -49,5 +49,6 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
     VerifyQos = 6,
     GetDefaultQosSettings = 7,
     FinalCleanup = 8,
+    PathConversion = 9,
   }
 }

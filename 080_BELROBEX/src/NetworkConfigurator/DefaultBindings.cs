@@ -1,11 +1,11 @@
 using Microsoft.Practices.Unity;
 using BELROBEX.Common;
 using BELROBEX.IocContainer;
-using BELROBEX.NetworkConfigurator.Infrastructure;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator.Service.ScenarioCreators;
 
-namespace BELROBEX.NetworkConfigurator
+// In its part's namespace: the parts build in one core assembly, where BELROBEX.NetworkConfigurator.DefaultBindings is 055's.
+namespace BELROBEX.Tdm
 {
    public class DefaultBindings : ContainerBindings
    {

@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Linq;
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
-using BELROBEX.NetworkConfigurator.InfrastructureService;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 
@@ -412,14 +411,14 @@ namespace BELROBEX.NetworkMonitor {
 
          // SAToP allows at most one RxClock port; CEM allows at most one RxClock and one adaptive
          // port. Other types never raise this alarm.
-         if (tdmType == TdmDefines.TdmType.SAToP )
+         if (tdmType == TdmDefines.TdmType.Satop )
          {
             if (master > 1)
             {
                trigger = true;
             }
          }
-         else if (tdmType == TdmDefines.TdmType.CEM)
+         else if (tdmType == TdmDefines.TdmType.Cesop)
          {
             if (master > 1 || slave > 1)
             {
@@ -446,7 +445,7 @@ namespace BELROBEX.NetworkMonitor {
             if (clockModes.ContainsKey(address) &&
                 clockBundleId.ContainsKey(address) &&
                 clockModes[address] == (int)E1IfmE1TxClockSource.Values.E1IfmE1AdaptiveClockRecovery &&
-                tdmType == TdmDefines.TdmType.SAToP &&
+                tdmType == TdmDefines.TdmType.Satop &&
                 clockBundleId[address] == 0)
             {
                triggerCount++;

@@ -13,7 +13,7 @@ using BELROBEX.NetworkConfigurator.Connection.Xtran;
 using BELROBEX.NetworkConfigurator.ExtensionMethods;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
-using BELROBEX.NetworkConfigurator.Layer2.ExternalLan;
+using static BELROBEX.NetworkConfigurator.Layer2.ExternalLan;
 using BELROBEX.NetworkConfigurator.MACACL;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
 using BELROBEX.NetworkConfigurator.Service.ScenarioCreators;
@@ -35,7 +35,7 @@ namespace BELROBEX.NetworkConfigurator.Service
         {
             public override int GetDefaultValue()
             {
-                return (int)PortETreeMode.LEAF;
+                return (int)PortETreeMode.Leaf;
             }
         }
 
@@ -56,7 +56,7 @@ namespace BELROBEX.NetworkConfigurator.Service
             // A new service starts with normal packets, which caps MaxServicePriority at 1 at
             // most.
             var result = MethodResult.OK;
-            PresetPacketSize = PacketSizePreset.NORMAL_PACKETS;
+            PresetPacketSize = PacketSizePreset.CustomPackets;
             ConfigureCustomPacketSize(61, 24, 15, 594, 1522, ref result);
         }
 
@@ -426,7 +426,7 @@ namespace BELROBEX.NetworkConfigurator.Service
                 {
                     maxServicePriority = Math.Min(maxServicePriority, MAX_SERVICE_PRIO_ETHERNET_NON_WORSTCASE_QOS);
                 }
-                if (PresetPacketSize != PacketSizePreset.SMALL_PACKETS)
+                if (PresetPacketSize != PacketSizePreset.SmallPackets)
                 {
                     maxServicePriority = Math.Min(maxServicePriority, MAX_SERVICE_PRIO_ETHERNET_NON_SMALL_PACKETS);
                 }
@@ -578,16 +578,16 @@ namespace BELROBEX.NetworkConfigurator.Service
             // A VLAN-based service accepts only tagged frames, unless ingress untag or
             // priority-tag conversion is enabled on the port. Double-tag conversion does not widen
             // the result.
-            TrunkingMode acceptedFrame = IsVlanBased ? TrunkingMode.TAGONLY : TrunkingMode.TAGUNTAG;
+            TrunkingMode acceptedFrame = IsVlanBased ? TrunkingMode.Tagged : TrunkingMode.All;
 
             // The indexer throws KeyNotFoundException for a port that is not an inserted,
             // user-selectable Ethernet port, because only those ports are in this dictionary.
             VlanServiceTagUntagConversionConfig config = VlanTagUntagConfigPerPortAddress[port.Address];
 
-            if ((config.IngressUntagConversion == EthernetDefines.IngressConvertMode.ENABLE)
-                || config.IngressPriorityTagConversion == EthernetDefines.IngressConvertMode.ENABLE)
+            if ((config.IngressUntagConversion == EthernetDefines.IngressConvertMode.Tag)
+                || config.IngressPriorityTagConversion == EthernetDefines.IngressConvertMode.Tag)
             {
-                acceptedFrame = TrunkingMode.TAGUNTAG;
+                acceptedFrame = TrunkingMode.All;
             }
             return acceptedFrame;
         }
@@ -892,7 +892,7 @@ namespace BELROBEX.NetworkConfigurator.Service
         {
             if (ETreeEnabled)
             {
-                int rootCount = PortETreeModes.Count(p => p.Value.Equals(PortETreeMode.ROOT));
+                int rootCount = PortETreeModes.Count(p => p.Value.Equals(PortETreeMode.Root));
                 // There must be 1 to 4 root ports. Because modes default to LEAF, enabling E-Tree
                 // without marking any port ROOT gives 0 roots and fails here, and 5 roots fail as
                 // well.
@@ -1016,9 +1016,9 @@ namespace BELROBEX.NetworkConfigurator.Service
         public VlanServiceTagUntagConversionConfig GetVlanServiceTagUntagConversionConfig(INCPort port)
         {
             var config = new VlanServiceTagUntagConversionConfig(
-                                    GetPortIngressConvertUntagged(port) ? EthernetDefines.IngressConvertMode.ENABLE : EthernetDefines.IngressConvertMode.PORT,
-                                    GetIngressPortConvertPrioritytaggedToVlan(port) ? EthernetDefines.IngressConvertMode.ENABLE : EthernetDefines.IngressConvertMode.PORT,
-                                    GetIngressPortConvertDoubletaggedToVlan(port) ? EthernetDefines.IngressConvertMode.ENABLE : EthernetDefines.IngressConvertMode.PORT,
+                                    GetPortIngressConvertUntagged(port) ? EthernetDefines.IngressConvertMode.Tag : EthernetDefines.IngressConvertMode.Drop,
+                                    GetIngressPortConvertPrioritytaggedToVlan(port) ? EthernetDefines.IngressConvertMode.Tag : EthernetDefines.IngressConvertMode.Drop,
+                                    GetIngressPortConvertDoubletaggedToVlan(port) ? EthernetDefines.IngressConvertMode.Tag : EthernetDefines.IngressConvertMode.Drop,
                                     GetEgressPortConvertTagMode(port),
                                     GetEgressPortConvertTagVlanId(port));
             // check for old code
@@ -1052,23 +1052,23 @@ namespace BELROBEX.NetworkConfigurator.Service
         {
             var result = MethodResult.OK;
             // update guid if property changes
-            if ((config.IngressUntagConversion == EthernetDefines.IngressConvertMode.ENABLE) != (GetPortIngressConvertUntagged(port)))
+            if ((config.IngressUntagConversion == EthernetDefines.IngressConvertMode.Tag) != (GetPortIngressConvertUntagged(port)))
             {
                 UpdateServiceGuid();
             }
-            SetPropertyValue<bool>(port, typeof(IngressPortConvertUntaggedToVlan).Name, config.IngressUntagConversion == EthernetDefines.IngressConvertMode.ENABLE, ref result);
+            SetPropertyValue<bool>(port, typeof(IngressPortConvertUntaggedToVlan).Name, config.IngressUntagConversion == EthernetDefines.IngressConvertMode.Tag, ref result);
 
-            if ((config.IngressPriorityTagConversion == EthernetDefines.IngressConvertMode.ENABLE) != (GetIngressPortConvertPrioritytaggedToVlan(port)))
+            if ((config.IngressPriorityTagConversion == EthernetDefines.IngressConvertMode.Tag) != (GetIngressPortConvertPrioritytaggedToVlan(port)))
             {
                 UpdateServiceGuid();
             }
-            SetPropertyValue<bool>(port, typeof(IngressPortConvertPrioritytaggedToVlan).Name, config.IngressPriorityTagConversion == EthernetDefines.IngressConvertMode.ENABLE, ref result);
+            SetPropertyValue<bool>(port, typeof(IngressPortConvertPrioritytaggedToVlan).Name, config.IngressPriorityTagConversion == EthernetDefines.IngressConvertMode.Tag, ref result);
 
-            if ((config.IngressDoubleTagConversion == EthernetDefines.IngressConvertMode.ENABLE) != (GetIngressPortConvertDoubletaggedToVlan(port)))
+            if ((config.IngressDoubleTagConversion == EthernetDefines.IngressConvertMode.Tag) != (GetIngressPortConvertDoubletaggedToVlan(port)))
             {
                 UpdateServiceGuid();
             }
-            SetPropertyValue<bool>(port, typeof(IngressPortConvertDoubletaggedToVlan).Name, config.IngressDoubleTagConversion == EthernetDefines.IngressConvertMode.ENABLE, ref result);
+            SetPropertyValue<bool>(port, typeof(IngressPortConvertDoubletaggedToVlan).Name, config.IngressDoubleTagConversion == EthernetDefines.IngressConvertMode.Tag, ref result);
 
             if (config.EgressTagConversionMode != GetEgressPortConvertTagMode(port))
             {
@@ -1109,22 +1109,22 @@ namespace BELROBEX.NetworkConfigurator.Service
                 if (portParentService != refParentService)
                 {
                     VlanServiceTagUntagConversionConfig portConfig = portService.GetVlanServiceTagUntagConversionConfig(port);
-                    if (portConfig.IngressUntagConversion == EthernetDefines.IngressConvertMode.ENABLE
-                        && config.IngressUntagConversion == EthernetDefines.IngressConvertMode.ENABLE)
+                    if (portConfig.IngressUntagConversion == EthernetDefines.IngressConvertMode.Tag
+                        && config.IngressUntagConversion == EthernetDefines.IngressConvertMode.Tag)
                     {
                         isConversionValid = false;
                         config.IngressUntagConversionServiceAddress = portService.Address;
                     }
 
-                    if (portConfig.IngressPriorityTagConversion == EthernetDefines.IngressConvertMode.ENABLE
-                        && config.IngressPriorityTagConversion == EthernetDefines.IngressConvertMode.ENABLE)
+                    if (portConfig.IngressPriorityTagConversion == EthernetDefines.IngressConvertMode.Tag
+                        && config.IngressPriorityTagConversion == EthernetDefines.IngressConvertMode.Tag)
                     {
                         isConversionValid = false;
                         config.IngressPriorityTagConversionServiceAddress = portService.Address;
                     }
 
-                    if (portConfig.IngressDoubleTagConversion == EthernetDefines.IngressConvertMode.ENABLE
-                        && config.IngressDoubleTagConversion == EthernetDefines.IngressConvertMode.ENABLE)
+                    if (portConfig.IngressDoubleTagConversion == EthernetDefines.IngressConvertMode.Tag
+                        && config.IngressDoubleTagConversion == EthernetDefines.IngressConvertMode.Tag)
                     {
                         isConversionValid = false;
                         config.IngressDoubleTagConversionServiceAddress = portService.Address;
@@ -1134,7 +1134,7 @@ namespace BELROBEX.NetworkConfigurator.Service
 
             // IsDoubleTaggingSupported is always false, so an enabled double-tag conversion always
             // fails this check.
-            if (!IsDoubleTaggingSupported && (config.IngressDoubleTagConversion == EthernetDefines.IngressConvertMode.ENABLE))
+            if (!IsDoubleTaggingSupported && (config.IngressDoubleTagConversion == EthernetDefines.IngressConvertMode.Tag))
             {
                 isConversionValid = false;
             }
@@ -1154,24 +1154,24 @@ namespace BELROBEX.NetworkConfigurator.Service
                 if (portService != this)
                 {
                     VlanServiceTagUntagConversionConfig portConfig = portService.GetVlanServiceTagUntagConversionConfig(port);
-                    if (portConfig.IngressUntagConversion == EthernetDefines.IngressConvertMode.ENABLE)
+                    if (portConfig.IngressUntagConversion == EthernetDefines.IngressConvertMode.Tag)
                     {
-                        config.IngressUntagConversion = EthernetDefines.IngressConvertMode.DISABLE;
+                        config.IngressUntagConversion = EthernetDefines.IngressConvertMode.ControlledByOtherService;
                         config.IngressUntagConversionServiceAddress = portService.Address;
                     }
 
-                    if (portConfig.IngressPriorityTagConversion == EthernetDefines.IngressConvertMode.ENABLE)
+                    if (portConfig.IngressPriorityTagConversion == EthernetDefines.IngressConvertMode.Tag)
                     {
-                        config.IngressPriorityTagConversion = EthernetDefines.IngressConvertMode.DISABLE;
+                        config.IngressPriorityTagConversion = EthernetDefines.IngressConvertMode.ControlledByOtherService;
                         config.IngressPriorityTagConversionServiceAddress = portService.Address;
                     }
 
                     // IsDoubleTaggingSupported is always false, so this branch runs for every
                     // other Ethernet service on the port. It then records that service's address
                     // even when that service has nothing enabled.
-                    if (portConfig.IngressDoubleTagConversion == EthernetDefines.IngressConvertMode.ENABLE || (!IsDoubleTaggingSupported))
+                    if (portConfig.IngressDoubleTagConversion == EthernetDefines.IngressConvertMode.Tag || (!IsDoubleTaggingSupported))
                     {
-                        config.IngressDoubleTagConversion = EthernetDefines.IngressConvertMode.DISABLE;
+                        config.IngressDoubleTagConversion = EthernetDefines.IngressConvertMode.ControlledByOtherService;
                         config.IngressDoubleTagConversionServiceAddress = portService.Address;
                     }
                 }
@@ -1241,23 +1241,23 @@ namespace BELROBEX.NetworkConfigurator.Service
             switch (ethVlanConversionMode)
             {
                 case 2:
-                    vlanConversionMode = EgressVlanConversionMode.SERVICE_VLAN_ONLY;
+                    vlanConversionMode = EgressVlanConversionMode.EgressVlanConversionTranslate;
                     portVlan = 0;
                     break;
                 case 1:
-                    vlanConversionMode = EgressVlanConversionMode.UNTAGGED;
+                    vlanConversionMode = EgressVlanConversionMode.EgressVlanConversionRemoveTag;
                     portVlan = -1;
                     break;
                 case 3:
-                    vlanConversionMode = EgressVlanConversionMode.UNTAGGED;
+                    vlanConversionMode = EgressVlanConversionMode.EgressVlanConversionRemoveTag;
                     portVlan = ethVlan;
                     break;
                 case 4:
-                    vlanConversionMode = EgressVlanConversionMode.SERVICE_VLAN_ONLY;
+                    vlanConversionMode = EgressVlanConversionMode.EgressVlanConversionTranslate;
                     portVlan = ethVlan;
                     break;
                 case 5:
-                    vlanConversionMode = EgressVlanConversionMode.PORT_VLAN_ADD_FRONT;
+                    vlanConversionMode = EgressVlanConversionMode.EgressVlanConversionAddTag;
                     portVlan = ethVlan;
                     break;
             }

@@ -2,7 +2,7 @@ using BELROBEX.Common;
 using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.Layer2;
-using BELROBEX.NetworkConfigurator.Service.EthernetDefines;
+using static BELROBEX.NetworkConfigurator.Service.EthernetDefines;
 using System.Collections.Generic;
 using System.Net.NetworkInformation;
 

@@ -1,13 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using IocContainer;
+using BELROBEX.IocContainer;
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.BunkerHill;
 using BELROBEX.NetworkConfigurator.Connection;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
-using BELROBEX.NetworkConfigurator.Connection.Xtran.ConnectionScenarios;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.Port;
@@ -856,10 +855,10 @@ namespace BELROBEX.NetworkConfigurator.Service
             Scenario scenario = new Scenario(wanPort.NodeAddress, true);
             scenario.AddComment("LOAD: change DCN bandwidth for WAN port {0}", wanPort.Address);
 
-            int cirPriority1 = csm.GetReservedShaperBandwidthProfile(wanPort, 1).Cir;
-            int cirPriority2 = csm.GetReservedShaperBandwidthProfile(wanPort, 2).Cir;
-            int cirPriority4 = csm.GetReservedShaperBandwidthProfile(wanPort, 4).Cir;
-            int cirPriority7 = csm.GetReservedShaperBandwidthProfile(wanPort, 7).Cir;
+            int cirPriority1 = csm.GetReservedShaperBandwidthProfile(wanPort, 1, false).Cir;
+            int cirPriority2 = csm.GetReservedShaperBandwidthProfile(wanPort, 2, false).Cir;
+            int cirPriority4 = csm.GetReservedShaperBandwidthProfile(wanPort, 4, false).Cir;
+            int cirPriority7 = csm.GetReservedShaperBandwidthProfile(wanPort, 7, false).Cir;
 
             scenario.Combine(csm.ConfigureDcnBandwidths(wanPort, cirPriority7, cirPriority4, cirPriority2,
                                                         cirPriority1));

@@ -2,7 +2,6 @@ using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
-using BELROBEX.NetworkConfigurator.Layer2.Fdb;
 using BELROBEX.NetworkConfigurator.Service;
 using System;
 using System.Collections.Generic;

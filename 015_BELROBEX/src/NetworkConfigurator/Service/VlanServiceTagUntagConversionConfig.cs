@@ -1,5 +1,5 @@
 using System;
-using DEF = BELROBEX.Common.EthernetDefines;
+using DEF = BELROBEX.NetworkConfigurator.Service.EthernetDefines;
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 
@@ -27,9 +27,9 @@ namespace BELROBEX.NetworkConfigurator.Service
         /// </summary>
         public VlanServiceTagUntagConversionConfig()
         {
-            this.IngressUntagConversion = DEF.IngressConvertMode.CONVERT_NO;
-            this.IngressPriorityTagConversion = DEF.IngressConvertMode.CONVERT_NO;
-            this.IngressDoubleTagConversion = DEF.IngressConvertMode.CONVERT_NO;
+            this.IngressUntagConversion = DEF.IngressConvertMode.Drop;
+            this.IngressPriorityTagConversion = DEF.IngressConvertMode.Drop;
+            this.IngressDoubleTagConversion = DEF.IngressConvertMode.Drop;
 
             this.EgressTagConversionMode = 0;
             this.EgressConversionTag = -1;

@@ -42,9 +42,9 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
             {
                 switch (wizardDataHandler.SpecificWizardStep)
                 {
-                    case ServiceEthernetWizardStep.GetFreeVids:
+                    case ServiceEthernetWizardStep.findFreeVlanIds:
                         return new GetFreeVIDsWizardStep<TDatahandlerType, TServiceType>(Owner);
-                    case ServiceEthernetWizardStep.CheckAndUpdateDisabledUntagTagConfig:
+                    case ServiceEthernetWizardStep.checkAndUpdateDisabledVlanTagUntagConfig:
                         return new CheckAndUpdateDisabledVlanTagUntagConfigWizardStep<TDatahandlerType, TServiceType>(Owner, wizardDataHandler.CreatedService);
                 }
             }
@@ -95,7 +95,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
                 // on the port are then disabled.
                 if (wizardData.VlanBased && port.IsSwitchPort && !port.IsBackEndPort && !wizardData.IsParentService && !wizardData.IsReconfigurationCreatedFromPort)
                 {
-                    config = new EthernetPortVlanTagUntagConfig(port.Address, createdService.DefaultVlan) { EgressConvertMode = Service.EthernetDefines.VlanTagConversionMode.Access, IngressConvertPriotagged = Service.EthernetDefines.IngressConvertMode.FilterForAll, IngressConvertUntagged = Service.EthernetDefines.IngressConvertMode.FilterForAll };
+                    config = new EthernetPortVlanTagUntagConfig(port.Address, createdService.DefaultVlan) { EgressConvertMode = Service.EthernetDefines.VlanTagConversionMode.Untag, IngressConvertPriotagged = Service.EthernetDefines.IngressConvertMode.Drop, IngressConvertUntagged = Service.EthernetDefines.IngressConvertMode.Drop };
                     CheckAndUpdateForDisabledOptions(createdService.Address, port, config);
                 }
                 else
@@ -122,7 +122,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
                     tagUntagConfigPerPortAddress[port.Address].EgressConvertVlan != 4097)
                 {
                     egressVlan = tagUntagConfigPerPortAddress[port.Address].EgressConvertVlan;
-                    if (egressVlan != wizardData.DefaultVlan && tagUntagConfigPerPortAddress[port.Address].EgressConvertMode == Service.EthernetDefines.VlanTagConversionMode.Access)
+                    if (egressVlan != wizardData.DefaultVlan && tagUntagConfigPerPortAddress[port.Address].EgressConvertMode == Service.EthernetDefines.VlanTagConversionMode.Untag)
                     {
                         userVlan = egressVlan;
                     }
@@ -165,32 +165,32 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
             foreach (Ethernet service2 in port.Services.OfType<Service.Ethernet>())
             {
                 if (!service2.IsDoubleTaggingSupported)
-                    config.IngressConvertDoubletagged = EthernetDefines.IngressConvertMode.Disabled;
+                    config.IngressConvertDoubletagged = EthernetDefines.IngressConvertMode.ControlledByOtherService;
                 // A null service address makes every service on the port count as another one. A
                 // conversion another service holds as Newly is disabled here, and that service is
                 // recorded as its owner. With several owners, the last one found is kept.
                 if (service == null || !service.Equals(service2.Address))
                 {
                     var otherVlanTagUntagConfigPerPort = service2.GetVlanServiceTagUntagConversionConfig(port);
-                    if (otherVlanTagUntagConfigPerPort.IngressUntagConversion == EthernetDefines.IngressConvertMode.Newly)
+                    if (otherVlanTagUntagConfigPerPort.IngressUntagConversion == EthernetDefines.IngressConvertMode.Tag)
                     {
-                        config.IngressConvertUntagged = EthernetDefines.IngressConvertMode.Disabled;
+                        config.IngressConvertUntagged = EthernetDefines.IngressConvertMode.ControlledByOtherService;
                         config.IngressConvertUntaggedServiceAddress = service2.Address;
                         // On front switch ports, a claimed untagged ingress also disables the
                         // egress conversion.
                         if (port.IsSwitchPort && !port.IsBackEndPort)
                         {
-                            config.EgressConvertMode = EthernetDefines.VlanTagConversionMode.Disabled;
+                            config.EgressConvertMode = EthernetDefines.VlanTagConversionMode.Keep;
                         }
                     }
-                    if (otherVlanTagUntagConfigPerPort.IngressPriorityTagConversion == EthernetDefines.IngressConvertMode.Newly)
+                    if (otherVlanTagUntagConfigPerPort.IngressPriorityTagConversion == EthernetDefines.IngressConvertMode.Tag)
                     {
-                        config.IngressConvertPriotagged = EthernetDefines.IngressConvertMode.Disabled;
+                        config.IngressConvertPriotagged = EthernetDefines.IngressConvertMode.ControlledByOtherService;
                         config.IngressConvertPriorityTaggedServiceAddress = service2.Address;
                     }
-                    if (otherVlanTagUntagConfigPerPort.IngressDoubleTagConversion == EthernetDefines.IngressConvertMode.Newly)
+                    if (otherVlanTagUntagConfigPerPort.IngressDoubleTagConversion == EthernetDefines.IngressConvertMode.Tag)
                     {
-                        config.IngressConvertDoubletagged = EthernetDefines.IngressConvertMode.Disabled;
+                        config.IngressConvertDoubletagged = EthernetDefines.IngressConvertMode.ControlledByOtherService;
                         config.IngressConvertDoubleTaggedServiceAddress = service2.Address;
                     }
                 }
@@ -205,15 +205,15 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
         {
             if (createdService.VlanTagUntagConfigPerPortAddress.ContainsKey(port.Address))
             {
-                EthernetDefines.IngressConvertMode untagged = createdService.VlanTagUntagConfigPerPortAddress[port.Address].IngressUntagConversion == EthernetDefines.IngressConvertMode.Newly
-                               ? EthernetDefines.IngressConvertMode.Unconfigured
-                               : EthernetDefines.IngressConvertMode.Disabled;
-                EthernetDefines.IngressConvertMode priorityTagged = createdService.VlanTagUntagConfigPerPortAddress[port.Address].IngressPriorityTagConversion == EthernetDefines.IngressConvertMode.Newly
-                               ? EthernetDefines.IngressConvertMode.Unconfigured
-                               : EthernetDefines.IngressConvertMode.Disabled;
-                EthernetDefines.IngressConvertMode doubleTagged = createdService.VlanTagUntagConfigPerPortAddress[port.Address].IngressDoubleTagConversion == EthernetDefines.IngressConvertMode.Newly
-                               ? EthernetDefines.IngressConvertMode.Unconfigured
-                               : EthernetDefines.IngressConvertMode.Disabled;
+                EthernetDefines.IngressConvertMode untagged = createdService.VlanTagUntagConfigPerPortAddress[port.Address].IngressUntagConversion == EthernetDefines.IngressConvertMode.Tag
+                               ? EthernetDefines.IngressConvertMode.Drop
+                               : EthernetDefines.IngressConvertMode.ControlledByOtherService;
+                EthernetDefines.IngressConvertMode priorityTagged = createdService.VlanTagUntagConfigPerPortAddress[port.Address].IngressPriorityTagConversion == EthernetDefines.IngressConvertMode.Tag
+                               ? EthernetDefines.IngressConvertMode.Drop
+                               : EthernetDefines.IngressConvertMode.ControlledByOtherService;
+                EthernetDefines.IngressConvertMode doubleTagged = createdService.VlanTagUntagConfigPerPortAddress[port.Address].IngressDoubleTagConversion == EthernetDefines.IngressConvertMode.Tag
+                               ? EthernetDefines.IngressConvertMode.Drop
+                               : EthernetDefines.IngressConvertMode.ControlledByOtherService;
                 int mode = createdService.VlanTagUntagConfigPerPortAddress[port.Address].EgressTagConversionMode;
                 int egressid = 0;
                 createdService.SetVlanTagUntagConfig(port.Address, new VlanServiceTagUntagConversionConfig(untagged, priorityTagged, doubleTagged, mode, egressid));

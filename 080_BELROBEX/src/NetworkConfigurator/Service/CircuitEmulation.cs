@@ -6,17 +6,16 @@ using BELROBEX.Common.Extensions;
 using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.DomainEvents;
 using BELROBEX.IocContainer;
-using BELROBEX.NCDefinitions;
+using static BELROBEX.NCDefinitions;
 using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.Connection;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
-using BELROBEX.NetworkConfigurator.Layer2.ExternalLan;
+using static BELROBEX.NetworkConfigurator.Layer2.ExternalLan;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.NetworkMonitor;
-using BELROBEX.NetworkMonitor.Hsrp;
 using BELROBEX.XtranMacTable.NetworkConfigurator.Service;
 using IConnection = BELROBEX.NetworkConfigurator.Connection.IConnection;
 
@@ -60,7 +59,7 @@ namespace BELROBEX.NetworkConfigurator.Service
     {
       public override int GetDefaultValue()
       {
-        return (int)OpticalLowSpeedSerialDefines.OLSFm0Mode.Unused;
+        return (int)OpticalLowSpeedSerialDefines.OLSFm0Mode.Disabled;
       }
     }
 
@@ -68,7 +67,7 @@ namespace BELROBEX.NetworkConfigurator.Service
     {
       public override int GetDefaultValue()
       {
-        return (int)TdmDefines.SerialAsyncInterface.V24_V28;
+        return (int)TdmDefines.SerialAsyncInterface.RS232;
       }
     }
 
@@ -468,7 +467,7 @@ namespace BELROBEX.NetworkConfigurator.Service
           }
           if (bufferDemand > (port.Card as ITdmServiceCard).MaxHitlessSwitchingBuffers)
           {
-              result.AddErrorCode(new NCMethodResult(NCErrorCode.circuitEmulationTooManyHitlessSwitchingBuffersConfiguredOnCard, bufferDemand, ((INetworkElement) port.Parent).GetElementAddress(), (port.Card as ITdmServiceCard).MaxHitlessSwitchingBuffers));
+              result.AddErrorCode(new NCMethodResult(NCErrorCode.circuitEmulationTooManyHitlessSwitchingBuffersConfiguredOnCard, bufferDemand, ((BELROBEX.Common.Model.INetworkElement) port.Parent).GetElementAddress(), (port.Card as ITdmServiceCard).MaxHitlessSwitchingBuffers));
           }
       }
     }
@@ -515,10 +514,10 @@ namespace BELROBEX.NetworkConfigurator.Service
     {
       get
       {
-        var jitterBufferInitialLevel = JitterBufferInitialLevel(TdmDefines.CardType.SmallCard);
+        var jitterBufferInitialLevel = JitterBufferInitialLevel(TdmDefines.CardType.portx4);
         // With hitless switching, the start level is reduced by the hitless timeout plus one
         // payload time. This is the part of the buffer that the switchover consumes.
-        if(HitlessSwitching) jitterBufferInitialLevel -= (TdmHelper.HitlessSwitchingTimeout(TdmDefines.CardType.SmallCard) + TdmHelper.TdmPayloadTime);
+        if(HitlessSwitching) jitterBufferInitialLevel -= (TdmHelper.HitlessSwitchingTimeout(TdmDefines.CardType.portx4) + TdmHelper.TdmPayloadTime);
 
         switch (ServiceCardTypes)
         {
@@ -852,7 +851,7 @@ namespace BELROBEX.NetworkConfigurator.Service
             // ports, so one port is enough.
             numSelectedTimeslots = GetUsedTimeslots(port).Count;
             if (numSelectedTimeslots == 0)
-                numSelectedTimeslots = TdmProtocol == TdmDefines.TdmProtocol.E1IF ? 32 : port.NumberTimeslots;
+                numSelectedTimeslots = TdmProtocol == TdmDefines.TdmProtocol.E1 ? 32 : port.NumberTimeslots;
           }
         }
         return numSelectedTimeslots;
@@ -943,7 +942,7 @@ namespace BELROBEX.NetworkConfigurator.Service
        // Only CESoP can share a port, and only on TDM ports whose protocol is not E1.IF, serial
        // Ethernet or one of the optical low-speed serial variants.
        return TdmType == TdmDefines.TdmType.Cesop && tdmPort != null &&
-                    !(tdmPort.TdmProtocol == TdmDefines.TdmProtocol.E1IF ||
+                    !(tdmPort.TdmProtocol == TdmDefines.TdmProtocol.E1 ||
                     tdmPort.TdmProtocol == TdmDefines.TdmProtocol.SerialEthernet ||
                     tdmPort.TdmProtocol == TdmDefines.TdmProtocol.SerialOpticalLowSpeedEia530 ||
                     tdmPort.TdmProtocol == TdmDefines.TdmProtocol.SerialOpticalLowSpeedV11 ||
@@ -1021,13 +1020,13 @@ namespace BELROBEX.NetworkConfigurator.Service
         else
         {
           //not allowed if protection is in 1+1 mode (AllowedService is Segment)
-          if (allowedService == TdmDefines.AllowedService.Segment)
+          if (allowedService == TdmDefines.AllowedService.none)
           {
             result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotEnableCircuitEmulationForPort, port));
             portAllowedToInsert = false;
           }
           //not allowed if PDH protection is in 1:1 mode and hitless mode is enabled on selected CES instance (AllowedService is PwWithHitlessSwitching)
-          else if ((allowedService == TdmDefines.AllowedService.PwWithHitlessSwitching) && HitlessSwitching)
+          else if ((allowedService == TdmDefines.AllowedService.nonHitless) && HitlessSwitching)
           {
             result.AddErrorCode(new NCMethodResult(NCErrorCode.cannotEnableCircuitEmulationForPort, port));
             portAllowedToInsert = false;
@@ -1105,11 +1104,11 @@ namespace BELROBEX.NetworkConfigurator.Service
         }
       }
 
-      if (TdmProtocol == TdmDefines.TdmProtocol.E1IF)
+      if (TdmProtocol == TdmDefines.TdmProtocol.E1)
       {
         // For E1.IF, at most one inserted port may run a different protocol. Two or more such
         // ports make the combination invalid.
-        if (InsertedPorts.OfType<ITdmServicePort>().Count(tdmPort => tdmPort.TdmProtocol != TdmDefines.TdmProtocol.E1IF) > 1)
+        if (InsertedPorts.OfType<ITdmServicePort>().Count(tdmPort => tdmPort.TdmProtocol != TdmDefines.TdmProtocol.E1) > 1)
         {
           result.AddErrorCode(new NCMethodResult(NCErrorCode.nodeNotCompatibleWithProtocol));
           isValid = false;
@@ -1416,13 +1415,13 @@ namespace BELROBEX.NetworkConfigurator.Service
     /// <summary>
     /// Gets the accepted frame type of the port. This can be tagged only, untagged only or both 
     /// tagged and untagged.
-    /// For this service it is always TrunkingMode.Useq_Tag.
+    /// For this service it is always TrunkingMode.Tagged.
     /// This is neccessary for layer2 configuration settings, where useq_tag is required on the node.
     /// </summary>
     public override TrunkingMode GetAcceptableFrameTypes(INCPort port)
     {
       // Tagged frames are always required because the service traffic is carried on VLANs.
-      return TrunkingMode.Useq_Tag;
+      return TrunkingMode.Tagged;
     }
 
     /// <summary>
@@ -1777,7 +1776,7 @@ namespace BELROBEX.NetworkConfigurator.Service
       // frame size, packet-size preset and bandwidth profiles.
       base.CalculateDefaultQosValues();
 
-      var wizardDataHandler = new TdmWizardDataHandler(this.GetWizardData(ServiceRetrievalDetail.None));
+      var wizardDataHandler = new TdmWizardDataHandler(this.GetWizardData(ServiceRetrievalDetail.NoQos));
 
       var framesPerPacket = wizardDataHandler.TdmHelper.EthPacketLength;
 
@@ -1785,7 +1784,7 @@ namespace BELROBEX.NetworkConfigurator.Service
       // MinLspBurstSize and both burst sizes below depend on it, so it must be set first.
       MaximumFrameSize = framesPerPacket;
 
-      PresetPacketSize = PacketSizePreset.Small;
+      PresetPacketSize = PacketSizePreset.SmallPackets;
 
       // The pseudowire burst allows two frames of MaximumFrameSize plus 22 bytes each, and is
       // never below MinLspBurstSize. For example, a 238-byte frame gives (238+22)*2 = 520.
@@ -1868,7 +1867,7 @@ namespace BELROBEX.NetworkConfigurator.Service
 
             // The port goes back to async mode with FM0 unused and bundle 0. These are the
             // defaults of the corresponding service properties.
-            port.SetOpticalLowSpeedMode(TdmDefines.SerialSyncType.Async, OpticalLowSpeedSerialDefines.OLSFm0Mode.Unused, 0, ref result);
+            port.SetOpticalLowSpeedMode(TdmDefines.SerialSyncType.Async, OpticalLowSpeedSerialDefines.OLSFm0Mode.Disabled, 0, ref result);
         }
     }
 
@@ -1903,7 +1902,7 @@ namespace BELROBEX.NetworkConfigurator.Service
       {
         foreach (var port in InsertedPorts.OfType<ITdmServicePort>())
         {
-          port.SetMapMode(TdmType == TdmDefines.TdmType.Cesop ? SerialEthernetDefines.MapModes.CES : SerialEthernetDefines.MapModes.None, ref result);
+          port.SetMapMode(TdmType == TdmDefines.TdmType.Cesop ? SerialEthernetDefines.MapModes.CircuitEmulationCesop : SerialEthernetDefines.MapModes.CircuitEmulationSatop, ref result);
           port.SetPortMode(SerialSyncType, SerialAsyncInterface, SerialSyncInterface, FullMode, ref result);
           // Baudrate is cast to uint. The default of 0 is passed as 0.
           port.SetPortSpeed((uint)Baudrate, ref result);

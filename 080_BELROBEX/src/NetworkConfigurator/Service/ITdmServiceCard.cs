@@ -1,6 +1,8 @@
+using BELROBEX.Common;
+using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
-using BELROBEX.NetworkConfigurator.Service.TdmDefines;
+using static BELROBEX.NetworkConfigurator.Service.TdmDefines;
 
 namespace BELROBEX.NetworkConfigurator.Service
 {

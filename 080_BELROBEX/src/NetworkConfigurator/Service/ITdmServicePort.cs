@@ -3,7 +3,7 @@ using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
-using BELROBEX.NetworkConfigurator.Service.TdmDefines;
+using static BELROBEX.NetworkConfigurator.Service.TdmDefines;
 
 namespace BELROBEX.NetworkConfigurator.Service
 {

@@ -6,8 +6,7 @@ using BELROBEX.Common.Model;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
-using BELROBEX.NetworkConfigurator.ServiceWizard.Models;
-using TdmDefines;
+using static BELROBEX.NetworkConfigurator.Service.TdmDefines;
 using KnownTracer = BELROBEX.Common.KnownTracer;
 
 namespace BELROBEX.NetworkConfigurator.Service

@@ -31,7 +31,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
             bool checkSerialPorts = false;
 
             // if TDM RS530 was selected serial ports, which are accompanying fast serial port have to be free
-            if (wizardDataHandler.TdmProtocol == TdmDefines.TdmProtocol.Serial_RS530)
+            if (wizardDataHandler.TdmProtocol == TdmDefines.TdmProtocol.Serial)
             {
                 // if TDM RS530 is used, FAST serial ports (2(P3), 4(P5), 6(P7)) have accompanying serial port P4(P6), P6(P8), P8(P10)
                 // however, if RS530 full mode or asynchronus with 10MBit/s is used, only every second of these accompanying ports only has a TX or RX connector
@@ -68,7 +68,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
             base.HandleThisStep(wizardDataHandler, cookie, ref result);
 
             // check here for RS530
-            if (wizardDataHandler.TdmProtocol == TdmDefines.TdmProtocol.Serial_RS530)
+            if (wizardDataHandler.TdmProtocol == TdmDefines.TdmProtocol.Serial)
             {
                 // All ports on RS530 cards are normally free ->
                 // only check, if out of an even accompanying serial port for a odd fastserial port is selected

@@ -63,8 +63,8 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
         {
             base.SetInitialProperties(created, wizardDataHandler, ref result);
 
-            if (((created.TdmType == TdmDefines.TdmType.CEP) && (wizardDataHandler.TdmType == TdmDefines.TdmType.SAToP))
-                || ((created.TdmProtocol == TdmDefines.TdmProtocol.Serial_RS530) && (wizardDataHandler.Baudrate != created.Baudrate))
+            if (((created.TdmType == TdmDefines.TdmType.CEP) && (wizardDataHandler.TdmType == TdmDefines.TdmType.Satop))
+                || ((created.TdmProtocol == TdmDefines.TdmProtocol.Serial) && (wizardDataHandler.Baudrate != created.Baudrate))
                 || ((created.TdmProtocol == TdmDefines.TdmProtocol._10GCEPoXoCoMUX) && (wizardDataHandler.Baudrate != created.Baudrate)))
             {
                 //If CEP doesn't supports RTP header-> Service type is changed to SAToP. 
@@ -301,7 +301,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
             // RS530 and 10G CEP mux ports get automatic timeslots and take the selected timeslots
             // even when the type is not CEP.
             bool specialAlignment = false;
-            if ((wizardData.TdmProtocol == TdmDefines.TdmProtocol.Serial_RS530) || (wizardData.TdmProtocol == TdmDefines.TdmProtocol._10GCEPoXoCoMUX))
+            if ((wizardData.TdmProtocol == TdmDefines.TdmProtocol.Serial) || (wizardData.TdmProtocol == TdmDefines.TdmProtocol._10GCEPoXoCoMUX))
             {
                 // Must be marked before the base insertion runs.
                 wizardData.MarkPortForAutoTimeslots(port.Address, true);
@@ -333,7 +333,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
 
         protected override void RemovePortFromService(CircuitEmulation createdService, INCPort port, ITdmWizardDataHandler wizardData, ref MethodResult result)
         {
-            if ((wizardData.TdmProtocol == TdmDefines.TdmProtocol.Serial_RS530) || (wizardData.TdmProtocol == TdmDefines.TdmProtocol._10GCEPoXoCoMUX))
+            if ((wizardData.TdmProtocol == TdmDefines.TdmProtocol.Serial) || (wizardData.TdmProtocol == TdmDefines.TdmProtocol._10GCEPoXoCoMUX))
             {
                 wizardData.MarkPortForAutoTimeslots(port.Address, false);
             }

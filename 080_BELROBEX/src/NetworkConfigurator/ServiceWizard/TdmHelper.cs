@@ -1,5 +1,5 @@
 using System;
-using BELROBEX.NetworkConfigurator.Service.TdmDefines;
+using static BELROBEX.NetworkConfigurator.Service.TdmDefines;
 
 namespace BELROBEX.NetworkConfigurator.ServiceWizard
 {

@@ -4,7 +4,7 @@ using System.Linq;
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
-using BELROBEX.NetworkConfigurator.Service.TdmDefines;
+using static BELROBEX.NetworkConfigurator.Service.TdmDefines;
 
 namespace BELROBEX.NetworkConfigurator.ServiceWizard
 {
@@ -145,7 +145,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
 
 		public OpticalLowSpeedSerialDefines.OLSFm0Mode OpticalLowSpeedFm0Mode
 		{
-			get { return (OpticalLowSpeedSerialDefines.OLSFm0Mode)WizardData.GetProperty("OpticalLowSpeedFm0Mode", (int)OpticalLowSpeedSerialDefines.OLSFm0Mode.DefaultMode); }
+			get { return (OpticalLowSpeedSerialDefines.OLSFm0Mode)WizardData.GetProperty("OpticalLowSpeedFm0Mode", (int)OpticalLowSpeedSerialDefines.OLSFm0Mode.Disabled); }
 			set
 			{
 				if (OpticalLowSpeedFm0Mode != value)
@@ -712,7 +712,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
 				{
 					switch (TdmProtocol)
 					{
-						case TdmProtocol.DS1: retVal = 24; break;
+						case TdmProtocol.T1: retVal = 24; break;
                         case TdmProtocol.E1:
                         case TdmProtocol.Nx64k:
 						default: retVal = 32; break;

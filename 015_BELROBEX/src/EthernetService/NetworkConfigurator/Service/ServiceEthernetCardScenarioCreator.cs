@@ -7,7 +7,7 @@ using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.ExtensionMethods;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
-using BELROBEX.NetworkConfigurator.Layer2.ExternalLan;
+using static BELROBEX.NetworkConfigurator.Layer2.ExternalLan;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator.Service.ScenarioCreators;
 
@@ -123,7 +123,7 @@ namespace EthernetService.NetworkConfigurator.Service
 
                         // Unload passes booleans: checkTaggedFrames is true only for Untag ingress
                         // conversion, and addVlanTag only when the egress mode is 0.
-                        var checkTaggedFrames = vlanPortConfig.IngressUntagConversion == EthernetDefines.IngressConvertMode.Untag;
+                        var checkTaggedFrames = vlanPortConfig.IngressUntagConversion == EthernetDefines.IngressConvertMode.Tag;
                         var addVlanTag = vlanPortConfig.EgressTagConversionMode == 0;
 
                         scenario.Combine(l3card.UnloadPortFromVLan(
@@ -186,7 +186,7 @@ namespace EthernetService.NetworkConfigurator.Service
                     // service uses it there.
                     if (incPort == null || incPort.Services.Count == 0)
                     {
-                        scenario.Combine(port.SetAcceptableFrameType(TrunkingMode.Untagged));
+                        scenario.Combine(port.SetAcceptableFrameType(TrunkingMode.AdmitOnlyUntaggedAndPriorityTagged));
                     }
                 }
             }

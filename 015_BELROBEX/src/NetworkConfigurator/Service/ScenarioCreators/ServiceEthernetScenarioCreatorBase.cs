@@ -2,14 +2,13 @@ using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
-using BELROBEX.NetworkConfigurator.Layer2.ExternalLan;
+using static BELROBEX.NetworkConfigurator.Layer2.ExternalLan;
 using BELROBEX.NetworkConfigurator.Service;
-using BELROBEX.NetworkConfigurator.Service.EthernetDefines;
+using static BELROBEX.NetworkConfigurator.Service.EthernetDefines;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.NetworkInformation;
-using BELROBEX.NetworkConfigurator.Layer2.Rstp;
 
 namespace BELROBEX.NetworkConfigurator.Service.ScenarioCreators
 {
@@ -112,7 +111,7 @@ namespace BELROBEX.NetworkConfigurator.Service.ScenarioCreators
                         !port.ConfiguredPort.HasUserVlanBasedServiceConfigured())
                     {
                         // Only ports without a user vlan-based service configured.
-                        scenario.Combine(port.SetAcceptableFrameType(TrunkingMode.AdmitAll));
+                        scenario.Combine(port.SetAcceptableFrameType(TrunkingMode.All));
                     }
                 }
             }
@@ -199,12 +198,12 @@ namespace BELROBEX.NetworkConfigurator.Service.ScenarioCreators
                 VlanServiceTagUntagConversionConfig config = Service.VlanTagUntagConfigPerPortAddress[port.Address];
 
                 // Removing Vlan tagging/untagging config.
-                var untagMode = config.IngressUntagConversion == IngressConvertMode.Enable
-                                    ? IngressConvertMode.Disable
-                                    : IngressConvertMode.Purge;
-                var priorityTag = config.IngressPriorityTagConversion == IngressConvertMode.Enable
-                                      ? IngressConvertMode.Disable
-                                      : IngressConvertMode.Purge;
+                var untagMode = config.IngressUntagConversion == IngressConvertMode.Tag
+                                    ? IngressConvertMode.ControlledByOtherService
+                                    : IngressConvertMode.Drop;
+                var priorityTag = config.IngressPriorityTagConversion == IngressConvertMode.Tag
+                                      ? IngressConvertMode.ControlledByOtherService
+                                      : IngressConvertMode.Drop;
 
                 return csm.LoadPortVlanTaggingUntaggingConfig(port, Service.GetVlanIdForElement(node), untagMode, priorityTag);
             }

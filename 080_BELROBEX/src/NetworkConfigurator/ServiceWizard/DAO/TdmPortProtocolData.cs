@@ -1,6 +1,6 @@
 using System.Runtime.Serialization;
 using BELROBEX.Common;
-using BELROBEX.NetworkConfigurator.Service.TdmDefines;
+using static BELROBEX.NetworkConfigurator.Service.TdmDefines;
 
 namespace BELROBEX.NetworkConfigurator.ServiceWizard.DAO
 {
