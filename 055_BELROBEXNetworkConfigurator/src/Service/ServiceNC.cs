@@ -188,6 +188,15 @@ namespace BELROBEX.NetworkConfigurator.Service
 
         #region Ports, nodes and cards
 
+        /// <summary>
+        /// The data the network monitor watches the service with: its pseudowires (which the
+        /// services and nodes that carry them add) and their translations; none by default.
+        /// </summary>
+        public override MonitoringData GetMonitoringProperties(ref MethodResult result)
+        {
+            return new ServiceMonitoringData();
+        }
+
         /// <summary>The cards of the inserted ports.</summary>
         public IList<ICard> InsertedCards
         {
@@ -898,18 +907,27 @@ namespace BELROBEX.NetworkConfigurator.Service
 
         #region Checks
 
+        /// <summary>A complete service: a valid port combination of at least its minimum number of ports, and valid connections.</summary>
         public virtual bool IsValidService(ref MethodResult result)
         {
             bool valid = ValidPortCombination(ref result);
+            if (valid && insertedPorts.Count < MinimumNumberOfPorts)
+            {
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.invalidNumberOfPortsInsertedInService, insertedPorts.Count, MinimumNumberOfPorts, MaximumNumberOfPorts));
+                valid = false;
+            }
             valid &= IsValidConnectionSelection(ref result);
             return valid;
         }
 
-        /// <summary>The number of ports must be within the service's limits.</summary>
+        /// <summary>
+        /// The ports chosen so far must not exceed the service's limit (the wizard checks this while
+        /// ports are still being selected; the minimum is checked on the complete service).
+        /// </summary>
         public virtual bool ValidPortCombination(ref MethodResult result)
         {
             int count = insertedPorts.Count;
-            if (count < MinimumNumberOfPorts || (MaximumNumberOfPorts >= 0 && count > MaximumNumberOfPorts))
+            if (MaximumNumberOfPorts >= 0 && count > MaximumNumberOfPorts)
             {
                 result.AddErrorCode(new NCMethodResult(NCErrorCode.invalidNumberOfPortsInsertedInService, count, MinimumNumberOfPorts, MaximumNumberOfPorts));
                 return false;

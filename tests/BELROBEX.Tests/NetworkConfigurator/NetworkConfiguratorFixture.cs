@@ -104,16 +104,21 @@ namespace BELROBEX.Tests.NetworkConfigurator
         public static Address Node(int id) => Address.CreateAddress(Address.CreateAddress(AddressType.RootAddress), id, "NE" + id, id, AddressType.NodeAddress);
         public static Address Port(int node, int port) => Address.CreateAddress(Node(node), node * 10 + port, "P" + port, port, AddressType.PortAddress);
 
-        private static NetworkElementData SwitchWithPorts(int id)
+        private static NetworkElementData SwitchWithPorts(int id, string portType)
         {
             var data = new NetworkElementData(Node(id), "TestSwitch");
             MethodResult result = new MethodResult();
-            data.AddChild(new NetworkElementData(Port(id, 1), "TestSwitchPort"), ref result);
-            data.AddChild(new NetworkElementData(Port(id, 2), "TestSwitchPort"), ref result);
+            data.AddChild(new NetworkElementData(Port(id, 1), portType), ref result);
+            data.AddChild(new NetworkElementData(Port(id, 2), portType), ref result);
             return data;
         }
 
-        public NetworkConfiguratorFixture()
+        public NetworkConfiguratorFixture() : this("TestSwitchPort")
+        {
+        }
+
+        /// <summary>The same network with ports of the given registered port type.</summary>
+        protected NetworkConfiguratorFixture(string portType)
         {
             IoContainer.Container.Clear();
             IoContainer.Container.LoadBindingFromAssembly(AssemblyScanner.GetBrandAssembly());
@@ -141,7 +146,7 @@ namespace BELROBEX.Tests.NetworkConfigurator
                 }
             });
             ElementManager = new Answering<IWCFElementManager>(call =>
-                call.MethodName == "GetChildren" ? new List<NetworkElementData> { SwitchWithPorts(1), SwitchWithPorts(2) } : null);
+                call.MethodName == "GetChildren" ? new List<NetworkElementData> { SwitchWithPorts(1, portType), SwitchWithPorts(2, portType) } : null);
             var networkMonitor = new Answering<IWCFNetworkMonitor>(call =>
                 call.MethodName == "GetAllLinks" ? new List<BELROBEX.Links.LinkData>() : null);
 

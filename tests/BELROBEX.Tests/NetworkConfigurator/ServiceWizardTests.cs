@@ -1,0 +1,130 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using BELROBEX.Common;
+using BELROBEX.Common.Model;
+using BELROBEX.GenericDevice.NetworkConfigurator;
+using BELROBEX.NetworkConfigurator.Interface;
+using BELROBEX.NetworkConfigurator.Service;
+using BELROBEX.NetworkConfigurator.ServiceWizard;
+using Xunit;
+using Step = BELROBEX.NetworkConfigurator.ServiceWizard.ServiceWizardDataHandler.ServiceWizardStep;
+
+namespace BELROBEX.Tests.NetworkConfigurator
+{
+    /// <summary>A switch port that takes Ethernet services (the test switches' ports do not).</summary>
+    public class TestEthernetPort : MonitoredPort, INCPortServiceEthernet
+    {
+        public TestEthernetPort(INetworkConfigurator nc, NetworkElementData data, INetworkElement parent)
+            : base(nc, data, parent)
+        {
+        }
+    }
+
+    public class TestEthernetPortTypes : IRegisteredTypes
+    {
+        public Dictionary<string, Type> GetTypes(TypeDestination destination)
+        {
+            return destination == TypeDestination.NetworkConfiguratorPort
+                ? new Dictionary<string, Type> { { "TestEthernetPort", typeof(TestEthernetPort) } }
+                : new Dictionary<string, Type>();
+        }
+
+        public Dictionary<string, List<string>> GetLinkTypesPerPort()
+        {
+            return new Dictionary<string, List<string>> { { "TestEthernetPort", new List<string> { "MonitoredLink" } } };
+        }
+
+        public Dictionary<string, System.Resources.ResourceManager> GetResourceManagers()
+        {
+            return new Dictionary<string, System.Resources.ResourceManager>();
+        }
+    }
+
+    /// <summary>The test network with Ethernet service ports.</summary>
+    public class EthernetNetworkFixture : NetworkConfiguratorFixture
+    {
+        public EthernetNetworkFixture() : base("TestEthernetPort")
+        {
+            new EthernetService.NetworkConfigurator.DefaultBindings().LoadBindings();
+            new BELROBEX.Tdm.DefaultBindings().LoadBindings();
+        }
+    }
+
+    /// <summary>
+    /// The service wizard (015 Ethernet, 080 TDM) through the network configurator's TakeWizardStep.
+    /// </summary>
+    [Collection("Database")]
+    public class ServiceWizardTests : IClassFixture<EthernetNetworkFixture>
+    {
+        private readonly EthernetNetworkFixture nc;
+
+        public ServiceWizardTests(EthernetNetworkFixture nc)
+        {
+            this.nc = nc;
+        }
+
+        private DatahandlerServiceWizardEthernet Take(DatahandlerServiceWizardEthernet handler, Step step, out MethodResult result)
+        {
+            handler.WizardData.WizardStep = (int)step;
+            return new DatahandlerServiceWizardEthernet(nc.Client.TakeWizardStep(handler.WizardData, nc.Cookie, out result));
+        }
+
+        private static DatahandlerServiceWizardEthernet Office()
+        {
+            var handler = new DatahandlerServiceWizardEthernet { ServiceName = "Office" };
+            handler.AddSelectedPorts(NetworkConfiguratorFixture.Port(1, 1));
+            handler.AddSelectedPorts(NetworkConfiguratorFixture.Port(1, 2));
+            return handler;
+        }
+
+        /// <summary>
+        /// The Ethernet wizard offers the switches' Ethernet ports, creates a service over two of
+        /// them, reads it back, and refuses a second service of the same name.
+        /// </summary>
+        [Fact]
+        public void CreatesAnEthernetServiceReadsItBackAndRefusesItsNameTwice()
+        {
+            MethodResult result;
+            var handler = Take(new DatahandlerServiceWizardEthernet(), Step.FindFreePorts, out result);
+            Assert.True(result.Success, result.ToString());
+            Assert.Contains(NetworkConfiguratorFixture.Port(1, 1), handler.AvailablePorts);
+            Assert.Contains(NetworkConfiguratorFixture.Port(2, 2), handler.AvailablePorts);
+
+            Address created = Take(Office(), Step.createService, out result).CreatedService;
+            Assert.True(result.Success, result.ToString());
+            Assert.NotNull(created);
+
+            var read = Take(new DatahandlerServiceWizardEthernet { CreatedService = created }, Step.retrieveService, out result);
+            Assert.True(result.Success, result.ToString());
+            Assert.Equal("Office", read.ServiceName);
+            Assert.Equal(new[] { NetworkConfiguratorFixture.Port(1, 1), NetworkConfiguratorFixture.Port(1, 2) }, read.SelectedPorts.OrderBy(p => p.ToString()));
+
+            Take(Office(), Step.createService, out result);
+            Assert.False(result.Success);
+            Assert.Contains(result.Errors, e => e.ToString().Contains("serviceAlreadyExists"));
+        }
+
+        /// <summary>
+        /// The TDM wizard offers no port of the Ethernet switches and refuses a circuit emulation over them.
+        /// </summary>
+        [Fact]
+        public void RefusesACircuitEmulationOverEthernetPorts()
+        {
+            MethodResult result;
+            var handler = new TdmWizardDataHandler();
+            handler.WizardData.WizardStep = (int)Step.FindFreePorts;
+            handler = new TdmWizardDataHandler(nc.Client.TakeWizardStep(handler.WizardData, nc.Cookie, out result));
+            Assert.True(result.Success, result.ToString());
+            Assert.Empty(handler.AvailablePorts);
+
+            handler = new TdmWizardDataHandler { ServiceName = "Line" };
+            handler.WizardData.WizardStep = (int)Step.createService;
+            handler.AddSelectedPorts(NetworkConfiguratorFixture.Port(2, 1));
+            handler.AddSelectedPorts(NetworkConfiguratorFixture.Port(2, 2));
+            nc.Client.TakeWizardStep(handler.WizardData, nc.Cookie, out result);
+            Assert.False(result.Success);
+            Assert.Contains(result.Errors, e => e.ToString().Contains("portTypeNotSupported"));
+        }
+    }
+}
