@@ -2,8 +2,7 @@ using BELROBEX.IocContainer;
 using Microsoft.Practices.Unity;
 using BELROBEX.NetworkConfigurator.Service.ScenarioCreators;
 
-// In its part's namespace: the parts build in one core assembly, where BELROBEX.NetworkConfigurator.DefaultBindings is 055's.
-namespace OpticalLowSpeedSerialService.NetworkConfigurator
+namespace BELROBEX.NetworkConfigurator
 {
     public class DefaultBindings : ContainerBindings
     {
@@ -12,7 +11,7 @@ namespace OpticalLowSpeedSerialService.NetworkConfigurator
             // Builds the scenario creator through the constructor that takes the service
             // interface, resolved from the container.
             IoContainer.Container.Register<IServiceOpticalLowSpeedSerialScenarioCreator, ServiceOpticalLowSpeedSerialScenarioCreator>(
-                new InjectionConstructor(typeof(BELROBEX.NetworkConfigurator.Service.IServiceOpticalLowSpeedSerial)));
+                new InjectionConstructor(typeof(Service.IServiceOpticalLowSpeedSerial)));
         }
     }
 }

@@ -1,5 +1,5 @@
 using BELROBEX.Common;
-using static BELROBEX.NetworkConfigurator.Service.OpticalLowSpeedSerialDefines;
+using BELROBEX.NetworkConfigurator.Service.OpticalLowSpeedSerialDefines;
 
 namespace BELROBEX.NetworkConfigurator.ServiceWizard
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.Service;
-using static BELROBEX.NetworkConfigurator.Service.OpticalLowSpeedSerialDefines;
+using BELROBEX.NetworkConfigurator.Service.OpticalLowSpeedSerialDefines;
 using System;
 using System.Runtime.Serialization;
 
