@@ -44,7 +44,7 @@ namespace BELROBEX.Tests.NetworkConfigurator
     /// <summary>The test network with Ethernet service ports.</summary>
     public class EthernetNetworkFixture : NetworkConfiguratorFixture
     {
-        public EthernetNetworkFixture() : base("TestEthernetPort")
+        public EthernetNetworkFixture() : base("TestSwitch", "TestEthernetPort")
         {
             new EthernetService.NetworkConfigurator.DefaultBindings().LoadBindings();
             new BELROBEX.Tdm.DefaultBindings().LoadBindings();
