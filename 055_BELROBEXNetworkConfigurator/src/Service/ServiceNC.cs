@@ -169,7 +169,7 @@ namespace BELROBEX.NetworkConfigurator.Service
             get { return !(Owner is INetworkConfigurator); }
         }
 
-        public bool HitlessEnabled
+        public virtual bool HitlessEnabled
         {
             get { return Get<bool>(typeof(HitlessEnabledProperty).Name); }
         }
@@ -187,6 +187,27 @@ namespace BELROBEX.NetworkConfigurator.Service
         #endregion
 
         #region Ports, nodes and cards
+
+        /// <summary>
+        /// The data the network monitor watches the service with: its pseudowires (which the
+        /// services and nodes that carry them add) and their translations; none by default.
+        /// </summary>
+        public override MonitoringData GetMonitoringProperties(ref MethodResult result)
+        {
+            return new ServiceMonitoringData();
+        }
+
+        /// <summary>The cards of the inserted ports.</summary>
+        public IList<ICard> InsertedCards
+        {
+            get { return insertedPorts.Select(p => p.Card).Where(c => c != null).Distinct().ToList(); }
+        }
+
+        /// <summary>The cards holding inserted switch ports.</summary>
+        public IList<ICard> AllCardsWithInsertedSwitchPorts
+        {
+            get { return insertedPorts.Where(p => p.IsSwitchPort).Select(p => p.Card).Where(c => c != null).Distinct().ToList(); }
+        }
 
         public List<INCPort> InsertedPorts
         {
@@ -564,7 +585,7 @@ namespace BELROBEX.NetworkConfigurator.Service
         }
 
         /// <summary>The connection used for hitless switching: the first XTRAN one, if enabled.</summary>
-        public IConnection GetHitlessConnection()
+        public virtual IConnection GetHitlessConnection()
         {
             return HitlessEnabled ? connections.OfType<IXtranConnection>().FirstOrDefault() : null;
         }
@@ -886,18 +907,27 @@ namespace BELROBEX.NetworkConfigurator.Service
 
         #region Checks
 
+        /// <summary>A complete service: a valid port combination of at least its minimum number of ports, and valid connections.</summary>
         public virtual bool IsValidService(ref MethodResult result)
         {
             bool valid = ValidPortCombination(ref result);
+            if (valid && insertedPorts.Count < MinimumNumberOfPorts)
+            {
+                result.AddErrorCode(new NCMethodResult(NCErrorCode.invalidNumberOfPortsInsertedInService, insertedPorts.Count, MinimumNumberOfPorts, MaximumNumberOfPorts));
+                valid = false;
+            }
             valid &= IsValidConnectionSelection(ref result);
             return valid;
         }
 
-        /// <summary>The number of ports must be within the service's limits.</summary>
+        /// <summary>
+        /// The ports chosen so far must not exceed the service's limit (the wizard checks this while
+        /// ports are still being selected; the minimum is checked on the complete service).
+        /// </summary>
         public virtual bool ValidPortCombination(ref MethodResult result)
         {
             int count = insertedPorts.Count;
-            if (count < MinimumNumberOfPorts || (MaximumNumberOfPorts >= 0 && count > MaximumNumberOfPorts))
+            if (MaximumNumberOfPorts >= 0 && count > MaximumNumberOfPorts)
             {
                 result.AddErrorCode(new NCMethodResult(NCErrorCode.invalidNumberOfPortsInsertedInService, count, MinimumNumberOfPorts, MaximumNumberOfPorts));
                 return false;
