@@ -88,6 +88,11 @@ namespace BELROBEX.GuiRD
 
 
         private SortedDictionary<int, System.Reflection.ConstructorInfo> pagesDict = new SortedDictionary<int, System.Reflection.ConstructorInfo>();
+
+        /// <summary>
+        /// The visibility pages have given other pages (by page number); a hidden page is stepped over.
+        /// </summary>
+        public Dictionary<int, BasePageViewModel.PageVisibility> PageVisibilities { get; } = new Dictionary<int, BasePageViewModel.PageVisibility>();
         public SortedDictionary<int, System.Reflection.ConstructorInfo> PagesConstructInfo
         {
             get { return this.pagesDict; }

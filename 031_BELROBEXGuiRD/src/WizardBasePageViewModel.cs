@@ -21,6 +21,17 @@ namespace BELROBEX.GuiRD
             ItsGuiWizard = guiWizard;
         }
 
+        /// <summary>
+        /// Gives the pages of the wizard the visibility this page's GetPageChanges names.
+        /// </summary>
+        protected void PagesVisibilityChange()
+        {
+            foreach (KeyValuePair<int, PageVisibility> change in GetPageChanges())
+            {
+                ItsGuiWizard.PageVisibilities[change.Key] = change.Value;
+            }
+        }
+
         public override void ReloadReconstructPages()
         {
             if (ReconstructGuiWizard == null)

@@ -104,6 +104,11 @@ namespace BELROBEX.GuiRD
 
             currentPage.NextPage();
             int next = pageNumber + currentPage.GetNextPageDiff();
+            while (wizard.PageVisibilities.TryGetValue(next, out var visibility)
+                && (visibility == BasePageViewModel.PageVisibility.Hidden || visibility == BasePageViewModel.PageVisibility.NotVisible))
+            {
+                next++;
+            }
             if (next > wizard.PagesConstructInfo.Keys.Max())
             {
                 ResultSuccess = currentPage.IsSuccess();

@@ -20,7 +20,7 @@ namespace BELROBEX.Gui.WizardVirtualLan
             foreach (Type i in ex.GetTypes())
             {
                 // The base type is matched by its Name only, not by the full type.
-                if ((i.BaseType != null) && (i.BaseType.Name.ToString() == typeof(PageMonitorVM).Name))
+                if ((i.BaseType != null) && (i.BaseType.Name.ToString() == typeof(PageMonitorVM).Name) && i.Namespace == GetType().Namespace)
                 {
                     ConstructorInfo c = i.GetConstructor(new[] { typeof(GUIModel.IModelElement), typeof(GuiMonitor) });
                     MonitorPage = c;

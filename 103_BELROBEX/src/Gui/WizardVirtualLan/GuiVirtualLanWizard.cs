@@ -57,10 +57,10 @@ namespace BELROBEX.Gui.WizardVirtualLan
         #region constructor
         public GuiVirtualLanWizard(GUIModel.Model owner)
 			: base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, typeof(VirtualLanWizard).Name, BELROBEX.Common.AddressType.ServiceAddress, 
-				typeof(VirtualLan).Name, EnumWizardUsage.manager,EnumWizardCategory.MONITORING)
+				typeof(VirtualLan).Name, EnumWizardUsage.UsedInFEM,EnumWizardCategory.eDontCare)
 		{
-			WizardUsage = EnumWizardUsage.manager;
-			WizardCategory = EnumWizardCategory.CONFIGURATION;
+			WizardUsage = EnumWizardUsage.UsedInFEM;
+			WizardCategory = EnumWizardCategory.eDontCare;
             ProtocolType = "VirtualLanAddress";
 			LoadWizardPages(Assembly.GetExecutingAssembly());
             //load resource dictionary

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Input;
 using BELROBEX.Gui.WizardVirtualLan;
-using IWCF;
 using BELROBEX.Common;
 
 namespace BELROBEX.Gui.WizardVirtualLan
@@ -32,7 +31,7 @@ namespace BELROBEX.Gui.WizardVirtualLan
         public MonitorPageViewModel(IElement el, GuiMonitor guiMonitor)
             : base(guiMonitor)
         {
-            ItsNetworkControlViewModel = guiMonitor.AppControlFactory.CreateGraph(GraphControlType.BasicGraph, "test", 3);
+            ItsNetworkControlViewModel = guiMonitor.AppControlFactory.CreateGraph(GraphControlType.MainNetwork, "test", 3);
           
             content = guiMonitor.AppControlFactory.CreateContent();
             content.ContentAddElement(el);
@@ -85,7 +84,7 @@ namespace BELROBEX.Gui.WizardVirtualLan
             ItsNetworkControlViewModel.GraphAddElements(content.ContentGetNodes());
             foreach (IElement node in content.ContentGetNodes())
             {
-                ItsNetworkControlViewModel.GraphAddElements(node, content.ContentGetPorts(node, PortLocation.Left));
+                ItsNetworkControlViewModel.GraphAddElements(node, content.ContentGetPorts(node, PortLocation.North));
             }
             ItsNetworkControlViewModel.GraphAddElements(content.ContentGetElans());
 

@@ -108,6 +108,6 @@ namespace BELROBEX.Gui.WizardVirtualLan
 	    }
 
 		public virtual EnumLedStatus GetItemStatus(IElement element)
-		{ return EnumLedStatus.Off; }
+		{ return EnumLedStatus.Invisible; }
    }
 }

@@ -3,9 +3,7 @@ using System.Windows.Input;
 using BELROBEX.Common;
 using BELROBEX.GUIModel;
 using BELROBEX.GuiRD;
-using BELROBEX.MACDataSets;
 using BELROBEX.WizardVirtualLan;
-using BELROBEX.WizardSharedResources;
 
 namespace BELROBEX.Gui.WizardVirtualLan
 {
@@ -59,7 +57,7 @@ namespace BELROBEX.Gui.WizardVirtualLan
 		{
 			// Keys are page indexes: page 5 is shown and page 6 hidden. A new dictionary is
 			// returned on each call.
-			return new Dictionary<int,PageVisibility>{{5,PageVisibility.show},{6,PageVisibility.hide}};
+			return new Dictionary<int,PageVisibility>{{5,PageVisibility.Visible},{6,PageVisibility.Hidden}};
 		}
 	}
 }

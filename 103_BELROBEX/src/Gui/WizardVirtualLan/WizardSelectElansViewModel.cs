@@ -45,7 +45,7 @@ namespace BELROBEX.Gui.WizardVirtualLan
 		/// <param name="gWiz">The parent class GuiWizard</param>
 		public WizardSelectElansViewModel(GuiWizard gWiz) : base(gWiz)
 		{
-			this.NetworkControlViewModel = gWiz.AppControlFactory.CreateGraph(GraphControlType.GRAPH, this.DisplayName, 3);
+			this.NetworkControlViewModel = gWiz.AppControlFactory.CreateGraph(GraphControlType.MainNetwork, this.DisplayName, 3);
 			this.content = gWiz.AppControlFactory.CreateContent();
 			this.NetworkControlViewModel.RequestInit += this.NetworkControlViewModel_RequestInit;
 
@@ -202,7 +202,7 @@ namespace BELROBEX.Gui.WizardVirtualLan
 			this.NetworkControlViewModel.GraphAddElements(ports);
 
 			// add the new port as a temporary port to force the graph to be better placed.
-			this.NetworkControlViewModel.GraphCreateTempElement(typeof(Vlan), this.content.ContentGetNewPortsAnd(PortLocation.BOTH));
+			this.NetworkControlViewModel.GraphCreateTempElement(typeof(Vlan), this.content.ContentGetNewPortsAnd(PortLocation.North));
 
 			VirtualLanWizardDataHandler wizardData = new VirtualLanWizardDataHandler(this.ItsGuiWizard.WizardData);
 			foreach (Address a in wizardData.AvailableExternalLans)
@@ -336,7 +336,7 @@ namespace BELROBEX.Gui.WizardVirtualLan
 					string title = GuiTranslation.Translate(this.ItsGuiWizard.WizardName) + " " + GuiTranslation.Translate("VlanWizardLoopDetectedTitle");
 					string message = GuiTranslation.Translate("VlanWizardLoopDetectedMessage");
 
-					var loopDetectionDialog = new ToolWindowViewModel(title, string.Empty, GuiTranslation.Translate("ButtonOK"), message, ToolWindowViewModel.ToolWindowType.WARNING, Statics.Icon);
+					var loopDetectionDialog = new ToolWindowViewModel(title, string.Empty, GuiTranslation.Translate("ButtonOK"), message, ToolWindowViewModel.ToolWindowType.Message, Statics.Icon);
 					loopDetectionDialog.ShowWindow(Statics.MainWindow);
 
 					this.loopNotified = true;

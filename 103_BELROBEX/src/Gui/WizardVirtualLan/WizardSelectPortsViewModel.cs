@@ -5,7 +5,6 @@ using BELROBEX.GUIModel;
 using BELROBEX.GuiRD;
 using BELROBEX.Common;
 using BELROBEX.WizardVirtualLan;
-using BELROBEX.PortMirroringWizard;
 using System.Windows.Input;
 
 
@@ -247,12 +246,12 @@ namespace BELROBEX.Gui.WizardVirtualLan
 			
 			// The Contains checks keep InsertedPorts free of duplicates and avoid removing absent
 			// ports. A checkbox state other than true or false leaves the list unchanged.
-			if(!virtualLanWizardDataHandler.InsertedPorts.Contains(port.ElementAddress) && elementvm.CheckboxChecked == EnumCheckBox.checked_True)
+			if(!virtualLanWizardDataHandler.InsertedPorts.Contains(port.ElementAddress) && elementvm.CheckboxChecked == EnumCheckBox.Checked)
 			{
 				virtualLanWizardDataHandler.InsertPort(port.ElementAddress);
 			}
 			
-			if(virtualLanWizardDataHandler.InsertedPorts.Contains(port.ElementAddress) && elementvm.CheckboxChecked == EnumCheckBox.checked_False)
+			if(virtualLanWizardDataHandler.InsertedPorts.Contains(port.ElementAddress) && elementvm.CheckboxChecked == EnumCheckBox.NotChecked)
 			{
 				virtualLanWizardDataHandler.RemovePort(port.ElementAddress);
 			}

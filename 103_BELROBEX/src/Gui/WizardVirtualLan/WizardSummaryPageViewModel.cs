@@ -39,7 +39,7 @@ namespace BELROBEX.Gui.WizardVirtualLan
 		/// <param name="gWiz">The parent class GuiWizard</param>
 		public WizardSummaryPageViewModel(GuiWizard gWiz) : base(gWiz)
 		{
-			this.NetworkControlViewModel = gWiz.AppControlFactory.CreateGraph(GraphControlType.GRAPH, this.DisplayName, 3);
+			this.NetworkControlViewModel = gWiz.AppControlFactory.CreateGraph(GraphControlType.MainNetwork, this.DisplayName, 3);
 			this.content = gWiz.AppControlFactory.CreateContent();
 			this.NetworkControlViewModel.RequestInit += this.NetworkControlViewModel_RequestInit;
 		}
@@ -235,7 +235,7 @@ namespace BELROBEX.Gui.WizardVirtualLan
 				string title = GuiTranslation.Translate(this.ItsGuiWizard.WizardName) + " " + GuiTranslation.Translate(this.ItsGuiWizard.ModifyAction ? "TitleActionModify" : "TitleActionCreate") + " " + GuiTranslation.Translate("TitleActionResultFailed");
 				string message = GuiTranslation.Translate("ErrorCode", ModuleType.MainApp) + ": " + setResult.SimpleCode.ToString() + "\r\n\r\n" + GuiTranslation.Translate(setResult.ToString());
 
-				var fail = new ToolWindowViewModel(title, string.Empty, GuiTranslation.Translate("ButtonOK"), message, ToolWindowViewModel.ToolWindowType.WARNING, Statics.Icon);
+				var fail = new ToolWindowViewModel(title, string.Empty, GuiTranslation.Translate("ButtonOK"), message, ToolWindowViewModel.ToolWindowType.Message, Statics.Icon);
 				fail.ShowWindow(Statics.MainWindow);
 			}
 		}
@@ -255,7 +255,7 @@ namespace BELROBEX.Gui.WizardVirtualLan
 			this.NetworkControlViewModel.GraphAddElements(ports);
 
 			// add the new port as a temporary port to force the graph to be better placed.
-			this.NetworkControlViewModel.GraphCreateTempElement(typeof(Vlan), this.content.ContentGetNewPortsAnd(PortLocation.BOTH));
+			this.NetworkControlViewModel.GraphCreateTempElement(typeof(Vlan), this.content.ContentGetNewPortsAnd(PortLocation.North));
 
 			VirtualLanWizardDataHandler wizardData = new VirtualLanWizardDataHandler(this.ItsGuiWizard.WizardData);
 			// Unlike the selection page, only the LANs actually chosen are drawn.
