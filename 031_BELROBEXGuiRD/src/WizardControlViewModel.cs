@@ -61,7 +61,7 @@ namespace BELROBEX.GuiRD
             }
         }
 
-        public ICommand NextCommand => nextCommand ?? (nextCommand = new RelayCommand(Next));
+        public ICommand NextCommand => nextCommand ?? (nextCommand = new RelayCommand(Next, () => currentPage == null || currentPage.NextButtonEnabled));
 
         public ICommand PreviousCommand => previousCommand ?? (previousCommand = new RelayCommand(Previous, () => wizard.PrevButtonEnabled && currentPage != null && currentPage.IsPreviousPageValid()));
 

@@ -48,6 +48,11 @@ namespace BELROBEX.GuiRD
         }
 
         /// <summary>
+        /// Cleared by a page that does its work itself (Add, Delete) and lets the wizard go no further.
+        /// </summary>
+        public bool NextButtonEnabled { get; set; } = true;
+
+        /// <summary>
         /// Set by a wizard's summary page (the last page, showing what the wizard made).
         /// </summary>
         public bool IsSummaryPage { get; set; }

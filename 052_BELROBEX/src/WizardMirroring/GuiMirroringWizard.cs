@@ -57,8 +57,8 @@ namespace BELROBEX.WizardMirroring
 				typeof (PortMirroringWizard).Name,
 				AddressType.ProtocolAddress,
 				"PortMirroring?",
-				EnumWizardUsage.EW_Internal,
-				EnumWizardCategory.EWC_Generic)
+				EnumWizardUsage.UsedInFEM,
+				EnumWizardCategory.eDontCare)
 		{
 			WizardName = "PortMirroringWizard";
 			ProtocolType = typeof(GuiMirroringWizard).Name;
@@ -66,8 +66,8 @@ namespace BELROBEX.WizardMirroring
 			// The data type name must match the key registered for PortMirroringWizard in
 			// RegisteredTypes.
 			WizardData = new PortMirroringWizardData(typeof(PortMirroringWizard).Name);
-			WizardUsage = EnumWizardUsage.EW_External;
-			WizardCategory = EnumWizardCategory.EWC_Generic;
+			WizardUsage = EnumWizardUsage.UsedInXtran;
+			WizardCategory = EnumWizardCategory.eDontCare;
 
 			// Pages are discovered by reflection in this assembly, so page view models must live
 			// here.

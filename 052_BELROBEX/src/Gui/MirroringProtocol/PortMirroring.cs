@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 
 using BELROBEX.Common;
-using BELROBEX.Gui.Utilities;
 using BELROBEX.GUIModel;
 using BELROBEX.GuiRD;
 
@@ -20,7 +19,7 @@ namespace BELROBEX.Gui.MirroringProtocol
 		/// <param name="databaseId">Unique ID for loaded protocol</param>
 		/// <param name="protocolName">Name of the Protocol</param>
 		/// <param name="protAdd">Address of the Protocol</param>
-		public PortMirroring(Model guimodel, int databaseId, string protocolName, Address protAdd) : base(guimodel, EnumLedStatus.Inactive, protAdd)
+		public PortMirroring(Model guimodel, int databaseId, string protocolName, Address protAdd) : base(guimodel, EnumLedStatus.Standby, protAdd)
 		{
 		}
 
@@ -32,9 +31,9 @@ namespace BELROBEX.Gui.MirroringProtocol
 		{
 			return new List<AMenuItem>
 			{				
-				new AMenuItem(GuiTranslation.Translate("ContextMenuView"), true, (EnumCommand.CMD_PopupCurrentConfigDetail)),
-				new AMenuItem(GuiTranslation.Translate("ContextMenuModify"), true, (EnumCommand.CMD_ModifyConfiguration)),
-				new AMenuItem(GuiTranslation.Translate("ContextMenuDelete"), true, (EnumCommand.CMD_ConfigDelete)),
+				new AMenuItem(GuiTranslation.Translate("ContextMenuView"), true, (EnumCommand.ncViewSelectedMap)),
+				new AMenuItem(GuiTranslation.Translate("ContextMenuModify"), true, (EnumCommand.ncGeneralElementProperty)),
+				new AMenuItem(GuiTranslation.Translate("ContextMenuDelete"), true, (EnumCommand.ncDeleteNetworkElement)),
 			};
 		}
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 
 using BELROBEX.Common;
-using BELROBEX.Gui.Utilities;
 using BELROBEX.GUIModel;
 using GuiModel.Model.HelperClasses;
 using BELROBEX.GuiRD;
@@ -20,7 +19,7 @@ namespace BELROBEX.Gui.MirroringProtocol
 		/// </summary>
 		/// <param name="guimodel">GUI model</param>
 		/// <param name="elementAddress">Address of the element</param>
-		public PortMirroringType(Model guimodel, Address elementAddress) : base(elementAddress, EnumLedStatus.Inactive)
+		public PortMirroringType(Model guimodel, Address elementAddress) : base(elementAddress, EnumLedStatus.Standby)
 		{
 			// optional if this Protocol should be added to a new Element group
 			Statics.ItsIModel.AddExpanderGroup(GetType(), 0, "Generic", Model.GROUP_DEF_GENERIC_KEY, true, false, true);
@@ -34,8 +33,8 @@ namespace BELROBEX.Gui.MirroringProtocol
 		{
 			return new List<AMenuItem>
 			{
-				new AMenuItem(GuiTranslation.Translate("ContextMenuLoadElement"), true, EnumCommand.CMD_LoadElement),
-				new AMenuItem(GuiTranslation.Translate("ContextMenuConfigureElement"), true, EnumCommand.CMD_ConfigureNetworkElement),
+				new AMenuItem(GuiTranslation.Translate("ContextMenuLoadElement"), true, EnumCommand.ncLoadElement),
+				new AMenuItem(GuiTranslation.Translate("ContextMenuConfigureElement"), true, EnumCommand.ncGeneralElementProperty),
 			};
 		}
 
@@ -45,7 +44,7 @@ namespace BELROBEX.Gui.MirroringProtocol
 		/// </summary>
 		public override ProtocolCategory ProtocolCategory
 		{
-			get { return ProtocolCategory.PT_Loadable; }
+			get { return ProtocolCategory.Layer2; }
 		}
 	}
 
