@@ -61,7 +61,7 @@ namespace BELROBEX.GuiRD
             }
         }
 
-        public ICommand NextCommand => nextCommand ?? (nextCommand = new RelayCommand(Next));
+        public ICommand NextCommand => nextCommand ?? (nextCommand = new RelayCommand(Next, () => currentPage == null || currentPage.NextButtonEnabled));
 
         public ICommand PreviousCommand => previousCommand ?? (previousCommand = new RelayCommand(Previous, () => wizard.PrevButtonEnabled && currentPage != null && currentPage.IsPreviousPageValid()));
 
@@ -104,6 +104,11 @@ namespace BELROBEX.GuiRD
 
             currentPage.NextPage();
             int next = pageNumber + currentPage.GetNextPageDiff();
+            while (wizard.PageVisibilities.TryGetValue(next, out var visibility)
+                && (visibility == BasePageViewModel.PageVisibility.Hidden || visibility == BasePageViewModel.PageVisibility.NotVisible))
+            {
+                next++;
+            }
             if (next > wizard.PagesConstructInfo.Keys.Max())
             {
                 ResultSuccess = currentPage.IsSuccess();
