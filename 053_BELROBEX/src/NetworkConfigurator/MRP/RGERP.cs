@@ -8,7 +8,6 @@ using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
 using BELROBEX.NetworkConfigurator.Wizard;
-using BELROBEX.Wizard;
 
 namespace BELROBEX.NetworkConfigurator.MRP
 {
@@ -64,7 +63,7 @@ namespace BELROBEX.NetworkConfigurator.MRP
             {
                 // The cap comes from the application settings on each read, so a changed setting
                 // applies to the next enable check.
-                return NC.AppSettings.GetSetting<int>("MaxRGERPInstancesPerNode");
+                return NetworkConfigurator.NC.AppSettings.GetSetting<int>("MaxRGERPInstancesPerNode");
             }
         }
 

@@ -5,7 +5,6 @@ using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
-using BELROBEX.NetworkConfigurator.Node;
 using BELROBEX.NetworkConfigurator.Port;
 using BELROBEX.NetworkConfigurator.Protocol;
 using BELROBEX.NetworkConfigurator.Service;

@@ -13,7 +13,6 @@ using BELROBEX.NetworkConfigurator.Protocol;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
-using BELROBEX.Protocols;
 
 namespace BELROBEX.NetworkConfigurator.MRP
 {
@@ -22,7 +21,7 @@ namespace BELROBEX.NetworkConfigurator.MRP
         IDomainEventHandler<RingProtectionPortCombinationDomainEvent>,
         IDomainEventHandler<RingProtectionServiceCheckDomainEvent>,
         IDomainEventHandler<MSTPGetPortsUsedByOtherRingProtectionProtocolsDomainEvent>
-        where TRingProtectionNode : class, IRingProtectionNode
+        where TRingProtectionNode : class, MSTP.IRingProtectionNode
         where TRingProtectionExternalDevice : class, IRingProtectionExternalDevice
     {
         protected abstract int MaxAllowedProtocols { get; }
@@ -48,7 +47,7 @@ namespace BELROBEX.NetworkConfigurator.MRP
         /// </summary>
         protected RingProtectionBase(INetworkElementContainer owner, int databaseId) : base(owner, databaseId)
         {
-            ConfiguringState = ConfiguringState.VlanPortCombInitializing;
+            ConfiguringState = Protocol.ConfiguringState.Recreate;
             InitProperties();
         }
 

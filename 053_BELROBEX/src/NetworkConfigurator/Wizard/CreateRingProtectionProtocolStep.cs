@@ -1,11 +1,9 @@
-using System.Xaml;
 
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.DomainEvents;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.MRP;
 using BELROBEX.NetworkConfigurator.Protocol;
-using BELROBEX.NetworkConfigurator.RGERP;
 
 namespace BELROBEX.NetworkConfigurator.Wizard
 {
@@ -20,7 +18,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
         where TRingProtectionDataHandler : class, IRingProtectionDataHandler
         where TRingProtectionBase : RingProtectionBase
             <TRingProtectionNode, TRingProtectionExternalDevice>
-        where TRingProtectionNode : class, IRingProtectionNode
+        where TRingProtectionNode : class, MSTP.IRingProtectionNode
         where TRingProtectionExternalDevice : class, IRingProtectionExternalDevice
     {
         #region Public methods

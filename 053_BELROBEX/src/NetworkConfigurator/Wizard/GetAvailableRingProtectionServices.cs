@@ -2,10 +2,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Xaml;
 
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.Interface;
+using BELROBEX.NetworkConfigurator.MRP;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.Protocol;
 using BELROBEX.NetworkConfigurator.Service;
@@ -22,7 +22,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
         where TRingProtectionDataHandler : class, IRingProtectionDataHandler
         where TRingProtectionBase : RingProtectionBase
             <TRingProtectionNode, TRingProtectionExternalDevice>
-        where TRingProtectionNode : class, IRingProtectionNode
+        where TRingProtectionNode : class, MSTP.IRingProtectionNode
         where TRingProtectionExternalDevice : class, IRingProtectionExternalDevice
     {
         #region Public methods

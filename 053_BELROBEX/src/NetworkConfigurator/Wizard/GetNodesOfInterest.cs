@@ -18,7 +18,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 	class GetNodesOfInterest<TRingProtectionDataHandler, TRingProtectionBase, TRingProtectionNode, TRingProtectionExternalDevice> : RingProtectionBaseWizardStep<TRingProtectionDataHandler, TRingProtectionBase, TRingProtectionNode, TRingProtectionExternalDevice>
 		where TRingProtectionDataHandler : class, IRingProtectionDataHandler
 		where TRingProtectionBase : RingProtectionBase<TRingProtectionNode, TRingProtectionExternalDevice>
-		where TRingProtectionNode : class, IRingProtectionNode
+		where TRingProtectionNode : class, MSTP.IRingProtectionNode
 		where TRingProtectionExternalDevice : class, IRingProtectionExternalDevice
 	{
 		public GetNodesOfInterest(INetworkConfigurator nc, RingProtectionWizardStepHelper<TRingProtectionDataHandler, TRingProtectionBase, TRingProtectionNode, TRingProtectionExternalDevice> helper) : base(nc, helper)

@@ -6,11 +6,6 @@ namespace BELROBEX.NetworkConfigurator.Wizard
   using IWCF;
   using Protocol;
   using Service;
-  using ProtocolManagement;
-
-  public interface IRingProtectionDataHandler : IProtocolWizardDataHandler
-  {
-  }
 
   /// <summary>
   /// Typed view over the shared wizard data, so every step reads and writes ring protection fields

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.Service;
-using BELROBEX.NetworkConfigurator.Wizard.ResultHandler;
 
 namespace BELROBEX.NetworkConfigurator.Wizard
 {

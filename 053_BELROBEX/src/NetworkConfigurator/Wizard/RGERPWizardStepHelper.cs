@@ -142,7 +142,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                     // itself.
                     if (ownProtocol == null || !protocol.Equals(ownProtocol))
                     {
-                        var p = protocol.Service;
+                        IService p = protocol.Service;
                         if (p.IsChildService)
                         {
                             p = (IService)p.ParentService;

@@ -11,8 +11,8 @@ namespace BELROBEX.NetworkConfigurator.Wizard
   /// new ring protocol needs its own entry here.
   /// </summary>
   [DataContract (Namespace = "BELROBEX")]
-  [KnownType(typeof (NetworkConfigurator.Wizard.MRPWizardData))]
-  [KnownType(typeof (NetworkConfigurator.Wizard.RGERPWizardData))]
+  [KnownType(typeof (MRPWizardData))]
+  [KnownType(typeof (RGERPWizardData))]
   public abstract class RingProtectionBaseWizardData : ProtocolWizardData
   {
     public RingProtectionBaseWizardData(string wizardType)

@@ -11,7 +11,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 	abstract class RingProtectionBaseWizardStep<TRingProtectionDataHandler, TRingProtectionBase, TRingProtectionNode, TRingProtectionExternalDevice> : WizardStepHandler<TRingProtectionDataHandler, TRingProtectionBase>
 		where TRingProtectionDataHandler : class, IRingProtectionDataHandler
 		where TRingProtectionBase : RingProtectionBase<TRingProtectionNode, TRingProtectionExternalDevice>
-		where TRingProtectionNode : class, IRingProtectionNode
+		where TRingProtectionNode : class, MSTP.IRingProtectionNode
 		where TRingProtectionExternalDevice : class, IRingProtectionExternalDevice
 	{
 		protected RingProtectionWizardStepHelper<TRingProtectionDataHandler, TRingProtectionBase, TRingProtectionNode, TRingProtectionExternalDevice> Helper { get; private set; }

@@ -5,7 +5,6 @@ using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
-using BELROBEX.NetworkConfigurator.Model;
 using BELROBEX.NetworkConfigurator.Port;
 using BELROBEX.NetworkConfigurator.Service;
 
@@ -14,7 +13,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
     internal abstract class RingProtectionWizardStepHelper<TRingProtectionDataHandler, TRingProtectionBase, TRingProtectionNode, TRingProtectionExternalDevice>
         where TRingProtectionDataHandler : class, IRingProtectionDataHandler
         where TRingProtectionBase : MRP.RingProtectionBase<TRingProtectionNode, TRingProtectionExternalDevice>
-        where TRingProtectionNode : class, MRP.IRingProtectionNode
+        where TRingProtectionNode : class, MSTP.IRingProtectionNode
         where TRingProtectionExternalDevice : class,MRP.IRingProtectionExternalDevice
     {
         #region Properties

@@ -12,7 +12,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 	class VerifyProtocolsOnPort<TRingProtectionDataHandler, TRingProtectionBase, TRingProtectionNode, TRingProtectionExternalDevice> : RingProtectionBaseWizardStep<TRingProtectionDataHandler, TRingProtectionBase, TRingProtectionNode, TRingProtectionExternalDevice>
 		where TRingProtectionDataHandler : class, IRingProtectionDataHandler
 		where TRingProtectionBase : RingProtectionBase<TRingProtectionNode, TRingProtectionExternalDevice>
-		where TRingProtectionNode : class, IRingProtectionNode
+		where TRingProtectionNode : class, MSTP.IRingProtectionNode
 		where TRingProtectionExternalDevice : class, IRingProtectionExternalDevice
 	{
 		public VerifyProtocolsOnPort(INetworkConfigurator nc, RingProtectionWizardStepHelper<TRingProtectionDataHandler, TRingProtectionBase, TRingProtectionNode, TRingProtectionExternalDevice> helper)

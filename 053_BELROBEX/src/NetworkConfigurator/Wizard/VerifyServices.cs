@@ -1,4 +1,3 @@
-using System.Xaml;
 
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.Interface;
@@ -16,7 +15,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
         where TRingProtectionDataHandler : class, IRingProtectionDataHandler
         where TRingProtectionBase : RingProtectionBase
             <TRingProtectionNode, TRingProtectionExternalDevice>
-        where TRingProtectionNode : class, IRingProtectionNode
+        where TRingProtectionNode : class, MSTP.IRingProtectionNode
         where TRingProtectionExternalDevice : class, IRingProtectionExternalDevice
     {
         #region Public methods

@@ -11,7 +11,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 	class VerifyVlanId<TRingProtectionDataHandler, TRingProtectionBase, TRingProtectionNode, TRingProtectionExternalDevice> : RingProtectionBaseWizardStep<TRingProtectionDataHandler, TRingProtectionBase, TRingProtectionNode, TRingProtectionExternalDevice>
 		where TRingProtectionDataHandler : class, IRingProtectionDataHandler
 		where TRingProtectionBase : RingProtectionBase<TRingProtectionNode, TRingProtectionExternalDevice>
-		where TRingProtectionNode : class, IRingProtectionNode
+		where TRingProtectionNode : class, MSTP.IRingProtectionNode
 		where TRingProtectionExternalDevice : class, IRingProtectionExternalDevice
 	{
 		public VerifyVlanId(INetworkConfigurator nc, RingProtectionWizardStepHelper<TRingProtectionDataHandler, TRingProtectionBase, TRingProtectionNode, TRingProtectionExternalDevice> helper) : base(nc, helper)

@@ -179,7 +179,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 
             // Up to and including the region step, only the name checks above apply. Region, id,
             // service, card and VLAN checks start with the later steps.
-            if (dataHandler.WizardStep <= MstpDataHandler.WizardSteps.CreateMstpRegion)
+            if (dataHandler.WizardStep <= MstpDataHandler.WizardSteps.VerifyName)
             {
                 return;
             }
