@@ -627,14 +627,15 @@ namespace BELROBEX.NetworkConfigurator
         }
 
         /// <summary>
-        /// The load owner is taken from the parent. The result is null when the parent does not
-        /// implement INetworkElementElementNc, or when no owner is found further up the chain.
+        /// A loadable element (a node, a card) is its own load owner; any other element takes the
+        /// load owner of its parent. The result is null when the parent does not implement
+        /// INetworkElementElementNc, or when no owner is found further up the chain.
         /// </summary>
         public virtual ILoadableElementNC LoadOwner
         {
             get
             {
-                return (base.Parent as INetworkElementElementNc)?.LoadOwner;
+                return this as ILoadableElementNC ?? (base.Parent as INetworkElementElementNc)?.LoadOwner;
             }
         }
     }
