@@ -18,7 +18,17 @@ namespace BELROBEX.EvveLia
     public interface IMyGraphBase : IDisposable
     {
         event EventHandler InitGraphModelDone;
+        event EventHandler LayoutEvent;
         event EventHandler GraphSelectionChanged;
+        System.Collections.ObjectModel.ObservableCollection<string> LegendList { get; set; }
+        System.Collections.ObjectModel.ObservableCollection<LegendListItem> LegendListExtended { get; set; }
+        bool LegendVisible { get; set; }
+        bool LegendExtendedVisible { get; set; }
+        bool CreatedOtherLayout { get; set; }
+        bool EditIsChecked { get; set; }
+        ICommand EditModeCommand { get; set; }
+        void GraphRemoveAllIcons();
+        void AddConnection(ConnectionInfo connectionInfo, MyGraphBaseVM.AddInfo addInfo = null);
         AutomatableGraphControl ItsGraphControl { get; set; }
         IGraph ItsGraphVM { get; }
         ILayoutBase MyLayout { get; set; }
@@ -37,11 +47,13 @@ namespace BELROBEX.EvveLia
         void InvalidateDisplays();
         void RemoveGraphModel();
         bool GraphAddElement(IElement element);
+        bool GraphAddElement(IElement element, ref IModelItem item);
         void GraphAddElements(IElement element, List<IElement> elements);
         bool GraphRemoveElement(IElement element);
         ILabel GraphAddIcon(IElement element, MyIconLabelStyle style);
         void GraphRemoveIcon(IElement element);
         void GraphUpdateIcon(IElement element, ILabelStyle style);
+        Dictionary<IElement, IModelItem> ElementsInGraph { get; }
         bool ElementInGraph(IElement element);
         bool GetElementFromGraph(IElement element, ref IModelItem elementView);
         bool GetElementPairFromGraph(IElement element1, IElement element2, ref IModelItem elementView);
@@ -49,6 +61,8 @@ namespace BELROBEX.EvveLia
         bool GetElementXFollowMeFromGraph(IElement element, ref List<IModelItem> elementViews);
         void ZoomInOnElement(IElement element);
         void AddConnectionInfo(ConnectionInfo connectionInfo, MyGraphBaseVM.AddInfo addInfo = null);
+        void AddServiceInfo(IElement element, MyGraphBaseVM.AddInfo addInfo = null);
+        void RemoveServiceInfo(IElement element);
         void RemoveConnectionInfo(ConnectionInfo connectionInfo, bool redundant = false, bool enableNodes = true, bool asConnectionInNetwork = false);
         void AddConnectionFollowMeInfo(IElement element);
         void RemoveConnectionFollowMeInfo(IElement element);
