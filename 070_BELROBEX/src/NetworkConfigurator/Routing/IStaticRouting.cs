@@ -6,7 +6,7 @@ namespace BELROBEX.NetworkConfigurator.Routing
     /// <summary>
     /// Interface for the nc protocol "StaticRouting".
     /// </summary>
-    public interface IStaticRouting : NetworkConfigurator.Protocol.INCProtocol
+    public interface IStaticRouting : BELROBEX.NetworkConfigurator.Protocol.INCProtocol
     {
 		 /// <summary>
 		 /// Null unless exactly one virtual router is attached.

@@ -1,7 +1,5 @@
 using BELROBEX.Common;
 using BELROBEX.ConfigurationDatabaseAccess;
-using BELROBEX.NetworkConfigurator.Device;
-using BELROBEX.NetworkConfigurator.VEP;
 
 namespace BELROBEX.NetworkConfigurator.Routing
 {

@@ -3,16 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using BELROBEX.Common;
 using BELROBEX.ConfigurationDatabaseAccess;
-using BELROBEX.NetworkConfigurator.Card;
-using BELROBEX.NetworkConfigurator.Device;
 using BELROBEX.NetworkConfigurator.Interface;
-using BELROBEX.NetworkConfigurator.Line;
-using BELROBEX.NetworkConfigurator.Network;
-using BELROBEX.NetworkConfigurator.Node;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
 using BELROBEX.NetworkConfigurator.Protocol;
 using BELROBEX.NetworkConfigurator.VRF;
-using BELROBEX.NetworkConfigurator.VEP;
 
 namespace BELROBEX.NetworkConfigurator.Routing
 {
@@ -49,7 +43,7 @@ namespace BELROBEX.NetworkConfigurator.Routing
 			// register.
 			if (!MeasuredModel)
 			{
-				DomainEvents.Register(this);
+				BELROBEX.Common.DomainEvents.Register(this);
 			}
 		}
 
@@ -69,7 +63,7 @@ namespace BELROBEX.NetworkConfigurator.Routing
 		{
 			if (!MeasuredModel)
 			{
-				DomainEvents.Register(this);
+				BELROBEX.Common.DomainEvents.Register(this);
 			}
 		}
 
@@ -83,7 +77,7 @@ namespace BELROBEX.NetworkConfigurator.Routing
 		{
 			if (!MeasuredModel)
 			{
-				DomainEvents.Register(this);
+				BELROBEX.Common.DomainEvents.Register(this);
 			}
 		}
 		#endregion
@@ -214,7 +208,7 @@ namespace BELROBEX.NetworkConfigurator.Routing
 		/// One protocol per virtual router, no limit per card, and none allowed on any other
 		/// element type.
 		/// </summary>
-		public override int GetMaximumAllowedProtocolsOfThisType(Common.IElementNc element)
+		public override int GetMaximumAllowedProtocolsOfThisType(IElementNc element)
 		{
 			var maxAllowed = 0;
 			if (element.AddressType == AddressType.ProtocolAddress)
@@ -234,7 +228,7 @@ namespace BELROBEX.NetworkConfigurator.Routing
 
 
 
-		public override void AddElementToProtocol(Common.IElementNc element, ref MethodResult result)
+		public override void AddElementToProtocol(IElementNc element, ref MethodResult result)
 		{
 			IElementNc reArrangedElement = null;
 			// Only virtual routers and cards can join; any other type is reported with the same
@@ -266,7 +260,7 @@ namespace BELROBEX.NetworkConfigurator.Routing
 			}
 		}
 
-		public override void RemoveElementFromProtocol(Common.IElementNc element, ref MethodResult result)
+		public override void RemoveElementFromProtocol(IElementNc element, ref MethodResult result)
 		{
 		    DeleteProtocolDependentElement(element);
 		}
@@ -298,7 +292,7 @@ namespace BELROBEX.NetworkConfigurator.Routing
 		/// <param name="elementNc">The element which will be remove</param>
 		/// <param name="result">Return error code</param>
 		/// <returns>true if the protocol can be removed (automatically from the element)</returns>
-		public override bool CanBeAutoRemoved(Common.IElementNc elementNc, ref MethodResult result)
+		public override bool CanBeAutoRemoved(IElementNc elementNc, ref MethodResult result)
 		{
 			// Never removed automatically; the caller always gets the associated-element error.
 			result.AddErrorCode(new NCMethodResult(NCErrorCode.deleteFailedRemoveEnabledProtocolsFirst, elementNc, this));
@@ -459,6 +453,14 @@ namespace BELROBEX.NetworkConfigurator.Routing
 		public StaticRoutingType(INetworkElementContainer owner)
 			: base(owner, StaticRouting.ProtocolTypeName)
 		{
+		}
+
+		/// <summary>
+		/// No wizard data is made from a static routing protocol here; the wizard reads it.
+		/// </summary>
+		public override WCFWizardData GetProtocolData(NCProtocol protocol, Cookie cookie, ref MethodResult result)
+		{
+			return null;
 		}
 
 		/// <summary>

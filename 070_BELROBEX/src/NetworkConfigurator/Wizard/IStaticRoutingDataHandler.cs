@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Gui.Common.ErrorManagement;
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.Routing;
 using BELROBEX.NetworkConfigurator.VRF;

@@ -68,7 +68,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                     // Changing the rules alters the configuration, so this step's changes must be
                     // committed.
                     CommitChanges = true;
-                    return new ChangeConfigurationWizardStep(Owner);
+                    return new StaticRoutingChangeConfigurationWizardStep(Owner);
                 default:
                     // An unknown step gives no handler, and the caller has to handle the null.
                     return null;

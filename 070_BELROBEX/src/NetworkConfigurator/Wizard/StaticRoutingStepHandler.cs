@@ -266,13 +266,13 @@ namespace BELROBEX.NetworkConfigurator.Wizard
     /// Replaces the whole rule list of an existing protocol. Unlike creation, an empty list is
     /// accepted.
     /// </summary>
-    internal class ChangeConfigurationWizardStep : StaticRoutingStepHandler
+    internal class StaticRoutingChangeConfigurationWizardStep : StaticRoutingStepHandler
     {
         /// <summary>
         /// Constructor.
         /// </summary>
         /// <param name="nc">Object the wizard belongs to.</param>
-        public ChangeConfigurationWizardStep(INetworkConfigurator nc) : base(nc)
+        public StaticRoutingChangeConfigurationWizardStep(INetworkConfigurator nc) : base(nc)
         {
         }
 

@@ -1,0 +1,95 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using BELROBEX.Common;
+using BELROBEX.Common.Model;
+using BELROBEX.NetworkConfigurator.Interface;
+using BELROBEX.NetworkConfigurator.Routing;
+using BELROBEX.NetworkConfigurator.VRF;
+using BELROBEX.NetworkConfigurator.VRFWizard;
+using BELROBEX.NetworkConfigurator.VRFWizard.DAO;
+using BELROBEX.NetworkConfigurator.Wizard;
+using Xunit;
+using static BELROBEX.Tests.NetworkConfigurator.NetworkConfiguratorFixture;
+
+namespace BELROBEX.Tests.NetworkConfigurator
+{
+    /// <summary>A test router that also takes static routes, and loads nothing.</summary>
+    public class TestStaticRouter : TestRouter, IStaticRoutingElement
+    {
+        public TestStaticRouter(INetworkConfigurator owner, NetworkElementData data, INetworkElement parent) : base(owner, data, parent) { }
+
+        public Scenario LoadStaticRouting(StaticRoutingLoadInformation loadInfo) => new Scenario(Address, true);
+    }
+
+    public class TestStaticRouterTypes : IRegisteredTypes
+    {
+        public Dictionary<string, Type> GetTypes(TypeDestination destination) =>
+            destination == TypeDestination.NetworkConfiguratorNode ? new Dictionary<string, Type> { { "TestStaticRouter", typeof(TestStaticRouter) } } : new Dictionary<string, Type>();
+
+        public Dictionary<string, List<string>> GetLinkTypesPerPort() => new Dictionary<string, List<string>>();
+
+        public Dictionary<string, System.Resources.ResourceManager> GetResourceManagers() => new Dictionary<string, System.Resources.ResourceManager>();
+    }
+
+    /// <summary>The configurator of two test routers NE1 and NE2 that take static routes.</summary>
+    public class TestStaticRouterFixture : NetworkConfiguratorFixture
+    {
+        public TestStaticRouterFixture() : base("TestStaticRouter", "TestRouterPort") { }
+    }
+
+    /// <summary>
+    /// The static routing wizard (070) through the network configurator's service.
+    /// </summary>
+    [Collection("Database")]
+    public class StaticRoutingWizardTests : IClassFixture<TestStaticRouterFixture>
+    {
+        private readonly TestStaticRouterFixture nc;
+
+        public StaticRoutingWizardTests(TestStaticRouterFixture nc)
+        {
+            this.nc = nc;
+        }
+
+        private StaticRoutingDataHandler Step(StaticRoutingDataHandler data, StaticRoutingDataHandler.StaticRoutingWizardStep step, out MethodResult result)
+        {
+            data.WizardStep = step;
+            return new StaticRoutingDataHandler(nc.Client.TakeWizardStep(data.WizardData, nc.Cookie, out result));
+        }
+
+        private static StaticRoutingRule Rule(string destination, string via) => new StaticRoutingRule { DestinationAddress = destination, ViaAddress = via };
+
+        /// <summary>
+        /// A static route on a virtual router of NE1 is created and read back; a route via the
+        /// router's own address is refused.
+        /// </summary>
+        [Fact]
+        public void CreatesAStaticRouteAndReadsItBack()
+        {
+            MethodResult result;
+            // Virtual routers other test classes left in the database come back without their owners.
+            nc.Client.DeleteProtocols(nc.Configurator.ProtocolList.OfType<IVirtualRouter>().Select(p => p.Address).ToList(), nc.Cookie, out result);
+            var vrf = new VrfDataHandler(VRFWizard.WizardType) { WizardStep = VrfDataHandler.VrfWizardStep.createVrfInstance };
+            vrf.SelectedOwner = Node(1);
+            vrf.InstanceName = "Edge";
+            vrf.PortData = new List<VRFPort> { new VRFPort(Port(1, 2), "10.0.3.1/24", null) };
+            Address router = new VrfDataHandler(nc.Client.TakeWizardStep(vrf.WizardData, nc.Cookie, out result)).CreatedVRFInstance;
+            Assert.True(result.Success, result.ToString() + string.Join("|", result.Errors.SelectMany(e => e.Parameters ?? new List<string>())));
+
+            var created = Step(new StaticRoutingDataHandler(RoutingWizard.WizardType) { SelectedVrfInstance = router, RoutingRules = new List<StaticRoutingRule> { Rule("192.168.5.0/24", "10.0.3.2") } },
+                StaticRoutingDataHandler.StaticRoutingWizardStep.createStaticRoutingProtocol, out result);
+            Assert.True(result.Success, result.ToString() + string.Join("|", result.Errors.SelectMany(e => e.Parameters ?? new List<string>())));
+
+            var read = Step(new StaticRoutingDataHandler(RoutingWizard.WizardType) { CreatedProtocol = created.CreatedProtocol },
+                StaticRoutingDataHandler.StaticRoutingWizardStep.retrieveCurrentConfiguration, out result);
+            Assert.True(result.Success, result.ToString() + string.Join("|", result.Errors.SelectMany(e => e.Parameters ?? new List<string>())));
+            Assert.Equal(router, read.SelectedVrfInstance);
+            Assert.Equal("192.168.5.0/24", read.RoutingRules.Single().DestinationAddress);
+
+            Step(new StaticRoutingDataHandler(RoutingWizard.WizardType) { SelectedVrfInstance = router, RoutingRules = new List<StaticRoutingRule> { Rule("192.168.6.0/24", "10.0.3.1") } },
+                StaticRoutingDataHandler.StaticRoutingWizardStep.createStaticRoutingProtocol, out result);
+            Assert.False(result.Success);
+            Assert.Contains(result.Errors, e => e.ToString().Contains("staticRoutingViaAddressCannotBeLocalInVirtualRouter"));
+        }
+    }
+}
