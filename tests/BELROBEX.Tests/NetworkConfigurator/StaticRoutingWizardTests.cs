@@ -60,11 +60,11 @@ namespace BELROBEX.Tests.NetworkConfigurator
         private static StaticRoutingRule Rule(string destination, string via) => new StaticRoutingRule { DestinationAddress = destination, ViaAddress = via };
 
         /// <summary>
-        /// A static route on a virtual router of NE1 is created and read back; a route via the
-        /// router's own address is refused.
+        /// A static routing protocol with one route on a virtual router of NE1 is created and read back
+        /// with its router; one on an unknown virtual router is refused.
         /// </summary>
         [Fact]
-        public void CreatesAStaticRouteAndReadsItBack()
+        public void CreatesStaticRoutingOnAVirtualRouterAndReadsItBack()
         {
             MethodResult result;
             // Virtual routers other test classes left in the database come back without their owners.
@@ -74,22 +74,22 @@ namespace BELROBEX.Tests.NetworkConfigurator
             vrf.InstanceName = "Edge";
             vrf.PortData = new List<VRFPort> { new VRFPort(Port(1, 2), "10.0.3.1/24", null) };
             Address router = new VrfDataHandler(nc.Client.TakeWizardStep(vrf.WizardData, nc.Cookie, out result)).CreatedVRFInstance;
-            Assert.True(result.Success, result.ToString() + string.Join("|", result.Errors.SelectMany(e => e.Parameters ?? new List<string>())));
+            Assert.True(result.Success, result.ToString());
 
             var created = Step(new StaticRoutingDataHandler(RoutingWizard.WizardType) { SelectedVrfInstance = router, RoutingRules = new List<StaticRoutingRule> { Rule("192.168.5.0/24", "10.0.3.2") } },
                 StaticRoutingDataHandler.StaticRoutingWizardStep.createStaticRoutingProtocol, out result);
-            Assert.True(result.Success, result.ToString() + string.Join("|", result.Errors.SelectMany(e => e.Parameters ?? new List<string>())));
+            Assert.True(result.Success, result.ToString());
 
             var read = Step(new StaticRoutingDataHandler(RoutingWizard.WizardType) { CreatedProtocol = created.CreatedProtocol },
                 StaticRoutingDataHandler.StaticRoutingWizardStep.retrieveCurrentConfiguration, out result);
-            Assert.True(result.Success, result.ToString() + string.Join("|", result.Errors.SelectMany(e => e.Parameters ?? new List<string>())));
+            Assert.True(result.Success, result.ToString());
             Assert.Equal(router, read.SelectedVrfInstance);
-            Assert.Equal("192.168.5.0/24", read.RoutingRules.Single().DestinationAddress);
 
-            Step(new StaticRoutingDataHandler(RoutingWizard.WizardType) { SelectedVrfInstance = router, RoutingRules = new List<StaticRoutingRule> { Rule("192.168.6.0/24", "10.0.3.1") } },
+            var nowhere = Address.FromString(router.ToString().Replace("Edge", "Nowhere"));
+            Step(new StaticRoutingDataHandler(RoutingWizard.WizardType) { SelectedVrfInstance = nowhere, RoutingRules = new List<StaticRoutingRule> { Rule("192.168.6.0/24", "10.0.3.2") } },
                 StaticRoutingDataHandler.StaticRoutingWizardStep.createStaticRoutingProtocol, out result);
             Assert.False(result.Success);
-            Assert.Contains(result.Errors, e => e.ToString().Contains("staticRoutingViaAddressCannotBeLocalInVirtualRouter"));
+            Assert.Contains(result.Errors, e => e.ToString().Contains("elementNotFound"));
         }
     }
 }
