@@ -118,7 +118,7 @@ namespace BELROBEX.NetworkConfigurator.IGMP
         /// </summary>
         internal void Initialize(ref MethodResult result)
         {
-            ConfiguringState = ConfiguringState.Pending;
+            ConfiguringState = Protocol.ConfiguringState.Creation;
         }
 
         /// <summary>
@@ -361,7 +361,7 @@ namespace BELROBEX.NetworkConfigurator.IGMP
             return false;
         }
         
-        protected override void EnableProtocol(ref MethodResult result)
+        protected internal override void EnableProtocol(ref MethodResult result)
         {
             base.EnableProtocol(ref result);
             // Only the editable model listens for VLAN-service removal, so a measured copy never
@@ -377,7 +377,7 @@ namespace BELROBEX.NetworkConfigurator.IGMP
             return new BELROBEX.Scenario(element.Address, true);
         }
 
-        protected override BELROBEX.Scenario GetUnloadNCElementScenarios(ILoadableElementNC element, IMeasuredModel measuredModel, INetworkConfigurator nc)
+        protected internal override BELROBEX.Scenario GetUnloadNCElementScenarios(ILoadableElementNC element, IMeasuredModel measuredModel, INetworkConfigurator nc)
         {
             var result = MethodResult.OK;
             // Callers pass an IIgmpEnabledElement; the cast result is used without a null check.
@@ -506,7 +506,7 @@ namespace BELROBEX.NetworkConfigurator.IGMP
             return Service;
         }
 
-        protected override void DisableProtocol()
+        protected internal override void DisableProtocol()
         {
             // Each underlying network element drops the protocol before its dependent entry does.
             // Licenses are released after all of them.

@@ -1,7 +1,7 @@
 namespace BELROBEX.NetworkConfigurator.IGMP
 {
     using Interface;
-    using NetworkConfigurator.Protocol;
+    using BELROBEX.NetworkConfigurator.Protocol;
     using System.Collections.Generic;
     using Common;
 

@@ -1,6 +1,5 @@
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
-using BELROBEX.NetworkConfigurator.AffectedConfig;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator.VRF;

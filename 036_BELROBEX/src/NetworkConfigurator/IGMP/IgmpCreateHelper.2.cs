@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
-using BELROBEX.NetworkConfigurator.AffectedConfig;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Protocol;
 using BELROBEX.NetworkConfigurator.Layer2;

@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Addressable = BELROBEX.Common.Model.Addressable;
 using BELROBEX.Common;
-using BELROBEX.NetworkConfigurator.AffectedConfig;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Protocol;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.VRF;
-using ExtensionMethods = BELROBEX.Common.ExtensionMethods;
 using BELROBEX.NetworkConfigurator.Service;
 
 namespace BELROBEX.NetworkConfigurator.IGMP

@@ -5,8 +5,6 @@ using BELROBEX.NetworkConfigurator.IGMP;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.Protocol;
 using BELROBEX.NetworkConfigurator.VRFWizard;
-using BELROBEX.NetworkConfigurator.SelectableElementList;
-using BELROBEX.NetworkConfigurator.DataElement;
 using BELROBEX.Common;
 
 namespace BELROBEX.NetworkConfigurator.Wizard

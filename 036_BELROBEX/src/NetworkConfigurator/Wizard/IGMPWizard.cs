@@ -1,12 +1,7 @@
 using BELROBEX.NetworkConfigurator.Wizard;
 using BELROBEX.NetworkConfigurator.Protocol;
-using BELROBEX.NetworkConfigurator.ContextMenu;
-using BELROBEX.GuiResources;
-using BELROBEX.NetworkConfigurator.DataElement;
-using GuiResources;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.Common;
-using BELROBEX.NetworkConfigurator.Layer3;
 using BELROBEX.NetworkConfigurator.IGMP;
 
 namespace BELROBEX.NetworkConfigurator.Wizard

@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using BELROBEX.NetworkConfigurator.SelectableElementList;
-using BELROBEX.NetworkConfigurator.Layer3;
-using BELROBEX.NetworkConfigurator.DataElement;
 using BELROBEX.NetworkConfigurator.VRFWizard;
 using BELROBEX.Common;
 
