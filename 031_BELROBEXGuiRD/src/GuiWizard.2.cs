@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Windows;
 using GalaSoft.MvvmLight.Command;
@@ -161,8 +162,11 @@ namespace BELROBEX.GuiRD
         {
             // A class is registered only if its short name is a key in the page-definition table
             // for the wizard's usage. The table value gives its page slot. GetTypes throws
-            // ReflectionTypeLoadException if any type in the assembly cannot load.
-            foreach(var classType in assem.GetTypes())
+            // ReflectionTypeLoadException if any type in the assembly cannot load. The wizard parts
+            // are built into one library, where several wizards hold pages of the same short name:
+            // the pages of the wizard's own namespace (WizardPIM for BELROBEX.WizardPIM) come first.
+            string ownNamespace = GetType().Namespace?.Split('.').Last();
+            foreach(var classType in assem.GetTypes().OrderBy(type => type.Namespace?.Split('.').Last() == ownNamespace ? 0 : 1))
             {
                 if(classType.BaseType != null)
                 {
