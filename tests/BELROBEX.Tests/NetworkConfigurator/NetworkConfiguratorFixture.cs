@@ -120,6 +120,16 @@ namespace BELROBEX.Tests.NetworkConfigurator
         /// <summary>The two nodes and their ports of the given registered types.</summary>
         protected NetworkConfiguratorFixture(string nodeType, string portType)
         {
+            // Protocols other test classes left in the database would come back on nodes of other
+            // types, without their owners (the tests' nodes have no rows): the router tests start on
+            // a new configuration database.
+            if (nodeType != "TestSwitch")
+            {
+                MethodResult created = new MethodResult();
+                new CommonDatabaseAccess.CommonDbAccess().DeleteDatabase(ConfigurationDatabaseAccess.Utils.GetConnString(), ref created);
+                created = new MethodResult();
+                new ConfigurationDatabaseAccess.ConfigDbAccess().CreateConfigurationDatabase(ConfigurationDatabaseAccess.Utils.GetConnString(), false, ref created);
+            }
             IoContainer.Container.Clear();
             IoContainer.Container.LoadBindingFromAssembly(AssemblyScanner.GetBrandAssembly());
             new ConfigurationDatabaseAccess.DefaultBindings().LoadBindings();

@@ -73,8 +73,6 @@ namespace BELROBEX.Tests.NetworkConfigurator
         public void OffersAVirtualRouterPortToPim()
         {
             MethodResult result;
-            // Virtual routers other test classes left in the database come back without their owners.
-            nc.Client.DeleteProtocols(nc.Configurator.ProtocolList.OfType<IVirtualRouter>().Select(p => p.Address).ToList(), nc.Cookie, out result);
             var vrf = new VrfDataHandler(VRFWizard.WizardType) { WizardStep = VrfDataHandler.VrfWizardStep.createVrfInstance };
             vrf.SelectedOwner = Node(1);
             vrf.InstanceName = "Multicast";
