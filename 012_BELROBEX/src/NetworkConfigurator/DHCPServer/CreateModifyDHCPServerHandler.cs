@@ -1,5 +1,5 @@
 using BELROBEX.ConfigurationDatabaseAccess;
-using BELROBEX.Messages;
+using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.DHCPServer;
 using BELROBEX.NetworkConfigurator.Interface;

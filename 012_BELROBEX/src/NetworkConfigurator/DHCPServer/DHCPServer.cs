@@ -309,7 +309,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
             return false;
         }
 
-        protected override void DisableProtocol()
+        protected internal override void DisableProtocol()
         {
             // Each network element disables this protocol before the dependent element removes it,
             // and licenses are released last.
@@ -330,7 +330,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
             return new Scenario();
         }
 
-        protected override Scenario GetUnloadNCElementScenarios(ILoadableElementNC element, IMeasuredModel measuredModel, INetworkConfigurator nc)
+        protected internal override Scenario GetUnloadNCElementScenarios(ILoadableElementNC element, IMeasuredModel measuredModel, INetworkConfigurator nc)
         {
             Scenario scen = new Scenario(element.Address, true);
             IDHCPServerEnabledElement ddhcpElement = element as IDHCPServerEnabledElement;
@@ -389,6 +389,8 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
         /// </summary>
         public class DhcpPoolsProperty : NCPropertyImplementation<string>
         {
+            public const string NAME = nameof(DhcpPoolsProperty);
+
             public override string GetDefaultValue()
             {
                 return DEFAULT_DHCP_POOL;
@@ -400,6 +402,8 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
         /// </summary>
         public class ServerPingPacketsProperty : NCPropertyImplementation<bool>
         {
+            public const string NAME = nameof(ServerPingPacketsProperty);
+
             public override bool GetDefaultValue()
             {
                 return DEFAULT_SERVER_PING_PACKETS;
@@ -411,6 +415,8 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
         /// </summary>
         public class BootServerProperty : NCPropertyImplementation<string>
         {
+            public const string NAME = nameof(BootServerProperty);
+
             public override string GetDefaultValue()
             {
                 return DEFAULT_BOOT_SERVER;
@@ -422,6 +428,8 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
         /// </summary>
         public class BootFileProperty : NCPropertyImplementation<string>
         {
+            public const string NAME = nameof(BootFileProperty);
+
             public override string GetDefaultValue()
             {
                 return DEFAULT_BOOT_FILE;
@@ -433,6 +441,8 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
         /// </summary>
         public class OfferReuseTimeoutProperty : NCPropertyImplementation<int>
         {
+            public const string NAME = nameof(OfferReuseTimeoutProperty);
+
             public override int GetDefaultValue()
             {
                 return DEFAULT_OFFER_REUSE_TIMEOUT;
@@ -444,6 +454,8 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
         /// </summary>
         public class DHCPExcludedRangesProperty : NCPropertyImplementation<string>
         {
+            public const string NAME = nameof(DHCPExcludedRangesProperty);
+
             public override string GetDefaultValue()
             {
                 return DEFAULT_DHCP_EXCLUDED_RANGE;
@@ -455,6 +467,8 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
         /// </summary>
         public class DHCPOptionsProperty : NCPropertyImplementation<string>
         {
+            public const string NAME = nameof(DHCPOptionsProperty);
+
             public override string GetDefaultValue()
             {
                 return DEFAULT_DHCP_OPTIONS;

@@ -41,7 +41,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
     {
       MethodResult result = MethodResult.OK;
       Address address = node.Address;
-      IProtocolDependentElement protocolDependentElement = protocol.GetProtocolDependentElement(address, ref result, withRefresh: false);
+      IProtocolDependentElement protocolDependentElement = protocol.GetProtocolDependentElement(address, ref result, shared: false);
       Scenario scenario = new Scenario(address, true);
 
       if (propertySetter != null)
@@ -62,7 +62,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
     {
       MethodResult result = MethodResult.OK;
       Address address = node.Address;
-      IProtocolDependentElement protocolDependentElement = protocol.GetProtocolDependentElement(address, ref result, withRefresh: false);
+      IProtocolDependentElement protocolDependentElement = protocol.GetProtocolDependentElement(address, ref result, shared: false);
       Scenario scenario = new Scenario(address, true);
 
       if (propertySetter != null)
@@ -83,7 +83,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
     {
       MethodResult result = MethodResult.OK;
       Address address = node.Address;
-      IProtocolDependentElement protocolDependentElement = protocol.GetProtocolDependentElement(address, ref result, withRefresh: false);
+      IProtocolDependentElement protocolDependentElement = protocol.GetProtocolDependentElement(address, ref result, shared: false);
       Scenario scenario = new Scenario(address, true);
 
       scenario.Combine(LoadProtocolDependentElement(node, protocolDependentElement, protocol));

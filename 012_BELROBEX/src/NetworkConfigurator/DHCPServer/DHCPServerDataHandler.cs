@@ -5,7 +5,6 @@ using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.DHCPServer;
 using BELROBEX.NetworkConfigurator.Protocol;
-using BELROBEX.NetworkConfigurator.Vlan;
 using BELROBEX.NetworkConfigurator.Wizard;
 
 namespace BELROBEX.NetworkConfigurator.DHCPServer

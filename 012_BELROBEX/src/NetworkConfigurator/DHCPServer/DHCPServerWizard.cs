@@ -1,4 +1,3 @@
-using BELROBEX.MessageExecutor;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Protocol;
 using BELROBEX.NetworkConfigurator.Wizard;

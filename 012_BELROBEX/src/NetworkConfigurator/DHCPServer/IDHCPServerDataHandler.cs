@@ -1,8 +1,4 @@
 using BELROBEX.Common;
-using BELROBEX.Gui.DHCPServer;
-using BELROBEX.NetworkConfigurator.CommonTypes;
-using BELROBEX.NetworkConfigurator.Gui.DHCPServerInformation;
-using BELROBEX.NetworkConfigurator.Vlan;
 using System.Collections.Generic;
 using BELROBEX.NetworkConfigurator.Wizard;
 

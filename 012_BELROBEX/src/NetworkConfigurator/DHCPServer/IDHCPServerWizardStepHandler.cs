@@ -1,7 +1,5 @@
 using BELROBEX.Common;
-using BELROBEX.NetworkConfigurator.CommonTypes;
 using BELROBEX.NetworkConfigurator.DHCPServer;
-using BELROBEX.NetworkConfigurator.Gui.CommonTypes;
 using BELROBEX.NetworkConfigurator.Protocol;
 
 

@@ -4,7 +4,6 @@ using System.Linq;
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Protocol;
-using BELROBEX.NetworkConfigurator.Vlan;
 using BELROBEX.NetworkConfigurator.Wizard;
 
 namespace BELROBEX.NetworkConfigurator.DHCPServer
