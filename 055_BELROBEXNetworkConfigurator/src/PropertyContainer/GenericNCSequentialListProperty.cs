@@ -34,9 +34,9 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
 
             GenericPropertyData<List<T>> propertyData = new GenericPropertyData<List<T>>(newList);
 
-            // The new list is stored as the default value and passes through validation; the
+            // The new list is stored as the configured value and passes through validation; the
             // return value reports whether it was accepted.
-            return SetPropertyDataWithValidation(propertyData, SetTo.Default, ref result);
+            return SetPropertyDataWithValidation(propertyData, SetTo.SuppliedValue, ref result);
         }
 
         #endregion

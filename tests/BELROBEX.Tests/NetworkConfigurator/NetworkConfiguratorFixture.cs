@@ -125,6 +125,7 @@ namespace BELROBEX.Tests.NetworkConfigurator
             new ConfigurationDatabaseAccess.DefaultBindings().LoadBindings();
             new BELROBEX.NetworkConfigurator.DefaultBindings().LoadBindings();
             new VerificationRouting.DefaultBindings().LoadBindings();
+            new TxcareFeatureToggles.DefaultBindings().LoadBindings();
             IoContainer.Container.OverrideRegistrations = true;
             IoContainer.Container.RegisterInstance<IWCFLicenseManager>(new Answering<IWCFLicenseManager>().Client);
             IoContainer.Container.OverrideRegistrations = false;
