@@ -61,7 +61,7 @@ namespace BELROBEX.Tests.NetworkConfigurator
 
         /// <summary>
         /// A static routing protocol with one route on a virtual router of NE1 is created and read back
-        /// with its router; one on an unknown virtual router is refused.
+        /// with its router and route; one on an unknown virtual router is refused.
         /// </summary>
         [Fact]
         public void CreatesStaticRoutingOnAVirtualRouterAndReadsItBack()
@@ -82,6 +82,7 @@ namespace BELROBEX.Tests.NetworkConfigurator
                 StaticRoutingDataHandler.StaticRoutingWizardStep.retrieveCurrentConfiguration, out result);
             Assert.True(result.Success, result.ToString());
             Assert.Equal(router, read.SelectedVrfInstance);
+            Assert.Equal("192.168.5.0/24", read.RoutingRules.Single().DestinationAddress);
 
             var nowhere = Address.FromString(router.ToString().Replace("Edge", "Nowhere"));
             Step(new StaticRoutingDataHandler(RoutingWizard.WizardType) { SelectedVrfInstance = nowhere, RoutingRules = new List<StaticRoutingRule> { Rule("192.168.6.0/24", "10.0.3.2") } },
