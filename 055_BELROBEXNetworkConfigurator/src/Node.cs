@@ -181,12 +181,6 @@ namespace BELROBEX.NetworkConfigurator
             get { return new List<RingProtectionProtocolType>(); }
         }
 
-        /// <summary>A node loads its own configuration: it is the load owner of itself and of its cards and ports.</summary>
-        public override ILoadableElementNC LoadOwner
-        {
-            get { return this; }
-        }
-
         /// <summary>How many services the node takes; no limit here.</summary>
         public virtual int MaxNumberServicesPerLoadOwner
         {
