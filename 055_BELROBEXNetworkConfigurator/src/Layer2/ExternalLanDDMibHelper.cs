@@ -30,7 +30,7 @@ namespace BELROBEX.NetworkConfigurator.Layer2
             {
                 return new List<string>
                 {
-                    typeof (LinkAggregationDDMibHelper).Name,
+                    typeof(LinkAggregation.LinkAggregationDDMibHelper).Name,
                     typeof (VirtualLanDDMibHelper).Name
                 };
             }

@@ -96,7 +96,7 @@ namespace BELROBEX.NetworkConfigurator.Layer2
             {
                 return new[] 
                 {
-                     typeof(LinkAggregationDDMibHelper).Name
+                     typeof(LinkAggregation.LinkAggregationDDMibHelper).Name
                 };
             }
         }

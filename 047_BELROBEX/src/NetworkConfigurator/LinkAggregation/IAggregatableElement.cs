@@ -9,7 +9,7 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation
     /// <summary>
     /// A Cards which can have one or more LAGs as interfaces e.g. Op2-Cards
     /// </summary>
-    public interface IAggregatableElement: NetworkConfigurator.Interface.IAggregatableElement, ICanBeMeasuredModel, ISerializable
+    public interface IAggregatableElement: BELROBEX.NetworkConfigurator.Interface.IAggregatableElement, ICanBeMeasuredModel, ISerializable
     {
 
         /// <summary>

@@ -12,7 +12,7 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation
         /// Gets the parent card.
         /// </summary>
         /// <value>The IAggregatableElementNC.</value>
-        NetworkConfigurator.Interface.IAggregatableElement ParentCard { get; }
+        BELROBEX.NetworkConfigurator.Interface.IAggregatableElement ParentCard { get; }
 
     }
 }

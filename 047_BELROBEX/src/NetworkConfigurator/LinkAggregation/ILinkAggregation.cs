@@ -12,7 +12,7 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation
         /// <summary>
         /// The LAG Protocol can be none, static or LACP Dynamics
         /// </summary>
-        LinkAggregationProtocol LagProtocol { get; set; }
+        LinkAggregation.LinkAggregationProtocol LagProtocol { get; set; }
         
         /// <summary>
         /// Gets the ports associated to this LAG.

@@ -4,8 +4,7 @@ using BELROBEX.NetworkConfigurator.PropertyContainer;
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
 using BELROBEX.ConfigurationDatabaseAccess;
-using BELROBEX.NCDefinitions;
-using BELROBEX.NetworkConfigurator.Application;
+using static BELROBEX.NCDefinitions;
 using BELROBEX.NetworkConfigurator.AclIpXtran;
 using BELROBEX.NetworkConfigurator.DomainEvents;
 using BELROBEX.NetworkConfigurator.IGMPSnooping;
@@ -154,7 +153,7 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation
 
         public override Address Address
         {
-            get { return Address.CreatePortAddress(AggregatableParentElement.Address, DatabaseId, PortName, PortNumber, AddressSubtypes.LAG); }
+            get { return Address.CreatePortAddress(AggregatableParentElement.Address, DatabaseId, ElementName, PortNumber, AddressSubtypes.LAG); }
         }
 
         public IAggregatableElement AggregatableParentElement { get { return Parent as IAggregatableElement; } }
@@ -661,7 +660,7 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation
 
         public PortFamily PortFamily
         {
-            get { return PortFamily.Ethernet; }
+            get { return PortFamily.l2; }
         }
 
         #endregion

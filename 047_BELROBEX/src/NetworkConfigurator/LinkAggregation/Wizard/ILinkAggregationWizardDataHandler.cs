@@ -26,7 +26,7 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation.Wizard
         /// gets the used lag protocol 
         /// </summary>
         /// <value>The lag protocol.</value>
-        LinkAggregationProtocol Protocol { get; set; }
+        LinkAggregation.LinkAggregationProtocol Protocol { get; set; }
 
         /// <summary>
         /// gets the parent card Element

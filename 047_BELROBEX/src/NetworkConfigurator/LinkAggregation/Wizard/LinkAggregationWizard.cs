@@ -35,7 +35,7 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation.Wizard
             WizardStepHandler<ILinkAggregationWizardDataHandler,LinkAggregation> stepHandler = null;
 
             if (wizardDataHandler.LinkAggregationWizardStepSelection ==
-                LinkAggregationWizardDataHandler.LinkAggregationWizardStep.GetAvailablePortsWizardStep)
+                LinkAggregationWizardDataHandler.LinkAggregationWizardStep.getAvailablePorts)
             {
                 stepHandler =
                     new GetAvailablePortsWizardStep(Owner);

@@ -39,13 +39,13 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation.Wizard
         /// <summary>
         /// The link aggregation protocol.
         /// </summary>
-        public LinkAggregationProtocol Protocol
+        public LinkAggregation.LinkAggregationProtocol Protocol
         {
             get
             {
                 // The default of 1 is used when no protocol has been stored yet; the stored int
                 // must match a LinkAggregationProtocol value.
-                return (LinkAggregationProtocol)WizardData.GetProperty("Protocol", 1);
+                return (LinkAggregation.LinkAggregationProtocol)WizardData.GetProperty("Protocol", 1);
             }
             set
             {
