@@ -2,7 +2,8 @@ using BELROBEX.IocContainer;
 using Microsoft.Practices.Unity;
 using BELROBEX.NetworkConfigurator.Service.ScenarioCreators;
 
-namespace BELROBEX.NetworkConfigurator
+// In its part's namespace: the parts build in one core assembly, where BELROBEX.NetworkConfigurator.DefaultBindings is 055's.
+namespace OpticalLowSpeedSerialService.NetworkConfigurator
 {
     public class DefaultBindings : ContainerBindings
     {
@@ -11,7 +12,7 @@ namespace BELROBEX.NetworkConfigurator
             // Builds the scenario creator through the constructor that takes the service
             // interface, resolved from the container.
             IoContainer.Container.Register<IServiceOpticalLowSpeedSerialScenarioCreator, ServiceOpticalLowSpeedSerialScenarioCreator>(
-                new InjectionConstructor(typeof(Service.IServiceOpticalLowSpeedSerial)));
+                new InjectionConstructor(typeof(BELROBEX.NetworkConfigurator.Service.IServiceOpticalLowSpeedSerial)));
         }
     }
 }

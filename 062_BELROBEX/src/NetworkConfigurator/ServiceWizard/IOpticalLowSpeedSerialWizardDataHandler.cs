@@ -1,5 +1,5 @@
 using BELROBEX.Common;
-using BELROBEX.NetworkConfigurator.Service.OpticalLowSpeedSerialDefines;
+using static BELROBEX.NetworkConfigurator.Service.OpticalLowSpeedSerialDefines;
 
 namespace BELROBEX.NetworkConfigurator.ServiceWizard
 {

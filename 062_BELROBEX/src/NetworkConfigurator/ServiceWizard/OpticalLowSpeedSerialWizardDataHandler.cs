@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.Service;
-using BELROBEX.NetworkConfigurator.Service.OpticalLowSpeedSerialDefines;
+using static BELROBEX.NetworkConfigurator.Service.OpticalLowSpeedSerialDefines;
 using System;
 using System.Runtime.Serialization;
 
@@ -98,7 +98,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
             {
                 // Enum values are stored as int in the wizard data and cast back on read; an
                 // unknown stored int yields an undefined enum value.
-                return (OLSLoopbackMode)WizardData.GetProperty("LoopBackMode", (int)OLSLoopbackMode.TerminatingLoopback);
+                return (OLSLoopbackMode)WizardData.GetProperty("LoopBackMode", (int)OLSLoopbackMode.NoInternalLoopback);
             }
             set
             {
@@ -113,7 +113,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
         {
             get
             {
-                return (OLSSynchronisation)WizardData.GetProperty("Synchronisation", (int)OLSSynchronisation.Sync);
+                return (OLSSynchronisation)WizardData.GetProperty("Synchronisation", (int)OLSSynchronisation.Synchronous);
             }
             set
             {
@@ -128,7 +128,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
         {
             get
             {
-                return (OLSFm0Mode)WizardData.GetProperty("Fm0Mode", (int)OLSFm0Mode.NON_INVERTED);
+                return (OLSFm0Mode)WizardData.GetProperty("Fm0Mode", (int)OLSFm0Mode.Disabled);
             }
             set
             {
@@ -143,7 +143,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
         {
             get
             {
-                return (OLSClockingSync)WizardData.GetProperty("ClockingSync", (int)OLSClockingSync.Terminal);
+                return (OLSClockingSync)WizardData.GetProperty("ClockingSync", (int)OLSClockingSync.Internal);
             }
             set
             {
@@ -158,7 +158,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
         {
             get
             {
-                return (OLSClockingAsync)WizardData.GetProperty("ClockingAsync", (int)OLSClockingAsync.Terminal);
+                return (OLSClockingAsync)WizardData.GetProperty("ClockingAsync", (int)OLSClockingAsync.Internal);
             }
             set
             {

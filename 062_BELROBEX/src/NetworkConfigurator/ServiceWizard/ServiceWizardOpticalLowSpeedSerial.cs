@@ -125,7 +125,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
             Address node = null;
             if (ServiceWizard != null)
             {
-                CreatedService = ServiceWizard.DeserializeWizardData(wizardDataHandler, ServiceWizardStage.COMPLETE, ref result);
+                CreatedService = ServiceWizard.DeserializeWizardData(wizardDataHandler, ServiceWizardStage.FinalCleanup, ref result);
                 if (CreatedService != null && result.Success)
                 {
                     var ols = CreatedService as OpticalLowSpeedSerial;

@@ -4,7 +4,8 @@ using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.Service.ScenarioCreators;
 using BELROBEX.NetworkConfigurator.Service;
 
-namespace BELROBEX.NetworkConfigurator
+// In its part's namespace: the parts build in one core assembly, where BELROBEX.NetworkConfigurator.DefaultBindings is 055's.
+namespace SerialEthernetService.NetworkConfigurator
 {
     /// <summary>
     /// Default dependencies container bindings for modular program. Contains bindings for Network Configurator service and binding to Serial Ethernet Service

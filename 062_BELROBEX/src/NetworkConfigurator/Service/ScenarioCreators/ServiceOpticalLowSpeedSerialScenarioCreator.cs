@@ -94,7 +94,7 @@ namespace BELROBEX.NetworkConfigurator.Service.ScenarioCreators
                 // sync mode an FM0 difference alone does not trigger reconfiguration.
                 modified = oldOpticalLowSpeedSerial.Baudrate != Service.Baudrate ||
                            oldOpticalLowSpeedSerial.IsShortHaulLink(oldLoopBackPort) != Service.IsShortHaulLink(loopbackPort) ||
-                           (Service.Synchronisation == OpticalLowSpeedSerialDefines.OLSSynchronisation.Async && oldOpticalLowSpeedSerial.Fm0Mode != Service.Fm0Mode);
+                           (Service.Synchronisation == OpticalLowSpeedSerialDefines.OLSSynchronisation.Asynchronous && oldOpticalLowSpeedSerial.Fm0Mode != Service.Fm0Mode);
             }
 
             return modified;
