@@ -13,6 +13,9 @@ namespace OpticalLowSpeedSerialService.NetworkConfigurator
             // interface, resolved from the container.
             IoContainer.Container.Register<IServiceOpticalLowSpeedSerialScenarioCreator, ServiceOpticalLowSpeedSerialScenarioCreator>(
                 new InjectionConstructor(typeof(BELROBEX.NetworkConfigurator.Service.IServiceOpticalLowSpeedSerial)));
+            // A VLAN service's auto VLAN checker is resolved by its class name; the line shares one VLAN over its
+            // nodes, as a circuit emulation does.
+            IoContainer.Container.RegisterWithName<BELROBEX.NetworkConfigurator.Service.IAutoVlanIdChecker, BELROBEX.NetworkConfigurator.Service.CircuitEmulationAutoVlanIdChecker>("OpticalLowSpeedSerial");
         }
     }
 }
