@@ -595,7 +595,8 @@ namespace BELROBEX.NetworkConfigurator.Service
         #region Reservation
 
         /// <summary>
-        /// Reserves the service: its ports, its nodes among the given ones and its connections.
+        /// Reserves the service's connections; ports and nodes are reserved by the subclasses
+        /// (VlanService and VirtualLan reserve their nodes themselves, around this call).
         /// </summary>
         public virtual void ReserveService(ICollection<INode> nodeList, ref MethodResult result)
         {
@@ -604,17 +605,6 @@ namespace BELROBEX.NetworkConfigurator.Service
 
         public virtual void ReserveService(ICollection<INode> nodeList, Dictionary<INode, int> nodesWithVfIds, ref MethodResult result)
         {
-            foreach (INCPort port in insertedPorts)
-            {
-                if (port.Node == null || nodeList.Contains(port.Node))
-                {
-                    ReservePort(port, ref result);
-                }
-            }
-            foreach (INode node in AllInvolvedNodes.Where(nodeList.Contains))
-            {
-                ReserveNode(node, ref result);
-            }
             foreach (IConnection connection in connections)
             {
                 connection.ReserveService(this, nodesWithVfIds, new List<int>(), ref result);
