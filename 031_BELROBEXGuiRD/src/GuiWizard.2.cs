@@ -23,6 +23,7 @@ namespace BELROBEX.GuiRD
             UsedInFEM,
             UsedInXtran,
             UsedInBothFemAndXtran,
+            Deactivated, // the link aggregation wizard while its feature is off: no pages are taken
         }
 
 		public enum EnumWizardCategory

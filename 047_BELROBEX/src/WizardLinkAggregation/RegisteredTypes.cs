@@ -4,7 +4,7 @@ using BELROBEX.NetworkConfigurator.LinkAggregation;
 using BELROBEX.NetworkConfigurator.LinkAggregation.Wizard;
 using System;
 using System.Collections.Generic;
-using BELROBEX.ElmenoFeatureToggles;
+using BELROBEX.TxcareFeatureToggles;
 
 namespace BELROBEX.WizardLinkAggregation
 {
@@ -23,7 +23,7 @@ namespace BELROBEX.WizardLinkAggregation
         {
             Dictionary<string, Type> types = new Dictionary<string, Type>();
 
-            if (ElmenoFeatureToggle.IsFeatureEnabled<FeatureLinkAggregation>())
+            if (TxcareFeatureToggle.IsFeatureEnabled<FeatureLinkAggregation>())
             {
                 // Each destination receives only the one type it hosts, keyed by a type name.
                 if (destination == TypeDestination.NetworkConfiguratorWizard) // GUI

@@ -4,7 +4,7 @@ using BELROBEX.GUIModel;
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.LinkAggregation.Wizard;
 using System.Reflection;
-using BELROBEX.ElmenoFeatureToggles;
+using BELROBEX.TxcareFeatureToggles;
 using BELROBEX.NetworkConfigurator.LinkAggregation;
 using System.Windows;
 using BELROBEX.GuiRD;
@@ -56,18 +56,18 @@ namespace BELROBEX.Gui.WizardLinkAggregation
             : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE,
                    typeof(LinkAggregationWizard).Name,
                    AddressType.PortAddress,
-                   string.Empty, EnumWizardUsage.Deactivated, GuiWizard.EnumWizardCategory.Service)
+                   string.Empty, EnumWizardUsage.Deactivated, GuiWizard.EnumWizardCategory.eDontCare)
         {
-            if (ElmenoFeatureToggle.IsFeatureEnabled<FeatureLinkAggregation>())
+            if (TxcareFeatureToggle.IsFeatureEnabled<FeatureLinkAggregation>())
             {
-                WizardUsage = EnumWizardUsage.Configuration;
+                WizardUsage = EnumWizardUsage.UsedInXtran;
             }
             else
             {
                 WizardUsage = EnumWizardUsage.Deactivated;
             }
 
-            WizardCategory = EnumWizardCategory.Protocol;
+            WizardCategory = EnumWizardCategory.eDontCare;
 
             ProtocolType = "LAG";
 

@@ -537,7 +537,7 @@ namespace BELROBEX.Gui.WizardLinkAggregation
                 string guiWizardTitle = GuiTranslation.Translate(ItsGuiWizard.WizardName) + " " + GuiTranslation.Translate(ItsGuiWizard.ModifyAction ? "TitleActionModify" : "TitleActionCreate") + " "
                     + GuiTranslation.Translate("TitleActionResultFailed");
                 string guiResultAction = GuiTranslation.Translate("Error Code") + ": " + result.SimpleCode.ToString() + "\r\n\r\n" + GuiTranslation.Translate(result.ToString());
-                ToolWindowViewModel viewModel = new ToolWindowViewModel(guiWizardTitle, "", GuiTranslation.Translate("ButtonOK"), guiResultAction, ToolWindowViewModel.ToolWindowType.OK, Statics.Icon);
+                ToolWindowViewModel viewModel = new ToolWindowViewModel(guiWizardTitle, "", GuiTranslation.Translate("ButtonOK"), guiResultAction, ToolWindowViewModel.ToolWindowType.Result, Statics.Icon);
                 viewModel.ShowWindow(Statics.MainWindow);
             }
         }
