@@ -8,5 +8,10 @@ namespace BELROBEX.EvveLia
         void TunnelAsRingLayout(BELROBEX.NetworkConfigurator.ServiceWizard.ConnectionWizardDataHandler dataHandler);
         void TunnelAsSubRingLayout(BELROBEX.NetworkConfigurator.ServiceWizard.ConnectionWizardDataHandler dataHandler);
         void TunnelAsMpLayout();
+        // The service wizard's layouts (GuiServiceInfo), as LayoutElement declares them.
+        void ServiceAsRingLayout();
+        void ServiceAsMpLayout();
+        void ServiceAsProtocolLayout();
+        void ServiceAsSubRingLayout(BELROBEX.NetworkConfigurator.ServiceWizard.ServiceWizardDataHandler dataHandler);
     }
 }

@@ -8,5 +8,10 @@ namespace BELROBEX.EvveLia
     public interface IMacToMiniAppInfo
     {
         BaseControl GetMacMonitorBaseControl { get; }
+
+        /// <summary>
+        /// Whether sticky MAC is enabled for the service of the element (GuiMacLimitInfo; read by the service wizard's properties).
+        /// </summary>
+        bool RetrieveStickyMacForService(IElement element);
     }
 }

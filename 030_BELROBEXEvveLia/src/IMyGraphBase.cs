@@ -67,6 +67,17 @@ namespace BELROBEX.EvveLia
         void AddConnectionFollowMeInfo(IElement element);
         void RemoveConnectionFollowMeInfo(IElement element);
         void AddServiceFollowMeInfo(IElement element);
+        // Read by the service wizard's graph info (GuiServiceInfo), as MyGraphBaseVM declares them.
+        IGroupedGraph ItsGroupedGraph { get; }
+        IMapper<INode, ILayouter> GroupLayouterId { get; set; }
+        IMapper<INode, bool> PartialNodeLayouter { get; set; }
+        IMapper<INode, bool> ComponentNodeLayouter { get; set; }
+        IMapper<IEdge, PortConstraint> TargetPortMapper { get; set; }
+        IMapper<IEdge, PortConstraint> SourcePortMapper { get; set; }
+        IMapper<IEdge, bool> PartialBusLayouter { get; set; }
+        IMapper<IEdge, yWorks.yFiles.Layout.Hierarchic.Incremental.EdgeLayoutDescriptor> EdgeDescriptorMapper { get; set; }
+        ILabelStyle PortLabelStyle { get; set; }
+        void UpdateElementsInGraph(IElement element, IModelItem modelItem = null);
         void RemoveServiceFollowMeInfo(IElement element);
     }
 }

@@ -212,7 +212,7 @@ namespace BELROBEX.EvveLia
         /// <summary>
         /// Ports and cards never show the element status, because false is passed to the base.
         /// </summary>
-        public PortAsNodeTag(IDefaultNodeStyle nodeStyle, bool nodeEnabled, EnumNodeStatus nodeStatus)
+        public PortAsNodeTag(IDefaultNodeStyle nodeStyle, bool nodeEnabled, EnumNodeStatus nodeStatus = EnumNodeStatus.eNormal)
             : base(nodeStyle, nodeEnabled, false, nodeStatus)
         {
             BackgroundColor = MyBrushes.ServiceLayerBrush();
@@ -242,7 +242,7 @@ namespace BELROBEX.EvveLia
             set;
         }
 
-        public CardAsNodeTag(IDefaultNodeStyle nodeStyle, bool nodeEnabled, EnumNodeStatus nodeStatus)
+        public CardAsNodeTag(IDefaultNodeStyle nodeStyle, bool nodeEnabled, EnumNodeStatus nodeStatus = EnumNodeStatus.eNormal)
             : base(nodeStyle, nodeEnabled, nodeStatus)
         {
             // The white background replaces the service layer brush set by the base constructor.

@@ -5,6 +5,11 @@ namespace BELROBEX.EvveLia
 {
     public class VlanSelectionRowTag : ElementRowTag
     {
+        /// <summary>
+        /// The row as the element row it is (callers read the row's element through it).
+        /// </summary>
+        public ElementRowTag ElementRowTag => this;
+
         public VlanSelectionData VlanSelectionData
         {
             get;

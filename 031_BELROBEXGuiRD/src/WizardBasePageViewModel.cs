@@ -12,6 +12,75 @@ namespace BELROBEX.GuiRD
         public GuiWizard ItsGuiWizard { get; protected set; }
 
         /// <summary>
+        /// The page's view, set by the view when it has loaded (pages that check their view's grids read it).
+        /// </summary>
+        public System.Windows.Controls.UserControl MyUserControl { get; set; }
+
+        private bool busyIndicatorIsBusy;
+        private string busyIndicatorBusyContent = string.Empty;
+        private bool expandAllNodes;
+
+        /// <summary>
+        /// Whether the page shows its busy indicator (a page building a large table in steps).
+        /// </summary>
+        public bool BusyIndicatorIsBusy
+        {
+            get { return busyIndicatorIsBusy; }
+            set { busyIndicatorIsBusy = value; OnPropertyChanged("BusyIndicatorIsBusy"); }
+        }
+
+        /// <summary>
+        /// The progress text the busy indicator shows.
+        /// </summary>
+        public string BusyIndicatorBusyContent
+        {
+            get { return busyIndicatorBusyContent; }
+            set { busyIndicatorBusyContent = value; OnPropertyChanged("BusyIndicatorBusyContent"); }
+        }
+
+        /// <summary>
+        /// Bound to the page's tree views: set, they expand all their nodes.
+        /// </summary>
+        public bool ExpandAllNodes
+        {
+            get { return expandAllNodes; }
+            set { expandAllNodes = value; OnPropertyChanged("ExpandAllNodes"); }
+        }
+
+        protected void ShowBusyIndicator()
+        {
+            BusyIndicatorIsBusy = true;
+        }
+
+        protected void RemoveBusyIndicator()
+        {
+            BusyIndicatorBusyContent = string.Empty;
+            BusyIndicatorIsBusy = false;
+        }
+
+        /// <summary>
+        /// Shows how far the page's table has been built.
+        /// </summary>
+        protected void SetGrid(string progress)
+        {
+            BusyIndicatorBusyContent = progress;
+        }
+
+        protected void ResetGrid()
+        {
+            RemoveBusyIndicator();
+        }
+
+        /// <summary>
+        /// Clearing and setting the flag makes the bound trees expand again after their rows are rebuilt.
+        /// </summary>
+        protected void ExpandTreeViews()
+        {
+            ExpandAllNodes = false;
+            ExpandAllNodes = true;
+        }
+
+        /// <summary>
         /// The wizard whose pages are built again when this one reconstructs a configuration.
         /// </summary>
         public GuiWizard ReconstructGuiWizard { get; set; }

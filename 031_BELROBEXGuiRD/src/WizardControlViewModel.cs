@@ -92,6 +92,12 @@ namespace BELROBEX.GuiRD
             // The pages after this one are those of the wizard (or measurement type) the page chose.
             page.ReconstructPagesRequest += reconstructWizard => wizard = (GuiWizardBase)reconstructWizard;
             page.LoadPage();
+            if (page.GoBack() && pageNumber > wizard.PagesConstructInfo.Keys.Min())
+            {
+                pageNumber--;
+                ShowPage();
+                return;
+            }
             CurrentPage = page;
         }
 

@@ -78,6 +78,14 @@ namespace BELROBEX.GuiRD
         {
         }
 
+        /// <summary>
+        /// Whether the wizard goes back to the page before this one once it has loaded (its load failed); no by default.
+        /// </summary>
+        public virtual bool GoBack()
+        {
+            return false;
+        }
+
         public virtual int GetNextPageDiff()
         {
             return 1;

@@ -94,7 +94,7 @@ namespace BELROBEX.Gui.WizardService
         {
             var collection = new ObservableCollection<ElementPropertyRowTag>();
 
-            var service = Statics.ItsIModel.ModelGetConfiguredElement<Service>(handler.CreatedService);
+            var service = Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(handler.CreatedService);
 
             tagUntagRowTags.Clear();
             foreach (var config in handler.VlanTagUntagConfigPerPort)

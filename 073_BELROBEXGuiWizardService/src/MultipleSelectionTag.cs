@@ -411,8 +411,8 @@ namespace BELROBEX.Gui.WizardService
                 {
                     this.egressVlanSelection = !this.portBased ? this.egressVlan : 0;
                 }
-                else if (this.portBased && (this.itsVM.EgressSelectionToMode[this.egressModeSelection] == (int)EthernetDefines.VlanTagConversionMode.Push
-                    || this.itsVM.EgressSelectionToMode[this.egressModeSelection] == (int)EthernetDefines.VlanTagConversionMode.Translate))
+                else if (this.portBased && (this.itsVM.EgressSelectionToMode[this.egressModeSelection] == (int)EthernetDefines.VlanTagConversionMode.DoubleTag
+                    || this.itsVM.EgressSelectionToMode[this.egressModeSelection] == (int)EthernetDefines.VlanTagConversionMode.OtherTag))
                 {
                     // Port Based Push or Translate
                     this.egressVlanSelection = this.egressVlan > 0 ? this.egressVlan : 2;

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
-using BELROBEX.Core.Util;
 using BELROBEX.GuiRD;
 
 namespace BELROBEX.Gui.WizardService

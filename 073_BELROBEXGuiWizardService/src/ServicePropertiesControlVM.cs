@@ -39,7 +39,7 @@ namespace BELROBEX.Gui.WizardService
             var collection = new ObservableCollection<ElementPropertyRowTag>();
             foreach (PseudowireInfo pw in handler.PseudowireInfo)
             {
-                var pseudowire = new ElementPropertyRowTag(Statics.ItsIModel.ModelGetConfiguredElement<ConfiguredNode>(pw.SourceAddress), null);
+                var pseudowire = new ElementPropertyRowTag(Statics.ItsIModel.ModelGetConfiguredElement<ConfiguredNode>(pw.SourceAddress));
                 // The tunnel name joins all tunnel names with "; " before formatting, so a
                 // pseudowire with two tunnels shows both in one cell.
                 pseudowire.AddValue("TunnelName", string.Format(DEFINES.TUNNELNAME_FORMAT, string.Join("; ", pw.TunnelAddressList.Select(c => c.Name)), pw.SourceAddress.Name, pw.DestinationAddress.Name));
@@ -67,14 +67,14 @@ namespace BELROBEX.Gui.WizardService
         /// </summary>
         private ObservableCollection<ElementPropertyRowTag> GetServicePropertiesTable(ServiceWizardDataHandler handler)
         {
-            var service = Statics.ItsIModel.ModelGetConfiguredElement<Service>(handler.CreatedService);
+            var service = Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(handler.CreatedService);
             var serviceCollection = new ObservableCollection<ElementPropertyRowTag>();
-            var row = new ElementPropertyRowTag(service, null);
+            var row = new ElementPropertyRowTag(service);
             row.AddValue("ServiceName", handler.ServiceName);
             row.AddValue("ServiceType", GuiTranslation.Translate("ServiceWizard" + handler.ServiceType, ModuleType.Wizard));
             row.AddValue("Priority", handler.ServicePriority.ToString());
             row.AddValue("PacketSize", handler.AveragePacketSize.ToString());
-            if (handler.WizardData is ServiceWizardEthernetWizardData)
+            if (handler.WizardData is NetworkConfigurator.ServiceWizardEthernetWizardData)
             {
                 var cast = new DatahandlerServiceWizardEthernet(handler.WizardData);
                 if (cast.VlanBased)
@@ -150,18 +150,18 @@ namespace BELROBEX.Gui.WizardService
             // split; any other preset keeps the custom values from the handler.
             switch (handler.PacketSize)
             {
-                case PacketSizePreset.Small:
+                case PacketSizePreset.SmallPackets:
                     smallPackets = 100;
                     mediumPackets = 0;
                     largePackets = 0;
                     break;
-                case PacketSizePreset.Large:
+                case PacketSizePreset.LargePackets:
                     smallPackets = 0;
                     mediumPackets = 0;
                     largePackets = 100;
                     break;
             }
-            var service = Statics.ItsIModel.ModelGetConfiguredElement<Service>(handler.CreatedService);
+            var service = Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(handler.CreatedService);
 
             var smallPacketsRow = new ElementPropertyRowTag(service, "small");
             smallPacketsRow.AddValue("Mode", GuiTranslation.Translate("ServiceWizardComboSmallPackets", ModuleType.Wizard));

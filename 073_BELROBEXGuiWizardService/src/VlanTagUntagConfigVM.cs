@@ -27,9 +27,9 @@ namespace BELROBEX.Gui.WizardService
 		{
             ItsElement = Statics.ItsIModel.ModelGetConfiguredElement<Port>(vlanTagUntagConfig.PortAddress);
             // Any ingress mode other than AlwaysTagged is shown as drop.
-            IngressUntagged = vlanTagUntagConfig.IngressConvertUntagged == EthernetDefines.IngressConvertMode.AlwaysTagged ? tagString : dropString;
-            IngressPrioTag = vlanTagUntagConfig.IngressConvertPriotagged == EthernetDefines.IngressConvertMode.AlwaysTagged ? tagString : dropString;
-            IngressDoubleTag = vlanTagUntagConfig.IngressConvertDoubletagged == EthernetDefines.IngressConvertMode.AlwaysTagged ? tagString : dropString;
+            IngressUntagged = vlanTagUntagConfig.IngressConvertUntagged == EthernetDefines.IngressConvertMode.Tag ? tagString : dropString;
+            IngressPrioTag = vlanTagUntagConfig.IngressConvertPriotagged == EthernetDefines.IngressConvertMode.Tag ? tagString : dropString;
+            IngressDoubleTag = vlanTagUntagConfig.IngressConvertDoubletagged == EthernetDefines.IngressConvertMode.Tag ? tagString : dropString;
             EgressMode = TranslatedEgressConvertMode( vlanTagUntagConfig.EgressConvertMode);
             EgressVlanId = GetEgressVlanIdByConvertString(vlanTagUntagConfig.EgressConvertMode, vlanTagUntagConfig.EgressConvertVlan, handler.VlanBased);
             ItsParentVM = itsParentVM;
@@ -45,22 +45,22 @@ namespace BELROBEX.Gui.WizardService
             string transConvertMode = "unknown";
             switch ( mode )
             {
-                case  EthernetDefines.VlanTagConversionMode.KeepAll :
+                case  EthernetDefines.VlanTagConversionMode.Keep :
                     transConvertMode = GuiTranslation.Translate("VlanTagUntagModeKeep", ModuleType.MainApp);
                     break;
-                case EthernetDefines.VlanTagConversionMode.ForceToUntag:
+                case EthernetDefines.VlanTagConversionMode.Untag:
                     transConvertMode = GuiTranslation.Translate("VlanTagUntagModeUntag", ModuleType.MainApp);
                     break;
-                case EthernetDefines.VlanTagConversionMode.ForceToPriority:
+                case EthernetDefines.VlanTagConversionMode.PriorityTag:
                     transConvertMode = GuiTranslation.Translate("VlanTagUntagModePrioTag", ModuleType.MainApp);
                     break;
-                case EthernetDefines.VlanTagConversionMode.ConvertSingleToDouble:
+                case EthernetDefines.VlanTagConversionMode.DoubleTag:
                     transConvertMode = GuiTranslation.Translate("VlanTagUntagModeDoubleTag", ModuleType.MainApp);
                     break;
-                case EthernetDefines.VlanTagConversionMode.ConvertOtherToSingle:
+                case EthernetDefines.VlanTagConversionMode.OtherTag:
                     transConvertMode =GuiTranslation.Translate("VlanTagUntagModeOtherTag", ModuleType.MainApp);
                     break;
-                case EthernetDefines.VlanTagConversionMode.ForceToVid:
+                case EthernetDefines.VlanTagConversionMode.AddTag:
                     transConvertMode = GuiTranslation.Translate("VlanTagUntagModeAddTag", ModuleType.MainApp);
                     break;
             }
@@ -80,14 +80,14 @@ namespace BELROBEX.Gui.WizardService
                 // Port-based service: "*" means all tags are kept, and the number is shown only
                 // for modes that write a VLAN id. ForceToPriority shows "0" because priority tags
                 // carry VLAN id 0.
-                case EthernetDefines.VlanTagConversionMode.KeepAll:
+                case EthernetDefines.VlanTagConversionMode.Keep:
                     return "*";
-                case EthernetDefines.VlanTagConversionMode.ForceToUntag:
+                case EthernetDefines.VlanTagConversionMode.Untag:
                     return "Untagged";
-                case EthernetDefines.VlanTagConversionMode.ConvertOtherToSingle:
-                case EthernetDefines.VlanTagConversionMode.ForceToVid:
+                case EthernetDefines.VlanTagConversionMode.OtherTag:
+                case EthernetDefines.VlanTagConversionMode.AddTag:
                     return vlanId.ToString();
-                case EthernetDefines.VlanTagConversionMode.ForceToPriority:
+                case EthernetDefines.VlanTagConversionMode.PriorityTag:
                     return "0";          
                 // ConvertSingleToDouble and any unlisted mode show "-".
                 default:

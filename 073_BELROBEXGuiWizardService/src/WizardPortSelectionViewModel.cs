@@ -244,7 +244,7 @@ namespace BELROBEX.Gui.WizardService
 
             // The order of this list defines the combo indexes used everywhere else: 0 is UniTag
             // and 1 is DoubleTag.
-            ETreeComboBoxItems.ETreeModes = new List<string>() { GuiTranslation.Translate(PortETreeMode.UniTag.ToString()), GuiTranslation.Translate(PortETreeMode.DoubleTag.ToString())};
+            ETreeComboBoxItems.ETreeModes = new List<string>() { GuiTranslation.Translate(PortETreeMode.Root.ToString()), GuiTranslation.Translate(PortETreeMode.Leaf.ToString())};
 
             HandleFreePorts();
             MyGraphPortSelection.RemoveGraphModel();
@@ -263,7 +263,7 @@ namespace BELROBEX.Gui.WizardService
                     {
                         entry.ETreeEnabled = true;
 
-                        if (serviceWizardDataHandlerEthernet.PortsETreeModes[entry.ItsElement.ElementAddress] == PortETreeMode.DoubleTag)
+                        if (serviceWizardDataHandlerEthernet.PortsETreeModes[entry.ItsElement.ElementAddress] == PortETreeMode.Leaf)
                         {
                             entry.ETreeIndication = ETreeComboBoxItems.ETreeModes[1];
                             entry.ETreeIndex = 1;
@@ -1291,7 +1291,7 @@ namespace BELROBEX.Gui.WizardService
         {
             // This assumes ItsGuiWizard is a GuiServiceWizard. With any other wizard the cast
             // yields null and the call throws.
-            isValid = (ItsGuiWizard as GuiServiceWizard).DoValidStep(ServiceWizardDataHandler.ServiceWizardStep.CheckPortSelection, ref pageMessage, false);
+            isValid = (ItsGuiWizard as GuiServiceWizard).DoValidStep(ServiceWizardDataHandler.ServiceWizardStep.checkValidPortSelection, ref pageMessage, false);
             var dataHandler = new DatahandlerServiceWizardEthernet(ItsGuiWizard.WizardData);
             // Back-end ports are added after validation has run, so isValid reflects the selection
             // as it was before they were added.
@@ -1544,7 +1544,7 @@ namespace BELROBEX.Gui.WizardService
 
             // A newly selected port always starts as DoubleTag. That is why the row updates below
             // show index 1.
-            TheDatahandlerServiceWizardEthernet.PortsETreeModes[element.ElementAddress] = PortETreeMode.DoubleTag;
+            TheDatahandlerServiceWizardEthernet.PortsETreeModes[element.ElementAddress] = PortETreeMode.Leaf;
 
             UpdateETreePortModeTag(true, element);
         }
@@ -1595,13 +1595,13 @@ namespace BELROBEX.Gui.WizardService
 
             // The combo index is zero-based and is compared with the enum value minus one. This
             // relies on ETreeModes being built in the order UniTag, DoubleTag in LoadPage.
-            if (rowTag.ETreeIndex + 1 == (int)PortETreeMode.DoubleTag)
+            if (rowTag.ETreeIndex + 1 == (int)PortETreeMode.Leaf)
             {
-                TheDatahandlerServiceWizardEthernet.PortsETreeModes[rowTag.ItsElement.ElementAddress] = PortETreeMode.DoubleTag;
+                TheDatahandlerServiceWizardEthernet.PortsETreeModes[rowTag.ItsElement.ElementAddress] = PortETreeMode.Leaf;
             }
             else
             {
-                TheDatahandlerServiceWizardEthernet.PortsETreeModes[rowTag.ItsElement.ElementAddress] = PortETreeMode.UniTag;
+                TheDatahandlerServiceWizardEthernet.PortsETreeModes[rowTag.ItsElement.ElementAddress] = PortETreeMode.Root;
             }
 
             CheckPortETreeMode();

@@ -247,7 +247,7 @@ namespace BELROBEX.Gui.WizardService
             if (IsModify)
             {
                 var errorString = string.Empty;
-                isSuccess = (ItsGuiWizard as GuiServiceWizard).DoValidStep(ServiceWizardDataHandler.ServiceWizardStep.WizardCommit, ref errorString, true);
+                isSuccess = (ItsGuiWizard as GuiServiceWizard).DoValidStep(ServiceWizardDataHandler.ServiceWizardStep.modifyService, ref errorString, true);
             }
             else
             {

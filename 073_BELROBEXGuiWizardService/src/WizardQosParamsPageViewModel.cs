@@ -250,8 +250,8 @@ namespace BELROBEX.Gui.WizardService
         public override void NextPage()
         {
             var syncMessage = string.Empty;
-            isSuccess = ((GuiServiceWizard)ItsGuiWizard).DoValidStep(ServiceWizardDataHandler.ServiceWizardStep.CheckServiceCritical, ref syncMessage, true);
-            isSuccess = ((GuiServiceWizard)ItsGuiWizard).DoValidStep(ServiceWizardDataHandler.ServiceWizardStep.GetLSPQosSettings, ref syncMessage, true);
+            isSuccess = ((GuiServiceWizard)ItsGuiWizard).DoValidStep(ServiceWizardDataHandler.ServiceWizardStep.checkValidService, ref syncMessage, true);
+            isSuccess = ((GuiServiceWizard)ItsGuiWizard).DoValidStep(ServiceWizardDataHandler.ServiceWizardStep.getDefaultLspQosSettingsForAcBandwidth, ref syncMessage, true);
         }
 
         public override string PageMessage()
@@ -448,9 +448,9 @@ namespace BELROBEX.Gui.WizardService
             // Port-based calculation and default QoS use different back-end steps. The step set
             // here decides which one WizardStep runs.
             if (dataHandler.PortBasedCalculation)
-                dataHandler.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.GetPortBasedBandwidthSettings;
+                dataHandler.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.getDefaultQosSettingsForNetworkBandwidth;
             else
-                dataHandler.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.GetDefaultQosParameters;
+                dataHandler.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.getDefaultQosSettings;
             WCFWizardData newWiz = GUIModel.Statics.ItsIModel.WizardStep(ItsGuiWizard.WizardData, out result);
             if (!result.Success)
             {
@@ -785,7 +785,7 @@ namespace BELROBEX.Gui.WizardService
             ServiceWizardDataHandler dataHandler = new ServiceWizardDataHandler(ItsGuiWizard.WizardData);
             // Running this step changes WizardStep in the shared wizard data; later steps set
             // their own value.
-            dataHandler.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.CheckCrmiConstraints;
+            dataHandler.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.checkCrmiConstraints;
             GUIModel.Statics.ItsIModel.WizardStep(ItsGuiWizard.WizardData, out result);
 
             string message = string.Empty;

@@ -4,7 +4,6 @@ using BELROBEX.EvveLia;
 using BELROBEX.GUIModel;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.WizardService;
-using ServiceWizard;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -64,7 +63,7 @@ namespace BELROBEX.Gui.WizardService
                 dh.PortBasedCalculation = this.qosMode == QosModeSelection[0];
 
                 this.PortQosMode = dh.PortBasedCalculation;
-                this.AcBandWidth = this.ACBANDWDITH;
+                this.AcBandWidth = ACBANDWDITH;
                 this.overhead = this.PortQosMode ? 0 : 22 + dh.ServiceRelatedOverhead;
                 this.AcBurstSizeMinValue = this.maxFrameSize;
 
@@ -123,15 +122,15 @@ namespace BELROBEX.Gui.WizardService
                 switch (this.servicePriority)
                 {
                     case 0:
-                        this.PacketSizeMode = PacketSizePreset.CUSTOM;
+                        this.PacketSizeMode = PacketSizePreset.CustomPackets;
                         this.CalculateSizePackets = true;
                         break;
                     case 1:
-                        this.PacketSizeMode = PacketSizePreset.SMALL;
+                        this.PacketSizeMode = PacketSizePreset.SmallPackets;
                         this.CalculateSizePackets = true;
                         break;
                     default:
-                        this.PacketSizeMode = PacketSizePreset.SMALL;
+                        this.PacketSizeMode = PacketSizePreset.SmallPackets;
                         this.CalculateSizePackets = false;
                         break;
                 }
@@ -279,9 +278,9 @@ namespace BELROBEX.Gui.WizardService
                 sWDH.ServicePriority = this.ServicePriority;
 
                 if (portQosMode)
-                    sWDH.WizardData.WizardStep = (int) ServiceWizardDataHandler.ServiceWizardStep.getDefaultPortQos;
+                    sWDH.WizardData.WizardStep = (int) ServiceWizardDataHandler.ServiceWizardStep.getDefaultQosSettingsForNetworkBandwidth;
                 else 
-                    sWDH.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.getDefaultQos;
+                    sWDH.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.getDefaultQosSettings;
 
                 var wd = Statics.ItsIModel.WizardStep(this.ItsGuiWizard.WizardData, out result);
                 if (!result.Success)
@@ -297,9 +296,9 @@ namespace BELROBEX.Gui.WizardService
                 //and use this values to set MinPacketPercentage, MediumPacketPercentage,MaxPacketPercentage
                 switch (this.packetSizeMode)
                 {
-                    case NetworkConfigurator.Service.PacketSizePreset.SMALL: this.maxPacketPercentage = 0; this.mediumPacketPercentage = 0; this.minPacketPercentage = 100; break;
-                    case NetworkConfigurator.Service.PacketSizePreset.LARGE: this.minPacketPercentage = 0; this.mediumPacketPercentage = 0; this.maxPacketPercentage = 100; break;
-                    case NetworkConfigurator.Service.PacketSizePreset.CUSTOM:
+                    case NetworkConfigurator.Service.PacketSizePreset.SmallPackets: this.maxPacketPercentage = 0; this.mediumPacketPercentage = 0; this.minPacketPercentage = 100; break;
+                    case NetworkConfigurator.Service.PacketSizePreset.LargePackets: this.minPacketPercentage = 0; this.mediumPacketPercentage = 0; this.maxPacketPercentage = 100; break;
+                    case NetworkConfigurator.Service.PacketSizePreset.CustomPackets:
                         this.minPacketPercentage = sWDH.CustomPacketSizeSmallPacketsPercentage;
                         this.mediumPacketPercentage = sWDH.CustomPacketSizeMediumPacketsPercentage;
                         this.maxPacketPercentage = sWDH.CustomPacketSizeLargePacketsPercentage;
@@ -315,7 +314,7 @@ namespace BELROBEX.Gui.WizardService
             }
         }
 
-        public bool IsCustom { get { return this.CalculateDefaults && this.packetSizeMode == PacketSizePreset.CUSTOM; } }
+        public bool IsCustom { get { return this.CalculateDefaults && this.packetSizeMode == PacketSizePreset.CustomPackets; } }
 
         public int MinPacketPercentage
         {
@@ -648,7 +647,7 @@ namespace BELROBEX.Gui.WizardService
             this.overhead = this.PortQosMode ? 0 : 22 + dhs.ServiceRelatedOverhead;
 
             this.ShowCalculateDefaults = !dhs.HasDefaultQosParameters && ((GuiWizardBase)ItsGuiWizard).ModifyAction && !dhs.ConnectionsChanged;
-            this.acBandWidth = this.ACBANDWDITH;
+            this.acBandWidth = ACBANDWDITH;
             this.maxFrameSize = dhs.ServiceMaximumFrameSize;
             this.CalculateDefaults = !((GuiWizardBase)ItsGuiWizard).ModifyAction || dhs.ConnectionsChanged;
             this.AcBurstSizeMinValue = dhs.ServiceMaximumFrameSize;
@@ -678,9 +677,9 @@ namespace BELROBEX.Gui.WizardService
 
                 var dhs = new ServiceWizardDataHandler(this.ItsGuiWizard.WizardData);
                 if (this.PortQosMode)
-                    dhs.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.getDefaultPortQos;
+                    dhs.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.getDefaultQosSettingsForNetworkBandwidth;
                 else
-                    dhs.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.getDefaultQos;
+                    dhs.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.getDefaultQosSettings;
                 string msg = string.Empty;
                 isSuccess = (this.ItsGuiWizard as GuiServiceWizard).DoValidStep((ServiceWizardDataHandler.ServiceWizardStep)dhs.WizardData.WizardStep, ref msg, true);
 
@@ -775,7 +774,7 @@ namespace BELROBEX.Gui.WizardService
             BELROBEX.Common.MethodResult result = new MethodResult(MethodResult.OK);
             
             ServiceWizardDataHandler dhs = new ServiceWizardDataHandler(this.ItsGuiWizard.WizardData);
-            dhs.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.validateBandwidthSettingsForDefaultQos;
+            dhs.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.checkCrmiConstraintsForDefaultQosSettings;
             var data = Statics.ItsIModel.WizardStep(this.ItsGuiWizard.WizardData, out result);
             string msg = string.Empty;
 
@@ -800,7 +799,7 @@ namespace BELROBEX.Gui.WizardService
         private void AddDefaultBackEndPorts(out BELROBEX.Common.MethodResult result)
         {
             var dhs = new DatahandlerServiceWizardEthernet(this.ItsGuiWizard.WizardData);
-            dhs.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.setDefaultBackEndPorts;
+            dhs.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.AddDefaultBackEndPorts;
 
             var wd = Statics.ItsIModel.WizardStep(this.ItsGuiWizard.WizardData, out result);
             if (result.Success)

@@ -158,7 +158,7 @@ namespace BELROBEX.Gui.WizardService
                 MethodResult mr = new MethodResult(MethodResult.OK);
 
                 ServiceWizardDataHandler handlerApply = new ServiceWizardDataHandler(ItsGuiWizard.WizardData);
-                handlerApply.WizardData.WizardStep = (int)Enums.WizardPages.ApplyService;
+                handlerApply.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.checkValidService;
                 // In modify mode the apply step goes first; its errors and warnings are only shown
                 // and do not stop the preview step after it.
                 Statics.ItsIModel.WizardStep(ItsGuiWizard.WizardData, out mr);
@@ -183,9 +183,9 @@ namespace BELROBEX.Gui.WizardService
             // The create or preview step is always sent; only its result decides success.
             ServiceWizardDataHandler handler = new ServiceWizardDataHandler(ItsGuiWizard.WizardData);
             if (ItsGuiWizard.ModifyAction)
-                handler.WizardData.WizardStep = (int) Enums.WizardPages.PreviousPagePreview;
+                handler.WizardData.WizardStep = (int) ServiceWizardDataHandler.ServiceWizardStep.modifyService;
             else
-                handler.WizardData.WizardStep = (int) Enums.WizardPages.CreateService;
+                handler.WizardData.WizardStep = (int) ServiceWizardDataHandler.ServiceWizardStep.createService;
             handler.LoadBehavior = LoadBehavior.LoadToNetwork;
             WCFWizardData wizData = Statics.ItsIModel.WizardStep(ItsGuiWizard.WizardData, out mRes);
 
@@ -237,6 +237,9 @@ namespace BELROBEX.Gui.WizardService
         /// </summary>
         public override int GetPrevPageDiff()
         {
+            // How many pages back the given page of the wizard lies.
+            int PagesBackTo(System.Type page) => ItsGuiWizard.GetWizardPageNumber(GetType().Name) - ItsGuiWizard.GetWizardPageNumber(page.Name);
+
             ServiceWizardDataHandler handler = new ServiceWizardDataHandler(ItsGuiWizard.WizardData);
 
             GuiServiceWizard module = ItsGuiWizard as GuiServiceWizard;
@@ -250,25 +253,25 @@ namespace BELROBEX.Gui.WizardService
                 if (module.OnlyOneCard)
                 {
                     if (!handler.MstpModifications.Any())
-                        return (int)Enums.WizardPages.PreviousPagePreviewConfigMode;
+                        return PagesBackTo(typeof(WizardVlanTagUntagSelectionViewModel));
                     else
-                        return (int)Enums.WizardPages.PreviousPagePreviewApplySelection;
+                        return PagesBackTo(typeof(WizardMstpRegionSelectionVM));
                 }
                 else
-                    return (int)Enums.WizardPages.PreviousPagePreviewApplySelection;
+                    return PagesBackTo(typeof(WizardMstpRegionSelectionVM));
             }
             else
                 if (handler.IsLocalService)
             {
                 if (!handler.MstpModifications.Any())
-                    return (int)Enums.WizardPages.PreviousPagePreviewConfigMode;
+                    return PagesBackTo(typeof(WizardVlanTagUntagSelectionViewModel));
                 else
-                    return (int)Enums.WizardPages.PreviousPagePreviewApplySelection;
+                    return PagesBackTo(typeof(WizardMstpRegionSelectionVM));
             }
             if (!handler.MstpModifications.Any())
-                return (int)Enums.WizardPages.PreviousPagePreviewProperties;
+                return PagesBackTo(typeof(WizardQosParamsPageViewModel));
             else
-                return (int)Enums.WizardPages.PreviousPagePreviewApplySelection;
+                return PagesBackTo(typeof(WizardMstpRegionSelectionVM));
         }
 
         public override void PageLoaded()

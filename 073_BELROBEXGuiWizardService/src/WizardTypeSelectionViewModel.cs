@@ -202,8 +202,8 @@ namespace BELROBEX.Gui.WizardService
         {
             foreach (var page in ReconstructGuiWizard.XTranWizardPageDefinitions)
             {
-                if(page.Value != (int)Enums.WizardPages.TypeSelectionPage 
-                    && page.Value != (int)Enums.WizardPages.LoadPage)
+                if(page.Value != ReconstructGuiWizard.GetWizardPageNumber(typeof(WizardTypeSelectionViewModel).Name) 
+                    && page.Value != ReconstructGuiWizard.GetWizardPageNumber(typeof(WizardInfoPageViewModel).Name))
                     ReconstructGuiWizard.PageContentLoaded(page.Value, false);
             }
         }
@@ -261,7 +261,7 @@ namespace BELROBEX.Gui.WizardService
             MethodResult mRes = new MethodResult(MethodResult.OK);
 
             ServiceWizardDataHandler sHandler = new ServiceWizardDataHandler("ServiceWizard");
-            sHandler.WizardData.WizardStep = (int)Enums.WizardPages.LoadPage;
+            sHandler.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.FindServiceWizards;
             // The load step gets the list of available service wizards; on failure the page stays
             // without types.
             WCFWizardData wizData = Statics.ItsIModel.WizardStep(sHandler.WizardData, out mRes);
@@ -303,7 +303,7 @@ namespace BELROBEX.Gui.WizardService
 
                 ServiceWizardDataHandler dataHandler = ItsGuiWizard.GetDataHandler() as ServiceWizardDataHandler;
                 dataHandler.IsModifying = true;
-                dataHandler.WizardData.WizardStep = (int) Enums.WizardPages.RetrieveService;
+                dataHandler.WizardData.WizardStep = (int) ServiceWizardDataHandler.ServiceWizardStep.retrieveService;
                 // The service to modify is given by the element address of the wizard.
                 dataHandler.CreatedService = ItsGuiWizard.ElementAddress;
 
@@ -378,7 +378,7 @@ namespace BELROBEX.Gui.WizardService
             ServiceWizardDataHandler handler = ReconstructGuiWizard?.GetDataHandler() as ServiceWizardDataHandler;
             if (handler == null) return;
             handler.ServiceName = e.Value.ToString();
-            handler.WizardData.WizardStep = (int)Enums.WizardPages.CheckServiceName;
+            handler.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.checkValidService;
             // DO_ALWAYS is set so that the name is checked by the server every time.
             handler.LoadBehavior = LoadBehavior.LoadToNetwork;
             MethodResult mr;
@@ -386,7 +386,7 @@ namespace BELROBEX.Gui.WizardService
 
             // Only an existing-service error blocks the name; any other failure still counts as
             // valid.
-            if (mr.Contains(ErrorCode.ErrorDomain.NetworkConfiguration, (int) ErrorCodes.SERVICE_ALREADY_EXISTS))
+            if (mr.Contains(ErrorCode.ErrorDomain.NetworkConfiguration, (int) NCErrorCode.serviceAlreadyExists))
             {
                 e.SetError(mr.Errors[0].ErrorText, ErrorType.Critical);
                 isValid = false;

@@ -1,7 +1,7 @@
 using BELROBEX.Common;
 using BELROBEX.GuiRD;
 using BELROBEX.GUIModel;
-using BELROBEX.NetworkConfigurator.Service.EthernetDefines;
+using static BELROBEX.NetworkConfigurator.Service.EthernetDefines;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
 using System;
@@ -12,12 +12,9 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using GalaSoft.MvvmLight.Command;
-using BELROBEX.Common.Xml.DataModel.EvveLia;
-using BELROBEX.Common.Xml.DataModel.EvveLia.Base;
 using BELROBEX.NetworkConfigurator;
 using BELROBEX.WizardService;
 using DevExpress.Xpf.Core;
-using BELROBEX.NetworkConfigurator.ServiceWizard.FlowSteps;
 
 namespace BELROBEX.Gui.WizardService
 {
@@ -130,7 +127,7 @@ namespace BELROBEX.Gui.WizardService
         /// </summary>
         private void CheckAndUpdateDisabledOptions(DatahandlerServiceWizardEthernet dataHandler)
         {
-            dataHandler.SpecificWizardStep = ServiceEthernetWizardStep.CheckDisabledIngressUntaggedPriotagged;
+            dataHandler.SpecificWizardStep = ServiceEthernetWizardStep.checkAndUpdateDisabledVlanTagUntagConfig;
             MethodResult result;
             WCFWizardData resultWizData = GUIModel.Statics.ItsIModel.WizardStep(((WizardBasePageViewModel) this).ItsGuiWizard.WizardData, out result);
 
@@ -292,7 +289,7 @@ namespace BELROBEX.Gui.WizardService
             prevVlan = dataHandlerEthernet.GetNodeVlan(nodeAddress);
 
             dataHandlerEthernet.SetNodeVlan(nodeAddress, vlan);
-            dataHandlerEthernet.WizardData.WizardStep = (int)ServiceWizardStepEthernet.NodeVlanUpdated;
+            dataHandlerEthernet.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.checkValidVlanSelection;
             GUIModel.Statics.ItsIModel.WizardStep(((WizardBasePageViewModel)this).ItsGuiWizard.WizardData, out result);
         }
 
@@ -306,7 +303,7 @@ namespace BELROBEX.Gui.WizardService
             MethodResult result = MethodResult.OK;
             DatahandlerServiceWizardEthernet dataHandlerEthernet = new DatahandlerServiceWizardEthernet(((WizardBasePageViewModel)this).ItsGuiWizard.WizardData);
             dataHandlerEthernet.SetNodeVlan(portAddress.NodeAddress, newVlanId);
-            dataHandlerEthernet.WizardData.WizardStep = (int)ServiceWizardStepEthernet.RemoveVlanFromSwitch;
+            dataHandlerEthernet.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.checkValidVlanSelection;
             GUIModel.Statics.ItsIModel.WizardStep(((WizardBasePageViewModel)this).ItsGuiWizard.WizardData, out result);
 
             if (!result.Success)
@@ -332,7 +329,7 @@ namespace BELROBEX.Gui.WizardService
             DatahandlerServiceWizardEthernet dataHandlerEthernet = new DatahandlerServiceWizardEthernet(((WizardBasePageViewModel)this).ItsGuiWizard.WizardData);
             dataHandlerEthernet.SetVlanTagUntagConfig(portAddress, vlanConfig, ref result);
 
-            dataHandlerEthernet.WizardData.WizardStep = (int) ServiceWizardStepEthernet.NodeVlanUpdated;
+            dataHandlerEthernet.WizardData.WizardStep = (int) ServiceWizardDataHandler.ServiceWizardStep.checkValidVlanSelection;
             GUIModel.Statics.ItsIModel.WizardStep(((WizardBasePageViewModel)this).ItsGuiWizard.WizardData, out result);
 
             if (!result.Success)
@@ -360,7 +357,7 @@ namespace BELROBEX.Gui.WizardService
             Mouse.OverrideCursor = Cursors.Wait;
 
             DatahandlerServiceWizardEthernet dataHandlerEthernet = new DatahandlerServiceWizardEthernet(((WizardBasePageViewModel)this).ItsGuiWizard.WizardData);
-            dataHandlerEthernet.WizardData.WizardStep = (int)ServiceWizardStepEthernet.RemoveVlanFromSwitch;
+            dataHandlerEthernet.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.checkValidVlanSelection;
             WCFWizardData resultWizData = GUIModel.Statics.ItsIModel.WizardStep(((WizardBasePageViewModel)this).ItsGuiWizard.WizardData, out result);
 
             if (!result.Success)
@@ -519,7 +516,7 @@ namespace BELROBEX.Gui.WizardService
                     Mouse.OverrideCursor = Cursors.Wait;
                     var commonErrorString = String.Empty;
                     isSuccess = (ItsGuiWizard as GuiServiceWizard)
-                        .DoValidStep(ServiceWizardDataHandler.ServiceWizardStep.CheckModifyChanges, ref commonErrorString, true);
+                        .DoValidStep(ServiceWizardDataHandler.ServiceWizardStep.checkForMstpModifications, ref commonErrorString, true);
                 }
             }
         }
@@ -586,7 +583,7 @@ namespace BELROBEX.Gui.WizardService
                 egressSelectionToMode.Add(counter++, (int)VlanTagConversionMode.OtherTag);
 
                 egressConversionModeItems.Add(GuiTranslation.Translate("VlanTagUntagModeAddTag", ModuleType.MainApp));
-                egressSelectionToMode.Add(counter++, (int)VlanTagConversionMode.AddVlanTag);
+                egressSelectionToMode.Add(counter++, (int)VlanTagConversionMode.AddTag);
             }
         }
 
@@ -796,7 +793,7 @@ namespace BELROBEX.Gui.WizardService
             foreach (var portAddress in multipleSelectionRowTag.MultipleSelectionPortAddresses)
             {
                 tmpVlanTagConfig = dataHandlerEthernet.VlanTagUntagConfigPerPort[portAddress];
-                tmpVlanTagConfig.IngressConvertUntagged = tag ? IngressConvertMode.Tag : IngressConvertMode.Keep;
+                tmpVlanTagConfig.IngressConvertUntagged = tag ? IngressConvertMode.Tag : IngressConvertMode.Drop;
                 dataHandlerEthernet.SetVlanTagUntagConfig(portAddress, tmpVlanTagConfig, ref res);
             }
         }
@@ -831,7 +828,7 @@ namespace BELROBEX.Gui.WizardService
             foreach (var portAddress in multipleSelectionRowTag.MultipleSelectionPortAddresses)
             {
                 tmpVlanTagConfig = dataHandlerEthernet.VlanTagUntagConfigPerPort[portAddress];
-                tmpVlanTagConfig.IngressConvertPriotagged = tag ? IngressConvertMode.Tag : IngressConvertMode.Keep;
+                tmpVlanTagConfig.IngressConvertPriotagged = tag ? IngressConvertMode.Tag : IngressConvertMode.Drop;
                 dataHandlerEthernet.SetVlanTagUntagConfig(portAddress, tmpVlanTagConfig, ref res);
             }
         }
@@ -955,7 +952,7 @@ namespace BELROBEX.Gui.WizardService
             }
 
             if (IsPortBasedTypeEthernetService &&
-                (tagEgressMode == VlanTagConversionMode.OtherTag || tagEgressMode == VlanTagConversionMode.AddVlanTag))
+                (tagEgressMode == VlanTagConversionMode.OtherTag || tagEgressMode == VlanTagConversionMode.AddTag))
             {
                 hasError = CheckEgressVlan(egressVlan);
                 if (!hasError)
@@ -976,7 +973,7 @@ namespace BELROBEX.Gui.WizardService
             UpdateEgressMode(tagEgressMode);
 
             if (IsPortBasedTypeEthernetService &&
-                (tagEgressMode == VlanTagConversionMode.OtherTag || tagEgressMode == VlanTagConversionMode.AddVlanTag))
+                (tagEgressMode == VlanTagConversionMode.OtherTag || tagEgressMode == VlanTagConversionMode.AddTag))
             {
                 UpdateEgressVlan(egressVlan);
             }

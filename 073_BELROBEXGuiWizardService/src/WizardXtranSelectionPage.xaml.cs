@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Grid;
-using BELROBEX.Gui.ConnectionWizard;
 using BELROBEX.GuiRD;
 
 namespace BELROBEX.Gui.WizardService

@@ -259,5 +259,11 @@ namespace yWorks.yFiles.UI.Model
         {
             return context == null ? null : context.Lookup(typeof(IGraph)) as IGraph;
         }
+
+        /// <summary>A group node at the top level, with the default bounds and group style.</summary>
+        public static INode CreateGroupNode(this IGroupedGraph groupedGraph)
+        {
+            return groupedGraph.CreateGroupNode(null, new yWorks.Canvas.Geometry.Structs.RectD(0, 0, 30, 30), null, null);
+        }
     }
 }

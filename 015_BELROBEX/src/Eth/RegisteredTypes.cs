@@ -5,8 +5,6 @@ using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.Common;
 using BELROBEX.GuiRD;
-using BELROBEX.NetworkConfigurator.Commands;
-using BELROBEX.WizardRD;
 using BELROBEX.WizardService;
 using ConfiguratorEthernet = BELROBEX.NetworkConfigurator.Service.Ethernet;
 

@@ -7,7 +7,6 @@ using BELROBEX.Gui.WizardService;
 using BELROBEX.GuiRD;
 using BELROBEX.GUIModel;
 using BELROBEX.EvveLia;
-using BELROBEX.WizardRD;
 
 using yWorks.Canvas.Geometry.Structs;
 using yWorks.Canvas.Model;

@@ -47,6 +47,10 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
             AddDefaultBackEndPorts = 26,
             getAllSwitchPorts = 27,
             checkBWBackEndPorts = 28,
+            // Asked by the service wizard's QoS question page (073) after AddDefaultBackEndPorts; the configurator
+            // has no handler for them (none in the sources), so it answers noHandlerFoundForWizardData.
+            setDefaultMgmtPort = 29,
+            setDefaultLacpPorts = 30,
         }
 
 

@@ -9,12 +9,9 @@ namespace BELROBEX.WizardService
     using System.Windows.Threading;
     using Common;
     using GUIModel;
-    using GuiModel.Properties;
     using EvveLia;
     using GuiRD;
-    using GuiTranslation;
     using NetworkConfigurator.ServiceWizard;
-    using NetworkConfigurator.ServiceWizard.Technologies;
     using Gui.Service;
     using static GUIModel.Statics;
     #endregion

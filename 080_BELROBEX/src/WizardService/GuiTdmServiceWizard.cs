@@ -9,13 +9,10 @@ namespace BELROBEX.WizardService
     using EvveLia;
     using GuiRD;
     using NetworkConfigurator.ServiceWizard;
-    using GuiModel.Computations;
 
     using NetworkConfigurator.Service;
 
-    using NetworkConfigurator.ServiceWizard.Technologies;
 
-    using XTran;
     using Gui.WizardService;
 
     /// <summary>

@@ -5,7 +5,6 @@ namespace BELROBEX.WizardService
     using System.Windows.Media;
     using EvveLia;
     using GuiRD;
-    using GuiTranslation;
     using NetworkConfigurator.Service;
     using static NetworkConfigurator.Service.TdmDefines;
     #endregion

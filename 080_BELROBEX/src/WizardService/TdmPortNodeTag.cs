@@ -7,7 +7,6 @@ namespace BELROBEX.WizardService
     using EvveLia;
     using NetworkConfigurator.Service;
     using static NetworkConfigurator.Service.TdmDefines;
-    using GuiTranslation;
     #endregion
 
     /// <summary>

@@ -58,7 +58,7 @@ namespace BELROBEX.Gui.WizardIpAclXtran
         selectedService = value;
         OnPropertyChanged("SelectedService");
 
-        Service service = SelectedService.ItsElement as Service;
+        GUIModel.Service service = SelectedService.ItsElement as GUIModel.Service;
 
         if(service != null)
         {
@@ -145,7 +145,7 @@ namespace BELROBEX.Gui.WizardIpAclXtran
         if (ItsGuiWizard.RetrieveData(out wizardData))
           ItsGuiWizard.WizardData = wizardData;
 
-        ElementRowTag ipAclTag = new ElementRowTag(Statics.ItsIModel.ModelGetConfiguredElement<Service>(DataHandler.SelectedService), null, false, false, "", "");
+        ElementRowTag ipAclTag = new ElementRowTag(Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(DataHandler.SelectedService), null, false, false, "", "");
         ServiceElements.Add(ipAclTag);
         SelectedService = ipAclTag;
 
@@ -167,7 +167,7 @@ namespace BELROBEX.Gui.WizardIpAclXtran
 
         foreach (Address address in services)
         {
-          Service service = Statics.ItsIModel.ModelGetConfiguredElement<Service>(address);
+          GUIModel.Service service = Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(address);
           // Addresses with no configured service in the model are skipped.
           if (service != null)
           {

@@ -235,7 +235,7 @@ namespace BELROBEX.Gui.WizardIpAclXtran
       // The page is cleared first, so reloading a service never duplicates rows or dictionary
       // entries.
       ClearPage();
-      Service service = Statics.ItsIModel.ModelGetConfiguredElement<Service>(DataHandler.SelectedService);
+      GUIModel.Service service = Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(DataHandler.SelectedService);
 
       FillTables(service);
       CheckValid();
@@ -405,7 +405,7 @@ namespace BELROBEX.Gui.WizardIpAclXtran
       MyGraphBase.ItsGraphVM.GetDecorator().PortDecorator.HighlightDecorator.SetImplementation(new PortHighlightFollowMeInstaller());
     }
 
-    void FillTables(Service service)
+    void FillTables(GUIModel.Service service)
     {
       if (service == null)
       {

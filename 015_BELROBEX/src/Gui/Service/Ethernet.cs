@@ -30,7 +30,7 @@ namespace BELROBEX.Gui.Service {
       SetExtraContent();
       // Both properties below are placed in this generic expander group.
       Statics.ItsIModel.AddExpanderGroup(GetType(), 0,
-        Model.GROUP_DEF_GENERIC_KEY, Model.GROUP_DEF_GENERIC_KEY);
+        Model.GROUP_DEF_GENERIC_KEY, Model.GROUP_DEF_GENERIC_KEY, true, false, true);
       AddProperty(new GuiServiceEthernetName(this, GetType(), Model.GROUP_DEF_GENERIC_KEY));
       AddProperty(new GuiServiceEthernetId(this, GetType(), Model.GROUP_DEF_GENERIC_KEY));
     }
@@ -106,14 +106,14 @@ namespace BELROBEX.Gui.Service {
 
     public class GuiServiceEthernetName : PropertyGui<string> {
       public GuiServiceEthernetName(IModelElement parent, Type type, string expanderDefinition)
-        : base(parent, type, expanderDefinition, typeof(NetworkConfigurator.Service.VirtualLanName).Name, EPropertyOwner.Element, PropertyType.DatabaseProperty) {
+        : base(parent, type, expanderDefinition, typeof(NetworkConfigurator.Service.VirtualLanName).Name, EPropertyOwner.eNc, PropertyType.DatabaseProperty) {
         PropertyImplementationGUI.SetGuiLabel(GuiTranslation.Translate("ServiceEthernetName"));
       }
 
       public override void LoadPropertyBehaviours() {
         PropertyBehaviours.Add(new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox,
           IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.estring, EIndicatorStatus.eIndicatorOff,
-          EmPropertyType, enumWidth: 80));
+          EmPropertyType, maxLength: 80));
       }
     }
 
@@ -122,14 +122,14 @@ namespace BELROBEX.Gui.Service {
     /// </summary>
     public class GuiServiceEthernetId : PropertyGui<int> {
       public GuiServiceEthernetId(IModelElement parent, Type type, string expanderDefinition)
-        : base(parent, type, expanderDefinition, typeof(NetworkConfigurator.Service.UsedVIDProperty).Name, EPropertyOwner.Element, PropertyType.DatabaseProperty) {
+        : base(parent, type, expanderDefinition, typeof(NetworkConfigurator.Service.UsedVIDProperty).Name, EPropertyOwner.eNc, PropertyType.DatabaseProperty) {
         PropertyImplementationGUI.SetGuiLabel(GuiTranslation.Translate("ServiceEthernetId"));
       }
 
       public override void LoadPropertyBehaviours() {
         PropertyBehaviours.Add(new GuiPropertyBehaviour(IPropertyImplementationGUI.EGuiType.TextBox,
           IPropertyImplementationGUI.EGuiType.TextBox, false, true, true, EmType.eint, EIndicatorStatus.eIndicatorOff,
-          EmPropertyType, enumWidth: 80));
+          EmPropertyType, maxLength: 80));
       }
     }
   }

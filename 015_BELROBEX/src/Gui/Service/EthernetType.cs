@@ -4,11 +4,11 @@ using BELROBEX.GUIModel;
 using BELROBEX.GuiRD;
 
 namespace BELROBEX.Gui.Service {
-  public class EthernetType : ServiceType {
+  public class EthernetType : GUIModel.ServiceType {
     public EthernetType(Model guimodel, Address elementAddress)
-      : base(elementAddress, EnumLedStatus.Gray) {
+      : base(elementAddress, EnumLedStatus.Init) {
       Statics.ItsIModel.AddExpanderGroup(GetType(), 0,
-        "Generic", Model.GROUP_DEF_GENERIC_KEY);
+        "Generic", Model.GROUP_DEF_GENERIC_KEY, true, false, true);
     }
 
     /// <summary>
@@ -16,11 +16,11 @@ namespace BELROBEX.Gui.Service {
     /// </summary>
     public static List<AMenuItem> GetContextMenu() {
       return new List<AMenuItem> {
-        new AMenuItem(GuiTranslation.Translate("ContextMenuConfigureElement"), true, EnumCommand.EditService)
+        new AMenuItem(GuiTranslation.Translate("ContextMenuConfigureElement"), true, EnumCommand.ncGeneralElementProperty)
       };
     }
 
-    public override EWhichServiceType WhichServiceType => EWhichServiceType.L3Service;
+    public override EWhichServiceType WhichServiceType => EWhichServiceType.layer3;
 
     /// <summary>
     /// Children of this type are loaded but not processed further.

@@ -8,7 +8,6 @@ using GalaSoft.MvvmLight.Command;
 using BELROBEX.EvveLia;
 using BELROBEX.GuiRD;
 using BELROBEX.Common;
-using BELROBEX.ErrorCodes.GUI;
 using BELROBEX.GUIModel;
 using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
@@ -196,7 +195,7 @@ namespace BELROBEX.Gui.WizardService
             handler.DefaultVlan = vlanId;
 
             handler.LoadBehavior = LoadBehavior.None;
-            handler.WizardData.WizardStep = (int)eServiceWizardStep.STEP_VLAN_SELECTION;
+            handler.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.checkValidVlanSelection;
 
             var mResult = MethodResult.OK;
             Statics.ItsIModel.WizardStep(handler.WizardData, out mResult);
@@ -204,7 +203,7 @@ namespace BELROBEX.Gui.WizardService
             {
                 // Only an invalid-used-VLAN error from the GUI domain marks the id invalid; every
                 // other error is ignored.
-                if (error.SimpleCode == (int)EServiceWizardErrorCode.INVALID_USED_VLAN || error.SimpleCode == (int)EReleasedServiceWizardErrorCode.INVALID_USED_VLAN)
+                if (error.SimpleCode == (int)NCErrorCode.vlanAlreadyInuseInPort || error.SimpleCode == (int)NCErrorCode.invalidVlanId)
                 {
                     if (error.Domain == ErrorCode.ErrorDomain.GraphicalUserInterface)
                     {

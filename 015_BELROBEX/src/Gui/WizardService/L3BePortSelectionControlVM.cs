@@ -73,7 +73,7 @@ namespace BELROBEX.Gui.WizardService
         /// </summary>
         public L3BePortSelectionControlVM(GuiWizard gWiz, WizardL3BackEndPortSelectionViewModel baseVm) : base(gWiz)
         {
-            MyGraphPortSelection = new GraphTwoStylesVM(DllInfo.EnumInfoFor.WIZARD_SERVICE_L3_PORT_SELECTION);
+            MyGraphPortSelection = new GraphTwoStylesVM(DllInfo.EnumInfoFor.eL3Layout);
             MyGraphPortSelection.InitGraphModelDone += PortSelectionGraph_InitGraphModelDone;
             this.baseVm = baseVm;
             InitStyles();
@@ -230,7 +230,7 @@ namespace BELROBEX.Gui.WizardService
                     {
                         // The source is the L3 back-end port and the target is the CSM partner.
                         // The bandwidth lookup below uses SourcePort and relies on this order.
-                        var link = new ConfiguredLink(new LinkAddress(backendPort.ElementAddress, backEndPortPartner.ElementAddress), backendPort as Port, backEndPortPartner as Port, "L3CARD1GLink", "Link");
+                        var link = new ConfiguredLink(new LinkAddress(backendPort.ElementAddress, backEndPortPartner.ElementAddress), "L3CARD1GLink", "Link");
                         links.Add(link);
                     }
                 }

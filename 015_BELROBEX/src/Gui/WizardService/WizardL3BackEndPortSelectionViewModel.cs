@@ -243,7 +243,7 @@ namespace BELROBEX.Gui.WizardService
             #region DataHandler
             MethodResult res;
             ServiceWizardDataHandler wizardHandler = new ServiceWizardDataHandler(ItsGuiWizard.WizardData);
-            wizardHandler.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.FindSelectableBackEndPortsAndReservedBandwidth;
+            wizardHandler.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.GetBackEndPortsReservedBandwidth;
             WCFWizardData wizD = ItsIModel.WizardStep(ItsGuiWizard.WizardData, out res);
             // On failure only the first error is logged and the old WizardData stays in use, so
             // the lists below come from the previous state.
@@ -576,7 +576,7 @@ namespace BELROBEX.Gui.WizardService
             if (ItsGuiWizard is GuiServiceWizard)
             {
                 // pageMessage is filled by ref and shown only while the page is invalid.
-                isValid = (ItsGuiWizard as GuiServiceWizard).DoValidStep(ServiceWizardDataHandler.ServiceWizardStep.FindSelectableBackEndPorts, ref pageMessage, false);
+                isValid = (ItsGuiWizard as GuiServiceWizard).DoValidStep(ServiceWizardDataHandler.ServiceWizardStep.checkValidBackEndPortSelection, ref pageMessage, false);
             }
 
         }
@@ -642,7 +642,7 @@ namespace BELROBEX.Gui.WizardService
                 DatahandlerServiceWizardEthernet handler = new DatahandlerServiceWizardEthernet(ItsGuiWizard.WizardData);
                 // Rerun so the bandwidth figures for the new card are current; on failure the
                 // previous data is used.
-                handler.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.FindSelectableBackEndPortsAndReservedBandwidth;
+                handler.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.GetBackEndPortsReservedBandwidth;
                 WCFWizardData wizD = ItsIModel.WizardStep(ItsGuiWizard.WizardData, out res);
                 if (!res.Success)
                 {
@@ -776,7 +776,7 @@ namespace BELROBEX.Gui.WizardService
             if (element != null && handler.BackEndPortsBandwidthPerService.ContainsKey(element.ElementAddress))
                 foreach (KeyValuePair<Address, BandwidthProfile> keyValuePair in handler.BackEndPortsBandwidthPerService[element.ElementAddress])
                 {
-                    Service taggedService = ItsIModel.ModelGetConfiguredElement<Service>(keyValuePair.Key);
+                    GUIModel.Service taggedService = ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(keyValuePair.Key);
                     // Child services get no row of their own.
                     if (taggedService != null && !taggedService.IsChildService)
                     {

@@ -157,7 +157,7 @@ namespace BELROBEX.Gui.WizardService
 
             // DoValidStep may overwrite pageMessage through the ref argument. It sees the grid
             // because SaveAllToDataHandler ran first.
-            isSuccess = ((GuiServiceWizard)ItsGuiWizard).DoValidStep(ServiceWizardDataHandler.ServiceWizardStep.L3VlanSelection, ref pageMessage, true);
+            isSuccess = ((GuiServiceWizard)ItsGuiWizard).DoValidStep(ServiceWizardDataHandler.ServiceWizardStep.checkValidVlanSelection, ref pageMessage, true);
             if (!isSuccess)
             {
                 ResetGrid();
@@ -228,13 +228,13 @@ namespace BELROBEX.Gui.WizardService
                         var portVlanTagUntagConfig =
                             new EthernetPortVlanTagUntagConfig(
                                 vlanSelection.ElementRowTag.ItsElement.ElementAddress,
-                                EthernetDefines.IngressConvertMode.InsTag,
+                                EthernetDefines.IngressConvertMode.Tag,
                                 null,
-                                EthernetDefines.IngressConvertMode.InsTag,
+                                EthernetDefines.IngressConvertMode.Tag,
                                 null,
-                                EthernetDefines.IngressConvertMode.NoTag,
+                                EthernetDefines.IngressConvertMode.Drop,
                                 null,
-                                EthernetDefines.VlanTagConversionMode.SelectiveOr,
+                                EthernetDefines.VlanTagConversionMode.OtherTag,
                                 UnTaggedTrafficSelectionItems[vlanSelection.VlanSelectionData.UnTaggedTrafficSelectionString]);
                         datahandlerServiceWizard.SetVlanTagUntagConfig(
                             vlanSelection.ElementRowTag.ItsElement.ElementAddress,
@@ -373,7 +373,7 @@ namespace BELROBEX.Gui.WizardService
             IDatahandlerServiceWizardEthernet datahandlerServiceWizard = new DatahandlerServiceWizardEthernet(ItsGuiWizard.WizardData);
             // The step is set to L3VlanSelection before the model call so that the returned wizard
             // data carries the available and used VLAN IDs per switch.
-            datahandlerServiceWizard.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.L3VlanSelection;
+            datahandlerServiceWizard.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.getAvailableVlanIDsPerOwnerForSelectedVlans;
             WCFWizardData wizardData = Statics.ItsIModel.WizardStep(ItsGuiWizard.WizardData, out result);
             // If the step call fails, the error is logged and the method returns before the
             // checkboxes are disabled. WizardData is then not replaced and the earlier exclusions
@@ -572,7 +572,7 @@ namespace BELROBEX.Gui.WizardService
             // The candidate name is written into the wizard data and then checked by a model step
             // run as RmepConfigSelection with OnlyModify. This happens whether or not the name
             // turns out to be valid.
-            datahandlerServiceWizard.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.RmepConfigSelection;
+            datahandlerServiceWizard.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.checkValidService;
             datahandlerServiceWizard.LoadBehavior = LoadBehavior.None;
             // The edited value is taken from ValidationArgs rather than from VlanName.
             datahandlerServiceWizard.SetMixedVlanName(vlanIdNameRowTag.VlanId, vlanIdNameRowTag.ValidationArgs.Value.ToString());
@@ -929,7 +929,7 @@ namespace BELROBEX.Gui.WizardService
                 // The first config that inserts a tag on untagged ingress decides the selection,
                 // through its egress VLAN. If that VLAN is not in the row's list, for example
                 // because it is unchecked there, the row falls back to index 0.
-                if (vlanTagUntagConfigPair.Value.IngressConvertUntagged == EthernetDefines.IngressConvertMode.InsTag)
+                if (vlanTagUntagConfigPair.Value.IngressConvertUntagged == EthernetDefines.IngressConvertMode.Tag)
                 {
                     untaggedVlanTagUntagConfig = vlanTagUntagConfigPair.Value;
                     rowText = GuiTranslation.Translate("VlanSelectionTagWithVlan", ModuleType.Wizard) + " " +

@@ -40,7 +40,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
 
                 // A non-Service element still triggers the reload but leaves SelectedVLAN as it
                 // was.
-                var service = SelectedService.ItsElement as Service;
+                var service = SelectedService.ItsElement as GUIModel.Service;
                 if (service != null)
                 {
                     var handler = new IGMPSnoopingWizardDataHandler(ItsGuiWizard.WizardData);
@@ -138,7 +138,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
             foreach (var existingVLAN in existingVLANs)
             {
                 // VLANs with no configured Service element are left out of the list.
-                var service = Statics.ItsIModel.ModelGetConfiguredElement<Service>(existingVLAN);
+                var service = Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(existingVLAN);
                 if (service != null)
                 {
                     var elementRowTag = new ElementRowTag(service, null, false, false, "", "");

@@ -126,7 +126,7 @@ namespace BELROBEX.Gui.WizardPIM
             {
                 // Multicast rows are tied to the service element at the interface address, not to
                 // the protocol of a virtual router.
-                var tag = new ElementPropertyRowTag(ItsIModel.ModelGetConfiguredElement<Service>(item.InterfaceAddress));
+                var tag = new ElementPropertyRowTag(ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(item.InterfaceAddress));
                 tag.AddValue("InterfaceAddress", item.InterfaceAddress.ToString());
                 tag.AddValue("SourceIP", item.SourceIPAddress);
                 tag.AddValue("GroupIP", item.GroupIPAddress);

@@ -34,7 +34,7 @@ namespace BELROBEX.Gui.WizardPIM
                 // looked up as a Port.
                 if (item.Key.InterfaceAddress.AddressType == AddressType.ServiceAddress)
                 {
-                    tag = new ElementPropertyRowTag(ItsIModel.ModelGetConfiguredElement<Service>(item.Key.InterfaceAddress));
+                    tag = new ElementPropertyRowTag(ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(item.Key.InterfaceAddress));
                 }
                 else
                 {
@@ -67,7 +67,7 @@ namespace BELROBEX.Gui.WizardPIM
                 ElementPropertyRowTag tag;
                 if (item.Key.InterfaceAddress.AddressType == AddressType.ServiceAddress)
                 {
-                    tag = new ElementPropertyRowTag(ItsIModel.ModelGetConfiguredElement<Service>(item.Key.InterfaceAddress));
+                    tag = new ElementPropertyRowTag(ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(item.Key.InterfaceAddress));
                 }
                 else
                 {

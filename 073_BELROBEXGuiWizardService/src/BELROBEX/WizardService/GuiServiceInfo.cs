@@ -25,6 +25,7 @@ using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
+using INode = yWorks.yFiles.UI.Model.INode;
 
 namespace BELROBEX.WizardService
 {
@@ -432,8 +433,8 @@ namespace BELROBEX.WizardService
             if (port != null && port.Tag is ProtocolPortTag tag)
             {
                     tag.SetExtraVisual(isChecked ?
-                        ProtocolPortTag.EnumExtraVisual.PortSelectedOutgoing :
-                        ProtocolPortTag.EnumExtraVisual.NoExtra);
+                        ProtocolPortTag.EnumExtraVisual.CheckSign :
+                        ProtocolPortTag.EnumExtraVisual.None);
             }
 
             // get the port for the parent
@@ -446,8 +447,8 @@ namespace BELROBEX.WizardService
                     if (protocolPortTag != null)
                     {
                         protocolPortTag.SetExtraVisual(isChecked
-                            ? ProtocolPortTag.EnumExtraVisual.PortSelectedOutgoing
-                            : ProtocolPortTag.EnumExtraVisual.NoExtra);
+                            ? ProtocolPortTag.EnumExtraVisual.CheckSign
+                            : ProtocolPortTag.EnumExtraVisual.None);
                     }
                 }
             }
@@ -643,7 +644,7 @@ namespace BELROBEX.WizardService
             // disable the temporary inserted ports
             foreach (BELROBEX.Common.Address inserted in ServiceDataHandler.InsertedPorts)
             {
-                ConfiguredElement insertedElem = Statics.ItsIModel.ModelGetConfiguredElement<Port>(inserted);
+                Port insertedElem = Statics.ItsIModel.ModelGetConfiguredElement<Port>(inserted);
                 if (insertedElem != null)
                 {
                     EnableElementInProtocolGraph(insertedElem, false);
@@ -701,7 +702,7 @@ namespace BELROBEX.WizardService
                     sendPort = ItsGraphVM.AddPort(modelItemP1 as INode,
                         NodeScaledPortLocationModel.NodeCenterAnchored,
                         MyStyles.ProtocolPortStyle(),
-                        new ProtocolPortTag(ProtocolPortTag.EnumExtraVisual.NoExtra));
+                        new ProtocolPortTag(ProtocolPortTag.EnumExtraVisual.None));
 
                     GraphBaseVM.UpdateElementsInGraph(sourcePort, sendPort);
                 }
@@ -714,7 +715,7 @@ namespace BELROBEX.WizardService
                     receivePort = ItsGraphVM.AddPort(modelItemP2 as INode,
                         NodeScaledPortLocationModel.NodeCenterAnchored,
                         MyStyles.ProtocolPortStyle(),
-                        new ProtocolPortTag(ProtocolPortTag.EnumExtraVisual.NoExtra));
+                        new ProtocolPortTag(ProtocolPortTag.EnumExtraVisual.None));
 
                     GraphBaseVM.UpdateElementsInGraph(destPort, receivePort);
                 }
@@ -863,7 +864,7 @@ namespace BELROBEX.WizardService
                             ItsGraphVM.SetStyle(newEdge.SourcePort, MyStyles.ProtocolPortStyle());
                         }
 
-                        newEdge.SourcePort.Tag = new ProtocolPortTag(ProtocolPortTag.EnumExtraVisual.NoExtra)
+                        newEdge.SourcePort.Tag = new ProtocolPortTag(ProtocolPortTag.EnumExtraVisual.None)
                         {
                             ItsElement = card
                         };
@@ -974,7 +975,7 @@ namespace BELROBEX.WizardService
                         ModelItemTag newTag = new ModelItemTag(port);
                         IEdge newEdge = GraphBaseVM.ItsGraphVM.CreateEdge(node2, nodeAddPortTo, MyStyles.PortAsNodeEdgeStyle(), newTag);
                         ItsGraphVM.SetStyle(newEdge.SourcePort, MyStyles.ProtocolPortStyle());
-                        newEdge.SourcePort.Tag = new ProtocolPortTag(ProtocolPortTag.EnumExtraVisual.NoExtra){ItsElement = port};
+                        newEdge.SourcePort.Tag = new ProtocolPortTag(ProtocolPortTag.EnumExtraVisual.None){ItsElement = port};
 
                         GraphBaseVM.UpdateElementsInGraph(port, newEdge.SourcePort);
                         GraphBaseVM.EdgeDescriptorMapper[newEdge] = portAsNodeEdgeLayoutDescriptor;
@@ -1122,11 +1123,11 @@ namespace BELROBEX.WizardService
                     GraphBaseVM.ItsGraphVM.AddLabel(edgeItem as IEdge, myExternalEdgeLabelModel.CreateDefaultParameter(), edgeExternalLabelStyle, "");
                 }
 
-                if (tag != null && tag.EdgeStatus == NetworkLinkTag.EnumEdgeStatus.No)
+                if (tag != null && tag.EdgeStatus == NetworkLinkTag.EnumEdgeStatus.eDisabled)
                 {
                     tag.EdgeStatus = ConnectionColorOnLink
-                        ? NetworkLinkTag.EnumEdgeStatus.Green
-                        : NetworkLinkTag.EnumEdgeStatus.No;
+                        ? NetworkLinkTag.EnumEdgeStatus.eConnection
+                        : NetworkLinkTag.EnumEdgeStatus.eDisabled;
                 }
             }
         }
@@ -1539,7 +1540,7 @@ namespace BELROBEX.WizardService
 
                 GraphBaseVM.ItsGroupedGraph.SetParent(node2, elementsInServiceGraph[node] as INode);
 
-                NetworkLinkTag newTag = new NetworkLinkTag(new MyLayerEdgeStyle(), NetworkLinkTag.EnumEdgeStatus.No) { ItsElement = portOrCard };
+                NetworkLinkTag newTag = new NetworkLinkTag(new MyLayerEdgeStyle(), NetworkLinkTag.EnumEdgeStatus.eDisabled) { ItsElement = portOrCard };
                 newTag.AddService(true, false);
                 IEdge newEdge = GraphBaseVM.ItsGraphVM.CreateEdge(node2, nodeNode, newTag.DefaultLinkStyle, newTag);
                 GraphBaseVM.EdgeDescriptorMapper[newEdge] = portAsNodeEdgeLayoutDescriptor;
@@ -1736,7 +1737,7 @@ namespace BELROBEX.WizardService
                                                                (ReferenceEquals(edges[0].SourcePort, port)
                                                                ? MySourceQosEdgeLabelModel.CreateDefaultParameter()
                                                                : MyTargetQosEdgeLabelModel.CreateDefaultParameter());
-                    NetworkPortLabelTag tag = new NetworkPortLabelTag(NetworkPortLabelTag.EnumLabelStatus.QosLabel);
+                    NetworkPortLabelTag tag = new NetworkPortLabelTag(NetworkPortLabelTag.EnumLabelStatus.eNormal);
                     ILabel label;
                     if (follow)
                     {
@@ -1882,7 +1883,7 @@ namespace BELROBEX.WizardService
                     {
                         foreach (BELROBEX.Common.Address inserted in datahandler.InsertedPorts)
                         {
-                            ConfiguredElement insertedElem = Statics.ItsIModel.ModelGetConfiguredElement<Port>(inserted);
+                            Port insertedElem = Statics.ItsIModel.ModelGetConfiguredElement<Port>(inserted);
                             if (insertedElem != null)
                             {
                                 EnableElementInProtocolGraph(insertedElem, false);
@@ -1916,7 +1917,7 @@ namespace BELROBEX.WizardService
                             sendPort = ItsGraphVM.AddPort(modelItemP1 as INode,
                                 NodeScaledPortLocationModel.NodeCenterAnchored,
                                 MyStyles.InvPortStyle(),
-                                new ProtocolPortTag(ProtocolPortTag.EnumExtraVisual.NoExtra));
+                                new ProtocolPortTag(ProtocolPortTag.EnumExtraVisual.None));
                             GraphBaseVM.UpdateElementsInGraph(sourcePort, sendPort);
                         }
 
@@ -1928,7 +1929,7 @@ namespace BELROBEX.WizardService
                             receivePort = ItsGraphVM.AddPort(modelItemP2 as INode,
                                 NodeScaledPortLocationModel.NodeCenterAnchored,
                                 MyStyles.InvPortStyle(),
-                                new ProtocolPortTag(ProtocolPortTag.EnumExtraVisual.NoExtra));
+                                new ProtocolPortTag(ProtocolPortTag.EnumExtraVisual.None));
                             GraphBaseVM.UpdateElementsInGraph(destPort, receivePort);
                         }
 
@@ -2130,12 +2131,12 @@ namespace BELROBEX.WizardService
                         // reach this connector. The card itself stays mapped to its node.
                         if (allBackendPorts.ContainsKey(card))
                         {
-                            newEdge.SourcePort.Tag = new ProtocolPortTag(ProtocolPortTag.EnumExtraVisual.NoExtra){ItsElement = allBackendPorts[card]};
+                            newEdge.SourcePort.Tag = new ProtocolPortTag(ProtocolPortTag.EnumExtraVisual.None){ItsElement = allBackendPorts[card]};
                             GraphBaseVM.UpdateElementsInGraph(allBackendPorts[card], newEdge.SourcePort);
                         }
                         else
                         {
-                            newEdge.SourcePort.Tag = new ProtocolPortTag(ProtocolPortTag.EnumExtraVisual.NoExtra){ItsElement = card};
+                            newEdge.SourcePort.Tag = new ProtocolPortTag(ProtocolPortTag.EnumExtraVisual.None){ItsElement = card};
                         }
 
                         GraphBaseVM.EdgeDescriptorMapper[newEdge] = portAsNodeEdgeLayoutDescriptor;
@@ -2250,7 +2251,7 @@ namespace BELROBEX.WizardService
                         ModelItemTag newTag = new ModelItemTag(port);
                         IEdge newEdge = GraphBaseVM.ItsGraphVM.CreateEdge(node2, nodeAddPortTo, MyStyles.PortAsNodeEdgeStyle(), newTag);
                         ItsGraphVM.SetStyle(newEdge.SourcePort, MyStyles.ProtocolPortStyle());
-                        newEdge.SourcePort.Tag = new ProtocolPortTag(ProtocolPortTag.EnumExtraVisual.NoExtra){ItsElement = port};
+                        newEdge.SourcePort.Tag = new ProtocolPortTag(ProtocolPortTag.EnumExtraVisual.None){ItsElement = port};
                         GraphBaseVM.UpdateElementsInGraph(port, newEdge.SourcePort);
                         GraphBaseVM.EdgeDescriptorMapper[newEdge] = portAsNodeEdgeLayoutDescriptor;
                     }

@@ -68,13 +68,13 @@ namespace BELROBEX.WizardService
 
         public GuiServiceWizard(IModel owner)
             : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, "ServiceWizard",
-                AddressType.ServiceAddress, typeof(ServiceNC).Name, EnumWizardUsage.ePreconfiguration, EnumWizardCategory.eNone)
+                AddressType.ServiceAddress, typeof(ServiceNC).Name, EnumWizardUsage.UsedInXtran, EnumWizardCategory.eDontCare)
         {
             // Overrides the usage and category passed to the base constructor, so the base sees
             // ePreconfiguration only during its own construction.
-            WizardUsage = EnumWizardUsage.eBoth;
+            WizardUsage = EnumWizardUsage.UsedInBothFemAndXtran;
 
-            WizardCategory = EnumWizardCategory.ePbNetwork;
+            WizardCategory = EnumWizardCategory.eL2;
 
             // Page types are loaded from this assembly, so page view models must live in the same
             // assembly as this class.
@@ -114,7 +114,7 @@ namespace BELROBEX.WizardService
             ServiceWizardDataHandler dataHandler = GetDataHandler() as ServiceWizardDataHandler;
             dataHandler.CreatedService = ElementAddress;
 
-            dataHandler.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.eCreateService;
+            dataHandler.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.createService;
 
             WCFWizardData loadedData = Statics.ItsIModel.WizardStep(dataHandler.WizardData, out result);
             if (!result.Success)
@@ -139,7 +139,7 @@ namespace BELROBEX.WizardService
             ServiceWizardDataHandler inputDataHandler = GetDataHandler() as ServiceWizardDataHandler;
             inputDataHandler.CreatedService = ElementAddress;
 
-            inputDataHandler.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.eCreateService;
+            inputDataHandler.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.createService;
 
             WCFWizardData loadedData = Statics.ItsIModel.WizardStep(inputDataHandler.WizardData, out result);
             if (!result.Success)

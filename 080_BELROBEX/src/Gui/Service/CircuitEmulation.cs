@@ -1,14 +1,9 @@
 using System;
 using BELROBEX.Common;
-using BELROBEX.GuiModel;
 using BELROBEX.EvveLia;
 using BELROBEX.GuiRD;
-using BELROBEX.GUIResources;
 using BELROBEX.GUIModel;
-using BELROBEX.ServiceManager;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
-using IWCFNetworkConfigurator = BELROBEX.NetworkConfigurator.IWCFNetworkConfigurator;
-using IWCFConfigurationDatabaseAccess = BELROBEX.IDatabase.IWCFConfigurationDatabaseAccess;
 using BELROBEX.NetworkConfigurator.Service;
 
 

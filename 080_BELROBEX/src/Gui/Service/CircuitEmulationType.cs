@@ -3,7 +3,6 @@ using BELROBEX.Common;
 using BELROBEX.EvveLia;
 using BELROBEX.GuiRD;
 using BELROBEX.GUIModel;
-using BELROBEX.GUIResources;
 
 namespace BELROBEX.Gui.Service
 {
@@ -11,7 +10,7 @@ namespace BELROBEX.Gui.Service
     /// Graph category node for circuit emulation services; its context menu offers only
     /// "configure".
     /// </summary>
-    public class CircuitEmulationType : ServiceType
+    public class CircuitEmulationType : GUIModel.ServiceType
     {
         #region Statics
         public static List<AMenuItem> GetContextMenu()

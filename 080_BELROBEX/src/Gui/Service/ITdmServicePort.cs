@@ -1,4 +1,4 @@
-using BELROBEX.NetworkConfigurator.Service.TdmDefines;
+using static BELROBEX.NetworkConfigurator.Service.TdmDefines;
 
 namespace BELROBEX.Gui.Service
 {

@@ -3,14 +3,13 @@ using BELROBEX.Common;
 using BELROBEX.EvveLia;
 using BELROBEX.GuiRD;
 using BELROBEX.GUIModel;
-using BELROBEX.GUIResources;
 
 namespace BELROBEX.Gui.Service
 {
     /// <summary>
     /// Graph category node for SHDSL services; its context menu offers only "configure".
     /// </summary>
-    public class ServiceSHDSLType : ServiceType
+    public class ServiceSHDSLType : GUIModel.ServiceType
     {
         #region Statics
         public static List<AMenuItem> GetContextMenu()

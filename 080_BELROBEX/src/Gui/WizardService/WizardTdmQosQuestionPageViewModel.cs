@@ -1,6 +1,5 @@
 using DevExpress.Xpf.Core;
 using BELROBEX.GuiRD;
-using BELROBEX.GUIResources;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.Common;
 

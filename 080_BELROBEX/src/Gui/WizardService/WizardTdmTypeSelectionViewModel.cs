@@ -2,12 +2,9 @@ using System.Collections.Generic;
 using DevExpress.Xpf.Core;
 using BELROBEX.EvveLia;
 using BELROBEX.GuiRD;
-using BELROBEX.GUIResources;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.Common;
 using IdCollection = System.Collections.Generic.HashSet<int>;
-using BELROBEX.YFilesGraph;
-using BELROBEX.GuiModel;
 
 
 namespace BELROBEX.Gui.WizardService

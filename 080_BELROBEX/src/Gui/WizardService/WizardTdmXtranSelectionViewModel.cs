@@ -1,14 +1,11 @@
 using System.Linq;
 using DevExpress.Xpf.Core;
-using BELROBEX.GuiModel;
 using BELROBEX.EvveLia;
 using BELROBEX.GuiRD;
-using BELROBEX.GUIResources;
 using BELROBEX.WizardService;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.Common;
-using BELROBEX.YFilesGraph;
 
 
 namespace BELROBEX.Gui.WizardService

@@ -186,7 +186,7 @@ namespace BELROBEX.Gui.WizardVRF
             {
                 var vrf1 = Statics.ItsIModel.ModelGetConfiguredElement<VirtualRouter>(service.Value[0]);
                 var vrf2 = Statics.ItsIModel.ModelGetConfiguredElement<VirtualRouter>(service.Value[1]);
-                var modelService = Statics.ItsIModel.ModelGetConfiguredElement<Service>(service.Key);
+                var modelService = Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(service.Key);
 
                 // The indexer throws if a router is missing from ElementsInGraph. The filter on
                 // vrfAddresses at the top prevents that.
@@ -218,7 +218,7 @@ namespace BELROBEX.Gui.WizardVRF
 
             foreach (var service in serviceOverTwoVrfs.Where(d => d.Value.Count > 2))
             {
-                var modelService = Statics.ItsIModel.ModelGetConfiguredElement<Service>(service.Key);
+                var modelService = Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(service.Key);
 
                 // The hub tag wraps a Service. A click on it is ignored unless that Service is a
                 // Protocol.

@@ -132,7 +132,7 @@ namespace BELROBEX.Gui.WizardVRF
             // configured element get no row.
             foreach (var addr in handler.InsertedVirtualLans)
             {
-                Service s = Statics.ItsIModel.ModelGetConfiguredElement<Service>(addr);
+                GUIModel.Service s = Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(addr);
                 if (s != null)
                 {
                     // Every row gets the shared command, so an edited IP is written back through
@@ -189,7 +189,7 @@ namespace BELROBEX.Gui.WizardVRF
 
             // A Service is stored as a virtual LAN address. Any other element is stored as a
             // router port address.
-            if (parameter.ItsElement is Service)
+            if (parameter.ItsElement is GUIModel.Service)
             {
                 handler.SetVirtualLanIPAddress(parameter.ItsElement.ElementAddress, parameter.IpAddress);
             }

@@ -533,7 +533,7 @@ namespace BELROBEX.Gui.WizardVRF
 
             foreach (var voService in availableVlan)
             {
-                Service service = Statics.ItsIModel.ModelGetConfiguredElement<Service>(voService.Key);
+                GUIModel.Service service = Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(voService.Key);
                 // Addresses that do not resolve to a Service in the model are skipped without
                 // notice; duplicates are guarded by the map.
                 if (service != null && !vlanSelectionRowTag.ContainsKey(service))

@@ -93,7 +93,7 @@ namespace BELROBEX.Gui.WizardVRF
 
             foreach (Address address in wizardModel.InsertedVirtualLans)
             {
-                Service service = Statics.ItsIModel.ModelGetConfiguredElement<Service>(address);
+                GUIModel.Service service = Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(address);
                 if (service != null)
                 {
                     // Indexing VirtualLanSettings throws if an inserted VLAN has no settings

@@ -741,7 +741,7 @@ namespace BELROBEX.Gui.WizardMacLimit
 
                 foreach (KeyValuePair<Address, int> mAL in pageDataHandler.ServiceMacAddressLimits)
                 {
-                    Service service = Statics.ItsIModel.ModelGetConfiguredElement<Service>(mAL.Key);
+                    GUIModel.Service service = Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(mAL.Key);
                     // Addresses that do not resolve to a configured service get no row and no
                     // cache entry.
                     if (service != null)

@@ -153,7 +153,7 @@ namespace BELROBEX.Gui.WizardStickyMac
       // Addresses that do not resolve to a configured service get no row.
       foreach (KeyValuePair<Address, bool> pair in pageDataHandler.ServiceStickyMacEnabled)
       {
-        Service service =  Statics.ItsIModel.ModelGetConfiguredElement<Service>(pair.Key);
+        GUIModel.Service service =  Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(pair.Key);
         if (service != null)
         {
           ElementRowTag tag = new ElementRowTag(service, null, false, false, "", "");
@@ -446,7 +446,7 @@ namespace BELROBEX.Gui.WizardStickyMac
     /// </summary>
     private void FillPortTable()
     {
-      Service service = serviceFollowMe as Service;
+      GUIModel.Service service = serviceFollowMe as GUIModel.Service;
       if (service == null)
         return;
 
