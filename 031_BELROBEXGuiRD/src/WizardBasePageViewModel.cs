@@ -93,7 +93,7 @@ namespace BELROBEX.GuiRD
         /// <summary>
         /// Gives the pages of the wizard the visibility this page's GetPageChanges names.
         /// </summary>
-        protected void PagesVisibilityChange()
+        public void PagesVisibilityChange()
         {
             foreach (KeyValuePair<int, PageVisibility> change in GetPageChanges())
             {

@@ -34,7 +34,13 @@ namespace BELROBEX.NetworkConfigurator.Service
             SerialOpticalLowSpeedEia530,
             CEoXoX,
             CEloXoX,
-            _10GCEPoXoCoMUX
+            _10GCEPoXoCoMUX,
+            // read by the TDM wizard's GUI half (080): the protocols without timeslots and the SGMII ports
+            CLEAR_1G,
+            Y1564,
+            J1_0_MODE,
+            J1_1_MODE,
+            Sgmii
         }
 
         // MAKE SURE TO SET Constraint IN dl_service.xsd UP TO DATE !
@@ -62,7 +68,14 @@ namespace BELROBEX.NetworkConfigurator.Service
             [EnumMember]MixedCardTypes,
             [EnumMember]UseNoneButSmallCardsAvailable,
             [EnumMember]UseNoneButBigCardsAvailable,
-            [EnumMember]NoTdmCardsAvailable
+            [EnumMember]NoTdmCardsAvailable,
+            // read by the TDM wizard's GUI half (080): the card pair of the service's two ends
+            [EnumMember]E1_E1,
+            [EnumMember]T1_E1,
+            [EnumMember]E1_T1,
+            [EnumMember]T1_T1,
+            [EnumMember]E1_GigE,
+            [EnumMember]T1_GigE
         }
 
         /// <summary>
@@ -105,7 +118,10 @@ namespace BELROBEX.NetworkConfigurator.Service
             portx4,
             FrontPanel,
             BackPanel,
-            Ns2
+            Ns2,
+            // read by the TDM wizard's GUI half (080): the E1 and T1 cards whose delays it shows
+            e1,
+            t1
         }
 
         // this is not persisted, needed for handling through the gui

@@ -13,6 +13,7 @@ namespace BELROBEX.WizardService
     using GuiRD;
     using NetworkConfigurator.ServiceWizard;
     using Gui.Service;
+    using ITdmServicePort = Gui.Service.ITdmServicePort;
     using static GUIModel.Statics;
     #endregion
 
@@ -558,7 +559,7 @@ namespace BELROBEX.WizardService
                     {
                         var style = serialPortStyle;
 
-                        SerialPortNodeTag serialPortNodeTag = new SerialPortNodeTag(style, false, NetworkNodeTag.EnumNodeStatus.Used)
+                        SerialPortNodeTag serialPortNodeTag = new SerialPortNodeTag(style, false, NetworkNodeTag.EnumNodeStatus.eService)
                         {
                             ItsElement = port,
                            IhlLayer = 4,
@@ -575,7 +576,7 @@ namespace BELROBEX.WizardService
                     }
                 }
             }
-            else if (serviceDataHandler.TdmType == NetworkConfigurator.Service.TdmDefines.TdmType.PortBased ||
+            else if (serviceDataHandler.TdmType == NetworkConfigurator.Service.TdmDefines.TdmType.Satop ||
                      serviceDataHandler.TdmProtocol == NetworkConfigurator.Service.TdmDefines.TdmProtocol.Sgmii) 
             {
                 foreach (Address portAddress in serviceDataHandler.SelectedPorts)
@@ -597,7 +598,7 @@ namespace BELROBEX.WizardService
                     }
                 }
             }
-            else if (serviceDataHandler.TdmType == NetworkConfigurator.Service.TdmDefines.TdmType.TimeslotBased)
+            else if (serviceDataHandler.TdmType == NetworkConfigurator.Service.TdmDefines.TdmType.Cesop)
             {
                 foreach (KeyValuePair<Address, List<int>> keyValuePair in serviceDataHandler.SelectedTimeslotsPerPort)
                 {
@@ -643,7 +644,7 @@ namespace BELROBEX.WizardService
         {
             // Every port node this class creates is a TdmPortNodeTag, so the casts to it in
             // GetPortInfo succeed.
-            return new TdmPortNodeTag(style, enabled, NetworkNodeTag.EnumNodeStatus.Used)
+            return new TdmPortNodeTag(style, enabled, NetworkNodeTag.EnumNodeStatus.eService)
             {
                 ItsElement = port,
                 IhlLayer = ihlLayer

@@ -51,7 +51,7 @@ namespace BELROBEX.WizardService
             {
                 switch (syncInterface)
                 {
-                    case SerialSyncInterface.V11:
+                    case SerialSyncInterface.RS422:
                         SetPort(1);
                         break;
                     case SerialSyncInterface.X21:
@@ -61,7 +61,7 @@ namespace BELROBEX.WizardService
                         int indexV35 = IsFull ? 8 : 7;
                         SetPort(indexV35);
                         break;
-                    case SerialSyncInterface.X21bis:
+                    case SerialSyncInterface.RS232:
                         int indexX21bis = IsFull ? 6 : 5;
                         SetPort(indexX21bis);
                         break;
@@ -71,13 +71,13 @@ namespace BELROBEX.WizardService
             {
                 switch (asyncInterface)
                 {
-                    case SerialAsyncInterface.Rs232:
+                    case SerialAsyncInterface.RS232:
                         SetPort(0);
                         break;
-                    case SerialAsyncInterface.Rs422:
+                    case SerialAsyncInterface.RS422:
                         SetPort(2);
                         break;
-                    case SerialAsyncInterface.Rs485:
+                    case SerialAsyncInterface.RS485:
                         SetPort(4);
                         break;
                 }

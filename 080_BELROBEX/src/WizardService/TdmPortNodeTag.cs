@@ -41,10 +41,10 @@ namespace BELROBEX.WizardService
                 // ExtraInfo as it was.
                 switch (value)
                 {
-                    case TdmType.PortBased:
+                    case TdmType.Satop:
                         this.ExtraInfo = GuiTdmServiceInfo.ServiceWizardLabelTdmUsagePortBased;
                         break;
-                    case TdmType.TimeslotBased:
+                    case TdmType.Cesop:
                         this.ExtraInfo = GuiTdmServiceInfo.ServiceWizardLabelTdmUsageTSBased;
                         break;
                 }

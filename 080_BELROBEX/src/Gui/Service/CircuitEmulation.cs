@@ -21,7 +21,7 @@ namespace BELROBEX.Gui.Service
             /// service name text.
             /// </summary>
             public GuiServiceTdmName(IModelElement parent, Type type, string expanderDefinition)
-            : base(parent, type, expanderDefinition, typeof(VirtualLanName).Name, EPropertyOwner.ServiceMemberElement, PropertyType.DatabaseProperty)
+            : base(parent, type, expanderDefinition, typeof(VirtualLanName).Name, EPropertyOwner.eNc, PropertyType.DatabaseProperty)
             {
                 PropertyImplementationGUI.SetGuiLabel(GuiTranslation.Translate("ServiceEthernetName"));
             }

@@ -16,13 +16,13 @@ namespace BELROBEX.Gui.Service
         public static List<AMenuItem> GetContextMenu()
         {
             List<AMenuItem> resultList = new List<AMenuItem>();
-            resultList.Add(new AMenuItem(GuiTranslation.Translate("ContextMenuConfigureElement"), true, EnumCommand.configureElement));
+            resultList.Add(new AMenuItem(GuiTranslation.Translate("ContextMenuConfigureElement"), true, EnumCommand.ncGeneralElementProperty));
             return resultList;
         }
         #endregion // Statics
 
         public CircuitEmulationType(Model guimodel, Address elementAddress)
-            : base(elementAddress, EnumLedStatus.NOT_UP)
+            : base(elementAddress, EnumLedStatus.Init)
         {
             // The expander group is registered under this node's runtime type.
             Statics.ItsIModel.AddExpanderGroup(base.GetType(), 0, "Generic", Model.GROUP_DEF_GENERIC_KEY, true, false, true);
@@ -30,7 +30,7 @@ namespace BELROBEX.Gui.Service
 
         public override EWhichServiceType WhichServiceType
         {
-            get { return EWhichServiceType.NETWORK; }
+            get { return EWhichServiceType.layer2; }
         }
 
         /// <summary>

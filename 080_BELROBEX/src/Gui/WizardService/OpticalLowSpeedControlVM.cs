@@ -86,7 +86,7 @@ namespace BELROBEX.Gui.WizardService
                     UpdateBitrate(null);
                     // FM0 is only allowed in sync mode, so it is reset on every change of sync
                     // type.
-                    SelectedFm0Mode = OpticalLowSpeedSerialDefines.OLSFm0Mode.OFF;
+                    SelectedFm0Mode = OpticalLowSpeedSerialDefines.OLSFm0Mode.Disabled;
 
                     OnPropertyChanged("IsSync");
                     OnPropertyChanged("IsFm0ModeEnabled");
@@ -133,7 +133,7 @@ namespace BELROBEX.Gui.WizardService
         {
             get
             {
-                return selectedSyncType == TdmDefines.SerialSyncType.SYNCHRONOUS;
+                return selectedSyncType == TdmDefines.SerialSyncType.Sync;
             }
         }
 
@@ -173,14 +173,14 @@ namespace BELROBEX.Gui.WizardService
 
             AvailableSyncTypes = new Dictionary<TdmDefines.SerialSyncType, string>()
             {
-                {TdmDefines.SerialSyncType.SYNCHRONOUS, GuiTdmServiceInfo.ServiceWizardLabelSerialSync},
-                {TdmDefines.SerialSyncType.ASYNCHRONOUS, GuiTdmServiceInfo.ServiceWizardLabelSericalAsync}                
+                {TdmDefines.SerialSyncType.Sync, GuiTdmServiceInfo.ServiceWizardLabelSerialSync},
+                {TdmDefines.SerialSyncType.Async, GuiTdmServiceInfo.ServiceWizardLabelSericalAsync}                
             };
 
             AvailableFm0Modes = new Dictionary<OpticalLowSpeedSerialDefines.OLSFm0Mode, string>()
             {
-                {OpticalLowSpeedSerialDefines.OLSFm0Mode.OFF, GuiTdmServiceInfo.ServiceWizardLabelOlsFm0Disabled},
-                {OpticalLowSpeedSerialDefines.OLSFm0Mode.ON, GuiTdmServiceInfo.ServiceWizardLabelOlsFm0Enabled},
+                {OpticalLowSpeedSerialDefines.OLSFm0Mode.Disabled, GuiTdmServiceInfo.ServiceWizardLabelOlsFm0Disabled},
+                {OpticalLowSpeedSerialDefines.OLSFm0Mode.Enabled, GuiTdmServiceInfo.ServiceWizardLabelOlsFm0Enabled},
             };
             AvailableBitrates = new ObservableCollection<IntComboItem>();
 
@@ -192,8 +192,8 @@ namespace BELROBEX.Gui.WizardService
         /// </summary>
         public void Init()
         {
-            SelectedSyncType = TdmDefines.SerialSyncType.ASYNCHRONOUS;
-            SelectedFm0Mode = OpticalLowSpeedSerialDefines.OLSFm0Mode.OFF;
+            SelectedSyncType = TdmDefines.SerialSyncType.Async;
+            SelectedFm0Mode = OpticalLowSpeedSerialDefines.OLSFm0Mode.Disabled;
 
             // Set before the final UpdateBitrate, which then picks 307200 for async SAToP.
             IsSatop = true;
@@ -207,7 +207,7 @@ namespace BELROBEX.Gui.WizardService
         public void LoadControl()
         {
             TdmWizardDataHandler handler = new TdmWizardDataHandler(guiWizard.WizardData);
-            if (handler.TdmProtocol != TdmDefines.TdmProtocol.OLS64)
+            if (handler.TdmProtocol != TdmDefines.TdmProtocol.OpticalLowSpeedSerial)
             {
                 return;
             }
@@ -215,7 +215,7 @@ namespace BELROBEX.Gui.WizardService
             this.selectedSyncType = handler.SerialSyncType;
             this.fm0Mode = handler.OpticalLowSpeedFm0Mode;
 
-            this.isSatop = handler.TdmType == TdmDefines.TdmType.SATOP;
+            this.isSatop = handler.TdmType == TdmDefines.TdmType.Satop;
 
             UpdateBitrate(handler.Baudrate);
         }

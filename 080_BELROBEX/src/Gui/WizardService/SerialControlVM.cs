@@ -69,7 +69,7 @@ namespace BELROBEX.Gui.WizardService
         {
             get
             {
-                return selectedSyncType == TdmDefines.SerialSyncType.SYNCHRONOUS;
+                return selectedSyncType == TdmDefines.SerialSyncType.Sync;
             }
         }
 
@@ -189,8 +189,8 @@ namespace BELROBEX.Gui.WizardService
 
             AvailableSyncTypes = new Dictionary<TdmDefines.SerialSyncType, string>()
             {
-                {TdmDefines.SerialSyncType.SYNCHRONOUS, GuiTdmServiceInfo.ServiceWizardLabelSerialSync},
-                {TdmDefines.SerialSyncType.ASYNCHRONOUS, GuiTdmServiceInfo.ServiceWizardLabelSericalAsync}                
+                {TdmDefines.SerialSyncType.Sync, GuiTdmServiceInfo.ServiceWizardLabelSerialSync},
+                {TdmDefines.SerialSyncType.Async, GuiTdmServiceInfo.ServiceWizardLabelSericalAsync}                
             };
 
             AvailableAsyncSerialInterfaces = new Dictionary<TdmDefines.SerialAsyncInterface, string>()
@@ -219,7 +219,7 @@ namespace BELROBEX.Gui.WizardService
 
         public void InitSerial()
         {
-            SelectedSyncType = TdmDefines.SerialSyncType.ASYNCHRONOUS;
+            SelectedSyncType = TdmDefines.SerialSyncType.Async;
             SelectedAsyncSerialInterface = TdmDefines.SerialAsyncInterface.RS232;
         }
 
@@ -230,7 +230,7 @@ namespace BELROBEX.Gui.WizardService
         public void LoadControl()
         {
             TdmWizardDataHandler handler = new TdmWizardDataHandler(guiWizard.WizardData);
-            if (handler.TdmProtocol != TdmDefines.TdmProtocol.V110)
+            if (handler.TdmProtocol != TdmDefines.TdmProtocol.Serial)
             {
                 return;
             }
@@ -252,11 +252,11 @@ namespace BELROBEX.Gui.WizardService
 
             // Mirrors the setter rule: full mode applies only to sync V35 or X21, and then 0 means
             // full, 1 optimised.
-            if (this.selectedSyncType == TdmDefines.SerialSyncType.ASYNCHRONOUS)
+            if (this.selectedSyncType == TdmDefines.SerialSyncType.Async)
             {
                 selectedFullMode = -1;
             }
-            else if (this.selectedSyncType == TdmDefines.SerialSyncType.SYNCHRONOUS
+            else if (this.selectedSyncType == TdmDefines.SerialSyncType.Sync
                 && (selectedSyncSerialInterface == TdmDefines.SerialSyncInterface.RS232 || selectedSyncSerialInterface == TdmDefines.SerialSyncInterface.RS422))
             {
                 selectedFullMode = -1;

@@ -46,7 +46,7 @@ namespace BELROBEX.Gui.WizardService
             if (bundleMonData != null)
             {
                 var ca = bundleMonData.CardAddress;
-                ElementPropertyRowTag ert = new ElementPropertyRowTag(Statics.ItsIModel.ModelGetConfiguredElement<ConfiguredNode>(ca.NodeAddress), null);
+                ElementPropertyRowTag ert = new ElementPropertyRowTag(Statics.ItsIModel.ModelGetConfiguredElement<ConfiguredNode>(ca.NodeAddress));
                 ert.AddValue("BundleId", bundleMonData.BundleId);
                 ert.AddProperty("HSStatus", GetIntProperty(bundleMonData.HitlessStatus));
                 ert.AddProperty("TdmFramesPerPacket", GetUintProperty(bundleMonData.NrOfTdmFramesPerPacket));
@@ -91,7 +91,7 @@ namespace BELROBEX.Gui.WizardService
             // first.
             foreach (BundleData data in handler.Bundles)
             {
-                ElementPropertyRowTag ert = new ElementPropertyRowTag(Statics.ItsIModel.ModelGetConfiguredElement<ConfiguredNode>(data.CardAddress.NodeAddress), null);
+                ElementPropertyRowTag ert = new ElementPropertyRowTag(Statics.ItsIModel.ModelGetConfiguredElement<ConfiguredNode>(data.CardAddress.NodeAddress));
                 ert.AddValue("Address", data.CardAddress.ToString());
                 ert.AddProperty("RxFrameWithLInd", GetUintProperty(data.RxFrameWithLInd));
                 ert.AddProperty("RxFrameWithRInd", GetUintProperty(data.RxFrameWithRInd));

@@ -42,9 +42,9 @@ namespace BELROBEX.Gui.WizardService
                 UpdateNumberOfTimeslots();
 
                 // For optical low speed, port-based usage is treated as SAToP.
-                if (SelectedTdmProtocol == TdmDefines.TdmProtocol.OPTICAL_LOW_SPEED)
+                if (SelectedTdmProtocol == TdmDefines.TdmProtocol.OpticalLowSpeedSerial)
                 {
-                    ItsOlsControl.IsSatop = selectedTdmUsage == TdmDefines.TdmType.TYPE_PORT_BASED;
+                    ItsOlsControl.IsSatop = selectedTdmUsage == TdmDefines.TdmType.Satop;
                 }
                 parentPage.ReloadReconstructPages();
             }
@@ -64,7 +64,7 @@ namespace BELROBEX.Gui.WizardService
                 // wizard data and reloads the pages.
                 if (IsFourWire || IsFourCodir)
                 {
-                    SelectedTdmUsage = TdmDefines.TdmType.TYPE_TS_BASED;
+                    SelectedTdmUsage = TdmDefines.TdmType.Cesop;
                     DifferentialClocking = false;
                 }
                 if (IsSerial)
@@ -91,10 +91,10 @@ namespace BELROBEX.Gui.WizardService
             }
         }
         public bool TdmUsageEnabled { get { return !IsFourWire && !IsFourCodir && !ItsGuiWizard.ModifyAction; } }
-        public bool IsSerial { get { return selectedTdmProtocol == TdmDefines.TdmProtocol.SERIAL; } }
-        public bool IsOpticalLowSpeed { get { return selectedTdmProtocol == TdmDefines.TdmProtocol.OPTICAL_LOW_SPEED; } }
-        public  bool IsFourWire { get { return selectedTdmProtocol == TdmDefines.TdmProtocol.FOUR_WIRE; } }
-        public  bool IsFourCodir { get { return selectedTdmProtocol == TdmDefines.TdmProtocol.FOUR_CODIR; } }
+        public bool IsSerial { get { return selectedTdmProtocol == TdmDefines.TdmProtocol.Serial; } }
+        public bool IsOpticalLowSpeed { get { return selectedTdmProtocol == TdmDefines.TdmProtocol.OpticalLowSpeedSerial; } }
+        public  bool IsFourWire { get { return selectedTdmProtocol == TdmDefines.TdmProtocol.FourWire; } }
+        public  bool IsFourCodir { get { return selectedTdmProtocol == TdmDefines.TdmProtocol.FourCodir; } }
         public bool IsUsageEnabled { get { return !ItsGuiWizard.ModifyAction; } }
         public bool IsC3794 { get { return selectedTdmProtocol == TdmDefines.TdmProtocol.C3794; } }
 
@@ -136,7 +136,7 @@ namespace BELROBEX.Gui.WizardService
             get
             {
                 return SelectedTdmProtocol == TdmDefines.TdmProtocol.C3794
-                       && SelectedTdmUsage == TdmDefines.TdmType.TYPE_TS_BASED;
+                       && SelectedTdmUsage == TdmDefines.TdmType.Cesop;
             }
         }
 
@@ -191,11 +191,11 @@ namespace BELROBEX.Gui.WizardService
 
             if (TdmHitlessSwitching)
             {
-                retVal.Add(hsPageNum, BasePageViewModel.PageVisibility.Forcing);
+                retVal.Add(hsPageNum, BasePageViewModel.PageVisibility.VisibleEnabled);
             }
             else
             {
-                retVal.Add(hsPageNum, BasePageViewModel.PageVisibility.Skipping);
+                retVal.Add(hsPageNum, BasePageViewModel.PageVisibility.Hidden);
             }
             return retVal;
         }
@@ -237,22 +237,22 @@ namespace BELROBEX.Gui.WizardService
             AvailableTdmTypes = new Dictionary<TdmDefines.TdmType, string>
             {
                 {
-                    TdmDefines.TdmType.TYPE_PORT_BASED,
+                    TdmDefines.TdmType.Satop,
                     GuiTdmServiceInfo.ServiceWizardLabelTdmUsagePortBased
                 },
                 {
-                    TdmDefines.TdmType.TYPE_TS_BASED,
+                    TdmDefines.TdmType.Cesop,
                     GuiTdmServiceInfo.ServiceWizardLabelTdmUsageTSBased
                 }
             };
             AvailableTdmProtocols = new Dictionary<TdmDefines.TdmProtocol, string>
             {
                 {
-                    TdmDefines.TdmProtocol.E1_G704,
+                    TdmDefines.TdmProtocol.E1,
                     GuiTdmServiceInfo.ServiceWizardLabelTdmProtocolE1
                 },
                 {
-                    TdmDefines.TdmProtocol.T1_GB117,
+                    TdmDefines.TdmProtocol.T1,
                     GuiTdmServiceInfo.ServiceWizardLabelTdmProtocolT1
                 },
                 {
@@ -260,19 +260,19 @@ namespace BELROBEX.Gui.WizardService
                     GuiTdmServiceInfo.ServiceWizardLabelTdmProtocolC3794
                 },
                 {
-                    TdmDefines.TdmProtocol.SERIAL,
+                    TdmDefines.TdmProtocol.Serial,
                     GuiTdmServiceInfo.ServiceWizardLabelTdmProtocolSerial
                 },
                 {
-                    TdmDefines.TdmProtocol.FOUR_WIRE,
+                    TdmDefines.TdmProtocol.FourWire,
                     GuiTdmServiceInfo.ServiceWizardLabelTdmProtocolFourWire
                 },
                 {
-                    TdmDefines.TdmProtocol.FOUR_CODIR,
+                    TdmDefines.TdmProtocol.FourCodir,
                     GuiTdmServiceInfo.ServiceWizardLabelTdmProtocolFourCodir
                 },
                 {
-                    TdmDefines.TdmProtocol.OPTICAL_LOW_SPEED,
+                    TdmDefines.TdmProtocol.OpticalLowSpeedSerial,
                     GuiTdmServiceInfo.ServiceWizardLabelTdmProtocolOpticalLowSpeed
                 }
             };
@@ -291,8 +291,8 @@ namespace BELROBEX.Gui.WizardService
         {
             parentPage = ownerPage;
             ItsSerialControl.ParentPage = ownerPage;
-            selectedTdmUsage = TdmDefines.TdmType.TYPE_PORT_BASED;
-            selectedTdmProtocol = TdmDefines.TdmProtocol.E1_G704;
+            selectedTdmUsage = TdmDefines.TdmType.Satop;
+            selectedTdmProtocol = TdmDefines.TdmProtocol.E1;
             differentialClocking = false;
             tdmHitlessSwitching = false;
             tdmSinglePath = false;

@@ -47,7 +47,7 @@ namespace BELROBEX.Gui.WizardService
                 dataHandler.HitlessChecksEnabled = true;
                 // The step number tells the model which wizard step to evaluate; hitless checks
                 // must be enabled first so the returned data carries the hitless information.
-                dataHandler.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.STEP_3;
+                dataHandler.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.FindConnections;
                 WCFWizardData stepData = Statics.ItsIModel.WizardStep(ItsGuiWizard.WizardData, out result);
                 // On failure the page is left without clearing or refilling, so earlier page
                 // content stays and only the first error is logged.
@@ -87,7 +87,7 @@ namespace BELROBEX.Gui.WizardService
         public override void NextPage()
         {
             isSuccess = (ItsGuiWizard as GuiServiceWizard).
-                DoValidStep(ServiceWizardDataHandler.ServiceWizardStep.STEP_15, ref pageMessage, true);
+                DoValidStep(ServiceWizardDataHandler.ServiceWizardStep.checkValidConnectionSelection, ref pageMessage, true);
         }
 
         public override void PrevPage()

@@ -294,7 +294,7 @@ namespace BELROBEX.Gui.WizardService
         public override void NextPage()
 #pragma warning restore 1591
         {
-            isSucces = ((GuiServiceWizard)ItsGuiWizard).DoValidStep(NetworkConfigurator.ServiceWizard.ServiceWizardDataHandler.ServiceWizardStep.TdmParams,
+            isSucces = ((GuiServiceWizard)ItsGuiWizard).DoValidStep(NetworkConfigurator.ServiceWizard.ServiceWizardDataHandler.ServiceWizardStep.checkValidService,
                                                                     ref pageMessage, true);
         }
 
@@ -313,7 +313,7 @@ namespace BELROBEX.Gui.WizardService
             // Going back skips one page when hitless switching is on and two when it is off. If
             // the service-type step fails validation, the difference is 0 and the page stays put.
             var hsOffset = dataHandler.HitlessSwitching ? 1 : 2;
-            prevPageDiff = ((GuiServiceWizard)ItsGuiWizard).DoValidStep(NetworkConfigurator.ServiceWizard.ServiceWizardDataHandler.ServiceWizardStep.TdmServiceType,
+            prevPageDiff = ((GuiServiceWizard)ItsGuiWizard).DoValidStep(NetworkConfigurator.ServiceWizard.ServiceWizardDataHandler.ServiceWizardStep.FindFreePorts,
                                                                         ref pageMessage, true) ? hsOffset : 0;
         }
 
@@ -329,7 +329,7 @@ namespace BELROBEX.Gui.WizardService
             var dataHandler = new NetworkConfigurator.ServiceWizard.TdmWizardDataHandler(ItsGuiWizard.WizardData);
             // The step is set on the current data before it is sent, because the model's
             // WizardStep acts on that field.
-            dataHandler.WizardData.WizardStep = WCFWizardStep.ParamFill;
+            dataHandler.WizardData.WizardStep = (int)NetworkConfigurator.ServiceWizard.ServiceWizardDataHandler.ServiceWizardStep.getDefaultParameterSettings;
             var updatedWizardInfo = Statics.ItsIModel.WizardStep(ItsGuiWizard.WizardData, out result);
             if (!result.Success)
             {

@@ -1,6 +1,7 @@
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.Gui.Service;
+using ITdmServicePort = BELROBEX.Gui.Service.ITdmServicePort;
 using System.Windows.Media;
 using BELROBEX.GUIModel;
 using BELROBEX.GuiRD;
@@ -84,7 +85,7 @@ namespace BELROBEX.Gui.WizardService
 			tsAvailable.Clear();
 			tdmRowTagsPerPort.Clear();
 			TdmWizardDataHandler data = new TdmWizardDataHandler(ItsGuiWizard.WizardData);
-			if (data.TdmType != TdmDefines.TdmType.TDM_WR)
+			if (data.TdmType != TdmDefines.TdmType.Cesop)
 			{
 				return;
 			}
@@ -121,7 +122,7 @@ namespace BELROBEX.Gui.WizardService
 					{
 						Dictionary<int, TdmElementRowTag> timeslots = new Dictionary<int, TdmElementRowTag>();
 						
-						bool t1 = port is ITdmServicePort && ((ITdmServicePort)port).Protocol == TdmDefines.TdmProtocol.CLEAR_T1;
+						bool t1 = port is ITdmServicePort && ((ITdmServicePort)port).Protocol == TdmDefines.TdmProtocol.T1;
 						foreach (int t in pair.Value)
 						{
 							TdmElementRowTag rowTagItem = new TdmElementRowTag(t, port, t1);
@@ -146,7 +147,7 @@ namespace BELROBEX.Gui.WizardService
 			{
 				if (ItsGuiWizard.ModifyAction)
 				{
-					return PageVisibility.MODIFY_ACTION;
+					return PageVisibility.VisibleDisabled;
 				}
 				return base.IsPageVisible;
 			}
@@ -563,7 +564,7 @@ namespace BELROBEX.Gui.WizardService
 			if (tag != null)
 			{
 				ITdmServicePort port = tag.ItsElement as ITdmServicePort;
-				isT1 = port != null && port.Protocol == TdmDefines.TdmProtocol.CLEAR_T1;
+				isT1 = port != null && port.Protocol == TdmDefines.TdmProtocol.T1;
 			}
 
 			foreach (IPort port in tsNode.Ports)

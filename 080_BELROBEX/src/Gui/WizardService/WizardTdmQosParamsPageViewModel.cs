@@ -32,7 +32,7 @@ namespace BELROBEX.Gui.WizardService
             catch (Exception ex)
             {
                 DXMessageBox.Show("InitGraphModel: " + ex.Message);
-                Logging.LogException(ex);
+                Logging.LogException(ex, KnownTracer.GUI);
             }
         }
     }

@@ -70,7 +70,7 @@ namespace BELROBEX.Gui.WizardService
         public override void NextPage()
         {
             TdmWizardDataHandler wizardData = new TdmWizardDataHandler(ItsGuiWizard.WizardData);
-            ServiceWizardDataHandler.ServiceWizardStep step = (wizardData.HitlessSwitching) ? ServiceWizardDataHandler.ServiceWizardStep.TdmHitlessXtran : ServiceWizardDataHandler.ServiceWizardStep.TdmParams; // Wizard GUI step
+            ServiceWizardDataHandler.ServiceWizardStep step = (wizardData.HitlessSwitching) ? ServiceWizardDataHandler.ServiceWizardStep.checkValidConnectionSelection : ServiceWizardDataHandler.ServiceWizardStep.checkValidService; // Wizard GUI step
 
             // The QoS question page is reset to unloaded so it reloads after the transport
             // selection may have changed.
