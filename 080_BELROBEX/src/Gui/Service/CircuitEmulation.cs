@@ -1,14 +1,9 @@
 using System;
 using BELROBEX.Common;
-using BELROBEX.GuiModel;
 using BELROBEX.EvveLia;
 using BELROBEX.GuiRD;
-using BELROBEX.GUIResources;
 using BELROBEX.GUIModel;
-using BELROBEX.ServiceManager;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
-using IWCFNetworkConfigurator = BELROBEX.NetworkConfigurator.IWCFNetworkConfigurator;
-using IWCFConfigurationDatabaseAccess = BELROBEX.IDatabase.IWCFConfigurationDatabaseAccess;
 using BELROBEX.NetworkConfigurator.Service;
 
 
@@ -26,7 +21,7 @@ namespace BELROBEX.Gui.Service
             /// service name text.
             /// </summary>
             public GuiServiceTdmName(IModelElement parent, Type type, string expanderDefinition)
-            : base(parent, type, expanderDefinition, typeof(VirtualLanName).Name, EPropertyOwner.ServiceMemberElement, PropertyType.DatabaseProperty)
+            : base(parent, type, expanderDefinition, typeof(VirtualLanName).Name, EPropertyOwner.eNc, PropertyType.DatabaseProperty)
             {
                 PropertyImplementationGUI.SetGuiLabel(GuiTranslation.Translate("ServiceEthernetName"));
             }
