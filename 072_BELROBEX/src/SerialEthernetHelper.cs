@@ -80,7 +80,7 @@ public class SerialEthernetHelper
                 // Characters per second with a 1% margin, e.g. 9600 baud, 8 data bits, no parity
                 // gives 9600*1.01/10 = 969.6.
                 double xResult = owner.Baudrate * 1.01f /
-                              (owner.DataBits + (owner.Parity == SerialEthernetDefines.SerialParitySetting.none ? 0 : 1) + 2);
+                              (owner.DataBits + (owner.Parity == SerialEthernetDefines.SerialParitySetting.NoParity ? 0 : 1) + 2);
 
                 // Payload is capped at 1000 bytes; the +1 counts the character that starts the
                 // timer, e.g. a 10 ms timeout at 969.6 char/s gives 10 bytes.
@@ -153,7 +153,7 @@ public class SerialEthernetHelper
     // N-Byte Rate
     private double NByteRate(int pollingMechanismFactorN)
     {
-        var parityBit = owner.Parity == SerialEthernetDefines.SerialParitySetting.none ? 0 : 1;
+        var parityBit = owner.Parity == SerialEthernetDefines.SerialParitySetting.NoParity ? 0 : 1;
         // AsyncSpeedOffset is a percentage, so 2 raises 9600 baud to 9792.
         var baudrate = owner.Baudrate * (1 + owner.AsyncSpeedOffset / 100d);
         // Despite the name this is bits per N-byte group; the rate it yields is groups per second,
@@ -332,7 +332,7 @@ public class SerialEthernetHelper
     private int CalculateBandwidth(int pollingMechanismFactorN, int mplsHeader)
     {
         // calculating static value
-        var parityBit = owner.Parity == SerialEthernetDefines.SerialParitySetting.none ? 0 : 1;
+        var parityBit = owner.Parity == SerialEthernetDefines.SerialParitySetting.NoParity ? 0 : 1;
         // Computed in float, unlike NByteRate, so results may differ from NRateBandwidth in the
         // last digit before rounding.
         float baudrate = owner.Baudrate * (1f + owner.AsyncSpeedOffset / 100f);

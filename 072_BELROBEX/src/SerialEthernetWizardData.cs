@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using BELROBEX;
-using BELROBEX.NetworkConfigurator.ServiceWizard.SerialEthernetWizardDataHandler;
+using static BELROBEX.NetworkConfigurator.ServiceWizard.SerialEthernetWizardDataHandler;
 
 /// <summary>
 /// Wizard state carrying the chosen port modes and per-node VLAN data across the service boundary.

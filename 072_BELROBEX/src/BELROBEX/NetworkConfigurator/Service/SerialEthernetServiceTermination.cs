@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using BELROBEX.NetworkConfigurator.Layer2;
-using SerialEthernet.AdvancedModeProperty;
+using static BELROBEX.NetworkConfigurator.Service.SerialEthernet.AdvancedModeProperty;
 
 namespace BELROBEX.NetworkConfigurator.Service
 {

@@ -1,4 +1,3 @@
-using BELROBEX.ServiceWizard;
 using BELROBEX.NetworkConfigurator.Service;
 
 namespace BELROBEX.NetworkConfigurator.ServiceWizard

@@ -3,12 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
 using BELROBEX.Common;
-using BELROBEX.NetworkConfigurator.EvveLia.Wizard;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.Service;
-using BELROBEX.NetworkConfigurator.Service.Qos;
-using BELROBEX.ServiceWizard;
-using SerialEthernetService.Properties;
 
 namespace BELROBEX.NetworkConfigurator.ServiceWizard
 {

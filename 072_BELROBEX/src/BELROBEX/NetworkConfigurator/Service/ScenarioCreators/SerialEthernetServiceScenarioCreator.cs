@@ -2,16 +2,14 @@ using System.Linq;
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Service;
-using BELROBEX.NetworkConfigurator.GNDACTranslation;
 using System.Collections.Generic;
-using BELROBEX.NetworkConfigurator.Translators;
 using BELROBEX.NetworkConfigurator.Layer2;
 
 
 
 namespace BELROBEX.NetworkConfigurator.Service.ScenarioCreators {
 
-public class SerialEthernetServiceScenarioCreator : BELROBEX.NetworkConfigurator.Service.ServiceScenarioCreator<BELROBEX.NetworkConfigurator.Service.IServiceSerialEthernet>, BELROBEX.NetworkConfigurator.Service.ISerialEthernetServiceScenarioCreator, BELROBEX.NetworkConfigurator.Service.IServiceScenarioCreator {
+public class SerialEthernetServiceScenarioCreator : BELROBEX.NetworkConfigurator.Service.ScenarioCreators.ServiceScenarioCreator<BELROBEX.NetworkConfigurator.Service.IServiceSerialEthernet>, BELROBEX.NetworkConfigurator.Service.ScenarioCreators.ISerialEthernetServiceScenarioCreator, BELROBEX.NetworkConfigurator.Service.ScenarioCreators.IServiceScenarioCreator {
 
 	public SerialEthernetServiceScenarioCreator(BELROBEX.NetworkConfigurator.Service.IServiceSerialEthernet service):
 		base(service) { }
@@ -77,7 +75,7 @@ public class SerialEthernetServiceScenarioCreator : BELROBEX.NetworkConfigurator
 		{
 			scenario.AddComment("LOAD: Serial Ethernet : load Serial Ethernet{0} for port {1}",this.Service, serEthPort);
 
-			IServiceTermination serviceTermination = this.Service.GetServiceTermination(serEthPort);
+			SerialEthernetServiceTermination serviceTermination = this.Service.GetServiceTermination(serEthPort);
 			scenario.Combine(serEthPort.LoadSerialEthernetService(serviceTermination));
 		}
 		return scenario;
