@@ -6,10 +6,9 @@ using System.Security;
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.Service;
-using BELROBEX.NetworkConfigurator.Service.SerialEthernetDefines;
+using static BELROBEX.NetworkConfigurator.Service.SerialEthernetDefines;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.NetworkConfigurator.VoiceServiceWizard;
-using BELROBEX.Common.Logging.Extensions.ClientServiceLogger;
 using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
 
 namespace TXCare_Script

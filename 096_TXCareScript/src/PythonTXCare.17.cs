@@ -11,17 +11,11 @@ using BELROBEX.NetworkConfigurator.VoiceAppDefaultConfigWizard;
 using BELROBEX.NetworkConfigurator.VoiceProtocolAppWizard;
 using BELROBEX.NetworkConfigurator.VoiceProtocolAppWizard.Properties;
 using BELROBEX.NetworkConfigurator.VoiceServiceWizard;
-using BELROBEX.WizardDataHandler;
-using BELROBEX.WizardDataHandler.CrossConnect;
-using BELROBEX.WizardDataHandler.Global;
-using BELROBEX.WizardDataHandler.Protocol;
-using BELROBEX.WizardDataHandler.Service;
-using BELROBEX.WizardDataHandler.WizardInterface;
+using static BELROBEX.WizardDataHandler;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
-using BELROBEX.WizardDataHandler.Resource;
 
 namespace TXCare_Script
 {

@@ -11,8 +11,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using Wizards = BELROBEX.Common.BunkerHill;
-using WizardService = BELROBEX.WizardService.WizardService;
 using BELROBEX.Common.Model;
 using ErrorCode = BELROBEX.Common.ErrorCode;
 using BELROBEX.StaticMacTable.NetworkConfigurator.Wizard;
@@ -100,7 +98,7 @@ namespace TXCare_Script
             StaticMacTableWizardDataHandler dataHandler = CreateDataHandlerOfType<StaticMacTableWizardDataHandler>(StaticMacTableWizard.WizardType);
 
             // Set View Step
-            dataHandler.WizardStep = StaticMacTableWizardStep.ViewStaticMacTable;
+            dataHandler.WizardStep = StaticMacTableWizardStep.RetrieveStaticMacTableConfig;
 
             // Set service address
             dataHandler.SelectedServiceAddress = serviceAddress;
@@ -446,7 +444,7 @@ namespace TXCare_Script
             CommonDbAccess.UpdateRegistrySettings(dbSettings.ToRegistrySettings());
             // Clears cached settings after the registry write, so the next access reloads the new
             // values.
-            Utils.ResetDbSettings();
+            BELROBEX.ConfigurationDatabaseAccess.Utils.ResetDbSettings();
         }
 
         /// <summary>
@@ -1286,7 +1284,7 @@ namespace TXCare_Script
                                                          string name,
                                                          out MethodResult result)
         {
-            BELROBEX.Links.LinkData linkData = NetworkConfigurator.CreateLink(new BELROBEX.Common.LinkAddress(sourceAddress, destinationPortAddress, name),
+            BELROBEX.Links.LinkData linkData = NetworkConfigurator.CreateLink(new BELROBEX.Common.LinkAddress(sourceAddress, destinationPortAddress, name, -1),
                                                                           linkType,
                                                                           Context.Cookie,
                                                                           out result);

@@ -21,7 +21,7 @@ using BELROBEX.ElementManager;
 using BELROBEX.NetworkConfigurator.LinkAggregation.Wizard;
 using BELROBEX.WizardExternalLan;
 using BELROBEX.WizardVirtualLan;
-using BELROBEX.NCDefinitions;
+using static BELROBEX.NCDefinitions;
 using BELROBEX.NetworkConfigurator.Layer2;
 
 namespace TXCare_Script

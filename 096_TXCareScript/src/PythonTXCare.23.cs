@@ -1,7 +1,6 @@
 using BELROBEX;
 using BELROBEX.Common;
 using System.Linq;
-using BELROBEX.Scheduler;
 using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;

@@ -10,7 +10,6 @@ using BELROBEX;
 using BELROBEX.Common;
 
 
-using BELROBEX.Gui;
 using BELROBEX.IWCF;
 
 using BELROBEX.NetworkConfigurator;
@@ -50,7 +49,7 @@ namespace TXCare_Script
             using (var schenariosStream = NetworkConfigurator.LoadElements(saveSnmpAgent, cookie))
                 schenariosStream.WriteToFile(saveFile);
 
-            ScenarioExtensions.ReadFromFile(scenariosList, saveFile);
+            BELROBEX.IWCF.ScenarioExtensions.ReadFromFile(scenariosList, saveFile);
             // The temporary file is deleted right after reading. If ReadFromFile throws, this line
             // is skipped and the file stays behind.
             File.Delete(saveFile);
@@ -371,7 +370,7 @@ namespace TXCare_Script
 
             if (Context.WizardData.WizardType == VLANRoutingWizard.WizardType)
             {
-                new VLANRoutingDataHandler(PythonTXCare.Context.WizardData).WizardStep = VLANRoutingDataHandler.VLANRoutingWizardStep.Mapping;
+                new VLANRoutingDataHandler(PythonTXCare.Context.WizardData).WizardStep = VLANRoutingDataHandler.VLANRoutingWizardStep.changeConfiguration;
             }
 
             if (Context.WizardData.WizardType == SyncEWizard.WizardType)
@@ -507,9 +506,9 @@ namespace TXCare_Script
             return true;
         }
 
-        static void Report(string methodName, string[] parameters, MethodResult result)
+        static void Report([System.Runtime.CompilerServices.CallerMemberName] string procedureName = null, string[] arguments = null, MethodResult result = null)
         {
-            Report(methodName, parameters, result, String.Empty);
+            Report(procedureName, arguments, result, String.Empty);
         }
 
         static void Report(string methodName, string[] parameters, MethodResult result, string value)
@@ -795,7 +794,7 @@ namespace TXCare_Script
                     var handler = CreateDataHandlerOfType<LanWanWizardDataHandler>(LanWanWizard.WizardType);
                     // The step is set on the data before TakeWizardStep. That helper sends step 0
                     // and then restores this Settings step afterwards.
-                    Context.WizardData.WizardStep = (int)LanWanWizardDataHandler.LanWanWizardStep.Settings;
+                    Context.WizardData.WizardStep = (int)LanWanWizardDataHandler.LanWanWizardStep.Finish;
                     TakeWizardStep(0, handler, ref result);
                 }
                 Report("PortModeSettings", new String[] { }, result);
@@ -813,7 +812,7 @@ namespace TXCare_Script
                     if (!HasStartedWizard(LanWanWizard.WizardType, "PortModeSettings()"))
                         return;
                     var handler = GetDataHandlerOfType<LanWanWizardDataHandler>();
-                    handler.WizardStep = LanWanWizardDataHandler.LanWanWizardStep.Settings;
+                    handler.WizardStep = LanWanWizardDataHandler.LanWanWizardStep.Finish;
                     // Step 1 is sent once, and the handler keeps the Settings step once the call
                     // returns.
                     TakeWizardStep(1, handler, ref result);
@@ -830,7 +829,7 @@ namespace TXCare_Script
                 var handler = GetDataHandlerOfType<LanWanWizardDataHandler>();
                 handler.SetLanWanValue(
                     GetAddress(portAddress),
-                    ToEnum(lanWanValue, LanWanValue.LAN));
+                    ToEnum(lanWanValue, LanWanValue.Lan));
                 Report("SetPortMode", new[] { portAddress, lanWanValue }, result);
             });
         }
@@ -861,11 +860,11 @@ namespace TXCare_Script
         internal static void TimeDateModeSettings(ref MethodResult result)
         {
             var handler = CreateDataHandlerOfType<NtpWizardDataHandler>(NtpWizard.WizardType);
-            handler.WizardStep = NtpWizardDataHandler.NtpWizardStep.NE_Selection;
+            handler.WizardStep = NtpWizardDataHandler.NtpWizardStep.RetrieveProperties;
             // This step is sent as NE_Selection through the client directly. The handler is then
             // fetched again and moved to Settings for the SetTimeDateMode calls that follow.
             Context.WizardData = Context.WcfNetworkConfiguratorClient.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
-            GetDataHandlerOfType<NtpWizardDataHandler>().WizardStep = NtpWizardDataHandler.NtpWizardStep.Settings;
+            GetDataHandlerOfType<NtpWizardDataHandler>().WizardStep = NtpWizardDataHandler.NtpWizardStep.Finish;
             Report("TimeDateModeSettings", new string[] { }, result);
         }
 
@@ -890,7 +889,7 @@ namespace TXCare_Script
 
             // Server addresses apply only to the External type, and an empty server address leaves
             // the old one unchanged. Every other type resets the manual time.
-            if (type == NtpWizardDataHandler.NtpType.External)
+            if (type == NtpWizardDataHandler.NtpType.NTP)
             {
                 if (!String.IsNullOrEmpty(ntpServerIpAddress))
                 {

@@ -4,12 +4,11 @@ using System.Linq;
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
 using BELROBEX.Links;
-using BELROBEX.NCDefinitions;
+using static BELROBEX.NCDefinitions;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
-using IScriptingContext = BELROBEX.Common.IScriptingContext;
 using System.CodeDom.Compiler;
-using BELROBEX.IWCFNetworkConfigurator;
+using BELROBEX;
 using System.IO;
 
 namespace TXCare_Script

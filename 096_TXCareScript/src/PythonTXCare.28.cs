@@ -23,7 +23,6 @@ using BELROBEX.NetworkConfigurator.VRRP;
 using BELROBEX.NetworkConfigurator.Wizard;
 using OSPF = BELROBEX.NetworkConfigurator.OSPF.OSPF;
 using PIM = BELROBEX.NetworkConfigurator.PIM.PIM;
-using RSTP = BELROBEX.NetworkConfigurator.RSTP.RSTP;
 
 namespace TXCare_Script
 {

@@ -698,7 +698,7 @@ namespace TXCare_Script
         {
             // Unlike most setters here, this one passes the raw port string and always reports
             // MethodResult.OK, whether or not the property was actually set.
-            var lockOut = ScenarioExtensions.ToTruthValue(PythonTXCare.ToBool(value));
+            var lockOut = BELROBEX.NetworkConfigurator.ScenarioExtensions.ToTruthValue(PythonTXCare.ToBool(value));
             SetSyncEProperty("SYNCELOCKOUT_ROW", port, (int)lockOut);
             Report("SetLockOut", new[] { port, lockOut.ToString() }, MethodResult.OK);
         }
@@ -716,7 +716,7 @@ namespace TXCare_Script
 
         internal static void SetSSMEnabled(Address port, bool value, ref MethodResult result)
         {
-            SetSyncEProperty("SYNCESSMENABLED_ROW", port.ToString(), (int)ScenarioExtensions.ToTruthValue(value));
+            SetSyncEProperty("SYNCESSMENABLED_ROW", port.ToString(), (int)BELROBEX.NetworkConfigurator.ScenarioExtensions.ToTruthValue(value));
             Report("SetSSMEnabled", new[] { port.ToString(), value.ToString() }, result);
         }
 
@@ -733,7 +733,7 @@ namespace TXCare_Script
 
         internal static void SetUsesPDU(Address port, bool value, ref MethodResult result)
         {
-            SetSyncEProperty("SYNCEUSESPDUPROPERTY_ROW", port.ToString(), (int)ScenarioExtensions.ToTruthValue(value));
+            SetSyncEProperty("SYNCEUSESPDUPROPERTY_ROW", port.ToString(), (int)BELROBEX.NetworkConfigurator.ScenarioExtensions.ToTruthValue(value));
             Report("SetUsesPDU", new[] { port.ToString(), value.ToString() }, result);
         }
 
@@ -766,7 +766,7 @@ namespace TXCare_Script
         {
             // Clearing the wait-to-restore timer always writes the true value, so the command has
             // no off state.
-            SetSyncEProperty("SYNCECLEARWTR_ROW", port.ToString(), (int)ScenarioExtensions.ToTruthValue(true));
+            SetSyncEProperty("SYNCECLEARWTR_ROW", port.ToString(), (int)BELROBEX.NetworkConfigurator.ScenarioExtensions.ToTruthValue(true));
             Report("SetClearWTR", new[] { port.ToString() }, result);
         }
 

@@ -9,7 +9,6 @@ using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.AclIpXtran; 
 using BELROBEX.NetworkConfigurator.CutLinkInsertNode; 
 using BELROBEX.NetworkConfigurator.GlueLinkWizard;
-using NodeDB = BELROBEX.NetworkConfigurator.NodeDB;  
 using BELROBEX.NetworkConfigurator.VoiceServiceWizard; 
 
 // PIM

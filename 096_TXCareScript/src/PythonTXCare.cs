@@ -73,7 +73,7 @@ namespace TXCare_Script
 			// The wizard starts at PreviewNode. The LSP label methods switch away from this step
 			// and then return to it.
 			wizardData.WizardStep =
-				BELROBEX.CutLinkInsertNode.NetworkConfigurator.Wizard.CutLinkInsertNodeWizardStep.PreviewNode;
+				BELROBEX.CutLinkInsertNode.NetworkConfigurator.Wizard.CutLinkInsertNodeWizardStep.ApplyCutLinkInsertNodeConfig;
 
 			Report("InsertNodeBetweenExistingNodes", new[] { linkAddress.ToString() }, result);
 		}
@@ -137,11 +137,11 @@ namespace TXCare_Script
 				data.ModifyLspLabelNodeAddress = nodeAddress;
 				// For cut-link, the node is applied by running the ModifyLspLabelEdit step at
 				// once.
-				data.WizardStep = BELROBEX.CutLinkInsertNode.NetworkConfigurator.Wizard.CutLinkInsertNodeWizardStep.ModifyLspLabelEdit;
+				data.WizardStep = BELROBEX.CutLinkInsertNode.NetworkConfigurator.Wizard.CutLinkInsertNodeWizardStep.RetrieveAvaiableLspLabels;
 				TakeWizardStep(ref result);
 				// Puts the step back to PreviewNode so later calls start from the same state, even
 				// if TakeWizardStep failed.
-				data.WizardStep = BELROBEX.CutLinkInsertNode.NetworkConfigurator.Wizard.CutLinkInsertNodeWizardStep.PreviewNode;
+				data.WizardStep = BELROBEX.CutLinkInsertNode.NetworkConfigurator.Wizard.CutLinkInsertNodeWizardStep.ApplyCutLinkInsertNodeConfig;
 			}
 			else if (WizardType == BELROBEX.NetworkConfigurator.Wizard.GlueLinkWizard.WizardType)
 			{
@@ -195,7 +195,7 @@ namespace TXCare_Script
 				lspLabel.NewForwardLabel = forwardLabel;
 				lspLabel.NewReverseLabel = reverseLabel;
 
-				data.WizardStep = BELROBEX.CutLinkInsertNode.NetworkConfigurator.Wizard.CutLinkInsertNodeWizardStep.ModifyLspLabelPreview;
+				data.WizardStep = BELROBEX.CutLinkInsertNode.NetworkConfigurator.Wizard.CutLinkInsertNodeWizardStep.CheckLspLabels;
 				TakeWizardStep(ref result);
 
 				// On failure the labels go back to their previous values, so the wizard data never
@@ -206,7 +206,7 @@ namespace TXCare_Script
 					lspLabel.NewReverseLabel = previousReverseLabel;
 				}
 
-				data.WizardStep = BELROBEX.CutLinkInsertNode.NetworkConfigurator.Wizard.CutLinkInsertNodeWizardStep.PreviewNode;
+				data.WizardStep = BELROBEX.CutLinkInsertNode.NetworkConfigurator.Wizard.CutLinkInsertNodeWizardStep.ApplyCutLinkInsertNodeConfig;
 			}
 
 			Report("SetLspLabels", new[] { tunnelAddress.ToString(), forwardLabel.ToString(), reverseLabel.ToString(), isProtectionPath.ToString() }, result);
@@ -244,7 +244,7 @@ namespace TXCare_Script
 				BELROBEX.NetworkConfigurator.Wizard.GlueLinkWizard.WizardType);
 			glueLinkList.GlueLinkList.Add(link1Address);
 			glueLinkList.GlueLinkList.Add(link2Address);
-			glueLinkList.WizardStep = BELROBEX.GlueLinkWizard.NetworkConfigurator.Wizard.GlueLinkWizardStep.Preview;
+			glueLinkList.WizardStep = BELROBEX.GlueLinkWizard.NetworkConfigurator.Wizard.GlueLinkWizardStep.ApplyGlueLinkWizardConfig;
 			
 			Report("DropNodeBetweenExistingNodes", new[] { link1Address.ToString(), link2Address.ToString() }, result);
 		}
@@ -455,7 +455,7 @@ namespace TXCare_Script
 		{
 			if (!result.Success) return;
 			// ForceDelete is always used.
-			UserManager.DeleteUser(id, UserDeleteMode.ForceDelete, Context.Cookie, out result);
+			UserManager.DeleteUser(id, UserDeleteMode.Hard, Context.Cookie, out result);
 
 			Report("DeleteUser", new string[] { }, result);
 		}
@@ -466,7 +466,7 @@ namespace TXCare_Script
 		/// </summary>
 		internal static IWizardDataHandler GetProtocolData(Address address, ref MethodResult result)
 		{
-			if (address.ToString().StartsWith("APPLICATION://" + typeof(BELROBEX.Gui.VoiceProtocolApp.VoiceProtocolApp).Name))
+			if (address.ToString().StartsWith("APPLICATION://" + typeof(BELROBEX.NetworkConfigurator.VoiceProtocolApp.VoiceProtocolApp).Name))
 			{
 				return RetrieveVoiceApplication(address, ref result);
 			}
@@ -571,7 +571,7 @@ namespace TXCare_Script
 					// back. The caller's place in the wizard is kept, and the server still sees
 					// the added interface.
 					var requestedWizardStep = pimData.WizardStep;
-					pimData.WizardStep = BELROBEX.NetworkConfigurator.Wizard.PIMWizardStep.WelcomePage;
+					pimData.WizardStep = BELROBEX.NetworkConfigurator.Wizard.PIMWizardStep.InitializePIM;
 					Context.WizardData = context.WcfNetworkConfiguratorClient.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
 					pimData.WizardStep = requestedWizardStep;				
 				}
@@ -624,7 +624,7 @@ namespace TXCare_Script
 			if (result.Success && Context.IsAuthenticated)
 			{
 				var ipacl = CreateDataHandlerOfType<BELROBEX.NetworkConfigurator.Wizard.IpAclDataHandler>(BELROBEX.NetworkConfigurator.Wizard.IpAclWizard.WizardType);
-				ipacl.WizardStep = BELROBEX.NetworkConfigurator.Wizard.IpAclDataHandler.IpAclWizardStep.Service;
+				ipacl.WizardStep = BELROBEX.NetworkConfigurator.Wizard.IpAclDataHandler.IpAclWizardStep.GetDefaultSettings;
 				ipacl.SelectedService = serviceAddress;
 
 				Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
@@ -632,7 +632,7 @@ namespace TXCare_Script
 				// Otherwise later edits would work on the data sent, not the data returned.
 				ipacl.LoadWizardData(Context.WizardData);
 
-				ipacl.WizardStep = BELROBEX.NetworkConfigurator.Wizard.IpAclDataHandler.IpAclWizardStep.PortMembership;
+				ipacl.WizardStep = BELROBEX.NetworkConfigurator.Wizard.IpAclDataHandler.IpAclWizardStep.CreateIpAcl;
 				// The context is given the handler's data, so the next wizard call continues from
 				// PortMembership.
 				Context.WizardData = ipacl.WizardData;
@@ -671,13 +671,13 @@ namespace TXCare_Script
 			if (result.Success && Context.IsAuthenticated)
 			{
 				var wizarddata = GetIPACLDataHandler();
-				wizarddata.WizardStep = BELROBEX.NetworkConfigurator.Wizard.IpAclDataHandler.IpAclWizardStep.Modify;
+				wizarddata.WizardStep = BELROBEX.NetworkConfigurator.Wizard.IpAclDataHandler.IpAclWizardStep.RetrieveIpAcl;
 				wizarddata.CreatedProtocol = protocolAddress;
 
 				Context.WizardData = nc.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
 				wizarddata.LoadWizardData(Context.WizardData);
 
-				wizarddata.WizardStep = BELROBEX.NetworkConfigurator.Wizard.IpAclDataHandler.IpAclWizardStep.ModifyPortMembership;
+				wizarddata.WizardStep = BELROBEX.NetworkConfigurator.Wizard.IpAclDataHandler.IpAclWizardStep.ModifyIpAcl;
 
 				Context.WizardData = wizarddata.WizardData;
                 Report("ModifyIPACL", new[] { protocolAddress.ToString() }, result);
@@ -760,7 +760,7 @@ namespace TXCare_Script
         public static BELROBEX.NetworkConfigurator.Wizard.IpAclDataHandler RetrieveIPACL(Address protocolAddress, out MethodResult result)
         {
             var data = GetIPACLDataHandler();
-            data.WizardStep = BELROBEX.NetworkConfigurator.Wizard.IpAclDataHandler.IpAclWizardStep.Modify;
+            data.WizardStep = BELROBEX.NetworkConfigurator.Wizard.IpAclDataHandler.IpAclWizardStep.RetrieveIpAcl;
             data.CreatedProtocol = protocolAddress;
             Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
 
@@ -802,7 +802,7 @@ namespace TXCare_Script
             // Passes Accept as the filter default and 1 as the priority default to GetEnum and
             // GetInt.
             AddIPACLRule(GetAddress(portAddress), sourceAddress,
-                destinationAddress, GetEnum(filter, BELROBEX.NetworkConfigurator.AclIpXtran.IPACL.Filter.Accept),
+                destinationAddress, GetEnum(filter, BELROBEX.NetworkConfigurator.AclIpXtran.IPACL.Filter.Permit),
                 GetInt(priority, 1), out res);
         }
     }

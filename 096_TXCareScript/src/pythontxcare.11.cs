@@ -9,7 +9,6 @@ using BELROBEX.NetworkConfigurator.Service;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.NetworkConfigurator.VoiceServiceWizard;
 using BELROBEX.NetworkConfigurator.Wizard;
-using Element = BELROBEX.InventoryManager.ElementObject.Element;
 using MethodResult = BELROBEX.Common.MethodResult;
 
 namespace TXCare_Script
