@@ -26,7 +26,7 @@ namespace TXCare_Script
                     // A new handler replaces any wizard already in progress, so earlier unsaved
                     // wizard settings are not carried into this call.
                     var mstpHandler = CreateDataHandlerOfType<MstpDataHandler>("MstpWizard");
-                    mstpHandler.WizardStep = MstpDataHandler.WizardSteps.ModifyParameters;
+                    mstpHandler.WizardStep = MstpDataHandler.WizardSteps.RetrieveRegionInstance;
                     mstpHandler.RegionName = region;
                     // The handler's step and region name must be set before this call, because
                     // TakeWizardStep sends the current Context.WizardData to the service and
@@ -40,7 +40,7 @@ namespace TXCare_Script
                     var createdProtocol = mstpHandler.CreatedProtocol;
                     if (result.Success)
                     {
-                        mstpHandler.WizardStep = MstpDataHandler.WizardSteps.ExecuteCommand;
+                        mstpHandler.WizardStep = MstpDataHandler.WizardSteps.ModifyRegion;
                         mstpHandler.CreatedProtocol = createdProtocol;
                         // The report includes the region name as given, not the name the service
                         // returned.
@@ -903,7 +903,7 @@ namespace TXCare_Script
             // instance. The returned handler is not reloaded from the new WizardData, so callers
             // read state through Context.WizardData instead.
             var mstpHandler = CreateDataHandlerOfType<MstpDataHandler>("MstpWizard");
-            mstpHandler.WizardStep = MstpDataHandler.WizardSteps.LoadInstance;
+            mstpHandler.WizardStep = MstpDataHandler.WizardSteps.RetrieveMstpInstance;
             mstpHandler.CreatedProtocol = address;
             Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
             return mstpHandler;

@@ -77,7 +77,7 @@ namespace TXCare_Script
                     foreach (Address port in ((ServiceWizardDataHandler)data).SelectedPorts)
                     {
                         string timeslots = string.Empty;
-                        if (data.TdmType == TdmDefines.TdmType.Structure)
+                        if (data.TdmType == TdmDefines.TdmType.Cesop)
                         {
                             // The indexer throws if a port has no entry in
                             // SelectedTimeslotsPerPort. Timeslots are listed only for structured
@@ -197,8 +197,8 @@ namespace TXCare_Script
                 // Any ingress mode other than Enabled is shown as Disabled, so the output stays
                 // two-valued whatever other values the enum holds.
                 Console.WriteLine("    Port: {0}  IUntag: {1} IPriotag: {2} EMode: {3} EVlanId {4}",
-                                                        pair.Key.ToString(), (pair.Value.IngressConvertUntagged == EthernetDefines.IngressConvertMode.Enabled) ? EthernetDefines.IngressConvertMode.Enabled : EthernetDefines.IngressConvertMode.Disabled,
-                                                        (pair.Value.IngressConvertPriotagged == EthernetDefines.IngressConvertMode.Enabled) ? EthernetDefines.IngressConvertMode.Enabled : EthernetDefines.IngressConvertMode.Disabled,
+                                                        pair.Key.ToString(), (pair.Value.IngressConvertUntagged == EthernetDefines.IngressConvertMode.Tag) ? EthernetDefines.IngressConvertMode.Tag : EthernetDefines.IngressConvertMode.Drop,
+                                                        (pair.Value.IngressConvertPriotagged == EthernetDefines.IngressConvertMode.Tag) ? EthernetDefines.IngressConvertMode.Tag : EthernetDefines.IngressConvertMode.Drop,
                                                         pair.Value.EgressConvertMode, pair.Value.EgressConvertVlan);
             }
             foreach (var pair in serviceData.VlanTagUntagConfigPerSwitchPortForMixedService)
@@ -206,8 +206,8 @@ namespace TXCare_Script
                 foreach (var subpair in pair.Value)
                 {
                     Console.WriteLine("Port: {0}  IUntag: {1} IPriotag: {2} EMode: {3} EVlanId {4}",
-                                                pair.Key.ToString(), (subpair.Value.IngressConvertUntagged == EthernetDefines.IngressConvertMode.Enabled) ? EthernetDefines.IngressConvertMode.Enabled : EthernetDefines.IngressConvertMode.Disabled,
-                                                (subpair.Value.IngressConvertPriotagged == EthernetDefines.IngressConvertMode.Enabled) ? EthernetDefines.IngressConvertMode.Enabled : EthernetDefines.IngressConvertMode.Disabled,
+                                                pair.Key.ToString(), (subpair.Value.IngressConvertUntagged == EthernetDefines.IngressConvertMode.Tag) ? EthernetDefines.IngressConvertMode.Tag : EthernetDefines.IngressConvertMode.Drop,
+                                                (subpair.Value.IngressConvertPriotagged == EthernetDefines.IngressConvertMode.Tag) ? EthernetDefines.IngressConvertMode.Tag : EthernetDefines.IngressConvertMode.Drop,
                                                 subpair.Value.EgressConvertMode, subpair.Value.EgressConvertVlan);
                 }
             }
@@ -313,7 +313,7 @@ namespace TXCare_Script
 
                 // The maximum comes from a fresh QosPriorityProperty, so it does not depend on the
                 // current service.
-                var maximum = ((IPropertyImplementationCommon<int>)new QosPriorityProperty()).GetMaximum();
+                var maximum = ((IPropertyImplementationCommon<int>)new ServiceNC.QosPriorityProperty()).GetMaximum();
                 if (priority > maximum)
                 {
                     Console.WriteLine("WARNING: Priority can not be higher than " + maximum + ". If you don't fix this, the Finish() will fail.");
@@ -400,7 +400,7 @@ namespace TXCare_Script
         /// </summary>
         private static PacketSizePreset ParsePacketSizePreset(string input)
         {
-            PacketSizePreset result = PacketSizePreset.UserDefined;
+            PacketSizePreset result = PacketSizePreset.CustomPackets;
             // input must not be null, because Trim throws on null. The public wrapper catches that
             // exception and reports its message.
             input = input.Trim();

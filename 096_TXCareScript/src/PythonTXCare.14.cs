@@ -75,15 +75,15 @@ namespace TXCare_Script
             switch (mode)
             {
                 case "Untag":
-                    return EthernetDefines.VlanTagConversionMode.UntagCe;
+                    return EthernetDefines.VlanTagConversionMode.Untag;
                 case "PriorityTag":
-                    return EthernetDefines.VlanTagConversionMode.PriorityTagCe;
+                    return EthernetDefines.VlanTagConversionMode.PriorityTag;
                 case "OtherTag":
-                    return EthernetDefines.VlanTagConversionMode.OtherTagCe;
+                    return EthernetDefines.VlanTagConversionMode.OtherTag;
                 case "AddTag":
-                    return EthernetDefines.VlanTagConversionMode.S_Tag;
+                    return EthernetDefines.VlanTagConversionMode.DoubleTag;
                 default:
-                    return EthernetDefines.VlanTagConversionMode.NoConversion;
+                    return EthernetDefines.VlanTagConversionMode.Keep;
             }
         }
         public static void SetVlanTagUntag(string portAddress, string ingressuntag, string ingresspriotag, string egressmode, string vlanid)
@@ -105,7 +105,7 @@ namespace TXCare_Script
             tagUntagConfig.IngressConvertPriotagged = ingresspriotag;
             // Double-tagged ingress frames are always converted with CTag; this overload offers no
             // parameter to change that.
-            tagUntagConfig.IngressConvertDoubletagged = EthernetDefines.IngressConvertMode.CTag;
+            tagUntagConfig.IngressConvertDoubletagged = EthernetDefines.IngressConvertMode.Tag;
             tagUntagConfig.EgressConvertMode = egressmode;
             // A non-positive VLAN id is stored as -1, so 0 or a negative script value both mean
             // "no egress VLAN"; e.g. 0 -> -1, 100 -> 100.
@@ -206,7 +206,7 @@ namespace TXCare_Script
                 dataHandler.NodeAddress = nodeAddress;
                 // This step loads the per-service MAC address limits that
                 // PrintMacTableLimitsForNode lists.
-                dataHandler.WizardStep = XtranMacTableWizardStep.STEP_VLANMAXMACADDRESSLIMIT;
+                dataHandler.WizardStep = XtranMacTableWizardStep.RetrieveMacTableLimits;
                 TakeWizardStep(ref result);
             }
 
@@ -232,7 +232,7 @@ namespace TXCare_Script
             XtranMacTableWizardDataHandler dataHandler = new XtranMacTableWizardDataHandler();
             dataHandler.LoadWizardData(data);
 
-            dataHandler.WizardStep = XtranMacTableWizardStep.STEP_CONFIG_MAC_SETTINGS;
+            dataHandler.WizardStep = XtranMacTableWizardStep.ApplyMacTableLimits;
 
             Report("ConfigureMacTableLimitsForNode", new[] { nodeAddress.ToString() }, result);
         }
@@ -297,7 +297,7 @@ namespace TXCare_Script
             XtranStickyMacWizardDataHandler dataHandler = new XtranStickyMacWizardDataHandler();
             dataHandler.LoadWizardData(data);
 
-            dataHandler.WizardStep = XtranStickyMacWizardStep.STEP_STICKYMAC_CONFIGURATION;
+            dataHandler.WizardStep = XtranStickyMacWizardStep.ApplyStickyMacConfig;
 
             Report("ConfigureStickyMAC", new string[0], result);
         }
@@ -320,7 +320,7 @@ namespace TXCare_Script
             {
                 XtranStickyMacWizardDataHandler dataHandler =
                     CreateDataHandlerOfType<XtranStickyMacWizardDataHandler>(XtranStickyMacWizard.WizardType);
-                dataHandler.WizardStep = XtranStickyMacWizardStep.STEP_GENERAL_INFORMATION;
+                dataHandler.WizardStep = XtranStickyMacWizardStep.RetrieveStickyMacConfig;
                 TakeWizardStep(ref result);
             }
 
@@ -390,7 +390,7 @@ namespace TXCare_Script
                 dataHandler.NodeAddress = nodeAddress;
                 // This step initialises browsing, which fills CurrentMeasuredMacTable for the
                 // node.
-                dataHandler.WizardStep = XtranMacTableWizardStep.STEP_BROWSING_INITIALIZING;
+                dataHandler.WizardStep = XtranMacTableWizardStep.RetrieveCurrentMacTable;
                 TakeWizardStep(ref result);
             }
 

@@ -149,7 +149,7 @@ namespace TXCare_Script
         {
             // Reading the table opens the wizard for the service and port. The step is then moved
             // to configure, so Add, Remove and Clear work on that handler.
-            RetrieveStaticMacTable(serviceAddress, portAddress, out result).WizardStep = StaticMacTableWizardStep.ConfigureStaticMacTable;
+            RetrieveStaticMacTable(serviceAddress, portAddress, out result).WizardStep = StaticMacTableWizardStep.ApplyStaticMacTableConfig;
             Report("ConfigureStaticMACTable", new[] { serviceAddress.ToString(), portAddress.ToString() }, result);
         }
 
@@ -163,7 +163,7 @@ namespace TXCare_Script
         public static void AddStaticMacAddress(string macAddress, ref MethodResult result)
         {
             var dataHandler = GetDataHandlerOfType<StaticMacTableWizardDataHandler>();
-            dataHandler.StaticMacTable.Add(new StaticMacAddress(macAddress, StaticMacSourcetype.User));
+            dataHandler.StaticMacTable.Add(new StaticMacAddress(macAddress, StaticMacSourcetype.Manual));
             Report("AddStaticMACAddress", new[] { macAddress }, result);
         }
 
@@ -204,7 +204,7 @@ namespace TXCare_Script
         public static void SetStaticMacTable(IEnumerable<string> staticMacTable, ref MethodResult result)
         {
             var dataHandler = GetDataHandlerOfType<StaticMacTableWizardDataHandler>();
-            var newStaticMacs = staticMacTable.Select(m => new StaticMacAddress(m, StaticMacSourcetype.User));
+            var newStaticMacs = staticMacTable.Select(m => new StaticMacAddress(m, StaticMacSourcetype.Manual));
             dataHandler.StaticMacTable.MergeWithExistingTable(newStaticMacs);
             Report("SetStaticMacTable", new string[] { }, result);
         }
@@ -223,7 +223,7 @@ namespace TXCare_Script
             var newMacs = newStaticMacs.ToList();
             // Non-deleted entries that are absent from the new list are kept, but rebuilt with
             // source type OtnNode rather than keeping their old source.
-            var oldMacs = nonDeleted.Except(newMacs, cmp).Select(m => new StaticMacAddress(m.MacData, StaticMacSourcetype.OtnNode)).ToList();
+            var oldMacs = nonDeleted.Except(newMacs, cmp).Select(m => new StaticMacAddress(m.MacData, StaticMacSourcetype.MarkForDeletion)).ToList();
             // The new table is the incoming MACs not already present, followed by the surviving
             // old entries. Comparison uses IStaticMacAddressEqualityComparer, not reference
             // equality.
@@ -352,7 +352,7 @@ namespace TXCare_Script
         public static void ImportStaticMacTableForServiceAndNode(Address service, Address nodeOrPort, out MethodResult result)
         {
             var handler = CreateDataHandlerOfType<StaticMacTableWizardDataHandler>(StaticMacTableWizard.WizardType);
-            handler.WizardStep = StaticMacTableWizardStep.ImportStaticMacTable;
+            handler.WizardStep = StaticMacTableWizardStep.ImportStickyMacTableForServicePortCombination;
             handler.SelectedServiceAddress = service;
             handler.SelectedPortAddress = nodeOrPort;
             // TakeWizardStep overwrites result, so any earlier errors held by the caller are not
@@ -366,11 +366,11 @@ namespace TXCare_Script
             // The step is switched to ReadStaticMacTable only for this call and set back to
             // ConfigureStaticMacTable afterwards, so later Add, Remove and Clear calls act on the
             // configure step.
-            dataHandler.WizardStep = StaticMacTableWizardStep.ReadStaticMacTable;
+            dataHandler.WizardStep = StaticMacTableWizardStep.RetrieveStaticMacTableConfig;
             MethodResult stepResult;
             Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out stepResult);
             result.AddErrorCodes(stepResult);
-            dataHandler.WizardStep = StaticMacTableWizardStep.ConfigureStaticMacTable;
+            dataHandler.WizardStep = StaticMacTableWizardStep.ApplyStaticMacTableConfig;
             Report("ImportStaticMACTable", new string[] { }, result);
         }
 
@@ -379,7 +379,7 @@ namespace TXCare_Script
             Try(result =>
             {
                 var dataHandler = CreateDataHandlerOfType<StaticMacTableWizardDataHandler>(StaticMacTableWizard.WizardType);
-                dataHandler.WizardStep = StaticMacTableWizardStep.ShowAllStaticMacAddresses;
+                dataHandler.WizardStep = StaticMacTableWizardStep.RetrieveStaticMacTableConfig;
                 Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
                 if (result.Success)
                 {

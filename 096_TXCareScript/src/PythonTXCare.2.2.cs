@@ -54,7 +54,7 @@ namespace TXCare_Script
             if (result.Success && Context.IsAuthenticated)
             {
                 var mrpHandler = GetMRPDataHandler();
-                mrpHandler.WizardStep = RingProtectionWizardStep.CreateProtocol;
+                mrpHandler.WizardStep = RingProtectionWizardStep.CreateRingProtection;
                 mrpHandler.Name = name;
                 // Only the local wizard data is stored here; nothing is sent to the service at
                 // this step.
@@ -71,14 +71,14 @@ namespace TXCare_Script
         public static MRPDataHandler RetrieveMRPInstance(Address address, ref MethodResult result)
         {
             var mrpHandler = GetMRPDataHandler();
-            mrpHandler.WizardStep = RingProtectionWizardStep.RetrieveProperties;
+            mrpHandler.WizardStep = RingProtectionWizardStep.RetrieveRingProtection;
             mrpHandler.CreatedProtocol = address;
             // Two service round trips: RetrieveProperties loads the ring, then ExecuteCommit. The
             // handler is reloaded after each step so it matches the service's state. Only the
             // second step's result reaches the caller.
             Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
             mrpHandler.LoadWizardData(Context.WizardData);
-            mrpHandler.WizardStep = RingProtectionWizardStep.ExecuteCommit;
+            mrpHandler.WizardStep = RingProtectionWizardStep.CreateRingProtection;
             Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
             mrpHandler.LoadWizardData(Context.WizardData);
             return mrpHandler;
@@ -205,13 +205,13 @@ namespace TXCare_Script
                 try
                 {
                     MRPDataHandler mrpHandler = GetMRPDataHandler();
-                    mrpHandler.WizardStep = RingProtectionWizardStep.RetrieveProperties;
+                    mrpHandler.WizardStep = RingProtectionWizardStep.RetrieveRingProtection;
                     mrpHandler.CreatedProtocol = protocolAddress;
                     // Retrieves the existing ring first, so the handler holds current values
                     // before it switches to ModifyParameters for later script edits.
                     Context.WizardData = nc.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
                     mrpHandler.LoadWizardData(Context.WizardData);
-                    mrpHandler.WizardStep = RingProtectionWizardStep.ModifyParameters;
+                    mrpHandler.WizardStep = RingProtectionWizardStep.ModifyRingProtection;
                     // The modified step is kept locally in Context.WizardData; nothing is
                     // committed to the service here.
                     Context.WizardData = mrpHandler.WizardData;

@@ -43,12 +43,12 @@ namespace TXCare_Script
                         // CSM ports accept only the default filter (ForwardMatching) and priority
                         // 1. Any other combination is replaced by those defaults, with a console
                         // notice, instead of being rejected.
-                        if (priority != 1 || filter != IPACL.Filter.ForwardMatching)
+                        if (priority != 1 || filter != IPACL.Filter.Permit)
                         {
                             // The console text says "priority(4)" and "permit", but the call below
                             // always passes priority 1 and ForwardMatching.
                             Console.Write("Setting IP ACL Rule on CSM ports always use default settings for filter(permit) and priority(4) \n");
-                            wizardData.AddRule(portAddress, sourceAddress, destinationAddress, IPACL.Filter.ForwardMatching,
+                            wizardData.AddRule(portAddress, sourceAddress, destinationAddress, IPACL.Filter.Permit,
                                                1, ref result);
                         }
                         else
@@ -227,7 +227,7 @@ namespace TXCare_Script
             wizardData.SelectedVLAN = serviceAddress;
             // Selecting the VLAN first lets the server fill in VLAN-specific data before the ACL
             // creation step.
-            wizardData.WizardStep = MACACLWizardStep.SelectVlan;
+            wizardData.WizardStep = MACACLWizardStep.GetNodesAndPorts;
 
             // The server returns new wizard data, and it must be loaded back into the handler, or
             // the handler would keep working on stale state.
@@ -280,7 +280,7 @@ namespace TXCare_Script
             // Modification starts from the report step of the existing protocol, so the server
             // loads its current rules and ports.
             wizardData.CreatedProtocol = protocolAddress;
-            wizardData.WizardStep = MACACLWizardStep.ReportMacAclAfterCreation;
+            wizardData.WizardStep = MACACLWizardStep.RetreiveAcl;
 
             Context.WizardData = nc.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
             wizardData.LoadWizardData(Context.WizardData);
@@ -455,7 +455,7 @@ namespace TXCare_Script
             var wizardData = GetMACACLDataHandler();
             // The report step with CreatedProtocol set makes the server load the existing ACL into
             // the wizard data.
-            wizardData.WizardStep = MACACLWizardStep.ReportMacAclAfterCreation;
+            wizardData.WizardStep = MACACLWizardStep.RetreiveAcl;
             wizardData.CreatedProtocol = address;
 
             Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
@@ -482,18 +482,18 @@ namespace TXCare_Script
 
                 // The wizard is stepped through SelectTp, then SelectVR, in order, so the server
                 // state matches each step before the handler is loaded.
-                dh.WizardStep = VRRPWizardStep.SelectTp;
+                dh.WizardStep = VRRPWizardStep.InitializeVRRPStep;
                 Context.WizardData = Context.WcfNetworkConfiguratorClient.TakeWizardStep(Context.WizardData,
                                                                                          Context.Cookie, out result);
 
-                dh.WizardStep = VRRPWizardStep.SelectVR;
+                dh.WizardStep = VRRPWizardStep.GetAvailableVRRPIds;
                 Context.WizardData = Context.WcfNetworkConfiguratorClient.TakeWizardStep(Context.WizardData,
                                                                                          Context.Cookie, out result);
                 // Loading after the SelectVR step gives the handler the server's view before name
                 // and VRId are written into it.
                 dh.LoadWizardData(Context.WizardData);
 
-                dh.WizardStep = VRRPWizardStep.CreateVr;
+                dh.WizardStep = VRRPWizardStep.CreateModifyVRRP;
                 dh.Name = name;
                 // The VRId is documented as 1-255, but it is not checked here.
                 dh.VRRPId = vrId;
@@ -532,17 +532,17 @@ namespace TXCare_Script
                 var dh = GetVRRPDataHAndler();
                 // Modification first reports the existing protocol so the server loads it, then
                 // steps to SelectVR before the handler is loaded.
-                dh.WizardStep = VRRPWizardStep.ReportCreation;
+                dh.WizardStep = VRRPWizardStep.RetrieveVRRP;
                 dh.CreatedProtocol = GetAddress(address);
                 Context.WizardData = nc.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
-                dh.WizardStep = VRRPWizardStep.SelectVR;
+                dh.WizardStep = VRRPWizardStep.GetAvailableVRRPIds;
                 Context.WizardData = nc.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
 
                 dh.LoadWizardData(Context.WizardData);
                 // IsModifying is set after loading so the server data does not override it.
                 dh.IsModifying = true;
 
-                dh.WizardStep = VRRPWizardStep.CreateVr;
+                dh.WizardStep = VRRPWizardStep.CreateModifyVRRP;
                 Context.WizardData = dh.WizardData;
 
                 Report("ModifyVRRP", null, result);
@@ -590,7 +590,7 @@ namespace TXCare_Script
                 if (result.Success && Context.IsAuthenticated)
                 {
                     VRRPDataHandler dh = GetVRRPDataHAndler();
-                    dh.WizardStep = VRRPWizardStep.ReportCreation;
+                    dh.WizardStep = VRRPWizardStep.RetrieveVRRP;
                     dh.CreatedProtocol = GetAddress(address);
                     Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie,
                                                                             out result);
@@ -609,7 +609,7 @@ namespace TXCare_Script
         public static IVRRPDataHandler RetrieveVRRP(Address address, ref MethodResult result)
         {
             var dh = GetVRRPDataHAndler();
-            dh.WizardStep = VRRPWizardStep.ReportCreation;
+            dh.WizardStep = VRRPWizardStep.RetrieveVRRP;
             dh.CreatedProtocol = address;
             Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
 
@@ -621,7 +621,7 @@ namespace TXCare_Script
             var dh = GetVRRPDataHAndler();
             // The SelectInterface step is used instead of ReportCreation; the method name ties
             // this step to table indexes.
-            dh.WizardStep = VRRPWizardStep.SelectInterface;
+            dh.WizardStep = VRRPWizardStep.RetrieveVRRPWithTableIndexes;
             dh.CreatedProtocol = address;
             Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
 

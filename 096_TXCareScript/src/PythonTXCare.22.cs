@@ -99,7 +99,7 @@ namespace TXCare_Script
                 // Only the wizard state is prepared at this point; nothing is sent to the server
                 // yet, and the LAN is created when the wizard is finished later.
                 var handler = CreateDataHandlerOfType<ExternalLanWizardDataHandler>("ExternalLanWizard");
-                handler.ExternalLanWizardStepSelection = ExternalLanWizardDataHandler.ExternalLanWizardStep.ExternalLanTypeSelectionStep;
+                handler.ExternalLanWizardStepSelection = ExternalLanWizardDataHandler.ExternalLanWizardStep.findFreePorts;
                 handler.ExternalLanName = name;
                 // Enum.Parse is case-sensitive here and throws on an unknown type name; the public
                 // overload catches this and reports it.
@@ -228,14 +228,14 @@ namespace TXCare_Script
                 if (result.Success && Context.IsAuthenticated)
                 {
                     var handler = CreateDataHandlerOfType<ExternalLanWizardDataHandler>("ExternalLanWizard");
-                    handler.ExternalLanWizardStepSelection = ExternalLanWizardDataHandler.ExternalLanWizardStep.ExternalLanSelectionStep;
+                    handler.ExternalLanWizardStepSelection = ExternalLanWizardDataHandler.ExternalLanWizardStep.getExternalLanConfiguration;
                     handler.CreatedExternalLan = GetAddress(address);
                     // The selection step must be taken with CreatedExternalLan set so the server
                     // loads the existing LAN; only after that is the handler moved to the trunking
                     // step, ready for later setter calls.
                     Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
 
-                    handler.ExternalLanWizardStepSelection = ExternalLanWizardDataHandler.ExternalLanWizardStep.VlanTrunkingConfigurationStep;
+                    handler.ExternalLanWizardStepSelection = ExternalLanWizardDataHandler.ExternalLanWizardStep.modifyExternalLanConfiguration;
 
                     Report("ModifyExternalLan", new string[] { address }, result);
                 }
@@ -257,7 +257,7 @@ namespace TXCare_Script
                 if (result.Success && Context.IsAuthenticated)
                 {
                     var handler = CreateDataHandlerOfType<ExternalLanWizardDataHandler>("ExternalLanWizard");
-                    handler.ExternalLanWizardStepSelection = ExternalLanWizardDataHandler.ExternalLanWizardStep.ExternalLanSelectionStep;
+                    handler.ExternalLanWizardStepSelection = ExternalLanWizardDataHandler.ExternalLanWizardStep.getExternalLanConfiguration;
                     handler.CreatedExternalLan = GetAddress(address);
                     Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
 
@@ -287,11 +287,11 @@ namespace TXCare_Script
                 handler.VirtualLanName = name;
 
                 /* Step 5 to Step 2 */
-                handler.VirtualLanWizardStepSelection = VirtualLanWizardDataHandler.VirtualLanWizardStep.ExternalLanStep;
+                handler.VirtualLanWizardStepSelection = VirtualLanWizardDataHandler.VirtualLanWizardStep.findFreePorts;
                 Context.WizardData = nc.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
-                handler.VirtualLanWizardStepSelection = VirtualLanWizardDataHandler.VirtualLanWizardStep.ExternalLanTaggingStep;
+                handler.VirtualLanWizardStepSelection = VirtualLanWizardDataHandler.VirtualLanWizardStep.findConnectableExternalLans;
                 Context.WizardData = nc.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
-                handler.VirtualLanWizardStepSelection = VirtualLanWizardDataHandler.VirtualLanWizardStep.PropertiesStep;
+                handler.VirtualLanWizardStepSelection = VirtualLanWizardDataHandler.VirtualLanWizardStep.createVirtualLanStep;
 
                 Report("CreateVirtualLan", new string[] { name }, result);
             }
@@ -327,9 +327,9 @@ namespace TXCare_Script
                     // Loads the VLAN into the wizard and then moves through tagging to the VLAN ID
                     // step, so SetVlanID has to be called next, as the summary says.
                     var handler = LoadVirtualLanConfiguration(address, out result);
-                    handler.VirtualLanWizardStepSelection = VirtualLanWizardDataHandler.VirtualLanWizardStep.ExternalLanTaggingStep;
+                    handler.VirtualLanWizardStepSelection = VirtualLanWizardDataHandler.VirtualLanWizardStep.findConnectableExternalLans;
                     Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
-                    handler.VirtualLanWizardStepSelection = VirtualLanWizardDataHandler.VirtualLanWizardStep.VlanIdStep;
+                    handler.VirtualLanWizardStepSelection = VirtualLanWizardDataHandler.VirtualLanWizardStep.modifyVirtualLan;
 
                     Report("ModifyVirtualLan", new string[] { address }, result);
                 }
@@ -473,7 +473,7 @@ namespace TXCare_Script
         {
             var handler = CreateDataHandlerOfType<VirtualLanWizardDataHandler>("VirtualLanWizard");
             /* Step 3 (Vlan Info) */
-            handler.VirtualLanWizardStepSelection = VirtualLanWizardDataHandler.VirtualLanWizardStep.VlanInformationStep;
+            handler.VirtualLanWizardStepSelection = VirtualLanWizardDataHandler.VirtualLanWizardStep.getVirtualLanConfiguration;
             handler.CreatedVirtualLan = GetAddress(address);
 
             Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);

@@ -455,7 +455,7 @@ namespace TXCare_Script
                     // Forcing the wizard back to the established-paths step and resubmitting it
                     // makes the server re-read the port selection, so the insert takes effect on
                     // the service and not just in the local handler.
-                    Context.DataHandler.WizardData.WizardStep = (int) Step.ESTABLISHED_PATHS;
+                    Context.DataHandler.WizardData.WizardStep = (int) ServiceWizardDataHandler.ServiceWizardStep.checkValidPortSelection;
                     Context.WcfNetworkConfiguratorClient.TakeWizardStep(Context.WizardData, Context.Cookie, out tempResult);
                     if (handler as DatahandlerServiceWizardEthernet != null
                         && (handler as DatahandlerServiceWizardEthernet).SelectedPortsConatainSwitchPorts)
@@ -463,7 +463,7 @@ namespace TXCare_Script
                         // A second step is taken only for the Ethernet handler when the selection
                         // holds switch ports, so the VLAN step is re-evaluated against the new
                         // port as well.
-                        Context.DataHandler.WizardData.WizardStep = (int) Step.ESTABLISHED_VLAN;
+                        Context.DataHandler.WizardData.WizardStep = (int) ServiceWizardDataHandler.ServiceWizardStep.checkValidVlanSelection;
                         Context.WcfNetworkConfiguratorClient.TakeWizardStep(Context.WizardData, Context.Cookie,
                             out tempResult);
                     }

@@ -156,7 +156,7 @@ namespace TXCare_Script
                     // The protocol chosen here decides which serial or optical block follows
                     // below.
                     lines.Add(string.Format("SetTdmProtocol(\"{0}\")", GetEscapeStringForScripting(data.TdmProtocol.ToString())));
-                    if (data.TdmType == TdmDefines.TdmType.TDM)
+                    if (data.TdmType == TdmDefines.TdmType.Satop)
                     {
                         lines.Add(string.Format("EnableCESoP()"));
                     }
@@ -217,7 +217,7 @@ namespace TXCare_Script
                             // OLS. Every such port must have an entry in SelectedTimeslotsPerPort,
                             // or the indexer throws. For slots 1, 2 and 3 the second argument is
                             // "1, 2, 3".
-                            if (data.TdmType == TdmDefines.TdmType.TDM && data.TdmProtocol != TdmDefines.TdmProtocol.Serial && data.TdmProtocol != TdmDefines.TdmProtocol.OLS)
+                            if (data.TdmType == TdmDefines.TdmType.Satop && data.TdmProtocol != TdmDefines.TdmProtocol.Serial && data.TdmProtocol != TdmDefines.TdmProtocol.OLS)
                             {
                                 lines.Add(
                                     string.Format(
@@ -330,7 +330,7 @@ namespace TXCare_Script
                     BELROBEX.NetworkConfigurator.Service.PacketSizePreset serviceCosPattern = dataHandler.PacketSize;
                     // Only Custom carries the small, medium and large percentages and the medium
                     // size. Every other preset is written by name alone.
-                    if (serviceCosPattern == BELROBEX.NetworkConfigurator.Service.PacketSizePreset.Custom)
+                    if (serviceCosPattern == BELROBEX.NetworkConfigurator.Service.PacketSizePreset.CustomPackets)
                     {
                         lines.Add(string.Format("SetPacketSize(\"{0}\", \"{1}\", \"{2}\", \"{3}\", \"{4}\")"
                             , serviceCosPattern, dataHandler.CustomPacketSizeSmallPacketsPercentage, 

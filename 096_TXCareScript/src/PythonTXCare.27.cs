@@ -191,7 +191,7 @@ namespace TXCare_Script
 			// The remaining groups are emitted in ascending GetExportOrderPriority of the group
 			// name. Because OrderBy is stable, groups with equal priority keep their enumeration
 			// order.
-			foreach (var listOfProtocols in protocols.OrderBy(parent => GetExportOrderPriority(parent.Key.Name)))
+			foreach (var listOfProtocols in protocols.OrderBy(parent => new ProtocolFilters().GetVoiceAppProtocolIndex(parent)))
 			{
 				foreach (Address protocol in listOfProtocols.Value)
 				{
@@ -270,7 +270,7 @@ namespace TXCare_Script
 			
 			// The step and the created protocol must be set on the handler before TakeWizardStep.
 			// The result then replaces Context.WizardData, which later exporters reuse.
-			handler.WizardStep = MACACLWizardStep.Port;
+			handler.WizardStep = MACACLWizardStep.RetreiveAcl;
 			handler.CreatedProtocol = address;
 			MethodResult result;
 			Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
@@ -308,7 +308,7 @@ namespace TXCare_Script
 				return commands;
 			}
 			var handler = GetIPACLDataHandler();
-			handler.WizardStep = IpAclDataHandler.IpAclWizardStep.PortConfiguration;
+			handler.WizardStep = IpAclDataHandler.IpAclWizardStep.RetrieveIpAcl;
 			handler.CreatedProtocol = address;
 			MethodResult result;
 			Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
@@ -346,7 +346,7 @@ namespace TXCare_Script
 			}
 			var handler = GetVrfDataHandler() as VrfDataHandler;
 			
-			handler.WizardStep = VrfDataHandler.VrfWizardStep.SettingsConfiguration;
+			handler.WizardStep = VrfDataHandler.VrfWizardStep.retrieveCurrentConfiguration;
 			handler.CreatedVRFInstance = address;
 			MethodResult result;
 			Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
@@ -390,7 +390,7 @@ namespace TXCare_Script
 			}
 			var handler = GetStaticRoutingDataHandler() as StaticRoutingDataHandler;
 			
-			handler.WizardStep = StaticRoutingDataHandler.StaticRoutingWizardStep.RoutingSettingsConfiguration;
+			handler.WizardStep = StaticRoutingDataHandler.StaticRoutingWizardStep.retrieveCurrentConfiguration;
 			handler.CreatedProtocol = address;
 			MethodResult result;
 			Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
@@ -417,7 +417,7 @@ namespace TXCare_Script
 				return commands;
 			}
 			var handler = GetVRRPDataHAndler();
-			handler.WizardStep = BELROBEX.NetworkConfigurator.Wizard.VRRPWizardStep.VRRPDetails;
+			handler.WizardStep = BELROBEX.NetworkConfigurator.Wizard.VRRPWizardStep.RetrieveVRRP;
 			handler.CreatedProtocol = address;
 			MethodResult result;
 			Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
@@ -453,7 +453,7 @@ namespace TXCare_Script
 			}
 			var handler = GetOSPFDataHandler() as OSPFDataHandler;
 			
-			handler.WizardStep = OSPFWizardStep.BackboneConfiguration;
+			handler.WizardStep = OSPFWizardStep.RetreiveOSPF;
 			handler.CreatedProtocol = address;
 			MethodResult result;
 			Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);

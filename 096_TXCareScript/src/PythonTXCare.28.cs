@@ -46,7 +46,7 @@ namespace TXCare_Script
             // TakeWizardStep, because the wizard step reads them from the shared wizard data in
             // Context.
             PIMDataHandler dataHandler = GetPIMDataHandler() as PIMDataHandler;
-            dataHandler.WizardStep = PIMWizardStep.EditDefaultPIMParameter;
+            dataHandler.WizardStep = PIMWizardStep.RetrievePIM;
             dataHandler.CreatedProtocol = address;
 
             MethodResult taskResult;
@@ -175,7 +175,7 @@ namespace TXCare_Script
             }
 
             IgmpDataHandler dataHandler = GetIGMPDataHandler();
-            dataHandler.WizardStep = IgmpWizardStep.ChooseHostParameter;
+            dataHandler.WizardStep = IgmpWizardStep.RetreiveIgmp;
             dataHandler.CreatedProtocol = address;
 
             MethodResult taskResult;
@@ -208,7 +208,7 @@ namespace TXCare_Script
         {
             List<string> script = new List<string>();
             UserQosWizardDataHandler dataHandler = GetUserQosDataHandler();
-            dataHandler.UserQosWizardStep = UserQosWizardStep.SelectPorts;
+            dataHandler.UserQosWizardStep = UserQosWizardStep.RetreiveUserQos;
             MethodResult taskResult;
             Context.WizardData =
                 NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out taskResult);
@@ -268,7 +268,7 @@ namespace TXCare_Script
         {
             List<string> script = new List<string>();
             CpuQosWizardDataHandler dataHandler = GetCpuQosDataHandler();
-            dataHandler.CpuQosWizardStep = CpuQosWizardStep.SelectCards;
+            dataHandler.CpuQosWizardStep = CpuQosWizardStep.RetreiveCpuQos;
             MethodResult taskResult;
             Context.WizardData =
                 NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out taskResult);

@@ -34,13 +34,13 @@ namespace TXCare_Script
             string receiveTimeOutTimeUnit = GuiTranslation.Translate("Sec");
             string sendIntervalTimeUnit = GuiTranslation.Translate("Sec");
             // A time unit with no reverse mapping keeps the translated "Sec" default.
-            if (LspPingGuiAssurance.LspPingAndTraceTimeUnitReverse.ContainsKey(parameters.LspPingReceiveTimeOutTimeUnit))
+            if (LspPingAndTraceUnits.LspPingAndTraceTimeUnitReverse.ContainsKey(parameters.LspPingReceiveTimeOutTimeUnit))
             {
-                receiveTimeOutTimeUnit = LspPingGuiAssurance.LspPingAndTraceTimeUnitReverse[parameters.LspPingReceiveTimeOutTimeUnit];
+                receiveTimeOutTimeUnit = LspPingAndTraceUnits.LspPingAndTraceTimeUnitReverse[parameters.LspPingReceiveTimeOutTimeUnit];
             }
-            if (LspPingGuiAssurance.LspPingAndTraceTimeUnitReverse.ContainsKey(parameters.LspPingSendIntervalTimeUnit))
+            if (LspPingAndTraceUnits.LspPingAndTraceTimeUnitReverse.ContainsKey(parameters.LspPingSendIntervalTimeUnit))
             {
-                sendIntervalTimeUnit = LspPingGuiAssurance.LspPingAndTraceTimeUnitReverse[parameters.LspPingSendIntervalTimeUnit];
+                sendIntervalTimeUnit = LspPingAndTraceUnits.LspPingAndTraceTimeUnitReverse[parameters.LspPingSendIntervalTimeUnit];
             }
             // The placeholders are 0 to 12 and there are thirteen arguments. The numeric fields
             // are put in quotes as they are, without escaping.
@@ -79,13 +79,13 @@ namespace TXCare_Script
             string receiveTimeOutTimeUnit = GuiTranslation.Translate("Sec");
             string sendIntervalTimeUnit = GuiTranslation.Translate("Sec");
             // This is the same unit fallback as for LSP ping.
-            if (LspPingGuiAssurance.LspPingAndTraceTimeUnitReverse.ContainsKey(parameters.LspTraceReceiveTimeOutTimeUnit))
+            if (LspPingAndTraceUnits.LspPingAndTraceTimeUnitReverse.ContainsKey(parameters.LspTraceReceiveTimeOutTimeUnit))
             {
-                receiveTimeOutTimeUnit = LspPingGuiAssurance.LspPingAndTraceTimeUnitReverse[parameters.LspTraceReceiveTimeOutTimeUnit];
+                receiveTimeOutTimeUnit = LspPingAndTraceUnits.LspPingAndTraceTimeUnitReverse[parameters.LspTraceReceiveTimeOutTimeUnit];
             }
-            if (LspPingGuiAssurance.LspPingAndTraceTimeUnitReverse.ContainsKey(parameters.LspTraceSendIntervalTimeUnit))
+            if (LspPingAndTraceUnits.LspPingAndTraceTimeUnitReverse.ContainsKey(parameters.LspTraceSendIntervalTimeUnit))
             {
-                sendIntervalTimeUnit = LspPingGuiAssurance.LspPingAndTraceTimeUnitReverse[parameters.LspTraceSendIntervalTimeUnit];
+                sendIntervalTimeUnit = LspPingAndTraceUnits.LspPingAndTraceTimeUnitReverse[parameters.LspTraceSendIntervalTimeUnit];
             }
             // Unlike the ping command, there is no TTL field, so the placeholders are 0 to 11.
             pythonCommand.Add(String.Format("CreateTunnelTracerouteMeasurement(\"{0}\", \"{1}\", \"{2}\", \"{3}\", \"{4}\", \"{5}\", \"{6}\", \"{7}\", \"{8}\", \"{9}\", \"{10}\", \"{11}\")",
@@ -460,7 +460,7 @@ namespace TXCare_Script
         {
             // Any selection that starts with "M", in any case, is Master, and everything else is
             // Local. A null selection throws.
-            return (selection.ToUpper().StartsWith("M")) ? Common.Selection.Measured : Common.Selection.Configured;
+            return (selection.ToUpper().StartsWith("M")) ? BELROBEX.Common.Selection.Measured : BELROBEX.Common.Selection.Configured;
         }
 
         /// <summary>
@@ -527,7 +527,7 @@ namespace TXCare_Script
 
             // The NeType step is taken first to load the element data from the service before the
             // enabled flag is changed.
-            dataHandler.WizardStep = SyncEWizardDataHandler.SyncEWizardStep.NeType;
+            dataHandler.WizardStep = SyncEWizardDataHandler.SyncEWizardStep.RetrieveProperties;
             TakeWizardStep(dataHandler, ref result);
 
             dataHandler.SynceEnabled = enableSyncE;
@@ -537,7 +537,7 @@ namespace TXCare_Script
 
             // The Settings step is only set on the handler here, and no step is taken with it in
             // this method.
-            dataHandler.WizardStep = SyncEWizardDataHandler.SyncEWizardStep.Settings;
+            dataHandler.WizardStep = SyncEWizardDataHandler.SyncEWizardStep.Finish;
             Report("SyncESettings", new[] { enableSyncE.ToString() }, result);
         }
 
@@ -556,7 +556,7 @@ namespace TXCare_Script
                 return;
             }
 
-            Try(result => PythonTXCare.SetEECMode(PythonTXCare.ToEnum(eecMode, SyncEWizardDataHandler.SyncEEecModeEnum.EECOption1), ref result));
+            Try(result => PythonTXCare.SetEECMode(PythonTXCare.ToEnum(eecMode, SyncEWizardDataHandler.SyncEEecModeEnum.EEC1), ref result));
         }
 
         internal static void SetEECMode(SyncEWizardDataHandler.SyncEEecModeEnum eecMode, ref MethodResult result)
@@ -680,7 +680,7 @@ namespace TXCare_Script
             }
 
             // A value that does not parse falls back to QL_INV.
-            Try(result => PythonTXCare.SetProvisionedQL(PythonTXCare.GetPortAddress(port), PythonTXCare.ToEnum(value, SyncEWizardDataHandler.SyncEProvisionedQLEnum.QL_INV), ref result));
+            Try(result => PythonTXCare.SetProvisionedQL(PythonTXCare.GetPortAddress(port), PythonTXCare.ToEnum(value, SyncEWizardDataHandler.SyncEProvisionedQLEnum.DusQL), ref result));
         }
 
         internal static void SetProvisionedQL(Address port, SyncEWizardDataHandler.SyncEProvisionedQLEnum value, ref MethodResult result)
@@ -749,7 +749,7 @@ namespace TXCare_Script
         {
             // A value that is not a valid enum name falls back to NO_REQUEST. The report is always
             // OK.
-            var switchRequest = PythonTXCare.ToEnum(value, SyncEWizardDataHandler.SyncESwitchRequestEnum.NO_REQUEST);
+            var switchRequest = PythonTXCare.ToEnum(value, SyncEWizardDataHandler.SyncESwitchRequestEnum.Clear);
             SetSyncEProperty("SYNCESWITCHREQUEST_ROW", port, (int)switchRequest);
             Report("SetSwitchRequest", new[] { port, switchRequest.ToString() }, MethodResult.OK);
         }
@@ -777,7 +777,7 @@ namespace TXCare_Script
         /// </summary>
         internal static SyncEWizardDataHandler RetrieveSyncE(out MethodResult result)
         {
-            var dataHandler = new SyncEWizardDataHandler(BELROBEX.NetworkConfigurator.SyncE.SyncEWizard.WizardType) { WizardStep = SyncEWizardDataHandler.SyncEWizardStep.NeType };
+            var dataHandler = new SyncEWizardDataHandler(BELROBEX.NetworkConfigurator.SyncE.SyncEWizard.WizardType) { WizardStep = SyncEWizardDataHandler.SyncEWizardStep.RetrieveProperties };
             var filledNetworkWizardData = Context.WcfNetworkConfiguratorClient.TakeWizardStep(dataHandler.WizardData, Context.Cookie, out result);
 
             return new SyncEWizardDataHandler(filledNetworkWizardData);
@@ -794,7 +794,7 @@ namespace TXCare_Script
             var dataHandler = RetrieveSyncE(out result);
             dataHandler.SynceEnabled.ToString().WriteLineToConsole("SyncE Enabled");
             // Here the fallback is EECOption2, while SetEECMode falls back to EECOption1.
-            ToEnum(dataHandler.SynceEecModeIndex.ToString(), SyncEWizardDataHandler.SyncEEecModeEnum.EECOption2).ToString().WriteLineToConsole("EEC Mode");
+            ToEnum(dataHandler.SynceEecModeIndex.ToString(), SyncEWizardDataHandler.SyncEEecModeEnum.EEC2).ToString().WriteLineToConsole("EEC Mode");
 
             var enabledPorts = new List<string>();
             foreach (var portEnabledAddressValuePair in dataHandler.PortEnabledSettings)
@@ -829,11 +829,11 @@ namespace TXCare_Script
                         dataHandler.SyncEClockPriorities[nodeAddress][rowIndex].ToString().WriteLineToConsole("        Clock Priority");
                         // The stored quality level is turned back into an enum name, and "QL" is
                         // removed so the printed value matches what SetProvisionedQL accepts.
-                        PythonTXCare.ToEnum(dataHandler.SyncEProvisionedQLs[nodeAddress][rowIndex].ToString(), SyncEWizardDataHandler.SyncEProvisionedQLEnum.QL_INV).ToString().Replace("QL", string.Empty).WriteLineToConsole("        Provisioned QL");
+                        PythonTXCare.ToEnum(dataHandler.SyncEProvisionedQLs[nodeAddress][rowIndex].ToString(), SyncEWizardDataHandler.SyncEProvisionedQLEnum.DusQL).ToString().Replace("QL", string.Empty).WriteLineToConsole("        Provisioned QL");
                         dataHandler.SyncELockouts[nodeAddress][rowIndex].ToString().WriteLineToConsole("        Lockout");
                         dataHandler.SyncESsmEnableds[nodeAddress][rowIndex].ToString().WriteLineToConsole("        SSM Enabled");
                         dataHandler.SyncEUsesPdus[nodeAddress][rowIndex].ToString().WriteLineToConsole("        Uses PDU");
-                        PythonTXCare.ToEnum(dataHandler.SyncESwitchRequests[nodeAddress][rowIndex].ToString(), SyncEWizardDataHandler.SyncESwitchRequestEnum.NO_REQUEST).ToString().WriteLineToConsole("        Switch Request");
+                        PythonTXCare.ToEnum(dataHandler.SyncESwitchRequests[nodeAddress][rowIndex].ToString(), SyncEWizardDataHandler.SyncESwitchRequestEnum.Clear).ToString().WriteLineToConsole("        Switch Request");
                         dataHandler.SyncEClearWTRs[nodeAddress][rowIndex].ToString().WriteLineToConsole("        Clear WTR");
                         Console.WriteLine();
                     }

@@ -19,7 +19,7 @@ namespace TXCare_Script
         public static DHCPRelayDataHandler RetrieveDHCPRelay(Address address, ref MethodResult result)
         {
             var dhcpRelayDataHandler = GetDHCPRelayDataHandler();
-            dhcpRelayDataHandler.WizardStep = DHCPRelayWizardStep.Summary;
+            dhcpRelayDataHandler.WizardStep = DHCPRelayWizardStep.CreateModifyDHCPRelay;
             dhcpRelayDataHandler.CreatedProtocol = address;
             // Sends the session's current wizard data with the session cookie. The reply replaces
             // Context.WizardData.
@@ -54,7 +54,7 @@ namespace TXCare_Script
 
             
             var dhcpRelayDataHandler = CreateDataHandlerOfType<DHCPRelayDataHandler>(DHCPRelayWizard.WizardType);
-            dhcpRelayDataHandler.WizardStep = DHCPRelayWizardStep.Configure;
+            dhcpRelayDataHandler.WizardStep = DHCPRelayWizardStep.InitializeDHCPRelay;
                         
             dhcpRelayDataHandler.Name = name;
             dhcpRelayDataHandler.SelectedRouter = virtualRouterAddress;
@@ -64,7 +64,7 @@ namespace TXCare_Script
             Context.WizardData = context.WcfNetworkConfiguratorClient.TakeWizardStep(dhcpRelayDataHandler.WizardData, new BELROBEX.Common.Cookie(), out result);
             // The step advances to Options after the round trip, so later option and server
             // commands apply to the relay just configured.
-            dhcpRelayDataHandler.WizardStep = DHCPRelayWizardStep.Options;
+            dhcpRelayDataHandler.WizardStep = DHCPRelayWizardStep.CreateModifyDHCPRelay;
 
             Report("CreateDHCPRelay", null, result);
         }
@@ -143,7 +143,7 @@ namespace TXCare_Script
             var modifyDhcpRelay = CreateDataHandlerOfType<DHCPRelayDataHandler>(DHCPRelayWizard.WizardType);
             // Selecting the Summary step with CreatedProtocol set makes the round trip return the
             // stored data of the relay at that address.
-            modifyDhcpRelay.WizardStep = DHCPRelayWizardStep.Summary;
+            modifyDhcpRelay.WizardStep = DHCPRelayWizardStep.CreateModifyDHCPRelay;
             modifyDhcpRelay.CreatedProtocol = GetAddress(address);
             Context.WizardData = nc.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
             // The order here matters. The data returned by the server is loaded first, so the
@@ -151,7 +151,7 @@ namespace TXCare_Script
             // moved on.
             modifyDhcpRelay.LoadWizardData(Context.WizardData);
             modifyDhcpRelay.IsModifying = true;
-            modifyDhcpRelay.WizardStep = DHCPRelayWizardStep.Options;
+            modifyDhcpRelay.WizardStep = DHCPRelayWizardStep.CreateModifyDHCPRelay;
             // The handler's data is written back to the context, so later relay commands in the
             // script work on this relay at the Options step.
             Context.WizardData = modifyDhcpRelay.WizardData;
@@ -282,7 +282,7 @@ namespace TXCare_Script
                 var result = MethodResult.OK;
                 // Policy text that does not match an enum name falls back to ReforwardUnchanged
                 // instead of failing.
-                SetDHCPRelayOption82ReforwardPolicy(GetAddress(vlanAddress), GetEnum<DHCPRelay.ReforwardPolicy>(policy, DHCPRelay.ReforwardPolicy.ReforwardUnchanged), ref result);
+                SetDHCPRelayOption82ReforwardPolicy(GetAddress(vlanAddress), GetEnum<DHCPRelay.ReforwardPolicy>(policy, DHCPRelay.ReforwardPolicy.Keep), ref result);
             }
             catch (Exception ex)
             {
@@ -332,7 +332,7 @@ namespace TXCare_Script
             try
             {
                 var dhcpRelay = CreateDataHandlerOfType<DHCPRelayDataHandler>(DHCPRelayWizard.WizardType);
-                dhcpRelay.WizardStep = DHCPRelayWizardStep.Summary;
+                dhcpRelay.WizardStep = DHCPRelayWizardStep.CreateModifyDHCPRelay;
                 dhcpRelay.CreatedProtocol = GetAddress(address);
                 // Assigned by TakeWizardStep, so it is always set before Report uses it.
                 MethodResult result;
@@ -394,9 +394,9 @@ namespace TXCare_Script
             // The current context data is loaded first so that the SelectNode round trip starts
             // from the script's state. The wizard then moves on to Configuration.
             dhcpServerDataHandler.LoadWizardData(Context.WizardData);
-            dhcpServerDataHandler.WizardStep = DHCPServerWizardStep.SelectNode;
+            dhcpServerDataHandler.WizardStep = DHCPServerWizardStep.InitializeDHCPServer;
             dhcpServerDataHandler.WizardData = context.WcfNetworkConfiguratorClient.TakeWizardStep(dhcpServerDataHandler.WizardData, new BELROBEX.Common.Cookie(), out result);
-            dhcpServerDataHandler.WizardStep = DHCPServerWizardStep.Configuration;
+            dhcpServerDataHandler.WizardStep = DHCPServerWizardStep.CreateModifyDHCPServer;
 
             // Name and owner are set after the round trip, so they end up in the handler data that
             // is stored back to the context below.
@@ -476,7 +476,7 @@ namespace TXCare_Script
             }
 
             var modifyDhcpServer = CreateDataHandlerOfType<DHCPServerDataHandler>(DHCPServerWizard.WizardType);
-            modifyDhcpServer.WizardStep = DHCPServerWizardStep.Summary;
+            modifyDhcpServer.WizardStep = DHCPServerWizardStep.CreateModifyDHCPServer;
             modifyDhcpServer.CreatedProtocol = address;
             // Sends the current context data at the Summary step for the server at the given
             // address. The reply is then loaded into the handler before it is switched to modify
@@ -484,7 +484,7 @@ namespace TXCare_Script
             Context.WizardData = Context.WcfNetworkConfiguratorClient.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
             modifyDhcpServer.LoadWizardData(Context.WizardData);
             modifyDhcpServer.IsModifying = true;
-            modifyDhcpServer.WizardStep = DHCPServerWizardStep.Configuration;
+            modifyDhcpServer.WizardStep = DHCPServerWizardStep.CreateModifyDHCPServer;
             // The modified handler's data becomes the script's wizard state for the pool, option
             // and boot commands that follow.
             Context.WizardData = modifyDhcpServer.WizardData;
@@ -782,7 +782,7 @@ namespace TXCare_Script
             }
 
             var dhcpServer = CreateDataHandlerOfType<DHCPServerDataHandler>(DHCPServerWizard.WizardType);
-            dhcpServer.WizardStep = DHCPServerWizardStep.Summary;
+            dhcpServer.WizardStep = DHCPServerWizardStep.CreateModifyDHCPServer;
             dhcpServer.CreatedProtocol = GetAddress(address);
             Context.WizardData = nc.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
             dhcpServer.LoadWizardData(Context.WizardData);
@@ -872,7 +872,7 @@ namespace TXCare_Script
         public static DHCPServerDataHandler RetrieveDHCPServer(Address address, ref MethodResult result)
         {
             var dhcpServerDataHandler = GetDHCPServerDataHandler();
-            dhcpServerDataHandler.WizardStep = DHCPServerWizardStep.Summary;
+            dhcpServerDataHandler.WizardStep = DHCPServerWizardStep.CreateModifyDHCPServer;
             dhcpServerDataHandler.CreatedProtocol = address;
             Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
             

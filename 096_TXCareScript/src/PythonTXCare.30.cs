@@ -123,7 +123,7 @@ namespace TXCare_Script
             MethodResult innerResult;
             LmParameters lmParameters = new LmParameters();
             LmDmDataHandler dataHandler = new LmDmDataHandler(LmDmWizard.WizardType);
-            dataHandler.WizardStep = LmDmDataHandler.LmDmWizardStep.SelectRoute;
+            dataHandler.WizardStep = LmDmDataHandler.LmDmWizardStep.GetAllPathsBetweenNodes;
             dataHandler.SourceNode = GetAddress(sourceNode);
             dataHandler.DestinationNode = GetAddress(destinationNode);
             dataHandler.Service = GetAddress(serviceAddress);
@@ -223,7 +223,7 @@ namespace TXCare_Script
             MethodResult innerResult;
             DmParameters dmParameters = new DmParameters();
             LmDmDataHandler dataHandler = new LmDmDataHandler(LmDmWizard.WizardType);
-            dataHandler.WizardStep = LmDmDataHandler.LmDmWizardStep.SelectRoute;
+            dataHandler.WizardStep = LmDmDataHandler.LmDmWizardStep.GetAllPathsBetweenNodes;
             dataHandler.SourceNode = GetAddress(sourceNode);
             dataHandler.DestinationNode = GetAddress(destinationNode);
             dataHandler.Service = GetAddress(serviceAddress);
@@ -328,18 +328,18 @@ namespace TXCare_Script
             int receiveTimeoutTimeUnit = 2;
             int sendIntervalTimeUnitValue = 2;
 
-            if(LspPingGuiAssurance.LspPingAndTraceTimeUnit.ContainsKey(receiveTimeOutTimeUnit))
+            if(LspPingAndTraceUnits.LspPingAndTraceTimeUnit.ContainsKey(receiveTimeOutTimeUnit))
             {
-                receiveTimeoutTimeUnit = LspPingGuiAssurance.LspPingAndTraceTimeUnit[receiveTimeOutTimeUnit];
+                receiveTimeoutTimeUnit = LspPingAndTraceUnits.LspPingAndTraceTimeUnit[receiveTimeOutTimeUnit];
             }
 
-            if(LspPingGuiAssurance.LspPingAndTraceTimeUnit.ContainsKey(sendIntervalTimeUnit))
+            if(LspPingAndTraceUnits.LspPingAndTraceTimeUnit.ContainsKey(sendIntervalTimeUnit))
             {
-                sendIntervalTimeUnitValue = LspPingGuiAssurance.LspPingAndTraceTimeUnit[sendIntervalTimeUnit];
+                sendIntervalTimeUnitValue = LspPingAndTraceUnits.LspPingAndTraceTimeUnit[sendIntervalTimeUnit];
             }
 
             LspPingAndTraceDataHandler dataHandler = new LspPingAndTraceDataHandler(LspPingAndTraceWizard.WizardType);
-            dataHandler.WizardStep = LspPingAndTraceDataHandler.LspPingAndTraceWizardStep.SelectConnection;
+            dataHandler.WizardStep = LspPingAndTraceDataHandler.LspPingAndTraceWizardStep.CheckNodeSelection;
             dataHandler.SourceNode = sourceNode;
             dataHandler.DestinationNode = destinationNode;
             dataHandler.LspId = lspId;
@@ -413,18 +413,18 @@ namespace TXCare_Script
             int receiveTimeoutTimeUnit = 2;
             int sendIntervalTimeUnitValue = 2;
 
-            if(LspPingGuiAssurance.LspPingAndTraceTimeUnit.ContainsKey(receiveTimeOutTimeUnit))
+            if(LspPingAndTraceUnits.LspPingAndTraceTimeUnit.ContainsKey(receiveTimeOutTimeUnit))
             {
-                receiveTimeoutTimeUnit = LspPingGuiAssurance.LspPingAndTraceTimeUnit[receiveTimeOutTimeUnit];
+                receiveTimeoutTimeUnit = LspPingAndTraceUnits.LspPingAndTraceTimeUnit[receiveTimeOutTimeUnit];
             }
 
-            if(LspPingGuiAssurance.LspPingAndTraceTimeUnit.ContainsKey(sendIntervalTimeUnit))
+            if(LspPingAndTraceUnits.LspPingAndTraceTimeUnit.ContainsKey(sendIntervalTimeUnit))
             {
-                sendIntervalTimeUnitValue = LspPingGuiAssurance.LspPingAndTraceTimeUnit[sendIntervalTimeUnit];
+                sendIntervalTimeUnitValue = LspPingAndTraceUnits.LspPingAndTraceTimeUnit[sendIntervalTimeUnit];
             }
 
             LspPingAndTraceDataHandler dataHandler = new LspPingAndTraceDataHandler(LspPingAndTraceWizard.WizardType);
-            dataHandler.WizardStep = LspPingAndTraceDataHandler.LspPingAndTraceWizardStep.SelectConnection;
+            dataHandler.WizardStep = LspPingAndTraceDataHandler.LspPingAndTraceWizardStep.CheckNodeSelection;
             dataHandler.SourceNode = sourceNode;
             dataHandler.DestinationNode = destinationNode;
             dataHandler.Connection = connectionAddress;
@@ -528,7 +528,7 @@ namespace TXCare_Script
             // then throw NullReferenceException.
             result.AddErrorCodes(innerResult);
 
-            (string.Format("Type   : {0}", measurementParameter.Summary.Type.Translate())).WriteLineToConsole();
+            (string.Format("Type   : {0}", GuiTranslation.Translate(measurementParameter.Summary.Type))).WriteLineToConsole();
             (string.Format("Status : {0}", measurementParameter.Summary.Status)).WriteLineToConsole();
 
             (string.Empty).WriteLineToConsole();
@@ -547,11 +547,11 @@ namespace TXCare_Script
                     if (value is IEnumerable)
                     {
                         String enumerable = ((IEnumerable)value).ToSeparatedString(",");
-                        (string.Format("  {0} : {1}", property.Name.Translate(), enumerable)).WriteLineToConsole();
+                        (string.Format("  {0} : {1}", GuiTranslation.Translate(property.Name), enumerable)).WriteLineToConsole();
                     }
                     else
                     {
-                        (string.Format("  {0} : {1}", property.Name.Translate(), value.ToString())).WriteLineToConsole();
+                        (string.Format("  {0} : {1}", GuiTranslation.Translate(property.Name), value.ToString())).WriteLineToConsole();
                     }
                 }
             }
@@ -626,7 +626,7 @@ namespace TXCare_Script
         {
             MethodResult innerResult;
             LmDmDataHandler dataHandler = new LmDmDataHandler(LmDmWizard.WizardType);
-            dataHandler.WizardStep = LmDmDataHandler.LmDmWizardStep.SelectRoute;
+            dataHandler.WizardStep = LmDmDataHandler.LmDmWizardStep.GetAllPathsBetweenNodes;
             dataHandler.SourceNode = GetAddress(sourceNode);
             dataHandler.DestinationNode = GetAddress(destinationNode);
             dataHandler.Service = GetAddress(serviceAddress);
@@ -642,7 +642,7 @@ namespace TXCare_Script
                     // Nodes are collected in the order they first appear across the link endpoints
                     // and without repeats. The printed chain follows the link order, not a sorted
                     // path.
-                    foreach (var link in route.LinkAddresses)
+                    foreach (LinkAddress link in route.LinkAddresses)
                     {
                         if (!listNode.Contains(link.FirstEndPoint.NodeAddress)) listNode.Add(link.FirstEndPoint.NodeAddress);
                         if (!listNode.Contains(link.SecondEndPoint.NodeAddress)) listNode.Add(link.SecondEndPoint.NodeAddress);
@@ -678,7 +678,7 @@ namespace TXCare_Script
             MethodResult innerResult;
             List<int> idList = new List<int>();
             var dataHandler = new LspPingAndTraceDataHandler(LspPingAndTraceWizard.WizardType);
-            dataHandler.WizardStep = LspPingAndTraceDataHandler.LspPingAndTraceWizardStep.SelectLsp;
+            dataHandler.WizardStep = LspPingAndTraceDataHandler.LspPingAndTraceWizardStep.GetPossibleLsps;
             dataHandler.SourceNode = sourceNode;
             dataHandler.DestinationNode = destinationNode;
             dataHandler.Connection = connectionAddress;

@@ -31,7 +31,7 @@ namespace TXCare_Script
                 // wizard data held from an earlier command in this session.
                 var data = CreateDataHandlerOfType<IgmpDataHandler>(IGMPWizard.WizardType);
 
-                data.WizardStep = IgmpWizardStep.StartStep;
+                data.WizardStep = IgmpWizardStep.InitializeIgmp;
                 // The result of this first step is not checked here. A failure is carried forward
                 // and overwritten by the later step call, unless the VLAN check returns first.
                 Context.WizardData = nc.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
@@ -49,14 +49,14 @@ namespace TXCare_Script
                     return;
                 }
 
-                data.WizardStep = IgmpWizardStep.ParametersStep;
+                data.WizardStep = IgmpWizardStep.RetrieveAvailableVrfs;
                 Context.WizardData = nc.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
 
                 // Copies the defaults returned by the parameters step into the handler, so later
                 // Set commands start from the server's values.
                 data.LoadWizardData(Context.WizardData);
 
-                data.WizardStep = IgmpWizardStep.FinishStep;
+                data.WizardStep = IgmpWizardStep.CreateIgmp;
                 // Only the step is advanced locally; no server call is made here. The wizard data
                 // now holds the finish step for a later command to submit.
                 Context.WizardData = data.WizardData;
@@ -130,7 +130,7 @@ namespace TXCare_Script
 
                 var data = CreateDataHandlerOfType<IgmpDataHandler>(IGMPWizard.WizardType);
 
-                data.WizardStep = IgmpWizardStep.VirtualRouterStep;
+                data.WizardStep = IgmpWizardStep.RetreiveIgmp;
                 data.CreatedProtocol = address;
                 Context.WizardData = nc.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
 
@@ -138,14 +138,14 @@ namespace TXCare_Script
                 // succeeded. A failed load is still reported below.
                 if (result.Success)
                 {
-                    data.WizardStep = IgmpWizardStep.ParametersStep;
+                    data.WizardStep = IgmpWizardStep.RetrieveAvailableVrfs;
                     Context.WizardData = nc.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
                     data.LoadWizardData(Context.WizardData);
 
                     // ModifyMode is set after LoadWizardData, so the loaded values cannot reset
                     // it.
                     data.ModifyMode = true;
-                    data.WizardStep = IgmpWizardStep.FinishStep;
+                    data.WizardStep = IgmpWizardStep.CreateIgmp;
                     Context.WizardData = data.WizardData;
                 }
 
@@ -256,7 +256,7 @@ namespace TXCare_Script
             {
                 var dataHandler = CreateDataHandlerOfType<IgmpDataHandler>(IGMPWizard.WizardType);
 
-                dataHandler.WizardStep = IgmpWizardStep.VirtualRouterStep;
+                dataHandler.WizardStep = IgmpWizardStep.RetreiveIgmp;
                 dataHandler.CreatedProtocol = GetAddress(address);
                 MethodResult result;
                 Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
@@ -458,7 +458,7 @@ namespace TXCare_Script
         {
             var data = GetIGMPDataHandler();
 
-            data.WizardStep = IgmpWizardStep.VirtualRouterStep;
+            data.WizardStep = IgmpWizardStep.RetreiveIgmp;
             data.CreatedProtocol = address;
             Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
             return data;
@@ -493,7 +493,7 @@ namespace TXCare_Script
         public static IOSPFDataHandler RetrieveOSPF(Address address, ref MethodResult result)
         {
             var dataHandler = GetOSPFDataHandler();
-            dataHandler.WizardStep = OSPFWizardStep.LoadStep;
+            dataHandler.WizardStep = OSPFWizardStep.RetreiveOSPF;
             dataHandler.CreatedProtocol = address;
             Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
 
@@ -514,7 +514,7 @@ namespace TXCare_Script
         public static IgmpSnoopingWizardDataHandler RetrieveIGMPSnooping(Address address, ref MethodResult result)
         {
             var dataHandler = GetIGMPSnoopingDataHandler();
-            dataHandler.IgmpSnoopingWizardStep = IgmpSnoopingWizardStep.FinishStep;
+            dataHandler.IgmpSnoopingWizardStep = IgmpSnoopingWizardStep.CreateIGMPSnooping;
             dataHandler.CreatedProtocol = address;
             Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
 
@@ -540,20 +540,20 @@ namespace TXCare_Script
             {
                 var data = CreateDataHandlerOfType<OSPFDataHandler>(OSPFWizard.WizardType);
 
-                data.WizardStep = OSPFWizardStep.StartStep;
+                data.WizardStep = OSPFWizardStep.InitializeOSPF;
                 Context.WizardData = nc.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
 
                 data.Name = name;
                 data.AutonomousSystem = autonomousSystem;
                 data.AreaNo = areaNo;
 
-                data.WizardStep = OSPFWizardStep.VirtualRouterStep;
+                data.WizardStep = OSPFWizardStep.GetAvailableVRFAndInterfaces;
                 // Only the last step's result is kept in result. A failure in the start step is
                 // overwritten here.
                 Context.WizardData = nc.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
 
 
-                data.WizardStep = OSPFWizardStep.FinishStep;
+                data.WizardStep = OSPFWizardStep.CreateOSPF;
                 Context.WizardData = data.WizardData;
 
                 Report(arguments: new string[] { name, areaNo, autonomousSystem }, result: result);
@@ -573,18 +573,18 @@ namespace TXCare_Script
             {
                 var data = CreateDataHandlerOfType<OSPFDataHandler>(OSPFWizard.WizardType);
 
-                data.WizardStep = OSPFWizardStep.StartStep;
+                data.WizardStep = OSPFWizardStep.InitializeOSPF;
                 Context.WizardData = Context.WcfNetworkConfiguratorClient.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
 
                 data.Name = name;
                 data.AutonomousSystem = autonomousSystem;
                 data.AreaNo = areaNo;
 
-                data.WizardStep = OSPFWizardStep.VirtualRouterStep;
+                data.WizardStep = OSPFWizardStep.GetAvailableVRFAndInterfaces;
                 Context.WizardData = Context.WcfNetworkConfiguratorClient.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
 
 
-                data.WizardStep = OSPFWizardStep.FinishStep;
+                data.WizardStep = OSPFWizardStep.CreateOSPF;
                 Context.WizardData = data.WizardData;
 
                 Report(arguments: new string[] { name, areaNo, autonomousSystem }, result: result);
@@ -616,13 +616,13 @@ namespace TXCare_Script
             {
                 var data = CreateDataHandlerOfType<OSPFDataHandler>(OSPFWizard.WizardType);
 
-                data.WizardStep = OSPFWizardStep.LoadStep;
+                data.WizardStep = OSPFWizardStep.RetreiveOSPF;
                 data.CreatedProtocol = address;
                 Context.WizardData = nc.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
 
                 data.IsModifying = true;
 
-                data.WizardStep = OSPFWizardStep.FinishStep;
+                data.WizardStep = OSPFWizardStep.CreateOSPF;
                 Context.WizardData = data.WizardData;
 
                 Report(result: result);
@@ -680,7 +680,7 @@ namespace TXCare_Script
             {
                 var data = CreateDataHandlerOfType<OSPFDataHandler>(OSPFWizard.WizardType);
 
-                data.WizardStep = OSPFWizardStep.LoadStep;
+                data.WizardStep = OSPFWizardStep.RetreiveOSPF;
                 data.CreatedProtocol = address;
                 Context.WizardData = nc.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
 

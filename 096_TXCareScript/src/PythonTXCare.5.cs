@@ -725,7 +725,7 @@ namespace TXCare_Script
         {
             var dh = GetPIMDataHandler();
 
-            dh.WizardStep = PIMWizardStep.Retrieve;
+            dh.WizardStep = PIMWizardStep.RetrievePIM;
             dh.CreatedProtocol = address;
 
             //StartWizard
@@ -745,7 +745,7 @@ namespace TXCare_Script
                 //StartWizard
                 PIMDataHandler dh = CreateDataHandlerOfType<PIMDataHandler>(PIMWizard.WizardType);
 
-                dh.WizardStep = PIMWizardStep.Initialize;
+                dh.WizardStep = PIMWizardStep.InitializePIM;
                 dh.AllowPorts = true;
                 // Initialize runs on the server before Name and ComponentNumber are set, so the
                 // server sees AllowPorts but not yet the name or number. The local handler is then
@@ -753,7 +753,7 @@ namespace TXCare_Script
                 Context.WizardData = nc.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
                 dh.Name = name;
                 dh.ComponentNumber = componentNumber;
-                dh.WizardStep = PIMWizardStep.Configure;
+                dh.WizardStep = PIMWizardStep.CreatePIM;
                 // The server reply stored in WizardData on the previous line is replaced straight
                 // away by the handler's local data, which now carries the name, number and
                 // Configure step.
@@ -771,12 +771,12 @@ namespace TXCare_Script
                 //StartWizard
                 PIMDataHandler dh = CreateDataHandlerOfType<PIMDataHandler>(PIMWizard.WizardType);
 
-                dh.WizardStep = PIMWizardStep.Initialize;
+                dh.WizardStep = PIMWizardStep.InitializePIM;
                 dh.AllowPorts = true;
                 Context.WizardData = Context.WcfNetworkConfiguratorClient.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
                 dh.Name = name;
                 dh.ComponentNumber = componentNumber;
-                dh.WizardStep = PIMWizardStep.Configure;
+                dh.WizardStep = PIMWizardStep.CreatePIM;
                 Context.WizardData = ((WizardDataHandler)dh).WizardData;
 
                 Report("CreatePIM", new[] { name, componentNumber.ToString() }, result);
@@ -814,14 +814,14 @@ namespace TXCare_Script
                 PIMDataHandler dh = CreateDataHandlerOfType<PIMDataHandler>(PIMWizard.WizardType);
 
                 dh.AllowPorts = true;
-                dh.WizardStep = PIMWizardStep.Retrieve;
+                dh.WizardStep = PIMWizardStep.RetrievePIM;
                 dh.CreatedProtocol = address;
                 // Retrieve loads the existing protocol at address. ModifyMode is set only after
                 // this call returns, so the retrieve step runs as a plain retrieve.
                 Context.WizardData = Context.WcfNetworkConfiguratorClient.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
                 dh.ModifyMode = true;
 
-                dh.WizardStep = PIMWizardStep.Configure;
+                dh.WizardStep = PIMWizardStep.CreatePIM;
                 Context.WizardData = ((WizardDataHandler)dh).WizardData;
 
                 Report("ModifyPIM", new[] { address.ToString() }, result);

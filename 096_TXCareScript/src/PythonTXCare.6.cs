@@ -464,7 +464,7 @@ namespace TXCare_Script
 
 				// These two fields must be set before TakeWizardStep, because the server reads the
 				// step and the protocol address from Context.WizardData to load that PIM instance.
-				barWizard.WizardStep = PIMWizardStep.TransmitWizardDataToServer;
+				barWizard.WizardStep = PIMWizardStep.CreatePIM;
 				barWizard.CreatedProtocol= address;
 				// The wizard data returned by the server replaces the local copy, and result is
 				// overwritten by the server call; a server failure still falls through to the
@@ -474,7 +474,7 @@ namespace TXCare_Script
 				// leaves the wizard ready for later PIM commands to edit the loaded instance
 				// rather than create a new one.
 				barWizard.ModifyMode = true;
-				barWizard.WizardStep = PIMWizardStep.SelectPimInterfaces;
+				barWizard.WizardStep = PIMWizardStep.CreatePIM;
 
 				// Storing the handler's wizard data back into the context keeps the mode and step
 				// changes made above, so later commands in the same script see them.
@@ -587,7 +587,7 @@ namespace TXCare_Script
 
 				// Only the basic data is set here; nothing is sent to the server, so the router
 				// exists only in the wizard until it is committed later.
-				vrfWizard.WizardStep = VrfDataHandler.VrfWizardStep.BasicData;
+				vrfWizard.WizardStep = VrfDataHandler.VrfWizardStep.createVrfInstance;
 				vrfWizard.InstanceName = name;
 				// The owner node is taken from the address string as given; GetAddress is used
 				// instead of Address.FromString.
@@ -628,7 +628,7 @@ namespace TXCare_Script
 
 				// The wizard type step and the instance address must be set before TakeWizardStep,
 				// so the server loads that existing instance.
-				vrfWizard.WizardStep = VrfDataHandler.VrfWizardStep.SelectWizardType;
+				vrfWizard.WizardStep = VrfDataHandler.VrfWizardStep.retrieveCurrentConfiguration;
 
                 vrfWizard.CreatedVRFInstance = GetAddress(address);
 
@@ -638,7 +638,7 @@ namespace TXCare_Script
 
                 // Moving to port selection after the load makes later port and IP commands edit
                 // the loaded router.
-                vrfWizard.WizardStep = VrfDataHandler.VrfWizardStep.SelectVrfPorts;
+                vrfWizard.WizardStep = VrfDataHandler.VrfWizardStep.getAvailableRouterPorts;
 
                 Report("ModifyVirtualRouter", new string[] { address }, result);
             }
@@ -1065,7 +1065,7 @@ namespace TXCare_Script
 
             // Setting the step and address before TakeWizardStep makes the server load that
             // instance at the first step.
-            vrfWizard.WizardStep = VrfDataHandler.VrfWizardStep.SelectWizardType;
+            vrfWizard.WizardStep = VrfDataHandler.VrfWizardStep.retrieveCurrentConfiguration;
 
             vrfWizard.CreatedVRFInstance = address;
 
@@ -1086,7 +1086,7 @@ namespace TXCare_Script
 
             // Starting at the ProtocolName step instead of SelectWizardType makes the server
             // return the data up to the name step, including the table indexes.
-            vrfWizard.WizardStep = VrfDataHandler.VrfWizardStep.ProtocolName;
+            vrfWizard.WizardStep = VrfDataHandler.VrfWizardStep.CheckRouterName;
 
             vrfWizard.CreatedVRFInstance = address;
 

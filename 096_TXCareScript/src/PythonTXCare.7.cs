@@ -128,7 +128,7 @@ namespace TXCare_Script
                 {
                     var dataHandler = CreateDataHandlerOfType<VrfDataHandler>(VRFWizard.WizardType);
                     dataHandler.CreatedVRFInstance = GetAddress(address);
-                    dataHandler.WizardStep = VrfDataHandler.VrfWizardStep.LoadVrf;
+                    dataHandler.WizardStep = VrfDataHandler.VrfWizardStep.retrieveCurrentConfiguration;
                     // The step is sent with the shared Context.WizardData, so the handler set up
                     // above must be the one backing that wizard data for the LoadVrf request to
                     // reach the service.
@@ -193,7 +193,7 @@ namespace TXCare_Script
             {
                 var dataHandler = GetVrfDataHandler();
                 dataHandler.CreatedVRFInstance = vrfAddress;
-                dataHandler.WizardStep = VrfDataHandler.VrfWizardStep.LoadVrf;
+                dataHandler.WizardStep = VrfDataHandler.VrfWizardStep.retrieveCurrentConfiguration;
                 // The handler must load the VRF before the service and dependent protocols are
                 // set, because LoadWizardData refreshes the handler from the reply and would
                 // otherwise overwrite them.
@@ -201,7 +201,7 @@ namespace TXCare_Script
                 ((IWizardDataHandler)dataHandler).LoadWizardData(Context.WizardData);
                 dataHandler.SelectedService = service;
                 dataHandler.DependentProtocolsForService = dependentProtocols;
-                dataHandler.WizardStep = VrfDataHandler.VrfWizardStep.ModifyServiceAddresses;
+                dataHandler.WizardStep = VrfDataHandler.VrfWizardStep.ModifyServiceIP;
                 Context.WizardData=NetworkConfigurator.TakeWizardStep(((IWizardDataHandler)dataHandler).WizardData, Context.Cookie,out result);
             }
         }
@@ -221,7 +221,7 @@ namespace TXCare_Script
                 {
                     var dataHandler = CreateDataHandlerOfType<StaticRoutingDataHandler>(RoutingWizard.WizardType);
                     dataHandler.CreatedProtocol = GetAddress(address);
-                    dataHandler.WizardStep = StaticRoutingDataHandler.StaticRoutingWizardStep.LoadProtocol;
+                    dataHandler.WizardStep = StaticRoutingDataHandler.StaticRoutingWizardStep.retrieveCurrentConfiguration;
                     Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
                     Report("PrintStaticRouting", null, result);
                     ReportStaticRouting(Context.WizardData);
@@ -248,13 +248,13 @@ namespace TXCare_Script
                 if (result.Success && Context.IsAuthenticated)
                 {
                     var dataHandler = CreateDataHandlerOfType<StaticRoutingDataHandler>(RoutingWizard.WizardType);
-                    dataHandler.WizardStep = StaticRoutingDataHandler.StaticRoutingWizardStep.NewProtocol;
+                    dataHandler.WizardStep = StaticRoutingDataHandler.StaticRoutingWizardStep.retrieveAvailableVRFs;
                     dataHandler.SelectedVrfInstance = GetAddress(vrfAddress);
                     Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
 
                     // Only the local step is moved on here; no request is sent, so a later call
                     // that takes a step continues from DefaultDataShown.
-                    dataHandler.WizardStep = StaticRoutingDataHandler.StaticRoutingWizardStep.DefaultDataShown;
+                    dataHandler.WizardStep = StaticRoutingDataHandler.StaticRoutingWizardStep.createStaticRoutingProtocol;
                     Report("CreateStaticRouting", null, result);
                 }
             }
@@ -294,13 +294,13 @@ namespace TXCare_Script
                 if (result.Success && Context.IsAuthenticated)
                 {
                     var dataHandler = CreateDataHandlerOfType<StaticRoutingDataHandler>(RoutingWizard.WizardType);
-                    dataHandler.WizardStep = StaticRoutingDataHandler.StaticRoutingWizardStep.LoadProtocol;
+                    dataHandler.WizardStep = StaticRoutingDataHandler.StaticRoutingWizardStep.retrieveCurrentConfiguration;
                     dataHandler.CreatedProtocol = GetAddress(address);
                     Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
                     dataHandler.LoadWizardData(Context.WizardData);
                     // Moves the handler to the step for editing rules; the rule add/remove calls
                     // then work on this loaded protocol.
-                    dataHandler.WizardStep = StaticRoutingDataHandler.StaticRoutingWizardStep.NulldevDefinitionAdded;
+                    dataHandler.WizardStep = StaticRoutingDataHandler.StaticRoutingWizardStep.changeConfiguration;
 
 
                     Report("ModifyStaticRouting", new string[] { address }, result);
@@ -438,7 +438,7 @@ namespace TXCare_Script
         public static IStaticRoutingDataHandler RetrieveStaticRouting(Address address, ref MethodResult result)
         {
             var staticRoutingDataHandler = GetStaticRoutingDataHandler();
-            staticRoutingDataHandler.WizardStep = StaticRoutingDataHandler.StaticRoutingWizardStep.LoadProtocol;
+            staticRoutingDataHandler.WizardStep = StaticRoutingDataHandler.StaticRoutingWizardStep.retrieveCurrentConfiguration;
             staticRoutingDataHandler.CreatedProtocol = address;
             // The caller receives the handler itself; the server reply is stored in
             // Context.WizardData and not loaded into it here.
@@ -610,7 +610,7 @@ namespace TXCare_Script
         public static IUserQosWizardDataHandler RetrieveUserQos(ref MethodResult result)
         {
             UserQosWizardDataHandler data = GetUserQosDataHandler();
-            data.UserQosWizardStep = UserQosWizardStep.UserQosSettings;
+            data.UserQosWizardStep = UserQosWizardStep.CreateUserQos;
             // Same pattern as static routing: the reply goes to Context.WizardData and the
             // returned handler is the one that set up the request.
             Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
@@ -633,7 +633,7 @@ namespace TXCare_Script
                 if (result.Success && Context.IsAuthenticated)
                 {
                     var dataHandler = CreateDataHandlerOfType<UserQosWizardDataHandler>(UserQosWizard.WizardType);
-                    dataHandler.UserQosWizardStep = UserQosWizardStep.UserQosSettings;
+                    dataHandler.UserQosWizardStep = UserQosWizardStep.CreateUserQos;
                     // The service is passed in so a different configurator can be supplied; the
                     // other entry point uses the shared one.
                     Context.WizardData = nc.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
@@ -641,7 +641,7 @@ namespace TXCare_Script
                     // After loading the current settings the handler is put back on the root page,
                     // and its wizard data becomes the shared state used by SetDefaultCoS and
                     // ClearPortSettings.
-                    dataHandler.UserQosWizardStep = UserQosWizardStep.RootPage;
+                    dataHandler.UserQosWizardStep = UserQosWizardStep.CreateUserQos;
                     Context.WizardData = dataHandler.WizardData;
 
                     Report("ModifyUserQosSettings", null, result);
@@ -744,7 +744,7 @@ namespace TXCare_Script
                     // No request is sent here; the step and name only live in the handler until a
                     // later step goes to the service.
                     var dataHandler = CreateDataHandlerOfType<RstpWizardDataHandler>("RstpWizard");
-                    dataHandler.RstpWizardStep = RstpWizardStep.NewProtocol;
+                    dataHandler.RstpWizardStep = RstpWizardStep.getAvailableVirtualLans;
                     dataHandler.Name = name;
                     Report("CreateMSTInstance", new string[] { name }, result);
                 }
@@ -768,13 +768,13 @@ namespace TXCare_Script
                 if (result.Success && Context.IsAuthenticated)
                 {
                     var dataHandler = CreateDataHandlerOfType<RstpWizardDataHandler>("RstpWizard");
-                    dataHandler.RstpWizardStep = RstpWizardStep.LoadProtocol;
+                    dataHandler.RstpWizardStep = RstpWizardStep.retrieveCurrentConfiguration;
                     dataHandler.CreatedProtocol = GetAddress(address);
 
                     Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
 
 
-                    dataHandler.RstpWizardStep = RstpWizardStep.ProtocolAttributes;
+                    dataHandler.RstpWizardStep = RstpWizardStep.changeConfiguration;
                     Report("ModifyMSTInstance", new string[] { address }, result);
                 }
             }
@@ -845,7 +845,7 @@ namespace TXCare_Script
                 {
                     var dataHandler = CreateDataHandlerOfType<RstpWizardDataHandler>("RstpWizard");
                     dataHandler.CreatedProtocol = GetAddress(address);
-                    dataHandler.RstpWizardStep = RstpWizardStep.LoadProtocol;
+                    dataHandler.RstpWizardStep = RstpWizardStep.retrieveCurrentConfiguration;
 
                     Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
 

@@ -409,12 +409,12 @@ namespace TXCare_Script
                         // returned data is then loaded into the same handler, and the step is
                         // switched to Verify before that data is written back as the current
                         // wizard state.
-                        dataHandler.CpuQosWizardStep = CpuQosWizardStep.Retrieve;
+                        dataHandler.CpuQosWizardStep = CpuQosWizardStep.RetreiveCpuQos;
                         // This overwrites result, including any success set by StartScript. The
                         // reported outcome is therefore the outcome of the Retrieve step.
                         Context.WizardData = nc.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
                         dataHandler.LoadWizardData(Context.WizardData);
-                        dataHandler.CpuQosWizardStep = CpuQosWizardStep.Verify;
+                        dataHandler.CpuQosWizardStep = CpuQosWizardStep.CreateCpuQos;
                         Context.WizardData = dataHandler.WizardData;
                         Report(nameof(ModifyCpuQosSettings), null, result);
                     }
@@ -524,7 +524,7 @@ namespace TXCare_Script
             // No StartScript or authentication check is made here. Callers such as
             // PrintCpuQosSettings must perform both before calling.
             CpuQosWizardDataHandler dataHandler = GetCpuQosDataHandler();
-            dataHandler.CpuQosWizardStep = CpuQosWizardStep.Retrieve;
+            dataHandler.CpuQosWizardStep = CpuQosWizardStep.RetreiveCpuQos;
             // The wizard step is taken using the shared Context state and the configurator from
             // the class, not a passed-in one.
             Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
@@ -885,7 +885,7 @@ namespace TXCare_Script
                         // The VLAN must be set before the selection step so that the step runs for
                         // this VLAN.
                         dataHandler.SelectedVLAN = vlanAddress;
-                        dataHandler.IgmpSnoopingWizardStep = IgmpSnoopingWizardStep.VLanSelection;
+                        dataHandler.IgmpSnoopingWizardStep = IgmpSnoopingWizardStep.GetAvailableVLANsStep;
                         Context.WizardData = nc.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
                         dataHandler.LoadWizardData(Context.WizardData);
 
@@ -904,7 +904,7 @@ namespace TXCare_Script
                         // selected VLAN and the data returned by the previous step.
                         dataHandler = CreateDataHandlerOfType<IgmpSnoopingWizardDataHandler>(IgmpSnoopingWizard.WizardType);
                         dataHandler.SelectedVLAN = vlanAddress;
-                        dataHandler.IgmpSnoopingWizardStep = IgmpSnoopingWizardStep.Introduction;
+                        dataHandler.IgmpSnoopingWizardStep = IgmpSnoopingWizardStep.GetCardsAndPortsForSnoopingModeStep;
                         // This result replaces the one from the selection step, so only the
                         // Introduction outcome is reported.
                         Context.WizardData = nc.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
@@ -914,7 +914,7 @@ namespace TXCare_Script
                         // Introduction data is loaded. Writing the handler's data back then leaves
                         // the wizard positioned where SetIGMPSnoopingMode and
                         // SetIGMPSnoopingEnabled operate on it.
-                        dataHandler.IgmpSnoopingWizardStep = IgmpSnoopingWizardStep.ModeAndMiscSettings_Claim;
+                        dataHandler.IgmpSnoopingWizardStep = IgmpSnoopingWizardStep.CreateIGMPSnooping;
                         Context.WizardData = dataHandler.WizardData;
 
                         Report(nameof(CreateIGMPSnooping), null, result);
@@ -962,7 +962,7 @@ namespace TXCare_Script
                     IgmpSnoopingWizardDataHandler dataHandler = CreateDataHandlerOfType<IgmpSnoopingWizardDataHandler>(IgmpSnoopingWizard.WizardType);
                     dataHandler.CreatedProtocol = protocolAddress;
                     //select the protocol
-                    dataHandler.IgmpSnoopingWizardStep = IgmpSnoopingWizardStep.ProtocolSelection;
+                    dataHandler.IgmpSnoopingWizardStep = IgmpSnoopingWizardStep.RetreiveIGMPSnooping;
                     // The protocol to modify is set as CreatedProtocol before the
                     // ProtocolSelection step is taken. ModifyMode is set only after the returned
                     // data has been loaded into the handler.
@@ -970,7 +970,7 @@ namespace TXCare_Script
                     dataHandler.LoadWizardData(Context.WizardData);
                     dataHandler.ModifyMode = true;
                     //finally go to the mode-step
-                    dataHandler.IgmpSnoopingWizardStep = IgmpSnoopingWizardStep.ModeAndMiscSettings_Claim;
+                    dataHandler.IgmpSnoopingWizardStep = IgmpSnoopingWizardStep.CreateIGMPSnooping;
                     Context.WizardData = dataHandler.WizardData;
 
                     Report(nameof(ModifyIGMPSnooping), null, result);

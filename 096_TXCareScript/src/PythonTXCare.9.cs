@@ -317,7 +317,7 @@ namespace TXCare_Script
 					// The step and the protocol address must be set on the handler before
 					// TakeWizardStep, because that call sends Context.WizardData and replaces it
 					// with the service's answer.
-					dataHandler.IgmpSnoopingWizardStep = IgmpSnoopingWizardStep.EditConfig;
+					dataHandler.IgmpSnoopingWizardStep = IgmpSnoopingWizardStep.RetreiveIGMPSnooping;
 					dataHandler.CreatedProtocol = GetAddress(address);
 					Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
 					Report("PrintIGMPSnooping", new[] { address }, result);
@@ -350,18 +350,18 @@ namespace TXCare_Script
 					// The node is taken from the destination port, so the SelectPortStart step
 					// loads the sessions of that port's node.
 					dataHandler.SelectedNode = dataHandler.SelectedDestinationPort.NodeAddress;
-					dataHandler.WizardStep = PortMirroringDataHandler.PortMirroringWizardStep.SelectPortStart;
+					dataHandler.WizardStep = PortMirroringDataHandler.PortMirroringWizardStep.retrieveCurrentConfiguration;
 					Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
 					// LoadWizardData copies the returned wizard data back into the handler before
 					// the next step is set. Skipping it would send the Finish step built on stale
 					// handler state.
 					dataHandler.LoadWizardData(Context.WizardData);
-					dataHandler.WizardStep = PortMirroringDataHandler.PortMirroringWizardStep.Finish;
+					dataHandler.WizardStep = PortMirroringDataHandler.PortMirroringWizardStep.applyConfiguration;
 					// Each TakeWizardStep overwrites result, so only the outcome of the last step
 					// reaches the report.
 					Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
 					dataHandler.LoadWizardData(Context.WizardData);
-					dataHandler.WizardStep = PortMirroringDataHandler.PortMirroringWizardStep.ResultOfTransaction;
+					dataHandler.WizardStep = PortMirroringDataHandler.PortMirroringWizardStep.retrieveCurrentConfiguration;
 					Report("CreatePortMirroring", new[] { destinationPortAddress }, result);
 				}
 			}
@@ -387,13 +387,13 @@ namespace TXCare_Script
 					PortMirroringDataHandler dataHandler = CreateDataHandlerOfType<PortMirroringDataHandler>(PortMirroringWizard.WizardType);
 					dataHandler.SelectedDestinationPort = GetPortAddress(portAddress);
 					dataHandler.SelectedNode = dataHandler.SelectedDestinationPort.NodeAddress;
-					dataHandler.WizardStep = PortMirroringDataHandler.PortMirroringWizardStep.SelectPortStart;
+					dataHandler.WizardStep = PortMirroringDataHandler.PortMirroringWizardStep.retrieveCurrentConfiguration;
 					Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
 					dataHandler.LoadWizardData(Context.WizardData);
-					dataHandler.WizardStep = PortMirroringDataHandler.PortMirroringWizardStep.Finish;
+					dataHandler.WizardStep = PortMirroringDataHandler.PortMirroringWizardStep.applyConfiguration;
 					Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
 					dataHandler.LoadWizardData(Context.WizardData);
-					dataHandler.WizardStep = PortMirroringDataHandler.PortMirroringWizardStep.ResultOfTransaction;
+					dataHandler.WizardStep = PortMirroringDataHandler.PortMirroringWizardStep.retrieveCurrentConfiguration;
 					Report("ModifyPortMirroring", new[] { portAddress }, result);
 				}
 			}
@@ -445,7 +445,7 @@ namespace TXCare_Script
 					// Printing selects only a node, not a destination port, so SelectPortStart
 					// returns every session on that node for the loop below.
 					dataHandler.SelectedNode = GetNodeAddress(address);
-					dataHandler.WizardStep = PortMirroringDataHandler.PortMirroringWizardStep.SelectPortStart;
+					dataHandler.WizardStep = PortMirroringDataHandler.PortMirroringWizardStep.retrieveCurrentConfiguration;
 					Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
 					dataHandler.LoadWizardData(Context.WizardData);
 					Report("PrintPortMirroring", new[] { address }, result);
@@ -470,17 +470,17 @@ namespace TXCare_Script
 					PortMirroringDataHandler dataHandler = GetPortMirroringDataHandler();
 					dataHandler.SelectedDestinationPort = GetPortAddress(portAddress);
 					dataHandler.SelectedNode = dataHandler.SelectedDestinationPort.NodeAddress;
-					dataHandler.WizardStep = PortMirroringDataHandler.PortMirroringWizardStep.SelectPortStart;
+					dataHandler.WizardStep = PortMirroringDataHandler.PortMirroringWizardStep.retrieveCurrentConfiguration;
 					Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
 					dataHandler.LoadWizardData(Context.WizardData);
-					dataHandler.WizardStep = PortMirroringDataHandler.PortMirroringWizardStep.Finish;
+					dataHandler.WizardStep = PortMirroringDataHandler.PortMirroringWizardStep.applyConfiguration;
 					Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
 					dataHandler.LoadWizardData(Context.WizardData);
 					// The active session is the one loaded by the Finish step for the given port.
 					// It is removed locally and then committed by the ResultOfTransaction step
 					// that follows.
 					dataHandler.RemoveSession(dataHandler.ActiveSession);
-					dataHandler.WizardStep = PortMirroringDataHandler.PortMirroringWizardStep.ResultOfTransaction;
+					dataHandler.WizardStep = PortMirroringDataHandler.PortMirroringWizardStep.retrieveCurrentConfiguration;
 					Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
 					dataHandler.LoadWizardData(Context.WizardData);
 					Report("DeletePortMirroring", new[] { portAddress }, result);
@@ -505,18 +505,18 @@ namespace TXCare_Script
 					Enum.TryParse(mode, true, out sourcePortConfigEnum);
 					// GetEnum is given Ingress as the fallback for the mode text. Only the three
 					// cases below act, and any other value ends without a report.
-					var sourcePortConfig = GetEnum(mode, MirroringSourcePortConfig.Ingress);
+					var sourcePortConfig = GetEnum(mode, MirroringSourcePortConfig.ingress);
 					switch (sourcePortConfig)
 					{
-						case MirroringSourcePortConfig.Ingress:
+						case MirroringSourcePortConfig.ingress:
 							// Source ports are added to the session the current wizard marks as
 							// active, which is set by an earlier Create, Modify or Print call.
 							dataHandler.AddIngressPort(GetPortAddress(port), dataHandler.ActiveSession, ref result);
-							Report("AddSourcePort", new[] { port, MirroringSourcePortConfig.Ingress.ToString() }, result);
+							Report("AddSourcePort", new[] { port, MirroringSourcePortConfig.ingress.ToString() }, result);
 							break;
-						case MirroringSourcePortConfig.Egress:
+						case MirroringSourcePortConfig.egress:
 							dataHandler.AddEgressPort(GetPortAddress(port), dataHandler.ActiveSession, ref result);
-							Report("AddSourcePort", new[] { port, MirroringSourcePortConfig.Egress.ToString() }, result);
+							Report("AddSourcePort", new[] { port, MirroringSourcePortConfig.egress.ToString() }, result);
 							break;
 						case MirroringSourcePortConfig.Available:
 							dataHandler.AddAvailableSourcePort(GetPortAddress(port), dataHandler.ActiveSession, ref result);
@@ -635,7 +635,7 @@ namespace TXCare_Script
 			// step failed.
 			PortMirroringDataHandler dataHandler = CreateDataHandlerOfType<PortMirroringDataHandler>(PortMirroringWizard.WizardType);
 			dataHandler.SelectedNode = nodeAddress;
-			dataHandler.WizardStep = PortMirroringDataHandler.PortMirroringWizardStep.SelectPortStart;
+			dataHandler.WizardStep = PortMirroringDataHandler.PortMirroringWizardStep.retrieveCurrentConfiguration;
 			Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
 			dataHandler.LoadWizardData(Context.WizardData);
 			return dataHandler;
@@ -698,7 +698,7 @@ namespace TXCare_Script
 				if (result.Success && Context.IsAuthenticated)
 				{
 					MstpDataHandler dataHandler = CreateDataHandlerOfType<MstpDataHandler>("MstpWizard");
-					dataHandler.WizardStep = MstpDataHandler.WizardSteps.Finish;
+					dataHandler.WizardStep = MstpDataHandler.WizardSteps.CreateMstpInstance;
 					dataHandler.Name = name;
 					// A new instance is created as instance 0 with CIST set. Only the wizard data
 					// is prepared here; no wizard step is sent to the service.
@@ -737,7 +737,7 @@ namespace TXCare_Script
 				if (result.Success && Context.IsAuthenticated)
 				{
 					MstpDataHandler dataHandler = CreateDataHandlerOfType<MstpDataHandler>("MstpWizard");
-					dataHandler.WizardStep = MstpDataHandler.WizardSteps.ChooseOperation;
+					dataHandler.WizardStep = MstpDataHandler.WizardSteps.RetrieveMstpInstance;
 					dataHandler.CreatedProtocol = protocolAddress;
 					// The passed configurator is used rather than the shared one, so callers can
 					// supply their own.
@@ -747,7 +747,7 @@ namespace TXCare_Script
 					// ChooseOperation step succeeded. On failure nothing is reported here.
 					if (result.Success)
 					{
-						dataHandler.WizardStep = MstpDataHandler.WizardSteps.FinishModify;
+						dataHandler.WizardStep = MstpDataHandler.WizardSteps.ModifyMstpInstance;
 						// The address is set again because LoadWizardData above may have replaced
 						// the handler's CreatedProtocol.
 						dataHandler.CreatedProtocol = protocolAddress;

@@ -27,7 +27,7 @@ namespace TXCare_Script
                 // inserted ports. The earlier step is put back afterwards, so the wizard carries
                 // on from where the script left it.
                 RingProtectionWizardStep oldStep = dataHandler.WizardStep;
-                dataHandler.WizardStep = RingProtectionWizardStep.SelectSpan;
+                dataHandler.WizardStep = RingProtectionWizardStep.GetAvailablePortCombinations;
                 Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
                 // The server's reply is loaded before the step is restored, so the data sent back
                 // for the span ends up in the handler.
@@ -123,7 +123,7 @@ namespace TXCare_Script
             if (result.Success && Context.IsAuthenticated)
             {
                 RGERPDataHandler dataHandler = GetRGERPDataHandler();
-                dataHandler.WizardStep = RingProtectionWizardStep.SetName;
+                dataHandler.WizardStep = RingProtectionWizardStep.VerifyName;
                 dataHandler.Name = name;
                 // Starts a new wizard session from this handler's data, replacing any wizard data
                 // already in the context.
@@ -141,7 +141,7 @@ namespace TXCare_Script
         public static RGERPDataHandler RetrieveRGERPInstance(Address address, ref MethodResult result)
         {
             RGERPDataHandler dataHandler = GetRGERPDataHandler();
-            dataHandler.WizardStep = RingProtectionWizardStep.SelectProtocol;
+            dataHandler.WizardStep = RingProtectionWizardStep.RetrieveRingProtection;
             dataHandler.CreatedProtocol = address;
             // Two wizard round-trips: SelectProtocol loads the stored protocol, then CheckValidity
             // fills in the derived data. The second step is skipped if the first one fails. Unlike
@@ -151,7 +151,7 @@ namespace TXCare_Script
             if (result.Success)
             {
                 dataHandler.LoadWizardData(Context.WizardData);
-                dataHandler.WizardStep = RingProtectionWizardStep.CheckValidity;
+                dataHandler.WizardStep = RingProtectionWizardStep.VerifyRingProtection;
                 Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
                 dataHandler.LoadWizardData(Context.WizardData);
             }
@@ -238,7 +238,7 @@ namespace TXCare_Script
                 try
                 {
                     RGERPDataHandler dataHandler = GetRGERPDataHandler();
-                    dataHandler.WizardStep = RingProtectionWizardStep.SelectProtocol;
+                    dataHandler.WizardStep = RingProtectionWizardStep.RetrieveRingProtection;
                     dataHandler.CreatedProtocol = protocolAddress;
                     // Uses the configurator passed in as nc rather than the static
                     // NetworkConfigurator, so the caller chooses the client.
@@ -246,7 +246,7 @@ namespace TXCare_Script
                     dataHandler.LoadWizardData(Context.WizardData);
                     // After the protocol is loaded, the step is set to Provisioned locally, with
                     // no server round-trip, so later setter calls edit the existing protocol.
-                    dataHandler.WizardStep = RingProtectionWizardStep.Provisioned;
+                    dataHandler.WizardStep = RingProtectionWizardStep.ModifyRingProtection;
                     Context.WizardData = dataHandler.WizardData;
                     Report(nameof(ModifyRGERP), new[] { protocolAddress.ToString() }, result);
                 }
@@ -333,7 +333,7 @@ namespace TXCare_Script
                 // Same pattern as the MRP version: send only the SelectSpan step, take in the
                 // server's data, then restore the caller's wizard step.
                 RingProtectionWizardStep oldStep = dataHandler.WizardStep;
-                dataHandler.WizardStep = RingProtectionWizardStep.SelectSpan;
+                dataHandler.WizardStep = RingProtectionWizardStep.GetAvailablePortCombinations;
                 Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
                 dataHandler.LoadWizardData(Context.WizardData);
                 dataHandler.WizardStep = oldStep;
@@ -539,7 +539,7 @@ namespace TXCare_Script
             datahandler.ServiceName = name;
             // The first wizard step is set on the handler's wizard data, and TakeWizardStep then
             // moves on from there.
-            datahandler.WizardData.WizardStep = (int)ServiceWizardStepEnum.SelectNE;
+            datahandler.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.FindServiceWizards;
 
             MethodResult calcResult = MethodResult.OK;
 
@@ -547,7 +547,7 @@ namespace TXCare_Script
             // not result, collects both steps, so errors from them only reach the caller in the
             // duplicate-name case below.
             TakeWizardStep(11, datahandler, ref calcResult);
-            TakeWizardStep((int)ServiceWizardStepEnum.Finish, datahandler, ref calcResult);
+            TakeWizardStep((int)ServiceWizardDataHandler.ServiceWizardStep.createService, datahandler, ref calcResult);
 
             // Error 312 in the NetworkConfigurator domain is treated as a duplicate service name;
             // the shared wizard state is cleared so later calls cannot act on the half-created
@@ -570,7 +570,7 @@ namespace TXCare_Script
             // being edited.
             IServiceWizardDataHandler datahandler = GetServiceDatahandler(Address.FromString(address));
             datahandler.CreatedService = Address.FromString(address);
-            datahandler.WizardData.WizardStep = (int)ServiceWizardStepEnum.AdvancedSetup;
+            datahandler.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.modifyService;
             // Jumps from AdvancedSetup using step 4, which loads the existing service into the
             // wizard for editing.
             TakeWizardStep(4, datahandler, ref result);
@@ -595,7 +595,7 @@ namespace TXCare_Script
             // tunnel list, then restores the caller's step. The returned wizard data is discarded,
             // and only calcResult is used here.
             int oldStep = Context.DataHandler.WizardData.WizardStep;
-            Context.DataHandler.WizardData.WizardStep = (int)ServiceWizardStepEnum.SettingUninvolvedInterfaces;
+            Context.DataHandler.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.checkValidConnectionSelection;
             // calcResult is kept apart from result: a failure here only prints a warning, and the
             // tunnel change is still reported as done.
             Context.WcfNetworkConfiguratorClient.TakeWizardStep(Context.WizardData, Context.Cookie, out calcResult);
@@ -619,7 +619,7 @@ namespace TXCare_Script
             // Same check as AddTunnel: the step is changed only for the server's validation and
             // then restored.
             int oldStep = Context.DataHandler.WizardData.WizardStep;
-            Context.DataHandler.WizardData.WizardStep = (int)ServiceWizardStepEnum.SettingUninvolvedInterfaces;
+            Context.DataHandler.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.checkValidConnectionSelection;
             Context.WcfNetworkConfiguratorClient.TakeWizardStep(Context.WizardData, Context.Cookie, out calcResult);
             Context.DataHandler.WizardData.WizardStep = oldStep;
 

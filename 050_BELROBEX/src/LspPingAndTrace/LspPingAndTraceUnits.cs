@@ -28,7 +28,7 @@ namespace BELROBEX.LspPingAndTrace
 
     /// <summary>
     /// The tables of LspPingGuiAssurance that the measurements read (the assurance itself is WPF and
-    /// is built with the GUI library): the time units by their label and the traffic class values.
+    /// is built with the GUI library): the time units by their label (and the labels by unit, which the scripting API reads) and the traffic class values.
     /// </summary>
     public static class LspPingAndTraceUnits
     {
@@ -37,6 +37,13 @@ namespace BELROBEX.LspPingAndTrace
             { GuiTranslation.Translate("mSec"), (int)TimeUnit.MilliSeconds },
             { GuiTranslation.Translate("Sec"), (int)TimeUnit.Seconds },
             { GuiTranslation.Translate("Min"), (int)TimeUnit.Minutes }
+        };
+
+        public static readonly Dictionary<int, string> LspPingAndTraceTimeUnitReverse = new Dictionary<int, string>
+        {
+            { (int)TimeUnit.MilliSeconds, GuiTranslation.Translate("mSec") },
+            { (int)TimeUnit.Seconds, GuiTranslation.Translate("Sec") },
+            { (int)TimeUnit.Minutes, GuiTranslation.Translate("Min") }
         };
 
         public static readonly List<int> ExpSelectionValues = new List<int> { 0, 1, 2, 3, 4, 5 };
