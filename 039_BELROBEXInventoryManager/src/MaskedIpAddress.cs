@@ -54,6 +54,14 @@ namespace BELROBEX.InventoryManager
         }
 
         /// <summary>
+        /// The last address of the subnet (105's card ranges).
+        /// </summary>
+        public IPAddress GetBroadcastAddress()
+        {
+            return IpAddressExtensions.ToAddress(IpAddressExtensions.ToUInt(Address) | ~IpAddressExtensions.ToUInt(Mask));
+        }
+
+        /// <summary>
         /// True when the two subnets share an address, that is when one contains the other.
         /// </summary>
         public bool IntersectsSubnet(MaskedIpAddress other)
@@ -105,6 +113,14 @@ namespace BELROBEX.InventoryManager
         }
 
         /// <summary>
+        /// The number of host addresses a subnet mask leaves (105's card ranges).
+        /// </summary>
+        public static long UseableHosts(this IPAddress mask)
+        {
+            return new MaskedIpAddress(IPAddress.Any, mask).UseableHosts();
+        }
+
+        /// <summary>
         /// The prefix length of a subnet mask: its number of leading one bits.
         /// </summary>
         public static int GetCidr(this IPAddress mask)
@@ -116,6 +132,31 @@ namespace BELROBEX.InventoryManager
                 cidr++;
             }
             return cidr;
+        }
+
+        /// <summary>
+        /// The address of a number as ToInt gives it, as the bytes an IPAddress is made from (105's card ranges).
+        /// </summary>
+        public static byte[] BackFromInt(this uint value)
+        {
+            return ToAddress(value).GetAddressBytes();
+        }
+
+        /// <summary>
+        /// Null for an address that is not set: null or 0.0.0.0 (IPAddress.Any, the voice wizards' default).
+        /// </summary>
+        public static IPAddress DefaultToNull(this IPAddress address)
+        {
+            return address == null || address.Equals(IPAddress.Any) ? null : address;
+        }
+
+        /// <summary>
+        /// The address a text holds, or 0.0.0.0 where it holds none (the voice service's stored addresses).
+        /// </summary>
+        public static IPAddress ToValidIpAddress(this string text)
+        {
+            IPAddress address;
+            return IPAddress.TryParse(text, out address) ? address : IPAddress.Any;
         }
 
         internal static IPAddress FromCidr(int cidr)

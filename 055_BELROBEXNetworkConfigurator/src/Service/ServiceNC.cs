@@ -312,6 +312,22 @@ namespace BELROBEX.NetworkConfigurator.Service
             return port.IsSwitchPort;
         }
 
+        /// <summary>
+        /// Whether taking the port in (or out) makes the service be recreated rather than modified in place; a
+        /// service that can take the port in place answers false (the voice service, 105, for a card it already
+        /// holds).
+        /// </summary>
+        protected virtual bool NeedsServiceRecreateForInsertPort(INCPort port)
+        {
+            return true;
+        }
+
+        /// <inheritdoc cref="NeedsServiceRecreateForInsertPort"/>
+        protected virtual bool NeedsServiceRecreateForRemovePort(INCPort port)
+        {
+            return true;
+        }
+
         public virtual bool AllowsConnectionSharing
         {
             get { return true; }

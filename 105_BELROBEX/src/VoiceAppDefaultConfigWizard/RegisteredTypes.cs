@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using BELROBEX.Common;
-using BELROBEX.IoCContainer;
 using BELROBEX.NetworkConfigurator.VoiceAppDefaultConfigWizard;
 
 namespace BELROBEX.VoiceAppDefaultConfigWizard

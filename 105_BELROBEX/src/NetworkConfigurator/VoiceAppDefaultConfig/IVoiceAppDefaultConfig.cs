@@ -1,5 +1,6 @@
 using BELROBEX.Common;
 using BELROBEX.Common.Property;
+using BELROBEX.NetworkConfigurator.Protocol;
 using BELROBEX.NetworkConfigurator.VoiceProtocolApp;
 using BELROBEX.NetworkConfigurator.VoiceService;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
-using BELROBEX.Common.Networking;
 using BELROBEX.Common.Property;
 using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.NetworkConfigurator.BunkerHill;
@@ -26,14 +25,14 @@ namespace BELROBEX.NetworkConfigurator.VoiceAppDefaultConfig
 
         #region Constructors
         public VoiceAppDefaultConfig(INetworkElementContainer owner, string name, ref MethodResult result)
-            : base(owner, name, ProtocolTypeName, ref result, realElement: true)
+            : base(owner, name, ProtocolTypeName, ref result, true)
         {
         }
 
         public VoiceAppDefaultConfig(INetworkElementContainer owner, int databaseId)
             : base(owner, databaseId)
         {
-            ConfiguringState = ConfiguringState.Master;
+            ConfiguringState = Protocol.ConfiguringState.Done;
         }
 
         public VoiceAppDefaultConfig(INetworkElementContainer owner, string name, Guid guid)
@@ -189,7 +188,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceAppDefaultConfig
                 if (vfxsCardManager != null && result.Success)
                 {
                     MethodResult getExpertPropertiesTask;
-                    var expertProperties = vfxsCardManager.GetExpertPropertyNames(Category.Measured, new Cookie(), out getExpertPropertiesTask);
+                    var expertProperties = vfxsCardManager.GetExpertPropertyNames(Category.Fxs, new Cookie(), out getExpertPropertiesTask);
                     if (getExpertPropertiesTask.Success)
                     {
                         this.knownExpertPropertiesCache = expertProperties;

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using BELROBEX.NetworkConfigurator.DDMib;
-using BELROBEX.NetworkConfigurator.DDMib.Property;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Protocol;
-using BELROBEX.NetworkConfigurator.Protocol.DurablePropertyValue;
 
 namespace BELROBEX.NetworkConfigurator.VoiceAppDefaultConfig
 {

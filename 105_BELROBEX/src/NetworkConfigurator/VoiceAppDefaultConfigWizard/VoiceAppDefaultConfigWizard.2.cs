@@ -3,15 +3,12 @@ using BELROBEX.Common;
 using System;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.VoiceAppDefaultConfigWizard;
-using IWCF;
 using System.Resources;
-using GuiTranslation;
 using BELROBEX.Common.Extensions;
 using System.Collections.Generic;
 using System.Linq;
 using System.Diagnostics;
 using System.Windows;
-using BELROBEX.NetworkConfigurator.NetworkMonitor;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.Serialization;
 

@@ -17,7 +17,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceProtocolApp
 		{
 			public override int GetDefaultValue()
 			{
-				return (int)VoiceProtocolAppWizard.Properties.DtmfTransmitModes.RFC2833;
+				return (int)VoiceProtocolAppWizard.Properties.DtmfTransmitModes.Rtp;
 			}
 		}
 
@@ -54,7 +54,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceProtocolApp
         {
             public override int GetDefaultValue()
             {
-                return (int) VoiceProtocolAppWizard.Properties.AudioCodecType.PCMU;
+                return (int) VoiceProtocolAppWizard.Properties.AudioCodecType.G711u;
             }
         }
 
@@ -172,7 +172,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceProtocolApp
 		public VoiceProtocolApp(Interface.INetworkElementContainer owner, int databaseId) : base(owner, databaseId)
 		{
 			// Elements restored from the database are marked as already loaded.
-			ConfiguringState = ConfiguringState.Loaded;
+			ConfiguringState = Protocol.ConfiguringState.Done;
 			InitProperties();
 		}
 
@@ -326,6 +326,17 @@ namespace BELROBEX.NetworkConfigurator.VoiceProtocolApp
             }
         }
 
+        /// <summary>
+        /// The value to store for a nullable wizard value: the value itself (an enum as its number), or the
+        /// property's default where the wizard left it unset.
+        /// </summary>
+        private static TStored GetValueFromNullable<TStored, TProperty, TValue>(TValue? value)
+            where TProperty : NCPropertyImplementation<TStored>, new()
+            where TValue : struct
+        {
+            return value.HasValue ? (TStored)Convert.ChangeType(value.Value, typeof(TStored)) : new TProperty().GetDefaultValue();
+        }
+
         public VoiceProtocolAppWizard.Properties.VoiceServiceProperties GetServiceProperties(ref Common.MethodResult result)
 		{
             var properties = new VoiceProtocolAppWizard.Properties.VoiceServiceProperties(true)
@@ -366,8 +377,8 @@ namespace BELROBEX.NetworkConfigurator.VoiceProtocolApp
                     NotifyServiceChanged();
 			    // Errors from both steps are merged into the caller's result, even when the
 			    // properties were written.
-			    result.AddErrorCode(r1);
-				result.AddErrorCode(r2);
+			    result.AddErrorCodes(r1);
+				result.AddErrorCodes(r2);
 			}
 		}
         #endregion

@@ -2,7 +2,6 @@ namespace BELROBEX.NetworkConfigurator.VoiceProtocolApp
 {
   using System.Collections.Generic;
   
-  using Common.Attributes;
   using Interface;
   using DDMib;
 

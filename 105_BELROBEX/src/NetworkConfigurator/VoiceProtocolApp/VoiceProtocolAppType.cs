@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using BELROBEX.Common;
-using BELROBEX.Common.Exception;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.Protocol;
@@ -12,9 +11,6 @@ using BELROBEX.NetworkConfigurator.VoiceProtocolAppWizard.WizardSteps;
 using BELROBEX.NetworkConfigurator.VoiceService;
 using BELROBEX.NetworkConfigurator.VoiceServiceWizard;
 using BELROBEX.NetworkConfigurator.Wizard;
-using BELROBEX.NetworkConfigurator.WizardSteps;
-using BELROBEX.NetworkConfigurator.Xtran;
-using BELROBEX.NetworkConfigurator.XTran.WizardSteps;
 
 namespace BELROBEX.NetworkConfigurator.VoiceProtocolApp
 {

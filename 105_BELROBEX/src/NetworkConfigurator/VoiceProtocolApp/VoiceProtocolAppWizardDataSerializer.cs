@@ -25,7 +25,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceProtocolApp
       {
         // Each later out call replaces result, so an earlier failure can be hidden by a later
         // success.
-        protocol.SetServiceProperties(wizardDataHandler.ServiceProperties, out result);
+        protocol.SetServiceProperties(wizardDataHandler.ServiceProperties, ref result);
         // An empty dictionary skips the port pass entirely, leaving the protocol's port properties
         // as created.
         if (wizardDataHandler.FxsPortPropertiesDictionary.Any())
@@ -34,7 +34,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceProtocolApp
           {
             if (wizardDataHandler.FxsPortPropertiesDictionary.ContainsKey(port.Address))
             {
-              protocol.SetFxsPortProperties(port, wizardDataHandler.FxsPortPropertiesDictionary[port.Address], out result);
+              protocol.SetFxsPortProperties(port, wizardDataHandler.FxsPortPropertiesDictionary[port.Address], ref result);
             }
             else
             {
@@ -79,13 +79,13 @@ namespace BELROBEX.NetworkConfigurator.VoiceProtocolApp
       dataHandler.CreatedProtocolAddress = protocol.Address;
       dataHandler.SelectedServiceAddress = protocol.Service.Address;
       dataHandler.SelectedServiceMode = protocol.Service.SelectedMode;
-      dataHandler.ServiceProperties = protocol.GetServiceProperties(out result);
+      dataHandler.ServiceProperties = protocol.GetServiceProperties(ref result);
       // Cleared first so ports removed from the protocol do not linger in the wizard data, and Add
       // cannot hit a duplicate key from a previous run.
       dataHandler.FxsPortPropertiesDictionary.Clear();
       foreach (var port in protocol.PortList.GetFxsPorts())
       {
-        dataHandler.FxsPortPropertiesDictionary.Add(port.Address, protocol.GetFxsPortProperties(port, out result));
+        dataHandler.FxsPortPropertiesDictionary.Add(port.Address, protocol.GetFxsPortProperties(port, ref result));
       }
     }
   }

@@ -1,11 +1,9 @@
-using BELROBEX.Common.Format;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.Protocol;
 using BELROBEX.NetworkConfigurator.VoiceProtocolApp;
 using BELROBEX.NetworkConfigurator.VoiceProtocolAppWizard.WizardSteps;
 using BELROBEX.NetworkConfigurator.Wizard;
-using BELROBEX.NetworkConfigurator.WizardSteps;
 
 namespace BELROBEX.NetworkConfigurator.VoiceProtocolAppWizard
 {

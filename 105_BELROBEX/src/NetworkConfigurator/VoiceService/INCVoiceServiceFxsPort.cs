@@ -8,7 +8,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceService
     /// <summary>
     /// Interface for the Voice Service on Fxs Port.
     /// </summary>
-    public interface INCVoiceServiceFxsPort : INCVoiceServicePort, INCPortServiceEthernetBase { 
+    public interface INCVoiceServiceFxsPort : INCVoiceServicePort, Service.INCPortServiceEthernetBase { 
         /// <summary>
         /// The Port index.
         /// </summary>

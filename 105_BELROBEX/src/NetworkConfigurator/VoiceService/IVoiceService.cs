@@ -34,7 +34,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceService
         /// <summary>
         /// Get the full card IP Assignment range.
         /// </summary>
-        BELROBEX.Common.Util.MaskedIpAddress CardIpAssignmentRange { get; }
+        BELROBEX.InventoryManager.MaskedIpAddress CardIpAssignmentRange { get; }
 
         /// <summary>
         /// Get the network mask of the full card IP Assignment range.

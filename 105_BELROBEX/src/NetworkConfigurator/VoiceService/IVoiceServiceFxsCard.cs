@@ -3,8 +3,6 @@ using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.Protocol;
 
 using BELROBEX.NetworkConfigurator.VoiceService.Helpers;
-using BELROBEX.NetworkConfigurator.Layer3;
-using BELROBEX.NetworkConfigurator.VlanScenarioHelpers;
 using BELROBEX.NetworkConfigurator.VoiceProtocolApp.Helpers;
 
 namespace BELROBEX.NetworkConfigurator.VoiceService

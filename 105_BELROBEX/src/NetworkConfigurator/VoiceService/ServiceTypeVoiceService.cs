@@ -17,7 +17,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceService
         /// <summary>
         /// This step only records comments and changes nothing on the ports.
         /// </summary>
-        public override Scenario FixMismatchesBeforeServiceLoad(Common.Model.IElementNc element, IMeasuredModel measuredModel, ref Common.MethodResult result)
+        public override Scenario FixMismatchesBeforeServiceLoad(IElementNc element, IMeasuredModel measuredModel, ref Common.MethodResult result)
         {
             Scenario scenario = base.FixMismatchesBeforeServiceLoad(element, measuredModel, ref result);
 
@@ -40,7 +40,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceService
             return scenario;
         }
 
-        public override Scenario FixMismatchesAfterServiceLoad(Common.Model.IElementNc element, IMeasuredModel measuredModel, ref Common.MethodResult result)
+        public override Scenario FixMismatchesAfterServiceLoad(IElementNc element, IMeasuredModel measuredModel, ref Common.MethodResult result)
         {
             // Elements that are not nodes get a new scenario without running the base step.
             INode nodeToConfigure = element as INode;

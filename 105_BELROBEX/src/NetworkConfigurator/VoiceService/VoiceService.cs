@@ -5,9 +5,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using BELROBEX.Common;
-using BELROBEX.Common.Util;
+using BELROBEX.InventoryManager;
 using BELROBEX.IocContainer;
-using BELROBEX.NCDefinitions;
+using static BELROBEX.NCDefinitions;
 using BELROBEX.NetworkConfigurator.Connection;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
 using BELROBEX.NetworkConfigurator.Interface;
@@ -22,7 +22,6 @@ using BELROBEX.NetworkConfigurator.VoiceServiceWizard;
 using BELROBEX.NetworkConfigurator.VoiceServiceWizard.WizardSteps.Helpers;
 using BELROBEX.VoiceService.NetworkMonitor;
 using BELROBEX.XtranMacTable.NetworkConfigurator.Service;
-using BELROBEX.XtranMacTable.NetworkConfigurator.Service.PropertyTemplates;
 
 #endregion
 
@@ -279,7 +278,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceService
                 vsDataHandler.IpAssignmentRangeNetworkMask = IpAssignmentRangeNetworkMask;
 
                 // card ip addresses
-                var cardIpAssignmentRangeStartAddr = CardIpAssignmentRange?.IpAddress;
+                var cardIpAssignmentRangeStartAddr = CardIpAssignmentRange?.Address;
                 // The handler's own range start is kept only when the card has no range and the
                 // handler already holds a non-default value.
                 if (cardIpAssignmentRangeStartAddr != null || vsDataHandler.IpRangeStart.DefaultToNull() == null)
@@ -333,7 +332,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceService
 
             var result = MethodResult.OK;
             // Manual packet size is required so that the custom size set next is used.
-            PresetPacketSize = PacketSizePreset.Manual;
+            PresetPacketSize = PacketSizePreset.CustomPackets;
             // Bandwidth 100, the combined average frame size, and a maximum frame of 1522 bytes.
             ConfigureCustomPacketSize(0, BANDWIDTH_PER_FXS_PORT, 0, GetCombinedAverageFrameSize(ref result), 1522, ref result);
 
@@ -345,7 +344,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceService
                 var epqos = GetEthernetPortQosSettings(ethPort, ref result);
                 if (result.Success)
                 {
-                    var minAcBurst = GetMinAcBurstSize(ethPort);
+                    var minAcBurst = MinAcBurstSize;
                     var bw = GetEthernetPortBandwidth(epqos);
                     // The burst never drops below the minimum access-circuit burst for this port.
                     var burst = Math.Max(minAcBurst, GetEthernetPortBurst(epqos));
@@ -367,7 +366,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceService
             {
                 foreach (var bePortAndEthPortPairs in bePorts)
                 {
-                    var acBandwidth = GetCombinedBandwidthProfile(bePortAndEthPortPairs, GetMinAcBurstSize(bePortAndEthPortPairs.Key), result);
+                    var acBandwidth = GetCombinedBandwidthProfile(bePortAndEthPortPairs, MinAcBurstSize, result);
 
                     if (result.Success)
                         SetPortAcBandwidthProfile(bePortAndEthPortPairs.Key, acBandwidth, MaximumFrameSize, ServicePriority, ref result);
@@ -378,7 +377,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceService
             {
                 // The burst must hold at least two maximum-size FXS packets. That is 2*214 = 428
                 // in serverless mode and 2*428 = 856 otherwise.
-                var minAcBurst = Math.Max(GetMinAcBurstSize(fxsPorts.First()), 2 * GetFxsPortPacketSize()); // fxs online port
+                var minAcBurst = Math.Max(MinAcBurstSize, 2 * GetFxsPortPacketSize()); // fxs online port
 
                 var fxsAcBandwidth = new BandwidthProfile(GetFxsPortBandwidth(), minAcBurst);
                 foreach (var port in fxsPorts)
@@ -696,7 +695,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceService
         /// </summary>
         public IPAddress GetIpAddressForCard(IVoiceServiceFxsCard card, ref MethodResult result)
         {
-            return GetNCPropertyValue<string>(card, typeof(CardIpAddressProperty).Name, ref result).ToValidIpAddress().DefaultToNull();
+            return GetPropertyValue<string>(card, typeof(CardIpAddressProperty).Name, ref result).ToValidIpAddress().DefaultToNull();
         }
 
         /// <summary>
@@ -705,7 +704,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceService
         public void SetIpAddressForCard(IVoiceServiceFxsCard card, IPAddress ip, ref MethodResult result)
         {
             // Null is ignored, and protocols are notified only after a successful set.
-            if (ip != null && SetNCPropertyValue(card, typeof(CardIpAddressProperty).Name, ip.ToString(), ref result))
+            if (ip != null && SetPropertyValue(card, typeof(CardIpAddressProperty).Name, ip.ToString(), ref result))
                 NotifyProtocolServiceChanged();
         }
 
@@ -714,7 +713,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceService
         /// </summary>
         public int GetServiceInstanceForCard(IVoiceServiceFxsCard card, ref MethodResult result)
         {
-            return GetNCPropertyValue<int>(card, typeof(ServiceInstanceProperty).Name, ref result);
+            return GetPropertyValue<int>(card, typeof(ServiceInstanceProperty).Name, ref result);
         }
 
         /// <summary>
@@ -724,7 +723,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceService
         {
             // Negative values, including the -1 unassigned default, are never written.
             if (instance >= 0)
-                SetNCPropertyValue(card, typeof(ServiceInstanceProperty).Name, instance, ref result);
+                SetPropertyValue(card, typeof(ServiceInstanceProperty).Name, instance, ref result);
         }
 
         /// <summary>
@@ -736,9 +735,9 @@ namespace BELROBEX.NetworkConfigurator.VoiceService
             // result.Success.
             return new EthernetPortQosSettings()
             {
-                VoiceChannels = GetNCPropertyValue<int>(port, typeof (EthernetPortQoSVoiceChannelsProperty).Name, ref result),
-                AdditionalUserBandwidth = GetNCPropertyValue<int>(port, typeof (EthernetPortQoSUserBandwidthProperty).Name, ref result),
-                AdditionalUserBurstSizeBandwidth = GetNCPropertyValue<int>(port, typeof (EthernetPortQoSUserBurstSizeProperty).Name, ref result)
+                VoiceChannels = GetPropertyValue<int>(port, typeof (EthernetPortQoSVoiceChannelsProperty).Name, ref result),
+                AdditionalUserBandwidth = GetPropertyValue<int>(port, typeof (EthernetPortQoSUserBandwidthProperty).Name, ref result),
+                AdditionalUserBurstSizeBandwidth = GetPropertyValue<int>(port, typeof (EthernetPortQoSUserBurstSizeProperty).Name, ref result)
             };
         }
 
@@ -750,9 +749,9 @@ namespace BELROBEX.NetworkConfigurator.VoiceService
             // A null qos leaves the port's settings unchanged.
             if (qos != null)
             {
-                SetNCPropertyValue(port, typeof(EthernetPortQoSVoiceChannelsProperty).Name, qos.VoiceChannels, ref result);
-                SetNCPropertyValue(port, typeof(EthernetPortQoSUserBandwidthProperty).Name, qos.AdditionalUserBandwidth, ref result);
-                SetNCPropertyValue(port, typeof(EthernetPortQoSUserBurstSizeProperty).Name, qos.AdditionalUserBurstSizeBandwidth, ref result);
+                SetPropertyValue(port, typeof(EthernetPortQoSVoiceChannelsProperty).Name, qos.VoiceChannels, ref result);
+                SetPropertyValue(port, typeof(EthernetPortQoSUserBandwidthProperty).Name, qos.AdditionalUserBandwidth, ref result);
+                SetPropertyValue(port, typeof(EthernetPortQoSUserBurstSizeProperty).Name, qos.AdditionalUserBurstSizeBandwidth, ref result);
             }
         }    
 

@@ -8,7 +8,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceServiceWizard
     /// <summary>
     /// Data handler interface for the voice service wizard
     /// </summary>
-    public interface IVoiceServiceWizardDataHandler : NetworkConfigurator.ServiceWizard.IDatahandlerServiceWizardEthernet
+    public interface IVoiceServiceWizardDataHandler : BELROBEX.NetworkConfigurator.ServiceWizard.IDatahandlerServiceWizardEthernet
     {
         #region Properties
             /// <summary>

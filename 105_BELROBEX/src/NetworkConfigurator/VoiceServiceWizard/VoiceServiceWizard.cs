@@ -51,7 +51,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceServiceWizard
             }
             else if (wizardDataHandler.SpecificWizardStep != null)
             {
-                if (wizardDataHandler.SpecificWizardStep == ServiceEthernetWizardStep.GetUserVLanIdStep)
+                if (wizardDataHandler.SpecificWizardStep == ServiceEthernetWizardStep.findFreeVlanIds)
                 {
                     // The 3 is passed to the free VID step unchanged.
                     returnValue = new GetFreeVIDsWizardStep<IVoiceServiceWizardDataHandler, BELROBEX.NetworkConfigurator.VoiceService.VoiceService>(this.Owner, 3);
@@ -180,7 +180,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceServiceWizard
     /// Wizard state for a voice service, carried between steps as a WCF data contract.
     /// </summary>
     [DataContract(Namespace = "BELROBEX")]
-    public class VoiceServiceWizardData : global::ServiceWizardEthernetWizardData
+    public class VoiceServiceWizardData : ServiceWizardEthernetWizardData
     {
         [DataMember]
         public Mode SelectedMode { get; set; }

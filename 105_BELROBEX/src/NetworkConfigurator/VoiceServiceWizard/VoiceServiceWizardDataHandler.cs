@@ -8,7 +8,6 @@ using BELROBEX.Common.Util;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
 using BELROBEX.NetworkConfigurator.VoiceService;
-using BELROBEX.IPium.Gui;
 
 
 namespace BELROBEX.NetworkConfigurator.VoiceServiceWizard
@@ -226,7 +225,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceServiceWizard
 		
 		public void AddEthernetPortQosSettings(Address port, EthernetPortQosSettings qos)
 		{
-			VoiceServiceWizardData.EthernetPortQoSSettingsDictionary.AddOrUpdate(port, qos);
+			VoiceServiceWizardData.EthernetPortQoSSettingsDictionary[port] = qos;
 			ClearQos();
 		}
 

@@ -6,7 +6,6 @@ using BELROBEX.NetworkConfigurator.VoiceService;
 using BELROBEX.NetworkConfigurator.VoiceServiceWizard;
 using BELROBEX.NetworkConfigurator.VoiceServiceWizard.WizardSteps.Helpers;
 using BELROBEX.NetworkMonitor;
-using BELROBEX.Gui.VoiceService;
 
 
 namespace BELROBEX.VoiceService.NetworkMonitor

@@ -1,4 +1,3 @@
-using IWCF;
 using BELROBEX.Common;
 using BELROBEX.Common.Extensions;
 using BELROBEX.Common.Property;
@@ -9,7 +8,6 @@ using BELROBEX.NetworkConfigurator.VoiceService;
 using BELROBEX.NetworkConfigurator.Wizard;
 using System.Collections.Generic;
 using System.Linq;
-using ErrorCodeDataBase = IWCF.ErrorCodeDataBase;
 
 namespace BELROBEX.NetworkConfigurator.VoiceAppDefaultConfigWizard.WizardSteps
 {

@@ -1,6 +1,6 @@
 using System;
 using BELROBEX.Common;
-using BELROBEX.Common.Util;
+using BELROBEX.InventoryManager;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.Protocol;
 using BELROBEX.NetworkConfigurator.VoiceProtocolAppWizard.Properties;

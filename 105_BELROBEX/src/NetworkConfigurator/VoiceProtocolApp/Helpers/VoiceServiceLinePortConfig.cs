@@ -90,7 +90,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceProtocolApp.Helpers
 
             // Outside SIP server mode UseCallWaitingService stays null, meaning not configured
             // rather than false.
-            if (ServiceMode == Mode.SipServer)
+            if (ServiceMode == Mode.Server)
             {
                 UseCallWaitingService = portProperties.UseCallWaitingService;
             }

@@ -1,7 +1,7 @@
 using System;
 using System.Net;
 using System.Runtime.Serialization;
-using BELROBEX.Common.Util;
+using BELROBEX.InventoryManager;
 using BELROBEX.NetworkConfigurator.VoiceService;
 using BELROBEX.NetworkConfigurator.VoiceServiceWizard;
 
@@ -81,7 +81,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceProtocolAppWizard.Properties
         {
             // Redundancy applies only in SIP server mode; other modes never report it, whatever
             // addresses are set.
-            if (service.SelectedMode != Mode.SipServer)
+            if (service.SelectedMode != Mode.Server)
             {
                 return false;
             }

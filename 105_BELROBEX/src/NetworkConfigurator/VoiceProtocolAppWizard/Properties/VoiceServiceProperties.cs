@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using BELROBEX.Common;
-using BELROBEX.Common.Util;
+using BELROBEX.InventoryManager;
 using BELROBEX.GuiRD;
 
 namespace BELROBEX.NetworkConfigurator.VoiceProtocolAppWizard.Properties

@@ -1,5 +1,4 @@
 using BELROBEX.Common;
-using IWCF.Common;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Protocol;
 using BELROBEX.NetworkConfigurator.VoiceProtocolApp;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using BELROBEX.Common;
-using BELROBEX.Common.Util;
-using IWCF.Common;
+using BELROBEX.InventoryManager;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.VoiceProtocolAppWizard.Properties;
 using BELROBEX.NetworkConfigurator.VoiceService;
@@ -98,7 +97,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceProtocolAppWizard.WizardSteps
 
                             // Redundant and registration servers are checked only in Normal mode,
                             // and only when an address is set, since they are optional.
-                            if (service.SelectedMode == Mode.Normal)
+                            if (service.SelectedMode == Mode.Server)
                             {
                                 if (properties.RedundantSipServerIpAddress.DefaultToNull() != null && !serviceMaskedIp.IsInSameSubnet(properties.RedundantSipServerIpAddress))
                                 {

@@ -44,10 +44,10 @@ namespace BELROBEX.NetworkConfigurator.VoiceService.Helpers
       // taken as returned even on failure.
       var tmpResult = MethodResult.OK;
       OwningVoiceServiceAddress = service.Address;
-      ServiceInstance = service.GetServiceInstanceForCard(card, out tmpResult);
+      ServiceInstance = service.GetServiceInstanceForCard(card, ref tmpResult);
       UseDhcp = service.UseDhcpIpConfiguration;
       VlanId = service.GetVlanIdForElement(card.Node);
-      CardIpAddress = service.GetIpAddressForCard(card, out tmpResult);
+      CardIpAddress = service.GetIpAddressForCard(card, ref tmpResult);
       NetworkMask = service.IpAssignmentRangeNetworkMask;
       // A non-routable service gets IPAddress.Any as the gateway rather than null, so EqualsTo
       // sees all such configs as having the same gateway.

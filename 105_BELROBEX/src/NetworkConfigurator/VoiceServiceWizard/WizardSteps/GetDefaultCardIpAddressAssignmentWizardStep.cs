@@ -1,11 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
-using BELROBEX.NetworkConfigurator.PQModule;
 using BELROBEX.NetworkConfigurator.VoiceServiceWizard.WizardSteps.Helpers;
 using BELROBEX.Common;
 using BELROBEX.Common.Extensions;
-using BELROBEX.Common.Util;
+using BELROBEX.InventoryManager;
 using BELROBEX.NetworkConfigurator.Interface;
 
 namespace BELROBEX.NetworkConfigurator.VoiceServiceWizard.WizardSteps
@@ -21,7 +20,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceServiceWizard.WizardSteps
 			: base(nc) { }
 
 		
-		public override void HandleThisStep(IVoiceServiceWizardDataHandler wizardDataHandler, Cookie cookie, ref MethodResult result)
+		public override void HandleThisStep(IVoiceServiceWizardDataHandler wizardDataHandler, Common.Cookie cookie, ref MethodResult result)
 		{
 			if(wizardDataHandler.UseDhcpIpConfiguration)
 			{

@@ -4,9 +4,8 @@ using System.Linq;
 using System.Net;
 
 using BELROBEX.NetworkConfigurator.VoiceService;
-using BELROBEX.ECCommWrapper.Enums;
 using BELROBEX.Common.Extensions;
-using BELROBEX.Common.Util;
+using BELROBEX.InventoryManager;
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.VoiceServiceWizard.WizardSteps.Helpers;
@@ -23,7 +22,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceServiceWizard.WizardSteps
         public VerifyVoiceServiceParametersWizardStep(INetworkConfigurator nc)
             : base(nc) { }
 
-        public override void HandleThisStep(IVoiceServiceWizardDataHandler wizardDataHandler, Cookie cookie, ref MethodResult result)
+        public override void HandleThisStep(IVoiceServiceWizardDataHandler wizardDataHandler, Common.Cookie cookie, ref MethodResult result)
         {
             var verifier = new Helpers.VoiceServiceWizardVerifier(NetworkConfigurator);
             verifier.VerifyServiceParameters(wizardDataHandler, ref result);
@@ -61,13 +60,13 @@ namespace BELROBEX.NetworkConfigurator.VoiceServiceWizard.WizardSteps
                         {
                             // Sorted ascending, so Pop tries the range with the highest start
                             // first and works downward.
-                            var usedIpAssignments = new Stack<MaskedIpAddress>(ipAssignments.OrderBy(range => range.IpAddress.ToInt()));                            
+                            var usedIpAssignments = new Stack<MaskedIpAddress>(ipAssignments.OrderBy(range => range.Address.ToInt()));                            
                             while (usedIpAssignments.Any())
                             {
                                 var last = usedIpAssignments.Pop();
                                 // Steps past the popped range by the host span of the wider of its
                                 // mask and the chosen mask.
-                                var address = new IPAddress((last.IpAddress.ToInt()  + Math.Max(~last.Mask.ToInt(), ~wizardDataHandler.IpAssignmentRangeNetworkMask.ToInt())).BackFromInt());
+                                var address = new IPAddress((last.Address.ToInt()  + Math.Max(~last.Mask.ToInt(), ~wizardDataHandler.IpAssignmentRangeNetworkMask.ToInt())).BackFromInt());
                                 var nextRange = new MaskedIpAddress(address, wizardDataHandler.IpAssignmentRangeNetworkMask);
                                 // The candidate must miss every existing range, not only the
                                 // popped one. If no candidate fits, IpRangeStart stays unset.

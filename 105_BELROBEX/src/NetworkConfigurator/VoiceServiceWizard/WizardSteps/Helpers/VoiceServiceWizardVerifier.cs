@@ -7,7 +7,7 @@ using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.VoiceService;
 using BELROBEX.Common;
 using BELROBEX.Common.Extensions;
-using BELROBEX.Common.Util;
+using BELROBEX.InventoryManager;
 
 namespace BELROBEX.NetworkConfigurator.VoiceServiceWizard.WizardSteps.Helpers
 {
@@ -35,7 +35,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceServiceWizard.WizardSteps.Helpers
         {
             // Only the IP configuration steps are checked; any other wizard step leaves the result
             // untouched.
-            if (wizardDataHandler.WizardData.WizardStep == (int)VoiceServiceWizardStep.SetIpConfig || wizardDataHandler.WizardData.WizardStep == (int)VoiceServiceWizardStep.SetIpConfigChange)
+            if (wizardDataHandler.WizardData.WizardStep == (int)ServiceWizard.ServiceWizardDataHandler.ServiceWizardStep.createService || wizardDataHandler.WizardData.WizardStep == (int)ServiceWizard.ServiceWizardDataHandler.ServiceWizardStep.modifyService)
             {
                 VerifyServiceParameters(wizardDataHandler, ref result);
                 VerifyPortSelection(wizardDataHandler, ref result);
