@@ -121,7 +121,7 @@ namespace TXCare_Script
         public static void SetOLSSynchronisationMode(string synchronisation)
         {
             // An unrecognised synchronisation name falls back to DoubleClocking.
-            OpticalLowSpeedSerialDefines.OLSSynchronisation synch = ToEnum(synchronisation, OpticalLowSpeedSerialDefines.OLSSynchronisation.DoubleClocking);
+            OpticalLowSpeedSerialDefines.OLSSynchronisation synch = ToEnum(synchronisation, OpticalLowSpeedSerialDefines.OLSSynchronisation.Synchronous);
             Try(result => SetOLSSynchronisationMode(synch, ref result));
         }
 
@@ -146,7 +146,7 @@ namespace TXCare_Script
         }
         internal static void SetOLSFm0Coding(bool enabled, ref MethodResult result)
         {
-            OpticalLowSpeedSerialDefines.OLSFm0Mode fm0 = enabled ? OpticalLowSpeedSerialDefines.OLSFm0Mode.ENABLED : OpticalLowSpeedSerialDefines.OLSFm0Mode.DISABLED;
+            OpticalLowSpeedSerialDefines.OLSFm0Mode fm0 = enabled ? OpticalLowSpeedSerialDefines.OLSFm0Mode.Enabled : OpticalLowSpeedSerialDefines.OLSFm0Mode.Disabled;
             // The FM0 setting lives on two different handlers, so the branch picks the property by
             // the active wizard type. With any other handler, nothing is set.
             if (Context.DataHandler is TdmWizardDataHandler)

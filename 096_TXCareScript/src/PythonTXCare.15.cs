@@ -771,7 +771,7 @@ namespace TXCare_Script
             Try((result) =>
             {
                 // An unrecognised mode falls back to Rfc2833 through GetEnum.
-                SetVoiceDtmfTransmitMode(GetEnum(mode, DtmfTransmitModes.Rfc2833), ref result);
+                SetVoiceDtmfTransmitMode(GetEnum(mode, DtmfTransmitModes.Rtp), ref result);
             });
         }
 
@@ -789,7 +789,7 @@ namespace TXCare_Script
             {
                 // An unrecognised codec falls back to G711ALaw. The ten property strings are
                 // passed on by position, unchanged.
-                SetVoicePortProperties(GetMyFxsPortAddress(portAddr), display, user, GetEnum(codec, AudioCodecType.G711ALaw),
+                SetVoicePortProperties(GetMyFxsPortAddress(portAddr), display, user, GetEnum(codec, AudioCodecType.G711a),
                     property1, property2, property3, property4, property5, property6, property7, property8, property9, property10, ref result);
             });
         }
@@ -819,7 +819,7 @@ namespace TXCare_Script
             {
                 // When the codec applies to all ports, the port address is passed as null and
                 // portAddr is never parsed.
-                SetVoicePortAudioCodec(all == true ? null : GetMyFxsPortAddress(portAddr), GetEnum(codec, AudioCodecType.G711ALaw), all, ref result);
+                SetVoicePortAudioCodec(all == true ? null : GetMyFxsPortAddress(portAddr), GetEnum(codec, AudioCodecType.G711a), all, ref result);
             });
         }
 

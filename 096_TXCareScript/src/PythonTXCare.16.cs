@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using VoiceProtocolAppWizard = BELROBEX.NetworkConfigurator.VoiceProtocolAppWizard;
-using VoiceServiceWizard = BELROBEX.NetworkConfigurator.VoiceServiceWizard;
 
 namespace TXCare_Script
 {
@@ -61,11 +60,11 @@ namespace TXCare_Script
             dataHandler.SelectedServiceAddress = serviceAddr;
             // The service mode step must be taken before port selection, because port selection
             // runs on the mode and service chosen earlier.
-            TakeWizardStep((int)VoiceProtocolAppWizardStep.SelectServiceMode, dataHandler, ref result);
-            TakeWizardStep((int)VoiceProtocolAppWizardStep.PortSelection, dataHandler, ref result);
+            TakeWizardStep((int)VoiceProtocolAppWizardStep.RetrieveVoiceServicePropertiesForService, dataHandler, ref result);
+            TakeWizardStep((int)VoiceProtocolAppWizardStep.RetrieveFxsPortPropertiesForService, dataHandler, ref result);
             // The step is set directly instead of being taken, so the following property commands
             // edit the user properties page.
-            dataHandler.WizardStep = VoiceProtocolAppWizardStep.SelectUserProperties;
+            dataHandler.WizardStep = VoiceProtocolAppWizardStep.ApplyVoiceProtocolApp;
 
             Report(
                 System.Reflection.MethodInfo.GetCurrentMethod().Name,
@@ -78,7 +77,7 @@ namespace TXCare_Script
             var dataHandler = RetrieveVoiceApplication(protocolAddr, ref result);
             // The retrieved application is reopened on the user properties page. It is flagged as
             // a modification so the wizard updates it instead of creating a new one.
-            dataHandler.WizardStep = VoiceProtocolAppWizardStep.SelectUserProperties;
+            dataHandler.WizardStep = VoiceProtocolAppWizardStep.ApplyVoiceProtocolApp;
             dataHandler.IsModifying = true;
 
             Report(
@@ -133,7 +132,7 @@ namespace TXCare_Script
         {
             // The pattern is written only if the service mode check passes. A rejected mode still
             // produces a report.
-            if (RequiredServiceMode("ValidInputPattern", null, VoiceServiceWizard.Mode.RemoteExtension))
+            if (RequiredServiceMode("ValidInputPattern", null, BELROBEX.NetworkConfigurator.VoiceServiceWizard.Mode.RemoteExtension))
             {
                 var dataHandler = GetDataHandlerOfType<VoiceProtocolAppWizardDataHandler>();
                 if (dataHandler.ServiceProperties != null)
@@ -155,7 +154,7 @@ namespace TXCare_Script
                 // Clearing display name and user name and setting the codec back to Auto removes
                 // the port's whole entry. Later per-port setters then warn that the port does not
                 // belong to the application.
-                if (display == null && user == null && codec == global::BELROBEX.NetworkConfigurator.VoiceProtocolAppWizard.Properties.AudioCodecType.Auto)
+                if (display == null && user == null && codec == global::BELROBEX.NetworkConfigurator.VoiceProtocolAppWizard.Properties.AudioCodecType.Invalid)
                 {
                     // Removing a key that is not present does nothing, so repeating the reset is
                     // harmless.
@@ -172,7 +171,7 @@ namespace TXCare_Script
                         SetVoicePortPropertiesCommon(dataHandler, address, display, user, codec);
                         switch (dataHandler.SelectedServiceMode)
                         {
-                            case VoiceServiceWizard.Mode.Serverless:
+                            case BELROBEX.NetworkConfigurator.VoiceServiceWizard.Mode.ServerLess:
                                 // In Serverless mode, var1 is the hotline flag and var2 is the
                                 // hotline dialing string.
                                 SetVoicePortPropertiesServerless(dataHandler, address, GetBool(var1), var2);
@@ -181,7 +180,7 @@ namespace TXCare_Script
                                     new[] { address.ToString(), display, user, codec.ToString(), var1, var2 },
                                     result);
                                 break;
-                            case VoiceServiceWizard.Mode.RemoteExtension:
+                            case BELROBEX.NetworkConfigurator.VoiceServiceWizard.Mode.RemoteExtension:
                                 // In RemoteExtension mode, var1 is the auth user, var2 the
                                 // password, var3 the SIP server IP and var4 the SIP UDP port.
                                 SetVoicePortPropertiesRemoteExtension(dataHandler, address, var1, var2, GetIpAddress(var3), GetInt(var4));
@@ -190,7 +189,7 @@ namespace TXCare_Script
                                     new[] { address.ToString(), display, user, codec.ToString(), var1, var2 != null ? "********" : null, var3, var4 },
                                     result);
                                 break;
-                            case VoiceServiceWizard.Mode.Server:
+                            case BELROBEX.NetworkConfigurator.VoiceServiceWizard.Mode.Server:
                                 // Server mode writes the Serverless and RemoteExtension fields as
                                 // well as its own. Its arguments are: var1/var2 hotline, var3/var4
                                 // auth user and password, var5 call waiting, var6/var7 SIP IP and
@@ -335,7 +334,7 @@ namespace TXCare_Script
             {
                 // The port is checked for null before the service mode check, so a null port skips
                 // the mode check entirely.
-                if (RequiredServiceMode("UseHotLineDialing", null, VoiceServiceWizard.Mode.RemoteExtension))
+                if (RequiredServiceMode("UseHotLineDialing", null, BELROBEX.NetworkConfigurator.VoiceServiceWizard.Mode.RemoteExtension))
                 {
                     VoiceProtocolAppWizard.Properties.FxsPortProperties port;
                     var dataHandler = GetDataHandlerOfType<VoiceProtocolAppWizardDataHandler>();
@@ -360,7 +359,7 @@ namespace TXCare_Script
         {
             if (portAddr != null)
             {
-                if (RequiredServiceMode("HotLineDialingString", null, VoiceServiceWizard.Mode.RemoteExtension))
+                if (RequiredServiceMode("HotLineDialingString", null, BELROBEX.NetworkConfigurator.VoiceServiceWizard.Mode.RemoteExtension))
                 {
                     VoiceProtocolAppWizard.Properties.FxsPortProperties port;
                     var dataHandler = GetDataHandlerOfType<VoiceProtocolAppWizardDataHandler>();
@@ -385,7 +384,7 @@ namespace TXCare_Script
         {
             if (portAddr != null)
             {
-                if (RequiredServiceMode("AuthUserName", null, VoiceServiceWizard.Mode.Serverless))
+                if (RequiredServiceMode("AuthUserName", null, BELROBEX.NetworkConfigurator.VoiceServiceWizard.Mode.ServerLess))
                 {
                     VoiceProtocolAppWizard.Properties.FxsPortProperties port;
                     var dataHandler = GetDataHandlerOfType<VoiceProtocolAppWizardDataHandler>();
@@ -410,7 +409,7 @@ namespace TXCare_Script
         {
             if (portAddr != null)
             {
-                if (RequiredServiceMode("AuthUserPassword", null, VoiceServiceWizard.Mode.Serverless))
+                if (RequiredServiceMode("AuthUserPassword", null, BELROBEX.NetworkConfigurator.VoiceServiceWizard.Mode.ServerLess))
                 {
                     VoiceProtocolAppWizard.Properties.FxsPortProperties port;
                     var dataHandler = GetDataHandlerOfType<VoiceProtocolAppWizardDataHandler>();
@@ -435,7 +434,7 @@ namespace TXCare_Script
         {
             // The service mode is checked before the port, so even apply-to-all changes are
             // blocked when the mode check fails.
-            if (RequiredServiceMode("UseCallWaitingService", VoiceServiceWizard.Mode.Server, null))
+            if (RequiredServiceMode("UseCallWaitingService", BELROBEX.NetworkConfigurator.VoiceServiceWizard.Mode.Server, null))
             {
                 if (portAddr != null)
                 {
@@ -467,7 +466,7 @@ namespace TXCare_Script
 
         internal static void SetSipServer(Address portAddr, IPAddress ip, int? udpPort, IPAddress redundantIp, bool? applyToAll, ref MethodResult result)
         {
-            if (RequiredServiceMode("SetSipServer", null, VoiceServiceWizard.Mode.Serverless))
+            if (RequiredServiceMode("SetSipServer", null, BELROBEX.NetworkConfigurator.VoiceServiceWizard.Mode.ServerLess))
             {
                 if (portAddr != null)
                 {
@@ -483,7 +482,7 @@ namespace TXCare_Script
                             port.SipUdpPort = udpPort.Value;
                         // The redundant SIP server is only stored in Server mode. In other modes
                         // it is ignored without a warning.
-                        if (redundantIp != null && dataHandler.SelectedServiceMode == VoiceServiceWizard.Mode.Server)
+                        if (redundantIp != null && dataHandler.SelectedServiceMode == BELROBEX.NetworkConfigurator.VoiceServiceWizard.Mode.Server)
                             port.RedundantSipServerIpAddress = redundantIp;
                     }
                     else
@@ -501,7 +500,7 @@ namespace TXCare_Script
                             port.Value.SipServerIpAddress = ip;
                         if (udpPort.HasValue)
                             port.Value.SipUdpPort = udpPort.Value;
-                        if (redundantIp != null && dataHandler.SelectedServiceMode == VoiceServiceWizard.Mode.Server)
+                        if (redundantIp != null && dataHandler.SelectedServiceMode == BELROBEX.NetworkConfigurator.VoiceServiceWizard.Mode.Server)
                             port.Value.RedundantSipServerIpAddress = redundantIp;
                     }
                 }
@@ -515,7 +514,7 @@ namespace TXCare_Script
 
         internal static void SetRegistrationServer(Address portAddr, IPAddress ip, IPAddress redundantIp, bool? applyToAll, ref MethodResult result)
         {
-            if (RequiredServiceMode("SetSipServer", VoiceServiceWizard.Mode.Server, null))
+            if (RequiredServiceMode("SetSipServer", BELROBEX.NetworkConfigurator.VoiceServiceWizard.Mode.Server, null))
             {
                 if (portAddr != null)
                 {

@@ -1,5 +1,6 @@
 using BELROBEX.IocContainer;
 using BELROBEX.Common;
+using BELROBEX.InventoryManager;
 using BELROBEX.Common.Property;
 using BELROBEX.Common.Security;
 using BELROBEX.Common.Util;
@@ -73,7 +74,7 @@ namespace TXCare_Script
          dataHandler.ServiceProperties.DtmfTransmitMode.ToString().WriteLineToConsole("DTMF transmit mode");
          // The valid input pattern does not apply in Private mode, so it is left out here and in
          // the export.
-         if (dataHandler.SelectedServiceMode != Mode.Private)
+         if (dataHandler.SelectedServiceMode != Mode.RemoteExtension)
          {
             dataHandler.ServiceProperties.ValidInputPattern.WriteLineToConsole("Valid input pattern");
          }
@@ -85,14 +86,14 @@ namespace TXCare_Script
                fxsPortProperties.Key, fxsPortProperties.Value.DisplayName, fxsPortProperties.Value.UserName, fxsPortProperties.Value.AudioCodec);
             switch (dataHandler.SelectedServiceMode)
             {
-               case Mode.Pstn:
+               case Mode.ServerLess:
                   Console.WriteLine("             Use hotline dialing: {0}  string: {1}", fxsPortProperties.Value.UseHotLineDialing, fxsPortProperties.Value.HotLineDialingString);
                   break;
-               case Mode.Private:
+               case Mode.RemoteExtension:
                   Console.WriteLine("             Authentication user name: {0}", fxsPortProperties.Value.AuthUserName);
                   Console.WriteLine("             SIP Server IP Address: {0}:{1}", fxsPortProperties.Value.SipServerIpAddress, fxsPortProperties.Value.SipUdpPort);
                   break;
-               case Mode.Centrex:
+               case Mode.Server:
                   Console.WriteLine("             Use hotline dialing: {0}  string: {1}", fxsPortProperties.Value.UseHotLineDialing, fxsPortProperties.Value.HotLineDialingString);
                   Console.WriteLine("             Authentication user name: {0}", fxsPortProperties.Value.AuthUserName);
                   Console.WriteLine("             Call waiting service: {0}", fxsPortProperties.Value.UseCallWaitingService);
@@ -146,7 +147,7 @@ namespace TXCare_Script
          var commands = new List<string>();
          commands.AddExportCall("CreateVoiceApplication", dataHandler.SelectedServiceAddress);
          commands.AddExportCall("SetVoiceDtmfTransmitMode", dataHandler.ServiceProperties.DtmfTransmitMode);
-         if (dataHandler.SelectedServiceMode != Mode.Private)
+         if (dataHandler.SelectedServiceMode != Mode.RemoteExtension)
          {
             commands.AddExportCall("SetVoiceValidInputPattern", dataHandler.ServiceProperties.ValidInputPattern);
          }
@@ -157,16 +158,16 @@ namespace TXCare_Script
             // properties line.
             switch (dataHandler.SelectedServiceMode)
             {
-               case Mode.Pstn:
+               case Mode.ServerLess:
                   commands.AddExportCall("SetVoicePortProperties", fxsPortProperties.Key, fxsPortProperties.Value.DisplayName, fxsPortProperties.Value.UserName, fxsPortProperties.Value.AudioCodec,
                      fxsPortProperties.Value.UseHotLineDialing, fxsPortProperties.Value.HotLineDialingString);
                   break;
-               case Mode.Private:
+               case Mode.RemoteExtension:
                   commands.AddExportCall("SetVoicePortProperties", fxsPortProperties.Key, fxsPortProperties.Value.DisplayName, fxsPortProperties.Value.UserName, fxsPortProperties.Value.AudioCodec,
                      fxsPortProperties.Value.AuthUserName, fxsPortProperties.Value.AuthUserPassword,
                      fxsPortProperties.Value.SipServerIpAddress, fxsPortProperties.Value.SipUdpPort);
                   break;
-               case Mode.Centrex:
+               case Mode.Server:
                   commands.AddExportCall("SetVoicePortProperties", fxsPortProperties.Key, fxsPortProperties.Value.DisplayName, fxsPortProperties.Value.UserName, fxsPortProperties.Value.AudioCodec,
                      fxsPortProperties.Value.UseHotLineDialing, fxsPortProperties.Value.HotLineDialingString,
                      fxsPortProperties.Value.AuthUserName, fxsPortProperties.Value.AuthUserPassword,

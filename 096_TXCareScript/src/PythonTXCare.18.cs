@@ -8,7 +8,6 @@ using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.IWCF;
 using BELROBEX.UserDatabaseAccess;
 using EndPoint = BELROBEX.Common.EndPoint;
-using VoiceServiceWizard = BELROBEX.NetworkConfigurator.VoiceServiceWizard;
 using VoiceServiceWizardDataHandler = BELROBEX.NetworkConfigurator.VoiceServiceWizard.VoiceServiceWizardDataHandler;
 
 namespace TXCare_Script
@@ -100,7 +99,7 @@ namespace TXCare_Script
 
                 string managersString;
                 componentSettings.TryGetValue("SnmpManagers", out managersString);
-                var managers = AppSettings.ComponentSettings.DeserializeManagers(managersString);
+                var managers = BELROBEX.ConfigurationDatabaseAccess.AppSettings.ComponentSettings.DeserializeManagers(managersString);
 
                 Console.WriteLine("Managers:");
                 foreach (var manager in managers) Console.WriteLine(string.Format("\t{0}:{1}", manager.Item1, manager.Item2));
@@ -257,7 +256,7 @@ namespace TXCare_Script
                 string managerString;
                 if (componentSettings.TryGetValue("SnmpManagers", out managerString))
                 {
-                    managers = AppSettings.ComponentSettings.DeserializeManagers(managerString);
+                    managers = BELROBEX.ConfigurationDatabaseAccess.AppSettings.ComponentSettings.DeserializeManagers(managerString);
                     // The limit is checked before adding, so the list can never grow past
                     // MaximumNumberManagers. Duplicates are not detected and count toward the
                     // limit.
@@ -274,7 +273,7 @@ namespace TXCare_Script
             // nothing is reported.
             SetSnmpNorthboundComponentSettings(new Dictionary<string, string>
             {
-                { "SnmpManagers", AppSettings.ComponentSettings.SerializeManagers(managers) }
+                { "SnmpManagers", BELROBEX.ConfigurationDatabaseAccess.AppSettings.ComponentSettings.SerializeManagers(managers) }
             }, ref result);
 
             Report("AddSnmpNorthboundManager", new[] { manager.Item1.ToString(), manager.Item2.ToString() }, result);
@@ -649,7 +648,7 @@ namespace TXCare_Script
             // just like a failure in the setter itself.
             Try(result =>
             {
-                SetServiceMode(GetEnum<VoiceServiceWizard.Mode>(mode), ref result);
+                SetServiceMode(GetEnum<BELROBEX.NetworkConfigurator.VoiceServiceWizard.Mode>(mode), ref result);
             });
         }
 
@@ -703,7 +702,7 @@ namespace TXCare_Script
             });
         }
 
-        internal static void SetServiceMode(VoiceServiceWizard.Mode mode, ref MethodResult result)
+        internal static void SetServiceMode(BELROBEX.NetworkConfigurator.VoiceServiceWizard.Mode mode, ref MethodResult result)
         {
             // The mode is set unconditionally. Later calls to the DHCP, routing and frame-size
             // setters check it, so set the mode first in a script.
@@ -717,7 +716,7 @@ namespace TXCare_Script
 
             // In ServerLess mode the value is left unchanged and only a warning is printed. The
             // call is still reported with the requested value.
-            if (dataHandler.SelectedMode != VoiceServiceWizard.Mode.ServerLess)
+            if (dataHandler.SelectedMode != BELROBEX.NetworkConfigurator.VoiceServiceWizard.Mode.ServerLess)
                 dataHandler.UseDhcpIpConfiguration = enabled;
             else
                 Console.WriteLine("Warning: SetDhcpIpConfiguration() is not available in ServerLess mode.");
@@ -729,7 +728,7 @@ namespace TXCare_Script
         {
             var dataHandler = GetDataHandlerOfType<VoiceServiceWizardDataHandler>();
 
-            if (dataHandler.SelectedMode != VoiceServiceWizard.Mode.ServerLess)
+            if (dataHandler.SelectedMode != BELROBEX.NetworkConfigurator.VoiceServiceWizard.Mode.ServerLess)
             {
                 // Routing is switched on only when it is enabled and a gateway is given. Enabling
                 // without an IP turns routing off and leaves the previous gateway address in
@@ -768,7 +767,7 @@ namespace TXCare_Script
                 if (ip == null)
                     dataHandler.CardIpAddressAssignmentDictionary.Remove(cardAddress);
                 else
-                    dataHandler.CardIpAddressAssignmentDictionary.AddOrUpdate(cardAddress, ip);
+                    dataHandler.CardIpAddressAssignmentDictionary[cardAddress] = ip;
             }
 
             Report("SetModuleIpAddress", new[] { (cardAddress != null) ? cardAddress.ToString() : null, (ip != null) ? ip.ToString() : null }, result);
@@ -788,7 +787,7 @@ namespace TXCare_Script
                 {
                     dataHandler
                         .AddEthernetPortQosSettings(portAddress,
-                            new VoiceServiceWizard.EthernetPortQosSettings
+                            new BELROBEX.NetworkConfigurator.VoiceServiceWizard.EthernetPortQosSettings
                             {
                                 VoiceChannels = voiceChannels.Value,
                                 AdditionalUserBandwidth = userBandwidth ?? 0,
@@ -808,7 +807,7 @@ namespace TXCare_Script
 
             // This is ignored with a warning in ServerLess mode, as with the DHCP and routing
             // setters.
-            if (dataHandler.SelectedMode != VoiceServiceWizard.Mode.ServerLess)
+            if (dataHandler.SelectedMode != BELROBEX.NetworkConfigurator.VoiceServiceWizard.Mode.ServerLess)
                 dataHandler.AdditionalUserBandwidthAverageFrameSize = avgFramesize;
             else
                 Console.WriteLine("Warning: SetEthernetAverageFrameSize() is not available in ServerLess mode.");

@@ -3,6 +3,7 @@ using BELROBEX.GuiRD;
 using BELROBEX.IWCF;
 using BELROBEX;
 using BELROBEX.Common;
+using BELROBEX.InventoryManager;
 using BELROBEX.Common.Model;
 using System;
 using System.Linq;
@@ -32,7 +33,7 @@ namespace TXCare_Script
             dataHandler.SelectedMode.ToString().WriteLineToConsole("Mode");
             // The Layer2PVST mode has no IP or gateway settings, so those lines are left out for
             // it.
-            if (dataHandler.SelectedMode != Mode.Layer2PVST)
+            if (dataHandler.SelectedMode != Mode.ServerLess)
             {
                 dataHandler.UseDhcpIpConfiguration.ToString().WriteLineToConsole("Use DHCP");
                 dataHandler.IsRoutableService.ToString().WriteLineToConsole("Use default gateway");
@@ -44,7 +45,7 @@ namespace TXCare_Script
                 Console.WriteLine("    {0}", port);
             }
             Console.WriteLine();
-            if (dataHandler.SelectedMode != Mode.Layer2PVST)
+            if (dataHandler.SelectedMode != Mode.ServerLess)
             {
                 PrintVlanTagUntag(dataHandler);
             }
@@ -59,7 +60,7 @@ namespace TXCare_Script
                 }
                 Console.WriteLine();
             }
-            if (dataHandler.SelectedMode != Mode.Layer2PVST)
+            if (dataHandler.SelectedMode != Mode.ServerLess)
             {
                 dataHandler.ServicePriority.ToString().WriteLineToConsole("Service priority");
                 dataHandler.AdditionalUserBandwidthAverageFrameSize.ToString().WriteLineToConsole("Average framesize");
@@ -89,7 +90,7 @@ namespace TXCare_Script
         {
             var result = new List<string>();
             result.Add(string.Format("SetServiceMode(\"{0}\")", dataHandler.SelectedMode));
-            if (dataHandler.SelectedMode != Mode.Layer2PVST)
+            if (dataHandler.SelectedMode != Mode.ServerLess)
             {
                 result.AddExportCall("SetDhcpIpConfiguration", dataHandler.UseDhcpIpConfiguration);
                 // An empty gateway is exported as null rather than as "-".
@@ -99,7 +100,7 @@ namespace TXCare_Script
             {
                 result.AddExportCall("AddPort", port);
             }
-            if (dataHandler.SelectedMode != Mode.Layer2PVST)
+            if (dataHandler.SelectedMode != Mode.ServerLess)
             {
                 result.AddRange(ExportVlanTaggingUntagging(dataHandler));
             }
@@ -111,7 +112,7 @@ namespace TXCare_Script
                     result.AddExportCall("SetModuleIpAddress", item.Key, item.Value);
                 }
             }
-            if (dataHandler.SelectedMode != Mode.Layer2PVST)
+            if (dataHandler.SelectedMode != Mode.ServerLess)
             {
                 result.AddExportCall("SetServicePriority", dataHandler.ServicePriority);
                 result.AddExportCall("SetEthernetAverageFrameSize", dataHandler.AdditionalUserBandwidthAverageFrameSize);

@@ -713,7 +713,7 @@ namespace TXCare_Script
                     // Creating a link aggregation only opens the wizard at its first step; the
                     // ports, description and protocol are set by later script calls before the
                     // wizard is finished.
-                    CreateDataHandlerOfType<BELROBEX.NetworkConfigurator.LinkAggregation.Wizard.LinkAggregationWizardDataHandler>("LinkAggregationWizard").LinkAggregationWizardStepSelection = BELROBEX.NetworkConfigurator.LinkAggregation.Wizard.LinkAggregationWizardDataHandler.LinkAggregationWizardStep.SelectOriginalPorts;
+                    CreateDataHandlerOfType<BELROBEX.NetworkConfigurator.LinkAggregation.Wizard.LinkAggregationWizardDataHandler>("LinkAggregationWizard").LinkAggregationWizardStepSelection = BELROBEX.NetworkConfigurator.LinkAggregation.Wizard.LinkAggregationWizardDataHandler.LinkAggregationWizardStep.getAvailablePorts;
                     Report("CreateLinkAgg", null, result);
                 }
             }
@@ -741,14 +741,14 @@ namespace TXCare_Script
                     // The wizard is taken through the selection step on the server so that the
                     // existing aggregation's data are loaded into the handler before it moves on
                     // to the options step.
-                    handler.LinkAggregationWizardStepSelection = BELROBEX.NetworkConfigurator.LinkAggregation.Wizard.LinkAggregationWizardDataHandler.LinkAggregationWizardStep.SelectLinkAggregation;
+                    handler.LinkAggregationWizardStepSelection = BELROBEX.NetworkConfigurator.LinkAggregation.Wizard.LinkAggregationWizardDataHandler.LinkAggregationWizardStep.getLinkAggregationConfiguration;
                     handler.CreatedLinkAggregation = GetAddress(address);
                     // TakeWizardStep replaces Context.WizardData, so the handler must load the
                     // returned data before its step is changed; doing it in the other order would
                     // show the options of an empty aggregation.
                     Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
                     handler.LoadWizardData(Context.WizardData);
-                    handler.LinkAggregationWizardStepSelection = BELROBEX.NetworkConfigurator.LinkAggregation.Wizard.LinkAggregationWizardDataHandler.LinkAggregationWizardStep.SetOptions;
+                    handler.LinkAggregationWizardStepSelection = BELROBEX.NetworkConfigurator.LinkAggregation.Wizard.LinkAggregationWizardDataHandler.LinkAggregationWizardStep.modifyLinkAggregationConfiguration;
                     Report("ModifyLinkAgg", new String[]{ address }, result);
                 }
             }
@@ -843,7 +843,7 @@ namespace TXCare_Script
             // this call has no effect in that case.
             if (!handler.IsModifying)
             {
-                handler.Protocol = enable ? BELROBEX.NetworkConfigurator.LinkAggregation.LinkAggregation.LinkAggregationProtocol.LACP : BELROBEX.NetworkConfigurator.LinkAggregation.LinkAggregation.LinkAggregationProtocol.StaticLag;
+                handler.Protocol = enable ? BELROBEX.NetworkConfigurator.LinkAggregation.LinkAggregation.LinkAggregationProtocol.LACP : BELROBEX.NetworkConfigurator.LinkAggregation.LinkAggregation.LinkAggregationProtocol.Manual;
             }
         }
 
@@ -886,7 +886,7 @@ namespace TXCare_Script
             // Must be set before the wizard step is taken, since the step decides which port
             // addresses are returned.
             handler.ReturnOriginalPortAddresses = returnOriginalPortAddresses;
-            handler.LinkAggregationWizardStepSelection = BELROBEX.NetworkConfigurator.LinkAggregation.Wizard.LinkAggregationWizardDataHandler.LinkAggregationWizardStep.SelectLinkAggregation;
+            handler.LinkAggregationWizardStepSelection = BELROBEX.NetworkConfigurator.LinkAggregation.Wizard.LinkAggregationWizardDataHandler.LinkAggregationWizardStep.getLinkAggregationConfiguration;
             handler.CreatedLinkAggregation = address;
             Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
             return handler;

@@ -195,11 +195,11 @@ namespace TXCare_Script
                             lines.Add(string.Format("SetPinLayout(\"{0}\")", pinLayout));
                         }
                     }
-                    else if (data.TdmProtocol == TdmDefines.TdmProtocol.OLS)
+                    else if (data.TdmProtocol == TdmDefines.TdmProtocol.OpticalLowSpeedSerial)
                     {
                         lines.Add(string.Format("SetSynchronizationType(\"{0}\")", data.SerialSyncType));
                         lines.Add(string.Format("SetBaudrate(\"{0}\")", data.Baudrate));
-                        lines.Add(string.Format("SetOLSFm0Coding(\"{0}\")", data.OpticalLowSpeedFm0Mode == OpticalLowSpeedSerialDefines.OLSFm0Mode.Fm0 ? "True" : "False"));                        
+                        lines.Add(string.Format("SetOLSFm0Coding(\"{0}\")", data.OpticalLowSpeedFm0Mode == OpticalLowSpeedSerialDefines.OLSFm0Mode.Enabled ? "True" : "False"));                        
                     }
 
                     // The generic port list is added first, and per-port settings for the TDM
@@ -217,7 +217,7 @@ namespace TXCare_Script
                             // OLS. Every such port must have an entry in SelectedTimeslotsPerPort,
                             // or the indexer throws. For slots 1, 2 and 3 the second argument is
                             // "1, 2, 3".
-                            if (data.TdmType == TdmDefines.TdmType.Satop && data.TdmProtocol != TdmDefines.TdmProtocol.Serial && data.TdmProtocol != TdmDefines.TdmProtocol.OLS)
+                            if (data.TdmType == TdmDefines.TdmType.Satop && data.TdmProtocol != TdmDefines.TdmProtocol.Serial && data.TdmProtocol != TdmDefines.TdmProtocol.OpticalLowSpeedSerial)
                             {
                                 lines.Add(
                                     string.Format(
@@ -306,9 +306,9 @@ namespace TXCare_Script
 
                     lines.Add(string.Format("SetOLSSynchronisationMode(\"{0}\")", data.Synchronisation));
                     // FM0 coding is written only for synchronous mode.
-                    if (data.Synchronisation == OpticalLowSpeedSerialDefines.OLSSynchronisation.Sync)
+                    if (data.Synchronisation == OpticalLowSpeedSerialDefines.OLSSynchronisation.Synchronous)
                         lines.Add(string.Format("SetOLSFm0Coding(\"{0}\")",
-                        (data.Fm0Mode == OpticalLowSpeedSerialDefines.OLSFm0Mode.Fm0) ? "True" : "False"
+                        (data.Fm0Mode == OpticalLowSpeedSerialDefines.OLSFm0Mode.Enabled) ? "True" : "False"
                         ));
                     lines.Add(string.Format("SetOLSBaudrate(\"{0}\")", data.Baudrate));
 

@@ -336,7 +336,7 @@ namespace TXCare_Script
         /// </summary>
         /// <param name="enumStringValue">string value</param>
         /// <returns>enum (or the default value)</returns>
-        private static T GetEnum<T>(string enumStringValue, T defaultValue) where T : struct
+        private static T GetEnum<T>(string enumStringValue, T defaultValue = default(T)) where T : struct
         {
             // An empty or null string returns the default silently. A string that cannot be parsed
             // is warned about and also gives the default. Parsing ignores case, and numeric

@@ -518,9 +518,9 @@ namespace TXCare_Script
 							dataHandler.AddEgressPort(GetPortAddress(port), dataHandler.ActiveSession, ref result);
 							Report("AddSourcePort", new[] { port, MirroringSourcePortConfig.egress.ToString() }, result);
 							break;
-						case MirroringSourcePortConfig.Available:
+						case MirroringSourcePortConfig.available:
 							dataHandler.AddAvailableSourcePort(GetPortAddress(port), dataHandler.ActiveSession, ref result);
-							Report("AddSourcePort", new[] { port, MirroringSourcePortConfig.Available.ToString() }, result);
+							Report("AddSourcePort", new[] { port, MirroringSourcePortConfig.available.ToString() }, result);
 							break;
 					}
 				}

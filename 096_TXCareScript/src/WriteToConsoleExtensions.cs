@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using System.Text;
 
 namespace TXCare_Script
@@ -29,6 +30,15 @@ namespace TXCare_Script
             {
                 Console.WriteLine("{0}: {1}", label, value);
             }
+        }
+
+        /// <summary>
+        /// The address as text, or the given text where the address is not set (null or 0.0.0.0).
+        /// </summary>
+        public static string DefaultTo(this IPAddress address, string text)
+        {
+            var set = BELROBEX.InventoryManager.IpAddressExtensions.DefaultToNull(address);
+            return set == null ? text : set.ToString();
         }
 
         public static void WriteToConsole(string text)

@@ -525,7 +525,7 @@ namespace TXCare_Script
                     datahandler.ServicePriority = 4;
                     break;
                 case "VOICE":
-                    datahandler = CreateDataHandlerOfType<VoiceServiceWizardDataHandler>(VoiceServiceWizard.WizardType);
+                    datahandler = CreateDataHandlerOfType<VoiceServiceWizardDataHandler>(BELROBEX.NetworkConfigurator.VoiceServiceWizard.VoiceServiceWizard.WizardType);
                     (datahandler as DatahandlerServiceWizardEthernet).DefaultVlan = vid.ToInt();
                     datahandler.ServicePriority = 0;
                     break;

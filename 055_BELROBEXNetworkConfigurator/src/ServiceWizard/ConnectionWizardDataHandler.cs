@@ -62,6 +62,10 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
         {
         }
 
+        public ConnectionWizardDataHandler(string wizardType) : base(wizardType)
+        {
+        }
+
         public override WCFWizardData CreateWizardDataForType(string type)
         {
             return new ConnectionWizardData(type);
@@ -218,6 +222,38 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
                 {
                     Data.ConnectionInfoList.Add(value);
                 }
+            }
+        }
+
+        /// <summary>
+        /// The end nodes a script names to pick one LSP of the connection (the scripting API's AddProtection).
+        /// </summary>
+        public Address CurrentScriptingLSPFromNode
+        {
+            get { return GetAddress("CurrentScriptingLSPFromNode"); }
+            set { SetAddress("CurrentScriptingLSPFromNode", value); }
+        }
+
+        public Address CurrentScriptingLSPToNode
+        {
+            get { return GetAddress("CurrentScriptingLSPToNode"); }
+            set { SetAddress("CurrentScriptingLSPToNode", value); }
+        }
+
+        /// <summary>
+        /// The LSP of the XTRAN connection whose edge nodes are the script's from and to nodes; null when none joins them.
+        /// </summary>
+        public LSPInfo ScriptingCurrentSelectedLSP
+        {
+            get
+            {
+                var connection = XTRANConnectionInfo;
+                if (connection == null || connection.LSPs == null)
+                {
+                    return null;
+                }
+                return connection.LSPs.FirstOrDefault(lsp => lsp.EdgeNodes != null
+                    && lsp.EdgeNodes.Contains(CurrentScriptingLSPFromNode) && lsp.EdgeNodes.Contains(CurrentScriptingLSPToNode));
             }
         }
 

@@ -63,6 +63,13 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
         /// <summary>IGMP Snooping Disabled</summary>
         [EnumMember]
         Disabled = 4,
+        /// <summary>States a port shows but a script cannot set (the scripting API refuses them).</summary>
+        [EnumMember]
+        Calculation = 5,
+        [EnumMember]
+        NotApplicable = 6,
+        [EnumMember]
+        NotSupported = 7,
     }
 
     /// <summary>

@@ -12,7 +12,9 @@ namespace BELROBEX.NetworkConfigurator.Mirroring
 	{
 		ingress,
 		egress,
-		both
+		both,
+		/// <summary>Not a source port: the port is offered again (the scripting API's AddSourcePort).</summary>
+		available
 	};
 }
 
