@@ -289,7 +289,7 @@ namespace TXCare_Script
             {
                 // The CES type is set without the handler's checks, so nothing validates it
                 // against the current selection here.
-                handler.SetTdmTypeWithoutChecks(TdmDefines.TdmType.Ces);
+                handler.SetTdmTypeWithoutChecks(TdmDefines.TdmType.Cesop);
             }, "EnableCESoP");
         }
 
@@ -314,7 +314,7 @@ namespace TXCare_Script
 
         public static void SetTdmProtocol(string protocol)
         {
-            SetTdmProtocolTyped(ToEnum(protocol, TdmDefines.TdmProtocol.Ppp));
+            SetTdmProtocolTyped(ToEnum(protocol, TdmDefines.TdmProtocol.Unknown));
         }
 
         public static void SetTdmProtocolTyped(TdmDefines.TdmProtocol protocol)
@@ -329,7 +329,7 @@ namespace TXCare_Script
 
         public static void SetSynchronizationType(string type)
         {
-            Try(result => SetSynchronizationType(ToEnum(type, TdmDefines.SerialSyncType.Nos), ref result));                
+            Try(result => SetSynchronizationType(ToEnum(type, TdmDefines.SerialSyncType.Sync), ref result));                
         }
 
         internal static void SetSynchronizationType(TdmDefines.SerialSyncType type, ref MethodResult result)
@@ -344,7 +344,7 @@ namespace TXCare_Script
 
         public static void SetAsynchronousPortMode(string mode)
         {
-            Try(result => SetAsynchronousPortMode(ToEnum(mode, TdmDefines.SerialAsyncInterface.V24), ref result));
+            Try(result => SetAsynchronousPortMode(ToEnum(mode, TdmDefines.SerialAsyncInterface.RS232), ref result));
         }
 
         internal static void SetAsynchronousPortMode(TdmDefines.SerialAsyncInterface mode, ref MethodResult result)
@@ -359,7 +359,7 @@ namespace TXCare_Script
 
         public static void SetSynchronousPortMode(string mode)
         {
-            Try(result => SetSynchronousPortMode(ToEnum(mode, TdmDefines.SerialSyncInterface.V283), ref result));              
+            Try(result => SetSynchronousPortMode(ToEnum(mode, TdmDefines.SerialSyncInterface.RS232), ref result));              
         }
 
         internal static void SetSynchronousPortMode(TdmDefines.SerialSyncInterface mode, ref MethodResult result)
@@ -466,7 +466,7 @@ namespace TXCare_Script
 
         public static void SetParity(string parity)
         {
-            Try(result => SetParity(ToEnum(parity, SerialEthernetDefines.SerialParitySetting.None), ref result));            
+            Try(result => SetParity(ToEnum(parity, SerialEthernetDefines.SerialParitySetting.NoParity), ref result));            
         }
 
         internal static void SetParity(SerialEthernetDefines.SerialParitySetting parity, ref MethodResult result)
