@@ -1,0 +1,100 @@
+using System;
+using System.IO;
+using System.Linq;
+using BELROBEX.Common;
+using BELROBEX.Links;
+using BELROBEX.Tests.NetworkConfigurator;
+using TXCare_Script;
+using Xunit;
+using static BELROBEX.Tests.NetworkConfigurator.NetworkConfiguratorFixture;
+
+namespace BELROBEX.Tests.Scripting
+{
+    /// <summary>
+    /// The hosted configurator in a process where the scripting API started first: its static
+    /// constructor loads every assembly's bindings (AppCommon.Initialize), as a script process does
+    /// before it connects; the configurator is then set up on top of them.
+    /// </summary>
+    public class ScriptingFixture : NetworkConfiguratorFixture
+    {
+        // An instance field initializer runs before the base constructor.
+        private readonly bool apiStarted = StartApi();
+
+        /// <summary>The test network with ports that carry VLANs, so that a virtual LAN can join them.</summary>
+        public ScriptingFixture() : base("TestSwitch", "TestVlanPort")
+        {
+        }
+
+        private static bool StartApi()
+        {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(PythonTXCare).TypeHandle);
+            return true;
+        }
+    }
+
+    /// <summary>
+    /// The scripting API (096) as a script uses it, against the hosted network configurator: its two
+    /// test switches are the script's network elements.
+    /// </summary>
+    [Collection("Database")]
+    public class ScriptingApiTests : IClassFixture<ScriptingFixture>
+    {
+        private readonly ScriptingFixture nc;
+
+        public ScriptingApiTests(ScriptingFixture nc)
+        {
+            this.nc = nc;
+            // A context started without servers (no endpoint of the configuration is taken), then
+            // given the configurator's client, a user manager that grants the rights (GetClaim answers
+            // null) and the session's cookie, as the script's Logon leaves it.
+            var context = new ScriptingContext();
+            MethodResult started;
+            context.StartScript((bool?)null, out started);
+            context.WcfNetworkConfiguratorClient = nc.Client;
+            context.WcfSecurityServiceClient = new Answering<IWCFUserManagement>().Client;
+            context.Cookie = nc.Cookie;
+            PythonTXCare.Context = context;
+        }
+
+        /// <summary>
+        /// A script links the two elements, creates a virtual LAN service over a port of each and reads both back.
+        /// </summary>
+        [Fact]
+        public void ScriptCreatesALinkAndAServiceAndReadsThemBack()
+        {
+            var output = new StringWriter();
+            var console = Console.Out;
+            Console.SetOut(output);
+            try
+            {
+                MethodResult result;
+                LinkAddress link = PythonTXCare.CreateLink(Port(1, 2), Port(2, 2), "MonitoredLink", "ScriptLink", out result);
+                Assert.True(result.Success, result.ToString());
+                LinkData readLink = nc.Client.GetLink(link, nc.Cookie, out result);
+                Assert.True(result.Success, result.ToString());
+                Assert.Equal(new[] { Port(1, 2), Port(2, 2) }, new[] { readLink.LinkAddress.FirstEndPoint, readLink.LinkAddress.SecondEndPoint });
+
+                PythonTXCare.CreateVirtualLan("ScriptLan");
+                PythonTXCare.SetVlanID("230");
+                PythonTXCare.InsertPort(Port(1, 1).ToString(), out result);
+                PythonTXCare.InsertPort(Port(2, 1).ToString(), out result);
+                // The service is committed; Finish answers its address only once it is loaded to the network.
+                PythonTXCare.Finish();
+                Address service = PythonTXCare.Context.WcfNetworkConfiguratorClient.GetAllServiceBasicInfos(nc.Cookie, out result)
+                    .Select(s => s.Address).SingleOrDefault(a => a.Name == "ScriptLan");
+                Assert.True(service != null, output.ToString());
+
+                result = MethodResult.OK;
+                var read = PythonTXCare.GetServiceData(service, ref result);
+                Assert.True(result.Success, result.ToString() + output);
+                Assert.Equal("ScriptLan", read.ServiceName);
+                Assert.Equal(new[] { Port(1, 1), Port(2, 1) }, read.SelectedPorts);
+            }
+            finally
+            {
+                Console.SetOut(console);
+                Console.WriteLine(output.ToString());
+            }
+        }
+    }
+}
