@@ -3,7 +3,6 @@ using BELROBEX.Common;
 using BELROBEX.EvveLia;
 using BELROBEX.GuiRD;
 using BELROBEX.GUIModel;
-using BELROBEX.GUIResources;
 
 namespace BELROBEX.Gui.Service
 {
@@ -11,19 +10,19 @@ namespace BELROBEX.Gui.Service
     /// Graph category node for circuit emulation services; its context menu offers only
     /// "configure".
     /// </summary>
-    public class CircuitEmulationType : ServiceType
+    public class CircuitEmulationType : GUIModel.ServiceType
     {
         #region Statics
         public static List<AMenuItem> GetContextMenu()
         {
             List<AMenuItem> resultList = new List<AMenuItem>();
-            resultList.Add(new AMenuItem(GuiTranslation.Translate("ContextMenuConfigureElement"), true, EnumCommand.configureElement));
+            resultList.Add(new AMenuItem(GuiTranslation.Translate("ContextMenuConfigureElement"), true, EnumCommand.ncGeneralElementProperty));
             return resultList;
         }
         #endregion // Statics
 
         public CircuitEmulationType(Model guimodel, Address elementAddress)
-            : base(elementAddress, EnumLedStatus.NOT_UP)
+            : base(elementAddress, EnumLedStatus.Init)
         {
             // The expander group is registered under this node's runtime type.
             Statics.ItsIModel.AddExpanderGroup(base.GetType(), 0, "Generic", Model.GROUP_DEF_GENERIC_KEY, true, false, true);
@@ -31,7 +30,7 @@ namespace BELROBEX.Gui.Service
 
         public override EWhichServiceType WhichServiceType
         {
-            get { return EWhichServiceType.NETWORK; }
+            get { return EWhichServiceType.layer2; }
         }
 
         /// <summary>
