@@ -6,10 +6,7 @@ using BELROBEX.Common.Model;
 using BELROBEX.UserManagement;
 using BELROBEX.ReportServer.ReportServerDevExReport;
 using BELROBEX.NetworkConfigurator;
-using BELROBEX.Inventory.HardwareData;
-using BELROBEX.Inventory;
-using BELROBEX.NCDefinitions;
-using BELROBEX.XtranMacTable.NetworkConfigurator.Configuration;
+using static BELROBEX.NCDefinitions;
 using BELROBEX.IocContainer;
 
 namespace BELROBEX.ReportServer

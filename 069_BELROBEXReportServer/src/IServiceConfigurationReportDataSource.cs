@@ -4,6 +4,7 @@ using BELROBEX.IocContainer;
 using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.XtranMacTable.NetworkConfigurator.Wizard;
+using BELROBEX.NetworkConfigurator.Wizard;
 
 
 namespace BELROBEX.ReportServer

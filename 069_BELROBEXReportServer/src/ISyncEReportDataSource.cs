@@ -1,4 +1,3 @@
-using SyncEWizard;
 using BELROBEX.Common;
 using BELROBEX.IocContainer;
 using BELROBEX.NetworkConfigurator.SyncE;

@@ -76,10 +76,10 @@ namespace BELROBEX.ReportServer
                                 // ports from the report.
                                 if (netEleLtpData.Type == "1-10G-LW Port")
                                 {
-                                    if (SfpTypeList.Contains(SFPTypeName._10G_BXD10.ToString()))
+                                    if (SfpTypeList.Contains(SFPTypeName.XFP.ToString()))
                                     {
                                         fiberOpticsReport.Type = FiberOpticsReportDataSource.GetElementPropertyString(
-                                            netEleLtpData.ElementAddress, PropertyName.PMState, out result);
+                                            netEleLtpData.ElementAddress, PropertyName.Glan10XfpRange, out result);
                                         // An empty or null state means no transceiver data for
                                         // this port, so the port is skipped without a row. Only
                                         // this first read is checked; failures on the later reads
@@ -90,26 +90,26 @@ namespace BELROBEX.ReportServer
                                         }
                                         fiberOpticsReport.LaserWaveLength =
                                             FiberOpticsReportDataSource.GetElementPropertyString(
-                                                netEleLtpData.ElementAddress, PropertyName.PMNSApr, out result);
+                                                netEleLtpData.ElementAddress, PropertyName.Glan10XfpWaveLength, out result);
                                         fiberOpticsReport.SingalStatus =
                                          FiberOpticsReportDataSource.GetElementPropertyString(
-                                             netEleLtpData.ElementAddress, PropertyName.PMSignalQualityDecision,
+                                             netEleLtpData.ElementAddress, PropertyName.Glan10XfpAlarmLosWithAlarm,
                                              out result);
                                         fiberOpticsReport.Optics = FiberOpticsReportDataSource.GetElementPropertyString(
-                                            netEleLtpData.ElementAddress, PropertyName.PMTransceiverFaults, out result);
+                                            netEleLtpData.ElementAddress, PropertyName.Glan10XfpAlarmHwWithAlarm, out result);
                                         fiberOpticsReport.OpticalTransmitterFault =
                                             FiberOpticsReportDataSource.GetElementPropertyString(
-                                                netEleLtpData.ElementAddress, PropertyName.PMOpticalTxFault, out result);
+                                                netEleLtpData.ElementAddress, PropertyName.Glan10XfpAlarmTxFault, out result);
                                         fiberOpticsReport.Temperature =
                                             FiberOpticsReportDataSource.GetElementPropertyString(
-                                                netEleLtpData.ElementAddress, PropertyName.PMTransceiverTemperature,
+                                                netEleLtpData.ElementAddress, PropertyName.Glan10XfpTemperature,
                                                 out result);
                                         fiberOpticsReport.OpticalTxPower =
                                             FiberOpticsReportDataSource.GetElementPropertyString(
-                                                netEleLtpData.ElementAddress, PropertyName.PMOpticalTxPower, out result);
+                                                netEleLtpData.ElementAddress, PropertyName.Glan10XfpTxPower, out result);
                                         fiberOpticsReport.OpticalRxPower =
                                             FiberOpticsReportDataSource.GetElementPropertyString(
-                                                netEleLtpData.ElementAddress, PropertyName.PMOpticalRxPower, out result);
+                                                netEleLtpData.ElementAddress, PropertyName.Glan10XfpRxPower, out result);
                                             
                                         list.Add(fiberOpticsReport);
                                         // The continue ends handling of this port once a row is
@@ -123,37 +123,37 @@ namespace BELROBEX.ReportServer
                                 // property set.
                                 if (netEleLtpData.Type == "4-GO-LW Port")
                                 {
-                                    if (SfpTypeList.Contains(SFPTypeName._1G_BX10.ToString()))
+                                    if (SfpTypeList.Contains(SFPTypeName.SFP.ToString()))
                                     {
                                         fiberOpticsReport.Type = FiberOpticsReportDataSource.GetElementPropertyString(
-                                            netEleLtpData.ElementAddress, PropertyName.PMState1, out result);
+                                            netEleLtpData.ElementAddress, PropertyName.GolwSfpRange, out result);
                                         if (fiberOpticsReport.Type == "" || fiberOpticsReport.Type == null)
                                         {
                                             continue;
                                         }
                                         fiberOpticsReport.LaserWaveLength =
                                             FiberOpticsReportDataSource.GetElementPropertyString(
-                                                netEleLtpData.ElementAddress, PropertyName.PMNSApr1, out result);
+                                                netEleLtpData.ElementAddress, PropertyName.GolwSfpWaveLength, out result);
                                         fiberOpticsReport.SingalStatus =
                                             FiberOpticsReportDataSource.GetElementPropertyString(
-                                                netEleLtpData.ElementAddress, PropertyName.PMSignalQualityDecision1,
+                                                netEleLtpData.ElementAddress, PropertyName.GolwSfpAlarmLosWithAlarm,
                                                 out result);
                                         fiberOpticsReport.Optics = FiberOpticsReportDataSource.GetElementPropertyString(
-                                            netEleLtpData.ElementAddress, PropertyName.PMTransceiverFaults1, out result);
+                                            netEleLtpData.ElementAddress, PropertyName.GolwSfpAlarmHwWithAlarm, out result);
                                         fiberOpticsReport.OpticalTransmitterFault =
                                             FiberOpticsReportDataSource.GetElementPropertyString(
-                                                netEleLtpData.ElementAddress, PropertyName.PMOpticalTxFault1, out result);
+                                                netEleLtpData.ElementAddress, PropertyName.GolwSfpAlarmTxFault, out result);
                                         fiberOpticsReport.Temperature =
                                            FiberOpticsReportDataSource.GetElementPropertyString(
-                                               netEleLtpData.ElementAddress, PropertyName.PMTransceiverTemperature1,
+                                               netEleLtpData.ElementAddress, PropertyName.GolwSfpTemperature,
                                                out result);
                                         fiberOpticsReport.OpticalTxPower =
                                             FiberOpticsReportDataSource.GetElementPropertyString(
-                                                netEleLtpData.ElementAddress, PropertyName.PMOpticalTxPower1,
+                                                netEleLtpData.ElementAddress, PropertyName.GolwSfpTxPower,
                                                 out result);
                                         fiberOpticsReport.OpticalRxPower =
                                          FiberOpticsReportDataSource.GetElementPropertyString(
-                                             netEleLtpData.ElementAddress, PropertyName.PMOpticalRxPower1,
+                                             netEleLtpData.ElementAddress, PropertyName.GolwSfpRxPower,
                                              out result);
                                         list.Add(fiberOpticsReport);
                                         continue;
@@ -161,37 +161,37 @@ namespace BELROBEX.ReportServer
                                 }
                                 if (netEleLtpData.Type == "4-GC-LW Combo Port")
                                 {
-                                    if (SfpTypeList.Contains(SFPTypeName._1G_BX10.ToString()))
+                                    if (SfpTypeList.Contains(SFPTypeName.SFP.ToString()))
                                     {
                                         fiberOpticsReport.Type = FiberOpticsReportDataSource.GetElementPropertyString(
-                                            netEleLtpData.ElementAddress, PropertyName.PMState2, out result);
+                                            netEleLtpData.ElementAddress, PropertyName.GlanSfpRange, out result);
                                         if (fiberOpticsReport.Type == "" || fiberOpticsReport.Type == null)
                                         {
                                             continue;
                                         }
                                         fiberOpticsReport.LaserWaveLength =
                                             FiberOpticsReportDataSource.GetElementPropertyString(
-                                                netEleLtpData.ElementAddress, PropertyName.PMNSApr2, out result);
+                                                netEleLtpData.ElementAddress, PropertyName.GlanSfpWaveLength, out result);
                                         fiberOpticsReport.SingalStatus =
                                             FiberOpticsReportDataSource.GetElementPropertyString(
-                                                netEleLtpData.ElementAddress, PropertyName.PMSignalQualityDecision2,
+                                                netEleLtpData.ElementAddress, PropertyName.GlanSfpAlarmLosWithAlarm,
                                                 out result);
                                         fiberOpticsReport.Optics = FiberOpticsReportDataSource.GetElementPropertyString(
-                                            netEleLtpData.ElementAddress, PropertyName.PMTransceiverFaults2, out result);
+                                            netEleLtpData.ElementAddress, PropertyName.GlanSfpAlarmHwWithAlarm, out result);
                                         fiberOpticsReport.OpticalTransmitterFault =
                                             FiberOpticsReportDataSource.GetElementPropertyString(
-                                                netEleLtpData.ElementAddress, PropertyName.PMOpticalTxFault2, out result);
+                                                netEleLtpData.ElementAddress, PropertyName.GlanSfpAlarmTxFault, out result);
                                         fiberOpticsReport.Temperature =
                                           FiberOpticsReportDataSource.GetElementPropertyString(
-                                              netEleLtpData.ElementAddress, PropertyName.PMTransceiverTemperature2,
+                                              netEleLtpData.ElementAddress, PropertyName.GlanSfpTemperature,
                                               out result);
                                         fiberOpticsReport.OpticalTxPower =
                                             FiberOpticsReportDataSource.GetElementPropertyString(
-                                                netEleLtpData.ElementAddress, PropertyName.PMOpticalTxPower2,
+                                                netEleLtpData.ElementAddress, PropertyName.GlanSfpTxPower,
                                                 out result);
                                         fiberOpticsReport.OpticalRxPower =
                                         FiberOpticsReportDataSource.GetElementPropertyString(
-                                            netEleLtpData.ElementAddress, PropertyName.PMOpticalRxPower2,
+                                            netEleLtpData.ElementAddress, PropertyName.GlanSfpRxPower,
                                             out result);
                                         
                                         list.Add(fiberOpticsReport);
@@ -205,10 +205,10 @@ namespace BELROBEX.ReportServer
                                 // ports above.
                                 if (netEleLtpData.Type == "L3 1G FE Port")
                                 {
-                                    if (SfpTypeList.Contains(SFPTypeName._1G_BX10.ToString()))
+                                    if (SfpTypeList.Contains(SFPTypeName.SFP.ToString()))
                                     {
                                         fiberOpticsReport.Type = FiberOpticsReportDataSource.GetElementPropertyString(
-                                            netEleLtpData.ElementAddress, PropertyName.PHScriptProp_SFP_State,
+                                            netEleLtpData.ElementAddress, PropertyName.Ifm9l3SfpRange,
                                             out result);
                                         if (fiberOpticsReport.Type == "" || fiberOpticsReport.Type == null)
                                         {
@@ -217,33 +217,33 @@ namespace BELROBEX.ReportServer
 
                                         fiberOpticsReport.LaserWaveLength =
                                             FiberOpticsReportDataSource.GetElementPropertyString(
-                                                netEleLtpData.ElementAddress, PropertyName.PHScriptProp_SFP_PR_NSApr,
+                                                netEleLtpData.ElementAddress, PropertyName.Ifm9l3SfpWaveLength,
                                                 out result);
                                         fiberOpticsReport.SingalStatus =
                                             FiberOpticsReportDataSource.GetElementPropertyString(
                                                 netEleLtpData.ElementAddress,
-                                                PropertyName.PHScriptProp_SFP_SignalQualityDecision, out result);
+                                                PropertyName.Ifm9l3SfpAlarmLos, out result);
                                         fiberOpticsReport.Optics = FiberOpticsReportDataSource.GetElementPropertyString(
-                                            netEleLtpData.ElementAddress, PropertyName.PHScriptProp_SFP_TX_Fault,
+                                            netEleLtpData.ElementAddress, PropertyName.Ifm9l3SfpAlarmTxFault,
                                             out result);
                                         fiberOpticsReport.OpticalTransmitterFault =
                                             FiberOpticsReportDataSource.GetElementPropertyString(
                                                 netEleLtpData.ElementAddress,
-                                                PropertyName.PHScriptProp_SFP_TX_basic_monitoring_faults, out result);
+                                                PropertyName.Ifm9l3SfpAlarmHw, out result);
                                         fiberOpticsReport.Temperature =
                                             FiberOpticsReportDataSource.GetElementPropertyString(
                                                 netEleLtpData.ElementAddress,
-                                                PropertyName.PHScriptProp_SFP_TX_enhanced_monitoring_temperature,
+                                                PropertyName.Ifm9l3SfpTemperature,
                                                 out result);
                                         fiberOpticsReport.OpticalTxPower =
                                             FiberOpticsReportDataSource.GetElementPropertyString(
                                                 netEleLtpData.ElementAddress,
-                                                PropertyName.PHScriptProp_SFP_TX_enhanced_monitoring_TX_power,
+                                                PropertyName.Ifm9l3SfpTxPower,
                                                 out result);
                                         fiberOpticsReport.OpticalRxPower =
                                             FiberOpticsReportDataSource.GetElementPropertyString(
                                                 netEleLtpData.ElementAddress,
-                                                PropertyName.PHScriptProp_SFP_TX_enhanced_monitoring_RX_power,
+                                                PropertyName.Ifm9l3SfpRxPower,
                                                 out result);
 
                                         list.Add(fiberOpticsReport);
@@ -253,10 +253,10 @@ namespace BELROBEX.ReportServer
 
                                 if (netEleLtpData.Type == "L3 10G FE Port")
                                 {
-                                    if (SfpTypeList.Contains(SFPTypeName._10G_BXD10.ToString()))
+                                    if (SfpTypeList.Contains(SFPTypeName.XFP.ToString()))
                                     {
                                         fiberOpticsReport.Type = FiberOpticsReportDataSource.GetElementPropertyString(
-                                            netEleLtpData.ElementAddress, PropertyName.PHScriptProp_SPR_SFP_State,
+                                            netEleLtpData.ElementAddress, PropertyName.Ifm9l3XfpRange,
                                             out result);
                                         if (fiberOpticsReport.Type == "" || fiberOpticsReport.Type == null)
                                         {
@@ -265,33 +265,33 @@ namespace BELROBEX.ReportServer
 
                                         fiberOpticsReport.LaserWaveLength =
                                             FiberOpticsReportDataSource.GetElementPropertyString(
-                                                netEleLtpData.ElementAddress, PropertyName.PHScriptProp_SPR_SFP_NSApr,
+                                                netEleLtpData.ElementAddress, PropertyName.Ifm9l3XfpWaveLength,
                                                 out result);
                                         fiberOpticsReport.SingalStatus =
                                             FiberOpticsReportDataSource.GetElementPropertyString(
                                                 netEleLtpData.ElementAddress,
-                                                PropertyName.PHScriptProp_SPR_SFP_SignalQualityDecision, out result);
+                                                PropertyName.Ifm9l3XfpAlarmLos, out result);
                                         fiberOpticsReport.Optics = FiberOpticsReportDataSource.GetElementPropertyString(
-                                            netEleLtpData.ElementAddress, PropertyName.PHScriptProp_SPR_SFP_TX_Fault,
+                                            netEleLtpData.ElementAddress, PropertyName.Ifm9l3XfpAlarmTxFault,
                                             out result);
                                         fiberOpticsReport.OpticalTransmitterFault =
                                             FiberOpticsReportDataSource.GetElementPropertyString(
                                                 netEleLtpData.ElementAddress,
-                                                PropertyName.PHScriptProp_SPR_SFP_TX_basic_monitoring_faults, out result);
+                                                PropertyName.Ifm9l3XfpAlarmHw, out result);
                                         fiberOpticsReport.Temperature =
                                             FiberOpticsReportDataSource.GetElementPropertyString(
                                                 netEleLtpData.ElementAddress,
-                                                PropertyName.PHScriptProp_SPR_SFP_TX_enhanced_monitoring_temperature,
+                                                PropertyName.Ifm9l3XfpTemperature,
                                                 out result);
                                         fiberOpticsReport.OpticalTxPower =
                                             FiberOpticsReportDataSource.GetElementPropertyString(
                                                 netEleLtpData.ElementAddress,
-                                                PropertyName.PHScriptProp_SPR_SFP_TX_enhanced_monitoring_TX_power,
+                                                PropertyName.Ifm9l3XfpTxPower,
                                                 out result);
                                         fiberOpticsReport.OpticalRxPower =
                                             FiberOpticsReportDataSource.GetElementPropertyString(
                                                 netEleLtpData.ElementAddress,
-                                                PropertyName.PHScriptProp_SPR_SFP_TX_enhanced_monitoring_RX_power,
+                                                PropertyName.Ifm9l3XfpRxPower,
                                                 out result);
 
                                         // This is the last type check, so no continue is needed

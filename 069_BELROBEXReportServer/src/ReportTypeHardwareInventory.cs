@@ -6,10 +6,7 @@ using BELROBEX.Common;
 using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.Common.Model;
 using BELROBEX.IocContainer;
-using BELROBEX.WCF.NetworkConfigurator;
-using BELROBEX.WCF;
 using TXCare_Script;
-using DeviceData = BELROBEX.WCF.NetworkConfigurator.DeviceData;
 using NetworkElementData = BELROBEX.Common.Model.NetworkElementData;
 
 namespace BELROBEX.ReportServer
@@ -193,19 +190,19 @@ namespace BELROBEX.ReportServer
             returnData.ChassisAddress = data.ElementAddress.ToString();
 
             MethodResult methodResult;
-            string line = ReportingGetNetworkElementStatus(data.ElementAddress, PropertyName.PMNsTypeToggle.ToString(), out methodResult);
+            string line = ReportingGetNetworkElementStatus(data.ElementAddress, PropertyName.LineState.ToString(), out methodResult);
             if (methodResult.Success)
             {
                 returnData.LineStatus = line;
             }
 
-            string sysConnStatus = ReportingGetNetworkElementStatus(data.ElementAddress, PropertyName.PMSysConnStatus.ToString(), out methodResult);
+            string sysConnStatus = ReportingGetNetworkElementStatus(data.ElementAddress, PropertyName.ConnectionState.ToString(), out methodResult);
             if (methodResult.Success)
             {
                 returnData.ConnectionStatus = sysConnStatus;
             }
 
-            string status = ReportingGetNetworkElementStatus(data.ElementAddress, PropertyName.Status.ToString(), out methodResult);
+            string status = ReportingGetNetworkElementStatus(data.ElementAddress, PropertyName.AlarmStateProperty.ToString(), out methodResult);
             if (methodResult.Success)
             {
                 returnData.Status = status;
@@ -235,7 +232,7 @@ namespace BELROBEX.ReportServer
             returnData.IFMAddress = data.ElementAddress.ToString();
 
             MethodResult methodResult;
-            string status = ReportingGetNetworkElementStatus(data.ElementAddress, PropertyName.Status.ToString(), out methodResult);
+            string status = ReportingGetNetworkElementStatus(data.ElementAddress, PropertyName.AlarmStateProperty.ToString(), out methodResult);
             if (methodResult.Success)
             {
                 returnData.Status = status;
@@ -262,7 +259,7 @@ namespace BELROBEX.ReportServer
             returnData.PortAddress = data.ElementAddress.ToString();
 
             MethodResult methodResult;
-            string status = ReportingGetNetworkElementStatus(data.ElementAddress, PropertyName.Status.ToString(), out methodResult);
+            string status = ReportingGetNetworkElementStatus(data.ElementAddress, PropertyName.AlarmStateProperty.ToString(), out methodResult);
             if (methodResult.Success)
             {
                 returnData.Status = status;

@@ -100,38 +100,38 @@ namespace BELROBEX.ReportServer
                             portObject.NodeName = port.ElementAddress.NodeAddress.Name;
                             // Alarm status and CRC errors keep whatever string comes back even
                             // when the lookup fails; only later fields fall back to "N/A".
-                            portObject.AlarmStatus = PortOccupancyReportDataSource.GetElementPropertyString(port.ElementAddress, PropertyName.ALARM_SEVERITY, Selection.Measured, out result);
-                            portObject.CRCErrors = PortOccupancyReportDataSource.GetElementPropertyString(port.ElementAddress, PropertyName.MACCRC_ERRORS, Selection.Measured, out result);
+                            portObject.AlarmStatus = PortOccupancyReportDataSource.GetElementPropertyString(port.ElementAddress, PropertyName.AlarmStateProperty, Selection.Measured, out result);
+                            portObject.CRCErrors = PortOccupancyReportDataSource.GetElementPropertyString(port.ElementAddress, PropertyName.EtherStatsCRCAlignErrors, Selection.Measured, out result);
                             // Every port starts as unused; the service status step below switches
                             // it to "Y".
                             portObject.ServiceStatus = "N";
 
                             {
-                                portObject.Specific.LinkState = PortOccupancyReportDataSource.GetElementPropertyString(port.ElementAddress, PropertyName.PORTSTATUS, Selection.Measured, out result);
+                                portObject.Specific.LinkState = PortOccupancyReportDataSource.GetElementPropertyString(port.ElementAddress, PropertyName.LinkState, Selection.Measured, out result);
                                 if (result.Success == false)
                                 {
                                     portObject.Specific.LinkState = "N/A";
                                 }
 
-                                portObject.Specific.AdminStatus = PortOccupancyReportDataSource.GetElementPropertyString(port.ElementAddress, PropertyName.ADMIN_STATE, Selection.Measured, out result);
+                                portObject.Specific.AdminStatus = PortOccupancyReportDataSource.GetElementPropertyString(port.ElementAddress, PropertyName.IfMainAdminStatus, Selection.Measured, out result);
                                 if (result.Success == false)
                                 {
                                     portObject.Specific.AdminStatus = "N/A";
                                 }
 
-                                portObject.Specific.OperationalStatus = PortOccupancyReportDataSource.GetElementPropertyString(port.ElementAddress, PropertyName.OPER_STATE, Selection.Measured, out result);
+                                portObject.Specific.OperationalStatus = PortOccupancyReportDataSource.GetElementPropertyString(port.ElementAddress, PropertyName.IfMainOperStatus, Selection.Measured, out result);
                                 if (result.Success == false)
                                 {
                                     portObject.Specific.OperationalStatus = "N/A";
                                 }
 
-                                portObject.Specific.MTU = PortOccupancyReportDataSource.GetElementPropertyString(port.ElementAddress, PropertyName.MTU, Selection.Measured, out result);
+                                portObject.Specific.MTU = PortOccupancyReportDataSource.GetElementPropertyString(port.ElementAddress, PropertyName.IfMainMtu, Selection.Measured, out result);
                                 if (result.Success == false)
                                 {
                                     portObject.Specific.MTU = "N/A";
                                 }
 
-                                portObject.Specific.AllowedFrameType = PortOccupancyReportDataSource.GetElementPropertyString(port.ElementAddress, PropertyName.FRAMETYPE, Selection.Measured, out result);
+                                portObject.Specific.AllowedFrameType = PortOccupancyReportDataSource.GetElementPropertyString(port.ElementAddress, PropertyName.FsDot1qPortAcceptableFrameTypes, Selection.Measured, out result);
                                 if (result.Success == false)
                                 {
                                     portObject.Specific.AllowedFrameType = "N/A";
@@ -141,11 +141,11 @@ namespace BELROBEX.ReportServer
                                 // other ports; the failure check below covers both branches.
                                 if (port.Type == "1-10G-LW Port")
                                 {
-                                    portObject.Specific.PortMode = PortOccupancyReportDataSource.GetElementPropertyString(port.ElementAddress, PropertyName.PORTMODE, Selection.Measured, out result);
+                                    portObject.Specific.PortMode = PortOccupancyReportDataSource.GetElementPropertyString(port.ElementAddress, PropertyName.Glan10PortLanMode, Selection.Measured, out result);
                                 }
                                 else
                                 {
-                                    portObject.Specific.PortMode = PortOccupancyReportDataSource.GetElementPropertyString(port.ElementAddress, PropertyName.SELECTGRPORTMODE, Selection.Measured, out result);
+                                    portObject.Specific.PortMode = PortOccupancyReportDataSource.GetElementPropertyString(port.ElementAddress, PropertyName.GlanPortLanMode, Selection.Measured, out result);
                                 }
                                 if (result.Success == false)
                                 {
@@ -155,28 +155,28 @@ namespace BELROBEX.ReportServer
 
                             // Storm control values have no "N/A" fallback, so a failed lookup
                             // leaves whatever string the call returned.
-                            portObject.StormControl.DLFStromControl = PortOccupancyReportDataSource.GetElementPropertyString(port.ElementAddress, PropertyName.UNKNOWNUNICASTSUPPRESSION, Selection.Measured, out result);
-                            portObject.StormControl.BCStromControl = PortOccupancyReportDataSource.GetElementPropertyString(port.ElementAddress, PropertyName.BROADCASTSUPPRESSION, Selection.Measured, out result);
-                            portObject.StormControl.MCStromControl = PortOccupancyReportDataSource.GetElementPropertyString(port.ElementAddress, PropertyName.MULTICASTSUPPRESSION, Selection.Measured, out result);
-                            portObject.StormControl.OutputRateLimit = PortOccupancyReportDataSource.GetElementPropertyString(port.ElementAddress, PropertyName.OUTPUTRATELIMIT, Selection.Measured, out result);
-                            portObject.StormControl.BurstSize = PortOccupancyReportDataSource.GetElementPropertyString(port.ElementAddress, PropertyName.BURSTSIZE, Selection.Measured, out result);
+                            portObject.StormControl.DLFStromControl = PortOccupancyReportDataSource.GetElementPropertyString(port.ElementAddress, PropertyName.MelremexExtRateCtrlDLFLimitValue, Selection.Measured, out result);
+                            portObject.StormControl.BCStromControl = PortOccupancyReportDataSource.GetElementPropertyString(port.ElementAddress, PropertyName.MelremexExtRateCtrlBCASTLimitValue, Selection.Measured, out result);
+                            portObject.StormControl.MCStromControl = PortOccupancyReportDataSource.GetElementPropertyString(port.ElementAddress, PropertyName.MelremexExtRateCtrlMCASTLimitValue, Selection.Measured, out result);
+                            portObject.StormControl.OutputRateLimit = PortOccupancyReportDataSource.GetElementPropertyString(port.ElementAddress, PropertyName.MelremexExtRateCtrlPortRateLimit, Selection.Measured, out result);
+                            portObject.StormControl.BurstSize = PortOccupancyReportDataSource.GetElementPropertyString(port.ElementAddress, PropertyName.MelremexExtRateCtrlPortBurstSize, Selection.Measured, out result);
 
                             {
                                 //Add IEEE 1588 support - add port PTP status
-                                portObject.IEEE1588Status = PortOccupancyReportDataSource.GetElementPropertyString(port.ElementAddress, PropertyName.PORTPTPSTATUS, Selection.Measured, out result);
+                                portObject.IEEE1588Status = PortOccupancyReportDataSource.GetElementPropertyString(port.ElementAddress, PropertyName.XtranIEEE1588PortConfigEnable, Selection.Measured, out result);
                                 if (result.Success == false)
                                 {
                                     portObject.IEEE1588Status = "N/A";
                                 }
 
                                 //Add PoE support
-                                portObject.PoEStatus = PortOccupancyReportDataSource.GetElementPropertyString(port.ElementAddress, PropertyName.POESTATUS, Selection.Measured, out result);
+                                portObject.PoEStatus = PortOccupancyReportDataSource.GetElementPropertyString(port.ElementAddress, PropertyName.PethPsePortAdminEnable, Selection.Measured, out result);
                                 if (result.Success == false)
                                 {
                                     portObject.PoEStatus = "N/A";
                                 }
 
-                                portObject.BPDUGuardStatus = PortOccupancyReportDataSource.GetElementPropertyString(port.ElementAddress, PropertyName.PORTBPDUGUARD, Selection.Measured, out result);
+                                portObject.BPDUGuardStatus = PortOccupancyReportDataSource.GetElementPropertyString(port.ElementAddress, PropertyName.IfMainPortSecurityBPDUGuard, Selection.Measured, out result);
                                 if (result.Success == false)
                                 {
                                     portObject.BPDUGuardStatus = "N/A";
@@ -270,7 +270,7 @@ namespace BELROBEX.ReportServer
 
                     if (connection != null)
                     {
-                        foreach (LinkLabels connectionLabel in connection.ExistingLabels)
+                        foreach (LinkLabels connectionLabel in connection.LabelInformation)
                         {
                             foreach (PortOccupancyReportObject data in dataList)
                             {
@@ -375,8 +375,8 @@ namespace BELROBEX.ReportServer
                                             // For remote pseudowires other than SAToP, the first
                                             // two inserted ports also list their selected time
                                             // slots.
-                                            if ((tdmService.TdmType == TdmDefines.TdmType.RemotePws) && 
-                                                (tdmService.TdmProtocol != TdmDefines.TdmProtocol.Satop))
+                                            if ((tdmService.TdmType == TdmDefines.TdmType.Cesop) && 
+                                                (tdmService.TdmType != TdmDefines.TdmType.Satop))
                                             {
                                                 // The first inserted port's entry is added here and
                                                 // the continue skips the shared add below, so it is

@@ -11,6 +11,7 @@ using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
 using BELROBEX.ReportServer.ReportServerDevExReport;
 using BELROBEX.XtranMacTable.NetworkConfigurator.Wizard;
+using BELROBEX.NetworkConfigurator.Wizard;
 using TXCare_Script;
 
 namespace BELROBEX.ReportServer
@@ -538,7 +539,7 @@ namespace BELROBEX.ReportServer
 
                                 // Timeslots are read only for CESoPSN without SONET; the
                                 // dictionary indexer throws if the port has no entry.
-                                if (TDMServiceData.TdmType == TdmDefines.TdmType.CESoPSN && TDMServiceData.TdmProtocol != TdmDefines.TdmProtocol.Sonet)
+                                if (TDMServiceData.TdmType == TdmDefines.TdmType.Cesop && TDMServiceData.TdmProtocol != TdmDefines.TdmProtocol.CEoXoX)
                                 {
                                     data.setting.Port1UsedTimeslot = TDMServiceData.SelectedTimeslotsPerPort[port1Data];
                                 }
@@ -566,7 +567,7 @@ namespace BELROBEX.ReportServer
                                     }
                                 }
 
-                                if (TDMServiceData.TdmType == TdmDefines.TdmType.CESoPSN && TDMServiceData.TdmProtocol != TdmDefines.TdmProtocol.Sonet)
+                                if (TDMServiceData.TdmType == TdmDefines.TdmType.Cesop && TDMServiceData.TdmProtocol != TdmDefines.TdmProtocol.CEoXoX)
                                 {
                                     data.setting.Port2UsedTimeslot = TDMServiceData.SelectedTimeslotsPerPort[port2Data];
                                 }
@@ -580,7 +581,7 @@ namespace BELROBEX.ReportServer
                             {
                                 data.setting.Usage = "SAToP";
                             }
-                            else if (TDMServiceData.TdmType == TdmDefines.TdmType.CESoPSN)
+                            else if (TDMServiceData.TdmType == TdmDefines.TdmType.Cesop)
                             {
                                 data.setting.Usage = "CESoPSN";
                             }

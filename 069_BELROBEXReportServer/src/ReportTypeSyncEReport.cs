@@ -96,13 +96,13 @@ namespace BELROBEX.ReportServer
                                     var csm1Address = Address.CreateCardAddress(ifmAddress, "CSM-1");
                                     // The CSM reports the index of the active clock; a match with
                                     // clockId marks this row as the active source.
-                                    if (Convert.ToInt32(this.SyncEReportDataSource.GetElementPropertyString(csm1Address, PropertyName.SynceSyncSource, out result)) == clockId)
+                                    if (Convert.ToInt32(this.SyncEReportDataSource.GetElementPropertyString(csm1Address, PropertyName.SynceActiveSource, out result)) == clockId)
                                     {
                                         detail.ActiveSource = "Yes";
-                                        detail.SwitchStatus = this.SyncEReportDataSource.GetElementPropertyString(csm1Address, PropertyName.SynceClockSwitchStatus, out result);
-                                        detail.ActiveTimingMode = this.SyncEReportDataSource.GetElementPropertyString(csm1Address, PropertyName.SynceTimingMode, out result);
-                                        detail.TimingStatus = this.SyncEReportDataSource.GetElementPropertyString(csm1Address, PropertyName.SynceActiveClockQLDisplay, out result);
-                                        detail.TimingQL = this.SyncEReportDataSource.GetElementPropertyString(csm1Address, PropertyName.SynceActiveClockQL, out result);
+                                        detail.SwitchStatus = this.SyncEReportDataSource.GetElementPropertyString(csm1Address, PropertyName.SynceSwitchStat, out result);
+                                        detail.ActiveTimingMode = this.SyncEReportDataSource.GetElementPropertyString(csm1Address, PropertyName.SynceActiveTimingMode, out result);
+                                        detail.TimingStatus = this.SyncEReportDataSource.GetElementPropertyString(csm1Address, PropertyName.SynceTimingStatus, out result);
+                                        detail.TimingQL = this.SyncEReportDataSource.GetElementPropertyString(csm1Address, PropertyName.SynceTimingQL, out result);
                                     }
                                     else
                                     {
@@ -122,13 +122,13 @@ namespace BELROBEX.ReportServer
                                     {
                                         //get clock status from csm-2
                                         var csm2Address = Address.CreateCardAddress(ifmAddress, "CSM-2");
-                                        if (Convert.ToInt32(this.SyncEReportDataSource.GetElementPropertyString(csm2Address, PropertyName.SynceSyncSource, out result)) == clockId)
+                                        if (Convert.ToInt32(this.SyncEReportDataSource.GetElementPropertyString(csm2Address, PropertyName.SynceActiveSource, out result)) == clockId)
                                         {
                                             detail.ActiveSource = "Yes";
-                                            detail.SwitchStatus = this.SyncEReportDataSource.GetElementPropertyString(csm2Address, PropertyName.SynceClockSwitchStatus, out result);
-                                            detail.ActiveTimingMode = this.SyncEReportDataSource.GetElementPropertyString(csm2Address, PropertyName.SynceTimingMode, out result);
-                                            detail.TimingStatus = this.SyncEReportDataSource.GetElementPropertyString(csm2Address, PropertyName.SynceActiveClockQLDisplay, out result);
-                                            detail.TimingQL = this.SyncEReportDataSource.GetElementPropertyString(csm2Address, PropertyName.SynceActiveClockQL, out result);
+                                            detail.SwitchStatus = this.SyncEReportDataSource.GetElementPropertyString(csm2Address, PropertyName.SynceSwitchStat, out result);
+                                            detail.ActiveTimingMode = this.SyncEReportDataSource.GetElementPropertyString(csm2Address, PropertyName.SynceActiveTimingMode, out result);
+                                            detail.TimingStatus = this.SyncEReportDataSource.GetElementPropertyString(csm2Address, PropertyName.SynceTimingStatus, out result);
+                                            detail.TimingQL = this.SyncEReportDataSource.GetElementPropertyString(csm2Address, PropertyName.SynceTimingQL, out result);
                                         }
                                         else
                                         {

@@ -9,7 +9,7 @@ using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
-using BELROBEX.NCDefinitions;
+using static BELROBEX.NCDefinitions;
 using BELROBEX.IocContainer;
 using TXCare_Script;
 
@@ -93,7 +93,7 @@ namespace BELROBEX.ReportServer
                         }
 
                         // tunnel labels
-                        foreach (LinkLabels labels in wizardData.ExistingLabels)
+                        foreach (LinkLabels labels in wizardData.LabelInformation)
                         {
                             var labelReport = new TunnelConfigurationReportTunnelObject();
                             labelReport.LinkName = labels.LspLinkInfo.Link.FullNameWithoutNodeName;

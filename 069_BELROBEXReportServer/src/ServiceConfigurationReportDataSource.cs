@@ -2,6 +2,7 @@ using BELROBEX.Common;
 using BELROBEX.Common.Model;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.XtranMacTable.NetworkConfigurator.Wizard;
+using BELROBEX.NetworkConfigurator.Wizard;
 
 namespace BELROBEX.ReportServer
 {

@@ -14,7 +14,7 @@ namespace BELROBEX.ReportServer
         {
             // The first handler only supplies the wizard data for the clock source step; the reply
             // is wrapped in a new handler.
-            SyncEWizardDataHandler wizard = new SyncEWizardDataHandler(SyncEWizard.WizardType) { WizardStep = SyncEWizardDataHandler.SyncEWizardStep.StepClockSource };
+            SyncEWizardDataHandler wizard = new SyncEWizardDataHandler(SyncEWizard.WizardType) { WizardStep = SyncEWizardDataHandler.SyncEWizardStep.RetrieveProperties };
             var context = PythonTxCare.Context;
             wizard = new SyncEWizardDataHandler(context.WcfNetworkConfiguratorClient.TakeWizardStep(wizard.WizardData, context.Cookie, out result));
             return wizard;
