@@ -39,17 +39,17 @@ namespace BELROBEX.EvveLia
 
         /// <summary>
         /// Each flag is true when its format is in the list, and the Docx flag maps to
-        /// ReportFormat.DOC. Duplicate entries change nothing.
+        /// ReportFormat.Docx. Duplicate entries change nothing.
         /// </summary>
         private void SetFormats(List<ReportFormat> formats)
         {
-            FormatPdfSelected = formats.Contains(ReportFormat.PDF);
-            FormatCsvSelected = formats.Contains(ReportFormat.CSV);
-            FormatDocxSelected = formats.Contains(ReportFormat.DOC);
-            FormatHtmlSelected = formats.Contains(ReportFormat.HTML);
-            FormatTxtSelected = formats.Contains(ReportFormat.TXT);
-            FormatXlsSelected = formats.Contains(ReportFormat.XLS);
-            FormatXlsxSelected = formats.Contains(ReportFormat.XLSX);
+            FormatPdfSelected = formats.Contains(ReportFormat.Pdf);
+            FormatCsvSelected = formats.Contains(ReportFormat.Csv);
+            FormatDocxSelected = formats.Contains(ReportFormat.Docx);
+            FormatHtmlSelected = formats.Contains(ReportFormat.Html);
+            FormatTxtSelected = formats.Contains(ReportFormat.Txt);
+            FormatXlsSelected = formats.Contains(ReportFormat.Xls);
+            FormatXlsxSelected = formats.Contains(ReportFormat.Xlsx);
         }
     }
 }

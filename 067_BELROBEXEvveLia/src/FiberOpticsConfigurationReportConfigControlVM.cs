@@ -44,12 +44,12 @@ namespace BELROBEX.EvveLia
             {
                 // The list holds enum names as strings, so a match depends on
                 // SFPTypeName.ToString; a renamed member would no longer match stored entries.
-                if (fiberOpticsReport.SfpTypeList.Contains(SFPTypeName.SSlot.ToString()))
+                if (fiberOpticsReport.SfpTypeList.Contains(SFPTypeName.SFP.ToString()))
                 {
                     SfpSelected = true;
                 }
 
-                if (fiberOpticsReport.SfpTypeList.Contains(SFPTypeName.XSlot.ToString()))
+                if (fiberOpticsReport.SfpTypeList.Contains(SFPTypeName.XFP.ToString()))
                 {
                     XfpSelected = true;
                 }

@@ -3,6 +3,7 @@ namespace BELROBEX.EvveLia
   using GUIModel;
   using GuiRD;
   using ReportServer;
+  using Common;
 
   public class HardWareInventoryReportConfigControlVM : ReportConfigControlVM
   {

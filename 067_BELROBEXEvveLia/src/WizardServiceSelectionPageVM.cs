@@ -22,7 +22,7 @@ namespace BELROBEX.EvveLia
         private RangeObservableCollection<ElementRowTag> allElements;
         private bool isSuccess = true;
         private string selectedServiceType = string.Empty;
-        private Dictionary<string, ServiceType> serviceTypes = new Dictionary<string, ServiceType>();
+        private Dictionary<string, GUIModel.ServiceType> serviceTypes = new Dictionary<string, GUIModel.ServiceType>();
         private Dictionary<string, string> serviceTypeTranslate = new Dictionary<string, string>();
         private Dictionary<string, string> serviceTypeTranslateBack = new Dictionary<string, string>();
 
@@ -160,9 +160,9 @@ namespace BELROBEX.EvveLia
             string serviceType = serviceTypeTranslateBack[selectedServiceType];
             // Any other type name leaves rep.ServiceType unchanged.
             if (serviceType == "EthernetType")
-                rep.ServiceType = ReportTypeServiceConfiguration.ServiceTypeEnum.EthernetType;
+                rep.ServiceType = ReportTypeServiceConfiguration.ServiceTypeEnum.eEthernet;
             else if (serviceType == "CircuitEmulationType")
-                rep.ServiceType = ReportTypeServiceConfiguration.ServiceTypeEnum.CircuitEmulationType;
+                rep.ServiceType = ReportTypeServiceConfiguration.ServiceTypeEnum.eCircuitEmulation;
 
             isSuccess = true;
         }
