@@ -217,7 +217,7 @@ namespace BELROBEX.GUIModel
         void CheckLoadBusy();
         void GetWCFInfo();
         List<IEM_WCF_Client> GetAllElementManagerWCFClients();
-        INM_WCF_Client GetNetworkMonitorWCF(int networkMonitorId);
+        INM_WCF_Client GetNetworkMonitorWCF(int networkMonitorId = -1);
         void AddGroup(GroupData groupData);
         int GetExpanderGroup(Type type, string expanderDef);
         PropertyGroup AddExpanderGroup(Type type, int groupId, string groupDef, string groupNameKey, bool expanded, bool expertExpanded, bool visible = true);

@@ -579,7 +579,7 @@ namespace BELROBEX.GUIModel
             Statics.OnServersStopped();
         }
 
-        public INM_WCF_Client GetNetworkMonitorWCF(int networkMonitorId)
+        public INM_WCF_Client GetNetworkMonitorWCF(int networkMonitorId = -1)
         {
             if (IWCF_NMs.ContainsKey(networkMonitorId)) return IWCF_NMs[networkMonitorId];
             // Unlike the element manager lookup, any unknown id falls back to the first monitor

@@ -46,6 +46,7 @@ namespace BELROBEX.EvveLia
         bool SaveView(bool setAsDefaultLayout);
         void InvalidateDisplays();
         void RemoveGraphModel();
+        void RemoveGraphView();
         bool GraphAddElement(IElement element);
         bool GraphAddElement(IElement element, ref IModelItem item);
         void GraphAddElements(IElement element, List<IElement> elements);

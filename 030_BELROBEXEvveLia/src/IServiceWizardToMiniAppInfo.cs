@@ -15,6 +15,8 @@ namespace BELROBEX.EvveLia
         bool Layer3PortVisibleInProtocolGraph { get; set; }
         bool Layer3CardSelectableInProtocolGraph { get; set; }
         bool ConnectionsOrServicePipeGraph { get; set; }
+        bool DrawPorts { get; set; }
+        bool ConnectionColorOnLink { get; set; }
         void RetrieveMultipleGraph(IMyGraphBase graphBaseVm, System.Collections.Generic.List<GuiRD.IElement> services);
         void CheckElementInProtocolGraph(GuiRD.IElement element, bool isChecked);
         void EnableElementInProtocolGraph(GuiRD.IElement element, bool enabled);

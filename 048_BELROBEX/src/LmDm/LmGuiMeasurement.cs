@@ -1,5 +1,4 @@
 using BELROBEX.Common;
-using GuiConstants = BELROBEX.GuiRD.GuiConstants;
 using BELROBEX.NetworkMonitor;
 
 namespace BELROBEX.LmDm

@@ -8,13 +8,11 @@ using BELROBEX.GuiRD;
 using BELROBEX.EvveLia;
 using BELROBEX.IocContainer;
 using BELROBEX.LmDm;
-using BELROBEX.NetworkConfigurator.PseudowireHandling;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.LmDmWizard;
 using System.Windows;
 using System.Windows.Input;
 using DevExpress.Xpf.Core;
-using BELROBEX.GuiRD.RD;
 
 namespace BELROBEX.Gui.LmDmAssurance
 {
@@ -145,7 +143,7 @@ namespace BELROBEX.Gui.LmDmAssurance
       }
     }
 
-    public Common.MeasurementParameters MeasurementParameters { get; set; }
+    public MeasurementParameters MeasurementParameters { get; set; }
     public void SetRoute(RouteBetweenNodes route)
     {
       if (MeasurementParameters is DmParameters par)
@@ -164,7 +162,7 @@ namespace BELROBEX.Gui.LmDmAssurance
       MethodResult result = new MethodResult(MethodResult.OK);
       if (MeasurementParameters is DmParameters par)
       {
-        LmDmDataHandler lmDmDataHandler = new LmDmDataHandler(typeof(LmDmWizard.LmDmWizard).Name);
+        LmDmDataHandler lmDmDataHandler = new LmDmDataHandler(typeof(BELROBEX.LmDmWizard.LmDmWizard).Name);
         lmDmDataHandler.Service = par.ServiceAddress;
         lmDmDataHandler.SourceNode = par.SourceNode;
         lmDmDataHandler.DestinationNode = par.DestinationNode;
@@ -305,7 +303,7 @@ namespace BELROBEX.Gui.LmDmAssurance
       }
 
     }
-    public Common.MeasurementParameters MeasurementParameters { get; set; }
+    public MeasurementParameters MeasurementParameters { get; set; }
     public IElement SourceNode
     {
       get
@@ -361,7 +359,7 @@ namespace BELROBEX.Gui.LmDmAssurance
       MethodResult result = new MethodResult(MethodResult.OK);
       if (MeasurementParameters is LmParameters par)
       {
-        LmDmDataHandler lmDmDataHandler = new LmDmDataHandler(typeof(LmDmWizard.LmDmWizard).Name);
+        LmDmDataHandler lmDmDataHandler = new LmDmDataHandler(typeof(BELROBEX.LmDmWizard.LmDmWizard).Name);
         lmDmDataHandler.Service = par.ServiceAddress;
         lmDmDataHandler.SourceNode = par.SourceNode;
         lmDmDataHandler.DestinationNode = par.DestinationNode;
@@ -494,7 +492,7 @@ namespace BELROBEX.Gui.LmDmAssurance
         isSucces = false;
 
         // NM-6779
-        var firstLine = result.ErrorCodes[0].Code.ToString();
+        var firstLine = result.ErrorCodes[0].SimpleCode.ToString();
         var additionalInfo = GuiTranslation.Translate(result.ErrorCodes[0].ErrorText.ToString());
         var message = firstLine + "\r\n\r\n" + additionalInfo;
 
@@ -590,7 +588,7 @@ namespace BELROBEX.Gui.LmDmAssurance
       if(!result.Success)
       {
         // NM-6779
-        var firstLine = result.ErrorCodes[0].Code.ToString();
+        var firstLine = result.ErrorCodes[0].SimpleCode.ToString();
         var additionalInfo = GuiTranslation.Translate(result.ErrorCodes[0].ErrorText.ToString());
         var message = firstLine + "\r\n\r\n" + additionalInfo;
 
@@ -625,7 +623,7 @@ namespace BELROBEX.Gui.LmDmAssurance
         if (!result.Success)
         {
           // NM-6779
-          var firstLine = result.ErrorCodes[0].Code.ToString();
+          var firstLine = result.ErrorCodes[0].SimpleCode.ToString();
           var additionalInfo = GuiTranslation.Translate(result.ErrorCodes[0].ErrorText.ToString());
           var message = firstLine + "\r\n\r\n" + additionalInfo;
           messages += message;
@@ -887,7 +885,7 @@ namespace BELROBEX.Gui.LmDmAssurance
         isSucces = false;
 
         // NM-6779
-        var firstLine = result.ErrorCodes[0].Code.ToString();
+        var firstLine = result.ErrorCodes[0].SimpleCode.ToString();
         var additionalInfo = GuiTranslation.Translate(result.ErrorCodes[0].ErrorText.ToString());
         var message = firstLine + "\r\n\r\n" + additionalInfo;
 
