@@ -12,8 +12,8 @@ using BELROBEX.GuiRD;
 namespace BELROBEX.LspPingAndTrace
 {
     /// <summary>
-    /// Wizard setup for the ping test; it also holds the shared time unit and traffic class tables
-    /// used by the trace.
+    /// Wizard setup for the ping test; it also holds the reverse of the time unit table (the tables
+    /// themselves are LspPingAndTraceUnits, in the core).
     /// </summary>
     public class LspPingGuiAssurance : GuiAssurance
     {
@@ -26,18 +26,7 @@ namespace BELROBEX.LspPingAndTrace
         };
 
         /// <summary>
-        /// Keyed by translated label, so the keys follow the language loaded when the class is
-        /// first used.
-        /// </summary>
-        public static readonly Dictionary<string, int> LspPingAndTraceTimeUnit = new Dictionary<string, int>
-        {
-            { GuiTranslation.Translate("mSec"), (int)TimeUnit.MilliSeconds },
-            { GuiTranslation.Translate("Sec"), (int)TimeUnit.Seconds },
-            { GuiTranslation.Translate("Min"), (int)TimeUnit.Minutes }
-        };
-
-        /// <summary>
-        /// Reverse of LspPingAndTraceTimeUnit; both must list the same units.
+        /// Reverse of LspPingAndTraceUnits.LspPingAndTraceTimeUnit; both must list the same units.
         /// </summary>
         public static readonly Dictionary<int, string> LspPingAndTraceTimeUnitReverse = new Dictionary<int, string>
         {
@@ -45,12 +34,6 @@ namespace BELROBEX.LspPingAndTrace
             { (int)TimeUnit.Seconds, GuiTranslation.Translate("Sec")  },
             {(int)TimeUnit.Minutes, GuiTranslation.Translate("Min") }
         };
-
-        /// <summary>
-        /// Allowed traffic class values; the trace takes their min and max, 0 and 5, as the range
-        /// it checks.
-        /// </summary>
-        public static readonly List<int> ExpSelectionValues = new List<int> { 0, 1, 2, 3, 4, 5 };
 
         public LspPingGuiAssurance()
             : base(NUMBER_OF_PAGES,

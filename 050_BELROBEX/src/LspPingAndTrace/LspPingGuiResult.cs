@@ -1,11 +1,6 @@
 using BELROBEX.Common;
-using BELROBEX.DataAccess;
 using BELROBEX.GUIModel;
-using BELROBEX.IWCF.HDLCInWireless;
-using BELROBEX.Model;
 using BELROBEX.NetworkConfigurator;
-using BELROBEX.Service.NDACIWCF;
-using BELROBEX.Service.NDACIWCF.DPPS;
 
 namespace BELROBEX.LspPingAndTrace
 {

@@ -1,7 +1,5 @@
 using BELROBEX.IocContainer;
-using BELROBEX.GUIModel.GraphCommon;
 using BELROBEX.EvveLia;
-using BELROBEX.GUIModel.ViewModel;
 
 namespace BELROBEX.Gui.LspPingAndTraceAssurance
 {

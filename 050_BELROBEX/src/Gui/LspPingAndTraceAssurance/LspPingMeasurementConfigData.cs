@@ -152,7 +152,7 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
           // This is a reverse lookup from the stored unit code to its display key; the first key
           // whose value matches wins, so duplicate codes resolve to whichever key comes first in
           // enumeration.
-          foreach (var pair in LspPingGuiAssurance.LspPingAndTraceTimeUnit)
+          foreach (var pair in LspPingAndTraceUnits.LspPingAndTraceTimeUnit)
           {
             if (pair.Value == param.LspPingReceiveTimeOutTimeUnit)
             {
@@ -173,7 +173,7 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
         var param = MeasurementParameters as LspPingParameters;
         if (null != param)
         {
-          foreach (var pair in LspPingGuiAssurance.LspPingAndTraceTimeUnit)
+          foreach (var pair in LspPingAndTraceUnits.LspPingAndTraceTimeUnit)
           {
             if (pair.Value == param.LspPingSendIntervalTimeUnit)
             {

@@ -99,7 +99,7 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
             {
                 isSucces = false;
                 // Only the first error code and its translated text are shown to the user.
-                string msg = result.ErrorCodes[0].Code.ToString() + "\r\n\r\n" + GuiTranslation.Translate(result.ErrorCodes[0].ErrorText.ToString());
+                string msg = result.ErrorCodes[0].SimpleCode.ToString() + "\r\n\r\n" + GuiTranslation.Translate(result.ErrorCodes[0].ErrorText.ToString());
                 DevExpress.Xpf.Core.DXMessageBox.Show(Application.Current.MainWindow, msg, GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 return;
             }
@@ -122,18 +122,18 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
             lspPingParameters.TrafficClassField = ExpSelection;
             // The unit is looked up by its display text. Any text not found in the map falls back
             // to the value 2, the same fallback used for the send interval below.
-            if (LspPingGuiAssurance.LspPingAndTraceTimeUnit.ContainsKey(ReceiveTimeOutTimeUnit))
+            if (LspPingAndTraceUnits.LspPingAndTraceTimeUnit.ContainsKey(ReceiveTimeOutTimeUnit))
             {
-                lspPingParameters.LspPingReceiveTimeOutTimeUnit = LspPingGuiAssurance.LspPingAndTraceTimeUnit[ReceiveTimeOutTimeUnit];
+                lspPingParameters.LspPingReceiveTimeOutTimeUnit = LspPingAndTraceUnits.LspPingAndTraceTimeUnit[ReceiveTimeOutTimeUnit];
             }
             else
             {
                 lspPingParameters.LspPingReceiveTimeOutTimeUnit = 2;
             }
             
-            if (LspPingGuiAssurance.LspPingAndTraceTimeUnit.ContainsKey(SendIntervalTimeUnit))
+            if (LspPingAndTraceUnits.LspPingAndTraceTimeUnit.ContainsKey(SendIntervalTimeUnit))
             {
-                lspPingParameters.LspPingSendIntervalTimeUnit = LspPingGuiAssurance.LspPingAndTraceTimeUnit[SendIntervalTimeUnit];
+                lspPingParameters.LspPingSendIntervalTimeUnit = LspPingAndTraceUnits.LspPingAndTraceTimeUnit[SendIntervalTimeUnit];
             }
             else
             {

@@ -31,7 +31,7 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
         {
           // This is a reverse lookup from the stored unit code to its display key; the first
           // matching key wins, and an empty string means no match.
-          foreach (var pair in LspPingGuiAssurance.LspPingAndTraceTimeUnit)
+          foreach (var pair in LspPingAndTraceUnits.LspPingAndTraceTimeUnit)
           {
             if (pair.Value == param.LspTraceReceiveTimeOutTimeUnit)
             {
@@ -51,7 +51,7 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
         var param = MeasurementParameters as LspTraceParameters;
         if (null != param)
         {
-          foreach (var pair in LspPingGuiAssurance.LspPingAndTraceTimeUnit)
+          foreach (var pair in LspPingAndTraceUnits.LspPingAndTraceTimeUnit)
           {
             if (pair.Value == param.LspTraceSendIntervalTimeUnit)
             {

@@ -3,7 +3,6 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
   using System.Windows;
   using System.Windows.Input;
 
-  using GuiNdacAssuranceConfig;
 
   using BELROBEX.IocContainer;
 
@@ -123,7 +122,7 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
         this.isSucces = false;
         // Only the first error code is shown, so the result is expected to carry at least one
         // entry on failure.
-        string errorMessage = methodResult.ErrorCodes[0].Code.ToString() + "\r\n\r\n" + GuiTranslation.Translate(methodResult.ErrorCodes[0].ErrorText.ToString());
+        string errorMessage = methodResult.ErrorCodes[0].SimpleCode.ToString() + "\r\n\r\n" + GuiTranslation.Translate(methodResult.ErrorCodes[0].ErrorText.ToString());
         DevExpress.Xpf.Core.DXMessageBox.Show(Application.Current.MainWindow, errorMessage, GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Information);
       }
       else
@@ -153,9 +152,9 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
       lspTraceParameters.ReceiveTimeout = this.ReceiveTimeout;
       lspTraceParameters.SendInterval = this.SendInterval;
       // A unit key that is not in the table falls back to code 2 rather than failing.
-      if (LspPingGuiAssurance.LspPingAndTraceTimeUnit.ContainsKey(this.ReceiveTimeOutTimeUnit))
+      if (LspPingAndTraceUnits.LspPingAndTraceTimeUnit.ContainsKey(this.ReceiveTimeOutTimeUnit))
       {
-        lspTraceParameters.LspTraceReceiveTimeOutTimeUnit = LspPingGuiAssurance.LspPingAndTraceTimeUnit[this.ReceiveTimeOutTimeUnit];
+        lspTraceParameters.LspTraceReceiveTimeOutTimeUnit = LspPingAndTraceUnits.LspPingAndTraceTimeUnit[this.ReceiveTimeOutTimeUnit];
       }
       else
       {
@@ -163,9 +162,9 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
         lspTraceParameters.LspTraceReceiveTimeOutTimeUnit = 2;
       }
 
-      if (LspPingGuiAssurance.LspPingAndTraceTimeUnit.ContainsKey(this.SendIntervalTimeUnit))
+      if (LspPingAndTraceUnits.LspPingAndTraceTimeUnit.ContainsKey(this.SendIntervalTimeUnit))
       {
-        lspTraceParameters.LspTraceSendIntervalTimeUnit = LspPingGuiAssurance.LspPingAndTraceTimeUnit[this.SendIntervalTimeUnit];
+        lspTraceParameters.LspTraceSendIntervalTimeUnit = LspPingAndTraceUnits.LspPingAndTraceTimeUnit[this.SendIntervalTimeUnit];
       }
       else
       {

@@ -1,4 +1,5 @@
 using BELROBEX.ElementManager.MELREMEX;
+using FsLsppStatus = BELROBEX.ElementManager.MELREMEX.FsLsppStatus;
 using BELROBEX.GUIModel;
 using BELROBEX.EvveLia;
 using BELROBEX.GuiRD;

@@ -56,8 +56,8 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
             }
         }
 
-        public virtual List<string> LspPingAndTraceIntervalSelection { get { return LspPingGuiAssurance.LspPingAndTraceTimeUnit.Keys.ToList(); } }
-        public virtual List<int> LspPingAndTraceExpSelection { get { return LspPingGuiAssurance.ExpSelectionValues; } }
+        public virtual List<string> LspPingAndTraceIntervalSelection { get { return LspPingAndTraceUnits.LspPingAndTraceTimeUnit.Keys.ToList(); } }
+        public virtual List<int> LspPingAndTraceExpSelection { get { return LspPingAndTraceUnits.ExpSelectionValues; } }
 
         private string receiveTimeOutTimeUnit = GuiTranslation.Translate("Sec");
         public string ReceiveTimeOutTimeUnit

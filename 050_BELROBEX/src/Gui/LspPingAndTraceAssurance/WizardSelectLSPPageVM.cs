@@ -972,7 +972,7 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
             // again later.
             foreach (var element in linkSelected)
             {
-                element.SetEdgeStatus(MyGraphNodeSelection, NetworkLinkTag.EnumEdgeStatus.Normal);
+                element.SetEdgeStatus(MyGraphNodeSelection, NetworkLinkTag.EnumEdgeStatus.eLink);
             }
             linkSelected.Clear();
         }
@@ -1014,7 +1014,7 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
                 linkSelected = tempSelection[lspInfo];
                 foreach (var element in linkSelected)
                 {
-                    element.SetEdgeStatus(MyGraphNodeSelection, NetworkLinkTag.EnumEdgeStatus.FollowMePath);
+                    element.SetEdgeStatus(MyGraphNodeSelection, NetworkLinkTag.EnumEdgeStatus.eConnectionInfo);
                 }
             }
         }

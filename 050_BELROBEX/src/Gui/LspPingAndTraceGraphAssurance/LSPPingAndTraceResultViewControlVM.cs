@@ -106,7 +106,7 @@ namespace BELROBEX.Gui.LspPingAndTraceGraphAssurance
             ncClient?.Unsubscribe(element.ElementAddress, NotificationProfile.AssuranceChanges, Statics.UserCookie, out ssoResult);
             if (!ssoResult.Success)
             {
-                var message = ssoResult.ErrorCodes[0].Code + "\r\n\r\n" + GuiTranslation.Translate(ssoResult.ErrorCodes[0].ErrorText.ToString());
+                var message = ssoResult.ErrorCodes[0].SimpleCode + "\r\n\r\n" + GuiTranslation.Translate(ssoResult.ErrorCodes[0].ErrorText.ToString());
                 DXMessageBox.Show(Application.Current.MainWindow, message, GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Information);
             }
 
@@ -151,7 +151,7 @@ namespace BELROBEX.Gui.LspPingAndTraceGraphAssurance
                     {
                         // Collects every failure into one message, so the user sees a single
                         // dialog rather than one per element.
-                        message += ssoResult.ErrorCodes[0].Code + "\r\n\r\n" + GuiTranslation.Translate(ssoResult.ErrorCodes[0].ErrorText.ToString());
+                        message += ssoResult.ErrorCodes[0].SimpleCode + "\r\n\r\n" + GuiTranslation.Translate(ssoResult.ErrorCodes[0].ErrorText.ToString());
                         message += "\r\n\r\n";
                     }
                 }
