@@ -154,6 +154,15 @@ namespace BELROBEX.GuiRD
             }
         }
 
+        /// <summary>
+        /// The control the view binds: the content's validator where the content is checked (it holds
+        /// the check's ValidateResult), else the content itself.
+        /// </summary>
+        public BaseContentControl BindingContent
+        {
+            get { return ItsContent.ValidationRef ?? ItsContent; }
+        }
+
         public Thickness MarginContent
         {
             get { return marginContent; }
@@ -443,9 +452,17 @@ namespace BELROBEX.GuiRD
     {
         public string IconText { get; set; }
 
-        public string Legend { get; set; }
+        /// <summary>
+        /// The colour of the legend entry the icon stands for (IGraphControlVM.AddLegend hands it out).
+        /// </summary>
+        public System.Windows.Media.Brush Legend { get; set; }
 
         public bool ShowLegend { get; set; }
+
+        /// <summary>
+        /// A picture shown instead of the text.
+        /// </summary>
+        public System.Windows.Media.ImageSource Icon { get; set; }
 
         public override string StringValue
         {
@@ -457,11 +474,16 @@ namespace BELROBEX.GuiRD
             }
         }
 
-        public IconControlViewModel(string iconText, string legend = null, bool showLegend = false)
+        public IconControlViewModel(string iconText, System.Windows.Media.Brush legend = null, bool showLegend = false)
         {
             IconText = iconText;
             Legend = legend;
             ShowLegend = showLegend;
+        }
+
+        public IconControlViewModel(System.Windows.Media.ImageSource icon)
+        {
+            Icon = icon;
         }
     }
 

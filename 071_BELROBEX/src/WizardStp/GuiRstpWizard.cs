@@ -63,7 +63,7 @@ namespace BELROBEX.WizardStp
         /// </summary>
         public GuiRstpWizard( Model owner) : 
             base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, typeof(RstpWizard).Name, ( AddressType.ProtocolAddress ), typeof(MstpProtocol).Name,
-                 EnumWizardUsage.ProjectModeOnly, EnumWizardCategory.Configuration)
+                 EnumWizardUsage.UsedInXtran, EnumWizardCategory.eDontCare)
         {
             // A failure to load the XAML resource dictionary is only written to the console, and
             // the wizard is still built without it.

@@ -6,7 +6,6 @@ namespace BELROBEX.Gui.WizardStp
     using System.Windows.Input;
     using System.Windows.Media;
     using Common;
-    using Common.ICore;
     using GUIModel;
     using EvveLia;
     using GuiRD;
@@ -331,7 +330,7 @@ namespace BELROBEX.Gui.WizardStp
                     // The message is the translated error code label and the simple code, then a
                     // blank line, then the translated result text.
                     string message = GuiTranslation.Translate("ErrorCode", ModuleType.MainApp) + ": " + result.SimpleCode + "\r\n\r\n" + GuiTranslation.Translate(result.ToString());
-                    ToolWindowViewModel win = new ToolWindowViewModel(title, string.Empty, GuiTranslation.Translate("ButtonOK"), message, ToolWindowViewModel.ToolWindowType.Error, Statics.Icon);
+                    ToolWindowViewModel win = new ToolWindowViewModel(title, string.Empty, GuiTranslation.Translate("ButtonOK"), message, ToolWindowViewModel.ToolWindowType.Message, Statics.Icon);
                     win.ShowWindow(Statics.MainWindow);
                 }
             }
@@ -541,7 +540,7 @@ namespace BELROBEX.Gui.WizardStp
         public WizardSummaryPageViewModel(GuiWizard gWiz)
             : base(gWiz)
         {
-            this.NetworkControlViewModel = gWiz.AppControlFactory.CreateGraph(GraphControlType.WizardPreview, DisplayName, 3);
+            this.NetworkControlViewModel = gWiz.AppControlFactory.CreateGraph(GraphControlType.MainNetwork, DisplayName, 3);
             content = gWiz.AppControlFactory.CreateContent();
             // The graph is drawn in the RequestInit handler, not in LoadPage. LoadPage only
             // collects the elements into content.
@@ -668,7 +667,7 @@ namespace BELROBEX.Gui.WizardStp
                 GuiTranslation.Translate(ItsGuiWizard.ModifyAction ? "TitleActionModify" : "TitleActionCreate") + " " +
                 GuiTranslation.Translate("TitleActionResultFailed");
                 string message = GuiTranslation.Translate("ErrorCode", ModuleType.MainApp) + ": " + result.SimpleCode + "\r\n\r\n" + GuiTranslation.Translate(result.ToString());
-                ToolWindowViewModel win = new ToolWindowViewModel(title, string.Empty, GuiTranslation.Translate("ButtonOK"), message, ToolWindowViewModel.ToolWindowType.Error, Statics.Icon);
+                ToolWindowViewModel win = new ToolWindowViewModel(title, string.Empty, GuiTranslation.Translate("ButtonOK"), message, ToolWindowViewModel.ToolWindowType.Message, Statics.Icon);
                 win.ShowWindow(Statics.MainWindow);
             }
         }

@@ -8,7 +8,6 @@ using BELROBEX.GUIModel;
 using BELROBEX.GuiRD;
 using BELROBEX.GuiYRD;
 using BELROBEX.NetworkConfigurator.Layer2;
-using BELROBEX.NetworkConfigurator.Layer3;
 
 namespace BELROBEX.Gui.WizardStp
 {
@@ -152,7 +151,7 @@ namespace BELROBEX.Gui.WizardStp
 
             // Erzeuge das ViewModelColumn der GraphNetwork
             this.ItsNetworkControlViewModel = guiMonitor.AppControlFactory.CreateGraph(
-                GuiRD.GraphControlType.Organic, "test", 3);
+                GuiRD.GraphControlType.MainNetwork, "test", 3);
 
             this.content = guiMonitor.AppControlFactory.CreateContent();
 
@@ -276,7 +275,7 @@ namespace BELROBEX.Gui.WizardStp
 
             foreach (IElement node in this.content.ContentGetNodes())
             {
-                this.ItsNetworkControlViewModel.GraphAddElements(node, this.content.ContentGetPorts(node, PortLocation.Down));
+                this.ItsNetworkControlViewModel.GraphAddElements(node, this.content.ContentGetPorts(node, PortLocation.South));
             }
 
             this.ItsNetworkControlViewModel.GraphAddElements(this.content.ContentGetElans());

@@ -168,7 +168,7 @@ namespace BELROBEX.Gui.WizardStp
 
             // Only the fully Checked and Unchecked states act. Any other checkbox state neither
             // adds nor removes a line.
-            if (item.CheckboxChecked == EnumCheckBox.Unchecked)
+            if (item.CheckboxChecked == EnumCheckBox.NotChecked)
             {
                 // Lines are found by tag, which is why the element itself is passed as the tag
                 // when a line is added.

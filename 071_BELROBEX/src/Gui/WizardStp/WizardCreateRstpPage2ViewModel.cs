@@ -5,14 +5,9 @@ using BELROBEX.Common;
 using BELROBEX.GuiRD;
 using BELROBEX.GUIModel;
 using System.Windows.Input;
-using BELROBEX.GUIModel.Configuration.Consistency;
 using BELROBEX.NetworkConfigurator;
 using System.Diagnostics;
 using BELROBEX.NetworkConfigurator.STP;
-using BELROBEX.Counters;
-using BELROBEX.GUIModel.Monitoring.Decorators;
-using BELROBEX.GUIModel.Monitoring.Counters;
-using BELROBEX.GUIModel.Monitoring;
 
 namespace BELROBEX.Gui.WizardStp
 {
@@ -37,7 +32,7 @@ namespace BELROBEX.Gui.WizardStp
         public WizardCreateRstpPage2ViewModel(GuiWizard gWiz)
             : base(gWiz)
         {
-            this.NetworkControlViewModel = gWiz.AppControlFactory.CreateGraph(GraphControlType.StpGraph, this.DisplayName, 3);
+            this.NetworkControlViewModel = gWiz.AppControlFactory.CreateGraph(GraphControlType.MainNetwork, this.DisplayName, 3);
 
             content = gWiz.AppControlFactory.CreateContent();
             // The graph and all three tables share UserControl_RequestInit, which builds the page
