@@ -9,6 +9,8 @@ namespace BELROBEX.GUIModel
     Config,
     Monitor,
     NetworkMonitor,
-    ProtectionPair
+    ProtectionPair,
+    /// <summary>No list: a protocol type may refuse it (the MAC ACL type does).</summary>
+    None
   }
 }

@@ -1,7 +1,6 @@
 using BELROBEX.Common;
 using BELROBEX.GuiRD;
 using BELROBEX.GUIModel;
-using BELROBEX.Gui.Interface;
 using BELROBEX.Gui.WizardAcl;
 using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.MACACL;
@@ -76,13 +75,13 @@ namespace BELROBEX.WizardAcl
         /// and the wizard data
         /// </summary>
         /// <param name="owner">IGUIModel for this wizard</param>
-        public GuiAclWizard(Model owner) : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, typeof(MACACLWizard).Name, AddressType.ProtocolAddress, typeof(MACACL).Name, EnumWizardUsage.None, EnumWizardCategory.None)
+        public GuiAclWizard(Model owner) : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, typeof(MACACLWizard).Name, AddressType.ProtocolAddress, typeof(Gui.MACACL.MACACL).Name, EnumWizardUsage.UsedInFEM, EnumWizardCategory.eDontCare)
         {
             // The base constructor receives None for usage and category; they become Online only
             // here, once the base has run.
             this.WizardData = new MacAclWizardData();
-            this.WizardUsage = EnumWizardUsage.Online;
-            this.WizardCategory = EnumWizardCategory.Online;
+            this.WizardUsage = EnumWizardUsage.UsedInXtran;
+            this.WizardCategory = EnumWizardCategory.eDontCare;
             // load wizard pages
             LoadWizardPages(Assembly.GetExecutingAssembly());
 

@@ -26,7 +26,7 @@ namespace BELROBEX.Gui.MACACL
         ///   Address of this element.
         /// </param>
         public MACACL(Model guimodel, int databaseId, string protocolName, Address protAdd) 
-            : base(guimodel, EnumLedStatus.MODULE_NEVER_CONNECTED, protAdd)
+            : base(guimodel, EnumLedStatus.Init, protAdd)
         {
         }
 
@@ -40,9 +40,9 @@ namespace BELROBEX.Gui.MACACL
         {
             return new List<AMenuItem>
             {
-                new AMenuItem(GuiTranslation.Translate("ContextMenuView"), true, EnumCommand.COMMAND_MENU_VIEW_ELEMENT), 
-                new AMenuItem(GuiTranslation.Translate("ContextMenuModify"), true, EnumCommand.COMMAND_MENU_MODIFY_PROTOCOL), 
-                new AMenuItem(GuiTranslation.Translate("ContextMenuDelete"), true, EnumCommand.COMMAND_MENU_DELETE_PROTOCOL)
+                new AMenuItem(GuiTranslation.Translate("ContextMenuView"), true, EnumCommand.ncViewSelectedMap), 
+                new AMenuItem(GuiTranslation.Translate("ContextMenuModify"), true, EnumCommand.ncGeneralElementProperty), 
+                new AMenuItem(GuiTranslation.Translate("ContextMenuDelete"), true, EnumCommand.ncDeleteNetworkElement)
             };
         }
     }

@@ -4,7 +4,6 @@ namespace BELROBEX.Gui.MACACL
     using GuiModel.Model.HelperClasses;
     using GuiRD;
     using GUIModel;
-    using BELROBEX.GuiRD.GuiWizardBaseClasses;
     using System.Collections.Generic;
 
     /// <summary>
@@ -25,7 +24,7 @@ namespace BELROBEX.Gui.MACACL
         ///   Address of this element.
         /// </param>
         public MACACLType(Model guimodel, Address elementAddress)
-            : base(elementAddress, EnumLedStatus.MODULE_NEVER_CONNECTED)
+            : base(elementAddress, EnumLedStatus.Init)
         {
             // Registers the "Generic" expander group for this element type in the shared model
             // each time an instance is constructed.
@@ -42,8 +41,8 @@ namespace BELROBEX.Gui.MACACL
         {
             return new List<AMenuItem>
             {
-                new AMenuItem(GuiTranslation.Translate("ContextMenuLoadElement"), true, EnumCommand.COMMAND_MENU_ADD_ELEMENT), 
-                new AMenuItem(GuiTranslation.Translate("ContextMenuConfigureElement"), true, EnumCommand.COMMAND_MENU_MODIFY_ELEMENT)
+                new AMenuItem(GuiTranslation.Translate("ContextMenuLoadElement"), true, EnumCommand.ncLoadElement), 
+                new AMenuItem(GuiTranslation.Translate("ContextMenuConfigureElement"), true, EnumCommand.ncGeneralElementProperty)
             };
         }
 
@@ -53,7 +52,7 @@ namespace BELROBEX.Gui.MACACL
         {
             get
             {
-                return ProtocolCategory.AddOn;
+                return ProtocolCategory.Other;
             }
         }
 

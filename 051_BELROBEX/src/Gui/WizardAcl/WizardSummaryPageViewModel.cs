@@ -33,7 +33,7 @@ namespace BELROBEX.Gui.WizardAcl
             : base(gWiz)
         {
             // The graph is created once here and drawn in NetworkControlViewModel_RequestInit.
-            networkControlViewModel = gWiz.AppControlFactory.CreateGraph((GraphControlType)GraphControlTypes.gctNetStructSummary, this.DisplayName, (uint)NetStructGraphControlType.NetStructGraphControlTextFieldMode);
+            networkControlViewModel = gWiz.AppControlFactory.CreateGraph(GraphControlType.MainNetwork, this.DisplayName, 3);
             content = gWiz.AppControlFactory.CreateContent();
 
             networkControlViewModel.RequestInit += NetworkControlViewModel_RequestInit;
@@ -132,7 +132,7 @@ namespace BELROBEX.Gui.WizardAcl
                     headLine += " " + GuiTranslation.Translate("TitleActionResultFailed");
                     string text = GuiTranslation.Translate("ErrorCode", ModuleType.MainApp) + ": " + mr.SimpleCode.ToString() + "\r\n\r\n" + GuiTranslation.Translate(mr.ToString());
 
-                    var tool = new ToolWindowViewModel(headLine, "", GuiTranslation.Translate("ButtonOK"), text, ToolWindowViewModel.ToolWindowType.RESULT, Statics.Icon);
+                    var tool = new ToolWindowViewModel(headLine, "", GuiTranslation.Translate("ButtonOK"), text, ToolWindowViewModel.ToolWindowType.Result, Statics.Icon);
 
                     tool.ShowWindow(Statics.MainWindow);
                 }
@@ -165,7 +165,7 @@ namespace BELROBEX.Gui.WizardAcl
 
             foreach (var nodeElement in content.ContentGetNodes())
             {
-                networkControlViewModel.GraphAddElements(nodeElement, content.ContentGetPorts((IElement)nodeElement, PortLocation.OnNode));
+                networkControlViewModel.GraphAddElements(nodeElement, content.ContentGetPorts((IElement)nodeElement, PortLocation.North));
             }
 
             networkControlViewModel.GraphAddElements(content.ContentGetElans());

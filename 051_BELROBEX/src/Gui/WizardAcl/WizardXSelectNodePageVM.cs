@@ -124,9 +124,7 @@ namespace BELROBEX.Gui.WizardAcl
         public WizardXSelectNodePageVM(GuiWizard gWiz)
             : base(gWiz)
         {
-            MyGraphBase = new GraphDefaultVM(
-                synchronizeNodeSelection: true,
-                displayAnnotation: false);
+            MyGraphBase = new GraphDefaultVM(true, false);
 
             MyGraphBase.InitGraphModelDone += ServiceGraph_InitGraphModelDone;
             MyGraphBase.LayoutEvent += MyGraphBase_LayoutEvent;
