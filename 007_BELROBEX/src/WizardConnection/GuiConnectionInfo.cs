@@ -16,7 +16,7 @@ namespace BELROBEX.WizardConnection
     using yWorks.yFiles.UI.LabelModels;
     using yWorks.yFiles.UI.Model;
     using BELROBEX.WizardConnection.Wizard.ViewModel.DataClasses;
-    using NCDefinitions = NetworkConfigurator.NCDefinitions;
+    using NCDefinitions = BELROBEX.NCDefinitions;
     using System.Windows.Media;
     using yWorks.Canvas.Geometry.Structs;
 

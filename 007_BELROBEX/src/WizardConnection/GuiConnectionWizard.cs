@@ -4,7 +4,6 @@ using BELROBEX.Common;
 using BELROBEX.Gui.WizardConnection;
 using BELROBEX.GUIModel;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiResources;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;

@@ -10,8 +10,6 @@ using BELROBEX.GUIModel;
 using BELROBEX.EvveLia;
 using BELROBEX.EvveLia.ViewModel.UserControls;
 using BELROBEX.GuiRD;
-using BELROBEX.NetworkConfigurator.Connection.CoCo;
-using BELROBEX.NetworkConfigurator.Connection.CoCo.DAO;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Media;
-using ConnectionPrepareData;
-using ConnectionWizard.Views;
 using BELROBEX.GUIModel;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
@@ -17,7 +15,6 @@ using yWorks.yFiles.UI;
 using yWorks.yFiles.UI.Drawing;
 using yWorks.yFiles.UI.LabelModels;
 using yWorks.yFiles.UI.Model;
-using BELROBEX.Common.Icd;
 using BELROBEX.EvveLia;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
 

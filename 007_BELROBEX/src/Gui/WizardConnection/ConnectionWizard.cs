@@ -17,8 +17,6 @@ using BELROBEX.Common;
 using BELROBEX.GuiRD;
 using BELROBEX.EvveLia;
 using BELROBEX.GUIModel;
-using BELROBEX.GUIResources;
-using BELROBEX.GuiTranslation;
 using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.ExtensionMethods;
 using BELROBEX.NetworkConfigurator.ServiceWizard;

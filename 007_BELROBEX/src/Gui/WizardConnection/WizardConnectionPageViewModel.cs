@@ -15,7 +15,6 @@ using GalaSoft.MvvmLight.Messaging;
 using BELROBEX.Common;
 using BELROBEX.GUIModel;
 using BELROBEX.EvveLia.ViewModel.HelperClasses;
-using BELROBEX.EvveLia.ViewModel.FactoryClasses;
 
 namespace BELROBEX.Gui.WizardConnection
 {

@@ -1,6 +1,5 @@
 using DevExpress.Xpf.Core;
 using GalaSoft.MvvmLight.Command;
-using NCDefinitions;
 using BELROBEX.Common;
 using BELROBEX.Gui.WizardConnection;
 using BELROBEX.EvveLia;

@@ -1,6 +1,4 @@
 using DevExpress.Xpf.Core;
-using NCDefinitions;
-using NCDefinitions.NetworkConfigurator;
 using BELROBEX.Common;
 using BELROBEX.Gui.WizardConnection;
 using BELROBEX.GUIModel;

@@ -8,7 +8,6 @@ using GalaSoft.MvvmLight.Command;
 using BELROBEX.Common;
 using BELROBEX.GUIModel;
 using BELROBEX.EvveLia;
-using BELROBEX.EvveLia.ViewModel.FactoryClasses;
 using BELROBEX.EvveLia.ViewModel.HelperClasses;
 using BELROBEX.GuiRD;
 using BELROBEX.NetworkConfigurator.ServiceWizard;

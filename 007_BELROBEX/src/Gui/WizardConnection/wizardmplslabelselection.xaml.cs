@@ -1,6 +1,5 @@
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
-using Gui.Common.Logging;
 using BELROBEX.Common;
 using BELROBEX.EvveLia.View.HelperClasses;
 using BELROBEX.GuiRD;
@@ -9,7 +8,6 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using YGuiCommon;
 
 namespace BELROBEX.Gui.WizardConnection
 {

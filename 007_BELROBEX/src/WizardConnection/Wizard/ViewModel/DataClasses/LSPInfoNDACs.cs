@@ -1,15 +1,8 @@
 using GuiModel;
-using GuiModel.TdmInventroyInterface;
-using IConfigurationDatabaseAccess.Contracts.ResourceWaveBandwidth;
 using BELROBEX.Common;
 using BELROBEX.Gui.WizardConnection;
 using BELROBEX.GuiRD;
-using BELROBEX.Model.DataModel;
-using BELROBEX.NetworkConfigurator.NetworkConfigurator.Helper;
-using BELROBEX.NetworkConfigurator.ServiceWizard.Cache;
 using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
-using BELROBEX.Wizard.PluginConnection;
-using SwDataAccess;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using BELROBEX.Common;
 using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
-using BELROBEX.NetworkConfigurator.ServiceWizard.ViewModel;
 
 namespace BELROBEX.WizardConnection.Wizard.ViewModel.DataClasses
 {
