@@ -12,6 +12,11 @@ namespace BELROBEX.GuiRD
         public GuiWizard ItsGuiWizard { get; protected set; }
 
         /// <summary>
+        /// The page's view, where its code-behind hands itself to the page (the MPLS label page does).
+        /// </summary>
+        public System.Windows.Controls.UserControl MyUserControl { get; set; }
+
+        /// <summary>
         /// The wizard whose pages are built again when this one reconstructs a configuration.
         /// </summary>
         public GuiWizard ReconstructGuiWizard { get; set; }

@@ -72,6 +72,10 @@ namespace BELROBEX
             Mesh = 2,
             SubRing = 3,
             None = 4,
+            // Kinds the connection wizard's pages test for (its node and protection pages)
+            LinkAggregation = 5,
+            RingReconfiguration = 6,
+            SinglePathLag = 7,
             //End of List
         }
 

@@ -1,5 +1,6 @@
 namespace BELROBEX.WizardConnection
 {
+    using BELROBEX.NetworkConfigurator;
     using System.Collections.Generic;
     using BELROBEX.GUIModel;
     using BELROBEX.NetworkConfigurator.Connection.Xtran;
@@ -110,7 +111,7 @@ namespace BELROBEX.WizardConnection
 
         public IElementMonitor GetMonitoringControl(MonitoringData data, IElement element)
         {
-            var myMonitoringData = new RingConnectionMonitoringData((NetworkConfigurator.Connection.Xtran.ConnectionMonitoringData)data);
+            var myMonitoringData = new RingConnectionMonitoringData((BELROBEX.NetworkConfigurator.Connection.Xtran.ConnectionMonitoringData)data);
             // The monitor is kept in a field as well as returned. The caller receives the same
             // instance.
             return connectionMonitor = new ConnectionMonitor(myMonitoringData, element);
@@ -457,9 +458,9 @@ namespace BELROBEX.WizardConnection
                     {
                         // Only edges in Normal status are recoloured as subring paths. Any status
                         // already set by earlier drawing is kept.
-                        if (tag.EdgeStatus == NetworkLinkTag.EnumEdgeStatus.Normal)
+                        if (tag.EdgeStatus == NetworkLinkTag.EnumEdgeStatus.eLink)
                         {
-                            tag.EdgeStatus = NetworkLinkTag.EnumEdgeStatus.PathSubRing;
+                            tag.EdgeStatus = NetworkLinkTag.EnumEdgeStatus.esubRingbrush;
                         }
                     }
                 }
@@ -606,7 +607,7 @@ namespace BELROBEX.WizardConnection
                     {
                         var portName = tag1.ItsElement.GetCardPortName();
 
-                        var portLabelTag = new NetworkPortLabelTag(NetworkPortLabelTag.EnumLabelStatus.Normal);
+                        var portLabelTag = new NetworkPortLabelTag(NetworkPortLabelTag.EnumLabelStatus.eNormal);
                         portLabelTag.ItsElement = tag1.ItsElement;
 
                         var portNameLabel = GraphBaseVM.ItsGraphVM.AddLabel(edgeView, labelModel.CreateParameterFromSource(0, 0.1, false),
@@ -622,7 +623,7 @@ namespace BELROBEX.WizardConnection
                     if (!portLabels.ContainsKey(tag2.ItsElement))
                     {
                         var portName = tag2.ItsElement.GetCardPortName();
-                        var portLabelTag = new NetworkPortLabelTag(NetworkPortLabelTag.EnumLabelStatus.Normal);
+                        var portLabelTag = new NetworkPortLabelTag(NetworkPortLabelTag.EnumLabelStatus.eNormal);
                         portLabelTag.ItsElement = tag2.ItsElement;
 
                         var portNameLabel = GraphBaseVM.ItsGraphVM.AddLabel(edgeView, labelModel.CreateParameterFromTarget(0, 0.1, false),
@@ -657,10 +658,10 @@ namespace BELROBEX.WizardConnection
             // SelectedTopology. Any type other than Ring or SubRing uses the multipoint layout.
             switch (ConnectionDataHandler.XTRANConnectionInfo.TopologyType)
             {
-                case NetworkConfigurator.NCDefinitions.TopologyTypes.Ring:
+                case NCDefinitions.TopologyTypes.Ring:
                     tunnelLayouter.TunnelAsRingLayout(ConnectionDataHandler);
                     break;
-                case NetworkConfigurator.NCDefinitions.TopologyTypes.SubRing:
+                case NCDefinitions.TopologyTypes.SubRing:
                     tunnelLayouter.TunnelAsSubRingLayout(ConnectionDataHandler);
                     break;
                 default:

@@ -1,3 +1,4 @@
+using BELROBEX.NetworkConfigurator;
 using DevExpress.Utils;
 using DevExpress.Xpf.Core;
 using BELROBEX.Common;
@@ -70,14 +71,14 @@ namespace BELROBEX.WizardConnection
         public GuiConnectionWizard(Model owner)
             : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE,
                 typeof(ConnectionWizard).Name,
-                AddressType.ExternalLanAddress, typeof(XtranConnection).Name,
-                EnumWizardUsage.ServerOrCsm,
-                EnumWizardCategory.XtranConnection)
+                AddressType.ExternalLanAddress, typeof(GUIModel.XtranConnection).Name,
+                EnumWizardUsage.UsedInFEM,
+                EnumWizardCategory.eDontCare)
         {
             // These override the usage and category passed to the base constructor.
             this.AddressSubtype = AddressSubtypes.TUNNEL;
-            this.WizardUsage = EnumWizardUsage.ServiceWizard;
-            this.WizardCategory = EnumWizardCategory.Tunnel;
+            this.WizardUsage = EnumWizardUsage.UsedInXtran;
+            this.WizardCategory = EnumWizardCategory.eDontCare;
 
             // Only the server GUI constructor creates empty wizard data; the RD constructor leaves
             // WizardData unset.
@@ -114,13 +115,13 @@ namespace BELROBEX.WizardConnection
         public GuiConnectionWizard(IModel owner)
             : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE,
                 typeof(ConnectionWizard).Name,
-                AddressType.ExternalLanAddress, typeof(XtranConnection).Name,
-                EnumWizardUsage.ServerOrCsm,
-                EnumWizardCategory.XtranConnection)
+                AddressType.ExternalLanAddress, typeof(GUIModel.XtranConnection).Name,
+                EnumWizardUsage.UsedInFEM,
+                EnumWizardCategory.eDontCare)
         {
             this.AddressSubtype = AddressSubtypes.TUNNEL;
-            this.WizardUsage = EnumWizardUsage.ServiceWizard;
-            this.WizardCategory = EnumWizardCategory.Tunnel;
+            this.WizardUsage = EnumWizardUsage.UsedInXtran;
+            this.WizardCategory = EnumWizardCategory.eDontCare;
 
             //Load pages
             LoadWizardPages(Assembly.GetExecutingAssembly());
@@ -148,7 +149,7 @@ namespace BELROBEX.WizardConnection
         public override bool RetrieveData(out WCFWizardData objectData)
         {
             MethodResult result = MethodResult.OK;
-            var dataHandler = new ConnectionWizardDataHandler(typeof(ConnectionWizard).Name);
+            var dataHandler = new ConnectionWizardDataHandler();
             dataHandler.XTRANConnection = this.ElementAddress;
 
             dataHandler.ConnectionWizardStepSelection = ConnectionWizardDataHandler.ConnectionWizardStep.Summary;
@@ -168,7 +169,7 @@ namespace BELROBEX.WizardConnection
         {
             dataHandler = null;
             MethodResult result = MethodResult.OK;
-            var dataHandlerInternal = new ConnectionWizardDataHandler(typeof (ConnectionWizard).Name);
+            var dataHandlerInternal = new ConnectionWizardDataHandler();
             dataHandlerInternal.XTRANConnection = this.ElementAddress;
 
             dataHandlerInternal.ConnectionWizardStepSelection = ConnectionWizardDataHandler.ConnectionWizardStep.Summary;

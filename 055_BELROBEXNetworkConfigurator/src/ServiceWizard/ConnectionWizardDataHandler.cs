@@ -229,8 +229,9 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
 
         public ConnectionWizardStep ConnectionWizardStepSelection
         {
-            get { return (ConnectionWizardStep)WizardData.GetProperty("ConnectionWizardStepSelection", 0); }
-            set { WizardData.SetProperty("ConnectionWizardStepSelection", (int)value); }
+            // The wizard data's step number: the GUI pages set it there (GuiConnectionWizard.DoValidStep).
+            get { return (ConnectionWizardStep)WizardData.WizardStep; }
+            set { WizardData.WizardStep = (int)value; }
         }
 
         #endregion
@@ -281,6 +282,11 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
         public Dictionary<LSPInfo, NCDefinitions.PathProtectionType> SelectedProtectionModes
         {
             get { return Data.SelectedProtectionModes; }
+        }
+
+        public void ClearSelectedProtectionModes()
+        {
+            Data.SelectedProtectionModes.Clear();
         }
 
         public void SetProtectionMode(LSPInfo lsp, NCDefinitions.PathProtectionType protectionMode)
@@ -352,6 +358,17 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
         {
             get { return GetAddress("MasterRing"); }
             set { SetAddress("MasterRing", value); }
+        }
+
+        /// <summary>
+        /// Drops a tunnel from the selection: the selected tunnel of the ring page is the master ring.
+        /// </summary>
+        public void RemoveSelectedTunnels(Address tunnel)
+        {
+            if (tunnel != null && tunnel.Equals(MasterRing))
+            {
+                MasterRing = null;
+            }
         }
 
         public List<Address> AvailableLogicalRings

@@ -1,3 +1,4 @@
+using BELROBEX.NetworkConfigurator;
 using System;
 using DevExpress.Xpf.Core;
 using GalaSoft.MvvmLight.Command;

@@ -106,7 +106,7 @@ namespace BELROBEX.Gui.WizardConnection
                 // Single throws if two ring entries share this node address, so the handler must
                 // report at most one ring per node.
                 var ringData = handler.Rings.Single(a => a.NodeAddress.Equals(node.ElementAddress));
-                var translationDic = handler.GetTranslationDictionary(node.ElementAddress, ConnectionMonitoringDataHandler.TranslationTypes.Port);
+                var translationDic = handler.GetTranslationDictionary(node.ElementAddress, ConnectionMonitoringDataHandler.TranslationTypes.PseudoWireInterfaces);
 
                 var rowTag = new ElementPropertyRowTag(node);
                 rowTag.AddProperty("OperMode", GetIntProperty(ringData.OperatingMode));

@@ -1,3 +1,4 @@
+using BELROBEX.NetworkConfigurator;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -227,7 +228,7 @@ namespace BELROBEX.Gui.WizardConnection
         public ConnectionPropertiesControlVM(WCFWizardData data, IMyGraphBase graph, bool performRefresh = true)
         {
             // A null or non-ConnectionWizardData argument is passed to the handler as null.
-            var handler = new ConnectionWizardDataHandler(data as global::ConnectionWizardData);
+            var handler = new ConnectionWizardDataHandler(data as ConnectionWizardData);
 
             Tunnel = new Monitoring("Tunnel") { Collection = GetTunnelTable(handler), ItsFollowMe = new TunnelFollowMe(graph, handler) };
             Qos = new Monitoring("Qos") { Collection = GetQosTable(handler), ItsFollowMe = new TunnelFollowMe(graph, handler) };

@@ -1,3 +1,5 @@
+using static BELROBEX.NCDefinitions;
+using BELROBEX.NetworkConfigurator;
 using DevExpress.Xpf.Core;
 using GalaSoft.MvvmLight.Command;
 using BELROBEX.Common;
@@ -352,7 +354,7 @@ namespace BELROBEX.Gui.WizardConnection
 
             // This flag must be set before LspSelected is used. After this point the setter
             // ignores all changes for single path LAG topologies.
-            this.singleLsp = dataHandler.SelectedTopology == EnumTopology.SINGLE_PATH_LAG;
+            this.singleLsp = dataHandler.SelectedTopology == (int)TopologyTypes.SinglePathLag;
 
             // The backing field is assigned directly here because the setter would return early
             // now that singleLsp is set. With zero LSPs or more than one, nothing is preselected
@@ -974,12 +976,12 @@ namespace BELROBEX.Gui.WizardConnection
                         {
                             // External link does not allow selection
                             linkTag.CanSelectEdge = false;
-                            linkTag.EdgeStatus = NetworkLinkTag.EnumEdgeStatus.Normal;
+                            linkTag.EdgeStatus = NetworkLinkTag.EnumEdgeStatus.eLink;
                         }
                         else
                         {
                             linkTag.CanSelectEdge = true;
-                            linkTag.EdgeStatus = edgeSelected ? NetworkLinkTag.EnumEdgeStatus.SelectedForProtection : NetworkLinkTag.EnumEdgeStatus.NotSelectedForProtection;
+                            linkTag.EdgeStatus = edgeSelected ? NetworkLinkTag.EnumEdgeStatus.eXConnection : NetworkLinkTag.EnumEdgeStatus.eSelectableLink;
                         }
                     }
                 }
@@ -992,7 +994,7 @@ namespace BELROBEX.Gui.WizardConnection
         private void UpdateRowChecksDueGraph()
         {
             // Update NodeSelection
-            foreach (INode graphNode in this.ItsLinkSelectionGraphVM.Nodes)
+            foreach (yWorks.yFiles.UI.Model.INode graphNode in this.ItsLinkSelectionGraphVM.Nodes)
             {
                 DefaultElementTag tag = graphNode.Tag as DefaultElementTag;
 
@@ -1036,7 +1038,7 @@ namespace BELROBEX.Gui.WizardConnection
                     this.linkRowTag[element].ElementSelected = false;
                 }
 
-                element.SetEdgeStatus(this.MyGraphLinkSelection, NetworkLinkTag.EnumEdgeStatus.NotSelectedForProtection);
+                element.SetEdgeStatus(this.MyGraphLinkSelection, NetworkLinkTag.EnumEdgeStatus.eSelectableLink);
 
                 this.linkSelected.Remove(element);
 
@@ -1049,7 +1051,7 @@ namespace BELROBEX.Gui.WizardConnection
                     this.linkRowTag[element].ElementSelected = true;
                 }
 
-                element.SetEdgeStatus(this.MyGraphLinkSelection, NetworkLinkTag.EnumEdgeStatus.SelectedForProtection);
+                element.SetEdgeStatus(this.MyGraphLinkSelection, NetworkLinkTag.EnumEdgeStatus.eXConnection);
 
                 this.linkSelected.Add(element);
 
@@ -1081,7 +1083,7 @@ namespace BELROBEX.Gui.WizardConnection
                 return;
             }
 
-            this.elementFollowMe = element.ElementFollowMe(this.elementFollowMe, this.elementRowTag, this.MyGraphBase, isEdge: false, highlight: true);
+            this.elementFollowMe = element.ElementFollowMe(this.elementFollowMe, this.elementRowTag, this.MyGraphBase);
         }
 
         /// <summary>
@@ -1112,7 +1114,7 @@ namespace BELROBEX.Gui.WizardConnection
             }
 
             // This passes isEdge false for links as well, the same as for nodes.
-            this.linkFollowMe = element.ElementFollowMe(this.linkFollowMe, this.linkRowTag, this.MyGraphBase, isEdge: false, highlight: true);
+            this.linkFollowMe = element.ElementFollowMe(this.linkFollowMe, this.linkRowTag, this.MyGraphBase);
         }
 
         /// <summary>
@@ -1214,7 +1216,7 @@ namespace BELROBEX.Gui.WizardConnection
                 // through graph or table toggles, and links that are not in the table can still be
                 // clicked in the graph.
                 this.linkRowTag[element].ElementSelected = false;
-                element.SetEdgeStatus(this.MyGraphLinkSelection, NetworkLinkTag.EnumEdgeStatus.NotSelectedForProtection);
+                element.SetEdgeStatus(this.MyGraphLinkSelection, NetworkLinkTag.EnumEdgeStatus.eSelectableLink);
             }
 
             this.linkSelected.Clear();
@@ -1275,7 +1277,7 @@ namespace BELROBEX.Gui.WizardConnection
                 foreach (IElement element in this.linkSelected)
                 {
                     this.linkRowTag[element].ElementSelected = true;
-                    element.SetEdgeStatus(this.MyGraphLinkSelection, NetworkLinkTag.EnumEdgeStatus.SelectedForProtection);
+                    element.SetEdgeStatus(this.MyGraphLinkSelection, NetworkLinkTag.EnumEdgeStatus.eXConnection);
                 }
             }
         }
@@ -1285,7 +1287,7 @@ namespace BELROBEX.Gui.WizardConnection
             GuiConnectionWizard connectionWizard = this.ItsGuiWizard as GuiConnectionWizard;
             // This assumes the wizard is a GuiConnectionWizard. With any other wizard the cast
             // gives null and the call throws.
-            this.isValid = connectionWizard.DoValidStep(ConnectionWizardDataHandler.ConnectionWizardStep.PROTECTION_LINKS, ref this.pageMessage, showMessageBox: messageBox);
+            this.isValid = connectionWizard.DoValidStep(ConnectionWizardDataHandler.ConnectionWizardStep.VerifyProtectedPath, ref this.pageMessage, messageBox);
         }
 
         #endregion

@@ -1,5 +1,6 @@
 namespace BELROBEX.Gui.WizardConnection
 {
+    using BELROBEX.NetworkConfigurator;
     using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
@@ -479,7 +480,7 @@ namespace BELROBEX.Gui.WizardConnection
                 // is already loaded, because the graph control is new each time.
                 this.EditModeCommandExecute();
 
-                ((CanvasControl)MyGraphLinkSelection.ItsGraphControl).InputModes.Add(MyGraphLinkSelection.EditorInputMode);
+                MyGraphLinkSelection.ItsGraphControl.InputModes.Add(MyGraphLinkSelection.EditorInputMode);
 
                 // if the content is already loaded, we do not need to do it again
                 if (this.ItsGuiWizard.IsPageContentLoaded(this.ItsGuiWizard.GetWizardPageNumber(this.GetType().Name)))
@@ -978,12 +979,12 @@ namespace BELROBEX.Gui.WizardConnection
                     if (configuredLink.IsExternalElement || configuredLink.ElementFamilyType != ElementFamilyType.XTran)
                     {
                         tag.CanSelectEdge = false;
-                        tag.EdgeStatus = NetworkLinkTag.EnumEdgeStatus.Invisible;
+                        tag.EdgeStatus = NetworkLinkTag.EnumEdgeStatus.eDisabled;
                     }
                     else
                     {
                         tag.CanSelectEdge = true;
-                        tag.EdgeStatus = edgeSelected ? NetworkLinkTag.EnumEdgeStatus.Selected : NetworkLinkTag.EnumEdgeStatus.NotSelected;
+                        tag.EdgeStatus = edgeSelected ? NetworkLinkTag.EnumEdgeStatus.eConnection : NetworkLinkTag.EnumEdgeStatus.eSelectableLink;
                     }
                 }
             }
@@ -1005,7 +1006,7 @@ namespace BELROBEX.Gui.WizardConnection
                     this.linkRowTag[element].ElementSelected = false;
                 }
 
-                element.SetEdgeStatus(this.MyGraphLinkSelection, NetworkLinkTag.EnumEdgeStatus.NotSelected);
+                element.SetEdgeStatus(this.MyGraphLinkSelection, NetworkLinkTag.EnumEdgeStatus.eSelectableLink);
                 linkSelected.Remove(element);
                 cwDataHandler.RemoveSelectedLinks(element.ElementAddress as LinkAddress);
             }
@@ -1016,7 +1017,7 @@ namespace BELROBEX.Gui.WizardConnection
                     this.linkRowTag[element].ElementSelected = true;
                 }
 
-                element.SetEdgeStatus(this.MyGraphLinkSelection, NetworkLinkTag.EnumEdgeStatus.Selected);
+                element.SetEdgeStatus(this.MyGraphLinkSelection, NetworkLinkTag.EnumEdgeStatus.eConnection);
                 linkSelected.Add(element);
                 cwDataHandler.AddSelectedLinks(element.ElementAddress as LinkAddress);
             }

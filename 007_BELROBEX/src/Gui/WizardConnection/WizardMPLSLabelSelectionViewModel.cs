@@ -1,3 +1,5 @@
+using static BELROBEX.NCDefinitions;
+using BELROBEX.NetworkConfigurator;
 using DevExpress.Xpf.Core;
 using BELROBEX.Common;
 using BELROBEX.Gui.WizardConnection;

@@ -1,3 +1,4 @@
+using BELROBEX.NetworkConfigurator;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -110,7 +111,7 @@ namespace BELROBEX.Gui.WizardConnection
 
             // A point to point ring needs exactly two nodes.
 
-            if (wizHand.SelectedNodes.Count != 2 && wizHand.SelectedTopology == (int)ConnectionType.PointToPointRing)
+            if (wizHand.SelectedNodes.Count != 2 && wizHand.SelectedTopology == (int)NCDefinitions.TopologyTypes.Point2Point)
             {
                 return false;
             }
@@ -119,7 +120,7 @@ namespace BELROBEX.Gui.WizardConnection
 
             if (wizHand.SelectedNodes.Count < 2)
             {
-                if (wizHand.SelectedTopology == (int)ConnectionType.Ring || wizHand.SelectedTopology == (int)ConnectionType.LinkAggregation)
+                if (wizHand.SelectedTopology == (int)NCDefinitions.TopologyTypes.Ring || wizHand.SelectedTopology == (int)NCDefinitions.TopologyTypes.LinkAggregation)
                 {
                     return false;
                 }
@@ -203,11 +204,11 @@ namespace BELROBEX.Gui.WizardConnection
                 return;
             }
             ConnectionWizardDataHandler wizardDataHandler = new ConnectionWizardDataHandler(this.ItsGuiWizard.WizardData as ConnectionWizardData);
-            if (wizardDataHandler.SelectedTopology == (int)ConnectionType.RingReconfiguration)
+            if (wizardDataHandler.SelectedTopology == (int)NCDefinitions.TopologyTypes.RingReconfiguration)
             {
                 // A failed reconfiguration check keeps the old NodesInGraph and leaves the message
                 // in pageMessage for PageMessage.
-                success = (this.ItsGuiWizard as GuiConnectionWizard).DoValidStep(ConnectionWizardDataHandler.ConnectionWizardStep.ReconfigRingSelectInteractionNodes, out pageMessage);
+                success = (this.ItsGuiWizard as GuiConnectionWizard).DoValidStep(ConnectionWizardDataHandler.ConnectionWizardStep.ReconfigRingSelectInteractionNodes, ref pageMessage);
                 if (!success)
                 {
                     return;
@@ -243,7 +244,7 @@ namespace BELROBEX.Gui.WizardConnection
         public override int GetPrevPageDiff()
         {
             ConnectionWizardDataHandler wizardDataHandler = new ConnectionWizardDataHandler(this.ItsGuiWizard.WizardData as ConnectionWizardData);
-            if (wizardDataHandler.SelectedTopology == (int)ConnectionType.RingReconfiguration)
+            if (wizardDataHandler.SelectedTopology == (int)NCDefinitions.TopologyTypes.RingReconfiguration)
             {
                 return 1;
             }
@@ -296,7 +297,7 @@ namespace BELROBEX.Gui.WizardConnection
                     MethodResult result = MethodResult.OK;
                     // Links are added after all nodes, because AddLink only draws a link whose two
                     // end nodes are already in the graph.
-                    List<IElement> links = Statics.ItsIModel.GetConfiguredLinks(out result);
+                    List<IElement> links = Statics.ItsIModel.GetConfiguredLinks(ref result);
                     foreach (IElement link in links)
                     {
                         AddLink(link);
@@ -309,7 +310,7 @@ namespace BELROBEX.Gui.WizardConnection
 
                 // If it is a reconfiguration show the selected ring
 
-                if (wizardDataHandler.SelectedTopology == (int)ConnectionType.RingReconfiguration)
+                if (wizardDataHandler.SelectedTopology == (int)NCDefinitions.TopologyTypes.RingReconfiguration)
                 {
                     Connection con = Statics.ItsIModel.ModelGetConfiguredElement<Connection>(wizardDataHandler.MasterRing);
                     if (con != null && con.ConnectionInfoFromDataHandler != null)
@@ -352,7 +353,7 @@ namespace BELROBEX.Gui.WizardConnection
         {
             try
             {
-                INode nodeModelItem = e.Item as INode;
+                yWorks.yFiles.UI.Model.INode nodeModelItem = e.Item as yWorks.yFiles.UI.Model.INode;
                 if (nodeModelItem == null)
                 {
                     return;
@@ -423,7 +424,7 @@ namespace BELROBEX.Gui.WizardConnection
             }
             // All configured links are passed to the graph, unlike AddLink which checks the end
             // nodes. Which links actually show depends on GraphAddElement.
-            List<IElement> links = Statics.ItsIModel.GetConfiguredLinks(out result);
+            List<IElement> links = Statics.ItsIModel.GetConfiguredLinks(ref result);
             foreach (IElement link in links)
             {
                 MyGraphNodeSelection.GraphAddElement(link);
@@ -463,7 +464,7 @@ namespace BELROBEX.Gui.WizardConnection
                         ClearElementFollowMe();
                     }
                     IModelItem modelItem = null;
-                    if (MyGraphNodeSelection.GetElementFromGraph(erTag.ItsElement, out modelItem))
+                    if (MyGraphNodeSelection.GetElementFromGraph(erTag.ItsElement, ref modelItem))
                     {
                         // Only remove items from graph that was added automatically i.e. not connections between subnetworks
                         if (modelItem.Tag is DefaultElementTag)
@@ -614,7 +615,7 @@ namespace BELROBEX.Gui.WizardConnection
         {
             MyGraphNodeSelection.GraphAddElement(node);
             IModelItem modelItem = null;
-            if (MyGraphNodeSelection.GetElementFromGraph(node, out modelItem))
+            if (MyGraphNodeSelection.GetElementFromGraph(node, ref modelItem))
             {
                 NetworkNodeTag nnTag = modelItem.Tag as NetworkNodeTag;
                 if (nnTag != null)
@@ -676,7 +677,7 @@ namespace BELROBEX.Gui.WizardConnection
                 {
                     elementRowTag[element].ElementSelected = true;
                 }
-                element.SetElementSelection(MyGraphNodeSelection);
+                element.SetElementSelection(MyGraphNodeSelection, true);
                 elementSelected.Add(element);
                 wizardDataHandler.AddSelectedNodes(element.ElementAddress);
             }
@@ -689,11 +690,11 @@ namespace BELROBEX.Gui.WizardConnection
             ItsGuiWizard.PageContentLoaded(ItsGuiWizard.GetWizardPageNumber(typeof(WizardLinkSelectionViewModel).Name), false);
             ItsGuiWizard.PageContentLoaded(ItsGuiWizard.GetWizardPageNumber(typeof(WizardSummaryPageViewModel).Name), false);
 
-            if (wizardDataHandler.SelectedTopology == (int)ConnectionType.RingReconfiguration)
+            if (wizardDataHandler.SelectedTopology == (int)NCDefinitions.TopologyTypes.RingReconfiguration)
             {
                 // Checked on every toggle so that IsSuccess and PageMessage reflect the current
                 // selection before Next is pressed.
-                success = (this.ItsGuiWizard as GuiConnectionWizard).DoValidStep(ConnectionWizardDataHandler.ConnectionWizardStep.ReconfigRingSelectInteractionNodes, out pageMessage, false);
+                success = (this.ItsGuiWizard as GuiConnectionWizard).DoValidStep(ConnectionWizardDataHandler.ConnectionWizardStep.ReconfigRingSelectInteractionNodes, ref pageMessage, false);
             }
         }
         private void SetElementFollowMe(IElement element, bool clearCurrent = true)

@@ -1,3 +1,4 @@
+using BELROBEX.NetworkConfigurator;
 using System;
 using BELROBEX.GuiRD;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
@@ -347,7 +348,7 @@ namespace BELROBEX.Gui.WizardConnection
                 if (ItsGuiWizard.ModifyAction)
                 {
                     ConnectionWizardDataHandler cp = new ConnectionWizardDataHandler(ItsGuiWizard.WizardData as ConnectionWizardData);
-                    return cp.UseSharedLsps ? BasePageViewModel.PageVisibility.VisibleModify : BasePageViewModel.PageVisibility.Hidden;
+                    return cp.UseSharedLsps ? BasePageViewModel.PageVisibility.Visible : BasePageViewModel.PageVisibility.Hidden;
                 }
                 else
                     return base.IsPageVisible;
@@ -369,7 +370,7 @@ namespace BELROBEX.Gui.WizardConnection
             cp.WtrTime = wtrTime;
             cp.IsProtectionRevertive = isProtectionRevertive;
 
-            ItsGuiWizard.WizardData.WizardStep = (int)WizardSteps.ConnectionWizardVerifyParameters;
+            ItsGuiWizard.WizardData.WizardStep = (int)ConnectionWizardDataHandler.ConnectionWizardStep.VerifyXTRANConnection;
 
             Statics.ItsIModel.WizardStep(ItsGuiWizard.WizardData, out result);
 
@@ -378,7 +379,7 @@ namespace BELROBEX.Gui.WizardConnection
             if (result.Success)
             {
                 ConnectionWizardDataHandler cpn = new ConnectionWizardDataHandler(ItsGuiWizard.WizardData as ConnectionWizardData);
-                cpn.WizardData.WizardStep = (int)WizardSteps.ConnectionWizardCheckDistributeRouteChange;
+                cpn.WizardData.WizardStep = (int)ConnectionWizardDataHandler.ConnectionWizardStep.VerifyProtectedPath;
                 cpn.LoadBehavior = LoadBehavior.None;
                 Statics.ItsIModel.WizardStep(ItsGuiWizard.WizardData, out result);
             }

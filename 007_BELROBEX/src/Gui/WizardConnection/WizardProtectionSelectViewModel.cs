@@ -1,3 +1,4 @@
+using BELROBEX.NetworkConfigurator;
 using System;
 using System.Collections.Generic;
 using BELROBEX.GuiRD;
@@ -188,7 +189,7 @@ namespace BELROBEX.Gui.WizardConnection
             // one, so it is cleared before the request.
             cp.NeighborNode = null;
 
-            cp.WizardData.WizardStep = (int)WizardSteps.ConnectionWizardGetPossibleNeighborNodes;
+            cp.WizardData.WizardStep = (int)ConnectionWizardDataHandler.ConnectionWizardStep.GetPossibleNeigborNodes;
             cp.LoadBehavior = LoadBehavior.None;
 
             wd = Statics.ItsIModel.WizardStep(ItsGuiWizard.WizardData, out result);
@@ -361,7 +362,7 @@ namespace BELROBEX.Gui.WizardConnection
         {
             // Recorded as loaded so LoadPage does not refill the lists and lose the selection when
             // the user returns to this page.
-            ItsGuiWizard.PageContentLoaded(ItsGuiWizard.GetWizardPageNumber(this.GetType().Name));
+            ItsGuiWizard.PageContentLoaded(ItsGuiWizard.GetWizardPageNumber(this.GetType().Name), true);
             Mouse.OverrideCursor = null;
         }
         /// <summary>
@@ -414,7 +415,7 @@ namespace BELROBEX.Gui.WizardConnection
 
             ConnectionWizardDataHandler cp = new ConnectionWizardDataHandler(ItsGuiWizard.WizardData as ConnectionWizardData);
  
-            cp.WizardData.WizardStep = (int)WizardSteps.ConnectionWizardCheckDistributeRouteChange;
+            cp.WizardData.WizardStep = (int)ConnectionWizardDataHandler.ConnectionWizardStep.VerifyProtectedPath;
             cp.LoadBehavior = LoadBehavior.None;
 
 

@@ -1,3 +1,4 @@
+using BELROBEX.NetworkConfigurator;
 using System.ComponentModel;
 using System.Windows;
 

@@ -1,3 +1,4 @@
+using BELROBEX.NetworkConfigurator;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -41,5 +41,18 @@ namespace BELROBEX.EvveLia.View.HelperClasses
             }
             return null;
         }
+
+        /// <summary>
+        /// The nearest element of type T above child in the visual tree, or null.
+        /// </summary>
+        public static T GetVisualParent<T>(this DependencyObject child) where T : DependencyObject
+        {
+            DependencyObject parent = VisualTreeHelper.GetParent(child);
+            while (parent != null && !(parent is T))
+            {
+                parent = VisualTreeHelper.GetParent(parent);
+            }
+            return parent as T;
+        }
     }
 }

@@ -396,7 +396,9 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
 
         public enum TranslationTypes
         {
-            PseudoWireInterfaces = 0
+            PseudoWireInterfaces = 0,
+            /// <summary>The texts of a node's ring status values (the ring action control reads them).</summary>
+            Status = 1
         }
 
         /// <summary>
