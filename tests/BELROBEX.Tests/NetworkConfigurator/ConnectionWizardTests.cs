@@ -37,5 +37,20 @@ namespace BELROBEX.Tests.NetworkConfigurator
             Assert.False(result.Success);
             Assert.Contains(result.Errors, e => e.ToString().Contains("connectionNotAvailable"));
         }
+
+        /// <summary>
+        /// The GUI's pages name the step in the wizard data's step number (GuiConnectionWizard.DoValidStep):
+        /// the configurator takes that step, not its first one.
+        /// </summary>
+        [Fact]
+        public void TakesTheStepNamedInTheWizardDataStepNumber()
+        {
+            MethodResult result;
+            var data = new ConnectionWizardData(typeof(ConnectionWizard).Name);
+            new ConnectionWizardDataHandler(data) { ConnectionName = "Backbone", SelectedTopology = (int)NCDefinitions.TopologyTypes.Point2Point };
+            data.WizardStep = (int)Step.CreateXTRANConnection;
+            nc.Client.TakeWizardStep(data, nc.Cookie, out result);
+            Assert.Contains(result.Errors, e => e.ToString().Contains("connectionNotAvailable"));
+        }
     }
 }
