@@ -3,33 +3,32 @@ using BELROBEX.Common;
 using BELROBEX.EvveLia;
 using BELROBEX.GuiRD;
 using BELROBEX.GUIModel;
-using BELROBEX.GUIResources;
 
 namespace BELROBEX.Gui.Service
 {
     /// <summary>
     /// Graph category node for SHDSL services; its context menu offers only "configure".
     /// </summary>
-    public class ServiceSHDSLType : ServiceType
+    public class ServiceSHDSLType : GUIModel.ServiceType
     {
         #region Statics
         public static List<AMenuItem> GetContextMenu()
         {
             List<AMenuItem> resultList = new List<AMenuItem>();
-            resultList.Add(new AMenuItem(GuiTranslation.Translate("ContextMenuConfigureElement"), true, EnumCommand.configureElement));
+            resultList.Add(new AMenuItem(GuiTranslation.Translate("ContextMenuConfigureElement"), true, EnumCommand.ncGeneralElementProperty));
             return resultList;
         }
         #endregion // Statics
 
         public ServiceSHDSLType(Model guimodel, Address elementAddress)
-            : base(elementAddress, EnumLedStatus.NOT_UP)
+            : base(elementAddress, EnumLedStatus.Init)
         {
             Statics.ItsIModel.AddExpanderGroup(base.GetType(), 0, "Generic", Model.GROUP_DEF_GENERIC_KEY, true, false, true);
         }
 
         public override EWhichServiceType WhichServiceType
         {
-            get { return EWhichServiceType.NETWORK; }
+            get { return EWhichServiceType.layer2; }
         }
 
         /// <summary>
