@@ -8,7 +8,7 @@ namespace BELROBEX.Gui.LmDmAssurance
     public interface ILmDmMeasurementConfigData : IMeasurementConfigData
     {
 
-        Service SelectedService { get; set; }
+        GUIModel.Service SelectedService { get; set; }
 
         int Priority { get; }
 

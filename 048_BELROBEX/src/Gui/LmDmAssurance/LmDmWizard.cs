@@ -18,12 +18,12 @@ namespace BELROBEX.Gui.LmDmAssurance
 {
   public class DmMeasurementConfigData : ILmDmMeasurementConfigData
   {
-    private Service selectedService;
+    private GUIModel.Service selectedService;
     public DmMeasurementConfigData()
     {
 
     }
-    public Service SelectedService
+    public GUIModel.Service SelectedService
     {
       get
       {
@@ -31,7 +31,7 @@ namespace BELROBEX.Gui.LmDmAssurance
         // set, so the cached field only serves when the parameters are of another type or not set.
         if (MeasurementParameters is DmParameters par)
         {
-          selectedService = Statics.ItsIModel.ModelGetConfiguredElement<Service>(par.ServiceAddress);
+          selectedService = Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(par.ServiceAddress);
         }
 
         return selectedService;
@@ -217,18 +217,18 @@ namespace BELROBEX.Gui.LmDmAssurance
 
   public class LmMeasurementConfigData : ILmDmMeasurementConfigData
   {
-    private Service selectedService;
+    private GUIModel.Service selectedService;
     public LmMeasurementConfigData()
     {
 
     }
-    public Service SelectedService
+    public GUIModel.Service SelectedService
     {
       get
       {
         if (MeasurementParameters is LmParameters par)
         {
-          selectedService = Statics.ItsIModel.ModelGetConfiguredElement<Service>(par.ServiceAddress);
+          selectedService = Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(par.ServiceAddress);
         }
 
         return selectedService;
@@ -520,7 +520,7 @@ namespace BELROBEX.Gui.LmDmAssurance
       this.Interval = lmdmParameters.Interval;
       this.LmMode = false;
       this.Priority = lmdmParameters.VlanPriority;
-      var service = Statics.ItsIModel.ModelGetConfiguredElement<Service>(lmdmParameters.ServiceAddress);
+      var service = Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(lmdmParameters.ServiceAddress);
       if (service != null)
       {
         if (service.GetDatahandler() is ServiceWizardDataHandler datahandler)
@@ -671,7 +671,7 @@ namespace BELROBEX.Gui.LmDmAssurance
     public ObservableCollection<MeasurementViewRowTag> AllMeasurementParameters { get; private set; }
     #region Private
     private ILmDmGraph lmDmGraph;
-    private Service service;
+    private GUIModel.Service service;
     private MeasurementSchedulerViewControlVM measurementSchedulerView;
 
     #endregion
@@ -920,7 +920,7 @@ namespace BELROBEX.Gui.LmDmAssurance
       this.Interval = LmIntervalSelection[1];
       this.LmMode = true;
       this.Priority = lmdmParameters.VlanPriority;
-      var service = Statics.ItsIModel.ModelGetConfiguredElement<Service>(lmdmParameters.ServiceAddress);
+      var service = Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(lmdmParameters.ServiceAddress);
       if (service != null)
       {
         if (service.GetDatahandler() is ServiceWizardDataHandler datahandler)

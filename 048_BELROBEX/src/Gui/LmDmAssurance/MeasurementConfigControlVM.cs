@@ -33,7 +33,7 @@ namespace BELROBEX.Gui.LmDmAssurance
                 selectedService = value;
                 OnPropertyChanged( "SelectedService" );
                 
-                var service = selectedService.ItsElement as Service;
+                var service = selectedService.ItsElement as GUIModel.Service;
                 if( service != null && this.MeasurementConfigData != null )
                 {
                     // Parameters are cleared before the new service is set, so values configured
@@ -97,7 +97,7 @@ namespace BELROBEX.Gui.LmDmAssurance
             {
                 // Only services with AssuranceEnabled get a row; the list is sorted by name
                 // beforehand, so rows keep that order.
-                if( (eses as Service).AssuranceEnabled )
+                if( (eses as GUIModel.Service).AssuranceEnabled )
                 {
                     var ert = new ElementRowTag( eses );
                     ServiceElements.Add( ert );

@@ -45,7 +45,7 @@ namespace BELROBEX.Gui.LmDmAssurance
         /// SetMeasurementParameters only writes a route when this is not -1.
         /// </summary>
         int routeSelectedIndex;
-        Service selectedService;
+        GUIModel.Service selectedService;
         /// <summary>
         /// Route row tags keyed by their position in PossibleRoutes. Keys start at 0 and are
         /// rebuilt whenever the routes are recomputed.
@@ -467,7 +467,7 @@ namespace BELROBEX.Gui.LmDmAssurance
         /// <summary>
         /// Set by WizardPageSelectService
         /// </summary>
-        internal Service SelectedService
+        internal GUIModel.Service SelectedService
             {
             get { return selectedService; }
             set { selectedService = value; }

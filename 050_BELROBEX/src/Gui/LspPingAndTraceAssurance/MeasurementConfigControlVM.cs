@@ -39,7 +39,7 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
                 OnPropertyChanged("SelectedService");
                 // The "All" row carries ParentId "-1"; no configured service is found for it, so
                 // all connections are listed.
-                Service service = Statics.ItsIModel.ModelGetConfiguredElement<Service>(Address.FromString(selectedService.ParentId));
+                GUIModel.Service service = Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(Address.FromString(selectedService.ParentId));
                 if (service != null && MeasurementConfigData != null)
                 {
                     MeasurementConfigData.ClearParameters();
@@ -149,7 +149,7 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
             {
                 // The element is assumed to be a Service; any other type throws here. Only
                 // services with assurance enabled are listed.
-                if ((element as Service).AssuranceEnabled)
+                if ((element as GUIModel.Service).AssuranceEnabled)
                 {
                     StringRowTag row = new StringRowTag(element.GetElementName(), element.ElementAddress.ToString());
                     ServiceElements.Add(row);
@@ -161,7 +161,7 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
         /// With no service, every connection is listed in name order; otherwise only that service's
         /// selected connections are listed, in handler order.
         /// </summary>
-        private void FillConnectionTable(Service service = null)
+        private void FillConnectionTable(GUIModel.Service service = null)
         {
             List<IElement> connections = new List<IElement>();
             if (service == null)
