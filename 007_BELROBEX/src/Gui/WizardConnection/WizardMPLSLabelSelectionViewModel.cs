@@ -1,6 +1,6 @@
+using static BELROBEX.NCDefinitions;
+using BELROBEX.NetworkConfigurator;
 using DevExpress.Xpf.Core;
-using NCDefinitions;
-using NCDefinitions.NetworkConfigurator;
 using BELROBEX.Common;
 using BELROBEX.Gui.WizardConnection;
 using BELROBEX.GUIModel;

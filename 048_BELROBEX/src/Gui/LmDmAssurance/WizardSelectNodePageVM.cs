@@ -8,7 +8,6 @@ using GalaSoft.MvvmLight.Command;
 using BELROBEX.Common;
 using BELROBEX.GUIModel;
 using BELROBEX.EvveLia;
-using BELROBEX.EvveLia.ToolTipClasses;
 using BELROBEX.EvveLia.ViewModel.HelperClasses;
 using BELROBEX.GuiRD;
 using BELROBEX.LmDmWizard;
@@ -46,7 +45,7 @@ namespace BELROBEX.Gui.LmDmAssurance
         /// SetMeasurementParameters only writes a route when this is not -1.
         /// </summary>
         int routeSelectedIndex;
-        Service selectedService;
+        GUIModel.Service selectedService;
         /// <summary>
         /// Route row tags keyed by their position in PossibleRoutes. Keys start at 0 and are
         /// rebuilt whenever the routes are recomputed.
@@ -468,7 +467,7 @@ namespace BELROBEX.Gui.LmDmAssurance
         /// <summary>
         /// Set by WizardPageSelectService
         /// </summary>
-        internal Service SelectedService
+        internal GUIModel.Service SelectedService
             {
             get { return selectedService; }
             set { selectedService = value; }
