@@ -62,6 +62,10 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
         {
         }
 
+        public ConnectionWizardDataHandler(string wizardType) : base(wizardType)
+        {
+        }
+
         public override WCFWizardData CreateWizardDataForType(string type)
         {
             return new ConnectionWizardData(type);
@@ -221,6 +225,38 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
             }
         }
 
+        /// <summary>
+        /// The end nodes a script names to pick one LSP of the connection (the scripting API's AddProtection).
+        /// </summary>
+        public Address CurrentScriptingLSPFromNode
+        {
+            get { return GetAddress("CurrentScriptingLSPFromNode"); }
+            set { SetAddress("CurrentScriptingLSPFromNode", value); }
+        }
+
+        public Address CurrentScriptingLSPToNode
+        {
+            get { return GetAddress("CurrentScriptingLSPToNode"); }
+            set { SetAddress("CurrentScriptingLSPToNode", value); }
+        }
+
+        /// <summary>
+        /// The LSP of the XTRAN connection whose edge nodes are the script's from and to nodes; null when none joins them.
+        /// </summary>
+        public LSPInfo ScriptingCurrentSelectedLSP
+        {
+            get
+            {
+                var connection = XTRANConnectionInfo;
+                if (connection == null || connection.LSPs == null)
+                {
+                    return null;
+                }
+                return connection.LSPs.FirstOrDefault(lsp => lsp.EdgeNodes != null
+                    && lsp.EdgeNodes.Contains(CurrentScriptingLSPFromNode) && lsp.EdgeNodes.Contains(CurrentScriptingLSPToNode));
+            }
+        }
+
         public Address ELANConnection
         {
             get { return GetAddress("ELANConnection"); }
@@ -229,8 +265,9 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
 
         public ConnectionWizardStep ConnectionWizardStepSelection
         {
-            get { return (ConnectionWizardStep)WizardData.GetProperty("ConnectionWizardStepSelection", 0); }
-            set { WizardData.SetProperty("ConnectionWizardStepSelection", (int)value); }
+            // The wizard data's step number: the GUI pages set it there (GuiConnectionWizard.DoValidStep).
+            get { return (ConnectionWizardStep)WizardData.WizardStep; }
+            set { WizardData.WizardStep = (int)value; }
         }
 
         #endregion
@@ -281,6 +318,11 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
         public Dictionary<LSPInfo, NCDefinitions.PathProtectionType> SelectedProtectionModes
         {
             get { return Data.SelectedProtectionModes; }
+        }
+
+        public void ClearSelectedProtectionModes()
+        {
+            Data.SelectedProtectionModes.Clear();
         }
 
         public void SetProtectionMode(LSPInfo lsp, NCDefinitions.PathProtectionType protectionMode)
@@ -352,6 +394,17 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
         {
             get { return GetAddress("MasterRing"); }
             set { SetAddress("MasterRing", value); }
+        }
+
+        /// <summary>
+        /// Drops a tunnel from the selection: the selected tunnel of the ring page is the master ring.
+        /// </summary>
+        public void RemoveSelectedTunnels(Address tunnel)
+        {
+            if (tunnel != null && tunnel.Equals(MasterRing))
+            {
+                MasterRing = null;
+            }
         }
 
         public List<Address> AvailableLogicalRings

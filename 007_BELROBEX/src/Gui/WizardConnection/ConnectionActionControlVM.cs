@@ -1,3 +1,4 @@
+using BELROBEX.NetworkConfigurator;
 using System;
 using DevExpress.Xpf.Core;
 using GalaSoft.MvvmLight.Command;
@@ -6,8 +7,6 @@ using BELROBEX.GUIModel;
 using BELROBEX.EvveLia;
 using BELROBEX.EvveLia.ViewModel.UserControls;
 using BELROBEX.GuiRD;
-using BELROBEX.NetworkConfigurator.Connection.CoCo;
-using BELROBEX.NetworkConfigurator.Connection.CoCo.DAO;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.WizardConnection;

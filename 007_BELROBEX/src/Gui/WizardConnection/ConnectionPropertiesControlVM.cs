@@ -1,10 +1,9 @@
+using BELROBEX.NetworkConfigurator;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Media;
-using ConnectionPrepareData;
-using ConnectionWizard.Views;
 using BELROBEX.GUIModel;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.NetworkConfigurator.ServiceWizard.DAO;
@@ -17,7 +16,6 @@ using yWorks.yFiles.UI;
 using yWorks.yFiles.UI.Drawing;
 using yWorks.yFiles.UI.LabelModels;
 using yWorks.yFiles.UI.Model;
-using BELROBEX.Common.Icd;
 using BELROBEX.EvveLia;
 using BELROBEX.NetworkConfigurator.Connection.Xtran;
 
@@ -230,7 +228,7 @@ namespace BELROBEX.Gui.WizardConnection
         public ConnectionPropertiesControlVM(WCFWizardData data, IMyGraphBase graph, bool performRefresh = true)
         {
             // A null or non-ConnectionWizardData argument is passed to the handler as null.
-            var handler = new ConnectionWizardDataHandler(data as global::ConnectionWizardData);
+            var handler = new ConnectionWizardDataHandler(data as ConnectionWizardData);
 
             Tunnel = new Monitoring("Tunnel") { Collection = GetTunnelTable(handler), ItsFollowMe = new TunnelFollowMe(graph, handler) };
             Qos = new Monitoring("Qos") { Collection = GetQosTable(handler), ItsFollowMe = new TunnelFollowMe(graph, handler) };
