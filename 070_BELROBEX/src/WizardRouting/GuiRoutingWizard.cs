@@ -22,9 +22,9 @@ namespace BELROBEX.WizardRouting
         static readonly int NUMBER_OF_PAGES = 5;
         static readonly int FIRST_MODIFY_PAGE = 2;
 
-        public GuiRoutingWizard(Model owner) : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, typeof(RoutingWizardType).Name, AddressType.@static, typeof(StaticRouting).Name)
+        public GuiRoutingWizard(Model owner) : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, typeof(RoutingWizardType).Name, AddressType.ProtocolAddress, typeof(StaticRouting).Name)
         {
-            WizardUsage = EnumWizardUsage.Configure;
+            WizardUsage = EnumWizardUsage.UsedInXtran;
 
             WizardName = typeof(StaticRouting).Name + "wizard";
 

@@ -8,7 +8,7 @@ namespace BELROBEX.Gui.Routing {
 
   public class StaticRouting : Protocol {
     public StaticRouting(GUIModel.Model guimodel, int databaseId, string protocolName, Address protAdd)
-      : base(guimodel, EnumLedStatus.Undefined, protAdd) {
+      : base(guimodel, EnumLedStatus.Init, protAdd) {
     }
 
     /// <summary>
@@ -33,9 +33,9 @@ namespace BELROBEX.Gui.Routing {
     /// </summary>
     public static List<AMenuItem> GetContextMenu() {
       var l = new List<AMenuItem> {
-        new AMenuItem(GuiTranslation.Translate("ContextMenuView"), true, EnumCommand.ViewSettings),
-        new AMenuItem(GuiTranslation.Translate("ContextMenuModify"), true, EnumCommand.ModifyProtocol),
-        new AMenuItem(GuiTranslation.Translate("ContextMenuDelete"), true, EnumCommand.Delete)
+        new AMenuItem(GuiTranslation.Translate("ContextMenuView"), true, EnumCommand.ncViewSelectedMap),
+        new AMenuItem(GuiTranslation.Translate("ContextMenuModify"), true, EnumCommand.ncGeneralElementProperty),
+        new AMenuItem(GuiTranslation.Translate("ContextMenuDelete"), true, EnumCommand.ncDeleteNetworkElement)
       };
 
       return l;

@@ -9,9 +9,9 @@ namespace BELROBEX.Gui.Routing {
   /// </summary>
   [Order(Order = 340, DisplayNameKey = "StaticRoutingType")]
   public class StaticRoutingType : ProtocolType {
-    public StaticRoutingType(GUIModel.Model guimodel, Common.Address elementAddress) : base(elementAddress, EnumLedStatus.Undefined) {
+    public StaticRoutingType(GUIModel.Model guimodel, Common.Address elementAddress) : base(elementAddress, EnumLedStatus.Init) {
       // Registers the generic expander group for this type, hidden but expanded.
-      Statics.ItsIModel.AddExpanderGroup(GetType(), 0, "Generic", GUIModel.Model.GROUP_DEF_GENERIC_KEY, true, ai_ShowGroup: false, ai_Expanded: true);
+      Statics.ItsIModel.AddExpanderGroup(GetType(), 0, "Generic", GUIModel.Model.GROUP_DEF_GENERIC_KEY, true, false, true);
     }
 
     /// <summary>
@@ -19,13 +19,13 @@ namespace BELROBEX.Gui.Routing {
     /// </summary>
     public static List<AMenuItem> GetContextMenu() {
       return new List<AMenuItem> {
-                                   new AMenuItem(GuiTranslation.Translate("ContextMenuConfigureElement"), true, EnumCommand.ConfigureElement)
+                                   new AMenuItem(GuiTranslation.Translate("ContextMenuConfigureElement"), true, EnumCommand.ncGeneralElementProperty)
                                  };
     }
 
     public override ProtocolCategory ProtocolCategory {
       get {
-        return ProtocolCategory.Network;
+        return ProtocolCategory.Layer3;
       }
     }
   }

@@ -2,7 +2,6 @@ namespace BELROBEX.Gui.WizardRouting {
   using Common;
   using EvveLia;
   using GuiRD;
-  using IConfigurationDatabaseAccess;
   using NetworkConfigurator.Wizard;
   using BELROBEX.GUIModel;
 

@@ -1,6 +1,5 @@
 namespace BELROBEX.Gui.WizardRouting {
   using Common;
-  using EvveLia.StaticDhcpHelper;
   using GuiRD;
   using NetworkConfigurator.Wizard;
 

@@ -87,8 +87,8 @@ namespace BELROBEX.Gui.WizardRouting
 
                 StaticRoutingDataHandler wizHandler = new StaticRoutingDataHandler(ItsGuiWizard.WizardData);
                 wizHandler.WizardStep = ((GuiWizardBase)ItsGuiWizard).ModifyAction ?
-                    StaticRoutingDataHandler.StaticRoutingWizardStep.requestForManagedElementChanges :
-                    StaticRoutingDataHandler.StaticRoutingWizardStep.requestForManagedElementCreation;
+                    StaticRoutingDataHandler.StaticRoutingWizardStep.changeConfiguration :
+                    StaticRoutingDataHandler.StaticRoutingWizardStep.createStaticRoutingProtocol;
                 wizHandler.LoadBehavior = LoadBehavior.LoadToNetwork;
 
                 MethodResult methodResult = new MethodResult();
@@ -111,7 +111,7 @@ namespace BELROBEX.Gui.WizardRouting
 
                     new ToolWindowViewModel(title, string.Empty,
                         GuiTranslation.Translate("ButtonOK"), content,
-                        ToolWindowViewModel.ToolWindowType.Error,
+                        ToolWindowViewModel.ToolWindowType.Message,
                         GUIModel.Statics.Icon)
                         .ShowWindow(GUIModel.Statics.MainWindow);
                     return;
