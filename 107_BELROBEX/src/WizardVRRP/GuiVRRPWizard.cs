@@ -63,7 +63,7 @@ namespace BELROBEX.WizardVRRP
             // device data is loaded.
             VRRPDataHandler wizardData = new VRRPDataHandler();
             WizardData = wizardData.CreateWizardDataForType(typeof(VRRPWizard).Name);
-            this.WizardUsage = EnumWizardUsage.Modify;
+            this.WizardUsage = EnumWizardUsage.UsedInXtran;
 
             this.WizardName = typeof(VRRPWizard).Name;
             this.ProtocolType = typeof(Gui.VRRP.VRRP).Name;

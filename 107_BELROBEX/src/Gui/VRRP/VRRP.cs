@@ -15,7 +15,7 @@ namespace BELROBEX.Gui.VRRP
         /// <param name="databaseId"></param>
         /// <param name="protocolName"></param>
         /// <param name="protAdd"></param>
-        public VRRP(Model guimodel, int databaseId, string protocolName, Address protAdd): base(guimodel, EnumLedStatus.Neutral, protAdd)
+        public VRRP(Model guimodel, int databaseId, string protocolName, Address protAdd): base(guimodel, EnumLedStatus.Init, protAdd)
         {
 
         }
@@ -53,10 +53,10 @@ namespace BELROBEX.Gui.VRRP
             // The order of the items is the order they appear in the browser menu.
             List<AMenuItem> menuItems = new List<AMenuItem>();
 
-            menuItems.Add(new AMenuItem(GuiTranslation.Translate("ContextMenuView"), true, EnumCommand.ViewID));
-            menuItems.Add(new AMenuItem(GuiTranslation.Translate("ContextMenuMonitor"), true, EnumCommand.MonitoringClickID));
-            menuItems.Add(new AMenuItem(GuiTranslation.Translate("ContextMenuModify"), true, EnumCommand.ModifyID));
-            menuItems.Add(new AMenuItem(GuiTranslation.Translate("ContextMenuDelete"), true, EnumCommand.DeleteID));
+            menuItems.Add(new AMenuItem(GuiTranslation.Translate("ContextMenuView"), true, EnumCommand.ncViewSelectedMap));
+            menuItems.Add(new AMenuItem(GuiTranslation.Translate("ContextMenuMonitor"), true, EnumCommand.ncViewSelectedMap));
+            menuItems.Add(new AMenuItem(GuiTranslation.Translate("ContextMenuModify"), true, EnumCommand.ncGeneralElementProperty));
+            menuItems.Add(new AMenuItem(GuiTranslation.Translate("ContextMenuDelete"), true, EnumCommand.ncDeleteNetworkElement));
             return menuItems;
         }
     }

@@ -16,7 +16,7 @@ namespace BELROBEX.Gui.VRRP
         /// This constructor initializes the class and set some element.
         /// </summary>
         /// <param name="guimodel"></param>
-        public VRRPType(Model guimodel, Address elementAddress) : base(elementAddress, EnumLedStatus.Neutral)
+        public VRRPType(Model guimodel, Address elementAddress) : base(elementAddress, EnumLedStatus.Init)
         {
             // Registers the Generic expander group at index 0 for this element type each time an
             // instance is constructed.
@@ -30,7 +30,7 @@ namespace BELROBEX.Gui.VRRP
         public static List<AMenuItem> GetContextMenu()
         {
             List<AMenuItem> returnItems = new List<AMenuItem>();
-            returnItems.Add(new AMenuItem(GuiTranslation.Translate("ContextMenuConfigureElement"), true, EnumCommand.ConfigureModifyElementID));
+            returnItems.Add(new AMenuItem(GuiTranslation.Translate("ContextMenuConfigureElement"), true, EnumCommand.ncGeneralElementProperty));
 
             return returnItems;
         }

@@ -2,12 +2,11 @@ namespace BELROBEX.Gui.WizardVRRP
 {
     using GUIModel;
     using GuiRD;
-    using GuiTranslation;
     using System;
     using System.Linq;
     using NetworkConfigurator;
-    using VRF.Gui;
     using VRRP;
+    using VRRP = BELROBEX.Gui.VRRP;
     using System.Collections.ObjectModel;
     using System.Windows.Input;
     using NetworkConfigurator.VRRP;

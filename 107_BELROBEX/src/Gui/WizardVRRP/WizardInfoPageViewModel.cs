@@ -1,7 +1,6 @@
 namespace BELROBEX.Gui.WizardVRRP
 {
     using GuiRD;
-    using GuiTranslation;
     using System.Windows.Media.Imaging;
     using System.Windows.Input;
 

@@ -3,7 +3,6 @@ namespace BELROBEX.Gui.WizardVRRP
     using GalaSoft.MvvmLight.Command;
     using EvveLia;
     using GuiRD;
-    using GuiTranslation;
     using NetworkConfigurator;
     using NetworkConfigurator.VRRP;
     using NetworkConfigurator.Wizard;
@@ -12,7 +11,6 @@ namespace BELROBEX.Gui.WizardVRRP
     using System.Collections.ObjectModel;
     using System.Linq;
     using System.Windows.Input;
-    using VRF.Gui;
 
     using GUIModel;
     using System.Windows;
@@ -21,6 +19,7 @@ namespace BELROBEX.Gui.WizardVRRP
     using DevExpress.Xpf.Editors;
 
     using VRRP;
+    using VRRP = BELROBEX.Gui.VRRP;
 
     /// <summary>
     /// First wizard page: names the setup, picks the VRRP id and groups interfaces of VRFs. The
