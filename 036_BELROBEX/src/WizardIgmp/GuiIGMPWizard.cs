@@ -37,10 +37,10 @@ namespace BELROBEX.WizardIgmp
         public override Dictionary<string, int> XTranWizardPageDefinitions => xTranWizardPageDefinitions;
 
         public GuiIGMPWizard(Model owner) : base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE, typeof(IGMPWizard).Name, AddressType.ProtocolAddress,
-            typeof(NetworkConfigurator.IGMP.IGMP).Name, EnumWizardUsage.EmsWizard, EnumWizardCategory.ProtWizard)
+            typeof(NetworkConfigurator.IGMP.IGMP).Name, EnumWizardUsage.UsedInXtran, EnumWizardCategory.eDontCare)
         {
             WizardData = new IgmpWizardData();
-            WizardUsage = EnumWizardUsage.GuiWizard; //GUIWizard is meant
+            WizardUsage = EnumWizardUsage.UsedInXtran; //GUIWizard is meant
             // Pages are found by reflection in this assembly, so page view models must live here.
             LoadWizardPages(Assembly.GetExecutingAssembly());
             try

@@ -6,6 +6,7 @@ using yWorks.Canvas.Model;
 using yWorks.yFiles.UI;
 using yWorks.yFiles.UI.LabelModels;
 using yWorks.yFiles.UI.Model;
+using INode = yWorks.yFiles.UI.Model.INode;
 using yWorks.yFiles.UI.Drawing;
 using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.Wizard;
@@ -235,7 +236,7 @@ namespace BELROBEX.WizardIgmp
 
                 // Only routers selected in the wizard data count as configured. A configured
                 // router also marks its card node as enabled.
-                VrfLabelTag.EnumVrfLabelStatus eStatus = IgmpDataHandler.SelectedVRFs.Contains(addr) ? VrfLabelTag.EnumVrfLabelStatus.Configured : VrfLabelTag.EnumVrfLabelStatus.NotConfigured;
+                VrfLabelTag.EnumVrfLabelStatus eStatus = IgmpDataHandler.SelectedVRFs.Contains(addr) ? VrfLabelTag.EnumVrfLabelStatus.eVrfUsed : VrfLabelTag.EnumVrfLabelStatus.eVrfNotUsed;
                 var vrfLabelTag = new VrfLabelTag(eStatus)
                 {
                     ItsElement = actVRF,
@@ -243,7 +244,7 @@ namespace BELROBEX.WizardIgmp
                 };
 
                 var label = GraphBaseVM.ItsGraphVM.AddLabel(node, myNodeLabelModel.CreateDefaultParameter(), vrfLabelStyle, actVRF.GetShortName(), vrfLabelTag);
-                if (node.Tag is NetworkNodeTag tag && eStatus != VrfLabelTag.EnumVrfLabelStatus.NotConfigured)
+                if (node.Tag is NetworkNodeTag tag && eStatus != VrfLabelTag.EnumVrfLabelStatus.eVrfNotUsed)
                     tag.NodeEnabledStatus = true;
 
                 nodeLabelViews.Add(ownerCard, label);
@@ -344,9 +345,9 @@ namespace BELROBEX.WizardIgmp
                 // If the router owns the querier address, it is shown as used in the group.
                 // Otherwise it falls back to the same status AddVrfLabels gave it.
                 if (IsIpAddressUsedInVrf(vrf, currentQuerier))
-                    vrfLabelTag.LabelStatus = VrfLabelTag.EnumVrfLabelStatus.UsedInGroup;
+                    vrfLabelTag.LabelStatus = VrfLabelTag.EnumVrfLabelStatus.eQuerier;
                 else
-                    vrfLabelTag.LabelStatus = IgmpDataHandler.SelectedVRFs.Contains(addr) ? VrfLabelTag.EnumVrfLabelStatus.Configured : VrfLabelTag.EnumVrfLabelStatus.NotConfigured;
+                    vrfLabelTag.LabelStatus = IgmpDataHandler.SelectedVRFs.Contains(addr) ? VrfLabelTag.EnumVrfLabelStatus.eVrfUsed : VrfLabelTag.EnumVrfLabelStatus.eVrfNotUsed;
             }
         }
 
