@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using BELROBEX.Common;
-using BELROBEX.ElmenoFeatureToggles;
+using BELROBEX.TxcareFeatureToggles;
 using BELROBEX.Gui.DHCPRelay;
 using DHCPRelayGui = BELROBEX.Gui.DHCPRelay.DHCPRelay;
 using DHCPRelayTypeGui = BELROBEX.Gui.DHCPRelay.DHCPRelayType;
@@ -23,7 +23,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPRelay
         {
             var types = new Dictionary<string, System.Type>();
 
-            if (ElmenoFeatureToggle.IsFeatureEnabled<FeatureDHCPRelay>())
+            if (TxcareFeatureToggle.IsFeatureEnabled<FeatureDHCPRelay>())
             {
                 switch (destination)
                 {
