@@ -130,7 +130,7 @@ namespace BELROBEX.Gui.WizardDHCPServer
 
         public override void PageLoaded()
         {
-            ItsGuiWizard.PageContentLoaded(ItsGuiWizard.GetWizardPageNumber(GetType().Name));
+            ItsGuiWizard.PageContentLoaded(ItsGuiWizard.GetWizardPageNumber(GetType().Name), true);
             Mouse.OverrideCursor = null;
         }
 

@@ -156,7 +156,7 @@ namespace BELROBEX.Gui.WizardDHCPServer
         public override void PageLoaded()
         {
             Loaded = true;
-            ItsGuiWizard.PageContentLoaded(ItsGuiWizard.GetWizardPageNumber(GetType().Name));
+            ItsGuiWizard.PageContentLoaded(ItsGuiWizard.GetWizardPageNumber(GetType().Name), true);
             Mouse.OverrideCursor = null;
         }
 

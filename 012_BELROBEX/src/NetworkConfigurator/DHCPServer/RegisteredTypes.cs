@@ -1,9 +1,8 @@
 using System.Collections.Generic;
-using Common;
 using BELROBEX.Common;
 using BELROBEX.Gui.DHCPServer;
 using BELROBEX.Gui.WizardDHCPServer;
-using BELROBEX.ElmenoFeatureToggles;
+using BELROBEX.TxcareFeatureToggles;
 
 namespace BELROBEX.NetworkConfigurator.DHCPServer
 {
@@ -22,7 +21,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
             // An empty dictionary is returned when the feature is off or the destination is not
             // listed, and then none of the DHCP types is registered.
             Dictionary<string, System.Type> result = new Dictionary<string, System.Type>();
-            if (ElmenoFeatureToggle.IsFeatureEnabled<FeatureDHCPServer>())
+            if (TxcareFeatureToggle.IsFeatureEnabled<FeatureDHCPServer>())
             {
                 switch (destination)
                 {
