@@ -55,6 +55,7 @@ namespace BELROBEX.EvveLia
         void GraphUpdateIcon(IElement element, ILabelStyle style);
         Dictionary<IElement, IModelItem> ElementsInGraph { get; }
         bool ElementInGraph(IElement element);
+        void UpdateElementsInGraph(IElement element, IModelItem modelItem = null);
         bool GetElementFromGraph(IElement element, ref IModelItem elementView);
         bool GetElementPairFromGraph(IElement element1, IElement element2, ref IModelItem elementView);
         bool GetElementXFromGraph(IElement element, ref List<IModelItem> elementViews);

@@ -48,7 +48,13 @@ namespace BELROBEX.GuiRD
         public BasePageViewModel CurrentPage
         {
             get { return currentPage; }
-            private set { currentPage = value; OnPropertyChanged("CurrentPage"); OnPropertyChanged("NextButtonContent"); }
+            private set
+            {
+                if (currentPage != null) currentPage.IsCurrentPage = false;
+                currentPage = value;
+                if (currentPage != null) currentPage.IsCurrentPage = true;
+                OnPropertyChanged("CurrentPage"); OnPropertyChanged("NextButtonContent");
+            }
         }
 
         public string NextButtonContent

@@ -62,6 +62,11 @@ namespace BELROBEX.GuiRD
         /// </summary>
         public bool Loaded { get; set; }
 
+        /// <summary>
+        /// Set while the wizard shows this page (its editors' validations are ignored on the other pages).
+        /// </summary>
+        public bool IsCurrentPage { get; set; }
+
         public abstract bool IsValid();
 
         public abstract bool IsPreviousPageValid();

@@ -3,12 +3,8 @@ using BELROBEX.Common;
 using BELROBEX.GUIModel;
 using BELROBEX.EvveLia;
 using BELROBEX.EvveLia.ViewModel;
-using BELROBEX.EvveLia.ViewModel.Element;
-using BELROBEX.EvveLia.ViewModel.Element.ElementDetails;
 using BELROBEX.EvveLia.ViewModel.UserControls;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiTranslation;
-using BELROBEX.GuiTranslationItemsDesktop;
 using System.Collections.ObjectModel;
 using BELROBEX.NetworkConfigurator.Wizard;
 
@@ -68,7 +64,7 @@ namespace BELROBEX.Gui.MRP
                 ConfiguredNode node = Statics.ItsIModel.ModelGetConfiguredElement<ConfiguredNode>(monitoringInfo.Address.NodeAddress);
                 if (node != null)
                 {
-                    var element = new ElementPropertyRowTag(node, null);
+                    var element = new ElementPropertyRowTag(node, (string)null);
                     element.AddProperty("Ringport1", GetIntProperty(monitoringInfo.Ringport1IfIndex));
                     element.AddProperty("Ringport2", GetIntProperty(monitoringInfo.Ringport2IfIndex));
                     element.AddProperty("Ringport1OperState", GetIntProperty(monitoringInfo.Ringport1OperState));

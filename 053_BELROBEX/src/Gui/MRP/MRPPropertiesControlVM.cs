@@ -4,8 +4,6 @@ using BELROBEX.Common;
 using BELROBEX.GUIModel;
 using BELROBEX.EvveLia;
 using BELROBEX.EvveLia.ViewModel;
-using BELROBEX.EvveLia.ViewModel.Element;
-using BELROBEX.EvveLia.ViewModel.Element.ElementDetails;
 using BELROBEX.EvveLia.ViewModel.UserControls;
 using BELROBEX.GuiRD;
 using BELROBEX.NetworkConfigurator.Wizard;
@@ -29,7 +27,7 @@ namespace BELROBEX.Gui.MRP
             // are read, at index 0 and 1.
             if (handler.InsertedPorts != null)
             {
-                var newElement = new ElementPropertyRowTag(Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Protocol>(handler.CreatedProtocol), null);
+                var newElement = new ElementPropertyRowTag(Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Protocol>(handler.CreatedProtocol), (string)null);
                 newElement.AddValue("SelectedService", handler.SelectedServiceAddress.Name);
                 newElement.AddValue("Port1", handler.InsertedPorts[0].ToString());
                 newElement.AddValue("Port2", handler.InsertedPorts[1].ToString());
@@ -51,7 +49,7 @@ namespace BELROBEX.Gui.MRP
                     var newElement = Statics.ItsIModel.ModelGetConfiguredElement<Service>(dataService);
                     if (newElement != null)
                     {
-                        var tag = new ElementPropertyRowTag(newElement, null);
+                        var tag = new ElementPropertyRowTag(newElement, (string)null);
                         availableServices.Add(tag);
                     }
                 }

@@ -2,7 +2,6 @@ using System;
 using BELROBEX.GUIModel;
 using BELROBEX.NetworkConfigurator.Wizard;
 using BELROBEX.Common;
-using BELROBEX.GuiTranslation;
 using BELROBEX.GuiRD;
 
 namespace BELROBEX.Gui.MRP
@@ -13,7 +12,7 @@ namespace BELROBEX.Gui.MRP
     public class RGERP : Protocol
     {
         public RGERP (Model guimodel, Int32 databaseId, String protocolName, Address protAdd) : 
-            base (guimodel, EnumLedStatus.NORMAL, protAdd)
+            base (guimodel, EnumLedStatus.Active, protAdd)
         {
         }
 
@@ -54,20 +53,20 @@ namespace BELROBEX.Gui.MRP
         /// </summary>
         public override bool SupportsProtocolListMode(ProtocolListMode protocolListMode)
         {
-            if (protocolListMode == ProtocolListMode.MONITORING)
+            if (protocolListMode == ProtocolListMode.Monitor)
                 return true;
 
             return base.SupportsProtocolListMode(protocolListMode);
         }
 
-        public RGERPType (Model guimodel, Address elementAddress) : base (elementAddress, EnumLedStatus.NORMAL)
+        public RGERPType (Model guimodel, Address elementAddress) : base (elementAddress, EnumLedStatus.Active)
         {
-            Statics.ItsIModel.AddExpanderGroup(GetType(), 0, "Generic", Model.GROUP_DEF_GENERIC_KEY);
+            Statics.ItsIModel.AddExpanderGroup(GetType(), 0, "Generic", Model.GROUP_DEF_GENERIC_KEY, true, false);
         }
 
         public override ProtocolCategory ProtocolCategory
         {
-            get { return ProtocolCategory.RING_PROTECTION; }
+            get { return ProtocolCategory.Layer2; }
         }
     }
 }

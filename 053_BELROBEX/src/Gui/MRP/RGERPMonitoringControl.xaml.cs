@@ -1,5 +1,4 @@
 using DevExpress.Mvvm.UI.Interactivity;
-using BELROBEX.Gui.MRP.Behaviors;
 using System.Windows.Controls;
 
 namespace BELROBEX.Gui.MRP

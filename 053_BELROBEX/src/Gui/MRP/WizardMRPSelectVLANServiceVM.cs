@@ -1,7 +1,6 @@
 using DevExpress.Xpf.Editors;
 using GalaSoft.MvvmLight.Command;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiTranslation;
 using BELROBEX.NetworkConfigurator.Wizard;
 
 namespace BELROBEX.Gui.MRP

@@ -1,6 +1,5 @@
 using BELROBEX.EvveLia;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiTranslation;
 
 namespace BELROBEX.Gui.MRP
 {

@@ -1,6 +1,5 @@
 using GalaSoft.MvvmLight.Command;
 using BELROBEX.Common;
-using BELROBEX.EvveLia.ViewModel.Element;
 using BELROBEX.NetworkConfigurator.Wizard;
 using BELROBEX.GUIModel;
 using BELROBEX.GuiRD;

@@ -1,6 +1,5 @@
 using System;
 using BELROBEX.Common;
-using BELROBEX.EvveLia.ViewModel.Element.ElementDetails;
 using BELROBEX.NetworkConfigurator.Wizard;
 using DevExpress.Xpf.Editors;
 using GalaSoft.MvvmLight.Command;

@@ -3,12 +3,9 @@ using BELROBEX.Common;
 using BELROBEX.GUIModel;
 using BELROBEX.EvveLia;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiTranslation;
-using BELROBEX.GuiTranslationItemsDesktop;
 using BELROBEX.NetworkConfigurator.Wizard;
 using DevExpress.Xpf.Core;
 using BELROBEX.EvveLia.ViewModel;
-using BELROBEX.EvveLia.ViewModel.Element.ElementDetails;
 
 
 namespace BELROBEX.Gui.MRP

@@ -1,7 +1,6 @@
 using BELROBEX.EvveLia;
 using BELROBEX.GuiRD;
 using BELROBEX.NetworkConfigurator.Wizard;
-using BELROBEX.GuiTranslation;
 
 namespace BELROBEX.Gui.MRP
 {

@@ -221,9 +221,9 @@ namespace BELROBEX.Gui.MRP
 
             dataHandler.Name = e.Value.ToString();
 
-            dataHandler.WizardData.WizardStep = (int)WizardStep.VerifyProtocolName;
+            dataHandler.WizardData.WizardStep = (int)RingProtectionWizardStep.VerifyName;
             // With ValidateOnly the server only checks the name and changes no configuration.
-            dataHandler.LoadBehavior = (LoadBehavior)(int)WizardLoadBehaviors.ValidateOnly;
+            dataHandler.LoadBehavior = LoadBehavior.None;
 
             MethodResult mr;
             Statics.ItsIModel.WizardStep(ItsGuiWizard.WizardData, out mr);
@@ -232,7 +232,7 @@ namespace BELROBEX.Gui.MRP
             // server returns is ignored, and the name is treated as valid.
             foreach (var error in mr.ErrorCodes)
             {
-                if(error.SimpleCode == (Int32)ModuleErrorCodes.InvalidProtocoolName && error.Domain == ErrorCode.ErrorDomain.NetworkConfiguration)
+                if(error.SimpleCode == (Int32)NCErrorCode.protocolAlreadyExists && error.Domain == ErrorCode.ErrorDomain.NetworkConfiguration)
                 {
                     e.SetError(error.ErrorText, DevExpress.XtraEditors.DXErrorProvider.ErrorType.Default);
 

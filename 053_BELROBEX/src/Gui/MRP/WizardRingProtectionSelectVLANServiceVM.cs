@@ -9,7 +9,6 @@ using BELROBEX.Common;
 using BELROBEX.GUIModel;
 using BELROBEX.EvveLia;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiResources;
 using BELROBEX.NetworkConfigurator.Wizard;
 
 namespace BELROBEX.Gui.MRP

@@ -4,13 +4,10 @@ using BELROBEX.Common;
 using BELROBEX.GUIModel;
 using BELROBEX.EvveLia;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiTranslation;
-using BELROBEX.GuiTranslationItemsDesktop;
 using BELROBEX.NetworkConfigurator.Wizard;
 using DevExpress.Xpf.Core;
 using System.Collections.ObjectModel;
 using BELROBEX.EvveLia.ViewModel;
-using BELROBEX.EvveLia.ViewModel.Element.ElementDetails;
 
 namespace BELROBEX.Gui.MRP
 {
@@ -86,7 +83,7 @@ namespace BELROBEX.Gui.MRP
             // LoadBehavior is cleared before the final step is sent.
             dataHandler.LoadBehavior = LoadBehavior.None;
             // A modify run updates the existing protocol; otherwise a new one is created.
-            dataHandler.WizardStep = ItsGuiWizard.ModifyAction ? RingProtectionWizardStep.UpdateProtocol : RingProtectionWizardStep.CreateProtocol;
+            dataHandler.WizardStep = ItsGuiWizard.ModifyAction ? RingProtectionWizardStep.ModifyRingProtection : RingProtectionWizardStep.CreateRingProtection;
 
             MethodResult methodResult;
 

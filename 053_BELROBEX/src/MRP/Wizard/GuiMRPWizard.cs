@@ -52,7 +52,7 @@ namespace BELROBEX.MRP.Wizard
             WCFWizardData wizardData = Statics.ItsIModel.WizardStep(dataHandler.WizardData, out methodResult);
             if (!methodResult.Success)
             {
-                Logging.Write(ErrorCodes.MRPPropertiesControlVM, TracingLevel.Error, methodResult + methodResult.ToString().Translate());
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error, methodResult + GuiTranslation.Translate(methodResult.ToString()));
                 return false;
             }
             objectData = wizardData;

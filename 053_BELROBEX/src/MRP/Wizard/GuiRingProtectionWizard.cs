@@ -26,8 +26,8 @@ namespace BELROBEX.MRP.Wizard
         protected GuiRingProtectionWizard(int nbrpages, int modifyPageNbr, string wizardType, string protocolType)
             : base(nbrpages, modifyPageNbr, wizardType, AddressType.ServiceAddress, protocolType)
         {
-            WizardUsage = EnumWizardUsage.WIZARDALWAYS;
-            WizardCategory = EnumWizardCategory.SERVICE;
+            WizardUsage = EnumWizardUsage.UsedInBothFemAndXtran;
+            WizardCategory = EnumWizardCategory.eL2;
 
             // Pages are looked up in the assembly that holds this base class, while the XAML below
             // is looked up in the calling assembly.

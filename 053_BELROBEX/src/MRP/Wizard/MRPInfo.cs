@@ -196,7 +196,7 @@ namespace BELROBEX.MRP.Wizard
                     if (sourceYNode != null)
                         if (targetYNode != null)
                         {
-                            NetworkLinkTag networkLinkTag = new NetworkLinkTag(new MyLayerEdgeStyle())
+                            NetworkLinkTag networkLinkTag = new NetworkLinkTag(new MyLayerEdgeStyle(), NetworkLinkTag.EnumEdgeStatus.eDisabled)
                             {
                                 ItsElement = configuredLink
                             };
@@ -345,9 +345,9 @@ namespace BELROBEX.MRP.Wizard
                         if (nwLinkTag != null)
                         {
                             if (show)
-                                nwLinkTag.AddProtocol();
+                                nwLinkTag.AddProtocol(false, false);
                             else
-                                nwLinkTag.RemoveProtocol();
+                                nwLinkTag.RemoveProtocol(false, false);
                         }
                     }
 
