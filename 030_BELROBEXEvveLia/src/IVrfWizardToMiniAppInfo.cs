@@ -9,5 +9,7 @@ namespace BELROBEX.EvveLia
     public interface IVrfWizardToMiniAppInfo : IProtocolWizardToMiniAppInfo
     {
         void RetrieveVrfBaseGraph(IMyGraphBase graphBaseVm, List<Address> routers);
+
+        bool LayoutOnRetrieveGraph { get; set; }
     }
 }

@@ -88,7 +88,7 @@ namespace BELROBEX.WizardOSPF
                   typeof(BELROBEX.NetworkConfigurator.OSPF.OSPF).Name)
         {
             // Set before the pages are loaded, so page setup already sees modify mode.
-            WizardUsage = EnumWizardUsage.eModify;
+            WizardUsage = EnumWizardUsage.UsedInXtran;
 
             // Builds the empty wizard data for this wizard type; the variable name does not match
             // the handler type.

@@ -22,7 +22,7 @@ namespace BELROBEX.Gui.OSPF
         /// The database id and protocol name are not used here; the node always starts with a green
         /// status LED.
         /// </summary>
-        public OSPF(Model guimodel, int databaseId, String protocolName, Address protAdd) : base(guimodel, EnumLedStatus.GREEN, protAdd)
+        public OSPF(Model guimodel, int databaseId, String protocolName, Address protAdd) : base(guimodel, EnumLedStatus.Active, protAdd)
         {
             //For documentation purposes, this contructor calls the Base class constructor not default version
         }
@@ -32,9 +32,9 @@ namespace BELROBEX.Gui.OSPF
         {
             return new List<AMenuItem>
             {
-                new AMenuItem(GuiTranslation.Translate("ContextMenuView"), true, EnumCommand.ViewStarted),
-                new AMenuItem(GuiTranslation.Translate("ContextMenuModify"), true, EnumCommand.NodeProperties),
-                new AMenuItem(GuiTranslation.Translate("ContextMenuDelete"), true, EnumCommand.NodeDelete)
+                new AMenuItem(GuiTranslation.Translate("ContextMenuView"), true, EnumCommand.ncViewSelectedMap),
+                new AMenuItem(GuiTranslation.Translate("ContextMenuModify"), true, EnumCommand.ncGeneralElementProperty),
+                new AMenuItem(GuiTranslation.Translate("ContextMenuDelete"), true, EnumCommand.ncDeleteNetworkElement)
             };
         }
 

@@ -17,7 +17,7 @@ namespace BELROBEX.Gui.OSPF
         {
             return new List<AMenuItem>
             {
-                new AMenuItem(GuiTranslation.Translate("ContextMenuConfigureElement"), true, EnumCommand.Configure),
+                new AMenuItem(GuiTranslation.Translate("ContextMenuConfigureElement"), true, EnumCommand.ncGeneralElementProperty),
             };
         }
 
@@ -25,7 +25,7 @@ namespace BELROBEX.Gui.OSPF
         /// Registers the "Generic" expander group for this type in the model on every construction.
         /// </summary>
         public OSPFType(Model guimodel, Address elementAddress)
-            : base(elementAddress, EnumLedStatus.GREEN)
+            : base(elementAddress, EnumLedStatus.Active)
         {
             Statics.ItsIModel.AddExpanderGroup(GetType(), 0, "Generic",
                 Model.GROUP_DEF_GENERIC_KEY, true, false, true);
@@ -33,7 +33,7 @@ namespace BELROBEX.Gui.OSPF
 
         public override ProtocolCategory ProtocolCategory
         {
-            get { return ProtocolCategory.Routing; }
+            get { return ProtocolCategory.Layer3; }
         }
 
         /// <summary>

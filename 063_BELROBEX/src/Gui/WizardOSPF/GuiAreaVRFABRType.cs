@@ -11,9 +11,9 @@ namespace BELROBEX.Gui.WizardOSPF{
 			this.VisibleInfoValues.Add(GuiTranslation.Translate("OspfStandard"));
 			this.VisibleInfoValues.Add(GuiTranslation.Translate("OspfCISCO"));
 			this.VisibleInfoValues.Add(GuiTranslation.Translate("OspfIBM"));
-			AddToEnumTranslation((int)ABRType.eStandard, 1);
-			AddToEnumTranslation((int)ABRType.eCiscoShortcut, 2);
-			AddToEnumTranslation((int)ABRType.eIbmShortcut, 3);
+			AddToEnumTranslation((int)ABRType.Standard, 1);
+			AddToEnumTranslation((int)ABRType.Cisco, 2);
+			AddToEnumTranslation((int)ABRType.IBM, 3);
 			// Picks the combo entry for the given enum through the translation table.
 			SelectedVisibleItemsIndex = TranslateEnumValueToIndex((int)type);
 		}

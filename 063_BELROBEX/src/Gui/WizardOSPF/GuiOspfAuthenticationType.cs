@@ -1,5 +1,6 @@
 using BELROBEX.GuiRD;
 using BELROBEX.Common;
+using BELROBEX.NetworkConfigurator.Wizard;
 
 namespace BELROBEX.Gui.WizardOSPF{
 	public class GuiOspfAuthenticationType : GuiBaseContent {
@@ -10,9 +11,9 @@ namespace BELROBEX.Gui.WizardOSPF{
 			this.VisibleInfoValues.Add(GuiTranslation.Translate("None"));
 			this.VisibleInfoValues.Add(GuiTranslation.Translate("Auth Text"));
 			this.VisibleInfoValues.Add(GuiTranslation.Translate("Message Digest"));
-			AddToEnumTranslation((int)eOspfAuthenticationTye.None, 0);
-			AddToEnumTranslation((int)eOspfAuthenticationTye.AuthenticationText, 1);
-			AddToEnumTranslation((int)eOspfAuthenticationTye.MessageDigest, 2);
+			AddToEnumTranslation((int)AuthField.None, 0);
+			AddToEnumTranslation((int)AuthField.AuthText, 1);
+			AddToEnumTranslation((int)AuthField.MessageDigest, 2);
 			// The raw int is mapped to a combo index through the translation table.
 			SelectedVisibleItemsIndex = TranslateEnumValueToIndex(type);
 		}

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Input;
 using BELROBEX.Common;
-using BELROBEX.Gui.GuiProtocolWpfControls.ToteTypes.TableWithVrfsTypes;
 using BELROBEX.Gui.WizardOSPF;
 using BELROBEX.GUIModel;
 using BELROBEX.GuiRD;
@@ -9,7 +8,6 @@ using BELROBEX.NetworkConfigurator.OSPF;
 using BELROBEX.NetworkConfigurator.VRFWizard.DAO;
 using BELROBEX.NetworkConfigurator.Wizard;
 using GalaSoft.MvvmLight.Command;
-using Constants = BELROBEX.GUIModel.Constants;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
 using BELROBEX.EvveLia;
@@ -17,7 +15,6 @@ using Service = BELROBEX.GUIModel.Service;
 using Port = BELROBEX.GUIModel.Port;
 using System.Windows;
 using BELROBEX.Gui;
-using BELROBEX.GUIModel.NDAC;
 
 namespace BELROBEX.Gui.WizardOSPF
 {

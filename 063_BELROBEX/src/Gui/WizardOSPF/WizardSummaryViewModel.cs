@@ -10,7 +10,6 @@ using BELROBEX.NetworkConfigurator.OSPF;
 using BELROBEX.NetworkConfigurator.Wizard;
 using System.Windows;
 using BELROBEX.NetworkConfigurator;
-using BELROBEX.NetworkConfigurator.Alif.Wizard;
 using BELROBEX.Common;
 
 namespace BELROBEX.Gui.WizardOSPF
