@@ -18,5 +18,6 @@ namespace BELROBEX.EvveLia
         void RetrieveMultipleGraph(IMyGraphBase graphBaseVm, System.Collections.Generic.List<GuiRD.IElement> services);
         void CheckElementInProtocolGraph(GuiRD.IElement element, bool isChecked);
         void EnableElementInProtocolGraph(GuiRD.IElement element, bool enabled);
+        void ClearGraph();
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using BELROBEX.Common;
@@ -95,6 +96,14 @@ namespace BELROBEX.GuiRD
 
             var page = (BasePageViewModel)constructor.Invoke(new object[] { wizard });
             page.PropertyChanged += (sender, e) => OnPropertyChanged("NextButtonContent");
+            page.PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName == "RefreshGridText" && RefreshGrid != null)
+                {
+                    RefreshGrid.Visibility = page.RefreshGridText == null ? Visibility.Collapsed : Visibility.Visible;
+                    RefreshLabel.Content = page.RefreshGridText;
+                }
+            };
             // The pages after this one are those of the wizard (or measurement type) the page chose.
             page.ReconstructPagesRequest += reconstructWizard => wizard = (GuiWizardBase)reconstructWizard;
             page.LoadPage();

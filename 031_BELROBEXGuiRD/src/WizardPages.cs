@@ -67,6 +67,57 @@ namespace BELROBEX.GuiRD
         /// </summary>
         public bool IsCurrentPage { get; set; }
 
+        private bool busyIndicatorIsBusy;
+        private string busyIndicatorBusyContent;
+        private string refreshGridText;
+
+        /// <summary>
+        /// Shown by the wizard control's busy indicator while the page fills itself in the background.
+        /// </summary>
+        public bool BusyIndicatorIsBusy
+        {
+            get { return busyIndicatorIsBusy; }
+            set { busyIndicatorIsBusy = value; OnPropertyChanged("BusyIndicatorIsBusy"); }
+        }
+
+        public string BusyIndicatorBusyContent
+        {
+            get { return busyIndicatorBusyContent; }
+            set { busyIndicatorBusyContent = value; OnPropertyChanged("BusyIndicatorBusyContent"); }
+        }
+
+        /// <summary>
+        /// The text the wizard control's refresh grid shows over the page (a page that handles the
+        /// refresh grid itself reports its loading steps there); null hides the grid.
+        /// </summary>
+        public string RefreshGridText
+        {
+            get { return refreshGridText; }
+            private set { refreshGridText = value; OnPropertyChanged("RefreshGridText"); }
+        }
+
+        protected void ShowBusyIndicator()
+        {
+            BusyIndicatorBusyContent = GuiTranslation.Translate("CommonPleaseWait", ModuleType.MainApp);
+            BusyIndicatorIsBusy = true;
+        }
+
+        protected void RemoveBusyIndicator()
+        {
+            BusyIndicatorIsBusy = false;
+            RefreshGridText = null;
+        }
+
+        protected void SetGrid(string text)
+        {
+            RefreshGridText = text;
+        }
+
+        protected void ResetGrid()
+        {
+            RefreshGridText = null;
+        }
+
         public abstract bool IsValid();
 
         public abstract bool IsPreviousPageValid();

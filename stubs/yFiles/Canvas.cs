@@ -190,7 +190,10 @@ namespace yWorks.Canvas
             SelectionGroup = root.AddGroup();
             FocusGroup = root.AddGroup();
             InputModeGroup = root.AddGroup();
+            InputModes = new System.Collections.ObjectModel.ObservableCollection<Input.IInputMode>();
         }
+
+        public System.Collections.ObjectModel.ObservableCollection<Input.IInputMode> InputModes { get; private set; }
 
         public ICanvasObjectGroup RootGroup { get { return root; } }
         public ICanvasObjectGroup BackgroundGroup { get; private set; }

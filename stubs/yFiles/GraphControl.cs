@@ -47,7 +47,6 @@ namespace yWorks.yFiles.UI
             SelectionPaintManager = new SelectionPaintManager<IModelItem> { SelectionModel = Selection };
             FocusPaintManager = new FocusPaintManager<IModelItem>();
             GraphModelManager = new GraphModelManager(this);
-            InputModes = new ObservableCollection<IInputMode>();
             MouseWheelZoomFactor = 1.2;
         }
 
@@ -62,7 +61,6 @@ namespace yWorks.yFiles.UI
         public SelectionPaintManager<IModelItem> SelectionPaintManager { get; private set; }
         public FocusPaintManager<IModelItem> FocusPaintManager { get; private set; }
         public GraphModelManager GraphModelManager { get; private set; }
-        public ObservableCollection<IInputMode> InputModes { get; private set; }
         public double MouseWheelZoomFactor { get; set; }
         public PointD Center { get; set; }
 

@@ -20,7 +20,7 @@ namespace BELROBEX.Gui.MSTP
         /// <param name="protocolName">Name of protocol</param>
         /// <param name="protAdd">address</param>
         public MSTP(Model guimodel, int databaseId, string protocolName, Address protAdd)
-            : base(guimodel, EnumLedStatus.DeviceUnknown, protAdd)
+            : base(guimodel, EnumLedStatus.Init, protAdd)
         {
         }
 

@@ -15,7 +15,7 @@ namespace BELROBEX.Gui.MSTP
     public class MSTPType : ProtocolType
     {
         public MSTPType(Model guimodel, Address elementAddress)
-            : base(elementAddress, (EnumLedStatus) EnumLedStatus.DeviceUnknown)
+            : base(elementAddress, (EnumLedStatus) EnumLedStatus.Init)
         {
              // Registers the "Generic" expander group for this type each time an instance is
              // created.
@@ -33,7 +33,7 @@ namespace BELROBEX.Gui.MSTP
         /// </summary>
         public override ProtocolCategory ProtocolCategory
         {
-            get { return ProtocolCategory.Connectivity; }
+            get { return ProtocolCategory.Layer2; }
         }
     }
 }

@@ -8,7 +8,6 @@ using BELROBEX.Common;
 using BELROBEX.GUIModel;
 using BELROBEX.EvveLia;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiRD.ViewModel;
 using BELROBEX.MSTP.Wizard;
 using BELROBEX.NetworkConfigurator.Wizard;
 

@@ -7,10 +7,7 @@ namespace BELROBEX.Gui.MSTP
     using DevExpress.Xpf.Core;
     using DevExpress.Xpf.Grid;
 
-    using Communication.Application.ManagementDataService.Local.Entities.Services.DeviceData.Info.State.Mstp;
 
-    using MstpAPI.Gui;
-    using BELROBEX.Gui.MSTP.Utils.ConverterClasses;
 
     /// <summary>
     /// Interaction logic for MstpMonitoringControl.xaml

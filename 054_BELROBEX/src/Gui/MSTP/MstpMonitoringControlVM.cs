@@ -1,6 +1,7 @@
 using System.Collections.ObjectModel;
 using System.Linq;
 using BELROBEX.EvveLia.ViewModel.UserControls;
+using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.NetworkConfigurator.Wizard;
 using BELROBEX.Common;

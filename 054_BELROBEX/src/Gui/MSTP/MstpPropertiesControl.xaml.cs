@@ -3,7 +3,6 @@ namespace BELROBEX.Gui.MSTP
     using System.Windows;
     using System.Windows.Controls;
 
-    using Communication.Global.DataContracts.Netconfig;
 
     using DevExpress.Xpf.Bars;
     using DevExpress.Xpf.Core;
@@ -13,14 +12,7 @@ namespace BELROBEX.Gui.MSTP
 
     using GuiModel;
 
-    using GUIResources.Dialog;
 
-    using BELROBEX.Gui.MSTP.Model;
-    using BELROBEX.Gui.MSTP.Model.Core;
-    using BELROBEX.Gui.MSTP.MVVM.Messages;
-    using BELROBEX.Gui.MSTP.Utils;
-    using BELROBEX.Gui.MSTP.Utils.ConverterClasses;
-    using BELROBEX.Gui.MSTP.Wizard.View.Properties;
 
     /// <summary>
     /// Interaction logic for MstpPropertiesControl.xaml

@@ -1,4 +1,5 @@
 using BELROBEX.EvveLia.ViewModel.UserControls;
+using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.NetworkConfigurator.Wizard;
 using BELROBEX.GUIModel;

@@ -19,7 +19,7 @@ namespace BELROBEX.Gui.MSTP
             foreach (var service in handler.Services)
             {
                 var configElement = Statics.ItsIModel.ModelGetConfiguredElement<Service>(service);
-                ElementPropertyRowTag tag = new ElementPropertyRowTag(configElement, null);
+                ElementPropertyRowTag tag = new ElementPropertyRowTag(configElement, (string)null);
 
                 string header = string.Format(GuiTranslation.Translate("MstpRegionPropertiesGroupHeaderFormat", ModuleType.Wizard), handler.RegionName, handler.RegionRevision);
                 // The column keys "IST" and "VlanId" must match the columns the table defines.

@@ -303,7 +303,7 @@ namespace BELROBEX.Gui.MSTP
                 // the fields are filled. If retrieval fails the page stays empty and invalid.
                 if (!this.ItsGuiWizard.RetrieveData(out ModifyWizardData))
                 {
-                    Logging.Write(MstpExtension.MstpTracer, TracingLevel.Error, "MSTP Wizard RetrieveData step failure");
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error, "MSTP Wizard RetrieveData step failure");
                     return;
                 }
                 this.ItsGuiWizard.WizardData = ModifyWizardData;
@@ -497,7 +497,7 @@ namespace BELROBEX.Gui.MSTP
                 WCFWizardData getRegionInfoWizardData = Statics.ItsIModel.WizardStep(dataHandler.WizardData, out methodResults);
                 if (!methodResults.Success)
                 {
-                    Logging.Write(MstpExtension.MstpTracer, TracingLevel.Error,
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error,
                         "Mstp Wizard GetRegionInfo step failure: {0}.", new object[] { methodResults.Errors[0].ErrorText });
                     return;
                 }
@@ -539,7 +539,7 @@ namespace BELROBEX.Gui.MSTP
                 WCFWizardData getRegionsWizardData = Statics.ItsIModel.WizardStep(DataHandler.WizardData, out methodResults);
                 if (!methodResults.Success)
                 {
-                    Logging.Write(MstpExtension.MstpTracer, TracingLevel.Error,
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error,
                         "Mstp Wizard GetRegions step failure: {0}.", new object[] { methodResults.Errors[0].ErrorText });
                     return;
                 }

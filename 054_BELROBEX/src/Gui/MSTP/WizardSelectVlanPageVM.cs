@@ -360,7 +360,7 @@ namespace BELROBEX.Gui.MSTP
             // LoadPage falls back to an ID of 0.
             if (!methodResults.Success)
             {
-                Logging.Write(MstpExtension.MstpTracer, TracingLevel.Error,
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error,
                     "Mstp Wizard GetVlanBasedChildServicesForRegion step failure: {0}.", new object[] { methodResults.Errors[0].ErrorText });
                 return;
             }
