@@ -72,25 +72,22 @@ namespace BELROBEX.Gui.MSTP
         }
 
         /// <summary>
-        /// The step that reads the element's configuration when the wizard modifies it.
-        /// </summary>
-        protected virtual MstpDataHandler.WizardSteps RetrieveStep
-        {
-            get { return MstpDataHandler.WizardSteps.RetrieveMstpInstance; }
-        }
-
-        /// <summary>
-        /// Asks the server for the configuration at ElementAddress; on failure it logs, returns false
+        /// Asks the server for the MSTP instance at ElementAddress; on failure it logs, returns false
         /// and leaves objectData null.
         /// </summary>
         public override bool RetrieveData(out WCFWizardData objectData)
         {
-            objectData = null;
             var dataHandler = new MstpDataHandler(MstpWizard.WizardType)
             {
                 CreatedProtocol = ElementAddress,
-                WizardStep = RetrieveStep
+                WizardStep = MstpDataHandler.WizardSteps.RetrieveMstpInstance
             };
+            return RetrieveStep(dataHandler, out objectData);
+        }
+
+        protected bool RetrieveStep(MstpDataHandler dataHandler, out WCFWizardData objectData)
+        {
+            objectData = null;
             WCFWizardData wizardData = Statics.ItsIModel.WizardStep(dataHandler.WizardData, out MethodResult methodResult);
             if (!methodResult.Success)
             {

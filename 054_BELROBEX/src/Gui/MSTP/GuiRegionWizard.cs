@@ -33,9 +33,18 @@ namespace BELROBEX.Gui.MSTP
         {
         }
 
-        protected override MstpDataHandler.WizardSteps RetrieveStep
+        /// <summary>
+        /// The wizard is opened on an instance of the region (ElementAddress): the instance names its
+        /// region, whose settings the server reads from the region's CIST.
+        /// </summary>
+        public override bool RetrieveData(out WCFWizardData objectData)
         {
-            get { return MstpDataHandler.WizardSteps.RetrieveRegionInstance; }
+            if (!base.RetrieveData(out objectData))
+            {
+                return false;
+            }
+            var dataHandler = new MstpDataHandler(objectData) { WizardStep = MstpDataHandler.WizardSteps.RetrieveRegionInstance };
+            return RetrieveStep(dataHandler, out objectData);
         }
 
         public override IWizardInfo GetWizardInfo()
