@@ -55,7 +55,6 @@ namespace BELROBEX.EvveLia
         void GraphUpdateIcon(IElement element, ILabelStyle style);
         Dictionary<IElement, IModelItem> ElementsInGraph { get; }
         bool ElementInGraph(IElement element);
-        void UpdateElementsInGraph(IElement element, IModelItem modelItem = null);
         bool GetElementFromGraph(IElement element, ref IModelItem elementView);
         bool GetElementPairFromGraph(IElement element1, IElement element2, ref IModelItem elementView);
         bool GetElementXFromGraph(IElement element, ref List<IModelItem> elementViews);
@@ -68,6 +67,17 @@ namespace BELROBEX.EvveLia
         void AddConnectionFollowMeInfo(IElement element);
         void RemoveConnectionFollowMeInfo(IElement element);
         void AddServiceFollowMeInfo(IElement element);
+        // Read by the service wizard's graph info (GuiServiceInfo), as MyGraphBaseVM declares them.
+        IGroupedGraph ItsGroupedGraph { get; }
+        IMapper<INode, ILayouter> GroupLayouterId { get; set; }
+        IMapper<INode, bool> PartialNodeLayouter { get; set; }
+        IMapper<INode, bool> ComponentNodeLayouter { get; set; }
+        IMapper<IEdge, PortConstraint> TargetPortMapper { get; set; }
+        IMapper<IEdge, PortConstraint> SourcePortMapper { get; set; }
+        IMapper<IEdge, bool> PartialBusLayouter { get; set; }
+        IMapper<IEdge, yWorks.yFiles.Layout.Hierarchic.Incremental.EdgeLayoutDescriptor> EdgeDescriptorMapper { get; set; }
+        ILabelStyle PortLabelStyle { get; set; }
+        void UpdateElementsInGraph(IElement element, IModelItem modelItem = null);
         void RemoveServiceFollowMeInfo(IElement element);
     }
 }

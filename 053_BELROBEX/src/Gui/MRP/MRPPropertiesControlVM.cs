@@ -46,7 +46,7 @@ namespace BELROBEX.Gui.MRP
                 // Services the model cannot resolve get no row.
                 foreach (Address dataService in handler.DataServices.Keys)
                 {
-                    var newElement = Statics.ItsIModel.ModelGetConfiguredElement<Service>(dataService);
+                    var newElement = Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(dataService);
                     if (newElement != null)
                     {
                         var tag = new ElementPropertyRowTag(newElement, (string)null);

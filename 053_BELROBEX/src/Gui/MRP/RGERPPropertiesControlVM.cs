@@ -53,7 +53,7 @@ namespace BELROBEX.Gui.MRP
                 // One row per available service key; the dictionary values are not shown.
                 foreach (Common.Address a in handler.DataServices.Keys)
                 {
-                    ElementPropertyRowTag serv = new ElementPropertyRowTag(Statics.ItsIModel.ModelGetConfiguredElement<Service>(a));
+                    ElementPropertyRowTag serv = new ElementPropertyRowTag(Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(a));
                     nodes.Add(serv);
                 }
             }

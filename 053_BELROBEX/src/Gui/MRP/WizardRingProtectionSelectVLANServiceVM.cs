@@ -52,7 +52,7 @@ namespace BELROBEX.Gui.MRP
             get
             {
                 // With no service selected, every affected service is listed.
-                var service = (SelectedService?.ItsElement as Service);
+                var service = (SelectedService?.ItsElement as GUIModel.Service);
                 if (service == null)
                     return new List<ElementRowTag>(AllAffectedDataServices);
 
@@ -62,7 +62,7 @@ namespace BELROBEX.Gui.MRP
                 
                 // Only other VLAN-based services are affected. The selected service itself is left
                 // out.
-                return AllAffectedDataServices.Where(ds => ((ds.ItsElement as Service)?.VlanBased ?? false)).Except(new List<ElementRowTag>() { SelectedService }).ToList();
+                return AllAffectedDataServices.Where(ds => ((ds.ItsElement as GUIModel.Service)?.VlanBased ?? false)).Except(new List<ElementRowTag>() { SelectedService }).ToList();
             }
         }
 
@@ -247,7 +247,7 @@ namespace BELROBEX.Gui.MRP
 
                 AvailableServices.Clear();
 
-                var selectedServiceElement = Statics.ItsIModel.ModelGetConfiguredElement<Service>(dataHandler.SelectedServiceAddress);
+                var selectedServiceElement = Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(dataHandler.SelectedServiceAddress);
                 if (selectedServiceElement != null)
                 {
                     var selectedService = new ElementRowTag(selectedServiceElement) { ElementExtraInfo = dataHandler.VlanId.ToString() };
@@ -259,7 +259,7 @@ namespace BELROBEX.Gui.MRP
 
                 foreach (var dataService in dataHandler.DataServices)
                 {
-                    var serviceElement = Statics.ItsIModel.ModelGetConfiguredElement<Service>(dataService.Key);
+                    var serviceElement = Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(dataService.Key);
                     if (serviceElement != null)
                     {
                         var service = new ElementRowTag(serviceElement) { ElementExtraInfo = dataService.Value.ToString() };
@@ -390,7 +390,7 @@ namespace BELROBEX.Gui.MRP
 
             foreach (var availableService in dataHandle.AvailableServices)
             {
-                var serviceElement = Statics.ItsIModel.ModelGetConfiguredElement<Service>(availableService.Key);
+                var serviceElement = Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(availableService.Key);
                 if (serviceElement != null)
                 {
                     var service = new ElementRowTag(serviceElement)
@@ -404,7 +404,7 @@ namespace BELROBEX.Gui.MRP
             }
             foreach (var affectedLocalService in dataHandle.AffectedLocalServices)
             {
-                var serviceElement = Statics.ItsIModel.ModelGetConfiguredElement<Service>(affectedLocalService.Key);
+                var serviceElement = Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(affectedLocalService.Key);
                 if (serviceElement != null)
                 {
                     var service = new ElementRowTag(serviceElement)
@@ -422,7 +422,7 @@ namespace BELROBEX.Gui.MRP
 
             foreach (var dataService in dataHandle.AffectedDataServices)
             {
-                var serviceElement = Statics.ItsIModel.ModelGetConfiguredElement<Service>(dataService.Key);
+                var serviceElement = Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(dataService.Key);
                 if (serviceElement != null)
                 {
                     var service = new ElementRowTag(serviceElement)

@@ -69,7 +69,7 @@ namespace BELROBEX.Gui.MSTP
                 {
                     // The service is not null-checked here, unlike cards and ports below, so each
                     // VLAN service address must resolve in the configured model.
-                    Service service = Statics.ItsIModel.ModelGetConfiguredElement<Service>(serviceAddress);
+                    GUIModel.Service service = Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(serviceAddress);
                     WCFWizardData data = service.GetDatahandler(false).WizardData;
 
                     string defaultVlanIndicator = string.Empty;

@@ -35,7 +35,7 @@ namespace BELROBEX.Gui.MSTP
             {
                 foreach (Address serviceAddress in handler.SelectedVlanServices)
                 {
-                    Service service = Statics.ItsIModel.ModelGetConfiguredElement<Service>(serviceAddress);
+                    GUIModel.Service service = Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(serviceAddress);
                     WCFWizardData data = service.GetDatahandler(false).WizardData;
                     string defaultVlanIndicator = string.Empty;
 

@@ -18,7 +18,7 @@ namespace BELROBEX.Gui.MSTP
             // name and revision.
             foreach (var service in handler.Services)
             {
-                var configElement = Statics.ItsIModel.ModelGetConfiguredElement<Service>(service);
+                var configElement = Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(service);
                 ElementPropertyRowTag tag = new ElementPropertyRowTag(configElement, (string)null);
 
                 string header = string.Format(GuiTranslation.Translate("MstpRegionPropertiesGroupHeaderFormat", ModuleType.Wizard), handler.RegionName, handler.RegionRevision);

@@ -372,7 +372,7 @@ namespace BELROBEX.Gui.MSTP
             foreach (MstpVlanService service in DataHandler.VlanServices)
             {
                 //Getting the associated service element
-                Service serviceElement = Statics.ItsIModel.ModelGetConfiguredElement<Service>(service.Address);
+                GUIModel.Service serviceElement = Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(service.Address);
 
                 ElementSelectRowTag el = new ElementSelectRowTag(serviceElement);
                 el.ElementExtraInfo = service.VlanId.ToString();

@@ -206,7 +206,7 @@ namespace BELROBEX.Gui.WizardOSPF
             // New select / unselect command to apply new check box behavior causing no more lanchback 
 
             // The node is an interface
-            Service service = tag.ItsElement as Service;
+            GUIModel.Service service = tag.ItsElement as GUIModel.Service;
 
             // Interfaces are keyed by (parent VRF, element). The ContainsKey guards stop a
             // repeated check from adding twice, and stop an uncheck from removing an entry that
