@@ -18,8 +18,8 @@ namespace BELROBEX.Gui.MSTP
             // name and revision.
             foreach (var service in handler.Services)
             {
-                var configElement = Statics.ItsIModel.ModelGetConfiguredElement<Service>(service);
-                ElementPropertyRowTag tag = new ElementPropertyRowTag(configElement, null);
+                var configElement = Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(service);
+                ElementPropertyRowTag tag = new ElementPropertyRowTag(configElement, (string)null);
 
                 string header = string.Format(GuiTranslation.Translate("MstpRegionPropertiesGroupHeaderFormat", ModuleType.Wizard), handler.RegionName, handler.RegionRevision);
                 // The column keys "IST" and "VlanId" must match the columns the table defines.

@@ -23,7 +23,7 @@ namespace BELROBEX.Gui.MSTP
             Protocol protocol = Statics.ItsIModel.ModelGetConfiguredElement<Protocol>(handler.CreatedProtocol);
             foreach (Address serviceAddress in handler.SelectedServices)
             {
-                Service service = Statics.ItsIModel.ModelGetConfiguredElement<Service>(serviceAddress);
+                GUIModel.Service service = Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(serviceAddress);
                 var row = new ElementPropertyRowTag(service, protocol);
                 string header = string.Format(GuiRD.GuiTranslation.Translate("MstpRegionPropertiesGroupHeaderFormat", GuiRD.ModuleType.Wizard), handler.RegionName, handler.RegionRevision);
                 row.AddValue("IST", header);

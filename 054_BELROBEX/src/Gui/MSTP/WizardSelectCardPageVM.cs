@@ -634,7 +634,7 @@ namespace BELROBEX.Gui.MSTP
             var servicesList = new List<IElement>();
             foreach (var mstpService in DataHandler.Services)
             {
-                Service s = Statics.ItsIModel.ModelGetConfiguredElement<Service>(mstpService.Address);
+                GUIModel.Service s = Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(mstpService.Address);
                 if (s != null)
                 {
                     servicesList.Add(s);
@@ -671,7 +671,7 @@ namespace BELROBEX.Gui.MSTP
             {
                 foreach (Address s in DataHandler.SelectedServices)
                 {
-                    Service service = Statics.ItsIModel.ModelGetConfiguredElement<Service>(s);
+                    GUIModel.Service service = Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(s);
                     if (service != null)
                     {
                         serviceSelected.Add(service);
