@@ -64,7 +64,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceService
         private void Init()
         {
             // Two ports are expected because FXS ports come in pairs.
-            SetExpectedNumberOfPorts(2);
+            SetExpectedNumberOfPorts(2, -1);
         }
 
         public override bool AllowsPortSharing(INCPort port)
