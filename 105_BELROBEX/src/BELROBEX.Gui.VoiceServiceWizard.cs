@@ -430,7 +430,7 @@ namespace BELROBEX
                     {
                         if (DataHandler.SelectedMode == BELROBEX.NetworkConfigurator.VoiceServiceWizard.Mode.ServerLess)
                         {
-                            IsPageVisible = BELROBEX.GuiRD.BasePageViewModel.PageVisibility.Hidden;
+                            return BELROBEX.GuiRD.BasePageViewModel.PageVisibility.Hidden;
                         }
                         return base.IsPageVisible;
                     }
@@ -630,7 +630,7 @@ namespace BELROBEX
                     {
                         if (DataHandler.UseDhcpIpConfiguration)
                         {
-                            IsPageVisible = BELROBEX.GuiRD.BasePageViewModel.PageVisibility.Hidden;
+                            return BELROBEX.GuiRD.BasePageViewModel.PageVisibility.Hidden;
                         }
                         return base.IsPageVisible;
                     }
@@ -647,7 +647,7 @@ namespace BELROBEX
                     System.Windows.Input.Mouse.OverrideCursor = null;
                     InitIpRangeStart();
                     IpAssignmentRangeNetworkMask = DataHandler.IpAssignmentRangeNetworkMask;
-                    if (DataHandler.CardIpAddressAssignments.Any(kvp => BELROBEX.Common.Util.IpAddressExtensions.DefaultToNull(kvp.Value) == null))
+                    if (DataHandler.CardIpAddressAssignments.Any(kvp => BELROBEX.InventoryManager.IpAddressExtensions.DefaultToNull(kvp.Value) == null))
                     {
                         AutoAssign();
                         return;

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using BELROBEX.Common;
-using BELROBEX.DatabaseAccess.Service;
-using BELROBEX.IoCContainer;
 using BELROBEX.Gui.VoiceService;
 using BELROBEX.Gui.VoiceServiceWizard;
 using BELROBEX.NetworkMonitor;

@@ -14,7 +14,7 @@ namespace BELROBEX.Gui.VoiceProtocolApp
     public class VoiceProtocolApp : BELROBEX.GUIModel.Protocol
     {
         public VoiceProtocolApp(BELROBEX.GUIModel.Model guimodel, int databaseId, string protocolName, Address protAdd)
-            : base(guimodel, EnumLedStatus.Status_On, protAdd)
+            : base(guimodel, EnumLedStatus.Active, protAdd)
         {
         }
 

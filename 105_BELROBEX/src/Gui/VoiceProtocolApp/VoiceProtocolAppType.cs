@@ -13,7 +13,7 @@ namespace BELROBEX.Gui.VoiceProtocolApp
     public class VoiceProtocolAppType : ProtocolType
     {
         public VoiceProtocolAppType(Model guimodel, Address elementAddress)
-            : base(elementAddress, EnumLedStatus.Status_On)
+            : base(elementAddress, EnumLedStatus.Active)
         {
             // Same expander group set-up as VoiceServiceType.
             Statics.ItsIModel.AddExpanderGroup(GetType(), 0, "Generic", Model.GROUP_DEF_GENERIC_KEY, true, false, true);
@@ -29,7 +29,7 @@ namespace BELROBEX.Gui.VoiceProtocolApp
         /// </summary>
         public override ProtocolCategory ProtocolCategory
         {
-            get { return ProtocolCategory.SERVICE_APPLICATION; }
+            get { return ProtocolCategory.Other; }
         }
     }
 }

@@ -49,7 +49,7 @@ namespace BELROBEX.Gui.VoiceProtocolAppWizard
         {
             foreach (AudioCodecType audioCodecType in (AudioCodecType[]) Enum.GetValues(typeof (AudioCodecType)))
             {
-                if (audioCodecType == AudioCodecType.Undefined)
+                if (audioCodecType == AudioCodecType.Invalid)
                     continue;
 
                 LabelPerAudioCodecTypeValue.Add(audioCodecType, audioCodecType.ToString());
@@ -117,7 +117,7 @@ namespace BELROBEX.Gui.VoiceProtocolAppWizard
         {
             // With no properties the G_711_ALaw_64K label is shown; if the stored codec were
             // Undefined the lookup would throw, since Undefined has no label.
-            get { return LabelPerAudioCodecTypeValue[this.FxsPortProperties?.AudioCodec ?? AudioCodecType.G_711_ALaw_64K]; }
+            get { return LabelPerAudioCodecTypeValue[this.FxsPortProperties?.AudioCodec ?? AudioCodecType.G711a]; }
             set
             {
                 if (this.FxsPortProperties == null) return;

@@ -154,7 +154,7 @@ namespace BELROBEX.Gui.VoiceProtocolAppWizard
         {
             // The cast through object lets the compiler accept it; data of another type throws at
             // run time.
-            return new VoiceProtocolAppMonitor((VoiceProtocolApp.NetworkMonitor.VoiceProtocolAppMonitoringData)(object)data);
+            return new VoiceProtocolAppMonitor((BELROBEX.VoiceProtocolApp.NetworkMonitor.VoiceProtocolAppMonitoringData)(object)data);
         }
 
         public void SetPort(IElement element, bool enabled, string labelData, bool follow= true, bool layout= true)

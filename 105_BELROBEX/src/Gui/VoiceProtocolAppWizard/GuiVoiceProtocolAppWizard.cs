@@ -7,11 +7,9 @@ using DevExpress.Xpf.Core;
 using BELROBEX.Common;
 using BELROBEX.Gui.VoiceServiceWizard;
 using BELROBEX.GUIModel;
-using BELROBEX.GUIModel.Services.VoiceServices;
 using BELROBEX.EvveLia;
 using BELROBEX.GuiRD;
 using BELROBEX.NetworkConfigurator.VoiceProtocolAppWizard;
-using BELROBEX.NetworkConfigurator.VoiceProtocolAppWizard.Entities;
 using BELROBEX.NetworkConfigurator.VoiceProtocolAppWizard.Properties;
 
 namespace BELROBEX.Gui.VoiceProtocolAppWizard
@@ -60,12 +58,12 @@ namespace BELROBEX.Gui.VoiceProtocolAppWizard
             base(NUMBER_OF_PAGES, FIRST_MODIFY_PAGE,
                 typeof(NetworkConfigurator.VoiceProtocolAppWizard.VoiceProtocolAppWizard).Name,
                 AddressType.ProtocolAddress, typeof(NetworkConfigurator.VoiceProtocolApp.VoiceProtocolApp).Name,
-                EnumWizardUsage.NotUsed, default(EnumWizardCategory))
+                EnumWizardUsage.UsedInXtran, default(EnumWizardCategory))
         {
             // The base constructor receives NotUsed and a default category; the real usage and
             // category are set here afterwards.
-            WizardUsage = EnumWizardUsage.ManualMenuTreeClick;
-            WizardCategory = EnumWizardCategory.AddNewService;
+            WizardUsage = EnumWizardUsage.UsedInXtran;
+            WizardCategory = EnumWizardCategory.eL2;
 
             VoiceProtocolAppWizardDataHandler dataHandler = new VoiceProtocolAppWizardDataHandler();
             // Only the wizard data is kept; the handler itself is discarded and page view models

@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using BELROBEX.Common;
 using BELROBEX.Common.Util;
+using BELROBEX.InventoryManager;
 using BELROBEX.GUIModel;
 using BELROBEX.EvveLia;
 using BELROBEX.EvveLia.ViewModel.UserControls;
@@ -148,7 +149,7 @@ namespace BELROBEX.Gui.VoiceProtocolAppWizard
         #endregion
 
         #region Helper method for the container.
-        private ObservableCollection<ElementPropertyRowTag> GetVoiceProtocolAppTable(VoiceProtocolApp.NetworkMonitor.VoiceProtocolAppMonitoringDataHandler handler)
+        private ObservableCollection<ElementPropertyRowTag> GetVoiceProtocolAppTable(BELROBEX.VoiceProtocolApp.NetworkMonitor.VoiceProtocolAppMonitoringDataHandler handler)
         {
             // Keyed by port address, so each port gets one row and the redundant status can be
             // added to it.
@@ -174,7 +175,7 @@ namespace BELROBEX.Gui.VoiceProtocolAppWizard
             // The rest of the fields come after the ones above, so we have them in the correct order.
             foreach (var port in nonRedundantData)
             {
-                rollUpDictionary[port.PortAddress].AddProperty("AccountStatus1", GetProperty(port.RegistrationStatus));
+                rollUpDictionary[port.PortAddress].AddProperty("AccountStatus1", GetProperty<int>(port.RegistrationStatus));
             }
 
             var redundantData = handler.RedundantAccounts;
@@ -182,13 +183,13 @@ namespace BELROBEX.Gui.VoiceProtocolAppWizard
             {
                 // Every redundant account must have a non-redundant row for the same port, or the
                 // indexer throws.
-                rollUpDictionary[port.PortAddress].AddProperty("AccountStatus2", GetProperty(port.RegistrationStatus));
+                rollUpDictionary[port.PortAddress].AddProperty("AccountStatus2", GetProperty<int>(port.RegistrationStatus));
             }
             // Tells the view whether the second status column has anything to show.
             HasRedundancy = redundantData.Any();
 
             // To account for changes in handler.RedundantAccounts between GUI updates, fill in "-" when appropriate.
-            var nonRedundantDataNotRedundant = nonRedundantData.Except(redundantData, new PredicatedEqualityComparer<VoiceProtocolApp.NetworkMonitor.AccountMonitoringData>((x, y) => x.PortAddress.Equals(y.PortAddress)));
+            var nonRedundantDataNotRedundant = nonRedundantData.Except(redundantData, new PredicatedEqualityComparer<BELROBEX.VoiceProtocolApp.NetworkMonitor.AccountMonitoringData>((x, y) => x.PortAddress.Equals(y.PortAddress)));
             foreach (var port in nonRedundantDataNotRedundant)
             {
                 rollUpDictionary[port.PortAddress].AddValue("AccountStatus2", "-");
@@ -206,9 +207,9 @@ namespace BELROBEX.Gui.VoiceProtocolAppWizard
         /// </summary>
         /// <param name="data"> Voice Protocol App monitoring data. </param>
         /// <param name="performRefresh"> Should refresh be performed after construction? </param>
-        public VoiceProtocolAppMonitoringControlVM(VoiceProtocolApp.NetworkMonitor.VoiceProtocolAppMonitoringData data, bool performRefresh = true)
+        public VoiceProtocolAppMonitoringControlVM(BELROBEX.VoiceProtocolApp.NetworkMonitor.VoiceProtocolAppMonitoringData data, bool performRefresh = true)
         {
-            var handler = new VoiceProtocolApp.NetworkMonitor.VoiceProtocolAppMonitoringDataHandler(data);
+            var handler = new BELROBEX.VoiceProtocolApp.NetworkMonitor.VoiceProtocolAppMonitoringDataHandler(data);
 
             VoicePorts = new Monitoring("VoicePorts") { Collection = GetVoiceProtocolAppTable(handler) };
             Tables.Add(VoicePorts);
@@ -240,7 +241,7 @@ namespace BELROBEX.Gui.VoiceProtocolAppWizard
         /// Constructor.
         /// </summary>
         /// <param name="data"> Voice Protocol App monitoring data. </param>
-        public VoiceProtocolAppMonitor(VoiceProtocolApp.NetworkMonitor.VoiceProtocolAppMonitoringData data)
+        public VoiceProtocolAppMonitor(BELROBEX.VoiceProtocolApp.NetworkMonitor.VoiceProtocolAppMonitoringData data)
         {
             monitorBaseControl = new VoiceProtocolAppMonitoringControlVM(data);
         }

@@ -7,7 +7,6 @@ using BELROBEX.Common;
 using BELROBEX.GuiRD;
 using BELROBEX.GUIModel;
 using DevExpress.Xpf.Core;
-using BELROBEX.GuiModel.Application.ViewModels;
 using BELROBEX.EvveLia;
 using BELROBEX.NetworkConfigurator.VoiceProtocolAppWizard;
 
@@ -51,7 +50,7 @@ namespace BELROBEX.Gui.VoiceProtocolAppWizard
                 }
                 selectedService = value;
                 OnPropertyChanged(nameof(SelectedService));
-                var service = SelectedService.ItsElement as Service;
+                var service = SelectedService.ItsElement as GUIModel.Service;
                 // Rows that do not hold a Service keep the previous address in the handler.
                 if (service != null)
                 {
@@ -131,7 +130,7 @@ namespace BELROBEX.Gui.VoiceProtocolAppWizard
             ServiceElements.Clear();
             foreach(var voiceServiceAddress in voiceServiceAddresses)
             {
-                var voiceService = Statics.ItsIModel.ModelGetConfiguredElement<Service>(voiceServiceAddress);
+                var voiceService = Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(voiceServiceAddress);
                 // Addresses the model cannot resolve to a configured Service are left out of the
                 // list.
                 if (voiceService != null)

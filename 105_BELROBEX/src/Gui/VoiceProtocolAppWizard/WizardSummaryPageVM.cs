@@ -5,6 +5,7 @@ using BELROBEX.GUIModel;
 using BELROBEX.EvveLia;
 using BELROBEX.GuiRD;
 using BELROBEX.NetworkConfigurator.VoiceProtocolAppWizard;
+using BELROBEX.NetworkConfigurator.VoiceServiceWizard;
 using System.Windows.Input;
 using System.Windows;
 using yWorks.yFiles.UI.Model;

@@ -53,7 +53,7 @@ namespace BELROBEX.Gui.VoiceProtocolAppWizard
                 // A label outside the map falls back to SipInfo, so a stored mode without a label
                 // here (such as Off) is written back as SipInfo when the page loads.
                 DataHandler.ServiceProperties.DtmfTransmitMode = dtmfTransmitModePerLabel.ContainsKey(SelectedDtmfTransmitMode) 
-                    ? dtmfTransmitModePerLabel[SelectedDtmfTransmitMode] : BELROBEX.NetworkConfigurator.VoiceProtocolAppWizard.Properties.DtmfTransmitModes.SipInfo;
+                    ? dtmfTransmitModePerLabel[SelectedDtmfTransmitMode] : BELROBEX.NetworkConfigurator.VoiceProtocolAppWizard.Properties.DtmfTransmitModes.Sip;
                 OnPropertyChanged("SelectedDtmfTransmitMode");
             }
         }
@@ -85,7 +85,7 @@ namespace BELROBEX.Gui.VoiceProtocolAppWizard
             {
                 // Undefined and Off are never offered; choosing the first remaining label gives a
                 // default before any data loads.
-                if (value == BELROBEX.NetworkConfigurator.VoiceProtocolAppWizard.Properties.DtmfTransmitModes.Undefined || value == BELROBEX.NetworkConfigurator.VoiceProtocolAppWizard.Properties.DtmfTransmitModes.Off) continue;
+                if (value == BELROBEX.NetworkConfigurator.VoiceProtocolAppWizard.Properties.DtmfTransmitModes.Invalid || value == BELROBEX.NetworkConfigurator.VoiceProtocolAppWizard.Properties.DtmfTransmitModes.Off) continue;
 
                 var localizedLabel = value.ToLocalizedLabel();
                 dtmfTransmitModePerLabel.Add(localizedLabel, value);
@@ -206,7 +206,7 @@ namespace BELROBEX.Gui.VoiceProtocolAppWizard
             int indexServicePage = ItsGuiWizard.GetWizardPageNumber(typeof(WizardSelectServicePageVM).Name);
             // In modify mode the service selection page may be hidden once; otherwise it stays
             // visible.
-            retVal.Add(indexServicePage, ItsGuiWizard.ModifyAction ? PageVisibility.HideableOnce : PageVisibility.Visible);
+            retVal.Add(indexServicePage, ItsGuiWizard.ModifyAction ? PageVisibility.Hidden : PageVisibility.Visible);
 
             return retVal;
         }

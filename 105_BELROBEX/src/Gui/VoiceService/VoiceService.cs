@@ -166,7 +166,7 @@ namespace BELROBEX.Gui.VoiceService
             /// <param name="parent"></param>
             public GuiServiceEthernetName(IModelElement parent, Type type, string expanderDefinition) :
                 base(parent, type, expanderDefinition, typeof(VirtualLanName).Name,
-                        EPropertyOwner.Service, PropertyType.Reading)
+                        EPropertyOwner.eNc, PropertyType.Reading)
             {
                 // Read-only field showing the virtual LAN name.
                 PropertyImplementationGUI.SetGuiLabel(GuiTranslation.Translate("ServiceEthernetName"));
@@ -205,7 +205,7 @@ namespace BELROBEX.Gui.VoiceService
             /// <param name="parent"></param>
             public GuiServiceEthernetId(IModelElement parent, Type type, string expanderDefinition) :
                 base(parent, type, expanderDefinition, typeof(UsedVIDProperty).Name,
-                        EPropertyOwner.Service, PropertyType.WriteThrough)
+                        EPropertyOwner.eNc, PropertyType.WriteThrough)
             {
                 // Although declared read-write, this field shows the used VID under the
                 // ServiceEthernetId label.

@@ -12,13 +12,13 @@ namespace BELROBEX.Gui.VoiceService
     /// <summary>
     /// The tree node that groups voice services. It always starts with the LED status on.
     /// </summary>
-    public class VoiceServiceType : ServiceType
+    public class VoiceServiceType : GUIModel.ServiceType
     {
         /// <summary>
         /// Create a new voice service type model element.
         /// </summary>
         public VoiceServiceType(Model guimodel, Address elementAddress)
-            : base(elementAddress, EnumLedStatus.Status_On)
+            : base(elementAddress, EnumLedStatus.Active)
         {
             // The arguments to AddExpanderGroup are in a different order than in VoiceService,
             // which passes the key before the translated caption.
@@ -35,7 +35,7 @@ namespace BELROBEX.Gui.VoiceService
             List<AMenuItem> returnList = new List<AMenuItem>();
             AMenuItem menuItem;
 
-            menuItem = new AMenuItem(GuiTranslation.Translate("ContextMenuConfigureElement"), true, EnumCommand.ConfigureServiceIfNeeded);
+            menuItem = new AMenuItem(GuiTranslation.Translate("ContextMenuConfigureElement"), true, EnumCommand.ncGeneralElementProperty);
             returnList.Add(menuItem);
 
             return returnList;
@@ -45,9 +45,9 @@ namespace BELROBEX.Gui.VoiceService
         /// <summary>
         /// Service type for voice services
         /// </summary>
-        public override ServiceType.EWhichServiceType WhichServiceType
+        public override GUIModel.ServiceType.EWhichServiceType WhichServiceType
         {
-            get { return EWhichServiceType.VoiceService; }
+            get { return EWhichServiceType.layer2; }
         }
 
         /// <summary>

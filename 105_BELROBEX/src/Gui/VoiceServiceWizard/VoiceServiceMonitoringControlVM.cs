@@ -23,12 +23,12 @@ namespace BELROBEX.Gui.VoiceServiceWizard
             foreach (VoiceServiceMonitoringCardData cardData in handler.Cards)
             {
                 // Each row is tied to the configured card element looked up by its card address.
-                var row = new ElementPropertyRowTag(Statics.ItsIModel.ModelGetConfiguredElement<ConfiguredCard>(cardData.CardAddress), null);
+                var row = new ElementPropertyRowTag(Statics.ItsIModel.ModelGetConfiguredElement<ConfiguredCard>(cardData.CardAddress), (string)null);
                 row.AddValue("CardAddress", cardData.CardAddress.ToString());
-                row.AddProperty("VlanId", GetProperty(cardData.VlanId));
-                row.AddProperty("IpAddress", GetProperty(cardData.IpAddress));
-                row.AddProperty("GatewayIpAddress", GetProperty(cardData.GatewayIpAddress));
-                row.AddProperty("InService", GetProperty(cardData.InService));
+                row.AddProperty("VlanId", GetProperty<int>(cardData.VlanId));
+                row.AddProperty("IpAddress", GetProperty<string>(cardData.IpAddress));
+                row.AddProperty("GatewayIpAddress", GetProperty<string>(cardData.GatewayIpAddress));
+                row.AddProperty("InService", GetProperty<bool>(cardData.InService));
                 collection.Add(row);
             }
             return collection;

@@ -23,7 +23,7 @@ namespace BELROBEX.Gui.VoiceServiceWizard
         private ObservableCollection<ElementPropertyRowTag> GetVoiceServiceTable(VS.IVoiceServiceWizardDataHandler handler)
         {
             var collection = new ObservableCollection<ElementPropertyRowTag>();
-            var row = new ElementPropertyRowTag(Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(handler.CreatedService), null);
+            var row = new ElementPropertyRowTag(Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(handler.CreatedService), (string)null);
             row.AddValue("SelectedMode", handler.SelectedMode.ToLocalizedLabel());
             row.AddValue("UseDhcpIpConfiguration", handler.UseDhcpIpConfiguration);
             // Recorded here so the view can use the routable flag after the table is built.
@@ -45,7 +45,7 @@ namespace BELROBEX.Gui.VoiceServiceWizard
                 // An address is shown only when both it and the range mask are known; otherwise
                 // "-".
                 var ipResult = addressIpPair.Value != null && handler.IpAssignmentRangeNetworkMask != null ? IPAddressHelper.FromIPAddress(addressIpPair.Value, handler.IpAssignmentRangeNetworkMask, ref result).ToString() : "-";
-                var row = new ElementPropertyRowTag(configuredService, null);
+                var row = new ElementPropertyRowTag(configuredService, (string)null);
                 row.AddValue("Address", addressIpPair.Key.ToString());
                 row.AddValue("IpAddress", ipResult);
                 row.AddValue("ServiceInstance", handler.GetServiceInstanceForCard(addressIpPair.Key).ToString());

@@ -110,7 +110,7 @@ namespace BELROBEX.Gui.VoiceServiceWizard
 
                 selectedMode = value;
                 // A label not in the map falls back to ServerFull.
-                DataHandler.SelectedMode = modePerLabel.ContainsKey(SelectedMode) ? modePerLabel[SelectedMode] : Mode.ServerFull;
+                DataHandler.SelectedMode = modePerLabel.ContainsKey(SelectedMode) ? modePerLabel[SelectedMode] : Mode.Server;
                 OnPropertyChanged(nameof(SelectedMode));
                 OnPropertyChanged(nameof(SettingsEnabled));
                 OnPropertyChanged(nameof(GatewayIpAddressEnabled));
@@ -224,7 +224,7 @@ namespace BELROBEX.Gui.VoiceServiceWizard
             // user sees the error and -1 is kept.
             if (DataHandler.DefaultVlan == -1 && !DataHandler.IsModifying)
             {
-                DataHandler.SpecificWizardStep = ServiceEthernetWizardStep.DefaultVlanId;
+                DataHandler.SpecificWizardStep = ServiceEthernetWizardStep.findFreeVlanIds;
                 var loaded = Statics.ItsIModel.WizardStep(DataHandler.WizardData, out MethodResult result);
                 if (!result.Success)
                 {

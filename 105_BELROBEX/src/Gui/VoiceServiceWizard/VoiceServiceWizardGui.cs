@@ -1,5 +1,4 @@
 using BELROBEX.Common;
-using BELROBEX.BasicXtranData;
 using BELROBEX.GuiRD;
 using BELROBEX.EvveLia;
 using BELROBEX.GUIModel;
@@ -12,8 +11,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows;
-using BELROBEX.NetworkConfigurator.CommonServices;
-using BELROBEX.NetworkMonitor.CommonServices;
 
 // ReSharper disable once CheckNamespace
 namespace BELROBEX.Gui.VoiceServiceWizard
@@ -159,10 +156,10 @@ namespace BELROBEX.Gui.VoiceServiceWizard
 			// previous result.
 			portList.Clear();
 
-			if (serviceElement as Service == null)
+			if (serviceElement as GUIModel.Service == null)
 				return portList;
 
-			var dataHandler = ((Service)serviceElement).GetDatahandler() as VoiceServiceWizardDataHandler;
+			var dataHandler = ((GUIModel.Service)serviceElement).GetDatahandler() as VoiceServiceWizardDataHandler;
 
 			// The cast may give null, and GetPortInfo then leaves the list empty.
 			GetPortInfo(dataHandler);
@@ -175,7 +172,7 @@ namespace BELROBEX.Gui.VoiceServiceWizard
 
 		public override void AddInfoToElement(IElement serviceElement)
 		{
-			var service = serviceElement as Service;
+			var service = serviceElement as GUIModel.Service;
 			if (service == null)
 				return;
 
@@ -271,7 +268,7 @@ namespace BELROBEX.Gui.VoiceServiceWizard
 			// "FXS" gets the voice-specific tag.
 			if (port.GetType().Name.Contains("FXS"))
 			{
-				var portAsNodeTag = new VoiceServicePortNodeTag(style, enabled);
+				var portAsNodeTag = new VoiceServicePortNodeTag(style, enabled, NetworkNodeTag.EnumNodeStatus.eNormal);
 				portAsNodeTag.ItsElement = port;
 				portAsNodeTag.IhlLayer = ihlLayer;
 

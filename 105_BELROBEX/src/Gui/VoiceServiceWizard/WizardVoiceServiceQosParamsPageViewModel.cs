@@ -1,3 +1,4 @@
+using BELROBEX.Common;
 using BELROBEX.GuiRD;
 using BELROBEX.GUIModel;
 using BELROBEX.Gui.WizardService;
@@ -49,7 +50,7 @@ namespace BELROBEX.Gui.VoiceServiceWizard
             // is not filled from a failed step.
             if (!result.Success)
             {
-                var errorTitle = ItsGuiWizard.WizardName.Translate() + " " + "TitleActionFailed".Translate() + " ";
+                var errorTitle = GuiTranslation.Translate(ItsGuiWizard.WizardName) + " " + GuiTranslation.Translate("TitleActionFailed") + " ";
                 DevExpress.Xpf.Core.DXMessageBox.Show(result.GetAggregatedLocalizedErrorMessages(), errorTitle, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
                 return;
             }
