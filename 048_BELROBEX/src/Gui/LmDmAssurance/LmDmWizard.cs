@@ -8,24 +8,22 @@ using BELROBEX.GuiRD;
 using BELROBEX.EvveLia;
 using BELROBEX.IocContainer;
 using BELROBEX.LmDm;
-using BELROBEX.NetworkConfigurator.PseudowireHandling;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.LmDmWizard;
 using System.Windows;
 using System.Windows.Input;
 using DevExpress.Xpf.Core;
-using BELROBEX.GuiRD.RD;
 
 namespace BELROBEX.Gui.LmDmAssurance
 {
   public class DmMeasurementConfigData : ILmDmMeasurementConfigData
   {
-    private Service selectedService;
+    private GUIModel.Service selectedService;
     public DmMeasurementConfigData()
     {
 
     }
-    public Service SelectedService
+    public GUIModel.Service SelectedService
     {
       get
       {
@@ -33,7 +31,7 @@ namespace BELROBEX.Gui.LmDmAssurance
         // set, so the cached field only serves when the parameters are of another type or not set.
         if (MeasurementParameters is DmParameters par)
         {
-          selectedService = Statics.ItsIModel.ModelGetConfiguredElement<Service>(par.ServiceAddress);
+          selectedService = Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(par.ServiceAddress);
         }
 
         return selectedService;
@@ -145,7 +143,7 @@ namespace BELROBEX.Gui.LmDmAssurance
       }
     }
 
-    public Common.MeasurementParameters MeasurementParameters { get; set; }
+    public MeasurementParameters MeasurementParameters { get; set; }
     public void SetRoute(RouteBetweenNodes route)
     {
       if (MeasurementParameters is DmParameters par)
@@ -164,7 +162,7 @@ namespace BELROBEX.Gui.LmDmAssurance
       MethodResult result = new MethodResult(MethodResult.OK);
       if (MeasurementParameters is DmParameters par)
       {
-        LmDmDataHandler lmDmDataHandler = new LmDmDataHandler(typeof(LmDmWizard.LmDmWizard).Name);
+        LmDmDataHandler lmDmDataHandler = new LmDmDataHandler(typeof(BELROBEX.LmDmWizard.LmDmWizard).Name);
         lmDmDataHandler.Service = par.ServiceAddress;
         lmDmDataHandler.SourceNode = par.SourceNode;
         lmDmDataHandler.DestinationNode = par.DestinationNode;
@@ -219,18 +217,18 @@ namespace BELROBEX.Gui.LmDmAssurance
 
   public class LmMeasurementConfigData : ILmDmMeasurementConfigData
   {
-    private Service selectedService;
+    private GUIModel.Service selectedService;
     public LmMeasurementConfigData()
     {
 
     }
-    public Service SelectedService
+    public GUIModel.Service SelectedService
     {
       get
       {
         if (MeasurementParameters is LmParameters par)
         {
-          selectedService = Statics.ItsIModel.ModelGetConfiguredElement<Service>(par.ServiceAddress);
+          selectedService = Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(par.ServiceAddress);
         }
 
         return selectedService;
@@ -305,7 +303,7 @@ namespace BELROBEX.Gui.LmDmAssurance
       }
 
     }
-    public Common.MeasurementParameters MeasurementParameters { get; set; }
+    public MeasurementParameters MeasurementParameters { get; set; }
     public IElement SourceNode
     {
       get
@@ -361,7 +359,7 @@ namespace BELROBEX.Gui.LmDmAssurance
       MethodResult result = new MethodResult(MethodResult.OK);
       if (MeasurementParameters is LmParameters par)
       {
-        LmDmDataHandler lmDmDataHandler = new LmDmDataHandler(typeof(LmDmWizard.LmDmWizard).Name);
+        LmDmDataHandler lmDmDataHandler = new LmDmDataHandler(typeof(BELROBEX.LmDmWizard.LmDmWizard).Name);
         lmDmDataHandler.Service = par.ServiceAddress;
         lmDmDataHandler.SourceNode = par.SourceNode;
         lmDmDataHandler.DestinationNode = par.DestinationNode;
@@ -494,7 +492,7 @@ namespace BELROBEX.Gui.LmDmAssurance
         isSucces = false;
 
         // NM-6779
-        var firstLine = result.ErrorCodes[0].Code.ToString();
+        var firstLine = result.ErrorCodes[0].SimpleCode.ToString();
         var additionalInfo = GuiTranslation.Translate(result.ErrorCodes[0].ErrorText.ToString());
         var message = firstLine + "\r\n\r\n" + additionalInfo;
 
@@ -522,7 +520,7 @@ namespace BELROBEX.Gui.LmDmAssurance
       this.Interval = lmdmParameters.Interval;
       this.LmMode = false;
       this.Priority = lmdmParameters.VlanPriority;
-      var service = Statics.ItsIModel.ModelGetConfiguredElement<Service>(lmdmParameters.ServiceAddress);
+      var service = Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(lmdmParameters.ServiceAddress);
       if (service != null)
       {
         if (service.GetDatahandler() is ServiceWizardDataHandler datahandler)
@@ -590,7 +588,7 @@ namespace BELROBEX.Gui.LmDmAssurance
       if(!result.Success)
       {
         // NM-6779
-        var firstLine = result.ErrorCodes[0].Code.ToString();
+        var firstLine = result.ErrorCodes[0].SimpleCode.ToString();
         var additionalInfo = GuiTranslation.Translate(result.ErrorCodes[0].ErrorText.ToString());
         var message = firstLine + "\r\n\r\n" + additionalInfo;
 
@@ -625,7 +623,7 @@ namespace BELROBEX.Gui.LmDmAssurance
         if (!result.Success)
         {
           // NM-6779
-          var firstLine = result.ErrorCodes[0].Code.ToString();
+          var firstLine = result.ErrorCodes[0].SimpleCode.ToString();
           var additionalInfo = GuiTranslation.Translate(result.ErrorCodes[0].ErrorText.ToString());
           var message = firstLine + "\r\n\r\n" + additionalInfo;
           messages += message;
@@ -673,7 +671,7 @@ namespace BELROBEX.Gui.LmDmAssurance
     public ObservableCollection<MeasurementViewRowTag> AllMeasurementParameters { get; private set; }
     #region Private
     private ILmDmGraph lmDmGraph;
-    private Service service;
+    private GUIModel.Service service;
     private MeasurementSchedulerViewControlVM measurementSchedulerView;
 
     #endregion
@@ -887,7 +885,7 @@ namespace BELROBEX.Gui.LmDmAssurance
         isSucces = false;
 
         // NM-6779
-        var firstLine = result.ErrorCodes[0].Code.ToString();
+        var firstLine = result.ErrorCodes[0].SimpleCode.ToString();
         var additionalInfo = GuiTranslation.Translate(result.ErrorCodes[0].ErrorText.ToString());
         var message = firstLine + "\r\n\r\n" + additionalInfo;
 
@@ -922,7 +920,7 @@ namespace BELROBEX.Gui.LmDmAssurance
       this.Interval = LmIntervalSelection[1];
       this.LmMode = true;
       this.Priority = lmdmParameters.VlanPriority;
-      var service = Statics.ItsIModel.ModelGetConfiguredElement<Service>(lmdmParameters.ServiceAddress);
+      var service = Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(lmdmParameters.ServiceAddress);
       if (service != null)
       {
         if (service.GetDatahandler() is ServiceWizardDataHandler datahandler)
