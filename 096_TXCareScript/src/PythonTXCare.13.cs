@@ -481,10 +481,10 @@ namespace TXCare_Script
 
         public static void SetAdvancedMode(string mode)
         {
-            Try(result => SetAdvancedMode(ToEnum(mode, AdvancedModeProperty.SerialMode.EolCharacter), ref result));
+            Try(result => SetAdvancedMode(ToEnum(mode, SerialEthernet.AdvancedModeProperty.SerialMode.DelimiterLineTerminationCharacter), ref result));
         }
 
-        internal static void SetAdvancedMode(AdvancedModeProperty.SerialMode mode, ref MethodResult result)
+        internal static void SetAdvancedMode(SerialEthernet.AdvancedModeProperty.SerialMode mode, ref MethodResult result)
         {
             SetProperty<SerialEthernetWizardDataHandler>(handler =>
                 {
