@@ -5,6 +5,7 @@ using System.Threading;
 using BELROBEX;
 using BELROBEX.Common;
 using BELROBEX.Common.Util;
+using BELROBEX.IocContainer;
 using BELROBEX.ReportServer;
 
 namespace ReportServer
@@ -20,9 +21,20 @@ namespace ReportServer
             var sw = Stopwatch.StartNew();
 
             AppCommon.Initialize(true);
+            // Every part's bindings are in the one core assembly: the report server's own are
+            // loaded last so that they stand.
+            IoContainer.Container.OverrideRegistrations = true;
+            new BELROBEX.ReportServer.DefaultBindings().LoadBindings();
+            IoContainer.Container.OverrideRegistrations = false;
             // Registered before the endpoint opens, so an interrupt during startup is still
             // logged.
             new ConsoleCtrl().ControlEvent += InputHandler;
+
+            // The reports read the servers through the scripting context's clients, built from
+            // the client endpoints of app.config.
+            MethodResult started;
+            TXCare_Script.PythonTXCare.Context.StartScript(out started);
+            Logging.Write(KnownTracer.ReportServer, TracingLevel.Information, "Scripting context started: {0}", started);
 
             reportServer = new ReportServerDll();
 
