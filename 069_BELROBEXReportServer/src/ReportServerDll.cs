@@ -102,6 +102,13 @@ namespace BELROBEX.ReportServer
         public override void Ping(Guid guid, out MethodResult result)
         {
             result = MethodResult.OK;
+            // A client's callback channel is known under the guid it pings with, so that its
+            // subscription (AddClient) finds it.
+            IWCFReportServerCallback callback = OperationContextWrapper.GetCurrentCallbackChannel<IWCFReportServerCallback>();
+            if (callback != null)
+            {
+                ReportServerNotificationHandler.AddStaticClient(callback, guid);
+            }
         }
 
         public override void Stop(out MethodResult result)

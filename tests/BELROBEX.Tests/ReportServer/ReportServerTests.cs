@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.ServiceModel;
@@ -137,7 +138,40 @@ namespace BELROBEX.Tests.ReportServer
             }
             finally
             {
-                database.DeleteReport(-1, id, ref result);
+                MethodResult deleted = new MethodResult();
+                database.DeleteReport(-1, id, ref deleted);
+            }
+        }
+        /// <summary>
+        /// A subscriber is told each status of a run it asked for, from PendingToRun to the
+        /// run's end (here RunFailed: the tests load no report data sources).
+        /// </summary>
+        [Fact]
+        public void TellsASubscriberTheStatusesOfARun()
+        {
+            MethodResult result;
+            var report = new ReportTypeEventReport { ReportName = "Run " + Guid.NewGuid().ToString("N").Substring(0, 8), Reportformat = new List<ReportFormat> { ReportFormat.Csv } };
+            rs.Client.CreateReport(report, rs.Cookie, out result);
+            Assert.True(result.Success, result.ToString());
+            var statuses = new BlockingCollection<ReportStatus>();
+            rs.Client.ReportStatusUpdateEvent += (name, id, status) => { if (name == report.ReportName) statuses.Add(status); };
+            rs.Client.Subscribe(NotificationProfile.AllChanges, rs.Cookie, out result);
+            try
+            {
+                Assert.True(rs.Client.RunReport(report.ReportName, rs.Cookie, out result) > 0, result.ToString());
+                var told = new List<ReportStatus>();
+                ReportStatus status;
+                do
+                {
+                    Assert.True(statuses.TryTake(out status, 30000), "told " + string.Join(", ", told));
+                    told.Add(status);
+                }
+                while (status == ReportStatus.ReportStatusPendingToRun || status == ReportStatus.ReportStatusRunning);
+                Assert.Equal(new[] { ReportStatus.ReportStatusPendingToRun, ReportStatus.ReportStatusRunning, ReportStatus.ReportStatusRunFailed }, told.ToArray());
+            }
+            finally
+            {
+                rs.Client.DeleteReports(new List<string> { report.ReportName }, rs.Cookie, out result);
             }
         }
     }
