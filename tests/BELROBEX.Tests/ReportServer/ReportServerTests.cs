@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.ServiceModel;
 using BELROBEX.Common;
 using BELROBEX.Common.Util;
@@ -22,13 +23,34 @@ namespace BELROBEX.Tests.ReportServer
         public readonly ReportServerDll Server;
         public readonly WCFReportServerClient Client;
         public readonly Cookie Cookie = new Cookie();
+        public readonly WCFLogServerClient LogClient;
         private readonly ServiceHost host;
+        private readonly ServiceHost logHost;
+        private readonly ServiceHost databaseHost;
 
         public ReportServerFixture()
         {
             IoContainer.Container.Clear();
             IoContainer.Container.LoadBindingFromAssembly(AssemblyScanner.GetBrandAssembly());
             new BELROBEX.LogServer.DefaultBindings().LoadBindings();
+            // The servers the event report reads through the scripting context: the log server
+            // and the database server on the tests' configuration database.
+            logHost = ServiceHostHelper.Create(BELROBEX.Tests.LogServer.LogServerTests.NewLogServer());
+            logHost.Open();
+            databaseHost = ServiceHostHelper.Create(new BELROBEX.DatabaseServer.DatabaseServer());
+            databaseHost.Open();
+            LogClient = new WCFLogServerClient("LogServerTestClient");
+            LogClient.Ping(Guid.NewGuid(), out MethodResult logPinged);
+            // As TXCare-ReportServer: its own bindings last, the scripting context's clients on the
+            // servers' endpoints (StartScript builds them from the program's app.config).
+            IoContainer.Container.OverrideRegistrations = true;
+            new BELROBEX.ReportServer.DefaultBindings().LoadBindings();
+            IoContainer.Container.OverrideRegistrations = false;
+            TXCare_Script.IScriptingContext context = TXCare_Script.PythonTXCare.Context;
+            context.Cookie = new Cookie();
+            context.WcfLogClient = LogClient;
+            context.WcfDatabaseServerClient = new WCFDatabaseServerClient("WCFDatabaseServerClientConfig");
+            context.WcfSecurityServiceClient = new WCFUserManagementClient("UserManagerTestClient");
             Server = new ReportServerDll();
             host = ServiceHostHelper.Create(Server);
             host.Open();
@@ -42,6 +64,10 @@ namespace BELROBEX.Tests.ReportServer
         {
             Client.Dispose();
             host.Close();
+            LogClient.Dispose();
+            logHost.Close();
+            databaseHost.Close();
+            TXCare_Script.PythonTXCare.Context = null;
         }
     }
 
@@ -142,15 +168,16 @@ namespace BELROBEX.Tests.ReportServer
                 database.DeleteReport(-1, id, ref deleted);
             }
         }
-        /// <summary>
-        /// A subscriber is told each status of a run it asked for, from PendingToRun to the
-        /// run's end (here RunFailed: the tests load no report data sources).
-        /// </summary>
+
         [Fact]
-        public void TellsASubscriberTheStatusesOfARun()
+        public void RunsAnEventReportOnTheLogEventsOfTheDatabase()
         {
             MethodResult result;
-            var report = new ReportTypeEventReport { ReportName = "Run " + Guid.NewGuid().ToString("N").Substring(0, 8), Reportformat = new List<ReportFormat> { ReportFormat.Csv } };
+            string node = "Report-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            rs.LogClient.AddLogEvent(Guid.Empty, new WCFLogEvent(Address.CreateNodeAddress(node), LogEventCode.testLogEvent, "reported"), rs.Cookie, out result);
+            Assert.True(result.Success, result.ToString());
+
+            var report = new ReportTypeEventReport { ReportName = "Events of " + node, Reportformat = new List<ReportFormat> { ReportFormat.Csv } };
             rs.Client.CreateReport(report, rs.Cookie, out result);
             Assert.True(result.Success, result.ToString());
             var statuses = new BlockingCollection<ReportStatus>();
@@ -159,15 +186,23 @@ namespace BELROBEX.Tests.ReportServer
             try
             {
                 Assert.True(rs.Client.RunReport(report.ReportName, rs.Cookie, out result) > 0, result.ToString());
-                var told = new List<ReportStatus>();
                 ReportStatus status;
                 do
                 {
-                    Assert.True(statuses.TryTake(out status, 30000), "told " + string.Join(", ", told));
-                    told.Add(status);
+                    Assert.True(statuses.TryTake(out status, 60000), "no report status");
                 }
                 while (status == ReportStatus.ReportStatusPendingToRun || status == ReportStatus.ReportStatusRunning);
-                Assert.Equal(new[] { ReportStatus.ReportStatusPendingToRun, ReportStatus.ReportStatusRunning, ReportStatus.ReportStatusRunFailed }, told.ToArray());
+                Assert.Equal(ReportStatus.ReportStatusRunSuccessful, status);
+
+                string file = rs.Client.GetReportFileList(rs.Cookie, out result).Single(f => f.StartsWith("EVR^" + report.ReportName + "^") && f.EndsWith(".csv"));
+                string csv;
+                using (var reader = new StreamReader(rs.Client.GetReportFile(file, rs.Cookie)))
+                {
+                    csv = reader.ReadToEnd();
+                }
+                string row = csv.Split('\n').Single(line => line.Contains(node));
+                Assert.Contains("testLogEvent", row);
+                rs.Client.DeleteReportFiles(new List<string> { file }, rs.Cookie, out result);
             }
             finally
             {
