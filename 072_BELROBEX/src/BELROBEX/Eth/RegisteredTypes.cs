@@ -8,7 +8,7 @@ using System.Collections.Generic;
 
 namespace BELROBEX.Eth
 {
-    public class RegisteredTypes : RegisteredTypesBase
+    public class SerialRegisteredTypes : RegisteredTypesBase
     {
         /// <summary>
         /// Each destination yields exactly one entry, keyed by its type's Name. Any other

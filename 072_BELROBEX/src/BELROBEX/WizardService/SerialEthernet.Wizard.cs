@@ -406,7 +406,7 @@ namespace BELROBEX.WizardService
 
         protected override BELROBEX.EvveLia.PortAsNodeTag GetPortAsNodeTag(BELROBEX.GUIModel.Port port, BELROBEX.EvveLia.PortAsNodeStyle style, bool enabled, int ihlLayer)
         {
-            var newStyle = new SerialEthernetPortNodeTag(style, enabled, NetworkNodeTag.EnumNodeStatus.None);
+            var newStyle = new SerialEthernetPortNodeTag(style, enabled, NetworkNodeTag.EnumNodeStatus.eNormal);
             newStyle.ItsElement = port;
             newStyle.IhlLayer = ihlLayer;
 
@@ -437,13 +437,13 @@ namespace BELROBEX.WizardService
         {
             switch (asyncInterface)
             {
-                case NetworkConfigurator.Service.SerialEthernetDefines.SerialAsyncInterface.Normal:
+                case NetworkConfigurator.Service.SerialEthernetDefines.SerialAsyncInterface.RS232:
                     SetPort(0);
                     break;
-                case NetworkConfigurator.Service.SerialEthernetDefines.SerialAsyncInterface.Crossed:
+                case NetworkConfigurator.Service.SerialEthernetDefines.SerialAsyncInterface.RS422:
                     SetPort(2);
                     break;
-                case NetworkConfigurator.Service.SerialEthernetDefines.SerialAsyncInterface.Dual:
+                case NetworkConfigurator.Service.SerialEthernetDefines.SerialAsyncInterface.RS485:
                     SetPort(4);
                     break;
             }

@@ -129,7 +129,7 @@ namespace BELROBEX.Gui.Service
         {
             public GuiServiceEthernetName(IModelElement parent, Type type, String expanderDefinition)
                 : base(parent, type, expanderDefinition, typeof(NetworkConfigurator.Service.VirtualLanName).Name,
-                EPropertyOwner.Service, PropertyType.DatabaseProperty)
+                EPropertyOwner.eNc, PropertyType.DatabaseProperty)
             {
                 PropertyImplementationGUI.SetGuiLabel(GuiTranslation.Translate("ServiceEthernetName"));
             }
@@ -151,7 +151,7 @@ namespace BELROBEX.Gui.Service
         {
             public GuiServiceEthernetId(IModelElement parent, Type type, String expanderDefinition)
                 : base(parent, type, expanderDefinition, typeof(NetworkConfigurator.Service.UsedVIDProperty).Name,
-                EPropertyOwner.Service, PropertyType.DatabaseProperty)
+                EPropertyOwner.eNc, PropertyType.DatabaseProperty)
             {
                 PropertyImplementationGUI.SetGuiLabel(GuiTranslation.Translate("ServiceEthernetId"));
             }
@@ -170,10 +170,10 @@ namespace BELROBEX.Gui.Service
     /// Type node that SerialEthernet services hang under. It is created with a RED status and its
     /// own generic expander group.
     /// </summary>
-    public class SerialEthernetType : ServiceType
+    public class SerialEthernetType : GUIModel.ServiceType
     {
         public SerialEthernetType(Model guimodel, Address elementAddress)
-            : base(elementAddress, EnumLedStatus.RED)
+            : base(elementAddress, EnumLedStatus.CriticalAlarm)
         {
             Statics.ItsIModel.AddExpanderGroup(this.GetType(), 0, "Generic", Model.GROUP_DEF_GENERIC_KEY,
                 true, false, true);
@@ -186,7 +186,7 @@ namespace BELROBEX.Gui.Service
         {
             List<AMenuItem> itemList = new List<AMenuItem>();
             itemList.Add(new AMenuItem(GuiTranslation.Translate("ContextMenuConfigureElement"), true,
-                EnumCommand.ConfigureElement));
+                EnumCommand.ncGeneralElementProperty));
             return itemList;
         }
 
@@ -194,7 +194,7 @@ namespace BELROBEX.Gui.Service
         {
             get
             {
-                return EWhichServiceType.eLocalService;
+                return EWhichServiceType.layer2;
             }
         }
 

@@ -4,8 +4,7 @@ using BELROBEX.EvveLia.ViewModel.UserControls;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.GUIModel;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiUtility;
-using BELROBEX.NetworkConfigurator.Service.SerialEthernet;
+using static BELROBEX.NetworkConfigurator.Service.SerialEthernet;
 using SerialMode = BELROBEX.NetworkConfigurator.Service.SerialEthernet.AdvancedModeProperty.SerialMode;
 
 namespace BELROBEX.Gui.WizardService
@@ -37,7 +36,7 @@ namespace BELROBEX.Gui.WizardService
 			get 
 			{
 				string label = string.Empty;
-				if (serialAdvancedMode == SerialMode.FixedSize || serialAdvancedMode == SerialMode.FixedTransmitTimer)
+				if (serialAdvancedMode == SerialMode.FixedBlockSize || serialAdvancedMode == SerialMode.FixedTransmitTimer)
 				{
 					label = "MainApp:SCLabelSerialEthernetAdvancedModeTransmitTimerTimeout";
 				}
@@ -61,7 +60,7 @@ namespace BELROBEX.Gui.WizardService
 			{
 				string label = string.Empty;
 
-				if (serialAdvancedMode == SerialMode.FixedSize || serialAdvancedMode == SerialMode.FixedTransmitTimer)
+				if (serialAdvancedMode == SerialMode.FixedBlockSize || serialAdvancedMode == SerialMode.FixedTransmitTimer)
 				{
 					label = "MainApp:SCLabelSerialEthernetAdvancedFixedBlockSizeNumberOfBytes";
 				}
@@ -87,7 +86,7 @@ namespace BELROBEX.Gui.WizardService
 		{
 			ObservableCollection<ElementPropertyRowTag> result = new ObservableCollection<ElementPropertyRowTag>();
 
-			ElementPropertyRowTag elementTag = new ElementPropertyRowTag(Statics.ItsIModel.ModelGetConfiguredElement<Service>(handler.CreatedService), null);
+			ElementPropertyRowTag elementTag = new ElementPropertyRowTag(Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(handler.CreatedService));
 			elementTag.AddValue("InterfaceType", handler.SerialAsyncInterface.ToString());
 			elementTag.AddValue("Bitrate", handler.Baudrate.ToString());
 			elementTag.AddValue("DataBits", handler.DataBits.ToString());
@@ -125,7 +124,7 @@ namespace BELROBEX.Gui.WizardService
 
 			// FixedTransmitTimer is left out here, so its byte count shows as "NA".
 			if (handler.AdvancedMode == SerialMode.DelimiterLineTerminationCharacter ||
-				handler.AdvancedMode == SerialMode.FixedSize ||
+				handler.AdvancedMode == SerialMode.FixedBlockSize ||
 				handler.AdvancedMode == SerialMode.DelimiterTimeOut)
 			{
 				elementTag.AddValue("AdvancedModeNumberOfBytes", handler.AdvancedModeNumberOfBytes.ToString());

@@ -5,7 +5,7 @@ using BELROBEX.EvveLia;
 using BELROBEX.GuiRD;
 using BELROBEX.GUIModel;
 using BELROBEX.NetworkConfigurator.Service;
-using BELROBEX.NetworkConfigurator.Service.SerialEthernet;
+using static BELROBEX.NetworkConfigurator.Service.SerialEthernet;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using GuiSerialEthernetServiceInfo = BELROBEX.WizardService.GuiSerialEthernetServiceInfo;
 
@@ -538,9 +538,9 @@ namespace BELROBEX.Gui.WizardService
 
             AvailableAsyncSerialInterfaces = new Dictionary<SerialEthernetDefines.SerialAsyncInterface, string>
             {
-                { SerialEthernetDefines.SerialAsyncInterface.Rs232, GuiSerialEthernetServiceInfo.ServiceWizardLabelSerialRS232 },
-                { SerialEthernetDefines.SerialAsyncInterface.Rs422, GuiSerialEthernetServiceInfo.ServiceWizardLabelSerialRS422 },
-                { SerialEthernetDefines.SerialAsyncInterface.Rs485, GuiSerialEthernetServiceInfo.ServiceWizardLabelSerialRS485 },
+                { SerialEthernetDefines.SerialAsyncInterface.RS232, GuiSerialEthernetServiceInfo.ServiceWizardLabelSerialRS232 },
+                { SerialEthernetDefines.SerialAsyncInterface.RS422, GuiSerialEthernetServiceInfo.ServiceWizardLabelSerialRS422 },
+                { SerialEthernetDefines.SerialAsyncInterface.RS485, GuiSerialEthernetServiceInfo.ServiceWizardLabelSerialRS485 },
             };
 
             // Each baud rate item is built from its value alone. The selection is matched on
@@ -573,10 +573,10 @@ namespace BELROBEX.Gui.WizardService
             AvailableParityOptions = new Dictionary<SerialEthernetDefines.SerialParitySetting, string>
             {
                 { SerialEthernetDefines.SerialParitySetting.NoParity, GuiSerialEthernetServiceInfo.ServiceWizardLabelSerialNoParity },
-                { SerialEthernetDefines.SerialParitySetting.Odd, GuiSerialEthernetServiceInfo.ServiceWizardLabelSerialParityOdd },
-                { SerialEthernetDefines.SerialParitySetting.Even, GuiSerialEthernetServiceInfo.ServiceWizardLabelSerialParityEven },
-                { SerialEthernetDefines.SerialParitySetting.Mark, GuiSerialEthernetServiceInfo.ServiceWizardLabelSerialParityMark },
-                { SerialEthernetDefines.SerialParitySetting.Space, GuiSerialEthernetServiceInfo.ServiceWizardLabelSerialParitySpace }
+                { SerialEthernetDefines.SerialParitySetting.ParityOdd, GuiSerialEthernetServiceInfo.ServiceWizardLabelSerialParityOdd },
+                { SerialEthernetDefines.SerialParitySetting.ParityEven, GuiSerialEthernetServiceInfo.ServiceWizardLabelSerialParityEven },
+                { SerialEthernetDefines.SerialParitySetting.ParityMark, GuiSerialEthernetServiceInfo.ServiceWizardLabelSerialParityMark },
+                { SerialEthernetDefines.SerialParitySetting.ParitySpace, GuiSerialEthernetServiceInfo.ServiceWizardLabelSerialParitySpace }
             };
 
             AvailableDceDteOptions = new Dictionary<SerialEthernetDefines.DceDteModes, string>
@@ -618,7 +618,7 @@ namespace BELROBEX.Gui.WizardService
 
             // The interface is not read from the data here. It starts as Rs232, and LoadControl
             // later replaces it with the stored value.
-            selectedAsyncSerialInterface = SerialEthernetDefines.SerialAsyncInterface.Rs232; // Default
+            selectedAsyncSerialInterface = SerialEthernetDefines.SerialAsyncInterface.RS232; // Default
             selectedBaudRate = AvailableBaudRates.GetComboItemById(dataHandler.Baudrate);
             selectedStopBit = AvailableStopBits.GetComboItemById(dataHandler.StopBits);
             selectedDataBit = AvailableDataBits.GetComboItemById(dataHandler.DataBits);

@@ -1,6 +1,5 @@
 using BELROBEX.EvveLia;
 using BELROBEX.GuiRD;
-using BELROBEX.GuiUtility;
 using BELROBEX.GUIModel;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using System.Collections.Generic;

@@ -1,14 +1,11 @@
 using BELROBEX.EvveLia;
 using BELROBEX.GUIModel;
 using Microsoft.Practices.Unity;
-using BELROBEX.IOC;
 using BELROBEX.WizardService;
-using BELROBEX.GuiUtility;
 using DevExpress.Xpf.Core;
 using BELROBEX.GuiRD;
 using yWorks.yFiles.UI.Model;
 using yWorks.yFiles.Graph;
-using BELROBEX.WCF;
 using System;
 using BELROBEX.Common;
 
