@@ -8,7 +8,7 @@ using GuiService = BELROBEX.Gui.Service;
 
 namespace BELROBEX.Eth
 {
-    public class RegisteredTypes : RegisteredTypesBase
+    public class OlsRegisteredTypes : RegisteredTypesBase
     {
         /// <summary>
         /// Returns at most one entry per destination; any other destination gets an empty

@@ -283,7 +283,7 @@ namespace BELROBEX.WizardService
 
         protected override PortAsNodeTag GetPortAsNodeTag(Port port, PortAsNodeStyle style, bool enabled, int ihlLayer)
         {
-            PortAsNodeTag portAsNodeTag = new OpticalLowSpeedSerialPortNodeTag(style, enabled, NetworkNodeTag.EnumNodeStatus.none);
+            PortAsNodeTag portAsNodeTag = new OpticalLowSpeedSerialPortNodeTag(style, enabled, NetworkNodeTag.EnumNodeStatus.eNormal);
             portAsNodeTag.ItsElement = port;
             portAsNodeTag.IhlLayer = ihlLayer;
             return portAsNodeTag;

@@ -5,8 +5,6 @@ namespace BELROBEX.Gui.Service
     using Common;
     using GuiModel;
     using GuiRD;
-    using NetworkConfigurator.Interfaces;
-    using NetworkConfigurator.Model;
     using NetworkConfigurator.Service;
     using NetworkConfigurator.ServiceWizard;
     using GUIModel;
@@ -103,7 +101,7 @@ namespace BELROBEX.Gui.Service
         /// </summary>
         public class GuiServiceEthernetName : PropertyGui<string>
         {
-            public GuiServiceEthernetName(IModelElement parent, Type type, string expanderDefinition) : base(parent, type, expanderDefinition, typeof(NetworkConfigurator.Service.VirtualLanName).Name, EPropertyOwner.Service, PropertyType.DatabaseProperty)
+            public GuiServiceEthernetName(IModelElement parent, Type type, string expanderDefinition) : base(parent, type, expanderDefinition, typeof(NetworkConfigurator.Service.VirtualLanName).Name, EPropertyOwner.eNc, PropertyType.DatabaseProperty)
             {
                 base.PropertyImplementationGUI.SetGuiLabel(GuiTranslation.Translate("ServiceEthernetName"));
             }
@@ -120,7 +118,7 @@ namespace BELROBEX.Gui.Service
         /// </summary>
         public class GuiServiceEthernetId : PropertyGui<int>
         {
-            public GuiServiceEthernetId(IModelElement parent, Type type, string expanderDefinition) : base(parent, type, expanderDefinition, typeof(UsedVIDProperty).Name, EPropertyOwner.Service, PropertyType.DatabaseProperty)
+            public GuiServiceEthernetId(IModelElement parent, Type type, string expanderDefinition) : base(parent, type, expanderDefinition, typeof(UsedVIDProperty).Name, EPropertyOwner.eNc, PropertyType.DatabaseProperty)
             {
                 base.PropertyImplementationGUI.SetGuiLabel(GuiTranslation.Translate("ServiceEthernetId"));
             }

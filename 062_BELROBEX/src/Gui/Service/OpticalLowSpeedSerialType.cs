@@ -4,7 +4,6 @@ namespace BELROBEX.Gui.Service
     using Common;
     using GuiModel;
     using GuiRD;
-    using NetworkConfigurator.Model;
     using GUIModel;
 
     /// <summary>
@@ -12,7 +11,7 @@ namespace BELROBEX.Gui.Service
     /// </summary>
     public class OpticalLowSpeedSerialType : ServiceType
     {
-        public OpticalLowSpeedSerialType(Model guimodel, Address elementAddress) : base(elementAddress, EnumLedStatus.NO)
+        public OpticalLowSpeedSerialType(Model guimodel, Address elementAddress) : base(elementAddress, EnumLedStatus.Init)
         {
             GUIModel.Statics.ItsIModel.AddExpanderGroup(base.GetType(), 0, "Generic", GUIModel.Model.GROUP_DEF_GENERIC_KEY, true, false, true);
         }
@@ -21,7 +20,7 @@ namespace BELROBEX.Gui.Service
         {
             return new List<AMenuItem>
             {
-                new AMenuItem(GuiTranslation.Translate("ContextMenuConfigureElement"), true, EnumCommand.ConfigureElement)
+                new AMenuItem(GuiTranslation.Translate("ContextMenuConfigureElement"), true, EnumCommand.ncGeneralElementProperty)
             };
         }
 
@@ -29,7 +28,7 @@ namespace BELROBEX.Gui.Service
         {
             get
             {
-                return ServiceType.EWhichServiceType.NEW;
+                return ServiceType.EWhichServiceType.layer2;
             }
         }
 

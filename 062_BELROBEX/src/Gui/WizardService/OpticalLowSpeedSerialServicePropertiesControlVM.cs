@@ -83,7 +83,7 @@ namespace BELROBEX.Gui.WizardService
       // fill the collection
       var collection = new ObservableCollection<ElementPropertyRowTag>();
 
-      var ItsTag = new ElementPropertyRowTag(Statics.ItsIModel.ModelGetConfiguredElement<Service>(handler.CreatedService), null);
+      var ItsTag = new ElementPropertyRowTag(Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Service>(handler.CreatedService));
 
       // Has to be set before the clocking and FM0 rows, which pick their values from it.
       isAsynchronous = handler.Synchronisation == OpticalLowSpeedSerialDefines.OLSSynchronisation.Asynchronous;
@@ -93,7 +93,7 @@ namespace BELROBEX.Gui.WizardService
       ItsTag.AddValue("OpticalPort2", handler.InsertedPorts[1].ToString());
       ItsTag.AddValue("E1Port1", InternalLoopedE1PortAddres(handler.InsertedPorts[0]).ToString());
       ItsTag.AddValue("E1Port2", InternalLoopedE1PortAddres(handler.InsertedPorts[1]).ToString());
-      ItsTag.AddValue("LoopbackMode", BELROBEX.GuiRD.GuiTranslation.Translate(OpticalLowSpeedSerialDefines.OLSLoopbackMode.LoopbackEnabled.ToString(), ModuleType.Common));
+      ItsTag.AddValue("LoopbackMode", BELROBEX.GuiRD.GuiTranslation.Translate(OpticalLowSpeedSerialDefines.OLSLoopbackMode.InternalLoopback.ToString(), ModuleType.Common));
       ItsTag.AddValue("Synchronisation", BELROBEX.GuiRD.GuiTranslation.Translate(handler.Synchronisation.ToString(), ModuleType.Wizard));
       ItsTag.AddValue("Bitrate", handler.Baudrate.ToString());
       ItsTag.AddValue("ClockingMode", isAsynchronous ? handler.ClockingAsync.ToString() : handler.ClockingSync.ToString());

@@ -6,7 +6,6 @@ namespace BELROBEX.Gui.WizardService
   using EvveLia;
   using EvveLia;
   using GuiRD;
-  using ModelRD;
   using NetworkConfigurator.Service;
   using NetworkConfigurator.ServiceWizard;
   using NetworkConfigurator.ServiceWizard;
@@ -257,15 +256,15 @@ namespace BELROBEX.Gui.WizardService
 
       AvailableClockingAsync = new ObservableCollection<IntComboItem>
       {
-        new IntComboItem((int)OpticalLowSpeedSerialDefines.OLSClockingAsync.External, BELROBEX.GuiRD.GuiTranslation.Translate(OpticalLowSpeedSerialDefines.OLSClockingAsync.External.ToString(), ModuleType.Common)),
+        new IntComboItem((int)OpticalLowSpeedSerialDefines.OLSClockingAsync.ReceiveClockE1, BELROBEX.GuiRD.GuiTranslation.Translate(OpticalLowSpeedSerialDefines.OLSClockingAsync.ReceiveClockE1.ToString(), ModuleType.Common)),
         new IntComboItem((int)OpticalLowSpeedSerialDefines.OLSClockingAsync.Internal, BELROBEX.GuiRD.GuiTranslation.Translate(OpticalLowSpeedSerialDefines.OLSClockingAsync.Internal.ToString(), ModuleType.Common))
       };
 
       AvailableClockingSync = new ObservableCollection<IntComboItem>
       {
-        new IntComboItem((int)OpticalLowSpeedSerialDefines.OLSClockingSync.Line, BELROBEX.GuiRD.GuiTranslation.Translate(OpticalLowSpeedSerialDefines.OLSClockingSync.Line.ToString(), ModuleType.Common)),
-        new IntComboItem((int)OpticalLowSpeedSerialDefines.OLSClockingSync.Node, BELROBEX.GuiRD.GuiTranslation.Translate(OpticalLowSpeedSerialDefines.OLSClockingSync.Node.ToString(), ModuleType.Common)),
-        new IntComboItem((int)OpticalLowSpeedSerialDefines.OLSClockingSync.ExternalNoSG, BELROBEX.GuiRD.GuiTranslation.Translate(OpticalLowSpeedSerialDefines.OLSClockingSync.ExternalNoSG.ToString(), ModuleType.Common))
+        new IntComboItem((int)OpticalLowSpeedSerialDefines.OLSClockingSync.ReceiveClockOptical, BELROBEX.GuiRD.GuiTranslation.Translate(OpticalLowSpeedSerialDefines.OLSClockingSync.ReceiveClockOptical.ToString(), ModuleType.Common)),
+        new IntComboItem((int)OpticalLowSpeedSerialDefines.OLSClockingSync.Internal, BELROBEX.GuiRD.GuiTranslation.Translate(OpticalLowSpeedSerialDefines.OLSClockingSync.Internal.ToString(), ModuleType.Common)),
+        new IntComboItem((int)OpticalLowSpeedSerialDefines.OLSClockingSync.ReceiveClockE1, BELROBEX.GuiRD.GuiTranslation.Translate(OpticalLowSpeedSerialDefines.OLSClockingSync.ReceiveClockE1.ToString(), ModuleType.Common))
       };
 
       AvailableSynchronisation = new ObservableCollection<IntComboItem>
@@ -276,14 +275,14 @@ namespace BELROBEX.Gui.WizardService
 
       AvailableLoopbackMode = new ObservableCollection<IntComboItem>
       {
-        new IntComboItem((int)OpticalLowSpeedSerialDefines.OLSLoopbackMode.InternalLoopbackOff, BELROBEX.GuiRD.GuiTranslation.Translate(OpticalLowSpeedSerialDefines.OLSLoopbackMode.InternalLoopbackOff.ToString(), ModuleType.Common)),
-        new IntComboItem((int)OpticalLowSpeedSerialDefines.OLSLoopbackMode.LoopbackEnabled, BELROBEX.GuiRD.GuiTranslation.Translate(OpticalLowSpeedSerialDefines.OLSLoopbackMode.LoopbackEnabled.ToString(), ModuleType.Common))
+        new IntComboItem((int)OpticalLowSpeedSerialDefines.OLSLoopbackMode.NoInternalLoopback, BELROBEX.GuiRD.GuiTranslation.Translate(OpticalLowSpeedSerialDefines.OLSLoopbackMode.NoInternalLoopback.ToString(), ModuleType.Common)),
+        new IntComboItem((int)OpticalLowSpeedSerialDefines.OLSLoopbackMode.InternalLoopback, BELROBEX.GuiRD.GuiTranslation.Translate(OpticalLowSpeedSerialDefines.OLSLoopbackMode.InternalLoopback.ToString(), ModuleType.Common))
       };
 
       AvailableFm0Mode = new ObservableCollection<IntComboItem>
       {
-        new IntComboItem((int)OpticalLowSpeedSerialDefines.OLSFm0Mode.NoFm0, BELROBEX.GuiRD.GuiTranslation.Translate(OpticalLowSpeedSerialDefines.OLSFm0Mode.NoFm0.ToString(), ModuleType.Common)),
-        new IntComboItem((int)OpticalLowSpeedSerialDefines.OLSFm0Mode.Fm0, BELROBEX.GuiRD.GuiTranslation.Translate(OpticalLowSpeedSerialDefines.OLSFm0Mode.Fm0.ToString(), ModuleType.Common))
+        new IntComboItem((int)OpticalLowSpeedSerialDefines.OLSFm0Mode.Disabled, BELROBEX.GuiRD.GuiTranslation.Translate(OpticalLowSpeedSerialDefines.OLSFm0Mode.Disabled.ToString(), ModuleType.Common)),
+        new IntComboItem((int)OpticalLowSpeedSerialDefines.OLSFm0Mode.Enabled, BELROBEX.GuiRD.GuiTranslation.Translate(OpticalLowSpeedSerialDefines.OLSFm0Mode.Enabled.ToString(), ModuleType.Common))
       };
     }
     #endregion

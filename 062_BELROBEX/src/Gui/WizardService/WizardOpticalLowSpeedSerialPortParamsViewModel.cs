@@ -4,7 +4,6 @@ namespace BELROBEX.Gui.WizardService
     using System.Windows.Input;
     using Common;
     using GuiRD;
-    using NetworkConfigurator.Model;
     using NetworkConfigurator.Service;
     using NetworkConfigurator.ServiceWizard;
     using WizardService;
@@ -154,7 +153,7 @@ namespace BELROBEX.Gui.WizardService
             if (opticalLowSpeedSerialDH.InsertedPorts.Count == 2)
             {
                 // In local loopback mode the short-haul ports are the inserted ports themselves.
-                if (opticalLowSpeedSerialDH.LoopBackMode == OpticalLowSpeedSerialDefines.OLSLoopbackMode.Local)
+                if (opticalLowSpeedSerialDH.LoopBackMode == OpticalLowSpeedSerialDefines.OLSLoopbackMode.InternalLoopback)
                 {
                     this.ShortHaulFirstPort = opticalLowSpeedSerialDH.InsertedPorts[0].ToString();
                     this.ShortHaulSecondPort = opticalLowSpeedSerialDH.InsertedPorts[1].ToString();

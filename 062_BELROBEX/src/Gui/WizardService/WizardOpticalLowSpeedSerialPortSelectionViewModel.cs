@@ -4,11 +4,9 @@ namespace BELROBEX.Gui.WizardService
   using GUIModel;
   using EvveLia;
   using GuiRD;
-  using ModelRD;
   using NetworkConfigurator.Service;
   using NetworkConfigurator.ServiceWizard;
   using NetworkConfigurator.Service;
-  using ErrorCodes;
   using BELROBEX.Common;
 
 
@@ -154,7 +152,7 @@ namespace BELROBEX.Gui.WizardService
         // is no longer a pair.
         if (this.selectedConnection != null)
         {
-          this.MyGraphPortSelection.RemoveConnectionInfo(this.selectedConnection.ConnectionInfoFromDataHandler, recalc: false, ignoreVisibility: true);
+          this.MyGraphPortSelection.RemoveConnectionInfo(this.selectedConnection.ConnectionInfoFromDataHandler, false, true);
           this.selectedConnection = null;
         }
 
@@ -162,7 +160,7 @@ namespace BELROBEX.Gui.WizardService
       }
 
       // get suggested Service connections (Connection to other service in specific wizard step 12)
-      dataHandler.WizardData.WizardStep = (int)ServiceOpticalLowSpeedSerialWizardStep.GetSuggestedServiceConnections;
+      dataHandler.WizardData.WizardStep = (int)ServiceOpticalLowSpeedSerialWizardStep.GetSecondSuggestedPortAddress;
       // This step runs on the shared wizard data. On failure, only the first error code's text is
       // shown.
       Statics.ItsIModel.WizardStep(this.ItsGuiWizard.WizardData, out mr);
@@ -180,7 +178,7 @@ namespace BELROBEX.Gui.WizardService
 
       // add connections for drawing
       dataHandler = new OpticalLowSpeedSerialWizardDataHandler(this.ItsGuiWizard.WizardData);
-      dataHandler.WizardData.WizardStep = (int)ServiceOpticalLowSpeedSerialWizardStep.GetFreeConnections;
+      dataHandler.WizardData.WizardStep = (int)ServiceWizardDataHandler.ServiceWizardStep.FindConnections;
       var wizardData = Statics.ItsIModel.WizardStep(this.ItsGuiWizard.WizardData, out mr);
       // The returned data replaces the wizard's data, so the handler and later pages read the free
       // connections.
