@@ -8,6 +8,10 @@ using BELROBEX.Common;
 using BELROBEX.Common.Util;
 using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.IocContainer;
+using NetworkElementData = BELROBEX.Common.Model.NetworkElementData;
+using INetworkElement = BELROBEX.Common.Model.INetworkElement;
+using BELROBEX.NetworkConfigurator;
+using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.ReportServer;
 using BELROBEX.Tests.NetworkConfigurator;
@@ -19,6 +23,35 @@ using Step = BELROBEX.NetworkConfigurator.ServiceWizard.ServiceWizardDataHandler
 
 namespace BELROBEX.Tests.ReportServer
 {
+    /// <summary>An interface card of the test switches.</summary>
+    public class TestCard : Card
+    {
+        public TestCard(INetworkConfigurator nc, NetworkElementData data, INetworkElement parent)
+            : base(nc, data, parent)
+        {
+        }
+    }
+
+    public class TestCardTypes : IRegisteredTypes
+    {
+        public Dictionary<string, Type> GetTypes(TypeDestination destination)
+        {
+            return destination == TypeDestination.NetworkConfiguratorCard
+                ? new Dictionary<string, Type> { { "TestCard", typeof(TestCard) } }
+                : new Dictionary<string, Type>();
+        }
+
+        public Dictionary<string, List<string>> GetLinkTypesPerPort()
+        {
+            return new Dictionary<string, List<string>>();
+        }
+
+        public Dictionary<string, System.Resources.ResourceManager> GetResourceManagers()
+        {
+            return new Dictionary<string, System.Resources.ResourceManager>();
+        }
+    }
+
     /// <summary>
     /// The report server hosted beside the network configurator (the test network with Ethernet
     /// ports), its scripting context on the configurator's client, as TXCare-ReportServer's context
@@ -55,6 +88,21 @@ namespace BELROBEX.Tests.ReportServer
             ReportClient = new WCFReportServerClient("ReportServerTestClient");
             MethodResult pinged;
             ReportClient.Ping(Guid.NewGuid(), out pinged);
+        }
+
+        public static Address Card(int node) => Address.CreateAddress(Node(node), 100 + node, "C1", 1, AddressType.CardAddress);
+        public static Address CardPort(int node, int port) => Address.CreateAddress(Card(node), node * 10 + port, "P" + port, port, AddressType.PortAddress);
+
+        /// <summary>The switches' Ethernet ports sit on an interface card, as on the nodes the reports are made for.</summary>
+        protected override NetworkElementData SwitchWithPorts(int id, string nodeType, string portType)
+        {
+            var node = new NetworkElementData(Node(id), nodeType);
+            var card = new NetworkElementData(Card(id), "TestCard");
+            MethodResult result = new MethodResult();
+            card.AddChild(new NetworkElementData(CardPort(id, 1), portType), ref result);
+            card.AddChild(new NetworkElementData(CardPort(id, 2), portType), ref result);
+            node.AddChild(card, ref result);
+            return node;
         }
 
         /// <summary>Creates the report, runs it and answers its CSV file's text.</summary>
@@ -135,8 +183,8 @@ namespace BELROBEX.Tests.ReportServer
         {
             MethodResult result;
             var handler = new DatahandlerServiceWizardEthernet { ServiceName = "Office" };
-            handler.AddSelectedPorts(Port(1, 1));
-            handler.AddSelectedPorts(Port(2, 1));
+            handler.AddSelectedPorts(NetworkReportFixture.CardPort(1, 1));
+            handler.AddSelectedPorts(NetworkReportFixture.CardPort(2, 1));
             handler.WizardData.WizardStep = (int)Step.createService;
             Address service = new DatahandlerServiceWizardEthernet(rs.Client.TakeWizardStep(handler.WizardData, rs.Cookie, out result)).CreatedService;
             Assert.True(result.Success, result.ToString());
@@ -156,6 +204,14 @@ namespace BELROBEX.Tests.ReportServer
             Assert.True(inserted.Success, inserted.ToString());
             try
             {
+                var ne = rs.Client.GetNetworkElement(Node(1), rs.Cookie, out result);
+                output.WriteLine("NE " + result + " " + ne + " " + string.Join(";", ne.Children.Select(c => c.ElementAddress + "[" + string.Join(",", c.Children.Select(p => p.ElementAddress)) + "]")));
+                MethodResult r2; var rep2 = new ReportTypePortOccupancyReport { ReportName = "P0", NodeAddressList = new List<Address> { Node(1) } }; rs.Server.CreateReport(rep2, rs.Cookie, out r2);
+                var back = (ReportTypePortOccupancyReport)rs.Server.GetReportList(rs.Cookie, out r2)["P0"];
+                output.WriteLine("back " + r2 + " " + back.NodeAddressList[0] + " parent " + back.NodeAddressList[0].ParentAddress + " eq " + back.NodeAddressList[0].Equals(Node(1)));
+                ne = rs.Client.GetNetworkElement(back.NodeAddressList[0], rs.Cookie, out result);
+                output.WriteLine("NE2 " + result + " " + ne);
+                rs.Server.DeleteReports(new List<string>{"P0"}, rs.Cookie, out r2);
                 csv = rs.Run(new ReportTypePortOccupancyReport { ReportName = "Ports", NodeAddressList = new List<Address> { Node(1) } }, "POR");
                 output.WriteLine(csv);
                 csv = rs.Run(new ReportTypeLinkConfiguration { ReportName = "Links", NodeAddressList = new List<Address> { Node(1) } }, "LCR");
