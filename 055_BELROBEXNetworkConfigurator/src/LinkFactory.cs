@@ -104,6 +104,9 @@ namespace BELROBEX.NetworkConfigurator
                 var classBston = bston.GetType("BELROBEX.NetworkConfigurator.BunkerHill." + linkType);
                 Type classToUse = classBston ??
                                   gdxn3.GetType("BELROBEX.GenericDevice.NetworkConfigurator." + linkType);
+                // A link type registered with this factory (AddLinkType) is found by its name.
+                if (classToUse == null)
+                    knownLinkTypes.TryGetValue(linkType, out classToUse);
 
                 if (classToUse != null)
                 {

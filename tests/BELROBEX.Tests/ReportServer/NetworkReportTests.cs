@@ -12,12 +12,12 @@ using NetworkElementData = BELROBEX.Common.Model.NetworkElementData;
 using INetworkElement = BELROBEX.Common.Model.INetworkElement;
 using BELROBEX.NetworkConfigurator;
 using BELROBEX.NetworkConfigurator.Interface;
+using BELROBEX.NetworkConfigurator.Port;
 using BELROBEX.NetworkConfigurator.ServiceWizard;
 using BELROBEX.ReportServer;
 using BELROBEX.Tests.NetworkConfigurator;
 using TXCare_Script;
 using Xunit;
-using Xunit.Abstractions;
 using static BELROBEX.Tests.NetworkConfigurator.NetworkConfiguratorFixture;
 using Step = BELROBEX.NetworkConfigurator.ServiceWizard.ServiceWizardDataHandler.ServiceWizardStep;
 
@@ -32,18 +32,44 @@ namespace BELROBEX.Tests.ReportServer
         }
     }
 
+    /// <summary>An Ethernet port of a test card, linked by a WAN link.</summary>
+    public class TestWanPort : TestEthernetPort
+    {
+        public TestWanPort(INetworkConfigurator nc, NetworkElementData data, INetworkElement parent)
+            : base(nc, data, parent)
+        {
+        }
+    }
+
+    public class TestWanLink : WanLink
+    {
+        public TestWanLink(IFrontPort from, IFrontPort to) : base(from, to)
+        {
+        }
+
+        public override string LinkType { get { return "TestWanLink"; } }
+    }
+
     public class TestCardTypes : IRegisteredTypes
     {
         public Dictionary<string, Type> GetTypes(TypeDestination destination)
         {
-            return destination == TypeDestination.NetworkConfiguratorCard
-                ? new Dictionary<string, Type> { { "TestCard", typeof(TestCard) } }
-                : new Dictionary<string, Type>();
+            switch (destination)
+            {
+                case TypeDestination.NetworkConfiguratorCard:
+                    return new Dictionary<string, Type> { { "TestCard", typeof(TestCard) } };
+                case TypeDestination.NetworkConfiguratorPort:
+                    return new Dictionary<string, Type> { { "TestWanPort", typeof(TestWanPort) } };
+                case TypeDestination.NetworkConfiguratorLink:
+                    return new Dictionary<string, Type> { { "TestWanLink", typeof(TestWanLink) } };
+                default:
+                    return new Dictionary<string, Type>();
+            }
         }
 
         public Dictionary<string, List<string>> GetLinkTypesPerPort()
         {
-            return new Dictionary<string, List<string>>();
+            return new Dictionary<string, List<string>> { { "TestWanPort", new List<string> { "TestWanLink" } } };
         }
 
         public Dictionary<string, System.Resources.ResourceManager> GetResourceManagers()
@@ -53,32 +79,44 @@ namespace BELROBEX.Tests.ReportServer
     }
 
     /// <summary>
-    /// The report server hosted beside the network configurator (the test network with Ethernet
-    /// ports), its scripting context on the configurator's client, as TXCare-ReportServer's context
-    /// reads the configurator it connects to.
+    /// The report server hosted beside the network configurator, its scripting context on the
+    /// configurator's client, as TXCare-ReportServer's context reads the configurator it connects
+    /// to. The test network's switches carry their two Ethernet ports on a card; the configurator
+    /// holds an Ethernet service over P1 of both and a WAN link between their P2, and the database
+    /// holds the switches' node rows that node reports are stored with.
     /// </summary>
-    public class NetworkReportFixture : EthernetNetworkFixture, IDisposable
+    public class NetworkReportFixture : NetworkConfiguratorFixture, IDisposable
     {
         public readonly ReportServerDll Server;
         public readonly WCFReportServerClient ReportClient;
+        public readonly Address Service;
+        public readonly LinkAddress Link = new LinkAddress(CardPort(1, 2), CardPort(2, 2));
         private readonly ServiceHost reportHost;
         private readonly ServiceHost databaseHost;
+        private readonly List<int> nodeRows = new List<int>();
 
-        public NetworkReportFixture()
+        public NetworkReportFixture() : base("TestSwitch", "TestWanPort")
         {
+            new EthernetService.NetworkConfigurator.DefaultBindings().LoadBindings();
+            // The report server's bindings over the configurator's, as in TXCare-ReportServer; the
+            // configurator keeps its settings (its defaults are set on its own instance).
+            var settings = IoContainer.Container.GetInstanceOf<BELROBEX.Common.AppSettings.IAppSettings>();
             IoContainer.Container.OverrideRegistrations = true;
             new BELROBEX.ReportServer.DefaultBindings().LoadBindings();
+            IoContainer.Container.RegisterInstance(settings);
             IoContainer.Container.OverrideRegistrations = false;
             // The database server the report objects read the database's name and version from.
             databaseHost = ServiceHostHelper.Create(new BELROBEX.DatabaseServer.DatabaseServer());
             databaseHost.Open();
             var context = new ScriptingContext();
-            MethodResult started;
-            context.StartScript((bool?)null, out started);
+            MethodResult result;
+            context.StartScript((bool?)null, out result);
             context.WcfNetworkConfiguratorClient = Client;
             context.WcfSecurityServiceClient = new Answering<IWCFUserManagement>().Client;
             context.WcfDatabaseServerClient = new WCFDatabaseServerClient("WCFDatabaseServerClientConfig");
-            context.WcfNetworkMonitorClient = new Answering<IWCFNetworkMonitor>().Client;
+            // The network monitor (not started here) tells every link's state as Major.
+            context.WcfNetworkMonitorClient = new Answering<IWCFNetworkMonitor>(call => call.MethodName == "GetLinkState"
+                ? new GenericPropertyData<int> { PropertyName = "LinkState", Value = (int)AlarmSeverity.Major } : null).Client;
             context.ElementManagerDictionary.Add("EM1", ElementManager.Client);
             context.Cookie = Cookie;
             PythonTXCare.Context = context;
@@ -86,14 +124,36 @@ namespace BELROBEX.Tests.ReportServer
             reportHost = ServiceHostHelper.Create(Server);
             reportHost.Open();
             ReportClient = new WCFReportServerClient("ReportServerTestClient");
-            MethodResult pinged;
-            ReportClient.Ping(Guid.NewGuid(), out pinged);
+            ReportClient.Ping(Guid.NewGuid(), out result);
+
+            var database = IoContainer.Container.GetInstanceOf<IConfigDbAccess>();
+            foreach (int id in new[] { 1, 2 })
+            {
+                result = new MethodResult();
+                nodeRows.Add(database.InsertNetworkElement(-1, new Belrobex_Networkelement { NetworkElement_Name = "NE" + id, NetworkElement_XtranId = id, NetworkElement_Number = id }, "TestSwitch", ref result));
+                Check(result);
+            }
+            var handler = new DatahandlerServiceWizardEthernet { ServiceName = "Depot" };
+            handler.AddSelectedPorts(CardPort(1, 1));
+            handler.AddSelectedPorts(CardPort(2, 1));
+            handler.WizardData.WizardStep = (int)Step.createService;
+            Client.TakeWizardStep(handler.WizardData, Cookie, out result);
+            Check(result);
+            // The service as the configurator lists it, with its database id (the GUI's service list).
+            Service = Client.GetAllServiceBasicInfos(Cookie, out result).Select(s => s.Address).Single(a => a.Name == "Depot");
+            Client.CreateLink(Link, "TestWanLink", Cookie, out result);
+            Check(result);
+        }
+
+        private static void Check(MethodResult result)
+        {
+            if (!result.Success)
+                throw new InvalidOperationException(result.ToString());
         }
 
         public static Address Card(int node) => Address.CreateAddress(Node(node), 100 + node, "C1", 1, AddressType.CardAddress);
         public static Address CardPort(int node, int port) => Address.CreateAddress(Card(node), node * 10 + port, "P" + port, port, AddressType.PortAddress);
 
-        /// <summary>The switches' Ethernet ports sit on an interface card, as on the nodes the reports are made for.</summary>
         protected override NetworkElementData SwitchWithPorts(int id, string nodeType, string portType)
         {
             var node = new NetworkElementData(Node(id), nodeType);
@@ -105,8 +165,11 @@ namespace BELROBEX.Tests.ReportServer
             return node;
         }
 
-        /// <summary>Creates the report, runs it and answers its CSV file's text.</summary>
-        public string Run(ReportType report, string fileName)
+        /// <summary>
+        /// Creates the report through the report service, runs it and answers the lines of its CSV
+        /// file; the report and its file are deleted again.
+        /// </summary>
+        public string[] Run(ReportType report)
         {
             MethodResult result;
             report.Reportformat = new List<ReportFormat> { ReportFormat.Csv };
@@ -125,24 +188,14 @@ namespace BELROBEX.Tests.ReportServer
                     Assert.True(statuses.TryTake(out status, 60000), "no report status");
                 }
                 while (status == ReportStatus.ReportStatusPendingToRun || status == ReportStatus.ReportStatusRunning);
-                if (status != ReportStatus.ReportStatusRunSuccessful)
-                {
-                    MethodResult r1; var again = Server.GetReportList(Cookie, out r1)[report.ReportName];
-                    try { again.RunReport(Server.ReportDirectory, Server.ReportTemplateDirectory, Cookie, out r1); Assert.True(false, "direct: " + r1.ToString()); }
-                    catch (Exception e) when (!(e is Xunit.Sdk.XunitException)) { Assert.True(false, e.ToString()); }
-                }
+                Assert.Equal(ReportStatus.ReportStatusRunSuccessful, status);
 
-                string file = ReportClient.GetReportFileList(Cookie, out result).Single(f => f.StartsWith(fileName + "^" + report.ReportName + "^") && f.EndsWith(".csv"));
-                try
+                string file = ReportClient.GetReportFileList(Cookie, out result).Single(f => f.StartsWith(report.GetReportFileName() + "^" + report.ReportName + "^") && f.EndsWith(".csv"));
+                using (var reader = new StreamReader(ReportClient.GetReportFile(file, Cookie)))
                 {
-                    using (var reader = new StreamReader(ReportClient.GetReportFile(file, Cookie)))
-                    {
-                        return reader.ReadToEnd();
-                    }
-                }
-                finally
-                {
+                    string csv = reader.ReadToEnd();
                     ReportClient.DeleteReportFiles(new List<string> { file }, Cookie, out result);
+                    return csv.Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
                 }
             }
             finally
@@ -154,6 +207,15 @@ namespace BELROBEX.Tests.ReportServer
 
         public new void Dispose()
         {
+            MethodResult result;
+            Client.DeleteLink(Link, Cookie, out result);
+            Client.DeleteService(Service, Cookie, out result);
+            var database = IoContainer.Container.GetInstanceOf<IConfigDbAccess>();
+            foreach (int row in nodeRows)
+            {
+                result = new MethodResult();
+                database.DeleteNetworkElement(-1, row, ref result);
+            }
             ReportClient.Dispose();
             reportHost.Close();
             databaseHost.Close();
@@ -163,65 +225,65 @@ namespace BELROBEX.Tests.ReportServer
     }
 
     /// <summary>
-    /// The report types that read the network configurator, created and run through the hosted
-    /// report service on what the configurator holds.
+    /// The report types that read the network configurator, created as the report wizard fills
+    /// them and run through the hosted report service on what the configurator holds.
     /// </summary>
     [Collection("Database")]
     public class NetworkReportTests : IClassFixture<NetworkReportFixture>
     {
         private readonly NetworkReportFixture rs;
-        private readonly ITestOutputHelper output;
 
-        public NetworkReportTests(NetworkReportFixture rs, ITestOutputHelper output)
+        public NetworkReportTests(NetworkReportFixture rs)
         {
             this.rs = rs;
-            this.output = output;
         }
 
+        /// <summary>
+        /// An Ethernet service configuration report lists the selected service with its usage,
+        /// its end points and their QoS, read from the configurator's service wizard.
+        /// </summary>
         [Fact]
-        public void Explore()
+        public void ReportsTheConfigurationOfTheSelectedEthernetService()
         {
-            MethodResult result;
-            var handler = new DatahandlerServiceWizardEthernet { ServiceName = "Office" };
-            handler.AddSelectedPorts(NetworkReportFixture.CardPort(1, 1));
-            handler.AddSelectedPorts(NetworkReportFixture.CardPort(2, 1));
-            handler.WizardData.WizardStep = (int)Step.createService;
-            Address service = new DatahandlerServiceWizardEthernet(rs.Client.TakeWizardStep(handler.WizardData, rs.Cookie, out result)).CreatedService;
-            Assert.True(result.Success, result.ToString());
-            output.WriteLine("service " + service + " id " + service.Id);
-            service = rs.Client.GetAllServiceBasicInfos(rs.Cookie, out result).Select(s => s.Address).Single(a => a.Name == "Office");
-            output.WriteLine("service " + service + " id " + service.Id);
-            try { MethodResult r0; var rep0 = new ReportTypeServiceConfiguration { ReportName = "S0", ServiceAddressList = new List<Address> { service } }; rs.Server.CreateReport(rep0, rs.Cookie, out r0); output.WriteLine("direct " + r0); rs.Server.DeleteReports(new List<string>{"S0"}, rs.Cookie, out r0);} catch (Exception e) { output.WriteLine(e.ToString()); }
-
-            string csv = rs.Run(new ReportTypeServiceConfiguration { ReportName = "Services", ServiceAddressList = new List<Address> { service }, ServiceType = ReportTypeServiceConfiguration.ServiceTypeEnum.eEthernet }, "SER");
-            output.WriteLine(csv);
-
-            var database = IoContainer.Container.GetInstanceOf<IConfigDbAccess>();
-            MethodResult inserted = new MethodResult();
-            database.InsertNetworkElementType(-1, new Belrobex_Networkelement_Type { NetworkElement_Type_Descr = "TestSwitch" }, AddressType.NodeAddress, ref inserted);
-            inserted = new MethodResult();
-            int ne1 = database.InsertNetworkElement(-1, new Belrobex_Networkelement { NetworkElement_Name = "NE1", NetworkElement_XtranId = 1, NetworkElement_Number = 1 }, "TestSwitch", ref inserted);
-            Assert.True(inserted.Success, inserted.ToString());
-            try
+            string[] rows = rs.Run(new ReportTypeServiceConfiguration
             {
-                var ne = rs.Client.GetNetworkElement(Node(1), rs.Cookie, out result);
-                output.WriteLine("NE " + result + " " + ne + " " + string.Join(";", ne.Children.Select(c => c.ElementAddress + "[" + string.Join(",", c.Children.Select(p => p.ElementAddress)) + "]")));
-                MethodResult r2; var rep2 = new ReportTypePortOccupancyReport { ReportName = "P0", NodeAddressList = new List<Address> { Node(1) } }; rs.Server.CreateReport(rep2, rs.Cookie, out r2);
-                var back = (ReportTypePortOccupancyReport)rs.Server.GetReportList(rs.Cookie, out r2)["P0"];
-                output.WriteLine("back " + r2 + " " + back.NodeAddressList[0] + " parent " + back.NodeAddressList[0].ParentAddress + " eq " + back.NodeAddressList[0].Equals(Node(1)));
-                ne = rs.Client.GetNetworkElement(back.NodeAddressList[0], rs.Cookie, out result);
-                output.WriteLine("NE2 " + result + " " + ne);
-                rs.Server.DeleteReports(new List<string>{"P0"}, rs.Cookie, out r2);
-                csv = rs.Run(new ReportTypePortOccupancyReport { ReportName = "Ports", NodeAddressList = new List<Address> { Node(1) } }, "POR");
-                output.WriteLine(csv);
-                csv = rs.Run(new ReportTypeLinkConfiguration { ReportName = "Links", NodeAddressList = new List<Address> { Node(1) } }, "LCR");
-                output.WriteLine(csv);
-            }
-            finally
-            {
-                MethodResult deleted = new MethodResult();
-                database.DeleteNetworkElement(-1, ne1, ref deleted);
-            }
+                ReportName = "Depot service", ServiceAddressList = new List<Address> { rs.Service },
+                ServiceType = ReportTypeServiceConfiguration.ServiceTypeEnum.eEthernet,
+            });
+
+            Assert.StartsWith("Depot,Ethernet,Port based,", rows[1]);
+            Assert.Contains(rows, r => r.StartsWith(",PORT://NE1/C1/P1/,TestWanPort,1,NE1,"));
+            Assert.Contains(rows, r => r.StartsWith(",PORT://NE2/C1/P1/,TestWanPort,2,NE2,"));
+        }
+
+        /// <summary>
+        /// A port occupancy report on a node lists each port of its cards, the ports that carry a
+        /// service marked with that service; the port values are asked from the element manager.
+        /// </summary>
+        [Fact]
+        public void ReportsThePortsOfTheSelectedNodeAndTheServicesOnThem()
+        {
+            string[] rows = rs.Run(new ReportTypePortOccupancyReport { ReportName = "NE1 ports", NodeAddressList = new List<Address> { Node(1) } });
+
+            Assert.StartsWith("1,NE1,PORT://NE1/C1/P1/,TestWanPort,,,Y,", rows[1]);
+            Assert.Equal(",Ethernet,Depot,Port based", rows[3]);
+            Assert.StartsWith("1,NE1,PORT://NE1/C1/P2/,TestWanPort,,,N,", rows[4]);
+            Assert.Equal(5, rows.Length);
+            Assert.Contains(rs.ElementManager.Calls, c => c.MethodName == "GetPropertyValueAsString" && c.Args[0].Equals(NetworkReportFixture.CardPort(1, 2)));
+        }
+
+        /// <summary>
+        /// A link configuration report on a node lists the WAN links at that node with their
+        /// capacities from the configurator's link usage and their state from the network monitor.
+        /// </summary>
+        [Fact]
+        public void ReportsTheWanLinksAtTheSelectedNode()
+        {
+            string[] rows = rs.Run(new ReportTypeLinkConfiguration { ReportName = "NE2 links", NodeAddressList = new List<Address> { Node(2) } });
+
+            Assert.Equal(2, rows.Length);
+            Assert.StartsWith(",PORT://NE1/C1/P2/,PORT://NE2/C1/P2/,1000000,", rows[1]);
+            Assert.Contains(",Major,", rows[1]);
         }
     }
 }
