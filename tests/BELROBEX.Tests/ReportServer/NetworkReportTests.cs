@@ -93,7 +93,7 @@ namespace BELROBEX.Tests.ReportServer
         public readonly LinkAddress Link = new LinkAddress(CardPort(1, 2), CardPort(2, 2));
         private readonly ServiceHost reportHost;
         private readonly ServiceHost databaseHost;
-        private readonly List<int> nodeRows = new List<int>();
+        private readonly Dictionary<string, int> rows = new Dictionary<string, int>();
 
         public NetworkReportFixture() : base("TestSwitch", "TestWanPort")
         {
@@ -114,9 +114,7 @@ namespace BELROBEX.Tests.ReportServer
             context.WcfNetworkConfiguratorClient = Client;
             context.WcfSecurityServiceClient = new Answering<IWCFUserManagement>().Client;
             context.WcfDatabaseServerClient = new WCFDatabaseServerClient("WCFDatabaseServerClientConfig");
-            // The network monitor (not started here) tells every link's state as Major.
-            context.WcfNetworkMonitorClient = new Answering<IWCFNetworkMonitor>(call => call.MethodName == "GetLinkState"
-                ? new GenericPropertyData<int> { PropertyName = "LinkState", Value = (int)AlarmSeverity.Major } : null).Client;
+            context.WcfNetworkMonitorClient = NetworkMonitor().Client;
             context.ElementManagerDictionary.Add("EM1", ElementManager.Client);
             context.Cookie = Cookie;
             PythonTXCare.Context = context;
@@ -127,12 +125,7 @@ namespace BELROBEX.Tests.ReportServer
             ReportClient.Ping(Guid.NewGuid(), out result);
 
             var database = IoContainer.Container.GetInstanceOf<IConfigDbAccess>();
-            foreach (int id in new[] { 1, 2 })
-            {
-                result = new MethodResult();
-                nodeRows.Add(database.InsertNetworkElement(-1, new Belrobex_Networkelement { NetworkElement_Name = "NE" + id, NetworkElement_XtranId = id, NetworkElement_Number = id }, "TestSwitch", ref result));
-                Check(result);
-            }
+            Configurator.StubNetworkMonitors(new Dictionary<int, IWCFNetworkMonitor> { { 1, context.WcfNetworkMonitorClient } });
             var handler = new DatahandlerServiceWizardEthernet { ServiceName = "Depot" };
             handler.AddSelectedPorts(CardPort(1, 1));
             handler.AddSelectedPorts(CardPort(2, 1));
@@ -143,6 +136,38 @@ namespace BELROBEX.Tests.ReportServer
             Service = Client.GetAllServiceBasicInfos(Cookie, out result).Select(s => s.Address).Single(a => a.Name == "Depot");
             Client.CreateLink(Link, "TestWanLink", Cookie, out result);
             Check(result);
+        }
+
+        /// <summary>
+        /// The network monitor (not started here) as the configurator and the reports use it: it
+        /// stores the links the configurator creates (their rows join the port rows) and lists
+        /// them, and tells every link's state as Major.
+        /// </summary>
+        private Answering<IWCFNetworkMonitor> NetworkMonitor()
+        {
+            var links = new List<BELROBEX.Links.LinkData>();
+            return new Answering<IWCFNetworkMonitor>(call =>
+            {
+                switch (call.MethodName)
+                {
+                    case "CreateLink":
+                        var address = (LinkAddress)call.Args[0];
+                        var result = new MethodResult();
+                        var row = new Belrobex_Link { Link_LinkType = (string)call.Args[1],
+                            Lnk_Belrobex_NetworkElements_Endpoint1 = rows[address.FirstEndPoint.ToString()],
+                            Lnk_Belrobex_NetworkElements_Endpoint2 = rows[address.SecondEndPoint.ToString()] };
+                        int id = (int)IoContainer.Container.GetInstanceOf<IConfigDbAccess>().InsertLink(-1, row, ref result);
+                        Check(result);
+                        links.Add(new BELROBEX.Links.LinkData { LinkAddress = address, LinkType = row.Link_LinkType });
+                        return id;
+                    case "GetAllLinks":
+                        return new List<BELROBEX.Links.LinkData>(links);
+                    case "GetLinkState":
+                        return new GenericPropertyData<int> { PropertyName = "LinkState", Value = (int)AlarmSeverity.Major };
+                    default:
+                        return null;
+                }
+            });
         }
 
         private static void Check(MethodResult result)
@@ -156,13 +181,37 @@ namespace BELROBEX.Tests.ReportServer
 
         protected override NetworkElementData SwitchWithPorts(int id, string nodeType, string portType)
         {
-            var node = new NetworkElementData(Node(id), nodeType);
-            var card = new NetworkElementData(Card(id), "TestCard");
+            var node = Element(Node(id), nodeType);
+            var card = Element(Card(id), "TestCard");
             MethodResult result = new MethodResult();
-            card.AddChild(new NetworkElementData(CardPort(id, 1), portType), ref result);
-            card.AddChild(new NetworkElementData(CardPort(id, 2), portType), ref result);
+            card.AddChild(Element(CardPort(id, 1), portType), ref result);
+            card.AddChild(Element(CardPort(id, 2), portType), ref result);
             node.AddChild(card, ref result);
             return node;
+        }
+
+        /// <summary>
+        /// The element with its row in the database, as the inventory manager writes it (a node
+        /// row without parent, a card or port row under its parent's), inserted when first asked.
+        /// </summary>
+        private NetworkElementData Element(Address address, string type)
+        {
+            int row;
+            if (!rows.TryGetValue(address.ToString(), out row))
+            {
+                var database = IoContainer.Container.GetInstanceOf<IConfigDbAccess>();
+                var result = new MethodResult();
+                database.InsertNetworkElementType(-1, new Belrobex_Networkelement_Type { NetworkElement_Type_Descr = type }, address.AddressType, ref result);
+                result = new MethodResult();
+                row = database.InsertNetworkElement(-1, new Belrobex_Networkelement
+                {
+                    NetworkElement_Name = address.Name, NetworkElement_XtranId = address.Id, NetworkElement_Number = address.Number,
+                    Lnk_Belrobex_NetworkElements = address.AddressType == AddressType.NodeAddress ? (int?)null : rows[address.ParentAddress.ToString()],
+                }, type, ref result);
+                Check(result);
+                rows[address.ToString()] = row;
+            }
+            return new NetworkElementData(address, type) { DatabaseId = row };
         }
 
         /// <summary>
@@ -211,7 +260,7 @@ namespace BELROBEX.Tests.ReportServer
             Client.DeleteLink(Link, Cookie, out result);
             Client.DeleteService(Service, Cookie, out result);
             var database = IoContainer.Container.GetInstanceOf<IConfigDbAccess>();
-            foreach (int row in nodeRows)
+            foreach (int row in rows.Values.Reverse())
             {
                 result = new MethodResult();
                 database.DeleteNetworkElement(-1, row, ref result);
@@ -284,6 +333,25 @@ namespace BELROBEX.Tests.ReportServer
             Assert.Equal(2, rows.Length);
             Assert.StartsWith(",PORT://NE1/C1/P2/,PORT://NE2/C1/P2/,1000000,", rows[1]);
             Assert.Contains(",Major,", rows[1]);
+        }
+
+        [Fact]
+        public void ExploreTunnel()
+        {
+            MethodResult result;
+            var handler = new ConnectionWizardDataHandler(new ConnectionWizardData(typeof(BELROBEX.WizardConnection.ConnectionWizard).Name))
+            {
+                ConnectionWizardStepSelection = ConnectionWizardDataHandler.ConnectionWizardStep.CreateXTRANConnection,
+                ConnectionName = "Backbone",
+                SelectedTopology = (int)NCDefinitions.TopologyTypes.Point2Point,
+                WtrTime = 5, BfdSessionInterval = 1000, HQosApplicationPriority = -1,
+            };
+            handler.AddSelectedNodes(Node(1));
+            handler.AddSelectedNodes(Node(2));
+            handler.AddSelectedLinks(rs.Link);
+            Console.WriteLine("linkid " + ((Link)rs.Configurator.FindLink(rs.Link)).DatabaseId);
+            var data = rs.Client.TakeWizardStep(handler.WizardData, rs.Cookie, out result);
+            Assert.True(result.Success, result.ToString() + string.Join(";", result.Errors.Select(e => string.Join(",", e.Parameters ?? new List<string>()))));
         }
     }
 }
