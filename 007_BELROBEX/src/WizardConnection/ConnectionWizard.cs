@@ -56,6 +56,8 @@ namespace BELROBEX.WizardConnection
                 case ConnectionWizardDataHandler.ConnectionWizardStep.RetrieveConnectionConfig:
                     return new RetrieveConnectionConfigurationWizardStep(Owner, false);
 				case ConnectionWizardDataHandler.ConnectionWizardStep.RetrieveSummaryConnectionConfig:
+                // The GUI's RetrieveData and the scripting API read a tunnel under Summary.
+                case ConnectionWizardDataHandler.ConnectionWizardStep.Summary:
                     return new RetrieveConnectionConfigurationWizardStep(Owner, true);				
 				case ConnectionWizardDataHandler.ConnectionWizardStep.SendCommandAndUpdateConnectionConfig:
                     CommitChanges = true;

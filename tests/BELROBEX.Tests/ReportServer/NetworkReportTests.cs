@@ -91,6 +91,7 @@ namespace BELROBEX.Tests.ReportServer
         public readonly WCFReportServerClient ReportClient;
         public readonly Address Service;
         public readonly LinkAddress Link = new LinkAddress(CardPort(1, 2), CardPort(2, 2));
+        public readonly Address Tunnel;
         private readonly ServiceHost reportHost;
         private readonly ServiceHost databaseHost;
         private readonly Dictionary<string, int> rows = new Dictionary<string, int>();
@@ -136,6 +137,19 @@ namespace BELROBEX.Tests.ReportServer
             Service = Client.GetAllServiceBasicInfos(Cookie, out result).Select(s => s.Address).Single(a => a.Name == "Depot");
             Client.CreateLink(Link, "TestWanLink", Cookie, out result);
             Check(result);
+            // A point-to-point tunnel over the WAN link, as the connection wizard's last page makes it.
+            var tunnel = new ConnectionWizardDataHandler(new ConnectionWizardData(typeof(BELROBEX.WizardConnection.ConnectionWizard).Name))
+            {
+                ConnectionWizardStepSelection = ConnectionWizardDataHandler.ConnectionWizardStep.CreateXTRANConnection,
+                ConnectionName = "Backbone", SelectedTopology = (int)NCDefinitions.TopologyTypes.Point2Point,
+                WtrTime = 5, BfdSessionInterval = 1000, HQosApplicationPriority = -1,
+            };
+            tunnel.AddSelectedNodes(Node(1));
+            tunnel.AddSelectedNodes(Node(2));
+            tunnel.AddSelectedLinks(Link);
+            Client.TakeWizardStep(tunnel.WizardData, Cookie, out result);
+            Check(result);
+            Tunnel = Client.GetAllConnections(Cookie, out result).Single();
         }
 
         /// <summary>
@@ -239,7 +253,8 @@ namespace BELROBEX.Tests.ReportServer
                 while (status == ReportStatus.ReportStatusPendingToRun || status == ReportStatus.ReportStatusRunning);
                 Assert.Equal(ReportStatus.ReportStatusRunSuccessful, status);
 
-                string file = ReportClient.GetReportFileList(Cookie, out result).Single(f => f.StartsWith(report.GetReportFileName() + "^" + report.ReportName + "^") && f.EndsWith(".csv"));
+                // This run's file: the latest of the report's name (its time is in the name).
+                string file = ReportClient.GetReportFileList(Cookie, out result).Where(f => f.StartsWith(report.GetReportFileName() + "^" + report.ReportName + "^") && f.EndsWith(".csv")).Max();
                 using (var reader = new StreamReader(ReportClient.GetReportFile(file, Cookie)))
                 {
                     string csv = reader.ReadToEnd();
@@ -257,6 +272,7 @@ namespace BELROBEX.Tests.ReportServer
         public new void Dispose()
         {
             MethodResult result;
+            Client.DeleteConnection(Tunnel, Cookie, out result);
             Client.DeleteLink(Link, Cookie, out result);
             Client.DeleteService(Service, Cookie, out result);
             var database = IoContainer.Container.GetInstanceOf<IConfigDbAccess>();
@@ -306,8 +322,9 @@ namespace BELROBEX.Tests.ReportServer
         }
 
         /// <summary>
-        /// A port occupancy report on a node lists each port of its cards, the ports that carry a
-        /// service marked with that service; the port values are asked from the element manager.
+        /// A port occupancy report on a node lists each port of its cards, marked used where a
+        /// service (listed under the port) or a tunnel's link ends on it; the port values are asked
+        /// from the element manager.
         /// </summary>
         [Fact]
         public void ReportsThePortsOfTheSelectedNodeAndTheServicesOnThem()
@@ -316,7 +333,8 @@ namespace BELROBEX.Tests.ReportServer
 
             Assert.StartsWith("1,NE1,PORT://NE1/C1/P1/,TestWanPort,,,Y,", rows[1]);
             Assert.Equal(",Ethernet,Depot,Port based", rows[3]);
-            Assert.StartsWith("1,NE1,PORT://NE1/C1/P2/,TestWanPort,,,N,", rows[4]);
+            // P2 carries the tunnel: used, with no service of its own.
+            Assert.StartsWith("1,NE1,PORT://NE1/C1/P2/,TestWanPort,,,Y,", rows[4]);
             Assert.Equal(5, rows.Length);
             Assert.Contains(rs.ElementManager.Calls, c => c.MethodName == "GetPropertyValueAsString" && c.Args[0].Equals(NetworkReportFixture.CardPort(1, 2)));
         }
@@ -332,26 +350,22 @@ namespace BELROBEX.Tests.ReportServer
 
             Assert.Equal(2, rows.Length);
             Assert.StartsWith(",PORT://NE1/C1/P2/,PORT://NE2/C1/P2/,1000000,", rows[1]);
-            Assert.Contains(",Major,", rows[1]);
+            // Its type as the network monitor lists the link, its state as the monitor tells it.
+            Assert.Contains(",TestWanLink,Major,", rows[1]);
         }
 
+        /// <summary>
+        /// A tunnel configuration report lists the selected tunnel with its topology and, per link
+        /// of its path, the labels the configurator gave it, read through the connection wizard.
+        /// </summary>
         [Fact]
-        public void ExploreTunnel()
+        public void ReportsTheLinksAndLabelsOfTheSelectedTunnel()
         {
-            MethodResult result;
-            var handler = new ConnectionWizardDataHandler(new ConnectionWizardData(typeof(BELROBEX.WizardConnection.ConnectionWizard).Name))
-            {
-                ConnectionWizardStepSelection = ConnectionWizardDataHandler.ConnectionWizardStep.CreateXTRANConnection,
-                ConnectionName = "Backbone",
-                SelectedTopology = (int)NCDefinitions.TopologyTypes.Point2Point,
-                WtrTime = 5, BfdSessionInterval = 1000, HQosApplicationPriority = -1,
-            };
-            handler.AddSelectedNodes(Node(1));
-            handler.AddSelectedNodes(Node(2));
-            handler.AddSelectedLinks(rs.Link);
-            Console.WriteLine("linkid " + ((Link)rs.Configurator.FindLink(rs.Link)).DatabaseId);
-            var data = rs.Client.TakeWizardStep(handler.WizardData, rs.Cookie, out result);
-            Assert.True(result.Success, result.ToString() + string.Join(";", result.Errors.Select(e => string.Join(",", e.Parameters ?? new List<string>()))));
+            string[] rows = rs.Run(new ReportTypeTunnelConfigurationReport { ReportName = "Backbone tunnel", TunnelAddressList = new List<Address> { rs.Tunnel } });
+
+            Assert.EndsWith(",Backbone,Point2Point,None", rows[1]);
+            Assert.StartsWith(",PORT://NE1/C1/P2/ - PORT://NE2/C1/P2/,", rows[3]);
+            Assert.EndsWith(",PORT://NE1/C1/P2/,PORT://NE2/C1/P2/,0,No", rows[3]);
         }
     }
 }
