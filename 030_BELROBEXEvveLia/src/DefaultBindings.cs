@@ -14,6 +14,8 @@ namespace BELROBEX.EvveLia
             IoContainer.Container.RegisterSingleton<IRouteTableHelper, RouteTableHelper>(new InjectionConstructor());
             // Statics.GuiAddonFactory resolves the add-on factory here (the add-ons mini app lists what it loads).
             IoContainer.Container.RegisterSingleton<GUIModel.IGuiAddonFactory, GUIModel.GuiAddonFactory>();
+            // Statics.GuiExternalMiniAppFactory resolves the mini app factory here (the inventory screen hosts the reports mini app).
+            IoContainer.Container.RegisterSingleton<GUIModel.IGuiExternalMiniAppFactory, GUIModel.GuiExternalMiniAppFactory>();
         }
     }
 }

@@ -27,5 +27,10 @@ namespace BELROBEX.GuiRD
 		{
 			LockedIcon = new BitmapImage(new Uri(@"pack://application:,,,/EvveLia;Component/Icons/locked.png"));
 		}
+
+		protected ExternalMiniAppViewModel(IExternalMiniApp externalMiniApp)
+		{
+			ExternalMiniApp = externalMiniApp;
+		}
 	}
 }
