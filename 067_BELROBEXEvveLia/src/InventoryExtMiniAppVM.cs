@@ -125,6 +125,9 @@ namespace BELROBEX.EvveLia
         {
             if ( !alreadyLoaded )
             {
+                // The mini app keeps this view model between openings: loaded again, it is live
+                // again, so that closing the screen disposes it (its subscription) once more.
+                IsDisposed = false;
                 MethodResult result;
                 client = new WCFReportServerClient( "WCFReportServerClientConfig" );
                 client.ReportStatusUpdateEvent += OnReportStatusUpdate;
