@@ -81,9 +81,9 @@ namespace BELROBEX.Tests.ReportServer
     /// <summary>
     /// The report server hosted beside the network configurator, its scripting context on the
     /// configurator's client, as TXCare-ReportServer's context reads the configurator it connects
-    /// to. The test network's switches carry their two Ethernet ports on a card; the configurator
-    /// holds an Ethernet service over P1 of both and a WAN link between their P2, and the database
-    /// holds the switches' node rows that node reports are stored with.
+    /// to. The test network's switches carry their two Ethernet ports on a card, each element with
+    /// its database row (reports are stored with links to them); the configurator holds an Ethernet
+    /// service over P1 of both, a WAN link between their P2 and a tunnel over that link.
     /// </summary>
     public class NetworkReportFixture : NetworkConfiguratorFixture, IDisposable
     {
@@ -125,7 +125,6 @@ namespace BELROBEX.Tests.ReportServer
             ReportClient = new WCFReportServerClient("ReportServerTestClient");
             ReportClient.Ping(Guid.NewGuid(), out result);
 
-            var database = IoContainer.Container.GetInstanceOf<IConfigDbAccess>();
             Configurator.StubNetworkMonitors(new Dictionary<int, IWCFNetworkMonitor> { { 1, context.WcfNetworkMonitorClient } });
             var handler = new DatahandlerServiceWizardEthernet { ServiceName = "Depot" };
             handler.AddSelectedPorts(CardPort(1, 1));
