@@ -272,7 +272,9 @@ namespace BELROBEX.ReportServer {
                     parentAddress = GetElementAddress(database, (int)ne.Lnk_Belrobex_NetworkElements, ref result);
                 }
                 else {
-                    parentAddress = Address.CreateAddress(AddressType.Unknown);
+                    // A node row has no parent: its address stands under the root, as the wizard
+                    // sent it, so that the servers find it (an Unknown parent matched no element).
+                    parentAddress = Address.CreateAddress(AddressType.RootAddress);
                 }
 
                 return Address.CreateAddress(parentAddress, (int)ne.NetworkElement_XtranId, ne.NetworkElement_Name,

@@ -104,7 +104,7 @@ namespace BELROBEX.Tests.NetworkConfigurator
         public static Address Node(int id) => Address.CreateAddress(Address.CreateAddress(AddressType.RootAddress), id, "NE" + id, id, AddressType.NodeAddress);
         public static Address Port(int node, int port) => Address.CreateAddress(Node(node), node * 10 + port, "P" + port, port, AddressType.PortAddress);
 
-        private static NetworkElementData SwitchWithPorts(int id, string nodeType, string portType)
+        protected virtual NetworkElementData SwitchWithPorts(int id, string nodeType, string portType)
         {
             var data = new NetworkElementData(Node(id), nodeType);
             MethodResult result = new MethodResult();

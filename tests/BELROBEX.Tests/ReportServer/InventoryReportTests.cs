@@ -1,0 +1,217 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.ServiceModel;
+using BELROBEX.Common;
+using BELROBEX.Common.Model;
+using BELROBEX.Common.Util;
+using BELROBEX.ConfigurationDatabaseAccess;
+using BELROBEX.IocContainer;
+using BELROBEX.NetworkConfigurator;
+using BELROBEX.ReportServer;
+using BELROBEX.Tests.NetworkConfigurator;
+using Xunit;
+using static BELROBEX.Tests.NetworkConfigurator.NetworkConfiguratorFixture;
+using static BELROBEX.Tests.ReportServer.InventoryReportFixture;
+
+namespace BELROBEX.Tests.ReportServer
+{
+    /// <summary>A card of the configurator's test switches (no card model is in the sources).</summary>
+    public class TestCard : Card
+    {
+        public TestCard(BELROBEX.NetworkConfigurator.Interface.INetworkConfigurator nc, NetworkElementData data, INetworkElement parent)
+            : base(nc, data, parent)
+        {
+        }
+    }
+
+    /// <summary>The card and the optical port types the inventory reports read.</summary>
+    public class InventoryReportTypes : IRegisteredTypes
+    {
+        public Dictionary<string, Type> GetTypes(TypeDestination destination)
+        {
+            switch (destination)
+            {
+                case TypeDestination.NetworkConfiguratorCard:
+                    return new Dictionary<string, Type> { { "TestCard", typeof(TestCard) } };
+                case TypeDestination.NetworkConfiguratorPort:
+                    return new Dictionary<string, Type> { { "4-GO-LW Port", typeof(BELROBEX.GenericDevice.NetworkConfigurator.MonitoredPort) }, { "1-10G-LW Port", typeof(BELROBEX.GenericDevice.NetworkConfigurator.MonitoredPort) } };
+                default:
+                    return new Dictionary<string, Type>();
+            }
+        }
+
+        public Dictionary<string, List<string>> GetLinkTypesPerPort()
+        {
+            return new Dictionary<string, List<string>>();
+        }
+
+        public Dictionary<string, System.Resources.ResourceManager> GetResourceManagers()
+        {
+            return new Dictionary<string, System.Resources.ResourceManager>();
+        }
+    }
+
+    /// <summary>
+    /// The report server hosted beside the network configurator, whose two test switches NE1 and
+    /// NE2 each hold a card IFM-1 with an SFP port P1 and an XFP port P2. The scripting context
+    /// reads the configurator, the log and database servers, and an element manager that answers
+    /// the measured values of <see cref="Measured"/>. NE1 has its row in the configuration
+    /// database, as the report links need.
+    /// </summary>
+    public class InventoryReportFixture : NetworkConfiguratorFixture, IDisposable
+    {
+        public readonly ReportServerDll Server;
+        public readonly WCFReportServerClient ReportClient;
+        public readonly WCFLogServerClient LogClient;
+        public readonly ConcurrentDictionary<string, string> Measured = new ConcurrentDictionary<string, string>();
+        private readonly ServiceHost host;
+        private readonly ServiceHost logHost;
+        private readonly ServiceHost databaseHost;
+        private readonly int nodeRow;
+
+        public static Address Card(int node) => Address.CreateAddress(Node(node), node * 100 + 1, "IFM-1", 1, AddressType.CardAddress);
+        public static Address CardPort(int node, int port) => Address.CreateAddress(Card(node), node * 100 + 10 + port, "P" + port, port, AddressType.PortAddress);
+
+        public InventoryReportFixture()
+        {
+            // As ReportServerFixture, on top of the configurator's bindings.
+            new BELROBEX.LogServer.DefaultBindings().LoadBindings();
+            logHost = ServiceHostHelper.Create(BELROBEX.Tests.LogServer.LogServerTests.NewLogServer());
+            logHost.Open();
+            databaseHost = ServiceHostHelper.Create(new BELROBEX.DatabaseServer.DatabaseServer());
+            databaseHost.Open();
+            LogClient = new WCFLogServerClient("LogServerTestClient");
+            LogClient.Ping(Guid.NewGuid(), out MethodResult logPinged);
+            IoContainer.Container.OverrideRegistrations = true;
+            new BELROBEX.ReportServer.DefaultBindings().LoadBindings();
+            IoContainer.Container.OverrideRegistrations = false;
+            TXCare_Script.IScriptingContext context = TXCare_Script.PythonTXCare.Context;
+            context.Cookie = Cookie;
+            context.WcfLogClient = LogClient;
+            var databaseClient = new WCFDatabaseServerClient("WCFDatabaseServerClientConfig");
+            databaseClient.CreateChannel();
+            ((ICommunicationObject)databaseClient.Client).Open();
+            context.WcfDatabaseServerClient = databaseClient;
+            context.WcfSecurityServiceClient = new WCFUserManagementClient("UserManagerTestClient");
+            context.WcfNetworkConfiguratorClient = Client;
+            context.ElementManagerDictionary["EM1"] = new Answering<IWCFElementManager>(call =>
+            {
+                string value;
+                return call.MethodName == "GetPropertyValueAsString"
+                    && Measured.TryGetValue(call.Args[0] + " " + ((PropertyIdentifier)call.Args[1]).PropertyName, out value) ? value : null;
+            }).Client;
+
+            var result = new MethodResult();
+            nodeRow = IoContainer.Container.GetInstanceOf<IConfigDbAccess>().InsertNetworkElement(-1,
+                new Belrobex_Networkelement { NetworkElement_XtranId = 1, NetworkElement_Number = 1, NetworkElement_Name = "NE1" }, "TestSwitch", ref result);
+
+            Server = new ReportServerDll();
+            host = ServiceHostHelper.Create(Server);
+            host.Open();
+            ReportClient = new WCFReportServerClient("ReportServerTestClient");
+            ReportClient.Ping(Guid.NewGuid(), out MethodResult pinged);
+        }
+
+        protected override NetworkElementData SwitchWithPorts(int id, string nodeType, string portType)
+        {
+            var node = new NetworkElementData(Node(id), nodeType);
+            var card = new NetworkElementData(Card(id), "TestCard");
+            MethodResult result = new MethodResult();
+            card.AddChild(new NetworkElementData(CardPort(id, 1), "4-GO-LW Port"), ref result);
+            card.AddChild(new NetworkElementData(CardPort(id, 2), "1-10G-LW Port"), ref result);
+            node.AddChild(card, ref result);
+            return node;
+        }
+
+        /// <summary>
+        /// Creates the report through the service, runs it and answers the lines of its CSV file;
+        /// the report and its file are deleted again.
+        /// </summary>
+        public string[] CreateAndRun(BELROBEX.ReportServer.ReportType report)
+        {
+            MethodResult result;
+            report.Reportformat = new List<ReportFormat> { ReportFormat.Csv };
+            ReportClient.CreateReport(report, Cookie, out result);
+            Assert.True(result.Success, result.ToString());
+            var statuses = new BlockingCollection<ReportStatus>();
+            WCFReportServerClient.ReportStatusUpdateDelegate told = (name, id, status) => { if (name == report.ReportName) statuses.Add(status); };
+            ReportClient.ReportStatusUpdateEvent += told;
+            ReportClient.Subscribe(NotificationProfile.AllChanges, Cookie, out result);
+            try
+            {
+                Assert.True(ReportClient.RunReport(report.ReportName, Cookie, out result) > 0, result.ToString());
+                ReportStatus status;
+                do
+                {
+                    Assert.True(statuses.TryTake(out status, 60000), "no report status");
+                }
+                while (status == ReportStatus.ReportStatusPendingToRun || status == ReportStatus.ReportStatusRunning);
+                Assert.Equal(ReportStatus.ReportStatusRunSuccessful, status);
+
+                string file = ReportClient.GetReportFileList(Cookie, out result).Where(f => f.StartsWith(report.GetReportFileName() + "^" + report.ReportName + "^")).Last();
+                string csv;
+                using (var reader = new StreamReader(ReportClient.GetReportFile(file, Cookie)))
+                {
+                    csv = reader.ReadToEnd();
+                }
+                ReportClient.DeleteReportFiles(new List<string> { file }, Cookie, out result);
+                return csv.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+            }
+            finally
+            {
+                ReportClient.ReportStatusUpdateEvent -= told;
+                ReportClient.DeleteReports(new List<string> { report.ReportName }, Cookie, out result);
+            }
+        }
+
+        public new void Dispose()
+        {
+            var result = new MethodResult();
+            IoContainer.Container.GetInstanceOf<IConfigDbAccess>().DeleteNetworkElement(-1, nodeRow, ref result);
+            ReportClient.Dispose();
+            host.Close();
+            LogClient.Dispose();
+            logHost.Close();
+            databaseHost.Close();
+            TXCare_Script.PythonTXCare.Context = null;
+            base.Dispose();
+        }
+    }
+
+    /// <summary>
+    /// The inventory reports through the report server's service, as the report wizard creates
+    /// them, gathered from the hosted configurator's elements and the element manager's values.
+    /// </summary>
+    [Collection("Database")]
+    public class InventoryReportTests : IClassFixture<InventoryReportFixture>
+    {
+        private readonly InventoryReportFixture rs;
+
+        public InventoryReportTests(InventoryReportFixture rs)
+        {
+            this.rs = rs;
+        }
+
+        /// <summary>
+        /// The node selected on the wizard's node page: its chassis row with its states, its card
+        /// and the card's ports with their alarm states.
+        /// </summary>
+        [Fact]
+        public void AHardwareInventoryListsTheNodeItsCardsAndPortsWithTheirStates()
+        {
+            rs.Measured[Node(1) + " ConnectionState"] = "Connected";
+            rs.Measured[Node(1) + " AlarmStateProperty"] = "Major";
+            rs.Measured[CardPort(1, 1) + " AlarmStateProperty"] = "Cleared";
+
+            string[] lines = rs.CreateAndRun(new ReportTypeHardwareInventory { ReportName = "HW of NE1", NodeAddressList = new List<Address> { Node(1) } });
+
+            Assert.Contains(lines, l => l.Contains("NE1") && l.Contains("Connected") && l.Contains("Major") && l.Contains("xtran_tests"));
+            Assert.Contains(lines, l => l.Contains("IFM-1") && l.Contains("TestCard"));
+            Assert.Contains(lines, l => l.Contains(CardPort(1, 1).ToString()) && l.Contains("Cleared"));
+            Assert.DoesNotContain(lines, l => l.Contains("NE2"));
+        }
+    }
+}
