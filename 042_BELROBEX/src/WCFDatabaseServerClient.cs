@@ -17,7 +17,7 @@ namespace BELROBEX
     /// </summary>
     [Guid("D84C234E-2FC3-4430-9998-5689EECFCDD1")]
     [CallbackBehavior(ConcurrencyMode = ConcurrencyMode.Multiple)]
-    public class WCFDatabaseServerClient : WCFLongRunningClient<IWCFDatabaseServer>, IWCFDatabaseServerClient
+    public class WCFDatabaseServerClient : WCFLongRunningClient<IWCFDatabaseServer>, IWCFDatabaseServerClient, IWCFDbsServerCallback
     {
         #region Delegates
 
