@@ -20,15 +20,6 @@ using static BELROBEX.Tests.ReportServer.InventoryReportFixture;
 
 namespace BELROBEX.Tests.ReportServer
 {
-    /// <summary>A card of the configurator's test switches (no card model is in the sources).</summary>
-    public class TestCard : Card
-    {
-        public TestCard(BELROBEX.NetworkConfigurator.Interface.INetworkConfigurator nc, NetworkElementData data, INetworkElement parent)
-            : base(nc, data, parent)
-        {
-        }
-    }
-
     /// <summary>The card and the optical port types the inventory reports read.</summary>
     public class InventoryReportTypes : IRegisteredTypes
     {
