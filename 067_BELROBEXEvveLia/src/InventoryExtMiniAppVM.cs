@@ -254,11 +254,8 @@ namespace BELROBEX.EvveLia
 
         private static void ShowError( MethodResult result )
         {
-            if ( result.Success )
-                return;
-
-            var errorText = result.ErrorCodes[0].SimpleCode + "\r\n\r\n" + GuiTranslation.Translate( result.ErrorCodes[0].ErrorText );
-            DXMessageBox.Show( Application.Current.MainWindow, errorText, GuiTranslation.Translate( "TitleActionFailed" ), MessageBoxButton.OK, MessageBoxImage.Information );
+            if ( !result.Success )
+                ToolWindowViewModel.ShowErrorMessage( result, GuiTranslation.Translate( "TitleActionFailed" ), Application.Current.MainWindow );
         }
 
         #endregion Load and dispose
