@@ -150,42 +150,7 @@ namespace BELROBEX.Tests.ReportServer
         /// Creates the report through the service, runs it and answers the lines of its CSV file;
         /// the report and its file are deleted again.
         /// </summary>
-        public string[] CreateAndRun(BELROBEX.ReportServer.ReportType report)
-        {
-            MethodResult result;
-            report.Reportformat = new List<ReportFormat> { ReportFormat.Csv };
-            ReportClient.CreateReport(report, Cookie, out result);
-            Assert.True(result.Success, result.ToString());
-            var statuses = new BlockingCollection<ReportStatus>();
-            WCFReportServerClient.ReportStatusUpdateDelegate told = (name, id, status) => { if (name == report.ReportName) statuses.Add(status); };
-            ReportClient.ReportStatusUpdateEvent += told;
-            ReportClient.Subscribe(NotificationProfile.AllChanges, Cookie, out result);
-            try
-            {
-                Assert.True(ReportClient.RunReport(report.ReportName, Cookie, out result) > 0, result.ToString());
-                ReportStatus status;
-                do
-                {
-                    Assert.True(statuses.TryTake(out status, 60000), "no report status");
-                }
-                while (status == ReportStatus.ReportStatusPendingToRun || status == ReportStatus.ReportStatusRunning);
-                Assert.Equal(ReportStatus.ReportStatusRunSuccessful, status);
-
-                string file = ReportClient.GetReportFileList(Cookie, out result).Where(f => f.StartsWith(report.GetReportFileName() + "^" + report.ReportName + "^")).Last();
-                string csv;
-                using (var reader = new StreamReader(ReportClient.GetReportFile(file, Cookie)))
-                {
-                    csv = reader.ReadToEnd();
-                }
-                ReportClient.DeleteReportFiles(new List<string> { file }, Cookie, out result);
-                return csv.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
-            }
-            finally
-            {
-                ReportClient.ReportStatusUpdateEvent -= told;
-                ReportClient.DeleteReports(new List<string> { report.ReportName }, Cookie, out result);
-            }
-        }
+        public string[] CreateAndRun(BELROBEX.ReportServer.ReportType report) => ReportServerFixture.CreateAndRun(ReportClient, Cookie, report);
 
         public new void Dispose()
         {

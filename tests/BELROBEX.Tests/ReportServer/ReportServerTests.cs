@@ -60,6 +60,48 @@ namespace BELROBEX.Tests.ReportServer
             Client.Ping(Guid.NewGuid(), out pinged);
         }
 
+        /// <summary>
+        /// Creates the report (CSV) through the report service, runs it, waits for its last status
+        /// (RunSuccessful) and answers the lines of its one CSV file; the report and its file are
+        /// deleted again.
+        /// </summary>
+        public static string[] CreateAndRun(WCFReportServerClient client, Cookie cookie, ReportType report)
+        {
+            MethodResult result;
+            report.Reportformat = new List<ReportFormat> { ReportFormat.Csv };
+            client.CreateReport(report, cookie, out result);
+            Assert.True(result.Success, result.ToString());
+            var statuses = new BlockingCollection<ReportStatus>();
+            WCFReportServerClient.ReportStatusUpdateDelegate told = (name, id, status) => { if (name == report.ReportName) statuses.Add(status); };
+            client.ReportStatusUpdateEvent += told;
+            client.Subscribe(NotificationProfile.AllChanges, cookie, out result);
+            try
+            {
+                Assert.True(client.RunReport(report.ReportName, cookie, out result) > 0, result.ToString());
+                ReportStatus status;
+                do
+                {
+                    Assert.True(statuses.TryTake(out status, 60000), "no report status");
+                }
+                while (status == ReportStatus.ReportStatusPendingToRun || status == ReportStatus.ReportStatusRunning);
+                Assert.Equal(ReportStatus.ReportStatusRunSuccessful, status);
+
+                string file = client.GetReportFileList(cookie, out result).Single(f => f.StartsWith(report.GetReportFileName() + "^" + report.ReportName + "^") && f.EndsWith(".csv"));
+                string csv;
+                using (var reader = new StreamReader(client.GetReportFile(file, cookie)))
+                {
+                    csv = reader.ReadToEnd();
+                }
+                client.DeleteReportFiles(new List<string> { file }, cookie, out result);
+                return csv.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+            }
+            finally
+            {
+                client.ReportStatusUpdateEvent -= told;
+                client.DeleteReports(new List<string> { report.ReportName }, cookie, out result);
+            }
+        }
+
         public void Dispose()
         {
             Client.Dispose();
@@ -177,37 +219,9 @@ namespace BELROBEX.Tests.ReportServer
             rs.LogClient.AddLogEvent(Guid.Empty, new WCFLogEvent(Address.CreateNodeAddress(node), LogEventCode.testLogEvent, "reported"), rs.Cookie, out result);
             Assert.True(result.Success, result.ToString());
 
-            var report = new ReportTypeEventReport { ReportName = "Events of " + node, Reportformat = new List<ReportFormat> { ReportFormat.Csv } };
-            rs.Client.CreateReport(report, rs.Cookie, out result);
-            Assert.True(result.Success, result.ToString());
-            var statuses = new BlockingCollection<ReportStatus>();
-            rs.Client.ReportStatusUpdateEvent += (name, id, status) => { if (name == report.ReportName) statuses.Add(status); };
-            rs.Client.Subscribe(NotificationProfile.AllChanges, rs.Cookie, out result);
-            try
-            {
-                Assert.True(rs.Client.RunReport(report.ReportName, rs.Cookie, out result) > 0, result.ToString());
-                ReportStatus status;
-                do
-                {
-                    Assert.True(statuses.TryTake(out status, 60000), "no report status");
-                }
-                while (status == ReportStatus.ReportStatusPendingToRun || status == ReportStatus.ReportStatusRunning);
-                Assert.Equal(ReportStatus.ReportStatusRunSuccessful, status);
-
-                string file = rs.Client.GetReportFileList(rs.Cookie, out result).Single(f => f.StartsWith("EVR^" + report.ReportName + "^") && f.EndsWith(".csv"));
-                string csv;
-                using (var reader = new StreamReader(rs.Client.GetReportFile(file, rs.Cookie)))
-                {
-                    csv = reader.ReadToEnd();
-                }
-                string row = csv.Split('\n').Single(line => line.Contains(node));
-                Assert.Contains("testLogEvent", row);
-                rs.Client.DeleteReportFiles(new List<string> { file }, rs.Cookie, out result);
-            }
-            finally
-            {
-                rs.Client.DeleteReports(new List<string> { report.ReportName }, rs.Cookie, out result);
-            }
+            string row = ReportServerFixture.CreateAndRun(rs.Client, rs.Cookie, new ReportTypeEventReport { ReportName = "Events of " + node })
+                .Single(line => line.Contains(node));
+            Assert.Contains("testLogEvent", row);
         }
     }
 }
