@@ -101,13 +101,15 @@ namespace BELROBEX.Common
         }
 
         /// <summary>
-        /// The client endpoint element for an app.config's system.serviceModel/client section.
+        /// The client endpoint element for an app.config's system.serviceModel/client section, with the
+        /// binding configuration "tcp" that every program's config holds (net.tcp without security, as its
+        /// services).
         /// </summary>
         public string ClientEndPoint
         {
             get
             {
-                return string.Format("<endpoint address=\"{0}\" binding=\"{1}\" contract=\"{2}\" name=\"{3}\" />",
+                return string.Format("<endpoint address=\"{0}\" binding=\"{1}\" bindingConfiguration=\"tcp\" contract=\"{2}\" name=\"{3}\" />",
                     Uri, Binding ?? "netTcpBinding", Contract, Name);
             }
         }

@@ -1,4 +1,8 @@
 using System;
+using System.Reflection;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
 using System.Threading;
 using BELROBEX.Common;
 using BELROBEX.Common.Util;
@@ -17,6 +21,8 @@ namespace BELROBEX
         private ChannelFactory<T> factory;
         private DuplexChannelFactory<T> duplexFactory;
         private bool connected;
+        // The address last set through MyEndpointAddress: a factory built again (after a failed channel) keeps it.
+        private EndpointAddress endpointAddress;
         private readonly string endpointName;
         private readonly bool isDuplex;
 
@@ -49,6 +55,7 @@ namespace BELROBEX
             factory = client.factory;
             duplexFactory = client.duplexFactory;
             connected = client.connected;
+            endpointAddress = client.endpointAddress;
             endpointName = client.endpointName;
             isDuplex = client.isDuplex;
         }
@@ -110,6 +117,7 @@ namespace BELROBEX
         {
             set
             {
+                endpointAddress = value;
                 GetFactory().Endpoint.Address = value;
             }
         }
@@ -202,7 +210,10 @@ namespace BELROBEX
                 // The factory is assigned before UpdateEndpoint, which reads it back through
                 // EndpointAddressUri; swapping the two lines would recurse.
                 factory = new ChannelFactory<T>(endpointName);
-                UpdateEndpoint();
+                if (endpointAddress != null)
+                    factory.Endpoint.Address = endpointAddress;
+                else
+                    UpdateEndpoint();
             }
 
             return factory;
@@ -213,7 +224,10 @@ namespace BELROBEX
             if (duplexFactory == null)
             {
                 duplexFactory = new DuplexChannelFactory<T>(this, endpointName);
-                UpdateEndpoint();
+                if (endpointAddress != null)
+                    duplexFactory.Endpoint.Address = endpointAddress;
+                else
+                    UpdateEndpoint();
             }
 
             return duplexFactory;
@@ -245,15 +259,64 @@ namespace BELROBEX
         {
             try
             {
-                Client = GetFactory().CreateChannel();
+                Client = (T)new OneCallAtATime(GetFactory().CreateChannel()).GetTransparentProxy();
             }
             catch (Exception e)
             {
-                // Both factories are dropped, so the next attempt rebuilds one and rereads the
-                // endpoint from config.
+                // Both factories are dropped, so the next attempt rebuilds one at the address last
+                // set (else the config's).
                 factory = null;
                 duplexFactory = null;
                 Logging.Write(KnownTracer.WCF, TracingLevel.Error, "CreateChannel failed : Exception : {0}", e.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Hands the calls of the contract on to the channel one at a time; other calls (the channel's
+        /// ICommunicationObject) go straight through. Under Mono a server's callback on a duplex channel (the
+        /// servers' Ping calls back) reads the client's next request instead of its answer when two threads
+        /// call on one channel at once (callbackFailed, pingFailed).
+        /// </summary>
+        private class OneCallAtATime : RealProxy, IRemotingTypeInfo
+        {
+            private readonly T channel;
+
+            public OneCallAtATime(T channel) : base(typeof(T))
+            {
+                this.channel = channel;
+            }
+
+            public string TypeName { get; set; }
+
+            public bool CanCastTo(Type fromType, object o)
+            {
+                return fromType.IsInstanceOfType(channel);
+            }
+
+            public override IMessage Invoke(IMessage message)
+            {
+                var call = (IMethodCallMessage)message;
+                object[] arguments = call.Args;
+                try
+                {
+                    object returned;
+                    if (call.MethodBase.DeclaringType.IsAssignableFrom(typeof(T)))
+                    {
+                        lock (this)
+                        {
+                            returned = call.MethodBase.Invoke(channel, arguments);
+                        }
+                    }
+                    else
+                    {
+                        returned = call.MethodBase.Invoke(channel, arguments);
+                    }
+                    return new ReturnMessage(returned, arguments, arguments.Length, call.LogicalCallContext, call);
+                }
+                catch (TargetInvocationException e)
+                {
+                    return new ReturnMessage(e.InnerException, call);
+                }
             }
         }
     }

@@ -7,7 +7,7 @@ namespace BELROBEX
 {
     /// <summary>
     /// Client of the FTP server's WCF service. As the other clients, a call reports a failed
-    /// connection in its result, with generalWCFException.
+    /// connection in its result, with generalWCFException; Ping is WCFClient's, which opens the channel.
     /// </summary>
     [CallbackBehavior(ConcurrencyMode = ConcurrencyMode.Multiple,
                       UseSynchronizationContext = false)]
@@ -29,21 +29,6 @@ namespace BELROBEX
             {
                 CloseConnection();
                 result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalWCFException, "CheckFirmwareSignature", e.ToString()));
-            }
-        }
-
-        public void Ping(Guid guid, out MethodResult result)
-        {
-            result = MethodResult.OK;
-            try
-            {
-                Connect();
-                Client.Ping(guid, out result);
-            }
-            catch (Exception e)
-            {
-                CloseConnection();
-                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalWCFException, "Ping", e.ToString()));
             }
         }
 
