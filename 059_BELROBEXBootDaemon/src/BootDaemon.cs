@@ -232,6 +232,10 @@ namespace BELROBEX.BootDaemon
             catch (Exception e)
             {
                 result.AddErrorCode(new BDMethodResult(BDErrorCode.unknownException, e.ToString()));
+                // Nothing was started: back to Stopped (which also ends the ping thread), so that a
+                // next StartServices starts again.
+                DaemonStatus = Status.Stopped;
+                UpdateStatus();
             }
 
             timer.Stop();

@@ -843,7 +843,7 @@ namespace BELROBEX.BootDaemon
                         if (result.Success)
                         {
                             ReallocateProcessesIfNeeded();
-                            StartProcesses();
+                            StartProcesses(ref result);
                             Status = Status.Starting;
                         }
                         Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Sent start signal to all active agents");
@@ -2659,24 +2659,24 @@ namespace BELROBEX.BootDaemon
             } while (true);
         }
 
-        private void StartProcesses()
+        private void StartProcesses(ref MethodResult result)
         {
             foreach (IDaemon daemon in Daemons.Values)
             {
                 if (daemon.Processes.Count > 0)
                 {
-                    StartProcesses(daemon);
+                    result.AddErrorCode(StartProcesses(daemon).ErrorCodes);
                 }
             }
         }
 
-        private void StartProcesses(IDaemon daemon)
+        private MethodResult StartProcesses(IDaemon daemon)
         {
             Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Sending start signal to agent " + daemon.Id + " - " + daemon.DaemonAddress);
             daemon.IsActive = true;
 
             BELROBEX.Common.MethodResult result;
-            if (daemon.LastStatus.Status == Status.Running)
+            if (daemon.LastStatus.Status == Status.Started)
             {
                 daemon.StopServices(out result);
             }
@@ -2687,6 +2687,7 @@ namespace BELROBEX.BootDaemon
             endPoints.Add(lmEndPoint);
 
             daemon.StartServices(daemon.Id, BELROBEX.ConfigurationDatabaseAccess.Utils.DB_SETTINGS, overrideProcesDaemons, endPoints, out result);
+            return result;
         }
 
         private bool ClaimLicensesForAddons(out MethodResult result)
@@ -2732,7 +2733,7 @@ namespace BELROBEX.BootDaemon
                 }
                 else
                 {
-                    if (Status == Status.Failed && resultStatus.Status == Status.Running)
+                    if (Status == Status.Failed && resultStatus.Status == Status.Started)
                     {
                         Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Agent {0} recovered!", daemon.Id);
                         daemon.IsActive = true;
@@ -2787,7 +2788,7 @@ namespace BELROBEX.BootDaemon
             {
                 if (pingResultsOfActiveDaemons.Children.Count > 0)
                 {
-                    if (pingResultsOfActiveDaemons.Children.TrueForAll(res => res.Status == Status.Running))
+                    if (pingResultsOfActiveDaemons.Children.TrueForAll(res => res.Status == Status.Started))
                     {
                         Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, Status == Status.Failed ? "All endpoints are online again!" : "All agents are ready");
                         MethodResult result = new MethodResult();

@@ -19,6 +19,7 @@ namespace BELROBEX.BootDaemon.Models
 		private int pingIntervalMultiplier;
 		private int pingIntervalMultiplierCounter;
 		private int failCount;
+		private bool stopSent;
 
 		public int MaxFails { get; set; }
 		public int ProcessId { private get; set; }
@@ -103,10 +104,15 @@ namespace BELROBEX.BootDaemon.Models
 			}
 			else
 			{
-				// Failures count toward MaxFails only once the status is known. While it is still
-				// Unknown, a failed ping just checks whether the process with ProcessId is still
-				// alive.
-				if (this.Status != Status.Unknown)
+				// Once Stop was sent, a failed ping of a program whose process has ended makes the
+				// endpoint Stopped. Failures count toward MaxFails only once the status is known.
+				// While it is still Unknown, a failed ping just checks whether the process with
+				// ProcessId is still alive.
+				if (this.stopSent && !ProcessHelper.ProcessIsAlive(ProcessId))
+				{
+					this.Status = Status.Stopped;
+				}
+				else if (this.Status != Status.Unknown)
 				{
 					this.failCount++;
 
@@ -171,6 +177,7 @@ namespace BELROBEX.BootDaemon.Models
 		public void Stop(int killTimeout, ref MethodResult result)
 		{
 			this.Status = Status.Stopping;
+			this.stopSent = true;
 			MethodResult result2;
 			client.Stop(out result2);
 
