@@ -1,8 +1,12 @@
+using System;
+using System.Windows;
+using System.Windows.Input;
 using BELROBEX.Common;
 using BELROBEX.GUIModel;
 using BELROBEX.GuiRD;
 using BELROBEX.EvveLia.ViewModel.Download;
 using BELROBEX.EvveLia.ViewModel.HelperClasses.Navigation;
+using GalaSoft.MvvmLight.Command;
 
 namespace BELROBEX.EvveLia
 {
@@ -15,6 +19,16 @@ namespace BELROBEX.EvveLia
     {
         private Address navigateToAddress;
         private object selectedObject;
+        private ICommand upgradeAllCommand;
+        private ICommand commitAllCommand;
+        private ICommand acceptAllCommand;
+        private ICommand resetAllCommand;
+        private ICommand fallbackAllCommand;
+
+        /// <summary>
+        /// The views of the wizards' pages (the dialog merges it once into the application's resources).
+        /// </summary>
+        private static ResourceDictionary wizardPageViews;
 
         public DownLoadVM(IAppControlFactory mainFactory, IAppInterface appInterface)
             : base(mainFactory, appInterface)
@@ -44,6 +58,20 @@ namespace BELROBEX.EvveLia
             }
         }
 
+        /// <summary>
+        /// The bar's Upgrade all, Commit all, Accept all, Reset all and Fallback all: each opens its wizard over the
+        /// version tree's network.
+        /// </summary>
+        public ICommand UpgradeAllCommand => upgradeAllCommand ?? (upgradeAllCommand = new RelayCommand(() => ShowWizard(new UpgradeWizard.GuiUpgradeWizard(VersionTree.Network))));
+
+        public ICommand CommitAllCommand => commitAllCommand ?? (commitAllCommand = new RelayCommand(() => ShowWizard(new CommitWizard.GuiCommitWizard(VersionTree.Network))));
+
+        public ICommand AcceptAllCommand => acceptAllCommand ?? (acceptAllCommand = new RelayCommand(() => ShowWizard(new AcceptWizard.GuiAcceptWizard(VersionTree.Network))));
+
+        public ICommand ResetAllCommand => resetAllCommand ?? (resetAllCommand = new RelayCommand(() => ShowWizard(new ResetWizard.GuiResetWizard(VersionTree.Network))));
+
+        public ICommand FallbackAllCommand => fallbackAllCommand ?? (fallbackAllCommand = new RelayCommand(() => ShowWizard(new FallbackWizard.GuiFallbackWizard(VersionTree.Network))));
+
         public Address NavigateToAddress
         {
             get { return navigateToAddress; }
@@ -57,6 +85,16 @@ namespace BELROBEX.EvveLia
         public void NavigateToElement(Address elementAddress)
         {
             NavigateToAddress = elementAddress;
+        }
+
+        /// <summary>
+        /// Shows the wizard in its dialog; the version tree is read again when it has ended.
+        /// </summary>
+        private void ShowWizard(GuiWizard wizard)
+        {
+            wizard.WizardXamlResourceDict = wizardPageViews ?? (wizardPageViews = new ResourceDictionary { Source = new Uri("/EvveLia;component/Wizard/RDDownloadWizards.xaml", UriKind.Relative) });
+            new WizardDialogViewModel(wizard, Statics.Icon).ShowWindow(Statics.MainWindow);
+            RefreshDataManual();
         }
 
         /// <summary>

@@ -36,7 +36,7 @@ using yWorks.yFiles.UI.PortLocationModels;
 
 namespace BELROBEX.EvveLia
 {
-    public class MyGraphBaseVM : BaseControl, IMyGraphBase
+    public partial class MyGraphBaseVM : BaseControl, IMyGraphBase
     {
         #region Fields
 

@@ -163,41 +163,40 @@ namespace BELROBEX.GuiRD
         {
             // A class is registered only if its short name is a key in the page-definition table
             // for the wizard's usage. The table value gives its page slot. GetTypes throws
-            // ReflectionTypeLoadException if any type in the assembly cannot load. The wizard parts
-            // are built into one library, where several wizards hold pages of the same short name:
-            // the pages of the wizard's own namespace (WizardPIM for BELROBEX.WizardPIM) come first.
-            string ownNamespace = GetType().Namespace?.Split('.').Last();
-            foreach(var classType in assem.GetTypes().OrderBy(type => type.Namespace?.Split('.').Last() == ownNamespace ? 0 : 1))
+            // ReflectionTypeLoadException if any type in the assembly cannot load.
+            Dictionary<string, int> pageDefinitions = null;
+            if (wizardUsage == EnumWizardUsage.UsedInXtran || wizardUsage == EnumWizardUsage.UsedInBothFemAndXtran)
             {
-                if(classType.BaseType != null)
+                pageDefinitions = XTranWizardPageDefinitions;
+                // A wizard declaring the Xtran usage whose pages stand only in its FEM table (external LAN, RSTP)
+                // takes them from there.
+                if (pageDefinitions.Count == 0)
                 {
-                    if (((typeof(WizardBasePageViewModel).IsAssignableFrom(classType)) || typeof(WizardLoadPageViewModel).IsAssignableFrom(classType)))
-                    {
-                        if (wizardUsage == EnumWizardUsage.UsedInXtran || wizardUsage == EnumWizardUsage.UsedInBothFemAndXtran)
-                        {
-                            // The wizard parts are built into one library (EvveLia): a derived wizard's call
-                            // finds the pages its base wizard's call (GuiPropertyWizard's) has already added.
-                            if (XTranWizardPageDefinitions.ContainsKey(classType.Name) && !PagesConstructInfo.ContainsKey(XTranWizardPageDefinitions[classType.Name]))
-                            {
-                                // GetConstructor returns null when the page has no public
-                                // constructor taking a single GuiWizard, and that null is what
-                                // gets registered.
-                                ConstructorInfo constructor = classType.GetConstructor(new Type[] {typeof(GuiWizard)});
-                                AddPageConstructor(XTranWizardPageDefinitions[classType.Name], constructor);
-                            }
-                        }
-                        else if (wizardUsage == EnumWizardUsage.UsedInFEM || wizardUsage == EnumWizardUsage.UsedInBothFemAndXtran)
-                        {
-                            if (FemWizardPageDefinitions.ContainsKey(classType.Name) && !PagesConstructInfo.ContainsKey(FemWizardPageDefinitions[classType.Name]))
-                            {
-                                ConstructorInfo constructor = classType.GetConstructor(new Type[] { typeof(GuiWizard) });
-                                AddPageConstructor(FemWizardPageDefinitions[classType.Name], constructor);
-                            }
-                        }
-                    }
+                    pageDefinitions = FemWizardPageDefinitions;
                 }
+            }
+            else if (wizardUsage == EnumWizardUsage.UsedInFEM)
+            {
+                pageDefinitions = FemWizardPageDefinitions;
+            }
+            if (pageDefinitions == null)
+            {
+                return;
+            }
 
-
+            // The wizard parts are built into one library, where several wizards hold pages of the same short
+            // name: the wizard takes its own (WizardPageLookup).
+            var pageTypes = assem.GetTypes().Where(classType => classType.BaseType != null
+                && (typeof(WizardBasePageViewModel).IsAssignableFrom(classType) || typeof(WizardLoadPageViewModel).IsAssignableFrom(classType)));
+            foreach (var page in WizardPageLookup.FindPages(GetType().Namespace, pageDefinitions.Keys, pageTypes))
+            {
+                // A derived wizard's call finds the pages its base wizard's call (GuiPropertyWizard's) has
+                // already added. GetConstructor returns null when the page has no public constructor taking
+                // a single GuiWizard, and that null is what gets registered.
+                if (!PagesConstructInfo.ContainsKey(pageDefinitions[page.Key]))
+                {
+                    AddPageConstructor(pageDefinitions[page.Key], page.Value.GetConstructor(new Type[] { typeof(GuiWizard) }));
+                }
             }
         }
 

@@ -36,7 +36,8 @@ namespace BELROBEX.GuiRD
         {
             this.wizard = wizard;
             this.wizard.InitGuiWizard();
-            pageNumber = wizard.FirstPage;
+            // Pages are numbered from 1: a wizard that is not modifying (first page 0) starts at its first page.
+            pageNumber = wizard.FirstPage == 0 && wizard.PagesConstructInfo.Count > 0 ? wizard.PagesConstructInfo.Keys.Min() : wizard.FirstPage;
         }
 
         public string WizardPageTitle
@@ -82,6 +83,19 @@ namespace BELROBEX.GuiRD
         }
 
         /// <summary>
+        /// Merges the wizard's resource dictionary (the views of its pages) into the application's resources, where
+        /// the page view models find their DataTemplates; a dictionary is merged once.
+        /// </summary>
+        public void MergeWizardResources()
+        {
+            var resources = System.Windows.Application.Current.Resources;
+            if (!resources.MergedDictionaries.Contains(wizard.WizardXamlResourceDict))
+            {
+                resources.MergedDictionaries.Add(wizard.WizardXamlResourceDict);
+            }
+        }
+
+        /// <summary>
         /// Builds and loads the page of the current page number.
         /// </summary>
         public void ShowPage()
@@ -96,7 +110,11 @@ namespace BELROBEX.GuiRD
             var page = (BasePageViewModel)constructor.Invoke(new object[] { wizard });
             page.PropertyChanged += (sender, e) => OnPropertyChanged("NextButtonContent");
             // The pages after this one are those of the wizard (or measurement type) the page chose.
-            page.ReconstructPagesRequest += reconstructWizard => wizard = (GuiWizardBase)reconstructWizard;
+            page.ReconstructPagesRequest += reconstructWizard =>
+            {
+                wizard = (GuiWizardBase)reconstructWizard;
+                MergeWizardResources();
+            };
             page.LoadPage();
             if (page.GoBack() && pageNumber > wizard.PagesConstructInfo.Keys.Min())
             {

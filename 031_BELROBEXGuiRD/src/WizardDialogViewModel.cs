@@ -36,6 +36,7 @@ namespace BELROBEX.GuiRD
             var dialog = new WizardDialogNdac(owner) { DataContext = this, Title = WizardTitle, Icon = Icon };
             dialog.DXWindow1.Content = new WizardControl { DataContext = ItsWizardControlViewModel };
             ItsWizardControlViewModel.WizardClosed += (sender, e) => dialog.Close();
+            ItsWizardControlViewModel.MergeWizardResources();
             ItsWizardControlViewModel.ShowPage();
             dialog.ShowDialog();
             return ItsWizardControlViewModel.ResultSuccess;

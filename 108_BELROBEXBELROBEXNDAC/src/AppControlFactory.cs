@@ -59,14 +59,25 @@ namespace BELROBEX.BELROBEX_NDAC
             return false;
         }
 
+        /// <summary>
+        /// The graph a wizard page or monitor draws its content in: an element's own view (its cards and ports)
+        /// as the equipment graph, a network of nodes as the layered graph the wizards' pages use.
+        /// </summary>
         public IGraphControlVM CreateGraph(GraphControlType type, string name, int config = 0)
         {
-            throw new NotImplementedException();
+            switch (type)
+            {
+                case GraphControlType.MainElement:
+                case GraphControlType.ElementElement:
+                    return new EvveLia.GraphEquipmentVM();
+                default:
+                    return new EvveLia.GraphDefaultLayerVM(false);
+            }
         }
 
         public IViewContent CreateContent()
         {
-            throw new NotImplementedException();
+            return new EvveLia.ViewContent();
         }
         #endregion
     }
