@@ -69,10 +69,15 @@ namespace BELROBEX.BootDaemon.Database
             }
         }
 
+        /// <summary>
+        /// Without a configuration database (not created yet) no feature is overruled, as FeatureToggleOverrules
+        /// reads it: the GUI's boot daemon ping then goes on to its database check.
+        /// </summary>
         public static Dictionary<string, bool> GetFeatureToggles()
         {
             MethodResult result = new MethodResult();
-            return Database.GetAllFeatureToggles(-1, ref result).ToDictionary(t => t.FeatureToggle_Description, t => t.FeatureToggle_Enabled);
+            return Database.GetAllFeatureToggles(-1, ref result)?.ToDictionary(t => t.FeatureToggle_Description, t => t.FeatureToggle_Enabled)
+                ?? new Dictionary<string, bool>();
         }
 
         /// <summary>

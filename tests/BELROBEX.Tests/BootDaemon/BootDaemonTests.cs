@@ -11,6 +11,7 @@ using BELROBEX.Common;
 using BELROBEX.Common.Util;
 using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.IocContainer;
+using Microsoft.Practices.Unity;
 using Xunit;
 
 namespace BELROBEX.Tests.BootDaemon
@@ -82,6 +83,25 @@ namespace BELROBEX.Tests.BootDaemon
             Assert.True(errors.Contains("FileNotFoundException: " + program + ".config"), errors);
             Thread.Sleep(1000);
             Assert.Empty(ProcessesRunning(program));
+        }
+
+        [Fact]
+        public void WithoutAConfigurationDatabaseNoFeatureIsOverruled()
+        {
+            // What the master answers the GUI's feature toggle query (after its boot daemon ping) before the
+            // configuration database is created.
+            DbSettings settings = Utils.DB_SETTINGS;
+            IoContainer.Container.RegisterSingleton<IConfigDbAccess, ConfigDbAccess>(new InjectionConstructor(
+                settings.DatabaseServer, "belrobex_not_created", settings.User, settings.Password));
+            try
+            {
+                Assert.Empty(BELROBEX.BootDaemon.Database.DbAccess.GetFeatureToggles());
+            }
+            finally
+            {
+                new ConfigurationDatabaseAccess.DefaultBindings().LoadBindings();
+                new ConfigDbAccess().Dispose();
+            }
         }
 
         private static int AddProgram(string program, string arguments)
