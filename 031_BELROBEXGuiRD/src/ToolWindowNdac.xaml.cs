@@ -18,6 +18,14 @@ namespace BELROBEX.GuiRD
 		}
 
         /// <summary>
+        /// The view model may keep the window open (CheckCanCloseCommand cancels while its content is busy).
+        /// </summary>
+        private void OnClosing(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            (this.DataContext as ToolWindowViewModel)?.CheckCanCloseCommand.Execute(e);
+        }
+
+        /// <summary>
         /// Preview handler runs before the focused control sees the key. A key is marked handled
         /// only when its command ran, otherwise it passes through.
         /// </summary>

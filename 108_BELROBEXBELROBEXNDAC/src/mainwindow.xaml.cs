@@ -41,6 +41,35 @@ namespace BELROBEX.BELROBEX_NDAC
             PreviewMouseDown += OnPreviewMouseDown;  
         }
 
+        /// <summary>
+        /// The window's closing and the dock layout manager's item events go to the view model's commands,
+        /// with their event arguments (a handler may cancel).
+        /// </summary>
+        private void MainWindow_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            (DataContext as MainWindowVM)?.WindowClosing.Execute(e);
+        }
+
+        private void DockLayoutManager1_DockItemActivated(object sender, DevExpress.Xpf.Docking.Base.DockItemActivatedEventArgs e)
+        {
+            (DataContext as MainWindowVM)?.DockItemActivatedCommand.Execute(e);
+        }
+
+        private void DockLayoutManager1_DockItemDocking(object sender, DevExpress.Xpf.Docking.Base.DockItemDockingEventArgs e)
+        {
+            (DataContext as MainWindowVM)?.DockItemDockingCommand.Execute(e);
+        }
+
+        private void DockLayoutManager1_DockItemClosing(object sender, DevExpress.Xpf.Docking.Base.ItemCancelEventArgs e)
+        {
+            (DataContext as MainWindowVM)?.DockItemClosingCommand.Execute(e);
+        }
+
+        private void DockLayoutManager1_DockItemClosed(object sender, DevExpress.Xpf.Docking.Base.DockItemClosedEventArgs e)
+        {
+            (DataContext as MainWindowVM)?.DockItemClosedCommand.Execute(e);
+        }
+
         private void OnPreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
             if (TxcareFeatureToggle.IsFeatureEnabled<FeatureEasyBugReport>())

@@ -9,5 +9,6 @@ namespace DevExpress.Xpf.Docking
         static readonly DependencyProperty TargetNameProperty = DependencyProperty.RegisterAttached("TargetName", typeof(string), typeof(MVVMHelper));
 
         public static void SetTargetName(DependencyObject d, string value) => d.SetValue(TargetNameProperty, value);
+        public static string GetTargetName(DependencyObject d) => (string)d.GetValue(TargetNameProperty);
     }
 }
