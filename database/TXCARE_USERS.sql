@@ -89,8 +89,10 @@ CREATE TABLE `belrobex_user_layout` (
   PRIMARY KEY (`Layout_Id`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8;
 
+-- DatabaseBackupInfo is not mapped: ConfigDbAccess.BackupDatabase sets it on every database it backs up, as in xtran.
 CREATE TABLE `databaseinfo` (
   `DatabaseVersion` VARCHAR(50) NOT NULL,
+  `DatabaseBackupInfo` DATETIME NULL,
   PRIMARY KEY (`DatabaseVersion`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8;
 

@@ -255,7 +255,7 @@ namespace BELROBEX.DatabaseServer
 			}
 
 			ConfigDbAccess database = new ConfigDbAccess();
-			database.CreateConfigurationDatabase(connectionString, insertDefaults, featureToggles, ref result, "");
+			database.CreateConfigurationDatabase(connectionString, insertDefaults, featureToggles, ref result, version);
 			database.Dispose();
 			var log = true;
 			if (LogHelper.LogClient == null)
@@ -987,12 +987,12 @@ namespace BELROBEX.DatabaseServer
 						using (TextReader reader = new StreamReader(file))
 						{
 							BackupConfig config = serializer.Deserialize(reader) as BackupConfig;
-							if (File.Exists(ftpRootDatabaseBackupDirectory + @"\" + Path.GetFileNameWithoutExtension(file) + ".BAK"))
+							if (File.Exists(ftpRootDatabaseBackupDirectory + @"\" + Path.GetFileNameWithoutExtension(file) + ".bak"))
 							{
 								try
 								{
 									using (BinaryReader br = new BinaryReader(new FileStream(ftpRootDatabaseBackupDirectory + @"\" +
-																	Path.GetFileNameWithoutExtension(file) + ".BAK", FileMode.Open)))
+																	Path.GetFileNameWithoutExtension(file) + ".bak", FileMode.Open)))
 									{
 										br.Read(headerinfo, 0, 10);
 									}

@@ -7,6 +7,7 @@ using System.Data;
 using System.Data.Common;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text;
 
@@ -30,6 +31,13 @@ namespace BELROBEX.CommonDatabaseAccess
         private static readonly string SchemaFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "database", "xtran.sql");
 
         private const int ConnectTimeoutSeconds = 5;
+
+        /// <summary>
+        /// The header a backup file begins with, before the dump: the MySql backup magic and 0x11, the bytes the
+        /// database server's GetLocalDatabaseBackupList checks before it lists a backup (the layout is in its
+        /// comment). A restore reads past it.
+        /// </summary>
+        private static readonly byte[] BackupHeader = { 0xCC, 0x0E, 0xA2, 0x28, 0x11 };
 
         /// <summary>
         /// The value stored under key, or defaultValue when the key or the value is missing.
@@ -335,7 +343,8 @@ namespace BELROBEX.CommonDatabaseAccess
 
         /// <summary>
         /// Runs a MySQL client program (mysqldump, mysql) against the server; the password goes through the
-        /// environment, not the command line.
+        /// environment, not the command line. The output file gets the backup header before the dump; an input
+        /// file is read past it.
         /// </summary>
         private static void RunClient(string program, DbSettings dbSettings, string ipAddress, string arguments, string inputFile, string outputFile)
         {
@@ -351,17 +360,23 @@ namespace BELROBEX.CommonDatabaseAccess
             {
                 if (inputFile != null)
                 {
-                    using (StreamReader input = new StreamReader(inputFile))
+                    using (Stream input = File.OpenRead(inputFile))
                     {
-                        process.StandardInput.Write(input.ReadToEnd());
+                        byte[] header = new byte[BackupHeader.Length];
+                        if (input.Read(header, 0, header.Length) != header.Length || !header.SequenceEqual(BackupHeader))
+                        {
+                            input.Position = 0;
+                        }
+                        input.CopyTo(process.StandardInput.BaseStream);
                     }
                     process.StandardInput.Close();
                 }
                 if (outputFile != null)
                 {
-                    using (StreamWriter output = new StreamWriter(outputFile))
+                    using (Stream output = File.Create(outputFile))
                     {
-                        process.StandardOutput.BaseStream.CopyTo(output.BaseStream);
+                        output.Write(BackupHeader, 0, BackupHeader.Length);
+                        process.StandardOutput.BaseStream.CopyTo(output);
                     }
                 }
                 string error = process.StandardError.ReadToEnd();
@@ -382,8 +397,8 @@ namespace BELROBEX.CommonDatabaseAccess
         }
 
         /// <summary>
-        /// Dumps the database (tables, data and stored procedures) to the file at path; with replication the
-        /// dump also records the master's position.
+        /// Dumps the database (tables, data and stored procedures) to the file at path, after the backup header; with
+        /// replication the dump also records the master's position.
         /// </summary>
         public bool BackupDatabase(DbSettings dbSettings, string ipAddress, string path, string database, ref MethodResult result, bool replication = false)
         {
@@ -394,6 +409,8 @@ namespace BELROBEX.CommonDatabaseAccess
             }
             catch (Exception ex)
             {
+                // A failed dump leaves no file that its header would make look like a backup.
+                if (File.Exists(LocalPath(path))) File.Delete(LocalPath(path));
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "BackupDatabase", ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "BackupDatabase : {0}", ex.Message);
                 return false;
@@ -401,7 +418,7 @@ namespace BELROBEX.CommonDatabaseAccess
         }
 
         /// <summary>
-        /// Creates restoreDatabase and reads the dump at restorePath into it.
+        /// Creates restoreDatabase and reads the dump at restorePath (past its backup header) into it.
         /// </summary>
         public bool RestoreDatabase(DbSettings dbSettings, string ipAddress, string restorePath, string restoreDatabase, ref MethodResult result)
         {

@@ -311,7 +311,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     var culture = new CultureInfo("en-US");
                     var backupConfig = new BackupConfig(dbSettings.DatabaseFile, date.ToString("dd/MM/yyyy", culture), date.ToString("HH:mm:ss", culture), databaseVersion, comment);
                     // The XML descriptor is written before the dump, so a failure later leaves it
-                    // behind; the outer catch deletes it for that reason.
+                    // behind; the outer catch deletes it and the dump for that reason.
                     using (TextWriter writer = new StreamWriter(backupPath + @"\" + fileName + ".xml"))
                     {
                         serializer.Serialize(writer, backupConfig);
@@ -363,6 +363,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "BackupDatabase", e.Message));
                     if (File.Exists(backupPath + @"\" + fileName + ".xml")) File.Delete(backupPath + @"\" + fileName + ".xml");
+                    if (File.Exists(backupPath + @"\" + fileName + ".bak")) File.Delete(backupPath + @"\" + fileName + ".bak");
                     info = e.Message;
                 }
             }

@@ -66,13 +66,11 @@ namespace BELROBEX.Tests.Servers
         private const string Server = HostedDatabaseServer.Server;
         private const string User = HostedDatabaseServer.User;
         private const string NewDatabase = HostedDatabaseServer.NewDatabase;
-        private readonly string backupDirectory;
         private readonly WCFDatabaseServerClient client;
         private readonly Cookie cookie = new Cookie();
 
         public DatabaseServerTests(HostedDatabaseServer hosted)
         {
-            backupDirectory = hosted.backupDirectory;
             client = hosted.client;
         }
 
@@ -82,24 +80,42 @@ namespace BELROBEX.Tests.Servers
             MethodResult result = new MethodResult();
             Assert.True(client.CheckValidDatabaseName(Server, "", User, DatabaseFixture.Password, NewDatabase, cookie, ref result));
 
-            client.CreateConfigurationDatabase(Server, NewDatabase, User, DatabaseFixture.Password, true, null, "1.0.0", cookie, ref result);
+            client.CreateConfigurationDatabase(Server, NewDatabase, User, DatabaseFixture.Password, true, null, "2.5.1", cookie, ref result);
             Assert.True(result.Success, result.ToString());
 
             Assert.False(client.CheckValidDatabaseName(Server, "", User, DatabaseFixture.Password, NewDatabase, cookie, ref result));
             Assert.True(client.CheckValidBelrobexDatabase(Server, "", User, DatabaseFixture.Password, NewDatabase, cookie, ref result));
-            Assert.Equal("1.0.0", client.GetDatabaseVersionForDatabase(Server, NewDatabase, User, DatabaseFixture.Password, cookie, ref result));
+            Assert.Equal("2.5.1", client.GetDatabaseVersionForDatabase(Server, NewDatabase, User, DatabaseFixture.Password, cookie, ref result));
             Assert.True(result.Success, result.ToString());
         }
 
         [Fact]
-        public void BackupWritesTheDumpAndItsDescriptionIntoTheBackupFolder()
+        public void BackupIsListedAndRestoresTheDatabaseAsItWasThen()
         {
-            client.BackupLocalDatabase(Server, "xtran_tests", User, DatabaseFixture.Password, "before the upgrade", cookie, out MethodResult result);
+            const string Source = "xtran_dbs_backup", Restored = "xtran_dbs_restored";
+            MethodResult result = new MethodResult();
+            new CommonDbAccess().DeleteDatabase(Utils.GetConnString(Server, Source, User, DatabaseFixture.Password), ref result);
+            new CommonDbAccess().DeleteDatabase(Utils.GetConnString(Server, Restored, User, DatabaseFixture.Password), ref result);
+            client.CreateConfigurationDatabase(Server, Source, User, DatabaseFixture.Password, false, null, "3.0.0", cookie, ref result);
+
+            client.BackupLocalDatabase(Server, Source, User, DatabaseFixture.Password, "before the upgrade", cookie, out result);
+            Assert.True(result.Success, result.ToString());
+            using (var connection = new Devart.Data.MySql.MySqlConnection(Utils.GetConnString(Server, Source, User, DatabaseFixture.Password)))
+            {
+                connection.Open();
+                new Devart.Data.MySql.MySqlCommand("UPDATE databaseinfo SET DatabaseVersion = '3.1.0'", connection).ExecuteNonQuery();
+            }
+
+            BackupDatabaseinfo backup = Assert.Single(client.GetLocalDatabaseBackupList(cookie, out result));
+            Assert.Equal(new[] { Source, "3.0.0", "before the upgrade" }, new[] { backup.DatabaseFile, backup.TxCareVersion, backup.Comment });
+            // The file name as the client's databases screen builds it from the listed backup.
+            string file = backup.DatabaseFile + "_" + backup.BackupDate.Replace("/", "") + "_" + backup.BackupTime.Replace(":", "") + ".bak";
+            client.RestoreLocalDatabase(Server, file, User, DatabaseFixture.Password, Restored, cookie, out result);
 
             Assert.True(result.Success, result.ToString());
-            string description = Assert.Single(Directory.GetFiles(backupDirectory, "xtran_tests_*.xml"));
-            Assert.Contains("<Comment>before the upgrade</Comment>", File.ReadAllText(description));
-            Assert.Contains("CREATE TABLE `belrobex_components`", File.ReadAllText(Path.ChangeExtension(description, ".bak")));
+            Assert.Equal("3.0.0", client.GetDatabaseVersionForDatabase(Server, Restored, User, DatabaseFixture.Password, cookie, ref result));
+            new CommonDbAccess().DeleteDatabase(Utils.GetConnString(Server, Source, User, DatabaseFixture.Password), ref result);
+            new CommonDbAccess().DeleteDatabase(Utils.GetConnString(Server, Restored, User, DatabaseFixture.Password), ref result);
         }
 
         [Fact]
