@@ -8,6 +8,11 @@ namespace DevExpress.Xpf.Gauges
 {
     public class LinearScaleMarker : FrameworkContentElement
     {
+        public static readonly DependencyProperty ValueProperty =
+            DependencyProperty.Register(nameof(Value), typeof(double), typeof(LinearScaleMarker), new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+
+        /// <summary>Where the marker stands on its scale.</summary>
+        public double Value { get => (double)GetValue(ValueProperty); set => SetValue(ValueProperty, value); }
     }
 
     public class LinearScale : FrameworkContentElement

@@ -54,9 +54,29 @@ namespace DevExpress.Xpf.Grid
         }
     }
 
+    public enum TreeDerivationMode
+    {
+        Selfreference,
+        ChildNodesSelector,
+        HierarchicalDataTemplate
+    }
+
     public class TreeListView : DataViewBase
     {
         readonly List<TreeListCell> selectedCells = new List<TreeListCell>();
+
+        public static readonly DependencyProperty KeyFieldNameProperty = DependencyProperty.Register(nameof(KeyFieldName), typeof(string), typeof(TreeListView));
+        public static readonly DependencyProperty ParentFieldNameProperty = DependencyProperty.Register(nameof(ParentFieldName), typeof(string), typeof(TreeListView));
+        public static readonly DependencyProperty ChildNodesPathProperty = DependencyProperty.Register(nameof(ChildNodesPath), typeof(string), typeof(TreeListView));
+        public static readonly DependencyProperty TreeDerivationModeProperty = DependencyProperty.Register(nameof(TreeDerivationMode), typeof(TreeDerivationMode), typeof(TreeListView));
+        public static readonly DependencyProperty AutoExpandAllNodesProperty = DependencyProperty.Register(nameof(AutoExpandAllNodes), typeof(bool), typeof(TreeListView));
+
+        /// <summary>How the tree is read from the rows: the key and parent fields (a flat list), or each row's children.</summary>
+        public string KeyFieldName { get => (string)GetValue(KeyFieldNameProperty); set => SetValue(KeyFieldNameProperty, value); }
+        public string ParentFieldName { get => (string)GetValue(ParentFieldNameProperty); set => SetValue(ParentFieldNameProperty, value); }
+        public string ChildNodesPath { get => (string)GetValue(ChildNodesPathProperty); set => SetValue(ChildNodesPathProperty, value); }
+        public TreeDerivationMode TreeDerivationMode { get => (TreeDerivationMode)GetValue(TreeDerivationModeProperty); set => SetValue(TreeDerivationModeProperty, value); }
+        public bool AutoExpandAllNodes { get => (bool)GetValue(AutoExpandAllNodesProperty); set => SetValue(AutoExpandAllNodesProperty, value); }
 
         public TreeListNodeCollection Nodes { get; } = new TreeListNodeCollection(null);
 
