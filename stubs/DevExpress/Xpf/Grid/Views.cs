@@ -89,6 +89,7 @@ namespace DevExpress.Xpf.Grid
 
         public event TreeListCellValueChangedEventHandler CellValueChanged;
         public event TreeListShowingEditorEventHandler ShowingEditor;
+        public event TreeListSelectionChangedEventHandler SelectionChanged;
 
         public TreeListNode GetNodeByRowHandle(int rowHandle)
         {

@@ -16,7 +16,7 @@ namespace BELROBEX.GUI.ReportServer
 {
 	public class ReportServerAddon : AddonBase
 	{
-		public ReportServerAddon() : base( GuiTranslation.Translate("AddonsReportServer", ModuleType.MainApp), "RD_ReportServerAddon.xaml", "ReportServerAddon" )
+		public ReportServerAddon() : base( GuiTranslation.Translate("AddonsReportServer", ModuleType.MainApp), "RD_ReportServerAddon.xaml", "EvveLia" )
 		{
 		}
 
