@@ -238,4 +238,20 @@ namespace BELROBEX.Gui.WizardIpAclXtran
 			ItsIpAclInfo.LayoutGraph();
 		}
 	}
+
+	/// <summary>
+	/// The summary page's view (WizardSummaryPageView.xaml): the graph of the IP ACL to create or modify.
+	/// </summary>
+	public partial class WizardSummaryPageView : System.Windows.Controls.UserControl
+	{
+		public WizardSummaryPageView()
+		{
+			InitializeComponent();
+		}
+
+		private void Page_Loaded( object sender, RoutedEventArgs e )
+		{
+			( DataContext as WizardBasePageViewModel ).PageLoaded();
+		}
+	}
 }
