@@ -1,0 +1,25 @@
+using System.Windows;
+using System.Windows.Controls;
+using BELROBEX.GuiRD;
+
+namespace BELROBEX.Gui.LspPingAndTraceAssurance
+{
+    /// <summary>
+    /// View of the LSP ping and trace assurance wizard's measurement page (LspPingWizardConfigMeasurePageVM, LspTraceWizardConfigMeasurePageVM); not in the sources.
+    /// </summary>
+    public partial class WizardConfigMeasurePage : UserControl
+    {
+        public WizardConfigMeasurePage()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Tells the page view model (the DataContext) that its view is loaded.
+        /// </summary>
+        private void Page_Loaded(object sender, RoutedEventArgs e)
+        {
+            ((BasePageViewModel)this.DataContext).PageLoaded();
+        }
+    }
+}
