@@ -2962,7 +2962,15 @@ namespace BELROBEX.BootDaemon
                 };
                 
                 UMProcess.KillByName();
-                UMProcess.Start(maxFails, ProcessWindowStyle.Hidden);
+                try
+                {
+                    UMProcess.Start(maxFails, ProcessWindowStyle.Hidden);
+                }
+                catch (Exception e)
+                {
+                    // Logged here: the start runs in a task, which would swallow it.
+                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Starting {0} failed : {1}", UMProcess.FilePath, e.Message);
+                }
 
                 int i = 15;
                 do
@@ -3009,7 +3017,15 @@ namespace BELROBEX.BootDaemon
                 };
 
                 DBSProcess.KillByName();
-                DBSProcess.Start(maxFails, ProcessWindowStyle.Hidden);
+                try
+                {
+                    DBSProcess.Start(maxFails, ProcessWindowStyle.Hidden);
+                }
+                catch (Exception e)
+                {
+                    // Logged here: the start runs in a task, which would swallow it.
+                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Starting {0} failed : {1}", DBSProcess.FilePath, e.Message);
+                }
 
                 int i = 15;
                 BELROBEX.Common.MethodResult dbsRes;
