@@ -70,7 +70,7 @@ namespace BELROBEX.Tests.BootDaemon
         }
 
         [Fact]
-        public void ProgramWithoutItsConfigFileFailsTheStartAndStartsNothing()
+        public void ProgramWithoutItsConfigFileFailsTheStartAndStartsNothingUntilItHasOne()
         {
             string program = Path.Combine(folder, "unconfigured");
             File.Copy("/bin/sleep", program);
@@ -82,6 +82,29 @@ namespace BELROBEX.Tests.BootDaemon
             string errors = string.Join(" ", result.ErrorCodes.SelectMany(e => e.Parameters));
             Assert.True(errors.Contains("FileNotFoundException: " + program + ".config"), errors);
             Thread.Sleep(1000);
+            Assert.Empty(ProcessesRunning(program));
+            Assert.Equal(Status.Stopped, daemon.PingStatus(out result).Status);
+
+            File.WriteAllText(program + ".config", "<configuration />");
+            Assert.True(StartServices(daemonId).Success);
+            WaitFor(() => ProcessesRunning(program).FirstOrDefault());
+        }
+
+        [Fact]
+        public void StopEndsTheProgramAndTheAgentReportsStopped()
+        {
+            string program = Path.Combine(folder, "stopped");
+            File.Copy("/bin/sleep", program);
+            File.WriteAllText(program + ".config", "<configuration />");
+            int daemonId = AddProgram(program, "303");
+            Assert.True(StartServices(daemonId).Success);
+            WaitFor(() => ProcessesRunning(program).FirstOrDefault());
+
+            // The program answers no Stop, so the agent kills it; once it is gone the agent has stopped.
+            daemon.StopServices(out MethodResult result);
+
+            Assert.True(result.Success, result.ToString());
+            Assert.Equal(Status.Stopped, WaitFor(() => daemon.PingStatus(out result).Status == Status.Stopped ? (Status?)Status.Stopped : null));
             Assert.Empty(ProcessesRunning(program));
         }
 

@@ -64,6 +64,36 @@ namespace BELROBEX.Tests
         }
 
         [Fact]
+        public void ClientReachesTheServiceAtTheAddressItWasChangedTo()
+        {
+            // As the boot daemon gives its client of a component (named by the contract) the component's address
+            // from the database: the config names another, and nothing listens at the new one yet.
+            AppCommon.Initialize(false);
+            using (WCFServerClient client = new WCFServerClient("BELROBEX.IWCFCARIP"))
+            {
+                MethodResult result = MethodResult.OK;
+                client.ChangeEndpointAddress("127.0.0.1", 18701, "Server", ref result);
+                PingedServer server = new PingedServer();
+                ServiceHost host = ServiceHostHelper.Create(server);
+                host.Open();
+                try
+                {
+                    // The channel's creation failed with the change: a ping answers so and the next makes it anew.
+                    Guid guid = Guid.NewGuid();
+                    client.Ping(guid, out result);
+                    client.Ping(guid, out result);
+
+                    Assert.True(result.Success, result.ToString());
+                    Assert.Equal(guid, server.LastPing);
+                }
+                finally
+                {
+                    host.Close();
+                }
+            }
+        }
+
+        [Fact]
         public void ContainerResolvesTheBrandFromTheBrandFolder()
         {
             AppCommon.Initialize(false);

@@ -128,7 +128,8 @@ namespace BELROBEX.Tests.FtpServer
 
             Assert.Contains("load-1.zip", Read(Request("", WebRequestMethods.Ftp.ListDirectory, "ftp", "ftp")));
             Assert.Equal("firmware", File.ReadAllText(Path.Combine(fixture.Root, "load-1.zip")));
-            using (WCFServerClient client = new WCFServerClient("FtpServerClient"))
+            // The client the inventory manager waits for the FTP server with.
+            using (WCFFTPServerClient client = new WCFFTPServerClient("FtpServerClient"))
             {
                 client.Ping(Guid.Empty, out MethodResult result);
                 Assert.True(result.Success, result.ToString());
