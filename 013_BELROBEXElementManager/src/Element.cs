@@ -868,6 +868,13 @@ namespace BELROBEX.ElementManager
         public virtual void CleanupBeforeUnserialize()
         {}
 
+        /// <summary>
+        /// Called when the element leaves its parent, so that it can take its properties out of
+        /// the groups of other elements it registered them in.
+        /// </summary>
+        public virtual void UnRegister()
+        {}
+
         public List<string> GetPropertiesFromDb(IConfigDbAccess database, ref MethodResult result)
         {
             return database.GetConfiguredPropertiesForPropertyType(
@@ -921,6 +928,7 @@ namespace BELROBEX.ElementManager
                 {
                     (property as IPropertyEM).UnregisterForTraps();
                 }
+                (element as Element)?.UnRegister();
             }
         }
 

@@ -3,18 +3,16 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Linq;
 using BELROBEX.Common;
-using BELROBEX.Common.Exceptions;
 using BELROBEX.Common.Model;
 using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.ElementManager;
-using BELROBEX.LicenseManagement;
 using BELROBEX.SNMP;
 
 namespace BELROBEX.ElementManager.Nx0
 {
     #region Nx0xx class
 
-    public abstract class Nx0xx : Node, IAggregatableElement, INetworkElement, IAddressedElement
+    public abstract partial class Nx0xx : Node, IAggregatableElement, INetworkElement, IAddressedElement
     {
         /// <summary>
         /// Subtracted from every supply budget before it counts towards PoE.
@@ -137,7 +135,7 @@ namespace BELROBEX.ElementManager.Nx0
             MelremexInitiateConfigRestoreStatus restoreStatus = new MelremexInitiateConfigRestoreStatus(null);
             MelremexRestart restartStatus = new MelremexRestart(null);
 
-            if (GetLineState() == LineState.Values.up && GetIpAddress() != "")
+            if (GetLineState() == LineState.Values.Online && GetIpAddress() != "")
             {
                 // The lock on the shared SNMP manager keeps other requests from interleaving with
                 // these reads.
@@ -153,24 +151,24 @@ namespace BELROBEX.ElementManager.Nx0
                             {
                                 if (restoreStatusValue != 2)
                                 {
-                                    KnownTracer.ElementManager.Write(TracingLevel.Error, "PingAfterRestore node {0} ({1}) failed restoreStatus= {2}", Name, GetIpAddress(), restoreStatusValue);
+                                    Logging.Write(KnownTracer.ElementManager, TracingLevel.Error, "PingAfterRestore node {0} ({1}) failed restoreStatus= {2}", Name, GetIpAddress(), restoreStatusValue);
                                     result.AddErrorCode(new EMMethodResult(EMErrorCode.nodeIsBeingRecovered, GetElementAddress().ToString()));
                                 }
                                 // This line is also written after a failing status, because it is
                                 // not inside an else.
-                                KnownTracer.ElementManager.Write(TracingLevel.Information, "PingAfterRestore node {0} ({1}) succesfull restoreStatus= {2}", Name, GetIpAddress(), restoreStatusValue);
+                                Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "PingAfterRestore node {0} ({1}) succesfull restoreStatus= {2}", Name, GetIpAddress(), restoreStatusValue);
                             }
                             else
-                                KnownTracer.ElementManager.Write(TracingLevel.Error, "PingAfterRestore node {0} ({1}) failed", Name, GetIpAddress());
+                                Logging.Write(KnownTracer.ElementManager, TracingLevel.Error, "PingAfterRestore node {0} ({1}) failed", Name, GetIpAddress());
                         }
                         else
                         {
-                            KnownTracer.ElementManager.Write(TracingLevel.Error, "PingAfterRestore node {0} ({1}) failed restartStatus= {2}", Name, GetIpAddress(), restart);
+                            Logging.Write(KnownTracer.ElementManager, TracingLevel.Error, "PingAfterRestore node {0} ({1}) failed restartStatus= {2}", Name, GetIpAddress(), restart);
                             result.AddErrorCode(new EMMethodResult(EMErrorCode.nodeIsBeingRecovered, GetElementAddress().ToString()));
                         }
                     }
                     else
-                        KnownTracer.ElementManager.Write(TracingLevel.Error, "PingAfterRestore node {0} ({1}) failed", Name, GetIpAddress());
+                        Logging.Write(KnownTracer.ElementManager, TracingLevel.Error, "PingAfterRestore node {0} ({1}) failed", Name, GetIpAddress());
                 }
             }
         }
@@ -182,7 +180,7 @@ namespace BELROBEX.ElementManager.Nx0
         /// </summary>
         protected override void Initialize(ref MethodResult result)
         {
-            if (GetLineState() == LineState.Values.up)
+            if (GetLineState() == LineState.Values.Online)
             {
                 lock (GetSnmpManager())
                 {
@@ -227,7 +225,7 @@ namespace BELROBEX.ElementManager.Nx0
         public override string GetDDMibTimestamp(ref MethodResult result)
         {
             IPropertyEM measured = GetProperty(typeof(Timestamp).Name) as IPropertyEM;
-            measured.UpdateMeasuredValue(PollingMode.RTMOD, ref result);
+            measured.UpdateMeasuredValue(PollingMode.QuickPoll, ref result);
             if (result.Success)
             {
                 PropertyData clocktimePropertyData = measured.GetPropertyData(Selection.Measured, ref result);
@@ -253,7 +251,7 @@ namespace BELROBEX.ElementManager.Nx0
         /// </summary>
         public override void ClearSNMPAgent(bool clearDcn)
         {
-            if (GetLineState() == LineState.Values.up)
+            if (GetLineState() == LineState.Values.Online)
             {
                 lock (GetSnmpManager())
                 {
@@ -285,7 +283,7 @@ namespace BELROBEX.ElementManager.Nx0
                                 {
                                     // The connection is blocked while the device restarts so that
                                     // other traffic does not reach it in the meantime.
-                                    SetConnectionState(ConnectionState.Values.blocked);
+                                    SetConnectionState(ConnectionState.Values.Measuring);
                                     // This loop repeats the check every 10 ms until it succeeds,
                                     // with no upper bound.
                                     do
@@ -293,7 +291,7 @@ namespace BELROBEX.ElementManager.Nx0
                                         PingAfterRestore(ref result);
                                         System.Threading.Thread.Sleep(10);
                                     } while (!result.Success);
-                                    SetConnectionState(ConnectionState.Values.active);
+                                    SetConnectionState(ConnectionState.Values.Reachable);
                                     // The save puts the restore file name back to the startup
                                     // file, so the next restart loads that file and not the
                                     // default one.
@@ -317,7 +315,7 @@ namespace BELROBEX.ElementManager.Nx0
         /// </summary>
         public override void RebootSNMPAgent()
         {
-            if (GetLineState() == LineState.Values.up)
+            if (GetLineState() == LineState.Values.Online)
             {
                 lock (GetSnmpManager())
                 {
@@ -329,13 +327,13 @@ namespace BELROBEX.ElementManager.Nx0
                     GetProperty(RestartStatus.PropertyName).SetPropertyData(RestartStatus, SetTo.SuppliedValueAndWrite, ref result);
                     if (result.Success)
                     {
-                        SetConnectionState(ConnectionState.Values.blocked);
+                        SetConnectionState(ConnectionState.Values.Measuring);
                         do
                         {
                             PingAfterRestore(ref result);
                             System.Threading.Thread.Sleep(10);
                         } while (!result.Success);
-                        SetConnectionState(ConnectionState.Values.active);
+                        SetConnectionState(ConnectionState.Values.Reachable);
                     }
                     SetRecoveryState(RecoveryState.Values.idle);
                 }
@@ -358,7 +356,7 @@ namespace BELROBEX.ElementManager.Nx0
         /// </summary>
         public override void SaveSNMPAgent(ref MethodResult result)
         {
-            KnownTracer.ElementManager.Write(TracingLevel.Information, "SaveSNMPAgent : Write {0} to flash", GetElementAddress());
+            Logging.Write(KnownTracer.ElementManager, TracingLevel.Information, "SaveSNMPAgent : Write {0} to flash", GetElementAddress());
             GenericPropertyData<int> OtnData = new GenericPropertyData<int>();
             OtnData.PropertyName = typeof(SaveOtnData).Name;
             OtnData.Value = 1;
@@ -418,7 +416,7 @@ namespace BELROBEX.ElementManager.Nx0
             {
                 //MRP can only be configured when the node is reachable in the network.
                 bool onlyVersionCheck = false;
-                if (GetConnectionState() == ConnectionState.Values.parked)
+                if (GetConnectionState() == ConnectionState.Values.Offline)
                     onlyVersionCheck = true;
                 EM.LicenseManager.ConsumeLicense(licenseType, GetElementAddress(), onlyVersionCheck, EM.TrustedCookie, out result);
             }
@@ -501,7 +499,7 @@ namespace BELROBEX.ElementManager.Nx0
                         // A parked node cannot be reached, so the licence manager is only asked
                         // for a version check.
                         bool onlyVersionCheck = false;
-                        if (GetConnectionState() == ConnectionState.Values.parked)
+                        if (GetConnectionState() == ConnectionState.Values.Offline)
                             onlyVersionCheck = true;
                         EM.LicenseManager.ConsumeLicense(licenseType, GetElementAddress(), onlyVersionCheck, EM.TrustedCookie, out result);
                     }
@@ -526,7 +524,7 @@ namespace BELROBEX.ElementManager.Nx0
         /// </summary>
         public override void RestoreSNMPAgent()
         {
-            if (GetLineState() == LineState.Values.up)
+            if (GetLineState() == LineState.Values.Online)
             {
                 lock (GetSnmpManager())
                 {
@@ -556,7 +554,7 @@ namespace BELROBEX.ElementManager.Nx0
                                 GetProperty(RestartStatus.PropertyName).SetPropertyData(RestartStatus, SetTo.SuppliedValueAndWrite, ref result);
                                 if (result.Success)
                                 {
-                                    SetConnectionState(ConnectionState.Values.blocked);
+                                    SetConnectionState(ConnectionState.Values.Measuring);
                                     // The one-second pause gives the switch time to go down before
                                     // it is pinged.
                                     System.Threading.Thread.Sleep(1000);
