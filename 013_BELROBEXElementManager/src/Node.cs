@@ -415,9 +415,16 @@ namespace BELROBEX.ElementManager
             return null;
         }
 
+        /// <summary>
+        /// The port leaves the node for a LAG, which took over its database row (AddLagPort).
+        /// </summary>
         public void RemoveLagPort(Address address, ref MethodResult result)
         {
-            RemovePort(address, ref result);
+            Port port = GetElement<Port>(address, ref result);
+            if (result.Success && port != null)
+            {
+                RemoveFromChildren(port, ref result);
+            }
         }
 
         public virtual int GetFreeVirtualPortNumber(ref MethodResult result)

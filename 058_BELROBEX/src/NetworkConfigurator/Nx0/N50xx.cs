@@ -1,16 +1,9 @@
 using System.Linq;
-using BELROBEX.Common.ErrorHandling;
 using BELROBEX.Common.Model;
-using BELROBEX.Interface;
-using BELROBEX.Interface.Mibs;
 using BELROBEX.NetworkConfigurator.Interface;
-using BELROBEX.Utility;
-using BELROBEX.Utility.Mibs;
-using BELROBEX.Common.GloballyAvailable;
 
 namespace BELROBEX.NetworkConfigurator.Nx0
 {
-    using BELROBEX.Common.GloballyAvailable;
     using BELROBEX.NetworkConfigurator.Interface;
 
     /// <summary>

@@ -1,39 +1,16 @@
 #region Using Directives
 
 using System;
-using BELROBEX.BaseElementsNc.UserMessages;
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
-using BELROBEX.Common.Utilities;
 using BELROBEX.ConfigurationDatabaseAccess;
-using BELROBEX.ConfigurationDatabaseAccess.DataManager;
-using BELROBEX.ConfigurationDatabaseAccess.SaveController;
-using BELROBEX.ErrorCodes;
-using BELROBEX.GUIResources;
-using BELROBEX.GUIResources.GridAssistant;
-using BELROBEX.GUIResources.SplitPane;
-using BELROBEX.GuiTranslation;
-using BELROBEX.Interface;
 using BELROBEX.MACACL;
-using BELROBEX.MACACL.MACACLAssistant;
-using BELROBEX.MACACL.MACACLMain;
-using BELROBEX.MACACL.MacAddressVlanAssociator;
 using BELROBEX.NetworkConfigurator;
-using BELROBEX.NetworkConfigurator.CLICommandsNc;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
-using BELROBEX.NetworkConfigurator.Layer2.AdvancedCoSMaps;
-using BELROBEX.NetworkConfigurator.Layer2.VirtualLan;
-using BELROBEX.NetworkConfigurator.Layer2.VLan;
-using BELROBEX.NetworkConfigurator.LinkAggregationAssistant;
-using BELROBEX.NetworkConfigurator.MACACL.MACACLMain;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
 using BELROBEX.NetworkConfigurator.STP;
 using BELROBEX.NetworkConfigurator.VRF;
-using BELROBEX.NetworkConfigurator.ProductManagement;
-using BELROBEX.NetworkConfigurator.ConfigurationMgmt;
-using BELROBEX.NetworkConfigurator.Layer2.STP;
-using System.Windows.Controls;
 using System.Windows;
 
 

@@ -3,17 +3,12 @@ namespace BELROBEX.NetworkConfigurator.Nx0
 	using System.Xml.Serialization;
 	using BELROBEX.Common;
 	using BELROBEX.Common.Model;
-	using BELROBEX.Component;
 	using BELROBEX.ConfigurationDatabaseAccess;
-	using BELROBEX.ElementManager.IWCF.Interface;
 	using BELROBEX.NetworkConfigurator;
 	using BELROBEX.NetworkConfigurator.Interface;
 	using BELROBEX.NetworkConfigurator.LinkAggregation;
 	using BELROBEX.NetworkConfigurator.Port;
 	using BELROBEX.NetworkConfigurator.PropertyContainer;
-	using BELROBEX.NetworkConfigurator.PublicEnums;
-	using BELROBEX.NetworkConfigurator.Utilities;
-	using BELROBEX.NCDefinitions;
 
 	/// <summary>
 	/// Shared base for the N70 models. Each concrete model overrides Vlan0Index and

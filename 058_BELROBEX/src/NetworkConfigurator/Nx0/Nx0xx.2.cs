@@ -12,7 +12,6 @@ using BELROBEX.NetworkConfigurator.IGMPSnooping;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.LinkAggregation;
-using BELROBEX.NetworkConfigurator.LinkAggregation.LinkAggregation;
 using BELROBEX.NetworkConfigurator.MACACL;
 using BELROBEX.NetworkConfigurator.Mirroring;
 using BELROBEX.NetworkConfigurator.OSPF;
@@ -269,7 +268,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             // lag port
             GenericPropertyData<int> propertyLagUp = new GenericPropertyData<int>();
             propertyLagUp.PropertyName = typeof(IfMainAdminStatus).Name;
-            propertyLagUp.Value = IfMainAdminStatus.Values.up;
+            propertyLagUp.Value = (int)IfMainAdminStatus.Values.up;
 
             scenario.AddStep(new SetPropertyStep(lagAddress, propertyLagUp, SetTo.SuppliedValueAndWrite));
             return scenario;
@@ -289,7 +288,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             // lag port
             GenericPropertyData<int> propertyLagDown = new GenericPropertyData<int>();
             propertyLagDown.PropertyName = typeof(IfMainAdminStatus).Name;
-            propertyLagDown.Value = IfMainAdminStatus.Values.down;
+            propertyLagDown.Value = (int)IfMainAdminStatus.Values.down;
 
             scenario.AddStep(new SetPropertyStep(lagAddress, propertyLagDown, SetTo.SuppliedValueAndWrite));
             return scenario;
@@ -463,15 +462,15 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             // Ingress, Egress and IngressEgress map to 1, 2 and 3. Any other config value leaves
             // -1, which is still written to the device.
             int configValue = -1;
-            if (config == MirroringSourcePortConfig.Ingress)
+            if (config == MirroringSourcePortConfig.ingress)
             {
                 configValue = 1;
             }
-            else if (config == MirroringSourcePortConfig.Egress)
+            else if (config == MirroringSourcePortConfig.egress)
             {
                 configValue = 2;
             }
-            else if (config == MirroringSourcePortConfig.IngressEgress)
+            else if (config == MirroringSourcePortConfig.both)
             {
                 configValue = 3;
             }
@@ -538,7 +537,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             portMode.PropertyName = typeof(FsLaPortMode).Name;
             portMode.RowIndex = GetHardwarePortNumber(port.PortNumber).ToString();
             // LACP maps to port mode 1, every other protocol to 2; RemovePortFromLAG writes 3.
-            if (linkAggregation.LagProtocol == LinkAggregationProtocol.Lacp)
+            if (linkAggregation.LagProtocol == LinkAggregation.LinkAggregation.LinkAggregationProtocol.LACP)
             {
                 portMode.Value = 1;
             }

@@ -10,7 +10,6 @@ namespace BELROBEX.NetworkConfigurator.Nx0
     using BELROBEX.NetworkConfigurator.Layer2;
     using BELROBEX.NetworkConfigurator.LinkAggregation;
     using BELROBEX.NetworkConfigurator.MACACL;
-    using BELROBEX.NetworkConfigurator.Minal;
     using BELROBEX.NetworkConfigurator.OSPF;
     using BELROBEX.NetworkConfigurator.PIM;
     using BELROBEX.NetworkConfigurator.PropertyContainer;
@@ -25,7 +24,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
     /// <summary>
     /// THIS IS THE BASE CLASS FOR ALL NX0XX NODES.
     /// </summary>
-    public abstract partial class Nx0xx : Node, IRstpNode, ILicensedNetworkElement, ILoadableElementNC, IVLanEnabledNode, IELanEnabledNode, IVLANRoutingNode, IAggregatableElement, IIGMPSnoopingEnabledElement, IMacAclEnabledElement, IVRFEnabledElement, IStaticRoutingElement, IVRRPEnabledElement, IIgmpEnabledElement, IPIMEnabledElement, IOspfEnabledElement, IAvailableLagPortsElement
+    public abstract partial class Nx0xx : Node, IRstpNode, ILicensedNetworkElement, ILoadableElementNC, IVLanEnabledNode, IELanEnabledNode, IVLANRoutingNode, BELROBEX.NetworkConfigurator.LinkAggregation.IAggregatableElement, IIGMPSnoopingEnabledElement, IMacAclEnabledElement, IVRFEnabledElement, IStaticRoutingElement, IVRRPEnabledElement, IIgmpEnabledElement, IPIMEnabledElement, IOspfEnabledElement, IAvailableLagPortsElement
     {
         #region " PVID "
 
@@ -93,7 +92,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
         /// <param name="vrrpOperTableIndex">vrrpOperTableIndex.</param>
         /// <param name="vrID">VirtualRouterId.</param>
         /// <returns>full property identifier.</returns>
-        public FullPropertyIdentifier GetInterfaceVIPAddressMonitoringProperty(Address interfaceAddress, int vrrpOperTableIndex, int vrID)
+        public FullPropertyIdentifier GetInterfaceVrrpIPAddressMonitoringProperty(Address interfaceAddress, int vrrpOperTableIndex, int vrID)
         {
             string vrrpTableIndex = this.GetVrrpTableIndex(interfaceAddress, vrrpOperTableIndex, vrID);
             return new FullPropertyIdentifier(this.Address, typeof(VrrpOperTable).Name, typeof(vrrpOperPrimaryIpAddrTableProp).Name, vrrpTableIndex);
@@ -576,9 +575,9 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             // again afterwards, so the change is made while the row is out of service. The same
             // addRow flag is passed to all three steps. Changing their order leaves the row
             // inactive or writes to an active row.
-            Scenario queryIntervalScenario = this.SetProperty<int>(typeof(fsSnoopVlanFilterTable).Name, typeof(fsSnoopVlanRowStatusTableProp).Name, rowIndex, (int)RowStatus.NotInService, addRow);
+            Scenario queryIntervalScenario = this.SetProperty<int>(typeof(fsSnoopVlanFilterTable).Name, typeof(fsSnoopVlanRowStatusTableProp).Name, rowIndex, (int)RowStatus.Values.notInService, addRow);
             queryIntervalScenario.Combine(this.SetProperty<int>(typeof(fsSnoopVlanFilterTable).Name, typeof(fsSnoopVlanQueryIntervalTableProp).Name, rowIndex, value, addRow));
-            queryIntervalScenario.Combine(this.SetProperty<int>(typeof(fsSnoopVlanFilterTable).Name, typeof(fsSnoopVlanRowStatusTableProp).Name, rowIndex, (int)RowStatus.Active, addRow));
+            queryIntervalScenario.Combine(this.SetProperty<int>(typeof(fsSnoopVlanFilterTable).Name, typeof(fsSnoopVlanRowStatusTableProp).Name, rowIndex, (int)RowStatus.Values.active, addRow));
 
             return queryIntervalScenario;
         }
@@ -608,9 +607,9 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             string rowIndex = this.GetRowIndexForVlanFilterTable(vlanId);
             // The same out-of-service, write, reactivate order as UpdateQueryInterval, here for
             // the operating version.
-            Scenario OperationalVersionScenario = this.SetProperty<int>(typeof(fsSnoopVlanFilterTable).Name, typeof(fsSnoopVlanRowStatusTableProp).Name, rowIndex, (int)RowStatus.NotInService, addRow);
+            Scenario OperationalVersionScenario = this.SetProperty<int>(typeof(fsSnoopVlanFilterTable).Name, typeof(fsSnoopVlanRowStatusTableProp).Name, rowIndex, (int)RowStatus.Values.notInService, addRow);
             OperationalVersionScenario.Combine(this.SetProperty<int>(typeof(fsSnoopVlanFilterTable).Name, typeof(fsSnoopVlanCfgOperVersionTableProp).Name, rowIndex, value, addRow));
-            OperationalVersionScenario.Combine(this.SetProperty<int>(typeof(fsSnoopVlanFilterTable).Name, typeof(fsSnoopVlanRowStatusTableProp).Name, rowIndex, (int)RowStatus.Active, addRow));
+            OperationalVersionScenario.Combine(this.SetProperty<int>(typeof(fsSnoopVlanFilterTable).Name, typeof(fsSnoopVlanRowStatusTableProp).Name, rowIndex, (int)RowStatus.Values.active, addRow));
 
             return OperationalVersionScenario;
         }
@@ -627,9 +626,9 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             string rowIndex = this.GetRowIndexForVlanFilterTable(vlanId);
             // The same out-of-service, write, reactivate order, here for the per-VLAN snoop
             // status.
-            Scenario IGMPSnoopingOnVlanScenario = this.SetProperty<int>(typeof(fsSnoopVlanFilterTable).Name, typeof(fsSnoopVlanRowStatusTableProp).Name, rowIndex, (int)RowStatus.NotInService, addRow);
+            Scenario IGMPSnoopingOnVlanScenario = this.SetProperty<int>(typeof(fsSnoopVlanFilterTable).Name, typeof(fsSnoopVlanRowStatusTableProp).Name, rowIndex, (int)RowStatus.Values.notInService, addRow);
             IGMPSnoopingOnVlanScenario.Combine((this.SetProperty<int>(typeof(fsSnoopVlanFilterTable).Name, typeof(fsSnoopVlanSnoopStatusTableProp).Name, rowIndex, value, addRow)));
-            IGMPSnoopingOnVlanScenario.Combine(this.SetProperty<int>(typeof(fsSnoopVlanFilterTable).Name, typeof(fsSnoopVlanRowStatusTableProp).Name, rowIndex, (int)RowStatus.Active, addRow));
+            IGMPSnoopingOnVlanScenario.Combine(this.SetProperty<int>(typeof(fsSnoopVlanFilterTable).Name, typeof(fsSnoopVlanRowStatusTableProp).Name, rowIndex, (int)RowStatus.Values.active, addRow));
             return IGMPSnoopingOnVlanScenario;
         }
 
@@ -743,15 +742,15 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             // Enabling writes NotInService and then Active, in that order. Any other value writes
             // only NotInService. Both write RowStatus constants into the proxy status property and
             // never write the value passed in.
-            if (value == (int)Status.Enable)
+            if (value == (int)fsSnoopVlanSnoopStatusValues.enable)
             {
                 // These calls pass false for addRow and ignore the addrow argument.
-                proxyStatus = this.SetProperty<int>(typeof(fsSnoopInstanceConfigTable).Name, typeof(fsSnoopProxyStatusTableProp).Name, rowIndex, (int)RowStatus.NotInService, false, false, string.Empty, false, 0);
-                proxyStatus.Combine(this.SetProperty<int>(typeof(fsSnoopInstanceConfigTable).Name, typeof(fsSnoopProxyStatusTableProp).Name, rowIndex, (int)RowStatus.Active, false, false, string.Empty, false, 0));
+                proxyStatus = this.SetProperty<int>(typeof(fsSnoopInstanceConfigTable).Name, typeof(fsSnoopProxyStatusTableProp).Name, rowIndex, (int)RowStatus.Values.notInService, false, false, string.Empty, false, 0);
+                proxyStatus.Combine(this.SetProperty<int>(typeof(fsSnoopInstanceConfigTable).Name, typeof(fsSnoopProxyStatusTableProp).Name, rowIndex, (int)RowStatus.Values.active, false, false, string.Empty, false, 0));
             }
             else
             {
-                proxyStatus = this.SetProperty<int>(typeof(fsSnoopInstanceConfigTable).Name, typeof(fsSnoopProxyStatusTableProp).Name, rowIndex, (int)RowStatus.NotInService, false, false, string.Empty, false, 0);
+                proxyStatus = this.SetProperty<int>(typeof(fsSnoopInstanceConfigTable).Name, typeof(fsSnoopProxyStatusTableProp).Name, rowIndex, (int)RowStatus.Values.notInService, false, false, string.Empty, false, 0);
             }
 
             return proxyStatus;

@@ -3,45 +3,29 @@ using System.Collections.Generic;
 using System.Net.Sockets;
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
-using BELROBEX.Common.Presentation;
 using BELROBEX.ConfigurationDatabaseAccess;
-using BELROBEX.ConfigurationDatabaseAccess.Cosswin;
-using BELROBEX.DebugSupport;
-using BELROBEX.ElementCommunication;
-using BELROBEX.ElementManager.IWCF;
-using BELROBEX.ElementManager.MIB;
 using BELROBEX.ElementManager.Nx0;
-using BELROBEX.Errorcodes;
-using BELROBEX.Managers;
 using BELROBEX.NetworkConfigurator.IGMP;
 using BELROBEX.NetworkConfigurator.IGMPSnooping;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
 using BELROBEX.NetworkConfigurator.LinkAggregation;
 using BELROBEX.NetworkConfigurator.MACACL;
-using BELROBEX.NetworkConfigurator.NxOS;
-using BELROBEX.NetworkConfigurator.NxOS.Layer2;
-using BELROBEX.NetworkConfigurator.NxOS.Layer3;
 using BELROBEX.NetworkConfigurator.OSPF;
 using BELROBEX.NetworkConfigurator.PIM;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
 using BELROBEX.NetworkConfigurator.Routing;
 using BELROBEX.NetworkConfigurator.STP;
-using BELROBEX.NetworkConfigurator.UiPropertyTypes;
 using BELROBEX.NetworkConfigurator.VLANRouting;
 using BELROBEX.NetworkConfigurator.VRF;
 using BELROBEX.NetworkConfigurator.VRRP;
-using BELROBEX.Software;
-using BELROBEX.Supervision.IWCF;
-using BELROBEX.Supervision.TestDebug;
-using TablelistConfigurator;
 
 namespace BELROBEX.NetworkConfigurator.Nx0
 {
     /// <summary>
     /// Class to handle NXEs in the Network Configurator
     /// </summary>
-    public abstract partial class Nx0xx : BELROBEX.NetworkConfigurator.Node.Node, BELROBEX.NetworkConfigurator.STP.IRstpNode, BELROBEX.NetworkConfigurator.Interface.ILicensedNetworkElement, BELROBEX.NetworkConfigurator.Interface.ILoadableElementNC, BELROBEX.Common.IAddressedElement, BELROBEX.IElementNc, BELROBEX.NetworkConfigurator.IGMP.IIgmpEnabledElement, BELROBEX.NetworkConfigurator.IGMPSnooping.IIGMPSnoopingEnabledElement, BELROBEX.NetworkConfigurator.Layer2.IELanEnabledNode, BELROBEX.NetworkConfigurator.Layer2.IVLanEnabledNode, BELROBEX.NetworkConfigurator.LinkAggregation.IAggregatableElement, BELROBEX.NetworkConfigurator.Interface.IAggregatableElement, BELROBEX.NetworkConfigurator.MACACL.IMacAclEnabledElement, BELROBEX.NetworkConfigurator.OSPF.IOspfEnabledElement, BELROBEX.NetworkConfigurator.PIM.IPIMEnabledElement, BELROBEX.NetworkConfigurator.Routing.IStaticRoutingElement, BELROBEX.NetworkConfigurator.VRF.IVRFEnabledElement, BELROBEX.NetworkConfigurator.VRRP.IVRRPEnabledElement, BELROBEX.NetworkConfigurator.VLANRouting.IVLANRoutingNode, BELROBEX.ICanBeMeasuredModel, BELROBEX.NetworkConfigurator.LinkAggregation.IAvailableLagPortsElement
+    public abstract partial class Nx0xx : BELROBEX.NetworkConfigurator.Node, BELROBEX.NetworkConfigurator.STP.IRstpNode, BELROBEX.NetworkConfigurator.Interface.ILicensedNetworkElement, BELROBEX.NetworkConfigurator.Interface.ILoadableElementNC, BELROBEX.Common.IAddressedElement, BELROBEX.NetworkConfigurator.IElementNc, BELROBEX.NetworkConfigurator.IGMP.IIgmpEnabledElement, BELROBEX.NetworkConfigurator.IGMPSnooping.IIGMPSnoopingEnabledElement, BELROBEX.NetworkConfigurator.Layer2.IELanEnabledNode, BELROBEX.NetworkConfigurator.Layer2.IVLanEnabledNode, BELROBEX.NetworkConfigurator.LinkAggregation.IAggregatableElement, BELROBEX.NetworkConfigurator.Interface.IAggregatableElement, BELROBEX.NetworkConfigurator.MACACL.IMacAclEnabledElement, BELROBEX.NetworkConfigurator.OSPF.IOspfEnabledElement, BELROBEX.NetworkConfigurator.PIM.IPIMEnabledElement, BELROBEX.NetworkConfigurator.Routing.IStaticRoutingElement, BELROBEX.NetworkConfigurator.VRF.IVRFEnabledElement, BELROBEX.NetworkConfigurator.VRRP.IVRRPEnabledElement, BELROBEX.NetworkConfigurator.VLANRouting.IVLANRoutingNode, BELROBEX.NetworkConfigurator.ICanBeMeasuredModel, BELROBEX.NetworkConfigurator.LinkAggregation.IAvailableLagPortsElement
     {
         /// <summary>
         ///   Generates unloading scenario for disabling IGMP
@@ -53,7 +37,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             Scenario scn = new Scenario(this.Address, true);
             
             ////Remove IGMP mode of a VLAN interface
-            scn.AddStep(new DeleteRowStep(this.Address, typeof(igmpInterfaceTable).Name, (igmpHelper.InterfaceId + Vlan0Index).ToString()));
+            scn.AddStep(new DeleteRowStep(this.Address, typeof(igmpInterfaceTable).Name, (igmpHelper.InterfaceId + Vlan0Index).ToString(), Selection.Measured));
             return scn;
         }
 
@@ -90,7 +74,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             Scenario scn = new Scenario(this.Address, true);
             string igmpIndex = (igmpHelper.InterfaceId + this.Vlan0Index).ToString();
             ////Removing IGMP mode of a VLan interface
-            scn.AddStep(new DeleteRowStep(this.Address, typeof(igmpInterfaceTable).Name, igmpIndex));
+            scn.AddStep(new DeleteRowStep(this.Address, typeof(igmpInterfaceTable).Name, igmpIndex, Selection.Measured));
             return scn;
         }
 
@@ -107,7 +91,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             // GenerateUnloadScenario use the same sum.
             string igmpIndex = (igmpHelper.InterfaceId + this.Vlan0Index).ToString();
             ////Set IGMP mode of a VLAN interface
-            scn.AddStep(new CreateRowStep(this.Address, typeof(igmpInterfaceTable).Name, igmpIndex));
+            scn.AddStep(new CreateRowStep(this.Address, typeof(igmpInterfaceTable).Name, igmpIndex, Selection.Measured));
             scn.Combine(SetProperty<int>(typeof(igmpInterfaceTable).Name, typeof(igmpInterfaceQueryIntervalTableProp).Name, igmpIndex, igmpHelper.QueryInterval));
             scn.Combine(SetProperty<int>(typeof(igmpInterfaceTable).Name, typeof(igmpInterfaceQueryMaxResponseTimeTableProp).Name, igmpIndex, igmpHelper.QueryMaxRespTime));
             scn.Combine(SetProperty<int>(typeof(igmpInterfaceTable).Name, typeof(igmpInterfaceRobustnessTableProp).Name, igmpIndex, igmpHelper.Robustness));
@@ -197,7 +181,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             
             // Create the MIB table index 
             string rowIndex = string.Format("{0}.{1}.0", vrfID, theInterface.IpAddress);
-            unloadInterface.AddStep(new DeleteRowStep(this.Address, typeof(fsMIStdOspfIfTable).Name, rowIndex));
+            unloadInterface.AddStep(new DeleteRowStep(this.Address, typeof(fsMIStdOspfIfTable).Name, rowIndex, Selection.Measured));
             return unloadInterface;
         }
         
@@ -226,7 +210,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
                 // This index must stay identical to the one built in LoadOSPFVRF, or the delete
                 // targets a different row.
                 var rowIndexRange = string.Format("{0}.{1}.3.{2}.{3}", rowIndex, areaNo, rangeIpAddressHelper.IP, rangeIpAddressHelper.SubnetMask);
-                scenario.AddStep(new DeleteRowStep(this.Address, typeof(fsMIStdOspfAreaAggregateTable).Name, rowIndexRange));
+                scenario.AddStep(new DeleteRowStep(this.Address, typeof(fsMIStdOspfAreaAggregateTable).Name, rowIndexRange, Selection.Measured));
             }
 
             return scenario;
@@ -254,7 +238,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
 
                 // This index uses the same vrfRow.ip.mask.area order as the load side.
                 var rowIndexSummaryAddress = string.Format("{0}.{1}.{2}.{3}", rowIndex, summaryAddressIpAddressHelper.IP, summaryAddressIpAddressHelper.SubnetMask, areaNo);
-                scenario.AddStep(new DeleteRowStep(this.Address, typeof(fsMIOspfAsExternalAggregationTable).Name, rowIndexSummaryAddress));
+                scenario.AddStep(new DeleteRowStep(this.Address, typeof(fsMIOspfAsExternalAggregationTable).Name, rowIndexSummaryAddress, Selection.Measured));
             }
 
             return scenario;
@@ -271,7 +255,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             Scenario scenario = new Scenario(this.Address, true);
 
             string rowIndex = vrfID + ".0.0.0.0.0.0.0.0.0";
-            scenario.AddStep(new DeleteRowStep(this.Address, typeof(fsMIOspfExtRouteTable).Name, rowIndex));   
+            scenario.AddStep(new DeleteRowStep(this.Address, typeof(fsMIOspfExtRouteTable).Name, rowIndex, Selection.Measured));   
 
             return scenario;
         }
@@ -303,8 +287,8 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             // Delete Areas
             if (areaNo != "0.0.0.0")
             {
-                unloadVfr.AddStep(new DeleteRowStep(this.Address, typeof(fsMIStdOspfAreaTable).Name, rowIndex + "." + areaNo));
-                unloadVfr.AddStep(new DeleteRowStep(this.Address, typeof(fsMIStdOspfStubAreaTable).Name, rowIndex + "." + areaNo + ".0"));
+                unloadVfr.AddStep(new DeleteRowStep(this.Address, typeof(fsMIStdOspfAreaTable).Name, rowIndex + "." + areaNo, Selection.Measured));
+                unloadVfr.AddStep(new DeleteRowStep(this.Address, typeof(fsMIStdOspfStubAreaTable).Name, rowIndex + "." + areaNo + ".0", Selection.Measured));
             }
             
             if (vrfOwner)
@@ -315,7 +299,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
                 // disabled first and then deleted.
                 if (rowIndex != "0")
                 {
-                    unloadVfr.AddStep(new DeleteRowStep(this.Address, typeof(fsMIStdOspfTable).Name, rowIndex));    
+                    unloadVfr.AddStep(new DeleteRowStep(this.Address, typeof(fsMIStdOspfTable).Name, rowIndex, Selection.Measured));    
                 }
             }
 
@@ -371,7 +355,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
                 // only set.
                 if (createArea)
                 {
-                    scenario.AddStep(new CreateRowStep(this.Address, typeof(fsMIStdOspfAreaTable).Name, rowIndex + "." + areaNo));    
+                    scenario.AddStep(new CreateRowStep(this.Address, typeof(fsMIStdOspfAreaTable).Name, rowIndex + "." + areaNo, Selection.Measured));    
                 }
                 
                 ////Import AsExtern
@@ -384,7 +368,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
                 // exists first. The stub index adds a trailing ".0" to the area index.
                 if (createArea)
                 {
-                    scenario.AddStep(new CreateRowStep(this.Address, typeof(fsMIStdOspfStubAreaTable).Name, rowIndexStub));    
+                    scenario.AddStep(new CreateRowStep(this.Address, typeof(fsMIStdOspfStubAreaTable).Name, rowIndexStub, Selection.Measured));    
                 }
                 // Default Cost
                 scenario.Combine(SetProperty<int>(typeof(fsMIStdOspfStubAreaTable).Name, typeof(fsMIStdOspfStubMetricTableProp).Name, rowIndexStub, theVRF.DefaultRouteCost));
@@ -643,7 +627,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             GenericPropertyData<int> prop = new GenericPropertyData<int>();
             prop.PropertyName = typeof(fsPimCmnlpStatusEnable).Name;
             prop.Value = (int)value;
-            scenario.AddStep(new SetPropertyStep(pimInstance.LoadableElementAddress, prop));
+            scenario.AddStep(new SetPropertyStep(pimInstance.LoadableElementAddress, prop, SetTo.SuppliedValueAndWrite));
 
             return scenario;
         }
@@ -666,7 +650,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             // existing row.
             if (row != "1")
             {
-                scenario.AddStep(new CreateRowStep(pimInstance.LoadableElementAddress, typeof(fsPimStdComponentTable).Name, row));
+                scenario.AddStep(new CreateRowStep(pimInstance.LoadableElementAddress, typeof(fsPimStdComponentTable).Name, row, Selection.Measured));
             }
 
             scenario.Combine(SetProperty<int>(typeof(fsPimStdComponentTable).Name, typeof(fsPimStdComponentCRPHoldTimeTableProp).Name, row, pimInstance.PIM.HoldTime));
@@ -691,7 +675,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
                 string network = GetNetworkAddress(range);
                 rvRow += network + "." + rangeMask[1] + ".4." + rvPoint.IpAddress;
                 //// Start relaying PIM control messages for this address
-                scenario.AddStep(new CreateRowStep(this.Address, typeof(fsPimCmnCandidateRPTable).Name, rvRow));
+                scenario.AddStep(new CreateRowStep(this.Address, typeof(fsPimCmnCandidateRPTable).Name, rvRow, Selection.Measured));
 
                 scenario.Combine(SetProperty<int>(typeof(fsPimCmnCandidateRPTable).Name, typeof(fsPimCmnCandidateRPPriorityTableProp).Name, rvRow, rvPoint.Priority));
             }

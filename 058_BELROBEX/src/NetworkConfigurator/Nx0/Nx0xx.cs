@@ -4,23 +4,12 @@ using BELROBEX.Common;
 using BELROBEX.Common.Model;
 using BELROBEX.ElementManager;
 using BELROBEX.ElementManager.Nx0;
-using BELROBEX.Exceptions;
-using BELROBEX.Layer2;
-using BELROBEX.NetworkConfigurator.DataTypes;
 using BELROBEX.NetworkConfigurator.Interface;
 using BELROBEX.NetworkConfigurator.Layer2;
-using BELROBEX.NetworkConfigurator.Nx0.ElementManagerWrappers;
-using BELROBEX.NetworkConfigurator.Nx0.VLANs;
 using BELROBEX.NetworkConfigurator.PropertyContainer;
 using BELROBEX.NetworkConfigurator.STP;
-using BELROBEX.NetworkConfigurator.VLANs;
-using BELROBEX.NetworkConfigurator.Wizards.LinkAggregationWizard.HelperClasses;
 using NCStp = BELROBEX.NetworkConfigurator.STP;
-using Port = BELROBEX.NetworkConfigurator.Layer2.Port;
 using BELROBEX.ElementManager.Nx0.Dot1S;
-using BELROBEX.ElementManager.OSPF;
-using BELROBEX.ElementManager.VRRP;
-using BELROBEX.ElementManager.GVRP;
 
 namespace BELROBEX.NetworkConfigurator.Nx0
 {
@@ -36,8 +25,6 @@ namespace BELROBEX.NetworkConfigurator.Nx0
         protected abstract int Vlan0Index { get; }
         protected abstract int Lag0Index { get; }
         protected abstract int VirtualPort0Index { get; }
-
-        public abstract int GetHardwarePortNumber(int portNumber);
 
         /// <summary>
         /// Holds the ACL ports for each HW port. This data is needed to be able to add or remove ports
@@ -112,7 +99,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
             return scenario;
         }
 
-        protected override int HighestPossibleVlanIfIndex
+        protected int HighestPossibleVlanIfIndex
         {
             get
             {
@@ -245,7 +232,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
         /// Rebuilds the snooping filter row only when the related ports changed. With no change,
         /// the returned scenario is empty.
         /// </summary>
-        public Scenario DoPostVLANModifyActions(NetworkConfigurator.Layer2.IVirtualLan expectedVLAN, NetworkConfigurator.Layer2.IVirtualLan measuredVLAN, List<NetworkConfigurator.Layer2.INCPort> insertedPorts, List<NetworkConfigurator.Layer2.INCPort> removedPorts)
+        public Scenario DoPostVLANModifyActions(Layer2.IVirtualLan expectedVLAN, Layer2.IVirtualLan measuredVLAN, List<Layer2.INCPort> insertedPorts, List<Layer2.INCPort> removedPorts)
         {
             Scenario scenario = new Scenario(this.Address, true);
 
@@ -508,7 +495,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
         /// Returns a virtual port only for numbers in the range [N50_VIRTUALPORT0INDEX,
         /// N50_VIRTUALPORT0INDEX + N50_VIRTUALPORTMAX). It returns null for any other number.
         /// </summary>
-        public override INCPort CreateMeasuredPort(int portNumber)
+        public override INCPort CreateDefaultPort(int portNumber)
         {
             INCPort port = null;
             // The check portNumber - N50_VIRTUALPORTMAX < N50_VIRTUALPORT0INDEX is the upper

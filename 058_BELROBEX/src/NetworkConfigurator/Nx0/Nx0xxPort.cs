@@ -11,8 +11,6 @@ namespace BELROBEX.NetworkConfigurator.Nx0
 	using BELROBEX.NetworkConfigurator.MACACL;
 	using BELROBEX.NetworkConfigurator.PIM;
 	using BELROBEX.NetworkConfigurator.Port;
-	using BELROBEX.NetworkConfigurator.Utilities;
-	using BELROBEX.NCDefinitions;
 
 	public class Nx0xxFrontEndPort : N50xxPort, IAggregatablePort
 	{
@@ -23,10 +21,10 @@ namespace BELROBEX.NetworkConfigurator.Nx0
 		/// <summary>
 		/// Defers to the base rules but never allows a virtual-port connection on a front-end port.
 		/// </summary>
-		public override bool IsCompatibleWith(ConnectionTypes externallanType)
+		public override bool IsCompatibleWith(NCDefinitions.ConnectionTypes externallanType)
 		{
 			bool ret = base.IsCompatibleWith(externallanType);
-			if (externallanType == ConnectionTypes.SLan)
+			if (externallanType == NCDefinitions.ConnectionTypes.SLan)
 				ret = false;
 			return ret;
 		}
@@ -57,10 +55,10 @@ namespace BELROBEX.NetworkConfigurator.Nx0
 		/// <summary>
 		/// Same rule as the plain front-end port: virtual-port connections are always refused.
 		/// </summary>
-		public override bool IsCompatibleWith(ConnectionTypes externallanType)
+		public override bool IsCompatibleWith(NCDefinitions.ConnectionTypes externallanType)
 		{
 			bool ret = base.IsCompatibleWith(externallanType);
-			if (externallanType == ConnectionTypes.SLan)
+			if (externallanType == NCDefinitions.ConnectionTypes.SLan)
 				ret = false;
 			return ret;
 		}
@@ -87,10 +85,10 @@ namespace BELROBEX.NetworkConfigurator.Nx0
 		/// <summary>
 		/// Same rule as the other front-end ports: virtual-port connections are always refused.
 		/// </summary>
-		public override bool IsCompatibleWith(ConnectionTypes externallanType)
+		public override bool IsCompatibleWith(NCDefinitions.ConnectionTypes externallanType)
 		{
 			bool ret = base.IsCompatibleWith(externallanType);
-			if (externallanType == ConnectionTypes.SLan)
+			if (externallanType == NCDefinitions.ConnectionTypes.SLan)
 				ret = false;
 			return ret;
 		}
@@ -131,10 +129,10 @@ namespace BELROBEX.NetworkConfigurator.Nx0
 		/// This is the reverse of the front-end ports. Only a virtual-port connection can pass, and
 		/// only if the base rules also allow it.
 		/// </summary>
-		public override bool IsCompatibleWith(ConnectionTypes externallanType)
+		public override bool IsCompatibleWith(NCDefinitions.ConnectionTypes externallanType)
 		{
 			bool ret = base.IsCompatibleWith(externallanType);
-			if (externallanType != ConnectionTypes.SLan)
+			if (externallanType != NCDefinitions.ConnectionTypes.SLan)
 				ret = false;
 			return ret;
 		}
@@ -196,7 +194,7 @@ namespace BELROBEX.NetworkConfigurator.Nx0
 		/// <summary>
 		/// Refuses every connection type without consulting the base rules.
 		/// </summary>
-		public override bool IsCompatibleWith(ConnectionTypes externallanType)
+		public override bool IsCompatibleWith(NCDefinitions.ConnectionTypes externallanType)
 		{
 			//External L3 interfaces are not supported on a L3 virtual port
 			//You must use a VLAN in the connection to specify the VLAN caps.

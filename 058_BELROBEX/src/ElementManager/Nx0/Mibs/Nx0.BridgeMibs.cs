@@ -173,6 +173,27 @@ namespace BELROBEX.ElementManager.Nx0
     }
 
     /// <summary>
+    /// The CIST hello time.
+    /// </summary>
+    public class FsMstCistHelloTime : Setting<int>
+    {
+        public FsMstCistHelloTime(IElement parent)
+            : base(parent)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return DEFINES.SYSTEM_OID + ".58.3.1.9.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Integer;
+        }
+    }
+
+    /// <summary>
     /// The bridge in each MST instance, by instance.
     /// </summary>
     public class FsMstMstiBridgeTable : PropertyTable
@@ -239,7 +260,7 @@ namespace BELROBEX.ElementManager.Nx0
     }
 
     /// <summary>
-    /// The VLANs of each MST instance.
+    /// The VLANs of each MST instance, by instance.
     /// </summary>
     public class FsMstVlanInstanceMappingTable : PropertyTable
     {
@@ -256,7 +277,51 @@ namespace BELROBEX.ElementManager.Nx0
         public override PropertyTableRow CreateRowInModel(string rowIndex)
         {
             var row = new PropertyTableRow();
+            row.AddProperty(new FsMstMapVlanIndexTableProp(this, rowIndex));
+            row.AddProperty(new FsMstUnMapVlanIndexTableProp(this, rowIndex));
             return row;
+        }
+    }
+
+    /// <summary>
+    /// Written with a VLAN id to map the VLAN to the instance.
+    /// </summary>
+    public class FsMstMapVlanIndexTableProp : Setting<int>
+    {
+        public FsMstMapVlanIndexTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.1.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Integer;
+        }
+    }
+
+    /// <summary>
+    /// Written with a VLAN id to take the VLAN out of the instance.
+    /// </summary>
+    public class FsMstUnMapVlanIndexTableProp : Setting<int>
+    {
+        public FsMstUnMapVlanIndexTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.2.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Integer;
         }
     }
 
@@ -493,6 +558,27 @@ namespace BELROBEX.ElementManager.Nx0
     }
 
     /// <summary>
+    /// The port's hello time.
+    /// </summary>
+    public class FsMstCistPortHelloTime : Setting<int>
+    {
+        public FsMstCistPortHelloTime(IElement parent, string portNumber)
+            : base(parent, portNumber)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return DEFINES.SYSTEM_OID + ".58.3.5.1.11.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Integer;
+        }
+    }
+
+    /// <summary>
     /// The ports in each MST instance, by hardware port and instance.
     /// </summary>
     public class FsMstMstiPortTable : PropertyTable
@@ -514,6 +600,7 @@ namespace BELROBEX.ElementManager.Nx0
             row.AddProperty(new FsMstMstiPortPriorityTableProp(this, rowIndex));
             row.AddProperty(new FsMstMstiPortStateTableProp(this, rowIndex));
             row.AddProperty(new FsMstMstiCurrentPortRoleTableProp(this, rowIndex));
+            row.AddProperty(new FsMstMstiForcePortStateTableProp(this, rowIndex));
             return row;
         }
     }
@@ -594,6 +681,27 @@ namespace BELROBEX.ElementManager.Nx0
         public override string GetOid()
         {
             return Table.GetOid() + ".1.4.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Integer;
+        }
+    }
+
+    /// <summary>
+    /// Enables or disables the port in the instance.
+    /// </summary>
+    public class FsMstMstiForcePortStateTableProp : Setting<int>
+    {
+        public FsMstMstiForcePortStateTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.5.";
         }
 
         public override SNMPType GetSNMPType()
@@ -706,8 +814,30 @@ namespace BELROBEX.ElementManager.Nx0
         public override PropertyTableRow CreateRowInModel(string rowIndex)
         {
             var row = new PropertyTableRow();
+            row.AddProperty(new FsDot1qPvidTableProp(this, rowIndex));
             row.AddProperty(new FsDot1qPortGvrpStatus(this, rowIndex));
             return row;
+        }
+    }
+
+    /// <summary>
+    /// The port's VLAN id for untagged frames (a port the configurator no longer has).
+    /// </summary>
+    public class FsDot1qPvidTableProp : Setting<int>
+    {
+        public FsDot1qPvidTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.1.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Integer;
         }
     }
 
@@ -1239,6 +1369,9 @@ namespace BELROBEX.ElementManager.Nx0
             row.AddProperty(new fsSnoopVlanCfgQuerierTableProp(this, rowIndex));
             row.AddProperty(new fsSnoopVlanQueryIntervalTableProp(this, rowIndex));
             row.AddProperty(new fsSnoopVlanRowStatusTableProp(this, rowIndex));
+            row.AddProperty(new fsSnoopVlanRtrLocalPortListTableProp(this, rowIndex));
+            row.AddProperty(new fsSnoopVlanBlkRtrLocalPortListTableProp(this, rowIndex));
+            row.AddProperty(new fsSnoopVlanCfgStaticRtrPortListTableProp(this, rowIndex));
             return row;
         }
     }
@@ -1349,6 +1482,69 @@ namespace BELROBEX.ElementManager.Nx0
     }
 
     /// <summary>
+    /// The router ports the switch learnt in the VLAN.
+    /// </summary>
+    public class fsSnoopVlanRtrLocalPortListTableProp : ReadThrough<string>
+    {
+        public fsSnoopVlanRtrLocalPortListTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.6.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.OctetString;
+        }
+    }
+
+    /// <summary>
+    /// The ports kept from becoming router ports.
+    /// </summary>
+    public class fsSnoopVlanBlkRtrLocalPortListTableProp : ReadThrough<string>
+    {
+        public fsSnoopVlanBlkRtrLocalPortListTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.7.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.OctetString;
+        }
+    }
+
+    /// <summary>
+    /// The static router ports of the VLAN.
+    /// </summary>
+    public class fsSnoopVlanCfgStaticRtrPortListTableProp : Setting<string>
+    {
+        public fsSnoopVlanCfgStaticRtrPortListTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.8.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.OctetString;
+        }
+    }
+
+    /// <summary>
     /// More settings of IGMP snooping in each VLAN.
     /// </summary>
     public class fsSnoopVlanFilterXTable : PropertyTable
@@ -1393,7 +1589,7 @@ namespace BELROBEX.ElementManager.Nx0
     }
 
     /// <summary>
-    /// IGMP snooping on the ports.
+    /// IGMP snooping on the ports, by hardware port and address type.
     /// </summary>
     public class fsSnoopPortTable : PropertyTable
     {
@@ -1410,7 +1606,29 @@ namespace BELROBEX.ElementManager.Nx0
         public override PropertyTableRow CreateRowInModel(string rowIndex)
         {
             var row = new PropertyTableRow();
+            row.AddProperty(new fsSnoopPortLeaveModeTableProp(this, rowIndex));
             return row;
+        }
+    }
+
+    /// <summary>
+    /// How the port handles leaves.
+    /// </summary>
+    public class fsSnoopPortLeaveModeTableProp : Setting<int>
+    {
+        public fsSnoopPortLeaveModeTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.1.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Integer;
         }
     }
 
@@ -1433,6 +1651,468 @@ namespace BELROBEX.ElementManager.Nx0
         {
             var row = new PropertyTableRow();
             return row;
+        }
+    }
+
+    /// <summary>
+    /// IGMP snooping's counters of each VLAN, by instance, VLAN and address type.
+    /// </summary>
+    public class fsSnoopStatsTable : PropertyTable
+    {
+        public fsSnoopStatsTable(IElement parent)
+            : base(parent)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return DEFINES.SYSTEM_OID + ".58.6.9";
+        }
+
+        public override PropertyTableRow CreateRowInModel(string rowIndex)
+        {
+            var row = new PropertyTableRow();
+            row.AddProperty(new fsSnoopStatRxGenQueriesTableProp(this, rowIndex));
+            row.AddProperty(new fsSnoopStatRxGrpQueriesTableProp(this, rowIndex));
+            row.AddProperty(new fsSnoopStatRxGrpAndSrcQueriesTableProp(this, rowIndex));
+            row.AddProperty(new fsSnoopStatRxAsmReportsTableProp(this, rowIndex));
+            row.AddProperty(new fsSnoopStatRxSsmReportTableProp(this, rowIndex));
+            row.AddProperty(new fsSnoopStatRxSsmAllowMsgsTableProp(this, rowIndex));
+            row.AddProperty(new fsSnoopStatRxSsmBlockMsgsTableProp(this, rowIndex));
+            row.AddProperty(new fsSnoopStatRxAsmLeavesTableProp(this, rowIndex));
+            row.AddProperty(new fsSnoopStatTxGenQueriesTableProp(this, rowIndex));
+            row.AddProperty(new fsSnoopStatTxGrpQueriesTableProp(this, rowIndex));
+            row.AddProperty(new fsSnoopStatTxGrpAndSrcQueriesTableProp(this, rowIndex));
+            row.AddProperty(new fsSnoopStatTxAsmReportTableProp(this, rowIndex));
+            row.AddProperty(new fsSnoopStatTxSsmReportsTableProp(this, rowIndex));
+            row.AddProperty(new fsSnoopStatTxAsmLeavesTableProp(this, rowIndex));
+            row.AddProperty(new fsSnoopStatUnsuccessfulJoinsTableProp(this, rowIndex));
+            row.AddProperty(new fsSnoopStatActiveJoinsTableProp(this, rowIndex));
+            row.AddProperty(new fsSnoopStatActiveGroupsTableProp(this, rowIndex));
+            row.AddProperty(new fsSnoopStatDroppedPktsTableProp(this, rowIndex));
+            return row;
+        }
+    }
+
+    /// <summary>
+    /// The RxGenQueries counter of the VLAN.
+    /// </summary>
+    public class fsSnoopStatRxGenQueriesTableProp : ReadThrough<int>
+    {
+        public fsSnoopStatRxGenQueriesTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.1.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Counter32;
+        }
+    }
+
+    /// <summary>
+    /// The RxGrpQueries counter of the VLAN.
+    /// </summary>
+    public class fsSnoopStatRxGrpQueriesTableProp : ReadThrough<int>
+    {
+        public fsSnoopStatRxGrpQueriesTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.2.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Counter32;
+        }
+    }
+
+    /// <summary>
+    /// The RxGrpAndSrcQueries counter of the VLAN.
+    /// </summary>
+    public class fsSnoopStatRxGrpAndSrcQueriesTableProp : ReadThrough<int>
+    {
+        public fsSnoopStatRxGrpAndSrcQueriesTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.3.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Counter32;
+        }
+    }
+
+    /// <summary>
+    /// The RxAsmReports counter of the VLAN.
+    /// </summary>
+    public class fsSnoopStatRxAsmReportsTableProp : ReadThrough<int>
+    {
+        public fsSnoopStatRxAsmReportsTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.4.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Counter32;
+        }
+    }
+
+    /// <summary>
+    /// The RxSsmReport counter of the VLAN.
+    /// </summary>
+    public class fsSnoopStatRxSsmReportTableProp : ReadThrough<int>
+    {
+        public fsSnoopStatRxSsmReportTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.5.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Counter32;
+        }
+    }
+
+    /// <summary>
+    /// The RxSsmAllowMsgs counter of the VLAN.
+    /// </summary>
+    public class fsSnoopStatRxSsmAllowMsgsTableProp : ReadThrough<int>
+    {
+        public fsSnoopStatRxSsmAllowMsgsTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.6.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Counter32;
+        }
+    }
+
+    /// <summary>
+    /// The RxSsmBlockMsgs counter of the VLAN.
+    /// </summary>
+    public class fsSnoopStatRxSsmBlockMsgsTableProp : ReadThrough<int>
+    {
+        public fsSnoopStatRxSsmBlockMsgsTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.7.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Counter32;
+        }
+    }
+
+    /// <summary>
+    /// The RxAsmLeaves counter of the VLAN.
+    /// </summary>
+    public class fsSnoopStatRxAsmLeavesTableProp : ReadThrough<int>
+    {
+        public fsSnoopStatRxAsmLeavesTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.8.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Counter32;
+        }
+    }
+
+    /// <summary>
+    /// The TxGenQueries counter of the VLAN.
+    /// </summary>
+    public class fsSnoopStatTxGenQueriesTableProp : ReadThrough<int>
+    {
+        public fsSnoopStatTxGenQueriesTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.9.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Counter32;
+        }
+    }
+
+    /// <summary>
+    /// The TxGrpQueries counter of the VLAN.
+    /// </summary>
+    public class fsSnoopStatTxGrpQueriesTableProp : ReadThrough<int>
+    {
+        public fsSnoopStatTxGrpQueriesTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.10.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Counter32;
+        }
+    }
+
+    /// <summary>
+    /// The TxGrpAndSrcQueries counter of the VLAN.
+    /// </summary>
+    public class fsSnoopStatTxGrpAndSrcQueriesTableProp : ReadThrough<int>
+    {
+        public fsSnoopStatTxGrpAndSrcQueriesTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.11.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Counter32;
+        }
+    }
+
+    /// <summary>
+    /// The TxAsmReport counter of the VLAN.
+    /// </summary>
+    public class fsSnoopStatTxAsmReportTableProp : ReadThrough<int>
+    {
+        public fsSnoopStatTxAsmReportTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.12.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Counter32;
+        }
+    }
+
+    /// <summary>
+    /// The TxSsmReports counter of the VLAN.
+    /// </summary>
+    public class fsSnoopStatTxSsmReportsTableProp : ReadThrough<int>
+    {
+        public fsSnoopStatTxSsmReportsTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.13.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Counter32;
+        }
+    }
+
+    /// <summary>
+    /// The TxAsmLeaves counter of the VLAN.
+    /// </summary>
+    public class fsSnoopStatTxAsmLeavesTableProp : ReadThrough<int>
+    {
+        public fsSnoopStatTxAsmLeavesTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.14.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Counter32;
+        }
+    }
+
+    /// <summary>
+    /// The UnsuccessfulJoins counter of the VLAN.
+    /// </summary>
+    public class fsSnoopStatUnsuccessfulJoinsTableProp : ReadThrough<int>
+    {
+        public fsSnoopStatUnsuccessfulJoinsTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.15.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Counter32;
+        }
+    }
+
+    /// <summary>
+    /// The ActiveJoins counter of the VLAN.
+    /// </summary>
+    public class fsSnoopStatActiveJoinsTableProp : ReadThrough<int>
+    {
+        public fsSnoopStatActiveJoinsTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.16.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Counter32;
+        }
+    }
+
+    /// <summary>
+    /// The ActiveGroups counter of the VLAN.
+    /// </summary>
+    public class fsSnoopStatActiveGroupsTableProp : ReadThrough<int>
+    {
+        public fsSnoopStatActiveGroupsTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.17.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Counter32;
+        }
+    }
+
+    /// <summary>
+    /// The DroppedPkts counter of the VLAN.
+    /// </summary>
+    public class fsSnoopStatDroppedPktsTableProp : ReadThrough<int>
+    {
+        public fsSnoopStatDroppedPktsTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.18.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Counter32;
+        }
+    }
+
+    /// <summary>
+    /// The multicast forwarding entries, by instance, VLAN, address type, source and group.
+    /// </summary>
+    public class fsSnoopVlanIpFwdTable : PropertyTable
+    {
+        public fsSnoopVlanIpFwdTable(IElement parent)
+            : base(parent)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return DEFINES.SYSTEM_OID + ".58.6.10";
+        }
+
+        public override PropertyTableRow CreateRowInModel(string rowIndex)
+        {
+            var row = new PropertyTableRow();
+            row.AddProperty(new fsSnoopVlanIpFwdPortListTableProp(this, rowIndex));
+            return row;
+        }
+    }
+
+    /// <summary>
+    /// The ports the entry forwards to.
+    /// </summary>
+    public class fsSnoopVlanIpFwdPortListTableProp : ReadThrough<string>
+    {
+        public fsSnoopVlanIpFwdPortListTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.1.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.OctetString;
         }
     }
 

@@ -50,10 +50,16 @@ namespace BELROBEX.ElementManager.Nx0
     }
 
     /// <summary>
-    /// The admin status of a row.
+    /// The admin status of a row; by default it is down.
     /// </summary>
     public class IfMainAdminStatusTableProp : Setting<int>
     {
+        public enum Values
+        {
+            up = 1,
+            down = 2
+        }
+
         public IfMainAdminStatusTableProp(PropertyTable table, string rowIndex)
             : base(table, rowIndex)
         {
@@ -67,6 +73,11 @@ namespace BELROBEX.ElementManager.Nx0
         public override SNMPType GetSNMPType()
         {
             return SNMPType.Integer;
+        }
+
+        public override int GetDefaultValue()
+        {
+            return (int)Values.down;
         }
     }
 
@@ -1227,7 +1238,7 @@ namespace BELROBEX.ElementManager.Nx0
     }
 
     /// <summary>
-    /// The MAC ACL filters.
+    /// The MAC ACL filters, by rule number.
     /// </summary>
     public class melremexAclL2FilterTable : PropertyTable
     {
@@ -1244,7 +1255,133 @@ namespace BELROBEX.ElementManager.Nx0
         public override PropertyTableRow CreateRowInModel(string rowIndex)
         {
             var row = new PropertyTableRow();
+            row.AddProperty(new melremexAclL2FilterSrcMacAddrTableProp(this, rowIndex));
+            row.AddProperty(new melremexAclL2FilterVlanIdTableProp(this, rowIndex));
+            row.AddProperty(new melremexAclL2FilterInPortListTableProp(this, rowIndex));
+            row.AddProperty(new melremexAclL2FilterActionTableProp(this, rowIndex));
+            row.AddProperty(new melremexAclL2FilterStatusTableProp(this, rowIndex));
             return row;
+        }
+    }
+
+    /// <summary>
+    /// The source MAC address the rule matches.
+    /// </summary>
+    public class melremexAclL2FilterSrcMacAddrTableProp : Setting<string>
+    {
+        public melremexAclL2FilterSrcMacAddrTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.1.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.MacAddress;
+        }
+    }
+
+    /// <summary>
+    /// The VLAN the rule matches.
+    /// </summary>
+    public class melremexAclL2FilterVlanIdTableProp : Setting<int>
+    {
+        public melremexAclL2FilterVlanIdTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.2.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Integer;
+        }
+    }
+
+    /// <summary>
+    /// The ports the rule applies to.
+    /// </summary>
+    public class melremexAclL2FilterInPortListTableProp : Setting<string>
+    {
+        public melremexAclL2FilterInPortListTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.3.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.OctetString;
+        }
+    }
+
+    /// <summary>
+    /// Allow (1) or drop (2).
+    /// </summary>
+    public class melremexAclL2FilterActionTableProp : Setting<int>
+    {
+        public enum Values
+        {
+            allow = 1,
+            drop = 2
+        }
+
+        public melremexAclL2FilterActionTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.4.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Integer;
+        }
+    }
+
+    /// <summary>
+    /// The row status.
+    /// </summary>
+    public class melremexAclL2FilterStatusTableProp : Setting<int>
+    {
+        public enum Values
+        {
+            active = 1,
+            notInService = 2,
+            notReady = 3,
+            createAndGo = 4,
+            createAndWait = 5,
+            destroy = 6
+        }
+
+        public melremexAclL2FilterStatusTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.5.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Integer;
         }
     }
 

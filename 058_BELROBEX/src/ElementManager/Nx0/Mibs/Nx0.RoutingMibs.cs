@@ -389,7 +389,7 @@ namespace BELROBEX.ElementManager.Nx0
     }
 
     /// <summary>
-    /// The routes of each context.
+    /// The routes of each context, by context, destination, prefix length, policy and next hop.
     /// </summary>
     public class FsMIStdInetCidrRouteTable : PropertyTable
     {
@@ -406,7 +406,143 @@ namespace BELROBEX.ElementManager.Nx0
         public override PropertyTableRow CreateRowInModel(string rowIndex)
         {
             var row = new PropertyTableRow();
+            row.AddProperty(new fsMIStdInetCidrRouteIfIndexTableProp(this, rowIndex));
+            row.AddProperty(new fsMIStdInetCidrRouteTypeTableProp(this, rowIndex));
+            row.AddProperty(new fsMIStdInetCidrRouteProtoTableProp(this, rowIndex));
+            row.AddProperty(new fsMIStdInetCidrRouteMetric1TableProp(this, rowIndex));
+            row.AddProperty(new fsMIStdInetCidrRouteStatusTableProp(this, rowIndex));
             return row;
+        }
+    }
+
+    /// <summary>
+    /// The interface of the route.
+    /// </summary>
+    public class fsMIStdInetCidrRouteIfIndexTableProp : ReadThrough<int>
+    {
+        public fsMIStdInetCidrRouteIfIndexTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.1.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Integer;
+        }
+    }
+
+    /// <summary>
+    /// The route type.
+    /// </summary>
+    public class fsMIStdInetCidrRouteTypeTableProp : Setting<int>
+    {
+        public enum Values
+        {
+            other = 1,
+            reject = 2,
+            local = 3,
+            remote = 4
+        }
+
+        public fsMIStdInetCidrRouteTypeTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.2.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Integer;
+        }
+    }
+
+    /// <summary>
+    /// The protocol the route came from.
+    /// </summary>
+    public class fsMIStdInetCidrRouteProtoTableProp : ReadThrough<int>
+    {
+        public enum Values
+        {
+            other = 1,
+            local = 2,
+            netmgmt = 3,
+            ospf = 13
+        }
+
+        public fsMIStdInetCidrRouteProtoTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.3.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Integer;
+        }
+    }
+
+    /// <summary>
+    /// The route's metric (administrative distance).
+    /// </summary>
+    public class fsMIStdInetCidrRouteMetric1TableProp : Setting<int>
+    {
+        public fsMIStdInetCidrRouteMetric1TableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.4.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Integer;
+        }
+    }
+
+    /// <summary>
+    /// The row status.
+    /// </summary>
+    public class fsMIStdInetCidrRouteStatusTableProp : Setting<int>
+    {
+        public enum Values
+        {
+            active = 1,
+            notInService = 2,
+            notReady = 3,
+            createAndGo = 4,
+            createAndWait = 5,
+            destroy = 6
+        }
+
+        public fsMIStdInetCidrRouteStatusTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.5.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Integer;
         }
     }
 
@@ -826,6 +962,14 @@ namespace BELROBEX.ElementManager.Nx0
         {
             var row = new PropertyTableRow();
             row.AddProperty(new fsIgmpInterfaceFastLeaveStatusTableProp(this, rowIndex));
+            row.AddProperty(new fsIgmpInterfaceRxGenQueriesTableProp(this, rowIndex));
+            row.AddProperty(new fsIgmpInterfaceRxGrpQueriesTableProp(this, rowIndex));
+            row.AddProperty(new fsIgmpInterfaceRxGrpAndSrcQueriesTableProp(this, rowIndex));
+            row.AddProperty(new fsIgmpInterfaceRxv1v2QueriesTableProp(this, rowIndex));
+            row.AddProperty(new fsIgmpInterfaceRxv3ReportsTableProp(this, rowIndex));
+            row.AddProperty(new fsIgmpInterfaceTxGenQueriesTableProp(this, rowIndex));
+            row.AddProperty(new fsIgmpInterfaceTxGrpQueriesTableProp(this, rowIndex));
+            row.AddProperty(new fsIgmpInterfaceTxGrpAndSrcQueriesTableProp(this, rowIndex));
             return row;
         }
     }
@@ -848,6 +992,174 @@ namespace BELROBEX.ElementManager.Nx0
         public override SNMPType GetSNMPType()
         {
             return SNMPType.Integer;
+        }
+    }
+
+    /// <summary>
+    /// The RxGenQueries counter of the interface.
+    /// </summary>
+    public class fsIgmpInterfaceRxGenQueriesTableProp : ReadThrough<int>
+    {
+        public fsIgmpInterfaceRxGenQueriesTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.2.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Counter32;
+        }
+    }
+
+    /// <summary>
+    /// The RxGrpQueries counter of the interface.
+    /// </summary>
+    public class fsIgmpInterfaceRxGrpQueriesTableProp : ReadThrough<int>
+    {
+        public fsIgmpInterfaceRxGrpQueriesTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.3.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Counter32;
+        }
+    }
+
+    /// <summary>
+    /// The RxGrpAndSrcQueries counter of the interface.
+    /// </summary>
+    public class fsIgmpInterfaceRxGrpAndSrcQueriesTableProp : ReadThrough<int>
+    {
+        public fsIgmpInterfaceRxGrpAndSrcQueriesTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.4.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Counter32;
+        }
+    }
+
+    /// <summary>
+    /// The Rxv1v2Queries counter of the interface.
+    /// </summary>
+    public class fsIgmpInterfaceRxv1v2QueriesTableProp : ReadThrough<int>
+    {
+        public fsIgmpInterfaceRxv1v2QueriesTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.5.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Counter32;
+        }
+    }
+
+    /// <summary>
+    /// The Rxv3Reports counter of the interface.
+    /// </summary>
+    public class fsIgmpInterfaceRxv3ReportsTableProp : ReadThrough<int>
+    {
+        public fsIgmpInterfaceRxv3ReportsTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.6.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Counter32;
+        }
+    }
+
+    /// <summary>
+    /// The TxGenQueries counter of the interface.
+    /// </summary>
+    public class fsIgmpInterfaceTxGenQueriesTableProp : ReadThrough<int>
+    {
+        public fsIgmpInterfaceTxGenQueriesTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.7.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Counter32;
+        }
+    }
+
+    /// <summary>
+    /// The TxGrpQueries counter of the interface.
+    /// </summary>
+    public class fsIgmpInterfaceTxGrpQueriesTableProp : ReadThrough<int>
+    {
+        public fsIgmpInterfaceTxGrpQueriesTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.8.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Counter32;
+        }
+    }
+
+    /// <summary>
+    /// The TxGrpAndSrcQueries counter of the interface.
+    /// </summary>
+    public class fsIgmpInterfaceTxGrpAndSrcQueriesTableProp : ReadThrough<int>
+    {
+        public fsIgmpInterfaceTxGrpAndSrcQueriesTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.9.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Counter32;
         }
     }
 
@@ -1792,6 +2104,158 @@ namespace BELROBEX.ElementManager.Nx0
     }
 
     /// <summary>
+    /// The OSPF neighbours, by context, address and interface.
+    /// </summary>
+    public class fsMIStdOspfNbrTable : PropertyTable
+    {
+        public fsMIStdOspfNbrTable(IElement parent)
+            : base(parent)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return DEFINES.SYSTEM_OID + ".58.14.15";
+        }
+
+        public override PropertyTableRow CreateRowInModel(string rowIndex)
+        {
+            var row = new PropertyTableRow();
+            row.AddProperty(new fsMIStdOspfNbrRtrIdTableProp(this, rowIndex));
+            row.AddProperty(new fsMIStdOspfNbrStateTableProp(this, rowIndex));
+            return row;
+        }
+    }
+
+    /// <summary>
+    /// The neighbour's router id.
+    /// </summary>
+    public class fsMIStdOspfNbrRtrIdTableProp : ReadThrough<string>
+    {
+        public fsMIStdOspfNbrRtrIdTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.1.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.IpAddress;
+        }
+    }
+
+    /// <summary>
+    /// The neighbour state.
+    /// </summary>
+    public class fsMIStdOspfNbrStateTableProp : ReadThrough<int>
+    {
+        public enum Values
+        {
+            down = 1,
+            attempt = 2,
+            init = 3,
+            twoWay = 4,
+            exchangeStart = 5,
+            exchange = 6,
+            loading = 7,
+            full = 8
+        }
+
+        public fsMIStdOspfNbrStateTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.2.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Integer;
+        }
+    }
+
+    /// <summary>
+    /// The OSPF routes, by context, destination, mask and next hop.
+    /// </summary>
+    public class fsMIOspfRoutingTable : PropertyTable
+    {
+        public fsMIOspfRoutingTable(IElement parent)
+            : base(parent)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return DEFINES.SYSTEM_OID + ".58.14.16";
+        }
+
+        public override PropertyTableRow CreateRowInModel(string rowIndex)
+        {
+            var row = new PropertyTableRow();
+            row.AddProperty(new fsMIOspfRouteTypeTableProp(this, rowIndex));
+            row.AddProperty(new fsMIOspfRouteAreaIdTableProp(this, rowIndex));
+            return row;
+        }
+    }
+
+    /// <summary>
+    /// The route type.
+    /// </summary>
+    public class fsMIOspfRouteTypeTableProp : ReadThrough<int>
+    {
+        public enum Values
+        {
+            intraArea = 1,
+            interArea = 2,
+            type1External = 3,
+            type2External = 4
+        }
+
+        public fsMIOspfRouteTypeTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.1.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Integer;
+        }
+    }
+
+    /// <summary>
+    /// The area of the route.
+    /// </summary>
+    public class fsMIOspfRouteAreaIdTableProp : ReadThrough<string>
+    {
+        public fsMIOspfRouteAreaIdTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.2.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.IpAddress;
+        }
+    }
+
+    /// <summary>
     /// PIM on the switch.
     /// </summary>
     public class fsPimCmnlpStatusEnable : Setting<int>
@@ -1885,7 +2349,7 @@ namespace BELROBEX.ElementManager.Nx0
     }
 
     /// <summary>
-    /// The PIM interfaces.
+    /// The PIM interfaces, by ifIndex and address type.
     /// </summary>
     public class fsPimStdInterfaceTable : PropertyTable
     {
@@ -1902,7 +2366,105 @@ namespace BELROBEX.ElementManager.Nx0
         public override PropertyTableRow CreateRowInModel(string rowIndex)
         {
             var row = new PropertyTableRow();
+            row.AddProperty(new fsPimStdInterfaceCompIdTableProp(this, rowIndex));
+            row.AddProperty(new fsPimStdInterfaceStatusTableProp(this, rowIndex));
+            row.AddProperty(new fsPimStdInterfaceAddressTableProp(this, rowIndex));
+            row.AddProperty(new fsPimStdInterfaceDRTableProp(this, rowIndex));
             return row;
+        }
+    }
+
+    /// <summary>
+    /// The PIM component of the interface.
+    /// </summary>
+    public class fsPimStdInterfaceCompIdTableProp : Setting<int>
+    {
+        public fsPimStdInterfaceCompIdTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.1.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Integer;
+        }
+    }
+
+    /// <summary>
+    /// The row status.
+    /// </summary>
+    public class fsPimStdInterfaceStatusTableProp : Setting<int>
+    {
+        public enum Values
+        {
+            active = 1,
+            notInService = 2,
+            notReady = 3,
+            createAndGo = 4,
+            createAndWait = 5,
+            destroy = 6
+        }
+
+        public fsPimStdInterfaceStatusTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.2.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Integer;
+        }
+    }
+
+    /// <summary>
+    /// The interface's address.
+    /// </summary>
+    public class fsPimStdInterfaceAddressTableProp : ReadThrough<string>
+    {
+        public fsPimStdInterfaceAddressTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.3.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.IpAddress;
+        }
+    }
+
+    /// <summary>
+    /// The designated router on the interface.
+    /// </summary>
+    public class fsPimStdInterfaceDRTableProp : ReadThrough<string>
+    {
+        public fsPimStdInterfaceDRTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.4.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.IpAddress;
         }
     }
 
@@ -1947,6 +2509,401 @@ namespace BELROBEX.ElementManager.Nx0
         public override SNMPType GetSNMPType()
         {
             return SNMPType.Integer;
+        }
+    }
+
+    /// <summary>
+    /// The RP set the switch learnt, by component, group range and RP.
+    /// </summary>
+    public class fsPimCmnRPSetTable : PropertyTable
+    {
+        public fsPimCmnRPSetTable(IElement parent)
+            : base(parent)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return DEFINES.SYSTEM_OID + ".58.15.7";
+        }
+
+        public override PropertyTableRow CreateRowInModel(string rowIndex)
+        {
+            var row = new PropertyTableRow();
+            row.AddProperty(new fsPimCmnRPSetRPAddressTableProp(this, rowIndex));
+            return row;
+        }
+    }
+
+    /// <summary>
+    /// The rendezvous point.
+    /// </summary>
+    public class fsPimCmnRPSetRPAddressTableProp : ReadThrough<string>
+    {
+        public fsPimCmnRPSetRPAddressTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.1.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.IpAddress;
+        }
+    }
+
+    /// <summary>
+    /// The elected bootstrap router, by component and address type.
+    /// </summary>
+    public class fsPimCmnElectedBsrTable : PropertyTable
+    {
+        public fsPimCmnElectedBsrTable(IElement parent)
+            : base(parent)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return DEFINES.SYSTEM_OID + ".58.15.8";
+        }
+
+        public override PropertyTableRow CreateRowInModel(string rowIndex)
+        {
+            var row = new PropertyTableRow();
+            row.AddProperty(new fsPimCmnElectedBsrAddressTableProp(this, rowIndex));
+            return row;
+        }
+    }
+
+    /// <summary>
+    /// The bootstrap router.
+    /// </summary>
+    public class fsPimCmnElectedBsrAddressTableProp : ReadThrough<string>
+    {
+        public fsPimCmnElectedBsrAddressTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.1.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.IpAddress;
+        }
+    }
+
+    /// <summary>
+    /// The PIM neighbours, by component, address type and neighbour.
+    /// </summary>
+    public class fsPimStdNeighborTable : PropertyTable
+    {
+        public fsPimStdNeighborTable(IElement parent)
+            : base(parent)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return DEFINES.SYSTEM_OID + ".58.15.9";
+        }
+
+        public override PropertyTableRow CreateRowInModel(string rowIndex)
+        {
+            var row = new PropertyTableRow();
+            row.AddProperty(new fsPimStdNeighborIfIndexTableProp(this, rowIndex));
+            return row;
+        }
+    }
+
+    /// <summary>
+    /// The interface the neighbour is on.
+    /// </summary>
+    public class fsPimStdNeighborIfIndexTableProp : ReadThrough<int>
+    {
+        public fsPimStdNeighborIfIndexTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.1.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Integer;
+        }
+    }
+
+    /// <summary>
+    /// The multicast routes, by component, address type, group and source.
+    /// </summary>
+    public class fsPimCmnIpMRouteTable : PropertyTable
+    {
+        public fsPimCmnIpMRouteTable(IElement parent)
+            : base(parent)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return DEFINES.SYSTEM_OID + ".58.15.10";
+        }
+
+        public override PropertyTableRow CreateRowInModel(string rowIndex)
+        {
+            var row = new PropertyTableRow();
+            row.AddProperty(new fsPimCmnIpMRouteUpstreamNbrTableProp(this, rowIndex));
+            return row;
+        }
+    }
+
+    /// <summary>
+    /// The upstream neighbour.
+    /// </summary>
+    public class fsPimCmnIpMRouteUpstreamNbrTableProp : ReadThrough<string>
+    {
+        public fsPimCmnIpMRouteUpstreamNbrTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.1.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.IpAddress;
+        }
+    }
+
+    /// <summary>
+    /// The incoming interfaces of the multicast routes, by route and interface.
+    /// </summary>
+    public class fsPimCmnIpMRouteIifTable : PropertyTable
+    {
+        public fsPimCmnIpMRouteIifTable(IElement parent)
+            : base(parent)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return DEFINES.SYSTEM_OID + ".58.15.11";
+        }
+
+        public override PropertyTableRow CreateRowInModel(string rowIndex)
+        {
+            var row = new PropertyTableRow();
+            row.AddProperty(new fsPimCmnIpMRouteIifStateTableProp(this, rowIndex));
+            return row;
+        }
+    }
+
+    /// <summary>
+    /// The state of the incoming interface.
+    /// </summary>
+    public class fsPimCmnIpMRouteIifStateTableProp : ReadThrough<int>
+    {
+        public fsPimCmnIpMRouteIifStateTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.1.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Integer;
+        }
+    }
+
+    /// <summary>
+    /// The values written to the columns of fsMIStdOspfTable.
+    /// </summary>
+    public static class fsMIStdOspfTableProp
+    {
+        public enum fsMIStdOspfAdminStatus
+        {
+            enabled = 1,
+            disabled = 2
+        }
+
+        public enum fsMIStdOspfASBdrRtrStatus
+        {
+            enabled = 1,
+            disabled = 2
+        }
+    }
+
+    /// <summary>
+    /// The values written to the columns of fsMIStdOspfAreaTable.
+    /// </summary>
+    public static class fsMIStdOspfAreaTableProp
+    {
+        public enum fsMIStdOspfAreaSummary
+        {
+            areaSummaryNoSend = 1,
+            areaSummarySend = 2
+        }
+
+        public enum fsMIStdOspfAreaStatus
+        {
+            active = 1,
+            notInService = 2,
+            notReady = 3,
+            createAndGo = 4,
+            createAndWait = 5,
+            destroy = 6
+        }
+    }
+
+    /// <summary>
+    /// The values written to the columns of fsMIStdOspfStubAreaTable.
+    /// </summary>
+    public static class fsMIStdOspfStubAreaTableProp
+    {
+        public enum fsMIStdOspfStubStatus
+        {
+            active = 1,
+            notInService = 2,
+            notReady = 3,
+            createAndGo = 4,
+            createAndWait = 5,
+            destroy = 6
+        }
+    }
+
+    /// <summary>
+    /// The values written to the columns of fsMIOspfExtRouteTable.
+    /// </summary>
+    public static class fsMIOspfExtRouteTableProp
+    {
+        public enum fsMIOspfExtRouteStatus
+        {
+            active = 1,
+            notInService = 2,
+            notReady = 3,
+            createAndGo = 4,
+            createAndWait = 5,
+            destroy = 6
+        }
+    }
+
+    /// <summary>
+    /// The values written to the columns of fsMIOspfRRDRouteTable.
+    /// </summary>
+    public static class fsMIOspfRRDRouteTableProp
+    {
+        public enum fsMIOspfRRDSrcProtoMaskEnable
+        {
+            Direct = 2,
+            Static = 4,
+            RIP = 128,
+            BGP = 8192
+        }
+
+        public enum RowStatus
+        {
+            active = 1,
+            notInService = 2,
+            notReady = 3,
+            createAndGo = 4,
+            createAndWait = 5,
+            destroy = 6
+        }
+    }
+
+    /// <summary>
+    /// The values written to the columns of fsMIOspfTable.
+    /// </summary>
+    public static class fsMIOspfTableProp
+    {
+        public enum fsMIOspfRFC1583Compatibility
+        {
+            enableCompatibilty = 1,
+            disableCompatibilty = 2
+        }
+    }
+
+    /// <summary>
+    /// The values written to the columns of fsMIStdOspfAreaAggregateTable.
+    /// </summary>
+    public static class fsMIStdOspfAreaAggregateTableProp
+    {
+        public enum fsMIStdOspfAreaAggregateStatus
+        {
+            active = 1,
+            notInService = 2,
+            notReady = 3,
+            createAndGo = 4,
+            createAndWait = 5,
+            destroy = 6
+        }
+    }
+
+    /// <summary>
+    /// The values written to the columns of fsMIOspfAsExternalAggregationTable.
+    /// </summary>
+    public static class fsMIOspfAsExternalAggregationTableProp
+    {
+        public enum fsMIOspfAsExternalAggregationStatus
+        {
+            active = 1,
+            notInService = 2,
+            notReady = 3,
+            createAndGo = 4,
+            createAndWait = 5,
+            destroy = 6
+        }
+    }
+
+    /// <summary>
+    /// The values written to the columns of fsMIStdOspfIfTable.
+    /// </summary>
+    public static class fsMIStdOspfIfTableProp
+    {
+        public enum fsMIStdOspfIfAuthType
+        {
+            none = 0,
+            simplePassword = 1,
+            md5 = 2
+        }
+
+        public enum RowStatus
+        {
+            active = 1,
+            notInService = 2,
+            notReady = 3,
+            createAndGo = 4,
+            createAndWait = 5,
+            destroy = 6
+        }
+    }
+
+    /// <summary>
+    /// The values written to the columns of fsMIOspfIfTable.
+    /// </summary>
+    public static class fsMIOspfIfTableProp
+    {
+        public enum fsMIOspfIfPassive
+        {
+            enabled = 1,
+            disabled = 2
         }
     }
 }

@@ -724,8 +724,14 @@ namespace BELROBEX.ElementManager.Nx0
             var row = new PropertyTableRow();
             row.AddProperty(new vrrpOperVirtualMacAddrTableProp(this, rowIndex));
             row.AddProperty(new vrrpOperStateTableProp(this, rowIndex));
+            row.AddProperty(new vrrpOperAdminStateTableProp(this, rowIndex));
             row.AddProperty(new vrrpOperPriorityTableProp(this, rowIndex));
             row.AddProperty(new vrrpOperPrimaryIpAddrTableProp(this, rowIndex));
+            row.AddProperty(new vrrpOperAuthTypeTableProp(this, rowIndex));
+            row.AddProperty(new vrrpOperAuthKeyTableProp(this, rowIndex));
+            row.AddProperty(new vrrpOperAdvertisementIntervalTableProp(this, rowIndex));
+            row.AddProperty(new vrrpOperPreemptModeTableProp(this, rowIndex));
+            row.AddProperty(new vrrpOperRowStatusTableProp(this, rowIndex));
             return row;
         }
     }
@@ -780,6 +786,33 @@ namespace BELROBEX.ElementManager.Nx0
     }
 
     /// <summary>
+    /// vrrpOperAdminState.
+    /// </summary>
+    public class vrrpOperAdminStateTableProp : Setting<int>
+    {
+        public enum Values
+        {
+            up = 1,
+            down = 2
+        }
+
+        public vrrpOperAdminStateTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.4.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Integer;
+        }
+    }
+
+    /// <summary>
     /// vrrpOperPriority.
     /// </summary>
     public class vrrpOperPriorityTableProp : WriteThrough<int>
@@ -818,6 +851,181 @@ namespace BELROBEX.ElementManager.Nx0
         public override SNMPType GetSNMPType()
         {
             return SNMPType.IpAddress;
+        }
+    }
+
+    /// <summary>
+    /// vrrpOperAuthType.
+    /// </summary>
+    public class vrrpOperAuthTypeTableProp : Setting<int>
+    {
+        public enum Values
+        {
+            noAuthentication = 1,
+            simpleTextPassword = 2
+        }
+
+        public vrrpOperAuthTypeTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.9.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Integer;
+        }
+    }
+
+    /// <summary>
+    /// vrrpOperAuthKey.
+    /// </summary>
+    public class vrrpOperAuthKeyTableProp : Setting<string>
+    {
+        public vrrpOperAuthKeyTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.10.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.OctetString;
+        }
+    }
+
+    /// <summary>
+    /// vrrpOperAdvertisementInterval, in seconds.
+    /// </summary>
+    public class vrrpOperAdvertisementIntervalTableProp : Setting<int>
+    {
+        public vrrpOperAdvertisementIntervalTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.11.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Integer;
+        }
+    }
+
+    /// <summary>
+    /// vrrpOperPreemptMode.
+    /// </summary>
+    public class vrrpOperPreemptModeTableProp : Setting<int>
+    {
+        public vrrpOperPreemptModeTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.12.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Integer;
+        }
+    }
+
+    /// <summary>
+    /// vrrpOperRowStatus.
+    /// </summary>
+    public class vrrpOperRowStatusTableProp : Setting<int>
+    {
+        public enum Values
+        {
+            active = 1,
+            notInService = 2,
+            notReady = 3,
+            createAndGo = 4,
+            createAndWait = 5,
+            destroy = 6
+        }
+
+        public vrrpOperRowStatusTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.15.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Integer;
+        }
+    }
+
+    /// <summary>
+    /// vrrpAssoIpAddrTable (VRRP-MIB): the virtual routers' addresses, by ifIndex, VRID and address.
+    /// </summary>
+    public class vrrpAssoIpAddrTable : PropertyTable
+    {
+        public vrrpAssoIpAddrTable(IElement parent)
+            : base(parent)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return "1.3.6.1.2.1.68.1.4";
+        }
+
+        public override PropertyTableRow CreateRowInModel(string rowIndex)
+        {
+            var row = new PropertyTableRow();
+            row.AddProperty(new vrrpAssoIpAddrRowStatusTableProp(this, rowIndex));
+            return row;
+        }
+    }
+
+    /// <summary>
+    /// vrrpAssoIpAddrRowStatus.
+    /// </summary>
+    public class vrrpAssoIpAddrRowStatusTableProp : Setting<int>
+    {
+        public enum Values
+        {
+            active = 1,
+            notInService = 2,
+            notReady = 3,
+            createAndGo = 4,
+            createAndWait = 5,
+            destroy = 6
+        }
+
+        public vrrpAssoIpAddrRowStatusTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.2.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.Integer;
         }
     }
 
@@ -1128,6 +1336,7 @@ namespace BELROBEX.ElementManager.Nx0
             row.AddProperty(new igmpInterfaceQueryIntervalTableProp(this, rowIndex));
             row.AddProperty(new igmpInterfaceStatusTableProp(this, rowIndex));
             row.AddProperty(new igmpInterfaceVersionTableProp(this, rowIndex));
+            row.AddProperty(new igmpInterfaceQuerierTableProp(this, rowIndex));
             row.AddProperty(new igmpInterfaceQueryMaxResponseTimeTableProp(this, rowIndex));
             row.AddProperty(new igmpInterfaceRobustnessTableProp(this, rowIndex));
             row.AddProperty(new igmpInterfaceLastMembQueryIntvlTableProp(this, rowIndex));
@@ -1205,6 +1414,27 @@ namespace BELROBEX.ElementManager.Nx0
         public override SNMPType GetSNMPType()
         {
             return SNMPType.Integer;
+        }
+    }
+
+    /// <summary>
+    /// igmpInterfaceQuerier.
+    /// </summary>
+    public class igmpInterfaceQuerierTableProp : ReadThrough<string>
+    {
+        public igmpInterfaceQuerierTableProp(PropertyTable table, string rowIndex)
+            : base(table, rowIndex)
+        {
+        }
+
+        public override string GetOid()
+        {
+            return Table.GetOid() + ".1.5.";
+        }
+
+        public override SNMPType GetSNMPType()
+        {
+            return SNMPType.IpAddress;
         }
     }
 
