@@ -14,14 +14,14 @@ namespace BELROBEX.Gui.Nx0
         {
             return new List<AMenuItem>()
 			{
-				new AMenuItem(GuiTranslation.Translate("ContextMenuView"), true, EnumCommand.View),
-				new AMenuItem(GuiTranslation.Translate("ContextMenuViewProperty"), true, EnumCommand.ViewPropertyDialog),
-				new AMenuItem(GuiTranslation.Translate("ContextMenuCLI"), true, EnumCommand.OpenCLISsh),
-				new AMenuItem(GuiTranslation.Translate("ContextMenuLoadElement"), true, EnumCommand.LoadNE),
-				new AMenuItem(GuiTranslation.Translate("ContextMenuClear"), true, EnumCommand.Clear),
-				new AMenuItem(GuiTranslation.Translate("ContextMenuRollback"), true, EnumCommand.Rollback),
-				new AMenuItem(GuiTranslation.Translate("ContextMenuReboot"), true, EnumCommand.Reboot),
-				new AMenuItem(GuiTranslation.Translate("ContextMenuAddVirtualPort"), true, EnumCommand.AddVirtualPort)
+				new AMenuItem(GuiTranslation.Translate("ContextMenuView"), true, EnumCommand.ncViewSelectedMap),
+				new AMenuItem(GuiTranslation.Translate("ContextMenuViewProperty"), true, EnumCommand.ncGeneralElementProperty),
+				new AMenuItem(GuiTranslation.Translate("ContextMenuCLI"), true, EnumCommand.ncCLI),
+				new AMenuItem(GuiTranslation.Translate("ContextMenuLoadElement"), true, EnumCommand.ncLoadElement),
+				new AMenuItem(GuiTranslation.Translate("ContextMenuClear"), true, EnumCommand.ncClear),
+				new AMenuItem(GuiTranslation.Translate("ContextMenuRollback"), true, EnumCommand.ncElementRollbackPage),
+				new AMenuItem(GuiTranslation.Translate("ContextMenuReboot"), true, EnumCommand.ncRebootElement),
+				new AMenuItem(GuiTranslation.Translate("ContextMenuAddVirtualPort"), true, EnumCommand.ncAddVirtualPort)
 			};
         }
     }

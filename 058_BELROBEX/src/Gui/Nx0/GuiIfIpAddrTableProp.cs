@@ -14,7 +14,7 @@ namespace BELROBEX.Gui.Nx0
         /// <summary>
         /// A row in table ipAddrTable
         /// </summary>
-	    public GuiIfIpAddrTableProp(string tableName, string tableRow, IModelElement element) : base(element.ElementParent, element.GetType(), "", typeof(IfIpAddrTableProp), EPropertyOwner.CM)
+	    public GuiIfIpAddrTableProp(string tableName, string tableRow, IModelElement element) : base(element.ElementParent, element.GetType(), "", typeof(IfIpAddrTableProp), EPropertyOwner.eEm)
         {
             // element must not be null, because the base call already reads its ElementParent. The
             // base receives the parent, and the element itself is kept here.

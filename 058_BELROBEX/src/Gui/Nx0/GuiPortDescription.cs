@@ -3,7 +3,6 @@ using System.Windows;
 using BELROBEX.Common;
 using BELROBEX.ElementManager;
 using BELROBEX.ElementManager.Nx0;
-using BELROBEX.ErrorCodes;
 using BELROBEX.GUIModel;
 using BELROBEX.GuiRD;
 
@@ -19,7 +18,7 @@ namespace BELROBEX.Gui.Nx0
 	    /// description.
 	    /// </summary>
 	    public GuiPortDescription(IModelElement parent, Type type, String expanderDefinition)
-			: base(parent, type, expanderDefinition, typeof(Description), EPropertyOwner.CM)
+			: base(parent, type, expanderDefinition, typeof(NetworkConfigurator.LinkAggregation.LinkAggregation.Description), EPropertyOwner.eNc)
 	    { }
 
         /// <summary>

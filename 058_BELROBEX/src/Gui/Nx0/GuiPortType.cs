@@ -3,7 +3,6 @@ using System.Windows;
 using BELROBEX.Common;
 using BELROBEX.ElementManager;
 using BELROBEX.ElementManager.Nx0;
-using BELROBEX.ErrorCodes;
 using BELROBEX.GUIModel;
 using BELROBEX.GuiRD;
 
@@ -15,16 +14,16 @@ namespace BELROBEX.Gui.Nx0
     public class GuiPortType : BELROBEX.GUIModel.DatabaseProperty<String>
     {
 	    public GuiPortType(IModelElement parent, Type type, String expanderDefinition)
-			: base(parent, type, expanderDefinition, typeof(PortType), EPropertyOwner.CM)
+			: base(parent, type, expanderDefinition, typeof(PortType), EPropertyOwner.eEm)
 	    {
             // This must be set before the next line, which builds the label from it. The
             // translation key is the type name, so renaming PortType changes the key.
             this.NetworkDefinition = typeof(PortType).Name;
 		    this.PropertyImplementationGUI.SetGuiLabel(GuiTranslation.Translate(this.NetworkDefinition));
-		    this.PropertyOwner = EPropertyOwner.CM;
+		    this.PropertyOwner = EPropertyOwner.eEm;
 		    // LoadPropertyBehaviours passes EmPropertyType on, so the value copied here sets the
 		    // property type of its behaviour.
-		    this.EmPropertyType = this.PropertyEmType;
+		    this.EmPropertyType = GetPropertyType();
         }
 
         /// <summary>

@@ -18,7 +18,7 @@ namespace BELROBEX.Gui.Nx0
         /// <param name="tableName">The name of the table</param> 
         /// <param name="tableRow">The table row</param>
 	    public GuiVrrpOperPrimaryIpAddrTableProp(string tableName, string tableRow, IModelElement element) :
-            base(element.ElementParent, element.GetType(), "", typeof(vrrpOperPrimaryIpAddrTableProp), EPropertyOwner.CM)
+            base(element.ElementParent, element.GetType(), "", typeof(vrrpOperPrimaryIpAddrTableProp), EPropertyOwner.eEm)
         {
             // element must not be null, since its ElementParent is read in the base call.
             // TableName and TableRow are assigned after the base constructor, so they are unset

@@ -18,7 +18,7 @@ namespace BELROBEX.Gui.Nx0
         /// <param name="tableName">The name of the table</param> 
         /// <param name="tableRow">The table row</param>
 	    public GuiVrrpOperVIDTableProp(string tableName, string tableRow, IModelElement element) :
-            base(element.ElementParent, element.GetType(), "", typeof(vrrpOperPriorityTableProp), EPropertyOwner.CM)
+            base(element.ElementParent, element.GetType(), "", typeof(vrrpOperPriorityTableProp), EPropertyOwner.eEm)
         {
             // The backing definition is vrrpOperPriorityTableProp, the priority table named in the
             // summary. element must not be null, because the base call reads its ElementParent

@@ -18,7 +18,7 @@ namespace BELROBEX.Gui.Nx0
         /// <param name="tableName">The name of the table</param> 
         /// <param name="tableRow">The table row</param>
 	    public GuiVrrpOperVirtualMacAddrTableProp(string tableName, string tableRow, IModelElement element) :
-            base(element.ElementParent, element.GetType(), "", typeof(vrrpOperVirtualMacAddrTableProp), EPropertyOwner.CM)
+            base(element.ElementParent, element.GetType(), "", typeof(vrrpOperVirtualMacAddrTableProp), EPropertyOwner.eEm)
         {
             // element must not be null, since the base call already reads its ElementParent. The
             // table fields are set only after the base constructor has run, so it cannot see them.

@@ -12,7 +12,7 @@ namespace BELROBEX.Gui.Nx0
         /// </summary>
         public GuiVrrpStatsAddressListErrorsTableProp(string tableName, string tableRow,
                                                   GUIModel.IModelElement element)
-            : base(element.ElementParent, element.GetType(), "", typeof(vrrpStatsAddressListErrorsTableProp))
+            : base(element.ElementParent, element.GetType(), "", typeof(vrrpStatsAddressListErrorsTableProp), GuiRD.EPropertyOwner.eEm)
         {
             // The cast throws InvalidCastException for an element that is not a GuiRD.IElement.
             this.Element = (GuiRD.IElement)element;

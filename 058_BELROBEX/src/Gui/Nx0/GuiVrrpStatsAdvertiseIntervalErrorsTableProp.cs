@@ -18,7 +18,7 @@ namespace BELROBEX.Gui.Nx0
         /// <param name="tableName">The name of the table</param> 
         /// <param name="tableRow">The table row</param>
 	    public GuiVrrpStatsAdvertiseIntervalErrorsTableProp(string tableName, string tableRow, IModelElement element) :
-            base(element.ElementParent, element.GetType(), "", typeof(vrrpStatsAdvertiseIntervalErrorsTableProp), EPropertyOwner.CM)
+            base(element.ElementParent, element.GetType(), "", typeof(vrrpStatsAdvertiseIntervalErrorsTableProp), EPropertyOwner.eEm)
         {
             // A null element throws in the base call, which reads its ElementParent. The table
             // fields are filled only after the base constructor returns, so it cannot rely on

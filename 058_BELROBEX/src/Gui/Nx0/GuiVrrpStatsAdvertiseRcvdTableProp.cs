@@ -18,7 +18,7 @@ namespace BELROBEX.Gui.Nx0
         /// <param name="tableName">The name of the table</param> 
         /// <param name="tableRow">The table row</param>
 	    public GuiVrrpStatsAdvertiseRcvdTableProp(string tableName, string tableRow, IModelElement element) :
-            base(element.ElementParent, element.GetType(), "", typeof(vrrpStatsAdvertiseRcvdTableProp), EPropertyOwner.CM)
+            base(element.ElementParent, element.GetType(), "", typeof(vrrpStatsAdvertiseRcvdTableProp), EPropertyOwner.eEm)
         {
             // element must not be null, since the base call already reads its ElementParent. The
             // table name and row are set after the base constructor, so it cannot use them.

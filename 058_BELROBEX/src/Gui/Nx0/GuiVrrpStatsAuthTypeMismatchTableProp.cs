@@ -12,7 +12,7 @@ namespace BELROBEX.Gui.Nx0
         /// </summary>
         public GuiVrrpStatsAuthTypeMismatchTableProp(string tableName, string tableRow,
                                                   GUIModel.IModelElement element)
-            : base(element.ElementParent, element.GetType(), "", typeof(vrrpStatsAuthTypeMismatchTableProp))
+            : base(element.ElementParent, element.GetType(), "", typeof(vrrpStatsAuthTypeMismatchTableProp), GuiRD.EPropertyOwner.eEm)
         {
             // The element has to implement GuiRD.IElement as well, or this cast throws.
             this.Element = (GuiRD.IElement)element;

@@ -12,7 +12,7 @@ namespace BELROBEX.Gui.Nx0
     {
         public GuiVrrpStatsInvalidAuthTypeTableProp(string tableName, string tableRow,
                                                   GUIModel.IModelElement element)
-            : base(element.ElementParent, element.GetType(), "", typeof(vrrpStatsInvalidAuthTypeTableProp))
+            : base(element.ElementParent, element.GetType(), "", typeof(vrrpStatsInvalidAuthTypeTableProp), GuiRD.EPropertyOwner.eEm)
         {
             // InvalidCastException here if the element lacks GuiRD.IElement.
             this.Element = (GuiRD.IElement)element;

@@ -12,7 +12,7 @@ namespace BELROBEX.Gui.Nx0
     {
         public GuiVrrpStatsInvalidTypePktsRcvdTableProp(string tableName, string tableRow,
                                                   GUIModel.IModelElement element)
-            : base(element.ElementParent, element.GetType(), "", typeof(vrrpStatsInvalidTypePktsRcvdTableProp))
+            : base(element.ElementParent, element.GetType(), "", typeof(vrrpStatsInvalidTypePktsRcvdTableProp), GuiRD.EPropertyOwner.eEm)
         {
             // Throws InvalidCastException if the element does not implement GuiRD.IElement.
             this.Element = (GuiRD.IElement)element;

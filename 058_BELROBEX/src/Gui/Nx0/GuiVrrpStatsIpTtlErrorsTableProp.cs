@@ -18,7 +18,7 @@ namespace BELROBEX.Gui.Nx0
         /// <param name="tableName">The name of the table</param> 
         /// <param name="tableRow">The table row</param>
 	    public GuiVrrpStatsIpTtlErrorsTableProp(string tableName, string tableRow, IModelElement element) :
-            base(element.ElementParent, element.GetType(), "", typeof(vrrpStatsIpTtlErrorsTableProp), EPropertyOwner.CM)
+            base(element.ElementParent, element.GetType(), "", typeof(vrrpStatsIpTtlErrorsTableProp), EPropertyOwner.eEm)
         {
             // element must not be null, since the base call already reads its ElementParent. The
             // table name and row are set after the base constructor has run, so it cannot see

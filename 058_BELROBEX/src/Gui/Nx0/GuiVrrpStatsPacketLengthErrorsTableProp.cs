@@ -12,7 +12,7 @@ namespace BELROBEX.Gui.Nx0
     {
         public GuiVrrpStatsPacketLengthErrorsTableProp(string tableName, string tableRow,
                                                   GUIModel.IModelElement element)
-            : base(element.ElementParent, element.GetType(), "", typeof(vrrpStatsPacketLengthErrorsTableProp))
+            : base(element.ElementParent, element.GetType(), "", typeof(vrrpStatsPacketLengthErrorsTableProp), GuiRD.EPropertyOwner.eEm)
         {
             // Throws InvalidCastException when the element is not a GuiRD.IElement.
             this.Element = (GuiRD.IElement)element;

@@ -12,7 +12,7 @@ namespace BELROBEX.Gui.Nx0
         /// </summary>
         public GuiVrrpStatsPriorityZeroPktsRcvdTableProp(string tableName, string tableRow,
                                                   GUIModel.IModelElement element)
-            : base(element.ElementParent, element.GetType(), "", typeof(vrrpStatsPriorityZeroPktsRcvdTableProp))
+            : base(element.ElementParent, element.GetType(), "", typeof(vrrpStatsPriorityZeroPktsRcvdTableProp), GuiRD.EPropertyOwner.eEm)
         {
             // Throws InvalidCastException unless the element also implements GuiRD.IElement.
             this.Element = (GuiRD.IElement)element;

@@ -12,7 +12,7 @@ namespace BELROBEX.Gui.Nx0
         /// </summary>
         public GuiVrrpStatsPriorityZeroPktsSentTableProp(string tableName, string tableRow,
                                                   GUIModel.IModelElement element)
-            : base(element.ElementParent, element.GetType(), "", typeof(vrrpStatsPriorityZeroPktsSentTableProp))
+            : base(element.ElementParent, element.GetType(), "", typeof(vrrpStatsPriorityZeroPktsSentTableProp), GuiRD.EPropertyOwner.eEm)
         {
             // The element must also implement GuiRD.IElement, or this cast throws
             // InvalidCastException.

@@ -1,16 +1,11 @@
 using System.Windows.Controls;
 using System.Windows;
-using BELROBEX.Series1;
 using BELROBEX.GuiRD;
 using BELROBEX.GUIModel;
 using BELROBEX.Common;
-using BELROBEX.GUIModel.ConfiguredNode;
-using BELROBEX.IConfigurationDatabaseAccess;
 using System.Globalization;
 using System.Threading;
 using BELROBEX.Common.Model;
-using BELROBEX.Common.Mib;
-using BELROBEX.ErrorCodes;
 using BELROBEX.ElementManager;
 using BELROBEX.ElementManager.Nx0;
 
@@ -67,9 +62,9 @@ namespace BELROBEX.Gui.Nx0
             AddProperty(new GuiOssPoeMainPseMaxPower(this, this.GetType(), Model.GROUP_POE_SPECIFIC_KEY));
             // The three budget thresholds use Information objects, each pairing a value object
             // with its display object, rather than a single Gui property type.
-            AddProperty(new Information<int>(this, new PethPowerBudgetCritical(), new GuiPethPowerBudgetCritical(), Model.GROUP_POE_SPECIFIC_KEY));
-            AddProperty(new Information<int>(this, new PethPowerBudgetHigh(), new GuiPethPowerBudgetHigh(), Model.GROUP_POE_SPECIFIC_KEY));
-            AddProperty(new Information<int>(this, new PethPowerBudgetLow(), new GuiPethPowerBudgetLow(), Model.GROUP_POE_SPECIFIC_KEY));
+            AddProperty(new GUIModel.Information<int>(this, new PethPowerBudgetCritical(), new GuiPethPowerBudgetCritical(), Model.GROUP_POE_SPECIFIC_KEY));
+            AddProperty(new GUIModel.Information<int>(this, new PethPowerBudgetHigh(), new GuiPethPowerBudgetHigh(), Model.GROUP_POE_SPECIFIC_KEY));
+            AddProperty(new GUIModel.Information<int>(this, new PethPowerBudgetLow(), new GuiPethPowerBudgetLow(), Model.GROUP_POE_SPECIFIC_KEY));
             AddProperty(new GuipethMainPseConsumptionPower(this, this.GetType(), Model.GROUP_POE_SPECIFIC_KEY));
             AddProperty(new GuiOssPoeMainPseErrorReset(this, this.GetType(), Model.GROUP_POE_SPECIFIC_KEY));
             // Tables
@@ -107,16 +102,15 @@ namespace BELROBEX.Gui.Nx0
             AddProperty(new GuiNodeIpAddress(this, this.GetType(), Model.GROUP_DEF_GENERIC_KEY));
             AddProperty(new GuiNodeNetMask(this, this.GetType(), Model.GROUP_DEF_GENERIC_KEY));
             AddProperty(new GuiMelremexSwitchBaseMacAddress(this, this.GetType(), Model.GROUP_DEF_GENERIC_KEY));
-            // Line state is a database-backed value, unlike the state entries below, which are
-            // built as Information objects.
-            AddProperty(new DatabaseProperty<int>(this, new LineState(), new GuiNodeLineState(), Model.GROUP_DEF_STATUS_KEY));
+            // Line state is an information of the element manager, as the states below.
+            AddProperty(new GUIModel.Information<int>(this, new LineState(), new GuiNodeLineState(), Model.GROUP_DEF_STATUS_KEY));
             // IP forwarding is registered in the invisible group, so it is kept on the node but
             // not placed in a visible expander.
             AddProperty(new GuiIpForwarding(this, this.GetType(), Model.GROUP_DEF_INVISIBLE_KEY));
             AddProperty(new GuiMelremexPollInterval(this, this.GetType(), Model.GROUP_DEF_GENERIC_KEY));
-            AddProperty(new Information<int>(this, new ConnectionState(), new GuiConnectionState(), Model.GROUP_DEF_STATUS_KEY));
-            AddProperty(new Information<int>(this, new RecoveryState(), new GuiRecoveryState(), Model.GROUP_DEF_STATUS_KEY));
-            AddProperty(new Information<int>(this, new AlarmStateProperty(), new GuiAlarmStateProperty(), Model.GROUP_DEF_STATUS_KEY));
+            AddProperty(new GUIModel.Information<int>(this, new ConnectionState(), new GuiConnectionState(), Model.GROUP_DEF_STATUS_KEY));
+            AddProperty(new GUIModel.Information<int>(this, new RecoveryState(), new GuiRecoveryStateProperty(), Model.GROUP_DEF_STATUS_KEY));
+            AddProperty(new GUIModel.Information<int>(this, new AlarmStateProperty(), new GuiAlarmStateProperty(), Model.GROUP_DEF_STATUS_KEY));
 
             AddPropertyTable(new FsDot1qPortVlanTable(this));    
 

@@ -1,23 +1,10 @@
 using System.Collections.Generic;
 
-using NetworkConfiguratorView.Model;
-using NetworkConfiguratorView.Gui.Nx0;
 
 using BELROBEX.Common.Model;
-using BELROBEX.Configuration.NetworkElement;
 using BELROBEX.GUIModel;
-using BELROBEX.GuiModel.Map.ElementContextMenu;
-using BELROBEX.GuiModel.Map.ElementTreeMenu;
 using BELROBEX.Gui;
 using BELROBEX.GuiRD;
-using BELROBEX.CommonClasses;
-using BELROBEX.Configuration.Common;
-using BELROBEX.DcnConfiguration;
-using BELROBEX.Model.Common;
-using BELROBEX.Model.Common.General;
-using BELROBEX.Configuration.NetworkElement.LinkAggregation;
-using BELROBEX.Configuration.NetworkElement.RoutingProtocol.VirtualRouterAndForwarding;
-using BELROBEX.Configuration.NetworkElement.Vlan;
 
 namespace BELROBEX.Gui.Nx0
 {    

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using BELROBEX.ElementManager.Common;
 using BELROBEX.Common;
 using BELROBEX.GuiRD;
-using BELROBEX.GUIModel.Tables;
 using BELROBEX.GUIModel;
 using BELROBEX.ElementManager.Nx0;
 using BELROBEX.GuiRD.Common;

@@ -294,4 +294,48 @@ namespace BELROBEX.ElementManager.Nx0
             return node.CalculateLowPoeBudget(psu1Power, psu2Power, limitExternalPower);
         }
     }
+
+    /// <summary>
+    /// The element type of a switch, as the GUI shows it.
+    /// </summary>
+    public class NodeType : IPropertyImplementationCommon<string>
+    {
+        public override PropertyType GetPropertyType()
+        {
+            return PropertyType.DatabaseProperty;
+        }
+    }
+
+    /// <summary>
+    /// The name of a port ("GE1", "SLAN2", "LAG1"), as the GUI shows it.
+    /// </summary>
+    public class PortName : IPropertyImplementationCommon<string>
+    {
+        public override PropertyType GetPropertyType()
+        {
+            return PropertyType.DatabaseProperty;
+        }
+    }
+
+    /// <summary>
+    /// The number of a port, as the GUI shows it.
+    /// </summary>
+    public class PortNumber : IPropertyImplementationCommon<int>
+    {
+        public override PropertyType GetPropertyType()
+        {
+            return PropertyType.DatabaseProperty;
+        }
+    }
+
+    /// <summary>
+    /// The element type of a port, as the GUI shows it.
+    /// </summary>
+    public class PortType : IPropertyImplementationCommon<string>
+    {
+        public override PropertyType GetPropertyType()
+        {
+            return PropertyType.DatabaseProperty;
+        }
+    }
 }
