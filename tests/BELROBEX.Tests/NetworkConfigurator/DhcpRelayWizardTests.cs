@@ -12,11 +12,11 @@ namespace BELROBEX.Tests.NetworkConfigurator
     /// The DHCP relay wizard (011) through the network configurator's service.
     /// </summary>
     [Collection("Database")]
-    public class DhcpRelayWizardTests : IClassFixture<TestRouterFixture>
+    public class DhcpRelayWizardTests : IClassFixture<Nx0SwitchFixture>
     {
-        private readonly TestRouterFixture nc;
+        private readonly Nx0SwitchFixture nc;
 
-        public DhcpRelayWizardTests(TestRouterFixture nc)
+        public DhcpRelayWizardTests(Nx0SwitchFixture nc)
         {
             this.nc = nc;
         }

@@ -11,8 +11,11 @@ using static BELROBEX.Tests.NetworkConfigurator.NetworkConfiguratorFixture;
 
 namespace BELROBEX.Tests.NetworkConfigurator
 {
-    /// <summary>A test router that can hold a DHCP server (no device of the core can); it loads nothing.</summary>
-    public class TestDhcpRouter : TestRouter, IDHCPServerEnabledElement
+    /// <summary>
+    /// An Nx0 switch (058's N5024C) that can also hold a DHCP server (no device of the sources can); it
+    /// loads no DHCP server.
+    /// </summary>
+    public class TestDhcpRouter : BELROBEX.NetworkConfigurator.Nx0.N5024C, IDHCPServerEnabledElement
     {
         public TestDhcpRouter(INetworkConfigurator owner, NetworkElementData data, INetworkElement parent) : base(owner, data, parent) { }
 
@@ -34,10 +37,10 @@ namespace BELROBEX.Tests.NetworkConfigurator
         public Dictionary<string, System.Resources.ResourceManager> GetResourceManagers() => new Dictionary<string, System.Resources.ResourceManager>();
     }
 
-    /// <summary>The configurator of two DHCP capable test routers, with the DHCP server feature (off by default) switched on.</summary>
+    /// <summary>The configurator of two DHCP capable test switches, with the DHCP server feature (off by default) switched on.</summary>
     public class TestDhcpRouterFixture : NetworkConfiguratorFixture
     {
-        public TestDhcpRouterFixture() : base(SwitchOn("TestDhcpRouter"), "TestRouterPort") { }
+        public TestDhcpRouterFixture() : base(SwitchOn("TestDhcpRouter"), "N50xxFEPort") { }
 
         private static string SwitchOn(string nodeType)
         {

@@ -15,11 +15,11 @@ namespace BELROBEX.Tests.NetworkConfigurator
     /// The IGMP wizard (036) through the network configurator's TakeWizardStep.
     /// </summary>
     [Collection("Database")]
-    public class IgmpWizardTests : IClassFixture<TestRouterFixture>
+    public class IgmpWizardTests : IClassFixture<Nx0SwitchFixture>
     {
-        private readonly TestRouterFixture nc;
+        private readonly Nx0SwitchFixture nc;
 
-        public IgmpWizardTests(TestRouterFixture nc)
+        public IgmpWizardTests(Nx0SwitchFixture nc)
         {
             this.nc = nc;
         }

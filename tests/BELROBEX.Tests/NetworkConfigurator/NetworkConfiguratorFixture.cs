@@ -185,4 +185,14 @@ namespace BELROBEX.Tests.NetworkConfigurator
             Configurator.Dispose();
         }
     }
+
+    /// <summary>
+    /// The configurator of two Nx0 switches NE1 and NE2 (058's N5024C), each with front ports P1 and P2.
+    /// </summary>
+    public class Nx0SwitchFixture : NetworkConfiguratorFixture
+    {
+        public Nx0SwitchFixture() : base("N5024C", "N50xxFEPort")
+        {
+        }
+    }
 }

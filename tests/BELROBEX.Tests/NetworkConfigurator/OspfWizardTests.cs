@@ -14,50 +14,15 @@ using static BELROBEX.Tests.NetworkConfigurator.NetworkConfiguratorFixture;
 
 namespace BELROBEX.Tests.NetworkConfigurator
 {
-    /// <summary>A test router that also runs OSPF, and loads nothing.</summary>
-    public class TestOspfRouter : TestRouter, IOspfEnabledElement
-    {
-        public TestOspfRouter(INetworkConfigurator owner, NetworkElementData data, INetworkElement parent) : base(owner, data, parent) { }
-
-        public Scenario GenerateLoadScenario(OSPFModifyHelper osfpHelper) => new Scenario(Address, true);
-        public Scenario GenerateUnloadScenario(OSPFModifyHelper ospfFHelper) => new Scenario(Address, true);
-        public Scenario GenerateModifyScenario(OSPFModifyHelper ospfFHelper) => new Scenario(Address, true);
-        public Scenario GeneratePreModifyScenario(OSPFModifyHelper ospfFHelper) => new Scenario(Address, true);
-        public Dictionary<string, List<KeyValuePair<int, string>>> GetOspfMonitoringData(out Dictionary<int, string> fsMIStdOspfNbrStateValues, out Dictionary<int, string> fsMIOspfRouteTypeValues)
-        {
-            fsMIStdOspfNbrStateValues = new Dictionary<int, string>();
-            fsMIOspfRouteTypeValues = new Dictionary<int, string>();
-            return new Dictionary<string, List<KeyValuePair<int, string>>>();
-        }
-        public int MaxNumberOSPFAreasPerL3Card => 4;
-        public int MaxNumberOSPFInterfacesPerVRF => 4;
-    }
-
-    public class TestOspfRouterTypes : IRegisteredTypes
-    {
-        public Dictionary<string, Type> GetTypes(TypeDestination destination) =>
-            destination == TypeDestination.NetworkConfiguratorNode ? new Dictionary<string, Type> { { "TestOspfRouter", typeof(TestOspfRouter) } } : new Dictionary<string, Type>();
-
-        public Dictionary<string, List<string>> GetLinkTypesPerPort() => new Dictionary<string, List<string>>();
-
-        public Dictionary<string, System.Resources.ResourceManager> GetResourceManagers() => new Dictionary<string, System.Resources.ResourceManager>();
-    }
-
-    /// <summary>The configurator of two OSPF capable test routers NE1 and NE2.</summary>
-    public class TestOspfRouterFixture : NetworkConfiguratorFixture
-    {
-        public TestOspfRouterFixture() : base("TestOspfRouter", "TestRouterPort") { }
-    }
-
     /// <summary>
     /// The OSPF wizard (063) through the network configurator's service.
     /// </summary>
     [Collection("Database")]
-    public class OspfWizardTests : IClassFixture<TestOspfRouterFixture>
+    public class OspfWizardTests : IClassFixture<Nx0SwitchFixture>
     {
-        private readonly TestOspfRouterFixture nc;
+        private readonly Nx0SwitchFixture nc;
 
-        public OspfWizardTests(TestOspfRouterFixture nc)
+        public OspfWizardTests(Nx0SwitchFixture nc)
         {
             this.nc = nc;
         }

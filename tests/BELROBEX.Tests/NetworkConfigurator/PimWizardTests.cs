@@ -15,46 +15,15 @@ using static BELROBEX.Tests.NetworkConfigurator.NetworkConfiguratorFixture;
 
 namespace BELROBEX.Tests.NetworkConfigurator
 {
-    /// <summary>A test router that also runs PIM on up to four interfaces, and loads nothing.</summary>
-    public class TestPimRouter : TestRouter, IPIMEnabledElement
-    {
-        public TestPimRouter(INetworkConfigurator owner, NetworkElementData data, INetworkElement parent) : base(owner, data, parent) { }
-
-        public Scenario GenerateUnloadScenario(PIMCreateHelper pimHelper) => new Scenario(Address, true);
-        public Scenario GenerateScenario(PIMModifyHelper pimHelper) => new Scenario(Address, true);
-        public Scenario GenerateModifyScenario(PIMModifyHelper pimHelper) => new Scenario(Address, true);
-        public int MaxNbrInterfacesForPIM => 4;
-        public DataTable GetBootstrapTable(out List<string> columnNames) { columnNames = new List<string>(); return new DataTable(); }
-        public DataTable GetRvPointTable(out List<string> columnNames) { columnNames = new List<string>(); return new DataTable(); }
-        public List<DataTable> GetNeighborTables(out List<string> columnNames) { columnNames = new List<string>(); return new List<DataTable>(); }
-        public List<DataTable> GetMulticastTables(out List<string> columnNames) { columnNames = new List<string>(); return new List<DataTable>(); }
-    }
-
-    public class TestPimRouterTypes : IRegisteredTypes
-    {
-        public Dictionary<string, Type> GetTypes(TypeDestination destination) =>
-            destination == TypeDestination.NetworkConfiguratorNode ? new Dictionary<string, Type> { { "TestPimRouter", typeof(TestPimRouter) } } : new Dictionary<string, Type>();
-
-        public Dictionary<string, List<string>> GetLinkTypesPerPort() => new Dictionary<string, List<string>>();
-
-        public Dictionary<string, System.Resources.ResourceManager> GetResourceManagers() => new Dictionary<string, System.Resources.ResourceManager>();
-    }
-
-    /// <summary>The configurator of two PIM capable test routers NE1 and NE2.</summary>
-    public class TestPimRouterFixture : NetworkConfiguratorFixture
-    {
-        public TestPimRouterFixture() : base("TestPimRouter", "TestRouterPort") { }
-    }
-
     /// <summary>
     /// The PIM wizard (064) through the network configurator's service.
     /// </summary>
     [Collection("Database")]
-    public class PimWizardTests : IClassFixture<TestPimRouterFixture>
+    public class PimWizardTests : IClassFixture<Nx0SwitchFixture>
     {
-        private readonly TestPimRouterFixture nc;
+        private readonly Nx0SwitchFixture nc;
 
-        public PimWizardTests(TestPimRouterFixture nc)
+        public PimWizardTests(Nx0SwitchFixture nc)
         {
             this.nc = nc;
         }

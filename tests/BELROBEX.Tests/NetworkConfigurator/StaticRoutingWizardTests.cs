@@ -14,39 +14,15 @@ using static BELROBEX.Tests.NetworkConfigurator.NetworkConfiguratorFixture;
 
 namespace BELROBEX.Tests.NetworkConfigurator
 {
-    /// <summary>A test router that also takes static routes, and loads nothing.</summary>
-    public class TestStaticRouter : TestRouter, IStaticRoutingElement
-    {
-        public TestStaticRouter(INetworkConfigurator owner, NetworkElementData data, INetworkElement parent) : base(owner, data, parent) { }
-
-        public Scenario LoadStaticRouting(StaticRoutingLoadInformation loadInfo) => new Scenario(Address, true);
-    }
-
-    public class TestStaticRouterTypes : IRegisteredTypes
-    {
-        public Dictionary<string, Type> GetTypes(TypeDestination destination) =>
-            destination == TypeDestination.NetworkConfiguratorNode ? new Dictionary<string, Type> { { "TestStaticRouter", typeof(TestStaticRouter) } } : new Dictionary<string, Type>();
-
-        public Dictionary<string, List<string>> GetLinkTypesPerPort() => new Dictionary<string, List<string>>();
-
-        public Dictionary<string, System.Resources.ResourceManager> GetResourceManagers() => new Dictionary<string, System.Resources.ResourceManager>();
-    }
-
-    /// <summary>The configurator of two test routers NE1 and NE2 that take static routes.</summary>
-    public class TestStaticRouterFixture : NetworkConfiguratorFixture
-    {
-        public TestStaticRouterFixture() : base("TestStaticRouter", "TestRouterPort") { }
-    }
-
     /// <summary>
     /// The static routing wizard (070) through the network configurator's service.
     /// </summary>
     [Collection("Database")]
-    public class StaticRoutingWizardTests : IClassFixture<TestStaticRouterFixture>
+    public class StaticRoutingWizardTests : IClassFixture<Nx0SwitchFixture>
     {
-        private readonly TestStaticRouterFixture nc;
+        private readonly Nx0SwitchFixture nc;
 
-        public StaticRoutingWizardTests(TestStaticRouterFixture nc)
+        public StaticRoutingWizardTests(Nx0SwitchFixture nc)
         {
             this.nc = nc;
         }

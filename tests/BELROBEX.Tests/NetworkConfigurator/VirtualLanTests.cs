@@ -9,54 +9,12 @@ using Xunit;
 
 namespace BELROBEX.Tests.NetworkConfigurator
 {
-    /// <summary>A switch port that carries VLANs (the test switches' ports do not).</summary>
-    public class TestVlanPort : MonitoredPort, IVLanConnectedPort
-    {
-        public TestVlanPort(INetworkConfigurator nc, NetworkElementData data, INetworkElement parent)
-            : base(nc, data, parent)
-        {
-        }
-
-        public bool IsVirtualLanEndPort
-        {
-            get { return true; }
-        }
-    }
-
-    public class TestVlanPortTypes : IRegisteredTypes
-    {
-        public Dictionary<string, Type> GetTypes(TypeDestination destination)
-        {
-            return destination == TypeDestination.NetworkConfiguratorPort
-                ? new Dictionary<string, Type> { { "TestVlanPort", typeof(TestVlanPort) } }
-                : new Dictionary<string, Type>();
-        }
-
-        public Dictionary<string, List<string>> GetLinkTypesPerPort()
-        {
-            return new Dictionary<string, List<string>> { { "TestVlanPort", new List<string> { "MonitoredLink" } } };
-        }
-
-        public Dictionary<string, System.Resources.ResourceManager> GetResourceManagers()
-        {
-            return new Dictionary<string, System.Resources.ResourceManager>();
-        }
-    }
-
-    /// <summary>The test network with ports that carry VLANs.</summary>
-    public class VlanNetworkFixture : NetworkConfiguratorFixture
-    {
-        public VlanNetworkFixture() : base("TestSwitch", "TestVlanPort")
-        {
-        }
-    }
-
     [Collection("Database")]
-    public class VirtualLanTests : IClassFixture<VlanNetworkFixture>
+    public class VirtualLanTests : IClassFixture<Nx0SwitchFixture>
     {
-        private readonly VlanNetworkFixture nc;
+        private readonly Nx0SwitchFixture nc;
 
-        public VirtualLanTests(VlanNetworkFixture nc)
+        public VirtualLanTests(Nx0SwitchFixture nc)
         {
             this.nc = nc;
         }

@@ -16,84 +16,14 @@ using static BELROBEX.Tests.NetworkConfigurator.NetworkConfiguratorFixture;
 namespace BELROBEX.Tests.NetworkConfigurator
 {
     /// <summary>
-    /// A VRF capable node for the tests (no device of the core is one): it hands out VRF ids 1 and 2
-    /// and sub interface ids from 1, and loads nothing.
-    /// </summary>
-    public class TestRouter : BELROBEX.GenericDevice.NetworkConfigurator.GenericDevice, IVRFEnabledElement
-    {
-        private readonly SortedSet<int> vrfIds = new SortedSet<int>();
-        private readonly SortedSet<int> interfaceIds = new SortedSet<int>();
-
-        public TestRouter(INetworkConfigurator owner, NetworkElementData data, INetworkElement parent) : base(owner, data, parent) { }
-
-        public int MaximumVrfNameLength => 32;
-        public int MaxNumberVRFsPerL3Card => 2;
-        public int MaxNumberStaticRoutingRulesPerVRF => 100;
-        public int MaxNumberVRFInterfacesPerL3Card => 256;
-        public int Vlan0Offset => 0;
-
-        public List<int> GetAvailableVrfIds() => Enumerable.Range(1, MaxNumberVRFsPerL3Card).Except(vrfIds).ToList();
-        public int GetNextFreeVRFIdAndReserve(ref MethodResult result) { int id = GetAvailableVrfIds().First(); vrfIds.Add(id); return id; }
-        public void ReserveVRFId(int id, ref MethodResult result) => vrfIds.Add(id);
-        public void UnReserveVRFId(int id, ref MethodResult result) => vrfIds.Remove(id);
-        public int GetNextFreeVlanInterfaceIdAndReserve(ref MethodResult result) { int id = interfaceIds.Count + 1; interfaceIds.Add(id); return id; }
-        public void ReserveVlanInterfaceId(int id, ref MethodResult result) => interfaceIds.Add(id);
-        public void UnReserveVlanInterfaceId(int id, ref MethodResult result) => interfaceIds.Remove(id);
-
-        public Scenario LoadVrfScenario(int vrfId, string vrfName) => new Scenario(Address, true);
-        public Scenario UnloadVrfScenario(int vrfId, ICollection<IVrfEnabledInterface> vlans, ICollection<IVrfPort> ports, Dictionary<IVrfEnabledInterface, int> vlanIfIndexes) => new Scenario(Address, true);
-        public Scenario LoadVrfConfigurationScenario(VRFLoadInformation loadInfo) => new Scenario(Address, true);
-        public Scenario LoadVrfProperties(int vrfId, VrfPropertiesInformation properties) => new Scenario(Address, true);
-        public List<RoutingRule> RetrieveRoutingTable(int vrfId, ref MethodResult result) => new List<RoutingRule>();
-    }
-
-    /// <summary>A port of the test router that can be a router port.</summary>
-    public class TestRouterPort : MonitoredPort, IVrfPort
-    {
-        public TestRouterPort(INetworkConfigurator nc, NetworkElementData data, INetworkElement parent) : base(nc, data, parent) { }
-    }
-
-    public class TestRouterTypes : IRegisteredTypes
-    {
-        public Dictionary<string, Type> GetTypes(TypeDestination destination)
-        {
-            switch (destination)
-            {
-                case TypeDestination.NetworkConfiguratorNode:
-                    return new Dictionary<string, Type> { { "TestRouter", typeof(TestRouter) } };
-                case TypeDestination.NetworkConfiguratorPort:
-                    return new Dictionary<string, Type> { { "TestRouterPort", typeof(TestRouterPort) } };
-                default:
-                    return new Dictionary<string, Type>();
-            }
-        }
-
-        public Dictionary<string, List<string>> GetLinkTypesPerPort()
-        {
-            return new Dictionary<string, List<string>> { { "TestRouterPort", new List<string> { "MonitoredLink" } } };
-        }
-
-        public Dictionary<string, System.Resources.ResourceManager> GetResourceManagers()
-        {
-            return new Dictionary<string, System.Resources.ResourceManager>();
-        }
-    }
-
-    /// <summary>The configurator of two test routers NE1 and NE2.</summary>
-    public class TestRouterFixture : NetworkConfiguratorFixture
-    {
-        public TestRouterFixture() : base("TestRouter", "TestRouterPort") { }
-    }
-
-    /// <summary>
     /// The VRF wizard (106) through the network configurator's service.
     /// </summary>
     [Collection("Database")]
-    public class VrfWizardTests : IClassFixture<TestRouterFixture>
+    public class VrfWizardTests : IClassFixture<Nx0SwitchFixture>
     {
-        private readonly TestRouterFixture nc;
+        private readonly Nx0SwitchFixture nc;
 
-        public VrfWizardTests(TestRouterFixture nc)
+        public VrfWizardTests(Nx0SwitchFixture nc)
         {
             this.nc = nc;
         }

@@ -11,6 +11,43 @@ using static BELROBEX.Tests.NetworkConfigurator.NetworkConfiguratorFixture;
 namespace BELROBEX.Tests.Scripting
 {
     /// <summary>
+    /// A switch port that carries VLANs and takes a link (the Nx0 switches' ports, 058, carry VLANs
+    /// but take no link: they are no front ports).
+    /// </summary>
+    public class TestVlanPort : BELROBEX.GenericDevice.NetworkConfigurator.MonitoredPort, BELROBEX.NetworkConfigurator.Layer2.IVLanConnectedPort
+    {
+        public TestVlanPort(BELROBEX.NetworkConfigurator.Interface.INetworkConfigurator nc, BELROBEX.Common.Model.NetworkElementData data, BELROBEX.Common.Model.INetworkElement parent)
+            : base(nc, data, parent)
+        {
+        }
+
+        public bool IsVirtualLanEndPort
+        {
+            get { return true; }
+        }
+    }
+
+    public class TestVlanPortTypes : IRegisteredTypes
+    {
+        public System.Collections.Generic.Dictionary<string, Type> GetTypes(TypeDestination destination)
+        {
+            return destination == TypeDestination.NetworkConfiguratorPort
+                ? new System.Collections.Generic.Dictionary<string, Type> { { "TestVlanPort", typeof(TestVlanPort) } }
+                : new System.Collections.Generic.Dictionary<string, Type>();
+        }
+
+        public System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>> GetLinkTypesPerPort()
+        {
+            return new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>> { { "TestVlanPort", new System.Collections.Generic.List<string> { "MonitoredLink" } } };
+        }
+
+        public System.Collections.Generic.Dictionary<string, System.Resources.ResourceManager> GetResourceManagers()
+        {
+            return new System.Collections.Generic.Dictionary<string, System.Resources.ResourceManager>();
+        }
+    }
+
+    /// <summary>
     /// The hosted configurator in a process where the scripting API started first: its static
     /// constructor loads every assembly's bindings (AppCommon.Initialize), as a script process does
     /// before it connects; the configurator is then set up on top of them.

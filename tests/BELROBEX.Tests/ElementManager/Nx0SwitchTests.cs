@@ -1,0 +1,96 @@
+using System.Collections.Generic;
+using System.Linq;
+using BELROBEX.Common;
+using BELROBEX.Common.Model;
+using BELROBEX.Common.Util;
+using BELROBEX.ConfigurationDatabaseAccess;
+using BELROBEX.ElementManager;
+using BELROBEX.IocContainer;
+using BELROBEX.Tests.NetworkConfigurator;
+using Dart.Snmp;
+using Xunit;
+
+namespace BELROBEX.Tests.ElementManager
+{
+    /// <summary>
+    /// The element manager (013) with the Nx0 switch of 058, over a switch stood in for by an SNMP
+    /// agent (stubs/DartSnmp) on its own loopback address.
+    /// </summary>
+    [Collection("Database")]
+    public class Nx0SwitchTests
+    {
+        private const string SwitchIp = "127.0.0.31";
+
+        /// <summary>
+        /// CreateNode builds an N5024C with its 24 front and 12 back-end ports, numbered and named as
+        /// the configurator numbers them; the switch's location (sysLocation) is read from the agent.
+        /// </summary>
+        [Fact]
+        public void BuildsAnN5024CWithItsPortsAndReadsItsLocationFromTheSwitch()
+        {
+            MethodResult result = new MethodResult();
+            new CommonDatabaseAccess.CommonDbAccess().DeleteDatabase(Utils.GetConnString(), ref result);
+            result = new MethodResult();
+            new ConfigDbAccess().CreateConfigurationDatabase(Utils.GetConnString(), false, ref result);
+            IoContainer.Container.Clear();
+            IoContainer.Container.LoadBindingFromAssembly(AssemblyScanner.GetBrandAssembly());
+            new DefaultBindings().LoadBindings();
+            IoContainer.Container.OverrideRegistrations = true;
+            IoContainer.Container.RegisterInstance<IWCFLicenseManager>(new Answering<IWCFLicenseManager>().Client);
+            var database = IoContainer.Container.GetInstanceOf<IConfigDbAccess>();
+            IoContainer.Container.RegisterInstance<Common.AppSettings.IAppSettings>(new ConfigurationDatabaseAccess.AppSettings.DatabaseAppSettings(database));
+            IoContainer.Container.RegisterInstance<IThreadManager>(new ThreadManager());
+            IoContainer.Container.OverrideRegistrations = false;
+
+            // The element types, as the network configurator registers them at its start.
+            database.InsertNetworkElementType(-1, new Belrobex_Networkelement_Type { NetworkElement_Type_Descr = "N5024C" }, AddressType.NodeAddress, ref result);
+            database.InsertNetworkElementType(-1, new Belrobex_Networkelement_Type { NetworkElement_Type_Descr = "N50xxFEPort" }, AddressType.PortAddress, ref result);
+            database.InsertNetworkElementType(-1, new Belrobex_Networkelement_Type { NetworkElement_Type_Descr = "N50xxBEPort" }, AddressType.PortAddress, ref result);
+
+            var agent = new Agent();
+            agent.Variables.Add(new Variable(agent.Mib["sysLocation"], "Rack 3, hall B"));
+            // The configuration files the switch starts from and saves to, which the element manager
+            // checks when it connects the switch.
+            agent.Variables.Add(new Variable(new BELROBEX.ElementManager.Nx0.MelremexConfigRestoreFileName(null).GetOid() + "0", new Dart.Snmp.SimpleType.OctetString("otn.conf")));
+            agent.Variables.Add(new Variable(new BELROBEX.ElementManager.Nx0.MelremexConfigSaveFileName(null).GetOid() + "0", new Dart.Snmp.SimpleType.OctetString("otn.conf")));
+            agent.Start((a, request, state) => a.Send(a.CreateResponse(request), request.Origin), new System.Net.IPEndPoint(System.Net.IPAddress.Parse(SwitchIp), 161), true, null);
+
+            var em = new BELROBEX.ElementManager.ElementManager(new ElementManagerStartupParameters
+            {
+                Id = 1,
+                LogServer = new Answering<IWCFLogServer>().Client,
+                AlarmServer = new Answering<IWCFAlarmServer>().Client,
+                UserManager = new Answering<IWCFUserManagement>().Client,
+                InventoryManager = new Answering<IWCFInventoryManager>().Client,
+            });
+            try
+            {
+                var cookie = new Cookie { IsAdmin = true, IsTrusted = true };
+                Address root = Address.CreateAddress(AddressType.RootAddress);
+                em.CreateNode(root, "N5024C", "SW1", SwitchIp, 1, cookie, out result);
+                Assert.True(result.Success, result.ToString());
+
+                NetworkElementData node = em.GetChildren(new List<Address> { root }, cookie, out result).Single().Children.Single();
+                Assert.Equal("N5024C", node.Type);
+                Assert.Equal(36, node.Children.Count);
+                NetworkElementData port3 = node.Children.Single(p => p.Number == 3);
+                Assert.Equal(new[] { "GE3", "N50xxFEPort" }, new[] { port3.ElementAddress.Name, port3.Type });
+                NetworkElementData slan1 = node.Children.Single(p => p.Number == 25);
+                Assert.Equal(new[] { "SLAN1", "N50xxBEPort" }, new[] { slan1.ElementAddress.Name, slan1.Type });
+
+                // The switch's location, measured now (as the node reads its timestamp).
+                var n5024c = em.Root.GetElement<BELROBEX.ElementManager.Nx0.N5024C>(node.ElementAddress, ref result);
+                n5024c.Connect(false);
+                ((IPropertyEM)n5024c.GetProperty(typeof(BELROBEX.ElementManager.Nx0.SysLocation).Name)).UpdateMeasuredValue(PollingMode.QuickPoll, ref result);
+                Assert.True(result.Success, result.ToString());
+                PropertyData location = em.GetPropertyValues(node.ElementAddress, new List<PropertyIdentifier> { new PropertyIdentifier("SysLocation") }, Selection.Measured, cookie, out result).Single();
+                Assert.True(result.Success, result.ToString());
+                Assert.Equal("Rack 3, hall B", ((GenericPropertyData<string>)location).Value);
+            }
+            finally
+            {
+                em.Stop(out result);
+            }
+        }
+    }
+}
