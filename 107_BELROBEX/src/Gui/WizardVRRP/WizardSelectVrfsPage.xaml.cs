@@ -1,0 +1,25 @@
+using System.Windows;
+using System.Windows.Controls;
+using BELROBEX.GuiRD;
+
+namespace BELROBEX.Gui.WizardVRRP
+{
+    /// <summary>
+    /// View of the VRRP wizard's group page (WizardSelectVrfsPageViewModel); not in the sources.
+    /// </summary>
+    public partial class WizardSelectVrfsPage : UserControl
+    {
+        public WizardSelectVrfsPage()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Tells the page view model (the DataContext) that its view is loaded.
+        /// </summary>
+        private void Page_Loaded(object sender, RoutedEventArgs e)
+        {
+            ((WizardBasePageViewModel)this.DataContext).PageLoaded();
+        }
+    }
+}
