@@ -654,6 +654,13 @@ namespace BELROBEX.NetworkConfigurator
                                 // mismatch is OK. Method returns eventually.
                                 result = MethodResult.OK;
                             }
+                            // A started monitor deserializes once told that this configurator has
+                            // started (NetworkConfiguratorStarted, after this constructor): it is up.
+                            if (1 == result.Errors.Count && result.HasError(ErrorCode.ErrorDomain.NodeManager,
+                                                                            (int)NMErrorCode.networkMonitorNotFullyDeserialized))
+                            {
+                                result = MethodResult.OK;
+                            }
 
                             System.Threading.Thread.Sleep(50);
                         } while (!result.Success);
