@@ -172,9 +172,9 @@ namespace BELROBEX.ElementManager
                 {
                   NetworkElementData networkElementData = new NetworkElementData(Address.CreateAddress(parentAddress: null,
                                                                                                        name: name,
-                                                                                                       id: Id,
+                                                                                                       // A node's id is its number, unique among the nodes (the equipment view checks it so).
+                                                                                                       id: number,
                                                                                                        type: AddressType.NodeAddress,
-                    // Using the parent's id does not work because the new node's id gets increased by one in AddToChildren even before the node has been serialized. The ids were already used this way in nearly all the wizards, with no serious effect
                                                                                                        number: number),
                                                                                                        type: type);
 

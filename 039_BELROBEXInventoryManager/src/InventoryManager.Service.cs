@@ -256,6 +256,17 @@ namespace BELROBEX.InventoryManager
         public override NetworkElementData GetNetworkElement(Address elementAddress, Selection selection, Cookie cookie, out MethodResult result)
         {
             result = MethodResult.OK;
+            // The root holds the configured nodes and the nodes of every entry point.
+            if (elementAddress.AddressType == AddressType.RootAddress)
+            {
+                var root = new NetworkElementData(elementAddress, "Root");
+                root.Children.AddRange(this.rootConfiguredModel.GetNetworkElementData(true).Children);
+                foreach (IEntryPoint entryPoint in this.entryPoints.Values)
+                {
+                    root.Children.AddRange(entryPoint.GetNetworkElementData(true).Children);
+                }
+                return root;
+            }
             return GetMeasuredElement(elementAddress, ref result)?.GetNetworkElementData(true);
         }
 
@@ -395,17 +406,60 @@ namespace BELROBEX.InventoryManager
 
         #region Configured nodes and element managers
         /// <summary>
-        /// Adds a node to the configured model under the given parent (the root when it is not
-        /// found) and returns its address.
+        /// The element manager managing the fewest nodes makes the node (its device class, its row,
+        /// its children) and tells the configurator and the monitors; the configured model keeps it
+        /// under that manager. Returns the node's address.
         /// </summary>
         public override Address CreateNode(Address parentAddress, string type, string name, string ipAddress, int number, Cookie cookie, out MethodResult result)
         {
             result = MethodResult.OK;
-            MethodResult lookup = new MethodResult();
-            INetworkElement parent = (parentAddress == null ? null : this.rootConfiguredModel.GetElement<INetworkElement>(parentAddress, ref lookup)) ?? this.rootConfiguredModel;
-            var data = new NetworkElementData(Address.CreateAddress(parent.GetElementAddress(), number, name, number, AddressType.NodeAddress), type);
-            this.factory.CreateNetworkElement(data, parent, ref result);
-            return result.Success ? data.ElementAddress : null;
+            int elementManagerId;
+            lock (this.elementManagersById)
+            {
+                elementManagerId = this.elementManagersById.Where(e => !this.pendingElementManagers.Contains(e.Value))
+                    .OrderBy(e => this.elementManagerLoad[e.Value]).Select(e => e.Key).DefaultIfEmpty(-1).First();
+            }
+            IWCFElementManager elementManager = GetElementManager(elementManagerId, ref result);
+            if (elementManager == null)
+            {
+                return null;
+            }
+            elementManager.CreateNode(this.rootConfiguredModel.GetElementAddress(), type, name, ipAddress, number, cookie, out result);
+            // A node the element manager made stays made when a later step of it fails (its licence).
+            MethodResult loaded = new MethodResult();
+            LoadConfiguredNodes(elementManagerId, ref loaded);
+            return result.Success ? this.rootConfiguredModel.GetAllChildrenOfType<NodeConfiguredModel>(false).FirstOrDefault(n => n.Name == name)?.GetElementAddress() : null;
+        }
+
+        /// <summary>
+        /// The nodes that the element manager keeps in the configuration database (its rows) join
+        /// the configured model under that manager, with the ids of their rows.
+        /// </summary>
+        private void LoadConfiguredNodes(int elementManagerId, ref MethodResult result)
+        {
+            NetworkElement stored = this.database.GetModelFromNetworkTable(-1, elementManagerId, ref result);
+            if (stored == null)
+            {
+                return;
+            }
+            MethodResult childrenResult = new MethodResult();
+            foreach (NetworkElement node in stored.GetChildren<NetworkElement>(ref childrenResult).Where(n => n.AddressType == AddressType.NodeAddress))
+            {
+                MethodResult lookup = new MethodResult();
+                if (this.rootConfiguredModel.GetChildById<INetworkElement>(node.Id, ref lookup) == null)
+                {
+                    var configured = new NodeConfiguredModel(node.GetNetworkElementData(false), this.rootConfiguredModel) { ElementManagerId = elementManagerId };
+                    this.rootConfiguredModel.AddToChildren(configured, ref result);
+                }
+            }
+            lock (this.elementManagersById)
+            {
+                IWCFElementManager elementManager;
+                if (this.elementManagersById.TryGetValue(elementManagerId, out elementManager))
+                {
+                    this.elementManagerLoad[elementManager] = this.rootConfiguredModel.GetAllChildrenOfType<NodeConfiguredModel>(false).Count(n => n.ElementManagerId == elementManagerId);
+                }
+            }
         }
 
         public override void ElementManagerStarted(int elementManagerId, Cookie cookie, out MethodResult result)
@@ -414,6 +468,9 @@ namespace BELROBEX.InventoryManager
             IWCFElementManager elementManager = GetElementManager(elementManagerId, ref result);
             if (elementManager != null)
             {
+                // The client opens its channel on its first ping, as the manager's other clients do.
+                MethodResult pinged;
+                elementManager.Ping(this.guid, out pinged);
                 this.pendingElementManagers.Remove(elementManager);
                 Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Element manager {0} started.", elementManagerId);
             }
@@ -421,7 +478,7 @@ namespace BELROBEX.InventoryManager
 
         /// <summary>
         /// The nodes of the configured model by the element manager (component id) that manages
-        /// them, the node's number in its address.
+        /// them.
         /// </summary>
         public override Dictionary<int, List<Address>> GetElementManagerNodeAssignment(Cookie cookie, out MethodResult result)
         {
@@ -434,10 +491,10 @@ namespace BELROBEX.InventoryManager
                     assignment[id] = new List<Address>();
                 }
             }
-            foreach (var node in this.rootConfiguredModel.GetAllChildrenOfType<INetworkElement>(false))
+            foreach (var node in this.rootConfiguredModel.GetAllChildrenOfType<NodeConfiguredModel>(false))
             {
                 List<Address> nodes;
-                if (assignment.TryGetValue(node.Number, out nodes))
+                if (assignment.TryGetValue(node.ElementManagerId, out nodes))
                 {
                     nodes.Add(node.GetElementAddress());
                 }

@@ -528,6 +528,12 @@ namespace BELROBEX.InventoryManager
             // exist. Every entry point must be the concrete EntryPoint type, or the cast throws.
             this.PostDeserializeActions();
 
+            // The nodes each element manager keeps in the database are the configured model.
+            foreach (int elementManagerId in this.elementManagersById.Keys.ToList())
+            {
+                this.LoadConfiguredNodes(elementManagerId, ref result);
+            }
+
             // Built after deserialization because it receives the loaded model. logServer is null
             // here when no log server is configured.
             this.notificationServer = new NotificationServer(this.id, false, this.AlarmServer, this.logServer, oids, this.rootConfiguredModel);

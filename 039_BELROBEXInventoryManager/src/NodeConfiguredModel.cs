@@ -12,5 +12,10 @@ namespace BELROBEX.InventoryManager
             : base(data)
         {
         }
+
+        /// <summary>
+        /// The element manager (component id) that manages the node.
+        /// </summary>
+        public int ElementManagerId { get; set; }
     }
 }
