@@ -7,7 +7,7 @@ namespace BELROBEX.CodeGeneration.Templates
     /// The element manager classes of one generic device: the device, derived from the generic
     /// device base class its base type names (GenericDevice, Dorbevo with its monitoring family,
     /// ETS), with its system OID, monitoring table OID, trap port, cycle interval, properties, trap
-    /// registrations and port numbering; and one monitored port class per port with that port's
+    /// registrations, port numbering and ports (made with the node); and one monitored port class per port with that port's
     /// properties. Ports are numbered from 1 in the order of the description.
     /// </summary>
     public class ElementManagerTemplate : TemplateBase
@@ -92,6 +92,25 @@ namespace BELROBEX.CodeGeneration.Templates
             }
             WriteLine("            base.GetPortTypeAndName(portNumber, isLagPort, out portType, out portName, ref result);");
             WriteLine("        }");
+            if (gdd.Ports.Count > 0)
+            {
+                // A node made by the element manager (CreateNode) gets its ports, stored under it.
+                WriteLine();
+                WriteLine("        public override void CreateChildren(ref global::BELROBEX.Common.MethodResult result)");
+                WriteLine("        {");
+                WriteLine("            base.CreateChildren(ref result);");
+                WriteLine("            for (int portNumber = 1; portNumber <= {0} && result.Success; portNumber++)", gdd.Ports.Count.ToString(CultureInfo.InvariantCulture));
+                WriteLine("            {");
+                WriteLine("                string portType, portName;");
+                WriteLine("                GetPortTypeAndName(portNumber, false, out portType, out portName, ref result);");
+                WriteLine("                var port = result.Success ? AddPort(portType, portNumber, portName, ref result) : null;");
+                WriteLine("                if (port != null)");
+                WriteLine("                {");
+                WriteLine("                    AddToChildren(port, ref result);");
+                WriteLine("                }");
+                WriteLine("            }");
+                WriteLine("        }");
+            }
             WriteLine("    }");
 
             foreach (PortDescription port in gdd.Ports)

@@ -38,10 +38,11 @@ namespace BELROBEX.Common.Util
         private static IEnumerable<String> GetPathsToTry()
         {
             // Modules directory as part of the bin directory for BELROBEXAdmin
-            var belrobexModulesDirectory = ".\\Modules";
+            // Built with the platform's separator: a backslash names no folder under Mono.
+            var belrobexModulesDirectory = Path.Combine(".", "Modules");
             if (!Directory.Exists(belrobexModulesDirectory))
             {
-                belrobexModulesDirectory = "..\\bin\\Modules\\";
+                belrobexModulesDirectory = Path.Combine("..", "bin", "Modules");
             }
             if (!Directory.Exists(belrobexModulesDirectory))
             {
