@@ -733,6 +733,11 @@ namespace BELROBEX.NetworkConfigurator
                 NetworkMonitor.AddService(service.GetWizardData(ServiceRetrievalDetail.All),
                     service.GetMonitoringProperties(ref result), TrustedCookie, out localResult);
                 result.AddErrorCodes(localResult);
+                // A service the monitor refuses is not made: its step fails, and it is not listed.
+                if (!localResult.Success)
+                {
+                    RemoveService(service);
+                }
             }
         }
 

@@ -5,7 +5,8 @@ using System.Collections.Generic;
 namespace BELROBEX.WizardVirtualLan
 {
     /// <summary>
-    /// The network configurator's half of RegisteredTypes: the wizard for the server. RegisteredTypes
+    /// The network configurator's half of RegisteredTypes: the wizard for the server, and the network
+    /// monitor's service for a virtual LAN. RegisteredTypes
     /// also names the GUI half's types, so it is built with the GUI library; the server registers the
     /// wizard through this class (the same name for the same type, so both may be loaded).
     /// </summary>
@@ -19,6 +20,12 @@ namespace BELROBEX.WizardVirtualLan
             if (destination == TypeDestination.NetworkConfiguratorWizard)
             {
                 result.Add(typeof(VirtualLanWizard).Name, typeof(VirtualLanWizard));
+            }
+            else if (destination == TypeDestination.NetworkMonitorService)
+            {
+                // A virtual LAN keeps its data as an Ethernet service does (DatahandlerServiceWizardEthernet):
+                // the monitor follows it as one.
+                result.Add(VirtualLan.VirtualLanServiceType, typeof(BELROBEX.NetworkMonitor.EthernetService));
             }
             return result;
         }
