@@ -91,7 +91,11 @@ namespace BELROBEX.Tests.InventoryManager
         [Fact]
         public void AnEntryPointFindsItsFirstNode()
         {
+            // Before the first entry point the root is there, empty (the monitor builds its model from it).
             MethodResult result;
+            Address rootAddress = Address.CreateAddress(AddressType.RootAddress);
+            Assert.Empty(client.GetNetworkElement(rootAddress, Selection.Measured, cookie, out result).Children);
+            Assert.True(result.Success, result.ToString());
             client.CreateEntryPoint("EP1", NodeIp, "", "", "", true, "public", "", "", "", cookie, out result);
             Assert.True(result.Success, result.ToString());
 
@@ -110,6 +114,11 @@ namespace BELROBEX.Tests.InventoryManager
             var found = Assert.Single(entryPoint.Children);
             Assert.Equal(7, found.Id);
             Assert.Equal(BELROBEX.InventoryManager.InventoryManager.TYPE_XTRAN_NODE, found.Type);
+
+            // The root, as the monitor and the configurator read the network at their start, holds it.
+            NetworkElementData root = client.GetNetworkElement(rootAddress, Selection.Measured, cookie, out result);
+            Assert.True(result.Success, result.ToString());
+            Assert.Contains(root.Children, n => n.Id == 7);
         }
 
         [Fact]

@@ -48,12 +48,14 @@ namespace BELROBEX.Tests.NetworkConfigurator
     /// Answers calls on an interface of a component that is not in the sources here (the inventory
     /// manager 039, the network monitor 056) or not started (the element manager, the licence and
     /// user managers): a handler may answer by method name, else the default of the return type;
-    /// every out MethodResult is a success; it equals only itself.
+    /// every out MethodResult is a success unless Results says otherwise; it equals only itself.
     /// </summary>
     public class Answering<T> : RealProxy
     {
         private readonly Func<IMethodCallMessage, object> answer;
         public readonly List<IMethodCallMessage> Calls = new List<IMethodCallMessage>();
+        /// <summary>The out MethodResult of a call: a success unless set otherwise.</summary>
+        public Func<IMethodCallMessage, MethodResult> Results = call => new MethodResult();
 
         public Answering(Func<IMethodCallMessage, object> answer = null) : base(typeof(T))
         {
@@ -69,7 +71,7 @@ namespace BELROBEX.Tests.NetworkConfigurator
             var args = call.Args.ToArray();
             var parameters = call.MethodBase.GetParameters();
             for (int i = 0; i < parameters.Length; i++)
-                if (parameters[i].IsOut && parameters[i].ParameterType.GetElementType() == typeof(MethodResult)) args[i] = new MethodResult();
+                if (parameters[i].IsOut && parameters[i].ParameterType.GetElementType() == typeof(MethodResult)) args[i] = Results(call);
             var returnType = ((MethodInfo)call.MethodBase).ReturnType;
             var returnValue = call.MethodName == "Equals" ? ReferenceEquals(args[0], Client) : call.MethodName == "GetHashCode" ? GetHashCode() : answer(call);
             if (returnValue == null && returnType != typeof(void) && returnType.IsValueType)
@@ -99,6 +101,7 @@ namespace BELROBEX.Tests.NetworkConfigurator
         public readonly WCFNetworkConfiguratorClient Client;
         public readonly Cookie Cookie = new Cookie { IsAdmin = true, IsTrusted = true };
         public readonly Answering<IWCFElementManager> ElementManager;
+        public readonly Answering<IWCFNetworkMonitor> NetworkMonitor;
         private readonly ServiceHost host;
 
         public static Address Node(int id) => Address.CreateAddress(Address.CreateAddress(AddressType.RootAddress), id, "NE" + id, id, AddressType.NodeAddress);
@@ -158,7 +161,7 @@ namespace BELROBEX.Tests.NetworkConfigurator
             });
             ElementManager = new Answering<IWCFElementManager>(call =>
                 call.MethodName == "GetChildren" ? new List<NetworkElementData> { SwitchWithPorts(1, nodeType, portType), SwitchWithPorts(2, nodeType, portType) } : null);
-            var networkMonitor = new Answering<IWCFNetworkMonitor>(call =>
+            var networkMonitor = NetworkMonitor = new Answering<IWCFNetworkMonitor>(call =>
                 call.MethodName == "GetAllLinks" ? new List<BELROBEX.Links.LinkData>() : null);
 
             Configurator = new BELROBEX.NetworkConfigurator.NetworkConfigurator(new NetworkConfiguratorStartupParameters

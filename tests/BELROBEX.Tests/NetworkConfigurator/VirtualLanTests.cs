@@ -77,5 +77,24 @@ namespace BELROBEX.Tests.NetworkConfigurator
             Assert.False(result.Success);
             Assert.Contains(result.Errors, e => e.ToString().Contains("vidNotAvailable"));
         }
+
+        /// <summary>A virtual LAN that the network monitor refuses is not made, nor listed.</summary>
+        [Fact]
+        public void AVirtualLanTheMonitorRefusesIsNotListed()
+        {
+            MethodResult result;
+            nc.NetworkMonitor.Results = call => call.MethodName == "AddService"
+                ? new MethodResult(new List<ErrorCode> { new NMMethodResult(NMErrorCode.createServiceFailed) }) : new MethodResult();
+            try
+            {
+                nc.Client.CreateVirtualLan("Barn", new[] { NetworkConfiguratorFixture.Port(1, 2), NetworkConfiguratorFixture.Port(2, 2) }, null, 220, nc.Cookie, out result);
+                Assert.False(result.Success);
+                Assert.DoesNotContain(nc.Client.GetAllServiceBasicInfos(nc.Cookie, out result), s => s.Address.ToString().Contains("Barn"));
+            }
+            finally
+            {
+                nc.NetworkMonitor.Results = call => new MethodResult();
+            }
+        }
     }
 }

@@ -64,8 +64,28 @@ namespace BELROBEX.Tests.NetworkMonitor
     }
 
     /// <summary>
+    /// The test node's device type and its port type, registered for the element manager as a
+    /// device's types are (027's generic device classes): the monitor takes them from there.
+    /// </summary>
+    public class TestNodeTypes : RegisteredTypesBase
+    {
+        public override Dictionary<string, Type> GetTypes(TypeDestination destination)
+        {
+            switch (destination)
+            {
+                case TypeDestination.ElementManagerNode:
+                    return new Dictionary<string, Type> { { "TestNode", typeof(BELROBEX.GenericDevice.ElementManager.GenericDevice) } };
+                case TypeDestination.ElementManagerPort:
+                    return new Dictionary<string, Type> { { "TestPort", typeof(BELROBEX.GenericDevice.ElementManager.MonitoredPort) } };
+                default:
+                    return new Dictionary<string, Type>();
+            }
+        }
+    }
+
+    /// <summary>
     /// The network monitor (056) as its program runs it: its element managers found in the
-    /// configuration database, hosted behind its WCF service. Its node list comes from the
+    /// configuration database, its device types from the registered types, hosted behind its WCF service. Its node list comes from the
     /// inventory manager (here an answering stand-in: no program of the sources hosts the inventory
     /// manager), the node's children from the element manager.
     /// </summary>
@@ -109,9 +129,6 @@ namespace BELROBEX.Tests.NetworkMonitor
                     return new Dictionary<int, List<Address>> { { elementManagerId, new List<Address> { TestNodeElementManager.Node } } };
                 return null;
             });
-            var factory = new NetworkElementFactory();
-            factory.AddKnownNetworkElementType("TestNode", typeof(BELROBEX.NetworkMonitor.Node), ref result);
-            factory.AddKnownNetworkElementType("TestPort", typeof(BELROBEX.NetworkMonitor.Port), ref result);
 
             Monitor = new BELROBEX.NetworkMonitor.NetworkMonitor(new NetworkMonitorStartupParameters
             {
@@ -119,7 +136,6 @@ namespace BELROBEX.Tests.NetworkMonitor
                 LogServer = new Answering<IWCFLogServer>().Client,
                 AlarmServer = new Answering<IWCFAlarmServer>().Client,
                 InventoryManager = inventoryManager.Client,
-                Factory = factory
             });
             // The program resolves the monitor from the container, where its measurements find it.
             IoContainer.Container.RegisterInstance<INetworkMonitor>(Monitor);
@@ -247,6 +263,17 @@ namespace BELROBEX.Tests.NetworkMonitor
 
             fixture.ElementManager.Report(TestNodeElementManager.Node, nameof(ConnectionState), (int)ConnectionState.Values.Unreachable);
             Assert.True(SpinWait.SpinUntil(() => (int)fixture.Client.GetGroup("Site A", new Cookie(), out result).ConnectionState.GetValue() == (int)ConnectionState.Values.Unreachable, 5000), result.ToString());
+        }
+
+        /// <summary>A virtual LAN that the configurator makes is a service the monitor follows.</summary>
+        [Fact]
+        public void TheMonitorHasAServiceTypeForAVirtualLan()
+        {
+            var services = new ServiceFactory();
+            services.LoadAssemblies(TypeDestination.NetworkMonitorService);
+            MethodResult result = new MethodResult();
+            Assert.NotNull(services.CreateService(BELROBEX.WizardVirtualLan.VirtualLan.VirtualLanServiceType, Address.CreateServiceAddress("Yard", AddressSubtypes.VLAN), ref result));
+            Assert.True(result.Success, result.ToString());
         }
 
         /// <summary>
