@@ -11,6 +11,24 @@ namespace BELROBEX.ElementManager
         public Port(ElementManager elementManager, NetworkElementData data, INetworkElement parent)
             : base(elementManager, parent, data)
         {
+            AddProperty(new DatabaseProperty<bool>(this, new HasConfiguredLink()));
+        }
+    }
+
+    /// <summary>
+    /// Whether a configured link ends at the port, kept in the database: the network configurator
+    /// sets it when it creates the link and clears it when it deletes it.
+    /// </summary>
+    public class HasConfiguredLink : IPropertyImplementationCommon<bool>
+    {
+        public override PropertyType GetPropertyType()
+        {
+            return PropertyType.DatabaseProperty;
+        }
+
+        public override bool GetDefaultValue()
+        {
+            return false;
         }
     }
 }
