@@ -172,10 +172,12 @@ namespace BELROBEX.ElementManager
                 {
                   NetworkElementData networkElementData = new NetworkElementData(Address.CreateAddress(parentAddress: null,
                                                                                                        name: name,
-                                                                                                       // A node's id is its number, unique among the nodes (the equipment view checks it so).
+                                                                                                       // A node's id is the number it is given, unique among the nodes (the equipment view
+                                                                                                       // checks it so); its number is its element manager's id (the northbound finds the
+                                                                                                       // node's manager so).
                                                                                                        id: number,
                                                                                                        type: AddressType.NodeAddress,
-                                                                                                       number: number),
+                                                                                                       number: Id),
                                                                                                        type: type);
 
                   newNode = Element.CreateElement(this, networkElementData, networkParentElement, ref result);
