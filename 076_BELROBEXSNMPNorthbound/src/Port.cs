@@ -11,7 +11,7 @@ namespace BELROBEX.SNMPNorthbound
     /// Row in the port table. The index joins the parent's index with the port id, so a port is
     /// found under its parent node.
     /// </summary>
-    public class Port : Element
+    public class Port : Element, IElement
     {
         private static string xtranPortTable = "xtranPortTable";
         private static string idKey = "xtranPortId";
