@@ -172,10 +172,12 @@ namespace BELROBEX.ElementManager
                 {
                   NetworkElementData networkElementData = new NetworkElementData(Address.CreateAddress(parentAddress: null,
                                                                                                        name: name,
-                                                                                                       id: Id,
+                                                                                                       // A node's id is the number it is given, unique among the nodes (the equipment view
+                                                                                                       // checks it so); its number is its element manager's id (the northbound finds the
+                                                                                                       // node's manager so).
+                                                                                                       id: number,
                                                                                                        type: AddressType.NodeAddress,
-                    // Using the parent's id does not work because the new node's id gets increased by one in AddToChildren even before the node has been serialized. The ids were already used this way in nearly all the wizards, with no serious effect
-                                                                                                       number: number),
+                                                                                                       number: Id),
                                                                                                        type: type);
 
                   newNode = Element.CreateElement(this, networkElementData, networkParentElement, ref result);
