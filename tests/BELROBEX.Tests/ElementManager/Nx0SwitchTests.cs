@@ -34,7 +34,7 @@ namespace BELROBEX.Tests.ElementManager
             new ConfigDbAccess().CreateConfigurationDatabase(Utils.GetConnString(), false, ref result);
             IoContainer.Container.Clear();
             IoContainer.Container.LoadBindingFromAssembly(AssemblyScanner.GetBrandAssembly());
-            new DefaultBindings().LoadBindings();
+            new ConfigurationDatabaseAccess.DefaultBindings().LoadBindings();
             IoContainer.Container.OverrideRegistrations = true;
             IoContainer.Container.RegisterInstance<IWCFLicenseManager>(new Answering<IWCFLicenseManager>().Client);
             var database = IoContainer.Container.GetInstanceOf<IConfigDbAccess>();
