@@ -319,8 +319,12 @@ namespace BELROBEX.NetworkMonitor
                 pseudowires.Remove(removedPseudowire);
             }
 
-            //Process monitoring pseudowire data
-            ProcessMonitoringPseudowireNodeList(monitoringProperties);
+            //Process monitoring pseudowire data; a virtual LAN's monitoring data (VirtualLanMonitoringData)
+            // is no ServiceMonitoringData: AddService hands it on as null, and it names no pseudowires.
+            if (monitoringProperties != null)
+            {
+                ProcessMonitoringPseudowireNodeList(monitoringProperties);
+            }
 
             // Setting available ports and cards
             INetworkMonitor nm = NetworkMonitor;

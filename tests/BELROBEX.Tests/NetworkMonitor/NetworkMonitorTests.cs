@@ -265,15 +265,22 @@ namespace BELROBEX.Tests.NetworkMonitor
             Assert.True(SpinWait.SpinUntil(() => (int)fixture.Client.GetGroup("Site A", new Cookie(), out result).ConnectionState.GetValue() == (int)ConnectionState.Values.Unreachable, 5000), result.ToString());
         }
 
-        /// <summary>A virtual LAN that the configurator makes is a service the monitor follows.</summary>
+        /// <summary>
+        /// A virtual LAN that the configurator makes is a service the monitor follows, though its monitoring
+        /// data is a virtual LAN's (VirtualLanMonitoringData), no service's.
+        /// </summary>
         [Fact]
-        public void TheMonitorHasAServiceTypeForAVirtualLan()
+        public void TheMonitorFollowsAVirtualLan()
         {
-            var services = new ServiceFactory();
-            services.LoadAssemblies(TypeDestination.NetworkMonitorService);
-            MethodResult result = new MethodResult();
-            Assert.NotNull(services.CreateService(BELROBEX.WizardVirtualLan.VirtualLan.VirtualLanServiceType, Address.CreateServiceAddress("Yard", AddressSubtypes.VLAN), ref result));
+            var vlan = new BELROBEX.NetworkConfigurator.ServiceWizard.ServiceWizardDataHandler
+            {
+                ServiceType = BELROBEX.WizardVirtualLan.VirtualLan.VirtualLanServiceType,
+                CreatedService = Address.CreateServiceAddress(31, "Yard", AddressSubtypes.VLAN),
+            };
+            MethodResult result;
+            fixture.Client.AddService(vlan.WizardData, new VirtualLanMonitoringData(), new Cookie { IsAdmin = true, IsTrusted = true }, out result);
             Assert.True(result.Success, result.ToString());
+            StateOf(vlan.CreatedService);
         }
 
         /// <summary>
