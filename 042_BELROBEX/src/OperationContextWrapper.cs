@@ -17,9 +17,10 @@ namespace BELROBEX
         public static object CachedChannel { get; set; }
 
         /// <summary>
-        /// The callback channel of each session (and callback type). Mono hands out a new callback proxy on every
-        /// call of a session, where .NET gives one a session, and the callers find their clients again by
-        /// comparing these channels; so the first one of a session is kept.
+        /// The callback channel of each session. Mono hands out a new callback proxy on every call of a
+        /// session, where .NET gives one a session, and the callers find their clients again by comparing
+        /// these channels (a client pinged as IWCFElementManagerCallback subscribes as
+        /// IWCFModelSynchronisationCallback); so the first one of a session is kept, whatever type it is asked as.
         /// </summary>
         private static readonly ConcurrentDictionary<string, object> sessionChannels = new ConcurrentDictionary<string, object>();
 
@@ -42,7 +43,7 @@ namespace BELROBEX
                 {
                     return OperationContext.Current.GetCallbackChannel<T>();
                 }
-                return (T)sessionChannels.GetOrAdd(sessionId + typeof(T), key => OperationContext.Current.GetCallbackChannel<T>());
+                return (T)sessionChannels.GetOrAdd(sessionId, key => OperationContext.Current.GetCallbackChannel<object>());
             }
             // The is check returns false for null or for a channel of another type, so no invalid
             // cast can happen.

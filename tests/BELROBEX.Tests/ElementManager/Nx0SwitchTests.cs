@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.ServiceModel;
+using System.Threading;
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
 using BELROBEX.Common.Util;
@@ -22,11 +25,10 @@ namespace BELROBEX.Tests.ElementManager
         private const string SwitchIp = "127.0.0.31";
 
         /// <summary>
-        /// CreateNode builds an N5024C with its 24 front and 12 back-end ports, numbered and named as
-        /// the configurator numbers them; the switch's location (sysLocation) is read from the agent.
+        /// The element manager of component 1 on a new configuration database that holds the N5024C's
+        /// element types, as the network configurator registers them at its start.
         /// </summary>
-        [Fact]
-        public void BuildsAnN5024CWithItsPortsAndReadsItsLocationFromTheSwitch()
+        internal static BELROBEX.ElementManager.ElementManager NewElementManager()
         {
             MethodResult result = new MethodResult();
             new CommonDatabaseAccess.CommonDbAccess().DeleteDatabase(Utils.GetConnString(), ref result);
@@ -47,6 +49,25 @@ namespace BELROBEX.Tests.ElementManager
             database.InsertNetworkElementType(-1, new Belrobex_Networkelement_Type { NetworkElement_Type_Descr = "N50xxFEPort" }, AddressType.PortAddress, ref result);
             database.InsertNetworkElementType(-1, new Belrobex_Networkelement_Type { NetworkElement_Type_Descr = "N50xxBEPort" }, AddressType.PortAddress, ref result);
 
+            return new BELROBEX.ElementManager.ElementManager(new ElementManagerStartupParameters
+            {
+                Id = 1,
+                LogServer = new Answering<IWCFLogServer>().Client,
+                AlarmServer = new Answering<IWCFAlarmServer>().Client,
+                UserManager = new Answering<IWCFUserManagement>().Client,
+                InventoryManager = new Answering<IWCFInventoryManager>().Client,
+            });
+        }
+
+        /// <summary>
+        /// CreateNode builds an N5024C with its 24 front and 12 back-end ports, numbered and named as
+        /// the configurator numbers them; the switch's location (sysLocation) is read from the agent.
+        /// </summary>
+        [Fact]
+        public void BuildsAnN5024CWithItsPortsAndReadsItsLocationFromTheSwitch()
+        {
+            MethodResult result;
+            var em = NewElementManager();
             var agent = new Agent();
             agent.Variables.Add(new Variable(agent.Mib["sysLocation"], "Rack 3, hall B"));
             // The configuration files the switch starts from and saves to, which the element manager
@@ -55,14 +76,6 @@ namespace BELROBEX.Tests.ElementManager
             agent.Variables.Add(new Variable(new BELROBEX.ElementManager.Nx0.MelremexConfigSaveFileName(null).GetOid() + "0", new Dart.Snmp.SimpleType.OctetString("otn.conf")));
             agent.Start((a, request, state) => a.Send(a.CreateResponse(request), request.Origin), new System.Net.IPEndPoint(System.Net.IPAddress.Parse(SwitchIp), 161), true, null);
 
-            var em = new BELROBEX.ElementManager.ElementManager(new ElementManagerStartupParameters
-            {
-                Id = 1,
-                LogServer = new Answering<IWCFLogServer>().Client,
-                AlarmServer = new Answering<IWCFAlarmServer>().Client,
-                UserManager = new Answering<IWCFUserManagement>().Client,
-                InventoryManager = new Answering<IWCFInventoryManager>().Client,
-            });
             try
             {
                 var cookie = new Cookie { IsAdmin = true, IsTrusted = true };
@@ -89,6 +102,44 @@ namespace BELROBEX.Tests.ElementManager
             }
             finally
             {
+                em.Stop(out result);
+            }
+        }
+
+        /// <summary>
+        /// A node the element manager makes reaches a client's model through the model synchronisation
+        /// callback (ElementsAdded), as the network monitor and configurator learn of new nodes: the
+        /// element manager hosted, the monitor's WCF client with the monitor's node and port classes.
+        /// </summary>
+        [Fact]
+        public void ANewNodeReachesTheModelOfASubscribedClient()
+        {
+            MethodResult result;
+            var em = NewElementManager();
+            var host = new ServiceHost(em);
+            host.AddServiceEndpoint(typeof(IWCFElementManager), new NetTcpBinding(SecurityMode.None), "net.tcp://127.0.0.1:18730/EM");
+            host.Open();
+            var client = new WCFElementManagerClient("NmTestElementManager");
+            try
+            {
+                var cookie = new Cookie { IsAdmin = true, IsTrusted = true };
+                var model = new NetworkElement();
+                var factory = new NetworkElementFactory();
+                factory.LoadAssemblies(TypeDestination.NetworkMonitorNode);
+                factory.LoadAssemblies(TypeDestination.NetworkMonitorPort);
+                client.InitializeSynchronousModelCallback(model, factory);
+                client.Ping(Guid.NewGuid(), out result);
+                Assert.True(result.Success, result.ToString());
+                client.Subscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.CompositionChanges, false, cookie, out result);
+
+                em.CreateNode(model.GetElementAddress(), "N5024C", "SW1", SwitchIp, 1, cookie, out result);
+                Address node = em.GetChildren(new List<Address> { model.GetElementAddress() }, cookie, out result).Single().Children.Single().ElementAddress;
+                Assert.True(SpinWait.SpinUntil(() => model.GetElement<BELROBEX.NetworkMonitor.Node>(node, ref result) != null, 5000), result.ToString());
+            }
+            finally
+            {
+                client.Dispose();
+                host.Abort();
                 em.Stop(out result);
             }
         }
