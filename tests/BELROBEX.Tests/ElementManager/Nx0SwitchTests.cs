@@ -134,7 +134,7 @@ namespace BELROBEX.Tests.ElementManager
 
                 em.CreateNode(model.GetElementAddress(), "N5024C", "SW1", SwitchIp, 1, cookie, out result);
                 Address node = em.GetChildren(new List<Address> { model.GetElementAddress() }, cookie, out result).Single().Children.Single().ElementAddress;
-                Assert.True(SpinWait.SpinUntil(() => model.GetElement<BELROBEX.NetworkMonitor.Node>(node, ref result) != null, 5000), result.ToString());
+                Assert.True(SpinWait.SpinUntil(() => { result = new MethodResult(); return model.GetElement<BELROBEX.NetworkMonitor.Node>(node, ref result) != null; }, 5000), result.ToString());
             }
             finally
             {
