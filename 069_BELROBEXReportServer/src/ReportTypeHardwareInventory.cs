@@ -79,6 +79,11 @@ namespace BELROBEX.ReportServer
             foreach (var address in NodeAddressList)
             {
                 Belrobex_Networkelement nwEl = database.GetNetworkElementByAddress(transactionId, address, ref result);
+                if (nwEl == null)
+                {
+                    Logging.Write(KnownTracer.ReportServer, TracingLevel.Error, "ReportTypeHardwareInventory: no network element row for address {0}: {1}", address.ToString(), result.ToString());
+                    continue;
+                }
 
                 var reportLink = new Belrobex_Lt_Reports_Link();
                 reportLink.Lnk_Belrobex_Reports = reportId;

@@ -187,6 +187,20 @@ namespace BELROBEX.Tests.ReportServer
             Assert.Contains(result.Errors, e => e is RSMethodResult);
         }
 
+        /// <summary>
+        /// A hardware inventory of a node without a row (a node an entry point discovered that no
+        /// element manager made) is refused with the database's nodeNotFound, and is not kept.
+        /// </summary>
+        [Fact]
+        public void RefusesAHardwareInventoryOfANodeWithoutARow()
+        {
+            MethodResult result;
+            var node = Address.CreateAddress(null, 7, "7", -1, AddressType.NodeAddress);
+            rs.Client.CreateReport(new ReportTypeHardwareInventory { ReportName = "HW of NODE 7", NodeAddressList = new List<Address> { node } }, rs.Cookie, out result);
+            Assert.True(result.Contains(ErrorCode.ErrorDomain.Database, (int)DBErrorCode.nodeNotFound), result.ToString());
+            Assert.DoesNotContain("HW of NODE 7", rs.Client.GetReportList(rs.Cookie, out result).Keys);
+        }
+
         [Fact]
         public void ReadsTheReportsOfTheDatabaseAndNamesATypeItDoesNotKnow()
         {
