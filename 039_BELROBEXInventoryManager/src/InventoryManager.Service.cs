@@ -263,7 +263,14 @@ namespace BELROBEX.InventoryManager
                 root.Children.AddRange(this.rootConfiguredModel.GetNetworkElementData(true).Children);
                 foreach (IEntryPoint entryPoint in this.entryPoints.Values)
                 {
-                    root.Children.AddRange(entryPoint.GetNetworkElementData(true).Children);
+                    foreach (NetworkElementData node in entryPoint.GetNetworkElementData(true).Children)
+                    {
+                        // A discovered node that an element manager made under the node's id (the equipment
+                        // view gives it as the number) is that node: it is handed over with the id of its row.
+                        MethodResult lookup = new MethodResult();
+                        node.DatabaseId = this.rootConfiguredModel.GetChildById<INetworkElement>(node.Id, ref lookup)?.DatabaseId ?? node.DatabaseId;
+                        root.Children.Add(node);
+                    }
                 }
                 return root;
             }

@@ -34,6 +34,7 @@ namespace BELROBEX.Tests.InventoryManager
         private readonly BELROBEX.InventoryManager.InventoryManager manager;
         private readonly ServiceHost host;
         private readonly WCFInventoryManagerClient client;
+        private readonly int elementManagerId;
 
         public InventoryReadTests()
         {
@@ -49,6 +50,14 @@ namespace BELROBEX.Tests.InventoryManager
                 database.InsertBelrobexComponent(-1, new Belrobex_Component { Comp_Name = "IM-test", Comp_WCF_ClientEndPointName = "InventoryManagerTestClient" }, ComponentType.IM, ref result);
                 Assert.True(result.Success, result.ToString());
             }
+
+            // An element manager component of its own, whose node rows the manager reads as its configured nodes.
+            database.InsertBelrobexComponentType(-1, new Belrobex_Component_Type { Component_ShortName = "EM", Component_Descr = "EM", Component_Exec = "", Component_Contract = "" }, ref result);
+            ICollection<Belrobex_Component> elementManagers = null;
+            result = new MethodResult();
+            database.GetConfiguredElementManagers(ref elementManagers, ref result);
+            elementManagerId = elementManagers?.FirstOrDefault(c => c.Comp_Name == "EM-test")?.Comp_Id
+                ?? database.InsertBelrobexComponent(-1, new Belrobex_Component { Comp_Name = "EM-test", Comp_WCF_ClientEndPointName = "ElementManagerTestClient" }, ComponentType.EM, ref result);
 
             IoContainer.Container.Clear();
             IoContainer.Container.LoadBindingFromAssembly(AssemblyScanner.GetBrandAssembly());
@@ -70,7 +79,7 @@ namespace BELROBEX.Tests.InventoryManager
                 AlarmServer = new Answering<IWCFAlarmServer>().Client,
                 UserManager = new Answering<IWCFUserManagement>().Client,
                 FtpServer = new Answering<IWCFFtpServer>().Client,
-                ElementManagers = new Dictionary<int, IWCFElementManager>(),
+                ElementManagers = new Dictionary<int, IWCFElementManager> { { elementManagerId, new Answering<IWCFElementManager>().Client } },
             });
             host = ServiceHostHelper.Create(manager);
             host.Open();
@@ -96,9 +105,52 @@ namespace BELROBEX.Tests.InventoryManager
             Address rootAddress = Address.CreateAddress(AddressType.RootAddress);
             Assert.Empty(client.GetNetworkElement(rootAddress, Selection.Measured, cookie, out result).Children);
             Assert.True(result.Success, result.ToString());
+            var found = Assert.Single(DiscoverNodes().Children);
+            Assert.Equal(7, found.Id);
+            Assert.Equal(BELROBEX.InventoryManager.InventoryManager.TYPE_XTRAN_NODE, found.Type);
+
+            // The root, as the monitor and the configurator read the network at their start, holds it.
+            NetworkElementData root = client.GetNetworkElement(rootAddress, Selection.Measured, cookie, out result);
+            Assert.True(result.Success, result.ToString());
+            Assert.Contains(root.Children, n => n.Id == 7);
+        }
+
+        /// <summary>
+        /// A discovered node that an element manager made (the equipment view creates it with the
+        /// node's id as its number) is that node: it is handed over with the id of the manager's row.
+        /// </summary>
+        [Fact]
+        public void ADiscoveredNodeThatAnElementManagerMadeIsHandedOverWithItsRow()
+        {
+            var database = new ConfigDbAccess();
+            MethodResult result = new MethodResult();
+            database.InsertNetworkElementType(-1, new Belrobex_Networkelement_Type { NetworkElement_Type_Descr = "N5024C" }, AddressType.NodeAddress, ref result);
+            result = new MethodResult();
+            // The node's row as the element manager's CreateNode writes it.
+            int row = database.InsertNetworkElement(-1, new Belrobex_Networkelement { NetworkElement_XtranId = 7, NetworkElement_Name = "SW7", NetworkElement_Number = elementManagerId, Lnk_Belrobex_Components = elementManagerId }, "N5024C", ref result);
+            Assert.True(result.Success, result.ToString());
+            try
+            {
+                client.CreateNode(Address.CreateAddress(AddressType.RootAddress), "N5024C", "SW7", NodeIp, 7, cookie, out result);
+                DiscoverNodes();
+
+                NetworkElementData root = client.GetNetworkElement(Address.CreateAddress(AddressType.RootAddress), Selection.Measured, cookie, out result);
+                Assert.Equal(new[] { row, row }, root.Children.Where(n => n.Id == 7).Select(n => n.DatabaseId));
+            }
+            finally
+            {
+                database.DeleteNetworkElement(-1, row, ref result);
+            }
+        }
+
+        /// <summary>
+        /// Creates the entry point EP1 on the test node and answers it once its node is found.
+        /// </summary>
+        private NetworkElementData DiscoverNodes()
+        {
+            MethodResult result;
             client.CreateEntryPoint("EP1", NodeIp, "", "", "", true, "public", "", "", "", cookie, out result);
             Assert.True(result.Success, result.ToString());
-
             NetworkElementData entryPoint = null;
             var watch = Stopwatch.StartNew();
             while (watch.Elapsed < TimeSpan.FromSeconds(20))
@@ -111,14 +163,7 @@ namespace BELROBEX.Tests.InventoryManager
                 }
                 Thread.Sleep(200);
             }
-            var found = Assert.Single(entryPoint.Children);
-            Assert.Equal(7, found.Id);
-            Assert.Equal(BELROBEX.InventoryManager.InventoryManager.TYPE_XTRAN_NODE, found.Type);
-
-            // The root, as the monitor and the configurator read the network at their start, holds it.
-            NetworkElementData root = client.GetNetworkElement(rootAddress, Selection.Measured, cookie, out result);
-            Assert.True(result.Success, result.ToString());
-            Assert.Contains(root.Children, n => n.Id == 7);
+            return entryPoint;
         }
 
         [Fact]
