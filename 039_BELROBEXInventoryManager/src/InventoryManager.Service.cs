@@ -431,7 +431,7 @@ namespace BELROBEX.InventoryManager
             {
                 return null;
             }
-            elementManager.CreateNode(this.rootConfiguredModel.GetElementAddress(), type, name, ipAddress, number, cookie, out result);
+            elementManager.CreateNode(this.rootConfiguredModel.GetElementAddress(), type, name, ipAddress, number, this.TrustedCookie, out result);
             // A node the element manager made stays made when a later step of it fails (its licence).
             MethodResult loaded = new MethodResult();
             LoadConfiguredNodes(elementManagerId, ref loaded);
