@@ -221,8 +221,9 @@ namespace BELROBEX.GenericDevice.ElementManager
                 PropertyName = nameof(IpAddress),
                 Value = ipAddress
             };
-            // The address is set in RAM only. Any error in the local result is discarded.
-            SetPropertyValue(data, SetTo.SuppliedValueAndWrite, ref result);
+            // The address is the configured value of a database property (stored, not written to
+            // the device). Any error in the local result is discarded.
+            SetPropertyValue(data, SetTo.SuppliedValue, ref result);
         }
 
         /// <inheritdoc />
