@@ -331,6 +331,14 @@ namespace BELROBEX.NetworkConfigurator
             var result = new MethodResult();
             var addedElementNc = addedNetworkElement as IElementNc;
 
+            // A node added while the configurator runs gets its element manager as at the start
+            // (a node's number is its element manager's id), as the network monitor does.
+            var addedNode = addedNetworkElement as Node;
+            if (addedNode != null && addedNode.ElementManager == null)
+            {
+                addedNode.ElementManager = GetElementManager(addedNode.Number);
+            }
+
             var port = addedElementNc as Layer2.INCPort;
             if (port != null && port.IsSwitchPort)
             {
