@@ -49,6 +49,9 @@ namespace BELROBEX.ElementManager
             }
 
             Logging.Write(KnownTracer.Application, TracingLevel.Information, "ElementManager stopped.");
+            // The pollers of its nodes are foreground threads: without the exit the stopped program stays.
+            Logging.Flush();
+            Environment.Exit(0);
         }
 
         public static void InputHandler(ConsoleCtrl.ConsoleEvent consoleEvent)
