@@ -135,4 +135,34 @@ public class NodeNameRule : VerificationRouting.NodeRule
             }
         }
     }
+    /// <summary>
+    /// A node the configurator takes while it runs (the model's ElementsAdded, made by its factory under
+    /// the root as WCFModelUpdater does) is linked as a node it read at start.
+    /// </summary>
+    [Collection("Database")]
+    public class NetworkConfiguratorAddedNodeTests : IClassFixture<NetworkConfiguratorFixture>
+    {
+        private readonly NetworkConfiguratorFixture nc;
+
+        public NetworkConfiguratorAddedNodeTests(NetworkConfiguratorFixture nc)
+        {
+            this.nc = nc;
+        }
+
+        [Fact]
+        public void LinksANodeAddedWhileItRuns()
+        {
+            // NE3 of element manager 1 (a node's number is its element manager's id).
+            var node = Address.CreateAddress(Address.CreateAddress(AddressType.RootAddress), 3, "NE3", 1, AddressType.NodeAddress);
+            var port = Address.CreateAddress(node, 31, "P1", 1, AddressType.PortAddress);
+            var data = new BELROBEX.Common.Model.NetworkElementData(node, "TestSwitch");
+            MethodResult result = new MethodResult();
+            data.AddChild(new BELROBEX.Common.Model.NetworkElementData(port, "TestSwitchPort"), ref result);
+            nc.Configurator.NetworkElementFactory.CreateNetworkElement(data, nc.Configurator.RootNetworkElement, ref result);
+            Assert.True(result.Success, result.ToString());
+
+            nc.Client.CreateLink(new LinkAddress(port, Port(1, 2)), "MonitoredLink", nc.Cookie, out result);
+            Assert.True(result.Success, result.ToString());
+        }
+    }
 }
