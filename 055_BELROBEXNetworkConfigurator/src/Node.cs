@@ -438,6 +438,22 @@ namespace BELROBEX.NetworkConfigurator
             return vlans.FirstOrDefault(v => v.DatabaseId == databaseId);
         }
 
+        /// <summary>
+        /// The node's properties, then its VLANs from their rows (VLan.Serialize writes them), so the
+        /// services deserialized after the nodes find them by their database ids.
+        /// </summary>
+        public override void Deserialize(ConfigurationDatabaseAccess.IConfigDbAccess database, ref MethodResult result, params object[] deserializationInfo)
+        {
+            base.Deserialize(database, ref result, deserializationInfo);
+            if (result.Success && DatabaseId != -1)
+            {
+                foreach (var row in database.GetVlansByNode(-1, DatabaseId, ref result) ?? new List<ConfigurationDatabaseAccess.Belrobex_Vlan>())
+                {
+                    vlans.Add(new VLan(this, row.Vlan_Vid, row.Vlan_Iftable_Row, row.Vlan_IfMPLStable_Row) { DatabaseId = row.Vlan_Id });
+                }
+            }
+        }
+
         public bool IsFreeVid(int vid)
         {
             return FindVLanByVID(vid) == null;
