@@ -230,6 +230,12 @@ namespace BELROBEX.NetworkConfigurator
                 }
 
                 AddressType addressType = (AddressType)Enum.Parse(typeof(AddressType), upperNetworkElement.Belrobex_Networkelement_Type.Belrobex_Networkelement_Addresstype.NetworkElement_AddressType_Descr, true);
+                // A node's row has no parent row (the element manager's root has none): the node stands
+                // under the root, where the configurator holds it.
+                if (upperNetworkElement.Lnk_Belrobex_NetworkElements == null && addressType == AddressType.NodeAddress)
+                {
+                    upperLayer = Address.CreateAddress(AddressType.RootAddress);
+                }
 
                 Address address = Address.CreateAddress(upperLayer, -1, upperNetworkElement.NetworkElement_Name, upperNetworkElement.NetworkElement_Number, addressType);
 

@@ -1340,8 +1340,8 @@ namespace BELROBEX.NetworkConfigurator.Service
             base.Deserialize(database, ref result, deserializationInfo);
             foreach (var link in database.GetLinkNetworkElementsServicesByService(-1, DatabaseId, ref result))
             {
-                IElementNc element = Owner.GetElements<IElementNc>().OfType<INCPropertyContainer>()
-                    .FirstOrDefault(e => e.DatabaseId == link.Lnk_Belrobex_NetworkElements) as IElementNc;
+                // Found by its row, as the services' own deserializers find their elements.
+                IElementNc element = link.Belrobex_Networkelement == null ? null : Owner.FindElementByDatabaseId<IElementNc>(link.Belrobex_Networkelement, deserializationInfo, database);
                 if (element == null)
                 {
                     continue;
