@@ -2690,6 +2690,21 @@ namespace BELROBEX.BootDaemon
             return result;
         }
 
+        /// <summary>
+        /// Starts the process; a failure is logged here, since the starts run in tasks, which would swallow it.
+        /// </summary>
+        private void StartLogged(IProcess process)
+        {
+            try
+            {
+                process.Start(maxFails, ProcessWindowStyle.Hidden);
+            }
+            catch (Exception e)
+            {
+                Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Starting {0} failed : {1}", process.FilePath, e.Message);
+            }
+        }
+
         private bool ClaimLicensesForAddons(out MethodResult result)
         {
             var addons = DbAccess.GetProcesses().SelectMany(p => p.Endpoints).Select(ep => ep.Contract).ToList();
@@ -2962,15 +2977,7 @@ namespace BELROBEX.BootDaemon
                 };
                 
                 UMProcess.KillByName();
-                try
-                {
-                    UMProcess.Start(maxFails, ProcessWindowStyle.Hidden);
-                }
-                catch (Exception e)
-                {
-                    // Logged here: the start runs in a task, which would swallow it.
-                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Starting {0} failed : {1}", UMProcess.FilePath, e.Message);
-                }
+                StartLogged(UMProcess);
 
                 int i = 15;
                 do
@@ -3017,15 +3024,7 @@ namespace BELROBEX.BootDaemon
                 };
 
                 DBSProcess.KillByName();
-                try
-                {
-                    DBSProcess.Start(maxFails, ProcessWindowStyle.Hidden);
-                }
-                catch (Exception e)
-                {
-                    // Logged here: the start runs in a task, which would swallow it.
-                    Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Starting {0} failed : {1}", DBSProcess.FilePath, e.Message);
-                }
+                StartLogged(DBSProcess);
 
                 int i = 15;
                 BELROBEX.Common.MethodResult dbsRes;
