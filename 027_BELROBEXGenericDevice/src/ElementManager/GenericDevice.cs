@@ -495,9 +495,11 @@ namespace BELROBEX.GenericDevice.ElementManager
             public override void Deserialize(IConfigDbAccess database, bool setInDatabase, ref MethodResult result)
             {
                 var stringValue = PropertyHandler.Read(-1, Property.Name, Property.ParentElement.DatabaseId, Property.GetPropertyIdentifier().RowIndex, out _, ref result);
+                // Reads are served from the cached copy from now on, also when no address was
+                // stored (a node made without one): it then keeps its empty cached address.
+                SetInDatabase = true;
                 if (result.Success)
                 {
-                    SetInDatabase = true;
                     cachedIpAddress = stringValue;
                 }
                 // A failed database transaction is cleared here, so loading goes on with an empty

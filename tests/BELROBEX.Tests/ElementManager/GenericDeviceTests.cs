@@ -31,7 +31,8 @@ namespace BELROBEX.Tests.ElementManager
 
         /// <summary>
         /// The address a generic device is made with is stored: an element manager made again from
-        /// the database gives the node that address (and connects it there).
+        /// the database gives the node that address (and connects it there); a node made without an
+        /// address has none stored and is loaded with an empty one.
         /// </summary>
         [Fact]
         public void KeepsTheAddressItIsMadeWithWhenTheElementManagerIsMadeAgain()
@@ -57,6 +58,8 @@ namespace BELROBEX.Tests.ElementManager
             {
                 em.CreateNode(Address.CreateAddress(AddressType.RootAddress), "TestNode", "GD1", "127.0.0.35", 1, new Cookie { IsTrusted = true }, out result);
                 Assert.True(result.Success, result.ToString());
+                em.CreateNode(Address.CreateAddress(AddressType.RootAddress), "TestNode", "GD2", string.Empty, 2, new Cookie { IsTrusted = true }, out result);
+                Assert.True(result.Success, result.ToString());
             }
             finally
             {
@@ -66,8 +69,9 @@ namespace BELROBEX.Tests.ElementManager
             em = MakeElementManager();
             try
             {
-                var node = em.Root.GetChildren<ISNMPElement>(ref result).Single();
-                Assert.Equal("127.0.0.35", node.GetIpAddress());
+                var nodes = em.Root.GetChildren<ISNMPElement>(ref result);
+                Assert.Equal("127.0.0.35", nodes.Single(n => n.Name == "GD1").GetIpAddress());
+                Assert.Equal(string.Empty, nodes.Single(n => n.Name == "GD2").GetIpAddress());
             }
             finally
             {
