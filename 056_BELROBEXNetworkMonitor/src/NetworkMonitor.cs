@@ -791,11 +791,13 @@ namespace BELROBEX.NetworkMonitor
             {
                 if (cookie.IsTrusted)
                 {
-                    Service service = serviceFactory.CreateService(handler.ServiceType, handler.CreatedService, ref result);
+                    // A restarted configurator hands over every service again: one held already takes its
+                    // data as ModifyService gives it (Initialize keeps what is attached).
+                    Service service = services.GetOrDefault(handler.CreatedService.Id) ?? serviceFactory.CreateService(handler.ServiceType, handler.CreatedService, ref result);
                     if (result.Success)
                     {
                         service.Initialize(wizardData, monitoringProperties as NetworkConfigurator.Service.ServiceMonitoringData);
-                        services.Add(handler.CreatedService.Id, service);
+                        services[handler.CreatedService.Id] = service;
 
                         service.UpdateAlarmState();
                     }

@@ -267,7 +267,8 @@ namespace BELROBEX.Tests.NetworkMonitor
 
         /// <summary>
         /// A virtual LAN that the configurator makes is a service the monitor follows, though its monitoring
-        /// data is a virtual LAN's (VirtualLanMonitoringData), no service's.
+        /// data is a virtual LAN's (VirtualLanMonitoringData), no service's. A restarted configurator hands
+        /// it over again: the monitor keeps following it.
         /// </summary>
         [Fact]
         public void TheMonitorFollowsAVirtualLan()
@@ -279,6 +280,10 @@ namespace BELROBEX.Tests.NetworkMonitor
             };
             MethodResult result;
             fixture.Client.AddService(vlan.WizardData, new VirtualLanMonitoringData(), new Cookie { IsAdmin = true, IsTrusted = true }, out result);
+            Assert.True(result.Success, result.ToString());
+            StateOf(vlan.CreatedService);
+
+            fixture.Client.AddServices(new List<WCFWizardData> { vlan.WizardData }, new List<MonitoringData> { new VirtualLanMonitoringData() }, new Cookie { IsAdmin = true, IsTrusted = true }, out result);
             Assert.True(result.Success, result.ToString());
             StateOf(vlan.CreatedService);
         }
