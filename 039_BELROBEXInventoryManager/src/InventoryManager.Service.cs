@@ -475,7 +475,9 @@ namespace BELROBEX.InventoryManager
             IWCFElementManager elementManager = GetElementManager(elementManagerId, ref result);
             if (elementManager != null)
             {
-                // The client opens its channel on its first ping, as the manager's other clients do.
+                // The client opens its channel on its first ping, as the manager's other clients do;
+                // a channel to the manager before its restart leads nowhere, so it is dropped first.
+                (elementManager as WCFClient<IWCFElementManager>)?.CloseChannel();
                 MethodResult pinged;
                 elementManager.Ping(this.guid, out pinged);
                 this.pendingElementManagers.Remove(elementManager);

@@ -132,8 +132,11 @@ namespace BELROBEX
         public void CloseChannel()
         {
             // Cleared first, so the next CreateChannel builds a new channel even if the abort
-            // below throws.
+            // below throws, from new factories: under Mono aborting a channel disposes its factory's
+            // channel factory too (ObjectDisposedException on the next CreateChannel).
             connected = false;
+            factory = null;
+            duplexFactory = null;
             try
             {
                 // Abort ends the channel at once, without the graceful close that can block or

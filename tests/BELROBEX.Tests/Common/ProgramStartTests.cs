@@ -94,6 +94,37 @@ namespace BELROBEX.Tests
         }
 
         [Fact]
+        public void ClientDroppingItsChannelReachesTheServiceStartedAgain()
+        {
+            // As the inventory manager reaches an element manager that tells it has started again (under Mono
+            // the aborted channel disposed its factory, and that ping failed).
+            AppCommon.Initialize(false);
+            PingedServer server = new PingedServer();
+            ServiceHost host = ServiceHostHelper.Create(server);
+            host.Open();
+            using (WCFServerClient client = new WCFServerClient("PingedServerClient"))
+            {
+                client.Ping(Guid.NewGuid(), out MethodResult result);
+                host.Close();
+                host = ServiceHostHelper.Create(server);
+                host.Open();
+                try
+                {
+                    Guid guid = Guid.NewGuid();
+                    client.CloseChannel();
+                    client.Ping(guid, out result);
+
+                    Assert.True(result.Success, result.ToString());
+                    Assert.Equal(guid, server.LastPing);
+                }
+                finally
+                {
+                    host.Close();
+                }
+            }
+        }
+
+        [Fact]
         public void ContainerResolvesTheBrandFromTheBrandFolder()
         {
             AppCommon.Initialize(false);
