@@ -165,11 +165,12 @@ namespace BELROBEX.NetworkMonitor
         }
 
         /// <summary>
-        /// Only link addresses are handled; any other address type is ignored without an error.
+        /// Only the all-links address (as the network monitor hands it on) is handled; any other
+        /// address type is ignored without an error.
         /// </summary>
         public void ChangeSubscription(Address address, NotificationProfile profile, SubscriptionType type, ref MethodResult result)
         {
-            if (address.AddressType == AddressType.LinkAddress)
+            if (address.AddressType == AddressType.AllLinksAddress)
             {
                 StateNotificationHandler.ChangeSubscription(profile, type);
                 LinkNotificationHandler.ChangeSubscription(profile, type);

@@ -222,15 +222,19 @@ namespace BELROBEX.Tests.NetworkMonitor
 
         /// <summary>
         /// A link's state is the worse of its two end points' states; a link needs two ports of the
-        /// model.
+        /// model. A client subscribed to all links (as the northbound and the client are) is told of it.
         /// </summary>
         [Fact]
         public void ALinkTakesTheWorseStateOfItsEndPoints()
         {
             MethodResult result;
             var link = new LinkAddress(TestNodeElementManager.Port1, TestNodeElementManager.Port2);
+            var added = new ManualResetEventSlim();
+            fixture.Client.LinkAddedEvent += linkData => { if (link.Equals(linkData.LinkAddress)) added.Set(); };
+            fixture.Client.Subscribe(AllLinksAddress.CreateAllLinksAddress(), NotificationProfile.AllChanges, new Cookie(), out result);
             fixture.Client.CreateLink(link, "Test Link", new Cookie(), out result);
             Assert.True(result.Success, result.ToString());
+            Assert.True(added.Wait(5000), "no LinkAdded for the subscribed client");
 
             fixture.ElementManager.Report(TestNodeElementManager.Port2, nameof(LinkState), (int)LinkState.Values.OutOfServiceCritical);
             Assert.True(SpinWait.SpinUntil(() => (int)fixture.Client.GetLinkState(link, new Cookie(), out result).GetValue() == (int)AlarmStateProperty.Values.OutOfServiceCritical, 5000), result.ToString());
