@@ -65,6 +65,10 @@ namespace BELROBEX.SNMPNorthbound
         private List<WCFAlarmServerClient> alarmServers = new List<WCFAlarmServerClient>();
         private List<Guid> unreachableAlarmServers = new List<Guid>();
         private Dictionary<Guid, int> alarmServersMapping = new Dictionary<Guid, int>();
+        // The configurator's and the monitors' callbacks are handled in arrival order on a thread of
+        // their own: their handlers call those servers, whose answers under Mono would otherwise wait
+        // behind the callback that asks for them.
+        private readonly EventQueue callbackQueue;
 
         internal IAgent snmpAgent;
 
@@ -124,6 +128,7 @@ namespace BELROBEX.SNMPNorthbound
             }
 
             this.CounterTimeStamp = DateTime.MinValue;
+            this.callbackQueue = new EventQueue(callback => ((Action)callback)(), "SNMPNorthbound callback thread", this.cultureInfo.Name);
 
             InitializeSnmpAgent();
 
@@ -571,11 +576,11 @@ namespace BELROBEX.SNMPNorthbound
                 var proxy = NetworkConfigurator as WCFNetworkConfiguratorClient;
                 if (proxy != null)
                 {
-                    proxy.ElementAddedEvent += ((address) => NetworkConfigurator_ElementAddedEvent(address));
-                    proxy.ElementDeletedEvent += ((address) => NetworkConfigurator_ElementDeletedEvent(address));
-                    proxy.ConnectionUpdatedEvent += ((address) => NetworkConfigurator_ConnectionUpdatedEvent(address));
-                    proxy.ServiceUpdatedEvent += ((address) => NetworkConfigurator_ServiceUpdatedEvent(address));
-                    proxy.ElementAddressChangedEvent += ((address) => NetworkConfigurator_ElementAddressChangedEvent(address));
+                    proxy.ElementAddedEvent += ((address) => this.callbackQueue.Enqueue(new Action(() => NetworkConfigurator_ElementAddedEvent(address))));
+                    proxy.ElementDeletedEvent += ((address) => this.callbackQueue.Enqueue(new Action(() => NetworkConfigurator_ElementDeletedEvent(address))));
+                    proxy.ConnectionUpdatedEvent += ((address) => this.callbackQueue.Enqueue(new Action(() => NetworkConfigurator_ConnectionUpdatedEvent(address))));
+                    proxy.ServiceUpdatedEvent += ((address) => this.callbackQueue.Enqueue(new Action(() => NetworkConfigurator_ServiceUpdatedEvent(address))));
+                    proxy.ElementAddressChangedEvent += ((address) => this.callbackQueue.Enqueue(new Action(() => NetworkConfigurator_ElementAddressChangedEvent(address))));
                 }
 
                 NetworkConfigurator.Subscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.AllChanges, this.trustedCookie, out result);
@@ -658,10 +663,10 @@ namespace BELROBEX.SNMPNorthbound
                     var proxy = networkMonitor as WCFNetworkMonitorClient;
                     if (proxy != null)
                     {
-                        proxy.LinkAddedEvent += ((linkData) => NetworkMonitor_LinkAddedEvent(linkData));
-                        proxy.LinkDeletedEvent += ((address) => NetworkMonitor_LinkDeletedEvent(address));
-                        proxy.AlarmStateChangedEvent += ((address, data) => NetworkMonitor_AlarmStateChangedEvent(address, data));
-                        proxy.AlarmSeverityChangedEvent += ((address, data) => NetworkMonitor_AlarmSeverityChangedEvent(address, data));
+                        proxy.LinkAddedEvent += ((linkData) => this.callbackQueue.Enqueue(new Action(() => NetworkMonitor_LinkAddedEvent(linkData))));
+                        proxy.LinkDeletedEvent += ((address) => this.callbackQueue.Enqueue(new Action(() => NetworkMonitor_LinkDeletedEvent(address))));
+                        proxy.AlarmStateChangedEvent += ((address, data) => this.callbackQueue.Enqueue(new Action(() => NetworkMonitor_AlarmStateChangedEvent(address, data))));
+                        proxy.AlarmSeverityChangedEvent += ((address, data) => this.callbackQueue.Enqueue(new Action(() => NetworkMonitor_AlarmSeverityChangedEvent(address, data))));
                     }
 
                     networkMonitor.Subscribe(AllLinksAddress.CreateAllLinksAddress(), NotificationProfile.AllChanges, this.trustedCookie, out result);
