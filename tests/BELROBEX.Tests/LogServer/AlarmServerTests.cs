@@ -129,6 +129,19 @@ namespace BELROBEX.Tests.LogServer
             Assert.True(Refused(retrieved, AlarmErrorCode.alarmNotFound), retrieved.ToString());
         }
 
+        /// <summary>The element manager's connection alarm as its node raises it (013), texts read for its code.</summary>
+        [Fact]
+        public void ElementManagersAlarmIsAddedWithTheTextsOfItsCode()
+        {
+            AlarmData connection = BELROBEX.ElementManager.Extensions.GetAlarmData(BELROBEX.ElementManager.AlarmCodes.ConnectionAlarm);
+            connection.AlarmType = AlarmType.Connection;
+            connection.ElementAddress = Address.CreateNodeAddress("SW1");
+            WCFAlarmServerClient raiser = Raiser(42);
+            ulong alarmId = raiser.AddAlarm(connection, new Cookie(), out MethodResult raised);
+            Assert.True(raised.Success, raised + string.Concat(raised.Errors.SelectMany(e => e.Parameters)));
+            Assert.Equal("Alarm_1_3_msg", Retrieve(raiser, alarmId).Message);
+        }
+
         [Fact]
         public void RaisingAnAlarmAgainReopensItAndCountsIt()
         {
