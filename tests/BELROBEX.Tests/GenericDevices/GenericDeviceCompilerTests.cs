@@ -17,8 +17,11 @@ namespace BELROBEX.Tests.GenericDevices
     /// The generic device manager and compiler (005) as CompileGenericDevices runs them: the
     /// descriptions in the manager's config folder become GeneratedTypes.dll (element manager classes
     /// over 027's generic device, their registered types, alarms and resources) and a satellite per
-    /// translated culture; invalid descriptions are refused before anything is compiled.
+    /// translated culture; invalid descriptions are refused before anything is compiled. The check of the
+    /// descriptions reads the feature toggles from the configuration database once an earlier test has
+    /// registered their evaluator, so these tests take the database settings of the Database collection.
     /// </summary>
+    [Collection("Database")]
     public class GenericDeviceCompilerTests
     {
         private const string Description = @"<GenericDeviceDefinition Name='Weather Station' BaseType='GenericDevice' Version='1.2' SystemOid='1.3.6.1.4.1.99999'>

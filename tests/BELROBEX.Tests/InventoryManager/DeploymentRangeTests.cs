@@ -10,8 +10,10 @@ namespace BELROBEX.Tests.InventoryManager
 {
     /// <summary>
     /// The rules an entry point's deployment range must follow before the inventory manager (039)
-    /// deploys node addresses from it (DeploymentRangeVerifier).
+    /// deploys node addresses from it (DeploymentRangeVerifier). The verifier reads a feature toggle, from the
+    /// configuration database once an earlier test has registered the evaluator: the Database collection's settings.
     /// </summary>
+    [Collection("Database")]
     public class DeploymentRangeTests
     {
         private static MethodResult Verify(string range, params IEntryPoint[] otherEntryPoints)
