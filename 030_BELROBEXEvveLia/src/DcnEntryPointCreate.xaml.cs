@@ -34,9 +34,9 @@ namespace BELROBEX.EvveLia
             {
                 return;
             }
-            // The backup entry point dialog (DcnBackupEntryPointCreateVM) shows this view too; it takes
-            // the address from the box's edit value, so only a new entry point is handled here.
-            var vm = box.DataContext as DcnEntryPointCreateVM;
+            // This is a hard cast, so a DataContext of another type throws, while a null one skips
+            // all handling.
+            var vm = (DcnEntryPointCreateVM)box.DataContext;
             if (vm != null)
             {
                 if (e.Key.Equals(Key.Return))
