@@ -16,8 +16,7 @@ namespace BELROBEX.EvveLia {
     private readonly Brush indeterminateAlarmBrush = new SolidColorBrush(Colors.Green);
 
     /// <summary>
-    /// These are resolved once per instance from application resources. TryFindResource gives null
-    /// when a key is absent, so with gradient on the converter would then return null.
+    /// These are resolved once per instance from application resources.
     /// </summary>
     private readonly Brush majorAlarmBrushGradient = (Brush)Application.Current.TryFindResource("NodeMajorAlarmColorRadial");
     private readonly Brush indeterminateAlarmBrushGradient = (Brush)Application.Current.TryFindResource("NodeActiveColorRadial");

@@ -12,7 +12,7 @@ namespace BELROBEX.EvveLia {
   /// </summary>
   public class DcnStateOverviewLinkConverter : IValueConverter {
     /// <summary>
-    /// Uses the gradient brushes, so the result depends on the radial resources being found.
+    /// Uses the gradient brushes, the radial resources.
     /// </summary>
     private readonly DcnExpectedStateColorConverter linkLedConverter = new DcnExpectedStateColorConverter(true);
     public object Convert(object value, Type targetType, object parameter, CultureInfo culture) {

@@ -32,8 +32,7 @@ namespace BELROBEX.GuiRD
         private TreeViewItemViewModel selectedItem;
 
         /// <summary>
-        /// These initializers are overwritten in the constructor from application resources. If a
-        /// resource is missing, TryFindResource gives null and the brush becomes null.
+        /// These initializers are overwritten in the constructor from application resources.
         /// </summary>
         private readonly Brush selectedBrush = Brushes.Red;
         private readonly Brush deselectedBrush = Brushes.Green;

@@ -1303,8 +1303,7 @@ namespace BELROBEX.BELROBEX_NDAC
         
         /// <summary>
         /// Captions use the enum name as the translation key, and tooltips use "ToolTip_" plus that
-        /// name, for example "ToolTip_Alarm". TryFindResource yields null when the group colour
-        /// resource is missing.
+        /// name, for example "ToolTip_Alarm". The colour is the group's resource, DashBoard<group>GroupColor.
         /// </summary>
         private static DocumentViewModel GetMiniApp(Enum_MiniApp miniApp, MiniAppVM viewModel, string imageSource, string groupName, bool allowClose = true)
         {
