@@ -418,7 +418,8 @@ namespace BELROBEX.CommonDatabaseAccess
         }
 
         /// <summary>
-        /// Creates restoreDatabase and reads the dump at restorePath (past its backup header) into it.
+        /// Creates restoreDatabase and reads the dump at restorePath (past its backup header) into it; a failed
+        /// restore drops it again, so it leaves no database behind.
         /// </summary>
         public bool RestoreDatabase(DbSettings dbSettings, string ipAddress, string restorePath, string restoreDatabase, ref MethodResult result)
         {
@@ -435,6 +436,8 @@ namespace BELROBEX.CommonDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.DatabaseRestoreFailed, ex.Message));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "RestoreDatabase : {0}", ex.Message);
+                MethodResult dropped = new MethodResult();
+                DeleteDatabase(ConfigurationDatabaseAccess.Utils.GetConnString(ipAddress, restoreDatabase, dbSettings.User, dbSettings.Password), ref dropped);
                 return false;
             }
         }

@@ -391,15 +391,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     ICommonDbAccess databaseAccess = new CommonDbAccess();
 
                     DbSettings dbSett = DbSettings.FromConnectionString(connectionString);
-                    // The existence check targets databaseName, while the connection string passed
-                    // to DeleteDatabase and the restore settings keep the original database, so
-                    // both must name the same database for the drop to hit the restore target.
+                    // The existence check and the drop both target databaseName, the restore target.
                     dbSett.DatabaseFile = databaseName;
                     TxcareDataContext dataContext = TxcareDataContext.CreateContext(dbSett.ToConnectionString(), true);
 
                     if (dataContext.DatabaseExists())
                     {
-                        databaseAccess.DeleteDatabase(connectionString, ref result);
+                        databaseAccess.DeleteDatabase(dbSett.ToConnectionString(), ref result);
                     }
 
                     var dbSettings = DbSettings.FromConnectionString(connectionString);

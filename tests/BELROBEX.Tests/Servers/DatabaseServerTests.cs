@@ -114,8 +114,23 @@ namespace BELROBEX.Tests.Servers
 
             Assert.True(result.Success, result.ToString());
             Assert.Equal("3.0.0", client.GetDatabaseVersionForDatabase(Server, Restored, User, DatabaseFixture.Password, cookie, ref result));
+            // Onto the database it came from, which the restore drops first.
+            client.RestoreLocalDatabase(Server, file, User, DatabaseFixture.Password, Source, cookie, out result);
+            Assert.True(result.Success, result.ToString());
+            Assert.Equal("3.0.0", client.GetDatabaseVersionForDatabase(Server, Source, User, DatabaseFixture.Password, cookie, ref result));
             new CommonDbAccess().DeleteDatabase(Utils.GetConnString(Server, Source, User, DatabaseFixture.Password), ref result);
             new CommonDbAccess().DeleteDatabase(Utils.GetConnString(Server, Restored, User, DatabaseFixture.Password), ref result);
+        }
+
+        [Fact]
+        public void FailedRestoreLeavesNoDatabase()
+        {
+            MethodResult result = new MethodResult();
+
+            client.RestoreLocalDatabase(Server, "xtran_01012026_000000.bak", User, DatabaseFixture.Password, "xtran_dbs_missing", cookie, out result);
+
+            Assert.True(result.Contains(ErrorCode.ErrorDomain.Database, (int)DBErrorCode.DatabaseRestoreFailed), result.ToString());
+            Assert.True(client.CheckValidDatabaseName(Server, "", User, DatabaseFixture.Password, "xtran_dbs_missing", cookie, ref result));
         }
 
         [Fact]
