@@ -165,6 +165,8 @@ namespace BELROBEX.UserDatabaseAccess
                             administrators.Belrobex_Group_Rights.Add(new Belrobex_Group_Right { Right_Code = (int)privilege });
                         }
                         context.Belrobex_Groups.InsertOnSubmit(administrators);
+                        // The user manager reads this setting at every start; 1 is its value when none is read.
+                        context.Belrobex_Settings.InsertOnSubmit(new Belrobex_Setting { Setting_Key = UserManager.UserManagerImpl.MaxConfigUsersSettingName, Setting_Value = "1" });
                     }
                     context.Databaseinfos.InsertOnSubmit(new Databaseinfo { DatabaseVersion = typeof(UserDbAccess).Assembly.GetName().Version.ToString(3) });
                     context.SubmitChanges();

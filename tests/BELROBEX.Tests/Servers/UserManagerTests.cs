@@ -121,6 +121,18 @@ namespace BELROBEX.Tests.Servers
         }
 
         [Fact]
+        public void UserManagerStartedAgainReadsItsUserLogBack()
+        {
+            Cookie admin = LogOn("admin", "secret", out MethodResult result);
+
+            // Started again on the same database, as 099's Program starts it; its session thread ends with the
+            // fixture's manager, which shares its thread manager.
+            UserManager.UserManagerImpl restarted = new UserManager.UserManagerImpl(new UserDbAccess());
+
+            Assert.Contains(restarted.RetrieveLogRange(100, admin, out result), e => e.EventCode == LogEventCode.userLoggedIn);
+        }
+
+        [Fact]
         public void WrongPasswordAndUnknownUserAreRefused()
         {
             Cookie cookie = LogOn("admin", "not-the-password", out MethodResult wrong);
