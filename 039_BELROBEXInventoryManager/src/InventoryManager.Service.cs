@@ -481,6 +481,9 @@ namespace BELROBEX.InventoryManager
                 MethodResult pinged;
                 elementManager.Ping(this.guid, out pinged);
                 this.pendingElementManagers.Remove(elementManager);
+                // Its nodes are read as at the inventory manager's start: a manager started later
+                // (the OMS proxy) writes them at its start.
+                this.LoadConfiguredNodes(elementManagerId, ref result);
                 Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "Element manager {0} started.", elementManagerId);
             }
         }

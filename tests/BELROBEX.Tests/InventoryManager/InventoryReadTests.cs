@@ -144,6 +144,33 @@ namespace BELROBEX.Tests.InventoryManager
         }
 
         /// <summary>
+        /// An element manager started after the inventory manager (the OMS proxy) writes its nodes at its
+        /// start: they join the root when it tells it has started.
+        /// </summary>
+        [Fact]
+        public void TheNodesOfAnElementManagerThatStartsLaterJoinTheRoot()
+        {
+            var database = new ConfigDbAccess();
+            MethodResult result = new MethodResult();
+            database.InsertNetworkElementType(-1, new Belrobex_Networkelement_Type { NetworkElement_Type_Descr = "OMS Node" }, AddressType.NodeAddress, ref result);
+            result = new MethodResult();
+            int row = database.InsertNetworkElement(-1, new Belrobex_Networkelement { NetworkElement_XtranId = 8, NetworkElement_Name = "1 - North - A", NetworkElement_Number = elementManagerId, Lnk_Belrobex_Components = elementManagerId }, "OMS Node", ref result);
+            Assert.True(result.Success, result.ToString());
+            try
+            {
+                client.ElementManagerStarted(elementManagerId, cookie, out result);
+                Assert.True(result.Success, result.ToString());
+
+                NetworkElementData root = client.GetNetworkElement(Address.CreateAddress(AddressType.RootAddress), Selection.Measured, cookie, out result);
+                Assert.Equal("1 - North - A", Assert.Single(root.Children, n => n.Id == 8).Name);
+            }
+            finally
+            {
+                database.DeleteNetworkElement(-1, row, ref result);
+            }
+        }
+
+        /// <summary>
         /// Creates the entry point EP1 on the test node and answers it once its node is found.
         /// </summary>
         private NetworkElementData DiscoverNodes()
