@@ -453,10 +453,16 @@ namespace BELROBEX.InventoryManager
             foreach (NetworkElement node in stored.GetChildren<NetworkElement>(ref childrenResult).Where(n => n.AddressType == AddressType.NodeAddress))
             {
                 MethodResult lookup = new MethodResult();
-                if (this.rootConfiguredModel.GetChildById<INetworkElement>(node.Id, ref lookup) == null)
+                INetworkElement known = this.rootConfiguredModel.GetChildById<INetworkElement>(node.Id, ref lookup);
+                if (known == null)
                 {
                     var configured = new NodeConfiguredModel(node.GetNetworkElementData(false), this.rootConfiguredModel) { ElementManagerId = elementManagerId };
                     this.rootConfiguredModel.AddToChildren(configured, ref result);
+                }
+                else
+                {
+                    // A node already read takes the name of its row (the OMS proxy renames its rows at its start).
+                    known.SetName(node.Name, ref result);
                 }
             }
             lock (this.elementManagersById)

@@ -163,6 +163,14 @@ namespace BELROBEX.Tests.InventoryManager
 
                 NetworkElementData root = client.GetNetworkElement(Address.CreateAddress(AddressType.RootAddress), Selection.Measured, cookie, out result);
                 Assert.Equal("1 - North - A", Assert.Single(root.Children, n => n.Id == 8).Name);
+
+                // Renamed at the OMS while the proxy was down: the proxy renames the row at its next start.
+                Belrobex_Networkelement stored = database.GetNetworkElement(-1, row, ref result);
+                stored.NetworkElement_Name = "1 - North - A2";
+                database.UpdateNetworkElement(-1, stored, ref result);
+                client.ElementManagerStarted(elementManagerId, cookie, out result);
+                root = client.GetNetworkElement(Address.CreateAddress(AddressType.RootAddress), Selection.Measured, cookie, out result);
+                Assert.Equal("1 - North - A2", Assert.Single(root.Children, n => n.Id == 8).Name);
             }
             finally
             {
