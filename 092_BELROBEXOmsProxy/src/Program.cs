@@ -78,6 +78,8 @@ namespace BELROBEX.OmsProxy
             if (!status.Success)
             {
                 Logging.Write(KnownTracer.OmsProxy, TracingLevel.Debug, "Failed to notify inventory manager that this OmsProxy is started.");
+                // The database reads below take no failure from before.
+                status = new MethodResult();
             }
 
             sw.Stop();
