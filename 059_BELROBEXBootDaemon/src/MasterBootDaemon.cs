@@ -824,12 +824,6 @@ namespace BELROBEX.BootDaemon
                         Logging.Write(KnownTracer.BootDaemon, TracingLevel.Information, "Sending start signal to agents (count: {0})", Daemons.Count);
                         ChildrenStatus = new List<ServerStatus>();
                         lmServer.ChangeDatabase(trustedCookie, out result);
-                        //Claim licenses for addon servers which do not start after a new database with no licences is introduced
-                        if (!ClaimLicensesForAddons(out result))
-                        {
-                            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Insufficient licenses found! Aborting server start: {0}", result);
-                            return;
-                        }
 
                         MethodResult pingResult;
                         do
@@ -837,6 +831,13 @@ namespace BELROBEX.BootDaemon
                             lmServer.Ping(guid, out pingResult);
                             Thread.Sleep(50);
                         } while (!pingResult.Success);
+
+                        //Claim licenses for addon servers which do not start after a new database with no licences is introduced
+                        if (!ClaimLicensesForAddons(out result))
+                        {
+                            Logging.Write(KnownTracer.BootDaemon, TracingLevel.Error, "Insufficient licenses found! Aborting server start: {0}", result);
+                            return;
+                        }
 
                         lmServer.CheckAndUseLicenses(null, new Cookie(), out result);
 

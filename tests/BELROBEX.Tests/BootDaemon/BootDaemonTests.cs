@@ -127,7 +127,7 @@ namespace BELROBEX.Tests.BootDaemon
             }
         }
 
-        private static int AddProgram(string program, string arguments)
+        internal static int AddProgram(string program, string arguments)
         {
             using (TxcareDataContext context = TxcareDataContext.CreateContext(Utils.GetConnString(), false))
             {
