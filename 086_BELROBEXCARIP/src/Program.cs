@@ -35,6 +35,8 @@ namespace BELROBEX.CARIP
             }
 
             Logging.Write(KnownTracer.CARIP, TracingLevel.Information, "CARIP stopped.");
+            Logging.Flush();
+            Environment.Exit(0);
         }
 
         private static void CurrentDomainOnUnhandledException(object sender, UnhandledExceptionEventArgs e)

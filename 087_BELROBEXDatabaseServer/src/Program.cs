@@ -59,6 +59,8 @@ namespace BELROBEX.DatabaseServer
             }
 
             Logging.Write(KnownTracer.DatabaseServer, TracingLevel.Information, "DatabaseServer and LicenseManager stopped.");
+            Logging.Flush();
+            Environment.Exit(0);
         }
 
         /// <summary>

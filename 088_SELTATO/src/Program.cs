@@ -87,6 +87,8 @@ namespace SELTATO
       // some other way.
       System.Windows.Forms.Application.Run();
       Logging.Write(KnownTracer.FtpServer, TracingLevel.Debug, "FTP Server stopped.");
+      Logging.Flush();
+      Environment.Exit(0);
     }
 
     private static void SetProcessorAffinity()

@@ -40,6 +40,8 @@ namespace BELROBEX
                 Thread.Sleep(0x1388);
             }
             BELROBEX.Common.Logging.Write(BELROBEX.Common.KnownTracer.Logging, BELROBEX.Common.TracingLevel.Information, "LogServer and Alarmserver stoppped.");
+            BELROBEX.Common.Logging.Flush();
+            Environment.Exit(0);
         }
 
         private static void HostClosed(IAsyncResult ar)

@@ -68,6 +68,8 @@ namespace MIMENIX
                 Thread.Sleep(5000);
             }
             Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "NetworkConfigurator stopped.");
+            Logging.Flush();
+            Environment.Exit(0);
 
         }
 

@@ -56,6 +56,8 @@ namespace BELROBEX.NetworkMonitor
             }
 
             Logging.Write(KnownTracer.Application, TracingLevel.Information, "NetworkMonitor stopped.");
+            Logging.Flush();
+            Environment.Exit(0);
         }
 
         public static void InputHandler(ConsoleCtrl.ConsoleEvent consoleEvent)

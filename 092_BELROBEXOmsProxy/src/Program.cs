@@ -122,6 +122,8 @@ namespace BELROBEX.OmsProxy
             }
 
             Logging.Write(KnownTracer.OmsProxy, TracingLevel.Debug, "OmsProxy stopped.");
+            Logging.Flush();
+            Environment.Exit(0);
         }
 
         private static IConfigDbAccess Database

@@ -52,6 +52,8 @@ namespace ReportServer
                 Thread.Sleep(5000);
             }
             Logging.Write(KnownTracer.ReportServer, TracingLevel.Information, "ReportServer stopped.");
+            Logging.Flush();
+            Environment.Exit(0);
         }
 
         static public void InputHandler(ConsoleCtrl.ConsoleEvent consoleEvent)

@@ -42,6 +42,8 @@ namespace BELROBEX.SNMPNorthbound
             }
           
           Logging.Write(KnownTracer.Application, TracingLevel.Information, "SNMPNorthbound stopped.");
+          Logging.Flush();
+          Environment.Exit(0);
         }
 
         private static void CurrentDomainOnUnhandledException(object sender, UnhandledExceptionEventArgs e)

@@ -44,6 +44,8 @@ namespace BELROBEX.UserManager
             Logging.Write(KnownTracer.UserManager,
                            BELROBEX.Common.TracingLevel.Information,
                           "UserManager stopped.");
+            Logging.Flush();
+            Environment.Exit(0);
         }
 
         public static void InputHandler(ConsoleCtrl.ConsoleEvent consoleEvent)

@@ -44,6 +44,8 @@ namespace BELROBEX.InventoryManager
             }
 
             Logging.Write(KnownTracer.Application, TracingLevel.Information, "InventoryManager stopped.");
+            Logging.Flush();
+            Environment.Exit(0);
         }
 
         public static void InputHandler(ConsoleCtrl.ConsoleEvent consoleEvent)
