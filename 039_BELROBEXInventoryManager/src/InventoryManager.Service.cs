@@ -453,7 +453,7 @@ namespace BELROBEX.InventoryManager
             foreach (NetworkElement node in stored.GetChildren<NetworkElement>(ref childrenResult).Where(n => n.AddressType == AddressType.NodeAddress))
             {
                 MethodResult lookup = new MethodResult();
-                INetworkElement known = this.rootConfiguredModel.GetChildById<INetworkElement>(node.Id, ref lookup);
+                NodeConfiguredModel known = this.rootConfiguredModel.GetChildById<NodeConfiguredModel>(node.Id, ref lookup);
                 if (known == null)
                 {
                     var configured = new NodeConfiguredModel(node.GetNetworkElementData(false), this.rootConfiguredModel) { ElementManagerId = elementManagerId };
@@ -461,7 +461,9 @@ namespace BELROBEX.InventoryManager
                 }
                 else
                 {
-                    // A node already read takes the name of its row (the OMS proxy renames its rows at its start).
+                    // A node already read, or added by the manager's model callback (which knows no
+                    // manager), takes its row's name and manager (the OMS proxy renames its rows at its start).
+                    known.ElementManagerId = elementManagerId;
                     known.SetName(node.Name, ref result);
                 }
             }
@@ -484,8 +486,11 @@ namespace BELROBEX.InventoryManager
                 // The client opens its channel on its first ping, as the manager's other clients do;
                 // a channel to the manager before its restart leads nowhere, so it is dropped first.
                 (elementManager as WCFClient<IWCFElementManager>)?.CloseChannel();
-                MethodResult pinged;
+                MethodResult pinged, subscribed;
                 elementManager.Ping(this.guid, out pinged);
+                // On that channel the manager's node additions, removals and renames reach the
+                // configured model (its model callback).
+                elementManager.Subscribe(AllNodesAddress.CreateAllNodesAddress(), NotificationProfile.CompositionChanges, false, this.TrustedCookie, out subscribed);
                 this.pendingElementManagers.Remove(elementManager);
                 // Its nodes are read as at the inventory manager's start: a manager started later
                 // (the OMS proxy) writes them at its start.
@@ -585,6 +590,7 @@ namespace BELROBEX.InventoryManager
                 foreach (Belrobex_Component component in components)
                 {
                     var elementManager = new WCFElementManagerClient(component.Comp_WCF_ClientEndPointName);
+                    elementManager.InitializeModelCallback(this.rootConfiguredModel, this.factory);
                     this.elementManagersById[component.Comp_Id] = elementManager;
                     this.elementManagerLoad[elementManager] = 0;
                     this.pendingElementManagers.Add(elementManager);
