@@ -95,6 +95,8 @@ namespace BELROBEX.Tests.InventoryManager
             client.DeleteEntryPoint("EP1", cookie, out result);
             host.Close();
             manager.Dispose();
+            // Other programs' tests take every element manager of the database (the network monitor's waits for each).
+            new ConfigDbAccess().DeleteComponent(-1, elementManagerId, ref result);
         }
 
         [Fact]
