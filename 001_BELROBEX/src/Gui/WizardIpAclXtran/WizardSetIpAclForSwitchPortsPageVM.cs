@@ -233,6 +233,7 @@ namespace BELROBEX.Gui.WizardIpAclXtran
                     }
                 }
             }
+            ReloadOtherPages();
             FillTables();
             ClearPage();
         }
