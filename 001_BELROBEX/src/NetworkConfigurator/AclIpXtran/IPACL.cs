@@ -370,22 +370,33 @@ namespace BELROBEX.NetworkConfigurator.AclIpXtran
         public override void Unserialize(IConfigDbAccess database, int transactionId, ref MethodResult result)
         {
             base.Unserialize(database, transactionId, ref result);
-            // Runs only if the base unserialization succeeded. It releases the IDs of the rules
-            // stored on every port in Configuration.
+            // Runs only if the base unserialization succeeded. It releases, once per device, the
+            // IDs of the rules stored on the enabled ports in Configuration.
             result.ExecuteIfSucces(() => UnreserveRuleIDs());
         }
 
         private void UnreserveRuleIDs()
         {
             MethodResult result = MethodResult.OK;
-            foreach (var ipAclPort in this.Configuration)
+            var releasedIds = new Dictionary<IIpAclEnabledElement, HashSet<int>>();
+            foreach (var ipAclPort in this.Configuration.Where(p => p.EnableIpAcl))
             {
                 var element = this.Owner.FindElement<INCPort>(ipAclPort.PortAddress).LoadOwner;
                 IIpAclEnabledElement el = element as IIpAclEnabledElement;
                 if (el != null)
                 {
+                    HashSet<int> ids;
+                    if (!releasedIds.TryGetValue(el, out ids))
+                    {
+                        ids = new HashSet<int>();
+                        releasedIds.Add(el, ids);
+                    }
                     foreach (var rule in ipAclPort.Rules)
                     {
+                        if (!ids.Add(rule.ID))
+                        {
+                            continue;
+                        }
                         el.UnReserveIPAclRuleId(rule.ID, ref result);
                         if (!result.Success)
                         {
