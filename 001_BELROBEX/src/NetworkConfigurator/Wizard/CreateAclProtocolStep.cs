@@ -23,11 +23,14 @@ namespace BELROBEX.NetworkConfigurator.Wizard
         {
             CheckLimitsStep step = new CheckLimitsStep(this.NetworkConfigurator);
 
-            // Limits are checked before CreatedProtocol is cleared, so a list it still names is
-            // not counted.
+            // Limits are checked after CreatedProtocol is cleared, so a list it still names, which
+            // stays on the device, is counted.
+            var previousProtocol = wizardDataHandler.CreatedProtocol;
+            wizardDataHandler.CreatedProtocol = null;
             step.HandleThisStep(wizardDataHandler, new Cookie(), ref result);
             if (!result.Success)
             {
+                wizardDataHandler.CreatedProtocol = previousProtocol;
                 return;
             }
 
