@@ -189,6 +189,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                 {
                     port = new IpAclPort();
                     port.PortAddress = address;
+                    port.Rules = new List<IpAclRule>();
                     list.Add(port);
                 }
             }
