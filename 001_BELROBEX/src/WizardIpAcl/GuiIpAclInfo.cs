@@ -429,6 +429,7 @@ namespace BELROBEX.WizardIpAcl
             GraphBaseVM.EditorInputMode.SelectableItems = GraphItemTypes.None;
             GraphBaseVM.EditorInputMode.MovableItems = GraphItemTypes.Node;
             GraphBaseVM.EditorInputMode.Enabled = true;
+            GraphBaseVM.EditorInputMode.ItemClicked -= View_ItemClicked;
             GraphBaseVM.EditorInputMode.ItemClicked += View_ItemClicked;
         }
         #endregion
