@@ -157,8 +157,10 @@ namespace AppScheduler
                         res.ToMultiLineString());
                 }
 
-                // The action is added even when serialization failed. Dictionary.Add throws if the
+                // The action is added only when serialization and commit succeeded. Dictionary.Add throws if the
                 // same DatabaseId is already present.
+                if (!result.Success)
+                    return -1;
                 scheduledActionsDict.Add(newSchedule.DatabaseId, newSchedule);
                 return newSchedule.DatabaseId;
             }
