@@ -271,21 +271,24 @@ namespace BELROBEX.CARIP
             result = new MethodResult();
             foreach (var alarmServer in alarmServers)
             {
-                this.PingServer(alarmServer, "AlarmServer", ref result);
-                if (result.Success)
+                var serverResult = new MethodResult();
+                this.PingServer(alarmServer, "AlarmServer", ref serverResult);
+                if (serverResult.Success)
                 {
                     // Subscribing again before the snapshot means changes made during the resync
                     // arrive as events rather than falling between the two. Removing the ID
                     // afterwards means the resync runs only once per outage.
                     if (this.unreachableAlarmServers.Contains(alarmServer.AlarmServerId))
                     {
-                        alarmServer.Subscribe(SubscriptionProfile.AllChanges(), trustedCookie, out result);
+                        alarmServer.Subscribe(SubscriptionProfile.AllChanges(), trustedCookie, out serverResult);
+                        result.AddErrorCode(serverResult.ErrorCodes);
                         this.SynchroniseAlarms(alarmServer);
                         this.unreachableAlarmServers.Remove(alarmServer.AlarmServerId);
                     }
                 }
                 else
                 {
+                    result.AddErrorCode(serverResult.ErrorCodes);
                     // Alarms are cleared only on the first failed check of an outage. Later
                     // failures find the ID already listed and do nothing.
                     if (!this.unreachableAlarmServers.Contains(alarmServer.AlarmServerId))
