@@ -404,8 +404,10 @@ namespace BELROBEX.CARIP
                 {
                     throw ex;
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    Logging.Write(KnownTracer.CARIP, TracingLevel.Warning, "SendHeartbeatToCASThread: {0}", ex.Message);
+                    Thread.Sleep(cfg.Heartbeat_rythm);
                 }
             }
         }
@@ -442,6 +444,8 @@ namespace BELROBEX.CARIP
                     {
                         if (alarmStringBuffer.TryPeek(out alarmMessage))
                         {
+                            alarmReplyAutoEvent.Reset();
+                            SetAlarmReplyStatus(false);
                             for (int retries = 0; retries < cfg.Flow_max_retries; retries++)
                             {
                                 send_udpClient.Send(alarmMessage, alarmMessage.Length, casEndPoint_tx);
