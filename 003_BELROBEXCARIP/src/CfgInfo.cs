@@ -72,9 +72,8 @@ namespace BELROBEX.CARIP
             string coRBAServices_Localhost = cfgHelper.ReadValue("CORBAServices", "Localhost");
             if (ValidateIPAddress(coRBAServices_Localhost))
             {
-                // Parse runs on the untrimmed text, so a value the regex accepts only after
-                // trimming can still throw here.
-                CORBAServices_Localhost = IPAddress.Parse(coRBAServices_Localhost);
+                // Parse runs on the trimmed text, the same text the regex accepted.
+                CORBAServices_Localhost = IPAddress.Parse(coRBAServices_Localhost.Trim());
             }
             else
             {
@@ -87,7 +86,7 @@ namespace BELROBEX.CARIP
 
             if (ValidateIPAddress(ip_ip_address))
             {
-                Ip_Ip_address = IPAddress.Parse(ip_ip_address);
+                Ip_Ip_address = IPAddress.Parse(ip_ip_address.Trim());
             }
             else
             {
