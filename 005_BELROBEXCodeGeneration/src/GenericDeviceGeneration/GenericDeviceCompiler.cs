@@ -99,12 +99,12 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
                 // Compiler errors from all the assemblies are gathered into a single
                 // AggregateException. The catch below turns this into a GenericDeviceException
                 // entry on result instead of letting it propagate.
-                if (compilerResults.Any(cr => cr.Errors.Count > 0))
+                if (compilerResults.Any(cr => cr.Errors.HasErrors))
                 {
                     List<Exception> exceptions = new List<Exception>();
                     foreach (CompilerResults cr in compilerResults)
                     {
-                        foreach (CompilerError error in cr.Errors)
+                        foreach (CompilerError error in cr.Errors.Cast<CompilerError>().Where(e => !e.IsWarning))
                         {
                             exceptions.Add(new Exception(error.ErrorText));
                         }
