@@ -86,19 +86,31 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
 
             try
             {
-                // First of all delete the old files
-                foreach (var oldConfigFile in new DirectoryInfo(ConfigPath).EnumerateFiles("*.xml"))
-                {
-                    oldConfigFile.Delete();
-                }
+                // File names compare as the file system does: without case on Windows only.
+                var writtenConfigFiles = new HashSet<string>(Path.DirectorySeparatorChar == '\\' ? StringComparer.OrdinalIgnoreCase : StringComparer.Ordinal);
 
-                // Then write the new ones
+                // First of all write the new files
                 foreach (var genericDeviceDescription in GenericDeviceDescriptions)
                 {
                     var doc = new System.Xml.Linq.XDocument(genericDeviceDescription.Serialize());
 
-                    doc.Save(Path.Combine(ConfigPath, genericDeviceDescription.Name + ".xml"));
+                    var configFilePath = Path.GetFullPath(Path.Combine(ConfigPath, genericDeviceDescription.Name + ".xml"));
+                    if (!IsInsideFolder(ConfigPath, configFilePath))
+                    {
+                        throw new UnauthorizedAccessException($"The generic device description '{genericDeviceDescription.Name}' is outside of the config folder.");
+                    }
+                    doc.Save(configFilePath);
+                    writtenConfigFiles.Add(configFilePath);
                 } 
+
+                // Then delete the old ones
+                foreach (var oldConfigFile in new DirectoryInfo(ConfigPath).GetFiles("*.xml"))
+                {
+                    if (!writtenConfigFiles.Contains(oldConfigFile.FullName))
+                    {
+                        oldConfigFile.Delete();
+                    }
+                }
             }
             catch (Exception ex)
             {
@@ -157,8 +169,9 @@ namespace BELROBEX.CodeGeneration.GenericDeviceGeneration
         /// </summary>
         public void SaveGenericDeviceDescriptions(List<GenericDeviceDescription> genericDeviceDescriptions, out MethodResult result)
         {
+            var newDescriptions = genericDeviceDescriptions.ToList();
             GenericDeviceDescriptions.Clear();
-            GenericDeviceDescriptions.AddRange(genericDeviceDescriptions);
+            GenericDeviceDescriptions.AddRange(newDescriptions);
             Save(out result);
             if (result.Success)
             {

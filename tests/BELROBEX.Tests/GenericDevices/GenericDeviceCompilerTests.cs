@@ -110,6 +110,31 @@ namespace BELROBEX.Tests.GenericDevices
             }
         }
 
+        /// <summary>
+        /// A save that cannot write one of its descriptions fails and keeps the descriptions saved
+        /// before.
+        /// </summary>
+        [Fact]
+        public void SaveThatCannotWriteADescriptionKeepsTheSavedOnes()
+        {
+            using (var manager = new GenericDeviceManager())
+            {
+                manager.SaveGenericDeviceDescriptions(new List<GenericDeviceDescription> { Device("Gauge") }, out MethodResult saved);
+                Assert.True(saved.Success, saved.ToMultiLineString());
+                try
+                {
+                    manager.SaveGenericDeviceDescriptions(new List<GenericDeviceDescription> { Device("Switch 10/100"), Device("Gauge") }, out MethodResult failed);
+
+                    Assert.False(failed.Success);
+                    Assert.Equal(new[] { "Gauge" }, manager.GetGenericDeviceDescriptions(out MethodResult loaded).Select(d => d.Name));
+                }
+                finally
+                {
+                    manager.SaveGenericDeviceDescriptions(new List<GenericDeviceDescription>(), out MethodResult cleared);
+                }
+            }
+        }
+
         public static IEnumerable<object[]> InvalidDescriptions()
         {
             yield return new object[] { "two devices of one name", new[] { Device("Gauge"), Device("GAUGE") }, BDErrorCode.duplicateGenericDeviceNames };
