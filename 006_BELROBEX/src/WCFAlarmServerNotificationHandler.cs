@@ -15,6 +15,11 @@ namespace BELROBEX
         private ThreadsafeList<AlarmCallback> callbacks = new ThreadsafeList<AlarmCallback>();
 
         /// <summary>
+        /// Guards adding to the cache against sending and clearing it
+        /// </summary>
+        private readonly object cacheLock = new object();
+
+        /// <summary>
         /// Change subscription
         /// </summary>
         /// <param name="profile">Notification profile</param>
@@ -45,7 +50,10 @@ namespace BELROBEX
         {
             // Callbacks pile up until SendCachedCallbacks is called; nothing here limits the cache
             // size.
-            callbacks.Add(callback);
+            lock (cacheLock)
+            {
+                callbacks.Add(callback);
+            }
         }
 
         /// <summary>
@@ -53,15 +61,18 @@ namespace BELROBEX
         /// </summary>
         public virtual void SendCachedCallbacks()
         {
-            // An empty cache sends nothing, so subscribers never get an empty change list.
-            if(callbacks.Count > 0)
+            lock (cacheLock)
             {
-                // A snapshot is sent so that later Adds do not change the data already handed to
-                // DoCallback.
-                DoCallback(new DataASAlarmChanges(callbacks.ToList(false)));
-                // ToList and Clear are two separate steps, so a callback added between them is
-                // removed without ever being sent.
-                callbacks.Clear();
+                // An empty cache sends nothing, so subscribers never get an empty change list.
+                if(callbacks.Count > 0)
+                {
+                    // A snapshot is sent so that later Adds do not change the data already handed to
+                    // DoCallback.
+                    DoCallback(new DataASAlarmChanges(callbacks.ToList(false)));
+                    // ToList and Clear run under the same lock as Add, so no callback can be added
+                    // between them.
+                    callbacks.Clear();
+                }
             }
         }
     }
