@@ -48,9 +48,12 @@ namespace BELROBEX.Gui.WizardConnection
                     ClearNodePortFollowMe();
                 }
                 nodePortSelected = value;
-                // Setting null throws here, so callers must always pass a row.
-                nodePortSelected.RowHighlighted = true;
-                SetNodePortFollowMe();
+                // A null value only clears the selection, so no row is highlighted.
+                if (nodePortSelected != null)
+                {
+                    nodePortSelected.RowHighlighted = true;
+                    SetNodePortFollowMe();
+                }
                 NodePortElementsSelection.Clear();
                 // The command list depends on whether the selection is a node or a port, so the
                 // view must re-read it after every change.
