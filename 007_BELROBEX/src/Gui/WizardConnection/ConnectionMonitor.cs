@@ -23,9 +23,10 @@ namespace BELROBEX.Gui.WizardConnection
         public ConnectionMonitor(RingConnectionMonitoringData data, IElement element)
         {
             monitorBaseControl = new ConnectionMonitoringControlVM(data, element);
-            // Runs before RefreshGraphCommand can be set, so the initial list is built without
+            // Runs before RefreshGraphCommand can be set, so the initial lists are built without
             // redrawing the graph.
             GetPassiveLspList();
+            GetRingBlockedPortList();
             foreach (var protectionProperty in monitorBaseControl.ProtectionProperties)
             {
                 protectionProperty.Value.GuiBaseContent.PropertyChanged += ProtectionPropertyChanged;
