@@ -46,12 +46,12 @@ namespace BELROBEX.Gui.WizardConnection
                     {
                         var rowTag = new ElementPropertyRowTag(
                             GUIModel.Statics.ItsIModel.ModelGetConfiguredElement<ConfiguredNode>(link.FirstEndPoint.NodeAddress));
-                        // This indexes EdgeNodes[0] and [1] directly, unlike the guarded Count
-                        // checks further down, so an LSP with fewer than two edge nodes throws
-                        // here.
-                        rowTag.AddValue("TunnelName",
-                            string.Format(DEFINES.TUNNELNAME_FORMAT, handler.ConnectionName, lsp.EdgeNodes[0].Name,
-                                lsp.EdgeNodes[1].Name));
+                        // Like the Count checks further down, an LSP with fewer than two edge
+                        // nodes gets an empty tunnel name.
+                        rowTag.AddValue("TunnelName", lsp.EdgeNodes.Count > 1
+                            ? string.Format(DEFINES.TUNNELNAME_FORMAT, handler.ConnectionName, lsp.EdgeNodes[0].Name,
+                                lsp.EdgeNodes[1].Name)
+                            : "");
                         rowTag.AddValue("FirstEndpoint", link.FirstEndPoint.ToString());
                         rowTag.AddValue("SecondEndpoint", link.SecondEndPoint.ToString());
                         // The same LSP/link key is used to look up labels here and in
