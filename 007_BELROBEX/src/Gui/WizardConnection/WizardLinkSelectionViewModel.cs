@@ -312,6 +312,7 @@ namespace BELROBEX.Gui.WizardConnection
 
             this.LinkSelectionElements.Clear();
             this.linkRowTag.Clear();
+            this.linkSelected.Clear();
 
             // Node first: that's simpler for user...
             foreach (Address address in cwDataHandler.AvailableNodes)
