@@ -153,8 +153,9 @@ namespace BELROBEX.Gui.WizardConnection
             ConnectionWizardDataHandler wizardDataHandler = new ConnectionWizardDataHandler(this.ItsGuiWizard.WizardData as ConnectionWizardData);
 
             NodeSelectionElements.Clear();
-            // elementSelected is not cleared here, so a rebuild that runs after a reset of the
-            // loaded flag adds the same elements again.
+            // elementSelected is cleared too, so a rebuild that runs after a reset of the loaded
+            // flag does not add the same elements again.
+            elementSelected.Clear();
             elementRowTag.Clear();
 
             foreach (Address address in wizardDataHandler.AvailableNodes)
@@ -185,8 +186,8 @@ namespace BELROBEX.Gui.WizardConnection
             Mouse.OverrideCursor = null;
         }
         /// <summary>
-        /// Skipped entirely when the node set in the graph has not changed. success then stays true
-        /// and the graph node list of the wizard is left untouched.
+        /// When the node set in the graph has not changed, the graph node list of the wizard is
+        /// left untouched. A ring reconfiguration is checked either way.
         /// </summary>
         public override void NextPage()
         {
@@ -196,10 +197,6 @@ namespace BELROBEX.Gui.WizardConnection
 
             GuiConnectionWizard gcWiz = this.ItsGuiWizard as GuiConnectionWizard;
             if (gcWiz == null)
-            {
-                return;
-            }
-            if (!gcWiz.NrNodesInGraphChanged)
             {
                 return;
             }
@@ -214,13 +211,19 @@ namespace BELROBEX.Gui.WizardConnection
                     return;
                 }
             }
+            if (!gcWiz.NrNodesInGraphChanged)
+            {
+                return;
+            }
 
             gcWiz.NodesInGraph.Clear();
-            // Every row element is recorded, not just the selected ones or those drawn in the
-            // graph.
+            // Only row elements that are drawn in the graph are recorded.
             foreach (KeyValuePair<IElement, ElementRowTag> nodes in elementRowTag)
             {
-                gcWiz.NodesInGraph.Add(nodes.Key);
+                if (MyGraphBase.ElementInGraph(nodes.Key))
+                {
+                    gcWiz.NodesInGraph.Add(nodes.Key);
+                }
             }
         }
         public override PageVisibility IsPageVisible
