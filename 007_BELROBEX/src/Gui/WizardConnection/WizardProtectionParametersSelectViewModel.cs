@@ -203,12 +203,12 @@ namespace BELROBEX.Gui.WizardConnection
         {
             get
             {
-                return new ConnectionWizardDataHandler(ItsGuiWizard.WizardData as ConnectionWizardData).BfdSessionInterval;
+                return new ConnectionWizardDataHandler(ItsGuiWizard.WizardData as ConnectionWizardData).BfdSessionInterval / 10;
             }
             set
             {
                 bfdSessionInterval = value;
-                new ConnectionWizardDataHandler(ItsGuiWizard.WizardData as ConnectionWizardData).BfdSessionInterval = bfdSessionInterval;
+                new ConnectionWizardDataHandler(ItsGuiWizard.WizardData as ConnectionWizardData).BfdSessionInterval = bfdSessionInterval * 10;
                 OnPropertyChanged("BfdSessionInterval");
             }
         }
