@@ -223,6 +223,7 @@ namespace BELROBEX.WizardConnection
             }
 
             GraphBaseVM.RemoveGraphModel();
+            portLabels.Clear();
 
             {
                 // SelectedTopology 0 and 2 are drawn the same way: plain nodes and links, with no
