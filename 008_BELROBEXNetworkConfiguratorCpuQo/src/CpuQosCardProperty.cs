@@ -70,55 +70,54 @@ namespace BELROBEX.NetworkConfigurator.CpuQos
         public int? MaxRate
         {
             get { return maxRate; }
-            // The event carries the field name, not the property name, so listeners must match
-            // these lowercase strings.
-            set { maxRate = value; OnPropertyChanged("maxRate"); }
+            // The event carries the property name, so listeners match the property.
+            set { maxRate = value; OnPropertyChanged("MaxRate"); }
         }
         [DataMember]
         public int MaxBurst
         {
             get { return maxBurst; }
-            set { maxBurst = value; OnPropertyChanged("maxBurst"); }
+            set { maxBurst = value; OnPropertyChanged("MaxBurst"); }
         }
 
         [DataMember]
         public Dictionary<byte, Tuple<int, int>> RateLimit2QueueMapping
         {
             get { return rateLimit2QueueMapping; }
-            set { rateLimit2QueueMapping = value; OnPropertyChanged("rateLimit2QueueMapping"); }
+            set { rateLimit2QueueMapping = value; OnPropertyChanged("RateLimit2QueueMapping"); }
         }
         [DataMember]
         public Dictionary<Protocols, int> ProtocolIngressQueueMapping
         {
             get { return protocolIngressQueueMapping; }
-            set { protocolIngressQueueMapping = value; OnPropertyChanged("protocolIngressQueueMapping"); }
+            set { protocolIngressQueueMapping = value; OnPropertyChanged("ProtocolIngressQueueMapping"); }
         } // protocol -> queue
         [DataMember]
         public Dictionary<Tuple<Protocols, PriorityType>, Tuple<int, int>> ProtocolEgressQueueMapping
         {
             get { return protocolEgressQueueMapping; }
-            set { protocolEgressQueueMapping = value; OnPropertyChanged("protocolEgressQueueMapping");}
+            set { protocolEgressQueueMapping = value; OnPropertyChanged("ProtocolEgressQueueMapping");}
         }
 
         [DataMember]
         public int? MacMoveQueue
         {
             get { return macMoveQueue; }
-            set { macMoveQueue = value; OnPropertyChanged("macMoveQueue"); }
+            set { macMoveQueue = value; OnPropertyChanged("MacMoveQueue"); }
         }
 
         [DataMember]
         public int? MacMoveMaxRate
         {
             get { return macMoveMaxRate; }
-            set { macMoveMaxRate = value; OnPropertyChanged("macMoveMaxRate"); }
+            set { macMoveMaxRate = value; OnPropertyChanged("MacMoveMaxRate"); }
         }
 
         [DataMember]
         public int? MacMoveMaxBurst
         {
             get { return macMoveMaxBurst; }
-            set { macMoveMaxBurst = value; OnPropertyChanged("macMoveMaxBurst"); }
+            set { macMoveMaxBurst = value; OnPropertyChanged("MacMoveMaxBurst"); }
         }
 
         public override string ToString() 
@@ -150,9 +149,9 @@ namespace BELROBEX.NetworkConfigurator.CpuQos
 
         public override int GetHashCode()
         {
-            // The hash follows the printed text, so it changes whenever any printed setting
+            // The hash follows the printed text after the address, so it changes whenever any printed setting
             // changes. Don't change an instance while it is a key in a hash set or dictionary.
-            return this.ToString().GetHashCode();
+            return this.ToString().Substring(("" + this.Address).Length).GetHashCode();
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
