@@ -188,13 +188,15 @@ namespace BELROBEX.NetworkConfigurator.CpuQos
 
         private CpuQosCardProperty lastusedCardSetting = null;
         /// <summary>
-        /// Caches the last card used, so repeated setters on the same card do one lookup. A card
+        /// Caches the last card used, and reuses it only while it is still that card's entry. A card
         /// without an entry gets a new, empty property object, so any setter call creates the card
         /// entry.
         /// </summary>
         private CpuQosCardProperty GetCardPropertyForAddress(Address address)
         {
-            if (lastusedCardSetting == null || !lastusedCardSetting.Address.Equals(address))
+            CpuQosCardProperty cachedProp;
+            if (lastusedCardSetting == null || !lastusedCardSetting.Address.Equals(address)
+                || !this.CpuQosCards.TryGetValue(address, out cachedProp) || !ReferenceEquals(cachedProp, lastusedCardSetting))
             {
                 CpuQosCardProperty cardProp;
                 if (this.CpuQosCards.TryGetValue(address, out cardProp))
