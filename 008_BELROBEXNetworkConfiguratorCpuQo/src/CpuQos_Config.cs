@@ -26,9 +26,13 @@ namespace BELROBEX.NetworkConfigurator.CpuQos
             if(this.Protocol == null)
                 this.Protocol = (ICpuQosProtocol)this.FindElement<CpuQos>(CpuQos.ProtocolAddress);
             if (this.Protocol == null)
+            {
                 this.Protocol = InitializeCpuQosProtocol(wizardDataHandler, ref result);
+                if (this.Protocol == null || !result.Success)
+                    return;
+            }
 
-            // Any result set by the lookup or initialization is replaced by OK before serializing.
+            // Once a protocol is available, the result is set to OK before serializing.
             result = MethodResult.OK;
             this.SerializeProtocolToDataHandler(wizardDataHandler);
             wizardDataHandler.CreatedProtocol = ((IAddressable)this.Protocol).Address;
