@@ -227,9 +227,17 @@ namespace BELROBEX.CutLinkInsertNode.NetworkConfigurator.Wizard
             unchecked
             {
                 int hashCode = LspAddress != null ? LspAddress.GetHashCode() : 0;
-                // This uses the list's reference hash, while Equals compares list contents. Two
-                // equal labels can therefore get different hashes.
-                hashCode = (hashCode * 397) ^ (ConnectionAddressList != null ? ConnectionAddressList.GetHashCode() : 0);
+                // The list contributes an order-independent sum of its element hashes, so labels
+                // whose lists hold the same contents hash alike.
+                int listHash = 0;
+                if (ConnectionAddressList != null)
+                {
+                    foreach (Address address in ConnectionAddressList)
+                    {
+                        listHash += address != null ? address.GetHashCode() : 0;
+                    }
+                }
+                hashCode = (hashCode * 397) ^ listHash;
                 hashCode = (hashCode * 397) ^ (IsProtectionPath.GetHashCode());
                 return hashCode;
             }
