@@ -1024,7 +1024,7 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode
 
                     // Only fake edges of the selected type can be picked for deletion; all others
                     // are shown as original links.
-                    if (this.SelectedLinkType != null && this.myEdges.CanSelectFakeEdges.Values.Contains(edgeView) && string.Equals(eg, this.SelectedLinkType.DisplayName, StringComparison.OrdinalIgnoreCase))
+                    if (this.SelectedLinkType != null && this.myEdges.CanSelectFakeEdges.Values.Contains(edgeView) && string.Equals(eg, this.SelectedLinkType.Id, StringComparison.OrdinalIgnoreCase))
                     {
                         linkTag.CanSelectEdge = true;
                         linkTag.EdgeStatus = NetworkLinkTag.EnumEdgeStatus.eSelectableLink;
