@@ -226,7 +226,7 @@ namespace BELROBEX.Gui.WizardCutLinkInsertNode {
                 MethodResult methodResult;
                 WCFWizardData newWizardData = Statics.ItsIModel.WizardStep(DataHandler.WizardData, out methodResult);
                 if (methodResult.Success) {
-                    DataHandler.WizardData = newWizardData;
+                    base.ItsGuiWizard.WizardData = newWizardData;
                 }
                 // Removes icons, highlights and the model so a reload does not show leftovers from
                 // an earlier run.
