@@ -44,6 +44,12 @@ namespace BELROBEX.NetworkConfigurator.CutLinkInsertNode.WizardStepHandlers
                 .SelectMany((c) => c.LSPs).ToList();
             currentLabels.AddRange(lsps.SelectMany((lsp) => lsp.ForwardLabels.Select((label) => label.Value)));
             currentLabels.AddRange(lsps.SelectMany((lsp) => lsp.ReverseLabels.Select((label) => label.Value)));
+            // Labels already chosen in stored entries are kept, so they count as in use too.
+            foreach (var storedLabel in wizardDataHandler.LspLabels)
+            {
+                currentLabels.Add(storedLabel.NewForwardLabel);
+                currentLabels.Add(storedLabel.NewReverseLabel);
+            }
 
             foreach (var lsp in cutLink.LSPs)
             {
