@@ -150,15 +150,20 @@ namespace BELROBEX.DatabaseServer
             // Clears any message from an earlier operation so this call does not report a stale
             // error.
             this.errorMessage = string.Empty;
+            Enum_FtpStates previousState = this.ftpState;
             try
             {
-                this.ftpClient.Connect();
-                // The state is set only after Connect returns. FtpClient_ConnectedEvent then moves
-                // it to Connected or Error. If Connect throws, the state is left unchanged.
+                // The state is set before Connect is called. FtpClient_ConnectedEvent then moves
+                // it to Connected or Error. If Connect throws, the earlier state is restored.
                 this.ftpState = Enum_FtpStates.Connecting;
+                this.ftpClient.Connect();
             }
             catch (Exception ex)
             {
+                if (this.ftpState == Enum_FtpStates.Connecting)
+                {
+                    this.ftpState = previousState;
+                }
                 // The host name goes into the error so a failed connect can be traced to a server.
                 result.AddErrorCode(new DBSMethodResult(DBSErrorCode.ftpClientConnectFailed, this.ftpClient.Hostname, ex.Message));
             }
@@ -203,8 +208,8 @@ namespace BELROBEX.DatabaseServer
                         ready = true;
                         break;
                     case Enum_FtpStates.Connected:
-                        this.ftpClient.GetFiles(localPath, remotePath, 2);
                         this.ftpState = Enum_FtpStates.GettingFiles;
+                        this.ftpClient.GetFiles(localPath, remotePath, 2);
                         break;
                     case Enum_FtpStates.Connecting:
                         retries++;
@@ -250,8 +255,8 @@ namespace BELROBEX.DatabaseServer
                         ready = true;
                         break;
                     case Enum_FtpStates.Connected:
-                        this.ftpClient.PutFile(localfile, remotePath);
                         this.ftpState = Enum_FtpStates.PuttingFile;
+                        this.ftpClient.PutFile(localfile, remotePath);
                         break;
                     case Enum_FtpStates.Connecting:
                         retries++;
@@ -291,8 +296,8 @@ namespace BELROBEX.DatabaseServer
                         break;
                     case Enum_FtpStates.Connected:
                         // The remote name gets a leading slash, so "x.log" becomes "/x.log".
-                        this.ftpClient.GetFile(localPath, "/" + remoteFile);
                         this.ftpState = Enum_FtpStates.GettingFile;
+                        this.ftpClient.GetFile(localPath, "/" + remoteFile);
                         break;
                     case Enum_FtpStates.Connecting:
                         retries++;
@@ -329,8 +334,8 @@ namespace BELROBEX.DatabaseServer
                         ready = true;
                         break;
                     case Enum_FtpStates.Connected:
-                        this.ftpClient.DeleteFile(remoteFile);
                         this.ftpState = Enum_FtpStates.DeletingFile;
+                        this.ftpClient.DeleteFile(remoteFile);
                         break;
                     case Enum_FtpStates.Connecting:
                         retries++;
