@@ -142,7 +142,7 @@ namespace BELROBEX.Gui.WizardDHCPRelay
             // text.
             foreach (var policy in DataHandler.ReforwardPolicy)
             {
-                var elem = Statics.ItsIModel.GetServices().First(s => s.ElementAddress.Equals(policy.Key));
+                var elem = Statics.ItsIModel.GetServices().FirstOrDefault(s => s.ElementAddress.Equals(policy.Key));
                 if (elem != null)
                 {
                     var rowTag = new ElementRowTag(elem, null)
