@@ -159,6 +159,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPRelay
                 // stored on an interface no longer in that list is not returned.
                 foreach (IVrfEnabledInterface itf in SelectedRouter.VlanList)
                 {
+                    result = new MethodResult();
                     var rfp = GetPropertyValue<string>(itf, typeof(ReforwardPolicyProperty).Name, ref result);
                     if (!result.Success)
                     {
