@@ -45,6 +45,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPRelay
                 CreatedProtocol = data.CreatedProtocol;
                 AvailableRouters = data.AvailableRouters;
                 ReforwardPolicy = data.ReforwardPolicy;
+                VRFInterfaces = data.VRFInterfaces;
             }
         }
 
