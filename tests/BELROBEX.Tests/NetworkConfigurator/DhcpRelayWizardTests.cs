@@ -46,5 +46,25 @@ namespace BELROBEX.Tests.NetworkConfigurator
             Take(DHCPRelayWizardStep.InitializeVirtualRouter, Node(9), out result);
             Assert.Contains(result.Errors, e => e.ToString().Contains("elementNotFound"));
         }
+
+        /// <summary>
+        /// Loading a router's interfaces again (back and forward in the wizard), with the data the
+        /// first load left, gives the same interfaces once more.
+        /// </summary>
+        [Fact]
+        public void LoadsTheRoutersInterfacesAgainWhenTheStepIsTakenAgain()
+        {
+            MethodResult result;
+            var vrf = new VrfDataHandler(VRFWizard.WizardType) { WizardStep = VrfDataHandler.VrfWizardStep.createVrfInstance, SelectedOwner = Node(2), InstanceName = "Reloaded" };
+            vrf.PortData = new List<VRFPort> { new VRFPort(Port(2, 2), "10.0.21.1/24", null) };
+            Address router = new VrfDataHandler(nc.Client.TakeWizardStep(vrf.WizardData, nc.Cookie, out result)).CreatedVRFInstance;
+            Assert.True(result.Success, result.ToString());
+
+            var data = new DHCPRelayDataHandler(DHCPRelayWizard.WizardType) { WizardStep = DHCPRelayWizardStep.InitializeVirtualRouter, SelectedRouter = router };
+            data.VRFInterfaces.Add(Port(2, 2), "10.0.21.1/24");
+            var reloaded = new DHCPRelayDataHandler(nc.Client.TakeWizardStep(data.WizardData, nc.Cookie, out result));
+            Assert.True(result.Success, result.ToString());
+            Assert.Equal(new Dictionary<Address, string> { { Port(2, 2), "10.0.21.1/24" } }, reloaded.VRFInterfaces);
+        }
     }
 }

@@ -51,6 +51,7 @@ namespace BELROBEX.NetworkConfigurator.DHCPRelay
                 // Rebuilt on each pass. Every VLAN defaults to Replace, and router ports get an
                 // address entry but no policy.
                 wizardDataHandler.ReforwardPolicy = new System.Collections.Generic.Dictionary<Address, ReforwardPolicy>();
+                wizardDataHandler.VRFInterfaces.Clear();
                 var router = NetworkConfigurator.ProtocolList.OfType<IVirtualRouter>()
                                     .FirstOrDefault(p => p.Address.Equals(wizardDataHandler.SelectedRouter));
 
