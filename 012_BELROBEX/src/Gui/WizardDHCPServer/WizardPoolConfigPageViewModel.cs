@@ -465,10 +465,23 @@ namespace BELROBEX.Gui.WizardDHCPServer
         {
             // Save is a delete followed by an add. If the delete fails, nothing is added.
             // DeleteSelectedRowTag does not reset the form, so the edited values are still there
-            // for the add.
+            // for the add. If the add fails, the original pool and its row are put back.
+            DhcpRowTag originalRowTag = SelectedDhcpPoolRowTag;
+            int originalIndex = DhcpPoolRowTags.IndexOf(originalRowTag);
             if (DeleteSelectedRowTag())
             {
+                int rowCount = DhcpPoolRowTags.Count;
                 AddCommandExecute();
+                if (DhcpPoolRowTags.Count == rowCount)
+                {
+                    MethodResult restoreResult = MethodResult.OK;
+                    DataHandler.AddDhcpPool(originalRowTag.TagDhcpPool, ref restoreResult);
+                    if (restoreResult.Success)
+                    {
+                        DhcpPoolRowTags.Insert(originalIndex < 0 ? DhcpPoolRowTags.Count : originalIndex, originalRowTag);
+                        selectedDhcpPoolRowTag = originalRowTag;
+                    }
+                }
             }
         }
         #endregion
