@@ -280,9 +280,10 @@ namespace BELROBEX.Gui.WizardDHCPServer
 
         private void CheckNameCommandExecute(ValidationEventArgs e)
         {
-            // Empty input is not sent for checking, and nameValid keeps its previous value.
+            // Empty input is not sent for checking, and nameValid is cleared.
             if (e.Value == null || string.IsNullOrEmpty(e.Value.ToString()))
             {
+                nameValid = false;
                 return;
             }
             MethodResult result;
