@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using BELROBEX.Common;
 using BELROBEX.Common.Model;
 using BELROBEX.NetworkConfigurator;
@@ -98,6 +99,35 @@ namespace BELROBEX.Tests.NetworkConfigurator
                 d.AvailableLoadOwners = new List<Address> { Node(1), Node(2) };
             }, out result);
             Assert.Contains(result.Errors, e => e.ToString().Contains("DHCPServerInvalidLoadOwner"));
+        }
+
+        /// <summary>
+        /// Each pool of a stored server reads back only its own excluded ranges and options, also
+        /// when its start address is the tail of another pool's (10.0.41.1 in 110.0.41.1).
+        /// </summary>
+        [Fact]
+        public void EachPoolReadsBackOnlyItsOwnExcludedRangesAndOptions()
+        {
+            MethodResult result;
+            var lab = new DHCPPool("Lab", "10.0.41.1/24", "10.0.41.50", 3600, 75, "", "", DHCPPool.NetBiosNodeTypes.None, "10.0.41.254");
+            var store = new DHCPPool("Store", "110.0.41.1/24", "110.0.41.50", 3600, 75, "", "", DHCPPool.NetBiosNodeTypes.None, "110.0.41.254");
+            store.ExcludedRanges.Add(new DHCPExcludedRange(store.StartIPAddress, "110.0.41.5", "110.0.41.9"));
+            store.Options.Add(new DHCPOption(store.StartIPAddress, "66", "boot", DHCPOption.DhcpOptionsType.ascii));
+            var created = Take(DHCPServerWizardStep.CreateModifyDHCPServer, d =>
+            {
+                d.Name = "Branch";
+                d.LoadOwner = Node(2);
+                d.DhcpPools = new List<DHCPPool> { lab, store };
+            }, out result);
+            Assert.True(result.Success, result.ToString());
+
+            var pools = nc.Configurator.FindElement<IDHCPServer>(created.CreatedProtocol).DhcpPools;
+            var readLab = pools.Single(p => p.Name == "Lab");
+            Assert.Empty(readLab.ExcludedRanges);
+            Assert.Empty(readLab.Options);
+            var readStore = pools.Single(p => p.Name == "Store");
+            Assert.Equal("110.0.41.5", Assert.Single(readStore.ExcludedRanges).StartIPAddress);
+            Assert.Equal("66", Assert.Single(readStore.Options).Number);
         }
     }
 }

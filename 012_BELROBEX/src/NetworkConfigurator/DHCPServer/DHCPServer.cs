@@ -107,17 +107,19 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
                         foreach (string serializedExcludedRange in excludedRangesList)
                         {
                             //found the excluded ranges for the current pool
-                            if (serializedExcludedRange.Contains(dhcpPool.StartIPAddress))
+                            DHCPExcludedRange excludedRange = JsonConvert.DeserializeObject<DHCPExcludedRange>(serializedExcludedRange);
+                            if (excludedRange.IPPool == dhcpPool.StartIPAddress)
                             {
-                                dhcpPool.ExcludedRanges.AddIfNotInList(JsonConvert.DeserializeObject<DHCPExcludedRange>(serializedExcludedRange));
+                                dhcpPool.ExcludedRanges.AddIfNotInList(excludedRange);
                             }
                         }
                         foreach (string serializedOptionRange in dhcpOptionsList)
                         {
                             //found the optioned ranges for the current pool
-                            if (serializedOptionRange.Contains(dhcpPool.StartIPAddress))
+                            DHCPOption option = JsonConvert.DeserializeObject<DHCPOption>(serializedOptionRange);
+                            if (option.IPPool == dhcpPool.StartIPAddress)
                             {
-                                dhcpPool.Options.AddIfNotInList(JsonConvert.DeserializeObject<DHCPOption>(serializedOptionRange));
+                                dhcpPool.Options.AddIfNotInList(option);
                             }
                         }
                         dhcpPools.Add(dhcpPool);
