@@ -31,9 +31,8 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
         public DHCPServerWizardData(WCFWizardData sourceData)
             : base(sourceData)
         {
-            // Init runs before copying, so only Name, LoadOwner and CreatedProtocol come from the
-            // source. Pools, boot settings and the timeout restart at their defaults, and
-            // AvailableLoadOwners is not copied.
+            // Init runs before copying, so the values taken from a DHCP server source replace
+            // its defaults.
             Init();
             DHCPServerWizardData dhcpServerWizardData = sourceData as DHCPServerWizardData;
             // A source of another wizard data type contributes only what the base constructor
@@ -43,6 +42,12 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
                 Name = dhcpServerWizardData.Name;
                 LoadOwner = dhcpServerWizardData.LoadOwner;
                 CreatedProtocol = dhcpServerWizardData.CreatedProtocol;
+                DHCPPools = dhcpServerWizardData.DHCPPools;
+                ServerPingPackets = dhcpServerWizardData.ServerPingPackets;
+                BootServer = dhcpServerWizardData.BootServer;
+                BootFile = dhcpServerWizardData.BootFile;
+                OfferReuseTimeout = dhcpServerWizardData.OfferReuseTimeout;
+                AvailableLoadOwners = dhcpServerWizardData.AvailableLoadOwners;
             }
         }
 
