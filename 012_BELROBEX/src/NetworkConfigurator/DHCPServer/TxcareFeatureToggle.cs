@@ -263,9 +263,10 @@ namespace BELROBEX.NetworkConfigurator.DHCPServer
                 return;
             }
 
-            // Number must be decimal text here, since Convert.ToInt32 throws on anything else
-            // rather than adding an error code. The accepted range is 1 to 255 inclusive.
-            if (Convert.ToInt32(Number) < 1 || Convert.ToInt32(Number) > 255)
+            // Number must be decimal text in the range 1 to 255 inclusive; anything else adds the
+            // out-of-range code.
+            int number;
+            if (!int.TryParse(Number, out number) || number < 1 || number > 255)
             {
                 result.AddErrorCode(new NCMethodResult(NCErrorCode.DHCPServerOptionInvalidNumber, 1, 255));
                 return;
