@@ -456,6 +456,7 @@ namespace BELROBEX.ElementManager
                                                 IAggregatableElementProvider card = port.GetParent<IAggregatableElementProvider>();
                                                 if (card == null)
                                                 {
+                                                    result.AddErrorCode(new EMMethodResult(EMErrorCode.illegalAddress));
                                                     break;
                                                 }
                                                 card.GetPortTypeAndName(port.Number, false, out type, out id, out name, ref result);
