@@ -102,7 +102,7 @@ namespace BELROBEX.ElementManager
     }
     
     /// <summary>
-    /// FIFO order. With RemoveItemOnDequeue false, TryDequeue always returns the same head item.
+    /// FIFO order. With RemoveItemOnDequeue false, TryDequeue returns the head item and moves it to the back.
     /// </summary>
     [DebuggerDisplay("RoundRobinQueue {Count} work items")]
     public class RoundRobinQueue<T> : IQueue<T> where T : IQueueItem
@@ -172,7 +172,11 @@ namespace BELROBEX.ElementManager
             }
             
             // Unlike StrictPriorityQueue, the head is returned even when it has no work.
-            item = this.RemoveItemOnDequeue ? this.queue.Dequeue() : this.queue.Peek();
+            item = this.queue.Dequeue();
+            if (!this.RemoveItemOnDequeue)
+            {
+                this.queue.Enqueue(item);
+            }
 
             return true;
         }
@@ -218,8 +222,8 @@ namespace BELROBEX.ElementManager
 
         public Scheduler(params IQueue<TItem>[] queues)
         {
-            // Must be set before the queues are added so that dequeuing only peeks and the
-            // sub-queues stay registered.
+            // Must be set before the queues are added so that the sub-queues stay registered
+            // when dequeued.
             this.queues.RemoveItemOnDequeue = false;
             foreach (IQueue<TItem> queue in queues)
             {
@@ -229,11 +233,17 @@ namespace BELROBEX.ElementManager
 
         public bool TryDequeue(out TItem element)
         {
-            if (this.queues.TryDequeue(out IQueue<TItem> nextQueue))
+            while (this.queues.TryDequeue(out IQueue<TItem> nextQueue))
             {
-                // Only one queue is tried: if it is empty, false is returned even when another
-                // queue has work.
-                return nextQueue.TryDequeue(out element);
+                // Queues are tried in turn while any queue still has work.
+                if (nextQueue.TryDequeue(out element))
+                {
+                    return true;
+                }
+                if (!this.HasWork)
+                {
+                    break;
+                }
             }
 
             element = default;
