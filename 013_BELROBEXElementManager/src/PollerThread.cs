@@ -101,7 +101,7 @@ namespace BELROBEX.ElementManager
                             this.currentElement = currentElement;
 
                             // When overrides are set but the element has no SnmpManager, Run is
-                            // not called at all for this pass.
+                            // called without the overrides.
                             if (Owner.SnmpRetries != null || Owner.SnmpTimeout != null)
                             {
                                 var snmpManager = currentElement.SnmpManager;
@@ -118,6 +118,10 @@ namespace BELROBEX.ElementManager
                                             currentElement.Run(Owner.IsUpdateFaultyEnabled, ref result);
                                         }
                                     }
+                                }
+                                else
+                                {
+                                    currentElement.Run(Owner.IsUpdateFaultyEnabled, ref result);
                                 }
                             }
                             else // no timeout and retries are provided, so run plain
