@@ -522,10 +522,9 @@ namespace BELROBEX.ElementManager
         public TU GetTablePropertyValue<TU>(string rowIndex, string propertyName, Selection select, ref MethodResult result)
         {
             MethodResult innerResult = new MethodResult();
-            // The row is looked up with this property's own RowIndex, not the rowIndex argument,
-            // so the lookup always stays in the row this property belongs to. A null Table throws
+            // The row is looked up with the rowIndex argument. A null Table throws
             // here rather than being reported through result.
-            IProperty tableProperty = Table.GetProperty(RowIndex, propertyName, false, ref innerResult);
+            IProperty tableProperty = Table.GetProperty(rowIndex, propertyName, false, ref innerResult);
             if (innerResult.Success)
             {
                 TU propertyValue = tableProperty.GetPropertyValue<TU>(select, ref innerResult);
