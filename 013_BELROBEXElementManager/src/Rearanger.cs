@@ -49,6 +49,10 @@ namespace BELROBEX.ElementManager
 
             // Nodes and their combined workload. (select all Elements of each target bin)
             var workloadPerNode = targetBins.SelectMany(b => b.Elements.Select(e => new KeyValuePair<IRearangableElement, int>(e, e.WorkLoadCost))).ToList();
+            if (workloadPerNode.Count == 0)
+            {
+                return moves;
+            }
             // The cap is the average per bin rounded up to a multiple of the largest single cost.
             // Example: total 25 over 2 bins with a largest cost of 5 gives 12.5, which rounds up
             // to 15.
