@@ -164,6 +164,7 @@ namespace BELROBEX.Gui.WizardService
             try
             {
                 MyGraphPortSelection.RemoveGraphModel();
+                linkBwLabels.Clear();
 
                 var mResult = MethodResult.OK;
                 // l3Card.Parent must not be null. Otherwise the exception ends in the outer catch
