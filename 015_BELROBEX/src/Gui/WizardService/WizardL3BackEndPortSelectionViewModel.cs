@@ -229,6 +229,7 @@ namespace BELROBEX.Gui.WizardService
             if (ItsGuiWizard.IsPageContentLoaded(ItsGuiWizard.GetWizardPageNumber(GetType().Name))) return;
 
             BackEndPortSelectionControl = new L3BePortSelectionControlVM(ItsGuiWizard, this);
+            SelectedL3Card = null;
 
             //Find the free ports for to display in the l3BEPortSelectionControlVM
             HandleFreePorts();
@@ -266,6 +267,7 @@ namespace BELROBEX.Gui.WizardService
             PortSelectionElementsSelection.Clear();
             elementRowTag.Clear();
             elementSelected.Clear();
+            l3CapableCardRowTags.Clear();
             // First pass: selected ports create only node and card rows. These are three-state and
             // cannot be checked directly. Ports without a node, or that are not back-end ports,
             // are skipped.
@@ -551,6 +553,7 @@ namespace BELROBEX.Gui.WizardService
                     portQosSettingToAdd.PortAddress = element.ElementAddress;
                     handler.PortQosSettings.Add(portQosSettingToAdd);
                 }
+                portQosSetting = null;
                 BackEndPortSelectionControl.SelectDeselectPort(element, true);
                 if (elementRowTag.ContainsKey(element))
                 {
