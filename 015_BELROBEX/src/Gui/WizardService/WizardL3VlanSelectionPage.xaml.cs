@@ -35,6 +35,8 @@ namespace BELROBEX.Gui.WizardService {
       List<IElement> ports,
       Dictionary<int, string> selectedMixedVlanIDs,
       Dictionary<Address, List<int>> portVlanIdList) {
+      foreach (GridColumn oldColumn in vlanColumns.Values)
+        TreePortSelectionNodes.Columns.Remove(oldColumn);
       vlanIdList.Clear();
       vlanColumns.Clear();
       foreach (KeyValuePair<int, string> keyValuePair in selectedMixedVlanIDs)
