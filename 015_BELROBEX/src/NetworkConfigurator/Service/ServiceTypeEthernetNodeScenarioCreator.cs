@@ -897,7 +897,7 @@ namespace BELROBEX.NetworkConfigurator.Service
                                 {
                                     measuredWanPort =
                                                       measuredModel.FindElement<IFrontPort>(wanPort.Address);
-                                    if (measuredWanPort.MyLink != null)
+                                    if (measuredWanPort != null && measuredWanPort.MyLink != null)
                                     {
                                         measuredBandwidthProfile = measuredLsp.GetWanPortBandwidth(measuredWanPort,
                                                                                                                 priority);
