@@ -98,7 +98,7 @@ namespace BELROBEX.Gui.WizardExternalLan
 		}
 
 		/// <summary>
-		/// Sets the wait cursor, which in this class only the RequestInit handler resets. Modify or
+		/// Sets the wait cursor, which the RequestInit handler resets on success and this method on failure. Modify or
 		/// create is chosen from the wizard's action.
 		/// </summary>
 		public override void NextPage()
@@ -116,7 +116,16 @@ namespace BELROBEX.Gui.WizardExternalLan
 			}
 			// Synchronous, so the step result is available when WizardStep returns.
 			externalLanWizardDataHandler.LoadBehavior = LoadBehavior.None;
-			WCFWizardData result2 = Statics.ItsIModel.WizardStep(externalLanWizardDataHandler.WizardData, out result);
+			WCFWizardData result2;
+			try
+			{
+				result2 = Statics.ItsIModel.WizardStep(externalLanWizardDataHandler.WizardData, out result);
+			}
+			catch
+			{
+				Mouse.OverrideCursor = null;
+				throw;
+			}
 			if (result.Success)
 			{
 				// On success the returned data replaces the wizard's and carries the created or
@@ -130,6 +139,7 @@ namespace BELROBEX.Gui.WizardExternalLan
 			// window shows the code and translated message.
 			this.isValid = false;
 			this.success = false;
+			Mouse.OverrideCursor = null;
 			ToolWindowViewModel toolWindowViewModel = new ToolWindowViewModel(GuiTranslation.Translate(base.ItsGuiWizard.WizardName) + " " + GuiTranslation.Translate(base.ItsGuiWizard.ModifyAction ? "TitleActionModify" : "TitleActionCreate") + " " + GuiTranslation.Translate("TitleActionResultFailed"), "", GuiTranslation.Translate("ButtonOK"), GuiTranslation.Translate("ErrorCode", ModuleType.MainApp) + ": " + result.SimpleCode.ToString() + "\r\n\r\n" + GuiTranslation.Translate(result.ToString()), ToolWindowViewModel.ToolWindowType.Result, Statics.Icon);
 			toolWindowViewModel.ShowWindow(Statics.MainWindow);
 		}
