@@ -198,9 +198,9 @@ namespace DevExpress.XtraRichEdit.API.Native {
 			return startIndex != -1;
 		}
 		bool TryFindElementStartSequentIndex(out int startIndex) {
-			// The search for a pending start begins at the index saved by the last end match, so
-			// start scans skip elements that the end scan has already passed.
-			startIndex = iteratorElements.FindIndex(prevElementEndIndex, element => element.IsStartNeeded);
+			// The search for a pending start begins at the index saved by the last start match, so
+			// start scans skip elements whose starts have already been reported.
+			startIndex = iteratorElements.FindIndex(prevElementStartIndex, element => element.IsStartNeeded);
 			return startIndex != -1;
 		}
 		DocumentLogPosition? Min(DocumentLogPosition? first, DocumentLogPosition? second) {
@@ -363,12 +363,12 @@ namespace DevExpress.XtraRichEdit.API.Native {
 		}
 
 		/// <summary>
-		/// Built on first use and then cached, so hyperlinks added later keep the positions and
-		/// order captured at that first access.
+		/// Built on first use and then cached; it is rebuilt when the number of hyperlink infos
+		/// no longer matches the cached list.
 		/// </summary>
 		IList<HyperlinkAccessor> Hyperlinks {
 			get {
-				if (hyperlinkAccessors == null)
+				if (hyperlinkAccessors == null || hyperlinkAccessors.Count != PieceTable.HyperlinkInfos.Count)
 					hyperlinkAccessors = CollectHyperlinks();
 				return hyperlinkAccessors;
 			}
