@@ -56,7 +56,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Editors {
             if(ReportModel == null) return;
             axisDiagramItem = ReportModel.Diagram.PrimarySelection as XRChartElementDiagramItem;
             // If the selected chart element is not a 2D axis, Items is left unchanged.
-            if(!(axisDiagramItem.XRObject is Axis2D)) return;
+            if(axisDiagramItem == null || !(axisDiagramItem.XRObject is Axis2D)) return;
             Axis2D axis = (Axis2D)axisDiagramItem.XRObject;
             List<PaneVisibleItem> tempItems = new List<PaneVisibleItem>();
             XRChartDiagramItem chart = axisDiagramItem.Chart;
