@@ -21,8 +21,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native.PropertyConverters {
 	/// </summary>
 	class BarCodeSymbologyData {
 		/// <summary>
-		/// One generator for each enum value, created once and shared by every instance; the map
-		/// works in both directions.
+		/// One generator for each enum value, created once; it is only read to find the enum value
+		/// of a barcode's generator type.
 		/// </summary>
 		static Dictionary<BarCodeSymbology, BarCodeGeneratorBase> symbologyToSymbologyTypeMap = new Dictionary<BarCodeSymbology, BarCodeGeneratorBase>();
 		readonly XRBarCode xrBarCode;
@@ -41,9 +41,9 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native.PropertyConverters {
 		[RefreshProperties(RefreshProperties.All), NotifyParentProperty(true), System.ComponentModel.DataAnnotations.Display(AutoGenerateField = false)]
 		public BarCodeSymbology Data {
 			get { return data = GetValue(); }
-			// The shared generator from the map is assigned, so barcodes given the same symbology
-			// here share one generator instance.
-			set { xrBarCode.Symbology = symbologyToSymbologyTypeMap[value]; }
+			// A new generator is created for each assignment, so every barcode has its own
+			// generator instance.
+			set { xrBarCode.Symbology = DevExpress.XtraPrinting.BarCode.Native.BarCodeGeneratorFactory.Create(value); }
 		}
 		BarCodeSymbology GetValue() {
 			// A barcode without a generator has no symbology value.
