@@ -15,11 +15,11 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native.PropertyConverters
 			get { return typeof(BindingData); }
 		}
 		/// <summary>
-		/// A binding with no data member becomes null, so an empty binding shows as unset.
+		/// A binding with no data source and no data member becomes null, so an empty binding shows as unset.
 		/// </summary>
 		public object Convert(object value, object owner) {
 			var binding = value as DesignBinding;
-			if(binding == null || string.IsNullOrEmpty(binding.DataMember))
+			if(binding == null || (binding.DataSource == null && string.IsNullOrEmpty(binding.DataMember)))
 				return null;
 			return new BindingData(binding.DataSource, binding.DataMember);
 		}
