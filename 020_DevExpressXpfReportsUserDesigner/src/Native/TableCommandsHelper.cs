@@ -25,15 +25,17 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 			var tableRowDiagramItem = (XRTableRowDiagramItem)report.Factory.GetModel(baseCell.Row);
 			var newCell = new XRTableCell();
 			report.Diagram.UndoManager.Execute(transaction => {
-				// The halving is done on the cell directly before the transaction records the new
-				// weight below, so undo restores the pre-split value through that recorded
-				// property change.
+				// The halved weight is computed on the cell, then the original value is put back
+				// so the transaction records the change below and undo restores the pre-split value.
+				var baseCellWeight = baseCell.Weight;
 				AdjustCellsWeight(baseCell, newCell, false, true);
+				var newBaseCellWeight = baseCell.Weight;
+				baseCell.Weight = baseCellWeight;
 				// The new cell goes in at the base cell's index, so it lands to the left of the
 				// base cell.
 				transaction.AddItem(report.Diagram.ItemFactory(newCell), tableRowDiagramItem, baseCell.Index);
 				var baseCellDiagramItem = (XRTableCellDiagramItem)report.Factory.GetModel(baseCell);
-				transaction.SetItemProperty(baseCellDiagramItem, baseCell.Weight, XRDiagramItemProperties.WeightProperty);
+				transaction.SetItemProperty(baseCellDiagramItem, newBaseCellWeight, XRDiagramItemProperties.WeightProperty);
 			});
 		}
 		/// <summary>
