@@ -101,11 +101,11 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         /// document is open. RefreshCommands raises change notifications for them.
         /// </summary>
         [Browsable(false), EditorBrowsable(EditorBrowsableState.Never)]
-        public bool CanSetTextProperties { get { return Designer.ActiveDocument != null; } }
+        public bool CanSetTextProperties { get { return Designer != null && Designer.ActiveDocument != null; } }
         [Browsable(false), EditorBrowsable(EditorBrowsableState.Never)]
-        public bool CanSetForegroundColor { get { return Designer.ActiveDocument != null; } }
+        public bool CanSetForegroundColor { get { return Designer != null && Designer.ActiveDocument != null; } }
         [Browsable(false), EditorBrowsable(EditorBrowsableState.Never)]
-        public bool CanSetBackgroundColor { get { return Designer.ActiveDocument != null; } }
+        public bool CanSetBackgroundColor { get { return Designer != null && Designer.ActiveDocument != null; } }
 
         public ReportDesigner Designer { get; private set; }
         public ICommand CancelCommand { get { return commands[DiagramCommandsBase.CancelCommand]; } }
@@ -171,7 +171,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         }
         /// <summary>
         /// Throws InvalidOperationException when Designer is null. Every execute and can-execute
-        /// handler starts with this check.
+        /// handler runs this check; can-execute handlers return false before it when detached.
         /// </summary>
         protected void AssertAttached() {
             if(Designer == null)
@@ -270,6 +270,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         /// WPF may query it with no document open.
         /// </summary>
         protected virtual bool CanCancel() {
+            if(Designer == null)
+                return false;
             AssertAttached();
             return Designer.ActiveDocument != null && Designer.ActiveDocument.Diagram.Commands.Cancel.CanExecute(null);
         }
@@ -278,6 +280,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
             ExecuteDiagramCommand(DiagramCommandsBase.DeleteCommand);
         }
         protected virtual bool CanDelete() {
+            if(Designer == null)
+                return false;
             AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.DeleteCommand);
         }
@@ -286,6 +290,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
             ExecuteDiagramCommand(DiagramCommandsBase.CopyCommand);
         }
         protected virtual bool CanCopy() {
+            if(Designer == null)
+                return false;
             AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.CopyCommand);
         }
@@ -294,6 +300,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
             ExecuteDiagramCommand(DiagramCommandsBase.PasteCommand);
         }
         protected virtual bool CanPaste() {
+            if(Designer == null)
+                return false;
             AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.PasteCommand);
         }
@@ -302,6 +310,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
             ExecuteDiagramCommand(DiagramCommandsBase.CutCommand);
         }
         protected virtual bool CanCut() {
+            if(Designer == null)
+                return false;
             AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.CutCommand);
         }
@@ -310,6 +320,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
             ExecuteDiagramCommand(DiagramCommandsBase.SelectAllCommand);
         }
         protected virtual bool CanSelectAll() {
+            if(Designer == null)
+                return false;
             AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.SelectAllCommand);
         }
@@ -322,6 +334,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
             ExecuteDiagramCommand(DiagramCommandsBase.EditCommand);
         }
         protected virtual bool CanEdit() {
+            if(Designer == null)
+                return false;
             AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.EditCommand);
         }
@@ -330,6 +344,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
             ExecuteDiagramCommand(DiagramCommandsBase.FitToPageCommand);
         }
         protected virtual bool CanFitToPage() {
+            if(Designer == null)
+                return false;
             AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.FitToPageCommand);
         }
@@ -338,6 +354,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
             ExecuteDiagramCommand(DiagramCommandsBase.UndoCommand);
         }
         protected virtual bool CanUndo() {
+            if(Designer == null)
+                return false;
             AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.UndoCommand);
         }
@@ -346,6 +364,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
             ExecuteDiagramCommand(DiagramCommandsBase.RedoCommand);
         }
         protected virtual bool CanRedo() {
+            if(Designer == null)
+                return false;
             AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.RedoCommand);
         }
@@ -354,6 +374,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
             Designer.ActiveDocument.Diagram.Commands.MoveSelection.Execute(param);
         }
         protected virtual bool CanMoveSelection(Direction param) {
+            if(Designer == null)
+                return false;
             AssertAttached();
             return Designer.ActiveDocument != null && Designer.ActiveDocument.Diagram.Commands.MoveSelection.CanExecute(param);
         }
@@ -362,6 +384,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
             Designer.ActiveDocument.Diagram.Commands.MoveSelectionNoSnap.Execute(param);
         }
         protected virtual bool CanMoveSelectionNoSnap(Direction param) {
+            if(Designer == null)
+                return false;
             AssertAttached();
             return Designer.ActiveDocument != null && Designer.ActiveDocument.Diagram.Commands.MoveSelectionNoSnap.CanExecute(param);
         }
@@ -373,6 +397,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         /// Opening never depends on a document, so it is enabled whenever the object is attached.
         /// </summary>
         protected virtual bool CanOpenDocument() {
+            if(Designer == null)
+                return false;
             AssertAttached();
             return true;
         }
@@ -385,6 +411,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
             Designer.ActiveDocument.Close(false);
         }
         protected virtual bool CanCloseDocument() {
+            if(Designer == null)
+                return false;
             AssertAttached();
             return Designer.ActiveDocument != null;
         }
@@ -402,6 +430,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         /// validated, so any enum value is allowed through.
         /// </summary>
         protected virtual bool CanSetVerticalAlignment(VerticalAlignment param) {
+            if(Designer == null)
+                return false;
             AssertAttached();
             return Designer.ActiveDocument != null && Designer.ActiveDocument.Diagram.SelectionToolsModel != null;
         }
@@ -414,6 +444,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
             Designer.ActiveDocument.Diagram.SelectionToolsModel["TextHorizontalAlignment"] = param;
         }
         protected virtual bool CanSetHorizontalAlignment(TextAlignment param) {
+            if(Designer == null)
+                return false;
             AssertAttached();
             return Designer.ActiveDocument != null && Designer.ActiveDocument.Diagram.SelectionToolsModel != null;
         }
@@ -422,6 +454,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
             ExecuteDiagramCommand(DiagramCommandsBase.IncreaseFontSizeCommand);
         }
         protected virtual bool CanIncreaseFontSize() {
+            if(Designer == null)
+                return false;
             AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.IncreaseFontSizeCommand);
         }
@@ -430,6 +464,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
             ExecuteDiagramCommand(DiagramCommandsBase.DecreaseFontSizeCommand);
         }
         protected virtual bool CanDecreaseFontSize() {
+            if(Designer == null)
+                return false;
             AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.DecreaseFontSizeCommand);
         }
@@ -438,6 +474,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
             ExecuteDiagramCommand(DiagramCommandsBase.ToggleFontBoldCommand);
         }
         protected virtual bool CanToggleFontBold() {
+            if(Designer == null)
+                return false;
             AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.ToggleFontBoldCommand);
         }
@@ -446,6 +484,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
             ExecuteDiagramCommand(DiagramCommandsBase.ToggleFontUnderlineCommand);
         }
         protected virtual bool CanToggleFontUnderline() {
+            if(Designer == null)
+                return false;
             AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.ToggleFontUnderlineCommand);
         }
@@ -454,6 +494,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
             ExecuteDiagramCommand(DiagramCommandsBase.ToggleFontItalicCommand);
         }
         protected virtual bool CanToggleFontItalic() {
+            if(Designer == null)
+                return false;
             AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.ToggleFontItalicCommand);
         }
@@ -462,6 +504,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
             ExecuteDiagramCommand(DiagramCommandsBase.ToggleFontStrikethroughCommand);
         }
         protected virtual bool CanToggleFontStrikethrough() {
+            if(Designer == null)
+                return false;
             AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.ToggleFontStrikethroughCommand);
         }
@@ -470,6 +514,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
             ExecuteDiagramCommand(DiagramCommandsBase.BringToFrontCommand);
         }
         protected virtual bool CanBringToFront() {
+            if(Designer == null)
+                return false;
             AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.BringToFrontCommand);
         }
@@ -478,6 +524,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
             ExecuteDiagramCommand(DiagramCommandsBase.BringForwardCommand);
         }
         protected virtual bool CanBringForward() {
+            if(Designer == null)
+                return false;
             AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.BringForwardCommand);
         }
@@ -486,6 +534,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
             ExecuteDiagramCommand(DiagramCommandsBase.SendToBackCommand);
         }
         protected virtual bool CanSendToBack() {
+            if(Designer == null)
+                return false;
             AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.SendToBackCommand);
         }
@@ -494,6 +544,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
             ExecuteDiagramCommand(DiagramCommandsBase.SendBackwardCommand);
         }
         protected virtual bool CanSendBackward() {
+            if(Designer == null)
+                return false;
             AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.SendBackwardCommand);
         }
@@ -502,6 +554,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
             ExecuteDiagramCommand(DiagramCommandsBase.SelectPrevItemCommand);
         }
         protected virtual bool CanSelectPrevItem() {
+            if(Designer == null)
+                return false;
             AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.SelectPrevItemCommand);
         }
@@ -510,6 +564,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
             ExecuteDiagramCommand(DiagramCommandsBase.SelectNextItemCommand);
         }
         protected virtual bool CanSelectNextItem() {
+            if(Designer == null)
+                return false;
             AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.SelectNextItemCommand);
         }
@@ -537,6 +593,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         /// OnDocumentCanSaveChanged keeps this state current.
         /// </summary>
         protected virtual bool CanSaveDocument() {
+            if(Designer == null)
+                return false;
             AssertAttached();
             return Designer.ActiveDocument != null && Designer.ActiveDocument.CanSave;
         }
@@ -548,6 +606,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         /// Save As needs only an open document, so it stays enabled even when plain Save is not.
         /// </summary>
         protected virtual bool CanSaveDocumentAs() {
+            if(Designer == null)
+                return false;
             AssertAttached();
             return Designer.ActiveDocument != null;
         }
