@@ -28,6 +28,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
 			// A hotkey that belongs to another scope is left unhandled so that scope can take it.
 			if(commandScopeAnalyzer.GetCommandScope(command) != processingScope)
 				return;
+			if(!command.CanExecute(commandInfo.Parameter))
+				return;
 			e.Handled = true;
 			command.Execute(commandInfo.Parameter);
 		}
