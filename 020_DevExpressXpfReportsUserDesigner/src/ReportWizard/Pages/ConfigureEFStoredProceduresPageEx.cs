@@ -16,7 +16,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.ReportWizard.Pages {
 			this.reportWizardModel = reportWizardModel;
 		}
 		/// <summary>
-		/// Forward is allowed only if there are procedures, tables or views to take columns from.
+		/// Forward is allowed only if there are checked procedures, tables or views to take columns from.
 		/// </summary>
 		public override bool CanGoForward {
 			get { return ShouldChooseColumns(); }
@@ -41,7 +41,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.ReportWizard.Pages {
 		}
 		bool ShouldChooseColumns() {
 			DBSchema schema = GetDBSchema();
-			return Procedures.Any() || schema.Tables.Any() || schema.Views.Any();
+			return Procedures.Any(sp => sp.Checked) || schema.Tables.Any() || schema.Views.Any();
 		}
 		protected override void NavigateToNextPage() {
 			if(ShouldChooseDataMember())
