@@ -84,8 +84,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner.ReportWizard.Pages {
 		}
 
 		/// <summary>
-		/// Unlike the other two pages, this one goes to column selection without running the finish
-		/// step.
+		/// Like the other two pages, this one runs the finish step before going to column
+		/// selection.
 		/// </summary>
 		public override bool CanFinish {
 			get { return false; }
@@ -100,6 +100,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.ReportWizard.Pages {
 
 		protected override void NavigateToNextPage() {
 			if(canSelectColumnsPage) {
+				OnFinish();
 				Navigate<SelectColumnsPage>();
 				return;
 			}
