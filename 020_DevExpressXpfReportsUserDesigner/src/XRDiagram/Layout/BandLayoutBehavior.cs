@@ -16,7 +16,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram.Layout {
             return stackBehavior.GetMaxChildBounds(item, child, side, measuredDiagram);
         }
         Size? ILayoutBehavior<BandDiagramItem>.GetMinResizingSize(BandDiagramItem item, Sides sides, IMeasuredDiagram measuredDiagram) {
-            var minSize = item.Controller.Layout.GetMinResizingSize(sides, measuredDiagram);
+            var minSize = item.Components.First().Controller.Layout.GetMinResizingSize(sides, measuredDiagram);
             // Minimum height is the first component's minimum plus the full heights of all
             // following components; width is not constrained.
             var size = new Size(item.Width, item.Components.Skip(1).Select(x => x.Height).Sum());
