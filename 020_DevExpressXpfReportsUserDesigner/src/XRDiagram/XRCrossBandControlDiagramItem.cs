@@ -72,7 +72,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {
                 return new CombinedAdjustment(new IAdjustment[]{
                     new BandAdjustment(Item, XRDiagramItemProperties.StartBandProperty, () => Item.StartBand.MayBeReturn(x => x.With(m => m.XRObject as Band), () => null)),
                     new BandAdjustment(Item, XRDiagramItemProperties.EndBandProperty, () => Item.EndBand.MayBeReturn(x => x.With(m => m.XRObject as Band), () => null)),
-                    new PointAdjustment(Item, XRDiagramItemProperties.StartPointProperty, () => diagramBounds.Rect.Top < 0 ? new Point(diagramBounds.Rect.X, 0) : Item.StartBand.GetItemRelativeRect(diagramBounds.Rect).Location),
+                    new PointAdjustment(Item, XRDiagramItemProperties.StartPointProperty, () => diagramBounds.Rect.Top < 0 ? new Point(diagramBounds.Rect.X, 0) : Item.StartBand == null ? new Point() : Item.StartBand.GetItemRelativeRect(diagramBounds.Rect).Location),
                     new PointAdjustment(Item, XRDiagramItemProperties.EndPointProperty, () => {
                         Rect diagramItemRelativeBounds = diagramBounds.Rect;
                         // The end point is the bottom-left corner of the bounds, expressed
