@@ -241,9 +241,9 @@ namespace BELROBEX.Common
 			using (StringWriter swt = new StringWriter(sw))
 			using (var xmlWriter = new XmlTextWriter(swt))
 			{
-				// Uses the runtime type so derived addresses are written with their own contract
-				// name. FromXmlString reads them back through the KnownType list on Address.
-				var serializer = new DataContractSerializer(this.GetType ());
+				// Uses the base type so the root element always carries the Address contract name.
+				// FromXmlString reads derived addresses back through the KnownType list on Address.
+				var serializer = new DataContractSerializer(typeof(Address));
 				serializer.WriteObject(xmlWriter, this);						
 			}
 
@@ -286,7 +286,7 @@ namespace BELROBEX.Common
 				return ParentAddress.GetChildOf(address, ref result);
 			}
 
-			return this;
+			return null;
 		}
 
         /// <summary>
@@ -668,7 +668,10 @@ namespace BELROBEX.Common
                                 case AddressType.ResultAddress:
                                     // Throws FormatException for a non-numeric result id, which
                                     // the catch below turns into a null result.
-                                    address = CreateResultAddress(addressStrings[0], System.Convert.ToInt32(addressStrings[1]));
+                                    int resultId;
+                                    if (!IsNodeIdentifiedWithID(addressStrings[1], out resultId))
+                                        resultId = System.Convert.ToInt32(addressStrings[1]);
+                                    address = CreateResultAddress(addressStrings[0], resultId);
                                     break;
 							    case AddressType.AllGroupsAddress:
 									address = AllGroupsAddress.CreateAllGroupsAddress();

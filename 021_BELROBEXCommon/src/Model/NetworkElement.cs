@@ -425,10 +425,10 @@ namespace BELROBEX.Common.Model
         }
         else
         {
-          // GetChildOf yields the next address step below this element. The search recurses into
-          // that child with the full address.
+          // GetChildOf yields the next address step below this element, or null when the address
+          // is not below it. The search recurses into that child with the full address.
           Address childAddress = address.GetChildOf(a, ref result);
-          if (result.Success)
+          if (result.Success && childAddress != null)
           {
             INetworkElement element = null;
             // The Id is tried first, using a separate result so that a miss by Id leaves no error
