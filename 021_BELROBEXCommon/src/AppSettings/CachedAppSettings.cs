@@ -40,16 +40,17 @@ namespace BELROBEX.Common.AppSettings
         }
 
         /// <summary>
-        /// Reads every setting of the component from the wrapped store and refreshes the cache with
-        /// them. It never reads from the cache, so each call costs a full read.
+        /// Reads every setting of the component from the wrapped store and drops their cached
+        /// entries, so later reads reload them. It never reads from the cache, so each call costs a full read.
         /// </summary>
         public override Dictionary<string, string> GetSettings(int componentId)
         {
             Dictionary<string, string> newValues = internalAppSettings.GetSettings(componentId);
             foreach (KeyValuePair<string, string> kvp in newValues)
             {
-                // Cached values here are strings, whatever type the same key held before.
-                cachedAppSettings[new Tuple<int, string>(componentId, kvp.Key)] = kvp.Value;
+                // Cached entries are dropped so the next typed read reloads them from the store.
+                object oldValue;
+                cachedAppSettings.TryRemove(new Tuple<int, string>(componentId, kvp.Key), out oldValue);
             }
 
             return newValues;
