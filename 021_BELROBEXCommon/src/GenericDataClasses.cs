@@ -604,7 +604,6 @@ namespace BELROBEX.Common
                 {
                     try
                     {
-                        AppDomain.CreateDomain("test");
                         byte[] assemblyStream = File.ReadAllBytes(assemblyName);
                         // Loading from bytes leaves the file unlocked, so a reload can pick up a
                         // replaced DLL. Each load adds a new assembly to the process.
