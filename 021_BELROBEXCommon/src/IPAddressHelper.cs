@@ -493,8 +493,8 @@ namespace BELROBEX.Common
         }
 
         /// <summary>
-        /// Compares address and mask only, while the protected overload and GetHashCode also
-        /// include OriginalString without regard to case.
+        /// Compares address and mask only, as GetHashCode does, while the protected overload also
+        /// includes OriginalString without regard to case.
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -511,7 +511,7 @@ namespace BELROBEX.Common
         {
             unchecked
             {
-                return ((IP != null ? IP.GetHashCode() : 0) * 397 ^ (SubnetMask != null ? SubnetMask.GetHashCode() : 0)) * 397 ^ (OriginalString != null ? StringComparer.InvariantCultureIgnoreCase.GetHashCode(OriginalString) : 0);
+                return (IP != null ? IP.GetHashCode() : 0) * 397 ^ (SubnetMask != null ? SubnetMask.GetHashCode() : 0);
             }
         }
     }
