@@ -272,13 +272,16 @@ namespace BELROBEX.Common
                 }
                 else
                 {
-                    if (!bufferedLogs.ContainsKey(buffer))
+                    lock (bufferedLogs)
                     {
-                        bufferedLogs.Add(buffer, new List<LogLine>());
+                        if (!bufferedLogs.ContainsKey(buffer))
+                        {
+                            bufferedLogs.Add(buffer, new List<LogLine>());
+                        }
+                        // The message is formatted now, so later changes to the parameters do not
+                        // alter the buffered text.
+                        bufferedLogs[buffer].Add(new LogLine(string.Format(format, parameters), tracer, level));
                     }
-                    // The message is formatted now, so later changes to the parameters do not
-                    // alter the buffered text.
-                    bufferedLogs[buffer].Add(new LogLine(string.Format(format, parameters), tracer, level));
                 }
             }
             catch (Exception)
@@ -295,9 +298,9 @@ namespace BELROBEX.Common
         /// </summary>
         public static void WriteBufferedLogs(string bufferName)
         {
-            if (bufferedLogs.ContainsKey(bufferName))
+            lock(bufferedLogs)
             {
-                lock(bufferedLogs)
+                if (bufferedLogs.ContainsKey(bufferName))
                 {
                     foreach (LogLine line in bufferedLogs[bufferName])
                     {
