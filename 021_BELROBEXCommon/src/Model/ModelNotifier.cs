@@ -145,6 +145,7 @@ namespace BELROBEX.Common.Model
             {
                 ElementAddedEvent = ElementAddedEvent,
                 ElementDeletedEvent = ElementDeletedEvent,
+                ElementPostDeletedEvent = ElementPostDeletedEvent,
                 ElementNameChangedEvent = ElementNameChangedEvent,
                 ElementNumberChangedEvent = ElementNumberChangedEvent,
                 LinkAddedEvent = LinkAddedEvent,
