@@ -488,7 +488,7 @@ namespace BELROBEX.Common.Model
         IEnumerable<KeyValuePair<int, INetworkElement>> l = GetChildren(ref result);
         if(result.Success)
         {
-          IEnumerable<KeyValuePair<int, INetworkElement>> matches = l.Where(x => x.Value.Name.Equals(name));
+          IEnumerable<KeyValuePair<int, INetworkElement>> matches = l.Where(x => name.Equals(x.Value.Name));
           // Only an exact single match counts. No match or several matches report
           // elementNotFoundByName.
           if(matches.Count()==1)
