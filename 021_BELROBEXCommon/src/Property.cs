@@ -747,6 +747,7 @@ namespace BELROBEX.Common
                     break;
                 case PropertyType.Indication:
                 case PropertyType.CachedWriteThrough:
+                case PropertyType.CachedReadThrough:
                     if (selection == Selection.Measured)
                     {
                         value.Value = MeasuredValue.Get(ref GetResult);
