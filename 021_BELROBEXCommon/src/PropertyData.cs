@@ -254,14 +254,14 @@ namespace BELROBEX.Common
             }
             if (base.Equals(property))
             {
-                // When this value is null, the result is true whatever the other value is.
+                // When this value is null, the result is true only if the other value is also null.
                 if (Value != null)
                 {
                     return this.Value.Equals(property.Value);
                 }
                 else
                 {
-                    return true;
+                    return property.Value == null;
                 }
             }
             return false;
@@ -269,22 +269,26 @@ namespace BELROBEX.Common
 
         public override int GetHashCode()
         {
-            // Uses ValueNotValid rather than Value, so equal objects can still get different
-            // hashes if their flags differ.
-            return base.GetHashCode() + ValueNotValid.GetHashCode();
+            // Uses only the fields compared by Equals, so equal objects get equal hashes.
+            return base.GetHashCode() + (Value != null ? Value.GetHashCode() : 0);
         }
 
         /// <summary>
-        /// PropertyId and AlarmState are assigned by reference, so the copy shares them with the
-        /// original. Setting RowIndex and TableName writes into that shared identifier.
-        /// ValueNotValid is copied after Value because assigning Value clears it.
+        /// PropertyId and AlarmState are copied into new objects, so the copy does not share them
+        /// with the original. ValueNotValid is copied after Value because assigning Value clears it.
         /// </summary>
         public override PropertyData Clone()
         {
             GenericPropertyData<T> copy = new GenericPropertyData<T>();
+            copy.PropertyId = new PropertyIdentifier();
             copy.PropertyName = this.PropertyName;
-            copy.AlarmState = this.AlarmState;
-            copy.PropertyId = this.PropertyId;
+            copy.AlarmState = new AlarmState
+            {
+                AlarmId = this.AlarmState.AlarmId,
+                RecentAlarmId = this.AlarmState.RecentAlarmId,
+                Severity = this.AlarmState.Severity,
+                Type = this.AlarmState.Type
+            };
             copy.RowIndex = this.RowIndex;
             copy.TableName = this.TableName;
             copy.Value = Value;
