@@ -15,13 +15,15 @@ namespace BELROBEX.Common.Util
             StringBuilder sb = new StringBuilder();
             const string SeparatorChar = ";";
             const string StringQualifier = "\""; // " = StringQualifier
+            bool first = true;
             foreach (string value in fields)
             {
-                // A separator goes before a field only once the line already has text.
-                if (sb.Length > 0)
+                // A separator goes before every field except the first.
+                if (!first)
                 {
                     sb.Append(SeparatorChar);
                 }
+                first = false;
                 if (!string.IsNullOrEmpty(value))
                 {
                     string field = value;
