@@ -86,7 +86,7 @@ namespace DevExpress.Xpf.Diagram {
         }
         /// <summary>
         /// With a background the whole rectangle is hit. Without one, only the image bounds are
-        /// hit, or, if there is a border brush, bands one stroke thick centred on each edge.
+        /// hit, or, if there is a stroke brush, bands one stroke thick centred on each edge.
         /// Anything else returns a result with a null visual.
         /// </summary>
         protected override HitTestResult HitTestCore(PointHitTestParameters hitTestParameters) {
@@ -96,7 +96,7 @@ namespace DevExpress.Xpf.Diagram {
                 visual = new Rect(RenderSize).Contains(hitPoint) ? this : null;
             } else if (ImageBounds.Contains(hitPoint))
                 visual = this;
-            else if (BorderBrush != null) {
+            else if (Stroke != null) {
                 // Half the stroke, because the pen is centred on the edge. For example, a stroke
                 // of 4 gives bands running from -2 to +2 around each edge.
                 double strokeThickness = StrokeThickness / 2;
