@@ -50,7 +50,7 @@ namespace DevExpress.Xpf.Diagram.Native {
 			// own state is reset from whether the front item's tool is the selected tool.
 			if (AssociatedObject.IsChecked == true)
 				frontItem.IsChecked = true;
-			AssociatedObject.IsChecked = object.Equals(GetToolId(frontItem), SelectedTool.ToolId);
+			AssociatedObject.IsChecked = object.Equals(GetToolId(frontItem), SelectedTool.With(x => x.ToolId));
 		}
 		static string GetToolId(BarCheckItem item) {
 			var behavior = Interaction.GetBehaviors(item).OfType<BarItemToolBehavior>().FirstOrDefault();
