@@ -363,8 +363,10 @@ namespace DevExpress.Xpf.Diagram.Native {
             AssignableServiceHelper2<DiagramControl, DialogService>.DoServiceAction(diagram,
                 diagram.FindResourceByThemeKey<BindingEditorThemeKeysExtension, BindingEditorThemeKeys, DataTemplate>(BindingEditorThemeKeys.DialogServiceTemplate),
                 service => result = service.ShowDialog(bindingEditorDialogCommands, DiagramControlLocalizer.GetString(DiagramControlStringId.BindingEditorDialogTitle), viewModel));
-            // Clear Binding is neither cancel nor OK, so it also reaches GetBinding; a closed or
+            // Clear Binding returns no binding; a closed or
             // cancelled dialog returns the binding unchanged.
+            if(result == clearBindingCommand)
+                return null;
             if(result != null && !result.IsCancel)
                 return viewModel.GetBinding();
             return initialBinding;
