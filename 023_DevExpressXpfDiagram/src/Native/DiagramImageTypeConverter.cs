@@ -5,6 +5,7 @@ using System.IO;
 using System.IO.Packaging;
 using System.Windows.Markup;
 using System.Windows.Media;
+using System.Windows.Media.Imaging;
 
 namespace DevExpress.Xpf.Diagram.Native {
     public class DiagramImageTypeConverter : TypeConverter {
@@ -77,6 +78,10 @@ namespace DevExpress.Xpf.Diagram.Native {
             if((value is string && !string.IsNullOrEmpty((string)value)) || value is Uri) {
                 return GetUriFromUriContext(context, value);
             }
+            if(value is byte[])
+                return BitmapFrame.Create(new MemoryStream((byte[])value), BitmapCreateOptions.None, BitmapCacheOption.OnLoad);
+            if(value is Stream)
+                return BitmapFrame.Create((Stream)value, BitmapCreateOptions.None, BitmapCacheOption.OnLoad);
             return base.ConvertFrom(context, culture, value);
         }
         public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType) {
