@@ -292,7 +292,7 @@ namespace DevExpress.Xpf.Diagram.Native {
                     case PreviewZoomMode.Manual:
                         break;
                     case PreviewZoomMode.WholePage:
-                        SetDocumentDisplayMode(1, DevExpress.Xpf.DocumentViewer.ZoomMode.FitToWidth);
+                        SetDocumentDisplayMode(1, DevExpress.Xpf.DocumentViewer.ZoomMode.PageLevel);
                         break;
                     case PreviewZoomMode.TwoPages:
                         SetDocumentDisplayMode(2, DevExpress.Xpf.DocumentViewer.ZoomMode.FitToWidth);

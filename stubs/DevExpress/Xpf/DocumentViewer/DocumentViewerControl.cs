@@ -15,7 +15,8 @@ namespace DevExpress.Xpf.DocumentViewer
         Custom,
         ActualSize,
         FitToWidth,
-        FitToVisible
+        FitToVisible,
+        PageLevel
     }
 
     public enum PageControlItemPosition
