@@ -81,11 +81,11 @@ namespace DevExpress.Xpf.Diagram {
                 // boundaries.
                 area = new Rect(new Point(Math.Floor(area.X), Math.Floor(area.Y)), new Point(Math.Ceiling(area.Right), Math.Ceiling(area.Bottom)));
                 // Starts one step in because the outer edges come from the rectangle drawn below.
-                for(double x = area.X + pageBreaks.Width; x < area.Width; x += pageBreaks.Width) {
+                for(double x = area.X + pageBreaks.Width; x < area.Right; x += pageBreaks.Width) {
                     var line = new AxisLine(new Point(x, area.Y), area.Height, OrientationKind.Vertical);
                     drawingContext.DrawCorrectedLine(Pen, line);
                 }
-                for(double y = area.Y + pageBreaks.Height; y < area.Height; y += pageBreaks.Height) {
+                for(double y = area.Y + pageBreaks.Height; y < area.Bottom; y += pageBreaks.Height) {
                     var line = new AxisLine(new Point(area.X, y), area.Width, OrientationKind.Horizontal);
                     drawingContext.DrawCorrectedLine(Pen, line);
                 }
