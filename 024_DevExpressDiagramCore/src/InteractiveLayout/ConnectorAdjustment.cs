@@ -16,10 +16,10 @@ namespace DevExpress.Diagram.Core.InteractiveLayout {
 			this.points = points;
 		}
 		bool IAdjustment.HasChanges {
-			// Zip stops at the shorter list, so a change in point count alone is not seen. A free
+			// Any difference in the points, including their count, is a change. A free
 			// end also counts as changed when the connector is still attached to an item at that
 			// end.
-			get { return connector.Points.Zip(points, (x, y) => x != y).Any(x => x) || (beginPoint != null && (beginPoint != connector.BeginPoint || connector.Controller().BeginItemFinder != null)) || (endPoint != null && (endPoint != connector.EndPoint || connector.Controller().EndItemFinder != null)); }
+			get { return connector.Points.Count() != points.Count() || connector.Points.Zip(points, (x, y) => x != y).Any(x => x) || (beginPoint != null && (beginPoint != connector.BeginPoint || connector.Controller().BeginItemFinder != null)) || (endPoint != null && (endPoint != connector.EndPoint || connector.Controller().EndItemFinder != null)); }
 		}
 		IEnumerable<IDiagramItem> IAdjustment.Items {
 			get {
