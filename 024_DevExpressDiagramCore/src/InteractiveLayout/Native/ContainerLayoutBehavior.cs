@@ -87,7 +87,13 @@ namespace DevExpress.Diagram.Core.InteractiveLayout.Native {
             {
                 // The child's angle is taken relative to the parent, so its sides rotate into the
                 // parent's frame before they are matched.
-                childRelativeBounds = new Rect_Angle(childBounds.Rect_Angle.Rect, childBounds.Rect_Angle.Angle - originalBounds.Angle);    
+                var childRect = childBounds.Rect_Angle.Rect;
+                var parentRect = originalBounds.Rect;
+                var toParentFrame = new System.Windows.Media.Matrix();
+                toParentFrame.RotateAt(-originalBounds.Angle, parentRect.X + parentRect.Width / 2, parentRect.Y + parentRect.Height / 2);
+                var childCenter = toParentFrame.Transform(new Point(childRect.X + childRect.Width / 2, childRect.Y + childRect.Height / 2));
+                childRect = new Rect(childCenter.X - childRect.Width / 2, childCenter.Y - childRect.Height / 2, childRect.Width, childRect.Height);
+                childRelativeBounds = new Rect_Angle(childRect, childBounds.Rect_Angle.Angle - originalBounds.Angle);    
             }
             var sidesAffectedParent =
                 childBounds.Sides.Rotate(childRelativeBounds.Angle).Enumerate().Where(adjustParentSide);
