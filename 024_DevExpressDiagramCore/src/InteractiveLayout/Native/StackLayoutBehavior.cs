@@ -39,8 +39,8 @@ namespace DevExpress.Diagram.Core.InteractiveLayout.Native {
             double totalHeight = item.DesiredNestedItems(desiredDiagram).Where(x=> !skipNestedItem(x))
                 .Select(nestedItem => nestedItem.DesiredBounds(desiredDiagram).Return(x => x.Rect.Height, () => nestedItem.ActualDiagramBounds().Height))
                 .Sum();
-            // Only the bottom side moves; the sum here adds no padding.
-            var newBounds = new Rect_Angle_Sides(new Rect(item.ActualDiagramBounds().X, item.ActualDiagramBounds().Y, item.ActualDiagramBounds().Width, totalHeight), 0, Sides.Bottom);
+            // Only the bottom side moves; the height is the sum plus top and bottom padding.
+            var newBounds = new Rect_Angle_Sides(new Rect(item.ActualDiagramBounds().X, item.ActualDiagramBounds().Y, item.ActualDiagramBounds().Width, totalHeight + item.ActualPadding.Top + item.ActualPadding.Bottom), 0, Sides.Bottom);
 
             return new ItemBoundsInfo(UIAction.Resize, item, newBounds);
         }
@@ -66,7 +66,7 @@ namespace DevExpress.Diagram.Core.InteractiveLayout.Native {
             // A child with no minimum counts as zero size; the result is the widest minimum width
             // by the sum of minimum heights.
             var sizes = item.DesiredNestedItems(measuredDiagram).Select(x => x.Controller.Layout.GetMinResizingSize(sides, measuredDiagram) ?? default(Size));
-            return new Size(sizes.Max(x => OrientationKind.Horizontal.GetSize(x)), sizes.Sum(x => OrientationKind.Vertical.GetSize(x)));
+            return new Size(sizes.Select(x => OrientationKind.Horizontal.GetSize(x)).DefaultIfEmpty().Max(), sizes.Sum(x => OrientationKind.Vertical.GetSize(x)));
         }
     }
 }
