@@ -131,6 +131,8 @@ namespace DevExpress.Diagram.Core.Layout.Native {
             // OutgoingOnly mode that second case can leave nodes out of the tree.
             while(sortedAdjacentEdges.Any() && spanningTreeNodes.Count != connectedGraph.Nodes.Count()) {
                 updateAdjacentEdges();
+                if(!sortedAdjacentEdges.Any())
+                    break;
                 addEdge(getEdgeWithMinWeight());
 
             }
