@@ -3,7 +3,7 @@ using DevExpress.Internal;
 namespace DevExpress.Diagram.Core.Native {
 	/// <summary>
 	/// Drag data for dropping one tool item. The preview adorner and snap lines exist exactly while
-	/// the pointer is over a spot where the item may be placed (noAction is false).
+	/// the pointer is over a spot where the item may be placed (noAction is false), until the drop.
 	/// </summary>
 	sealed class ItemToolDragDropData : IDefaultDragDropDataInternal, IItemToolDragDropData {
 		readonly ItemTool tool;
@@ -58,10 +58,12 @@ namespace DevExpress.Diagram.Core.Native {
 			// rectangle is computed the same way as the preview's.
 			if(diagram.CanMoveItemsTo(new[] { item }, mouse.Position))
 				diagram.DrawItemAtPoint(item, mouse.Position, GetSnapResult(diagram, mouse).Result);
+			if(preview != null) DestroyAdorners();
 		}
 		void IDefaultDragDropDataInternal.DragLeave(IDiagramControl diagram, IMouseArgs mouse) {
-			// DestroyAdorners dereferences preview, so it runs only when adorners exist.
-			if(!noAction) DestroyAdorners();
+			// DestroyAdorners dereferences preview, so it runs only when adorners exist; a drop
+			// has already destroyed them.
+			if(preview != null) DestroyAdorners();
 		}
 		void CreateAdorners(IDiagramControl diagram, IMouseArgs mouse) {
 			snapLinesPresenter = new SnapLinesPresenter();
