@@ -74,7 +74,7 @@ namespace DevExpress.Diagram.Core.Native {
             Root = QuadNode.CreateRoot(this, rootBounds);
         }
         public void Clear() {
-            Root.Clear();
+            Root.Do(x => x.Clear());
             boundsCache.Clear();
         }
         public bool Contains(T item) {
