@@ -103,7 +103,7 @@ namespace DevExpress.Diagram.Core.Native {
     public static class ExecuteWithUpdatePropertiesHelper {
         public static WrappedExecuteHelper Create(IDiagramControl diagram, bool allowMerge = false, ITransactionBase rootTransaction = null) {
             // There is one refresh in each direction; the other direction of each step is a no-op.
-            return new WrappedExecuteHelper(diagram, t => t.Execute(diagram, UpdateProperties, x => x), t => t.Execute(diagram, x => x, UpdateProperties), allowMerge, rootTransaction);
+            return new WrappedExecuteHelper(diagram, t => t.Execute(diagram, x => x, UpdateProperties), t => t.Execute(diagram, UpdateProperties, x => x), allowMerge, rootTransaction);
         }
         static IDiagramControl UpdateProperties(IDiagramControl diagramControl) {
             IMultiModel multiModel = diagramControl.SelectionModel;
