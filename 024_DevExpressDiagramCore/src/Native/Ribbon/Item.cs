@@ -57,7 +57,7 @@ namespace DevExpress.Diagram.Core.Native.Ribbon {
         public string GetGlyphPath(GlyphFormat glyphFormat = GlyphFormat.Png) {
             var glyphFileName = string.Empty;
             if (string.IsNullOrWhiteSpace(GlyphPath)) {
-                glyphFileName = RibbonHelper.GetGlyphSourceString(CommandName, GlyphType, CommandParameter, glyphFormat);
+                glyphFileName = RibbonHelper.GetGlyphSourceString(CommandName, GlyphType.Small, CommandParameter, glyphFormat);
                 return RibbonHelper.IsResourceExist(glyphFileName, glyphFormat) ? glyphFileName : string.Empty;
             }
             // Turns a Png path into its Svg form. For example,
