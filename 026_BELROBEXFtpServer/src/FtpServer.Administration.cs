@@ -39,6 +39,7 @@ namespace BELROBEX.FtpServer
                         process.StartInfo.StandardErrorEncoding = Encoding.ASCII;
                         Logging.Write(KnownTracer.FtpServer, TracingLevel.Information, "Start process : {0} {1}", process.StartInfo.FileName, process.StartInfo.Arguments);
                         process.Start(); //start the process.
+                        process.BeginErrorReadLine();
                         using (StreamReader procout = process.StandardOutput)
                         {
                             //get the output in a string.
