@@ -49,6 +49,8 @@ namespace BELROBEX.GUIModel
         protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
         {
             // The result is forwarded even when the work threw, in which case it is still null.
+            if (e.Error != null)
+                DXMessageBox.Show(e.Error.Message, action, MessageBoxButton.OK, MessageBoxImage.Error);
             OnBackgroundWorkerDone(this.result);
         }
 
