@@ -39,6 +39,15 @@ namespace BELROBEX.GUIModel
 		protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
 		{
 			// Completion runs on the starting thread, so handlers can update the UI directly.
+			if (e.Error != null || this.result == null)
+			{
+				EventHandler handler = BwDoneEvent;
+				if (handler != null)
+				{
+					handler(this, new ScenarioEventArgs(nodeList, false, GuiTranslation.Translate("LoadControlDeleteOperationUnSuccess")));
+				}
+				return;
+			}
 			this.OnBackgroundWorkerDone(this.result);
 		}
 
