@@ -39,6 +39,13 @@ namespace BELROBEX.GUIModel
 		protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
 		{
 			// Runs on the starting thread, so subscribers may update the UI.
+			if (e.Error != null)
+			{
+				EventHandler errorHandler = BwDoneEvent;
+				if (errorHandler != null)
+					errorHandler(this, new ScenarioEventArgs(nodeList, false, GuiTranslation.Translate("LoadControlDeleteOperationUnSuccess") + " " + e.Error.Message));
+				return;
+			}
 			this.OnBackgroundWorkerDone(this.result);
 		}
 
