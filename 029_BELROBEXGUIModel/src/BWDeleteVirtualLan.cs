@@ -39,6 +39,13 @@ namespace BELROBEX.GUIModel
 		protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
 		{
 			// Runs on the thread that started the worker, so subscribers may touch WPF objects.
+			if (e.Error != null || this.result == null)
+			{
+				EventHandler handler = BwDoneEvent;
+				if (handler != null)
+					handler(this, new ScenarioEventArgs(nodeList, false, GuiTranslation.Translate("LoadControlDeleteOperationUnSuccess")));
+				return;
+			}
 			this.OnBackgroundWorkerDone(this.result);
 		}
 
