@@ -37,6 +37,11 @@ namespace BELROBEX.GUIModel
 
 		protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
 		{
+			if (e.Error != null)
+			{
+				DXMessageBox.Show(Application.Current.MainWindow, e.Error.Message, GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Information);
+				return;
+			}
 			if (!this.result.Success)
 			{
                 // The message shows the error code and its translated text, separated by a blank
