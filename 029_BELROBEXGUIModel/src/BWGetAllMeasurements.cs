@@ -31,7 +31,7 @@ namespace BELROBEX.GUIModel
 			// The argument -1 is passed unchanged to the model's lookup.
 			INM_WCF_Client nm = Statics.ItsIModel.GetNetworkMonitorWCF(-1);
 			// With no monitor client, result stays unset, and the success check on completion
-			// relies on it.
+			// allows for it.
 			if (nm != null)
 			{
 				measList = nm.GetAllMeasurements(cookie, out this.result);
@@ -41,7 +41,7 @@ namespace BELROBEX.GUIModel
 
         protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
         {
-            if (!this.result.Success)
+            if (this.result != null && !this.result.Success)
             {
                 string message = this.result.ErrorCodes[0].SimpleCode.ToString() + "\r\n\r\n" + GuiTranslation.Translate(this.result.ErrorCodes[0].ErrorText.ToString());
                 DXMessageBox.Show(Application.Current.MainWindow, message, GuiTranslation.Translate("TitleActionFailed"), MessageBoxButton.OK, MessageBoxImage.Information);
