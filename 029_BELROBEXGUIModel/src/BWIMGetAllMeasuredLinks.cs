@@ -39,7 +39,7 @@ namespace BELROBEX.GUIModel
 
         protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
         {
-            if (result.Success)
+            if (e.Error == null && result != null && result.Success)
             {
                 foreach (LinkAddress link in linkData)
                 {
@@ -49,6 +49,12 @@ namespace BELROBEX.GUIModel
                     // add.
                     Statics.ItsIModel.AddToMeasuredLinks(linkToBeAdded, ref this.result);
                 }
+            }
+            else if (e.Error != null || result == null)
+            {
+                // No inventory client, or the call threw: the done event reports a failed result.
+                result = new MethodResult();
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.generalExceptionInMethod, e.Error != null ? e.Error.Message : String.Empty));
             }
 
             this.OnBackgroundWorkerDone(this.result);
