@@ -35,7 +35,7 @@ namespace BELROBEX.GUIModel
 
         protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
         {
-            if (result.Success)
+            if (result != null && result.Success)
             {
                 foreach (LinkData linkData in linkDataList)
                 {
