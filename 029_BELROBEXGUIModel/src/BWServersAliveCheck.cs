@@ -63,9 +63,13 @@ namespace BELROBEX.GUIModel
                 else
                 {
                     Logging.Write(KnownTracer.GUI, TracingLevel.Error, "ping failed: Ping error count: {0}", errorPings.ToString());
-                    // The logged count is the value before this increment. No sleep follows a
-                    // failed ping, so the next attempt starts at once.
+                    // The logged count is the value before this increment. A failed ping waits one
+                    // interval before the next attempt unless the limit has been reached.
                     errorPings++;
+                    if (errorPings != consecutiveErrorPings)
+                    {
+                        Thread.Sleep(pingInterval);
+                    }
                     // Equality, not >=: with a limit of 3 the loop stops on the third failure in a
                     // row. A limit of 0 or less is never met.
                     if (errorPings == consecutiveErrorPings)
