@@ -30,8 +30,11 @@ namespace BELROBEX.GUIModel
 
         protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
         {
-            // Assumes result is set and that a failed result carries at least one error code; an
-            // empty list throws at index 0.
+            // With no result (no SNMP client, or the call threw) there is nothing to apply.
+            if (result == null)
+                return;
+            // Assumes a failed result carries at least one error code; an empty list throws at
+            // index 0.
             if (!result.Success)
             {
                 // The code is followed by a blank line and then the translated error text.
