@@ -35,7 +35,7 @@ namespace BELROBEX.GUIModel
 
         protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
         {
-            OnBackgroundWorkerDone(this.result);
+            OnBackgroundWorkerDone(e.Error == null ? this.result : null);
         }
 
 
@@ -43,12 +43,11 @@ namespace BELROBEX.GUIModel
         {
             string emText = string.Empty;
             EventHandler handler = BwDoneEvent;
-            // Nothing is raised when the result is null, so a failed call leaves handlers waiting
-            // with no notice.
-            if (handler != null && result != null)
+            // A null result is passed on as a failure, so handlers are always notified.
+            if (handler != null)
             {
                 // Only the success flag is passed on; the text stays empty.
-                handler(this, new ObjectEventArgs(result.Success, emText));
+                handler(this, new ObjectEventArgs(result != null && result.Success, emText));
             }
         }
     }
