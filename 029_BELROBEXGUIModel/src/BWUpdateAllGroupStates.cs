@@ -35,7 +35,10 @@ namespace BELROBEX.GUIModel
 
         protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
         {
-            // Throws if the monitor connection was missing, because result is then never assigned.
+            // Nothing is shown if the monitor connection was missing or the call threw, because
+            // result is then never assigned.
+            if (result == null)
+                return;
             if (!result.Success)
             {
                 // Only the first error code is shown, so any further codes returned by the server
