@@ -63,6 +63,12 @@ namespace BELROBEX.GUIModel
 
         protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
         {
+            // A subscription that threw is reported as a failed result.
+            if (e.Error != null)
+            {
+                this.result = new MethodResult();
+                this.result.AddErrorCode(new GuiMethodResult(GuiErrorCode.generalExceptionInMethod, e.Error.Message));
+            }
             OnBackgroundWorkerDone(this.result);
         }
 
@@ -305,6 +311,12 @@ namespace BELROBEX.GUIModel
 
         protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
         {
+            // A subscription that threw is reported as a failed result.
+            if (e.Error != null)
+            {
+                result = new MethodResult();
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.generalExceptionInMethod, e.Error.Message));
+            }
             OnBackgroundWorkerDone(result);
         }
 
@@ -481,6 +493,12 @@ namespace BELROBEX.GUIModel
 
         protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
         {
+            // A subscription that threw is reported as a failed result.
+            if (e.Error != null)
+            {
+                result = new MethodResult();
+                result.AddErrorCode(new GuiMethodResult(GuiErrorCode.generalExceptionInMethod, e.Error.Message));
+            }
             OnBackgroundWorkerDone(result);
         }
         
