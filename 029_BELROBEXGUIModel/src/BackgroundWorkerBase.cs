@@ -28,6 +28,7 @@ namespace BELROBEX.GUIModel
                 // count on BwDoneEvent being non-null.
                 OnBackgroundWorkerDone(new BWResultEventArgs(Result));
             }
+            base.OnRunWorkerCompleted(e);
         }
 
         protected virtual void OnBackgroundWorkerDone(EventArgs bwResultEventArgs)
