@@ -407,8 +407,7 @@ namespace BELROBEX.GUIModel
             {
                 foreach (string viewKey in PropertyComboViews[propertyGui.Name])
                 {
-                    if (ActiveView.ContainsKey(propertyGui.Name) && viewKey == ActiveView[propertyGui.Name] &&
-                        ComboViewIndexFromModel[viewKey].Count > selectedIndex)
+                    if (ActiveView.ContainsKey(propertyGui.Name) && viewKey == ActiveView[propertyGui.Name])
                     {
                         result = ComboViewIndexFromModel[viewKey].IndexOf(selectedIndex);
                         return result;
