@@ -326,7 +326,7 @@ namespace BELROBEX.GUIModel
             if(child != null)
             {
                 (child as Port).Connection_parent = null;
-                RemoveAllChildren(ref result);
+                this.RemoveFromChildren(child, ref result);
             }
         }
 
