@@ -439,7 +439,7 @@ namespace BELROBEX.GUIModel
 		private void BwGetMeasuredPropertyValues_BwDoneEvent(object sender, EventArgs e)
 		{
 			PropertyDataEventArgs dataEventArgs = e as PropertyDataEventArgs;
-			if (dataEventArgs.PropData != null)
+			if (dataEventArgs != null && dataEventArgs.PropData != null)
 			{
 				ProcessMeasuredPropData(dataEventArgs.PropData, dataEventArgs.IsDirty, false);
 			}

@@ -432,10 +432,9 @@ namespace BELROBEX.GUIModel
 
         private void BwGetMeasuredPropertyValues_BwDoneEvent(object sender, EventArgs e)
         {
-            // The arguments are cast with "as" and not checked, so a done event carrying some
-            // other EventArgs type would fail on the PropData access.
+            // Done events carrying some other EventArgs type are ignored.
             var data = e as PropertyDataEventArgs;
-            if (data.PropData != null)
+            if (data != null && data.PropData != null)
                 this.ProcessMeasuredPropData(data.PropData, data.IsDirty, false);
         }
 
