@@ -37,11 +37,11 @@ namespace BELROBEX.GUIModel
             }
             
             // Optimization exit: the same graph layout info has been cached
-            if (Cache.ContainsGraphLayoutInfo(layoutName) &&
+            if (!persist && Cache.ContainsGraphLayoutInfo(layoutName) &&
                 Cache.GetGraphLayoutInfo(layoutName).TimeStamp == graphLayoutInfo.TimeStamp)
             {
-                // Equal timestamps skip both the database write and GraphLayoutChanged, even when
-                // persist is true.
+                // With persist false, equal timestamps skip the cache update and
+                // GraphLayoutChanged.
                 return true;
             }
 
