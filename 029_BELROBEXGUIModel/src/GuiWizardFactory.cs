@@ -32,7 +32,7 @@ namespace BELROBEX.GUIModel
             if (wizard.ProtocolType != null)
             {
                 //If a wizard with the same ProtocolType already exists don't try to add a new local wizard.
-                if (!wizardList.ContainsKey(wizard.ProtocolType) && !wizardListByElementType.ContainsKey(wizard.ProtocolType))
+                if ((!wizardList.ContainsKey(wizard.ProtocolType) || wizardList[wizard.ProtocolType] == wizard) && !wizardListByElementType.ContainsKey(wizard.ProtocolType))
                 {
                     wizardListByElementType.Add(wizard.ProtocolType, wizard);
                 }
