@@ -53,7 +53,12 @@ namespace BELROBEX.GUIModel
         protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
         {
             Logging.Write(KnownTracer.GUI, TracingLevel.Information, "BWSetPropertyValues complete for element {0}", element.ElementAddress);
-            if (!result.Success || result.HasWarnings)
+            if (result == null)
+            {
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error,
+                    "BWSetPropertyValues action failed for property: {0}: no element manager", emPropData.PropertyName);
+            }
+            else if (!result.Success || result.HasWarnings)
             {
                 Logging.Write(KnownTracer.GUI, TracingLevel.Error,
                     "BWSetPropertyValues action failed for property: {0}: {1}", emPropData.PropertyName, result.ErrorCodes[0].ErrorText);
@@ -430,6 +435,14 @@ namespace BELROBEX.GUIModel
 
         protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                EventHandler errorHandler = BwDoneEvent;
+                if (errorHandler != null)
+                    errorHandler(this, new ScenarioEventArgs(nodeList, false,
+                        GuiTranslation.Translate("LoadControlDeleteOperationUnSuccess") + " " + e.Error.Message));
+                return;
+            }
             OnBackgroundWorkerDone(result);
         }
 
@@ -482,6 +495,14 @@ namespace BELROBEX.GUIModel
 
         protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                EventHandler errorHandler = BwDoneEvent;
+                if (errorHandler != null)
+                    errorHandler(this, new ScenarioEventArgs(nodeList, false,
+                        GuiTranslation.Translate("LoadControlDeleteOperationUnSuccess") + " " + e.Error.Message));
+                return;
+            }
             OnBackgroundWorkerDone(result);
         }
 
@@ -534,6 +555,12 @@ namespace BELROBEX.GUIModel
             if (nodeElement != null)
             {
                 IEM_WCF_Client emInterface = Statics.ItsIModel.GetElementManagerWCF(nodeElement.ElementManagerId);
+                if (emInterface == null)
+                {
+                    result = new MethodResult();
+                    result.AddErrorCode(new GuiMethodResult(GuiErrorCode.ElementNotFound, parentAddress));
+                    return;
+                }
                 MethodResult res;
                 // The ping goes out before CreateCard, and its own result is discarded. Only the
                 // CreateCard outcome is reported.
@@ -798,6 +825,14 @@ namespace BELROBEX.GUIModel
 
         protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                EventHandler errorHandler = BwDoneEvent;
+                if (errorHandler != null)
+                    errorHandler(this, new ScenarioEventArgs(nodeList, false,
+                        GuiTranslation.Translate("LoadControlDeleteOperationUnSuccess") + " " + e.Error.Message));
+                return;
+            }
             // The protocol warning takes precedence. When affectedProtocols is not empty, no error
             // dialog is shown, even if result reports a failure.
             if (affectedProtocols.Count != 0)
