@@ -401,6 +401,7 @@ namespace BELROBEX.GUIModel
                 {
                     // The service type name is taken from the name of the key's parent address.
                     string type = serviceData.Key.ParentAddress.Name;
+                    ctype = null;
                     // registeredServices
                     if (registeredServiceTypes.ContainsType(type))
                     {
