@@ -686,18 +686,23 @@ namespace BELROBEX.GUIModel
     internal void NCServiceUpdated(Address serviceAddress)
     {
       var service = Statics.ItsIModel.ModelGetConfiguredElement<Service>(serviceAddress);
-      // There is no null check here, so an unknown service address throws a
-      // NullReferenceException. This differs from NCProtocolUpdated.
-      service.RetrieveData();
-      ncElementsNotifier.ElementUpdated(service);
+      // An unknown service address is ignored, as in NCProtocolUpdated.
+      if (service != null)
+      {
+        service.RetrieveData();
+        ncElementsNotifier.ElementUpdated(service);
+      }
     }
 
     internal void NCConnectionUpdated(Address connectionAddress)
     {
       var connection = Statics.ItsIModel.ModelGetConfiguredElement<Connection>(connectionAddress);
-      // There is no null check; an unknown connection address throws a NullReferenceException.
-      connection.RetrieveData();
-      ncElementsNotifier.ElementUpdated(connection);
+      // An unknown connection address is ignored.
+      if (connection != null)
+      {
+        connection.RetrieveData();
+        ncElementsNotifier.ElementUpdated(connection);
+      }
     }
 
     internal void NCProtocolUpdated(Address protocolAddress)
