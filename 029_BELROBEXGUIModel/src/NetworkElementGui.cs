@@ -197,7 +197,7 @@ namespace BELROBEX.GUIModel
                     IEM_WCF_Client emControl = Statics.ItsIModel.GetElementManagerWCF(ElementManagerId);
                     PropertyIdentifier propname = new PropertyIdentifier();
                     propname.PropertyName = "PortInfo";
-                    PropertyData data = emControl.GetPropertyValue(ElementAddress, propname, Selection.Measured, Statics.UserCookie, out tempResult);
+                    PropertyData data = emControl != null ? emControl.GetPropertyValue(ElementAddress, propname, Selection.Measured, Statics.UserCookie, out tempResult) : null;
                     if (tempResult.Success && data != null && !data.ValueNotValid)
                         result = data.GetValue().ToString();
                 }
@@ -423,9 +423,9 @@ namespace BELROBEX.GUIModel
             MethodResult result = MethodResult.OK;
             List<PropertyData> measuredPropData = new List<PropertyData>();
 
-            // The worker is built with Selection.Configured even though its results are applied as
+            // The worker is built with Selection.Measured and its results are applied as
             // measured values in the done handler below.
-            BWGetPropertyValues getMeasuredPropertyValuesBW = new BWGetPropertyValues(propIdList, this, Selection.Configured, Statics.UserCookie, false);
+            BWGetPropertyValues getMeasuredPropertyValuesBW = new BWGetPropertyValues(propIdList, this, Selection.Measured, Statics.UserCookie, false);
             getMeasuredPropertyValuesBW.BwDoneEvent += BwGetMeasuredPropertyValues_BwDoneEvent;
             getMeasuredPropertyValuesBW.RunWorkerAsync();           
         }
