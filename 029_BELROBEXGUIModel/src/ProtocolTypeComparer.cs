@@ -16,7 +16,8 @@ namespace BELROBEX.GUIModel
         /// <param name="x">A ProtocolType</param>
         /// <param name="y">A ProtocolType</param>
         /// <returns>Zero if one or both protocols are null.
-        /// 1 (one) if the first protocol has no order.
+        /// Zero if neither protocol has an order.
+        /// 1 (one) if only the first protocol has no order.
         /// Minus 1 (-1) if the second protocol has no order.
         /// Else the integer result of the first protocol compared to the second</returns>
         public int Compare(ProtocolType x, ProtocolType y)
@@ -28,10 +29,10 @@ namespace BELROBEX.GUIModel
 
             var xOrder = (OrderAttribute)Attribute.GetCustomAttribute(x.GetType(), typeof(OrderAttribute));
             // A protocol type without an OrderAttribute sorts after the other protocol. This is
-            // checked before looking at y, so two unordered types give 1 both ways.
+            // checked before looking at y's order below; two unordered types compare as equal.
             if (xOrder == null)
             {
-                return 1;
+                return Attribute.GetCustomAttribute(y.GetType(), typeof(OrderAttribute)) == null ? 0 : 1;
             }
 
             var yOrder = (OrderAttribute)Attribute.GetCustomAttribute(y.GetType(), typeof(OrderAttribute));
