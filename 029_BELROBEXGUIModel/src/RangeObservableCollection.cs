@@ -64,13 +64,13 @@ namespace BELROBEX.GUIModel
             // attached.
             this.CheckReentrancy();
             var startIndex = this.Count;
-            foreach (var item in itemsToAdd)
+            var changedItems = new List<T>(itemsToAdd);
+            foreach (var item in changedItems)
                 this.Items.Add(item);
             this.OnPropertyChanged(new PropertyChangedEventArgs("Count"));
             this.OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
-            // itemsToAdd is enumerated twice, so it must yield the same items both times. Example:
+            // itemsToAdd is enumerated once, so the event reports exactly the items added. Example:
             // Count 3 plus two items gives one Add event at index 3.
-            var changedItems = new List<T>(itemsToAdd);
             this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, changedItems, startIndex));
         }
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Linq;
 using BELROBEX.GUIModel;
 using Xunit;
 
@@ -30,6 +31,18 @@ namespace BELROBEX.Tests
 
             Assert.Equal(NotifyCollectionChangedAction.Reset, Assert.Single(events).Action);
             Assert.Equal(new[] { 2, 3, 4, 5, 6 }, collection);
+        }
+
+        [Fact]
+        public void AddRangeOfASequenceThatMakesNewItemsReportsTheItemsThatWereAdded()
+        {
+            var collection = new RangeObservableCollection<object>();
+            var events = new List<NotifyCollectionChangedEventArgs>();
+            collection.CollectionChanged += (sender, e) => events.Add(e);
+
+            collection.AddRange(Enumerable.Range(0, 2).Select(i => new object()));
+
+            Assert.Equal(collection, Assert.Single(events).NewItems.Cast<object>());
         }
     }
 }
