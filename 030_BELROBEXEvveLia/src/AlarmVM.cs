@@ -37,6 +37,7 @@ namespace BELROBEX.EvveLia
         private ICommand ackSysLogCommand;
         private ICommand ackAllSysLogCommand;
         private BackgroundWorker alarmFetcher;
+        private readonly object alarmFetcherLock = new object();
         /// <summary>
         /// Alarm ids waiting to be fetched. Both the fetcher thread and AlarmsChanged write to it,
         /// so it has to be a concurrent queue.
@@ -98,6 +99,7 @@ namespace BELROBEX.EvveLia
                                     {
                                         RetrieveAlarmIDs();
                                     };
+            alarmFetcher.RunWorkerCompleted += (s, e) => { if (!alarmIds.IsEmpty) StartAlarmFetcher(); };
             alarmFetcher.RunWorkerAsync();
 
             Statics.ItsIModel.IWCF_AlarmServers.HandleAlarmChangesEvent(AlarmsChanged);
@@ -607,10 +609,14 @@ namespace BELROBEX.EvveLia
                     // calls of 1000, 1000 and 500.
                     List<List<ulong>> lists = kvp.Value.GroupPer(1000); // db max. = 1000
 
-                    if (!alarmDictionary.ContainsKey(alarmServer.AlarmServerId))
-                        alarmDictionary.Add(alarmServer.AlarmServerId, new Dictionary<ulong, AlarmModel>());
+                    Dictionary<ulong, AlarmModel> serverAlarmDictionary = null;
+                    Application.Current.Dispatcher.Invoke((Action)(() =>
+                    {
+                        if (!alarmDictionary.ContainsKey(alarmServer.AlarmServerId))
+                            alarmDictionary.Add(alarmServer.AlarmServerId, new Dictionary<ulong, AlarmModel>());
 
-                    Dictionary<ulong, AlarmModel> serverAlarmDictionary = alarmDictionary[alarmServer.AlarmServerId];
+                        serverAlarmDictionary = alarmDictionary[alarmServer.AlarmServerId];
+                    }));
 
                     foreach (var list in lists)
                     {
@@ -705,14 +711,21 @@ namespace BELROBEX.EvveLia
                 }
             }
             // A new worker starts only when the current one is idle. If one is busy, its drain
-            // loop will pick up the new ids from the queue.
-            if (alarmFetcher != null && !alarmFetcher.IsBusy)
+            // loop or the restart after it completes will pick up the new ids from the queue.
+            StartAlarmFetcher();
+        }
+
+        private void StartAlarmFetcher()
+        {
+            lock (alarmFetcherLock)
             {
+                if (alarmFetcher == null || alarmFetcher.IsBusy) { return; }
                 alarmFetcher = new BackgroundWorker { WorkerSupportsCancellation = true };
                 alarmFetcher.DoWork += (s, e) =>
                                         {
                                             RetrieveAlarms();
                                         };
+                alarmFetcher.RunWorkerCompleted += (s, e) => { if (!alarmIds.IsEmpty) StartAlarmFetcher(); };
                 alarmFetcher.RunWorkerAsync();
             }
         }
@@ -775,6 +788,7 @@ namespace BELROBEX.EvveLia
                     foreach (AlarmModel syslogModel in SysLogs.Where(syslogModel => syslogModel.AlarmServerId == alarmServerId).ToList())
                     {
                         listSysLogAlarmModels.Remove(syslogModel);
+                        alarmDictionary[alarmServerId].Remove(syslogModel.AlarmId);
                     }
                 }
 
