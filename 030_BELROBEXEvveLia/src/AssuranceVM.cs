@@ -402,7 +402,7 @@ namespace BELROBEX.EvveLia
 
         private void ShowErrors(MethodResult result, string action = "")
         {
-            if (!result.Success || result.HasWarnings)
+            if ((result != null) && (!result.Success || result.HasWarnings))
             {
                 ShowError showError = new ShowError(result, action);
                 showError.Show(true);
@@ -418,7 +418,7 @@ namespace BELROBEX.EvveLia
 
 
             // Warnings are shown as well as failures; see ShowErrors.
-            ShowErrors(e.Result as MethodResult);
+            ShowErrors(e.Error == null ? e.Result as MethodResult : null);
 
             measurementRunning = false;
             // WPF does not re-query CanExecute by itself after a background operation ends.
@@ -685,9 +685,10 @@ namespace BELROBEX.EvveLia
             BusyIndicatorIsBusy = false;
             BusyIndicatorBusyContent = string.Empty;
 
-            // This assumes DoWork set a result. If no network monitor client is available,
-            // e.Result is null and this line throws.
-            if (!(e.Result as MethodResult).Success)
+            // If no network monitor client is available or DoWork failed, there is no result
+            // and no message is shown.
+            MethodResult stopResult = e.Error == null ? e.Result as MethodResult : null;
+            if ((stopResult != null) && !stopResult.Success)
             {
                 string message = (e.Result as MethodResult).ErrorCodes[0].SimpleCode.ToString() + "\r\n\r\n" + GuiRD.GuiTranslation.Translate((e.Result as MethodResult).ErrorCodes[0].ErrorText.ToString());
                 DXMessageBox.Show(Application.Current.MainWindow, message,
@@ -848,6 +849,11 @@ namespace BELROBEX.EvveLia
 
         private void ExportResult()
         {
+            if ((MeasurementRowFollowMe == null) || (MeasurementRowFollowMe.ItsElement == null))
+            {
+                return;
+            }
+
             List<Address> selectedRecords = new List<Address>();
 
             BusyIndicatorBusyContent = "     " + GuiRD.GuiTranslation.Translate("ASExportMeasurementBusy", ModuleType.MainApp) + "     ";
@@ -971,12 +977,16 @@ namespace BELROBEX.EvveLia
             }
             else
             {
-                // When this is called on the UI thread, nothing is done here. Only calls that come
-                // from other threads are applied.
+                // Calls from other threads are queued on the UI dispatcher. Calls on the UI
+                // thread are applied directly.
                 if (Application.Current.Dispatcher.Thread != Thread.CurrentThread)
                 {
                     Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal,
                         (UpdateElementDelegate)UpdateElement, element.Parent, new object[] { element });
+                }
+                else
+                {
+                    UpdateElement(element.Parent, element);
                 }
             }
         }
@@ -1000,13 +1010,13 @@ namespace BELROBEX.EvveLia
         }
         /// <summary>
         /// Called by the scheduler client when a scheduled run starts. It records the outcome and
-        /// the next planned start on both the row and the model. First throws if the measurement is
-        /// not in the table.
+        /// the next planned start on both the row and the model. Nothing is done if the measurement
+        /// is not in the table.
         /// </summary>
         private void MeasurementStartedByScheduler(SCH_WCF_Command_MeasurementStarted_Object data)
         {
             MethodResult mr = MethodResult.OK;
-            MeasurmentRowTag r = AllMeasurements.First(row => row.ItsElement.ElementAddress.Equals(data.Measurement));
+            MeasurmentRowTag r = AllMeasurements.FirstOrDefault(row => row.ItsElement.ElementAddress.Equals(data.Measurement));
             if (r != null)
             {
                 (r.ItsElement as BELROBEX.GUIModel.GuiMeasurement).ScheduleConfigData.LastScheduledStartOk = data.IsStarted;
@@ -1042,7 +1052,7 @@ namespace BELROBEX.EvveLia
         private void ScheduledMeasurementTriggerStatsByScheduler(SCH_WCF_Command_ScheduledMeasurementTriggerStats_Object data)
         {
             MethodResult mr = MethodResult.OK;
-            MeasurmentRowTag r = AllMeasurements.First(row => row.ItsElement.ElementAddress.Equals(data.Measurement));
+            MeasurmentRowTag r = AllMeasurements.FirstOrDefault(row => row.ItsElement.ElementAddress.Equals(data.Measurement));
             if (r != null)
             {
                 r.MeasurementScheduledNumRunsInit = data.NumOccurInit;
@@ -1273,6 +1283,7 @@ namespace BELROBEX.EvveLia
         {
             measurement.GetNmResultsToModel();
             AllResults.Clear();
+            AllResultsSelection.Clear();
             resultRowTag.Clear();
             List<IElement> results = measurement.GetContainingElementsAsList();
             foreach (IElement element in results)
