@@ -64,10 +64,14 @@ namespace BELROBEX.EvveLia
             if (!newCache.Equals(oldCache))
             {
                 // something changed, update visual
+                var heldHover = HoverVisual != null && oldVisual.Children.Contains(HoverVisual);
                 oldVisual.Children.Clear();
-                // Clearing the children already removed the hover ring, so the reference is
-                // dropped to avoid removing a stale visual later.
-                HoverVisual = null;
+                // Clearing the children already removed the hover ring when this node held it, so
+                // only then is the reference dropped to avoid removing a stale visual later.
+                if (heldHover)
+                {
+                    HoverVisual = null;
+                }
                 Render(renderContext, node, oldVisual, newCache);
             }
             oldVisual.SetCanvasArrangeRect(node.Layout.ToRectD().ToRect());
