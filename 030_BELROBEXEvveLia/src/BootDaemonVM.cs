@@ -690,7 +690,7 @@ namespace BELROBEX.EvveLia
                     return false;
                 }
 
-                if (this.serverStatus.Status == Status.Unknown)
+                if (this.serverStatus == null || this.serverStatus.Status == Status.Unknown)
                 {
                     return false;
                 }
@@ -1165,6 +1165,8 @@ namespace BELROBEX.EvveLia
             this.redNodeView = null;
             this.cloudNodeView = null;
             this.lanEdgeView = null;
+            this.redundantXtranSourceEdgeView = null;
+            this.redundantXtranTargetEdgeView = null;
 
             this.notReachableLanLabel = null;
             this.notReachableXtranLabel = null;
@@ -1521,10 +1523,9 @@ namespace BELROBEX.EvveLia
 
             if (killGui)
             {
-                Process[] levelStarter = Process.GetProcessesByName(Application.ResourceAssembly.GetName().Name);
-                // This kills the first process whose name matches this assembly. It ends the GUI
-                // so that it comes back up against the server chosen above.
-                levelStarter[0].Kill();
+                // This kills the current GUI process. It ends the GUI so that it comes back up
+                // against the server chosen above.
+                Process.GetCurrentProcess().Kill();
             }
             else
             {
