@@ -34,7 +34,9 @@ namespace BELROBEX.EvveLia
             {
                 // All three flags start false, so the dialog cannot be confirmed until each editor
                 // has been validated with an acceptable value.
-                return this.passwordsValid && this.passwordConfirmAdminValid && this.passwordConfirmUserValid;
+                return this.passwordsValid && this.passwordConfirmAdminValid && this.passwordConfirmUserValid
+                    && this.AdminPassword != null && this.AdminPassword.Length >= 8
+                    && this.UserPassword != null && this.UserPassword.Length >= 8;
             }
         }
 
@@ -96,7 +98,7 @@ namespace BELROBEX.EvveLia
 
         /// <summary>
         /// Shared by both password editors, so passwordsValid reflects whichever editor validated
-        /// last, not both together.
+        /// last, not both together; ControlValid therefore also checks both lengths itself.
         /// </summary>
         private void ValidatePassword(ValidationEventArgs e)
         {
