@@ -53,7 +53,15 @@ namespace BELROBEX.EvveLia
                     selectedIndex = value;
                     // Setting SelectedValue here calls back into SelectedIndex; the index is
                     // already stored, so that call returns without recursing.
-                    SelectedValue = (Collection != null && SelectedIndex >= 0 && SelectedIndex < Collection.Count) ? Collection[value] : null;
+                    if (Collection != null && SelectedIndex >= 0 && SelectedIndex < Collection.Count)
+                    {
+                        SelectedValue = Collection[value];
+                    }
+                    else if (selectedValue != null && (Collection == null || Collection.Contains(selectedValue)))
+                    {
+                        selectedValue = null;
+                        OnPropertyChanged("SelectedValue");
+                    }
                     // The command runs before the SelectedIndex change notification is raised.
                     SelectedIndexChangedCommand?.Execute(this);
                     OnPropertyChanged("SelectedIndex");
