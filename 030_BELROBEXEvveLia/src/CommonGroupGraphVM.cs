@@ -105,8 +105,9 @@ namespace BELROBEX.EvveLia
 
         public virtual void Init(GroupNode group)
         {
-            // This subscribes again even if the MyGraphBase setter already subscribed, in which
-            // case the handler runs twice per new edge.
+            // Removes any subscription made by the MyGraphBase setter first, so that the handler
+            // runs once per new edge.
+            MyGraphBase.ItsGraphVM.EdgeCreated -= OnEdgeCreatedInGraph;
             MyGraphBase.ItsGraphVM.EdgeCreated += OnEdgeCreatedInGraph;
         }
 
