@@ -968,9 +968,12 @@ namespace BELROBEX.EvveLia
                         if (parentGroup != null)
                         {
                             GraphsAddGroup(parentGroup.GetRootGroup(), newGroup);
-                            TableParentGroup(parentGroup, newGroup);
                         }
                         TableAddGroup(newGroup);
+                        if (parentGroup != null)
+                        {
+                            TableParentGroup(parentGroup, newGroup);
+                        }
 
                         AllGroupsSelection.Clear();
                         AllGroupsSelection.Add(groupRowTag[newGroup]);
@@ -1391,6 +1394,7 @@ namespace BELROBEX.EvveLia
                 {
                     AllGroupsSelection.Add(newRT);
                 }
+                GroupRowFollowMe = newRT;
             }
         }
 
