@@ -117,6 +117,11 @@ namespace BELROBEX.EvveLia
             {
                 Id = visibleId;
             }
+
+            if (parentId != null)
+            {
+                ParentId = parentId;
+            }
         }
 
         #endregion Constructors
