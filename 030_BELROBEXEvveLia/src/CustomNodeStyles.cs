@@ -590,7 +590,14 @@ namespace BELROBEX.EvveLia
                         // The picture is decoded no wider than the widest attached screen, to
                         // limit memory. Height scales to keep the aspect ratio. With screens 1920
                         // and 2560 wide, a 6000-pixel-wide image is decoded at 2560.
-                        image.DecodePixelWidth = Screen.AllScreens.Max(s => s.Bounds.Width);
+                        // A narrower picture keeps its own width.
+                        int maxScreenWidth = Screen.AllScreens.Max(s => s.Bounds.Width);
+                        int sourcePixelWidth = BitmapFrame.Create(backgroundImageStream, BitmapCreateOptions.DelayCreation, BitmapCacheOption.None).PixelWidth;
+                        backgroundImageStream.Position = 0;
+                        if (sourcePixelWidth > maxScreenWidth)
+                        {
+                            image.DecodePixelWidth = maxScreenWidth;
+                        }
                         image.EndInit();
                     }
                     catch (Exception ex)
