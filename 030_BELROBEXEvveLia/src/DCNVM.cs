@@ -620,8 +620,8 @@ namespace BELROBEX.EvveLia
             BELROBEX.Common.MethodResult result = BELROBEX.Common.MethodResult.OK;
             BELROBEX.GuiRD.ToolWindowViewModel tw = sender as BELROBEX.GuiRD.ToolWindowViewModel;
             ChangeNodeIpDeploymentRangeVm ep = tw.ItsContent as ChangeNodeIpDeploymentRangeVm;
-            // With invalid input no service call is made, and the wait window is not closed on
-            // this path.
+            // With invalid input no service call is made; the wait window is closed before the
+            // message is shown.
             if (ep.ControlValid)
             {
                 BELROBEX.GUIModel.Statics.ItsIModel.IWCF_IM.SetNewDeploymentRange(ep.EntryPoint, ep.NewDeploymentRange, BELROBEX.GUIModel.Statics.UserCookie, out result);
@@ -648,6 +648,7 @@ namespace BELROBEX.EvveLia
             {
                 Application.Current.Dispatcher.BeginInvoke((Action)(() =>
                 {
+                    waitWindow.Close();
                     DXMessageBox.Show(Application.Current.MainWindow, "Invalid parameters");
                 }));
             }
@@ -1291,6 +1292,7 @@ namespace BELROBEX.EvveLia
             {
                 Application.Current.Dispatcher.BeginInvoke((Action)(() =>
                {
+                   this.waitWindow.Close();
                    DXMessageBox.Show(Application.Current.MainWindow, "Invalid parameters");
                }));
             }
