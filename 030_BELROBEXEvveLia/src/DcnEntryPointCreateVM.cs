@@ -380,6 +380,8 @@ namespace BELROBEX.EvveLia
 
         private string prevValidatedRange;
 
+        private BWImDetectSubnetRange activeDetection;
+
         private GalaSoft.MvvmLight.Command.RelayCommand<ValidationEventArgs> validateDeploymentRangeCommand;
         public GalaSoft.MvvmLight.Command.RelayCommand<ValidationEventArgs> ValidateDeploymentRangeCommand
         {
@@ -476,7 +478,7 @@ namespace BELROBEX.EvveLia
             DeploymentMask = "";
             DetectedDeploymentRange = "";
             // The wait cursor stays until a result for the current IP and gateway arrives. A stale
-            // result returns before resetting it.
+            // result resets it only when no newer run has started.
             System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.Wait;
 
             BWImDetectSubnetRange bw = new BWImDetectSubnetRange(this.SelectedIp, this.Gateway, false,
@@ -487,6 +489,7 @@ namespace BELROBEX.EvveLia
             // The handler compares the worker's IP and gateway with the current ones, so older
             // runs are dropped.
             bw.BwDoneEvent += BwImDetectSubnetRange_BwDoneEvent;
+            this.activeDetection = bw;
             bw.RunWorkerAsync();
         }
 
@@ -500,6 +503,11 @@ namespace BELROBEX.EvveLia
             if (bw.SelectedIp != this.SelectedIp || bw.Gateway != this.Gateway)
             {
                 // do not show the result of detection to the old SelectedIp
+                if (bw == this.activeDetection)
+                {
+                    System.Windows.Input.Mouse.OverrideCursor = null;
+                    IsDeploymentRangeEnabled = true;
+                }
                 return;
             }
             System.Windows.Input.Mouse.OverrideCursor = null;
