@@ -588,6 +588,7 @@ namespace BELROBEX.EvveLia
             switch (EdgeStatus)
             {
                 case EnumEdgeStatus.eDisabled:
+                case EnumEdgeStatus.eSelectableLink:
                 case EnumEdgeStatus.eLink:
                     this.EdgeStatus = EnumEdgeStatus.eRedConnectionInfo;
                     break;
