@@ -52,9 +52,14 @@ namespace BELROBEX.EvveLia
         {
             // expand nodes by default, this must be done after the treeview was completely initialized
             versionsTreeListControl.SortBy(FieldNameName);
-            ExpandTreeForAddress(DownLoadVM.NavigateToAddress);
+            var vm = DownLoadVM;
+            if (vm == null)
+            {
+                return;
+            }
+            ExpandTreeForAddress(vm.NavigateToAddress);
 
-            DownLoadVM.PropertyChanged += DownLoadVM_PropertyChanged;
+            vm.PropertyChanged += DownLoadVM_PropertyChanged;
         }
 
         void DownLoadVM_PropertyChanged(object sender, PropertyChangedEventArgs e)
