@@ -174,8 +174,8 @@ namespace BELROBEX.EvveLia
             {
                 property.GuiBaseContent.PropertyChanged += ColumnEditPropertyChanged;
                 AddValue(key, property.PropertyImplementationGUI.VisibleInfoValue);
-                // An existing index entry keeps its first Property and ApplyCommand; only Value is
-                // updated.
+                // An existing index entry takes the new Property and ApplyCommand; its index is
+                // updated without running ApplyCommand.
                 AddIndexValue(key, property.PropertyImplementationGUI.GetSelectedVisibleItemsIndex(), property, applyCommand);
             }
             else
@@ -201,13 +201,15 @@ namespace BELROBEX.EvveLia
         }
 
         /// <summary>
-        /// Setting Value on an existing entry runs its ApplyCommand unless the index is -1.
+        /// An existing entry is refreshed with SetIndexValue, so its ApplyCommand is not run.
         /// </summary>
         public void AddIndexValue(string key, int value, IPropertyGui property, ICommand applyCommand)
         {
             if (indexValues.ContainsKey(key))
             {
-                indexValues[key].Value = value;
+                indexValues[key].Property = property;
+                indexValues[key].ApplyCommand = applyCommand;
+                indexValues[key].SetIndexValue(value);
             }
             else
             {
