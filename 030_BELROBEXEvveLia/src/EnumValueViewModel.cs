@@ -48,7 +48,7 @@ namespace BELROBEX.EvveLia
         #region Constructor
 
         /// <summary>
-        /// ValueTranslations remains null here, so ToModel would throw.
+        /// ValueTranslations remains null here; ToModel then keeps the model's default translations.
         /// </summary>
         public EnumValueViewModel()
         {
@@ -101,7 +101,10 @@ namespace BELROBEX.EvveLia
 
             enumValue.Id = Id;
             enumValue.Value = Value;
-            enumValue.ValueTranslations = ValueTranslations.ToModel();
+            if (ValueTranslations != null)
+            {
+                enumValue.ValueTranslations = ValueTranslations.ToModel();
+            }
         }
 
         #endregion
