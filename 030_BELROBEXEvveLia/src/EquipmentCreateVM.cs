@@ -852,6 +852,7 @@ namespace BELROBEX.EvveLia
             equipmentTypeProp.Clear();
             EquipmentCreateDetail.Clear();
             CreatedElements.Clear();
+            elementRowTag.Clear();
             EquipmentGraphVisible = false;
         }
         #region IViewModelUpdate
