@@ -404,7 +404,6 @@ namespace BELROBEX.EvveLia
 
         private void RebootIfcCards(bool coldReboot)
         {
-            var number = 0;
             var rebootTypesPerAddress = new Dictionary<Address, List<RebootType>>();
             var afterExecuteEvent = coldReboot ? "ConfirmColdRebootSingleInterface" : "ConfirmRebootSingleInterface";
             if (ShowMessagebox(afterExecuteEvent, MessageBoxButton.YesNo, MessageBoxImage.Question, ModuleType.Dashboard) == MessageBoxResult.No)
@@ -412,12 +411,11 @@ namespace BELROBEX.EvveLia
 
             Logging.Write(KnownTracer.GUI, TracingLevel.Information,
                 "EqMiniApp: Reboot IFC Cards Commmand (Cold reboot = {0})", coldReboot);
-            // Only the address of the last card is kept in number. The whole reboot is sent to
-            // that element manager, even when the cards sit on different nodes.
+            // The cards are collected per node address. One reboot is sent per element manager
+            // number, so cards on nodes of different managers each reach their own manager.
             foreach (var card in SelectedIfcCards)
             {
                 var address = card.Parent.ElementAddress;
-                number = address.Number;
                 if (!rebootTypesPerAddress.ContainsKey(address))
                     rebootTypesPerAddress.Add(address, new List<RebootType>());
 
@@ -466,10 +464,14 @@ namespace BELROBEX.EvveLia
                         rebootTypesPerAddress[address].Add(rebootType.Value);
             }
 
-            var bw = new BWRebootNode(rebootTypesPerAddress.Keys.ToList(), rebootTypesPerAddress, number,
-                Statics.UserCookie);
-            bw.BwDoneEvent += ShowErrors;
-            bw.RunWorkerAsync();
+            foreach (var group in rebootTypesPerAddress.GroupBy(kvp => kvp.Key.Number))
+            {
+                var bw = new BWRebootNode(group.Select(kvp => kvp.Key).ToList(),
+                    group.ToDictionary(kvp => kvp.Key, kvp => kvp.Value), group.Key,
+                    Statics.UserCookie);
+                bw.BwDoneEvent += ShowErrors;
+                bw.RunWorkerAsync();
+            }
         }
 
         private ICommand rebootCommand;
@@ -2098,14 +2100,11 @@ namespace BELROBEX.EvveLia
 
             foreach (var propertyNavBarVm in equipmentDetailProps)
             {
-                // Every panel in the list is disposed, and so is the one matching the element.
-                // Only the matching panel is removed from the lists.
+                // Only the panel matching the element is disposed and removed from the lists.
                 if (propertyNavBarVm.ItsElement == element)
                 {
                     propertyNavBarVmToRemove = propertyNavBarVm;
                 }
-
-                propertyNavBarVm.Dispose();
             }
 
             if (propertyNavBarVmToRemove == null) return;
@@ -2225,8 +2224,6 @@ namespace BELROBEX.EvveLia
                 {
                     propertyNavBarVmToRemove = propertyNavBarVm;
                 }
-
-                propertyNavBarVm.Dispose();
             }
 
             if (propertyNavBarVmToRemove == null) return;
