@@ -537,11 +537,11 @@ namespace BELROBEX.EvveLia
             var newCanvasContainer = new CanvasContainer();
             RenderDataCache renderDataCache = this.CreateRenderDataCache(renderContext, label);
             this.Render(renderContext, label, newCanvasContainer, renderDataCache);
-            // The visual is placed 10 units above the label layout; for example, an UpY of 0 gives
-            // an arranged UpY of -10.
+            // The visual is placed 10 units above the label layout; for example, an AnchorY of 0
+            // gives an arranged AnchorY of -10.
             ArrangeByLayout(
                 newCanvasContainer,
-                new OrientedRectangle(label.Layout.UpX, label.Layout.UpY - 10.0, label.Layout.Width,
+                new OrientedRectangle(label.Layout.AnchorX, label.Layout.AnchorY - 10.0, label.Layout.Width,
                     label.Layout.Height),
                 true);
             return(newCanvasContainer);
