@@ -233,28 +233,34 @@ namespace BELROBEX.EvveLia
 			INode targetNode0View = null;
 			// reverse=true points the node edge back toward the root, which matches the left-hand
 			// side.
-			if (AddNodeInDetail(node0, out sourceNode0View, out targetNode0View, true))
+			if (node0 != null && AddNodeInDetail(node0, out sourceNode0View, out targetNode0View, true))
 			{
 				nodePlacerMap[sourceNode0View] = detailLayouter.PlacerLeft;
 				nodePlacerMap[targetNode0View] = detailLayouter.PlacerLeft;
 			}
 
 			// add EdgeSource (from link source to targetNode0)
-			var link0Conn0Edge = AddLinkConnEdge(link, linkSourceView, targetNode0View);
-			ElementsXInGraph[link].Add(link0Conn0Edge);
+			if (targetNode0View != null)
+			{
+				var link0Conn0Edge = AddLinkConnEdge(link, linkSourceView, targetNode0View);
+				ElementsXInGraph[link].Add(link0Conn0Edge);
+			}
 
 			// add node1
 			INode sourceNode1View = null;
 			INode targetNode1View = null;
-			if (AddNodeInDetail(node1, out sourceNode1View, out targetNode1View, true))
+			if (node1 != null && AddNodeInDetail(node1, out sourceNode1View, out targetNode1View, true))
 			{
 				nodePlacerMap[sourceNode1View] = detailLayouter.PlacerLeft;
 				nodePlacerMap[targetNode1View] = detailLayouter.PlacerLeft;
 			}
 			
 			// add EdgeTarget (from link source to targetNode1)
-			var link0Conn1Edge = AddLinkConnEdge(link, linkSourceView, targetNode1View);
-			ElementsXInGraph[link].Add(link0Conn1Edge);
+			if (targetNode1View != null)
+			{
+				var link0Conn1Edge = AddLinkConnEdge(link, linkSourceView, targetNode1View);
+				ElementsXInGraph[link].Add(link0Conn1Edge);
+			}
 
 			// RIGHT side
 			var servicesXConnection = new Dictionary<Service, List<INode>>();
