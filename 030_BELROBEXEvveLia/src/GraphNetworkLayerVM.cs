@@ -657,24 +657,24 @@ namespace BELROBEX.EvveLia
 		}
 
 		/// <summary>
-		/// Drops this owner's ports from the group and removes the group node. The second
-		/// RemoveGroupNode only runs if the group node still exists, and the port map of the group
-		/// is discarded once no owner remains.
+		/// Drops this owner's ports from the group. The group node is removed and the port map of
+		/// the group is discarded once no owner remains.
 		/// </summary>
 		private void RemovePort(Port port, IElement owner)
 		{
 			IElement node = port.Parent != null ? port.GetNode() : null;
-			if (node != null && portsInGroupNode.ContainsKey(node))
+			ConfiguredCard card = port.Parent as ConfiguredCard;
+			IElement group = node != null && card is ISwitchCard ? (card is IExtensionChildCard childCard ? childCard.ExtensionParent : card) : node;
+			if (group != null && portsInGroupNode.ContainsKey(group))
 			{
-				if (portsInGroupNode[node].ContainsKey(owner))
+				if (portsInGroupNode[group].ContainsKey(owner))
 				{
-					portsInGroupNode[node].Remove(owner);
+					portsInGroupNode[group].Remove(owner);
 				}
-				RemoveGroupNode(node);
-				if (portsInGroupNode[node].Count == 0 && groupNodes.ContainsKey(node))
+				if (portsInGroupNode[group].Count == 0)
 				{
-					RemoveGroupNode(node);
-					portsInGroupNode.Remove(node);
+					RemoveGroupNode(group);
+					portsInGroupNode.Remove(group);
 				}
 			}
 		}
