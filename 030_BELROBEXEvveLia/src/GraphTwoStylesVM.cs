@@ -500,8 +500,12 @@ namespace BELROBEX.EvveLia
                     return;
                 }
 
-                // Unlike AutomaticOpenCloseNode, this never closes anything: an already open node
-                // is left as it is. Another open node is not closed here either.
+                // Unlike AutomaticOpenCloseNode, this never closes this node: an already open node
+                // is left as it is. Another open node is closed first, as in OpenCloseNode.
+                if (theOpenNode != null && theOpenNode != tag)
+                {
+                    CloseNode(theOpenNode);
+                }
                 if (tag.DetailStyleActive == false)
                 {
                     OpenNode(tag);
@@ -570,7 +574,8 @@ namespace BELROBEX.EvveLia
                             // The original location parameter is stored so that CloseNode can put
                             // the port back where it was. Adding the same port twice throws, so
                             // each port must be recorded only once per opening.
-                            connectedPorts.Add(fromPortItem as IPort, (fromPortItem as IPort).LocationModelParameter);
+                            if (!connectedPorts.ContainsKey(fromPortItem as IPort))
+                                connectedPorts.Add(fromPortItem as IPort, (fromPortItem as IPort).LocationModelParameter);
                         }
 
                         Port toPort = Statics.ItsIModel.ModelGetConfiguredElement<Port>((configuredLink.ElementAddress as LinkAddress).SecondEndPoint);
@@ -585,7 +590,8 @@ namespace BELROBEX.EvveLia
                             }
 
                             ItsGraphControl.HighlightPaintManager.AddHighlight(toPortItem);
-                            connectedPorts.Add(toPortItem as IPort, (toPortItem as IPort).LocationModelParameter);
+                            if (!connectedPorts.ContainsKey(toPortItem as IPort))
+                                connectedPorts.Add(toPortItem as IPort, (toPortItem as IPort).LocationModelParameter);
                         }
                     }
                 }
