@@ -91,7 +91,7 @@ namespace BELROBEX.EvveLia
                             // FileMode.Open throws if the file has been removed since the list was
                             // filled. The exception is caught below and logged, and no tab is
                             // created.
-                            FileStream stream = new FileStream(fileDirectory + "\\" + this.pdfTranslation[value.DisplayName] + ".pdf", FileMode.Open);
+                            FileStream stream = new FileStream(fileDirectory + "\\" + this.pdfTranslation[value.DisplayName] + ".pdf", FileMode.Open, FileAccess.Read, FileShare.Read);
                             tab = new DXTabItem();
                             this.fileStreams.Add(value.DisplayName, stream);                            
                             tab.Header = value.DisplayName;
@@ -265,6 +265,7 @@ namespace BELROBEX.EvveLia
                 }
             }
 
+            Mouse.OverrideCursor = null;
             return true;
         }                
         protected override void OnDispose()
