@@ -88,9 +88,10 @@ namespace BELROBEX.EvveLia
         /// <param name="canvasContext">The context that will be used for rendering.</param>
         protected override RectD GetBounds(INode node, ICanvasContext canvasContext)
         {
-           // The 10 x 10 bounds are centred on the node's layout point and do not follow the
-           // layout size that Render uses, so a larger rectangle can extend past them.
-           return RectD.FromCenter(node.Layout.ToPoint(), new SizeD(10, 10));
+           // The bounds follow the layout rectangle that Render uses, widened by half the border.
+           var half = borderThickness / 2;
+           return new RectD(node.Layout.X - half, node.Layout.Y - half,
+               node.Layout.Width + borderThickness, node.Layout.Height + borderThickness);
         }
 
         private struct RenderDataCache 
