@@ -195,6 +195,7 @@ namespace BELROBEX.EvveLia
         {
             try
             {
+                UnSubscribe();
                 base.OnDispose();
                 AppInterface.Navigator.UnRegister<INetworkVMNavigator>(this);
 
@@ -582,21 +583,21 @@ namespace BELROBEX.EvveLia
                             return;
                         }
 
-                        // A node added under a group only goes into the panes showing that group's
-                        // root. A node without a parent group only gets a table row and is not put
-                        // into any graph.
+                        // A node added under a group goes into the panes showing that group's
+                        // root and gets a table row. A node without a parent group only gets a
+                        // table row and is not put into any graph.
                         if (parentGroup != null)
                         {
                             GraphsAddNode(parentGroup.GetRootGroup(), node);
+                            TableAddNode(node);
                         }
                         else
                         {
                             TableAddNode(node);
                         }
                         AllNodeElementsSelection.Clear();
-                        // This lookup needs the node to have a row. If the node came under a group
-                        // and was never added to the table, the key is missing and the indexer
-                        // throws.
+                        // This lookup needs the node to have a row, which TableAddNode above
+                        // ensures in both branches.
                         AllNodeElementsSelection.Add(nodeRowTag[node]);
                         NodeRowFollowMe = nodeRowTag[node];
 
