@@ -143,12 +143,17 @@ namespace BELROBEX.EvveLia
             }
 
             // Slot 1 (layer 2) is placed below slot 0 (layer 1) with weight 200; the higher layers
-            // use weight 1000. These calls run even for slots that stayed empty.
-            layerConstraintFactory.AddPlaceNodeBelowConstraint(ihlNodes[1], ihlNodes[0], 200);
-            layerConstraintFactory.AddPlaceNodeBelowConstraint(ihlNodes[2], ihlNodes[1], 1000);
-            layerConstraintFactory.AddPlaceNodeBelowConstraint(ihlNodes[3], ihlNodes[2], 1000);
-            layerConstraintFactory.AddPlaceNodeBelowConstraint(ihlNodes[4], ihlNodes[3], 1000);
-            layerConstraintFactory.AddPlaceNodeBelowConstraint(ihlNodes[5], ihlNodes[4], 1000);
+            // use weight 1000. A call is skipped when either of its slots stayed empty.
+            if (ihlNodes[1] != null && ihlNodes[0] != null)
+                layerConstraintFactory.AddPlaceNodeBelowConstraint(ihlNodes[1], ihlNodes[0], 200);
+            if (ihlNodes[2] != null && ihlNodes[1] != null)
+                layerConstraintFactory.AddPlaceNodeBelowConstraint(ihlNodes[2], ihlNodes[1], 1000);
+            if (ihlNodes[3] != null && ihlNodes[2] != null)
+                layerConstraintFactory.AddPlaceNodeBelowConstraint(ihlNodes[3], ihlNodes[2], 1000);
+            if (ihlNodes[4] != null && ihlNodes[3] != null)
+                layerConstraintFactory.AddPlaceNodeBelowConstraint(ihlNodes[4], ihlNodes[3], 1000);
+            if (ihlNodes[5] != null && ihlNodes[4] != null)
+                layerConstraintFactory.AddPlaceNodeBelowConstraint(ihlNodes[5], ihlNodes[4], 1000);
 
             // Runs with no animation so that the constrained result appears at once.
             DoItsLayoutNetwork(0, false);
