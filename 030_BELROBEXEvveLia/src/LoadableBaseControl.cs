@@ -183,6 +183,7 @@ namespace BELROBEX.EvveLia
                 var tool = new ToolWindowViewModel($"{GuiTranslation.Translate("TitleDelete")} {element.ElementAddressName}?", loadVM, Statics.Icon, SizeToContent.Manual, ResizeMode.CanResize);
                 tool.ReferenceObject = element;
                 loadVM.LoadControlDoneEvent += tool.BaseControlFinished;
+                loadVM.LoadControlDoneEvent += this.LoadControlVM_LoadScenariosDoneEvent;
                 tool.AddButtonsLevel(GuiTranslation.Translate("ButtonDelete"), true, true, GuiTranslation.Translate("ButtonCancel"), true, true);
                 // Three levels: level 1 deletes, level 2 unloads the related scenarios, and the
                 // last level only closes.
@@ -213,6 +214,7 @@ namespace BELROBEX.EvveLia
             // DeleteElementCommand_OKButtonEvent returns early if the lookup gives no IElement.
             tool.ReferenceObject = Statics.ItsIModel.ModelGetConfiguredElement<Protocol>(guiWiz.ElementAddress);
             loadVM.LoadControlDoneEvent += tool.BaseControlFinished;
+            loadVM.LoadControlDoneEvent += this.LoadControlVM_LoadScenariosDoneEvent;
             tool.AddButtonsLevel(GuiTranslation.Translate("ButtonDelete"), true, true, GuiTranslation.Translate("ButtonCancel"), true, true);
             tool.AddButtonsLevel(GuiTranslation.Translate("ButtonUnLoad"), true, true, GuiTranslation.Translate("ButtonClose"), true, true);
             tool.AddButtonsLevel(GuiTranslation.Translate("ButtonUnLoad"), false, true, GuiTranslation.Translate("ButtonClose"), true, true);
