@@ -223,9 +223,9 @@ namespace BELROBEX.EvveLia
 
         private void BgWorkerPingNode_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // If DoWork threw, reading e.Result rethrows that exception here, so this cast only
-            // sees a result when the call returned normally.
-            var methodResult = e.Result as MethodResult;
+            // If DoWork threw, e.Result is not read and methodResult stays null, so the failure
+            // branch below runs and reports the exception's message.
+            var methodResult = e.Error == null ? e.Result as MethodResult : null;
             if ((methodResult != null) && methodResult.Success)
             {
                 // Every editable field is overwritten with what the node reports, which discards
@@ -253,7 +253,7 @@ namespace BELROBEX.EvveLia
                 // A null methodResult also lands here; ShowError is built with it as given.
                 ShowError er = new ShowError(methodResult);
                 AddOutputMessage(string.Format(GuiTranslation.Translate("AVPingResultFailed", ModuleType.MainApp), NodeIpAddress));
-                AddOutputMessage(er.GetMessageOutput());
+                AddOutputMessage(e.Error != null ? e.Error.Message : er.GetMessageOutput());
             }
         } 
         #endregion // Ping command
@@ -319,6 +319,12 @@ namespace BELROBEX.EvveLia
 
         private void BgWorkerApplyIp_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                AddOutputMessage(string.Format(GuiTranslation.Translate("AVApplyResultFailed", ModuleType.MainApp), NodeIpAddress));
+                AddOutputMessage(e.Error.Message);
+                return;
+            }
             var methodResult = e.Result as MethodResult;
             // A missing result logs nothing at all, unlike the other handlers, which report it as
             // a failure.
@@ -435,7 +441,7 @@ namespace BELROBEX.EvveLia
 
         private void BgWorkerFactoryIp_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            var methodResult = e.Result as MethodResult;
+            var methodResult = e.Error == null ? e.Result as MethodResult : null;
             if ((methodResult != null) && methodResult.Success)
             {
                 // After a successful reset the fields are blanked rather than reloaded; a ping
@@ -453,7 +459,7 @@ namespace BELROBEX.EvveLia
             {
                 ShowError er = new ShowError(methodResult);
                 AddOutputMessage(string.Format(GuiTranslation.Translate("AVResetToFactoryResultFailed", ModuleType.MainApp), NodeIpAddress));
-                AddOutputMessage(er.GetMessageOutput());
+                AddOutputMessage(e.Error != null ? e.Error.Message : er.GetMessageOutput());
             }
         }
         #endregion Restore front port IP address to factory default command
@@ -512,7 +518,7 @@ namespace BELROBEX.EvveLia
 
         private void BgWorkerReboot_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            var methodResult = e.Result as MethodResult;
+            var methodResult = e.Error == null ? e.Result as MethodResult : null;
             if ((methodResult != null) && methodResult.Success)
             {
                 AddOutputMessage(string.Format(GuiTranslation.Translate("AVRebootNodeResultSuccess", ModuleType.MainApp), NodeIpAddress));
@@ -521,7 +527,7 @@ namespace BELROBEX.EvveLia
             {
                 ShowError er = new ShowError(methodResult);
                 AddOutputMessage(string.Format(GuiTranslation.Translate("AVRebootNodeResultFailed", ModuleType.MainApp), NodeIpAddress));
-                AddOutputMessage(er.GetMessageOutput());
+                AddOutputMessage(e.Error != null ? e.Error.Message : er.GetMessageOutput());
             }
         }
         #endregion Reboot Node Command
