@@ -93,8 +93,8 @@ namespace BELROBEX.EvveLia
         private void BgWorkerMigrateDoWork(object sender, DoWorkEventArgs e)
         {
             IsMigrateButtonEnabled = false;
-            // Starts as success and is cleared only by a failing script; the completion handler
-            // reads it to decide whether to stamp the new version.
+            // Starts as success and is cleared by a failing script or a worker exception; the
+            // completion handler reads it to decide whether to stamp the new version.
             successInd = true;
 
             AddToOutputWithNewline("");
@@ -139,6 +139,12 @@ namespace BELROBEX.EvveLia
         }
         private void BgWorkerMigrateRunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                successInd = false;
+                AddToOutputWithNewline(string.Format(GuiRD.GuiTranslation.Translate("DBExecMigrationScriptError", ModuleType.MainApp), e.Error.Message));
+            }
+
             if (successInd)
             {
                 // The database version is set to the executable version only when every script
