@@ -192,17 +192,17 @@ namespace BELROBEX.EvveLia
         }
 
         /// <summary>
-        /// Only list-view selected elements that have a log file are sent to the server. If none
+        /// Only selected elements of the active view that have a log file are sent to the server. If none
         /// qualify, the server is not called.
         /// </summary>
         public void RefreshDownLoadResult()
         {
             List<Address> addressList = new List<Address>();
 
-            foreach (var otRowTag in AllElementsSelection)
+            foreach (var selectedElement in GetSelectedElements())
             {
-                if (otRowTag.ItsElement.HasLogFileToDownload)
-                    addressList.Add(otRowTag.ItsElement.ElementAddress);
+                if (selectedElement.HasLogFileToDownload)
+                    addressList.Add(selectedElement.ElementAddress);
             }
 
             if (addressList.Count > 0)
