@@ -71,9 +71,10 @@ namespace BELROBEX.EvveLia
         /// <param name="sourceArrow">The arrow drawn at the source.</param>
         /// <param name="targetArrow">The arrow drawn at the target.</param>
         public MyBandwidthOverviewEdgeStyle(double pathThickness, IArrow sourceArrow, IArrow targetArrow)
+            : this()
         {
-            // This constructor leaves enabledArrow and disabledArrow null, so tagged edges are
-            // drawn and cropped with null arrows.
+            // The default constructor creates enabledArrow and disabledArrow; the values below
+            // replace its thickness and arrows.
             SourceArrow = sourceArrow;
             TargetArrow = targetArrow;
             PathThickness = pathThickness;
