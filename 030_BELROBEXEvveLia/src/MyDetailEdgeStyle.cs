@@ -100,7 +100,7 @@ namespace BELROBEX.EvveLia
             //test whether anything changed that we rendered last time
             if (newRenderDataCache.Equals(oldRenderDataCache))
             {
-                // Same status and same path means the existing children are reused untouched.
+                // Same status, flags and path means the existing children are reused untouched.
                 return oldVisual;
             }
             //if we look like something different we clear the children.
@@ -114,8 +114,8 @@ namespace BELROBEX.EvveLia
 
 
         /// <summary>
-        /// Only the edge status and path are captured, so a change to AsFootprint, LabelAllowed or
-        /// ElementExtraHighlight alone does not trigger a redraw.
+        /// The edge status, path, AsFootprint, LabelAllowed and ElementExtraHighlight are captured,
+        /// so a change to any of them triggers a redraw.
         /// </summary>
         private RenderDataCache CreateRenderDataCache(IRenderContext context, IEdge edge)
         {
@@ -126,12 +126,13 @@ namespace BELROBEX.EvveLia
             var vis = GetPath(edge);
 
             // The path is built with the arrows current at this moment, before Render resets them.
-            return new RenderDataCache(vis, edgestatus);
+            return new RenderDataCache(vis, edgestatus, tag != null && tag.AsFootprint,
+                tag != null && tag.LabelAllowed, tag != null && tag.ElementExtraHighlight);
         }
 
         /// <summary>
         /// Render writes ItsBrush, PathThickness and both arrows on the shared style, so the last
-        /// edge drawn decides what IsHit and GetPath later use.
+        /// edge drawn decides what GetPath later uses.
         /// </summary>
         private void Render(IRenderContext context, IEdge edge, CanvasContainer container, RenderDataCache cache)
         {
@@ -305,10 +306,24 @@ namespace BELROBEX.EvveLia
 
         protected override bool IsHit(IEdge edge, PointD p, ICanvasContext canvasContext)
         {
-            // The hit tolerance grows with half the current stroke width; because PathThickness
-            // holds the value from the last render, a 90 wide node line hits out to HitTestRadius
-            // plus 45.
-            return GetPath(edge).PathContains(p, canvasContext.HitTestRadius + PathThickness*0.5);
+            // The hit tolerance grows with half the stroke width of this edge, so a 90 wide node
+            // line hits out to HitTestRadius plus 45.
+            return GetPath(edge).PathContains(p, canvasContext.HitTestRadius + GetEdgeThickness(edge)*0.5);
+        }
+
+        private double GetEdgeThickness(IEdge edge)
+        {
+            var tag = ((ITagOwner) edge).Tag as DetailLinkTag;
+            if (tag == null) return PathThickness;
+            switch (tag.EdgeStatus)
+            {
+                case DetailLinkTag.EnumEdgeStatus.eDisabled: return 1;
+                case DetailLinkTag.EnumEdgeStatus.eNode: return tag.LabelAllowed ? 90 : 10;
+                case DetailLinkTag.EnumEdgeStatus.eLink: return tag.LabelAllowed ? 100 : 10;
+                case DetailLinkTag.EnumEdgeStatus.eConnection: return tag.LabelAllowed ? 70 : 10;
+                case DetailLinkTag.EnumEdgeStatus.eService: return tag.LabelAllowed ? 40 : 10;
+                default: return PathThickness;
+            }
         }
 
 
@@ -356,12 +371,20 @@ namespace BELROBEX.EvveLia
             /// Gets the detail link status of the line. It is stored with the visual to defer re-creation.
             /// </summary>
             public DetailLinkTag.EnumEdgeStatus EdgeStatus { get; private set; }
+
+            public bool AsFootprint { get; private set; }
+            public bool LabelAllowed { get; private set; }
+            public bool ExtraHighlight { get; private set; }
             
-            public RenderDataCache(GeneralPath generalPath, DetailLinkTag.EnumEdgeStatus edgeStatus)
+            public RenderDataCache(GeneralPath generalPath, DetailLinkTag.EnumEdgeStatus edgeStatus,
+                bool asFootprint, bool labelAllowed, bool extraHighlight)
                 : this()
             {
                 GeneralPath = generalPath;
                 EdgeStatus = edgeStatus;
+                AsFootprint = asFootprint;
+                LabelAllowed = labelAllowed;
+                ExtraHighlight = extraHighlight;
             }
 
             public bool Equals(RenderDataCache other)
@@ -370,6 +393,9 @@ namespace BELROBEX.EvveLia
                 // first render has a default cache with a null path, which is never reached
                 // because the status is compared first.
                 return other.EdgeStatus.Equals(EdgeStatus)
+                    && other.AsFootprint == AsFootprint
+                    && other.LabelAllowed == LabelAllowed
+                    && other.ExtraHighlight == ExtraHighlight
                     && other.GeneralPath.Equals(GeneralPath);
             }
 
