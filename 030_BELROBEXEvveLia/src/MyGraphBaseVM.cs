@@ -429,6 +429,7 @@ namespace BELROBEX.EvveLia
             else
             {
                 ItsGraphVM = graghVM;
+                ItsGroupedGraph = ItsGraphVM.Get<IGroupedGraph>();
                 // since we don't use folding, we need to set style right away.
                 ConfigureGroupNodeStyles();
             }
