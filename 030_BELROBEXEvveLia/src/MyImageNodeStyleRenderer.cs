@@ -37,7 +37,11 @@ namespace BELROBEX.EvveLia
                  if(container.Children.Count==Item.Labels.Count+1)
                  {
                      var imageVisual=container.Children[0];
-                     base.UpdateVisual(ctx,imageVisual);
+                     var newImageVisual=base.UpdateVisual(ctx,imageVisual);
+                     if(newImageVisual!=imageVisual)
+                     {
+                         container.Children[0]=newImageVisual;
+                     }
                  
                      for(int i=1;i<container.Children.Count;i++)
                      {
@@ -45,6 +49,10 @@ namespace BELROBEX.EvveLia
                          var label=Item.Labels[i-1];
                          var labelstyle=GetLabelStyleForLabel(label);
                          var visual=labelstyle.Renderer.GetVisualCreator(label,labelstyle).UpdateVisual(ctx,container.Children[i]);
+                         if(visual!=container.Children[i])
+                         {
+                             container.Children[i]=visual;
+                         }
                      }
                      return oldVisual;
                  }
