@@ -102,9 +102,11 @@ namespace BELROBEX.EvveLia
             container.SetRenderDataCache(cache);
             var dashed = false;
 
-            // Other statuses keep the thickness and arrows left by the last rendered edge, drawn
-            // in white.
+            // Other statuses are drawn in white with the default thickness and no arrows.
             ItsBrush = Brushes.White;
+            PathThickness = 3.0;
+            SourceArrow = DefaultArrow.None;
+            TargetArrow = DefaultArrow.None;
             var edgeTag = ((ITagOwner)edge).Tag as LargeNetworkLinkTag;
             if (edgeTag?.ItsElement != null)
             {
