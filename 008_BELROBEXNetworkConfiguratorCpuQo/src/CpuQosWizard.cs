@@ -186,29 +186,20 @@ namespace BELROBEX.NetworkConfigurator.CpuQos
             this.GetCardPropertyForAddress(address).MaxRate = maxRateValue;
         }
 
-        private CpuQosCardProperty lastusedCardSetting = null;
         /// <summary>
-        /// Caches the last card used, and reuses it only while it is still that card's entry. A card
-        /// without an entry gets a new, empty property object, so any setter call creates the card
-        /// entry.
+        /// Returns the card's entry in CpuQosCards, looked up on every call so that a cleared or
+        /// replaced entry is never written to. A card without an entry gets a new, empty property
+        /// object, so any setter call creates the card entry.
         /// </summary>
         private CpuQosCardProperty GetCardPropertyForAddress(Address address)
         {
-            CpuQosCardProperty cachedProp;
-            if (lastusedCardSetting == null || !lastusedCardSetting.Address.Equals(address)
-                || !this.CpuQosCards.TryGetValue(address, out cachedProp) || !ReferenceEquals(cachedProp, lastusedCardSetting))
+            CpuQosCardProperty cardProp;
+            if (!this.CpuQosCards.TryGetValue(address, out cardProp))
             {
-                CpuQosCardProperty cardProp;
-                if (this.CpuQosCards.TryGetValue(address, out cardProp))
-                    lastusedCardSetting = cardProp;
-                else
-                {
-                    cardProp = new CpuQosCardProperty { Address = address };
-                    this.CpuQosCards[address] = cardProp;
-                    lastusedCardSetting = cardProp;
-                }
+                cardProp = new CpuQosCardProperty { Address = address };
+                this.CpuQosCards[address] = cardProp;
             }
-            return lastusedCardSetting;
+            return cardProp;
         }
 
         public void SetRateLimit2QueueMapping(Address address, byte queue, int maxRate, int maxBurst, ref MethodResult result)

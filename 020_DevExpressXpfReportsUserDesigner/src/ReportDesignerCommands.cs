@@ -170,8 +170,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
             RefreshCommands();
         }
         /// <summary>
-        /// Throws InvalidOperationException when Designer is null. Every execute and can-execute
-        /// handler runs this check; can-execute handlers return false before it when detached.
+        /// Throws InvalidOperationException when Designer is null. Every execute
+        /// handler starts with this check; can-execute handlers return false instead when detached.
         /// </summary>
         protected void AssertAttached() {
             if(Designer == null)
@@ -272,7 +272,6 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         protected virtual bool CanCancel() {
             if(Designer == null)
                 return false;
-            AssertAttached();
             return Designer.ActiveDocument != null && Designer.ActiveDocument.Diagram.Commands.Cancel.CanExecute(null);
         }
         protected virtual void Delete() {
@@ -282,7 +281,6 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         protected virtual bool CanDelete() {
             if(Designer == null)
                 return false;
-            AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.DeleteCommand);
         }
         protected virtual void Copy() {
@@ -292,7 +290,6 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         protected virtual bool CanCopy() {
             if(Designer == null)
                 return false;
-            AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.CopyCommand);
         }
         protected virtual void Paste() {
@@ -302,7 +299,6 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         protected virtual bool CanPaste() {
             if(Designer == null)
                 return false;
-            AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.PasteCommand);
         }
         protected virtual void Cut() {
@@ -312,7 +308,6 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         protected virtual bool CanCut() {
             if(Designer == null)
                 return false;
-            AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.CutCommand);
         }
         protected virtual void SelectAll() {
@@ -322,7 +317,6 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         protected virtual bool CanSelectAll() {
             if(Designer == null)
                 return false;
-            AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.SelectAllCommand);
         }
         protected virtual void Exit() {
@@ -336,7 +330,6 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         protected virtual bool CanEdit() {
             if(Designer == null)
                 return false;
-            AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.EditCommand);
         }
         protected virtual void FitToPage() {
@@ -346,7 +339,6 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         protected virtual bool CanFitToPage() {
             if(Designer == null)
                 return false;
-            AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.FitToPageCommand);
         }
         protected virtual void Undo() {
@@ -356,7 +348,6 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         protected virtual bool CanUndo() {
             if(Designer == null)
                 return false;
-            AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.UndoCommand);
         }
         protected virtual void Redo() {
@@ -366,7 +357,6 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         protected virtual bool CanRedo() {
             if(Designer == null)
                 return false;
-            AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.RedoCommand);
         }
         protected virtual void MoveSelection(Direction param) {
@@ -376,7 +366,6 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         protected virtual bool CanMoveSelection(Direction param) {
             if(Designer == null)
                 return false;
-            AssertAttached();
             return Designer.ActiveDocument != null && Designer.ActiveDocument.Diagram.Commands.MoveSelection.CanExecute(param);
         }
         protected virtual void MoveSelectionNoSnap(Direction param) {
@@ -386,7 +375,6 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         protected virtual bool CanMoveSelectionNoSnap(Direction param) {
             if(Designer == null)
                 return false;
-            AssertAttached();
             return Designer.ActiveDocument != null && Designer.ActiveDocument.Diagram.Commands.MoveSelectionNoSnap.CanExecute(param);
         }
         protected virtual void OpenDocument() {
@@ -399,7 +387,6 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         protected virtual bool CanOpenDocument() {
             if(Designer == null)
                 return false;
-            AssertAttached();
             return true;
         }
         /// <summary>
@@ -413,7 +400,6 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         protected virtual bool CanCloseDocument() {
             if(Designer == null)
                 return false;
-            AssertAttached();
             return Designer.ActiveDocument != null;
         }
         /// <summary>
@@ -432,7 +418,6 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         protected virtual bool CanSetVerticalAlignment(VerticalAlignment param) {
             if(Designer == null)
                 return false;
-            AssertAttached();
             return Designer.ActiveDocument != null && Designer.ActiveDocument.Diagram.SelectionToolsModel != null;
         }
         /// <summary>
@@ -446,7 +431,6 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         protected virtual bool CanSetHorizontalAlignment(TextAlignment param) {
             if(Designer == null)
                 return false;
-            AssertAttached();
             return Designer.ActiveDocument != null && Designer.ActiveDocument.Diagram.SelectionToolsModel != null;
         }
         protected virtual void IncreaseFontSize() {
@@ -456,7 +440,6 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         protected virtual bool CanIncreaseFontSize() {
             if(Designer == null)
                 return false;
-            AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.IncreaseFontSizeCommand);
         }
         protected virtual void DecreaseFontSize() {
@@ -466,7 +449,6 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         protected virtual bool CanDecreaseFontSize() {
             if(Designer == null)
                 return false;
-            AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.DecreaseFontSizeCommand);
         }
         protected virtual void ToggleFontBold() {
@@ -476,7 +458,6 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         protected virtual bool CanToggleFontBold() {
             if(Designer == null)
                 return false;
-            AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.ToggleFontBoldCommand);
         }
         protected virtual void ToggleFontUnderline() {
@@ -486,7 +467,6 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         protected virtual bool CanToggleFontUnderline() {
             if(Designer == null)
                 return false;
-            AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.ToggleFontUnderlineCommand);
         }
         protected virtual void ToggleFontItalic() {
@@ -496,7 +476,6 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         protected virtual bool CanToggleFontItalic() {
             if(Designer == null)
                 return false;
-            AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.ToggleFontItalicCommand);
         }
         protected virtual void ToggleFontStrikethrough() {
@@ -506,7 +485,6 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         protected virtual bool CanToggleFontStrikethrough() {
             if(Designer == null)
                 return false;
-            AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.ToggleFontStrikethroughCommand);
         }
         protected virtual void BringToFront() {
@@ -516,7 +494,6 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         protected virtual bool CanBringToFront() {
             if(Designer == null)
                 return false;
-            AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.BringToFrontCommand);
         }
         protected virtual void BringForward() {
@@ -526,7 +503,6 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         protected virtual bool CanBringForward() {
             if(Designer == null)
                 return false;
-            AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.BringForwardCommand);
         }
         protected virtual void SendToBack() {
@@ -536,7 +512,6 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         protected virtual bool CanSendToBack() {
             if(Designer == null)
                 return false;
-            AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.SendToBackCommand);
         }
         protected virtual void SendBackward() {
@@ -546,7 +521,6 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         protected virtual bool CanSendBackward() {
             if(Designer == null)
                 return false;
-            AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.SendBackwardCommand);
         }
         protected virtual void SelectPrevItem() {
@@ -556,7 +530,6 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         protected virtual bool CanSelectPrevItem() {
             if(Designer == null)
                 return false;
-            AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.SelectPrevItemCommand);
         }
         protected virtual void SelectNextItem() {
@@ -566,7 +539,6 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         protected virtual bool CanSelectNextItem() {
             if(Designer == null)
                 return false;
-            AssertAttached();
             return CanExecuteDiagramCommand(DiagramCommandsBase.SelectNextItemCommand);
         }
         /// <summary>
@@ -595,7 +567,6 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         protected virtual bool CanSaveDocument() {
             if(Designer == null)
                 return false;
-            AssertAttached();
             return Designer.ActiveDocument != null && Designer.ActiveDocument.CanSave;
         }
         protected virtual void SaveDocumentAs() {
@@ -608,7 +579,6 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         protected virtual bool CanSaveDocumentAs() {
             if(Designer == null)
                 return false;
-            AssertAttached();
             return Designer.ActiveDocument != null;
         }
         /// <summary>
