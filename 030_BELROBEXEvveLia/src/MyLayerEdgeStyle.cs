@@ -75,7 +75,7 @@ namespace BELROBEX.EvveLia
       TargetArrow = DefaultArrow.None;
     }
 
-    public MyLayerEdgeStyle()
+    public MyLayerEdgeStyle() : this(Brushes.White, DefaultArrow.None)
     {
       linkSourceArrow = DefaultArrow.None;
       linkTargetArrow = DefaultArrow.None;
