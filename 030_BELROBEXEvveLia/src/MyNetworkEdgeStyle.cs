@@ -67,7 +67,7 @@ namespace BELROBEX.EvveLia
             TargetArrow = DefaultArrow.None;
         }
 
-        public MyNetworkEdgeStyle()
+        public MyNetworkEdgeStyle() : this(Brushes.White, DefaultArrow.None)
         {
             linkSourceArrow = DefaultArrow.None;
             linkTargetArrow = DefaultArrow.None;
