@@ -43,6 +43,7 @@ namespace BELROBEX.EvveLia
                 if(!string.IsNullOrEmpty(value))
                 {
                     selectedServer = value;
+                    controlValid = false;
                     OnPropertyChanged("SelectedServer");
                 }
             }
@@ -61,6 +62,7 @@ namespace BELROBEX.EvveLia
             set
             {
                 userName = value;
+                controlValid = false;
             }
         }
 
@@ -73,6 +75,7 @@ namespace BELROBEX.EvveLia
             set
             {
                 password = value;
+                controlValid = false;
             }
         }
 
