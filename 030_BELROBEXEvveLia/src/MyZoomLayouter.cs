@@ -37,9 +37,10 @@ namespace BELROBEX.EvveLia
 
                         LayoutTool.GetBoundingBox(graph, graph.GetNodeCursor(), graph.GetEdgeCursor());
 
-                        // MoveSubgraph takes an edge cursor here, so edges are shifted by the
-                        // source location.
-                        LayoutTool.MoveSubgraph(graph, graph.GetEdgeCursor(), point.X, point.Y);
+                        // MoveSubgraph takes a node cursor here, so nodes and their edges are
+                        // shifted to bring the source location to the origin.
+                        LayoutTool.MoveSubgraph(graph, graph.GetNodeCursor(), -point.X, -point.Y);
+                        break;
                     }
                 }
             }
