@@ -90,7 +90,7 @@ namespace BELROBEX.EvveLia
             PropertyData bfdProp = GUIModel.Statics.IWCF_NC.GetPropertyValue(new AllNodesAddress(), "UseBfdOffload", GUIModel.Statics.UserCookie, out gpr);
             // Sets the field directly so that loading the current value does not write it straight
             // back through the setter.
-            this.bfdSelectedIndex = (bool)bfdProp.GetValue() ? (int)Bfdvalues.BfdValueHardware : (int)Bfdvalues.BfdValueSoftware;
+            this.bfdSelectedIndex = !gpr.Success || bfdProp == null ? -1 : (bool)bfdProp.GetValue() ? (int)Bfdvalues.BfdValueHardware : (int)Bfdvalues.BfdValueSoftware;
         }
     }
 }
