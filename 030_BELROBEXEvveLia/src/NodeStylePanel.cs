@@ -29,6 +29,10 @@ namespace BELROBEX.EvveLia
             }
             // Shares the same tag object rather than a copy.
             dummyNode.Tag = node.Tag;
+            while (dummyNode.Labels.Count > 0)
+            {
+                PanelGraphControl.Graph.Remove(dummyNode.Labels[0]);
+            }
             var customTag = node.Tag as ModelItemTag;
             if (customTag != null)
             {
