@@ -76,8 +76,7 @@ namespace BELROBEX.EvveLia
         #region Constructor
 
         /// <summary>
-        /// The translation properties stay null here, so ToModel on an instance built this way
-        /// throws.
+        /// The translation properties stay null here; ToModel then sets the model's translations to null.
         /// </summary>
         public AlarmDescriptionViewModel()
         {
@@ -143,11 +142,11 @@ namespace BELROBEX.EvveLia
 
             alarm.Severity = Severity;
             alarm.Message = Message;
-            alarm.MessageTranslations = MessageTranslations.ToModel();
+            alarm.MessageTranslations = MessageTranslations?.ToModel();
             alarm.Text = Text;
-            alarm.TextTranslations = TextTranslations.ToModel();
+            alarm.TextTranslations = TextTranslations?.ToModel();
             alarm.Help = Help;
-            alarm.HelpTranslations = HelpTranslations.ToModel();
+            alarm.HelpTranslations = HelpTranslations?.ToModel();
         }
 
         #endregion

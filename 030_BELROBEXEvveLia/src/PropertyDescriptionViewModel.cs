@@ -275,7 +275,7 @@ namespace BELROBEX.EvveLia
             model.DisplayName = DisplayName;
             // The translations are turned into their own model object instead of passing the view
             // model to the serialisable model.
-            model.DisplayNameTranslations = DisplayNameTranslations.ToModel();
+            model.DisplayNameTranslations = DisplayNameTranslations?.ToModel();
             model.AlarmName = AlarmName;
             model.IsExpert = IsExpert;
             model.GuiTypeOverride = GuiTypeOverride;
