@@ -328,9 +328,9 @@ namespace BELROBEX.EvveLia
             {
                 foreach (IPropertyGui prop in properties)
                 {
-                    if (propertiesVM.ContainsKey(prop.GetNetworkDefinition()))
+                    if (propertiesVM.ContainsKey(prop.Name))
                     {
-                        propertiesVM[prop.GetNetworkDefinition()].ReplaceBaseContent(prop);
+                        propertiesVM[prop.Name].ReplaceBaseContent(prop);
                     }
                     else
                     {
@@ -342,6 +342,11 @@ namespace BELROBEX.EvveLia
             else
             {
                 //Create a new view
+                if (NavBarGroups == null)
+                {
+                    NavBarGroups = new ObservableCollection<ANavBarGroup>();
+                    OnPropertyChanged("NavBarGroups");
+                }
                 NavBarGroups.Clear();
                 propertiesVM.Clear();
                 List<PropertyGroup> groups = Statics.ItsIModel.GetExpanderDefinition(element.GetType());
@@ -358,7 +363,8 @@ namespace BELROBEX.EvveLia
                         if (prop.GetGroupExpander().Equals(group.PropertyGroup.GroupId))
                         {
                             PropertyControlViewModel newPropertyControlViewModel = new PropertyControlViewModel(prop, mainFactory);
-                            propertiesVM.Add(prop.GetNetworkDefinition(), newPropertyControlViewModel);
+                            newPropertyControlViewModel.UpdateGroupViewCommand = UpdateGroupViewCommand;
+                            propertiesVM.Add(prop.Name, newPropertyControlViewModel);
                             newPropertyControlViewModel.BaseRequestChange += PropertyControlViewModelRequestChange;
                             group.Items.Add(newPropertyControlViewModel);
                         }
