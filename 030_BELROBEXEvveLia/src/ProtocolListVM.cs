@@ -530,7 +530,8 @@ namespace BELROBEX.EvveLia
             // The type row must be selected first, because that setter clears the protocol
             // selection; reversed, the protocol would be deselected at once.
             SelectedProtocolTypeRowTag = rowTagPerProtocolType[protocolType];
-            SelectedProtocolRowTag = rowTagPerProtocol[protocol];
+            if (SelectedProtocolRowTag != rowTagPerProtocol[protocol])
+                SelectedProtocolRowTag = rowTagPerProtocol[protocol];
             return true;
         }
 
@@ -666,6 +667,8 @@ namespace BELROBEX.EvveLia
             // A type that first gets children after Init is added here, if it is eligible; its
             // existing children are added with it.
             AddProtocolType(protocolType);
+            if (!rowTagPerProtocolType.ContainsKey(protocolType))
+                return;
             foreach (Protocol protocol in childElements.OfType<Protocol>())
             {
                 AddProtocol(protocol);
