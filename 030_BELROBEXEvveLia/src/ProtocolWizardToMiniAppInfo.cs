@@ -103,9 +103,13 @@ namespace BELROBEX.EvveLia
             {
                 foreach (Address connAdr in dh.SelectedConnections)
                 {
-                    // Assumes each selected connection address resolves; a missing connection
-                    // would throw here.
-                    foreach (Address nodeAddr in Statics.ItsIModel.ModelGetConfiguredElement<Connection>(connAdr).ConnectionInfoFromDataHandler.ConnEdgeNodes)
+                    // A connection that cannot be found, or has no connection info, is skipped.
+                    Connection conn = Statics.ItsIModel.ModelGetConfiguredElement<Connection>(connAdr);
+                    if (conn?.ConnectionInfoFromDataHandler == null)
+                    {
+                        continue;
+                    }
+                    foreach (Address nodeAddr in conn.ConnectionInfoFromDataHandler.ConnEdgeNodes)
                     {
                         ConfiguredNode n = Statics.ItsIModel.ModelGetConfiguredElement<ConfiguredNode>(nodeAddr);
                         if (n != null)
