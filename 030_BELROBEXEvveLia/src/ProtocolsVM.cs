@@ -267,11 +267,12 @@ namespace BELROBEX.EvveLia
         
         /// <summary>
         /// Clears any protocol selection so the graph shows the type graph of the selected protocol
-        /// type. This assumes a protocol type is selected, because SelectedProtocolType is
-        /// dereferenced without a check.
+        /// type. It does nothing when no protocol type is selected.
         /// </summary>
         private void ShowTypeGraph()
         {
+            if (ProtocolListVM.SelectedProtocolType == null) return;
+
             if (ProtocolListVM.CustomProtocolListVM != null)
             {
                 ProtocolListVM.CustomProtocolListVM.ResetProtocolSelection();
