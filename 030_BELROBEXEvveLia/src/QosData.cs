@@ -39,6 +39,12 @@ namespace BELROBEX.EvveLia
       {
         isVisible = value;
         OnPropertyChanged("IsVisible");
+        OnPropertyChanged("DisplayBandwidth");
+        OnPropertyChanged("DisplayBurstSize");
+        OnPropertyChanged("DisplayPeakBandwidth");
+        OnPropertyChanged("DisplayPeakBurstSize");
+        OnPropertyChanged("DisplayBandwidthAdvanced");
+        OnPropertyChanged("DisplayBurstSizeAdvanced");
       }
     }
 
