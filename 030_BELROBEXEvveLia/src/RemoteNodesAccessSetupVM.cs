@@ -85,6 +85,16 @@ namespace BELROBEX.EvveLia
                 // Replaces the dictionary with a fresh one from the server; only keys present here
                 // are updated later by ElementSelected.
                 this.remoteNodeList = Statics.ItsIModel.IWCF_IM.GetRemoteNodeList(out result);
+                if (!result.Success || this.remoteNodeList == null)
+                {
+                    this.remoteNodeList = new Dictionary<Address, bool>();
+                    DXMessageBox.Show(
+                        Application.Current.MainWindow,
+                        GuiTranslation.Translate("ServersNotReachable"),
+                        GuiTranslation.Translate("ServersNotReachableTitle"),
+                        MessageBoxButton.OK,
+                        MessageBoxImage.Hand);
+                }
 
                 foreach (var elem in this.remoteNodeList)
                 {
