@@ -1531,6 +1531,7 @@ namespace BELROBEX.EvveLia
                                 PropertiesControl = null;
                                 ShowElementOnLinkOverviewGraph();
                                 LinkVisible = true;
+                                serviceSelected = null;
                             }
                         }
                         if (refresh)
