@@ -60,8 +60,8 @@ namespace BELROBEX.EvveLia
             // the port's current state.
             RenderDataCache oldCache = oldVisual.GetRenderDataCache<RenderDataCache>();
             RenderDataCache newCache = CreateRenderDataCache(renderContext, port);
-            // The port is redrawn only when the enabled, selected or T1 flags change; a change in
-            // location or slot number alone keeps the old drawing.
+            // The port is redrawn when its location or the enabled, selected or T1 flags change; a
+            // change in slot number alone keeps the old drawing.
             if (!newCache.Equals(oldCache))
             {
                 // Clearing first keeps the old visual from piling up under the new one on the same
@@ -150,7 +150,7 @@ namespace BELROBEX.EvveLia
             bool portSelected = tag != null ? tag.IsSelected : false;
             bool tdmProtocolIsT1 = tag != null ? tag.TdmProtocolIsT1 : false;
 
-            return new RenderDataCache(portEnabled, portSelected, tdmProtocolIsT1);
+            return new RenderDataCache(portEnabled, portSelected, tdmProtocolIsT1, port.Location.ToPoint());
         }
 
         /// <summary>
@@ -173,19 +173,25 @@ namespace BELROBEX.EvveLia
                 get;
                 private set;
             }
+            public PointD Location
+            {
+                get;
+                private set;
+            }
 
-            public RenderDataCache(bool portEnabled, bool portSelected, bool tdmProtocolIsT1)
+            public RenderDataCache(bool portEnabled, bool portSelected, bool tdmProtocolIsT1, PointD location)
                 : this()
             {
                 PortEnabled = portEnabled;
                 PortSelected = portSelected;
                 TdmProtocolIsT1 = tdmProtocolIsT1;
+                Location = location;
             }
 
             public bool Equals(RenderDataCache other)
             {
-                // Only the three flags are compared.
-                return other.PortEnabled.Equals(PortEnabled) && other.PortSelected.Equals(PortSelected) && other.TdmProtocolIsT1.Equals(TdmProtocolIsT1);
+                // The three flags and the location are compared.
+                return other.PortEnabled.Equals(PortEnabled) && other.PortSelected.Equals(PortSelected) && other.TdmProtocolIsT1.Equals(TdmProtocolIsT1) && other.Location.Equals(Location);
             }
 
             public override bool Equals(object obj)
