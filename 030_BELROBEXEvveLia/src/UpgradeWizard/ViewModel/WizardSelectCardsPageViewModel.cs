@@ -250,7 +250,7 @@ namespace BELROBEX.EvveLia.UpgradeWizard.ViewModel
 
     /// <summary>
     /// Warns at most once per page load, both for downgrades and for same-version installs. If both
-    /// apply, the answer to the second prompt decides the result.
+    /// apply and the downgrade prompt is refused, the same-version prompt is skipped and Next stays blocked.
     /// </summary>
     private void CheckDownGradeOrSameVersion()
     {
@@ -270,7 +270,7 @@ namespace BELROBEX.EvveLia.UpgradeWizard.ViewModel
         bool isDownGrade = false;
         bool isSameVersion = false;
 
-        foreach (var cardItem in selectedCards)
+        foreach (var cardItem in selectedCards.Where(c => c.SelectedForUpgrade && c.DetectedCardType == Wizard.Model.CardType))
         {
           try
           {
@@ -289,9 +289,8 @@ namespace BELROBEX.EvveLia.UpgradeWizard.ViewModel
           }
           catch (Exception)
           {
-            // A card whose version cannot be parsed raises no warning, but this also clears any
-            // downgrade already found on an earlier card.
-            isDownGrade = false;
+            // A card whose version cannot be parsed raises no warning.
+            continue;
           }
         }
         if (isDownGrade)
@@ -311,7 +310,7 @@ namespace BELROBEX.EvveLia.UpgradeWizard.ViewModel
           }
         }
 
-        if (isSameVersion)
+        if (isSameVersion && upGradeDownGradeAllowed)
         {
           if (
             DXMessageBox.Show(
