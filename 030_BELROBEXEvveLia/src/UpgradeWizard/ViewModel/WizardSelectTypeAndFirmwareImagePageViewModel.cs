@@ -268,9 +268,10 @@ namespace BELROBEX.EvveLia.UpgradeWizard.ViewModel
             // new one is on its way.
             FirmwareVersionsLoaded = false;
             FirmwareVersionsLoading = true;
-            // The card type is read when the work item runs, not when it is queued, so a quick
-            // second change can be seen by the earlier work item too.
-            ThreadPool.QueueUserWorkItem(o => this.LoadFirmwareVersionsBackThread(Wizard.Model.CardType));
+            // The card type is read when the work item is queued, so each work item loads the type
+            // that was selected when it was started.
+            string cardType = Wizard.Model.CardType;
+            ThreadPool.QueueUserWorkItem(o => this.LoadFirmwareVersionsBackThread(cardType));
         }
 
         /// <summary>
@@ -309,9 +310,15 @@ namespace BELROBEX.EvveLia.UpgradeWizard.ViewModel
             {
                 Logging.Write(KnownTracer.GUI, TracingLevel.Error, "LoadFirmwareVersionsBackThread - Exception: " + ex.ToString());
             }
-            // Always posts back to the UI thread, also after an exception, so the loading state is
-            // always ended.
-            Application.Current.Dispatcher.BeginInvoke(new Action(() => LoadFirmwareVersionsDone(ok, sorted)));
+            // Always posts back to the UI thread, also after an exception; a reply for a card type
+            // that is no longer selected is dropped, and the newer request ends the loading state.
+            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                if (cardType == Wizard.Model.CardType)
+                {
+                    LoadFirmwareVersionsDone(ok, sorted);
+                }
+            }));
         }
 
         /// <summary>
