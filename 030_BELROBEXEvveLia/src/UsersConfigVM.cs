@@ -319,19 +319,18 @@ namespace BELROBEX.EvveLia
         }
 
         /// <summary>
-        /// Matches by substring, not by exact equality, and takes the first hit in dictionary
-        /// order. For example, choosing "Ops" matches a group named "DevOps" if that group comes
-        /// first. If nothing matches, the result is 0, the default key.
+        /// Matches by exact equality and takes the first hit in dictionary order. If nothing
+        /// matches, the result is 0, the default key.
         /// </summary>
         private static int GetGroupId(Dictionary<int, string> groups, string selectedGroup)
         {
-            return groups.FirstOrDefault(x => x.Value.Contains(selectedGroup)).Key;
+            return groups.FirstOrDefault(x => x.Value == selectedGroup).Key;
         }
 
         private static string GetCulture(string selectedCulture)
         {
-            // Maps the display name chosen in the dialog back to its culture key, using the same
-            // first-substring-match rule as GetGroupId. If nothing matches, the result is null.
+            // Maps the display name chosen in the dialog back to its culture key, using the first
+            // substring match. If nothing matches, the result is null.
             return DEFINES.GetPossibleCultures(Statics.ItsIModel?.AppDebugEnabled).FirstOrDefault(x => x.Value.Contains(selectedCulture)).Key;
         }
 
