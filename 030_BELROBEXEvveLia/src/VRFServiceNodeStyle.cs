@@ -29,6 +29,7 @@ namespace BELROBEX.EvveLia
 
             var cache = CreateRenderDataCache(renderContext, node);
             Render(renderContext, node, container, cache);
+            container.SetRenderDataCache(cache);
             container.SetCanvasArrangeRect(node.Layout.ToRectD().ToRect());
             return container;
         }
@@ -43,6 +44,7 @@ namespace BELROBEX.EvveLia
             {
                 oldVisual.Children.Clear();
                 Render(renderContext, node, oldVisual, currentCache);
+                oldVisual.SetRenderDataCache(currentCache);
             }
 
             oldVisual.SetCanvasArrangeRect(node.Layout.ToRectD().ToRect());

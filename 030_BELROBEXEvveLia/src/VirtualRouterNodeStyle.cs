@@ -89,9 +89,10 @@ namespace BELROBEX.EvveLia
 
         protected void Render(IRenderContext renderContext, INode node, CanvasContainer container, RenderDataCache cache)
         {
-            // Clears the flag only on the local copy of the struct; the cache passed here is not
-            // stored on the container.
+            // The cache is stored with the flag cleared, so a node whose tag still asks for a
+            // rerender is drawn again on the next update.
             cache.ReRender = false;
+            container.SetRenderDataCache(cache);
             var visual = new DrawingVisual();
             using (var context = visual.RenderOpen())
             {
