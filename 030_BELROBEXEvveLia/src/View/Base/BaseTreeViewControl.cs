@@ -273,7 +273,12 @@ namespace BELROBEX.EvveLia.View.Base
             if (clipboardData != null)
             {
                 // StringSplitOptions.None keeps empty entries, so blank lines still take up a row.
-                string[] values = clipboardData.ToString().Split(new[] { Environment.NewLine }, StringSplitOptions.None);
+                string text = clipboardData.ToString();
+                if (text.EndsWith(Environment.NewLine))
+                {
+                    text = text.Substring(0, text.Length - Environment.NewLine.Length);
+                }
+                string[] values = text.Split(new[] { Environment.NewLine }, StringSplitOptions.None);
 
                 // The first selected cell sets the anchor row and column. Pasting always goes down
                 // that single column, whatever the other selected cells are.
@@ -299,8 +304,9 @@ namespace BELROBEX.EvveLia.View.Base
                         TreeListCell treeListCell = selectedCells[i];
                         if (treeListCell.Column is GridColumn column)
                         {
-                            ContentPresenter contentPresenter = VisualTreeHelpers.FindChild<ContentPresenter>(ItsGridControl.View.GetCellElementByRowHandleAndColumn(treeListCell.RowHandle, (treeListCell.Column as GridColumn)));
-                            object editor = column.CellTemplate.FindName("PART_Editor", contentPresenter);
+                            var cellElement = ItsGridControl.View.GetCellElementByRowHandleAndColumn(treeListCell.RowHandle, (treeListCell.Column as GridColumn));
+                            ContentPresenter contentPresenter = cellElement == null ? null : VisualTreeHelpers.FindChild<ContentPresenter>(cellElement);
+                            object editor = contentPresenter == null ? null : column.CellTemplate?.FindName("PART_Editor", contentPresenter);
                             // Spin editors only accept unsigned digit strings, so "-3" or "1.5"
                             // are skipped and the cell keeps its old value.
                             if (editor is SpinEdit && !Regex.IsMatch(values[i], "^\\d+$"))
