@@ -155,9 +155,8 @@ namespace BELROBEX.EvveLia.ViewModel.Download
                     return;
                 }
                 acceptTime = time;
-                // The change event uses the field's lower-case name, which differs from the
-                // property name AcceptTime.
-                OnPropertyChanged("acceptTime");
+                // The change event uses the property name AcceptTime.
+                OnPropertyChanged("AcceptTime");
             }
         }
 
@@ -1015,8 +1014,8 @@ namespace BELROBEX.EvveLia.ViewModel.Download
                 // it again.
                 ConfigSelectionEnabled = true;
                 Statics.ItsIModel.IWCF_IM.GetBothPropertyValues(ElementAddress, Selection.Measured, propertyIds, out successfullyReadProperties, out failedProperties, Statics.UserCookie, out result);
-                // The measured action is taken from the first entry of failedProperties, and the
-                // code casts it to an integer property.
+                // The measured action is taken from the first entry of failedProperties, which
+                // receives the measured values, and the code casts it to an integer property.
                 if (failedProperties != null)
                 {
                     var configSelectionValue = ((GenericPropertyData<int>)failedProperties[0]).Value;
