@@ -1,4 +1,5 @@
 using System.Collections.ObjectModel;
+using System.ComponentModel;
 using System.Collections.Specialized;
 using BELROBEX.GuiRD;
 
@@ -49,10 +50,35 @@ namespace BELROBEX.EvveLia.ViewModel.Download
 
         private void SoftwareComponentsChanged(NotifyCollectionChangedEventArgs s)
         {
+            if (s.OldItems != null)
+            {
+                foreach (VersionTreeItem item in s.OldItems)
+                {
+                    if (item != null)
+                    {
+                        item.PropertyChanged -= SoftwareComponentPropertyChanged;
+                    }
+                }
+            }
+            if (s.NewItems != null)
+            {
+                foreach (VersionTreeItem item in s.NewItems)
+                {
+                    if (item != null)
+                    {
+                        item.PropertyChanged += SoftwareComponentPropertyChanged;
+                    }
+                }
+            }
             // Recomputed on every add, remove or replace so the parent shows the worst component
             // state.
             this.VersionState = GetWorstVersionStateOfChildren();
             OnPropertyChanged("SoftwareComponents");
+        }
+
+        private void SoftwareComponentPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            this.VersionState = GetWorstVersionStateOfChildren();
         }
     }
 }
