@@ -1,6 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
+using System.ComponentModel;
 using BELROBEX.Common;
 
 namespace BELROBEX.EvveLia.ViewModel.Download
@@ -98,8 +99,27 @@ namespace BELROBEX.EvveLia.ViewModel.Download
 
         private void NodesChanged(NotifyCollectionChangedEventArgs args)
         {
+            if (args.OldItems != null)
+            {
+                foreach (VersionTreeItem item in args.OldItems)
+                {
+                    item.PropertyChanged -= NodePropertyChanged;
+                }
+            }
+            if (args.NewItems != null)
+            {
+                foreach (VersionTreeItem item in args.NewItems)
+                {
+                    item.PropertyChanged += NodePropertyChanged;
+                }
+            }
             this.VersionState = GetWorstVersionStateOfChildren();
             OnPropertyChanged("Nodes");
+        }
+
+        private void NodePropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            this.VersionState = GetWorstVersionStateOfChildren();
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
+using System.ComponentModel;
 using BELROBEX.Common;
 using BELROBEX.EvveLia.ViewModel.HelperClasses;
 
@@ -257,8 +258,34 @@ namespace BELROBEX.EvveLia.ViewModel.Download
 				#region Helper
 				void CardsChanged(NotifyCollectionChangedEventArgs args)
 				{
+						if( args.OldItems != null )
+						{
+								foreach( var item in args.OldItems )
+								{
+										var notifier = item as INotifyPropertyChanged;
+										if( notifier != null )
+												notifier.PropertyChanged -= CardPropertyChanged;
+								}
+						}
+
+						if( args.NewItems != null )
+						{
+								foreach( var item in args.NewItems )
+								{
+										var notifier = item as INotifyPropertyChanged;
+										if( notifier != null )
+												notifier.PropertyChanged += CardPropertyChanged;
+								}
+						}
+
 						VersionState = GetWorstVersionStateOfChildren();
 						OnPropertyChanged("Cards");
+				}
+
+				private void CardPropertyChanged(object sender, PropertyChangedEventArgs e)
+				{
+						if( string.IsNullOrEmpty(e.PropertyName) || e.PropertyName == "VersionState" )
+								VersionState = GetWorstVersionStateOfChildren();
 				}
 
 				SortedListAccessor<string, VersionTreeItem> CardsAccessor
