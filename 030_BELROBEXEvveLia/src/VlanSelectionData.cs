@@ -125,6 +125,10 @@ namespace BELROBEX.EvveLia
                 {
                     // Index 0 on an empty list throws; callers must pass at least one item.
                     UnTaggedTrafficSelectionIndex = 0;
+                    if (IsEnabled)
+                    {
+                        UnTaggedTrafficSelectionString = unTaggedTrafficSelectionItems[0];
+                    }
                 }
                 OnPropertyChanged("UnTaggedTrafficSelectionItems");
             }
