@@ -97,13 +97,13 @@ namespace BELROBEX.EvveLia
                     string assType = this.assuranceNameTranslateBack[value];
                     this.ItsGuiAssurance.MeasurementType = assType;
 
-                    // Order matters: the name is copied from ItsGuiAssurance before the page
+                    // Order matters: the name is copied from MeasureName before the page
                     // rebuild request, so the new pages see the name already typed.
                     this.ReconstructGuiAssurance = (IGuiAssurance)Statics.ItsIModel.GuiAssuranceFactory.FindAssuranceByNmType(assType);
 
                     if (this.ReconstructGuiAssurance != null)
                     {
-                        this.ReconstructGuiAssurance.MeasurementName = this.ItsGuiAssurance.MeasurementName;
+                        this.ReconstructGuiAssurance.MeasurementName = this.MeasureName;
                         this.ReconstructGuiAssurance.MeasurementType = assType;
 
                         // Setting this raises change notifications for both the control and its
@@ -195,9 +195,9 @@ namespace BELROBEX.EvveLia
                 return false;
             }
 
-            // Reached only with a type selected; MeasurementConfigControl is dereferenced here
-            // without a null check.
-            return isValid && MeasurementConfigControl.ControlIsValid;
+            // Reached only with a type selected; a missing MeasurementConfigControl needs no
+            // validation.
+            return isValid && (MeasurementConfigControl == null || MeasurementConfigControl.ControlIsValid);
         }
 
         /// <summary>
