@@ -210,7 +210,7 @@ namespace BELROBEX.EvveLia
             Render(renderContext, label, container, cache);
             // The first arrangement lifts the label 10 units up; UpdateVisual arranges by the
             // unshifted layout, so after the first update the label sits 10 units lower.
-            ArrangeByLayout(container, new OrientedRectangle(label.Layout.UpX, label.Layout.UpY - 10, label.Layout.Width, label.Layout.Height), true);
+            ArrangeByLayout(container, new OrientedRectangle(label.Layout.AnchorX, label.Layout.AnchorY - 10, label.Layout.Width, label.Layout.Height), true);
             return container;
         }
 
@@ -461,7 +461,7 @@ namespace BELROBEX.EvveLia
             RenderDataCache cache = CreateRenderDataCache(renderContext, label);
             Render(renderContext, label, container, cache);
             // As with the checkbox label, only the creation arrangement is lifted by 10 units.
-            ArrangeByLayout(container, new OrientedRectangle(label.Layout.UpX, label.Layout.UpY - 10, label.Layout.Width, label.Layout.Height), true);
+            ArrangeByLayout(container, new OrientedRectangle(label.Layout.AnchorX, label.Layout.AnchorY - 10, label.Layout.Width, label.Layout.Height), true);
             return container;
         }
 
@@ -634,7 +634,7 @@ namespace BELROBEX.EvveLia
             Render(renderContext, label, container, cache);
             // Unlike the other label styles, this one is not shifted, so creation and update place
             // it at the same position.
-            ArrangeByLayout(container, new OrientedRectangle(label.Layout.UpX, label.Layout.UpY, label.Layout.Width, label.Layout.Height), true);
+            ArrangeByLayout(container, new OrientedRectangle(label.Layout.AnchorX, label.Layout.AnchorY, label.Layout.Width, label.Layout.Height), true);
             return container;
         }
 

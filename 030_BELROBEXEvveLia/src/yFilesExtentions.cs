@@ -51,10 +51,10 @@ namespace BELROBEX.EvveLia
             // do the actual rendering
             Render(renderContext, label, container, cache);
 
-            // The container is arranged 10 units above the label's up-vector anchor so the name
+            // The container is arranged 10 units above the label's anchor so the name
             // row sits above the spot where the hover toolbar row opens; UpdateVisual arranges by
             // the unshifted layout, so the label moves by 10 after its first update.
-            ArrangeByLayout(container, new OrientedRectangle(label.Layout.UpX, label.Layout.UpY - 10, label.Layout.Width, label.Layout.Height), true);
+            ArrangeByLayout(container, new OrientedRectangle(label.Layout.AnchorX, label.Layout.AnchorY - 10, label.Layout.Width, label.Layout.Height), true);
 
             return container;
         }
@@ -693,7 +693,8 @@ namespace BELROBEX.EvveLia
             }
 
             // also update the "layout"
-            oldVisual.SetCanvasArrangeRect(GetBounds(port, renderContext).ToRect());
+            Shape arrangeShape = oldVisual.Children.Count > 0 ? oldVisual.Children[0] as Shape : null;
+            oldVisual.SetCanvasArrangeRect(arrangeShape != null ? RectD.FromCenter(port.Location.ToPoint(), new SizeD(arrangeShape.Width, arrangeShape.Height)).ToRect() : GetBounds(port, renderContext).ToRect());
 
             // return the updated visual
             return oldVisual;
