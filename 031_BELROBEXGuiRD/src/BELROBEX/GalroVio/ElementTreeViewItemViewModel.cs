@@ -155,15 +155,17 @@ namespace BELROBEX.GuiRD
 
         public void UpdateTreeViewItem()
         {
-            IsEnabled = Element.ElementEnabled && IsEnabled;
+            IsEnabled = Element.ElementEnabled && (Parent != null ? Parent.IsEnabled : ItsTreeViewModel.IsEnabled);
             ElementStatus = Element.ElementStatus;
 
             // A changed display name can move this node among its siblings, so the parent sorts
             // again.
-            if ((ItemName != TreeViewItemLoadChildrenHandler.GetItemName(Element)) && (Parent != null))
+            string currentItemName = TreeViewItemLoadChildrenHandler.GetItemName(Element);
+            if ((ItemName != currentItemName) && (Parent != null))
             { // we have probably to sort again
                 (Parent as ElementTreeViewItemViewModel).SortChildren();
             }
+            ItemName = currentItemName;
 
             // Unloaded subtrees are skipped. They get fresh data when they first load.
             if (HasDummyChild)
@@ -172,7 +174,7 @@ namespace BELROBEX.GuiRD
             }
 
 
-            foreach (TreeViewItemViewModel childItem in Children)
+            foreach (TreeViewItemViewModel childItem in Children.ToList())
             {
                 (childItem as ElementTreeViewItemViewModel).UpdateTreeViewItem();
             }
