@@ -112,8 +112,8 @@ namespace BELROBEX.GuiRD
         {
             if (content != null)
             {
-                // BaseContentPropertyChanged calls ItsContent.UpdateView without a check, so
-                // content that raises PropertyChanged needs a GuiType this switch handles.
+                // BaseContentPropertyChanged skips ItsContent.UpdateView when this switch built no
+                // control for the GuiType.
                 BaseContent = content;
                 BaseContent.PropertyChanged += BaseContentPropertyChanged;
 
@@ -232,7 +232,8 @@ namespace BELROBEX.GuiRD
         {
             // Pushes the changed model values into the existing control instead of building a new
             // one.
-            ItsContent.UpdateView(BaseContent);
+            if (ItsContent != null)
+                ItsContent.UpdateView(BaseContent);
         }
 
         /// <summary>
