@@ -161,7 +161,7 @@ namespace BELROBEX.GuiRD
 
         public MultiLineTextBoxControlViewModel(string content, bool enabled = true,
                                            System.Windows.Data.IValueConverter valueConverter = null)
-            : this(enabled)
+            : base(content, enabled, valueConverter)
         {
         }
     }
