@@ -226,7 +226,7 @@ namespace BELROBEX.GuiRD
                 pageNr--;   //--- in this way pageNr = pageIndex
 
             // A page beyond the list needs no custom action.
-            if (pageCustomActionNeeded.Count > pageNr)
+            if (pageNr != -1 && pageCustomActionNeeded.Count > pageNr)
                 return pageCustomActionNeeded[pageNr];
             else
                 return false;
@@ -237,7 +237,7 @@ namespace BELROBEX.GuiRD
             if (pageNr > 0)
                 pageNr--;   //--- in this way pageNr = pageIndex
 
-            if (pageCustomActionNeeded.Count > pageNr)
+            if (pageNr != -1 && pageCustomActionNeeded.Count > pageNr)
                 pageCustomActionNeeded[pageNr] = customAction;
         }
 
