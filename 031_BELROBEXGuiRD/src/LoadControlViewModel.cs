@@ -828,6 +828,8 @@ namespace BELROBEX.GuiRD
             // with an empty text.
             MessageText = GuiTranslation.Translate("NoScenariosToLoad");
             BaseControlWait(false);
+            IsLoading = false;
+            Mouse.OverrideCursor = null;
 
             LoadControlDoneEvent?.Invoke(this, new ObjectEventArgs(true, string.Empty));
 
@@ -1337,6 +1339,7 @@ namespace BELROBEX.GuiRD
         private void DisplayTheScenarios()
         {
             deSelectedScenarios.Clear();
+            itemsWithError.Clear();
             BusyIndicatorIsBusy = false;
 
             PersistConfigEnabled = true;
