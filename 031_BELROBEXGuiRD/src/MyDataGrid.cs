@@ -36,7 +36,8 @@ namespace BELROBEX.GuiRD
         }
 
         /// <summary>
-        /// Adds one template column per model column, after any existing columns. For example, with
+        /// Adds one template column per model column not yet present, after any existing columns, up
+        /// to MyDataGridColumns. For example, with
         /// MyDataGridColumns 3, no columns yet and 3 model columns, a single pass adds columns 0 to
         /// 2.
         /// </summary>
@@ -45,16 +46,25 @@ namespace BELROBEX.GuiRD
             int numOfCol = MyDataGridColumns;
             CurrentNumCols = this.Columns.Count;
 
-            // The loop stops only once Columns.Count reaches MyDataGridColumns. Each pass appends
-            // every model column again.
-            while (numOfCol > CurrentNumCols)
+            // A single pass appends the model columns not yet present, stopping once Columns.Count
+            // reaches MyDataGridColumns.
+            if (numOfCol > CurrentNumCols)
             {
                 DDataGridVM zzz = this.DataContext as DDataGridVM;   //< try set Columns for this grid
                 if (zzz != null)
                 {
                     System.Diagnostics.Debug.WriteLine("RecreateGridCells in");
+                    int modelIndex = 0;
                     foreach (DataGridColumn col in zzz.MyColumns)
                     {
+                        if (modelIndex++ < CurrentNumCols)
+                        {
+                            continue;
+                        }
+                        if (CurrentNumCols >= numOfCol)
+                        {
+                            break;
+                        }
                         var column = new DataGridTemplateColumn();
                         // The column is added to the grid before its properties are set.
                         this.Columns.Add(column);
