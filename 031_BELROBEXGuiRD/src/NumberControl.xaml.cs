@@ -10,8 +10,8 @@ namespace BELROBEX.GuiRD
 	public partial class NumberControl : UserControl, System.Windows.Markup.IComponentConnector
 	{
 	    /// <summary>
-	    /// int.MinValue means the last input was not a digit, or nothing was typed yet. CheckKeyUp
-	    /// only validates length after a digit was accepted.
+	    /// int.MinValue means no digit was accepted since the last KeyUp. CheckKeyUp only
+	    /// validates length after a digit was accepted, and then resets it.
 	    /// </summary>
 	    private int lastNumber = int.MinValue; 
 
@@ -71,6 +71,7 @@ namespace BELROBEX.GuiRD
                                 break;
                         }
                     }
+                    lastNumber = int.MinValue;
                 }
             }
         }
