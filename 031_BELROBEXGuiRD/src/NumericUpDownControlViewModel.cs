@@ -92,8 +92,13 @@ namespace BELROBEX.GuiRD
             // Check if the modulo is 0
             else if (IntTextValue % StepValue != 0)
             {
-                // Set the next allowed step value
-                StringValue = (IntTextValue + (StepValue - IntTextValue % StepValue)).ToString();
+                // Set the next allowed step value, but never past MaxValue
+                int nextStepValue = IntTextValue + (StepValue - IntTextValue % StepValue);
+                if (nextStepValue <= MaxValue)
+                {
+                    StringValue = nextStepValue.ToString();
+                    ForwardChange();
+                }
             }
             else if (MaxValue >= IntTextValue + StepValue)
             {
@@ -121,6 +126,7 @@ namespace BELROBEX.GuiRD
             {
                 // Set the next allowed step value
                 StringValue = (IntTextValue - IntTextValue % StepValue).ToString();
+                ForwardChange();
             }
             else if (IntTextValue - StepValue >= MinValue)
             {
