@@ -156,7 +156,7 @@ namespace BELROBEX.GuiRD
             Mouse.OverrideCursor = Cursors.Wait;
 
             List<int> children;
-            if (!DataGridHandler.GetRowChildren((int)item, out children)) return;
+            if (!DataGridHandler.GetRowChildren((int)item, out children)) { Mouse.OverrideCursor = null; return; }
 
             RowHeaders[(int)item].IsExpand = !RowHeaders[(int)item].IsExpand;
 
@@ -280,7 +280,7 @@ namespace BELROBEX.GuiRD
 
             // ColumnRelations is keyed by the column's display position, so reordering columns
             // changes which relation is used.
-            if(!DataGridHandler.ColumnRelations.ContainsKey(column.DisplayIndex)) return;
+            if(!DataGridHandler.ColumnRelations.ContainsKey(column.DisplayIndex)) { Mouse.OverrideCursor = null; return; }
 
             ColumnHeaders[column.DisplayIndex].IsExpand = !ColumnHeaders[column.DisplayIndex].IsExpand;
 
