@@ -386,7 +386,7 @@ namespace BELROBEX.GuiRD
         public bool IsOnLastLevel
         {
             // Compares against the highest key, e.g. with three levels added, level 2 is the last.
-            get { return this.CurrentLevel == (this.buttonsInfoPerLevel.Count - 1); }
+            get { return this.CurrentLevel >= (this.buttonsInfoPerLevel.Count - 1); }
         }
 
         public bool OneLevelButtonPressed { get; private set; }
