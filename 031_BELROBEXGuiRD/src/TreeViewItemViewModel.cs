@@ -246,7 +246,7 @@ namespace BELROBEX.GuiRD
             set
             {
                 this.resultTooltip = value;
-                this.OnPropertyChanged("ResultTooltip");
+                this.OnPropertyChanged("ResultToolTip");
             }
         }
 
