@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using System.Windows.Input;
 
 namespace BELROBEX.GuiRD
@@ -20,8 +21,15 @@ namespace BELROBEX.GuiRD
             // construction. Otherwise the XAML binding stays unchanged.
             if (viewmodelTxbx?.ValueConverter != null)
             {
-                var binding = this.UserTextBox.GetBindingExpression(TextBox.TextProperty).ParentBinding;
-                binding.Converter = viewmodelTxbx.ValueConverter;
+                var parentBinding = this.UserTextBox.GetBindingExpression(TextBox.TextProperty).ParentBinding;
+                var binding = new Binding
+                {
+                    Path = parentBinding.Path,
+                    Mode = parentBinding.Mode,
+                    UpdateSourceTrigger = parentBinding.UpdateSourceTrigger,
+                    ConverterParameter = parentBinding.ConverterParameter,
+                    Converter = viewmodelTxbx.ValueConverter
+                };
                 this.UserTextBox.SetBinding(TextBox.TextProperty, binding);
             }
         }
