@@ -116,8 +116,8 @@ namespace BELROBEX.GuiYRD
 
         protected override RectD GetBounds(INode node, yWorks.Canvas.ICanvasContext canvasContext)
         {
-            // Bounds are width x height, centered on the layout's top-left point.
-            return RectD.FromCenter(node.Layout.ToPoint(), new SizeD(this.width, this.height));
+            // Bounds are width x height, starting at the layout's top-left point.
+            return new RectD(node.Layout.X, node.Layout.Y, this.width, this.height);
         }
 
         // ModelItemLookup see: https://www.yworks.com/products/yfiles/wpf/api/yWorks.yFiles.UI.Model.INodeStyle_2.html
