@@ -243,9 +243,8 @@ namespace BELROBEX.GuiYRD
         }
 
         protected override object Lookup(IEdge edge, Type type) {
-            // This replaces the selection installer on every call, regardless of
-            // DefaultSelectBehaviour.
-            if (type == typeof(ISelectionInstaller)) {
+            // This replaces the selection installer only when DefaultSelectBehaviour is off.
+            if (type == typeof(ISelectionInstaller) && !defaultSelectBehaviour) {
                 return new MySelectionInstaller();
             }
             return base.Lookup(edge, type);
