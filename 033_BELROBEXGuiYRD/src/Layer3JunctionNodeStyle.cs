@@ -130,8 +130,8 @@ namespace BELROBEX.GuiYRD
 
         protected override RectD GetBounds(INode node, yWorks.Canvas.ICanvasContext canvasContext)
         {
-            // Bounds are 16x16, centered on the layout's top-left point.
-            return RectD.FromCenter(node.Layout.ToPoint(), new SizeD(this.Diameter, this.Diameter));
+            // Bounds are 16x16, centered where the circle is drawn.
+            return RectD.FromCenter(new PointD(node.Layout.X + this.radius, node.Layout.Y + this.radius), new SizeD(this.Diameter, this.Diameter));
         }
 
 
