@@ -66,7 +66,7 @@ namespace BELROBEX.GuiYRD
             }
             set
             {
-                this.foreGround.Color = System.Windows.Media.Color.FromArgb(value, this.foreGround.Color.R, this.foreGround.Color.G, this.foreGround.Color.B);
+                this.foreGround = new SolidColorBrush(System.Windows.Media.Color.FromArgb(value, this.foreGround.Color.R, this.foreGround.Color.G, this.foreGround.Color.B));
             }
         }
 
@@ -248,8 +248,7 @@ namespace BELROBEX.GuiYRD
         /// </summary>
         protected override SizeD GetPreferredSize(ILabel label)
         {
-            // FontSize is not set here, so the measurement uses the TextBlock default size rather
-            // than the fontSize field.
+            // The measurement uses the fontSize field, the same size that Render uses.
             TextBlock textBlock = new TextBlock()
                 {
                     Text = label.Text,
@@ -257,6 +256,7 @@ namespace BELROBEX.GuiYRD
                     FontStretch = Typeface.Stretch,
                     FontStyle = Typeface.Style,
                     FontWeight = Typeface.Weight,
+                    FontSize = this.fontSize,
                 };
             textBlock.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
 
