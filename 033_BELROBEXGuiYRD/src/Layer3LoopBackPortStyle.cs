@@ -137,8 +137,8 @@ namespace BELROBEX.GuiYRD
 
         protected override RectD GetBounds(IPort port, ICanvasContext canvasContext)
         {
-            // The bounds are width x height centred on the port location.
-            return RectD.FromCenter(port.Location.ToPoint(), new SizeD(width, height));
+            // The bounds are width x height with their top-left corner at the port location.
+            return new RectD(port.Location.X, port.Location.Y, width, height);
         }
 
         protected override object Lookup(IPort port, Type type)
