@@ -288,8 +288,8 @@ namespace BELROBEX.GuiYRD
 
         protected override RectD GetBounds(INode node, ICanvasContext canvasContext)
         {
-            // The bounds are a Diameter-sized square centred on the layout's point.
-            return RectD.FromCenter(((IPoint)node.Layout).ToPoint(), new SizeD(this.Diameter, this.Diameter));
+            // The bounds are a Diameter-sized square centred on the circle centre.
+            return RectD.FromCenter(new PointD(node.Layout.X + this.radius, node.Layout.Y + this.radius), new SizeD(this.Diameter, this.Diameter));
         }
 
         protected override object Lookup(INode node, Type type)
