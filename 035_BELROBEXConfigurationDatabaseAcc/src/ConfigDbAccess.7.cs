@@ -486,8 +486,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         }
         
         /// <summary>
-        /// There is no try/catch and no check of result.Success or of a null context. Any failure
-        /// here reaches the caller as an exception.
+        /// There is no try/catch. A failed context lookup returns an empty collection; any other
+        /// failure here reaches the caller as an exception.
         /// </summary>
         public ICollection<Belrobex_Lsp> GetJoinedLspsForLink(int contextId, int linkId, ref MethodResult result)
         {
@@ -495,6 +495,11 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             ConfigDatabaseDataContext db = GetDatabaseContext(contextId, ref result);
             
             ICollection<Belrobex_Lsp> resultCollection = new List<Belrobex_Lsp>();
+            if (!result.Success || db == null)
+            {
+                sw.Stop();
+                return resultCollection;
+            }
             List<Belrobex_Lt_Links_Lsp> joinedLspLinks = db.Belrobex_Lt_Links_Lsps.Where(i => i.Lnk_Belrobex_Links == linkId).ToList();
             foreach (var joinedLspLink in joinedLspLinks)
             {
