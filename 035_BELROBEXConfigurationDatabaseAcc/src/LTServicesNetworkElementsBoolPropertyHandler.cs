@@ -34,8 +34,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override bool Read(int contextId, string propDescr, int dbId, string rowId, out bool valid, ref BELROBEX.Common.MethodResult result)
         {
-                // valid stays true even on "not found" or an exception, so the error code in
-                // result is the only failure signal.
+                // valid is set to false on "not found" or an exception; the error code is in
+                // result.
                 valid = true;
                 try
                 {
@@ -48,13 +48,15 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                     Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetLTServicesNetworkElementsProperty bool value not found {0} for LT Services NetworkElements {1}", propDescr, dbId);
                     // false is also the return for a missing value, so a caller cannot tell a
-                    // stored false from a missing one without checking result.
+                    // stored false from a missing one without checking valid or result.
+                    valid = false;
                     return false;
                 }
                 catch (Exception ex)
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LTServicesNetworkElementsPropertyBoolPropertyHandler::read bool ", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : "")));
                     Logging.Write(KnownTracer.Database, TracingLevel.Warning, "LTServicesNetworkElementsPropertyBoolPropertyHandler::read bool {0}", ex.Message + " " + ((ex.InnerException != null) ? ex.InnerException.ToString() : ""));
+                    valid = false;
                     return false;
                 }
             

@@ -48,7 +48,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
     /// <summary>
     /// Cache lookup only; the context obtained here is not used for the read. Missing values return
-    /// -1 with valid still true, so -1 cannot be told apart from a stored -1 except through result.
+    /// -1 with valid set to false.
     /// </summary>
     public override int Read(int contextId, string propDescr, Int32 dbId, string rowId, out bool valid, ref MethodResult result)
     {
@@ -69,6 +69,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         Logging.Write(KnownTracer.Database, TracingLevel.Warning,
           "GetLTServicesNetworkElementsProperty integer value not found {0} for LT Services NetworkElements {1}",
           propDescr, dbId);
+        valid = false;
         return -1;
       }
       catch (Exception ex)
@@ -78,6 +79,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         Logging.Write(KnownTracer.Database, TracingLevel.Warning,
           "LTServicesNetworkElementsIntPropertyHandler::read integer for {0} ({1}) {2}", propDescr, dbId,
           ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+        valid = false;
         return -1;
       }
     }

@@ -76,8 +76,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <returns></returns>
         public override long Read(int contextId, string propDescr, int dbId, string rowId, out bool valid, ref Common.MethodResult result)
         {
-            // Set before the lookup and left true even on the not-found and exception paths, so
-            // callers must check result for errors rather than valid.
+            // Set before the lookup and set to false on the not-found and exception paths, where
+            // result holds the error.
             valid = true;
             try
             {
@@ -99,8 +99,9 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "GetLTServicesNetworkElementsProperty long value not found {0} for LT Services NetworkElements {1}",
                                                 propDescr, dbId);
 
-                    // -1 is the failure value, but a stored -1 reads the same, so only the error
-                    // code in result tells them apart.
+                    // -1 is the failure value, but a stored -1 reads the same, so only valid and
+                    // the error code in result tell them apart.
+                    valid = false;
                     return -1;
                 }
             }
@@ -109,6 +110,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.generalExceptionInMethod, "LTServicesNetworkElementsIntPropertyHandler::read long", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString())));
                 Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "LTServicesNetworkElementsIntPropertyHandler::read long {0}",
                             ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
+                valid = false;
                 return -1;
             }
 

@@ -73,10 +73,10 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 else
                 {
-                    // valid stays true on this path, so a null return together with result is the
-                    // only sign the property was missing.
+                    // valid is set to false on this path, and result holds the error.
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                     Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetLTServicesNetworkElementsProperty, string value not found {0} for LT Services NetworkElements {1}", propDescr, dbId);
+                    valid = false;
                     return null;
                 }
             }
@@ -84,6 +84,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "GetLTServicesNetworkElementsProperty::read string", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString())));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetLTServicesNetworkElementsProperty::read: string {0}", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString()));
+                valid = false;
                 return null;
             }
         }

@@ -50,16 +50,18 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // Not found
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                 // A missing value is reported both as PROPERTY_NOT_FOUND in result and in the log,
-                // yet valid remains true.
+                // and valid is set to false.
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetLTServicesNetworkElementsProperty uint value not found {0} for LT Services NetworkElements {1}", propDescr, dbId);
-                // 0 is also a legal stored value, so callers must check result to tell "missing"
-                // from a real 0.
+                // 0 is also a legal stored value, so callers must check valid or result to tell
+                // "missing" from a real 0.
+                valid = false;
                 return 0;
             }
             catch (Exception ex)
             {
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "LTServicesNetworkElementsIntPropertyHandler::read uint", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "LTServicesNetworkElementsIntPropertyHandler::read uint {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
+                valid = false;
                 return 0;
             }
         }

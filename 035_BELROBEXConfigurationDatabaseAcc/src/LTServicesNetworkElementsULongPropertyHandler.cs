@@ -66,8 +66,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <returns></returns>
         public override ulong Read(int contextId, string propDescr, int dbId, string rowId, out bool valid, ref Common.MethodResult result)
         {
-            // Stays true on the not-found and exception paths; the error code in result is the
-            // real failure signal.
+            // Set to false on the not-found and exception paths, where result holds the error
+            // code.
             valid = true;
             try
             {
@@ -87,7 +87,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "GetLTServicesNetworkElementsProperty ulong value not found {0} for LT Services NetworkElements {1}",
                                                  propDescr, dbId);
                     // 0 is the failure value and cannot be told from a stored 0 except through
-                    // result.
+                    // valid or result.
+                    valid = false;
                     return 0;
                 }
             }
@@ -96,6 +97,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new Common.DBMethodResult(Common.DBErrorCode.generalExceptionInMethod, "LTServicesNetworkElementsIntPropertyHandler::read ulong", ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString())));
                 Common.Logging.Write(Common.KnownTracer.Database, Common.TracingLevel.Error, "LTServicesNetworkElementsIntPropertyHandler::read ulong {0}",
                             ex.Message + " " + (ex.InnerException == null ? "" : ex.InnerException.ToString()));
+                valid = false;
                 return 0;
             }
         }
