@@ -29,9 +29,9 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
         public override bool Read(int contextId, string propDescr, long dbId, string rowId, out bool valid, ref MethodResult result)
         {
-            // Valid is set true before the query and stays true even when the row is missing or an
-            // exception occurs, so callers must check the error codes in result, not valid.
-            valid = true;
+            // Valid is set true only when exactly one row is found; it stays false when the row is
+            // missing or an exception occurs.
+            valid = false;
 
             try
             {
@@ -43,6 +43,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // to not found.
                 if (val.Count == 1)
                 {
+                    valid = true;
                     return val[0].Prop_Bool_Value;
                 }
                 else

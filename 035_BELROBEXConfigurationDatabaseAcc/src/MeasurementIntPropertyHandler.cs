@@ -28,9 +28,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
         public override int Read(int contextId, string propDescr, long dbId, string rowId, out bool valid, ref MethodResult result)
         {
-            // Valid stays true on every path, including not found and exception; result carries
-            // the real outcome.
-            valid = true;
+            // Valid is set true only when exactly one row is found; result carries the error.
+            valid = false;
 
             try
             {
@@ -42,14 +41,15 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // found.
                 if (val.Count == 1)
                 {
+                    valid = true;
                     return (int)val[0].Prop_Int_Value;
                 }
                 else
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, new object[] { propDescr, dbId }));
                     Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetMeasurementProperty value not found {0} for node {1}", propDescr, dbId);
-                    // -1 marks failure here, but -1 can also be a stored value, so check result
-                    // before trusting it.
+                    // -1 marks failure here, but -1 can also be a stored value, so check valid or
+                    // result before trusting it.
                     return -1;
                 }
             }

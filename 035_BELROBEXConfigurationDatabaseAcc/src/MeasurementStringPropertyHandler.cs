@@ -36,7 +36,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
         public override string Read(int contextId, string propDescr, long dbId, string rowId, out bool valid, ref MethodResult result)
         {
-            valid = true;
+            valid = false;
             try
             {
                 ConfigDbAccess cfg = new ConfigDbAccess();
@@ -51,6 +51,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 {
                     // A stored null is returned the same way as a missing row, but result then
                     // holds no error code.
+                    valid = true;
                     return properties[0].Prop_String_Value;
                 }
                 else
