@@ -35,8 +35,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
       /// <returns>Valore della proprieta'.</returns>
       public override uint Read(int contextId, string propDescr, long dbId, string rowId, out bool valid, ref MethodResult result)
       {
-         // Tutti i risultati da Sql sono di Default
-         valid = true;
+         // Set to true only when exactly one row is read.
+         valid = false;
          try
          {
             // Controllo gestione risorse interne
@@ -48,11 +48,12 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             List<Belrobex_Measurement_Integer_Property> gps = compiledGetMeasurementIntProps(ctx, propDescr, dbId).ToList();
             // Exactly one matching row is required. Zero rows and duplicate rows are both reported
             // as property-not-found, and the method returns 0. Because 0 is also a storable value,
-            // callers must check result to tell the two apart.
+            // callers must check valid or result to tell the two apart.
             if (gps.Count() == 1)
             {
                // The stored column value is converted to uint here. Values stored through the long
                // handler share the same table and column.
+               valid = true;
                return (uint)gps.First().Prop_Int_Value;
             }
             else
@@ -69,11 +70,11 @@ namespace BELROBEX.ConfigurationDatabaseAccess
          catch (Exception e)
          {
             // The exception is recorded and not rethrown, so callers learn of database failures
-            // only through result. The inner exception text is appended when present.
+            // only through result and valid. The inner exception text is appended when present.
             result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "MeasurementIntPropertyHandler::read", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
             Logging.Write(KnownTracer.Database, TracingLevel.Warning, "MeasurementIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
-            // A database failure returns the same 0 as a missing property. Only the error code in
-            // result distinguishes them.
+            // A database failure returns the same 0 as a missing property. Only valid and the
+            // error code in result distinguish them.
             return 0u;
          }
       }
@@ -293,8 +294,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
       /// <returns>Valore della proprieta'.</returns>
       public override long Read(int contextId, string propDescr, long dbId, string rowId, out bool valid, ref MethodResult result)
       {
-         // Tutti i risultati da Sql sono di Default
-         valid = true;
+         // Set to true only when exactly one row is read.
+         valid = false;
          // This follows the same pattern as the uint handler. Failures are caught, recorded in
          // result and logged, and a sentinel value is returned.
          try
@@ -310,7 +311,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             // error.
             if (gps.Count() == 1)
             {
-               return (int)gps.First().Prop_Int_Value;
+               valid = true;
+               return (long)gps.First().Prop_Int_Value;
             }
             else
             {
@@ -319,7 +321,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetMeasurementProperty value not found {0} for node {1}", propDescr, dbId);
             }
             // In this handler -1 is the value for not-found and error cases, where the uint
-            // handler uses 0. A stored -1 can only be told apart through result.
+            // handler uses 0. A stored -1 can only be told apart through valid or result.
             return -1;
          }
          catch (Exception e)
