@@ -34,10 +34,9 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <returns>The property value</returns>
         public override ulong Read(int contextId, string propDescr, long dbId, string rowId, out bool valid, ref MethodResult result)
         {
-            // This is set before the lookup and is never cleared, so valid stays true even when
-            // the property is missing or the query throws. Callers must check result, not valid,
-            // to tell a stored value from the fallback 0.
-            valid = true;
+            // This starts false and is set to true only when a stored value is read, so a missing
+            // property or a failed query leaves it false.
+            valid = false;
             try
             {
                 BELROBEX.ConfigurationDatabaseAccess.ConfigDbAccess configDbAccess = new BELROBEX.ConfigurationDatabaseAccess.ConfigDbAccess();
@@ -50,6 +49,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // instead of one of the stored values.
                 if (props.Count == 1)
                 {
+                    valid = true;
                     // The column is signed and the cast is unchecked. A stored -1 comes back as
                     // 18446744073709551615, not as an error.
                     return (ulong)props[0].Prop_Int_Value;
@@ -62,15 +62,15 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 				}));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetMeasurementProperty value not found {0} for node {1}", new object[]{propDescr, dbId});
 
-                // A stored 0 and a missing property both return 0; only the error code added above
-                // tells them apart.
+                // A stored 0 and a missing property both return 0; valid and the error code added
+                // above tell them apart.
                 return 0;
             }
             catch (Exception ex)
             {
                 // Any exception, including a failure to get a context, ends here as GenericError
                 // plus a warning. Nothing is rethrown, so callers see the failure only through
-                // result.
+                // result and valid.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, new object[]
 				{
 					"MeasurementIntPropertyHandler::read",
@@ -117,14 +117,19 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <param name="result">The result.</param>
         public override void Write(int contextId, string propDescr, ulong value, bool valid, long dbId, string rowId, ref MethodResult result)
         {
+            if (!valid)
+            {
+                Delete(contextId, propDescr, dbId, rowId, ref result);
+                return;
+            }
             try
             {
                 BELROBEX.ConfigurationDatabaseAccess.ConfigDbAccess configDbAccess = new BELROBEX.ConfigurationDatabaseAccess.ConfigDbAccess();
                 BELROBEX.ConfigurationDatabaseAccess.ConfigDatabaseDataContext dbContext = configDbAccess.GetDatabaseContext(contextId, ref result);
                 List<BELROBEX.ConfigurationDatabaseAccess.Belrobex_Measurement_Integer_Property> props = BELROBEX.ConfigurationDatabaseAccess.MeasurementULongPropertyHandler.compiledGetMeasurementIntProps(dbContext, propDescr, dbId).ToList<BELROBEX.ConfigurationDatabaseAccess.Belrobex_Measurement_Integer_Property>();
                 // Inserts when no row matches, otherwise updates the first match only. If
-                // duplicates exist, the others keep their old values. The valid argument is not
-                // checked here, so a call with valid false still stores the value.
+                // duplicates exist, the others keep their old values. A call with valid false
+                // deletes the property instead and never reaches this point.
                 if (props.Count == 0)
                 {
                     // This is only the out target for the new row id; it is overwritten by the
