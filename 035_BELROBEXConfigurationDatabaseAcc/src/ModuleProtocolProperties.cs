@@ -383,7 +383,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     int? recordId=0;
                     // The insert goes through the stored procedure rather than the change tracker,
                     // so SubmitChanges is not called on this path.
-                    ctx.Sp_InsertProtocolIntegerProperty(propDescr, value, dbId, 0, out recordId);
+                    ctx.Sp_InsertProtocolIntegerProperty(propDescr, value, 0, dbId, out recordId);
                     ctx.StoredProcedureExecuted = true;
                 }
                 else
