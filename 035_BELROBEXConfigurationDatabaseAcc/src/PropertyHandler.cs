@@ -115,7 +115,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     int? id = 0;
                     // No row exists yet under this parent and name, so the new row goes in through
                     // the stored procedure instead of SubmitChanges.
-                    context.Sp_InsertAccessExternalLanIntegerProperty(propDescr, value, dbId, out id);
+                    context.Sp_InsertServiceDependantPropertyIntegerProperty(propDescr, value, dbId, out id);
                     // This flags on the context that a stored procedure ran. The insert path never
                     // calls SubmitChanges.
                     context.StoredProcedureExecuted = true;
@@ -292,7 +292,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     int? id = 0;
                     // No row exists yet for this parent and name, so the stored procedure inserts
                     // one. The returned id is not used.
-                    context.Sp_InsertAccessExternalLanIntegerProperty(propDescr, value, dbId ,out id);
+                    context.Sp_InsertServiceDependantPropertyIntegerProperty(propDescr, value, dbId ,out id);
                     // As in the int handler, the context is flagged that a stored procedure ran,
                     // and SubmitChanges is not called on this path.
                     context.StoredProcedureExecuted = true;

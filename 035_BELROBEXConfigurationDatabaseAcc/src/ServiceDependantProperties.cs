@@ -191,7 +191,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     // The new row is created by the stored procedure and not through the change
                     // tracker, so SubmitChanges is not needed here. The generated id written to
                     // the out parameter is not used afterwards.
-                    dbContext.Sp_InsertAccesExternalLanStringProperty(propDescr, value, dbId, out id);
+                    dbContext.Sp_InsertServiceDependantPropertyStringProperty(propDescr, value, dbId, out id);
                     // Marks on the context that a stored procedure has run, because that change
                     // went around the tracked entities.
                     dbContext.StoredProcedureExecuted = true;
@@ -540,7 +540,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     int? id = 0;
                     // Convert.ToSByte turns the bool into 1 for true and 0 for false before it is
                     // passed to the stored procedure.
-                    dbContext.Sp_InsertAccessExternalLanBoolProperty(propDescr, Convert.ToSByte(value), dbId, out id);
+                    dbContext.Sp_InsertServiceDependantPropertyBoolProperty(propDescr, Convert.ToSByte(value), dbId, out id);
                     // Marks on the context that a stored procedure has run, because the insert did
                     // not go through the tracked entities.
                     dbContext.StoredProcedureExecuted = true;
