@@ -373,7 +373,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <returns>Value of property</returns>
         public override bool Read(int contextId, string propDescr, int dbId, string rowId, out bool valid, ref MethodResult result)
         {
-            valid = true;
+            valid = false;
 
             try
             {
@@ -390,10 +390,11 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                                   select i).ToList<Belrobex_Protocol_Property_Container_Bool_Property>();
 
                 // Exactly one row counts as a hit. No row and duplicate rows both fall through to
-                // the ReadingValueError path, and the caller gets false with valid still true.
+                // the ReadingValueError path, and the caller gets false with valid false.
                 if (returnProp.Count == 1)
                 {
                     // return property value
+                    valid = true;
                     return returnProp[0].Prop_Bool_Value;
                 }
 
@@ -406,7 +407,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                               dbId);
 
                 // The false returned here can't be told apart from a stored false by the value
-                // alone. Callers need to check result to see the difference.
+                // alone. Callers need to check valid or result to see the difference.
                 return false;
             }
             catch (Exception ex)

@@ -35,7 +35,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
         public override int Read(int contextId, string propDescr, int dbId, string rowId, out bool valid, ref MethodResult result)
         {
-            valid = true;
+            valid = false;
 
             try
             {
@@ -45,12 +45,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // and return -1.
                 if (dbProperties.Count == 1)
                 {
+                    valid = true;
                     return (int)dbProperties[0].Prop_Int_Value;
                 }
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ProtocolPropContainerIntPropertyHandler value not found {0} for node {1}", propDescr, dbId);
                 // -1 also marks failure, so a stored value of -1 cannot be told apart from a miss
-                // without checking the result.
+                // without checking valid or the result.
                 return -1;
             }
             catch (Exception ex)

@@ -35,9 +35,9 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                                   out Boolean valid,
                                   ref MethodResult result)
         {
-            // This is set before the try and is not changed afterwards, so callers must check
-            // result, not valid, to detect a failure.
-            valid = true;
+            // This is set before the try and raised only when a value is found, so callers can
+            // check valid or result to detect a failure.
+            valid = false;
             try
             {
                 ConfigDbAccess dbAccess = new ConfigDbAccess(); 
@@ -49,6 +49,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // than pick one.
                 if (locRes.Count == 1)
                 {
+                    valid = true;
                     return (long)locRes[0].Prop_Int_Value;
                 }
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
@@ -62,7 +63,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "ProtocolPropContainerIntPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
             // -1 is returned both when the row is missing and when an exception occurs, so it
-            // cannot be told apart from a stored -1 without result.
+            // cannot be told apart from a stored -1 without valid or result.
             return -1;
         }
         /// <summary>

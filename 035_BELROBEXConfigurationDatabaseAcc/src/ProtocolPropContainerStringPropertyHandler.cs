@@ -59,8 +59,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override string Read(int contextId, string propDescr, int dbId, string rowId, out bool valid, ref MethodResult result)
         {
             // This is set before the try so the out parameter is assigned on every path. Failures
-            // are reported through result and the null return.
-            valid = true;
+            // are reported through result, the null return and valid staying false.
+            valid = false;
 
             try
             {
@@ -78,7 +78,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 if (pList.Count == 1)
                 {
                     // A stored null is returned as null, the same value used for the error cases.
-                    // Callers must check result to tell them apart.
+                    // Callers must check valid or result to tell them apart.
+                    valid = true;
                     return pList[0].Prop_String_Value;
                 }
 

@@ -27,7 +27,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
         public override uint Read(int contextId, string propDescr, int dbId, string rowId, out bool valid, ref MethodResult result)
         {
-            valid = true;
+            valid = false;
             try
             {
                 var configDbAccess = new ConfigDbAccess();
@@ -40,14 +40,15 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 {
                     // The value is cast without a range check, so a stored negative number turns
                     // into a large unsigned value.
+                    valid = true;
                     return (uint)integerValues[0].Prop_Int_Value;
                 }
                 else
                 {
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                     Logging.Write(KnownTracer.Database, TracingLevel.Error, "ProtocolPropContainerIntPropertyHandler value not found {0} for node {1}", propDescr, dbId);
-                    // 0 is also a valid stored value, so callers have to check result to tell a
-                    // miss from a real 0.
+                    // 0 is also a valid stored value, so callers have to check valid or result to
+                    // tell a miss from a real 0.
                     return 0;
                 }
             }

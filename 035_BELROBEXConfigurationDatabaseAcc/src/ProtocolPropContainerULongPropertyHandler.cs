@@ -33,8 +33,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                                   out Boolean valid,
                                   ref MethodResult result)
         {
-            // This stays true on every path, so failure shows only in result.
-            valid = true;
+            // This is raised only when a value is found; failure also shows in result.
+            valid = false;
             try
             {
                 ConfigDbAccess dbAccess = new ConfigDbAccess(); 
@@ -44,6 +44,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 {
                     // This is a cast, not a checked conversion, from the stored signed value back
                     // to UInt64.
+                    valid = true;
                     return (UInt64)locRes[0].Prop_Int_Value;
                 }
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
@@ -57,7 +58,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "ProtocolPropContainerIntPropertyHandler::read {0}", ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : ""));
             }
             // 0 is returned on both not found and exception, so a stored 0 can only be
-            // distinguished through result.
+            // distinguished through valid or result.
             return 0;
         }
         /// <summary>
