@@ -24,9 +24,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
         public override uint Read(int contextId, string propDescr, int dbId, string rowId, out bool valid, ref MethodResult result)
         {
-            // valid is set before any lookup and stays true on both the not-found path and the
-            // exception path.
-            valid = true;
+            // valid is set before any lookup and set to true only when exactly one row is found.
+            valid = false;
             try
             {
                 ConfigDbAccess dbAccess = new ConfigDbAccess();
@@ -36,6 +35,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // the same protocol and description take the error path and return 0.
                 if (intProps.Count == 1)
                 {
+                    valid = true;
                     return (uint)intProps[0].Prop_Type_Int_Value;
                 }
                 else
@@ -44,7 +44,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // single-row case has already returned.
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetProtocolTypeProperty value not found {0} for protocol {1}", propDescr, dbId);
                 // The caller cannot tell a missing setting from a stored 0 by the return value
-                // alone, so it has to check the error codes in result.
+                // alone, so it has to check valid or the error codes in result.
                 return (uint)0;
             }
             catch (Exception ex)
@@ -181,9 +181,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
         public override long Read(int contextId, string propDescr, int dbId, string rowId, out bool valid, ref MethodResult result)
         {
-            // valid is set before any lookup and stays true on both the not-found path and the
-            // exception path.
-            valid = true;
+            // valid is set before any lookup and set to true only when exactly one row is found.
+            valid = false;
             try
             {
                 ConfigDbAccess dbAccess = new ConfigDbAccess();
@@ -193,6 +192,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // E_READ_CONFIG_DATA, log a warning and return -1.
                 if (intProps.Count == 1)
                 {
+                    valid = true;
                     return (long)intProps[0].Prop_Type_Int_Value;
                 }
                 else
@@ -201,7 +201,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // single-row case has already returned.
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetProtocolTypeProperty value not found {0} for protocol {1}", propDescr, dbId);
                 // -1 marks a missing or unreadable value here, so a stored -1 can only be told
-                // apart by checking the error codes in result.
+                // apart by checking valid or the error codes in result.
                 return -1;
             }
             catch (Exception ex)

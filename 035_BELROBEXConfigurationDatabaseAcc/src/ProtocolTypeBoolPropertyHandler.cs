@@ -40,7 +40,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override bool Read(int contextId, string propDescr, int dbId, string rowId, out bool valid, ref MethodResult result)
         {
-            valid = true;
+            valid = false;
 
             try
             {
@@ -56,12 +56,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // data and return false.
                 if (props.Count == 1)
                 {
+                    valid = true;
                     return props[0].Prop_Type_Bool_Value;
                 }
                 else
                 {
-                    // valid stays true on this path, so callers must check result rather than
-                    // valid to tell a missing setting from a stored false.
+                    // valid stays false on this path, so callers can check valid or result to
+                    // tell a missing setting from a stored false.
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                     Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetProtocolTypeProperty value not found {0} for protocol {1}", propDescr, dbId);
                     return false;

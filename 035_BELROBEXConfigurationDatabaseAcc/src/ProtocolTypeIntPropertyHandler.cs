@@ -39,7 +39,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </summary>
         public override int Read(int contextId, string propDescr, int dbId, string rowId, out bool valid, ref MethodResult result)
         {
-            valid = true;
+            valid = false;
 
             try
             {
@@ -50,12 +50,13 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 if (props.Count == 1)
                 {
                     // A null stored value throws here and is reported as an unknown error with -1.
+                    valid = true;
                     return (int)props[0].Prop_Type_Int_Value;
                 }
                 else
                 {
-                    // -1 is returned as a sentinel, but it could also be a stored value, and valid
-                    // stays true; only result tells the two cases apart.
+                    // -1 is returned as a sentinel, but it could also be a stored value; only valid
+                    // and result tell the two cases apart.
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                     Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetProtocolTypeProperty value not found {0} for protocol {1}", propDescr, dbId);
                     return -1;

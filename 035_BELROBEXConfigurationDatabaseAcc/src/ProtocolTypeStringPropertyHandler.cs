@@ -38,9 +38,9 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
         public override string Read(int contextId, string propDescr, int dbId, string rowId, out bool valid, ref MethodResult result)
         {
-            // valid stays true even when the value is not found or an exception occurs; callers
-            // must rely on the error code and a null result instead.
-            valid = true;
+            // valid is set to true only when exactly one value is found; otherwise it stays false
+            // and result holds the error code.
+            valid = false;
             try
             {
                 // Reads from the cached table, not from a new context, so a value written through
@@ -50,6 +50,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // several matches both count as not found.
                 if (query.Count == 1)
                 {
+                    valid = true;
                     return query[0].Prop_Type_String_Value;
                 }
                 else

@@ -43,9 +43,9 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <returns>Value of the property or 0 in error case</returns>
         public override ulong Read(int contextId, string propDescr, int dbId, string rowId, out bool valid, ref MethodResult result)
         {
-            // This is set before the try so the out parameter is assigned on every path. Failures
-            // are reported through result and the zero return, not through this flag.
-            valid = true;
+            // This is set before the try so the out parameter is assigned on every path. It is
+            // only raised once a value has actually been found.
+            valid = false;
 
             try
             {
@@ -64,6 +64,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 {
                     // The column is signed 64-bit, and the unchecked cast keeps the bit pattern.
                     // For example, a stored -1 is returned as 18446744073709551615.
+                    valid = true;
                     return (ulong) pList[0].Prop_Type_Int_Value;
                 }
 
@@ -71,7 +72,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 Logging.Write(KnownTracer.Database, TracingLevel.Error,
                     "GetProtocolTypeProperty value not found {0} for protocol {1}",
                     propDescr, dbId);
-                // Zero is also a legal stored value, so callers must inspect result to tell a
+                // Zero is also a legal stored value, so callers must inspect valid or result to tell a
                 // missing property from a stored zero.
                 return 0;
             }
