@@ -86,7 +86,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 if (editItems.Count == 0)
                 { 
                     int? insertResult = 0;
-                    context.Sp_InsertAccessExternalLanIntegerProperty(propDescr, value, dbId, out insertResult);
+                    context.Sp_InsertServiceDependantPropertyIntegerProperty(propDescr, value, dbId, out insertResult);
                     context.StoredProcedureExecuted = true;
                 }
                 else

@@ -89,7 +89,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     // Convert.ToInt64 throws OverflowException for values above Int64.MaxValue
                     // (9223372036854775807), so such a value is never stored and is reported as
                     // UNKNOWN by the catch below.
-                    context.Sp_InsertAccessExternalLanIntegerProperty(propDescr, Convert.ToInt64(value), dbId, out insertResult);
+                    context.Sp_InsertServiceDependantPropertyIntegerProperty(propDescr, Convert.ToInt64(value), dbId, out insertResult);
                     context.StoredProcedureExecuted = true;
                 }
                 else
