@@ -41,8 +41,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override bool Read(int contextId, string propDescr, int dbId, string rowId,
                                   out bool valid, ref MethodResult result)
         {
-            // Set before the lookup and left true even when the value is missing or the read
-            // fails; callers have to check result for the error code.
+            // Set before the lookup and set to false when the value is missing or the read
+            // fails; result also holds the error code.
             valid = true;
             try
             {
@@ -60,7 +60,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetServiceTypeProperty value not found {0} for Service {1}", propDescr, dbId);
                 // False is returned for a missing value too, so it cannot be told apart from a
-                // stored false without checking result.
+                // stored false without checking valid or result.
+                valid = false;
                 return false;
             }
             catch (Exception e)
@@ -71,6 +72,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                                                    "ServiceTypeBoolPropertyHandler::read",
                                                    e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "ServiceTypeBoolPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
+                valid = false;
                 return false;
             }
         }

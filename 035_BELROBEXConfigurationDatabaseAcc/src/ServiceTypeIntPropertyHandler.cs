@@ -42,7 +42,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         public override int Read(int contextId, string propDescr, int dbId, string rowId,
                                  out bool valid, ref MethodResult result)
         {
-            // Stays true even when the value is missing or the read fails; only result shows the
+            // Set to false below when the value is missing or the read fails; result also shows the
             // error.
             valid = true;
             try
@@ -63,7 +63,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "GetServiceTypeProperty value not found {0} for Service {1}", propDescr, dbId);
                 // -1 marks a missing value, but a stored -1 looks the same, so callers must check
-                // result.
+                // valid or result.
+                valid = false;
                 return -1;
             }
             catch (Exception e)
@@ -73,6 +74,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                                                        e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : "")));
                 Logging.Write(KnownTracer.Database, TracingLevel.Error, "ServiceTypeIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException != null ? e.InnerException.ToString() : ""));
                 // A failure also returns -1, the same as a missing value.
+                valid = false;
                 return -1;
             }
         }

@@ -24,8 +24,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
          public override uint Read(int contextId, string propDescr, Int32 dbId, string rowId, out bool valid, ref MethodResult result)
         {
-            // valid is set to true up front and is never cleared on the error paths, so it does
-            // not signal a failed read.
+            // valid is set to true up front and cleared on the not-found and error paths.
             valid = true;
 
             try
@@ -46,7 +45,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                     Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetServiceTypeProperty value not found {0} for Service {1}", propDescr, dbId);
                     // 0 marks not found, but a stored 0 reads the same, so callers must check
-                    // result to tell them apart. valid stays true on this path.
+                    // valid or result to tell them apart. valid is set to false on this path.
+                    valid = false;
                     return 0;
                 }
 
@@ -59,6 +59,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                 // An exception during lookup is reported as UnknownDbError and still yields 0, the
                 // same value as a missing row.
+                valid = false;
                 return 0;
             }
         }
@@ -204,8 +205,9 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                     Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetServiceTypeProperty value not found {0} for Service {1}", propDescr, dbId);
                     // -1 marks not found and failure here, but a stored value of -1 reads the
-                    // same, so callers must check result rather than the returned value. valid
-                    // stays true on this path.
+                    // same, so callers must check valid or result rather than the returned
+                    // value. valid is set to false on this path.
+                    valid = false;
                     return -1;
                 }
 
@@ -218,6 +220,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
 
                 // An exception during lookup is reported as UnknownDbError and still yields -1,
                 // the same value as a missing row.
+                valid = false;
                 return -1;
             }
         }

@@ -58,10 +58,11 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 }
                 else
                 {
-                    // Not found still leaves valid true and returns 0, so callers must check
-                    // result to tell a missing property from a stored zero.
+                    // Not found sets valid to false and returns 0, so callers must check
+                    // valid or result to tell a missing property from a stored zero.
                     result.AddErrorCode(new DBMethodResult(DBErrorCode.propertyNotFound, propDescr, dbId));
                     Logging.Write(KnownTracer.Database, TracingLevel.Warning, "GetServiceTypeProperty value not found {0} for Service {1}", propDescr, dbId);
+                    valid = false;
                     return 0;
                 }
             }
@@ -71,6 +72,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // exception text is appended only when present.
                 result.AddErrorCode(new DBMethodResult(DBErrorCode.generalExceptionInMethod, "ServiceTypeIntPropertyHandler::read", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString())));
                 Logging.Write(KnownTracer.Database, TracingLevel.Warning, "ServiceTypeIntPropertyHandler::read {0}", e.Message + " " + (e.InnerException == null ? string.Empty : e.InnerException.ToString()));
+                valid = false;
                 return 0;
             }
         }
