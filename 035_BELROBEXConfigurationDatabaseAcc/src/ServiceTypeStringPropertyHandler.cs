@@ -55,9 +55,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// </returns>
         public override string Read(int contextId, string propDescr, int dbId, string rowId, out bool valid, ref MethodResult result)
         {
-            // As in the measurement handler, valid is never cleared. A missing property or an
-            // exception still leaves it true, and the only signs of failure are the null return
-            // and the error in result.
+            // Set to false when the property is missing or an exception occurs; result also holds
+            // the error.
             valid = true;
             try
             {
@@ -81,7 +80,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                         "GetServiceTypeProperty value not found {0} for Service type {1}",
                         new object[] { propDescr, dbId });
                     // A property that is missing and one whose stored value is null both return
-                    // null; only the error code in result separates them.
+                    // null; only valid and the error code in result separate them.
+                    valid = false;
                     return null;
                 }
             }
@@ -93,6 +93,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                     TracingLevel.Warning,
                     "ServiceTypeStringPropertyHandler::read: {0}",
                     new object[] { ex.Message + " " + (ex.InnerException != null ? ex.InnerException.ToString() : "") });
+                valid = false;
                 return null;
             }
         }
@@ -130,6 +131,11 @@ namespace BELROBEX.ConfigurationDatabaseAccess
         /// <param name="result">The result.</param>
         public override void Write(int contextId, string propDescr, string value, bool valid, int dbId, string rowId, ref MethodResult result)
         {
+            if (!valid)
+            {
+                Delete(contextId, propDescr, dbId, rowId, ref result);
+                return;
+            }
             try
             {
                 ConfigDbAccess configDb = new ConfigDbAccess();
@@ -138,9 +144,8 @@ namespace BELROBEX.ConfigurationDatabaseAccess
                 // Read uses, so an insert decision here does not depend on the cache being
                 // current.
                 List<Belrobex_Service_Type_String_Property> props = compiledGetServiceTypeStringProps(dbContext, dbId, propDescr).ToList();
-                // Inserts when nothing matches and otherwise updates only the first match. The
-                // valid argument is ignored, so a call with valid false still writes the value and
-                // deletes nothing.
+                // Inserts when nothing matches and otherwise updates only the first match. A call
+                // with valid false has already been handled above by deleting the value.
                 if (props.Count == 0)
                 {
                     {
