@@ -95,7 +95,7 @@ namespace BELROBEX.WizardIgmp
             GuiWizard wizard = Statics.ItsIModel.GuiWizardFactory.FindWizardsByElementType(selectedVLan.GetType().Name);
             if (wizard == null) return;
 
-            this.GuiServiceInfo = wizard.GetWizardInfo() as IServiceWizardToMiniAppInfo;
+            this.GuiServiceInfo = this.guiServiceInfo = wizard.GetWizardInfo() as IServiceWizardToMiniAppInfo;
 
             if (GuiServiceInfo != null)
             {
@@ -126,7 +126,7 @@ namespace BELROBEX.WizardIgmp
             // The property handler later reads IgmpDataHandler.
             this.IgmpDataHandler = new IgmpDataHandler(wizardData as IgmpWizardData);
             this.IgmpMonitor = new IgmpMonitoringDataHandler(monitoringData as IgmpMonitoringData);
-            base.RetrieveGraph(graphBaseVm, wizardData);
+            this.RetrieveGraph(graphBaseVm, wizardData);
             SetGraphProperties();
 
             GraphBaseVM.LegendListExtended.Clear();
@@ -228,11 +228,11 @@ namespace BELROBEX.WizardIgmp
 
                 IModelItem card = null;
                 if (!GraphBaseVM.GetElementFromGraph(ownerCard, ref card))
-                    return;
+                    continue;
 
                 INode node = card as INode;
                 if (node == null)
-                    return;
+                    continue;
 
                 // Only routers selected in the wizard data count as configured. A configured
                 // router also marks its card node as enabled.
@@ -247,7 +247,7 @@ namespace BELROBEX.WizardIgmp
                 if (node.Tag is NetworkNodeTag tag && eStatus != VrfLabelTag.EnumVrfLabelStatus.eVrfNotUsed)
                     tag.NodeEnabledStatus = true;
 
-                nodeLabelViews.Add(ownerCard, label);
+                nodeLabelViews[ownerCard] = label;
             }
         }
 
