@@ -38,9 +38,9 @@ namespace BELROBEX.Gui.IgmpSnoopingProtocol
             // failure is only logged.
             set
             {
-                // Throws if propertyData is null, which happens when the service was unavailable
+                // Does nothing if propertyData is null, which happens when the service was unavailable
                 // at construction.
-                if (propertyData.Count > 0)
+                if (propertyData != null && propertyData.Count > 0)
                 {
                     propertyData[0].SetValue(value);
                     result.Clear();
@@ -64,7 +64,7 @@ namespace BELROBEX.Gui.IgmpSnoopingProtocol
 
             set
             {
-                if (propertyData.Count > 1)
+                if (propertyData != null && propertyData.Count > 1)
                 {
                     propertyData[1].SetValue(value);
                     result.Clear();
@@ -88,7 +88,7 @@ namespace BELROBEX.Gui.IgmpSnoopingProtocol
 
             set
             {
-                if (propertyData.Count > 2)
+                if (propertyData != null && propertyData.Count > 2)
                 {
                     propertyData[2].SetValue(value);
                     result.Clear();
@@ -113,7 +113,7 @@ namespace BELROBEX.Gui.IgmpSnoopingProtocol
 
             set
             {
-                if (propertyData.Count > 3)
+                if (propertyData != null && propertyData.Count > 3)
                 {
                     propertyData[3].SetValue(value);
                     result.Clear();
@@ -137,7 +137,7 @@ namespace BELROBEX.Gui.IgmpSnoopingProtocol
 
             set
             {
-                if (propertyData.Count > 4)
+                if (propertyData != null && propertyData.Count > 4)
                 {
                     propertyData[4].SetValue(value);
                     result.Clear();
