@@ -127,6 +127,8 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
                 // row, can tell which setting changed.
                 ApplyCommand.Execute( this );
                 OnPropertyChanged("NodeEnabled"); 
+                OnPropertyChanged("PassiveMode");
+                OnPropertyChanged("NotPassiveMode");
             }
         }
 
