@@ -58,13 +58,16 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
             {
                 foreach (var portHash in handler.IGMPSnoopingPorts)
                 {
-                    // The port is not null-checked, so the model must know every address in the
-                    // map.
+                    // Ports that the model does not know are skipped.
                     var port = Statics.ItsIModel.ModelGetConfiguredElement<Port>(portHash.Key);
+                    if (port == null)
+                    {
+                        continue;
+                    }
 
                     // A port is listed when its load-owner card has no entry in the card map, or
                     // when that card is enabled.
-                    if (!handler.IGMPSnoopingCards.ContainsKey(port.Parent.GetLoadOwner().ElementAddress) || handler.IGMPSnoopingCards[port.Parent.GetLoadOwner().ElementAddress].Enabled)
+                    if (handler.IGMPSnoopingCards == null || !handler.IGMPSnoopingCards.ContainsKey(port.Parent.GetLoadOwner().ElementAddress) || handler.IGMPSnoopingCards[port.Parent.GetLoadOwner().ElementAddress].Enabled)
                     {
                         var row = new ElementPropertyRowTag(port, port.Parent.Parent)
                         {
