@@ -381,7 +381,7 @@ namespace BELROBEX.Gui.WizardIgmpSnooping
                                  // which forwarding cell becomes editable.
                                  if (GetRoleSetting(xContent.ParentRow, out cellRole))
                                  {
-                                    IGMPSnoopingMode igmpSnoopingMode = (IGMPSnoopingMode)cellRole.ItsContent.IntValue;
+                                    IGMPSnoopingMode igmpSnoopingMode = (IGMPSnoopingMode)cellRole.BaseContent.TranslateEnumIndexToValue(cellRole.ItsContent.IntValue);
                                     igmpSnoopingWizardDataHandler.SetIGMPSnoopingMode(element.ElementAddress,
                                        igmpSnoopingMode, ref result);
 
