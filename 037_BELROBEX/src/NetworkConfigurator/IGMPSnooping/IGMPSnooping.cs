@@ -1068,9 +1068,6 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
         public override MonitoringData GetMonitoringProperties(ref MethodResult result)
         {
             var interfaceModules = InterfaceModules;
-            // Service.DefaultVlan is read before the null check below, so a missing service throws
-            // here first.
-            int vlanId = Service.DefaultVlan;
             IgmpSnoopingMonitoringData igmpSnoopingMonitoringData = new IgmpSnoopingMonitoringData();
             IgmpSnoopingMonitoringDataHandler monitoringDataHandler =
                 new IgmpSnoopingMonitoringDataHandler(igmpSnoopingMonitoringData);
@@ -1087,7 +1084,13 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
                         PortProperties[port.Address].StaticRouterPort);
                 }
             }
+            else
+            {
+                return igmpSnoopingMonitoringData;
+            }
 
+            // The VLAN id is read only once a single service is known to be attached.
+            int vlanId = Service.DefaultVlan;
             foreach (ICard interfaceModule in interfaceModules)
             {
                 if (interfaceModule is IIGMPSnoopingEnabledElement igmpSnoopingEnabledElement)
