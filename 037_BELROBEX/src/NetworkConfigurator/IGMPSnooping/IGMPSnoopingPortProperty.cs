@@ -109,7 +109,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
 
                 OnPropertyChanged("StaticRouterPort");
                 OnPropertyChanged("BlockMulticast");
-                OnPropertyChanged("DisableRouterPortLearning");
+                OnPropertyChanged("RouterPortLearningDisabled");
             }
         }
 
@@ -130,7 +130,7 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
                     this.staticRouterPort = false;
                 }
 
-                OnPropertyChanged("DisableRouterPortLearning");
+                OnPropertyChanged("RouterPortLearningDisabled");
                 OnPropertyChanged("StaticRouterPort");
                 OnPropertyChanged("BlockMulticast");
             }
