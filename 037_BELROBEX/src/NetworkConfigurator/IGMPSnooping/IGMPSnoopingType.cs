@@ -184,10 +184,15 @@ namespace BELROBEX.NetworkConfigurator.IGMPSnooping
         /// </summary>
         public override Scenario LoadElement(ILoadableElementNC element)
         {
-            // The cast yields null for an element that is not snooping enabled, and the delegate
-            // accesses below would then throw.
+            // The cast yields null for an element that is not snooping enabled; such an element
+            // gets an empty scenario.
             var protocolDependentElement = element as IIGMPSnoopingEnabledElement;
             var scenario = new Scenario(element.Address, true);
+            if (protocolDependentElement == null)
+            {
+                return scenario;
+            }
+
             scenario.Combine(
                 IgmpSnoopingProtocolDDMibHandler.LoadDefaultProperty<int>(
                     protocolDependentElement,
