@@ -1020,7 +1020,7 @@ namespace BELROBEX.InventoryManager
 								var ne = this.GetElement<NetworkElementIM>(address, ref tempResult);
 								if(tempResult.Success)
 								{
-									keepOnGoing |= ne.UpdateVersionStatusProperties(ref tempResult);
+									keepOnGoing |= !ne.UpdateVersionStatusProperties(ref tempResult);
 								}
 							}
 						}

@@ -253,9 +253,10 @@ namespace BELROBEX
             }
 
             /// <summary>
-            /// Returns true once the card's upgrade status reaches the end state of the current
-            /// phase. The Upgrade phase ends at Stable, UpgradePending, Fallback or Error, Commit
-            /// at CommitPending and Accept at Undefined.
+            /// Returns true once the current phase is done: the card's upgrade status reached the
+            /// phase's end state, or a reset or fallback set it to Done. The Upgrade phase ends at
+            /// Stable, UpgradePending, Fallback or Error, Commit at CommitPending and Accept at
+            /// Undefined.
             /// </summary>
             public override bool UpdateVersionStatusProperties(ref MethodResult result)
             {
@@ -303,7 +304,7 @@ namespace BELROBEX
 						    break;
                     }
                 }
-                if (!downloadPhaseFinished)
+                if (downloadPhaseFinished)
                 {
                     Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, "DownloadPhase.Done for element {0}, CcUpgradeStatus = {1}",
                                   GetElementAddress(), upgradeCurrentStatus);
@@ -312,7 +313,7 @@ namespace BELROBEX
                     downloadPhase = DownloadPhase.Done;
                 }
 
-                return downloadPhaseFinished;
+                return downloadPhase == DownloadPhase.Done;
             }
 
             private void UpdateStatusAndProgress()
