@@ -18,9 +18,9 @@ namespace BELROBEX.InventoryManager
             if (result.Success)
             {
                 SetInDatabase = true;
-                // Calls Equals on the new string, so a null value would throw here after the write
-                // succeeded.
-                valueSet = !nullableValue.Value.Equals(CachedValue);
+                // Compares with the static string Equals, so a null value is compared safely after
+                // the write succeeded.
+                valueSet = !string.Equals(nullableValue.Value, CachedValue);
                 CachedValue = nullableValue.Value;
                 if (valueSet)
                 {
