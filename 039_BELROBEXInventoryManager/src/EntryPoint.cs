@@ -736,7 +736,7 @@ namespace BELROBEX.InventoryManager
 		private INodeMeasuredModel GetNeighbourNode(INodeMeasuredModel node, List<INodeMeasuredModel> allNodes)
 		{
 			// Try to find a neighbour node (reachable via optical links)
-			var myLinkedNodes = node.GetAllChildrenOfType<ILinkEndPoint>(true).SelectMany(lep => lep.MyLink?.Nodes).NonNulls().Distinct(new AddressEqualityComparer());
+			var myLinkedNodes = node.GetAllChildrenOfType<ILinkEndPoint>(true).Where(lep => lep.MyLink != null).SelectMany(lep => lep.MyLink.Nodes).NonNulls().Distinct(new AddressEqualityComparer());
 			var neighbour = allNodes.FirstOrDefault(n => myLinkedNodes.Contains(n.GetElementAddress()));
 
 			if(neighbour != null)
