@@ -105,9 +105,8 @@ namespace BELROBEX.InventoryManager
                 var nodes = entrypoint.GetChildren<INodeMeasuredModel>(ref result);
                 foreach (string nodeIp in disapperingNodeIps)
                 {
-                    // SingleOrDefault throws if two nodes share this IP.
-                    var node = nodes.SingleOrDefault(n => Equals(n.IpAddress, nodeIp));
-                    if (node != null)
+                    // Every node that has this IP is moved back to Discovered.
+                    foreach (var node in nodes.Where(n => Equals(n.IpAddress, nodeIp)))
                     {
                         var nodeAddress = node.GetElementAddress();
                         Logging.Write(KnownTracer.InventoryManager, TracingLevel.Information, $"Dispose node {nodeAddress} ({nodeIp}), because ip disappeared from Node table.");
