@@ -797,12 +797,13 @@ namespace BELROBEX.InventoryManager
                                                               },SetTo.SuppliedValueAndWrite
                                                   }
                                               }, cookie, out returnValues);
-                    // The loop stops at the first failed set. result is left as it was, so the
-                    // caller carries on.
+                    // The loop stops at the first failed set. Its errors are added to result, so
+                    // the caller stops.
                     foreach (MethodResult returnValue in returnValues)
                     {
                         if (!returnValue.Success)
                         {
+                            result.AddErrorCodes(returnValue);
                             return;
                         }
                     }
