@@ -307,7 +307,7 @@ namespace BELROBEX.InventoryManager
 
         public void RegisterNodeIpTranslation(string nodeIp, Address nodeAddr, INodeMeasuredModel node)
         {
-            List<string> ipAddresses = node.GetOtherIps().Concat(new[] { nodeIp }).Distinct().ToList();
+            List<string> ipAddresses = new[] { nodeIp }.Concat(node.GetOtherIps()).Distinct().ToList();
             Logging.Write(KnownTracer.InventoryManager, TracingLevel.Debug, "ip-address change, {0} : {1} ({2})", ipAddresses[0], nodeAddr, ipAddresses.Skip(1).ToCommaSeparatedString());
 
             notificationServer.UpdateNodeIpTranslation(nodeAddr, ipAddresses);
