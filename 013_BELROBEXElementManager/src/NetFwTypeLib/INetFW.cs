@@ -39,6 +39,7 @@ namespace NetFwTypeLib
 			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
 			get;
 		}
+		void _VtblGap1_10();
 
 		/// <summary>
 		/// A live COM collection. Adding or removing rules changes the system firewall immediately.
@@ -71,6 +72,7 @@ namespace NetFwTypeLib
 			[param: In, MarshalAs(UnmanagedType.BStr)]
 			set;
 		}
+		void _VtblGap1_6();
 
 		[DispId(5)]
 		int Protocol {
@@ -94,6 +96,7 @@ namespace NetFwTypeLib
 			[param: In, MarshalAs(UnmanagedType.BStr)]
 			set;
 		}
+		void _VtblGap2_14();
 
 		[DispId(14)]
 		bool Enabled {
@@ -105,6 +108,7 @@ namespace NetFwTypeLib
 			[param: In]
 			set;
 		}
+		void _VtblGap3_2();
 
 		/// <summary>
 		/// A profile bit mask in the same form as CurrentProfileTypes.
@@ -119,6 +123,7 @@ namespace NetFwTypeLib
 			[param: In]
 			set;
 		}
+		void _VtblGap4_2();
 
 		[DispId(18)]
 		NET_FW_ACTION_ Action {
@@ -140,6 +145,8 @@ namespace NetFwTypeLib
 	[TypeIdentifier]
 	public interface INetFwRules : IEnumerable
 	{
+		void _VtblGap1_1();
+
 		/// <summary>
 		/// DispIds and the member order must match the COM type library. Calls are bound by these
 		/// IDs.

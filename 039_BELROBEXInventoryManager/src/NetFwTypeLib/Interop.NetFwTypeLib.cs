@@ -46,6 +46,7 @@ namespace NetFwTypeLib {
             [DispId(1)]
             get;
         }
+        void _VtblGap1_10();
         //
         // Summary:
         //     Gets the firewall rule collection of the Windows Firewall Policy.
@@ -89,6 +90,7 @@ namespace NetFwTypeLib {
             [param: In]
             set;
         }
+        void _VtblGap1_6();
         //
         // Summary:
         //     Gets or sets the IP protocol number of a firewall rule.
@@ -125,6 +127,7 @@ namespace NetFwTypeLib {
             [param: In]
             set;
         }
+        void _VtblGap2_14();
         //
         // Summary:
         //     Gets or sets a value that specifies whether a firewall rule is enabled.
@@ -141,6 +144,7 @@ namespace NetFwTypeLib {
             [param: In]
             set;
         }
+        void _VtblGap3_2();
         //
         // Summary:
         //     Gets or sets the firewall profile that the firewall rule applies to.
@@ -158,6 +162,7 @@ namespace NetFwTypeLib {
             [param: In]
             set;
         }
+        void _VtblGap4_2();
         //
         // Summary:
         //     Gets or sets the action of a firewall rule.
@@ -184,6 +189,8 @@ namespace NetFwTypeLib {
     [Guid("9C4C6277-5027-441E-AFAE-CA1F542DA009")]
     [TypeIdentifier]
     public interface INetFwRules : IEnumerable {
+        void _VtblGap1_1();
+
         //
         // Summary:
         //     Creates a new firewall rule in the firewall rule collection.

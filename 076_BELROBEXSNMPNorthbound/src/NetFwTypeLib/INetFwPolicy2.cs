@@ -25,6 +25,7 @@ namespace NetFwTypeLib
             [DispId(1)]
             get;
         }
+        void _VtblGap1_10();
 
 
         /// <summary>
@@ -62,6 +63,7 @@ namespace NetFwTypeLib
             [param: In]
             set;
         }
+        void _VtblGap1_6();
 
         /// <summary>
         /// IP protocol number, such as 6 for TCP or 17 for UDP.
@@ -94,6 +96,7 @@ namespace NetFwTypeLib
             [param: In]
             set;
         }
+        void _VtblGap2_14();
 
         [DispId(14)]
         new bool Enabled
@@ -106,6 +109,7 @@ namespace NetFwTypeLib
             [param: In]
             set;
         }
+        void _VtblGap3_2();
 
         /// <summary>
         /// Profile bitmask saying which profiles the rule applies to.
@@ -121,6 +125,7 @@ namespace NetFwTypeLib
             [param: In]
             set;
         }
+        void _VtblGap4_2();
 
         [DispId(18)]
         new NET_FW_ACTION_ Action
@@ -140,6 +145,8 @@ namespace NetFwTypeLib
     [TypeIdentifier]
     public interface INetFwRules : IEnumerable
     {
+        void _VtblGap1_1();
+
         /// <summary>
         /// Adding a rule commits it to the live firewall policy.
         /// </summary>
