@@ -160,7 +160,7 @@ namespace BELROBEX.InventoryManager
                         }
                         lep.Dispose();
                     }
-                    if (LocalSnmpManager != null)
+                    if (LocalSnmpManager != null && !isFirstNode)
                         LocalSnmpManager.Dispose();
                     snmpPasswordAlarmState?.Clear();
                     snmpUnknownPasswordAlarmState?.Clear();
@@ -473,7 +473,7 @@ namespace BELROBEX.InventoryManager
                         hardwarePresentSNMP.GetOid() + index, hardwarePresentSNMP.GetSNMPType(), ref result);
                 }
 
-                if (token.IsCancellationRequested)
+                if (!result.Success || token.IsCancellationRequested)
                 {
                     return;
                 }
@@ -1037,8 +1037,7 @@ namespace BELROBEX.InventoryManager
             get
             {
                 var neighbourNodes = new List<INodeMeasuredModel>();
-                MethodResult localResult = new MethodResult();
-                foreach (LinkEndPoint child in GetChildren<LinkEndPoint>(ref localResult))
+                foreach (LinkEndPoint child in GetAllChildrenOfType<LinkEndPoint>())
                 {
                     INodeMeasuredModel neighbourNode = child.NeighbourNode;
                     if (neighbourNode != null)
@@ -1601,8 +1600,10 @@ namespace BELROBEX.InventoryManager
             }
             else
             {
+                ISNMP previousManager = LocalSnmpManager;
                 LocalSnmpManager = new SNMPManager(InventoryManager.SNMPSOCKET_TIMEOUT, InventoryManager.NUMBER_OF_SEND_RETRIES,
                     0, InventoryManager.SNMP_SEND_INTERVAL, securityParameters);
+                previousManager?.Dispose();
             }
             SnmpManager.SetSecurityParameters(SecurityParameters);
         }
