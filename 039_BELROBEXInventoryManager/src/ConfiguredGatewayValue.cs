@@ -11,22 +11,17 @@ namespace BELROBEX.InventoryManager
             bool valueSet = base.Set(nullableValue, ref result);
             if (valueSet)
             {
-                // An empty gateway leaves the existing host route in place, since nothing is
-                // deleted on this path.
-                if (!string.IsNullOrEmpty(nullableValue.Value))
+                EntryPoint entryPoint = (EntryPoint)OwningPropertyIM.ParentElement;
+                if (entryPoint.IsRouted)
                 {
-                    EntryPoint entryPoint = (EntryPoint)OwningPropertyIM.ParentElement;
-                    if (entryPoint.IsRouted)
+                    if (!string.IsNullOrEmpty(entryPoint.ConfiguredIpAddress))
                     {
-                        if (!string.IsNullOrEmpty(entryPoint.ConfiguredIpAddress))
+                        // The old host route is removed before the new one is added so the
+                        // configured address has a single route; an empty gateway only removes it.
+                        entryPoint.RouteTableHelper.DeleteRoute(entryPoint.ConfiguredIpAddress, "255.255.255.255");
+                        if (!string.IsNullOrEmpty(nullableValue.Value))
                         {
-                            // The old host route is removed before the new one is added so the
-                            // configured address has a single route.
-                            entryPoint.RouteTableHelper.DeleteRoute(entryPoint.ConfiguredIpAddress, "255.255.255.255");
-                            if (!string.IsNullOrEmpty(nullableValue.Value))
-                            {
-                                entryPoint.RouteTableHelper.AddRoute(entryPoint.ConfiguredIpAddress, "255.255.255.255", nullableValue.Value, true);
-                            }
+                            entryPoint.RouteTableHelper.AddRoute(entryPoint.ConfiguredIpAddress, "255.255.255.255", nullableValue.Value, true);
                         }
                     }
                 }

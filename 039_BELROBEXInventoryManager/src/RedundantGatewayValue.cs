@@ -10,12 +10,12 @@ namespace BELROBEX.InventoryManager
             bool valueSet = base.Set(nullableValue, ref result);
             if (valueSet)
             {
-                if (!string.IsNullOrEmpty(nullableValue.Value))
+                EntryPoint entryPoint = (EntryPoint)OwningPropertyIM.ParentElement;
+                if (!string.IsNullOrEmpty(entryPoint.RedundantIpAddress))
                 {
-                    EntryPoint entryPoint = (EntryPoint)OwningPropertyIM.ParentElement;
                     if (entryPoint.IsRouted)
                     {
-                        // Unlike the configured gateway, the redundant address is not checked for
+                        // Like the configured gateway, the redundant address is checked for
                         // empty before deleting its route.
                         entryPoint.RouteTableHelper.DeleteRoute(entryPoint.RedundantIpAddress, "255.255.255.255");
                         if (!string.IsNullOrEmpty(nullableValue.Value))
