@@ -350,8 +350,10 @@ namespace BELROBEX.IWCF
 
         public static void DeleteFile(this SubScenario subScenario)
         {
-            // This name carries no type/node/element prefix.
-            string filename = Path.Combine(SubScenariosPath, subScenario.Guid + ".subscenario");
+            // This name carries the same type/node/element prefix used when writing.
+            Address elementAddress = subScenario.LoadOwnerAddress;
+            string filenamePartial = string.Format("{0}_{1}_{2}_", GetElementFileIdentifier(elementAddress), elementAddress.GetParentAddress(AddressType.NodeAddress).Id, elementAddress.Id);
+            string filename = Path.Combine(SubScenariosPath, filenamePartial + subScenario.Guid + ".subscenario");
             try
             {
                 // Any failure, including a file that is missing or locked, is ignored.
