@@ -320,6 +320,7 @@ namespace BELROBEX
         /// <param name="cookie">the cookie</param>
         /// <param name="result">the result</param>
         /// <returns>the dictionary</returns>
+        [OperationContract]
         Dictionary<int, string> GetAllGroupsWithData(out Dictionary<int, List<int>> groupNodeIdList, out Dictionary<int, List<int>> groupGroupIdList, Cookie cookie, ref MethodResult result);
 
         /// <summary>
