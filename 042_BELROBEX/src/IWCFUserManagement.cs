@@ -62,10 +62,10 @@ namespace BELROBEX
         [OperationContract]
         long AddLogEvent(WCFLogEvent logEvent, Cookie cookie, out MethodResult result);
 
-        [OperationContract]
+        [OperationContract(Name = "RetrieveLogRangeWithoutStart")]
         List<WCFLogEvent> RetrieveLogRange(int numEvents, Cookie cookie, out MethodResult result);
 
-        [OperationContract]
+        [OperationContract(Name = "RetrieveLogRangeWithStart")]
         List<WCFLogEvent> RetrieveLogRange(long fromEventId, int numEvents, Cookie cookie, out MethodResult result);
 
         [OperationContract]
