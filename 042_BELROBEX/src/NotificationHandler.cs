@@ -123,9 +123,10 @@ namespace BELROBEX
                     // We need to change our client channel when a client closed a channel and re subscribing
                     if (!staticClients.ContainsKey(clientGuid))
                         staticClients.Add(clientGuid, client);
-                    else if (staticClients[clientGuid] is ICommunicationObject)
+                    else
                     {
-                        ((ICommunicationObject)staticClients[clientGuid]).Closed -= NotificationHandler_Closed;
+                        if (staticClients[clientGuid] is ICommunicationObject)
+                            ((ICommunicationObject)staticClients[clientGuid]).Closed -= NotificationHandler_Closed;
                         staticClients[clientGuid] = client;
                     };
 
@@ -287,7 +288,7 @@ namespace BELROBEX
 
         /// <summary>
         /// The write lock is held for the whole send, so no enqueue can change the queues while
-        /// they are being iterated. Both queues are then emptied, after the lock is released.
+        /// they are being iterated. Both queues are then emptied, before the lock is released.
         /// </summary>
         public static void CommitCallbacks()
         {
@@ -301,10 +302,14 @@ namespace BELROBEX
                     foreach (ICallbackData<T> callbackData in callbackQueueFirst[handler])
                     {
                         handler.DoCallback(callbackData);
-                        // Clear runs after every handler in the first queue has been sent this
-                        // item, which is why the first queue does not need copies.
-                        callbackData.Clear();
                     }
+                }
+                // Clear runs after every handler in the first queue has been sent its items,
+                // which is why the first queue does not need copies.
+                foreach (List<ICallbackData<T>> list in callbackQueueFirst.Values)
+                {
+                    foreach (ICallbackData<T> callbackData in list)
+                        callbackData.Clear();
                 }
                 foreach (NotificationHandler<T> handler in callbackQueueSecond.Keys)
                 {
@@ -319,9 +324,9 @@ namespace BELROBEX
             }
             finally
             {
+                ClearCallbacks();
                 lockClients.ExitWriteLock();
             }
-            ClearCallbacks();
         }
         /// <summary>
         /// Clear queues to allow re-registration of avail values etc.
