@@ -645,8 +645,8 @@ namespace BELROBEX
         #region Helpers
 
         /// <summary>
-        /// After deserialization: protobuf-net leaves the steps list of a subscenario without
-        /// steps null, so such a subscenario is replaced by an equal one with an empty list.
+        /// After deserialization: a missing subscenario list becomes empty and null subscenarios
+        /// are dropped; one without a steps list is replaced by an equal one with an empty list.
         /// </summary>
         [ProtoAfterDeserialization]
         private void AfterProtoDeserialization()

@@ -93,12 +93,21 @@ namespace BELROBEX.Scenarios
         }
 
         /// <summary>
-        /// Used by the serializers; the steps list is only created if the serialized data provides
-        /// it.
+        /// Used by the serializers; the steps list starts empty, so a subscenario serialized
+        /// without steps has an empty list.
         /// </summary>
         public SubScenario()
         {
+            steps = new List<BELROBEX.ScenarioStep>();
+        }
 
+        [OnDeserialized]
+        private void OnDeserialized(StreamingContext context)
+        {
+            if (steps == null)
+            {
+                steps = new List<BELROBEX.ScenarioStep>();
+            }
         }
 
         /// <summary>
@@ -248,6 +257,7 @@ namespace BELROBEX.Scenarios
                 {
                     steps.Add(step);
                 }
+                IsStrippedScenario = false;
             }
 
             foreach (ScenarioStep step in other.Steps)
