@@ -54,7 +54,7 @@ namespace BELROBEX
             return base.GetHashCode()
                 + this.Data.GetHashCode()
                 + this.SetTo.GetHashCode()
-                + this.KeysToUse.GetHashCode();
+                + this.KeysToUse.Distinct().Aggregate(0, (h, k) => h ^ (k == null ? 0 : k.GetHashCode()));
         }
 
         public override string ToString()
