@@ -200,8 +200,8 @@ namespace BELROBEX
         }
 
         /// <summary>
-        /// On an exception, result stays OK and no error code is added, so a transport failure
-        /// looks like success.
+        /// On an exception, the connection is closed and a generalRSException code is added
+        /// to result.
         /// </summary>
         public void DeleteReportFiles(List<string> files, Cookie cookie, out MethodResult result)
         {
@@ -211,9 +211,10 @@ namespace BELROBEX
                 Connect();
                 Client.DeleteReportFiles(files, cookie, out result);
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
                 CloseConnection();
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.generalRSException, "DeleteReportFiles", ex.ToString()));
             }
         }
 
