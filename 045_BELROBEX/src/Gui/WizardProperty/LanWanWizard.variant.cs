@@ -401,6 +401,11 @@ namespace BELROBEX.Gui.WizardProperty
                 foreach (var ap in dataHandler.LanWanProperties)
                 {
                     var port = GUIModel.Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Port>(ap.Key);
+                    if (port == null)
+                    {
+                        Logging.Write(KnownTracer.GUI, TracingLevel.Error, "FillTables port not found: {0}", ap.Key);
+                        continue;
+                    }
 
                     // First add Swu
                     AddElementToTableX(port.GetNode());
@@ -616,6 +621,11 @@ namespace BELROBEX.Gui.WizardProperty
             foreach (var ap in DataHandler.GetModifiedPropertyValues())
             {
                 var port = GUIModel.Statics.ItsIModel.ModelGetConfiguredElement<GUIModel.Port>(ap.Key);
+                if (port == null)
+                {
+                    Logging.Write(KnownTracer.GUI, TracingLevel.Error, "FillTables port not found: {0}", ap.Key);
+                    continue;
+                }
 
                 // First add Swu
                 AddElementToTableX(port.GetNode());
