@@ -47,6 +47,8 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation.Wizard
             // result.Success.
             List<INCPort> insertedPorts = FindElements<INCPort>(wizardDataHandler.InsertedPorts, ref result);
             List<Address> aggregatedPortsAddesses = new List<Address>();
+            List<IService> servicesWithLag = new List<IService>();
+            List<Tuple<IService, INCPort, VlanServiceTagUntagConversionConfig>> removedServicePorts = new List<Tuple<IService, INCPort, VlanServiceTagUntagConversionConfig>>();
 
             #endregion
 
@@ -137,8 +139,8 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation.Wizard
                 }
             }
 
-            // Called even when validation failed, so loadOwner must be set here; on a path where
-            // no load owner was found this dereferences null.
+            // Called even when validation failed; on a path where no load owner was found the
+            // extension method GetElementManager gives null.
             em = loadOwner.GetElementManager();
 
             if (result.Success)
@@ -249,6 +251,7 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation.Wizard
                     // The LAG is inserted before the member ports are removed, so the service is
                     // never left without the link.
                     service.InsertPort(createdLag, true, ref result);
+                    servicesWithLag.Add(service);
 
                     if (isTheSameVlanTagUntagConversionParameters)
                     {
@@ -257,7 +260,9 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation.Wizard
 
                     foreach (INCPort port in insertedPorts)
                     {
+                        VlanServiceTagUntagConversionConfig portConfig = ethService != null ? ethService.VlanTagUntagConfigPerPortAddress[port.Address] : default(VlanServiceTagUntagConversionConfig);
                         service.RemovePort(port, true, ref result);
+                        removedServicePorts.Add(Tuple.Create(service, port, portConfig));
                     }
                 }
             }
@@ -322,6 +327,21 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation.Wizard
                     {
                         loadOwner.NotificationHandlerComposition.EnqueueFirst(callBacks);
                     }
+                }
+
+                // Services get their original ports back and lose the LAG.
+                foreach (Tuple<IService, INCPort, VlanServiceTagUntagConversionConfig> removed in removedServicePorts)
+                {
+                    removed.Item1.InsertPort(removed.Item2, true, ref cleanupResult);
+                    Ethernet removedEth = removed.Item1 as Ethernet;
+                    if (removedEth != null)
+                    {
+                        removedEth.SetVlanTagUntagConfig(removed.Item2.Address, removed.Item3);
+                    }
+                }
+                foreach (IService lagService in servicesWithLag)
+                {
+                    lagService.RemovePort(createdLag, true, ref cleanupResult);
                 }
             }
             #endregion
