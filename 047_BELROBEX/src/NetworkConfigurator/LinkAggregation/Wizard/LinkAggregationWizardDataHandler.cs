@@ -108,8 +108,8 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation.Wizard
         public enum MelremexPortCtrlFlowControlValues
         {
             /// <summary>
-            /// Enable is 4 and disable is 1; 2 is neither of these, yet NegotiationMode writes 2 to
-            /// FlowControl when manual mode is chosen.
+            /// Enable is 4 and disable is 1; NegotiationMode writes disable to FlowControl when
+            /// manual mode is chosen.
             /// </summary>
             enable = 4,
             disable = 1
@@ -153,12 +153,12 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation.Wizard
             set
             {
                 // Going from auto to manual sets fixed starting values: half duplex, flow control
-                // 2 and one gigabit. This must run before the new mode is stored, because the
+                // disabled and one gigabit. This must run before the new mode is stored, because the
                 // check reads the old mode.
                 if (NegotiationMode == (int)MelremexPortCtrlModeValues.auto && value == (int)MelremexPortCtrlModeValues.noNegotiation)
                 {
                     DuplexMode = (int)MelremexPortCtrlDuplexValues.half;
-                    FlowControl = 2;
+                    FlowControl = (int)MelremexPortCtrlFlowControlValues.disable;
                     Speed = (int)MelremexPortCtrlSpeedValues.oneGB;
                 }
 
