@@ -169,10 +169,10 @@ namespace BELROBEX.NetworkConfigurator.LinkAggregation.Wizard
                 }
             }
 
-            // Runs even when an earlier step failed. Removes the departing port from its QoS
+            // Runs only when every earlier step succeeded. Removes the departing port from its QoS
             // protocol's port list; the list is cleared and reassigned so the setter sees the
             // change.
-            foreach (INCPort removedPort in excludedPorts)
+            foreach (INCPort removedPort in result.Success ? excludedPorts : new List<INCPort>())
             {
                 if (removedPort.GetAllEnabledProtocols().Any(p => p is IUserQosProtocol))
                 {
