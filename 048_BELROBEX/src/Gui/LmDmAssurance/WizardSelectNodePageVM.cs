@@ -284,6 +284,7 @@ namespace BELROBEX.Gui.LmDmAssurance
             // The old routes stay in the Routes table until a new route search runs, but none of
             // them counts as chosen any more.
             routeSelectedIndex = -1;
+            isValid = false;
 
             FillNodeTable();
             }
@@ -787,6 +788,7 @@ namespace BELROBEX.Gui.LmDmAssurance
             // user is asked to choose, and zero keeps the page invalid.
             if (Routes.Count == 1)
                 {// if one route between nodes then set valid already at this point
+                ClearAllRoutes();
                 RouteSelected(Routes[0]);
                 isValid = true;
                 pageMessage = string.Empty;
