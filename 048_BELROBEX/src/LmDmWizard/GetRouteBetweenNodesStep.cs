@@ -141,14 +141,15 @@ namespace BELROBEX.LmDmWizard
                 {
                     var routes1 = dataConn.FindRouteThroughConnection(sourceNode, destinationNode, true);
                     calculatedRoutes = AddConnectionToResultRoutes(sourceNode, destinationNode, service, dataConn, routes1);
-                    // Indexing [0] throws when the data connection yields no route, because
-                    // AddConnectionToResultRoutes then returns an empty list.
-                    if (calculatedRoutes[0] != null)
+                    // AddConnectionToResultRoutes returns an empty list when the data connection
+                    // yields no route.
+                    if (calculatedRoutes.Count > 0 && calculatedRoutes[0] != null)
                     {
                         var routes2 = hitlessConn.FindRouteThroughConnection(sourceNode, destinationNode, true);
                         List<RouteBetweenNodes> routes3 = AddConnectionToResultRoutes(sourceNode, destinationNode, service, hitlessConn, routes2);
-                        SetRouteProtectionPath(routes3[0], routes2);
-                        if (routes3[0] != null)
+                        if (routes3.Count > 0)
+                            SetRouteProtectionPath(routes3[0], routes2);
+                        if (routes3.Count > 0 && routes3[0] != null)
                         {
                             // The hitless entry keeps only its protection addresses and pseudowire
                             // ids, and is added ahead of the data routes.
