@@ -109,14 +109,19 @@ namespace BELROBEX.LmDmWizard
             //delete source node meps
             lmdmdata.MepId1IsSource = true;
             var scenario = DeleteMepsForNode(lmdmdata, sourceNode);
-            // Result is overwritten by each run, so a failed source deletion doesn't stop the
-            // destination deletion, and only the destination outcome is kept.
-            sourceNode.ElementManager.RunScenario(scenario, feedbackData, "", "", cookie, out result);
+            // Each run has its own result, so a failed source deletion doesn't stop the
+            // destination deletion, and a source failure is still reported afterwards.
+            MethodResult sourceResult;
+            sourceNode.ElementManager.RunScenario(scenario, feedbackData, "", "", cookie, out sourceResult);
 
             //delete destination node meps
             lmdmdata.MepId1IsSource = false;
             scenario = DeleteMepsForNode(lmdmdata, destinationNode);
             destinationNode.ElementManager.RunScenario(scenario, feedbackData, "", "", cookie, out result);
+            if (result.Success && !sourceResult.Success)
+            {
+                result = sourceResult;
+            }
 
             //Accept stopping measurement
             if (result.Success)
