@@ -256,7 +256,7 @@ namespace BELROBEX.LogServer.Alarms
       // template that references more parameters than the alarm carries throws FormatException
       // before anything is logged.
       string message = String.Format(this.AlarmData.Message, parameters);
-      if (server.WriteAlarmLog)
+      if (server != null && server.WriteAlarmLog)
       {
         string text = String.Format(this.AlarmData.Text, parameters);
         string help = String.Format(this.AlarmData.Help, parameters);
