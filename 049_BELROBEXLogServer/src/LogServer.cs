@@ -279,7 +279,7 @@ namespace BELROBEX.LogServer
 
     private void LoginUser(Guid sessionId, int userId, string userName)
     {
-      usersLoggedIn.Add(sessionId, new LogUserInfo(userId, userName));
+      usersLoggedIn[sessionId] = new LogUserInfo(userId, userName);
     }
 
     private void LogoutUser(Guid sessionId)
