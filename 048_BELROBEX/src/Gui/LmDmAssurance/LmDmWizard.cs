@@ -483,10 +483,16 @@ namespace BELROBEX.Gui.LmDmAssurance
       // The wait cursor is cleared right after the blocking call, before any message box, so the
       // dialog never shows a busy cursor.
       Mouse.OverrideCursor = System.Windows.Input.Cursors.Wait;
-      // When no monitor service is available the call is skipped and result stays OK, so the page
-      // counts as a success without creating anything.
-      Statics.ItsIModel.GetNetworkMonitorWCF()?.CreateMeasurement(ItsGuiAssurance.MeasurementName, lmdmParameters, Statics.UserCookie, out result);
+      // When no monitor service is available the call is skipped and the page is reported as
+      // unsuccessful.
+      var client = Statics.ItsIModel.GetNetworkMonitorWCF();
+      client?.CreateMeasurement(ItsGuiAssurance.MeasurementName, lmdmParameters, Statics.UserCookie, out result);
       Mouse.OverrideCursor = null;
+      if (client == null)
+      {
+        isSucces = false;
+        return;
+      }
       if (!result.Success)
       {
         isSucces = false;
@@ -878,8 +884,14 @@ namespace BELROBEX.Gui.LmDmAssurance
       lmdmParameters.Summary.Type = ItsGuiAssurance.MeasurementType;
 
       Mouse.OverrideCursor = System.Windows.Input.Cursors.Wait;
-      Statics.ItsIModel.GetNetworkMonitorWCF()?.CreateMeasurement(ItsGuiAssurance.MeasurementName, lmdmParameters, Statics.UserCookie, out result);
+      var client = Statics.ItsIModel.GetNetworkMonitorWCF();
+      client?.CreateMeasurement(ItsGuiAssurance.MeasurementName, lmdmParameters, Statics.UserCookie, out result);
       Mouse.OverrideCursor = null;
+      if (client == null)
+      {
+        isSucces = false;
+        return;
+      }
       if (!result.Success)
       {
         isSucces = false;

@@ -80,8 +80,8 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
 
         public override void NextPage()
         {
-            // The result starts as OK. If no client is returned, CreateMeasurement is not called,
-            // the result stays OK, and the page is reported as successful.
+            // The result starts as OK. If no client is returned, CreateMeasurement is not called
+            // and the page is reported as unsuccessful.
             MethodResult result = new MethodResult(MethodResult.OK);
             lspPingParameters.Summary.Type = ItsGuiAssurance.MeasurementType;
             // The wait cursor covers only the service call. It is cleared before any message box
@@ -91,6 +91,12 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
             if (client != null)
             {
                 client.CreateMeasurement(ItsGuiAssurance.MeasurementName, lspPingParameters, Statics.UserCookie, out result);
+            }
+            else
+            {
+                Mouse.OverrideCursor = null;
+                isSucces = false;
+                return;
             }
 
             Mouse.OverrideCursor = null;

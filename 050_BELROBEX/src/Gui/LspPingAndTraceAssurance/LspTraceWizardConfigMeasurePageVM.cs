@@ -111,9 +111,14 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
       var service = BELROBEX.GUIModel.Statics.ItsIModel.GetNetworkMonitorWCF(-1);
       if (service != null)
       {
-        // If no service is available, methodResult stays OK and the page counts as a success even
-        // though nothing was created.
         service.CreateMeasurement(this.ItsGuiAssurance.MeasurementName, this.lspTraceParameters, BELROBEX.GUIModel.Statics.UserCookie, out methodResult);
+      }
+      else
+      {
+        // Without a service nothing is created, so the page is reported as unsuccessful.
+        Mouse.OverrideCursor = null;
+        this.isSucces = false;
+        return;
       }
       Mouse.OverrideCursor = null;
 
