@@ -70,10 +70,9 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
                     return;
                 }
                 receiveTimeOutTimeUnit = value;
-                // The event is raised under the name LspPingReceiveTimeOutTimeUnit, which differs
-                // from this property's name, so a binding to ReceiveTimeOutTimeUnit is not
-                // refreshed by it.
-                OnPropertyChanged("LspPingReceiveTimeOutTimeUnit");
+                // The event is raised under this property's name, so a binding to
+                // ReceiveTimeOutTimeUnit is refreshed by it.
+                OnPropertyChanged("ReceiveTimeOutTimeUnit");
 
                 SetParams();
             }
