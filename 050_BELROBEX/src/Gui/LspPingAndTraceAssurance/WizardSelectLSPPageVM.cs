@@ -315,6 +315,10 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
                 lspSelected = null;
                 lspRowTags.Clear();
                 lspSelectedInHandler = null;
+                selectedLspInfo = null;
+                selectedTunnelIndex = string.Empty;
+                selectedFullTunnelId = 0;
+                isValid = false;
                 Lsps.Clear();
             }
         }
@@ -414,10 +418,11 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
                 return;
             }
 
-            // The decision reads the checked state of lspSelected, not of the row passed in.
-            if (lspSelected.ElementSelected == true)
+            // The decision reads the checked state of the row passed in.
+            if (p.ElementSelected == true)
             {
                 SetSelectedLsp(p.LSPInfo);
+                lspSelectedInHandler = p;
             }
             else
             {
@@ -561,7 +566,7 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
             {
                 return;
             }
-            Lsps.Clear();
+            DeleteAllLsps();
 
             var connectionDataHandler = selectedConnection.GetDatahandler(false) as ConnectionWizardDataHandler;
             if (connectionDataHandler == null)
@@ -600,7 +605,7 @@ namespace BELROBEX.Gui.LspPingAndTraceAssurance
                 }
 
                 // highlight only if one
-                if (lspPingAndTraceDataHandler.PossibleLsps.Count == 1)
+                if (lspRowTags.Count == 1)
                 {
                     lspRowTags.First().Value.ElementSelected = true;
                     lspSelected = lspRowTags.First().Value;
