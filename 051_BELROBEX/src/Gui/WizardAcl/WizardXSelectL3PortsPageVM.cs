@@ -162,8 +162,8 @@ namespace BELROBEX.Gui.WizardAcl
                 isSuccess = true;
             }
 
-            // The wait cursor is set in both outcomes. PageLoaded resets it.
-            Mouse.OverrideCursor = Cursors.Wait;
+            // The wait cursor is set only on success. PageLoaded resets it.
+            Mouse.OverrideCursor = isSuccess ? Cursors.Wait : null;
         }
 
         /// <summary>
@@ -230,6 +230,7 @@ namespace BELROBEX.Gui.WizardAcl
                 }
             }
 
+            this.FillTables();
             this.ReloadOtherPages();
         }
 
