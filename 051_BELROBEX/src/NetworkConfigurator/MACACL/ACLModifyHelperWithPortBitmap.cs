@@ -120,9 +120,10 @@ namespace BELROBEX.NetworkConfigurator.MACACL
         // Go through the set of enabled ports and determine ports that need updating
         var enabledPortsToUpdateInFPGA = MeasuredEnabledPorts.ToAddressList().ToList();
         var expectedEnabledPortAddrs = ExpectedEnabledPorts.ToAddressList().ToList();
-        // Holds only the expected ports that are not yet enabled. For example, expected {A, B} and
-        // measured {B, C} give {A}. Ports that are no longer expected are not listed.
-        var enabledportsToRemove = expectedEnabledPortAddrs.Except(enabledPortsToUpdateInFPGA).ToList();
+        // Holds the expected ports that are not yet enabled and the enabled ports that are no longer
+        // expected. For example, expected {A, B} and measured {B, C} give {A, C}.
+        var enabledportsToRemove = expectedEnabledPortAddrs.Except(enabledPortsToUpdateInFPGA)
+          .Union(enabledPortsToUpdateInFPGA.Except(expectedEnabledPortAddrs)).ToList();
         EnabledPortsToUpdate = enabledportsToRemove;
       }
     }

@@ -156,9 +156,11 @@ namespace BELROBEX.NetworkConfigurator.MACACL
         // Go through the set of enabled ports and determine ports that need updating
         var enabledPortsToUpdateInFPGA = MeasuredEnabledPorts.ToAddressList().ToList();
         var expectedEnabledPortAddrs = ExpectedEnabledPorts.ToAddressList().ToList();
-        // Expected ports that are not yet enabled. For example, expected {A, B} and measured {B,
-        // C} give {A}. EnabledPortsToUpdate stays null when the early return is taken.
-        var enabledportsToRemove = expectedEnabledPortAddrs.Except(enabledPortsToUpdateInFPGA).ToList();
+        // Expected ports that are not yet enabled and enabled ports that are no longer expected.
+        // For example, expected {A, B} and measured {B, C} give {A, C}. EnabledPortsToUpdate stays
+        // null when the early return is taken.
+        var enabledportsToRemove = expectedEnabledPortAddrs.Except(enabledPortsToUpdateInFPGA)
+          .Union(enabledPortsToUpdateInFPGA.Except(expectedEnabledPortAddrs)).ToList();
         EnabledPortsToUpdate = enabledportsToRemove;
       }
     }
