@@ -673,26 +673,26 @@ namespace BELROBEX.NetworkConfigurator.MACACL
         {
             // get all rules and update ruleID counter
             var methodResult = MethodResult.OK;
-            var combinedRules = CombinedRules;
+            var combinedRules = GetAllowedAclRules().Values.GroupBy(r => r.Port.LoadOwner);
             foreach (var rules in combinedRules)
             {
                 var macacl = rules.Key as IMacAclEnabledElement;
 
                 if (macacl == null) continue;
 
-                var usedRules = rules.Value;
+                var usedRules = rules.Select(r => r.RuleNumber).Distinct().ToList();
 
                 foreach (var usedRule in usedRules)
                 {
                     // A failed reservation is logged and the result reset, so one conflicting
                     // number does not stop the remaining ones from being reserved.
-                    macacl.ReserveMacAclRuleId(usedRule.Key.RuleNumber, ref methodResult);
+                    macacl.ReserveMacAclRuleId(usedRule, ref methodResult);
 
                     if (!methodResult.Success)
                     {
                         Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Warning,
                             "Reserving id for rule {0}: {1}",
-                            usedRule.Key.RuleNumber, methodResult);
+                            usedRule, methodResult);
                         methodResult = MethodResult.OK;
                     }
                 }
