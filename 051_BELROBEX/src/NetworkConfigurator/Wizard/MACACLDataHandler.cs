@@ -188,7 +188,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             Dictionary<string, MACACLRule> dict = this.MACACLRules;
             // The key must match the one built in SetMacAddressesForElement (trimmed, upper-case
             // MAC, element, VLAN name), or nothing is removed.
-            dict.Remove(macAddress.Trim().ToUpper() + "#" + elementAddress + "#" + this.SelectedVLAN.Name);
+            dict.Remove(macAddress.Trim().ToUpper() + "#" + elementAddress + "#" + (this.SelectedVLAN != null ? this.SelectedVLAN.Name : string.Empty));
             this.MACACLRules = dict;
         }
 
