@@ -293,7 +293,7 @@ namespace BELROBEX.Gui.WizardMirroring
             // When the chosen destination has no session yet, the selectedDestinationPort step is
             // asked to provide one. If there is still none afterwards, the method returns and the
             // source rows are left as they were.
-            bool activeSessionExists = handler.SessionElements.Any(v => v.DestinationPort.Equals(this.SelectedDestinationPort));
+            bool activeSessionExists = handler.SessionElements.Any(v => object.Equals(v.DestinationPort, this.SelectedDestinationPort));
 
             if (!activeSessionExists)
             {
@@ -309,7 +309,7 @@ namespace BELROBEX.Gui.WizardMirroring
                 handler.LoadWizardData(wfcWizardData);
             }
 
-            handler.ActiveSession = handler.SessionElements.FirstOrDefault(v => v.DestinationPort.Equals(this.SelectedDestinationPort));
+            handler.ActiveSession = handler.SessionElements.FirstOrDefault(v => object.Equals(v.DestinationPort, this.SelectedDestinationPort));
 
             if (handler.ActiveSession == null)
             {
@@ -363,7 +363,7 @@ namespace BELROBEX.Gui.WizardMirroring
 
             // Preselection uses the retrieved configuration, not the edited session elements.
             // Example: ingress {A,B} and egress {B,C} give A "Rx", C "Tx" and B "Rx/Tx".
-            var currentSession = handler.RetrievedSessionElements.FirstOrDefault(s => s.DestinationPort.Equals(this.selectedDestinationPort));
+            var currentSession = handler.RetrievedSessionElements.FirstOrDefault(s => object.Equals(s.DestinationPort, this.selectedDestinationPort));
             if (currentSession == null)
             {
                 return;
@@ -792,14 +792,14 @@ namespace BELROBEX.Gui.WizardMirroring
             // throws if no session matches the parsed name.
             if (rule.ItsParentElement == null)
             {
-                var session = handler.SessionElements.First(s => s.DestinationPort.Equals(Address.FromString(rule.ElementDisplayName)));
+                var session = handler.SessionElements.First(s => object.Equals(s.DestinationPort, Address.FromString(rule.ElementDisplayName)));
                 handler.SelectedDestinationPort = session.DestinationPort;
                 handler.ActiveSession = session;
                 handler.RemoveSession(session);
             }
             else
             {
-                var session = handler.SessionElements.First(s => s.DestinationPort.Equals(Address.FromString(rule.ItsParentElement.ElementAddressName)));
+                var session = handler.SessionElements.First(s => object.Equals(s.DestinationPort, Address.FromString(rule.ItsParentElement.ElementAddressName)));
                 handler.ActiveSession = session;
                 // A source row is removed from both directions, so deleting an "Rx/Tx" row stops
                 // both. A session left with no source ports is removed entirely.

@@ -51,7 +51,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                         {
                             // A port that is any session's destination can never be a source, the
                             // active session's own included.
-                            if (session.DestinationPort.Equals(port.Address))
+                            if (object.Equals(session.DestinationPort, port.Address))
                             {
                                 export = true;
                                 break;
