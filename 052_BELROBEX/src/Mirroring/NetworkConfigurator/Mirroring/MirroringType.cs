@@ -53,9 +53,9 @@ namespace BELROBEX.Mirroring.NetworkConfigurator.Mirroring
 		}
 
 		/// <summary>
-		/// Adds NCPortInUseMirroringErrorCode to the event result once for each aggregated port
-		/// that is a destination, ingress or egress port of any session on the card's node. Always
-		/// returns true.
+		/// Adds lagCreationFailedCannotUseMirroringDestinationOrSourcePort to the event result once
+		/// for each aggregated port that is a destination, ingress or egress port of any session on
+		/// the card's node, or the errors of a failed session read. Always returns true.
 		/// </summary>
 		public bool Handle(MirroringOnAggregatedPortsDomainEvent domainEvent)
 		{
@@ -71,9 +71,14 @@ namespace BELROBEX.Mirroring.NetworkConfigurator.Mirroring
 			};
 
 			// Reads the node's sessions into a fresh data handler; the wizard's own data is not
-			// touched. The result of this step is not checked, so a failed read leaves the
-			// retrieved list as it was and no error is reported.
+			// touched. When the read fails, the ports cannot be confirmed free of mirroring, so the
+			// read's errors are passed on and no further check is made.
 			new RetrieveConfigStepHandler(nc).HandleThisStep(dh, new Cookie(), ref result);
+			if (!result.Success)
+			{
+				domainEvent.Result.AddErrorCodes(result);
+				return true;
+			}
 			var allConnectedPorts = dh.RetrievedSessionElements.SelectMany(
 				s =>
 				{
