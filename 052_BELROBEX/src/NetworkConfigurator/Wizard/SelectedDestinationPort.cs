@@ -64,12 +64,13 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 
             if (result.Success && wizardDataHandler.GetAvailableDestinationPorts() != null)
             {
-                var sessions = wizardDataHandler.RetrievedSessionElements;
+                var sessions = wizardDataHandler.RetrievedSessionElements
+                    .Concat(wizardDataHandler.SessionElements).ToList();
                 foreach (var session in sessions)
                 {
-                    // A retrieved session that already uses this port as destination becomes the
-                    // active one and no new session is made.
-                    if (session.DestinationPort.Equals(destinationPort.Address))
+                    // A retrieved or already created session that uses this port as destination
+                    // becomes the active one and no new session is made.
+                    if (object.Equals(session.DestinationPort, destinationPort.Address))
                     {
                         wizardDataHandler.ActiveSession = session;
                         found = true;
