@@ -271,10 +271,10 @@ namespace BELROBEX.Gui.MRP
             {
                 FillServicesTable();
                 // When the page opens, the id is raised until the server accepts it. For example,
-                // if 2 and 3 are taken and the start is 2, the id becomes 4. The loop has no upper
-                // bound and stops only when the check passes.
+                // if 2 and 3 are taken and the start is 2, the id becomes 4. The loop stops when
+                // the check passes or the maximum VLAN id is reached.
                 isVlanIdValid = CheckVlanId(VlanId);
-                while (!isVlanIdValid)
+                while (!isVlanIdValid && VlanId < MaxVlanId)
                 {
                     VlanId = VlanId + 1;
                     isVlanIdValid = CheckVlanId(VlanId);
