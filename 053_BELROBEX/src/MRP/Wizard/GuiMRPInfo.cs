@@ -161,7 +161,7 @@ namespace BELROBEX.MRP.Wizard
             foreach (var node in monitoringData.Nodes)
             {
                 var device = Statics.ItsIModel.ModelGetConfiguredElement<ConfiguredNode>(node.Address);
-                var masterStateProperty = device.GetProperty(node.MRMRealRoleState);
+                var masterStateProperty = device?.GetProperty(node.MRMRealRoleState);
                 if (masterStateProperty != null)
                 {
                     var methodResult = MethodResult.OK;
@@ -257,25 +257,25 @@ namespace BELROBEX.MRP.Wizard
                     deviceRoleProperty.GuiBaseContent.PropertyChanged -= OnGraphPropertyChanged;
                 }
 
-                var ringport1State = externalDevice.GetProperty(node.Ringport1OperState);
+                var ringport1State = externalDevice?.GetProperty(node.Ringport1OperState);
                 if (ringport1State != null)
                 {
                     ringport1State.GuiBaseContent.PropertyChanged -= OnGraphPropertyChanged;
                 }
 
-                var ringport1IfIndex = externalDevice.GetProperty(node.Ringport1IfIndex);
+                var ringport1IfIndex = externalDevice?.GetProperty(node.Ringport1IfIndex);
                 if (ringport1IfIndex != null)
                 {
                     ringport1IfIndex.GuiBaseContent.PropertyChanged -= OnGraphPropertyChanged;
                 }
 
-                var ringport2State = externalDevice.GetProperty(node.Ringport2OperState);
+                var ringport2State = externalDevice?.GetProperty(node.Ringport2OperState);
                 if (ringport2State != null)
                 {
                     ringport2State.GuiBaseContent.PropertyChanged -= OnGraphPropertyChanged;
                 }
 
-                var ringport2IfIndex = externalDevice.GetProperty(node.Ringport2IfIndex);
+                var ringport2IfIndex = externalDevice?.GetProperty(node.Ringport2IfIndex);
                 if (ringport2IfIndex != null)
                 {
                     ringport2IfIndex.GuiBaseContent.PropertyChanged -= OnGraphPropertyChanged;
@@ -304,25 +304,25 @@ namespace BELROBEX.MRP.Wizard
                     deviceRoleProperty.GuiBaseContent.PropertyChanged += OnGraphPropertyChanged;
                 }
 
-                var ringport1State = externalDevice.GetProperty(node.Ringport1OperState);
+                var ringport1State = externalDevice?.GetProperty(node.Ringport1OperState);
                 if (ringport1State != null)
                 {
                     ringport1State.GuiBaseContent.PropertyChanged += OnGraphPropertyChanged;
                 }
 
-                var ringport1IfIndex = externalDevice.GetProperty(node.Ringport1IfIndex);
+                var ringport1IfIndex = externalDevice?.GetProperty(node.Ringport1IfIndex);
                 if (ringport1IfIndex != null)
                 {
                     ringport1IfIndex.GuiBaseContent.PropertyChanged += OnGraphPropertyChanged;
                 }
 
-                var ringport2State = externalDevice.GetProperty(node.Ringport2OperState);
+                var ringport2State = externalDevice?.GetProperty(node.Ringport2OperState);
                 if (ringport2State != null)
                 {
                     ringport2State.GuiBaseContent.PropertyChanged += OnGraphPropertyChanged;
                 }
 
-                var ringport2IfIndex = externalDevice.GetProperty(node.Ringport2IfIndex);
+                var ringport2IfIndex = externalDevice?.GetProperty(node.Ringport2IfIndex);
                 if (ringport2IfIndex != null)
                 {
                     ringport2IfIndex.GuiBaseContent.PropertyChanged += OnGraphPropertyChanged;
