@@ -150,9 +150,8 @@ namespace BELROBEX.MRP.Wizard
             foreach (var node in monitoringData.Nodes)
             {
                 var device = Statics.ItsIModel.ModelGetConfiguredElement<ConfiguredNode>(node.Address);
-                // The device is used without a null check here, unlike in the subscription
-                // methods.
-                var masterStateProperty = device.GetProperty(node.DeviceRole);
+                // A device missing from the model is treated as not master.
+                var masterStateProperty = device?.GetProperty(node.DeviceRole);
                 if (masterStateProperty != null)
                 {
                     var methodResult = MethodResult.OK;
@@ -231,7 +230,7 @@ namespace BELROBEX.MRP.Wizard
                     deviceRoleProperty.GuiBaseContent.PropertyChanged -= OnGraphPropertyChanged;
                 }
 
-                var blockedPortProperty = externalDevice.GetProperty(node.BlockedPort);
+                var blockedPortProperty = externalDevice?.GetProperty(node.BlockedPort);
                 if (blockedPortProperty != null)
                 {
                     blockedPortProperty.GuiBaseContent.PropertyChanged -= OnGraphPropertyChanged;
@@ -256,7 +255,7 @@ namespace BELROBEX.MRP.Wizard
                     deviceRoleProperty.GuiBaseContent.PropertyChanged += OnGraphPropertyChanged;
                 }
 
-                var blockedPortProperty = externalDevice.GetProperty(node.BlockedPort);
+                var blockedPortProperty = externalDevice?.GetProperty(node.BlockedPort);
                 if (blockedPortProperty != null)
                 {
                     blockedPortProperty.GuiBaseContent.PropertyChanged += OnGraphPropertyChanged;
