@@ -68,6 +68,8 @@ namespace BELROBEX.MRP.Wizard
                 return;
 
             InitServiceInfo(service);
+            if (GuiServiceInfo == null)
+                return;
             GuiServiceInfo.RetrieveGraph(GraphBaseVM, service.GetItsWizardData());
 
             // The old mapper is removed and a fresh one registered so that nodes from an earlier
@@ -108,6 +110,7 @@ namespace BELROBEX.MRP.Wizard
 
         protected virtual void InitServiceInfo(Service service)
         {
+            GuiServiceInfo = null;
             GuiWizard guiWizard = Statics.ItsIModel.GuiWizardFactory.FindWizardsByElementType(service.GetType().Name);
             if (guiWizard == null)
                 return;
