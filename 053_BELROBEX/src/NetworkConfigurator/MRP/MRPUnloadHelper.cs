@@ -43,9 +43,9 @@ namespace BELROBEX.NetworkConfigurator.MRP
                 //Check for MRPs on the BackendPort
                 foreach (var protocol in this.NetworkConfigurator.ProtocolList.OfType<MRP>())
                 {
-                    // This loop also matches this instance itself if it is still in the protocol
-                    // list, so every backend port of its service is then marked occupied.
-                    if (protocol.Service.InsertedPorts.Contains((INCPort)backEndPort))
+                    // This loop skips this instance itself even if it is still in the protocol
+                    // list, so only ports used by other instances are marked occupied.
+                    if (!Equals(protocol, this.Protocol) && protocol.Service.InsertedPorts.Contains((INCPort)backEndPort))
                     {
                         OccupiedBackEndPorts.AddIfNotInList((INCPort)backEndPort);
                     }
