@@ -45,7 +45,7 @@ namespace BELROBEX.NetworkConfigurator.MRP
                 {
                     // This loop skips this instance itself even if it is still in the protocol
                     // list, so only ports used by other instances are marked occupied.
-                    if (!Equals(protocol, this.Protocol) && protocol.Service.InsertedPorts.Contains((INCPort)backEndPort))
+                    if (!Equals(protocol, this.Protocol) && protocol.Service != null && protocol.Service.InsertedPorts.Contains((INCPort)backEndPort))
                     {
                         OccupiedBackEndPorts.AddIfNotInList((INCPort)backEndPort);
                     }
@@ -54,7 +54,7 @@ namespace BELROBEX.NetworkConfigurator.MRP
                 //Check for other MRPs (in the MRP instance there will be no errors, e.g. removed MRP is not in the protocolList => just ignore it)
                 foreach (var protocol in this.NetworkConfigurator.ProtocolList.OfType<MRP>().Except(new[] { this.Protocol }))
                 {
-                    if (protocol.Service.InsertedPorts.Contains((INCPort)backEndPort))
+                    if (protocol.Service != null && protocol.Service.InsertedPorts.Contains((INCPort)backEndPort))
                     {
                         OccupiedBackEndPorts.AddIfNotInList((INCPort)backEndPort);
                     }
