@@ -75,11 +75,11 @@ namespace BELROBEX.NetworkConfigurator.MRP
                 if (ringConnection != null && ringConnection.IsSubring)
                 {
                     IRingXtranConnection masterRing = ringConnection.MasterRing;
-                    // Contains checks only the original input list. Two subrings of the same
-                    // missing master can therefore add that master twice.
+                    // Contains checks only the original input list, so each subring of a missing
+                    // master is walked; the master and the subrings walked are added only once.
                     if (!connections.Contains(masterRing))
                     {
-                        missingConnections.Add(masterRing);
+                        missingConnections.AddIfNotInList(masterRing);
                         List<IRingXtranConnection> allSubRings = masterRing.SubRings.ToList();
                         // The starting subring is excluded so the walk cannot re-add it as a link
                         // toward the master.
@@ -108,7 +108,7 @@ namespace BELROBEX.NetworkConfigurator.MRP
                                         interConnectionNodes.AddRingInterConnectionNodes(subRing);
 
                                         interConnectionNodes.Remove(nodeToCheck);
-                                        missingConnections.Add(subRing);
+                                        missingConnections.AddIfNotInList(subRing);
                                         connectionToRemove = subRing;
                                         break;
                                     }
