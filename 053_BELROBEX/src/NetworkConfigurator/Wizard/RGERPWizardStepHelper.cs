@@ -129,6 +129,12 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             if (wizardDataHandler.SelectedServiceAddress != null)
             {
                 var handlingService = NetworkConfigurator.FindElement<IService>(wizardDataHandler.SelectedServiceAddress);
+                if (handlingService == null)
+                {
+                    result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, wizardDataHandler.SelectedServiceAddress));
+                    return;
+                }
+
                 // Child services are compared through their parent, so rings on sibling child
                 // services of one parent share a single ring ID space.
                 if (handlingService.IsChildService)
