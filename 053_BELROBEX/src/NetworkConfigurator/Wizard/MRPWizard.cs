@@ -177,10 +177,13 @@ namespace BELROBEX.NetworkConfigurator.Wizard
         }
                       
         // The port list is rebuilt from the wizard data, so ports the user removed drop out.
-        Protocol.ClearInsertedPorts();
-        foreach(var insertedPort in wizardDataHandler.InsertedPorts)
+        if(result.Success)
         {
-          Protocol.InsertPort(insertedPort);
+          Protocol.ClearInsertedPorts();
+          foreach(var insertedPort in wizardDataHandler.InsertedPorts)
+          {
+            Protocol.InsertPort(insertedPort);
+          }
         }
 
         // The VLAN is checked and changed only for port based rings; for VLAN based ones the

@@ -172,11 +172,14 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 
                 // The inserted ports are replaced as a whole, so ports removed in the wizard do
                 // not stay on the protocol.
-                Protocol.ClearInsertedPorts();
-
-                foreach (var port in wizardDataHandler.InsertedPorts)
+                if (result.Success)
                 {
-                    Protocol.InsertPort(port);
+                    Protocol.ClearInsertedPorts();
+
+                    foreach (var port in wizardDataHandler.InsertedPorts)
+                    {
+                        Protocol.InsertPort(port);
+                    }
                 }
 
                 // The ring ID is only validated when it changes, so keeping an existing ID never
