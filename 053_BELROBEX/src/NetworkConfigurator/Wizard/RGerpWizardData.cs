@@ -99,6 +99,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
         public RGERPWizardData(RGERPWizardData sourceData)
             : base(sourceData)
         {
+            RingId = sourceData.RingId;
         }
         #endregion
 

@@ -25,6 +25,10 @@ namespace BELROBEX.NetworkConfigurator.Wizard
       : base(sourceData)
     {
       this.InitLists(sourceData);
+      this.VlanId = sourceData.VlanId;
+      this.SelectedServiceAddress = sourceData.SelectedServiceAddress;
+      this.SelectedPortCombination = sourceData.SelectedPortCombination;
+      this.IsPortBased = sourceData.IsPortBased;
     }
 
     /// <summary>
