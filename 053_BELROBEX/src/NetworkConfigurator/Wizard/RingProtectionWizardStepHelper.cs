@@ -150,10 +150,12 @@ namespace BELROBEX.NetworkConfigurator.Wizard
         /// <param name="result">The result.</param>
         public virtual void VerifyRingProtection(TRingProtectionDataHandler wizardDataHandler, ref MethodResult result)
         {
-            // Cleared first so the checks below treat the wizard data as a new protocol when
-            // looking for name and VLAN clashes.
+            // Cleared while deserializing so the wizard data is built as a new protocol, then
+            // restored so the name and VLAN checks can recognise the protocol being edited.
+            var createdProtocol = wizardDataHandler.CreatedProtocol;
             wizardDataHandler.CreatedProtocol = null;
             var protocol = DeserializeFromWizardData(wizardDataHandler, ref result);
+            wizardDataHandler.CreatedProtocol = createdProtocol;
             CheckName(wizardDataHandler, ref result);
             // The VLAN is only checked for port-based protocols; when it is checked, it also
             // repeats the name check, so a name clash can be reported twice.
@@ -242,10 +244,13 @@ namespace BELROBEX.NetworkConfigurator.Wizard
         /// <param name="result">The result.</param>
         public void VerifyProtocols(TRingProtectionDataHandler wizardDataHandler, ref MethodResult result)
         {
-            // Unlike VerifyRingProtection, both checks run without checking the result in between,
-            // so CheckPortsForProtocols also runs when the port combination was already rejected.
+            // As in VerifyRingProtection, CheckPortsForProtocols runs only when the port
+            // combination was accepted.
             CheckPortCombination(wizardDataHandler, ref result);
-            CheckPortsForProtocols(wizardDataHandler, ref result);
+            if (result.Success)
+            {
+                CheckPortsForProtocols(wizardDataHandler, ref result);
+            }
         }
 
         /// <summary>
@@ -437,9 +442,9 @@ namespace BELROBEX.NetworkConfigurator.Wizard
         {
             // A local service is compared by its own ports, any other by the protocol's ports.
             List<INCPort> portsToCheckAgainst = protocol.Service.IsLocalService? protocol.Service.InsertedPorts : protocol.InsertedPorts;
-            // True when at least one inserted port is not an IL3Port; in that case a child data
+            // True when at least one inserted port is an IL3Port; in that case a child data
             // service is checked against its parent's ports.
-            bool protocolHasL3Port = protocol.InsertedPorts.Any(p => !(p is IL3Port));
+            bool protocolHasL3Port = protocol.InsertedPorts.Any(p => p is IL3Port);
 
             foreach (IVlanService dataService in protocol.InsertedDataServices.Keys)
             {
