@@ -110,12 +110,15 @@ namespace BELROBEX.Gui.MSTP
         }
 
         /// <summary>
-        /// Only checks that the name is present; the duplicate check in CheckName sets a private
-        /// flag that this method does not read.
+        /// Checks that the name is present and does not match one of the other regions.
         /// </summary>
         public override bool IsValid()
         {
             if (string.IsNullOrEmpty(this.NewRegionName))
+            {
+                return false;
+            }
+            if (this.regionList.Contains(this.NewRegionName))
             {
                 return false;
             }
