@@ -153,6 +153,8 @@ namespace BELROBEX.Gui.MSTP
             CardElements.Clear();
             CardElementsSelection.Clear();
             elementRowTag.Clear();
+            serviceSelected.Clear();
+            interfaceSelected.Clear();
 
             MyGraphBase.RemoveGraphModel();
         }
@@ -612,14 +614,15 @@ namespace BELROBEX.Gui.MSTP
         private void Test_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             // This runs on the UI thread after the worker ends. If the step failed, e.Result was
-            // never set, so result is null and the page stays empty; the busy indicator is not
-            // removed and the page is not marked as loaded on that path.
+            // never set, so result is null and the page stays empty; the busy indicator is then
+            // removed and the page stays not loaded, so the next visit fetches again.
             string msg1 = GuiTranslation.Translate("CommonLoadingTable", ModuleType.Wizard);
             SetGrid(msg1);
 
-            var result = e.Result as BWWizardDataResultEventArgs;
+            var result = e.Error == null ? e.Result as BWWizardDataResultEventArgs : null;
             if (result == null || !result.Result.Success)
             {
+                RemoveBusyIndicator();
                 return;
             }
 
@@ -841,7 +844,7 @@ namespace BELROBEX.Gui.MSTP
                         {
                             // The card's parent gets a placeholder row first so that the tree has
                             // a root above the card. Its checkbox is hidden and disabled.
-                            AddElementToTableX(confCard.Parent, null, false, true, true);
+                            AddElementToTableX(confCard.Parent, null, false, false, false);
                         }
 
                         bool selected = DataHandler.SelectedInterfaceModules.Contains(serviceElement.Address);
