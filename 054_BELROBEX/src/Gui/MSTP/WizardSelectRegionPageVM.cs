@@ -309,13 +309,13 @@ namespace BELROBEX.Gui.MSTP
                 this.ItsGuiWizard.WizardData = ModifyWizardData;
                 DataHandler.LoadWizardData(ModifyWizardData);
 
-                // The fields are set in this order; CreateCist goes last because its setter clears
+                // The fields are set in this order; CreateCist goes before RegionName because its setter clears
                 // RegionName and refetches regions whenever the value changes.
                 CreateRegion = false;
                 ProtocolName = DataHandler.Name;
+                CreateCist = DataHandler.CIST;
                 RegionName = DataHandler.RegionName;
                 RegionRevision = DataHandler.RegionRevision;
-                CreateCist = DataHandler.CIST;
                 // Set after the setters above, which could have cleared regionValid.
                 regionValid = true;
                 instanceValid = true;
@@ -575,7 +575,14 @@ namespace BELROBEX.Gui.MSTP
             MethodResult methodResults;
             // The step result replaces the wizard data, but the handler is rebuilt from it on the
             // next DataHandler access. If the server has no free IDs, 0 is used.
-            this.ItsGuiWizard.WizardData = Statics.ItsIModel.WizardStep(DataHandler.WizardData, out methodResults);
+            WCFWizardData availableIdsWizardData = Statics.ItsIModel.WizardStep(DataHandler.WizardData, out methodResults);
+            if (!methodResults.Success)
+            {
+                Logging.Write(KnownTracer.GUI, TracingLevel.Error,
+                    "Mstp Wizard GetVlanServices step failure: {0}.", new object[] { methodResults.Errors[0].ErrorText });
+                return;
+            }
+            this.ItsGuiWizard.WizardData = availableIdsWizardData;
             DataHandler.InstanceId = DataHandler.AvailableInstanceIds.FirstOrDefault();
         }
 
