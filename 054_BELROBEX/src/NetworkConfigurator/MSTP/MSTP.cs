@@ -1421,7 +1421,7 @@ namespace BELROBEX.NetworkConfigurator.MSTP
                         var portProperties = GetMstpPortProperties(port, ref result);
                         // Backend ports in VLAN child services get BPDUs off and editing locked.
                         // The lock is lifted only when no remaining service still requires it.
-                        if (!service.IsParentService && service.IsVlanBased && portProperties.AllowEditing)
+                        if (portProperties != null && !service.IsParentService && service.IsVlanBased && portProperties.AllowEditing)
                         {
                             portProperties.BpduReceive = false;
                             portProperties.BpduTransmit = false;
@@ -1437,7 +1437,7 @@ namespace BELROBEX.NetworkConfigurator.MSTP
                     foreach (var port in service.PortList.Where(p => p.IsBackEndPort).Intersect(mstpPorts))
                     {
                         var portProperties = GetMstpPortProperties(port, ref result);
-                        if (!ProtocolServices.Any(s => s.PortList.Contains(port)  && !s.IsParentService && s.IsVlanBased) && !portProperties.AllowEditing)
+                        if (portProperties != null && !ProtocolServices.Any(s => s.PortList.Contains(port)  && !s.IsParentService && s.IsVlanBased) && !portProperties.AllowEditing)
                         {
                             portProperties.BpduReceive = true;
                             portProperties.BpduTransmit = true;
@@ -1907,14 +1907,17 @@ namespace BELROBEX.NetworkConfigurator.MSTP
                 if (card.PortList.Intersect(vlanPorts).ToList().Count == 0)
                 {
                     // SingleOrDefault expects at most one backend port per card. The card's
-                    // virtual port is added with it, and if there is none, null goes in the list.
+                    // virtual port is added with it when the card has one.
                     var bp = backendPorts?.SingleOrDefault(p => p.IsBackEndPort && p.LoadOwner == card);
 
                     if (bp != null)
                     {
                         portsToBeAdded.AddIfNotInList(bp);
                         var vp = card.PortList.SingleOrDefault(p => p.IsVirtualPort);
-                        portsToBeAdded.AddIfNotInList(vp);
+                        if (vp != null)
+                        {
+                            portsToBeAdded.AddIfNotInList(vp);
+                        }
                     }
                     else
                     {
