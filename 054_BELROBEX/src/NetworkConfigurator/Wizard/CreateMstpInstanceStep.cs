@@ -210,11 +210,11 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 
         public override void HandleThisStep(MstpDataHandler dataHandler, Cookie cookie, ref MethodResult result)
         {
-            // Protocol is dereferenced here before the null check below, so a failed
-            // deserialization that returns null will throw at this point.
+            // The IST is looked up only when deserialization returned a protocol; otherwise
+            // the null check below reports the failure.
             Protocol = DeserializeFromWizardData(dataHandler, true, ref result, false);
 
-            MSTP.MSTP instance = MSTP.MSTP.GetIstInstance(NetworkConfigurator, Protocol.RegionName);
+            MSTP.MSTP instance = Protocol != null ? MSTP.MSTP.GetIstInstance(NetworkConfigurator, Protocol.RegionName) : null;
 
             if (result.Success && Protocol != null)
             {
