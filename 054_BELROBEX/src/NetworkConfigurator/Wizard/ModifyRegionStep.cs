@@ -114,7 +114,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                         // Only the modules used by no still-selected service are dropped from the
                         // selection, so a card shared with a kept service stays. This runs before
                         // the module loops below, so those loops see the reduced selection.
-                        foreach (ICard ifm in service.AllInvolvedCards.Except(serviceFromSelected.SelectMany(s => s.AllInvolvedCards))) {
+                        foreach (ICard ifm in service.AllInvolvedCards.Except(serviceFromSelected.Where(s => s != null).SelectMany(s => s.AllInvolvedCards))) {
                             dataHandler.SelectedInterfaceModules.Remove(ifm.Address);
                         }
                     }
