@@ -132,7 +132,10 @@ namespace BELROBEX.NetworkConfigurator.Connection
                     }                    
                 }
                 // Mark connection as serialized
-                Dirty = false;
+                if (result.Success)
+                {
+                    Dirty = false;
+                }
                 stopwatch.Stop();
                 Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Debug,
                     "Serialization of {0} ends with result {1}: time in method = {2}ms", ToString(), result,

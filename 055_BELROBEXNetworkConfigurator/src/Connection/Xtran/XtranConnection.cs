@@ -1655,9 +1655,12 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                     }
                 }
 
-                // The GUID is recorded and Dirty cleared even when a step failed.
-                OriginalGuid = Guid;
-                Dirty = false;
+                // The GUID is recorded and Dirty cleared only when saving succeeded.
+                if (result.Success)
+                {
+                    OriginalGuid = Guid;
+                    Dirty = false;
+                }
                 stopwatch.Stop();
                 Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information,
                     "Serialization of {0} ends with result {1}: time in method = {2}ms", this, result,
