@@ -326,12 +326,16 @@ namespace BELROBEX.NetworkConfigurator.Connection
                             }
                         }
                     }
+                    // no remaining node lies on two connections, so no further connection point exists
+                    if (connectionPoint == null)
+                    {
+                        break;
+                    }
                     // remove all the nodes of the connections that are already connected with the connection point
                     foreach (var connection in externalLanList)
                     {
-                        // connectionPoint stays null when no remaining node lies on two
-                        // connections; then nothing is removed from tempList in this pass and null
-                        // is added.
+                        // connectionPoint is never null here, since the loop stops when no
+                        // remaining node lies on two connections.
                         if (connection.ConnectedNodes.Contains(connectionPoint))
                         {
                             foreach (Node tempNode in connection.ConnectedNodes)
