@@ -76,6 +76,15 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                 nextFromNode = links[0].ToNode;
             }
             nodesInCurrentPath.Add(nextFromNode);
+            if (links[0].FromNode == nextFromNode)
+            {
+                nextFromNode = links[0].ToNode;
+            }
+            else
+            {
+                nextFromNode = links[0].FromNode;
+            }
+            nodesInCurrentPath.Add(nextFromNode);
 
             for (int i = 1; i < links.Count; i++) // skip first add from there
             {
