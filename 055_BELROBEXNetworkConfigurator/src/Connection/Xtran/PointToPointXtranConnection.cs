@@ -151,7 +151,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             // the first LSP in the list supports protection.
             var connInt = LSPs.FirstOrDefault(lsp => !lsp.IsProtectionLsp);
             var connExt = LSPs.FirstOrDefault(lsp => lsp.IsProtectionLsp);
-            var srcCSM = LSPs[0].SourceNode.CSM as IProtectionCapableElement;
+            var srcCSM = LSPs.Count > 0 ? LSPs[0].SourceNode.CSM as IProtectionCapableElement : null;
 
             if (connInt != null && connExt != null && srcCSM != null)
             {
