@@ -71,7 +71,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
 
         public override int GetHashCode()
         {
-            int hashCode = Port != null ? Port.GetHashCode() : 0*397;
+            int hashCode = Port != null ? Port.Address.GetHashCode() : 0*397;
             hashCode = (hashCode*397) ^ AccessPortRelativeQosId;
             hashCode = (hashCode*397) ^ AcBandwidth.GetHashCode();
             hashCode = (hashCode*397) ^ TypeModifier;

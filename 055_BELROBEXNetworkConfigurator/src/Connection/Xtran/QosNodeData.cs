@@ -105,7 +105,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
 
         public override int GetHashCode()
         {
-            return ((VlanId * 397) ^ (AccessPortData != null ? AccessPortData.GetHashCode() : 1)) * 397 ^ Priority;
+            return (VlanId * 397) ^ Priority;
         }
     }
 }
