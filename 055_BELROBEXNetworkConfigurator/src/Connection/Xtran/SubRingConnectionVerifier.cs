@@ -77,12 +77,12 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
 
             List<INode> interConnectionNodeList = master.GetInterConnectionNodes(nodeList);
 
-            // A null list skips this check, and the level check below then receives null.
-            if (interConnectionNodeList != null && interConnectionNodeList.Count != 2)
+            // A null list counts as an invalid interconnection, like a wrong count.
+            if (interConnectionNodeList == null || interConnectionNodeList.Count != 2)
                 result.AddErrorCode(new NCMethodResult(NCErrorCode.subRingContainsInvalidNumberOfInterConnectedNodes, 2));
 
             // The depth check runs only once no earlier error exists, so it always gets exactly
-            // two interconnection nodes or null.
+            // two interconnection nodes.
             if (result.Success && IoContainer.Container.GetInstanceOf<ISubRingLevelCalculator>().CalculateSubRingLevel(true, master, interConnectionNodeList) > NetworkConfigurator.NC.AppSettings.GetSetting<int>("SubringMaxLevelsDeep"))
                 result.AddErrorCode(new NCMethodResult(NCErrorCode.subRingMaxLevelDeepForSubRingsReached, NetworkConfigurator.NC.AppSettings.GetSetting<int>("SubringMaxLevelsDeep")));
         }
