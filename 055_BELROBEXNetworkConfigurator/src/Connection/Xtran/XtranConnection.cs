@@ -156,12 +156,12 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
         /// <summary>
         /// True if HQoS is used for this connection
         /// </summary>
-        public bool UseHQos => lsplist[0].UseHQos;
+        public bool UseHQos => lsplist.Count > 0 && lsplist[0].UseHQos;
 
         /// <summary>
         /// The HQoS application priority.
         /// </summary>
-        public int HQosApplicationPriority => lsplist[0].HQosApplicationPriority;
+        public int HQosApplicationPriority => lsplist.Count > 0 ? lsplist[0].HQosApplicationPriority : -1;
 
         public bool CheckHQosConfiguration(bool enabled, int prio, ref MethodResult result)
         {
@@ -192,7 +192,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
 
             // Only a changed priority is applied to all LSPs and marks the connection dirty. The
             // return value tells the caller whether anything changed.
-            bool modified = HQosApplicationPriority != prio;
+            bool modified = result.Success && HQosApplicationPriority != prio;
 
             if (modified)
             {
@@ -1028,7 +1028,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                             AddLSP(lsp, ref result);
                             linkAdded = true;
                         }
-                        found |= lsp.SetForwardLabel(link, kv.Value, ref result);
+                        found |= lsp.SetForwardLabel(link, kv.Value, ref localResult);
                         
                         if (!localResult.Contains(NCErrorCode.LinkNotFoundInLabelInformationForward))
                         {
@@ -1047,7 +1047,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
                             AddLSP(lsp, ref result);
                             linkAdded = true;
                         }
-                        found |= lsp.SetReverseLabel(link, kv.Value, ref result);
+                        found |= lsp.SetReverseLabel(link, kv.Value, ref localResult);
 
                         if (!localResult.Contains(NCErrorCode.LinkNotFoundInLabelInformationReverse))
                         {
@@ -1943,7 +1943,7 @@ namespace BELROBEX.NetworkConfigurator.Connection.Xtran
             foreach (ILSP lsp in LSPs)
             {
                 IPseudoWire pw = lsp.FindPseudowireForService(service);
-                if (pw.DestinationNode.CSM != null)
+                if (pw != null && pw.DestinationNode.CSM != null)
                 { 
                     // The pseudowire table row is the pseudowire ID plus the node's
                     // PseudowireIndexStartMinusOne offset.
