@@ -132,7 +132,7 @@ namespace BELROBEX.NetworkConfigurator
 
         /// <summary>
         /// Loads protocols in dependency order. A first pass loads those whose prerequisites are
-        /// already in place, then the rest are retried until each succeeds. Example: if B needs A
+        /// already in place, then the rest are retried until each succeeds or a pass loads none. Example: if B needs A
         /// and the rows come as B, A, the first pass loads A, and B loads on the retry.
         /// </summary>
         public static List<INCProtocol> DeserializeProtocols(List<Belrobex_Protocol> dbProtocolList, IConfigDbAccess database, IProtocolFactory protocolFactory, INetworkElementContainer neContainer, ref MethodResult result)
@@ -168,13 +168,17 @@ namespace BELROBEX.NetworkConfigurator
                 else if (protocol != null)
                 {
                     // Unknown protocol types come back as null and are not retried; their error
-                    // stays only in intermedRes.
+                    // is added to result.
                     protocolList.Add(protocol);
+                }
+                else
+                {
+                    result.AddErrorCodes(intermedRes);
                 }
             }
 
-            // This loop ends only when every pending protocol loads. If a dependency never loads,
-            // or two protocols wait on each other, it never ends.
+            // This loop ends when every pending protocol loads, or when a pass loads none; each
+            // protocol left pending is then reported in result.
             while (protocolList.Count > 0)
             {
                 var failedList = new List<INCProtocol>();
@@ -198,6 +202,14 @@ namespace BELROBEX.NetworkConfigurator
                     {
                         failedList.Add(protocol);
                     }
+                }
+                if (failedList.Count == protocolList.Count)
+                {
+                    foreach (INCProtocol protocol in failedList)
+                    {
+                        result.AddErrorCode(new NCMethodResult(NCErrorCode.networkConfiguratorDeserializationFailed, protocol.DatabaseId));
+                    }
+                    break;
                 }
                 protocolList = failedList;
             }
