@@ -333,8 +333,14 @@ namespace BELROBEX.NetworkConfigurator {
       foreach (PropertyData data in propertyData) {
         // A failing item does not stop the loop. The remaining items are still attempted against
         // the same result.
+        MethodResult previousResult = MethodResult.OK;
+        IProperty changedProperty = GetProperty(data.PropertyName, ref previousResult);
+        PropertyData previousData = PropertyContainerStub.GetPropertyData(data.PropertyName, ref previousResult);
         if (PropertyContainerStub.SetPropertyData(data, ref result)) {
           changedProps.Add(data);
+          if (changedProperty != null && previousData != null && previousResult.Success && !changedProperties.ContainsKey(changedProperty)) {
+            changedProperties.Add(changedProperty, previousData);
+          }
         }
       }
 
@@ -355,9 +361,11 @@ namespace BELROBEX.NetworkConfigurator {
           }
         }
         else {
-          // Undo changes in property container in case of any errors
+          // Undo changes in property container in case of any errors; the undo has its own
+          // result, since a set on a failed result is skipped.
           foreach (KeyValuePair<IProperty, PropertyData> changedData in changedProperties) {
-            PropertyContainerStub.SetPropertyData(changedData.Value, ref result);
+            MethodResult undoResult = MethodResult.OK;
+            PropertyContainerStub.SetPropertyData(changedData.Value, ref undoResult);
           }
         }
       }
