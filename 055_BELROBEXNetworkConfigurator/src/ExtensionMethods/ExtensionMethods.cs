@@ -113,9 +113,8 @@ namespace BELROBEX.NetworkConfigurator.ExtensionMethods
         /// <returns></returns>
         public static bool HasConnectionMissingDependentConnections(this IRingXtranConnection connection, List<IConnection> selectedConnectionList)
         {
-            // Returns true as soon as one dependent connection is not selected. Otherwise only the
-            // first inner connection is followed recursively, because the loop returns on its
-            // first pass.
+            // Returns true as soon as one dependent connection is not selected. Otherwise each
+            // inner connection is followed recursively.
             var innerConnections = connection.GetConnectionsThatUseCurrentInterconnectedNodesAsRegularNodes().ToList();
             foreach (var ringXtranConnection in innerConnections)
             {
@@ -127,7 +126,10 @@ namespace BELROBEX.NetworkConfigurator.ExtensionMethods
 
             foreach (var innerConnection in innerConnections)
             {
-                return innerConnection.HasMissingDependentConnections(selectedConnectionList);
+                if (innerConnection.HasMissingDependentConnections(selectedConnectionList))
+                {
+                    return true;
+                }
             }
 
             return false;
