@@ -54,6 +54,8 @@ namespace BELROBEX.NetworkConfigurator
 					int usedLenght = UsedRange.Count;
 					for (int i = Min; i <= Max; i++)
 					{
+						while (usedIndex < usedLenght && UsedRange[usedIndex] < i)
+							usedIndex++;
 						if (usedIndex >= usedLenght)
 							cachedAvailableRange.Add(i);
 						else if (i < UsedRange[usedIndex])
