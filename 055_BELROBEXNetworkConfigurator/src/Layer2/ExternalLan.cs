@@ -432,8 +432,11 @@ namespace BELROBEX.NetworkConfigurator.Layer2
                     }
                 }
 
-                // Dirty is cleared even when saving failed.
-                Dirty = false;
+                // Dirty is cleared only when saving succeeded.
+                if (result.Success)
+                {
+                    Dirty = false;
+                }
                 timer.Stop();
                 Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Information, "Serialization of {0} ends with result {1}: time in method = {2}ms", ToString(), result, timer.ElapsedMilliseconds);
             }
