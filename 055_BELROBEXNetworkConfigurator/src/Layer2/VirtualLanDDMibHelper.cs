@@ -51,9 +51,14 @@ namespace BELROBEX.NetworkConfigurator.Layer2
             {
                 // VLANs that have Xtran connections are left untouched here.
                 if (measuredVLan.HasXtranConnections)
+                {
+                    configuredIVirtualLans.Remove(FindElement<IVirtualLan>(measuredVLan.Guid));
                     continue;
+                }
 
                 VLan measVlan = measuredVLan.GetUsedVLanForNode(measuredNode);
+                if (measVlan == null)
+                    continue;
                 var vid = measVlan.VID;
                 int ifTableIndex = measVlan.IFTableIndex;
 
