@@ -130,7 +130,7 @@ namespace BELROBEX.NetworkConfigurator
       List<INode> nodesOfLink = Nodes;
       List<INode> nodesOfOtherLink = otherLink.Nodes;
       foreach (INode node in nodesOfLink) {
-        if (nodesOfOtherLink.Contains(node)) {
+        if (null != node && nodesOfOtherLink.Contains(node)) {
           nodesInCommon++;
         }
       }
@@ -146,9 +146,9 @@ namespace BELROBEX.NetworkConfigurator
 
     public INetworkConfigurator GetNetworkConfigurator() {
       // we can "ask" any node of this link for the network configurator
-      INode firstNode = Nodes.First();
-      // Only the first entry is asked, so a link without a FromNode returns null even when ToNode
-      // is set.
+      INode firstNode = Nodes.FirstOrDefault(n => null != n);
+      // The first non-null entry is asked, so a one-sided link still reaches the configurator
+      // through its remaining node.
       return (firstNode as Node)?.NC;
     }
 
@@ -292,8 +292,8 @@ namespace BELROBEX.NetworkConfigurator
           // insert into database
           DatabaseId = (int)database.InsertLink(transactionId, wanLink, ref result);
         } else {
-          // LinkManager is null when no NetworkConfigurator can be reached through the first node,
-          // so this path needs a FromNode attached to a Node.
+          // LinkManager is null when no NetworkConfigurator can be reached through either node,
+          // so this path needs an endpoint attached to a Node.
           DatabaseId = LinkManager.CreateLink(LinkAddress, LinkType, new Cookie() { IsAdmin = true, IsTrusted = true }, out result);
         }
       }
