@@ -344,6 +344,9 @@ namespace BELROBEX.NetworkConfigurator
             foreach (var port in PortList)
             {
                 port.DatabaseId = database.InsertNetworkElement(transactionId, this.GetDatabaseinfo(port), port.Type, ref result);
+            }
+            foreach (var port in PortList)
+            {
                 var frontPort = port as IFrontPort;
                 if (frontPort != null && frontPort.MyLink != null)
                 {
