@@ -63,7 +63,7 @@ namespace BELROBEX.NetworkConfigurator
                     // If an element is constructed but a later step fails, execution falls through
                     // and returns null, even though the element may already have been added to its
                     // parent.
-                    if (result.Success)
+                    if (result.Success && newElement != null)
                     {
                         return newElement;
                     }                    
