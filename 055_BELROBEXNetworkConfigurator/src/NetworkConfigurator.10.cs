@@ -289,12 +289,11 @@ namespace BELROBEX.NetworkConfigurator
         
         if (result.Success)
         {
-          // The automatic connection is removed from memory before it is removed from the
-          // database. If unserializing it fails, the error is recorded and the link itself is then
+          // The automatic connection is removed from the database before it is removed from
+          // memory. If unserializing it fails, the error is recorded and the link itself is then
           // not unserialized.
           if (deletedLink.AutoConnection != null)
           {
-            RemoveConnection(deletedLink.AutoConnection, true);
             deletedLink.AutoConnection.Unserialize(Database, lastTransactionId, ref result);
             if (!result.Success)
             {
@@ -302,11 +301,13 @@ namespace BELROBEX.NetworkConfigurator
             }
             else
             {
+              RemoveConnection(deletedLink.AutoConnection, true);
               deletedLink.FromPort.RemoveConnection(deletedLink.AutoConnection);
               deletedLink.ToPort.RemoveConnection(deletedLink.AutoConnection);
             }
           }
-          deletedLink.Unserialize(Database, lastTransactionId, ref result);
+          if (result.Success)
+            deletedLink.Unserialize(Database, lastTransactionId, ref result);
         }
 
         // Port references and the list entry are dropped only after everything succeeded, so a
@@ -340,13 +341,12 @@ namespace BELROBEX.NetworkConfigurator
       {
         try
         {
-          // Unlike CreateLink, the in-memory delete runs before the database transaction is
-          // opened. The transaction is created only after DoDeleteLink succeeds, and it is then
-          // closed in the finally block.
-          deletedLink = DoDeleteLink(linkAddress, cookie, out result);
+          // As in CreateLink, the database transaction is opened before the delete runs, and it
+          // is then closed in the finally block.
+          dbTransactionId = CreateDatabaseTransaction(ref result);
           if (result.Success)
           {
-            dbTransactionId = CreateDatabaseTransaction(ref result);
+            deletedLink = DoDeleteLink(linkAddress, cookie, out result);
           }
 
           if (result.Success)
