@@ -66,6 +66,10 @@ namespace BELROBEX.NetworkConfigurator
                 // resolve them.
                 NetworkElementData rootnetworkelement = InventoryManager.GetNetworkElement(this.RootNetworkElement.GetElementAddress(), Selection.Measured, new Cookie(), out localResult);
                 this.NetworkElementFactory.CreateChildren(rootnetworkelement, this.RootNetworkElement, ref localResult);
+                if (!localResult.Success)
+                {
+                    result.Add(new MethodResult(localResult));
+                }
 
                 Dictionary<int, List<Address>> dictionary = this.InventoryManager.GetElementManagerNodeAssignment(new Cookie(), out localResult);
                 // Every assigned node is registered for measured-model deserialization before any
@@ -118,8 +122,11 @@ namespace BELROBEX.NetworkConfigurator
                         if (null != node)
                         {
                             // Each node deserializes after its children exist, and its shared
-                            // resources are registered only after that.
-                            node.Deserialize(database, ref localResult);
+                            // resources are registered only after that. It gets its own result,
+                            // since deserializing clears the one passed in.
+                            MethodResult nodeResult = MethodResult.OK;
+                            node.Deserialize(database, ref nodeResult);
+                            localResult.AddErrorCodes(nodeResult);
 
                             //Add sharedresources for management
                             foreach (ISharedResource resource in node.CreateSharedResources())
@@ -128,9 +135,14 @@ namespace BELROBEX.NetworkConfigurator
                             }
                         }
                     }
+
+                    if (!localResult.Success)
+                    {
+                        result.Add(new MethodResult(localResult));
+                    }
                 }
 
-                // Errors from the earlier steps are discarded here and never added to result.
+                // Errors from the earlier steps have already been added to result.
                 localResult.Clear();
                 List<LinkData> linkdata = this.NetworkMonitor.GetAllLinks(this.TrustedCookie, out localResult);
                 if (localResult.Success)
@@ -263,8 +275,8 @@ namespace BELROBEX.NetworkConfigurator
                 localResult.Clear();
                 List<Belrobex_Service_Type> servicetypes = database.GetAllServiceTypes(-1, ref localResult);
                 // This maps service type id to description for every type without a timestamp. A
-                // service that refers to a timestamped or unknown type id makes the lookup below
-                // throw, which aborts the rest of deserialization through the catch block.
+                // service that refers to a timestamped or unknown type id is reported as an error
+                // and skipped.
                 Dictionary<int, string> keyAndServiceType = new Dictionary<int, string>();
                 foreach (Belrobex_Service_Type servicetype in servicetypes)
                 {
@@ -314,7 +326,14 @@ namespace BELROBEX.NetworkConfigurator
                         if (data.Service_TimeStamp == null)
                         {
                             localResult.Clear();
-                            IService service = DeserializationHelper.DeserializeService(data, keyAndServiceType[data.Lnk_Belrobex_Service_Types], this.ServiceFactory, this, database, ref localResult);
+                            string serviceTypeDescription;
+                            if (!keyAndServiceType.TryGetValue(data.Lnk_Belrobex_Service_Types, out serviceTypeDescription))
+                            {
+                                localResult.AddErrorCode(new NCMethodResult(NCErrorCode.serviceFactoryUnknownServiceType, data.Lnk_Belrobex_Service_Types));
+                                result.Add(new MethodResult(localResult));
+                                continue;
+                            }
+                            IService service = DeserializationHelper.DeserializeService(data, serviceTypeDescription, this.ServiceFactory, this, database, ref localResult);
 
                             AddService(service, ref localResult);
 
