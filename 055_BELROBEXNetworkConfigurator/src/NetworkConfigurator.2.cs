@@ -268,7 +268,7 @@ namespace BELROBEX.NetworkConfigurator
                   IElementNc element = FindElement<IElementNc>(address);
                   // The lookup goes back through the model by address, so an element not found or
                   // not equal to a requested key is silently skipped.
-                  if (elementsToLoad.ContainsKey(element))
+                  if (element != null && elementsToLoad.ContainsKey(element))
                   {
                       
                       // A node whose last load failed is not retried here; its previous failing
