@@ -320,9 +320,8 @@ namespace BELROBEX.NetworkConfigurator
                 if (theRequestedElement != null)
                 {
                     // Only found elements are cached, so a failed lookup is retried on every call.
-                    // Add throws on a duplicate key, which cannot happen here because this branch
-                    // runs only when the key lookup gave no T.
-                    deserializationCache.Add(dbElement.NetworkElement_Id, theRequestedElement);
+                    // The indexer replaces any entry of another type cached under the same id.
+                    deserializationCache[dbElement.NetworkElement_Id] = theRequestedElement;
                 }
             }
             return theRequestedElement;
@@ -905,11 +904,10 @@ namespace BELROBEX.NetworkConfigurator
 
         private void RemoveConnection(IConnection conn, Boolean removeFromNetworkMonitor)
         {
-            // The presence check uses CloudId while the removal below uses DatabaseId; the entry
-            // is only removed when both keys name the same entry.
+            // The presence check and the removal both use CloudId, the key used when adding.
             if (ConnectionDictionary.ContainsKey(conn.CloudId))
             {
-                ConnectionDictionary.Remove(conn.DatabaseId);
+                ConnectionDictionary.Remove(conn.CloudId);
                 notificationHandler.ElementDeleted(conn.Address);
                 RaiseConfigurationMismatch(conn);
                 if (removeFromNetworkMonitor)
