@@ -115,5 +115,16 @@ namespace BELROBEX.Tests.NetworkConfigurator
             Assert.False(result.Success);
             Assert.Contains(result.Errors, e => e.ToString().Contains("MstpOnlyOneCistAllowedPerRegion"));
         }
+
+        /// <summary>Modifying an instance that is not found reports it as not found.</summary>
+        [Fact]
+        public void ReportsAMissingInstanceOnModify()
+        {
+            MethodResult result;
+            Step(MstpDataHandler.WizardSteps.ModifyMstpInstance, d => d.CreatedProtocol = Address.CreateProtocolAddress("MSTP", "Gone"), out result);
+            Assert.False(result.Success);
+            Assert.Contains(result.Errors, e => e.ToString().Contains("elementNotFound"));
+            Assert.DoesNotContain(result.Errors, e => e.ToString().Contains("unknownException"));
+        }
     }
 }
