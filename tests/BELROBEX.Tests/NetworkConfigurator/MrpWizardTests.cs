@@ -100,5 +100,16 @@ namespace BELROBEX.Tests.NetworkConfigurator
             Assert.False(result.Success);
             Assert.Contains(result.Errors, e => e.ToString().Contains("elementNotFound"));
         }
+
+        /// <summary>A single selected ring port is refused as a port combination.</summary>
+        [Fact]
+        public void RefusesASinglePortAsARingPortCombination()
+        {
+            MethodResult result;
+            Step(RingProtectionWizardStep.VerifyProtocolsOnPort, d => d.InsertedPorts = new List<Address> { Port(1, 1) }, out result);
+            Assert.False(result.Success);
+            Assert.Contains(result.Errors, e => e.ToString().Contains("RingProtectionInvalidDataServicePorts"));
+            Assert.DoesNotContain(result.Errors, e => e.ToString().Contains("unknownException"));
+        }
     }
 }
