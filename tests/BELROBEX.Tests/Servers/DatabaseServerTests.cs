@@ -134,6 +134,27 @@ namespace BELROBEX.Tests.Servers
         }
 
         [Fact]
+        public void GroupsAreListedThroughTheService()
+        {
+            MethodResult result = new MethodResult();
+            var database = new ConfigDbAccess();
+            int groupId = database.AddGroup(-1, new Belrobex_Group { Group_Name = "North" }, ref result);
+            Assert.True(result.Success, result.ToString());
+            try
+            {
+                Dictionary<int, List<int>> groupNodes, groupGroups;
+                Dictionary<int, string> groups = client.GetAllGroupsWithData(out groupNodes, out groupGroups, cookie, ref result);
+
+                Assert.True(result.Success, result.ToString());
+                Assert.Equal("North", groups[groupId]);
+            }
+            finally
+            {
+                database.DeleteGroup(-1, groupId, ref result);
+            }
+        }
+
+        [Fact]
         public void VersionOfAMissingDatabaseIsAnError()
         {
             MethodResult result = new MethodResult();
