@@ -86,5 +86,24 @@ namespace BELROBEX.Tests.Database
             new ConfigDbAccess().CreateConfigurationDatabase(Utils.GetConnString(), false, ref again);
             Assert.True(again.Contains(ErrorCode.ErrorDomain.Database, (int)DBErrorCode.databaseAlreadyExists));
         }
+
+        [Fact]
+        public void NewProtocolIntegerPropertiesAreStoredUnderTheirProtocol()
+        {
+            ConfigDbAccess access = new ConfigDbAccess();
+            MethodResult result = new MethodResult();
+            int typeId = access.InsertProtocolType(-1, new Belrobex_Protocol_Type { Protocol_Type_Description = "IGMP" }, ref result);
+            int protocolId = access.InsertProtocol(-1, new Belrobex_Protocol { Lnk_Belrobex_Protocol_Types = typeId }, ref result);
+            access.GetPropertyHandler<uint>(typeof(uint), ConfigDbAccess.PropertyHandlerType.ProtocolPropertyHandler, ref result).Write(-1, "QueryInterval", 125u, true, protocolId, "", ref result);
+            access.GetPropertyHandler<long>(typeof(long), ConfigDbAccess.PropertyHandlerType.ProtocolPropertyHandler, ref result).Write(-1, "RobustnessVariable", 2L, true, protocolId, "", ref result);
+            Assert.True(result.Success, result.ToString());
+
+            using (TxcareDataContext context = NewContext())
+            {
+                var rows = context.Belrobex_Protocol_Integer_Properties.Where(p => p.Lnk_Belrobex_Protocols == protocolId && p.Prop_Int_ListSeqNr == 0).ToList();
+                Assert.Equal(125L, rows.Single(p => p.Prop_Int_Descr == "QueryInterval").Prop_Int_Value);
+                Assert.Equal(2L, rows.Single(p => p.Prop_Int_Descr == "RobustnessVariable").Prop_Int_Value);
+            }
+        }
     }
 }
