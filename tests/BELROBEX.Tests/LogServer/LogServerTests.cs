@@ -99,6 +99,18 @@ namespace BELROBEX.Tests.LogServer
         }
 
         [Fact]
+        public void ALoginOfASessionAlreadyLoggedInIsStored()
+        {
+            WithHostedLogServer(client =>
+            {
+                Guid session = Guid.NewGuid();
+                Address node = Address.CreateNodeAddress("Antwerp-1");
+                Add(client, session, new WCFLogEvent(7, node, LogEventCode.userLoggedIn, "secret"));
+                Add(client, session, new WCFLogEvent(7, node, LogEventCode.userLoggedIn, "secret"));
+            });
+        }
+
+        [Fact]
         public void RangesEndAtTheNewestEventAndAnUnknownEventIsRefused()
         {
             WithHostedLogServer(client =>
