@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -133,6 +134,28 @@ public class NodeNameRule : VerificationRouting.NodeRule
                 Directory.Delete("Rules", true);
                 compiledRules.SetValue(null, null);
             }
+        }
+
+        /// <summary>
+        /// A list of property values is taken whole or not at all: when one of them fails, those
+        /// already set are set back.
+        /// </summary>
+        [Fact]
+        public void SetsBackTheListsValuesWhenOneOfThemFails()
+        {
+            MethodResult result;
+            var address = new LinkAddress(Port(1, 2), Port(2, 2));
+            nc.Client.CreateLink(address, "MonitoredLink", nc.Cookie, out result);
+            Assert.True(result.Success, result.ToString());
+            string name = nc.Client.GetLink(address, nc.Cookie, out result).LinkName;
+
+            nc.Client.SetPropertyValue(address, new List<PropertyData>
+            {
+                new GenericPropertyData<string> { PropertyName = "LinkNameProperty", Value = "Spur" },
+                new GenericPropertyData<string> { PropertyName = "NoSuchProperty", Value = "x" },
+            }, nc.Cookie, out result);
+            Assert.False(result.Success);
+            Assert.Equal(name, nc.Client.GetLink(address, nc.Cookie, out result).LinkName);
         }
     }
     /// <summary>
