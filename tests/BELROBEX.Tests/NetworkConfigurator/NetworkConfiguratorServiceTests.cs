@@ -1,10 +1,15 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 using BELROBEX.Common;
+using BELROBEX.ConfigurationDatabaseAccess;
 using BELROBEX.Links;
 using BELROBEX.NetworkConfigurator;
+using BELROBEX.NetworkConfigurator.DHCPRelay;
+using BELROBEX.NetworkConfigurator.Protocol;
 using Xunit;
 using static BELROBEX.Tests.NetworkConfigurator.NetworkConfiguratorFixture;
 
@@ -156,6 +161,27 @@ public class NodeNameRule : VerificationRouting.NodeRule
             }, nc.Cookie, out result);
             Assert.False(result.Success);
             Assert.Equal(name, nc.Client.GetLink(address, nc.Cookie, out result).LinkName);
+        }
+
+        /// <summary>
+        /// A stored protocol that waits on a protocol that never loads (here one of a type the
+        /// configurator does not know) is reported, and the start goes on.
+        /// </summary>
+        [Fact]
+        public void ReportsAProtocolWaitingOnOneThatNeverLoads()
+        {
+            var database = new Answering<IConfigDbAccess>(call => call.MethodName == "GetProtocolPropertiesForProtocol"
+                ? new List<Belrobex_Protocol_Property_Container> { new Belrobex_Protocol_Property_Container { Lnk_Belrobex_Protocols = 2 } }
+                : null);
+            var factory = new ProtocolFactory();
+            factory.RegisterProtocolType(DHCPRelay.ProtocolTypeName, typeof(DHCPRelay), null);
+            var rows = new List<Belrobex_Protocol> { new Belrobex_Protocol { Protocol_Id = 1, Belrobex_Protocol_Type = new Belrobex_Protocol_Type { Protocol_Type_Description = DHCPRelay.ProtocolTypeName } } };
+            MethodResult result = new MethodResult();
+
+            var load = Task.Run(() => DeserializationHelper.DeserializeProtocols(rows, database.Client, factory, nc.Configurator, ref result));
+            Assert.True(load.Wait(TimeSpan.FromSeconds(30)), "the load does not end");
+            Assert.Empty(load.Result);
+            Assert.False(result.Success);
         }
     }
     /// <summary>
