@@ -40,17 +40,6 @@ namespace BELROBEX.NetworkConfigurator.MRP
 
             foreach (var backEndPort in this.Protocol.Service.InsertedPorts.OfType<IBackendPort>())
             {
-                //Check for MRPs on the BackendPort
-                foreach (var protocol in this.NetworkConfigurator.ProtocolList.OfType<MRP>())
-                {
-                    // This loop skips this instance itself even if it is still in the protocol
-                    // list, so only ports used by other instances are marked occupied.
-                    if (!Equals(protocol, this.Protocol) && protocol.Service != null && protocol.Service.InsertedPorts.Contains((INCPort)backEndPort))
-                    {
-                        OccupiedBackEndPorts.AddIfNotInList((INCPort)backEndPort);
-                    }
-                }
-
                 //Check for other MRPs (in the MRP instance there will be no errors, e.g. removed MRP is not in the protocolList => just ignore it)
                 foreach (var protocol in this.NetworkConfigurator.ProtocolList.OfType<MRP>().Except(new[] { this.Protocol }))
                 {
