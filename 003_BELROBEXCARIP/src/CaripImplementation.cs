@@ -465,9 +465,6 @@ namespace BELROBEX.CARIP
                                     if (GetAlarmReplyStatus() == true)
                                     {
                                         Logging.Write(KnownTracer.CARIP, TracingLevel.Information, "SendAlarmToCASThread: ACK received, remove: {0} ", GetAlarmString(alarmMessage));
-                                        // The flag is reset after the ACK is taken. The next
-                                        // message then starts with no ACK recorded.
-                                        SetAlarmReplyStatus(false);
                                         if (!alarmStringBuffer.TryDequeue(out alarmMessage))
                                         {
                                             Logging.Write(KnownTracer.CARIP, TracingLevel.Information, "SendAlarmToCASThread: Dequeue msg failed !");

@@ -690,7 +690,7 @@ namespace BELROBEX.EvveLia
             MethodResult stopResult = e.Error == null ? e.Result as MethodResult : null;
             if ((stopResult != null) && !stopResult.Success)
             {
-                string message = (e.Result as MethodResult).ErrorCodes[0].SimpleCode.ToString() + "\r\n\r\n" + GuiRD.GuiTranslation.Translate((e.Result as MethodResult).ErrorCodes[0].ErrorText.ToString());
+                string message = stopResult.ErrorCodes[0].SimpleCode.ToString() + "\r\n\r\n" + GuiRD.GuiTranslation.Translate(stopResult.ErrorCodes[0].ErrorText.ToString());
                 DXMessageBox.Show(Application.Current.MainWindow, message,
                     GuiRD.GuiTranslation.Translate("TitleActionFailed"),
                     MessageBoxButton.OK, MessageBoxImage.Asterisk);

@@ -2096,16 +2096,8 @@ namespace BELROBEX.EvveLia
             if (equipmentTypeProp.ContainsKey(element.ElementType))
                 equipmentTypeProp[element.ElementType].PropVisible = false;
 
-            PropertyNavBarVM propertyNavBarVmToRemove = null;
-
-            foreach (var propertyNavBarVm in equipmentDetailProps)
-            {
-                // Only the panel matching the element is disposed and removed from the lists.
-                if (propertyNavBarVm.ItsElement == element)
-                {
-                    propertyNavBarVmToRemove = propertyNavBarVm;
-                }
-            }
+            // Only the panel matching the element is disposed and removed from the lists.
+            PropertyNavBarVM propertyNavBarVmToRemove = equipmentDetailProps.LastOrDefault(propertyNavBarVm => propertyNavBarVm.ItsElement == element);
 
             if (propertyNavBarVmToRemove == null) return;
             propertyNavBarVmToRemove.Dispose();
@@ -2216,15 +2208,7 @@ namespace BELROBEX.EvveLia
             if (linkTypeProp.ContainsKey(element.ElementType))
                 linkTypeProp[element.ElementType].PropVisible = false;
 
-            PropertyNavBarVM propertyNavBarVmToRemove = null;
-
-            foreach (var propertyNavBarVm in linkDetailProps)
-            {
-                if (propertyNavBarVm.ItsElement == element)
-                {
-                    propertyNavBarVmToRemove = propertyNavBarVm;
-                }
-            }
+            PropertyNavBarVM propertyNavBarVmToRemove = linkDetailProps.LastOrDefault(propertyNavBarVm => propertyNavBarVm.ItsElement == element);
 
             if (propertyNavBarVmToRemove == null) return;
             propertyNavBarVmToRemove.Dispose();

@@ -589,15 +589,11 @@ namespace BELROBEX.EvveLia
                         if (parentGroup != null)
                         {
                             GraphsAddNode(parentGroup.GetRootGroup(), node);
-                            TableAddNode(node);
                         }
-                        else
-                        {
-                            TableAddNode(node);
-                        }
+                        TableAddNode(node);
                         AllNodeElementsSelection.Clear();
                         // This lookup needs the node to have a row, which TableAddNode above
-                        // ensures in both branches.
+                        // ensures.
                         AllNodeElementsSelection.Add(nodeRowTag[node]);
                         NodeRowFollowMe = nodeRowTag[node];
 

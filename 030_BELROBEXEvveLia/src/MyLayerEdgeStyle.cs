@@ -77,11 +77,6 @@ namespace BELROBEX.EvveLia
 
     public MyLayerEdgeStyle() : this(Brushes.White, DefaultArrow.None)
     {
-      linkSourceArrow = DefaultArrow.None;
-      linkTargetArrow = DefaultArrow.None;
-      linkBrush = Brushes.White;      
-      SourceArrow = DefaultArrow.None;
-      TargetArrow = DefaultArrow.None;
     }
 
     //

@@ -69,11 +69,6 @@ namespace BELROBEX.EvveLia
 
         public MyNetworkEdgeStyle() : this(Brushes.White, DefaultArrow.None)
         {
-            linkSourceArrow = DefaultArrow.None;
-            linkTargetArrow = DefaultArrow.None;
-            linkBrush = Brushes.White;
-            SourceArrow = DefaultArrow.None;
-            TargetArrow = DefaultArrow.None;
         }
 
         protected override CanvasContainer CreateVisual(IEdge edge, IRenderContext renderContext)

@@ -829,7 +829,6 @@ namespace BELROBEX.GuiRD
             MessageText = GuiTranslation.Translate("NoScenariosToLoad");
             BaseControlWait(false);
             IsLoading = false;
-            Mouse.OverrideCursor = null;
 
             LoadControlDoneEvent?.Invoke(this, new ObjectEventArgs(true, string.Empty));
 
