@@ -194,6 +194,7 @@ namespace BELROBEX.NetworkConfigurator
 
                         if (result.Success)
                         {
+                            commit = true;
                             CloseDatabaseTransaction(notificationId, true, ref result);
                             notificationId = -1;
                         }
@@ -369,7 +370,7 @@ namespace BELROBEX.NetworkConfigurator
                             }
                             else
                             {
-                                elementManager.DeleteVirtualPort(((IAddressable)port).Address, cookie, out result);
+                                elementManager.DeleteVirtualPort(((IAddressable)port).Address, cookieEM, out result);
                             }
 
                         }
@@ -389,17 +390,23 @@ namespace BELROBEX.NetworkConfigurator
                             affectedProtocols = getAffectedProtocols.AffectedProtocols;
                             port.Delete(Database, notificationId, ref result, aggregatedPorts);
 
-                            foreach (var protocol in protocolTerminations)
+                            if (result.Success)
                             {
-                                result.Clear();
-                                ((ISerializable)protocol).Serialize(Database, notificationId, ref result);
+                                foreach (var protocol in protocolTerminations)
+                                {
+                                    result.Clear();
+                                    ((ISerializable)protocol).Serialize(Database, notificationId, ref result);
+                                }
                             }
 
                             modifiedNodes.Add(((IAddressable)port.Node).Address); //tell UI changed elements
-                            commit = true;
+                            commit = result.Success;
                         }
 
-                        result.Clear();
+                        if (commit)
+                        {
+                            result.Clear();
+                        }
                         CloseDatabaseTransaction(notificationId, commit, ref result);
                         notificationId = -1;
                     }
@@ -655,7 +662,12 @@ namespace BELROBEX.NetworkConfigurator
                         {
                             var elementManager = node.ElementManager;
                             // Make configuration persistent in element manager
-                            elementManager.SaveNetworkElement(node.Address, GetCookieForElementManager(cookie, elementManager), out result);
+                            MethodResult nodeResult;
+                            elementManager.SaveNetworkElement(node.Address, GetCookieForElementManager(cookie, elementManager), out nodeResult);
+                            if (!nodeResult.Success)
+                            {
+                                result = nodeResult;
+                            }
                             elementManagerSaveWorkItem.Progress++;
                         }
                     }
