@@ -569,7 +569,12 @@ namespace BELROBEX.NetworkConfigurator
                     // Service ALWAYS needs to get removed from IM, regardless of the state in IM (can be switched off at any time, would leave traces in IM)
                     if (neServ.SupportsMonitoring)
                     {
-                        NetworkMonitor.DeleteService(neServ.Address, TrustedCookie, out result);
+                        MethodResult monitorResult;
+                        NetworkMonitor.DeleteService(neServ.Address, TrustedCookie, out monitorResult);
+                        if (result.Success)
+                        {
+                            result = monitorResult;
+                        }
                     }
                 }
             }
