@@ -177,13 +177,16 @@ namespace BELROBEX.NetworkConfigurator
 
             try
             {
-                // Services are read in parallel, so retval is written from several threads at
-                // once. Addresses that are not in serviceList are skipped silently and do not
+                // Services are read in parallel, so writes to retval from several threads are
+                // taken under a lock. Addresses that are not in serviceList are skipped silently and do not
                 // count as errors.
                 Parallel.ForEach<IService>(serviceList.Where(s => serviceAddresses.Contains(s.Value.Address)).Select(s => s.Value), (service) =>
                 {
                     WCFWizardData data = service.GetWizardData(ServiceRetrievalDetail.All);
-                    retval.AddIfNotExists(service.Address, data);
+                    lock (retval)
+                    {
+                        retval.AddIfNotExists(service.Address, data);
+                    }
                 });
             }
             catch (Exception exception)
