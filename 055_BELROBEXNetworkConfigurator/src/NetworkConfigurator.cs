@@ -290,17 +290,17 @@ namespace BELROBEX.NetworkConfigurator
                 {
                     allBackendSwitchPorts.Remove(port);
                 }
-                if (port.IsVirtualPort)
-                {
-                    allVirtualPorts.Remove(port);
-                }
-
                 // A removed loopback port raises a configuration mismatch again, the same as when
                 // one is added.
                 if (port.IsLoopbackPort)
                 {
                     RaiseConfigurationMismatch(port);
                 }
+            }
+
+            if (port != null && port.IsVirtualPort)
+            {
+                allVirtualPorts.Remove(port);
             }
 
             // Shared resources are released for every IElementNc, but the parent is told only when
@@ -324,7 +324,7 @@ namespace BELROBEX.NetworkConfigurator
         /// <summary>
         /// Mirrors the delete handler. A switch port goes into allSwitchPorts, and back-end ports
         /// also go into allBackendSwitchPorts. A virtual port is listed even when it is not a
-        /// switch port, while the delete handler removes virtual ports only for switch ports.
+        /// switch port, and the delete handler removes it the same way.
         /// </summary>
         private void ModelNotifier_ElementAddedEvent(INetworkElement addedNetworkElement)
         {
@@ -525,7 +525,7 @@ namespace BELROBEX.NetworkConfigurator
 
             // Blocks the constructor until every queued node has had its measured models
             // deserialized, polling every 100 ms. If a node's DeserializeMeasuredModels throws,
-            // the worker loop ends and this wait never finishes.
+            // the error is logged and the node is still taken off the queue.
             while (GetNumberOfNodesToDeserializeMeasuredModel() > 0)
             {
                 Thread.Sleep(100);
@@ -537,20 +537,22 @@ namespace BELROBEX.NetworkConfigurator
             DeserializationHelper.DisableCache();
             // Elements flagged as needing serialization during restoration are written in one
             // transaction. The transaction is always closed, even when the fix step throws, and
-            // commits or rolls back by the creation result's Success.
+            // commits only when the fix step finishes successfully.
             var transactionId = CreateDatabaseTransaction(ref result);
 
             if (result.Success)
             {
+                var fixSucceeded = false;
                 try
                 {
                     var fixElementsResult = new MethodResult();
                     FixElementsThatNeedSerialization(transactionId, ref fixElementsResult);
+                    fixSucceeded = fixElementsResult.Success;
                 }
                 finally
                 {
                     var closeTransactionResult = new MethodResult();
-                    CloseDatabaseTransaction(transactionId, result.Success, ref closeTransactionResult);
+                    CloseDatabaseTransaction(transactionId, fixSucceeded, ref closeTransactionResult);
                 }
             }
 
@@ -657,7 +659,14 @@ namespace BELROBEX.NetworkConfigurator
             var node = GetNextNodeToDeserializeMeasuredModel();
             if (node != null)
             {
-                node.DeserializeMeasuredModels();
+                try
+                {
+                    node.DeserializeMeasuredModels();
+                }
+                catch (Exception ex)
+                {
+                    Logging.Write(KnownTracer.NetworkConfigurator, TracingLevel.Error, "Deserializing measured models of a node failed: {0}", ex.ToString());
+                }
                 this.RemoveNodeFromNodesToDeserializeMeasuredModelList(node);
 
                 GetNextNodeAndDeserializeMeasuredModel();
