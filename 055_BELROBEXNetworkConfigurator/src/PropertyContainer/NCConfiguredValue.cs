@@ -131,8 +131,11 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
                 // Use write and ignore isDynamic parameter
                 propertyHandler.Write(transactionId, owningProperty.Name, value, true, propertyContainerOwner.DatabaseId, "", ref result);
             }
-            // Remembered as the saved value even if the write failed.
-            this.serializedValue = this.value;
+            // Remembered as the saved value only when the write succeeded.
+            if (result.Success)
+            {
+                this.serializedValue = this.value;
+            }
         }
 
         public virtual void Serialize(IConfigDbAccess database, int transactionId, ref MethodResult result, params object[] serializationInfo)
@@ -143,9 +146,11 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
                 if (result.Success)
                 {
                     this.SerializeToOwner(database, transactionId, this.OwningProperty, ref result);
-                    // Cleared only when the handler was found; the write result itself is not
-                    // checked.
-                    dirty = false;
+                    // Cleared only when the handler was found and the write succeeded.
+                    if (result.Success)
+                    {
+                        dirty = false;
+                    }
                 }
             }
         }

@@ -88,9 +88,12 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
                         {
                             // This does exactly the same as base.Serialize, except that it doesn't call the owner parameter, which does not exist in Monitoring
                             SerializeToOwner(database, transactionId, property, ref result);
-                            // Removed once written so the same owner is not written again for an
-                            // unchanged value.
-                            ownersThatNeedSerialisation.Remove(owner);
+                            // Removed once written successfully so the same owner is not written
+                            // again for an unchanged value; a failed write is retried.
+                            if (result.Success)
+                            {
+                                ownersThatNeedSerialisation.Remove(owner);
+                            }
                         }
                     }
                     else
@@ -99,8 +102,11 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
                     }
                 }
                 // Owners queued during the loop stay in the list, because clearing Dirty does not
-                // reset it.
-                Dirty = false;
+                // reset it. Dirty is cleared only when the writes succeeded.
+                if (result.Success)
+                {
+                    Dirty = false;
+                }
             }
         }
 
