@@ -313,9 +313,11 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
                 }
             }
 
-            // Cleared even when saving failed or the id was missing, so a failed save is not
-            // retried.
-            dirty = false;
+            // Cleared only when saving succeeded, so a failed save is retried.
+            if (result.Success)
+            {
+                dirty = false;
+            }
         }
 
         public virtual void Deserialize(IConfigDbAccess database, ref MethodResult result, params object[] deserializationInfo)
@@ -330,10 +332,13 @@ namespace BELROBEX.NetworkConfigurator.PropertyContainer
 
                 foreach (ConfigurationDatabaseAccess.ISerializable iS in this.AllProperties)
                 {
-                    // Each property starts with a cleared result, so only the last property's
-                    // outcome reaches the caller.
-                    result.Clear();
-                    iS.Deserialize(database, ref result, configointIds);
+                    // Each property gets its own result; failures are added to the caller's result.
+                    MethodResult mr = MethodResult.OK;
+                    iS.Deserialize(database, ref mr, configointIds);
+                    if (!mr.Success)
+                    {
+                        result.AddErrorCodes(mr);
+                    }
                 }
             }
             dirty = false;
