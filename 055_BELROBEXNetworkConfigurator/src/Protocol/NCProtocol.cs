@@ -851,6 +851,7 @@ namespace BELROBEX.NetworkConfigurator.Protocol
                 }
 
                 // mark for removal
+                dirtyPDEs.Remove(pde);
                 removedPDEs.Add(pde);
                 
                 pde.RemoveProtocol(this);
