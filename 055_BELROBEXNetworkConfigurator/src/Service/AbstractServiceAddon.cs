@@ -142,9 +142,14 @@ namespace BELROBEX.NetworkConfigurator.Service
       {
         foreach (var property in serviceProperties)
         {
-          // Assumes the measured service has every property by the same name; a missing one ends
-          // in a null dereference.
+          // A property missing from the measured service counts as a difference and triggers a
+          // load.
           var mProperty = measuredService.GetProperty(property.Name);
+          if (mProperty == null)
+          {
+            loadService = true;
+            break;
+          }
           var result = MethodResult.OK;
           var loadedValue = property.GetPropertyData(Selection.Configured, ref result);
           var measuredValue = mProperty.GetPropertyData(Selection.Configured, ref result);
@@ -181,6 +186,11 @@ namespace BELROBEX.NetworkConfigurator.Service
             foreach (var property in neProperty.Value)
             {
               var mProperty = mServiceNeProps.GetProperty(property.Name);
+              if (mProperty == null)
+              {
+                loadService = true;
+                break;
+              }
               var result = MethodResult.OK;
               var loadedValue = property.GetPropertyData(Selection.Configured, ref result);
               var measuredValue = mProperty.GetPropertyData(Selection.Configured, ref result);
