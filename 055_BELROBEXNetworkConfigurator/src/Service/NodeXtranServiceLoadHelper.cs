@@ -144,9 +144,9 @@ namespace BELROBEX.NetworkConfigurator.Service
         {
             var serviceScenarioCreator = service.GetScenarioCreator();
             var scenario = new Scenario(node.Address, true);
-            // This step is marked SubScenarioAction.Load even though it removes the service,
-            // unlike the Unload marker used in RemoveMeasuredXtranService.
-            scenario.AddSubScenario(new SubScenario(node.Address, SubScenarioAction.Load, service.Address));
+            // This step is marked SubScenarioAction.Unload since it removes the service,
+            // like the Unload marker used in RemoveMeasuredXtranService.
+            scenario.AddSubScenario(new SubScenario(node.Address, SubScenarioAction.Unload, service.Address));
             scenario.Combine(serviceScenarioCreator.ExternalServiceUnload(node));
             return scenario;
         }
