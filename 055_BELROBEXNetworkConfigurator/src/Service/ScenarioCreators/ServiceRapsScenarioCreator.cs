@@ -144,9 +144,9 @@ namespace BELROBEX.NetworkConfigurator.Service.ScenarioCreators
 				var vlanId = Service.GetVlanIdForElement(node);
 				List<INCPort> usedPorts = new List<INCPort>();
 				var pseudoWiresForNode = Service.GetPseudoWiresForNode(node);
-				// This also accepts 0 or 1 pseudowire, but the interface map below reads two
-				// entries, so fewer than two throws.
-				if (pseudoWiresForNode.Count <= 2)
+				// A non-interconnected node is configured only when it has exactly two
+				// pseudowires, since the interface map below reads two entries.
+				if (pseudoWiresForNode.Count == 2)
 				{
 					scenario.AddComment("LOAD: Creating ERPS {0}", Service.ConnectionList.FirstOrDefault());
 
