@@ -221,9 +221,9 @@ namespace BELROBEX.NetworkConfigurator.Service.ScenarioCreators
             {
                 int vfiId = -1;
                 Dictionary<int, InterfaceType> pseudowireIdList = new Dictionary<int, InterfaceType>();
-                // The foreach casts every connection to IXtranConnection, so a connection of
-                // another type in the list throws InvalidCastException.
-                foreach (IXtranConnection xtranConnection in this.Service.ConnectionList)
+                // Only Xtran connections are considered; connections of any other type are
+                // skipped.
+                foreach (IXtranConnection xtranConnection in this.Service.ConnectionList.OfType<IXtranConnection>())
                 {
                     if (xtranConnection.TopologyType != NCDefinitions.TopologyTypes.Point2Point)
                     {
@@ -537,10 +537,10 @@ namespace BELROBEX.NetworkConfigurator.Service.ScenarioCreators
 
             foreach (var data in hqosDataService1)
             {
-                // Single throws if a new pseudowire has no match, or more than one, in the old
-                // service, so added pseudowires make this fail.
-                var data2 = hqosDataService2.Single(d => GetHQosUniqueId(d) == GetHQosUniqueId(data));
-                if (data.Connection.HQosApplicationPriority != data2.Connection.HQosApplicationPriority)
+                // A new pseudowire with no match in the old service is skipped; more than one
+                // match in the old service throws.
+                var data2 = hqosDataService2.SingleOrDefault(d => GetHQosUniqueId(d) == GetHQosUniqueId(data));
+                if (data2 != null && data.Connection.HQosApplicationPriority != data2.Connection.HQosApplicationPriority)
                 {
                     yield return data;
                 }
