@@ -161,11 +161,11 @@ namespace BELROBEX.NetworkConfigurator.Service
                 if (constructorInfo != null)
                 {
                     newService = constructorInfo.Invoke(new object[] { nc, serviceName }) as T;
-                    // Add-ons are created before the null check. If the cast to T fails,
-                    // CreateServiceAddon is called with a null service.
+                    // Add-ons are created before the null check below. If the cast to T fails,
+                    // no add-on is created.
                     foreach (Type serviceAddonType in GetServiceAddonTypes(serviceType))
                     {
-                        CreateServiceAddon(newService, serviceAddonType);
+                        if (newService != null) CreateServiceAddon(newService, serviceAddonType);
                     }
 
                     if (newService != null)
@@ -221,7 +221,7 @@ namespace BELROBEX.NetworkConfigurator.Service
                     newService = constructorInfo.Invoke(new object[] { nc, databaseID }) as T;
                     foreach (Type serviceAddonType in GetServiceAddonTypes(serviceType))
                     {
-                        CreateServiceAddon(newService, serviceAddonType);
+                        if (newService != null) CreateServiceAddon(newService, serviceAddonType);
                     }
                     
                     if (newService != null)
