@@ -214,6 +214,11 @@ namespace BELROBEX.NetworkConfigurator.Service
             // pseudowire lacks one, the whole set is rebuilt.
             if(MaintenanceIds.Any() && Pseudowires.All(pw => GetMaintenanceIdForPseudoWire(pw) != -1))
             {
+                // IDs of pseudowires that are no longer part of the service are dropped.
+                if (MaintenanceIds.Count != Pseudowires.Count)
+                {
+                    MaintenanceIds = Pseudowires.ToDictionary(pw => GetKeyFromPseudoWire(pw), pw => GetMaintenanceIdForPseudoWire(pw));
+                }
                 return;
             }
 
