@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using BELROBEX.NetworkConfigurator.Interface;
 
@@ -7,7 +8,7 @@ namespace BELROBEX.NetworkConfigurator.Service
     {
         /// <summary>
         /// Searches upward from 3000 for the first id valid on all involved nodes; the nodes
-        /// argument is unused and, if no id is ever valid, the loop never ends.
+        /// argument is unused and, if no id up to 4094 is valid, an InvalidOperationException is thrown.
         /// </summary>
         public int GetNewVlanId(IEnumerable<INode> nodes, IVlanService service, bool forceNew = false)
         {
@@ -15,6 +16,10 @@ namespace BELROBEX.NetworkConfigurator.Service
             var found = false;
             while (!found)
             {
+                if (lowestVlan > 4094)
+                {
+                    throw new InvalidOperationException("No free VLAN id is available between 3000 and 4094.");
+                }
                 found = service.IsValidAutoVlanForAllInvolvedNodes(lowestVlan, forceNew);
                 if (!found)
                 {
