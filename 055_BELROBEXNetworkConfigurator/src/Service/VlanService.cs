@@ -668,6 +668,8 @@ namespace BELROBEX.NetworkConfigurator.Service
                 if (oldVlanService == null || oldNode == null)
                     return true;
                 int oldVlan = oldVlanService.GetVlanIdForElement(oldNode);
+                if (oldVlan != newVlan)
+                    return true;
                 return base.NeedsFullReloadForModification(node, oldService);
             }
             return false;
