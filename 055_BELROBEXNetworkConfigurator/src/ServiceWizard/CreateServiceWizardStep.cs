@@ -56,7 +56,10 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
 
       // The handler ends up pointing at the parent, overriding the address the child creations
       // last wrote into it.
-      wizardDataHandler.CreatedService = parentService.Address;
+      if (parentService != null)
+      {
+          wizardDataHandler.CreatedService = parentService.Address;
+      }
   }
 
   private void CreateVlanBasedChildServices(DatahandlerServiceWizardEthernet originalDatahandler, TServiceType parentService, Cookie cookie, ref MethodResult result)
@@ -84,8 +87,11 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
       if(childDataHandler.InsertedPorts.Count > 0)
       {
           ServiceNC childService = CreateService(childDataHandler as TDatahandlerType, cookie, ref result) as ServiceNC;
-          childService.ParentService = parentService;
-          childAddress = childService.Address;
+          if (childService != null)
+          {
+              childService.ParentService = parentService;
+              childAddress = childService.Address;
+          }
       }
       return childAddress;
   }
