@@ -61,7 +61,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
             foreach (var card in selectedCards)
             {
                 var usedVlansOnCard = hierarchicalVlanIdManager.GetUsedIdsForElement(card, servicesToExclude).Keys.ToList();
-                availableMixedVlanIds.Add(card.Address, new List<int>());
+                availableMixedVlanIds[card.Address] = new List<int>();
 
                 // Only the VLAN IDs the user selected are considered; for example selected 10, 20,
                 // 30 with 20 used on the card leaves 10 and 30.
@@ -74,9 +74,9 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
 
                 if (childCard != null)
                 {
-                    // Add throws if the child card is also in selectedCards or is the child of two
-                    // cards, since its address would be added twice.
-                    availableMixedVlanIds.Add(childCard.Address, new List<int>());
+                    // The entry is overwritten if the child card is also in selectedCards or is the
+                    // child of two cards, since its address would be set twice.
+                    availableMixedVlanIds[childCard.Address] = new List<int>();
                     availableMixedVlanIds[childCard.Address] = availableVlans;
                 }
             }
@@ -92,13 +92,13 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
                 // The parent card and its extension child share one dictionary instance here as
                 // well.
                 var usedVlansOnCard = hierarchicalVlanIdManager.GetUsedIdsForElement(card, servicesToExclude);
-                usedMixedVlanIds.Add(card.Address, usedVlansOnCard);
+                usedMixedVlanIds[card.Address] = usedVlansOnCard;
 
                 var childCard = card.GetExtensionChildCard();
 
                 if (childCard != null)
                 {
-                    usedMixedVlanIds.Add(childCard.Address, usedVlansOnCard);
+                    usedMixedVlanIds[childCard.Address] = usedVlansOnCard;
                 }
             }
             return usedMixedVlanIds;
