@@ -49,9 +49,9 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
         public override void HandleThisStep(TDatahandlerType wizardDataHandler, Cookie cookie, ref MethodResult result)
         {
             // The lookup records SERVICE_WITH_ADDRESS_DID_NOT_EXIST in result when the address
-            // matches no service, but the call on the next line still runs on what it returns.
+            // matches no service, and the check on the next line is then skipped.
             IService service = GetExistingService(wizardDataHandler, ref result);
-            if(service.CanModify(wizardDataHandler, ref result))
+            if(service != null && service.CanModify(wizardDataHandler, ref result))
             {
                 // A service that already has children, or wizard data that mixes VLANs, goes the
                 // multi-service way, so a parent keeps being handled as a parent even when the
@@ -231,8 +231,9 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
                 }
 
                 // A VLAN counts as new when it had no child address, or when its old address no
-                // longer finds a service. The second case also adds a not-found error to result.
-                if (dataHandler.CreatedService == null || GetExistingService(dataHandler as TDatahandlerType, ref result) == null)
+                // longer finds a service. The not-found error from the second case is not kept.
+                var lookupResult = new MethodResult();
+                if (dataHandler.CreatedService == null || GetExistingService(dataHandler as TDatahandlerType, ref lookupResult) == null)
                 {
                     nonExistingVlanIds.Add(pair.Key);
                 }
@@ -414,8 +415,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
                 if (CreatedService.NetworkMonitor != null)
                 {
                     // The monitor is called with a trusted copy of the cookie that keeps only the
-                    // admin flag and the session id. Its result replaces result through the out
-                    // parameter.
+                    // admin flag and the session id. Its errors are added to result.
                     Cookie asAdmin = new Cookie();
                     asAdmin.IsAdmin = cookie.IsAdmin;
                     asAdmin.IsTrusted = true;
@@ -424,8 +424,10 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
                     var wizardData = CreatedService.GetWizardData(BELROBEX.NetworkConfigurator.Service.ServiceRetrievalDetail.All);
                     var monitoringProviders = CreatedService.GetMonitoringProperties(ref result);
 
+                    MethodResult monitorResult;
                     CreatedService.NetworkMonitor.ModifyService(CreatedService.Address, wizardData, 
-                        monitoringProviders, asAdmin, out result);
+                        monitoringProviders, asAdmin, out monitorResult);
+                    result.AddErrorCodes(monitorResult);
                 }
                 return CreatedService;
             }
