@@ -929,7 +929,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
 
 		/// <summary>
 		/// This flattens the DAOs of every given LinkUsage into one list and replaces the stored
-		/// LinkUsages. It does not touch linkUsageCache.
+		/// LinkUsages. It also clears linkUsageCache so it is rebuilt from the new usages.
 		/// </summary>
 		public void SetLinkUsage(IEnumerable<LinkUsage> usage)
 		{
@@ -939,6 +939,7 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
 				daoList.AddRange(lu.Daos);
 			}
 			this.LinkUsages = daoList;
+			this.linkUsageCache = null;
 		}
 
 		/// <summary>
@@ -964,8 +965,8 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
 
 		/// <summary>
 		/// The cache is built lazily on first access by merging every LinkUsageDAO with the same
-		/// link address into one LinkUsage. It is then reused until LoadWizardData sets it back to
-		/// null. Each DAO is added exactly once per build, which keeps the usages from piling up
+		/// link address into one LinkUsage. It is then reused until LoadWizardData or SetLinkUsage
+		/// sets it back to null. Each DAO is added exactly once per build, which keeps the usages from piling up
 		/// over repeated reads.
 		/// </summary>
 		private Dictionary<Address, LinkUsage> LinkUsage
