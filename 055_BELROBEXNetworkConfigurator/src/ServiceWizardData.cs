@@ -86,8 +86,8 @@ public class ServiceWizardData : WCFWizardData
             BackEndPortsUsedBandwidthPercentage = serviceWizardData.BackEndPortsUsedBandwidthPercentage?.CopyToDictionary();
             SelectedVrfPorts = serviceWizardData.SelectedVrfPorts?.CopyToList();
             MstpModifications = serviceWizardData.MstpModifications?.CopyToList();
-            // ExtensionCardParents and NeedsBackEndPorts are not copied here, so a clone or copy
-            // gets no value for them from this method.
+            ExtensionCardParents = serviceWizardData.ExtensionCardParents?.CopyToDictionary();
+            NeedsBackEndPorts = serviceWizardData.NeedsBackEndPorts;
             ConflictingMstpRegions = serviceWizardData.ConflictingMstpRegions?.CopyToList();
         }
     }
