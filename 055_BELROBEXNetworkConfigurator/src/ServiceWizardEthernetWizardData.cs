@@ -61,9 +61,10 @@ namespace BELROBEX.NetworkConfigurator
                 this.AvailableBackendPortsPerCard = data.AvailableBackendPortsPerCard.CopyDictionaryOfList();
                 this.AvailableMixedVlanIds = data.AvailableMixedVlanIds.CopyDictionaryOfList();
                 this.UsedMixedVlanIds = data.UsedMixedVlanIds.CopyDictionaryOfDictionary();
-                // ExtensionCardParents and ParentService are never set by InitLists, and
-                // ParentService is never copied here, so a clone leaves it unset.
+                // ExtensionCardParents and ParentService are never set by InitLists, so both are
+                // taken from the source as they are.
                 this.ExtensionCardParents = data.ExtensionCardParents?.CopyToDictionary();
+                this.ParentService = data.ParentService;
             }
         }
 
