@@ -167,10 +167,10 @@ namespace BELROBEX.NetworkConfigurator.UniqueRanges
 			}
 
 			// Check only labels that are not yet in reservations!
-			var fAllValid = false;
+			var fAllValid = true;
 			// Every label is checked before anything changes, so either all labels are reserved or
-			// none are. If the filtered request is empty, fAllValid stays false and nothing is
-			// reserved.
+			// none are. If the filtered request is empty, fAllValid stays true and the call
+			// succeeds.
 			foreach (var id in labels)
 			{
 				// Check label for both source and destination device (also takes care that the label is in list of available labels)
