@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace BELROBEX.NetworkConfigurator.UniqueRanges
 {
   /// <summary>
-  /// Hands out ids that are unique per node within the range [Minimum, Maximum]
+  /// Hands out ids that are unique per node within the range [Minimum, Maximum)
   /// </summary>
   public interface IUniqueNumberGenerator
   {

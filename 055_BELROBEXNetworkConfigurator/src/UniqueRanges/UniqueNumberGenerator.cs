@@ -75,7 +75,7 @@ namespace BELROBEX.NetworkConfigurator.UniqueRanges
 			var currentId = Minimum;
 			// Numbers from all owners on the node count as used.
 			var usedIds = GetReservedNumbers(node);
-			for (; newIds.Count < number && currentId <= Maximum; currentId++)
+			for (; newIds.Count < number && currentId < Maximum; currentId++)
 			{
 				if (!usedIds.Contains(currentId))
 				{
