@@ -222,6 +222,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                     ewi = addressTao[fullPid.ElementAddress];
                 }
 
+                if (ewi == null) { continue; }
                 if (!retval.ContainsKey(ewi)) { retval.Add(ewi, new List<FullPropertyIdentifier>()); }
                 retval[ewi].Add(fullPid);
             }
