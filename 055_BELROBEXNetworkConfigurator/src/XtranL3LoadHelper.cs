@@ -64,7 +64,7 @@ namespace BELROBEX.NetworkConfigurator
                 // SKIP_LOAD.
                 if (ForTestingOnly.IsEnabled && (ForTestingOnly.DebugNodeState != ForTestingOnly.NodesState.SKIP_LOAD))
                 {					
-					return base.GetLoadScenario(saveSnmpAgent, traceScenario, cleanupScenarioFiles, cleanupScenario, cookie);
+					return base.GetLoadScenario(saveSnmpAgent, traceScenario, cleanupScenarioFiles, cleanupScenario, cookie, persistForChildNeeded);
                 }
                 if (l3Card.HasConflictingDetectedCardTypes())
                 {
@@ -77,7 +77,7 @@ namespace BELROBEX.NetworkConfigurator
                 }
                 else
                 {
-					return base.GetLoadScenario(saveSnmpAgent, traceScenario, cleanupScenarioFiles, cleanupScenario, cookie);
+					return base.GetLoadScenario(saveSnmpAgent, traceScenario, cleanupScenarioFiles, cleanupScenario, cookie, persistForChildNeeded);
                 }
 			}
 			else
