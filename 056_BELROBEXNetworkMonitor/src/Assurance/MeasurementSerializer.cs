@@ -38,11 +38,10 @@ namespace BELROBEX.NetworkMonitor.Assurance
 
         /// <summary>
         /// A null handler or a value of the wrong list type leaves that property unwritten.
-        /// Failures collect in the local result and never reach the caller.
+        /// Failures are reported through result.
         /// </summary>
-        void SerializeProperty(int transactionId, string propName, object propValue, long databaseId, PropertySerializationType t)
+        void SerializeProperty(int transactionId, string propName, object propValue, long databaseId, PropertySerializationType t, ref MethodResult result)
         {
-            var result = MethodResult.OK;
             if (t == PropertySerializationType.IntProp)
             {
                 var propHandler = Database.GetPropertyHandler<int>(typeof(int), ConfigDbAccess.PropertyHandlerType.MeasurementPropertyHandler, ref result);
@@ -258,7 +257,7 @@ namespace BELROBEX.NetworkMonitor.Assurance
                     // Parameters are written against the new id, not against
                     // measurement.DatabaseId. That field is not updated here; the caller receives
                     // the id as the return value.
-                    SerializeProperty(transactionId, propName, propValue, id, propType);
+                    SerializeProperty(transactionId, propName, propValue, id, propType, ref result);
                 }
 
                 // serialize linked elements
@@ -423,7 +422,7 @@ namespace BELROBEX.NetworkMonitor.Assurance
                 var propName = String.IsNullOrEmpty(kvp.Value.DbPropertyName) ? kvp.Key.Name : kvp.Value.DbPropertyName;
                 var propValue = kvp.Key.GetValue(measurement.GetPersistentProperties(), null);
                 var propType = kvp.Value.DatabaseType;
-                this.SerializeProperty(transactionId, propName, propValue, databaseId, propType);
+                this.SerializeProperty(transactionId, propName, propValue, databaseId, propType, ref result);
             }
         }
 
