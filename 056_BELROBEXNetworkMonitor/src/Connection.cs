@@ -255,7 +255,7 @@ namespace BELROBEX.NetworkMonitor
 
         /// <summary>
         /// monitoringDataHandler is set only by AddNodesInit with non-null data; before that the
-        /// pseudowire loop throws.
+        /// pseudowire loop is skipped.
         /// </summary>
         public void Cleanup(List<INode> nodesToRemove)
         {
@@ -271,6 +271,10 @@ namespace BELROBEX.NetworkMonitor
                     {
                         csm.CleanupLSPMonitoring(lsp);
                     }
+                }
+                if (this.monitoringDataHandler == null)
+                {
+                    continue;
                 }
                 foreach (ConnectionMonitoringDataPseudoWire pw in this.monitoringDataHandler.PseudoWires)
                 {
