@@ -272,7 +272,11 @@ namespace BELROBEX.NetworkMonitor
             // Each protected LSP finds its protection LSP through its owner, which can be null.
             foreach (var protectedLsp in protectedLsps)
             {
-                protectedLsp.ProtectionLsp.RemoveProtectedLsp(this);
+                var protectionLsp = protectedLsp.ProtectionLsp;
+                if (protectionLsp != null)
+                {
+                    protectionLsp.RemoveProtectedLsp(this);
+                }
             }
         }
 
