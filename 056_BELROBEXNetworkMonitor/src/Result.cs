@@ -15,6 +15,7 @@ namespace BELROBEX.NetworkMonitor
     public class Result : IResult, ISerializable
     {
         private IMeasurement measurement;
+        private MethodResult propertySaveResult = MethodResult.OK;
 
         public int Id { get; set; }
         /// <summary>
@@ -156,9 +157,13 @@ namespace BELROBEX.NetworkMonitor
                     string propName = string.IsNullOrEmpty(prop.Value.DbPropertyName) ? prop.Key.Name : prop.Value.DbPropertyName;
                     object propValue = prop.Key.GetValue(Details, null);
                     PropertySerializationType propType = prop.Value.DatabaseType;
-                    // Failures inside SerializeProperty go to a local result and do not reach the
-                    // caller's result.
+                    // Failures inside SerializeProperty are passed on to the caller's result.
                     SerializeProperty(database, transactionId, propName, propValue, propType);
+                    if (!propertySaveResult.Success)
+                    {
+                        result.AddErrorCodes(propertySaveResult);
+                        break;
+                    }
                 }
             }
         }
@@ -214,6 +219,7 @@ namespace BELROBEX.NetworkMonitor
                 }
             }
 
+            propertySaveResult = resultSave;
         }
 
         /// <summary>
