@@ -266,10 +266,9 @@ namespace BELROBEX.NetworkMonitor
 
             // Add the connection used for hitless switching
             Address addedConnectionForHitlessSwitching = services.UsedConnectionForHitlessSwitching;
-            // The hitless-switching connection is added without checking whether it is already
-            // attached, so one that is also among the selected connections reaches a duplicate key
-            // in AddConnection.
-            if (addedConnectionForHitlessSwitching != null && NetworkMonitor.Connections.ContainsKey(addedConnectionForHitlessSwitching.Id))
+            // The hitless-switching connection is added only when it is not already attached, so
+            // one that is also among the selected connections is not added a second time.
+            if (addedConnectionForHitlessSwitching != null && NetworkMonitor.Connections.ContainsKey(addedConnectionForHitlessSwitching.Id) && !connections.ContainsKey(addedConnectionForHitlessSwitching.Id))
             {
                 AddConnection(NetworkMonitor.Connections[addedConnectionForHitlessSwitching.Id]);
             }
