@@ -887,6 +887,16 @@ namespace TXCare_Script
 
             var mappings = ntp.NtpTypeSettings;
 
+            // Removing and then adding replaces an existing entry, so each CSM holds one type. The
+            // map is assigned back so the handler stores the change. Assigning it clears the
+            // reset flags, so the reset below comes after it.
+            if (mappings.ContainsKey(csmAddress))
+            {
+                mappings.Remove(csmAddress);
+            }
+            mappings.Add(csmAddress, type);
+            ntp.NtpTypeSettings = mappings;
+
             // Server addresses apply only to the External type, and an empty server address leaves
             // the old one unchanged. Every other type resets the manual time.
             if (type == NtpWizardDataHandler.NtpType.NTP)
@@ -904,15 +914,6 @@ namespace TXCare_Script
             {
                 ntp.ResetNtpManualTime(csmAddress);
             }
-
-            // Removing and then adding replaces an existing entry, so each CSM holds one type. The
-            // map is assigned back so the handler stores the change.
-            if (mappings.ContainsKey(csmAddress))
-            {
-                mappings.Remove(csmAddress);
-            }
-            mappings.Add(csmAddress, type);
-            ntp.NtpTypeSettings = mappings;
 
             Report("SetTimeDateMode", new[] { "" + csmAddress, "" + type, ntpServerIpAddress, ntpServerIpAddress2 }, result);
         }

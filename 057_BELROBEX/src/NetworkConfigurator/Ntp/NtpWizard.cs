@@ -521,9 +521,14 @@ namespace BELROBEX.NetworkConfigurator.Ntp
                 values[cardAddress] = newValue;
             }
 
-            // Writing back rebuilds every NtpNodeDao, which resets all ResetManualTime flags to
-            // false.
-            NtpTypeSettings = values;
+            // Writing back updates the NtpType of each stored NtpNodeDao and keeps its
+            // ResetManualTime flag.
+            List<NtpNodeDao> nodeSettings = NodeSettings;
+            foreach (NtpNodeDao nodeSetting in nodeSettings)
+            {
+                nodeSetting.NtpType = (int)values[nodeSetting.CardAddress];
+            }
+            NodeSettings = nodeSettings;
         }
 
         public string DefaultIpAddress
