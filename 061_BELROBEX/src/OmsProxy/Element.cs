@@ -98,7 +98,7 @@ namespace BELROBEX.OmsProxy
                             // Children take this element's component id and this element as
                             // parent.
                             Element childElement = CreateElement(ComponentId, childElementRow.GetNetworkElementData(false), this, ref tmpResult);
-                            if (tmpResult.Success)
+                            if (tmpResult.Success && childElement != null)
                             {
                                 // Descendants are loaded before the child is attached, and a child
                                 // whose load failed is still added.
