@@ -253,11 +253,13 @@ namespace BELROBEX.OmsProxy {
                if (result.Success) {
                   string connectionState;
                   oms.GetConnectionState (nodeData.ElementAddress, out connectionState, out result);
-                  string alarmState;
-                  oms.GetOperationalState (nodeData.ElementAddress, out alarmState, out result);
+                  string alarmState = null;
+                  if (result.Success) {
+                     oms.GetOperationalState (nodeData.ElementAddress, out alarmState, out result);
+                  }
 
-                  // Only the result of the operational-state call is checked. Both states are
-                  // applied together or not at all.
+                  // The operational state is read only after the connection-state read succeeds.
+                  // Both states are applied together or not at all.
                   if (result.Success) {
                      // These dictionary lookups throw KeyNotFoundException for any OMS state
                      // string not in the tables at the bottom of the class. A new OMS state value
