@@ -121,7 +121,7 @@ namespace BELROBEX.OmsProxy
                 do
                 {
                     stopWatch.Start();
-                    omsProxy.Ping(Guid.NewGuid(), out result);
+                    PingServer(omsProxy, out result);
                     stopWatch.Stop();
 
                     if (result.Success)
@@ -156,7 +156,7 @@ namespace BELROBEX.OmsProxy
 
                 if (OMS != null)
                 {
-                    OMS.Ping(Guid.NewGuid(), out result);
+                    PingServer(OMS, out result);
                     // Returns true only on the first successful ping after a disconnect; later
                     // successful pings fall through and return false.
                     if (result.Success && !omsConnected)
@@ -206,7 +206,7 @@ namespace BELROBEX.OmsProxy
                     {
                         // The newly selected server gets one ping; if it also fails, states are
                         // reset but the selection stays on it, so the next call switches back.
-                        OMS.Ping(Guid.NewGuid(), out result);
+                        PingServer(OMS, out result);
                         if (!result.Success)
                         {
                             ResetStates(nmProxy, emProxy);
@@ -238,6 +238,19 @@ namespace BELROBEX.OmsProxy
             {
                 emProxy.ResetNodeStates(allNodes);
                 nmProxy.ResetLinkStates(allLinks);
+            }
+        }
+
+        private static void PingServer(IWCFOms oms, out MethodResult result)
+        {
+            try
+            {
+                oms.Ping(Guid.NewGuid(), out result);
+            }
+            catch (Exception ex)
+            {
+                result = new MethodResult();
+                result.AddErrorCode(new WCFMethodResult(WCFErrorCode.pingFailed, ex.ToString()));
             }
         }
 
