@@ -308,12 +308,12 @@ namespace BELROBEX.Gui.WizardService
 
     /// <summary>
     /// Sets fields only, like InitControl. A value with no matching item keeps the previous field.
-    /// The baud rate is searched in the async list only.
+    /// The baud rate is searched in the list of the stored synchronisation mode.
     /// </summary>
     public void LoadControl()
     {
       var dataHandler = new OpticalLowSpeedSerialWizardDataHandler(guiWizard.WizardData);
-      foreach (IntComboItem item in AvailableBaudRatesAsync)
+      foreach (IntComboItem item in (dataHandler.Synchronisation == OpticalLowSpeedSerialDefines.OLSSynchronisation.Asynchronous ? AvailableBaudRatesAsync : AvailableBaudRatesSync))
       {
         if (item.IntValue == dataHandler.Baudrate)
         {
