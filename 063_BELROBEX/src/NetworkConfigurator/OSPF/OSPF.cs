@@ -626,7 +626,7 @@ namespace BELROBEX.NetworkConfigurator.OSPF
                 typeof(AreaSummarizeProperty).Name,
 
                 //Vrf
-                typeof(ABRType).Name,
+                typeof(ABRTypeProperty).Name,
                 typeof(ASBRRouterProperty).Name,
                 typeof(ABRRouterProperty).Name,
                 typeof(DefaultInformationOriginateAlwaysProperty).Name,
