@@ -220,6 +220,13 @@ namespace BELROBEX.Gui.WizardPIM
                         Collection = this.GetMulticastTable(this.pimMonitoringDataHandler)
                     };
                 }
+
+                this.Tables.Add(this.Bootstraps);
+                this.Tables.Add(this.RvPoints);
+                this.Tables.Add(this.Neighbors);
+                this.Tables.Add(this.Multicasts);
+
+                this.CheckFirstTable();
             }
             finally
             {
