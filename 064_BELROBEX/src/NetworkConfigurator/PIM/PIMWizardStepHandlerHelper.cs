@@ -46,9 +46,15 @@ namespace BELROBEX.NetworkConfigurator.PIM
             foreach (IVirtualRouter vrf in nc.ProtocolList.OfType<IVirtualRouter>())
             {
                 var theVRF = vrf as VirtualRouter;
-                // Every IVirtualRouter here must be a VirtualRouter whose load owner implements
-                // IPIMEnabledElement, otherwise this line throws.
-                var max = (theVRF.LoadOwner as IPIMEnabledElement).MaxNbrInterfacesForPIM;
+                // Every IVirtualRouter here must be a VirtualRouter. VRFs whose load owner does not
+                // implement IPIMEnabledElement are skipped.
+                var pimOwner = theVRF.LoadOwner as IPIMEnabledElement;
+                if (pimOwner == null)
+                {
+                    continue;
+                }
+
+                var max = pimOwner.MaxNbrInterfacesForPIM;
                 foreach (var pim in nc.ProtocolList.Where(a => a.ProtocolType == PIM.ProtocolTypeName))
                 {
                     var thePIM = pim as IPIM;
