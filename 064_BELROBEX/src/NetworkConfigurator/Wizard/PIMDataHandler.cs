@@ -208,7 +208,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 				if (vrf.Name == vrfAddress.Name)
 				{
 					selectedVrfs.Remove(vrf);
-					foreach (ProtocolAndInterfaceAddressKey interfaceKey in SelectedInterfaces.Keys)
+					foreach (ProtocolAndInterfaceAddressKey interfaceKey in SelectedInterfaces.Keys.ToList())
 					{
 						if (interfaceKey.VRFAddress.Name == vrfAddress.Name)
 						{
@@ -291,7 +291,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
 				}
 				// A VRF is removed as soon as its last interface is gone; VRFs are never kept
 				// without interfaces.
-				if (allInterfacesUnselected)
+				if (allInterfacesUnselected && SelectedVrfs.Any(v => v.Name == vrfAddress.Name))
 				{
 					RemoveVrf(vrfAddress, ref result);
 				}
