@@ -94,7 +94,7 @@ namespace BELROBEX.WizardPIM
             if(bootstrapRouter != null)
             {
                 // The graph element is found by Address equality with the router address.
-                VirtualRouterNodeTag nodeTag = (VirtualRouterNodeTag)GraphBaseVM.ElementsInGraph.FirstOrDefault(e => ((Address)e.Key.ElementAddress).Equals((Address)bootstrapRouter)).Value.Tag;
+                VirtualRouterNodeTag nodeTag = (VirtualRouterNodeTag)GraphBaseVM.ElementsInGraph.FirstOrDefault(e => ((Address)e.Key.ElementAddress).Equals((Address)bootstrapRouter)).Value?.Tag;
                 // Uses the same brush as the legend entry, so the node colour matches the legend.
                 nodeTag?.SetInfoBrush(this.bsRouterBrush);
             }
