@@ -494,6 +494,8 @@ namespace BELROBEX.GUI.PacMan
             // Trigger game start
             if (GameState != GameState.Playing && e.Key == Key.Return)
             {
+                Score = 0;
+                NumberLivesRemaining = NumberExtraLives;
                 Start();
             }
         }
