@@ -186,13 +186,13 @@ namespace BELROBEX.GUI.PacMan
                 points.Add(i.Key.Start.Position);
                 points.Add(i.Key.End.Position);
 
-                // Points are sorted by X only. Equal X compares as 0, so points along a vertical
-                // segment keep their insertion order.
+                // Points are sorted by X, then by Y when X is equal, so points along a vertical
+                // segment are ordered too.
                 points.Sort((p1, p2) =>
                 {
                     // Math.Max keeps at least 2 ghosts, and larger levels get one ghost per 10
                     // segments, for example 45 segments give 4.
-                    if (p1.X.Approximately(p2.X)) return 0;
+                    if (p1.X.Approximately(p2.X)) return p1.Y.Approximately(p2.Y) ? 0 : (p1.Y < p2.Y ? -1 : 1);
                     return p1.X < p2.X ? -1 : 1;
                 });
 
