@@ -30,16 +30,17 @@ namespace BELROBEX.Gui.WizardProperty
 
         private void LoadControlVM_PersistConfigChangedEvent(object sender, EventArgs e)
         {
-            Mouse.OverrideCursor = Cursors.Wait;
-
-            // Get the scenario's that will be stored on the harddisk
-            MethodResult methodResult = new MethodResult(MethodResult.OK);
-            // Each returned pair holds a scenario with its own result. The pairs replace the
-            // loaded scenarios so the tree shows each outcome.
-            List<KeyValuePair<Scenario, MethodResult>> scenResults = Statics.IWCF_NC.SetPersistStateForScenarios(LoadControlVM.LoadScenarios, LoadControlVM.PersistConfig, out methodResult);
-            // The old entries are cleared before the returned list is assigned.
-            LoadControlVM.ClearScenarios();
-            LoadControlVM.LoadScenarios = scenResults;
+            using (new OverrideCursor(Cursors.Wait))
+            {
+                // Get the scenario's that will be stored on the harddisk
+                MethodResult methodResult = new MethodResult(MethodResult.OK);
+                // Each returned pair holds a scenario with its own result. The pairs replace the
+                // loaded scenarios so the tree shows each outcome.
+                List<KeyValuePair<Scenario, MethodResult>> scenResults = Statics.IWCF_NC.SetPersistStateForScenarios(LoadControlVM.LoadScenarios, LoadControlVM.PersistConfig, out methodResult);
+                // The old entries are cleared before the returned list is assigned.
+                LoadControlVM.ClearScenarios();
+                LoadControlVM.LoadScenarios = scenResults;
+            }
         }
 
         protected override void LoadControlVM_GetScenariosEvent(object sender, EventArgs e)
