@@ -262,6 +262,9 @@ namespace BELROBEX.GUI.ReportServer
 			if ( IsReportServerServiceEnabled && !CheckSettingsValid() )
 				return;
 
+			if ( Statics.IWCF_MBD == null )
+				return;
+
 			MethodResult result;
 			var configuredComponents = ( (WCFMasterBootDaemonClient)Statics.IWCF_MBD ).GetConfiguredComponents( out result );
 			if ( !result.Success )
