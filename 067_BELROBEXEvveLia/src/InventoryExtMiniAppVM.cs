@@ -399,7 +399,7 @@ namespace BELROBEX.EvveLia
             }
 
             WCFAppSchedulerTimeInfo tInfo = new WCFAppSchedulerTimeInfo( -1 );
-            tInfo.StartTime = schedule.StartTime;
+            tInfo.StartTime = schedule.StartDate.Date + schedule.StartTime.TimeOfDay;
             if ( schedule.PeriodicChecked )
             {
                 tInfo.NumberRepeats = schedule.RepeatingForever ? -1 : schedule.ConfiguredRepeats;

@@ -243,7 +243,7 @@ namespace BELROBEX.EvveLia
         {
             get
             {
-                if (StartTime < DateTime.Now)
+                if (StartDate.Date + StartTime.TimeOfDay < DateTime.Now)
                 {
                     return false;
                 }
