@@ -144,8 +144,8 @@ namespace BELROBEX.EvveLia
         {
             if (report != null && report.ScheduledActionId > 0 && report.SchedulerTimeInfos.Count > 0)
             {
-                StartDate = report.SchedulerTimeInfos[0].StartTime.Date;
-                // Date and time are filled separately, and only the time value is converted to
+                StartDate = report.SchedulerTimeInfos[0].StartTime.ToLocalTime().Date;
+                // Date and time are filled separately, both from the start time converted to
                 // local time.
                 StartTime = report.SchedulerTimeInfos[0].StartTime.ToLocalTime();
 
