@@ -196,6 +196,7 @@ namespace BELROBEX.ReportServer {
         private static readonly Dictionary<ReportFormat, Func<XtraReport, Action<string>>> ExportFuncs = new Dictionary<ReportFormat, Func<XtraReport, Action<string>>> {
             {ReportFormat.Pdf, x => x.ExportToPdf},
             {ReportFormat.Csv, x => x.ExportToCsv},
+            {ReportFormat.Docx, x => x.ExportToDocx},
             {ReportFormat.Html, x => x.ExportToHtml},
             {ReportFormat.Txt, x => x.ExportToText},
             {ReportFormat.Xls, x => x.ExportToXls},

@@ -1,4 +1,4 @@
-// Stands in for the export side of DevExpress.XtraPrinting (the printing system's export to PDF, CSV, text,
+// Stands in for the export side of DevExpress.XtraPrinting (the printing system's export to PDF, CSV, DOCX, text,
 // HTML, XLS and XLSX): a report's data source is laid out as plain rows and written in each format. A row
 // object's readable public properties are its columns (a nested object's by dotted name, a list of plain
 // values as one comma-joined cell); a list of row objects follows its row as a detail table one level in.
@@ -235,6 +235,29 @@ namespace DevExpress.XtraPrinting
                 AddEntry(zip, "xl/_rels/workbook.xml.rels", "<Relationships xmlns=\"" + Relations + "\"><Relationship Id=\"rId1\" Type=\""
                     + OfficeRelations + "/worksheet\" Target=\"worksheets/sheet1.xml\"/></Relationships>");
                 AddEntry(zip, "xl/worksheets/sheet1.xml", sheet.ToString());
+            }
+        }
+
+        /// <summary>DOCX as the smallest Office Open XML document: the title, then a paragraph a row.</summary>
+        public static void WriteDocx(string path, string title, List<ExportRow> rows)
+        {
+            const string Main = "http://schemas.openxmlformats.org/wordprocessingml/2006/main";
+            var body = new StringBuilder("<w:document xmlns:w=\"" + Main + "\"><w:body>");
+            foreach (var line in new[] { title }.Concat(rows.Select(row => new string('\t', row.Level) + string.Join("\t", row.Cells))))
+            {
+                body.Append("<w:p><w:r><w:t xml:space=\"preserve\">").Append(SecurityElement.Escape(line)).Append("</w:t></w:r></w:p>");
+            }
+            body.Append("</w:body></w:document>");
+
+            using (var zip = new ZipArchive(File.Create(path), ZipArchiveMode.Create))
+            {
+                AddEntry(zip, "[Content_Types].xml", "<Types xmlns=\"http://schemas.openxmlformats.org/package/2006/content-types\">"
+                    + "<Default Extension=\"rels\" ContentType=\"application/vnd.openxmlformats-package.relationships+xml\"/>"
+                    + "<Default Extension=\"xml\" ContentType=\"application/xml\"/>"
+                    + "<Override PartName=\"/word/document.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.wordprocessingml.document.main+xml\"/></Types>");
+                AddEntry(zip, "_rels/.rels", "<Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\"><Relationship Id=\"rId1\" Type=\""
+                    + "http://schemas.openxmlformats.org/officeDocument/2006/relationships/officeDocument\" Target=\"word/document.xml\"/></Relationships>");
+                AddEntry(zip, "word/document.xml", body.ToString());
             }
         }
 

@@ -32,6 +32,11 @@ namespace DevExpress.XtraReports.UI
             ReportExport.WriteSeparated(path, "\t", ReportExport.Rows(DataSource));
         }
 
+        public void ExportToDocx(string path)
+        {
+            ReportExport.WriteDocx(path, Title, ReportExport.Rows(DataSource));
+        }
+
         public void ExportToHtml(string path)
         {
             ReportExport.WriteHtml(path, Title, ReportExport.Rows(DataSource));
