@@ -93,6 +93,13 @@ namespace BELROBEX.ReportServer
             return reportDataSource;
         }
 
+        private static string GetMeasuredValueText(List<PropertyData> measuredValues, string propertyName)
+        {
+            var property = measuredValues.FirstOrDefault(val => val.PropertyName == propertyName);
+            object value = property == null ? null : property.GetValue();
+            return value == null ? null : value.ToString();
+        }
+
         private SoftwareReportNodeObject Convert_NetworkElementData_To_SoftwareReportNodeObject(NetworkElementData data)
         {
             SoftwareReportNodeObject node = new SoftwareReportNodeObject();
@@ -126,10 +133,10 @@ namespace BELROBEX.ReportServer
                             // property types, so each branch reads its own set.
                             if (child.ElementAddress.IsCsmAddress)
                             {
-                                // FirstOrDefault returns null when a property is absent, and the
-                                // chained GetValue call then throws and aborts the whole report.
-                                ifm.ActiveVersion = measuredValues.FirstOrDefault(val => val.PropertyName == typeof(CcCurrentVersion).Name).GetValue().ToString();
-                                var upgradeStatus = measuredValues.FirstOrDefault(val => val.PropertyName == typeof(CcUpgradeStatus).Name).GetValue().ToString();
+                                // A property that is absent from the measured values leaves its
+                                // field null instead of failing the whole report.
+                                ifm.ActiveVersion = GetMeasuredValueText(measuredValues, typeof(CcCurrentVersion).Name);
+                                var upgradeStatus = GetMeasuredValueText(measuredValues, typeof(CcUpgradeStatus).Name);
                                 try
                                 {
                                     // A status string that is not a member of the enum throws; the
@@ -140,16 +147,16 @@ namespace BELROBEX.ReportServer
                                 {
                                     ifm.UpgradeStatus = "Unknown";
                                 }
-                                ifm.BackupVersion = measuredValues.FirstOrDefault(val => val.PropertyName == typeof(CcSpareVersion).Name).GetValue().ToString();
-                                ifm.HardwareEdition = measuredValues.FirstOrDefault(val => val.PropertyName == typeof(SysHwEdition).Name).GetValue().ToString();
-                                ifm.BootloaderEdition = measuredValues.FirstOrDefault(val => val.PropertyName == typeof(SysBootloaderVersion).Name).GetValue().ToString();
-                                ifm.PowerFileVersion = measuredValues.FirstOrDefault(val => val.PropertyName == typeof(SysVoltageMonitorSettingsVersion).Name).GetValue().ToString();
-                                ifm.PLDVersion = measuredValues.FirstOrDefault(val => val.PropertyName == typeof(SysPldVersion).Name).GetValue().ToString();
+                                ifm.BackupVersion = GetMeasuredValueText(measuredValues, typeof(CcSpareVersion).Name);
+                                ifm.HardwareEdition = GetMeasuredValueText(measuredValues, typeof(SysHwEdition).Name);
+                                ifm.BootloaderEdition = GetMeasuredValueText(measuredValues, typeof(SysBootloaderVersion).Name);
+                                ifm.PowerFileVersion = GetMeasuredValueText(measuredValues, typeof(SysVoltageMonitorSettingsVersion).Name);
+                                ifm.PLDVersion = GetMeasuredValueText(measuredValues, typeof(SysPldVersion).Name);
                             }
                             else
                             {
-                                ifm.ActiveVersion = measuredValues.FirstOrDefault(val => val.PropertyName == typeof(IfcCurrentVersion).Name).GetValue().ToString();
-                                var upgradeStatus = measuredValues.FirstOrDefault(val => val.PropertyName == typeof(IfcUpgradeStatus).Name).GetValue().ToString();
+                                ifm.ActiveVersion = GetMeasuredValueText(measuredValues, typeof(IfcCurrentVersion).Name);
+                                var upgradeStatus = GetMeasuredValueText(measuredValues, typeof(IfcUpgradeStatus).Name);
                                 try
                                 {
                                     ifm.UpgradeStatus = Enum.Parse(typeof(IfcUpgradeStatus.Values), upgradeStatus).ToString();
@@ -158,10 +165,10 @@ namespace BELROBEX.ReportServer
                                 {
                                     ifm.UpgradeStatus = "Unknown";
                                 }
-                                ifm.BackupVersion = measuredValues.FirstOrDefault(val => val.PropertyName == typeof(IfcSpareVersion).Name).GetValue().ToString();
-                                ifm.HardwareEdition = measuredValues.FirstOrDefault(val => val.PropertyName == typeof(IfcMgrHwEdition).Name).GetValue().ToString();
-                                ifm.BootloaderEdition = measuredValues.FirstOrDefault(val => val.PropertyName == typeof(IfcMgrBootLoaderVersion).Name).GetValue().ToString();
-                                ifm.PowerFileVersion = measuredValues.FirstOrDefault(val => val.PropertyName == typeof(IfcMgrVoltageMonitorSettingsVersion).Name).GetValue().ToString();
+                                ifm.BackupVersion = GetMeasuredValueText(measuredValues, typeof(IfcSpareVersion).Name);
+                                ifm.HardwareEdition = GetMeasuredValueText(measuredValues, typeof(IfcMgrHwEdition).Name);
+                                ifm.BootloaderEdition = GetMeasuredValueText(measuredValues, typeof(IfcMgrBootLoaderVersion).Name);
+                                ifm.PowerFileVersion = GetMeasuredValueText(measuredValues, typeof(IfcMgrVoltageMonitorSettingsVersion).Name);
                                 // Interface cards report no PLD version, so a dash fills the
                                 // column.
                                 ifm.PLDVersion = "-";
