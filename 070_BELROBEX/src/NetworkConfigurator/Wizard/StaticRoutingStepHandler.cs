@@ -291,7 +291,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
             if (result.Success && Protocol is null)
             {
                 result.AddErrorCode(new NCMethodResult(NCErrorCode.elementNotFound, new object[] { wizardDataHandler.CreatedProtocol }));
-            } else if (Protocol != null)
+            } else if (result.Success)
             {
                 Protocol.Rules = wizardDataHandler.RoutingRules;
             }
