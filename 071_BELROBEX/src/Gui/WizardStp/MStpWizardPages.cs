@@ -367,6 +367,7 @@ namespace BELROBEX.Gui.WizardStp
             RstpWizardDataHandler cdh = new RstpWizardDataHandler(ItsGuiWizard.WizardData);
             List<Address> tmpVLANList = cdh.VirtualLanList;
             var tmpVLANName = cdh.Name;
+            var tmpInstanceId = cdh.MstpInstanceId;
             Address createdProtocol = cdh.CreatedProtocol;
 
             Vlan tmpVlan = elemLvivm.Element as Vlan;
@@ -375,8 +376,8 @@ namespace BELROBEX.Gui.WizardStp
                 tmpVLANList.Remove(tmpVlan.ElementAddress);
             }
 
-            // After this only the name, the created protocol and the remaining VLANs are written
-            // back. Every other wizard value is gone, including the instance ID and anything from
+            // After this only the name, the instance ID, the created protocol and the remaining
+            // VLANs are written back. Every other wizard value is gone, including anything from
             // provideDefaultValues.
             ItsGuiWizard.WizardData.ClearAllData();
 
@@ -384,6 +385,7 @@ namespace BELROBEX.Gui.WizardStp
 
             cdh = new RstpWizardDataHandler(ItsGuiWizard.WizardData);
             cdh.Name = tmpVLANName;
+            cdh.MstpInstanceId = tmpInstanceId;
             cdh.CreatedProtocol = createdProtocol;
 
             foreach (Address ad in tmpVLANList)
