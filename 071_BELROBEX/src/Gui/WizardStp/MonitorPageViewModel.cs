@@ -224,6 +224,11 @@ namespace BELROBEX.Gui.WizardStp
         {
             // The property lists and change handlers are released here, so closed pages stop
             // receiving monitoring updates.
+            if (this.nodePropList == null)
+            {
+                return;
+            }
+
             this.nodePropList.UnSubscribeElements(this);
             this.portPropList.UnSubscribeElements(this);
 
@@ -256,6 +261,11 @@ namespace BELROBEX.Gui.WizardStp
         {
             // Both lists are processed again, which pushes current monitoring values into the
             // table cells and through the change handlers.
+            if (nodePropList == null || portPropList == null)
+            {
+                return;
+            }
+
             nodePropList.ProcessAllProperties();
             portPropList.ProcessAllProperties();
         }
