@@ -71,15 +71,18 @@ namespace BELROBEX.NetworkConfigurator.STP
 
                 if (!expectedProtocol.DefaultMstpProtocol)
                 {
-                    // There is no null check on GetUsedVLanForNode here, unlike the expected side,
-                    // so every measured virtual LAN must have a used VLAN on the measured node.
+                    // A measured virtual LAN with no used VLAN on the measured node is skipped,
+                    // as on the expected side.
                     // The wrapper is built on the expected node with the measured VID, so both
                     // lists can be compared by VID.
                     List<VLan> measuredVLANs = new List<VLan>();
                     foreach (IVirtualLan vLan in measuredProtocol.VirtualLans)
                     {
                         // Find usedVLAN for expected node
-                        int measuredVLAN = vLan.GetUsedVLanForNode(measuredNode).VID;
+                        VLan measuredUsedVLAN = vLan.GetUsedVLanForNode(measuredNode);
+                        if (measuredUsedVLAN == null)
+                            continue;
+                        int measuredVLAN = measuredUsedVLAN.VID;
                         VLan l2 = new VLan(expectedNode, measuredVLAN, -1, -1);
                         l2.L2Service = vLan;
                         measuredVLANs.Add(l2);
