@@ -315,7 +315,8 @@ namespace BELROBEX.NetworkConfigurator.STP
 
             if (NodeData.Rows.Contains(nodeAddress.ToString()))
             {
-                loopAwareness = (bool)NodeData.Rows.Find(nodeAddress)[typeof(MstpProtocol.LoopAwarenessProperty).Name];
+                object loopAwarenessValue = NodeData.Rows.Find(nodeAddress.ToString())[typeof(MstpProtocol.LoopAwarenessProperty).Name];
+                loopAwareness = !(loopAwarenessValue is DBNull) && Convert.ToBoolean(loopAwarenessValue);
             }
 
             return loopAwareness;
@@ -401,7 +402,8 @@ namespace BELROBEX.NetworkConfigurator.STP
 
             if (NodeData.Rows.Contains(nodeAddress.ToString()))
             {
-                bridgeId = (int)NodeData.Rows.Find(nodeAddress)[typeof(MstpProtocol.BridgeIdentifierProperty).Name];
+                object bridgeIdValue = NodeData.Rows.Find(nodeAddress.ToString())[typeof(MstpProtocol.BridgeIdentifierProperty).Name];
+                bridgeId = bridgeIdValue is DBNull ? -1 : Convert.ToInt32(bridgeIdValue);
             }
 
             return bridgeId;
@@ -484,7 +486,7 @@ namespace BELROBEX.NetworkConfigurator.STP
 
             if (ExternalLanData.Rows.Contains(extLanAddress.ToString()))
             {
-                linkCost = (int) ExternalLanData.Rows.Find(extLanAddress)[typeof(MstpProtocol.LinkCostProperty).Name];
+                linkCost = (int) ExternalLanData.Rows.Find(extLanAddress.ToString())[typeof(MstpProtocol.LinkCostProperty).Name];
             }
 
             return linkCost;
