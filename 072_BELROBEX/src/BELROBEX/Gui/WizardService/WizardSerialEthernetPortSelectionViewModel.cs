@@ -289,8 +289,7 @@ namespace BELROBEX.Gui.WizardService
 		}
 
 		/// <summary>
-		/// Unlike PortSelection, this only validates on deselect. On select, validation is left to
-		/// the model state.
+		/// Like PortSelection, this validates again after both select and deselect.
 		/// </summary>
 		private void SetMasterSlaveColumn(ElementRowTag rowTag)
 		{
@@ -303,6 +302,7 @@ namespace BELROBEX.Gui.WizardService
 					psRowTag.MasterSlaveIndex = 0;
 					psRowTag.MasterSlaveEnabled = true;
 					SetPortmodeForPort(psRowTag.ItsElement.ElementAddress, SerialEthernetWizardDataHandler.MasterSlaveModes.eSlave);
+					CheckPortMasterSlaveMode();
 				}
 				else
 				{
