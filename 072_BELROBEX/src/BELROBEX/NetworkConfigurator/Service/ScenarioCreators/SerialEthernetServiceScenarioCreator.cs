@@ -285,7 +285,9 @@ public class SerialEthernetServiceScenarioCreator : BELROBEX.NetworkConfigurator
 				// Unload runs against the old node and old service before the load of the new
 				// ones, so ports that were removed or moved are cleared before the new
 				// configuration is written.
-				scenario.Combine (this.UnLoadInsertedPorts (oldNode, oldService));
+				if (null != oldNode) {
+					scenario.Combine (this.UnLoadInsertedPorts (oldNode, oldService));
+				}
 				scenario.Combine (this.LoadInsertedPorts (node, this.Service));
 				scenario.AddComment ("MODIFY: Serial:Ethernet : Changes Detected: reconfiguration Done!");
 			} else {
