@@ -63,10 +63,10 @@ namespace BELROBEX.NetworkMonitor
                     }                    
                 }                
             }
-            // Dropping the old states also drops any active flags. The alarm itself is not
-            // re-evaluated here, so it keeps its last triggered state until the next property
-            // change calls CheckAlarmState.
+            // Dropping the old states also drops any active flags, so the alarm is re-evaluated
+            // right after the map is cleared.
             this.pollingAlarmStates.Clear();
+            this.CheckAlarmState();
 
             var datahandler = new SerialEthernetWizardDataHandler(wizardData as SerialEthernetWizardData);
             if (datahandler.Polling)
@@ -318,6 +318,18 @@ namespace BELROBEX.NetworkMonitor
             // The base removal runs first, then the service alarm is cleared so it does not
             // outlive the service.
             this.pollingAlarm.Clear();
+            // Unsubscribe polling from the master cards of this service
+            foreach (var entry in this.pollingAlarmStates)
+            {
+                foreach (var creatorEntry in entry.Value)
+                {
+                    var rowIndexParts = creatorEntry.Key.Split('.');
+                    if (rowIndexParts.Length == 3)
+                    {
+                        entry.Key.UnsubscribePolling(int.Parse(rowIndexParts[1]), int.Parse(rowIndexParts[2]), creatorEntry.Value.PortAddress);
+                    }
+                }
+            }
         }
     }
 }
