@@ -254,15 +254,23 @@ namespace BELROBEX.Gui.WizardService
 
             public override void Clear()
             {
-                // Only empties the list; labels already placed on the graph are not removed here.
+                // Removes labels already placed on the graph and empties the list.
                 // Afterwards graphBaseVM is null, so a later HandleFollowMe only resets the row
                 // highlight.
-                labelViews.Clear();
                 if (graphBaseVM != null)
                 {
+                    foreach (var labelView in labelViews)
+                    {
+                        // A label the graph no longer holds went with the graph model.
+                        if (graphBaseVM.ItsGraphVM.Contains(labelView))
+                        {
+                            graphBaseVM.ItsGraphVM.Remove(labelView);
+                        }
+                    }
                     graphBaseVM.EditorInputMode.ItemDoubleClicked -= Graph_ItemClicked;
                     graphBaseVM = null;
                 }
+                labelViews.Clear();
             }
         }
         #endregion
