@@ -1303,9 +1303,9 @@ namespace BELROBEX.Gui.WizardService
 
         protected virtual void ReloadOtherPages()
         {
-            // The page right after this one is looked up by the abstract base type name, plus one.
+            // The page right after this one is looked up by this page's own type name, plus one.
             // It is marked unloaded so it rebuilds from the new selection.
-            ItsGuiWizard.PageContentLoaded(ItsGuiWizard.GetWizardPageNumber(typeof(WizardPortSelectionViewModel).Name) + 1, false);
+            ItsGuiWizard.PageContentLoaded(ItsGuiWizard.GetWizardPageNumber(GetType().Name) + 1, false);
             ItsGuiWizard.PageContentLoaded(ItsGuiWizard.GetWizardPageNumber(typeof(WizardQosParamsPageViewModel).Name), false);
             ItsGuiWizard.PageContentLoaded(ItsGuiWizard.GetWizardPageNumber(typeof(WizardXtranSelectionViewModel).Name), false);
             ItsGuiWizard.PageContentLoaded(ItsGuiWizard.GetWizardPageNumber(typeof(WizardSummaryPageViewModel).Name), false);
@@ -1731,7 +1731,6 @@ namespace BELROBEX.Gui.WizardService
                         {
                             el.Value.ElementSelectedEnable = false;
                             EnableDisableTwoStylesPortTag(portVisual, false);
-                            return;
                         }
                     }
                 }
@@ -1759,7 +1758,6 @@ namespace BELROBEX.Gui.WizardService
                         {
                             el.Value.ElementSelectedEnable = true;
                             EnableDisableTwoStylesPortTag(portVisual, true);
-                            return;
                         }
                     }
                 }
