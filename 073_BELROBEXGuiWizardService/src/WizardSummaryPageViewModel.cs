@@ -146,6 +146,10 @@ namespace BELROBEX.Gui.WizardService
             
             MyGraph = new GraphDefaultLayerVM(true);
             MyGraph.InitGraphModelDone += Graph_InitGraphModelDone;
+            MyGraph.PortLabelStyle = new NetworkLabelStyle(new SimpleLabelStyle(new System.Windows.Media.Typeface("Arial"), 10, System.Windows.Media.Brushes.White));
+            OnPropertyChanged("MyGraph");
+            OnPropertyChanged("MyGraphBase");
+            OnPropertyChanged("ItsGraphVM");
         }
 
         public override void NextPage()
