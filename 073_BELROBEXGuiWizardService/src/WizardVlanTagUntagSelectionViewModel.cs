@@ -308,9 +308,9 @@ namespace BELROBEX.Gui.WizardService
 
             if (!result.Success)
             {
-                pageMessage = result.ToMultiLineString();
                 // load previous config values into grid on failure
                 UpdatePortVlanTagUntagConfig(portAddress, vlanConfig);
+                pageMessage = result.ToMultiLineString();
             }
             else
             {
@@ -343,6 +343,10 @@ namespace BELROBEX.Gui.WizardService
 
             // Always load config values into grid on success or failure
             UpdatePortVlanTagUntagConfig(portAddress, vlanConfig);
+            if (!result.Success)
+            {
+                pageMessage = result.ToMultiLineString();
+            }
         }
 
         private bool isSuccess = true;
