@@ -245,7 +245,7 @@ namespace BELROBEX.SNMP
 
         protected virtual void Dispose(bool disposing)
         {
-            if (IsDisposed)
+            if (IsDisposed && snmpManagers == null)
             {
                 return;
             }
