@@ -121,14 +121,14 @@ namespace BELROBEX.SNMP
         {
             var b = obj as SNMPSecurityParameters;
 
-            // Protocols and ContextName are not compared. A null string field on this instance
-            // throws.
+            // Protocols and ContextName are not compared. Null string fields compare as equal only
+            // to null.
             if (b != null &&
                 UseSNMPv2.Equals(b.UseSNMPv2) &&
-                SNMPCommunity.Equals(b.SNMPCommunity) &&
-                SNMPUser.Equals(b.SNMPUser) &&
-                SNMPAuthPassword.Equals(b.SNMPAuthPassword) &&
-                SNMPPrivPassword.Equals(b.SNMPPrivPassword))
+                string.Equals(SNMPCommunity, b.SNMPCommunity) &&
+                string.Equals(SNMPUser, b.SNMPUser) &&
+                string.Equals(SNMPAuthPassword, b.SNMPAuthPassword) &&
+                string.Equals(SNMPPrivPassword, b.SNMPPrivPassword))
             {
                 return true;
             }
