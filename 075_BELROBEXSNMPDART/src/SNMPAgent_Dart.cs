@@ -35,7 +35,7 @@ namespace BELROBEX.SNMP.DART
             if (snmpUser != null && snmpAuth != null && snmpPriv != null)
             {
                 // Uses SHA-1 authentication and AES-128 privacy.
-                securityUser = new User(snmpUser, snmpAuth, AuthenticationProtocol.Sha1, snmpPriv, PrivacyProtocol.Aes128);
+                securityUser = new User(snmpUser, snmpAuth, AuthenticationProtocol.Sha1, snmpPriv, global::Dart.Snmp.PrivacyProtocol.Aes128);
 
                 snmpAgent.Security.AuthoritativeEngine.Users.Add(snmpUser, securityUser);
             }
