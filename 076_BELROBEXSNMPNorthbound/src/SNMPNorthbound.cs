@@ -1279,8 +1279,9 @@ namespace BELROBEX.SNMPNorthbound
 
             foreach (var server in this.alarmServers)
             {
-                this.PingServer(server, "AlarmServer", ref result);
-                if (result.Success)
+                var serverResult = new MethodResult();
+                this.PingServer(server, "AlarmServer", ref serverResult);
+                if (serverResult.Success)
                 {
                     if (this.unreachableAlarmServers.Contains(server.AlarmServerId))
                     {
@@ -1291,6 +1292,7 @@ namespace BELROBEX.SNMPNorthbound
                 }
                 else
                 {
+                    result.AddErrorCode(serverResult.ErrorCodes);
                     if (!this.unreachableAlarmServers.Contains(server.AlarmServerId))
                     {
                         foreach (var alarm in this.alarms[server.AlarmServerId])
