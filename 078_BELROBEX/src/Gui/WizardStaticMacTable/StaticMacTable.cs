@@ -148,9 +148,7 @@ namespace BELROBEX.Gui.WizardStaticMacTable
         public override string RetrieveInfoPicture() 
         {
             var assemblyName = System.Reflection.Assembly.GetExecutingAssembly();
-            // GetName() returns an AssemblyName, whose string form is the full display name, not
-            // just the short name.
-            return string.Format(@"pack://application:,,,/{0};Component/Wizard/Pictures/Info.png", assemblyName.GetName());
+            return string.Format(@"pack://application:,,,/{0};Component/Wizard/Pictures/Info.png", assemblyName.GetName().Name);
         }
 
         public override WizardDataHandler GetDataHandler()
