@@ -268,10 +268,10 @@ public class WizardSelectPortViewModel : WizardBasePageViewModel
             this.DataHandler.SelectedServiceAddress = null;
         }
 
-        // The followed service changes when a row is checked while none is followed, or when a row
-        // is unchecked while one is followed. Other cases leave the graph and port table as they
-        // are.
-        if (this.serviceFollowMe == null && rowTag.ElementSelected == true)
+        // The followed service changes when a row other than the followed one is checked, or when
+        // a row is unchecked while one is followed. Other cases leave the graph and port table as
+        // they are.
+        if (this.serviceFollowMe != rowTag.ItsElement && rowTag.ElementSelected == true)
         {
             this.ServiceRowFollowMe = rowTag;
         }
