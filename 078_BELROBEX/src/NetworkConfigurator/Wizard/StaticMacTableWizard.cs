@@ -30,8 +30,8 @@ namespace BELROBEX.NetworkConfigurator.Wizard
         public override WizardStepHandler<IStaticMacTableWizardDataHandler, ServiceNC> FindHandler(
             IStaticMacTableWizardDataHandler wizardDataHandler)
         {
-            // Reset on every lookup, so only the apply step commits. All other steps, including
-            // the node import step that also applies, leave CommitChanges false.
+            // Reset on every lookup, so only the apply step and the node import step that also
+            // applies commit. All other steps leave CommitChanges false.
             this.CommitChanges = false;
             // Every static mac table wizard step implementation shall be added to this switch 
             switch (wizardDataHandler.WizardStep)
@@ -45,6 +45,7 @@ namespace BELROBEX.NetworkConfigurator.Wizard
                 case StaticMacTableWizardStep.ImportStickyMacTableForServicePortCombination:
                     return new ImportStickyMacTableForServicePortCombinationWizardStep(this.Owner);
                 case StaticMacTableWizardStep.ImportStickyMacTableForNode:
+                    this.CommitChanges = true;
                     return new ImportAndApplyStickyMacTableForNodeWizardStep(this.Owner);
                 case StaticMacTableWizardStep.RetrieveStaticMacTableConfig:
                     return new RetrieveStaticMacConfigurationWizardStep(this.Owner);
