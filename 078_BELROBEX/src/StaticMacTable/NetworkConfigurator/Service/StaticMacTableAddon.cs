@@ -253,7 +253,7 @@ namespace BELROBEX.StaticMacTable.NetworkConfigurator.Service
                         // SingleOrDefault throws if the measured service holds two enabled ports
                         // with the same address.
                         var measuredServicePort = measuredStaticMacTableAddon.GetStaticMacTableEnabledPorts().SingleOrDefault(p => p.Address.Equals(port.Address));
-                        var measuredMacAddressesPort = measuredStaticMacTableAddon.GetStaticMacTableForPort(measuredServicePort);
+                        var measuredMacAddressesPort = measuredServicePort != null ? measuredStaticMacTableAddon.GetStaticMacTableForPort(measuredServicePort) : new List<StaticMacAddress>();
 
                         markedForDeletionMacAddressesMeasuredPort = measuredMacAddressesPort.Where(m => m.SourceType == StaticMacSourcetype.MarkForDeletion).Select(t => t.MacData).ToList();
                         alwaysAppliedMacAddressesMeasuredPort = measuredMacAddressesPort.Where(m => m.SourceType != StaticMacSourcetype.MarkForDeletion).Select(t => t.MacData).ToList();
