@@ -41,6 +41,7 @@ namespace BELROBEX.StaticMacTable.NetworkConfigurator.Wizard
 
             SelectedPortAddress = null;
             SelectedServiceAddress = null;
+            ProbePortsServiceAddress = null;
             // Zero here makes ValidateStaticMacTableLimits fetch the node's other addresses again.
             OtherMacsOnNode = 0;
         }
