@@ -126,7 +126,7 @@ namespace BELROBEX.StaticMacTable.NetworkConfigurator.Wizard
 
 
         /// <summary>
-        /// Appends the addresses not among the non-deleted entries and drops every deletion mark.
+        /// Appends the addresses not among the non-deleted entries and drops the deletion mark of each one appended.
         /// Table {A, B marked, D marked} merged with {A, B, C} returns {B, C} and leaves {A, D
         /// marked, B, C}.
         /// </summary>
@@ -138,7 +138,7 @@ namespace BELROBEX.StaticMacTable.NetworkConfigurator.Wizard
             var existing = macTable.GetNonDeleted();
             // Except also collapses duplicates within newStaticMacs.
             var newMacs = newStaticMacs.Except(existing, comparer).ToStaticMacAddressList();
-            var marked = newMacs.Union(existingMarkedForDeletion, comparer).ToStaticMacAddressList();
+            var marked = newMacs.Intersect(existingMarkedForDeletion, comparer).ToStaticMacAddressList();
 
             marked.ForEach(m =>
             {
