@@ -154,7 +154,7 @@ namespace BELROBEX.StaticMacTable.NetworkConfigurator.Wizard.WizardStepHandlers
         /// </summary>
         private StaticMacAddress CleanUpMacAddress(StaticMacAddress staticMac)
         {
-            var macData = staticMac.MacData;
+            var macData = staticMac.MacData ?? "";
             macData = Regex.Replace(macData, @"[^a-fA-F0-9]", "");
             if (macData.Length != 12)
             {
