@@ -125,15 +125,19 @@ namespace BELROBEX.StaticMacTable.NetworkConfigurator.Wizard.WizardStepHandlers
             //all STATIC MAC table enable ports of additional services
             var stickyPorts = allSacs.SelectMany(addon => addon.GetStaticMacTableEnabledPorts())
                                           .Where(p => p.Node == node)
-                                          .ToDictionary(p => p.HardwarePortNumber, p => p.Address);
+                                          .GroupBy(p => p.HardwarePortNumber)
+                                          .ToDictionary(g => g.Key, g => g.First().Address);
 
-            // The indexers below throw KeyNotFoundException when the device reports a VfiId or
-            // hardware port number with no matching service or enabled port on this node.
+            // Entries whose VfiId or hardware port number has no matching service or enabled port
+            // on this node are skipped.
             foreach (var sacData in table)
             {
                 var lWizardDataHandler = new StaticMacTableWizardDataHandler(new StaticMacTableWizardData(typeof(BELROBEX.NetworkConfigurator.Wizard.StaticMacTableWizard).Name));
-                lWizardDataHandler.SelectedServiceAddress = vfiIdToAddon[sacData.Key.VfiId];
-                lWizardDataHandler.SelectedPortAddress = stickyPorts[sacData.Key.PortNumber];
+                if (!vfiIdToAddon.TryGetValue(sacData.Key.VfiId, out var serviceAddress)
+                    || !stickyPorts.TryGetValue(sacData.Key.PortNumber, out var portAddress))
+                    continue;
+                lWizardDataHandler.SelectedServiceAddress = serviceAddress;
+                lWizardDataHandler.SelectedPortAddress = portAddress;
 
                 // A fresh result per entry keeps one entry's failure from skipping the rest; the
                 // errors are still added to the caller's result.
