@@ -366,6 +366,7 @@ namespace BELROBEX.Gui.WizardProperty
             rowEntriesRowTag.Clear();
             rowEntriesPortRowTag.Clear();
             PortElements = new ObservableCollection<SyncEPortRowTag>();
+            OnPropertyChanged("PortElements");
             var handler = new SyncEWizardDataHandler(ItsGuiWizard.WizardData);
 
             SyncEenabled = handler.SynceEnabled;
