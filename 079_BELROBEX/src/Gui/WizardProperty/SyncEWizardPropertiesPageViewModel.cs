@@ -616,13 +616,13 @@ namespace BELROBEX.Gui.WizardProperty
                             , provisionnedqlindex
                             , this.LockoutItems[Convert.ToInt32(synceHandler.SyncELockouts[kvp1.Key][rownum])]
                             , Convert.ToInt32(synceHandler.SyncELockouts[kvp1.Key][rownum])
-                            , this.LockoutItems[Convert.ToInt32(synceHandler.SyncESsmEnableds[kvp1.Key][rownum])]
+                            , this.SsmEnabledItems[Convert.ToInt32(synceHandler.SyncESsmEnableds[kvp1.Key][rownum])]
                             , Convert.ToInt32(synceHandler.SyncESsmEnableds[kvp1.Key][rownum])
-                            , this.LockoutItems[Convert.ToInt32(synceHandler.SyncEUsesPdus[kvp1.Key][rownum])]
+                            , this.UsesPduItems[Convert.ToInt32(synceHandler.SyncEUsesPdus[kvp1.Key][rownum])]
                             , Convert.ToInt32(synceHandler.SyncEUsesPdus[kvp1.Key][rownum])
                             , switchrequest
                             , switchrequestindex
-                            , this.LockoutItems[Convert.ToInt32(synceHandler.SyncEClearWTRs[kvp1.Key][rownum])]
+                            , this.ClearWTRItems[Convert.ToInt32(synceHandler.SyncEClearWTRs[kvp1.Key][rownum])]
                             , Convert.ToInt32(synceHandler.SyncEClearWTRs[kvp1.Key][rownum])
                             , PortAddressString
                             , this.InvolvedSyncePorts[parentelement.ElementAddress]
