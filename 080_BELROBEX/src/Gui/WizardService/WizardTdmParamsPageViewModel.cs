@@ -259,6 +259,7 @@ namespace BELROBEX.Gui.WizardService
             // Captured before the setters below run. Each setter calls RefreshParams, which zeroes
             // the hitless-switching buffers by default, so the saved count is restored afterwards.
             var oldNumberOfBuffers = dataHandler.NumberOfBuffersForHitlessSwitching;
+            var oldTimeout = dataHandler.HitlessSwitchingTimeout;
             // Each of these setters triggers a full RefreshParams round trip.
             TdmNumberOfFramesPerPacket = dataHandler.NumberOfFramesPerPacket;
             NetworkJitter = dataHandler.NetworkJitter;
@@ -272,6 +273,7 @@ namespace BELROBEX.Gui.WizardService
                 dataHandler = new NetworkConfigurator.ServiceWizard.TdmWizardDataHandler(ItsGuiWizard.WizardData);
                 HitlessSwitchingNetworkPathDelayDifference = dataHandler.HitlessSwitchingPathDelayDifference;
                 NumberOfBuffersForHitlessSwitching = oldNumberOfBuffers;
+                HitlessSwitchingTimeout = oldTimeout;
             }
 
             // Passing false keeps the restored buffer count and timeout instead of resetting them
