@@ -385,7 +385,7 @@ namespace BELROBEX.Gui.WizardService
 		/// </summary>
 		private bool UserShouldSelectTimeSlots(TwoStylesPortTag portTag)
 		{
-			ITdmServicePort port = portTag.ItsElement as ITdmServicePort;
+			ITdmServicePort port = portTag?.ItsElement as ITdmServicePort;
 			if (port != null && !port.UserCanFreelySelectTimeslots)
 			{
 				return false;
