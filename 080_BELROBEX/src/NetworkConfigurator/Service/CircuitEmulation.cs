@@ -1577,10 +1577,12 @@ namespace BELROBEX.NetworkConfigurator.Service
         {
           foreach (ITdmServicePort port in InsertedPorts.OfType<ITdmServicePort>())
           {
-            // With differential clocking, every TDM port of the service needs RTP enabled. The out
-            // parameter replaces the result, so an error from an earlier port is overwritten by
-            // the later ones.
-            port.SetRtpEnabled(true, out result);
+            // With differential clocking, every TDM port of the service needs RTP enabled. Each
+            // port's errors are added to the result.
+            MethodResult portResult;
+            port.SetRtpEnabled(true, out portResult);
+            if (!portResult.Success)
+              result.AddErrorCodes(portResult);
           }
         }
       }
@@ -1945,7 +1947,10 @@ namespace BELROBEX.NetworkConfigurator.Service
         {
           if (!PortHasOtherServices(port))
           {
-            port.SetRtpEnabled(false, out result);
+            MethodResult portResult;
+            port.SetRtpEnabled(false, out portResult);
+            if (!portResult.Success)
+              result.AddErrorCodes(portResult);
           }
         }
       }
@@ -1956,9 +1961,10 @@ namespace BELROBEX.NetworkConfigurator.Service
       // after modification: enable/disable RTP settings on all ports with this service inserted
       foreach (ITdmServicePort port in InsertedPorts.OfType<ITdmServicePort>())
       {
+        MethodResult portResult = MethodResult.OK;
         if (DifferentialClocking)
         {
-          port.SetRtpEnabled(true, out result);
+          port.SetRtpEnabled(true, out portResult);
         }
         else
         {
@@ -1970,16 +1976,18 @@ namespace BELROBEX.NetworkConfigurator.Service
             if (service.DifferentialClocking)
             {
               differentialClockingEnabledOnOtherService = true;
-              port.SetRtpEnabled(true, out result);
+              port.SetRtpEnabled(true, out portResult);
               break;
             }
           }
 
           if (!differentialClockingEnabledOnOtherService)
           {
-            port.SetRtpEnabled(false, out result);
+            port.SetRtpEnabled(false, out portResult);
           }
         }
+        if (!portResult.Success)
+          result.AddErrorCodes(portResult);
       }
     }
 
