@@ -137,7 +137,7 @@ namespace BELROBEX.NetworkConfigurator.Service.ScenarioCreators
             if (oldTdmService != null)
             {
                 // remove ports from VLAN if not in new service
-                foreach (ITdmServicePort oldPort in oldService.InsertedPorts.OfType<ITdmServicePort>().Where(port => port.Node == node))
+                foreach (ITdmServicePort oldPort in oldService.InsertedPorts.OfType<ITdmServicePort>().Where(port => node.Address.Equals(port.Node.Address)))
                 {
                     // A port counts as kept when its address appears in the new service. Only
                     // ports missing from it are unloaded.
@@ -152,10 +152,10 @@ namespace BELROBEX.NetworkConfigurator.Service.ScenarioCreators
                         // the old service's VLAN.
                         modifyScenario.Combine(csm.RemovePortFromVlan(oldPort, oldTdmService.GetVlanIdForElement(node), oldTdmService.IsVlanBased));
 
-                        // This checks the new service's flag while removing the port from the old
+                        // This checks the old service's flag while removing the port from the old
                         // secondary VLAN. A removed port is therefore taken out of the secondary
-                        // VLAN only when the new service uses hitless switching.
-                        if (Service.HitlessSwitching)
+                        // VLAN only when the old service used hitless switching.
+                        if (oldTdmService.HitlessSwitching)
                         {
                             modifyScenario.AddComment("MODIFY: Loading TDM {0} HS port {1} to VLAN {2}", oldTdmService, oldPort, oldTdmService.SecondaryVlan);
                             modifyScenario.Combine(csm.RemovePortFromVlan(oldPort, oldTdmService.SecondaryVlan, oldTdmService.IsVlanBased));
