@@ -110,7 +110,7 @@ namespace BELROBEX.NetworkConfigurator.Service
                 hashCode = (hashCode * 397) ^ this.NumBuffersForHitlessSwitching;
                 hashCode = (hashCode * 397) ^ this.HitlessSwitchingTimeout;
                 // A null list adds 0 here.
-                hashCode = (hashCode * 397) ^ (this.CESoPUsedTimeslots != null ? this.CESoPUsedTimeslots.GetHashCode() : 0);
+                hashCode = (hashCode * 397) ^ (this.CESoPUsedTimeslots != null ? this.CESoPUsedTimeslots.Count : 0);
                 hashCode = (hashCode * 397) ^ this.ExpectedIntroducedRxDelay;
                 hashCode = (hashCode * 397) ^ this.PacketizationDepacketizationDelay;
                 hashCode = (hashCode * 397) ^ this.ExpectedIntroducedTxDelay;
