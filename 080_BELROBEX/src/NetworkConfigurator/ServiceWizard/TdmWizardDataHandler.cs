@@ -652,8 +652,8 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
 				}
 			}
 
-			// Entries are only updated or added here, never removed, so the stored list keeps the
-			// ports dropped above.
+			// Entries are updated or added here, and entries of the ports dropped above are
+			// removed from the stored list.
 			List<TdmTimeslotData> newTimeslotData = SelectedTimeslots;
 			foreach (var timeslot in newSelectedTimeslot)
 			{
@@ -667,16 +667,17 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
 					newTimeslotData.Add(new TdmTimeslotData(timeslot.Key, timeslot.Value));
 				}
 			}
+			newTimeslotData.RemoveAll(t => !newSelectedTimeslot.ContainsKey(t.PortAddress));
 
 			SelectedTimeslots = newTimeslotData;
 		}
 
 		public override void RemoveSelectedPorts(Address portAddress)
 		{
-			// Timeslots are recomputed before the base removes the port, so at this point the port
-			// still counts as inserted.
-			UpdateAutoTimeslots();
+			// Timeslots are recomputed after the base removes the port, so at this point the port
+			// no longer counts as inserted.
 			base.RemoveSelectedPorts(portAddress);
+			UpdateAutoTimeslots();
 		}
 
 		public int BundleNumber
