@@ -173,8 +173,8 @@ namespace BELROBEX.NetworkMonitor {
          var cookie = new Cookie {IsAdmin = true, IsTrusted = true};
 
          var wizard = new TdmWizardDataHandler(wizardData);
-         // Stored as text because incoming data is matched to this bundle by a substring test on
-         // its row index.
+         // Stored as text because incoming data is matched to this bundle by the end of its row
+         // index.
          tdmServiceBundleId = wizard.BundleNumber.ToString();
          tdmType = wizard.TdmType;
          hitlessSwitchingEnabled = wizard.HitlessSwitching;
@@ -250,8 +250,8 @@ namespace BELROBEX.NetworkMonitor {
             }
          }
 
-         // This is a substring test: bundle "1" also matches rows such as "3.12".
-         if (data.RowIndex.Contains(tdmServiceBundleId))
+         // The row index must end with ".<bundle number>", so bundle "1" does not match "3.12".
+         if (data.RowIndex.EndsWith("." + tdmServiceBundleId))
          {
             if (data.PropertyName == typeof(E1IfmTdmopBundleEthRxFrameWithLInd).Name)
             {
@@ -345,14 +345,13 @@ namespace BELROBEX.NetworkMonitor {
             return severity;
          }
 
-         // Each pass replaces severity rather than keeping the maximum, so only the last
-         // connection and the local alarms decide the result; with no connections the result is
-         // Cleared even if local alarms are raised.
+         // The result is the highest of the local alarms and all connections.
+         severity = localAlarmSeverity;
          foreach (var connection in Connections)
          {
-            severity = connection.GetLocalAlarmSeverity() > localAlarmSeverity
+            severity = connection.GetLocalAlarmSeverity() > severity
                ? connection.GetLocalAlarmSeverity()
-               : localAlarmSeverity;
+               : severity;
          }
 
          return severity;
