@@ -40,6 +40,7 @@ namespace BELROBEX
                 this.PortProtocol = tdmWizardData.PortProtocol;
                 this.UsedHitlessSwitchingBuffersPerCard = tdmWizardData.UsedHitlessSwitchingBuffersPerCard;
                 this.DifferentialClocking = tdmWizardData.DifferentialClocking;
+                this.ServiceCardTypes = tdmWizardData.ServiceCardTypes;
             }
         }
 
