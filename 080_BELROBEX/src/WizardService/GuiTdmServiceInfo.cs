@@ -353,10 +353,10 @@ namespace BELROBEX.WizardService
         public override Dictionary<Address, string> GetTdmServiceCounterData(WCFWizardData wizardData)
         {
             TdmWizardDataHandler tdmDataHandler = new TdmWizardDataHandler(wizardData);            
-            // Keys are the parent addresses of the selected ports, so two selected ports with the
-            // same parent make ToDictionary throw. Example: parent Id 12 with bundle 3 gives
+            // Keys are the parent addresses of the selected ports; selected ports with the same
+            // parent share one entry. Example: parent Id 12 with bundle 3 gives
             // "12.3".
-            return tdmDataHandler.SelectedPorts.ToDictionary(portAddress => portAddress.ParentAddress, portAddress => portAddress.ParentAddress.Id + "." + tdmDataHandler.BundleNumber);
+            return tdmDataHandler.SelectedPorts.GroupBy(portAddress => portAddress.ParentAddress).ToDictionary(group => group.Key, group => group.Key.Id + "." + tdmDataHandler.BundleNumber);
         }
 
         /// <inheritdoc />
