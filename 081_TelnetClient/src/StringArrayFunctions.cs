@@ -991,10 +991,10 @@ namespace TelnetClient
 
         public static void RemoveLineAfter(List<string> cmdResult, string line)
         {
-            // IndexOf is an exact match. When the line is not found it returns -1, so index 0 is
+            // IndexOf is an exact match. When the line is not found it returns -1, and nothing is
             // removed.
             var index = cmdResult.IndexOf(line) + 1;
-            if (index < cmdResult.Count) cmdResult.RemoveAt(index);
+            if (index > 0 && index < cmdResult.Count) cmdResult.RemoveAt(index);
         }
 
         public static List<string> RemoveEmptyLines(Queue<string> queue)
