@@ -224,6 +224,7 @@ namespace BELROBEX.Common
                     if (tsd.TraceListeners.Count == 0)
                     {
                         this.settingsFile.TraceSources.Remove(tracer.ToString());
+                        break;
                     }
                 }
             }
