@@ -81,7 +81,7 @@ namespace BELROBEX.BootDaemon
 
             // A single "START" argument (any case) uses the configured database settings; two or
             // more arguments give server and file, and a third and fourth give user and password.
-            if (args.Length == 1 && args[0].ToUpper() == "START")
+            if (args.Length == 1 && args[0].ToUpper() == "START" && mbd != null)
             {
                 DbSettings dbSettings = Utils.DB_SETTINGS;
 
@@ -89,7 +89,7 @@ namespace BELROBEX.BootDaemon
 
                 ((WCFMasterBootDaemonServer)mbd).Initialize(dbSettings, true, out ret);
             }
-            else if (args.Length >= 2)
+            else if (args.Length >= 2 && mbd != null)
             {
                 string dbServer = args[0];
                 string dbFile = args[1];
