@@ -44,6 +44,21 @@ namespace TXCare_Script
             
         }
 
+        public override void Write(char value)
+        {
+            Write(value.ToString());
+        }
+
+        public override void Write(char[] buffer, int index, int count)
+        {
+            Write(new string(buffer, index, count));
+        }
+
+        public override void WriteLine()
+        {
+            WriteLine(string.Empty);
+        }
+
         public override void WriteLine(string value)
         {
            
