@@ -408,9 +408,12 @@ namespace TXCare_Script
             {
                 input += "Packets";
             }
-            // The TryParse result is ignored. On a failed parse the out parameter is reset to the
-            // enum's zero value, not to the UserDefined set above, and no error is reported.
-            Enum.TryParse(input, false, out result);
+            // An unknown name throws, and the public wrapper catches the exception and reports its
+            // message, so no preset is stored.
+            if (!Enum.TryParse(input, false, out result))
+            {
+                throw new ArgumentException("Unknown packet size: " + input);
+            }
             return result;
         }
 
