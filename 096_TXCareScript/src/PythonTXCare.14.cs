@@ -460,9 +460,14 @@ namespace TXCare_Script
 
         public static void PrintDetailedLinkUsage(string fileName)
         {
-            // The result is never checked, so the XML is written even when the wizard step failed.
+            // The XML is written only when the wizard step succeeded; otherwise the failure is reported.
             var result = MethodResult.OK;
             IServiceWizardDataHandler dataHandler = RetrieveDetailedLinkUsage(ref result);
+            if (!result.Success)
+            {
+                Report("PrintDetailedLinkUsage", new[] { fileName }, result);
+                return;
+            }
             XmlDocument xmlDoc = new XmlDocument();
             XmlNode declarationNode = xmlDoc.CreateXmlDeclaration("1.0", null, null);
             xmlDoc.AppendChild(declarationNode);
