@@ -318,9 +318,13 @@ namespace TXCare_Script
         internal static void ReportSnmpCounters(ref MethodResult result)
         {
             MethodResult countersResult;
-            // Only the counters list is used here. countersResult is not inspected and result is
-            // not updated.
+            // A failed read is passed on to result and nothing is printed.
             var counters = SNMPNorthbound.GetAllCounters(Context.Cookie, out countersResult);
+            if (!countersResult.Success)
+            {
+                result.AddErrorCodes(countersResult);
+                return;
+            }
 
             // An empty list prints a single message and skips the header.
             if (counters.Count == 0)
@@ -348,6 +352,8 @@ namespace TXCare_Script
 
             MethodResult methodResult;
             SNMPNorthbound.AddCounters(new List<CounterData> { counter }, Context.Cookie, out methodResult);
+            if (!methodResult.Success) result.AddErrorCodes(methodResult);
+            Report("AddSnmpCounter", result: result);
         }
 
         internal static void AddSnmpCounter(Address address, string propertyName, string rowIndex, string extraData, ref MethodResult result)
@@ -356,6 +362,8 @@ namespace TXCare_Script
 
             MethodResult methodResult;
             SNMPNorthbound.AddCounters(new List<CounterData> { counter }, Context.Cookie, out methodResult);
+            if (!methodResult.Success) result.AddErrorCodes(methodResult);
+            Report("AddSnmpCounter", result: result);
         }
 
         internal static void AddSnmpCounter(Address address, string tableName, string propertyName, string rowIndex, string extraData, ref MethodResult result)
@@ -364,6 +372,8 @@ namespace TXCare_Script
 
             MethodResult methodResult;
             SNMPNorthbound.AddCounters(new List<CounterData> { counter }, Context.Cookie, out methodResult);
+            if (!methodResult.Success) result.AddErrorCodes(methodResult);
+            Report("AddSnmpCounter", result: result);
         }
 
         internal static void RemoveSnmpCounter(Address address, string propertyName, ref MethodResult result)
@@ -372,6 +382,8 @@ namespace TXCare_Script
 
             MethodResult methodResult;
             SNMPNorthbound.RemoveCounters(new List<CounterData> { counter }, Context.Cookie, out methodResult);
+            if (!methodResult.Success) result.AddErrorCodes(methodResult);
+            Report("RemoveSnmpCounter", result: result);
         }
 
         internal static void RemoveSnmpCounter(Address address, string propertyName, string rowIndex, ref MethodResult result)
@@ -380,6 +392,8 @@ namespace TXCare_Script
 
             MethodResult methodResult;
             SNMPNorthbound.RemoveCounters(new List<CounterData> { counter }, Context.Cookie, out methodResult);
+            if (!methodResult.Success) result.AddErrorCodes(methodResult);
+            Report("RemoveSnmpCounter", result: result);
         }
 
         internal static void RemoveSnmpCounter(Address address, string tableName, string propertyName, string rowIndex, ref MethodResult result)
@@ -388,6 +402,8 @@ namespace TXCare_Script
 
             MethodResult methodResult;
             SNMPNorthbound.RemoveCounters(new List<CounterData> { counter }, Context.Cookie, out methodResult);
+            if (!methodResult.Success) result.AddErrorCodes(methodResult);
+            Report("RemoveSnmpCounter", result: result);
         }
 
         #endregion
