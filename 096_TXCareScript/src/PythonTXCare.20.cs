@@ -391,18 +391,18 @@ namespace TXCare_Script
             try
             {
                 string connectionString = CommonDbAccess.GetConnectionString(server, databaseName, userName, password);
-                // This local variant creates the database directly without the name check, and its
-                // result is not reported. Only exceptions surface, through ReportError.
+                // This local variant creates the database directly without the name check. Its
+                // result is reported, and exceptions surface through ReportError.
                 MethodResult result = BELROBEX.Common.MethodResult.OK;
                 ConfigDbAccess dbAccess = new ConfigDbAccess();
 
                 dbAccess.CreateConfigurationDatabase(connectionString, true, new Dictionary<string, bool>(), ref result, "");
-                // The config file is updated regardless of whether the create succeeded, because
-                // result is not checked here.
-                if (updateConfigFile)
+                // The config file is only updated after a successful create.
+                if (result.Success && updateConfigFile)
                 {
                     UpdateConfigFile(server, databaseName, userName, password);
                 }
+                Report("CreateLocalDatabase", new[] { server, databaseName, userName, "***" }, result);
             }
             catch (Exception e)
             {
