@@ -226,9 +226,9 @@ namespace TXCare_Script
                 deploymentStart = null;
                 deploymentMask = null;
             }
-            // The range is built from deploymentStart twice, so deploymentMask never takes part in
-            // the validity check; only CreateEntryPoint below receives the mask.
-            BELROBEX.InventoryManager.Helpers.DeploymentRange range = new BELROBEX.InventoryManager.Helpers.DeploymentRange(deploymentStart, deploymentStart);
+            // The range is built from deploymentStart and deploymentMask, so both take part in
+            // the validity check.
+            BELROBEX.InventoryManager.Helpers.DeploymentRange range = new BELROBEX.InventoryManager.Helpers.DeploymentRange(deploymentStart, deploymentMask);
             // When the given range is not valid, the subnet is detected from the node itself over
             // SNMP with the same credentials the entry point will use, so a failure here usually
             // means the node could not be reached or rejected those credentials.
