@@ -1024,8 +1024,8 @@ namespace TXCare_Script
             NetworkElementData ne = null;
             List<Address> cardAddresses = new List<Address>() { address };
             // The element manager lookup's result is overwritten by GetChildren, so only the
-            // second call's outcome is kept.
-            List<NetworkElementData> elementList = GetElementManager(out result).GetChildren(cardAddresses, Context.Cookie, out result);
+            // second call's outcome is kept; a failed lookup keeps its result and gives null.
+            List<NetworkElementData> elementList = GetElementManager(out result)?.GetChildren(cardAddresses, Context.Cookie, out result);
             if (elementList != null && elementList.Count > 0)
             {
                 // Only the first returned element is used. Null is returned when the list is empty
@@ -1043,7 +1043,7 @@ namespace TXCare_Script
         public static NetworkElementData GetCardData(Address address, out MethodResult result)
         {
             List<Address> cardAddresses = new List<Address>() { address };
-            List<NetworkElementData> elementList = GetElementManager(out result).GetChildren(cardAddresses, Context.Cookie, out result);
+            List<NetworkElementData> elementList = GetElementManager(out result)?.GetChildren(cardAddresses, Context.Cookie, out result);
             if (elementList != null && elementList.Count > 0)
             {
                 return elementList[0];

@@ -707,10 +707,10 @@ namespace TXCare_Script
                     {
                         // Expected prefers the measured value and falls back to the configured
                         // one; if neither list holds a non-null value for the name, p is null and
-                        // the next line throws.
+                        // the return value stays empty.
                         var p = propertyDataMeasured?.FirstOrDefault(val => val.PropertyName == propertyName && val.GetValue() != null)
                             ?? propertyDataConfigured?.FirstOrDefault(val => val.PropertyName == propertyName && val.GetValue() != null);
-                        returnValue = p.GetValue().ToString();
+                        returnValue = p?.GetValue().ToString() ?? string.Empty;
                     }
                     else
                     {
@@ -718,7 +718,7 @@ namespace TXCare_Script
                         // measured one, the reverse of the Expected branch.
                         var p = propertyDataConfigured?.FirstOrDefault(val => val.PropertyName == propertyName && val.GetValue() != null)
                         ?? propertyDataMeasured?.FirstOrDefault(val => val.PropertyName == propertyName && val.GetValue() != null);
-                        returnValue = p.GetValue().ToString();
+                        returnValue = p?.GetValue().ToString() ?? string.Empty;
                     }
                 }
             }
@@ -875,6 +875,10 @@ namespace TXCare_Script
         public static List<NetworkElementData> GetConfigueredCards(Address node, out MethodResult result)
         {
             var elementManager = GetElementManager(out result);
+            if (!result.Success)
+            {
+                return new List<NetworkElementData>();
+            }
             var nodeAdds = new List<Address>();
             
             nodeAdds.Add(node);
