@@ -214,7 +214,7 @@ namespace TXCare_Script
             result = MethodResult.OK;
             if (selection.Contains(expectedSelection))
             {
-                string value = GetPropertyValue(GetAddress(address), new PropertyIdentifier(propertyName), GetSelection(selection), out result);
+                string value = GetPropertyValue(GetAddress(address), new PropertyIdentifier(propertyName), GetSelection(expectedSelection), out result);
                 // On a mismatch an error is reported and the normal Report line is skipped, so a
                 // failed check appears only as the error message.
                 if (!VerifyEquals(value, propertyValue))
