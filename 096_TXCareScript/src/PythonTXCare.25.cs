@@ -83,7 +83,7 @@ namespace TXCare_Script
                         // GetDirectoryName returns null for a root path. It returns an empty
                         // string for a bare file name, and Directory.Exists returns false for
                         // that.
-                        if (dirName != null && !Directory.Exists(dirName))
+                        if (!string.IsNullOrEmpty(dirName) && !Directory.Exists(dirName))
                         {
                             Directory.CreateDirectory(dirName);
                         }
@@ -198,13 +198,14 @@ namespace TXCare_Script
             List<EntryPointData> entryPoints = GetEntryPointData(out result);
             if (result.Success)
             {
-                foreach (EntryPointData entrypoint in entryPoints)
+                // A backup entry point is exported with the entry point it backs up, not on its own.
+                foreach (EntryPointData entrypoint in entryPoints.Where(ep => !entryPoints.Any(other => object.Equals(other.BackupName, ep.Name))))
                 {
                     EntryPointData backupEntryPoint = null;
-                    // A backup is looked up only when BackupName is null or empty, and then by
-                    // that same empty name. SingleOrDefault throws if more than one entry point
+                    // A backup is looked up only when BackupName is set, and then by that
+                    // name. SingleOrDefault throws if more than one entry point
                     // matches.
-                    if (string.IsNullOrEmpty(entrypoint.BackupName))
+                    if (!string.IsNullOrEmpty(entrypoint.BackupName))
                         backupEntryPoint = entryPoints.SingleOrDefault(ep => object.Equals(ep.Name, entrypoint.BackupName));
                     nodeProps.AddRange(ExportEntrypoint(entrypoint, backupEntryPoint, delete));
                 }
@@ -228,7 +229,7 @@ namespace TXCare_Script
                 // The redundant entry point is created after its primary, because it is passed the
                 // primary's name.
                 if (backupEntryPoint != null)
-                    output.AddExportCall("CreateRedundantDiscoveryEntryPoint", backupEntryPoint.Name, entrypoint.Name, backupEntryPoint.IpAddress, backupEntryPoint.RedundantIpAddress, backupEntryPoint.Gateway);
+                    output.AddExportCall("CreateRedundantDiscoveryEntryPoint", backupEntryPoint.Name, backupEntryPoint.IpAddress, backupEntryPoint.RedundantIpAddress, backupEntryPoint.Gateway, entrypoint.Name);
             }
             return output;
         }
