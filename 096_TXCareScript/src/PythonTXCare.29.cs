@@ -672,9 +672,11 @@ namespace TXCare_Script
         /// </summary>
         public static void SetProvisionedQL(string port, string value)
         {
-            // Enum names for the quality level end in "QL", so a value given without that suffix
-            // has it added before parsing. The check ignores case, so "prsql" is left as it is.
-            if (!value.ToUpper().EndsWith("QL"))
+            // Option 1 enum names for the quality level end in "QL", so a value that does not already
+            // parse and lacks that suffix has it added before parsing. The check ignores case, so
+            // "prsql" is left as it is.
+            SyncEWizardDataHandler.SyncEProvisionedQLEnum parsedQL;
+            if (!value.ToUpper().EndsWith("QL") && !Enum.TryParse(value, true, out parsedQL))
             {
                 value += "QL";
             }
