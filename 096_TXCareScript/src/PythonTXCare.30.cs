@@ -517,16 +517,21 @@ namespace TXCare_Script
         }
         /// <summary>
         /// Prints the type, the status and every public property except the summary. The errors are
-        /// added to result before printing, but printing does not depend on success.
+        /// added to result before printing, and nothing is printed when retrieval fails.
         /// </summary>
         private static void PrintMeasurement(String name, ref MethodResult result)
         {
             MethodResult innerResult = MethodResult.OK;
             MeasurementParameters measurementParameter = RetrieveMeasurement(name, ref innerResult);
 
-            // If retrieval failed, measurementParameter may be null, and the lines below would
-            // then throw NullReferenceException.
+            // If retrieval failed, measurementParameter may be null or partial, so only the
+            // errors are reported.
             result.AddErrorCodes(innerResult);
+            if (!innerResult.Success || measurementParameter == null)
+            {
+                Report("PrintMeasurement", new[] { name }, result);
+                return;
+            }
 
             (string.Format("Type   : {0}", GuiTranslation.Translate(measurementParameter.Summary.Type))).WriteLineToConsole();
             (string.Format("Status : {0}", measurementParameter.Summary.Status)).WriteLineToConsole();
