@@ -538,6 +538,7 @@ namespace TXCare_Script
             // The address text is parsed with Address.FromString. A malformed address throws here,
             // before any output.
             var sharedResourcesForAddress = Context.WcfNetworkConfiguratorClient.GetSharedResources(Address.FromString(address), Context.Cookie, out tempResult);
+            result.AddErrorCodes(tempResult);
 
             // A null list and an empty list are treated alike and print the "No shared resources
             // found" line.
