@@ -237,10 +237,9 @@ namespace TXCare_Script
         {
             try
             {
-                Enum.TryParse(value, out ABRType type);
-                // Enum.TryParse's return value is ignored, so an unrecognised text leaves type at
-                // default(ABRType), the enum's zero value, and that value is applied rather than
-                // an error being reported.
+                ABRType type = (ABRType)Enum.Parse(typeof(ABRType), value);
+                // Enum.Parse throws on an unrecognised text, and the catch reports it through
+                // Context.ReportError, so nothing is applied.
                 PythonTXCare.SetVirtualRouterABRType(GetAddress(address), type, out MethodResult result);
             }
             catch (Exception ex)
@@ -653,9 +652,9 @@ namespace TXCare_Script
         {
             try
             {
-                // The TryParse result is ignored here too, so an unrecognised text applies the
-                // zero value of OSPFInterfaceType instead of failing.
-                Enum.TryParse(value, out OSPFInterfaceType type);
+                // Enum.Parse throws on an unrecognised text here too, so the catch reports it
+                // instead of applying a value.
+                OSPFInterfaceType type = (OSPFInterfaceType)Enum.Parse(typeof(OSPFInterfaceType), value);
                 PythonTXCare.SetOspfInterfaceType(GetAddress(vrfAddress), GetAddress(interfaceAddress), type, out MethodResult result);
             }
             catch (Exception ex)
