@@ -528,6 +528,7 @@ namespace TXCare_Script
             // The wizard step is taken using the shared Context state and the configurator from
             // the class, not a passed-in one.
             Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
+            dataHandler.LoadWizardData(Context.WizardData);
 
             return dataHandler;
         }
