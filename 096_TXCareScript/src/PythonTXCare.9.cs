@@ -320,6 +320,7 @@ namespace TXCare_Script
 					dataHandler.IgmpSnoopingWizardStep = IgmpSnoopingWizardStep.RetreiveIGMPSnooping;
 					dataHandler.CreatedProtocol = GetAddress(address);
 					Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
+					dataHandler.LoadWizardData(Context.WizardData);
 					Report("PrintIGMPSnooping", new[] { address }, result);
 					// This prints the handler created above, after the step has run. Nothing is
 					// printed if authentication or StartScript fails.
