@@ -755,7 +755,7 @@ namespace TXCare_Script
 
         /// <summary>
         /// Leaves the handler at the Modify step and sets Context.WizardData to the server's reply.
-        /// The returned handler is not reloaded from that reply here.
+        /// The returned handler is reloaded from that reply here.
         /// </summary>
         public static BELROBEX.NetworkConfigurator.Wizard.IpAclDataHandler RetrieveIPACL(Address protocolAddress, out MethodResult result)
         {
@@ -763,6 +763,7 @@ namespace TXCare_Script
             data.WizardStep = BELROBEX.NetworkConfigurator.Wizard.IpAclDataHandler.IpAclWizardStep.RetrieveIpAcl;
             data.CreatedProtocol = protocolAddress;
             Context.WizardData = NetworkConfigurator.TakeWizardStep(Context.WizardData, Context.Cookie, out result);
+            data.LoadWizardData(Context.WizardData);
 
             return data;
         }
