@@ -544,8 +544,7 @@ namespace TXCare_Script
             MethodResult calcResult = MethodResult.OK;
 
             // Runs wizard step 11 before Finish so the service is calculated first; calcResult,
-            // not result, collects both steps, so errors from them only reach the caller in the
-            // duplicate-name case below.
+            // not result, collects both steps, and its errors are passed on to result below.
             TakeWizardStep(11, datahandler, ref calcResult);
             TakeWizardStep((int)ServiceWizardDataHandler.ServiceWizardStep.createService, datahandler, ref calcResult);
 
@@ -561,6 +560,7 @@ namespace TXCare_Script
                 return;
             }
 
+            result.AddErrorCodes(calcResult);
             Report(nameof(CreateService), new[] { name, serviceType, vid }, result);
         }
 
