@@ -119,9 +119,10 @@ namespace BELROBEX.UserManager
                 if (!result.Success)
                 {
                     remoteUserManager.Dispose();
+                    remoteUserManager = null;
                 }
             }
-            else
+            if (remoteUserManager == null)
             {
                 remoteUserManager = new WCFUserManagementClient("WCFUserManagementClientConfig");
 
