@@ -230,7 +230,7 @@ namespace BELROBEX.UserManager
             MethodResult result = MethodResult.OK;
             var belrobexAuthenticationProviders = Database.GetAuthenticationProviders(-1, ref result);
             if (!result.Success)
-                return;
+                throw new InvalidOperationException(result.ToMultiLineString());
 
             foreach (var belrobexAuthenticationProvider in belrobexAuthenticationProviders)
             {
@@ -255,6 +255,9 @@ namespace BELROBEX.UserManager
                     Database.UpdateAuthenticationProvider(-1, authenticationProviderSettings.DatabaseId, settingsJsonString, ref result);
                 }
             }
+
+            if (!result.Success)
+                throw new InvalidOperationException(result.ToMultiLineString());
         }
 
         /// <summary>
@@ -430,7 +433,7 @@ namespace BELROBEX.UserManager
 
                 MethodResult methodResult = new MethodResult();
                 var user = Database.GetUserByName(transactionId, userAuthenticationData.UserName, ref methodResult);
-                if (methodResult.Success && user != null)
+                if (methodResult.Success && user != null && user.User_Deleted_Ind != true)
                 {
                     if (user.User_Blocked == false)
                     {
@@ -2460,6 +2463,7 @@ namespace BELROBEX.UserManager
                     configUsersCount = 0;
                     // retrieve event log
                     Dictionary<Belrobex_Logging, List<string>> logs = Database.GetLogs(-1, CacheSize, ref result);
+                    CachedEvents.Clear();
                     foreach (Belrobex_Logging logging in logs.Keys)
                     {
                         var parameters = logs[logging].ToArray();
