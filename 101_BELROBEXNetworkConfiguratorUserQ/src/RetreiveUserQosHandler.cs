@@ -24,6 +24,10 @@ namespace BELROBEX.NetworkConfigurator.UserQos
             if (Protocol == null)
             {
                 Protocol = InitializeUserQosProtocol(wizardDataHandler, ref result);
+                if (!result.Success || Protocol == null)
+                {
+                    return;
+                }
                 wizardDataHandler.ModifyMode = false;
                 wizardDataHandler.IsModifying = false;
             }
