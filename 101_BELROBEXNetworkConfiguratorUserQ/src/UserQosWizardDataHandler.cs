@@ -247,6 +247,7 @@ namespace BELROBEX.NetworkConfigurator.UserQos
             set
             {
                 TheWizardData.UserQosPorts = value;
+                lastusedPortSetting = null;
             }
         }
 
