@@ -67,12 +67,14 @@ namespace BELROBEX.Gui.WizardVirtualLan
 
         public override void PageClosed()
         {
-            propList.UnSubscribeElements(this);
+            if (propList != null)
+                propList.UnSubscribeElements(this);
         }
 
         public override void RefreshPage()
         {
-            propList.ProcessAllProperties();
+            if (propList != null)
+                propList.ProcessAllProperties();
         }
 
         /// <summary>
