@@ -251,6 +251,12 @@ namespace BELROBEX.Gui.WizardVirtualLan
 			inData.VirtualLanWizardStepSelection = VirtualLanWizardDataHandler.VirtualLanWizardStep.findConnectableExternalLans;
 			WCFWizardData outData = Statics.ItsIModel.WizardStep(inData.WizardData, out result);
 
+			if (!result.Success)
+			{
+				Logging.Write(KnownTracer.GUI, TracingLevel.Error, result.ToString() + GuiTranslation.Translate(result.ToString()));
+				return;
+			}
+
 			this.ItsGuiWizard.WizardData = outData;
 
 			VirtualLanWizardDataHandler outWizardData = new VirtualLanWizardDataHandler(outData);
@@ -409,7 +415,14 @@ namespace BELROBEX.Gui.WizardVirtualLan
 				MethodResult result;
 				WCFWizardData outData = Statics.ItsIModel.WizardStep(inData.WizardData, out result);
 
-				this.ItsGuiWizard.WizardData = outData;
+				if (result.Success)
+				{
+					this.ItsGuiWizard.WizardData = outData;
+				}
+				else
+				{
+					Logging.Write(KnownTracer.GUI, TracingLevel.Error, result.ToString() + GuiTranslation.Translate(result.ToString()));
+				}
 
 				if (inData.HasLoops)
 				{
