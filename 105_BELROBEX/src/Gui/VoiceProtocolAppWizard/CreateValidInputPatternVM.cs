@@ -89,6 +89,8 @@ namespace BELROBEX.Gui.VoiceProtocolAppWizard
             }
             // The parsed pattern is shown as it was; it is not rebuilt until a setting changes.
             ValidInputPattern = currentValidInputPattern;
+            IsValid = selectedFirstDigitsOfInternalNumberingScheme.Count > 0
+                && !(SupportExternalCallsSettingsEnabled && SupportExternalCalls && selectedFirstDigitsOfInternalNumberingScheme.Contains(FirstDigitForExternalCalls));
         }
 
         public int LengthInternalNumberingScheme
