@@ -49,7 +49,8 @@ namespace BELROBEX.NetworkConfigurator.VoiceProtocolAppWizard
                 AvailableVoiceServiceAddresses = srcData.AvailableVoiceServiceAddresses;
                 SelectedServiceAddress = srcData.SelectedServiceAddress;
                 ServiceProperties = srcData.ServiceProperties;
-                // SelectedServiceMode is not copied and keeps its default value.
+                // SelectedServiceMode is copied by value.
+                SelectedServiceMode = srcData.SelectedServiceMode;
                 FxsPortPropertiesDictionary = srcData.FxsPortPropertiesDictionary;
             }
         }
