@@ -401,7 +401,7 @@ namespace BELROBEX.NetworkConfigurator.VoiceService
                 if (result.Success)
                 {
                     bandwidth += GetEthernetPortBandwidth(epqos);
-                    burstSize += GetEthernetPortBandwidth(epqos);
+                    burstSize += GetEthernetPortBurst(epqos);
                 }
             }
 
