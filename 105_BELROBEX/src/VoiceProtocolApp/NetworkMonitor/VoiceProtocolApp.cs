@@ -37,6 +37,7 @@ namespace BELROBEX.VoiceProtocolApp.NetworkMonitor
 			base.Initialize(wizardData, monitoringProperties);
 
 			UnsubscribeProperties();
+			registrationAlarmStates.Clear();
 			registrationAlarm.Clear();
 
 			RemoveAllPorts();
