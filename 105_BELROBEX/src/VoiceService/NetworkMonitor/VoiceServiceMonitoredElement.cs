@@ -38,12 +38,13 @@ namespace BELROBEX.VoiceService.NetworkMonitor
 
         private void UnsubscribeProperties()
         {
-            // The states stay in the dictionary after unsubscribing, so cards from an earlier
-            // setup keep their entries.
+            // The states are removed from the dictionary after unsubscribing, so cards from an
+            // earlier setup keep no entries.
             foreach (var alarmState in ipAlarmStates)
             {
                 alarmState.Key.UnsubscribePolling(alarmState.Value.InstandId);
             }
+            ipAlarmStates.Clear();
         }
 
         /// <summary>
@@ -57,6 +58,10 @@ namespace BELROBEX.VoiceService.NetworkMonitor
             {
                 var result = MethodResult.OK;
                 var card = base.NetworkMonitor.GetElement<IFxsCard>(serviceInstance.Key, ref result);
+                if (card == null)
+                {
+                    continue;
+                }
                 // AddIfNotExists keeps the first status for a card, so a repeated card keeps its
                 // first instance id, though it is subscribed again with the new one.
                 ipAlarmStates.AddIfNotExists(card, new VoiceCardStatus(serviceInstance.Value));
