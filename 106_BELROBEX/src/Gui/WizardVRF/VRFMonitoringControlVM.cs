@@ -121,6 +121,9 @@ namespace BELROBEX.Gui.WizardVRF
                 };
             }
 
+            Tables.Add(VRF);
+            CheckFirstTable();
+
             CanRefresh = true;
         }
         #endregion
