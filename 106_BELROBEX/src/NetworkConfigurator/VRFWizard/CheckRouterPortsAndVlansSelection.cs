@@ -91,7 +91,7 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
             }
 
             // VRF Check
-            var instancesInCard = NetworkConfigurator.ProtocolList.Where(p => (p is VirtualRouter) && ((p as VirtualRouter).LoadOwner.Address.Equals(wizardDataHandler.SelectedOwner)) && !p.Name.Equals(wizardDataHandler.InstanceName)).Select(p => p as VirtualRouter);
+            var instancesInCard = NetworkConfigurator.ProtocolList.Where(p => (p is VirtualRouter) && ((p as VirtualRouter).LoadOwner.Address.Equals(wizardDataHandler.SelectedOwner)) && !p.Name.Equals(wizardDataHandler.InstanceName) && !p.Address.Equals(wizardDataHandler.CreatedVRFInstance)).Select(p => p as VirtualRouter);
             int instancesAmount = 0;
 
             foreach (VirtualRouter instance in instancesInCard)
