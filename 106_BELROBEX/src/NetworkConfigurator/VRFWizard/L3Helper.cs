@@ -71,6 +71,7 @@ namespace BELROBEX.NetworkConfigurator.VRFWizard
             vrfList.Add(vrf.Address, l3Vrf);
 
             ProcessVlans(vrf, l3Vrf);
+            ProcessVRFPorts(vrf, l3Vrf);
         }
 
         private void ProcessVlans(IVirtualRouter vrf, L3Vrf l3Vrf)
