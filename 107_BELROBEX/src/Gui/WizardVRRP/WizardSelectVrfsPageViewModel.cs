@@ -266,7 +266,11 @@ namespace BELROBEX.Gui.WizardVRRP
         private void CheckVRRPId(ValidationEventArgs e)
         {
             VRRPDataHandler handler = new VRRPDataHandler(ItsGuiWizard.WizardData);
-            int entered = int.Parse(e.Value.ToString());
+            if (e.Value == null || !int.TryParse(e.Value.ToString(), out int entered))
+            {
+                isValid = false;
+                return;
+            }
             MethodResult result = MethodResult.OK;
 
             handler.SetVRRPId(entered, ref result);
@@ -359,7 +363,7 @@ namespace BELROBEX.Gui.WizardVRRP
             // rebuilt to match the first checked row, or unfiltered when nothing is checked.
             if (ServiceSelectionElementRowTags.Any(rwtg => rwtg.ElementSelected == true))
             {
-                FillInterfacesTable(Common.Address.FromString(ServiceSelectionElementRowTags.First(rwtg => rwtg.ElementSelected == true).DisplayName));
+                FillInterfacesTable(ServiceSelectionElementRowTags.First(rwtg => rwtg.ElementSelected == true).InterfaceAddress);
             }
             else
             {
@@ -399,7 +403,14 @@ namespace BELROBEX.Gui.WizardVRRP
             handler.AddGroupOfInterfacesToSelection(selectedInterfaces);
             Reset();
             handler.WizardStep = VRRPWizardStep.GetAvailableVRRPIds;
-            ItsGuiWizard.WizardData = Statics.ItsIModel.WizardStep(handler.WizardData, out mr);
+            WCFWizardData res = Statics.ItsIModel.WizardStep(handler.WizardData, out mr);
+            if (!mr.Success)
+            {
+                Logging.Write(KnownTracer.GUI, Common.TracingLevel.Error,
+                    string.Format("{0}: {1}", nameof(AddGroup), mr.ToString()));
+                return;
+            }
+            ItsGuiWizard.WizardData = res;
             handler.LoadWizardData(ItsGuiWizard.WizardData);
             if (!handler.AvailableVRRPIds.Contains(VRRPId))
             {
@@ -434,7 +445,14 @@ namespace BELROBEX.Gui.WizardVRRP
             handler.RemoveGroup(SelectedGroup.GroupId);
             Reset();
             handler.WizardStep = VRRPWizardStep.GetAvailableVRRPIds;
-            ItsGuiWizard.WizardData = Statics.ItsIModel.WizardStep(handler.WizardData, out mr);
+            WCFWizardData res = Statics.ItsIModel.WizardStep(handler.WizardData, out mr);
+            if (!mr.Success)
+            {
+                Logging.Write(KnownTracer.GUI, Common.TracingLevel.Error,
+                    string.Format("{0}: {1}", nameof(DeleteGroup), mr.ToString()));
+                return;
+            }
+            ItsGuiWizard.WizardData = res;
             handler.LoadWizardData(ItsGuiWizard.WizardData);
         }
 
