@@ -48,7 +48,7 @@ namespace BELROBEX.NetworkConfigurator.VRRP
                 // The check uses >=, so a router already at the limit cannot be picked. For
                 // example, with a limit of 4 and 3 existing groups plus 1 selected interface, the
                 // router is marked unusable.
-                if (number >= loadOwner.MaxNumberVRRPInstancesPerVRF)
+                if (loadOwner != null && number >= loadOwner.MaxNumberVRRPInstancesPerVRF)
                 {
                     // VRFs must contain an entry for every virtual router in the protocol list, or
                     // First throws.
