@@ -189,6 +189,13 @@ namespace BELROBEX.Gui.WizardMacLimit
             BusyIndicatorBusyContent = string.Empty;
             BusyIndicatorIsBusy = false;
 
+            if (e.Error != null)
+            {
+                OnPropertyChanged("NumberOfMacAddress");
+                Logging.Write(KnownTracer.GUI, TracingLevel.Warning, "Service Wizard RetrieveCurrentMacTable step failure: {0}.", e.Error.Message);
+                return;
+            }
+
             // A null result falls into the else branch and fills the table from the current
             // wizardData.
             MethodResult result = e.Result as MethodResult;
