@@ -186,7 +186,29 @@ namespace BELROBEX.Gui.WizardMacLimit
         {
             // The same 32767 ceiling appears in TotalMacLimitTooltip, and the two must be kept
             // equal.
-            return TotalMacLimit <= 32767 && isValid;
+            return TotalMacLimit <= 32767 && CachedMacLimitsWithinCeiling() && isValid;
+        }
+
+        private bool CachedMacLimitsWithinCeiling()
+        {
+            foreach (IElement node in changedNodeList)
+            {
+                if (!cachedMacLimit.ContainsKey(node) || !elementRowTag.ContainsKey(node)
+                    || ((EvveLia.RowTag)elementRowTag[node]).ElementSelected != true)
+                {
+                    continue;
+                }
+                long total = 0;
+                foreach (int limit in cachedMacLimit[node].Values)
+                {
+                    total += limit;
+                }
+                if (total > 32767)
+                {
+                    return false;
+                }
+            }
+            return true;
         }
 
         public override bool IsPreviousPageValid()
