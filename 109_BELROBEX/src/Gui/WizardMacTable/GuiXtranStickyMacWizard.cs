@@ -127,7 +127,7 @@ namespace BELROBEX.Gui.WizardMacTable
 
         public override WizardDataHandler GetDataHandler()
         {
-            return new XtranMacTableWizardDataHandler();
+            return new XtranStickyMacWizardDataHandler();
         }
 
 
