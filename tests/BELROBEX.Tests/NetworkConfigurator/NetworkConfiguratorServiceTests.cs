@@ -183,6 +183,28 @@ public class NodeNameRule : VerificationRouting.NodeRule
             Assert.Empty(load.Result);
             Assert.False(result.Success);
         }
+
+        /// <summary>
+        /// A port that the element manager does not delete stays, and the caller is told so.
+        /// </summary>
+        [Fact]
+        public void ReportsAPortDeleteTheElementManagerRefuses()
+        {
+            MethodResult result;
+            List<string> affectedProtocols;
+            nc.ElementManager.Results = call => call.MethodName == "DeleteVirtualPort"
+                ? new MethodResult(new List<ErrorCode> { new EMMethodResult(EMErrorCode.removeRowFailed) }) : new MethodResult();
+            try
+            {
+                nc.Client.DeletePort(Port(2, 2), nc.Cookie, out affectedProtocols, out result);
+                Assert.False(result.Success);
+                Assert.NotNull(nc.Configurator.FindElement<BELROBEX.NetworkConfigurator.Layer2.INCPort>(Port(2, 2)));
+            }
+            finally
+            {
+                nc.ElementManager.Results = call => new MethodResult();
+            }
+        }
     }
     /// <summary>
     /// A node the configurator takes while it runs (the model's ElementsAdded, made by its factory under
