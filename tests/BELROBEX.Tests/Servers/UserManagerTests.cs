@@ -133,6 +133,19 @@ namespace BELROBEX.Tests.Servers
         }
 
         [Fact]
+        public void SwitchoverReadsTheUserLogBackWithoutRepeatingIt()
+        {
+            Cookie admin = LogOn("admin", "secret", out MethodResult result);
+            UserManager.UserManagerImpl restarted = new UserManager.UserManagerImpl(new UserDbAccess());
+            int events = restarted.RetrieveLogRange(5000, admin, out result).Count;
+
+            // A switchover to a remote user manager reads the log back into the same cache.
+            restarted.CloseOpenUserSessions();
+
+            Assert.Equal(events, restarted.RetrieveLogRange(5000, admin, out result).Count);
+        }
+
+        [Fact]
         public void WrongPasswordAndUnknownUserAreRefused()
         {
             Cookie cookie = LogOn("admin", "not-the-password", out MethodResult wrong);
