@@ -293,6 +293,41 @@ namespace BELROBEX.Tests.NetworkMonitor
         }
 
         /// <summary>
+        /// A service whose connection for hitless switching is also among its selected connections is
+        /// followed, with that connection attached once.
+        /// </summary>
+        [Fact]
+        public void AServiceTakesItsHitlessSwitchingConnectionOnce()
+        {
+            var cookie = new Cookie { IsAdmin = true, IsTrusted = true };
+            var tunnelAddress = Address.CreateExternalLanAddress(AddressSubtypes.TUNNEL, 41);
+            var tunnel = new BELROBEX.NetworkConfigurator.ServiceWizard.ConnectionWizardDataHandler(new BELROBEX.NetworkConfigurator.ConnectionWizardData(typeof(BELROBEX.WizardConnection.ConnectionWizard).Name))
+            {
+                XTRANConnection = tunnelAddress,
+                XTRANConnectionInfo = new BELROBEX.NetworkConfigurator.ServiceWizard.DAO.ConnectionInfo
+                {
+                    ConnPorts = new List<Address> { TestNodeElementManager.Port1 },
+                    ConnLinks = new List<LinkAddress>(),
+                    LSPs = new List<BELROBEX.NetworkConfigurator.ServiceWizard.DAO.LSPInfo>(),
+                },
+            };
+            MethodResult result;
+            fixture.Client.AddConnection(tunnel.WizardData, null, cookie, out result);
+            Assert.True(result.Success, result.ToString());
+
+            var vlan = new BELROBEX.NetworkConfigurator.ServiceWizard.ServiceWizardDataHandler
+            {
+                ServiceType = BELROBEX.WizardVirtualLan.VirtualLan.VirtualLanServiceType,
+                CreatedService = Address.CreateServiceAddress(32, "Quay", AddressSubtypes.VLAN),
+            };
+            vlan.AddSelectedConnection(tunnelAddress);
+            vlan.UsedConnectionForHitlessSwitching = tunnelAddress;
+            fixture.Client.AddService(vlan.WizardData, new VirtualLanMonitoringData(), cookie, out result);
+            Assert.True(result.Success, result.ToString());
+            StateOf(vlan.CreatedService);
+        }
+
+        /// <summary>
         /// A delay measurement (048) names each value out of its range (both bounds included) in its
         /// own error, all at once.
         /// </summary>
