@@ -133,5 +133,34 @@ namespace BELROBEX.Tests.Scripting
                 Console.WriteLine(output.ToString());
             }
         }
+
+        /// <summary>
+        /// A packet size the script misspells is reported and leaves the preset set before it.
+        /// </summary>
+        [Fact]
+        public void UnknownPacketSizeKeepsThePresetSetBefore()
+        {
+            var output = new StringWriter();
+            var console = Console.Out;
+            Console.SetOut(output);
+            try
+            {
+                MethodResult result = MethodResult.OK;
+                PythonTXCare.CreateService("ScriptPackets", "Ethernet", "240", ref result);
+                Assert.True(result.Success, result.ToString() + output);
+
+                PythonTXCare.SetPacketSize("Large", "", "", "", "");
+                PythonTXCare.SetPacketSize("Mediun", "", "", "", "");
+
+                var handler = (BELROBEX.NetworkConfigurator.ServiceWizard.ServiceWizardDataHandler)PythonTXCare.Context.DataHandler;
+                Assert.Equal(BELROBEX.NetworkConfigurator.Service.PacketSizePreset.LargePackets, handler.PacketSize);
+                Assert.Contains("Mediun", output.ToString());
+            }
+            finally
+            {
+                Console.SetOut(console);
+                Console.WriteLine(output.ToString());
+            }
+        }
     }
 }
