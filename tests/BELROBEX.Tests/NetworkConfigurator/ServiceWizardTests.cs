@@ -106,6 +106,22 @@ namespace BELROBEX.Tests.NetworkConfigurator
         }
 
         /// <summary>
+        /// Modifying a service that no longer exists reports it as not found, without an exception.
+        /// </summary>
+        [Fact]
+        public void ReportsAServiceToModifyThatNoLongerExistsAsNotFound()
+        {
+            MethodResult result;
+            var handler = Office();
+            handler.ServiceName = "Gone";
+            handler.CreatedService = Address.CreateServiceAddress(99999, "Gone", AddressSubtypes.Unknown);
+            Take(handler, Step.modifyService, out result);
+            Assert.False(result.Success);
+            Assert.Contains(result.Errors, e => e.ToString().Contains("serviceNotFound"));
+            Assert.DoesNotContain(result.Errors, e => e.ToString().Contains("unknownException"));
+        }
+
+        /// <summary>
         /// The TDM wizard offers no port of the Ethernet switches and refuses a circuit emulation over them.
         /// </summary>
         [Fact]
