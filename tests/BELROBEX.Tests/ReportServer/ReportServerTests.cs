@@ -237,5 +237,25 @@ namespace BELROBEX.Tests.ReportServer
                 .Single(line => line.Contains(node));
             Assert.Contains("testLogEvent", row);
         }
+
+        /// <summary>
+        /// A report is exported in DOCX, one of the formats its settings offer, to its .docx file.
+        /// </summary>
+        [Fact]
+        public void ExportsAReportInDocx()
+        {
+            var report = new ReportTypeEventReport { Reportformat = new List<ReportFormat> { ReportFormat.Docx } };
+            string path = Path.Combine(Path.GetTempPath(), "EVR-" + Guid.NewGuid().ToString("N"));
+            string file = report.ExportReport(new DevExpress.XtraReports.UI.XtraReport(), path).Single();
+            try
+            {
+                Assert.Equal(path + ".docx", file);
+                Assert.True(File.Exists(file));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
     }
 }
