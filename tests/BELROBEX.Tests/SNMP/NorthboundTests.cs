@@ -269,6 +269,34 @@ namespace BELROBEX.Tests.SNMP
             }
         }
 
+        /// <summary>A check that finds the inventory manager unreachable fails, but keeps the alarms of the reachable alarm server.</summary>
+        [Fact]
+        public void UnreachableInventoryManagerLeavesTheAlarmsOfTheReachableAlarmServer()
+        {
+            ulong alarmId = hosted.Raise(24);
+            using (SNMPManager manager = Manager())
+            {
+                Assert.Equal("3.24", ReadUntil(manager, Oid("xtranAlarmCode", "1." + alarmId), "3.24"));
+                var unreachable = new Answering<IWCFInventoryManager>(Answering<IWCFInventoryManager>.Empty)
+                {
+                    Results = call => new MethodResult(new List<ErrorCode> { new WCFMethodResult(WCFErrorCode.generalWCFException) })
+                };
+                IoContainer.Container.RegisterInstance(unreachable.Client);
+                try
+                {
+                    hosted.Northbound.CheckWCFConnections(out MethodResult checkedResult);
+                    Assert.False(checkedResult.Success);
+                    var result = new MethodResult();
+                    Assert.Equal("3.24", manager.Read<string>(AgentIp, Oid("xtranAlarmCode", "1." + alarmId), SNMPType.OctetString, ref result));
+                }
+                finally
+                {
+                    IoContainer.Container.RegisterInstance(new Answering<IWCFInventoryManager>(Answering<IWCFInventoryManager>.Empty).Client);
+                    hosted.Northbound.CheckWCFConnections(out MethodResult restored);
+                }
+            }
+        }
+
         /// <summary>An alarm acknowledged and cleared is deleted: its row goes, the count drops and a trap tells.</summary>
         [Fact]
         public void DeletedAlarmLeavesTheAlarmTable()
