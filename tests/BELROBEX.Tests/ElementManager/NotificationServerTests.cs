@@ -130,6 +130,26 @@ namespace BELROBEX.Tests.ElementManager
         }
 
         /// <summary>
+        /// A server without syslog (as the inventory manager runs it) closes its trap listener when
+        /// disposed: a later trap updates nothing.
+        /// </summary>
+        [Fact]
+        public void DisposedServerWithoutSyslogReceivesNoMoreTraps()
+        {
+            var node = new Node();
+            var property = new Property();
+            node.TrapOidRegistration.RegisterOidPropertyTranslation(RegisteredOid + ".0", property);
+            var server = new NotificationServer(1, false, null, null, new List<string>(), new NetworkElement());
+            server.RegisterNodeIpTranslation("127.0.0.1", node.Address);
+            server.RegisterTrapProperties(node);
+            server.StartListening(TrapPort);
+            server.Dispose();
+
+            SendTrap(RegisteredOid, 3);
+            Assert.False(property.Updated.Wait(1000), "a disposed server still received a trap");
+        }
+
+        /// <summary>
         /// Every syslog message of a registered node is logged; an error or worse also raises the
         /// syslog alarm (1, 8) on the node, cleared automatically.
         /// </summary>
