@@ -142,5 +142,22 @@ namespace BELROBEX.Tests.NetworkConfigurator
             Assert.False(result.Success);
             Assert.Contains(result.Errors, e => e.ToString().Contains("portTypeNotSupported"));
         }
+
+        /// <summary>
+        /// A port taken out of the TDM wizard's selection leaves no timeslots behind.
+        /// </summary>
+        [Fact]
+        public void TheTdmWizardDropsTheTimeslotsOfARemovedPort()
+        {
+            var handler = new TdmWizardDataHandler { ServiceName = "Line" };
+            handler.SelectTimeslot(NetworkConfiguratorFixture.Port(2, 1), 1);
+            handler.AddSelectedPorts(NetworkConfiguratorFixture.Port(2, 1));
+            handler.SelectTimeslot(NetworkConfiguratorFixture.Port(2, 2), 2);
+            handler.AddSelectedPorts(NetworkConfiguratorFixture.Port(2, 2));
+
+            handler.RemoveSelectedPorts(NetworkConfiguratorFixture.Port(2, 1));
+
+            Assert.Equal(new[] { NetworkConfiguratorFixture.Port(2, 2) }, handler.SelectedTimeslotsPerPort.Keys);
+        }
     }
 }
