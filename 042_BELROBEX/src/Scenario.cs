@@ -646,7 +646,7 @@ namespace BELROBEX
 
         /// <summary>
         /// After deserialization: a missing subscenario list becomes empty and null subscenarios
-        /// are dropped; one without a steps list is replaced by an equal one with an empty list.
+        /// are dropped.
         /// </summary>
         [ProtoAfterDeserialization]
         private void AfterProtoDeserialization()
@@ -656,16 +656,6 @@ namespace BELROBEX
                 subScenarios = new List<SubScenario>();
             }
 
-            for (int i = 0; i < subScenarios.Count; i++)
-            {
-                SubScenario subScenario = subScenarios[i];
-                if (subScenario != null && subScenario.Steps == null)
-                {
-                    SubScenario replacement = new SubScenario(subScenario);
-                    replacement.IsStrippedScenario = subScenario.IsStrippedScenario;
-                    subScenarios[i] = replacement;
-                }
-            }
             subScenarios.RemoveAll(s => s == null);
         }
 

@@ -60,12 +60,6 @@ namespace BELROBEX.NetworkConfigurator
 							cachedAvailableRange.Add(i);
 						else if (i < UsedRange[usedIndex])
 							cachedAvailableRange.Add(i);
-						else
-						{
-							usedIndex++;
-							while (usedIndex < usedLenght && UsedRange[usedIndex] == UsedRange[usedIndex - 1])
-								usedIndex++;
-						}
 					}
 				}
 				return cachedAvailableRange;

@@ -332,15 +332,6 @@ namespace BELROBEX.Gui.WizardService
             dataHandlerEthernet.WizardData.WizardStep = (int) ServiceWizardDataHandler.ServiceWizardStep.checkValidVlanSelection;
             GUIModel.Statics.ItsIModel.WizardStep(((WizardBasePageViewModel)this).ItsGuiWizard.WizardData, out result);
 
-            if (!result.Success)
-            {
-                pageMessage = result.ToMultiLineString();
-            }
-            else
-            {
-                pageMessage = "";
-            }
-
             // Always load config values into grid on success or failure
             UpdatePortVlanTagUntagConfig(portAddress, vlanConfig);
             if (!result.Success)

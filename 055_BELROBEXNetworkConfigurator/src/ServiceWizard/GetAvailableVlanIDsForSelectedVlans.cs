@@ -76,7 +76,6 @@ namespace BELROBEX.NetworkConfigurator.ServiceWizard
                 {
                     // The entry is overwritten if the child card is also in selectedCards or is the
                     // child of two cards, since its address would be set twice.
-                    availableMixedVlanIds[childCard.Address] = new List<int>();
                     availableMixedVlanIds[childCard.Address] = availableVlans;
                 }
             }
