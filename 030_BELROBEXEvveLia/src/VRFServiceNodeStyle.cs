@@ -29,7 +29,6 @@ namespace BELROBEX.EvveLia
 
             var cache = CreateRenderDataCache(renderContext, node);
             Render(renderContext, node, container, cache);
-            container.SetRenderDataCache(cache);
             container.SetCanvasArrangeRect(node.Layout.ToRectD().ToRect());
             return container;
         }
@@ -44,7 +43,6 @@ namespace BELROBEX.EvveLia
             {
                 oldVisual.Children.Clear();
                 Render(renderContext, node, oldVisual, currentCache);
-                oldVisual.SetRenderDataCache(currentCache);
             }
 
             oldVisual.SetCanvasArrangeRect(node.Layout.ToRectD().ToRect());
@@ -110,6 +108,7 @@ namespace BELROBEX.EvveLia
             }
 
             container.Children.Add(visual);
+            container.SetRenderDataCache(cache);
         }
     }
 }

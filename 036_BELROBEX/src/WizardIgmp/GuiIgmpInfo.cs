@@ -30,7 +30,6 @@ namespace BELROBEX.WizardIgmp
     /// </summary>
     public class GuiIgmpInfo : ProtocolWizardToMiniAppInfo, IViewModelUpdate
     {
-        private IServiceWizardToMiniAppInfo guiServiceInfo = null;
         /// <summary>
         /// Owner card to its label. QuerierProp_PropertyChanged finds the label to recolour through
         /// this map.
@@ -95,7 +94,7 @@ namespace BELROBEX.WizardIgmp
             GuiWizard wizard = Statics.ItsIModel.GuiWizardFactory.FindWizardsByElementType(selectedVLan.GetType().Name);
             if (wizard == null) return;
 
-            this.GuiServiceInfo = this.guiServiceInfo = wizard.GetWizardInfo() as IServiceWizardToMiniAppInfo;
+            this.GuiServiceInfo = wizard.GetWizardInfo() as IServiceWizardToMiniAppInfo;
 
             if (GuiServiceInfo != null)
             {
@@ -121,10 +120,8 @@ namespace BELROBEX.WizardIgmp
 
         public override void RetrieveMonitoringGraph(IMyGraphBase graphBaseVm, WCFWizardData wizardData, MonitoringData monitoringData)
         {
-            this.GraphBaseVM = graphBaseVm;
-            // Both handlers must be set before SetGraphProperties, which reads IgmpMonitor.Cards.
-            // The property handler later reads IgmpDataHandler.
-            this.IgmpDataHandler = new IgmpDataHandler(wizardData as IgmpWizardData);
+            // Both handlers must be set before SetGraphProperties, which reads IgmpMonitor.Cards;
+            // RetrieveGraph sets IgmpDataHandler, which the property handler later reads.
             this.IgmpMonitor = new IgmpMonitoringDataHandler(monitoringData as IgmpMonitoringData);
             this.RetrieveGraph(graphBaseVm, wizardData);
             SetGraphProperties();
@@ -144,8 +141,8 @@ namespace BELROBEX.WizardIgmp
 
         public override void LayoutGraph()
         {
-            if (this.guiServiceInfo != null)
-                this.guiServiceInfo.LayoutGraph();
+            if (this.GuiServiceInfo != null)
+                this.GuiServiceInfo.LayoutGraph();
         }
 
         public override void RemoveGraphEvents()

@@ -99,20 +99,7 @@ namespace BELROBEX.EvveLia.ViewModel.Download
 
         private void NodesChanged(NotifyCollectionChangedEventArgs args)
         {
-            if (args.OldItems != null)
-            {
-                foreach (VersionTreeItem item in args.OldItems)
-                {
-                    item.PropertyChanged -= NodePropertyChanged;
-                }
-            }
-            if (args.NewItems != null)
-            {
-                foreach (VersionTreeItem item in args.NewItems)
-                {
-                    item.PropertyChanged += NodePropertyChanged;
-                }
-            }
+            FollowChildren(args, NodePropertyChanged);
             this.VersionState = GetWorstVersionStateOfChildren();
             OnPropertyChanged("Nodes");
         }

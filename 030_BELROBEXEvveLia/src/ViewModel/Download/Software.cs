@@ -50,26 +50,7 @@ namespace BELROBEX.EvveLia.ViewModel.Download
 
         private void SoftwareComponentsChanged(NotifyCollectionChangedEventArgs s)
         {
-            if (s.OldItems != null)
-            {
-                foreach (VersionTreeItem item in s.OldItems)
-                {
-                    if (item != null)
-                    {
-                        item.PropertyChanged -= SoftwareComponentPropertyChanged;
-                    }
-                }
-            }
-            if (s.NewItems != null)
-            {
-                foreach (VersionTreeItem item in s.NewItems)
-                {
-                    if (item != null)
-                    {
-                        item.PropertyChanged += SoftwareComponentPropertyChanged;
-                    }
-                }
-            }
+            FollowChildren(s, SoftwareComponentPropertyChanged);
             // Recomputed on every add, remove or replace so the parent shows the worst component
             // state.
             this.VersionState = GetWorstVersionStateOfChildren();

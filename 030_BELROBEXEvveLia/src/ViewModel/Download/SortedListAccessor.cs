@@ -258,25 +258,7 @@ namespace BELROBEX.EvveLia.ViewModel.Download
 				#region Helper
 				void CardsChanged(NotifyCollectionChangedEventArgs args)
 				{
-						if( args.OldItems != null )
-						{
-								foreach( var item in args.OldItems )
-								{
-										var notifier = item as INotifyPropertyChanged;
-										if( notifier != null )
-												notifier.PropertyChanged -= CardPropertyChanged;
-								}
-						}
-
-						if( args.NewItems != null )
-						{
-								foreach( var item in args.NewItems )
-								{
-										var notifier = item as INotifyPropertyChanged;
-										if( notifier != null )
-												notifier.PropertyChanged += CardPropertyChanged;
-								}
-						}
+						FollowChildren(args, CardPropertyChanged);
 
 						VersionState = GetWorstVersionStateOfChildren();
 						OnPropertyChanged("Cards");

@@ -3,6 +3,7 @@ using System;
 using System.ComponentModel;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 
 namespace BELROBEX.EvveLia.ViewModel.Download
 {
@@ -147,6 +148,32 @@ namespace BELROBEX.EvveLia.ViewModel.Download
             }
 
             return state;
+        }
+
+        /// <summary>
+        /// Subscribes handler to the children a change adds and unsubscribes it from those it
+        /// removes, so an item follows its children's changes.
+        /// </summary>
+        protected static void FollowChildren(NotifyCollectionChangedEventArgs args, PropertyChangedEventHandler handler)
+        {
+            if (args.OldItems != null)
+            {
+                foreach (var item in args.OldItems)
+                {
+                    var notifier = item as INotifyPropertyChanged;
+                    if (notifier != null)
+                        notifier.PropertyChanged -= handler;
+                }
+            }
+            if (args.NewItems != null)
+            {
+                foreach (var item in args.NewItems)
+                {
+                    var notifier = item as INotifyPropertyChanged;
+                    if (notifier != null)
+                        notifier.PropertyChanged += handler;
+                }
+            }
         }
 
         /// <summary>

@@ -49,20 +49,7 @@ namespace BELROBEX.NetworkMonitor
             // polling for ports no longer in the configuration.
             base.Initialize(wizardData, monitoringProperties);
             // Unsubscribe polling from old termination cards
-            foreach (var entry in this.pollingAlarmStates)
-            {
-                foreach (var creatorEntry in entry.Value)
-                {
-                    // Only keys in the three-part form built in Initialize are unsubscribed. Parts
-                    // 1 and 2 are the VLAN id and the port id; part 0 is the card id, which is
-                    // already known from the outer key.
-                    var rowIndexParts = creatorEntry.Key.Split('.');
-                    if (rowIndexParts.Length == 3)
-                    {
-                        entry.Key.UnsubscribePolling(int.Parse(rowIndexParts[1]), int.Parse(rowIndexParts[2]), creatorEntry.Value.PortAddress);
-                    }                    
-                }                
-            }
+            this.UnsubscribePolling();
             // Dropping the old states also drops any active flags, so the alarm is re-evaluated
             // right after the map is cleared.
             this.pollingAlarmStates.Clear();
@@ -319,10 +306,18 @@ namespace BELROBEX.NetworkMonitor
             // outlive the service.
             this.pollingAlarm.Clear();
             // Unsubscribe polling from the master cards of this service
+            this.UnsubscribePolling();
+        }
+
+        private void UnsubscribePolling()
+        {
             foreach (var entry in this.pollingAlarmStates)
             {
                 foreach (var creatorEntry in entry.Value)
                 {
+                    // Only keys in the three-part form built in Initialize are unsubscribed. Parts
+                    // 1 and 2 are the VLAN id and the port id; part 0 is the card id, which is
+                    // already known from the outer key.
                     var rowIndexParts = creatorEntry.Key.Split('.');
                     if (rowIndexParts.Length == 3)
                     {
