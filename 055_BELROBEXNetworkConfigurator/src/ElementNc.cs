@@ -335,7 +335,7 @@ namespace BELROBEX.NetworkConfigurator {
         // the same result.
         MethodResult previousResult = MethodResult.OK;
         IProperty changedProperty = GetProperty(data.PropertyName, ref previousResult);
-        PropertyData previousData = PropertyContainerStub.GetPropertyData(data.PropertyName, ref previousResult);
+        PropertyData previousData = changedProperty?.GetPropertyData(Selection.Configured, ref previousResult);
         if (PropertyContainerStub.SetPropertyData(data, ref result)) {
           changedProps.Add(data);
           if (changedProperty != null && previousData != null && previousResult.Success && !changedProperties.ContainsKey(changedProperty)) {

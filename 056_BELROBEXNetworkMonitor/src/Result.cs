@@ -15,7 +15,6 @@ namespace BELROBEX.NetworkMonitor
     public class Result : IResult, ISerializable
     {
         private IMeasurement measurement;
-        private MethodResult propertySaveResult = MethodResult.OK;
 
         public int Id { get; set; }
         /// <summary>
@@ -158,7 +157,7 @@ namespace BELROBEX.NetworkMonitor
                     object propValue = prop.Key.GetValue(Details, null);
                     PropertySerializationType propType = prop.Value.DatabaseType;
                     // Failures inside SerializeProperty are passed on to the caller's result.
-                    SerializeProperty(database, transactionId, propName, propValue, propType);
+                    MethodResult propertySaveResult = SerializeProperty(database, transactionId, propName, propValue, propType);
                     if (!propertySaveResult.Success)
                     {
                         result.AddErrorCodes(propertySaveResult);
@@ -173,7 +172,7 @@ namespace BELROBEX.NetworkMonitor
         /// Writes one value through the handler matching its storage type; unlisted types are
         /// ignored.
         /// </summary>
-        private void SerializeProperty(IConfigDbAccess database, int transactionId, string propName, object propValue, PropertySerializationType t)
+        private MethodResult SerializeProperty(IConfigDbAccess database, int transactionId, string propName, object propValue, PropertySerializationType t)
         {
             var resultSave = MethodResult.OK;
 
@@ -219,7 +218,7 @@ namespace BELROBEX.NetworkMonitor
                 }
             }
 
-            propertySaveResult = resultSave;
+            return resultSave;
         }
 
         /// <summary>

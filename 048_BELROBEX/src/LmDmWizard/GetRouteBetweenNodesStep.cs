@@ -147,10 +147,9 @@ namespace BELROBEX.LmDmWizard
                     {
                         var routes2 = hitlessConn.FindRouteThroughConnection(sourceNode, destinationNode, true);
                         List<RouteBetweenNodes> routes3 = AddConnectionToResultRoutes(sourceNode, destinationNode, service, hitlessConn, routes2);
-                        if (routes3.Count > 0)
-                            SetRouteProtectionPath(routes3[0], routes2);
                         if (routes3.Count > 0 && routes3[0] != null)
                         {
+                            SetRouteProtectionPath(routes3[0], routes2);
                             // The hitless entry keeps only its protection addresses and pseudowire
                             // ids, and is added ahead of the data routes.
                             routes3[0].LinkAddresses.Clear();
