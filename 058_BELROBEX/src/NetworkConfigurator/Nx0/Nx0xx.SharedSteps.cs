@@ -12,10 +12,11 @@ using BELROBEX.NetworkConfigurator.VRF;
 namespace BELROBEX.NetworkConfigurator.Nx0
 {
     /// <summary>
-    /// The rest of the Nx0 switch of the network configurator, which the pieces Nx0xx.cs to
-    /// Nx0xx.5.cs use but do not hold: the port numbering of the families and the steps the
-    /// pieces share (a property of a table row, a port's admin state, PVID and VLAN port type,
-    /// the router ports and VLAN interfaces of a VRF, the MAC ACL filters).
+    /// The rest of the Nx0 switch of the network configurator, which the pieces Nx0xx.cs,
+    /// Nx0xx.LagAndMirroring.cs, Nx0xx.VrrpAndIgmpSnooping.cs, Nx0xx.MacAclAndVrf.cs and
+    /// Nx0xx.MulticastAndOspf.cs use but do not hold: the port numbering of the families and the
+    /// steps the pieces share (a property of a table row, a port's admin state, PVID and VLAN port
+    /// type, the router ports and VLAN interfaces of a VRF, the MAC ACL filters).
     /// </summary>
     public abstract partial class Nx0xx
     {

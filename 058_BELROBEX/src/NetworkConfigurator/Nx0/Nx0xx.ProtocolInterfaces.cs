@@ -21,7 +21,8 @@ namespace BELROBEX.NetworkConfigurator.Nx0
     /// <summary>
     /// The members of the protocol interfaces the Nx0 switch takes part in (spanning tree, link
     /// aggregation, IGMP snooping, MAC ACL, VRF, static routing, VRRP, IGMP, PIM, OSPF) that the
-    /// pieces Nx0xx.cs to Nx0xx.5.cs do not hold: the steps on the switch's tables, the limits of
+    /// pieces Nx0xx.cs, Nx0xx.LagAndMirroring.cs, Nx0xx.VrrpAndIgmpSnooping.cs, Nx0xx.MacAclAndVrf.cs
+    /// and Nx0xx.MulticastAndOspf.cs do not hold: the steps on the switch's tables, the limits of
     /// the switch and the monitoring properties.
     /// </summary>
     public abstract partial class Nx0xx
