@@ -229,13 +229,13 @@ namespace Dart.Snmp
 
         internal virtual byte[] EncodePdu()
         {
-            return Ber.Tlv(PduTag, Ber.Tlv(Ber.Integer, Ber.Signed(Id)), Ber.Tlv(Ber.Integer, Ber.Signed(Field1)),
-                Ber.Tlv(Ber.Integer, Ber.Signed(Field2)), EncodeVariables(Variables));
+            return Ber.Tlv(PduTag, Ber.Tlv(Ber.Integer, Ber.Signed(Id)), Ber.Tlv(Ber.Integer, Ber.Signed(FirstIntegerAfterId)),
+                Ber.Tlv(Ber.Integer, Ber.Signed(SecondIntegerAfterId)), EncodeVariables(Variables));
         }
 
         /// <summary>error-status and error-index, or non-repeaters and max-repetitions for getbulk.</summary>
-        internal virtual int Field1 { get { return 0; } set { } }
-        internal virtual int Field2 { get { return 0; } set { } }
+        internal virtual int FirstIntegerAfterId { get { return 0; } set { } }
+        internal virtual int SecondIntegerAfterId { get { return 0; } set { } }
 
         internal static byte[] EncodeVariables(IEnumerable<Variable> variables)
         {
@@ -291,8 +291,8 @@ namespace Dart.Snmp
             if (!(result is Trap1Message))
             {
                 result.Id = (int)pdu.ReadInteger();
-                result.Field1 = (int)pdu.ReadInteger();
-                result.Field2 = (int)pdu.ReadInteger();
+                result.FirstIntegerAfterId = (int)pdu.ReadInteger();
+                result.SecondIntegerAfterId = (int)pdu.ReadInteger();
                 DecodeVariables(pdu.ReadSequence(), result.Variables);
             }
             (result as Trap2Message)?.TakeHeaderVariables();
@@ -340,8 +340,8 @@ namespace Dart.Snmp
         internal override byte PduTag => 0xA5;
         public int NonRepeaters { get; set; }
         public int Repetitions { get; set; }
-        internal override int Field1 { get { return NonRepeaters; } set { NonRepeaters = value; } }
-        internal override int Field2 { get { return Repetitions; } set { Repetitions = value; } }
+        internal override int FirstIntegerAfterId { get { return NonRepeaters; } set { NonRepeaters = value; } }
+        internal override int SecondIntegerAfterId { get { return Repetitions; } set { Repetitions = value; } }
     }
 
     public class ResponseMessage : StandardMessage
@@ -349,8 +349,8 @@ namespace Dart.Snmp
         internal override byte PduTag => 0xA2;
         public ErrorStatus ErrorStatus { get; set; }
         public int ErrorIndex { get; set; }
-        internal override int Field1 { get { return (int)ErrorStatus; } set { ErrorStatus = (ErrorStatus)value; } }
-        internal override int Field2 { get { return ErrorIndex; } set { ErrorIndex = value; } }
+        internal override int FirstIntegerAfterId { get { return (int)ErrorStatus; } set { ErrorStatus = (ErrorStatus)value; } }
+        internal override int SecondIntegerAfterId { get { return ErrorIndex; } set { ErrorIndex = value; } }
     }
 
     public class ReportMessage : ResponseMessage
