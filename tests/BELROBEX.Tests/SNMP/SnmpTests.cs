@@ -29,9 +29,9 @@ namespace BELROBEX.Tests.SNMP
         {
             var agent = new SnmpNorthboundAgent();
             agent.Mib.Reset();
-            using (Stream fs = typeof(ISNMPNorthbound).Assembly.GetManifestResourceStream("BELROBEX.SNMPNorthbound.TXCareMIB.mib"))
+            using (Stream mib = typeof(ISNMPNorthbound).Assembly.GetManifestResourceStream("BELROBEX.SNMPNorthbound.TXCareMIB.mib"))
             {
-                agent.Mib.Parse(fs);
+                agent.Mib.Parse(mib);
                 agent.Mib.GenerateNodes();
             }
             agent.Start((a, request, state) => a.Send(a.CreateResponse(request), request.Origin),
@@ -45,8 +45,8 @@ namespace BELROBEX.Tests.SNMP
             MibNode[] columns = agent.GetMibTableColumns(table);
             for (int i = 0; i < columns.Length; i++)
             {
-                var v = new Variable(columns[i], data[i], rowIndex);
-                agent.Variables[v.Id] = v;
+                var variable = new Variable(columns[i], data[i], rowIndex);
+                agent.Variables[variable.Id] = variable;
             }
         }
 
@@ -132,12 +132,12 @@ namespace BELROBEX.Tests.SNMP
             const string ip = "127.0.0.23";
             SnmpNorthboundAgent agent = StartAgent(ip);
             agent.Variables.Add(new Variable(agent.Mib["sysContact"], ""));
-            string base_ = "1.3.6.1.4.1.31850.99.";
-            agent.Variables.Add(new Variable(base_ + "1.0", new Dart.Snmp.SimpleType.Integer(-129)));
-            agent.Variables.Add(new Variable(base_ + "2.0", new Dart.Snmp.SimpleType.Gauge(4000000000)));
-            agent.Variables.Add(new Variable(base_ + "3.0", new Dart.Snmp.SimpleType.Counter64(ulong.MaxValue)));
-            agent.Variables.Add(new Variable(base_ + "4.0", new Dart.Snmp.SimpleType.Integer(2)));
-            agent.Variables.Add(new Variable(base_ + "5.0", new Dart.Snmp.SimpleType.OctetString(new string('x', 300))));
+            string oidPrefix = "1.3.6.1.4.1.31850.99.";
+            agent.Variables.Add(new Variable(oidPrefix + "1.0", new Dart.Snmp.SimpleType.Integer(-129)));
+            agent.Variables.Add(new Variable(oidPrefix + "2.0", new Dart.Snmp.SimpleType.Gauge(4000000000)));
+            agent.Variables.Add(new Variable(oidPrefix + "3.0", new Dart.Snmp.SimpleType.Counter64(ulong.MaxValue)));
+            agent.Variables.Add(new Variable(oidPrefix + "4.0", new Dart.Snmp.SimpleType.Integer(2)));
+            agent.Variables.Add(new Variable(oidPrefix + "5.0", new Dart.Snmp.SimpleType.OctetString(new string('x', 300))));
 
             using (SNMPManager manager = Manager())
             {
@@ -145,11 +145,11 @@ namespace BELROBEX.Tests.SNMP
                 manager.Write(ip, agent.Mib["sysContact"].GetIid(), "00-1A-2B-3C-4D-5E", SNMPType.MacAddress, ref result);
 
                 Assert.Equal("00:1A:2B:3C:4D:5E", manager.Read<string>(ip, agent.Mib["sysContact"].GetIid(), SNMPType.MacAddress, ref result));
-                Assert.Equal(-129, manager.Read<int>(ip, base_ + "1.0", SNMPType.Integer, ref result));
-                Assert.Equal(4000000000u, manager.Read<uint>(ip, base_ + "2.0", SNMPType.Gauge, ref result));
-                Assert.Equal(ulong.MaxValue, manager.Read<ulong>(ip, base_ + "3.0", SNMPType.Counter64, ref result));
-                Assert.False(manager.Read<bool>(ip, base_ + "4.0", SNMPType.TruthValue, ref result));
-                Assert.Equal(300, manager.Read<string>(ip, base_ + "5.0", SNMPType.OctetString, ref result).Length);
+                Assert.Equal(-129, manager.Read<int>(ip, oidPrefix + "1.0", SNMPType.Integer, ref result));
+                Assert.Equal(4000000000u, manager.Read<uint>(ip, oidPrefix + "2.0", SNMPType.Gauge, ref result));
+                Assert.Equal(ulong.MaxValue, manager.Read<ulong>(ip, oidPrefix + "3.0", SNMPType.Counter64, ref result));
+                Assert.False(manager.Read<bool>(ip, oidPrefix + "4.0", SNMPType.TruthValue, ref result));
+                Assert.Equal(300, manager.Read<string>(ip, oidPrefix + "5.0", SNMPType.OctetString, ref result).Length);
                 Assert.True(result.Success, result.ToString());
             }
         }
@@ -186,9 +186,9 @@ namespace BELROBEX.Tests.SNMP
         {
             SnmpNorthboundAgent agent = new SnmpNorthboundAgent();
             agent.Mib.Reset();
-            using (Stream fs = typeof(ISNMPNorthbound).Assembly.GetManifestResourceStream("BELROBEX.SNMPNorthbound.TXCareMIB.mib"))
+            using (Stream mib = typeof(ISNMPNorthbound).Assembly.GetManifestResourceStream("BELROBEX.SNMPNorthbound.TXCareMIB.mib"))
             {
-                agent.Mib.Parse(fs);
+                agent.Mib.Parse(mib);
                 agent.Mib.GenerateNodes();
             }
 
