@@ -148,7 +148,7 @@ namespace BELROBEX.Tests.NetworkConfigurator
                 switch (call.MethodName)
                 {
                     case "GetNetworkElement":
-                        var root = new NetworkElementData(((Address)call.Args[0]), "Root");
+                        var root = new NetworkElementData((Address)call.Args[0], "Root");
                         MethodResult result = new MethodResult();
                         root.AddChild(new NetworkElementData(Node(1), nodeType), ref result);
                         root.AddChild(new NetworkElementData(Node(2), nodeType), ref result);
@@ -161,7 +161,7 @@ namespace BELROBEX.Tests.NetworkConfigurator
             });
             ElementManager = new Answering<IWCFElementManager>(call =>
                 call.MethodName == "GetChildren" ? new List<NetworkElementData> { SwitchWithPorts(1, nodeType, portType), SwitchWithPorts(2, nodeType, portType) } : null);
-            var networkMonitor = NetworkMonitor = new Answering<IWCFNetworkMonitor>(call =>
+            NetworkMonitor = new Answering<IWCFNetworkMonitor>(call =>
                 call.MethodName == "GetAllLinks" ? new List<BELROBEX.Links.LinkData>() : null);
 
             Configurator = new BELROBEX.NetworkConfigurator.NetworkConfigurator(new NetworkConfiguratorStartupParameters
@@ -171,7 +171,7 @@ namespace BELROBEX.Tests.NetworkConfigurator
                 AlarmServer = new Answering<IWCFAlarmServer>().Client,
                 InventoryManager = inventoryManager.Client,
                 ElementManagers = new Dictionary<int, IWCFElementManager> { { 1, ElementManager.Client } },
-                NetworkMonitors = new Dictionary<int, IWCFNetworkMonitor> { { 1, networkMonitor.Client } },
+                NetworkMonitors = new Dictionary<int, IWCFNetworkMonitor> { { 1, NetworkMonitor.Client } },
             });
             host = ServiceHostHelper.Create(Configurator);
             host.Open();
