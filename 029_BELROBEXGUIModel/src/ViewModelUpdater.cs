@@ -2,250 +2,233 @@ using BELROBEX.Common;
 using BELROBEX.Common.Model;
 using BELROBEX.Common.Util;
 using BELROBEX.GuiRD;
-using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace BELROBEX.GUIModel
 {
     /// <summary>
-    /// Base for the view model callback payloads. Each one holds only references it was given and
-    /// forwards them to one IViewModelUpdate method.
+    /// Connects model events to the view model clients and keeps measured links and groups in step
+    /// with configuration changes.
     /// </summary>
-    public abstract class CallbackDataVM : ICallbackData<IViewModelUpdate>
+    public class ViewModelUpdater : ModelNotifier
     {
-        /// <summary>
-        /// Returns the same instance whatever clearData is, so every client shares one payload
-        /// object. Subclasses must not change their fields after construction.
-        /// </summary>
-        public ICallbackData<IViewModelUpdate> DeepCopy(bool clearData = false)
+        private ViewModelUpdaterNotificationHandler notificationHandler = new ViewModelUpdaterNotificationHandler();
+        public ViewModelUpdaterNotificationHandler Handler { get { return notificationHandler; } }
+
+        public ViewModelUpdater()
         {
-            return this;  // Objects are immutable, no need for deep copy
+            ElementAddedEvent += ModelNotifier_ElementAddedEvent;
+            ElementDeletedEvent += ModelNotifier_ElementDeletedEvent;
+            ElementNameChangedEvent += ModelNotifier_ElementNameChangedEvent;
+            ElementNumberChangedEvent += ModelNotifier_ElementNumberChangedEvent;
+            LinksAddedEvent += ModelNotifier_LinksAddedEvent;
+            LinksDeletedEvent += ModelNotifier_LinksDeletedEvent;
         }
 
-        public virtual void Clear() { }
-
-        abstract public void DoCallback(IViewModelUpdate client);
-    }
-
-    public class DataVMElementUpdated : CallbackDataVM
-    {
-        IElement element;
-        public DataVMElementUpdated(IElement element)
-        {
-            this.element = element;
-        }
-
-        public override void DoCallback(IViewModelUpdate client)
-        {
-            client.ElementUpdated(element);
-        }
-    }
-
-    public class DataVMElementNameChanged : CallbackDataVM
-    {
-        IElement element;
-        public DataVMElementNameChanged(IElement element)
-        {
-            this.element = element;
-        }
-
-        public override void DoCallback(IViewModelUpdate client)
-        {
-            client.ElementNameChanged(element);
-        }
-    }
-
-    public class DataVMElementsAdded : CallbackDataVM
-    {
-        IElement parent;
-        IList<IElement> childs;
-        public DataVMElementsAdded(IElement parent, IList<IElement> childs)
-        {
-            this.parent = parent;
-            this.childs = childs;
-        }
-
-        public override void DoCallback(IViewModelUpdate client)
-        {
-
-            client.ElementsAdded(parent, childs);
-
-        }
-    }
-
-    public class DataVMElementsDeleted : CallbackDataVM
-    {
-        IElement parent;
-        IList<IElement> childs;
-        public DataVMElementsDeleted(IElement parent, IList<IElement> childs)
-        {
-            this.parent = parent;
-            this.childs = childs;
-        }
-
-        public override void DoCallback(IViewModelUpdate client)
-        {
-            client.ElementsDeleted(parent, childs);
-        }
-    }
-
-    public class DataVMAddLogLine : CallbackDataVM
-    {
-        private string time;
-        private string user;
-        private string address;
-        private string text;
-
-        public DataVMAddLogLine(string time, string user,string address, string text)
-        {
-            this.time = time;
-            this.user = user;
-            this.address = address;
-            this.text = text;
-
-        }
-
-        public override void DoCallback(IViewModelUpdate client)
-        {
-            client.AddLogLine(time, user, address, text);
-        }
-    }
-
-/// <summary>
-/// Keeps the subscribed view model clients and fans each update out to all of them.
-/// </summary>
-public class ViewModelUpdaterNotificationHandler
-    {
-        private ThreadsafeList<IViewModelUpdate> clients = new ThreadsafeList<IViewModelUpdate>();
 
 
-        private void ChangeSubscription(SubscriptionType type, IViewModelUpdate client)
-        {
-            switch (type)
-            {
-                case SubscriptionType.Subscribe:
-                    AddClient(client);
-                    break;
-                case SubscriptionType.Unsubscribe:
-                    RemoveClient(client);
-                    break;
-            }
-        }
-
-        /// <summary>
-        /// Only the three listed profiles change the subscription. Any other profile is ignored
-        /// without notice, so the client is neither added nor removed.
-        /// </summary>
         public void ChangeSubscription(NotificationProfile profile, SubscriptionType type, IViewModelUpdate client)
         {
-            switch (profile)
+            notificationHandler.ChangeSubscription(profile, type, client);
+        }
+
+        /// <summary>
+        /// The copy gets new handlers wired up but shares the same client objects, so both
+        /// notifiers call the same views.
+        /// </summary>
+        public override ModelNotifier DeepCopy()
+        {
+            ViewModelUpdater daCopy = new ViewModelUpdater();
+            foreach (IViewModelUpdate aClient in notificationHandler.GetClients())
             {
-                case NotificationProfile.AllChanges:
-                case NotificationProfile.CompositionChanges:
-                case NotificationProfile.AssuranceChanges:
-                    ChangeSubscription(type, client);
-                    break;
+                daCopy.Handler.AddClient(aClient);
+            }
+            return daCopy;
+        }
+
+        #region EventsFromM
+        private void ModelNotifier_ElementAddedEvent(INetworkElement addedNetworkElement)
+        {
+            // One added element is sent as a list of one under its parent, so views handle one
+            // addition and many the same way.
+            notificationHandler.ElementsAdded(addedNetworkElement.Parent as IElement, new List<IElement>() { addedNetworkElement as IElement });
+            // Afterwards the matching element in the measured tree is refreshed, so it shows the
+            // new configured state.
+            UpdatePromotableState(addedNetworkElement);
+        }
+
+        private void ModelNotifier_ElementDeletedEvent(INetworkElement deletedNetworkElement)
+        {
+            RecursiveDelete(deletedNetworkElement);
+        }
+
+
+        private void ModelNotifier_ElementNameChangedEvent(Address address, string newName)
+        {
+
+            IElement ele = Statics.ItsIModel.ModelGetConfiguredElement<IElement>(address);
+            if (ele != null)
+            {
+                ElementNameChanged(ele);
             }
         }
 
         /// <summary>
-        /// Returns a list copy, so callers can enumerate it while clients are added or removed.
+        /// Number changes are subscribed to but deliberately ignored.
         /// </summary>
-        public List<IViewModelUpdate> GetClients()
+        private void ModelNotifier_ElementNumberChangedEvent(Address address, int newNumber)
         {
-            return clients.ToList(false);
+        }
+
+        private void ModelNotifier_LinksAddedEvent(IEnumerable<LinkAddress> addresses)
+        {
+            List<IElement> addedElements = new List<IElement>();
+            foreach (LinkAddress address in addresses)
+            {
+                // Every incoming link address becomes a new MeasuredLink with an empty name. The
+                // add result is not checked, so the link is still reported to views even if adding
+                // it failed.
+                MeasuredLink ml = new MeasuredLink(address, "");
+                MethodResult result = MethodResult.OK;
+                Statics.ItsIModel.AddToMeasuredLinks(ml, ref result);
+                addedElements.Add(ml);
+            }
+            Statics.ItsIModel.MeasuredLinksNotifier.ElementsAdded(null, addedElements);
+        }
+
+        private void ModelNotifier_LinksDeletedEvent(IEnumerable<LinkAddress> addresses)
+        {
+            // Only links already known to the model are removed and reported; addresses that match
+            // nothing are skipped.
+            List<IElement> deletedElements = Statics.ItsIModel.GetMeasuredLinks(addresses);
+            foreach (IElement ele in deletedElements)
+            {
+                MethodResult result = MethodResult.OK;
+                Statics.ItsIModel.RemoveFromMeasuredLinks(ele as MeasuredLink, ref result);
+            }
+            Statics.ItsIModel.MeasuredLinksNotifier.ElementsDeleted(null, deletedElements);
+        }
+
+
+
+        /// <summary>
+        /// Children are handled before their parent, so views receive deletions from the bottom up
+        /// and never hold a child whose parent is already gone. If the children cannot be read,
+        /// only this element is deleted.
+        /// </summary>
+        private void RecursiveDelete(INetworkElement deletedNetworkElement)
+        {
+            MethodResult result = new MethodResult();
+            List<INetworkElement> childs = deletedNetworkElement.GetChildren<INetworkElement>(ref result);
+            if (result.Success)
+            {
+                foreach (INetworkElement child in childs)
+                {
+                    RecursiveDelete(child);
+                }
+            }
+            // A link is also taken out of every group, so no group keeps a reference to a deleted
+            // link.
+            if (deletedNetworkElement.AddressType == AddressType.LinkAddress)
+            {
+                foreach (GroupNode aGroup in Statics.ItsIModel.GetGroups())
+                {
+                    aGroup.RemoveNode(deletedNetworkElement as IElement);
+                }
+            }
+            notificationHandler.ElementsDeleted(deletedNetworkElement.Parent as IElement, new List<IElement>() { deletedNetworkElement as IElement });
+            UpdatePromotableState(deletedNetworkElement);
+
         }
 
         /// <summary>
-        /// The Contains check stops a client from being added twice, so it gets each callback only
-        /// once. The check and the Add are separate calls, so two threads adding the same client at
-        /// once can both get past the check.
+        /// Applies only to a configured NetworkElementGui. The measured twin at the same address is
+        /// sent ElementUpdated through its own notifier; when no twin is found, nothing happens.
         /// </summary>
-        public void AddClient(IViewModelUpdate client)
+        private void UpdatePromotableState(INetworkElement networkElement)
         {
-            if (!clients.Contains(client))
+            NetworkElementGui networkElementGui = networkElement as NetworkElementGui;
+            if (networkElementGui != null && networkElementGui.IsConfigured)
             {
-                clients.Add(client);
-            }
-        }
-
-        public void RemoveClient(IViewModelUpdate client)
-        {
-            clients.Remove(client);
-        }
-
-        /// <summary>
-        /// A client whose callback throws is dropped from the subscription after the loop, so one
-        /// failing view cannot block the rest. Removal waits until the loop ends to avoid changing
-        /// the collection while it is enumerated.
-        /// </summary>
-        public void DoCallback(ICallbackData<IViewModelUpdate> callbackData)
-        {
-            List<IViewModelUpdate> clientsToRemove = new List<IViewModelUpdate>();
-            foreach (IViewModelUpdate aClient in clients)
-            {
-                try
+                MethodResult result = new MethodResult();
+                NetworkElementGui networkElementOnMeasured = Statics.ItsIModel.MeasuredRoot.GetElement<NetworkElementGui>(networkElement.GetElementAddress(), ref result);
+                if (result.Success)
                 {
-                    callbackData.DoCallback(aClient);
-                }
-                catch (Exception ex)
-                {
-                    clientsToRemove.Add(aClient);
-                    Logging.Write(KnownTracer.GUI, TracingLevel.Error, "DoCallback: Exception : {0}", ex.ToString());
-                }
-            }
-            RemoveClients(clientsToRemove);
-        }
-
-        /// <summary>
-        /// Errors while removing are logged at DEBUG and skipped, so the remaining clients are
-        /// still removed.
-        /// </summary>
-        protected void RemoveClients(List<IViewModelUpdate> clientsToRemove)
-        {
-            foreach (IViewModelUpdate aClient in clientsToRemove)
-            {
-                try
-                {
-                    clients.Remove(aClient);
-                }
-                catch (Exception ex)
-                {
-                    Logging.Write(KnownTracer.GUI, TracingLevel.Debug, "RemoveClient: Unexpected exception : {0}", ex.ToString());
+                    (networkElementOnMeasured.ModelNotifier as ViewModelUpdater).ElementUpdated(networkElementOnMeasured);
                 }
             }
         }
 
+        #endregion EventsFromM
+
+        #region EventsFromViewModel
         public void ElementUpdated(IElement element)
         {
-            DataVMElementUpdated data = new DataVMElementUpdated(element);
-            DoCallback(data);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "NotificationHandler ElementUpdated for element {0}", element.ElementAddress);
+            notificationHandler.ElementUpdated(element);
         }
 
         public void ElementNameChanged(IElement element)
         {
-            DataVMElementNameChanged data = new DataVMElementNameChanged(element);
-            DoCallback(data);
+            Logging.Write(KnownTracer.GUI, TracingLevel.Information, "NotificationHandler ElementNameChanged for element {0}", element.ElementAddress);
+            notificationHandler.ElementNameChanged(element);
+        }
+
+        /// <summary>
+        /// The parent may be null; the branch only changes the log text. childElement must not be
+        /// null, because its address is logged.
+        /// </summary>
+        public void ElementAdded(IElement parentElement, IElement childElement)
+        {
+            if (parentElement != null)
+            {
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "NotificationHandler ElementAdded for parent element {0},  element {1}", parentElement.ElementAddress, childElement.ElementAddress);
+            }
+            else
+            {
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "NotificationHandler ElementAdded for parent element null,  element {0}", childElement.ElementAddress);
+            }
+            notificationHandler.ElementsAdded(parentElement, new List<IElement>() { childElement });
         }
 
 
         public void ElementsAdded(IElement parentElement, IList<IElement> childElements)
         {
-            DataVMElementsAdded data = new DataVMElementsAdded(parentElement, childElements);
-            DoCallback(data);
+            notificationHandler.ElementsAdded(parentElement, childElements);
+        }
+
+        /// <summary>
+        /// Same null handling as ElementAdded. The single child is wrapped in a one item list for
+        /// the handler.
+        /// </summary>
+        public void ElementDeleted(IElement parentElement, IElement childElement)
+        {
+            if (parentElement != null)
+            {
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "NotificationHandler ElementDeleted for parent element {0},  element {1}", parentElement.ElementAddress, childElement.ElementAddress);
+            }
+            else
+            {
+                Logging.Write(KnownTracer.GUI, TracingLevel.Information, "NotificationHandler ElementDeleted for parent element null,  element {0}", childElement.ElementAddress);
+            }
+            notificationHandler.ElementsDeleted(parentElement, new List<IElement>() { childElement });
         }
 
         public void ElementsDeleted(IElement parentElement, IList<IElement> childElements)
         {
-            DataVMElementsDeleted data = new DataVMElementsDeleted(parentElement, childElements);
-            DoCallback(data);
+            notificationHandler.ElementsDeleted(parentElement, childElements);
         }
 
-        public void AddLogLine(string time, string user,string address, string text)
+
+
+        public void AddLogLine(string time, string user,string address,string text)
         {
-            DataVMAddLogLine data = new DataVMAddLogLine(time,user,address, text);
-            DoCallback(data);
+            notificationHandler.AddLogLine(time, user,address, text);
         }
+
+
+
+
+        #endregion EventsFromViewModel
     }
 }

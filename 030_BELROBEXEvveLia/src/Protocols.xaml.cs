@@ -1,41 +1,16 @@
-using BELROBEX.GUIModel;
+using System.Windows.Controls;
 using BELROBEX.EvveLia.View.Base;
 
 namespace BELROBEX.EvveLia
 {
-    public class ProtocolCategorySelectedEventArgs : System.EventArgs
+    public partial class Protocols : BaseView
     {
         /// <summary>
-        /// The category is nullable, so handlers must cope with no category being given.
+        /// Only loads the XAML. The zoom buttons have no handlers in this file.
         /// </summary>
-        public ProtocolCategory? SelectedProtocolCategory { get; private set; }
-        public ProtocolCategorySelectedEventArgs(ProtocolCategory? selectedProtocolCategory)
+        public Protocols()
         {
-            SelectedProtocolCategory = selectedProtocolCategory;
-        }
-    }
-
-    public class ProtocolTypeSelectedEventArgs : System.EventArgs
-    {
-        /// <summary>
-        /// Set only through the constructor, so the value stays fixed after the event is raised.
-        /// </summary>
-        public ProtocolType SelectedProtocolType { get; private set; }
-        public ProtocolTypeSelectedEventArgs(ProtocolType selectedProtocolType)
-        {
-            SelectedProtocolType = selectedProtocolType;
-        }
-    }
-
-    public class ProtocolSelectedEventArgs : System.EventArgs
-    {
-        /// <summary>
-        /// Set only through the constructor, so the value stays fixed after the event is raised.
-        /// </summary>
-        public Protocol SelectedProtocol { get; private set; }
-        public ProtocolSelectedEventArgs(Protocol selectedProtocol)
-        {
-            SelectedProtocol = selectedProtocol;
+            InitializeComponent();
         }
     }
 }
