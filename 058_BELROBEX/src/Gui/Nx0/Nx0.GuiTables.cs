@@ -16,8 +16,7 @@ namespace BELROBEX.Gui.Nx0
 
         public override PropertyTableRow CreateRowInModel(string rowIndex)
         {
-            var row = new PropertyTableRow();
-            return row;
+            return new PropertyTableRow();
         }
     }
 
@@ -33,8 +32,7 @@ namespace BELROBEX.Gui.Nx0
 
         public override PropertyTableRow CreateRowInModel(string rowIndex)
         {
-            var row = new PropertyTableRow();
-            return row;
+            return new PropertyTableRow();
         }
     }
 
@@ -68,8 +66,7 @@ namespace BELROBEX.Gui.Nx0
 
         public override PropertyTableRow CreateRowInModel(string rowIndex)
         {
-            var row = new PropertyTableRow();
-            return row;
+            return new PropertyTableRow();
         }
     }
 
@@ -85,8 +82,7 @@ namespace BELROBEX.Gui.Nx0
 
         public override PropertyTableRow CreateRowInModel(string rowIndex)
         {
-            var row = new PropertyTableRow();
-            return row;
+            return new PropertyTableRow();
         }
     }
 

@@ -342,8 +342,7 @@ namespace BELROBEX.ElementManager.Nx0
 
         public override PropertyTableRow CreateRowInModel(string rowIndex)
         {
-            var row = new PropertyTableRow();
-            return row;
+            return new PropertyTableRow();
         }
     }
 
@@ -966,8 +965,7 @@ namespace BELROBEX.ElementManager.Nx0
 
         public override PropertyTableRow CreateRowInModel(string rowIndex)
         {
-            var row = new PropertyTableRow();
-            return row;
+            return new PropertyTableRow();
         }
     }
 
@@ -1649,8 +1647,7 @@ namespace BELROBEX.ElementManager.Nx0
 
         public override PropertyTableRow CreateRowInModel(string rowIndex)
         {
-            var row = new PropertyTableRow();
-            return row;
+            return new PropertyTableRow();
         }
     }
 

@@ -616,8 +616,7 @@ namespace BELROBEX.ElementManager.Nx0
 
         public override PropertyTableRow CreateRowInModel(string rowIndex)
         {
-            var row = new PropertyTableRow();
-            return row;
+            return new PropertyTableRow();
         }
     }
 
@@ -1100,8 +1099,7 @@ namespace BELROBEX.ElementManager.Nx0
 
         public override PropertyTableRow CreateRowInModel(string rowIndex)
         {
-            var row = new PropertyTableRow();
-            return row;
+            return new PropertyTableRow();
         }
     }
 
@@ -1232,8 +1230,7 @@ namespace BELROBEX.ElementManager.Nx0
 
         public override PropertyTableRow CreateRowInModel(string rowIndex)
         {
-            var row = new PropertyTableRow();
-            return row;
+            return new PropertyTableRow();
         }
     }
 
@@ -1402,8 +1399,7 @@ namespace BELROBEX.ElementManager.Nx0
 
         public override PropertyTableRow CreateRowInModel(string rowIndex)
         {
-            var row = new PropertyTableRow();
-            return row;
+            return new PropertyTableRow();
         }
     }
 
@@ -1424,8 +1420,7 @@ namespace BELROBEX.ElementManager.Nx0
 
         public override PropertyTableRow CreateRowInModel(string rowIndex)
         {
-            var row = new PropertyTableRow();
-            return row;
+            return new PropertyTableRow();
         }
     }
 }

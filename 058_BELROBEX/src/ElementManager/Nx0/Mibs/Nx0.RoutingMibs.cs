@@ -227,8 +227,7 @@ namespace BELROBEX.ElementManager.Nx0
 
         public override PropertyTableRow CreateRowInModel(string rowIndex)
         {
-            var row = new PropertyTableRow();
-            return row;
+            return new PropertyTableRow();
         }
     }
 
@@ -872,8 +871,7 @@ namespace BELROBEX.ElementManager.Nx0
 
         public override PropertyTableRow CreateRowInModel(string rowIndex)
         {
-            var row = new PropertyTableRow();
-            return row;
+            return new PropertyTableRow();
         }
     }
 
@@ -894,8 +892,7 @@ namespace BELROBEX.ElementManager.Nx0
 
         public override PropertyTableRow CreateRowInModel(string rowIndex)
         {
-            var row = new PropertyTableRow();
-            return row;
+            return new PropertyTableRow();
         }
     }
 
@@ -916,8 +913,7 @@ namespace BELROBEX.ElementManager.Nx0
 
         public override PropertyTableRow CreateRowInModel(string rowIndex)
         {
-            var row = new PropertyTableRow();
-            return row;
+            return new PropertyTableRow();
         }
     }
 
@@ -938,8 +934,7 @@ namespace BELROBEX.ElementManager.Nx0
 
         public override PropertyTableRow CreateRowInModel(string rowIndex)
         {
-            var row = new PropertyTableRow();
-            return row;
+            return new PropertyTableRow();
         }
     }
 
@@ -2343,8 +2338,7 @@ namespace BELROBEX.ElementManager.Nx0
 
         public override PropertyTableRow CreateRowInModel(string rowIndex)
         {
-            var row = new PropertyTableRow();
-            return row;
+            return new PropertyTableRow();
         }
     }
 

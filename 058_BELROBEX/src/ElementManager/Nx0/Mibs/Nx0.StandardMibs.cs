@@ -322,8 +322,7 @@ namespace BELROBEX.ElementManager.Nx0
 
         public override PropertyTableRow CreateRowInModel(string rowIndex)
         {
-            var row = new PropertyTableRow();
-            return row;
+            return new PropertyTableRow();
         }
     }
 
