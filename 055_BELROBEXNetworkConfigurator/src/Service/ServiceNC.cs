@@ -1077,12 +1077,12 @@ namespace BELROBEX.NetworkConfigurator.Service
             // Joining two items that are already joined closes a loop.
             Func<object, object, bool> join = (a, b) =>
             {
-                object ra = find(a), rb = find(b);
-                if (ra == rb)
+                object rootA = find(a), rootB = find(b);
+                if (rootA == rootB)
                 {
                     return true;
                 }
-                groups[ra] = rb;
+                groups[rootA] = rootB;
                 return false;
             };
 
