@@ -376,8 +376,8 @@ namespace BELROBEX.GuiRD
             get { return isChecked.ToString(); }
             set
             {
-                bool value2;
-                isChecked = bool.TryParse(value, out value2) ? value2 : value == "1";
+                bool parsed;
+                isChecked = bool.TryParse(value, out parsed) ? parsed : value == "1";
                 OnPropertyChanged("IsChecked");
             }
         }
