@@ -312,7 +312,7 @@ namespace BELROBEX.ConfigurationDatabaseAccess
             if (gps.Count() == 1)
             {
                valid = true;
-               return (long)gps.First().Prop_Int_Value;
+               return gps.First().Prop_Int_Value;
             }
             else
             {
