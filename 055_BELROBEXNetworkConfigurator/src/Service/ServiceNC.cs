@@ -1279,7 +1279,7 @@ namespace BELROBEX.NetworkConfigurator.Service
             if (handler != null && handler.DatabaseId == -1)
             {
                 // The first service of a type stores the type's row, which the service row links to.
-                ((ISerializable)handler).Serialize(database, transactionId, ref result);
+                handler.Serialize(database, transactionId, ref result);
             }
             if (DatabaseId == -1)
             {
