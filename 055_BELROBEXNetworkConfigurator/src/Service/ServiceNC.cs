@@ -1077,12 +1077,12 @@ namespace BELROBEX.NetworkConfigurator.Service
             // Joining two items that are already joined closes a loop.
             Func<object, object, bool> join = (a, b) =>
             {
-                object ra = find(a), rb = find(b);
-                if (ra == rb)
+                object rootA = find(a), rootB = find(b);
+                if (rootA == rootB)
                 {
                     return true;
                 }
-                groups[ra] = rb;
+                groups[rootA] = rootB;
                 return false;
             };
 
@@ -1279,7 +1279,7 @@ namespace BELROBEX.NetworkConfigurator.Service
             if (handler != null && handler.DatabaseId == -1)
             {
                 // The first service of a type stores the type's row, which the service row links to.
-                ((ISerializable)handler).Serialize(database, transactionId, ref result);
+                handler.Serialize(database, transactionId, ref result);
             }
             if (DatabaseId == -1)
             {
