@@ -148,13 +148,13 @@ namespace BELROBEX.GUIModel
         /// <param name="obj">MeasuredNode</param>
         public override bool Equals(object obj)
         {
-            NetworkElementGui bloby = obj as NetworkElementGui;
+            NetworkElementGui other = obj as NetworkElementGui;
             // Any NetworkElementGui can compare equal, not just a MeasuredNode, so equality can
             // hold across types.
-            if (null == bloby) return false;
+            if (null == other) return false;
 
             // Throws when this node's ElementAddress is null.
-            return ElementAddress.Equals(bloby.ElementAddress);
+            return ElementAddress.Equals(other.ElementAddress);
         }
 
         /// <summary>

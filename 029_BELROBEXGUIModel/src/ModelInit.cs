@@ -274,12 +274,12 @@ namespace BELROBEX.GUIModel
                         // each parent node in the configured tree by address.
                         Statics.ItsIModel.GuiNetworkElementFactory.CreateChildren(neArgs.NetworkElementData, Statics.ItsIModel.ConfiguredRoot, ref result);
 
-                        foreach (KeyValuePair<int, List<Address>> emptoepi in nodesPerEm)
+                        foreach (KeyValuePair<int, List<Address>> addressesOfEm in nodesPerEm)
                         {
                             // Children are fetched from each element manager for the addresses it
                             // owns, using a new Cookie rather than Statics.UserCookie, and the
                             // call is synchronous on this handler.
-                            List<NetworkElementData> nodes = Statics.ItsIModel.GetElementManagerWCF(emptoepi.Key).GetChildren(emptoepi.Value, new Cookie(), out result);
+                            List<NetworkElementData> nodes = Statics.ItsIModel.GetElementManagerWCF(addressesOfEm.Key).GetChildren(addressesOfEm.Value, new Cookie(), out result);
                             foreach (NetworkElementData element in nodes)
                             {
                                 // The parent is looked up by the returned element's own address,

@@ -97,13 +97,12 @@ namespace BELROBEX.NetworkConfigurator
             if (result.Success)
             {
                 // The BunkerHill and GenericDevice classes are built into the core (Common).
-                var bston = typeof(LinkFactory).Assembly;
-                var gdxn3 = bston;
+                var coreAssembly = typeof(LinkFactory).Assembly;
 
                 // The BunkerHill namespace is tried before the GenericDevice one.
-                var classBston = bston.GetType("BELROBEX.NetworkConfigurator.BunkerHill." + linkType);
-                Type classToUse = classBston ??
-                                  gdxn3.GetType("BELROBEX.GenericDevice.NetworkConfigurator." + linkType);
+                var bunkerHillClass = coreAssembly.GetType("BELROBEX.NetworkConfigurator.BunkerHill." + linkType);
+                Type classToUse = bunkerHillClass ??
+                                  coreAssembly.GetType("BELROBEX.GenericDevice.NetworkConfigurator." + linkType);
                 // A link type registered with this factory (AddLinkType) is found by its name.
                 if (classToUse == null)
                     knownLinkTypes.TryGetValue(linkType, out classToUse);
