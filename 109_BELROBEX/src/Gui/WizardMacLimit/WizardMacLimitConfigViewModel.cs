@@ -9,6 +9,7 @@ using BELROBEX.GuiRD;
 using BELROBEX.GUIModel;
 using GalaSoft.MvvmLight.Command;
 using BELROBEX.XtranMacTable.NetworkConfigurator.Wizard;
+using BELROBEX.XtranMacTable.NetworkConfigurator.Service;
 
 
 namespace BELROBEX.Gui.WizardMacLimit
@@ -139,7 +140,7 @@ namespace BELROBEX.Gui.WizardMacLimit
 
         public string TotalMacLimitTooltip
         {
-            get { return string.Format(GuiTranslation.Translate("TotalMacLimitTooltip", ModuleType.Wizard), 32767); }
+            get { return string.Format(GuiTranslation.Translate("TotalMacLimitTooltip", ModuleType.Wizard), MaxMacTableEntries.MaxMacTableEntriesForVfi); }
         }
 
         bool totalMacLimitVisible = false;
@@ -184,9 +185,7 @@ namespace BELROBEX.Gui.WizardMacLimit
         #endregion
         public override bool IsValid()
         {
-            // The same 32767 ceiling appears in TotalMacLimitTooltip, and the two must be kept
-            // equal.
-            return TotalMacLimit <= 32767 && CachedMacLimitsWithinCeiling() && isValid;
+            return TotalMacLimit <= MaxMacTableEntries.MaxMacTableEntriesForVfi && CachedMacLimitsWithinCeiling() && isValid;
         }
 
         private bool CachedMacLimitsWithinCeiling()
@@ -203,7 +202,7 @@ namespace BELROBEX.Gui.WizardMacLimit
                 {
                     total += limit;
                 }
-                if (total > 32767)
+                if (total > MaxMacTableEntries.MaxMacTableEntriesForVfi)
                 {
                     return false;
                 }
