@@ -788,14 +788,15 @@ namespace BELROBEX.EvveLia {
         /// <param name="childElement">the updated element</param>
         public void UpdateElement(IElement parentElement, IElement childElement) {
 
-            // Rows exist only for elements in equipmentRowTag.
+            // Rows exist only for elements in equipmentRowTag; a switch card with a CLI interface
+            // that has none yet is added.
             if (childElement.ElementAddress.AddressType == AddressType.CardAddress) {
                 if (equipmentRowTag.ContainsKey(childElement)) {
                     equipmentRowTag[childElement].UpdateElementDisplayName();
                 } else {
                     var card = Statics.ItsIModel.ModelGetConfiguredElement<ConfiguredCard>(childElement.ElementAddress);
                     if ((card != null) && (card is ISwitchCard) && ((card as ISwitchCard).HasCliInterface)) {
-                        equipmentRowTag[childElement].UpdateElementDisplayName();
+                        TableAddElement(childElement, parentElement);
                     }
                 }
             }
@@ -814,7 +815,7 @@ namespace BELROBEX.EvveLia {
                 } else {
                     var card = Statics.ItsIModel.ModelGetConfiguredElement<ConfiguredCard>(childElement.ElementAddress);
                     if ((card != null) && (card is ISwitchCard) && ((card as ISwitchCard).HasCliInterface)) {
-                        equipmentRowTag[childElement].UpdateElementDisplayName();
+                        TableAddElement(childElement, parentElement);
                     }
                 }
             }
