@@ -249,10 +249,13 @@ namespace BELROBEX.EvveLia
             }
 
             MethodResult mr = MethodResult.OK;
-            var slot = this.SlotContainer.GetSlot(card.ElementAddress.Name, ref mr);
+            var slot = this.SlotContainer?.GetSlot(card.ElementAddress.Name, ref mr);
+            if (slot == null || !mr.Success)
+            {
+                return false;
+            }
+
             PointD slotOrigin = this.FilledImageFirstCardOffset + this.SlotPosition(card.ElementAddress.Name);
-            // This assumes the slot is found; unlike XYParamForCardLabelLocation, the lookup
-            // result is not checked here.
             SizeD slotSize = this.SlotSize(slot.Type);
 
             // shift from centered coordinates to coordinates relative to the slot's upper left corner
@@ -313,7 +316,7 @@ namespace BELROBEX.EvveLia
             }
 
             MethodResult mr = MethodResult.OK;
-            var slot = this.SlotContainer.GetSlot(card.ElementAddress.Name, ref mr);
+            var slot = this.SlotContainer?.GetSlot(card.ElementAddress.Name, ref mr);
             if (slot == null || !mr.Success)
             {
                 return false;
