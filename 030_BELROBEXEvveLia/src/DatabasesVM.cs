@@ -1319,6 +1319,8 @@ namespace BELROBEX.EvveLia
 
                 if (!result.Success)
                 {
+                    IsRefreshingDatabases = false;
+                    SetCursor(null);
                     ShowMessage("DbCommunicationError", "DBError", MessageBoxImage.Error);
                     return;
                 }
@@ -1372,8 +1374,7 @@ namespace BELROBEX.EvveLia
 
            
 
-            // Reached after the catch blocks. The early return on a failed query skips it, which
-            // leaves IsRefreshingDatabases true.
+            // Reached after the catch blocks; the early return on a failed query resets both itself.
             IsRefreshingDatabases = false;
             SetCursor(null);
         }
