@@ -25,21 +25,18 @@ namespace BELROBEX.EvveLia {
       }
       int statusOk = 0;
       foreach(KeyValuePair<MeasuredLinkRowTag, PromoteState> promoteState in promoteStateDictionary) {
-        // Any MajorAlarm link returns the alarm colour at once. Ok links do not change the
-        // counter.
+        // Any MajorAlarm link returns the alarm colour at once. Ok links are counted.
         switch(promoteState.Key.ElementExpectedState) {
           case EnumExpectedState.notExpected:
             return linkLedConverter.Convert<Brush>(promoteState.Key.ElementExpectedState, null, null);
-          case EnumExpectedState.unknown:
+          case EnumExpectedState.expected:
             statusOk++;
             break;
         }
       }
-      // NotApplicable is not Ok in the expected-state converter, so it gets the major alarm brush
-      // there. One NotApplicable link with no MajorAlarm therefore still shows red. Only all-Ok
-      // gives the active colour.
+      // Without a MajorAlarm link the active colour is shown, NotApplicable links included.
       if(statusOk > 0) {
-        return linkLedConverter.Convert<Brush>(EnumExpectedState.unknown, null, null);
+        return linkLedConverter.Convert<Brush>(EnumExpectedState.expected, null, null);
       }
       return linkLedConverter.Convert<Brush>(EnumExpectedState.expected, null, null);
     }
