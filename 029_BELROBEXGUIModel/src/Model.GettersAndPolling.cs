@@ -392,25 +392,27 @@ namespace BELROBEX.GUIModel
             Task.Factory.StartNew(
                 () =>
                 {
-                    try
+                    // Cancellation is only seen between passes. A stop therefore takes up to
+                    // one complete drain plus waitTime to take effect.
+                    while (!cts.Token.IsCancellationRequested)
                     {
-                        // Cancellation is only seen between passes. A stop therefore takes up to
-                        // one complete drain plus waitTime to take effect.
-                        while (!cts.Token.IsCancellationRequested)
+                        // An event that throws is already dequeued; it is logged and the loop
+                        // polls on, so one bad event does not end the queue's handling.
+                        try
                         {
                             checkForCallbackEventsAction.Invoke();
-                            Thread.Sleep(waitTime);
                         }
-                    }
-                    catch (Exception ex)
-                    {
-                        Logging.Write(
-                            BELROBEX.Common.KnownTracer.GUI,
-                            TracingLevel.Error,
-                            "Exception in Task that handles {0} Callback Events!" + Environment.NewLine + "Message: {1}" + Environment.NewLine + "StackTrace: {2}",
-                            checkForCallbackEventsAction.Method.Name,
-                            ex.Message,
-                            ex.StackTrace);
+                        catch (Exception ex)
+                        {
+                            Logging.Write(
+                                BELROBEX.Common.KnownTracer.GUI,
+                                TracingLevel.Error,
+                                "Exception in Task that handles {0} Callback Events!" + Environment.NewLine + "Message: {1}" + Environment.NewLine + "StackTrace: {2}",
+                                checkForCallbackEventsAction.Method.Name,
+                                ex.Message,
+                                ex.StackTrace);
+                        }
+                        Thread.Sleep(waitTime);
                     }
                 },
                 cts.Token);
